@@ -1,0 +1,8 @@
+namespace Zaldaren.Replay.Platform {
+    /// <summary>
+    /// Returns nothing, so a write failure can only surface as an exception.
+    /// </summary>
+    unsafe interface IFFmpegPacketWriter {
+        void WritePacket(AVPacket* packet);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Zaldaren.Triggers.Internal.ViewModel
+{
+    /// <summary>
+    /// Source of new variables.
+    /// </summary>
+    internal interface ITriggerObjectFactory
+    {
+        IVariable CreateVariable();
+    }
+}

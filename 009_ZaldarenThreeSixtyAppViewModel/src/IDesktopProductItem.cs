@@ -1,0 +1,33 @@
+using System;
+using Zaldaren.ThreeSixty.App.ViewModel.Internal;
+using Zaldaren.ThreeSixty.Design.ViewModel;
+using Zaldaren.Wpf.ViewModel;
+
+namespace Zaldaren.ThreeSixty.App.ViewModel;
+
+/// <summary>
+/// Desktop product row; items can be sorted and must be disposed.
+/// </summary>
+public interface IDesktopProductItem : IProductItem, IComparable<IDesktopProductItem>, IDisposable
+{
+    ILabel ChannelLabel { get; }
+
+    LabelType ChannelLabelType { get; }
+
+    IProgressBar ProgressBar { get; }
+
+    IMenuItems ProductMenuItems { get; }
+
+    IMenuItems ButtonMenuItems { get; }
+
+    string InstalledVersionToolTip { get; }
+
+    IProductStatusLabel ProductStatusLabel { get; }
+
+    string? SuperscriptText { get; }
+
+    /// <summary>
+    /// Legacy items are listed apart, in LegacyDesktopProductItems.
+    /// </summary>
+    bool IsLegacyProduct { get; }
+}

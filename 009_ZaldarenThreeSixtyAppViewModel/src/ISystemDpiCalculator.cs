@@ -1,0 +1,7 @@
+/// <summary>
+/// Reports the DPI now in effect.
+/// </summary>
+public interface ISystemDpiCalculator
+{
+    double CalculateCurrentDpi();
+}

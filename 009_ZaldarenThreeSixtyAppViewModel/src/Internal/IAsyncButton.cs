@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
+
+/// <summary>
+/// A button whose action can be awaited.
+/// </summary>
+interface IAsyncButton : IButton
+{
+    Task ExecuteAsync();
+}

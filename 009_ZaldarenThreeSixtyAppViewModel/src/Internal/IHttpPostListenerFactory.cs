@@ -1,0 +1,9 @@
+namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
+
+/// <summary>
+/// Each call returns a new listener.
+/// </summary>
+internal interface IHttpPostListenerFactory
+{
+    IHttpPostListener Create();
+}

@@ -1,0 +1,13 @@
+#define CODE_ANALYSIS
+using global::vc;
+using global::System.Diagnostics.CodeAnalysis;
+#pragma warning disable 109
+
+internal unsafe partial class NativeBufferHolder : System.IDisposable
+{
+      [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "Optimization false positive")]private void ClearPointer()
+      {
+        MemoryPressure = 0L;
+        ((NativeBufferBase)this).resetPtr(0L);
+      }
+}

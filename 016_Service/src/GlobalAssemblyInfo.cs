@@ -1,0 +1,6 @@
+[ assembly : System.Reflection.AssemblyCompanyAttribute("Zaldaren Global")]
+[ assembly : System.Reflection.AssemblyProductAttribute("Zaldaren 360 Desktop Service")]
+[ assembly : System.Reflection.AssemblyCopyrightAttribute("Copyright © 2014-2022 Zaldaren Global Inc. All rights reserved.")]
+[ assembly : System.Reflection.AssemblyVersionAttribute("1.131.39495.0")]
+[ assembly : System.Reflection.AssemblyFileVersionAttribute("1.131.39495.0")]
+[ assembly : System.Reflection.AssemblyInformationalVersionAttribute("1.131.39495.0")]

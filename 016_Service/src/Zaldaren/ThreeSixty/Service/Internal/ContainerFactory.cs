@@ -1,0 +1,44 @@
+using Autofac;
+
+using Zaldaren.ContentLibrary.Core;
+using Zaldaren.Diagnostics;
+using Zaldaren.Model;
+using Zaldaren.ThreeSixty.Api;
+using Zaldaren.ThreeSixty.Core;
+using Zaldaren.ThreeSixty.Model;
+using Zaldaren.ThreeSixty.Remoting.Model;
+using Zaldaren.ThreeSixty.Remoting.Model.Json;
+using Zaldaren.ThreeSixty.Remoting.Server;
+using Zaldaren.ThreeSixty.Remoting.Server.Json;
+using Serilog;
+
+namespace Zaldaren.ThreeSixty.Service.Internal
+{
+    internal sealed class ContainerFactory : ProductContainerFactory
+    {
+        private readonly IDesktopServiceConfiguration desktopServiceConfiguration;
+
+        public ContainerFactory(IDesktopServiceConfiguration desktopServiceConfiguration, ILogsDirectory logsDirectory)
+            : base(Product.DesktopService, logsDirectory)
+        {
+            this.desktopServiceConfiguration = desktopServiceConfiguration;
+        }
+
+        /// <summary>
+        /// Autofac uses the last registration for a service, so modules added later override the
+        /// same services from earlier ones.
+        /// </summary>
+        protected override void RegisterComponents(ContainerBuilder containerBuilder)
+        {
+            // Base registrations come first so the product modules below can replace them.
+            base.RegisterComponents(containerBuilder);
+            containerBuilder.RegisterModule(new Api.Module());
+            containerBuilder.RegisterModule(new Core.Module());
+            containerBuilder.RegisterModule(new ContentLibrary.Core.Module());
+            containerBuilder.RegisterModule(new Remoting.Server.Module());
+            // The service's own module is added last, so its registrations win over the shared
+            // modules.
+            containerBuilder.RegisterModule(new Module(desktopServiceConfiguration));
+        }
+    }
+}

@@ -1,0 +1,91 @@
+#pragma warning disable 1591
+
+namespace Zaldaren.Globalization.Internal.Xliff.V1_2.ObjectModel {
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="urn:oasis:names:tc:xliff:document:1.2")]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace="urn:oasis:names:tc:xliff:document:1.2", IsNullable=false)]
+    public partial class mrk : ICollapsibleElement {
+        
+        private object[] itemsField;
+        
+        private string mtypeField;
+        
+        private string midField;
+        
+        private string commentField;
+        
+        private System.Xml.XmlAttribute[] anyAttrField;
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("bpt", typeof(bpt))]
+        [System.Xml.Serialization.XmlElementAttribute("bx", typeof(bx))]
+        [System.Xml.Serialization.XmlElementAttribute("ept", typeof(ept))]
+        [System.Xml.Serialization.XmlElementAttribute("ex", typeof(ex))]
+        [System.Xml.Serialization.XmlElementAttribute("g", typeof(g))]
+        [System.Xml.Serialization.XmlElementAttribute("it", typeof(it))]
+        [System.Xml.Serialization.XmlElementAttribute("mrk", typeof(mrk))]
+        [System.Xml.Serialization.XmlElementAttribute("ph", typeof(ph))]
+        [System.Xml.Serialization.XmlElementAttribute("x", typeof(x))]
+        [System.Xml.Serialization.XmlTextAttribute(typeof(string))]
+        public object[] Items {
+            get {
+                return this.itemsField;
+            }
+            set {
+                this.itemsField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string mtype {
+            get {
+                return this.mtypeField;
+            }
+            set {
+                this.mtypeField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute(DataType="NMTOKEN")]
+        public string mid {
+            get {
+                return this.midField;
+            }
+            set {
+                this.midField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string comment {
+            get {
+                return this.commentField;
+            }
+            set {
+                this.commentField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAnyAttributeAttribute()]
+        public System.Xml.XmlAttribute[] AnyAttr {
+            get {
+                return this.anyAttrField;
+            }
+            set {
+                this.anyAttrField = value;
+            }
+        }
+    }
+}
+
+#pragma warning restore 1591

@@ -1,0 +1,10 @@
+namespace Zaldaren.Windows.Forms;
+
+public sealed class ColorPickerColorEventArgs : EventArgs
+{
+    public Color Color { get; }
+    public ColorPickerColorEventArgs(Color color)
+    {
+        Color = color;
+    }
+}

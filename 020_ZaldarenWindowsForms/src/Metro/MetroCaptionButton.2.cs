@@ -1,0 +1,29 @@
+namespace Zaldaren.Windows.Forms.Metro
+{
+#nullable enable
+
+    /// <summary>
+    /// The numbers follow declaration order, 0 to 3, so inserting a member shifts every value after
+    /// it.
+    /// </summary>
+    public enum MetroCaptionButtonState : int
+    {
+        Normal,
+        Hover,
+        Pressed,
+        Disabled
+    }
+
+    /// <summary>
+    /// Custom stands for a caption button outside the standard window actions.
+    /// </summary>
+    public enum MetroCaptionButtonStyle
+    {
+        Close,
+        Maximize,
+        Minimize,
+        Restore,
+        Dock,
+        Custom
+    }
+}

@@ -1,0 +1,13 @@
+using System.Windows.Forms;
+
+namespace Zaldaren.Windows.Forms.Metro;
+
+/// <summary>
+/// Group box with no behaviour of its own beyond the standard one.
+/// </summary>
+public class MetroGroupBox : GroupBox
+{
+    public MetroGroupBox()
+    {
+    }
+}

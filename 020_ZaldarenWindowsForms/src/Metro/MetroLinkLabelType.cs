@@ -1,0 +1,13 @@
+namespace Zaldaren.Windows.Forms.Metro
+{
+#nullable enable
+
+    /// <summary>
+    /// The values are explicit. LearnMore matches the LearnMoreColor entry in the colour table.
+    /// </summary>
+    public enum MetroLinkLabelType : int
+    {
+        Normal = 0,
+        LearnMore = 1
+    }
+}

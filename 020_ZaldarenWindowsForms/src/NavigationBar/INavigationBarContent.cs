@@ -1,0 +1,10 @@
+namespace Zaldaren.Windows.Forms.NavigationBar
+{
+    public interface INavigationBarContent
+    {
+        /// <summary>
+        /// Content reports through ShowFlag whether its flag is shown.
+        /// </summary>
+        bool ShowFlag { get;}
+    }
+}

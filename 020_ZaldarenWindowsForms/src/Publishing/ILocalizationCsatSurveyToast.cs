@@ -1,0 +1,9 @@
+using Zaldaren.Publishing;
+
+namespace Zaldaren.Windows.Forms.Publishing
+{
+    public interface ILocalizationCsatSurveyToast
+    {
+        void Pop(IPublishTargets targets, PublishArgs args);
+    }
+}

@@ -1,0 +1,11 @@
+using System.Drawing;
+
+namespace Zaldaren.Windows.Forms.Publishing
+{
+    public interface IPublishAction
+    {
+        Image Icon { get; }
+        string Name { get; }
+        bool Visible { get; }
+    }
+}

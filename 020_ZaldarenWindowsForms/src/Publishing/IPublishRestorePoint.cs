@@ -1,0 +1,7 @@
+namespace Zaldaren.Windows.Forms.Publishing 
+{
+    public interface IPublishRestorePoint 
+    {
+        void Restore();
+    }
+}

@@ -1,0 +1,4 @@
+namespace Zaldaren.Windows.Forms.Ribbon 
+{
+    public delegate void DrawEventHandler(object sender, DrawEventArgs e);
+}

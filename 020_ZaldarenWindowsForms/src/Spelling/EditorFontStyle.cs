@@ -1,0 +1,21 @@
+using Zaldaren.Model.Indexing;
+using Zaldaren.Model.Text;
+using Zaldaren.Tools;
+
+namespace Zaldaren.Windows.Forms.Spelling
+{
+    /// <summary>
+    /// Character styles an editor may support; see SupportsFontStyle.
+    /// </summary>
+    public enum EditorFontStyle
+    {
+        Bold,
+        Italic,
+        Underline,
+        Strikethrough,
+        Subscript,
+        Superscript,
+        Highlight,
+        TextShadow
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zaldaren.Windows.Forms.Spelling
+{
+    public enum EditorParagraphStyle
+    {
+        LineSpacing,
+        TextDirection,
+        TextAlignment
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zaldaren.Windows.Forms.Spelling
+{
+    public interface IDocument
+    {
+        BlockCollection Blocks { get; }
+    }
+}

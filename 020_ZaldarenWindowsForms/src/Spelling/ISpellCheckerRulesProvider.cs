@@ -1,0 +1,7 @@
+namespace Zaldaren.Windows.Forms.Spelling
+{
+    public interface ISpellCheckerRulesProvider
+    {
+        ISpellCheckerRules Rules { get; }
+    }
+}

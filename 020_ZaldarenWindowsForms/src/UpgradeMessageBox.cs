@@ -1,0 +1,43 @@
+using System;
+using System.Globalization;
+using System.Windows.Forms;
+using Zaldaren.Instances;
+using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
+
+namespace Zaldaren.Windows.Forms;
+
+internal sealed class UpgradeMessageBox : IUpgradeMessageBox
+{
+    public bool PromptToUpgrade(IWin32Window parentWindow)
+    {
+        // The text reads as the previous-version line, a line break, the upgrade line, a blank
+        // line, then the backup reassurance. The custom captions stand for Yes and No, so choosing
+        // Upgrade gives Yes.
+        return MessageBoxEx.Show(
+                   parentWindow,
+                   string.Format(
+                       CultureInfo.CurrentUICulture,
+                       "{0}{1}{2}{1}{1}{3}",
+                       string.Format(CultureInfo.CurrentUICulture, Resources.Properties.Resources.PreviousVersionOfX,
+                           ProductInformation.Product),
+                       Environment.NewLine,
+                       string.Format(CultureInfo.CurrentUICulture, Resources.Properties.Resources.UpgradeToX,
+                           ProductInformation.MonikeredProductName),
+                       Resources.Properties.Resources.DontWorryBackup),
+                   MessageBoxButtons.YesNo,
+                   MessageBoxIcon.Information,
+                   [Resources.Properties.Resources.Upgrade, Resources.Properties.Resources.NotNow]) ==
+               DialogResult.Yes;
+    }
+
+    /// <summary>
+    /// True only when the user agrees to continue without a backup.
+    /// </summary>
+    public bool PromptToProceedWithoutBackup(IWin32Window parentWindow)
+        => MessageBoxEx.Show(
+               parentWindow,
+               Resources.Properties.Resources.UnableToCreateBackup,
+               Resources.Properties.Resources.BackupProject,
+               MessageBoxButtons.YesNo,
+               MessageBoxIcon.Question) == DialogResult.Yes;
+}

@@ -1,0 +1,10 @@
+namespace Zaldaren.Windows.Forms.VisualStyles
+{
+    public enum CaptionButtonState
+    {
+        Normal,
+        Hover,
+        Pressed,
+        Disabled
+    }
+}

@@ -1,0 +1,10 @@
+namespace Zaldaren.Windows.Forms.VisualStyles
+{
+    public enum CaptionButtonStyle
+    {
+        Close,
+        Maximize,
+        Minimize,
+        Restore
+    }
+}

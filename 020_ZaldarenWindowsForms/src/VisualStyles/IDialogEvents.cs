@@ -1,0 +1,7 @@
+namespace Zaldaren.Windows.Forms.VisualStyles
+{
+    public interface IDialogEvents
+    {
+        void OnTypeChange(FilterTypeChangeEventArgs e);
+    }
+}

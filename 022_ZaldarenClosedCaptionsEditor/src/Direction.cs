@@ -1,0 +1,11 @@
+namespace Zaldaren.ClosedCaptionsEditor;
+
+/// <summary>
+/// Horizontal direction with two values, Right and Left.
+/// </summary>
+internal enum Direction
+{
+    Right,
+
+    Left
+}

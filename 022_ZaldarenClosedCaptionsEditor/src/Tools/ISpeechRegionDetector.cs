@@ -1,0 +1,11 @@
+using Zaldaren.ClosedCaptions;
+
+namespace Zaldaren.ClosedCaptionsEditor.Tools;
+
+/// <summary>
+/// Produces caption cues for detected speech regions.
+/// </summary>
+internal interface ISpeechRegionDetector
+{
+    IEnumerable<ICaptionCue> DetectSpeechRegions();
+}

@@ -1,0 +1,7 @@
+namespace Zaldaren.Collections
+{
+    /// <summary>
+    /// Deserialized distinguishes owner changes made during loading from ordinary edits.
+    /// </summary>
+    public enum OwnerChangeReason { Unknown, Deserialized }
+}

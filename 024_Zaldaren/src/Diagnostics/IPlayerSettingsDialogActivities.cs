@@ -1,0 +1,10 @@
+namespace Zaldaren.Diagnostics
+{
+    /// <summary>
+    /// Times the loading of the player settings dialog.
+    /// </summary>
+    public interface IPlayerSettingsDialogActivities
+    {
+        IActivity Load();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Zaldaren.Diagnostics
+{
+    /// <summary>
+    /// Times the loading of the publish dialog.
+    /// </summary>
+    public interface IPublishDialogActivities
+    {
+        IActivity Load();
+    }
+}

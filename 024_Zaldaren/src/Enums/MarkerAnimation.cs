@@ -1,0 +1,39 @@
+using System.Xml.Serialization;
+using Zaldaren.Attributes;
+
+namespace Zaldaren.Enums
+{
+    /// <summary>
+    /// Toggled marker animation setting
+    /// </summary>
+    /// <remarks>
+    /// Underlying enum values obtained from the Zaldaren.Design assembly
+    /// </remarks>
+    [LocalizableDescription("Zaldaren.Design.Shapes.MarkerAnimationInfo, Zaldaren.Design")]
+    public enum MarkerAnimation
+    {
+        /// <summary>
+        /// Default
+        /// </summary>
+        [XmlEnum("def")]
+        Default = 0,
+
+        /// <summary>
+        /// None
+        /// </summary>
+        [XmlEnum("none")]
+        None = 1,
+
+        /// <summary>
+        /// Swirl
+        /// </summary>
+        [XmlEnum("swrl")]
+        Swirl = 2,
+
+        /// <summary>
+        /// Pulse
+        /// </summary>
+        [XmlEnum("plse")]
+        Pulse = 3
+    }
+}

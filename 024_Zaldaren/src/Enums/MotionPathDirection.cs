@@ -1,0 +1,28 @@
+using System.Xml.Serialization;
+
+namespace Zaldaren.Enums
+{
+    /// <summary>
+    /// Values 0 to 5 follow declaration order, so reordering renumbers them; XML uses letters.
+    /// </summary>
+    public enum MotionPathDirection
+    {
+        [XmlEnum("d")]
+        Down,
+
+        [XmlEnum("l")]
+        Left,
+
+        [XmlEnum("r")]
+        Right,
+
+        [XmlEnum("u")]
+        Up,
+
+        [XmlEnum("dr")]
+        DownRight,
+
+        [XmlEnum("ur")]
+        UpRight,
+    }
+}

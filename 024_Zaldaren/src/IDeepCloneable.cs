@@ -1,0 +1,10 @@
+namespace Zaldaren
+{
+    public interface IDeepCloneable
+    {
+        /// <summary>
+        /// Returns object, so callers cast to the concrete type.
+        /// </summary>
+        object DeepClone();
+    }
+}

@@ -1,0 +1,13 @@
+namespace Zaldaren.Ioc;
+
+/// <summary>
+/// These are keys for location registrations; LocalAppData is the zero default.
+/// </summary>
+public enum LocationKeys
+{
+    LocalAppData,
+
+    Temp,
+
+    SignIn
+}

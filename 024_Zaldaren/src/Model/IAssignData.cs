@@ -1,0 +1,10 @@
+namespace Zaldaren.Model;
+
+/// <summary>
+/// CopyData returns a history state that AssignData takes back to restore this object.
+/// </summary>
+public interface IAssignData
+{
+    IHistoryState CopyData();
+    void AssignData(IHistoryState state);
+}

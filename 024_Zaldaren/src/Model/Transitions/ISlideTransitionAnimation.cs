@@ -1,0 +1,11 @@
+using Zaldaren.Model.Animations;
+
+namespace Zaldaren.Model.Transitions;
+
+/// <summary>
+/// An animation tagged with the slide transition it plays.
+/// </summary>
+public interface ISlideTransitionAnimation : IAnimation
+{
+    TransitionType TransitionType { get; }
+}

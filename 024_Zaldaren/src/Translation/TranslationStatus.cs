@@ -1,0 +1,20 @@
+using System;
+
+namespace Zaldaren.Translation;
+
+/// <summary>
+///     Represents the status of a translation.
+/// </summary>
+[Flags]
+public enum TranslationStatus
+{
+    None = 0,
+    Applied = 1,
+    FailedToRegenAudio = 2,
+    Failed = 4,
+    /// <summary>
+    /// This combined value is 3. Testing equality with Applied misses it, so use HasFlag(Applied)
+    /// to include it.
+    /// </summary>
+    AppliedButFailedToRegenAudio = Applied | FailedToRegenAudio
+}

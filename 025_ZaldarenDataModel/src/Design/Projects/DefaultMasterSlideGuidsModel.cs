@@ -1,0 +1,17 @@
+using Zaldaren.DataModel.SimpleTypes;
+
+namespace Zaldaren.DataModel.Design.Projects
+{
+    /// <summary>
+    /// Collection of role-to-master-slide entries, stored as "defmgs".
+    /// </summary>
+    [ChildElementInfo(typeof(DefaultMasterSlideGuidModel))]
+    [Schema("defmgs")]
+    public sealed class DefaultMasterSlideGuidsModel : ModelCompositeElement
+    {
+        protected override ModelElement CloneModel(bool deep)
+        {
+            return CloneModel<DefaultMasterSlideGuidsModel>(deep);
+        }
+    }
+}

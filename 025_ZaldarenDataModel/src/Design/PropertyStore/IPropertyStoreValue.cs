@@ -1,0 +1,7 @@
+namespace Zaldaren.DataModel.Design.PropertyStore
+{
+    public interface IPropertyStoreValue
+    {
+        object Value { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Zaldaren.DataModel.Design.Shapes
+{
+    /// <summary>
+    /// Abstract base for answer collections made of AnswerModel items.
+    /// </summary>
+    [ChildElementInfo(typeof(AnswerModel))]
+    public abstract class AnswersModel : ModelCompositeElement
+    {
+    }
+}

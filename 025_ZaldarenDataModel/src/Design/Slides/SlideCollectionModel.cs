@@ -1,0 +1,14 @@
+using Zaldaren.DataModel.Collections;
+
+namespace Zaldaren.DataModel.Design.Slides
+{
+
+
+    /// <summary>
+    /// A base for slide lists; it adds nothing to ModelListElement.
+    /// </summary>
+    public abstract class SlideCollectionModel : ModelListElement
+    {
+       
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using Zaldaren.DataModel.Collections;
+using Zaldaren.DataModel.SimpleTypes;
+
+namespace Zaldaren.DataModel.Design.TableOfContents
+{
+    /// <summary>
+    ///     TOC File Root
+    /// </summary>
+    [ChildElementInfo(typeof(TocEntriesModel))]
+    [ChildElementInfo(typeof(TocDeletedEntriesModel))]
+    [Schema("toc")]
+    public sealed class TocModel : CollectionItemModel
+    {
+
+        #region Properties 
+
+        /// <summary>
+        /// Marked NotRequired, but it is read through GetElement like DeletedEntries.
+        /// </summary>
+        [NotRequired]
+        public TocEntriesModel Entries
+        {
+            get => GetElement<TocEntriesModel>();
+            set => SetElement(value);
+        }
+
+        public TocDeletedEntriesModel DeletedEntries
+        {
+            get => GetElement<TocDeletedEntriesModel>();
+            set => SetElement(value);
+        }
+
+        #endregion
+
+        #region Attributes
+
+        /// <summary>
+        /// Guid.Empty means the TOC has not been tied to a project.
+        /// </summary>
+        [Schema("id")]
+        public GuidValue ProjectId { get; set; } = Guid.Empty;
+
+        #endregion
+
+        #region Implementation
+
+        protected override ModelElement CloneModel(bool deep)
+        {
+            return CloneModel<TocModel>(deep);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,29 @@
+using Zaldaren.DataModel.Collections;
+using Zaldaren.DataModel.SimpleTypes;
+
+namespace Zaldaren.DataModel.Design.TextStyles
+{
+    /// <summary>
+    /// A list of text styles with a flag recording whether the set has been changed.
+    /// </summary>
+    [ChildElementInfo(typeof(TextStyleModel))]
+    [Schema("textStyles")]
+    public sealed class TextStylesModel : ModelListElement
+    {
+        #region Properties 
+
+        [Schema("modified")]
+        public BooleanValue IsModified { get; set; } = false;
+
+        #endregion
+
+        #region Implementation 
+
+        protected override ModelElement CloneModel(bool deep)
+        {
+            return CloneModel<TextStylesModel>(deep);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,54 @@
+using System.Xml.Linq;
+
+namespace Zaldaren.DataModel
+{
+    public abstract class ModelLeafElement : ModelElement
+    {
+        protected ModelLeafElement()
+        {
+        }
+
+        protected ModelLeafElement(XElement element) : base(element)
+        {
+        }
+
+        public override bool HasChildren => false;
+
+        /// <summary>
+        /// Child markup of a leaf is kept here so that it is written back, even though a leaf
+        /// exposes no children.
+        /// </summary>
+        private ModelElement ShadowElement { get; set; }
+
+        protected internal override void ReadXElement(XElement element, IModelWriterContext context = null)
+        {
+            this.LoadAttributes(element);
+
+            // IsEmpty is true only for a self-closing tag. Even plain text content causes a shadow
+            // copy to be created.
+            if (element.IsEmpty == false)
+            {
+                this.ShadowElement = new ModelUnknownElement(this.LocalName) { InnerElement = element };
+            }
+        }
+
+        public override void CopyFrom(XElement element)
+        {
+            this.ReadXElement(element);
+        }
+
+        public override void CopyFrom(ModelElement element)
+        {
+            this.LoadAttributes(element);
+        }
+
+        public override void AddContentTo(XElement element, IModelWriterParticipant writerParticipant)
+        {
+            this.ShadowElement?.AddContentTo(element, writerParticipant);
+        }
+
+        public override void RemoveAllChildren()
+        {
+        }
+    }
+}

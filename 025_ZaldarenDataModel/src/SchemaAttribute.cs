@@ -1,0 +1,21 @@
+using System;
+
+namespace Zaldaren.DataModel
+{
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, Inherited = true, AllowMultiple = false)]
+	public sealed class SchemaAttribute : Attribute
+	{
+		public string Tag { get; }
+
+		public SchemaAttribute(string tag)
+		{
+            // Both null and empty tags are rejected, and both throw ArgumentNullException.
+            if (String.IsNullOrEmpty(tag))
+			{
+				throw new ArgumentNullException(nameof(tag));
+			}
+
+			Tag = tag;
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using Zaldaren.DataModel.Quizmaker;
+
+namespace Zaldaren.DataModel.Storyline.Quiz
+{
+    /// <summary>
+    /// Holds quizzes of both the Storyline and Quizmaker kinds under "quizLst".
+    /// </summary>
+    [ChildElementInfo(typeof(QuizModel))]
+    [ChildElementInfo(typeof(QuizmakerQuizModel))]
+    [Schema("quizLst")]
+    public sealed class QuizzesModel : ModelCompositeElement
+    {
+        protected override ModelElement CloneModel(bool deep)
+        {
+            return CloneModel<QuizzesModel>(deep);
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System.Xml.Linq;
+using Zaldaren.DataModel.Design.Scenes;
+using Zaldaren.Utilities;
+
+namespace Zaldaren.DataModel.Storyline.Scenes
+{
+    /// <summary>
+    /// Saved as sceneLst, holding only SimulationSceneModel children.
+    /// </summary>
+    [ChildElementInfo(typeof(SimulationSceneModel))]
+    [Schema("sceneLst")]
+    public sealed class SimulationScenesModel : ScenesModel
+    {
+        public SimulationScenesModel()
+        {
+        }
+
+        /// <summary>
+        /// Reads scenes from an existing sceneLst element; context is optional.
+        /// </summary>
+        public SimulationScenesModel(XElement element, IModelWriterContext context = null)
+            : base(element, context)
+        {
+        }
+
+        protected override ModelElement CloneModel(bool deep)
+        {
+            return CloneModel<SimulationScenesModel>(deep);
+        }
+    }
+}

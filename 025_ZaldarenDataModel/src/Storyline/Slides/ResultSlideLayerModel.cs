@@ -1,0 +1,19 @@
+using Zaldaren.DataModel.Design.Slides;
+using Zaldaren.DataModel.SimpleTypes;
+using Zaldaren.DataModel.Storyline.Shapes;
+using Zaldaren.DataModel.Storyline.Tabs;
+
+namespace Zaldaren.DataModel.Storyline.Slides
+{
+    /// <summary>
+    /// Saved as resultSldLayer; it adds no attributes to the base layer.
+    /// </summary>
+    [Schema("resultSldLayer")]
+    public sealed class ResultSlideLayerModel : SlideLayerModel
+    {
+        protected override ModelElement CloneModel(bool deep)
+        {
+            return CloneModel<ResultSlideLayerModel>(deep);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Zaldaren.DataModel.Design;
+
+namespace Zaldaren.DataModel.Timeline
+{
+    /// <summary>
+    /// List of extended-time entries; TimeCollectionItemModel uses this type for its extended time
+    /// list.
+    /// </summary>
+    [Schema("extTmLst")]
+    [ChildElementInfo(typeof(ExtendedTimeModel))]
+    public sealed class ExtendedTimeListModel : ModelCompositeElement
+    {
+        protected override ModelElement CloneModel(bool deep)
+        {
+            return CloneModel<ExtendedTimeListModel>(deep);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Zaldaren.DataModel.Design;
+using Zaldaren.DataModel.SimpleTransitions;
+
+namespace Zaldaren.DataModel.Transitions
+{
+    /// <summary>
+    /// Cover effect. It keeps only the direction settings it inherits.
+    /// </summary>
+    [Schema("cover")]
+    public sealed class CoverTransitionModel : DirectionTransitionModel
+    {
+        protected override ModelElement CloneModel(bool deep) => CloneModel<CoverTransitionModel>(deep);
+    }
+}

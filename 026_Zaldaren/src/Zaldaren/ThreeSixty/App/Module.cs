@@ -1,0 +1,47 @@
+using Zaldaren.Doubles.Windows.Forms;
+using Zaldaren.ThreeSixty.Design;
+using Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel;
+using Zaldaren.ThreeSixty.App.Internal;
+using Zaldaren.ThreeSixty.App.ViewModel;
+using Zaldaren.ThreeSixty.Model.InstallerService;
+using Zaldaren.ThreeSixty.Remoting.Model;
+using Zaldaren.ThreeSixty.Remoting.Model.Json;
+using Autofac;
+
+namespace Zaldaren.ThreeSixty.App
+{
+    internal sealed class Module : Autofac.Module
+    {
+        private readonly ISingleInstance singleInstance;
+        private readonly ICommandLineArguments commandLineArguments;
+
+        public Module(ISingleInstance singleInstance, ICommandLineArguments commandLineArguments)
+        {
+            this.singleInstance = singleInstance;
+            this.commandLineArguments = commandLineArguments;
+        }
+
+        protected override void Load(ContainerBuilder builder)
+        {
+            base.Load(builder);
+            // Both objects are created and disposed by Program, so the container must never
+            // dispose them.
+            builder.Register(context => commandLineArguments).As<ICommandLineArguments>().ExternallyOwned();
+            builder.Register(context => singleInstance).As<ISingleInstance>().ExternallyOwned();
+            builder.Register(context => new InstallerServiceConfiguration(true)).As<IInstallerServiceConfiguration>().SingleInstance();
+            builder.RegisterType<ThreeSixtyDesktopServiceConfiguration>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<JsonRpcConfigurationFactory>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<IdentificationUpdater>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<Launcher>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<TempDirectoryCleaner>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<NotifyIconWrapper>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<ApplicationIcon>().AsImplementedInterfaces().SingleInstance();            
+            // This page is one shared instance and is always set out of Storyline view mode when
+            // created.
+            builder.RegisterType<DiagnosticsPage>().As<IDiagnosticsPage>().OnActivated(args => args.Instance.InStorylineViewMode = false).SingleInstance();
+            // AutoActivate builds the synchronizer when the container is built, so the flag is
+            // mirrored even though nothing resolves it.
+            builder.RegisterType<ForceStorylineUseThreeSixtyDesktopServiceRegistrySynchronizer>().AutoActivate().SingleInstance();
+        }
+    }
+}

@@ -1,0 +1,5 @@
+using Zaldaren.Bridgewater;
+
+namespace Zaldaren.Bridgewater.Frame
+{
+}

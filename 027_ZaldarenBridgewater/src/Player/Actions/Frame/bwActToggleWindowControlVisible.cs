@@ -1,0 +1,58 @@
+using System.Xml.Serialization;
+
+namespace Zaldaren.Bridgewater.Player.Actions.Frame
+{
+	/// <summary>
+	/// Summary description for bwActToggleWindowControlVisible.
+	/// </summary>
+	public sealed class bwActToggleWindowControlVisible : bwAction
+	{
+        /// <summary>
+        /// Element name under which this action is written in the serialized action list.
+        /// </summary>
+        public const string XML_NODE_NAME = "toggle_window_control_visible";
+
+		private string m_strName = "";
+
+        public bwActToggleWindowControlVisible()
+            : base()
+		{
+		}
+
+        public bwActToggleWindowControlVisible(string strName)
+            : base()
+		{
+			m_strName = strName;
+		}
+
+		[XmlAttribute("name")]
+		public string Name 
+		{ 
+			get { return m_strName; }
+			set { m_strName = value; } 
+		}
+
+        /// <summary>
+        /// Equality looks only at Name, and the hash follows it.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+
+            var objOther = obj as bwActToggleWindowControlVisible;
+            if (objOther == null)
+                return false;
+
+            var bEqual = (Name == objOther.Name);
+
+            return bEqual;
+        }
+
+		/// <summary>
+		/// Throws if Name was set to null.
+		/// </summary>
+		public override int GetHashCode()
+		{
+            return (Name.GetHashCode());
+		}
+	}
+}

@@ -1,0 +1,54 @@
+using Zaldaren.Bridgewater.Serialization.Json.Converters;
+using Newtonsoft.Json;
+using System.Xml.Serialization;
+
+namespace Zaldaren.Bridgewater.Player.Animations
+{
+    /// <summary>
+    /// Names come from the XmlEnum strings, not from the member names.
+    /// </summary>
+    [JsonConverter(typeof(XmlEnumAttributeJsonConverter))]
+    public enum eMaskType
+    {
+        [XmlEnum("blinds")]
+        blinds,
+        [XmlEnum("box")]
+        box,
+        [XmlEnum("checkerboard")]
+        checkerboard,
+        [XmlEnum("circle")]
+        circle,
+        [XmlEnum("clock")]
+        clock,
+        [XmlEnum("comb")]
+        comb,
+        [XmlEnum("diamond")]
+        diamond,
+        [XmlEnum("dissolve")]
+        dissolve,
+        [XmlEnum("full")]
+        full,
+        [XmlEnum("none")]
+        none,
+        [XmlEnum("plus")]
+        plus,
+        [XmlEnum("randombars")]
+        randombars,
+        [XmlEnum("split")]
+        split,
+        [XmlEnum("strips")]
+        strips,
+        [XmlEnum("wedge")]
+        wedge,
+        [XmlEnum("wheel")]
+        wheel,
+        [XmlEnum("wipe")]
+        wipe,
+        /// <summary>
+        /// Strips shares the XML name "strips" with strips, so reading "strips" yields strips, and
+        /// Strips is written out as "strips".
+        /// </summary>
+        [XmlEnum("strips")]
+        Strips
+    }
+}

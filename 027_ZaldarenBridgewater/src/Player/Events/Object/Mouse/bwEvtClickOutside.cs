@@ -1,0 +1,14 @@
+using System.Xml.Serialization;
+
+namespace Zaldaren.Bridgewater.Player.Events.Object.Mouse {
+	/// <summary>
+	/// Action triggered when an object is being clicked and released, but outside of the active area.
+	/// </summary>
+	public sealed class bwEvtClickOutside : bwEvent {
+		/// <summary>
+		/// Constant for the name of the node in an XML document when this object is serialized.
+		/// </summary>
+		[XmlIgnore]
+		public const string XML_NODE_NAME = "onclickoutside";
+	}
+}

@@ -1,0 +1,14 @@
+using System.Xml.Serialization;
+
+namespace Zaldaren.Bridgewater.Player.Events.Object.Mouse {
+	/// <summary>
+	/// Action triggered when a user mouses off an object.
+	/// </summary>
+	public sealed class bwEvtRollout : bwEvent {
+		/// <summary>
+		/// Constant for the name of the node in an XML document when this object is serialized.
+		/// </summary>
+		[XmlIgnore]
+		public const string XML_NODE_NAME = "onrollout";
+	}
+}

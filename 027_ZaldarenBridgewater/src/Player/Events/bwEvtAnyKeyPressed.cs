@@ -1,0 +1,14 @@
+using System.Xml.Serialization;
+
+namespace Zaldaren.Bridgewater.Player.Events {
+	/// <summary>
+	/// Action triggered when a key is pressed.
+	/// </summary>
+	public sealed class bwEvtAnyKeyPressed : bwEvent {
+		/// <summary>
+		/// Constant for the name of the node in an XML document when this object is serialized.
+		/// </summary>
+		[XmlIgnore]
+		public const string XML_NODE_NAME = "onanykeypress";
+	}
+}

@@ -1,0 +1,15 @@
+using System.Xml.Serialization;
+using Zaldaren.Drawing.Theme;
+
+namespace Zaldaren.Bridgewater.Player.Objects.StageObjects;
+
+public class bwThreeDObject : bwStageObject
+{
+    public bwThreeDObject() { }
+    public bwThreeDObject(DrawingTheme drawingTheme) : base(drawingTheme) { }
+
+    /// <summary>
+    /// Element name this stage object is written under in the slide XML.
+    /// </summary>
+    public const string XML_NODE_NAME = "object3d";
+}

@@ -1,0 +1,79 @@
+using System.Xml.Serialization;
+using Newtonsoft.Json;
+
+namespace Zaldaren.Bridgewater.Player.Objects
+{
+    public sealed class bwPlayerVariable : bwInfiniteLifetimeMarshalByRefObject
+    {
+        public const string XML_NODE_NAME = "playervar";
+
+        /// <summary>
+        /// The type is fixed at construction; the parameterless constructor leaves it at the enum
+        /// default.
+        /// </summary>
+        private readonly eVarType m_eType;
+
+        public bwPlayerVariable()
+        {
+        }
+
+        /// <summary>
+        /// Initializes the playervariable with a name, type, and value.
+        /// </summary>
+        /// <param name="strValue"></param>
+        /// <param name="strName"></param>
+        /// <param name="eType"></param>
+        public bwPlayerVariable(string strName, eVarType eType, string strValue)
+        {
+            Name = strName;
+            m_eType = eType;
+            Value = strValue;
+        }
+
+        /// <summary>
+        /// Gets or sets the name.
+        /// </summary>
+        /// <value>The name.</value>
+        [XmlAttribute("name")]
+        public string Name { get; set; } = "";
+        
+        /// <summary>
+        /// Gets or sets the value.
+        /// </summary>
+        /// <value>The value.</value>
+        [XmlAttribute("value")]
+        [JsonIgnore]
+        public string Value { get; set; } = "";
+
+        /// <summary>
+        /// Serializaitons as value.
+        /// </summary>
+        /// <value>The value of as.</value>
+        [JsonProperty(PropertyName = "value")]
+        public object JsonValue => SerializeAsValue();
+
+        /// <summary>
+        /// Serializes to a indepenent type value.
+        /// </summary>
+        public object SerializeAsValue()
+        {
+            switch (m_eType)
+            {
+                case eVarType.number:
+                    // A number value becomes an int if it parses as one, else a float, else the
+                    // raw string. Parsing uses the current culture, e.g. "1.5" may fail where the
+                    // decimal separator is a comma.
+                    if (int.TryParse(Value, out var intyValue))
+                        return intyValue;
+                    if (float.TryParse(Value, out var floatieValue))
+                        return floatieValue;
+                    break;
+                case eVarType.boolean:
+                    // Boolean values are true only for "true" in any case; any other text is
+                    // false. A null Value throws here.
+                    return Value.ToLowerInvariant() == "true";
+            }
+            return Value;
+        }
+    }
+}

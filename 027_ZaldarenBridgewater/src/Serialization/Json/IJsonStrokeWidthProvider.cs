@@ -1,0 +1,10 @@
+namespace Zaldaren.Bridgewater.Serialization.Json
+{
+    /// <summary>
+    /// Supplies an integer stroke width for the command.
+    /// </summary>
+    interface IJsonStrokeWidthProvider : IJsonCommand
+    {
+        int GetStrokeWidth();
+    }
+}

@@ -1,0 +1,12 @@
+namespace Zaldaren.Bridgewater.Serialization.Json
+{
+    /// <summary>
+    /// Lets a parent serialize a child object under the property name it gives.
+    /// </summary>
+    interface INestedItemParent
+    {
+        object NestedItem { get; }
+
+        string NestedItemPropertyName { get; }
+    }
+}

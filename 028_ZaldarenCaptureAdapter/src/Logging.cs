@@ -1,0 +1,49 @@
+using Zaldaren.Capture.Model;
+using ValnoNo;
+using Microsoft.Extensions.Logging;
+using System.Threading;
+
+namespace Zaldaren.Capture.Adapter
+{
+    /// <summary>
+    /// Forwards engine log messages to the Capture logger, tagged with the calling thread id.
+    /// </summary>
+    internal static class Logging
+    {
+        private static bool isInitialized = false;
+        private static FBLog fbLog;
+
+        private static void fbLog_LogWarning(string logstr)
+        {
+            // These handlers run as engine callbacks, so the control word is reset before any
+            // managed work.
+            FloatingPointUnit.Reset();
+            Loggers.Capture.LogWarning("Blueberry warning (thread {ManagedThreadId}): {BlueberryMessage}", Thread.CurrentThread.ManagedThreadId, logstr);
+        }
+
+        private static void fbLog_LogInfo(string logstr)
+        {
+            FloatingPointUnit.Reset();
+            Loggers.Capture.LogInformation("Blueberry info (thread {ManagedThreadId}): {BlueberryMessage}", Thread.CurrentThread.ManagedThreadId, logstr);
+        }
+
+        private static void fbLog_LogError(string logstr)
+        {
+            FloatingPointUnit.Reset();
+            Loggers.Capture.LogError("Blueberry error (thread {ManagedThreadId}): {BlueberryMessage}", Thread.CurrentThread.ManagedThreadId, logstr);
+        }
+
+        public static bool LoggingEnabled
+        {
+            // Reads false when no engine log exists. The setter then does nothing.
+            get { return fbLog?.Enabled ?? false; }
+            set
+            {
+                if (fbLog != null)
+                {
+                    fbLog.Enabled = value;
+                }
+            }
+        }
+    }
+}

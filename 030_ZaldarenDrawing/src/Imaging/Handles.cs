@@ -1,0 +1,39 @@
+using System;
+
+namespace Zaldaren.Drawing.Imaging
+{
+    /// <summary>
+    /// Undefined is 0 while None is the 0x1 bit, so the two differ. HasFlag(Undefined) is true for
+    /// every value. Sides is 0x3C, Corners is 0x3C0, and Frame starts at 0x400.
+    /// </summary>
+    [Flags]
+    public enum Handles
+    {
+        Undefined = 0x00000000,
+        None = 0x00000001,
+
+        Center = 0x00000002,
+
+        SideL = 0x00000004,
+        SideR = 0x00000008,
+        SideLR = SideL | SideR,
+
+        SideT = 0x00000010,
+        SideB = 0x00000020,
+        SideTB = SideT | SideB,
+
+        Sides = SideLR | SideTB,
+
+        CornerTL = 0x00000040,
+        CornerTR = 0x00000080,
+        CornerBL = 0x00000100,
+        CornerBR = 0x00000200,
+
+        Corners = CornerTL | CornerTR | CornerBL | CornerBR,
+
+        Frame = 1 << 10,
+        Rotation = 1 << 11,
+        Vertex = 1 << 12,
+        Inline = 1 << 13
+    };
+}

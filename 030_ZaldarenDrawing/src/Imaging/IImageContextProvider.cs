@@ -1,0 +1,7 @@
+namespace Zaldaren.Drawing.Imaging
+{
+    public interface IImageContextProvider
+    {
+        IImageContext GetImageContext();
+    }
+}

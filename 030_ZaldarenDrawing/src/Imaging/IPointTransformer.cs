@@ -1,0 +1,10 @@
+using System.Drawing;
+
+namespace Zaldaren.Drawing.Imaging;
+
+public interface IPointTransformer
+{
+    PointF TransformPoint(PointF p);
+
+    PointF NonInvertedTransformPoint(PointF p);
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace Zaldaren.Drawing.Imaging;
+
+public class LayerMoveEventArgs : EventArgs
+{
+    public static new readonly LayerEventArgs Empty = new(null);
+
+    /// <summary>
+    /// No argument is checked, so Layer may be null. Point uses integer coordinates.
+    /// </summary>
+    public LayerMoveEventArgs(
+        Layer layer
+        , Point point
+        , MoveReason reason)
+    {
+        Layer = layer;
+        Point = point;
+        Reason = reason;
+    }
+
+    public Layer Layer { get; }
+
+    public Point Point { get; }
+
+    public MoveReason Reason { get; }
+}
+
+/// <summary>
+/// Unknown is 0, the value of an unset field.
+/// </summary>
+public enum MoveReason
+{
+    Unknown,
+    Mouse,
+    Keyboard,
+    Reset
+}

@@ -1,0 +1,30 @@
+using System;
+namespace Zaldaren.Drawing.Imaging
+{
+    /// <summary>LayerSelectionEventArgs class</summary>
+    public class LayerSelectionEventArgs : EventArgs
+    {
+        /// <summary>
+        /// Type is Undefined, and both Selected and Unselected are null.
+        /// </summary>
+        public static new readonly LayerSelectionEventArgs Empty = new LayerSelectionEventArgs(LayerSelectionType.Undefined, null, null);
+
+        /// <summary>
+        /// Neither collection is checked, so Selected or Unselected may be null.
+        /// </summary>
+        public LayerSelectionEventArgs(LayerSelectionType type
+            , Layers selected
+            , Layers unselected)
+        {
+            Type = type;
+            Selected = selected;
+            Unselected = unselected;
+        }
+
+        public LayerSelectionType Type { get; }
+
+        public Layers Selected { get; }
+
+        public Layers Unselected { get; }
+    }
+}

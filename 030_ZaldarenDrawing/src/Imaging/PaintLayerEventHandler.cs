@@ -1,0 +1,9 @@
+using System.Drawing.Drawing2D;
+
+namespace Zaldaren.Drawing.Imaging;
+
+/// <summary>
+/// Handlers receive the sender as object; the signature doesn't fix its type.
+/// </summary>
+public delegate void PaintLayerEventHandler( object sender
+                                             , PaintLayerEventArgs e );

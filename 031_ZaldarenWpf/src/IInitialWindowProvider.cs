@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace Zaldaren.Wpf;
+
+/// <summary>
+/// Supplies the first window the application shows.
+/// </summary>
+public interface IInitialWindowProvider
+{
+    Window InitialWindow { get; }
+}

@@ -1,0 +1,15 @@
+using System.Windows;
+
+namespace Zaldaren.Wpf;
+
+public enum LinkMessageBoxButtons
+{
+    /// <summary>
+    /// Members are kept in this order because other code may depend on their numeric values.
+    /// </summary>
+    OK, // Do not change the order of these members.
+    YesNo,
+    RetryCancel,
+    SignInCancel,
+    DeleteKeep,
+}

@@ -1,0 +1,25 @@
+using System.Windows;
+using Zaldaren.Model;
+
+namespace Zaldaren.Wpf.View;
+
+internal sealed partial class ErrorReportDialog : IDisposable, IErrorReportDialog
+{
+    public ErrorReportDialog()
+    {
+        InitializeComponent();
+    }
+
+    void IDisposable.Dispose()
+    {
+    }
+
+    /// <summary>
+    /// Queues ShowDialog on the dispatcher instead of running it inside the caller; a closed dialog
+    /// with no result counts as false.
+    /// </summary>
+    Task<bool> IErrorReportDialog.ShowAsync() // avoid reentrancy
+    {
+        return Dispatcher.InvokeAsync(() => ShowDialog().GetValueOrDefault()).Task;
+    }
+}

@@ -1,0 +1,10 @@
+namespace ElbeLia.Ai.Audio.View;
+
+public partial class HighQualityIcon
+{
+
+    public HighQualityIcon()
+    {
+        InitializeComponent();
+    }
+}

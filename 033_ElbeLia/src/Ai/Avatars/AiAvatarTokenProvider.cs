@@ -1,0 +1,13 @@
+using Zaldaren.ThreeSixty.Model;
+
+namespace ElbeLia.Ai.Avatars;
+
+/// <summary>
+/// Supplies an access token obtained from <see cref="ISignIn.GetAccessTokenAsync"/>.
+/// </summary>
+/// <param name="signIn">The service sign-in abstraction.</param>
+internal sealed class AiAvatarTokenProvider(ISignIn signIn) : IAiAvatarTokenProvider
+{
+    /// <inheritdoc />
+    public Task<string> GetAccessTokenAsync() => signIn.GetAccessTokenAsync();
+}

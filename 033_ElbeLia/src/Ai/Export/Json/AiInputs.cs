@@ -1,0 +1,37 @@
+using System.Runtime.Versioning;
+using Zaldaren.Design.Ai;
+
+namespace ElbeLia.Ai.Export.Json;
+
+/// <summary>
+/// The root object serialized for the AI service: the export context together with the chunks that
+/// have words.
+/// </summary>
+[SupportedOSPlatform("windows")]
+internal sealed class AiInputs
+{
+    public AiExportContext Context { get; }
+    public AiInputChunk[] Inputs { get; }
+
+    public AiInputs(AiExportContext context, AiInputChunk[] inputs)
+    {
+        Context = context;
+        Inputs = inputs;
+    }
+}
+
+/// <summary>
+/// Pairs an export context with question response data so both serialize as one object.
+/// </summary>
+[SupportedOSPlatform("windows")]
+internal sealed class AiQuestionExportData
+{
+    public AiExportContext Context { get; }
+    public ThreeSixty.Model.AiConnectQuestionsResponseOutputData QuestionData { get; }
+
+    public AiQuestionExportData(AiExportContext context, ThreeSixty.Model.AiConnectQuestionsResponseOutputData questionData)
+    {
+        Context = context;
+        QuestionData = questionData;
+    }
+}

@@ -1,0 +1,22 @@
+using Zaldaren.Design;
+using Zaldaren.Enums;
+using ElbeLia.Shapes;
+using ElbeLia.Shapes.Interactions;
+
+namespace ElbeLia.Ai.Import;
+
+internal sealed class AiMultipleChoiceQuestionImporter(AiImportContext context, ISlide? editedSlide) : AiQuestionImporter(context, editedSlide)
+{
+    /// <summary>
+    /// Multiple choice uses the Correct feedback type as its default.
+    /// </summary>
+    protected override InteractionFeedbackType DefaultFeedbackType
+    {
+        get { return InteractionFeedbackType.Correct; }
+    }
+
+    protected override IInteractionBaseShape CreateInteraction(ISlide slide)
+    {
+        return ShapeFactory.Create<MultipleChoiceInteraction>(slide);
+    }
+}

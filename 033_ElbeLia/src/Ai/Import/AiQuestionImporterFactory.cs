@@ -1,0 +1,23 @@
+using System;
+
+namespace ElbeLia.Ai.Import;
+
+static class AiQuestionImporterFactory
+{
+    /// <summary>
+    /// Picks the importer subclass from the AI question type string.
+    /// </summary>
+    public static AiQuestionImporter GetQuestionImporter(
+        ThreeSixty.Model.AiConnectQuestionsResponseOutputData questionData, 
+        AiImportContext context, 
+        Design.ISlide editedSlide)
+    {
+        AiQuestionImporter importer = questionData.Type switch
+        {
+            "multiple-choice" => new AiMultipleChoiceQuestionImporter(context, editedSlide),
+            "multiple-response" => new AiMultipleResponseQuestionImporter(context, editedSlide),
+            _ => throw new ArgumentOutOfRangeException()
+        };
+        return importer;
+    }
+}

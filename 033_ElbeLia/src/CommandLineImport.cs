@@ -1,0 +1,69 @@
+using Zaldaren.AssetLibrary;
+using Zaldaren.ContentLibrary.Services;
+using Zaldaren.Design;
+using Zaldaren.Design.Images;
+using Zaldaren.Design.Rules;
+using Zaldaren.Diagnostics;
+using Zaldaren.Extensions;
+using Zaldaren.ImageLibrary.ViewModel;
+using ElbeLia.Import.PowerPoint;
+using Zaldaren.Text;
+using Zaldaren.Timeline.Interfaces.Model;
+using Zaldaren.Timeline.Model;
+using Zaldaren.Windows.Forms;
+// ReSharper disable StringLiteralTypo
+
+namespace ElbeLia
+{
+    public sealed class CommandLineImport : CommandLineOperation
+    {
+        protected override string OperationName => "Import";
+
+        public CommandLineImport(ICommandLineParser commandLineParser) : base(commandLineParser)
+        {
+        }
+
+        /// <summary>
+        /// No output folder is made; the saved project goes straight to the parser's Target path.
+        /// </summary>
+        protected override string CreateOutputFolder()
+        {
+            return string.Empty;
+        }
+
+        protected override void InitializeCommon()
+        {
+        }
+
+        protected override void InitializeThreeSixty()
+        {
+        }
+
+        /// <summary>
+        /// Only a slide-deck source is handled. A failed host load or any other source type ends in
+        /// UnexpectedError, and nothing is saved.
+        /// </summary>
+        protected override CommandLineExitCode ExecuteCore()
+        {         
+            if (ApplicationRules.HostLoader.Load())
+            {
+                using (new ApplicationContextEx(ApplicationRules.MainForm))
+                {
+                    if (PowerPointImporter.IsPowerPointFile(CommandLineParser.Source))
+                    {
+                        // Set before the deck is turned into a story, so that step runs with the
+                        // command-line timeline provider.
+                        TimelineContext.TimelineServiceProvider = new CommandLineTimelineServiceProvider();
+
+                        PowerPointImporter.CommandLineCreateStoryFromPowerPoint(CommandLineParser.Source);
+
+                        ProjectFile.Current.SaveToFile(CommandLineParser.Target, true);
+
+                        return CommandLineExitCode.Success;
+                    }
+                }
+            }
+            return CommandLineExitCode.UnexpectedError;
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using Zaldaren.Design;
+using Zaldaren.Design.Commands;
+using Zaldaren.Resources;
+using ElbeLia.Properties;
+using ElbeLia.Shapes;
+using ElbeLia.Shapes.Interactions;
+using Zaldaren.Windows.Forms;
+
+namespace ElbeLia.Commands;
+
+public sealed class AddHotspotRectangleCommand : BaseCommand
+{
+    internal AddHotspotRectangleCommand()
+    {
+        ShowF1 = false;
+        Image = StockResources.GetSharedImage(StockImages.HotspotRectangle16px);
+    }
+
+    public override string Text => Resources.AddRectangleHotspot;
+    public override string ToolTipTitle => string.Empty;
+
+    protected override void OnExecute(params object[] values)
+    {
+        Stage?.StartAdd(AddShape);
+    }
+
+    private void AddShape(object sender, StageOperationEventArgs e)
+    {
+        OnAddShape(e);
+    }
+
+    private void OnAddShape(StageOperationEventArgs e)
+    {
+        var slide = ProjectProvider.CurrentSlideBase;
+        if (slide != null)
+        {
+            // This assumes a hotspot interaction exists on the slide; hi is not null-checked
+            // before it is used.
+            var hi = AddHotspotChoiceCommand.GetCurrentHotspotInteraction();
+
+            // The undo group is stored on the event args rather than disposed here, so it stays
+            // open while the stage completes the insert.
+            e.UndoGroup = UndoManager.BeginUndoGrouping(Resources.InsertHotSpot);
+            e.Shape = ShapeFactory.Create<ClickableAreaRectangleShape>(shape =>
+            {
+                // The correctness of the new choice follows the interaction's NewChoiceIsCorrect
+                // setting.
+                shape.Initialize(slide, hi.NewChoiceIsCorrect);
+            });
+
+            hi.AddHotspotChoice(e.Shape);
+
+            // The shared last inserted Guid changes only when a shape was produced.
+            if (e.Shape != null)
+            {
+                AddHotspotChoiceCommand.LastInsertedChoiceGuid = e.Shape.Guid;
+            }
+        }
+    }
+
+    protected override void OnUpdate()
+    {
+        Enabled = true;
+        Visible = true;
+    }
+}

@@ -1,0 +1,45 @@
+namespace ElbeLia.Commands
+{
+    #region Namespaces
+
+    using Zaldaren.Design;
+    using Zaldaren.Design.Commands;
+    using Zaldaren.Enums;
+    using Zaldaren.Resources.Properties;
+    using ElbeLia.Capture.Import;
+    using ElbeLia.Capture.Interfaces;
+    using Zaldaren.Threading;
+    using Zaldaren.Windows.Forms;
+
+    #endregion
+
+    /// <summary>
+    /// Builds Test-mode slides from a screen recording.
+    /// </summary>
+    public sealed class CreateTestSlides : BaseCommand
+    {
+        internal CreateTestSlides() { }
+
+        public override string Text => ElbeLia.Properties.Resources.CreateTestSlides;
+
+        public override string ToolTipTitle =>  ElbeLia.Properties.Resources.CreateTestSlides;
+
+        /// <summary>
+        /// values must hold a RecordingImportContext at index 0 and an IProgress at index 1; a
+        /// shorter array or other types throw before any slide is made.
+        /// </summary>
+        protected override void OnExecute(params object[] values)
+        {
+            var importContext = (RecordingImportContext)values[0];
+            var progress = (IProgress)values[1];
+            var recording = importContext.Recording;
+            SlideFactory.CreateSlides(RecordingMode.Test, recording, importContext, progress);
+        }
+
+        protected override void OnUpdate()
+        {
+            Enabled = true;
+            Visible = true;
+        }
+    }
+}

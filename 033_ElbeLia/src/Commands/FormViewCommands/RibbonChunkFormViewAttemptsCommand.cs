@@ -1,0 +1,51 @@
+namespace ElbeLia.Commands.FormViewCommands;
+
+using System.Diagnostics.CodeAnalysis;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
+using ElbeLia.Commands.TabCommands;
+using ElbeLia.Properties;
+using ElbeLia.Shapes.Interactions;
+using Zaldaren.Windows.Forms.CommandBase;
+using Ribbon = Zaldaren.Ribbon.Ribbon;
+using static Zaldaren.Design.Commands.Ribbon.RibbonChunk;
+
+/// <summary>
+/// Scoring group, shown for graded questions and freeform ones.
+/// </summary>
+internal class RibbonChunkFormViewAttemptsCommand : RibbonChunkCommand
+{
+    public override string Text => Resources.Scoring;
+
+    public RibbonChunkFormViewAttemptsCommand() => Events = 
+        ProjectEvent.FormProjectChanged | 
+        ProjectEvent.SceneOpened |
+        ProjectEvent.Opened |
+        ProjectEvent.ShapeSelectionChanged;
+
+    protected override void OnExecute(params object?[]? values)
+    {
+    }
+
+    protected override void OnUpdate()
+    {
+        var interaction = RibbonTabQuestionCommand.GetInteraction();
+
+        if (interaction is not null)
+        {
+            // Freeform questions show it even as surveys; the type check below hides it again for
+            // the listed types.
+            Visible = !interaction.IsSurvey || interaction is IFreeFormInteractionBaseShape;
+
+            if (interaction is IEssayInteractionShape or 
+                               IHowManyInteractionShape or
+                               IShortAnswerInteractionShape or 
+                               IResultsInteraction or
+                               IFreeFormHotspotInteractionShape)
+            {
+                // These types have no attempt setting here; hotspots use their own group.
+                Visible = false;
+            }
+        }
+    }
+}

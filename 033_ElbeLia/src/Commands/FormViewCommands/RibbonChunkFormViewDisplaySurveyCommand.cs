@@ -1,0 +1,42 @@
+namespace ElbeLia.Commands.FormViewCommands;
+
+using System.Diagnostics.CodeAnalysis;
+using Zaldaren.Design;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
+using ElbeLia.Commands.TabCommands;
+using ElbeLia.Shared.Properties;
+using ElbeLia.Quiz;
+using ElbeLia.Shapes.Interactions;
+using static Zaldaren.Design.Commands.Ribbon.RibbonChunk;
+
+/// <summary>
+/// Display group for survey, non-results questions outside question banks; with no question the old
+/// visibility is kept.
+/// </summary>
+internal class RibbonChunkFormViewDisplaySurveyCommand : RibbonChunkCommand
+{
+    protected virtual bool IsProperSceneType => ProjectProvider.CurrentScene is not IQuestionBankScene;
+
+    public override string Text => Resources.Display;
+
+    public RibbonChunkFormViewDisplaySurveyCommand() => Events = 
+        ProjectEvent.FormProjectChanged | 
+        ProjectEvent.SceneOpened |
+        ProjectEvent.Opened |
+        ProjectEvent.ShapeSelectionChanged;
+
+    protected override void OnExecute(params object?[]? values)
+    {
+    }
+
+    protected override void OnUpdate()
+    {
+        var interaction = RibbonTabQuestionCommand.GetInteraction();
+
+        if (interaction is not null)
+        {
+            Visible = interaction.IsSurvey && interaction is not IResultsInteraction && IsProperSceneType;
+        }
+    }
+}

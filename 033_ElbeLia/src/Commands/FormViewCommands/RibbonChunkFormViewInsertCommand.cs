@@ -1,0 +1,26 @@
+namespace ElbeLia.Commands.FormViewCommands;
+
+using System.Diagnostics.CodeAnalysis;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
+using ElbeLia.Properties;
+using Zaldaren.Windows.Forms.Forms;
+using Ribbon = Zaldaren.Ribbon.Ribbon;
+
+/// <summary>
+/// Insert group shown only in the question form view.
+/// </summary>
+internal class RibbonChunkFormViewInsertCommand : RibbonChunkCommand
+{
+    public RibbonChunkFormViewInsertCommand()
+    {
+        Events = ProjectEvent.SceneOpened;
+    }
+
+    public override string Text => Resources.Insert;
+
+    protected override void OnUpdate()
+    {
+        Visible = View is CurrentView.QuestionForm;
+    }
+}

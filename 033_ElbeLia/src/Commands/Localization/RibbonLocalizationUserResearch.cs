@@ -1,0 +1,44 @@
+using Zaldaren.Design.Commands;
+using Zaldaren.Configuration;
+using Zaldaren.Configuration.Subscriptions;
+using Zaldaren.Instances;
+using Zaldaren.Model;
+using Zaldaren.Resources;
+
+namespace ElbeLia.Commands.Localization;
+
+/// <summary>
+/// Command that opens the user-research help link for languages, shown only to localization users
+/// who are not on the upgrade paywall.
+/// </summary>
+public class RibbonLocalizationUserResearch : SubscriptionFeatureCommand
+{
+    public override string Text => Design.Properties.Resources.LocalizationUserResearch;
+    public override string ToolTipTitle => string.Empty;
+
+    public RibbonLocalizationUserResearch()
+    {
+        this.Image = StockResources.GetSharedImage(StockImages.UserResearch);
+    }
+
+    protected override void OnExecute(params object[] values)
+    {
+        InProductContent.OpenHelpLink(InProductContentId.Languages_ParticipateInUserResearch);
+    }
+
+    /// <summary>
+    /// Left empty; visibility is driven by UpdateSubscriptionFeatureStatus instead.
+    /// </summary>
+    protected override void OnUpdate()
+    {
+
+    }
+
+    protected override void UpdateSubscriptionFeatureStatus()
+    {
+        this.Visible = Features.Localization.IsAvailable() && 
+                       Subscription.Status != Paywall.PaywallType.Upgrade;
+    }
+
+    public override ISubscriptionFeature SubscriptionFeature => SubscriptionFeatures.Localization;
+}

@@ -1,0 +1,70 @@
+using Zaldaren.Design;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Enums;
+using Zaldaren.Resources;
+using ElbeLia.Design.UI.Ribbon;
+using ElbeLia.Properties;
+using Zaldaren.Windows.Forms;
+using System.Linq;
+
+namespace ElbeLia.Commands
+{
+    /// <summary>
+    /// Toggle that removes the fill from marker labels in the selection.
+    /// </summary>
+    public sealed class MarkerLabelFillColorNoneCommand : RibbonShapeBaseCommand
+    {
+        #region Constructors
+
+        internal MarkerLabelFillColorNoneCommand()
+        {
+           
+            Image = StockResources.GetSharedImage(StockImages.FillNone);
+        }
+        #endregion
+
+        #region Properties
+
+        public override string Text
+        {
+            get { return Resources.AndNoFill; }
+        }
+
+        public override string ToolTipTitle
+        {
+            get { return string.Empty; }
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Clearing the fill is wrapped in an undo group so it can be undone as one step.
+        /// </summary>
+        protected override void OnExecute(params object[] values)
+        {
+           using (CommandBase.UndoManager.BeginUndoGrouping(Resources.FillEffects, null))
+                exFormatterContext.LabelClearFill();
+        }
+
+        /// <summary>
+        /// Checked only when every selected marker has no fill. Shapes that are not markers are
+        /// ignored, so a selection without markers also shows the command as checked. With no slide
+        /// base but a current slide, it is checked too.
+        /// </summary>
+        protected override void OnUpdate()
+        {
+            base.OnUpdate();
+            Checked = ProjectProvider.CurrentSlide != null && (ProjectProvider.CurrentSlideBase == null ||
+                                                               ProjectProvider.CurrentSlideBase.SelectedShapes.All(
+                                                                   shape =>
+                                                                   !(shape is IMarkerShape) ||
+                                                                   (shape as IMarkerShape).ContentAppearance.
+                                                                       FillType == FillType.None));
+        }
+        #endregion
+    }
+}

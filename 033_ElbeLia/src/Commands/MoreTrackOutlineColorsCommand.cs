@@ -1,0 +1,55 @@
+using Zaldaren.Design;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
+using Zaldaren.Windows.Forms.Ribbon.Galleries.Colors;
+using System;
+using Zaldaren.Resources;
+using ElbeLia.Design.UI.Ribbon;
+using ElbeLia.Properties;
+
+namespace ElbeLia.Commands
+{
+    /// <summary>
+    /// A colour picker for slider track outlines. It applies the chosen colour and also records it
+    /// as the last track line colour.
+    /// </summary>
+    public sealed class MoreTrackOutlineColorsCommand : MoreColorsCommand
+    {
+        #region Constructors
+
+        private MoreTrackOutlineColorsCommand()
+        {
+        }
+        #endregion
+
+        #region Properties
+
+        public override string Text
+        {
+            get { return Resources.AndMoreBoderColorsDotDotDot; }
+        }
+
+        public override string ToolTipTitle
+        {
+            get { return Resources.MoreBoderColors; }
+        }
+
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// The last-used colour is stored before the colour is applied, and both changes share one
+        /// undo group.
+        /// </summary>
+        protected override void OnColorChanged(EventArgs e)
+        {
+            base.OnColorChanged(e);
+            using (CommandBase.UndoManager.BeginUndoGrouping(Resources.BorderColor, null))
+            {
+                exFormatterContext.SliderTrackLastLineColor = Color;
+                exFormatterContext.TrackLineColor = Color;
+            }
+        }
+        #endregion
+    }
+}

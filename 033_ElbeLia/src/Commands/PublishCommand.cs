@@ -1,0 +1,37 @@
+using System.Drawing;
+using Zaldaren.Configuration;
+using Zaldaren.Design.Commands;
+using ElbeLia.Publish;
+using Zaldaren.Windows.Forms.Instances;
+using Autofac;
+
+namespace ElbeLia.Commands;
+
+/// <summary>
+/// Publishes the story, committing pending edits in the visible view before the dialog opens.
+/// </summary>
+public class PublishCommand : Design.Commands.PublishCommand
+{
+    protected override Model.IProjectMetadata ProjectMetadata => ProgramState.Story;
+
+    protected override Size DialogClientSize => new(700, 725);
+
+    public override Design.Publish.PublishTargets CreatePublishTargets() => ContainerFactoryBase.Container.Resolve<ExPublishTargetsFactory>().Create(ProgramState.Story);
+
+    protected override void Commit()
+    {
+        if (SlideView is null)
+        {
+            return;
+        }
+
+        // In form view the form controls are committed first, and then the slide view is committed
+        // as well.
+        if (View == Zaldaren.Design.ViewType.FormView)
+        {
+            ElbeLia.Forms.FormView.FormView.Instance.CommitControls();
+        }
+
+        SlideView.Commit();
+    }
+}

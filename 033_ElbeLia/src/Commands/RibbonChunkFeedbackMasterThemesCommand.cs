@@ -1,0 +1,67 @@
+using Zaldaren.Design.Commands;
+using ElbeLia.Properties;
+using Zaldaren.Design.Commands.Ribbon;
+using Zaldaren.Enums;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Wpf;
+using Zaldaren.Controls;
+using ElbeLia.Controls;
+using Zaldaren.ThreeSixty.Model.Themes;
+using Zaldaren.Repository;
+using Zaldaren.Drawing;
+using Zaldaren.Design.Resources;
+using Zaldaren.Design.Shapes.Controls;
+using ElbeLia.Shapes.Controls.Quiz;
+using Zaldaren.ThreeSixty.Model.Shapes;
+using Zaldaren.Design;
+using ElbeLia.Design.UI.Ribbon;
+using ElbeLia.Design.Tools;
+using Zaldaren.Design.Media;
+using Zaldaren.Documents;
+using ElbeLia.Extensions;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using Box = Zaldaren.Design.Shapes.Box;
+using Rotation = Zaldaren.Design.Shapes.Rotation;
+using Size = System.Drawing.Size;
+using FontStyle = Zaldaren.Drawing.FontStyle;
+using IFeedbackMaster = Zaldaren.ThreeSixty.Model.Shapes.IFeedbackMaster;
+
+namespace ElbeLia.Commands
+{
+    /// <summary>
+    /// Theme Preview chunk; it is shown only while the stage is showing a feedback master.
+    /// </summary>
+    public sealed class RibbonChunkFeedbackMasterThemesCommand : RibbonChunkCommand
+    {
+        public override string Text => Resources.ThemePreview;
+
+        /// <summary>
+        /// Holds only in the Stage view, where the stage is cast to exStage; the &amp;&amp; check
+        /// stops the cast from running in any other view.
+        /// </summary>
+        internal static bool ViewingFeedbackMaster
+        {
+            get
+            {
+                return BaseCommand.View == ProjectView.Stage &&
+                    ((exStage)BaseCommand.Stage).IsViewingFeedbackMaster();
+            }
+        }
+
+        internal RibbonChunkFeedbackMasterThemesCommand()
+        {
+            Events = ProjectEvent.SlideSelected;
+        }
+
+        /// <summary>
+        /// The base update is not called, so only this visibility is set and Enabled is left as it
+        /// stands.
+        /// </summary>
+        protected override void OnUpdate()
+        {
+            Visible = ViewingFeedbackMaster;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using Zaldaren.ThreeSixty.Model.Questions.Design;
+using Zaldaren.Design;
+using Zaldaren.Design.Commands.Ribbon;
+using ElbeLia.Modules;
+using Zaldaren.ThreeSixty.Model.Modules;
+using Zaldaren.Enums;
+using Zaldaren.ThreeSixty.Model.Commands;
+
+namespace ElbeLia.Commands
+{
+    /// <summary>
+    /// Label styles gallery; it is hidden while a shape state is current.
+    /// </summary>
+    public sealed class RibbonChunkMarkerLabelStylesCommand : RibbonChunkShapeStylesCommandBase
+    {
+        internal RibbonChunkMarkerLabelStylesCommand()
+        {
+            Events |= ProjectEvent.StateChanged;
+        }
+
+        public override string Text => Properties.Resources.LabelStyles;
+
+        protected override void OnUpdate()
+        {
+            // The base update is not called; only visibility is set here.
+            Visible = ProjectProvider.CurrentShapeState == null;
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Documents;
+using Zaldaren.Extensions;
+using Zaldaren.Resources;
+using ElbeLia.Controls;
+using Zaldaren.ThreeSixty.Model.Documents;
+using ElbeLia.Design.UI.Ribbon;
+using ElbeLia.Properties;
+using Zaldaren.Design;
+using Microsoft.VisualStudio.Threading;
+using ElbeLia.Shapes;
+using Zaldaren.Enums;
+using Zaldaren.ThreeSixty.Model.Wpf;
+using Zaldaren.Repository;
+using Zaldaren.Drawing;
+using Zaldaren.Windows;
+using Zaldaren.Windows.Forms;
+
+namespace ElbeLia.Commands
+{
+    /// <summary>
+    /// Toggle command for whether opening one marker closes the others.
+    /// </summary>
+    public sealed class RibbonCloseMarkersCommand : BaseCommand
+    {
+        internal RibbonCloseMarkersCommand()
+        {
+            Enabled = true;
+            Visible = true;
+            Checked = false;
+            // Refreshes on slide selection and on shape state changes, since both affect whether a
+            // slide and stage are available.
+            Events = ProjectEvent.SlideSelected | ProjectEvent.CurrentShapeState;
+            QuickAccessKey = "C";
+        }
+
+        public override string Text => Resources.CloseOpenMarkers;
+        public override string ToolTipTitle => Resources.CloseOpenMarkersToolTip;
+
+        protected override void OnExecute(params object[] values)
+        {
+        }
+
+        protected override void OnCheckChanged(EventArgs e)
+        {
+            // The change is wrapped in an undo group that calls Update, so undo and redo refresh
+            // the checked state.
+            using (var s = UndoManager.BeginUndoGrouping(Resources.CloseMarkers, () => Update()))
+            {
+                exFormatterContext.MarkerCloseOthers = Checked;
+            }
+        }
+
+        protected override void OnUpdate()
+        {
+            Enabled = HasProject && ProjectProvider.CurrentSlideBase != null && Stage != null;
+            Visible = true;                    
+
+            // Shows as unchecked while disabled, whatever the stored setting.
+            Checked = Enabled && exFormatterContext.MarkerCloseOthers;
+        }
+    }
+}

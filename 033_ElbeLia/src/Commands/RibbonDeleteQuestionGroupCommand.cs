@@ -1,0 +1,42 @@
+using Zaldaren.Design;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
+using Zaldaren.Design.Dialogs;
+using Zaldaren.Enums;
+using Zaldaren.ThreeSixty.Model.Ribbon;
+using Zaldaren.Resources;
+using Zaldaren.Configuration;
+using Zaldaren.Windows.Forms;
+using ElbeLia.Settings;
+using ElbeLia.Properties;
+
+namespace ElbeLia.Commands
+{
+    /// <summary>
+    /// Delete group command; it is always enabled and visible.
+    /// </summary>
+    public sealed class RibbonDeleteQuestionGroupCommand : BaseCommand
+    {
+        internal RibbonDeleteQuestionGroupCommand()
+        {
+            // Refreshes on scene, slide and state changes, though the update sets the same values
+            // each time.
+            Events = ProjectEvent.SceneChanged | ProjectEvent.SlideSelected | ProjectEvent.StateChanged;
+
+            Image = StockResources.GetSharedImage(StockImages.Delete32);
+        }
+
+        public override string Text => Resources.DeleteAndGroup;
+        public override string ToolTipTitle => Resources.DeleteGroupToolTip;
+
+        protected override void OnExecute(params object[] values)
+        {
+        }
+
+        protected override void OnUpdate()
+        {
+            Enabled = true;
+            Visible = true;
+        }
+    }
+}

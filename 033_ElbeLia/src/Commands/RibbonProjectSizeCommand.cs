@@ -1,0 +1,45 @@
+using Zaldaren.Design;
+using Zaldaren.Design.Commands;
+using Zaldaren.Resources;
+using ElbeLia.Forms.ProjectSize;
+
+namespace ElbeLia.Commands
+{
+	/// <summary>
+	/// Opens the slide size form for the open story.
+	/// </summary>
+	public sealed class RibbonProjectSizeCommand : BaseCommand
+	{
+		private RibbonProjectSizeCommand()
+		{
+			Image = StockResources.GetSharedImage(StockImages.FormatControlSizePng);
+			QuickAccessKey = "S";
+		}
+
+		#region Properties
+
+		public override string Text => Storyline.Properties.Resources.SlideNewLineSize;
+
+		public override string ToolTipTitle => Storyline.Properties.Resources.SlideSizeToolTip;
+
+		#endregion
+
+		protected override void OnExecute(params object[] values)
+		{
+			// Get active project
+			var project = ProgramState.Story;
+			// With no story open, executing does nothing.
+			if (project != null)
+			{
+				SimpleProjectSizeForm.Show(project, Storyline.Properties.Resources.Presentation);
+			}
+		}
+
+		/// <summary>
+		/// Left empty, so Enabled and Visible keep whatever values they already have.
+		/// </summary>
+		protected override void OnUpdate()
+		{
+		}
+	}
+}

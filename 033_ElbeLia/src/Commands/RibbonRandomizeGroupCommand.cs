@@ -1,0 +1,39 @@
+using Zaldaren.Design;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Rules;
+using Zaldaren.Resources;
+
+namespace ElbeLia.Commands
+{
+	/// <summary>
+	/// Randomize group button that has no behavior of its own. Execute and update are empty, so its
+	/// state stays as set elsewhere.
+	/// </summary>
+	public sealed class RibbonRandomizeGroupCommand : BaseCommand
+	{
+		internal RibbonRandomizeGroupCommand()
+		{
+			// These events trigger OnUpdate, which currently changes nothing.
+			Events = ProjectEvent.StoryOpened | ProjectEvent.EndUpdate | ProjectEvent.GotFocus | ProjectEvent.IdleThenImmediate;
+			Image = StockResources.GetSharedImage(StockImages.ShufflePng);
+			QuickAccessKey = "RG";
+		}
+
+		#region Properties
+
+		public override string Text => Storyline.Properties.Resources.RandomizeNewlineGroup;
+
+		public override string ToolTipTitle => Storyline.Properties.Resources.RandomizeGroupToolTip;
+
+		#endregion
+
+		protected override void OnExecute(params object[] values)
+		{
+		}
+
+		protected override void OnUpdate()
+		{
+		}
+
+	}
+}

@@ -1,0 +1,18 @@
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
+
+namespace ElbeLia.Commands
+{
+    /// <summary>
+    /// Slide copy command. It also refreshes on focus and starts disabled until updated.
+    /// </summary>
+    public sealed class RibbonSBCopyCommand : RibbonCopyCommand
+    {
+        private RibbonSBCopyCommand()
+        {
+            Events |= ProjectEvent.GotFocus;
+            Enabled = false;
+            QuickAccessKey = "C";
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using Zaldaren.Design;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
+using StorylineResources = ElbeLia.Properties.Resources;
+
+namespace ElbeLia.Commands;
+
+public sealed class RibbonTabQuestionBanksCommand : RibbonTabBaseCommand
+{
+    internal RibbonTabQuestionBanksCommand()
+    {
+        QuickAccessKey = "H";
+        Events = ProjectEvent.View | ProjectEvent.Project;
+    }
+
+    public override string Text => StorylineResources.Home;
+
+    protected override void OnUpdate()
+    {
+        base.OnUpdate();
+        // Replaces the Home tab while the question bank view is active.
+        Visible = HasProject && View == ViewType.QuestionBank;
+    }
+}

@@ -1,0 +1,54 @@
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
+using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Enums;
+using Zaldaren.Resources;
+using ElbeLia.Design.UI.Ribbon;
+using ElbeLia.Properties;
+using ElbeLia.Shapes.Controls;
+using Zaldaren.Windows.Forms;
+using System.Linq;
+
+namespace ElbeLia.Commands;
+
+public sealed class SliderTrackFillColorNoneCommand : RibbonShapeBaseCommand
+{
+    internal SliderTrackFillColorNoneCommand()
+        : base()
+    {
+        Image = StockResources.GetSharedImage(StockImages.None);
+    }
+
+    /// <inheritdoc />
+    public override string Text
+    {
+        get => Resources.AndNoFill;
+    }
+
+    /// <inheritdoc />
+    public override string ToolTipTitle
+    {
+        get { return string.Empty; }
+    }
+
+    /// <inheritdoc />
+    protected override void OnExecute(params object[] values)
+    {
+        // Clearing the fill is one undo step named after fill effects.
+        using (CommandBase.UndoManager!.BeginUndoGrouping(Resources.FillEffects))
+        {
+            exFormatterContext.TrackClearFill();
+        }
+    }
+
+    /// <inheritdoc />
+    protected override void OnUpdate()
+    {
+        base.OnUpdate();
+
+        // Checked when there is a slide and every selected slider track has no fill; shapes that
+        // are not sliders are ignored, so an empty or non-slider selection counts as checked.
+        Checked = ProjectProvider.CurrentSlide is not null &&
+           (ProjectProvider.CurrentSlideBase is null || ProjectProvider.CurrentSlideBase.SelectedShapes.All(shape => shape is not ISliderShape sliderShape || sliderShape.TrackAppearance!.FillType == FillType.None));
+    }
+}

@@ -1,0 +1,22 @@
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
+using Zaldaren.Design.Properties;
+using Zaldaren.Localization;
+using Zaldaren.Model;
+
+namespace ElbeLia.Commands.Slides.ResultSlides;
+
+/// <summary>
+/// Ribbon group header for quiz options. It is made visible and enabled once, on initialization.
+/// </summary>
+internal sealed class RibbonChunkQuizSettingsOptionsCommand : RibbonChunkCommand, IInitializable
+{
+    [Resource(typeof(Design.Properties.Resources), nameof(Design.Properties.Resources.Options))]
+    public override string Text => Design.Properties.Resources.Options;
+
+    public void Initialize()
+    {
+        Visible = true;
+        Enabled = true;
+    }
+}

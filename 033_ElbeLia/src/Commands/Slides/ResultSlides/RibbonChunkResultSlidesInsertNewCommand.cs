@@ -1,0 +1,23 @@
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
+using Zaldaren.Design.Properties;
+using Zaldaren.Localization;
+using Zaldaren.Model;
+
+namespace ElbeLia.Commands.Slides.ResultSlides;
+
+/// <summary>
+/// Ribbon group header for result-slide insert commands. It is always visible and enabled after
+/// initialization.
+/// </summary>
+internal sealed class RibbonChunkResultSlidesInsertNewCommand : RibbonChunkCommand, IInitializable
+{
+    [Resource(typeof(Design.Properties.Resources), nameof(Design.Properties.Resources.Insert))]
+    public override string Text => Design.Properties.Resources.Insert;
+
+    public void Initialize()
+    {
+        Visible = true;
+        Enabled = true;
+    }
+}

@@ -1,0 +1,24 @@
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
+using Zaldaren.Design.Properties;
+using Zaldaren.Localization;
+using Zaldaren.Model;
+
+namespace ElbeLia.Commands.Slides.ResultSlides
+{
+    /// <summary>
+    /// Ribbon group header for the quiz timer. It is always visible and enabled after
+    /// initialization.
+    /// </summary>
+    internal sealed class RibbonChunkResultSlidesQuizTimerCommand : RibbonChunkCommand, IInitializable
+    {
+        [Resource(typeof(Design.Properties.Resources), nameof(Design.Properties.Resources.QuizTimer))]
+        public override string Text => Design.Properties.Resources.QuizTimer;
+
+        public void Initialize()
+        {
+            Visible = true;
+            Enabled = true;
+        }
+    }
+}

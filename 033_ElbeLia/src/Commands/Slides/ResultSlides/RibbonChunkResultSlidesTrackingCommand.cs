@@ -1,0 +1,22 @@
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
+using Zaldaren.Design.Properties;
+using Zaldaren.Localization;
+using Zaldaren.Model;
+
+namespace ElbeLia.Commands.Slides.ResultSlides;
+
+/// <summary>
+/// Ribbon group header for tracking. It is always visible and enabled after initialization.
+/// </summary>
+internal sealed class RibbonChunkResultSlidesTrackingCommand : RibbonChunkCommand, IInitializable
+{
+    [Resource(typeof(Design.Properties.Resources), nameof(Design.Properties.Resources.Tracking))]
+    public override string Text => Design.Properties.Resources.Tracking;
+
+    public void Initialize()
+    {
+        Visible = true;
+        Enabled = true;
+    }
+}

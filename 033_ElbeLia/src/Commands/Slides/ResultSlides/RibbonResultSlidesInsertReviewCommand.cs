@@ -1,0 +1,84 @@
+using System.Drawing;
+using Zaldaren.Collections;
+using Zaldaren.Design;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Shapes.Simple.Buttons;
+using Zaldaren.Enums;
+using Zaldaren.Localization;
+using ElbeLia.Commands.TabCommands;
+using ElbeLia.Properties;
+using ElbeLia.Shapes.Interactions;
+using ElbeLia.Triggers;
+
+namespace ElbeLia.Commands.Slides.ResultSlides
+{
+    /// <summary>
+    /// Inserts a review button. Its kind depends on the selected results interaction.
+    /// </summary>
+    internal sealed class RibbonResultSlidesInsertReviewCommand : RibbonResultSlidesInsertButtonBaseCommand
+    {
+        private RibbonResultSlidesInsertReviewCommand()
+        {
+            Image = Shared.SR.GetSharedImage(Shared.SharedImages.QuestionListView32Color_3);
+            QuickAccessKey = "V";
+            Events = ProjectEvent.SelectedChanged |
+                     ProjectEvent.SelectedSlidesChanged;
+        }
+
+        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.ReviewButton))]
+        public override string Text => Storyline.Properties.Resources.ReviewButton;
+
+        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.ReviewButtonToolTip))]
+        public override string ToolTipTitle => Storyline.Properties.Resources.ReviewButtonToolTip;
+
+        /// <summary>
+        /// Enabled unless the selected quiz has results mode NoResults. With no quiz it stays
+        /// enabled.
+        /// </summary>
+        protected override void OnUpdate()
+        {
+            base.OnUpdate();
+
+            var interactionShape = RibbonTabQuestionCommand.GetInteraction() as IResultsInteractionShape;
+
+            var quiz = interactionShape?.GetQuiz();
+
+            Enabled = quiz is not { ResultsMode: QuizResultsMode.NoResults };
+        }
+
+        /// <summary>
+        /// Review-result slides get the review-result button. Every other case, including no
+        /// selection, gets review-feedback.
+        /// </summary>
+        protected override ResultButtons ResultType
+        {
+            get
+            {
+                var interactionShape = RibbonTabQuestionCommand.GetInteraction() as IResultsInteractionShape;
+
+                if (interactionShape != null &&
+                    interactionShape.ResultSlideType == ResultSlideType.ReviewResult)
+                {
+                    return ResultButtons.ReviewResultButton;
+                }
+
+                return ResultButtons.ReviewFeedbackButton;
+            }
+        }
+
+        protected override void OnAddShape(StageOperationEventArgs e)
+        {
+            base.OnAddShape(e);
+
+            // Only button shapes get the trigger. It stores the button's plain text and the Guid
+            // of its slide.
+            if (e.Shape is IButtonShape button)
+            {
+                using (UndoManager.DisableUndoRegistration())
+                {
+                    button.Triggers.Add(new ReviewQuizTrigger(button.PlainText, ((ICollectionItem)button.Slide).Guid));
+                }
+            }
+        }
+    }
+}

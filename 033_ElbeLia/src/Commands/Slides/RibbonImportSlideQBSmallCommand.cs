@@ -1,0 +1,17 @@
+using Zaldaren.Resources;
+using Zaldaren.Resources.Properties;
+
+namespace ElbeLia.Commands.Slides;
+
+/// <summary>
+/// A variant of the question bank import command that differs only in its label and small image.
+/// </summary>
+internal sealed class RibbonImportSlideQBSmallCommand : RibbonImportSlideQBCommand
+{
+    public override string Text => Storyline.Properties.Resources.ImportQuestions;
+
+    private RibbonImportSlideQBSmallCommand()
+    {
+        Image = StockResources.GetSharedImage(StockImages.SmallQB);
+    }
+}

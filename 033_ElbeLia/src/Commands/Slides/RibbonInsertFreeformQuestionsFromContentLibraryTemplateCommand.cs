@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using System.Linq;
+using Zaldaren.Design.Events;
+using Zaldaren.Resources.Properties;
+using ElbeLia.Data;
+using ElbeLia.Model;
+using ElbeLia.Properties;
+using ElbeLia.Shared;
+using ElbeLia.Support;
+using Zaldaren.ThreeSixty.Model;
+
+namespace ElbeLia.Commands.Slides;
+
+/// <summary>
+/// Inserts freeform question slides based on content library templates.
+/// </summary>
+internal class RibbonInsertFreeformQuestionsFromContentLibraryTemplateCommand
+    : RibbonInsertQuestionsFromContentLibraryTemplateCommand
+{
+    #region Properties
+
+    public override string Text => Storyline.Properties.Resources.RibbonInsertFreeformSlideCommandText;
+
+    protected sealed override string TransactionName => Storyline.Properties.Resources.RibbonInsertFreeformSlideCommandTransactionName;
+
+    public sealed override string ToolTipTitle => Storyline.Properties.Resources.RibbonInsertFreeformQuestionsCommandToolTip;
+
+    public sealed override string Heading => Storyline.Properties.Resources.FreeformQuestions;
+
+    /// <summary>
+    /// No slide type filter is applied; the result is narrowed by IncludedSlideTypes and the
+    /// subgroup filter below.
+    /// </summary>
+    protected sealed override IEnumerable<SlideType> SlideTypeFiltersToApply => Enumerable.Empty<SlideType>();
+
+    /// <summary>
+    /// Keeps only layouts in the NewQuestions subgroup, so the gallery lists new question templates
+    /// and leaves out other layouts.
+    /// </summary>
+    protected sealed override IEnumerable<InsertSlideLayout> InsertSlideLayouts => base.InsertSlideLayouts.Where(layout => InsertSlideLayoutData.GetSubGroup(layout) == InsertSlideSubGroups.NewQuestions);
+
+    /// <summary>
+    /// Only freeform question slides are included, which separates this command from the graded and
+    /// survey question commands.
+    /// </summary>
+    protected sealed override IEnumerable<SlideType> IncludedSlideTypes => [SlideType.FreeFormQuestion];
+
+    #endregion
+
+    #region Construction and Destruction
+    /// <summary>
+    /// Public, unlike the private menu variant, so the class can be subclassed and created
+    /// directly.
+    /// </summary>
+    public RibbonInsertFreeformQuestionsFromContentLibraryTemplateCommand()
+    {
+        QuickAccessKey = "FQ";
+        Image = SR.GetSharedImage(SharedImages.NewFreeformQuestionSlidesFromLocalFiles);
+    }
+    #endregion
+}
+
+/// <summary>
+/// Inserts a freeform slide based on a content library template.
+/// </summary>
+internal sealed class RibbonInsertFreeformQuestionsFromContentLibraryTemplateMenuCommand
+    : RibbonInsertFreeformQuestionsFromContentLibraryTemplateCommand
+{
+    #region Properties
+    public override string Text => Storyline.Properties.Resources.FreeformQuestionEllipses;
+
+    /// <summary>
+    /// Differs from the ribbon command only in its ellipsis label and menu image. Behavior is
+    /// inherited unchanged.
+    /// </summary>
+    private RibbonInsertFreeformQuestionsFromContentLibraryTemplateMenuCommand()
+    {
+        Image = SR.GetSharedImage(SharedImages.NewFreeformQuestionSlidesFromLocalFilesMenu);
+    }
+    #endregion
+}

@@ -1,0 +1,34 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Zaldaren.Annotations;
+using Zaldaren.Design.Commands;
+using Zaldaren.Windows.Forms;
+
+namespace ElbeLia.Commands
+{
+    public sealed class StoryBoardCommand : BaseCommand
+    {
+        internal StoryBoardCommand()
+        {
+            Shortcut = Shortcut.None;
+            Image = null;
+            // Assigns rather than adds, so only story reordering and slide insertion or deletion
+            // trigger an update.
+            Events = ProjectEvent.StoryReorder | ProjectEvent.SlideInsert | ProjectEvent.SlideDelete;
+        }
+
+        public override string Text => Properties.Resources.Story;
+
+        public override string ToolTipTitle => string.Empty;
+
+        protected override void OnExecute(params object[] values)
+        {
+        }
+
+        /// <summary>
+        /// Shown and enabled only when a story exists and the designer view is active; both flags
+        /// always match.
+        /// </summary>
+        protected override void OnUpdate() => Visible = Enabled = (ProgramState.Story != null && View == ViewMode.Designer);
+    }
+}

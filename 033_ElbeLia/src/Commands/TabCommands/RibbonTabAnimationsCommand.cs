@@ -1,0 +1,23 @@
+namespace ElbeLia.Commands.TabCommands;
+
+using Design.Commands;
+using Design.Commands.Ribbon;
+
+/// <summary>
+/// Hides the Animations tab in the question bank view, on top of the base visibility rule.
+/// </summary>
+public sealed class RibbonTabAnimationsCommand : Design.Commands.Ribbon.RibbonTabAnimationsCommand
+{
+    public RibbonTabAnimationsCommand()
+    {
+        // Replaces the base event mask so visibility is rechecked only on slide activation.
+        Events = ProjectEvent.SlideActivated;
+    }
+
+    protected override void OnUpdate()
+    {
+        base.OnUpdate();
+        // Can only narrow the base result; it never shows a tab the base hid.
+        Visible = Visible && View != ViewContext.QuestionBank;
+    }
+}

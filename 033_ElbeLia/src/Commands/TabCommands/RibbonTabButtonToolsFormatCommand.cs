@@ -1,0 +1,21 @@
+namespace ElbeLia.Commands.TabCommands;
+
+using Design.Commands;
+using Design.Commands.Ribbon;
+
+/// <summary>
+/// Hides the button Format tab in the question bank view, otherwise keeping the base visibility.
+/// </summary>
+public sealed class RibbonTabButtonToolsFormatCommand : Design.Commands.Ribbon.RibbonTabButtonToolsFormatCommand
+{
+    public RibbonTabButtonToolsFormatCommand()
+    {
+        Events = ProjectEvent.SlideActivated;
+    }
+
+    protected override void OnUpdate()
+    {
+        base.OnUpdate();
+        Visible = Visible && View != ViewContext.QuestionBank;
+    }
+}

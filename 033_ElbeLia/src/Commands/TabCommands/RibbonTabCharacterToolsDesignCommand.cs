@@ -1,0 +1,21 @@
+namespace ElbeLia.Commands.TabCommands;
+
+using Design.Characters.Commands;
+using Design.Commands;
+
+/// <summary>
+/// Hides the character Design tab in the question bank view, otherwise keeping the base visibility.
+/// </summary>
+public sealed class RibbonTabCharacterToolsDesignCommand : Design.Characters.Commands.RibbonTabCharacterToolsDesignCommand
+{
+    public RibbonTabCharacterToolsDesignCommand()
+    {
+        Events = ProjectEvent.SlideActivated;
+    }
+
+    protected override void OnUpdate()
+    {
+        base.OnUpdate();
+        Visible = Visible && View != ViewContext.QuestionBank;
+    }
+}

@@ -1,0 +1,21 @@
+namespace ElbeLia.Commands.TabCommands;
+
+using Design.Characters.Commands;
+using Design.Commands;
+
+/// <summary>
+/// Hides the character Format tab in the question bank view, otherwise keeping the base visibility.
+/// </summary>
+public sealed class RibbonTabCharacterToolsFormatCommand : Design.Characters.Commands.RibbonTabCharacterToolsFormatCommand
+{
+    public RibbonTabCharacterToolsFormatCommand()
+    {
+        Events = ProjectEvent.SlideActivated;
+    }
+
+    protected override void OnUpdate()
+    {
+        base.OnUpdate();
+        Visible = Visible && View != ViewContext.QuestionBank;
+    }
+}

@@ -1,0 +1,21 @@
+namespace ElbeLia.Commands.TabCommands;
+
+using Design.Commands;
+using Design.Commands.Ribbon;
+
+/// <summary>
+/// Hides the Design tab in the question bank view, otherwise keeping the base visibility.
+/// </summary>
+public sealed class RibbonTabDesignCommand : Design.Commands.Ribbon.RibbonTabDesignCommand
+{
+    public RibbonTabDesignCommand()
+    {
+        Events = ProjectEvent.SlideActivated;
+    }
+
+    protected override void OnUpdate()
+    {
+        base.OnUpdate();
+        Visible = Visible && View != ViewContext.QuestionBank;
+    }
+}

@@ -1,0 +1,19 @@
+namespace ElbeLia.Commands.TabCommands;
+
+using Design.Commands;
+using Design.Commands.Ribbon;
+
+public sealed class RibbonTabInsertCommand : Design.Commands.Ribbon.RibbonTabInsertCommand
+{
+    public RibbonTabInsertCommand()
+    {
+        Events = ProjectEvent.SlideActivated;
+    }
+
+    protected override void OnUpdate()
+    {
+        base.OnUpdate();
+        // Unlike the other tabs, Insert is also hidden in the question break view.
+        Visible = Visible && View != ViewContext.QuestionBank && View != ViewContext.QuestionBreak;
+    }
+}

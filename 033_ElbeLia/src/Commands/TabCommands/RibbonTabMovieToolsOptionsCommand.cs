@@ -1,0 +1,21 @@
+namespace ElbeLia.Commands.TabCommands;
+
+using Design.Commands;
+using Design.Commands.Ribbon;
+
+/// <summary>
+/// Hides the movie Options tab in the question bank view, otherwise keeping the base visibility.
+/// </summary>
+public sealed class RibbonTabMovieToolsOptionsCommand : Design.Commands.Ribbon.RibbonTabMovieToolsOptionsCommand
+{
+    public RibbonTabMovieToolsOptionsCommand()
+    {
+        Events = ProjectEvent.SlideActivated;
+    }
+
+    protected override void OnUpdate()
+    {
+        base.OnUpdate();
+        Visible = Visible && View != ViewContext.QuestionBank;
+    }
+}

@@ -1,0 +1,16 @@
+namespace ElbeLia.Commands.TableCommands;
+
+using Design.Commands.Ribbon;
+using Storyline;
+
+/// <summary>
+/// Ribbon group label for the rows and columns controls.
+/// </summary>
+public sealed class RibbonChunkRowsAndColumnsCommand : RibbonChunkCommand
+{
+    internal RibbonChunkRowsAndColumnsCommand()
+    {
+    }
+
+    public override string Text => Properties.Resources.RowsAndColumns;
+}

@@ -1,0 +1,69 @@
+using Zaldaren.Configuration;
+using Zaldaren.Design.Ai.Captions;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.AssetMessages;
+using Zaldaren.Design.Shape;
+using Zaldaren.Design.ThreeSixtyDegreeMedia;
+using Microsoft.Extensions.Logging;
+using System.Reactive.Linq;
+using Zaldaren.Ribbon;
+
+namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
+
+public abstract class RibbonThreeSixtyDegreeMediaCaptionsBaseCommand : ThreeSixtyDegreeMediaEditorCommand
+{
+    private readonly IDisposable aiGeneratorSubscription;
+
+    protected RibbonThreeSixtyDegreeMediaCaptionsBaseCommand()
+    {
+        // Re-evaluates enabled state whenever captions change anywhere; the subscription is
+        // released in Dispose.
+        aiGeneratorSubscription = ApplicationDispatcher.Messages
+            .Observe<ClosedCaptionsChanged>(true)
+            .Subscribe(_ => Update());
+    }
+
+    private IAiCaptionGeneratorManager aiCaptionGeneratorManager;
+
+    /// <summary>
+    /// Resolved once on first use and cached; without the AI subscription it stays null and is
+    /// looked up again on each access.
+    /// </summary>
+    protected IAiCaptionGeneratorManager AiCaptionGeneratorManager =>
+        this.aiCaptionGeneratorManager ??= FeatureExtensions.IsAvailable(Features.AiAssistantSubscription)
+            ? Autofac.ResolutionExtensions.Resolve<IAiCaptionGeneratorManager>(ContainerFactoryBase.Container)
+            : null;
+
+    protected override void OnUpdate()
+    {
+        this.Visible = true;
+        this.Enabled = CommandConditions.AreRequiredCommandsEnabled(
+            CommandConditions.Requires.Media) && IsNotGenerating;
+    }
+
+    protected bool IsNotGenerating
+    {
+        get
+        {
+            // Without the AI subscription no generation can be running, so this is always true.
+            if (FeatureExtensions.IsAvailable(Features.AiAssistantSubscription))
+            {
+                var status = this.AiCaptionGeneratorManager?.GetStatus(MediaAsset);
+                // A null status from a missing manager counts as not generating.
+                return status != AiCaptionGenerationStatus.Generating;
+            }
+
+            return true;
+        }
+    }    
+    /// <summary>
+    /// base.Dispose is not called here.
+    /// </summary>
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing)
+        {
+            aiGeneratorSubscription?.Dispose();
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using Zaldaren.Design.ThreeSixtyDegreeMedia;
+using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
+using Zaldaren.Resources;
+
+namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
+
+public sealed class RibbonThreeSixtyDegreeMediaCropPictureCommand : ThreeSixtyDegreeMediaEditorAsyncCommand
+{
+    public override string Text => Design.Properties.Resources.Crop;
+
+    public override string ToolTipTitle => Design.Properties.Resources.CropPictureToolTipTitle;
+
+    public RibbonThreeSixtyDegreeMediaCropPictureCommand()
+        => Image = Resources.StockResources.GetSharedImage(StockImages.Crop);
+
+    protected override async Task OnExecuteAsync(params object[] values)
+    {
+        // A second click while already in crop mode leaves it, so the button works as a toggle.
+        if (CommandConditions.IsMode(ThreeSixtyDegreeMediaEditorMode.CropImage))
+        {
+            await Editor.ResetEditorModeAsync().ConfigureAwait(true);
+        }
+        else
+        {
+            // Cropping needs the media visible, so it is shown first when hidden.
+            if (!CommandConditions.IsMediaShowing)
+            {
+                await Editor.ShowMediaAsync(true).ConfigureAwait(true);
+            }
+
+            await Editor.SetCropImageMediaAsync().ConfigureAwait(true);
+        }
+    }
+
+    protected override void OnUpdate()
+    {
+        base.OnUpdate();
+        Checked = CommandConditions.IsMode(ThreeSixtyDegreeMediaEditorMode.CropImage);
+        // Stays enabled while checked so the user can always leave crop mode.
+        Enabled = Checked || CommandConditions.AreModeCommandsEnabled(CommandConditions.Requires.Picture);
+        Visible = CommandConditions.IsLastSelected(MediaSelectionType.Picture);
+    }
+}

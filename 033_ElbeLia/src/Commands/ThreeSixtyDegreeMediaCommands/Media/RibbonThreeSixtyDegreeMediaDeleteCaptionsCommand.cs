@@ -1,0 +1,65 @@
+using Autofac;
+using Zaldaren.Configuration;
+using Zaldaren.Design;
+using Zaldaren.Design.AssetMessages;
+using Zaldaren.Design.Ai.Captions;
+using Zaldaren.Design.Commands.Ribbon;
+using Zaldaren.Design.ThreeSixtyDegreeMedia;
+using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
+using Zaldaren.Resources;
+using ZaldarenResources = Zaldaren.Resources.Properties.Resources;
+
+namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
+
+public class RibbonThreeSixtyDegreeMediaDeleteCaptionsCommand : RibbonThreeSixtyDegreeMediaCaptionsBaseCommand
+{
+    public override string Text => Design.Properties.Resources.Delete;
+
+    public override string ToolTipTitle => Design.Properties.Resources.ClosedCaptionsDeleteToolTip;
+
+    /// <summary>
+    /// Protected constructor, so instances come only from a derived type or the container.
+    /// </summary>
+    protected RibbonThreeSixtyDegreeMediaDeleteCaptionsCommand()
+    {
+        Image = ZaldarenResources.ClosedCaptionDelete;
+        QuickAccessKey = "R";
+        // Also refreshes on asset and object changes, since deleting captions changes which
+        // caption commands apply.
+        Events |= Design.Commands.ProjectEvent.AssetChanged | Design.Commands.ProjectEvent.Object;
+    }
+
+    /// <summary>
+    /// Audio is checked before video; when audio is selected, video is never touched.
+    /// </summary>
+    protected override void OnExecute(params object[] values)
+    {
+        if (CommandConditions.IsSelected(MediaSelectionType.Audio))
+        {
+            RemoveClosedCaptions(Editor?.GetEditableAudio<IClosedCaptionedAudio>(Editor?.SelectedMarker));
+            return;
+        }
+
+        if (CommandConditions.IsSelected(MediaSelectionType.Video))
+        {
+            RemoveClosedCaptions(Editor?.GetEditableVideo<IClosedCaptionedVideo>(Editor?.SelectedMarker));
+        }
+    }
+
+    /// <summary>
+    /// A null media, for example when nothing is selected, is a silent no-op.
+    /// </summary>
+    private static void RemoveClosedCaptions<T>(IClosedCaptionedMedia<T>? media) where T : IClosedCaptionedMedia<T>
+    {
+        if (media == null)
+        {
+            return;
+        }
+
+        media.ClosedCaptionsAsset = null;
+        // The selection-changed notice and the issue report let dependent commands and issue
+        // checks see that the captions are gone.
+        Design.Commands.Command.NotifyShapeSelectionChanged();
+        ApplicationDispatcher.Messages.Dispatch(new Design.Shape.Messages.ReportIssues());
+    }
+}

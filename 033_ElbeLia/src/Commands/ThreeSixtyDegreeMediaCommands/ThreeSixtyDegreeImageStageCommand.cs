@@ -1,0 +1,29 @@
+namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands;
+
+using global::Zaldaren.Design;
+using global::Zaldaren.Design.Commands;
+using global::Zaldaren.Design.ThreeSixtyDegreeMedia;
+using global::Zaldaren.Design.UI.Ribbon;
+
+/// <summary>
+/// Base for commands acting on a selected 360° image on the slide stage; hidden whenever it cannot
+/// run.
+/// </summary>
+public abstract class ThreeSixtyDegreeImageStageCommand : BaseCommand
+{
+    protected ThreeSixtyDegreeImageStageCommand() =>
+        Events = ProjectEvent.ChangesSaved | ProjectEvent.ChangesMade | ProjectEvent.ViewChanged;
+
+    protected override void OnUpdate()
+    {
+        var isEnabled = Project != null &&
+            View != Zaldaren.Packages.Views.ThreeSixtyDegreeMediaDesigner &&
+            View != Zaldaren.Packages.Views.FormatterPreview &&
+            ProjectProvider.CurrentSlide != null &&
+            FormatterContext.ThreeSixtyDegreeImage != null;
+
+        Enabled = isEnabled;
+
+        Visible = Enabled;
+    }
+}

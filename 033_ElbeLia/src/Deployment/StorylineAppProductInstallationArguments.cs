@@ -1,0 +1,20 @@
+using System;
+using Zaldaren.ThreeSixty.Common.Deployment;
+using Zaldaren.ThreeSixty.Model;
+
+namespace ElbeLia.Deployment;
+
+internal sealed class StorylineAppProductInstallationArguments : IProductInstallationArguments
+{
+    /// <summary>
+    /// Every install relaunches the app when it finishes.
+    /// </summary>
+    public ProductInstallMode GetInstallArguments(IProduct product) =>
+        ProductInstallMode.LaunchAfterInstall;
+
+    /// <summary>
+    /// Uninstalling through this path is not supported.
+    /// </summary>
+    public ProductInstallMode GetUninstallArguments(IProduct product) =>
+        throw new NotSupportedException();
+}

@@ -1,0 +1,52 @@
+namespace ElbeLia.Forms;
+
+using Zaldaren.Design;
+
+using Windows.Forms;
+
+public sealed class StorylineUserInterfaceRules : IUserInterfaceRules
+{
+    public int QuestionControlMinimumWidth => 460;
+
+    public bool ProjectViewIsQuestionList => false;
+
+    public int RightSidePanelWidth
+    {
+        get
+        {
+            // Widths depend on the interface culture, so this is re-read on every get and is not
+            // cached.
+            switch (ZaldarenCultureCodeInfo.CodeToEnum(Workspace.CurrentUiCulture.ToString()))
+            {
+                // French, German and Italian get wider panels than the 350 default, and the left
+                // minimum goes from 180 to 200.
+                case ZaldarenCultureCode.fr:
+                    return 444;
+                case ZaldarenCultureCode.de:
+                    return 394;
+                case ZaldarenCultureCode.it:
+                    return 415;
+                default:
+                    return 350;
+            }
+        }
+    }
+
+    public int LeftPanelMinimumWidth
+    {
+        get
+        {
+            switch (ZaldarenCultureCodeInfo.CodeToEnum(Workspace.CurrentUiCulture.ToString()))
+            {
+                case ZaldarenCultureCode.fr:
+                    return 200;
+                case ZaldarenCultureCode.de:
+                    return 200;
+                case ZaldarenCultureCode.it:
+                    return 200;
+                default:
+                    return 180;
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace ElbeLia.Import.Common.Interfaces;
+
+/// <summary>
+/// Wraps the design slide that imported shapes are added to.
+/// </summary>
+internal interface ISlideBase
+{
+    Design.ISlideBase SlideBase { get; }
+}

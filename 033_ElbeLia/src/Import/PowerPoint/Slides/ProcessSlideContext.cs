@@ -1,0 +1,3 @@
+namespace ElbeLia.Import.PowerPoint.Slides;
+
+internal record ProcessSlideContext(SlidelikePart SlidelikePart, SlidelikeImport SlidelikeImport);

@@ -1,0 +1,11 @@
+using Zaldaren.Enums;
+using Zaldaren.Extensions;
+
+using DocumentFormat.OpenXml.Drawing;
+
+namespace ElbeLia.Import.PowerPoint.Text;
+
+/// <summary>
+/// Line spacing rule together with its amount.
+/// </summary>
+internal record LineSpacingImport(LineSpacingRule LineSpacingRule, float SpaceWithin);

@@ -1,0 +1,12 @@
+using ElbeLia.Import.QuestionFile.Model;
+using Zaldaren.Windows.Forms;
+
+namespace ElbeLia.Import.QuestionFile;
+
+/// <summary>
+/// Holds the questions read from the file; dispose it once the import is done.
+/// </summary>
+public interface IImportQuestionFileViewData : IImportViewData, IDisposable
+{
+    public List<ImportedQuestion> Questions { get; }
+}   

@@ -1,0 +1,12 @@
+namespace ElbeLia.Localization;
+
+using Translation;
+
+public record TranslationTargetInfo
+{
+    /// <summary>
+    /// Must be set before use; the non-null type does not enforce it.
+    /// </summary>
+    public ILanguage Language { get; set; } = null!;
+    public Formality Formality { get; set; }
+}

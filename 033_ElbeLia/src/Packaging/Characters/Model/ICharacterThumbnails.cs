@@ -1,0 +1,13 @@
+using System;
+
+namespace ElbeLia.Packaging.Characters.Model;
+
+internal interface ICharacterThumbnails
+{
+    /// <summary>
+    /// Raised after each thumbnail is saved, so progress can be reported.
+    /// </summary>
+    event EventHandler Progressed;
+
+    void Save(IO.IWriteableStreamContainer destinationStreamContainer);
+}

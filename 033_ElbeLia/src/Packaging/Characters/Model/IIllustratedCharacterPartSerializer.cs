@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using System.IO;
+using Zaldaren.ThreeSixty.Model;
+
+namespace ElbeLia.Packaging.Characters.Model;
+
+internal interface IIllustratedCharacterPartSerializer
+{
+    /// <summary>
+    /// The caller owns and must dispose the returned stream.
+    /// </summary>
+    Stream Serialize(IEnumerable<IIllustratedCharacterPart> illustratedCharacterParts);
+}

@@ -1,0 +1,46 @@
+using System.Xml;
+using System.Xml.Serialization;
+using Zaldaren.ContentLibrary.Core.Internal;
+using Zaldaren.ThreeSixty.Model;
+
+namespace ElbeLia.Packaging.Characters.Model;
+
+/// <summary>
+/// Writes a set of poses as one XML document wrapped in a PhotographicCharacterPoses root.
+/// </summary>
+internal sealed class PhotographicCharacterPoseSerializer : IPhotographicCharacterPoseSerializer
+{
+    private static XmlSerializer Serializer
+    {
+        get
+        {
+            // A new serializer is built on every access; the constructor fallback only runs if the
+            // factory returns null.
+            return new XmlSerializerFactory().CreateSerializer(typeof (PhotographicCharacterPoses)) ??
+                   new XmlSerializer(typeof (PhotographicCharacterPoses));
+        }
+    }
+
+
+    public Stream Serialize(IEnumerable<IPhotographicCharacterPose> photographicCharacterPoses)
+    {
+        Stream writeStream = new MemoryStream();
+        Stream readStream = new MemoryStream();
+        // Every pose must be the concrete PhotographicCharacterPose; any other implementation
+        // makes Cast throw InvalidCastException.
+        List<PhotographicCharacterPose> poses =
+            photographicCharacterPoses.Cast<PhotographicCharacterPose>().ToList();
+        PhotographicCharacterPoses characterPoses = new PhotographicCharacterPoses();
+        characterPoses.AddRange(poses);
+        using (var writer = XmlWriter.Create(writeStream))
+        {
+            Serializer.Serialize(writer, characterPoses);
+            // The copy happens inside the using block, before the writer is disposed, so only what
+            // the writer has already flushed to writeStream reaches the result.
+            writeStream.Seek(0, SeekOrigin.Begin);
+            writeStream.CopyTo(readStream);
+            // The returned stream is the caller's to dispose; writeStream is never disposed here.
+            return readStream;
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System.Windows.Interop;
+
+namespace ElbeLia.Packaging.Characters.View;
+
+using Zaldaren.Wpf.View;
+using System;
+using System.Windows;
+using System.Windows.Forms;
+using Window = Wpf.View.DialogWindow;
+
+/// <summary>
+/// Interaction logic for CharacterPackagingDialog.xaml
+/// </summary>
+internal sealed partial class CharacterPackagingDialog
+{
+    public CharacterPackagingDialog(ElbeLia.Packaging.Characters.ViewModel.ICharacterPackagingDialogViewModel viewModel,
+        IDispatchedDialog dispatchedDialog)
+    {
+        ViewModel = viewModel;
+        // The handle is read from the window before InitializeComponent and before the window is
+        // shown, so it may be zero; dialogs owned through it would then have no owner.
+        viewModel.SetWindowOwner(new WpfWin32Window(this));
+        // Warnings and errors raised by the view model are shown by the dispatched dialog with
+        // this window as owner.
+        viewModel.Warning += (_, message) => dispatchedDialog.ShowWarning(message, this);
+        viewModel.Error += (_, message) => dispatchedDialog.ShowError(message, this);
+        InitializeComponent();
+    }
+
+    public ElbeLia.Packaging.Characters.ViewModel.ICharacterPackagingDialogViewModel ViewModel { get; }
+
+    /// <summary>
+    /// Adapts the WPF window to the Windows Forms owner interface used by the view model.
+    /// </summary>
+    private sealed class WpfWin32Window : IWin32Window
+    {
+        public WpfWin32Window(Window wpfWindow) => Handle = new WindowInteropHelper(wpfWindow).Handle;
+
+        public nint Handle { get; }
+    }
+}

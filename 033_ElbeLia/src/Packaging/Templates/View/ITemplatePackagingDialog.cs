@@ -1,0 +1,6 @@
+namespace ElbeLia.Packaging.Templates.View;
+
+internal interface ITemplatePackagingDialog
+{
+    bool? ShowDialog();
+}

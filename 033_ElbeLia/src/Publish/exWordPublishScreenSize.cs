@@ -1,0 +1,10 @@
+namespace ElbeLia.Publish;
+
+/// <summary>
+/// Screen size options for Word publishing.
+/// </summary>
+public enum exWordPublishScreenSize
+{
+    Medium,
+    Large
+}

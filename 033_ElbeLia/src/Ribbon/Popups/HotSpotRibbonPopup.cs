@@ -1,0 +1,63 @@
+using Zaldaren.Design;
+using Zaldaren.Design.Commands;
+using ElbeLia.Commands;
+using Zaldaren.Ribbon.Items;
+using ElbeLia.Design.XmlObjectModel;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.Ribbon;
+
+namespace ElbeLia.Ribbon.Popups
+{
+   /// <summary>
+   /// Popup holding a menu with the oval, rectangle and freeform hotspot commands.
+   /// </summary>
+   internal sealed class HotSpotRibbonPopup : RibbonPopup
+   {
+      private RibbonMenu menu;
+
+      private void InitializeComponent()
+      {
+         menu = new RibbonMenu();
+
+         menu.Items.Add(new RibbonHotSpotMenuItem(Command.GetCommand("NewHotSpotOval")));
+         menu.Items.Add(new RibbonHotSpotMenuItem(Command.GetCommand("NewHotSpotRectangle")));
+         menu.Items.Add(new RibbonHotSpotMenuItem(Command.GetCommand("NewHotSpotFreeform")));
+
+         Items.Add(menu);
+      }
+
+      public RibbonMenu Menu => menu;
+
+      protected override void OnBeforePopup(BeforePopupEventArgs e)
+      {
+         base.OnBeforePopup(e);
+         PopulateMenu();
+      }
+
+      public void PopulateMenu()
+      {
+      }
+
+      public HotSpotRibbonPopup()
+      {
+         InitializeComponent();
+      }
+
+      /// <summary>
+      /// The menu is disposed after the base and the field is nulled, so a second Dispose call does
+      /// nothing.
+      /// </summary>
+      protected override void Dispose(bool disposing)
+      {
+         base.Dispose(disposing);
+         if (disposing)
+         {
+            if (menu != null)
+            {
+               menu.Dispose();
+               menu = null;
+            }
+         }
+      }
+   }
+}

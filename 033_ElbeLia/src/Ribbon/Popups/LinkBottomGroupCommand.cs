@@ -1,0 +1,45 @@
+using Zaldaren.Design.Commands;
+using ElbeLia.Properties;
+using ElbeLia.Shared;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.CommandBase;
+
+namespace ElbeLia.Ribbon.Popups
+{
+    public class LinkBottomGroupCommand : LinkQuestionBaseCommand
+    {
+        public LinkBottomGroupCommand()
+        {
+            // Re-evaluated when the selected interaction, its group or its lock state changes.
+            Events = ProjectEvent.InteractionSelected | ProjectEvent.SelectedIntGroupChanged | 
+                     ProjectEvent.Unlocked;
+
+            Image = SR.GetSharedImage("Quiz.linkdown16.png");
+        }
+
+        public override string Text => Resources.AndToBottomOfGroup;
+
+        public override string ToolTipTitle => Resources.LinkQuestionToBottomOfGroup;
+
+        protected override void OnExecute(params object[] values)
+        {
+            using (UndoManager.BeginUndoGrouping(Resources.ChangeLock))
+            {
+                // Passing true links to the end of the group: Below with true means the bottom,
+                // not just the next question.
+                GridList?.LinkSelectedItem(Enums.GridListItemLinkType.Below, true);
+            }
+        }
+
+        protected override void OnUpdate()
+        {
+            // Only one real question may be selected; placeholder rows of type EmptyDisplayItem
+            // are excluded.
+            Enabled = GridList?.SelectedItem != null &&
+                      !(GridList.SelectedItem is Storyline.UI.Quiz.EmptyDisplayItem)
+                      && GridList.SelectedItems.Count == 1;
+
+            Visible = true;
+        }
+    }
+}

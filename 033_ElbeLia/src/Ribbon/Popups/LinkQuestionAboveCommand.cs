@@ -1,0 +1,41 @@
+using Zaldaren.Design.Commands;
+using ElbeLia.Properties;
+using ElbeLia.Shared;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.CommandBase;
+
+namespace ElbeLia.Ribbon.Popups
+{
+    public class LinkQuestionAboveCommand : LinkQuestionBaseCommand
+    {
+        public LinkQuestionAboveCommand()
+        {
+            Events = ProjectEvent.InteractionSelected | ProjectEvent.SelectedIntGroupChanged | ProjectEvent.Unlocked;
+
+            Image = SR.GetSharedImage("Quiz.linkup16.png");
+        }
+
+        public override string Text => Resources.AndToQuestionAbove;
+
+        public override string ToolTipTitle => Resources.LinkToQuestionAbove;
+
+        protected override void OnExecute(params object[] values)
+        {
+            // The returned value is discarded; only GridList is used for the link.
+            GetSelectedData();
+
+            using (UndoManager.BeginUndoGrouping(Resources.ChangeLock))
+            {
+                GridList?.LinkSelectedItem(Enums.GridListItemLinkType.Above);
+            }
+        }
+
+        protected override void OnUpdate()
+        {
+            // Enabled state is left to the grid's own check for whether an item above can be
+            // linked.
+            Enabled = GridList != null && GridList.CanLinkSelectedItem(Enums.GridListItemLinkType.Above);
+            Visible = true;
+        }
+    }
+}

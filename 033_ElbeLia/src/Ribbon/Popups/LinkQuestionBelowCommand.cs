@@ -1,0 +1,37 @@
+using Zaldaren.Design.Commands;
+using ElbeLia.Properties;
+using ElbeLia.Shared;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.CommandBase;
+
+namespace ElbeLia.Ribbon.Popups
+{
+    public class LinkQuestionBelowCommand : LinkQuestionBaseCommand
+    {
+        public LinkQuestionBelowCommand()
+        {
+            Events = ProjectEvent.InteractionSelected | ProjectEvent.SelectedIntGroupChanged |
+                     ProjectEvent.Unlocked;
+
+            Image = SR.GetSharedImage("Quiz.linkdown16.png");
+        }
+
+        public override string Text => Resources.AndToQuestionBelow;
+
+        public override string ToolTipTitle => Resources.LinkToQuestionBelow;
+
+        protected override void OnExecute(params object[] values)
+        {
+            using (UndoManager.BeginUndoGrouping(Resources.ChangeLock))
+            {
+                GridList?.LinkSelectedItem(Enums.GridListItemLinkType.Below);
+            }
+        }
+
+        protected override void OnUpdate()
+        {
+            Enabled = GridList != null && GridList.CanLinkSelectedItem(Enums.GridListItemLinkType.Below);
+            Visible = true;
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using Zaldaren.Design.Commands;
+using ElbeLia.Properties;
+using ElbeLia.Shared;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.CommandBase;
+
+namespace ElbeLia.Ribbon.Popups
+{
+    public class LinkTopGroupCommand : LinkQuestionBaseCommand
+    {
+        public LinkTopGroupCommand()
+        {
+            // Unlike the bottom-of-group command, this one also listens for Locked.
+            Events = ProjectEvent.InteractionSelected | ProjectEvent.SelectedIntGroupChanged |
+                     ProjectEvent.Unlocked | ProjectEvent.Locked;
+
+            Image = SR.GetSharedImage("Quiz.linkup16.png");
+        }
+
+        public override string Text => Resources.AndToTopOfGroup;
+
+        public override string ToolTipTitle => Resources.LinkQuestionToTopOfGroup;
+
+        protected override void OnExecute(params object[] values)
+        {
+            using (UndoManager.BeginUndoGrouping(Resources.ChangeLock))
+            {
+                // True links to the start of the group rather than only the question above.
+                GridList?.LinkSelectedItem(Enums.GridListItemLinkType.Above, true);
+            }
+        }
+
+        protected override void OnUpdate()
+        {
+            Enabled = GridList?.SelectedItem != null &&
+                      !(GridList.SelectedItem is Storyline.UI.Quiz.EmptyDisplayItem)
+                      && GridList.SelectedItems.Count == 1;
+
+            Visible = true;
+        }
+    }
+}

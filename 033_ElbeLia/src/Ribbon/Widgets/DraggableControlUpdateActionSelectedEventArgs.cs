@@ -1,0 +1,17 @@
+using System;
+
+namespace ElbeLia.Ribbon.Widgets
+{
+	/// <summary>
+	/// Carries the update action chosen in the combo box.
+	/// </summary>
+	public sealed class DraggableControlUpdateActionSelectedEventArgs : EventArgs
+	{
+		public Enums.DraggableControlUpdateAction UpdateAction { get; }
+
+		public DraggableControlUpdateActionSelectedEventArgs(Enums.DraggableControlUpdateAction updateAction)
+		{
+			this.UpdateAction = updateAction;
+		}
+	}
+}

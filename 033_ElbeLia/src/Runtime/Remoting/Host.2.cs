@@ -1,0 +1,88 @@
+using System;
+using Zaldaren.Design;
+
+namespace ElbeLia.Runtime.Remoting
+{
+    /// <summary>
+    /// COM clients create this class through the ProgId and Guid below, so changing either breaks
+    /// existing callers; ClassInterfaceType.None exposes only the explicitly implemented IServer
+    /// and the IServerEvents source interface.
+    /// </summary>
+    [Serializable]
+    [System.Runtime.InteropServices.ComVisible(true)]
+    [System.Runtime.InteropServices.ProgId("ElbeLia.3")]
+    [System.Runtime.InteropServices.Guid("BB7CA426-839F-429F-B38C-57675C696B81")]
+    [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
+    [System.Runtime.InteropServices.ComSourceInterfaces(typeof(Zaldaren.Runtime.Remoting.IServerEvents))]
+    public sealed class Automation : Design.Runtime.Remoting.Automation<Host>, Zaldaren.Runtime.Remoting.IServer
+    {
+        #region Constructor
+
+        /// <summary>
+        /// The base class receives the product name "Storyline"; the Host type argument ties the
+        /// generic automation logic to this application.
+        /// </summary>
+        public Automation()
+            : base("Storyline")
+        {
+        }
+
+        #endregion
+
+        #region IServer Management
+
+        /// <summary>
+        /// Each IServer member is implemented explicitly and forwards to the inherited method of
+        /// the same name, so COM callers and .NET callers reach the same code path.
+        /// </summary>
+        bool Zaldaren.Runtime.Remoting.IServer.NewProject(int hWnd, int contextID, ref string fileName, ref string props)
+        {
+            return NewProject(hWnd, contextID, ref fileName, ref props);
+        }
+
+        bool Zaldaren.Runtime.Remoting.IServer.EditProject(int hWnd, int contextID, ref string fileName, ref string props)
+        {
+            return EditProject(hWnd, contextID, ref fileName, ref props);
+        }
+
+        bool Zaldaren.Runtime.Remoting.IServer.IsCompatible(int product, int major, int minor, int revision, int build)
+        {
+            return IsCompatible(product, major, minor, revision, build);
+        }
+
+        bool Zaldaren.Runtime.Remoting.IServer.IsValid(string fileName)
+        {
+            return IsValid(fileName);
+        }
+
+        bool Zaldaren.Runtime.Remoting.IServer.Generate(ref string fileName, ref string outputFileName, ref string props)
+        {
+            return Generate(ref fileName, ref outputFileName, ref props);
+        }
+
+        /// <summary>
+        /// The five out values come back in the same order that IsCompatible takes them: product,
+        /// major, minor, revision, build.
+        /// </summary>
+        void Zaldaren.Runtime.Remoting.IServer.GetVersion(out int product, out int major, out int minor, out int revision, out int build)
+        {
+            GetVersion(out product, out major, out minor, out revision, out build);
+        }
+
+        void Zaldaren.Runtime.Remoting.IServer.Cleanup()
+        {
+            Cleanup();
+        }
+
+        #endregion
+    }
+
+    sealed class HostLoader : Zaldaren.Design.Remoting.IHostLoader
+    {
+        public bool Load()
+        {
+            // Passes false to Host.Load; the loader returns whatever that call reports.
+            return Host.Load(false);
+        }
+    }
+}

@@ -1,0 +1,31 @@
+namespace ElbeLia.ScreenRecorder2;
+
+/// <summary>
+/// Generation counter lets callbacks from an old session detect that they are stale.
+/// </summary>
+internal sealed class ScreenRecorder2SessionLifecycle
+{
+    private bool cleanupStarted;
+    private int sessionGeneration;
+
+    public int CurrentGeneration => Interlocked.CompareExchange(ref sessionGeneration, 0, 0);
+
+    public int BeginSession()
+    {
+        // Cleanup is re-armed before the generation moves on.
+        Interlocked.Exchange(ref cleanupStarted, false);
+        return Interlocked.Increment(ref sessionGeneration);
+    }
+
+    public bool IsCurrentGeneration(int generation) => CurrentGeneration == generation;
+
+    /// <summary>
+    /// Only the first caller per session gets true.
+    /// </summary>
+    public bool TryBeginCleanup() => !Interlocked.Exchange(ref cleanupStarted, true);
+
+    /// <summary>
+    /// Bumping the generation again invalidates every token from the finished session.
+    /// </summary>
+    public void CompleteCleanup() => Interlocked.Increment(ref sessionGeneration);
+}

@@ -1,0 +1,8 @@
+using ElbeLia.AI;
+
+namespace ElbeLia.Storyboard;
+
+public interface IStoryboardThumbnailCacheFactory
+{
+    IStoryboardThumbnailCache CreateCache();
+}

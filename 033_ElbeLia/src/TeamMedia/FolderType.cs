@@ -1,0 +1,23 @@
+using System;
+
+namespace ElbeLia.TeamMedia
+{
+    [Serializable]
+    public enum FolderType
+    {
+        /// <summary>
+        /// The string values give the textual form used for each folder type.
+        /// </summary>
+        [StringValue("unknown", false)]
+        Unknown,
+
+        [StringValue("private", false)]
+        Private,
+
+        [StringValue("shared", false)]
+        Shared,
+
+        [StringValue("deleted", false)]
+        Deleted
+    }
+}

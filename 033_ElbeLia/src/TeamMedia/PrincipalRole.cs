@@ -1,0 +1,17 @@
+using System;
+
+namespace ElbeLia.TeamMedia
+{
+    /// <summary>
+    /// Unknown comes first, so it is the default value.
+    /// </summary>
+    [Serializable]
+    public enum PrincipalRole
+    {
+        Unknown,
+        Owner,
+        Manager,
+        Editor,
+        Viewer
+    }
+}

@@ -1,0 +1,21 @@
+using Zaldaren.Compression;
+using Zaldaren.ContentLibrary.Client;
+using Zaldaren.ContentLibrary.ViewModel;
+using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
+using Zaldaren.Linq;
+using ElbeLia.Model;
+using ElbeLia.Shared.Commands;
+using Microsoft.Extensions.Logging;
+using Microsoft.Win32.TaskScheduler;
+
+namespace ElbeLia.TeamSlides;
+
+using System.Threading.Tasks;
+
+/// <summary>
+/// Brings the local team slide manifest up to date and returns it.
+/// </summary>
+internal interface ITeamSlidesSynchronizer
+{
+    Task<ITeamSlidesManifest> SynchronizeAsync();
+}

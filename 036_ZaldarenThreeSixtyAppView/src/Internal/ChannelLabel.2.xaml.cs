@@ -1,0 +1,45 @@
+#pragma warning disable 1591
+
+namespace Zaldaren.ThreeSixty.App.View.Internal {
+    
+    
+    /// <summary>
+    /// ChannelLabel
+    /// </summary>
+    internal sealed partial class ChannelLabel : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+        
+        /// <summary>
+        /// Set on first load, so later InitializeComponent calls return at once.
+        /// </summary>
+        private bool _contentLoaded;
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.4.0")]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/Zaldaren.ThreeSixty.App.View;component/internal/channellabel.xaml", System.UriKind.Relative);
+            
+            #line 1 "..\..\..\Internal\ChannelLabel.xaml"
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+            
+            #line default
+            #line hidden
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.4.0")]
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            // No named elements here, so Connect only records that the content is loaded.
+            this._contentLoaded = true;
+        }
+    }
+}
+
+#pragma warning restore 1591

@@ -1,0 +1,9 @@
+namespace ElbeLia.Bootstrapper.Application;
+
+/// <summary>
+/// Starts the product after setup.
+/// </summary>
+internal interface IProcessLauncher
+{
+    void Launch();
+}

@@ -1,0 +1,12 @@
+namespace Zaldaren.ThreeSixty.Model.AI
+{
+    public enum ChatPromptType
+    {
+        Welcome,
+        Triage,
+        Initial,
+        Retry,
+        StructuredCompletion,
+        StreamingCompletion,
+    }
+}

@@ -1,0 +1,15 @@
+namespace Zaldaren.ThreeSixty.Model
+{
+    /// <summary>
+    /// Download state of an asset
+    /// </summary>
+    public enum DownloadState
+    {
+        //No state was provided
+        Unknown,
+        //Asset is currently being downloaded
+        Downloading,
+        //Asset is available  locally
+        Available,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zaldaren.ThreeSixty.Model.InstallerService
+{
+    public interface IInstallerServiceConfiguration
+    {
+        bool IsBundledWithThreeSixtyApp { get; }
+    }
+}

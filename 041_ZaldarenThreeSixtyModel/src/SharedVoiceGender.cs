@@ -1,0 +1,9 @@
+namespace Zaldaren.ThreeSixty.Model;
+
+public enum SharedVoiceGender
+{
+    All,
+    Male,
+    Female,
+    Neutral,
+}

@@ -1,0 +1,8 @@
+namespace Zaldaren.ThreeSixty.Model
+{
+    public enum SignedOutMessageBoxButtons
+    {
+        SignInExit,
+        SignInCancel
+    }
+}

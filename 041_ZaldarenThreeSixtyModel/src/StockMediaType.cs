@@ -1,0 +1,10 @@
+namespace Zaldaren.ThreeSixty.Model
+{
+    public enum StockMediaType
+    {
+        Photo,
+        Illustration,
+        Icon,
+        Video
+    }
+}

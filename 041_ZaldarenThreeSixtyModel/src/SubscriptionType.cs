@@ -1,0 +1,9 @@
+namespace Zaldaren.ThreeSixty.Model
+{
+    public enum SubscriptionType
+    {
+        Unknown,
+        Individual,
+        Team
+    }
+}

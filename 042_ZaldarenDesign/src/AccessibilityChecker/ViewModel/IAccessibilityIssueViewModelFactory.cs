@@ -1,0 +1,13 @@
+using Zaldaren.Design.ErrorList.Issues;
+
+namespace Zaldaren.Design.AccessibilityChecker.ViewModel;
+
+/// <summary>
+/// Creates view models for a specific issue, or a generic one identified only by its issue code.
+/// </summary>
+public interface IAccessibilityIssueViewModelFactory
+{
+    AccessibilityIssueViewModel Create(IPotentialIssue issue, AccessibilityIssueListViewModel parentViewModel);
+
+    AccessibilityIssueViewModel CreateGeneric(IssueCode issueCode, AccessibilityIssueListViewModel parentViewModel);
+}

@@ -1,0 +1,12 @@
+using Zaldaren.Enums;
+
+namespace Zaldaren.Design.Animations
+{
+    /// <summary>
+    /// Base for effects that carry a direction; most effect interfaces in this namespace extend it.
+    /// </summary>
+    public interface IShapeDirectionAnimation : IShapeAnimation
+    {
+        Direction Direction { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using Zaldaren.Enums;
+
+namespace Zaldaren.Design.Animations
+{
+    /// <summary>
+    /// Wheel effect with a spoke count.
+    /// </summary>
+    public interface IShapeWheelAnimation : IShapeDirectionAnimation
+    {
+        SpokeCount SpokeCount { get; set; }
+    }
+}

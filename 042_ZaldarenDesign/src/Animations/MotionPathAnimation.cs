@@ -1,0 +1,73 @@
+using System.Xml.Linq;
+using Zaldaren.Design.Shapes.MotionPaths;
+using Zaldaren.Model.Annotations;
+using Zaldaren.Model.Animations;
+using Zaldaren.Runtime.Serialization;
+using Zaldaren.Runtime.Serialization.Xml;
+
+namespace Zaldaren.Design.Animations
+{
+    /// <summary>
+    /// Motion path animation built from a shape's path; its path settings are read-only once
+    /// constructed.
+    /// </summary>
+    public sealed class MotionPathAnimation : Animation, IMotionPathAnimation
+    {
+        public new const string LocalName = "motion";
+
+        private readonly bool autoReverse;
+
+        private readonly bool reversePath;
+
+        private readonly bool orientShapeToPath;
+
+        private readonly string vmlPath;
+
+        public override XName XName => LocalName;
+
+        public override ShapeAnimation ShapeAnimation => ShapeAnimation.Motion;
+
+        public override AnimationType AnimationType => AnimationType.Motion;
+
+        public bool AutoReverse => autoReverse;
+
+        public bool ReversePath => reversePath;
+
+        public bool OrientShapeToPath => orientShapeToPath;
+
+        public string VmlPath => vmlPath;
+
+        /// <summary>
+        /// Copies every path and timing setting from motionPath, which must not be null.
+        /// </summary>
+        public MotionPathAnimation(IMotionPath motionPath)
+        {
+            reversePath = motionPath.ReversePathDirection;
+            vmlPath = motionPath.Vml;
+            autoReverse = motionPath.AutoReverse;
+            EasingType = motionPath.EasingType;
+            EasingDirection = motionPath.EasingDirection;
+            Duration = motionPath.AnimationDuration;
+            RelativeStartPoint = motionPath.RelativeStartPoint;
+            orientShapeToPath = motionPath.OrientShapeToPath;
+        }
+
+        /// <summary>
+        /// Only the base constructor runs here, so the four path fields stay at their defaults
+        /// unless the base copies them.
+        /// </summary>
+        public MotionPathAnimation(MotionPathAnimation other, CopyOptions copyOptions)
+            : base(other, copyOptions)
+        {
+        }
+
+        /// <summary>
+        /// Only the base constructor runs here; no path attributes are read from xelement in this
+        /// class.
+        /// </summary>
+        public MotionPathAnimation([NotNull] XElement xelement, [NotNull] IXContext context)
+            : base(xelement, context)
+        {
+        }
+    }
+}

@@ -1,0 +1,57 @@
+namespace Zaldaren.Design;
+
+/// <summary>
+/// Appearance draw state.
+/// </summary>
+[Flags]
+public enum AppearanceDrawState
+{
+        /// <summary>
+        /// Nothing
+        /// </summary>
+        None = 0,
+        /// <summary>
+        /// Line
+        /// </summary>
+        Line = 1 << 0,
+        /// <summary>
+        /// Fill
+        /// </summary>
+        Fill = 1 << 1,
+        /// <summary>
+        /// Bitmap clipping mask
+        /// </summary>
+        Mask = 1 << 2,
+        /// <summary>
+        /// glow effect
+        /// </summary>
+        Glow = 1 << 4,
+        /// <summary>
+        /// Reflection
+        /// </summary>
+        Reflection = 1 << 5,
+        /// <summary>
+        /// Shadow
+        /// </summary>
+        Shadow = 1 << 3,
+        /// <summary>
+        /// Softened bitmap edges
+        /// </summary>
+        SoftEdges = 1 << 6,
+        /// <summary>
+        /// silhouetteEdges
+        /// </summary>
+        Overlay = 1 << 7,
+        /// <summary>
+        /// inner shadow
+        /// </summary>
+        InnerStroke = 1 << 8,
+        /// <summary>
+        /// opaque mask
+        /// </summary>
+        OpaqueMask = 1 << 9,
+        /// <summary>
+        /// All effects EXCEPT bitmap clipping mask and opaque mask
+        /// </summary>
+        All = Line | Fill | Shadow | Glow | Reflection | SoftEdges | Overlay | InnerStroke
+}

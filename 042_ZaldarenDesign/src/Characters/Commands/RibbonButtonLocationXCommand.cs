@@ -1,0 +1,9 @@
+namespace Zaldaren.Design.Characters.Commands;
+using Design.Commands.Ribbon;
+
+/// <summary>
+/// Location X command for buttons, kept as its own type.
+/// </summary>
+internal sealed class RibbonButtonLocationXCommand : RibbonShapeLocationXCommand
+{
+}

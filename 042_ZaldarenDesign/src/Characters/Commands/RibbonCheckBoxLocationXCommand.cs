@@ -1,0 +1,9 @@
+namespace Zaldaren.Design.Characters.Commands;
+using Design.Commands.Ribbon;
+
+/// <summary>
+/// Location X command for check boxes, kept as its own type.
+/// </summary>
+internal sealed class RibbonCheckBoxLocationXCommand : RibbonShapeLocationXCommand
+{
+}

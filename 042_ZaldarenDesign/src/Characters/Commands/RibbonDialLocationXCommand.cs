@@ -1,0 +1,6 @@
+namespace Zaldaren.Design.Characters.Commands;
+using Design.Commands.Ribbon;
+
+internal sealed class RibbonDialLocationXCommand : RibbonShapeLocationXCommand
+{
+}

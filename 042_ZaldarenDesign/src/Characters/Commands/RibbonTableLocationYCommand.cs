@@ -1,0 +1,7 @@
+using Zaldaren.Design.Commands.Ribbon;
+
+namespace Zaldaren.Design.Characters.Commands;
+
+internal sealed class RibbonTableLocationYCommand : RibbonShapeLocationYCommand
+{
+}

@@ -1,0 +1,18 @@
+namespace Zaldaren.Design.ClosedCaptions
+{
+    public enum ClosedCaptionsEditorReturnCode
+    {
+        /// <summary>
+        /// Cancel is the default value of this enum when left unset.
+        /// </summary>
+        Cancel,
+
+        Saved,
+
+        Cleared,
+
+        Error,
+
+        NoChanges
+    }
+}

@@ -1,0 +1,34 @@
+namespace Zaldaren.Design.Commands
+{
+    /// <summary>
+    /// Icon-only chunk variant. The caption is empty and the name is moved to the tooltip.
+    /// </summary>
+    public sealed class ArrangeChunkAlignTopCommand : AlignTopCommand
+    {
+        #region Properties
+
+        public override string Text
+        {
+            get { return string.Empty; }
+        }
+
+        public override string ToolTipTitle
+        {
+            get
+            {
+                return Properties.Resources.AlignTopCommandText;
+            }
+        }
+
+        #endregion
+
+        #region Construction
+
+        public ArrangeChunkAlignTopCommand()
+        {
+            Visible = true;
+        }
+
+        #endregion
+    }
+}

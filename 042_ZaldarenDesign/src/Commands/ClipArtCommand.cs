@@ -1,0 +1,31 @@
+namespace Zaldaren.Design.Commands;
+
+using Zaldaren.Design.Properties;
+using Zaldaren.Windows.Forms;
+
+/// <summary>
+/// Inserts clip art; it has no action and only tracks enabled state.
+/// </summary>
+public sealed class ClipArtCommand : BaseCommand
+{
+    internal ClipArtCommand()
+    {
+        this.Events = ProjectEvent.CurrentProjectChanged |
+                      ProjectEvent.CurrentSlideChanged;
+    }
+
+    public override string Text => Resources.ClipArtCommandText;
+
+    public override string ToolTipTitle => Resources.InsertClipArt;
+
+    protected override void OnExecute(params object[] values)
+    {
+    }
+
+    protected override void OnUpdate()
+    {
+        // Enabled only in the slide view; visible in every view.
+        this.Enabled = this.View == ProjectViewType.Slide;
+        this.Visible = true;
+    }
+}

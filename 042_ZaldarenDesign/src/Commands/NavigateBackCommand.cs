@@ -1,0 +1,77 @@
+using Zaldaren.Configuration;
+using Zaldaren.Design.Extensions;
+using Zaldaren.Windows.Forms;
+using System;
+using System.Collections.Generic;
+
+namespace Zaldaren.Design.Commands;
+
+/// <summary>
+/// Steps back through the slide view history. Its context menu lists every earlier entry.
+/// </summary>
+[CommandAttribute("NavigateBack")]
+public sealed class NavigateBackCommand : BaseCommand
+{
+	public NavigateBackCommand()
+	{
+		// When the SlideTabImprovements feature is off, no project events are subscribed to, so
+		// OnUpdate is not driven by view or slide changes.
+		Events = Features.SlideTabImprovements.IsAvailable() ? ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged : ProjectEvent.None;
+	}
+
+	public override string Text => string.Empty;
+
+	public override string ToolTipTitle => string.Empty;
+	
+	protected override void OnExecute(params object[] values)
+	{
+		ProjectProvider.Current.NavigateBack();
+	}
+
+	protected override void OnUpdate()
+	{
+		Enabled = ProjectProvider.Current?.CanNavigateBack ?? false;
+		Visible = true;
+
+		// Repaints the navigation panel so its back button matches the new enabled state.
+		MainForm?.TabControl?.NavigationPanel?.Invalidate();
+	}
+
+	public System.Windows.Forms.ContextMenuStrip CreateContextMenu()
+	{
+		System.Windows.Forms.ContextMenuStrip cms = new()
+		{
+			ShowImageMargin = false
+		};
+
+		// Starts one node before the current one and walks toward the oldest, so the nearest slide
+		// is listed first. With no current node the menu is empty.
+		LinkedListNode<ISlideBase>? node = ProjectProvider.Current.SlideViewCurrentNode?.Previous;
+
+		while (node is not null)
+		{
+			System.Windows.Forms.ToolStripMenuItem toolStripMenuItem = new()
+			{
+				Tag = node,
+				Text = node.Value.DisplayName
+			};
+			toolStripMenuItem.Click += ToolStripMenuItemClick;
+			cms.Items.Add(toolStripMenuItem);
+
+			node = node.Previous;
+		}
+
+		return cms;
+	}
+
+	private void ToolStripMenuItemClick(object? sender, EventArgs e)
+	{
+		if (sender is System.Windows.Forms.ToolStripItem tsi)
+		{
+			if (tsi.Tag is LinkedListNode<ISlideBase> node)
+			{
+				ProjectProvider.Current?.NavigateTo(node);
+			}
+		}
+	}
+}

@@ -1,0 +1,83 @@
+using System.IO;
+using System.Windows.Forms;
+using Zaldaren.Design.Properties;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.Instances;
+using Zaldaren.Windows.Forms.VisualStyles;
+
+namespace Zaldaren.Design.Commands
+{
+    public sealed class NewFlashCommand : BaseCommand
+    {
+        internal NewFlashCommand()
+        {
+            Shortcut = Shortcut.None;
+            Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged;
+        }
+
+        public override string Text => Properties.Resources.NewFlashCommandText;
+
+        public override string ToolTipTitle => Properties.Resources.NewFlashCommandToolTipTitle;
+
+        /// <summary>
+        /// When Overridden in a derived class, derived classes should implement all logic associated with execution of the command.
+        /// </summary>
+        /// <param name="values">Values associated with the operation of the command.</param>
+        protected override void OnExecute(params object[] values)
+        {
+            string filename = string.Empty;
+
+            // The picked file is ignored when no slide is current.
+            if (Browse(ref filename) && ProjectProvider.CurrentSlide != null)
+            {
+                // Creating the shape is grouped into one undo step.
+                using (UndoManager.BeginUndoGrouping(Properties.Resources.NewFlashCommandTransactionName))
+                {
+                    ShapeFactory.Create<SWF>(shape => shape.Initialize(ProjectProvider.CurrentSlide, filename));
+                }
+            }
+        }
+
+        protected override void OnUpdate()
+        {
+            Enabled = EditingSlide;
+            Visible = true;
+        }
+
+        /// <summary>
+        /// Returns true and sets fileName only for a confirmed movie file; otherwise fileName keeps
+        /// its value.
+        /// </summary>
+        public static bool Browse(ref string fileName)
+        {
+            using (var openFileDialog = new OpenFileDialog())
+            {
+                openFileDialog.Title = Properties.Resources.NewFlashCommandTransactionName;
+                openFileDialog.Filter = EnvironmentSettings.MovieOpenFilter;
+                // FilterIndex is 1-based, so 2 picks the second entry of MovieOpenFilter.
+                openFileDialog.FilterIndex = 2;
+                openFileDialog.DefaultExt = ".swf";
+                openFileDialog.InitialDirectory = EnvironmentSettings.MovieDirectory;
+
+                if (Dialog.ShowDialog(openFileDialog) == DialogResult.OK)
+                {
+                    // An unsupported pick gives a warning and returns false without saving the
+                    // folder.
+                    if (!AssetTypeCalculator.IsMovie(openFileDialog.FileName))
+                    {
+                        Assets.WarnUnsupportedMovie(openFileDialog.FileName);
+                        return false;
+                    }
+
+                    fileName = openFileDialog.FileName;
+
+                    // The chosen folder becomes the starting folder for the next movie browse.
+                    EnvironmentSettings.MovieDirectory = Path.GetDirectoryName(fileName);
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+}

@@ -1,0 +1,91 @@
+using System.IO;
+using System.Windows.Forms;
+using Zaldaren.Configuration;
+using Zaldaren.Design.DataModel.Shapes.Controls;
+using Zaldaren.Design.Properties;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.Instances;
+using Zaldaren.Windows.Forms.VisualStyles;
+
+namespace Zaldaren.Design.Commands
+{
+    public sealed class NewVideoCommand : BaseCommand
+    {
+        private NewVideoCommand()
+        {
+            Shortcut = Shortcut.None;
+            Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged;
+        }
+
+        public override string Text => Resources.Properties.Resources.AndVideoDotDotDot;
+
+        public override string ToolTipTitle => Resources.Properties.Resources.NewVideoToolTip;
+
+        /// <summary>
+        /// When Overridden in a derived class, derived classes should implement all logic associated with execution of the command.
+        /// </summary>
+        /// <param name="values">Values associated with the operation of the command.</param>
+        protected override void OnExecute(params object[] values)
+        {
+            string filename = string.Empty;
+            if (Browse(ref filename) && ProjectProvider.CurrentSlide != null)
+            {
+                using (UndoManager.BeginUndoGrouping(Resources.Properties.Resources.InsertVideo))
+                {
+                    // With ModelChangeVideos on, the shape is a SwfShape; with it off, it is a
+                    // SWF.
+                    if (Features.ModelChangeVideos.IsAvailable())
+                    {
+                        ShapeFactory.Create<SwfShape>(shape => shape.Initialize(ProjectProvider.CurrentSlide, filename));
+                    }
+                    else
+                    {
+                        ShapeFactory.Create<SWF>(shape => shape.Initialize(ProjectProvider.CurrentSlide, filename));
+                    }
+                }
+            }
+        }
+
+        protected override void OnUpdate()
+        {
+            Enabled = EditingSlide;
+            Visible = true;
+        }
+
+        /// <summary>
+        /// Same as NewFlashCommand.Browse except for the dialog title: returns true and sets
+        /// fileName only for a confirmed movie file.
+        /// </summary>
+        public static bool Browse(ref string fileName)
+        {
+            using (var openFileDialog = new OpenFileDialog())
+            {
+                openFileDialog.Title = Properties.Resources.NewVideoCommandBrowseTitle;
+                openFileDialog.Filter = EnvironmentSettings.MovieOpenFilter;
+                // FilterIndex is 1-based, so 2 picks the second entry of MovieOpenFilter.
+                openFileDialog.FilterIndex = 2;
+                openFileDialog.DefaultExt = ".swf";
+                openFileDialog.InitialDirectory = EnvironmentSettings.MovieDirectory;
+
+                if (Dialog.ShowDialog(openFileDialog) == DialogResult.OK)
+                {
+                    // An unsupported pick gives a warning and returns false without saving the
+                    // folder.
+                    if (!AssetTypeCalculator.IsMovie(openFileDialog.FileName))
+                    {
+                        Assets.WarnUnsupportedMovie(openFileDialog.FileName);
+                        return false;
+                    }
+
+                    fileName = openFileDialog.FileName;
+
+                    // The chosen folder becomes the starting folder for the next movie browse.
+                    EnvironmentSettings.MovieDirectory = Path.GetDirectoryName(fileName);
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+}

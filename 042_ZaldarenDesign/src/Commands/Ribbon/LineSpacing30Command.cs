@@ -1,0 +1,31 @@
+using Zaldaren.Design.UI.Ribbon;
+
+namespace Zaldaren.Design.Commands.Ribbon;
+
+/// <summary>
+/// Applies a 30% line spacing
+/// </summary>
+public class LineSpacing30Command : LineSpacingCommand
+{
+    /// <summary>
+    /// Initializes a new instance of the <see cref="LineSpacing30Command"/> class.
+    /// </summary>
+    protected internal LineSpacing30Command()
+    {
+    }
+
+    /// <summary>
+    /// Gets the text that is displayed on the control.
+    /// </summary>
+    public override string Text => Properties.Resources.LineSpacing30CommandText;
+
+    /// <summary>
+    /// Gets spacing rule value to set
+    /// </summary>
+    protected override LineSpacingRule SpacingRuleValue => LineSpacingRule.ProportionalBold;
+
+    /// <summary>
+    /// Gets spacing amout
+    /// </summary>
+    protected override float? LineSpacingValue => 30;
+}

@@ -1,0 +1,54 @@
+namespace Zaldaren.Design.Commands.Ribbon
+{
+    using Zaldaren.Design;
+    using Zaldaren.Design.UI.Ribbon;
+    using Zaldaren.Design.Properties;
+    using Zaldaren.Windows.Forms;
+    using System;
+
+    /// <summary>
+    /// A flyout menu that displays additional available radio button border colors.
+    /// </summary>
+    public sealed class MoreRadioButtonOutlineColorsCommand : MoreColorsCommand
+    {
+        MoreRadioButtonOutlineColorsCommand()
+        {
+        }
+
+        /// <summary>
+        /// Gets a value representing the text that appears on the control.
+        /// </summary>
+        public override string Text
+        {
+            get { return Resources.MoreBorderColorsDotDotDot; }
+        }
+
+        /// <summary>
+        /// Gets a value representing the title displayed in the tooltip.
+        /// </summary>
+        public override string ToolTipTitle
+        {
+            get { return Resources.MoreBorderColors; }
+        }
+
+        /// <summary>
+        /// Raises the <see cref="ColorPickerCommand.ColorChanged"/> event.
+        /// </summary>
+        /// <param name="e">A <see cref="EventArgs"/> containing the event data.</param>
+        protected override void OnColorChanged(EventArgs e)
+        {
+            // Base ColorChanged is raised first.
+            base.OnColorChanged(e);
+
+            // Grouping both assignments means one undo reverts the radio border colour and the
+            // remembered border colour together.
+            using (CommandBase.UndoManager.BeginUndoGrouping(Resources.BorderColor))
+            {
+                // The remembered radio line colour is updated along with the applied border
+                // colour.
+                FormatterContext.RadioButtonLastLineColor = Color;
+                FormatterContext.RadioLineColor = Color;
+            }
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using Zaldaren.Design.Properties;
+using Zaldaren.Design.UI.DocumentWindows.Editors;
+using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Resources;
+using Zaldaren.Undo;
+using Zaldaren.Windows.Forms;
+
+namespace Zaldaren.Design.Commands.Ribbon;
+
+/// <summary>
+/// Resets the picture being formatted, as one undoable, wait-cursor step.
+/// </summary>
+public sealed class ResetPictureCommand : BaseCommand
+{
+    internal ResetPictureCommand()
+    {
+        Events = ProjectEvent.None;
+        Image = StockResources.GetSharedImage(StockImages.ResetPicture);
+        ShowF1 = false;
+    }
+
+    public override string Text => Resources.ResetPicture;
+
+    public override string ToolTipTitle => string.Empty;
+
+    protected override void OnExecute(params object[] values)
+    {
+        // The slide view is reset before the picture changes.
+        SlideView?.Reset();
+
+        using (UndoManager.BeginUndoGrouping(Resources.PictureResetText))
+        using (new WaitCursor())
+        {
+            FormatterContext.ResetPicture(false);
+        }
+    }
+
+    protected override void OnUpdate()
+    {
+        // Enabled only with an open project and a picture in the formatter.
+        Enabled = HasProject && FormatterContext.Picture is not null;
+        Visible = true;
+    }
+}

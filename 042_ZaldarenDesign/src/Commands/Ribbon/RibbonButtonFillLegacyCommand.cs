@@ -1,0 +1,13 @@
+using Zaldaren.Configuration;
+
+namespace Zaldaren.Design.Commands.Ribbon
+{
+    public sealed class RibbonButtonFillLegacyCommand : RibbonButtonFillCommand
+    {
+        private RibbonButtonFillLegacyCommand()
+        {
+            // Shown only while the RoundedCorners feature is unavailable.
+            Visible = !Features.RoundedCorners.IsAvailable();
+        }
+    }
+}

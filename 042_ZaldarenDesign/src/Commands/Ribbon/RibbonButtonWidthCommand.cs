@@ -1,0 +1,25 @@
+using Zaldaren.Design.Properties;
+using Zaldaren.Windows.Forms.Ribbon;
+
+namespace Zaldaren.Design.Commands.Ribbon
+{
+    /// <summary>
+    /// Width box for buttons; only the tooltip title differs from the shape width command.
+    /// </summary>
+    public sealed class RibbonButtonWidthCommand : RibbonShapeWidthCommand
+    {
+        internal RibbonButtonWidthCommand() 
+            : base()
+        {
+        }
+
+        public override string ToolTipTitle
+        {
+            get
+            {
+                return Resources.ButtonWidthToolTipTitle;
+            }
+        }
+
+    }
+}

@@ -1,0 +1,17 @@
+using Zaldaren.Design.Properties;
+using Zaldaren.Resources;
+
+namespace Zaldaren.Design.Commands.Ribbon;
+
+/// <summary>
+/// Group label shared by the picture and movie arrange groups, which derive from it.
+/// </summary>
+public class RibbonChunkArrangeCommand : RibbonChunkCommand
+{
+    public override string Text => Resources.ArrangeAndAlign;
+
+    protected RibbonChunkArrangeCommand()
+    {
+        Image = StockResources.GetSharedImage(StockImages.LeftToRightPartialTextAlternating);
+    }
+}

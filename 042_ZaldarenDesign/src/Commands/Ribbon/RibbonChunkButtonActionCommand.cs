@@ -1,0 +1,16 @@
+using Zaldaren.Design.Properties;
+
+namespace Zaldaren.Design.Commands.Ribbon;
+
+/// <summary>
+/// A label-only group; executing it has no effect.
+/// </summary>
+public class RibbonChunkButtonActionCommand : RibbonChunkCommand
+{
+    public override string Text => Resources.Action;
+
+    protected override void OnExecute(params object[] values)
+    {
+
+    }
+}

@@ -1,0 +1,16 @@
+using Zaldaren.Configuration;
+
+namespace Zaldaren.Design.Commands.Ribbon
+{
+    public sealed class RibbonChunkButtonStylesLegacyCommand : RibbonChunkShapeStylesCommandBase
+    {
+        internal RibbonChunkButtonStylesLegacyCommand()
+        {
+            // Shown only while RoundedCorners is unavailable; the text replaces the base caption
+            // with the button styles label.
+            Visible = !Features.RoundedCorners.IsAvailable();
+        }
+
+        public override string Text => Properties.Resources.ButtonStyles;
+    }
+}

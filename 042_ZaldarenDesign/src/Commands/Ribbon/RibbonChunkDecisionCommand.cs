@@ -1,0 +1,28 @@
+using Zaldaren.Resources;
+using Zaldaren.Resources.Properties;
+
+namespace Zaldaren.Design.Commands.Ribbon;
+
+public sealed class RibbonChunkDecisionCommand : RibbonChunkCommand
+{
+    internal RibbonChunkDecisionCommand()
+    {
+        // Replaces the inherited events rather than adding to them.
+        Events = ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.ShapeSelectionChanged;
+    }
+
+    public override string Text => Resources.Branching;
+
+    protected override void OnExecute(params object[] values)
+    {
+        base.OnExecute();
+    }
+
+    /// <summary>
+    /// The update override is empty, so the base never forces this group visible or enabled.
+    /// </summary>
+    protected override void OnUpdate()
+    {
+
+    }
+}

@@ -1,0 +1,17 @@
+using Zaldaren.Design.Properties;
+
+namespace Zaldaren.Design.Commands.Ribbon;
+
+public sealed class RibbonChunkEditingCommand : RibbonChunkCommand
+{
+    internal RibbonChunkEditingCommand()
+    {
+    }
+
+    public override string Text => Resources.RibbonChunkEditingCommandText;
+
+    protected override void OnExecute(params object[] values)
+    {
+        base.OnExecute();
+    }
+}

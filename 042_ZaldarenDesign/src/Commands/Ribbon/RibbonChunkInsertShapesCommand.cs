@@ -1,0 +1,16 @@
+using Zaldaren.Resources.Properties;
+
+namespace Zaldaren.Design.Commands.Ribbon;
+
+public sealed class RibbonChunkInsertShapesCommand : RibbonChunkCommand
+{
+    public override string Text => Resources.InsertShapes;
+
+    /// <summary>
+    /// Visible from construction onward.
+    /// </summary>
+    public RibbonChunkInsertShapesCommand()
+    {
+        Visible = true;
+    }
+}

@@ -1,0 +1,18 @@
+using Zaldaren.Resources.Properties;
+
+namespace Zaldaren.Design.Commands.Ribbon;
+
+public sealed class RibbonChunkMotionPathsCommand : RibbonChunkCommand
+{
+    public RibbonChunkMotionPathsCommand()
+    {
+        // Visibility follows the project rules as they stand at construction; without rules it
+        // keeps its default.
+        if(ProjectFile.ProjectRules != null)
+        {
+            Visible = ProjectFile.ProjectRules.SupportsMotionPaths;
+        }
+    }
+
+    public override string Text => Resources.MotionPaths;
+}

@@ -1,0 +1,16 @@
+using Zaldaren.Design.UI;
+using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Design.UI.Ribbon.Widgets;
+using Zaldaren.Design.Shapes;
+
+namespace Zaldaren.Design.Commands.Ribbon;
+
+/// <summary>
+/// Uses the shape rounded-corner behaviour unchanged, under a picture-specific type.
+/// </summary>
+internal class RibbonPictureStylesRoundedCorners : RibbonShapeStylesRoundedCornersCommand
+{
+	public RibbonPictureStylesRoundedCorners()
+	{
+	}
+}

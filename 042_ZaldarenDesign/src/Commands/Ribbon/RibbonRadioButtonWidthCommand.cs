@@ -1,0 +1,16 @@
+using Zaldaren.Design.Properties;
+using Zaldaren.Design.Shapes.Simple.Buttons;
+
+namespace Zaldaren.Design.Commands.Ribbon
+{
+	/// <summary>
+	/// Width command for radio buttons; only the tooltip title differs from the base.
+	/// </summary>
+	public sealed class RibbonRadioButtonWidthCommand : RibbonShapeWidthCommand
+	{
+		internal RibbonRadioButtonWidthCommand()
+		{ }
+
+		public override string ToolTipTitle => Resources.RadioButtonWidthToolTipTitle;
+	}
+}

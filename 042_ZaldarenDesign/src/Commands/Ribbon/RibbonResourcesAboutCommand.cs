@@ -1,0 +1,38 @@
+using Zaldaren.Design.Properties;
+using Zaldaren.Resources;
+using Zaldaren.Instances;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.Instances;
+using System.Windows.Forms;
+
+namespace Zaldaren.Design.Commands.Ribbon
+{
+	public sealed class RibbonResourcesAboutCommand : BaseCommand
+	{
+		/// <summary>
+		/// The title is built from the product name each time it is read.
+		/// </summary>
+		public override string Text => string.Format( Resources.AboutX, ProductInformation.AboutCommandProductName );
+
+		public override string ToolTipTitle => Text;
+
+		internal RibbonResourcesAboutCommand()
+		{
+			QuickAccessKey = "O";
+			Shortcut = Shortcut.None;
+			Image = ZaldarenApplication.Icon16;
+		}
+
+		protected override void OnExecute( params object[] values )
+		{
+			// Shown with the main form as owner.
+			AboutView.Show( MainForm );
+		}
+
+		protected override void OnUpdate()
+		{
+			Enabled = true;
+			Visible = true;
+		}
+	}
+}

@@ -1,0 +1,35 @@
+using Zaldaren.Design.Properties;
+using Zaldaren.Resources;
+using Zaldaren.Licensing.Instances;
+using System.Windows.Forms;
+
+namespace Zaldaren.Design.Commands.Ribbon
+{
+	public sealed class RibbonResourcesCheckForUpdatesCommand : BaseCommand
+	{
+		internal RibbonResourcesCheckForUpdatesCommand()
+		{
+			QuickAccessKey = "C";
+			Shortcut = Shortcut.None;
+			Image = StockResources.GetSharedImage( StockImages.CheckForUpdates );
+			Events = ProjectEvent.LicenseStateChanged;
+		}
+
+		public override string Text => Resources.CheckForNewLineUpdates;
+
+		public override string ToolTipTitle => Resources.CheckForUpdates;
+
+		protected override void OnExecute( params object[] values )
+		{
+			// Delegates to the shared update-check command.
+			Command.GetCommand( "CheckForUpdates" ).Execute();
+		}
+
+		protected override void OnUpdate()
+		{
+			Visible = Licensor.CanCheckForUpdates;
+			// Enabled exactly when visible, so a hidden entry cannot run.
+			Enabled = Visible;
+		}
+	}
+}

@@ -1,0 +1,36 @@
+using Zaldaren.Design.Properties;
+using Zaldaren.Resources;
+using Zaldaren.Enums;
+using Zaldaren.Instances;
+using System.Windows.Forms;
+
+namespace Zaldaren.Design.Commands.Ribbon
+{
+	public sealed class RibbonResourcesELearningHubCommand : BaseCommand
+	{
+		/// <summary>
+		/// Title and tooltip are built from the product name each time they are read.
+		/// </summary>
+		public override string Text => string.Format( Resources.ProductHubTitleFormat, ProductInformation.Product );
+
+		public override string ToolTipTitle => string.Format( Resources.ProductHubTooltipFormat, ProductInformation.Product );
+
+		internal RibbonResourcesELearningHubCommand()
+		{
+			Shortcut = Shortcut.None;
+			QuickAccessKey = "H";
+			Image = StockResources.GetSharedImage( StockImages.Landara );
+		}
+
+		protected override void OnExecute( params object[] values )
+		{
+			// Opens the product hub entry of the in-product content.
+			InProductContent.OpenHelpLink( InProductContentId.ProductHub );
+		}
+
+		protected override void OnUpdate()
+		{
+			Enabled = true;
+		}
+	}
+}

@@ -1,0 +1,98 @@
+using Zaldaren.Design.Animations;
+using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Design.UI.Ribbon.Popups;
+using Zaldaren.Resources;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.Commands;
+using Zaldaren.Windows.Forms.Ribbon;
+
+namespace Zaldaren.Design.Commands.Ribbon;
+
+/// <summary>
+/// Ribbon command whose popup picks the exit animation. Its icon and label follow the current
+/// animation.
+/// </summary>
+public sealed class RibbonShapeExitAnimation : RibbonAnimationBase, IRibbonPopupCommand
+{
+    internal RibbonShapeExitAnimation()
+    {
+        this.Image = StockResources.GetSharedImage(StockImages.RocketTakeOff);
+        this.QuickAccessKey = "X";
+    }
+
+    public override string Text
+    {
+        get
+        {
+            // A label without a line break gets one at the end. A label that already has one gets
+            // a trailing space instead.
+            var result = AnimationItem.Text;
+            if (result.Contains(Environment.NewLine, StringComparison.Ordinal))
+                result += " ";
+            else
+                result += Environment.NewLine;
+            return result;
+        }
+    }
+    public override string ToolTipTitle => Properties.Resources.RibbonShapeExitAnimationToolTipTitle;
+
+    protected override void OnExecute(params object?[] values)
+    { }
+
+    private AnimationItem AnimationItem => AnimationItem.Exit(AnimationContext.ShapeExitAnimation);
+
+    protected override void OnUpdate()
+    {
+        base.OnUpdate();
+
+        this.Enabled = this.Enabled && AnimationContext.ShapeSupportsExitAnimation;
+        this.Image = AnimationItem.Image;
+        this.Refresh();
+    }
+
+    private ShapeAnimationRibbonPopup? popup;
+    private void popup_AnimationSelected(object sender, AnimationSelectedEventArgs e)
+    {
+        // Skips selections that arrive while the command is refreshing.
+        if (!this.IsUpdating)
+        {
+            // Pending slide edits are committed before the undo group opens, so they stay out of
+            // it.
+            SlideView.Commit();
+            using (UndoManager.BeginUndoGrouping(Properties.Resources.RibbonAnimationBaseTransactionName))
+            {
+                AnimationContext.ShapeExitAnimation = e.Animation;
+                // The exit options command depends on the chosen animation, so it is refreshed at
+                // once.
+                Command.GetCommand(nameof(RibbonShapeExitOptions)).Update();
+            }
+            this.Update();
+        }
+    }
+
+    public IRibbonPopup Popup
+    {
+        get
+        {
+            if (this.popup is null)
+            {
+                // Passes true here. The entrance command passes false.
+                this.popup = new ShapeAnimationRibbonPopup(true);
+                this.popup.AnimationSelected += this.popup_AnimationSelected;
+            }
+            return this.popup;
+        }
+    }
+
+
+    protected override void Dispose(bool disposing)
+    {
+        base.Dispose(disposing);
+
+        if (disposing && this.popup is not null)
+        {
+            this.popup.Dispose();
+            this.popup = null;
+        }
+    }
+}

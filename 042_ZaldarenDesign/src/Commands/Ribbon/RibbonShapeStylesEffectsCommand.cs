@@ -1,0 +1,14 @@
+namespace Zaldaren.Design.Commands.Ribbon
+{
+    /// <summary>
+    /// Adds nothing to its base. The private constructor blocks direct construction from other
+    /// code.
+    /// </summary>
+    public sealed class RibbonShapeStylesEffectsCommand : RibbonShapeEffectsCommand
+    {
+        private RibbonShapeStylesEffectsCommand()
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Zaldaren.Resources;
+using Zaldaren.Windows.Forms;
+
+namespace Zaldaren.Design.Commands
+{
+    [Command("RibbonInsertStockIllustrations")]
+    internal sealed class RibbonInsertStockIllustrationsCommand : InsertStockMediaCommand
+    {
+        /// <summary>
+        /// This command passes the Symbols media type, although it is named for illustrations.
+        /// </summary>
+        public RibbonInsertStockIllustrationsCommand()
+            : base(ThreeSixty.Model.StockMediaType.Symbols, StockImages.Resources_Images1_Group) =>
+            QuickAccessKey = "IL";
+    }
+}

@@ -1,0 +1,26 @@
+using Zaldaren.Design.Properties;
+using Zaldaren.Linq;
+
+namespace Zaldaren.Design.Commands
+{
+	/// <summary>
+	/// Has no label and does nothing when executed or updated.
+	/// </summary>
+	public sealed class ShapeOpenSpellCheckCommand : BaseCommand
+	{
+		private ShapeOpenSpellCheckCommand()
+		{
+		}
+
+		public override string Text => string.Empty;
+		public override string ToolTipTitle => string.Empty;
+
+		protected override void OnExecute(params object[] values)
+		{
+		}
+
+		protected override void OnUpdate()
+		{
+		}
+	}
+}

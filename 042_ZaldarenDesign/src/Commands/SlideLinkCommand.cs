@@ -1,0 +1,31 @@
+using Zaldaren.Windows.Forms;
+
+namespace Zaldaren.Design.Commands;
+
+public sealed class SlideLinkCommand : BaseCommand {
+
+    internal SlideLinkCommand() {
+        Shortcut = Shortcut.None;
+        Image = StockResources.GetSharedImage(StockImages.Link);
+        Events = ProjectEvent.CurrentSlideChanged;
+    }
+
+    public override string Text => Properties.Resources.SlideLinkCommandText;
+
+    public override string ToolTipTitle => Properties.Resources.Link;
+
+    /// <summary>
+    /// Does nothing here.
+    /// </summary>
+    protected override void OnExecute(params object[] values) {
+
+    }
+
+    protected override void OnUpdate() {
+        Enabled = HasProject && View == ProjectView.Design && ProjectProvider.CurrentSlide is not null;
+        // Hidden whenever it is disabled, so it only shows in the Design view with a current
+        // slide.
+        Visible = Enabled;
+    }
+
+}

@@ -1,0 +1,18 @@
+namespace Zaldaren.Design.ErrorList.Issues;
+
+static class IssueSeverityInfo
+{
+    /// <summary>
+    /// Maps each severity to its localized label; unknown values throw.
+    /// </summary>
+    public static string GetDescription(this IssueSeverity issueSeverity)
+    {
+        return issueSeverity switch
+        {
+            IssueSeverity.Message => Resources.IssueSeverityMessage,
+            IssueSeverity.Warning => Resources.IssueSeverityWarning,
+            IssueSeverity.Error => Resources.IssueSeverityError,
+            _ => throw new ArgumentOutOfRangeException(nameof(issueSeverity), issueSeverity, null)
+        };
+    }
+}

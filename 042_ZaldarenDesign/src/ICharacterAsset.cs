@@ -1,0 +1,9 @@
+namespace Zaldaren.Design;
+
+public interface ICharacterAsset : IAsset
+{
+    /// <summary>
+    /// The configuration the character image is built from.
+    /// </summary>
+    ICharacterShapeConfiguration Configuration { get; }
+}

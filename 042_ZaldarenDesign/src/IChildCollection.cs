@@ -1,0 +1,13 @@
+namespace Zaldaren.Design;
+
+/// <summary>
+/// Ordered child shapes of one parent shape.
+/// </summary>
+public interface IChildCollection : IArrangedElementCollection<IShape>, IXElementCreator, IDeserializationCallback
+{
+    IShape Shape { get; set; }
+
+    Guid[] Guids { get; }
+
+    void Paste();
+}

@@ -1,0 +1,12 @@
+namespace Zaldaren.Design;
+
+public interface IMultiAppearanceShape
+{
+    #region properties
+    IEnumerable<IAppearance> AdditionalAppearances { get; }
+    #endregion
+
+    #region methods
+    void SetDefaultAppearanceContext();
+    #endregion
+}

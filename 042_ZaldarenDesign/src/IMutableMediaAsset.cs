@@ -1,0 +1,18 @@
+using Zaldaren.Design.WordTimings;
+
+namespace Zaldaren.Design;
+
+public interface IMutableMediaAsset : IMutableAsset
+{
+    #region properties
+    bool HasClosedCaptions { get; set; }
+
+    bool IsUncaptionable { get; set; }
+
+    IAsset ClosedCaptionsAsset { get; set; }
+
+    Guid ClosedCaptionsAssetGuid { get; set; }
+
+    WordTiming[] WordTimings { get; set; }
+    #endregion
+}

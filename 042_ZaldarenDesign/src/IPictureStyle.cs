@@ -1,0 +1,18 @@
+using Zaldaren.Design.Shapes;
+using Zaldaren.Undo;
+
+namespace Zaldaren.Design;
+
+/// <summary>
+/// Named picture style with its own renderer.
+/// </summary>
+public interface IPictureStyle : IAppearance, IAssetUser
+{
+    #region properties
+    string Name { get; set; }
+
+    Guid Guid { get; set; }
+
+    IShapeRenderer Renderer { get; set; }
+    #endregion
+}

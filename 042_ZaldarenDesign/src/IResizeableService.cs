@@ -1,0 +1,13 @@
+namespace Zaldaren.Design
+{
+    /// <summary>
+    /// Represents a service that collects resizable objects.
+    /// </summary>
+    public interface IResizeableService
+    {
+        /// <summary>
+        /// Adds a resizeable object.
+        /// </summary>
+        void Add(IResizeable obj);
+    }
+}

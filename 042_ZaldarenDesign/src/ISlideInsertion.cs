@@ -1,0 +1,9 @@
+namespace Zaldaren.Design;
+
+public interface ISlideInsertion
+{
+    /// <summary>
+    /// Slides are produced by slideSource, and file events go through projectFileEvents.
+    /// </summary>
+    IEnumerable<ISlide> Execute(IProjectFileEvents projectFileEvents, ISlideSource slideSource);
+}

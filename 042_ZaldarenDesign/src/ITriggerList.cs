@@ -1,0 +1,14 @@
+using Zaldaren.Design.Triggers;
+
+namespace Zaldaren.Design
+{
+    /// <summary>
+    /// Holds triggers, which Find looks up by their Guid identifier.
+    /// </summary>
+    public interface ITriggerList
+    {
+        void Add(ITriggerBase trigger);
+        void Remove(ITriggerBase trigger);
+        ITriggerBase Find(Guid triggerId);
+    }
+}

@@ -1,0 +1,11 @@
+namespace Zaldaren.Design;
+
+/// <summary>
+/// Tells which kinds of media a browse dialog offers: raster, vector, or both.
+/// </summary>
+public enum MediaBrowseMode
+{
+    Raster,
+    Vector,
+    RasterAndVector
+}

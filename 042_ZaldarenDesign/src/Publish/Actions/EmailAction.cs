@@ -1,0 +1,22 @@
+using Zaldaren.Wpf.Icons;
+using System.ComponentModel;
+
+namespace Zaldaren.Design.Publish.Actions;
+
+public class EmailAction : FilePublishAction
+{
+    [DefaultValue("")]
+    public string Subject { get; set; } = string.Empty;
+
+    [DefaultValue("")]
+    public string Body { get; set; } = string.Empty;
+
+    public override IconType IconType => IconType.FontAwesomeEnvelope;
+
+    /// <summary>
+    /// Has no effect when executed.
+    /// </summary>
+    public override void Execute(IList<string> files)
+    {
+    }
+}

@@ -1,0 +1,31 @@
+namespace Zaldaren.Design.Publish;
+
+internal static class RestartResumeInfo
+{
+    /// <summary>
+    /// Gets the description.
+    /// </summary>
+    /// <param name="restartResume">The restart resume.</param>
+    /// <returns></returns>
+    public static string GetDescription(this RestartResume restartResume)
+    {
+        string value;
+
+        switch (restartResume)
+        {
+            case RestartResume.Prompt:
+                value = Zaldaren.Design.Properties.Resources.RestartResumePrompt;
+                break;
+            case RestartResume.Always:
+                value = Zaldaren.Design.Properties.Resources.RestartResumeAlways;
+                break;
+            case RestartResume.Never:
+                value = Zaldaren.Design.Properties.Resources.RestartResumeNever;
+                break;
+            default:
+                throw new ArgumentOutOfRangeException(nameof(restartResume));
+        }
+
+        return value;
+    }
+}

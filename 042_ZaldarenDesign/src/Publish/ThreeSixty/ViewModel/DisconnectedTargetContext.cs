@@ -1,0 +1,18 @@
+using Zaldaren.Design.Properties;
+using Zaldaren.Instances;
+
+namespace Zaldaren.Design.Publish.ThreeSixty.ViewModel;
+
+internal sealed class DisconnectedTargetContext : ErrorTargetContext
+{
+    /// <summary>
+    /// A connection failure can be retried, which lets the dialog offer the try-again button.
+    /// </summary>
+    public override bool CanRetry => true;
+
+    public override string Text => Resources.WeAreUnableToConnect;
+
+    public override string LinkText => Resources.WhyAmISeeing;
+
+    public override Uri LinkUrl => new(InProductContent.GetUrl(InProductContentId.ReviewLocalConfiguration));
+}

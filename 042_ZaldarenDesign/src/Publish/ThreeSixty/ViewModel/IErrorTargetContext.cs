@@ -1,0 +1,17 @@
+using Zaldaren.Design.Dialogs;
+using Zaldaren.Design.ThreeSixty;
+using System;
+
+namespace Zaldaren.Design.Publish.ThreeSixty.ViewModel
+{
+    /// <summary>
+    /// A target context that shows an error, with optional retry and help link.
+    /// </summary>
+    internal interface IErrorTargetContext : ITargetContext
+    {
+        bool CanRetry { get; }
+        string Text { get; }
+        string LinkText { get; }
+        Uri LinkUrl { get; }
+    }
+}

@@ -1,0 +1,15 @@
+using Zaldaren.Enums;
+namespace Zaldaren.Design.Shapes.Controls;
+public static class DraggableControlUpdateActionInfo
+{
+  public static string GetDescription(this DraggableControlUpdateAction updateAction)
+  {
+    // Values other than the two known update actions throw rather than get a blank description.
+    return updateAction switch
+    {
+      DraggableControlUpdateAction.UpdateOnMouseUp => Resources.DraggableControlUpdateActionRelease,
+      DraggableControlUpdateAction.UpdateOnDrag => Resources.DraggableControlUpdateActionDrag,
+      _ => throw new ArgumentOutOfRangeException(nameof(updateAction))
+    };
+  }
+}

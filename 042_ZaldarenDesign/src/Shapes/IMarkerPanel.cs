@@ -1,0 +1,28 @@
+using Zaldaren.Design.ErrorList.Issues;
+using Zaldaren.Design.Shapes.Controls;
+using Zaldaren.Design.ProjectVisitor;
+using Zaldaren.Rendering.Text;
+
+namespace Zaldaren.Design.Shapes
+{
+    /// <summary>
+    /// The content panel of a marker.
+    /// </summary>
+    public interface IMarkerPanel : IPanel
+    {
+        #region Properties
+
+        IMarkerShape Marker { get; }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Binds the panel to its marker; must be called before use.
+        /// </summary>
+        void Initialize(IMarkerShape marker);
+
+        #endregion
+    }
+}

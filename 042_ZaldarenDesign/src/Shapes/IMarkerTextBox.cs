@@ -1,0 +1,31 @@
+using Zaldaren.Design.ErrorList.Issues;
+using Zaldaren.Design.Shapes.Controls;
+using Zaldaren.Design.ProjectVisitor;
+using Zaldaren.Globalization;
+using Zaldaren.Rendering.Text;
+using Zaldaren.Rendering.Drawing.Graphics;
+using Zaldaren.Rendering.Drawing.Strings;
+using Zaldaren.Rendering.FileFormat.PowerPoint;
+using System.Drawing.Imaging;
+using SortableList = Zaldaren.Collections.Generic.SortableList<Zaldaren.Design.Shapes.IInteraction>;
+using Zaldaren.Logging;
+using Text = System.Text;
+
+
+namespace Zaldaren.Design.Shapes
+{
+    /// <summary>
+    /// A text box inside a marker's label.
+    /// </summary>
+    public interface IMarkerTextBox : ITextBox
+    {
+        #region Properties
+
+        /// <summary>
+        /// The marker that owns the text box, which must be set before use.
+        /// </summary>
+        IMarkerShape Marker { get; set; }
+        
+        #endregion
+    }
+}

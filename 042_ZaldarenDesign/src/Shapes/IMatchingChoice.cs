@@ -1,0 +1,24 @@
+using Zaldaren.Collections.Generic;
+using Zaldaren.Globalization;
+using Zaldaren.Model.Collections;
+using Zaldaren.Model.Collections.Xml;
+using Zaldaren.Runtime.Serialization;
+using Zaldaren.Runtime.Serialization.SerializationInfoExtensions;
+
+namespace Zaldaren.Design.Shapes
+{
+    /// <summary>
+    /// A choice matched against another answer.
+    /// </summary>
+    public interface IMatchingChoice : IChoice
+    {
+        #region Properties
+
+        /// <summary>
+        /// The answer that this choice must be paired with.
+        /// </summary>
+        IAnswer Match { get; }
+
+        #endregion
+    }
+}

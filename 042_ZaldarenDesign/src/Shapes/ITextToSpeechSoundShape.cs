@@ -1,0 +1,21 @@
+using Zaldaren.Design.TextToSpeech;
+using Zaldaren.Design.TextToSpeech.ViewModel;
+using Zaldaren.Design.WordTimings;
+using Zaldaren.Model.Players.Closed_Captions;
+
+namespace Zaldaren.Design.Shapes;
+
+/// <summary>
+/// Sound shape made from synthesized speech, with closed captions.
+/// </summary>
+public interface ITextToSpeechSoundShape : ISound, ITextToSpeechSound, IClosedCaptionsSound
+{
+    /// <summary>
+    /// The word timings are expected to match the audio file at soundFilePath.
+    /// </summary>
+    void Initialize(string ttsText,
+                    IVoice ttsVoice,
+                    ISlideBase slide,
+                    string soundFilePath,
+                    WordTiming[] wordTimings);
+}

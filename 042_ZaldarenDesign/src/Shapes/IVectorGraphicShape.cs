@@ -1,0 +1,18 @@
+using Zaldaren.Drawing;
+using Zaldaren.Model;
+using Zaldaren.Model.Assets;
+using Zaldaren.Model.Parsers;
+
+namespace Zaldaren.Design.Shapes;
+
+/// <summary>
+/// Vector graphic shape that can be created from an asset, a placeholder or a file.
+/// </summary>
+public interface IVectorGraphicShape : IShapeInitializesFromAsset<VectorGraphicAsset>
+{
+    void Initialize(IPlaceholder placeHolder,
+                    string imageFilePath);
+
+    void Initialize(ISlideBase slide,
+                    string file);
+}

@@ -1,0 +1,36 @@
+using Zaldaren.Bridgewater.Player.Objects;
+using Zaldaren.Enums;
+using CommonResources = Zaldaren.Resources.Properties.Resources;
+using DesignResources = Zaldaren.Design.Properties.Resources;
+
+namespace Zaldaren.Design.Shapes;
+
+public static class MarkerAnimationInfo
+{
+    /// <summary>
+    /// Gives the display text for an animation; Unset has no text and shows as empty.
+    /// </summary>
+    public static string GetDescription(this MarkerAnimation markerAnimation) =>
+        markerAnimation switch
+        {
+            MarkerAnimation.Unset => string.Empty,
+            MarkerAnimation.None => CommonResources.None,
+            MarkerAnimation.Swirl => DesignResources.MarkerAnimationSwirl,
+            MarkerAnimation.Pulse => DesignResources.MarkerAnimationPulse,
+            _ => throw new ArgumentOutOfRangeException(nameof(markerAnimation))
+        };
+
+    /// <summary>
+    /// Maps one to one onto the player marker type; any value outside the four known members throws
+    /// rather than falling back.
+    /// </summary>
+    public static eMarkerType ConvertToPublishMarkerType(this MarkerAnimation markerAnimation) =>
+        markerAnimation switch
+        {
+            MarkerAnimation.Unset => eMarkerType.Unset,
+            MarkerAnimation.None => eMarkerType.None,
+            MarkerAnimation.Swirl => eMarkerType.Swirl,
+            MarkerAnimation.Pulse => eMarkerType.Pulse,
+            _ => throw new ArgumentOutOfRangeException(nameof(markerAnimation))
+        };
+}

@@ -1,0 +1,15 @@
+using Zaldaren.Design.Shapes.MotionPaths.Layers;
+using Timer = System.Windows.Forms.Timer;
+using Zaldaren.Design.Shapes;
+using System.Drawing.Drawing2D;
+using Zaldaren.Design.Shapes.Renderer;
+
+namespace Zaldaren.Design.Shapes.Simple.Basic;
+
+/// <summary>
+/// Sides must be at least 3 to form a polygon.
+/// </summary>
+public interface IPolygonShapeRenderer : IOffsetDrawingShapeRenderer, IDrawingShapeRenderer, IShapeRenderer
+{
+    int Sides { get; set; }
+}

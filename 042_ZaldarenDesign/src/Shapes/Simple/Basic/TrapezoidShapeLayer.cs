@@ -1,0 +1,7 @@
+namespace Zaldaren.Design.Shapes.Simple.Basic;
+
+public sealed class TrapezoidShapeLayer : DrawingShapeLayer
+{
+    public TrapezoidShapeLayer(Layers layers, IShape shape)
+        : base(layers, shape) { }
+}

@@ -1,0 +1,10 @@
+namespace Zaldaren.Design.Shapes.Simple.Equation
+{
+    /// <summary>
+    /// Stroke thickness of a plus sign.
+    /// </summary>
+    public interface IPlusShapeRenderer:IDrawingShapeRenderer
+    {
+        float PlusHeight { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Zaldaren.Design.Shapes.Simple.Rectangles
+{
+    /// <summary>
+    /// Corner radius of a rounded rectangle.
+    /// </summary>
+    public interface IRoundedRectangleShapeRenderer :IDrawingShapeRenderer
+    {
+        float Radius { get; set; }
+    }
+}

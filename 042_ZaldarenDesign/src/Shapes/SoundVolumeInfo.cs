@@ -1,0 +1,30 @@
+using System;
+using Zaldaren.Design.Properties;
+
+namespace Zaldaren.Design.Shapes
+{
+    internal static class SoundVolumeInfo
+    {
+        /// <summary>
+        /// Localised display text for each volume preset; any other value throws.
+        /// </summary>
+        public static string GetDescription(this SoundVolume soundVolume)
+        {
+            switch (soundVolume)
+            {
+                case SoundVolume.Custom:
+                    return Resources.SoundVolumeCustom;
+                case SoundVolume.Low:
+                    return Resources.SoundVolumeLow;
+                case SoundVolume.Medium:
+                    return Resources.SoundVolumeMedium;
+                case SoundVolume.High:
+                    return Resources.SoundVolumeHigh;
+                case SoundVolume.Mute:
+                    return Resources.SoundVolumeMute;
+                default:
+                    throw new ArgumentOutOfRangeException("soundVolume");
+            }
+        }
+    }
+}

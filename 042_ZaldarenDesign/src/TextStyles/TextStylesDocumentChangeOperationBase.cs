@@ -1,0 +1,82 @@
+using System.Linq;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Extensions;
+using Zaldaren.Model;
+using Zaldaren.Media;
+using Zaldaren.Model.Markup;
+using Zaldaren.Model.Text.TextStyles;
+using Zaldaren.Text;
+using Zaldaren.Undo;
+
+namespace Zaldaren.Design.TextStyles;
+
+internal abstract class TextStylesDocumentChangeOperationBase : TextStylesOperationBase
+{
+    protected abstract string ProcessDocumentState(string documentState);
+
+    protected TextStylesDocumentChangeOperationBase(ITextStyle textStyle, IUndoGroup undoGroup) : base(textStyle, undoGroup)
+    {
+    }
+
+    /// <summary>
+    /// Marker shapes, multi-text shapes and plain text boxes keep their text in different places,
+    /// and each place, including every translated language, is rewritten.
+    /// </summary>
+    protected override void ProcessTextBox(ITextBoxBase textBox)
+    {
+        string ProcessText(string? text)
+        {
+            // Text that is not a document state is returned as is, so plain strings and null pass
+            // through untouched.
+            if (DocumentStateHelper.IsDocument(text))
+            {
+                return ProcessDocumentState(text);
+            }
+            return text;
+        }
+        if (textBox is IMarkerShape markerShape)
+        {
+            markerShape.Title = ProcessText(markerShape.Title);
+            markerShape.Description = ProcessText(markerShape.Description);
+            foreach (ILanguage translatedLanguage in ((IProjectBase)ProjectProvider.Current).Languages.TranslatedLanguages)
+            {
+                if (markerShape.HasTitleForLanguage(translatedLanguage))
+                {
+                    string text4 = ProcessText(markerShape.GetTitleForLanguage(translatedLanguage));
+                    markerShape.SetTitleForLanguage(translatedLanguage, text4);
+                }
+                if (markerShape.HasDescriptionForLanguage(translatedLanguage))
+                {
+                    string text5 = ProcessText(markerShape.GetDescriptionForLanguage(translatedLanguage));
+                    markerShape.SetDescriptionForLanguage(translatedLanguage, text5);
+                }
+            }
+        }
+        else if (textBox is IMultiTextObjectShape multiTextObjectShape)
+        {
+            foreach (ITextObject textObject in multiTextObjectShape.TextObjects)
+            {
+                textObject.Text = ProcessText(textObject.Text);
+                foreach (ILanguage item in ((IProjectBase)ProjectProvider.Current).Languages.TranslatedLanguages.Where(textObject.HasTextForLanguage))
+                {
+                    string text6 = ProcessText(textObject.GetTextForLanguage(item));
+                    textObject.SetTextForLanguage(item, text6);
+                }
+            }
+        }
+        else
+        {
+            textBox.Text = ProcessText(textBox.Text);
+            // Plain text boxes check translations only in multi-language projects; the other
+            // branches walk the translated languages unconditionally.
+            if (((IProjectBase)ProjectProvider.Current).IsMultiLanguageProject)
+            {
+                foreach (ILanguage item2 in ((IProjectBase)ProjectProvider.Current).Languages.TranslatedLanguages.Where(((IShape)textBox).HasTextForLanguage))
+                {
+                    string text7 = ProcessText(textBox.GetLocalizedTextForLanguage(item2));
+                    textBox.SetLocalizedTextForLanguage(item2, text7);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Zaldaren.Design.Triggers.EmphasisAnimation.PublishJavascript;
+using Zaldaren.Model.Design;
+using Zaldaren.Model.ShapeStates;
+using System.Collections.Generic;
+
+namespace Zaldaren.Design.Triggers.EmphasisAnimation;
+
+public interface IEmphasisAnimationPublishProvider
+{
+	/// <summary>
+	/// reverse selects the constants for playing the animation backwards.
+	/// </summary>
+	IEnumerable<JavascriptConstAssignment> GetConstants(bool reverse);
+	IJavascriptAnimationAction GetBodyAction();
+}

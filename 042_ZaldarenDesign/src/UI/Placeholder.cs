@@ -1,0 +1,6 @@
+namespace Zaldaren.Design.UI;
+
+/// <summary>
+/// Handles placeholder events.
+/// </summary>
+public delegate void PlaceholderEventHandler(object sender, PlaceholderEventArgs e);

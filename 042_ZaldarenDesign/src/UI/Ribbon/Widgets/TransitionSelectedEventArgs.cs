@@ -1,0 +1,13 @@
+namespace Zaldaren.Design.UI.Ribbon.Widgets;
+
+/// <summary>
+/// Carries the transition the user picked.
+/// </summary>
+public sealed class TransitionSelectedEventArgs : EventArgs
+{
+    public SlideTransition Transition { get; }
+
+    public TransitionSelectedEventArgs(SlideTransition transition) {
+        Transition = transition;
+    }
+}

@@ -1,0 +1,6 @@
+namespace Zaldaren.Design.UI;
+
+/// <summary>
+/// Handles symbol events.
+/// </summary>
+public delegate void SymbolEventHandler(object sender, SymbolEventArgs e);

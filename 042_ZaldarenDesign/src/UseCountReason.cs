@@ -1,0 +1,10 @@
+namespace Zaldaren.Design;
+
+/// <summary>
+/// Actual is a real use count; Hint is an estimate.
+/// </summary>
+public enum UseCountReason
+{
+    Actual,
+    Hint,
+}

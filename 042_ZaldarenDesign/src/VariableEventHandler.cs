@@ -1,0 +1,5 @@
+namespace Zaldaren.Design;
+/// <summary>
+/// A delegate for variable events.
+/// </summary>
+public delegate void VariableEventHandler(object sender, VariableEventArgs e);

@@ -1,0 +1,10 @@
+namespace Zaldaren.Design.Video.Publish.Encoding
+{
+    /// <summary>
+    /// Encodes a video and saves it.
+    /// </summary>
+    public interface IVideoPublishingEncoder
+    {
+        EncodeAndSaveResults EncodeAndSave(VideoPublishArgs e);
+    }
+}

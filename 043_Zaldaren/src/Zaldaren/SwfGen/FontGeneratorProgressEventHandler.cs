@@ -1,0 +1,7 @@
+namespace Zaldaren.SwfGen
+{
+    /// <summary>
+    /// Handler for progress events raised while font definitions are built.
+    /// </summary>
+    public delegate void FontGeneratorProgressEventHandler(object sender, FontGeneratorProgressEventArgs e);
+}

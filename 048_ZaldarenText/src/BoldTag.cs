@@ -1,0 +1,13 @@
+namespace Zaldaren.Text
+{
+    public sealed class BoldTag : Tag
+    {
+        public BoldTag()
+            : base("<b>", "</b>")
+        {
+            // Index is set after the base constructor has run and orders this tag among the other
+            // tag types.
+            this.Index = 20;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zaldaren.ThreeSixty.Remoting.Model
+{
+    public interface IRemotingClientConfiguration
+    {
+        IRemotingChannelConfiguration Channel { get; }
+    }
+}

@@ -1,0 +1,23 @@
+using Zaldaren.Bridgewater.Player.Animations;
+using Zaldaren.Model.Animations;
+
+namespace Zaldaren.Animations.Internal
+{
+    internal sealed class FadeAnimator : Animator
+    {
+
+        protected override bwTweenAlpha AddTweenAlpha()
+        {
+            // Entrance eases in from transparent; exit eases in and out to transparent.
+            if (!Animation.Exit)
+                return CreateTweenAlpha(Duration, 0, 100, eEasingType.Circle, eEasingDirection.In);
+            return CreateTweenAlpha(Duration, 100, 0, eEasingType.Circle, eEasingDirection.InOut);
+        }
+
+        public FadeAnimator(IAnimation animation) : base(animation)
+        {
+        }
+
+
+    }
+}

@@ -1,0 +1,231 @@
+using System.Drawing;
+using Zaldaren.Capture.InputEvents.Helper;
+using Zaldaren.Capture.InputEvents.Interfaces;
+using Zaldaren.Capture.InputEvents.Model;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Enums;
+using ElbeLia.Capture.Actions.Interfaces;
+using ElbeLia.Capture.Interfaces;
+
+namespace ElbeLia.Capture.Actions.Helper;
+
+public static class ActionHelper
+{
+    public static bool IsFocusOrCaretEvent(InputEventType eventType)
+    {
+        return eventType == InputEventType.CaretMoved || eventType == InputEventType.FocusSet;
+    }
+
+    /// <summary>
+    /// Down, Down2, Down3 and Down4 stand for Left, Middle, Right and Other, as in
+    /// DeterminButtonFromInputEvent.
+    /// </summary>
+    public static bool IsMouseDownEvent(InputEventType eventType)
+    {
+        return eventType == InputEventType.MouseDown
+               || eventType == InputEventType.MouseDown2
+               || eventType == InputEventType.MouseDown3
+               || eventType == InputEventType.MouseDown4;
+    }
+
+    public static bool IsMouseUpEvent(InputEventType eventType)
+    {
+        return eventType == InputEventType.MouseUp
+               || eventType == InputEventType.MouseUp2
+               || eventType == InputEventType.MouseUp3
+               || eventType == InputEventType.MouseUp4;
+    }
+
+    public static bool IsDragEvent(ActionType action)
+    {
+        return action == ActionType.DragLeft
+               || action == ActionType.DragMiddle
+               || action == ActionType.DragRight
+               || action == ActionType.DragOther;
+    }
+
+    /// <summary>
+    /// Down and Up variants map to the same button. Any other event type gives None.
+    /// </summary>
+    public static MouseButton DeterminButtonFromInputEvent(InputEventType inputType)
+    {
+        switch (inputType)
+        {
+            case InputEventType.MouseDown:
+            case InputEventType.MouseUp:  return MouseButton.Left;
+            case InputEventType.MouseDown2:
+            case InputEventType.MouseUp2: return MouseButton.Middle;
+            case InputEventType.MouseDown3:
+            case InputEventType.MouseUp3: return MouseButton.Right;
+            case InputEventType.MouseDown4:
+            case InputEventType.MouseUp4: return MouseButton.Other;
+            default:                      return MouseButton.None;
+        }
+    }
+
+    /// <summary>
+    /// None yields ActionType.None. The click, double-click and drag mappers share the same button
+    /// order.
+    /// </summary>
+    public static ActionType GetSingleClickEventTypeForButton(MouseButton button)
+    {
+        switch (button)
+        {
+            case MouseButton.Left:   return ActionType.LeftClick;
+            case MouseButton.Middle: return ActionType.MiddleClick;
+            case MouseButton.Right:  return ActionType.RightClick;
+            case MouseButton.Other:  return ActionType.OtherClick;
+            default:                 return ActionType.None;
+        }
+    }
+
+    public static ActionType GetDoubleClickEventTypeForButton(MouseButton button)
+    {
+        switch (button)
+        {
+            case MouseButton.Left:   return ActionType.DoubleClickLeft;
+            case MouseButton.Middle: return ActionType.DoubleClickMiddle;
+            case MouseButton.Right:  return ActionType.DoubleClickRight;
+            case MouseButton.Other:  return ActionType.DoubleClickOther;
+            default:                 return ActionType.None;
+        }
+    }
+
+    public static ActionType GetDragEventTypeForButton(MouseButton button)
+    {
+        switch (button)
+        {
+            case MouseButton.Left:   return ActionType.DragLeft;
+            case MouseButton.Middle: return ActionType.DragMiddle;
+            case MouseButton.Right:  return ActionType.DragRight;
+            case MouseButton.Other:  return ActionType.DragOther;
+            default:                 return ActionType.None;
+        }
+    }
+
+    public static bool IsKeyboardAction(ActionType actionType)
+    {
+        return actionType == ActionType.KeyboardShortcut || actionType == ActionType.KeyboardTyping;
+    }
+
+    /// <summary>
+    /// Differs from IsKeyboardEvent only in also accepting CaretMoved.
+    /// </summary>
+    public static bool IsKeyboardSequenceEvent(InputEventType eventType)
+    {
+        return eventType == InputEventType.CaretMoved
+               || eventType == InputEventType.KeyDown
+               || eventType == InputEventType.KeyUp;
+    }
+
+    public static bool IsKeyboardEvent(InputEventType eventType)
+    {
+        return eventType == InputEventType.KeyDown || eventType == InputEventType.KeyUp;
+    }
+
+    public static bool IsKeyUpEvent(InputEventType eventType)
+    {
+        return eventType == InputEventType.KeyUp;
+    }
+
+    public static bool IsKeyDownEvent(InputEventType eventType)
+    {
+        return eventType == InputEventType.KeyDown;
+    }
+
+    /// <summary>
+    /// The union of IsWindowToForegroundEvent and IsWindowOpenEvent. Keep these three in sync.
+    /// </summary>
+    internal static bool IsWindowEvent(InputEventType inputEventType)
+    {
+        return inputEventType == InputEventType.SystemForegroundEvent
+               || inputEventType == InputEventType.WindowActivateEnd
+               || inputEventType == InputEventType.WindowPanelOpened;
+    }
+
+    internal static bool IsTooltipEvent(InputEventType inputEventType)
+    {
+        return inputEventType == InputEventType.ToolTipStart;
+    }
+
+    internal static bool IsWindowToForegroundEvent(InputEventType inputEventType)
+    {
+        return inputEventType == InputEventType.WindowActivateEnd;
+    }
+
+    internal static bool IsWindowOpenEvent(InputEventType inputEventType)
+    {
+        return inputEventType == InputEventType.SystemForegroundEvent
+               || inputEventType == InputEventType.WindowPanelOpened;
+    }
+
+    /// <summary>
+    /// A subset of IsWindowOpenEvent.
+    /// </summary>
+    internal static bool IsDialog(InputEventType inputEventType)
+    {
+        return inputEventType == InputEventType.WindowPanelOpened;
+    }
+
+    public static Color GetFontColor(Color backgroundColor)
+    {
+        var color = Color.Black;
+        // GetBrightness is HSL lightness in 0..1. Mid grey (128,128,128) gives 128/255 ≈ 0.502 and
+        // is darkened, while (127,127,127) gives ≈ 0.498 and is lightened. Exactly 0.5 is
+        // lightened.
+        if (backgroundColor.GetBrightness() > .50)
+            color = ImagingHelper.AdjustLuminance(backgroundColor, -.85f);
+        else
+            color = ImagingHelper.AdjustLuminance(backgroundColor, .85f);
+        return color;
+    }
+
+    public static Color GetOutlineColor(Color backgroundColor)
+    {
+        var color = Color.Black;
+
+        // Same threshold as GetFontColor, but with a 0.6 step instead of 0.85.
+        if (backgroundColor.GetBrightness() > .50)
+            color = ImagingHelper.AdjustLuminance(backgroundColor, -.6f);
+        else
+            color = ImagingHelper.AdjustLuminance(backgroundColor, .6f);
+
+        return color;
+    }
+
+    public static bool FocusSetToNewControl(IInputEvent inputEvent)
+    {
+        switch (inputEvent.EventType)
+        {
+            case InputEventType.FocusSet:
+                // Text and static-text controls count regardless of their state flags.
+                if (inputEvent.Role == AccessibilityHelper.Role.StaticText
+                    || inputEvent.Role == AccessibilityHelper.Role.Text)
+                    return true;
+
+                var state = inputEvent.State;
+
+                // Any other role counts only when it is focused and not invisible.
+                if ((state & AccessibilityHelper.ObjectState.Focused) > 0
+                    && (state & AccessibilityHelper.ObjectState.Invisible) == 0)
+                    return true;
+
+                break;
+            // Only the plain MouseUp counts. MouseUp2–4 fall through and return false.
+            case InputEventType.MouseUp:
+                return true;
+        }
+
+        return false;
+    }
+
+    internal static bool IsMenuChangingFocus(IInputEvent input)
+    {
+        return input.EventType == InputEventType.FocusSet && input.Role == AccessibilityHelper.Role.MenuItem;
+    }
+
+    internal static bool IsMouseWheelEvent(IInputEvent input)
+    {
+        return input.EventType == InputEventType.MouseWheel;
+    }
+}

@@ -1,0 +1,18 @@
+namespace ElbeLia.Shapes.Controls;
+
+public partial class SliderShape // Multi Appearance Shape
+{
+    IEnumerable<IAppearance> IMultiAppearanceShape.AdditionalAppearances
+    {
+        get
+        {
+            yield return TrackAppearance;
+        }
+    }
+
+    void IMultiAppearanceShape.SetDefaultAppearanceContext()
+    {
+        // Leaving the multi-appearance context switches drawing back to the thumb appearance.
+        IsTrackSelected = false;
+    }
+}

@@ -1,0 +1,12 @@
+namespace ElbeLia.Shapes.Controls;
+
+public partial class SliderShape // IVariableControl
+{
+    bool IVariableUser.CanDelete(IVariable var, out string deleteMessage)
+    {
+        deleteMessage = string.Format(Resources.CantDeleteVarXWhileInUsebyX, var.Name, Name, this.Slide.Name);
+        // Deletion is blocked only for the variable bound to this slider. The message is built
+        // either way.
+        return var.Guid != this.variableGuid;
+    }
+}

@@ -1,0 +1,25 @@
+namespace ElbeLia.Shapes.Controls
+{
+    using Zaldaren.Enums;
+    using ElbeLia.Properties;
+    using System;
+
+    public static class SliderUpdateActionInfo
+    {
+        /// <summary>
+        /// Maps an update action to its display text; any action other than these two throws.
+        /// </summary>
+        public static string GetDescription(DraggableControlUpdateAction updateAction)
+        {
+            switch (updateAction)
+            {
+                case DraggableControlUpdateAction.ReleaseMouse:
+                    return CaptureResources.Resources.SliderUpdateActionRelease;
+                case DraggableControlUpdateAction.MouseOperation:
+                    return CaptureResources.Resources.SliderUpdateActionDrag;
+                default:
+                    throw new NotImplementedException();
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Zaldaren.Runtime.Serialization;
+using Zaldaren.Design;
+
+namespace ElbeLia.Shapes.Controls.Tables.Model;
+
+public interface ITableBorderStyle : IXSerializable, IXElementCreator, IEquatable<ITableBorderStyle>, ICloneable
+{
+    bool HasCustomStyle { get; }
+
+    Enums.DashType DashType { get; set; }
+
+    ThemeColor ThemeColor { get; set; }
+
+    float Weight { get; set; }
+}

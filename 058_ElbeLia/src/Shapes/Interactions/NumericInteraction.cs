@@ -1,0 +1,331 @@
+using System;
+using System.Globalization;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren.Bridgewater.Player.Actions;
+using Zaldaren.Bridgewater.Player.Actions.Quizzing;
+using Zaldaren.Bridgewater.Player.Conditions;
+using Zaldaren.Bridgewater.Player.Objects;
+using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+using Zaldaren.Bridgewater.Player.Quizzing;
+using Zaldaren.Design;
+using Zaldaren.Design.Publish.Player;
+using Zaldaren.Enums;
+using Zaldaren.Player;
+using Zaldaren.Runtime.Serialization;
+using Zaldaren.Translation;
+
+namespace ElbeLia.Shapes.Interactions;
+
+/// <summary>
+/// Numeric-entry question. Each free-form choice becomes a numeric comparison, and the comparisons
+/// are combined with AND or OR depending on EvalType.
+/// </summary>
+[Serializable]
+public class NumericInteraction
+    : TextEntryInteraction, 
+    INumericInteractionShape
+{
+    #region Constructors
+
+    public NumericInteraction()
+    {
+        
+    }
+    
+    public NumericInteraction(NumericInteraction other, CopyOptions copyOptions) : base(other, copyOptions)
+    {
+        // evaltype is the only field declared in this class, so it is copied here on top of the
+        // base copy.
+        evaltype = other.evaltype;
+    }
+
+    public NumericInteraction(XElement xelement, IXContext context) : base(xelement, context)
+    {
+    }
+
+    protected NumericInteraction(SerializationInfo info, StreamingContext context) : base(info, context)
+    {
+        
+    }
+
+    #endregion
+    #region Public Members
+
+    public const string LocalName = "numericIntr";
+
+    protected override string DefaultName
+    {
+        get
+        {
+            // Survey questions get the "How Many" name instead of "Numeric".
+            return IsSurvey ? Properties.CaptureResources.Resources.HowMany : Properties.CaptureResources.Resources.Numeric;
+        }
+    }
+
+    protected override string InteractionTypeId
+    {
+        get
+        {
+            return IsSurvey ? "How Many" : "Numeric";
+        }
+    }
+
+    public override InteractionType InteractionType => InteractionType.Numeric;
+
+    public void ClearChoices() => Choices.Clear();
+
+    internal override bool IsNumeric => true;
+    #endregion
+    #region Implementation
+
+    #region Members
+
+    private InteractionNumericEvalType evaltype;
+
+    protected override XName XName => LocalName;
+
+    #endregion
+
+    public InteractionNumericEvalType EvalType
+    {
+        get => evaltype;
+        set
+        {
+            if (evaltype != value)
+            {
+                // History is recorded before the value changes, and only on a real change, so
+                // undoing restores the previous value.
+                this.AddHistory(Properties.CaptureResources.Resources.EvaluationType);
+                evaltype = value;
+                MakeDirty();
+            }
+        }
+    }
+
+    public override XElement CreateXElement(IXWriter writer)
+    {
+        XElement xElement = base.CreateXElement(writer);
+        xElement.Add(EnumValue.ToXAttribute("evalType", evaltype));
+        return xElement;
+    }
+
+    public override void ReadXElement(XElement xelement, IXContext context)
+    {
+        base.ReadXElement(xelement, context);
+        // Read back from the same "evalType" attribute that CreateXElement writes.
+        evaltype = xelement.Attribute<InteractionNumericEvalType>("evalType");
+    }
+
+    
+    public override void GetObjectData(SerializationInfo info, StreamingContext context)
+    {
+        base.GetObjectData(info, context);
+        info.AddValue("evaltype", evaltype);
+    }
+
+    public override void OnDeserialization(object sender)
+    {
+        base.OnDeserialization(sender);
+        NotifyChange();
+    }
+
+    protected override bool SetObjectData(SerializationEntry entry, IFormatterConverter c, StreamingContext context)
+    {
+        // The base class gets the first chance at each entry. Only entries it does not claim are
+        // checked for "evaltype".
+        if (base.SetObjectData(entry, c, context))
+        {
+            return true;
+        }
+
+        object value = Serialization.GetValue(entry, "evaltype");
+        if (value != null)
+        {
+            evaltype = (InteractionNumericEvalType)value;
+            return true;
+        }
+
+        return false;
+    }
+
+    
+    public override eInteractionType PublishInteractionType => eInteractionType.numeric;
+
+    public override void PublishAddChoicesCore(IPlayerService service, bwSlide slide, bwInteraction interactionobj, bwStageObject stageObj)
+    {
+        if (TextBox != null)
+        {
+            // Records the text box's Text as the learner's response, when a text box exists.
+            interactionobj.ResponseDefinition.AddAction(new bwActAddResponse(interactionobj.Id,
+                PlayerUtils.BuildPath(Slide.GetRelativeKey(TextBox, Slide), "Text"), eValueType.text));
+        }
+
+        bwAnswer mainanswer = null;
+        // Defaults to AND, which is matchAll: every comparison must hold. It is replaced by OR for
+        // matchOne before being attached to the answer.
+        bwConditionGroup bwAndstatemetnts = new bwAnd();
+        foreach (IScoringDataProvider shape in Choices)
+        {
+            if (!(shape is IInteractionFreeFormChoice fmm))
+                continue;
+            // The single correct answer is created lazily, on the first free-form choice. With no
+            // such choices, no answer, feedback or scoring is published.
+            if (mainanswer == null)
+            {
+                mainanswer = new bwAnswer
+                {
+                    Status = eStatusType.Correct,
+                    Id = CommonUtils.GetUniqueKey(Guid.NewGuid()),
+                    Points = CorrectPoints
+                };
+                interactionobj.AddAnswer(mainanswer);
+                mainanswer.Evaluate = new bwEvaluate();
+                if (EvalType == InteractionNumericEvalType.matchOne)
+                {
+                    // The swap has to happen before AddStatement, because the group is attached to
+                    // the answer at that point.
+                    bwAndstatemetnts = new bwOr();
+                }
+                mainanswer.Evaluate.AddStatement(new bwEvalStatementCondition(bwAndstatemetnts));
+            }
+
+            CreateCompareStatements(fmm, interactionobj, bwAndstatemetnts);
+        }
+
+        if (mainanswer != null)
+        {
+            if (FeedbackType != InteractionFeedbackType.BranchScene)
+            {
+                AddFeedBack(mainanswer, CorrectFeedbackSubslideForPublish, slide, true);
+            }
+            else
+            {
+                // For scene branching, the answer's actions resume and branch instead of showing
+                // feedback. The action list is created if it is missing.
+                ResumeAndBranchOnEvalAnswer(mainanswer.Actions ??= new bwActionList(), slide, mainanswer, true);
+            }
+
+            AdjustVars(mainanswer, slide, MaxPoints, eStatusType.Correct);
+        }
+    }
+
+    private static void CreateCompareStatements(IInteractionFreeFormChoice choice,
+        bwInteraction interactionObj, bwConditionGroup condition)
+    {
+        // Every comparison reads the interaction's Value. Numbers are written with the invariant
+        // culture, so a decimal is always "2.5" and never "2,5".
+        string pathStr = PlayerUtils.BuildPath(interactionObj.Id, "Value");
+        double num = choice.NumberA;
+        double num2 = choice.NumberB;
+        string text = num.ToString(CultureInfo.InvariantCulture);
+        string text2 = num2.ToString(CultureInfo.InvariantCulture);
+        switch (choice.NumericCompareType)
+        {
+            case InteractionNumericCompareType.equals:
+                condition.AddCompare(eCompareOp.equals, pathStr, eValueType.text, text);
+                break;
+            case InteractionNumericCompareType.between:
+                // Bounds are accepted in either order. For example, A=10 and B=5 is tested as 5 <=
+                // Value <= 10.
+                if (num > num2)
+                {
+                    text = text2;
+                    text2 = num.ToString(CultureInfo.InvariantCulture);
+                }
+                // Nested AND, so the range counts as a single statement inside an OR group.
+                bwAnd andStatements = new();
+                andStatements.AddCompare(eCompareOp.greaterThanOrEqual, pathStr, eValueType.text, text);
+                andStatements.AddCompare(eCompareOp.lessThanOrEqual, pathStr, eValueType.text, text2);
+                condition.Statements.Add(andStatements);
+                break;
+            case InteractionNumericCompareType.doesNotEqual:
+                condition.AddCompare(eCompareOp.notEquals, pathStr, eValueType.text, text);
+                break;
+            case InteractionNumericCompareType.lessThan:
+                condition.AddCompare(eCompareOp.lessThan, pathStr, eValueType.text, text);
+                break;
+            case InteractionNumericCompareType.lessThanOrEqual:
+                condition.AddCompare(eCompareOp.lessThanOrEqual, pathStr, eValueType.text, text);
+                break;
+            case InteractionNumericCompareType.greaterThan:
+                condition.AddCompare(eCompareOp.greaterThan, pathStr, eValueType.text, text);
+                break;
+            case InteractionNumericCompareType.greaterThanOrEqual:
+                condition.AddCompare(eCompareOp.greaterThanOrEqual, pathStr, eValueType.text, text);
+                break;
+            case InteractionNumericCompareType.doesNotBetween:
+                // Same swap as between. For example, A=10 and B=5 passes when Value < 5 or Value >
+                // 10.
+                if (num > num2)
+                {
+                    text = text2;
+                    text2 = num.ToString(CultureInfo.InvariantCulture);
+                }
+
+                bwOr orStatement = new();
+                orStatement.AddCompare(eCompareOp.lessThan, pathStr, eValueType.text, text);
+                orStatement.AddCompare(eCompareOp.greaterThan, pathStr, eValueType.text, text2);
+                condition.Statements.Add(orStatement);
+                break;
+        }
+    }
+
+    protected override string GetChoiceReviewText(IInteractionFreeFormChoice choice, ILanguage language)
+    {
+        double number = choice.NumberA;
+        double number2 = choice.NumberB;
+        var projectdata = ((IPlayerDataProvider)ProjectProvider.Current).PlayerData;
+        string text;
+        switch (choice.NumericCompareType)
+        {
+            case InteractionNumericCompareType.between:
+            case InteractionNumericCompareType.doesNotBetween:
+            {
+                string text2 = projectdata.GetKnownStringForLanguage(language,
+                    choice.NumericCompareType == InteractionNumericCompareType.between
+                        ? KnownPlayerString.InteractionReviewNumericIsBetween
+                        : KnownPlayerString.InteractionReviewNumericIsNotBetween);
+                string knownStringForLanguage = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.And);
+                // Shows the lower bound first, whatever order the author entered. For example,
+                // A=10 and B=5 reads as "between 5 and 10".
+                text = $"{text2} {((double)((number > number2) ? number2 : number))} {knownStringForLanguage} {((double)((number > number2) ? number : number2))}";
+                break;
+            }
+            case InteractionNumericCompareType.equals:
+                // Unlike the published comparison value, this number is formatted with the current
+                // culture.
+                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.InteractionReviewNumericEquals) + " " + number;
+                break;
+            case InteractionNumericCompareType.doesNotEqual:
+                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.InteractionReviewNumericDoesNotEqual) + " " + number;
+                break;
+            case InteractionNumericCompareType.lessThan:
+                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.InteractionReviewNumericIsLessThan) + " " + number;
+                break;
+            case InteractionNumericCompareType.lessThanOrEqual:
+                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.InteractionReviewNumericIsLessThanOrEqualTo) + " " + number;
+                break;
+            case InteractionNumericCompareType.greaterThan:
+                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.InteractionReviewNumericIsGreaterThan) + " " + number;
+                break;
+            case InteractionNumericCompareType.greaterThanOrEqual:
+                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.InteractionReviewNumericIsGreaterThanOrEqualTo) + " " + number;
+                break;
+            default:
+                // An unknown compare type produces empty review text.
+                text = string.Empty;
+                break;
+        }
+        return text;
+    }
+
+    protected override string GetReviewAndOrString(IPlayerService playerService, ILanguage language)
+    {
+        // The joining word in the review text matches the evaluation: "and" for matchAll, "or"
+        // otherwise.
+        return playerService.PlayerFrameData.GetKnownStringForLanguage(language, EvalType == InteractionNumericEvalType.matchAll ? KnownPlayerString.And : KnownPlayerString.Or);
+    }
+
+    #endregion
+}

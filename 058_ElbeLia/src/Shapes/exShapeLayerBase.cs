@@ -1,0 +1,27 @@
+#region Namespaces
+
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Snagit;
+using ElbeLia.Properties;
+using Zaldaren.StringExtensions;
+using SnagProject = Zaldaren.Snagit.Project;
+using Zaldaren.Design;
+using Zaldaren.Drawing;
+using Zaldaren.Capture.Shapes;
+using Zaldaren.Design.Resources;
+using Zaldaren.Design.Shapes;
+
+#endregion
+
+namespace ElbeLia.Shapes;
+
+/// <summary>
+/// Common base for the layers that draw story shapes.
+/// </summary>
+public abstract class exShapeLayerBase : ShapeLayer
+{
+    protected exShapeLayerBase(Layers layers, IShape shape) 
+        : base(layers, shape)
+    {
+    }
+}

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using Zaldaren.Configuration;
+using IdentityModel.Client;
+
+namespace Zaldaren.ThreeSixty.Core.Internal
+{
+    /// <summary>
+    /// Copies the fields the suite needs from an IdentityModel discovery response so cached and
+    /// live responses look the same.
+    /// </summary>
+    internal sealed class DiscoveryResponseWrapper : IDiscoveryResponse
+    {
+        public string TokenEndpoint { get; }
+        public string Raw { get; }
+        public bool IsError { get; }
+        public System.Exception Exception { get; }
+
+        public DiscoveryResponseWrapper(IdentityModel.Client.DiscoveryResponse discoveryResponse)
+        {
+            TokenEndpoint = discoveryResponse.TokenEndpoint;
+            Raw = discoveryResponse.Raw;
+            IsError = discoveryResponse.IsError;
+            Exception = discoveryResponse.Exception;
+        }
+
+        /// <summary>
+        /// The cast requires AdditionalEndpointAddresses to actually implement
+        /// ICollection&lt;string&gt;, otherwise construction throws.
+        /// </summary>
+        public DiscoveryResponseWrapper(string rawJson, IOidcConfig oidcConfig) : this(
+            new IdentityModel.Client.DiscoveryResponse(
+                rawJson,
+                new DiscoveryPolicy
+                {
+                    Authority = oidcConfig.Authority,
+                    AdditionalEndpointBaseAddresses = (ICollection<string>)oidcConfig.AdditionalEndpointAddresses
+                }))
+        {
+        }
+    }
+}

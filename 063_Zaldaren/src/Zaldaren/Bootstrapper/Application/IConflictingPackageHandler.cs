@@ -1,0 +1,8 @@
+namespace Zaldaren.Bootstrapper.Application;
+
+internal interface IConflictingPackageHandler
+{
+    bool CanHandleConflictingPackages();
+
+    bool HandleConflictingPackages();
+}

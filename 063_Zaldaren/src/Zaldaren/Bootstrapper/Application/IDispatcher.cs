@@ -1,0 +1,10 @@
+using System;
+
+namespace Zaldaren.Bootstrapper.Application;
+
+internal interface IDispatcher
+{
+    void InvokeShutdown();
+
+    void Invoke(Action callback);
+}

@@ -1,0 +1,8 @@
+namespace Zaldaren.Bootstrapper.Application;
+
+internal interface IDowngradePackageHandler
+{
+    bool IsDowngradeEligible();
+
+    void UninstallForDowngrade();
+}

@@ -1,0 +1,8 @@
+namespace Zaldaren.Bootstrapper.Application;
+
+internal interface IProcessElevationDetector
+{
+    bool IsSystem();
+
+    bool IsCurrentProcessElevated();
+}

@@ -1,0 +1,6 @@
+namespace Zaldaren.Bootstrapper.Application;
+
+internal interface IProcessLauncher
+{
+    void Launch();
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Zaldaren.Bootstrapper.Application;
+
+internal interface IProgressReporter : IDisposable
+{
+    event EventHandler<ProgressPercentEventArgs> ProgressUpdated;
+}

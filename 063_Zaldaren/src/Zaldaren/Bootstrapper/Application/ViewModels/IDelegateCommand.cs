@@ -1,0 +1,8 @@
+using System.Windows.Input;
+
+namespace Zaldaren.Bootstrapper.Application.ViewModels;
+
+internal interface IDelegateCommand : ICommand
+{
+    void RaiseCanExecuteChanged();
+}

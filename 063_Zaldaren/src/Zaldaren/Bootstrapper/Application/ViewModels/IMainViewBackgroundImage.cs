@@ -1,0 +1,6 @@
+namespace Zaldaren.Bootstrapper.Application.ViewModels;
+
+internal interface IMainViewBackgroundImage : IMultiDpiImageSelector
+{
+    int Width { get; }
+}

@@ -1,0 +1,38 @@
+using System.Windows;
+using System.Windows.Interop;
+
+namespace Zaldaren.Bootstrapper.Application.Views
+{
+    using Zaldaren.Bootstrapper.Application.Models;
+    using Zaldaren.Bootstrapper.Application.ViewModels;
+
+    internal partial class App : System.Windows.Application
+    {
+        private readonly IModel model;
+        private readonly IMainViewModel mainViewModel;
+
+        public App(IModel model, IMainViewModel mainViewModel)
+        {
+            this.model = model;
+            this.mainViewModel = mainViewModel;
+            // The app stays alive after windows close until Shutdown is called explicitly.
+            ShutdownMode = ShutdownMode.OnExplicitShutdown;
+            InitializeComponent();
+        }
+        #region Event Handling
+
+        private void App_OnStartup(object sender, StartupEventArgs e)
+        {
+            // The theme goes into the application resources before the window is built, so its
+            // styles resolve when the view is created.
+            mainViewModel.Theme.Apply(Resources);
+            MainWindow = new MainView(mainViewModel);
+            // The handle is only non-zero if the window has been created, so this must run before
+            // Show if it relies on an existing handle.
+            model.SetWindowHandle(new WindowInteropHelper(MainWindow).Handle);
+            MainWindow.Show();
+        }
+
+        #endregion
+    }
+}

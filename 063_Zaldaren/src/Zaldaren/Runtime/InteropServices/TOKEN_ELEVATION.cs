@@ -1,0 +1,6 @@
+namespace Zaldaren.Runtime.InteropServices;
+
+public struct TOKEN_ELEVATION
+{
+    public uint TokenIsElevated;
+}

@@ -1,0 +1,12 @@
+namespace Zaldaren.Player;
+
+/// <summary>
+/// Player is declared first, so it is the default value 0.
+/// </summary>
+public enum PlayerTextType
+{
+    Player,
+    Content,
+    Font,
+    Variable
+}

@@ -1,0 +1,23 @@
+using System;
+
+namespace Zaldaren.Player;
+
+/// <summary>
+/// Values are bit flags; 8 is unassigned, so Slide starts at 16.
+/// </summary>
+[Flags]
+public enum PlayerWriterType
+{
+    /// <summary>
+    /// Publish and Preview are separate bits, so one value can combine a mode with a scope such as
+    /// Slide or Scene.
+    /// </summary>
+    Publish = 1,
+    Preview = 2,
+    Scrubbing = 4,
+    Slide = 16,
+    Scene = 32,
+    FrameOnly = 64,
+    SelectedSlidesQuestionBank = 128,
+    InteractionOnly = 256
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Zaldaren.Model.Name;
+
+namespace Zaldaren.Player;
+
+// store all the slide filenames - only the slide renderer should need this!
+[CollectionDataContract]
+public class SlideManifest : List<string>
+{
+}

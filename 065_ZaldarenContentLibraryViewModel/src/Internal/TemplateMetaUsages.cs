@@ -1,0 +1,8 @@
+namespace Zaldaren.ContentLibrary.ViewModel.Internal
+{
+    using System.Collections.Generic;
+
+    public class TemplateMetaUsages : List<TemplateMetaUsage>
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using Zaldaren.ThreeSixty.Model;
+
+namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
+{
+    internal static class SlideCategoryExtensions
+    {
+        public static string GetFilterValueName(this SlideCategory source)
+        {
+            // Training shares the "Quizzing" filter value with Quizzing, so both appear under one
+            // filter entry.
+            return source == SlideCategory.Quizzing || source == SlideCategory.Training ? "Quizzing" : source.ToString();
+        }
+    }
+}

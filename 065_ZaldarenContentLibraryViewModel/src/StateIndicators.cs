@@ -1,0 +1,10 @@
+namespace Zaldaren.ContentLibrary.ViewModel;
+
+/// <summary>
+/// Either all state indicators are shown or none are.
+/// </summary>
+public enum StateIndicators
+{
+	None,
+	All
+}

@@ -1,0 +1,11 @@
+using Zaldaren.ThreeSixty.Model;
+
+namespace Zaldaren.ContentLibrary.ViewModel.StockMedia;
+
+/// <summary>
+/// View options that also limit which stock media types can be picked.
+/// </summary>
+public interface IViewOptions : Zaldaren.ContentLibrary.ViewModel.IViewOptions
+{
+    IEnumerable<StockMediaType> AllowedStockMediaTypes { get; }
+}

@@ -1,0 +1,10 @@
+using Zaldaren.ThreeSixty.Facade.TeamSlides.Interfaces;
+
+namespace Zaldaren.ContentLibrary.ViewModel.TeamSlides;
+
+public interface ITeamFolder
+{
+    string Id { get; }
+
+    string Name { get; }
+}

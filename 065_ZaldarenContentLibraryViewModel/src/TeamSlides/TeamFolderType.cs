@@ -1,0 +1,9 @@
+namespace Zaldaren.ContentLibrary.ViewModel.TeamSlides
+{
+    public enum TeamFolderType
+    {
+        AllProjects,
+        UserCreated,
+        DeletedProjects
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zaldaren.Video.Design.Dialogs
+{
+    /// <summary>
+    /// Carries the current progress amount as an integer.
+    /// </summary>
+    public delegate void UpdateProgressDelegate(int value);
+}

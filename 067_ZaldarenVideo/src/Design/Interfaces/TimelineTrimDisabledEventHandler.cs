@@ -1,0 +1,4 @@
+namespace Zaldaren.Video.Design.Interfaces
+{
+    public delegate void TimelineTrimDisabledEventHandler();
+}

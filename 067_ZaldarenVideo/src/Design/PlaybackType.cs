@@ -1,0 +1,12 @@
+namespace Zaldaren.Video.Design
+{
+    /// <summary>
+    /// StillFrames shows single seeked frames; Normal plays continuously.
+    /// </summary>
+    public enum PlaybackType
+    {
+        None,
+        StillFrames,    // seekframe
+        Normal          // NON Seekframe - mainly for playing audio and stuff
+    }
+}

@@ -1,0 +1,39 @@
+using Zaldaren.Video.Properties;
+using System;
+
+namespace Zaldaren.Video.Encoding
+{
+    /// <summary>
+    /// Commonly used methods for handling image overlay vertical alignment.
+    /// </summary>
+    public static class ImageOverlayVerticalAlignmentDescription
+    {
+        #region GetDescription()
+        /// <summary>
+        /// Gets the name of the specified <see cref="ImageOverlayVerticalAlignment"/>.
+        /// </summary>
+        /// <param name="encodingTypeAlignment">The image overlay vertical alignment.</param>
+        /// <returns>The name.</returns>
+        public static string GetDescription(ImageOverlayVerticalAlignment encodingTypeAlignment)
+        {
+            // Only None, Top, Center and Bottom have text. Any other value, such as an integer
+            // cast to this enum, throws.
+            switch (encodingTypeAlignment)
+            {
+                case ImageOverlayVerticalAlignment.None:
+                    return Resources.None;
+                case ImageOverlayVerticalAlignment.Top:
+                    return Resources.Top;
+                case ImageOverlayVerticalAlignment.Center:
+                    return Resources.Center;
+                case ImageOverlayVerticalAlignment.Bottom:
+                    return Resources.Bottom;
+                default:
+                    // This literal matches the parameter name encodingTypeAlignment and must be
+                    // renamed along with it.
+                    throw new ArgumentOutOfRangeException("encodingTypeAlignment");
+            }
+        }
+        #endregion
+    }
+}

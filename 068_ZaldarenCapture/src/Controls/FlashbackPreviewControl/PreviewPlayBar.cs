@@ -1,0 +1,8 @@
+namespace Zaldaren.Capture.Controls.FlashbackPreviewControl;
+
+using Zaldaren.UX;
+
+/// <summary>
+/// Handler for a timer event between the play bar and preview host.
+/// </summary>
+public delegate void PreviewTimerHandler(object? sender, PreviewTimerEventArgs args);

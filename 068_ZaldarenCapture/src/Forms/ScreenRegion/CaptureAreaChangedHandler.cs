@@ -1,0 +1,9 @@
+namespace Zaldaren.Capture.Forms.ScreenRegion;
+
+
+using Zaldaren.UX;
+
+/// <summary>
+/// Capture area has changed, notify any subscribers.
+/// </summary>
+public delegate void CaptureAreaChangedHandler(object? sender, CaptureAreaChangedEventArgs args);

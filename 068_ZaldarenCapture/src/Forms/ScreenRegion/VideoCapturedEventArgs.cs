@@ -1,0 +1,17 @@
+using Zaldaren.Capture.Recording;
+
+namespace Zaldaren.Capture.Forms.ScreenRegion;
+
+
+/// <summary>
+/// Hands the recorder to handlers once a video has been captured.
+/// </summary>
+public sealed class VideoCapturedEventArgs : EventArgs
+{
+    public ScreenRecorder Recorder { get; }
+
+    public VideoCapturedEventArgs(ScreenRecorder recorder)
+    {
+        Recorder = recorder;
+    }
+}

@@ -1,0 +1,13 @@
+namespace Zaldaren.ThreeSixty.Common.Deployment
+{
+    /// <summary>
+    /// Whether a download may begin, or what must happen before it.
+    /// </summary>
+    public enum DownloadCondition
+    {
+        InvalidState,
+        RequiresUpgrade,
+        RequiresUninstall,
+        CanDownload
+    }
+}

@@ -1,0 +1,10 @@
+namespace Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel
+{
+    public enum DiagnosticsTab
+    {
+        ApiTests,
+        Logs,
+        InternalTools,
+        Tools
+    }
+}

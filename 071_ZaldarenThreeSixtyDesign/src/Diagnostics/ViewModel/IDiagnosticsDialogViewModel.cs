@@ -1,0 +1,7 @@
+namespace Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel
+{
+    public interface IDiagnosticsDialogViewModel
+    {
+        IDiagnosticsPage DiagnosticsPage { get; }
+    }
+}

@@ -1,0 +1,48 @@
+using System.Windows.Forms;
+using Zaldaren.Runtime.InteropServices;
+
+namespace ElbeLia.Triggers.Internal.View;
+
+/// <summary>
+/// While alive, hides the control on any mouse button press outside its client area. It must be
+/// disposed, or the application-wide filter keeps a reference to the control.
+/// </summary>
+internal sealed class PopupBehavior : IDisposable, IMessageFilter
+{
+    private readonly Control control;
+
+    public PopupBehavior(Control control)
+    {
+        this.control = control;
+        Application.AddMessageFilter(this);
+    }
+
+    public void Dispose()
+    {
+        Application.RemoveMessageFilter(this);
+    }
+
+    public bool PreFilterMessage(ref Message m)
+    {
+        switch ((Messages)m.Msg)
+        {
+            case Messages.WmNcRButtonDown:
+            case Messages.WmNcMButtonDown:
+            case Messages.WmNcLButtonDown:
+            case Messages.WmRButtonDown:
+            case Messages.WmMButtonDown:
+            case Messages.WmLButtonDown:
+                // The cursor is tested instead of the message target, so presses in other windows
+                // also close the popup.
+                if (!control.ClientRectangle.Contains(control.PointToClient(Cursor.Position)))
+                {
+                    control.Hide();
+                }
+
+                break;
+        }
+
+        // Always returns false, so the click still reaches its target after the popup hides.
+        return false;
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using Zaldaren.Design.Triggers;
+
+namespace ElbeLia.Triggers.Internal.ViewModel {
+	/// <summary>
+	/// A project variable, exposing its legacy model object.
+	/// </summary>
+	internal interface IVariable {
+		Guid Guid { get; }
+		string Name { get; }
+		VariableType VariableType { get; }
+		bool IsResults { get; }
+		VariableDataType VariableDataType { get; }
+		Variable LegacyVariable { get; }
+	}
+}

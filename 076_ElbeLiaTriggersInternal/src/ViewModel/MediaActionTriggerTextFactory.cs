@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using Zaldaren.DataModel.Enums;
+using Zaldaren.Design.Triggers;
+using ElbeLia.Triggers.Properties;
+using Action = Zaldaren.Design.Triggers.Action;
+using DesignResources = Zaldaren.Design.Properties.Resources;
+
+namespace ElbeLia.Triggers.Internal.ViewModel
+{
+	/// <summary>
+	/// Builds the texts for a play, pause or stop media action. The panel wording depends on
+	/// whether the referenced media resolves and whether it is audio or video.
+	/// </summary>
+	internal sealed class MediaActionTriggerTextFactory : ITriggerTextFactory
+	{
+		private static readonly Dictionary<Action, string> AudioStrings = new Dictionary<Action, string>
+		                                                                  {
+			                                                                  { Action.PlayMedia, PanelResources.PlayAudio },
+			                                                                  { Action.PauseMedia, PanelResources.PauseAudio },
+			                                                                  { Action.StopMedia, PanelResources.StopAudio }
+		                                                                  };
+
+		private static readonly Dictionary<Action, string> MediaStrings = new Dictionary<Action, string>
+		                                                                  {
+			                                                                  { Action.PlayMedia, PanelResources.PlayMedia },
+			                                                                  { Action.PauseMedia, PanelResources.PauseMedia },
+			                                                                  { Action.StopMedia, PanelResources.StopMedia }
+		                                                                  };
+
+		private static readonly Dictionary<Action, string> VideoStrings = new Dictionary<Action, string>
+		                                                                  {
+			                                                                  { Action.PlayMedia, PanelResources.PlayVideo },
+			                                                                  { Action.PauseMedia, PanelResources.PauseVideo },
+			                                                                  { Action.StopMedia, PanelResources.StopVideo }
+		                                                                  };
+
+		private static readonly Dictionary<Action, string> MediaEventStrings = new Dictionary<Action, string>
+		                                                                       {
+			                                                                       { Action.PlayMedia, WizardResources.PlayMediaAction },
+			                                                                       { Action.PauseMedia, WizardResources.PauseMediaAction },
+			                                                                       { Action.StopMedia, WizardResources.StopMediaAction }
+		                                                                       };
+
+		/// <summary>
+		/// The wizard action line ignores the subtype and always uses the generic media wording.
+		/// Actions other than play, pause and stop have no key in the lookup.
+		/// </summary>
+		public ITriggerText Create(ITrigger trigger)
+		{
+			return new TriggerText(GetFullText(trigger), new ActionTriggerWizardLineText(MediaEventStrings[trigger.Action], trigger.IsElseActionTrigger), new[] { new TriggerWizardLineText(WizardResources.Target, DesignResources.Media, ExampleText.Media) });
+		}
+
+		private static string GetFullText(ITrigger trigger)
+		{
+			// Resolved media names its kind. Any subtype other than Audio is worded as video,
+			// while unresolved media falls back to the generic "media" wording.
+			return TriggerTextProvider.AddElseToFullActionText(IsAssigned(trigger) ? trigger.ActionSubType == ActionSubType.Audio ? AudioStrings[trigger.Action] : VideoStrings[trigger.Action] : MediaStrings[trigger.Action], trigger.IsElseActionTrigger);
+		}
+
+		/// <summary>
+		/// Checks the media id that matches both the action and the subtype. The Video subtype uses
+		/// the video ids; every other subtype uses the sound ids.
+		/// </summary>
+		private static bool IsAssigned(ITrigger trigger)
+		{
+			switch (trigger.Action)
+			{
+				case Action.PlayMedia:
+					return MediaExists(trigger, trigger.ActionSubType == ActionSubType.Video ? trigger.PlayVideoGuid : trigger.PlaySoundGuid);
+				case Action.PauseMedia:
+					return MediaExists(trigger, trigger.ActionSubType == ActionSubType.Video ? trigger.PauseVideoGuid : trigger.PauseSoundGuid);
+				case Action.StopMedia:
+					return MediaExists(trigger, trigger.ActionSubType == ActionSubType.Video ? trigger.StopVideoGuid : trigger.StopSoundGuid);
+				default:
+					throw new ArgumentOutOfRangeException();
+			}
+		}
+
+		private static bool MediaExists(ITrigger trigger, Guid guid)
+		{
+			return trigger.FindMedia(guid) != null;
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using Zaldaren.Design;
+using Zaldaren.Design.Triggers;
+using Autofac;
+using Autofac.Core;
+using Autofac.Core.Lifetime;
+using Autofac.Features.AttributeFilters;
+using Autofac.Features.Decorators;
+using Autofac.Features.GeneratedFactories;
+using Autofac.Features.Indexed;
+using Autofac.Features.LightweightAdapters;
+using Autofac.Features.Metadata;
+using Autofac.Features.OwnedInstances;
+using Autofac.Features.ResolveAnything;
+
+#nullable enable
+
+
+namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
+
+/// <summary>
+/// Adapts a free text value of the trigger.
+/// </summary>
+internal sealed class StringValueUnitFactory(
+    TriggerUnit<string>.Factory factory
+) : TriggerUnitFactory<string>(factory)
+{
+    protected override bool IsEventUnit => false;
+
+    protected override string Getter(ITrigger trigger) => trigger.StringValue;
+
+    protected override void Setter(string value, ITrigger trigger) => trigger.StringValue = value;
+}

@@ -1,0 +1,7 @@
+namespace Zaldaren.Timeline.Interfaces.Model
+{
+    public interface ITimelineTabManager : ITimeManager
+    {
+        ITimelineTab[] GetTimelineTabs();
+    }
+}

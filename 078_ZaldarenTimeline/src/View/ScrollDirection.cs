@@ -1,0 +1,11 @@
+namespace Zaldaren.Timeline.View
+{
+    public enum ScrollDirection
+    {
+        None,
+        Up,
+        Down,
+        Left,
+        Right
+    }
+}

@@ -1,0 +1,9 @@
+using Autofac;
+
+namespace Zaldaren.Configuration
+{
+	public interface IContainerFactory
+	{
+		ILifetimeScope Create();
+	}
+}

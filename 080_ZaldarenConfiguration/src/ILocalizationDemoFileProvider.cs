@@ -1,0 +1,7 @@
+namespace Zaldaren.Configuration
+{
+  public interface ILocalizationDemoFileProvider
+  {
+    bool IsCurrentProjectDemoFile();
+  }
+}

@@ -1,0 +1,7 @@
+namespace Zaldaren.Configuration.Internal
+{
+	internal interface IConfigurationManager
+	{
+		string GetValue(string key);
+	}
+}

@@ -1,0 +1,9 @@
+namespace Zaldaren.Configuration
+{
+	public enum LicenseType
+	{
+		Unknown,
+		Individual,
+		Team
+	}
+}

@@ -1,0 +1,9 @@
+namespace ElbeLia.AI.Audio;
+
+/// <summary>
+/// Stops playback of the given audio item.
+/// </summary>
+internal interface IAiAudioPlayer
+{
+    void Stop(ViewModel.PlayableAudio playableAudio);
+}

@@ -1,0 +1,67 @@
+using System.Collections.Concurrent;
+using System.IO;
+using System.Reflection;
+using ElbeLia.AI.Chat.Context;
+
+namespace ElbeLia.AI.Chat.Agents;
+
+/// <summary>
+/// Loads agents from embedded resources once per resource name and runs Initialize once per name
+/// for the life of the process.
+/// </summary>
+internal static class EmbeddedAgentLoader
+{
+    private static readonly ConcurrentDictionary<string, Agent> _agentCache = new();
+    private static readonly ConcurrentDictionary<string, byte> _initializedAgents = new();
+
+    public static Agent? Load(string resourceName, IContextProvider contextProvider)
+    {
+        // A cached agent is returned as is, so callers share one instance and must not change it
+        // per request.
+        if (_agentCache.TryGetValue(resourceName, out var cachedAgent))
+            return EnsureInitialized(cachedAgent, resourceName, contextProvider);
+
+        var agent = LoadFromResource(resourceName);
+        if (agent == null)
+            return null;
+
+        // If two threads load the same resource at once, both parse it but only the first stored
+        // instance is returned to either.
+        var cached = _agentCache.GetOrAdd(resourceName, agent);
+        return EnsureInitialized(cached, resourceName, contextProvider);
+    }
+
+    internal static void ResetForTests()
+    {
+        _agentCache.Clear();
+        _initializedAgents.Clear();
+    }
+
+    private static Agent EnsureInitialized(Agent agent, string resourceName, IContextProvider contextProvider)
+    {
+        // TryAdd succeeds only for the first caller, so Initialize runs once per name even under
+        // concurrency. Later callers may get the agent before that first Initialize finishes.
+        if (_initializedAgents.TryAdd(resourceName, 0))
+            agent.Initialize(contextProvider);
+
+        return agent;
+    }
+
+    private static Agent? LoadFromResource(string resourceName)
+    {
+        var assembly = Assembly.GetExecutingAssembly();
+        using var stream = assembly.GetManifestResourceStream(resourceName);
+        // A missing resource is not cached, so each later call looks it up again.
+        if (stream == null)
+        {
+            // Resource not found, return null to indicate failure
+            return null;
+        }
+
+        using var reader = new StreamReader(stream);
+        var yaml = reader.ReadToEnd();
+
+        var agent = AgencyYamlSerializer.DeserializeAgent(yaml);
+        return agent;
+    }
+}

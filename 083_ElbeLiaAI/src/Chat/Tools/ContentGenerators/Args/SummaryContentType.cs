@@ -1,0 +1,7 @@
+namespace ElbeLia.AI.Chat.Tools.ContentGenerators.Args;
+
+internal enum SummaryContentType
+{
+   PrebuiltLayout,
+   BlankSlide,
+}

@@ -1,0 +1,9 @@
+using ElbeLia.AI.Chat.Tools.ContentGenerators.Args;
+using ElbeLia.AI.Chat.Tools.ToolResults;
+
+namespace ElbeLia.AI.Chat.Tools.ContentGenerators.Results;
+
+/// <summary>
+/// Carries GenerateSummaryToolArgs as its result and adds no fields.
+/// </summary>
+internal sealed class GenerateSummaryToolResult : ArgumentToolResult<GenerateSummaryToolArgs>;

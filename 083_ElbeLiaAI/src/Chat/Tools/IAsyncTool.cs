@@ -1,0 +1,12 @@
+using Zaldaren.Undo;
+
+namespace ElbeLia.AI.Chat.Tools;
+
+internal interface IAsyncTool : ITool
+{
+    /// <summary>
+    /// The async counterpart of ISyncTool. Every change should go through undoGroup so it can be
+    /// undone as one step, and cancellation comes through the token.
+    /// </summary>
+    Task<IToolResult> ExecuteAsync(string toolCallId, string jsonParams, IUndoGroup undoGroup, IProgress<ChatActivity> activityReporter = null, CancellationToken cancellationToken = default);
+}

@@ -1,0 +1,12 @@
+using ElbeLia.AI.Chat.Agents;
+
+namespace ElbeLia.AI.Chat.Tools;
+
+internal interface IStreamingTool
+{
+    /// <summary>
+    /// Builds the result for stream id while the reply is still streaming, in the context of the
+    /// given agent.
+    /// </summary>
+    IToolResult GetStreamingResult(string id, Agent currentAgent);
+}

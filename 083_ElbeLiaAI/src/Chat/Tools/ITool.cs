@@ -1,0 +1,34 @@
+using ElbeLia.AI.Analytics;
+
+namespace ElbeLia.AI.Chat.Tools;
+
+internal interface ITool
+{
+    /// <summary>
+    /// The function name the model calls. Stable across renames of the implementing
+    /// class, so set it explicitly with a <see cref="NameAttribute"/> on the class.
+    /// </summary>
+    string Name { get; }
+    Type ArgType { get; }
+    /// <summary>
+    /// Settable, so the value can be assigned from outside the tool for analytics.
+    /// </summary>
+    string TaskType { get; set; }
+    
+    /// <summary>
+    /// Defaults to null, which means no override of TaskType.
+    /// </summary>
+    string TaskTypeOverride => null;
+
+    string TaskResourceType { get; set; }
+
+    /// <summary>
+    /// Telemetry-only response classification for ResponseDetail. Prefer keeping named (e.g., ScriptingResponse).
+    /// </summary>
+    ResponseType ResponseType => ResponseType.Other;
+
+    /// <summary>
+    /// Clears any state the tool keeps between calls.
+    /// </summary>
+    void Reset();
+}

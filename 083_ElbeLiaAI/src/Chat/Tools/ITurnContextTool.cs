@@ -1,0 +1,12 @@
+using ElbeLia.AI.Chat.Context;
+using Zaldaren.Undo;
+
+namespace ElbeLia.AI.Chat.Tools;
+
+internal interface ITurnContextTool : ITool
+{
+    /// <summary>
+    /// The same as ISyncTool.Execute, with the current turn's context passed in as well.
+    /// </summary>
+    IToolResult Execute(string toolCallId, string jsonParams, IUndoGroup undoGroup, ChatTurnContext turnContext, IProgress<ChatActivity> activityReporter = null);
+}

@@ -1,0 +1,8 @@
+namespace ElbeLia.AI.Chat.Tools.Preview.Args;
+
+internal enum PreviewType
+{
+   Slide,
+   Scene,
+   Project
+}

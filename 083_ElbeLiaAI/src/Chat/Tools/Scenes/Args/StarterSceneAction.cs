@@ -1,0 +1,7 @@
+namespace ElbeLia.AI.Chat.Tools.Scenes.Args;
+
+internal enum StarterSceneAction
+{
+   Keep,
+   Remove
+}

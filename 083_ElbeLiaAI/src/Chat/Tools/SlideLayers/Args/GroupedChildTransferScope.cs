@@ -1,0 +1,7 @@
+namespace ElbeLia.AI.Chat.Tools.SlideLayers.Args;
+
+internal enum GroupedChildTransferScope
+{
+   MoveChildOnly,
+   MoveWholeGroup
+}

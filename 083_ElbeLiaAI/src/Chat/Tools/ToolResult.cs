@@ -1,0 +1,21 @@
+namespace ElbeLia.AI.Chat.Tools;
+
+/// <summary>
+/// Primary-constructor form; a failure stores its message as ToolResponse, so callers cannot tell a
+/// message from data without checking IsSuccessful.
+/// </summary>
+class ToolResult(bool isSuccessful, object toolResponse) : IToolResult
+{
+    public bool IsSuccessful { get; } = isSuccessful;
+
+    public object ToolResponse { get; } = toolResponse;
+
+    public static ToolResult Success(object toolResponse)
+        => new(true, toolResponse);
+
+    public static ToolResult Failure(string message)
+        => new(false, message);
+
+    public static ToolResult FailureShapeNotFound(string shapeId)
+        => new(false, $"Shape with id '{shapeId}' not found.");
+}

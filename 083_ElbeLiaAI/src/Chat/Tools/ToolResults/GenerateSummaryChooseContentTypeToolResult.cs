@@ -1,0 +1,6 @@
+namespace ElbeLia.AI.Chat.Tools.ToolResults;
+
+// Note: JSON schema may be emitted for this type; avoid dynamic/ExpandoObject and recursive types. Keep enums emitted as string names.
+internal sealed class GenerateSummaryChooseContentTypeToolResult : ChooseContentTypeToolResult
+{
+}

@@ -1,0 +1,7 @@
+namespace ElbeLia.AI.Chat.Tools.Writer.Args;
+
+internal enum WriterTextOperation
+{
+   Create,
+   ReplaceShape
+}

@@ -1,0 +1,8 @@
+namespace ElbeLia.AI.Chat.Tools.Writer;
+
+internal enum WriterTextMutationOutcome
+{
+   Applied,
+   Unchanged,
+   Rejected
+}

@@ -1,0 +1,39 @@
+using System;
+using System.Security.Cryptography;
+using Zaldaren.Design.UI;
+using Zaldaren.Design;
+using ElbeLia.AI.Chat.Agents;
+using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
+using Zaldaren.Resources;
+using ElbeLia.AI.Chat.Context;
+using ElbeLia.AI.Chat.SlideViews;
+using ElbeLia.AI.Chat.UI.Controls;
+using ElbeLia.AI.Chat.UI.Converters;
+using ElbeLia.AI.Chat.Context.Agentic;
+using ElbeLia.AI.Google;
+using ElbeLia.AI.Images.Google;
+using ElbeLia.AI.Manager;
+using ElbeLia.AI.Utils;
+using ElbeLia.Player;
+using ElbeLia.Shared;
+using Zaldaren.ThreeSixty.Model.AI;
+using ICSharpCode.AvalonEdit.Folding;
+using ICSharpCode.AvalonEdit.Rendering;
+using Serilog;
+using Clipboard = Zaldaren.Windows.Forms.Clipboard;
+
+namespace ElbeLia.AI.Chat.UI.ViewModel
+{
+    /// <summary>
+    /// Carries the raw query text of a clicked hyperlink so a handler can decide how to navigate.
+    /// </summary>
+    internal sealed class NavigateHyperlinkEventArgs : EventArgs
+    {
+        public string Query { get; }
+
+        public NavigateHyperlinkEventArgs(string query)
+        {
+            Query = query;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
+
+internal interface INotifyStreamingComplete
+{
+   void NotifyStreamingComplete(string message);
+}

@@ -1,0 +1,7 @@
+namespace ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Models;
+
+internal enum ImageAreaEditKind
+{
+   Change,
+   Fill
+}

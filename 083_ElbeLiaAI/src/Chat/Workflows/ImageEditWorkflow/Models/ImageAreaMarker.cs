@@ -1,0 +1,8 @@
+namespace ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Models;
+
+internal enum ImageAreaMarker
+{
+   Mask,
+   Outline,
+   None
+}

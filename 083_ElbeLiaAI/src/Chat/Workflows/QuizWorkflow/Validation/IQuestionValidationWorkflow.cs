@@ -1,0 +1,13 @@
+using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Validation.Models;
+
+namespace ElbeLia.AI.Chat.Workflows.QuizWorkflow.Validation;
+
+internal interface IQuestionValidationWorkflow
+{
+    /// <summary>
+    /// Returns the combined findings for the whole context, which may be empty.
+    /// </summary>
+    Task<IReadOnlyCollection<ValidatorFinding>> RunAsync(
+        QuizValidationContext context,
+        CancellationToken cancellationToken = default);
+}

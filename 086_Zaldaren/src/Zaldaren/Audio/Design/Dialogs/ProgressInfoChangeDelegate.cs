@@ -1,0 +1,7 @@
+namespace Zaldaren.Audio.Design.Dialogs
+{
+    /// <summary>
+    /// Carries new progress text.
+    /// </summary>
+    public delegate void ProgressInfoChangeDelegate(string value);
+}

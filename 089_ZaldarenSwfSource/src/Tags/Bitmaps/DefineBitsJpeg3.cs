@@ -1,0 +1,10 @@
+namespace Zaldaren.SwfSource.Tags.Bitmaps
+{
+	public sealed class DefineBitsJpeg3 : DefineBitsJpeg2
+	{
+		public DefineBitsJpeg3() : base((ushort)TagCode.DefineBitsJpeg3)
+		{
+		
+		}
+	}
+}

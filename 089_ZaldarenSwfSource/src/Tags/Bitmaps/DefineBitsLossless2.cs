@@ -1,0 +1,10 @@
+namespace Zaldaren.SwfSource.Tags.Bitmaps
+{
+	public sealed class DefineBitsLossless2 : DefineBitsLossless
+	{
+		public DefineBitsLossless2() : base((ushort)TagCode.DefineBitsLossless2)
+		{
+
+		}
+	}
+}
