@@ -1,0 +1,29 @@
+using System.IO;
+
+namespace Zaldaren.IO
+{
+    /// <summary>
+    /// The memory stream the code uses for in-memory buffers (images, SWF chunks, downloads).
+    /// </summary>
+    public class NativeMemoryStream : MemoryStream
+    {
+        public NativeMemoryStream()
+        {
+        }
+
+        public NativeMemoryStream(uint capacity)
+            : base(checked((int)capacity))
+        {
+        }
+
+        public NativeMemoryStream(byte[] buffer)
+            : base(buffer)
+        {
+        }
+
+        public NativeMemoryStream(byte[] buffer, bool writable)
+            : base(buffer, writable)
+        {
+        }
+    }
+}
