@@ -1,0 +1,6 @@
+namespace Zaldaren.Doubles.Diagnostics;
+
+public interface IFileVersionInfo
+{
+    string FileVersion { get; }
+}

@@ -1,0 +1,6 @@
+namespace Zaldaren.Doubles.Diagnostics;
+
+public interface IFileVersionInfoFactory
+{
+    IFileVersionInfo Create(string fileName);
+}

@@ -1,0 +1,6 @@
+namespace Zaldaren.Doubles.IO;
+
+public interface IFileInfoFactory
+{
+    IFileInfo Create(string fileName);
+}
