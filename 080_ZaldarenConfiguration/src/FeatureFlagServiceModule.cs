@@ -3,7 +3,7 @@ using Zaldaren.Configuration.Internal;
 
 namespace Zaldaren.Configuration;
 
-public sealed class FeatureFlagServiceModule : Module
+public sealed class FeatureFlagServiceModule : Autofac.Module
 {
     protected override void Load(ContainerBuilder builder)
     {

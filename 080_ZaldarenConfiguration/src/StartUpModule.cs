@@ -9,7 +9,7 @@ namespace Zaldaren.Configuration;
 /// <summary>
 /// Autofac startup module for core configuration services that must not depend on user environment settings.
 /// </summary>
-public sealed class StartUpModule : Module
+public sealed class StartUpModule : Autofac.Module
 {
     /// <inheritdoc/>
     protected override void Load(ContainerBuilder builder)

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Globalization;
+using System.Collections.Generic;
 
 namespace Zaldaren.Configuration
 {

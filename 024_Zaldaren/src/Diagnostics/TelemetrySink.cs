@@ -4,6 +4,9 @@ using Serilog;
 using Serilog.Core;
 using Serilog.Events;
 using Serilog.Sinks.OpenTelemetry;
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
 
 namespace Zaldaren.Diagnostics;
 

@@ -1,3 +1,5 @@
+using System;
+
 namespace Zaldaren.Win32;
 
 using Versions;

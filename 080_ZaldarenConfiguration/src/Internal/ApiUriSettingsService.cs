@@ -1,5 +1,6 @@
 using System.Collections.Concurrent;
 using Zaldaren.Configuration.Subscriptions;
+using System;
 
 namespace Zaldaren.Configuration.Internal;
 

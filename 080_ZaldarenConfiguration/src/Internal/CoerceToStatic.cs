@@ -1,3 +1,5 @@
+using System;
+
 namespace Zaldaren.Configuration.Internal;
 
 /// <summary>

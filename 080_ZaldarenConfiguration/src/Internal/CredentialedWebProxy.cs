@@ -1,4 +1,5 @@
 using System.Net;
+using System;
 
 namespace Zaldaren.Configuration.Internal;
 

@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Collections.Generic;
 
 namespace Zaldaren.Configuration.Internal
 {

@@ -1,4 +1,6 @@
 using MessagePack;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Configuration.Subscriptions;
 

@@ -1,6 +1,7 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
+using System;
 #pragma warning disable CA1401 // P/Invokes should not be visible
 
 namespace Zaldaren.Runtime.InteropServices
