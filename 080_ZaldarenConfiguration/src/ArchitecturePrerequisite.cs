@@ -5,7 +5,7 @@ namespace Zaldaren.Configuration
     /// <summary>
     /// Represents a prerequisite for running a feature, related to architecture.
     /// </summary>
-    internal sealed class ArchitecturePrerequisite : IFeaturePrerequisite
+    internal sealed class ArchitecturePrerequisite : IFeaturePrerequisite<Static>
     {
         private readonly Architecture architecture;
 

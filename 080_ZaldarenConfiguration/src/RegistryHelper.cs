@@ -14,7 +14,7 @@ public static class RegistryHelper
     public static string ProductSettingsRegistryPath => ChannelVersionedProductRegistryPath(SettingsKey);
     public static string CommonSettingsRegistryPath => $@"{CommonRegistryPath}\{SettingsKey}";
 
-    private static string MachineWideSettingsRegistryPath => $@"{BaseRegistryPath}\{ProducingInformation.Product}";
+    private static string MachineWideSettingsRegistryPath => $@"{BaseRegistryPath}\{Instances.ProductInformation.ProductEnumAsString}";
 
     /// <summary>
     /// Built directly instead of from the container, so registry access works before the container

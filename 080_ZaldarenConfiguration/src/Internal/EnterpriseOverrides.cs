@@ -1,6 +1,5 @@
 using System;
 
-using Zaldaren.Configuration.Package;
 
 using static System.Boolean;
 

@@ -6,7 +6,17 @@ public interface IRegistryKey : IDisposable
 {
     IRegistryKey OpenSubKey(string name);
 
+    IRegistryKey OpenSubKey(string name, bool writable);
+
+    IRegistryKey CreateSubKey(string subkey);
+
     string[] GetSubKeyNames();
 
+    string[] GetValueNames();
+
     object GetValue(string name, object defaultValue);
+
+    void SetValue(string name, object value);
+
+    void DeleteValue(string name, bool throwOnMissingValue);
 }

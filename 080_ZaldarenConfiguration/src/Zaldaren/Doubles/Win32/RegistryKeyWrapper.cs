@@ -20,7 +20,25 @@ public sealed class RegistryKeyWrapper : IRegistryKey
         return subKey == null ? null : new RegistryKeyWrapper(subKey);
     }
 
+    public IRegistryKey OpenSubKey(string name, bool writable)
+    {
+        var subKey = registryKey.OpenSubKey(name, writable);
+        return subKey == null ? null : new RegistryKeyWrapper(subKey);
+    }
+
+    public IRegistryKey CreateSubKey(string subkey)
+    {
+        var subKey = registryKey.CreateSubKey(subkey);
+        return subKey == null ? null : new RegistryKeyWrapper(subKey);
+    }
+
     public string[] GetSubKeyNames() => registryKey.GetSubKeyNames();
+
+    public string[] GetValueNames() => registryKey.GetValueNames();
+
+    public void SetValue(string name, object value) => registryKey.SetValue(name, value);
+
+    public void DeleteValue(string name, bool throwOnMissingValue) => registryKey.DeleteValue(name, throwOnMissingValue);
 
     public object GetValue(string name, object defaultValue) => registryKey.GetValue(name, defaultValue);
 
