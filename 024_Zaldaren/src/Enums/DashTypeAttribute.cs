@@ -12,7 +12,7 @@ public sealed class DashTypeAttribute : DescriptionAttribute
     {
     }
 
-    public DashTypeAttribute(string desc, float[]? pattern)
+    public DashTypeAttribute(string desc, params float[]? pattern)
     {
         Pattern = pattern;
     }
