@@ -8,6 +8,7 @@ using Autofac;
 using Serilog;
 using StreamJsonRpc;
 using Zaldaren.Doubles.Threading;
+using Microsoft.VisualStudio.Threading;
 
 namespace Zaldaren;
 

@@ -174,7 +174,9 @@ namespace Zaldaren.Configuration
 	public enum SnapshotScope
 	{
 		None,
-		Project
+		Project,
+		Global,
+		Startup
 	}
 
 	/// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Zaldaren.ClosedCaptions.Validation;
 
 namespace Zaldaren.ClosedCaptions
 {

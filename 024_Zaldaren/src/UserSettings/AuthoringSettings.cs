@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using Zaldaren.UserSettings.Attributes;
-using Zaldaren.UserSettings.Extensions;
 
 namespace Zaldaren.UserSettings;
 

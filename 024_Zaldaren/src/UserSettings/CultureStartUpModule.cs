@@ -5,7 +5,7 @@ using Autofac;
 
 namespace Zaldaren.UserSettings;
 
-internal sealed class CultureStartUpModule : Module
+internal sealed class CultureStartUpModule : Autofac.Module
 {
     protected override void Load(ContainerBuilder builder)
     {

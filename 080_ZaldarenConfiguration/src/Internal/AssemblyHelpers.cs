@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Linq;
 
 namespace Zaldaren.Configuration.Internal;
 

@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace Zaldaren.Configuration.Internal;
 
 /// <summary>

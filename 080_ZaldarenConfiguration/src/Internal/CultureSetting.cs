@@ -1,5 +1,7 @@
 using System.Globalization;
 using System.Collections.Generic;
+using System;
+using System.Linq;
 
 namespace Zaldaren.Configuration.Internal
 {

@@ -40,22 +40,29 @@ internal class DynamicFeatureFlag : FeatureFlagBase<Dynamic>, IDynamicFeatureFla
     /// not result in a deadlock, even if the application has encountered an exception during startup.
     /// </param>
     public DynamicFeatureFlag(
-        string flagName,
+        string name,
         SnapshotScope snapshotScope = SnapshotScope.None,
-        string? flagDescription = null,
-        bool allowBuildInconsistency = false,
+        string? description = null,
+        bool defaultValue = false,
         bool forceOnIfNotNetFramework = false,
         string? launchDarklyFlagName = null,
-        bool requiresApplicationRestart = false)
+        bool requiresApplicationRestart = false,
+        bool checkOnlyWhenInternal = false)
         : base(
-            flagName,
+            name,
             requiresApplicationRestart,
-            flagDescription,
-            allowBuildInconsistency: allowBuildInconsistency,
+            description,
+            offByDefault: !defaultValue,
             forceOnIfNotNetFramework: forceOnIfNotNetFramework)
     {
         // A null LaunchDarkly name is kept as null. It is not defaulted to flagName here.
         this.LaunchDarklyFlagName = launchDarklyFlagName;
         this.SnapshotScope = snapshotScope;
+        this.CheckOnlyWhenInternal = checkOnlyWhenInternal;
     }
+
+    /// <summary>
+    /// Set on flags whose LaunchDarkly value is meant for internal users only.
+    /// </summary>
+    public bool CheckOnlyWhenInternal { get; }
 }

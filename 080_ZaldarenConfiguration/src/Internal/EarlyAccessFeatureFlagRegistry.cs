@@ -1,4 +1,5 @@
 using Serilog;
+using System.Collections.Generic;
 
 namespace Zaldaren.Configuration.Internal;
 

@@ -66,7 +66,7 @@ namespace Zaldaren.Configuration.Internal
         /// </summary>
         protected FeatureBase(IFeatureFlag<TSelfMut> featureFlag, bool isSerializedToPlayer, params IFeaturePrerequisite<TPrereqMut>[] prerequisites)
             : this(featureFlag.FlagName, isSerializedToPlayer,
-                  new IFeaturePrerequisite<TPrereqMut>[] { featureFlag }.
+                  new IFeaturePrerequisite<TPrereqMut>[] { (IFeaturePrerequisite<TPrereqMut>)featureFlag }.
                 Concat(prerequisites).
                 ToArray())
         {

@@ -5,8 +5,8 @@ namespace Zaldaren.Configuration.Internal
     /// </summary>
     internal sealed class FeatureFlag : FeatureFlagBase<Static>
     {
-        public FeatureFlag(string flagName, string flagDescription = null, bool offByDefault = false, bool canEnableRemotely = false, bool allowBuildInconsistency = false, bool forceOnIfNotNetFramework = false, bool requiresApplicationRestart = true)
-            : base(flagName, requiresApplicationRestart, flagDescription, offByDefault, canEnableRemotely, allowBuildInconsistency, forceOnIfNotNetFramework)
+        public FeatureFlag(string name, string description = null, bool defaultValue = true, bool canEnableRemotely = false, bool allowBuildInconsistency = false, bool forceOnIfNotNetFramework = false, bool requiresApplicationRestart = true)
+            : base(name, requiresApplicationRestart, description, !defaultValue, canEnableRemotely, allowBuildInconsistency, forceOnIfNotNetFramework)
         {
         }
     }

@@ -185,7 +185,7 @@ internal sealed class FeatureFlagService : IFeatureFlagService, IDisposable
                                                                          earlyAccessFeatureFlagRegistry?.GetValue(featureFlag.FlagName) is true,
                 _ => localFeatureFlagRegistry.GetValue(featureFlag.FlagName) ??
                      launchDarklyEvaluation.Value ??
-                     (CanEnableRemotely(featureFlag) && remoteFeatureFlagRegistry.IsEnabledRemotely(featureFlag.FlagName) ? true : null) ??
+                     (CanEnableRemotely(featureFlag) && remoteFeatureFlagRegistry.IsEnabledRemotely(featureFlag.FlagName) ? true : (bool?)null) ??
                      GetAppConfigValue(featureFlag.FlagName) ??
                      DefaultValue && !featureFlag.OffByDefault
             };

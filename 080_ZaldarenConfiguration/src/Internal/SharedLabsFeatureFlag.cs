@@ -10,13 +10,14 @@ internal sealed class SharedLabsFeatureFlag : DynamicFeatureFlag, ISharedLabsFea
         string flagName,
         string labsKey,
         string? flagDescription = null,
-        bool requiresApplicationRestart = false,
-        string? killSwitchLaunchDarklyFlagName = null)
+        bool defaultValue = false,
+        string? killSwitchLaunchDarklyFlagName = null,
+        bool requiresApplicationRestart = false)
         : base(
             flagName,
             SnapshotScope.None,
             flagDescription,
-            false,
+            defaultValue,
             false,
             killSwitchLaunchDarklyFlagName,
             requiresApplicationRestart)

@@ -166,9 +166,9 @@ namespace MessagePack
                             reader.Skip();
                         }
 
-                        var ____result = new global::Zaldaren.Configuration.SharedLabsEntry();
-                        ____result.Key = _Key;
-                        ____result.Link = _Link;
+                        var ____result = new global::Zaldaren.Configuration.SharedLabsEntry {
+                        Key = _Key,
+                        Link = _Link };
                         // Undoes DepthStep. Every exit path after DepthStep has to restore the
                         // depth.
                         reader.Depth--;
@@ -298,15 +298,15 @@ namespace MessagePack
                                 reader.Skip();
                             }
 
-                            var ____result = new global::Zaldaren.Configuration.Subscriptions.SubscriptionFeatureMetadata();
-                            ____result.Status = _Status;
-                            ____result.SubscriptionStatus = _SubscriptionStatus;
-                            ____result.FeatureStatus = _FeatureStatus;
-                            ____result.Plan = _Plan;
-                            ____result.FeaturePlan = _FeaturePlan;
-                            ____result.TermStart = _TermStart;
-                            ____result.TermEnd = _TermEnd;
-                            ____result.BillingModel = _BillingModel;
+                            var ____result = new global::Zaldaren.Configuration.Subscriptions.SubscriptionFeatureMetadata {
+                            Status = _Status,
+                            SubscriptionStatus = _SubscriptionStatus,
+                            FeatureStatus = _FeatureStatus,
+                            Plan = _Plan,
+                            FeaturePlan = _FeaturePlan,
+                            TermStart = _TermStart,
+                            TermEnd = _TermEnd,
+                            BillingModel = _BillingModel };
                             reader.Depth--;
                             return ____result;
                         }
@@ -393,11 +393,11 @@ namespace MessagePack
                                 reader.Skip();
                             }
 
-                            var ____result = new global::Zaldaren.Configuration.Subscriptions.SubscriptionMetadata();
-                            ____result.Plan = _Plan;
-                            ____result.TermStart = _TermStart;
-                            ____result.TermEnd = _TermEnd;
-                            ____result.Features = _Features;
+                            var ____result = new global::Zaldaren.Configuration.Subscriptions.SubscriptionMetadata {
+                            Plan = _Plan,
+                            TermStart = _TermStart,
+                            TermEnd = _TermEnd,
+                            Features = _Features };
                             reader.Depth--;
                             return ____result;
                         }

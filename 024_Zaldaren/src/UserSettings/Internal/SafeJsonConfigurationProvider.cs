@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Microsoft.Extensions.Configuration.Json;
 using Serilog;
+using Microsoft.VisualStudio.Threading;
 
 namespace Zaldaren.UserSettings.Internal
 {

@@ -4,6 +4,7 @@ using System.IO;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Serilog;
+using Microsoft.VisualStudio.Threading;
 
 namespace Zaldaren.UserSettings.Persistence
 {

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Zaldaren.Configuration.Internal;
 using Zaldaren.UserSettings.Internal;
 using Serilog;
+using Microsoft.VisualStudio.Threading;
 
 namespace Zaldaren.UserSettings.Persistence
 {

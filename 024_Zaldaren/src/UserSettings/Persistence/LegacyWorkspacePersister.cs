@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using Zaldaren.UserSettings.Attributes;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using Zaldaren.UserSettings.Internal;
 using Serilog;
+using Microsoft.VisualStudio.Threading;
 
 namespace Zaldaren.UserSettings.Persistence
 {

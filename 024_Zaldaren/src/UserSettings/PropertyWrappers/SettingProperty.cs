@@ -39,7 +39,7 @@ namespace Zaldaren.UserSettings.PropertyWrappers {
             string registryKey,
             LegacyRegistryTryParser<TProperty> legacyTryParser,
             TProperty defaultValue,
-            PreferredRegistry preferredRegistry = PreferredRegistry.Hkcu) where TLegacySettings : IReadOnlySettings {
+            PreferredRegistry preferredRegistry = PreferredRegistry.CurrentUser) where TLegacySettings : IReadOnlySettings {
             // The constructor takes preferredRegistry before the parser, which is not the order of
             // this method's parameters.
             return new RegistryBackedStringSettingProperty<TProperty, TLegacySettings>(registrySettings, registryKey, preferredRegistry, legacyTryParser, defaultValue);

@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+
+namespace Zaldaren.IO
+{
+    /// <summary>
+    /// Directory operations that report failure instead of throwing.
+    /// </summary>
+    public static class DirectoryUtils
+    {
+        /// <summary>Creates the directory and its parents; false when that fails.</summary>
+        public static bool TryCreateDirectory(string path)
+        {
+            try
+            {
+                Directory.CreateDirectory(path);
+                return true;
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException || e is NotSupportedException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Deletes the directory with its contents; true when it is gone afterwards.</summary>
+        public static bool TryDeleteDirectory(string path)
+        {
+            try
+            {
+                if (Directory.Exists(path))
+                {
+                    Directory.Delete(path, true);
+                }
+
+                return true;
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException || e is NotSupportedException)
+            {
+                return !Directory.Exists(path);
+            }
+        }
+
+        /// <summary>Deletes what the directory holds and keeps the directory; false when something stays.</summary>
+        public static bool TryEmptyDirectory(string path)
+        {
+            if (!Directory.Exists(path))
+            {
+                return true;
+            }
+
+            var emptied = true;
+            foreach (var file in Directory.GetFiles(path))
+            {
+                emptied &= FileHelper.TryDelete(file);
+            }
+
+            foreach (var directory in Directory.GetDirectories(path))
+            {
+                emptied &= TryDeleteDirectory(directory);
+            }
+
+            return emptied;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.IO;
+
+namespace Zaldaren.IO
+{
+    /// <summary>
+    /// The program's temporary folder (Zaldaren under the user's temp folder) and unique names in
+    /// it.
+    /// </summary>
+    public static class PathHelper
+    {
+        private const string TempFolderName = "Zaldaren";
+
+        /// <summary>The temporary folder's path, created when missing.</summary>
+        public static string GetTempPath() => GetTempFolder().FullName;
+
+        public static DirectoryInfo GetTempFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), TempFolderName));
+
+        /// <summary>A new unique name in the temporary folder; no file is created.</summary>
+        public static string GetTempFileName() => GetTempFileName(".tmp");
+
+        /// <summary>A new unique name with the extension (".zip") in the temporary folder.</summary>
+        public static string GetTempFileName(string extension) => GetTempFileName(GetTempPath(), extension);
+
+        public static string GetTempFileName(string directoryPath, string extension) =>
+            Path.Combine(directoryPath, Guid.NewGuid().ToString("N") + extension);
+    }
+}

@@ -1,0 +1,21 @@
+using Zaldaren.IO;
+using Autofac;
+
+namespace Zaldaren.Internal;
+
+/// <summary>
+/// The product's own services that the other modules do not register.
+/// </summary>
+internal sealed class Module : Autofac.Module
+{
+    protected override void Load(ContainerBuilder builder)
+    {
+        base.Load(builder);
+
+        builder.RegisterType<StreamWriterFactory>()
+            .AsImplementedInterfaces()
+            .SingleInstance();
+
+        builder.RegisterModule(new MinimalMemoryManagementModule());
+    }
+}

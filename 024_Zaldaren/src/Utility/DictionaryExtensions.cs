@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+namespace Zaldaren.Utility;
+
+public static class DictionaryExtensions
+{
+    /// <summary>
+    /// A new dictionary with the entries of both; where a key is in both, the second one's value
+    /// wins. Neither input is changed.
+    /// </summary>
+    public static IDictionary<TKey, TValue> Merge<TKey, TValue>(this IDictionary<TKey, TValue> first, IEnumerable<KeyValuePair<TKey, TValue>> second)
+    {
+        var merged = new Dictionary<TKey, TValue>(first);
+        foreach (var pair in second)
+        {
+            merged[pair.Key] = pair.Value;
+        }
+
+        return merged;
+    }
+}
