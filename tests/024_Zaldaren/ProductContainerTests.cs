@@ -73,6 +73,29 @@ namespace Zaldaren.Tests.Foundation
             Assert.Equal(new byte[] { 1, 2, 3, 4, 0, 0, 0, 0 }, copy);
         }
 
+        [Fact]
+        public void AServiceUrlOverrideIsReadOnlyWhileInternalToolsAreAvailable()
+        {
+            var apiUriSettings = fixture.Container.Resolve<IApiUriSettingsService>();
+            var identification = fixture.Container.Resolve<IIdentification>();
+            var localService = new System.Uri("http://localhost:5001/");
+            apiUriSettings.SetServiceOverride("Telemetry", localService);
+            try
+            {
+                Assert.False(apiUriSettings.TryGetServiceOverride("Telemetry", out _));
+
+                identification.Update("tester@zaldaren.com", "user", "hardware", "subscription", "us");
+                Assert.True(apiUriSettings.TryGetServiceOverride("Telemetry", out var serviceUri));
+                Assert.Equal(localService, serviceUri);
+                Assert.False(apiUriSettings.TryGetServiceOverride("Reach", out _));
+            }
+            finally
+            {
+                identification.ClearEmailAddress();
+                apiUriSettings.SetServiceOverride("Telemetry", null);
+            }
+        }
+
         private static string UserSettingsFilePath() =>
             Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Zaldaren", "user-settings.json");
     }
