@@ -18,12 +18,12 @@ namespace Zaldaren.Diagnostics
         public ApplicationLog(string prefix, ILogsDirectory logsDirectory)
         {
             var logFilePath = Path.Combine(logsDirectory.Path, prefix + ".log");
-            Log.Logger = new LoggerConfiguration()
+            Serilog.Log.Logger = new LoggerConfiguration()
                 .MinimumLevel.Debug()
                 .Enrich.FromLogContext()
                 .WriteTo.File(logFilePath, shared: true)
                 .CreateLogger();
-            Logging.LoggerFactory.AddProvider(new SerilogLoggerProvider(Log.Logger, dispose: false));
+            Logging.LoggerFactory.AddProvider(new SerilogLoggerProvider(Serilog.Log.Logger, dispose: false));
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace Zaldaren.Diagnostics
 
         public void Dispose()
         {
-            Log.CloseAndFlush();
+            Serilog.Log.CloseAndFlush();
         }
     }
 }

@@ -22,7 +22,7 @@ internal sealed class StartUpModule(Product product, ILogsDirectory logsDirector
         builder.Register(_ => product).As<Product>().SingleInstance();
         builder.RegisterInstance(logsDirectory).As<ILogsDirectory>();
 
-        builder.Register(_ => Log.Logger.ForContext("Product", product))
+        builder.Register(_ => Serilog.Log.Logger.ForContext("Product", product))
             .As<ILogger>()
             .SingleInstance();
 
