@@ -1,3 +1,5 @@
+using System;
+
 namespace Zaldaren.Desktop.InstalledPackages.Internal;
 
 internal interface IPackageUninstaller

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Microsoft.Win32;
 
 namespace Zaldaren.Desktop.InstalledPackages.Internal;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Microsoft.Win32;
 
 namespace Zaldaren.Desktop.InstalledPackages.Internal;

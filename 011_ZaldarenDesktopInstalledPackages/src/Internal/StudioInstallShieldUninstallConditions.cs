@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Desktop.InstalledPackages.Properties;
 
 namespace Zaldaren.Desktop.InstalledPackages.Internal;

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Zaldaren.Desktop.InstalledPackages.Internal;
 
 internal static class UpgradeCodes

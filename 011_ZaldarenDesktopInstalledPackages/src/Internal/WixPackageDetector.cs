@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.Security;
 using Microsoft.Win32;

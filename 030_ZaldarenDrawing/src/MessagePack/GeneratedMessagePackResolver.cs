@@ -4,11 +4,11 @@ namespace MessagePack
     using MessagePack;
     using MessagePack.Formatters;
 
-    internal class GeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
+    internal class DrawingGeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
     {
-        public static readonly global::MessagePack.IFormatterResolver Instance = new GeneratedMessagePackResolver();
+        public static readonly global::MessagePack.IFormatterResolver Instance = new DrawingGeneratedMessagePackResolver();
 
-        private GeneratedMessagePackResolver()
+        private DrawingGeneratedMessagePackResolver()
         {
         }
 

@@ -16,15 +16,15 @@ namespace MessagePack {
     /// Resolves formatters for the remoting model types; each type maps to one hand-keyed formatter
     /// instance created once per process.
     /// </summary>
-    internal class GeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
+    internal class RemotingModelGeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
     {
         /// <summary>
         /// The single shared resolver; the constructor is private, so every caller goes through
         /// this instance.
         /// </summary>
-        public static readonly global::MessagePack.IFormatterResolver Instance = new GeneratedMessagePackResolver();
+        public static readonly global::MessagePack.IFormatterResolver Instance = new RemotingModelGeneratedMessagePackResolver();
         
-        GeneratedMessagePackResolver()
+        RemotingModelGeneratedMessagePackResolver()
         {
         }
 
@@ -146,50 +146,50 @@ namespace MessagePack {
                     case 2: return new global::MessagePack.Formatters.ListFormatter<global::Zaldaren.ThreeSixty.Remoting.Model.Json.RpcFilterValue>();
                     // Enum types get their own formatters, each of which writes the underlying
                     // value as a plain Int32.
-                    case 3: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.CharacterTypeFormatter();
-                    case 4: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.CropTypeFormatter();
-                    case 5: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.DownloadResultStatusFormatter();
-                    case 6: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.IllustratedCharacterExpressionFormatter();
-                    case 7: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.IllustratedCharacterPerspectiveFormatter();
-                    case 8: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.IllustratedCharacterPoseFormatter();
-                    case 9: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.PlatformOsFormatter();
-                    case 10: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.PlatformTypeFormatter();
-                    case 11: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.ProductChannelFormatter();
-                    case 12: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.SlideCategoryFormatter();
-                    case 13: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.SubscriptionRegionFormatter();
-                    case 14: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.SubscriptionStateFormatter();
-                    case 15: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.SubscriptionTypeFormatter();
-                    case 16: return new GeneratedMessagePackResolver.System.Runtime.InteropServices.ArchitectureFormatter();
+                    case 3: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.CharacterTypeFormatter();
+                    case 4: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.CropTypeFormatter();
+                    case 5: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.DownloadResultStatusFormatter();
+                    case 6: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.IllustratedCharacterExpressionFormatter();
+                    case 7: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.IllustratedCharacterPerspectiveFormatter();
+                    case 8: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.IllustratedCharacterPoseFormatter();
+                    case 9: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.PlatformOsFormatter();
+                    case 10: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.PlatformTypeFormatter();
+                    case 11: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.ProductChannelFormatter();
+                    case 12: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.SlideCategoryFormatter();
+                    case 13: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.SubscriptionRegionFormatter();
+                    case 14: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.SubscriptionStateFormatter();
+                    case 15: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.SubscriptionTypeFormatter();
+                    case 16: return new RemotingModelGeneratedMessagePackResolver.System.Runtime.InteropServices.ArchitectureFormatter();
                     case 17: return new global::MessagePack.Formatters.ArrayFormatter<global::Zaldaren.ThreeSixty.Remoting.Model.Json.RpcCharacterMeta.RpcPoseMeta>();
-                    case 18: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcCharacterMeta.RpcPoseMetaFormatter();
+                    case 18: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcCharacterMeta.RpcPoseMetaFormatter();
                     case 19: return new global::MessagePack.Formatters.ArrayFormatter<global::Zaldaren.ThreeSixty.Remoting.Model.Json.RpcFilterValueReference>();
                     case 20: return new global::MessagePack.Formatters.ArrayFormatter<global::Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSlideMeta>();
                     // These two formatters are nested in the model types themselves rather than in
                     // this file.
                     case 21: return new global::Zaldaren.ThreeSixty.Remoting.Model.ClientInfo.ClientInfoFormatter();
                     case 22: return new global::Zaldaren.ThreeSixty.Remoting.Model.StockMediaSearchResponse.StockMediaSearchResponseFormatter();
-                    case 23: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.AdminInfoFormatter();
-                    case 24: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.DownloadCompletedArgsFormatter();
-                    case 25: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.DownloadCreatedArgsFormatter();
-                    case 26: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.DownloadProgressArgsFormatter();
-                    case 27: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcApiAssetFormatter();
-                    case 28: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcCharacterMetaFormatter();
-                    case 29: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcFilterFormatter();
-                    case 30: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcFilterValueFormatter();
-                    case 31: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcFilterValueReferenceFormatter();
-                    case 32: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcIllustratedCharacterConfigurationFormatter();
-                    case 33: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcPackageFormatter();
-                    case 34: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcPhotographicCharacterConfigurationFormatter();
-                    case 35: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcPlatformFormatter();
-                    case 36: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcProductMetaFormatter();
-                    case 37: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcProfileMetaFormatter();
-                    case 38: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcReviewItemMetaFormatter();
-                    case 39: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSessionFormatter();
-                    case 40: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSlideMetaFormatter();
-                    case 41: return new GeneratedMessagePackResolver.Zaldaren.Model.ProductFormatter();
-                    case 42: return new GeneratedMessagePackResolver.Zaldaren.Model.ProductFamilyFormatter();
-                    case 43: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSlideTypeFormatter();
-                    case 44: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcTemplateMetaFormatter();
+                    case 23: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.AdminInfoFormatter();
+                    case 24: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.DownloadCompletedArgsFormatter();
+                    case 25: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.DownloadCreatedArgsFormatter();
+                    case 26: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.DownloadProgressArgsFormatter();
+                    case 27: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcApiAssetFormatter();
+                    case 28: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcCharacterMetaFormatter();
+                    case 29: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcFilterFormatter();
+                    case 30: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcFilterValueFormatter();
+                    case 31: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcFilterValueReferenceFormatter();
+                    case 32: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcIllustratedCharacterConfigurationFormatter();
+                    case 33: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcPackageFormatter();
+                    case 34: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcPhotographicCharacterConfigurationFormatter();
+                    case 35: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcPlatformFormatter();
+                    case 36: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcProductMetaFormatter();
+                    case 37: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcProfileMetaFormatter();
+                    case 38: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcReviewItemMetaFormatter();
+                    case 39: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSessionFormatter();
+                    case 40: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSlideMetaFormatter();
+                    case 41: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.Model.ProductFormatter();
+                    case 42: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.Model.ProductFamilyFormatter();
+                    case 43: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSlideTypeFormatter();
+                    case 44: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcTemplateMetaFormatter();
                     // Unreachable while the lookup and the switch stay in sync.
                     default: return null;
                 }

@@ -1,6 +1,6 @@
 namespace MessagePack
 {
-    internal partial class GeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
+    internal partial class AgentGeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
     {
         internal partial class Zaldaren
         {

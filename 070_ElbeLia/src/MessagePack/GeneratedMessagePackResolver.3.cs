@@ -9,7 +9,7 @@ namespace MessagePack
     using System;
     using global::MessagePack;
     
-    internal partial class GeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
+    internal partial class AgentGeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
     {
         internal partial class Zaldaren
         {

@@ -5,7 +5,7 @@ using MessagePack;
 
 namespace MessagePack
 {
-    internal partial class GeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
+    internal partial class AgentGeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
     {
         internal partial class Zaldaren
         {

@@ -12,13 +12,13 @@ namespace MessagePack
     using System;
 
     /// <summary>Injection of generated formatters in Resolvers</summary>
-    internal partial class GeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
+    internal partial class AgentGeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
     {
         /// <summary>
         /// The constructor is private, so the shared Instance is the only resolver object and each
         /// FormatterCache is filled once per type.
         /// </summary>
-        private GeneratedMessagePackResolver()
+        private AgentGeneratedMessagePackResolver()
         {
 
         }
@@ -33,7 +33,7 @@ namespace MessagePack
         }
 
         /// <summary>Generated Instance.</summary>
-        public static readonly global::MessagePack.IFormatterResolver Instance = new GeneratedMessagePackResolver();
+        public static readonly global::MessagePack.IFormatterResolver Instance = new AgentGeneratedMessagePackResolver();
 
         /// <summary>
         /// A generic static class gives one cache per T. Its static constructor runs once per type,
@@ -146,42 +146,42 @@ namespace MessagePack
                     case 12: return new global::MessagePack.Formatters.InterfaceReadOnlyListFormatter<global::System.Guid>();
                     case 13: return new global::MessagePack.Formatters.InterfaceReadOnlyListFormatter<int>();
                     // The concrete DTO formatters are the nested classes below, named through
-                    // GeneratedMessagePackResolver rather than the public namespace.
-                    case 14: return new GeneratedMessagePackResolver.ElbeLia.Agent.AgentDataEntryFormatter();
-                    case 15: return new GeneratedMessagePackResolver.ElbeLia.Agent.AgentOperationRequestFormatter();
-                    case 16: return new GeneratedMessagePackResolver.ElbeLia.Agent.AgentOperationResultFormatter();
-                    case 17: return new GeneratedMessagePackResolver.ElbeLia.Agent.AgentRuntimeIdentityDtoFormatter();
-                    case 18: return new GeneratedMessagePackResolver.ElbeLia.Agent.AuthoringAgentReproStepRecordFormatter();
-                    case 19: return new GeneratedMessagePackResolver.ElbeLia.Agent.CommandSearchMatchDtoFormatter();
-                    case 20: return new GeneratedMessagePackResolver.ElbeLia.Agent.ContextMenuItemDtoFormatter();
-                    case 21: return new GeneratedMessagePackResolver.ElbeLia.Agent.ContextMenuSnapshotDtoFormatter();
-                    case 22: return new GeneratedMessagePackResolver.ElbeLia.Agent.EditorSnapshotDtoFormatter();
-                    case 23: return new GeneratedMessagePackResolver.ElbeLia.Agent.FormatShapeSnapshotDtoFormatter();
-                    case 24: return new GeneratedMessagePackResolver.ElbeLia.Agent.GalleryItemDtoFormatter();
-                    case 25: return new GeneratedMessagePackResolver.ElbeLia.Agent.GallerySnapshotDtoFormatter();
-                    case 26: return new GeneratedMessagePackResolver.ElbeLia.Agent.GuideRefDtoFormatter();
-                    case 27: return new GeneratedMessagePackResolver.ElbeLia.Agent.GuidesSnapshotDtoFormatter();
-                    case 28: return new GeneratedMessagePackResolver.ElbeLia.Agent.MetroMessageBoxButtonDtoFormatter();
-                    case 29: return new GeneratedMessagePackResolver.ElbeLia.Agent.MetroMessageBoxModalDtoFormatter();
-                    case 30: return new GeneratedMessagePackResolver.ElbeLia.Agent.MissingFontsModalDtoFormatter();
-                    case 31: return new GeneratedMessagePackResolver.ElbeLia.Agent.PreviewSnapshotDtoFormatter();
-                    case 32: return new GeneratedMessagePackResolver.ElbeLia.Agent.ProjectOpenStatusDtoFormatter();
-                    case 33: return new GeneratedMessagePackResolver.ElbeLia.Agent.PublishWebResultDtoFormatter();
-                    case 34: return new GeneratedMessagePackResolver.ElbeLia.Agent.PublishWizardSnapshotDtoFormatter();
-                    case 35: return new GeneratedMessagePackResolver.ElbeLia.Agent.ShapeStateItemDtoFormatter();
-                    case 36: return new GeneratedMessagePackResolver.ElbeLia.Agent.ShapeStatesSnapshotDtoFormatter();
-                    case 37: return new GeneratedMessagePackResolver.ElbeLia.Agent.SlideLayerItemDtoFormatter();
-                    case 38: return new GeneratedMessagePackResolver.ElbeLia.Agent.SlideLayersSnapshotDtoFormatter();
-                    case 39: return new GeneratedMessagePackResolver.ElbeLia.Agent.SnapshotResponseFormatter();
-                    case 40: return new GeneratedMessagePackResolver.ElbeLia.Agent.StageClientPointDtoFormatter();
-                    case 41: return new GeneratedMessagePackResolver.ElbeLia.Agent.StageDrawingPointDtoFormatter();
-                    case 42: return new GeneratedMessagePackResolver.ElbeLia.Agent.TimelineSelectedItemDtoFormatter();
-                    case 43: return new GeneratedMessagePackResolver.ElbeLia.Agent.TimelineSnapshotDtoFormatter();
-                    case 44: return new GeneratedMessagePackResolver.ElbeLia.Agent.TriggerConditionDtoFormatter();
-                    case 45: return new GeneratedMessagePackResolver.ElbeLia.Agent.TriggerItemDtoFormatter();
-                    case 46: return new GeneratedMessagePackResolver.ElbeLia.Agent.TriggerOwnerDtoFormatter();
-                    case 47: return new GeneratedMessagePackResolver.ElbeLia.Agent.TriggerWizardSnapshotDtoFormatter();
-                    case 48: return new GeneratedMessagePackResolver.ElbeLia.Agent.TriggersSnapshotDtoFormatter();
+                    // AgentGeneratedMessagePackResolver rather than the public namespace.
+                    case 14: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.AgentDataEntryFormatter();
+                    case 15: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.AgentOperationRequestFormatter();
+                    case 16: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.AgentOperationResultFormatter();
+                    case 17: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.AgentRuntimeIdentityDtoFormatter();
+                    case 18: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.AuthoringAgentReproStepRecordFormatter();
+                    case 19: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.CommandSearchMatchDtoFormatter();
+                    case 20: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.ContextMenuItemDtoFormatter();
+                    case 21: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.ContextMenuSnapshotDtoFormatter();
+                    case 22: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.EditorSnapshotDtoFormatter();
+                    case 23: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.FormatShapeSnapshotDtoFormatter();
+                    case 24: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.GalleryItemDtoFormatter();
+                    case 25: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.GallerySnapshotDtoFormatter();
+                    case 26: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.GuideRefDtoFormatter();
+                    case 27: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.GuidesSnapshotDtoFormatter();
+                    case 28: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.MetroMessageBoxButtonDtoFormatter();
+                    case 29: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.MetroMessageBoxModalDtoFormatter();
+                    case 30: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.MissingFontsModalDtoFormatter();
+                    case 31: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.PreviewSnapshotDtoFormatter();
+                    case 32: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.ProjectOpenStatusDtoFormatter();
+                    case 33: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.PublishWebResultDtoFormatter();
+                    case 34: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.PublishWizardSnapshotDtoFormatter();
+                    case 35: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.ShapeStateItemDtoFormatter();
+                    case 36: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.ShapeStatesSnapshotDtoFormatter();
+                    case 37: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.SlideLayerItemDtoFormatter();
+                    case 38: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.SlideLayersSnapshotDtoFormatter();
+                    case 39: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.SnapshotResponseFormatter();
+                    case 40: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.StageClientPointDtoFormatter();
+                    case 41: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.StageDrawingPointDtoFormatter();
+                    case 42: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.TimelineSelectedItemDtoFormatter();
+                    case 43: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.TimelineSnapshotDtoFormatter();
+                    case 44: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.TriggerConditionDtoFormatter();
+                    case 45: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.TriggerItemDtoFormatter();
+                    case 46: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.TriggerOwnerDtoFormatter();
+                    case 47: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.TriggerWizardSnapshotDtoFormatter();
+                    case 48: return new AgentGeneratedMessagePackResolver.Zaldaren.Storyline.Agent.TriggersSnapshotDtoFormatter();
                     // Reached only if a lookup value has no case here.
                     default: return null;
                 }

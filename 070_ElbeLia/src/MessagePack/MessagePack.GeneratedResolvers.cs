@@ -12,7 +12,7 @@
 
 namespace MessagePack
 {
-    internal partial class GeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
+    internal partial class AgentGeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
     {
         internal partial class Zaldaren
         {

@@ -12,14 +12,14 @@ namespace MessagePack
     /// Resolver for the subscription and shared-lab types. It returns null for any other type, so
     /// it has to be composed with other resolvers for strings, dates and the like.
     /// </summary>
-    internal class GeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
+    internal class ConfigurationGeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
     {
         /// <summary>
         /// Single shared instance; the private constructor below keeps it the only one.
         /// </summary>
-        public static readonly global::MessagePack.IFormatterResolver Instance = new GeneratedMessagePackResolver();
+        public static readonly global::MessagePack.IFormatterResolver Instance = new ConfigurationGeneratedMessagePackResolver();
 
-        GeneratedMessagePackResolver()
+        ConfigurationGeneratedMessagePackResolver()
         {
         }
 
@@ -80,12 +80,12 @@ namespace MessagePack
                     // The features map is declared as an IDictionary, so it uses the library's
                     // interface dictionary formatter and not a generated one.
                     case 0: return new global::MessagePack.Formatters.InterfaceDictionaryFormatter<string, global::Zaldaren.Configuration.Subscriptions.SubscriptionFeatureMetadata>();
-                    case 1: return new GeneratedMessagePackResolver.Zaldaren.Configuration.Subscriptions.SubscriptionFeatureBillingModelFormatter();
-                    case 2: return new GeneratedMessagePackResolver.Zaldaren.Configuration.Subscriptions.SubscriptionFeaturePlanFormatter();
-                    case 3: return new GeneratedMessagePackResolver.Zaldaren.Configuration.Subscriptions.SubscriptionFeatureStatusFormatter();
-                    case 4: return new GeneratedMessagePackResolver.Zaldaren.Configuration.SharedLabsEntryFormatter();
-                    case 5: return new GeneratedMessagePackResolver.Zaldaren.Configuration.Subscriptions.SubscriptionFeatureMetadataFormatter();
-                    case 6: return new GeneratedMessagePackResolver.Zaldaren.Configuration.Subscriptions.SubscriptionMetadataFormatter();
+                    case 1: return new ConfigurationGeneratedMessagePackResolver.Zaldaren.Configuration.Subscriptions.SubscriptionFeatureBillingModelFormatter();
+                    case 2: return new ConfigurationGeneratedMessagePackResolver.Zaldaren.Configuration.Subscriptions.SubscriptionFeaturePlanFormatter();
+                    case 3: return new ConfigurationGeneratedMessagePackResolver.Zaldaren.Configuration.Subscriptions.SubscriptionFeatureStatusFormatter();
+                    case 4: return new ConfigurationGeneratedMessagePackResolver.Zaldaren.Configuration.SharedLabsEntryFormatter();
+                    case 5: return new ConfigurationGeneratedMessagePackResolver.Zaldaren.Configuration.Subscriptions.SubscriptionFeatureMetadataFormatter();
+                    case 6: return new ConfigurationGeneratedMessagePackResolver.Zaldaren.Configuration.Subscriptions.SubscriptionMetadataFormatter();
                     default: return null;
                 }
             }

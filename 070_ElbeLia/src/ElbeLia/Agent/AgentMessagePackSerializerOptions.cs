@@ -34,7 +34,7 @@ public static class StorylineAgentMessagePackAppResolver
     {
         return MessagePackSerializerOptions.Standard
             .WithResolver(CompositeResolver.Create(
-                GeneratedMessagePackResolver.Instance,
+                AgentGeneratedMessagePackResolver.Instance,
                 ContractlessStandardResolver.Instance));
     }
 }

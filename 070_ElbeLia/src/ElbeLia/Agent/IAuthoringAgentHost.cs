@@ -1,3 +1,6 @@
+using System.Threading;
+using System.Threading.Tasks;
+
 namespace ElbeLia.Agent;
 
 /// <summary>Authoring operations only (S2.2). Preview and publish ops are not on this interface.</summary>
