@@ -1,3 +1,4 @@
+using System;
 using MessagePack;
 
 namespace Zaldaren.ThreeSixty.Model;

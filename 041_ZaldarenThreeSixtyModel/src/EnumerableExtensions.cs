@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Zaldaren.ThreeSixty.Model
 {
     public static class EnumerableExtensions

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.ProductInstallation;
 

@@ -1,3 +1,4 @@
+using System;
 using System.Reactive.Linq;
 using Zaldaren.Configuration;
 

@@ -3,9 +3,9 @@ using System;
 namespace Zaldaren.Configuration
 {
     /// <summary>
-    /// Carries an API string on a class or method, one per target.
+    /// Carries an API string on a class, method or enum member, one per target.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method, AllowMultiple = false)]
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method | AttributeTargets.Field, AllowMultiple = false)]
     public sealed class ApiStringAttribute : Attribute
     {
         public ApiStringAttribute(string apiString)
