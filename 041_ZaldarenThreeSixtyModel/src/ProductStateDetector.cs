@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.ProductInstallation;
 
