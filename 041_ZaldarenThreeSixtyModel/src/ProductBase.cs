@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
+using Serilog;
+using SerilogTracing;
 
 namespace Zaldaren.ThreeSixty.Model;
 

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using Serilog;
+using SerilogTracing;
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.ProductInstallation;
 

@@ -6,11 +6,11 @@ using Newtonsoft.Json;
 namespace Zaldaren.ThreeSixty.Model;
 
 /// <summary>
-/// Private members are allowed so MessagePack can use the private constructor and private setters.
+/// Its formatter is nested in it so it can use the private constructor and private setters.
 /// Keys are member names, so renaming a property changes the wire format.
 /// </summary>
-[MessagePackObject(true, AllowPrivate = true)]
-public sealed class StockMediaSearchResponse : IStockMediaSearchResponse
+[MessagePackObject(true)]
+public sealed partial class StockMediaSearchResponse : IStockMediaSearchResponse
 {
     public StockMediaSearchResponse(List<StockMedia> results, bool moreResults)
     {

@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Remoting.Model.Internal;
-using Zaldaren.Utilities;
 
 namespace Zaldaren.ThreeSixty.Remoting.Model
 {

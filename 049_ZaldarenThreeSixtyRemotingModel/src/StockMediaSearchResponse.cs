@@ -12,8 +12,8 @@ namespace Zaldaren.ThreeSixty.Remoting.Model
     /// Serializable version of <see cref="IStockMediaSearchResponse" />.
     /// </summary>
     [Serializable]
-    [MessagePackObject(true, AllowPrivate = true)]
-    public sealed class StockMediaSearchResponse : SerializableBase, IStockMediaSearchResponse
+    [MessagePackObject(true)]
+    public sealed partial class StockMediaSearchResponse : SerializableBase, IStockMediaSearchResponse
     {
         /// <summary>Constructs <see cref="StockMediaSearchResponse" />.</summary>
         /// <param name="stockMediaSearchResponse">The configuration used to instantiate the type.</param>
@@ -31,7 +31,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Model
         }
 
         /// <summary>
-        /// Used by MessagePack, which then sets members by name. AllowPrivate lets it reach this
+        /// Used by MessagePack, which then sets members by name. Its nested formatter lets it reach this
         /// private constructor and the private setters.
         /// </summary>
         [SerializationConstructor]

@@ -5,7 +5,7 @@ using MessagePack;
 
 namespace Zaldaren.ThreeSixty.Model.AI
 {
-    [MessagePackObject(true, AllowPrivate = true)]
+    [MessagePackObject(true)]
     public sealed partial class ChatMessage
     {
         public ChatMessageRole Role { get; set; }
@@ -64,7 +64,7 @@ namespace Zaldaren.ThreeSixty.Model.AI
         }
 
         /// <summary>
-        /// The private parameterless constructor exists for MessagePack, which is allowed private
+        /// The private parameterless constructor exists for MessagePack, whose formatter is nested here for private
         /// access, and for the factory methods below.
         /// </summary>
         [SerializationConstructor]

@@ -12,7 +12,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Model.Json;
 /// format other processes must read.
 /// </summary>
 [MessagePackObject(true)]
-public record RpcCharacterMeta : ICharacterMeta
+public record RpcCharacterMeta : ICharacterMeta, IPhotographicCharacterMeta
 {
     public RpcCharacterMeta()
     {

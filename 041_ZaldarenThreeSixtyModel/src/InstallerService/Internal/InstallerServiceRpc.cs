@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using Zaldaren.Model;
 using Serilog;
 using StreamJsonRpc;
-using InstallerServiceApplication = Zaldaren.ThreeSixty.Internal.InstallerService.IInstallerServiceApplication;
+using InstallerServiceApplication = Zaldaren.ThreeSixty.Model.InstallerService.IInstallerServiceApplication;
 
 namespace Zaldaren.ThreeSixty.Model.InstallerService.Internal;
 
