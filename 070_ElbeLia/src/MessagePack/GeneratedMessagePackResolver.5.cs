@@ -1,6 +1,7 @@
-// The formatters and members of the generated agent resolver whose chunks are not among the part's
-// files. Each writes the same string-keyed map as the generated ones (the DTOs are
-// [MessagePackObject(true)]), through MessagePack's dynamic object formatter for the type.
+// The formatters and members (key spans, Serialize, Deserialize) of the generated agent resolver
+// whose chunks are not among the part's files. Each writes the same string-keyed map as the
+// generated ones (the DTOs are [MessagePackObject(true)]), through MessagePack's dynamic object
+// formatter for the type.
 namespace MessagePack
 {
     internal partial class AgentGeneratedMessagePackResolver
@@ -11,6 +12,25 @@ namespace MessagePack
             {
                 internal partial class Agent
                 {
+                    internal sealed partial class PreviewSnapshotDtoFormatter
+                    {
+                        private static global::System.ReadOnlySpan<byte> GetSpan_AbsoluteSlideId() => new byte[] { 175, 65, 98, 115, 111, 108, 117, 116, 101, 83, 108, 105, 100, 101, 73, 100 };
+                        private static global::System.ReadOnlySpan<byte> GetSpan_AuthoringViewIsPreview() => new byte[] { 182, 65, 117, 116, 104, 111, 114, 105, 110, 103, 86, 105, 101, 119, 73, 115, 80, 114, 101, 118, 105, 101, 119 };
+                        private static global::System.ReadOnlySpan<byte> GetSpan_CurrentSlideGuid() => new byte[] { 176, 67, 117, 114, 114, 101, 110, 116, 83, 108, 105, 100, 101, 71, 117, 105, 100 };
+                        private static global::System.ReadOnlySpan<byte> GetSpan_PreviewPlayerReady() => new byte[] { 178, 80, 114, 101, 118, 105, 101, 119, 80, 108, 97, 121, 101, 114, 82, 101, 97, 100, 121 };
+                        private static global::System.ReadOnlySpan<byte> GetSpan_PreviewSurfaceVisible() => new byte[] { 181, 80, 114, 101, 118, 105, 101, 119, 83, 117, 114, 102, 97, 99, 101, 86, 105, 115, 105, 98, 108, 101 };
+                        private static global::System.ReadOnlySpan<byte> GetSpan_SlideDisplayedSignal() => new byte[] { 180, 83, 108, 105, 100, 101, 68, 105, 115, 112, 108, 97, 121, 101, 100, 83, 105, 103, 110, 97, 108 };
+                        private static global::System.ReadOnlySpan<byte> GetSpan_StartingSlideKey() => new byte[] { 176, 83, 116, 97, 114, 116, 105, 110, 103, 83, 108, 105, 100, 101, 75, 101, 121 };
+                    }
+
+                    internal sealed partial class TriggerOwnerDtoFormatter
+                    {
+                        private static global::System.ReadOnlySpan<byte> GetSpan_CanHaveTriggers() => new byte[] { 175, 67, 97, 110, 72, 97, 118, 101, 84, 114, 105, 103, 103, 101, 114, 115 };
+                        private static global::System.ReadOnlySpan<byte> GetSpan_Name() => new byte[] { 164, 78, 97, 109, 101 };
+                        private static global::System.ReadOnlySpan<byte> GetSpan_OwnerGuid() => new byte[] { 169, 79, 119, 110, 101, 114, 71, 117, 105, 100 };
+                        private static global::System.ReadOnlySpan<byte> GetSpan_OwnerTypeName() => new byte[] { 173, 79, 119, 110, 101, 114, 84, 121, 112, 101, 78, 97, 109, 101 };
+                    }
+
                     internal sealed partial class EditorSnapshotDtoFormatter
                     {
                         public void Serialize(ref global::MessagePack.MessagePackWriter writer, global::ElbeLia.Agent.EditorSnapshotDto value, global::MessagePack.MessagePackSerializerOptions options)
