@@ -61,7 +61,7 @@ namespace Zaldaren.ThreeSixty.Model.CloudProjects
                 }
                 catch (IOException) when (attempt < MaxMoveAttempts)
                 {
-                    Thread.Sleep(MoveRetryBackoffStep * attempt);
+                    Thread.Sleep(TimeSpan.FromTicks(MoveRetryBackoffStep.Ticks * attempt));
                 }
             }
         }
