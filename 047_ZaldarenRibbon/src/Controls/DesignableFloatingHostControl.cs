@@ -220,7 +220,7 @@ namespace Zaldaren.Ribbon.Controls
 
 		protected override void WndProc(ref System.Windows.Forms.Message m)
 		{
-			if (m.Msg == NativeInterop.NativeMethods.WM_CAPTURECHANGED)
+			if (m.Msg == Win32.WM_CAPTURECHANGED)
 			{
 				WmCaptureChanged();
 				// The message is consumed here and never reaches the base window procedure.

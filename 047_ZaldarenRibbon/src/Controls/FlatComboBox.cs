@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren.Ribbon.Rendering;
-using Zaldaren.Ribbon.NativeInterop;
 
 
 namespace Zaldaren.Ribbon.Controls
@@ -71,7 +70,7 @@ namespace Zaldaren.Ribbon.Controls
 		/// </summary>
 		protected override void WndProc(ref Message m)
 		{
-			if (m.Msg == NativeMethods.WM_PAINT)
+			if (m.Msg == Win32.WM_PAINT)
 			{
 				// Let control paint it self as normal
 				base.WndProc(ref m);

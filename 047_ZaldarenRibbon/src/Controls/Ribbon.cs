@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Items.Menuing;
 using Zaldaren.Ribbon.Items.Specialized;
+using Zaldaren.Ribbon.Items.Specialized.Root;
 using Zaldaren.Ribbon.Items.Containers.Strips;
 using Zaldaren.Ribbon.Resources;
 using Zaldaren.Ribbon.Design;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Zaldaren.Ribbon.Items.Collections;
 using Zaldaren.Ribbon.Design;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,10 +13,7 @@ using Zaldaren.Ribbon.ToolTips;
 using Zaldaren.Ribbon.Design.Controls;
 using Zaldaren.Ribbon.Items.Containers;
 using Zaldaren.Ribbon.Items.Containers.Strips;
-using Zaldaren.Ribbon.Items.Collections.Specialized;
-using Zaldaren.Ribbon.Design.Items.Specialized;
 using Zaldaren.Ribbon.Items.Specialized;
-using Zaldaren.Runtime.Interop;
 using System.Xml;
 
 namespace Zaldaren.Ribbon.Controls

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Zaldaren.Ribbon.Design.Controls;
-using Zaldaren.Ribbon.Items.Collections;
 using Zaldaren.Ribbon.Items.Containers.Strips;
 using Zaldaren.Ribbon.Items.Specialized;
 using Zaldaren.Runtime.InteropServices;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Zaldaren.Ribbon.Design;
-using Zaldaren.Ribbon.Items.Collections;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Ribbon.Design.Controls;

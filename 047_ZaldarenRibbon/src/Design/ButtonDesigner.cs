@@ -72,7 +72,7 @@ namespace Zaldaren.Ribbon.Design
         {
             // The drop-down part gets a hand cursor only when a popup exists and the drop-down
             // style is not Disabled.
-            if (Button.PopupWidget != null && Button.DropDownStyle != DropDownButtonStyle.Disabled)
+            if (Button.PopupWidget != null && Button.DropDownStyle != DropDownStyle.None)
             {
                 if (Button.DropDownBounds.Contains(position))
                 {
@@ -104,7 +104,7 @@ namespace Zaldaren.Ribbon.Design
         #region Mouse support
         protected internal override void OnMouseDown(Point position)
         {
-            if (Button.PopupWidget != null && Button.DropDownStyle != DropDownButtonStyle.Disabled)
+            if (Button.PopupWidget != null && Button.DropDownStyle != DropDownStyle.None)
             {
                 if (Button.DropDownBounds.Contains(position))
                 {

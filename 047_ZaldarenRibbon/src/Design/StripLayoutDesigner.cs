@@ -1,4 +1,3 @@
-#if FRAMEWORKXP
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
@@ -279,4 +278,3 @@ namespace Zaldaren.Ribbon.Design
 
 	}
 }
-#endif

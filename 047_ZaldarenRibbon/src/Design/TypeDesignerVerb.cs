@@ -1,4 +1,3 @@
-#if FRAMEWORKXP
 using System;
 using System.ComponentModel.Design;
 
@@ -46,4 +45,3 @@ namespace Zaldaren.Ribbon.Design
 
 	}
 }
-#endif

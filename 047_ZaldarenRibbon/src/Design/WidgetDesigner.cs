@@ -1,4 +1,3 @@
-#if FRAMEWORKXP
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -10,7 +9,6 @@ using System.Reflection;
 
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Ribbon.Controls;
-using Zaldaren.Ribbon.Utilities;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Items.Containers;
 using Zaldaren.Ribbon.Items.Containers.Strips;
@@ -509,4 +507,3 @@ namespace Zaldaren.Ribbon.Design
 
 	}
 }
-#endif

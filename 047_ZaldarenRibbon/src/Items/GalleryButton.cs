@@ -1,3 +1,4 @@
+using Zaldaren.Windows.Forms.Ribbon;
 using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;

@@ -6,9 +6,7 @@ using System.ComponentModel;
 using Zaldaren.Ribbon.Design;
 
 using Zaldaren.Ribbon.ToolTips;
-using Zaldaren.Ribbon.ApplicationMenuItems;
 using Zaldaren.Ribbon.Items.Containers.Strips;
-using Zaldaren.Ribbon.Items.Galleries;
 using Zaldaren.Ribbon.Items.Menuing;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Ribbon.Resources;

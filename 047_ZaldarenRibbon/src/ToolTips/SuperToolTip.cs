@@ -233,7 +233,7 @@ namespace Zaldaren.Ribbon.ToolTips
 
 		private TextFormattingInformation CreateTextFormat(bool rtl)
 		{
-			return TextFormattingInformation.CreateFormattingInformation(rtl, true, Zaldaren.Ribbon.Rendering.StringAlignment.Near, false);
+			return TextFormattingInformation.CreateFormattingInformation(rtl, true, System.Drawing.StringAlignment.Near, false);
 		}
 
 		/// <summary>

@@ -1,4 +1,3 @@
-#if FRAMEWORKXP
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
@@ -80,4 +79,3 @@ namespace Zaldaren.Ribbon.Design.Controls
 
 	}
 }
-#endif

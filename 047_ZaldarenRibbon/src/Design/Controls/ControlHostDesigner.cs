@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
 using Zaldaren.Ribbon.Controls;
-using Zaldaren.Ribbon.Forms;
 using Zaldaren.Ribbon.Items;
 
 namespace Zaldaren.Ribbon.Design.Controls

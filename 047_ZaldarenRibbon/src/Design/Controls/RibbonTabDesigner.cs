@@ -57,7 +57,7 @@ namespace Zaldaren.Ribbon.Design.Controls {
          // 80 area shrinks to 260 by 60 after the inset.
          if(rect.Width > 100 && rect.Height > 50) {
             rect.Inflate(-20, -10);
-            using(TextFormattingInformation format = TextFormattingInformation.CreateFormattingInformation(false, true, Zaldaren.Ribbon.Rendering.StringAlignment.Near, false)) {
+            using(TextFormattingInformation format = TextFormattingInformation.CreateFormattingInformation(false, true, System.Drawing.StringAlignment.Near, false)) {
                IndependentText.DrawText(pe.Graphics, helpText, this.RibbonTab.Font, rect, format, SystemColors.ControlText);
             }
          }

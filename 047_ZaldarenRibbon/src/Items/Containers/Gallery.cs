@@ -7,8 +7,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 using System.Globalization;
-using Zaldaren.Ribbon.Native;
-using Zaldaren.Ribbon.Items.Commands;
 using Zaldaren.Ribbon.Items.Specialized;
 using Zaldaren.Ribbon.Controls;
 using Zaldaren.Ribbon.Rendering;

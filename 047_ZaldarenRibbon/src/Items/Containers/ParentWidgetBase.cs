@@ -7,7 +7,7 @@ using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Ribbon.ToolTips;
 using Zaldaren.Ribbon.Items.Menuing;
 using System.Text.RegularExpressions;
-using Zaldaren.Ribbon; using Button = Zaldaren.Ribbon.Items.Buttons.Button;
+using Zaldaren.Ribbon; using Button = Zaldaren.Ribbon.Items.Button;
 using Zaldaren.Ribbon.Controls;
 
 namespace Zaldaren.Ribbon.Items.Containers

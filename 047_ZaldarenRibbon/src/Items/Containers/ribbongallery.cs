@@ -16,7 +16,7 @@ using Zaldaren.Ribbon.Items.Menuing;
 using Zaldaren.Ribbon.Resources;
 using System.Security.Permissions;
 using Zaldaren.Ribbon.Controls;
-using Zaldaren.Ribbon.Controls.RibbonManager;
+using static Zaldaren.Ribbon.Controls.RibbonManager;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Ribbon.Items.Specialized;
 

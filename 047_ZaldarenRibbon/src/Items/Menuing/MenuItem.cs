@@ -10,7 +10,6 @@ namespace Zaldaren.Ribbon.Items.Menuing
 	using Zaldaren.Ribbon.Rendering;
 	using Zaldaren.Ribbon.Resources;
 	using Microsoft.Win32;
-	using Win32 = Zaldaren.Ribbon.Interop.NativeMethods;
 
 	[
 	Designer(typeof(MenuItemDesigner)),
@@ -553,7 +552,7 @@ namespace Zaldaren.Ribbon.Items.Menuing
 		Browsable(false),
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Content),
 		]
-		public Zaldaren.Ribbon.Items.Containers.WidgetCollection Items
+		public WidgetCollection Items
 		{
 			get
 			{

@@ -7,7 +7,7 @@ using System.Drawing;
 
 using Zaldaren.Ribbon.Controls;
 using Zaldaren.Ribbon.Items.Containers;
-using Zaldaren.Ribbon.Items.Containers.RibbonGallery;
+using static Zaldaren.Ribbon.Items.Containers.RibbonGallery;
 using Zaldaren.Ribbon.Items.Containers.Strips;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Ribbon.Resources;

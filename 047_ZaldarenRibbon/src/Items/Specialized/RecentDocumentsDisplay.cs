@@ -9,7 +9,6 @@ using System.Drawing;
 using Zaldaren.Ribbon.Controls;
 using Zaldaren.Ribbon.Items.Containers;
 using Zaldaren.Ribbon.Items.Containers.Strips;
-using Zaldaren.Ribbon.Items.Dynamic.Lists;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Ribbon.ToolTips;
 

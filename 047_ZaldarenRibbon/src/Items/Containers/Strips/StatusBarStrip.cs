@@ -12,7 +12,6 @@ using System.Drawing.Design;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Ribbon.Design;
-using Zaldaren.Ribbon.Windows7;
 using Zaldaren.Ribbon.Controls;
 
 #endregion

@@ -5,7 +5,7 @@ using System.Drawing;
 using Zaldaren.Ribbon.Rendering;
 using System.Drawing.Design;
 using System.ComponentModel.Design;
-using Zaldaren.Ribbon.Controls.RibbonManager;
+using static Zaldaren.Ribbon.Controls.RibbonManager;
 using Zaldaren.Ribbon.Design;
 
 namespace Zaldaren.Ribbon.Items.Containers.Strips

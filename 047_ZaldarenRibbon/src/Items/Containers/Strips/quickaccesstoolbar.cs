@@ -5,7 +5,7 @@ using System.Drawing;
 using Zaldaren.Ribbon.Rendering;
 using System.Drawing.Design;
 using System.ComponentModel.Design;
-using Zaldaren.Ribbon.Controls.RibbonManager;
+using static Zaldaren.Ribbon.Controls.RibbonManager;
 using Zaldaren.Ribbon.Design;
 using Zaldaren.Ribbon.Items.Specialized;
 using Zaldaren.Ribbon.Items.Menuing;
@@ -90,7 +90,7 @@ namespace Zaldaren.Ribbon.Items.Containers.Strips
         {
             get
             {
-                return Ribbon != null && this.Ribbon.ToolBarPosition == RibbonToolBarPosition.AboveRibbon && Ribbon.Root.
+                return Ribbon != null && this.Ribbon.ToolBarPosition == QuickAccessPosition.Above && Ribbon.Root.
                     OnRibbonForm && ((RibbonForm)Ribbon.Parent).IsDwmEnabled;
             }
         }

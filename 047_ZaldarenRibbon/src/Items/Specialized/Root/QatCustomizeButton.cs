@@ -141,7 +141,7 @@ namespace Zaldaren.Ribbon.Items.Specialized.Root
             }
             // Show/hide entries for toolbar items are offered only when customization is enabled;
             // shortcuts are skipped since standard items cover them.
-            if (ribbon.Manager != null && ribbon.Manager.Customization != Customization.None)
+            if (ribbon.Manager != null && ribbon.Manager.Customization != RibbonCustomizationType.None)
             {
                 for (int i = toolbar.Items.Count - 1; i >= 0; i--)
                 {

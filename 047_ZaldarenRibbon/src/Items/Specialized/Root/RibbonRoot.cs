@@ -2,16 +2,13 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Zaldaren.Ribbon.Enumerations;
 using Zaldaren.Ribbon.Items.Containers;
 using Zaldaren.Ribbon.Items.Containers.Strips;
 using Zaldaren.Ribbon.Items.Menuing;
-using Zaldaren.Ribbon.Layout;
 using Zaldaren.Ribbon.Rendering;
-using Zaldaren.Ribbon.Tools.CoordinateTypes;
 using Zaldaren.Ribbon.ToolTips;
 
-using StringAlignment = Zaldaren.Ribbon.Rendering.StringAlignment;
+using StringAlignment = System.Drawing.StringAlignment;
 
 namespace Zaldaren.Ribbon.Items.Specialized.Root
 {
@@ -68,7 +65,7 @@ namespace Zaldaren.Ribbon.Items.Specialized.Root
             using (var fontLarger = new Font(baseFont.FontFamily, baseFont.Size + 1f))
             {
                 Size size;
-                using (var textFormat = TextFormattingInformation.CreateFormattingInformation(ribbonForm.RightToLeft == RightToLeft.Yes, false, StringAlignment.Near, false))
+                using (var textFormat = TextFormattingInformation.CreateFormattingInformation(ribbonForm.RightToLeft == System.Windows.Forms.RightToLeft.Yes, false, StringAlignment.Near, false))
                     size = IndependentText.MeasureText(graphics, ribbonForm.ConcatenatedWindowTitle, fontLarger, textFormat);
 
                 // With contextual labels present, the text moves to whichever side of the labels
@@ -112,7 +109,7 @@ namespace Zaldaren.Ribbon.Items.Specialized.Root
                     if (ribbonForm.WindowState == FormWindowState.Maximized)
                         titleBarColor = Color.White;
 
-                    using (var textFormat = TextFormattingInformation.CreateFormattingInformation(ribbonForm.RightToLeft == RightToLeft.Yes, false, center ? Zaldaren.Ribbon.Rendering.StringAlignment.Center : StringAlignment.Near, false))
+                    using (var textFormat = TextFormattingInformation.CreateFormattingInformation(ribbonForm.RightToLeft == System.Windows.Forms.RightToLeft.Yes, false, center ? System.Drawing.StringAlignment.Center : StringAlignment.Near, false))
                     {
                         if (center)
                         {
@@ -130,17 +127,17 @@ namespace Zaldaren.Ribbon.Items.Specialized.Root
                 }
                 else
                 {
-                    if (ribbonForm.RightToLeft == RightToLeft.Yes)
+                    if (ribbonForm.RightToLeft == System.Windows.Forms.RightToLeft.Yes)
                     {
                         // the text drawn on rtl is swapped, so we need a new application color
-                        using (var textFormat = TextFormattingInformation.CreateFormattingInformation(ribbonForm.RightToLeft == RightToLeft.Yes, false, center ? Zaldaren.Ribbon.Rendering.StringAlignment.Center : StringAlignment.Near, false))
+                        using (var textFormat = TextFormattingInformation.CreateFormattingInformation(ribbonForm.RightToLeft == System.Windows.Forms.RightToLeft.Yes, false, center ? System.Drawing.StringAlignment.Center : StringAlignment.Near, false))
                             IndependentText.DrawText(graphics, ribbonForm.ConcatenatedWindowTitle, fontLarger, bounds2, textFormat, normalColor);
                     }
                     else
                     {
                         // get the full size and positions of the title, show whatever we can
 
-                        using (var textFormat = TextFormattingInformation.CreateFormattingInformation(ribbonForm.RightToLeft == RightToLeft.Yes, false, StringAlignment.Near, false))
+                        using (var textFormat = TextFormattingInformation.CreateFormattingInformation(ribbonForm.RightToLeft == System.Windows.Forms.RightToLeft.Yes, false, StringAlignment.Near, false))
                         {
                             // The separator is added only when both parts are non-empty, so a lone
                             // part is drawn without a dash.
@@ -176,7 +173,7 @@ namespace Zaldaren.Ribbon.Items.Specialized.Root
                                     if (boundsToDrawIn.X < bounds2.X || boundsToDrawIn.X + windowSize.Width + applicationSize.Width >= bounds2.Right)
                                         boundsToDrawIn.X = Math.Max(bounds2.X, bounds2.X + bounds2.Width / 2 - (windowSize.Width + applicationSize.Width) / 2);
                                 }
-                                else if (ribbonForm.RightToLeft == RightToLeft.Yes)
+                                else if (ribbonForm.RightToLeft == System.Windows.Forms.RightToLeft.Yes)
                                     boundsToDrawIn.X = boundsToDrawIn.Right - (windowSize.Width + applicationSize.Width);
 
                                 // The two parts are drawn side by side: the window text first,

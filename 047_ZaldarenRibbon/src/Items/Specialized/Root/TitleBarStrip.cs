@@ -3,13 +3,12 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Zaldaren.Ribbon.Controls;
-using Zaldaren.Ribbon.Enumerations;
 using Zaldaren.Ribbon.Items.Containers;
 using Zaldaren.Ribbon.Items.Containers.Strips;
 using Zaldaren.Ribbon.Items.Specialized.Root;
 using Zaldaren.Ribbon.Rendering;
 
-using StringAlignment = Zaldaren.Ribbon.Rendering.StringAlignment;
+using StringAlignment = System.Drawing.StringAlignment;
 
 namespace Zaldaren.Ribbon.Items.Specialized.Root
 {

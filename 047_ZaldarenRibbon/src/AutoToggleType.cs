@@ -1,0 +1,11 @@
+namespace Zaldaren.Ribbon;
+
+/// <summary>
+/// How a button toggles its checked state when activated.
+/// </summary>
+public enum AutoToggleType
+{
+    None,
+    Single,
+    Radio,
+}

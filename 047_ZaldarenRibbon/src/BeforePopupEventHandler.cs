@@ -1,0 +1,4 @@
+namespace Zaldaren.Ribbon;
+
+/// <summary>Handles <see cref="BeforePopupEventArgs"/> events.</summary>
+public delegate void BeforePopupEventHandler(object sender, BeforePopupEventArgs e);

@@ -1,0 +1,4 @@
+namespace Zaldaren.Ribbon;
+
+/// <summary>Handles <see cref="ColorPickedEventArgs"/> events.</summary>
+public delegate void ColorPickedEventHandler(object sender, ColorPickedEventArgs e);

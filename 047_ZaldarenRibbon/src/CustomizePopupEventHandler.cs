@@ -1,0 +1,4 @@
+namespace Zaldaren.Ribbon;
+
+/// <summary>Handles <see cref="CustomizePopupEventArgs"/> events.</summary>
+public delegate void CustomizePopupEventHandler(object sender, CustomizePopupEventArgs e);
