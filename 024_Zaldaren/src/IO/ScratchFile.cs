@@ -8,7 +8,7 @@ namespace Zaldaren.IO;
 /// Each thread keeps one reusable scratch stream. A request made while that stream is still out
 /// gets a separate stream that is deleted when its state object is disposed.
 /// </summary>
-public static class ScratchFile
+public static partial class ScratchFile
 {
     /// <summary>
     /// Per-thread flag that marks the cached stream as handed out. It is cleared only when the

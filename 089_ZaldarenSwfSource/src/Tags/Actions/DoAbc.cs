@@ -19,7 +19,7 @@ namespace Zaldaren.SwfSource.Tags.Actions
         
         
         public DoAbc()
-            : base(TagCode.AVM2Data)
+            : base(TagCodes.AVM2Data)
         {
             base.AutoCalcLength = true;
         }

@@ -10,7 +10,7 @@ namespace Zaldaren.SwfSource.Tags.Actions
 	{
 		ActionRecordCollection _actions = new ActionRecordCollection();
 
-		public DoAction() : base(TagCode.DoAction)
+		public DoAction() : base(TagCodes.DoAction)
 		{
 			this.AutoCalcLength = true;
 		}

@@ -4,7 +4,7 @@ namespace Zaldaren.SwfSource.Tags.Actions
     {
         private ushort _characterID;
         
-        public DoActionInit() : base(TagCode.DoInitAction)
+        public DoActionInit() : base(TagCodes.DoInitAction)
         {
         }
 

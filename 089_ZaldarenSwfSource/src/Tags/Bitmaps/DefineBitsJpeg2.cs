@@ -12,7 +12,7 @@ namespace Zaldaren.SwfSource.Tags.Bitmaps
 	{
 		private JpegBitmapData _data;
 
-		public DefineBitsJpeg2() : base((ushort)TagCode.DefineBitsJpeg2)
+		public DefineBitsJpeg2() : base((ushort)TagCodes.DefineBitsJpeg2)
 		{
 		
 		}

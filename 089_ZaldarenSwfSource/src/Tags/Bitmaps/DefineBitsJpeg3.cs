@@ -2,7 +2,7 @@ namespace Zaldaren.SwfSource.Tags.Bitmaps
 {
 	public sealed class DefineBitsJpeg3 : DefineBitsJpeg2
 	{
-		public DefineBitsJpeg3() : base((ushort)TagCode.DefineBitsJpeg3)
+		public DefineBitsJpeg3() : base((ushort)TagCodes.DefineBitsJpeg3)
 		{
 		
 		}

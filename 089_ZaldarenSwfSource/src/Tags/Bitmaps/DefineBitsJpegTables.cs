@@ -6,7 +6,7 @@ namespace Zaldaren.SwfSource.Tags.Bitmaps
 	{
 		private byte[] _jpegTablesData;
 
-		public DefineBitsJpegTables() : base((ushort)TagCode.DefineBitsJpeg)
+		public DefineBitsJpegTables() : base((ushort)TagCodes.DefineBitsJpeg)
 		{
 		}
 

@@ -4,7 +4,7 @@ namespace Zaldaren.SwfSource.Tags.Bitmaps
 	{
 		private LosslessBitmapData _data;
 
-		public DefineBitsLossless() : base((ushort)TagCode.DefineBitsLossless)
+		public DefineBitsLossless() : base((ushort)TagCodes.DefineBitsLossless)
 		{
 			this.AutoCalcLength = true;	
 		}

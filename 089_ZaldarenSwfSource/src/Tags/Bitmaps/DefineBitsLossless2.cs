@@ -2,7 +2,7 @@ namespace Zaldaren.SwfSource.Tags.Bitmaps
 {
 	public sealed class DefineBitsLossless2 : DefineBitsLossless
 	{
-		public DefineBitsLossless2() : base((ushort)TagCode.DefineBitsLossless2)
+		public DefineBitsLossless2() : base((ushort)TagCodes.DefineBitsLossless2)
 		{
 
 		}

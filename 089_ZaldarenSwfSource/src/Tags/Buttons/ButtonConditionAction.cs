@@ -1,5 +1,6 @@
 using System;
 using Zaldaren;
+using Zaldaren.IO;
 using Zaldaren.SwfSource.Tags.Actions;
 
 namespace Zaldaren.SwfSource.Tags.Buttons

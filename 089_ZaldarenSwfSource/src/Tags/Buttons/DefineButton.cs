@@ -8,7 +8,7 @@ namespace Zaldaren.SwfSource.Tags.Buttons
 		private ButtonRecordCollection _records = new ButtonRecordCollection();
 		private ActionRecordCollection _actions = new ActionRecordCollection();
 
-		public DefineButton() : base((ushort)TagCode.DefineButton)
+		public DefineButton() : base((ushort)TagCodes.DefineButton)
 		{
 			this.AutoCalcLength = true;
 		}

@@ -25,7 +25,7 @@ namespace Zaldaren.SwfSource.Tags.Buttons
 		/// <summary>
 		///     Constructor.  Initializes command to DefineButton2.
 		/// </summary>
-		public DefineButton2() : base((ushort)TagCode.DefineButton2)
+		public DefineButton2() : base((ushort)TagCodes.DefineButton2)
 		{
 			AutoCalcLength = true;
 		}
@@ -58,7 +58,7 @@ namespace Zaldaren.SwfSource.Tags.Buttons
 				var recordsStream = new BitStreamWriter(ms);
 
 				// Write the records
-				foreach (var record in this.records)
+				foreach (ButtonRecord record in this.records)
 				{
 					recordsStream.Write(record);
 				}
@@ -80,7 +80,7 @@ namespace Zaldaren.SwfSource.Tags.Buttons
 			stream.Write((byte) 0);
 
 			// Write the actions data
-			foreach (var action in Actions)
+			foreach (ButtonConditionAction action in Actions)
 			{
 				stream.Write(action);
 			}

@@ -10,7 +10,7 @@ namespace Zaldaren.SwfSource.Tags.Fonts
         /// Constructor
         /// </summary>
         public DefineFont4()
-            : base((ushort)TagNames.DefineFont4)
+            : base((ushort)TagCodes.DefineFont4)
         {
         }
 

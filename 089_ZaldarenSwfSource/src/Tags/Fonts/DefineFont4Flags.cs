@@ -10,5 +10,6 @@ namespace Zaldaren.SwfSource.Tags.Fonts
         Bold       = 0x01,
         Italic     = 0x02,
         Embedded   = 0x04,
+        HasFontData = Embedded,
     }
 }

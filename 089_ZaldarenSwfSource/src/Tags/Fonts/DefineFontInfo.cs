@@ -4,7 +4,6 @@ using System.IO;
 using System.Drawing;
 using System.Text;
 
-using Zaldaren.SwfSource.Text;
 using Zaldaren.SwfSource.Tags.Display;
 
 namespace Zaldaren.SwfSource.Tags.Fonts {

@@ -1,3 +1,4 @@
+using Zaldaren.IO;
 using Zaldaren.SwfSource.Tags.Fonts;
 using Zaldaren.SwfSource.Tags.Shapes;
 

@@ -12,7 +12,7 @@ namespace Zaldaren.SwfSource.Tags.Shapes
         /// Create a new DefineShape instance
         /// </summary>
         public DefineShape()
-            : base(Tag.DefineShape)
+            : base(TagCodes.DefineShape)
         {
             AutoCalcLength = true;
         }
@@ -80,7 +80,7 @@ namespace Zaldaren.SwfSource.Tags.Shapes
         /// Create a new DefineShape instance
         /// </summary>
         public DefineShape2()
-            : base(Tag.DefineShape2)
+            : base(TagCodes.DefineShape2)
         {
         }
     }
@@ -94,7 +94,7 @@ namespace Zaldaren.SwfSource.Tags.Shapes
         /// Create a new DefineShape instance
         /// </summary>
         public DefineShape3()
-            : base(Tag.DefineShape3)
+            : base(TagCodes.DefineShape3)
         {
         }
 
@@ -117,7 +117,7 @@ namespace Zaldaren.SwfSource.Tags.Shapes
         /// Create a new DefineShape instance
         /// </summary>
         public DefineShape4()
-            : base(Tag.DefineShape4)
+            : base(TagCodes.DefineShape4)
         {
         }
 

@@ -1,0 +1,11 @@
+namespace Zaldaren.SwfSource.Tags.Shapes
+{
+	/// <summary>
+	/// The fill style type byte of a gradient fill.
+	/// </summary>
+	public enum GradientType : byte
+	{
+		Linear = 0x10,
+		Radial = 0x12,
+	}
+}

@@ -1,0 +1,4 @@
+namespace Zaldaren.SwfSource.Tags
+{
+	public delegate void TagReadEventHandler(object sender, TagReadEventArgs e);
+}
