@@ -5,4 +5,4 @@ public static class FlashQuality
     public const string Best = "Best";
 }
 
-public delegate void ResizeCallback(SwfSource.SwfFile swfFile);
+public delegate void ResizeCallback(Zaldaren.SwfSource.SwfFile swfFile);

@@ -1,3 +1,5 @@
+using Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen;
+
 namespace Zaldaren.SwfGen
 {
     /// <summary>
