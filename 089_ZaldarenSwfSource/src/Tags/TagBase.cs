@@ -73,7 +73,6 @@ namespace Zaldaren.SwfSource.Tags
 					writer.CopyContext(contentWriter);
 					WriteContent(contentWriter);
 					contentWriter.Flush();
-					contentWriter.CopyContext(writer);
 					WriteHeader(writer, (uint)content.Length);
 					writer.Flush();
 					content.Position = 0;

@@ -11,7 +11,7 @@ using Zaldaren.Drawing.IntelPrimitives;
 
 namespace Zaldaren.SwfSource.Tags.Bitmaps
 {
-	public sealed class LosslessBitmapData : IBitStreamWriteable, IBitStreamReadable
+	public sealed partial class LosslessBitmapData : IBitStreamWriteable, IBitStreamReadable
 	{
 		private byte[] data;
 		private Color[] palette;

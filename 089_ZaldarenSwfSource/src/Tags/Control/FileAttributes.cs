@@ -36,7 +36,7 @@ namespace Zaldaren.SwfSource.Tags.Control
             stream.Write( false );
             stream.Write( UseNetwork );
             // The 24 zero bits pad the flags to a four-byte field.
-            stream.WriteBits( 0, 24 );
+            stream.WriteBits( 0u, 24 );
         }
 
         /// <summary>

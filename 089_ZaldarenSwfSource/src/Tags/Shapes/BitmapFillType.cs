@@ -3,7 +3,7 @@ namespace Zaldaren.SwfSource.Tags.Shapes
 	/// <summary>
 	/// The fill style type byte of a bitmap fill.
 	/// </summary>
-	public enum BitmapFillType : byte
+	public enum BitmapFillType
 	{
 		RepeatingBitmap = 0x40,
 		ClippedBitmap = 0x41,

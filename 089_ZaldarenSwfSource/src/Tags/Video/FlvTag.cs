@@ -77,7 +77,7 @@ namespace Zaldaren.SwfSource.Tags.Video
             writer.WriteBits(Timestamp, 24);
             // Writes the remaining 32 header bits as zero, completing the 11-byte header with the
             // type byte and the two 24-bit fields.
-            writer.WriteBits(0, 32);
+            writer.WriteBits(0u, 32);
             // Flush the header before writing the buffered content directly to the underlying
             // stream, or it would come out of order.
             writer.Flush();
