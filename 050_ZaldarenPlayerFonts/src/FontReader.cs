@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Buffers.Binary;
 using System.IO;
 using System.Linq;

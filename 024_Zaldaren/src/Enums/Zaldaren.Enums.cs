@@ -219,6 +219,13 @@ namespace Zaldaren.Enums {
         
         [XmlEnum("incorrect")]
         Incorrect = 17,
+        
+        [XmlEnum("link")]
+        LinkColor = 18,
+        
+        // A custom colour: TextColor writes it as #RRGGBB, never under this name.
+        [XmlEnum("customColor")]
+        CustomColor = -1,
     }
     
     public enum ThemeType {

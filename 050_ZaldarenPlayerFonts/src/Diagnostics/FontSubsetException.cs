@@ -1,3 +1,4 @@
+using System;
 namespace Zaldaren.Player.Fonts.Diagnostics;
 
 [Serializable]

@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.InteropServices;
 
 namespace Zaldaren.Player.Fonts.HarfBuzz;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Buffers;
 using System.Collections.Concurrent;
 using System.Globalization;

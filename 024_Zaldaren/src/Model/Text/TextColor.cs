@@ -1,0 +1,58 @@
+using System;
+using System.Drawing;
+using Zaldaren.Enums;
+
+namespace Zaldaren.Model.Text;
+
+/// <summary>
+/// A text colour: either a custom colour (ThemeColorType.CustomColor with its Color) or a theme
+/// colour slot with a graduation, which the colour factory of the document resolves. The default
+/// value has ThemeColorType.None and means no colour.
+/// </summary>
+[Serializable]
+public readonly struct TextColor : IEquatable<TextColor>
+{
+    public TextColor(Color color)
+    {
+        Color = color;
+        ThemeColorType = ThemeColorType.CustomColor;
+        ThemeColorGraduation = 0;
+    }
+
+    public TextColor(ThemeColorType themeColorType, byte themeColorGraduation = 0)
+    {
+        Color = Color.Empty;
+        ThemeColorType = themeColorType;
+        ThemeColorGraduation = themeColorGraduation;
+    }
+
+    /// <summary>
+    /// The custom colour; Color.Empty for a theme colour.
+    /// </summary>
+    public Color Color { get; }
+
+    public ThemeColorType ThemeColorType { get; }
+
+    public byte ThemeColorGraduation { get; }
+
+    /// <summary>
+    /// True when no colour is held: neither a theme slot nor a set custom colour.
+    /// </summary>
+    public bool IsEmpty => (ThemeColorType == ThemeColorType.None || ThemeColorType == ThemeColorType.CustomColor) && Color.IsEmpty;
+
+    public static implicit operator TextColor(Color color) => new TextColor(color);
+
+    public static bool operator ==(TextColor left, TextColor right) => left.Equals(right);
+
+    public static bool operator !=(TextColor left, TextColor right) => !left.Equals(right);
+
+    public bool Equals(TextColor other) =>
+        ThemeColorType == other.ThemeColorType && ThemeColorGraduation == other.ThemeColorGraduation && Color.ToArgb() == other.Color.ToArgb() && Color.IsEmpty == other.Color.IsEmpty;
+
+    public override bool Equals(object obj) => obj is TextColor other && Equals(other);
+
+    public override int GetHashCode() => ((int)ThemeColorType * 397 ^ ThemeColorGraduation) * 397 ^ Color.ToArgb();
+
+    public override string ToString() =>
+        ThemeColorType == ThemeColorType.CustomColor ? Color.ToString() : $"{ThemeColorType},{ThemeColorGraduation}";
+}
