@@ -90,7 +90,7 @@ namespace Zaldaren.Text
             /// there are no blocks. Every inserted block's style is given the two factories, and
             /// that overwrites any factory it already had, null included.
             /// </summary>
-            public void Insert(InsertionPoint point, IContent newContent, Model.Text.TextStyles.ITextStyleFactory textStyleFactory = null, Model.Text.TextStyles.IThemeTextStyleFactory themeTextStyleFactory = null)
+            public void Insert(InsertionPoint point, IContent newContent, Zaldaren.Model.Text.TextStyles.ITextStyleFactory textStyleFactory = null, Zaldaren.Model.Text.TextStyles.IThemeTextStyleFactory themeTextStyleFactory = null)
         {
             var newBlocks = newContent.Blocks.ToList();
 
@@ -553,7 +553,7 @@ namespace Zaldaren.Text
 
         private void RestoreLists(IEnumerable<KeyValuePair<Range, IBlockStyle>> savedStyles)
         {
-            foreach (var pair in savedStyles.Where(pair => pair.Value.ListStyle != null && pair.Value.ListStyle.ListType != Model.Text.ListType.None))
+            foreach (var pair in savedStyles.Where(pair => pair.Value.ListStyle != null && pair.Value.ListStyle.ListType != Zaldaren.Model.Text.ListType.None))
             {
                 content.SetBlockStyle(pair.Key, new AppliedBlockStyle
                 {
@@ -590,7 +590,7 @@ namespace Zaldaren.Text
                 yield return new KeyValuePair<Range, ISpanStyle>(new Range(position, range.End), spanStyle);
         }
 
-        private static bool IsHyperlinkThemeColor(Model.Text.TextColor? color)
+        private static bool IsHyperlinkThemeColor(Zaldaren.Model.Text.TextColor? color)
         {
             return color != null && (
                 color.Value.ThemeColorType == Enums.ThemeColorType.Hyperlink ||
@@ -724,14 +724,14 @@ namespace Zaldaren.Text
             // hence we need to apply a different default list indentation in each case.
             switch (style.ListStyle.ListType)
             {
-                case Model.Text.ListType.Alphabetical:
+                case Zaldaren.Model.Text.ListType.Alphabetical:
                     return 1.5;
-                case Model.Text.ListType.AlphabeticalParentheses:
-                case Model.Text.ListType.NumericParentheses:
-                case Model.Text.ListType.NumericPeriod:
+                case Zaldaren.Model.Text.ListType.AlphabeticalParentheses:
+                case Zaldaren.Model.Text.ListType.NumericParentheses:
+                case Zaldaren.Model.Text.ListType.NumericPeriod:
                     return 3;
-                case Model.Text.ListType.RomanPeriod:
-                case Model.Text.ListType.RomanParentheses:
+                case Zaldaren.Model.Text.ListType.RomanPeriod:
+                case Zaldaren.Model.Text.ListType.RomanParentheses:
                     return 4.5;
                 default:
                     return 3;

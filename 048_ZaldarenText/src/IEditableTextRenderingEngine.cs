@@ -36,7 +36,7 @@ namespace Zaldaren.Text {
         /// Font metrics come from the active engine, so they can differ between DirectWrite and
         /// GDI+.
         /// </summary>
-        Model.Text.FontMetrics GetFontMetrics(string fontFamily, System.Drawing.FontStyle fontStyle, double fontSize);
+        Zaldaren.Model.Text.FontMetrics GetFontMetrics(string fontFamily, System.Drawing.FontStyle fontStyle, double fontSize);
         IFontFactory FontFactory { get; }
     }
 }

@@ -23,6 +23,6 @@ namespace Zaldaren.Text {
 
         IFontFactory FontFactory { get; }
 
-        Model.Text.FontMetrics GetFontMetrics(string fontFamily, System.Drawing.FontStyle fontStyle, double fontSize);
+        Zaldaren.Model.Text.FontMetrics GetFontMetrics(string fontFamily, System.Drawing.FontStyle fontStyle, double fontSize);
     }
 }

@@ -8,6 +8,7 @@ using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Drawing.Text;
 using Zaldaren.Model.Text;
 using Zaldaren.Drawing;
+using Zaldaren.Enums;
 
 namespace Zaldaren.Text
 {

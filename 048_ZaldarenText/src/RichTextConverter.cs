@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Zaldaren.Model.Text;
+using Zaldaren.Enums;
 
 namespace Zaldaren.Text
 {
@@ -17,7 +18,7 @@ namespace Zaldaren.Text
         private string majorFontName = "Open Sans";
         private string minorFontName = "Open Sans";
         private const string ColorTable = "{\\colortbl ;\\red<!red>\\green<!green>\\blue<!blue>;}";
-        private Zaldaren.Model.Text.HorizontalAlign defaultAlignment;
+        private HorizontalAlign defaultAlignment;
         private FontStyle defaultFontStyle;
         private CapitalizationType defaultCapType;
 
@@ -161,13 +162,13 @@ namespace Zaldaren.Text
             // Matches by prefix, so with size 22 "\fs220" would also be partly tokenised.
             retVal.Replace(@"\fs" + fs.ToString(), @"\fs<!fontsize>");
 
-            Zaldaren.Model.Text.HorizontalAlign a = this.DefaultAlignment;
+            HorizontalAlign a = this.DefaultAlignment;
 
             // Left is RTF's default and often has no control word, so only the other alignments
             // map straight to a word.
-            if (a != Zaldaren.Model.Text.HorizontalAlign.Left)
+            if (a != HorizontalAlign.Left)
             {
-                retVal.Replace(a == Zaldaren.Model.Text.HorizontalAlign.Justified ? @"\qj" : (a == Zaldaren.Model.Text.HorizontalAlign.Center ? @"\qc" : @"\qr"), "<!palign>");
+                retVal.Replace(a == HorizontalAlign.Justified ? @"\qj" : (a == HorizontalAlign.Center ? @"\qc" : @"\qr"), "<!palign>");
             }
             else
             {
@@ -233,10 +234,10 @@ namespace Zaldaren.Text
             retVal.Replace("<!linkgreen>", c.G.ToString());
             retVal.Replace("<!linkblue>", c.B.ToString());
 
-            Zaldaren.Model.Text.HorizontalAlign a = this.DefaultAlignment;
+            HorizontalAlign a = this.DefaultAlignment;
 
             // Left yields an empty string, since it is RTF's default alignment.
-            retVal.Replace("<!palign>", a == Zaldaren.Model.Text.HorizontalAlign.Center ? @"\qc" : (a == Zaldaren.Model.Text.HorizontalAlign.Right ? @"\qr" : ( a == Zaldaren.Model.Text.HorizontalAlign.Justified ? @"\qj" : String.Empty )));
+            retVal.Replace("<!palign>", a == HorizontalAlign.Center ? @"\qc" : (a == HorizontalAlign.Right ? @"\qr" : ( a == HorizontalAlign.Justified ? @"\qj" : String.Empty )));
 
             FontStyle fx = this.DefaultFontStyle;
 

@@ -8,6 +8,7 @@ using Zaldaren.Drawing.Text;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Runtime.InteropServices;
+using Zaldaren.Enums;
 
 namespace Zaldaren.Text
 {

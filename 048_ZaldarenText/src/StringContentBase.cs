@@ -293,13 +293,13 @@ namespace Zaldaren.Text {
                 // Each colour that is set is resolved through the factory into an explicit
                 // TextColor. Colours that are not set stay unset.
                 if (spanStyle.ForegroundColor != null) {
-                    style.ForegroundColor = new Model.Text.TextColor(colorFactory.GetColor(spanStyle.ForegroundColor.Value));
+                    style.ForegroundColor = new Zaldaren.Model.Text.TextColor(colorFactory.GetColor(spanStyle.ForegroundColor.Value));
                 }
                 if (spanStyle.BackgroundColor != null) {
-                    style.BackgroundColor = new Model.Text.TextColor(colorFactory.GetColor(spanStyle.BackgroundColor.Value));
+                    style.BackgroundColor = new Zaldaren.Model.Text.TextColor(colorFactory.GetColor(spanStyle.BackgroundColor.Value));
                 }
                 if (spanStyle.LinkColor != null) {
-                    style.LinkColor = new Model.Text.TextColor(colorFactory.GetColor(spanStyle.LinkColor.Value));
+                    style.LinkColor = new Zaldaren.Model.Text.TextColor(colorFactory.GetColor(spanStyle.LinkColor.Value));
                 }
                 newSpanStyleMap.Set(pair.Key, style);
             }
@@ -314,7 +314,7 @@ namespace Zaldaren.Text {
             foreach (var pair in blockStyleMap) {
                 var blockStyle = pair.Value;
                 newBlockStyleMap.Set(pair.Key, new BlockStyle(blockStyle, null) {
-                    ListStyle = blockStyle.ListStyle == null ? null : new ListStyle(blockStyle.ListStyle) { Color = blockStyle.ListStyle.Color == null ? null : new Model.Text.TextColor(colorFactory.GetColor(blockStyle.ListStyle.Color.Value)) }
+                    ListStyle = blockStyle.ListStyle == null ? null : new ListStyle(blockStyle.ListStyle) { Color = blockStyle.ListStyle.Color == null ? null : new Zaldaren.Model.Text.TextColor(colorFactory.GetColor(blockStyle.ListStyle.Color.Value)) }
                 });
             }
             blockStyleMap.Clear();
@@ -344,7 +344,7 @@ namespace Zaldaren.Text {
             }
         }
 
-        protected void FlattenTextStyles(Model.Text.TextStyles.ITextStyleFactory textStyleFactory, IBlockStyle themeStyle) {
+        protected void FlattenTextStyles(Zaldaren.Model.Text.TextStyles.ITextStyleFactory textStyleFactory, IBlockStyle themeStyle) {
             var newBlockStyleMap = new RangeMap<IBlockStyle>(simplify); 
             var newSpanStyleMap = new RangeMap<ISpanStyle>(simplify);
 
@@ -383,7 +383,7 @@ namespace Zaldaren.Text {
             }
         }
 
-        protected void ApplyStyleDelta(IEnumerable<Model.Text.TextStyles.ITextStyle> sourceTextStyles, Model.Text.ITextBaseFormat sourceTextBaseFormat, Model.Text.ITextBaseFormat destinationTextBaseFormat, float sourceScaleFactor) {
+        protected void ApplyStyleDelta(IEnumerable<Zaldaren.Model.Text.TextStyles.ITextStyle> sourceTextStyles, Zaldaren.Model.Text.ITextBaseFormat sourceTextBaseFormat, Zaldaren.Model.Text.ITextBaseFormat destinationTextBaseFormat, float sourceScaleFactor) {
             var newBlockStyleMap = new RangeMap<IBlockStyle>(simplify);
             var newSpanStyleMap = new RangeMap<ISpanStyle>(simplify);
 
@@ -480,10 +480,10 @@ namespace Zaldaren.Text {
         internal static ISpanStyle FlattenSpanColors(ISpanStyle spanStyle, IColorFactory colorFactory) {
             // Only colours that have a value are resolved. Unset ones are copied as they are.
             return new SpanStyle(spanStyle) {
-                ForegroundColor = spanStyle.ForegroundColor.HasValue ? new Model.Text.TextColor(colorFactory.GetColor(spanStyle.ForegroundColor.Value)) : spanStyle.ForegroundColor,
-                LinkColor = spanStyle.LinkColor.HasValue ? new Model.Text.TextColor(colorFactory.GetColor(spanStyle.LinkColor.Value)) : spanStyle.LinkColor,
-                BackgroundColor = spanStyle.BackgroundColor.HasValue ? new Model.Text.TextColor(colorFactory.GetColor(spanStyle.BackgroundColor.Value)) : spanStyle.BackgroundColor,
-                UnderlineColor = spanStyle.UnderlineColor.HasValue ? new Model.Text.TextColor(colorFactory.GetColor(spanStyle.UnderlineColor.Value)) : spanStyle.UnderlineColor,
+                ForegroundColor = spanStyle.ForegroundColor.HasValue ? new Zaldaren.Model.Text.TextColor(colorFactory.GetColor(spanStyle.ForegroundColor.Value)) : spanStyle.ForegroundColor,
+                LinkColor = spanStyle.LinkColor.HasValue ? new Zaldaren.Model.Text.TextColor(colorFactory.GetColor(spanStyle.LinkColor.Value)) : spanStyle.LinkColor,
+                BackgroundColor = spanStyle.BackgroundColor.HasValue ? new Zaldaren.Model.Text.TextColor(colorFactory.GetColor(spanStyle.BackgroundColor.Value)) : spanStyle.BackgroundColor,
+                UnderlineColor = spanStyle.UnderlineColor.HasValue ? new Zaldaren.Model.Text.TextColor(colorFactory.GetColor(spanStyle.UnderlineColor.Value)) : spanStyle.UnderlineColor,
             };
         }
     }

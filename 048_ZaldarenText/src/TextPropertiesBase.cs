@@ -12,7 +12,7 @@ namespace Zaldaren.Text
     /// <summary>
     /// An abstract implementation of ITextProperties
     /// </summary>
-    public abstract class TextPropertiesBase : Model.Text.ITextFont, Model.Text.ITextPara
+    public abstract class TextPropertiesBase : Zaldaren.Model.Text.ITextFont, Zaldaren.Model.Text.ITextPara
     {
         /// <summary>
         /// Gets the text properties (exposes the calculated underlying properties)
@@ -691,7 +691,7 @@ namespace Zaldaren.Text
         {
             // With no list the type reads as the enum default, which the ListType setter treats as
             // clearing the list.
-            get { return ExposedBlockStyle.ListStyle == null ? default(Model.Text.ListType) : ExposedBlockStyle.ListStyle.ListType; }
+            get { return ExposedBlockStyle.ListStyle == null ? default(Zaldaren.Model.Text.ListType) : ExposedBlockStyle.ListStyle.ListType; }
             set
             {
                 if (value == null) throw new ArgumentNullException(nameof(value));
@@ -703,8 +703,8 @@ namespace Zaldaren.Text
                 // switching to plain bullets, or when the default list type clears the list. Only
                 // a change from one list type to another on an existing list spreads to the start
                 // and end of that list.
-                if ((ExposedBlockStyle.ListStyle ?? ListStyles.None).IsNone || value == Model.Text.ListType.ListBullet
-                    || value == default(Model.Text.ListType))
+                if ((ExposedBlockStyle.ListStyle ?? ListStyles.None).IsNone || value == Zaldaren.Model.Text.ListType.ListBullet
+                    || value == default(Zaldaren.Model.Text.ListType))
                     expansion = RangeExpansion.None;
 
                 // A fresh ListStyle is built each time so that bullet character, font and picture
@@ -715,7 +715,7 @@ namespace Zaldaren.Text
                     ListStyle = new ListStyle
                     {
                         ListType = value,
-                        BulletChar= value == Model.Text.ListType.ListBullet ? (char?)0x2022 : null,
+                        BulletChar= value == Zaldaren.Model.Text.ListType.ListBullet ? (char?)0x2022 : null,
                         BulletFont = "Arial",
                         BulletPicture = ImageGlyph.Empty
                     }
@@ -729,7 +729,7 @@ namespace Zaldaren.Text
         public ListTypeFormat? ListTypeFormat
         {
             // With no list the format reads as None.
-            get { return ExposedBlockStyle.ListStyle == null ? Model.Text.ListTypeFormat.None : ExposedBlockStyle.ListStyle.ListTypeFormat; }
+            get { return ExposedBlockStyle.ListStyle == null ? Zaldaren.Model.Text.ListTypeFormat.None : ExposedBlockStyle.ListStyle.ListTypeFormat; }
             set
             {
                 if (value == null) throw new ArgumentNullException(nameof(value));
@@ -738,7 +738,7 @@ namespace Zaldaren.Text
                 // Same rule as ListType: a new list, or clearing the format to None, touches only
                 // the selection, while changing the numbering of an existing list spreads across
                 // the whole list.
-                if ((ExposedBlockStyle.ListStyle ?? ListStyles.None).IsNone || value == Model.Text.ListTypeFormat.None)
+                if ((ExposedBlockStyle.ListStyle ?? ListStyles.None).IsNone || value == Zaldaren.Model.Text.ListTypeFormat.None)
                     expansion = RangeExpansion.None;
 
                 ApplyBlockStyle(new AppliedBlockStyle { ListStyle = new ListStyle { ListTypeFormat = value}}, expansion);

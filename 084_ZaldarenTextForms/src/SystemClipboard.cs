@@ -14,7 +14,7 @@ namespace Zaldaren.Text.Forms
         // prevent creation
         private SystemClipboard() { }
 
-        public void Put(IContent content, IBlockStyle baseStyle, Model.Text.IFontCache fontCache, IColorFactory colorFactory, ITextStyleFactory textStyleFactory)
+        public void Put(IContent content, IBlockStyle baseStyle, IFontCache fontCache, IColorFactory colorFactory, ITextStyleFactory textStyleFactory)
         {
             // Old clipboard contents are cleared first, so no stale format is left alongside the
             // new ones.
@@ -29,7 +29,7 @@ namespace Zaldaren.Text.Forms
 
             // flat content with attributes
             var flattenedStringContent = new FlattenedStringContent(content, baseStyle, fontCache, colorFactory,
-                Model.Text.FlattenStateOptions.InheritForeColor | Model.Text.FlattenStateOptions.InheritFontFamily | Model.Text.FlattenStateOptions.InheritFontSize,
+                Zaldaren.Model.Text.FlattenStateOptions.InheritForeColor | Zaldaren.Model.Text.FlattenStateOptions.InheritFontFamily | Zaldaren.Model.Text.FlattenStateOptions.InheritFontSize,
                 TextStyleFactoryProvider.Instance, true);
             dataObject.SetData(flattenedStringContent);
 

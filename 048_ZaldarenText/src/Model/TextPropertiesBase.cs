@@ -1,3 +1,4 @@
+using Zaldaren.Enums;
 namespace Zaldaren.Text.Model {
   using System;
   using System.Drawing;

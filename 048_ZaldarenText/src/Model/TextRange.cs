@@ -4,6 +4,7 @@ using Zaldaren.Model.Text;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zaldaren.Enums;
 
 using System.Drawing;
 

@@ -7,7 +7,6 @@ using Zaldaren.Runtime.InteropServices;
 using FontStyle = System.Drawing.FontStyle;
 using Color = System.Drawing.Color;
 using ColorTranslator = System.Drawing.ColorTranslator;
-using ComponentModel = System.ComponentModel;
 using Encoding=System.Text.UTF8Encoding;
 using CreateParams = System.Windows.Forms.CreateParams;
 using HandleRef = System.Runtime.InteropServices.HandleRef;
@@ -19,6 +18,7 @@ using SizeF = System.Drawing.SizeF;
 
 namespace Zaldaren.Text.RichText
 {
+    using ComponentModel = System.ComponentModel;
     
     internal sealed class RtfConvertingRichTextBox : RichTextBox
     {

@@ -104,9 +104,9 @@ namespace Zaldaren.Text.Xml
 
         public override bool IsStyleApplied { get; set; }
 
-        public override Model.Text.TextStyles.ITextStyleFactory TextStyleFactory { get; set; }
+        public override Zaldaren.Model.Text.TextStyles.ITextStyleFactory TextStyleFactory { get; set; }
 
-        public override Model.Text.TextStyles.IThemeTextStyleFactory ThemeTextStyleFactory { get; set; }
+        public override Zaldaren.Model.Text.TextStyles.IThemeTextStyleFactory ThemeTextStyleFactory { get; set; }
 
         /// <summary>
         /// This style holds only explicit values, so it is its own explicit set.

@@ -22,7 +22,7 @@ namespace Zaldaren.Text.Xml
         /// <summary>
         /// Documents read this way never carry a theme style.
         /// </summary>
-        public override Model.IDynamicBlockStyle ThemeStyle => null;
+        public override IDynamicBlockStyle ThemeStyle => null;
 
         public Document()
         {

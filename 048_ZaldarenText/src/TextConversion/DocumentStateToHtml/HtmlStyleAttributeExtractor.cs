@@ -58,11 +58,11 @@ namespace Zaldaren.Text.TextConversion.DocumentStateToHtml
             {
                 var styleType = blockStyle.ListStyle.ListType switch
                 {
-                    Model.Text.ListType.Number => "decimal",
-                    Model.Text.ListType.LowerLetter => "lower-alpha",
-                    Model.Text.ListType.UpperLetter => "upper-alpha",
-                    Model.Text.ListType.LowerRoman => "lower-roman",
-                    Model.Text.ListType.UpperRoman => "upper-roman",
+                    Zaldaren.Model.Text.ListType.Number => "decimal",
+                    Zaldaren.Model.Text.ListType.LowerLetter => "lower-alpha",
+                    Zaldaren.Model.Text.ListType.UpperLetter => "upper-alpha",
+                    Zaldaren.Model.Text.ListType.LowerRoman => "lower-roman",
+                    Zaldaren.Model.Text.ListType.UpperRoman => "upper-roman",
                     _ => "decimal",
                 };
                 yield return new CssStyleAttributeValue("list-style-type", styleType);
@@ -84,14 +84,14 @@ namespace Zaldaren.Text.TextConversion.DocumentStateToHtml
         {
             // Colours also go into data-sl attributes so the reader can restore them. Null colours
             // are skipped.
-            return new (string, Model.Text.TextColor?)[]
+            return new (string, Zaldaren.Model.Text.TextColor?)[]
             {
                 ("data-sl-foreground-color", spanStyle.ForegroundColor),
                 ("data-sl-background-color", spanStyle.BackgroundColor)
             }.Select(pair => GetThemeColorName(pair.Item1, pair.Item2)).Where(a => a.HasValue).Select(a => a.Value);
         }
 
-        private static (string, string)? GetThemeColorName(string attributeName, Model.Text.TextColor? color)
+        private static (string, string)? GetThemeColorName(string attributeName, Zaldaren.Model.Text.TextColor? color)
         {
             if (!color.HasValue)
                 return null;

@@ -1,0 +1,52 @@
+namespace Zaldaren.Model;
+
+/// <summary>
+/// How pasted content takes its formatting: kept as copied, matched to the destination, or
+/// reduced to plain text; the text editor, slides, scenes and shapes each read the kinds they know.
+/// </summary>
+public enum PasteFormatting
+{
+    None = 0,
+    Default = 1,
+    Undefined = 2,
+    All = 3,
+    ApplyMaster = 4,
+    Automatic = 5,
+    AutomaticNonScaled = 6,
+    ContentBlocks = 7,
+    Destination = 8,
+    DoNotRetainFormatting = 9,
+    Formatted = 10,
+    KeepOriginalFormatting = 11,
+    KeepOriginalGeometry = 12,
+    KeepSourceFormatting = 13,
+    KeepTextTarget = 14,
+    Local = 15,
+    Maintain = 16,
+    MatchDestinationFormatting = 17,
+    MatchStyle = 18,
+    Merge = 19,
+    Override = 20,
+    Picture = 21,
+    PlainText = 22,
+    PreserveFormatting = 23,
+    Preserved = 24,
+    ReformatToAppTheme = 25,
+    Relative = 26,
+    RemoteProject = 27,
+    RemoveFormatting = 28,
+    RestoreThemeFormatting = 29,
+    SameAsTarget = 30,
+    SameSlide = 31,
+    SaveSlideDesign = 32,
+    SizeOnly = 33,
+    Source = 34,
+    SourceFormatting = 35,
+    TakeObjectFormatting = 36,
+    TextAndFormatting = 37,
+    TextOnly = 38,
+    UIPaste = 39,
+    UnicodeText = 40,
+    UseCurrentFormatting = 41,
+    UseDestinationTheme = 42,
+}
