@@ -11,9 +11,10 @@ public static class VCPlusPlus2015Runtime
     {
         try
         {
-            // Loading this assembly checks that the install is complete. Only a missing file is
+            // Loading the assembly that holds the text platform (Zaldaren.Text.Platform, built into
+            // the Zaldaren library) checks that the install is complete. Only a missing file is
             // handled here; other load errors propagate.
-            Assembly.Load(new AssemblyName("Zaldaren.Text.Platform"));
+            Assembly.Load(new AssemblyName("Zaldaren"));
         }
         catch (System.IO.FileNotFoundException e)
         {

@@ -1,0 +1,79 @@
+using System;
+using System.Drawing;
+using Zaldaren.Runtime.InteropServices;
+
+namespace Zaldaren.Drawing.Text;
+
+/// <summary>
+/// A font as GDI creates it: family, size in points, style and character set, with the quality,
+/// mapping mode and precision GDI is asked for. Two fonts are equal when family, size and style
+/// match. The handle it hands out belongs to it.
+/// </summary>
+public class GdiFont : IDisposable
+{
+    private readonly Font font;
+    private IntPtr handle;
+
+    public GdiFont(string familyName, float emSize, FontStyle style = FontStyle.Regular, byte gdiCharSet = 1,
+        FontQuality quality = FontQuality.Default, MapMode mapMode = MapMode.Text, FontPrecision precision = FontPrecision.Default)
+    {
+        font = new Font(familyName, emSize, style, GraphicsUnit.Point, gdiCharSet);
+        Quality = quality;
+        MapMode = mapMode;
+        Precision = precision;
+    }
+
+    public string Name => font.Name;
+
+    public FontFamily FontFamily => font.FontFamily;
+
+    public float Size => font.Size;
+
+    public float SizeInPoints => font.SizeInPoints;
+
+    public GraphicsUnit Unit => font.Unit;
+
+    public FontStyle Style => font.Style;
+
+    public bool Bold => font.Bold;
+
+    public bool Italic => font.Italic;
+
+    public byte GdiCharSet => font.GdiCharSet;
+
+    public FontQuality Quality { get; }
+
+    public MapMode MapMode { get; }
+
+    public FontPrecision Precision { get; }
+
+    /// <summary>
+    /// The font's own HFONT, made on first use and kept until the font is disposed.
+    /// </summary>
+    public IntPtr Handle => handle != IntPtr.Zero ? handle : handle = CreateFont();
+
+    /// <summary>
+    /// A new HFONT for this font; the caller owns it.
+    /// </summary>
+    public IntPtr CreateFont() => font.ToHfont();
+
+    public static GdiFont FromFont(Font font) =>
+        new GdiFont(font.Name, font.SizeInPoints, font.Style, font.GdiCharSet);
+
+    public Font ToFont() => (Font)font.Clone();
+
+    public bool Equals(GdiFont other) =>
+        other != null && string.Equals(Name, other.Name, StringComparison.OrdinalIgnoreCase) && SizeInPoints == other.SizeInPoints && Style == other.Style;
+
+    public override bool Equals(object obj) => Equals(obj as GdiFont);
+
+    public override int GetHashCode() => (StringComparer.OrdinalIgnoreCase.GetHashCode(Name) * 397 ^ SizeInPoints.GetHashCode()) * 397 ^ (int)Style;
+
+    public override string ToString() => $"{Name}, {SizeInPoints}pt, {Style}";
+
+    public void Dispose()
+    {
+        handle = IntPtr.Zero;
+        font.Dispose();
+    }
+}
