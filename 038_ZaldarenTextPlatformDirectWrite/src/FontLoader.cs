@@ -218,7 +218,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
 				// when that font is installed.
 				if (matchedFont.Style == FontStyle.Italic && matchedFont.Weight == FontWeight.Bold && matchedFont.Simulations == FontSimulations.Bold)
 				{
-					var styleString = Zaldaren.Drawing.DirectWrite.DirectWrite.GetInformationalString(matchedFont, "en-US", InformationalStringId.Win32SubfamilyNames);
+					var styleString = Zaldaren.Drawing.DirectWrite.DirectWrite.GetInformationalString(matchedFont, "en-US", InformationalStringId.Win32SubFamilyNames);
 					var possibleFullName = gdiFontName + " " + styleString;
 					if (Fonts.IsInstalled(possibleFullName))
 						return possibleFullName;

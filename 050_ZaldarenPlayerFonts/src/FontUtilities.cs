@@ -35,7 +35,7 @@ internal static class FontUtilities
     //
     // Add 3 then mask off the lowest 2 bits to align to 4 byte boundaries.
     //
-    public static uint Align4(uint value)
+    public static uint Align4(this uint value)
     {
         return value + 3u & ~3u;
     }

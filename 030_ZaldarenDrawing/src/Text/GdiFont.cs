@@ -14,16 +14,21 @@ public class GdiFont : IDisposable
     private readonly Font font;
     private IntPtr handle;
 
-    public GdiFont(string familyName, float emSize, FontStyle style = FontStyle.Regular, byte gdiCharSet = 1,
+    public GdiFont(string familyName, float emSize, FontStyle style = FontStyle.Regular, int gdiCharSet = 1,
         FontQuality quality = FontQuality.Default, MapMode mapMode = MapMode.Text, FontPrecision precision = FontPrecision.Default)
     {
-        font = new Font(familyName, emSize, style, GraphicsUnit.Point, gdiCharSet);
+        font = new Font(familyName, emSize, style, GraphicsUnit.Point, (byte)gdiCharSet);
         Quality = quality;
         MapMode = mapMode;
         Precision = precision;
     }
 
     public string Name => font.Name;
+
+    /// <summary>
+    /// The face name with the weight and slant it is asked in, e.g. "Arial Bold Italic".
+    /// </summary>
+    public string FullName => Name + (Bold ? " Bold" : string.Empty) + (Italic ? " Italic" : string.Empty);
 
     public FontFamily FontFamily => font.FontFamily;
 

@@ -20,7 +20,7 @@ internal sealed class HarfBuzzBlob : HarfBuzzSafeHandleBase
             throw new FontSubsetException("Failed to get blob data", fontFamilyName, fontFaceName);
         }
 
-        var lengthValue = length.ToUInt64();
+        var lengthValue = (ulong)length;
         if (lengthValue > int.MaxValue)
         {
             throw new FontSubsetException("Blob data length exceeds maximum supported size", fontFamilyName, fontFaceName);

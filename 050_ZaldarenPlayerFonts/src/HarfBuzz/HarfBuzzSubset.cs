@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Buffers;
+using System.Linq;
 using System.Collections.Concurrent;
 using System.Globalization;
 using System.Runtime.CompilerServices;
@@ -653,7 +654,7 @@ internal static class HarfBuzzSubset
     {
         return MatchesInformationalString(font, InformationalStringId.PostscriptName, fontData.PostScriptName, fontData.LocaleName) &&
                MatchesInformationalString(font, InformationalStringId.Win32FamilyNames, fontData.Win32Name, fontData.LocaleName) &&
-               MatchesInformationalString(font, InformationalStringId.Win32SubfamilyNames, fontData.Win32SubName, fontData.LocaleName);
+               MatchesInformationalString(font, InformationalStringId.Win32SubFamilyNames, fontData.Win32SubName, fontData.LocaleName);
     }
 
     private static bool MatchesInformationalString(

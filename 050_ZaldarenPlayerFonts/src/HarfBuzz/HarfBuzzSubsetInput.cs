@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Player.Fonts.Diagnostics;
 using HarfBuzzSharp;
 
@@ -61,7 +62,7 @@ internal sealed class HarfBuzzSubsetInput : HarfBuzzSafeHandleBase
 
         // Rejects both a null face and one whose native handle is zero, since the native plan call
         // needs a live face.
-        if (face is not { Handle: not 0 })
+        if (face is null || face.Handle == IntPtr.Zero)
         {
             throw new ArgumentException("Invalid Face provided", nameof(face));
         }

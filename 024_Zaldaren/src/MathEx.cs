@@ -1,0 +1,22 @@
+namespace Zaldaren;
+
+/// <summary>
+/// Small integer helpers. Partial, so that its other members can stand beside these.
+/// </summary>
+public static partial class MathEx
+{
+    /// <summary>
+    /// The largest power of two not above value, as its exponent: floor(log2(value)); 0 for
+    /// values below 2. For 11 it is 3.
+    /// </summary>
+    public static ushort ComputeBase2Log(int value)
+    {
+        ushort exponent = 0;
+        while (value > 1)
+        {
+            value >>= 1;
+            exponent++;
+        }
+        return exponent;
+    }
+}
