@@ -5,8 +5,6 @@ using System.Linq;
 using Zaldaren.Drawing.DirectWrite;
 using Zaldaren.Enums;
 using Zaldaren.Model.Text;
-using Zaldaren.Model.Text.BlockStyles;
-using Zaldaren.Model.Text.SpanStyles;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Utility;
 using ColorTranslator = System.Drawing.ColorTranslator;

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Zaldaren.Model.Content;
 using Zaldaren.Model.Text;
-using Zaldaren.Text.Blocks;
-using Zaldaren.Text.Styles;
 
 // ReSharper disable once CheckNamespace
 namespace Zaldaren.Text

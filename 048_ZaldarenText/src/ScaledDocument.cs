@@ -1,4 +1,3 @@
-using Zaldaren.Model.Content;
 
 // ReSharper disable once CheckNamespace
 namespace Zaldaren.Text

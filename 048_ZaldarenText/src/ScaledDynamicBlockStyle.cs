@@ -4,7 +4,6 @@ using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
-using Zaldaren.Text.Styles;
 
 // ReSharper disable once CheckNamespace
 namespace Zaldaren.Text

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Zaldaren.Text.Generic;
 
 // ReSharper disable once CheckNamespace
 namespace Zaldaren.Text

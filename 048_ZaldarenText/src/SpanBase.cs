@@ -1,8 +1,6 @@
 using System;
 using System.Text;
-using Zaldaren.Model.Content;
 using Zaldaren.Model.Text;
-using Zaldaren.Text.Styles;
 
 namespace Zaldaren.Text
 {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using Zaldaren.Enums;
 using Zaldaren.Model;
-using Zaldaren.Model.Enums;
 using Zaldaren.Model.Text;
 using Zaldaren.Text.Xml;
 

@@ -251,11 +251,11 @@ namespace Zaldaren.Text
             }
         }
 
-        public IEnumerable<(string name, IEnumerable<Rectangle> rects)> Variables
+        public IEnumerable<(string varName, IEnumerable<Rectangle> coords)> Variables
         {
             get
             {
-                var result = new List<(string name, IEnumerable<Rectangle> rects)>();
+                var result = new List<(string varName, IEnumerable<Rectangle> coords)>();
                 
                 var content = Document.Content;
 
@@ -279,7 +279,7 @@ namespace Zaldaren.Text
             }
         }
 
-        public IEnumerable<(string fontFamily, int offset, int length)> GetFontFamilyRanges()
+        public IEnumerable<(string fontFamily, int start, int end)> GetFontFamilyRanges()
         {
             // Get effective font families with their ranges
             var themeStyle = Document.ThemeStyle?.BaseSpanStyle ?? SpanStyles.None;
@@ -316,7 +316,7 @@ namespace Zaldaren.Text
                 }
                 
                 // Variation changed, emit the current range and start a new one
-                yield return (currentFontFamily, currentStart, currentEnd - currentStart);
+                yield return (currentFontFamily, currentStart, currentEnd);
                 currentFontFamily = fontFamily;
                 currentStart = spanRange.Begin;
                 currentEnd = spanRange.End;
@@ -325,7 +325,7 @@ namespace Zaldaren.Text
             // Don't forget the last range
             if (currentFontFamily != null)
             {
-                yield return (currentFontFamily, currentStart, currentEnd - currentStart);
+                yield return (currentFontFamily, currentStart, currentEnd);
             }
         }
 

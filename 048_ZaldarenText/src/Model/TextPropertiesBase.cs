@@ -8,7 +8,6 @@ namespace Zaldaren.Text.Model {
   using Zaldaren.Drawing;
   using Zaldaren.Model;
   using Zaldaren.Model.Text;
-  using Zaldaren.Model.Geometry;
 
   /// <summary>
   /// Base for rich-text editing: each font or paragraph property reads from the exposed style and

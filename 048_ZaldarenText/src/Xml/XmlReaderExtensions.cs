@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Linq;
 using System.Xml;
 using Zaldaren.Enums;
-using Zaldaren.Model.Resources;
 using Zaldaren.Model.Text;
 
 namespace Zaldaren.Text.Xml;

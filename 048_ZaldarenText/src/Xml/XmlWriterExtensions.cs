@@ -1,5 +1,4 @@
 using Zaldaren.Enums;
-using Zaldaren.Model.Resources;
 using Zaldaren.Model.Text;
 using Zaldaren.Package;
 using System;

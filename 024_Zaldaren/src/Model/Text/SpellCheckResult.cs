@@ -17,5 +17,16 @@ public enum SpellCheckResult
     MixedDigitsWord = 0x20,
     EndOfBlock = 0x40,
     EndOfText = 0x40,
-    DoubledWord = 0x80
+    DoubledWord = 0x80,
+
+    // The names the text editor and the spell-checking controls give these results.
+    Correct = Ok,
+    NoError = Ok,
+    None = Ok,
+    SpellingError = MisspelledWord,
+    MisspelledRepeatedWord = DoubledWord,
+    MisspelledCapitalization = UncappedWord,
+    MisspelledAbbreviation = 0x100,
+    MisspelledUnknown = 0x200,
+    BadGrammar = 0x400
 }
