@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.Model;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 

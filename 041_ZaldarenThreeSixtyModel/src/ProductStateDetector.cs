@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.Model;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Serilog;

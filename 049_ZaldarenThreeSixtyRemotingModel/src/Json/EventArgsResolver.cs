@@ -50,7 +50,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Model.Json
             public EventArgs<T> Deserialize(ref MessagePackReader reader, MessagePackSerializerOptions options)
             {
                 // Rebuilds the wrapper around the value read back.
-                return ThreeSixty.Model.EventArgs.Create(StandardResolver.Instance.GetFormatter<T>()!.Deserialize(ref reader, options));
+                return EventArgs.Create(StandardResolver.Instance.GetFormatter<T>()!.Deserialize(ref reader, options));
             }
         }
 
