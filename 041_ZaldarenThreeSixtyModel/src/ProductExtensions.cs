@@ -1,3 +1,5 @@
+using System;
+using System.Runtime.InteropServices;
 using Zaldaren.Configuration.Subscriptions;
 
 namespace Zaldaren.ThreeSixty.Model;

@@ -1,6 +1,7 @@
 using System;
 using Zaldaren.Model;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using Serilog;
 using SerilogTracing;

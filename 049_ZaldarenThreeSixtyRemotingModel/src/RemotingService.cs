@@ -169,7 +169,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Model
             {
                 // When an id is known, only that process is killed and the id is cleared; other
                 // processes with the service name are left running.
-                processId.Value.SafeKill(waitForExit);
+                ProcessExtensions.SafeKill(processId.Value, waitForExit);
                 UpdateProcessId(null);
                 return;
             }
