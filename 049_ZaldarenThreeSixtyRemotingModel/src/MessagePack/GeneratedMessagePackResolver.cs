@@ -647,14 +647,16 @@ namespace MessagePack {
 
                                     // Properties are set only after the whole map is read, so a
                                     // failure partway leaves no half-filled object.
-                                    var ____result = new global::Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSlideMeta();
-                                    ____result.Id = __Id__;
-                                    ____result.FourThreeId = __FourThreeId__;
-                                    ____result.SixteenNineId = __SixteenNineId__;
-                                    ____result.Name = __Name__;
-                                    ____result.Thumbnail = __Thumbnail__;
-                                    ____result.FilterValues = __FilterValues__;
-                                    ____result.SerializedType = __SerializedType__;
+                                    var ____result = new global::Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSlideMeta
+                                    {
+                                        Id = __Id__,
+                                        FourThreeId = __FourThreeId__,
+                                        SixteenNineId = __SixteenNineId__,
+                                        Name = __Name__,
+                                        Thumbnail = __Thumbnail__,
+                                        FilterValues = __FilterValues__,
+                                        SerializedType = __SerializedType__,
+                                    };
                                     reader.Depth--;
                                     return ____result;
                                 }
@@ -805,14 +807,16 @@ namespace MessagePack {
                                         reader.Skip();
                                     }
 
-                                    var ____result = new global::Zaldaren.ThreeSixty.Remoting.Model.Json.AdminInfo();
-                                    ____result.UserId = __UserId__;
-                                    ____result.Email = __Email__;
-                                    ____result.FirstName = __FirstName__;
-                                    ____result.LastName = __LastName__;
-                                    ____result.HasAvatar = __HasAvatar__;
-                                    ____result.AvatarMini = __AvatarMini__;
-                                    ____result.IsLoaded = __IsLoaded__;
+                                    var ____result = new global::Zaldaren.ThreeSixty.Remoting.Model.Json.AdminInfo
+                                    {
+                                        UserId = __UserId__,
+                                        Email = __Email__,
+                                        FirstName = __FirstName__,
+                                        LastName = __LastName__,
+                                        HasAvatar = __HasAvatar__,
+                                        AvatarMini = __AvatarMini__,
+                                        IsLoaded = __IsLoaded__,
+                                    };
                                     reader.Depth--;
                                     return ____result;
                                 }
@@ -1329,18 +1333,20 @@ namespace MessagePack {
                                         reader.Skip();
                                     }
 
-                                    var ____result = new global::Zaldaren.ThreeSixty.Remoting.Model.Json.RpcCharacterMeta();
-                                    ____result.Poses = __Poses__;
-                                    ____result.CharacterType = __CharacterType__;
-                                    ____result.Thumbnails = __Thumbnails__;
-                                    ____result.FilterValues = __FilterValues__;
-                                    ____result.AutoInstall = __AutoInstall__;
-                                    ____result.IsAvailableInTrial = __IsAvailableInTrial__;
-                                    ____result.Url = __Url__;
-                                    ____result.Id = __Id__;
-                                    ____result.Name = __Name__;
-                                    ____result.Package = __Package__;
-                                    ____result.PublishedAt = __PublishedAt__;
+                                    var ____result = new global::Zaldaren.ThreeSixty.Remoting.Model.Json.RpcCharacterMeta
+                                    {
+                                        Poses = __Poses__,
+                                        CharacterType = __CharacterType__,
+                                        Thumbnails = __Thumbnails__,
+                                        FilterValues = __FilterValues__,
+                                        AutoInstall = __AutoInstall__,
+                                        IsAvailableInTrial = __IsAvailableInTrial__,
+                                        Url = __Url__,
+                                        Id = __Id__,
+                                        Name = __Name__,
+                                        Package = __Package__,
+                                        PublishedAt = __PublishedAt__,
+                                    };
                                     reader.Depth--;
                                     return ____result;
                                 }
