@@ -143,519 +143,519 @@ namespace BBFlashBackPlayer
         /// Attaches one handler: connects if needed, subscribes a new sink helper and records it so
         /// it can be removed.
         /// </summary>
-        public void add_OnLoading(_IFBPlayerEvents_OnLoadingEventHandler handler)
+        public event _IFBPlayerEvents_OnLoadingEventHandler OnLoading
         {
-            _IFBPlayerEvents_SinkHelper helper;
-            int cookie;
-            // Locking on this serializes all adds and removes, including the lazy Init and the
-            // teardown in the remove methods, across threads.
-            Monitor.Enter(this);
-            try
+            add
             {
-                // The connection point is looked up on the first add and again after the last
-                // handler has been removed.
-                if (this.m_ConnectionPoint == null)
+                _IFBPlayerEvents_SinkHelper helper;
+                int cookie;
+                // Locking on this serializes all adds and removes, including the lazy Init and the
+                // teardown in the remove methods, across threads.
+                Monitor.Enter(this);
+                try
                 {
-                    this.Init();
-                }
-                // Every add gets its own sink helper and its own Advise, so the control holds one
-                // connection per attached handler and each helper carries exactly one delegate.
-                helper = new _IFBPlayerEvents_SinkHelper();
-                cookie = 0;
-                // Advise runs before the delegate is stored, so an event raised in between reaches
-                // a helper whose delegate is still null and is dropped by the sink's null check.
-                // The cookie is kept so Unadvise later detaches exactly this helper.
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_OnLoadingDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper);
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
-        }
-
-        /// <summary>
-        /// Detaches the first helper whose OnLoading delegate equals handler, and drops the
-        /// connection once no helpers remain.
-        /// </summary>
-        public void remove_OnLoading(_IFBPlayerEvents_OnLoadingEventHandler handler)
-        {
-            Monitor.Enter(this);
-            try
-            {
-                // Null before any handler has been added and after the last one was removed;
-                // removing then does nothing.
-                if (this.m_aEventSinkHelpers != null)
-                {
-                    int count = this.m_aEventSinkHelpers.Count;
-                    for (int i = 0; i < count; i++)
+                    // The connection point is looked up on the first add and again after the last
+                    // handler has been removed.
+                    if (this.m_ConnectionPoint == null)
                     {
-                        _IFBPlayerEvents_SinkHelper helper = (_IFBPlayerEvents_SinkHelper) this.m_aEventSinkHelpers[i];
-                        // Delegate.Equals matches on the same target and method, so a delegate
-                        // built again from the same method and instance still matches. Only the
-                        // first matching helper is removed, so a handler added twice needs two
-                        // removes.
-                        if ((helper.m_OnLoadingDelegate != null) && helper.m_OnLoadingDelegate.Equals(handler))
+                        this.Init();
+                    }
+                    // Every add gets its own sink helper and its own Advise, so the control holds one
+                    // connection per attached handler and each helper carries exactly one delegate.
+                    helper = new _IFBPlayerEvents_SinkHelper();
+                    cookie = 0;
+                    // Advise runs before the delegate is stored, so an event raised in between reaches
+                    // a helper whose delegate is still null and is dropped by the sink's null check.
+                    // The cookie is kept so Unadvise later detaches exactly this helper.
+                    this.m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_OnLoadingDelegate = value;
+                    this.m_aEventSinkHelpers.Add(helper);
+                }
+                finally
+                {
+                    Monitor.Exit(this);
+                }
+            }
+            // Detaches the first helper whose OnLoading delegate equals handler, and drops the
+            // connection once no helpers remain.
+            remove
+            {
+                Monitor.Enter(this);
+                try
+                {
+                    // Null before any handler has been added and after the last one was removed;
+                    // removing then does nothing.
+                    if (this.m_aEventSinkHelpers != null)
+                    {
+                        int count = this.m_aEventSinkHelpers.Count;
+                        for (int i = 0; i < count; i++)
                         {
-                            // Removing while indexing forward only works because of the break
-                            // right after it; going on would skip the element shifted into index i
-                            // and run past the shortened list.
-                            this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                            // count was read before RemoveAt, so count <= 1 means the list has
-                            // just become empty. The connection point is then released and both
-                            // fields reset to null, so the next add runs Init again and removes do
-                            // nothing until then.
-                            if (count <= 1)
+                            _IFBPlayerEvents_SinkHelper helper = (_IFBPlayerEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                            // Delegate.Equals matches on the same target and method, so a delegate
+                            // built again from the same method and instance still matches. Only the
+                            // first matching helper is removed, so a handler added twice needs two
+                            // removes.
+                            if ((helper.m_OnLoadingDelegate != null) && helper.m_OnLoadingDelegate.Equals(value))
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                                this.m_ConnectionPoint = null;
-                                this.m_aEventSinkHelpers = null;
+                                // Removing while indexing forward only works because of the break
+                                // right after it; going on would skip the element shifted into index i
+                                // and run past the shortened list.
+                                this.m_aEventSinkHelpers.RemoveAt(i);
+                                this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                                // count was read before RemoveAt, so count <= 1 means the list has
+                                // just become empty. The connection point is then released and both
+                                // fields reset to null, so the next add runs Init again and removes do
+                                // nothing until then.
+                                if (count <= 1)
+                                {
+                                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                    this.m_ConnectionPoint = null;
+                                    this.m_aEventSinkHelpers = null;
+                                }
+                                break;
                             }
-                            break;
                         }
                     }
                 }
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                finally
+                {
+                    Monitor.Exit(this);
+                }
             }
         }
 
         /// <summary>
         /// Same steps as add_OnLoading, storing the handler in m_OnPauseDelegate.
         /// </summary>
-        public void add_OnPause(_IFBPlayerEvents_OnPauseEventHandler handler)
+        public event _IFBPlayerEvents_OnPauseEventHandler OnPause
         {
-            _IFBPlayerEvents_SinkHelper helper;
-            int cookie;
-            Monitor.Enter(this);
-            try
+            add
             {
-                if (this.m_ConnectionPoint == null)
+                _IFBPlayerEvents_SinkHelper helper;
+                int cookie;
+                Monitor.Enter(this);
+                try
                 {
-                    this.Init();
-                }
-                helper = new _IFBPlayerEvents_SinkHelper();
-                cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_OnPauseDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper);
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
-        }
-
-        /// <summary>
-        /// Same steps as remove_OnLoading, matching on m_OnPauseDelegate.
-        /// </summary>
-        public void remove_OnPause(_IFBPlayerEvents_OnPauseEventHandler handler)
-        {
-            Monitor.Enter(this);
-            try
-            {
-                if (this.m_aEventSinkHelpers != null)
-                {
-                    int count = this.m_aEventSinkHelpers.Count;
-                    for (int i = 0; i < count; i++)
+                    if (this.m_ConnectionPoint == null)
                     {
-                        _IFBPlayerEvents_SinkHelper helper = (_IFBPlayerEvents_SinkHelper) this.m_aEventSinkHelpers[i];
-                        if ((helper.m_OnPauseDelegate != null) && helper.m_OnPauseDelegate.Equals(handler))
+                        this.Init();
+                    }
+                    helper = new _IFBPlayerEvents_SinkHelper();
+                    cookie = 0;
+                    this.m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_OnPauseDelegate = value;
+                    this.m_aEventSinkHelpers.Add(helper);
+                }
+                finally
+                {
+                    Monitor.Exit(this);
+                }
+            }
+            // Same steps as remove_OnLoading, matching on m_OnPauseDelegate.
+            remove
+            {
+                Monitor.Enter(this);
+                try
+                {
+                    if (this.m_aEventSinkHelpers != null)
+                    {
+                        int count = this.m_aEventSinkHelpers.Count;
+                        for (int i = 0; i < count; i++)
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                            if (count <= 1)
+                            _IFBPlayerEvents_SinkHelper helper = (_IFBPlayerEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                            if ((helper.m_OnPauseDelegate != null) && helper.m_OnPauseDelegate.Equals(value))
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                                this.m_ConnectionPoint = null;
-                                this.m_aEventSinkHelpers = null;
+                                this.m_aEventSinkHelpers.RemoveAt(i);
+                                this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                                if (count <= 1)
+                                {
+                                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                    this.m_ConnectionPoint = null;
+                                    this.m_aEventSinkHelpers = null;
+                                }
+                                break;
                             }
-                            break;
                         }
                     }
                 }
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                finally
+                {
+                    Monitor.Exit(this);
+                }
             }
         }
 
         /// <summary>
         /// Same steps as add_OnLoading, storing the handler in m_OnFrameWithObjectDelegate.
         /// </summary>
-        public void add_OnFrameWithObject(_IFBPlayerEvents_OnFrameWithObjectEventHandler handler)
+        public event _IFBPlayerEvents_OnFrameWithObjectEventHandler OnFrameWithObject
         {
-            _IFBPlayerEvents_SinkHelper helper;
-            int cookie;
-            Monitor.Enter(this);
-            try
+            add
             {
-                if (this.m_ConnectionPoint == null)
+                _IFBPlayerEvents_SinkHelper helper;
+                int cookie;
+                Monitor.Enter(this);
+                try
                 {
-                    this.Init();
-                }
-                helper = new _IFBPlayerEvents_SinkHelper();
-                cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_OnFrameWithObjectDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper);
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
-        }
-
-        /// <summary>
-        /// Same steps as remove_OnLoading, matching on m_OnFrameWithObjectDelegate.
-        /// </summary>
-        public void remove_OnFrameWithObject(_IFBPlayerEvents_OnFrameWithObjectEventHandler handler)
-        {
-            Monitor.Enter(this);
-            try
-            {
-                if (this.m_aEventSinkHelpers != null)
-                {
-                    int count = this.m_aEventSinkHelpers.Count;
-                    for (int i = 0; i < count; i++)
+                    if (this.m_ConnectionPoint == null)
                     {
-                        _IFBPlayerEvents_SinkHelper helper = (_IFBPlayerEvents_SinkHelper) this.m_aEventSinkHelpers[i];
-                        if ((helper.m_OnFrameWithObjectDelegate != null) && helper.m_OnFrameWithObjectDelegate.Equals(handler))
+                        this.Init();
+                    }
+                    helper = new _IFBPlayerEvents_SinkHelper();
+                    cookie = 0;
+                    this.m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_OnFrameWithObjectDelegate = value;
+                    this.m_aEventSinkHelpers.Add(helper);
+                }
+                finally
+                {
+                    Monitor.Exit(this);
+                }
+            }
+            // Same steps as remove_OnLoading, matching on m_OnFrameWithObjectDelegate.
+            remove
+            {
+                Monitor.Enter(this);
+                try
+                {
+                    if (this.m_aEventSinkHelpers != null)
+                    {
+                        int count = this.m_aEventSinkHelpers.Count;
+                        for (int i = 0; i < count; i++)
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                            if (count <= 1)
+                            _IFBPlayerEvents_SinkHelper helper = (_IFBPlayerEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                            if ((helper.m_OnFrameWithObjectDelegate != null) && helper.m_OnFrameWithObjectDelegate.Equals(value))
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                                this.m_ConnectionPoint = null;
-                                this.m_aEventSinkHelpers = null;
+                                this.m_aEventSinkHelpers.RemoveAt(i);
+                                this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                                if (count <= 1)
+                                {
+                                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                    this.m_ConnectionPoint = null;
+                                    this.m_aEventSinkHelpers = null;
+                                }
+                                break;
                             }
-                            break;
                         }
                     }
                 }
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                finally
+                {
+                    Monitor.Exit(this);
+                }
             }
         }
 
         /// <summary>
         /// Same steps as add_OnLoading, storing the handler in m_OnCurrentFrameChangedDelegate.
         /// </summary>
-        public void add_OnCurrentFrameChanged(_IFBPlayerEvents_OnCurrentFrameChangedEventHandler handler)
+        public event _IFBPlayerEvents_OnCurrentFrameChangedEventHandler OnCurrentFrameChanged
         {
-            _IFBPlayerEvents_SinkHelper helper;
-            int cookie;
-            Monitor.Enter(this);
-            try
+            add
             {
-                if (this.m_ConnectionPoint == null)
+                _IFBPlayerEvents_SinkHelper helper;
+                int cookie;
+                Monitor.Enter(this);
+                try
                 {
-                    this.Init();
-                }
-                helper = new _IFBPlayerEvents_SinkHelper();
-                cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_OnCurrentFrameChangedDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper);
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
-        }
-
-        /// <summary>
-        /// Same steps as remove_OnLoading, matching on m_OnCurrentFrameChangedDelegate.
-        /// </summary>
-        public void remove_OnCurrentFrameChanged(_IFBPlayerEvents_OnCurrentFrameChangedEventHandler handler)
-        {
-            Monitor.Enter(this);
-            try
-            {
-                if (this.m_aEventSinkHelpers != null)
-                {
-                    int count = this.m_aEventSinkHelpers.Count;
-                    for (int i = 0; i < count; i++)
+                    if (this.m_ConnectionPoint == null)
                     {
-                        _IFBPlayerEvents_SinkHelper helper = (_IFBPlayerEvents_SinkHelper) this.m_aEventSinkHelpers[i];
-                        if ((helper.m_OnCurrentFrameChangedDelegate != null) && helper.m_OnCurrentFrameChangedDelegate.Equals(handler))
+                        this.Init();
+                    }
+                    helper = new _IFBPlayerEvents_SinkHelper();
+                    cookie = 0;
+                    this.m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_OnCurrentFrameChangedDelegate = value;
+                    this.m_aEventSinkHelpers.Add(helper);
+                }
+                finally
+                {
+                    Monitor.Exit(this);
+                }
+            }
+            // Same steps as remove_OnLoading, matching on m_OnCurrentFrameChangedDelegate.
+            remove
+            {
+                Monitor.Enter(this);
+                try
+                {
+                    if (this.m_aEventSinkHelpers != null)
+                    {
+                        int count = this.m_aEventSinkHelpers.Count;
+                        for (int i = 0; i < count; i++)
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                            if (count <= 1)
+                            _IFBPlayerEvents_SinkHelper helper = (_IFBPlayerEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                            if ((helper.m_OnCurrentFrameChangedDelegate != null) && helper.m_OnCurrentFrameChangedDelegate.Equals(value))
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                                this.m_ConnectionPoint = null;
-                                this.m_aEventSinkHelpers = null;
+                                this.m_aEventSinkHelpers.RemoveAt(i);
+                                this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                                if (count <= 1)
+                                {
+                                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                    this.m_ConnectionPoint = null;
+                                    this.m_aEventSinkHelpers = null;
+                                }
+                                break;
                             }
-                            break;
                         }
                     }
                 }
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                finally
+                {
+                    Monitor.Exit(this);
+                }
             }
         }
 
         /// <summary>
         /// Same steps as add_OnLoading, storing the handler in m_OnMouseDownDelegate.
         /// </summary>
-        public void add_OnMouseDown(_IFBPlayerEvents_OnMouseDownEventHandler handler)
+        public event _IFBPlayerEvents_OnMouseDownEventHandler OnMouseDown
         {
-            _IFBPlayerEvents_SinkHelper helper;
-            int cookie;
-            Monitor.Enter(this);
-            try
+            add
             {
-                if (this.m_ConnectionPoint == null)
+                _IFBPlayerEvents_SinkHelper helper;
+                int cookie;
+                Monitor.Enter(this);
+                try
                 {
-                    this.Init();
-                }
-                helper = new _IFBPlayerEvents_SinkHelper();
-                cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_OnMouseDownDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper);
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
-        }
-
-        /// <summary>
-        /// Same steps as remove_OnLoading, matching on m_OnMouseDownDelegate.
-        /// </summary>
-        public void remove_OnMouseDown(_IFBPlayerEvents_OnMouseDownEventHandler handler)
-        {
-            Monitor.Enter(this);
-            try
-            {
-                if (this.m_aEventSinkHelpers != null)
-                {
-                    int count = this.m_aEventSinkHelpers.Count;
-                    for (int i = 0; i < count; i++)
+                    if (this.m_ConnectionPoint == null)
                     {
-                        _IFBPlayerEvents_SinkHelper helper = (_IFBPlayerEvents_SinkHelper) this.m_aEventSinkHelpers[i];
-                        if ((helper.m_OnMouseDownDelegate != null) && helper.m_OnMouseDownDelegate.Equals(handler))
+                        this.Init();
+                    }
+                    helper = new _IFBPlayerEvents_SinkHelper();
+                    cookie = 0;
+                    this.m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_OnMouseDownDelegate = value;
+                    this.m_aEventSinkHelpers.Add(helper);
+                }
+                finally
+                {
+                    Monitor.Exit(this);
+                }
+            }
+            // Same steps as remove_OnLoading, matching on m_OnMouseDownDelegate.
+            remove
+            {
+                Monitor.Enter(this);
+                try
+                {
+                    if (this.m_aEventSinkHelpers != null)
+                    {
+                        int count = this.m_aEventSinkHelpers.Count;
+                        for (int i = 0; i < count; i++)
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                            if (count <= 1)
+                            _IFBPlayerEvents_SinkHelper helper = (_IFBPlayerEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                            if ((helper.m_OnMouseDownDelegate != null) && helper.m_OnMouseDownDelegate.Equals(value))
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                                this.m_ConnectionPoint = null;
-                                this.m_aEventSinkHelpers = null;
+                                this.m_aEventSinkHelpers.RemoveAt(i);
+                                this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                                if (count <= 1)
+                                {
+                                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                    this.m_ConnectionPoint = null;
+                                    this.m_aEventSinkHelpers = null;
+                                }
+                                break;
                             }
-                            break;
                         }
                     }
                 }
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                finally
+                {
+                    Monitor.Exit(this);
+                }
             }
         }
 
         /// <summary>
         /// Same steps as add_OnLoading, storing the handler in m_OnMouseUpDelegate.
         /// </summary>
-        public void add_OnMouseUp(_IFBPlayerEvents_OnMouseUpEventHandler handler)
+        public event _IFBPlayerEvents_OnMouseUpEventHandler OnMouseUp
         {
-            _IFBPlayerEvents_SinkHelper helper;
-            int cookie;
-            Monitor.Enter(this);
-            try
+            add
             {
-                if (this.m_ConnectionPoint == null)
+                _IFBPlayerEvents_SinkHelper helper;
+                int cookie;
+                Monitor.Enter(this);
+                try
                 {
-                    this.Init();
-                }
-                helper = new _IFBPlayerEvents_SinkHelper();
-                cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_OnMouseUpDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper);
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
-        }
-
-        /// <summary>
-        /// Same steps as remove_OnLoading, matching on m_OnMouseUpDelegate.
-        /// </summary>
-        public void remove_OnMouseUp(_IFBPlayerEvents_OnMouseUpEventHandler handler)
-        {
-            Monitor.Enter(this);
-            try
-            {
-                if (this.m_aEventSinkHelpers != null)
-                {
-                    int count = this.m_aEventSinkHelpers.Count;
-                    for (int i = 0; i < count; i++)
+                    if (this.m_ConnectionPoint == null)
                     {
-                        _IFBPlayerEvents_SinkHelper helper = (_IFBPlayerEvents_SinkHelper) this.m_aEventSinkHelpers[i];
-                        if ((helper.m_OnMouseUpDelegate != null) && helper.m_OnMouseUpDelegate.Equals(handler))
+                        this.Init();
+                    }
+                    helper = new _IFBPlayerEvents_SinkHelper();
+                    cookie = 0;
+                    this.m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_OnMouseUpDelegate = value;
+                    this.m_aEventSinkHelpers.Add(helper);
+                }
+                finally
+                {
+                    Monitor.Exit(this);
+                }
+            }
+            // Same steps as remove_OnLoading, matching on m_OnMouseUpDelegate.
+            remove
+            {
+                Monitor.Enter(this);
+                try
+                {
+                    if (this.m_aEventSinkHelpers != null)
+                    {
+                        int count = this.m_aEventSinkHelpers.Count;
+                        for (int i = 0; i < count; i++)
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                            if (count <= 1)
+                            _IFBPlayerEvents_SinkHelper helper = (_IFBPlayerEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                            if ((helper.m_OnMouseUpDelegate != null) && helper.m_OnMouseUpDelegate.Equals(value))
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                                this.m_ConnectionPoint = null;
-                                this.m_aEventSinkHelpers = null;
+                                this.m_aEventSinkHelpers.RemoveAt(i);
+                                this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                                if (count <= 1)
+                                {
+                                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                    this.m_ConnectionPoint = null;
+                                    this.m_aEventSinkHelpers = null;
+                                }
+                                break;
                             }
-                            break;
                         }
                     }
                 }
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                finally
+                {
+                    Monitor.Exit(this);
+                }
             }
         }
 
         /// <summary>
         /// Same steps as add_OnLoading, storing the handler in m_OnMouseMoveDelegate.
         /// </summary>
-        public void add_OnMouseMove(_IFBPlayerEvents_OnMouseMoveEventHandler handler)
+        public event _IFBPlayerEvents_OnMouseMoveEventHandler OnMouseMove
         {
-            _IFBPlayerEvents_SinkHelper helper;
-            int cookie;
-            Monitor.Enter(this);
-            try
+            add
             {
-                if (this.m_ConnectionPoint == null)
+                _IFBPlayerEvents_SinkHelper helper;
+                int cookie;
+                Monitor.Enter(this);
+                try
                 {
-                    this.Init();
-                }
-                helper = new _IFBPlayerEvents_SinkHelper();
-                cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_OnMouseMoveDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper);
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
-        }
-
-        /// <summary>
-        /// Same steps as remove_OnLoading, matching on m_OnMouseMoveDelegate.
-        /// </summary>
-        public void remove_OnMouseMove(_IFBPlayerEvents_OnMouseMoveEventHandler handler)
-        {
-            Monitor.Enter(this);
-            try
-            {
-                if (this.m_aEventSinkHelpers != null)
-                {
-                    int count = this.m_aEventSinkHelpers.Count;
-                    for (int i = 0; i < count; i++)
+                    if (this.m_ConnectionPoint == null)
                     {
-                        _IFBPlayerEvents_SinkHelper helper = (_IFBPlayerEvents_SinkHelper) this.m_aEventSinkHelpers[i];
-                        if ((helper.m_OnMouseMoveDelegate != null) && helper.m_OnMouseMoveDelegate.Equals(handler))
+                        this.Init();
+                    }
+                    helper = new _IFBPlayerEvents_SinkHelper();
+                    cookie = 0;
+                    this.m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_OnMouseMoveDelegate = value;
+                    this.m_aEventSinkHelpers.Add(helper);
+                }
+                finally
+                {
+                    Monitor.Exit(this);
+                }
+            }
+            // Same steps as remove_OnLoading, matching on m_OnMouseMoveDelegate.
+            remove
+            {
+                Monitor.Enter(this);
+                try
+                {
+                    if (this.m_aEventSinkHelpers != null)
+                    {
+                        int count = this.m_aEventSinkHelpers.Count;
+                        for (int i = 0; i < count; i++)
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                            if (count <= 1)
+                            _IFBPlayerEvents_SinkHelper helper = (_IFBPlayerEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                            if ((helper.m_OnMouseMoveDelegate != null) && helper.m_OnMouseMoveDelegate.Equals(value))
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                                this.m_ConnectionPoint = null;
-                                this.m_aEventSinkHelpers = null;
+                                this.m_aEventSinkHelpers.RemoveAt(i);
+                                this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                                if (count <= 1)
+                                {
+                                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                    this.m_ConnectionPoint = null;
+                                    this.m_aEventSinkHelpers = null;
+                                }
+                                break;
                             }
-                            break;
                         }
                     }
                 }
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                finally
+                {
+                    Monitor.Exit(this);
+                }
             }
         }
 
         /// <summary>
         /// Same steps as add_OnLoading, storing the handler in m_OnMouseDblClickDelegate.
         /// </summary>
-        public void add_OnMouseDblClick(_IFBPlayerEvents_OnMouseDblClickEventHandler handler)
+        public event _IFBPlayerEvents_OnMouseDblClickEventHandler OnMouseDblClick
         {
-            _IFBPlayerEvents_SinkHelper helper;
-            int cookie;
-            Monitor.Enter(this);
-            try
+            add
             {
-                if (this.m_ConnectionPoint == null)
+                _IFBPlayerEvents_SinkHelper helper;
+                int cookie;
+                Monitor.Enter(this);
+                try
                 {
-                    this.Init();
-                }
-                helper = new _IFBPlayerEvents_SinkHelper();
-                cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_OnMouseDblClickDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper);
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
-        }
-
-        /// <summary>
-        /// Same steps as remove_OnLoading, matching on m_OnMouseDblClickDelegate.
-        /// </summary>
-        public void remove_OnMouseDblClick(_IFBPlayerEvents_OnMouseDblClickEventHandler handler)
-        {
-            Monitor.Enter(this);
-            try
-            {
-                if (this.m_aEventSinkHelpers != null)
-                {
-                    int count = this.m_aEventSinkHelpers.Count;
-                    for (int i = 0; i < count; i++)
+                    if (this.m_ConnectionPoint == null)
                     {
-                        _IFBPlayerEvents_SinkHelper helper = (_IFBPlayerEvents_SinkHelper) this.m_aEventSinkHelpers[i];
-                        if ((helper.m_OnMouseDblClickDelegate != null) && helper.m_OnMouseDblClickDelegate.Equals(handler))
+                        this.Init();
+                    }
+                    helper = new _IFBPlayerEvents_SinkHelper();
+                    cookie = 0;
+                    this.m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_OnMouseDblClickDelegate = value;
+                    this.m_aEventSinkHelpers.Add(helper);
+                }
+                finally
+                {
+                    Monitor.Exit(this);
+                }
+            }
+            // Same steps as remove_OnLoading, matching on m_OnMouseDblClickDelegate.
+            remove
+            {
+                Monitor.Enter(this);
+                try
+                {
+                    if (this.m_aEventSinkHelpers != null)
+                    {
+                        int count = this.m_aEventSinkHelpers.Count;
+                        for (int i = 0; i < count; i++)
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                            if (count <= 1)
+                            _IFBPlayerEvents_SinkHelper helper = (_IFBPlayerEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                            if ((helper.m_OnMouseDblClickDelegate != null) && helper.m_OnMouseDblClickDelegate.Equals(value))
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                                this.m_ConnectionPoint = null;
-                                this.m_aEventSinkHelpers = null;
+                                this.m_aEventSinkHelpers.RemoveAt(i);
+                                this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                                if (count <= 1)
+                                {
+                                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                    this.m_ConnectionPoint = null;
+                                    this.m_aEventSinkHelpers = null;
+                                }
+                                break;
                             }
-                            break;
                         }
                     }
                 }
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                finally
+                {
+                    Monitor.Exit(this);
+                }
             }
         }
 

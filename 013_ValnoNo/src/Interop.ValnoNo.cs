@@ -281,7 +281,7 @@ namespace ValnoNo
     [ClassInterface(ClassInterfaceType.None)]
     [Guid("2AE289F8-4649-4A07-BD3A-57086BBCBA39")]
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class FBLogClass : IFBLog, FBLog, IFBLogEvents_Event
+    public class FBLogClass : IFBLog, IFBLogEvents_Event
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(2)]
@@ -295,6 +295,9 @@ namespace ValnoNo
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(5)]
         public virtual extern void GetObjectPointer([In][Out] ref int ppointer);
+        public virtual extern event IFBLogEvents_LogInfoEventHandler LogInfo;
+        public virtual extern event IFBLogEvents_LogWarningEventHandler LogWarning;
+        public virtual extern event IFBLogEvents_LogErrorEventHandler LogError;
     }
 
     /// <summary>

@@ -13,6 +13,26 @@ namespace Zaldaren.Capture.Adapter
         private static bool isInitialized = false;
         private static FBLog fbLog;
 
+        /// <summary>
+        /// Sets the Capture logger and subscribes to the engine log once per process; later calls
+        /// from other adapters keep the first logger.
+        /// </summary>
+        public static void Initialize(ILogger logger)
+        {
+            if (isInitialized)
+            {
+                return;
+            }
+
+            Loggers.Capture = logger;
+            fbLog = new FBLog();
+            fbLog.LogInfo += fbLog_LogInfo;
+            fbLog.LogWarning += fbLog_LogWarning;
+            fbLog.LogError += fbLog_LogError;
+            FloatingPointUnit.Reset();
+            isInitialized = true;
+        }
+
         private static void fbLog_LogWarning(string logstr)
         {
             // These handlers run as engine callbacks, so the control word is reset before any

@@ -58,6 +58,15 @@ namespace Zaldaren.Capture.Adapter
             }
         }
         public event EventHandler<ProgressorEventExEventArgs> ProgressorEventEx;
+        public ScreenRecordingEditor(JoinableTaskFactory jtf)
+        {
+            guard = new object();
+            editorThreadId = Thread.CurrentThread.ManagedThreadId;
+            this.jtf = jtf;
+            editor = new FBEditor();
+            editor.ProgressorEventEx += Editor_ProgressorEventEx;
+            FloatingPointUnit.Reset();
+        }
         /// <summary>
         /// Bridges the editor's progress callback to ProgressorEventEx; cancel is false unless a
         /// handler sets Cancel on the shared args.
@@ -194,13 +203,13 @@ namespace Zaldaren.Capture.Adapter
             param.UseQMinQMax = false;
             switch (keyFrameFrequency)
             {
-                case FlvKeyFrameFrequency.KeyFramesOnly:
+                case FlvKeyFrameFrequency.None:
                     param.Quality = quality;
                     // A key frame rate of 9999 makes key frames rare; 25 with the fixed 25 fps
                     // below gives one key frame per second.
                     param.KeyFrameRate = 9999;
                     break;
-                case FlvKeyFrameFrequency.MoreKeyFrames:
+                case FlvKeyFrameFrequency.EverySecond:
                     param.Quality = quality;
                     param.KeyFrameRate = 25;
                     break;

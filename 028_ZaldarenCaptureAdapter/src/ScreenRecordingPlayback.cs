@@ -32,6 +32,22 @@ namespace Zaldaren.Capture.Adapter
         public event EventHandler<int> OnCurrentFrameChanged;
 
         /// <summary>
+        /// Builds the player on the calling thread, whose hidden form later takes the frames the
+        /// player reports from other threads.
+        /// </summary>
+        public ScreenRecordingPlayback(string instanceName, JoinableTaskFactory jtf)
+        {
+            this.instanceName = instanceName;
+            this.jtf = jtf;
+            this.hidden = new Form();
+            // The handle is made here, so InvokeRequired tells the player's timer threads apart.
+            _ = this.hidden.Handle;
+            this.player = new FBPlayerClass();
+            this.player.OnCurrentFrameChanged += Player_OnCurrentFrameChanged;
+            FloatingPointUnit.Reset();
+        }
+
+        /// <summary>
         /// OpenExisting throws if no mutex with this name exists yet, and because the field stays
         /// null the next call tries again.
         /// </summary>

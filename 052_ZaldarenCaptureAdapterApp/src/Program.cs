@@ -66,7 +66,7 @@ namespace Zaldaren.Capture.Adapter.App
         // Ensure an application type and the instance name are specified. It is up to the adapter to
         // connect via whatever mechanism it uses (e.g. websockets, named-pipes, etc.) and pass a
         // reference to the relevant instance and call back to control that instance.
-        if (arguments.Type == ConnectionType.NotSpecified || arguments.InstanceName == null)
+        if (arguments.Type == ConnectionType.Unknown || arguments.InstanceName == null)
         {
           EndProcess(ExitReason.InvalidArguments);
           return;
@@ -132,10 +132,10 @@ namespace Zaldaren.Capture.Adapter.App
 
       switch (arguments.Type)
       {
-        case ConnectionType.Record:
+        case ConnectionType.Recorder:
           IScreenRecorderApi screenRecorderApi = ScreenRecorderApiAdapter.New(Loggers.Capture, joinableTaskFactory);
           return JsonRpc.Attach(stream, screenRecorderApi);
-        case ConnectionType.Edit:
+        case ConnectionType.Editor:
           IScreenRecordingEditor screenRecordingEditor = ScreenRecordingEditorAdapter.New(Loggers.Capture, joinableTaskFactory);
           return JsonRpc.Attach(stream, screenRecordingEditor);
         case ConnectionType.Playback:
@@ -145,12 +145,12 @@ namespace Zaldaren.Capture.Adapter.App
         case ConnectionType.SoundRecorderQuery:
           ISoundRecorder soundRecorderQuery = SoundRecorderQueryAdapter.New(Loggers.Capture, joinableTaskFactory);
           return JsonRpc.Attach(stream, soundRecorderQuery);
-        case ConnectionType.SoundRecord:
+        case ConnectionType.SoundRecorder:
           ISoundRecorder soundRecorder = SoundRecorderAdapter.New(Loggers.Capture, joinableTaskFactory);
           return JsonRpc.Attach(stream, soundRecorder);
 
         default:
-          // Unreachable from Main, which exits before this point when Type is NotSpecified.
+          // Unreachable from Main, which exits before this point when Type is Unknown.
           throw new InvalidOperationException();
       }
     }

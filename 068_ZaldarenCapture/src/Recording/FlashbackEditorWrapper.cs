@@ -48,7 +48,7 @@ namespace Zaldaren.Capture.Recording
             // Each wrapper gets its own JoinableTaskContext. jtf.Run therefore blocks
             // synchronously and does not join any main-thread context of the host.
             jtf = new JoinableTaskFactory(new JoinableTaskContext());
-            editorStream = CaptureStream.Create(ConnectionType.AppendScreenRecordingEditor);
+            editorStream = CaptureStream.Create(ConnectionType.Editor);
             // The proxy owns editorStream for the life of the connection. Progress events from the
             // editor arrive through this RPC channel.
             editor = JsonRpc.Attach<IScreenRecordingEditor>(editorStream);

@@ -70,7 +70,7 @@ public sealed partial class ScreenRecorder : DisposableBase, IRecordingOperation
         this.indexer = new InputEventIndexer();
         this.jtf = new JoinableTaskFactory(new JoinableTaskContext());
 
-        this.recorderStream = CaptureStream.Create(ConnectionType.CaptureStream);
+        this.recorderStream = CaptureStream.Create(ConnectionType.Recorder);
 
         this.recorder = JsonRpc.Attach<IScreenRecorderApi>(this.recorderStream);
         this.captureSettings = captureSettings;

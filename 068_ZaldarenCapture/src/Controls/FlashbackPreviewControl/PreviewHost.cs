@@ -41,7 +41,7 @@ namespace Zaldaren.Capture.Controls.FlashbackPreviewControl
 
             // The player talks to its playback service over JSON-RPC on this stream. The stream is
             // owned here and disposed together with the player.
-            fbrPlayerStream = CaptureStream.Create(ConnectionType.Editor);
+            fbrPlayerStream = CaptureStream.Create(ConnectionType.Playback);
             var jsonRpc = JsonRpc.Attach<IScreenRecordingPlayback>(fbrPlayerStream);
 
             fbrPlayer.Bind(jsonRpc);

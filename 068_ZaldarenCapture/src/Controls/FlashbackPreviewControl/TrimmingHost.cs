@@ -24,9 +24,9 @@ public sealed partial class TrimmingHost : FlashbackPlayerHost
         InitializeComponent();
         InitializeTimer();
 
-        // The player is driven over a JSON-RPC stream of the TrimmingHost connection type, so the
+        // The player is driven over a JSON-RPC stream of the Playback connection type, so the
         // stream must exist before the player is bound and is disposed together with the player.
-        fbrPlayerStream = CaptureStream.Create(Model.ConnectionType.TrimmingHost);
+        fbrPlayerStream = CaptureStream.Create(Model.ConnectionType.Playback);
         var fbrPlayerServer = JsonRpc.Attach<Model.IScreenRecordingPlayback>(fbrPlayerStream);
         fbrPlayer.Bind(fbrPlayerServer);
 

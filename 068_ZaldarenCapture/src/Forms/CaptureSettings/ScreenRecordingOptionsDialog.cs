@@ -59,9 +59,9 @@ namespace Zaldaren.Capture.Forms.CaptureSettings
             soundSourceBitmaps = new RecordingSoundSourceBitmaps();
             // Both meter channels must exist before InitializeSoundSettings runs. DataBindSound
             // hands them to the combos, and a selection change calls into them.
-            micMeterStream = CaptureStream.Create(ConnectionType.Out);
+            micMeterStream = CaptureStream.Create(ConnectionType.SoundRecorder);
             micMeter = JsonRpc.Attach<ISoundRecorder>(micMeterStream);
-            speakerMeterStream = CaptureStream.Create(ConnectionType.Out);
+            speakerMeterStream = CaptureStream.Create(ConnectionType.SoundRecorder);
             speakerMeter = JsonRpc.Attach<ISoundRecorder>(speakerMeterStream);
             ProjectSettings = settings;
             // The dialog edits this copy, so Cancel discards changes just by closing. The

@@ -145,7 +145,7 @@ namespace Zaldaren.Capture.Forms.ScreenRegion
 
             // A separate service connection is used only to push sound source choices; it is
             // released in Dispose.
-            this.soundRecorderQueryStream = CaptureStream.Create(ConnectionType.Service);
+            this.soundRecorderQueryStream = CaptureStream.Create(ConnectionType.SoundRecorderQuery);
             this.soundRecorderQuery = JsonRpc.Attach<Model.ISoundRecorder>(this.soundRecorderQueryStream);
 
             this.soundSourceBitmaps = new RecordingSoundSourceBitmaps();
