@@ -1,4 +1,5 @@
 using Autofac;
+using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model.InstallerService;
 using Zaldaren.ThreeSixty.Model.InstallerService.Internal;
 
@@ -28,5 +29,12 @@ public sealed class Module : Autofac.Module
         builder.RegisterType<InstallerApplicationFactory>().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<InstallerProcess>().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<InstallerServiceFactory>().AsImplementedInterfaces().SingleInstance();
+
+        // The model's global accessors are filled once the container is built.
+        builder.RegisterBuildCallback(scope =>
+        {
+            Instances.Analytics = scope.ResolveOptional<ILegacyAnalytics>();
+            Instances.ErrorReporter = scope.ResolveOptional<IErrorReporter>();
+        });
     }
 }
