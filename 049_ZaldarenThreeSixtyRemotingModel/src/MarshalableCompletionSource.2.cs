@@ -49,9 +49,16 @@ namespace Zaldaren.ThreeSixty.Remoting.Model
 
         private void CheckService()
         {
-            if (!remotingService.IsAlive)
+            try
             {
-                completionSource.TrySetException(new ServiceException($"The service ended before completing {context}"));
+                if (!remotingService.IsAlive)
+                {
+                    completionSource.TrySetException(new ServiceException($"The service ended before completing {context}"));
+                }
+            }
+            catch (Exception exception)
+            {
+                completionSource.TrySetException(new ServiceException($"The service could not be checked while completing {context}", exception));
             }
         }
     }
