@@ -50,5 +50,20 @@ namespace Zaldaren.DataModel
         public override void RemoveAllChildren()
         {
         }
+
+        /// <summary>
+        /// Makes a new element of this element's own type; a deep clone takes the attributes.
+        /// </summary>
+        protected override ModelElement CloneModel(bool deep)
+        {
+            var clone = (ModelLeafElement)System.Activator.CreateInstance(GetType(), true);
+            if (deep)
+            {
+                clone.CopyAttributes(this);
+            }
+
+            clone.Participant = this.Participant;
+            return clone;
+        }
     }
 }

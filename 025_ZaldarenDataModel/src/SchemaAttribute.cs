@@ -7,15 +7,15 @@ namespace Zaldaren.DataModel
 	{
 		public string Tag { get; }
 
-		public SchemaAttribute(string tag)
+		public SchemaAttribute(string name)
 		{
             // Both null and empty tags are rejected, and both throw ArgumentNullException.
-            if (String.IsNullOrEmpty(tag))
+            if (String.IsNullOrEmpty(name))
 			{
-				throw new ArgumentNullException(nameof(tag));
+				throw new ArgumentNullException(nameof(name));
 			}
 
-			Tag = tag;
+			Tag = name;
 		}
 	}
 }

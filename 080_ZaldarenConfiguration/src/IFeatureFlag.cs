@@ -26,4 +26,12 @@ namespace Zaldaren.Configuration
 		/// </summary>
 		bool RequiresApplicationRestart { get; }
 	}
+
+	/// <summary>
+	/// A feature flag typed with its mutability (Static or Dynamic).
+	/// </summary>
+	public interface IFeatureFlag<out TMut> : IFeatureFlag
+		where TMut : IMutability
+	{
+	}
 }

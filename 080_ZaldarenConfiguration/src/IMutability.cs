@@ -4,6 +4,13 @@ using Autofac.Core.Activators.Reflection;
 namespace Zaldaren.Configuration;
 
 /// <summary>
+/// Marks the mutability kinds (Static, Dynamic) that features and feature flags are typed with.
+/// </summary>
+public interface IMutability
+{
+}
+
+/// <summary>
 /// Describes whether the system can be reconfigured once set up, or if it can only be configured during start
 /// up.
 /// The system will automatically reconfigure whenever possible changes are made to registered items.

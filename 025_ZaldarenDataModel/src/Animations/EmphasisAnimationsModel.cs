@@ -1,5 +1,7 @@
 using Zaldaren.DataModel.Animations.Emphasis;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Animations
 {
     /// <summary>

@@ -1,3 +1,7 @@
+using System;
+using System.Xml.Linq;
+using Zaldaren.DataModel.SimpleTypes;
+
 namespace Zaldaren.DataModel.Design;
 
 /// <summary>

@@ -1,5 +1,9 @@
 using System.Collections.Generic;
 
+using System;
+using Zaldaren.DataModel.SchemaManagement;
+using System.Linq;
+
 namespace Zaldaren.DataModel.Design;
 
 [ChildElementInfo(typeof(GuidItemValue))]

@@ -1,6 +1,10 @@
 using System;
 using Zaldaren.DataModel.Transitions;
 
+using System.Xml.Linq;
+using Zaldaren.DataModel.SchemaManagement;
+using Zaldaren.DataModel.SimpleTypes;
+
 namespace Zaldaren.DataModel.Design;
 
 /// <summary>

@@ -1,5 +1,7 @@
 using Zaldaren.DataModel.Design.Themes;
 
+using Zaldaren.DataModel.SimpleTypes;
+
 namespace Zaldaren.DataModel.Design;
 
 [Schema("item")]

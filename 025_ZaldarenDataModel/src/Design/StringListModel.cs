@@ -1,5 +1,9 @@
 using System;
 
+using Zaldaren.DataModel.SchemaManagement;
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Zaldaren.DataModel.Design;
 
 [ChildElementInfo(typeof(StringItemValueModel))]

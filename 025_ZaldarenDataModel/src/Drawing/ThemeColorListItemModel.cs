@@ -1,3 +1,6 @@
+using System.Drawing;
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Drawing;
 
 /// <summary>

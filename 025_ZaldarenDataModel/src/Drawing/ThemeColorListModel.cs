@@ -1,3 +1,6 @@
+using Zaldaren.DataModel.SchemaManagement;
+using Zaldaren.DataModel.SimpleTypes;
+
 namespace Zaldaren.DataModel.Drawing;
 
 /// <summary>

@@ -1,3 +1,11 @@
+using System.Drawing;
+using System.Xml.Linq;
+using Zaldaren.DataModel.Enums;
+using Zaldaren.DataModel.SchemaManagement;
+using System;
+using System.Linq;
+using Zaldaren.DataModel.Properties;
+
 namespace Zaldaren.DataModel.Drawing;
 
 /// <summary>

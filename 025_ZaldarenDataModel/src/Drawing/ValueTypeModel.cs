@@ -1,3 +1,5 @@
+using Zaldaren.DataModel.SimpleTypes;
+
 namespace Zaldaren.DataModel.Drawing;
 
 /// <summary>

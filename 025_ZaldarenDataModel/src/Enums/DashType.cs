@@ -1,5 +1,7 @@
 using System.Xml.Serialization;
 
+using Zaldaren.Enums;
+
 namespace Zaldaren.DataModel.Enums
 {
     public enum DashType

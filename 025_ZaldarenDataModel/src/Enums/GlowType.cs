@@ -1,5 +1,9 @@
 using System.Xml.Serialization;
 
+using Zaldaren.DataModel.Design.Appearance;
+using Zaldaren.Enums;
+using Zaldaren.DataModel.Attributes;
+
 namespace Zaldaren.DataModel.Enums
 {
     /// <summary>

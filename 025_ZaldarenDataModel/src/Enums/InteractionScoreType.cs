@@ -1,5 +1,7 @@
 using System.Xml.Serialization;
 
+using Zaldaren.DataModel.Attributes;
+
 namespace Zaldaren.DataModel.Enums
 {
     /// <summary>

@@ -1,5 +1,8 @@
 using System.Xml.Serialization;
 
+using Zaldaren.Enums;
+using Zaldaren.DataModel.Attributes;
+
 namespace Zaldaren.DataModel.Enums
 {
     /// <summary>

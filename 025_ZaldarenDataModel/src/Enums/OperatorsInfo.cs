@@ -1,8 +1,9 @@
-using Zaldaren.DataModel.Properties;
 using System;
 
 namespace Zaldaren.DataModel.Enums
 {
+    using Zaldaren.DataModel.Properties;
+
     /// <summary>
     /// Extension methods that turn an Operators value into user-facing text: a localized
     /// description, a localized name and a short symbol.

@@ -1,5 +1,6 @@
-using Zaldaren.DataModel.Localization;
 using System.Xml.Serialization;
+
+using Zaldaren.DataModel.Attributes;
 
 namespace Zaldaren.DataModel.Enums {
     /// <summary>

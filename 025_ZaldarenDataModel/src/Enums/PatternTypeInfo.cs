@@ -1,8 +1,9 @@
-using Zaldaren.DataModel.Properties;
 using System;
 
 namespace Zaldaren.DataModel.Enums
 {
+    using Zaldaren.DataModel.Properties;
+
     /// <summary>
     /// Extension methods that give the localized display text for each fill pattern.
     /// </summary>

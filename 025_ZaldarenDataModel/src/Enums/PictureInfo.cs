@@ -1,8 +1,9 @@
-using Zaldaren.DataModel.Properties;
 using System;
 
 namespace Zaldaren.DataModel.Enums
 {
+    using Zaldaren.DataModel.Properties;
+
     /// <summary>
     /// Localized descriptions for picture adjustments: brightness, contrast, recolour and style.
     /// </summary>

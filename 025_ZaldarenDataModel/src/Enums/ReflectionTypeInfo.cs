@@ -1,8 +1,9 @@
 using System;
-using Zaldaren.DataModel.Properties;
 
 namespace Zaldaren.DataModel.Enums
 {
+    using Zaldaren.DataModel.Properties;
+
     /// <summary>
     ///     Provides the various information for the <see cref="ReflectionType" />
     ///     enumeration.

@@ -1,8 +1,9 @@
-using Zaldaren.DataModel.Properties;
 using System;
 
 namespace Zaldaren.DataModel.Enums
 {
+    using Zaldaren.DataModel.Properties;
+
     /// <summary>
     /// Localized labels for the three seek modes.
     /// </summary>

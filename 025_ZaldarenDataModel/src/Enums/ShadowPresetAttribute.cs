@@ -72,7 +72,7 @@ namespace Zaldaren.DataModel.Enums
         /// Use this constructor when the preset keeps the default TopLeft anchor. The argument
         /// order must match the attribute usages on ShadowPreset fields.
         /// </summary>
-        public ShadowPresetAttribute(ShadowPresetGroup group, Int32 transparency, Int32 size, Int32 blur, Int32 angle, Int32 distance, Int32 imageIndex)
+        public ShadowPresetAttribute(ShadowPresetGroup group, Int32 transparency, Int32 size, Int32 blur, Int32 angle, Int32 distance, Int32 sortOrder)
         {
             Group = group;
             Transparency = transparency;
@@ -80,17 +80,17 @@ namespace Zaldaren.DataModel.Enums
             Blur = blur;
             Angle = angle;
             Distance = distance;
-            ImageIndex = imageIndex;
+            ImageIndex = sortOrder;
         }
 
         /// <summary>
         /// Use this constructor to override the default anchor. It sets the shared fields first
         /// through the other constructor.
         /// </summary>
-        public ShadowPresetAttribute(ShadowPresetGroup group, Int32 transparency, Int32 size, Int32 blur, Int32 angle, Int32 distance, Int32 imageIndex, ShadowAnchor anchor)
-            : this(group, transparency, size, blur, angle, distance, imageIndex)
+        public ShadowPresetAttribute(ShadowPresetGroup group, Int32 transparency, Int32 size, Int32 blur, Int32 angle, Int32 distance, Int32 sortOrder, ShadowAnchor anchorPoint)
+            : this(group, transparency, size, blur, angle, distance, sortOrder)
         {
-            Anchor = anchor;
+            Anchor = anchorPoint;
         }
 
 

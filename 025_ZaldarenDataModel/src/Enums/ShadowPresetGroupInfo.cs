@@ -1,8 +1,9 @@
 using System;
-using Zaldaren.DataModel.Properties;
 
 namespace Zaldaren.DataModel.Enums
 {
+    using Zaldaren.DataModel.Properties;
+
     /// <summary>
     /// Localized group headings for shadow presets.
     /// </summary>

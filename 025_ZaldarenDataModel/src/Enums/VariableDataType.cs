@@ -1,6 +1,8 @@
 using System;
 using System.Xml.Serialization;
 
+using Zaldaren.DataModel.Attributes;
+
 namespace Zaldaren.DataModel.Enums
 {
     /// <summary>

@@ -2,6 +2,8 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 
 
+using Zaldaren.DataModel.Attributes;
+
 namespace Zaldaren.DataModel.Enums
 {
     /// <summary>

@@ -1,5 +1,7 @@
 using Zaldaren.DataModel.Design;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline
 {
     /// <summary>

@@ -3,6 +3,8 @@ using Zaldaren.DataModel.Design.Projects;
 using Zaldaren.DataModel.Package;
 using System.Xml.Linq;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using Zaldaren.DataModel.Design;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.DataModel.SimpleTransitions;
 using Zaldaren.DataModel.SimpleTypes;
 
 namespace Zaldaren.DataModel.Transitions

@@ -1,5 +1,4 @@
 using Zaldaren.DataModel.Design;
-using Zaldaren.DataModel.SimpleTransitions;
 
 namespace Zaldaren.DataModel.Transitions
 {

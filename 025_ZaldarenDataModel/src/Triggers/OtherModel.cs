@@ -3,6 +3,8 @@ using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.Design;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Triggers
 {
     /// <summary>

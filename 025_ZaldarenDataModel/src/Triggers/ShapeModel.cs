@@ -2,6 +2,8 @@ using System.Windows.Forms;
 using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.DataModel.Enums;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Triggers
 {
     /// <summary>

@@ -4,6 +4,8 @@ using Zaldaren.DataModel.Design;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.SimpleTypes;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Triggers
 {
     /// <summary>
@@ -147,10 +149,10 @@ namespace Zaldaren.DataModel.Triggers
         /// Guid.Empty means no variable is selected.
         /// </summary>
         [Schema("varG")]
-        public GuidValue VariableGuid { get; set; } = Guid.Empty;
+        public GuidValue VariableGuid { get; set; } = System.Guid.Empty;
 
         [Schema("varG2")]
-        public GuidValue Variable2Guid { get; set; } = Guid.Empty;
+        public GuidValue Variable2Guid { get; set; } = System.Guid.Empty;
 
         [Schema("dataType")]
         public EnumValue<TriggerConditionDataType> ConditionDataType { get; set; } =
@@ -571,7 +573,7 @@ namespace Zaldaren.DataModel.Triggers
     {
         public static class Defaults
         {
-            public static readonly Guid CopiedTriggerGuid = Guid.Empty;
+            public static readonly Guid CopiedTriggerGuid = System.Guid.Empty;
 
             public const TriggerType TriggerType = Enums.TriggerType.User;
             public const TriggerGroup TriggerGroup = Enums.TriggerGroup.None;

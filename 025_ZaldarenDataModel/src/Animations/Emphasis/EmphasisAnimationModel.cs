@@ -5,6 +5,8 @@ using Zaldaren.DataModel.Design.PropertyStore;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.SimpleTypes;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Animations.Emphasis
 {
     /// <summary>

@@ -5,13 +5,13 @@ using System.Runtime.CompilerServices;
 using System.Xml.Linq;
 using Zaldaren.DataModel.Design.Appearance.Solid;
 using Zaldaren.DataModel.Design.Shapes;
-using Zaldaren.DataModel.Design.Text;
 using Zaldaren.DataModel.Drawing;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.DataModel.Graphics;
 using Zaldaren.DataModel.Package;
 using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.DataModel.Validation;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Design.Appearance
 {

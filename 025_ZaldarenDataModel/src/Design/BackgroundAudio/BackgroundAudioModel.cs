@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using Zaldaren.DataModel.SimpleTypes;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.BackgroundAudio
 {
     /// <summary>
@@ -103,7 +105,7 @@ namespace Zaldaren.DataModel.Design.BackgroundAudio
     public sealed class BackgroundTrackModel : CollectionItemModel
     {
         [Schema("assetG"), NotRequired]
-        public GuidValue AssetGuid { get; set; } = Guid.Empty;
+        public GuidValue AssetGuid { get; set; } = System.Guid.Empty;
 
         /// <inheritdoc />
         protected override ModelElement CloneModel(bool deep)

@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using Zaldaren.DataModel.SimpleTypes;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.PropertyBag
 {
     /// <summary>

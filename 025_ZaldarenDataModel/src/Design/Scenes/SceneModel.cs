@@ -1,3 +1,4 @@
+using Zaldaren.DataModel.SchemaManagement;
 #region
 
 namespace Zaldaren.DataModel.Design.Scenes
@@ -43,7 +44,7 @@ namespace Zaldaren.DataModel.Design.Scenes
         public StringValue Description { get; set; } = "";
 
         [Schema("primaryId")]
-        public GuidValue PrimaryId { get; set; } = Guid.Empty;
+        public GuidValue PrimaryId { get; set; } = System.Guid.Empty;
 
         public SlideIdListModel SlideIdList
         {

@@ -1,3 +1,6 @@
+using Zaldaren.DataModel.SchemaManagement;
+using Zaldaren.DataModel.SimpleTypes;
+
 namespace Zaldaren.DataModel.Design.Shapes
 {
     /// <summary>
@@ -10,7 +13,7 @@ namespace Zaldaren.DataModel.Design.Shapes
     public sealed class AnswerModel : CollectionItemModel
     {
         [Schema("slideG")]
-        public GuidValue SlideGuid { get; set; } = Guid.Empty;
+        public GuidValue SlideGuid { get; set; } = System.Guid.Empty;
 
         [Schema("correct")]
         public BooleanValue IsCorrect { get; set; } = false;

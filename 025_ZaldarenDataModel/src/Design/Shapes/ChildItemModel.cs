@@ -1,3 +1,6 @@
+using System;
+using Zaldaren.DataModel.SimpleTypes;
+
 namespace Zaldaren.DataModel.Design.Shapes
 {
     /// <summary>

@@ -1,5 +1,8 @@
 using System.Xml.Linq;
 
+using Zaldaren.DataModel.SimpleTypes;
+using System;
+
 namespace Zaldaren.DataModel.Design.Shapes
 {
     /// <summary>

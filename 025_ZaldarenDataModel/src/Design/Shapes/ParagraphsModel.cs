@@ -1,5 +1,7 @@
 using System.Xml.Linq;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Shapes
 {
     /// <summary>

@@ -2,6 +2,8 @@ using System.Drawing;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.SimpleTypes;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Shapes
 {
     /// <summary>

@@ -1,5 +1,7 @@
 using Zaldaren.DataModel.Design.Shapes.Controls;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Shapes
 {
     /// <summary>

@@ -1,6 +1,8 @@
 using Zaldaren.DataModel.SimpleTypes;
 using System;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Shapes
 {
     /// <summary>

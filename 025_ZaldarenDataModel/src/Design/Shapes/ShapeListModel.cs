@@ -3,6 +3,8 @@ using Zaldaren.DataModel.Storyline.Shapes;
 using Zaldaren.DataModel.Storyline.Shapes.Interactions;
 using Zaldaren.DataModel.Design.Shapes.Controls;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Shapes
 {
     // Every shape type a shape list may hold; a shape type missing from this list cannot be a

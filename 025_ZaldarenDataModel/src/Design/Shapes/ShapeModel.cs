@@ -14,6 +14,8 @@ using Zaldaren.DataModel.Timeline;
 using Zaldaren.DataModel.Triggers;
 using Guid = System.Guid;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Shapes
 {
     /// <summary>

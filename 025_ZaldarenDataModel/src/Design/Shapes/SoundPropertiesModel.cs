@@ -5,6 +5,8 @@ using Zaldaren.DataModel.Package;
 using Zaldaren.DataModel.SimpleTypes;
 using Guid = System.Guid;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Shapes
 {
     /// <summary>

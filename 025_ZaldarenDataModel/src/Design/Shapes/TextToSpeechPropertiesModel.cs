@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Shapes
 {
     /// <summary>

@@ -1,3 +1,7 @@
+using Zaldaren.DataModel.Enums;
+using Zaldaren.DataModel.SchemaManagement;
+using Zaldaren.DataModel.SimpleTypes;
+
 namespace Zaldaren.DataModel.Design.Slides
 {
     /// <summary>

@@ -3,15 +3,14 @@ using System.Xml.Linq;
 using Zaldaren.DataModel.Design.Appearance;
 using Zaldaren.DataModel.Design.PropertyBag;
 using Zaldaren.DataModel.Design.Shapes;
-using Zaldaren.DataModel.Design.Timeline;
 using Zaldaren.DataModel.Drawing;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.Package;
-using Zaldaren.DataModel.Package.Serialization.XML;
-using Zaldaren.DataModel.Shapes.Extra;
 using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.DataModel.Timeline;
 using Zaldaren.DataModel.Triggers;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Design.Slides
 {
@@ -120,7 +119,7 @@ namespace Zaldaren.DataModel.Design.Slides
         public GuidValue LayoutGuid { get; set; } = new Guid("{7F817A98-1FEC-49af-97A0-9A010CD18BA4}");
 
         [Schema("stateG")]
-        public GuidValue StateAssociationGuid { get; set; } = Guid.Empty;
+        public GuidValue StateAssociationGuid { get; set; } = System.Guid.Empty;
 
         [Schema("showPlay")]
         public BooleanValue OnlyShowObjectsAtPlayhead { get; set; } = false;

@@ -1,4 +1,3 @@
-using Zaldaren.DataModel.Collections;
 
 namespace Zaldaren.DataModel.Design.Slides
 {

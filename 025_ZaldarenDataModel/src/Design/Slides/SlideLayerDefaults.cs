@@ -1,3 +1,6 @@
+using System;
+using Zaldaren.DataModel.Enums;
+
 namespace Zaldaren.DataModel.Design.Slides
 {
     /// <summary>

@@ -1,3 +1,7 @@
+using Zaldaren.DataModel.Enums;
+using Zaldaren.DataModel.SchemaManagement;
+using Zaldaren.DataModel.SimpleTypes;
+
 namespace Zaldaren.DataModel.Design.Slides
 {
     /// <summary>
@@ -94,7 +98,7 @@ namespace Zaldaren.DataModel.Design.Slides
         /// <para>Accociated Expression: SlideLayer.SeekMode</para>
         /// </summary>
         [Schema("seek")]
-        public EnumValue<SeekMode> SeekMode { get; set; } = SeekMode.Automatically;
+        public EnumValue<SeekMode> SeekMode { get; set; } = Enums.SeekMode.Automatically;
 
         /// <summary>
         /// Gets or sets the inheritable value.

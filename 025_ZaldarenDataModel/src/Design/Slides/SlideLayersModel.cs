@@ -1,5 +1,8 @@
 using Zaldaren.DataModel.Storyline.Slides;
 
+using Zaldaren.DataModel.SchemaManagement;
+using Zaldaren.DataModel.SimpleTypes;
+
 namespace Zaldaren.DataModel.Design.Slides
 {
     /// <summary>

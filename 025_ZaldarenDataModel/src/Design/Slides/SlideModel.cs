@@ -2,6 +2,12 @@ using System.Collections.Concurrent;
 using Zaldaren.DataModel.Design.Publish.Player;
 using Autofac;
 
+using System;
+using Zaldaren.DataModel.Enums;
+using Zaldaren.DataModel.SchemaManagement;
+using Zaldaren.DataModel.SimpleTypes;
+using System.Collections.Generic;
+
 namespace Zaldaren.DataModel.Design.Slides
 {
     /// <summary>
@@ -20,7 +26,7 @@ namespace Zaldaren.DataModel.Design.Slides
         /// This asset id is added to the media references, including when it is Guid.Empty.
         /// </summary>
         [Schema("assetG")]
-        public GuidValue AssetGuid { get; set; } = Guid.Empty;
+        public GuidValue AssetGuid { get; set; } = System.Guid.Empty;
 
         [Schema("backVis")]
         public EnumValue<BackgroundTimeManagerVisibilityState> BackgroundTimeManagerVisibility { get; set; } = BackgroundTimeManagerVisibilityState.Transparent;
@@ -36,7 +42,7 @@ namespace Zaldaren.DataModel.Design.Slides
         /// </summary>
         [Schema("fmGuid")]
         [NotRequired]
-        public GuidValue DefaultFeedbackMasterGuid { get; set; } = Guid.Empty;
+        public GuidValue DefaultFeedbackMasterGuid { get; set; } = System.Guid.Empty;
 
         /// <summary>
         /// Slides start with the time manager shown and locked.

@@ -1,5 +1,6 @@
-using Zaldaren.DataModel.Collections;
 using Zaldaren.DataModel.Package;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Design.TableOfContents
 {

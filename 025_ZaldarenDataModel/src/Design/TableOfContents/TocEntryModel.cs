@@ -1,6 +1,7 @@
 using System;
-using Zaldaren.DataModel.Collections;
 using Zaldaren.DataModel.SimpleTypes;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Design.TableOfContents
 {
@@ -20,10 +21,10 @@ namespace Zaldaren.DataModel.Design.TableOfContents
         /// Guid.Empty stands for an entry with no reference or correlation set.
         /// </summary>
         [Schema("refG")]
-        public GuidValue ReferenceGuid { get; set; } = Guid.Empty;
+        public GuidValue ReferenceGuid { get; set; } = System.Guid.Empty;
 
         [Schema("corG")]
-        public GuidValue CorrelationGuid { get; set; } = Guid.Empty;
+        public GuidValue CorrelationGuid { get; set; } = System.Guid.Empty;
 
         /// <summary>
         /// New entries default to expanded.

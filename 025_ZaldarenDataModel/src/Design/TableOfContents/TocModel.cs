@@ -1,6 +1,7 @@
 using System;
-using Zaldaren.DataModel.Collections;
 using Zaldaren.DataModel.SimpleTypes;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Design.TableOfContents
 {
@@ -39,7 +40,7 @@ namespace Zaldaren.DataModel.Design.TableOfContents
         /// Guid.Empty means the TOC has not been tied to a project.
         /// </summary>
         [Schema("id")]
-        public GuidValue ProjectId { get; set; } = Guid.Empty;
+        public GuidValue ProjectId { get; set; } = System.Guid.Empty;
 
         #endregion
 

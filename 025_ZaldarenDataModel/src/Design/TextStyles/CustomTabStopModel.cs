@@ -1,4 +1,3 @@
-using Zaldaren.DataModel.CodeGen;
 using Zaldaren.DataModel.SimpleTypes;
 
 namespace Zaldaren.DataModel.Design.TextStyles

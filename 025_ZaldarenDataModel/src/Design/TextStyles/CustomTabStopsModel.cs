@@ -1,7 +1,8 @@
-using Zaldaren.DataModel.CodeGen;
 using Zaldaren.DataModel.SimpleTypes;
 using System.Collections.Generic;
 using System.Linq;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Design.TextStyles
 {

@@ -1,4 +1,3 @@
-using Zaldaren.DataModel.CodeGen;
 using Zaldaren.DataModel.Drawing;
 using Zaldaren.DataModel.SimpleTypes;
 

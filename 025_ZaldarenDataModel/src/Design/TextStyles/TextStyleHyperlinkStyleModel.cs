@@ -1,6 +1,7 @@
-using Zaldaren.DataModel.CodeGen;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.SimpleTypes;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Design.TextStyles
 {

@@ -3,6 +3,8 @@ using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.Package;
 using Zaldaren.DataModel.SimpleTypes;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.TextStyles
 {
     /// <summary>

@@ -1,5 +1,6 @@
-using Zaldaren.DataModel.Collections;
 using Zaldaren.DataModel.SimpleTypes;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Design.TextStyles
 {

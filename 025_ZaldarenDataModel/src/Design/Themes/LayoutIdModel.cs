@@ -1,4 +1,3 @@
-using Zaldaren.DataModel.CodeGen;
 
 namespace Zaldaren.DataModel.Design.Themes
 {

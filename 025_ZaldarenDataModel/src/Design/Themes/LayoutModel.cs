@@ -1,7 +1,5 @@
-using Zaldaren.DataModel.CodeGen;
 using Zaldaren.DataModel.Design.Slides;
 using Zaldaren.DataModel.SimpleTypes;
-using Zaldaren.DataModel.Slides;
 
 namespace Zaldaren.DataModel.Design.Themes
 {

@@ -1,8 +1,8 @@
-using Zaldaren.DataModel.CodeGen;
 using Zaldaren.DataModel.Design.Slides;
 using Zaldaren.DataModel.Package;
-using Zaldaren.DataModel.Slides;
 using System.Linq;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Design.Themes
 {

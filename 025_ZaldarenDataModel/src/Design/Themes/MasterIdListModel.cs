@@ -1,4 +1,3 @@
-using Zaldaren.DataModel.CodeGen;
 using Zaldaren.DataModel.Design.Slides;
 using System.Collections.Generic;
 

@@ -1,20 +1,16 @@
-using Zaldaren.DataModel.CodeGen;
 using Zaldaren.DataModel.Design.Media;
 using Zaldaren.DataModel.Design.Slides;
 using Zaldaren.DataModel.Design.TextStyles;
 using Zaldaren.DataModel.Drawing;
-using Zaldaren.DataModel.Editing;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.DataModel.Media;
 using Zaldaren.DataModel.Package;
-using Zaldaren.DataModel.Shapes;
 using Zaldaren.DataModel.SimpleTypes;
-using Zaldaren.DataModel.Slides;
-using Zaldaren.DataModel.Styles;
 using Autofac.Core;
 using System.Windows.Forms.VisualStyles;
 using System.Xml.Linq;
 using System.Xml.XPath;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Design.Themes
 {

@@ -1,9 +1,9 @@
-using Zaldaren.DataModel.CodeGen;
 using Zaldaren.DataModel.Design.Slides;
 using Zaldaren.DataModel.Package;
-using Zaldaren.DataModel.Slides;
 using System.Collections.Generic;
 using System.Linq;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Design.Themes
 {

@@ -1,13 +1,12 @@
 using Zaldaren.Configuration;
-using Zaldaren.DataModel.CodeGen;
 using Zaldaren.DataModel.Design.Media;
-using Zaldaren.DataModel.Editing;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.DataModel.Shapes;
 using Zaldaren.DataModel.SimpleTypes;
 using System;
 using System.Drawing;
 using System.Xml.Linq;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Design.Themes
 {

@@ -8,6 +8,8 @@ using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.Storyline.Scenes;
 
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Quiz
 {
     /// <summary>
@@ -20,7 +22,7 @@ namespace Zaldaren.DataModel.Storyline.Quiz
         /// Guid.Empty means no draw slide is linked to this bank.
         /// </summary>
         [Schema("drawG")]
-        public SimpleTypes.GuidValue DrawSlideGuid { get; set; } = Guid.Empty;
+        public SimpleTypes.GuidValue DrawSlideGuid { get; set; } = System.Guid.Empty;
 
         /// <summary>
         /// Reading goes through GetElement, unlike the find-style access used for optional children

@@ -3,6 +3,8 @@ using Zaldaren.DataModel.Design.Scenes;
 using Zaldaren.DataModel.Enums;
 
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Quiz
 {
     /// <summary>

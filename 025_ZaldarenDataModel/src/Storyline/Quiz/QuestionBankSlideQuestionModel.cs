@@ -27,7 +27,7 @@ namespace Zaldaren.DataModel.Storyline.Quiz
         /// Guid.Empty means no slide is referenced.
         /// </summary>
         [Schema("sldG")]
-        public SimpleTypes.GuidValue SlideGuid { get; set; } = Guid.Empty;
+        public SimpleTypes.GuidValue SlideGuid { get; set; } = System.Guid.Empty;
 
         [Schema("inc")]
         public SimpleTypes.BooleanValue IncludeInShuffle { get; set; } = false;

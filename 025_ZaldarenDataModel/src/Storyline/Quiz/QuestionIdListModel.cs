@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using System.Linq;
 
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Quiz
 {
     [ChildElementInfo(typeof(QuestionIdModel))]

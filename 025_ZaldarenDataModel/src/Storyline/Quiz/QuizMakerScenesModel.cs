@@ -2,6 +2,8 @@ using System.Xml.Linq;
 using Zaldaren.DataModel.Design;
 using Zaldaren.DataModel.Storyline.Scenes;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Quiz
 {
     /// <summary>

@@ -2,8 +2,9 @@ using Zaldaren.DataModel.Design;
 using System;
 using System.Xml.Linq;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.DataModel.IO.Serialization;
 using Zaldaren.DataModel.SimpleTypes;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Storyline.Quiz
 {

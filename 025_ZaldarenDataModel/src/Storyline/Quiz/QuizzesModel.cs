@@ -1,5 +1,7 @@
 using Zaldaren.DataModel.Quizmaker;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Quiz
 {
     /// <summary>

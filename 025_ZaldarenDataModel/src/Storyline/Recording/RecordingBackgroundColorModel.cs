@@ -2,6 +2,8 @@ using System.Drawing;
 using Zaldaren.DataModel.Package;
 using Zaldaren.DataModel.SimpleTypes;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Recording;
 
 /// <summary>

@@ -4,6 +4,8 @@ using Zaldaren.DataModel.Design;
 using Zaldaren.DataModel.Package;
 using Zaldaren.DataModel.SimpleTypes;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Recording;
 
 /// <summary>
@@ -38,7 +40,7 @@ public abstract class RecordingBaseModel : CollectionItemModel
     /// </summary>
     /// <value>The recording guid.</value>
     [Schema("recG")]
-    public GuidValue RecordingGuid { get; set; } = Guid.NewGuid();
+    public GuidValue RecordingGuid { get; set; } = System.Guid.NewGuid();
 
     /// <summary>
     /// Gets or sets the name of the application.

@@ -1,6 +1,8 @@
 using System.Xml.Linq;
 using Zaldaren.DataModel.SimpleTypes;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Recording;
 
 /// <summary>

@@ -2,6 +2,8 @@ using Zaldaren.DataModel.SimpleTypes;
 using System;
 using System.Windows.Forms;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Recording;
 
 /// <summary>

@@ -8,6 +8,8 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using Zaldaren.DataModel.Design;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Recording;
 
 /// <summary>

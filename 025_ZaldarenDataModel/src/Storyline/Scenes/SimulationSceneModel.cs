@@ -4,7 +4,8 @@ using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.DataModel.Storyline.Slides;
 using Zaldaren.DataModel.Enums;
 using System.Xml.Linq;
-using Zaldaren.Utilities;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Storyline.Scenes
 {

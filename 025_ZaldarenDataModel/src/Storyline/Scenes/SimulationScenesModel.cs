@@ -1,6 +1,7 @@
 using System.Xml.Linq;
 using Zaldaren.DataModel.Design.Scenes;
-using Zaldaren.Utilities;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Storyline.Scenes
 {

@@ -1,7 +1,8 @@
 using System;
 using Zaldaren.DataModel.SimpleModels;
 using Zaldaren.DataModel.SimpleTypes;
-using Zaldaren.Utilities;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Storyline.Shapes
 {

@@ -2,6 +2,8 @@ using Zaldaren.DataModel.Design;
 using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.DataModel.Storyline.Recording.Actions;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Slides
 {
     /// <summary>

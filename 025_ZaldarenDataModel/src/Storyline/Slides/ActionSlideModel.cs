@@ -1,6 +1,8 @@
 using Zaldaren.DataModel.Design;
 using Zaldaren.DataModel.SimpleTypes;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Slides
 {
     /// <summary>

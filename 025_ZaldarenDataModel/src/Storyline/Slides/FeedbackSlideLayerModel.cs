@@ -3,7 +3,6 @@ using Zaldaren.DataModel.Design.Slides;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.DataModel.Storyline.Shapes;
-using Zaldaren.DataModel.Storyline.Tabs;
 
 namespace Zaldaren.DataModel.Storyline.Slides
 {
@@ -28,7 +27,7 @@ namespace Zaldaren.DataModel.Storyline.Slides
         /// Also see <see cref="FeedbackTextBoxShapeModel"/>
         /// </summary>
         [Schema("choiceG")]
-        public GuidValue ChoiceShapeGuid { get; set; } = Guid.Empty;
+        public GuidValue ChoiceShapeGuid { get; set; } = System.Guid.Empty;
 
         /// <summary>
         /// Attribute: defaultName

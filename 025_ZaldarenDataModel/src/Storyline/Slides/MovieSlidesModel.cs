@@ -1,7 +1,8 @@
 using Zaldaren.DataModel.Design.Slides;
 using Zaldaren.DataModel.Storyline.Quiz;
 using Zaldaren.DataModel.Storyline.Timeline;
-using Zaldaren.Utilities;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Storyline.Slides
 {

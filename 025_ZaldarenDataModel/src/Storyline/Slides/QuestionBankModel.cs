@@ -4,7 +4,8 @@ using System.Linq;
 using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.DataModel.Storyline.Quiz;
 using Zaldaren.DataModel.Storyline.Timeline;
-using Zaldaren.Utilities;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Storyline.Slides
 {
@@ -128,7 +129,7 @@ namespace Zaldaren.DataModel.Storyline.Slides
         /// Attribute: bankG
         /// </summary>
         [Schema("bankG")]
-        public GuidValue BankId { get; set; } = Guid.Empty;
+        public GuidValue BankId { get; set; } = System.Guid.Empty;
 
         /// <summary>
         /// Attribute: incCnt

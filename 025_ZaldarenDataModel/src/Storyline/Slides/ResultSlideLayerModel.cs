@@ -1,7 +1,6 @@
 using Zaldaren.DataModel.Design.Slides;
 using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.DataModel.Storyline.Shapes;
-using Zaldaren.DataModel.Storyline.Tabs;
 
 namespace Zaldaren.DataModel.Storyline.Slides
 {

@@ -2,6 +2,8 @@ using Zaldaren.DataModel.SimpleModels;
 using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.DataModel.Storyline.Timeline;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Slides
 {
     /// <summary>

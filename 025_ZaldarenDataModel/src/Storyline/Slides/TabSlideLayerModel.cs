@@ -2,7 +2,6 @@ using System;
 using Zaldaren.DataModel.Design.Slides;
 using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.DataModel.Storyline.Shapes;
-using Zaldaren.DataModel.Storyline.Tabs;
 
 namespace Zaldaren.DataModel.Storyline.Slides
 {
@@ -19,6 +18,6 @@ namespace Zaldaren.DataModel.Storyline.Slides
         }
 
         [Schema("tabG")]
-        public GuidValue TabGuid { get; set; } = Guid.Empty;
+        public GuidValue TabGuid { get; set; } = System.Guid.Empty;
     }
 }

@@ -2,6 +2,8 @@ using System;
 using Zaldaren.DataModel.SimpleModels;
 using Zaldaren.DataModel.SimpleTypes;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Slides
 {
     /// <summary>
@@ -65,7 +67,7 @@ namespace Zaldaren.DataModel.Storyline.Slides
         /// Attribute: actG
         /// </summary>
         [Schema("actG")]
-        public GuidValue ActionMovieGuid { get; set; } = Guid.Empty;
+        public GuidValue ActionMovieGuid { get; set; } = System.Guid.Empty;
 
         /// <summary>
         /// Attribute: origBk

@@ -2,6 +2,8 @@ using Zaldaren.DataModel.Design;
 using Zaldaren.DataModel.SimpleTypes;
 using System.Xml.Linq;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Timeline
 {
     /// <summary>

@@ -2,6 +2,8 @@ using System;
 using Zaldaren.DataModel.Drawing;
 using Zaldaren.DataModel.SimpleTypes;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Appearance.Gradient
 {
   /// <summary>

@@ -1,5 +1,7 @@
 using System;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Appearance.Gradient
 {
   /// <summary>

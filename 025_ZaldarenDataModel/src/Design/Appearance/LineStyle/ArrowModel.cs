@@ -1,6 +1,8 @@
 using System;
 using Zaldaren.DataModel.SimpleTypes;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Appearance.LineStyle
 {
   /// <summary>

@@ -8,6 +8,8 @@ using Color = System.Drawing.Color;
 using DashStyle = System.Drawing.Drawing2D.DashStyle;
 using LinearGradientMode = System.Drawing.Drawing2D.LinearGradientMode;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Appearance.PatternFill
 {
   [ChildElementInfo(typeof(BackgroundColorModel))]

@@ -1,3 +1,5 @@
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Appearance.PictureFill
 {
     using System;
@@ -6,7 +8,6 @@ namespace Zaldaren.DataModel.Design.Appearance.PictureFill
     using System.Xml.Linq;
 
     using Zaldaren.DataModel.Enums;
-    using Zaldaren.DataModel.Media;
     using Zaldaren.DataModel.Package;
     using Zaldaren.DataModel.SimpleTypes;
 

@@ -1,3 +1,5 @@
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Appearance.Shadow
 {
     using System.Linq;

@@ -1,3 +1,5 @@
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Renderers.Shapes
 {
     using Zaldaren.DataModel.Design.Renderers.Shapes.Simple.Arrows;

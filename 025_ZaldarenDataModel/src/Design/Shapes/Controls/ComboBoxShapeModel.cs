@@ -1,5 +1,5 @@
-using Zaldaren.DataModel.Design.Renderers.Shapes.Controls;
 using Zaldaren.DataModel.SimpleTypes;
+
 namespace Zaldaren.DataModel.Design.Shapes.Controls;
 /// <summary>
 /// Base drop-down, written as "combo"; matching and sequence variants derive from it.

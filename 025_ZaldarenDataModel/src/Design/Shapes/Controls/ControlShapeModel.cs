@@ -11,7 +11,7 @@ namespace Zaldaren.DataModel.Design.Shapes.Controls
         /// Guid.NewGuid runs for each new instance, so every new control gets its own answer id.
         /// </summary>
         [SchemaAttribute("ansG")]
-        public SimpleTypes.GuidValue AnswerGuid { get; set; } = Guid.NewGuid();
+        public SimpleTypes.GuidValue AnswerGuid { get; set; } = System.Guid.NewGuid();
 
         [SchemaAttribute("canDel")]
         public SimpleTypes.BooleanValue CanDelete { get; set; } = true;

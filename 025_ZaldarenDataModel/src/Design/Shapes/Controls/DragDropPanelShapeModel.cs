@@ -1,4 +1,3 @@
-using Zaldaren.Configuration.CodeAnalysis;
 using Zaldaren.DataModel.SimpleTypes;
 
 namespace Zaldaren.DataModel.Design.Shapes.Controls;

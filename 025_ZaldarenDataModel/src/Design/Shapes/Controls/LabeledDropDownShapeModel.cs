@@ -1,5 +1,3 @@
-using Zaldaren.Configuration.CodeAnalysis;
-using Zaldaren.DataModel.Design.Renderers.Shapes.Controls;
 using Zaldaren.DataModel.SimpleTypes;
 
 namespace Zaldaren.DataModel.Design.Shapes.Controls;

@@ -1,5 +1,5 @@
-using Zaldaren.Configuration.CodeAnalysis;
 using Zaldaren.DataModel.SimpleTypes;
+
 namespace Zaldaren.DataModel.Design.Shapes.Controls;
 /// <summary>
 /// Matching item derived straight from ShapeModel, not editable by default.

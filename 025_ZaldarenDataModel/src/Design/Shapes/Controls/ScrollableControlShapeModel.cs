@@ -1,4 +1,5 @@
-using Zaldaren.Configuration.CodeAnalysis;
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Shapes.Controls;
 /// <summary>
 /// Gives scrollable controls margin and position children.

@@ -1,3 +1,4 @@
+using Zaldaren.DataModel.SchemaManagement;
 #region
 
 namespace Zaldaren.DataModel.Design.Shapes.Controls
@@ -91,26 +92,26 @@ namespace Zaldaren.DataModel.Design.Shapes.Controls
         public EnumValue<VideoSourceType> VideoSourceType { get; set; } = Enums.VideoSourceType.Local;
 
         [Schema("vidG")]
-        public GuidValue VideoAssetGuid { get; set; } = Guid.Empty;
+        public GuidValue VideoAssetGuid { get; set; } = System.Guid.Empty;
 
         [Schema("origThumbG")]
-        public GuidValue OriginalThumbnailAssetGuid { get; set; } = Guid.Empty;
+        public GuidValue OriginalThumbnailAssetGuid { get; set; } = System.Guid.Empty;
 
         [Schema("thumbG")]
-        public GuidValue ThumbnailAssetGuid { get; set; } = Guid.Empty;
+        public GuidValue ThumbnailAssetGuid { get; set; } = System.Guid.Empty;
 
         [Schema("flvG")]
-        public GuidValue FlvAssetGuid { get; set; } = Guid.Empty;
+        public GuidValue FlvAssetGuid { get; set; } = System.Guid.Empty;
 
         [Schema("srcG")]
-        public GuidValue SourceAssetGuid { get; set; } = Guid.Empty;
+        public GuidValue SourceAssetGuid { get; set; } = System.Guid.Empty;
 
         /// <summary>
         /// Marked NotRequired, unlike the other asset GUIDs, so the ccG attribute may be absent.
         /// </summary>
         [Schema("ccG")]
         [NotRequired]
-        public GuidValue ClosedCaptionsAssetGuid { get; set; } = Guid.Empty;
+        public GuidValue ClosedCaptionsAssetGuid { get; set; } = System.Guid.Empty;
 
         /// <summary>
         /// Adds every asset GUID this video points at to the shared set, including ones still left
@@ -138,7 +139,7 @@ namespace Zaldaren.DataModel.Design.Shapes.Controls
             base.AddManifestFeatureNames(modelWriterParticipant);
 
             // Captions count as used only once a caption asset GUID has been assigned.
-            if (ClosedCaptionsAssetGuid != Guid.Empty)
+            if (ClosedCaptionsAssetGuid != System.Guid.Empty)
             {
                 modelWriterParticipant.AddManifestFeature("ClosedCaptions");
             }

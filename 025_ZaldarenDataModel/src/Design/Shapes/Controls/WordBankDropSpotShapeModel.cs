@@ -1,4 +1,3 @@
-using Zaldaren.Configuration.CodeAnalysis;
 namespace Zaldaren.DataModel.Design.Shapes.Controls;
 /// <summary>
 /// Word bank drop spot with no settings of its own, written as "wordBankDrpSpt".

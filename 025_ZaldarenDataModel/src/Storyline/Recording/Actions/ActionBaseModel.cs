@@ -1,6 +1,5 @@
 using Zaldaren.DataModel.Design;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.DataModel.IO.Serialization;
 using Zaldaren.DataModel.SimpleTypes;
 
 namespace Zaldaren.DataModel.Storyline.Recording.Actions

@@ -2,7 +2,8 @@ using Zaldaren.DataModel.Design.Shapes;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.SimpleModels;
 using Zaldaren.DataModel.SimpleTypes;
-using Zaldaren.Utilities;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Storyline.Shapes.Controls
 {

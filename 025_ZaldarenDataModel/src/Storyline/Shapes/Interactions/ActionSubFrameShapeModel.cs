@@ -1,4 +1,5 @@
-using Zaldaren.Utilities;
+
+using Zaldaren.DataModel.SchemaManagement;
 
 namespace Zaldaren.DataModel.Storyline.Shapes.Interactions
 {

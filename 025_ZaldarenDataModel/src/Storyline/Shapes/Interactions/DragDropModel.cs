@@ -2,6 +2,8 @@ using System.Runtime.CompilerServices;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.SimpleTypes;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Shapes.Interactions
 {
     /// <summary>

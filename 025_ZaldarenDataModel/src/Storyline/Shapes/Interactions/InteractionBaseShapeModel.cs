@@ -1,6 +1,8 @@
 using System.Runtime.CompilerServices;
 using Zaldaren.DataModel.Design.Shapes.Controls;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Shapes.Interactions
 {
     /// <summary>

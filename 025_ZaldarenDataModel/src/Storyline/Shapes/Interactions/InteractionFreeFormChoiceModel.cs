@@ -5,6 +5,8 @@ using Zaldaren.DataModel.Design.Shapes;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.SimpleTypes;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Shapes.Interactions
 {
     /// <summary>
@@ -21,16 +23,16 @@ namespace Zaldaren.DataModel.Storyline.Shapes.Interactions
         /// group with the matched shape and its main group.
         /// </summary>
         [Schema("shpG")]
-        public GuidValue ShapeGuid { get; set; } = Guid.Empty;
+        public GuidValue ShapeGuid { get; set; } = System.Guid.Empty;
 
         [Schema("matchShpG")]
-        public GuidValue MatchShapeGuid { get; set; } = Guid.Empty;
+        public GuidValue MatchShapeGuid { get; set; } = System.Guid.Empty;
 
         [Schema("shpMainGrpG")]
-        public GuidValue ShapeMainGroupGuid { get; set; } = Guid.Empty;
+        public GuidValue ShapeMainGroupGuid { get; set; } = System.Guid.Empty;
 
         [Schema("matchShpMainGrpG")]
-        public GuidValue MatchShapeMainGuid { get; set; } = Guid.Empty;
+        public GuidValue MatchShapeMainGuid { get; set; } = System.Guid.Empty;
 
         /// <summary>
         /// With "none" as the compare type, NumberA and NumberB start at 0. They are kept whether

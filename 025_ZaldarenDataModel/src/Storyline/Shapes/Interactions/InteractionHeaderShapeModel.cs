@@ -14,6 +14,6 @@ namespace Zaldaren.DataModel.Storyline.Shapes.Interactions
         protected override ModelElement CloneModel(bool deep) => this.CloneModel<InteractionHeaderShapeModel>(deep);
 
         [Schema("intrG")]
-        public GuidValue InteractionGuid { get; set; } = Guid.Empty;
+        public GuidValue InteractionGuid { get; set; } = System.Guid.Empty;
     }
 }

@@ -4,6 +4,8 @@ using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Shapes.Interactions
 {
     /// <summary>

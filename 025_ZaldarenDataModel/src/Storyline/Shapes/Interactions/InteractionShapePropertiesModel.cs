@@ -4,6 +4,8 @@ using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.SimpleTypes;
 using System.Windows.Forms;
 
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Storyline.Shapes.Interactions
 {
     /// <summary>
@@ -144,9 +146,6 @@ namespace Zaldaren.DataModel.Storyline.Shapes.Interactions
     [Schema("tipText")]
     public sealed class InteractionShapePropertiesStartTipTextModel : ModelLeafTextElement
     {
-        /// <summary>
-        /// The cast selects the clone helper for leaf text elements.
-        /// </summary>
-        protected override ModelElement CloneModel(bool deep) => ((ModelLeafTextElement)this).CloneModel<InteractionShapePropertiesStartTipTextModel>(deep);
+        protected override ModelElement CloneModel(bool deep) => CloneModel<InteractionShapePropertiesStartTipTextModel>(deep);
     }
 }

@@ -26,5 +26,5 @@ public class WordBankInteractionShapeModel : InteractionBaseShapeModel
     /// </summary>
     /// <value>The Drop Spot GUID.</value>
     [Schema("dropSpotG")]
-    public GuidValue DropSpotGuid { get; set; } = Guid.Empty;
+    public GuidValue DropSpotGuid { get; set; } = System.Guid.Empty;
 }

@@ -1,6 +1,7 @@
-using Zaldaren.Configuration.CodeAnalysis;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.SimpleTypes;
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Shapes.Simple.Buttons;
 /// <summary>
 /// Pictogram element written as "pict"; its colour is the only declared child element.

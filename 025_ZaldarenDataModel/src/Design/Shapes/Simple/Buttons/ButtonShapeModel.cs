@@ -1,8 +1,9 @@
-using Zaldaren.Configuration.CodeAnalysis;
 using Zaldaren.DataModel.Design.Renderers.Shapes.Simple.Button;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.SimpleTypes;
 using System.Xml.Linq;
+using Zaldaren.DataModel.SchemaManagement;
+
 namespace Zaldaren.DataModel.Design.Shapes.Simple.Buttons;
 /// <summary>
 /// Button shape written as "btn"; style and text shadow are attributes, the pictogram is a child

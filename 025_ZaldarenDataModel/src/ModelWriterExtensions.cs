@@ -1,0 +1,12 @@
+namespace Zaldaren.DataModel
+{
+    public static class ModelWriterExtensions
+    {
+        /// <summary>
+        /// True when the writer writes a file (its context carries the File state); false for no
+        /// writer, no context, the clipboard or a theme.
+        /// </summary>
+        public static bool IsWritingToFile(this IModelWriter writer) =>
+            writer?.Context != null && (writer.Context.State & ModelWriterContextState.File) == ModelWriterContextState.File;
+    }
+}
