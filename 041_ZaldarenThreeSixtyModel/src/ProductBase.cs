@@ -1,4 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices;
+using Serilog;
+using SerilogTracing;
 
 namespace Zaldaren.ThreeSixty.Model;
 
