@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using Zaldaren.Bridgewater.Authoring;
 using Newtonsoft.Json;
 
 namespace Zaldaren.Bridgewater.Frame

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Zaldaren.Bridgewater.Authoring;
 using Zaldaren.Bridgewater.Serialization.Json;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

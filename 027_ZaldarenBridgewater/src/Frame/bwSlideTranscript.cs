@@ -1,7 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Zaldaren.Bridgewater.Authoring;
-using Zaldaren.Bridgewater.Player.Vector;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 

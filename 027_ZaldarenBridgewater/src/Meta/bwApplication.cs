@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Zaldaren.Bridgewater.Player.Globals;
 
 namespace Zaldaren.Bridgewater.Meta
 {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Xml;
 using System.Xml.Serialization;
-using Zaldaren.Bridgewater.Player.Globals;
 
 namespace Zaldaren.Bridgewater.Meta
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Zaldaren.Bridgewater.Player.Globals;
 using Newtonsoft.Json;
 
 namespace Zaldaren.Bridgewater.Meta

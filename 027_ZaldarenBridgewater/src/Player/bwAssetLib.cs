@@ -4,6 +4,7 @@ using System.Threading;
 using System.Xml.Serialization;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 
+using Zaldaren.Bridgewater.Frame;
 namespace Zaldaren.Bridgewater.Player
 {
     /// <summary>

@@ -3,6 +3,14 @@ using System.Collections.Generic;
 namespace Zaldaren.Bridgewater.Player.Accessibility
 {
     /// <summary>
+    /// Marks a stage object that carries accessibility settings; the capability interfaces below
+    /// (bwIAccType, bwIDefaultAction) extend it.
+    /// </summary>
+    public interface bwIAccessibility
+    {
+    }
+
+    /// <summary>
     /// bwIAccessibilityData.
     /// </summary>
     public interface bwIAccessibilityData

@@ -1,8 +1,5 @@
 using System.Windows;
 using System.Windows.Interop;
-using Zaldaren.Bridgewater.Layers;
-using Zaldaren.Bridgewater.Player.Frame.Fields;
-using Zaldaren.Bridgewater.Player.Globals;
 
 namespace Zaldaren.Bridgewater.Player.Accessibility
 {

@@ -1,5 +1,4 @@
 using Zaldaren.Bridgewater.Player.Actions;
-using Zaldaren.Drawing.Experience;
 
 namespace Zaldaren.Bridgewater.Player.Objects
 {

@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Serialization.Json;
-using Zaldaren.Drawing.Experience;
 using Zaldaren.Translation;
 using Newtonsoft.Json;
 
+using Zaldaren.Bridgewater.Frame;
 namespace Zaldaren.Bridgewater.Player.Objects
 {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using Zaldaren.Bridgewater.Serialization.Json;
-using Zaldaren.Drawing.Experience;
 using Zaldaren.Translation;
 using Newtonsoft.Json;
 

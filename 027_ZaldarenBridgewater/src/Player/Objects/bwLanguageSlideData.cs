@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Serialization.Json;
-using Zaldaren.Drawing.Experience;
 using Zaldaren.Translation;
 using Newtonsoft.Json;
 

@@ -1,6 +1,4 @@
 using Zaldaren.Bridgewater.Common;
-using Zaldaren.Bridgewater.Common.Serialization.Actions;
-using Zaldaren.Bridgewater.Common.Serialization.Base;
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.SlideMap;

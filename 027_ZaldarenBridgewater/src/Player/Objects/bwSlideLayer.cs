@@ -1,6 +1,4 @@
 using Zaldaren.Bridgewater.Common;
-using Zaldaren.Bridgewater.Common.Serialization.Base;
-using Zaldaren.Bridgewater.Common.Serialization.Drawing;
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Drawing.Theme;

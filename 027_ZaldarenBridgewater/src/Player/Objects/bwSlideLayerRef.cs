@@ -1,6 +1,4 @@
 using Zaldaren.Bridgewater.Common;
-using Zaldaren.Bridgewater.Common.Serialization.Actions;
-using Zaldaren.Bridgewater.Common.Serialization.Base;
 using System.Xml.Serialization;
 
 namespace Zaldaren.Bridgewater.Player.Objects

@@ -1,6 +1,4 @@
 using Zaldaren.Bridgewater.Common;
-using Zaldaren.Bridgewater.Common.Serialization.Actions;
-using Zaldaren.Bridgewater.Common.Serialization.Base;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 

@@ -1,5 +1,4 @@
 using Zaldaren.Bridgewater.Common;
-using Zaldaren.Bridgewater.Common.Serialization.Base;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 

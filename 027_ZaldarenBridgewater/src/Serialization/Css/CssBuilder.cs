@@ -2,7 +2,6 @@
 using Zaldaren.Bridgewater.Frame;
 using Zaldaren.Bridgewater.Player;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Bridgewater.Player.Vector;
 using Zaldaren.Bridgewater.Serialization.Css.Transformers;
 using Zaldaren.Configuration;
 using System.Collections.Generic;

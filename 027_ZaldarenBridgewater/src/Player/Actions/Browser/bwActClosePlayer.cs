@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using Zaldaren.Bridgewater.Player.Actions.Navigation;
-using Zaldaren.Bridgewater.Player.Utilities;
 
 
 

@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using Zaldaren.Bridgewater.Player.Globals;
 
 namespace Zaldaren.Bridgewater.Player.Actions.Browser
 {

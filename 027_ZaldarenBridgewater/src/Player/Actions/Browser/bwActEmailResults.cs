@@ -1,11 +1,7 @@
 using System;
 using System.Windows;
 using System.Xml.Serialization;
-
-using Zaldaren.Bridgewater.Player.Globals;
-using Zaldaren.Bridgewater.Player.Track.Brokers;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Bridgewater.Event;
 
 namespace Zaldaren.Bridgewater.Player.Actions.Browser
 {

@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Xml.Serialization;
 
-using Zaldaren.Bridgewater.Player.Globals;
-using Zaldaren.Bridgewater.Player.Track.Brokers;
-
 namespace Zaldaren.Bridgewater.Player.Actions.Browser
 {
 	/// <summary>

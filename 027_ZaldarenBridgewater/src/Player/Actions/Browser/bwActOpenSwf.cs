@@ -1,6 +1,4 @@
 using System.Xml.Serialization;
-
-using Zaldaren.Bridgewater.Player.Globals;
 using Zaldaren.Bridgewater.Player.Windows;
 
 namespace Zaldaren.Bridgewater.Player.Actions.Browser

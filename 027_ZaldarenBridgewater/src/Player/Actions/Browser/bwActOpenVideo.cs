@@ -1,7 +1,5 @@
 using System;
 using System.Xml.Serialization;
-
-using Zaldaren.Bridgewater.Player.Globals;
 using Zaldaren.Bridgewater.Player.Windows;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 

@@ -1,7 +1,5 @@
 using System.Xml.Serialization;
 
-using Zaldaren.Bridgewater.Player.Globals;
-
 namespace Zaldaren.Bridgewater.Player.Actions.Browser
 {
 	// This class cannot be inherited

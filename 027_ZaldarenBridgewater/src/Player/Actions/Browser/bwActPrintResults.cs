@@ -1,9 +1,6 @@
 using System;
 using System.Windows;
 using System.Xml.Serialization;
-
-using Zaldaren.Bridgewater.Player.Globals;
-using Zaldaren.Bridgewater.Player.Track.Brokers;
 using Zaldaren.Bridgewater.Player.Objects;
 using Newtonsoft.Json;
 

@@ -2,11 +2,7 @@ using System;
 using System.Xml.Serialization;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Bridgewater.Player.Properties;
-using Zaldaren.Bridgewater.Enumerations;
 using Zaldaren.Bridgewater.Player.Actions.Object;
-using Zaldaren.Bridgewater.Player.Managers;
-using Zaldaren.Bridgewater.Player.Utilities;
 using Newtonsoft.Json;
 using XmlSerializable = Zaldaren.Bridgewater.Common.XmlSerializable;
 

@@ -2,10 +2,7 @@ using System;
 using System.Xml.Serialization;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Bridgewater.Player.Properties;
 using Zaldaren.Bridgewater.Player.Actions.Object;
-using Zaldaren.Bridgewater.Enumerations;
-using Zaldaren.Bridgewater.Player.Utilities;
 using Newtonsoft.Json;
 
 

@@ -1,12 +1,9 @@
 using System;
 using System.Text;
 using System.Xml.Serialization;
-using Zaldaren.Bridgewater.Enumerations;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Bridgewater.Player.Properties;
 using Zaldaren.Bridgewater.Player.Windows;
 using Zaldaren.Bridgewater.Player.SlideMap;
-using Zaldaren.Bridgewater.Player.Utilities;
 using Newtonsoft.Json;
 using XmlSerializable = Zaldaren.Bridgewater.Common.XmlSerializable;
 

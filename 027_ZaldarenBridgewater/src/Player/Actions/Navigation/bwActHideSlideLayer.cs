@@ -1,9 +1,7 @@
 using System.Xml.Serialization;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Bridgewater.Enumerations;
 using Zaldaren.Bridgewater.Player.Actions.Object;
-using Zaldaren.Bridgewater.Player.Utilities;
 
 
 namespace Zaldaren.Bridgewater.Player.Actions.Navigation

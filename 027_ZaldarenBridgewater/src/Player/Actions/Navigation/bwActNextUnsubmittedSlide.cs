@@ -1,11 +1,8 @@
 using System;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Bridgewater.Player.Properties;
-using Zaldaren.Bridgewater.Enumerations;
 using Zaldaren.Bridgewater.Player.Actions.Object;
 using Zaldaren.Bridgewater.Player.SlideMap;
-using Zaldaren.Bridgewater.Player.Utilities;
 using Newtonsoft.Json;
 using XmlSerializable = Zaldaren.Bridgewater.Common.XmlSerializable;
 using System.Xml.Serialization;

@@ -1,9 +1,6 @@
 using System;
 using Zaldaren.Bridgewater.Common;
-using Zaldaren.Bridgewater.Enumerations;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Bridgewater.Player.Properties;
-using Zaldaren.Bridgewater.Player.Actions.Movie;
 using Zaldaren.Bridgewater.Player.SlideMap;
 using Newtonsoft.Json;
 using XmlSerializable = Zaldaren.Bridgewater.Common.XmlSerializable;

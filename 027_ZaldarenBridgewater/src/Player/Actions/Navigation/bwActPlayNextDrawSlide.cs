@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using Zaldaren.Bridgewater.Common;
-using Zaldaren.Bridgewater.Enumerations;
 using Zaldaren.Bridgewater.Player.SlideMap;
 
 

@@ -2,9 +2,6 @@ using System;
 using System.Xml.Serialization;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Bridgewater.Player.Properties;
-using Zaldaren.Bridgewater.Enumerations;
-using Zaldaren.Bridgewater.Player.Utilities;
 using Newtonsoft.Json;
 
 namespace Zaldaren.Bridgewater.Player.Actions.Navigation

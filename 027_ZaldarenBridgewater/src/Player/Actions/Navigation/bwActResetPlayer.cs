@@ -2,9 +2,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Bridgewater.Player.Properties;
-using Zaldaren.Bridgewater.Enumerations;
-using Zaldaren.Bridgewater.Player.Utilities;
 using Newtonsoft.Json;
 
 

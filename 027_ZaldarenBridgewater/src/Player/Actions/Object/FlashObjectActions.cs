@@ -10,6 +10,7 @@ using Zaldaren.Bridgewater.Player.Animations;
 using Zaldaren.Bridgewater.Player.SlideMap;
 
 
+using Zaldaren.Bridgewater.Frame;
 namespace Zaldaren.Bridgewater.Player.Actions.Object
 {
     /// <summary>

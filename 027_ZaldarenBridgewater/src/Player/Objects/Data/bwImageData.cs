@@ -8,6 +8,7 @@ using Zaldaren.Bridgewater.Player.Mobile;
 using Zaldaren.Bridgewater.Player.SlideMap;
 using Newtonsoft.Json;
 
+using Zaldaren.Bridgewater.Frame;
 namespace Zaldaren.Bridgewater.Player.Objects.Data
 {
   /// <summary>

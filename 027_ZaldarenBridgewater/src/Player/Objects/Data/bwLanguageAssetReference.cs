@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 
+using Zaldaren.Bridgewater.Frame;
 namespace Zaldaren.Bridgewater.Player.Objects.Data
 {
   /// <summary>

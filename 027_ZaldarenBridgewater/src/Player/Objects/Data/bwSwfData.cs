@@ -6,6 +6,7 @@ using Zaldaren.Bridgewater.Player.Accessibility;
 using Zaldaren.Bridgewater.Player.SlideMap;
 using Newtonsoft.Json;
 
+using Zaldaren.Bridgewater.Frame;
 namespace Zaldaren.Bridgewater.Player.Objects.Data
 {
   /// <summary>

@@ -3,6 +3,7 @@ using System.Numerics;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
+using Zaldaren.Bridgewater.Frame;
 namespace Zaldaren.Bridgewater.Player.Objects.Data;
 
 public class bwThreeDObjectData : bwInfiniteLifetimeMarshalByRefObject

@@ -1,5 +1,6 @@
 using System.Xml.Serialization;
 
+using Zaldaren.Bridgewater.Frame;
 namespace Zaldaren.Bridgewater.Player.Objects.Media
 {
     public sealed class bwGlobalAudio : bwInfiniteLifetimeMarshalByRefObject

@@ -1,4 +1,3 @@
-using Zaldaren.Bridgewater.Player.Objects.Attributes;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

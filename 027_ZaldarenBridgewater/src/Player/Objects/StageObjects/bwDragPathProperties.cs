@@ -1,5 +1,4 @@
 using Zaldaren.Bridgewater.Player.Animations;
-using Zaldaren.Bridgewater.Player.Objects.Attributes;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Zaldaren.Bridgewater.Player.Objects.Attributes;
 using Zaldaren.Bridgewater.Serialization.Json;
 using Zaldaren.Bridgewater.Serialization.Json.Converters;
 using Newtonsoft.Json;

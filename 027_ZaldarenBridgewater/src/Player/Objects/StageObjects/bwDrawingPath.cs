@@ -1,4 +1,3 @@
-using Zaldaren.Bridgewater.Player.Vector;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;

@@ -1,5 +1,4 @@
 using System;
-using Zaldaren.Bridgewater.Player.Common;
 using System.Xml.Serialization;
 namespace Zaldaren.Bridgewater.Player.Objects.StageObjects
 {

@@ -1,5 +1,4 @@
 using Zaldaren.Bridgewater.Common;
-using Zaldaren.Bridgewater.Player.Common;
 using System;
 using System.Xml.Serialization;
 

@@ -2,7 +2,6 @@ using Zaldaren.Drawing.Theme;
 using Newtonsoft.Json;
 using System;
 using Zaldaren.Bridgewater.Common;
-using Zaldaren.Bridgewater.Player.Common;
 using System.Xml.Serialization;
 
 namespace Zaldaren.Bridgewater.Player.Objects.StageObjects

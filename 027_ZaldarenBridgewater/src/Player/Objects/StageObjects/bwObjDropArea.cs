@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using System;
 using Zaldaren.Bridgewater.Common;
-using Zaldaren.Bridgewater.Player.Common;
 using System.Xml.Serialization;
 using Zaldaren.Drawing.Theme;
 

@@ -1,6 +1,4 @@
 using Zaldaren.Bridgewater.Common;
-using Zaldaren.Bridgewater.Player.Common;
-using Zaldaren.Bridgewater.Player.Objects.Attributes;
 using Newtonsoft.Json;
 using System;
 using System.Xml.Serialization;

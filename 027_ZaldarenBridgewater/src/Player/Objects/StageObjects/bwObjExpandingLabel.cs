@@ -7,16 +7,10 @@ using System.Windows.Media.Animation;
 
 
 using Zaldaren.Bridgewater.Player.Objects.Data;
-using Zaldaren.Bridgewater.Player.Variables;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Bridgewater.Player.Objects.Dialogs;
-using Zaldaren.Bridgewater.Player.RunTime;
-using Zaldaren.Bridgewater.Player.Shared;
 using Zaldaren.Bridgewater.Common;
-using Zaldaren.Bridgewater.Common.UI;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Theme;
-using Zaldaren.Bridgewater.Player.Shared.Timeline;
 
 using Point = System.Windows.Point;
 

@@ -7,8 +7,6 @@ using Zaldaren.Bridgewater.Player.Events.Object.Mouse;
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Actions.Object;
 using Zaldaren.Bridgewater.Player.Objects.Data;
-using Zaldaren.Bridgewater.Player.RunTime;
-using Zaldaren.Bridgewater.Player.Shared.Graphical;
 using Zaldaren.Bridgewater.Player.Accessibility;
 using Zaldaren.Drawing.Theme;
 using Point = System.Windows.Point;

@@ -8,7 +8,6 @@ using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Accessibility;
 using Zaldaren.Drawing.Theme;
-using Zaldaren.Bridgewater.Player.Shared.Graphical;
 
 
 namespace Zaldaren.Bridgewater.Player.Objects.StageObjects

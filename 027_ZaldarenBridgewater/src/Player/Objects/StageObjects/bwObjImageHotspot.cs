@@ -1,18 +1,9 @@
 using System;
 using System.Xml.Serialization;
 using System.Windows;
-
-
-using Zaldaren.Bridgewater.Common.UI;
-using Zaldaren.Bridgewater.Player.Expressions;
 using Zaldaren.Bridgewater.Player.Events;
-using Zaldaren.Bridgewater.Player.Events.Timeline;
-using Zaldaren.Bridgewater.Player.Events.Object.Transition;
 using Zaldaren.Bridgewater.Player.Actions.Timeline;
-using Zaldaren.Bridgewater.Player.Shared.Graphical;
 using Zaldaren.Bridgewater.Player.Objects.Data;
-using Zaldaren.Bridgewater.Player.Shared;
-using Zaldaren.Bridgewater.Player.RunTime;
 using Zaldaren.Drawing.Theme;
 
 namespace Zaldaren.Bridgewater.Player.Objects.StageObjects

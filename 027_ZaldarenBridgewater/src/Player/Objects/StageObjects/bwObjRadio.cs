@@ -3,10 +3,6 @@ using System.Xml.Serialization;
 
 using Zaldaren.Bridgewater.Player.Events;
 using Zaldaren.Bridgewater.Player.Events.Object.Mouse;
-using Zaldaren.Bridgewater.Player.Expressions;
-using Zaldaren.Bridgewater.Player.Variables;
-using Zaldaren.Bridgewater.Player.Shared;
-using Zaldaren.Bridgewater.Common.UI;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Drawing.Theme;
 

@@ -5,14 +5,9 @@ using System.Xml.Serialization;
 
 
 using Zaldaren.Bridgewater.Player.Objects.Data;
-using Zaldaren.Bridgewater.Player.Expressions;
 using Zaldaren.Bridgewater.Player.Events;
-using Zaldaren.Bridgewater.Player.Events.Timeline;
-using Zaldaren.Bridgewater.Player.Events.Object.Transition;
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Actions.Timeline;
-using Zaldaren.Bridgewater.Player.Shared.Graphical;
-using Zaldaren.Bridgewater.Player.RunTime;
 using Zaldaren.Drawing.Theme;
 
 namespace Zaldaren.Bridgewater.Player.Objects.StageObjects

@@ -1,5 +1,4 @@
 using Zaldaren.Bridgewater.Player.Objects.Data;
-using Zaldaren.Bridgewater.Player.Objects.PropertiesFlyout;
 using System;
 using System.Collections.Generic;
 using System.Xml.Schema;

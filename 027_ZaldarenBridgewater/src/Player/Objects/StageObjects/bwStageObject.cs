@@ -9,7 +9,6 @@ using Zaldaren.Bridgewater.Player.Events.Object.Slide;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.SlideMap;
 using Zaldaren.Drawing.Theme;
-using Zaldaren.Utilities;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Zaldaren.Drawing.Types;
-using Zaldaren.Bridgewater.XmlConfs;
-using Zaldaren.Bridgewater.Player.States;
-using Zaldaren.Drawing.Theming.StyleBasedTheme;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Bridgewater.Player.SlideMap;
 using Newtonsoft.Json;

@@ -2,13 +2,9 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using Zaldaren.Drawing.Theme;
-using Zaldaren.Drawing.Player.Drawables.StageObjects;
 using Zaldaren.Bridgewater.Player.Events;
 using Zaldaren.Bridgewater.Player.Events.Object.Links;
-using Zaldaren.Bridgewater.Player.Objects.Drawables.StageObjects;
 using Zaldaren.Bridgewater.Player.SlideMap;
-using Zaldaren.Drawing.Player.Events;
-using Zaldaren.Bridgewater.Base.Presentation.SlideObjects;
 using Zaldaren.Bridgewater.Player.Accessibility;
 
 namespace Zaldaren.Bridgewater.Player.Objects.StageObjects

@@ -4,6 +4,7 @@ using Zaldaren.Drawing.Theme;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 
+using Zaldaren.Bridgewater.Frame;
 namespace Zaldaren.Bridgewater.Player.Objects.StageObjects
 {
     /// <summary>

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using Zaldaren.Bridgewater.Common.Drawing;
-using Zaldaren.Bridgewater.Common.Json;
 
 namespace Zaldaren.Bridgewater.Serialization.Css.Transformers
 {

@@ -1,4 +1,3 @@
-using Zaldaren.Bridgewater.Common.Json;
 
 namespace Zaldaren.Bridgewater.Serialization.Css.Transformers
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Bridgewater.Serialization.Json.Converters;
-using Zaldaren.Bridgewater.Serialization.Json.Shapes;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 
