@@ -1,4 +1,5 @@
 #nullable enable
+using Zaldaren.Bridgewater.Player.Vector;
 using Zaldaren.Bridgewater.Frame;
 using Zaldaren.Bridgewater.Player;
 using Zaldaren.Bridgewater.Player.Objects;

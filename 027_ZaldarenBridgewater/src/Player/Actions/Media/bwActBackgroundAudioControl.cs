@@ -44,7 +44,7 @@ namespace Zaldaren.Bridgewater.Player.Actions.Media
         /// <summary>
         /// Equal only when both Id and Command match.
         /// </summary>
-        public override bool Equals(Object obj)
+        public override bool Equals(object obj)
         {
             var objOther = obj as bwActBackgroundAudioControl;
             if (objOther == null)

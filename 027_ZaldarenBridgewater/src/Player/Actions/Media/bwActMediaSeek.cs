@@ -4,7 +4,6 @@ using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Actions.Object;
 using Newtonsoft.Json;
-using XmlSerializable = Zaldaren.Bridgewater.Common.XmlSerializable;
 
 
 namespace Zaldaren.Bridgewater.Player.Actions.Media
@@ -60,7 +59,7 @@ namespace Zaldaren.Bridgewater.Player.Actions.Media
         /// <summary>
         /// Equal only when both the reference and the position match.
         /// </summary>
-        public override bool Equals(Object obj)
+        public override bool Equals(object obj)
         {
             var objOther = obj as bwActMediaSeek;
             if (objOther == null)

@@ -4,7 +4,6 @@ using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Actions.Object;
 using Newtonsoft.Json;
-using XmlSerializable = Zaldaren.Bridgewater.Common.XmlSerializable;
 
 
 namespace Zaldaren.Bridgewater.Player.Actions.Media
@@ -47,7 +46,7 @@ namespace Zaldaren.Bridgewater.Player.Actions.Media
         /// <summary>
         /// Equality looks only at ObjectRef.
         /// </summary>
-        public override bool Equals(Object obj)
+        public override bool Equals(object obj)
         {
             var objOther = obj as bwActMediaToggle;
             if (objOther == null)

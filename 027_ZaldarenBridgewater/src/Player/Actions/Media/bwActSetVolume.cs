@@ -77,7 +77,7 @@ namespace Zaldaren.Bridgewater.Player.Actions.Media
         /// <summary>
         /// Equal only when both the reference and the volume match.
         /// </summary>
-        public override bool Equals(Object obj)
+        public override bool Equals(object obj)
         {
             var objOther = obj as bwActSetVolume;
             if (objOther == null)

@@ -5,7 +5,6 @@ using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Windows;
 using Zaldaren.Bridgewater.Player.SlideMap;
 using Newtonsoft.Json;
-using XmlSerializable = Zaldaren.Bridgewater.Common.XmlSerializable;
 
 namespace Zaldaren.Bridgewater.Player.Actions.Navigation
 {
@@ -100,7 +99,7 @@ namespace Zaldaren.Bridgewater.Player.Actions.Navigation
         /// <summary>
         /// Equality looks only at ObjectRef; window, window type and link type do not take part.
         /// </summary>
-        public override bool Equals(Object obj)
+        public override bool Equals(object obj)
         {
             var objOther = obj as bwActGotoAndPlay;
             if (objOther == null)

@@ -4,7 +4,6 @@ using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Actions.Object;
 using Zaldaren.Bridgewater.Player.SlideMap;
 using Newtonsoft.Json;
-using XmlSerializable = Zaldaren.Bridgewater.Common.XmlSerializable;
 using System.Xml.Serialization;
 
 namespace Zaldaren.Bridgewater.Player.Actions.Navigation
@@ -46,7 +45,7 @@ namespace Zaldaren.Bridgewater.Player.Actions.Navigation
         /// <summary>
         /// Equality looks only at ObjectRef.
         /// </summary>
-        public override bool Equals(Object obj)
+        public override bool Equals(object obj)
         {
             var objOther = obj as bwActNextUnsubmittedSlide;
             if (objOther == null)

@@ -3,7 +3,6 @@ using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.SlideMap;
 using Newtonsoft.Json;
-using XmlSerializable = Zaldaren.Bridgewater.Common.XmlSerializable;
 using System.Xml.Serialization;
 
 namespace Zaldaren.Bridgewater.Player.Actions.Navigation
@@ -82,7 +81,7 @@ namespace Zaldaren.Bridgewater.Player.Actions.Navigation
         /// <summary>
         /// Compares all four values, but the hash uses only the two references.
         /// </summary>
-        public override bool Equals(Object obj)
+        public override bool Equals(object obj)
         {
             var objOther = obj as bwActNextViewedSlide;
             if (objOther == null)

@@ -37,7 +37,7 @@ namespace Zaldaren.Bridgewater.Player.Actions.Navigation
         /// <summary>
         /// Equality looks only at ObjectRef.
         /// </summary>
-        public override bool Equals(Object obj)
+        public override bool Equals(object obj)
         {
             var objOther = obj as bwActPrintSlide;
             if (objOther == null)

@@ -1,3 +1,4 @@
+using Zaldaren.Bridgewater.Player.Vector;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
