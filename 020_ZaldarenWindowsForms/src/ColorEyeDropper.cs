@@ -9,6 +9,9 @@ using Zaldaren.Drawing;
 using Zaldaren.IO;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms;
+using System;
+using System.Drawing;
+using System.Windows.Forms;
 
 namespace Zaldaren.Windows.Forms;
 

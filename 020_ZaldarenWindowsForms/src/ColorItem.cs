@@ -4,6 +4,8 @@ using System.Windows.Forms;
 
 using Zaldaren;
 using Zaldaren.Windows.Forms.Metro;
+using System;
+using System.Drawing;
 
 namespace Zaldaren.Windows.Forms;
 

@@ -1,6 +1,8 @@
 using System.Globalization;
 
 using Zaldaren.Drawing.Imaging;
+using System.Collections;
+using System.Drawing;
 
 namespace Zaldaren.Windows.Forms;
 

@@ -1,3 +1,5 @@
+using System;
+using System.Drawing;
 namespace Zaldaren.Windows.Forms;
 
 public sealed class ColorPickerColorEventArgs : EventArgs

@@ -1,3 +1,4 @@
+using System.Drawing;
 namespace Zaldaren.Windows.Forms
 {
 	using System;

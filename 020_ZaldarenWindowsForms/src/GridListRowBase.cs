@@ -10,6 +10,8 @@ using Zaldaren.Diagnostics;
 using Zaldaren.Dialogs;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.InteropServices;
+using System;
+using System.Windows.Forms;
 
 namespace Zaldaren.Windows.Forms;
 

@@ -3,6 +3,8 @@ using System.Security.Permissions;
 using static Zaldaren.Win32.OS;
 
 using Zaldaren.Runtime.InteropServices;
+using System;
+using System.Windows.Forms;
 
 namespace Zaldaren.Windows.Forms;
 

@@ -3,6 +3,8 @@ using System.Drawing;
 
 using Zaldaren.Dialogs;
 using Zaldaren.Runtime.InteropServices;
+using System;
+using System.Windows.Forms;
 
 namespace Zaldaren.Windows.Forms;
 

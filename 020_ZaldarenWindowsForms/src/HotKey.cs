@@ -1,3 +1,6 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
 namespace Zaldaren.Windows.Forms;
 
 using System.ComponentModel;

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 namespace Zaldaren.Windows.Forms;
 
 /// <summary>

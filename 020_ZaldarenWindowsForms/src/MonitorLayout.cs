@@ -1,3 +1,5 @@
+using System;
+using System.Drawing;
 namespace Zaldaren.Windows.Forms;
 
 using System.Diagnostics.CodeAnalysis;

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Resources;
 using Zaldaren.Resources;
+using Resources = Zaldaren.Resources;
 
 namespace ElbeLia.Shared
 {

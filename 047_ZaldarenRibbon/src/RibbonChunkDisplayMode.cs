@@ -1,11 +1,12 @@
 namespace Zaldaren.Ribbon;
 
 /// <summary>
-/// How a ribbon chunk is displayed.
+/// How a ribbon chunk is displayed: open (its items shown; the chunk strip calls this Normal)
+/// or collapsed into a chevron that opens its items in a popup.
 /// </summary>
 public enum RibbonChunkDisplayMode
 {
-    Normal,
-    Chevron,
     Open,
+    Normal = Open,
+    Chevron,
 }

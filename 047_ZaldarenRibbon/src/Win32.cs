@@ -48,17 +48,50 @@ internal static class Win32
     [DllImport("user32.dll")]
     private static extern int GetSysColor(int nIndex);
 
-    [DllImport("user32.dll")]
-    public static extern IntPtr GetDC(IntPtr hWnd);
+    /// <summary>
+    /// Off Windows (Mono) there is no user32/gdi32: the screen device context calls the ribbon
+    /// makes to read the screen's resolution are answered from the screen's graphics instead.
+    /// </summary>
+    private static readonly bool IsWindows = Environment.OSVersion.Platform == PlatformID.Win32NT;
 
-    [DllImport("user32.dll")]
-    public static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+    public static IntPtr GetDC(IntPtr hWnd)
+    {
+        return IsWindows ? NativeGetDC(hWnd) : IntPtr.Zero;
+    }
 
-    [DllImport("gdi32.dll")]
-    public static extern int GetDeviceCaps(IntPtr hdc, int nIndex);
+    public static int ReleaseDC(IntPtr hWnd, IntPtr hDC)
+    {
+        return IsWindows ? NativeReleaseDC(hWnd, hDC) : 1;
+    }
 
-    [DllImport("user32.dll")]
-    public static extern bool ReleaseCapture();
+    public static int GetDeviceCaps(IntPtr hdc, int nIndex)
+    {
+        if (IsWindows)
+            return NativeGetDeviceCaps(hdc, nIndex);
+        using (Graphics g = Graphics.FromHwnd(IntPtr.Zero))
+        {
+            return nIndex == LOGPIXELSY ? (int)g.DpiY : (int)g.DpiX;
+        }
+    }
+
+    public static bool ReleaseCapture()
+    {
+        if (IsWindows)
+            return NativeReleaseCapture();
+        return true;
+    }
+
+    [DllImport("user32.dll", EntryPoint = "GetDC")]
+    private static extern IntPtr NativeGetDC(IntPtr hWnd);
+
+    [DllImport("user32.dll", EntryPoint = "ReleaseDC")]
+    private static extern int NativeReleaseDC(IntPtr hWnd, IntPtr hDC);
+
+    [DllImport("gdi32.dll", EntryPoint = "GetDeviceCaps")]
+    private static extern int NativeGetDeviceCaps(IntPtr hdc, int nIndex);
+
+    [DllImport("user32.dll", EntryPoint = "ReleaseCapture")]
+    private static extern bool NativeReleaseCapture();
 
     [DllImport("user32.dll")]
     public static extern IntPtr SetParent(IntPtr hWndChild, IntPtr hWndNewParent);

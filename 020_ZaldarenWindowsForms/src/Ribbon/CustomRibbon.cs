@@ -387,7 +387,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
             InvalidateFileTab();
         }
 
-        protected override void OnApplicationMenuVisibilityChanged()
+        protected internal override void OnApplicationMenuVisibilityChanged()
         {
             base.OnApplicationMenuVisibilityChanged();
             if (!showingFileMenu)
@@ -449,7 +449,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
             tabstripHeight = FileTabBounds.Height + 2;
         }
 
-        protected override int TabStripIndent
+        protected internal override int TabStripIndent
         {
             get
             {

@@ -355,7 +355,7 @@ public class RibbonButton : RibbonButtonBase, ICommandControl
     public event EventHandler? DoubleClick;
 
     /// <inheritdoc/>
-    protected override void OnMouseDoubleClick(MouseEventArgs e)
+    protected internal override void OnMouseDoubleClick(MouseEventArgs e)
     {
         base.OnMouseDoubleClick(e);
 
@@ -387,7 +387,7 @@ public class RibbonButton : RibbonButtonBase, ICommandControl
     public event MouseEventHandler? MouseDown;
 
     /// <inheritdoc />
-    protected override void OnMouseDown(MouseEventArgs e)
+    protected internal override void OnMouseDown(MouseEventArgs e)
     {
         try
         {

@@ -47,7 +47,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
         /// Activation happens only when the left button is released inside the bounds, so pressing
         /// and dragging off the button cancels it.
         /// </summary>
-        protected override void OnMouseUp(MouseEventArgs e)
+        protected internal override void OnMouseUp(MouseEventArgs e)
         {
             if (Pushed && e.Button == MouseButtons.Left)
             {
@@ -63,7 +63,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
         /// Intermediate frames are dropped, so a hot-state animation jumps straight from its start
         /// state to its end state.
         /// </summary>
-        protected override void OnAnimationTick(AnimationContext context, double progress)
+        protected internal override void OnAnimationTick(AnimationContext context, double progress)
         {
             if (progress == 0d || progress == 1d)
             {

@@ -53,7 +53,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
                 }
             }
         }
-        protected override void OnSetCursor(Point position)
+        protected internal override void OnSetCursor(Point position)
         {
             // Over the badge the cursor becomes a hand. Only a badge that also has an IpcId
             // reacts, matching the condition in OnMouseDown.
@@ -78,7 +78,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
             }
         }
 
-        protected override void OnMouseDown(MouseEventArgs e)
+        protected internal override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
             if ((this.Command is { BadgeType: not null, IpcId: not null }) && featureBadgeBounds.Contains(e.Location))

@@ -27,7 +27,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
 
         public RibbonTab Tab => tab;
 
-        protected sealed override bool CanParentItem(WidgetBase item)
+        protected internal sealed override bool CanParentItem(WidgetBase item)
         {
             return item is RibbonChunk && base.CanParentItem(item);
         }

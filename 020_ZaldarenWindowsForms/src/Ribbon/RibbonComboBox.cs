@@ -213,7 +213,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
 			}
 		}
 
-		protected override void OnMouseMove(MouseEventArgs e)
+		protected internal override void OnMouseMove(MouseEventArgs e)
 		{
 			base.OnMouseMove(e);
 			MouseOverButton = ButtonBounds.Contains(new Point(e.X, e.Y));

@@ -375,7 +375,7 @@ public class RibbonGalleryButton : GalleryButton, ICommandControl
     protected virtual bool OnSelected(ActivateEventArgs e) => true;
 
     /// <inheritdoc />
-    protected override void OnAnimationTick(AnimationContext context, double progress)
+    protected internal override void OnAnimationTick(AnimationContext context, double progress)
     {
         // Only the first and last animation frames are passed on, so state changes snap with no
         // intermediate frames.
@@ -386,7 +386,7 @@ public class RibbonGalleryButton : GalleryButton, ICommandControl
     }
 
     /// <inheritdoc />
-    protected override void OnMouseDown(MouseEventArgs e)
+    protected internal override void OnMouseDown(MouseEventArgs e)
     {
         // NotImplementedException still propagates; every other failure in mouse-down is
         // swallowed.
@@ -405,7 +405,7 @@ public class RibbonGalleryButton : GalleryButton, ICommandControl
     }
 
     /// <inheritdoc />
-    protected override void OnMouseUp(MouseEventArgs e)
+    protected internal override void OnMouseUp(MouseEventArgs e)
     {
         if (this.Pushed && e.Button == MouseButtons.Left)
         {

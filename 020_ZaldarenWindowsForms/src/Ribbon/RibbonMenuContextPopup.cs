@@ -20,7 +20,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
 
 		public RibbonMenu Menu { get; private set; }
 
-		protected override void OnBeforePopup(BeforePopupEventArgs e)
+		protected internal override void OnBeforePopup(BeforePopupEventArgs e)
 		{
 			base.OnBeforePopup(e);
 			// Refresh after the base handler so commands reflect the state at the moment of

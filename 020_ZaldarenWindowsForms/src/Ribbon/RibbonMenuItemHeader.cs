@@ -39,11 +39,11 @@ namespace Zaldaren.Windows.Forms.Ribbon
 			}
 		}
 
-		protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
+		protected internal override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
 		{
 		}
 
-		protected override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
+		protected internal override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
 		{
 		}
 

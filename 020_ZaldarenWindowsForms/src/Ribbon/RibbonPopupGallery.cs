@@ -98,7 +98,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
 		}
 
 		#region Mouse Wheel Scrolling Fix
-		protected override void OnMouseMove(MouseEventArgs e)
+		protected internal override void OnMouseMove(MouseEventArgs e)
 		{
 			bool perform = true;
 			// During a scrollbar drag the pointer's x is replaced to keep the drag on the
@@ -138,7 +138,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
 
 		private int ScrollWidth => SystemInformation.VerticalScrollBarWidth;
 
-		protected override void OnMouseDown(MouseEventArgs e)
+		protected internal override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
 			if (e.Button == MouseButtons.Left)
@@ -159,19 +159,19 @@ namespace Zaldaren.Windows.Forms.Ribbon
 			}
 		}
 
-		protected override void OnMouseUp(MouseEventArgs e)
+		protected internal override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);
 			scrolling = false;
 		}
 
-		protected override void OnMouseLeave()
+		protected internal override void OnMouseLeave()
 		{
 			base.OnMouseLeave();
 			scrolling = false;
 		}
 
-		protected override void OnMouseLostCapture()
+		protected internal override void OnMouseLostCapture()
 		{
 			base.OnMouseLostCapture();
 			scrolling = false;

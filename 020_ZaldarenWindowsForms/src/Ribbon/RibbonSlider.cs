@@ -147,7 +147,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
         /// Which glyph is under the pointer is tracked on every move; OnMouseDown reads this rather
         /// than testing the point again.
         /// </summary>
-        protected override void OnMouseMove(MouseEventArgs e)
+        protected internal override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
 
@@ -170,7 +170,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
             draggingslider = this.button == ButtonType.None && e.Button == MouseButtons.Left;
         }
 
-        protected override void OnMouseDown(MouseEventArgs e)
+        protected internal override void OnMouseDown(MouseEventArgs e)
         {
             // A left press on a glyph steps once at once and starts the repeat timer; the base
             // handling is skipped, so the thumb does not jump to that point.
@@ -199,7 +199,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
             base.OnMouseDown(e);
         }
 
-        protected override void OnMouseUp(MouseEventArgs e)
+        protected internal override void OnMouseUp(MouseEventArgs e)
         {
             // Releasing the button ends dragging and any repeat and resets the timer to its slow
             // first interval.

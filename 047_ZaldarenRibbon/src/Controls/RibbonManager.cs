@@ -18,7 +18,7 @@ namespace Zaldaren.Ribbon.Controls;
 /// assigned to them.
 /// </summary>
 [ProvideProperty("ContextPopup", typeof(Control))]
-public class RibbonManager : Component, IExtenderProvider
+public class RibbonManager : Component, IExtenderProvider, IMessageFilter
 {
     /// <summary>
     /// An item whose user state (such as a chosen gallery item) the manager saves and restores.
@@ -103,9 +103,14 @@ public class RibbonManager : Component, IExtenderProvider
                 ownerFormSubclass.Dispose();
                 ownerFormSubclass = null;
             }
+            if (ownerForm != null && !DesignMode)
+                Application.RemoveMessageFilter(this);
             ownerForm = value;
             if (ownerForm != null && !DesignMode)
+            {
                 ownerFormSubclass = new OwnerFormSubclass(this, ownerForm);
+                Application.AddMessageFilter(this);
+            }
         }
     }
 
@@ -249,9 +254,28 @@ public class RibbonManager : Component, IExtenderProvider
     }
 
     /// <summary>
+    /// Key presses in the owner form go to the accelerator table first: a key that is a widget's
+    /// shortcut runs that widget and goes no further.
+    /// </summary>
+    bool IMessageFilter.PreFilterMessage(ref Message m)
+    {
+        const int WM_KEYDOWN = 0x0100;
+        const int WM_SYSKEYDOWN = 0x0104;
+        if (m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN)
+            return false;
+
+        Control target = Control.FromChildHandle(m.HWnd);
+        if (target == null || target.FindForm() != ownerForm)
+            return false;
+
+        Keys keyData = (Keys)(int)m.WParam.ToInt64() | Control.ModifierKeys;
+        return ProcessCmdKey(keyData);
+    }
+
+    /// <summary>
     /// Runs the widget whose shortcut the keys are; returns whether one was found and enabled.
     /// </summary>
-    public bool ProcessCmdKey(Keys keyData)
+    internal bool ProcessCmdKey(Keys keyData)
     {
         WidgetBase widget;
         if (Accelerators.TryGetValue(keyData, out widget) && widget.Enabled && widget.Visible)

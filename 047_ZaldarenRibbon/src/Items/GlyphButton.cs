@@ -33,7 +33,7 @@ namespace Zaldaren.Ribbon.Items
 
 		protected override Size MeasureCore(RenderingContext context)
 		{
-			return new Size(12 + Padding.Horizontal, 12 + Padding.Vertical);
+			return new Size(12, 12);
 		}
 
 		protected override void DrawForeground(RenderingContext context)

@@ -13,7 +13,7 @@ namespace Zaldaren.Ribbon.Items
 {
 	/// <summary>
 	/// The base of every ribbon item. A widget is measured (<see cref="Measure"/> stores its
-	/// <see cref="DesiredSize"/>), then laid out by its parent (<see cref="Layout"/> sets its
+	/// <see cref="DesiredSize"/>: its content's size plus its padding), then laid out by its parent (<see cref="Layout"/> sets its
 	/// <see cref="Bounds"/>), then drawn (<see cref="Draw"/>). Mouse input, activation, hot state
 	/// and animations are routed to it by its host control and its parent.
 	/// </summary>
@@ -705,14 +705,17 @@ namespace Zaldaren.Ribbon.Items
 			if (!measureInvalid)
 				return;
 
-			desiredSize = MeasureCore(context);
+			// The padding is added here, so MeasureCore returns the content's size only.
+			Size size = MeasureCore(context);
+			WidgetEdges padding = Padding;
+			desiredSize = new Size(size.Width + padding.Horizontal, size.Height + padding.Vertical);
 			measureInvalid = false;
 		}
 
-		/// <summary>Returns the size the widget needs.</summary>
+		/// <summary>Returns the size the widget's content needs, without its padding.</summary>
 		protected virtual Size MeasureCore(RenderingContext context)
 		{
-			return new Size(Padding.Horizontal, Padding.Vertical);
+			return Size.Empty;
 		}
 
 		/// <summary>Places the widget in the given bounds and lays out its content.</summary>

@@ -93,7 +93,7 @@ namespace Zaldaren.Ribbon.Items.Specialized
 		protected override Size MeasureCore(RenderingContext context)
 		{
 			Size text = MeasureText(context.Graphics, Text, Font, context.StandardCenteredText);
-			return new Size(text.Width + Padding.Horizontal, text.Height + Padding.Vertical);
+			return text;
 		}
 
 		protected override void DrawBackground(RenderingContext context)

@@ -36,7 +36,7 @@ namespace Zaldaren.Ribbon.Items.Specialized.Root
 
 		protected override Size MeasureCore(RenderingContext context)
 		{
-			return new Size((systemHighlight ? 26 : 16) + Padding.Horizontal, 16 + Padding.Vertical);
+			return new Size(systemHighlight ? 26 : 16, 16);
 		}
 
 		protected override void DrawBackground(RenderingContext context)
