@@ -1,7 +1,6 @@
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
 using Zaldaren.IO;
-using Zaldaren.Services;
 
 namespace Zaldaren.Windows.Forms;
 
