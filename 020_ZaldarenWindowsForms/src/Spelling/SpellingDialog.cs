@@ -1,6 +1,7 @@
 #region Using Directives
 
 using System;
+using Zaldaren.Windows.Cpp;
 using System.Runtime.InteropServices;
 using System.Text;
 using Zaldaren.Model.Text;

@@ -1,0 +1,532 @@
+// Stand-in for CefSharp (the embedded Chromium browser: CefSharp, CefSharp.WinForms,
+// CefSharp.OffScreen), which no package registry here serves. It has no browser engine: a
+// browser control is a plain, empty control; it records the address it is told to load, reports
+// the page as loaded (no document), runs no script (every evaluation fails) and shows no content.
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace CefSharp
+{
+    public enum CefTerminationStatus
+    {
+        AbnormalTermination,
+        ProcessWasKilled,
+        ProcessCrashed,
+        OutOfMemory,
+    }
+
+    [Flags]
+    public enum CefEventFlags : uint
+    {
+        None = 0,
+        CapsLockOn = 1 << 0,
+        ShiftDown = 1 << 1,
+        ControlDown = 1 << 2,
+        AltDown = 1 << 3,
+        LeftMouseButton = 1 << 4,
+        MiddleMouseButton = 1 << 5,
+        RightMouseButton = 1 << 6,
+        CommandDown = 1 << 7,
+        NumLockOn = 1 << 8,
+        IsKeyPad = 1 << 9,
+        IsLeft = 1 << 10,
+        IsRight = 1 << 11,
+        AltGrDown = 1 << 12,
+    }
+
+    public enum KeyType
+    {
+        RawKeyDown,
+        KeyDown,
+        KeyUp,
+        Char,
+    }
+
+    public enum CefJsDialogType
+    {
+        Alert,
+        Confirm,
+        Prompt,
+    }
+
+    public enum CefFocusSource
+    {
+        FocusSourceNavigation,
+        FocusSourceSystem,
+    }
+
+    public enum CefMenuCommand
+    {
+        NotFound = -1,
+        Back = 100,
+        Forward = 101,
+        Reload = 102,
+        Copy = 111,
+        Paste = 112,
+        SelectAll = 115,
+    }
+
+    public enum WindowOpenDisposition
+    {
+        Unknown,
+        CurrentTab,
+        SingletonTab,
+        NewForegroundTab,
+        NewBackgroundTab,
+        NewPopup,
+        NewWindow,
+    }
+
+    public interface IFrame : IDisposable
+    {
+        bool IsValid { get; }
+
+        string Url { get; }
+    }
+
+    public interface IRequestContext
+    {
+        bool SetPreference(string name, object value, out string error);
+    }
+
+    public interface IBrowserHost
+    {
+        IRequestContext RequestContext { get; }
+    }
+
+    public interface IBrowser
+    {
+        int Identifier { get; }
+
+        bool IsPopup { get; }
+
+        bool IsLoading { get; }
+
+        bool HasDocument { get; }
+
+        IFrame MainFrame { get; }
+
+        IBrowserHost GetHost();
+    }
+
+    public interface IRequest
+    {
+        string Url { get; }
+    }
+
+    public interface IPopupFeatures
+    {
+    }
+
+    public interface IWindowInfo
+    {
+    }
+
+    public interface IBrowserSettings
+    {
+    }
+
+    public interface IContextMenuParams
+    {
+    }
+
+    public interface IMenuModel
+    {
+    }
+
+    public interface IRunContextMenuCallback
+    {
+    }
+
+    public interface IJsDialogCallback
+    {
+        void Continue(bool success, string userInput);
+
+        void Continue(bool success);
+    }
+
+    public interface IWebBrowser : IDisposable
+    {
+        string Address { get; }
+
+        bool IsBrowserInitialized { get; }
+
+        bool CanExecuteJavascriptInMainFrame { get; }
+
+        IBrowser GetBrowser();
+
+        Task<JavascriptResponse> EvaluateScriptAsync(string script, TimeSpan? timeout = null, bool useImmediatelyInvokedFuncExpression = false);
+    }
+
+    public interface ILifeSpanHandler
+    {
+        bool OnBeforePopup(IWebBrowser browserControl, IBrowser browser, IFrame frame, string targetUrl, string targetFrameName,
+            WindowOpenDisposition targetDisposition, bool userGesture, IPopupFeatures popupFeatures, IWindowInfo windowInfo,
+            IBrowserSettings browserSettings, ref bool noJavascriptAccess, out IWebBrowser newBrowser);
+
+        void OnAfterCreated(IWebBrowser browserControl, IBrowser browser);
+
+        bool DoClose(IWebBrowser browserControl, IBrowser browser);
+
+        void OnBeforeClose(IWebBrowser browserControl, IBrowser browser);
+    }
+
+    public interface IKeyboardHandler
+    {
+        bool OnPreKeyEvent(IWebBrowser browserControl, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode,
+            CefEventFlags modifiers, bool isSystemKey, ref bool isKeyboardShortcut);
+
+        bool OnKeyEvent(IWebBrowser browserControl, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode,
+            CefEventFlags modifiers, bool isSystemKey);
+    }
+
+    public interface IFocusHandler
+    {
+        void OnGotFocus(IWebBrowser chromiumWebBrowser, IBrowser browser);
+
+        bool OnSetFocus(IWebBrowser chromiumWebBrowser, IBrowser browser, CefFocusSource source);
+
+        void OnTakeFocus(IWebBrowser chromiumWebBrowser, IBrowser browser, bool next);
+    }
+
+    public interface IContextMenuHandler
+    {
+        void OnBeforeContextMenu(IWebBrowser browserControl, IBrowser browser, IFrame frame, IContextMenuParams parameters, IMenuModel model);
+
+        bool OnContextMenuCommand(IWebBrowser browserControl, IBrowser browser, IFrame frame, IContextMenuParams parameters,
+            CefMenuCommand commandId, CefEventFlags eventFlags);
+
+        void OnContextMenuDismissed(IWebBrowser browserControl, IBrowser browser, IFrame frame);
+
+        bool RunContextMenu(IWebBrowser browserControl, IBrowser browser, IFrame frame, IContextMenuParams parameters, IMenuModel model,
+            IRunContextMenuCallback callback);
+    }
+
+    public interface IJsDialogHandler
+    {
+        bool OnJSDialog(IWebBrowser browserControl, IBrowser browser, string originUrl, CefJsDialogType dialogType, string messageText,
+            string defaultPromptText, IJsDialogCallback callback, ref bool suppressMessage);
+
+        bool OnBeforeUnloadDialog(IWebBrowser chromiumWebBrowser, IBrowser browser, string messageText, bool isReload, IJsDialogCallback callback);
+
+        void OnResetDialogState(IWebBrowser browserControl, IBrowser browser);
+
+        void OnDialogClosed(IWebBrowser browserControl, IBrowser browser);
+    }
+
+    public interface IRequestHandler
+    {
+        bool OnBeforeBrowse(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IRequest request, bool userGesture, bool isRedirect);
+
+        void OnRenderProcessTerminated(IWebBrowser chromiumWebBrowser, IBrowser browser, CefTerminationStatus status, int errorCode, string errorMessage);
+    }
+
+    /// <summary>The result of running a script: never a success here, as nothing runs.</summary>
+    public class JavascriptResponse
+    {
+        public bool Success { get; set; }
+
+        public string Message { get; set; }
+
+        public object Result { get; set; }
+    }
+
+    public class LoadingStateChangedEventArgs : EventArgs
+    {
+        public LoadingStateChangedEventArgs(IBrowser browser, bool canGoBack, bool canGoForward, bool isLoading)
+        {
+            Browser = browser;
+            CanGoBack = canGoBack;
+            CanGoForward = canGoForward;
+            IsLoading = isLoading;
+        }
+
+        public IBrowser Browser { get; }
+
+        public bool CanGoBack { get; }
+
+        public bool CanGoForward { get; }
+
+        public bool IsLoading { get; }
+    }
+
+    /// <summary>Process-wide state of the browser engine; there is none to start here.</summary>
+    public static class Cef
+    {
+        /// <summary>Null: the engine was never initialized (and cannot be).</summary>
+        public static bool? IsInitialized => null;
+
+        public static bool IsShutdown => false;
+    }
+
+    namespace Handler
+    {
+        /// <summary>A request handler that lets every navigation through and ignores renderer exits.</summary>
+        public class RequestHandler : IRequestHandler
+        {
+            bool IRequestHandler.OnBeforeBrowse(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IRequest request, bool userGesture, bool isRedirect)
+                => OnBeforeBrowse(chromiumWebBrowser, browser, frame, request, userGesture, isRedirect);
+
+            void IRequestHandler.OnRenderProcessTerminated(IWebBrowser chromiumWebBrowser, IBrowser browser, CefTerminationStatus status, int errorCode, string errorMessage)
+                => OnRenderProcessTerminated(chromiumWebBrowser, browser, status, errorCode, errorMessage);
+
+            protected virtual bool OnBeforeBrowse(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IRequest request, bool userGesture, bool isRedirect)
+                => false;
+
+            protected virtual void OnRenderProcessTerminated(IWebBrowser chromiumWebBrowser, IBrowser browser, CefTerminationStatus status, int errorCode, string errorMessage)
+            {
+            }
+        }
+    }
+
+    /// <summary>A focus handler that lets the browser take the focus.</summary>
+    public class DefaultFocusHandler : IFocusHandler
+    {
+        public virtual void OnGotFocus(IWebBrowser chromiumWebBrowser, IBrowser browser)
+        {
+        }
+
+        public virtual bool OnSetFocus(IWebBrowser chromiumWebBrowser, IBrowser browser, CefFocusSource source) => false;
+
+        public virtual void OnTakeFocus(IWebBrowser chromiumWebBrowser, IBrowser browser, bool next)
+        {
+        }
+    }
+
+    namespace JavascriptBinding
+    {
+        public interface IJavascriptNameConverter
+        {
+            string ConvertToJavascript(string name);
+        }
+
+        public class JavascriptBindingSettings
+        {
+            public bool LegacyBindingEnabled { get; set; }
+        }
+
+        /// <summary>The objects bound into pages' script; kept, though no page will call them.</summary>
+        public class JavascriptObjectRepository
+        {
+            private readonly Dictionary<string, object> objects = new Dictionary<string, object>();
+
+            public JavascriptBindingSettings Settings { get; } = new JavascriptBindingSettings();
+
+            public IJavascriptNameConverter NameConverter { get; set; }
+
+            public void Register(string name, object objectToBind, bool isAsync)
+            {
+                objects[name] = objectToBind;
+            }
+
+            public bool IsBound(string name) => objects.ContainsKey(name);
+        }
+    }
+
+    /// <summary>The browser state both stand-in controls share: an empty page that never loads.</summary>
+    internal sealed class EmptyBrowser : IBrowser, IBrowserHost, IRequestContext
+    {
+        private static int nextIdentifier;
+        private readonly Dictionary<string, object> preferences = new Dictionary<string, object>();
+
+        public EmptyBrowser(Func<string> address)
+        {
+            Identifier = System.Threading.Interlocked.Increment(ref nextIdentifier);
+            MainFrame = new EmptyFrame(address);
+        }
+
+        public int Identifier { get; }
+
+        public bool IsPopup => false;
+
+        public bool IsLoading => false;
+
+        public bool HasDocument => false;
+
+        public IFrame MainFrame { get; }
+
+        public IBrowserHost GetHost() => this;
+
+        public IRequestContext RequestContext => this;
+
+        public bool SetPreference(string name, object value, out string error)
+        {
+            preferences[name] = value;
+            error = string.Empty;
+            return true;
+        }
+
+        private sealed class EmptyFrame : IFrame
+        {
+            private readonly Func<string> address;
+
+            public EmptyFrame(Func<string> address)
+            {
+                this.address = address;
+            }
+
+            public bool IsValid => false;
+
+            public string Url => address();
+
+            public void Dispose()
+            {
+            }
+        }
+    }
+
+    /// <summary>Script calls on any browser: none runs, so every response is a failure.</summary>
+    public static class WebBrowserExtensions
+    {
+        public static IFrame GetMainFrame(this IWebBrowser browser) => browser.GetBrowser()?.MainFrame;
+
+        public static Task<JavascriptResponse> EvaluateScriptAsync(this IWebBrowser browser, string methodName, params object[] args)
+            => Task.FromResult(new JavascriptResponse { Success = false, Message = "No browser engine." });
+
+        public static void ExecuteScriptAsync(this IWebBrowser browser, string script)
+        {
+        }
+
+        public static void ExecuteScriptAsync(this IWebBrowser browser, string methodName, params object[] args)
+        {
+        }
+    }
+
+    namespace WinForms
+    {
+        /// <summary>The browser control: an empty control that records the address it is given.</summary>
+        public class ChromiumWebBrowser : Control, IWebBrowser
+        {
+            private readonly EmptyBrowser browser;
+
+            public ChromiumWebBrowser(string address)
+            {
+                Address = address;
+                browser = new EmptyBrowser(() => Address);
+            }
+
+            public string Address { get; private set; }
+
+            public bool IsBrowserInitialized { get; private set; }
+
+            public bool CanExecuteJavascriptInMainFrame => false;
+
+            public IContextMenuHandler MenuHandler { get; set; }
+
+            public ILifeSpanHandler LifeSpanHandler { get; set; }
+
+            public IJsDialogHandler JsDialogHandler { get; set; }
+
+            public IRequestHandler RequestHandler { get; set; }
+
+            public IKeyboardHandler KeyboardHandler { get; set; }
+
+            public IFocusHandler FocusHandler { get; set; }
+
+            public JavascriptBinding.JavascriptObjectRepository JavascriptObjectRepository { get; } = new JavascriptBinding.JavascriptObjectRepository();
+
+            public event EventHandler IsBrowserInitializedChanged;
+
+            public event EventHandler<LoadingStateChangedEventArgs> LoadingStateChanged;
+
+            public IBrowser GetBrowser() => browser;
+
+            /// <summary>Records the address; the empty page is at once "loaded".</summary>
+            public void Load(string url)
+            {
+                Address = url;
+                LoadingStateChanged?.Invoke(this, new LoadingStateChangedEventArgs(browser, false, false, false));
+            }
+
+            public Task<JavascriptResponse> EvaluateScriptAsync(string script, TimeSpan? timeout = null, bool useImmediatelyInvokedFuncExpression = false)
+                => Task.FromResult(new JavascriptResponse { Success = false, Message = "No browser engine." });
+
+            protected override void OnHandleCreated(EventArgs e)
+            {
+                base.OnHandleCreated(e);
+                IsBrowserInitialized = true;
+                IsBrowserInitializedChanged?.Invoke(this, EventArgs.Empty);
+            }
+
+            /// <summary>Docks developer tools into the control; there are none, so no control is returned.</summary>
+            public Control ShowDevToolsDocked(Control parentControl) => null;
+        }
+
+        namespace Handler
+        {
+            /// <summary>Builds a life span handler; the built one allows every popup and close.</summary>
+            public class LifeSpanHandler : ILifeSpanHandler
+            {
+                public static LifeSpanHandler Create(object popupCreated) => new LifeSpanHandler();
+
+                public ILifeSpanHandler Build() => this;
+
+                public bool OnBeforePopup(IWebBrowser browserControl, IBrowser browser, IFrame frame, string targetUrl, string targetFrameName,
+                    WindowOpenDisposition targetDisposition, bool userGesture, IPopupFeatures popupFeatures, IWindowInfo windowInfo,
+                    IBrowserSettings browserSettings, ref bool noJavascriptAccess, out IWebBrowser newBrowser)
+                {
+                    newBrowser = null;
+                    return false;
+                }
+
+                public void OnAfterCreated(IWebBrowser browserControl, IBrowser browser)
+                {
+                }
+
+                public bool DoClose(IWebBrowser browserControl, IBrowser browser) => false;
+
+                public void OnBeforeClose(IWebBrowser browserControl, IBrowser browser)
+                {
+                }
+            }
+        }
+    }
+
+    namespace OffScreen
+    {
+        /// <summary>The windowless browser: records the address; the empty page is at once "loaded".</summary>
+        public class ChromiumWebBrowser : IWebBrowser
+        {
+            private readonly EmptyBrowser browser;
+
+            public ChromiumWebBrowser(string address = "", bool automaticallyCreateBrowser = true)
+            {
+                Address = address;
+                browser = new EmptyBrowser(() => Address);
+                IsBrowserInitialized = automaticallyCreateBrowser;
+            }
+
+            public string Address { get; private set; }
+
+            public bool IsBrowserInitialized { get; private set; }
+
+            public bool IsDisposed { get; private set; }
+
+            public bool CanExecuteJavascriptInMainFrame => false;
+
+            public IRequestHandler RequestHandler { get; set; }
+
+            public JavascriptBinding.JavascriptObjectRepository JavascriptObjectRepository { get; } = new JavascriptBinding.JavascriptObjectRepository();
+
+            public event EventHandler<LoadingStateChangedEventArgs> LoadingStateChanged;
+
+            public IBrowser GetBrowser() => browser;
+
+            public void Load(string url)
+            {
+                Address = url;
+                LoadingStateChanged?.Invoke(this, new LoadingStateChangedEventArgs(browser, false, false, false));
+            }
+
+            public Task<JavascriptResponse> EvaluateScriptAsync(string script, TimeSpan? timeout = null, bool useImmediatelyInvokedFuncExpression = false)
+                => Task.FromResult(new JavascriptResponse { Success = false, Message = "No browser engine." });
+
+            public void Dispose()
+            {
+                IsDisposed = true;
+            }
+        }
+    }
+}
