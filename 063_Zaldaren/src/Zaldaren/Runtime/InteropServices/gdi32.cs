@@ -352,4 +352,57 @@ internal static class gdi32
     private static extern IntPtr GetClassLongPtr(IntPtr hWnd, int nIndex);
 
     #endregion
+
+    #region Other GDI calls
+
+    public const byte DEFAULT_CHARSET = 1;
+
+    [DllImport("gdi32.dll")]
+    public static extern int SaveDC(IntPtr hdc);
+
+    [DllImport("gdi32.dll")]
+    public static extern bool RestoreDC(IntPtr hdc, int nSavedDC);
+
+    [DllImport("gdi32.dll")]
+    public static extern int SelectClipRgn(IntPtr hdc, IntPtr hrgn);
+
+    [DllImport("gdi32.dll")]
+    public static extern int ExcludeClipRect(IntPtr hdc, int left, int top, int right, int bottom);
+
+    [DllImport("gdi32.dll")]
+    public static extern bool SetWindowOrgEx(IntPtr hdc, int x, int y, ref POINT lppt);
+
+    [DllImport("gdi32.dll")]
+    public static extern uint GetFontData(IntPtr hdc, uint dwTable, uint dwOffset, byte[] pvBuffer, uint cjBuffer);
+
+    [DllImport("gdi32.dll", CharSet = CharSet.Unicode, EntryPoint = "GetTextFaceW")]
+    private static extern int GetTextFace(IntPtr hdc, int c, StringBuilder lpName);
+
+    /// <summary>The face name of the font selected into the device context.</summary>
+    public static string GetTextFace(IntPtr hdc)
+    {
+        StringBuilder name = new StringBuilder(64);
+        GetTextFace(hdc, name.Capacity, name);
+        return name.ToString();
+    }
+
+    /// <summary>A colour as a Win32 COLORREF (0x00BBGGRR).</summary>
+    public static int RGB(Color color) => ColorTranslator.ToWin32(color);
+
+    /// <summary>A colour as a Win32 COLORREF (0x00BBGGRR); the alpha is dropped.</summary>
+    public static int ToWin32Color(Color color) => ColorTranslator.ToWin32(color);
+
+    /// <summary>The width of the text, wrapped at most at the given width.</summary>
+    public static int GetTextWidth(Graphics graphics, string text, Font font, int maxWidth)
+    {
+        return GetTextExtent(graphics, text, font, maxWidth).Width;
+    }
+
+    /// <summary>The size of the text as GDI draws it, wrapped at the given width.</summary>
+    public static Size GetTextExtent(Graphics graphics, string text, Font font, int maxWidth)
+    {
+        return TextRenderer.MeasureText(graphics, text, font, new Size(maxWidth, int.MaxValue), TextFormatFlags.NoPadding | TextFormatFlags.WordBreak);
+    }
+
+    #endregion
 }
