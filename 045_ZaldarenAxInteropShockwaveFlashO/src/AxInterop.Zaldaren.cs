@@ -7,31 +7,21 @@ using System.Collections.Generic;
 using System.Buffers.Binary;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Zaldaren.Sequence;
 using Zaldaren.Timeline;
 using Zaldaren.Media;
 using Zaldaren.Text;
-using Zaldaren.Colour;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Text;
-using Zaldaren.Drawing.Audio;
-using Zaldaren.Drawing.Image;
-using Zaldaren.Drawing.Animation;
-using Zaldaren.Drawing.Video;
-using Zaldaren.Drawing.Transitions;
-using Zaldaren.Drawing.VisualRegion;
 using Stream = System.IO.Stream;
 using Zaldaren.Enums;
 using Zaldaren.Document;
 using System.Drawing.Text;
 using System.Windows.Forms;
-using static Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen.SwfReader;
 using Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen;
 using SD = System.Drawing;
 using SI = System.Drawing.Printing;
 using SC = System.ComponentModel;
 using SWF = Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen;
-using Zaldaren.Drawing.Assets.ParticleEffects;
 using System.IO.Compression;
 using Zaldaren.AxInterop.ShockwaveFlashObjects.SwfSource;
 using Zaldaren.Utility;
@@ -369,7 +359,7 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects
             {
                 fs = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 // The codec starts as Other and changes only when an avc1 sample entry is found.
-                codec = (int)FlvCodec.Other;
+                codec = (int)FlvCodec.MP4_Unknown;
 
                 while (fs.Position < fs.Length)
                 {
@@ -594,7 +584,7 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects
         {
             if (codecString.ToLower() == "avc1")
             {
-                this.codec = (int)FlvCodec.Avc;
+                this.codec = (int)FlvCodec.MP4_H264;
             }
         }
 

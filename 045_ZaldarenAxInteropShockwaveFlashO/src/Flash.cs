@@ -262,11 +262,11 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects
             foreach (FontDefinition fd in fonts)
             {
                 FontStyle fs = FontStyle.Regular;
-                if ((fd.FontStyle & FontStyle.Bold) > 0)
+                if (((FontStyle)fd.FontStyle & FontStyle.Bold) > 0)
                 {
                     fs |= FontStyle.Bold;
                 }
-                if ((fd.FontStyle & FontStyle.Italic) > 0)
+                if (((FontStyle)fd.FontStyle & FontStyle.Italic) > 0)
                 {
                     fs |= FontStyle.Italic;
                 }
@@ -274,7 +274,7 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects
                 if (fd.CharacterRanges != null)
                 {
                     foreach (var range in fd.CharacterRanges)
-                        fg.AddFontDefinition(fd.Name, fs, range, null);
+                        fg.AddFontDefinition(fd.Name, fs, (Zaldaren.SwfGen.CharacterRange)range, null);
                 }
 
                 // A bad HTML fragment is ignored so that the remaining ranges and text of the font

@@ -46,4 +46,21 @@ public static partial class FileHelper
             }
         }
     }
+
+    /// <summary>
+    /// The file name with every character that a file name may not hold replaced.
+    /// </summary>
+    public static string MakeLegalFileName(string fileName, string replacement = "_")
+    {
+        var builder = new System.Text.StringBuilder(fileName.Length);
+        var invalid = Path.GetInvalidFileNameChars();
+        foreach (char c in fileName)
+        {
+            if (Array.IndexOf(invalid, c) >= 0)
+                builder.Append(replacement);
+            else
+                builder.Append(c);
+        }
+        return builder.ToString();
+    }
 }

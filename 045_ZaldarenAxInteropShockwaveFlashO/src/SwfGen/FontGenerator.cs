@@ -8,6 +8,7 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using Zaldaren.AxInterop.ShockwaveFlashObjects.SwfSource.Tags.Fonts;
+using Zaldaren.SwfSource.Tags.Fonts;
 using Zaldaren.Drawing.Text;
 
 namespace Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Zaldaren.AxInterop.ShockwaveFlashObjects.SwfSource.Tags.Fonts;
+using Zaldaren.SwfSource.Tags.Fonts;
 
 namespace Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen
 {

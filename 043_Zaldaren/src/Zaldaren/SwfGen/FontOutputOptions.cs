@@ -12,5 +12,6 @@ namespace Zaldaren.SwfGen
         UseMultipleFiles = 0x01,
         SkipExisiting = 0x02,
         PathIsFilename = 0x04,
+        FirstCharacterCode = 0x08,
     }
 }

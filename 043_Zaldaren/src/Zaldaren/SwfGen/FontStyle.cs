@@ -11,5 +11,6 @@ namespace Zaldaren.SwfGen
         Normal = 0,
         Bold = 0x01,
         Italic = 0x02,
+        Regular = Normal,
     }
 }

@@ -8,5 +8,8 @@ namespace Zaldaren.SwfGen
         Default = 0,
         Compressed = 1,
         Uncompressed = 2,
+        // The names the interop assembly's callers use: None leaves the compression as it is.
+        None = Default,
+        Zlib = Compressed,
     }
 }

@@ -21,6 +21,7 @@ namespace Zaldaren.SwfSource.Tags.Actions
 		Not = 0x12,
 		LogicalNot = Not,
 		Pop = 0x17,
+		ActionSetTarget2 = 0x20,
 		GetVariable = 0x1C,
 		SetVariable = 0x1D,
 		Trace = 0x26,

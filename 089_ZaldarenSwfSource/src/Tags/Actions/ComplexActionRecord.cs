@@ -53,6 +53,7 @@ namespace Zaldaren.SwfSource.Tags.Actions
 		public ComplexActionRecord(ActionCode code, byte[] data) : base(code)
 		{
 			_data = data;
+			_parameters = Decode(code, data);
 		}
 
 		public object[] Parameters
@@ -76,6 +77,102 @@ namespace Zaldaren.SwfSource.Tags.Actions
 			{
 				WriteValue(writer, p);
 			}
+		}
+
+		/// <summary>
+		/// The parameters of read content, for the codes whose content is a list of values; other
+		/// codes give none. The content bytes stay what is written back.
+		/// </summary>
+		private static object[] Decode(ActionCode code, byte[] data)
+		{
+			var values = new System.Collections.Generic.List<object>();
+			int i = 0;
+			try
+			{
+				switch (code)
+				{
+					case ActionCode.Push:
+						while (i < data.Length)
+						{
+							PushType type = (PushType)data[i++];
+							values.Add(type);
+							switch (type)
+							{
+								case PushType.StringLiteral:
+									values.Add(ReadString(data, ref i));
+									break;
+								case PushType.Float:
+									values.Add(BitConverter.ToSingle(data, i));
+									i += 4;
+									break;
+								case PushType.Register:
+								case PushType.Constant8:
+									values.Add(data[i++]);
+									break;
+								case PushType.Boolean:
+									values.Add(data[i++] != 0);
+									break;
+								case PushType.Double:
+									byte[] bytes = new byte[8];
+									Array.Copy(data, i + 4, bytes, 0, 4);
+									Array.Copy(data, i, bytes, 4, 4);
+									values.Add(BitConverter.ToDouble(bytes, 0));
+									i += 8;
+									break;
+								case PushType.Integer:
+									values.Add(BitConverter.ToInt32(data, i));
+									i += 4;
+									break;
+								case PushType.Constant16:
+									values.Add(BitConverter.ToUInt16(data, i));
+									i += 2;
+									break;
+							}
+						}
+						break;
+					case ActionCode.ConstantPool:
+						ushort count = BitConverter.ToUInt16(data, 0);
+						values.Add(count);
+						i = 2;
+						for (int n = 0; n < count; n++)
+							values.Add(ReadString(data, ref i));
+						break;
+					case ActionCode.GetUrl:
+					case ActionCode.SetTarget:
+					case ActionCode.GotoLabel:
+						while (i < data.Length)
+							values.Add(ReadString(data, ref i));
+						break;
+					case ActionCode.GotoFrame:
+						values.Add(BitConverter.ToUInt16(data, 0));
+						break;
+					case ActionCode.If:
+					case ActionCode.Jump:
+						values.Add(BitConverter.ToInt16(data, 0));
+						break;
+					case ActionCode.StoreRegister:
+						values.Add(data[0]);
+						break;
+				}
+			}
+			catch (ArgumentException)
+			{
+				// Content too short for its code: what was decoded so far stands.
+			}
+			catch (IndexOutOfRangeException)
+			{
+			}
+			return values.ToArray();
+		}
+
+		private static string ReadString(byte[] data, ref int i)
+		{
+			int end = Array.IndexOf(data, (byte)0, i);
+			if (end < 0)
+				end = data.Length;
+			string s = Encoding.UTF8.GetString(data, i, end - i);
+			i = end + 1;
+			return s;
 		}
 
 		private static void WriteValue(BitStreamWriter writer, object value)

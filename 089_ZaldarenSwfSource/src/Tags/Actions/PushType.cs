@@ -6,6 +6,7 @@ namespace Zaldaren.SwfSource.Tags.Actions
 	public enum PushType : byte
 	{
 		StringLiteral = 0,
+		String = StringLiteral,
 		Float = 1,
 		Null = 2,
 		Undefined = 3,

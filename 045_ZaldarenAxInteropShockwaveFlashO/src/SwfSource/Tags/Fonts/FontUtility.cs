@@ -2,7 +2,9 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.Runtime.InteropServices;
-using Zaldaren.AxInterop.ShockwaveFlashObjects.SwfSource.Tags.Shapes;
+using Zaldaren.SwfSource;
+using Zaldaren.SwfSource.Tags.Fonts;
+using Zaldaren.SwfSource.Tags.Shapes;
 using Zaldaren.Drawing.Text;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Text;
@@ -10,7 +12,7 @@ using MultiLanguage;
 using Otm = MultiLanguage.IMLangFontLink2;
 using Mum = MultiLanguage.CMultiLanguageClass;
 
-using Rec = Zaldaren.AxInterop.ShockwaveFlashObjects.SwfSource.Tags.Shapes.Shape;
+using Rec = Zaldaren.SwfSource.Tags.Shapes.Shape;
 
 namespace Zaldaren.AxInterop.ShockwaveFlashObjects.SwfSource.Tags.Fonts;
 /// <summary>
