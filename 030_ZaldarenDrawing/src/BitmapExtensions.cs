@@ -3,7 +3,6 @@ namespace Zaldaren.Drawing
     using System;
     using System.Drawing;
     using Zaldaren.Drawing.Imaging;
-    using Zaldaren.Math;
 
     public static class BitmapExtensions
     {

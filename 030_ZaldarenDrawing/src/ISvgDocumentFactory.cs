@@ -1,15 +1,8 @@
 using System.Drawing;
 using System.IO;
-using Zaldaren.Configuration.Extensions.Paths;
-using Zaldaren.Drawing.Svg.Extensions;
 using Svg;
 using Zaldaren.Resources;
-using Zaldaren.Logging;
-using Zaldaren.Model.Review.Comments;
-using Zaldaren.Resources.Icons;
-using Resvg;
 using System.Drawing.Imaging;
-using Zaldaren.Drawing.Extensions;
 using Size = System.Drawing.Size;
 using SizeF = System.Drawing.SizeF;
 

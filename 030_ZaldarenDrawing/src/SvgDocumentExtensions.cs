@@ -1,5 +1,7 @@
+using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Linq;
 
 using Zaldaren.Drawing.Imaging;
 
@@ -126,7 +128,7 @@ public static class SvgDocumentExtensions {
 
         // Transforms are applied innermost first, so the element's own transform comes before its
         // parents'.
-        var transforms = elementTransforms.Reverse();
+        var transforms = Enumerable.Reverse(elementTransforms);
 
         var elementBounds = boundable.CalculateBounds();
         elementBounds = transforms.Aggregate(elementBounds, (current, transform) => current.Transform(transform.Matrix));

@@ -8,6 +8,7 @@ using Zaldaren.Diagnostics.Instrumentation;
 using Zaldaren.Drawing.IntelPrimitives;
 using Zaldaren.Drawing.IntelPrimitives.Interop;
 using Zaldaren.IO;
+using Zaldaren.MemoryManagement.Platform;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Runtime.Serialization;
 using PixelFormatG = System.Drawing.Imaging.PixelFormat;

@@ -18,7 +18,7 @@ namespace Zaldaren.Drawing.Imaging.Blends
             var color32 = stackalloc byte[] { color.B, color.G, color.R, color.A };
             // Saturating add: each sum is clamped at 255. The AC4 variant leaves the fourth byte
             // unchanged.
-            Interop.IntelPerformancePrimitives.ippiAddC_8u_AC4IRSfs(color32, (byte*)ippBitmap.Buffer, ippBitmap.Stride, ippBitmap.RoiSize, 0);
+            Interop::IntelPerformancePrimitives.ippiAddC_8u_AC4IRSfs(color32, (byte*)ippBitmap.Buffer, ippBitmap.Stride, ippBitmap.RoiSize, 0);
         }
         #endregion
     }

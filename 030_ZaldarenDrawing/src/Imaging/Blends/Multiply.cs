@@ -18,7 +18,7 @@ namespace Zaldaren.Drawing.Imaging.Blends
             var color32 = stackalloc byte[] { color.B, color.G, color.R, color.A };
             // MulCScale computes base*colour/255 per channel, so white leaves the image unchanged
             // and black clears it. The fourth byte is untouched.
-            Interop.IntelPerformancePrimitives.ippiMulCScale_8u_AC4IR(color32, (byte*)ippBitmap.Buffer, ippBitmap.Stride, ippBitmap.RoiSize);
+            Interop::IntelPerformancePrimitives.ippiMulCScale_8u_AC4IR(color32, (byte*)ippBitmap.Buffer, ippBitmap.Stride, ippBitmap.RoiSize);
         }
         #endregion
     }

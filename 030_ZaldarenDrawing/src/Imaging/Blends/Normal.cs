@@ -58,13 +58,13 @@ namespace Zaldaren.Drawing.Imaging.Blends
         /// <param name="stride">The row stride, in bytes, of the bitmap.</param>
         /// <param name="roi">The region of interest.</param>
         /// <param name="color">The color.</param>
-        protected unsafe static void SetColor(float* p, int stride, Interop.IppiSize roi, Color color)
+        protected unsafe static void SetColor(float* p, int stride, Interop::IppiSize roi, Color color)
         {
             // Channel order B, G, R, A matches the 32bpp pixel layout. Values stay in the 0 to 255
             // range, not 0 to 1.
             var c = stackalloc float[] { color.B, color.G, color.R, color.A };
             // Fills every pixel of roi, with stride measured in bytes of the target buffer.
-            Interop.IntelPerformancePrimitives.ippiSet_32f_C4R(c, p, stride, roi);
+            Interop::IntelPerformancePrimitives.ippiSet_32f_C4R(c, p, stride, roi);
         }
 
         /// <summary>
@@ -74,10 +74,10 @@ namespace Zaldaren.Drawing.Imaging.Blends
         /// <param name="stride">The row stride, in bytes, of the bitmap.</param>
         /// <param name="roi">The region of interest.</param>
         /// <param name="color">The color.</param>
-        protected unsafe static void SetColor(byte* p, int stride, Interop.IppiSize roi, Color color)
+        protected unsafe static void SetColor(byte* p, int stride, Interop::IppiSize roi, Color color)
         {
             var color32 = stackalloc byte[4] { color.B, color.G, color.R, color.A };
-            Interop.IntelPerformancePrimitives.ippiSet_8u_C4R(color32, p, stride, roi);
+            Interop::IntelPerformancePrimitives.ippiSet_8u_C4R(color32, p, stride, roi);
         }
 
         /// <summary>
@@ -87,12 +87,12 @@ namespace Zaldaren.Drawing.Imaging.Blends
         /// <param name="stride">The row stride, in bytes, of the bitmap.</param>
         /// <param name="roi">The region of interest.</param>
         /// <param name="color">The color.</param>
-        protected unsafe static void SetColor(short* p, int stride, Interop.IppiSize roi, Color color)
+        protected unsafe static void SetColor(short* p, int stride, Interop::IppiSize roi, Color color)
         {
             // Each byte value is widened to short so that 16-bit arithmetic can hold sums above
             // 255.
             var color64 = stackalloc short[4] { color.B, color.G, color.R, color.A };
-            Interop.IntelPerformancePrimitives.ippiSet_16s_C4R(color64, p, stride, roi);
+            Interop::IntelPerformancePrimitives.ippiSet_16s_C4R(color64, p, stride, roi);
         }
         #endregion
     }
