@@ -1,12 +1,11 @@
-namespace Zaldaren.IO;
-
-/// <summary>
-/// Shared settings of the stream copy loops.
-/// </summary>
-public static class CopyUtilities
+namespace Zaldaren.IO
 {
-    /// <summary>
-    /// The buffer size of a copy: below the large object heap threshold.
-    /// </summary>
-    public const int DefaultCopyBufferSize = 81920;
+    public static class CopyUtilities
+    {
+        /// <summary>
+        /// The buffer size that stream copies use: the largest multiple of 4096 that stays below
+        /// the large object heap threshold.
+        /// </summary>
+        public const int DefaultCopyBufferSize = 81920;
+    }
 }
