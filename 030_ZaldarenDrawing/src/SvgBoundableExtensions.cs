@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 
 using Svg;
 
@@ -6,7 +7,21 @@ namespace Zaldaren.Drawing;
 
 public static class SvgBoundableExtensions {
     /// <summary>
-    /// The bounds of an element in its own user units, before the transforms of its parents.
+    /// The bounds of what an element draws. A document or nested fragment gives the union of its
+    /// drawn children rather than its viewport; an element without drawn children gives empty.
     /// </summary>
-    public static RectangleF CalculateBounds(this ISvgBoundable boundable) => boundable.Bounds;
+    public static RectangleF CalculateBounds(this ISvgBoundable boundable) {
+        if (boundable is SvgFragment fragment) {
+            RectangleF? union = null;
+            foreach (var child in fragment.Children.OfType<ISvgBoundable>()) {
+                var bounds = child.CalculateBounds();
+                if (bounds.IsEmpty) {
+                    continue;
+                }
+                union = union is null ? bounds : RectangleF.Union(union.Value, bounds);
+            }
+            return union ?? RectangleF.Empty;
+        }
+        return boundable.Bounds;
+    }
 }

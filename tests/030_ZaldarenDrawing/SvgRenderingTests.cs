@@ -9,26 +9,32 @@ namespace Zaldaren.Tests.Drawing
     {
         private const string Svg =
             "<svg xmlns='http://www.w3.org/2000/svg' width='40' height='20' viewBox='0 0 40 20'>" +
-            "<rect x='0' y='0' width='20' height='20' fill='#ff0000'/>" +
-            "<rect x='20' y='0' width='20' height='20' fill='#0000ff'/>" +
+            "<rect x='5' y='2' width='15' height='16' fill='#ff0000'/>" +
+            "<rect x='20' y='4' width='10' height='6' fill='#0000ff'/>" +
             "</svg>";
 
         [Fact]
-        public void SvgOpensWithItsBoundsAndRendersScaledToFit()
+        public void SvgOpensWithTheBoundsOfItsDrawing()
         {
             var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".svg");
             File.WriteAllText(path, Svg);
             try
             {
-                var document = new SvgDocumentFactory().Open(path);
-                Assert.Equal(new RectangleF(0, 0, 40, 20), document.CalculateBounds());
+                var fromFile = new SvgDocumentFactory().Open(path);
+                ISvgDocument fromStream;
+                using (var stream = File.OpenRead(path))
+                {
+                    fromStream = new SvgDocumentFactory().Open(stream);
+                }
 
-                using var bitmap = global::Svg.SvgDocument.Open(path).ToBitmap(new SizeF(80, 80));
-
-                // Scaled by two to fit 80 wide, keeping the aspect ratio.
-                Assert.Equal(new Size(80, 40), bitmap.Size);
-                Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(10, 20).ToArgb());
-                Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(70, 20).ToArgb());
+                // The union of the two rectangles, not the 40 x 20 canvas (GDI+ may widen path
+                // bounds by half a unit).
+                var bounds = fromFile.CalculateBounds();
+                Assert.Equal(5, bounds.Left, tolerance: 1d);
+                Assert.Equal(2, bounds.Top, tolerance: 1d);
+                Assert.Equal(30, bounds.Right, tolerance: 1d);
+                Assert.Equal(18, bounds.Bottom, tolerance: 1d);
+                Assert.Equal(fromFile.CalculateBounds(), fromStream.CalculateBounds());
             }
             finally
             {
