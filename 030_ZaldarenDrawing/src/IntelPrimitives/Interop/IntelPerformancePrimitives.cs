@@ -195,9 +195,8 @@ namespace Zaldaren.Drawing.IntelPrimitives.Interop
         [System.Security.SuppressUnmanagedCodeSecurity]
         public static extern unsafe IppStatus ippiMulCScale_8u_AC4IR(byte* value, byte* pSrcDst, int srcDstStep, IppiSize roiSize);
 
-        [DllImport(Libname)]
-        [System.Security.SuppressUnmanagedCodeSecurity]
-        public static extern unsafe IppStatus ippiAlphaPremul_8u_AC4IR(byte* pSrcDst, int srcDstStep, IppiSize roiSize);
+        // Managed stand-in: the native library is not available (stubs/IntelPrimitives.cs).
+        public static unsafe IppStatus ippiAlphaPremul_8u_AC4IR(byte* pSrcDst, int srcDstStep, IppiSize roiSize) => (IppStatus)IntelPrimitivesStandIn.Ipp.AlphaPremul_8u_AC4IR(pSrcDst, srcDstStep, roiSize.width, roiSize.height);
 
         [DllImport(Libname)]
         [System.Security.SuppressUnmanagedCodeSecurity]
@@ -207,9 +206,8 @@ namespace Zaldaren.Drawing.IntelPrimitives.Interop
         [System.Security.SuppressUnmanagedCodeSecurity]
         public static extern unsafe IppStatus ippiAlphaComp_8u_AC4R(byte* pSrc1, int src1Step, byte* pSrc2, int src2Step, byte* pDst, int dstStep, IppiSize roiSize, IppiAlphaType alphaType);
 
-        [DllImport(Libname)]
-        [System.Security.SuppressUnmanagedCodeSecurity]
-        public static extern unsafe IppStatus ippiMirror_8u_C4IR(byte* pSrcDst, int srcDstStep, IppiSize roiSize, IppiAxis flip);
+        // Managed stand-in: the native library is not available (stubs/IntelPrimitives.cs).
+        public static unsafe IppStatus ippiMirror_8u_C4IR(byte* pSrcDst, int srcDstStep, IppiSize roiSize, IppiAxis flip) => (IppStatus)IntelPrimitivesStandIn.Ipp.Mirror_8u_C4IR(pSrcDst, srcDstStep, roiSize.width, roiSize.height, (int)flip);
 
         [DllImport(Libname)]
         [System.Security.SuppressUnmanagedCodeSecurity]
@@ -227,9 +225,8 @@ namespace Zaldaren.Drawing.IntelPrimitives.Interop
         [System.Security.SuppressUnmanagedCodeSecurity]
         public static extern unsafe IppStatus ippiThreshold_Val_8u_C1IR(byte* pSrcDst, int srcDstStep, IppiSize roiSize, Byte threshold, Byte value, IppCmpOp ippCmpOp);
 
-        [DllImport(Libname)]
-        [System.Security.SuppressUnmanagedCodeSecurity]
-        public static extern unsafe IppStatus ippiCopy_8u_C4C1R(byte* pSrc, int srcStep, byte* pDst, int dstStep, IppiSize roiSize);
+        // Managed stand-in: the native library is not available (stubs/IntelPrimitives.cs).
+        public static unsafe IppStatus ippiCopy_8u_C4C1R(byte* pSrc, int srcStep, byte* pDst, int dstStep, IppiSize roiSize) => (IppStatus)IntelPrimitivesStandIn.Ipp.Copy_8u_C4C1R(pSrc, srcStep, pDst, dstStep, roiSize.width, roiSize.height);
 
         [DllImport(Libname)]
         [System.Security.SuppressUnmanagedCodeSecurity]
@@ -239,9 +236,8 @@ namespace Zaldaren.Drawing.IntelPrimitives.Interop
         [System.Security.SuppressUnmanagedCodeSecurity]
         public static extern unsafe IppStatus ippiCopy_8u_C3AC4R(byte* pSrc, int srcStep, byte* pDst, int dstStep, IppiSize roiSize);
 
-        [DllImport(Libname)]
-        [System.Security.SuppressUnmanagedCodeSecurity]
-        public static extern unsafe IppStatus ippiCopy_8u_C4R(byte* pSrc, int srcStep, byte* pDst, int dstStep, IppiSize roiSize);
+        // Managed stand-in: the native library is not available (stubs/IntelPrimitives.cs).
+        public static unsafe IppStatus ippiCopy_8u_C4R(byte* pSrc, int srcStep, byte* pDst, int dstStep, IppiSize roiSize) => (IppStatus)IntelPrimitivesStandIn.Ipp.Copy_8u_C4R(pSrc, srcStep, pDst, dstStep, roiSize.width, roiSize.height);
 
         [DllImport(Libname)]
         [System.Security.SuppressUnmanagedCodeSecurity]
@@ -271,9 +267,8 @@ namespace Zaldaren.Drawing.IntelPrimitives.Interop
         [System.Security.SuppressUnmanagedCodeSecurity]
         public static extern unsafe IppStatus ippiSet_8u_C4CR(Byte value, byte* pDst, int dstStep, IppiSize roiSize);
 
-        [DllImport(Libname)]
-        [System.Security.SuppressUnmanagedCodeSecurity]
-        public static extern unsafe IppStatus ippiSet_8u_C4R(byte* value, byte* pDst, int dstStep, IppiSize roiSize);
+        // Managed stand-in: the native library is not available (stubs/IntelPrimitives.cs).
+        public static unsafe IppStatus ippiSet_8u_C4R(byte* value, byte* pDst, int dstStep, IppiSize roiSize) => (IppStatus)IntelPrimitivesStandIn.Ipp.Set_8u_C4R(value, pDst, dstStep, roiSize.width, roiSize.height);
 
         [DllImport(Libname)]
         [System.Security.SuppressUnmanagedCodeSecurity]
