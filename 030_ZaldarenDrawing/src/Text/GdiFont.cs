@@ -9,7 +9,7 @@ namespace Zaldaren.Drawing.Text;
 /// mapping mode and precision GDI is asked for. Two fonts are equal when family, size and style
 /// match. The handle it hands out belongs to it.
 /// </summary>
-public class GdiFont : IDisposable
+public partial class GdiFont : IDisposable
 {
     private readonly Font font;
     private IntPtr handle;
