@@ -1,33 +1,89 @@
 using System;
 using System.IO;
+using System.Threading;
 
-namespace Zaldaren.IO
+namespace Zaldaren.IO;
+
+/// <summary>
+/// File operations that retry for a short while when another process holds the file, or that
+/// report failure instead of throwing.
+/// </summary>
+public static class FileHelper
 {
-    /// <summary>
-    /// File operations that report failure instead of throwing.
-    /// </summary>
-    public static class FileHelper
-    {
-        /// <summary>
-        /// Deletes the file; true when it is gone afterwards (a missing file counts as deleted),
-        /// false when it could not be deleted.
-        /// </summary>
-        public static bool TryDelete(string path)
-        {
-            if (string.IsNullOrEmpty(path))
-            {
-                return true;
-            }
+    private const int RetryCount = 5;
+    private const int RetryDelayMilliseconds = 100;
 
+    public static FileStream OpenStreamWithRetry(string path, FileMode mode, FileAccess access, FileShare share, int bufferSize, FileOptions options)
+    {
+        for (int attempt = 1; ; attempt++)
+        {
             try
             {
-                File.Delete(path);
-                return true;
+                return new FileStream(path, mode, access, share, bufferSize, options);
             }
-            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is NotSupportedException || e is ArgumentException)
+            catch (IOException) when (attempt < RetryCount)
             {
-                return !File.Exists(path);
+                Thread.Sleep(RetryDelayMilliseconds);
             }
+        }
+    }
+
+    /// <summary>
+    /// Empties the stream and puts it back at the start.
+    /// </summary>
+    public static void ResetStreamWithRetry(FileStream stream)
+    {
+        for (int attempt = 1; ; attempt++)
+        {
+            try
+            {
+                stream.Position = 0;
+                stream.SetLength(0);
+                return;
+            }
+            catch (IOException) when (attempt < RetryCount)
+            {
+                Thread.Sleep(RetryDelayMilliseconds);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The file name with every character that a file name may not hold replaced.
+    /// </summary>
+    public static string MakeLegalFileName(string fileName, string replacement = "_")
+    {
+        var builder = new System.Text.StringBuilder(fileName.Length);
+        var invalid = Path.GetInvalidFileNameChars();
+        foreach (char c in fileName)
+        {
+            if (Array.IndexOf(invalid, c) >= 0)
+                builder.Append(replacement);
+            else
+                builder.Append(c);
+        }
+        return builder.ToString();
+    }
+
+    /// <summary>
+    /// Deletes the file; true when it is gone afterwards (a missing file counts as deleted),
+    /// false when it could not be deleted.
+    /// </summary>
+    public static bool TryDelete(string path)
+    {
+        if (string.IsNullOrEmpty(path))
+        {
+            return true;
+        }
+
+        try
+        {
+            File.Delete(path);
+            return true;
+        }
+        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is NotSupportedException || e is ArgumentException)
+        {
+            return !File.Exists(path);
         }
     }
 }
