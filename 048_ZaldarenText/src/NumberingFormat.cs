@@ -119,9 +119,9 @@ namespace Zaldaren.Text
         {
             // wNumbering is used only when PFM_NUMBERING is set in dwMask. Otherwise the value is
             // Indeterminate.
-            Numbering = (pf.dwMask & PfmMask.PFM_NUMBERING) > 0 ? (Numbering) pf.wNumbering : Numbering.Indeterminate;
+            Numbering = (pf.dwMask & ParaFormatMask.PFM_NUMBERING) > 0 ? (Numbering) pf.wNumbering : Numbering.Indeterminate;
             NumberingStyle = NumberingStyle.Indeterminate;
-            if ((pf.dwMask & PfmMask.PFM_NUMBERINGSTYLE) > 0)
+            if ((pf.dwMask & ParaFormatMask.PFM_NUMBERINGSTYLE) > 0)
             {
                 // Only the low 12 bits of wNumberingStyle are kept as the style, and higher bits
                 // are dropped.
