@@ -181,5 +181,12 @@ namespace Zaldaren.Text.Forms
         public override TextColor? BoxedLightColor { get; set; }
 
         public override TextColor? BoxedDarkColor { get; set; }
+
+        // Resetting changes formatting, which this style does not let be written.
+        public override void ResetMatchingProperties(ISpanStyle spanStyle) => throw new NotSupportedException();
+
+        public override void ResetMatchingProperties(ITextStyleSpanStyle textStyleSpanStyle) => throw new NotSupportedException();
+
+        public override void ResetFormatting(bool preserveFont) => throw new NotSupportedException();
     }
 }

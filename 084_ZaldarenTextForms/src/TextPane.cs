@@ -13,22 +13,17 @@ using Zaldaren.Enums;
 using Zaldaren.Linq;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
-using Zaldaren.Model.Text.FontFallback;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Resources;
 using Zaldaren.Text.RichText;
-using Zaldaren.Text.Windows.Forms.Font;
-using Zaldaren.Text.Windows.Forms.Resources;
-using Zaldaren.Text.WinFormsTextEditor;
-using Zaldaren.Text.WinFormsTextEditor.Format.Paragraph;
 using Zaldaren.Undo;
 using Zaldaren.Utility;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Translation;
 using Newtonsoft.Json.Linq;
 using AutoFitBase = Zaldaren.Text.AutoFitBase;
-using DocumentState = Zaldaren.Model.Text.TextStyles.DocumentState;
-using ParagraphStyle = Zaldaren.Model.Text.TextStyles.ParagraphStyle;
+using TextDirection = Zaldaren.Enums.TextDirection;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 using SpanStyle = Zaldaren.Text.SpanStyle;
 
 namespace Zaldaren.Text.Forms
@@ -2605,6 +2600,10 @@ namespace Zaldaren.Text.Forms
         }
 
         public bool CanDuplicate { get { return false; } }
+
+        public void Duplicate()
+        {
+        }
 
         public bool Paste(PasteFormatting pasteFormatting)
         {

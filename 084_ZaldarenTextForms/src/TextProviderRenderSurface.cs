@@ -6,7 +6,7 @@ using Zaldaren.Drawing.Imaging.Text;
 using Records = Zaldaren.Drawing.Imaging.Text.Records;
 using Zaldaren.Drawing.Imaging.Text.Records;
 using System.Linq;
-using FontRecordKey = Zaldaren.Drawing.Imaging.Text.Records.FontRecordKey;
+using FontRecordKey = Zaldaren.Model.Text.FontRecordKey;
 
 namespace Zaldaren.Text.Forms
 {

@@ -16,7 +16,9 @@ public enum TextAutofit
     ResizeShape,
     FitHeight,
     Client,
-    ShrinkTextAndParagraphMetrics
+    ShrinkTextAndParagraphMetrics,
+    // Leaves the text and the shape as they are.
+    NoChange
 }
 
 public interface ITextReader : IDisposable
