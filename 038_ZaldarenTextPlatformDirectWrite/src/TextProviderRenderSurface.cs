@@ -9,7 +9,6 @@ using Zaldaren.Drawing.Text;
 using Zaldaren.Model.Text;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Text;
-using Microsoft.VisualStudio.Validation;
 using SharpDX.DirectWrite;
 using Color = System.Drawing.Color;
 using ComObject = SharpDX.ComObject;
