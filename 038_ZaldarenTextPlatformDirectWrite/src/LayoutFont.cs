@@ -6,7 +6,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
     /// Font metrics scaled to DIPs from the font's design units, with cached sub- and superscript
     /// variants.
     /// </summary>
-    internal sealed class LayoutFont : ReferenceCounted
+    internal sealed class LayoutFont : Zaldaren.Text.ReferenceCounted
     {
         /// <summary>
         /// Sub- and superscripts use 60% of the base point size.

@@ -12,7 +12,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
     /// Span style resolved once for layout; holds a counted reference to its font and releases it
     /// on Dispose.
     /// </summary>
-    internal sealed class LayoutSpanStyle : ReferenceCounted
+    internal sealed class LayoutSpanStyle : Zaldaren.Text.ReferenceCounted
     {
         private readonly CountedReference<LayoutFont> font;
 
