@@ -1,5 +1,6 @@
 using Zaldaren.Enums;
 using SharpDX.DirectWrite;
+using FlowDirection = Zaldaren.Enums.FlowDirection;
 
 namespace Zaldaren.Text.Platform.DirectWrite
 {

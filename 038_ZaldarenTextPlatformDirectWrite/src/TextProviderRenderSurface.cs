@@ -14,6 +14,7 @@ using Color = System.Drawing.Color;
 using ComObject = SharpDX.ComObject;
 using Font = SharpDX.DirectWrite.Font;
 using FontStyle = System.Drawing.FontStyle;
+using FontWeight = SharpDX.DirectWrite.FontWeight;
 using Matrix = System.Drawing.Drawing2D.Matrix;
 
 namespace Zaldaren.Text.Platform.DirectWrite

@@ -16,6 +16,9 @@ namespace Zaldaren.Enums
         /// <summary>
         /// RightToLeft
         /// </summary>
-        RightToLeft = 1
+        RightToLeft = 1,
+
+        // No direction of its own: the text takes its container's.
+        Inherit = -1
     }
 }

@@ -13,14 +13,24 @@ public class GdiFont : IDisposable
 {
     private readonly Font font;
     private IntPtr handle;
+    private readonly int weight;
 
     public GdiFont(string familyName, float emSize, FontStyle style = FontStyle.Regular, int gdiCharSet = 1,
-        FontQuality quality = FontQuality.Default, MapMode mapMode = MapMode.Text, FontPrecision precision = FontPrecision.Default)
+        FontQuality quality = FontQuality.Default, MapMode mapMode = MapMode.Text, FontPrecision precision = FontPrecision.Default, int weight = 0)
     {
         font = new Font(familyName, emSize, style, GraphicsUnit.Point, (byte)gdiCharSet);
+        this.weight = weight;
         Quality = quality;
         MapMode = mapMode;
         Precision = precision;
+    }
+
+    /// <summary>
+    /// The same font in another style.
+    /// </summary>
+    public GdiFont(GdiFont other, FontStyle style)
+        : this(other.Name, other.SizeInPoints, style, other.GdiCharSet, other.Quality, other.MapMode, other.Precision)
+    {
     }
 
     public string Name => font.Name;
@@ -45,6 +55,13 @@ public class GdiFont : IDisposable
     public bool Italic => font.Italic;
 
     public byte GdiCharSet => font.GdiCharSet;
+
+    public byte CharSet => font.GdiCharSet;
+
+    /// <summary>
+    /// The GDI weight (LOGFONT.lfWeight): the one asked for, else 700 for bold and 400 for regular.
+    /// </summary>
+    public int Weight => weight != 0 ? weight : Bold ? (int)FontWeight.Bold : (int)FontWeight.Normal;
 
     public FontQuality Quality { get; }
 
