@@ -116,7 +116,7 @@ internal sealed class WatchdogAnalytics : IWatchdogAnalytics
     {
         return outcome switch
         {
-            InspectionOutcome.Succeeded => "succeeded",
+            InspectionOutcome.Ok => "succeeded",
             InspectionOutcome.NoReadableThreads => "no_readable_threads",
             InspectionOutcome.Unavailable => "unavailable",
             InspectionOutcome.AccessDenied => "access_denied",

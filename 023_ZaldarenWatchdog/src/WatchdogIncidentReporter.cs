@@ -290,7 +290,7 @@ internal sealed class WatchdogIncidentReporter : IWatchdogIncidentReporter
         // then any thread with a usable stack.
         var thread = preferredThread is not null && preferredThread.HasUsableStack && ignoredThread is null
                          ? preferredThread
-                         : (candidateThreads?.FirstOrDefault(t => t.Kind == ThreadKind.Managed && t.HasUsableStack)
+                         : (candidateThreads?.FirstOrDefault(t => t.Frames.Any(f => f.Kind == StackFrameKind.Managed) && t.HasUsableStack)
                             ?? candidateThreads?.FirstOrDefault(static t => t.HasUsableStack));
         if (thread is null)
         {

@@ -81,8 +81,8 @@ internal sealed class WatchdogModule : Module
                     ctx.Resolve<IWatchdogIncidentReporter>(),
                     ctx.Resolve<WatchdogMetricsUriObservable>(),
                     ctx.Resolve<ILogger>(),
-                    uploadContext: ctx.Resolve<WatchdogUploadContext>(),
-                    startupContext: processContext);
+                    initialUploadContext: ctx.Resolve<WatchdogUploadContext>(),
+                    initialStartupContext: processContext);
             })
             .AsSelf()
             .SingleInstance();

@@ -41,7 +41,7 @@ internal static class ClrMdExtractor
         return new InspectionResult
         {
             Mechanism = mechanism,
-            Outcome = InspectionOutcome.Succeeded,
+            Outcome = InspectionOutcome.Ok,
             Threads = threads,
             Vitals = ExtractVitals(runtime, threads, logger),
             Modules = modules,

@@ -110,12 +110,12 @@ internal sealed class HangStackSampler
         {
             (< 2, _) => HangProgress.Unknown,
             (_, 0) => HangProgress.Unknown,
-            (_, 1) => HangProgress.StuckHere,
-            _ => HangProgress.Progressing,
+            (_, 1) => HangProgress.Stuck,
+            _ => HangProgress.Moving,
         };
         // Ties in thread count go to the earliest sample, since the ordering is stable. The switch
-        // arms are tried in order. Three successes with one distinct stack give StuckHere and two
-        // distinct stacks give Progressing. Successes with no main-thread frames give Unknown.
+        // arms are tried in order. Three successes with one distinct stack give Stuck and two
+        // distinct stacks give Moving. Successes with no main-thread frames give Unknown.
         return new HangSampleSet(succeeded[0], richest, mainStacks, attempted, succeeded.Count, progress);
     }
 
