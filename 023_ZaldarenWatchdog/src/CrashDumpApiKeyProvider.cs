@@ -21,6 +21,15 @@ internal static class CrashDumpApiKeyProvider
 
     public static bool IsUploadDestination(Uri uploadUri, bool useStage)
     {
+        // With the service set to one on this machine, its own root is the upload destination.
+        if (WatchdogUploadContext.ServiceSetting is { } service)
+        {
+            return uploadUri is { IsAbsoluteUri: true }
+                && uploadUri.GetLeftPart(UriPartial.Authority) == service.GetLeftPart(UriPartial.Authority)
+                && uploadUri.AbsolutePath == "/"
+                && string.IsNullOrEmpty(uploadUri.Query);
+        }
+
         var expectedHost = useStage ? StageUploadHost : ProductionUploadHost;
         return IsHttpsEndpoint(uploadUri)
             && uploadUri.IsDefaultPort

@@ -43,13 +43,13 @@ internal sealed partial class CrashDumpUploader
 			var temporaryPath = Path.Combine(options.TemporaryDirectory, $"watchdog-{Guid.NewGuid():N}.dmp.gz");
 			// DeleteOnClose removes the compressed copy when this stream is disposed on any exit
 			// path; FileShare.Delete and Read let the upload reopen it by path.
-			await using var temporary = new FileStream(
+			using var temporary = new FileStream(
 				temporaryPath, FileMode.CreateNew, FileAccess.ReadWrite, FileShare.Read | FileShare.Delete, 65536, FileOptions.DeleteOnClose | FileOptions.Asynchronous);
 			var sourceFile = request.Dump.File.FullName;
 			long length;
 			DateTime modified;
 			string sourceKey;
-			await using (var source = new FileStream(
+			using (var source = new FileStream(
 				sourceFile, FileMode.Open, FileAccess.Read, FileShare.Read, 65536, FileOptions.SequentialScan | FileOptions.Asynchronous))
 			{
 				length = source.Length;
@@ -62,7 +62,7 @@ internal sealed partial class CrashDumpUploader
 				// Identifies the source by last-write ticks and length in hex, not by a content
 				// hash.
 				sourceKey = string.Create(System.Globalization.CultureInfo.InvariantCulture, $"{modified.Ticks:x}:{length:x}");
-				await using (var compressed = new GZipStream(temporary, CompressionLevel.Fastest, leaveOpen: true))
+				using (var compressed = new GZipStream(temporary, CompressionLevel.Fastest, leaveOpen: true))
 				{
 					await source.CopyToAsync(compressed, 65536, token).ConfigureAwait(false);
 				}

@@ -62,7 +62,7 @@ internal sealed partial class CrashDumpUploader
 				onResponse?.Invoke(response);
 				// On the last attempt the retryable response is returned so the caller sees the
 				// real status.
-				if ((response.StatusCode != HttpStatusCode.TooManyRequests && (int)response.StatusCode < 500) || attempt == 2)
+				if ((response.StatusCode != (HttpStatusCode)429 && (int)response.StatusCode < 500) || attempt == 2)
 				{
 					return response;
 				}

@@ -86,7 +86,7 @@ static class Program
 
             container?.Dispose();
             // Last, so that messages logged during the flush and disposal still reach the sinks.
-            await Log.CloseAndFlushAsync().ConfigureAwait(false);
+            Log.CloseAndFlush();
         }
     }
 
@@ -124,7 +124,7 @@ static class Program
                 {
                     // With a single server instance, only one client can connect to this pipe
                     // name.
-                    await using var pipeStream = new NamedPipeServerStream(
+                    using var pipeStream = new NamedPipeServerStream(
                         config.PipeName,
                         PipeDirection.InOut,
                         1,

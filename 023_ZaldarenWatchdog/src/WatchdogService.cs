@@ -129,7 +129,7 @@ internal sealed class WatchdogService : IWatchdogService, IDisposable
         // Copied so that later changes to the caller's dictionary do not alter the stored context.
         startupContext = initialStartupContext is null
             ? new Dictionary<string, string>()
-            : new(initialStartupContext);
+            : initialStartupContext.ToDictionary(pair => pair.Key, pair => pair.Value);
         uploadContext = initialUploadContext ?? new();
         this.parentPid = parentPid;
         this.reporter = reporter;
