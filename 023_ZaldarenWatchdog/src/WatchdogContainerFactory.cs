@@ -17,9 +17,8 @@ static class WatchdogContainerFactory
     {
         var builder = new ContainerBuilder();
 
-        // Same-named modules come from two namespaces. Automatic crash-report sending is turned
-        // off for the watchdog.
-        builder.RegisterModule(new Configuration.MinimalErrorReporterStartupModule(automaticallySendCrashReports: false));
+        // Same-named modules come from two namespaces.
+        builder.RegisterModule(new Configuration.MinimalErrorReporterStartupModule(handleLoggingInternally: false));
         builder.RegisterModule(new ErrorReporting.MinimalErrorReporterStartupModule(
             product: Product.StandardAndTE,
             sendSynchronous: true,
