@@ -1,19 +1,20 @@
 namespace Zaldaren.WatchdogClient;
 
 /// <summary>
-/// The health figures a product process sends the watchdog with each heartbeat.
+/// The process vitals Zaldaren sends with every heartbeat; the Watchdog keeps the last one for its
+/// incident reports and its GDI warning.
 /// </summary>
 public sealed class WatchdogHeartbeatData
 {
     public long WorkingSetBytes { get; set; }
 
-    public int ThreadCount { get; set; }
-
-    public int HandleCount { get; set; }
-
     public int GdiObjectCount { get; set; }
 
     public int UserObjectCount { get; set; }
+
+    public int HandleCount { get; set; }
+
+    public int ThreadCount { get; set; }
 
     public int Gen0Collections { get; set; }
 
