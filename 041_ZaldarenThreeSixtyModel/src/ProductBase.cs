@@ -1,4 +1,10 @@
+using System;
+using Zaldaren.Model;
+using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices;
+using Serilog;
+using SerilogTracing;
 
 namespace Zaldaren.ThreeSixty.Model;
 

@@ -1,3 +1,6 @@
+using System;
+using Zaldaren.Model;
+using System.Diagnostics;
 using System.Runtime.InteropServices;
 
 namespace Zaldaren.ThreeSixty.Model;

@@ -1,3 +1,6 @@
+using System;
+using Zaldaren.Model;
+using System.Collections.Generic;
 using Zaldaren.Configuration;
 
 namespace Zaldaren.ThreeSixty.Model;

@@ -16,15 +16,15 @@ namespace MessagePack {
     /// Resolves formatters for the remoting model types; each type maps to one hand-keyed formatter
     /// instance created once per process.
     /// </summary>
-    internal class GeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
+    internal class RemotingModelGeneratedMessagePackResolver : global::MessagePack.IFormatterResolver
     {
         /// <summary>
         /// The single shared resolver; the constructor is private, so every caller goes through
         /// this instance.
         /// </summary>
-        public static readonly global::MessagePack.IFormatterResolver Instance = new GeneratedMessagePackResolver();
+        public static readonly global::MessagePack.IFormatterResolver Instance = new RemotingModelGeneratedMessagePackResolver();
         
-        GeneratedMessagePackResolver()
+        RemotingModelGeneratedMessagePackResolver()
         {
         }
 
@@ -146,50 +146,50 @@ namespace MessagePack {
                     case 2: return new global::MessagePack.Formatters.ListFormatter<global::Zaldaren.ThreeSixty.Remoting.Model.Json.RpcFilterValue>();
                     // Enum types get their own formatters, each of which writes the underlying
                     // value as a plain Int32.
-                    case 3: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.CharacterTypeFormatter();
-                    case 4: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.CropTypeFormatter();
-                    case 5: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.DownloadResultStatusFormatter();
-                    case 6: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.IllustratedCharacterExpressionFormatter();
-                    case 7: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.IllustratedCharacterPerspectiveFormatter();
-                    case 8: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.IllustratedCharacterPoseFormatter();
-                    case 9: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.PlatformOsFormatter();
-                    case 10: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.PlatformTypeFormatter();
-                    case 11: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.ProductChannelFormatter();
-                    case 12: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.SlideCategoryFormatter();
-                    case 13: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.SubscriptionRegionFormatter();
-                    case 14: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.SubscriptionStateFormatter();
-                    case 15: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.SubscriptionTypeFormatter();
-                    case 16: return new GeneratedMessagePackResolver.System.Runtime.InteropServices.ArchitectureFormatter();
+                    case 3: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.CharacterTypeFormatter();
+                    case 4: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.CropTypeFormatter();
+                    case 5: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.DownloadResultStatusFormatter();
+                    case 6: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.IllustratedCharacterExpressionFormatter();
+                    case 7: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.IllustratedCharacterPerspectiveFormatter();
+                    case 8: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.IllustratedCharacterPoseFormatter();
+                    case 9: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.PlatformOsFormatter();
+                    case 10: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.PlatformTypeFormatter();
+                    case 11: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.ProductChannelFormatter();
+                    case 12: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.SlideCategoryFormatter();
+                    case 13: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.SubscriptionRegionFormatter();
+                    case 14: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.SubscriptionStateFormatter();
+                    case 15: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Model.SubscriptionTypeFormatter();
+                    case 16: return new RemotingModelGeneratedMessagePackResolver.System.Runtime.InteropServices.ArchitectureFormatter();
                     case 17: return new global::MessagePack.Formatters.ArrayFormatter<global::Zaldaren.ThreeSixty.Remoting.Model.Json.RpcCharacterMeta.RpcPoseMeta>();
-                    case 18: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcCharacterMeta.RpcPoseMetaFormatter();
+                    case 18: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcCharacterMeta.RpcPoseMetaFormatter();
                     case 19: return new global::MessagePack.Formatters.ArrayFormatter<global::Zaldaren.ThreeSixty.Remoting.Model.Json.RpcFilterValueReference>();
                     case 20: return new global::MessagePack.Formatters.ArrayFormatter<global::Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSlideMeta>();
                     // These two formatters are nested in the model types themselves rather than in
                     // this file.
                     case 21: return new global::Zaldaren.ThreeSixty.Remoting.Model.ClientInfo.ClientInfoFormatter();
                     case 22: return new global::Zaldaren.ThreeSixty.Remoting.Model.StockMediaSearchResponse.StockMediaSearchResponseFormatter();
-                    case 23: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.AdminInfoFormatter();
-                    case 24: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.DownloadCompletedArgsFormatter();
-                    case 25: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.DownloadCreatedArgsFormatter();
-                    case 26: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.DownloadProgressArgsFormatter();
-                    case 27: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcApiAssetFormatter();
-                    case 28: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcCharacterMetaFormatter();
-                    case 29: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcFilterFormatter();
-                    case 30: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcFilterValueFormatter();
-                    case 31: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcFilterValueReferenceFormatter();
-                    case 32: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcIllustratedCharacterConfigurationFormatter();
-                    case 33: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcPackageFormatter();
-                    case 34: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcPhotographicCharacterConfigurationFormatter();
-                    case 35: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcPlatformFormatter();
-                    case 36: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcProductMetaFormatter();
-                    case 37: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcProfileMetaFormatter();
-                    case 38: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcReviewItemMetaFormatter();
-                    case 39: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSessionFormatter();
-                    case 40: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSlideMetaFormatter();
-                    case 41: return new GeneratedMessagePackResolver.Zaldaren.Model.ProductFormatter();
-                    case 42: return new GeneratedMessagePackResolver.Zaldaren.Model.ProductFamilyFormatter();
-                    case 43: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSlideTypeFormatter();
-                    case 44: return new GeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcTemplateMetaFormatter();
+                    case 23: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.AdminInfoFormatter();
+                    case 24: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.DownloadCompletedArgsFormatter();
+                    case 25: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.DownloadCreatedArgsFormatter();
+                    case 26: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.DownloadProgressArgsFormatter();
+                    case 27: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcApiAssetFormatter();
+                    case 28: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcCharacterMetaFormatter();
+                    case 29: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcFilterFormatter();
+                    case 30: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcFilterValueFormatter();
+                    case 31: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcFilterValueReferenceFormatter();
+                    case 32: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcIllustratedCharacterConfigurationFormatter();
+                    case 33: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcPackageFormatter();
+                    case 34: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcPhotographicCharacterConfigurationFormatter();
+                    case 35: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcPlatformFormatter();
+                    case 36: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcProductMetaFormatter();
+                    case 37: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcProfileMetaFormatter();
+                    case 38: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcReviewItemMetaFormatter();
+                    case 39: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSessionFormatter();
+                    case 40: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSlideMetaFormatter();
+                    case 41: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.Model.ProductFormatter();
+                    case 42: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.Model.ProductFamilyFormatter();
+                    case 43: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSlideTypeFormatter();
+                    case 44: return new RemotingModelGeneratedMessagePackResolver.Zaldaren.ThreeSixty.Remoting.Model.Json.RpcTemplateMetaFormatter();
                     // Unreachable while the lookup and the switch stay in sync.
                     default: return null;
                 }
@@ -647,14 +647,16 @@ namespace MessagePack {
 
                                     // Properties are set only after the whole map is read, so a
                                     // failure partway leaves no half-filled object.
-                                    var ____result = new global::Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSlideMeta();
-                                    ____result.Id = __Id__;
-                                    ____result.FourThreeId = __FourThreeId__;
-                                    ____result.SixteenNineId = __SixteenNineId__;
-                                    ____result.Name = __Name__;
-                                    ____result.Thumbnail = __Thumbnail__;
-                                    ____result.FilterValues = __FilterValues__;
-                                    ____result.SerializedType = __SerializedType__;
+                                    var ____result = new global::Zaldaren.ThreeSixty.Remoting.Model.Json.RpcSlideMeta
+                                    {
+                                        Id = __Id__,
+                                        FourThreeId = __FourThreeId__,
+                                        SixteenNineId = __SixteenNineId__,
+                                        Name = __Name__,
+                                        Thumbnail = __Thumbnail__,
+                                        FilterValues = __FilterValues__,
+                                        SerializedType = __SerializedType__,
+                                    };
                                     reader.Depth--;
                                     return ____result;
                                 }
@@ -805,14 +807,16 @@ namespace MessagePack {
                                         reader.Skip();
                                     }
 
-                                    var ____result = new global::Zaldaren.ThreeSixty.Remoting.Model.Json.AdminInfo();
-                                    ____result.UserId = __UserId__;
-                                    ____result.Email = __Email__;
-                                    ____result.FirstName = __FirstName__;
-                                    ____result.LastName = __LastName__;
-                                    ____result.HasAvatar = __HasAvatar__;
-                                    ____result.AvatarMini = __AvatarMini__;
-                                    ____result.IsLoaded = __IsLoaded__;
+                                    var ____result = new global::Zaldaren.ThreeSixty.Remoting.Model.Json.AdminInfo
+                                    {
+                                        UserId = __UserId__,
+                                        Email = __Email__,
+                                        FirstName = __FirstName__,
+                                        LastName = __LastName__,
+                                        HasAvatar = __HasAvatar__,
+                                        AvatarMini = __AvatarMini__,
+                                        IsLoaded = __IsLoaded__,
+                                    };
                                     reader.Depth--;
                                     return ____result;
                                 }
@@ -1329,18 +1333,20 @@ namespace MessagePack {
                                         reader.Skip();
                                     }
 
-                                    var ____result = new global::Zaldaren.ThreeSixty.Remoting.Model.Json.RpcCharacterMeta();
-                                    ____result.Poses = __Poses__;
-                                    ____result.CharacterType = __CharacterType__;
-                                    ____result.Thumbnails = __Thumbnails__;
-                                    ____result.FilterValues = __FilterValues__;
-                                    ____result.AutoInstall = __AutoInstall__;
-                                    ____result.IsAvailableInTrial = __IsAvailableInTrial__;
-                                    ____result.Url = __Url__;
-                                    ____result.Id = __Id__;
-                                    ____result.Name = __Name__;
-                                    ____result.Package = __Package__;
-                                    ____result.PublishedAt = __PublishedAt__;
+                                    var ____result = new global::Zaldaren.ThreeSixty.Remoting.Model.Json.RpcCharacterMeta
+                                    {
+                                        Poses = __Poses__,
+                                        CharacterType = __CharacterType__,
+                                        Thumbnails = __Thumbnails__,
+                                        FilterValues = __FilterValues__,
+                                        AutoInstall = __AutoInstall__,
+                                        IsAvailableInTrial = __IsAvailableInTrial__,
+                                        Url = __Url__,
+                                        Id = __Id__,
+                                        Name = __Name__,
+                                        Package = __Package__,
+                                        PublishedAt = __PublishedAt__,
+                                    };
                                     reader.Depth--;
                                     return ____result;
                                 }

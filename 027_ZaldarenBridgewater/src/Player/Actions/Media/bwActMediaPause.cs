@@ -2,10 +2,7 @@ using System;
 using System.Xml.Serialization;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Bridgewater.Player.Properties;
-using Zaldaren.Bridgewater.Player.Utilities;
 using Newtonsoft.Json;
-using XmlSerializable = Zaldaren.Bridgewater.Common.XmlSerializable;
 
 
 namespace Zaldaren.Bridgewater.Player.Actions.Media
@@ -48,7 +45,7 @@ namespace Zaldaren.Bridgewater.Player.Actions.Media
         /// <summary>
         /// Equality looks only at ObjectRef.
         /// </summary>
-        public override bool Equals(Object obj)
+        public override bool Equals(object obj)
         {
             var objOther = obj as bwActMediaPause;
             if (objOther == null)

@@ -1,14 +1,10 @@
 using System;
 using System.Text;
 using System.Xml.Serialization;
-using Zaldaren.Bridgewater.Enumerations;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Bridgewater.Player.Properties;
 using Zaldaren.Bridgewater.Player.Windows;
 using Zaldaren.Bridgewater.Player.SlideMap;
-using Zaldaren.Bridgewater.Player.Utilities;
 using Newtonsoft.Json;
-using XmlSerializable = Zaldaren.Bridgewater.Common.XmlSerializable;
 
 namespace Zaldaren.Bridgewater.Player.Actions.Navigation
 {
@@ -103,7 +99,7 @@ namespace Zaldaren.Bridgewater.Player.Actions.Navigation
         /// <summary>
         /// Equality looks only at ObjectRef; window, window type and link type do not take part.
         /// </summary>
-        public override bool Equals(Object obj)
+        public override bool Equals(object obj)
         {
             var objOther = obj as bwActGotoAndPlay;
             if (objOther == null)

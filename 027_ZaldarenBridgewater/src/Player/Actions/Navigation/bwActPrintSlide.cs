@@ -2,9 +2,6 @@ using System;
 using System.Xml.Serialization;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Bridgewater.Player.Properties;
-using Zaldaren.Bridgewater.Enumerations;
-using Zaldaren.Bridgewater.Player.Utilities;
 using Newtonsoft.Json;
 
 namespace Zaldaren.Bridgewater.Player.Actions.Navigation
@@ -40,7 +37,7 @@ namespace Zaldaren.Bridgewater.Player.Actions.Navigation
         /// <summary>
         /// Equality looks only at ObjectRef.
         /// </summary>
-        public override bool Equals(Object obj)
+        public override bool Equals(object obj)
         {
             var objOther = obj as bwActPrintSlide;
             if (objOther == null)
