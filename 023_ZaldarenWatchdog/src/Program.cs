@@ -61,7 +61,7 @@ static class Program
         {
             // Uses the static logger because the container, and the logger it holds, may never
             // have been built.
-            Log.Fatal(exception, "Watchdog terminated unexpectedly");
+            Serilog.Log.Fatal(exception, "Watchdog terminated unexpectedly");
             return 1;
         }
         finally
@@ -81,12 +81,12 @@ static class Program
                 AnalyticsFlush.RunWithTimeout(
                     () => container.Resolve<IAnalyticsShutdown>().Shutdown(),
                     AnalyticsFlushTimeout,
-                    Log.Logger);
+                    Serilog.Log.Logger);
             }
 
             container?.Dispose();
             // Last, so that messages logged during the flush and disposal still reach the sinks.
-            Log.CloseAndFlush();
+            Serilog.Log.CloseAndFlush();
         }
     }
 
