@@ -49,8 +49,8 @@ namespace Zaldaren.Desktop.InstalledPackages
 
             // The package being installed is removed from both lists, so it is never treated as
             // conflicting with itself.
-            var installShieldHandler = new ConflictingPackageHandler(installShieldPackageDetector, installShieldPackageUninstaller, UpgradeCodes.StudioInstallShield.Except(packageToInstall));
-            var wixHandler = new ConflictingPackageHandler(wixPackageDetector, wixPackageUninstaller, UpgradeCodes.StudioWix.Except(packageToInstall));
+            var installShieldHandler = new ConflictingPackageHandler(installShieldPackageDetector, installShieldPackageUninstaller, EnumerableExtensions.Except(UpgradeCodes.StudioInstallShield, packageToInstall));
+            var wixHandler = new ConflictingPackageHandler(wixPackageDetector, wixPackageUninstaller, EnumerableExtensions.Except(UpgradeCodes.StudioWix, packageToInstall));
 
             // Both handlers share a single Registry and FileSystem instance.
             return new StudioConflictingPackageHandler(installShieldHandler, wixHandler);
