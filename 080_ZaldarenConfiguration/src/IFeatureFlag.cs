@@ -28,9 +28,10 @@ namespace Zaldaren.Configuration
 	}
 
 	/// <summary>
-	/// A feature flag typed with its mutability (Static or Dynamic).
+	/// A feature flag typed with its mutability (Static or Dynamic). It is also a prerequisite: met
+	/// when the flag is enabled.
 	/// </summary>
-	public interface IFeatureFlag<out TMut> : IFeatureFlag
+	public interface IFeatureFlag<out TMut> : IFeatureFlag, IFeaturePrerequisite<TMut>
 		where TMut : IMutability
 	{
 	}
