@@ -9,12 +9,12 @@ using Zaldaren.Drawing.Text;
 using Zaldaren.Model.Text;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Text;
-using Microsoft.VisualStudio.Validation;
 using SharpDX.DirectWrite;
 using Color = System.Drawing.Color;
 using ComObject = SharpDX.ComObject;
 using Font = SharpDX.DirectWrite.Font;
 using FontStyle = System.Drawing.FontStyle;
+using FontWeight = SharpDX.DirectWrite.FontWeight;
 using Matrix = System.Drawing.Drawing2D.Matrix;
 
 namespace Zaldaren.Text.Platform.DirectWrite

@@ -4,7 +4,8 @@ using Autofac.Core.Activators.Reflection;
 namespace Zaldaren.Configuration;
 
 /// <summary>
-/// Marks the mutability kinds (Static, Dynamic) that features and feature flags are typed with.
+/// Marks how a registered item may change: <see cref="Static"/> items are fixed at start up,
+/// <see cref="Dynamic"/> items may be reconfigured later.
 /// </summary>
 public interface IMutability
 {
