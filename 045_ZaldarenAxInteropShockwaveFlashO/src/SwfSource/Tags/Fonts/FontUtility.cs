@@ -6,6 +6,7 @@ using Zaldaren.SwfSource;
 using Zaldaren.SwfSource.Tags.Fonts;
 using Zaldaren.SwfSource.Tags.Shapes;
 using Zaldaren.Drawing.Text;
+using Zaldaren.MemoryManagement.Platform;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Text;
 using MultiLanguage;
@@ -247,7 +248,7 @@ public sealed class FontUtility {
             return false;
 
         // Allocates twice the reported size.
-        using (MemoryAllocation ma = new MemoryAllocation(cbBuffer * 2)) {
+        using (MemoryAllocation ma = new MemoryAllocation((uint)(cbBuffer * 2))) {
             if (GetGlyphOutlineW(hdc, c, (int)METRICSFORMAT.GGO_NATIVE | (isGlyphIndex ? (int)METRICSFORMAT.GGO_GLYPH_INDEX : 0),
                 out gm, cbBuffer, ma, ref mat2) <= 0)
                 return false;
