@@ -5,9 +5,10 @@ using System.Threading;
 namespace Zaldaren.IO;
 
 /// <summary>
-/// File operations that retry for a short while when another process holds the file.
+/// File operations that retry for a short while when another process holds the file, or that
+/// report failure instead of throwing.
 /// </summary>
-public static partial class FileHelper
+public static class FileHelper
 {
     private const int RetryCount = 5;
     private const int RetryDelayMilliseconds = 100;
@@ -62,5 +63,27 @@ public static partial class FileHelper
                 builder.Append(c);
         }
         return builder.ToString();
+    }
+
+    /// <summary>
+    /// Deletes the file; true when it is gone afterwards (a missing file counts as deleted),
+    /// false when it could not be deleted.
+    /// </summary>
+    public static bool TryDelete(string path)
+    {
+        if (string.IsNullOrEmpty(path))
+        {
+            return true;
+        }
+
+        try
+        {
+            File.Delete(path);
+            return true;
+        }
+        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is NotSupportedException || e is ArgumentException)
+        {
+            return !File.Exists(path);
+        }
     }
 }

@@ -1,40 +1,28 @@
 using System;
-using System.Globalization;
 using System.IO;
 
-namespace Zaldaren.IO;
-
-/// <summary>
-/// Temporary file names under the user's temp folder.
-/// </summary>
-public static partial class PathHelper
+namespace Zaldaren.IO
 {
-    private static readonly object SyncLock = new object();
-    private static readonly Random Random = new Random();
-
     /// <summary>
-    /// Creates a new empty file with a unique name and the given extension, and returns its path.
+    /// The program's temporary folder (Zaldaren under the user's temp folder) and unique names in
+    /// it.
     /// </summary>
-    public static string GetTempFileName(string ext = ".tmp")
+    public static class PathHelper
     {
-        string tempDir = Path.GetTempPath();
-        lock (SyncLock)
-        {
-            while (true)
-            {
-                string result = Path.Combine(tempDir, string.Format(CultureInfo.InvariantCulture, "{0:x8}{1}", Random.Next(), ext));
-                try
-                {
-                    // CreateNew fails when the name is taken, and the loop tries another.
-                    using (new FileStream(result, FileMode.CreateNew))
-                    {
-                        return result;
-                    }
-                }
-                catch (IOException) when (File.Exists(result))
-                {
-                }
-            }
-        }
+        private const string TempFolderName = "Zaldaren";
+
+        /// <summary>The temporary folder's path, created when missing.</summary>
+        public static string GetTempPath() => GetTempFolder().FullName;
+
+        public static DirectoryInfo GetTempFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), TempFolderName));
+
+        /// <summary>A new unique name in the temporary folder; no file is created.</summary>
+        public static string GetTempFileName() => GetTempFileName(".tmp");
+
+        /// <summary>A new unique name with the extension (".zip") in the temporary folder.</summary>
+        public static string GetTempFileName(string extension) => GetTempFileName(GetTempPath(), extension);
+
+        public static string GetTempFileName(string directoryPath, string extension) =>
+            Path.Combine(directoryPath, Guid.NewGuid().ToString("N") + extension);
     }
 }

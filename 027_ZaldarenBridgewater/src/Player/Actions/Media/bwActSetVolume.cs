@@ -2,10 +2,7 @@ using System;
 using System.Xml.Serialization;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Bridgewater.Player.Properties;
 using Zaldaren.Bridgewater.Player.Actions.Object;
-using Zaldaren.Bridgewater.Enumerations;
-using Zaldaren.Bridgewater.Player.Utilities;
 using Newtonsoft.Json;
 
 
@@ -80,7 +77,7 @@ namespace Zaldaren.Bridgewater.Player.Actions.Media
         /// <summary>
         /// Equal only when both the reference and the volume match.
         /// </summary>
-        public override bool Equals(Object obj)
+        public override bool Equals(object obj)
         {
             var objOther = obj as bwActSetVolume;
             if (objOther == null)
