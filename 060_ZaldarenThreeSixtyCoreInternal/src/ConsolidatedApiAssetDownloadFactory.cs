@@ -16,7 +16,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         /// </summary>
         [SuppressMessage("ReSharper", "SuggestBaseTypeForParameter")]
         public ConsolidatedApiAssetDownloadFactory(
-            [KeyFilter(LocationKeys.Permanent)]IApiAssetDownloadFactory permanentApiAssetDownloadFactory,
+            [KeyFilter(LocationKeys.Persistent)]IApiAssetDownloadFactory permanentApiAssetDownloadFactory,
             [KeyFilter(LocationKeys.Temporary)]IApiAssetDownloadFactory tempApiAssetDownloadFactory)
         {
             this.permanentApiAssetDownloadFactory = permanentApiAssetDownloadFactory;

@@ -17,8 +17,8 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         private readonly IEnumerable<IProductAssetFactory> availableAssetFactories;
 
         public ConsolidatedProductAssetFactory(
-            [KeyFilter(AssetFactoryKeys.Primary)] IProductAssetFactory primary,
-            [KeyFilter(AssetFactoryKeys.Backup)] IProductAssetFactory backup)
+            [KeyFilter(AssetFactoryKeys.LocalAppData)] IProductAssetFactory primary,
+            [KeyFilter(AssetFactoryKeys.Network)] IProductAssetFactory backup)
         {
             this.primary = primary;
             // The order matters: primary comes before backup, and every FirstOrDefault below

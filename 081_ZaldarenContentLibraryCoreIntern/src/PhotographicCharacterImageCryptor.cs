@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
-using ICryptor = Zaldaren.ThreeSixty.Model.ICryptor;
+using ICryptor = Zaldaren.ICryptor;
 
 namespace Zaldaren.ContentLibrary.Core.Internal
 {

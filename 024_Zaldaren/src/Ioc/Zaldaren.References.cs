@@ -9,5 +9,9 @@ public enum LocationKeys
 
     Temp,
 
-    SignIn
+    SignIn,
+
+    Persistent,
+
+    Temporary
 }

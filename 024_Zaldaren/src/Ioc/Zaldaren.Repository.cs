@@ -10,5 +10,11 @@ public enum AssetFactoryKeys
 
     Background,
 
-    Consolidated
+    Consolidated,
+
+    Network,
+
+    LocalAppData,
+
+    LocalAppDataConsolidated
 }

@@ -29,7 +29,7 @@ public static class Factory
     /// </summary>
     [Obsolete("Backwards-compat for legacy remoting only")] private static readonly Lazy<SubscriptionFactory> subscriptionFactory = new(() =>
         new SubscriptionFactory(
-            () => Container.ResolveKeyed<IPersistence>(LocationKeys.LocalApplicationData),
+            () => Container.ResolveKeyed<IPersistence>(LocationKeys.LocalAppData),
             () => Container.Resolve<ICharacterAssetFactory>(),
             () => Container.Resolve<ICharacterAssetFactory>(),
             () => Container.Resolve<ITemplateAssetFactory>(),
