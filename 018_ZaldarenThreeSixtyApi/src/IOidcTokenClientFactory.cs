@@ -1,4 +1,3 @@
-using Zaldaren.Http;
 using IdentityModel.Client;
 
 namespace Zaldaren.ThreeSixty.Api

@@ -10,6 +10,8 @@ namespace Zaldaren.ThreeSixty.Model
         /// </summary>
         Disconnected,
         Unavailable,
-        Connected
+        Connected,
+        Down = Unavailable,
+        Up = Connected
     }
 }

@@ -1,4 +1,3 @@
-using Zaldaren.Http;
 
 namespace Zaldaren.ThreeSixty.Api.Internal
 {
