@@ -12,6 +12,16 @@ using ColorPicker = Zaldaren.Ribbon.Items.ColorPicker;
 
 namespace Zaldaren.Tests.Ribbon
 {
+    /// <summary>
+    /// The ribbon tests show forms; Mono's WinForms serves one thread at a time, so they run
+    /// apart from the other tests.
+    /// </summary>
+    [CollectionDefinition("Ribbon forms", DisableParallelization = true)]
+    public class RibbonFormsCollection
+    {
+    }
+
+    [Collection("Ribbon forms")]
     public class RibbonTests
     {
         /// <summary>A tab whose mouse input the test drives as the user would.</summary>
