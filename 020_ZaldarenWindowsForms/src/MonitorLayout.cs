@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Collections.Generic;
 namespace Zaldaren.Windows.Forms;
 
 using System.Diagnostics.CodeAnalysis;

@@ -2,6 +2,8 @@ using Zaldaren.ClosedCaptions;
 using Zaldaren.ClosedCaptions.Formats;
 using Zaldaren.Configuration;
 using Zaldaren.IO;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.ClosedCaptionsEditor;
 

@@ -1,6 +1,7 @@
 using System.Reactive.Subjects;
 using Zaldaren.ClosedCaptionsEditor.EventArgs;
 using Zaldaren.ClosedCaptionsEditor.ViewModel;
+using System;
 
 namespace Zaldaren.ClosedCaptionsEditor;
 

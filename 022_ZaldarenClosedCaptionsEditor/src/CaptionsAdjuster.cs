@@ -1,4 +1,6 @@
 using Zaldaren.ClosedCaptions;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.ClosedCaptionsEditor;
 

@@ -5,6 +5,8 @@ using Zaldaren.ClosedCaptionsEditor.Tools;
 using Zaldaren.ClosedCaptionsEditor.ViewModel;
 using Zaldaren.ClosedCaptionsEditor.Waveform;
 using Zaldaren.Design.ClosedCaptions;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.ClosedCaptionsEditor;
 

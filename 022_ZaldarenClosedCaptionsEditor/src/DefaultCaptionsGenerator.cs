@@ -1,5 +1,6 @@
 using Zaldaren.ClosedCaptions;
 using Zaldaren.ClosedCaptionsEditor.Tools;
+using System.Collections.Generic;
 
 namespace Zaldaren.ClosedCaptionsEditor;
 

@@ -1,6 +1,7 @@
 using System.IO;
 using Zaldaren.ClosedCaptionsEditor.Properties;
 using Zaldaren.IO;
+using System;
 
 namespace Zaldaren.ClosedCaptionsEditor;
 

@@ -1,4 +1,5 @@
 using Zaldaren.ClosedCaptionsEditor.EventArgs;
+using System;
 
 namespace Zaldaren.ClosedCaptionsEditor;
 

@@ -4,6 +4,7 @@ using Zaldaren.ClosedCaptionsEditor.TimelineDragging;
 using Zaldaren.ClosedCaptionsEditor.UndoRedo;
 using Zaldaren.ClosedCaptionsEditor.ViewModel;
 using Zaldaren.ThreeSixty.Model;
+using System;
 
 namespace Zaldaren.ClosedCaptionsEditor;
 

@@ -2,6 +2,7 @@ using System.Runtime.Serialization;
 using Zaldaren.Design;
 using Zaldaren.History;
 using Zaldaren.Model;
+using System;
 
 namespace ElbeLia;
 

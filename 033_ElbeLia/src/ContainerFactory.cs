@@ -6,6 +6,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Properties;
 
 using Autofac;
+using System;
 
 namespace ElbeLia;
 

@@ -2,6 +2,8 @@ using Zaldaren.Design;
 using Zaldaren.Design.UI;
 using ElbeLia.AI.Chat;
 using ElbeLia.Import.StoryLine;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia;
 

@@ -6,6 +6,8 @@ using Zaldaren.Reactive;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.WatchdogClient;
 using Serilog;
+using System;
+using System.Threading.Tasks;
 
 namespace ElbeLia;
 

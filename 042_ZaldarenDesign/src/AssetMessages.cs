@@ -1,4 +1,6 @@
 using Zaldaren.Model;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

@@ -7,6 +7,8 @@ using Zaldaren.ObjectModel;
 using Zaldaren.Package;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

@@ -1,5 +1,6 @@
 using System.Linq;
 using static System.Linq.Enumerable;
+using System;
 
 namespace Zaldaren.Design;
 

@@ -10,6 +10,7 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Structures;
 using static Zaldaren.Runtime.Serialization.Serialization;
 using static Zaldaren.Constants;
+using System;
 
 namespace Zaldaren.Design;
 

@@ -4,6 +4,11 @@ using System.IO.Hashing;
 using Zaldaren.Configuration;
 using Zaldaren.Package;
 using Microsoft.VisualStudio.Threading;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design;
 

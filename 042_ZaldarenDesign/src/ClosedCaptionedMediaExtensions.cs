@@ -3,6 +3,7 @@ using System.Linq;
 using Zaldaren.Doubles.IO;
 using Zaldaren.Enums;
 using Zaldaren.Translation;
+using System;
 
 namespace Zaldaren.Design;
 

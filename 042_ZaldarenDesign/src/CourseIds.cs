@@ -1,5 +1,7 @@
 using Zaldaren.Model;
 using Zaldaren.Translation;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

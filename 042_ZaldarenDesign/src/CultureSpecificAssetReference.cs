@@ -4,6 +4,8 @@ using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
 using Zaldaren.Xml.Linq;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

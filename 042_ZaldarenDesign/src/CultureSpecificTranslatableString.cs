@@ -2,6 +2,7 @@ using Zaldaren.Globalization;
 using Zaldaren.Globalization.HumanTranslationReview;
 using Zaldaren.Translation;
 using JetBrains.Annotations;
+using System;
 
 namespace Zaldaren.Design;
 

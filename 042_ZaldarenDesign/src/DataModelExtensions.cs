@@ -3,6 +3,7 @@ using System.Drawing.Imaging;
 using System.Text;
 using Zaldaren.Enums;
 using JetBrains.Annotations;
+using System;
 
 namespace Zaldaren.Design;
 

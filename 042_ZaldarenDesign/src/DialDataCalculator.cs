@@ -6,6 +6,7 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Shapes.Controls.Dials;
 using Zaldaren.Enums;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

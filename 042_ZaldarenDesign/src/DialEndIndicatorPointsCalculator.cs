@@ -1,5 +1,6 @@
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

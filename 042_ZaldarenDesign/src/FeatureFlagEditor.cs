@@ -6,6 +6,8 @@ using Zaldaren.Design.Localization.Internal.UI;
 using Zaldaren.Dialogs;
 using Zaldaren.ThreeSixty.Remoting.Model;
 using Zaldaren.Windows.Forms;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

@@ -5,6 +5,7 @@ using Zaldaren.Enums;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Utility;
 using IXContext = Zaldaren.Runtime.Serialization.IXContext;
+using System;
 
 namespace Zaldaren.Design;
 

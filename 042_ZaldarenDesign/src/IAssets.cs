@@ -1,4 +1,7 @@
 using IDisposable = System.IDisposable;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.ThreeSixty.Model;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms.Spelling;
+using System;
 
 namespace Zaldaren.Design;
 

@@ -7,6 +7,7 @@ using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design;
 

@@ -1,6 +1,7 @@
 using Zaldaren.Design.Triggers;
 using Zaldaren.Runtime.Serialization;
 using System.Windows.Forms;
+using System;
 
 namespace Zaldaren.Design;
 

@@ -2,6 +2,7 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Model;
 using Zaldaren.Windows.Forms;
+using System;
 
 namespace Zaldaren.Design;
 

@@ -2,6 +2,7 @@ using Zaldaren.Globalization;
 using Zaldaren.History;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design;
 

@@ -1,4 +1,6 @@
 using Zaldaren.Drawing.Theme;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

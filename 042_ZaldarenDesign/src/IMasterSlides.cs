@@ -2,6 +2,8 @@ using Zaldaren.Globalization;
 using Zaldaren.History;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

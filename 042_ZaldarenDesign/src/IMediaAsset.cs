@@ -1,4 +1,5 @@
 using Zaldaren.Design.WordTimings;
+using System;
 
 namespace Zaldaren.Design;
 

@@ -1,5 +1,7 @@
 using Zaldaren.Enums;
 using Zaldaren.Design.Ai.AltText;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Audio.Design;
 using System.Drawing.Drawing2D;
+using System;
 
 namespace Zaldaren.Design;
 

@@ -2,6 +2,7 @@ using Zaldaren.Model;
 using Zaldaren.Translation;
 using Zaldaren.Video.Design;
 using System.Collections.Generic;
+using System;
 
 namespace Zaldaren.Design;
 

@@ -2,6 +2,7 @@ using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
 using System.Drawing.Drawing2D;
 using System.Xml.Linq;
+using System;
 
 namespace Zaldaren.Design;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Design.Shapes;
 using Zaldaren.Undo;
+using System;
 
 namespace Zaldaren.Design;
 

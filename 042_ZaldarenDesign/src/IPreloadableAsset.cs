@@ -1,5 +1,8 @@
 using Zaldaren.Design.Ai.AltText;
 using Zaldaren.Model;
+using System;
+using System.Collections.Generic;
+using System.Threading;
 
 namespace Zaldaren.Design;
 

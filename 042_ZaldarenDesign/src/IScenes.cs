@@ -3,6 +3,8 @@ using Zaldaren.Globalization;
 using Zaldaren.Model;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

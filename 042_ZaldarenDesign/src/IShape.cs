@@ -44,6 +44,8 @@ using Zaldaren.Windows.Forms.Spelling;
 using Zaldaren.Model.Text;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Design.Ai;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

@@ -1,6 +1,8 @@
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Runtime.Serialization;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

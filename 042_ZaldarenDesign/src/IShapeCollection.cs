@@ -6,6 +6,8 @@ using Zaldaren.Enums;
 using Zaldaren.History;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

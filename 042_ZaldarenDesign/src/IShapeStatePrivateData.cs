@@ -1,6 +1,7 @@
 using Zaldaren.Globalization;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design;
 

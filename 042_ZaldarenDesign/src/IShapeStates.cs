@@ -7,6 +7,8 @@ using Zaldaren.Model;
 using Zaldaren.Model.Review;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Drawing;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

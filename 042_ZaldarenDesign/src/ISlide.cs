@@ -18,6 +18,8 @@ using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

@@ -1,4 +1,6 @@
 using Zaldaren.ProjectVisitor;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Design.Triggers;
+using System;
 
 namespace Zaldaren.Design
 {

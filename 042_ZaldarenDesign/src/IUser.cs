@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using Zaldaren.ThreeSixty.Model;
+using System;
 
 namespace Zaldaren.Design;
 

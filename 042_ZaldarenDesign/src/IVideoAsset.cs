@@ -3,6 +3,8 @@ using Zaldaren.Globalization;
 using Zaldaren.Model;
 using Zaldaren.Translation;
 using Zaldaren.Video.Design;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

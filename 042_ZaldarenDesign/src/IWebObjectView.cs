@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using Zaldaren.Enums;
+using System;
 
 namespace Zaldaren.Design;
 

@@ -5,6 +5,7 @@ using Zaldaren.Enums;
 using Zaldaren.Instances;
 using Zaldaren.Model;
 using Microsoft.VisualStudio.Threading;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using Zaldaren;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
+using System;
 
 namespace Zaldaren.Design;
 

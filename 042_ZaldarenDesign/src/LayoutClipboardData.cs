@@ -2,6 +2,8 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Windows.Forms;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design
 {

@@ -6,6 +6,8 @@ using Zaldaren.Windows.Forms;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design
 {

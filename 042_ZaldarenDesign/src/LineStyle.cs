@@ -8,6 +8,7 @@ using Zaldaren.Enums;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Utility;
 using Zaldaren.Windows.Forms.Spelling;
+using System;
 
 namespace Zaldaren.Design
 {

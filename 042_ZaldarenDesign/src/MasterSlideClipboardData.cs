@@ -3,6 +3,8 @@ using Zaldaren.Design.Document;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.SoftwareAsset;
 using Zaldaren.Windows.Forms;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

@@ -6,6 +6,7 @@ using Zaldaren.Model;
 using Zaldaren.Package;
 using Zaldaren.Resources.Properties;
 using Zaldaren.Windows.Forms;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

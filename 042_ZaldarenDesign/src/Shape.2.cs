@@ -80,6 +80,8 @@ using Zaldaren.WebExport.ViewModel.Triggers;
 using Exception = System.Exception;
 using ILogger = Serilog.ILogger;
 using Zaldaren.Design.UI.ContentLibrary.ViewModel;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 #pragma warning disable SYSLIB0051

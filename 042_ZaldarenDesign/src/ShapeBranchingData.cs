@@ -8,6 +8,7 @@ using Zaldaren.Model;
 using Zaldaren.Resources;
 using Zaldaren.Resources.Properties;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 
 

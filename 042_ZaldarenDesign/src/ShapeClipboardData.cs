@@ -12,6 +12,8 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Text;
 using Zaldaren.Text.Xml;
 using Zaldaren.Windows.Forms;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

@@ -2,6 +2,7 @@ using System.Xml.Linq;
 using Zaldaren.Design.Shapes.Simple.Basic;
 using Zaldaren.Design.Shapes.Simple.Rectangles;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design;
 

@@ -8,6 +8,7 @@ using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Text;
 using Zaldaren.Windows.Forms;
+using System;
 
 namespace Zaldaren.Design;
 

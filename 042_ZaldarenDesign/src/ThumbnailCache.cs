@@ -1,5 +1,8 @@
 using Zaldaren.Model;
 using Zaldaren.Translation;
+using System;
+using System.Collections.Generic;
+using System.Threading;
 
 namespace Zaldaren.Design;
 

@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 namespace Zaldaren.Design;
 
 /// <summary>Publishes real ProjectView teardown only after a task proves the producer is quiescent.</summary>

@@ -3,6 +3,7 @@ using Zaldaren.Resources;
 using Zaldaren.Timeline.View;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Controls.CollapsiblePanel;
+using System;
 
 namespace Zaldaren.Design;
 

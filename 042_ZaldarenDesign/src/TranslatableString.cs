@@ -10,6 +10,8 @@ using Zaldaren.Model.Text;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Text;
 using Zaldaren.Translation;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

@@ -4,6 +4,7 @@ using Zaldaren.ProjectVisitor;
 using Zaldaren.Text;
 using Zaldaren.Translation;
 using Range = Zaldaren.Text.Range;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

@@ -15,6 +15,8 @@ using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
 using Debug = Zaldaren.Dependencies.Debug;
 using Extensions = System.Xml.Linq.Extensions;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Drawing.Imaging;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 namespace Zaldaren.Animations.Internal;
 
 using Zaldaren.Bridgewater.Player.Animations;

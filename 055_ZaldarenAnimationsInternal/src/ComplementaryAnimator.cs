@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 namespace Zaldaren.Animations.Internal;
 
 using System.Drawing;

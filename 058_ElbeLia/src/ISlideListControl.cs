@@ -1,6 +1,8 @@
 using Zaldaren.Design;
 using Zaldaren.Model;
 using Zaldaren.Undo;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Publish.Player.Toc.Model;
+using System.Collections.Generic;
 
 namespace ElbeLia;
 

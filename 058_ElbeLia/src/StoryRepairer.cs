@@ -9,6 +9,8 @@ using Zaldaren.Translation;
 using GlobalResources = ElbeLia.Properties.CaptureResources.Resources;
 using Zaldaren.ThreeSixty.Model;
 using Autofac;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Document;
 using Zaldaren.Package;
+using System.IO;
 
 namespace ElbeLia;
 

@@ -4,6 +4,8 @@ using Zaldaren.ContentLibrary.ViewModel;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.ContentLibrary.View.Internal;
 

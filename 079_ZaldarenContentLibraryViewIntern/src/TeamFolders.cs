@@ -11,6 +11,8 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.ViewModel;
 using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.ContentLibrary.View.Internal;
 

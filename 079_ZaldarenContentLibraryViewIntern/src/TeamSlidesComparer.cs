@@ -1,6 +1,7 @@
 using System.Globalization;
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 using Zaldaren.Windows.Forms;
+using System.Collections.Generic;
 
 namespace Zaldaren.ContentLibrary.View.Internal;
 

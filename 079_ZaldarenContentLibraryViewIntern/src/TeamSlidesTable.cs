@@ -6,6 +6,7 @@ using Zaldaren.ContentLibrary.ViewModel;
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Windows.Forms.Metro;
+using System;
 
 namespace Zaldaren.ContentLibrary.View.Internal;
 

@@ -1,5 +1,7 @@
 using System.Collections;
 using System.Reflection;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.QuizmakerImport.Model;
 

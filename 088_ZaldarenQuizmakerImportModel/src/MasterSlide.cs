@@ -1,4 +1,6 @@
 using System.Collections;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.QuizmakerImport.Model;
 

@@ -1,3 +1,4 @@
+using System;
 namespace Zaldaren.Globalization.HumanTranslationReview
 {
     using Newtonsoft.Json;

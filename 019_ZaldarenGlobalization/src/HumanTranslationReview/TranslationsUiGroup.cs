@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 namespace Zaldaren.Globalization.HumanTranslationReview
 {
     using Newtonsoft.Json;

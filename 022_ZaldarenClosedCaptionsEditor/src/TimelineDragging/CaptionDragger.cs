@@ -5,6 +5,7 @@ using Zaldaren.ClosedCaptions;
 using Zaldaren.ClosedCaptionsEditor.ViewModel;
 using Zaldaren.ThreeSixty.Model;
 using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
+using System;
 
 namespace Zaldaren.ClosedCaptionsEditor.TimelineDragging;
 

@@ -1,4 +1,5 @@
 using Zaldaren.ClosedCaptionsEditor.ViewModel;
+using System;
 
 namespace Zaldaren.ClosedCaptionsEditor.TimelineDragging;
 

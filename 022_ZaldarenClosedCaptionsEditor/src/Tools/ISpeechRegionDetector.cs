@@ -1,4 +1,5 @@
 using Zaldaren.ClosedCaptions;
+using System.Collections.Generic;
 
 namespace Zaldaren.ClosedCaptionsEditor.Tools;
 

@@ -5,6 +5,8 @@ using System.Runtime.InteropServices;
 using Zaldaren.ClosedCaptions;
 using Zaldaren.ClosedCaptionsEditor.ViewModel;
 using Microsoft.Extensions.Logging;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.ClosedCaptionsEditor.Tools;
 

@@ -2,6 +2,8 @@ using Zaldaren.ClosedCaptionsEditor.Services;
 using Zaldaren.ClosedCaptionsEditor.ViewModel;
 using Zaldaren.Translation;
 using Microsoft.VisualStudio.Threading;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.ClosedCaptionsEditor.View;
 

@@ -1,6 +1,8 @@
 using Zaldaren.ClosedCaptionsEditor.EventArgs;
 using System.ComponentModel;
 using Zaldaren.ClosedCaptions;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.ClosedCaptionsEditor.ViewModel;
 

@@ -2,6 +2,7 @@ using Zaldaren.Drawing.Imaging.Shapes.Model;
 using Zaldaren.Model.Text;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Collections.Generic;
 
 namespace Zaldaren.Drawing.Imaging.Shapes;
 

@@ -2,6 +2,7 @@ using Zaldaren.Drawing.Imaging.Shapes.Records;
 using Zaldaren.Model.Text;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
+using System.Collections.Generic;
 
 namespace Zaldaren.Drawing.Imaging.Shapes;
 

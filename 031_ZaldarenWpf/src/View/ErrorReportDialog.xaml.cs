@@ -1,5 +1,7 @@
 using System.Windows;
 using Zaldaren.Model;
+using System;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Wpf.View;
 

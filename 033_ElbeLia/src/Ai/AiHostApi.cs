@@ -34,6 +34,8 @@ using static Zaldaren.Design.Commands.Command;
 using static Zaldaren.Design.Properties.Resources;
 using static Zaldaren.Diagnostics.Loggers;
 using Resources = ElbeLia.Properties.Resources;
+using System;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Ai;
 

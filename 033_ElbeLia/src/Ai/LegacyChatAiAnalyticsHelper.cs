@@ -4,6 +4,8 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Instances;
 using ElbeLia.Ai.Export.Json;
 using static Zaldaren.Design.Properties.Resources;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Ai;
 

@@ -10,6 +10,9 @@ using Zaldaren.Wpf;
 using Microsoft.VisualStudio.Threading;
 
 using Serilog;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace ElbeLia.CloudManager;
 

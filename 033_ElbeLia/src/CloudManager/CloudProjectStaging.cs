@@ -1,5 +1,6 @@
 using Zaldaren.IO;
 using Zaldaren.ThreeSixty.Model.CloudManager;
+using System;
 
 namespace ElbeLia.CloudManager;
 

@@ -6,6 +6,8 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using Zaldaren.Wpf.View;
 using Microsoft.VisualStudio.Threading;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace ElbeLia.FontUsage
 {

@@ -2,6 +2,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Translation;
+using System.Collections.Generic;
 
 namespace ElbeLia.FontUsage;
 

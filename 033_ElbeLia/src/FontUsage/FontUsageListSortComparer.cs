@@ -1,5 +1,6 @@
 using Zaldaren.Design;
 using ElbeLia.FontUsage;
+using System.Collections.Generic;
 
 namespace ElbeLia.FontUsage;
 

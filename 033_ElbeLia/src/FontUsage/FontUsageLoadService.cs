@@ -5,6 +5,9 @@ using Zaldaren.Windows.Forms;
 using Microsoft.VisualStudio.Threading;
 using ElbeLia.FontUsage;
 using Zaldaren.Translation;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.FontUsage;
 

@@ -1,6 +1,7 @@
 #nullable enable
 
 using Zaldaren.Drawing.Theme;
+using System.Collections.Generic;
 
 namespace ElbeLia.FontUsage
 {

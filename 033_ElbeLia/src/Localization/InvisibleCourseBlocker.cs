@@ -5,6 +5,8 @@ using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Threading;
 using Zaldaren.Wpf.View;
 using Zaldaren.Windows.Forms;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Localization;
 

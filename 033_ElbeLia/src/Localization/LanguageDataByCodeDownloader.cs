@@ -7,6 +7,7 @@ using Zaldaren.Net.Http;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Web;
 using Microsoft.Extensions.Logging;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Localization;
 

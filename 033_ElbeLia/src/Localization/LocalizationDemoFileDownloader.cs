@@ -2,6 +2,8 @@ using System.Globalization;
 using Zaldaren.Design.Localization;
 using Zaldaren.Threading;
 using Zaldaren.ThreeSixty.Model;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Localization;
 

@@ -13,6 +13,8 @@ using Zaldaren.Wpf.View;
 using Zaldaren.Wpf.View.AttachedProperties;
 using Microsoft.VisualStudio.Threading;
 using Windows.Win32;
+using System;
+using System.Threading;
 
 namespace ElbeLia.Localization;
 

@@ -19,6 +19,8 @@ using Zaldaren.Translation;
 using Newtonsoft.Json.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Localization
 {

@@ -15,6 +15,9 @@ using Zaldaren.Video.Encoder;
 using Microsoft.Extensions.Logging;
 using Microsoft.VisualStudio.Threading;
 using Zaldaren.Wpf;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace ElbeLia.ScreenRecorder2;
 

@@ -1,3 +1,4 @@
+using System;
 namespace ElbeLia.ScreenRecorder2;
 
 /// <summary>

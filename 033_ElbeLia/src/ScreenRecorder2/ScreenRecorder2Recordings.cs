@@ -1,6 +1,7 @@
 using Zaldaren.Design;
 using Zaldaren.Model;
 using Zaldaren.Undo;
+using System.Collections.Generic;
 
 namespace ElbeLia.ScreenRecorder2;
 

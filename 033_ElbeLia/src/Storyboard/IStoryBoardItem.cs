@@ -1,3 +1,4 @@
+using System;
 namespace ElbeLia.Storyboard;
 
 using System.Collections.Generic;

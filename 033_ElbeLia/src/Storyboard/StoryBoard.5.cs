@@ -21,6 +21,7 @@ using Zaldaren.Windows.Shell;
 using Autofac;
 using Serilog;
 using Action = Zaldaren.Design.Triggers.Action;
+using System.Collections.Generic;
 
 namespace ElbeLia.Storyboard;
 

@@ -14,6 +14,8 @@ using Serilog;
 using Serilog.Events;
 using SerilogTracing;
 using TextBox = System.Windows.Forms.TextBox;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Storyboard;
 

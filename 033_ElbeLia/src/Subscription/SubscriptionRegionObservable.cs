@@ -1,3 +1,4 @@
+using System;
 namespace ElbeLia.Subscription;
 
 using System.Reactive.Subjects;

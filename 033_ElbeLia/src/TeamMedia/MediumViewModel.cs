@@ -21,6 +21,7 @@ using ElbeLia.Subscription;
 using Zaldaren.Wpf;
 using Microsoft.Extensions.Logging;
 using StreamJsonRpc.Protocol;
+using System;
 
 namespace ElbeLia.TeamMedia;
 

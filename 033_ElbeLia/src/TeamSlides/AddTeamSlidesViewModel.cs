@@ -1,3 +1,4 @@
+using System;
 namespace ElbeLia.TeamSlides;
 
 using System.Globalization;

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 namespace ElbeLia.TeamSlides;
 
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;

@@ -1,3 +1,5 @@
+using System;
+using System.Threading;
 namespace ElbeLia.TeamSlides;
 
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;

@@ -1,4 +1,5 @@
 using Zaldaren.Design;
+using System.Threading.Tasks;
 
 namespace ElbeLia.TeamSlides;
 

@@ -1,6 +1,8 @@
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 using ElbeLia.Import.Common;
 using ElbeLia.Import.Common.Interfaces;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace ElbeLia.TeamSlides;
 

@@ -1,5 +1,9 @@
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 using Zaldaren.Model;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.TeamSlides;
 

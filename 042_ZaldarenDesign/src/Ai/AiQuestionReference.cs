@@ -2,6 +2,7 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Collections;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Ai;
 

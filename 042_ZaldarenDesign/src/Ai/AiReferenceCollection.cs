@@ -5,6 +5,8 @@ using Zaldaren.History;
 using Zaldaren.Model;
 using Zaldaren.Package;
 using Zaldaren.Runtime.Serialization;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Ai;
 

@@ -4,6 +4,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Enums;
 using Zaldaren.Model.Animations;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Animations;
 

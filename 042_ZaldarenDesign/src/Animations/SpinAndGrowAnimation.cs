@@ -2,6 +2,7 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Model.Animations;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Animations;
 

@@ -3,6 +3,7 @@ using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.Text;
 using System.Xml.Linq;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Animations;
 

@@ -3,6 +3,7 @@ using System.Xml.Linq;
 using Zaldaren.Enums;
 using Zaldaren.Model.Animations;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Animations;
 

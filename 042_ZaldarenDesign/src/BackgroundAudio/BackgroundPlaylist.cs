@@ -10,6 +10,7 @@ using System.ComponentModel.Design.Serialization;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using static Zaldaren.Design.BackgroundAudio.BackgroundPlaylists.Messages;
+using System;
 
 namespace Zaldaren.Design.BackgroundAudio
 {

@@ -2,6 +2,7 @@ using System.Xml.Linq;
 using Zaldaren.History;
 using Zaldaren.Package;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.BackgroundAudio
 {

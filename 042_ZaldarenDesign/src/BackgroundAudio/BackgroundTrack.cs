@@ -9,6 +9,7 @@ using Zaldaren.Undo;
 using System.Runtime.Serialization;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Video;
+using System;
 
 namespace Zaldaren.Design.BackgroundAudio
 {

@@ -1,6 +1,7 @@
 using System.Xml.Linq;
 using Zaldaren.History;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.BackgroundAudio
 {

@@ -9,6 +9,7 @@ using Zaldaren.ApplicationDispatcher;
 using Zaldaren.BackgroundJobs;
 using Zaldaren.Reactive;
 using Microsoft.VisualStudio.Threading;
+using System;
 
 namespace Zaldaren.Design.BackgroundJobs;
 

@@ -13,6 +13,10 @@ using Zaldaren.Toast;
 using Microsoft.VisualStudio.Threading;
 using Serilog;
 using Resx = Zaldaren.Design.Properties.Resources;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.BulkOperation;
 

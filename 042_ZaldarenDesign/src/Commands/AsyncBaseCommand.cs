@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 namespace Zaldaren.Design.Commands;
 
 /// <summary>

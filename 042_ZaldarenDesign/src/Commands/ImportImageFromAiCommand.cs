@@ -1,4 +1,7 @@
 using Zaldaren.Design.Ai;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Commands;
 

@@ -1,4 +1,5 @@
 using Autofac;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Commands;
 

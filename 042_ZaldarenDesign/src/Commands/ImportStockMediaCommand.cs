@@ -1,4 +1,5 @@
 using Zaldaren.Design.StockMedia;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Commands;
 

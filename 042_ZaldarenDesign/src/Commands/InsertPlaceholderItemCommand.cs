@@ -1,4 +1,5 @@
 using Zaldaren.Design.Shapes;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Commands;
 

@@ -1,4 +1,6 @@
 using Zaldaren.Design.StockMedia;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Commands;
 

@@ -4,6 +4,7 @@ using Zaldaren.Design.Shapes.Simple.Rectangles;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
+using System;
 
 namespace Zaldaren.Design.Commands;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;
+using System;
 
 namespace Zaldaren.Design.Commands;
 

@@ -5,6 +5,7 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Basic;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
+using System;
 
 namespace Zaldaren.Design.Commands;
 

@@ -2,6 +2,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Rectangles;
 using Zaldaren.Resources;
+using System;
 
 namespace Zaldaren.Design.Commands;
 

@@ -3,6 +3,7 @@ using Zaldaren.Design.Shapes.Pictures;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Command = Zaldaren.Windows.Forms.Command;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Commands;
 

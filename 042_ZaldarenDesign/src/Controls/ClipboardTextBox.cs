@@ -6,6 +6,7 @@ using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Model;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms.Forms;
+using System;
 
 namespace Zaldaren.Design.Controls;
 

@@ -5,6 +5,7 @@ using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Ribbon.ToolTips;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Windows.Ribbon;
+using System;
 
 namespace Zaldaren.Design.Controls;
 

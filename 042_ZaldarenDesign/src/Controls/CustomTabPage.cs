@@ -6,6 +6,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Controls;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Metro;
+using System;
 
 namespace Zaldaren.Design.Controls;
 

@@ -1,6 +1,7 @@
 using Zaldaren.Design.UI;
 using System.Drawing;
 using System.Windows.Forms;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Internal;
 

@@ -3,6 +3,7 @@ using Zaldaren.Drawing;
 using Zaldaren.Drawing.Text;
 using Zaldaren.Windows.Forms;
 using Microsoft.Extensions.Logging;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Internal;
 

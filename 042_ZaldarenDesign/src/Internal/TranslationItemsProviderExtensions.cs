@@ -1,5 +1,6 @@
 using Zaldaren.Globalization;
 using Zaldaren.Translation;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Internal;
 

@@ -29,6 +29,9 @@ using System.Reactive.Threading.Tasks;
 using Task = System.Threading.Tasks.Task;
 using Command = Zaldaren.Design.Commands.Command;
 using EventChanged = Zaldaren.Windows.Forms.Commands.UICommandMessages.EventChanged;
+using System;
+using System.Collections.Generic;
+using System.Threading;
 
 namespace Zaldaren.Design.Localization;
 

@@ -1,6 +1,7 @@
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Globalization;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Localization;
 

@@ -11,6 +11,7 @@ using Zaldaren.Model;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Wpf.Icons;
 using Zaldaren.Wpf.ViewModel;
+using System;
 
 namespace Zaldaren.Design.Localization;
 

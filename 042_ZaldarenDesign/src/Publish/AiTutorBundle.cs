@@ -9,6 +9,8 @@ using Autofac;
 
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Tar;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Publish;
 

@@ -3,6 +3,7 @@ using System.Text;
 using Zaldaren.ThreeSixty.Model.AI;
 
 using Newtonsoft.Json;
+using System;
 
 namespace Zaldaren.Design.Publish;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Windows.Forms.Publishing;
+using System;
 
 namespace Zaldaren.Design.Publish;
 

@@ -2,6 +2,8 @@ using System.Runtime.Serialization;
 using Zaldaren.Collections;
 using Zaldaren.Enums;
 using Zaldaren.Runtime.Serialization;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Enums;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish;
 

@@ -1,6 +1,7 @@
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using Zaldaren.History;
+using System;
 
 namespace Zaldaren.Design.Publish;
 

@@ -8,6 +8,8 @@ using Zaldaren.Bridgewater.Player.Objects.VarText.LanguageStrings;
 using Zaldaren.Globalization;
 using Zaldaren.Player;
 using Zaldaren.Translation;
+using System;
+using System.Threading;
 
 namespace Zaldaren.Design.Publish;
 

@@ -3,6 +3,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Doubles.Xml;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Publishing;
+using System;
 
 namespace Zaldaren.Design.Publish
 {

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
+using System;
 
 namespace Zaldaren.Design.Publish
 {

@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Input;
 using Zaldaren.Wpf;
 using Zaldaren.Wpf.View;
+using System;
 
 namespace Zaldaren.Design.Publish
 {

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 namespace Zaldaren.Design.Publish;
 
 public class OpenXmlWordTargetContext : TargetContext

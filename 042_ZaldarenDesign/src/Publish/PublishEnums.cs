@@ -1,5 +1,6 @@
 using Zaldaren.Attributes;
 using Zaldaren.Windows.Forms.Publishing;
+using System;
 
 namespace Zaldaren.Design.Publish;
 

@@ -12,6 +12,9 @@ using Zaldaren.Xml;
 using Publishing = Zaldaren.Windows.Forms.Publishing;
 
 using PublishingBaseTarget = Zaldaren.Windows.Forms.Publishing.BaseTarget;
+using System;
+using System.Collections.Generic;
+using System.IO;
 
 
 namespace Zaldaren.Design.Publish;

@@ -14,6 +14,7 @@ using Zaldaren.Windows.Forms.Translations;
 using Zaldaren.Xml;
 
 using Publishing = Zaldaren.Windows.Forms.Publishing;
+using System;
 
 namespace Zaldaren.Design.Publish;
 

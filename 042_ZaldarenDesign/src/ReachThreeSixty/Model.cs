@@ -1,6 +1,7 @@
 using System.ComponentModel;
 
 using Newtonsoft.Json;
+using System;
 
 namespace Zaldaren.Design.ReachThreeSixty;
 

@@ -3,6 +3,10 @@ using Zaldaren.IO;
 using Serilog;
 
 using CourseVersion = Zaldaren.Design.ReachThreeSixty.CourseVersion;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.ReachThreeSixty;
 

@@ -1,6 +1,7 @@
 using Zaldaren.Model;
 using Collections.ViewModel;
 using Path=System.IO.Path;
+using System;
 
 namespace Zaldaren.Design.Shapes;
 

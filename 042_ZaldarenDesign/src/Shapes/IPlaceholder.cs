@@ -2,6 +2,7 @@ using Zaldaren.Model.Text.TextStyles;
 using Collections.ViewModel;
 using Zaldaren.Drawing.Text;
 using Path=System.IO.Path;
+using System;
 
 namespace Zaldaren.Design.Shapes;
 

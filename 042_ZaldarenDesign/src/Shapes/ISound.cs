@@ -1,5 +1,6 @@
 using Zaldaren.Threading;
 using Path=System.IO.Path;
+using System;
 
 namespace Zaldaren.Design.Shapes;
 

@@ -7,6 +7,8 @@ using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Text;
 using Collections.ViewModel;
 using NormalizeLists = System.Collections.Generic.List<Zaldaren.Drawing.Imaging.ShapeNormal>;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes;
 

@@ -1,5 +1,7 @@
 using System.Collections;
 using Zaldaren.Timeline.Interfaces.Model;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes;
 

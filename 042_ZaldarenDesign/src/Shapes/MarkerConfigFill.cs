@@ -1,4 +1,5 @@
 using Zaldaren.Bridgewater.Common.Drawing;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes;
 

@@ -14,6 +14,7 @@ using Zaldaren.Text.Forms.Instances;
 using Zaldaren.Translation;
 using Zaldaren.Utility;
 using Zaldaren.Windows.Forms;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes;
 

@@ -18,6 +18,7 @@ using Zaldaren.Translation;
 using Zaldaren.Utility;
 using Tab = Zaldaren.Model.Text.Tab;
 using TextStyleLink = Zaldaren.Design.TextStyles.Model.TextStyleHyperlinkStyle;
+using System.Collections.Generic;
 
 #endregion
 

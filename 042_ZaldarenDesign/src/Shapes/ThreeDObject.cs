@@ -26,6 +26,8 @@ using Microsoft.Extensions.Logging;
 using Microsoft.VisualStudio.Threading;
 
 using HttpUtility = Zaldaren.Web.HttpUtility;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes
 {

@@ -1,6 +1,7 @@
 using Zaldaren.Design.Shapes;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Undo;
+using System;
 
 namespace Zaldaren.Design.TextStyles;
 

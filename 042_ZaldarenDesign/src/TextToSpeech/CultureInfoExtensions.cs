@@ -1,5 +1,6 @@
 using System.Globalization;
 using Zaldaren.Translation;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.TextToSpeech;
 

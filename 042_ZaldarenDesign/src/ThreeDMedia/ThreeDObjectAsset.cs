@@ -1,3 +1,4 @@
+using System;
 namespace Zaldaren.Design.ThreeDMedia;
 
 using System.Runtime.Serialization;

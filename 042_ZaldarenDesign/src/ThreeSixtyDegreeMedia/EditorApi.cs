@@ -8,6 +8,9 @@ using Zaldaren.Package;
 using Zaldaren.Windows.Forms.EmbeddedBrowser;
 using Newtonsoft.Json;
 using MouseButton = System.Windows.Input.MouseButton;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.ThreeSixtyDegreeMedia;
 

@@ -12,6 +12,8 @@ using Microsoft.Extensions.Logging;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Threading;
+using System;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.ThreeSixtyDegreeMedia;
 

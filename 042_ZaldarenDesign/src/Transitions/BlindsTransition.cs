@@ -7,6 +7,7 @@ using Zaldaren.Models;
 using Zaldaren.Shapes;
 using System.Xml.Linq;
 using Zaldaren.Timeline;
+using System;
 
 namespace Zaldaren.Design.Transitions;
 

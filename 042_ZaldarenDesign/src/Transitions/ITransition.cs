@@ -1,4 +1,5 @@
 using Zaldaren.Model.Transitions;
+using System;
 
 namespace Zaldaren.Design.Transitions;
 

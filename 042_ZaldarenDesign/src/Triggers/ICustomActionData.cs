@@ -1,4 +1,5 @@
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Triggers;
 

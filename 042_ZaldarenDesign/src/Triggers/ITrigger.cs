@@ -2,6 +2,8 @@ using Zaldaren.Collections;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Undo;
 using Zaldaren.Enums;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Triggers;
 

@@ -5,6 +5,8 @@ using Zaldaren.Collections.Generic;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Player;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Triggers;
 

@@ -2,6 +2,7 @@ using Zaldaren.History;
 using Zaldaren.Model;
 using Zaldaren.Runtime;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Triggers;
 

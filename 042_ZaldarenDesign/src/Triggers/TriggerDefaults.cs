@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren.Enums;
+using System;
 
 namespace Zaldaren.Design.Triggers;
 

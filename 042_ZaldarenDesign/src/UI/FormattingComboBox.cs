@@ -1,5 +1,6 @@
 using Zaldaren.Drawing;
 using Zaldaren.Windows.Forms.Metro;
+using System;
 
 namespace Zaldaren.Design.UI;
 

@@ -8,6 +8,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Wpf;
 using static Zaldaren.Windows.Forms.Instances;
 using SR = Zaldaren.Design.Properties.Resources;
+using System;
 
 namespace Zaldaren.Design.UI;
 

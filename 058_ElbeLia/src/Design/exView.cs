@@ -1,5 +1,6 @@
 using Zaldaren.Windows.Forms;
 using System.Collections.Frozen;
+using System.Collections.Generic;
 
 namespace ElbeLia.Design
 {

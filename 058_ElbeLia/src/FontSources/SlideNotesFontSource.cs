@@ -2,6 +2,7 @@ using Zaldaren.Design;
 using Zaldaren.Text;
 using Zaldaren.Undo;
 using Microsoft.Extensions.Logging;
+using System.Collections.Generic;
 
 namespace ElbeLia.FontSources
 {

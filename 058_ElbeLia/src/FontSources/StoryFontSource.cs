@@ -7,6 +7,7 @@ using ElbeLia.Shapes.Controls.Tables;
 using ElbeLia.Slides;
 using Zaldaren.Text;
 using Zaldaren.Undo;
+using System.Collections.Generic;
 
 namespace ElbeLia.FontSources
 {

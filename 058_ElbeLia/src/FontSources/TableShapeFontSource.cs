@@ -3,6 +3,7 @@ using ElbeLia.Shapes.Controls.Tables;
 using ElbeLia.Shapes.Controls.Tables.Model;
 using Zaldaren.Text;
 using Zaldaren.Undo;
+using System.Collections.Generic;
 
 namespace ElbeLia.FontSources
 {

@@ -2,6 +2,8 @@ using Zaldaren.Design;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Undo;
 using Microsoft.Extensions.Logging;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.FontSources
 {

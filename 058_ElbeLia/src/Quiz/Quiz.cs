@@ -30,6 +30,8 @@ using Zaldaren.Undo;
 using Zaldaren.Windows.Forms.Publishing;
 using Microsoft.VisualStudio.Threading;
 using SlideMap = Zaldaren.Bridgewater.Player.SlideMap;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Quiz;
 

@@ -1,6 +1,7 @@
 using Zaldaren.Design.Publish;
 using Zaldaren.Player;
 using ElbeLia.Publish;
+using System.Collections.Generic;
 
 namespace ElbeLia.Quizmaker;
 

@@ -4,6 +4,7 @@ using System.Xml.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish.Player.Toc.Model;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace ElbeLia.Quizmaker;
 

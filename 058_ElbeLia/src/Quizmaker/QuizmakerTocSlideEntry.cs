@@ -4,6 +4,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Design.Publish.Player.Toc.Model;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace ElbeLia.Quizmaker;
 

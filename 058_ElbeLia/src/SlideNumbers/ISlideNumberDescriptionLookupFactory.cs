@@ -1,4 +1,6 @@
 using Zaldaren.Design;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.SlideNumbers
 {

@@ -1,6 +1,7 @@
 using Zaldaren.Capture.Recording;
 using Zaldaren.Design.Triggers;
 using ElbeLia.SubFrame;
+using System;
 
 namespace ElbeLia.Slides
 {

@@ -2,6 +2,7 @@ using Zaldaren.Capture.Recording;
 using ElbeLia.Capture.Interfaces;
 using ElbeLia.SubFrame;
 using System.Drawing;
+using System;
 
 namespace ElbeLia.Slides
 {

@@ -3,6 +3,8 @@ using Zaldaren.Enums;
 using ElbeLia.Quiz;
 using ElbeLia.UI.Interaction.FormView;
 using ElbeLia.UI.Quiz;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Slides
 {

@@ -16,6 +16,9 @@ using Newtonsoft.Json.Linq;
 using HtmlAgilityPack;
 using System.Web;
 using System.Xml.Schema;
+using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.Player.Fonts
 {

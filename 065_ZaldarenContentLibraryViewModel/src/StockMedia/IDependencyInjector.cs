@@ -1,5 +1,6 @@
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms.Metro;
+using System.Collections.Generic;
 
 namespace Zaldaren.ContentLibrary.ViewModel.StockMedia;
 

@@ -1,3 +1,4 @@
+using System;
 namespace Zaldaren.ContentLibrary.ViewModel.StockMedia
 {
     /// <summary>

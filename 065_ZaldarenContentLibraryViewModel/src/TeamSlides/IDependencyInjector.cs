@@ -1,6 +1,7 @@
 using Zaldaren.ContentLibrary.ViewModel.Internal.TeamSlides;
 using Zaldaren.ThreeSixty.Model;
 using System.Windows.Forms;
+using System.Collections.Generic;
 
 namespace Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 

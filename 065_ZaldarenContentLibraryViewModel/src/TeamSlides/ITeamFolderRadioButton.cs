@@ -1,6 +1,8 @@
 using Zaldaren.ThreeSixty.Facade.TeamSlides.Interfaces;
 using Zaldaren.Windows.Forms.ViewModel;
 using System.Windows.Forms;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Windows.Forms.ViewModel;
+using System.Collections.Generic;
 
 namespace Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 

@@ -1,5 +1,7 @@
 using Zaldaren.ThreeSixty.Facade.TeamSlides.Interfaces;
 using System.Drawing;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 

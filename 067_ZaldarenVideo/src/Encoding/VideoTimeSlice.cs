@@ -2,6 +2,7 @@ using System.Xml.Linq;
 using System.Runtime.Serialization;
 using Zaldaren.Runtime;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Video.Encoding;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Threading;
+using System.Collections.Generic;
 
 namespace Zaldaren.Capture.Recording;
 

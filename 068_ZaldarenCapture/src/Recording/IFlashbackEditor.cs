@@ -1,5 +1,7 @@
 using Zaldaren.Drawing;
 using System.Drawing;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Capture.Recording;
 

@@ -4,6 +4,7 @@ using Zaldaren.Drawing;
 using Zaldaren.Runtime.Serialization;
 using System.Drawing;
 using System.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Capture.Recording;
 

@@ -1,3 +1,4 @@
+using System;
 namespace Zaldaren.Capture.Recording;
 
 /// <summary>

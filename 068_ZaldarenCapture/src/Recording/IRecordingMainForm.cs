@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System;
 
 namespace Zaldaren.Capture.Recording;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
+using System;
 
 namespace Zaldaren.Capture.Recording;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Attributes;
+using System;
 
 namespace Zaldaren.Capture.Settings;
 

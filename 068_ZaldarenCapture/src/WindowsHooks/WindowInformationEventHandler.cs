@@ -1,5 +1,6 @@
 using Zaldaren.Capture.InputEvents.Helper;
 using System.Drawing;
+using System;
 
 namespace Zaldaren.Capture.WindowsHooks;
 

@@ -5,6 +5,7 @@ using Zaldaren.Drawing;
 using ElbeLia.Triggers.Internal.ViewModel;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using FontStyle = ElbeLia.Triggers.Internal.ViewModel.FontStyle;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.View;
 

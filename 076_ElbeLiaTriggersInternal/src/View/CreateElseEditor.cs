@@ -1,5 +1,6 @@
 using System.Drawing;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
+using System;
 
 namespace ElbeLia.Triggers.Internal.View;
 

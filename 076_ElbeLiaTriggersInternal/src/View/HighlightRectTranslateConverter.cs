@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Windows.Data;
+using System;
 
 namespace ElbeLia.Triggers.Internal.View;
 

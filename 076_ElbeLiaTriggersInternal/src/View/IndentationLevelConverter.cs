@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 using ElbeLia.Triggers.Internal.ViewModel;
+using System;
 
 namespace ElbeLia.Triggers.Internal.View;
 

@@ -1,5 +1,6 @@
 using System.Drawing;
 using ElbeLia.Triggers.Internal.ViewModel;
+using System;
 
 namespace ElbeLia.Triggers.Internal.View;
 

@@ -7,6 +7,7 @@ using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Internal.ViewModel;
 using Zaldaren.Wpf;
 using Zaldaren.Wpf.View;
+using System;
 
 namespace ElbeLia.Triggers.Internal.View;
 

@@ -1,5 +1,7 @@
 using System.Drawing;
 using ElbeLia.Triggers.Internal.ViewModel;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.View;
 

@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using Zaldaren.Runtime.InteropServices;
+using System;
 
 namespace ElbeLia.Triggers.Internal.View;
 

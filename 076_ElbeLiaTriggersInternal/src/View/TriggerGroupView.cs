@@ -1,6 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using ElbeLia.Triggers.Internal.ViewModel;
+using System.Collections.Generic;
 namespace ElbeLia.Triggers.Internal.View;
 
 /// <summary>

@@ -6,6 +6,8 @@ using System.Reactive.Linq;
 using System.Windows.Forms;
 using ElbeLia.Triggers.Internal.ViewModel;
 using Zaldaren.Windows.Forms.Metro;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.View;
 

@@ -1,4 +1,6 @@
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

@@ -3,6 +3,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Internal.ViewModel.Objects;
 using Zaldaren.Windows.Forms;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

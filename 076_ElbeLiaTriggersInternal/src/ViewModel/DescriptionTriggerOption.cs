@@ -1,4 +1,5 @@
 using ElbeLia.Triggers.Properties;
+using System;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

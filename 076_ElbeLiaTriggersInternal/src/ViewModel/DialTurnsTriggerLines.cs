@@ -2,6 +2,7 @@ using Zaldaren.Design.SourceObjects;
 using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 namespace ElbeLia.Triggers.Internal.ViewModel;
 
 using System.Windows.Threading;

@@ -19,6 +19,8 @@ using Zaldaren.Model;
 using ElbeLia.Triggers.Internal.ViewModel;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Undo;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

@@ -7,6 +7,8 @@ using Zaldaren.Design.UI.Controls;
 using Zaldaren.Model.Player;
 using ElbeLia.Triggers.Properties;
 using Zaldaren.Timeline.Interfaces.Model;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

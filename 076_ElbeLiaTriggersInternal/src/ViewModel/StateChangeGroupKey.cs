@@ -1,4 +1,6 @@
 using Zaldaren.Enums;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

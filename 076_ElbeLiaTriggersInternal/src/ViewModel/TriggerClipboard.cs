@@ -1,4 +1,6 @@
 using ClipboardEx = Zaldaren.Windows.Forms.ClipboardEx;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

@@ -1,3 +1,4 @@
+using System;
 namespace ElbeLia.Triggers.Internal.ViewModel;
 
 internal sealed class TriggerEventGroupKey : ITriggerGroupKey, IEquatable<ITriggerGroupKey>

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System;
 
 namespace Zaldaren.Timeline.Events;
 

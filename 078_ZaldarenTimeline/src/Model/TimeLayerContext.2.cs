@@ -3,6 +3,7 @@ using System.Xml.Linq;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Model.Collections;
 using Zaldaren.Timeline.View.Layers;
+using System;
 
 namespace Zaldaren.Timeline.Model;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Timeline.Interfaces.Model;
+using System.Collections.Generic;
 
 namespace Zaldaren.Timeline.Model;
 

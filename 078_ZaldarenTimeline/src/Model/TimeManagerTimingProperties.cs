@@ -8,6 +8,8 @@ using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.ViewModel;
 using Zaldaren.Translation;
 using Microsoft.Extensions.Logging;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Timeline.Model;
 

@@ -5,6 +5,7 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Properties;
 using Zaldaren.Translation;
+using System;
 
 namespace Zaldaren.Timeline.Model;
 

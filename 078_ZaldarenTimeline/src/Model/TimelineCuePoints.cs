@@ -7,6 +7,8 @@ using Zaldaren.History;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Translation;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Timeline.Model;
 

@@ -2,6 +2,7 @@ using Zaldaren.Collections.Generic;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.View;
 using Zaldaren.Timeline.View.Layers;
+using System.Collections.Generic;
 
 namespace Zaldaren.Timeline.Model;
 

@@ -11,6 +11,9 @@ using ElbeLia.AI.Chat.UI.ViewModel;
 using ElbeLia.AI.Utils;
 using Zaldaren.ThreeSixty.Model.AI;
 using Microsoft.VisualStudio.Threading;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat
 {

@@ -2,6 +2,8 @@ using System.Collections.Concurrent;
 using Zaldaren.ThreeSixty.Model.AI;
 using System.Threading;
 using System.Threading.Channels;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Undo;
+using System;
 
 namespace ElbeLia.AI.Chat;
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Threading;
 namespace ElbeLia.AI.Chat;
 
 /// <summary>

@@ -9,6 +9,9 @@ using Serilog;
 using System.Diagnostics;
 using System.Text;
 using System.Text.Json;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat;
 

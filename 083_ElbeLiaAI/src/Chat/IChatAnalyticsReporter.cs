@@ -1,4 +1,5 @@
 using Zaldaren.ThreeSixty.Model.AI;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat;
 

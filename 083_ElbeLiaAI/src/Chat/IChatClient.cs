@@ -2,6 +2,10 @@ using ElbeLia.AI.Chat.Tools;
 using ElbeLia.AI.Chat.UI.ViewModel;
 using System.Text.Json.Nodes;
 using Zaldaren.ThreeSixty.Model.AI;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat;
 

@@ -3,6 +3,10 @@ using ElbeLia.AI.Chat.Context;
 using ElbeLia.AI.Chat.Tools;
 using ElbeLia.AI.Chat.UI.ViewModel;
 using Zaldaren.Undo;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat;
 

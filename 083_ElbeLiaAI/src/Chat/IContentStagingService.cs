@@ -1,4 +1,5 @@
 using Zaldaren.Design;
+using System;
 
 namespace ElbeLia.AI.Chat;
 

@@ -2,6 +2,7 @@ using Zaldaren.ThreeSixty.Model.AI;
 using Serilog;
 using System.Diagnostics;
 using System.Threading;
+using System;
 
 namespace ElbeLia.AI.Chat;
 

@@ -1,4 +1,5 @@
 using ElbeLia.AI.Chat.Tools.Preview.Args;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Utils;
 

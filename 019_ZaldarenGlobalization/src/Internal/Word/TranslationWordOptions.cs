@@ -3,6 +3,7 @@ using System.Text.RegularExpressions;
 
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Text;
+using System.Collections.Generic;
 
 namespace Zaldaren.Globalization.Internal.Word;
 

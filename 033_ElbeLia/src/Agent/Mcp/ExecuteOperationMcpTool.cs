@@ -1,5 +1,7 @@
 using System.Text.Json;
 using ModelContextProtocol.Server;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Agent.Mcp;
 

@@ -6,6 +6,8 @@ using Microsoft.Extensions.Logging;
 using Microsoft.VisualStudio.Threading;
 using Nerdbank.Streams;
 using StreamJsonRpc;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Agent.Transport;
 

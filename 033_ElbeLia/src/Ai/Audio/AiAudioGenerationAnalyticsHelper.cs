@@ -1,6 +1,7 @@
 using Zaldaren.Analytics;
 using Zaldaren.Design;
 using Zaldaren.Utility;
+using System.Collections.Generic;
 
 namespace ElbeLia.Ai.Audio;
 

@@ -2,6 +2,7 @@ using System.Timers;
 using System.Windows.Media;
 using ElbeLia.Ai.Audio.ViewModel;
 using Timer = System.Timers.Timer;
+using System;
 
 namespace ElbeLia.Ai.Audio;
 

@@ -1,4 +1,5 @@
 using Zaldaren.ThreeSixty.Model;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Ai.Avatars;
 

@@ -30,6 +30,10 @@ using Microsoft.VisualStudio.Threading;
 using Serilog;
 
 using StreamJsonRpc;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Ai.Avatars;
 

@@ -3,6 +3,9 @@ using System.Collections.Concurrent;
 using Zaldaren.BackgroundJobs;
 using Zaldaren.Design.Shapes.AiAvatars;
 using Zaldaren.Translation;
+using System;
+using System.Collections.Generic;
+using System.Threading;
 
 namespace ElbeLia.Ai.Avatars
 {

@@ -5,6 +5,9 @@ using ElbeLia.Ai.Import.Operations;
 using ElbeLia.AI.Utils;
 using ElbeLia.Properties;
 using Zaldaren.ThreeSixty.Model;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Ai.ContentGeneration;
 

@@ -15,6 +15,7 @@ using ElbeLia.AI.Gateway;
 using JetBrains.Annotations;
 using Microsoft.VisualStudio.Threading;
 using AppTask = System.Threading.Tasks.Task;
+using System;
 
 namespace ElbeLia.Ai.Images;
 

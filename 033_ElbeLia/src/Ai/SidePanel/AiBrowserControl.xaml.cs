@@ -12,6 +12,7 @@ using Autofac;
 using CefSharp;
 using CefSharp.Wpf;
 using Microsoft.Extensions.Logging;
+using System;
 
 namespace ElbeLia.Ai.SidePanel;
 

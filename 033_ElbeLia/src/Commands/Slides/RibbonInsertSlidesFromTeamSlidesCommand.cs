@@ -13,6 +13,7 @@ using Zaldaren.Windows.Forms.Ribbon;
 using Autofac;
 using Autofac.Core;
 using Autofac.Core.Resolving;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Commands.Slides;
 

@@ -10,6 +10,7 @@ using ElbeLia.Shared;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
 using SlideType = Zaldaren.ThreeSixty.Model.SlideType;
+using System.Collections.Generic;
 
 namespace ElbeLia.Commands.Slides
 {

@@ -9,6 +9,7 @@ using Zaldaren.Windows.Forms;
 using Autofac;
 using Autofac.Core;
 using Autofac.Core.Resolving;
+using System;
 
 namespace ElbeLia.Commands.Slides;
 

@@ -1,6 +1,7 @@
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands
 {

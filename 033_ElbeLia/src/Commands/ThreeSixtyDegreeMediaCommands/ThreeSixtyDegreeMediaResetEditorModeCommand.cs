@@ -1,5 +1,6 @@
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands
 {

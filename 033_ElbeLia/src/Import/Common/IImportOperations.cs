@@ -1,5 +1,6 @@
 using ElbeLia.Import.StoryLine;
 using Zaldaren.Windows.Forms;
+using System;
 
 namespace ElbeLia.Import.Common;
 

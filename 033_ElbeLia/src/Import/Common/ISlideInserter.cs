@@ -1,5 +1,8 @@
 using ElbeLia.Import.Common.Interfaces;
 using Zaldaren.Enums;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Import.Common;
 

@@ -1,4 +1,5 @@
 using ElbeLia.Import.Common;
+using System.Collections.Generic;
 
 namespace ElbeLia.Import.Interfaces;
 

@@ -10,6 +10,7 @@ using ElbeLia.Shapes.Controls.Tables;
 using ElbeLia.Shapes.Controls.Tables.Model;
 using ElbeLia.Tables;
 using Zaldaren.Xml;
+using System.Collections.Generic;
 
 namespace ElbeLia.Import.PowerPoint;
 

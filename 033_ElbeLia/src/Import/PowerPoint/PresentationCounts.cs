@@ -3,6 +3,7 @@ using Zaldaren.IO.PackagingShim;
 using Zaldaren.Package;
 using ElbeLia.Import.PowerPoint.ObjectModel;
 using ElbeLia.Import.PowerPoint.OpenXml;
+using System.Collections.Generic;
 
 namespace ElbeLia.Import.PowerPoint;
 

@@ -1,5 +1,7 @@
 using ElbeLia.Import.QuestionFile.Model;
 using Zaldaren.Windows.Forms;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Import.QuestionFile;
 

@@ -5,6 +5,7 @@ using Zaldaren.Windows.Forms.Ribbon;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using System;
 
 namespace ElbeLia.Ribbon.Widgets;
 

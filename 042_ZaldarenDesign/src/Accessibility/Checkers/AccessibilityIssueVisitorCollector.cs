@@ -1,6 +1,8 @@
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.ProjectVisitor;
 using Serilog;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Accessibility.Checkers;
 

@@ -1,6 +1,7 @@
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
+using System;
 
 namespace Zaldaren.Design.AccessibilityChecker.Converters;
 

@@ -3,6 +3,7 @@ using Zaldaren.Design.Shapes.Simple;
 using Zaldaren.Drawing;
 using Zaldaren.Model;
 using System.Drawing.Drawing2D;
+using System;
 
 namespace Zaldaren.Design.AccessibilityChecker.ViewModel;
 

@@ -3,6 +3,7 @@ using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Design.UI.AiAutoGenSettings;
 using Zaldaren.Windows.Forms.Forms;
 using Microsoft.VisualStudio.Threading;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Ai.AiAutoGeneration
 {

@@ -2,6 +2,8 @@ using System.Drawing;
 using Zaldaren.Configuration;
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.ThreeSixty.Model;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Ai.AltText
 {

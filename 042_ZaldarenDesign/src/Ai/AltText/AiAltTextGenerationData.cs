@@ -1,5 +1,6 @@
 using System.Xml.Linq;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Ai.AltText
 {

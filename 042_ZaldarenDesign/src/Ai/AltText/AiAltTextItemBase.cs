@@ -1,4 +1,6 @@
 using Zaldaren.Design.BulkOperation.Contracts;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Ai.AltText
 {

@@ -3,6 +3,8 @@ using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Timeline.Model;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Ai.AltText
 {

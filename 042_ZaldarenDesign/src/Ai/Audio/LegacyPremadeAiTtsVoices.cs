@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System;
 
 namespace Zaldaren.Design.Ai.Audio
 {

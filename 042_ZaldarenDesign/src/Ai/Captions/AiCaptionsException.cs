@@ -1,4 +1,5 @@
 using Zaldaren.Design.Properties;
+using System;
 
 namespace Zaldaren.Design.Ai.Captions;
 

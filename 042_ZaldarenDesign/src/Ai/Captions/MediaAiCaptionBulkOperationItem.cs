@@ -3,6 +3,9 @@ using Zaldaren.ApplicationDispatcher.Messages;
 using Zaldaren.BackgroundJobs;
 using Zaldaren.Design.BulkOperation;
 using Zaldaren.Design.BulkOperation.Contracts;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Ai.Captions;
 

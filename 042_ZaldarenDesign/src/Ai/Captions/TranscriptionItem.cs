@@ -1,5 +1,6 @@
 using System.Text.Json.Serialization;
 using Zaldaren.Localization;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Ai.Captions;
 

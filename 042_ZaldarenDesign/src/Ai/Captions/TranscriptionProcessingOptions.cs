@@ -1,4 +1,5 @@
 using Zaldaren.BackgroundJobs;
+using System;
 
 namespace Zaldaren.Design.Ai.Captions;
 

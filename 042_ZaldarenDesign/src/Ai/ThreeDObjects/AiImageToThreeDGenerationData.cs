@@ -1,4 +1,6 @@
 using Zaldaren.Design.Ai.Pictures;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Ai.ThreeDObjects;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Design.Ai.Pictures;
+using System;
 
 namespace Zaldaren.Design.Ai.ThreeDObjects;
 

@@ -5,6 +5,8 @@ using Zaldaren.Resources;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
+using System;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Characters.Commands;
 

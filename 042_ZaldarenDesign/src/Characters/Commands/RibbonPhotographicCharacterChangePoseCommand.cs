@@ -3,6 +3,7 @@ using Zaldaren.Resources;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Characters.Commands;
 

@@ -4,6 +4,7 @@ using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Characters.Commands;
 

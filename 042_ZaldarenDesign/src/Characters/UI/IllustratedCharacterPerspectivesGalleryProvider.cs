@@ -1,4 +1,6 @@
 using Zaldaren.ThreeSixty.Model;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Characters.UI;
 using ContentLibrary.ViewModel.Characters;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 namespace Zaldaren.Design.Characters.UI;
 using ContentLibrary.ViewModel.Characters;
 using ThreeSixty.Model;

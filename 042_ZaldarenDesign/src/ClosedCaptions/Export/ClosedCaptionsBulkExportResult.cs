@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 namespace Zaldaren.Design.ClosedCaptions.Export;
 
 public sealed class ClosedCaptionsBulkExportResult

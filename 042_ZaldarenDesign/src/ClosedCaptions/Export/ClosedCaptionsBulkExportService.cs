@@ -6,6 +6,8 @@ using Zaldaren.Configuration;
 using Zaldaren.IO;
 using Zaldaren.Model;
 using Serilog;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.ClosedCaptions.Export;
 

@@ -1,4 +1,5 @@
 using Zaldaren.IO;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.ClosedCaptions.Export;
 

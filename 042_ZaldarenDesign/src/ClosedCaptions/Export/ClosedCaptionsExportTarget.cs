@@ -1,4 +1,5 @@
 using Zaldaren.Translation;
+using System;
 
 namespace Zaldaren.Design.ClosedCaptions.Export;
 

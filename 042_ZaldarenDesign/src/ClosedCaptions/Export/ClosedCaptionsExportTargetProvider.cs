@@ -1,5 +1,6 @@
 using Zaldaren.Design.Media;
 using Zaldaren.Translation;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.ClosedCaptions.Export;
 

@@ -1,6 +1,7 @@
 using Zaldaren.Design.UI.Ribbon.Popups.ModernColorPicker;
 
 using Zaldaren.Windows.Forms;
+using System;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

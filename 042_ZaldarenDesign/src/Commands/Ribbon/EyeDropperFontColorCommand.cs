@@ -1,4 +1,5 @@
 using Zaldaren.Windows.Forms.Forms;
+using System;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

@@ -4,6 +4,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Extensions;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
+using System;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

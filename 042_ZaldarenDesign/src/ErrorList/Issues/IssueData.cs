@@ -1,4 +1,6 @@
 using SerializationConstants = Zaldaren.Design.ErrorList.Issues.IssueData.SerializationConstants;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.ErrorList.Issues;
 

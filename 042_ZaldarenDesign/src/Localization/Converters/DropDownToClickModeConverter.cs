@@ -1,6 +1,7 @@
 using Zaldaren.Wpf.Converters;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System;
 
 namespace Zaldaren.Design.Localization.Converters;
 

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Data;
+using System;
 
 namespace Zaldaren.Design.Localization.Converters;
 

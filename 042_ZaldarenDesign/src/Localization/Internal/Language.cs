@@ -4,6 +4,7 @@ using Zaldaren.History;
 using Zaldaren.Package;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
+using System;
 
 namespace Zaldaren.Design.Localization.Internal;
 

@@ -8,6 +8,8 @@ using Zaldaren.Design.Localization.NovaCredits;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms.Forms;
+using System;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Localization.Internal;
 

@@ -6,6 +6,8 @@ using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Design.Localization.Internal.UI;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Model.NovaCredits;
+using System;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Localization.Internal;
 

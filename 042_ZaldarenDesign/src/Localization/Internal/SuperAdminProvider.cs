@@ -1,4 +1,5 @@
 using Zaldaren.ThreeSixty.Remoting.Model.Json;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Localization.Internal;
 

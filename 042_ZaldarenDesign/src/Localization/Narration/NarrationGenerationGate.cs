@@ -1,3 +1,6 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
 namespace Zaldaren.Design.Localization.Narration;
 
 internal sealed class NarrationGenerationGate : INarrationGenerationGate

@@ -5,6 +5,8 @@ using Zaldaren.ThreeSixty.Model.BillingDecision;
 using Zaldaren.ThreeSixty.Model.NovaCredits;
 using System.Collections.Generic;
 using Serilog;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Localization.NovaCredits;
 

@@ -3,6 +3,8 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Localization.Properties;
 

@@ -10,6 +10,9 @@ using Zaldaren.Text;
 using Zaldaren.Translation;
 using Zaldaren.Utility;
 using ObjectCloner = Zaldaren.Runtime.Serialization.ObjectCloner;
+using System;
+using System.Collections.Generic;
+using System.Threading;
 
 namespace Zaldaren.Design.Localization.Properties;
 

@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Zaldaren.Design.Localization.ViewModel;
 using Zaldaren.Windows.Forms.Publishing;
+using System;
 
 namespace Zaldaren.Design.Localization.View;
 

@@ -1,6 +1,7 @@
 using Autofac;
 using Zaldaren.Configuration;
 using Zaldaren.Design.UI;
+using System;
 
 namespace Zaldaren.Design.Localization.ViewModel;
 

@@ -6,6 +6,7 @@ using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Design.Localization.NovaCredits;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
+using System;
 
 namespace Zaldaren.Design.Localization.ViewModel;
 

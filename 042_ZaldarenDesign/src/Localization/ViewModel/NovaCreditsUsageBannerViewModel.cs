@@ -6,6 +6,7 @@ using Zaldaren.Globalization;
 using Zaldaren.IO;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
+using System;
 
 namespace Zaldaren.Design.Localization.ViewModel;
 

@@ -6,6 +6,7 @@ using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Wpf.ViewModel;
 using Point = System.Drawing.Point;
 using Window = System.Windows.Window;
+using System;
 
 namespace Zaldaren.Design.Localization.ViewModel;
 

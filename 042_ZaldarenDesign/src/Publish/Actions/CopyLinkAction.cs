@@ -1,6 +1,8 @@
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Publishing;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.Actions;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Wpf.Icons;
 using System.ComponentModel;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.Actions;
 

@@ -1,5 +1,6 @@
 using System.Xml.Serialization;
 using Zaldaren.Design.Localization.Properties;
+using System;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -4,6 +4,7 @@ using Zaldaren.Text.Forms;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Wpf.Common;
 using Zaldaren.Wpf.Common.Frames;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.Player;
 

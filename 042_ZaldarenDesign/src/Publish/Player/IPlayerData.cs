@@ -16,6 +16,8 @@ using Zaldaren.Translation;
 using Zaldaren.Utility;
 using Zaldaren.Windows.Forms.Spelling;
 using Microsoft.VisualStudio.Threading;
+using System;
+using System.IO;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Model;
+using System;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -3,6 +3,7 @@ using Zaldaren.Design.UI.PlayerTemplate;
 using Zaldaren.Globalization;
 using Zaldaren.Player;
 using Zaldaren.Translation;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.Player;
 

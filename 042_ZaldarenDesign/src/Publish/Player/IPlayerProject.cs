@@ -1,6 +1,7 @@
 using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Player;
 using Zaldaren.Translation;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using System;
 
 namespace Zaldaren.Design.Publish.Player
 {

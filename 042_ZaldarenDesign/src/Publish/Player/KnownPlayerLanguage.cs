@@ -2,6 +2,7 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Windows.Forms;
+using System;
 
 namespace Zaldaren.Design.Publish.Player
 {

@@ -6,6 +6,8 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Instances;
 using Microsoft.Extensions.Logging;
+using System;
+using System.IO;
 
 namespace Zaldaren.Design.Publish.Player;
 	/// <summary>

@@ -1,5 +1,6 @@
 using System.Xml.Serialization;
 using Zaldaren.Globalization;
+using System;
 
 namespace Zaldaren.Design.Publish.Player
 {

@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using JsonConverter = Newtonsoft.Json.JsonConverter;
 using JsonConverterAttribute = Newtonsoft.Json.JsonConverterAttribute;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.Player
 {

@@ -1,5 +1,7 @@
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Translation;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -2,6 +2,7 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Publish.Player;
 

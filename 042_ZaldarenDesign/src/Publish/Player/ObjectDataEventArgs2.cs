@@ -1,6 +1,7 @@
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Player;
+using System;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -5,6 +5,7 @@ using Zaldaren.Model;
 using Zaldaren.Model.Player;
 using Zaldaren.Design.Project.Messages;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -1,6 +1,7 @@
 using System.Xml.Serialization;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -1,6 +1,7 @@
 using System.Globalization;
 using System.Xml.Serialization;
 using Zaldaren.Design.Properties;
+using System;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -2,6 +2,8 @@ using System.Globalization;
 using System.Xml.Serialization;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI.PlayerProperties;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.Player;
 

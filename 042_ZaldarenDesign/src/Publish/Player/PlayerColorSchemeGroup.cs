@@ -1,6 +1,8 @@
 using System.Xml.Serialization;
 using Zaldaren.Design.UI.PlayerProperties;
 using Zaldaren.Player;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.Player;
 

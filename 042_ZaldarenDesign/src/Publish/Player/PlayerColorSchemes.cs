@@ -5,6 +5,8 @@ using Zaldaren.History;
 using Zaldaren.IO;
 using Zaldaren.Model;
 using Zaldaren.Player;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -1,4 +1,6 @@
 using System.Xml.Serialization;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -1,4 +1,5 @@
 using System.Xml.Serialization;
+using System;
 
 namespace Zaldaren.Design.Publish.Player;
 

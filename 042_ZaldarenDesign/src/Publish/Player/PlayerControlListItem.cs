@@ -1,5 +1,6 @@
 using System.Xml.Serialization;
 using Zaldaren.Design.UI.PlayerProperties;
+using System;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System;
 
 namespace Zaldaren.Design.Publish.Player;
 

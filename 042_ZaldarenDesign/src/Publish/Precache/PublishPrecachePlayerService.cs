@@ -13,6 +13,9 @@ using Zaldaren.Windows.Forms.Publishing;
 using Autofac;
 using bwVariable = Zaldaren.Bridgewater.Player.Objects.bwVariable;
 using CharacterRange = Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen.CharacterRange;
+using System;
+using System.Collections.Generic;
+using System.Threading;
 
 namespace Zaldaren.Design.Publish.Precache;
 

@@ -1,5 +1,7 @@
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Video.Publish;
+using System;
+using System.Threading;
 
 namespace Zaldaren.Design.Publish.Precache;
 

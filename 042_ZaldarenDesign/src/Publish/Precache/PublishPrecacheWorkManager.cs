@@ -10,6 +10,9 @@ using Zaldaren.Globalization.Translation;
 using Zaldaren.Player;
 using Microsoft.VisualStudio.Threading;
 using Serilog;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Publish.Precache;
 

@@ -2,6 +2,9 @@ using Zaldaren.Design.Video.Publish.Encoding;
 using Zaldaren.IO;
 using Zaldaren.Model;
 using Serilog;
+using System;
+using System.Collections.Generic;
+using System.Threading;
 
 namespace Zaldaren.Design.Publish.Precache;
 

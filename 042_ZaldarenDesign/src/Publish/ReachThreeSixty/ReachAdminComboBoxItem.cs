@@ -3,6 +3,7 @@ using Zaldaren.Windows.Forms.Metro;
 
 using Action = System.Action;
 using ComboBox = Zaldaren.Windows.Forms.Metro.MetroComboBox;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Publish.ReachThreeSixty;
 

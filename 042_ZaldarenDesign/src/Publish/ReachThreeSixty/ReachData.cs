@@ -1,5 +1,7 @@
 using System.Xml;
 using System.Xml.Serialization;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.ReachThreeSixty;
 

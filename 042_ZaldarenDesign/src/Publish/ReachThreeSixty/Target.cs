@@ -4,6 +4,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.Publishing;
+using System;
 
 namespace Zaldaren.Design.Publish.ReachThreeSixty;
 

@@ -1,4 +1,6 @@
 using System.Collections.Concurrent;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes.AiAvatars;
 

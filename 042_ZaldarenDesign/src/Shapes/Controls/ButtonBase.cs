@@ -4,6 +4,8 @@ using Zaldaren.Design.Ai;
 using Zaldaren.Enums;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Runtime.Serialization.Forms;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes.Controls;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Design.Triggers;
+using System;
 namespace Zaldaren.Design.Shapes.Controls;
 /// <summary>
 /// Rewrites variable references in triggers and conditions when a control's bound variable moves

@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using Zaldaren.Collections;
+using System;
 namespace Zaldaren.Design.Shapes.Controls
 {
   /// <summary>

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 namespace Zaldaren.Design.Shapes.Controls
 {
   /// <summary>This class represents a text box that supports some drop down options</summary>

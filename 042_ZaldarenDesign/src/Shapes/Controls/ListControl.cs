@@ -7,6 +7,7 @@ using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Runtime.Serialization.Serializers;
 using Zaldaren.Timeline.Model;
+using System;
 
 namespace Zaldaren.Design.Shapes.Controls;
 

@@ -17,6 +17,7 @@ using Zaldaren.Runtime.Serialization.Serializers;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Translation;
 using DocumentFormat.OpenXml.Bibliography;
+using System;
 
 namespace Zaldaren.Design.Shapes.Controls;
 

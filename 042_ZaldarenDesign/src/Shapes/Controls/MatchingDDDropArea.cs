@@ -17,6 +17,7 @@ using Zaldaren.Timeline.Model;
 using Zaldaren.Translation;
 using Zaldaren.Utilities;
 using HtmlAgilityPack;
+using System;
 
 namespace Zaldaren.Design.Shapes.Controls;
 

@@ -1,4 +1,6 @@
 using System.Runtime.InteropServices;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes.Layout;
 

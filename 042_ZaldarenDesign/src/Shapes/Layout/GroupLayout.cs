@@ -2,6 +2,7 @@ using Zaldaren.Drawing.Imaging;
 
 using System.Drawing;
 using System.Windows.Forms;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes.Layout;
 

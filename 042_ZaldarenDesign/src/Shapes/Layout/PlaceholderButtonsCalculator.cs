@@ -1,5 +1,6 @@
 using Zaldaren.Configuration;
 using Zaldaren.Enums;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes.Layout;
 

@@ -1,5 +1,6 @@
 using System.Drawing;
 using Zaldaren.Drawing;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes.Layout;
 

@@ -3,6 +3,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes.MathEquations;
 

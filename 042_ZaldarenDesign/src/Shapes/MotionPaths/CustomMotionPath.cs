@@ -7,6 +7,8 @@ using Zaldaren.Design.Shapes.MotionPaths.Layers;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
+using System;
+using System.Collections.Generic;
 
 
 namespace Zaldaren.Design.Shapes.MotionPaths;

@@ -22,6 +22,8 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Runtime.Serialization.Surrogates;
 using Zaldaren.Timeline.Model;
 using Action = Zaldaren.Design.Triggers.Action;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes.MotionPaths;
 

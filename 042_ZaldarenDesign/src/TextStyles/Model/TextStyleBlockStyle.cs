@@ -12,6 +12,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Wpf.Converters;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.TextStyles.Model;
 

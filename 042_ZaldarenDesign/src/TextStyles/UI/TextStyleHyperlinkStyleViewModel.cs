@@ -1,6 +1,7 @@
 using Zaldaren.Enums;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.TextStyles.UI;
 

@@ -9,6 +9,7 @@ using Zaldaren.Resources;
 using Zaldaren.Theming;
 using Zaldaren.Undo;
 using Zaldaren.Wpf;
+using System;
 
 namespace Zaldaren.Design.TextStyles.UI;
 

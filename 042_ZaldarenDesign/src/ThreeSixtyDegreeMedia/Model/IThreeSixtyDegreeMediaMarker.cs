@@ -1,6 +1,8 @@
 using Zaldaren.Design.Shapes;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Translation;
+using System;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 

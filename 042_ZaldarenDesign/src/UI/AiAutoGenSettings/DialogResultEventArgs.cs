@@ -1,3 +1,4 @@
+using System;
 // ReSharper disable CheckNamespace
 
 namespace Zaldaren.Design.UI.AiAutoGenSettings;

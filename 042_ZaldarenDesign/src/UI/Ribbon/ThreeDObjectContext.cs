@@ -4,6 +4,8 @@ using Zaldaren.Design.ThreeDMedia;
 using Zaldaren.Media;
 using Zaldaren.Undo;
 using Autofac;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.UI.Ribbon;
 

@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Drawing.Imaging;
 using Zaldaren.Resources;
+using System;
 
 // ReSharper disable ConvertToAutoProperty
 

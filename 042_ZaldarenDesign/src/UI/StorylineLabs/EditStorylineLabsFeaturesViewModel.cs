@@ -11,6 +11,7 @@ using Zaldaren.ThreeSixty.Model.SharedLabs;
 using Zaldaren.Utility;
 using Zaldaren.Wpf;
 using Microsoft.VisualStudio.Threading;
+using System;
 
 namespace Zaldaren.Design.UI.StorylineLabs
 {

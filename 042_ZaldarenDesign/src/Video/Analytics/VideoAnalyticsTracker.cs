@@ -3,6 +3,7 @@ using Zaldaren.Design.Videos;
 using Zaldaren.Enums;
 using Zaldaren.Player;
 using Zaldaren.Model;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Video.Analytics;
 

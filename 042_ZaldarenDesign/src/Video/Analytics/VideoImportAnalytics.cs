@@ -1,6 +1,8 @@
 using Zaldaren.Enums;
 using Zaldaren.Instances;
 using Zaldaren.Model;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Video.Analytics;
 

@@ -4,6 +4,7 @@ using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Drawing;
 using Zaldaren.Player;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Video.ControlStyling;
 

@@ -3,6 +3,8 @@ using Zaldaren.Design.Accessibility;
 using Zaldaren.Design.Accessibility.Checkers;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.ProjectVisitor;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace ElbeLia.Accessibility.Checkers;
 

@@ -5,6 +5,8 @@ using ElbeLia.Capture.Actions.Interfaces;
 using ElbeLia.Capture.Recording;
 using Zaldaren.Threading;
 using System.Drawing;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Capture.Interfaces;
 

@@ -1,6 +1,7 @@
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace ElbeLia.Quizmaker.Project;
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Zaldaren.Design;
 using Zaldaren.Design.Properties;
 using Zaldaren.Player;
+using System;
 
 namespace ElbeLia.Quizmaker.Toc;
 

@@ -7,6 +7,7 @@ using Zaldaren.Globalization;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
+using System;
 
 namespace ElbeLia.Quizmaker.Toc;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 namespace ElbeLia.Shapes.Controls;
 
 public partial class SliderShape // Multi Appearance Shape

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 namespace ElbeLia.Shapes.Controls;
 
 public partial class SliderShape // IXElementCreator

@@ -1,5 +1,7 @@
 using Zaldaren.Design;
 using Zaldaren.Enums;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Shapes.Interactions;
 

@@ -27,6 +27,7 @@ using Zaldaren.Text.Forms;
 using Zaldaren.Translation;
 using Zaldaren.Collections;
 using Zaldaren.Windows.Forms.Publishing;
+using System;
 
 namespace ElbeLia.Shapes.Interactions;
 

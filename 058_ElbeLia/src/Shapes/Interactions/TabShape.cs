@@ -13,6 +13,8 @@ using Zaldaren.Undo;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Shapes.Interactions
 {

@@ -1,6 +1,7 @@
 using Zaldaren.Drawing.Imaging;
 
 using System.Windows.Forms;
+using System;
 
 namespace ElbeLia.Shapes.Interactions
 {

@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
+using System;
 
 namespace ElbeLia.Shapes.Interactions
 {

@@ -1,4 +1,5 @@
 using Zaldaren.ThreeSixty.Model;
+using System.Collections.Generic;
 
 namespace Zaldaren.ContentLibrary.ViewModel.Internal.StockMedia
 {

@@ -25,6 +25,9 @@ using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Windows.Forms.VisualStyles;
 using Autofac;
 using Microsoft.VisualStudio.Threading;
+using System;
+using System.IO;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Video.Design.Dialogs
 {

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 namespace Zaldaren.Capture.Controls.FlashbackPreviewControl;
 
 using Zaldaren.Capture.Recording;

@@ -1,4 +1,5 @@
 using Zaldaren.Windows.Forms;
+using System;
 
 namespace Zaldaren.Capture.Forms.CaptureSettings;
 

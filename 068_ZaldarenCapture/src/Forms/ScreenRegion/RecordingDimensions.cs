@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Dialogs;
+using System;
 
 namespace Zaldaren.Capture.Forms.ScreenRegion;
 

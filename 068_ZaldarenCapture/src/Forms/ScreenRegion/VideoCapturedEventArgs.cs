@@ -1,4 +1,5 @@
 using Zaldaren.Capture.Recording;
+using System;
 
 namespace Zaldaren.Capture.Forms.ScreenRegion;
 

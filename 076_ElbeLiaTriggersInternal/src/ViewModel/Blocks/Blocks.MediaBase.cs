@@ -1,3 +1,4 @@
+using System;
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 
 using System.Collections.Generic;

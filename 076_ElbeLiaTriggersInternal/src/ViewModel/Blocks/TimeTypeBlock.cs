@@ -1,4 +1,5 @@
 using ElbeLia.Triggers.Properties;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 
 /// <summary>

@@ -1,5 +1,7 @@
 using Zaldaren.Collections;
 using Zaldaren.Design.Triggers;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

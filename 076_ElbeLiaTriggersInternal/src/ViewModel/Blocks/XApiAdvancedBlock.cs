@@ -2,6 +2,7 @@ using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Internal.View;
 using ElbeLia.Triggers.Properties;
 using Zaldaren.Windows.Forms;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

@@ -1,5 +1,6 @@
 using Drawing = System.Drawing;
 using Enums = Zaldaren.Enums;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

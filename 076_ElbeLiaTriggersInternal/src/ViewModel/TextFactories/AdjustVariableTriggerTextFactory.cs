@@ -2,6 +2,7 @@ using System.Text.RegularExpressions;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
 using ElbeLia.Triggers.Properties;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.TextFactories;
 

@@ -2,6 +2,8 @@ using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
 using ElbeLia.Triggers.Properties;
 using Action = Zaldaren.Design.Triggers.Action;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.TextFactories;
 

@@ -1,4 +1,6 @@
 using ElbeLia.Triggers.Properties;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.TextFactories;
 

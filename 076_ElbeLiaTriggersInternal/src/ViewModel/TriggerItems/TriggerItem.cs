@@ -1,4 +1,5 @@
 using Zaldaren.Design.Triggers;
+using System.Collections.Generic;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.TriggerItems;
 

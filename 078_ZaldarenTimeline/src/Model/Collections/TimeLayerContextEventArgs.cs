@@ -1,4 +1,5 @@
 using Zaldaren.Timeline.Interfaces.Model;
+using System;
 
 namespace Zaldaren.Timeline.Model.Collections;
 

@@ -2,6 +2,7 @@ using Zaldaren.Analytics;
 using Zaldaren.Design;
 using Zaldaren.Model;
 using Zaldaren.Utility;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Audio.Analytics;
 

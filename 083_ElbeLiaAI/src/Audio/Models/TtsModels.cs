@@ -3,6 +3,9 @@ using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Model.AI;
 using Zaldaren.Translation;
 using Zaldaren.Configuration;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Audio.Models;
 

@@ -1,6 +1,8 @@
 using System.ComponentModel;
 using System.Windows.Data;
 using Zaldaren.Collections.ObjectModel;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Audio.ViewModel;
 

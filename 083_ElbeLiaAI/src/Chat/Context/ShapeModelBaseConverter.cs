@@ -1,4 +1,5 @@
 using ElbeLia.AI.Chat.ProjectModel;
+using System;
 
 namespace ElbeLia.AI.Chat.Context;
 

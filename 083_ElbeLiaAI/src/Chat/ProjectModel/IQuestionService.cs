@@ -1,4 +1,7 @@
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Questions;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.ProjectModel;
 

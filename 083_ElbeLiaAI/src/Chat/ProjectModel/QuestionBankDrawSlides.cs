@@ -1,6 +1,7 @@
 using Zaldaren.Design;
 using ElbeLia.Quiz;
 using Zaldaren.Undo;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.ProjectModel;
 

@@ -4,6 +4,7 @@ using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Enums;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.ProjectModel;
 

@@ -4,6 +4,8 @@ using ISlide = Zaldaren.Design.ISlide;
 using ISlides = Zaldaren.Design.ISlides;
 using ISubSlide = Zaldaren.Design.ISubSlide;
 using IUndoGroup = Zaldaren.Undo.IUndoGroup;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.ProjectModel;
 

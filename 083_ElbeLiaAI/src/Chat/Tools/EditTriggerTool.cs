@@ -10,6 +10,9 @@ using Zaldaren.Undo;
 using Microsoft.VisualStudio.Threading;
 using System.ComponentModel;
 using System.Text.Json;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools;
 

@@ -8,6 +8,8 @@ using ElbeLia.AI.Chat.Tools.Args;
 using ElbeLia.AI.Chat.Tools.ToolResults;
 using ElbeLia.AI.Analytics;
 using Zaldaren.Undo;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools {
 

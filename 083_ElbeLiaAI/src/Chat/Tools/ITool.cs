@@ -1,4 +1,5 @@
 using ElbeLia.AI.Analytics;
+using System;
 
 namespace ElbeLia.AI.Chat.Tools;
 

@@ -1,4 +1,5 @@
 using ElbeLia.AI.Chat.ProjectModel;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools;
 

@@ -1,5 +1,6 @@
 using ElbeLia.AI.Chat.Context;
 using Zaldaren.Undo;
+using System;
 
 namespace ElbeLia.AI.Chat.Tools;
 

@@ -14,6 +14,9 @@ using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools.SchemaCustomizers;
 using ElbeLia.AI.Utils;
 using Microsoft.VisualStudio.Threading;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools;
 

@@ -11,6 +11,7 @@ using SeeTabArgs = ElbeLia.AI.Chat.Tools.Args.ShowMeArgs;
 using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
+using System;
 
 namespace ElbeLia.AI.Chat.Tools;
 

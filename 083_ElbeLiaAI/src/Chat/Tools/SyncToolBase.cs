@@ -2,6 +2,7 @@ using ElbeLia.AI.Chat.Tools.ToolResults;
 using ElbeLia.AI.Properties;
 using ElbeLia.AI.Utils;
 using Zaldaren.Undo;
+using System;
 
 namespace ElbeLia.AI.Chat.Tools;
 

@@ -3,6 +3,7 @@ using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools.ToolResults;
 using ElbeLia.AI.Properties;
 using System.Globalization;
+using System;
 
 namespace ElbeLia.AI.Chat.Tools;
 

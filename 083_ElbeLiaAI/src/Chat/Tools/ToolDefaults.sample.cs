@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools;
 

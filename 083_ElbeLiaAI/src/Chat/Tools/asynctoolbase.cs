@@ -1,4 +1,7 @@
 using Zaldaren.Undo;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools;
 

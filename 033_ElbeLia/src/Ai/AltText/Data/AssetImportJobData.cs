@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 
 using Zaldaren.Design;
 using Zaldaren.BackgroundJobs;
+using System.Collections.Generic;
 
 namespace ElbeLia.Ai.AltText.Data;
 

@@ -1,4 +1,5 @@
 using Zaldaren.BackgroundJobs;
+using System;
 
 namespace ElbeLia.Ai.AltText.Data;
 

@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 
 using Zaldaren.BackgroundJobs;
 using Zaldaren.Model;
+using System.Collections.Generic;
 
 namespace ElbeLia.Ai.AltText.Data;
 

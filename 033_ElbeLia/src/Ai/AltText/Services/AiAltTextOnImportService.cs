@@ -19,6 +19,9 @@ using ElbeLia.Ai.AltText.Data;
 using Zaldaren.ThreeSixty.Model;
 
 using Microsoft.VisualStudio.Threading;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Ai.AltText.Services;
 

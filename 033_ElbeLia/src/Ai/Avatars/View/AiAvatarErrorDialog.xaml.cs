@@ -1,6 +1,7 @@
 using Zaldaren.Wpf.View;
 
 using System.Windows;
+using System;
 
 
 namespace ElbeLia.Ai.Avatars.View;

@@ -6,6 +6,8 @@ using System.Windows.Media.Imaging;
 using Zaldaren.Design.Accessibility;
 using Zaldaren.Design.Ai;
 using Microsoft.VisualStudio.Threading;
+using System.Collections.Generic;
+using System.Threading;
 
 namespace ElbeLia.Ai.Images.ViewModel;
 

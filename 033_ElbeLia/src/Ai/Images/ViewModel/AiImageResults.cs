@@ -1,6 +1,8 @@
 using System.Collections;
 using Zaldaren.Design.Ai;
 using ElbeLia.AI.Utils;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Ai.Images.ViewModel
 {

@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Net.Http;
 using Zaldaren.Wpf;
 using Serilog;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Ai.Images.ViewModel
 {

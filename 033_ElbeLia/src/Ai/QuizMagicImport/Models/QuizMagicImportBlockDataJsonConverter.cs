@@ -1,3 +1,4 @@
+using System;
 namespace ElbeLia.Ai.QuizMagicImport.Models
 {
     using ElbeLia.Ai.QuizMagicImport.Models.BlockData;

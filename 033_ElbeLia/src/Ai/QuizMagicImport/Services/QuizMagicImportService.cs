@@ -1,5 +1,8 @@
 using ElbeLia.Ai.QuizMagicImport.Models;
 using Newtonsoft.Json;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Ai.QuizMagicImport.Services
 {

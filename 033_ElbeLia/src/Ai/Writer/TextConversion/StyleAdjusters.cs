@@ -10,6 +10,7 @@ using static Zaldaren.Text.TextConversion.HtmlToDocumentState.BlockStyleExtracto
 
 using HtmlAgilityPack;
 using Zaldaren.Text.Xml;
+using System.Collections.Generic;
 
 namespace ElbeLia.Ai.Writer.TextConversion
 {

@@ -8,6 +8,7 @@ using Zaldaren.Design.Shape.Messages;
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Resources;
+using System.Collections.Generic;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 

@@ -7,6 +7,7 @@ using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Microsoft.Extensions.Logging;
 using System.Reactive.Linq;
 using Zaldaren.Ribbon;
+using System;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 

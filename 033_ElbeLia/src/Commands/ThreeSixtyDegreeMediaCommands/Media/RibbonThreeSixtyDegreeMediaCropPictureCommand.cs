@@ -1,6 +1,7 @@
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Resources;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 

@@ -8,6 +8,7 @@ using Zaldaren.Resources;
 using System.IO;
 using System.Windows.Forms;
 using StockResources = Zaldaren.Resources.StockResources;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 

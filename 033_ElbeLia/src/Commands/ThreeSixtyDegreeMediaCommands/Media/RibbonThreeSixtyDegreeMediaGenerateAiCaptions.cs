@@ -3,6 +3,8 @@ using Zaldaren.Design.AssetMessages;
 using Zaldaren.Design.Ai.Captions;
 using Zaldaren.Resources;
 using Autofac;
+using System;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 

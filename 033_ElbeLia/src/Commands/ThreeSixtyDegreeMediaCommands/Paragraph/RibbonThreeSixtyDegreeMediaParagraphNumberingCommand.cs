@@ -1,5 +1,6 @@
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model.Text;
+using System.Threading.Tasks;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Paragraph
 {

@@ -1,5 +1,6 @@
 using System.Drawing;
 using Zaldaren.Enums;
+using System.Collections.Generic;
 
 namespace ElbeLia.Import.Common.Interfaces;
 

@@ -2,6 +2,7 @@ using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
 using ElbeLia.Import.PowerPoint.Slides;
 using Action = Zaldaren.Design.Triggers.Action;
+using System;
 
 namespace ElbeLia.Import.PowerPoint.Actions;
 

@@ -7,6 +7,7 @@ using ElbeLia.Import.PowerPoint.Slides;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
 using DocumentFormat.OpenXml.Packaging;
+using System.Collections.Generic;
 
 namespace ElbeLia.Import.PowerPoint.Actions;
 

@@ -4,6 +4,7 @@ using ElbeLia.Import.PowerPoint.Shapes;
 using ElbeLia.Import.PowerPoint.Slides;
 using ElbeLia.Import.PowerPoint.Text;
 using ElbeLia.Import.PowerPoint.Themes;
+using System.Collections.Generic;
 
 namespace ElbeLia.Import.PowerPoint.Placeholders;
 

@@ -1,5 +1,6 @@
 using ElbeLia.Import.PowerPoint.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
+using System.Collections.Generic;
 
 namespace ElbeLia.Import.PowerPoint.Shapes
 {

@@ -29,6 +29,8 @@ using ColorImport=ElbeLia.Import.PowerPoint.Colors.ColorImport;
 using FontImport=ElbeLia.Import.PowerPoint.Text.FontImport;
 using FontSchemeImport=ElbeLia.Import.PowerPoint.Text.FontSchemeImport;
 using ThemelikeImport=ElbeLia.Import.PowerPoint.Themes.ThemelikeImport;
+using System;
+using System.Collections.Generic;
 
 #pragma warning restore CS8618
 

@@ -1,5 +1,6 @@
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Presentation;
+using System.Collections.Generic;
 
 namespace ElbeLia.Import.PowerPoint.Slides;
 

@@ -4,6 +4,7 @@ using ElbeLia.Import.PowerPoint.OpenXml;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Presentation;
 using Office2010 = DocumentFormat.OpenXml.Office2010;
+using System;
 
 namespace ElbeLia.Import.PowerPoint.Slides
 {

@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using ElbeLia.Import.PowerPoint.OpenXml;
+using System.Collections.Generic;
 
 namespace ElbeLia.Import.PowerPoint.Studio;
 

@@ -17,6 +17,7 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Presentation;
 using PositiveCoordinate = Zaldaren.Drawing.PositiveCoordinate;
 using TableCell = DocumentFormat.OpenXml.Drawing.TableCell;
+using System.Collections.Generic;
 
 namespace ElbeLia.Import.PowerPoint.Tables;
 

@@ -1,6 +1,7 @@
 using ElbeLia.Import.PowerPoint.OpenXml;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
+using System.Collections.Generic;
 
 namespace ElbeLia.Import.PowerPoint.Text;
 

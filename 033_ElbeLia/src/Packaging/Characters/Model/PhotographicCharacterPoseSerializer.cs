@@ -2,6 +2,8 @@ using System.Xml;
 using System.Xml.Serialization;
 using Zaldaren.ContentLibrary.Core.Internal;
 using Zaldaren.ThreeSixty.Model;
+using System.Collections.Generic;
+using System.IO;
 
 namespace ElbeLia.Packaging.Characters.Model;
 

@@ -4,6 +4,7 @@ using Zaldaren.Doubles.IO;
 using Zaldaren.Drawing;
 using Zaldaren.IO;
 using Zaldaren.ThreeSixty.Model;
+using System;
 
 namespace ElbeLia.Packaging.Characters.Model;
 

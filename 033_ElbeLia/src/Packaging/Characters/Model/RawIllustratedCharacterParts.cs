@@ -1,5 +1,6 @@
 using Zaldaren.Doubles.IO;
 using Zaldaren.ThreeSixty.Model;
+using System.Collections.Generic;
 
 namespace ElbeLia.Packaging.Characters.Model;
 

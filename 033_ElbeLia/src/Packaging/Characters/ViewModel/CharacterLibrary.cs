@@ -1,3 +1,4 @@
+using System;
 namespace ElbeLia.Packaging.Characters.ViewModel;
 
 using System.Collections.Generic;

@@ -3,6 +3,8 @@ using System.Windows.Forms;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Localization.Internal.UI;
 

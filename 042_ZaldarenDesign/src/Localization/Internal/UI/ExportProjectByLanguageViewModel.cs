@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using Zaldaren.Translation;
+using System;
 
 namespace Zaldaren.Design.Localization.Internal.UI;
 

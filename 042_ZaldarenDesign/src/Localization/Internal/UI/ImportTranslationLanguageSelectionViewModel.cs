@@ -1,4 +1,5 @@
 using GlobalizationTranslationType = Zaldaren.Globalization.TranslationType;
+using System;
 
 namespace Zaldaren.Design.Localization.Internal.UI;
 

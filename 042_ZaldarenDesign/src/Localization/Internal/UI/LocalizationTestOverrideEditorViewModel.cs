@@ -1,6 +1,8 @@
 using Zaldaren.Configuration;
 using Zaldaren.Configuration.Internal;
 using Zaldaren.Configuration.Subscriptions;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Localization.Internal.UI;
 

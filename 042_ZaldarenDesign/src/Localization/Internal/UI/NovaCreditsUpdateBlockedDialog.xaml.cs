@@ -3,6 +3,8 @@ using Zaldaren.Design.Localization.NovaCredits;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Wpf.View;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Localization.Internal.UI;
 

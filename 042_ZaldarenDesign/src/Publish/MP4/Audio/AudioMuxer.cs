@@ -5,6 +5,8 @@ using Zaldaren.Windows.Forms.Publishing;
 using Autofac;
 using Microsoft.VisualStudio.Threading;
 using Serilog;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.MP4.Audio;
 

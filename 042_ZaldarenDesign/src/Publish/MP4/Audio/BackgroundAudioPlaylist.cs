@@ -4,6 +4,7 @@ using Zaldaren.Resources;
 using Zaldaren.Windows.Forms.Publishing;
 using Microsoft.VisualStudio.Threading;
 using Serilog;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.MP4.Audio;
 

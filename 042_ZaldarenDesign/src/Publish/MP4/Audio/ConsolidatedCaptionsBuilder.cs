@@ -5,6 +5,7 @@ using Zaldaren.ClosedCaptions.Writers;
 using Zaldaren.Configuration;
 using Zaldaren.IO;
 using System.Text;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.MP4.Audio;
 

@@ -3,6 +3,10 @@ using Zaldaren.Configuration;
 using Zaldaren.IO;
 using Zaldaren.ThreeSixty.Model;
 using Serilog;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Publish.ThreeSixty.Model;
 

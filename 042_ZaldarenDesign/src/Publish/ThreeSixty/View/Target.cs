@@ -1,6 +1,7 @@
 using System.Drawing;
 using Zaldaren.Design.Publish.ThreeSixty.ViewModel;
 using Zaldaren.Windows.Forms.ViewModel;
+using System.Threading;
 
 namespace Zaldaren.Design.Publish.ThreeSixty.View;
 

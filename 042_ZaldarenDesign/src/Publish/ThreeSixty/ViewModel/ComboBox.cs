@@ -6,6 +6,8 @@ using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.ViewModel;
 using Zaldaren.Model;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.ThreeSixty.ViewModel;
 

@@ -1,6 +1,7 @@
 using System;
 using Zaldaren.Design.Properties;
 using Zaldaren.Windows.Forms.ViewModel;
+using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Publish.ThreeSixty.ViewModel;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Instances;
+using System;
 
 namespace Zaldaren.Design.Publish.ThreeSixty.ViewModel;
 

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 namespace Zaldaren.Design.Publish.ThreeSixty.ViewModel;
 
 using System.Drawing;

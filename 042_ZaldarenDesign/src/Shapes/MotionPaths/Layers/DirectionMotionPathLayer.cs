@@ -5,6 +5,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Geometries;
 using Zaldaren.Drawing.Imaging;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes.MotionPaths.Layers;
 

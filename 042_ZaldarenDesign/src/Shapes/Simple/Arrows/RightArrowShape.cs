@@ -1,6 +1,7 @@
 #nullable disable
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Resources;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Arrows;
 

@@ -1,3 +1,4 @@
+using System;
 #nullable disable
 
 namespace Zaldaren.Design.Shapes.Simple.Arrows;

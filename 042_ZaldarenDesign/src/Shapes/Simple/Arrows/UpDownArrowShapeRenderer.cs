@@ -1,5 +1,6 @@
 #nullable disable
 using Zaldaren.Drawing.Imaging;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Arrows;
 

@@ -10,6 +10,7 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Resources;
 using Zaldaren.Bridgewater.Player.Objects.Interaction;
 using Zaldaren.Enums;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

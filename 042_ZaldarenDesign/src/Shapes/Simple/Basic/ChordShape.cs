@@ -3,6 +3,7 @@ using System.Xml.Linq;
 using Zaldaren.Enums;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Resources;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

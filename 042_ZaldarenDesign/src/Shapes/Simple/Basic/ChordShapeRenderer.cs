@@ -6,6 +6,7 @@ using Zaldaren.Bridgewater.Player.Objects.Interaction;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

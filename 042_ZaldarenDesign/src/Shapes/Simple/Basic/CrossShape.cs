@@ -2,6 +2,7 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Resources;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

@@ -5,6 +5,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

@@ -4,6 +4,7 @@ using System.Xml.Linq;
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

@@ -9,6 +9,7 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

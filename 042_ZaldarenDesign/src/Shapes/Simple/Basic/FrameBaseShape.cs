@@ -3,6 +3,7 @@ using System.Xml.Linq;
 
 using Zaldaren.Design.Properties;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

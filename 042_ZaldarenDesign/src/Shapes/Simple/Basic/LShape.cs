@@ -4,6 +4,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

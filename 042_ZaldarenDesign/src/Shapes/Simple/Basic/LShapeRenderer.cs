@@ -3,6 +3,7 @@ using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

@@ -6,6 +6,7 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

@@ -1,3 +1,4 @@
+using System;
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 
 /// <summary>

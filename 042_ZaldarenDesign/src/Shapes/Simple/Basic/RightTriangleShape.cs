@@ -1,6 +1,7 @@
 using System.Runtime.CompilerServices;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

@@ -1,6 +1,7 @@
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Bridgewater.Player.Objects.Data;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Resources;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

@@ -7,6 +7,8 @@ using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes.Simple.Callouts
 {

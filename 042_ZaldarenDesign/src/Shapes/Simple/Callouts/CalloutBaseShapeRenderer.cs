@@ -6,6 +6,7 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Undo;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Drawing;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Callouts
 {

@@ -2,6 +2,8 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Runtime.Serialization;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes.Simple.Callouts;
 

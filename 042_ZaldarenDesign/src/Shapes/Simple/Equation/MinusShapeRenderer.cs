@@ -6,6 +6,7 @@ using Zaldaren.Design.Properties;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Xml.Linq;
+using System;
 namespace Zaldaren.Design.Shapes.Simple.Equation;
 
 /// <summary>

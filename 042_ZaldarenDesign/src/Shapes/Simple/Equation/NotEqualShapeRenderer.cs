@@ -7,6 +7,7 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;
 
 using Serialization = Zaldaren.Runtime.Serialization.Serialization;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Equation;
 

@@ -3,6 +3,7 @@ using System.Xml.Linq;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Shapes.Simple.Rectangles;
 

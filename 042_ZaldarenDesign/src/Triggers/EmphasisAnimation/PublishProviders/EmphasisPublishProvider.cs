@@ -3,6 +3,7 @@ using System.Globalization;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Triggers.EmphasisAnimation.PublishJavascript;
 using Zaldaren.Enums;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Triggers.EmphasisAnimation.PublishProviders;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Triggers.EmphasisAnimation.PublishJavascript;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Triggers.EmphasisAnimation.PublishProviders;
 

@@ -1,6 +1,7 @@
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Triggers.EmphasisAnimation.PublishJavascript;
 using Zaldaren.Enums;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Triggers.EmphasisAnimation.PublishProviders;
 

@@ -5,6 +5,7 @@ using Zaldaren.Ribbon.Items.Menuing;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Animations.Emphasis;
+using System;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 

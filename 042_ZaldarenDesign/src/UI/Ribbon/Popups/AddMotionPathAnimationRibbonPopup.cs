@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren.Design.Animations;
+using System;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups
 {

@@ -1,3 +1,4 @@
+using System;
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 
 using Zaldaren.Design.Animations;

@@ -1,4 +1,5 @@
 using Zaldaren.Design.Animations;
+using System;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Text;
+using System;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 

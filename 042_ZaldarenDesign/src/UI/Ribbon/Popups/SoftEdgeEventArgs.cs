@@ -1,4 +1,5 @@
 using Zaldaren.Enums;
+using System;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 

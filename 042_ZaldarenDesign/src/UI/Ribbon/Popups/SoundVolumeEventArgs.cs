@@ -1,4 +1,5 @@
 using Zaldaren.Design.Shapes;
+using System;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using Zaldaren.Design.UI.Ribbon.Widgets;
 using Zaldaren.Enums;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 

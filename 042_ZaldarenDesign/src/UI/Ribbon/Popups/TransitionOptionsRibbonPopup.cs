@@ -1,6 +1,7 @@
 using Zaldaren.Design.Transitions;
 using Zaldaren.Enums;
 using Zaldaren.Windows.Forms.Ribbon;
+using System;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 

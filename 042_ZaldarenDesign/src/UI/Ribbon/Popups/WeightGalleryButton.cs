@@ -1,6 +1,7 @@
 using System.Drawing.Drawing2D;
 
 using Zaldaren.Windows.Forms.Ribbon;
+using System;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 

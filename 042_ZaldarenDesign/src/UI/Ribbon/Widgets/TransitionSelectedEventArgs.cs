@@ -1,3 +1,4 @@
+using System;
 namespace Zaldaren.Design.UI.Ribbon.Widgets;
 
 /// <summary>

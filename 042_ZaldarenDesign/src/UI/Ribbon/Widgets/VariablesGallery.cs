@@ -4,6 +4,7 @@ using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Items.Menuing;
 using Zaldaren.Windows.Forms.Ribbon;
+using System;
 
 namespace Zaldaren.Design.UI.Ribbon.Widgets;
 

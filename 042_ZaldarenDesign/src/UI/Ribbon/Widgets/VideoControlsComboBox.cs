@@ -6,6 +6,8 @@ using Zaldaren.Utility;
 using Zaldaren.Windows.Forms.Ribbon;
 using System.ComponentModel;
 using System.Drawing;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.UI.Ribbon.Widgets;
 

@@ -1,5 +1,7 @@
 using System.Globalization;
 using System.Text;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Video.Publish.Hls;
 

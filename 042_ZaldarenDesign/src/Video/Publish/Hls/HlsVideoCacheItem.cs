@@ -1,4 +1,5 @@
 using Zaldaren.Caching;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Video.Publish.Hls;
 

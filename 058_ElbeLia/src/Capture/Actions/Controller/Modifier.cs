@@ -1,5 +1,6 @@
 using Zaldaren.Attributes;
 using Zaldaren.Globalization;
+using System;
 
 namespace ElbeLia.Capture.Actions.Controller;
 

@@ -11,6 +11,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.Serialization;
 using System.Xml;
+using System;
 
 namespace ElbeLia.Capture.Actions.Interfaces;
 

@@ -2,6 +2,7 @@ using Zaldaren.Capture.InputEvents.Helper;
 using Zaldaren.Capture.InputEvents.Interfaces;
 using Zaldaren.Enums;
 using System.Drawing;
+using System;
 
 namespace ElbeLia.Capture.Actions.Interfaces;
 

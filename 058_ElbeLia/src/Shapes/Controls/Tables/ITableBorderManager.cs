@@ -1,5 +1,6 @@
 using ElbeLia.Shapes.Controls.Tables.Model;
 using ElbeLia.Tables;
+using System.Collections.Generic;
 
 namespace ElbeLia.Shapes.Controls.Tables;
 

@@ -1,6 +1,7 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using ElbeLia.Shapes.Controls.Tables.Model;
+using System;
 
 namespace ElbeLia.Shapes.Controls.Tables;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Windows.Forms.Ribbon;
 using System.Drawing;
+using System;
 
 namespace ElbeLia.Shapes.Controls.Tables;
 

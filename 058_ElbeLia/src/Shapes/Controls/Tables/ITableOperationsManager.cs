@@ -1,5 +1,6 @@
 using ElbeLia.Shapes.Controls.Tables.Model;
 using System.Drawing;
+using System.Collections.Generic;
 
 namespace ElbeLia.Shapes.Controls.Tables;
 

@@ -6,6 +6,7 @@ using ElbeLia.Shapes.Controls.Tables.Model;
 using ElbeLia.Tables;
 using System.Drawing;
 using System.Windows.Forms;
+using System.Collections.Generic;
 
 namespace ElbeLia.Shapes.Controls.Tables;
 

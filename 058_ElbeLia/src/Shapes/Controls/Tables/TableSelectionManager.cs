@@ -15,6 +15,7 @@ using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 
 using static Zaldaren.Design.ProjectFileBase<Zaldaren.Design.IProject>;
+using System.Collections.Generic;
 
 namespace ElbeLia.Shapes.Controls.Tables;
 

@@ -3,6 +3,7 @@ using System.Windows.Data;
 using ElbeLia.AI.Audio.AudioV2.ViewModel;
 using ElbeLia.AI.Properties;
 using Zaldaren.Wpf.Converters;
+using System;
 
 namespace ElbeLia.AI.Audio.AudioV2.View
 {

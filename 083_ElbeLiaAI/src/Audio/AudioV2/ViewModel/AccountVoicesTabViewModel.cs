@@ -4,6 +4,8 @@ using ElbeLia.AI.Audio.AudioV2.Voices;
 using ElbeLia.AI.Audio.Voices;
 using ElbeLia.AI.Properties;
 using Zaldaren.ThreeSixty.Model;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Audio.AudioV2.ViewModel
 {

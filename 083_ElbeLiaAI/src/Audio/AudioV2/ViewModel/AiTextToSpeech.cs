@@ -11,6 +11,7 @@ using ElbeLia.AI.Audio.Models;
 using ElbeLia.AI.Audio.ViewModel;
 using ElbeLia.AI.Properties;
 using Zaldaren.ThreeSixty.Model;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Audio.AudioV2.ViewModel
 {

@@ -1,4 +1,5 @@
 using ElbeLia.AI.Audio.Voices;
+using System;
 
 namespace ElbeLia.AI.Audio.AudioV2.ViewModel
 {

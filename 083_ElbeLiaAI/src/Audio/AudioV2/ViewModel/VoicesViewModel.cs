@@ -8,6 +8,9 @@ using Zaldaren.Utility;
 using Zaldaren.Wpf;
 using Zaldaren.Wpf.Icons;
 using System.Windows.Input;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Audio.AudioV2.ViewModel;
 

@@ -1,5 +1,6 @@
 using ElbeLia.AI.Audio.AudioV2.Voices;
 using ElbeLia.AI.Audio.Voices;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Audio.AudioV2.ViewModel
 {

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 namespace ElbeLia.AI.Audio.AudioV2.Voices;
 
 /// <summary>

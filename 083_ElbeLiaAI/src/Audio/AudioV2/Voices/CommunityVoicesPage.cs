@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 namespace ElbeLia.AI.Audio.AudioV2.Voices;
 
 /// <summary>

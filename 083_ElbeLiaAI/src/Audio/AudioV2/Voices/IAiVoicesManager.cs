@@ -1,6 +1,10 @@
 using Zaldaren.Design.Ai.Audio;
 using ElbeLia.AI.Audio.Voices;
 using Zaldaren.ThreeSixty.Model;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Audio.AudioV2.Voices;
 

@@ -1,3 +1,4 @@
+using System;
 namespace ElbeLia.AI.Audio.AudioV2.Voices;
 
 internal sealed class LegacyVoice : AccountVoice

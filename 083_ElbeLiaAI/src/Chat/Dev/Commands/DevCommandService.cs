@@ -3,6 +3,7 @@ using ElbeLia.AI.Chat.Agents;
 using ElbeLia.AI.Chat.Commands;
 using ElbeLia.AI.Chat.UI.ViewModel;
 using System.Linq;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Dev.Commands;
 

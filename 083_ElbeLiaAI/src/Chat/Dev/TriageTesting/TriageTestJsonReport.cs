@@ -1,5 +1,7 @@
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using System;
+using System.Collections.Generic;
 
 
 namespace ElbeLia.AI.Chat.Dev.TriageTesting;

@@ -1,6 +1,10 @@
 using Zaldaren.Diagnostics;
 using ElbeLia.AI.Chat.Dev.TriageTesting.ProgressTracking;
 using ElbeLia.AI.Chat.Dev.TriageTesting.TestCaseSpecifications;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Dev.TriageTesting;
 

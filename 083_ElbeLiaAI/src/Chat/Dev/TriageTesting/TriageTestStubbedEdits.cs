@@ -1,4 +1,5 @@
 using System.Text.Json;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Dev.TriageTesting;
 

@@ -1,6 +1,8 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes.MotionPaths;
 using Zaldaren.Design.Triggers;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.ProjectModel.Triggers;
 

@@ -2,6 +2,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.Triggers.UI;
 using Zaldaren.Enums;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.ProjectModel.Triggers;
 

@@ -3,6 +3,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
 using ElbeLia.Story;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.ProjectModel.Triggers;
 

@@ -17,6 +17,8 @@ using ElbeLia.AI.Utils;
 using ElbeLia.Properties;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Undo;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.AiAudio;
 

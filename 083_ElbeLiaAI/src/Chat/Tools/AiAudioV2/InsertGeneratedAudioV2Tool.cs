@@ -28,6 +28,8 @@ using Microsoft.VisualStudio.Threading;
 using System.ComponentModel;
 using System.Globalization;
 using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.AiAudioV2;
 

@@ -1,4 +1,8 @@
 using ElbeLia.AI.Chat.Tools.Animations.Results;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.Animations;
 

@@ -1,5 +1,7 @@
 using ElbeLia.AI.Chat.Tools.Animations.Args;
 using ElbeLia.AI.Chat.Tools.Animations.Results;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.Animations;
 

@@ -16,6 +16,8 @@ using ElbeLia.AI.Extensions;
 using ElbeLia.AI.Utils;
 using Microsoft.Extensions.AI;
 using Microsoft.VisualStudio.Threading;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.Animations;
 

@@ -9,6 +9,8 @@ using ElbeLia.AI.Chat.Tools.Animations.Results;
 using ElbeLia.AI.Chat.Tools.ToolResults;
 using ElbeLia.AI.Utils;
 using Microsoft.VisualStudio.Threading;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.Animations;
 

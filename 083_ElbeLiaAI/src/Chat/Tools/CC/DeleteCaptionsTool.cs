@@ -7,6 +7,8 @@ using ElbeLia.AI.Chat.Tools.CC.Args;
 using ElbeLia.AI.Chat.Tools.ToolResults;
 using Microsoft.VisualStudio.Threading;
 using System.Globalization;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.CC;
 

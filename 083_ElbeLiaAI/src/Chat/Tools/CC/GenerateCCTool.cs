@@ -5,6 +5,8 @@ using Zaldaren.Design.Ai.Captions;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools.CC.Args;
 using ElbeLia.AI.Chat.Tools.ToolResults;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.CC;
 

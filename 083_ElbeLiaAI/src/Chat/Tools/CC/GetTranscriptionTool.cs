@@ -9,6 +9,9 @@ using Zaldaren.Design.WordTimings;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.Tools.Args;
 using Zaldaren.Undo;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.CC;
 

@@ -1,4 +1,6 @@
 using ElbeLia.AI.Chat.Tools.CC.Args;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.CC;
 

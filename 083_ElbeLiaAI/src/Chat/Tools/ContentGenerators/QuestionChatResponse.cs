@@ -1,6 +1,8 @@
 using ElbeLia.AI.Chat.Tools.ToolResults;
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Create.Models;
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Questions;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.ContentGenerators;
 

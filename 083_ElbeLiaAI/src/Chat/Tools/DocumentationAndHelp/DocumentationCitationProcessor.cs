@@ -1,5 +1,6 @@
 using System.Text;
 using System.Text.RegularExpressions;
+using System;
 
 namespace ElbeLia.AI.Chat.Tools.DocumentationAndHelp;
 

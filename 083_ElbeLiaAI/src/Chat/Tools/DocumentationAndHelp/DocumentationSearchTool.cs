@@ -12,6 +12,9 @@ using ElbeLia.AI.Chat.Workflows;
 using ElbeLia.AI.Properties;
 using Zaldaren.ThreeSixty.Model.AI;
 using Zaldaren.Undo;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.DocumentationAndHelp;
 

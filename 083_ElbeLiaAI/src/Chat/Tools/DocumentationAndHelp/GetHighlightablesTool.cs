@@ -13,6 +13,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
 using Microsoft.VisualStudio.Threading;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.DocumentationAndHelp;
 

@@ -4,6 +4,8 @@ using ElbeLia.AI.Chat.UI.ViewModel;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Model.AI;
 using Serilog;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.DocumentationAndHelp;
 

@@ -10,6 +10,7 @@ using Zaldaren.Windows.Forms.Ribbon;
 
 using RibbonTab = Zaldaren.Ribbon.Controls.RibbonTab;
 using RibbonChunk = Zaldaren.Windows.Forms.Ribbon.RibbonChunk;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.DocumentationAndHelp;
 

@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using Zaldaren.Ribbon.Items;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.DocumentationAndHelp;
 

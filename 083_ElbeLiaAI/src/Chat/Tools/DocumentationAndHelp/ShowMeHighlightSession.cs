@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Zaldaren.Runtime.InteropServices.user32;
 using ElbeLia.AI.Chat.UI.View;
 using Zaldaren.Win32;
+using System;
 
 namespace ElbeLia.AI.Chat.Tools.DocumentationAndHelp;
 

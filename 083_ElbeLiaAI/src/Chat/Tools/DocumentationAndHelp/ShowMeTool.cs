@@ -8,6 +8,8 @@ using Zaldaren.Ribbon.Items;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Ribbon.Interop;
 using Microsoft.VisualStudio.Threading;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.DocumentationAndHelp;
 

@@ -6,6 +6,9 @@ using ElbeLia.AI.Chat.Tools.Images.Results;
 using ElbeLia.AI.Chat.Tools.ToolResults;
 using ElbeLia.AI.Utils;
 using Zaldaren.ThreeSixty.Model;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.Images;
 

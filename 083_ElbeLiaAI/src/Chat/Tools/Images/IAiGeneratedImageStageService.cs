@@ -1,6 +1,8 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Shapes;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.Images;
 

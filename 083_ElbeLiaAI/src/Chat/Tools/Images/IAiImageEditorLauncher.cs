@@ -1,4 +1,5 @@
 using System.Windows.Media.Imaging;
+using System;
 
 namespace ElbeLia.AI.Chat.Tools.Images;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Design.Ai;
 using ElbeLia.AI.Chat.Tools.Images.Args;
+using System;
 
 namespace ElbeLia.AI.Chat.Tools.Images;
 

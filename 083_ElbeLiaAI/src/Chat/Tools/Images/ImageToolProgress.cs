@@ -6,6 +6,8 @@ using ElbeLia.AI.Chat.Tools.Images.Results;
 using ElbeLia.AI.Utils;
 using Zaldaren.ThreeSixty.Model;
 using Microsoft.VisualStudio.Threading;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Images;
 

@@ -7,6 +7,8 @@ using ElbeLia.AI.Chat.Tools.ToolResults;
 using ElbeLia.AI.Utils;
 using Zaldaren.Undo;
 using Zaldaren.Utility;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.Images;
 

@@ -15,6 +15,9 @@ using ElbeLia.AI.Utils;
 using Zaldaren.ThreeSixty.Model;
 using System.ComponentModel;
 using System.Drawing;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.Images
 {

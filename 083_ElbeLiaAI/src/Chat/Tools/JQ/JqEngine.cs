@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 namespace ElbeLia.AI.Chat.Tools.JQ;
 
 using global::Serilog;

@@ -1,5 +1,7 @@
 using System.Runtime.InteropServices;
 using System.Text;
+using System;
+using System.Threading;
 
 namespace ElbeLia.AI.Chat.Tools.Jq;
 

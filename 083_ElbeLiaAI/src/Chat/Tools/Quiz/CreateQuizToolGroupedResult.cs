@@ -1,5 +1,6 @@
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Properties;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Quiz;
 

@@ -4,6 +4,7 @@ using System.Text;
 using CompareOptions = System.Globalization.CompareOptions;
 using Windows.Data.Text;
 using CompareInfo = System.Globalization.CompareInfo;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.References;
 

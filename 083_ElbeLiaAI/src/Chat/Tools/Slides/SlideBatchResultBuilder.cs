@@ -1,6 +1,7 @@
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.Tools.Slides.Results;
 using ElbeLia.AI.Chat.Tools.ToolResults;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Slides;
 

@@ -4,6 +4,7 @@ using Zaldaren.Design.UI;
 using Zaldaren.Model;
 using ElbeLia.AI.Chat.Tools.Navigation;
 using Zaldaren.Undo;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Slides;
 

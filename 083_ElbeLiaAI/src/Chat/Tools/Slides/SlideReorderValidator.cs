@@ -1,5 +1,6 @@
 using System.Globalization;
 using ElbeLia.AI.Chat.Tools.Slides.Args;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Slides;
 

@@ -15,6 +15,9 @@ using ElbeLia.Slides;
 using Zaldaren.Undo;
 using Microsoft.VisualStudio.Threading;
 using Serilog;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.Slides;
 

@@ -1,5 +1,7 @@
 using ElbeLia.AI.Chat.Tools.Slides.Results;
 using ElbeLia.AI.Chat.Tools.Slides.Args;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.Slides;
 

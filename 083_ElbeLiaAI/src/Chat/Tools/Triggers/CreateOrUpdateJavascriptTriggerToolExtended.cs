@@ -26,6 +26,8 @@ using ZaldarenCommonUtils = Zaldaren.CommonUtils;
 using FormsLib = Zaldaren.Windows.Forms;
 using Action = Zaldaren.Design.Triggers.Action;
 using Zaldaren.Wpf;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Triggers;
 

@@ -7,6 +7,8 @@ using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.ProjectModel.Triggers;
 using ElbeLia.AI.Chat.Tools.Triggers.Args;
 using Zaldaren.Translation;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Triggers;
 

@@ -1,4 +1,6 @@
 using System.Linq;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Triggers;
 

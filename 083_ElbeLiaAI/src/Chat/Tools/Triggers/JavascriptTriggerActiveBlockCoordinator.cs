@@ -1,4 +1,5 @@
 using System.Linq;
+using System;
 
 namespace ElbeLia.AI.Chat.Tools.Triggers;
 

@@ -4,6 +4,8 @@ using System.Xml.Linq;
 using Zaldaren.History;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Triggers;
 

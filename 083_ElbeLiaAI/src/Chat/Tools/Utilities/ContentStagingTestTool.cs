@@ -17,6 +17,9 @@ using ElbeLia.AI.Chat.ProjectModel;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Undo;
 using Microsoft.VisualStudio.Threading;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.Utilities;
 

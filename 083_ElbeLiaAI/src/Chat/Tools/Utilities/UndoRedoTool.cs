@@ -6,6 +6,8 @@ using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.Tools.ToolResults;
 using Zaldaren.Undo;
 using Microsoft.VisualStudio.Threading;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.Utilities;
 

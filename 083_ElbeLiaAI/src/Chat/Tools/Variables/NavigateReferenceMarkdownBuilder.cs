@@ -1,5 +1,7 @@
 using System.Globalization;
 using System.IO;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Variables;
 

@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.IO;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Variables;
 

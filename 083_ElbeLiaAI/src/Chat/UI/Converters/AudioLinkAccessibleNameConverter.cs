@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Windows.Data;
 using ElbeLia.AI.Properties;
 using Zaldaren.Wpf.Converters;
+using System;
 
 namespace ElbeLia.AI.Chat.UI.Converters;
 

@@ -1,3 +1,4 @@
+using System;
 namespace ElbeLia.AI.Chat.UI.Data;
 
 public interface IAiChatExperimentalFeaturesEnabledState

@@ -10,6 +10,7 @@ using ElbeLia.AI.Audio.ViewModel;
 using ElbeLia.AI.Chat.Tools.AiAudio;
 using ElbeLia.AI.Chat.Tools.AiAudioV2.Services;
 using Zaldaren.Wpf.Icons;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.UI.View;
 

@@ -11,6 +11,7 @@ using ThreadHelper = Zaldaren.ThreadHelper;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Wpf.View.AttachedProperties;
 using Microsoft.VisualStudio.Threading;
+using System;
 
 namespace ElbeLia.AI.Chat.UI.View;
 

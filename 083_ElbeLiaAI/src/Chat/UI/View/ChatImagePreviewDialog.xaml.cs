@@ -1,6 +1,7 @@
 using System.Windows;
 using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
 using Zaldaren.Wpf.View;
+using System;
 
 namespace ElbeLia.AI.Chat.UI.View;
 

@@ -1,4 +1,7 @@
 using ElbeLia.AI.Chat.Agents;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.UI.ViewModel;
 

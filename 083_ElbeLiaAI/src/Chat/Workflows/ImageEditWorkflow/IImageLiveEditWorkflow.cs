@@ -1,5 +1,7 @@
 using System.Drawing;
 using ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Models;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Workflows.ImageEditWorkflow;
 

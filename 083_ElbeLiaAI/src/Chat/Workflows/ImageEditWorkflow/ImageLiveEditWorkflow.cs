@@ -5,6 +5,8 @@ using ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Models;
 using ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Services;
 using Zaldaren.ThreeSixty.Model;
 using Serilog;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Workflows.ImageEditWorkflow;
 

@@ -6,6 +6,9 @@ using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Utils;
 using Zaldaren.ThreeSixty.Model.AI;
 using Zaldaren.Undo;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Workflows.QuizWorkflow;
 

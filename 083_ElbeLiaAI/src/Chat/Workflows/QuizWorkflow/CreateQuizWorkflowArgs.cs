@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Workflows.QuizWorkflow;
 

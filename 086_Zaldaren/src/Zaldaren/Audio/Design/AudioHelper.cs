@@ -4,6 +4,7 @@ using Zaldaren.Audio.Properties;
 using Zaldaren.Drawing;
 
 using Environment = Zaldaren.Runtime.InteropServices.Environment;
+using System;
 
 namespace Zaldaren.Audio.Design;
 

@@ -29,6 +29,8 @@ using MainMenuItem = Zaldaren.Ribbon.Items.MainMenuItem;
 using Menu = Zaldaren.Ribbon.Items.Menuing.Menu;
 using MenuItem = Zaldaren.Ribbon.Items.Menuing.MenuItem;
 using WidgetBase = Zaldaren.Ribbon.Items.WidgetBase;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Audio.Dialogs;
 

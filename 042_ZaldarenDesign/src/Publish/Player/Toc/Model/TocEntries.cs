@@ -7,6 +7,8 @@ using Zaldaren.History;
 using Zaldaren.Player;
 using Zaldaren.Runtime;
 using Zaldaren.Runtime.Serialization;
+using System;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.Player.Toc.Model;
 

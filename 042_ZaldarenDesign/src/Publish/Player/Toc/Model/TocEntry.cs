@@ -8,6 +8,7 @@ using Zaldaren.Player;
 using Zaldaren.Runtime;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
+using System;
 
 namespace Zaldaren.Design.Publish.Player.Toc.Model;
 

@@ -3,6 +3,7 @@ using System.Xml.Linq;
 using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Runtime;
 using Zaldaren.Runtime.Serialization;
+using System;
 
 namespace Zaldaren.Design.Publish.Player.Toc.Model;
 

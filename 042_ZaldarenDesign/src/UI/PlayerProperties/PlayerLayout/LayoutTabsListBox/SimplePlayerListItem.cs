@@ -1,5 +1,6 @@
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.UI.PlayerProperties.PlayerLayout.LayoutTabsListBox.ItemRendering;
+using System;
 
 namespace Zaldaren.Design.UI.PlayerProperties.PlayerLayout.LayoutTabsListBox;
 

@@ -2,6 +2,7 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
 using Zaldaren.Design.Localization.Properties;
 using System.Drawing;
+using System.Collections.Generic;
 
 namespace ElbeLia.Shapes.Controls.Tables.Model;
 

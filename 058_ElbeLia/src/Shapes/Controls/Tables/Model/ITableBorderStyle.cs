@@ -1,5 +1,6 @@
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Design;
+using System;
 
 namespace ElbeLia.Shapes.Controls.Tables.Model;
 

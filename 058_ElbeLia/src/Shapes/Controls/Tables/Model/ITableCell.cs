@@ -2,6 +2,7 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Text;
+using System;
 
 namespace ElbeLia.Shapes.Controls.Tables.Model;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Enums;
+using System;
 
 namespace ElbeLia.Shapes.Controls.Tables.Model;
 

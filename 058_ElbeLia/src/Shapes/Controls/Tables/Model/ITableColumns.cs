@@ -1,6 +1,7 @@
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Runtime.Serialization;
+using System.Collections.Generic;
 
 namespace ElbeLia.Shapes.Controls.Tables.Model;
 

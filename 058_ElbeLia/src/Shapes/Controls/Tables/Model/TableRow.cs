@@ -2,6 +2,7 @@ using System.Xml.Linq;
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Runtime.Serialization;
+using System.Collections.Generic;
 
 namespace ElbeLia.Shapes.Controls.Tables.Model
 {

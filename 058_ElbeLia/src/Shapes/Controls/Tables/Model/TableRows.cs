@@ -3,6 +3,7 @@ using Zaldaren.Collections;
 using Zaldaren.Configuration;
 using Zaldaren.Globalization;
 using Zaldaren.Runtime.Serialization;
+using System.Collections.Generic;
 
 namespace ElbeLia.Shapes.Controls.Tables.Model
 {

@@ -1,6 +1,7 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Windows.Forms.Forms;
+using System;
 
 namespace ElbeLia.Shapes.Controls.Tables.Model
 {

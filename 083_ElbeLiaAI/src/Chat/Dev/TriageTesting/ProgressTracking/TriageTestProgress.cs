@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 namespace ElbeLia.AI.Chat.Dev.TriageTesting.ProgressTracking;
 
 /// <summary>Describes a triage progress update for one manual test case (internal only).</summary>

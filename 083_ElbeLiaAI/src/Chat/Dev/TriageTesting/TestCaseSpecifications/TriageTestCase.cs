@@ -3,6 +3,8 @@ using System.Text.Json.Nodes;
 using System.Text.Json.Serialization;
 using ElbeLia.AI.Chat.Agents;
 using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Dev.TriageTesting.TestCaseSpecifications;
 

@@ -1,4 +1,5 @@
 using ElbeLia.AI.Chat.Tools.Interfaces;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Animations.Results;
 

@@ -1,6 +1,7 @@
 using ElbeLia.AI.Chat.Tools.ContentGenerators.Results;
 using System.ComponentModel;
 using System.Text.Json.Serialization;
+using System;
 
 namespace ElbeLia.AI.Chat.Tools.ContentGenerators.Args;
 

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Text.Json.Serialization;
+using System;
 
 namespace ElbeLia.AI.Chat.Tools.ContentGenerators.Args;
 

@@ -3,6 +3,7 @@ using System.Text.Json.Serialization;
 using Zaldaren.Design.Ai;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Utils;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Images.Args;
 

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Text.Json.Serialization;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.References.Args;
 

@@ -1,6 +1,7 @@
 using ElbeLia.AI.Anthropic;
 using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
 using ElbeLia.AI.Properties;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.References.Results;
 

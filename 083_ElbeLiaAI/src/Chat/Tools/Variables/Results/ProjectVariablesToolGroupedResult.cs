@@ -1,5 +1,6 @@
 using ElbeLia.AI.Chat.Tools;
 using ElbeLia.AI.Properties;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Variables.Results;
 

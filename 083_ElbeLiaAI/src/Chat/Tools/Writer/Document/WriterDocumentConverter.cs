@@ -25,6 +25,8 @@ using ListStyle = Zaldaren.Text.ListStyle;
 using Span = Zaldaren.Text.Xml.Span;
 using SpanStyle = Zaldaren.Text.Xml.SpanStyle;
 using TextStyleRef = Zaldaren.Text.Xml.TextStyleRef;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Writer.Document
 {

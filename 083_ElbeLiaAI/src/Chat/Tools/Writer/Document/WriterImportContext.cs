@@ -1,4 +1,6 @@
 using Zaldaren.Text;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Writer.Document;
 

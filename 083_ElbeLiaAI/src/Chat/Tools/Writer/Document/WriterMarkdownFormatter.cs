@@ -1,6 +1,8 @@
 using System.Text;
 using System.Text.RegularExpressions;
 using Zaldaren.Model.Text;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Writer.Document;
 

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System;
 
 namespace ElbeLia.AI.Chat.Tools.Writer.Document;
 

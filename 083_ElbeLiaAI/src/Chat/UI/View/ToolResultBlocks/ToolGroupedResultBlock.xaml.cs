@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Zaldaren.Wpf;
+using System;
 
 namespace ElbeLia.AI.Chat.UI.View.ToolResultBlocks;
 

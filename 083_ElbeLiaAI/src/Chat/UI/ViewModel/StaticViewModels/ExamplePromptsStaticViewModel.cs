@@ -1,6 +1,8 @@
 using System.Diagnostics.CodeAnalysis;
 using ElbeLia.AI.Chat.Agents;
 using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.UI.ViewModel.StaticViewModels;
 

@@ -6,6 +6,7 @@ using System.Drawing;
 using Zaldaren.Wpf;
 using System.Text.RegularExpressions;
 using Color = System.Drawing.Color;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.UI.ViewModel.ToolResultBlocks;
 

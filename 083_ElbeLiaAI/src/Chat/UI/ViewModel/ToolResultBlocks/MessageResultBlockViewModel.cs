@@ -1,4 +1,5 @@
 using Zaldaren.Wpf.Icons;
+using System;
 
 namespace ElbeLia.AI.Chat.UI.ViewModel.ToolResultBlocks;
 

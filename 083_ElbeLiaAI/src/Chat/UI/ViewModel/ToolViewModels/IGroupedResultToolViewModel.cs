@@ -1,4 +1,5 @@
 using ElbeLia.AI.Chat.Tools;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
 internal interface IGroupedResultToolViewModel : IToolViewModel

@@ -11,6 +11,7 @@ using Zaldaren.Wpf;
 using Zaldaren.Wpf.ColorPicker;
 using Color = System.Drawing.Color;
 using Resources = ElbeLia.AI.Properties.Resources;
+using System;
 
 namespace ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
 

@@ -5,6 +5,8 @@ using Zaldaren.Design.UI;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools.Variables;
 using Zaldaren.Wpf;
+using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
 

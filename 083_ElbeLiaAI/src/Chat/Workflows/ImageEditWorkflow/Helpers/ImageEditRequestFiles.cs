@@ -1,6 +1,7 @@
 using Serilog;
 using Zaldaren.ThreeSixty.Model;
 using ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Models;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Helpers;
 

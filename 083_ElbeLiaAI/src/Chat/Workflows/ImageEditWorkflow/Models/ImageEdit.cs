@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Models;
 

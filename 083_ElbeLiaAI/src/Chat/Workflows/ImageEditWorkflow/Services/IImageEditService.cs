@@ -1,5 +1,8 @@
 using ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Models;
 using Zaldaren.ThreeSixty.Model;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Services;
 

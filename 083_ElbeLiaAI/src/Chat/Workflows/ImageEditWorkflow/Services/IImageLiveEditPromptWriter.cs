@@ -1,4 +1,6 @@
 using ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Models;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Services;
 

@@ -1,4 +1,6 @@
 using Zaldaren.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Services;
 

@@ -4,6 +4,10 @@ using ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Helpers;
 using ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Models;
 using Zaldaren.ThreeSixty.Model;
 using Serilog;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Services
 {

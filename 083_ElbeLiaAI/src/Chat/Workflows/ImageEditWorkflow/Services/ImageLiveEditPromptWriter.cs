@@ -3,6 +3,9 @@ using ElbeLia.AI.Utils;
 using Zaldaren.ThreeSixty.Model.AI;
 using System.Diagnostics;
 using System.Text.Json;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Services;
 

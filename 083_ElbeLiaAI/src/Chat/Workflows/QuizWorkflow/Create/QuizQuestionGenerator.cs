@@ -6,6 +6,10 @@ using ElbeLia.AI.Properties;
 using Zaldaren.ThreeSixty.Model.AI;
 using ILogger = Serilog.ILogger;
 using ChatMessage = Zaldaren.ThreeSixty.Model.AI.ChatMessage;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Workflows.QuizWorkflow.Create;
 

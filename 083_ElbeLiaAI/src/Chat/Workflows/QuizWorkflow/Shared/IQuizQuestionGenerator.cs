@@ -1,5 +1,9 @@
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Create.Models;
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Questions;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared;
 

@@ -6,6 +6,7 @@ using ElbeLia.AI.Chat.ProjectModel;
 using System.Linq;
 using YamlDotNet.Serialization;
 using YamlDotNet.Serialization.NamingConventions;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared;
 

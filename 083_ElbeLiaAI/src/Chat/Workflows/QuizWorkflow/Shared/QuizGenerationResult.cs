@@ -1,5 +1,6 @@
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Create.Models;
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Questions;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared;
 /// <summary>

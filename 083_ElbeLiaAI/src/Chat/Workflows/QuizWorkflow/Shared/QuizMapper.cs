@@ -5,6 +5,7 @@ using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Questions;
 using ElbeLia.AI.Properties;
 using System.Globalization;
 using ElbeLia.Shapes.Interactions;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared;
 

@@ -1,5 +1,7 @@
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Questions;
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Validation.Models;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Workflows.QuizWorkflow.Validation;
 

@@ -1,6 +1,7 @@
 using System.Drawing.Text;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms.Metro;
+using System;
 
 namespace Zaldaren.Design.UI.PlayerProperties.PlayerLayout.LayoutTabsListBox.ItemRendering;
 

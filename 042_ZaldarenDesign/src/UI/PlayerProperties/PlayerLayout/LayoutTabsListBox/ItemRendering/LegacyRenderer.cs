@@ -2,6 +2,7 @@ using System.Windows.Forms.VisualStyles;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Design.Triggers.UI;
+using System;
 
 namespace Zaldaren.Design.UI.PlayerProperties.PlayerLayout.LayoutTabsListBox.ItemRendering;
 

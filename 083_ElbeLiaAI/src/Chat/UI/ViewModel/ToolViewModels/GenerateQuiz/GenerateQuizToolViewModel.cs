@@ -8,6 +8,9 @@ using Zaldaren.ThreeSixty.Model;
 using Microsoft.VisualStudio.Threading;
 using Zaldaren.Design.UI;
 using Zaldaren.Undo;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.GenerateQuiz;
 internal sealed class GenerateQuizToolViewModel : ContentGenerationToolViewModelBase<GenerateQuizToolArgs>, INeedsInitialization

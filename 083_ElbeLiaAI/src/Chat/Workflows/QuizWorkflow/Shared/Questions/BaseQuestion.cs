@@ -7,6 +7,7 @@ using YamlDotNet.Serialization;
 using Zaldaren.Enums;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Options;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Questions;
 

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Options;
+using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Questions;
 

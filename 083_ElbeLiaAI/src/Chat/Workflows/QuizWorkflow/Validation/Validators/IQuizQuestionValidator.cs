@@ -1,4 +1,7 @@
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Validation.Models;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Workflows.QuizWorkflow.Validation.Validators;
 

@@ -2,6 +2,7 @@ using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using System.ComponentModel;
+using System;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.ScreenRecording;
 

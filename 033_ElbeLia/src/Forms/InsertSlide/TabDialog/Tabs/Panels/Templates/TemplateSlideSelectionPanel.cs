@@ -12,6 +12,7 @@ using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.Spelling;
 using System.ComponentModel;
 using System.Diagnostics;
+using System;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Templates;
 
