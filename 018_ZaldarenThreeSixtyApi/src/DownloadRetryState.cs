@@ -6,7 +6,6 @@ using System.Web;
 using Zaldaren.ThreeSixty.Model;
 using Newtonsoft.Json;
 using Serilog;
-using YurlDotNet.Extensions;
 using SDbg = System.Diagnostics.Debug;
 
 namespace Zaldaren.ThreeSixty.Api

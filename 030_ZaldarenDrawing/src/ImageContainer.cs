@@ -57,7 +57,7 @@ public sealed class ImageContainer : IImageContainer
 
 	public ImageContainer(ImageContainer other, CopyOptions copyOptions)
 	{
-		if (copyOptions.HasFlag(CopyOptions.Shallow))
+		if (copyOptions.HasFlag(CopyOptions.ShallowCopy))
 		{
 			throw new NotSupportedException($"Making a shallow copy of an {nameof(ImageContainer)} is not supported");
 		}
@@ -110,7 +110,7 @@ public sealed class ImageContainer : IImageContainer
 		// Any other image type clones to the shared Empty instance, which has a null Image.
 		if (stream is not null || Image is Metafile or Bitmap)
 		{
-			return new ImageContainer(this, CopyOptions.Deep);
+			return new ImageContainer(this, CopyOptions.DeepCopy);
 		}
 
 		return Empty;

@@ -1,3 +1,5 @@
+using System;
+
 namespace Zaldaren.ThreeSixty.Api.CloudManager;
 
 /// <summary>

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+
 namespace Zaldaren.ThreeSixty.Api.CloudManager;
 
 public sealed record BlobUploadTarget

@@ -19,6 +19,22 @@ namespace Zaldaren.ThreeSixty.Api.Internal
             ServicePointManager.DefaultConnectionLimit = int.MaxValue;
         }
 
+        /// <summary>
+        /// Builds a client whose pipeline runs through a progress handler in front of the client
+        /// handler, and returns that progress handler with it.
+        /// </summary>
+        public Tuple<IHttpClient, System.Net.Http.Handlers.ProgressMessageHandler> Create(IRequestConfiguration requestConfiguration)
+        {
+            var progressMessageHandler = new ProgressMessageHandler { InnerHandler = CreateClientHandler(requestConfiguration) };
+            var httpClient = new HttpClient(progressMessageHandler);
+            if (timeout.HasValue)
+            {
+                httpClient.Timeout = timeout.Value;
+            }
+
+            return Tuple.Create<IHttpClient, System.Net.Http.Handlers.ProgressMessageHandler>(new HttpClientWrapper(httpClient), progressMessageHandler);
+        }
+
         protected virtual HttpMessageHandler CreateClientHandler(IRequestConfiguration requestConfiguration)
         {
             var handler = new HttpClientHandler

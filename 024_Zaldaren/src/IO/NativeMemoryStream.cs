@@ -25,5 +25,16 @@ namespace Zaldaren.IO
             : base(buffer, writable)
         {
         }
+
+        /// <summary>
+        /// A new stream holding the rest of the given stream, positioned at its start.
+        /// </summary>
+        public static NativeMemoryStream CopyFrom(Stream source)
+        {
+            var copy = new NativeMemoryStream();
+            source.CopyTo(copy);
+            copy.Position = 0;
+            return copy;
+        }
     }
 }

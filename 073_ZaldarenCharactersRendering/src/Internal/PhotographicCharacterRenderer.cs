@@ -33,7 +33,7 @@ namespace Zaldaren.Characters.Rendering.Internal
             {
                 // Full body copies the stored bytes without decoding, so the source format is
                 // kept.
-                if (cropType == CropType.FullBody)
+                if (cropType == CropType.Full)
                 {
                     using (var poseStream = photographicCharacter.GetStream(selectedPose))
                     {
@@ -88,7 +88,7 @@ namespace Zaldaren.Characters.Rendering.Internal
             using (photographicCharacter.OpenRead())
             using (var poseStream = photographicCharacter.GetThumbnailStream(selectedPose))
             {
-                if (cropType == CropType.FullBody)
+                if (cropType == CropType.Full)
                 {
                     var fullBodyStream = new NativeMemoryStream();
                     var succeeded = false;
