@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Security.Cryptography;
 using Zaldaren.ThreeSixty.Api;
 

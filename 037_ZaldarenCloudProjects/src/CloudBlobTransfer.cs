@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 namespace Zaldaren.CloudProjects;
 
 /// <summary>Shared bounded-concurrency and presigned-URL-expiry guards for blob transfer loops.</summary>

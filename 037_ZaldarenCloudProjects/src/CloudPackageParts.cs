@@ -1,3 +1,4 @@
+using System.Threading;
 using System.IO.Packaging;
 
 namespace Zaldaren.CloudProjects;

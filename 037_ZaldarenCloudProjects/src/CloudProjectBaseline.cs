@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Zaldaren.ThreeSixty.Api.CloudManager;
 
 namespace Zaldaren.CloudProjects;

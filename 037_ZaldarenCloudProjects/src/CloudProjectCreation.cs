@@ -1,3 +1,4 @@
+using System;
 namespace Zaldaren.CloudProjects;
 
 /// <summary>The definition of a project the application creates blank from a cloud project's management page.</summary>

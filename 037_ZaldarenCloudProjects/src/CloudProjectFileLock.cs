@@ -1,3 +1,7 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
 namespace Zaldaren.CloudProjects;
 
 /// <summary>Holds an exclusive lock on a file for the duration of an operation on another process.</summary>

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Zaldaren.ThreeSixty.Api.CloudManager;
 
 namespace Zaldaren.CloudProjects;

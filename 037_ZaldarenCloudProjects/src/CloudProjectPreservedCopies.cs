@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 namespace Zaldaren.CloudProjects;
 
 /// <summary>A list of copies of project files made when an overwrite of a file in use is refused.</summary>

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Collections.Concurrent;
 using Zaldaren.ThreeSixty.Api;
 using Zaldaren.ThreeSixty.Model;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using ICSharpCode.SharpZipLib;
 using ICSharpCode.SharpZipLib.Zip;
 

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
 using System.Buffers.Binary;
 using System.IO.Packaging;
 using System.Security.Cryptography;

@@ -12,6 +12,23 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels.Ipc;
 #pragma warning restore CS0618
 using System.Collections;
+using IApiUriConfigurations = Zaldaren.ThreeSixty.Model.IApiUriConfigurations;
+using IAuthenticatedPingback = Zaldaren.ThreeSixty.Model.IAuthenticatedPingback;
+using IConnection = Zaldaren.ThreeSixty.Model.IConnection;
+using IDiagnostics = Zaldaren.ThreeSixty.Model.IDiagnostics;
+using IDiagnosticsLogger = Zaldaren.ThreeSixty.Model.IDiagnosticsLogger;
+using INetworkEnvironmentManager = Zaldaren.ThreeSixty.Model.INetworkEnvironmentManager;
+using INotifications = Zaldaren.ThreeSixty.Model.INotifications;
+using IProfileFactory = Zaldaren.ThreeSixty.Model.IProfileFactory;
+using IServiceOriginatedNotifier = Zaldaren.ThreeSixty.Model.IServiceOriginatedNotifier;
+using IServiceProblemSimulator = Zaldaren.ThreeSixty.Model.IServiceProblemSimulator;
+using ISignIn = Zaldaren.ThreeSixty.Model.ISignIn;
+using IStockMediaSearcher = Zaldaren.ThreeSixty.Model.IStockMediaSearcher;
+using ITeam = Zaldaren.ThreeSixty.Model.ITeam;
+using ITeamMedia = Zaldaren.ThreeSixty.Model.ITeamMedia;
+using ITeamSlides = Zaldaren.ThreeSixty.Model.ITeamSlides;
+using ITextToSpeech = Zaldaren.ThreeSixty.Model.ITextToSpeech;
+using NotNull = JetBrains.Annotations.NotNullAttribute;
 
 // ReSharper disable RedundantTypeArgumentsOfMethod
 

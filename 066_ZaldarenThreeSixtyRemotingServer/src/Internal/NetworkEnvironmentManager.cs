@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.ThreeSixty.Model;
 using INetworkEnvironmentManager = Zaldaren.ThreeSixty.Remoting.Model.INetworkEnvironmentManager;
 
 namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
@@ -27,7 +28,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
                 {
                     // A subscriber that fails to receive the event is removed, so one dead client
                     // cannot block the others.
-                    this.SafeInvoke(ThreeSixty.Model.EventArgs.Create(args.Value), handler, invoker => NetworkEnvironmentChanged -= invoker);
+                    this.SafeInvoke(EventArgs.Create(args.Value), handler, invoker => NetworkEnvironmentChanged -= invoker);
                 }
             };
         }

@@ -95,7 +95,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
                 this.SafeInvoke(eventArgs, typedHandler, invoker => TypedDownloadCreated -= invoker);
             var handler = DownloadCreated;
             if (handler != null)
-                this.SafeInvoke(ThreeSixty.Model.EventArgs.Create(eventArgs.Value.PackageId), handler, invoker => DownloadCreated -= invoker);
+                this.SafeInvoke(EventArgs.Create(eventArgs.Value.PackageId), handler, invoker => DownloadCreated -= invoker);
         }
         private void PackageLibraryOnDownloadProgressed(object sender, EventArgs<Download, int> eventArgs)
         {
@@ -104,7 +104,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
                 this.SafeInvoke(eventArgs, typedHandler, invoker => TypedDownloadProgressed -= invoker);
             var handler = DownloadProgressed;
             if (handler != null)
-                this.SafeInvoke(ThreeSixty.Model.EventArgs.Create(eventArgs.Item1.PackageId, eventArgs.Item2), handler, invoker => DownloadProgressed -= invoker);
+                this.SafeInvoke(EventArgs.Create(eventArgs.Item1.PackageId, eventArgs.Item2), handler, invoker => DownloadProgressed -= invoker);
         }
         private void PackageLibraryOnDownloadCompleted(object sender, EventArgs<Download, DownloadResultStatus> eventArgs)
         {
@@ -113,7 +113,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
                 this.SafeInvoke(eventArgs, typedHandler, invoker => TypedDownloadCompleted -= invoker);
             var handler = DownloadCompleted;
             if (handler != null)
-                this.SafeInvoke(ThreeSixty.Model.EventArgs.Create(eventArgs.Item1.PackageId, eventArgs.Item2), handler, invoker => DownloadCompleted -= invoker);
+                this.SafeInvoke(EventArgs.Create(eventArgs.Item1.PackageId, eventArgs.Item2), handler, invoker => DownloadCompleted -= invoker);
         }
     }
 }

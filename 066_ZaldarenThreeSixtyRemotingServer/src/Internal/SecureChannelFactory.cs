@@ -4,6 +4,24 @@ using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.ThreeSixty.Remoting.Model;
 using Zaldaren.ThreeSixty.Model;
+using IApiUriConfigurations = Zaldaren.ThreeSixty.Model.IApiUriConfigurations;
+using IAuthenticatedPingback = Zaldaren.ThreeSixty.Model.IAuthenticatedPingback;
+using ICharacterFactory = Zaldaren.ThreeSixty.Model.ICharacterFactory;
+using IConnection = Zaldaren.ThreeSixty.Model.IConnection;
+using IDiagnostics = Zaldaren.ThreeSixty.Model.IDiagnostics;
+using IDiagnosticsLogger = Zaldaren.ThreeSixty.Model.IDiagnosticsLogger;
+using INetworkEnvironmentManager = Zaldaren.ThreeSixty.Model.INetworkEnvironmentManager;
+using INotifications = Zaldaren.ThreeSixty.Model.INotifications;
+using IProductFactory = Zaldaren.ThreeSixty.Model.IProductFactory;
+using IProfileFactory = Zaldaren.ThreeSixty.Model.IProfileFactory;
+using IReachFactory = Zaldaren.ThreeSixty.Model.IReachFactory;
+using ISignIn = Zaldaren.ThreeSixty.Model.ISignIn;
+using IStockMediaSearcher = Zaldaren.ThreeSixty.Model.IStockMediaSearcher;
+using ITeam = Zaldaren.ThreeSixty.Model.ITeam;
+using ITeamMedia = Zaldaren.ThreeSixty.Model.ITeamMedia;
+using ITeamSlides = Zaldaren.ThreeSixty.Model.ITeamSlides;
+using ITemplateFactory = Zaldaren.ThreeSixty.Model.ITemplateFactory;
+using ITextToSpeech = Zaldaren.ThreeSixty.Model.ITextToSpeech;
 
 namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
 {

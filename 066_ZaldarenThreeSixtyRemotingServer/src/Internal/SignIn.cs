@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Remoting.Model;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
 
 namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
 {
@@ -86,7 +85,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
         {
             // Each notification wraps the changed session in a new Session before raising the
             // event.
-            OnSessionChanged(ThreeSixty.Model.EventArgs.Create<ISession>(new Session(session)));
+            OnSessionChanged(EventArgs.Create<ISession>(new Session(session)));
         }
 
         private void OnSessionChanged(ThreeSixty.Model.EventArgs<ISession> eventArgs)

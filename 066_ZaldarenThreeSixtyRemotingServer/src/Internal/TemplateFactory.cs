@@ -23,7 +23,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
         /// </summary>
         ThreeSixty.Model.ITemplateLibrary ThreeSixty.Model.ITemplateFactory.Library => Library;
 
-        IPackageLibrary<ITemplateMeta> ThreeSixty.Model.IPackageFactory<ITemplateMeta>.Library => Library;
+        ThreeSixty.Model.IPackageLibrary<ITemplateMeta> ThreeSixty.Model.IPackageFactory<ITemplateMeta>.Library => Library;
 
         public ThreeSixty.Model.ILocalizer Localizer => localizer;
 

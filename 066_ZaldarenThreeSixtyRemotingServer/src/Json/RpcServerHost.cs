@@ -18,6 +18,22 @@ using Autofac.Core;
 using Nerdbank.Streams;
 using Serilog;
 using StreamJsonRpc;
+using IApiUriConfigurations = Zaldaren.ThreeSixty.Model.IApiUriConfigurations;
+using IAuthenticatedPingback = Zaldaren.ThreeSixty.Model.IAuthenticatedPingback;
+using IConnection = Zaldaren.ThreeSixty.Model.IConnection;
+using IDiagnosticsLogger = Zaldaren.ThreeSixty.Model.IDiagnosticsLogger;
+using INetworkEnvironmentManager = Zaldaren.ThreeSixty.Model.INetworkEnvironmentManager;
+using INotifications = Zaldaren.ThreeSixty.Model.INotifications;
+using IProfileFactory = Zaldaren.ThreeSixty.Model.IProfileFactory;
+using IReachPublisher = Zaldaren.ThreeSixty.Model.IReachPublisher;
+using IReviewItemPublisher = Zaldaren.ThreeSixty.Model.IReviewItemPublisher;
+using IServiceOriginatedNotifier = Zaldaren.ThreeSixty.Model.IServiceOriginatedNotifier;
+using IServiceProblemSimulator = Zaldaren.ThreeSixty.Model.IServiceProblemSimulator;
+using ISignIn = Zaldaren.ThreeSixty.Model.ISignIn;
+using IStockMediaSearcher = Zaldaren.ThreeSixty.Model.IStockMediaSearcher;
+using ITeam = Zaldaren.ThreeSixty.Model.ITeam;
+using ITeamSlides = Zaldaren.ThreeSixty.Model.ITeamSlides;
+using ITextToSpeech = Zaldaren.ThreeSixty.Model.ITextToSpeech;
 
 namespace Zaldaren.ThreeSixty.Remoting.Server.Json;
 

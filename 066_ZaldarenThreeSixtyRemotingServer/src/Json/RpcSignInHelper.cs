@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Zaldaren.ThreeSixty.Model;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
 
 namespace Zaldaren.ThreeSixty.Remoting.Server.Json
 {

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using Zaldaren.IO;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Remoting.Model.Json;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
 
 namespace Zaldaren.ThreeSixty.Remoting.Server.Json
 {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 
