@@ -19,7 +19,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
         public void LoadAsync(MarshalableCompletionSource<ThreeSixty.Model.IProfileMeta> marshalableCompletionSource)
         {
             // The loaded profile reaches the client wrapped in ProfileMeta.
-            RemoteWorker.Run(async () => new ProfileMeta(await profileFactory.LoadAsync().ConfigureAwait(false)), marshalableCompletionSource);
+            RemoteWorker.Run<ThreeSixty.Model.IProfileMeta>(async () => new ProfileMeta(await profileFactory.LoadAsync().ConfigureAwait(false)), marshalableCompletionSource);
         }
 
         public void RenderAvatarAsync(MarshalableCompletionSource<byte[]> marshalableCompletionSource)

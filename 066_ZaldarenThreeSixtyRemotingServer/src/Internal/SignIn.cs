@@ -37,14 +37,14 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
             // call starts before that setup is done.
             WaitForInitializers();
             // The result is wrapped in a new Session before it is handed to the client process.
-            RemoteWorker.Run(async () => new Session(await signIn.SignInAsync().ConfigureAwait(false)),
+            RemoteWorker.Run<ISession>(async () => new Session(await signIn.SignInAsync().ConfigureAwait(false)),
                 marshalableCompletionSource);
         }
 
         public void SignInAsync(string reason, MarshalableCompletionSource<ISession> marshalableCompletionSource)
         {
             WaitForInitializers();
-            RemoteWorker.Run(async () => new Session(await signIn.SignInAsync(reason).ConfigureAwait(false)),
+            RemoteWorker.Run<ISession>(async () => new Session(await signIn.SignInAsync(reason).ConfigureAwait(false)),
                 marshalableCompletionSource);
         }
 
@@ -52,7 +52,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
             MarshalableCompletionSource<ISession> marshalableCompletionSource)
         {
             WaitForInitializers();
-            RemoteWorker.Run(
+            RemoteWorker.Run<ISession>(
                 async () => new Session(await signIn.SignInAsync(accessToken, idToken, refreshToken)
                     .ConfigureAwait(false)),
                 marshalableCompletionSource);
@@ -62,7 +62,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
         {
             WaitForInitializers();
             // Sign-out also returns a session, wrapped the same way as on sign-in.
-            RemoteWorker.Run(async () => new Session(await signIn.SignOutAsync(session).ConfigureAwait(false)),
+            RemoteWorker.Run<ISession>(async () => new Session(await signIn.SignOutAsync(session).ConfigureAwait(false)),
                 marshalableCompletionSource);
         }
 

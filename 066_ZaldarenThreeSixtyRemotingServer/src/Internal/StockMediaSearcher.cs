@@ -23,9 +23,9 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
         {
             // The response is wrapped in StockMediaSearchResponse before it is returned to the
             // client.
-            RemoteWorker.Run(
+            RemoteWorker.Run<IStockMediaSearchResponse>(
                 async (CancellationToken cancellationToken) =>
-                    new StockMediaSearchResponse(await stockMediaSearcher
+                    new Remoting.Model.StockMediaSearchResponse(await stockMediaSearcher
                         .SearchAsync(searchText, stockMediaType, page, cancellationToken)
                         .ConfigureAwait(false)), marshalableCancellationToken, marshalableCompletionSource);
         }

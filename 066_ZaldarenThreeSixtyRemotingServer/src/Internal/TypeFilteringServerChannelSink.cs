@@ -48,7 +48,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
                         }
                         else
                         {
-                            Instances.Analytics.Track("unknown-remoting-type", new Dictionary<string, object>
+                            ThreeSixty.Model.Instances.Analytics.Track("unknown-remoting-type", new Dictionary<string, object>
                             {
                                 { "remoting-type", typeName }
                             });
@@ -62,7 +62,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
                 }
                 catch (Exception ex)
                 {
-                    JoinableTaskExtensions.Forget(Instances.ErrorReporter.SendSilentlyAsync(ex));
+                    JoinableTaskExtensions.Forget(ThreeSixty.Model.Instances.ErrorReporter.SendSilentlyAsync(ex));
                 }
             }
 
