@@ -11,5 +11,9 @@ namespace Zaldaren.ThreeSixty.Model
         Downloading,
         //Asset is available  locally
         Available,
+        //No download and no local asset (the JSON-RPC helpers' name for it)
+        None,
+        //Asset is downloaded (the JSON-RPC helpers' name for a local asset)
+        Downloaded,
     }
 }

@@ -7,10 +7,10 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
     internal sealed class CharacterLibrary : ContentLibraryPackageLibrary<ICharacterMeta>, Remoting.Model.ICharacterLibrary
     {
         /// <summary>
-        /// Every type other than Static is cast to the photographic meta, so any non-static meta
+        /// Every type other than Illustrated (the static characters) is cast to the photographic meta, so any such meta
         /// must implement IPhotographicCharacterMeta or the cast throws.
         /// </summary>
-        public override IEnumerable<ICharacterMeta> Metas => Library.Metas.Select(meta => meta.CharacterType != CharacterType.Static
+        public override IEnumerable<ICharacterMeta> Metas => Library.Metas.Select(meta => meta.CharacterType != CharacterType.Illustrated
             ? (ICharacterMeta)new Remoting.Model.PhotographicCharacterMeta((IPhotographicCharacterMeta)meta)
             : new Remoting.Model.CharacterMeta(meta)).ToList();
 
