@@ -15,7 +15,7 @@ internal static class CloudPackageParts
         try
         {
             using var stream = new FileStream(packagePath, FileMode.Open, FileAccess.Read, FileShare.Read | FileShare.Delete);
-            using var package = Package.Open(stream, FileMode.Open, FileAccess.Read);
+            using var package = System.IO.Packaging.Package.Open(stream, FileMode.Open, FileAccess.Read);
             // A title that is empty or only whitespace is reported as no title.
             return string.IsNullOrWhiteSpace(package.PackageProperties.Title)
                 ? null
@@ -30,7 +30,7 @@ internal static class CloudPackageParts
     /// <summary>
     /// Only the part's content is copied here, not its relationships.
     /// </summary>
-    public static void CopyTo(PackagePart source, Package destination, CancellationToken cancellationToken)
+    public static void CopyTo(PackagePart source, System.IO.Packaging.Package destination, CancellationToken cancellationToken)
     {
         // URI, content type and compression carry over unchanged. CreatePart throws if the
         // destination already holds a part at this URI.

@@ -135,7 +135,7 @@ namespace Zaldaren.CloudProjects
                            ? OpenForReading(filePath)
                            : null)
                 {
-                    using var package = Package.Open(tempPath, FileMode.CreateNew, FileAccess.ReadWrite);
+                    using var package = System.IO.Packaging.Package.Open(tempPath, FileMode.CreateNew, FileAccess.ReadWrite);
 
                     foreach (var part in manifest.Parts)
                     {
@@ -224,9 +224,9 @@ namespace Zaldaren.CloudProjects
         {
             private readonly Stream stream;
 
-            public Package Package { get; }
+            public System.IO.Packaging.Package Package { get; }
 
-            public ReadOnlyPackage(Package package, Stream stream)
+            public ReadOnlyPackage(System.IO.Packaging.Package package, Stream stream)
             {
                 Package = package;
                 this.stream = stream;
@@ -247,7 +247,7 @@ namespace Zaldaren.CloudProjects
             var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read | FileShare.Delete);
             try
             {
-                return new ReadOnlyPackage(Package.Open(stream, FileMode.Open, FileAccess.Read), stream);
+                return new ReadOnlyPackage(System.IO.Packaging.Package.Open(stream, FileMode.Open, FileAccess.Read), stream);
             }
             catch
             {
@@ -263,7 +263,7 @@ namespace Zaldaren.CloudProjects
         /// Any mismatch means the target file no longer describes this local project identity.
         /// </summary>
         private static async Task CopyVerifiedLocalPartAsync(
-            Package localPackage,
+            System.IO.Packaging.Package localPackage,
             string localPartName,
             CloudProjectManifestPart part,
             Stream destinationStream,
@@ -335,7 +335,7 @@ namespace Zaldaren.CloudProjects
             }
         }
 
-        private static void CopyNonMediaParts(Package source, Package destination, CancellationToken cancellationToken)
+        private static void CopyNonMediaParts(System.IO.Packaging.Package source, System.IO.Packaging.Package destination, CancellationToken cancellationToken)
         {
             foreach (var part in source.GetParts().Where(part => !CloudPartClassifier.IsMediaPart(part)))
             {

@@ -40,13 +40,15 @@ private readonly IDisposable sessionSubscription;
 /// </summary>
 private volatile ISession? currentSession;
 
-internal CloudProjectSyncRouter(
+// Public, and with the root and the delay optional (the default root, Task.Delay), so that the
+// container can build it.
+public CloudProjectSyncRouter(
 Lazy<ICloudManager> cloudManager,
 JoinableTaskFactory joinableTaskFactory,
 ILogger logger,
 IObservable<ISession> sessionObservable,
-string rootDirectory,
-Func<TimeSpan, CancellationToken, Task> backgroundDelayAsync,
+string? rootDirectory = null,
+Func<TimeSpan, CancellationToken, Task>? backgroundDelayAsync = null,
 TimeSpan? pushStallTimeout = null)
 {
 this.cloudManager = cloudManager;
@@ -54,7 +56,7 @@ this.joinableTaskFactory = joinableTaskFactory;
 this.logger = logger.ForContext<CloudProjectSyncRouter>();
 this.sessionObservable = sessionObservable;
 this.rootDirectory = rootDirectory;
-this.backgroundDelayAsync = backgroundDelayAsync;
+this.backgroundDelayAsync = backgroundDelayAsync ?? ((delay, token) => Task.Delay(delay, token));
 this.pushStallTimeout = pushStallTimeout;
 // A source that emits on subscribe runs OnSessionChanged before the constructor returns. Every
 // field it uses must already be assigned above this line.
