@@ -18,6 +18,18 @@ public record RpcCharacterMeta : ICharacterMeta, IPhotographicCharacterMeta
     {
     }
 
+    /// <summary>
+    /// Converts each part to its Rpc counterpart; the poses are those of a photographic meta, none
+    /// for another.
+    /// </summary>
+    public RpcCharacterMeta(ICharacterMeta meta) : this(meta.CharacterType,
+        meta.Thumbnails.ToDictionary(thumbnail => thumbnail.Key, thumbnail => new RpcApiAsset(thumbnail.Value)),
+        meta.FilterValues.Select(fv => new RpcFilterValueReference(fv)).ToArray(), meta.AutoInstall, meta.IsAvailableInTrial, meta.Url,
+        meta.Id, meta.Name, new RpcPackage(meta.Package), meta.PublishedAt,
+        (meta as IPhotographicCharacterMeta)?.Poses.Select(pose => new RpcPoseMeta(pose)).ToArray())
+    {
+    }
+
     public RpcCharacterMeta(CharacterType CharacterType, Dictionary<CropType, RpcApiAsset> Thumbnails, RpcFilterValueReference[] FilterValues, bool AutoInstall, bool IsAvailableInTrial, Uri Url, 
         string Id, string Name, 
         RpcPackage Package, DateTimeOffset PublishedAt, RpcCharacterMeta.RpcPoseMeta[] rpcPoseMetas)

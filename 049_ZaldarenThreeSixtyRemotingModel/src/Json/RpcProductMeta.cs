@@ -8,6 +8,16 @@ namespace Zaldaren.ThreeSixty.Remoting.Model.Json
     [global::MessagePack.MessagePackObject(true)]
     public record RpcProductMeta : global::Zaldaren.ThreeSixty.Model.IProductMeta, global::Zaldaren.ThreeSixty.Model.IPackageMeta, global::Zaldaren.ThreeSixty.Model.IArchitectureAwareProduct
     {
+        /// <summary>
+        /// Converts each part to its Rpc counterpart; a meta that does not tell its architecture
+        /// counts as X86, as the service's product factory takes it.
+        /// </summary>
+        public RpcProductMeta(global::Zaldaren.ThreeSixty.Model.IProductMeta meta) : this(meta.Id, meta.Name, new RpcPackage(meta.Package), meta.PublishedAt,
+            meta.ProductChannel, meta.ProductFamily, meta.Version, meta.UpgradeCode, new RpcPlatform(meta.Platform), meta.ReleaseNotesUri,
+            meta is global::Zaldaren.ThreeSixty.Model.IArchitectureAwareProduct architectureAwareProduct ? architectureAwareProduct.PlatformArchitecture : System.Runtime.InteropServices.Architecture.X86)
+        {
+        }
+
         public RpcProductMeta(string Id, string Name, RpcPackage Package, DateTimeOffset PublishedAt, global::Zaldaren.ThreeSixty.Model.ProductChannel ProductChannel, global::Zaldaren.Model.ProductFamily ProductFamily, Version Version, Guid UpgradeCode, RpcPlatform Platform, string ReleaseNotesUri, System.Runtime.InteropServices.Architecture PlatformArchitecture)
         {
             this.Id = Id;
