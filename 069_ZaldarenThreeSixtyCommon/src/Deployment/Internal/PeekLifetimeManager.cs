@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Diagnostics;
 using Zaldaren.Configuration;
 using Zaldaren.Doubles.Diagnostics;

@@ -53,8 +53,8 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
             this.productFamily = productFamily;
             this.progressManagerFactory = progressManagerFactory;
 
-            DownloadProgress = new DelegateProgress<int>(progress => CurrentProgressManager?.ProgressProvider.UpdateProgress(sectionId: DownloadSectionId,
-                                                                                                                              progressPercent: progress));
+            DownloadProgress = new DelegateProgress<int>(progress => CurrentProgressManager?.ProgressProvider.UpdateProgress(progressSectionId: DownloadSectionId,
+                                                                                                                              current: progress));
             InstallProgress = new DelegateProgress<int>(progress =>
             {
                 // During an install, the first install progress report marks the download section
@@ -66,8 +66,8 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
 
                 // Reports before StartInstall or StartUninstall are dropped because no manager
                 // exists yet.
-                CurrentProgressManager?.ProgressProvider.UpdateProgress(sectionId: InstallSectionId,
-                                                                        progressPercent: progress);
+                CurrentProgressManager?.ProgressProvider.UpdateProgress(progressSectionId: InstallSectionId,
+                                                                        current: progress);
             });
         }
 
@@ -109,7 +109,7 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
         private void NotifyProgressed(int value)
         {
             Progressed?.Invoke(sender: this,
-                               e: Model.EventArgs.Create(value));
+                               e: EventArgs.Create(value));
         }
     }
 }

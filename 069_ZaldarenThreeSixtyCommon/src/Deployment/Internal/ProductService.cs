@@ -204,7 +204,7 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
             }
 
             MetaDownloadCompleted?.Invoke(sender: this,
-                                          e: Model.EventArgs.Create(meta, eventArgs.Item2));
+                                          e: EventArgs.Create(meta, eventArgs.Item2));
         }
 
         private IProductMeta GetMeta(string productId)
