@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Remoting.Model;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
 
 namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
 {
@@ -38,14 +37,14 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
             // call starts before that setup is done.
             WaitForInitializers();
             // The result is wrapped in a new Session before it is handed to the client process.
-            RemoteWorker.Run(async () => new Session(await signIn.SignInAsync().ConfigureAwait(false)),
+            RemoteWorker.Run<ISession>(async () => new Session(await signIn.SignInAsync().ConfigureAwait(false)),
                 marshalableCompletionSource);
         }
 
         public void SignInAsync(string reason, MarshalableCompletionSource<ISession> marshalableCompletionSource)
         {
             WaitForInitializers();
-            RemoteWorker.Run(async () => new Session(await signIn.SignInAsync(reason).ConfigureAwait(false)),
+            RemoteWorker.Run<ISession>(async () => new Session(await signIn.SignInAsync(reason).ConfigureAwait(false)),
                 marshalableCompletionSource);
         }
 
@@ -53,7 +52,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
             MarshalableCompletionSource<ISession> marshalableCompletionSource)
         {
             WaitForInitializers();
-            RemoteWorker.Run(
+            RemoteWorker.Run<ISession>(
                 async () => new Session(await signIn.SignInAsync(accessToken, idToken, refreshToken)
                     .ConfigureAwait(false)),
                 marshalableCompletionSource);
@@ -63,7 +62,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
         {
             WaitForInitializers();
             // Sign-out also returns a session, wrapped the same way as on sign-in.
-            RemoteWorker.Run(async () => new Session(await signIn.SignOutAsync(session).ConfigureAwait(false)),
+            RemoteWorker.Run<ISession>(async () => new Session(await signIn.SignOutAsync(session).ConfigureAwait(false)),
                 marshalableCompletionSource);
         }
 
@@ -86,7 +85,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
         {
             // Each notification wraps the changed session in a new Session before raising the
             // event.
-            OnSessionChanged(ThreeSixty.Model.EventArgs.Create<ISession>(new Session(session)));
+            OnSessionChanged(EventArgs.Create<ISession>(new Session(session)));
         }
 
         private void OnSessionChanged(ThreeSixty.Model.EventArgs<ISession> eventArgs)
