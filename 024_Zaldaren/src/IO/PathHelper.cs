@@ -24,5 +24,26 @@ namespace Zaldaren.IO
 
         public static string GetTempFileName(string directoryPath, string extension) =>
             Path.Combine(directoryPath, Guid.NewGuid().ToString("N") + extension);
+
+        /// <summary>
+        /// A path with a file name, no characters a path may not hold, that can be made absolute;
+        /// whether the file exists is not checked.
+        /// </summary>
+        public static bool IsValidFilePath(string filePath)
+        {
+            if (string.IsNullOrWhiteSpace(filePath) || filePath.IndexOfAny(Path.GetInvalidPathChars()) >= 0)
+            {
+                return false;
+            }
+
+            try
+            {
+                return !string.IsNullOrEmpty(Path.GetFileName(Path.GetFullPath(filePath.Trim())));
+            }
+            catch (Exception ex) when (ex is ArgumentException or NotSupportedException or PathTooLongException or System.Security.SecurityException)
+            {
+                return false;
+            }
+        }
     }
 }

@@ -1,0 +1,28 @@
+using System.Threading.Tasks;
+
+namespace Zaldaren
+{
+    /// <summary>
+    /// For tasks that are started and not awaited.
+    /// </summary>
+    public static class TaskFireAndForgetExtensions
+    {
+        /// <summary>
+        /// Lets the task run on unobserved; a failure is observed so it is not rethrown later by the
+        /// finalizer.
+        /// </summary>
+        public static void Forget(this Task task)
+        {
+            task.ContinueWith(t => _ = t.Exception, TaskContinuationOptions.OnlyOnFaulted | TaskContinuationOptions.ExecuteSynchronously);
+        }
+
+        /// <summary>
+        /// Rethrows a failure of the task on the caller's synchronization context (the UI thread),
+        /// where it reaches the unhandled-exception handlers, instead of leaving it in the task.
+        /// </summary>
+        public static async void ForceExceptionsToForeground(this Task task)
+        {
+            await task;
+        }
+    }
+}
