@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using Serilog;
 using SerilogTracing;
+using Zaldaren.Configuration;
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.ProductInstallation;
 

@@ -31,6 +31,13 @@ internal class NamedPipeStreamFactory : INamedPipeStreamFactory
 
     public NamedPipeServerStream CreateServerStream()
     {
+        // Under Mono the pipe is a Unix domain socket, which takes no Windows access rules (and
+        // Mono's WindowsIdentity has no owner to give them).
+        if (Environment.OSVersion.Platform == PlatformID.Unix)
+        {
+            return new(instanceName, PipeDirection.InOut, -1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+        }
+
         var security = new PipeSecurity();
 
         // Allow everyone to connect to the pipe
