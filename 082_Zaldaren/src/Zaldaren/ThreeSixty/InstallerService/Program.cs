@@ -66,6 +66,7 @@ internal static class Program
          ? "StorylineInstallerService"
          : "InstallerService";
       using ApplicationLog applicationLog = new(prefix, logsDirectory);
+      contextLogger = Log.ForContext(typeof(Program));
       // Written after the application log is set up so the message lands in the prefixed log file.
       contextLogger.Information("Installer Service process launched");
 
