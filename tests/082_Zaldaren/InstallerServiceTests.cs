@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Model.InstallerService;
+using StreamJsonRpc;
 using Xunit;
 
 namespace Zaldaren.Tests.InstallerService
@@ -166,7 +167,14 @@ namespace Zaldaren.Tests.InstallerService
             {
                 using (var application = await service.ConnectApplicationAsync())
                 {
-                    await application.ExitAsync();
+                    try
+                    {
+                        await application.ExitAsync();
+                    }
+                    catch (ConnectionLostException)
+                    {
+                        // The process may end before its answer is written.
+                    }
                 }
 
                 Assert.True(service.Process.WaitForExit(30000));
