@@ -13,7 +13,7 @@ namespace Zaldaren.Watchdog;
 /// <summary>
 /// Shared Autofac registrations used by both the startup and watched long-lived watchdog entry points.
 /// </summary>
-internal sealed class WatchdogModule : Module
+internal sealed class WatchdogModule : Autofac.Module
 {
     private readonly WatchdogConfig config;
     private readonly ILogsDirectory logsDirectory;

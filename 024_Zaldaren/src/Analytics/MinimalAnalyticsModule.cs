@@ -11,7 +11,7 @@ namespace Zaldaren.Analytics;
 /// Keeps analytics wiring minimal; the subscription feature service registered here is only a
 /// fallback.
 /// </summary>
-public sealed class MinimalAnalyticsModule : Module
+public sealed class MinimalAnalyticsModule : Autofac.Module
 {
 	protected override void Load(ContainerBuilder containerBuilder)
 	{

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using Zaldaren.Analytics;
 using Zaldaren.Configuration;
+using Zaldaren.Model;
 using Zaldaren.Utility;
 using Serilog;
 using Segment;
@@ -84,9 +85,9 @@ internal sealed class SegmentAnalyticsProvider
 		ProcessQueuedMessages();
 	}
 
-	private static Properties CreateProperties(IDictionary<string, object> eventData)
+	private static Segment.Model.Properties CreateProperties(IDictionary<string, object> eventData)
 	{
-		Properties properties = new();
+		Segment.Model.Properties properties = new();
 		if (eventData == null)
 		{
 			return properties;

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Zaldaren.Diagnostics;
+
+/// <summary>
+/// Tags travel with the exception (in its Data) to the error report made from it.
+/// </summary>
+public static class ExceptionExtensions
+{
+    internal const string TagsKey = "error-report.tags";
+
+    public static void AddTag(this Exception exception, string tag)
+    {
+        if (exception.Data[TagsKey] is not List<string> tags)
+        {
+            tags = new List<string>();
+            exception.Data[TagsKey] = tags;
+        }
+
+        if (!tags.Contains(tag))
+        {
+            tags.Add(tag);
+        }
+    }
+
+    internal static IEnumerable<string> GetTags(this Exception exception)
+    {
+        return exception.Data[TagsKey] is List<string> tags ? tags : Enumerable.Empty<string>();
+    }
+}
