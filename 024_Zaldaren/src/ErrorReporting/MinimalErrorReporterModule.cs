@@ -22,8 +22,7 @@ namespace Zaldaren.ErrorReporting
                     context.Resolve<ILogger>(),
                     isDev))
                 .As<IErrorReporter>()
-                .SingleInstance()
-                .OnActivated(args => { Instances.ErrorReporter = args.Instance; });
+                .SingleInstance();
 
             builder.RegisterType<PrivacySetting>()
                 .As<IPrivacySetting>()
