@@ -19,7 +19,7 @@ namespace Zaldaren.Bridgewater
 
         #region Methods
 
-        public static string GetBooleanString(bool value)
+        public static string GetBooleanString(this bool value)
         {
             return value ? TrueString : FalseString;
         }
@@ -28,17 +28,17 @@ namespace Zaldaren.Bridgewater
         /// Invariant culture keeps output the same on any machine, e.g. 1.5f gives "1.5", never
         /// "1,5".
         /// </summary>
-        public static string GetNumberString(int value)
+        public static string GetNumberString(this int value)
         {
             return value.ToString(CultureInfo.InvariantCulture);
         }
 
-        public static string GetNumberString(uint value)
+        public static string GetNumberString(this uint value)
         {
             return value.ToString(CultureInfo.InvariantCulture);
         }
 
-        public static string GetNumberString(float value)
+        public static string GetNumberString(this float value)
         {
             return value.ToString(CultureInfo.InvariantCulture);
         }
