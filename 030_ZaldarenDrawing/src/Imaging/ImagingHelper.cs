@@ -25,4 +25,90 @@ public static partial class ImagingHelper {
             System.Math.Max(rect.Left, rect.Right),
             System.Math.Max(rect.Top, rect.Bottom));
     }
+
+    public static PointF CenterPt(PointF a, PointF b) {
+        return new PointF((a.X + b.X) / 2f, (a.Y + b.Y) / 2f);
+    }
+
+    public static PointF CenterPt(this RectangleF rect) {
+        return new PointF(rect.Left + rect.Width / 2f, rect.Top + rect.Height / 2f);
+    }
+
+    /// <summary>
+    /// The angle in degrees, 0 to 360, that a turn by angle comes to.
+    /// </summary>
+    public static float NormalizeAngle(this float angle) {
+        angle %= 360f;
+        return angle < 0 ? angle + 360f : angle;
+    }
+
+    /// <summary>
+    /// The point turned about center by angle degrees, clockwise on the screen (as Matrix.RotateAt).
+    /// </summary>
+    public static PointF RotatePoint(this PointF point, PointF center, float angle) {
+        double radians = angle * System.Math.PI / 180.0;
+        double cos = System.Math.Cos(radians);
+        double sin = System.Math.Sin(radians);
+        double dx = point.X - center.X;
+        double dy = point.Y - center.Y;
+        return new PointF((float)(center.X + dx * cos - dy * sin), (float)(center.Y + dx * sin + dy * cos));
+    }
+
+    /// <summary>
+    /// The corners top-left, top-right, bottom-right and bottom-left of the rectangle turned about
+    /// center by angle degrees.
+    /// </summary>
+    public static PointF[] RotateRectangle(this RectangleF rect, PointF center, float angle) {
+        return new[] {
+            new PointF(rect.Left, rect.Top).RotatePoint(center, angle),
+            new PointF(rect.Right, rect.Top).RotatePoint(center, angle),
+            new PointF(rect.Right, rect.Bottom).RotatePoint(center, angle),
+            new PointF(rect.Left, rect.Bottom).RotatePoint(center, angle)
+        };
+    }
+
+    /// <summary>
+    /// The bounds on the screen of the rectangle turned about its centre by angle degrees.
+    /// </summary>
+    public static RectangleF RotateRectangle(this RectangleF rect, float angle) {
+        var corners = rect.NormalizeRectangle().RotateRectangle(rect.CenterPt(), angle);
+        float left = System.Math.Min(System.Math.Min(corners[0].X, corners[1].X), System.Math.Min(corners[2].X, corners[3].X));
+        float top = System.Math.Min(System.Math.Min(corners[0].Y, corners[1].Y), System.Math.Min(corners[2].Y, corners[3].Y));
+        float right = System.Math.Max(System.Math.Max(corners[0].X, corners[1].X), System.Math.Max(corners[2].X, corners[3].X));
+        float bottom = System.Math.Max(System.Math.Max(corners[0].Y, corners[1].Y), System.Math.Max(corners[2].Y, corners[3].Y));
+        return RectangleF.FromLTRB(left, top, right, bottom);
+    }
+
+    /// <summary>
+    /// The angle in degrees of the line from a to b (0 points right, 90 down).
+    /// </summary>
+    public static float CalcAngle(this PointF a, PointF b) {
+        return (float)(System.Math.Atan2(b.Y - a.Y, b.X - a.X) * 180.0 / System.Math.PI);
+    }
+
+    public static float Distance(this PointF a, PointF b) {
+        float dx = b.X - a.X;
+        float dy = b.Y - a.Y;
+        return (float)System.Math.Sqrt(dx * dx + dy * dy);
+    }
+
+    /// <summary>
+    /// Where the two lines, taken as endless, cross; null when they are parallel or cross outside
+    /// roi.
+    /// </summary>
+    public static PointF? CalculateIntersection(LineF one, LineF two, RectangleF roi) {
+        double x1 = one.A.X, y1 = one.A.Y, x2 = one.B.X, y2 = one.B.Y;
+        double x3 = two.A.X, y3 = two.A.Y, x4 = two.B.X, y4 = two.B.Y;
+        double denominator = (x1 - x2) * (y3 - y4) - (y1 - y2) * (x3 - x4);
+        if (System.Math.Abs(denominator) < 1e-9)
+            return null;
+
+        double a = x1 * y2 - y1 * x2;
+        double b = x3 * y4 - y3 * x4;
+        var point = new PointF((float)((a * (x3 - x4) - (x1 - x2) * b) / denominator), (float)((a * (y3 - y4) - (y1 - y2) * b) / denominator));
+        if (point.X < roi.Left || point.X > roi.Right || point.Y < roi.Top || point.Y > roi.Bottom)
+            return null;
+
+        return point;
+    }
 }
