@@ -106,6 +106,27 @@ namespace IntelPrimitivesStandIn
         }
 
         /// <summary>
+        /// Multiplies the three colour channels of each pixel by the three values and divides by
+        /// 255 (rounded to nearest), in place; the fourth channel is left as it is.
+        /// </summary>
+        public static int MulCScale_8u_AC4IR(byte* value, byte* srcDst, int step, int width, int height)
+        {
+            int status = Check(value, srcDst, width, height);
+            if (status != NoError)
+                return status;
+            for (int y = 0; y < height; y++)
+            {
+                byte* p = srcDst + y * step;
+                for (int x = 0; x < width; x++, p += 4)
+                {
+                    for (int c = 0; c < 3; c++)
+                        p[c] = (byte)((p[c] * value[c] + 127) / 255);
+                }
+            }
+            return NoError;
+        }
+
+        /// <summary>
         /// Sets every 4-channel pixel of the region to the four values.
         /// </summary>
         public static int Set_8u_C4R(byte* value, byte* dst, int dstStep, int width, int height)

@@ -592,7 +592,7 @@ public sealed class BitmapPrimitive : DisposableBase, ICloneable, ISerializable
     /// <summary>
     /// Borrowed buffers have no recorded size, so their size is taken from the bounds.
     /// </summary>
-    private long GetBufferSize() => privatelyOwnedBuffer?.Size ?? BufferSize;
+    private long GetBufferSize() => privatelyOwnedBuffer?.Size ?? (uint)BufferSize;
 
     /// <summary>
     ///     Resizes the image to fit within a smaller bounding size

@@ -111,4 +111,35 @@ public static partial class ImagingHelper {
 
         return point;
     }
+
+    /// <summary>
+    /// The rectangle flipped as the flip part of type says: a horizontal flip makes it start at its
+    /// right edge with a negative width, a vertical one at its bottom with a negative height (a
+    /// turn by 180 degrees flips both ways).
+    /// </summary>
+    public static RectangleF RotateFlipRectangle(this RectangleF rect, RotateFlipType type) {
+        GetFlips(type, out bool flipX, out bool flipY);
+        if (flipX)
+            rect = new RectangleF(rect.Right, rect.Y, -rect.Width, rect.Height);
+        if (flipY)
+            rect = new RectangleF(rect.X, rect.Bottom, rect.Width, -rect.Height);
+        return rect;
+    }
+
+    public static Rectangle RotateFlipRectangle(this Rectangle rect, RotateFlipType type) {
+        GetFlips(type, out bool flipX, out bool flipY);
+        if (flipX)
+            rect = new Rectangle(rect.Right, rect.Y, -rect.Width, rect.Height);
+        if (flipY)
+            rect = new Rectangle(rect.X, rect.Bottom, rect.Width, -rect.Height);
+        return rect;
+    }
+
+    private static void GetFlips(RotateFlipType type, out bool flipX, out bool flipY) {
+        // RotateNoneFlipX is Rotate180FlipY, Rotate180FlipX is RotateNoneFlipY and Rotate180FlipNone
+        // is RotateNoneFlipXY.
+        var flip = (RotateFlipType)((int)type & 6);
+        flipX = flip == RotateFlipType.RotateNoneFlipX || flip == RotateFlipType.Rotate180FlipNone;
+        flipY = flip == RotateFlipType.Rotate180FlipX || flip == RotateFlipType.Rotate180FlipNone;
+    }
 }

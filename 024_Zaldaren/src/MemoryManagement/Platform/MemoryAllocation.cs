@@ -35,6 +35,11 @@ namespace Zaldaren.MemoryManagement.Platform
             Initialize(new byte[length]);
         }
 
+        public MemoryAllocation(int length)
+            : this((uint)length)
+        {
+        }
+
         public virtual void Dispose()
         {
             FreePinnedHandle();

@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.MemoryManagement.Platform;
 using Interop = Zaldaren.Drawing.IntelPrimitives.Interop;
 
 namespace Zaldaren.Drawing.Imaging.Blends

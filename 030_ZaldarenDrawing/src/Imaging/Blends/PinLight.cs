@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Zaldaren.MemoryManagement.Platform;
 using Interop = Zaldaren.Drawing.IntelPrimitives.Interop;
 
 namespace Zaldaren.Drawing.Imaging.Blends

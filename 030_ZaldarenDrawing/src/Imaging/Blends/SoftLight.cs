@@ -1,6 +1,7 @@
 using System;
 
 using Zaldaren.Drawing.IntelPrimitives.Interop;
+using Zaldaren.MemoryManagement.Platform;
 
 namespace Zaldaren.Drawing.Imaging.Blends
 {

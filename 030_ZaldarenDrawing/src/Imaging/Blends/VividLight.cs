@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 
 using Zaldaren.Drawing.IntelPrimitives.Interop;
+using Zaldaren.MemoryManagement.Platform;
 
 namespace Zaldaren.Drawing.Imaging.Blends
 {

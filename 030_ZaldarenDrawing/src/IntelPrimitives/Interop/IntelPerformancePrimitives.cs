@@ -191,9 +191,8 @@ namespace Zaldaren.Drawing.IntelPrimitives.Interop
         [System.Security.SuppressUnmanagedCodeSecurity]
         public static extern unsafe IppStatus ippiMulScale_8u_AC4IR(byte* pSrc, int srcStep, byte* pSrcDst, int srcDstStep, IppiSize roiSize);
 
-        [DllImport(Libname)]
-        [System.Security.SuppressUnmanagedCodeSecurity]
-        public static extern unsafe IppStatus ippiMulCScale_8u_AC4IR(byte* value, byte* pSrcDst, int srcDstStep, IppiSize roiSize);
+        // Managed stand-in: the native library is not available (stubs/IntelPrimitives.cs).
+        public static unsafe IppStatus ippiMulCScale_8u_AC4IR(byte* value, byte* pSrcDst, int srcDstStep, IppiSize roiSize) => (IppStatus)IntelPrimitivesStandIn.Ipp.MulCScale_8u_AC4IR(value, pSrcDst, srcDstStep, roiSize.width, roiSize.height);
 
         // Managed stand-in: the native library is not available (stubs/IntelPrimitives.cs).
         public static unsafe IppStatus ippiAlphaPremul_8u_AC4IR(byte* pSrcDst, int srcDstStep, IppiSize roiSize) => (IppStatus)IntelPrimitivesStandIn.Ipp.AlphaPremul_8u_AC4IR(pSrcDst, srcDstStep, roiSize.width, roiSize.height);
