@@ -13,7 +13,7 @@ public class EmfPlusScaleWorldTransformRecord : IShapeMetafileRecord
     private readonly byte[] byteData;
     private readonly int flags;
 
-    public EmfPlusRecordType RecordType => EmfPlusRecordType.EmfPlusRecordTypeScaleWorldTransform;
+    public EmfPlusRecordType RecordType => EmfPlusRecordType.ScaleWorldTransform;
     public Matrix ScaleMatrix { get; }
     /// <summary>
     /// Defines if the Scale should be applied before or after the current world transform is

@@ -11,7 +11,7 @@ public class EmfPlusSetWorldTransformRecord : IShapeMetafileRecord
 {
     private readonly byte[] byteData;
 
-    public EmfPlusRecordType RecordType => EmfPlusRecordType.EmfPlusRecordTypeSetWorldTransform;
+    public EmfPlusRecordType RecordType => EmfPlusRecordType.SetWorldTransform;
 
     public Matrix TransformMatrix { get; private set; }
 

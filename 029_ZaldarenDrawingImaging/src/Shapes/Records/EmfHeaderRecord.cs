@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Utility;
 using System.Drawing;
 using System.Drawing.Imaging;

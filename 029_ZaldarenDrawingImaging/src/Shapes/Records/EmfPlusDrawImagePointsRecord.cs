@@ -13,7 +13,7 @@ public class EmfPlusDrawImagePointsRecord : IShapeMetafileRecord
     private readonly byte[] byteData;
     private readonly int flagData;
 
-    public EmfPlusRecordType RecordType => EmfPlusRecordType.EmfPlusRecordTypeDrawImagePoints;
+    public EmfPlusRecordType RecordType => EmfPlusRecordType.DrawImagePoints;
 
     /// <summary>
     /// Contains a bitflag field that specifies how this record is interpreted.

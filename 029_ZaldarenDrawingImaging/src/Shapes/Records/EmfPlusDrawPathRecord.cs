@@ -24,7 +24,7 @@ public class EmfPlusDrawPathRecord : IShapeMetafileRecord
     private readonly byte[] byteData;
     private readonly int flagData;
 
-    public EmfPlusRecordType RecordType => EmfPlusRecordType.EmfPlusRecordTypeDrawPath;
+    public EmfPlusRecordType RecordType => EmfPlusRecordType.DrawPath;
 
     public EmfPlusDrawPathFlags Flags { get; internal set; }
 

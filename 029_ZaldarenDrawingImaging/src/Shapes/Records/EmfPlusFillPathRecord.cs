@@ -12,7 +12,7 @@ public class EmfPlusFillPathRecord : IShapeMetafileRecord
     private readonly byte[] byteData;
     private readonly int flagData;
 
-    public EmfPlusRecordType RecordType => EmfPlusRecordType.EmfPlusRecordTypeFillPath;
+    public EmfPlusRecordType RecordType => EmfPlusRecordType.FillPath;
 
     /// <summary>
     /// Contains a bitflag field that specifies how this record is interpreted.

@@ -13,7 +13,7 @@ public class EmfPlusFillRectsRecord : IShapeMetafileRecord
     private readonly byte[] byteData;
     private readonly int flagData;
 
-    public EmfPlusRecordType RecordType => EmfPlusRecordType.EmfPlusRecordTypeFillRects;
+    public EmfPlusRecordType RecordType => EmfPlusRecordType.FillRects;
 
     public EmfPlusFillRectsFlags Flags { get; internal set; }
 

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.IO;
 
 namespace Zaldaren.Drawing.Imaging.Shapes.Records;

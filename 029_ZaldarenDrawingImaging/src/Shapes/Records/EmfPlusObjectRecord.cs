@@ -12,7 +12,7 @@ public class EmfPlusObjectRecord : IShapeMetafileRecord
     private readonly byte[] byteData;
     private readonly int flagData;
 
-    public EmfPlusRecordType RecordType => EmfPlusRecordType.EmfPlusRecordTypeObject;
+    public EmfPlusRecordType RecordType => EmfPlusRecordType.Object;
 
     public EmfPlusObjectFlags Flags { get; internal set; }
 
