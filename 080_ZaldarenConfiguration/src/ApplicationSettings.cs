@@ -100,7 +100,7 @@ namespace Zaldaren.Configuration
 		/// </summary>
 		bool Exists(string settingName, PreferredRegistry preferred);
 
-		object Read(string settingName, object defaultValue);
+		object Read(string settingName, object defaultValue = null);
 
 		object Read(string settingName, object defaultValue, PreferredRegistry preferred);
 

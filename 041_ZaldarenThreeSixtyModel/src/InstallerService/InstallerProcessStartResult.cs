@@ -21,5 +21,10 @@ public enum InstallerProcessStartResult
     /// <summary>
     /// The instance has not been detected and a new instance *will* run.
     /// </summary>
-    Success = 2
+    Success = 2,
+
+    /// <summary>
+    /// The user declined the elevation prompt, so no new instance runs.
+    /// </summary>
+    UserCancelledElevation = 3
 }

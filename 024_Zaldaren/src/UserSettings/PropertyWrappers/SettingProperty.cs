@@ -35,10 +35,10 @@ namespace Zaldaren.UserSettings.PropertyWrappers {
         /// <typeparam name="TLegacySettings"></typeparam>
         /// <returns></returns>
         public static ISettingProperty<TProperty> FromRegistry<TProperty, TLegacySettings>(
-            TLegacySettings registrySettings,
+            this TLegacySettings registrySettings,
             string registryKey,
             LegacyRegistryTryParser<TProperty> legacyTryParser,
-            TProperty defaultValue,
+            TProperty defaultValue = default,
             PreferredRegistry preferredRegistry = PreferredRegistry.CurrentUser) where TLegacySettings : IReadOnlySettings {
             // The constructor takes preferredRegistry before the parser, which is not the order of
             // this method's parameters.
@@ -64,6 +64,18 @@ namespace Zaldaren.UserSettings.PropertyWrappers {
                                                                                   ValueSetter<TProperty, TSettings> valueSetter)
             where TSettings : class, new() {
             return new ModernizedSettingProperty<TProperty, TSettings>(legacyProperty, settingsMonitor, valueGetter, settingsUpdater, valueSetter);
+        }
+
+        /// <summary>
+        /// Modernize a legacy property with a new settings system, for reading only: writes go to
+        /// the legacy property alone.
+        /// </summary>
+        [PublicAPI]
+        public static ISettingProperty<TProperty> Modernize<TProperty, TSettings>(this ISettingProperty<TProperty> legacyProperty,
+                                                                                  IOptionsMonitor<TSettings> settingsMonitor,
+                                                                                  ValueGetter<TProperty, TSettings> valueGetter)
+            where TSettings : class, new() {
+            return legacyProperty.Modernize(settingsMonitor, valueGetter, null, null);
         }
 
         /// <summary>
