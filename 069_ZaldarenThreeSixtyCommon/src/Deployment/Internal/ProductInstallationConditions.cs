@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 using Serilog;
