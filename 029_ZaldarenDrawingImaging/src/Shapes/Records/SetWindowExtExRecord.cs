@@ -1,0 +1,35 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+
+namespace Zaldaren.Drawing.Imaging.Shapes.Records;
+
+/// <summary>
+/// EMR_SETWINDOWEXTEX (MS-EMF 2.3.11.30): the window extent, a SizeL.
+/// </summary>
+public class SetWindowExtExRecord : IShapeMetafileRecord
+{
+    private readonly byte[] byteData;
+
+    public EmfPlusRecordType RecordType => EmfPlusRecordType.EmfSetWindowExtEx;
+
+    public Point Extent { get; }
+
+    public SetWindowExtExRecord(byte[] data)
+    {
+        byteData = data;
+
+        using var memoryStream = new MemoryStream(data);
+        using var reader = new BinaryReader(memoryStream);
+        Extent = RecordDataReaders.ReadEmfSizeL(reader);
+    }
+
+    public MetafileRecord GetRecordData() =>
+        new()
+        {
+            RecordType = RecordType,
+            Flags = 0,
+            DataSize = byteData.Length,
+            Data = byteData
+        };
+}
