@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Drawing.Imaging.Shapes.Records;
 using Zaldaren.Model.Text;
 using System.Drawing.Imaging;
@@ -31,7 +32,7 @@ public static class MetafileShapeSource
                 {
                     // A zero data pointer leaves byteData null, and the record constructors then
                     // receive null.
-                    if (data != nint.Zero)
+                    if (data != IntPtr.Zero)
                     {
                         byteData = new byte[dataSize];
                         Marshal.Copy(data, byteData, 0, dataSize);
@@ -244,7 +245,7 @@ public static class MetafileShapeSource
             EmfPlusRecordType.EmfPolyBezierTo16 => new PolyBezierTo16Record(data),
             EmfPlusRecordType.EmfPolyPolygon16 => new PolyPolygon16Record(data),
             EmfPlusRecordType.EmfPolyPolyline16 => null,
-            EmfPlusRecordType.EmfRectangle => new RectangleRecord(data),
+            EmfPlusRecordType.EmfRectangle => new Records.RectangleRecord(data),
             EmfPlusRecordType.EmfSelectObject => new SelectObjectRecord(data),
             EmfPlusRecordType.EmfSetMapMode => new SetMapModeRecord(data),
             EmfPlusRecordType.EmfSetWindowExtEx => new SetWindowExtExRecord(data),

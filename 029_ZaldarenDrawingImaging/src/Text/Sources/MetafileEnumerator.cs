@@ -44,13 +44,13 @@ internal sealed class MetafileEnumerator : IMetafileEnumerator
             // Shifts the drawing so the metafile's top-left corner maps to the origin.
             graphics.TranslateTransform(-bounds.Left, -bounds.Top);
 
-            _ = graphics.EnumerateMetafile(this.metafile, bounds.Location, callback);
+            graphics.EnumerateMetafile(this.metafile, bounds.Location, callback);
         }
         finally
         {
             // The HDC is released here, before the using declarations dispose dummyGraphics and
             // the bitmap at method exit.
-            _ = dummyGraphics.ReleaseHdc(this.dummyDc);
+            dummyGraphics.ReleaseHdc(this.dummyDc);
             this.dummyDc = IntPtr.Zero;
         }
     }
