@@ -11,7 +11,6 @@ using Zaldaren.Drawing.Text;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.InteropServices;
 
-using UserVoice;
 
 using FontStretch = System.Windows.FontStretch;
 using FontStretches = System.Windows.FontStretches;
@@ -762,7 +761,7 @@ public static partial class DirectWrite
 
         if (!string.IsNullOrEmpty(fontData.Win32SubName))
         {
-            string win32SubName = candidateFont.GetInformationalString(localeName, SharpDX.DirectWrite.InformationalStringId.Win32SubfamilyNames);
+            string win32SubName = candidateFont.GetInformationalString(localeName, SharpDX.DirectWrite.InformationalStringId.Win32SubFamilyNames);
             if (string.IsNullOrEmpty(win32SubName) || !fontData.Win32SubName.Equals(win32SubName, StringComparison.OrdinalIgnoreCase))
             {
                 return false;

@@ -82,7 +82,7 @@ public sealed record DirectWriteFontData
     /// <summary>
     /// True if the current <see cref="Font"/> object represents a fake generated oblique or italic font face.
     /// </summary>
-    public bool SimulatedItalic { get; init; }
+    public bool SimulatedItalic { get; set; }
 
     /// <summary>
     /// The Win32 friendly GDI font family name.

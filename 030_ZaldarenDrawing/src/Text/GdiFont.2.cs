@@ -106,6 +106,6 @@ public partial class GdiFont
     [DllImport("gdi32.dll")]
     private static extern uint GetFontUnicodeRanges(IntPtr hdc, IntPtr lpgs);
 
-    [DllImport("gdi32.dll", CharSet = CharSet.Unicode)]
+    [DllImport("gdi32.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
     private static extern uint GetGlyphIndicesW(IntPtr hdc, string lpstr, int c, [Out] ushort[] pgi, uint fl);
 }

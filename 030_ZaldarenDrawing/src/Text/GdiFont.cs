@@ -84,6 +84,27 @@ public partial class GdiFont : IDisposable
 
     public Font ToFont() => (Font)font.Clone();
 
+    /// <summary>
+    /// The font as a GDI LOGFONT: its height in screen pixels (negative, so it is the character
+    /// height), weight, style, character set, precision, quality and face name.
+    /// </summary>
+    public LOGFONT ToLogFont()
+    {
+        using var graphics = Graphics.FromHwnd(IntPtr.Zero);
+        return new LOGFONT
+        {
+            lfHeight = -(int)Math.Round(SizeInPoints * graphics.DpiY / 72f),
+            lfWeight = Weight,
+            lfItalic = (byte)(Italic ? 1 : 0),
+            lfUnderline = (byte)(font.Underline ? 1 : 0),
+            lfStrikeOut = (byte)(font.Strikeout ? 1 : 0),
+            lfCharSet = GdiCharSet,
+            lfOutPrecision = (byte)Precision,
+            lfQuality = (byte)Quality,
+            lfFaceName = Name
+        };
+    }
+
     public bool Equals(GdiFont other) =>
         other != null && string.Equals(Name, other.Name, StringComparison.OrdinalIgnoreCase) && SizeInPoints == other.SizeInPoints && Style == other.Style;
 
