@@ -369,12 +369,6 @@ internal static class gdi32
     [DllImport("gdi32.dll")]
     public static extern int ExcludeClipRect(IntPtr hdc, int left, int top, int right, int bottom);
 
-    /// <summary>
-    /// Moves the window origin of the device context; the previous origin is written to lpPoint.
-    /// </summary>
-    [DllImport("gdi32.dll", EntryPoint = "SetWindowOrgEx", SetLastError = true)]
-    public static extern bool SetWindowOrgEx(IntPtr hdc, int x, int y, ref POINT lpPoint);
-
     [DllImport("gdi32.dll")]
     public static extern bool SetWindowOrgEx(IntPtr hdc, int x, int y, ref POINT lppt);
 
