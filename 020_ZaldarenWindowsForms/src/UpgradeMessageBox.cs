@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.Windows.Forms;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 
 namespace Zaldaren.Windows.Forms;

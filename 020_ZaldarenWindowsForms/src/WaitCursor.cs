@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 
 namespace Zaldaren.Windows.Forms;
 

@@ -4,7 +4,7 @@ using Zaldaren.Doubles.Experimental;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Text;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Ribbon;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms.Forms.Experimental;

@@ -1,5 +1,5 @@
 using Zaldaren.Drawing;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Resources.Properties;
 using Zaldaren.Windows.Forms.Metro;
 using System;

@@ -8,7 +8,7 @@ using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Ribbon.ToolTips;
 using Zaldaren.Ribbon;
 using Zaldaren.Model;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.Properties;

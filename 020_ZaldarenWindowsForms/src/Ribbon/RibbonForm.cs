@@ -12,7 +12,7 @@ using Zaldaren.Accessibility;
 using Zaldaren.Configuration;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Text;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms.Com;

@@ -1,0 +1,39 @@
+using System.Windows.Forms;
+
+namespace Zaldaren.Windows.Forms;
+
+/// <summary>
+/// ToolTip that can be shown on demand for a control (<see cref="Activate"/>) and hidden again
+/// without naming the window (<see cref="Hide"/>).
+/// </summary>
+public class ToolTipEx : ToolTip
+{
+    private Control control;
+
+    /// <summary>
+    /// Sets the text as the base does and remembers the control, which Hide acts on.
+    /// </summary>
+    public new void SetToolTip(Control control, string caption)
+    {
+        base.SetToolTip(control, caption);
+        this.control = control;
+    }
+
+    /// <summary>
+    /// Shows the control's tooltip text at once, just below the control, for AutoPopDelay milliseconds.
+    /// </summary>
+    public void Activate(Control control)
+    {
+        this.control = control;
+        Show(GetToolTip(control), control, 0, control.Height, AutoPopDelay);
+    }
+
+    /// <summary>
+    /// Hides the tooltip from the control it was last set or shown for.
+    /// </summary>
+    public void Hide()
+    {
+        if (control != null)
+            Hide(control);
+    }
+}
