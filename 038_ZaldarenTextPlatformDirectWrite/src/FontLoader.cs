@@ -11,7 +11,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.DirectWrite;
 using Zaldaren.Drawing.Text;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.IO;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Text.MultiLanguage;

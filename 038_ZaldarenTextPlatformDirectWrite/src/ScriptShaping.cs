@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using SharpDX.DirectWrite;
 
 namespace Zaldaren.Text.Platform.DirectWrite

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Diagnostics;
 using Zaldaren.Drawing.IO;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.IO;
 using Zaldaren.Windows.Forms;
 using Microsoft.VisualStudio.Threading;

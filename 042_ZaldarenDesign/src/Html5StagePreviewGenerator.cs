@@ -3,7 +3,7 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using Zaldaren.Design.Publish;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Player;
 using Zaldaren.Threading.TaskSchedulers;
 using Zaldaren.Windows.Forms.Publishing;

@@ -7,7 +7,7 @@ using Zaldaren.Caching;
 using Zaldaren.Diagnostics;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.IO;
 using Zaldaren.Player;
 using Zaldaren.Windows.Forms;

@@ -1,7 +1,7 @@
 using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Document;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model;
 using Zaldaren.Package;
 using Zaldaren.Resources.Properties;

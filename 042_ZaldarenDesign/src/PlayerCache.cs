@@ -4,7 +4,7 @@ using Zaldaren.Caching;
 using Zaldaren.Caching.Expirations;
 using Zaldaren.Design.Video.Publish.Hls;
 using Zaldaren.IO;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Player;
 using Zaldaren.Timeline;
 

@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Collections;
 using Zaldaren.History;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;

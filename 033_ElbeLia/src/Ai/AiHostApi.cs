@@ -10,7 +10,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.UI;
 using Zaldaren.Diagnostics;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using ElbeLia.Ai.ContentGeneration;
 using ElbeLia.Ai.Export;
 using ElbeLia.Ai.Export.Json;

@@ -1,5 +1,5 @@
 using Zaldaren.Design.Commands;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Portable;
 using ElbeLia.Properties;
 using ElbeLia.Internal;

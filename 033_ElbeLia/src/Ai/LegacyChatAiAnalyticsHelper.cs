@@ -1,7 +1,7 @@
 using System.Text.Json;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using ElbeLia.Ai.Export.Json;
 using static Zaldaren.Design.Properties.Resources;
 using System;

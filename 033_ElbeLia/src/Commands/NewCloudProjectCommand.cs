@@ -2,7 +2,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Diagnostics.Instrumentation;
 using Zaldaren.Drawing;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Resources;
 using ElbeLia.CloudManager;
 using ElbeLia.Properties;

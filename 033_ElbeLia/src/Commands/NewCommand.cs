@@ -7,7 +7,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Diagnostics.Instrumentation;
 using Zaldaren.Drawing;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Resources;
 using ElbeLia.Properties;
 

@@ -3,7 +3,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Design.SceneMatching;
 using Zaldaren.Design.UI;
 using Zaldaren.Documents;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Properties;
 using Zaldaren.Resources;
 using ElbeLia.Ribbon.Popups;

@@ -2,7 +2,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.ErrorList.View;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Resources;
 using ElbeLia.Properties;
 using Zaldaren.Windows.Forms;

@@ -5,7 +5,7 @@ using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Text;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Resources;

@@ -1,6 +1,6 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 

@@ -1,7 +1,7 @@
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Resources;
 using ElbeLia.Ribbon.Popups;
 using ElbeLia.ScreenRecorder2;

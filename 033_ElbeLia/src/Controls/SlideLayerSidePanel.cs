@@ -6,7 +6,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.UI.SlideLayers;
 using Zaldaren.Enums;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms.Metro;
 using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;

@@ -21,7 +21,7 @@ using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Timeline.View;
 using Zaldaren.Timeline.Events;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.Forms;
 using Autofac;

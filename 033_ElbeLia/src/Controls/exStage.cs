@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Zaldaren.Design;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Extensions;
 using Zaldaren.Runtime.InteropServices;

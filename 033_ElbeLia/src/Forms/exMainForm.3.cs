@@ -13,7 +13,7 @@ using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.UI.Options;
 using Zaldaren.Design.UI.Ribbon;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.IO;
 using Zaldaren.Licensing;
 using Zaldaren.Licensing.Instances;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Zaldaren;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Player;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;

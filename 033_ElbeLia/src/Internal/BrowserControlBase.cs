@@ -8,7 +8,7 @@ using System.Windows.Threading;
 using Zaldaren;
 using Zaldaren.Configuration;
 using Zaldaren.Design.UI.Ribbon;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms;

@@ -6,7 +6,7 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading;
 using System.Threading.Tasks;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Model.Growth;
 using Microsoft.VisualStudio.Threading;

@@ -17,7 +17,7 @@ using Zaldaren.Diagnostics;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using Zaldaren.Globalization.Translation;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Threading;
 using Zaldaren.Toast;
 using Zaldaren.Translation;

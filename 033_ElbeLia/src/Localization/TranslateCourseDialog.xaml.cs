@@ -7,7 +7,7 @@ using Zaldaren;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Localization.NovaCredits;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using ElbeLia.Properties;
 using Zaldaren.Wpf.View;
 using Autofac;

@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Threading;
 using Zaldaren.Configuration;
 using Zaldaren.Diagnostics;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 
 namespace ElbeLia.TeamMedia
 {

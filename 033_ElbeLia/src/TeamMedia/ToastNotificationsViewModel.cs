@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Threading;
 using Zaldaren.Collections.ObjectModel;
 using Zaldaren.Diagnostics;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Wpf.View;
 
 namespace ElbeLia.TeamMedia

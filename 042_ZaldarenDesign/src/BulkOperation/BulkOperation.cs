@@ -8,7 +8,7 @@ using Zaldaren.Design.Ai;
 using Zaldaren.Design.BulkOperation.Contracts;
 using Zaldaren.Design.BulkOperation.ViewModel;
 using Zaldaren.Design.Properties;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Toast;
 using Microsoft.VisualStudio.Threading;
 using Serilog;

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows;
 using Zaldaren.Configuration;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.ContentLibrary.View;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;

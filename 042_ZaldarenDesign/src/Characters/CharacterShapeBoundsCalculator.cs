@@ -2,7 +2,7 @@
 using System;
 using System.Drawing;
 using Zaldaren.Drawing;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 #endregion
 namespace Zaldaren.Design.Characters
 {

@@ -5,7 +5,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Diagnostics.Instrumentation;
 using Zaldaren.Drawing;
 using Zaldaren.Globalization;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Instances;

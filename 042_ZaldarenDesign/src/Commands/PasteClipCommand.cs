@@ -7,7 +7,7 @@ using Zaldaren.Diagnostics.Instrumentation;
 using Zaldaren.Design.Clipboard;
 using Zaldaren.Drawing;
 using Zaldaren.Globalization;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;

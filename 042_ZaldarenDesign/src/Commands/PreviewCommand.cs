@@ -11,7 +11,7 @@ using Zaldaren.Design.ReachThreeSixty;
 using Zaldaren.Design.UI;
 using Zaldaren.ThreeSixty.Facade;
 using Zaldaren.ThreeSixty.Model;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model;
 using Zaldaren.Player;
 using Zaldaren.Ribbon.Controls;

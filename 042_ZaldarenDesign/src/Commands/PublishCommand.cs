@@ -20,7 +20,7 @@ using Zaldaren.Design.Publish.ReachThreeSixty;
 using Zaldaren.ThreeSixty.Facade;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Design.ReachThreeSixty;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Translation;
 using Autofac;
 using Microsoft.VisualStudio.Threading;

@@ -19,7 +19,7 @@ using Zaldaren.Design.Publish.ThreeSixty.Model;
 using Zaldaren.Globalization;
 using Zaldaren.Globalization.HumanTranslationReview;
 using Zaldaren.Globalization.Translation;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Player;
 using Zaldaren.Resources;
 using Zaldaren.Threading;

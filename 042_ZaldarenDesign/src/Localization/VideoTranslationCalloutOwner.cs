@@ -5,7 +5,7 @@ using Autofac;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Controls;
 using Zaldaren.Design.Localization.ViewModel;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.IO;
 using Zaldaren.Model;
 using Zaldaren.Windows.Forms.Forms;

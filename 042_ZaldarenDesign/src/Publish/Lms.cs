@@ -2,7 +2,7 @@ using Zaldaren.Configuration;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Drawing;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.IO;
 using Zaldaren.Player;
 using Zaldaren.Text;

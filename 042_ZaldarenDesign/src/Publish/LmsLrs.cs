@@ -9,7 +9,7 @@ using System.Text;
 using System.Xml;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.IO;
 using Zaldaren.Player;
 using Zaldaren.Translation;

@@ -10,7 +10,7 @@ using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model;
 using Zaldaren.Player;
 using Zaldaren.Resources.Properties;

@@ -5,7 +5,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.Publish.ThreeSixty.Model;
 using Zaldaren.Diagnostics;
 using Zaldaren.Exceptions;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Utility;
 using static Zaldaren.Design.Properties.Resources;
 

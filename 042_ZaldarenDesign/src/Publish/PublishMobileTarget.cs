@@ -7,7 +7,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Doubles.Xml;
 using Zaldaren.FileSystem;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Metadata;
 using Zaldaren.Model.Validation;
 using Zaldaren.Player;

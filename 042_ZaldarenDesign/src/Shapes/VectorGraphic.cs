@@ -14,7 +14,7 @@ using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model;
 using Zaldaren.Model.Effects;
 using Zaldaren.Package;

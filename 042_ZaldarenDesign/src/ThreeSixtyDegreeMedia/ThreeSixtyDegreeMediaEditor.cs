@@ -27,7 +27,7 @@ using Zaldaren.Diagnostics;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
 using Zaldaren.Globalization.Translation.Messages;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model.Assets;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Translation;

@@ -8,7 +8,7 @@ using Zaldaren.Design.Foundation;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.Video.Analytics;
 using Zaldaren.Enums;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model;
 using Zaldaren.Resources.Properties;
 using Zaldaren.Video;

@@ -1,4 +1,4 @@
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using ElbeLia.AssetLibrary.Metadata;
 using ElbeLia.AssetLibrary.ViewModels;
 using Zaldaren.Wpf.View;

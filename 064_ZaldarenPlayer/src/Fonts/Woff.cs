@@ -3,7 +3,7 @@ using Zaldaren.Drawing;
 using Zaldaren.Drawing.DirectWrite;
 using Zaldaren.Drawing.Text;
 using Zaldaren.Exceptions;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Player.Fonts.Diagnostics;
 using Zaldaren.Runtime.InteropServices;
 using System;

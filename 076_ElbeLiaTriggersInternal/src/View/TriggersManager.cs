@@ -1,7 +1,7 @@
 #nullable enable
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers.UI;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Resources;
 using Zaldaren.Resources.Properties;
 using ElbeLia.Triggers.Internal.ViewModel;

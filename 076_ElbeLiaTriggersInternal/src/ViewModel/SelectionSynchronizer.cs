@@ -10,7 +10,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Windows.Forms;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;

@@ -5,7 +5,7 @@ using Zaldaren.Common;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Diagnostics;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using ElbeLia.Ai.ContentGeneration;
 using ElbeLia.Internal;
 using Autofac;

@@ -1,7 +1,7 @@
 using Zaldaren.Design.Commands;
 using Zaldaren.Configuration;
 using Zaldaren.Configuration.Subscriptions;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model;
 using Zaldaren.Resources;
 

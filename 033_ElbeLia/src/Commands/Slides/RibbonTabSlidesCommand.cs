@@ -1,5 +1,5 @@
 using Zaldaren.Design.Commands.Ribbon;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Localization;
 using Zaldaren.Model;
 using Zaldaren.Resources.Properties;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using ElbeLia.Import.Common.Interfaces;
 using ElbeLia.Shapes;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using System.Diagnostics;
 using System.IO;
 using Zaldaren.Design;

@@ -1,4 +1,4 @@
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using ElbeLia.Import.Common;
 using ElbeLia.Import.Common.Interfaces;
 using ElbeLia.Properties;

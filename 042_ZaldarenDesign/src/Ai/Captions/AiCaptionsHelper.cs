@@ -4,7 +4,7 @@ using Zaldaren.Design.BulkOperation.Contracts;
 using Zaldaren.Design.Properties;
 using Zaldaren.Video;
 using JoinableTaskExtensions = Zaldaren.Extensions.JoinableTaskExtensions;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Resources;
 using Zaldaren.Video.Encoder;
 using Zaldaren.Windows.Forms;

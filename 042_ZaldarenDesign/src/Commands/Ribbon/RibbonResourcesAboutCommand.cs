@@ -1,6 +1,6 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Instances;
 using System.Windows.Forms;

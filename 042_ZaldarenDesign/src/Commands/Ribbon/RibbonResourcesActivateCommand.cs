@@ -1,6 +1,6 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Licensing.Instances;
 using Zaldaren.Model.Licensing;
 using System.Windows.Forms;

@@ -1,7 +1,7 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
 using Zaldaren.Enums;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands.Ribbon

@@ -1,5 +1,5 @@
 using Zaldaren.Design.Properties;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using System;
 using System.Threading.Tasks;
 

@@ -10,7 +10,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
 using Zaldaren.Globalization.Translation.Messages;
 using Zaldaren.History;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;

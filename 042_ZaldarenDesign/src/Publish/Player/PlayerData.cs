@@ -50,7 +50,7 @@ using Zaldaren.Drawing.Text;
 using Zaldaren.Globalization;
 using Zaldaren.Globalization.HumanTranslationReview;
 using Zaldaren.History;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.IO;
 using Zaldaren.Model;
 using Zaldaren.Model.Player;

@@ -38,7 +38,7 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.IO;
 using Zaldaren.Model;
 using Zaldaren.Package;

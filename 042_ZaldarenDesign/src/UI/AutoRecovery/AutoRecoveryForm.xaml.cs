@@ -2,7 +2,7 @@ using System.IO;
 using System.Windows;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Wpf;
 using System.Windows.Interop;

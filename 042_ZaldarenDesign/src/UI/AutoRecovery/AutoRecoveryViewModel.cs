@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Input;
 using Zaldaren.Design.Commands;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Wpf;

@@ -2,7 +2,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Configuration.DependencyInjection;
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Globalization;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Properties;
 using Zaldaren.Windows.Forms.Instances;
 using Autofac;

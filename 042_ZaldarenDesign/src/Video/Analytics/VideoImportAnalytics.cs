@@ -1,5 +1,5 @@
 using Zaldaren.Enums;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model;
 using System;
 using System.Collections.Generic;

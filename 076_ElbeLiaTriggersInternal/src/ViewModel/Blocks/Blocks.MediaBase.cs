@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Properties;
 using ElbeLia.Triggers.Properties;
 using Zaldaren.Windows.Forms;

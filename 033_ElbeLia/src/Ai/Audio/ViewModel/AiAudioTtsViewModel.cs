@@ -5,7 +5,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Ai.Audio;
 using Zaldaren.Design.Localization.Properties;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model;
 using ElbeLia.AI.Analytics;
 using ElbeLia.Ai.Audio.Voices;

@@ -2,7 +2,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Diagnostics;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model.AI;
 using ElbeLia.Properties;
 using Zaldaren.Undo;

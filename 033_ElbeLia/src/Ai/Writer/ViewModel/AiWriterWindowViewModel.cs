@@ -9,7 +9,7 @@ using System.Windows.Input;
 using Zaldaren.Configuration;
 using Zaldaren.Diagnostics;
 using Zaldaren.Design;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using ElbeLia.AI.Analytics;

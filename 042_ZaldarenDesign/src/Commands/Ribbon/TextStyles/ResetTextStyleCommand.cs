@@ -6,7 +6,7 @@ using Zaldaren.Design.TextStyles;
 using Zaldaren.Design.TextStyles.Model;
 using Zaldaren.Design.TextStyles.UI;
 using Zaldaren.Design.UI.Ribbon;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;

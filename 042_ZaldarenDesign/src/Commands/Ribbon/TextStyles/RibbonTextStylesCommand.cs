@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.TextStyles.Model;
 using Zaldaren.Design.UI.Ribbon;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;

@@ -10,7 +10,7 @@ using Zaldaren.Design.Timeline;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Design.UI.Ribbon.Widgets;
 using Zaldaren.Globalization;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;

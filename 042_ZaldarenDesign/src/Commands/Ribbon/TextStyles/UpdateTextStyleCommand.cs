@@ -7,7 +7,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.TextStyles;
 using Zaldaren.Design.TextStyles.UI;
 using Zaldaren.Design.UI.Ribbon;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Text.Xml;
 using Zaldaren.Undo;

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using Zaldaren.Caching;
 using Zaldaren.Drawing;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using Zaldaren.IO;
 using Zaldaren.ThreeSixty.Model;
 

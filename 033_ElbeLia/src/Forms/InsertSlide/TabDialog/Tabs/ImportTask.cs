@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using Zaldaren.Collections.Generic;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Import;
 using ElbeLia.Import.Common;
 using ElbeLia.Import.Common.Extensions;

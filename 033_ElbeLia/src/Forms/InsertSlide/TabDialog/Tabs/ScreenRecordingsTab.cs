@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Zaldaren.Capture.Recording;
 using Zaldaren.Enums;
-using Zaldaren.Instances;
+using static Zaldaren.Instances;
 using ElbeLia.Capture.Import;
 using ElbeLia.Capture.Interfaces;
 using ElbeLia.Capture.Recording;
