@@ -11,7 +11,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
     /// Runs every child synchronizer at the same time. It completes only when all of them finish
     /// and surfaces any child failure.
     /// </summary>
-    internal sealed class ConsolidatedSynchronizer : Zaldaren.ThreeSixty.Core.Synchronizer
+    internal sealed class ConsolidatedSynchronizer : Zaldaren.ThreeSixty.Core.Internal.Synchronizer
     {
         private readonly IEnumerable<ISynchronizer> synchronizers;
 

@@ -14,7 +14,7 @@ using static System.StringComparison;
 
 namespace Zaldaren.ThreeSixty.Core.Internal;
 
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
+using EventArgs = System.EventArgs;
 
 /// <summary>
 /// One announcement as stored in the manifest. Id, Title, Description and ValidUntil must be

@@ -5,7 +5,7 @@ using Zaldaren.Diagnostics;
 using Zaldaren.ThreeSixty.Api;
 using Zaldaren.ThreeSixty.Model;
 using Microsoft.Extensions.Logging;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
+using EventArgs = System.EventArgs;
 
 #nullable enable
 

@@ -27,7 +27,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
 
         protected override Model.DownloadableAssetType DownloadableAssetType => Model.DownloadableAssetType.TemplateThumbnail;
 
-        public TemplateAssetFactory(IPersistence persistence, IPersistencePathFactory persistencePathFactory, Model.IAssetFactory assetFactory, IRequestConfiguration requestConfiguration, Core.IContainerNames containerNames, IApiVersionProvider apiVersionProvider)
+        public TemplateAssetFactory(IPersistence persistence, IPersistencePathFactory persistencePathFactory, Model.IAssetFactory assetFactory, IRequestConfiguration requestConfiguration, IContainerNames containerNames, IApiVersionProvider apiVersionProvider)
             : base(persistence, persistencePathFactory, assetFactory, requestConfiguration, apiVersionProvider)
         {
             // Content library templates use their own root container, so they never collide with

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.ThreeSixty.Model;
+using Zaldaren.ThreeSixty.Remoting.Model;
 using Newtonsoft.Json;
 
 namespace Zaldaren.ThreeSixty.Core.Internal

@@ -4,7 +4,7 @@ using System.Linq;
 
 using Zaldaren.ThreeSixty.Model;
 
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
+using EventArgs = System.EventArgs;
 
 namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
 {

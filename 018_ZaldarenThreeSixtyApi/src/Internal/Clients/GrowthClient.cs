@@ -1,6 +1,8 @@
 using Zaldaren.IO;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Model.Growth;
+using StorylineEngagement = Zaldaren.ThreeSixty.Model.StorylineEngagement;
+using GrowthIdentityResponse = Zaldaren.ThreeSixty.Model.GrowthIdentityResponse;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;

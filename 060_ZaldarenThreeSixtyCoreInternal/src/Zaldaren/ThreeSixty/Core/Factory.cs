@@ -11,6 +11,7 @@ using Zaldaren.ThreeSixty.Core.Internal;
 using Zaldaren.ThreeSixty.Core.Internal.Reach;
 using Zaldaren.ThreeSixty.Core.Internal.Review;
 using Zaldaren.ThreeSixty.Model;
+using SubscriptionFactory = Zaldaren.ContentLibrary.Core.SubscriptionFactory;
 using Autofac;
 using static Zaldaren.Configuration.ContainerFactoryBase;
 

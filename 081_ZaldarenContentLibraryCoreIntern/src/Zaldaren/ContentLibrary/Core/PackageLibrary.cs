@@ -4,7 +4,7 @@ using System.Linq;
 using Zaldaren.Diagnostics;
 using Zaldaren.ThreeSixty.Model;
 using Microsoft.Extensions.Logging;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
+using EventArgs = System.EventArgs;
 
 namespace Zaldaren.ContentLibrary.Core
 {
