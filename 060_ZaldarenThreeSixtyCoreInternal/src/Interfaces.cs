@@ -398,9 +398,9 @@ namespace Zaldaren.ThreeSixty.Core.Internal
 	internal interface ISubscriptionVerifier
 	{
 		/// <summary>
-		/// Returns the sign-in result together with an access token.
+		/// Returns the sign-in result together with the reason for it.
 		/// </summary>
-		Task<(SignInResult subscriptionState, string accessToken)> VerifyAsync(ISubscription subscription,
+		Task<(SignInResult SignInResult, string Reason)> VerifyAsync(ISubscription subscription,
 		                                                                       string userId);
 	}
 

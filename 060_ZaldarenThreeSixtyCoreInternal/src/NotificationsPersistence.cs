@@ -2,7 +2,6 @@ using System;
 using Zaldaren.IO;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
-using Zaldaren.ThreeSixty.Model.Internal;
 
 namespace Zaldaren.ThreeSixty.Core.Internal;
 

@@ -1,5 +1,4 @@
 using Zaldaren.Diagnostics;
-using Zaldaren.Scheduling;
 using Serilog;
 using System;
 using System.Reactive.Concurrency;

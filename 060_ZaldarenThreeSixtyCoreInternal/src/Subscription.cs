@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Zaldaren.ThreeSixty.Model;
-using IOfflineValidator = Zaldaren.ThreeSixty.Remoting.Model.IOfflineValidator;
+using IOfflineValidator = Zaldaren.ThreeSixty.Core.Internal.IOfflineValidator;
 
 namespace Zaldaren.ThreeSixty.Core.Internal
 {

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Zaldaren.Diagnostics;
 
 using Zaldaren.IO;
-using Zaldaren.Models;
 using Zaldaren.ThreeSixty.Api;
 using Zaldaren.ThreeSixty.Model;
 

@@ -6,7 +6,6 @@ using Zaldaren.Doubles.IO;
 using Zaldaren.Ioc;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Api;
-using Zaldaren.ThreeSixty.Api.ManifestProcessing;
 using Zaldaren.ThreeSixty.Core.Internal;
 using Zaldaren.ThreeSixty.Core.Internal.Reach;
 using Zaldaren.ThreeSixty.Core.Internal.Review;
