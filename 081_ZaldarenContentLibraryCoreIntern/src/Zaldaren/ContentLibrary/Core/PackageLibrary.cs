@@ -197,12 +197,12 @@ namespace Zaldaren.ContentLibrary.Core
 		{
 			return ( sender, args ) =>
 			{
-				// A null result counts as Failed. The status only moves from Ok to Failed, never
+				// A null result counts as Failed. The status only moves from Succeeded to Failed, never
 				// the other way.
 				var downloadResult = args?.Value?.Status ?? DownloadResultStatus.Failed;
 				try
 				{
-					if ( downloadResult != DownloadResultStatus.Ok )
+					if ( downloadResult != DownloadResultStatus.Succeeded )
 					{
 						return;
 					}

@@ -1,0 +1,28 @@
+using System;
+using System.Globalization;
+
+namespace Zaldaren.Translation
+{
+    /// <summary>
+    /// Compares cultures by the neutral culture (the language) they belong to, so en-US and en-GB
+    /// match while en-US and de-DE do not.
+    /// </summary>
+    public static class CultureInfoExtensions
+    {
+        public static bool NeutralCulturesMatch(this CultureInfo cultureInfo, CultureInfo otherCultureInfo)
+        {
+            return string.Equals(GetNeutralCulture(cultureInfo).Name, GetNeutralCulture(otherCultureInfo).Name, StringComparison.OrdinalIgnoreCase);
+        }
+
+        private static CultureInfo GetNeutralCulture(CultureInfo cultureInfo)
+        {
+            // Walks up the parents until a neutral culture; the invariant culture is its own parent.
+            while (!cultureInfo.IsNeutralCulture && !cultureInfo.Equals(CultureInfo.InvariantCulture))
+            {
+                cultureInfo = cultureInfo.Parent;
+            }
+
+            return cultureInfo;
+        }
+    }
+}
