@@ -6,11 +6,11 @@ using Zaldaren.Doubles.IO;
 using Zaldaren.Ioc;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Api;
-using Zaldaren.ThreeSixty.Api.ManifestProcessing;
 using Zaldaren.ThreeSixty.Core.Internal;
 using Zaldaren.ThreeSixty.Core.Internal.Reach;
 using Zaldaren.ThreeSixty.Core.Internal.Review;
 using Zaldaren.ThreeSixty.Model;
+using SubscriptionFactory = Zaldaren.ContentLibrary.Core.SubscriptionFactory;
 using Autofac;
 using static Zaldaren.Configuration.ContainerFactoryBase;
 

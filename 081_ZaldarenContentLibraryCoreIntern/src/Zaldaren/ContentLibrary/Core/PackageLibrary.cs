@@ -4,7 +4,7 @@ using System.Linq;
 using Zaldaren.Diagnostics;
 using Zaldaren.ThreeSixty.Model;
 using Microsoft.Extensions.Logging;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
+using EventArgs = System.EventArgs;
 
 namespace Zaldaren.ContentLibrary.Core
 {
@@ -197,12 +197,12 @@ namespace Zaldaren.ContentLibrary.Core
 		{
 			return ( sender, args ) =>
 			{
-				// A null result counts as Failed. The status only moves from Ok to Failed, never
+				// A null result counts as Failed. The status only moves from Succeeded to Failed, never
 				// the other way.
 				var downloadResult = args?.Value?.Status ?? DownloadResultStatus.Failed;
 				try
 				{
-					if ( downloadResult != DownloadResultStatus.Ok )
+					if ( downloadResult != DownloadResultStatus.Succeeded )
 					{
 						return;
 					}
