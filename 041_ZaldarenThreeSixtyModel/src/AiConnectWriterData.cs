@@ -11,6 +11,14 @@ namespace Zaldaren.ThreeSixty.Model
     [Newtonsoft.Json.JsonObject]
     public class AiConnectWriterData
     {
+        public AiConnectWriterData(string? sessionId, string? courseId, int retryAttempt, int wentBack)
+        {
+            SessionId = sessionId;
+            CourseId = courseId;
+            RetryAttempt = retryAttempt;
+            WentBack = wentBack;
+        }
+
         /// <summary>
         /// The session id
         /// </summary>
@@ -24,15 +32,15 @@ namespace Zaldaren.ThreeSixty.Model
         public string? CourseId { get; set; }
 
         /// <summary>
-        /// Whether we are retrying after a connect failure
+        /// The retry after a connect failure this is, 0 for the first attempt
         /// </summary>
         [JsonProperty("retryAttempt"), Key("RetryAttempt")]
-        public bool RetryAttempt { get; set; }
+        public int RetryAttempt { get; set; }
         
         /// <summary>
-        /// A flag on whether we went back to this page via the back button
+        /// How many pages we went back to this page via the back button (the pages after it), 0 for none
         /// </summary>
         [JsonProperty("wentBack"), Key("WentBack")]
-        public bool WentBack { get; set; }
+        public int WentBack { get; set; }
     }
 }

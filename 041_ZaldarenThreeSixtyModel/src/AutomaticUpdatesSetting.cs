@@ -58,7 +58,7 @@ public sealed class AutomaticUpdatesSetting : IAutomaticUpdatesSetting
         // newer settings, fire SettingUpdated, and are skipped when the value is unchanged.
         this.isAutomaticUpdatesEnabled = settings
             .FromRegistry(IsAutomaticUpdatesEnabledKey,
-                          LegacyRegistryTryParser: bool.TryParse,
+                          legacyTryParser: bool.TryParse,
                           defaultValue: true)
             .Modernize(updatesSettings,
                        (UpdatesSettings us) => us.AutomaticUpdates,
@@ -71,7 +71,7 @@ public sealed class AutomaticUpdatesSetting : IAutomaticUpdatesSetting
         // Because of that we use a string property.
         this.analyticsValue = settings
                                .FromRegistry(IsAutomaticUpdatesEnabledKey,
-                                             LegacyRegistryTryParser: (string registryValue, out string returnValue) =>
+                                             legacyTryParser: (string registryValue, out string returnValue) =>
                                              {
                                                  // The string is built from isEnabled even when
                                                  // parsing fails, where isEnabled is false, so the

@@ -10,7 +10,7 @@ namespace Zaldaren.ThreeSixty.Model;
 /// </summary>
 [Serializable]
 [MessagePackObject(keyAsPropertyName: true)]
-public sealed class ContentFile
+public sealed partial class ContentFile
 {
     [JsonProperty(PropertyName = "contentId")]
     public string ContentId { get; private set; }

@@ -11,7 +11,7 @@ namespace  Zaldaren.ThreeSixty.Model
     /// </summary>
     [MessagePack.MessagePackObject(true)]
     [Serializable]
-    public sealed class SupportedLanguage
+    public sealed partial class SupportedLanguage
     {
         // Json for DTO
         [JsonProperty("language")]
@@ -28,7 +28,7 @@ namespace  Zaldaren.ThreeSixty.Model
 
     [MessagePack.MessagePackObject(true)]
     [Serializable]
-    public sealed class TranslatedContent
+    public sealed partial class TranslatedContent
     {
         // Json for DTO
 
@@ -61,7 +61,7 @@ namespace  Zaldaren.ThreeSixty.Model
     }
     [MessagePack.MessagePackObject(true)]
    [Serializable]
-   public sealed class TranslationProgress
+   public sealed partial class TranslationProgress
     {
        // Json for DTO
        [JsonProperty("status")]

@@ -8,7 +8,7 @@ namespace Zaldaren.ThreeSixty.Model;
 /// JSON names below.
 /// </summary>
 [MessagePackObject(keyAsPropertyName: true)]
-public sealed class MediaRetranslationResult {
+public sealed partial class MediaRetranslationResult {
     [JsonProperty("regeneratedFromRequestId")]
     public string RegeneratedFromRequestId { get; private set; }
 

@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 namespace Zaldaren.ThreeSixty.Model;
 
 [MessagePackObject(keyAsPropertyName: true)]
-public sealed class MediaTargetTranslationResult {
+public sealed partial class MediaTargetTranslationResult {
     [JsonProperty("status")]
     public string Status { get; private set; }
 

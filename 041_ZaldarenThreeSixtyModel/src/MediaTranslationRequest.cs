@@ -7,7 +7,7 @@ namespace Zaldaren.ThreeSixty.Model;
 
 [Serializable]
 [MessagePackObject(keyAsPropertyName: true)]
-public sealed class MediaTranslationRequest {
+public sealed partial class MediaTranslationRequest {
     [JsonProperty("id")]
     public string Id { get; private set; }
 

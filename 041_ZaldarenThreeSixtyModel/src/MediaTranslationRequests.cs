@@ -7,7 +7,7 @@ namespace Zaldaren.ThreeSixty.Model;
 
 [Serializable]
 [MessagePackObject(keyAsPropertyName: true)]
-public sealed class MediaTranslationRequests {
+public sealed partial class MediaTranslationRequests {
     /// <summary>
     /// Results stays null when the payload has no results key; nothing here creates an empty list.
     /// </summary>

@@ -10,7 +10,7 @@ namespace Zaldaren.ThreeSixty.Model
     /// A default implementation for the <see cref="IStockMedia"/> interface.
     /// </summary>
     [MessagePackObject(true)]
-    public sealed class StockMedia : IStockMedia
+    public sealed partial class StockMedia : IStockMedia
     {
         /// <summary>
         /// Required.Always makes Json.NET throw when the id, thumbnail_url or download_url is

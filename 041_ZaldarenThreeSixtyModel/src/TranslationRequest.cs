@@ -12,7 +12,7 @@ namespace Zaldaren.ThreeSixty.Model
     /// keys members by name, so renaming a property changes the wire key.
     /// </summary>
     [Serializable, MessagePackObject(true)]
-    public sealed class TranslationRequest
+    public sealed partial class TranslationRequest
     {
         [JsonProperty("userId")]
         public string UserId { get; private set; } = default!;

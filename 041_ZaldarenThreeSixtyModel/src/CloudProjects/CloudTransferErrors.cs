@@ -35,7 +35,7 @@ namespace Zaldaren.ThreeSixty.Model.CloudProjects
 
                 HttpClientException http => http.IsServerError || http.IsRateLimited || (int)http.StatusCode == 408,
                 HttpRequestException request => request.StatusCode is { } status
-                    ? (int)status >= 500 || status == HttpStatusCode.TooManyRequests || status == HttpStatusCode.RequestTimeout
+                    ? (int)status >= 500 || status == (HttpStatusCode)429 || status == HttpStatusCode.RequestTimeout
                     : true,
                 System.Net.Sockets.SocketException => true,
                 TimeoutException => true,
@@ -88,9 +88,9 @@ namespace Zaldaren.ThreeSixty.Model.CloudProjects
         {
             var inner = Unwrap(exception);
 
-            // A local I/O fault is not a transfer failure, unless it is the HTTP stream breaking or a socket
-            // dropping underneath it.
-            var transferCause = inner is IOException io && inner is not HttpIOException && inner.InnerException is not System.Net.Sockets.SocketException;
+            // A local I/O fault is not a transfer failure, unless it is a socket dropping underneath it
+            // (.NET Framework has no HttpIOException to tell the HTTP stream breaking).
+            var transferCause = inner is IOException io && inner.InnerException is not System.Net.Sockets.SocketException;
 
             return IsTransient(exception) && !transferCause;
         }

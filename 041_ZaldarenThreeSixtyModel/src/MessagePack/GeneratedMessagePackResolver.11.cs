@@ -191,23 +191,23 @@ namespace MessagePack
                                     reader.Skip();
                                 }
                                 var ____result = new global::Zaldaren.ThreeSixty.Model.AI.AiTtsModel();
-                                ____result.ModelId = __ModelId__;
-                                ____result.Name = __Name__;
-                                ____result.CanBeFuneTuned = __CanBeFuneTuned__;
-                                ____result.CanDoTextToSpeech = __CanDoTextToSpeech__;
-                                ____result.CanDoVoiceConversion = __CanDoVoiceConversion__;
-                                ____result.CanUseStyle = __CanUseStyle__;
-                                ____result.CanUseSpeakerBoost = __CanUseSpeakerBoost__;
-                                ____result.ServesProVoices = __ServesProVoices__;
-                                ____result.TokenCostFactor = __TokenCostFactor__;
-                                ____result.Description = __Description__;
-                                ____result.RequiresAlphaAccess = __RequiresAlphaAccess__;
-                                ____result.MaxCharactersRequestFreeUser = __MaxCharactersRequestFreeUser__;
-                                ____result.MaxCharactersRequestSubscribedUser = __MaxCharactersRequestSubscribedUser__;
-                                ____result.MaximumTextLengthPerRequest = __MaximumTextLengthPerRequest__;
-                                ____result.Languages = __Languages__;
-                                ____result.ModelRates = __ModelRates__;
-                                ____result.ConcurrencyGroup = __ConcurrencyGroup__;
+                                ____result = ____result with { ModelId = __ModelId__ };
+                                ____result = ____result with { Name = __Name__ };
+                                ____result = ____result with { CanBeFuneTuned = __CanBeFuneTuned__ };
+                                ____result = ____result with { CanDoTextToSpeech = __CanDoTextToSpeech__ };
+                                ____result = ____result with { CanDoVoiceConversion = __CanDoVoiceConversion__ };
+                                ____result = ____result with { CanUseStyle = __CanUseStyle__ };
+                                ____result = ____result with { CanUseSpeakerBoost = __CanUseSpeakerBoost__ };
+                                ____result = ____result with { ServesProVoices = __ServesProVoices__ };
+                                ____result = ____result with { TokenCostFactor = __TokenCostFactor__ };
+                                ____result = ____result with { Description = __Description__ };
+                                ____result = ____result with { RequiresAlphaAccess = __RequiresAlphaAccess__ };
+                                ____result = ____result with { MaxCharactersRequestFreeUser = __MaxCharactersRequestFreeUser__ };
+                                ____result = ____result with { MaxCharactersRequestSubscribedUser = __MaxCharactersRequestSubscribedUser__ };
+                                ____result = ____result with { MaximumTextLengthPerRequest = __MaximumTextLengthPerRequest__ };
+                                ____result = ____result with { Languages = __Languages__ };
+                                ____result = ____result with { ModelRates = __ModelRates__ };
+                                ____result = ____result with { ConcurrencyGroup = __ConcurrencyGroup__ };
                                 // This decrement balances the DepthStep at the top of the method.
                                 reader.Depth--;
                                 return ____result;
@@ -286,7 +286,7 @@ namespace MessagePack
                                 // The result is built only after every pair has been read. A key
                                 // that doesn't appear leaves its property at null.
                                 var ____result = new global::Zaldaren.ThreeSixty.Model.AI.AiTtsModelRate();
-                                ____result.CharacterCostMultiplier = __CharacterCostMultiplier__;
+                                ____result = ____result with { CharacterCostMultiplier = __CharacterCostMultiplier__ };
                                 reader.Depth--;
                                 return ____result;
                             }

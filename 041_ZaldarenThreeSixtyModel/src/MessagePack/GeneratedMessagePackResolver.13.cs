@@ -268,7 +268,7 @@ namespace MessagePack
                                 continue;
                             }
 
-                            ____result.Decisions = formatterResolver.GetFormatterWithVerify<owner_1020109654k0>().Deserialize(ref reader, options);
+                            ____result = ____result with { Decisions = formatterResolver.GetFormatterWithVerify<owner_1020109654k0>().Deserialize(ref reader, options) };
                                             continue;
                                         case 10:
                             if (!global::System.MemoryExtensions.SequenceEqual<byte>(stringKey, GetSpan_WasFetched().Slice(1)))
@@ -277,7 +277,7 @@ namespace MessagePack
                                 continue;
                             }
 
-                            ____result.WasFetched = reader.ReadBoolean();
+                            ____result = ____result with { WasFetched = reader.ReadBoolean() };
                                             continue;
                                         default:
                                             reader.Skip();
@@ -337,7 +337,7 @@ namespace MessagePack
                                 continue;
                             }
 
-                            ____result.CreditSystem = formatterResolver.GetFormatterWithVerify<owner_223944686k0>().Deserialize(ref reader, options);
+                            ____result = ____result with { CreditSystem = formatterResolver.GetFormatterWithVerify<owner_223944686k0>().Deserialize(ref reader, options) };
                                             continue;
                                         case 10:
                             if (!global::System.MemoryExtensions.SequenceEqual<byte>(stringKey, GetSpan_WasFetched().Slice(1)))
@@ -346,7 +346,7 @@ namespace MessagePack
                                 continue;
                             }
 
-                            ____result.WasFetched = reader.ReadBoolean();
+                            ____result = ____result with { WasFetched = reader.ReadBoolean() };
                                             continue;
                                         default:
                                             reader.Skip();
@@ -416,7 +416,7 @@ namespace MessagePack
                                 continue;
                             }
 
-                            ____result.Status = formatterResolver.GetFormatterWithVerify<owner_2358496625k0>().Deserialize(ref reader, options);
+                            ____result = ____result with { Status = formatterResolver.GetFormatterWithVerify<owner_2358496625k0>().Deserialize(ref reader, options) };
                                             continue;
                                         case 9:
                             if (!global::System.MemoryExtensions.SequenceEqual<byte>(stringKey, GetSpan_ProjectId().Slice(1)))
@@ -425,7 +425,7 @@ namespace MessagePack
                                 continue;
                             }
 
-                            ____result.ProjectId = formatterResolver.GetFormatterWithVerify<global::System.String>().Deserialize(ref reader, options);
+                            ____result = ____result with { ProjectId = formatterResolver.GetFormatterWithVerify<global::System.String>().Deserialize(ref reader, options) };
                                             continue;
                                         case 8:
                             if (global::MessagePack.Internal.AutomataKeyGen.GetKey(ref stringKey) != 7526747875169823046UL)
@@ -434,7 +434,7 @@ namespace MessagePack
                                 continue;
                             }
 
-                            ____result.FilePath = formatterResolver.GetFormatterWithVerify<global::System.String>().Deserialize(ref reader, options);
+                            ____result = ____result with { FilePath = formatterResolver.GetFormatterWithVerify<global::System.String>().Deserialize(ref reader, options) };
                                             continue;
                                         default:
                                             reader.Skip();
@@ -591,14 +591,14 @@ namespace MessagePack
                                 }
 
                     var ____result = new owner_1239140892();
-                    ____result.Id = __Id__;
-                    ____result.Kind = __Kind__;
-                    ____result.ProjectId = __ProjectId__;
-                    ____result.Title = __Title__;
-                    ____result.OwnerUserId = __OwnerUserId__;
-                    ____result.PendingSaveId = __PendingSaveId__;
-                    ____result.IsKeptUntilAcknowledged = __IsKeptUntilAcknowledged__;
-                    ____result.RaisedAt = __RaisedAt__;
+                    ____result = ____result with { Id = __Id__ };
+                    ____result = ____result with { Kind = __Kind__ };
+                    ____result = ____result with { ProjectId = __ProjectId__ };
+                    ____result = ____result with { Title = __Title__ };
+                    ____result = ____result with { OwnerUserId = __OwnerUserId__ };
+                    ____result = ____result with { PendingSaveId = __PendingSaveId__ };
+                    ____result = ____result with { IsKeptUntilAcknowledged = __IsKeptUntilAcknowledged__ };
+                    ____result = ____result with { RaisedAt = __RaisedAt__ };
                                 reader.Depth--;
                                 return ____result;
                             }

@@ -549,11 +549,11 @@ namespace MessagePack
                                 // means the object exists only once the map has been fully
                                 // consumed.
                                 var ____result = new global::Zaldaren.ThreeSixty.Model.Growth.CreditPurchaserIdentity();
-                                ____result.IsPurchaser = __IsPurchaser__;
-                                ____result.PurchasedByReseller = __PurchasedByReseller__;
-                                ____result.SelfServiceCheckoutEnabled = __SelfServiceCheckoutEnabled__;
-                                ____result.SubscriptionId = __SubscriptionId__;
-                                ____result.WasFetched = __WasFetched__;
+                                ____result = ____result with { IsPurchaser = __IsPurchaser__ };
+                                ____result = ____result with { PurchasedByReseller = __PurchasedByReseller__ };
+                                ____result = ____result with { SelfServiceCheckoutEnabled = __SelfServiceCheckoutEnabled__ };
+                                ____result = ____result with { SubscriptionId = __SubscriptionId__ };
+                                ____result = ____result with { WasFetched = __WasFetched__ };
                                 reader.Depth--;
                                 return ____result;
                             }

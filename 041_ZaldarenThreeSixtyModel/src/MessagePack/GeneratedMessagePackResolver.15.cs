@@ -403,8 +403,8 @@ namespace MessagePack
                                 // Values are collected into locals first and assigned after the
                                 // loop, so a failure mid-map never yields a half-filled object.
                                 var ____result = new global::Zaldaren.ThreeSixty.Model.NovaCredits.NovaCreditStatusResult();
-                                ____result.Status = __Status__;
-                                ____result.WasFetched = __WasFetched__;
+                                ____result = ____result with { Status = __Status__ };
+                                ____result = ____result with { WasFetched = __WasFetched__ };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -582,14 +582,15 @@ namespace MessagePack
 
                                 // Properties are assigned only after the map is fully read. The
                                 // default constructor is expected to leave nothing required unset.
-                                var ____result = new global::Zaldaren.ThreeSixty.Model.Publishing.PublishTrackingCreateRequest();
-                                ____result.UserId = __UserId__;
-                                ____result.CourseId = __CourseId__;
-                                ____result.CourseTitle = __CourseTitle__;
-                                ____result.PublishingTarget = __PublishingTarget__;
-                                ____result.IsLocalizationTranslation = __IsLocalizationTranslation__;
-                                ____result.Languages = __Languages__;
-                                ____result.PublishingContext = __PublishingContext__;
+                                var ____result = new global::Zaldaren.ThreeSixty.Model.Publishing.PublishTrackingCreateRequest() {
+                                    UserId = __UserId__,
+                                    CourseId = __CourseId__,
+                                    CourseTitle = __CourseTitle__,
+                                    PublishingTarget = __PublishingTarget__,
+                                    IsLocalizationTranslation = __IsLocalizationTranslation__,
+                                    Languages = __Languages__,
+                                    PublishingContext = __PublishingContext__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -673,9 +674,10 @@ namespace MessagePack
                                 }
 
                                 // Both properties stay null when their keys are absent.
-                                var ____result = new global::Zaldaren.ThreeSixty.Model.Publishing.PublishTrackingCreateResult();
-                                ____result.Session = __Session__;
-                                ____result.ProblemDetails = __ProblemDetails__;
+                                var ____result = new global::Zaldaren.ThreeSixty.Model.Publishing.PublishTrackingCreateResult() {
+                                    Session = __Session__,
+                                    ProblemDetails = __ProblemDetails__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -759,9 +761,10 @@ namespace MessagePack
 
                                 // Assigned after the loop. Absent keys leave PublishingGroupId and
                                 // EventIds null.
-                                var ____result = new global::Zaldaren.ThreeSixty.Model.Publishing.PublishTrackingSession();
-                                ____result.PublishingGroupId = __PublishingGroupId__;
-                                ____result.EventIds = __EventIds__;
+                                var ____result = new global::Zaldaren.ThreeSixty.Model.Publishing.PublishTrackingSession() {
+                                    PublishingGroupId = __PublishingGroupId__,
+                                    EventIds = __EventIds__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }

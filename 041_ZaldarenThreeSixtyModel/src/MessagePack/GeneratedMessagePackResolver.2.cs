@@ -107,8 +107,8 @@ namespace MessagePack
                                 // The object is built only after the whole map has been read. If
                                 // reading throws partway, no half-filled instance escapes.
                                 var ____result = new global::Zaldaren.ThreeSixty.Model.OrcaGetSubscriptionResponse.Features();
-                                ____result.Ai_Assistant = __Ai_Assistant__;
-                                ____result.Localization = __Localization__;
+                                ____result = ____result with { Ai_Assistant = __Ai_Assistant__ };
+                                ____result = ____result with { Localization = __Localization__ };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -237,11 +237,11 @@ namespace MessagePack
                                 // Missing keys leave properties null. The result is never null
                                 // once a map has been read, even from an empty map.
                                 var ____result = new global::Zaldaren.ThreeSixty.Model.OrcaGetSubscriptionResponse.GetSubscription();
-                                ____result.Id = __Id__;
-                                ____result.Plan = __Plan__;
-                                ____result.Start_Date = __Start_Date__;
-                                ____result.End_Date = __End_Date__;
-                                ____result.Features = __Features__;
+                                ____result = ____result with { Id = __Id__ };
+                                ____result = ____result with { Plan = __Plan__ };
+                                ____result = ____result with { Start_Date = __Start_Date__ };
+                                ____result = ____result with { End_Date = __End_Date__ };
+                                ____result = ____result with { Features = __Features__ };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -299,7 +299,7 @@ namespace MessagePack
                                 }
 
                                 var ____result = new global::Zaldaren.ThreeSixty.Model.OrcaGetSubscriptionResponse.GetSubscriptionData();
-                                ____result.GetSubscription = __GetSubscription__;
+                                ____result = ____result with { GetSubscription = __GetSubscription__ };
                                 // This balances the DepthStep above on the normal path.
                                 reader.Depth--;
                                 return ____result;
@@ -437,12 +437,12 @@ namespace MessagePack
                                 }
 
                                 var ____result = new global::Zaldaren.ThreeSixty.Model.OrcaGetSubscriptionResponse.Localization();
-                                ____result.Status = __Status__;
-                                ____result.Plan = __Plan__;
-                                ____result.Billing_Model = __Billing_Model__;
-                                ____result.Credit_Limit = __Credit_Limit__;
-                                ____result.Term_Start = __Term_Start__;
-                                ____result.Term_End = __Term_End__;
+                                ____result = ____result with { Status = __Status__ };
+                                ____result = ____result with { Plan = __Plan__ };
+                                ____result = ____result with { Billing_Model = __Billing_Model__ };
+                                ____result = ____result with { Credit_Limit = __Credit_Limit__ };
+                                ____result = ____result with { Term_Start = __Term_Start__ };
+                                ____result = ____result with { Term_End = __Term_End__ };
                                 // This must pair with the DepthStep at the start of this method.
                                 reader.Depth--;
                                 return ____result;

@@ -179,12 +179,12 @@ namespace MessagePack
                             // Properties are assigned only after the loop ends, so a failure
                             // partway through the map never returns a half-filled object.
                             var ____result = new global::Zaldaren.ThreeSixty.Model.BulkTranslationParameters();
-                            ____result.InputFileName = __InputFileName__;
-                            ____result.SourceLanguageCode = __SourceLanguageCode__;
-                            ____result.GlossaryGroupId = __GlossaryGroupId__;
-                            ____result.LanguageMapVersion = __LanguageMapVersion__;
-                            ____result.TargetLanguages = __TargetLanguages__;
-                            ____result.TranslationContext = __TranslationContext__;
+                            ____result = ____result with { InputFileName = __InputFileName__ };
+                            ____result = ____result with { SourceLanguageCode = __SourceLanguageCode__ };
+                            ____result = ____result with { GlossaryGroupId = __GlossaryGroupId__ };
+                            ____result = ____result with { LanguageMapVersion = __LanguageMapVersion__ };
+                            ____result = ____result with { TargetLanguages = __TargetLanguages__ };
+                            ____result = ____result with { TranslationContext = __TranslationContext__ };
                             // Undoes the DepthStep above. This is only reached on success; an
                             // exception skips it.
                             reader.Depth--;
@@ -552,8 +552,8 @@ namespace MessagePack
                             }
 
                             var ____result = new global::Zaldaren.ThreeSixty.Model.EngagementIdentityParameters();
-                            ____result.Location = __Location__;
-                            ____result.ForceEngagement = __ForceEngagement__;
+                            ____result = ____result with { Location = __Location__ };
+                            ____result = ____result with { ForceEngagement = __ForceEngagement__ };
                             reader.Depth--;
                             return ____result;
                         }
@@ -669,10 +669,10 @@ namespace MessagePack
                             // Properties are set only after the loop, so a read that fails partway
                             // never yields a partly filled object.
                             var ____result = new global::Zaldaren.ThreeSixty.Model.EngagementPayloadParameters();
-                            ____result.Action = __Action__;
-                            ____result.Lang = __Lang__;
-                            ____result.Location = __Location__;
-                            ____result.ForceEngagement = __ForceEngagement__;
+                            ____result = ____result with { Action = __Action__ };
+                            ____result = ____result with { Lang = __Lang__ };
+                            ____result = ____result with { Location = __Location__ };
+                            ____result = ____result with { ForceEngagement = __ForceEngagement__ };
                             reader.Depth--;
                             return ____result;
                         }

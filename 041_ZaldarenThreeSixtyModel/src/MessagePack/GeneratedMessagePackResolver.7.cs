@@ -122,9 +122,9 @@ namespace MessagePack
                             // The object is built only after the whole map has been read, so a key
                             // that appears twice leaves the last value read.
                             var ____result = new global::Zaldaren.ThreeSixty.Model.GlobalFileItem();
-                            ____result.Id = __Id__;
-                            ____result.Type = __Type__;
-                            ____result.Description = __Description__;
+                            ____result = ____result with { Id = __Id__ };
+                            ____result = ____result with { Type = __Type__ };
+                            ____result = ____result with { Description = __Description__ };
                             // Undoes the DepthStep above. The early null return does not call
                             // DepthStep, so it must not decrement either.
                             reader.Depth--;
@@ -197,8 +197,8 @@ namespace MessagePack
                             }
 
                             var ____result = new global::Zaldaren.ThreeSixty.Model.GlobalFileType();
-                            ____result.Id = __Id__;
-                            ____result.Description = __Description__;
+                            ____result = ____result with { Id = __Id__ };
+                            ____result = ____result with { Description = __Description__ };
                             reader.Depth--;
                             return ____result;
                         }
@@ -275,8 +275,8 @@ namespace MessagePack
                             }
 
                             var ____result = new global::Zaldaren.ThreeSixty.Model.GlobalFilesResponse();
-                            ____result.Types = __Types__;
-                            ____result.Files = __Files__;
+                            ____result = ____result with { Types = __Types__ };
+                            ____result = ____result with { Files = __Files__ };
                             reader.Depth--;
                             return ____result;
                         }
@@ -443,7 +443,7 @@ namespace MessagePack
                             }
 
                             var ____result = new global::Zaldaren.ThreeSixty.Model.OrcaGetSubscriptionResponse();
-                            ____result.Data = __Data__;
+                            ____result = ____result with { Data = __Data__ };
                             reader.Depth--;
                             return ____result;
                         }

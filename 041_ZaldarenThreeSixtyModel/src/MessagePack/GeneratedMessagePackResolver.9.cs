@@ -81,7 +81,7 @@ namespace MessagePack
                                         if(global::MessagePack.Internal.AutomataKeyGen.GetKey(ref stringKey) != 495840490325UL) { reader.Skip(); continue; }
 
                                         // A repeated key is read again and the last value wins.
-                                        ____result.Users = formatterResolver.GetFormatterWithVerify<global::System.Collections.Generic.IReadOnlyList<global::Zaldaren.ThreeSixty.Model.SubscriptionUser>>().Deserialize(ref reader, options);
+                                        ____result = ____result with { Users = formatterResolver.GetFormatterWithVerify<global::System.Collections.Generic.IReadOnlyList<global::Zaldaren.ThreeSixty.Model.SubscriptionUser>>().Deserialize(ref reader, options) };
                                         break;
                                 }
                             }
@@ -229,12 +229,12 @@ namespace MessagePack
                             // key therefore overwrites whatever the new object held with the type
                             // default.
                             var ____result = new global::Zaldaren.ThreeSixty.Model.TranslationGlossary();
-                            ____result.Id = __Id__;
-                            ____result.GroupId = __GroupId__;
-                            ____result.Version = __Version__;
-                            ____result.IsDefault = __IsDefault__;
-                            ____result.SourceLanguageTag = __SourceLanguageTag__;
-                            ____result.TargetLanguageTags = __TargetLanguageTags__;
+                            ____result = ____result with { Id = __Id__ };
+                            ____result = ____result with { GroupId = __GroupId__ };
+                            ____result = ____result with { Version = __Version__ };
+                            ____result = ____result with { IsDefault = __IsDefault__ };
+                            ____result = ____result with { SourceLanguageTag = __SourceLanguageTag__ };
+                            ____result = ____result with { TargetLanguageTags = __TargetLanguageTags__ };
                             // Name is set only when its key was read. An absent Name keeps the
                             // value the new object starts with, while an explicit nil still sets
                             // null.

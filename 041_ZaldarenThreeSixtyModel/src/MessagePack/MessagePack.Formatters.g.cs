@@ -445,10 +445,10 @@ namespace MessagePack
                             }
 
                             var ____result = new global::Zaldaren.ThreeSixty.Model.BulkMediaTranslationSource();
-                            ____result.MediaType = __MediaType__;
-                            ____result.SourceFile = __SourceFile__;
-                            ____result.DisplayName = __DisplayName__;
-                            ____result.TargetLanguages = __TargetLanguages__;
+                            ____result = ____result with { MediaType = __MediaType__ };
+                            ____result = ____result with { SourceFile = __SourceFile__ };
+                            ____result = ____result with { DisplayName = __DisplayName__ };
+                            ____result = ____result with { TargetLanguages = __TargetLanguages__ };
                             if (__IsContentIdSet) ____result.ContentId = __ContentId__;
                             reader.Depth--;
                             return ____result;

@@ -427,11 +427,11 @@ namespace MessagePack
                                 // AiAssistant is built with its parameterless constructor and then
                                 // filled through settable properties, so the model must keep both.
                                 var ____result = new global::Zaldaren.ThreeSixty.Model.OrcaGetSubscriptionResponse.AiAssistant();
-                                ____result.Status = __Status__;
-                                ____result.Subscription_Status = __Subscription_Status__;
-                                ____result.Term_Start = __Term_Start__;
-                                ____result.Term_End = __Term_End__;
-                                ____result.Trial_Enabled = __Trial_Enabled__;
+                                ____result = ____result with { Status = __Status__ };
+                                ____result = ____result with { Subscription_Status = __Subscription_Status__ };
+                                ____result = ____result with { Term_Start = __Term_Start__ };
+                                ____result = ____result with { Term_End = __Term_End__ };
+                                ____result = ____result with { Trial_Enabled = __Trial_Enabled__ };
                                 // Undoes the DepthStep taken on entry. It runs only on the normal
                                 // return path.
                                 reader.Depth--;

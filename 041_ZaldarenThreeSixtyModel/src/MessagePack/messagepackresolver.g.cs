@@ -396,8 +396,8 @@ namespace MessagePack
                                 }
 
                                 var ____result = new global::Zaldaren.ThreeSixty.Model.AI.AiTtsLanguage();
-                                ____result.LanguageCode = __LanguageCode__ ?? ____result.LanguageCode;
-                                ____result.Name = __Name__ ?? ____result.Name;
+                                ____result = ____result with { LanguageCode = __LanguageCode__ ?? ____result.LanguageCode };
+                                ____result = ____result with { Name = __Name__ ?? ____result.Name };
                                 reader.Depth--;
                                 return ____result;
                             }

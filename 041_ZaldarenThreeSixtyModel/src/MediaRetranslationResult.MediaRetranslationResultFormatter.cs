@@ -1,0 +1,12 @@
+namespace Zaldaren.ThreeSixty.Model;
+
+public sealed partial class MediaRetranslationResult
+{
+    /// <summary>
+    /// The generated resolver's formatter for this type, nested so that it may use the private
+    /// setters.
+    /// </summary>
+    internal sealed class MediaRetranslationResultFormatter : global::MessagePack.AllowPrivateObjectFormatter<MediaRetranslationResult>
+    {
+    }
+}
