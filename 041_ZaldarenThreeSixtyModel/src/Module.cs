@@ -17,6 +17,8 @@ public sealed class Module : Autofac.Module
         builder.RegisterType<ProductMetaResolver>().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<ProductReleaseFactory>().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<ProductStateDetector>().AsImplementedInterfaces().SingleInstance();
+        builder.RegisterType<Zaldaren.ProductInstallation.RelatedProductInstallations>().AsImplementedInterfaces().SingleInstance();
+        builder.RegisterType<Zaldaren.ProductInstallation.InstallationDetector>().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<ProductUpdateSettings>().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<EnterpriseOverrides>().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<StorylineAutomaticUpdateOnCloseSetting>().AsImplementedInterfaces().SingleInstance();
