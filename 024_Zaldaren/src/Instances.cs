@@ -1,4 +1,7 @@
+using System;
+using Zaldaren.Analytics;
 using Zaldaren.Configuration;
+using Zaldaren.Diagnostics;
 using Zaldaren.MemoryManagement.Platform;
 using Zaldaren.Model;
 
@@ -13,6 +16,25 @@ namespace Zaldaren
         public static IErrorReporter ErrorReporter { get; set; }
 
         public static IMemoryManager MemoryManager { get; set; }
+
+        public static ILegacyAnalytics Analytics { get; set; }
+
+        public static IAnalyticsSession AnalyticsSession { get; set; }
+
+        /// <summary>The product information the configuration holds (Configuration.Instances).</summary>
+        public static IProductInformation ProductInformation => Configuration.Instances.ProductInformationBase as IProductInformation;
+
+        private static readonly Lazy<Diagnostics.Instrumentation.IEventSources> eventSources =
+            new(() => new Diagnostics.Instrumentation.EventSources());
+
+        private static readonly Lazy<IActivityTracker> activityTracker =
+            new(() => new ActivityTracker(new Diagnostics.EventSources()));
+
+        /// <summary>The instrumentation event sources, created on first use.</summary>
+        public static Diagnostics.Instrumentation.IEventSources EventSources => eventSources.Value;
+
+        /// <summary>The activity helpers over the older event sources, created on first use.</summary>
+        public static IActivityTracker ActivityTracker => activityTracker.Value;
 
         /// <summary>The culture setting the configuration holds (Configuration.Instances).</summary>
         public static ICultureSetting CultureSetting

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Immutable;
 using Zaldaren.Dialogs;
 using Zaldaren.Model;
 using Zaldaren.Utility;
@@ -80,7 +81,7 @@ namespace Zaldaren.Analytics
             }
         }
 
-        private static IDictionary<string, object> CreateProperties(DialogLifecycleNotification notification)
+        private static ImmutableDictionary<string, object> CreateProperties(DialogLifecycleNotification notification)
         {
             // SetItem returns a new dictionary each time, so the shared EmptyProperties is never
             // modified.

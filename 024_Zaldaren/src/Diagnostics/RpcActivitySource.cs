@@ -73,13 +73,13 @@ namespace Zaldaren.Diagnostics
             ActivityContext.TryParse(request.TraceParent, request.TraceState, isRemote: true, out parentContext);
 
             // Start activity with explicit parent context
-            Activity? activity = activitySource.StartActivity(request.Method, ActivityKind.Server, parentContext);
+            System.Diagnostics.Activity? activity = activitySource.StartActivity(request.Method, ActivityKind.Server, parentContext);
 
             // If no activity was created (no listeners), but trace context exists, propagate for log correlation
             if (activity is null && parentContext != default(ActivityContext))
             {
                 // Create an unlisted activity with parent context for log correlation
-                var fallbackActivity = new Activity(request.Method)
+                var fallbackActivity = new System.Diagnostics.Activity(request.Method)
                 {
                     IsAllDataRequested = false,
                 };

@@ -30,13 +30,13 @@ sealed class StageActivities : Activities<IStageEventSource>, IStageActivities
     /// The start event logs the shape's position before the move; movedFunc supplies the name and
     /// position after it.
     /// </summary>
-    public IActivity MoveShape(int moveReason, string typeName, string displayName, float left, float top, Func<(string TypeName, string DisplayName, float Left, float Top)> movedFunc)
+    public IActivity MoveShape(int moveReason, string typeName, string displayName, float left, float top, Func<(string typeName, string displayName, float left, float top)> movedFunc)
     {
         EventSource.MoveShapeStart(moveReason, typeName, displayName, left, top);
         return Create(ActivityType.StageMoveShape, EventSource.MoveShapeStop, movedFunc);
     }
 
-    public IActivity ResizeShape(int resizeReason, string typeName, string displayName, float width, float height, Func<(string TypeName, string DisplayName, float Width, float Height)> resizedFunc)
+    public IActivity ResizeShape(int resizeReason, string typeName, string displayName, float width, float height, Func<(string typeName, string displayName, float width, float height)> resizedFunc)
     {
         EventSource.ResizeShapeStart(resizeReason, typeName, displayName, width, height);
         return Create(ActivityType.StageResizeShape, EventSource.ResizeShapeStop, resizedFunc);

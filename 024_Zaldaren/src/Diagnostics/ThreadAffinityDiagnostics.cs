@@ -23,7 +23,7 @@ namespace Zaldaren.Diagnostics
         private readonly IErrorReporter errorReporter;
         private readonly Action<Exception> assertFailure;
         private readonly TimeSpan reportTimeout;
-        private readonly AsyncLocal<bool> isReporting = new AsyncLocal<bool>();
+        private readonly System.Threading.AsyncLocal<bool> isReporting = new System.Threading.AsyncLocal<bool>();
 
         public ThreadAffinityDiagnostics(IErrorReporter errorReporter)
             : this(errorReporter, _ => { }, TimeSpan.FromSeconds(10))

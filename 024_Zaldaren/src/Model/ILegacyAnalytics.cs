@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Zaldaren.Model;
 
-public interface ILegacyAnalytics
+public interface ILegacyAnalytics : IAnalytics
 {
     void Track(string eventName, IDictionary<string, object> eventData = null);
 

@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.Configuration;
 
 namespace Zaldaren.Diagnostics.Instrumentation
 {
@@ -72,7 +73,7 @@ namespace Zaldaren.Diagnostics.Instrumentation
                     return;
                 }
 
-                stopAction();
+                stopAction.Invoke();
 
                 // This is set only after the action succeeds. If the action throws, the flag stays
                 // false and a later Stop call runs the action again.

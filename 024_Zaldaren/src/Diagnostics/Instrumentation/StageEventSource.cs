@@ -85,5 +85,10 @@ namespace Zaldaren.Diagnostics.Instrumentation
         {
             WriteEvent(12, reason, typeName, displayName);
         }
+
+        protected override StageActivities CreateActivitiesInstance()
+        {
+            return new StageActivities(this);
+        }
     }
 }

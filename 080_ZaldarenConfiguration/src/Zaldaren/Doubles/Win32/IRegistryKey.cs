@@ -14,7 +14,7 @@ public interface IRegistryKey : IDisposable
 
     string[] GetValueNames();
 
-    object GetValue(string name, object defaultValue);
+    object GetValue(string name, object defaultValue = null);
 
     void SetValue(string name, object value);
 
