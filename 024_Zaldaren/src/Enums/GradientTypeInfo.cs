@@ -3,6 +3,8 @@ using Zaldaren.Properties;
 
 namespace Zaldaren.Enums;
 
+using Resources = Zaldaren.Properties.Resources;
+
 public static class GradientTypeInfo
 {
     /// <summary>

@@ -3,6 +3,8 @@ using Zaldaren.Properties;
 
 namespace Zaldaren.Enums;
 
+using Resources = Zaldaren.Properties.Resources;
+
 /// <summary>
 /// Marks an operator with the variable data types it applies to and whether it is conditional.
 /// </summary>

@@ -4,6 +4,8 @@ using Zaldaren.Properties;
 
 namespace Zaldaren.Enums;
 
+using Resources = Zaldaren.Properties.Resources;
+
 public static class PatternTypeInfo
 {
     /// <summary>

@@ -4,6 +4,8 @@ using Zaldaren.Properties;
 
 namespace Zaldaren.Enums;
 
+using Resources = Zaldaren.Properties.Resources;
+
 /// <summary>
 /// Carries the numeric level of a brightness preset on its enum field.
 /// </summary>
