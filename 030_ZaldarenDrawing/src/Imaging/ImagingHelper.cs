@@ -1,4 +1,7 @@
+using System;
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.Runtime.InteropServices;
 
 namespace Zaldaren.Drawing.Imaging;
 
@@ -141,5 +144,40 @@ public static partial class ImagingHelper {
         var flip = (RotateFlipType)((int)type & 6);
         flipX = flip == RotateFlipType.RotateNoneFlipX || flip == RotateFlipType.Rotate180FlipNone;
         flipY = flip == RotateFlipType.Rotate180FlipX || flip == RotateFlipType.Rotate180FlipNone;
+    }
+    /// <summary>
+    /// Recovers a transparent picture from the same content painted once on white and once on
+    /// black: where they differ the content let the background through, so alpha is 255 minus the
+    /// difference, and the colour is the black-backed pixel un-premultiplied by that alpha.
+    /// </summary>
+    public static Bitmap RestoreAlpha(this Bitmap onWhite, Bitmap onBlack) {
+        int width = onWhite.Width, height = onWhite.Height;
+        var result = new Bitmap(width, height, PixelFormat.Format32bppArgb);
+        var rect = new Rectangle(0, 0, width, height);
+        var white = onWhite.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+        var black = onBlack.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+        var target = result.LockBits(rect, ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+        try {
+            var w = new byte[width * 4];
+            var b = new byte[width * 4];
+            for (int y = 0; y < height; y++) {
+                Marshal.Copy(white.Scan0 + y * white.Stride, w, 0, w.Length);
+                Marshal.Copy(black.Scan0 + y * black.Stride, b, 0, b.Length);
+                for (int x = 0; x < w.Length; x += 4) {
+                    int alpha = 255 - (((w[x] - b[x]) + (w[x + 1] - b[x + 1]) + (w[x + 2] - b[x + 2])) / 3);
+                    alpha = alpha < 0 ? 0 : alpha > 255 ? 255 : alpha;
+                    for (int c = 0; c < 3; c++)
+                        b[x + c] = alpha == 0 ? (byte)0 : (byte)Math.Min(255, b[x + c] * 255 / alpha);
+                    b[x + 3] = (byte)alpha;
+                }
+                Marshal.Copy(b, 0, target.Scan0 + y * target.Stride, b.Length);
+            }
+        }
+        finally {
+            onWhite.UnlockBits(white);
+            onBlack.UnlockBits(black);
+            result.UnlockBits(target);
+        }
+        return result;
     }
 }

@@ -146,7 +146,7 @@ namespace Zaldaren.Drawing.Imaging.Shapes.Parsers
 		/// </summary>
 		ArrowType GetArrowType(EmfPlusCustomLineCap lineCap)
 		{
-			if (lineCap.Type == EmfPlusCustomLineCapType.Default)
+			if (lineCap.Type == EmfPlusCustomLineCapDataType.Default)
 			{
 				EmfPlusCustomLineCapData customLineCapData = lineCap.CustomLineCapData as EmfPlusCustomLineCapData;
 

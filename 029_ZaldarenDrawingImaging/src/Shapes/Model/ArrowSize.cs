@@ -1,0 +1,6 @@
+namespace Zaldaren.Drawing.Imaging.Shapes.Model;
+
+public enum ArrowSize
+{
+    Size1,
+}

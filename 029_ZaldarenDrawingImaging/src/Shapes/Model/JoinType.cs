@@ -1,0 +1,8 @@
+namespace Zaldaren.Drawing.Imaging.Shapes.Model;
+
+public enum JoinType
+{
+    Round,
+    Bevel,
+    Miter,
+}

@@ -1,0 +1,7 @@
+namespace Zaldaren.Drawing.Imaging.Shapes.Model;
+
+public enum LineType
+{
+    None,
+    Solid,
+}

@@ -1,0 +1,28 @@
+using System.Runtime.InteropServices;
+
+namespace Zaldaren.Runtime.InteropServices
+{
+    /// <summary>
+    /// A RECT passed by reference to COM methods (a class, so a missing rectangle is null).
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public sealed class COMRECT
+    {
+        public int left;
+        public int top;
+        public int right;
+        public int bottom;
+
+        public COMRECT()
+        {
+        }
+
+        public COMRECT(int left, int top, int right, int bottom)
+        {
+            this.left = left;
+            this.top = top;
+            this.right = right;
+            this.bottom = bottom;
+        }
+    }
+}
