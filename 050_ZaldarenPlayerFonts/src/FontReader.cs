@@ -6,6 +6,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using Zaldaren.IO;
+using Zaldaren.MemoryManagement.Platform;
 using Zaldaren.Player.Fonts.Diagnostics;
 using Zaldaren.Player.Fonts.Sfnt;
 
