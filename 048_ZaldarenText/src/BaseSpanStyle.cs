@@ -40,7 +40,7 @@ namespace Zaldaren.Text
             ?.BlockStyle.BaseSpanStyle;
 
         public static readonly ITextStyleRef NormalStyleRef =
-            new TextStyleRef(TextStyleLevel.Normal.ToString());
+            new TextStyleRef(TextStyleLevel.P.ToString());
 
         public override string FontFamily
         {

@@ -26,10 +26,10 @@ namespace Zaldaren.Text
             switch (style.Justification)
             {
                 case TextAlign.Left:
-                case TextAlign.Start:
+                case TextAlign.Leading:
                     return style.FlowDirection == FlowDirection.RightToLeft ? TextAlign.Right : TextAlign.Left;
                 case TextAlign.Right:
-                case TextAlign.End:
+                case TextAlign.Trailing:
                     return style.FlowDirection == FlowDirection.RightToLeft ? TextAlign.Left : TextAlign.Right;
             }
 
@@ -51,10 +51,10 @@ namespace Zaldaren.Text
                 switch (justification)
                 {
                     case TextAlign.Left:
-                    case TextAlign.Start:
+                    case TextAlign.Leading:
                         return TextAlign.Right;
                     case TextAlign.Right:
-                    case TextAlign.End:
+                    case TextAlign.Trailing:
                         return TextAlign.Left;
                 }
             }
@@ -116,7 +116,7 @@ namespace Zaldaren.Text
                 {
                     case LineSpacingRule.Single:
                         return singleHeight;
-                    case LineSpacingRule.OneAndHalf:
+                    case LineSpacingRule.SinglePt5:
                         return singleHeight * 1.5F;
                     case LineSpacingRule.Double:
                         return singleHeight * 2;
@@ -124,12 +124,11 @@ namespace Zaldaren.Text
                         // The spacing acts as a minimum. For example, single 14 with spacing 12
                         // gives 14.
                         return Math.Max(singleHeight, style.LineSpacing ?? 0);
-                    case LineSpacingRule.Fixed:
+                    case LineSpacingRule.Exactly:
                         // The precedence is (dpiY / 72 * LineSpacing) ?? 0, so a null spacing
                         // gives 0. For example, 96 dpi with spacing 12 gives round(16) = 16.
                         return (float)Math.Round(dpiY / 72 * style.LineSpacing ?? 0);
-                    case LineSpacingRule.SpaceMultiple:
-                    case LineSpacingRule.Times:
+                    case LineSpacingRule.Multiple:
                         // The spacing is in twentieths. For example, a spacing of 30 multiplies
                         // single by 1.5.
                         return singleHeight * ((style.LineSpacing ?? 0) / 20);
@@ -179,7 +178,7 @@ namespace Zaldaren.Text
         {
             var type = blockStyle.ListStyle?.ListType ?? ListType.None;
             // Any list type other than None or Bulleted counts as numbered.
-            return type != ListType.None && type != ListType.Bulleted;
+            return type != ListType.None && type != ListType.Bullet;
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Zaldaren.Text
             CustomTabStops = Enumerable.Empty<float>(),
             ListStyle = ListStyles.None,
             IndentLevel = 0,
-            LineSpacingRule = LineSpacingRule.OnePointFive,
+            LineSpacingRule = LineSpacingRule.SinglePt5,
             LineSpacing = DefaultLineSpacing,
             IndentSize = 36,
             SpacingBefore = 0,
@@ -55,7 +55,7 @@ namespace Zaldaren.Text
         public static readonly IBlockStyle Left = new BlockStyle() {Justification = TextAlign.Left};
         public static readonly IBlockStyle Right = new BlockStyle() {Justification = TextAlign.Right};
         public static readonly IBlockStyle Center = new BlockStyle() {Justification = TextAlign.Center};
-        public static readonly IBlockStyle Justified = new BlockStyle() {Justification = TextAlign.Justified};
+        public static readonly IBlockStyle Justified = new BlockStyle() {Justification = TextAlign.Justify};
         /// <summary>
         /// Returns a new AppliedBlockStyle on each call, unlike None, which returns a BlockStyle.
         /// </summary>
@@ -195,8 +195,8 @@ namespace Zaldaren.Text
             if (scale == 1) return style;
             // ScaleStyle is treated as flags: Both scales character and paragraph values, and a
             // value with neither bit set still builds a new block but scales nothing here.
-            var scaleCharacterStyle = (scaleStyle & ScaleStyle.CharacterStyle) > 0;
-            var scaleParagraphStyle = (scaleStyle & ScaleStyle.ParagraphStyle) > 0;
+            var scaleCharacterStyle = (scaleStyle & ScaleStyle.Span) > 0;
+            var scaleParagraphStyle = (scaleStyle & ScaleStyle.Block) > 0;
             var block = new BlockStyle(style, null, scale);
             if (scaleCharacterStyle) block.BaseSpanStyle = style.BaseSpanStyle?.BaseScaled(scale);
             if (scaleParagraphStyle)

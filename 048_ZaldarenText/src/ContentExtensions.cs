@@ -114,11 +114,11 @@ namespace Zaldaren.Text
                 return false;
             }
             else if (
-                (firstListStyle.ListType ?? Model.Text.ListType.None) == (secondListStyle.ListType ?? Model.Text.ListType.None) &&
-                (firstListStyle.ListTypeFormat ?? Model.Text.ListTypeFormat.Period) == (secondListStyle.ListTypeFormat ?? Model.Text.ListTypeFormat.Period) &&
+                (firstListStyle.ListType ?? Zaldaren.Model.Text.ListType.None) == (secondListStyle.ListType ?? Zaldaren.Model.Text.ListType.None) &&
+                (firstListStyle.ListTypeFormat ?? Zaldaren.Model.Text.ListTypeFormat.Period) == (secondListStyle.ListTypeFormat ?? Zaldaren.Model.Text.ListTypeFormat.Period) &&
                 (firstListInfo.IndentLevel ?? 0) == (secondListInfo.IndentLevel ?? 0) &&
                 (firstListStyle.Start ?? 0) == (secondListStyle.Start ?? 0) &&
-                (firstListStyle.ListType ?? Model.Text.ListType.None) != Model.Text.ListType.None)
+                (firstListStyle.ListType ?? Zaldaren.Model.Text.ListType.None) != Zaldaren.Model.Text.ListType.None)
             {
                 return true;
             }

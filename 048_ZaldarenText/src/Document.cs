@@ -724,14 +724,13 @@ namespace Zaldaren.Text
             // hence we need to apply a different default list indentation in each case.
             switch (style.ListStyle.ListType)
             {
-                case Zaldaren.Model.Text.ListType.Alphabetical:
+                case Zaldaren.Model.Text.ListType.ListNumberAsLCLetter:
                     return 1.5;
-                case Zaldaren.Model.Text.ListType.AlphabeticalParentheses:
-                case Zaldaren.Model.Text.ListType.NumericParentheses:
-                case Zaldaren.Model.Text.ListType.NumericPeriod:
+                case Zaldaren.Model.Text.ListType.ListNumberAsUCLetter:
+                case Zaldaren.Model.Text.ListType.ListNumberedAsArabic:
                     return 3;
-                case Zaldaren.Model.Text.ListType.RomanPeriod:
-                case Zaldaren.Model.Text.ListType.RomanParentheses:
+                case Zaldaren.Model.Text.ListType.ListNumberAsLCRoman:
+                case Zaldaren.Model.Text.ListType.ListNumberAsUCRoman:
                     return 4.5;
                 default:
                     return 3;

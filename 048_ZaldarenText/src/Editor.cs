@@ -11,6 +11,7 @@ using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Undo;
+using FlowDirection = Zaldaren.Enums.FlowDirection;
 
 namespace Zaldaren.Text
 {
@@ -1595,8 +1596,8 @@ namespace Zaldaren.Text
             {
                 ListStyle = new ListStyle
                 {
-                    ListType = Model.Text.ListType.Unordered,
-                    ListTypeFormat = Model.Text.ListTypeFormat.None
+                    ListType = Zaldaren.Model.Text.ListType.Unordered,
+                    ListTypeFormat = Zaldaren.Model.Text.ListTypeFormat.Plain
                 }
             });
 

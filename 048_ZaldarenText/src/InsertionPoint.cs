@@ -20,7 +20,7 @@ namespace Zaldaren.Text
 
         /// <summary>Initializes a new instance of the <see cref="InsertionPoint"/> structure.</summary>
         /// <param name="caret">The caret position to insert at.</param>
-        public InsertionPoint(Caret caret) : this(caret.EditIndex, caret.IsLeading ? InsertionStyleInheritance.Preceded : InsertionStyleInheritance.Followed)
+        public InsertionPoint(Caret caret) : this(caret.EditIndex, caret.IsLeading ? InsertionStyleInheritance.FromPrevious : InsertionStyleInheritance.FromFollowing)
         {
         }
 

@@ -1,5 +1,4 @@
 using Zaldaren.Drawing.Text;
-using Zaldaren.Drawing.Text.Fonts;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;

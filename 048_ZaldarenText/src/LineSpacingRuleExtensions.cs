@@ -12,8 +12,8 @@ namespace Zaldaren.Text
         [Pure]
         public static bool IsScalable(this LineSpacingRule? lineSpacingRule)
         {
-            return lineSpacingRule == LineSpacingRule.ExactlySpaced
-                   || lineSpacingRule == LineSpacingRule.MultipleSpaced;
+            return lineSpacingRule == LineSpacingRule.Exactly
+                   || lineSpacingRule == LineSpacingRule.Multiple;
         }
     }
 }

@@ -57,20 +57,20 @@ namespace Zaldaren.Text
         {
             // Any set list type other than None and Bullet counts as numbered, so an unset type is
             // neither numbered nor bullet.
-            get { return ListType != null && ListType != Model.Text.ListType.None && ListType != Model.Text.ListType.Bullet; }
+            get { return ListType != null && ListType != Zaldaren.Model.Text.ListType.None && ListType != Zaldaren.Model.Text.ListType.Bullet; }
         }
 
         public bool IsPictureBullet
         {
             // A picture bullet needs both the bullet list type and a non-empty picture; a picture
             // on a numbered style is ignored here.
-            get { return ListType == Model.Text.ListType.Bullet && BulletPicture != null && !BulletPicture.IsEmpty(); }
+            get { return ListType == Zaldaren.Model.Text.ListType.Bullet && BulletPicture != null && !BulletPicture.IsEmpty(); }
         }
 
         public bool IsNone
         {
             // An unset list type counts as no list.
-            get { return ListType == null || ListType == Model.Text.ListType.None; }
+            get { return ListType == null || ListType == Zaldaren.Model.Text.ListType.None; }
         }
 
         public ListType? ListType { get; set; }
@@ -110,35 +110,35 @@ namespace Zaldaren.Text
                 SpanStyle spanStyle = new SpanStyle(SpanStyles.None);
                 switch (ListType)
                 {
-                    case Model.Text.ListType.Bullet:
+                    case Zaldaren.Model.Text.ListType.Bullet:
                         template.Append(BulletChar ?? '•');
                         spanStyle.FontFamily = BulletFont ?? "Wingdings";
                         break;
-                    case Model.Text.ListType.Decimal:
+                    case Zaldaren.Model.Text.ListType.ListNumberedAsArabic:
                         template.AppendFormat(PlaceholderTemplate, 'd');
                         break;
-                    case Model.Text.ListType.LowerAlpha:
+                    case Zaldaren.Model.Text.ListType.ListNumberAsLCLetter:
                         template.AppendFormat(PlaceholderTemplate, 'a');
                         break;
-                    case Model.Text.ListType.UpperAlpha:
+                    case Zaldaren.Model.Text.ListType.ListNumberAsUCLetter:
                         template.AppendFormat(PlaceholderTemplate, 'A');
                         break;
-                    case Model.Text.ListType.LowerRoman:
+                    case Zaldaren.Model.Text.ListType.ListNumberAsLCRoman:
                         template.AppendFormat(PlaceholderTemplate, 'm');
                         break;
-                    case Model.Text.ListType.UpperRoman:
+                    case Zaldaren.Model.Text.ListType.ListNumberAsUCRoman:
                         template.AppendFormat(PlaceholderTemplate, 'M');
                         break;
                 }
                 // Bullets never take a bracket or dot, even if a punctuation format is set.
-                if (ListType != Model.Text.ListType.Bullet)
+                if (ListType != Zaldaren.Model.Text.ListType.Bullet)
                 {
                     switch (ListTypeFormat)
                     {
-                        case Model.Text.ListTypeFormat.RightBracket:
+                        case Zaldaren.Model.Text.ListTypeFormat.Parentheses:
                             template.Append(')');
                             break;
-                        case Model.Text.ListTypeFormat.Dot:
+                        case Zaldaren.Model.Text.ListTypeFormat.Period:
                             template.Append('.');
                             break;
                         default:

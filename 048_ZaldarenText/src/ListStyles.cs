@@ -16,8 +16,8 @@ namespace Zaldaren.Text
         /// </summary>
         public static readonly ListStyle None = new ListStyle
                                                 {
-                                                    ListType = Model.Text.ListType.None,
-                                                    ListTypeFormat = Model.Text.ListTypeFormat.None,
+                                                    ListType = Zaldaren.Model.Text.ListType.None,
+                                                    ListTypeFormat = Zaldaren.Model.Text.ListTypeFormat.Plain,
                                                     Start = 0,
                                                     SizePercent = 100,
                                                     Color = Color.Empty
@@ -25,16 +25,16 @@ namespace Zaldaren.Text
 
         public static readonly ListStyle Bullet = new ListStyle
         {
-            ListType = Model.Text.ListType.Bullet,
-            ListTypeFormat = Model.Text.ListTypeFormat.None,
+            ListType = Zaldaren.Model.Text.ListType.Bullet,
+            ListTypeFormat = Zaldaren.Model.Text.ListTypeFormat.Plain,
             BulletChar = '•',
             BulletFont = "Arial"
         };
 
         public static readonly ListStyle NumberedAsArabic = new ListStyle
                                                             {
-                                                                ListType = Model.Text.ListType.Decimal,
-                                                                ListTypeFormat = Model.Text.ListTypeFormat.Dot
+                                                                ListType = Zaldaren.Model.Text.ListType.ListNumberedAsArabic,
+                                                                ListTypeFormat = Zaldaren.Model.Text.ListTypeFormat.Period
                                                             };
 
         #endregion

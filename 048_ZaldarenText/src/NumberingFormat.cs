@@ -6,6 +6,8 @@ using Zaldaren.Runtime.InteropServices;
 
 namespace Zaldaren.Text
 {
+    using Resources = Zaldaren.Resources.Properties.Resources;
+
     /// <summary>
     ///     Attributes that can be used to format lists. See PARAFORMAT2.wNumbering
     /// </summary>
@@ -146,19 +148,19 @@ namespace Zaldaren.Text
                 case ListType.Bullet:
                     Numbering = Numbering.Bullet;
                     break;
-                case ListType.ArabicNumbering:
+                case ListType.ListNumberedAsArabic:
                     Numbering = Numbering.Arabic;
                     break;
-                case ListType.LowercaseNumbering:
+                case ListType.ListNumberAsLCLetter:
                     Numbering = Numbering.Lowercase;
                     break;
-                case ListType.UppercaseNumbering:
+                case ListType.ListNumberAsUCLetter:
                     Numbering = Numbering.Uppercase;
                     break;
-                case ListType.LowercaseRomanNumbering:
+                case ListType.ListNumberAsLCRoman:
                     Numbering = Numbering.LowercaseRoman;
                     break;
-                case ListType.UppercaseRomanNumbering:
+                case ListType.ListNumberAsUCRoman:
                     Numbering = Numbering.UppercaseRoman;
                     break;
                 case null:
@@ -169,18 +171,18 @@ namespace Zaldaren.Text
                     break;
             }
 
-            // AfterText maps to Period and BeforeText to RightParenthesis. None and Within give no
+            // Period maps to Period and Parentheses to RightParenthesis. Plain and Minus give no
             // style, and null gives Indeterminate.
             switch (para.ListTypeFormat)
             {
-                case ListTypeFormat.AfterText:
+                case ListTypeFormat.Period:
                     NumberingStyle = NumberingStyle.Period;
                     break;
-                case ListTypeFormat.BeforeText:
+                case ListTypeFormat.Parentheses:
                     NumberingStyle = NumberingStyle.RightParenthesis;
                     break;
-                case ListTypeFormat.None:
-                case ListTypeFormat.Within:
+                case ListTypeFormat.Plain:
+                case ListTypeFormat.Minus:
                     NumberingStyle = NumberingStyle.None;
                     break;
                 case null:

@@ -148,21 +148,20 @@ namespace Zaldaren.Text
 
         protected static string GetTag(string formatString, ITextStyle textStyle)
         {
-            // For levels One to Five, the element is named after the lowercased level, so One
-            // gives one. Title, Footnote and a missing style use p, and any other level throws.
+            // For levels H1 to H4, the element is named after the lowercased level, so H1
+            // gives h1. P, Blockquote and a missing style use p, and any other level throws.
             var textStyleLevel = textStyle?.Level;
             if (textStyleLevel != null)
             {
                 switch (textStyleLevel.Value)
                 {
-                    case TextStyleLevel.One:
-                    case TextStyleLevel.Two:
-                    case TextStyleLevel.Three:
-                    case TextStyleLevel.Four:
-                    case TextStyleLevel.Five:
+                    case TextStyleLevel.H1:
+                    case TextStyleLevel.H2:
+                    case TextStyleLevel.H3:
+                    case TextStyleLevel.H4:
                         return string.Format(CultureInfo.CurrentCulture, formatString, textStyle.Level.ToString().ToLowerInvariant());
-                    case TextStyleLevel.Title:
-                    case TextStyleLevel.Footnote:
+                    case TextStyleLevel.P:
+                    case TextStyleLevel.Blockquote:
                         break;
                     default:
                         throw new ArgumentOutOfRangeException();

@@ -9,6 +9,7 @@ using Zaldaren.Drawing.Text;
 using Zaldaren.Model.Text;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
+using FlowDirection = Zaldaren.Enums.FlowDirection;
 
 namespace Zaldaren.Text
 {

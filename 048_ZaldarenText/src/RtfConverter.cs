@@ -458,7 +458,7 @@ namespace Zaldaren.Text
         private static IListStyle ToListStyle(NumberingFormat numberingFormat)
         {
             ListType listType = ListType.None;
-            ListTypeFormat numberingStyle = ListTypeFormat.None;
+            ListTypeFormat numberingStyle = ListTypeFormat.Plain;
 
             switch (numberingFormat.Numbering)
             {
@@ -466,19 +466,19 @@ namespace Zaldaren.Text
                     listType = ListType.Bullet;
                     break;
                 case Numbering.Arabic:
-                    listType = ListType.Arabic;
+                    listType = ListType.ListNumberedAsArabic;
                     break;
                 case Numbering.Lowercase:
-                    listType = ListType.Lowercase;
+                    listType = ListType.ListNumberAsLCLetter;
                     break;
                 case Numbering.Uppercase:
-                    listType = ListType.Uppercase;
+                    listType = ListType.ListNumberAsUCLetter;
                     break;
                 case Numbering.LowercaseRoman:
-                    listType = ListType.LowercaseRoman;
+                    listType = ListType.ListNumberAsLCRoman;
                     break;
                 case Numbering.UppercaseRoman:
-                    listType = ListType.UppercaseRoman;
+                    listType = ListType.ListNumberAsUCRoman;
                     break;
             }
             switch (numberingFormat.NumberingStyle)
@@ -488,10 +488,10 @@ namespace Zaldaren.Text
                     break;
                 case NumberingStyle.RightParenthesis:
                     // A bullet has no number, so the parenthesis suffix is dropped for bullets.
-                    numberingStyle = listType == ListType.Bullet ? ListTypeFormat.None : ListTypeFormat.RightParenthesis;
+                    numberingStyle = listType == ListType.Bullet ? ListTypeFormat.Plain : ListTypeFormat.Parentheses;
                     break;
                 case NumberingStyle.None:
-                    numberingStyle = ListTypeFormat.None;
+                    numberingStyle = ListTypeFormat.Plain;
                     break;
             }
             return new ListStyle
@@ -516,19 +516,19 @@ namespace Zaldaren.Text
                     case ListType.Bullet:
                         numbering = Numbering.Bullet;
                         break;
-                    case ListType.Arabic:
+                    case ListType.ListNumberedAsArabic:
                         numbering = Numbering.Arabic;
                         break;
-                    case ListType.Lowercase:
+                    case ListType.ListNumberAsLCLetter:
                         numbering = Numbering.Lowercase;
                         break;
-                    case ListType.Uppercase:
+                    case ListType.ListNumberAsUCLetter:
                         numbering = Numbering.Uppercase;
                         break;
-                    case ListType.LowercaseRoman:
+                    case ListType.ListNumberAsLCRoman:
                         numbering = Numbering.LowercaseRoman;
                         break;
-                    case ListType.UppercaseRoman:
+                    case ListType.ListNumberAsUCRoman:
                         numbering = Numbering.UppercaseRoman;
                         break;
                 }
@@ -537,10 +537,10 @@ namespace Zaldaren.Text
                     case ListTypeFormat.Period:
                         numberingStyle = NumberingStyle.Period;
                         break;
-                    case ListTypeFormat.RightParenthesis:
+                    case ListTypeFormat.Parentheses:
                         numberingStyle = NumberingStyle.RightParenthesis;
                         break;
-                    case ListTypeFormat.None:
+                    case ListTypeFormat.Plain:
                         numberingStyle = NumberingStyle.None;
                         break;
                 }

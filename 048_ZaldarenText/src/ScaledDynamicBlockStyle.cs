@@ -129,10 +129,10 @@ namespace Zaldaren.Text
 		/// </summary>
 		public override float? LineSpacing
 		{
-			get { return (LineSpacingRule == Enums.LineSpacingRule.Fixed || LineSpacingRule == Enums.LineSpacingRule.OnePointFive) ? (inner.LineSpacing * scale) : inner.LineSpacing; }
+			get { return (LineSpacingRule == Enums.LineSpacingRule.Exactly || LineSpacingRule == Enums.LineSpacingRule.Multiple) ? (inner.LineSpacing * scale) : inner.LineSpacing; }
 			// The rule must be set before the spacing, because the current rule decides whether to
 			// divide.
-			set { if(LineSpacingRule == Enums.LineSpacingRule.Fixed || LineSpacingRule == Enums.LineSpacingRule.OnePointFive) inner.LineSpacing = value / scale; else inner.LineSpacing = value; }
+			set { if(LineSpacingRule == Enums.LineSpacingRule.Exactly || LineSpacingRule == Enums.LineSpacingRule.Multiple) inner.LineSpacing = value / scale; else inner.LineSpacing = value; }
 		}
 
 		public override float? IndentSize

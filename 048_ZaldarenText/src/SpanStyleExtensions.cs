@@ -112,7 +112,7 @@ namespace Zaldaren.Text
         /// A null value means "not set" and never alters the other. For example, a null size
         /// against 12 gives false, while 12 against null gives true.
         /// </summary>
-        internal static bool PropertyAlters<T>(T value, T other)
+        internal static bool PropertyAlters<T>(this T value, T other)
         {
             // For a Nullable<T> without a value, the boxed comparison with null is true, so an
             // unset nullable property is skipped here.

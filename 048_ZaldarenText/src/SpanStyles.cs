@@ -33,7 +33,7 @@ namespace Zaldaren.Text
             Elevation = Elevation.Normal,
             Spacing = 0,
             IgnoreKerningTable = false,
-            DisplayCase = TextCase.Normal,
+            DisplayCase = TextCase.AsIs,
             LanguageId = 0,
             LinkId = null,
             Image = null,
@@ -59,12 +59,12 @@ namespace Zaldaren.Text
 
         public static readonly ISpanStyle Subscript = new SpanStyle()
         {
-            Elevation = Elevation.Sub,
+            Elevation = Elevation.Subscript,
         };
 
         public static readonly ISpanStyle Superscript = new SpanStyle()
         {
-            Elevation = Elevation.Super,
+            Elevation = Elevation.Superscript,
         };
 
         /// <summary>

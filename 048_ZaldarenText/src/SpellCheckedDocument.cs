@@ -246,7 +246,7 @@ namespace Zaldaren.Text
             if (!checker.CheckString(content, ref start, ref end, ref changedWord, out result)) {
                 Range changedWordRange = new Range(start, end);
                 //we only need to replace it if it has changed
-                if (result == SpellCheckResult.MisspelledChangeToAll || result == SpellCheckResult.MisspelledChangeSome) {
+                if (result == SpellCheckResult.AutoChangeWord || result == SpellCheckResult.ConditionallyChangeWord) {
                     return new KeyValuePair<Range, string>(changedWordRange, changedWord);
                 }
             }

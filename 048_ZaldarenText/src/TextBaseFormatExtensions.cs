@@ -23,7 +23,7 @@ namespace Zaldaren.Text
 					FontIsUnderline = new bool?(textBaseFormat.DefaultFontStyle.IsUnderline()),
 					FontIsStrikeout = new bool?(textBaseFormat.DefaultFontStyle.IsStrikeout()),
 					Shadow = (textBaseFormat.DefaultTextShadow ? ShadowStyles.Default : ShadowStyles.None),
-					DisplayCase = new Zaldaren.Enums.TextCase?(textBaseFormat.DefaultAllCaps ? Zaldaren.Enums.TextCase.Upper : Zaldaren.Enums.TextCase.Normal)
+					DisplayCase = new Zaldaren.Enums.TextCase?(textBaseFormat.DefaultAllCaps ? Zaldaren.Enums.TextCase.Upper : Zaldaren.Enums.TextCase.AsIs)
 				},
 				Justification = new Zaldaren.Enums.TextAlign?(textBaseFormat.DefaultTextAlign),
 				LineSpacing = new float?(textBaseFormat.DefaultLineSpacing),

@@ -16,7 +16,7 @@ namespace Zaldaren.Text
 			IVariableTextConverter variableTextConverter;
 			switch (textConvertType)
 			{
-				case TextConvertType.FlashHtml:
+				case TextConvertType.Flash:
 					variableTextConverter = new FlashHtmlConverter(content, baseStyle, fontCache, colorFactory, width);
 					break;
 				case TextConvertType.Html5:

@@ -222,9 +222,9 @@ namespace Zaldaren.Text
             set
             {
                 if (value == null) throw new ArgumentNullException(nameof(value));
-                // Setting false writes Elevation.None, which also clears superscript on the
+                // Setting false writes Elevation.Normal, which also clears superscript on the
                 // selection, not only subscript.
-                ApplySpanStyle(new SpanStyle {Elevation = value.Value ? Elevation.Subscript : Elevation.None});
+                ApplySpanStyle(new SpanStyle {Elevation = value.Value ? Elevation.Subscript : Elevation.Normal});
             }
         }
 
@@ -248,9 +248,9 @@ namespace Zaldaren.Text
             set
             {
                 if (value == null) throw new ArgumentNullException(nameof(value));
-                // Setting false writes Elevation.None, which also clears subscript, because both
+                // Setting false writes Elevation.Normal, which also clears subscript, because both
                 // share the one Elevation value.
-                ApplySpanStyle(new SpanStyle {Elevation = value.Value ? Elevation.Superscript : Elevation.None});
+                ApplySpanStyle(new SpanStyle {Elevation = value.Value ? Elevation.Superscript : Elevation.Normal});
             }
         }
 
@@ -328,10 +328,10 @@ namespace Zaldaren.Text
             get
             {
                 // Only AllCaps reads as true and null means mixed. Setting false writes
-                // TextCase.Normal, which replaces any other case value on the selection.
+                // TextCase.AsIs, which replaces any other case value on the selection.
                 switch (ExposedSpanStyle.DisplayCase)
                 {
-                    case TextCase.AllCaps:
+                    case TextCase.Upper:
                         return true;
                     case null:
                         return null;
@@ -342,7 +342,7 @@ namespace Zaldaren.Text
             set
             {
                 if (value == null) throw new ArgumentNullException(nameof(value));
-                ApplySpanStyle(new SpanStyle { DisplayCase = value.Value ? TextCase.AllCaps : TextCase.Normal});
+                ApplySpanStyle(new SpanStyle { DisplayCase = value.Value ? TextCase.Upper : TextCase.AsIs});
             }
         }
 
@@ -703,7 +703,7 @@ namespace Zaldaren.Text
                 // switching to plain bullets, or when the default list type clears the list. Only
                 // a change from one list type to another on an existing list spreads to the start
                 // and end of that list.
-                if ((ExposedBlockStyle.ListStyle ?? ListStyles.None).IsNone || value == Zaldaren.Model.Text.ListType.ListBullet
+                if ((ExposedBlockStyle.ListStyle ?? ListStyles.None).IsNone || value == Zaldaren.Model.Text.ListType.Bullet
                     || value == default(Zaldaren.Model.Text.ListType))
                     expansion = RangeExpansion.None;
 
@@ -715,7 +715,7 @@ namespace Zaldaren.Text
                     ListStyle = new ListStyle
                     {
                         ListType = value,
-                        BulletChar= value == Zaldaren.Model.Text.ListType.ListBullet ? (char?)0x2022 : null,
+                        BulletChar= value == Zaldaren.Model.Text.ListType.Bullet ? (char?)0x2022 : null,
                         BulletFont = "Arial",
                         BulletPicture = ImageGlyph.Empty
                     }
@@ -729,7 +729,7 @@ namespace Zaldaren.Text
         public ListTypeFormat? ListTypeFormat
         {
             // With no list the format reads as None.
-            get { return ExposedBlockStyle.ListStyle == null ? Zaldaren.Model.Text.ListTypeFormat.None : ExposedBlockStyle.ListStyle.ListTypeFormat; }
+            get { return ExposedBlockStyle.ListStyle == null ? Zaldaren.Model.Text.ListTypeFormat.Plain : ExposedBlockStyle.ListStyle.ListTypeFormat; }
             set
             {
                 if (value == null) throw new ArgumentNullException(nameof(value));
@@ -738,7 +738,7 @@ namespace Zaldaren.Text
                 // Same rule as ListType: a new list, or clearing the format to None, touches only
                 // the selection, while changing the numbering of an existing list spreads across
                 // the whole list.
-                if ((ExposedBlockStyle.ListStyle ?? ListStyles.None).IsNone || value == Zaldaren.Model.Text.ListTypeFormat.None)
+                if ((ExposedBlockStyle.ListStyle ?? ListStyles.None).IsNone || value == Zaldaren.Model.Text.ListTypeFormat.Plain)
                     expansion = RangeExpansion.None;
 
                 ApplyBlockStyle(new AppliedBlockStyle { ListStyle = new ListStyle { ListTypeFormat = value}}, expansion);

@@ -610,7 +610,7 @@ namespace Zaldaren.Text
 
             // After the overrides that match the common style are removed, the blocks fall back to
             // the body text style.
-            ApplyTextStyle(new TextStyleRef(TextStyleLevel.body.ToString()));
+            ApplyTextStyle(new TextStyleRef(TextStyleLevel.P.ToString()));
         }
 
         public override void ResetSpanFormatting(bool preserveFont)

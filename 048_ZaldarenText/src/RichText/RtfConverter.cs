@@ -778,7 +778,7 @@ namespace Zaldaren.Text.RichText
         private static IListStyle ToListStyle(NumberingFormat numberingFormat)
         {
             ListType listType = ListType.None;
-            ListTypeFormat listTypeFormat = ListTypeFormat.None;
+            ListTypeFormat listTypeFormat = ListTypeFormat.Plain;
             // Numbering values not listed leave ListType.None.
             switch (numberingFormat.Numbering)
             {
@@ -786,34 +786,34 @@ namespace Zaldaren.Text.RichText
                     listType = ListType.Bullet;
                     break;
                 case Numbering.Arabic:
-                    listType = ListType.Arabic;
+                    listType = ListType.ListNumberedAsArabic;
                     break;
                 case Numbering.Lowercase:
-                    listType = ListType.Lowercase;
+                    listType = ListType.ListNumberAsLCLetter;
                     break;
                 case Numbering.Uppercase:
-                    listType = ListType.Uppercase;
+                    listType = ListType.ListNumberAsUCLetter;
                     break;
                 case Numbering.LowercaseRoman:
-                    listType = ListType.LowercaseRoman;
+                    listType = ListType.ListNumberAsLCRoman;
                     break;
                 case Numbering.UppercaseRoman:
-                    listType = ListType.UppercaseRoman;
+                    listType = ListType.ListNumberAsUCRoman;
                     break;
             }
 
             switch (numberingFormat.NumberingStyle)
             {
                 case NumberingStyle.Period:
-                    listTypeFormat = ListTypeFormat.Postfix;
+                    listTypeFormat = ListTypeFormat.Period;
                     break;
                 case NumberingStyle.RightParenthesis:
                     // A bullet never takes a suffix, even when the control reports a right
                     // parenthesis.
-                    listTypeFormat = listType == ListType.Bullet ? ListTypeFormat.None : ListTypeFormat.Suffix;
+                    listTypeFormat = listType == ListType.Bullet ? ListTypeFormat.Plain : ListTypeFormat.Parentheses;
                     break;
                 case NumberingStyle.None:
-                    listTypeFormat = ListTypeFormat.None;
+                    listTypeFormat = ListTypeFormat.Plain;
                     break;
             }
 
@@ -843,32 +843,32 @@ namespace Zaldaren.Text.RichText
                 case ListType.Bullet:
                     numbering = Numbering.Bullet;
                     break;
-                case ListType.Arabic:
+                case ListType.ListNumberedAsArabic:
                     numbering = Numbering.Arabic;
                     break;
-                case ListType.Lowercase:
+                case ListType.ListNumberAsLCLetter:
                     numbering = Numbering.Lowercase;
                     break;
-                case ListType.Uppercase:
+                case ListType.ListNumberAsUCLetter:
                     numbering = Numbering.Uppercase;
                     break;
-                case ListType.LowercaseRoman:
+                case ListType.ListNumberAsLCRoman:
                     numbering = Numbering.LowercaseRoman;
                     break;
-                case ListType.UppercaseRoman:
+                case ListType.ListNumberAsUCRoman:
                     numbering = Numbering.UppercaseRoman;
                     break;
             }
 
             switch (listStyle.ListTypeFormat)
             {
-                case ListTypeFormat.Postfix:
+                case ListTypeFormat.Period:
                     numberingStyle = NumberingStyle.Period;
                     break;
-                case ListTypeFormat.Suffix:
+                case ListTypeFormat.Parentheses:
                     numberingStyle = NumberingStyle.RightParenthesis;
                     break;
-                case ListTypeFormat.None:
+                case ListTypeFormat.Plain:
                     numberingStyle = NumberingStyle.None;
                     break;
             }

@@ -185,7 +185,7 @@ namespace Zaldaren.Text.Xml
             writer.WriteAttribute(nameof(SpacingAfter), SpacingAfter);
 
             // Write style key not any text runs
-            if (TextStyle != null && (TextStyle.UniqueKey != TextStyleLevel.Legacy.ToString()))
+            if (TextStyle != null && (TextStyle.UniqueKey != "Legacy"))
             {
                 writer.WriteAttribute(StyleKeyAttributeName, TextStyle.UniqueKey);
             }

@@ -105,10 +105,10 @@ namespace Zaldaren.Text.TextConversion.DocumentStateToHtml
             // When there is no factory or no level is found, the block becomes a div.
             return textStyle?.Level switch
             {
-                Enums.TextStyleLevel.Title => "h1",
-                Enums.TextStyleLevel.Heading1 => "h2",
-                Enums.TextStyleLevel.Heading2 => "h3",
-                Enums.TextStyleLevel.Heading3 => "h4",
+                Enums.TextStyleLevel.H1 => "h1",
+                Enums.TextStyleLevel.H2 => "h2",
+                Enums.TextStyleLevel.H3 => "h3",
+                Enums.TextStyleLevel.H4 => "h4",
                 _ => "div"
             };
         }

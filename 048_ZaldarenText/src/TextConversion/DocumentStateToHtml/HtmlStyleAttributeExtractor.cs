@@ -58,11 +58,11 @@ namespace Zaldaren.Text.TextConversion.DocumentStateToHtml
             {
                 var styleType = blockStyle.ListStyle.ListType switch
                 {
-                    Zaldaren.Model.Text.ListType.Number => "decimal",
-                    Zaldaren.Model.Text.ListType.LowerLetter => "lower-alpha",
-                    Zaldaren.Model.Text.ListType.UpperLetter => "upper-alpha",
-                    Zaldaren.Model.Text.ListType.LowerRoman => "lower-roman",
-                    Zaldaren.Model.Text.ListType.UpperRoman => "upper-roman",
+                    Zaldaren.Model.Text.ListType.ListNumberedAsArabic => "decimal",
+                    Zaldaren.Model.Text.ListType.ListNumberAsLCLetter => "lower-alpha",
+                    Zaldaren.Model.Text.ListType.ListNumberAsUCLetter => "upper-alpha",
+                    Zaldaren.Model.Text.ListType.ListNumberAsLCRoman => "lower-roman",
+                    Zaldaren.Model.Text.ListType.ListNumberAsUCRoman => "upper-roman",
                     _ => "decimal",
                 };
                 yield return new CssStyleAttributeValue("list-style-type", styleType);
