@@ -1,9 +1,12 @@
+using System.IO;
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Security.Cryptography;
 using Zaldaren.ThreeSixty.Api;
+using CloudManager = Zaldaren.ThreeSixty.Api.CloudManager;
 
 namespace Zaldaren.CloudProjects;
 
@@ -176,7 +179,7 @@ internal static class CloudBlobDownloader
         long expectedLength,
         CancellationToken cancellationToken)
     {
-        await using var stream = new FileStream(
+        using var stream = new FileStream(
             downloadedFilePath,
             FileMode.Open,
             FileAccess.Read,

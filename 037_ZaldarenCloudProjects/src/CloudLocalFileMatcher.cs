@@ -1,6 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Threading;
 using System.IO.Packaging;
 using Zaldaren.ThreeSixty.Api;
+using CloudManager = Zaldaren.ThreeSixty.Api.CloudManager;
 
 namespace Zaldaren.CloudProjects;
 
@@ -47,7 +53,7 @@ internal static class CloudLocalFileMatcher
             // FileShare.Delete lets other processes delete or rename the file while it is being
             // read.
             using var stream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read | FileShare.Delete);
-            using var package = Package.Open(stream, FileMode.Open, FileAccess.Read);
+            using var package = System.IO.Packaging.Package.Open(stream, FileMode.Open, FileAccess.Read);
             return StructureBundleCanonicalHash.Compute(
                 package.GetParts().Where(part => !CloudPartClassifier.IsMediaPart(part)),
                 cancellationToken);

@@ -146,7 +146,7 @@ namespace Zaldaren.CloudProjects
                             part.ContentType,
                             ParseCompressionOption(part.CompressionOption));
 
-                        await using var destinationStream = destinationPart.GetStream(FileMode.Create, FileAccess.Write);
+                        using var destinationStream = destinationPart.GetStream(FileMode.Create, FileAccess.Write);
 
                         // A part whose hash is not indexed locally is read from the outbox or the
                         // staging folder, both of which must hold it once the download finishes.
@@ -162,7 +162,7 @@ namespace Zaldaren.CloudProjects
                         }
                         else
                         {
-                            await using var blobStream = new FileStream(
+                            using var blobStream = new FileStream(
                                 GetBlobPath(sources, part.Sha256),
                                 FileMode.Open,
                                 FileAccess.Read,
@@ -272,7 +272,7 @@ namespace Zaldaren.CloudProjects
             var crc32 = new Crc32();
             long length = 0;
 
-            await using (var sourceStream = localPackage
+            using (var sourceStream = localPackage
                 .GetPart(new Uri(localPartName, UriKind.Relative))
                 .GetStream(FileMode.Open, FileAccess.Read))
             {

@@ -78,7 +78,7 @@ public static class CloudPackageStager
 
 		// FileShare.Delete lets the caller delete the package while it's still open; this handle
 		// keeps the content.
-		await using var packageStream = new FileStream(packagePath, FileMode.Open, FileAccess.Read, FileShare.Read | FileShare.Delete);
+		using var packageStream = new FileStream(packagePath, FileMode.Open, FileAccess.Read, FileShare.Read | FileShare.Delete);
 
 		// The zip directory tells us each part's CRC without reading the part's bytes; it has to be
 		// read before the package is opened, because the Package API never exposes a part's CRC.
@@ -87,7 +87,7 @@ public static class CloudPackageStager
 		// the position is rewound first.
 		packageStream.Position = 0;
 
-		using var package = Package.Open(packageStream, FileMode.Open, FileAccess.Read);
+		using var package = System.IO.Packaging.Package.Open(packageStream, FileMode.Open, FileAccess.Read);
 		var parts = package.GetParts().ToList();
 		var mediaParts = parts.Where(CloudPartClassifier.IsMediaPart).ToList();
 		var nonMediaParts = parts.Except(mediaParts).ToList();
@@ -97,6 +97,8 @@ public static class CloudPackageStager
 			FormatVersion = 1,
 			Title = CloudProjectTitle.Clamp(title ?? previousSave?.Manifest.Title ?? baseline?.Manifest.Title ?? string.Empty),
 			Summary = summary ?? previousSave?.Manifest.Summary ?? baseline?.Manifest.Summary,
+			Parts = [],
+			StructureBundle = null,
 		};
 
 		// Media first: most of the bytes, and most often unchanged. The progress reported is
@@ -207,7 +209,7 @@ public static class CloudPackageStager
 	private static Dictionary<(long Length, long Crc32), CloudProjectManifestPart> GetReusableParts(
 		CloudProjectBaseline baseline,
 		CloudProjectPendingSave previousSave,
-		IReadOnlySet<string> confirmedHashes,
+		ISet<string> confirmedHashes,
 		ProjectOutbox outbox)
 	{
 		var reusableParts = new Dictionary<(long Length, long Crc32), CloudProjectManifestPart>();
@@ -249,7 +251,7 @@ public static class CloudPackageStager
 		string canonicalHash,
 		CloudProjectBaseline baseline,
 		CloudProjectPendingSave previousSave,
-		IReadOnlySet<string> confirmedHashes,
+		ISet<string> confirmedHashes,
 		ProjectOutbox outbox)
 	{
 		var confirmedBundle = baseline?.Manifest.StructureBundle;
@@ -291,7 +293,7 @@ public static class CloudPackageStager
 	private static async Task<(string Sha256, long Length)> CopyToOutboxAsync(
 		PackagePart part,
 		ProjectOutbox outbox,
-		IReadOnlySet<string> confirmedHashes,
+		ISet<string> confirmedHashes,
 		Statistics statistics,
 		IProgress<long> progress,
 		CancellationToken cancellationToken)
@@ -303,9 +305,9 @@ public static class CloudPackageStager
 			long length = 0;
 			long nextReportAt = ProgressReportIntervalBytes;
 
-			await using (var sourceStream = part.GetStream(FileMode.Open, FileAccess.Read))
+			using (var sourceStream = part.GetStream(FileMode.Open, FileAccess.Read))
 			{
-				await using var tempStream = new FileStream(tempPath, FileMode.CreateNew, FileAccess.Write);
+				using var tempStream = new FileStream(tempPath, FileMode.CreateNew, FileAccess.Write);
 
 				var buffer = new byte[CopyUtilities.DefaultCopyBufferSize];
 				int bytesRead;
@@ -368,7 +370,7 @@ public static class CloudPackageStager
 		{
 			// The package has to be disposed, which flushes the zip, before the file is hashed.
 			// Hashing it while still open would read an incomplete archive.
-			using (var package = Package.Open(tempPath, FileMode.CreateNew, FileAccess.ReadWrite))
+			using (var package = System.IO.Packaging.Package.Open(tempPath, FileMode.CreateNew, FileAccess.ReadWrite))
 			{
 				foreach (var part in nonMediaParts)
 				{

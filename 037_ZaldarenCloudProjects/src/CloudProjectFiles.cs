@@ -1,3 +1,9 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Zaldaren.ThreeSixty.Api.CloudManager;
 
 namespace Zaldaren.CloudProjects;

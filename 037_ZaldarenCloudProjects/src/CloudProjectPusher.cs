@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -296,7 +298,7 @@ internal static class CloudProjectPusher
 
         // A PutObject target whose URL is about to expire is refreshed via the check endpoint
         // (the refresh may report the blob committed already).
-        if (target.Kind == BlobUploadKind.PutObject && CloudBlobTransfer.IsNearExpiry(target.ExpiresAt))
+        if (target.Kind == BlobUploadKind.Single && CloudBlobTransfer.IsNearExpiry(target.ExpiresAt))
         {
             var refresh = await cloudManager
                 .CheckBlobsAsync(projectId, new[] { descriptor }, cancellationToken)
@@ -314,7 +316,7 @@ internal static class CloudProjectPusher
 
         switch (target.Kind)
         {
-            case BlobUploadKind.PutObject:
+            case BlobUploadKind.Single:
             {
                 await cloudManager
                     .UploadBlobAsync(target.Url!, target.Headers!, blobPath, 0L, descriptor.Length, transfer.TransferProgress, cancellationToken)

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -83,7 +85,7 @@ public Task<CloudProjectCreateResult> CreateProjectAsync(string title, Cancellat
 {
 // With no signed-in account, the call is reported as blocked and no service is made.
 if (GetSignedInAccount() is not { } account)
-return Task.FromResult(new CloudProjectCreateResult { Status = CloudProjectSaveStatus.BlockedNotSignedIn });
+return Task.FromResult(new CloudProjectCreateResult { Status = CloudProjectSaveStatus.NotSignedIn });
 
 return account.CreateProjectAsync(title, cancellationToken);
 }
@@ -124,10 +126,9 @@ string projectId,
 IProgress<int>? progress,
 CancellationToken cancellationToken)
 {
-// With no signed-in account, the open is reported as NotFound, the same outcome as an unknown
-// project.
+// With no signed-in account, the open is reported as NotSignedIn.
 if (GetSignedInAccount() is not { } account)
-return Task.FromResult(new CloudProjectOpenResult { Outcome = CloudProjectOpenOutcome.NotFound });
+return Task.FromResult(new CloudProjectOpenResult { Outcome = CloudProjectOpenOutcome.NotSignedIn });
 
 return account.OpenProjectAsync(projectId, progress, cancellationToken);
 }
@@ -138,6 +139,15 @@ if (!TryGetFileAccount(filePath, out var account, out var projectId))
 return Task.CompletedTask;
 
 return account.AcknowledgePreservedCopyAsync(projectId, preservedCopyPath);
+}
+
+public Task<CloudProjectLocalCopyRelease> ReleaseLocalCopyAsync(string filePath, bool isOnlyCopyConfirmed, CancellationToken cancellationToken)
+{
+// A file that isn't a cloud project's has no cloud copy to fall back on.
+if (!TryGetFileAccount(filePath, out var account, out var projectId))
+return Task.FromResult(CloudProjectLocalCopyRelease.NotInCloud);
+
+return account.ReleaseLocalCopyAsync(projectId, isOnlyCopyConfirmed, cancellationToken);
 }
 
 public Task<IReadOnlyList<CloudProjectNotice>> GetPendingNoticesAsync()

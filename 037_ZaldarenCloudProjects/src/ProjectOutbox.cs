@@ -1,3 +1,7 @@
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System;
 using System.Collections.Generic;
 namespace Zaldaren.CloudProjects;
@@ -90,8 +94,8 @@ public sealed class ProjectOutbox(string directory)
     /// Returns the number of files deleted.
     /// </summary>
     public int CleanUp(
-        IReadOnlySet<string> referencedHashes,
-        IReadOnlySet<string> confirmedHashes,
+        ISet<string> referencedHashes,
+        ISet<string> confirmedHashes,
         TimeSpan minimumAge
     )
     {
@@ -244,7 +248,7 @@ public sealed class ProjectOutbox(string directory)
                     };
                 }
 
-                Thread.Sleep(MarkUsedRetryDelay * attempt);
+                Thread.Sleep(TimeSpan.FromTicks(MarkUsedRetryDelay.Ticks * attempt));
             }
         }
 

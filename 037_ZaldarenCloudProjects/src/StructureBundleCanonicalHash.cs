@@ -1,3 +1,6 @@
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using System;
 using System.Collections.Generic;
 using System.Threading;
