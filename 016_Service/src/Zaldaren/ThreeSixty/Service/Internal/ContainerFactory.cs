@@ -36,6 +36,8 @@ namespace Zaldaren.ThreeSixty.Service.Internal
             containerBuilder.RegisterModule(new Core.Module());
             containerBuilder.RegisterModule(new ContentLibrary.Core.Module());
             containerBuilder.RegisterModule(new Remoting.Server.Module());
+            // The service hosts the cloud projects' sync for its clients (ICloudProjectSync).
+            containerBuilder.RegisterModule(new Zaldaren.CloudProjects.Module());
             // The service's own module is added last, so its registrations win over the shared
             // modules.
             containerBuilder.RegisterModule(new Module(desktopServiceConfiguration));
