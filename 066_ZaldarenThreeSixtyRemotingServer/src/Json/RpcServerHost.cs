@@ -88,7 +88,8 @@ public class RpcServerHost {
         Func<IClientInfo, IRpcTemplateFactoryHelper> rpcTemplateFactory,
         Func<IClientInfo, IRpcProductFactoryHelper> rpcProductFactory,
         Func<IClientInfo, RpcCharacterFactoryHelper> rpcCharacterFactory,
-        IAdminService adminService
+        IAdminService adminService,
+        ICloudProjectSync cloudProjectSync
         ) {
         this.errorReporter = errorReporter;
         this.logger = logger;
@@ -127,6 +128,8 @@ public class RpcServerHost {
         Register<IConnection>(connection);
         Register<IRpcDiagnosticsHelper>(rpcDiagnosticsHelper);
         Register<IAdminService>(adminService);
+        // The clients' cloud project proxies (ICloudProjectSync) are served here.
+        Register<ICloudProjectSync>(cloudProjectSync);
         Register<INotifications>(notifications);
 
         // Register per-client instance resolvers
