@@ -1,0 +1,5 @@
+namespace Zaldaren.Package;
+
+public interface IMediaReferenceRelationship : IDataPartReferenceRelationship
+{
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+namespace Zaldaren.Package;
+
+public interface IPackageRelationshipCollection : IEnumerable<IPackageRelationship>
+{
+}
