@@ -22,3 +22,14 @@ public enum CallToPostExecute
     /// </summary>
     Always = WhenWorkItemCanceled | WhenWorkItemNotCanceled
 }
+
+/// <summary>
+/// The handle of a queued work item.
+/// </summary>
+public interface IWorkItemResult
+{
+    /// <summary>
+    /// Cancels the work item if it has not started; false when it could not be cancelled.
+    /// </summary>
+    bool Cancel();
+}
