@@ -1,6 +1,7 @@
 namespace Zaldaren.Internal.IO.Packaging.CompoundFile
 {
     using Zaldaren.Internal.Interop;
+    using Zaldaren.Runtime.InteropServices;
     using System;
     using System.Runtime.InteropServices;
 
