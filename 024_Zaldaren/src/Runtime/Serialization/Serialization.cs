@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using Zaldaren.Configuration;
 using Zaldaren.Diagnostics;
-using Zaldaren.History;
 using Microsoft.Extensions.Logging;
 
 namespace Zaldaren.Runtime.Serialization
@@ -13,7 +12,7 @@ namespace Zaldaren.Runtime.Serialization
     /// <summary>
     /// https://www.codeproject.com/Articles/836199/Fail-safe-Deserialization-for-NET
     /// </summary>
-    public static class Serialization
+    public static partial class Serialization
     {
         /// <summary>
         /// With the feature on, each call gets a new ZaldarenFormatterConverter. Otherwise

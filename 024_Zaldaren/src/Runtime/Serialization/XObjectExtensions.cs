@@ -1,0 +1,27 @@
+using System.Xml.Linq;
+
+namespace Zaldaren.Runtime.Serialization
+{
+    /// <summary>
+    /// Reads enum attributes written by <see cref="EnumValue.ToXAttribute{T}"/>.
+    /// </summary>
+    public static class XObjectExtensions
+    {
+        /// <summary>
+        /// The attribute's value, or default(T) when the attribute is missing or unreadable.
+        /// </summary>
+        public static T Attribute<T>(this XElement element, string name) where T : struct
+        {
+            return element.TryAttribute<T>(name) ?? default;
+        }
+
+        /// <summary>
+        /// Null when the attribute is missing or its text names no member.
+        /// </summary>
+        public static T? TryAttribute<T>(this XElement element, string name) where T : struct
+        {
+            var attribute = element?.Attribute(name);
+            return attribute == null ? null : EnumValue.Parse<T>(attribute.Value);
+        }
+    }
+}
