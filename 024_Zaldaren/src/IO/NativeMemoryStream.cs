@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Runtime.InteropServices;
 
 namespace Zaldaren.IO
 {
@@ -35,6 +37,30 @@ namespace Zaldaren.IO
             source.CopyTo(copy);
             copy.Position = 0;
             return copy;
+        }
+        private GCHandle pinned;
+
+        /// <summary>
+        /// The address of the stream's bytes. The buffer is pinned until the stream is disposed
+        /// (or grows into a new buffer, which the next conversion pins instead).
+        /// </summary>
+        public static explicit operator IntPtr(NativeMemoryStream stream)
+        {
+            var buffer = stream.GetBuffer();
+            if (!stream.pinned.IsAllocated || !ReferenceEquals(stream.pinned.Target, buffer))
+            {
+                if (stream.pinned.IsAllocated)
+                    stream.pinned.Free();
+                stream.pinned = GCHandle.Alloc(buffer, GCHandleType.Pinned);
+            }
+            return stream.pinned.AddrOfPinnedObject();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (pinned.IsAllocated)
+                pinned.Free();
+            base.Dispose(disposing);
         }
     }
 }

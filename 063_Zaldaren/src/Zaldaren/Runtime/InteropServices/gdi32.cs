@@ -390,7 +390,7 @@ internal static class gdi32
     public static int RGB(Color color) => ColorTranslator.ToWin32(color);
 
     /// <summary>A colour as a Win32 COLORREF (0x00BBGGRR); the alpha is dropped.</summary>
-    public static int ToWin32Color(Color color) => ColorTranslator.ToWin32(color);
+    public static uint ToWin32Color(Color color) => (uint)ColorTranslator.ToWin32(color);
 
     /// <summary>The width of the text, wrapped at most at the given width.</summary>
     public static int GetTextWidth(Graphics graphics, string text, Font font, int maxWidth)
