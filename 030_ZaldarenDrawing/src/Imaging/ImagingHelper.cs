@@ -180,4 +180,27 @@ public static partial class ImagingHelper {
         }
         return result;
     }
+    /// <summary>
+    /// True when the image has an alpha channel and at least one pixel is not fully opaque.
+    /// </summary>
+    public static bool IsImageTransparent(this Image image) {
+        if (!Image.IsAlphaPixelFormat(image.PixelFormat))
+            return false;
+        using var bitmap = new Bitmap(image);
+        var rect = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
+        var data = bitmap.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+        try {
+            var row = new byte[bitmap.Width * 4];
+            for (int y = 0; y < bitmap.Height; y++) {
+                Marshal.Copy(data.Scan0 + y * data.Stride, row, 0, row.Length);
+                for (int x = 3; x < row.Length; x += 4)
+                    if (row[x] != 255)
+                        return true;
+            }
+        }
+        finally {
+            bitmap.UnlockBits(data);
+        }
+        return false;
+    }
 }
