@@ -414,7 +414,7 @@ namespace Zaldaren.Drawing
                 if (appliedDpi != targetDpi)
                 {
                     geometry.Rebase(form, areSizeLimitsLifted);
-                    geometry.Apply(form, targetDpi, applySizeLimits: false, scaledPadding: !areSizeLimitsLifted);
+                    geometry.Apply(form, targetDpi, appliesSizeLimits: false, appliesBounds: !areSizeLimitsLifted);
                 }
 
                 if (scaleFormSize)
@@ -532,7 +532,7 @@ namespace Zaldaren.Drawing
                 if (mustScale)
                 {
                     geometry.Rebase(control, false);
-                    geometry.Apply(control, targetDpi, applySizeLimits: true, scaledPadding: true);
+                    geometry.Apply(control, targetDpi, appliesSizeLimits: true, appliesBounds: true);
 
                     if (control is SplitContainer splitContainer)
                     {
