@@ -238,7 +238,7 @@ namespace Zaldaren.Text
                 content.ReadXml(xmlReader);
                 xmlReader.Close();
             }
-            return new Document(content);
+            return new Xml.Document(content);
         }
     }
 }

@@ -114,7 +114,7 @@ namespace Zaldaren.Text
         {
             foreach (var set in this.cachedFonts.Values)
             {
-                ((DisposableBase)set.Item1).Dispose();
+                set.Item1.Dispose();
                 if (set.Item2 != IntPtr.Zero)
                     gdi32.DeleteObject(set.Item2);
                 set.Item3?.Dispose();

@@ -9,7 +9,7 @@ namespace Zaldaren.Text
     public class DefaultFontFactory : StyleFallbackFontFactory
     {
         private DefaultFontFactory()
-            : base(new Drawing.Text.FontFactory())
+            : base(new FontFactory())
         {
         }
 

@@ -332,7 +332,7 @@ namespace Zaldaren.Text
                 },
                 new ChangeTag(ChangeType.Style),
                 "Apply Character Style",
-                inTransaction: ChangeStack.InTransaction
+                join: ChangeStack.InTransaction
             );
         }
 
@@ -378,7 +378,7 @@ namespace Zaldaren.Text
                 },
                 new ChangeTag(ChangeType.Style),
                 "Remove hyperlink formatting",
-                inTransaction: ChangeStack.InTransaction
+                join: ChangeStack.InTransaction
             );
         }
 

@@ -704,16 +704,16 @@ namespace Zaldaren.Text
             // With a selection, moving right without extending collapses to the selection's end
             // instead of stepping one past the active caret. RetireCaret does the same with the
             // start.
-            var newEndCaret = moveBegin && this.HasSelection
-                ? new Caret { CharacterIndex = this.SelectionRange.End }
+            var newEndCaret = moveBegin && this.HasSelection()
+                ? new Caret { CharacterIndex = this.SelectionRange().End }
                 : this.ScriptAnalysis.Advance(this.EndCaret);
             this.SetCaret(newEndCaret, moveBegin);
         }
 
         public void RetireCaret(bool moveBegin)
         {
-            var newEndCaret = moveBegin && this.HasSelection
-                ? new Caret { CharacterIndex = this.SelectionRange.Begin }
+            var newEndCaret = moveBegin && this.HasSelection()
+                ? new Caret { CharacterIndex = this.SelectionRange().Begin }
                 : this.ScriptAnalysis.Retire(this.EndCaret);
             this.SetCaret(newEndCaret, moveBegin);
         }
@@ -871,8 +871,8 @@ namespace Zaldaren.Text
         public event EventHandler<CaretChangedEventArgs> CaretChanged;
         public event EventHandler CaretChangeNotPossible;
 
-        protected IContent SelectedContent => this.HasSelection
-            ? this.document.Content.Sub(this.SelectionRange)
+        protected IContent SelectedContent => this.HasSelection()
+            ? this.document.Content.Sub(this.SelectionRange())
             : null;
 
         /// <summary>
@@ -885,9 +885,9 @@ namespace Zaldaren.Text
         {
             get
             {
-                if (this.HasSelection)
+                if (this.HasSelection())
                 {
-                    return this.SelectionRange.Begin;
+                    return this.SelectionRange().Begin;
                 }
 
                 var index = this.BeginCaret.EditIndex;
@@ -1384,10 +1384,10 @@ namespace Zaldaren.Text
             this.changeStack.Apply(
                 _ =>
                 {
-                    if (this.HasSelection)
+                    if (this.HasSelection())
                     {
                         // If there is a selection delete it now
-                        var sRange = this.SelectionRange;
+                        var sRange = this.SelectionRange();
                         // If the selection ends on a block break, the selection is shortened by
                         // one to keep the '\n'. The next block is then not merged into the text
                         // being inserted.
@@ -1430,7 +1430,7 @@ namespace Zaldaren.Text
             this.TypingChange(
                 u =>
                 {
-                    if (this.HasSelection)
+                    if (this.HasSelection())
                     {
                         // If there is a selection, delete that instead
                         if (this.DeleteBoxedSelection())
@@ -1479,7 +1479,7 @@ namespace Zaldaren.Text
             this.TypingChange(
                 u =>
                 {
-                    if (this.HasSelection)
+                    if (this.HasSelection())
                     {
                         // If there is a selection, delete that instead
                         if (this.DeleteBoxedSelection())
@@ -1571,7 +1571,7 @@ namespace Zaldaren.Text
 
         private bool DeleteBoxedSelection()
         {
-            var range = this.SelectionRange;
+            var range = this.SelectionRange();
 
             this.document.Content.SpanAt(
                 range.Begin,
@@ -1596,7 +1596,7 @@ namespace Zaldaren.Text
             {
                 ListStyle = new ListStyle
                 {
-                    ListType = Zaldaren.Model.Text.ListType.Unordered,
+                    ListType = Zaldaren.Model.Text.ListType.Bullet,
                     ListTypeFormat = Zaldaren.Model.Text.ListTypeFormat.Plain
                 }
             });
@@ -1683,16 +1683,16 @@ namespace Zaldaren.Text
 
         public void Apply(ISpanStyle spanStyle)
         {
-            if (this.HasSelection)
+            if (this.HasSelection())
             {
                 // Both branches apply the style to the selection range. Without a selection the
                 // range is empty, so the style is also stacked onto the pending caret style. That
                 // way it still affects the next text typed.
-                this.document.Apply(this.SelectionRange, spanStyle);
+                this.document.Apply(this.SelectionRange(), spanStyle);
             }
             else
             {
-                this.document.Apply(this.SelectionRange, spanStyle);
+                this.document.Apply(this.SelectionRange(), spanStyle);
                 this.caretInsertSpanStyle = SpanStyles.Stacked(
                     spanStyle,
                     this.caretInsertSpanStyle);
@@ -1725,7 +1725,7 @@ namespace Zaldaren.Text
             }
         }
 
-        public bool IsApplied(ISpanStyle spanStyle) => this.HasSelection
+        public bool IsApplied(ISpanStyle spanStyle) => this.HasSelection()
             ? this.IsAppliedToSelection(spanStyle)
             : this.IsAppliedAtCaret(spanStyle);
 
@@ -1760,11 +1760,11 @@ namespace Zaldaren.Text
                     SpanStyles.FontStyle(fontStyle, true))));
 
         public void Apply(IBlockStyle style) => this.document.
-            Apply(this.SelectionRange, style, RangeExpansion.None);
+            Apply(this.SelectionRange(), style, RangeExpansion.None);
 
         public void Cut()
         {
-            if (!this.HasSelection)
+            if (!this.HasSelection())
             {
                 return;
             }
@@ -1775,12 +1775,12 @@ namespace Zaldaren.Text
 
         public void Copy()
         {
-            if (!this.HasSelection)
+            if (!this.HasSelection())
             {
                 return;
             }
 
-            var content = this.document.Content.Sub(this.SelectionRange);
+            var content = this.document.Content.Sub(this.SelectionRange());
 
             // resolve any boxed variables back to textual variables
             content = BoxedSpansHelper.ExpandVariables(content);
@@ -2220,7 +2220,7 @@ namespace Zaldaren.Text
 
         private void DeleteSelection() =>
             this.DeleteRange(
-                this.SelectionRange,
+                this.SelectionRange(),
                 CaretType.Trailing);
 
         private void DeleteRange(

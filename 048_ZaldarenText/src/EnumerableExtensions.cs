@@ -33,5 +33,19 @@ namespace Zaldaren.Text
 
             return first;
         }
+
+        /// <summary>
+        /// The most frequent element, the earliest one on a tie; an empty sequence yields default(T).
+        /// </summary>
+        public static T MostCommon<T>(this IEnumerable<T> sequence)
+        {
+            return sequence
+                .Select((item, index) => (item, index))
+                .GroupBy(pair => pair.item, pair => pair.index)
+                .OrderByDescending(group => group.Count())
+                .ThenBy(group => group.First())
+                .Select(group => group.Key)
+                .FirstOrDefault();
+        }
     }
 }

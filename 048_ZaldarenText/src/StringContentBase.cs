@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
+using Zaldaren.Enums;
 using Zaldaren.Text.TextStyles;
 
 namespace Zaldaren.Text {
@@ -146,14 +148,14 @@ namespace Zaldaren.Text {
             spanStyleMap.Expand(point, length);
             if (point.StyleInhertance == InsertionStyleInheritance.None) {
                 spanStyleMap.Set(inhertanceRange, SpanStyles.None);
-            } else if (point.EditIndex == prevContentLength && IsBlockStart(prevContentLength) && endingBlockSpanStyle != null && !endingBlockSpanStyle.Equals(SpanStyles.None)) {
+            } else if (point.EditIndex == prevContentLength && this.IsBlockStart(prevContentLength) && endingBlockSpanStyle != null && !endingBlockSpanStyle.Equals(SpanStyles.None)) {
                 spanStyleMap.Set(inhertanceRange, endingBlockSpanStyle);
             }
 
             var prevBlockContentLength = blockStyleMap.Domain.End;
             // A new block started at the old end, or the first text ever added, gets the trailing
             // block style from the edit index to the new end.
-            if (IsBlockStart(point.EditIndex) && (point.EditIndex == prevBlockContentLength || blockStyleMap.Domain == Range.None)) {
+            if (this.IsBlockStart(point.EditIndex) && (point.EditIndex == prevBlockContentLength || blockStyleMap.Domain == Range.None)) {
                 blockStyleMap.Set(new Range(point.EditIndex, Length), endingBlockStyle);
             } else {
                 var blockStyleInheritance = InsertionStyleInheritance.FromFollowing;
@@ -172,7 +174,7 @@ namespace Zaldaren.Text {
         protected void ContractStyles(Range range) {
             // The trailing span style is taken from the first removed character before Contract
             // runs, because that style is gone afterwards.
-            if (range.Contains(Length) && IsBlockStart(Length)) {
+            if (range.Contains(Length) && this.IsBlockStart(Length)) {
                 endingBlockSpanStyle = spanStyleMap.GetAt(range.Begin);
             }
 
@@ -185,7 +187,7 @@ namespace Zaldaren.Text {
             // ToList takes a snapshot, because the map is written after the loop and must not
             // change during enumeration.
             foreach (var pair in blockStyleMap.ToList()) {
-                if (!IsBlockStart(pair.Key.Begin)) {
+                if (!this.IsBlockStart(pair.Key.Begin)) {
                     newBlockStyles[pair.Key] = prevBlockStyle;
                 }
                 prevBlockStyle = pair.Value;
@@ -204,7 +206,8 @@ namespace Zaldaren.Text {
                 var blockStyle = blockStyleMap.GetEnumerator();
                 var haveStyle = blockStyle.MoveNext();
 
-                for (int index = 0; index < Length;) {
+                int index = 0;
+                for (; index < Length;) {
                     while (haveStyle && blockStyle.Current.Key.End <= index) {
                         haveStyle = blockStyle.MoveNext();
                     }
@@ -497,7 +500,7 @@ namespace Zaldaren.Text {
         /// With useEllipsis, the cut keeps maxLength - 1 characters and adds one ellipsis
         /// character, so the result is still maxLength long.
         /// </summary>
-        public static string Fit(this string s, int maxLength, bool useEllipsis) {
+        public static string Fit(this string s, int maxLength, bool useEllipsis = false) {
             if(s==null) throw new ArgumentNullException(nameof(s));
             if (s.Length <= maxLength) {
                 return s;
@@ -506,6 +509,33 @@ namespace Zaldaren.Text {
                 return s.Substring(0, maxLength - 1) + "…";
             }
             return s.Substring(0, maxLength);
+        }
+
+        /// <summary>
+        /// Case changes use the en-US rules on every machine; AsIs returns the text unchanged.
+        /// </summary>
+        public static string ChangeCase(this string text, TextCase textCase) {
+            var textInfo = CultureInfo.GetCultureInfo("en-US").TextInfo;
+            switch (textCase) {
+                case TextCase.Upper:
+                    return textInfo.ToUpper(text);
+                case TextCase.Lower:
+                    return textInfo.ToLower(text);
+                case TextCase.Title:
+                    // ToTitleCase leaves all-caps words alone, so the text is lowered first.
+                    return textInfo.ToTitleCase(textInfo.ToLower(text));
+                case TextCase.Sentence:
+                    text = textInfo.ToLower(text);
+                    return text.Length > 0 ? textInfo.ToUpper(text[0]) + text.Substring(1) : text;
+                case TextCase.Toggle:
+                    var chars = text.ToCharArray();
+                    for (int i = 0; i < chars.Length; i++) {
+                        chars[i] = chars[i] == textInfo.ToUpper(chars[i]) ? textInfo.ToLower(chars[i]) : textInfo.ToUpper(chars[i]);
+                    }
+                    return new string(chars);
+                default:
+                    return text;
+            }
         }
     }
 }

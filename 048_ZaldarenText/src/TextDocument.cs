@@ -177,7 +177,7 @@ namespace Zaldaren.Text
         {
             return Serializer.SaveDocument(
                 new ScaledDocument(
-                    new Document(
+                    new Xml.Document(
                         new FlattenedStringContent(Document.Content, editor.ThemeStyle, editor.FontCache, editor.ColorFactory, flattenStateOptions, textStyleFactory, simplify)),
                     1/Scale));
         }
@@ -186,7 +186,7 @@ namespace Zaldaren.Text
         {
             return Serializer.SaveDocument(
                 new ScaledDocument(
-                    new Document(
+                    new Xml.Document(
                         new FlattenedStringContent(Document.Content, textStyles, sourceTextBaseFormat, destinationTextBaseFormat, sourceScaleFactor)),
                     1 / Scale));
         }
@@ -513,7 +513,7 @@ namespace Zaldaren.Text
                 DefaultTabStop = 48f
             };
 
-            var doc = new Document(new ScaledContent(new StyledUnderContent(content, themeStyle),scaleFactor));
+            var doc = new Xml.Document(new ScaledContent(new StyledUnderContent(content, themeStyle),scaleFactor, themeStyle));
             return Serializer.SaveDocument(doc);
         }
 
@@ -526,7 +526,7 @@ namespace Zaldaren.Text
             };
 
             var content = ContentFromText(text);
-            return Serializer.SaveDocument(new Document(new ScaledContent(new StyledUnderContent(content, basicStyle), scaleFactor, themeStyle)));
+            return Serializer.SaveDocument(new Xml.Document(new ScaledContent(new StyledUnderContent(content, basicStyle), scaleFactor, themeStyle)));
         }
 
         public static bool IsNumberedListItem(string formattedText)

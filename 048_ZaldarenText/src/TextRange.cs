@@ -688,7 +688,7 @@ namespace Zaldaren.Text
 
         public override void ResetStylesOnBlock()
         {
-            var blocksWithRanges = Document.Content.Blocks.WithRanges(includeLayoutOnlyBlocks: false).ToList();
+            var blocksWithRanges = Document.Content.Blocks.WithRanges(forLayout: false).ToList();
 
             var blockRange = Document.Content.ExpandToBlock(Range);
 

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Xml;
 using Zaldaren.Enums;
 using Zaldaren.Model.Text;
+using Zaldaren.DataModel.SimpleTypes;
 
 namespace Zaldaren.Text.Xml;
 
@@ -117,7 +118,7 @@ public static class XmlReaderExtensions
 	/// Accepts "#RRGGBB", "#RRGGBB,aa" with hex alpha, a single colour name, or "ThemeType,gg" with
 	/// hex graduation; anything else, including a throwing parser, gives false.
 	/// </summary>
-	public static bool TryParseColor(string valueString, out TextColor value)
+	public static bool TryParseColor(this string valueString, out TextColor value)
 	{
 		value = new TextColor(Color.Empty);
 

@@ -78,7 +78,7 @@ public static class XmlWriterExtensions
 	/// Opaque custom colours become "#RRGGBB", or a known colour name if ColorTranslator picks one;
 	/// translucent ones add ",aa", e.g. alpha 128 gives "#FF0000,80".
 	/// </summary>
-	public static string ColorToString(TextColor value)
+	public static string ColorToString(this TextColor value)
 	{
 		if (value.ThemeColorType == ThemeColorType.CustomColor)
 		{

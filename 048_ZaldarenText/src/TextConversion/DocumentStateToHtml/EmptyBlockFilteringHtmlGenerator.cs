@@ -25,7 +25,7 @@ namespace Zaldaren.Text.TextConversion.DocumentStateToHtml
             // The document is copied with the filtered blocks, so the caller's document is not
             // changed.
             var content = new Content(document.Content) {blocks = nonEmptyBlocks};
-            var newDocument = new Document(document) {content = content};
+            var newDocument = new Xml.Document(document) {content = content};
 
             return subGenerator.GenerateHtmlDocument(newDocument);
         }

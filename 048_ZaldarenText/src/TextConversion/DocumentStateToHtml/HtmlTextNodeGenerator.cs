@@ -2,6 +2,7 @@ using System.Net;
 using HtmlAgilityPack;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Zaldaren.Text.Html;
 
 namespace Zaldaren.Text.TextConversion.DocumentStateToHtml
 {

@@ -22,7 +22,7 @@ namespace Zaldaren.Text.TextConversion.DocumentStateToHtml
                 .ToArray();
             // The new document is built from content alone, so any other properties of the source
             // document are not carried over.
-            var doc = new Document(new Content
+            var doc = new Xml.Document(new Content
             {
                 blocks = newBlocks
             });
