@@ -162,7 +162,7 @@ namespace Zaldaren.Text
                     {
                         // Span text is HTML-encoded before tags are added, so a literal "<b>" in
                         // the text cannot be read as markup later.
-                        string textFormattedWithTags = ClosedCaptionsHtmlEncoder.HtmlEncode(spanEle.Attribute(nameof(ISpanText.Text))?.Value ?? string.Empty);
+                        string textFormattedWithTags = ClosedCaptionsHtmlEncoder.HtmlEncode(spanEle.Attribute(nameof(Zaldaren.Text.Xml.Span.Text))?.Value ?? string.Empty);
                         if (spanEle.HasElements)
                         {
                             var styleEle = spanEle.Element("Style");

@@ -434,7 +434,7 @@ namespace Zaldaren.Text
                 },
                 new ChangeTag(ChangeType.Style),
                 "Reset Character Style",
-                inTransaction: false
+                join: false
             );
         }
 
@@ -459,7 +459,7 @@ namespace Zaldaren.Text
                 },
                 new ChangeTag(ChangeType.Style),
                 "Reset Block Style",
-                inTransaction: false
+                join: false
             );
 
         }
@@ -489,7 +489,7 @@ namespace Zaldaren.Text
                 },
                 new ChangeTag(ChangeType.Style),
                 "Apply Block Style",
-                inTransaction: false
+                join: false
             );
         }
 
@@ -527,7 +527,7 @@ namespace Zaldaren.Text
                 },
                 new ChangeTag(ChangeType.Style),
                 "Reset Block Style",
-                inTransaction: false
+                join: false
             );
         }
 

@@ -18,7 +18,7 @@ public static class EmojiHelper
 
     private readonly record struct Run(string Text, bool IsEntity, int? CodePoint);
 
-    public static bool ContainsZwjEmojiSequence(string text)
+    public static bool ContainsZwjEmojiSequence(this string text)
     {
         if (string.IsNullOrEmpty(text))
             return false;

@@ -39,7 +39,7 @@ namespace Zaldaren.Text
                 var fontSize = (SpecificFontSize ?? Size).Pixels;
 
                 var fontFamily = Name;
-                var match = Drawing.DirectWrite.DirectWrite.GetMatchingFontData(Name);
+                var match = Drawing.DirectWrite.DirectWrite.GetMatchingFontData(Name, System.Drawing.FontStyle.Regular);
                 // When the resolved family differs, both names go into the CSS list, the requested
                 // name first, so it is preferred where available.
                 if (match != null && !match.FamilyName.Equals(fontFamily))
