@@ -68,13 +68,13 @@ namespace Zaldaren.Text
             get
             {
                 FontStyle style = FontStyle.Regular;
-                if (GetSelectionEffect(CharFormatEffect.Bold) == BoolState.Yes)
+                if (GetSelectionEffect(CharFormatEffect.Bold) == BoolState.True)
                     style |= FontStyle.Bold;
-                if (GetSelectionEffect(CharFormatEffect.Italic) == BoolState.Yes)
+                if (GetSelectionEffect(CharFormatEffect.Italic) == BoolState.True)
                     style |= FontStyle.Italic;
                 if (SelectionUnderlined)
                     style |= FontStyle.Underline;
-                if (GetSelectionEffect(CharFormatEffect.StrikeOut) == BoolState.Yes)
+                if (GetSelectionEffect(CharFormatEffect.Strikeout) == BoolState.True)
                     style |= FontStyle.Strikeout;
                 return style;
             }
@@ -89,7 +89,7 @@ namespace Zaldaren.Text
                 var cf = new CHARFORMAT();
                 cf.cbSize = Marshal.SizeOf(cf);
                 Zaldaren.Runtime.InteropServices.user32.SendMessage(new HandleRef(this, Handle), Messages.EM_GETCHARFORMAT, Constants.SCF_SELECTION, ref cf);
-                return (cf.dwEffects & CharFormatEffect.UNDERLINE) > 0 || cf.bAnimation == 1;
+                return (cf.dwEffects & CharFormatEffect.Underline) > 0 || cf.bAnimation == 1;
             }
         }
 
@@ -135,8 +135,8 @@ namespace Zaldaren.Text
                 FontStyle style = FontStyle.Regular;
                 style |= ((cf.dwEffects & CharFormatEffect.Bold) > 0) ? FontStyle.Bold : FontStyle.Regular;
                 style |= ((cf.dwEffects & CharFormatEffect.Italic) > 0) ? FontStyle.Italic : FontStyle.Regular;
-                style |= ((cf.dwEffects & CharFormatEffect.UNDERLINE) > 0) ? FontStyle.Underline : FontStyle.Regular;
-                style |= ((cf.dwEffects & CharFormatEffect.StrikeOut) > 0) ? FontStyle.Strikeout : FontStyle.Regular;
+                style |= ((cf.dwEffects & CharFormatEffect.Underline) > 0) ? FontStyle.Underline : FontStyle.Regular;
+                style |= ((cf.dwEffects & CharFormatEffect.Strikeout) > 0) ? FontStyle.Strikeout : FontStyle.Regular;
                 // Unlike SelectionFontStyle, effect bits here are read without checking the mask,
                 // so on a mixed selection a style counts only when the control reports its bit
                 // set.
@@ -148,13 +148,13 @@ namespace Zaldaren.Text
                 cf.cbSize = Marshal.SizeOf(cf);
                 // Every style bit is in the mask, so styles missing from the font are cleared on
                 // the selection, not left as they were.
-                cf.dwMask |= CharFormatMask.Face | CharFormatMask.Size | CharFormatMask.Bold | CharFormatMask.Italic | CharFormatMask.UNDERLINE | CharFormatMask.StrikeOut;
+                cf.dwMask |= CharFormatMask.Face | CharFormatMask.Size | CharFormatMask.Bold | CharFormatMask.Italic | CharFormatMask.Underline | CharFormatMask.Strikeout;
                 cf.szFaceName = value.Name;
                 cf.yHeight = (int)Zaldaren.Drawing.DeviceIndependentUnit.Convert(value.SizeInPoints).FromPoints().ToTwips();
                 cf.dwEffects |= ((value.Style & FontStyle.Bold) > 0) ? CharFormatEffect.Bold : 0;
                 cf.dwEffects |= ((value.Style & FontStyle.Italic) > 0) ? CharFormatEffect.Italic : 0;
-                cf.dwEffects |= ((value.Style & FontStyle.Underline) > 0) ? CharFormatEffect.UNDERLINE : 0;
-                cf.dwEffects |= ((value.Style & FontStyle.Strikeout) > 0) ? CharFormatEffect.StrikeOut : 0;
+                cf.dwEffects |= ((value.Style & FontStyle.Underline) > 0) ? CharFormatEffect.Underline : 0;
+                cf.dwEffects |= ((value.Style & FontStyle.Strikeout) > 0) ? CharFormatEffect.Strikeout : 0;
                 SetCharFormat(ref cf);
             }
         }
@@ -480,7 +480,7 @@ namespace Zaldaren.Text
                     0, pf);
 
                 if ((pf.dwMask & ParaFormatMask.LineSpacing) <= 0)
-                    return LineSpacingRule.LineHeight;
+                    return LineSpacingRule.Multiple;
                 return (LineSpacingRule)pf.bLineSpacingRule;
             }
             set
@@ -521,8 +521,8 @@ namespace Zaldaren.Text
             // A run with animation value 1 counts as underlined in SelectionUnderlined, so it
             // reports No here for UNDERLINE; otherwise the style getter and this method would both
             // try to account for the same underline.
-            if (effect == CharFormatEffect.UNDERLINE && (cf.dwMask & CharFormatMask.ANIMATION) > 0 && cf.bAnimation == 1)
-                return BoolState.No;
+            if (effect == CharFormatEffect.Underline && (cf.dwMask & CharFormatMask.Animation) > 0 && cf.bAnimation == 1)
+                return BoolState.False;
 
             CharFormatMask mask = (CharFormatMask)effect;
 
@@ -530,36 +530,36 @@ namespace Zaldaren.Text
             // mask is widened to All plus Script to match how SetEffect writes them; without this
             // the mask test below would look at the wrong bit and report Undefined.
             if ((int)effect == 0x00010000)
-                mask = CharFormatMask.All | CharFormatMask.Script;
+                mask = CharFormatMask.Subscript;
             else if ((int)effect == 0x00020000)
-                mask = CharFormatMask.All | CharFormatMask.Script;
+                mask = CharFormatMask.Subscript;
 
             if ((cf.dwMask & mask) <= 0)
-                return BoolState.Undefined;
+                return BoolState.Indeterminate;
 
             if ((cf.dwEffects & effect) <= 0)
-                return BoolState.No;
+                return BoolState.False;
 
-            return BoolState.Yes;
+            return BoolState.True;
         }
 
         public void SetSelectionLineHeight(float pxBefore, float pxAfter, LineSpacingRule rule, float pxLineHeight)
         {
-            // The three named spacings are turned into the LineHeight rule with fixed values of
-            // 20, 30 and 40. These values are sent unconverted, while Exactly and Multiple are
-            // converted from pixels to twips. Any other rule leaves dyLineSpacing at zero.
+            // The three named spacings are turned into the Multiple rule with fixed values of
+            // 20, 30 and 40. These values are sent unconverted, while Exactly is converted from
+            // pixels to twips. Any other rule leaves dyLineSpacing at zero.
             switch (rule)
             {
-                case LineSpacingRule.SingleSpacing:
-                    rule = LineSpacingRule.LineHeight;
+                case LineSpacingRule.Single:
+                    rule = LineSpacingRule.Multiple;
                     pxLineHeight = 20.0f;
                     break;
-                case LineSpacingRule.OneAndAHalfLines:
-                    rule = LineSpacingRule.LineHeight;
+                case LineSpacingRule.SinglePt5:
+                    rule = LineSpacingRule.Multiple;
                     pxLineHeight = 30.0f;
                     break;
-                case LineSpacingRule.DoubleSpacing:
-                    rule = LineSpacingRule.LineHeight;
+                case LineSpacingRule.Double:
+                    rule = LineSpacingRule.Multiple;
                     pxLineHeight = 40.0f;
                     break;
             }
@@ -573,11 +573,10 @@ namespace Zaldaren.Text
 
             switch (rule)
             {
-                case LineSpacingRule.LineHeight:
+                case LineSpacingRule.Multiple:
                     pf.dyLineSpacing = (int)pxLineHeight;
                     break;
                 case LineSpacingRule.Exactly:
-                case LineSpacingRule.Multiple:
                     pf.dyLineSpacing = (int)Zaldaren.Drawing.DeviceIndependentUnit.Convert(pxLineHeight).FromPixels().ToTwips();
                     break;
             }
@@ -598,14 +597,14 @@ namespace Zaldaren.Text
             CharFormatMask mask = (CharFormatMask)effect;
             switch (effect)
             {
-                case CharFormatEffect.UNDERLINE:
-                    mask = CharFormatMask.UNDERLINE;
+                case CharFormatEffect.Underline:
+                    mask = CharFormatMask.Underline;
                     break;
                 case CharFormatEffect.Subscript:
-                    mask = CharFormatMask.All | CharFormatMask.Script;
+                    mask = CharFormatMask.Subscript;
                     break;
                 case CharFormatEffect.Superscript:
-                    mask = CharFormatMask.All | CharFormatMask.Script;
+                    mask = CharFormatMask.Subscript;
                     break;
             }
             cf.dwMask = mask;
@@ -615,16 +614,16 @@ namespace Zaldaren.Text
                 cf.dwEffects = 0;
 
             //HACK: We cannot set Normal, so use Subscript instead.
-            if (effect == CharFormatEffect.Normal)
+            if (effect == CharFormatEffect.None)
             {
                 // Normal has no effect bit of its own, so it is applied as two writes under the
                 // same script mask: first subscript, then superscript. Dropping either write
                 // leaves the other script state in place; a maintainer changing this must keep
                 // both sends and their shared mask.
-                cf.dwMask = CharFormatMask.All | CharFormatMask.Script;
+                cf.dwMask = CharFormatMask.Subscript;
                 cf.dwEffects = CharFormatEffect.Subscript;
                 SetCharFormat(ref cf);
-                cf.dwMask = CharFormatMask.All | CharFormatMask.Script;
+                cf.dwMask = CharFormatMask.Subscript;
                 cf.dwEffects = CharFormatEffect.Superscript;
                 SetCharFormat(ref cf);
             }

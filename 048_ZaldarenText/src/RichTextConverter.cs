@@ -168,7 +168,7 @@ namespace Zaldaren.Text
             // map straight to a word.
             if (a != HorizontalAlign.Left)
             {
-                retVal.Replace(a == HorizontalAlign.Justified ? @"\qj" : (a == HorizontalAlign.Center ? @"\qc" : @"\qr"), "<!palign>");
+                retVal.Replace(a == HorizontalAlign.Justify ? @"\qj" : (a == HorizontalAlign.Center ? @"\qc" : @"\qr"), "<!palign>");
             }
             else
             {
@@ -237,7 +237,7 @@ namespace Zaldaren.Text
             HorizontalAlign a = this.DefaultAlignment;
 
             // Left yields an empty string, since it is RTF's default alignment.
-            retVal.Replace("<!palign>", a == HorizontalAlign.Center ? @"\qc" : (a == HorizontalAlign.Right ? @"\qr" : ( a == HorizontalAlign.Justified ? @"\qj" : String.Empty )));
+            retVal.Replace("<!palign>", a == HorizontalAlign.Center ? @"\qc" : (a == HorizontalAlign.Right ? @"\qr" : ( a == HorizontalAlign.Justify ? @"\qj" : String.Empty )));
 
             FontStyle fx = this.DefaultFontStyle;
 

@@ -147,11 +147,11 @@ namespace Zaldaren.Text
         {
             var style = new SpanStyle();
 
-            if (box1.GetSelectionEffect(CharFormatEffect.Subscript) == BoolState.One)
+            if (box1.GetSelectionEffect(CharFormatEffect.Subscript) == BoolState.True)
             {
                 style.Elevation = Elevation.Subscript;
             }
-            else if (box1.GetSelectionEffect(CharFormatEffect.Superscript) == BoolState.One)
+            else if (box1.GetSelectionEffect(CharFormatEffect.Superscript) == BoolState.True)
             {
                 style.Elevation = Elevation.Superscript;
             }
@@ -240,7 +240,7 @@ namespace Zaldaren.Text
             }
             if (box1.SelectionAllCaps)
             {
-                style.DisplayCase = TextCase.AllCaps;
+                style.DisplayCase = TextCase.Upper;
             }
 
             if (box1.SelectionHyperlinkId != Guid.Empty)
@@ -393,7 +393,7 @@ namespace Zaldaren.Text
                     if (color.A == 0)
                         color = Color.Empty;
                     rtfBox.SelectionHighlightColor = color;
-                    if (style.DisplayCase == TextCase.AllCaps)
+                    if (style.DisplayCase == TextCase.Upper)
                         rtfBox.SelectionAllCaps = true;
 
                     if (style.IsHyperlink())
@@ -442,13 +442,13 @@ namespace Zaldaren.Text
             switch (visualJustification.Value)
             {
                 case TextAlign.Left:
-                case TextAlign.LeftReversed:
-                case TextAlign.TopReversed:
+                case TextAlign.Leading:
+                case TextAlign.Justify:
                     return HorizontalAlignment.Left;
                 case TextAlign.Center:
                     return HorizontalAlignment.Center;
                 case TextAlign.Right:
-                case TextAlign.RightBottomReversed:
+                case TextAlign.Trailing:
                     return HorizontalAlignment.Right;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -556,7 +556,7 @@ namespace Zaldaren.Text
         {
             // The rich text box has no setting for BetweenBeforeAndAfterLines, so it is sent as
             // Multiple with the same spacing value.
-            if (rule == LineSpacingRule.BetweenBeforeAndAfterLines)
+            if (rule == LineSpacingRule.Multiple)
                 rule = LineSpacingRule.Multiple;
 
             //set up our struct
@@ -570,7 +570,7 @@ namespace Zaldaren.Text
             switch (rule)
             {
                 case LineSpacingRule.AtLeast:
-                case LineSpacingRule.ExactlyExact:
+                case LineSpacingRule.Exactly:
                     fmt.dyLineSpacing = (int)DeviceIndependentUnit.Convert((double)spacing).FromPixels().ToTwips();
                     break;
             }
@@ -594,7 +594,7 @@ namespace Zaldaren.Text
 
             if ((fmt.dwMask & ParaFormatMask.LineSpacingRule) == 0)
             {
-                rule = LineSpacingRule.SingleLine;
+                rule = LineSpacingRule.Single;
                 return;
             }
             else
@@ -604,18 +604,18 @@ namespace Zaldaren.Text
 
             switch (rule)
             {
-                case LineSpacingRule.SingleLine:
+                case LineSpacingRule.Single:
                     // From the clipboard, the named rules keep the starting value of 20.
                     spacing = fromClipboard ? spacing : 20;
                     break;
-                case LineSpacingRule.OnePointFive:
+                case LineSpacingRule.SinglePt5:
                     spacing = fromClipboard ? spacing : 30;
                     break;
-                case LineSpacingRule.DoubleSpace:
+                case LineSpacingRule.Double:
                     spacing = fromClipboard ? spacing : 40;
                     break;
                 case LineSpacingRule.AtLeast:
-                case LineSpacingRule.ExactlyExact:
+                case LineSpacingRule.Exactly:
                     spacing = (int)DeviceIndependentUnit.Convert(fmt.dyLineSpacing).FromTwips().ToPixels();
                     break;
                 case LineSpacingRule.Multiple:
@@ -625,10 +625,10 @@ namespace Zaldaren.Text
             // Outside the clipboard, every proportional rule becomes Multiple-style spacing of at
             // least 20: exactly 20 gives SingleLine, and anything larger gives
             // BetweenBeforeAndAfterLines.
-            if (!fromClipboard && (rule != LineSpacingRule.AtLeast && rule != LineSpacingRule.ExactlyExact))
+            if (!fromClipboard && (rule != LineSpacingRule.AtLeast && rule != LineSpacingRule.Exactly))
             {
                 spacing = Math.Max(spacing, 20);
-                rule = ((spacing == 20) ? LineSpacingRule.SingleLine : LineSpacingRule.BetweenBeforeAndAfterLines);
+                rule = ((spacing == 20) ? LineSpacingRule.Single : LineSpacingRule.Multiple);
             }
         }
     }

@@ -319,7 +319,7 @@ namespace Zaldaren.Text.RichText
 
             // Any capitalization type other than Capitals or SmallCaps clears the caps
             // placeholders.
-            if (DefaultCapType == CapitalizationType.Capitals)
+            if (DefaultCapType == CapitalizationType.AllCaps)
             {
                 on = @"\caps";
                 off = @"\caps0";

@@ -422,7 +422,7 @@ namespace Zaldaren.Text.RichText
                 }
                 if (spanStyle.FontIsStrikeout.GetValueOrDefault())
                 {
-                    richTextBox.SetSelectionEffect(CharFormatEffect.StrikeOut, true);
+                    richTextBox.SetSelectionEffect(CharFormatEffect.Strikeout, true);
                 }
 
                 // Spans with no foreground colour are written as black.
@@ -540,7 +540,7 @@ namespace Zaldaren.Text.RichText
                 DefaultForeColor = Color.Black,
                 DefaultLinkColor = Color.Blue,
                 DefaultFontStyle = FontStyle.Regular,
-                DefaultCapType = CapitalizationType.Normal,
+                DefaultCapType = CapitalizationType.None,
                 DefaultAlignment = HorizontalAlign.Left
             };
         }
@@ -551,11 +551,11 @@ namespace Zaldaren.Text.RichText
             IBlockStyle baseStyle)
         {
             var currentSpanStyle = new SpanStyle();
-            if (rtf1Properties.SelectionEffect == BoolState.Undefined)
+            if (rtf1Properties.SelectionEffect == BoolState.Indeterminate)
             {
                 currentSpanStyle.Elevation = Elevation.Subscript;
             }
-            else if (rtf1Properties.SelectionEffect == BoolState.Undefined)
+            else if (rtf1Properties.SelectionEffect == BoolState.Indeterminate)
             {
                 currentSpanStyle.Elevation = Elevation.Superscript;
             }
@@ -762,13 +762,13 @@ namespace Zaldaren.Text.RichText
             switch (visualJustification.Value)
             {
                 case TextAlign.Left:
-                case TextAlign.LeftJustify:
-                case TextAlign.LeftJustifyDistributed:
+                case TextAlign.Leading:
+                case TextAlign.Justify:
                     return HorizontalAlignment.Left;
                 case TextAlign.Center:
                     return HorizontalAlignment.Center;
                 case TextAlign.Right:
-                case TextAlign.RightJustify:
+                case TextAlign.Trailing:
                     return HorizontalAlignment.Right;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -880,7 +880,7 @@ namespace Zaldaren.Text.RichText
         {
             // StandardLine is not a PARAFORMAT2 rule, so it is sent as Multiple with the same
             // spacing value.
-            if (rule == LineSpacingRule.StandardLine)
+            if (rule == LineSpacingRule.Multiple)
             {
                 rule = LineSpacingRule.Multiple;
             }
@@ -926,7 +926,7 @@ namespace Zaldaren.Text.RichText
                     spacing = fromClipboard ? spacing : 20;
                     break;
 
-                case LineSpacingRule.OneAndAHalf:
+                case LineSpacingRule.SinglePt5:
                     spacing = fromClipboard ? spacing : 30;
                     break;
                 case LineSpacingRule.Double:
@@ -950,7 +950,7 @@ namespace Zaldaren.Text.RichText
             if (!fromClipboard && rule != LineSpacingRule.AtLeast && rule != LineSpacingRule.Exactly)
             {
                 spacing = Math.Max(spacing, 20);
-                rule = spacing == 20 ? LineSpacingRule.Single : LineSpacingRule.StandardLine;
+                rule = spacing == 20 ? LineSpacingRule.Single : LineSpacingRule.Multiple;
             }
         }
 

@@ -37,7 +37,7 @@ namespace Zaldaren.Text.RichText
                 user32.SendMessage(new HandleRef(this, Handle), Messages.EM_GETCHARFORMAT, (IntPtr) SCF.SELECTION, ref format);
                 // An empty string signals that the selection mixes faces, because the face-name
                 // mask bit is then cleared.
-                if ((format.dwMask & CharFormatMask.FaceName) <= 0) return string.Empty;
+                if ((format.dwMask & CharFormatMask.Face) <= 0) return string.Empty;
                 return format.szFaceName;
             }
         }
@@ -70,7 +70,7 @@ namespace Zaldaren.Text.RichText
                 if (GetSelectionEffect(CharFormatEffect.Bold) == BoolState.True) fontStyle |= FontStyle.Bold;
                 if (GetSelectionEffect(CharFormatEffect.Italic) == BoolState.True) fontStyle |= FontStyle.Italic;
                 if (SelectionUnderlined) fontStyle |= FontStyle.Underline;
-                if (GetSelectionEffect(CharFormatEffect.StrikeOut) == BoolState.True) fontStyle |= FontStyle.Strikeout;
+                if (GetSelectionEffect(CharFormatEffect.Strikeout) == BoolState.True) fontStyle |= FontStyle.Strikeout;
                 return fontStyle;
             }
         }
@@ -101,7 +101,7 @@ namespace Zaldaren.Text.RichText
                 user32.SendMessage(new HandleRef(this, Handle), Messages.EM_GETCHARFORMAT, (IntPtr)SCF.SELECTION, ref format);
                 // The hyperlink id is kept in the character LCID field. When the selection holds
                 // several different LCIDs the mask bit is cleared, and Guid.Empty is returned.
-                if ((format.dwMask & CharFormatMask.Lcid) == 0)
+                if ((format.dwMask & CharFormatMask.LCID) == 0)
                     return Guid.Empty;
 
                 return CommonUtils.IntToGuid(RtfConverter.HyperlinkIdFromLcid(format.LCID));
@@ -111,7 +111,7 @@ namespace Zaldaren.Text.RichText
             {
                 var format = new CHARFORMAT();
                 format.cbSize = Marshal.SizeOf(format);
-                format.dwMask |= CharFormatMask.Lcid;
+                format.dwMask |= CharFormatMask.LCID;
                 format.LCID = RtfConverter.LcidFromHyperlinkId(CommonUtils.GuidToInt(value));
                 SetCharFormat(ref format);
             }
@@ -131,7 +131,7 @@ namespace Zaldaren.Text.RichText
                 style |= ((format.dwEffects & CharFormatEffect.Bold) > 0 ? FontStyle.Bold : 0);
                 style |= ((format.dwEffects & CharFormatEffect.Italic) > 0 ? FontStyle.Italic : 0);
                 style |= ((format.dwEffects & CharFormatEffect.Underline) > 0 ? FontStyle.Underline : 0);
-                style |= ((format.dwEffects & CharFormatEffect.StrikeOut) > 0 ? FontStyle.Strikeout : 0);
+                style |= ((format.dwEffects & CharFormatEffect.Strikeout) > 0 ? FontStyle.Strikeout : 0);
                 // The getter does not check the mask, so a selection with mixed formatting yields
                 // whatever face and height the control reports.
                 return new GdiFont(
@@ -149,13 +149,13 @@ namespace Zaldaren.Text.RichText
                 format.cbSize = Marshal.SizeOf(format);
                 // Every style mask bit is sent, so styles missing from value are turned off rather
                 // than left unchanged.
-                format.dwMask |= CharFormatMask.Bold | CharFormatMask.Italic | CharFormatMask.Underline | CharFormatMask.StrikeOut | CharFormatMask.FaceName | CharFormatMask.Size;
+                format.dwMask |= CharFormatMask.Bold | CharFormatMask.Italic | CharFormatMask.Underline | CharFormatMask.Strikeout | CharFormatMask.Face | CharFormatMask.Size;
                 format.szFaceName = value.Name;
                 format.yHeight = (int)DeviceIndependentUnit.Convert(value.SizeInPoints).FromPoints().ToTwips();
                 format.dwEffects |= (value.Style & FontStyle.Bold) > 0 ? CharFormatEffect.Bold : 0;
                 format.dwEffects |= (value.Style & FontStyle.Italic) > 0 ? CharFormatEffect.Italic : 0;
                 format.dwEffects |= (value.Style & FontStyle.Underline) > 0 ? CharFormatEffect.Underline : 0;
-                format.dwEffects |= (value.Style & FontStyle.Strikeout) > 0 ? CharFormatEffect.StrikeOut : 0;
+                format.dwEffects |= (value.Style & FontStyle.Strikeout) > 0 ? CharFormatEffect.Strikeout : 0;
                 SetCharFormat(ref format);
             }
         }
@@ -329,20 +329,20 @@ namespace Zaldaren.Text.RichText
                 var format = new CHARFORMAT();
                 format.cbSize = Marshal.SizeOf(format);
                 user32.SendMessage(new HandleRef(this, Handle), Messages.EM_GETCHARFORMAT, (IntPtr)SCF.SELECTION, ref format);
-                // The BackgroundColor effect bit means the automatic background. That case reads
+                // The AutoBackColor effect bit means the automatic background. That case reads
                 // as Color.Empty, as does a selection with mixed backgrounds.
-                return ((format.dwMask & CharFormatMask.BackgroundColor) != 0) && ((format.dwEffects & CharFormatEffect.BackgroundColor) == 0)
+                return ((format.dwMask & CharFormatMask.BackColor) != 0) && ((format.dwEffects & CharFormatEffect.AutoBackColor) == 0)
                     ? ColorTranslator.FromWin32(format.crBackColor) : Color.Empty;
             }
             set
             {
                 var format = new CHARFORMAT();
                 format.cbSize = Marshal.SizeOf(format);
-                format.dwMask = CharFormatMask.BackgroundColor;
+                format.dwMask = CharFormatMask.BackColor;
                 // Setting the effect bit restores the automatic background. Otherwise the explicit
                 // colour is written and the effect bit stays clear.
                 if (value.IsEmpty)
-                    format.dwEffects = CharFormatEffect.BackgroundColor;
+                    format.dwEffects = CharFormatEffect.AutoBackColor;
                 else
                     format.crBackColor = (int) ColorTranslator.ToWin32(value);
                 SetCharFormat(ref format);
@@ -447,7 +447,7 @@ namespace Zaldaren.Text.RichText
 
                 // A mixed selection reports Loose.
                 if ((paraFormat.dwMask & ParaFormatMask.LineSpacing) == 0)
-                    return LineSpacingRule.Loose;
+                    return LineSpacingRule.Multiple;
                 return (LineSpacingRule) paraFormat.bLineSpacingRule;
             }
             set
@@ -492,15 +492,15 @@ namespace Zaldaren.Text.RichText
             // Effect and mask flags share bit values for most effects. Subscript and superscript
             // are tested through both mask bits because setting one clears the other.
             var mask = (CharFormatMask) effect;
-            if (effect == CharFormatEffect.SubScript)
-                mask = CharFormatMask.SubScript | CharFormatMask.SuperScript;
-            else if (effect == CharFormatEffect.SuperScript)
-                mask = CharFormatMask.SubScript | CharFormatMask.SuperScript;
+            if (effect == CharFormatEffect.Subscript)
+                mask = CharFormatMask.Subscript | CharFormatMask.Superscript;
+            else if (effect == CharFormatEffect.Superscript)
+                mask = CharFormatMask.Subscript | CharFormatMask.Superscript;
 
             // A cleared mask bit means the selection is mixed for this effect, which is reported
             // as Undetermined rather than False.
             if ((format.dwMask & mask) <= 0)
-                return BoolState.Undetermined;
+                return BoolState.Indeterminate;
             if ((format.dwEffects & effect) <= 0)
                 return BoolState.False;
             return BoolState.True;
@@ -514,15 +514,15 @@ namespace Zaldaren.Text.RichText
             switch (rule)
             {
                 case LineSpacingRule.Single:
-                    rule = LineSpacingRule.Loose;
+                    rule = LineSpacingRule.Multiple;
                     pxLineHeight = 20;
                     break;
-                case LineSpacingRule.OnePointFive:
-                    rule = LineSpacingRule.Loose;
+                case LineSpacingRule.SinglePt5:
+                    rule = LineSpacingRule.Multiple;
                     pxLineHeight = 30;
                     break;
                 case LineSpacingRule.Double:
-                    rule = LineSpacingRule.Loose;
+                    rule = LineSpacingRule.Multiple;
                     pxLineHeight = 40;
                     break;
             }
@@ -536,11 +536,11 @@ namespace Zaldaren.Text.RichText
             // twentieths-of-a-line count. Any other rule leaves dyLineSpacing at zero.
             switch (rule)
             {
-                case LineSpacingRule.ConstantLineSpacingMinimum:
-                case LineSpacingRule.ConstantLineSpacingExact:
+                case LineSpacingRule.AtLeast:
+                case LineSpacingRule.Exactly:
                     paraFormat.dyLineSpacing = (int)DeviceIndependentUnit.Convert(pxLineHeight).FromPixels().ToTwips();
                     break;
-                case LineSpacingRule.Loose:
+                case LineSpacingRule.Multiple:
                     paraFormat.dyLineSpacing = (int)pxLineHeight;
                     break;
             }
@@ -565,11 +565,11 @@ namespace Zaldaren.Text.RichText
                 case CharFormatEffect.Hidden:
                     mask = CharFormatMask.Hidden;
                     break;
-                case CharFormatEffect.SubScript:
-                    mask = CharFormatMask.SubScript | CharFormatMask.SuperScript;
+                case CharFormatEffect.Subscript:
+                    mask = CharFormatMask.Subscript | CharFormatMask.Superscript;
                     break;
-                case CharFormatEffect.SuperScript:
-                    mask = CharFormatMask.SubScript | CharFormatMask.SuperScript;
+                case CharFormatEffect.Superscript:
+                    mask = CharFormatMask.Subscript | CharFormatMask.Superscript;
                     break;
             }
             format.dwMask = mask;
