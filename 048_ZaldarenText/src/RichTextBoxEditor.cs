@@ -508,7 +508,7 @@ namespace Zaldaren.Text
                     0, pf);
                 // A mixed selection, or one with no RTL mask bit, reports LeftToRight; this getter
                 // never returns null.
-                return (((pf.dwMask & ParaFormatMask.RTL) > 0) && ((pf.wEffects & (long)ParaFormatEffect.RightToLeft) > 0)) ? FlowDirection.RightToLeft : FlowDirection.LeftToRight;
+                return (((pf.dwMask & ParaFormatMask.RtlPara) > 0) && ((pf.wEffects & (long)ParaFormatEffect.RightToLeft) > 0)) ? FlowDirection.RightToLeft : FlowDirection.LeftToRight;
             }
         }
         public BoolState GetSelectionEffect(CharFormatEffect effect)

@@ -286,12 +286,12 @@ namespace Zaldaren.Text
             string caps1 = String.Empty, caps0 = String.Empty;
 
             // Any other capitalisation type leaves both caps tokens empty.
-            if (this.DefaultCapType == Zaldaren.Model.Text.CapitalizationType.All)
+            if (this.DefaultCapType == CapitalizationType.AllCaps)
             {
                 caps1 = @"\caps";
                 caps0 = @"\caps0";
             }
-            else if (this.DefaultCapType == Zaldaren.Model.Text.CapitalizationType.SmallCaps)
+            else if (this.DefaultCapType == CapitalizationType.SmallCaps)
             {
                 caps1 = @"\scaps";
                 caps0 = @"\scaps0";

@@ -9,6 +9,7 @@ using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Enums;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
 
 namespace Zaldaren.Text
 {
@@ -57,8 +58,8 @@ namespace Zaldaren.Text
             // Both converters see the same input, so a property that still matches each
             // converter's own default in both boxes was unset in the source rather than set to a
             // value.
-            string rtf2 = richTextConverter1.ConvertToRtf(rtf, fillInMissingParagraphNewlines: true);
-            string rtf3 = richTextConverter2.ConvertToRtf(rtf, fillInMissingParagraphNewlines: true);
+            string rtf2 = richTextConverter1.ConvertToRtf(rtf);
+            string rtf3 = richTextConverter2.ConvertToRtf(rtf);
             using (var rtf1Box = new RichTextBoxEditor { Rtf = rtf2 })
             using (var rtf2Box = new RichTextBoxEditor { Rtf = rtf3 })
             {

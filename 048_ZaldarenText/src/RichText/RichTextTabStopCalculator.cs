@@ -11,7 +11,7 @@ namespace Zaldaren.Text.RichText
         /// </summary>
         public static int[] CalculateTabStops(PARAFORMAT2 paraFormat)
         {
-            if ((paraFormat.dwMask & PFM.PFM_TABSTOPS) == 0 || paraFormat.rgxTabs == null || paraFormat.rgxTabs.Length < 1)
+            if ((paraFormat.dwMask & ParaFormatMask.TabStops) == 0 || paraFormat.rgxTabs == null || paraFormat.rgxTabs.Length < 1)
             {
                 return Array.Empty<int>();
             }

@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
 using Zaldaren.Model.Text;
 using Zaldaren.Runtime.InteropServices;
 
@@ -1023,7 +1024,7 @@ namespace Zaldaren.Text.RichText
             {
                 @"\{\\rtf1\\ansi\\ansicpg1252\\deff0\\deflang1033\{\\fonttbl\{\\f0\\fnil\\fcharset0 <!fontname>;\}\}\r\n\{\\colortbl ;\\red<!red>\\green<!green>\\blue<!blue>;\}\r\n\\viewkind4\\uc1\\pard<!palign>\\cf1(\\b)?\\f0\\fs<!fontsize>([^\\]*)(\\b0)?\\par",
                 matches => $"<Document><Content><Block><Span Text=\"{matches.Groups[2].Captures[0]}\">" +
-                           (matches.Groups[1].Captures.OfType<Capture>().Any() ? @"<Style FontIsBold=""True""/>" : string.Empty) +
+                           (matches.Groups[1].Captures.OfType<System.Text.RegularExpressions.Capture>().Any() ? @"<Style FontIsBold=""True""/>" : string.Empty) +
                            "</Span></Block></Content></Document>"
             },
             {

@@ -474,7 +474,7 @@ namespace Zaldaren.Text.RichText
 
                 // Mixed or left-to-right paragraphs both report LeftToRight, so this property
                 // never returns null.
-                return (paraFormat.dwMask & ParaFormatMask.RightToLeft) > 0 && (paraFormat.wEffects & (short) ParaFormatEffect.RightToLeft) > 0 ? FlowDirection.RightToLeft : FlowDirection.LeftToRight;
+                return (paraFormat.dwMask & ParaFormatMask.RtlPara) > 0 && (paraFormat.wEffects & (short) ParaFormatEffect.RightToLeft) > 0 ? FlowDirection.RightToLeft : FlowDirection.LeftToRight;
             }
         }
 
