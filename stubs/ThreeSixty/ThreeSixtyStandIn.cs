@@ -1,5 +1,5 @@
 // Stand-in for the 360 cloud the desktop service talks to: the web API gateway (review items, stock
-// media, products, subscriptions), its OpenID Connect sign-in server and the Yurl upload service,
+// media, products, subscriptions, cloud projects), its OpenID Connect sign-in server and the Yurl upload service,
 // none of which can be had here. One small HTTP service on 127.0.0.1 and a free port; the clients
 // reach it through their own URL settings (the API URI override file). It answers from the state it
 // keeps: uploads are stored and served back, review items are made from stored uploads and listed
@@ -21,7 +21,7 @@ using System.Threading.Tasks;
 namespace Zaldaren.Stubs.ThreeSixty
 {
     /// <summary>The 360 cloud stand-in; <see cref="Start"/> serves it until disposed.</summary>
-    public sealed class ThreeSixtyStandIn : IDisposable
+    public sealed partial class ThreeSixtyStandIn : IDisposable
     {
         private readonly HttpListener listener = new HttpListener();
         private readonly ConcurrentDictionary<string, string> pendingUploads = new ConcurrentDictionary<string, string>();
@@ -193,6 +193,12 @@ namespace Zaldaren.Stubs.ThreeSixty
                 return uploads.TryGetValue(Uri.UnescapeDataString(path.Substring("/uploads/".Length)), out var file)
                     ? new Result(200, file.Content, "application/octet-stream")
                     : Result.FromJson(404, new Dictionary<string, object> { ["error"] = "not_found" });
+            }
+
+            var cloudManager = RouteCloudManager(request, path, body);
+            if (cloudManager != null)
+            {
+                return cloudManager;
             }
 
             // Everything below is the signed-in API: only a live token this service issued passes.
