@@ -208,7 +208,8 @@ internal sealed class CloudProjectSyncService : IDisposable
         try
         {
             rebuilt = await CloudPackageRebuilder.BuildAsync(
-                new CloudPackageRebuilder.Request(projectId, found.Manifest, filePath, record.Baseline),
+                // The local file lends its parts only while it is still the version the baseline describes.
+                new CloudPackageRebuilder.Request(projectId, found.Manifest, filePath, hasLocalCopy && record.Baseline?.LocalFileStamp == FileStamp.TryRead(filePath) ? record.Baseline : null),
                 new CloudPackageRebuilder.BlobSources(
                     new ProjectOutbox(records.GetOutboxDirectory(projectId)),
                     records.GetDownloadDirectory(projectId),
