@@ -9,6 +9,7 @@ using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Enums;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
 
 namespace Zaldaren.Text
 {
@@ -57,8 +58,8 @@ namespace Zaldaren.Text
             // Both converters see the same input, so a property that still matches each
             // converter's own default in both boxes was unset in the source rather than set to a
             // value.
-            string rtf2 = richTextConverter1.ConvertToRtf(rtf, fillInMissingParagraphNewlines: true);
-            string rtf3 = richTextConverter2.ConvertToRtf(rtf, fillInMissingParagraphNewlines: true);
+            string rtf2 = richTextConverter1.ConvertToRtf(rtf);
+            string rtf3 = richTextConverter2.ConvertToRtf(rtf);
             using (var rtf1Box = new RichTextBoxEditor { Rtf = rtf2 })
             using (var rtf2Box = new RichTextBoxEditor { Rtf = rtf3 })
             {
@@ -147,11 +148,11 @@ namespace Zaldaren.Text
         {
             var style = new SpanStyle();
 
-            if (box1.GetSelectionEffect(CharFormatEffect.Subscript) == BoolState.One)
+            if (box1.GetSelectionEffect(CharFormatEffect.Subscript) == BoolState.True)
             {
                 style.Elevation = Elevation.Subscript;
             }
-            else if (box1.GetSelectionEffect(CharFormatEffect.Superscript) == BoolState.One)
+            else if (box1.GetSelectionEffect(CharFormatEffect.Superscript) == BoolState.True)
             {
                 style.Elevation = Elevation.Superscript;
             }
@@ -240,7 +241,7 @@ namespace Zaldaren.Text
             }
             if (box1.SelectionAllCaps)
             {
-                style.DisplayCase = TextCase.AllCaps;
+                style.DisplayCase = TextCase.Upper;
             }
 
             if (box1.SelectionHyperlinkId != Guid.Empty)
@@ -393,7 +394,7 @@ namespace Zaldaren.Text
                     if (color.A == 0)
                         color = Color.Empty;
                     rtfBox.SelectionHighlightColor = color;
-                    if (style.DisplayCase == TextCase.AllCaps)
+                    if (style.DisplayCase == TextCase.Upper)
                         rtfBox.SelectionAllCaps = true;
 
                     if (style.IsHyperlink())
@@ -442,13 +443,13 @@ namespace Zaldaren.Text
             switch (visualJustification.Value)
             {
                 case TextAlign.Left:
-                case TextAlign.LeftReversed:
-                case TextAlign.TopReversed:
+                case TextAlign.Leading:
+                case TextAlign.Justify:
                     return HorizontalAlignment.Left;
                 case TextAlign.Center:
                     return HorizontalAlignment.Center;
                 case TextAlign.Right:
-                case TextAlign.RightBottomReversed:
+                case TextAlign.Trailing:
                     return HorizontalAlignment.Right;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -458,7 +459,7 @@ namespace Zaldaren.Text
         private static IListStyle ToListStyle(NumberingFormat numberingFormat)
         {
             ListType listType = ListType.None;
-            ListTypeFormat numberingStyle = ListTypeFormat.None;
+            ListTypeFormat numberingStyle = ListTypeFormat.Plain;
 
             switch (numberingFormat.Numbering)
             {
@@ -466,19 +467,19 @@ namespace Zaldaren.Text
                     listType = ListType.Bullet;
                     break;
                 case Numbering.Arabic:
-                    listType = ListType.Arabic;
+                    listType = ListType.ListNumberedAsArabic;
                     break;
                 case Numbering.Lowercase:
-                    listType = ListType.Lowercase;
+                    listType = ListType.ListNumberAsLCLetter;
                     break;
                 case Numbering.Uppercase:
-                    listType = ListType.Uppercase;
+                    listType = ListType.ListNumberAsUCLetter;
                     break;
                 case Numbering.LowercaseRoman:
-                    listType = ListType.LowercaseRoman;
+                    listType = ListType.ListNumberAsLCRoman;
                     break;
                 case Numbering.UppercaseRoman:
-                    listType = ListType.UppercaseRoman;
+                    listType = ListType.ListNumberAsUCRoman;
                     break;
             }
             switch (numberingFormat.NumberingStyle)
@@ -488,10 +489,10 @@ namespace Zaldaren.Text
                     break;
                 case NumberingStyle.RightParenthesis:
                     // A bullet has no number, so the parenthesis suffix is dropped for bullets.
-                    numberingStyle = listType == ListType.Bullet ? ListTypeFormat.None : ListTypeFormat.RightParenthesis;
+                    numberingStyle = listType == ListType.Bullet ? ListTypeFormat.Plain : ListTypeFormat.Parentheses;
                     break;
                 case NumberingStyle.None:
-                    numberingStyle = ListTypeFormat.None;
+                    numberingStyle = ListTypeFormat.Plain;
                     break;
             }
             return new ListStyle
@@ -516,19 +517,19 @@ namespace Zaldaren.Text
                     case ListType.Bullet:
                         numbering = Numbering.Bullet;
                         break;
-                    case ListType.Arabic:
+                    case ListType.ListNumberedAsArabic:
                         numbering = Numbering.Arabic;
                         break;
-                    case ListType.Lowercase:
+                    case ListType.ListNumberAsLCLetter:
                         numbering = Numbering.Lowercase;
                         break;
-                    case ListType.Uppercase:
+                    case ListType.ListNumberAsUCLetter:
                         numbering = Numbering.Uppercase;
                         break;
-                    case ListType.LowercaseRoman:
+                    case ListType.ListNumberAsLCRoman:
                         numbering = Numbering.LowercaseRoman;
                         break;
-                    case ListType.UppercaseRoman:
+                    case ListType.ListNumberAsUCRoman:
                         numbering = Numbering.UppercaseRoman;
                         break;
                 }
@@ -537,10 +538,10 @@ namespace Zaldaren.Text
                     case ListTypeFormat.Period:
                         numberingStyle = NumberingStyle.Period;
                         break;
-                    case ListTypeFormat.RightParenthesis:
+                    case ListTypeFormat.Parentheses:
                         numberingStyle = NumberingStyle.RightParenthesis;
                         break;
-                    case ListTypeFormat.None:
+                    case ListTypeFormat.Plain:
                         numberingStyle = NumberingStyle.None;
                         break;
                 }
@@ -556,7 +557,7 @@ namespace Zaldaren.Text
         {
             // The rich text box has no setting for BetweenBeforeAndAfterLines, so it is sent as
             // Multiple with the same spacing value.
-            if (rule == LineSpacingRule.BetweenBeforeAndAfterLines)
+            if (rule == LineSpacingRule.Multiple)
                 rule = LineSpacingRule.Multiple;
 
             //set up our struct
@@ -570,7 +571,7 @@ namespace Zaldaren.Text
             switch (rule)
             {
                 case LineSpacingRule.AtLeast:
-                case LineSpacingRule.ExactlyExact:
+                case LineSpacingRule.Exactly:
                     fmt.dyLineSpacing = (int)DeviceIndependentUnit.Convert((double)spacing).FromPixels().ToTwips();
                     break;
             }
@@ -594,7 +595,7 @@ namespace Zaldaren.Text
 
             if ((fmt.dwMask & ParaFormatMask.LineSpacingRule) == 0)
             {
-                rule = LineSpacingRule.SingleLine;
+                rule = LineSpacingRule.Single;
                 return;
             }
             else
@@ -604,18 +605,18 @@ namespace Zaldaren.Text
 
             switch (rule)
             {
-                case LineSpacingRule.SingleLine:
+                case LineSpacingRule.Single:
                     // From the clipboard, the named rules keep the starting value of 20.
                     spacing = fromClipboard ? spacing : 20;
                     break;
-                case LineSpacingRule.OnePointFive:
+                case LineSpacingRule.SinglePt5:
                     spacing = fromClipboard ? spacing : 30;
                     break;
-                case LineSpacingRule.DoubleSpace:
+                case LineSpacingRule.Double:
                     spacing = fromClipboard ? spacing : 40;
                     break;
                 case LineSpacingRule.AtLeast:
-                case LineSpacingRule.ExactlyExact:
+                case LineSpacingRule.Exactly:
                     spacing = (int)DeviceIndependentUnit.Convert(fmt.dyLineSpacing).FromTwips().ToPixels();
                     break;
                 case LineSpacingRule.Multiple:
@@ -625,10 +626,10 @@ namespace Zaldaren.Text
             // Outside the clipboard, every proportional rule becomes Multiple-style spacing of at
             // least 20: exactly 20 gives SingleLine, and anything larger gives
             // BetweenBeforeAndAfterLines.
-            if (!fromClipboard && (rule != LineSpacingRule.AtLeast && rule != LineSpacingRule.ExactlyExact))
+            if (!fromClipboard && (rule != LineSpacingRule.AtLeast && rule != LineSpacingRule.Exactly))
             {
                 spacing = Math.Max(spacing, 20);
-                rule = ((spacing == 20) ? LineSpacingRule.SingleLine : LineSpacingRule.BetweenBeforeAndAfterLines);
+                rule = ((spacing == 20) ? LineSpacingRule.Single : LineSpacingRule.Multiple);
             }
         }
     }
