@@ -1,14 +1,10 @@
 using System;
 using System.Runtime.Serialization;
-using Zaldaren.ClassExtensions;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Runtime.Relations;
 using Zaldaren.Undo;
 using Zaldaren.Resources;
 using Zaldaren.Runtime;
-using Zaldaren.RuntimeExtensions;
-using Zaldaren.Features;
 
 namespace Zaldaren.Collections
 {

@@ -1,0 +1,4 @@
+namespace Zaldaren.Collections
+{
+    public delegate void SynchronizedCollectionEventHandler(object sender, SynchronizedCollectionEventArgs e);
+}

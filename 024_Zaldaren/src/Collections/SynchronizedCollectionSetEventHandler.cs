@@ -1,0 +1,4 @@
+namespace Zaldaren.Collections
+{
+    public delegate void SynchronizedCollectionSetEventHandler(object sender, SynchronizedCollectionSetEventArgs e);
+}
