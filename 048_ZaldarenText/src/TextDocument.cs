@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Zaldaren.Text.Xml;
-using Zaldaren.Linq;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
@@ -178,7 +177,7 @@ namespace Zaldaren.Text
         {
             return Serializer.SaveDocument(
                 new ScaledDocument(
-                    new Document(
+                    new Xml.Document(
                         new FlattenedStringContent(Document.Content, editor.ThemeStyle, editor.FontCache, editor.ColorFactory, flattenStateOptions, textStyleFactory, simplify)),
                     1/Scale));
         }
@@ -187,7 +186,7 @@ namespace Zaldaren.Text
         {
             return Serializer.SaveDocument(
                 new ScaledDocument(
-                    new Document(
+                    new Xml.Document(
                         new FlattenedStringContent(Document.Content, textStyles, sourceTextBaseFormat, destinationTextBaseFormat, sourceScaleFactor)),
                     1 / Scale));
         }
@@ -514,7 +513,7 @@ namespace Zaldaren.Text
                 DefaultTabStop = 48f
             };
 
-            var doc = new Document(new ScaledContent(new StyledUnderContent(content, themeStyle),scaleFactor));
+            var doc = new Xml.Document(new ScaledContent(new StyledUnderContent(content, themeStyle),scaleFactor, themeStyle));
             return Serializer.SaveDocument(doc);
         }
 
@@ -527,7 +526,7 @@ namespace Zaldaren.Text
             };
 
             var content = ContentFromText(text);
-            return Serializer.SaveDocument(new Document(new ScaledContent(new StyledUnderContent(content, basicStyle), scaleFactor, themeStyle)));
+            return Serializer.SaveDocument(new Xml.Document(new ScaledContent(new StyledUnderContent(content, basicStyle), scaleFactor, themeStyle)));
         }
 
         public static bool IsNumberedListItem(string formattedText)

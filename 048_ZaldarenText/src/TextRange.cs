@@ -610,7 +610,7 @@ namespace Zaldaren.Text
 
             // After the overrides that match the common style are removed, the blocks fall back to
             // the body text style.
-            ApplyTextStyle(new TextStyleRef(TextStyleLevel.body.ToString()));
+            ApplyTextStyle(new TextStyleRef(TextStyleLevel.P.ToString()));
         }
 
         public override void ResetSpanFormatting(bool preserveFont)
@@ -688,7 +688,7 @@ namespace Zaldaren.Text
 
         public override void ResetStylesOnBlock()
         {
-            var blocksWithRanges = Document.Content.Blocks.WithRanges(includeLayoutOnlyBlocks: false).ToList();
+            var blocksWithRanges = Document.Content.Blocks.WithRanges(forLayout: false).ToList();
 
             var blockRange = Document.Content.ExpandToBlock(Range);
 
