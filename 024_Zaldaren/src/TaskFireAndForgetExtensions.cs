@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using Microsoft.VisualStudio.Threading;
 
 namespace Zaldaren
 {
@@ -14,6 +15,14 @@ namespace Zaldaren
         public static void Forget(this Task task)
         {
             task.ContinueWith(t => _ = t.Exception, TaskContinuationOptions.OnlyOnFaulted | TaskContinuationOptions.ExecuteSynchronously);
+        }
+
+        /// <summary>
+        /// The same for a joinable task: its task is left to run and a failure is observed.
+        /// </summary>
+        public static void Forget(this JoinableTask joinableTask)
+        {
+            joinableTask.Task.Forget();
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ public static class TextComparer
     /// <returns>
     ///     An array containing the differences between <paramref name="oldText" /> and <paramref name="newText" />.
     /// </returns>
-    public static IReadOnlyList<TextChange> GetChanges(string oldText, string newText)
+    public static System.Collections.Generic.IReadOnlyList<TextChange> GetChanges(string oldText, string newText)
     {
         if (oldText == newText)
         {
