@@ -197,7 +197,7 @@ namespace Zaldaren.Bridgewater
 
         private static string AnnotateHtml5FontNameMatch(Match match)
         {
-            IEnumerable<string> matches = match.Groups[1].Captures.OfType<Capture>().Select(c => c.Value);
+            IEnumerable<string> matches = match.Groups[1].Captures.OfType<System.Text.RegularExpressions.Capture>().Select(c => c.Value);
             // Rejoins with ',' inside quotes: font-family: 'A','B'; becomes font-family:
             // 'A…','B…'; with each name annotated.
             return string.Format(FontFaceReplace, string.Join("','", matches.Select(AnnotateHtml5FontName)));

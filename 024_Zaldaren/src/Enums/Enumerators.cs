@@ -185,7 +185,8 @@ namespace Zaldaren.Enums
     public enum RenderingEngineType
     {
         Uniscribe,
-        DirectWrite
+        DirectWrite,
+        DomOnly
     }
 
     [LocalizableDescription("Zaldaren.Design.ResetModeInfo, Zaldaren.Design")]

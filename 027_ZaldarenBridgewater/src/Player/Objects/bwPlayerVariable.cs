@@ -59,7 +59,7 @@ namespace Zaldaren.Bridgewater.Player.Objects
         {
             switch (m_eType)
             {
-                case eVarType.number:
+                case eVarType.num:
                     // A number value becomes an int if it parses as one, else a float, else the
                     // raw string. Parsing uses the current culture, e.g. "1.5" may fail where the
                     // decimal separator is a comma.

@@ -1,3 +1,6 @@
+using System.Xml.Serialization;
+using Newtonsoft.Json;
+
 namespace Zaldaren.Bridgewater.Player.Vector
 {
     /// <summary>
@@ -6,5 +9,11 @@ namespace Zaldaren.Bridgewater.Player.Vector
     /// </summary>
     public class bwPath : bwInfiniteLifetimeMarshalByRefObject
     {
+        /// <summary>
+        /// The path's place in its drawing path's list, which path references name.
+        /// </summary>
+        [XmlAttribute("index")]
+        [JsonProperty("index")]
+        public int Index { get; set; }
     }
 }

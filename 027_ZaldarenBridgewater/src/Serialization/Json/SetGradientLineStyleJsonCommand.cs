@@ -1,3 +1,4 @@
+using Zaldaren.Bridgewater.Serialization.Json.Filters;
 using Zaldaren.Bridgewater.Player.Objects.Data.Commands;
 using Zaldaren.Bridgewater.Serialization.Json.Converters;
 using Newtonsoft.Json;

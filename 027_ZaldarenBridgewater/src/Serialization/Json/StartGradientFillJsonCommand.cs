@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Bridgewater.Serialization.Json.Filters;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.Data.Commands;

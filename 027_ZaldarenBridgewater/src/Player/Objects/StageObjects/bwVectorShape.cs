@@ -106,12 +106,12 @@ namespace Zaldaren.Bridgewater.Player.Objects.StageObjects
 
             bwImageData oImageData = new bwImageData(strId, strUrl, nWidth, nHeight, eDataType);
             oImageData.Asset = new bwAsset(bwAssetType.Image, null);
-            oImageData.Asset.ImageType = eDataType;
-            oImageData.Asset.Url = strUrl;
-            oImageData.Asset.MobileUrl = iosUrl;
-            oImageData.Asset.Html5Url = html5Url;
-            oImageData.Asset.Width = nWidth;
-            oImageData.Asset.Height = nHeight;
+            oImageData.FullAsset.ImageType = eDataType;
+            oImageData.FullAsset.Url = strUrl;
+            oImageData.FullAsset.MobileUrl = iosUrl;
+            oImageData.FullAsset.Html5Url = html5Url;
+            oImageData.FullAsset.Width = nWidth;
+            oImageData.FullAsset.Height = nHeight;
 
             m_lImageLib.Add(oImageData);
 

@@ -11,7 +11,7 @@ namespace Zaldaren.Bridgewater.Player.Objects.StageObjects
     public enum eDragDropStyle
     {
         [XmlEnum(Name = "wordbank")]
-        wordbank,
+        word,
         [XmlEnum(Name = "matching")]
         matching
     }

@@ -38,6 +38,8 @@ namespace Zaldaren.Bridgewater.Serialization.Json.Converters
             return Math.Truncate(value * scale) / scale;
         }
 
+        public static float TruncateHighPrecisionValue(float value) => (float)TruncateHighPrecisionValue((double)value);
+
         public override bool CanConvert(Type objectType) => CanConvertType(objectType);
 
         public override bool CanRead => false;

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows;
+using System.Windows.Media;
 using System.Xml.Serialization;
 using Zaldaren.Bridgewater.Serialization.Json;
 using Point = System.Windows.Point;
@@ -36,6 +37,11 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data.Commands
         public Point GetStartPoint()
         {
             return RoundPointForJson(Points.First());
+        }
+
+        public PathSegmentCollection GetPathSegmentCollection()
+        {
+            return new PathSegmentCollection { new PolyLineSegment(Points.Skip(1).Select(RoundPointForJson), true) };
         }
 
         public Point GetEndPoint()

@@ -1,0 +1,121 @@
+using System.Xml.Serialization;
+using Newtonsoft.Json;
+using Zaldaren.Bridgewater.Player.Objects;
+using Zaldaren.Bridgewater.Player.Objects.Data;
+
+namespace Zaldaren.Bridgewater.Player
+{
+    /// <summary>
+    /// An asset of the published presentation (image, video, audio, Flash or script) with the urls
+    /// of its published copies. The asset library keeps one of each: two assets of the same type
+    /// and urls are equal.
+    /// </summary>
+    public sealed class bwAsset : bwAssetBase
+    {
+        /// <summary>
+        /// Required for the xml serializer.
+        /// </summary>
+        public bwAsset()
+        {
+        }
+
+        public bwAsset(bwAssetType assetType, string referenceId = null)
+        {
+            Type = assetType;
+            ReferenceId = referenceId;
+        }
+
+        [XmlAttribute("type")]
+        [JsonProperty(PropertyName = "type")]
+        public bwAssetType Type { get; set; }
+
+        [XmlAttribute("refId")]
+        [JsonProperty(PropertyName = "refId", NullValueHandling = NullValueHandling.Ignore)]
+        public string ReferenceId { get; set; }
+
+        [XmlAttribute("imageType")]
+        [JsonProperty(PropertyName = "imageType")]
+        public eImageDataType ImageType { get; set; }
+
+        [XmlAttribute("url")]
+        [JsonProperty(PropertyName = "url")]
+        public string Url { get; set; }
+
+        /// <summary>
+        /// The url of the copy the Flash player loads; the same as Url.
+        /// </summary>
+        [XmlIgnore]
+        [JsonIgnore]
+        public string FlashUrl
+        {
+            get { return Url; }
+            set { Url = value; }
+        }
+
+        [XmlAttribute("mobileUrl")]
+        [JsonProperty(PropertyName = "mobileUrl")]
+        public string MobileUrl { get; set; }
+
+        [XmlAttribute("html5Url")]
+        [JsonProperty(PropertyName = "html5Url")]
+        public string Html5Url { get; set; }
+
+        [XmlAttribute("width")]
+        [JsonProperty(PropertyName = "width")]
+        public int Width { get; set; }
+
+        [XmlAttribute("height")]
+        [JsonProperty(PropertyName = "height")]
+        public int Height { get; set; }
+
+        [XmlAttribute("localUrl")]
+        [JsonIgnore]
+        public string LocalUrl { get; set; }
+
+        [XmlAttribute("lowResUrl")]
+        [JsonProperty(PropertyName = "lowResUrl", NullValueHandling = NullValueHandling.Ignore)]
+        public string LowResUrl { get; set; }
+
+        [XmlAttribute("duration")]
+        [JsonProperty(PropertyName = "duration")]
+        public int Duration { get; set; }
+
+        [XmlAttribute("frameRate")]
+        [JsonProperty(PropertyName = "frameRate")]
+        public int FrameRate { get; set; }
+
+        [XmlAttribute("videoType")]
+        [JsonProperty(PropertyName = "videoType")]
+        public eVideoType VideoType { get; set; }
+
+        [XmlAttribute("mobiledx")]
+        [JsonProperty(PropertyName = "mobiledx")]
+        public int MobileXOffset { get; set; }
+
+        [XmlAttribute("mobiledy")]
+        [JsonProperty(PropertyName = "mobiledy")]
+        public int MobileYOffset { get; set; }
+
+        /// <summary>
+        /// True when the asset has these three urls.
+        /// </summary>
+        public bool Matches(string url, string mobileUrl, string html5Url)
+        {
+            return Url == url && MobileUrl == mobileUrl && Html5Url == html5Url;
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is bwAsset other
+                && other.Type == Type
+                && other.ImageType == ImageType
+                && other.ReferenceId == ReferenceId
+                && other.Matches(Url, MobileUrl, Html5Url);
+        }
+
+        public override int GetHashCode()
+        {
+            return ((int)Type * 397) ^ (Url?.GetHashCode() ?? 0) ^ (Html5Url?.GetHashCode() ?? 0);
+        }
+    }
+}
