@@ -332,7 +332,7 @@ namespace Zaldaren.Text
                 },
                 new ChangeTag(ChangeType.Style),
                 "Apply Character Style",
-                inTransaction: ChangeStack.InTransaction
+                join: ChangeStack.InTransaction
             );
         }
 
@@ -378,7 +378,7 @@ namespace Zaldaren.Text
                 },
                 new ChangeTag(ChangeType.Style),
                 "Remove hyperlink formatting",
-                inTransaction: ChangeStack.InTransaction
+                join: ChangeStack.InTransaction
             );
         }
 
@@ -434,7 +434,7 @@ namespace Zaldaren.Text
                 },
                 new ChangeTag(ChangeType.Style),
                 "Reset Character Style",
-                inTransaction: false
+                join: false
             );
         }
 
@@ -459,7 +459,7 @@ namespace Zaldaren.Text
                 },
                 new ChangeTag(ChangeType.Style),
                 "Reset Block Style",
-                inTransaction: false
+                join: false
             );
 
         }
@@ -489,7 +489,7 @@ namespace Zaldaren.Text
                 },
                 new ChangeTag(ChangeType.Style),
                 "Apply Block Style",
-                inTransaction: false
+                join: false
             );
         }
 
@@ -527,7 +527,7 @@ namespace Zaldaren.Text
                 },
                 new ChangeTag(ChangeType.Style),
                 "Reset Block Style",
-                inTransaction: false
+                join: false
             );
         }
 
@@ -724,14 +724,13 @@ namespace Zaldaren.Text
             // hence we need to apply a different default list indentation in each case.
             switch (style.ListStyle.ListType)
             {
-                case Zaldaren.Model.Text.ListType.Alphabetical:
+                case Zaldaren.Model.Text.ListType.ListNumberAsLCLetter:
                     return 1.5;
-                case Zaldaren.Model.Text.ListType.AlphabeticalParentheses:
-                case Zaldaren.Model.Text.ListType.NumericParentheses:
-                case Zaldaren.Model.Text.ListType.NumericPeriod:
+                case Zaldaren.Model.Text.ListType.ListNumberAsUCLetter:
+                case Zaldaren.Model.Text.ListType.ListNumberedAsArabic:
                     return 3;
-                case Zaldaren.Model.Text.ListType.RomanPeriod:
-                case Zaldaren.Model.Text.ListType.RomanParentheses:
+                case Zaldaren.Model.Text.ListType.ListNumberAsLCRoman:
+                case Zaldaren.Model.Text.ListType.ListNumberAsUCRoman:
                     return 4.5;
                 default:
                     return 3;

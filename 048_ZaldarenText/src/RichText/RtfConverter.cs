@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
 using Zaldaren.Model.Text;
 using Zaldaren.Runtime.InteropServices;
 
@@ -422,7 +423,7 @@ namespace Zaldaren.Text.RichText
                 }
                 if (spanStyle.FontIsStrikeout.GetValueOrDefault())
                 {
-                    richTextBox.SetSelectionEffect(CharFormatEffect.StrikeOut, true);
+                    richTextBox.SetSelectionEffect(CharFormatEffect.Strikeout, true);
                 }
 
                 // Spans with no foreground colour are written as black.
@@ -540,7 +541,7 @@ namespace Zaldaren.Text.RichText
                 DefaultForeColor = Color.Black,
                 DefaultLinkColor = Color.Blue,
                 DefaultFontStyle = FontStyle.Regular,
-                DefaultCapType = CapitalizationType.Normal,
+                DefaultCapType = CapitalizationType.None,
                 DefaultAlignment = HorizontalAlign.Left
             };
         }
@@ -551,11 +552,11 @@ namespace Zaldaren.Text.RichText
             IBlockStyle baseStyle)
         {
             var currentSpanStyle = new SpanStyle();
-            if (rtf1Properties.SelectionEffect == BoolState.Undefined)
+            if (rtf1Properties.SelectionEffect == BoolState.Indeterminate)
             {
                 currentSpanStyle.Elevation = Elevation.Subscript;
             }
-            else if (rtf1Properties.SelectionEffect == BoolState.Undefined)
+            else if (rtf1Properties.SelectionEffect == BoolState.Indeterminate)
             {
                 currentSpanStyle.Elevation = Elevation.Superscript;
             }
@@ -762,13 +763,13 @@ namespace Zaldaren.Text.RichText
             switch (visualJustification.Value)
             {
                 case TextAlign.Left:
-                case TextAlign.LeftJustify:
-                case TextAlign.LeftJustifyDistributed:
+                case TextAlign.Leading:
+                case TextAlign.Justify:
                     return HorizontalAlignment.Left;
                 case TextAlign.Center:
                     return HorizontalAlignment.Center;
                 case TextAlign.Right:
-                case TextAlign.RightJustify:
+                case TextAlign.Trailing:
                     return HorizontalAlignment.Right;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -778,7 +779,7 @@ namespace Zaldaren.Text.RichText
         private static IListStyle ToListStyle(NumberingFormat numberingFormat)
         {
             ListType listType = ListType.None;
-            ListTypeFormat listTypeFormat = ListTypeFormat.None;
+            ListTypeFormat listTypeFormat = ListTypeFormat.Plain;
             // Numbering values not listed leave ListType.None.
             switch (numberingFormat.Numbering)
             {
@@ -786,34 +787,34 @@ namespace Zaldaren.Text.RichText
                     listType = ListType.Bullet;
                     break;
                 case Numbering.Arabic:
-                    listType = ListType.Arabic;
+                    listType = ListType.ListNumberedAsArabic;
                     break;
                 case Numbering.Lowercase:
-                    listType = ListType.Lowercase;
+                    listType = ListType.ListNumberAsLCLetter;
                     break;
                 case Numbering.Uppercase:
-                    listType = ListType.Uppercase;
+                    listType = ListType.ListNumberAsUCLetter;
                     break;
                 case Numbering.LowercaseRoman:
-                    listType = ListType.LowercaseRoman;
+                    listType = ListType.ListNumberAsLCRoman;
                     break;
                 case Numbering.UppercaseRoman:
-                    listType = ListType.UppercaseRoman;
+                    listType = ListType.ListNumberAsUCRoman;
                     break;
             }
 
             switch (numberingFormat.NumberingStyle)
             {
                 case NumberingStyle.Period:
-                    listTypeFormat = ListTypeFormat.Postfix;
+                    listTypeFormat = ListTypeFormat.Period;
                     break;
                 case NumberingStyle.RightParenthesis:
                     // A bullet never takes a suffix, even when the control reports a right
                     // parenthesis.
-                    listTypeFormat = listType == ListType.Bullet ? ListTypeFormat.None : ListTypeFormat.Suffix;
+                    listTypeFormat = listType == ListType.Bullet ? ListTypeFormat.Plain : ListTypeFormat.Parentheses;
                     break;
                 case NumberingStyle.None:
-                    listTypeFormat = ListTypeFormat.None;
+                    listTypeFormat = ListTypeFormat.Plain;
                     break;
             }
 
@@ -843,32 +844,32 @@ namespace Zaldaren.Text.RichText
                 case ListType.Bullet:
                     numbering = Numbering.Bullet;
                     break;
-                case ListType.Arabic:
+                case ListType.ListNumberedAsArabic:
                     numbering = Numbering.Arabic;
                     break;
-                case ListType.Lowercase:
+                case ListType.ListNumberAsLCLetter:
                     numbering = Numbering.Lowercase;
                     break;
-                case ListType.Uppercase:
+                case ListType.ListNumberAsUCLetter:
                     numbering = Numbering.Uppercase;
                     break;
-                case ListType.LowercaseRoman:
+                case ListType.ListNumberAsLCRoman:
                     numbering = Numbering.LowercaseRoman;
                     break;
-                case ListType.UppercaseRoman:
+                case ListType.ListNumberAsUCRoman:
                     numbering = Numbering.UppercaseRoman;
                     break;
             }
 
             switch (listStyle.ListTypeFormat)
             {
-                case ListTypeFormat.Postfix:
+                case ListTypeFormat.Period:
                     numberingStyle = NumberingStyle.Period;
                     break;
-                case ListTypeFormat.Suffix:
+                case ListTypeFormat.Parentheses:
                     numberingStyle = NumberingStyle.RightParenthesis;
                     break;
-                case ListTypeFormat.None:
+                case ListTypeFormat.Plain:
                     numberingStyle = NumberingStyle.None;
                     break;
             }
@@ -880,7 +881,7 @@ namespace Zaldaren.Text.RichText
         {
             // StandardLine is not a PARAFORMAT2 rule, so it is sent as Multiple with the same
             // spacing value.
-            if (rule == LineSpacingRule.StandardLine)
+            if (rule == LineSpacingRule.Multiple)
             {
                 rule = LineSpacingRule.Multiple;
             }
@@ -926,7 +927,7 @@ namespace Zaldaren.Text.RichText
                     spacing = fromClipboard ? spacing : 20;
                     break;
 
-                case LineSpacingRule.OneAndAHalf:
+                case LineSpacingRule.SinglePt5:
                     spacing = fromClipboard ? spacing : 30;
                     break;
                 case LineSpacingRule.Double:
@@ -950,7 +951,7 @@ namespace Zaldaren.Text.RichText
             if (!fromClipboard && rule != LineSpacingRule.AtLeast && rule != LineSpacingRule.Exactly)
             {
                 spacing = Math.Max(spacing, 20);
-                rule = spacing == 20 ? LineSpacingRule.Single : LineSpacingRule.StandardLine;
+                rule = spacing == 20 ? LineSpacingRule.Single : LineSpacingRule.Multiple;
             }
         }
 
@@ -1023,7 +1024,7 @@ namespace Zaldaren.Text.RichText
             {
                 @"\{\\rtf1\\ansi\\ansicpg1252\\deff0\\deflang1033\{\\fonttbl\{\\f0\\fnil\\fcharset0 <!fontname>;\}\}\r\n\{\\colortbl ;\\red<!red>\\green<!green>\\blue<!blue>;\}\r\n\\viewkind4\\uc1\\pard<!palign>\\cf1(\\b)?\\f0\\fs<!fontsize>([^\\]*)(\\b0)?\\par",
                 matches => $"<Document><Content><Block><Span Text=\"{matches.Groups[2].Captures[0]}\">" +
-                           (matches.Groups[1].Captures.OfType<Capture>().Any() ? @"<Style FontIsBold=""True""/>" : string.Empty) +
+                           (matches.Groups[1].Captures.OfType<System.Text.RegularExpressions.Capture>().Any() ? @"<Style FontIsBold=""True""/>" : string.Empty) +
                            "</Span></Block></Content></Document>"
             },
             {
