@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 
@@ -30,6 +31,17 @@ namespace Zaldaren.Bridgewater.Serialization.Json.Converters
             if (nestedItem != null && converter != null && converter.CanWrite)
             {
                 converter.WriteJson(writer, nestedItem, serializer);
+            }
+            else if (nestedItem is IEnumerable items && property?.ItemConverter is { CanWrite: true } itemConverter)
+            {
+                // A list's items go through the item converter the property names (e.g. the one
+                // that writes each action's kind field).
+                writer.WriteStartArray();
+                foreach (var item in items)
+                {
+                    itemConverter.WriteJson(writer, item, serializer);
+                }
+                writer.WriteEndArray();
             }
             else
             {
