@@ -252,7 +252,7 @@ namespace Zaldaren.Windows.Forms.Metro
         {
             get
             {
-                switch (ProductInformation.Product)
+                switch (Zaldaren.Instances.ProductInformation.Product)
                 {
                     case Product.Storyline:
                         return Color.FromArgb(218, 68, 78);
@@ -422,7 +422,7 @@ namespace Zaldaren.Windows.Forms.Metro
         /// missing or malformed configured string makes ColorTranslator.FromHtml throw here and not
         /// at startup.
         /// </summary>
-        public Color GuideLineColor =>  ColorTranslator.FromHtml(Configuration.Colors.GuideLineColor);
+        public Color GuideLineColor =>  ColorTranslator.FromHtml(Zaldaren.Configuration.Colors.GuideLineColor);
         public Color ShapeAdornerBackgroundColor => ColorTranslator.FromHtml("#656565");
         public Color ShapeAdornerTextColor => ColorTranslator.FromHtml("#EDEDED");
         public Color MenuItemHeaderBackgroundColor => ColorTranslator.FromHtml("#E7E7E7");

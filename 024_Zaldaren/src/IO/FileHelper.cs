@@ -86,4 +86,17 @@ public static class FileHelper
             return !File.Exists(path);
         }
     }
+
+    /// <summary>
+    /// Clears the read-only flag of an existing file so it can be overwritten; a missing file is
+    /// left alone.
+    /// </summary>
+    public static void MakeWriteable(string path)
+    {
+        var info = new FileInfo(path);
+        if (info.Exists && info.IsReadOnly)
+        {
+            info.IsReadOnly = false;
+        }
+    }
 }
