@@ -37,7 +37,7 @@ namespace Zaldaren.Drawing
             {
                 // Cleared first so that any area the source does not cover is transparent.
                 graphics.Clear(Color.Transparent);
-                graphics.DrawImage(imageWrapper, 0, 0, imageWrapper.Width, imageWrapper.Height);
+                graphics.DrawImage((Image)imageWrapper, 0, 0, imageWrapper.Width, imageWrapper.Height);
             }
         }
 

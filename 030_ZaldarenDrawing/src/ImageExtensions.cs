@@ -231,7 +231,7 @@ namespace Zaldaren.Drawing
 
                     // The whole source is stretched to width x height, so the aspect ratio is kept
                     // only if the caller's size keeps it.
-                    graphics.DrawImage(imageWrapper, new Rectangle(0, 0, width, height), imageWrapper.GetBounds(ref gu), GraphicsUnit.Pixel);
+                    graphics.DrawImage((Image)imageWrapper, new Rectangle(0, 0, width, height), imageWrapper.GetBounds(ref gu), GraphicsUnit.Pixel);
                 }
 
                 success = true;

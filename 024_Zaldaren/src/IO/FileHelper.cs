@@ -86,4 +86,22 @@ public static class FileHelper
             return !File.Exists(path);
         }
     }
+    public static bool FileExists(string path) => File.Exists(path);
+
+    /// <summary>
+    /// Moves the file; false when it could not be moved (the target exists, the source is
+    /// missing or locked).
+    /// </summary>
+    public static bool TryMove(string sourcePath, string targetPath)
+    {
+        try
+        {
+            File.Move(sourcePath, targetPath);
+            return true;
+        }
+        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is NotSupportedException || e is ArgumentException)
+        {
+            return false;
+        }
+    }
 }

@@ -45,5 +45,16 @@ namespace Zaldaren.IO
                 return false;
             }
         }
+        /// <summary>The temporary folder's path, created when missing.</summary>
+        public static string GetOrCreateTempPath() => GetTempPath();
+
+        /// <summary>Throws PathTooLongException when the path has maxLength characters or more.</summary>
+        public static void ThrowIfPathIsTooLong(string path, int maxLength = 260)
+        {
+            if (path != null && path.Length >= maxLength)
+            {
+                throw new PathTooLongException($"The path is {path.Length} characters long; it must be shorter than {maxLength}: {path}");
+            }
+        }
     }
 }

@@ -203,4 +203,12 @@ public static partial class ImagingHelper {
         }
         return false;
     }
+    /// <summary>
+    /// The encoder for the format, or the fallback format's when the format has none (a bitmap
+    /// in memory, an icon).
+    /// </summary>
+    public static ImageCodecInfo? FindEncoder(ImageFormat format, ImageFormat fallback) {
+        var encoders = ImageCodecInfo.GetImageEncoders();
+        return Array.Find(encoders, e => e.FormatID == format.Guid) ?? Array.Find(encoders, e => e.FormatID == fallback.Guid);
+    }
 }

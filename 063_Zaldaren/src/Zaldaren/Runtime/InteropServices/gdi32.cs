@@ -405,4 +405,14 @@ internal static class gdi32
     }
 
     #endregion
+    #region Device-independent bitmaps
+
+    /// <summary>
+    /// Reads the bitmap's header (bits null) or its scan lines into bits, in the format the info
+    /// names; 0 on failure.
+    /// </summary>
+    [DllImport("gdi32.dll", SetLastError = true)]
+    public static extern int GetDIBits(HandleRef hdc, HandleRef hbm, int start, int lines, IntPtr bits, ref BITMAPINFO_FLAT info, int usage);
+
+    #endregion
 }

@@ -1,0 +1,19 @@
+using System.Drawing;
+
+namespace Zaldaren.Drawing;
+
+/// <summary>
+/// The colours the program's own controls paint with, taken from the system colours of the same
+/// role.
+/// </summary>
+public static class ZaldarenColors
+{
+    public static Color Window => SystemColors.Window;
+
+    public static Color WindowText => SystemColors.WindowText;
+
+    /// <summary>The dark line of a menu divider (the light one lies a pixel below it).</summary>
+    public static Color MenuCheckDividerDark => SystemColors.ControlDark;
+
+    public static Color MenuCheckDividerLight => SystemColors.ControlLightLight;
+}
