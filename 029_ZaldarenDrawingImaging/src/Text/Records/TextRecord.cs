@@ -2,6 +2,7 @@ using System.Drawing;
 
 using Zaldaren.SwfGen;
 using Zaldaren.SwfSource.Tags.Fonts;
+using FontStyle = Zaldaren.SwfGen.FontStyle;
 
 namespace Zaldaren.Drawing.Imaging.Text.Records
 {
