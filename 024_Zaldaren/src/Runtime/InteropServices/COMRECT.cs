@@ -12,4 +12,16 @@ public sealed class COMRECT
     public int top;
     public int right;
     public int bottom;
+
+    public COMRECT()
+    {
+    }
+
+    public COMRECT(int left, int top, int right, int bottom)
+    {
+        this.left = left;
+        this.top = top;
+        this.right = right;
+        this.bottom = bottom;
+    }
 }

@@ -6,7 +6,7 @@ namespace Zaldaren.Runtime.InteropServices
     /// The attributes of a GDI font, in the wide-character layout.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-    public struct LOGFONT
+    public class LOGFONT
     {
         public int lfHeight;
         public int lfWidth;

@@ -415,4 +415,57 @@ internal static class gdi32
     public static extern int GetDIBits(HandleRef hdc, HandleRef hbm, int start, int lines, IntPtr bits, ref BITMAPINFO_FLAT info, int usage);
 
     #endregion
+    #region Font objects
+
+    [DllImport("gdi32.dll", EntryPoint = "GetObjectW", CharSet = CharSet.Unicode)]
+    private static extern int GetObject(HandleRef hgdiobj, int cbBuffer, [In, Out] LOGFONT lf);
+
+    /// <summary>Fills lf from the font handle; the bytes written, 0 on failure.</summary>
+    public static int GetObject(HandleRef hgdiobj, LOGFONT lf) => GetObject(hgdiobj, Marshal.SizeOf(typeof(LOGFONT)), lf);
+
+    [DllImport("gdi32.dll", EntryPoint = "CreateFontIndirectW", CharSet = CharSet.Unicode)]
+    public static extern IntPtr CreateFontIndirect([In] LOGFONT lf);
+
+    [DllImport("gdi32.dll", EntryPoint = "GetFontUnicodeRanges")]
+    private static extern uint GetFontUnicodeRanges(IntPtr hdc, IntPtr lpgs);
+
+    /// <summary>
+    /// The Unicode ranges the font covers (GLYPHSET: cbThis, flAccel, cGlyphsSupported, cRanges,
+    /// then WCRANGE entries of a first character and a count); empty when GDI gives none.
+    /// </summary>
+    public static FontRange[] GetFontUnicodeRanges(IntPtr hFont)
+    {
+        IntPtr hdc = CreateCompatibleDC(IntPtr.Zero);
+        IntPtr old = SelectObject(hdc, hFont);
+        try
+        {
+            uint size = GetFontUnicodeRanges(hdc, IntPtr.Zero);
+            if (size == 0)
+                return new FontRange[0];
+            IntPtr glyphSet = Marshal.AllocHGlobal((int)size);
+            try
+            {
+                GetFontUnicodeRanges(hdc, glyphSet);
+                var ranges = new FontRange[Marshal.ReadInt32(glyphSet, 12)];
+                for (int r = 0; r < ranges.Length; r++)
+                {
+                    ushort low = (ushort)Marshal.ReadInt16(glyphSet, 16 + r * 4);
+                    ushort count = (ushort)Marshal.ReadInt16(glyphSet, 18 + r * 4);
+                    ranges[r] = new FontRange { Low = low, High = (ushort)(low + count - 1) };
+                }
+                return ranges;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(glyphSet);
+            }
+        }
+        finally
+        {
+            SelectObject(hdc, old);
+            DeleteDC(hdc);
+        }
+    }
+
+    #endregion
 }
