@@ -21,6 +21,7 @@ using SharpDX.DirectWrite;
 using SharpDX.Mathematics.Interop;
 using Font = SharpDX.DirectWrite.Font;
 using FontStyle = SharpDX.DirectWrite.FontStyle;
+using FontWeight = SharpDX.DirectWrite.FontWeight;
 
 namespace Zaldaren.Text.Platform.DirectWrite
 {

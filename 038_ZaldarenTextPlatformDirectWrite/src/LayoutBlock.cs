@@ -88,9 +88,9 @@ namespace Zaldaren.Text.Platform.DirectWrite
         {
             this.Chars = chars;
             this.CharCount = this.Chars.Count;
-            // Block style is always scaled with ScaleStyle.All regardless of the scaleStyle
+            // Block style is always scaled with ScaleStyle.Both regardless of the scaleStyle
             // argument; that argument is only stored.
-            this.Style = BlockStyles.Scaled(blockStyle, scale, themeStyle, ScaleStyle.All);
+            this.Style = BlockStyles.Scaled(blockStyle, scale, themeStyle, ScaleStyle.Both);
             this.fontCache = fontCache;
             this.colorFactory = colorFactory;
             this.scale = scale;

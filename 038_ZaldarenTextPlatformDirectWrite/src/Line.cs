@@ -6,6 +6,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
     using System.Linq;
 
     using Zaldaren.Enums;
+    using Range = Zaldaren.Text.Range;
 
     /// <summary>
     /// One laid-out line: its character range, the runs on it with their positions, and the ascent,
@@ -395,7 +396,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
             foreach (PositionedRun run in this.Runs)
             {
                 // Marker runs count toward height only under the Spacing rule.
-                if (!run.Run.MarkerRun || lineSpacingRule == LineSpacingRule.Spacing)
+                if (!run.Run.MarkerRun || lineSpacingRule == LineSpacingRule.Multiple)
                 {
                     float oldHeight = this.Height;
 
@@ -456,7 +457,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
 
             switch (lineSpacingRule)
             {
-                case LineSpacingRule.Spacing:
+                case LineSpacingRule.Multiple:
                     this.BlankCursorOffset += spaceBeforeLine;
                     // Under Spacing, growing lines put all extra height below the text; shrinking
                     // lines scale ascent and descent alike.

@@ -75,7 +75,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
 
             // Clipping and scrolling apply only when the ClipBounds pass is requested. Otherwise
             // clipBounds stays null and the surfaces paint unclipped.
-            Rectangle? clipBounds = renderPass.HasFlag(RenderPass.ClipBounds) 
+            Rectangle? clipBounds = renderPass.HasFlag(RenderPass.Clip) 
                 ? layout.Bounds 
                 : (Rectangle?) null;
 
@@ -178,7 +178,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
             try
             {
                 PaintLayout(surface, scale, renderPass, normalizedRenderTile);
-                if (renderPass.HasFlag(RenderPass.SelectionRectangle))
+                if (renderPass.HasFlag(RenderPass.Selection))
                     PaintSelection(surface, normalizedRenderTile, renderTile != renderBounds);
             }
             finally
@@ -235,8 +235,8 @@ namespace Zaldaren.Text.Platform.DirectWrite
                 if (renderPass.HasFlag(RenderPass.Background) && bounds.IntersectsWith(normalizedRenderTile))
                     surface.PaintBackground(blockBounds, locationInTile);
 
-                if (renderPass.HasFlag(RenderPass.Text) && bounds.IntersectsWith(normalizedRenderTile))
-                    surface.PaintText(blockBounds, scale, locationInTile, renderPass.HasFlag(RenderPass.GlyphRuns));
+                if (renderPass.HasFlag(RenderPass.Foreground) && bounds.IntersectsWith(normalizedRenderTile))
+                    surface.PaintText(blockBounds, scale, locationInTile, renderPass.HasFlag(RenderPass.Shadow));
 
                 currentOffset -= blockBounds.LocationOffset;
             }

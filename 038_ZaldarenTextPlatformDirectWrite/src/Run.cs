@@ -287,7 +287,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
             if (fontPrior == null)
                 return null;
 
-            if (Style.Elevation == Elevation.Elevated)
+            if (Style.Elevation == Elevation.Superscript)
                 fontPrior = fontPrior.Superscript;
             if (Style.Elevation == Elevation.Subscript)
                 fontPrior = fontPrior.Subscript;
