@@ -10,7 +10,6 @@ using Zaldaren.Configuration;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Drawing2D;
 using Zaldaren.Enums;
-using Zaldaren.Linq;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;

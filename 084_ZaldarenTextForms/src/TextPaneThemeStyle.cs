@@ -5,6 +5,7 @@ using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
+using FlowDirection = Zaldaren.Enums.FlowDirection;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -7,6 +7,7 @@ using Records = Zaldaren.Drawing.Imaging.Text.Records;
 using Zaldaren.Drawing.Imaging.Text.Records;
 using System.Linq;
 using FontRecordKey = Zaldaren.Model.Text.FontRecordKey;
+using ITextRecords = Zaldaren.Model.Text.ITextRecords;
 
 namespace Zaldaren.Text.Forms
 {
