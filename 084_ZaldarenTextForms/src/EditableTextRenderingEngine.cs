@@ -40,7 +40,7 @@ namespace Zaldaren.Text.Forms
                     else
                         throw new PlatformNotSupportedException();
                 }
-                else if (this.engineType == RenderingEngineType.Cpu)
+                else if (this.engineType == RenderingEngineType.Uniscribe)
                     this.engine = new Platform.RenderingEngine();
                 else
                     throw new ArgumentOutOfRangeException(string.Format("Add layout support for {0}", this.EngineType));

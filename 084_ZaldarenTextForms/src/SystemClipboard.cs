@@ -134,7 +134,7 @@ namespace Zaldaren.Text.Forms
             catch (Exception ex) when (ex is InvalidOperationException || (ex as AggregateException)?.InnerException is InvalidOperationException)
             {
                 // ErrorReporter may be null, and the report is not awaited.
-                Instances.ErrorReporter?.SendSilentlyAsync(ex).Forget();
+                Zaldaren.Instances.ErrorReporter?.SendSilentlyAsync(ex).Forget();
                 localTextDataFormat = null; // no workable format
                 return null;
             }

@@ -126,7 +126,7 @@ namespace Zaldaren.Text.Forms
         public override TextCase? DisplayCase
         {
             // DefaultSmallCaps is not read here; only the all-caps flag changes the display case.
-            get => textBaseFormat.DefaultAllCaps ? TextCase.Capitalize : TextCase.Normal;
+            get => textBaseFormat.DefaultAllCaps ? TextCase.Upper : TextCase.AsIs;
             set => throw new NotSupportedException();
         }
 

@@ -19,6 +19,7 @@ using Zaldaren.Undo;
 using Zaldaren.Utility;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Translation;
+using Zaldaren.ThreeSixty.Model;
 using Newtonsoft.Json.Linq;
 using AutoFitBase = Zaldaren.Text.AutoFitBase;
 using TextDirection = Zaldaren.Enums.TextDirection;
@@ -91,7 +92,7 @@ namespace Zaldaren.Text.Forms
         private bool snapFirst;
 
         private ISpanStyle painterState;
-        private TextPainterMode painterMode = TextPainterMode.Off;
+        private TextPainterMode painterMode = TextPainterMode.None;
 
         private float stageScrollOffset = 0;
         private bool acceptsTab = true;
@@ -180,7 +181,7 @@ namespace Zaldaren.Text.Forms
         /// </summary>
         public void LoadRtfOrState(string stateOrRtf, ITextStyleFactory textStyleFactory = null, IThemeTextStyleFactory themeTextStyleFactory = null)
         {
-            if (Zaldaren.Text.RichText.DocumentStateHelper.IsRtf(stateOrRtf))
+            if (DocumentStateHelper.IsRtf(stateOrRtf))
             {
                 Rtf = stateOrRtf;
             }
@@ -875,7 +876,7 @@ namespace Zaldaren.Text.Forms
         {
             get
             {
-                if (PainterMode != TextPainterMode.Off)
+                if (PainterMode != TextPainterMode.None)
                 {
                     return StockResources.GetSharedCursor(StockCursors.Pencil);
                 }
@@ -1380,7 +1381,7 @@ namespace Zaldaren.Text.Forms
             switch (TextDirection)
             {
                 // Relatively simple reassignment, since left/right/up/down are the only ones we care about
-                case TextDirection.VerticalDown:
+                case TextDirection.Rotated90:
                     if (ReplaceKeys(ref keys, Keys.Left, Keys.Down))
                     {
                         break;
@@ -1399,7 +1400,7 @@ namespace Zaldaren.Text.Forms
                     }
                     break;
 
-                case TextDirection.VerticalUp:
+                case TextDirection.Rotated270:
                     if (ReplaceKeys(ref keys, Keys.Left, Keys.Up))
                     {
                         break;
@@ -1702,7 +1703,7 @@ namespace Zaldaren.Text.Forms
 
             // The painter applies to the selection, or to the word at the caret when nothing is
             // selected. Single mode switches itself off after one use.
-            if (PainterMode != TextPainterMode.Off && painterState != null)
+            if (PainterMode != TextPainterMode.None && painterState != null)
             {
                 var range = editor.SelectionRange();
                 if (!editor.HasSelection())
@@ -1713,9 +1714,9 @@ namespace Zaldaren.Text.Forms
                 editor.Document.Apply(range, painterState);
             }
 
-            if (PainterMode == TextPainterMode.Single)
+            if (PainterMode == TextPainterMode.Once)
             {
-                PainterMode = TextPainterMode.Off;
+                PainterMode = TextPainterMode.None;
             }
         }
 
@@ -1749,32 +1750,32 @@ namespace Zaldaren.Text.Forms
 
         public void Undo()
         {
-            editor.Undo();
+            ((IUndoRedo)editor).Undo();
         }
 
         public bool CanUndo
         {
-            get { return editor.CanUndo; }
+            get { return ((IUndoRedo)editor).CanUndo; }
         }
 
         public string UndoActionName
         {
-            get { return editor.UndoActionName; }
+            get { return ((IUndoRedo)editor).UndoActionName; }
         }
 
         public void Redo()
         {
-            editor.Redo();
+            ((IUndoRedo)editor).Redo();
         }
 
         public bool CanRedo
         {
-            get { return editor.CanRedo; }
+            get { return ((IUndoRedo)editor).CanRedo; }
         }
 
         public string RedoActionName
         {
-            get { return editor.RedoActionName; }
+            get { return ((IUndoRedo)editor).RedoActionName; }
         }
 
         public IFontCache FontCache { get { return fontCache; } }
@@ -1917,12 +1918,12 @@ namespace Zaldaren.Text.Forms
 
             var location = new PointF(LayoutBounds.Left, LayoutBounds.Top);
             int angle = 0;
-            if (TextDirection == TextDirection.VerticalDown)
+            if (TextDirection == TextDirection.Rotated90)
             {
                 angle = 90;
                 location += new SizeF(layout.Bounds.Height, 0);
             }
-            if (TextDirection == TextDirection.VerticalUp)
+            if (TextDirection == TextDirection.Rotated270)
             {
                 angle = 270;
                 location += new SizeF(0, layout.Bounds.Width + (ShowStageScrollbar ? 14 : 0));
@@ -2057,11 +2058,11 @@ namespace Zaldaren.Text.Forms
                 bounds.Height = bounds.Width;
                 bounds.Width = t;
 
-                if (TextDirection == TextDirection.VerticalUp)
+                if (TextDirection == TextDirection.Rotated270)
                 {
                     bounds.Offset(0, LayoutBounds.Height - bounds.Height);
                 }
-                if (TextDirection == TextDirection.VerticalDown)
+                if (TextDirection == TextDirection.Rotated90)
                 {
                     bounds.Offset(LayoutBounds.Width - bounds.Width, 0);
                 }
@@ -2087,7 +2088,7 @@ namespace Zaldaren.Text.Forms
                 {
                     painterMode = value;
 
-                    if (painterMode == TextPainterMode.Off)
+                    if (painterMode == TextPainterMode.None)
                     {
                         painterState = null;
                     }
@@ -2430,7 +2431,7 @@ namespace Zaldaren.Text.Forms
 
         private bool TextDirectionIsRotatedVertical
         {
-            get { return TextDirection == TextDirection.VerticalUp || TextDirection == TextDirection.VerticalDown; }
+            get { return TextDirection == TextDirection.Rotated270 || TextDirection == TextDirection.Rotated90; }
         }
 
         /// <summary>
@@ -2481,7 +2482,7 @@ namespace Zaldaren.Text.Forms
 
         public bool CanGetFontMetrics
         {
-            get { return Instances.TextRenderingEngine.EngineType == RenderingEngineType.Windows; }
+            get { return Instances.TextRenderingEngine.EngineType == RenderingEngineType.DirectWrite; }
         }
 
         public Rectangle GetCaretRect()

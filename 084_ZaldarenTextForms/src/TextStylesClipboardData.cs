@@ -128,7 +128,7 @@ namespace Zaldaren.Text.Forms
 
             foreach (var element in TextStyles)
             {
-                textStylesElement.Add(element.CreateXElement());
+                textStylesElement.Add(element.CreateXElement(null));
             }
 
             // Written without indentation to keep the clipboard text compact.
