@@ -1,18 +1,13 @@
 using System;
 using System.Threading;
 using Zaldaren.Configuration;
-using Zaldaren.Dtr.Ports;
-using Zaldaren.Dtr.Ports.Lift;
-using Zaldaren.Dtr.Ports.Review;
 using Zaldaren.IO;
 using Zaldaren.Ioc;
 using Zaldaren.ThreeSixty.Api.Internal;
 using Zaldaren.ThreeSixty.Api.Internal.Clients;
-using Zaldaren.ThreeSixty.Api.Internal.DiagnosticClients;
 using Zaldaren.ThreeSixty.Model;
 using Autofac;
 using Autofac.Core;
-using ITranslator = Zaldaren.ThreeSixty.Api.Internal.Clients.ITranslator;
 
 namespace Zaldaren.ThreeSixty.Api
 {

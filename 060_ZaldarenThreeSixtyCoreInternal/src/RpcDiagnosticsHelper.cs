@@ -11,6 +11,7 @@ using Zaldaren.IO;
 using Zaldaren.Resources.Properties;
 using Zaldaren.ThreeSixty.Api;
 using Zaldaren.ThreeSixty.Model;
+using CacheType = Zaldaren.ThreeSixty.Model.CacheType;
 
 namespace Zaldaren.ThreeSixty.Core.Internal
 {
@@ -52,6 +53,28 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             this.synchronizers = synchronizers;
             this.systemNetworkLogging = systemNetworkLogging;
         }
+
+        public Task<DiagnosticsResult> GetAuthAsync() => GetDiagnosticResultAsync(() => diagnosticsClient.GetAuthAsync());
+
+        public Task<DiagnosticsResult> GetReachCoursesAsync() => GetDiagnosticResultAsync(() => diagnosticsClient.GetReachCoursesAsync());
+
+        public Task<DiagnosticsResult> GetContentLibraryCharactersAsync() => GetDiagnosticResultAsync(() => diagnosticsClient.GetContentLibraryCharactersAsync());
+
+        public Task<DiagnosticsResult> GetContentLibraryTemplatesAsync() => GetDiagnosticResultAsync(() => diagnosticsClient.GetContentLibraryTemplatesAsync());
+
+        public Task<DiagnosticsResult> GetReviewItemsAsync() => GetDiagnosticResultAsync(() => diagnosticsClient.GetReviewItemsManifestAsync());
+
+        public Task<DiagnosticsResult> GetProductsAsync() => GetDiagnosticResultAsync(() => diagnosticsClient.GetProductsAsync());
+
+        public Task<DiagnosticsResult> GetProductsStableAsync() => GetDiagnosticResultAsync(() => diagnosticsClient.GetProductsStableAsync());
+
+        public Task<DiagnosticsResult> GetRemoteFeaturesAsync() => GetDiagnosticResultAsync(() => diagnosticsClient.GetRemoteFeaturesAsync());
+
+        public Task<DiagnosticsResult> GetStockMediaAsync() => GetDiagnosticResultAsync(() => diagnosticsClient.GetStockMediaAsync());
+
+        public Task<DiagnosticsResult> GetTeamTemplatesAsync() => GetDiagnosticResultAsync(() => diagnosticsClient.GetTeamTemplatesAsync());
+
+        public Task<DiagnosticsResult> GetNotificationsAsync() => GetDiagnosticResultAsync(() => diagnosticsClient.GetNotificationsAsync());
 
         public Task<DiagnosticsResult> GetTeamFoldersAsync()
         {

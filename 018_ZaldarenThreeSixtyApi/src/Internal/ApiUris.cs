@@ -496,7 +496,7 @@ namespace Zaldaren.ThreeSixty.Api.Internal
             // region is fixed to US so that EU keys are never looked up.
             var uriLookupDictionary = new Dictionary<(bool, SubscriptionRegion), string>
             {
-                [(false, SubscriptionRegion.US)] = ApiUrlBuilder.Build(serviceHost, endpoint),
+                [(false, SubscriptionRegion.US)] = ApiUrlBuilder.Build(serviceHost, endpoint, useStage: false),
                 [(true, SubscriptionRegion.US)] = ApiUrlBuilder.Build(serviceHost, endpoint, useStage: true)
             };
 
@@ -504,9 +504,9 @@ namespace Zaldaren.ThreeSixty.Api.Internal
             if (!alwaysUseUsUri)
             {
                 uriLookupDictionary[(false, SubscriptionRegion.EU)] =
-                    ApiUrlBuilder.Build(serviceHost, endpoint, eu: true);
+                    ApiUrlBuilder.Build(serviceHost, endpoint, useStage: false, isEu: true);
                 uriLookupDictionary[(true, SubscriptionRegion.EU)] =
-                    ApiUrlBuilder.Build(serviceHost, endpoint, useStage: true, eu: true);
+                    ApiUrlBuilder.Build(serviceHost, endpoint, useStage: true, isEu: true);
             }
 
             return new EnvironmentBasedDefaultUriInfo(

@@ -29,6 +29,8 @@ using HttpClientRateLimitedException = Zaldaren.ThreeSixty.Model.HttpClientRateL
 
 namespace Zaldaren.ThreeSixty.Api.Internal
 {
+    using Resources = Zaldaren.Resources.Properties.Resources;
+
     internal class Client : IClient, IDisposable, IDiagnosticClient
     {
         private readonly object httpClientLock = new();

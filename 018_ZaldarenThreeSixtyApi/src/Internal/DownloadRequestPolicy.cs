@@ -378,7 +378,7 @@ namespace Zaldaren.ThreeSixty.Api.Internal
 
         private static bool ShouldCoolDown(HttpClientException exception)
         {
-            return exception.IsRateLimited || exception.IsForbidden || exception.StatusCode == HttpStatusCode.BadGateway || exception.StatusCode == HttpStatusCode.ServiceUnavailable || exception.StatusCode == HttpStatusCode.GatewayTimeout;
+            return exception.IsRateLimited || exception.IsForbidden || (HttpStatusCode)exception.StatusCode == HttpStatusCode.BadGateway || (HttpStatusCode)exception.StatusCode == HttpStatusCode.ServiceUnavailable || (HttpStatusCode)exception.StatusCode == HttpStatusCode.GatewayTimeout;
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace Zaldaren.ThreeSixty.Api.Internal
         /// plain JSON responses.
         /// </summary>
         Task<IVersionedJsonResponse<T>> GetAsync<T>(Uri uri, ISerializer serializer,
-            CancellationToken cancellationToken);
+            CancellationToken cancellationToken = default);
 
         Task<IVersionedJsonResponse<T>> GetAsync<T>(Uri uri, ISerializer serializer,
             IDictionary<string, string> parameters, CancellationToken cancellationToken);

@@ -26,12 +26,15 @@ namespace Zaldaren.ThreeSixty.Api.Internal
         /// </summary>
         public HttpMessageHandler Create(HttpMessageHandler innerHandler)
         {
-            return new RefreshTokenDelegatingHandler(
+            var handler = new RefreshTokenDelegatingHandler(
                 this.tokenClientFactory.Create(
                     this.oidc.TokenEndpoint ?? this.oidcConfig.DefaultTokenEndpoint),
                 this.oidc.RefreshToken,
                 this.oidc.AccessToken,
                 innerHandler);
+            handler.TokenRefreshed += (accessToken, refreshToken, idToken) => this.oidc.TokensRefreshed(accessToken, refreshToken, idToken);
+            handler.TokenRefreshError += this.oidc.RefreshError;
+            return handler;
         }
     }
 }

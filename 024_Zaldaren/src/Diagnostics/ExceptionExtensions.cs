@@ -29,4 +29,18 @@ public static class ExceptionExtensions
     {
         return exception.Data[TagsKey] is List<string> tags ? tags : Enumerable.Empty<string>();
     }
+
+    /// <summary>
+    /// The exception's message followed by those of its inner exceptions, one a line.
+    /// </summary>
+    public static string FullMessage(this Exception exception)
+    {
+        var messages = new List<string>();
+        for (var current = exception; current != null; current = current.InnerException)
+        {
+            messages.Add(current.Message);
+        }
+
+        return string.Join(Environment.NewLine, messages);
+    }
 }

@@ -150,7 +150,7 @@ namespace Zaldaren.ThreeSixty.Api.Internal.Clients
                 .RequestRefreshTokenAsync(oidc.RefreshToken, cancellationToken: cancellationToken).ConfigureAwait(false);
             if (tokenResponse.IsError)
             {
-                Instances.Analytics.Track("okta-info", new Dictionary<string, object>
+                Zaldaren.ThreeSixty.Model.Instances.Analytics.Track("okta-info", new Dictionary<string, object>
                 {
                     { "token-refresh-error", $"Error while refreshing token after validation failure: {tokenResponse.Error}" }
                 });
