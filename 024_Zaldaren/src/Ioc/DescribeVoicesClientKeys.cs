@@ -7,6 +7,9 @@ public enum DescribeVoicesClientKeys
 {
     Describe,
 
-    DescribeAll
+    DescribeAll,
 
+    Main,
+
+    All
 }

@@ -14,5 +14,15 @@ public enum JsonClientKeys
 
     Products,
 
-    VersionStatus
+    VersionStatus,
+
+    ContentLibraryCharacters,
+
+    ContentLibraryTemplates,
+
+    ProductsWithFallback,
+
+    Maintenance,
+
+    LocalDatabase
 }

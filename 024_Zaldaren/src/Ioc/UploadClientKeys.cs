@@ -9,5 +9,15 @@ public enum UploadClientKeys
 
     TeamSlides,
 
-    Lift
+    Lift,
+
+    ReviewItemPublish,
+
+    TeamSlidesPublish,
+
+    LiftPublish,
+
+    LocalAppData,
+
+    ReviewRpc
 }

@@ -9,5 +9,11 @@ public enum ClientKeys
 
     Upload,
 
-    Authenticated
+    Authenticated,
+
+    Main,
+
+    NoResponseTimeout,
+
+    OidcAuthenticatedClient
 }

@@ -7,5 +7,11 @@ public enum DownloaderKeys
 {
     Unauthenticated,
 
-    Authenticated
+    Authenticated,
+
+    Default,
+
+    Main,
+
+    OidcAuthenticatedClient
 }
