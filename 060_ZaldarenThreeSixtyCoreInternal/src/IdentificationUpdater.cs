@@ -13,7 +13,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             this.identification = identification;
         }
 
-        public void Initialize(ISignIn signIn)
+        public void Initialize(Zaldaren.ThreeSixty.Model.ISignIn signIn)
         {
             signIn.SessionChanged += (object sender, EventArgs<ISession> args) => identification.Update(args.Value.EmailAddress, args.Value.UserId, args.Value.MachineId, args.Value.SubscriptionId, args.Value.SubscriptionRegion.ToString());
         }
