@@ -327,15 +327,15 @@ namespace Zaldaren.ThreeSixty.Api.Internal
         {
             switch (downloadableAssetType)
             {
-                case DownloadableAssetType.CharacterSet:
+                case DownloadableAssetType.ContentLibraryCharacter:
                     return ContentLibraryCharacters.ApiVersion;
-                case DownloadableAssetType.Template:
+                case DownloadableAssetType.ContentLibraryTemplate:
                     return ContentLibraryTemplates.ApiVersion;
-                case DownloadableAssetType.VoiceTalentThemes:
+                case DownloadableAssetType.Product:
                     return Products.ApiVersion;
-                case DownloadableAssetType.Interaction:
+                case DownloadableAssetType.ReviewItem:
                     return ReviewItems.ApiVersion;
-                case DownloadableAssetType.TeamSlidesTemplate:
+                case DownloadableAssetType.TeamTemplate:
                     return TeamSlidesTemplates.ApiVersion;
                 default:
                     throw new ArgumentOutOfRangeException(

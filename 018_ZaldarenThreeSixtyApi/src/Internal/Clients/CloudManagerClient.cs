@@ -124,6 +124,7 @@ internal sealed class CloudManagerClient : ICloudManager, IDisposable
             // The response body is not needed. Success alone means the project was deleted.
             await authenticatedClient.DeleteAsync<string>(
                 uri,
+                body: null,
                 serializer: new DummySerializer(),
                 cancellationToken: cancellationToken).ConfigureAwait(false);
             return true;
@@ -508,7 +509,7 @@ internal sealed class CloudManagerClient : ICloudManager, IDisposable
                 {
                     // Versions above int.MaxValue are clamped to it. For example, 5000000000
                     // becomes 2147483647.
-                    return new CloudProjectManifest { FormatVersion = (int)Math.Min(version, int.MaxValue) };
+                    return new CloudProjectManifest { FormatVersion = (int)Math.Min(version, int.MaxValue), Title = null!, Summary = null!, Parts = new List<CloudProjectManifestPart>(), StructureBundle = null };
                 }
             }
         }
@@ -569,6 +570,7 @@ internal sealed class CloudManagerClient : ICloudManager, IDisposable
                 {
                     Sha256 = status.Sha256,
                     Kind = BlobUploadKind.Multipart,
+                    Url = null!,
                     UploadId = upload.UploadId,
                     PartSize = upload.PartSize,
                     PartCount = upload.PartCount,

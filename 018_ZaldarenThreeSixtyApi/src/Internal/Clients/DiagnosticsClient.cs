@@ -90,7 +90,7 @@ namespace Zaldaren.ThreeSixty.Api.Internal.Clients
             // exercises the search path.
             return GetApiResultAsync(diagnosticAuthenticatedClient, apiUris.StockMedia, new Dictionary<string, string> {
                 { StockMediaQueryParameterName, StockMediaSearchQuery },
-                { StockMediaTypeParameterName, StockMediaType.Image.ToString().ToLowerInvariant() },
+                { StockMediaTypeParameterName, StockMediaType.Photo.ToString().ToLowerInvariant() },
                 { StockMediaPageParameterName, StockMediaPageNumber },
             });
         }
