@@ -15,7 +15,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         public bool IsError { get; }
         public System.Exception Exception { get; }
 
-        public DiscoveryResponseWrapper(IdentityModel.Client.DiscoveryResponse discoveryResponse)
+        public DiscoveryResponseWrapper(DiscoveryDocumentResponse discoveryResponse)
         {
             TokenEndpoint = discoveryResponse.TokenEndpoint;
             Raw = discoveryResponse.Raw;
@@ -28,7 +28,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         /// ICollection&lt;string&gt;, otherwise construction throws.
         /// </summary>
         public DiscoveryResponseWrapper(string rawJson, IOidcConfig oidcConfig) : this(
-            new IdentityModel.Client.DiscoveryResponse(
+            FromRaw(
                 rawJson,
                 new DiscoveryPolicy
                 {
@@ -36,6 +36,19 @@ namespace Zaldaren.ThreeSixty.Core.Internal
                     AdditionalEndpointBaseAddresses = (ICollection<string>)oidcConfig.AdditionalEndpointAddresses
                 }))
         {
+        }
+
+        /// <summary>
+        /// A discovery document read back from its raw JSON, checked against the policy as a
+        /// fetched one is.
+        /// </summary>
+        private static DiscoveryDocumentResponse FromRaw(string rawJson, DiscoveryPolicy policy)
+        {
+            var response = new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK)
+            {
+                Content = new System.Net.Http.StringContent(rawJson)
+            };
+            return ProtocolResponse.FromHttpResponseAsync<DiscoveryDocumentResponse>(response, policy).GetAwaiter().GetResult();
         }
     }
 }

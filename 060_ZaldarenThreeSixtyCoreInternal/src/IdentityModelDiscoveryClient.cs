@@ -16,7 +16,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         private readonly SemaphoreSlim discoveryClientSync = new SemaphoreSlim(initialCount: 1, maxCount: 1);
         private int disposed;
 
-        private DiscoveryClient discoveryClient;
+        private DiscoveryDocumentClient discoveryClient;
 
         public IdentityModelDiscoveryClient(IOidcConfig oidcConfig, IProxyProvider proxyProvider, IRequestConfiguration requestConfiguration)
         {
@@ -44,11 +44,11 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             }
         }
 
-        private DiscoveryClient CreateClient()
+        private DiscoveryDocumentClient CreateClient()
         {
             var proxy = this.proxyProvider.GetProxy();
 
-            var discoveryClient = new DiscoveryClient(this.oidcConfig.Authority, innerHttpMessageHandler: new WebRequestHandler
+            var discoveryClient = new DiscoveryDocumentClient(this.oidcConfig.Authority, innerHttpMessageHandler: new HttpClientHandler
             {
                 Proxy = proxy
             });

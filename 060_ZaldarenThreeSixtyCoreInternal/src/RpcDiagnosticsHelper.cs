@@ -255,7 +255,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
 
         private void ClearContentLibraryPersistentCache()
         {
-            var isolatedStorageDirectoryPath = System.IO.Path.Combine(environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), IsolatedStorageDirectoryName);
+            var isolatedStorageDirectoryPath = System.IO.Path.Combine(environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), IsolatedStorageDirectoryName);
 
             // Persistent cache areas can sit at any depth under the isolated storage folder, so
             // both storage area names are searched recursively.

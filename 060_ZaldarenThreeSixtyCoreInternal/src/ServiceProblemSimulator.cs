@@ -82,7 +82,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
                 case ServiceProblemSimulatorScenario.KillService:
                     // Ends the process immediately without unwinding, so nothing after this point
                     // runs.
-                    Environment.FailFast($"{nameof(ServiceProblemSimulator)}.{nameof(RunScenarioAsync)}: {scenario}");
+                    System.Environment.FailFast($"{nameof(ServiceProblemSimulator)}.{nameof(RunScenarioAsync)}: {scenario}");
                     break;
                 case ServiceProblemSimulatorScenario.RevokeRefreshToken:
                     await tokenUtilityClient.RevokeRefreshTokenAsync().ConfigureAwait(false);

@@ -18,4 +18,12 @@ public static class DictionaryExtensions
 
         return merged;
     }
+
+    /// <summary>
+    /// The value under the key when there is one of the asked type, else the given default.
+    /// </summary>
+    public static T FindValue<T>(this IDictionary<string, object> dictionary, string key, T defaultValue)
+    {
+        return dictionary.TryGetValue(key, out var value) && value is T found ? found : defaultValue;
+    }
 }
