@@ -1,0 +1,10 @@
+namespace Zaldaren
+{
+    /// <summary>
+    /// Makes password-based cryptors (see <see cref="Cryptor"/>).
+    /// </summary>
+    public sealed class CryptorFactory : ICryptorFactory
+    {
+        public ICryptor Create(string password) => new Cryptor(password);
+    }
+}
