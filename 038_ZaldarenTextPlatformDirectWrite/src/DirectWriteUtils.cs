@@ -29,7 +29,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
         /// <summary>
         /// Counts distinct weights; fonts that throw while being read are skipped, not counted.
         /// </summary>
-        public static int GetFontWeightCount(SharpDX.DirectWrite.Font matchingFont, SharpDX.DirectWrite.FontList fonts)
+        public static int GetFontWeightCount(this SharpDX.DirectWrite.Font matchingFont, SharpDX.DirectWrite.FontList fonts)
         {
             var countedWeights = new HashSet<SharpDX.DirectWrite.FontWeight>();
             int fontCount = fonts.FontCount;

@@ -506,7 +506,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
             this.endCaret = source != null && source.CaretIsVisible ? source.EndCaret : Caret.None;
         }
 
-        private void UpdateLayout()
+        internal void UpdateLayout()
         {
             // This is a loop because ValidateLayout handlers may call InvalidateLayout again, and
             // the pass repeats until no handler does. UpdateContent also invalidates the layout,

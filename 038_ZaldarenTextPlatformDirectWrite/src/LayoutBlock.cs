@@ -794,7 +794,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
             return BlockStyleExtensions.IndentToPixels(padding);
         }
 
-        private int TrailingPadding() => this.Style.TrailingMargin.Value.IndentToPixels();
+        private int TrailingPadding() => BlockStyleExtensions.IndentToPixels(this.Style.TrailingMargin.Value);
 
         private void DisposeLines()
         {

@@ -72,7 +72,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
             this.IsItalic = source.FontIsItalic.GetValueOrDefault();
             this.IsHyperlink = source.IsHyperlink();
 
-            this.font = new CountedReference<LayoutFont>(source.GetLayoutFont(fontCache));
+            this.font = new CountedReference<LayoutFont>((LayoutFont)source.GetLayoutFont(fontCache));
             // No cached layout font yet, so build one from the GDI font and cache it on the source
             // for later styles.
             if (this.font.Get() == null)

@@ -130,7 +130,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
                 {
                     var fontMetricsDefault = new Zaldaren.Model.Text.FontMetrics();
                     var lineHeightInLogicalPixels = Zaldaren.Drawing.DisplayUnit.FromPoints(fontSize);
-                    fontMetricsDefault.LineHeight = lineHeightInLogicalPixels.Pixels;
+                    fontMetricsDefault.LineHeight = (float)lineHeightInLogicalPixels.Pixels;
                     return fontMetricsDefault;
                 }
 
