@@ -13,7 +13,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
         /// <summary>
         /// Odd bidi levels are right to left.
         /// </summary>
-        public static bool IsRightToLeft(int bidiLevel) => 0 != (bidiLevel & 1);
+        public static bool IsRightToLeft(this int bidiLevel) => 0 != (bidiLevel & 1);
 
         public static SharpDX.DirectWrite.FontList GetNormalFontsFromFamily(SharpDX.DirectWrite.Font font)
         {
