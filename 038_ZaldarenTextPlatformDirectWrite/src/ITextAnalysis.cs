@@ -10,7 +10,7 @@ namespace Zaldaren.Text.Platform.DirectWrite;
 /// </summary>
 internal interface ITextAnalysis: IScriptAnalysis, IDisposable
 {
-	RangeMap<ScriptAnalysis> ScriptAnalyses
+	RangeMap<SharpDX.DirectWrite.ScriptAnalysis> ScriptAnalyses
 	{
 		get;
 	}
