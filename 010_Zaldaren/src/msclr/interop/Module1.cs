@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Zaldaren.Enums;
+using Zaldaren.Text.Platform;
 
 namespace msclr.interop
 {
@@ -878,7 +879,7 @@ namespace Zaldaren.Text.Platform
             }
         }
 
-        public global::SCRIPT_FONTPROPERTIES* Properties
+        public SCRIPT_FONTPROPERTIES* Properties
         {
             get
             {
