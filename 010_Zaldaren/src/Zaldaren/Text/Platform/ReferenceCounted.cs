@@ -119,7 +119,7 @@ namespace Zaldaren.Text.Platform
 			}
 		}
 
-		public void Dispose()
+		public virtual void Dispose()
 		{
 			this.Dispose(true);
 			GC.SuppressFinalize(this);
