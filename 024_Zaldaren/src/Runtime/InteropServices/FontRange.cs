@@ -7,5 +7,7 @@ namespace Zaldaren.Runtime.InteropServices
     {
         public ushort Low;
         public ushort High;
+
+        public bool Contains(ushort charCode) => charCode >= Low && charCode <= High;
     }
 }
