@@ -17,7 +17,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal
         /// persistence, or construction fails.
         /// </summary>
         public CharacterManifestDataProvider(ITypePersistence<ICharacterManifest> manifestPersistence)
-            : base((ITypePersistence<IPackageManifest<ICharacterMeta>>)manifestPersistence)
+            : base(new PackageManifestTypePersistence<ICharacterManifest, ICharacterMeta>(manifestPersistence))
         {
             CharacterFilters = new List<IFilter>();
             PoseFilters = new List<IFilter>();

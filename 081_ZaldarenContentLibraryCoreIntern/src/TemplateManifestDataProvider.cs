@@ -13,7 +13,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal
         public IEnumerable<IFilter> SlideFilters { get; private set; }
 
         public TemplateManifestDataProvider(ITypePersistence<ITemplateManifest> manifestPersistence)
-            : base((ITypePersistence<IPackageManifest<ITemplateMeta>>)manifestPersistence)
+            : base(new PackageManifestTypePersistence<ITemplateManifest, ITemplateMeta>(manifestPersistence))
         {
             // Empty lists keep the filter properties non-null before the first manifest arrives.
             TemplateFilters = new List<IFilter>();
