@@ -49,7 +49,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             }
 
             var rawResults = await client
-                .GetAsync(dictionary: dictionaryToSerialize, cancellationToken: cancellationToken)
+                .GetAsync(version: null, parameters: dictionaryToSerialize, cancellationToken: cancellationToken)
                 .ConfigureAwait(false);
 
             // A null response becomes a null result rather than throwing.
@@ -71,7 +71,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             }
 
             var rawResults = await client
-                .GetAsync(dictionary: dictionaryToSerialize, cancellationToken: cancellationToken)
+                .GetAsync(version: null, parameters: dictionaryToSerialize, cancellationToken: cancellationToken)
                 .ConfigureAwait(false);
 
             return rawResults?.Value;
