@@ -118,4 +118,19 @@ public static class FileHelper
             return false;
         }
     }
+
+    /// <summary>
+    /// The free bytes on the drive that holds the path; null when it can't be read.
+    /// </summary>
+    public static long? GetDiskFreeSpaceSafe(string path)
+    {
+        try
+        {
+            return new DriveInfo(Path.GetPathRoot(Path.GetFullPath(path))).AvailableFreeSpace;
+        }
+        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException || e is NotSupportedException)
+        {
+            return null;
+        }
+    }
 }
