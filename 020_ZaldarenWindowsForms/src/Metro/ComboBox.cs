@@ -33,14 +33,14 @@ namespace Zaldaren.Windows.Forms.Metro
             {
                 foreach (var value in valuesFunc())
                 {
-                    this.AddItem(new EnumItem(value.Item1, value.Item2, canSelect:true));
+                    this.AddItem(new EnumItem(value.Item1, value.Item2, isEnabled:true));
                 }
             }
             else
             {
-                foreach (var enumValue in EnumHelper.GetValues<TEnum>())
+                foreach (var enumValue in Enum.GetValues(typeof(TEnum)))
                 {
-                    this.AddItem(new EnumItem(enumValue, null, canSelect:true));
+                    this.AddItem(new EnumItem(enumValue, null, isEnabled:true));
                 }
             }
 
