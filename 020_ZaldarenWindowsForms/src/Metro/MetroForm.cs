@@ -1,13 +1,11 @@
 using Zaldaren.Accessibility;
 using Zaldaren.Configuration;
-using Zaldaren.Doubles.Experimental;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Text;
 using static Zaldaren.Instances;
 using Zaldaren.Ribbon;
 using Zaldaren.Runtime.InteropServices;
-using Zaldaren.Windows.Forms.Forms.Experimental;
 using Zaldaren.Windows.Forms.VisualStyles;
 using Zaldaren.Win32;
 using System;

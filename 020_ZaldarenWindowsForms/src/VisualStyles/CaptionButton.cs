@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
+using HitTestCode = Zaldaren.Runtime.InteropServices.HitTestCode;
 
 namespace Zaldaren.Windows.Forms.VisualStyles
 {
