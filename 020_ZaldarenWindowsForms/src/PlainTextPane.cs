@@ -10,6 +10,7 @@ using Zaldaren.Drawing.Text;
 using System;
 using System.ComponentModel;
 using Zaldaren.Windows.Forms.Spelling;
+using TextAlign = Zaldaren.Enums.TextAlign;
 
 namespace Zaldaren.Windows.Forms
 {
