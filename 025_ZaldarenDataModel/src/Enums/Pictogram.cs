@@ -727,6 +727,14 @@ namespace Zaldaren.DataModel.Enums
         /// should continue the values from 220 onward.
         /// </summary>
         [Pictogram(PictogramGroup.Help, 4, 0, 0, 0)]
-        Information4 = 219
+        Information4 = 219,
+
+        /// <summary>
+        /// The quiz review icons of the player's review buttons; they are not in the pictogram
+        /// galleries.
+        /// </summary>
+        QuizReview = 220,
+
+        QuizReviewFilled = 221
     }
 }

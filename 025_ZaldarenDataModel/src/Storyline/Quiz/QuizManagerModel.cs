@@ -18,7 +18,7 @@ namespace Zaldaren.DataModel.Storyline.Quiz
         /// Guid.Empty means no result slide is reported to the LMS.
         /// </summary>
         [Schema("lmsResultSlideG")]
-        public GuidValue LmsResultSlideGuid { get; set; } = Guid.Empty;
+        public GuidValue LmsResultSlideGuid { get; set; } = System.Guid.Empty;
 
         [Schema("trackMode")]
         public EnumValue<TrackingMode> TrackingMode { get; set; } = Enums.TrackingMode.Default;

@@ -12,7 +12,7 @@ namespace Zaldaren.DataModel.Storyline.Shapes.Interactions
     public abstract class InteractionHeaderButtonBaseShapeModel : ButtonShapeModel
     {
         [Schema("intrG")]
-        public GuidValue InteractionGuid { get; set; } = Guid.Empty;
+        public GuidValue InteractionGuid { get; set; } = System.Guid.Empty;
 
         /// <summary>
         /// Re-declared abstract, so each header button type must supply a clone of its own type.

@@ -14,9 +14,9 @@ namespace Zaldaren.DataModel.Storyline.Shapes.Interactions
         protected override ModelElement CloneModel(bool deep) => this.CloneModel<TabShapeModel>(deep);
 
         [Schema("sldLayerG")]
-        public GuidValue SlideLayerGuid { get; set; } = Guid.Empty;
+        public GuidValue SlideLayerGuid { get; set; } = System.Guid.Empty;
 
         [Schema("intrG")]
-        public GuidValue InteractionGuid { get; set; } = Guid.Empty;
+        public GuidValue InteractionGuid { get; set; } = System.Guid.Empty;
     }
 }

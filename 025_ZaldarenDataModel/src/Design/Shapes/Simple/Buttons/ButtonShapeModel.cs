@@ -41,18 +41,18 @@ public class ButtonShapeModel : DrawingShapeModel
         // Only the ModernFlat style needs the modern button feature.
         if ((Enums.ButtonStyle)Style == Enums.ButtonStyle.ModernFlat)
         {
-            modelWriterParticipant.AddManifestFeature(nameof(Native.Players.FeatureUsageType.ModernButtonStyle));
+            modelWriterParticipant.AddManifestFeature(ManifestFeatureNames.ModernButtonStyle);
         }
 
         // Chevron and quiz review icons are exclusive, so at most one icon feature is added per
         // button.
         if (Pictogram.Pictogram.Value.IsChevron())
         {
-            modelWriterParticipant.AddManifestFeature(nameof(Native.Players.FeatureUsageType.ChevronIcons));
+            modelWriterParticipant.AddManifestFeature(ManifestFeatureNames.ChevronIcons);
         }
         else if (Pictogram.Pictogram.Value == Enums.Pictogram.QuizReview || Pictogram.Pictogram.Value == Enums.Pictogram.QuizReviewFilled)
         {
-            modelWriterParticipant.AddManifestFeature(nameof(Native.Players.FeatureUsageType.QuizReviewIcons));
+            modelWriterParticipant.AddManifestFeature(ManifestFeatureNames.QuizReviewIcons);
         }
     }
 
