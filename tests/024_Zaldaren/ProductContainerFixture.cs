@@ -50,6 +50,37 @@ namespace Zaldaren.Tests.Foundation
                 : base(Product.Storyline, logsDirectory)
             {
             }
+
+            protected override void RegisterComponents(ContainerBuilder containerBuilder)
+            {
+                base.RegisterComponents(containerBuilder);
+                containerBuilder.RegisterInstance(OidcData).As<IOidcData>();
+            }
+        }
+
+        /// <summary>
+        /// The sign-in data that a first instance's pipe server hands the arguments of a second
+        /// instance to.
+        /// </summary>
+        public static RecordingOidcData OidcData { get; } = new RecordingOidcData();
+
+        public sealed class RecordingOidcData : IOidcData
+        {
+            private readonly System.Threading.Tasks.TaskCompletionSource<string[]> received = new System.Threading.Tasks.TaskCompletionSource<string[]>();
+
+            public System.Threading.Tasks.Task<string[]> Received => received.Task;
+
+            public System.Threading.Tasks.Task CallbackDataAsync(string[] args)
+            {
+                received.TrySetResult(args);
+                return System.Threading.Tasks.Task.CompletedTask;
+            }
+
+            public System.Threading.Tasks.Task<string> ServerCallbackTaskAsync() => throw new NotSupportedException();
+
+            public System.Threading.Tasks.Task ResetTaskAsync() => throw new NotSupportedException();
+
+            public System.Threading.Tasks.Task CancelTaskAsync() => throw new NotSupportedException();
         }
 
         private sealed class FixedLogsDirectory : ILogsDirectory
