@@ -26,6 +26,20 @@ namespace Zaldaren.Drawing
 
         public double Pixels => points * PixelsPerInch / PointsPerInch;
 
+        /// <summary>
+        /// The size in the pixels of the Flash stage, which lays text out at 72 pixels an inch:
+        /// the size in points.
+        /// </summary>
+        public double FlashPixelFontSize => points;
+
+        public static bool operator ==(DisplayUnit left, DisplayUnit right) => left.points == right.points;
+
+        public static bool operator !=(DisplayUnit left, DisplayUnit right) => !(left == right);
+
+        public override bool Equals(object obj) => obj is DisplayUnit other && this == other;
+
+        public override int GetHashCode() => points.GetHashCode();
+
         public static double PixelsPerInch => pixelsPerInch.Value;
 
         /// <summary>

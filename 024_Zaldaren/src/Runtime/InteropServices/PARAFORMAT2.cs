@@ -4,12 +4,13 @@ namespace Zaldaren.Runtime.InteropServices;
 
 /// <summary>
 /// The rich edit control's paragraph format (PARAFORMAT2), sent with EM_GETPARAFORMAT and
-/// EM_SETPARAFORMAT; cbSize must hold Marshal.SizeOf of it.
+/// EM_SETPARAFORMAT. A class, passed by reference, so that EM_GETPARAFORMAT fills it; cbSize is
+/// set on creation.
 /// </summary>
 [StructLayout(LayoutKind.Sequential)]
-public struct PARAFORMAT2
+public class PARAFORMAT2
 {
-    public int cbSize;
+    public int cbSize = Marshal.SizeOf(typeof(PARAFORMAT2));
     public ParaFormatMask dwMask;
     public short wNumbering;
     public short wEffects;

@@ -1,0 +1,15 @@
+namespace Zaldaren;
+
+public static partial class MathEx
+{
+    /// <summary>
+    /// Clamps value into [min, max] in place.
+    /// </summary>
+    public static void Constrain(ref float value, float min, float max)
+    {
+        if (value < min)
+            value = min;
+        else if (value > max)
+            value = max;
+    }
+}

@@ -1,0 +1,12 @@
+namespace Zaldaren.Runtime.InteropServices;
+
+/// <summary>
+/// Win32 constants the rich edit callers pass by name.
+/// </summary>
+public static class Constants
+{
+    /// <summary>EM_GETCHARFORMAT/EM_SETCHARFORMAT wParam: the selection's format.</summary>
+    public const int SCF_SELECTION = 0x0001;
+
+    public const int DEFAULT_CHARSET = 1;
+}
