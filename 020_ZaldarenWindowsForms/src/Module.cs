@@ -64,6 +64,10 @@ public sealed class Module : Autofac.Module
             .SingleInstance()
             .AsImplementedInterfaces();
 
+        builder.RegisterType<global::Zaldaren.Doubles.Windows.Forms.ApplicationWrapper>()
+            .SingleInstance()
+            .AsImplementedInterfaces();
+
         builder.RegisterType<ErrorReportAbortDialog>()
             .SingleInstance()
             .AsImplementedInterfaces();

@@ -588,7 +588,7 @@ namespace Zaldaren.Text.Forms
             set
             {
                 editor.SelectAll();
-                editor.Insert(new StringContent(value), InsertionStyleInheritance.BasedOnStart);
+                editor.Insert(new StringContent(value), InsertionStyleInheritance.Preserve);
             }
         }
 
@@ -668,16 +668,16 @@ namespace Zaldaren.Text.Forms
                 }
 
                 // Update resize
-                layout.Resize = autoFitPolicy == TextAutofit.Resize;
+                layout.Resize = autoFitPolicy == TextAutofit.ResizeShape;
 
                 // Update autoFit
                 switch (autoFitPolicy)
                 {
                     case TextAutofit.ShrinkText:
-                    case TextAutofit.ShrinkResizeCenter: {
+                    case TextAutofit.ShrinkTextAndParagraphMetrics: {
                             ScaleStyle scaleStyle = autoFitPolicy == TextAutofit.ShrinkText
-                                ? ScaleStyle.Above
-                                : ScaleStyle.AboveAndBelow;
+                                ? ScaleStyle.Span
+                                : ScaleStyle.Both;
                             // The scale stays between 0.01 and 1, so this fit only ever shrinks
                             // text.
                             autoFit = new AutoFitScale(
@@ -878,7 +878,7 @@ namespace Zaldaren.Text.Forms
             {
                 if (PainterMode != TextPainterMode.None)
                 {
-                    return StockResources.GetSharedCursor(StockCursors.Pencil);
+                    return StockResources.GetSharedCursor(StockCursors.FormatTextPainter);
                 }
 
                 if (iBeamCursor == null)
@@ -1080,26 +1080,26 @@ namespace Zaldaren.Text.Forms
         }
 
         /// <summary>
-        /// A value of -1 keeps the current size for that axis. Resize fits the height to the
+        /// A value of -1 keeps the current size for that axis. ResizeShape fits the height to the
         /// occupied text (123.2 becomes 124), and fits the width as well only when not wrapping.
-        /// ShrinkNone takes the client size in layout units, never shorter than the text.
+        /// FitHeight takes the client size in layout units, never shorter than the text.
         /// MinimumLayoutBounds only raises axes that are being adjusted.
         /// </summary>
         private void OnLayoutUpdated(object sender, EventArgs e)
         {
             var adjustWidth = -1;
             var adjustHeight = -1;
-            if (Autofit == TextAutofit.Resize && !layout.Wrap)
+            if (Autofit == TextAutofit.ResizeShape && !layout.Wrap)
             {
                 adjustWidth = (int)Math.Ceiling(layout.Occupied.Width);
             }
 
             switch (Autofit)
             {
-                case TextAutofit.Resize:
+                case TextAutofit.ResizeShape:
                     adjustHeight = (int)Math.Ceiling(layout.Occupied.Height);
                     break;
-                case TextAutofit.ShrinkNone:
+                case TextAutofit.FitHeight:
                     var scaleFactor = AdjustForDpi ? DisplayUnit.ScaleFactor : 1d;
                     adjustHeight = Math.Max((int)(ClientSize.Height * scaleFactor), (int)layout.Occupied.Height);
                     adjustWidth = (int)(ClientSize.Width * scaleFactor);
@@ -1172,7 +1172,7 @@ namespace Zaldaren.Text.Forms
                     RenderPass renderPass = RenderPass.All;
                     if (!ScrollOnOverflow)
                     {
-                        renderPass &= ~RenderPass.WithOverflow;
+                        renderPass &= ~RenderPass.Clip;
                     }
 
                     renderer.Paint(e.Graphics, baseTransform, renderPass, StageScrollOffset);
@@ -1811,7 +1811,7 @@ namespace Zaldaren.Text.Forms
                 }
 
                 editor.Clear();
-                editor.Insert(document, InsertionStyleInheritance.BasedOnStart);
+                editor.Insert(document, InsertionStyleInheritance.Preserve);
             }
         }
 
@@ -2187,11 +2187,11 @@ namespace Zaldaren.Text.Forms
             RenderPass renderPass = RenderPass.All;
             if (!renderShadows)
             {
-                renderPass &= ~RenderPass.Halo;
+                renderPass &= ~RenderPass.Shadow;
             }
             if (!ScrollOnOverflow)
             {
-                renderPass &= ~RenderPass.WithOverflow;
+                renderPass &= ~RenderPass.Clip;
             }
 
             var showingScrollbar = ShowStageScrollbar;

@@ -18,7 +18,9 @@ public enum TextAutofit
     Client,
     ShrinkTextAndParagraphMetrics,
     // Leaves the text and the shape as they are.
-    NoChange
+    NoChange,
+    // Widens the shape to fit the text.
+    ResizeWidth
 }
 
 public interface ITextReader : IDisposable

@@ -423,6 +423,9 @@ internal static class gdi32
     /// <summary>Fills lf from the font handle; the bytes written, 0 on failure.</summary>
     public static int GetObject(HandleRef hgdiobj, LOGFONT lf) => GetObject(hgdiobj, Marshal.SizeOf(typeof(LOGFONT)), lf);
 
+    [DllImport("gdi32.dll")]
+    public static extern ObjectType GetObjectType(IntPtr h);
+
     [DllImport("gdi32.dll", EntryPoint = "CreateFontIndirectW", CharSet = CharSet.Unicode)]
     public static extern IntPtr CreateFontIndirect([In] LOGFONT lf);
 

@@ -1,0 +1,10 @@
+namespace Zaldaren.Doubles.Windows.Forms;
+
+/// <summary>
+/// The members of the Windows Forms Application class that its users read, so that code can take
+/// the application or a double of it.
+/// </summary>
+public interface IApplication
+{
+    string ProductName { get; }
+}

@@ -1,0 +1,13 @@
+using System.Drawing;
+
+namespace Zaldaren.Drawing;
+
+/// <summary>
+/// Corner points of a Rectangle, as RectangleFExtensions gives them for RectangleF.
+/// </summary>
+public static class RectangleExtensions
+{
+    public static Point TopLeft(this Rectangle rect) => new Point(rect.Left, rect.Top);
+
+    public static Point BottomLeft(this Rectangle rect) => new Point(rect.Left, rect.Bottom);
+}
