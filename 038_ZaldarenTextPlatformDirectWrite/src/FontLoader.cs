@@ -44,10 +44,10 @@ namespace Zaldaren.Text.Platform.DirectWrite
 		private readonly ConcurrentDictionary<MappedFontKey, LayoutFont> mapped;
 		private readonly ConcurrentDictionary<Thread, object> multiLanguageDictionary;
 
-		private static string FontsDirectory => Path.Combine(Zaldaren.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), ZaldarenDirectoryName, FontsDirectoryName);
+		private static string FontsDirectory => Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), ZaldarenDirectoryName, FontsDirectoryName);
 		public IDisposable Shadow { get; set; }
 
-		private IMLangFontLink2 FontLink2 => (IMLangFontLink2) MultiLanguage;
+		private MultiLanguage.IMLangFontLink2 FontLink2 => (MultiLanguage.IMLangFontLink2) MultiLanguage;
 		private IMLangCodePages CodePages => (IMLangCodePages) MultiLanguage;
 
 		private object MultiLanguage
@@ -58,7 +58,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
 				// instance; all are released only in Dispose.
 				if (multiLanguageDictionary.TryGetValue(Thread.CurrentThread, out var mMultiLanguage))
 					return mMultiLanguage;
-				mMultiLanguage = new MultiLanguage();
+				mMultiLanguage = new MultiLanguage.CMultiLanguage();
 				multiLanguageDictionary[Thread.CurrentThread] = mMultiLanguage;
 				return mMultiLanguage;
 			}

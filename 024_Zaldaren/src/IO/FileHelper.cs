@@ -8,7 +8,7 @@ namespace Zaldaren.IO;
 /// File operations that retry for a short while when another process holds the file, or that
 /// report failure instead of throwing.
 /// </summary>
-public static class FileHelper
+public static partial class FileHelper
 {
     private const int RetryCount = 5;
     private const int RetryDelayMilliseconds = 100;

@@ -1,0 +1,58 @@
+using System;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using Zaldaren.Runtime.InteropServices;
+
+namespace Zaldaren.Drawing.Text;
+
+public partial class GdiFont
+{
+    /// <summary>
+    /// Whether GDI can create the font: its handle can be made.
+    /// </summary>
+    public bool CanCreate()
+    {
+        try
+        {
+            return Handle != IntPtr.Zero;
+        }
+        catch (ArgumentException)
+        {
+            return false;
+        }
+        catch (ExternalException)
+        {
+            return false;
+        }
+    }
+
+    /// <summary>
+    /// The size GDI draws text in with this font and the DrawText flags (DT_ values, which the
+    /// TextFormatFlags share).
+    /// </summary>
+    public SizeF MeasureString(string text, DrawTextFlags flags) =>
+        TextRenderer.MeasureText(text, font, System.Drawing.Size.Empty, (TextFormatFlags)(int)flags);
+
+    /// <summary>
+    /// The name of the face's style where it was identified from the font file (for example
+    /// "Semibold Italic"); null where the Style flags say it all.
+    /// </summary>
+    public string IdentifiedStyle { get; set; }
+
+    /// <summary>
+    /// The font a GDI logical font describes; the height is in pixels of the screen, its absolute
+    /// value taken as the character height (ToLogFont writes it negative).
+    /// </summary>
+    public static GdiFont FromLogFont(LOGFONT logFont)
+    {
+        using var graphics = Graphics.FromHwnd(IntPtr.Zero);
+        var style = (logFont.lfWeight >= (int)FontWeight.Bold ? FontStyle.Bold : FontStyle.Regular)
+            | (logFont.lfItalic != 0 ? FontStyle.Italic : FontStyle.Regular)
+            | (logFont.lfUnderline != 0 ? FontStyle.Underline : FontStyle.Regular)
+            | (logFont.lfStrikeOut != 0 ? FontStyle.Strikeout : FontStyle.Regular);
+        var points = Math.Abs(logFont.lfHeight) * 72f / graphics.DpiY;
+        return new GdiFont(logFont.lfFaceName, points, style, logFont.lfCharSet, (FontQuality)logFont.lfQuality,
+            MapMode.Text, (FontPrecision)logFont.lfOutPrecision, logFont.lfWeight);
+    }
+}
