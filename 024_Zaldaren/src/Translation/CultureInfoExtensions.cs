@@ -14,7 +14,12 @@ namespace Zaldaren.Translation
             return string.Equals(GetNeutralCulture(cultureInfo).Name, GetNeutralCulture(otherCultureInfo).Name, StringComparison.OrdinalIgnoreCase);
         }
 
-        private static CultureInfo GetNeutralCulture(CultureInfo cultureInfo)
+        /// <summary>
+        /// The culture's name in its own language.
+        /// </summary>
+        public static string DisplayNativeName(this CultureInfo cultureInfo) => cultureInfo.NativeName;
+
+        internal static CultureInfo GetNeutralCulture(CultureInfo cultureInfo)
         {
             // Walks up the parents until a neutral culture; the invariant culture is its own parent.
             while (!cultureInfo.IsNeutralCulture && !cultureInfo.Equals(CultureInfo.InvariantCulture))
