@@ -1,5 +1,6 @@
 using System;
 using Zaldaren.Drawing;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Text
 {
