@@ -25,9 +25,8 @@ public sealed class JsonRpcConfiguration : IJsonRpcConfiguration
 
     /// <summary>
     /// The formatters of every model the link carries: the culture and event-args formatters, then
-    /// the generated resolvers of the remoting model, the 360 model and the configuration parts,
-    /// and the standard resolver for the rest. (The drawing part's resolver joins after the
-    /// configuration's once that part's bitmap types build.)
+    /// the generated resolvers of the remoting model, the 360 model, the configuration and the
+    /// drawing parts, and the standard resolver for the rest.
     /// </summary>
     private static readonly MessagePackSerializerOptions SerializerOptions = MessagePackSerializerOptions.Standard.WithResolver(
         CompositeResolver.Create(
@@ -36,6 +35,7 @@ public sealed class JsonRpcConfiguration : IJsonRpcConfiguration
             RemotingModelGeneratedMessagePackResolver.Instance,
             GeneratedMessagePackResolver.Instance,
             ConfigurationGeneratedMessagePackResolver.Instance,
+            DrawingGeneratedMessagePackResolver.Instance,
             StandardResolver.Instance));
 
     public JsonRpcConfiguration()
