@@ -18,5 +18,6 @@ public enum ApiServiceHosting
     /// <summary>
     /// Hosted externally (i.e. localhost)
     /// </summary>
-    External
+    External,
+    Central
 }

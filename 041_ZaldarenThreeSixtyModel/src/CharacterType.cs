@@ -14,6 +14,7 @@ namespace Zaldaren.ThreeSixty.Model
         [XmlEnum("photo")]
         Photographic,
 
-        Unknown
+        Unknown,
+        SpeechBubble
     }
 }

@@ -20,5 +20,7 @@ public enum CropType
     /// </summary>
     [ResourceKey("CropTypeHeadshot"), FileName("headshot.png"), Description("c"), MaxThumbnailDimension(512)]Headshot,
     [ResourceKey("CropTypeTorso"), FileName("torso.png"), Description("b"), MaxThumbnailDimension(512)]Torso,
-    [ResourceKey("CropTypeFull"), FileName("full.png"), Description("a"), MaxThumbnailDimension(1024)]Full
+    [ResourceKey("CropTypeFull"), FileName("full.png"), Description("a"), MaxThumbnailDimension(1024)]Full,
+    Circle,
+    Classic
 }

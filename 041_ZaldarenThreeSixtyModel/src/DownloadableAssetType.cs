@@ -12,5 +12,17 @@ public enum DownloadableAssetType
     ContentLibraryTemplate,
     ReviewItem,
     Product,
-    TeamTemplate
+    TeamTemplate,
+    Live,
+    TutorialContent,
+    EalDoc,
+    Masterdata,
+    Image,
+    TemplateThumbnail,
+    TeamTemplateThumbnail,
+    Media,
+    FinalImages,
+    Resources,
+    Layouts,
+    TeamSlideVideos
 }

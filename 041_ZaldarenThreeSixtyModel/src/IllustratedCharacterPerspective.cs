@@ -8,5 +8,6 @@ public enum IllustratedCharacterPerspective
 {
     Front,
     Left,
-    Right
+    Right,
+    Mirror
 }

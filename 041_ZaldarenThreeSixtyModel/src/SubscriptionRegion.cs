@@ -10,6 +10,9 @@ namespace Zaldaren.ThreeSixty.Model
     {
         Unknown,
         US,
-        EU
+        EU,
+        Global,
+        NotSelected,
+        Cn
     }
 }

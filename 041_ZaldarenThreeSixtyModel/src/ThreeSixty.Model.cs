@@ -31,7 +31,15 @@ namespace Zaldaren.ThreeSixty.Model
         TerminateIpcChannel,
         CrashService,
         ExpireAccessToken,
-        GetAccessTokenStatus
+        GetAccessTokenStatus,
+        RevokeConfiguration,
+        RevokeSignInInformation,
+        RevokeClientAssignedToServiceUpgrade,
+        RevokeClientAssignedToClientUpgrade,
+        RevokeServiceChannel,
+        KillService,
+        RevokeRefreshToken,
+        RevokeAccessToken
     }
 
     /// <summary>
@@ -46,7 +54,8 @@ namespace Zaldaren.ThreeSixty.Model
     public enum ProductInstallOperation
     {
         Install,
-        Uninstall
+        Uninstall,
+        Update
     }
 
     /// <summary>
@@ -64,7 +73,8 @@ namespace Zaldaren.ThreeSixty.Model
         UpToDate,
         OutOfDate,
         UninstallQueued,
-        Uninstalling
+        Uninstalling,
+        Updating
     }
 
     /// <summary>
@@ -82,7 +92,8 @@ namespace Zaldaren.ThreeSixty.Model
     public enum PlatformType
     {
         Unknown,
-        Desktop
+        Desktop,
+        X86
     }
 
     /// <summary>
@@ -122,7 +133,9 @@ namespace Zaldaren.ThreeSixty.Model
         Dev,
         Beta,
         Stable,
-        Perpetual
+        Perpetual,
+        Rolling,
+        Master
     }
 
     /// <summary>

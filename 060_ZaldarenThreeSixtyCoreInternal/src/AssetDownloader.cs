@@ -63,7 +63,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         /// <inheritdoc />
         public IAssetDownload Create(IDownloadableAsset asset)
         {
-            return Create(asset, AssetDownloadType.Blocking);
+            return Create(asset, AssetDownloadType.Foreground);
         }
 
         /// <inheritdoc />
@@ -85,7 +85,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
                 if (download.DownloadType is AssetDownloadType.Background)
                 {
                     // Promote background download to foreground, if new request is blocking.
-                    if (assetDownloadType is AssetDownloadType.Blocking)
+                    if (assetDownloadType is AssetDownloadType.Foreground)
                     {
                         message("Forcing existing background download priority to foreground.");
                         download.ForceForegroundDownload();
@@ -176,7 +176,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
                 {
                     // Select the earliest non-cancelled blocking request, or fall back
                     // to the earliest background download.
-                    var blockingIndex = pending.FindIndex(download => download.DownloadType == AssetDownloadType.Blocking);
+                    var blockingIndex = pending.FindIndex(download => download.DownloadType == AssetDownloadType.Foreground);
                     // With pending [background A, background B, blocking C], C runs first and A
                     // next. Otherwise arrival order holds.
                     var index = blockingIndex >= 0 ? blockingIndex : 0;

@@ -26,7 +26,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         public IApiAssetDownload Create(IDownloadableAsset asset)
         {
             // Defaults to an API download.
-            return Create(asset, AssetDownloadType.Api);
+            return Create(asset, AssetDownloadType.Foreground);
         }
 
         /// <summary>

@@ -40,7 +40,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
 
         public Task LogNetworkRequestFailureAsync(string uri, string message)
         {
-            Log(DiagnosticLogMessageType.NetworkRequestError, uri, message);
+            Log(DiagnosticLogMessageType.NetworkRequestFailed, uri, message);
 
             // The work is synchronous, so an already completed task is enough.
             return Task.FromResult(true);
@@ -48,7 +48,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
 
         public Task LogDownloadFailureAsync(string uri, string message)
         {
-            Log(DiagnosticLogMessageType.DownloadError, uri, message);
+            Log(DiagnosticLogMessageType.DownloadFailed, uri, message);
 
             return Task.FromResult(true);
         }
@@ -56,7 +56,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         public Task LogSyncFailureAsync(string message)
         {
             // Sync failures have no URI, so an empty string stands in for it.
-            Log(DiagnosticLogMessageType.SyncError, string.Empty, message);
+            Log(DiagnosticLogMessageType.SyncFailed, string.Empty, message);
 
             return Task.FromResult(true);
         }

@@ -45,7 +45,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         public IAssetDownload Create(T packageMeta)
         {
             // Downloads created without an explicit type are treated as user-initiated.
-            return assetDownloader.Create(CreateDownloadableAsset(packageMeta), AssetDownloadType.User);
+            return assetDownloader.Create(CreateDownloadableAsset(packageMeta), AssetDownloadType.Foreground);
         }
         
         public IAssetDownload Create(T packageMeta, AssetDownloadType assetDownloadType)

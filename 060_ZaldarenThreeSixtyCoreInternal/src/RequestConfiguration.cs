@@ -31,9 +31,9 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         private readonly Dictionary<(bool isStage, SubscriptionRegion region), Environment> environmentLookup = new()
         {
             { (false, SubscriptionRegion.Global), Environment.Production },
-            { (false, SubscriptionRegion.Eu),     Environment.ProductionEu }, 
+            { (false, SubscriptionRegion.EU),     Environment.ProductionEu }, 
             { (true,  SubscriptionRegion.Global), Environment.Staging },
-            { (true,  SubscriptionRegion.Eu),     Environment.StagingEu }
+            { (true,  SubscriptionRegion.EU),     Environment.StagingEu }
             
         };
 

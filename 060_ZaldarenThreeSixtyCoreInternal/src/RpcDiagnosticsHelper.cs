@@ -90,18 +90,18 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         {
             var clearCacheFuncs = new Dictionary<CacheType, Action>
             {
-                { CacheType.CharacterManifest, () => DeleteManifest(containerNames.CharacterManifest) },
-                { CacheType.TemplateManifest, () => DeleteManifest(containerNames.TemplateManifest) },
+                { CacheType.CharactersManifest, () => DeleteManifest(containerNames.CharacterManifest) },
+                { CacheType.TemplatesManifest, () => DeleteManifest(containerNames.TemplateManifest) },
                 { CacheType.ReviewManifest, () => DeleteManifest(containerNames.ReviewManifest) },
-                { CacheType.ProductManifest, () => DeleteManifest(containerNames.ProductManifest) },
-                { CacheType.TeamFolderManifest, () => DeleteManifest(containerNames.TeamFolderManifest) },
-                { CacheType.TeamTemplateManifest, () => DeleteManifest(containerNames.TeamTemplateManifest) },
+                { CacheType.ProductsManifest, () => DeleteManifest(containerNames.ProductManifest) },
+                { CacheType.TeamFoldersManifest, () => DeleteManifest(containerNames.TeamFolderManifest) },
+                { CacheType.TeamTemplatesManifest, () => DeleteManifest(containerNames.TeamTemplateManifest) },
                 { CacheType.NotificationManifest, () => DeleteManifest(containerNames.NotificationManifest) },
-                { CacheType.CharacterContent, () => ClearAssets(containerNames.ContentLibraryCharacters) },
-                { CacheType.TemplateContent, () => ClearAssets(containerNames.ContentLibraryTemplates) },
-                { CacheType.HotspotContent, () => ClearAssets(containerNames.Review) },
-                { CacheType.TeamTemplateContent, () => ClearAssets(containerNames.TeamTemplates) },
-                { CacheType.PersistentCache, ClearContentLibraryPersistentCache }
+                { CacheType.CharacterAssets, () => ClearAssets(containerNames.ContentLibraryCharacters) },
+                { CacheType.TemplateAssets, () => ClearAssets(containerNames.ContentLibraryTemplates) },
+                { CacheType.ReviewAssets, () => ClearAssets(containerNames.Review) },
+                { CacheType.TeamTemplateAssets, () => ClearAssets(containerNames.TeamTemplates) },
+                { CacheType.ContentLibrary, ClearContentLibraryPersistentCache }
             };
 
             // Only options set to true are acted on. A CacheType missing from the table throws

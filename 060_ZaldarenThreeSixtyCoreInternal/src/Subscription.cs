@@ -188,7 +188,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
 
             // The trial expiry is read and required only for trial subscriptions. For other states
             // it stays at its default value.
-            if (State == SubscriptionState.Trial)
+            if (State == SubscriptionState.ActiveTrial)
             {
                 if (!subscriptionDictionary.TryGetValue("trial_allowed_until", out object expirationValue))
                 {

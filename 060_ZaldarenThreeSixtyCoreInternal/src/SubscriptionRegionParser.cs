@@ -23,7 +23,7 @@ internal static class SubscriptionRegionParser
         var regionString = accessTokenUserSubscriptionData.FindValue("region", string.Empty);
         // Ordinal comparison is case sensitive, so "US-east" is Unknown.
         return regionString.StartsWith("us-", StringComparison.Ordinal)
-            ? SubscriptionRegion.USA
+            ? SubscriptionRegion.US
             : regionString.StartsWith("eu-", StringComparison.Ordinal)
                 ? SubscriptionRegion.EU
                 : SubscriptionRegion.Unknown;

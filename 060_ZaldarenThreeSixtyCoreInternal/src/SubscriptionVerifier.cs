@@ -35,7 +35,7 @@ internal sealed class SubscriptionVerifier : ISubscriptionVerifier
             return (SignInResult.SignedOutInvalidSubscription, "Subscription is not associated with a valid region");
         }
 
-        if (subscription.State == SubscriptionState.TrialExpired)
+        if (subscription.State == SubscriptionState.ExpiredTrial)
         {
             return (SignInResult.SignedOutTrialExpired, "Subscription is an expired trial");
         }

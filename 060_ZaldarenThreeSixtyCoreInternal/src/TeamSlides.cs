@@ -251,13 +251,13 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             Loggers.TeamSlides.LogExit(nameof(TeamSlides), nameof(DownloadTemplateAsync));
             switch(downloadResult.Status)
             {
-                case DownloadResultStatus.Success:
+                case DownloadResultStatus.Succeeded:
                     return true;
-                case DownloadResultStatus.Cancelled:
+                case DownloadResultStatus.Canceled:
                     // A cancelled download surfaces as an exception, not as false, so callers can
                     // tell it apart from a failure.
                     throw new TaskCanceledException();
-                case DownloadResultStatus.Error:
+                case DownloadResultStatus.Failed:
                     Loggers.TeamSlides.LogCritical($"{GetLogIdentifier(nameof(DownloadTemplateAsync))}({templateId}) failed {downloadResult.Exception}");
                     return false;
                 default:

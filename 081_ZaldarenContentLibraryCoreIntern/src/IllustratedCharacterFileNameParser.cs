@@ -204,18 +204,18 @@ namespace Zaldaren.ContentLibrary.Core.Internal
 
             if (tokens.First().Equals(RealisticLeftPerspectiveName, StringComparison.Ordinal))
             {
-                return IllustratedCharacterPerspective.RealisticLeft;
+                return IllustratedCharacterPerspective.Left;
             }
 
             if (tokens.First().Equals(RealisticRightPerspectiveName, StringComparison.Ordinal))
             {
-                return IllustratedCharacterPerspective.RealisticRight;
+                return IllustratedCharacterPerspective.Right;
             }
 
             // "side" on its own maps to RealisticLeft as well.
             if (tokens.First().Equals(SimpleLeftPerspectiveName, StringComparison.Ordinal))
             {
-                return IllustratedCharacterPerspective.RealisticLeft;
+                return IllustratedCharacterPerspective.Left;
             }
 
             throw new ArgumentException(nameof(fileName));

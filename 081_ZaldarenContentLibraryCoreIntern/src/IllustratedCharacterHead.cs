@@ -18,7 +18,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal
                 throw new InvalidOperationException();
             }
 
-            if (Perspective != IllustratedCharacterPerspective.RealisticLeft)
+            if (Perspective != IllustratedCharacterPerspective.Left)
             {
                 throw new InvalidOperationException();
             }

@@ -41,7 +41,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal
                 throw new ArgumentException(@"aspectRatio");
             }
 
-            string packageFileName = aspectRatio == TemplateAspectRatio.FourByThree ? FourThreePackageFileName : SixteenNinePackageFileName;
+            string packageFileName = aspectRatio == TemplateAspectRatio.FourThree ? FourThreePackageFileName : SixteenNinePackageFileName;
 
             // First throws InvalidOperationException when no meta matches the id, and the entry
             // lookup below throws the same way when the package lacks the entry.

@@ -170,7 +170,7 @@ namespace Zaldaren.ThreeSixty.Facade
                 // The trial flag changes only when a SessionChanged event fires, so it stays false
                 // until the first session change arrives.
                 clientFactory.SignIn.SessionChanged += (sender, args) =>
-                                                       IsUserInThreeSixtyTrial = args.Value.SubscriptionState == SubscriptionState.Trial;
+                                                       IsUserInThreeSixtyTrial = args.Value.SubscriptionState == SubscriptionState.ActiveTrial;
 
                 // Disconnect is hooked to process exit, domain unload and unhandled exceptions, so
                 // the service connection is released however the host goes down. One shutdown can

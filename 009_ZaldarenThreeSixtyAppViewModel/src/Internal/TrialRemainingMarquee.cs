@@ -25,7 +25,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 
         public Task UpdateAsync(ISession newSession)
         {
-            if(newSession.SubscriptionState != SubscriptionState.Trial)
+            if(newSession.SubscriptionState != SubscriptionState.ActiveTrial)
             {
                 this.Visibility = Visibility.Collapsed;
                 return Task.FromResult(true);

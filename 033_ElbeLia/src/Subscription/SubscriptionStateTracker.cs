@@ -41,7 +41,7 @@ internal sealed class SubscriptionStateTracker : ISubscriptionStateProvider, IDi
     /// </summary>
     internal void ForceActiveSubscription()
     {
-        this.State = SubscriptionState.ActiveSubscription;
+        this.State = SubscriptionState.Active;
         this.StateChanged?.Invoke(this, EventArgs.Empty);
     }
 }

@@ -26,5 +26,7 @@ public enum InstallerProcessStartResult
     /// <summary>
     /// The user declined the elevation prompt, so no new instance runs.
     /// </summary>
-    UserCancelledElevation = 3
+    UserCancelledElevation = 3,
+    KillOldVersionSucceeded = 4,
+    EnsureRunningSucceeded = 5
 }

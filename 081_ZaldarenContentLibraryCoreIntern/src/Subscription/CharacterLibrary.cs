@@ -54,7 +54,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Subscription
             }
 
             // A trial subscription may only download characters flagged as available in trial.
-            if (subscriptionStateProvider.State == SubscriptionState.Trial && !characterMeta.IsAvailableInTrial)
+            if (subscriptionStateProvider.State == SubscriptionState.ActiveTrial && !characterMeta.IsAvailableInTrial)
             {
                 return false;
             }

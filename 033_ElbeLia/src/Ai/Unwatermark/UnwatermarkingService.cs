@@ -79,7 +79,7 @@ namespace ElbeLia.Ai.Unwatermark
         internal async Task RunAsync(bool showStartToast)
         {
             if (!Features.AiAvatarsAvailable.IsAvailable() ||
-                subscriptionStateProvider.State != SubscriptionState.Paid)
+                subscriptionStateProvider.State != SubscriptionState.Active)
             {
                 return;
             }
@@ -180,7 +180,7 @@ namespace ElbeLia.Ai.Unwatermark
 
         private void OnSubscriptionStateChanged(object sender, EventArgs e)
         {
-            if (subscriptionStateProvider.State == SubscriptionState.Paid)
+            if (subscriptionStateProvider.State == SubscriptionState.Active)
             {
                 StartSweepSafely();
             }

@@ -43,7 +43,7 @@ internal class NovaCreditsUpdateBlockedPrompt : INovaCreditsUpdateBlockedPrompt
                           ?? session is { IsTeamAdmin: true };
 
         // True only while the session is in the Trial state; a null session gives false.
-        var trialEnded = session is { SubscriptionState: SubscriptionState.Trial };
+        var trialEnded = session is { SubscriptionState: SubscriptionState.ActiveTrial };
 
         NovaCreditsUpdateBlockedDialog.ShowUpdateBlockedDialog(
             Windows.Forms.Forms.MainFormBase.Current.Handle,

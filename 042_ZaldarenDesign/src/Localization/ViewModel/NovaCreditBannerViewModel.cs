@@ -65,7 +65,7 @@ public class NovaCreditBannerViewModel : NotifyPropertyChangedSource
                 ? Zaldaren.Design.Properties.Resources.LocalizationNovaCreditsLowDualRoleBody
                 : Zaldaren.Design.Properties.Resources.LocalizationNovaCreditsLowBody;
 
-        var isTrial = session?.SubscriptionState == SubscriptionState.Trial;
+        var isTrial = session?.SubscriptionState == SubscriptionState.ActiveTrial;
 
         // Non-admins get learn more; admins get purchase on a trial subscription, otherwise
         // contact sales. The button name and content id feed both analytics and the link opened.

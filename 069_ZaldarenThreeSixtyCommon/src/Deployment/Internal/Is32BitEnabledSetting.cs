@@ -20,7 +20,7 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
                 // A missing setting reads as "False", so 32-bit starts off; only a stored value
                 // that fails to parse falls back to true.
                 if (bool.TryParse(
-                        settings.Read(key: Is32BitEnabledKey, defaultValue: false.ToString()),
+                        settings.Read(settingName: Is32BitEnabledKey, defaultValue: false.ToString())?.ToString(),
                         result: out bool is32BitEnabled))
                 {
                     return is32BitEnabled;
@@ -37,7 +37,7 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
                     return;
                 }
 
-                settings.Write(key: Is32BitEnabledKey, value: value);
+                settings.Write(settingName: Is32BitEnabledKey, value: value);
                 Is32BitEnabledChanged?.Invoke(sender: this, e: value);
             }
         }

@@ -22,7 +22,7 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
             if (productService.IsDownloaded(product: product,
                                             version: version))
             {
-                return DownloadResultStatus.Completed;
+                return DownloadResultStatus.Succeeded;
             }
 
             var taskCompletionSource = new TaskCompletionSource<DownloadResultStatus>();
@@ -64,7 +64,7 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
         {
             if (productService.IsDownloaded(meta))
             {
-                return DownloadResultStatus.Completed;
+                return DownloadResultStatus.Succeeded;
             }
 
             var taskCompletionSource = new TaskCompletionSource<DownloadResultStatus>();

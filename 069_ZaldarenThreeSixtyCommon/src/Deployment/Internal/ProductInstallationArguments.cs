@@ -37,6 +37,6 @@ internal sealed class ProductInstallationArguments : IProductInstallationArgumen
             return ProductInstallMode.Passive;
         }
 
-        return ProductInstallMode.Silent;
+        return ProductInstallMode.Quiet;
     }
 }

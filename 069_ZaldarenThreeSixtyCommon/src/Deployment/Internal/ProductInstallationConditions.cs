@@ -24,7 +24,7 @@ internal sealed class ProductInstallationConditions : IProductInstallationCondit
     public DownloadCondition CanDownload(IProduct product)
     {
         // Products in other states are still allowed when their family can install older versions.
-        if (product.State != ProductState.NotDownloaded && product.State != ProductState.UpdateAvailable &&
+        if (product.State != ProductState.Uninstalled && product.State != ProductState.OutOfDate &&
             !product.Family.CanInstallOlderVersions())
         {
             logger.Error("{Product} can not be installed because it is in the {State} state. The product will not be downloaded",
@@ -33,7 +33,7 @@ internal sealed class ProductInstallationConditions : IProductInstallationCondit
         }
 
         // Conflicting older packages are only checked for a first install, not for updates.
-        if (product.State == ProductState.NotDownloaded)
+        if (product.State == ProductState.Uninstalled)
         {
             var conflictingPackageHandler = conflictingPackageHandlerFactory.Create(product);
             if (conflictingPackageHandler.Detect())
@@ -89,7 +89,7 @@ internal sealed class ProductInstallationConditions : IProductInstallationCondit
     /// </summary>
     public UninstallCondition CanUninstall(IProduct product)
     {
-        if (product.State != ProductState.Installed && product.State != ProductState.UpdateAvailable)
+        if (product.State != ProductState.UpToDate && product.State != ProductState.OutOfDate)
         {
             logger.Error("{Product} can not be uninstalled because it is in the {State} state", product, product.State);
             return UninstallCondition.InvalidState;

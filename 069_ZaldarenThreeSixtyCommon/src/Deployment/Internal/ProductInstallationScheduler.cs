@@ -50,7 +50,7 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
 
                 switch (serviceStartResult)
                 {
-                    case InstallerProcessStartResult.Failed:
+                    case InstallerProcessStartResult.Failure:
                         throw new ServiceNotStartedException();
                     case InstallerProcessStartResult.KillOldVersionSucceeded:
                         return false;
