@@ -236,7 +236,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal
         private static int ReadInt32(Stream input)
         {
             Span<byte> buffer = stackalloc byte[sizeof(int)];
-            input.ReadExactly(buffer);
+            StreamExtensions.ReadExactly(input, buffer);
             return BinaryPrimitives.ReadInt32LittleEndian(buffer);
         }
 
@@ -270,7 +270,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal
             if (length < 0 || (input.CanSeek && length > input.Length - input.Position))
                 throw new InvalidDataException("data length is out of range");
             var data = new byte[length];
-            input.ReadExactly(data, 0, length);
+            StreamExtensions.ReadExactly(input, data, 0, length);
             return data;
         }
 

@@ -596,7 +596,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
             private static int ReadInt32(Stream stream)
             {
                 Span<byte> buffer = stackalloc byte[4];
-                stream.ReadExactly(buffer);
+                StreamExtensions.ReadExactly(stream, buffer);
                 return System.Buffers.Binary.BinaryPrimitives.ReadInt32LittleEndian(buffer);
             }
             public static JpegData FromStream(ICryptor cryptor, Stream stream)
@@ -616,12 +616,12 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
                     // stream ends before the stated length.
                     if (alphaSize < 0) throw new InvalidDataException("The transparency data length is invalid.");
                     byte[] alpha = new byte[alphaSize];
-                    inflaterInputStream.ReadExactly(alpha, 0, alpha.Length);
+                    StreamExtensions.ReadExactly(inflaterInputStream, alpha, 0, alpha.Length);
                     result.Alpha = alpha;
                     var dataSize = ReadInt32(inflaterInputStream);
                     if (dataSize < 0) throw new InvalidDataException("The image data length is invalid.");
                     byte[] data = new byte[dataSize];
-                    inflaterInputStream.ReadExactly(data, 0, data.Length);
+                    StreamExtensions.ReadExactly(inflaterInputStream, data, 0, data.Length);
                     result.Data = cryptor.Decrypt(data);
                 }
                 return result;

@@ -138,7 +138,7 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
 			// We want to store the staggered rollout delay so it does not change
 			// in the duration of the automatic update experiment, because we want consistency
 			// in the experiment's results.
-			if (!int.TryParse(this.settings.Read(productVersionKeyName, string.Empty, PreferredRegistry.CurrentUser), out staggeredRolloutDelayInMinutes))
+			if (!int.TryParse(this.settings.Read(productVersionKeyName, string.Empty, PreferredRegistry.CurrentUser).ToString(), out staggeredRolloutDelayInMinutes))
 			{
 				// The stored value is reused when present, so each release gets one delay, drawn
 				// once per machine or user.

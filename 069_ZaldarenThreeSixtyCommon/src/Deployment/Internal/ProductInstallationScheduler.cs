@@ -120,7 +120,7 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
                                          exception: exception);
 
                 throw new InstallServiceException(message: exception.Message,
-                                              inner: exception);
+                                              innerException: exception);
             }
             catch (Exception exception)
             {
