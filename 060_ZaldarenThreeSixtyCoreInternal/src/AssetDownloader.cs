@@ -1,4 +1,5 @@
 using Zaldaren.ThreeSixty.Model;
+using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -266,7 +267,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
 
         private void NotifyAssetDownloadCreated(IAssetDownload download)
         {
-            AssetDownloadCreated?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgs.Create(download));
+            AssetDownloadCreated?.Invoke(this, EventArgs.Create(download));
         }
 
         private enum DownloadStatus

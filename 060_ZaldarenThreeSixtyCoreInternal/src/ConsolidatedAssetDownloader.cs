@@ -24,7 +24,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             IApiAssetDownloadFactory apiAssetDownloadFactory,
             IAssetDownloaderFactory assetDownloaderFactory,
             IDictionary<DownloadableAssetType, int> maxActiveDownloads,
-            ISignIn signIn)
+            Model.ISignIn signIn)
         {
             downloaders = new Dictionary<DownloadableAssetType, IAssetDownloader>();
 
@@ -75,7 +75,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         }
 
         private void NotifyAssetDownloadCreated(IAssetDownload assetDownload)
-            => OnAssetDownloadCreated(Zaldaren.ThreeSixty.Model.EventArgs.Create(assetDownload));
+            => OnAssetDownloadCreated(EventArgs.Create(assetDownload));
 
         private void OnAssetDownloadCreated(EventArgs<IAssetDownload> eventArgs)
             => AssetDownloadCreated?.Invoke(this, eventArgs);

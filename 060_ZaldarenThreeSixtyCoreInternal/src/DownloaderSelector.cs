@@ -28,7 +28,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             IRequestConfiguration requestConfiguration,
             [KeyFilter(Ioc.DownloaderKeys.Unauthenticated)] IDownloader unauthenticatedDownloader,
             [KeyFilter(Ioc.DownloaderKeys.Authenticated)] IDownloader authenticatedDownloader,
-            ISignIn signIn)
+            Model.ISignIn signIn)
         {
             this.requestConfiguration = requestConfiguration;
             this.unauthenticatedDownloader = unauthenticatedDownloader;

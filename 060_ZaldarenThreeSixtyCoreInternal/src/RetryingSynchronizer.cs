@@ -1,5 +1,6 @@
 using Zaldaren.Diagnostics;
 using Zaldaren.Threading;
+using Microsoft.Extensions.Logging;
 using System;
 using System.Net;
 using System.Net.Http;
@@ -52,10 +53,11 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             // Each new run clears a cancel requested before it started.
             this.canceled = false;
             var numRetries = 0;
+            bool needRetry;
 
             do
             {
-                bool needRetry = false;
+                needRetry = false;
 
                 try
                 {
