@@ -8,4 +8,4 @@ public readonly record struct NotificationArgs(
     string Text, 
     bool OverrideNotificationPreferences, 
     RemotedToolTipIcon ToolTipIcon, 
-    string Url);
+    string Url = null);

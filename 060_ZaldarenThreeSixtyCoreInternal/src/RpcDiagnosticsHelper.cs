@@ -166,7 +166,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
                 // Any sync failure turns the whole result into 500 with a generic message; the
                 // individual messages go only to the diagnostics log.
                 result.StatusCode = 500;
-                result.ErrorMessage = Resources.CouldNotSyncWithZaldarenThreeSixty;
+                result.ErrorMessage = Zaldaren.Resources.Properties.Resources.CouldNotSyncWithZaldarenThreeSixty;
             }
             return result;
         }
