@@ -147,13 +147,13 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
             try
             {
                 return packageDetector.GetUninstallProcessStartInfo(upgradeCode,
-                                                                    display: InstallerDisplay.NoIsolation)
+                                                                    installerDisplay: InstallerDisplay.Silent)
                                       .FileName;
             }
             catch (PackageUninstallException exception)
             {
                 throw new InstallServiceException(message: "Unable to locate cached bootstrapper file path!",
-                                              inner: exception);
+                                              innerException: exception);
             }
         }
 
@@ -175,7 +175,7 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
                 return product.IsMatch(meta);
             }
 
-            return product.IsArchitectureAgnosticMatch(meta: meta);
+            return product.IsArchitectureAgnosticMatch(productMeta: meta);
         }
 
         public bool IsMetaForProduct(IProductMeta meta, IProduct product, Version version)
