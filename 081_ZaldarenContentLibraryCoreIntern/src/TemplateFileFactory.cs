@@ -48,7 +48,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal
             using (IReadableStreamContainer s = streamContainerFactory.Open(persistence.OpenStream(packageAssetFactory.LoadPackage(templateLibrary.Metas.First(meta =>
                 {
                     return meta.Id.Equals(templateId, StringComparison.OrdinalIgnoreCase);
-                })), TemplatePassword)))
+                }))), TemplatePassword))
             {
                 using (Stream sl = s.Entries.First(entry => entry.Name.Equals(packageFileName, StringComparison.OrdinalIgnoreCase)).Open())
                 {
