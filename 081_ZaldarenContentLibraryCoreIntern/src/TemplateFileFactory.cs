@@ -41,14 +41,14 @@ namespace Zaldaren.ContentLibrary.Core.Internal
                 throw new ArgumentException(@"aspectRatio");
             }
 
-            string packageFileName = aspectRatio == TemplateAspectRatio.FourByThree ? FourThreePackageFileName : SixteenNinePackageFileName;
+            string packageFileName = aspectRatio == TemplateAspectRatio.FourThree ? FourThreePackageFileName : SixteenNinePackageFileName;
 
             // First throws InvalidOperationException when no meta matches the id, and the entry
             // lookup below throws the same way when the package lacks the entry.
             using (IReadableStreamContainer s = streamContainerFactory.Open(persistence.OpenStream(packageAssetFactory.LoadPackage(templateLibrary.Metas.First(meta =>
                 {
                     return meta.Id.Equals(templateId, StringComparison.OrdinalIgnoreCase);
-                })), TemplatePassword)))
+                }))), TemplatePassword))
             {
                 using (Stream sl = s.Entries.First(entry => entry.Name.Equals(packageFileName, StringComparison.OrdinalIgnoreCase)).Open())
                 {
