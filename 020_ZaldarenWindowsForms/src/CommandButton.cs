@@ -6,8 +6,8 @@ namespace Zaldaren.Windows.Forms
 	using System.Windows.Forms;
 	using Configuration;
 	using Drawing;
-	using Resources;
-	using Runtime.InteropServices;
+	using Zaldaren.Resources;
+	using Zaldaren.Runtime.InteropServices;
 
 	/// <summary>
 	/// Represents a button that is bound to a <see cref="ICommand"/>.
@@ -138,7 +138,7 @@ namespace Zaldaren.Windows.Forms
 			set { imagecount = value; }
 		}
 
-		[DefaultValue(StockImages.Zero)]
+		[DefaultValue(StockImages.None)]
 		public StockImages Button
 		{
 			get { return button; }
@@ -146,28 +146,28 @@ namespace Zaldaren.Windows.Forms
 		}
 
 
-		[DefaultValue(StockImages.Zero)]
+		[DefaultValue(StockImages.None)]
 		public StockImages Normal
 		{
 			get { return normal; }
 			set { normal = value; }
 		}
 
-		[DefaultValue(StockImages.Zero)]
+		[DefaultValue(StockImages.None)]
 		public StockImages Hover
 		{
 			get { return hover; }
 			set { hover = value; }
 		}
 
-		[DefaultValue(StockImages.Zero)]
+		[DefaultValue(StockImages.None)]
 		public StockImages Down
 		{
 			get { return down; }
 			set { down = value; }
 		}
 
-		[DefaultValue(StockImages.Zero)]
+		[DefaultValue(StockImages.None)]
 		public StockImages Disabled
 		{
 			get { return disabled; }

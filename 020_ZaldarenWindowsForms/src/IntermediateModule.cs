@@ -6,7 +6,7 @@ using Autofac;
 
 namespace Zaldaren.Windows.Forms
 {
-    public class IntermediateModule : Module
+    public class IntermediateModule : Autofac.Module
     {
         private readonly Type mainFormType;
         private readonly Func<Stream> splashBackgroundImageStream;

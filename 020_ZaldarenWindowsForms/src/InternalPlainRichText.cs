@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-using Zaldaren.Resources.Imaging.Gif;
 using Zaldaren.Windows.Forms.Spelling;
 using Zaldaren.Runtime.InteropServices;
 
@@ -24,7 +23,7 @@ namespace Zaldaren.Windows.Forms
         /// <summary>
         /// Overrides the Paste method to paste as plain text.
         /// </summary>
-        public override void Paste()
+        public new void Paste()
         {
 			// Read before base.Paste so its length marks how much was inserted at the caret.
 			string text = ClipboardEx.GetText(TextDataFormat.UnicodeText);

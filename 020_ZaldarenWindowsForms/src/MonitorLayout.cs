@@ -8,9 +8,9 @@ using System.Diagnostics.CodeAnalysis;
 using Drawing;
 
 using Runtime;
-using Runtime.InteropServices;
+using Zaldaren.Runtime.InteropServices;
 
-using static Runtime.InteropServices.user32;
+using static Zaldaren.Runtime.InteropServices.user32;
 
 /// <summary>
 /// The same monitor's bounds as seen by a per-monitor-aware thread (Physical) and by a DPI-unaware

@@ -1,3 +1,5 @@
+using System;
+
 namespace Zaldaren.Windows.Forms
 {
 	/// <summary>
@@ -5,4 +7,20 @@ namespace Zaldaren.Windows.Forms
 	/// </summary>
 	public delegate void StartPageEventHandler(object sender, StartPageEventArgs e);
 	public delegate void StartPageSummaryEventHandler(object sender, StartPageSummaryEventArgs e);
+
+	/// <summary>
+	/// The project file a start page entry asks to create or open, and whether to edit it as a template.
+	/// </summary>
+	public class StartPageEventArgs : EventArgs
+	{
+		public StartPageEventArgs(string fileName, bool editAsTemplate = false)
+		{
+			FileName = fileName;
+			EditAsTemplate = editAsTemplate;
+		}
+
+		public string FileName { get; }
+
+		public bool EditAsTemplate { get; }
+	}
 }

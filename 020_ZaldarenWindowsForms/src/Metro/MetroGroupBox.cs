@@ -5,7 +5,7 @@ namespace Zaldaren.Windows.Forms.Metro;
 /// <summary>
 /// Group box with no behaviour of its own beyond the standard one.
 /// </summary>
-public class MetroGroupBox : GroupBox
+public class MetroGroupBox : System.Windows.Forms.GroupBox
 {
     public MetroGroupBox()
     {

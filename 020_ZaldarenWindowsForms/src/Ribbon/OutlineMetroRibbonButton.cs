@@ -1,6 +1,5 @@
 namespace Zaldaren.Windows.Forms.Ribbon;
 
-using System.CommandModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;

@@ -1,7 +1,6 @@
 namespace Zaldaren.Windows.Forms.Ribbon;
 
 using System;
-using System.CommandModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;

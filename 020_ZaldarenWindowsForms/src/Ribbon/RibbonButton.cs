@@ -1,7 +1,6 @@
 namespace Zaldaren.Windows.Forms.Ribbon;
 
 using System;
-using System.CommandModel;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -371,7 +370,7 @@ public class RibbonButton : RibbonButtonBase, ICommandControl
     public event MouseEventHandler? MouseUp;
 
     /// <inheritdoc />
-    protected override void OnMouseUp(MouseEventArgs e)
+    protected internal override void OnMouseUp(MouseEventArgs e)
     {
         base.OnMouseUp(e);
 

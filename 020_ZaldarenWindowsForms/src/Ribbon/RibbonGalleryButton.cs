@@ -1,7 +1,6 @@
 namespace Zaldaren.Windows.Forms.Ribbon;
 
 using System;
-using System.CommandModel;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
