@@ -1,7 +1,6 @@
 using System;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Controls;
-using Zaldaren.Windows.Forms.WindowMessages;
 using Message = System.Windows.Forms.Message;
 
 namespace Zaldaren.Windows.Forms.Ribbon

@@ -15,9 +15,7 @@ using Zaldaren.Drawing.Text;
 using static Zaldaren.Instances;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Translation;
-using Zaldaren.Windows.Forms.Com;
 using Zaldaren.Windows.Forms.Metro;
-using Zaldaren.Xml;
 using DpiAwareness = Zaldaren.Configuration.DpiAwareness;
 using ResourceManager = System.Resources.ResourceManager;
 

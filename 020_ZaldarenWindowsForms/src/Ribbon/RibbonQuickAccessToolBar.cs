@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Items.Containers.Strips;
-using Zaldaren.Ribbon.Items.Controls;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Ribbon.ToolTips;
 

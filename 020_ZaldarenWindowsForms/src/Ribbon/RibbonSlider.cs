@@ -2,12 +2,10 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren.Ribbon;
-using Zaldaren.Ribbon.Drawing;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Ribbon.ToolTips;
 
-using Zaldaren.Windows.Forms.Hooking;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.Properties;
 

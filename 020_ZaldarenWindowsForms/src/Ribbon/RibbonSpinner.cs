@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.ToolTips;
 
-using Zaldaren.Ribbon.Items.Controls;
 using Zaldaren.Ribbon.Rendering;
 
 

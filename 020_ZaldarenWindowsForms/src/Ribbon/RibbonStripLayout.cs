@@ -1,7 +1,6 @@
 using System.Drawing;
 
 using Zaldaren.Ribbon;
-using Zaldaren.Ribbon.Drawing;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Items.Containers.Strips;
 using Zaldaren.Ribbon.Rendering;
