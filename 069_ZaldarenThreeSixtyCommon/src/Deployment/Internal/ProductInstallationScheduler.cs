@@ -50,7 +50,7 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
 
                 switch (serviceStartResult)
                 {
-                    case InstallerProcessStartResult.Failed:
+                    case InstallerProcessStartResult.Failure:
                         throw new ServiceNotStartedException();
                     case InstallerProcessStartResult.KillOldVersionSucceeded:
                         return false;
@@ -120,7 +120,7 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
                                          exception: exception);
 
                 throw new InstallServiceException(message: exception.Message,
-                                              inner: exception);
+                                              innerException: exception);
             }
             catch (Exception exception)
             {
