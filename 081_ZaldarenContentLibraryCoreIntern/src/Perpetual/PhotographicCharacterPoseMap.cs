@@ -37,7 +37,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
 
 			// The digits taken from the subscription id, for example "12" from "pose12", match a
 			// perpetual pose whose trailing digits-and-abc run equals them, with or without the
-			// portrait file-name suffix.
+			// full-crop file-name suffix.
 			IPhotographicCharacterPoseMeta pose = photographicCharacterMeta.Poses.FirstOrDefault(pose => Matches(pose.Id, GetSubscriptionId(poseId)));
 			if (pose != null)
 			{
@@ -57,7 +57,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
 		{
 			const string notAssigned = @"\d+[abc]*";
 			Match match = Regex.Match(perpetualPhotographicPoseId, notAssigned, RegexOptions.RightToLeft);
-			return match.Success && (match.Value.Equals(subscriptionPhotographicPoseId + CropType.Portrait.GetFileNameSuffix(), StringComparison.OrdinalIgnoreCase) || match.Value.Equals(subscriptionPhotographicPoseId, StringComparison.OrdinalIgnoreCase));
+			return match.Success && (match.Value.Equals(subscriptionPhotographicPoseId + CropType.Full.GetFileNameSuffix(), StringComparison.OrdinalIgnoreCase) || match.Value.Equals(subscriptionPhotographicPoseId, StringComparison.OrdinalIgnoreCase));
 		}
 
 		/// <summary>

@@ -18,12 +18,12 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Subscription
         
         public override IEnumerable<IFilter> Filters
         {
-            get { return PackageManifestDataProvider.CharacterFilters; }
+            get { return ((ICharacterManifestDataProvider)PackageManifestDataProvider).CharacterFilters; }
         }
 
         public IEnumerable<IFilter> PoseFilters
         {
-            get { return PackageManifestDataProvider.PoseFilters; }
+            get { return ((ICharacterManifestDataProvider)PackageManifestDataProvider).PoseFilters; }
         }
 
         public CharacterLibrary(ICharacterManifestDataProvider characterManifestDataProvider, IPackageDownloader<ICharacterMeta> characterDownloader, IPackageAssetFactory<ICharacterMeta> characterAssetFactory, ICharacterCreator characterCreator,

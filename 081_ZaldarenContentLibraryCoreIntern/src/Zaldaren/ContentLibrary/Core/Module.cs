@@ -6,6 +6,7 @@ using Zaldaren.ThreeSixty.Model;
 using Autofac;
 using Autofac.Builder;
 using IPersistence = Zaldaren.ThreeSixty.Model.IPersistence;
+using CharacterMap = Zaldaren.ContentLibrary.Core.Internal.Subscription.CharacterMap;
 
 namespace Zaldaren.ContentLibrary.Core
 {

@@ -10,7 +10,7 @@ using Zaldaren.Doubles.IO;
 using Zaldaren.IO;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
-using PhotographicCharacterPoseMap = Zaldaren.ContentLibrary.Core.Internal.Perpetual.PhotographicCharacterPoseMap;
+using PhotographicCharacterPoseMap = Zaldaren.ContentLibrary.Core.Internal.Subscription.PhotographicCharacterPoseMap;
 
 namespace Zaldaren.ContentLibrary.Core
 {
