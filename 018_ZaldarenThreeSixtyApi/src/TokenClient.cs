@@ -31,6 +31,11 @@ namespace Zaldaren.ThreeSixty.Api
             return tokenClient.RequestRefreshTokenAsync(refreshToken, scope, cancellationToken: cancellationToken);
         }
 
+        public Task<TokenResponse> RequestAuthorizationCodeTokenAsync(string code, string redirectUri, string codeVerifier = null, CancellationToken cancellationToken = default)
+        {
+            return tokenClient.RequestAuthorizationCodeTokenAsync(code, redirectUri, codeVerifier, cancellationToken: cancellationToken);
+        }
+
         public void Dispose()
         {
             httpClient.Dispose();

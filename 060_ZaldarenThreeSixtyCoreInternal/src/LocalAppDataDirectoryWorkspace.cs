@@ -14,7 +14,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
 
         public string RootPath => System.IO.Path.Combine
         (
-            Zaldaren.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData),
+            System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData),
             this.workspacePathSettings.ZaldarenFolderName,
             this.workspacePathSettings.VersionedPathSegment,
             this.workspacePathSettings.ApiCacheFolderName,

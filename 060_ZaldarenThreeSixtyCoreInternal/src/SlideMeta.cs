@@ -21,7 +21,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
                 FilterValueReference slideTypeFilterValueReference = Filters.Single(filterValueReference => filterValueReference.Name.Equals(SlideTypeFilterName, StringComparison.OrdinalIgnoreCase));
                 SlideType matchingSlideType = SlideType.Valid.SingleOrDefault(slideType => slideType.FilterValueReference.Value.Equals(slideTypeFilterValueReference.Value, StringComparison.OrdinalIgnoreCase));
                 if (matchingSlideType is null)
-                    Diagnostics.Loggers.ContentLibrary.LogWarning("Invalid slide type encountered: Template: {0} Slide: {1} Type: {2}", PackageReference?.Id ?? "null", Id, slideTypeFilterValueReference.Value);
+                    Zaldaren.Diagnostics.Loggers.ContentLibrary.LogWarning("Invalid slide type encountered: Template: {0} Slide: {1} Type: {2}", PackageReference?.Id ?? "null", Id, slideTypeFilterValueReference.Value);
                 return matchingSlideType ?? SlideType.Unknown;
             }
         }

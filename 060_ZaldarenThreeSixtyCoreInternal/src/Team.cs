@@ -21,7 +21,7 @@ internal sealed class Team : ITeam
     /// </summary>
     public async Task<string> GetUsersAsync(IDictionary<string, string> parameters)
     {
-        var response = await _subscriptionTeamClient.GetAsync(parameters: parameters).ConfigureAwait(false);
+        var response = await _subscriptionTeamClient.GetAsync(null, parameters: parameters).ConfigureAwait(false);
         return response.Value;
     }
 }

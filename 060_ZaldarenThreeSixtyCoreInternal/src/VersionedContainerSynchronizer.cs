@@ -16,7 +16,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal;
 /// entry points do nothing.
 /// </summary>
 internal class VersionedContainerSynchronizer<TInterface, TImplementor, TContainer> : ManifestSynchronizer<IVersionedEnumerable<TInterface>, string>, IPartialSynchronizer
-    where TImplementor : TInterface
+    where TImplementor : class, TInterface
     where TContainer : IManifestContainer<TImplementor> {
     public Task SubSynchronization { get; private set; }
 
@@ -94,15 +94,17 @@ internal class VersionedContainerSynchronizer<TInterface, TImplementor, TContain
                 var currentVersion = currentManifest == null ? string.Empty : currentManifest.Version;
 
                 string jsonContainer;
+                string version;
                 try {
-                    Loggers.ThreeSixtySynchronization.Trace("{Synchronizer}: From '{LastVersion}' to latest '{ApiUri}'", GetType().Name, currentVersion, VersionedApiClient.EndpointUri);
+                    Loggers.ThreeSixtySynchronization.Trace("{Synchronizer}: From '{LastVersion}' to latest '{Container}'", GetType().Name, currentVersion, typeof(TContainer).Name);
                     // A ten second limit. A timeout ends up in the general catch below and keeps
                     // the persisted copy.
-                    var responseBody = await VersionedApiClient.GetAsync(currentVersion, TimeSpan.FromSeconds(10)).ConfigureAwait(false);
-                    jsonContainer = responseBody.Response;
+                    var responseBody = await VersionedApiClient.GetAsync(currentVersion, new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(10)).Token).ConfigureAwait(false);
+                    jsonContainer = responseBody.Value;
+                    version = responseBody.Version;
                     // ReSharper disable once ExplicitCallerInfoArgument
-                    Loggers.ThreeSixtySynchronization.Trace("{Synchronizer}: Response {Response}", GetType().Name, VariableDump.WithVariables(new { ResponseContent = responseBody, responseBody.HttpStatusCode}).Dump());
-                } catch (HttpClientException e) when (e.StatusCode == HttpStatusCode.NotFound || e.StatusCode == HttpStatusCode.Redirect) {
+                    Loggers.ThreeSixtySynchronization.Trace("{Synchronizer}: Response {Response}", GetType().Name, responseBody.RawJson);
+                } catch (HttpClientException e) when (e.StatusCode == (int)HttpStatusCode.NotFound || e.StatusCode == (int)HttpStatusCode.Redirect) {
                     // delete manifest and return nothing
                     await manifestPersistence.PersistAsync(null).ConfigureAwait(false);
                     return;
@@ -112,16 +114,16 @@ internal class VersionedContainerSynchronizer<TInterface, TImplementor, TContain
                 }
 
                 // return if version is current
-                if (currentVersion == jsonContainer) {
+                if (currentVersion == version) {
                     return;
                 }
 
                 IVersionedEnumerable<TImplementor> manifest;
                 try {
                     Loggers.ThreeSixtySynchronization.Trace("{Synchronizer}: Deserializing '{ContainerValue}'", GetType().Name, jsonContainer);
-                    manifest = serializer.Deserialize<TContainer, TImplementor>(jsonContainer);
+                    manifest = new VersionedList<TImplementor> { Version = version, Values = serializer.Deserialize<TContainer>(jsonContainer).ToList() };
                 } catch (Exception e) {
-                    var message = string.Format($"Unable to Deserialize '{typeof(TImplementor).FullName}' from '{VersionedApiClient.EndpointUri.AbsoluteUri}' current version '{currentManifest?.Version}'");
+                    var message = string.Format($"Unable to Deserialize '{typeof(TImplementor).FullName}' from '{typeof(TContainer).Name}' current version '{currentManifest?.Version}'");
                     // Wraps the error with the type, the endpoint and the stored version, which is
                     // empty when nothing was persisted.
                     throw new FormatException(message, e);

@@ -11,7 +11,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal;
 /// URI through the given factory.
 /// </summary>
 internal sealed class VersionedListSynchronizer<TInterface, TImplementor> : VersionedContainerSynchronizer<TInterface, TImplementor, ManifestListContainer<TImplementor>>
-    where TImplementor : TInterface {
+    where TImplementor : class, TInterface {
     public VersionedListSynchronizer(
         Func<IVersionedEnumerable<TInterface>, ISynchronizer> subSynchronizerFunc,
         ITypePersistence<IVersionedEnumerable<TInterface>> persistence,

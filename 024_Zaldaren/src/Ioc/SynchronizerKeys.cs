@@ -16,9 +16,9 @@ public enum SynchronizerKeys
 
     VersionStatus,
 
-    TeamFolders,
+    TeamSlidesFolders,
 
-    TeamTemplates,
+    TeamSlidesTemplates,
 
     Notifications
 }

@@ -65,11 +65,11 @@ public static class Factory
                 Container.Resolve<IReviewBackupManager>(),
                 new FileInfoFactory(),
                 Container.Resolve<IReviewItemUploadProgressFactory>(),
-                Container.ResolveKeyed<ISynchronizer>(SynchronizerKeys.ReviewShare),
+                Container.ResolveKeyed<ISynchronizer>(SynchronizerKeys.ReviewItems),
                 Container.Resolve<Func<ISynchronizer, IRetryingSynchronizer>>(),
                 Container.Resolve<ISignIn>(),
                 Container.Resolve<Zaldaren.Configuration.Subscriptions.ISubscriptionChannelInformation>()),
-            Container.ResolveKeyed<ISynchronizer>(SynchronizerKeys.ReviewShare),
+            Container.ResolveKeyed<ISynchronizer>(SynchronizerKeys.ReviewItems),
             clientInfo.Product));
     }
 

@@ -1,3 +1,5 @@
+using Autofac.Features.AttributeFilters;
+using Zaldaren.Configuration;
 using System.Linq;
 using System.Reactive.Linq;
 using Zaldaren.Ioc;
