@@ -12,4 +12,15 @@ public static partial class MathEx
         else if (value > max)
             value = max;
     }
+
+    /// <summary>
+    /// Clamps value into [min, max] in place.
+    /// </summary>
+    public static void Constrain(ref int value, int min, int max)
+    {
+        if (value < min)
+            value = min;
+        else if (value > max)
+            value = max;
+    }
 }

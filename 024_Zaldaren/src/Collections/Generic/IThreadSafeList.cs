@@ -187,5 +187,10 @@ namespace Zaldaren.Collections.Generic
         /// released only when the outermost EndUpdate runs.
         /// </summary>
         void EndUpdate();
+
+        /// <summary>
+        /// Tells the list that the Guid of one of its items changed.
+        /// </summary>
+        void UpdateGuid(Guid oldGuid, Guid newGuid, object item);
     }
 }

@@ -1,0 +1,245 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Threading;
+using System.Xml.Linq;
+using Zaldaren.Collections.Generic;
+using Zaldaren.Runtime.Serialization;
+
+namespace Zaldaren.Collections
+{
+    /// <summary>
+    /// A thread-safe list that saves and loads its items (binary and XML), counts its changes in
+    /// Version and owns the collection items it holds: an item added here gets this list as its
+    /// Owner and leaves its former list.
+    /// </summary>
+    [Serializable]
+    public class SerializedCollectionBase<T> : ThreadSafeList<T>, ISerializedCollectionBase<T>, ISerializable, IDeserializationCallback, IXSerializable
+    {
+        private int version;
+
+        [NonSerialized]
+        private List<T> serializedList;
+
+        public SerializedCollectionBase()
+        {
+        }
+
+        public SerializedCollectionBase(IEnumerable<T> collection)
+        {
+            AddRange(collection);
+        }
+
+        public SerializedCollectionBase(XElement xelement, IXContext context)
+        {
+            ReadXElement(xelement, context);
+        }
+
+        protected SerializedCollectionBase(SerializationInfo info, StreamingContext context)
+        {
+            SetObjectData(info, context);
+        }
+
+        public event EventHandler Deserialized;
+
+        public int Version => version;
+
+        public virtual void MakeDirty()
+        {
+            Interlocked.Increment(ref version);
+        }
+
+        /// <summary>
+        /// Adding an item that is already here does nothing.
+        /// </summary>
+        protected override bool AllowDups => false;
+
+        protected override void OnChangeComplete(CollectionChangeReason reason, T value)
+        {
+            MakeDirty();
+            base.OnChangeComplete(reason, value);
+        }
+
+        protected override void OnInsertComplete(int index, T value)
+        {
+            if (value is ICollectionItem item)
+            {
+                var oldOwner = item.Owner;
+                if (oldOwner != null && !ReferenceEquals(oldOwner, this))
+                {
+                    oldOwner.Remove(item);
+                }
+                item.SetOwnerInternal(this);
+                item.NotifyAdded();
+            }
+            base.OnInsertComplete(index, value);
+        }
+
+        protected override void OnRemoveComplete(int index, T value)
+        {
+            if (value is ICollectionItem item)
+            {
+                if (ReferenceEquals(item.Owner, this))
+                {
+                    item.SetOwnerInternal(null);
+                }
+                item.NotifyRemoved();
+            }
+            base.OnRemoveComplete(index, value);
+        }
+
+        /// <summary>
+        /// The index of the collection item with this Guid, or -1.
+        /// </summary>
+        public virtual int IndexOf(Guid guid)
+        {
+            var items = ToArray();
+            for (var i = 0; i < items.Length; i++)
+            {
+                if (items[i] is ICollectionItem item && item.Guid == guid)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// The indexes of the collection items by their Guid.
+        /// </summary>
+        protected ILookup<Guid, int> GuidLookup =>
+            ToArray().Select((item, index) => (item: item as ICollectionItem, index))
+                .Where(entry => entry.item != null)
+                .ToLookup(entry => entry.item.Guid, entry => entry.index);
+
+        protected virtual bool IsUsingGuidLookupFromLockedContext => true;
+
+        #region XML
+
+        /// <summary>
+        /// Builds one item from its element; the context creates it unless a derived list knows
+        /// its items' type.
+        /// </summary>
+        protected virtual T CreateChildItem(XElement xelement, IXContext context)
+        {
+            return (T)context.Create<object>(xelement);
+        }
+
+        public virtual void ReadXElement(XElement xelement, IXContext context)
+        {
+            var items = xelement.Elements()
+                .Select(element => CreateChildItem(element, context))
+                .Where(item => item != null)
+                .ToList();
+
+            using (WriteLock)
+            {
+                ClearFromWriteLock(true);
+                AddLazyListFromWriteLock(items);
+                TakeOwnership(items, OwnerChangeReason.Deserialized);
+            }
+        }
+
+        public virtual XElement CreateXElement(IXWriter writer, XName name)
+        {
+            return new XElement(name, ToArray().Select(item =>
+                item is IXElementCreator creator ? creator.CreateXElement(writer) : new XElement("item", item)));
+        }
+
+        #endregion
+
+        #region Binary serialization
+
+        static class SerializationConstants
+        {
+            public const string List = "list";
+        }
+
+        public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            info.AddValue(SerializationConstants.List, ToArray().ToList());
+        }
+
+        public virtual void SetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            var converter = Runtime.Serialization.Serialization.GetConverter(info);
+            var enumerator = info.GetEnumerator();
+            while (enumerator.MoveNext())
+            {
+                SetObjectData(enumerator.Current, converter, context);
+            }
+        }
+
+        protected virtual bool SetObjectData(SerializationEntry entry, IFormatterConverter c, StreamingContext context)
+        {
+            if (entry.Name == SerializationConstants.List)
+            {
+                serializedList = (List<T>)entry.Value;
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Puts the deserialized items in the list once the whole graph is read.
+        /// </summary>
+        public virtual void OnDeserialization(object sender)
+        {
+            if (serializedList == null)
+            {
+                return;
+            }
+
+            using (WriteLock)
+            {
+                var items = serializedList;
+                serializedList = null;
+                ClearFromWriteLock(true);
+                AddLazyListFromWriteLock(items);
+                TakeOwnership(items, OwnerChangeReason.Deserialized);
+            }
+
+            NotifyChildItemsDeserialized(sender);
+        }
+
+        private void TakeOwnership(IEnumerable<T> items, OwnerChangeReason reason)
+        {
+            foreach (var item in items.OfType<ICollectionItem>())
+            {
+                if (!ReferenceEquals(item.Owner, this))
+                {
+                    item.SetOwnerInternal(this);
+                    item.NotifyOwnerChanged(reason);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Passes the end of deserialization on to the items, then raises Deserialized.
+        /// </summary>
+        protected void NotifyChildItemsDeserialized(object sender)
+        {
+            foreach (var item in ToArray().OfType<IDeserializationCallback>())
+            {
+                item.OnDeserialization(sender);
+            }
+            Deserialized?.Invoke(this, EventArgs.Empty);
+        }
+
+        #endregion
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                DisposeManagedResources();
+            }
+            base.Dispose(disposing);
+        }
+
+        protected virtual void DisposeManagedResources()
+        {
+        }
+    }
+}
