@@ -838,6 +838,13 @@ namespace Zaldaren.Configuration
 
 
         /// <summary>
+        /// Runs the experiments that check a new code path against the old one.
+        /// </summary>
+        public static readonly IFeature<Static, Static> Scientist = new Feature(
+            new FeatureFlag("Scientist", defaultValue: false,
+                description: "Run the experiments that check new code paths against the old ones"), true);
+
+        /// <summary>
         /// One of four promise upgrades that FinalPromiseUpgrade requires.
         /// </summary>
         public static readonly IFeature<Static, Static> StartupPromiseUpgrade = new Feature(

@@ -365,6 +365,11 @@ namespace Zaldaren.DataModel.Collections
 
         ModelCompositeElement IModelCompositeElementProvider.Model => Model;
 
+        public virtual void ReadXElement(XElement element, IXContext context)
+        {
+            SetModel(ModelFromXElement(element, default));
+        }
+
         /// <summary>
         /// The serialized model carries GuidToSerialize, which subclasses may make differ from the
         /// live Guid.

@@ -30,6 +30,8 @@ namespace Zaldaren.DataModel.Collections
 
         protected abstract TChildClass CreateChildItem(TChildModel childModel);
 
+        protected abstract TChildModel ChildModelFromChildClass(TChildClass child);
+
         /// <summary>
         /// The model is created lazily, so a list built with the parameterless constructor still
         /// has one on first access.

@@ -93,7 +93,7 @@ namespace Zaldaren.Runtime.Serialization
         /// cannot tell them apart. A null type passes the name-only existence check and then fails
         /// inside GetValue, where it is caught, logged and yields null.
         /// </summary>
-        public static Object? TryGetValue(SerializationInfo info, string name , Type? type)
+        public static Object? TryGetValue(this SerializationInfo info, string name , Type? type)
         {
             // See http://msdn.microsoft.com/en-us/library/system.runtime.serialization.serializationinfo.getvalue.aspx
 

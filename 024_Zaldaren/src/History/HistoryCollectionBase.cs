@@ -1,0 +1,75 @@
+using System;
+using System.Runtime.Serialization;
+using Autofac;
+using Zaldaren.Collections;
+using Zaldaren.Configuration;
+using Zaldaren.Model;
+using Zaldaren.Undo;
+
+namespace Zaldaren.History;
+
+/// <summary>
+/// A saved list whose changes can be undone: it snapshots itself for the history (Save) and
+/// takes a snapshot back (Restore). Lists that record undo steps say so with
+/// IsUndoManagerAvailable.
+/// </summary>
+[Serializable]
+public class HistoryCollectionBase<T> : SerializedCollectionBase<T>, IHistoryData, IUndoRedoObject
+{
+    public HistoryCollectionBase()
+    {
+    }
+
+    protected HistoryCollectionBase(SerializationInfo info, StreamingContext context) : base(info, context)
+    {
+    }
+
+    protected virtual bool IsUndoManagerAvailable => false;
+
+    public virtual bool CanRegisterUndo => true;
+
+    public virtual string UndoActionName => null;
+
+    /// <summary>
+    /// When true, each change commits the open undo group, so the change stands as its own step.
+    /// </summary>
+    protected virtual bool AutoCommitOnChange => false;
+
+    /// <summary>
+    /// The undo manager of the open document; null for lists that record no undo steps.
+    /// </summary>
+    public IUndoManager UndoManager =>
+        IsUndoManagerAvailable ? ContainerFactoryBase.Container?.ResolveOptional<IUndoManagerProvider>()?.UndoManager : null;
+
+    protected override void OnChangeComplete(CollectionChangeReason reason, T value)
+    {
+        base.OnChangeComplete(reason, value);
+
+        if (AutoCommitOnChange && !IsUpdating)
+        {
+            UndoManager?.CommitTopLevelUndoGroup();
+        }
+    }
+
+    public virtual IHistoryState Save()
+    {
+        return HistoryState.FromISerializable(this, true);
+    }
+
+    public virtual void Restore(IHistoryState state)
+    {
+        if (state == null) throw new ArgumentNullException(nameof(state));
+
+        RestoreObjectState(state);
+    }
+
+    /// <summary>
+    /// Reads the snapshot back as an in-memory deserialization; the state travels in the
+    /// context.
+    /// </summary>
+    protected virtual void RestoreObjectState(IHistoryState state)
+    {
+        SetObjectData(state.Info, new StreamingContext(StreamingContextStates.Other, state));
+        OnDeserialization(state);
+    }
+}
