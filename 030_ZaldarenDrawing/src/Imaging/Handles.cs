@@ -31,6 +31,10 @@ namespace Zaldaren.Drawing.Imaging
 
         Corners = CornerTL | CornerTR | CornerBL | CornerBR,
 
+        TopLeft = CornerTL,
+        BottomLeft = CornerBL,
+        BottomRight = CornerBR,
+
         Frame = 1 << 10,
         Rotation = 1 << 11,
         Vertex = 1 << 12,

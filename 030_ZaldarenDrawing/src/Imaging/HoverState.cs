@@ -7,6 +7,10 @@ namespace Zaldaren.Drawing.Imaging
     {
         None,
         Hover,
-        Always
+        Always,
+        /// <summary>
+        /// Hover follows the layer (item) under the pointer.
+        /// </summary>
+        Item = Hover
     }
 }

@@ -22,5 +22,8 @@ public enum LayerMouseEvent
 {
     Down,
     Move,
-    Up
+    Up,
+    MouseDown = Down,
+    MouseMove = Move,
+    MouseUp = Up
 }

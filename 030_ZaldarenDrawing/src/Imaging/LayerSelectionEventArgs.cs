@@ -21,6 +21,24 @@ namespace Zaldaren.Drawing.Imaging
             Unselected = unselected;
         }
 
+        /// <summary>
+        /// One layer's selection changing for the given reason (SelectionReason bits).
+        /// </summary>
+        public LayerSelectionEventArgs(Layer layer, ulong reason)
+        {
+            Layer = layer;
+            Reason = reason;
+        }
+
+        public Layer Layer { get; }
+
+        public ulong Reason { get; }
+
+        /// <summary>
+        /// True to select the layer, false to deselect it.
+        /// </summary>
+        public bool Select { get; set; }
+
         public LayerSelectionType Type { get; }
 
         public Layers Selected { get; }

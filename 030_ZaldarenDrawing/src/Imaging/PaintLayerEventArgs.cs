@@ -37,6 +37,8 @@ public class PaintLayerEventArgs : EventArgs
 
     public IImageContext Context => Layer?.StageContext;
 
+    public IImageContext ImageContext => Context;
+
     public Graphics Graphics { get; }
 
     public RectangleF Bounds { get; set; }

@@ -1,0 +1,342 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Drawing.Theme;
+using Zaldaren.Model.Text.TextStyles;
+
+namespace Zaldaren.Windows.Forms
+{
+    /// <summary>
+    /// A scrollable control that shows a stage of layers: it paints them in order, hands mouse
+    /// presses, moves and releases to the layer under the pointer (in stage coordinates), tracks
+    /// the hovered layer (its tooltip and cursor) and the selection.
+    /// </summary>
+    public class LayeredImage : ScrollableControl, IImageContext
+    {
+        private readonly Layers layers;
+        private readonly ToolTip tooltip = new ToolTip();
+        private Layer hoverLayer;
+        private float scale = 1f;
+        private ScrollBars scrollBars = ScrollBars.Both;
+
+        /// <summary>
+        /// Set while CalcAutoScroll changes the scroll size, which can lay out and call it again.
+        /// </summary>
+        protected bool updatingsize;
+
+        public LayeredImage()
+        {
+            SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer
+                     | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
+            layers = new Layers(this);
+        }
+
+        public Layers Layers => layers;
+
+        public List<Layer> SelectedLayers => layers.SelectedLayers;
+
+        public bool ShowStage { get; set; } = true;
+
+        public bool ShowGuides { get; set; } = true;
+
+        public bool ShowGrid { get; set; }
+
+        public HoverState Hover { get; set; } = HoverState.Hover;
+
+        public SizeF StageSize { get; set; }
+
+        public int StageWidth => (int)StageSize.Width;
+
+        public int StageHeight => (int)StageSize.Height;
+
+        public new float Scale
+        {
+            get => scale;
+            set
+            {
+                scale = value;
+                CalcAutoScroll();
+                Invalidate();
+            }
+        }
+
+        public ScrollBars ScrollBars
+        {
+            get => scrollBars;
+            set
+            {
+                scrollBars = value;
+                HScroll = value == ScrollBars.Horizontal || value == ScrollBars.Both;
+                VScroll = value == ScrollBars.Vertical || value == ScrollBars.Both;
+            }
+        }
+
+        /// <summary>
+        /// The layer under the pointer: it shows as hovered and gives the image its tooltip and
+        /// cursor.
+        /// </summary>
+        public Layer HoverLayer
+        {
+            get => hoverLayer;
+            set
+            {
+                if (hoverLayer == value)
+                    return;
+
+                if (hoverLayer != null)
+                    hoverLayer.IsHover = false;
+                hoverLayer = Hover == HoverState.None ? null : value;
+                if (hoverLayer != null)
+                    hoverLayer.IsHover = true;
+
+                tooltip.SetToolTip(this, hoverLayer?.Tooltip ?? string.Empty);
+                Cursor = hoverLayer?.Cursor ?? DefaultCursor;
+                Invalidate();
+            }
+        }
+
+        public Point ScrollPosition => AutoScrollPosition;
+
+        public Matrix Matrix => GetMatrix();
+
+        /// <summary>
+        /// Stage to client: scaled, then moved by the scroll position.
+        /// </summary>
+        public Matrix GetMatrix()
+        {
+            var matrix = new Matrix();
+            matrix.Translate(AutoScrollPosition.X, AutoScrollPosition.Y);
+            matrix.Scale(scale, scale);
+            return matrix;
+        }
+
+        public RectangleF ViewPort => new RectangleF(-AutoScrollPosition.X / scale, -AutoScrollPosition.Y / scale, ClientSize.Width / scale, ClientSize.Height / scale);
+
+        public RectangleF GetClipRectangle() => ViewPort;
+
+        /// <summary>
+        /// A mouse event moved from client to stage coordinates.
+        /// </summary>
+        protected MouseEventArgs TransformMouseEvent(MouseEventArgs e)
+        {
+            return new MouseEventArgs(e.Button, e.Clicks, (int)((e.X - AutoScrollPosition.X) / scale), (int)((e.Y - AutoScrollPosition.Y) / scale), e.Delta);
+        }
+
+        /// <summary>
+        /// Sets the scroll size to the stage (scaled), or to the layers' extent when no stage size
+        /// is set.
+        /// </summary>
+        public virtual void CalcAutoScroll(bool centerSelection = false, Point? scrollPos = null)
+        {
+            if (updatingsize)
+                return;
+
+            updatingsize = true;
+            try
+            {
+                var size = StageSize;
+                if (size.IsEmpty)
+                {
+                    foreach (var layer in layers)
+                    {
+                        var location = layer.Location;
+                        size = new SizeF(Math.Max(size.Width, location.Right), Math.Max(size.Height, location.Bottom));
+                    }
+                }
+
+                AutoScrollMinSize = Size.Ceiling(new SizeF(size.Width * scale, size.Height * scale));
+                if (scrollPos.HasValue)
+                    AutoScrollPosition = scrollPos.Value;
+                else if (centerSelection && SelectedLayers.Count > 0)
+                    ScrollLayerIntoView(SelectedLayers[0]);
+            }
+            finally
+            {
+                updatingsize = false;
+            }
+        }
+
+        public void ScrollLayerIntoView(Layer layer)
+        {
+            var bounds = layer.Location;
+            var view = ViewPort;
+            float x = view.X, y = view.Y;
+            if (bounds.Bottom > view.Bottom)
+                y = bounds.Bottom - view.Height;
+            if (bounds.Top < y)
+                y = bounds.Top;
+            if (bounds.Right > view.Right)
+                x = bounds.Right - view.Width;
+            if (bounds.Left < x)
+                x = bounds.Left;
+
+            if (x != view.X || y != view.Y)
+            {
+                AutoScrollPosition = new Point((int)(Math.Max(0, x) * scale), (int)(Math.Max(0, y) * scale));
+                Invalidate();
+            }
+        }
+
+        /// <summary>
+        /// Selects the layer after the first selected one, or before it when previous is set.
+        /// </summary>
+        public void SelectNext(bool previous)
+        {
+            if (layers.Count == 0)
+                return;
+
+            var selected = SelectedLayers;
+            int index = selected.Count == 0 ? (previous ? layers.Count : -1) : selected[0].Index;
+            index += previous ? -1 : 1;
+            if (index >= 0 && index < layers.Count)
+                layers[index].Select(true, SelectionReason.Unknown);
+        }
+
+        protected virtual bool CanShowBand(MouseEventArgs e) => true;
+
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            CalcAutoScroll();
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            var g = e.Graphics;
+            using (var back = new SolidBrush(BackColor))
+                g.FillRectangle(back, e.ClipRectangle);
+
+            var state = g.Save();
+            g.Transform = GetMatrix();
+            var clip = Rectangle.Ceiling(g.ClipBounds);
+
+            if (ShowStage && !StageSize.IsEmpty)
+                g.FillRectangle(Brushes.White, new RectangleF(PointF.Empty, StageSize));
+
+            foreach (var layer in layers.ToArray())
+            {
+                var bounds = layer.Location;
+                if (bounds.IntersectsWith(clip))
+                    layer.Paint(new PaintLayeredEventArgs(layer, g, bounds, clip, PaintState));
+            }
+
+            OnPaintCustom(new PaintLayeredEventArgs(null, g, clip, clip, PaintState));
+            g.Restore(state);
+            base.OnPaint(e);
+        }
+
+        /// <summary>
+        /// Paints over the layers, in stage coordinates.
+        /// </summary>
+        protected virtual void OnPaintCustom(PaintLayeredEventArgs e)
+        {
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            Focus();
+            base.OnMouseDown(e);
+            var args = TransformMouseEvent(e);
+            var layer = layers.FindLayer(LayerMouseEvent.Down, args);
+            layers.FocusedLayer = layer;
+            if (layer != null)
+            {
+                layer.MouseDown(args);
+            }
+            else if (CanShowBand(e))
+            {
+                foreach (var selected in SelectedLayers)
+                    selected.Deselect(SelectionReason.MouseDown);
+            }
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            var args = TransformMouseEvent(e);
+            if (layers.FocusedLayer != null)
+                layers.FocusedLayer.MouseMove(args);
+            else
+                HoverLayer = layers.OnMouseMove(args);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            var args = TransformMouseEvent(e);
+            var layer = layers.FocusedLayer ?? layers.FindLayer(LayerMouseEvent.Up, args);
+            layer?.MouseUp(args);
+            layers.FocusedLayer = null;
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            base.OnMouseLeave(e);
+            HoverLayer = null;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                tooltip.Dispose();
+            base.Dispose(disposing);
+        }
+
+        #region IImageContext
+
+        public PaintState PaintState { get; set; } = PaintState.Default;
+
+        public void SetPaintState(PaintState state, bool value) => PaintState = value ? PaintState | state : PaintState & ~state;
+
+        public void GetPaintState(ref PaintState state) => state = PaintState;
+
+        public bool ShowSnapGuides => ShowGuides;
+
+        public IList<IGuide> VerticalGuides { get; } = new List<IGuide>();
+
+        public IList<IGuide> HorizontalGuides { get; } = new List<IGuide>();
+
+        public bool ShowSmartGuides => false;
+
+        public bool HideBackgroundGraphics => false;
+
+        public bool SnapToGrid => false;
+
+        public bool SnapToObjects => false;
+
+        public SizeF GridSpacing => SizeF.Empty;
+
+        public IThemeColors ThemeColorsOverride => null;
+
+        public IThemeFonts ThemeFontsOverride => null;
+
+        public ITextStyles TextStylesOverride => null;
+
+        void IImageContext.Resize() => CalcAutoScroll();
+
+        void IImageContext.Changed(LayerEventArgs e) => Invalidate();
+
+        void IImageContext.SelectionChanged(LayerSelectionEventArgs e) => Invalidate();
+
+        void IImageContext.HoverChanged(LayerEventArgs e)
+        {
+        }
+
+        void IImageContext.InlineEdit(EditEventArgs e)
+        {
+        }
+
+        void IImageContext.NotifyEvent(string eventName, object extraInfo)
+        {
+        }
+
+        void IImageContext.AddDragRects(IList<DragRectangle> rects)
+        {
+        }
+
+        #endregion
+    }
+}

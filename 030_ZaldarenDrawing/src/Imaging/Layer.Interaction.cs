@@ -1,0 +1,138 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Zaldaren.Drawing.Imaging
+{
+    /// <summary>
+    /// What a layer does on its image: its place in the image's layers, selection, hover and
+    /// mouse state, tooltip, cursor and painting.
+    /// </summary>
+    public partial class Layer
+    {
+        private string tooltip = string.Empty;
+
+        public Layer()
+        {
+        }
+
+        public Layer(Layers layers)
+        {
+            Layers = layers;
+        }
+
+        /// <summary>
+        /// The layers this layer belongs to; Layers.Add sets it.
+        /// </summary>
+        public Layers Layers { get; set; }
+
+        public object Tag { get; set; }
+
+        /// <summary>
+        /// The cursor the image shows while the pointer is over this layer; null keeps the image's.
+        /// </summary>
+        public Cursor Cursor { get; set; }
+
+        /// <summary>
+        /// The position in the layers, -1 while the layer belongs to none.
+        /// </summary>
+        public int Index => Layers?.IndexOf(this) ?? -1;
+
+        public float Bottom => Location.Bottom;
+
+        public bool Selected { get; private set; }
+
+        public bool IsHover { get; internal set; }
+
+        public bool IsMouseDown { get; private set; }
+
+        public virtual bool CanSelect => true;
+
+        public virtual bool CanMove => true;
+
+        public virtual string Tooltip
+        {
+            get => tooltip;
+            set => tooltip = value ?? string.Empty;
+        }
+
+        protected virtual Handles DefaultSizeHandles => Handles.Corners | Handles.Sides;
+
+        public virtual bool HitTest(PointF point) => Location.NormalizeRectangle().Contains(point);
+
+        public void Select(ulong reason) => Select(false, reason);
+
+        /// <summary>
+        /// Selects the layer; exclusive first deselects every other selected layer.
+        /// </summary>
+        public void Select(bool exclusive, ulong reason)
+        {
+            if (exclusive && Layers != null)
+            {
+                foreach (var layer in Layers.SelectedLayers)
+                {
+                    if (layer != this)
+                        layer.Deselect(reason);
+                }
+            }
+
+            SetSelected(new LayerSelectionEventArgs(this, reason) { Select = true });
+        }
+
+        public void Deselect(ulong reason) => SetSelected(new LayerSelectionEventArgs(this, reason) { Select = false });
+
+        private void SetSelected(LayerSelectionEventArgs e)
+        {
+            if (e.Select && !CanSelect)
+                return;
+
+            SetSelectedCore(e);
+        }
+
+        protected virtual void SetSelectedCore(LayerSelectionEventArgs e)
+        {
+            if (Selected == e.Select)
+                return;
+
+            Selected = e.Select;
+            Invalidate();
+            OnSelectionChanged(e);
+        }
+
+        protected virtual void OnSelectionChanged(LayerSelectionEventArgs e) => StageContext?.SelectionChanged(e);
+
+        public void Invalidate() => StageContext?.Invalidate();
+
+        internal void MouseDown(MouseEventArgs e) => OnMouseDown(e);
+
+        internal void MouseMove(MouseEventArgs e) => OnMouseMove(e);
+
+        internal void MouseUp(MouseEventArgs e) => OnMouseUp(e);
+
+        /// <summary>
+        /// A press selects the layer, alone unless Ctrl is held.
+        /// </summary>
+        protected virtual void OnMouseDown(MouseEventArgs e)
+        {
+            IsMouseDown = true;
+            if (CanSelect)
+                Select((Control.ModifierKeys & Keys.Control) == 0, SelectionReason.MouseDown);
+        }
+
+        protected virtual void OnMouseMove(MouseEventArgs e)
+        {
+        }
+
+        protected virtual void OnMouseUp(MouseEventArgs e)
+        {
+            IsMouseDown = false;
+        }
+
+        public void Paint(PaintLayerEventArgs e) => OnPaintLayer(e);
+
+        protected virtual void OnPaintLayer(PaintLayerEventArgs e) => OnPaint(e);
+
+        protected virtual void OnPaint(PaintLayerEventArgs e)
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Zaldaren.Drawing.Imaging
+{
+    /// <summary>
+    /// Why a layer's selection changes: single bits below 0x1000, which the parts' own reasons
+    /// (ShapeSelectionReason ...) continue.
+    /// </summary>
+    public static class SelectionReason
+    {
+        public static readonly ulong Unknown = 0x00000001;
+
+        public static readonly ulong MouseDown = 0x00000002;
+    }
+}
