@@ -144,12 +144,12 @@ namespace Zaldaren.DataModel.Collections
         {
             // Captured before the base removal, which would otherwise leave nothing to remove from
             // the model.
-            var rangeToDelete = this.GetRange(0, count);
+            var rangeToDelete = this.GetRange(index, count);
 
             RegisterUndo(undoValue =>
             {
                 InsertRange(undoValue.index, undoValue.collection);
-            }, (index, collection: this.GetRange(0, count).ToArray()));
+            }, (index, collection: this.GetRange(index, count).ToArray()));
 
             base.OnRemoveRange(index, count);
 
