@@ -20,7 +20,7 @@ namespace Zaldaren.Runtime.Serialization
         /// way the entry readers convert with the same converter as the info itself. If that field
         /// is absent, InvokeMember throws MissingFieldException.
         /// </summary>
-        public static IFormatterConverter GetConverter(SerializationInfo info)
+        public static IFormatterConverter GetConverter(this SerializationInfo info)
         {
             if (Features.EnableCustomFormatterSerialization.IsAvailable())
                 return new ZaldarenFormatterConverter();
@@ -33,12 +33,12 @@ namespace Zaldaren.Runtime.Serialization
         /// The existence check comes first, so a missing member returns defaultValue silently. Only
         /// a member that is present but unreadable reaches GetString and gets logged.
         /// </summary>
-        public static string ? TryGetString( SerializationInfo info , string name , string ? defaultValue)
+        public static string ? TryGetString( this SerializationInfo info , string name , string ? defaultValue)
         {
             return ValueExists(info , name , typeof(string)) ? GetString(info , name , defaultValue) : defaultValue;
         }
 
-        public static string ? GetString( SerializationInfo info , string name , string? defaultValue)
+        public static string ? GetString( this SerializationInfo info , string name , string? defaultValue)
         {
             try
             {
@@ -60,7 +60,7 @@ namespace Zaldaren.Runtime.Serialization
         /// value is left untouched, so a caller can offer one entry to several readers and keep
         /// pre-set defaults.
         /// </summary>
-        public static bool GetString( SerializationEntry entry , IFormatterConverter converter , string name , ref string? value)
+        public static bool GetString( this SerializationEntry entry , IFormatterConverter converter , string name , ref string? value)
         {
             if (entry.Name.Equals(name , StringComparison.Ordinal))
             {
@@ -73,7 +73,7 @@ namespace Zaldaren.Runtime.Serialization
         /// <summary>
         /// Unlike the ref overload, a name mismatch resets value to null.
         /// </summary>
-        public static bool TryGetString( SerializationEntry entry , IFormatterConverter converter , string name , out string ? value)
+        public static bool TryGetString( this SerializationEntry entry , IFormatterConverter converter , string name , out string ? value)
         {
             if (entry.Name.Equals(name , StringComparison.Ordinal))
             {
@@ -104,14 +104,14 @@ namespace Zaldaren.Runtime.Serialization
         /// This path has no try/catch, so a present member that cannot convert to T throws to the
         /// caller. A stored null yields null, not defaultValue.
         /// </summary>
-        public static T? TryGetValue<T>( SerializationInfo info , string name , T? defaultValue = default)
+        public static T? TryGetValue<T>( this SerializationInfo info , string name , T? defaultValue = default)
         {
             // See http://msdn.microsoft.com/en-us/library/system.runtime.serialization.serializationinfo.getvalue.aspx
             
             return ValueExists(info, name, null) ? (T?)info.GetValue(name, typeof(T)) : defaultValue;
         }
 
-        public static Object? GetValue(SerializationInfo info, string name, Type type)
+        public static Object? GetValue(this SerializationInfo info, string name, Type type)
         {
             try
             {
@@ -124,7 +124,7 @@ namespace Zaldaren.Runtime.Serialization
             return null;
         }
 
-        public static Object? GetValue(SerializationInfo info, string name, Object defaultValue)
+        public static Object? GetValue(this SerializationInfo info, string name, Object defaultValue)
         {
             // The target type is the runtime type of defaultValue, so a boxed 5 asks for Int32.
             // defaultValue must be non-null or GetType throws.
@@ -132,20 +132,20 @@ namespace Zaldaren.Runtime.Serialization
             return GetValue(info, name , t) ?? defaultValue;
         }
 
-        public static T? GetValue<T>( SerializationInfo info , string name , T? defaultValue = default)
+        public static T? GetValue<T>( this SerializationInfo info , string name , T? defaultValue = default)
         {
             // A failed read and a stored null both fall back to defaultValue.
             return (T?)(GetValue(info, name, typeof(T)) ?? defaultValue);
         }
 
-        public static Object? GetValue(SerializationEntry entry, string name)
+        public static Object? GetValue(this SerializationEntry entry, string name)
         {
             // Returns null both when the name differs and when the stored value is null.
             return (entry.Name.Equals(name , StringComparison.Ordinal)) ? entry.Value : null;
         }
 
         // Preferred
-        public static bool TryGetValue<T>( SerializationEntry entry , string name , out T ? value)
+        public static bool TryGetValue<T>( this SerializationEntry entry , string name , out T ? value)
         {
             if (entry.Name.Equals(name , StringComparison.Ordinal))
             {
@@ -159,7 +159,7 @@ namespace Zaldaren.Runtime.Serialization
             return false;
         }
 
-        public static bool GetValue<T>( SerializationEntry entry , string name , out T? val)
+        public static bool GetValue<T>( this SerializationEntry entry , string name , out T? val)
         {
             // val is reset before the name test, so a mismatch leaves default(T), as in
             // TryGetValue.
@@ -177,12 +177,12 @@ namespace Zaldaren.Runtime.Serialization
         #region Boolean
 
         // Preferred
-        public static bool TryGetBoolean( SerializationInfo info , string name , bool defaultValue)
+        public static bool TryGetBoolean( this SerializationInfo info , string name , bool defaultValue)
         {
             return ValueExists(info , name , typeof(bool)) ? GetBoolean(info , name , defaultValue) : defaultValue;
         }
 
-        public static bool TryGetBoolean( SerializationInfo info , string name , ref bool value)
+        public static bool TryGetBoolean( this SerializationInfo info , string name , ref bool value)
         {
             // The incoming value is the fallback. True means the member exists, even if the read
             // failed and the old value was kept.
@@ -194,7 +194,7 @@ namespace Zaldaren.Runtime.Serialization
             return false;
         }
 
-        public static bool GetBoolean( SerializationInfo info , string name , bool defaultValue)
+        public static bool GetBoolean( this SerializationInfo info , string name , bool defaultValue)
         {
             try
             {
@@ -207,7 +207,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetBoolean( SerializationEntry entry , IFormatterConverter converter , string name , ref bool? value)
+        public static bool GetBoolean( this SerializationEntry entry , IFormatterConverter converter , string name , ref bool? value)
         {
             if (entry.Name.Equals(name , StringComparison.Ordinal))
             {
@@ -218,7 +218,7 @@ namespace Zaldaren.Runtime.Serialization
             return false;
         }
 
-        public static bool GetBoolean( SerializationEntry entry , IFormatterConverter converter , string name , ref bool value)
+        public static bool GetBoolean( this SerializationEntry entry , IFormatterConverter converter , string name , ref bool value)
         {
             if (entry.Name.Equals(name , StringComparison.Ordinal))
             {
@@ -229,7 +229,7 @@ namespace Zaldaren.Runtime.Serialization
             return false;
         }
 
-        public static bool TryGetBoolean( SerializationEntry entry , IFormatterConverter converter , string name , out bool value)
+        public static bool TryGetBoolean( this SerializationEntry entry , IFormatterConverter converter , string name , out bool value)
         {
             if (entry.Name.Equals(name , StringComparison.Ordinal))
             {
@@ -246,12 +246,12 @@ namespace Zaldaren.Runtime.Serialization
         #region Byte
 
         // Preferred
-        public static byte TryGetByte( SerializationInfo info , string name , byte defaultValue)
+        public static byte TryGetByte( this SerializationInfo info , string name , byte defaultValue)
         {
             return ValueExists(info , name , typeof(byte)) ? GetByte(info , name , defaultValue) : defaultValue;
         }
 
-        public static byte GetByte( SerializationInfo info , string name , byte defaultValue)
+        public static byte GetByte( this SerializationInfo info , string name , byte defaultValue)
         {
             try
             {
@@ -264,7 +264,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetByte( SerializationEntry entry , IFormatterConverter converter , string name , ref byte value)
+        public static bool GetByte( this SerializationEntry entry , IFormatterConverter converter , string name , ref byte value)
         {
             if (entry.Name.Equals(name , StringComparison.Ordinal))
             {
@@ -279,12 +279,12 @@ namespace Zaldaren.Runtime.Serialization
         #region Single
 
         // Preferred
-        public static Single TryGetSingle(SerializationInfo info, string name, Single defaultValue)
+        public static Single TryGetSingle(this SerializationInfo info, string name, Single defaultValue)
         {
             return ValueExists(info, name, typeof(Single)) ? GetSingle(info, name, defaultValue) : defaultValue;
         }
 
-        public static Single GetSingle(SerializationInfo info, string name, Single defaultValue)
+        public static Single GetSingle(this SerializationInfo info, string name, Single defaultValue)
         {
             try
             {
@@ -297,7 +297,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetSingle(SerializationEntry entry, IFormatterConverter converter, string name, ref Single value)
+        public static bool GetSingle(this SerializationEntry entry, IFormatterConverter converter, string name, ref Single value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
@@ -312,12 +312,12 @@ namespace Zaldaren.Runtime.Serialization
         #region Double
 
         // Preferred
-        public static Double TryGetDouble(SerializationInfo info, string name, Double defaultValue)
+        public static Double TryGetDouble(this SerializationInfo info, string name, Double defaultValue)
         {
             return ValueExists(info, name, typeof(Double)) ? GetDouble(info, name, defaultValue) : defaultValue;
         }
 
-        public static Double GetDouble(SerializationInfo info, string name, Double defaultValue)
+        public static Double GetDouble(this SerializationInfo info, string name, Double defaultValue)
         {
             try
             {
@@ -330,7 +330,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetDouble(SerializationEntry entry, IFormatterConverter converter, string name, ref Double value)
+        public static bool GetDouble(this SerializationEntry entry, IFormatterConverter converter, string name, ref Double value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
@@ -344,7 +344,7 @@ namespace Zaldaren.Runtime.Serialization
 
         #region UInt16
 
-        public static UInt16 GetUInt16(SerializationInfo info, string name,UInt16 defaultValue)
+        public static UInt16 GetUInt16(this SerializationInfo info, string name,UInt16 defaultValue)
         {
             try
             {
@@ -361,7 +361,7 @@ namespace Zaldaren.Runtime.Serialization
 
         #region UInt32
 
-        public static UInt32 GetUInt32(SerializationInfo info, string name, UInt32 defaultValue)
+        public static UInt32 GetUInt32(this SerializationInfo info, string name, UInt32 defaultValue)
         {
             try
             {
@@ -374,7 +374,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetUInt32(SerializationEntry entry, IFormatterConverter converter, string name, ref UInt32 value)
+        public static bool GetUInt32(this SerializationEntry entry, IFormatterConverter converter, string name, ref UInt32 value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
@@ -388,7 +388,7 @@ namespace Zaldaren.Runtime.Serialization
 
         #region UInt64
 
-        public static UInt64 GetUInt64(SerializationInfo info, string name, UInt32 defaultValue)
+        public static UInt64 GetUInt64(this SerializationInfo info, string name, UInt32 defaultValue)
         {
             try
             {
@@ -401,7 +401,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetUInt64(SerializationEntry entry, IFormatterConverter converter, string name, ref UInt64 value)
+        public static bool GetUInt64(this SerializationEntry entry, IFormatterConverter converter, string name, ref UInt64 value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
@@ -415,7 +415,7 @@ namespace Zaldaren.Runtime.Serialization
 
         #region Int16
 
-        public static Int16 GetInt16(SerializationInfo info, string name, Int16 defaultValue)
+        public static Int16 GetInt16(this SerializationInfo info, string name, Int16 defaultValue)
         {
             try
             {
@@ -433,12 +433,12 @@ namespace Zaldaren.Runtime.Serialization
         #region Int32
 
         // Preferred
-        public static Int32 TryGetInt32(SerializationInfo info, string name, Int32 defaultValue)
+        public static Int32 TryGetInt32(this SerializationInfo info, string name, Int32 defaultValue)
         {
             return ValueExists(info , name , typeof(Int32)) ? GetInt32(info , name , defaultValue) : defaultValue;
         }
 
-        public static Int32 GetInt32(SerializationInfo info, string name, Int32 defaultValue)
+        public static Int32 GetInt32(this SerializationInfo info, string name, Int32 defaultValue)
         {
             try
             {
@@ -451,7 +451,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetInt32(SerializationEntry entry, IFormatterConverter converter, string name, ref Int32 value)
+        public static bool GetInt32(this SerializationEntry entry, IFormatterConverter converter, string name, ref Int32 value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
@@ -461,7 +461,7 @@ namespace Zaldaren.Runtime.Serialization
             return false;
         }
 
-        public static bool TryGetInt32( SerializationEntry entry , IFormatterConverter converter , string name , out Int32 value)
+        public static bool TryGetInt32( this SerializationEntry entry , IFormatterConverter converter , string name , out Int32 value)
         {
             if (entry.Name.Equals(name , StringComparison.Ordinal))
             {
@@ -476,12 +476,12 @@ namespace Zaldaren.Runtime.Serialization
 
         #region Int64
 
-        public static Int64 TryGetInt64( SerializationInfo info , string name , Int64 defaultValue)
+        public static Int64 TryGetInt64( this SerializationInfo info , string name , Int64 defaultValue)
         {
              return ValueExists(info , name , typeof(Int64)) ? GetInt64(info , name , defaultValue) : defaultValue;
         }
 
-        public static Int64 GetInt64(SerializationInfo info, string name, Int64 defaultValue)
+        public static Int64 GetInt64(this SerializationInfo info, string name, Int64 defaultValue)
         {
             try
             {
@@ -494,7 +494,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetInt64(SerializationEntry entry, IFormatterConverter converter, string name, ref Int64 value)
+        public static bool GetInt64(this SerializationEntry entry, IFormatterConverter converter, string name, ref Int64 value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
@@ -508,12 +508,12 @@ namespace Zaldaren.Runtime.Serialization
 
         #region Size
 
-        public static Size TryGetSize(SerializationInfo info, string name, Size defaultValue)
+        public static Size TryGetSize(this SerializationInfo info, string name, Size defaultValue)
         {
              return ValueExists(info , name , typeof(Size)) ? GetSize(info , name , defaultValue) : defaultValue;
         }
 
-        public static Size GetSize(SerializationInfo info, string name, Size defaultValue)
+        public static Size GetSize(this SerializationInfo info, string name, Size defaultValue)
         {
             try
             {
@@ -526,7 +526,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetSize(SerializationEntry entry, IFormatterConverter converter, string name, ref Size value)
+        public static bool GetSize(this SerializationEntry entry, IFormatterConverter converter, string name, ref Size value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
@@ -544,12 +544,12 @@ namespace Zaldaren.Runtime.Serialization
         #region SizeF
 
         // Preferred
-        public static SizeF TryGetSizeF(SerializationInfo info, string name, SizeF defaultValue)
+        public static SizeF TryGetSizeF(this SerializationInfo info, string name, SizeF defaultValue)
         {
             return ValueExists(info, name, typeof(SizeF)) ? GetSizeF(info, name, defaultValue) : defaultValue;
         }
 
-        public static SizeF GetSizeF(SerializationInfo info, string name, SizeF defaultValue)
+        public static SizeF GetSizeF(this SerializationInfo info, string name, SizeF defaultValue)
         {
             try
             {
@@ -562,7 +562,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetSizeF(SerializationEntry entry, IFormatterConverter converter, string name, ref SizeF value)
+        public static bool GetSizeF(this SerializationEntry entry, IFormatterConverter converter, string name, ref SizeF value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
@@ -576,12 +576,12 @@ namespace Zaldaren.Runtime.Serialization
 
         #region Point
 
-        public static Point TryGetPoint(SerializationInfo info, string name, Point defaultValue)
+        public static Point TryGetPoint(this SerializationInfo info, string name, Point defaultValue)
         {
              return ValueExists(info , name , typeof(Point)) ? GetPoint(info , name , defaultValue) : defaultValue;
         }
 
-        public static Point GetPoint(SerializationInfo info, string name, Point defaultValue)
+        public static Point GetPoint(this SerializationInfo info, string name, Point defaultValue)
         {
             try
             {
@@ -594,7 +594,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetPoint(SerializationEntry entry, IFormatterConverter converter, string name, ref Point value)
+        public static bool GetPoint(this SerializationEntry entry, IFormatterConverter converter, string name, ref Point value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
@@ -609,12 +609,12 @@ namespace Zaldaren.Runtime.Serialization
         #region PointF
 
         // Preferred
-        public static PointF TryGetPointF(SerializationInfo info, string name, PointF defaultValue)
+        public static PointF TryGetPointF(this SerializationInfo info, string name, PointF defaultValue)
         {
              return ValueExists(info , name , typeof(PointF)) ? GetPointF(info , name , defaultValue) : defaultValue;
         }
 
-        public static PointF GetPointF(SerializationInfo info, string name, PointF defaultValue)
+        public static PointF GetPointF(this SerializationInfo info, string name, PointF defaultValue)
         {
             try
             {
@@ -627,7 +627,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetPointF(SerializationEntry entry, IFormatterConverter converter, string name, ref PointF value)
+        public static bool GetPointF(this SerializationEntry entry, IFormatterConverter converter, string name, ref PointF value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
@@ -641,12 +641,12 @@ namespace Zaldaren.Runtime.Serialization
 
         #region RectangleF
 
-        public static RectangleF TryGetRectangleF(SerializationInfo info, string name, RectangleF defaultValue)
+        public static RectangleF TryGetRectangleF(this SerializationInfo info, string name, RectangleF defaultValue)
         {
              return ValueExists(info , name ,typeof(RectangleF)) ? GetRectangleF(info , name , defaultValue) : defaultValue;
         }
 
-        public static RectangleF GetRectangleF(SerializationInfo info, string name, RectangleF defaultValue)
+        public static RectangleF GetRectangleF(this SerializationInfo info, string name, RectangleF defaultValue)
         {
             try
             {
@@ -659,7 +659,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetRectangleF(SerializationEntry entry, IFormatterConverter converter, string name, ref RectangleF value)
+        public static bool GetRectangleF(this SerializationEntry entry, IFormatterConverter converter, string name, ref RectangleF value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
@@ -673,12 +673,12 @@ namespace Zaldaren.Runtime.Serialization
         #region Rectangle
 
         // Preferred
-        public static Rectangle TryGetRectangle(SerializationInfo info, string name, Rectangle defaultValue)
+        public static Rectangle TryGetRectangle(this SerializationInfo info, string name, Rectangle defaultValue)
         {
              return ValueExists(info , name ,typeof(RectangleF)) ? GetRectangle(info , name , defaultValue) : defaultValue;
         }
 
-        public static Rectangle GetRectangle(SerializationInfo info, string name, Rectangle defaultValue)
+        public static Rectangle GetRectangle(this SerializationInfo info, string name, Rectangle defaultValue)
         {
             try
             {
@@ -691,7 +691,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetRectangle(SerializationEntry entry, IFormatterConverter converter, string name, ref Rectangle value)
+        public static bool GetRectangle(this SerializationEntry entry, IFormatterConverter converter, string name, ref Rectangle value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
@@ -705,12 +705,12 @@ namespace Zaldaren.Runtime.Serialization
         #region Guid
 
         // Preferred
-        public static Guid TryGetGuid(SerializationInfo info, string name, Guid defaultValue)
+        public static Guid TryGetGuid(this SerializationInfo info, string name, Guid defaultValue)
         {
             return ValueExists(info, name, typeof(Guid)) ? GetGuid(info, name, defaultValue) : defaultValue;
         }
 
-        public static Guid GetGuid(SerializationInfo info, string name, Guid defaultValue)
+        public static Guid GetGuid(this SerializationInfo info, string name, Guid defaultValue)
         {
             try
             {
@@ -723,7 +723,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetGuid(SerializationEntry entry, IFormatterConverter converter, string name, ref Guid value)
+        public static bool GetGuid(this SerializationEntry entry, IFormatterConverter converter, string name, ref Guid value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
@@ -734,7 +734,7 @@ namespace Zaldaren.Runtime.Serialization
         }
 
         // Preferred
-        public static bool TryGetGuid( SerializationEntry entry , IFormatterConverter converter , string name , out Guid value)
+        public static bool TryGetGuid( this SerializationEntry entry , IFormatterConverter converter , string name , out Guid value)
         {
             if (entry.Name.Equals(name , StringComparison.Ordinal))
             {
@@ -747,7 +747,7 @@ namespace Zaldaren.Runtime.Serialization
             return false;
         }
 
-        public static bool GetGuid(SerializationEntry entry, IFormatterConverter converter, string name, ref Guid ? value)
+        public static bool GetGuid(this SerializationEntry entry, IFormatterConverter converter, string name, ref Guid ? value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
@@ -763,12 +763,12 @@ namespace Zaldaren.Runtime.Serialization
         #region Color
 
         // Preferred
-        public static Color TryGetColor(SerializationInfo info, string name, Color defaultValue)
+        public static Color TryGetColor(this SerializationInfo info, string name, Color defaultValue)
         {
              return ValueExists(info , name , typeof(Color)) ? GetColor(info , name , defaultValue) : defaultValue;
         }
 
-        public static Color GetColor(SerializationInfo info, string name, Color defaultValue)
+        public static Color GetColor(this SerializationInfo info, string name, Color defaultValue)
         {
             try
             {
@@ -781,7 +781,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetColor(SerializationEntry entry, IFormatterConverter converter, string name, ref Color value)
+        public static bool GetColor(this SerializationEntry entry, IFormatterConverter converter, string name, ref Color value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
@@ -794,7 +794,7 @@ namespace Zaldaren.Runtime.Serialization
 
         #region DateTime
 
-        public static bool GetDateTime( SerializationEntry entry , IFormatterConverter converter , string name , ref DateTime value)
+        public static bool GetDateTime( this SerializationEntry entry , IFormatterConverter converter , string name , ref DateTime value)
         {
             if (entry.Name.Equals(name , StringComparison.Ordinal))
             {
@@ -811,12 +811,12 @@ namespace Zaldaren.Runtime.Serialization
 
         #region TimeSpan
 
-        public static TimeSpan TryGetTimeSpan(SerializationInfo info, string name, TimeSpan defaultValue)
+        public static TimeSpan TryGetTimeSpan(this SerializationInfo info, string name, TimeSpan defaultValue)
         {
              return ValueExists(info , name , typeof(TimeSpan)) ? GetTimeSpan(info , name , defaultValue) : defaultValue;
         }
 
-        public static TimeSpan GetTimeSpan(SerializationInfo info, string name, TimeSpan defaultValue)
+        public static TimeSpan GetTimeSpan(this SerializationInfo info, string name, TimeSpan defaultValue)
         {
             try
             {
@@ -829,7 +829,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetTimeSpan(SerializationEntry entry, IFormatterConverter converter, string name, ref TimeSpan value)
+        public static bool GetTimeSpan(this SerializationEntry entry, IFormatterConverter converter, string name, ref TimeSpan value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
@@ -843,13 +843,13 @@ namespace Zaldaren.Runtime.Serialization
 
         #region Nullable TimeSpan
 
-        public static TimeSpan? TryGetTimeSpan( SerializationInfo info , string name , TimeSpan? defaultValue)
+        public static TimeSpan? TryGetTimeSpan( this SerializationInfo info , string name , TimeSpan? defaultValue)
         {
             // A missing member gives defaultValue, but a member stored as null gives null.
             return ValueExists(info , name , typeof(TimeSpan?)) ? GetTimeSpan(info , name , defaultValue) : defaultValue;
         }
 
-        public static TimeSpan? GetTimeSpan(SerializationInfo info, string name, TimeSpan? defaultValue)
+        public static TimeSpan? GetTimeSpan(this SerializationInfo info, string name, TimeSpan? defaultValue)
         {
             try
             {
@@ -862,7 +862,7 @@ namespace Zaldaren.Runtime.Serialization
             return defaultValue;
         }
 
-        public static bool GetTimeSpan(SerializationEntry entry, IFormatterConverter converter, string name, ref TimeSpan? value)
+        public static bool GetTimeSpan(this SerializationEntry entry, IFormatterConverter converter, string name, ref TimeSpan? value)
         {
             if (entry.Name.Equals(name, StringComparison.Ordinal))
             {
