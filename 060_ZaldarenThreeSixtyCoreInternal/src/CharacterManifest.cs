@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.ThreeSixty.Model;
-using Zaldaren.ThreeSixty.Remoting.Model;
 
 namespace Zaldaren.ThreeSixty.Core.Internal;
 
