@@ -1,5 +1,3 @@
-using Zaldaren.Project;
-using Zaldaren.Project.Extensions;
 using System.Windows.Forms;
 
 namespace Zaldaren.Windows.Forms;

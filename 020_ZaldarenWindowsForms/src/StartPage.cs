@@ -7,8 +7,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Windows.Forms.Automation;
-using Zaldaren.App;
-using Zaldaren.Collection;
 using Zaldaren.ComponentModel;
 using Zaldaren.Configuration;
 using Zaldaren.Diagnostics;
@@ -21,6 +19,7 @@ using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.VisualStyles;
 using Zaldaren.Windows.Forms.Web;
+using CaptionButton = Zaldaren.Windows.Forms.VisualStyles.CaptionButton;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 
