@@ -22,9 +22,9 @@ namespace Zaldaren.Windows.Forms
                 second += ", " + string.Join(", ", trademars.Take(trademars.Length - 1));
             }
 
-            second += string.Format(CultureInfo.CurrentCulture, " {0} {1}", Resources.And, trademars.Last());
+            second += string.Format(CultureInfo.CurrentCulture, " {0} {1}", Properties.Resources.And, trademars.Last());
 
-            return string.Format(CultureInfo.CurrentCulture, Resources.TrademarksFormat, second);
+            return string.Format(CultureInfo.CurrentCulture, Properties.Resources.TrademarksFormat, second);
         }
     }
 }

@@ -121,7 +121,7 @@ namespace Zaldaren.Windows.Forms
                 {
                     // Close is marshalled to the splash thread, since the form belongs to that
                     // thread.
-                    splashform.BeginInvoke(new Action(splashform.Close));
+                    splashform.BeginInvoke(new Action(splashform.Close), null);
                 }
                 catch
                 {

@@ -45,7 +45,13 @@ namespace Zaldaren.Windows.Forms
         public static Color HeaderThemeColor { get; set; } = SystemColors.ActiveCaption;
 
         /// <summary>The colour of dark text (tooltips on light backgrounds).</summary>
-        public static System.Windows.Media.Color DarkTextColor { get; set; } = System.Windows.Media.Color.FromRgb(0x33, 0x33, 0x33);
+        public static System.Windows.Media.Color DarkTextColor { get => WpfColors.DarkText; set => WpfColors.DarkText = value; }
+
+        /// <summary>Holds the WPF colour apart, so the class loads where WPF is absent (Mono).</summary>
+        private static class WpfColors
+        {
+            public static System.Windows.Media.Color DarkText = System.Windows.Media.Color.FromRgb(0x33, 0x33, 0x33);
+        }
 
         /// <summary>Whether the splash screen shows the start-up steps.</summary>
         public static bool DisplaySplashStatus { get; set; } = true;
