@@ -24,17 +24,25 @@ namespace Zaldaren.ThreeSixty.Core;
 public static class Factory
 {
     /// <summary>
-    /// Built on first use. The delegates defer each container resolution until the subscription
-    /// factory asks for it, and the default Lazy mode builds it only once across threads.
+    /// Built on first use, from the container's services at that time; the default Lazy mode
+    /// builds it only once across threads.
     /// </summary>
     [Obsolete("Backwards-compat for legacy remoting only")] private static readonly Lazy<SubscriptionFactory> subscriptionFactory = new(() =>
         new SubscriptionFactory(
-            () => Container.ResolveKeyed<IPersistence>(LocationKeys.LocalAppData),
-            () => Container.Resolve<ICharacterAssetFactory>(),
-            () => Container.Resolve<ICharacterAssetFactory>(),
-            () => Container.Resolve<ITemplateAssetFactory>(),
-            () => Container.Resolve<ITemplateAssetFactory>(),
-            () => new CryptorFactory()));
+            Container.ResolveKeyed<IPersistence>(LocationKeys.LocalAppData),
+            Container.Resolve<ITypePersistence<ICharacterManifest>>(),
+            Container.Resolve<ICharacterAssetFactory>(),
+            Container.Resolve<IPackageDownloader<ICharacterMeta>>(),
+            Container.Resolve<ITypePersistence<ITemplateManifest>>(),
+            Container.Resolve<ITemplateAssetFactory>(),
+            Container.Resolve<IPackageDownloader<ITemplateMeta>>(),
+            Container.Resolve<ITypePersistence<IManifest<IReviewItemMeta>>>(),
+            Container.Resolve<ITypePersistence<IPackageManifest<IProductMeta>>>(),
+            new CryptorFactory(),
+            Container.Resolve<Zaldaren.IO.IStreamContainerFactory>(),
+            Container.Resolve<IFileSystem>(),
+            Container.Resolve<ISubscriptionStateProvider>(),
+            Container.Resolve<IThumbnailDownloader>()));
 
     [Obsolete("Backwards-compat for legacy remoting only")]
     public static ICharacterFactory GetCharacterFactory(IClientInfo clientInfo)
@@ -67,7 +75,7 @@ public static class Factory
                 Container.Resolve<IReviewItemUploadProgressFactory>(),
                 Container.ResolveKeyed<ISynchronizer>(SynchronizerKeys.ReviewItems),
                 Container.Resolve<Func<ISynchronizer, IRetryingSynchronizer>>(),
-                Container.Resolve<ISignIn>(),
+                Container.Resolve<Zaldaren.ThreeSixty.Core.Internal.ISignIn>(),
                 Container.Resolve<Zaldaren.Configuration.Subscriptions.ISubscriptionChannelInformation>()),
             Container.ResolveKeyed<ISynchronizer>(SynchronizerKeys.ReviewItems),
             clientInfo.Product));
