@@ -86,13 +86,14 @@ namespace Zaldaren.ThreeSixty.Service
                                 logger.Information("Zaldaren.ThreeSixty.Service cleanly exited");
                             }
                         }
-                        catch (RemotingException ex)
+                        // The container wraps what the remoting server's constructor throws.
+                        catch (Exception ex) when (ex.GetBaseException() is RemotingException)
                         {
                             logger.Information(ex, "Remoting exception while starting Desktop Service");
                             // Rethrown after logging so the failure still ends startup.
                             throw;
                         }
-                        catch (ServiceException)
+                        catch (Exception ex) when (ex.GetBaseException() is ServiceException)
                         {
                             // This case is only logged, and Main then returns normally after
                             // disposing the container and log.
