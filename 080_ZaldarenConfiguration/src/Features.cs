@@ -237,6 +237,11 @@ namespace Zaldaren.Configuration
                                                                                         );
 
         /// <summary>
+        /// Publishing to an LRS (xAPI): needs a subscription.
+        /// </summary>
+        public static   readonly IFeature<Static, Static> LrsSupport                = new Feature("LrsSupport", Subscription);
+
+        /// <summary>
         /// CoerceToStatic makes the subscription check a Static prerequisite so it fits an
         /// IFeature&lt;Static, Static&gt;. True when the AI Assistant entitlement is in the
         /// Prohibited state.

@@ -6,6 +6,7 @@ using Serilog.Events;
 using Serilog.Sinks.OpenTelemetry;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 
 namespace Zaldaren.Diagnostics;
@@ -65,13 +66,11 @@ internal sealed class TelemetrySink : ILogEventSink, IDisposable
         IPrivacySetting privacy,
         IFeatureService featureService) => Attach(
         logsEndpoint,
-        new SocketsHttpHandler
+        new HttpClientHandler
         {
             Proxy = proxy,
             UseProxy = true,
             AllowAutoRedirect = false,
-            PooledConnectionLifetime = TimeSpan.FromMinutes(1),
-            ActivityHeadersPropagator = null,
         },
         resourceAttributes,
         privacy,
@@ -84,8 +83,8 @@ internal sealed class TelemetrySink : ILogEventSink, IDisposable
         IPrivacySetting privacy,
         IFeatureService featureService)
     {
-        ArgumentNullException.ThrowIfNull(privacy);
-        ArgumentNullException.ThrowIfNull(featureService);
+        _ = privacy ?? throw new ArgumentNullException(nameof(privacy));
+        _ = featureService ?? throw new ArgumentNullException(nameof(featureService));
 
         // The handler receives the same privacy and feature checks as Emit, so batches already
         // buffered are screened again when they are sent.
@@ -109,7 +108,7 @@ internal sealed class TelemetrySink : ILogEventSink, IDisposable
                         | IncludedData.TemplateBody;
                     // Copies the caller's attributes so later changes to their dictionary do not
                     // reach the exporter.
-                    options.ResourceAttributes = new Dictionary<string, object>(resourceAttributes);
+                    options.ResourceAttributes = resourceAttributes.ToDictionary(attribute => attribute.Key, attribute => attribute.Value);
                     options.BatchingOptions.BufferingTimeLimit = TimeSpan.FromSeconds(2);
                     // A failing batch is retried for at most 30 seconds, then dropped.
                     options.BatchingOptions.RetryTimeLimit = TimeSpan.FromSeconds(30);

@@ -4,6 +4,7 @@ namespace Zaldaren.Document
 		using System.Linq;
 		using System.Xml.Linq;
 
+		using Zaldaren.Configuration;
 		using Zaldaren.Model;
 
 		public static class XDocumentExtensions

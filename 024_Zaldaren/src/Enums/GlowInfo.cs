@@ -4,6 +4,8 @@ using Zaldaren.Properties;
 
 namespace Zaldaren.Enums;
 
+using Resources = Zaldaren.Properties.Resources;
+
 /// <summary>
 /// Pairs a glow preset's enum field with the theme color and spread used to draw it.
 /// </summary>
