@@ -181,7 +181,7 @@ namespace Zaldaren.Diagnostics
 
 		public static void InitConditionalLogging() 
 		{
-			System.Reflection.Assembly asm = Zaldaren.Configuration.AssemblyEx.GetEntryAssembly();
+			System.Reflection.Assembly asm = Zaldaren.Reflection.AssemblyEx.GetEntryAssembly();
 			conditionalproduct = Path.GetFileNameWithoutExtension(asm.Location);
 		}
 
@@ -242,7 +242,7 @@ namespace Zaldaren.Diagnostics
 			{
 				if ((logfolder==null) || (logfolder.Length==0))
 				{
-					System.Reflection.Assembly asm = Zaldaren.Configuration.AssemblyEx.GetEntryAssembly();
+					System.Reflection.Assembly asm = Zaldaren.Reflection.AssemblyEx.GetEntryAssembly();
 					string appdata = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 					logfolder = Path.Combine(appdata, string.Format(@"Zaldaren\{0}\Logs",Path.GetFileNameWithoutExtension(asm.Location)));
 				}

@@ -6,6 +6,8 @@ using Microsoft.Extensions.Options;
 
 namespace Zaldaren.UserSettings;
 
+using Resources = Zaldaren.Resources.Properties.Resources;
+
 internal sealed class AuthoringSettingsGroupViewModel : SettingsGroupViewModel<AuthoringSettings>
 {
 	public AuthoringSettingsGroupViewModel(IOptionsMonitor<AuthoringSettings> optionsMonitor) : this(optionsMonitor, new ConfigurationBuilder().Build())
