@@ -1,4 +1,3 @@
-using Zaldaren.Drawing.ColorTools;
 using Zaldaren.Resources;
 using System;
 using System.ComponentModel;

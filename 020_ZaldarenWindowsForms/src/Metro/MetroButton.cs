@@ -106,6 +106,9 @@ public class MetroButton : BaseButton
 
     protected virtual Font CreateFont() => MetroButtonRenderer.CreateFont();
 
+    /// <summary>True where the button draws its own border (as the theme's defaults say).</summary>
+    protected virtual bool CustomBorderDrawing => MetroTheme.MetroButtonDrawingDefaults.CustomBorderDrawing;
+
     protected virtual GraphicsPath CreatePath(Rectangle bounds) => MetroButtonRenderer.CreatePath(bounds);
 
     protected virtual GraphicsPath CreateBorderPath(Rectangle bounds)

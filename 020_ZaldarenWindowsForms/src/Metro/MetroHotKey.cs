@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Zaldaren.Drawing;
 using Zaldaren.Runtime.InteropServices;
-using Zaldaren.Windows.Forms.InteropServices;
 
 namespace Zaldaren.Windows.Forms.Metro;
 
