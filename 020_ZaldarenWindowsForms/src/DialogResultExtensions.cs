@@ -10,7 +10,7 @@ internal static class DialogResultExtensions
     public static DialogLifecycleResult ToLifecycleResult(this System.Windows.Forms.DialogResult dialogResult) => dialogResult switch
     {
         System.Windows.Forms.DialogResult.None => DialogLifecycleResult.None,
-        System.Windows.Forms.DialogResult.OK => DialogLifecycleResult.OK,
+        System.Windows.Forms.DialogResult.OK => DialogLifecycleResult.Ok,
         System.Windows.Forms.DialogResult.Cancel => DialogLifecycleResult.Cancel,
         System.Windows.Forms.DialogResult.Retry => DialogLifecycleResult.Retry,
         System.Windows.Forms.DialogResult.Ignore => DialogLifecycleResult.Ignore,

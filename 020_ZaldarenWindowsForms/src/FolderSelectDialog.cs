@@ -20,7 +20,7 @@ namespace Zaldaren.Windows.Forms
 
     private bool ShowDialog(IWin32Window owner = null)
     {
-      // The lifecycle is closed in finally, so it is reported as Confirmed or Cancelled even if
+      // The lifecycle is closed in finally, so it is reported as Ok or Cancel even if
       // the picker throws.
       var lifecycle = DialogLifecycle.PublishShown(typeof(FolderSelectDialog), true, DialogUiFramework.WinForms, null);
       var success = false;
@@ -33,8 +33,8 @@ namespace Zaldaren.Windows.Forms
       finally
       {
         lifecycle?.Close(success ?
-            DialogLifecycleResult.Confirmed :
-            DialogLifecycleResult.Cancelled);
+            DialogLifecycleResult.Ok :
+            DialogLifecycleResult.Cancel);
       }
     }
 
