@@ -281,17 +281,20 @@ namespace CefSharp
         }
     }
 
-    /// <summary>A focus handler that lets the browser take the focus.</summary>
-    public class DefaultFocusHandler : IFocusHandler
+    namespace WinForms.Internals
     {
-        public virtual void OnGotFocus(IWebBrowser chromiumWebBrowser, IBrowser browser)
+        /// <summary>A focus handler that lets the browser take the focus.</summary>
+        public class DefaultFocusHandler : IFocusHandler
         {
-        }
+            public virtual void OnGotFocus(IWebBrowser chromiumWebBrowser, IBrowser browser)
+            {
+            }
 
-        public virtual bool OnSetFocus(IWebBrowser chromiumWebBrowser, IBrowser browser, CefFocusSource source) => false;
+            public virtual bool OnSetFocus(IWebBrowser chromiumWebBrowser, IBrowser browser, CefFocusSource source) => false;
 
-        public virtual void OnTakeFocus(IWebBrowser chromiumWebBrowser, IBrowser browser, bool next)
-        {
+            public virtual void OnTakeFocus(IWebBrowser chromiumWebBrowser, IBrowser browser, bool next)
+            {
+            }
         }
     }
 

@@ -63,7 +63,7 @@ namespace Zaldaren.Windows.Forms.Publishing
                     // before the derived constructor body has run.
                     LanguageOutputType = this.SupportsCombiningLanguagesIntoSinglePackage
                         ? LanguageOutputType.CombinedIntoOneFolder
-                        : LanguageOutputType.OutputFolderPerLanguage;
+                        : LanguageOutputType.SeparatedIntoIndividualFolders;
 
                     labelProgressLanguage = new ProgressLabel() { LabelType = MetroLabelType.SubHeader, Visible = false };
                     base.Controls.Add(labelProgressLanguage);
@@ -121,6 +121,16 @@ namespace Zaldaren.Windows.Forms.Publishing
                 // currently selected, so a hidden tab cannot change it.
                 SetIsValid(base.ParentForm as IPublish, isValid);
             }
+        }
+
+        /// <summary>
+        /// Runs the panel's validation; false when it cancels.
+        /// </summary>
+        public bool NotifyValidating()
+        {
+            var e = new CancelEventArgs();
+            OnValidating(e);
+            return !e.Cancel;
         }
 
         private void SetIsValid(IPublish publish, bool isPublishValid)

@@ -1,6 +1,5 @@
 using Zaldaren.Doubles.Windows.Forms;
 using System;
-using Zaldaren.Publishing;
 using Zaldaren.Doubles.Xml;
 using Zaldaren.Translation;
 

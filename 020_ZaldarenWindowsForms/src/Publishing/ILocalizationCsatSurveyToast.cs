@@ -1,4 +1,3 @@
-using Zaldaren.Publishing;
 
 namespace Zaldaren.Windows.Forms.Publishing
 {

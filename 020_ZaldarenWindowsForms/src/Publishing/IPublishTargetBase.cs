@@ -1,7 +1,6 @@
 using System;
 using Zaldaren.Doubles.Windows.Forms;
 using System.Windows.Forms;
-using Zaldaren.Publishing;
 using System.Collections.Generic;
 using Zaldaren.Translation;
 

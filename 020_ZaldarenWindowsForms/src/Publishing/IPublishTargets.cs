@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Zaldaren.Doubles.Windows.Forms;
-using Zaldaren.Model.Data;
 using System.Drawing;
 using Zaldaren.Translation;
 

@@ -1,6 +1,4 @@
-using Zaldaren.Model.Indexing;
 using Zaldaren.Model.Text;
-using Zaldaren.Tools;
 
 namespace Zaldaren.Windows.Forms.Spelling
 {

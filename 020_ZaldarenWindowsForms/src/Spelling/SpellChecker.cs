@@ -18,7 +18,6 @@ using Zaldaren.Model.Text;
 using Zaldaren.Collections;
 using Zaldaren;
 using Zaldaren.Runtime.InteropServices;
-using Composition;
 using Zaldaren.Configuration;
 using Zaldaren.Text;
 

@@ -1,0 +1,29 @@
+using System.Drawing;
+using Zaldaren.Model;
+
+namespace Zaldaren.Windows.Forms.Publishing
+{
+    /// <summary>
+    /// One place to publish to, as the publish dialog shows it: its tab (name, icon, whether it
+    /// may be used) and the settings panel it brings.
+    /// </summary>
+    public interface IPublishTarget
+    {
+        string Name { get; }
+        Image Icon { get; }
+        IPublishTargetBase UI { get; }
+        IPublishTargets PublishTargets { get; }
+        IProjectMetadata ProjectMetadata { get; }
+        bool FeatureEnabled { get; }
+        /// <summary>
+        /// The help topic the tab's "learn more" link opens while the feature is not enabled; null
+        /// shows no link.
+        /// </summary>
+        InProductContentId? LearnMoreContentIdForDisabledUi { get; }
+        bool SupportsLanguages { get; }
+        bool SupportsPublishFormats { get; }
+        bool SupportsPropertiesControls { get; }
+        bool SupportsMobileControls { get; }
+        bool ExposesPlayerOptions { get; }
+    }
+}
