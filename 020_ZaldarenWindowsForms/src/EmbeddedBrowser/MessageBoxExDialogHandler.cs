@@ -26,10 +26,10 @@ public class MessageBoxExDialogHandler : IJsDialogHandler
                 switch (dialogType)
                 {
                     case CefJsDialogType.Confirm:
-                        return MessageBoxEx.Show(messageText, Resources.Confirmation, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
+                        return MessageBoxEx.Show(messageText, Properties.Resources.Confirmation, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
                     case CefJsDialogType.Alert:
                         // An alert offers only OK, so it reports true when dismissed with OK.
-                        return MessageBoxEx.Show(messageText, Resources.Alert, MessageBoxButtons.OK, MessageBoxIcon.Warning) == DialogResult.OK;
+                        return MessageBoxEx.Show(messageText, Properties.Resources.Alert, MessageBoxButtons.OK, MessageBoxIcon.Warning) == DialogResult.OK;
                     case CefJsDialogType.Prompt:
                         return null;
                     default:

@@ -67,9 +67,9 @@ namespace Zaldaren.Windows.Forms.Spelling
 		public NumberingFormat(PARAFORMAT2 pf)
 		{
 			// validate Numbering
-			this.Numbering = (Numbering)((int)(((pf.dwMask) & PARAFORMATMask.PFM_NUMBERING) > 0 ? pf.wNumbering : -1));
+			this.Numbering = (Numbering)((int)(((pf.dwMask) & ParaFormatMask.PFM_NUMBERING) > 0 ? pf.wNumbering : -1));
 			// validate NumberingStyle
-			this.NumberingStyle = (NumberingStyle)((int)(((pf.dwMask) & PARAFORMATMask.PFM_NUMBERINGSTYLE) > 0 ? pf.wNumberingStyle : -1));
+			this.NumberingStyle = (NumberingStyle)((int)(((pf.dwMask) & ParaFormatMask.PFM_NUMBERINGSTYLE) > 0 ? pf.wNumberingStyle : -1));
 		}
 
 	}

@@ -255,7 +255,7 @@ namespace Zaldaren.Windows.Forms.Spelling
 
                 var align = this.DefaultAlignment;
 
-                if (align != HorizontalAlign.Default)
+                if (align != HorizontalAlign.Left)
                 {
                     sb.Replace(
                			align == HorizontalAlign.Center

@@ -19,6 +19,7 @@ using Zaldaren.Collections;
 using Zaldaren;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Configuration;
+using Zaldaren.MemoryManagement.Platform;
 using Zaldaren.Text;
 
 namespace Zaldaren.Windows.Forms.Spelling;
@@ -26,6 +27,9 @@ namespace Zaldaren.Windows.Forms.Spelling;
 public sealed class SpellChecker : SSCE, IDisposable, ISpellChecker
 {
     private static int _lexiconversion;
+
+    // The engine's licence key is not shipped here: none is set, and the engine refuses it.
+    private static readonly uint LicenseKey;
 
     static SpellChecker()
     {

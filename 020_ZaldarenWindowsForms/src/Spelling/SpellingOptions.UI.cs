@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using Zaldaren.Windows.Forms.ContextMenus;
 using Zaldaren.Windows.Forms.Metro;
 
 using Control = System.Windows.Forms.Control;

@@ -153,7 +153,7 @@ namespace Zaldaren.Windows.Forms.Spelling
     }
     #endregion
 
-    protected override Ribbon.InProductContentId? InProductContentId => Ribbon.InProductContentId.EditorSpellingAutoCorrect;
+    protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.EditorSpellingAutoCorrect;
 
     MetroLabel labelWord;
     MetroTextBox textBoxWord;
