@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Xml.Serialization;
-using Zaldaren.Attributes;
+using Zaldaren.DataModel.Attributes;
 
 namespace Zaldaren.Enums;
 
