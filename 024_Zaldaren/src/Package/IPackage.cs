@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using IPartExtensionProvider = Zaldaren.DataModel.Package.IPartExtensionProvider;
 
 namespace Zaldaren.Package;
 
