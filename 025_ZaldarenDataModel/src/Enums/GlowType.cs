@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 
 using Zaldaren.DataModel.Design.Appearance;
 using Zaldaren.Enums;
-using Zaldaren.DataModel.Attributes;
+using Zaldaren.Attributes;
 
 namespace Zaldaren.DataModel.Enums
 {

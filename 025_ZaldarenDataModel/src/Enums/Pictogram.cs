@@ -1,4 +1,5 @@
 using Zaldaren.DataModel.Attributes;
+using LocalizableDescriptionAttribute = Zaldaren.Attributes.LocalizableDescriptionAttribute;
 namespace Zaldaren.DataModel.Enums
 {
     /// <summary>

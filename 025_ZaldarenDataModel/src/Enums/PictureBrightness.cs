@@ -1,4 +1,4 @@
-using Zaldaren.DataModel.Attributes;
+using Zaldaren.Attributes;
 
 namespace Zaldaren.DataModel.Enums
 {

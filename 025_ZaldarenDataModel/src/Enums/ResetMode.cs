@@ -1,4 +1,4 @@
-using Zaldaren.DataModel.Attributes;
+using Zaldaren.Attributes;
 using System.Xml.Serialization;
 
 namespace Zaldaren.DataModel.Enums

@@ -1,7 +1,7 @@
 using System.Xml.Serialization;
 
 
-using Zaldaren.DataModel.Attributes;
+using Zaldaren.Attributes;
 
 namespace Zaldaren.DataModel.Enums
 {

@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 
-using Zaldaren.DataModel.Attributes;
+using Zaldaren.Attributes;
 
 namespace Zaldaren.DataModel.Enums
 {

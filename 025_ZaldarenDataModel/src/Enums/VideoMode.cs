@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 
 
-using Zaldaren.DataModel.Attributes;
+using Zaldaren.Attributes;
 
 namespace Zaldaren.DataModel.Enums
 {
