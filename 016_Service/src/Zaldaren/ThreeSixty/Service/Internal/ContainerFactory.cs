@@ -17,11 +17,13 @@ namespace Zaldaren.ThreeSixty.Service.Internal
     internal sealed class ContainerFactory : ProductContainerFactory
     {
         private readonly IDesktopServiceConfiguration desktopServiceConfiguration;
+        private readonly ILogsDirectory logsDirectory;
 
         public ContainerFactory(IDesktopServiceConfiguration desktopServiceConfiguration, ILogsDirectory logsDirectory)
             : base(Product.DesktopService, logsDirectory)
         {
             this.desktopServiceConfiguration = desktopServiceConfiguration;
+            this.logsDirectory = logsDirectory;
         }
 
         /// <summary>
@@ -32,6 +34,11 @@ namespace Zaldaren.ThreeSixty.Service.Internal
         {
             // Base registrations come first so the product modules below can replace them.
             base.RegisterComponents(containerBuilder);
+            // Error reports are kept in the logs folder and analytics sent nowhere, as in the other
+            // background programs; the product container registers neither.
+            containerBuilder.RegisterModule(new ErrorReporting.MinimalErrorReporterStartupModule(Product.DesktopService, sendSynchronous: true, logsDirectory, "DesktopService", "Zaldaren.ThreeSixty.Service"));
+            containerBuilder.RegisterModule(new ErrorReporting.MinimalErrorReporterModule(isDev: false));
+            containerBuilder.RegisterModule(new Analytics.MinimalAnalyticsModule());
             containerBuilder.RegisterModule(new Api.Module());
             containerBuilder.RegisterModule(new Core.Module());
             containerBuilder.RegisterModule(new ContentLibrary.Core.Module());
