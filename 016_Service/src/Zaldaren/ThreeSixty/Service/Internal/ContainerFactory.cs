@@ -26,6 +26,10 @@ namespace Zaldaren.ThreeSixty.Service.Internal
             this.logsDirectory = logsDirectory;
         }
 
+        // As in the 360 app: the service has no window that saves settings, so each update is
+        // persisted (and 041's settings get their ISettingsUpdater).
+        protected override bool AlwaysPersistSettingsUpdates => true;
+
         /// <summary>
         /// Autofac uses the last registration for a service, so modules added later override the
         /// same services from earlier ones.
