@@ -1,6 +1,7 @@
 using System.Xml.Serialization;
 
 using Zaldaren.Attributes;
+using ArrowSizeAttribute = Zaldaren.Enums.ArrowSizeAttribute;
 
 namespace Zaldaren.DataModel.Enums
 {
