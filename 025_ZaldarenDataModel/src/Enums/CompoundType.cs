@@ -1,4 +1,5 @@
 using System.Xml.Serialization;
+using CompoundTypeAttribute = Zaldaren.Enums.CompoundTypeAttribute;
 
 namespace Zaldaren.DataModel.Enums
 {
