@@ -42,9 +42,9 @@ namespace Zaldaren.ThreeSixty.Core.Internal
 
             foreach (var downloadableAssetType in downloadableAssetTypes)
             {
-                // maxActiveDownloads must hold an entry for every enum value, or the indexer
-                // throws and construction fails.
-                var downloader = assetDownloaderFactory.Create(apiAssetDownloadFactory, maxActiveDownloads[downloadableAssetType]);
+                // A type without a limit of its own in maxActiveDownloads runs one download at a
+                // time.
+                var downloader = assetDownloaderFactory.Create(apiAssetDownloadFactory, maxActiveDownloads.TryGetValue(downloadableAssetType, out var limit) ? limit : 1);
 
                 // Re-raises child events with this instance as sender, so subscribers only need to
                 // watch the consolidated downloader.

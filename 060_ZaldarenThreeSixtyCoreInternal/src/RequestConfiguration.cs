@@ -21,6 +21,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         private SubscriptionRegion subscriptionRegion;
         private readonly IProxyProvider proxyProvider;
         private readonly ILegacyAnalytics analytics;
+        private readonly IThreeSixtyEnvironmentSettings environmentSettings;
         private readonly IDisposable networkEnvironmentSubscription;
         private readonly IDisposable sessionObservableSubscription;
 
@@ -37,10 +38,11 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             
         };
 
-        public RequestConfiguration(IProxyProvider proxyProvider, ILegacyAnalytics analytics, IObservable<INetworkEnvironment> networkEnvironmentObservable, IObservable<ISession> sessionObservable)
+        public RequestConfiguration(IProxyProvider proxyProvider, ILegacyAnalytics analytics, IObservable<INetworkEnvironment> networkEnvironmentObservable, IObservable<ISession> sessionObservable, IThreeSixtyEnvironmentSettings environmentSettings)
         {
             this.proxyProvider = proxyProvider;
             this.analytics = analytics;
+            this.environmentSettings = environmentSettings;
             // Starts on Production/Global until the network or session streams push values.
             environment = Environment.Production;
             subscriptionRegion = SubscriptionRegion.Global;
@@ -98,7 +100,10 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         {
             // Both inputs are set before this runs, so stage and region are read together; a
             // session update with stage on and Eu region yields StagingEu.
-            var calculatedEnvironment = environmentLookup[(UseStageEnvironment, subscriptionRegion)];
+            // A region with no environment of its own (no subscription yet, US, CN) uses the global one.
+            var calculatedEnvironment = environmentLookup.TryGetValue((UseStageEnvironment, subscriptionRegion), out var regional)
+                ? regional
+                : environmentLookup[(UseStageEnvironment, SubscriptionRegion.Global)];
 
             // Reference comparison: Updated fires only on a real switch, so repeated pushes of the
             // same settings stay quiet.
@@ -109,7 +114,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             }
 
             // The endpoint name is written on every call, even when the environment is unchanged.
-            Zaldaren.Configuration.Instances.ThreeSixtyEnvironmentSettings.EndpointName = environment.Name;
+            environmentSettings.EndpointName = environment.Name;
         }
 
         private void NotifyUpdated()

@@ -223,7 +223,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
 
             if (operation != null)
             {
-                Zaldaren.ThreeSixty.Model.Instances.Analytics.Track("sign-in-state", new Dictionary<string, object>()
+                Zaldaren.ThreeSixty.Model.Instances.Analytics?.Track("sign-in-state", new Dictionary<string, object>()
                 {
                     { "operation", operation },
                     { "result", result.Session.SignInResult.ToString() },
@@ -247,7 +247,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
 
                 // Not awaited, so a slow or failing report does not delay the state update or the
                 // events below.
-                Zaldaren.ThreeSixty.Model.Instances.ErrorReporter.SendSilentlyAsync(sessionChangedException).Forget();
+                Zaldaren.ThreeSixty.Model.Instances.ErrorReporter?.SendSilentlyAsync(sessionChangedException).Forget();
             }
 
             // Stored before the events are raised, so the next operation sees this session.

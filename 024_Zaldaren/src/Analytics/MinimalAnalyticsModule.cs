@@ -33,6 +33,10 @@ public sealed class MinimalAnalyticsModule : Autofac.Module
 			.AsImplementedInterfaces()
 			.SingleInstance();
 
+		containerBuilder.RegisterType<LegacyAnalytics>()
+			.As<ILegacyAnalytics>()
+			.SingleInstance();
+
 		containerBuilder.Register(CreateStandardAnalytics)
 			.As<IStandardAnalytics>()
 			.SingleInstance();

@@ -16,6 +16,15 @@ internal sealed class Module : Autofac.Module
             .AsImplementedInterfaces()
             .SingleInstance();
 
+        builder.RegisterType<Zaldaren.Doubles.EnvironmentWrapper>()
+            .AsImplementedInterfaces()
+            .SingleInstance();
+        builder.RegisterType<Zaldaren.Doubles.DateTimeOffsetWrapper>()
+            .AsImplementedInterfaces()
+            .SingleInstance();
+        builder.RegisterType<Zaldaren.Net.Http.UserAgent>()
+            .AsImplementedInterfaces()
+            .SingleInstance();
         builder.RegisterModule(new MinimalMemoryManagementModule());
     }
 }

@@ -31,6 +31,10 @@ namespace Zaldaren.ThreeSixty.Core
 
             builder.RegisterType<Zaldaren.ErrorReporting.BackgroundServiceErrorReportView>().AsImplementedInterfaces().SingleInstance();
 
+            // The 360 JSON form (ruby-cased names), for the network environment messages and the
+            // JSON clients that take the serializer from the container.
+            builder.RegisterType<Zaldaren.IO.RubyCaseJsonConvertSerializer>().As<Zaldaren.IO.ISerializer>().SingleInstance();
+
             // Auto-activated, so network environment tracking starts at container build rather
             // than on first use.
             builder.RegisterType<Zaldaren.ThreeSixty.Model.NetworkEnvironmentObservable>().AsImplementedInterfaces().SingleInstance().AutoActivate();
@@ -543,13 +547,13 @@ namespace Zaldaren.ThreeSixty.Core
             // itself. Each call creates a new TemplatesSynchronizer, since that registration is
             // not a singleton.
             builder
-                .Register(ctx => new Zaldaren.ThreeSixty.Core.Internal.ManifestSynchronizer<Zaldaren.ThreeSixty.Model.ITemplateManifest, object>(ctx.Resolve<System.Func<Zaldaren.ThreeSixty.Model.ITemplateManifest, Zaldaren.ThreeSixty.Core.Internal.TemplatesSynchronizer>>(), ctx.Resolve<Zaldaren.ThreeSixty.Model.ITypePersistence<Zaldaren.ThreeSixty.Model.ITemplateManifest>>(), ctx.ResolveKeyed<Zaldaren.ThreeSixty.Api.IJsonClient>(JsonClientKeys.Templates)))
+                .Register(ctx => new Zaldaren.ThreeSixty.Core.Internal.ManifestSynchronizer<Zaldaren.ThreeSixty.Model.ITemplateManifest, object>(ctx.Resolve<System.Func<Zaldaren.ThreeSixty.Model.ITemplateManifest, Zaldaren.ThreeSixty.Core.Internal.TemplatesSynchronizer>>(), ctx.Resolve<Zaldaren.ThreeSixty.Model.ITypePersistence<Zaldaren.ThreeSixty.Model.ITemplateManifest>>(), ctx.ResolveKeyed<Zaldaren.ThreeSixty.Api.IJsonClient>(JsonClientKeys.ContentLibraryTemplates)))
                 .AsImplementedInterfaces()
                 .Keyed<Zaldaren.ThreeSixty.Core.Internal.ISynchronizer>(SynchronizerKeys.Templates)
                 .SingleInstance();
 
             builder
-                .Register(ctx => new Zaldaren.ThreeSixty.Core.Internal.ManifestSynchronizer<Zaldaren.ThreeSixty.Model.ICharacterManifest, object>(ctx.Resolve<System.Func<Zaldaren.ThreeSixty.Model.ICharacterManifest, Zaldaren.ThreeSixty.Core.Internal.CharactersSynchronizer>>(), ctx.Resolve<Zaldaren.ThreeSixty.Model.ITypePersistence<Zaldaren.ThreeSixty.Model.ICharacterManifest>>(), ctx.ResolveKeyed<Zaldaren.ThreeSixty.Api.IJsonClient>(JsonClientKeys.Characters)))
+                .Register(ctx => new Zaldaren.ThreeSixty.Core.Internal.ManifestSynchronizer<Zaldaren.ThreeSixty.Model.ICharacterManifest, object>(ctx.Resolve<System.Func<Zaldaren.ThreeSixty.Model.ICharacterManifest, Zaldaren.ThreeSixty.Core.Internal.CharactersSynchronizer>>(), ctx.Resolve<Zaldaren.ThreeSixty.Model.ITypePersistence<Zaldaren.ThreeSixty.Model.ICharacterManifest>>(), ctx.ResolveKeyed<Zaldaren.ThreeSixty.Api.IJsonClient>(JsonClientKeys.ContentLibraryCharacters)))
                 .AsImplementedInterfaces()
                 .Keyed<Zaldaren.ThreeSixty.Core.Internal.ISynchronizer>(SynchronizerKeys.Characters)
                 .SingleInstance();
@@ -562,7 +566,7 @@ namespace Zaldaren.ThreeSixty.Core
 
             builder
                 .RegisterType<Zaldaren.ThreeSixty.Core.Internal.ProductManifestSynchronizer>()
-                .WithKeyedParameter(typeof(Zaldaren.ThreeSixty.Api.IJsonClient), JsonClientKeys.Products)
+                .WithKeyedParameter(typeof(Zaldaren.ThreeSixty.Api.IJsonClient), JsonClientKeys.ProductsWithFallback)
                 .Keyed<Zaldaren.ThreeSixty.Core.Internal.ISynchronizer>(SynchronizerKeys.Products)
                 .AsImplementedInterfaces()
                 .SingleInstance();
@@ -677,11 +681,11 @@ namespace Zaldaren.ThreeSixty.Core
                 .SingleInstance();
 
             // Initialize runs once, right after the singleton is created. The library reads
-            // through the consolidated asset factory and the LocalDatabase JSON client.
+            // through the consolidated asset factory and the maintenance (version status) JSON client.
             builder
                 .RegisterType<Zaldaren.ThreeSixty.Core.Internal.ProductLibrary>()
                 .WithKeyedParameter(typeof(Zaldaren.ThreeSixty.Model.IPackageAssetFactory<Zaldaren.ThreeSixty.Model.IProductMeta>), AssetFactoryKeys.LocalAppDataConsolidated)
-                .WithKeyedParameter(typeof(Zaldaren.ThreeSixty.Api.IJsonClient<string>), JsonClientKeys.LocalDatabase)
+                .WithKeyedParameter(typeof(Zaldaren.ThreeSixty.Api.IJsonClient<string>), JsonClientKeys.Maintenance)
                 .AsImplementedInterfaces()
                 .SingleInstance()
                 .OnActivated(args => args.Instance.Initialize());

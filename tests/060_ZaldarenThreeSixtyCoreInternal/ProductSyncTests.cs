@@ -1,0 +1,44 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Autofac;
+using Xunit;
+using Zaldaren.Ioc;
+using Zaldaren.ThreeSixty.Core.Internal;
+using Zaldaren.ThreeSixty.Model;
+
+namespace Zaldaren.Tests.ThreeSixtyCore
+{
+    /// <summary>
+    /// Sign-in by code exchange as the service does it, behind the subscription check (the stand-in
+    /// has no subscription for anybody); then the product manifest synchronized with the signed-in
+    /// tokens, and one product's package downloaded into the local store.
+    /// </summary>
+    [Collection(ServiceContainerCollection.Name)]
+    public sealed class ProductSyncTests
+    {
+        private readonly ServiceContainerFixture fixture;
+
+        public ProductSyncTests(ServiceContainerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        [Fact]
+        public async Task SignInWithoutSubscriptionIsRefusedButTheProductManifestSyncsAndOneAssetDownloads()
+        {
+            var session = await fixture.Container.Resolve<Zaldaren.ThreeSixty.Model.ISignIn>()
+                .ExchangeCodeAsync(fixture.Service.SignInUser("author@example.com"), null, "http://127.0.0.1/callback");
+            Assert.Equal(SignInResult.SignedOutInvalidSubscription, session.SignInResult);
+            Assert.Equal("author@example.com", session.EmailAddress);
+
+            var package = new byte[] { 0x50, 0x4B, 5, 6, 7 };
+            fixture.Service.PublishProduct("storyline", "3.90.1", fixture.Service.Store("setup.exe", package));
+            await fixture.Container.ResolveKeyed<ISynchronizer>(SynchronizerKeys.Products).SynchronizeAsync();
+
+            var library = fixture.Container.Resolve<IProductLibrary>();
+            var meta = Assert.Single(library.Metas.Where(m => m.Id == "storyline"));
+            var download = fixture.Container.Resolve<IPackageDownloader<IProductMeta>>().Create(meta);
+            Assert.Equal(DownloadResultStatus.Succeeded, (await download.ExecuteTask).Status);
+        }
+    }
+}
