@@ -1,0 +1,28 @@
+using System;
+using Zaldaren.Model.Text;
+
+namespace Zaldaren.Windows.Forms.Spelling
+{
+    /// <summary>
+    /// A hyperlink in a text box's text: its id, where it starts, how many characters it covers,
+    /// and its text.
+    /// </summary>
+    public class HyperlinkFormat : IHyperlink
+    {
+        public HyperlinkFormat(Guid id, string text, int start, int length)
+        {
+            Id = id;
+            Text = text;
+            Start = start;
+            Length = length;
+        }
+
+        public Guid Id { get; }
+
+        public int Start { get; }
+
+        public int Length { get; }
+
+        public string Text { get; set; }
+    }
+}
