@@ -47,7 +47,7 @@ namespace Zaldaren.Windows.Forms
             var wndDC = user32.GetDC(wnd);
             // A memory DC compatible with the desktop is kept for the control's lifetime, so
             // header text can be measured without a window DC. The screen DC is released at once.
-            workdc = new DcSafeHandle(gdi32.CreateCompatibleDC(new(this, wndDC)));
+            workdc = new DcSafeHandle(gdi32.CreateCompatibleDC(new System.Runtime.InteropServices.HandleRef(this, wndDC)));
             user32.ReleaseDC(wnd, wndDC);
         }
 

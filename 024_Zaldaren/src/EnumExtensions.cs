@@ -1,11 +1,13 @@
 using System;
+using System.ComponentModel;
 using System.Reflection;
 using System.Xml.Serialization;
 
 namespace Zaldaren;
 
 /// <summary>
-/// Names of enum values as the serialisers write them.
+/// Names of enum values as the serialisers write them, and their descriptions as the lists show
+/// them.
 /// </summary>
 public static class EnumExtensions
 {
@@ -26,5 +28,34 @@ public static class EnumExtensions
         var name = value.ToString();
         var field = value.GetType().GetField(name, BindingFlags.Public | BindingFlags.Static);
         return field?.GetCustomAttribute<XmlEnumAttribute>() ?? new XmlEnumAttribute(name);
+    }
+
+    /// <summary>
+    /// The value's text from the shared resources, keyed by the enum's type name and the value
+    /// ("TextAlign_Left"); null when the resources hold none.
+    /// </summary>
+    private static string GetResourceDescription(Enum value) =>
+        Zaldaren.Resources.Properties.Resources.ResourceManager.GetString(value.GetType().Name + "_" + value);
+
+    public static bool HasLocalizedDescription(this Enum value) => !string.IsNullOrEmpty(GetResourceDescription(value));
+
+    /// <summary>
+    /// The value's [Description] text, or its name when it has none.
+    /// </summary>
+    public static string GetDescriptionAttribute(this Enum value)
+    {
+        var name = value.ToString();
+        var field = value.GetType().GetField(name, BindingFlags.Public | BindingFlags.Static);
+        return field?.GetCustomAttribute<DescriptionAttribute>()?.Description ?? name;
+    }
+
+    /// <summary>
+    /// The value's text in the user's language where the resources hold one, else its
+    /// [Description] text or name.
+    /// </summary>
+    public static string GetLocalizedDescription(this Enum value)
+    {
+        var text = GetResourceDescription(value);
+        return string.IsNullOrEmpty(text) ? value.GetDescriptionAttribute() : text;
     }
 }

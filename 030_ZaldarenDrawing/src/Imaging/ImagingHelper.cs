@@ -10,6 +10,24 @@ namespace Zaldaren.Drawing.Imaging;
 /// </summary>
 public static partial class ImagingHelper {
     /// <summary>
+    /// Draws the source part of the image stretched over the destination.
+    /// </summary>
+    public static void StretchDraw(Graphics graphics, Rectangle destination, Rectangle source, Image image) =>
+        graphics.StretchDraw(destination, source, image);
+
+    /// <summary>
+    /// A soft shadow below and to the right of the bounds: three offset bands of fading black.
+    /// </summary>
+    public static void DrawDropShadow(Graphics graphics, Rectangle bounds)
+    {
+        for (int i = 3; i >= 1; i--)
+        {
+            using (var brush = new SolidBrush(Color.FromArgb(20 * (4 - i), Color.Black)))
+                graphics.FillRectangle(brush, new Rectangle(bounds.X + i, bounds.Y + i, bounds.Width, bounds.Height));
+        }
+    }
+
+    /// <summary>
     /// The same rectangle with a width and height that are not negative: a rectangle dragged
     /// up or left, or flipped by a transform, starts at its smallest corner.
     /// </summary>
