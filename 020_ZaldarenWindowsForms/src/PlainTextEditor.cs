@@ -7,7 +7,6 @@ using Zaldaren.Model.Text;
 using System;
 using System.Drawing;
 using Zaldaren.Model.Text.TextStyles;
-using Zaldaren.Text.Styles;
 
 namespace Zaldaren.Windows.Forms
 {

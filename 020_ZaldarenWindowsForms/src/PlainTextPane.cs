@@ -3,7 +3,6 @@ using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Text;
-using Zaldaren.Text.Styles;
 using Zaldaren.Text.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Drawing.Text;
