@@ -1,11 +1,16 @@
 namespace Zaldaren.Windows.Forms;
 
+using System;
 using System.Reactive;
 using System.Reactive.Concurrency;
 
 using Autofac;
 using Autofac.Builder;
 using Autofac.Core;
+
+using Dialogs;
+
+using Ioc;
 
 using Runtime;
 

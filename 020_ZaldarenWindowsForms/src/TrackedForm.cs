@@ -21,7 +21,7 @@ public class TrackedForm : Form
         // visibility changes.
         if (Modal)
         {
-            dialogLifecycleSession = DialogLifecycle.PublishShown(GetType(), true, source: DialogMessageBoxSource);
+            dialogLifecycleSession = DialogLifecycle.PublishShown(GetType(), true, DialogUiFramework.WinForms, DialogMessageBoxSource);
         }
 
         base.OnShown(e);
@@ -35,7 +35,7 @@ public class TrackedForm : Form
         {
             if (Visible)
             {
-                dialogLifecycleSession ??= DialogLifecycle.PublishShown(GetType(), source: DialogMessageBoxSource);
+                dialogLifecycleSession ??= DialogLifecycle.PublishShown(GetType(), false, DialogUiFramework.WinForms, DialogMessageBoxSource);
             }
             else
             {
