@@ -158,6 +158,9 @@ namespace Zaldaren.Runtime.InteropServices
         OliveGreen = 0xd0,
         DarkGray = 0xe0,
         Gray = 0xf0,
+        // Colour 0 draws the underline in the text's colour; the colours are the high nibble.
+        Auto = Black,
+        Mask = 0xf0,
     }
 
     // Defines how the source of a character set translation is interpreted.
