@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using Zaldaren.Drawing;
+using TextAlign = Zaldaren.Enums.TextAlign;
 
 namespace Zaldaren.Windows.Forms.Spelling
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Text;
 using Zaldaren.Model;
-using Zaldaren.Model.Structs;
 using Zaldaren.Model.Text;
 using Zaldaren.Runtime.InteropServices;
 

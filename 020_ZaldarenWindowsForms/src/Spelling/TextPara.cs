@@ -11,7 +11,7 @@ using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Text;
 
 using static Zaldaren.Runtime.InteropServices.Messages;
-using static Zaldaren.Runtime.InteropServices.PARAFORMAT;
+using static Zaldaren.Runtime.InteropServices.ParaFormatMask;
 
 namespace Zaldaren.Windows.Forms.Spelling
 {
