@@ -28,8 +28,21 @@ namespace Zaldaren.Windows.Forms
             this.visualPos = mousePos;
         }
 
+        /// <summary>
+        /// Initializes a new instance for a side panel host that is (or is asked to be) displayed or closed.
+        /// </summary>
+        public SidePanelDisplayChangeEventArgs(bool displayed)
+        {
+            Displayed = displayed;
+        }
+
         #endregion
         #region Properties
+
+        /// <summary>
+        /// Gets whether the side panel host is displayed (open) rather than closed.
+        /// </summary>
+        public bool Displayed { get; }
 
         /// <summary>
         /// Gets the visual mouse position, inside the ruler control.

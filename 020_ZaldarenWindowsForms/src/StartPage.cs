@@ -132,9 +132,9 @@ public abstract class StartPage : BaseUserControl, IStartPage, INonClientControl
         RecentProjectsPolicy = recentProjectsPolicy;
         LibrarySection = librarySection;
         startPageContent = Autofac.ResolutionExtensions.Resolve<IStartPageContent>(
-            Configuration.ContainerFactoryBase.Container);
+            Zaldaren.Configuration.ContainerFactoryBase.Container);
         errorReporter = Autofac.ResolutionExtensions.Resolve<IErrorReporter>(
-            Configuration.ContainerFactoryBase.Container);
+            Zaldaren.Configuration.ContainerFactoryBase.Container);
         InitializeComponent();
 
         Padding = new Padding(417, 30, 0, 0);

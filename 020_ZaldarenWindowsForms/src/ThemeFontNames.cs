@@ -6,8 +6,8 @@ namespace Zaldaren.Windows.Forms
 {
     public static class ThemeFontNames
     {
-        private static readonly string FontHeadings = Resources.FontHeadings;
-        private static readonly string FontBody = Resources.FontBody;
+        private static readonly string FontHeadings = Zaldaren.Resources.Properties.Resources.FontHeadings;
+        private static readonly string FontBody = Zaldaren.Resources.Properties.Resources.FontBody;
 
         /// <summary>
         /// Theme fonts are recognised by a resource suffix on the name, with an ordinal,
@@ -71,7 +71,7 @@ namespace Zaldaren.Windows.Forms
         {
             if( !IsHeadingFontName( fontName ) )
             {
-                return string.Format( CultureInfo.CurrentCulture, Resources.FontNameHeadings, fontName );
+                return string.Format( CultureInfo.CurrentCulture, Zaldaren.Resources.Properties.Resources.FontNameHeadings, fontName );
             }
 
             return fontName;
@@ -81,7 +81,7 @@ namespace Zaldaren.Windows.Forms
         {
             if( !IsBodyFontName( fontName ) )
             {
-                return string.Format( CultureInfo.CurrentCulture, Resources.FontNameBody, fontName );
+                return string.Format( CultureInfo.CurrentCulture, Zaldaren.Resources.Properties.Resources.FontNameBody, fontName );
             }
 
             return fontName;

@@ -18,15 +18,15 @@ internal sealed class UpgradeMessageBox : IUpgradeMessageBox
                    string.Format(
                        CultureInfo.CurrentUICulture,
                        "{0}{1}{2}{1}{1}{3}",
-                       string.Format(CultureInfo.CurrentUICulture, Resources.Properties.Resources.PreviousVersionOfX,
-                           ProductInformation.Product),
+                       string.Format(CultureInfo.CurrentUICulture, Zaldaren.Resources.Properties.Resources.PreviousVersionOfX,
+                           Zaldaren.Instances.ProductInformation.Product),
                        Environment.NewLine,
-                       string.Format(CultureInfo.CurrentUICulture, Resources.Properties.Resources.UpgradeToX,
-                           ProductInformation.MonikeredProductName),
-                       Resources.Properties.Resources.DontWorryBackup),
+                       string.Format(CultureInfo.CurrentUICulture, Zaldaren.Resources.Properties.Resources.UpgradeToX,
+                           Zaldaren.Instances.ProductInformation.MonikeredProductName),
+                       Zaldaren.Resources.Properties.Resources.DontWorryBackup),
                    MessageBoxButtons.YesNo,
                    MessageBoxIcon.Information,
-                   [Resources.Properties.Resources.Upgrade, Resources.Properties.Resources.NotNow]) ==
+                   [Zaldaren.Resources.Properties.Resources.Upgrade, Zaldaren.Resources.Properties.Resources.NotNow]) ==
                DialogResult.Yes;
     }
 
@@ -36,8 +36,8 @@ internal sealed class UpgradeMessageBox : IUpgradeMessageBox
     public bool PromptToProceedWithoutBackup(IWin32Window parentWindow)
         => MessageBoxEx.Show(
                parentWindow,
-               Resources.Properties.Resources.UnableToCreateBackup,
-               Resources.Properties.Resources.BackupProject,
+               Zaldaren.Resources.Properties.Resources.UnableToCreateBackup,
+               Zaldaren.Resources.Properties.Resources.BackupProject,
                MessageBoxButtons.YesNo,
                MessageBoxIcon.Question) == DialogResult.Yes;
 }

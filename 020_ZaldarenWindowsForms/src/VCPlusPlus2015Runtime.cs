@@ -24,7 +24,7 @@ public static class VCPlusPlus2015Runtime
             Splash.Hide(1000);
             using LinkMessageBox failMessageBox = new(string.Format(
                                                           Properties.Resources.ProductNotInstalled,
-                                                          ProductInformation.AboutCommandProductName,
+                                                          Zaldaren.Instances.ProductInformation.AboutCommandProductName,
                                                           InProductContent.GetUrl(InProductContentId.NewTouch5ThroghTouch7)),
                                                       Properties.Resources.InstallIncomplete,
                                                       MessageBoxButtons.OK,

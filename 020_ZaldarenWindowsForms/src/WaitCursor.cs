@@ -64,7 +64,7 @@ public sealed class WaitCursor : IDisposable
                         properties.Add("wait-cursor", string.Join("\n\n---- Next Stack -----\n\n", StackTraces));
                     }
 
-                    Analytics.Track("performance", properties);
+                    Zaldaren.Instances.Analytics.Track("performance", properties);
                 }
 
                 Application.UseWaitCursor = false;
