@@ -21,8 +21,7 @@ namespace Zaldaren
 
         public static IAnalyticsSession AnalyticsSession { get; set; }
 
-        /// <summary>The product information the configuration holds (Configuration.Instances).</summary>
-        public static IProductInformation ProductInformation => Configuration.Instances.ProductInformationBase as IProductInformation;
+        public static IProductInformation ProductInformation { get; set; }
 
         private static readonly Lazy<Diagnostics.Instrumentation.IEventSources> eventSources =
             new(() => new Diagnostics.Instrumentation.EventSources());

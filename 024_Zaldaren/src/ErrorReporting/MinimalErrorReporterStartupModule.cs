@@ -46,6 +46,7 @@ namespace Zaldaren.ErrorReporting
             builder.RegisterModule(new ProductStartUpModule(product.ToString()));
             builder.RegisterType<ProductInformation>()
                 .As<IProductInformation>()
+                .OnActivated(args => Instances.ProductInformation = args.Instance)
                 .SingleInstance();
             builder.RegisterType<Identification>()
                 .As<IIdentification>()

@@ -28,6 +28,7 @@ internal sealed class StartUpModule(Product product, ILogsDirectory logsDirector
 
         builder.RegisterType<ProductInformation>()
             .As<IProductInformation>()
+            .OnActivated(args => Instances.ProductInformation = args.Instance)
             .SingleInstance();
 
         builder.RegisterType<Identification>()
