@@ -22,15 +22,18 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         private readonly ISignInPersistence signInPersistence;
         private readonly IIdentityModelDiscoveryClient discoveryClient;
         private readonly IOidcConfig oidcConfig;
+        private readonly IApiUriSettingsService apiUriSettingsService;
 
         public DiscoveryClient(
             ISignInPersistence signInPersistence,
             IIdentityModelDiscoveryClient discoveryClient,
-            IOidcConfig oidcConfig)
+            IOidcConfig oidcConfig,
+            IApiUriSettingsService apiUriSettingsService)
         {
             this.signInPersistence = signInPersistence;
             this.discoveryClient = discoveryClient;
             this.oidcConfig = oidcConfig;
+            this.apiUriSettingsService = apiUriSettingsService;
         }
 
         public async Task<IDiscoveryResponse> GetAsync(bool forceUpdate = false)
@@ -93,7 +96,11 @@ namespace Zaldaren.ThreeSixty.Core.Internal
 
             // Rebuilding from raw JSON reapplies the configured authority and extra endpoint
             // addresses as the discovery policy.
-            return (new DiscoveryResponseWrapper(rawJson, oidcConfig), timestamp);
+            // The sign-in server named in the API URI settings ("oidc"), if any, is the authority.
+            var authority = apiUriSettingsService.TryGetServiceOverride("oidc", out var authorityOverride)
+                ? authorityOverride.ToString().TrimEnd('/')
+                : null;
+            return (new DiscoveryResponseWrapper(rawJson, oidcConfig, authority), timestamp);
         }
     }
 }

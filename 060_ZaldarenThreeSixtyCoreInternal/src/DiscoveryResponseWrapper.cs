@@ -27,12 +27,12 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         /// The cast requires AdditionalEndpointAddresses to actually implement
         /// ICollection&lt;string&gt;, otherwise construction throws.
         /// </summary>
-        public DiscoveryResponseWrapper(string rawJson, IOidcConfig oidcConfig) : this(
+        public DiscoveryResponseWrapper(string rawJson, IOidcConfig oidcConfig, string authority = null) : this(
             FromRaw(
                 rawJson,
                 new DiscoveryPolicy
                 {
-                    Authority = oidcConfig.Authority,
+                    Authority = authority ?? oidcConfig.Authority,
                     AdditionalEndpointBaseAddresses = (ICollection<string>)oidcConfig.AdditionalEndpointAddresses
                 }))
         {

@@ -17,10 +17,12 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         private int disposed;
 
         private DiscoveryDocumentClient discoveryClient;
+        private readonly IApiUriSettingsService apiUriSettingsService;
 
-        public IdentityModelDiscoveryClient(IOidcConfig oidcConfig, IProxyProvider proxyProvider, IRequestConfiguration requestConfiguration)
+        public IdentityModelDiscoveryClient(IOidcConfig oidcConfig, IProxyProvider proxyProvider, IRequestConfiguration requestConfiguration, IApiUriSettingsService apiUriSettingsService)
         {
             this.oidcConfig = oidcConfig;
+            this.apiUriSettingsService = apiUriSettingsService;
             this.proxyProvider = proxyProvider;
             this.requestConfiguration = requestConfiguration;
             this.discoveryClient = this.CreateClient();
@@ -48,7 +50,11 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         {
             var proxy = this.proxyProvider.GetProxy();
 
-            var discoveryClient = new DiscoveryDocumentClient(this.oidcConfig.Authority, innerHttpMessageHandler: new HttpClientHandler
+            // The "oidc" entry of the API URI override file names another sign-in server.
+            var authority = this.apiUriSettingsService.TryGetServiceOverride("oidc", out var authorityOverride)
+                ? authorityOverride.ToString().TrimEnd('/')
+                : this.oidcConfig.Authority;
+            var discoveryClient = new DiscoveryDocumentClient(authority, innerHttpMessageHandler: new HttpClientHandler
             {
                 Proxy = proxy
             });

@@ -71,8 +71,11 @@ namespace Zaldaren.Stubs.ThreeSixty
             return code;
         }
 
-        /// <summary>Puts a product, with one stored upload as its package, on the product manifest.</summary>
-        public void PublishProduct(string id, string version, string uploadKey)
+        /// <summary>
+        /// Puts a product (a Windows desktop release of a family on a channel, ruby-cased as the
+        /// manifest names them), with one stored upload as its package, on the product manifest.
+        /// </summary>
+        public void PublishProduct(string id, string version, string uploadKey, string family = "storyline360", string channel = "stable")
         {
             var file = uploads[uploadKey];
             lock (products)
@@ -80,8 +83,13 @@ namespace Zaldaren.Stubs.ThreeSixty
                 products.Add(new Dictionary<string, object>
                 {
                     ["id"] = id,
+                    ["name"] = id,
                     ["version"] = version,
-                    ["package"] = new Dictionary<string, object> { ["url"] = UploadUri(uploadKey).ToString(), ["md5_checksum"] = Md5Hex(file.Content) }
+                    ["product_family"] = family,
+                    ["product_channel"] = channel,
+                    ["platform"] = new Dictionary<string, object> { ["os"] = "Windows", ["type"] = "Desktop" },
+                    ["published_at"] = DateTime.UtcNow.ToString("o"),
+                    ["package"] = new Dictionary<string, object> { ["url"] = UploadUri(uploadKey).ToString(), ["md5_checksum"] = Md5Hex(file.Content), ["file_size"] = file.Content.Length }
                 });
             }
         }

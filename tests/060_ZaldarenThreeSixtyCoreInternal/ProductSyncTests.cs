@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
@@ -11,7 +12,7 @@ namespace Zaldaren.Tests.ThreeSixtyCore
     /// <summary>
     /// Sign-in by code exchange as the service does it, behind the subscription check (the stand-in
     /// has no subscription for anybody); then the product manifest synchronized with the signed-in
-    /// tokens, and one product's package downloaded into the local store.
+    /// tokens, and one product's package downloaded into the local app-data store.
     /// </summary>
     [Collection(ServiceContainerCollection.Name)]
     public sealed class ProductSyncTests
@@ -35,10 +36,19 @@ namespace Zaldaren.Tests.ThreeSixtyCore
             fixture.Service.PublishProduct("storyline", "3.90.1", fixture.Service.Store("setup.exe", package));
             await fixture.Container.ResolveKeyed<ISynchronizer>(SynchronizerKeys.Products).SynchronizeAsync();
 
-            var library = fixture.Container.Resolve<IProductLibrary>();
-            var meta = Assert.Single(library.Metas.Where(m => m.Id == "storyline"));
+            var manifest = await fixture.Container.Resolve<ITypePersistence<IPackageManifest<IProductMeta>>>().LoadAsync();
+            var meta = Assert.Single(manifest.Metas);
+            Assert.Equal("3.90.1", meta.Version.ToString());
             var download = fixture.Container.Resolve<IPackageDownloader<IProductMeta>>().Create(meta);
             Assert.Equal(DownloadResultStatus.Succeeded, (await download.ExecuteTask).Status);
+            var stored = fixture.Container.ResolveKeyed<IPackageAssetFactory<IProductMeta>>(AssetFactoryKeys.Network).LoadPackage(meta);
+            using var file = new MemoryStream();
+            using (var stream = fixture.Container.ResolveKeyed<IPersistence>(LocationKeys.LocalAppData).OpenStream(stored))
+            {
+                stream.CopyTo(file);
+            }
+
+            Assert.Equal(package, file.ToArray());
         }
     }
 }

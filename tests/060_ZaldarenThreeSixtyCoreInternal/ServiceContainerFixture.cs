@@ -14,23 +14,16 @@ namespace Zaldaren.Tests.ThreeSixtyCore
     /// <summary>
     /// The 360 service's container (the API, core and content library modules, as the service's
     /// container factory joins them) over a home folder of its own, with every 360 service address
-    /// pointed at the stand-in through the API URI override file. The process's one container is
-    /// set aside while these tests run (their collection runs alone) and put back after.
+    /// pointed at the stand-in through the API URI settings. The process's one container is set
+    /// aside while these tests run (their collection runs alone) and put back after.
     /// </summary>
     public sealed class ServiceContainerFixture : IDisposable
     {
-        private static readonly string[] ServiceNames =
-        {
-            "api-gateway", "360-content-library-images", "360-content-pass-v2", "360-course-translations", "360-products",
-            "360-review", "360-subscriptions", "ai-connect", "ai-connect-learner", "asset-library-api", "bridge-proxy",
-            "growth", "id-mapper", "media", "metrics", "orca-api", "rise-course-uploads", "status",
-            "storyline-cloud-manager", "storyline-telemetry", "team-slides", "zaldaren-id"
-        };
-
         private static readonly string[] HomeVariables = { "XDG_DATA_HOME", "XDG_CONFIG_HOME" };
 
         private readonly Dictionary<string, string> savedVariables;
         private readonly ILifetimeScope savedContainer;
+        private readonly IApiUriSettingsService savedApiUriSettings;
 
         public ServiceContainerFixture()
         {
@@ -42,17 +35,14 @@ namespace Zaldaren.Tests.ThreeSixtyCore
                 System.Environment.SetEnvironmentVariable(name, Home);
             }
 
-            var overrides = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Zaldaren", "apiUriOverrides");
-            Directory.CreateDirectory(Path.GetDirectoryName(overrides));
-            var address = Service.BaseAddress.ToString().TrimEnd('/');
-            File.WriteAllLines(overrides, ServiceNames.Select(name => $"service:{name} {address}"));
-
             AssemblyEx.SetEntryAssembly(typeof(ServiceContainerFixture).Assembly);
             savedContainer = ContainerFactoryBase.Container;
             ContainerFactoryBase.UpdateContainerForTests(null);
             var logs = Path.Combine(Home, "Logs");
             Directory.CreateDirectory(logs);
-            Container = new ServiceContainerFactory(new FixedLogsDirectory(logs)).Create();
+            Container = new ServiceContainerFactory(new FixedLogsDirectory(logs), new StandInAddresses(Service.BaseAddress)).Create();
+            savedApiUriSettings = Zaldaren.Configuration.Instances.ApiUriSettingsService;
+            Zaldaren.Configuration.Instances.ApiUriSettingsService = Container.Resolve<IApiUriSettingsService>();
         }
 
         public ThreeSixtyStandIn Service { get; }
@@ -64,6 +54,7 @@ namespace Zaldaren.Tests.ThreeSixtyCore
         public void Dispose()
         {
             Container.Dispose();
+            Zaldaren.Configuration.Instances.ApiUriSettingsService = savedApiUriSettings;
             ContainerFactoryBase.UpdateContainerForTests(savedContainer);
             foreach (var variable in savedVariables)
             {
@@ -83,11 +74,13 @@ namespace Zaldaren.Tests.ThreeSixtyCore
         private sealed class ServiceContainerFactory : ProductContainerFactory
         {
             private readonly ILogsDirectory logsDirectory;
+            private readonly IApiUriSettingsService apiUriSettings;
 
-            public ServiceContainerFactory(ILogsDirectory logsDirectory)
+            public ServiceContainerFactory(ILogsDirectory logsDirectory, IApiUriSettingsService apiUriSettings)
                 : base(Product.DesktopService, logsDirectory)
             {
                 this.logsDirectory = logsDirectory;
+                this.apiUriSettings = apiUriSettings;
             }
 
             protected override void RegisterComponents(ContainerBuilder containerBuilder)
@@ -104,7 +97,40 @@ namespace Zaldaren.Tests.ThreeSixtyCore
                 containerBuilder.RegisterModule(new Zaldaren.ThreeSixty.Api.Module());
                 containerBuilder.RegisterModule(new Zaldaren.ThreeSixty.Core.Module());
                 containerBuilder.RegisterModule(new Zaldaren.ContentLibrary.Core.Module());
+                containerBuilder.RegisterInstance(apiUriSettings).As<IApiUriSettingsService>();
             }
+        }
+
+        /// <summary>
+        /// The API URI settings as the override file gives them on an internal build: every 360
+        /// service, the gateway and the sign-in server ("oidc") at the stand-in. (A stable build
+        /// reads no override file.)
+        /// </summary>
+        private sealed class StandInAddresses : IApiUriSettingsService
+        {
+            private readonly Uri address;
+
+            public StandInAddresses(Uri address)
+            {
+                this.address = address;
+            }
+
+            // A service's override by its route prefix ("360-products/products") stands for that
+            // prefix on the stand-in, which keeps the services' paths.
+            public bool TryGetServiceOverride(string serviceName, out Uri serviceUriOverride)
+            {
+                var prefix = serviceName.IndexOf('/');
+                serviceUriOverride = prefix < 0 ? address : new Uri(address, serviceName.Substring(prefix + 1));
+                return true;
+            }
+
+            public bool GetLoggerEnabled(string apiUriName) => false;
+
+            public bool IsLoggerEnabled(string apiUriName) => false;
+
+            public void SetServiceOverride(string serviceName, Uri serviceUriOverride) => throw new NotSupportedException();
+
+            public void SetLoggerEnabled(string apiUriName, bool enabled) => throw new NotSupportedException();
         }
 
         private sealed class FixedLogsDirectory : ILogsDirectory
