@@ -380,6 +380,7 @@ namespace Zaldaren.Stubs.ThreeSixty
                 ["id"] = upload.Key,
                 ["title"] = Path.GetFileNameWithoutExtension(upload.Value.FileName),
                 ["url"] = UploadUri(upload.Key).ToString(),
+                ["download_url"] = UploadUri(upload.Key).ToString(),
                 ["thumbnail_url"] = UploadUri(upload.Key).ToString(),
                 ["type"] = type
             }).ToArray();
