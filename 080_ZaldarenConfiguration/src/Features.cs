@@ -237,6 +237,11 @@ namespace Zaldaren.Configuration
                                                                                         );
 
         /// <summary>
+        /// Publishing to an LRS (xAPI): needs a subscription.
+        /// </summary>
+        public static   readonly IFeature<Static, Static> LrsSupport                = new Feature("LrsSupport", Subscription);
+
+        /// <summary>
         /// CoerceToStatic makes the subscription check a Static prerequisite so it fits an
         /// IFeature&lt;Static, Static&gt;. True when the AI Assistant entitlement is in the
         /// Prohibited state.
@@ -836,6 +841,13 @@ namespace Zaldaren.Configuration
                                                                                                 description: "Fix memory leaks in the player"), true
                                                                                         );
 
+
+        /// <summary>
+        /// Runs the experiments that check a new code path against the old one.
+        /// </summary>
+        public static readonly IFeature<Static, Static> Scientist = new Feature(
+            new FeatureFlag("Scientist", defaultValue: false,
+                description: "Run the experiments that check new code paths against the old ones"), true);
 
         /// <summary>
         /// One of four promise upgrades that FinalPromiseUpgrade requires.

@@ -17,12 +17,18 @@ namespace Zaldaren.ThreeSixty.Service.Internal
     internal sealed class ContainerFactory : ProductContainerFactory
     {
         private readonly IDesktopServiceConfiguration desktopServiceConfiguration;
+        private readonly ILogsDirectory logsDirectory;
 
         public ContainerFactory(IDesktopServiceConfiguration desktopServiceConfiguration, ILogsDirectory logsDirectory)
             : base(Product.DesktopService, logsDirectory)
         {
             this.desktopServiceConfiguration = desktopServiceConfiguration;
+            this.logsDirectory = logsDirectory;
         }
+
+        // As in the 360 app: the service has no window that saves settings, so each update is
+        // persisted (and 041's settings get their ISettingsUpdater).
+        protected override bool AlwaysPersistSettingsUpdates => true;
 
         /// <summary>
         /// Autofac uses the last registration for a service, so modules added later override the
@@ -32,6 +38,11 @@ namespace Zaldaren.ThreeSixty.Service.Internal
         {
             // Base registrations come first so the product modules below can replace them.
             base.RegisterComponents(containerBuilder);
+            // Error reports are kept in the logs folder and analytics sent nowhere, as in the other
+            // background programs; the product container registers neither.
+            containerBuilder.RegisterModule(new ErrorReporting.MinimalErrorReporterStartupModule(Product.DesktopService, sendSynchronous: true, logsDirectory, "DesktopService", "Zaldaren.ThreeSixty.Service"));
+            containerBuilder.RegisterModule(new ErrorReporting.MinimalErrorReporterModule(isDev: false));
+            containerBuilder.RegisterModule(new Analytics.MinimalAnalyticsModule());
             containerBuilder.RegisterModule(new Api.Module());
             containerBuilder.RegisterModule(new Core.Module());
             containerBuilder.RegisterModule(new ContentLibrary.Core.Module());
