@@ -13,11 +13,11 @@ namespace Zaldaren.ThreeSixty.Core.Internal
     /// </summary>
     internal sealed class Backups : IBackups
     {
-        private readonly IUploadClient uploadClient;
+        private readonly Zaldaren.ThreeSixty.Api.IUploadClient uploadClient;
         private readonly IVersionedApiEndpoint backupsEndpoint;
         private readonly ISerializer serializer = new RubyCaseJsonConvertSerializer();
 
-        public Backups(IUploadClient uploadClient, IApiUris apiUris, Func<VersionedUri, IVersionedApiEndpoint> versionedEndpointFactory)
+        public Backups(Zaldaren.ThreeSixty.Api.IUploadClient uploadClient, IApiUris apiUris, Func<VersionedUri, IVersionedApiEndpoint> versionedEndpointFactory)
         {
             this.uploadClient = uploadClient;
             backupsEndpoint = versionedEndpointFactory(apiUris.Backups);

@@ -8,9 +8,9 @@ namespace Zaldaren.ThreeSixty.Core.Internal
 {
     internal sealed class LiftFileUploader : ILiftFileUploader
     {
-        private readonly IUploadClient uploadClient;
+        private readonly Zaldaren.ThreeSixty.Api.IUploadClient uploadClient;
 
-        public LiftFileUploader(IUploadClient uploadClient)
+        public LiftFileUploader(Zaldaren.ThreeSixty.Api.IUploadClient uploadClient)
         {
             this.uploadClient = uploadClient;
         }

@@ -34,7 +34,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         readonly ITeamTemplatesAssetFactory teamTemplatesAssetFactory;
         readonly ISerializer serializer = new RubyCaseJsonConvertSerializer();
         readonly IPersistence persistence;
-        readonly IUploadClient uploadClient;
+        readonly Zaldaren.ThreeSixty.Api.IUploadClient uploadClient;
         readonly IServiceToggles serviceToggles;
         readonly ITeamSlidesGlobalFilesClient teamSlidesGlobalFilesClient;
         readonly IThumbnailDownloader thumbnailDownloader;
@@ -55,7 +55,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             IPackageDownloader<ITeamTemplate> teamTemplateDownloader,
             ITeamTemplatesAssetFactory teamTemplatesAssetFactory,
             IPersistence persistence,
-            IUploadClient uploadClient,
+            Zaldaren.ThreeSixty.Api.IUploadClient uploadClient,
             IServiceToggles serviceToggles,
             IApiUris apiUris,
             Func<VersionedUri, IVersionedApiEndpoint> versionedEndpointFactory,

@@ -304,11 +304,11 @@ namespace Zaldaren.ThreeSixty.Core
                 .AsImplementedInterfaces()
                 .SingleInstance();
 
-            // Backups upload through the LocalAppData upload client. Review-file uploads use the
-            // ReviewRpc client instead.
+            // Backups upload through the team slides upload client. Lift files use the Lift
+            // client instead.
             builder
                 .RegisterType<Zaldaren.ThreeSixty.Core.Internal.Backups>()
-                .WithKeyedParameter(typeof(IUploadClient), UploadClientKeys.LocalAppData)
+                .WithKeyedParameter(typeof(Zaldaren.ThreeSixty.Api.IUploadClient), UploadClientKeys.TeamSlidesPublish)
                 .AsImplementedInterfaces()
                 .SingleInstance();
 
@@ -625,13 +625,13 @@ namespace Zaldaren.ThreeSixty.Core
             builder
                 .RegisterType<Zaldaren.ThreeSixty.Core.Internal.TeamSlides>()
                 .WithLocalAppDataPersistence()
-                .WithKeyedParameter(typeof(IUploadClient), UploadClientKeys.LocalAppData)
+                .WithKeyedParameter(typeof(Zaldaren.ThreeSixty.Api.IUploadClient), UploadClientKeys.TeamSlidesPublish)
                 .AsImplementedInterfaces()
                 .SingleInstance();
             
             builder
                 .RegisterType<Zaldaren.ThreeSixty.Core.Internal.LiftFileUploader>()
-                .WithKeyedParameter(typeof(IUploadClient), UploadClientKeys.ReviewRpc)
+                .WithKeyedParameter(typeof(Zaldaren.ThreeSixty.Api.IUploadClient), UploadClientKeys.LiftPublish)
                 .AsImplementedInterfaces()
                 .SingleInstance();
 
