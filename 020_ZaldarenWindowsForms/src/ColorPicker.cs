@@ -1,3 +1,4 @@
+using Zaldaren.Configuration;
 using Zaldaren.Resources;
 using System;
 using System.ComponentModel;

@@ -54,7 +54,7 @@ public sealed class DropDownButton : BaseButton, IDropDownPopupOwner
         get
         {
             var offset = 0;
-            if (Configuration.IDE.DesignMode)
+            if (Zaldaren.Configuration.IDE.DesignMode)
             {
                 offset = 0;
             }

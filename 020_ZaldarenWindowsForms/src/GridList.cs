@@ -4070,12 +4070,12 @@ namespace Zaldaren.Windows.Forms
 
             List<GridListRowBase> linkedrows = new List<GridListRowBase>();
 
-            GridListItemLinkType link = GridListItemLinkType.NextItem;
+            GridListItemLinkType link = GridListItemLinkType.below;
             int increment = 1;
 
             if (up)
             {
-                link = GridListItemLinkType.PreviousItem;
+                link = GridListItemLinkType.above;
                 increment = -1;
             }
 
@@ -4275,23 +4275,23 @@ namespace Zaldaren.Windows.Forms
                 // remove link of first and link from previous if same group
                 if (first.Item != null)
                 {
-                    first.Item.Link = first.Item.Link & (~GridListItemLinkType.PreviousItem);
+                    first.Item.Link = first.Item.Link & (~GridListItemLinkType.above);
                     if (beforeFirst != null && beforeFirst.Item != null)
-                        beforeFirst.Item.Link = beforeFirst.Item.Link & (~GridListItemLinkType.NextItem);
+                        beforeFirst.Item.Link = beforeFirst.Item.Link & (~GridListItemLinkType.below);
                 }
 
                 if (last.Item != null)
                 {
-                    last.Item.Link = last.Item.Link & (~GridListItemLinkType.NextItem);
+                    last.Item.Link = last.Item.Link & (~GridListItemLinkType.below);
                     if (afterLast != null && afterLast.Item != null)
-                        afterLast.Item.Link = afterLast.Item.Link & (~GridListItemLinkType.PreviousItem);
+                        afterLast.Item.Link = afterLast.Item.Link & (~GridListItemLinkType.above);
                 }
 
                 if (beforeDest != null && beforeDest.Item != null)
-                    beforeDest.Item.Link = beforeDest.Item.Link & (~GridListItemLinkType.NextItem);
+                    beforeDest.Item.Link = beforeDest.Item.Link & (~GridListItemLinkType.below);
 
                 if (afterDest != null && afterDest.Item != null)
-                    afterDest.Item.Link = afterDest.Item.Link & (~GridListItemLinkType.PreviousItem);
+                    afterDest.Item.Link = afterDest.Item.Link & (~GridListItemLinkType.above);
             }
             catch
             {
@@ -4664,12 +4664,12 @@ namespace Zaldaren.Windows.Forms
                     if (selected.Link != GridListItemLinkType.None)
                         can = true;
                 }
-                else if (linkType == GridListItemLinkType.PreviousItem)
+                else if (linkType == GridListItemLinkType.above)
                 {
                     if (index > 0)
                         can = true;
                 }
-                else if (linkType == GridListItemLinkType.NextItem)
+                else if (linkType == GridListItemLinkType.below)
                 {
                     if (index < Items.Count - 1)
                         can = true;
@@ -4706,7 +4706,7 @@ namespace Zaldaren.Windows.Forms
                 if (ourIndex < Items.Count - 1)
                     after = Items[ourIndex + 1];
 
-                if (linkType == GridListItemLinkType.PreviousItem)
+                if (linkType == GridListItemLinkType.above)
                 {
                     if (linkToGroup)
                     {
@@ -4726,12 +4726,12 @@ namespace Zaldaren.Windows.Forms
                     }
                     else
                     {
-                        if (before != null) before.Link |= GridListItemLinkType.NextItem;
+                        if (before != null) before.Link |= GridListItemLinkType.below;
                     }
 
-                    selected.Link |= GridListItemLinkType.PreviousItem;
+                    selected.Link |= GridListItemLinkType.above;
                 }
-                else if (linkType == GridListItemLinkType.NextItem)
+                else if (linkType == GridListItemLinkType.below)
                 {
                     if (linkToGroup)
                     {
@@ -4771,18 +4771,18 @@ namespace Zaldaren.Windows.Forms
                     }
                     else
                     {
-                        if (after != null) after.Link |= GridListItemLinkType.PreviousItem;
+                        if (after != null) after.Link |= GridListItemLinkType.above;
                     }
 
-                    selected.Link |= GridListItemLinkType.NextItem;
+                    selected.Link |= GridListItemLinkType.below;
                 }
                 else if (linkType == GridListItemLinkType.None)
                 {
                     if (before != null)
-                        before.Link = before.Link & (~GridListItemLinkType.NextItem);
+                        before.Link = before.Link & (~GridListItemLinkType.below);
 
                     if (after != null)
-                        after.Link = after.Link & (~GridListItemLinkType.PreviousItem);
+                        after.Link = after.Link & (~GridListItemLinkType.above);
 
                     selected.Link = GridListItemLinkType.None;
                 }

@@ -1,3 +1,4 @@
+using Zaldaren.Configuration;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;

@@ -281,7 +281,7 @@ namespace Zaldaren.Windows.Forms
 
             // The filter is only registered at run time. It is removed again in OnHandleDestroyed,
             // so each handle registers once.
-            if (!Configuration.IDE.DesignMode)
+            if (!Zaldaren.Configuration.IDE.DesignMode)
             {
                 Application.AddMessageFilter(this);
             }
@@ -316,7 +316,7 @@ namespace Zaldaren.Windows.Forms
 
         protected override void OnHandleDestroyed(EventArgs e)
         {
-            if (!Configuration.IDE.DesignMode)
+            if (!Zaldaren.Configuration.IDE.DesignMode)
             {
                 Application.RemoveMessageFilter(this);
             }
@@ -978,7 +978,7 @@ namespace Zaldaren.Windows.Forms
                 createparams.Parent = IntPtr.Zero;
                 createparams.ExStyle = 0x0080 | 0x0008;
 
-                if (Configuration.IDE.DesignMode)
+                if (Zaldaren.Configuration.IDE.DesignMode)
                 {
                     // In the designer the popup is hosted as a visible child window instead of a
                     // floating pop-up.
@@ -993,7 +993,7 @@ namespace Zaldaren.Windows.Forms
                 }
 
                 // set dropshadow flag
-                if (!Configuration.IDE.DesignMode)
+                if (!Zaldaren.Configuration.IDE.DesignMode)
                 {
                     createparams.ClassStyle |= CS_DROPSHADOW;
                 }
@@ -1012,7 +1012,7 @@ namespace Zaldaren.Windows.Forms
 
         public virtual bool PreFilterMessage(ref Message m)
         {
-            if (Configuration.IDE.DesignMode)
+            if (Zaldaren.Configuration.IDE.DesignMode)
             {
                 return false;
             }

@@ -92,7 +92,7 @@ public class MetroLearnMoreLabel : LinkLabelEx
     public MetroLearnMoreLabel()
     {
         // In design mode a plain Font is used instead of DeviceIndependentFont.
-        base.Font = Configuration.IDE.DesignMode ? new Font(MetroTheme.SemiBoldFontname, MetroTheme.DefaultFontSize) : new DeviceIndependentFont(MetroTheme.SemiBoldFontname, (float)MetroTheme.DefaultFontSize);
+        base.Font = Zaldaren.Configuration.IDE.DesignMode ? new Font(MetroTheme.SemiBoldFontname, MetroTheme.DefaultFontSize) : new DeviceIndependentFont(MetroTheme.SemiBoldFontname, (float)MetroTheme.DefaultFontSize);
         base.ForeColor = MetroTheme.ColorTable.LearnMoreColor.Hover();
         base.ActiveColor = MetroTheme.ColorTable.LearnMoreColor;
         base.HoverColor = MetroTheme.ColorTable.LearnMoreColor.Hover();
