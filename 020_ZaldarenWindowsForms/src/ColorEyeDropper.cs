@@ -10,6 +10,7 @@ using Zaldaren.IO;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms;
 using System;
+using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
 

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Collections;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using Zaldaren.Drawing.Drawing2D;
 
 namespace Zaldaren.Windows.Forms.Metro

@@ -16,6 +16,51 @@ public static partial class ImagingHelper {
         graphics.StretchDraw(destination, source, image);
 
     /// <summary>
+    /// A copy of the bitmap in one colour: every pixel takes the colour, keeping its own alpha
+    /// (scaled by the colour's), so a monochrome glyph can be shown in any state's colour.
+    /// </summary>
+    public static Bitmap TintBitmap(Bitmap bitmap, Color color)
+    {
+        var result = new Bitmap(bitmap.Width, bitmap.Height, PixelFormat.Format32bppArgb);
+        for (int y = 0; y < bitmap.Height; y++)
+        {
+            for (int x = 0; x < bitmap.Width; x++)
+            {
+                int alpha = bitmap.GetPixel(x, y).A * color.A / 255;
+                result.SetPixel(x, y, Color.FromArgb(alpha, color.R, color.G, color.B));
+            }
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// The colour with its hue and saturation kept and its HSL luminance set (0 black, 1 white).
+    /// </summary>
+    public static Color SetLuminance(Color color, float luminance)
+    {
+        float h = color.GetHue() / 360f, s = color.GetSaturation();
+        float l = Math.Max(0f, Math.Min(1f, luminance));
+        if (s == 0f)
+        {
+            int v = (int)Math.Round(l * 255f);
+            return Color.FromArgb(color.A, v, v, v);
+        }
+
+        float q = l < 0.5f ? l * (1f + s) : l + s - l * s;
+        float p = 2f * l - q;
+        return Color.FromArgb(color.A, HueToRgb(p, q, h + 1f / 3f), HueToRgb(p, q, h), HueToRgb(p, q, h - 1f / 3f));
+    }
+
+    private static int HueToRgb(float p, float q, float t)
+    {
+        if (t < 0f) t += 1f;
+        if (t > 1f) t -= 1f;
+        float c = t < 1f / 6f ? p + (q - p) * 6f * t : t < 0.5f ? q : t < 2f / 3f ? p + (q - p) * (2f / 3f - t) * 6f : p;
+        return (int)Math.Round(Math.Max(0f, Math.Min(1f, c)) * 255f);
+    }
+
+    /// <summary>
     /// A soft shadow below and to the right of the bounds: three offset bands of fading black.
     /// </summary>
     public static void DrawDropShadow(Graphics graphics, Rectangle bounds)
