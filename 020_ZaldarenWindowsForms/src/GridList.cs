@@ -4659,9 +4659,9 @@ namespace Zaldaren.Windows.Forms
             {
                 int index = Items.IndexOf(selected);
 
-                if (linkType == GridListItemLinkType.None)
+                if (linkType == GridListItemLinkType.none)
                 {
-                    if (selected.Link != GridListItemLinkType.None)
+                    if (selected.Link != GridListItemLinkType.none)
                         can = true;
                 }
                 else if (linkType == GridListItemLinkType.above)
@@ -4776,7 +4776,7 @@ namespace Zaldaren.Windows.Forms
 
                     selected.Link |= GridListItemLinkType.below;
                 }
-                else if (linkType == GridListItemLinkType.None)
+                else if (linkType == GridListItemLinkType.none)
                 {
                     if (before != null)
                         before.Link = before.Link & (~GridListItemLinkType.below);
@@ -4784,7 +4784,7 @@ namespace Zaldaren.Windows.Forms
                     if (after != null)
                         after.Link = after.Link & (~GridListItemLinkType.above);
 
-                    selected.Link = GridListItemLinkType.None;
+                    selected.Link = GridListItemLinkType.none;
                 }
 
             }
