@@ -46,6 +46,11 @@ namespace Zaldaren.Windows.Forms
 
         public HoverState Hover { get; set; } = HoverState.Hover;
 
+        /// <summary>
+        /// The tooltip the image shows where the pointer is over no layer.
+        /// </summary>
+        public string ToolTipText { get; set; } = string.Empty;
+
         public SizeF StageSize { get; set; }
 
         public int StageWidth => (int)StageSize.Width;
@@ -92,7 +97,7 @@ namespace Zaldaren.Windows.Forms
                 if (hoverLayer != null)
                     hoverLayer.IsHover = true;
 
-                tooltip.SetToolTip(this, hoverLayer?.Tooltip ?? string.Empty);
+                tooltip.SetToolTip(this, hoverLayer?.Tooltip ?? ToolTipText);
                 Cursor = hoverLayer?.Cursor ?? DefaultCursor;
                 Invalidate();
             }

@@ -16,4 +16,12 @@ public static class ZaldarenColors
     public static Color MenuCheckDividerDark => SystemColors.ControlDark;
 
     public static Color MenuCheckDividerLight => SystemColors.ControlLightLight;
+
+    public static Color Menu => SystemColors.Menu;
+
+    public static Color ControlBackColor => SystemColors.Control;
+
+    public static Color ControlHoverBackColor => SystemColors.ControlLight;
+
+    public static Color ControlFrameColor => SystemColors.ControlDark;
 }

@@ -11,6 +11,10 @@ namespace Zaldaren.Drawing.Imaging
         /// <summary>
         /// Hover follows the layer (item) under the pointer.
         /// </summary>
-        Item = Hover
+        Item = Hover,
+        /// <summary>
+        /// The hovered layer (item) is highlighted.
+        /// </summary>
+        Highlight = Hover
     }
 }
