@@ -41,6 +41,13 @@ internal sealed class PackagePartShim : IPackagePart
     public IPackageRelationship CreateRelationship(Uri targetUri, TargetMode targetMode, string relationshipType) =>
         CreateRelationship(targetUri, targetMode, relationshipType, null);
 
-    public IPackageRelationship CreateRelationship(Uri targetUri, TargetMode targetMode, string relationshipType, string id) =>
-        new PackageRelationshipShim(part.CreateRelationship(targetUri, (Opc.TargetMode)targetMode, relationshipType, id));
+    public IPackageRelationship CreateRelationship(Uri targetUri, TargetMode targetMode, string relationshipType, string id)
+    {
+        // Read the relationships first, as PersistedPackage.CreateRelationship does, for Mono's packaging.
+        if (id != null)
+        {
+            part.RelationshipExists(id);
+        }
+        return new PackageRelationshipShim(part.CreateRelationship(targetUri, (Opc.TargetMode)targetMode, relationshipType, id));
+    }
 }

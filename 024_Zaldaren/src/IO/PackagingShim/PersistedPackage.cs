@@ -71,8 +71,17 @@ internal sealed class PersistedPackage : IPersistedPackage
 
     public bool PartExists(Uri partUri) => package.PartExists(partUri);
 
-    public IPackageRelationship CreateRelationship(Uri targetUri, TargetMode targetMode, string relationshipType, string? id = null) =>
-        new PackageRelationshipShim(package.CreateRelationship(targetUri, (Opc.TargetMode)targetMode, relationshipType, id));
+    public IPackageRelationship CreateRelationship(Uri targetUri, TargetMode targetMode, string relationshipType, string? id = null)
+    {
+        // Mono's packaging reads the relationships only on first use; reading them here first keeps it from
+        // reading the empty relationship part it makes when the first relationship comes with an id (without
+        // one, choosing the id reads them).
+        if (id != null)
+        {
+            package.RelationshipExists(id);
+        }
+        return new PackageRelationshipShim(package.CreateRelationship(targetUri, (Opc.TargetMode)targetMode, relationshipType, id));
+    }
 
     public void DeleteRelationship(string id) => package.DeleteRelationship(id);
 }
