@@ -196,6 +196,14 @@ namespace Zaldaren.Windows.Forms
                 int left = 4 + Image.Width + ImageSpacer;
                 r = new Rectangle(left, r.Top, Math.Max(0, r.Width - left), r.Height);
             }
+            DoDrawText(g, r);
+        }
+
+        /// <summary>Draws the text in the given bounds.</summary>
+        protected virtual void DoDrawText(Graphics g, Rectangle r)
+        {
+            if (string.IsNullOrEmpty(Text))
+                return;
             TextFormatFlags flags = TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis |
                 (Image != null ? TextFormatFlags.Left : TextFormatFlags.HorizontalCenter);
             TextRenderer.DrawText(g, Text, Font, r, Enabled ? ForeColor : SystemColors.GrayText, flags);

@@ -24,8 +24,8 @@ public class ConstantFontTextBox : PlainTextPane
 
         AllowScroll = true;
         BackColor = Color.White;
-        Autofit = TextAutofit.Shape;
-        VerticalAlignment = VerticalAlign.Center;
+        Autofit = TextAutofit.ResizeShape;
+        VerticalAlignment = VerticalAlign.Middle;
     }
 
     [Browsable(false)]

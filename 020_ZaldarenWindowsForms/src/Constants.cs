@@ -233,7 +233,9 @@ namespace Zaldaren.Windows.Forms
 
         TextWithLinks,
 
-        Custom
+        Custom,
+
+        PlainText
     }
 
     public enum GridListItemEvent

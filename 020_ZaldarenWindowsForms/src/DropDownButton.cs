@@ -115,7 +115,7 @@ public sealed class DropDownButton : BaseButton, IDropDownPopupOwner
     /// <param name="e"></param>
     protected override void OnPaint(PaintEventArgs e)
     {
-        DoDrawButton(e.Graphics);
+        DoDrawFrame(e.Graphics);
         DoDrawBlock(e.Graphics);
         if (DrawArrow)
         {

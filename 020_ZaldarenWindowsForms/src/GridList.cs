@@ -446,7 +446,7 @@ namespace Zaldaren.Windows.Forms
 
                     textBox.ForeColor = Color.Black;
 
-                    textBox.VerticalAlignment = VerticalAlign.Centre;
+                    textBox.VerticalAlignment = VerticalAlign.Middle;
                     useAlternateFont = item.Column.UseAlternateFont;
                  
                     // A column MaxTextLength of -1 means no limit. The text box treats 0 as
@@ -479,7 +479,7 @@ namespace Zaldaren.Windows.Forms
                     else
                         textBox.Width = header.Width - 30;
 
-                    textBox.VerticalAlignment = VerticalAlign.Centre;
+                    textBox.VerticalAlignment = VerticalAlign.Middle;
 
                     textBox.Top = (header.Height - textBox.Height) / 2;
                     textBox.Left = 30;
@@ -544,7 +544,7 @@ namespace Zaldaren.Windows.Forms
                     textBox.LoadRtfOrState(text);
                 else
                 {
-                    string rtf = ConstantFontTextBox.TextToRtf(text, rtfdefault.Name, TextAlign.Centre, (int)rtfdefault.SizeInPoints, rtfdefaultcolor, rtfdefault.Bold, rtfdefault.Underline, rtfdefault.Italic);
+                    string rtf = ConstantFontTextBox.TextToRtf(text, rtfdefault.Name, TextAlign.Center, (int)rtfdefault.SizeInPoints, rtfdefaultcolor, rtfdefault.Bold, rtfdefault.Underline, rtfdefault.Italic);
                     textBox.LoadRtfOrState(rtf);
                 }
 

@@ -479,7 +479,7 @@ namespace Zaldaren.Windows.Forms
                 var bit = (GridList.GroupHeaderHeight - 11) / 2;
 
                 var len = 4;
-                if (GridList.NumberingStyle != NumberingStyle.None)
+                if (GridList.NumberingStyle != GridListNumberingStyle.None)
                 {
                     len = (GridList.NumberingWidth - 11) / 2;
                 }
@@ -633,9 +633,9 @@ namespace Zaldaren.Windows.Forms
                         sf.FormatFlags = StringFormatFlags.FitBlackBox | StringFormatFlags.NoWrap;
                         sf.Trimming = StringTrimming.EllipsisWord;
                         var gdiFont = GridList.Appearance.GroupHeaderFont;
-                        using (var italicfont = new GdiFont(gdiFont.Name, gdiFont.SizeInPoints, FontStyle.Italic, 1, FontQuality.ClearTypeNatural, MapMode.Text, FontPrecision.TrueType, null))
+                        using (var italicfont = new GdiFont(gdiFont.Name, gdiFont.SizeInPoints, FontStyle.Italic, 1, FontQuality.ClearTypeNatural, MapMode.Text, FontPrecision.TrueType))
                         {
-                            using (var nmtitleFont = new GdiFont(gdiFont.Name, gdiFont.SizeInPoints, FontStyle.Bold, 1, FontQuality.ClearTypeNatural, MapMode.Text, FontPrecision.TrueType, null))
+                            using (var nmtitleFont = new GdiFont(gdiFont.Name, gdiFont.SizeInPoints, FontStyle.Bold, 1, FontQuality.ClearTypeNatural, MapMode.Text, FontPrecision.TrueType))
                             {
                                 var width = Width;
                                 if (checkbox != null && checkbox.Visible)
@@ -690,7 +690,7 @@ namespace Zaldaren.Windows.Forms
                                 // when this group's first item is bottom-linked, and at the top
                                 // when the previous group's last item is top-linked. Both cases
                                 // require the group concerned to be randomized.
-                                if (Group.GridListItems.Length > 0 && Group.Randomize && (Group.GridListItems[0].Link & GridListLinkType.BottomLinked) > 0)
+                                if (Group.GridListItems.Length > 0 && Group.Randomize && (Group.GridListItems[0].Link & Zaldaren.Enums.GridListItemLinkType.above) > 0)
                                 {
                                     var depthQuestionSeparatorBottom = (Bitmap)GDICache.GetImage(Assembly.GetExecutingAssembly(), "Zaldaren.Windows.Forms.Resources.LinkTop.png");
                                     var left = GridList.NumberingWidth / 2 - depthQuestionSeparatorBottom.Width / 2;
@@ -699,7 +699,7 @@ namespace Zaldaren.Windows.Forms
                                 if (GroupIndex > 0
                                     && GridList.Groups[GroupIndex - 1].GridListItems.Length > 0
                                     && GridList.Groups[GroupIndex - 1].Randomize
-                                    && (GridList.Groups[GroupIndex - 1].GridListItems[GridList.Groups[GroupIndex - 1].GridListItems.Length - 1].Link & GridListLinkType.TopLinked) > 0)
+                                    && (GridList.Groups[GroupIndex - 1].GridListItems[GridList.Groups[GroupIndex - 1].GridListItems.Length - 1].Link & Zaldaren.Enums.GridListItemLinkType.below) > 0)
                                 {
                                     var depthQuestionSeparatorTop = (Bitmap)GDICache.GetImage(Assembly.GetExecutingAssembly(), "Zaldaren.Windows.Forms.Resources.LinkBottom.png");
                                     var numberingColWidth = GridList.NumberingWidth;

@@ -191,7 +191,7 @@ namespace Zaldaren.Windows.Forms
                 if (Column.HeaderImage != null)
                 {
                     var size = Size.Round(Column.HeaderImage.DisplaySize(g));
-                    var imageRectangle = rectangle.RelativeCenterVertically(new Rectangle(Point.Empty, Column.HeaderImage.Size));
+                    var imageRectangle = Rectangle.Round(((RectangleF)rectangle).RelativeCenterVertically(new Rectangle(Point.Empty, Column.HeaderImage.Size)));
                     imageRectangle.Offset(rectangle.Left, 0);
                     g.DrawImage(Column.HeaderImage, imageRectangle);
                     // When a column has a header image, the image replaces the title and link
@@ -217,14 +217,14 @@ namespace Zaldaren.Windows.Forms
                         // These images are swapped compared with the group header: a bottom link
                         // draws LinkBottom at the top of the cell, and a top link draws LinkTop at
                         // the bottom.
-                        if ((row.Item.Link & GridListLinkType.BottomLinked) > 0 && row.Group.Randomize)
+                        if ((row.Item.Link & Zaldaren.Enums.GridListItemLinkType.above) > 0 && row.Group.Randomize)
                         {
                             var depthQuestionSeparatorBottom = (Bitmap)GDICache.GetImage(Assembly.GetExecutingAssembly(), "Zaldaren.Windows.Forms.Resources.LinkBottom.png");
                             var numberingColWidth = GridList.NumberingWidth;
                             var left = numberingColWidth / 2 - depthQuestionSeparatorBottom.Width / 2;
                             g.DrawImage(depthQuestionSeparatorBottom, left, 0, depthQuestionSeparatorBottom.Width, depthQuestionSeparatorBottom.Height);
                         }
-                        if ((row.Item.Link & GridListLinkType.TopLinked) > 0 && row.Group.Randomize)
+                        if ((row.Item.Link & Zaldaren.Enums.GridListItemLinkType.below) > 0 && row.Group.Randomize)
                         {
                             var depthQuestionSeparatorTop = (Bitmap)GDICache.GetImage(Assembly.GetExecutingAssembly(), "Zaldaren.Windows.Forms.Resources.LinkTop.png");
                             var numberingColWidth = GridList.NumberingWidth;
@@ -234,13 +234,13 @@ namespace Zaldaren.Windows.Forms
                         
                         if (row.GridList.ShowItemLinks)
                         {
-                            if ((row.Item.Link & GridListLinkType.Image) > 0)
+                            if ((row.Item.Link & Zaldaren.Enums.GridListItemLinkType.anchored) > 0)
                             {
                                 // The arrow is centred on the numbering column's right edge, and
                                 // is drawn for items with no group or in a randomized group.
                                 if (row.Group == null || (row.Group != null && row.Group.Randomize))
                                 {
-                                    var button = (Bitmap)StockResources.GetSharedImage(StockImages.CollapseArrow);
+                                    var button = (Bitmap)StockResources.GetSharedImage(StockImages.CollapseArrowRight);
                                     var imageX = GridList.NumberingWidth - button.Width / 2;
                                     var imageY = Height / 2 - button.Height / 2;
                                     g.DrawImage(button, imageX, imageY, button.Width, button.Height);

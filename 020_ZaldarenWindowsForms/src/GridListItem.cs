@@ -143,7 +143,7 @@ public class GridListItem : GridListItemBase, ITextBaseFormat
                 // Enum values show their localized description instead of the member name.
                 if (val.Value is Enum)
                 {
-                    val2 = CommonUtils.GetLocalizedDescription((Enum)val.Value);
+                    val2 = ((Enum)val.Value).GetLocalizedDescription();
                 }
                 else
                 {
@@ -237,7 +237,7 @@ public class GridListItem : GridListItemBase, ITextBaseFormat
             {
                 button = new MetroButton();
                 PositionButton();
-                button.Text = Resources.Properties.Resources.MoreDotDotDot;
+                button.Text = Zaldaren.Resources.Properties.Resources.MoreDotDotDot;
                 if (HasCheckBox)
                 {
                     button.Enabled = checkbox.Checked;
@@ -856,13 +856,13 @@ public class GridListItem : GridListItemBase, ITextBaseFormat
                 using (var textPane = new PlainTextPane(this))
                 {
                     textPane.Host = this.GridList.GetTextHost(textPane);
-                    textPane.Autofit = TextAutofit.ShrinkOnly;
+                    textPane.Autofit = TextAutofit.ShrinkText;
                     // Spell checking is turned on only when the grid supplies a text host.
                     textPane.SpellCheckEnabled = textPane.Host is not null;
                     textPane.LoadRtfOrState(converted);
                     textPane.Bounds = textRect;
                     textPane.LayoutBounds = textRect;
-                    textPane.VerticalAlignment = VerticalAlign.Center;
+                    textPane.VerticalAlignment = VerticalAlign.Middle;
 
                     // The device context is released in finally, because the Graphics object
                     // cannot be used while it is held.
@@ -1326,14 +1326,14 @@ public class GridListItem : GridListItemBase, ITextBaseFormat
         {
             if (gridListRow.GridList.ShowItemLinks &&
                    (gridListRow.Item is not null) &&
-                (gridListRow.Item.Link & ItemLink.File) > 0 &&
+                (gridListRow.Item.Link & GridListItemLinkType.anchored) > 0 &&
                    IndexInRow == 0)
             {
                 if ((gridListRow.Group is null) ||
                     ((gridListRow.Group is not null) &&
                     gridListRow.Group.Randomize))
                 {
-                    var image = StockResources.GetSharedImage(StockImages.Delete) as Bitmap;
+                    var image = StockResources.GetSharedImage(StockImages.Delete16x16) as Bitmap;
                     int left = Left - (image.Width / 2);
                     int top = (Height / 2) - (image.Height / 2);
 
@@ -1569,7 +1569,7 @@ public class GridListItem : GridListItemBase, ITextBaseFormat
 
     Zaldaren.Enums.TextAlign ITextBaseFormat.DefaultTextAlign
     {
-        get { return Zaldaren.Enums.TextAlign.Default; }
+        get { return Zaldaren.Enums.TextAlign.Left; }
     }
 
     bool ITextBaseFormat.DefaultTextShadow

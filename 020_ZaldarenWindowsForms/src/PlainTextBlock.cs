@@ -32,7 +32,7 @@ namespace Zaldaren.Windows.Forms
                 style.LeadingMargin = 0;
                 style.IndentLevel = 0;
                 style.LineSpacing = 1;
-                style.LineSpacingRule = Enums.LineSpacingRule.AutoSpacing;
+                style.LineSpacingRule = Enums.LineSpacingRule.Single;
                 style.ListStyle = ListStyles.None;
                 style.SpacingAfter = 0;
                 style.SpacingBefore = 0;

@@ -162,9 +162,9 @@ namespace Zaldaren.Windows.Forms
 
         Color ITextBaseFormat.GetColor(TextColor textColor)
         {
-            // Only Auto colours keep their own value; theme colours become black, since this
+            // Only custom colours keep their own value; theme colours become black, since this
             // editor has no theme.
-            if (textColor.ThemeColorType == ThemeColorType.Auto)
+            if (textColor.ThemeColorType == ThemeColorType.CustomColor)
             {
                 return textColor.Color;
             }

@@ -212,8 +212,8 @@ namespace Zaldaren.Windows.Forms
 
         System.Drawing.Color ITextBaseFormat.GetColor(TextColor textColor)
         {
-            // Only Auto colours keep their own value; theme colours become black.
-            if (textColor.ThemeColorType == ThemeColorType.Auto)
+            // Only custom colours keep their own value; theme colours become black.
+            if (textColor.ThemeColorType == ThemeColorType.CustomColor)
             {
                 return textColor.Color;
             }

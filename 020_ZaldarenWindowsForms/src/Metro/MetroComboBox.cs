@@ -62,6 +62,10 @@ public class MetroComboBox : ComboBox, IMetroComboBox
 
     public int ItemCount => Items.Count;
 
+    /// <summary>The widest the open list may grow to fit its items; 0 keeps it as wide as the box.</summary>
+    [DefaultValue(0)]
+    public int MaxDropDownWidth { get; set; }
+
     protected Color TextColor => Enabled ? ComboBoxColors.ComboBoxTextColor : ComboBoxColors.ComboBoxDisabledTextColor;
 
     protected virtual int EditBoxTopOffset => 3;
@@ -257,6 +261,13 @@ public class MetroComboBox : ComboBox, IMetroComboBox
     protected override void OnDropDown(EventArgs e)
     {
         DropDownHeight = CalcDropDownHeight();
+        if (MaxDropDownWidth > 0)
+        {
+            var widest = Width;
+            foreach (var item in Items)
+                widest = Math.Max(widest, TextRenderer.MeasureText(GetItemText(item), Font).Width + TextOffset + SystemInformation.VerticalScrollBarWidth);
+            DropDownWidth = Math.Min(widest, Math.Max(Width, MaxDropDownWidth));
+        }
         highlightIndex = -1;
         base.OnDropDown(e);
         Invalidate();

@@ -55,4 +55,26 @@ public partial class GdiFont
         return new GdiFont(logFont.lfFaceName, points, style, logFont.lfCharSet, (FontQuality)logFont.lfQuality,
             MapMode.Text, (FontPrecision)logFont.lfOutPrecision, logFont.lfWeight);
     }
+
+    public bool Underline => font.Underline;
+
+    /// <summary>
+    /// Draws the text in the rectangle with the DrawText flags and returns the height of the text;
+    /// with DT_CALCRECT it only measures.
+    /// </summary>
+    public int DrawString(Graphics graphics, object text, Color color, Rectangle rect, DrawTextFlags flags = DrawTextFlags.DT_NOPREFIX)
+    {
+        var formatFlags = (TextFormatFlags)((int)flags & ~(int)(DrawTextFlags.DT_CALCRECT | DrawTextFlags.DT_MODIFYSTRING));
+        var height = TextRenderer.MeasureText(graphics, text.ToString(), font, rect.Size, formatFlags).Height;
+        if ((flags & DrawTextFlags.DT_CALCRECT) == 0)
+        {
+            TextRenderer.DrawText(graphics, text.ToString(), font, rect, color, formatFlags);
+        }
+        return height;
+    }
+
+    public Size GetTextExtent(Graphics graphics, string text, int maxWidth) =>
+        TextRenderer.MeasureText(graphics, text, font, new Size(maxWidth, int.MaxValue), TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine);
+
+    public int GetTextWidth(Graphics graphics, string text, int maxWidth) => GetTextExtent(graphics, text, maxWidth).Width;
 }

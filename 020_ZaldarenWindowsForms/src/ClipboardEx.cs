@@ -1,0 +1,16 @@
+using System.Windows.Forms;
+
+namespace Zaldaren.Windows.Forms
+{
+    /// <summary>
+    /// The program's access to the system clipboard.
+    /// </summary>
+    public class ClipboardEx
+    {
+        public static bool ContainsData(string format) => Clipboard.ContainsData(format);
+
+        public static IDataObject GetDataObject() => Clipboard.GetDataObject();
+
+        public static string GetText(TextDataFormat format) => Clipboard.GetText(format);
+    }
+}
