@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Zaldaren.Dialogs;
+using Zaldaren.Runtime.InteropServices;
 
 namespace Zaldaren.Windows.Forms;
 

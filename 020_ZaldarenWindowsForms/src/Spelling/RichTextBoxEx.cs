@@ -15,7 +15,7 @@ using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Undo;
-using Selection = Zaldaren.Runtime.InteropServices.Selection;
+using Selection = Zaldaren.Runtime.InteropServices.SCF;
 
 namespace Zaldaren.Windows.Forms.Spelling
 {

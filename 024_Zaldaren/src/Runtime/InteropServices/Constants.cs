@@ -9,4 +9,9 @@ public static class Constants
     public const int SCF_SELECTION = 0x0001;
 
     public const int DEFAULT_CHARSET = 1;
+
+    public const int WM_ERASEBKGND = 0x0014;
+    public const int WM_SHOWWINDOW = 0x0018;
+    public const int WM_KEYDOWN = 0x0100;
+    public const int WM_LBUTTONDOWN = 0x0201;
 }

@@ -117,7 +117,7 @@ internal static class gdi32
     public static extern IntPtr CreatePen(int iStyle, int cWidth, int color);
 
     [DllImport("gdi32.dll", CharSet = CharSet.Unicode)]
-    public static extern IntPtr CreateFont(int cHeight, int cWidth, int cEscapement, int cOrientation, int cWeight,
+    public static extern IntPtr CreateFont(int cHeight, int cWidth, int cEscapement, int cOrientation, FontWeight cWeight,
         uint bItalic, uint bUnderline, uint bStrikeOut, uint iCharSet, uint iOutPrecision, uint iClipPrecision,
         uint iQuality, uint iPitchAndFamily, string pszFaceName);
 
