@@ -11,6 +11,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Drawing;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.InteropServices;
+using HitTest = Zaldaren.Runtime.InteropServices.HitTestCode;
 using Zaldaren.Windows.Forms.Metro;
 using Autofac;
 using Microsoft.Win32;

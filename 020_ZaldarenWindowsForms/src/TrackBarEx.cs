@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Zaldaren.Runtime.InteropServices;
+using CustomDrawReturnFlags = Zaldaren.Runtime.InteropServices.CDRF;
 using Zaldaren.Windows.Forms.VisualStyles;
 using user32 = Zaldaren.Runtime.InteropServices.user32;
 

@@ -14,6 +14,7 @@ using Zaldaren.Drawing;
 using Zaldaren.Drawing.Text;
 using static Zaldaren.Instances;
 using Zaldaren.Runtime.InteropServices;
+using DeviceContextFlags = Zaldaren.Runtime.InteropServices.DCX;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms.Metro;
 using DpiAwareness = Zaldaren.Configuration.DpiAwareness;

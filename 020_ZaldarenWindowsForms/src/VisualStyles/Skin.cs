@@ -18,6 +18,7 @@ using System.Runtime.InteropServices;
 using System.Security.Permissions;
 
 using Zaldaren.Runtime.InteropServices;
+using DCXFlags = Zaldaren.Runtime.InteropServices.DCX;
 using HWND = System.IntPtr;
 using HDC = System.IntPtr;
 using HRGN = System.IntPtr;

@@ -41,7 +41,7 @@ namespace Zaldaren.Runtime.InteropServices
 
 		public Rectangle ToRectangle() => Rectangle.FromLTRB(Left, Top, Right, Bottom);
 
-		public static explicit operator Rectangle(RECT rect) => rect.ToRectangle();
+		public static implicit operator Rectangle(RECT rect) => rect.ToRectangle();
 
 		public static explicit operator RECT(Rectangle rectangle) => FromRectangle(rectangle);
 

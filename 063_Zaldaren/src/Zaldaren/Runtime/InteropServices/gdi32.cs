@@ -129,6 +129,9 @@ internal static class gdi32
     public static extern bool BitBlt(IntPtr hdc, int x, int y, int cx, int cy, IntPtr hdcSrc, int x1, int y1, RasterOp rop);
 
     [DllImport("gdi32.dll")]
+    public static extern bool BitBlt(HandleRef hdc, int x, int y, int cx, int cy, HandleRef hdcSrc, int x1, int y1, RasterOp rop);
+
+    [DllImport("gdi32.dll")]
     public static extern bool StretchBlt(IntPtr hdcDest, int xDest, int yDest, int wDest, int hDest,
         IntPtr hdcSrc, int xSrc, int ySrc, int wSrc, int hSrc, RasterOp rop);
 
