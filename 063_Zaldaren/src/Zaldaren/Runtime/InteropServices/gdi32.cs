@@ -117,7 +117,7 @@ internal static class gdi32
     public static extern IntPtr CreatePen(int iStyle, int cWidth, int color);
 
     [DllImport("gdi32.dll", CharSet = CharSet.Unicode)]
-    public static extern IntPtr CreateFont(int cHeight, int cWidth, int cEscapement, int cOrientation, int cWeight,
+    public static extern IntPtr CreateFont(int cHeight, int cWidth, int cEscapement, int cOrientation, FontWeight cWeight,
         uint bItalic, uint bUnderline, uint bStrikeOut, uint iCharSet, uint iOutPrecision, uint iClipPrecision,
         uint iQuality, uint iPitchAndFamily, string pszFaceName);
 
@@ -127,6 +127,9 @@ internal static class gdi32
 
     [DllImport("gdi32.dll")]
     public static extern bool BitBlt(IntPtr hdc, int x, int y, int cx, int cy, IntPtr hdcSrc, int x1, int y1, RasterOp rop);
+
+    [DllImport("gdi32.dll")]
+    public static extern bool BitBlt(HandleRef hdc, int x, int y, int cx, int cy, HandleRef hdcSrc, int x1, int y1, RasterOp rop);
 
     [DllImport("gdi32.dll")]
     public static extern bool StretchBlt(IntPtr hdcDest, int xDest, int yDest, int wDest, int hDest,
