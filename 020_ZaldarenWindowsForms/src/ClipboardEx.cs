@@ -11,6 +11,6 @@ namespace Zaldaren.Windows.Forms
 
         public static IDataObject GetDataObject() => Clipboard.GetDataObject();
 
-        public static string GetText(TextDataFormat format) => Clipboard.GetText(format);
+        public static string GetText(TextDataFormat format) => Clipboard.GetText((System.Windows.Forms.TextDataFormat)format);
     }
 }

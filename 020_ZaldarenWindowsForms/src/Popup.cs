@@ -838,7 +838,7 @@ namespace Zaldaren.Windows.Forms
 
                 using (Graphics g = Graphics.FromHdc(memdc))
                 {
-                    ImagingHelper.StretchDraw(g, window, image);
+                    ImagingHelper.StretchDraw(g, window, new Rectangle(Point.Empty, image.Size), image);
 
                     if (this.PopupBorderStyle == PopupBorderStyle.Vertical)
                     {
@@ -982,7 +982,7 @@ namespace Zaldaren.Windows.Forms
                 {
                     // In the designer the popup is hosted as a visible child window instead of a
                     // floating pop-up.
-                    createparams.Style = unchecked((int)(WindowStyle.WS_CHILD | WindowStyle.WS_VISIBLE));
+                    createparams.Style = unchecked((int)(WindowStyles.WS_CHILD | WindowStyles.WS_VISIBLE));
                 }
                 else
                 {
