@@ -303,7 +303,7 @@ namespace Zaldaren.Windows.Forms
 
                 // With nothing focused, each of the three checks below can match in turn. A
                 // missing or hidden check box therefore falls through to the combo.
-                if ((focusedControl is RichTextBoxEx) || focusedControl == null)
+                if ((focusedControl is ConstantFontTextBox) || focusedControl == null)
                 {
                     GridList.HideTextBox();                   
                     if (checkbox != null && checkbox.Visible)

@@ -58,7 +58,7 @@ namespace Zaldaren.Windows.Forms
         }
 
         /// <summary>
-        /// SmallCaps wins when both flags are set. Indeterminate is returned only when neither flag
+        /// SmallCaps wins when both flags are set. NotSet is returned only when neither flag
         /// is true and neither is definitely false.
         /// </summary>
         public static CapitalizationType GetCapitalizationType( this ITextFont textFont )
@@ -76,12 +76,12 @@ namespace Zaldaren.Windows.Forms
                 return CapitalizationType.None;
             }
 
-            return CapitalizationType.Indeterminate;
+            return CapitalizationType.NotSet;
         }
 
         /// <summary>
         /// AllCaps and SmallCaps each set only their own flag without clearing the other, and
-        /// Indeterminate changes nothing.
+        /// NotSet changes nothing.
         /// </summary>
         public static void SetCapitalizationType( this ITextFont textFont, CapitalizationType capitalizationType )
         {
@@ -104,33 +104,33 @@ namespace Zaldaren.Windows.Forms
 
         public static NumberingFormat GetNumberingFormat( this ITextPara textPara )
         {
-            // List types not listed below, including ListType.NoNumbers, fall through to
+            // List types not listed below, including ListType.None, fall through to
             // NoBullets.
-            Numbering numbering = Numbering.NoBullets;
+            Numbering numbering = Numbering.None;
             switch( textPara.ListType )
             {
-                case ListType.BulletList:
-                    numbering = Numbering.BulletList;
+                case ListType.Bullet:
+                    numbering = Numbering.Bullet;
                     break;
 
-                case ListType.OrderedList:
-                    numbering = Numbering.OrderedList;
+                case ListType.ListNumberedAsArabic:
+                    numbering = Numbering.Arabic;
                     break;
 
-                case ListType.PictureList:
-                    numbering = Numbering.PictureList;
+                case ListType.ListNumberAsLCLetter:
+                    numbering = Numbering.Lowercase;
                     break;
 
-                case ListType.SquareList:
-                    numbering = Numbering.SquareList;
+                case ListType.ListNumberAsUCLetter:
+                    numbering = Numbering.Uppercase;
                     break;
 
-                case ListType.SymbolList:
-                    numbering = Numbering.SymbolList;
+                case ListType.ListNumberAsLCRoman:
+                    numbering = Numbering.LowercaseRoman;
                     break;
 
-                case ListType.TriangleList:
-                    numbering = Numbering.TriangleList;
+                case ListType.ListNumberAsUCRoman:
+                    numbering = Numbering.UppercaseRoman;
                     break;
 
                 case null:
@@ -138,22 +138,21 @@ namespace Zaldaren.Windows.Forms
                     break;
             }
 
-            // The default for unlisted formats is CharOpNone | Trailing, the same value used for
+            // The default for unlisted formats (Minus) is RightParenthesis, the same value used for
             // right-paren formats.
-            NumberingStyle numberingStyle = NumberingStyle.CharOpNone | NumberingStyle.Trailing;
+            NumberingStyle numberingStyle = NumberingStyle.RightParenthesis;
             switch( textPara.ListTypeFormat )
             {
                 case ListTypeFormat.Period:
-                    numberingStyle = NumberingStyle.HangingIndent;
+                    numberingStyle = NumberingStyle.Period;
                     break;
 
-                case ListTypeFormat.None:
-                    numberingStyle = NumberingStyle.CharOpNone;
+                case ListTypeFormat.Plain:
+                    numberingStyle = NumberingStyle.None;
                     break;
 
-                case ListTypeFormat.RightParen:
-                case ListTypeFormat.RightParen2:
-                    numberingStyle = NumberingStyle.CharOpNone | NumberingStyle.Trailing;
+                case ListTypeFormat.Parentheses:
+                    numberingStyle = NumberingStyle.RightParenthesis;
                     break;
 
                 case null:
@@ -168,49 +167,49 @@ namespace Zaldaren.Windows.Forms
         {
             switch( numberingFormat.Numbering )
             {
-                case Numbering.BulletList:
-                    textPara.ListType = ListType.BulletList;
+                case Numbering.Bullet:
+                    textPara.ListType = ListType.Bullet;
                     break;
 
-                case Numbering.OrderedList:
-                    textPara.ListType = ListType.OrderedList;
+                case Numbering.Arabic:
+                    textPara.ListType = ListType.ListNumberedAsArabic;
                     break;
 
-                case Numbering.PictureList:
-                    textPara.ListType = ListType.PictureList;
+                case Numbering.Lowercase:
+                    textPara.ListType = ListType.ListNumberAsLCLetter;
                     break;
 
-                case Numbering.SquareList:
-                    textPara.ListType = ListType.SquareList;
+                case Numbering.Uppercase:
+                    textPara.ListType = ListType.ListNumberAsUCLetter;
                     break;
 
-                case Numbering.SymbolList:
-                    textPara.ListType = ListType.SymbolList;
+                case Numbering.LowercaseRoman:
+                    textPara.ListType = ListType.ListNumberAsLCRoman;
                     break;
 
-                case Numbering.TriangleList:
-                    textPara.ListType = ListType.TriangleList;
+                case Numbering.UppercaseRoman:
+                    textPara.ListType = ListType.ListNumberAsUCRoman;
                     break;
 
-                case Numbering.NoBullets:
-                    textPara.ListType = ListType.NoNumbers;
+                case Numbering.None:
+                    textPara.ListType = ListType.None;
                     break;
             }
 
-            // Both RightParen formats read as CharOpNone | Trailing, which writes back as
-            // RightParen2, so RightParen does not survive a read and write.
+            // Styles not listed below (EncloseInParenthesis, Continue, Start) leave the list format
+            // as it is.
             switch( numberingFormat.NumberingStyle )
             {
-                case NumberingStyle.HangingIndent:
+                case NumberingStyle.Period:
                     textPara.ListTypeFormat = ListTypeFormat.Period;
                     break;
 
-                case NumberingStyle.CharOpNone:
-                    textPara.ListTypeFormat = ListTypeFormat.None;
+                case NumberingStyle.None:
+                    textPara.ListTypeFormat = ListTypeFormat.Plain;
                     break;
 
-                case NumberingStyle.CharOpNone | NumberingStyle.Trailing:
-                    textPara.ListTypeFormat = ListTypeFormat.RightParen2;
+                case NumberingStyle.RightParenthesis:
+                    textPara.ListTypeFormat = ListTypeFormat.Parentheses;
                     break;
             }
 
