@@ -93,11 +93,11 @@ namespace Zaldaren.ThreeSixty.Api
             // does.
             builder.RegisterType<Downloader>()
                 .WithKeyedParameter(typeof(IClient), ClientKeys.Main)
-                .As<IDownloader>().Keyed<IDownloader>(DownloaderKeys.Main)
+                .As<IDownloader>().Keyed<IDownloader>(DownloaderKeys.Main).Keyed<IDownloader>(DownloaderKeys.Unauthenticated)
                 .SingleInstance();
             builder.RegisterType<Downloader>()
                 .WithKeyedParameter(typeof(IClient), ClientKeys.OidcAuthenticatedClient)
-                .As<IDownloader>().Keyed<IDownloader>(DownloaderKeys.OidcAuthenticatedClient)
+                .As<IDownloader>().Keyed<IDownloader>(DownloaderKeys.OidcAuthenticatedClient).Keyed<IDownloader>(DownloaderKeys.Authenticated)
                 .SingleInstance();
 
             // Uploads use the client with no response timeout, so a long transfer is not aborted
@@ -145,11 +145,11 @@ namespace Zaldaren.ThreeSixty.Api
                 .SingleInstance();
             builder.RegisterType<YurlUploadClient>()
                 .WithParameter(new TypedParameter(typeof(string), TeamSlidesYurlKeyPrefix))
-                .As<IUploadClient>().Keyed<IUploadClient>(UploadClientKeys.TeamSlidesPublish)
+                .As<IUploadClient>().Keyed<IUploadClient>(UploadClientKeys.TeamSlidesPublish).Keyed<IUploadClient>(UploadClientKeys.LocalAppData)
                 .SingleInstance();
             builder.RegisterType<YurlUploadClient>()
                 .WithParameter(new TypedParameter(typeof(string), LiftYurlKeyPrefix))
-                .As<IUploadClient>().Keyed<IUploadClient>(UploadClientKeys.LiftPublish)
+                .As<IUploadClient>().Keyed<IUploadClient>(UploadClientKeys.LiftPublish).Keyed<IUploadClient>(UploadClientKeys.ReviewRpc)
                 .SingleInstance();
 
             // Md5Calculator is not shared, so each consumer gets its own instance.
@@ -225,6 +225,7 @@ namespace Zaldaren.ThreeSixty.Api
                 .As<IDescribeVoicesClient>().Keyed<IDescribeVoicesClient>(DescribeVoicesClientKeys.All)
                 .SingleInstance();
 
+            builder.RegisterType<PathHelperService>().As<IPathHelper>().SingleInstance();
             // Speech audio is downloaded through the signed-in client, not the Main one.
             builder.RegisterType<SynthesizeSpeechClient>()
                 .WithKeyedParameter(typeof(IDownloader), DownloaderKeys.OidcAuthenticatedClient)

@@ -18,7 +18,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Server
 			builder.RegisterType<RpcReviewItemHelper>().AsImplementedInterfaces();
 			builder.RegisterType<RpcProductFactoryHelper>().AsImplementedInterfaces();
 			builder.RegisterType<RpcCharacterFactoryHelper>().AsImplementedInterfaces().AsSelf();
-			builder.RegisterType<AdminService>().WithKeyedParameter(typeof(Api.IDownloader), DownloaderKeys.Default).AsImplementedInterfaces().SingleInstance();
+			builder.RegisterType<AdminService>().WithKeyedParameter(typeof(Api.IDownloader), DownloaderKeys.Main).AsImplementedInterfaces().SingleInstance();
 		}
 	}
 }

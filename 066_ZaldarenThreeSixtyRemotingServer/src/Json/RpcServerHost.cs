@@ -83,7 +83,7 @@ public class RpcServerHost {
         ITeamSlides teamSlides,
         ILiftFileUploader liftFileUploader,
         Func<IClientInfo, IReachPublisher> reachPublisherFactory,
-        Func<IClientInfo, IReviewItemPublisher> reviewPublisherFactory,
+        Func<Product, IReviewItemPublisher> reviewPublisherFactory,
         Func<IClientInfo, IRpcReviewItemHelper> reviewItemHelperFactory,
         Func<IClientInfo, IRpcTemplateFactoryHelper> rpcTemplateFactory,
         Func<IClientInfo, IRpcProductFactoryHelper> rpcProductFactory,
@@ -134,7 +134,7 @@ public class RpcServerHost {
 
         // Register per-client instance resolvers
         RegisterPerClientInstanceResolver<IReachPublisher>(reachPublisherFactory);
-        RegisterPerClientInstanceResolver<IReviewItemPublisher>(reviewPublisherFactory);
+        RegisterPerClientInstanceResolver<IReviewItemPublisher>(info => reviewPublisherFactory(info.Product));
         RegisterPerClientInstanceResolver<IRpcReviewItemHelper>(reviewItemHelperFactory);
         RegisterPerClientInstanceResolver<IRpcProductFactoryHelper>(rpcProductFactory);
         RegisterPerClientInstanceResolver<IRpcTemplateFactoryHelper>(rpcTemplateFactory);

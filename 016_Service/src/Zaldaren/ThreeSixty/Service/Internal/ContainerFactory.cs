@@ -43,6 +43,8 @@ namespace Zaldaren.ThreeSixty.Service.Internal
             containerBuilder.RegisterModule(new ErrorReporting.MinimalErrorReporterStartupModule(Product.DesktopService, sendSynchronous: true, logsDirectory, "DesktopService", "Zaldaren.ThreeSixty.Service"));
             containerBuilder.RegisterModule(new ErrorReporting.MinimalErrorReporterModule(isDev: false));
             containerBuilder.RegisterModule(new Analytics.MinimalAnalyticsModule());
+            // The product factory's release and state detectors and the installation detector.
+            containerBuilder.RegisterModule(new ThreeSixty.Model.Module());
             containerBuilder.RegisterModule(new Api.Module());
             containerBuilder.RegisterModule(new Core.Module());
             containerBuilder.RegisterModule(new ContentLibrary.Core.Module());
