@@ -69,6 +69,10 @@ namespace Zaldaren.Tests.DesktopService
             startInfo.EnvironmentVariables["XDG_DATA_HOME"] = dataHome;
             startInfo.EnvironmentVariables["XDG_CONFIG_HOME"] = dataHome;
             startInfo.EnvironmentVariables["HOME"] = dataHome;
+            // The stable channel reads no API URI overrides: every web request goes to a port
+            // where nothing listens, so no 360 address is ever called.
+            startInfo.EnvironmentVariables["http_proxy"] = "http://127.0.0.1:9";
+            startInfo.EnvironmentVariables["https_proxy"] = "http://127.0.0.1:9";
             return Process.Start(startInfo);
         }
 
