@@ -145,11 +145,11 @@ namespace Zaldaren.ThreeSixty.Api
                 .SingleInstance();
             builder.RegisterType<YurlUploadClient>()
                 .WithParameter(new TypedParameter(typeof(string), TeamSlidesYurlKeyPrefix))
-                .As<IUploadClient>().Keyed<IUploadClient>(UploadClientKeys.TeamSlidesPublish).Keyed<IUploadClient>(UploadClientKeys.LocalAppData)
+                .As<IUploadClient>().Keyed<IUploadClient>(UploadClientKeys.TeamSlidesPublish)
                 .SingleInstance();
             builder.RegisterType<YurlUploadClient>()
                 .WithParameter(new TypedParameter(typeof(string), LiftYurlKeyPrefix))
-                .As<IUploadClient>().Keyed<IUploadClient>(UploadClientKeys.LiftPublish).Keyed<IUploadClient>(UploadClientKeys.ReviewRpc)
+                .As<IUploadClient>().Keyed<IUploadClient>(UploadClientKeys.LiftPublish)
                 .SingleInstance();
 
             // Md5Calculator is not shared, so each consumer gets its own instance.
