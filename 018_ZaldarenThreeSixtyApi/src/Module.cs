@@ -93,11 +93,11 @@ namespace Zaldaren.ThreeSixty.Api
             // does.
             builder.RegisterType<Downloader>()
                 .WithKeyedParameter(typeof(IClient), ClientKeys.Main)
-                .As<IDownloader>().Keyed<IDownloader>(DownloaderKeys.Main)
+                .As<IDownloader>().Keyed<IDownloader>(DownloaderKeys.Main).Keyed<IDownloader>(DownloaderKeys.Unauthenticated)
                 .SingleInstance();
             builder.RegisterType<Downloader>()
                 .WithKeyedParameter(typeof(IClient), ClientKeys.OidcAuthenticatedClient)
-                .As<IDownloader>().Keyed<IDownloader>(DownloaderKeys.OidcAuthenticatedClient)
+                .As<IDownloader>().Keyed<IDownloader>(DownloaderKeys.OidcAuthenticatedClient).Keyed<IDownloader>(DownloaderKeys.Authenticated)
                 .SingleInstance();
 
             // Uploads use the client with no response timeout, so a long transfer is not aborted
@@ -225,6 +225,7 @@ namespace Zaldaren.ThreeSixty.Api
                 .As<IDescribeVoicesClient>().Keyed<IDescribeVoicesClient>(DescribeVoicesClientKeys.All)
                 .SingleInstance();
 
+            builder.RegisterType<PathHelperService>().As<IPathHelper>().SingleInstance();
             // Speech audio is downloaded through the signed-in client, not the Main one.
             builder.RegisterType<SynthesizeSpeechClient>()
                 .WithKeyedParameter(typeof(IDownloader), DownloaderKeys.OidcAuthenticatedClient)
