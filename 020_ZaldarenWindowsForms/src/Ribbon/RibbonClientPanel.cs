@@ -1,6 +1,7 @@
 using System;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Controls;
+using Zaldaren.Win32;
 using Message = System.Windows.Forms.Message;
 
 namespace Zaldaren.Windows.Forms.Ribbon
