@@ -43,7 +43,7 @@ namespace Zaldaren.Runtime.InteropServices
 
 		public static implicit operator Rectangle(RECT rect) => rect.ToRectangle();
 
-		public static explicit operator RECT(Rectangle rectangle) => FromRectangle(rectangle);
+		public static implicit operator RECT(Rectangle rectangle) => FromRectangle(rectangle);
 
 		public void Offset(int x, int y)
 		{
