@@ -10,5 +10,20 @@ namespace Zaldaren.Runtime.InteropServices
 	{
 		public int cpMin;
 		public int cpMax;
+
+		public CHARRANGE(int min, int max)
+		{
+			cpMin = min;
+			cpMax = max;
+		}
+
+		public CHARRANGE Clone() => new CHARRANGE(cpMin, cpMax);
+
+		/// <summary>The number of characters; setting it moves cpMax.</summary>
+		public int Length
+		{
+			get => cpMax - cpMin;
+			set => cpMax = cpMin + value;
+		}
 	}
 }

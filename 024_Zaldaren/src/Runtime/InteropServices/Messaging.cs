@@ -46,6 +46,8 @@ namespace Zaldaren.Runtime.InteropServices
         /// </summary>
         Grayed = 0x00000001,
 
+        MF_BYCOMMAND = ByCommand, MF_DISABLED = Disabled, MF_GRAYED = Grayed,
+
         /// <summary>
         /// Place the item on a new line (for menu bar items) or in a new column (for a drop-down menu, submenu, or shortcut menu). For a drop-down menu, submenu, or shortcut menu, a vertical line separates the new column from the old.
         /// </summary>
