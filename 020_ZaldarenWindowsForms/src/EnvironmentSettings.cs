@@ -358,7 +358,7 @@ public sealed class EnvironmentSettings : IEnvironmentSettings, ISettingPersiste
     {
         get
         {
-            return Resources.Properties.Resources.PictureOpenFilterWithSvg;
+            return global::Zaldaren.Resources.Properties.Resources.PictureOpenFilterWithSvg;
         }
     }
 
@@ -366,7 +366,7 @@ public sealed class EnvironmentSettings : IEnvironmentSettings, ISettingPersiste
     {
         get
         {
-            return Resources.Properties.Resources.PictureOpenFilter;
+            return global::Zaldaren.Resources.Properties.Resources.PictureOpenFilter;
         }
     }
 
@@ -374,7 +374,7 @@ public sealed class EnvironmentSettings : IEnvironmentSettings, ISettingPersiste
     {
         get
         {
-            return Resources.Properties.Resources.VectorImageOpenFilter;
+            return global::Zaldaren.Resources.Properties.Resources.VectorImageOpenFilter;
         }
     }
 
@@ -382,7 +382,7 @@ public sealed class EnvironmentSettings : IEnvironmentSettings, ISettingPersiste
     {
         get
         {
-            return Resources.Properties.Resources.PictureSaveFilter;
+            return global::Zaldaren.Resources.Properties.Resources.PictureSaveFilter;
         }
     }
 
@@ -390,7 +390,7 @@ public sealed class EnvironmentSettings : IEnvironmentSettings, ISettingPersiste
     {
         get
         {
-            return Resources.Properties.Resources.ClosedCaptionOpenFilter;
+            return global::Zaldaren.Resources.Properties.Resources.ClosedCaptionOpenFilter;
         }
     }
 
@@ -398,7 +398,7 @@ public sealed class EnvironmentSettings : IEnvironmentSettings, ISettingPersiste
     {
         get
         {
-            return Resources.Properties.Resources.ClosedCaptionsExportFilter;
+            return global::Zaldaren.Resources.Properties.Resources.ClosedCaptionsExportFilter;
         }
     }
 
@@ -415,7 +415,7 @@ public sealed class EnvironmentSettings : IEnvironmentSettings, ISettingPersiste
     {
         get
         {
-            return Resources.Properties.Resources.MovieOpenFilterWithWebM;
+            return global::Zaldaren.Resources.Properties.Resources.MovieOpenFilterWithWebM;
         }
     }
 
@@ -423,7 +423,7 @@ public sealed class EnvironmentSettings : IEnvironmentSettings, ISettingPersiste
     {
         get
         {
-            return Resources.Properties.Resources.SoundOpenFilter;
+            return global::Zaldaren.Resources.Properties.Resources.SoundOpenFilter;
         }
     }
 
@@ -431,7 +431,7 @@ public sealed class EnvironmentSettings : IEnvironmentSettings, ISettingPersiste
     {
         get
         {
-            return Resources.Properties.Resources.SoundExportFilter;
+            return global::Zaldaren.Resources.Properties.Resources.SoundExportFilter;
         }
     }
 

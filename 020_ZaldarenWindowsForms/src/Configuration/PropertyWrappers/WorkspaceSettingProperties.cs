@@ -1,5 +1,4 @@
 using Zaldaren.UserSettings.PropertyWrappers;
-using Zaldaren.Windows.Configuration.PropertyWrappers;
 
 namespace Zaldaren.Windows.Forms.Configuration.PropertyWrappers;
 

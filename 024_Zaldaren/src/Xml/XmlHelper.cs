@@ -1,0 +1,21 @@
+using System;
+using System.Globalization;
+using System.Xml;
+
+namespace Zaldaren.Xml
+{
+    /// <summary>
+    /// Reads attributes of stored XML settings.
+    /// </summary>
+    public static class XmlHelper
+    {
+        /// <summary>
+        /// The value of the node's attribute <paramref name="name" />, or the default (as invariant text) when the node has none.
+        /// </summary>
+        public static string GetAttribute(XmlNode node, string name, object defaultValue)
+        {
+            XmlAttribute attribute = node.Attributes?[name];
+            return attribute != null ? attribute.Value : Convert.ToString(defaultValue, CultureInfo.InvariantCulture);
+        }
+    }
+}
