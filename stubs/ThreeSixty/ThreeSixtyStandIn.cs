@@ -94,10 +94,10 @@ namespace Zaldaren.Stubs.ThreeSixty
             }
         }
 
-        /// <summary>Stores a file as if it had been uploaded, and gives its key.</summary>
-        public string Store(string fileName, byte[] content)
+        /// <summary>Stores a file as if it had been uploaded under the key prefix (stock media: "stock-media/photo"), and gives its key.</summary>
+        public string Store(string fileName, byte[] content, string keyPrefix = "stand-in")
         {
-            var key = $"stand-in/{NewId()}/{fileName}";
+            var key = $"{keyPrefix}/{NewId()}/{fileName}";
             uploads[key] = new StoredFile(fileName, content);
             return key;
         }

@@ -25,6 +25,16 @@ namespace Zaldaren.Tests.DesktopService
     {
         public static readonly string ExePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Zaldaren.ThreeSixty.Service.exe");
 
+        /// <summary>The developer build on the "local" channel, which the tests' project builds beside the default one.</summary>
+        public static readonly string LocalChannelExePath = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../016_Service/bin/local/Debug/net48/Zaldaren.ThreeSixty.Service.exe"));
+
+        /// <summary>The 360 services the jobs call, by the names (service and route prefix) the API URI override file keys them by.</summary>
+        private static readonly string[] StandInServices =
+        {
+            "api-gateway", "oidc", "360-products/products", "360-subscriptions/subscriptions/api",
+            "360-content-library-images/content-library/images", "storyline-cloud-manager/storyline-cloud-manager",
+        };
+
         private const string WindowCaption = "Zaldaren.ThreeSixty.Service";
 
         private static readonly object ChannelLock = new object();
@@ -32,16 +42,34 @@ namespace Zaldaren.Tests.DesktopService
 
         private readonly IJsonRpcConfiguration jsonRpcConfiguration = new JsonRpcConfigurationFactory().Create();
         private readonly string dataHome;
+        private readonly string exePath = ExePath;
 
         public DesktopServiceProcess()
-            : this(Path.Combine(Path.GetTempPath(), "desktop-service-" + Guid.NewGuid().ToString("N")))
+            : this(Path.Combine(Path.GetTempPath(), "desktop-service-" + Guid.NewGuid().ToString("N")), null)
         {
         }
 
-        private DesktopServiceProcess(string dataHome)
+        /// <summary>
+        /// The "local" build, its API URI override file (under local app data, named for the
+        /// channel) pointing the services the jobs use at the stand-in at this address.
+        /// </summary>
+        public DesktopServiceProcess(Uri standIn)
+            : this(Path.Combine(Path.GetTempPath(), "desktop-service-" + Guid.NewGuid().ToString("N")), standIn)
+        {
+        }
+
+        private DesktopServiceProcess(string dataHome, Uri standIn)
         {
             this.dataHome = dataHome;
             Directory.CreateDirectory(dataHome);
+            if (standIn != null)
+            {
+                exePath = LocalChannelExePath;
+                Directory.CreateDirectory(Path.Combine(dataHome, "Zaldaren"));
+                File.WriteAllLines(Path.Combine(dataHome, "Zaldaren", "apiUriOverrides local"), Array.ConvertAll(StandInServices,
+                    name => $"service:{name} {new Uri(standIn, name.IndexOf('/') < 0 ? string.Empty : name.Substring(name.IndexOf('/') + 1))}"));
+            }
+
             // A copy that was killed leaves its pipe (a Unix socket under Mono) behind, and a new
             // copy could not serve it.
             File.Delete(Path.Combine(Path.GetTempPath(), "CoreFxPipe_" + jsonRpcConfiguration.NamedStreamName));
@@ -65,14 +93,16 @@ namespace Zaldaren.Tests.DesktopService
         /// <summary>Another copy of the program, with the same folders as this one.</summary>
         public Process Start()
         {
-            var startInfo = new ProcessStartInfo(ExePath) { UseShellExecute = false };
+            var startInfo = new ProcessStartInfo(exePath) { UseShellExecute = false };
             startInfo.EnvironmentVariables["XDG_DATA_HOME"] = dataHome;
             startInfo.EnvironmentVariables["XDG_CONFIG_HOME"] = dataHome;
             startInfo.EnvironmentVariables["HOME"] = dataHome;
-            // The stable channel reads no API URI overrides: every web request goes to a port
-            // where nothing listens, so no 360 address is ever called.
+            // The stable channel reads no API URI overrides: every web request but those to the
+            // stand-in on this machine goes to a port where nothing listens, so no 360 address is
+            // ever called.
             startInfo.EnvironmentVariables["http_proxy"] = "http://127.0.0.1:9";
             startInfo.EnvironmentVariables["https_proxy"] = "http://127.0.0.1:9";
+            startInfo.EnvironmentVariables["no_proxy"] = "127.0.0.1";
             return Process.Start(startInfo);
         }
 
