@@ -1,8 +1,10 @@
 using System;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Zaldaren.Stubs.ThreeSixty;
 using Zaldaren.ThreeSixty.Model;
+using Zaldaren.ThreeSixty.Model.CloudManager;
 using Zaldaren.ThreeSixty.Remoting.Model.Json;
 using Xunit;
 
@@ -57,6 +59,28 @@ namespace Zaldaren.Tests.DesktopService
 
                 Assert.Equal(SignInResult.SignedOutInvalidSubscription, session.SignInResult);
                 Assert.EndsWith("/sunset-beach.jpg", Assert.Single(response.Results).Id);
+            }
+        }
+
+        /// <remarks>
+        /// Cloud projects belong to a signed-in account, and a sign-in without a subscription
+        /// leaves the session signed out: the service's cloud project sync (037) creates nothing,
+        /// and no project reaches the stand-in's store.
+        /// </remarks>
+        [Fact]
+        public async Task OverJsonRpcASignInWithoutSubscriptionCreatesNoCloudProject()
+        {
+            using (var jsonRpc = await fixture.Service.ConnectJsonRpcAsync())
+            {
+                var signIn = DesktopServiceProcess.Proxy<IRpcSignInHelper>(jsonRpc);
+                var cloudProjects = DesktopServiceProcess.Proxy<ICloudProjectSync>(jsonRpc);
+                jsonRpc.StartListening();
+
+                await signIn.ExchangeCodeAsync(fixture.StandIn.SignInUser("author@example.com"), null, "http://127.0.0.1/callback");
+                var created = await cloudProjects.CreateProjectAsync("Course", CancellationToken.None);
+
+                Assert.Equal(CloudProjectSaveStatus.NotSignedIn, created.Status);
+                Assert.DoesNotContain(fixture.StandIn.Requests, request => request.Contains("/projects"));
             }
         }
     }
