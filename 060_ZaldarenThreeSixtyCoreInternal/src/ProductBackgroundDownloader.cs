@@ -35,8 +35,9 @@ namespace Zaldaren.ThreeSixty.Core.Internal
 
         public void ScheduleBackgroundDownloads()
         {
-            // The metas are known once the manifest synchronization has run, failed or not.
-            productLibrary.SynchronizationTask
+            // The metas are known once the manifest synchronization has run, failed or not; before
+            // the first run (it runs for a signed-in session) they are the stored ones.
+            (productLibrary.SynchronizationTask ?? Task.CompletedTask)
                 .ContinueWith(_ => DownloadUpdates(), TaskScheduler.Default)
                 .ContinueWith(task => logger.Error(task.Exception, "Background downloads could not be scheduled"), TaskContinuationOptions.OnlyOnFaulted);
         }

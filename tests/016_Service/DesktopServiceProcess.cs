@@ -53,10 +53,8 @@ namespace Zaldaren.Tests.DesktopService
         /// The "local" build, its API URI override file (under local app data, named for the
         /// channel) pointing the services the jobs use at the stand-in at this address.
         /// </summary>
-        public DesktopServiceProcess(Uri standIn)
-            : this(Path.Combine(Path.GetTempPath(), "desktop-service-" + Guid.NewGuid().ToString("N")), standIn)
-        {
-        }
+        public static DesktopServiceProcess LocalChannel(Uri standIn) =>
+            new DesktopServiceProcess(Path.Combine(Path.GetTempPath(), "desktop-service-" + Guid.NewGuid().ToString("N")), standIn);
 
         private DesktopServiceProcess(string dataHome, Uri standIn)
         {

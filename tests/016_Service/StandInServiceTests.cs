@@ -19,7 +19,7 @@ namespace Zaldaren.Tests.DesktopService
         public StandInServiceFixture()
         {
             StandIn = ThreeSixtyStandIn.Start();
-            Service = new DesktopServiceProcess(StandIn.BaseAddress);
+            Service = DesktopServiceProcess.LocalChannel(StandIn.BaseAddress);
         }
 
         public ThreeSixtyStandIn StandIn { get; }
