@@ -48,7 +48,7 @@ namespace Zaldaren.Windows.Forms
             get
             {
                 // On Windows 7 this gives Arial and loads no font resource.
-                if (OS.Version == WindowVersion.Seven) return "Arial";
+                if (OS.Version == WindowsVersion.Win7) return "Arial";
                 if (!avenirmediuminstalled)
                 {
                     // Added only once per process; the flag keeps it from being added again on

@@ -27,11 +27,11 @@ namespace Zaldaren.Windows.Forms.Metro
         /// painted again.
         /// </summary>
         public static nint SuspendPainting(this Form form) {
-            return user32.SendMessage(form.Handle, (Messages)User32WindowMessages.WM_SETREDRAW, new nint(0), new nint(0));
+            return user32.SendMessage(form.Handle, (Messages)User32WindowMessages.WM_SETREDRAW, new IntPtr(0), new IntPtr(0));
         }
 
         public static nint ResumePainting(this Form form, bool refresh= false) {
-            var result = user32.SendMessage(form.Handle, (Messages)User32WindowMessages.WM_SETREDRAW, new nint(1), new nint(0));
+            var result = user32.SendMessage(form.Handle, (Messages)User32WindowMessages.WM_SETREDRAW, new IntPtr(1), new IntPtr(0));
 
             // Changes made while suspended were never drawn. Refresh repaints them immediately.
             if (refresh) {

@@ -3,7 +3,7 @@ namespace Zaldaren.Windows.Forms.Metro
 #nullable enable
 
     /// <summary>
-    /// The numbers follow declaration order, 0 to 3, so inserting a member shifts every value after
+    /// The numbers follow declaration order, 0 to 4, so inserting a member shifts every value after
     /// it.
     /// </summary>
     public enum MetroCaptionButtonState : int
@@ -11,7 +11,8 @@ namespace Zaldaren.Windows.Forms.Metro
         Normal,
         Hover,
         Pressed,
-        Disabled
+        Disabled,
+        Inactive
     }
 
     /// <summary>

@@ -8,6 +8,7 @@ using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Windows.Forms;
 using System.Xml;
+using Zaldaren.Xml;
 using Zaldaren.Accessibility;
 using Zaldaren.Configuration;
 using Zaldaren.Drawing;
@@ -133,7 +134,7 @@ public class RibbonForm : TrackedForm
 
     protected virtual INonClientControl NonClient => Ribbon;
 
-    protected virtual InProductContentId? InProductContentId => Zaldaren.Instances.InProductContentId.ZaldarenDesktop;
+    protected virtual InProductContentId? InProductContentId => Zaldaren.InProductContentId.ZaldarenDesktop;
 
     public void ChangeLanguage(string language)
     {
@@ -669,7 +670,7 @@ public class RibbonForm : TrackedForm
             Bounds = bounds;
         }
 
-        var state = EnvironmentSettings.DefaultWindowState;
+        var state = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.DefaultWindowState;
         var stateNode = xd.DocumentElement.SelectSingleNode("windowstate");
         if (stateNode != null)
         {

@@ -1,0 +1,58 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+
+namespace Zaldaren.Drawing;
+
+/// <summary>
+/// An off-screen buffer covering a target rectangle. <see cref="Graphics"/> draws in the target's
+/// coordinates; <see cref="Render()"/> copies the buffer onto the target at that rectangle.
+/// </summary>
+public sealed class BufferedGraphics : IDisposable
+{
+    private readonly Graphics targetGraphics;
+    private readonly IntPtr targetDC;
+    private readonly Rectangle targetRectangle;
+    private readonly Bitmap buffer;
+
+    internal BufferedGraphics(Graphics targetGraphics, IntPtr targetDC, Rectangle targetRectangle)
+    {
+        this.targetGraphics = targetGraphics;
+        this.targetDC = targetDC;
+        this.targetRectangle = targetRectangle;
+        buffer = new Bitmap(Math.Max(1, targetRectangle.Width), Math.Max(1, targetRectangle.Height), PixelFormat.Format32bppPArgb);
+        Graphics = Graphics.FromImage(buffer);
+        Graphics.TranslateTransform(-targetRectangle.X, -targetRectangle.Y);
+    }
+
+    public Graphics Graphics { get; }
+
+    /// <summary>Copies the buffer onto the target it was allocated for.</summary>
+    public void Render()
+    {
+        if (targetGraphics != null)
+        {
+            Render(targetGraphics);
+            return;
+        }
+
+        using Graphics target = Graphics.FromHdc(targetDC);
+        Render(target);
+    }
+
+    /// <summary>Copies the buffer, pixel for pixel, onto target at the buffer's rectangle.</summary>
+    public void Render(Graphics target)
+    {
+        CompositingMode mode = target.CompositingMode;
+        target.CompositingMode = CompositingMode.SourceCopy;
+        target.DrawImageUnscaled(buffer, targetRectangle.X, targetRectangle.Y);
+        target.CompositingMode = mode;
+    }
+
+    public void Dispose()
+    {
+        Graphics.Dispose();
+        buffer.Dispose();
+    }
+}
