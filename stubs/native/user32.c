@@ -15,3 +15,16 @@ int ReleaseDC(void *hwnd, void *hdc)
 {
     return 1;
 }
+
+/* Ghosting (the "not responding" stand-in window) does not exist here: nothing to turn off. */
+void DisableProcessWindowsGhosting(void)
+{
+}
+
+/* Window rectangles live in Mono's own window records, out of reach here: the call fails, as it does
+   for a window Windows does not know, and the rectangle is left empty. */
+int GetWindowRect(void *hwnd, int32_t *rect)
+{
+    rect[0] = rect[1] = rect[2] = rect[3] = 0;
+    return 0;
+}

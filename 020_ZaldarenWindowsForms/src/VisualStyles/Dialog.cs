@@ -153,7 +153,7 @@ namespace Zaldaren.Windows.Forms.VisualStyles
         static DialogResult ShowTracked(CommonDialog dialog, IWin32Window owner)
         {
             // session may be null; the Close call below is skipped in that case.
-            var session = DialogLifecycle.PublishShown(dialog.GetType(), true, DialogUiFramework.WindowsForms, null);
+            var session = DialogLifecycle.PublishShown(dialog.GetType(), true, DialogUiFramework.WinForms, null);
             // Starts as None so an exception thrown from ShowDialog still closes the session with
             // a result.
             var result = DialogResult.None;

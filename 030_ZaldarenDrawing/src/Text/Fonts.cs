@@ -65,6 +65,12 @@ public class Fonts : IFonts
             : Fonts.CreateDefaultFont(fontFamily, emSize, unit, FontStyle.Regular, 1);
     }
 
+    /// <summary>
+    /// The given DPI over the display's: a point size times this ratio shows as large as it would
+    /// at the given DPI (0.5 for 96 on a 192 DPI display).
+    /// </summary>
+    public static float ScaleRatio(int dpi) => (float)(dpi / DisplayUnit.PixelsPerInch);
+
     public static bool IsInstalled(string fontFamily)
     {
         if (fontFamily == null)

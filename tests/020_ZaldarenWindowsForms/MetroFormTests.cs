@@ -1,0 +1,98 @@
+using System;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using Zaldaren.Runtime.InteropServices;
+using Zaldaren.Windows.Forms.Metro;
+
+namespace Zaldaren.Tests.WindowsForms
+{
+    public class MetroFormTests
+    {
+        [Fact]
+        public void MetroFormWithItsControlsLaysOut()
+        {
+            RunOnStaThread(() =>
+            {
+                using var form = new MonoMetroForm { Text = "Layout", StartPosition = FormStartPosition.Manual, Location = new Point(40, 40) };
+                form.ClientSize = new Size(300, 200);
+                // The form's own frame: 3 px borders and a 46 px caption around the client area.
+                Assert.Equal(new Size(306, 252), form.Size);
+
+                var label = new MetroLabel { Text = "Name", Dock = DockStyle.Top };
+                var check = new MetroCheckBox { Text = "Remember", Location = new Point(10, 165) };
+                var ok = new MetroButton { Text = "OK", Size = new Size(80, 25), Location = new Point(210, 165), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
+                form.Controls.AddRange(new Control[] { ok, check, label });
+
+                form.Show();
+                Application.DoEvents();
+                Assert.Equal(new Size(300, 200), form.ClientSize);
+
+                form.Size = new Size(406, 302);
+                Application.DoEvents();
+
+                Assert.Equal(new Size(400, 250), form.ClientSize);
+                Assert.Equal(new Rectangle(0, 0, 400, label.Height), label.Bounds);
+                Assert.Equal(new Point(10, 165), check.Location);
+                Assert.Equal(new Rectangle(310, 215, 80, 25), ok.Bounds);
+            });
+        }
+
+        /// <summary>
+        /// Mono's X11 driver sends WM_NCCALCSIZE without the WINDOWPOS that Windows always hands
+        /// along (lppos); this puts it in, holding the proposed window rectangle as on Windows, and
+        /// leaves the rest to MetroForm.
+        /// </summary>
+        private sealed class MonoMetroForm : MetroForm
+        {
+            protected override void WndProc(ref Message m)
+            {
+                if (m.Msg != (int)Messages.WM_NCCALCSIZE || m.WParam == IntPtr.Zero)
+                {
+                    base.WndProc(ref m);
+                    return;
+                }
+
+                var parameters = (NCCALCSIZE_PARAMS)m.GetLParam(typeof(NCCALCSIZE_PARAMS));
+                Rectangle proposed = parameters.rgrc0;
+                parameters.lppos = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WINDOWPOS)));
+                try
+                {
+                    Marshal.StructureToPtr(new WINDOWPOS { hwnd = m.HWnd, x = proposed.X, y = proposed.Y, cx = proposed.Width, cy = proposed.Height }, parameters.lppos, false);
+                    Marshal.StructureToPtr(parameters, m.LParam, false);
+                    base.WndProc(ref m);
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(parameters.lppos);
+                }
+            }
+        }
+
+        private static void RunOnStaThread(Action action)
+        {
+            Exception failure = null;
+            var thread = new Thread(() =>
+            {
+                // A fault while the form handles its messages fails the test with that fault.
+                Application.ThreadException += (_, e) => failure ??= e.Exception;
+                try
+                {
+                    action();
+                }
+                catch (Exception e)
+                {
+                    failure ??= e;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "the form did not finish within a minute");
+            if (failure != null)
+                throw new Exception(failure.Message, failure);
+        }
+    }
+}
