@@ -40,6 +40,32 @@ namespace Zaldaren.Tests.WindowsForms
             });
         }
 
+        [Fact]
+        public void CaptionButtonsAndFrameAnswerHitTests()
+        {
+            RunOnStaThread(() =>
+            {
+                using var form = new MonoMetroForm { StartPosition = FormStartPosition.Manual, Location = new Point(40, 40), Size = new Size(406, 302) };
+                form.Show();
+                Application.DoEvents();
+
+                // The close button, 29 px wide, ends 12 px inside the right edge of the 46 px
+                // caption; a Metro form shows no maximize or minimize button unless it asks for them.
+                Assert.Equal(HitTestCode.HTCLOSE, form.HitTest(new Point(380, 20)));
+                Assert.Equal(HitTestCode.HTCAPTION, form.HitTest(new Point(350, 20)));
+                Assert.Equal(HitTestCode.HTCAPTION, form.HitTest(new Point(100, 20)));
+                Assert.Equal(HitTestCode.HTCLIENT, form.HitTest(new Point(100, 100)));
+                // A Metro form starts fixed: its edges are border, and the top edge drags it.
+                Assert.Equal(HitTestCode.HTBORDER, form.HitTest(new Point(2, 100)));
+                Assert.Equal(HitTestCode.HTCAPTION, form.HitTest(new Point(2, 10)));
+
+                form.FormBorderStyle = FormBorderStyle.Sizable;
+                Assert.Equal(HitTestCode.HTTOPLEFT, form.HitTest(new Point(2, 10)));
+                Assert.Equal(HitTestCode.HTLEFT, form.HitTest(new Point(2, 100)));
+                Assert.Equal(HitTestCode.HTBOTTOMRIGHT, form.HitTest(new Point(395, 290)));
+            });
+        }
+
         /// <summary>
         /// Mono's X11 driver sends WM_NCCALCSIZE without the WINDOWPOS that Windows always hands
         /// along (lppos); this puts it in, holding the proposed window rectangle as on Windows, and
@@ -47,6 +73,15 @@ namespace Zaldaren.Tests.WindowsForms
         /// </summary>
         private sealed class MonoMetroForm : MetroForm
         {
+            /// <summary>What the form answers WM_NCHITTEST for a point given in window coordinates.</summary>
+            public HitTestCode HitTest(Point windowPoint)
+            {
+                var screen = new Point(Location.X + windowPoint.X, Location.Y + windowPoint.Y);
+                var message = Message.Create(Handle, (int)Messages.WM_NCHITTEST, IntPtr.Zero, (IntPtr)((screen.Y << 16) | (screen.X & 0xFFFF)));
+                WndProc(ref message);
+                return (HitTestCode)(int)message.Result;
+            }
+
             protected override void WndProc(ref Message m)
             {
                 if (m.Msg != (int)Messages.WM_NCCALCSIZE || m.WParam == IntPtr.Zero)
