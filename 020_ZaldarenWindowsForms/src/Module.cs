@@ -8,6 +8,8 @@ using Autofac;
 using Autofac.Builder;
 using Autofac.Core;
 
+using Analytics;
+
 using Dialogs;
 
 using Ioc;
