@@ -42,6 +42,7 @@ namespace Zaldaren.Tests.WindowsForms
         public void SplashShowsUpdatesItsStatusAndHides()
         {
             fixture.Container.Resolve<IProductInformation>();
+            using var windowManager = new WindowManager();
             // The settings the module's EnvironmentSettings reads (nothing in the toolkit registers them yet).
             using (var scope = fixture.Container.BeginLifetimeScope(builder =>
             {
