@@ -39,7 +39,7 @@ internal sealed class OutOfMemoryExceptionHandler
             if (lastNotificationTickCount != 0)
                 if (now - lastNotificationTickCount < MinimumInterval.TotalMilliseconds)
                     return;
-            messageBox.Show(Resources.LowMemoryWarningText, Resources.LowMemoryWarningCaption, MessageBoxButtons.OK,
+            messageBox.Show(Properties.Resources.LowMemoryWarningText, Properties.Resources.LowMemoryWarningCaption, MessageBoxButtons.OK,
                 MessageBoxIcon.Warning);
             // Stamped after Show returns, so the minute is counted from when the user closed the
             // box.

@@ -185,6 +185,10 @@ public class MetroComboBox : ComboBox, IMetroComboBox
             PaintText(e.Graphics, description, GetItemDescriptionRectangle(e), ComboBoxColors.ComboBoxDisabledTextColor, CreateTextFormatFlags(e.State, ContentAlignment.MiddleRight));
     }
 
+    /// <summary>The description of the item being drawn, or an empty string.</summary>
+    protected string GetItemDescription(DrawItemEventArgs e) =>
+        e.Index >= 0 && Items[e.Index] is IMetroComboBoxItem item ? item.Description ?? string.Empty : string.Empty;
+
     /// <summary>Paints the closed box's content: the selected item's text.</summary>
     protected virtual void PaintDefaultItemCore(Graphics graphics, Rectangle bounds)
     {

@@ -13,7 +13,7 @@ internal sealed class AllLanguagesItem : IMetroCheckedComboBoxItem
 {
     private readonly LanguageItem[] languageItems;
 
-    public string Description => Resources.PublishAllLanguages;
+    public string Description => Properties.Resources.PublishAllLanguages;
 
     public string Warning => string.Empty;
 

@@ -45,12 +45,12 @@ namespace Zaldaren.Windows.Forms.Publishing
             var checkedLanguages = this.Items.OfType<LanguageItem>().Where(item => item.CheckState == CheckState.Checked).ToList();
 
             if (checkedLanguages.Count == 0)
-                return Resources.PublishSelectALanguage;
+                return Properties.Resources.PublishSelectALanguage;
 
             if (checkedLanguages.Count == 1)
                 return checkedLanguages.First().Description;
 
-            return string.Format(Resources.PublishLanguageCount, checkedLanguages.Count);
+            return string.Format(Properties.Resources.PublishLanguageCount, checkedLanguages.Count);
         }
 
         protected override void PaintDescription(DrawItemEventArgs e)
@@ -67,7 +67,7 @@ namespace Zaldaren.Windows.Forms.Publishing
 
                     Rectangle rect = new Rectangle(e.Bounds.Left + styleWidth, e.Bounds.Top, e.Bounds.Width - styleWidth - 4, e.Bounds.Height);
 
-                    MetroRenderer.DrawText(e.Graphics, Resources.PublishLanguageSource, searchFieldFont, rect,
+                    MetroRenderer.DrawText(e.Graphics, Properties.Resources.PublishLanguageSource, searchFieldFont, rect,
                         (e.State & (DrawItemState.Selected | DrawItemState.HotLight)) != 0 ? this.TextColor : Color.Gray, CreateTextFormatFlags(DrawItemState.None, ContentAlignment.MiddleLeft));
                 }
             }
