@@ -71,6 +71,10 @@ public class MetroButton : BaseButton
         }
     }
 
+    /// <summary>Room kept right of the drop arrow, in pixels.</summary>
+    [DefaultValue(0)]
+    public int DropArrowRightMargin { get; set; }
+
     public virtual Color DropArrowColor => Enabled ? ForeColor : ColorTable.WindowDisabledTextColor;
 
     protected virtual Color FillColor
@@ -134,6 +138,9 @@ public class MetroButton : BaseButton
     }
 
     /// <summary>The size of the text laid out in <paramref name="bounds"/>.</summary>
+    /// <summary>The top at which something <paramref name="height"/> pixels high is centred vertically.</summary>
+    protected int centerY(int height) => (ClientSize.Height - height) / 2;
+
     protected SizeF MeasureText(Graphics g, Rectangle bounds) =>
         TextRenderer.MeasureText(g, Text ?? string.Empty, Font, bounds.Size, CreateTextFormatFlags());
 
@@ -231,13 +238,13 @@ public class MetroButton : BaseButton
     {
         bounds.Inflate(-Padding.Horizontal / 2 - 2, -Padding.Vertical / 2);
         if (ShowDropArrow)
-            bounds.Width -= DropArrowWidth;
+            bounds.Width -= DropArrowWidth + DropArrowRightMargin;
         return bounds;
     }
 
     private void PaintDropArrow(Graphics g, Rectangle bounds)
     {
-        int x = bounds.Right - DropArrowWidth + 2;
+        int x = bounds.Right - DropArrowWidth - DropArrowRightMargin + 2;
         int y = bounds.Top + bounds.Height / 2 - 2;
         using (var brush = new SolidBrush(DropArrowColor))
         {
