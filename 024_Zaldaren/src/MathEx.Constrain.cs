@@ -23,4 +23,14 @@ public static partial class MathEx
         else if (value > max)
             value = max;
     }
+
+    /// <summary>
+    /// Returns value clamped into [min, max].
+    /// </summary>
+    public static T Constrain<T>(T value, T min, T max) where T : System.IComparable<T>
+    {
+        if (value.CompareTo(min) < 0)
+            return min;
+        return value.CompareTo(max) > 0 ? max : value;
+    }
 }
