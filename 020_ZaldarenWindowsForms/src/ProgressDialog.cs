@@ -112,8 +112,8 @@ public class ProgressDialog : MetroForm, IProgress
             progressBar.PerformStep();
         }
         
-        // Setting DialogResult closes the dialog when it is shown modally.
-        if (e.Operation == ProgressOperation.Complete)
+        // Setting DialogResult closes the dialog when it is shown modally (Hide ends the progress).
+        if (e.Operation == ProgressOperation.Hide)
             DialogResult = DialogResult.OK;
     }
 

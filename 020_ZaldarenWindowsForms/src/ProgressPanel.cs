@@ -28,7 +28,7 @@ public sealed partial class ProgressPanel : System.Windows.Forms.UserControl
         this.progressBar.Value = 0;
 
         this.ShowProgress = true;
-        this.pictureBoxWaiting.Image = StockResources.GetSharedImage(StockImages.HourGlass16);
+        this.pictureBoxWaiting.Image = StockResources.GetSharedImage(StockImages.SpinningWait);
     }
 
     public void SetStatusMessage(string text)

@@ -27,7 +27,7 @@ public static partial class MathEx
     /// <summary>
     /// Returns value clamped into [min, max].
     /// </summary>
-    public static T Constrain<T>(T value, T min, T max) where T : System.IComparable<T>
+    public static T Constrain<T>(this T value, T min, T max) where T : System.IComparable<T>
     {
         if (value.CompareTo(min) < 0)
             return min;

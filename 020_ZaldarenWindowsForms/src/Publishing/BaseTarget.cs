@@ -57,7 +57,7 @@ namespace Zaldaren.Windows.Forms.Publishing
                 // The language label and the output type are set only when localization is
                 // available, so labelProgressLanguage stays null otherwise and every use of it has
                 // to check for null.
-                if (Features.Localization.IsAvailable(logException: false))
+                if (Features.Localization.IsAvailable(false))
                 {
                     // This is a virtual call made from the constructor, so a derived override runs
                     // before the derived constructor body has run.
@@ -318,7 +318,7 @@ namespace Zaldaren.Windows.Forms.Publishing
         private IList<ILanguage> languages = new List<ILanguage>();
 
         public virtual bool SupportsCombiningLanguagesIntoSinglePackage =>
-            Features.Localization.IsAvailable(logException: false);
+            Features.Localization.IsAvailable(false);
 
         public virtual bool MustPublishPrimaryLanguage => false;
 
