@@ -243,7 +243,14 @@ namespace Zaldaren.Windows.Forms.Metro
                 NCCALCSIZE_PARAMS ncCalcSizeParams = (NCCALCSIZE_PARAMS)m.GetLParam(typeof(NCCALCSIZE_PARAMS));
 
                 WINDOWPOS windowPositions = new WINDOWPOS();
-                Marshal.PtrToStructure(ncCalcSizeParams.lppos, windowPositions);
+                if (ncCalcSizeParams.lppos != IntPtr.Zero)
+                    Marshal.PtrToStructure(ncCalcSizeParams.lppos, windowPositions);
+                else
+                {
+                    // Mono's X11 driver hands no WINDOWPOS along; its proposed window rectangle is rgrc0.
+                    Rectangle proposed = ncCalcSizeParams.rgrc0;
+                    windowPositions = new WINDOWPOS { x = proposed.X, y = proposed.Y, cx = proposed.Width, cy = proposed.Height };
+                }
 
                 Rectangle windowRectangle = new Rectangle(windowPositions.x, windowPositions.y, windowPositions.cx,
                     windowPositions.cy);
