@@ -24,4 +24,6 @@ public static class ZaldarenColors
     public static Color ControlHoverBackColor => SystemColors.ControlLight;
 
     public static Color ControlFrameColor => SystemColors.ControlDark;
+
+    public static Color StatusBarText => SystemColors.ControlText;
 }

@@ -102,7 +102,7 @@ public class FloatableTabControl : TabControl
 
     public override Size TabControlPadding => new Size(0, 0);
 
-    protected override StockImages TabImageType => StockImages.print_32x32;
+    protected override StockImages TabImageType => StockImages.PrintItem32x32;
 
     public FloatableTabPage AddTab(
         string name,

@@ -395,7 +395,7 @@ namespace Zaldaren.Windows.Forms.Controls
                 // it.
                 titlerect.Width = titlerect.Width - closerect.Width;
 
-                var img = (Bitmap)StockResources.GetSharedImage(StockImages.Close);
+                var img = (Bitmap)StockResources.GetSharedImage(StockImages.TabClose);
                 // The close image holds three equal frames side by side: normal, hover, down.
                 int w = img.Width / 3;
                 int sx = 0;

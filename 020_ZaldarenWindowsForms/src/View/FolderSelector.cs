@@ -87,7 +87,7 @@ namespace Zaldaren.Windows.Forms.View
             string folder = this.Text;
             // folder is passed by ref as the starting folder and receives the choice; Text changes
             // only when the call returns true.
-            if (FolderSelectDialog.BrowseForFolder(this, ref folder, Resources.Properties.Resources.BrowseForFolder))
+            if (FolderSelectDialog.BrowseForFolder(this, ref folder, global::Zaldaren.Resources.Properties.Resources.BrowseForFolder))
             {
                 this.Text = folder;
             }

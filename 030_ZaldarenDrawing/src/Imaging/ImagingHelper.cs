@@ -16,6 +16,12 @@ public static partial class ImagingHelper {
         graphics.StretchDraw(destination, source, image);
 
     /// <summary>
+    /// Draws the whole image stretched over the destination.
+    /// </summary>
+    public static void StretchDraw(Graphics graphics, Rectangle destination, Image image) =>
+        graphics.StretchDraw(destination, new Rectangle(Point.Empty, image.Size), image);
+
+    /// <summary>
     /// A copy of the bitmap in one colour: every pixel takes the colour, keeping its own alpha
     /// (scaled by the colour's), so a monochrome glyph can be shown in any state's colour.
     /// </summary>
@@ -63,6 +69,24 @@ public static partial class ImagingHelper {
     /// <summary>
     /// A soft shadow below and to the right of the bounds: three offset bands of fading black.
     /// </summary>
+    /// <summary>
+    /// A soft shadow of three fading bands around the bounds (on every side when allSides, else
+    /// below and to the right), painted only inside clip.
+    /// </summary>
+    public static void DrawDropShadow(Graphics graphics, Rectangle bounds, Rectangle clip, bool allSides)
+    {
+        var state = graphics.Save();
+        graphics.SetClip(clip);
+        for (int i = 3; i >= 1; i--)
+        {
+            var band = allSides ? Rectangle.Inflate(bounds, i, i) : new Rectangle(bounds.X + i, bounds.Y + i, bounds.Width, bounds.Height);
+            using (var brush = new SolidBrush(Color.FromArgb(20 * (4 - i), Color.Black)))
+                graphics.FillRectangle(brush, band);
+        }
+
+        graphics.Restore(state);
+    }
+
     public static void DrawDropShadow(Graphics graphics, Rectangle bounds)
     {
         for (int i = 3; i >= 1; i--)
@@ -98,6 +122,10 @@ public static partial class ImagingHelper {
 
     public static PointF CenterPt(this RectangleF rect) {
         return new PointF(rect.Left + rect.Width / 2f, rect.Top + rect.Height / 2f);
+    }
+
+    public static Point CenterPt(this Rectangle rect) {
+        return new Point(rect.Left + rect.Width / 2, rect.Top + rect.Height / 2);
     }
 
     /// <summary>
