@@ -39,7 +39,7 @@ namespace Zaldaren.Windows.Forms
 
 			Rectangle rect = new Rectangle(0, 0, winrect.Width, winrect.Height);
 
-			using (System.Drawing.BufferedGraphics buffer = Zaldaren.Drawing.BufferedGraphicsManager.Current.Allocate(e.Graphics, e.ClipRectangle))
+			using (Zaldaren.Drawing.BufferedGraphics buffer = Zaldaren.Drawing.BufferedGraphicsManager.Current.Allocate(e.Graphics, e.ClipRectangle))
 			{
 				Graphics g = buffer.Graphics;
 				Zaldaren.Drawing.Imaging.ImagingHelper.StretchDraw(g, rect, backimage);

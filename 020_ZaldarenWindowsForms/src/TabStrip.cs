@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Zaldaren.Configuration;
+using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 
 namespace Zaldaren.Windows.Forms

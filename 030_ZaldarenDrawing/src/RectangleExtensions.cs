@@ -10,4 +10,16 @@ public static class RectangleExtensions
     public static Point TopLeft(this Rectangle rect) => new Point(rect.Left, rect.Top);
 
     public static Point BottomLeft(this Rectangle rect) => new Point(rect.Left, rect.Bottom);
+
+    public static Point BottomRight(this Rectangle rect) => new Point(rect.Right, rect.Bottom);
+
+    public static Point Center(this Rectangle rect) => new Point(rect.Left + rect.Width / 2, rect.Top + rect.Height / 2);
+
+    public static Point CenterPt(this Rectangle rect) => rect.Center();
+
+    public static Point TopRight(this Rectangle rect) => new Point(rect.Right, rect.Top);
+
+    public static Point TopMiddle(this Rectangle rect) => new Point(rect.Left + rect.Width / 2, rect.Top);
+
+    public static Point LeftMiddle(this Rectangle rect) => new Point(rect.Left, rect.Top + rect.Height / 2);
 }

@@ -124,10 +124,6 @@ public static partial class ImagingHelper {
         return new PointF(rect.Left + rect.Width / 2f, rect.Top + rect.Height / 2f);
     }
 
-    public static Point CenterPt(this Rectangle rect) {
-        return new Point(rect.Left + rect.Width / 2, rect.Top + rect.Height / 2);
-    }
-
     /// <summary>
     /// The angle in degrees, 0 to 360, that a turn by angle comes to.
     /// </summary>
