@@ -21,6 +21,7 @@ public class StartPageLinkLabelPanel : Control
     public static readonly Size MaxImageSize = new Size(32, 32);
 
     private const int ProgressBarHeight = 3;
+    private const int DropDownArrowWidth = 12;
 
     private readonly StartPage owner;
     private Image? image;
@@ -28,6 +29,7 @@ public class StartPageLinkLabelPanel : Control
     private int imageOffset = 4;
     private int textOffset = 4 + MaxImageSize.Width + 8;
     private bool isOutlined;
+    private bool dropDown;
     private bool hover;
     private int openCount;
     private int progressCurrent;
@@ -106,6 +108,17 @@ public class StartPageLinkLabelPanel : Control
         {
             isOutlined = value;
             Invalidate();
+        }
+    }
+
+    /// <summary>True for a link that opens a menu: a small arrow follows its text.</summary>
+    public bool DropDown
+    {
+        get => dropDown;
+        set
+        {
+            dropDown = value;
+            UpdateSize();
         }
     }
 
@@ -254,6 +267,12 @@ public class StartPageLinkLabelPanel : Control
         TextRenderer.DrawText(g, Text, TextFont, textBounds, ForeColor,
             TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
 
+        if (dropDown)
+        {
+            int textWidth = TextRenderer.MeasureText(Text ?? string.Empty, TextFont).Width;
+            MetroRenderer.DrawDropDownArrow(g, new Point(textOffset + textWidth + 4, bounds.Height / 2 - 2), ForeColor, ArrowDirection.Down);
+        }
+
         if (IsOpening && progressUpperBound > 0)
         {
             int width = (int)((long)bounds.Width * Math.Min(progressCurrent, progressUpperBound) / progressUpperBound);
@@ -268,7 +287,7 @@ public class StartPageLinkLabelPanel : Control
         {
             Size text = TextRenderer.MeasureText(Text ?? string.Empty, TextFont);
             int imageHeight = image == null ? 0 : Math.Min(image.Height, MaxImageSize.Height);
-            Size = new Size(textOffset + text.Width + 4, Math.Max(text.Height, imageHeight) + 8);
+            Size = new Size(textOffset + text.Width + 4 + (dropDown ? DropDownArrowWidth : 0), Math.Max(text.Height, imageHeight) + 8);
         }
 
         Invalidate();

@@ -291,6 +291,52 @@ namespace Zaldaren.Drawing
 		)
 			=> BufferedPaint(sourceGraphics, rawPaintBounds, paintAction);
 
+		/// <summary>
+		/// A flat tool button: the back colour, a frame and highlight when hot, pressed or checked
+		/// (a group's buttons share their inner edges), the image centred (greyed when disabled) and
+		/// a small arrow at the bottom right for a button with a drop-down.
+		/// </summary>
+		public static void DrawToolButton(Graphics graphics, Rectangle bounds, Image image, Color backColor, DrawItemState state, ToolButtonGroup group, bool dropDown)
+		{
+			using (var back = new SolidBrush(backColor))
+				graphics.FillRectangle(back, bounds);
+
+			bool enabled = (state & DrawItemState.Disabled) == 0;
+			bool pressed = enabled && (state & (DrawItemState.Selected | DrawItemState.Checked)) != 0;
+			bool hot = enabled && (state & DrawItemState.HotLight) != 0;
+			if (pressed || hot)
+			{
+				using (var fill = new SolidBrush(Color.FromArgb(pressed ? 96 : 48, SystemColors.Highlight)))
+					graphics.FillRectangle(fill, bounds);
+
+				// A button inside a group leaves out the edges it shares with its neighbours.
+				using (var pen = new Pen(SystemColors.Highlight))
+				{
+					int right = bounds.Right - 1, bottom = bounds.Bottom - 1;
+					graphics.DrawLine(pen, bounds.Left, bounds.Top, right, bounds.Top);
+					graphics.DrawLine(pen, bounds.Left, bottom, right, bottom);
+					if (group == ToolButtonGroup.None || group == ToolButtonGroup.Start)
+						graphics.DrawLine(pen, bounds.Left, bounds.Top, bounds.Left, bottom);
+					if (group == ToolButtonGroup.None || group == ToolButtonGroup.End)
+						graphics.DrawLine(pen, right, bounds.Top, right, bottom);
+				}
+			}
+
+			if (image != null)
+			{
+				var location = new Point(bounds.Left + (bounds.Width - image.Width) / 2, bounds.Top + (bounds.Height - image.Height) / 2);
+				if (pressed)
+					location.Offset(1, 1);
+				if (enabled)
+					graphics.DrawImage(image, new Rectangle(location, image.Size));
+				else
+					ControlPaint.DrawImageDisabled(graphics, image, location.X, location.Y, backColor);
+			}
+
+			if (dropDown)
+				DrawArrow(graphics, new RectangleF(bounds.Right - 7, bounds.Bottom - 5, 5, 3), ArrowDirection.Down, enabled ? SystemColors.ControlText : SystemColors.GrayText);
+		}
+
 		private static void BufferedPaint(
 			Graphics sourceGraphics,
 			Rectangle rawPaintBounds,

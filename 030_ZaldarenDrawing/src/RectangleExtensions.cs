@@ -22,4 +22,14 @@ public static class RectangleExtensions
     public static Point TopMiddle(this Rectangle rect) => new Point(rect.Left + rect.Width / 2, rect.Top);
 
     public static Point LeftMiddle(this Rectangle rect) => new Point(rect.Left, rect.Top + rect.Height / 2);
+
+    /// <summary>
+    /// The rectangle without its top pixels: the top edge moves down, the bottom stays.
+    /// </summary>
+    public static Rectangle TrimTop(this Rectangle rect, int pixels) => new Rectangle(rect.Left, rect.Top + pixels, rect.Width, rect.Height - pixels);
+
+    /// <summary>
+    /// The rectangle without its bottom pixels: the bottom edge moves up, the top stays.
+    /// </summary>
+    public static Rectangle TrimBottom(this Rectangle rect, int pixels) => new Rectangle(rect.Left, rect.Top, rect.Width, rect.Height - pixels);
 }

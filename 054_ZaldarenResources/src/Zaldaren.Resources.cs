@@ -4367,6 +4367,12 @@ namespace Zaldaren.Resources
         ProjectQuickTab,
 
         /// <summary>
+        /// Silver clock of the start page's recent projects title.
+        /// </summary>
+        [Resource("ClockSilver.png")]
+        ClockSilver,
+
+        /// <summary>
         /// This icon is a style icon.
         /// </summary>
         [Resource("Style.png")]

@@ -76,7 +76,7 @@ public class FloatableTabPage : TabPage
         SystemEvents.DisplaySettingsChanged += SystemEvents_DisplaySettingsChanged;
     }
 
-    public void Float(Point mousePosition)
+    public void Float(Point mousePosition = default)
     {
         EnsureFloatingWindow();
 

@@ -18,6 +18,7 @@ public class MetroButton : BaseButton
 
     private bool showDropArrow;
     private bool wordWrap;
+    private ArrowDirection arrowDirection = ArrowDirection.Down;
 
     public MetroButton()
     {
@@ -55,6 +56,18 @@ public class MetroButton : BaseButton
         set
         {
             showDropArrow = value;
+            Invalidate();
+        }
+    }
+
+    /// <summary>Where the drop arrow points: down, or up (as a collapse button of an open panel).</summary>
+    [DefaultValue(ArrowDirection.Down)]
+    public ArrowDirection ArrowDirection
+    {
+        get => arrowDirection;
+        set
+        {
+            arrowDirection = value;
             Invalidate();
         }
     }
@@ -241,6 +254,16 @@ public class MetroButton : BaseButton
         int y = bounds.Top + bounds.Height / 2 - 2;
         using (var brush = new SolidBrush(DropArrowColor))
         {
+            if (ArrowDirection == ArrowDirection.Up)
+            {
+                // The same rows, widest at the bottom.
+                g.FillRectangle(brush, x + 3, y, 1, 1);
+                g.FillRectangle(brush, x + 2, y + 1, 3, 1);
+                g.FillRectangle(brush, x + 1, y + 2, 5, 1);
+                g.FillRectangle(brush, x, y + 3, 7, 1);
+                return;
+            }
+
             g.FillRectangle(brush, x, y, 7, 1);
             g.FillRectangle(brush, x + 1, y + 1, 5, 1);
             g.FillRectangle(brush, x + 2, y + 2, 3, 1);
