@@ -78,9 +78,22 @@ namespace AxShockwaveFlashObjects
             throw NotCreated("FlashVersion", ActiveXInvokeKind.MethodInvoke);
         }
 
+        public virtual void Stop()
+        {
+            throw NotCreated("Stop", ActiveXInvokeKind.MethodInvoke);
+        }
+
         protected virtual void OnFSCommand(_IShockwaveFlashEvents_FSCommandEvent e)
         {
             FSCommand?.Invoke(this, e);
         }
+    }
+
+    /// <summary>
+    /// The ActiveX wrapper of the extended player class; like its base, it never creates its
+    /// object here.
+    /// </summary>
+    public class AxShockwaveFlashEx : AxShockwaveFlash
+    {
     }
 }
