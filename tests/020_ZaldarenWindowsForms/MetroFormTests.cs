@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -16,7 +15,7 @@ namespace Zaldaren.Tests.WindowsForms
         {
             RunOnStaThread(() =>
             {
-                using var form = new MonoMetroForm { Text = "Layout", StartPosition = FormStartPosition.Manual, Location = new Point(40, 40) };
+                using var form = new MetroForm { Text = "Layout", StartPosition = FormStartPosition.Manual, Location = new Point(40, 40) };
                 form.ClientSize = new Size(300, 200);
                 // The form's own frame: 3 px borders and a 46 px caption around the client area.
                 Assert.Equal(new Size(306, 252), form.Size);
@@ -45,7 +44,7 @@ namespace Zaldaren.Tests.WindowsForms
         {
             RunOnStaThread(() =>
             {
-                using var form = new MonoMetroForm { StartPosition = FormStartPosition.Manual, Location = new Point(40, 40), Size = new Size(406, 302) };
+                using var form = new HitTestingMetroForm { StartPosition = FormStartPosition.Manual, Location = new Point(40, 40), Size = new Size(406, 302) };
                 form.Show();
                 Application.DoEvents();
 
@@ -66,12 +65,8 @@ namespace Zaldaren.Tests.WindowsForms
             });
         }
 
-        /// <summary>
-        /// Mono's X11 driver sends WM_NCCALCSIZE without the WINDOWPOS that Windows always hands
-        /// along (lppos); this puts it in, holding the proposed window rectangle as on Windows, and
-        /// leaves the rest to MetroForm.
-        /// </summary>
-        private sealed class MonoMetroForm : MetroForm
+        /// <summary>Asks the form's own message handling what lies under a point.</summary>
+        private sealed class HitTestingMetroForm : MetroForm
         {
             /// <summary>What the form answers WM_NCHITTEST for a point given in window coordinates.</summary>
             public HitTestCode HitTest(Point windowPoint)
@@ -80,29 +75,6 @@ namespace Zaldaren.Tests.WindowsForms
                 var message = Message.Create(Handle, (int)Messages.WM_NCHITTEST, IntPtr.Zero, (IntPtr)((screen.Y << 16) | (screen.X & 0xFFFF)));
                 WndProc(ref message);
                 return (HitTestCode)(int)message.Result;
-            }
-
-            protected override void WndProc(ref Message m)
-            {
-                if (m.Msg != (int)Messages.WM_NCCALCSIZE || m.WParam == IntPtr.Zero)
-                {
-                    base.WndProc(ref m);
-                    return;
-                }
-
-                var parameters = (NCCALCSIZE_PARAMS)m.GetLParam(typeof(NCCALCSIZE_PARAMS));
-                Rectangle proposed = parameters.rgrc0;
-                parameters.lppos = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WINDOWPOS)));
-                try
-                {
-                    Marshal.StructureToPtr(new WINDOWPOS { hwnd = m.HWnd, x = proposed.X, y = proposed.Y, cx = proposed.Width, cy = proposed.Height }, parameters.lppos, false);
-                    Marshal.StructureToPtr(parameters, m.LParam, false);
-                    base.WndProc(ref m);
-                }
-                finally
-                {
-                    Marshal.FreeHGlobal(parameters.lppos);
-                }
             }
         }
 
