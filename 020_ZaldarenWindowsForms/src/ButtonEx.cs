@@ -28,7 +28,7 @@ namespace Zaldaren.Windows.Forms
         /// This field is public and backs ShowFocusRect, and it also controls ShowFocusCues.
         /// </summary>
         public bool showfocusrect = true;
-        private IToolTipProvider tooltipprovider = Configuration.ZaldarenApplication.ToolTipProvider;
+        private IToolTipProvider tooltipprovider = ZaldarenApplication.ToolTipProvider;
 
         private string tooltip = string.Empty;
 

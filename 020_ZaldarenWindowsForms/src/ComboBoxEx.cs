@@ -2,7 +2,7 @@ namespace Zaldaren.Windows.Forms
 {
 	using System.Drawing;
 	using System.Windows.Forms;
-	using Configuration;
+	using Zaldaren.Configuration;
 	using Drawing;
 
 	public class ComboBoxEx : ComboBox

@@ -57,6 +57,8 @@ namespace Zaldaren.Windows.Forms
         /// Bottom frame
         /// </summary>
         Bottom = 8,
+
+        All = Top | Left | Right | Bottom,
     }
 
     public delegate void ColorPickerColorEventHandler(object sender, ColorPickerColorEventArgs e);

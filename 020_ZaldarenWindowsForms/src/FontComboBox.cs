@@ -68,7 +68,7 @@ namespace Zaldaren.Windows.Forms
     {
       DropDownWidth = 285;
       MaxDropDownItems = 20;
-      this.SetItemsCore(Fonts.Definitions);
+      this.SetItemsCore(Fonts.Definitions.ToArray());
       this.EnableAutoComplete();
     }
 

@@ -169,9 +169,9 @@ namespace Zaldaren.Windows.Forms
 			// Prefix handling: with mnemonics, the underline is hidden unless keyboard cues show;
 			// without them, '&' is drawn literally.
 			if (base.UseMnemonic && !this.ShowKeyboardCues)
-				dtFlags |= Runtime.InteropServices.DrawTextFlags.DT_HIDEPREFIX;
+				dtFlags |= DrawTextFlags.DT_HIDEPREFIX;
 			else if (!base.UseMnemonic)
-				dtFlags |= Runtime.InteropServices.DrawTextFlags.DT_NOPREFIX;
+				dtFlags |= DrawTextFlags.DT_NOPREFIX;
 
 			Rectangle rc = ClientRectangle;
 		

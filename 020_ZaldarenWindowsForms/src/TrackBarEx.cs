@@ -163,7 +163,7 @@ public sealed class TrackBarEx : TrackBar
                             ThemedElementDetails deTrack = Theme.GetElementDetails(
                                 Orientation == Orientation.Horizontal
                                     ? ThemedTrackBar.Track
-                                    : ThemedTrackBar.TrackVertical);
+                                    : ThemedTrackBar.TrackVert);
                             Theme.DrawElement(cdraw.hdc, deTrack, rcClient);
 
                             RECT rcT = new RECT(0, 0, 0, 0);

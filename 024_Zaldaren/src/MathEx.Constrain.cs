@@ -23,4 +23,13 @@ public static partial class MathEx
         else if (value > max)
             value = max;
     }
+
+    /// <summary>
+    /// The value clamped into [min, max].
+    /// </summary>
+    public static int Constrain(int value, int min, int max)
+    {
+        Constrain(ref value, min, max);
+        return value;
+    }
 }

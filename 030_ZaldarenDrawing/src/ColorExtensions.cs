@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 
 namespace Zaldaren.Drawing;
@@ -10,5 +11,22 @@ public static class ColorExtensions
     public static int ToRgb(this Color color)
     {
         return (color.R << 16) | (color.G << 8) | color.B;
+    }
+
+    /// <summary>
+    /// The colour written in the format: RGB "255, 128, 0", Hex "#FF8000", HSL "30, 100%, 50%"
+    /// (hue in degrees; saturation and lightness in percent). Alpha is left out.
+    /// </summary>
+    public static string GetColorString(this Color color, ColorFormat format)
+    {
+        switch (format)
+        {
+            case ColorFormat.Hex:
+                return $"#{color.R:X2}{color.G:X2}{color.B:X2}";
+            case ColorFormat.HSL:
+                return $"{Math.Round(color.GetHue())}, {Math.Round(color.GetSaturation() * 100)}%, {Math.Round(color.GetBrightness() * 100)}%";
+            default:
+                return $"{color.R}, {color.G}, {color.B}";
+        }
     }
 }

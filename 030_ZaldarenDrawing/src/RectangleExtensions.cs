@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 
 namespace Zaldaren.Drawing;
@@ -7,6 +8,17 @@ namespace Zaldaren.Drawing;
 /// </summary>
 public static class RectangleExtensions
 {
+    /// <summary>
+    /// r moved so it is centred in rect, keeping its size; each half is rounded on its own, so an
+    /// odd difference can leave it one pixel off.
+    /// </summary>
+    public static Rectangle RelativeCenter(this Rectangle rect, Rectangle r)
+    {
+        int x = rect.X + ((int)Math.Round(rect.Width / 2f) - (int)Math.Round(r.Width / 2f));
+        int y = rect.Y + ((int)Math.Round(rect.Height / 2f) - (int)Math.Round(r.Height / 2f));
+        return new Rectangle(x, y, r.Width, r.Height);
+    }
+
     public static Point TopLeft(this Rectangle rect) => new Point(rect.Left, rect.Top);
 
     public static Point BottomLeft(this Rectangle rect) => new Point(rect.Left, rect.Bottom);

@@ -35,7 +35,10 @@ public class MetroButton : BaseButton
     protected bool MouseIsOver => IsMouseInControl;
 
     /// <summary>Whether the left mouse button is held on the button.</summary>
-    protected bool MouseIsPressed => IsMouseDown;
+    protected bool MouseIsDown => IsMouseDown;
+
+    /// <summary>Whether the left mouse button is held with the mouse over the button.</summary>
+    protected bool MouseIsPressed => MouseIsOver && MouseIsDown;
 
     protected override Size DefaultSize => new Size(90, 30);
 
@@ -216,6 +219,9 @@ public class MetroButton : BaseButton
         int left = Math.Max(bounds.Left, bounds.Left + (bounds.Width - groupWidth) / 2);
         return new Rectangle(left, top, imageWidth, imageHeight);
     }
+
+    /// <summary>The top at which an item of the given height sits centred in the client area.</summary>
+    protected int centerY(int height) => ClientRectangle.Top + (ClientRectangle.Height - height) / 2;
 
     /// <summary>The text takes the room right of the image.</summary>
     protected virtual Rectangle GetTextRectangle(Graphics g, Rectangle defaultBounds)

@@ -11,7 +11,8 @@ namespace Zaldaren.Windows.Forms.Metro
         Normal,
         Hover,
         Pressed,
-        Disabled
+        Disabled,
+        Inactive
     }
 
     /// <summary>

@@ -117,6 +117,14 @@ namespace Zaldaren.Windows.Forms.Metro
         Right = 245,
         HThumb = 246,
         HTrack = 247,
+        HTVSCROLL_UP_ARROW = Up,
+        HTVSCROLL_DOWN_ARROW = Down,
+        HTVSCROLL_THUMB = VThumb,
+        HTVSCROLL_TRACK = VTrack,
+        HTHSCROLL_LEFT_ARROW = Left,
+        HTHSCROLL_RIGHT_ARROW = Right,
+        HTHSCROLL_THUMB = HThumb,
+        HTHSCROLL_TRACK = HTrack,
     }
     /// <summary>
     /// Flags: the low four bits say which part is involved and Down is a separate bit, so a pressed
@@ -135,5 +143,6 @@ namespace Zaldaren.Windows.Forms.Metro
         /// </summary>
         Mask = 15,
         Down = 16,
+        Pressed = Down,
     }
 }

@@ -8,6 +8,8 @@ using Zaldaren.Ribbon.Items.Menuing;
 
 namespace Zaldaren.Windows.Forms.Metro;
 
+using Popup = Zaldaren.Ribbon.Items.Menuing.Popup;
+
 /// <summary>
 /// Tool button control with icon and arrow hit areas.
 /// </summary>
@@ -259,7 +261,7 @@ public class MetroDropDownButton
             }
 
             this.OnBeforePopup(EventArgs.Empty);
-            this.Popup.ShowStandalone(this, pos);
+            this.Popup.ShowStandalone(this, pos, false);
             this.OnAfterPopup(EventArgs.Empty);
         }
     }

@@ -9,7 +9,7 @@ namespace Zaldaren.Windows.Forms.Metro {
 
         public MetroPanelCloseButton() {
             ShowDropArrow = false;
-            Tooltip = Resources.CloseButtonTooltip;
+            Tooltip = Properties.Resources.CloseButtonTooltip;
         }
 
         protected override void PaintBackground(Graphics graphics, Rectangle bounds) {

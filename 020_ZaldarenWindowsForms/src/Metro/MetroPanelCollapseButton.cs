@@ -39,7 +39,7 @@ namespace Zaldaren.Windows.Forms.Metro {
         public MetroPanelCollapseButton() {
             this.FlatAppearance.BorderSize = 0;
             ShowDropArrow = true;
-            Tooltip = Resources.Collapse;
+            Tooltip = Properties.Resources.Collapse;
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Zaldaren.Windows.Forms.Metro {
 
         public MetroPanelPinButton() {
             ShowDropArrow = false;
-            Tooltip = Resources.PinButtonTooltip;
+            Tooltip = Properties.Resources.PinButtonTooltip;
         }
 
         protected override void PaintBackground(Graphics graphics, Rectangle bounds) {

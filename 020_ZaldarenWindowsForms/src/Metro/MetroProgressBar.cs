@@ -55,7 +55,7 @@ namespace Zaldaren.Windows.Forms.Metro {
         protected override void OnPaint(PaintEventArgs pevent) {
             // Drawing goes to an off-screen buffer and is then copied at once to avoid flicker.
             // The buffer is disposed after each paint.
-            using (var bufferedGraphics = BufferedGraphicsManager.Current.Allocate(pevent.Graphics, this.ClientRectangle)) {
+            using (var bufferedGraphics = System.Drawing.BufferedGraphicsManager.Current.Allocate(pevent.Graphics, this.ClientRectangle)) {
                 // Only Value and Maximum are passed, so Minimum plays no part in the drawn fill.
                 MetroRenderer.DrawProgressBar(bufferedGraphics.Graphics, ClientRectangle, this.Value, this.Maximum);
                 bufferedGraphics.Render();

@@ -201,7 +201,7 @@ public static class MetroRenderer
             graphics.FillPolygon(brush, points);
     }
 
-    public static void DrawControlBorder(Graphics graphics, Rectangle bounds, bool hot, bool focused)
+    public static void DrawControlBorder(Graphics graphics, RectangleF bounds, bool hot, bool focused)
     {
         Color color = focused ? ColorTable.ButtonNormalFocusedBorderColor : hot ? ColorTable.ButtonNormalHoverBorderColor : ColorTable.ControlBorderColor;
         using (var pen = new Pen(color))

@@ -37,7 +37,7 @@ namespace Zaldaren.Windows.Forms.Metro
                 showsNovaCredits = value;
                 // GetTextRectangle and ReserveRoomForIcon both test Image to decide whether the
                 // icon is present.
-                Image = value ? StockResources.GetSharedImage(StockImages.Nova) : null;
+                Image = value ? StockResources.GetSharedImage(StockImages.Nova14x14) : null;
                 ReserveRoomForIcon();
                 Invalidate();
             }
