@@ -381,7 +381,9 @@ namespace Zaldaren.Windows.Forms
 				// stay inside the filled area.
 				blockrectangle.Width -= 1;
 				blockrectangle.Height -= 1;
-				Pen p = new Pen(BitMap.GetPixel(pos, 5));
+				// The outline takes the frame strip's colour for the state; without a strip
+				// (BaseButton has none by default) a system colour.
+				Pen p = new Pen(BitMap?.GetPixel(pos, 5) ?? SystemColors.ControlDark);
 				g.DrawRectangle(p, blockrectangle);
 				p.Dispose();
 			}

@@ -15,3 +15,20 @@ int ReleaseDC(void *hwnd, void *hdc)
 {
     return 1;
 }
+
+/* The popups' window calls. The windows are Mono's own, not Win32 windows: owning and showing them
+   natively does nothing here, and the answers are those for a window that had no owner and was
+   hidden. */
+void DisableProcessWindowsGhosting(void)
+{
+}
+
+intptr_t SetWindowLongPtrW(void *hwnd, int index, intptr_t value)
+{
+    return 0;
+}
+
+int ShowWindow(void *hwnd, int cmd)
+{
+    return 0;
+}
