@@ -28,3 +28,16 @@ int GetWindowRect(void *hwnd, int32_t *rect)
     rect[0] = rect[1] = rect[2] = rect[3] = 0;
     return 0;
 }
+
+/* The popups' window calls. The windows are Mono's own, not Win32 windows: owning and showing them
+   natively does nothing here, and the answers are those for a window that had no owner and was
+   hidden. */
+intptr_t SetWindowLongPtrW(void *hwnd, int index, intptr_t value)
+{
+    return 0;
+}
+
+int ShowWindow(void *hwnd, int cmd)
+{
+    return 0;
+}
