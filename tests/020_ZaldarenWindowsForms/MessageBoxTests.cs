@@ -1,0 +1,102 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Autofac;
+using Xunit;
+using Zaldaren.Configuration;
+using Zaldaren.Tests.Foundation;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.Metro;
+
+namespace Zaldaren.Tests.WindowsForms
+{
+    /// <summary>
+    /// MessageBoxEx through the service the toolkit's module registers, in the program's container.
+    /// </summary>
+    [Collection(ProductContainerCollection.Name)]
+    public class MessageBoxTests
+    {
+        private readonly ProductContainerFixture fixture;
+
+        public MessageBoxTests(ProductContainerFixture fixture) => this.fixture = fixture;
+
+        /// <summary>
+        /// Runs <paramref name="show"/> on a UI thread of its own; once the box is open,
+        /// <paramref name="press"/> acts on it like the user.
+        /// </summary>
+        private T WithMessageBox<T>(Func<T> show, Action<MetroMessageBox> press)
+        {
+            T result = default;
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                using (var scope = fixture.Container.BeginLifetimeScope(builder => builder.RegisterType<MessageBoxExService>().As<IMessageBoxExService>()))
+                using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+                {
+                    ILifetimeScope saved = ContainerFactoryBase.Container;
+                    ContainerFactoryBase.UpdateContainerForTests(scope);
+                    timer.Tick += (_, _) =>
+                    {
+                        var box = Application.OpenForms.OfType<MetroMessageBox>().FirstOrDefault(form => form.Visible);
+                        if (box == null)
+                            return;
+                        timer.Stop();
+                        press(box);
+                    };
+                    timer.Start();
+                    try
+                    {
+                        result = show();
+                    }
+                    catch (Exception exception)
+                    {
+                        error = exception;
+                    }
+                    finally
+                    {
+                        ContainerFactoryBase.UpdateContainerForTests(saved);
+                    }
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(20)), "The message box did not close.");
+            if (error != null)
+                throw new Exception("Showing the message box failed.", error);
+            return result;
+        }
+
+        [Fact]
+        public void MessageBoxShowsAndReturnsThePressedButton()
+        {
+            string text = null;
+            DialogResult result = WithMessageBox(
+                () => MessageBoxEx.Show("Save the changes?", "Quit", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, null),
+                box =>
+                {
+                    text = box.MessageText;
+                    box.ResultButtons.Single(button => button.DialogResult == DialogResult.No).PerformClick();
+                });
+
+            Assert.Equal(DialogResult.No, result);
+            Assert.Equal("Save the changes?", text);
+        }
+
+        [Fact]
+        public void TheCancelButtonCancelsAndTheCheckBoxIsWrittenBack()
+        {
+            bool isChecked = false;
+            DialogResult result = WithMessageBox(
+                () => MessageBoxEx.Show("Delete the slide?", "Delete", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, ref isChecked, "Don't ask again"),
+                box =>
+                {
+                    box.Controls.OfType<CheckBox>().Single().Checked = true;
+                    ((IButtonControl)box.CancelButton).PerformClick();
+                });
+
+            Assert.Equal(DialogResult.Cancel, result);
+            Assert.True(isChecked);
+        }
+    }
+}
