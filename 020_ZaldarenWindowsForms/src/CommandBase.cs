@@ -100,6 +100,9 @@ namespace Zaldaren.Windows.Forms
 
         public bool Suspended => suspendCount > 0;
 
+        /// <summary>Set once the command is made and initialized (<see cref="CommandFactory"/>).</summary>
+        public bool Ready { get; set; }
+
         public event CommandEventHandler Updated;
 
         public event EventHandler Executing;

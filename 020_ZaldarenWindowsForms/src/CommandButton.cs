@@ -5,6 +5,7 @@ namespace Zaldaren.Windows.Forms
 	using System.Drawing;
 	using System.Windows.Forms;
 	using Configuration;
+	using Zaldaren.Configuration;
 	using Drawing;
 	using Zaldaren.Resources;
 	using Zaldaren.Runtime.InteropServices;
@@ -184,7 +185,7 @@ namespace Zaldaren.Windows.Forms
 			bool down = IsMouseDown || Focused && ((user32.GetKeyState((int)Keys.Space) & 0x80) > 0);
 
 
-			if (Button == StockImages.Zero)
+			if (Button == StockImages.None)
 			{
 				StockImages img = Normal;
 
@@ -201,11 +202,11 @@ namespace Zaldaren.Windows.Forms
 
 					// A state without its own image falls back to Normal; if Normal is Zero too,
 					// nothing is drawn.
-					if (img == StockImages.Zero)
+					if (img == StockImages.None)
 						img = Normal;
 				}
 
-				if (img != StockImages.Zero)
+				if (img != StockImages.None)
 				{
 					image = (Bitmap)StockResources.GetSharedImage(img);
 					g.DrawImage(image, ClientRectangle, 0, 0, image.Width, image.Height,

@@ -126,7 +126,7 @@ public class CommandShortcutListener : IMessageFilter, System.IDisposable
                         control is TextBoxBase)
                     {
                         if (!(control is IPreFilterShortcut shortcutPreFilter) ||
-                            shortcutPreFilter.IsHandled(keyData))
+                            shortcutPreFilter.IsHandled((Shortcut)keyData))
                         {
                             return false;
                         }

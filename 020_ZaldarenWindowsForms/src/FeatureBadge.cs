@@ -148,9 +148,9 @@ namespace Zaldaren.Windows.Forms
         public const int DefaultFontSize = 10;
 
         private Label label;
-        private static readonly string NewText = Resources.NewFeatureText;
-        private static readonly string BetaText = Resources.Beta;
-        private static readonly string LabsText = Resources.Labs;
+        private static readonly string NewText = Zaldaren.Resources.Properties.Resources.NewFeatureText;
+        private static readonly string BetaText = Zaldaren.Resources.Properties.Resources.Beta;
+        private static readonly string LabsText = Zaldaren.Resources.Properties.Resources.Labs;
         private static readonly Color DefaultLabelForeColor = Color.White;
         private static readonly Color DefaultTopRightColor = ColorTranslator.FromHtml("#21D2FE");
         private static readonly Color DefaultBottomLeftColor = ColorTranslator.FromHtml("#A236FE");

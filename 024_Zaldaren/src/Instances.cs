@@ -23,6 +23,8 @@ namespace Zaldaren
 
         public static IProductInformation ProductInformation { get; set; }
 
+        public static IInProductContent InProductContent { get; set; }
+
         private static readonly Lazy<Diagnostics.Instrumentation.IEventSources> eventSources =
             new(() => new Diagnostics.Instrumentation.EventSources());
 

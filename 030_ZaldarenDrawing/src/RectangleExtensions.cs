@@ -10,4 +10,6 @@ public static class RectangleExtensions
     public static Point TopLeft(this Rectangle rect) => new Point(rect.Left, rect.Top);
 
     public static Point BottomLeft(this Rectangle rect) => new Point(rect.Left, rect.Bottom);
+
+    public static Point BottomRight(this Rectangle rect) => new Point(rect.Right, rect.Bottom);
 }

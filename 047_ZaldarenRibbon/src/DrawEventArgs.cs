@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using Zaldaren.Ribbon.Rendering;
 
 namespace Zaldaren.Ribbon;
@@ -14,6 +15,11 @@ public class DrawEventArgs : EventArgs {
         this.renderingContext = renderingContext;
     }
 
+    internal DrawEventArgs(RenderingContext renderingContext, DrawState state, Rectangle bounds) : this(renderingContext) {
+        State = state;
+        Bounds = bounds;
+    }
+
     /// <summary>
     /// Gets the rendering context for the drawing operation.
     /// </summary>
@@ -22,4 +28,13 @@ public class DrawEventArgs : EventArgs {
             return renderingContext;
         }
     }
+
+    /// <summary>The rendering context for the drawing operation (as <see cref="RenderingContext"/>).</summary>
+    public RenderingContext Context => renderingContext;
+
+    /// <summary>The state the item is drawn in.</summary>
+    public DrawState State { get; }
+
+    /// <summary>The bounds of the drawn content.</summary>
+    public Rectangle Bounds { get; }
 }

@@ -314,6 +314,7 @@ namespace Zaldaren.Windows.Forms.Metro
         public Color GridListSelectedColor => ColorTranslator.FromHtml("#1486D6");
         public Color TabStripColor => ColorTranslator.FromHtml("#1486D6");
         public Color CaptionButtonFontColor => ColorTranslator.FromHtml("#4B4B4B");
+        public Color BetaButtonFontColor => ColorTranslator.FromHtml("#4B4B4B");
         public Color ButtonNormalColor => ColorTranslator.FromHtml("#929DA6");
         public Color ButtonNormalBorderColor => ColorTranslator.FromHtml("#929DA6");
         public Color ButtonNormalHoverColor => ColorTranslator.FromHtml("#AAB4BC");

@@ -24,6 +24,7 @@ namespace Zaldaren.Windows.Forms.Metro
         Color WindowDisabledTextColor { get; }
         Color WindowBottomPanelColor { get; }
         Color SplashStatusFontColor { get; }
+        Color BetaButtonFontColor { get; }
 
         /// <summary>
         /// Each button kind has separate fill and border colours per state (normal, hover, focused,

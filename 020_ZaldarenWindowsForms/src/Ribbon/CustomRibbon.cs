@@ -1081,7 +1081,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
             // Records which tab was under the press before the base handler runs.
             // PaintTabButtonSeparator later uses it to draw the separator around that tab when the
             // ribbon is collapsed.
-            if (m.Msg == Zaldaren.Runtime.InteropServices.Messages.WM_LBUTTONDOWN)
+            if (m.Msg == (int)Zaldaren.Runtime.InteropServices.Messages.WM_LBUTTONDOWN)
             {
                 var mousePos = gdi32.LParamToPoint(m.LParam);
                 foreach (RibbonTab tab in Tabs)
@@ -1101,7 +1101,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
 
             // While the wait cursor is on, the cursor message is handled here and base processing
             // is skipped, so child items cannot replace the wait cursor.
-            if (m.Msg == Zaldaren.Runtime.InteropServices.Messages.WM_SETCURSOR && UseWaitCursor)
+            if (m.Msg == (int)Zaldaren.Runtime.InteropServices.Messages.WM_SETCURSOR && UseWaitCursor)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 return;
@@ -1111,7 +1111,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
             // The override runs after base processing. It sets only transparent results for
             // caption points, so the parent form's hit test through ParentNcHitTest decides what
             // those points are.
-            if (m.Msg == Zaldaren.Runtime.InteropServices.Messages.WM_NCHITTEST)
+            if (m.Msg == (int)Zaldaren.Runtime.InteropServices.Messages.WM_NCHITTEST)
                 NcHitTest(ref m);
 
         }

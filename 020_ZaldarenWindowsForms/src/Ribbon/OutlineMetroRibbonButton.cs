@@ -139,7 +139,7 @@ public class OutlineMetroRibbonButton : RibbonButton, IOutlineMetroButtonRendere
                               ShowKeyboardCues = false,
                               WordWrap = false
                           };
-        return MetroRenderer.CreateTextFormatFlags(this.RightToLeft ? RightToLeft.Yes : RightToLeft.No,
+        return MetroRenderer.CreateTextFormatFlags(this.RightToLeft ? System.Windows.Forms.RightToLeft.Yes : System.Windows.Forms.RightToLeft.No,
                                                    ContentAlignment.MiddleCenter,
                                                    textOptions);
     }

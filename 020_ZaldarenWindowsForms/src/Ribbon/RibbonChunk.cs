@@ -65,7 +65,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
                     if (featureBadgeToolTip == null)
                         featureBadgeToolTip = new ToolTipEx();
 
-                    featureBadgeToolTip.SetToolTip(HostControl, Resources.RibbonChunkBetaBadgeToolTip);
+                    featureBadgeToolTip.SetToolTip(HostControl, Properties.Resources.RibbonChunkBetaBadgeToolTip);
                 }
             }
             else

@@ -195,7 +195,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
 		}
 
 
-		protected Popup PopupWidget { get; } = new Popup();
+		protected Zaldaren.Ribbon.Items.Menuing.Popup PopupWidget => popupWidget;
 
 		public Gallery Gallery => gallery;
 

@@ -33,7 +33,7 @@ public class RibbonCopyObjectId : RibbonMenuItem
 		using var backgroundBrush = new SolidBrush(Color.FromArgb(140, 221, 226, 230));
 		context.Graphics.FillRectangle(backgroundBrush, newBackgroundBounds);
 		
-		using var icon = Resources.CopyIcon;
+		using var icon = Properties.Resources.CopyIcon;
 		// The icon sits 5 pixels from the right edge, centred vertically.
 		var rect = new Rectangle(Bounds.Width - IconPaddingRight - icon.Width, Bounds.Y + (Bounds.Height / 2) - (icon.Height / 2), icon.Width, icon.Height);
 		context.Renderer.DrawImage(context, rect, icon, DrawState.Normal);

@@ -1,4 +1,5 @@
 using Zaldaren.Ribbon.Rendering;
+using Zaldaren.Ribbon;
 
 namespace Zaldaren.Windows.Forms.Ribbon
 {

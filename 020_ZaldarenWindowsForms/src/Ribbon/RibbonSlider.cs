@@ -241,7 +241,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
                 SuperToolTip background = base.ToolTip;
                 if (background == null)
                 {
-                    background = new SuperToolTip(Resources.Zoom);
+                    background = new SuperToolTip(Properties.Resources.Zoom);
                     base.ToolTip = background;
                 }
                 return background;

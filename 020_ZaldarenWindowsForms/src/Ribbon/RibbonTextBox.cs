@@ -157,7 +157,7 @@ public class RibbonTextBox : TextBox
         bounds = (RECT)RectangleToClient((Rectangle)bounds);
             
         RECT clientBounds = default;
-        if (GetClientRect(hwnd, ref clientBounds) == 0)
+        if (!GetClientRect(hwnd, ref clientBounds))
         {
             return;
         }

@@ -16,7 +16,7 @@ public class RibbonZoomFitButton : RibbonButton
         if ((drawState & DrawState.Disabled) > 0)
         {
             // When disabled, the same image is returned in place of the default disabled image.
-            return Resources.ZoomWindow16x16;
+            return Properties.Resources.ZoomWindow16x16;
         }
         return base.GetImage(drawState);
     }

@@ -17,5 +17,10 @@ namespace Zaldaren.Xml
             XmlAttribute attribute = node.Attributes?[name];
             return attribute != null ? attribute.Value : Convert.ToString(defaultValue, CultureInfo.InvariantCulture);
         }
+
+        /// <summary>
+        /// The value of the node's attribute <paramref name="name" />, or an empty string when the node has none.
+        /// </summary>
+        public static string GetAttribute(XmlNode node, string name) => GetAttribute(node, name, null);
     }
 }

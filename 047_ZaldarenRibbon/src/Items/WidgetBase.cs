@@ -42,7 +42,7 @@ namespace Zaldaren.Ribbon.Items
 		private bool stretch;
 		private bool visible = true;
 		private bool enabled = true;
-		private bool hot;
+		protected internal bool hot;
 		private bool newGroup;
 		private bool hiddenFromCurrentView;
 		private object tag;
@@ -53,7 +53,7 @@ namespace Zaldaren.Ribbon.Items
 		private Guid guid;
 		private AccessibleRole accessibleRole = AccessibleRole.Default;
 
-		private Rectangle bounds;
+		protected internal Rectangle bounds;
 		private Size desiredSize;
 		private bool measureInvalid = true;
 
@@ -62,6 +62,9 @@ namespace Zaldaren.Ribbon.Items
 		private IAdorner adorner;
 		private AnimationContext animationContext;
 		private AccessibleObject accessibleObject;
+
+		/// <summary>Raised when a layout gives the widget other bounds.</summary>
+		public event EventHandler BoundsChanged;
 
 		/// <summary>Raised when the widget is activated (clicked, or chosen by keyboard).</summary>
 		public event EventHandler Activate;
@@ -398,6 +401,11 @@ namespace Zaldaren.Ribbon.Items
 			set { accessibleName = value; }
 		}
 
+		/// <summary>Gets or sets the description reported to accessibility clients.</summary>
+		[Category("Accessibility")]
+		[DefaultValue("")]
+		public string AccessibleDescription { get; set; } = string.Empty;
+
 		/// <summary>The size the widget asked for when last measured.</summary>
 		[Browsable(false)]
 		public Size DesiredSize
@@ -721,8 +729,11 @@ namespace Zaldaren.Ribbon.Items
 		/// <summary>Places the widget in the given bounds and lays out its content.</summary>
 		internal void Layout(Rectangle bounds)
 		{
+			Rectangle previous = this.bounds;
 			this.bounds = bounds;
 			LayoutCore();
+			if (this.bounds != previous)
+				BoundsChanged?.Invoke(this, EventArgs.Empty);
 		}
 
 		protected virtual void LayoutCore()

@@ -1,0 +1,32 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+
+namespace Zaldaren.Drawing;
+
+/// <summary>
+/// In-place changes of a <see cref="GraphicsPath"/>.
+/// </summary>
+public static class GraphicsPathExtensions
+{
+    /// <summary>
+    /// Scales the path about its bounds so that they grow by <paramref name="x"/> on the left and right and
+    /// by <paramref name="y"/> at the top and bottom (negative values shrink it), as <see cref="RectangleF.Inflate(float, float)"/>
+    /// does for a rectangle.
+    /// </summary>
+    public static void Inflate(this GraphicsPath path, float x, float y)
+    {
+        RectangleF bounds = path.GetBounds();
+        if (bounds.Width <= 0 || bounds.Height <= 0)
+        {
+            return;
+        }
+
+        float scaleX = (bounds.Width + 2 * x) / bounds.Width;
+        float scaleY = (bounds.Height + 2 * y) / bounds.Height;
+        using var matrix = new Matrix();
+        matrix.Translate(bounds.Left - x, bounds.Top - y);
+        matrix.Scale(scaleX, scaleY);
+        matrix.Translate(-bounds.Left, -bounds.Top);
+        path.Transform(matrix);
+    }
+}
