@@ -12,4 +12,8 @@ public static class RectangleExtensions
     public static Point BottomLeft(this Rectangle rect) => new Point(rect.Left, rect.Bottom);
 
     public static Point BottomRight(this Rectangle rect) => new Point(rect.Right, rect.Bottom);
+
+    public static Point Center(this Rectangle rect) => new Point(rect.Left + rect.Width / 2, rect.Top + rect.Height / 2);
+
+    public static Point CenterPt(this Rectangle rect) => rect.Center();
 }

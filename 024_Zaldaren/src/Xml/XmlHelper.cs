@@ -12,7 +12,7 @@ namespace Zaldaren.Xml
         /// <summary>
         /// The value of the node's attribute <paramref name="name" />, or the default (as invariant text) when the node has none.
         /// </summary>
-        public static string GetAttribute(XmlNode node, string name, object defaultValue)
+        public static string GetAttribute(this XmlNode node, string name, object defaultValue)
         {
             XmlAttribute attribute = node.Attributes?[name];
             return attribute != null ? attribute.Value : Convert.ToString(defaultValue, CultureInfo.InvariantCulture);
@@ -21,6 +21,6 @@ namespace Zaldaren.Xml
         /// <summary>
         /// The value of the node's attribute <paramref name="name" />, or an empty string when the node has none.
         /// </summary>
-        public static string GetAttribute(XmlNode node, string name) => GetAttribute(node, name, null);
+        public static string GetAttribute(this XmlNode node, string name) => GetAttribute(node, name, null);
     }
 }
