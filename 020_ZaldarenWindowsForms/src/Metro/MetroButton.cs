@@ -18,6 +18,7 @@ public class MetroButton : BaseButton
 
     private bool showDropArrow;
     private bool wordWrap;
+    private ArrowDirection arrowDirection = ArrowDirection.Down;
 
     public MetroButton()
     {
@@ -59,6 +60,18 @@ public class MetroButton : BaseButton
         }
     }
 
+    /// <summary>Where the drop arrow points: down, or up (as a collapse button of an open panel).</summary>
+    [DefaultValue(ArrowDirection.Down)]
+    public ArrowDirection ArrowDirection
+    {
+        get => arrowDirection;
+        set
+        {
+            arrowDirection = value;
+            Invalidate();
+        }
+    }
+
     /// <summary>Whether the text wraps onto more lines.</summary>
     [DefaultValue(false)]
     public bool WordWrap
@@ -70,6 +83,10 @@ public class MetroButton : BaseButton
             Invalidate();
         }
     }
+
+    /// <summary>Room kept right of the drop arrow, in pixels.</summary>
+    [DefaultValue(0)]
+    public int DropArrowRightMargin { get; set; }
 
     public virtual Color DropArrowColor => Enabled ? ForeColor : ColorTable.WindowDisabledTextColor;
 
@@ -134,6 +151,9 @@ public class MetroButton : BaseButton
     }
 
     /// <summary>The size of the text laid out in <paramref name="bounds"/>.</summary>
+    /// <summary>The top at which something <paramref name="height"/> pixels high is centred vertically.</summary>
+    protected int centerY(int height) => (ClientSize.Height - height) / 2;
+
     protected SizeF MeasureText(Graphics g, Rectangle bounds) =>
         TextRenderer.MeasureText(g, Text ?? string.Empty, Font, bounds.Size, CreateTextFormatFlags());
 
@@ -231,16 +251,26 @@ public class MetroButton : BaseButton
     {
         bounds.Inflate(-Padding.Horizontal / 2 - 2, -Padding.Vertical / 2);
         if (ShowDropArrow)
-            bounds.Width -= DropArrowWidth;
+            bounds.Width -= DropArrowWidth + DropArrowRightMargin;
         return bounds;
     }
 
     private void PaintDropArrow(Graphics g, Rectangle bounds)
     {
-        int x = bounds.Right - DropArrowWidth + 2;
+        int x = bounds.Right - DropArrowWidth - DropArrowRightMargin + 2;
         int y = bounds.Top + bounds.Height / 2 - 2;
         using (var brush = new SolidBrush(DropArrowColor))
         {
+            if (ArrowDirection == ArrowDirection.Up)
+            {
+                // The same rows, widest at the bottom.
+                g.FillRectangle(brush, x + 3, y, 1, 1);
+                g.FillRectangle(brush, x + 2, y + 1, 3, 1);
+                g.FillRectangle(brush, x + 1, y + 2, 5, 1);
+                g.FillRectangle(brush, x, y + 3, 7, 1);
+                return;
+            }
+
             g.FillRectangle(brush, x, y, 7, 1);
             g.FillRectangle(brush, x + 1, y + 1, 5, 1);
             g.FillRectangle(brush, x + 2, y + 2, 3, 1);
