@@ -64,8 +64,12 @@ namespace Zaldaren.Drawing
             AdaptFonts(control);
             // One flag drives both form size and limits, so a form whose size is left alone also
             // records its geometry at its current DPI rather than at the design DPI.
-            Scale(control, control.DeviceDpi, scaleTopLevelForm, scaleTopLevelForm);
+            Scale(control, DeviceDpiOf(control), scaleTopLevelForm, scaleTopLevelForm);
         }
+
+        // Mono's Windows Forms has no Control.DeviceDpi, and it compiles a method only when all it
+        // names exists: reading it apart lets ScaleToDeviceDpi run there while DPI awareness is off.
+        private static int DeviceDpiOf(Control control) => control.DeviceDpi;
 
         /// <summary>
         /// Handles a DPI change of <paramref name="form"/>, unless DPI awareness is disabled or the

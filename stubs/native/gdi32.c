@@ -11,3 +11,27 @@ int GetDeviceCaps(void *hdc, int index)
 {
     return index == LOGPIXELSX || index == LOGPIXELSY ? 96 : 0;
 }
+
+/* The stand-in device contexts keep no selected objects: selecting answers no previous object, as
+   Windows does for a device context it cannot use, and deleting succeeds. */
+void *SelectObject(void *hdc, void *object)
+{
+    return 0;
+}
+
+int DeleteObject(void *object)
+{
+    return 1;
+}
+
+/* Background mode and text colour: the previous value answered is the device context's default
+   (OPAQUE, black). */
+int SetBkMode(void *hdc, int mode)
+{
+    return 2;
+}
+
+unsigned int SetTextColor(void *hdc, unsigned int color)
+{
+    return 0;
+}

@@ -28,3 +28,24 @@ int GetWindowRect(void *hwnd, int32_t *rect)
     rect[0] = rect[1] = rect[2] = rect[3] = 0;
     return 0;
 }
+
+/* Messages sent through user32 cannot reach Mono's own windows from here: nothing handles them and
+   the answer is 0, as from a window that ignores the message (WM_SETREDRAW's answer is 0 anyway). */
+intptr_t SendMessage(void *hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam)
+{
+    return 0;
+}
+
+/* GDI text output has no device behind the stand-in device contexts: nothing is drawn, and the
+   drawn height is 0, what DrawText answers when it draws nothing. */
+int DrawTextW(void *hdc, const uint16_t *text, int count, int32_t *rect, uint32_t format)
+{
+    return 0;
+}
+
+/* Window values (styles, extended styles) are kept by Mono, out of reach here: 0, as Windows answers
+   for a window it does not know. */
+intptr_t GetWindowLongPtrW(void *hwnd, int index)
+{
+    return 0;
+}
