@@ -61,6 +61,11 @@ public class RibbonForm : TrackedForm
         CreateBorderEffects();
 
         MetroTheme.ColorTableChanged += MetroThemeColorTableChanged;
+
+        if (Type.GetType("Mono.Runtime") == null)
+        {
+            HandleDpiChanged();
+        }
     }
 
     private void InitializeComponent()
@@ -342,18 +347,22 @@ public class RibbonForm : TrackedForm
         }
     }
 
-    protected override void OnDpiChanged(DpiChangedEventArgs e)
+    // Mono's Windows Forms has no DpiChangedEventArgs, and a type naming it in an override does not
+    // load there; the form takes its DpiChanged event instead, which the base OnDpiChanged raises
+    // before it decides on its own rescale.
+    private void HandleDpiChanged()
     {
-        // When DPI awareness is on, the default rescale is cancelled and the form rescales itself
-        // below; design mode skips the custom rescale.
-        e.Cancel = DpiAwareness.IsEnabled;
-
-        base.OnDpiChanged(e);
-
-        if (e.Cancel && !IDE.DesignMode)
+        DpiChanged += (sender, e) =>
         {
-            RescaleWithoutPainting(() => DpiScaling.HandleDpiChanged(this, e));
-        }
+            // When DPI awareness is on, the default rescale is cancelled and the form rescales
+            // itself below; design mode skips the custom rescale.
+            e.Cancel = DpiAwareness.IsEnabled;
+
+            if (e.Cancel && !IDE.DesignMode)
+            {
+                RescaleWithoutPainting(() => DpiScaling.HandleDpiChanged(this, e));
+            }
+        };
     }
 
     protected override void WndProc(ref Message m)
@@ -756,7 +765,14 @@ public class RibbonForm : TrackedForm
         {
             var nccalcsizeParams = (NCCALCSIZE_PARAMS)m.GetLParam(typeof(NCCALCSIZE_PARAMS));
             var windowpos = new WINDOWPOS();
-            Marshal.PtrToStructure(nccalcsizeParams.lppos, windowpos);
+            if (nccalcsizeParams.lppos != IntPtr.Zero)
+                Marshal.PtrToStructure(nccalcsizeParams.lppos, windowpos);
+            else
+            {
+                // Mono's X11 driver hands no WINDOWPOS along; its proposed window rectangle is rgrc0.
+                Rectangle proposed = nccalcsizeParams.rgrc0;
+                windowpos = new WINDOWPOS { x = proposed.X, y = proposed.Y, cx = proposed.Width, cy = proposed.Height };
+            }
 
             var rect = new Rectangle(windowpos.x, windowpos.y, windowpos.cx, windowpos.cy);
             if (FormBorderStyle != FormBorderStyle.None)
