@@ -12,7 +12,8 @@ using Zaldaren.Windows.Forms.Metro;
 namespace Zaldaren.Tests.WindowsForms
 {
     /// <summary>
-    /// MessageBoxEx through the service the toolkit's module registers, in the program's container.
+    /// MessageBoxEx resolves its service from the program's container; the scope registers it as the
+    /// toolkit's Module does (builder.RegisterType&lt;MessageBoxExService&gt;().As&lt;IMessageBoxExService&gt;()).
     /// </summary>
     [Collection(ProductContainerCollection.Name)]
     public class MessageBoxTests
