@@ -42,6 +42,7 @@ namespace Zaldaren.Tests.WindowsForms
         public void SplashShowsUpdatesItsStatusAndHides()
         {
             fixture.Container.Resolve<IProductInformation>();
+            // Splash.Show waits until the splash is activated; under Xvfb only this activates it.
             using var windowManager = new WindowManager();
             // The settings the module's EnvironmentSettings reads (nothing in the toolkit registers them yet).
             using (var scope = fixture.Container.BeginLifetimeScope(builder =>
@@ -55,7 +56,7 @@ namespace Zaldaren.Tests.WindowsForms
                 var closed = new System.Threading.ManualResetEventSlim();
                 Splash.Closed += closed.Set;
 
-                splash.Show("Loading the project");
+                Assert.True(System.Threading.Tasks.Task.Run(() => splash.Show("Loading the project")).Wait(TimeSpan.FromSeconds(20)));
                 Form form = OpenSplash();
                 Assert.NotNull(form);
                 Assert.True((bool)form.Invoke(new Func<bool>(() => form.Visible)));
