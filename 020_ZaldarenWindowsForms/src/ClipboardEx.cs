@@ -12,5 +12,7 @@ namespace Zaldaren.Windows.Forms
         public static IDataObject GetDataObject() => Clipboard.GetDataObject();
 
         public static string GetText(TextDataFormat format) => Clipboard.GetText((System.Windows.Forms.TextDataFormat)format);
+
+        public static void SetText(string text) => Clipboard.SetText(text);
     }
 }

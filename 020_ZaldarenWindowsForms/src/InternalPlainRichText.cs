@@ -44,14 +44,14 @@ namespace Zaldaren.Windows.Forms
 					cf.cbSize = Marshal.SizeOf(cf);
 
 					user32.SendMessage(new HandleRef(this,Handle), Messages.EM_GETCHARFORMAT, 
-						(int)SelectionFlags.SCF_SELECTION, ref cf);
+						Constants.SCF_SELECTION, ref cf);
 
 					// Now set the CHARFORMAT color to desired value in SetSelectionCharFormat call.
 
 					cf.dwMask = CharFormatMask.CFM_COLOR;
 					cf.crTextColor = ColorTranslator.ToWin32(this.ForeColor);
 					cf.dwEffects = 0;
-					user32.SendMessage(new HandleRef(this,Handle), Messages.EM_SETCHARFORMAT, (int)SelectionFlags.SCF_SELECTION, ref cf);
+					user32.SendMessage(new HandleRef(this,Handle), Messages.EM_SETCHARFORMAT, Constants.SCF_SELECTION, ref cf);
 				}
 
 			}

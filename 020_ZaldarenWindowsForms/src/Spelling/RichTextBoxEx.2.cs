@@ -13,6 +13,7 @@ using Zaldaren.Enums;
 using Zaldaren.Windows.Forms.Properties;
 using TextAlign = Zaldaren.Enums.TextAlign;
 using static Zaldaren.Runtime.InteropServices.user32;
+using static Zaldaren.Runtime.InteropServices.Constants;
 using POINT = Zaldaren.Runtime.InteropServices.POINT;
 using Zaldaren.Text;
 using Zaldaren.Model;
@@ -46,7 +47,7 @@ namespace Zaldaren.Windows.Forms.Spelling
                 // The numbering tab is measured from the width of "X" in the current font and
                 // returned in twips (pixels times 20), so a change of font face or size changes
                 // the gap between the bullet and the text.
-                int tab = GetNumberingTab(value.Numbering);
+                int tab = GetNumberingTab((Zaldaren.Text.Numbering)value.Numbering);
                 fmt.wNumbering = (short)value.Numbering;
                 // Setting the high bit (0x8000) of the numbering style is combined with the style
                 // value the caller supplies; removing it changes how the control interprets
@@ -59,7 +60,7 @@ namespace Zaldaren.Windows.Forms.Spelling
                 // The hanging offset is the numbering tab plus the width of a sample marker for
                 // this numbering kind; for example a tab of 140 twips and a marker width of 12
                 // gives an offset of 152.
-                int indent = GetBulletIndent(value.Numbering);
+                int indent = GetBulletIndent((Zaldaren.Text.Numbering)value.Numbering);
                 tab += indent;
                 fmt.dxOffset = tab;
                 SendMessage(new HandleRef(this, Handle), Messages.EM_SETPARAFORMAT, IntPtr.Zero, fmt);
@@ -194,14 +195,14 @@ namespace Zaldaren.Windows.Forms.Spelling
                 {
                     case Zaldaren.Text.Numbering.Bullet:
                         s = "X"; break;
-                    case Zaldaren.Text.Numbering.Numbers:
+                    case Zaldaren.Text.Numbering.Arabic:
                         s = "0)"; break;
-                    case Zaldaren.Text.Numbering.LowerCaseLetter:
-                    case Zaldaren.Text.Numbering.UpperCaseLetter:
+                    case Zaldaren.Text.Numbering.Lowercase:
+                    case Zaldaren.Text.Numbering.Uppercase:
                         s = "W"; break;
-                    case Zaldaren.Text.Numbering.LowerCaseRoman:
+                    case Zaldaren.Text.Numbering.LowercaseRoman:
                         s = "iii)"; break;
-                    case Zaldaren.Text.Numbering.UpperCaseRoman:
+                    case Zaldaren.Text.Numbering.UppercaseRoman:
                         s = "III)"; break;
                     default:
                         s = "X"; break;
@@ -441,10 +442,10 @@ namespace Zaldaren.Windows.Forms.Spelling
                 mask = CharFormatMask.CFM_SUPERSCRIPT;
             }
             // A cleared mask bit means the selection is not uniform for this effect, so the result
-            // is Mixed rather than False.
+            // is Indeterminate rather than False.
             if ((fmt.dwMask & mask) <= 0)
             {
-                return BoolState.Mixed;
+                return BoolState.Indeterminate;
             }
             if ((fmt.dwEffects & effect) <= 0)
             {
@@ -462,7 +463,7 @@ namespace Zaldaren.Windows.Forms.Spelling
                 rule = LineSpacingRule.Multiple;
                 pxLineHeight = 20;
             }
-            else if (rule == LineSpacingRule.OneAndHalf)
+            else if (rule == LineSpacingRule.SinglePt5)
             {
                 rule = LineSpacingRule.Multiple;
                 pxLineHeight = 30;

@@ -548,7 +548,7 @@ namespace Zaldaren.Windows.Forms.Spelling
             cf.cbSize = Marshal.SizeOf(cf);
             // With empty text there is no run to read from, so the format is taken from the
             // selection. Otherwise a wParam of 0 reads the control's default format.
-            var res = TextLength == 0 ? (int)SelectionAttributes.SCF_SELECTION : 0;
+            var res = TextLength == 0 ? Constants.SCF_SELECTION : 0;
             user32.SendMessage(new HandleRef(this, Handle), Messages.EM_GETCHARFORMAT,
                 (IntPtr)res, ref cf);
             return cf;
@@ -559,7 +559,7 @@ namespace Zaldaren.Windows.Forms.Spelling
             // The default format is set first. When the text is empty it is also applied to the
             // selection, so text typed next uses it.
             user32.SendMessage(new HandleRef(this, Handle), Messages.EM_SETCHARFORMAT, 0, ref cf);
-            var res = TextLength == 0 ? (int)SelectionAttributes.SCF_SELECTION : 0;
+            var res = TextLength == 0 ? Constants.SCF_SELECTION : 0;
             user32.SendMessage(new HandleRef(this, Handle), Messages.EM_SETCHARFORMAT, (IntPtr)res, ref cf);
         }
 

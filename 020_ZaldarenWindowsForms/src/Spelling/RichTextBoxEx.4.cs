@@ -120,7 +120,7 @@ namespace Zaldaren.Windows.Forms.Spelling
                 }
             }
 
-            Paste(); // Base.Paste
+            base.Paste(); // Base.Paste
 
             return true;
         }

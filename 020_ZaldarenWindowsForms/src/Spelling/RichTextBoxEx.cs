@@ -300,16 +300,16 @@ namespace Zaldaren.Windows.Forms.Spelling
                     return CapitalizationType.AllCaps;
                 if (GetSelectionEffect(CharFormatEffect.SMALLCAPS) == BoolState.True)
                     return CapitalizationType.SmallCaps;
-                return CapitalizationType.Default;
+                return CapitalizationType.None;
             }
             set
             {
-                // Setting one capitalisation does not clear the other. Only Default clears both.
+                // Setting one capitalisation does not clear the other. Only None clears both.
                 if (value == CapitalizationType.AllCaps)
                     SetSelectionEffect(CharFormatEffect.ALLCAPS, true);
                 else if (value == CapitalizationType.SmallCaps)
                     SetSelectionEffect(CharFormatEffect.SMALLCAPS, true);
-                else if (value == CapitalizationType.Default)
+                else if (value == CapitalizationType.None)
                 {
                     SetSelectionEffect(CharFormatEffect.ALLCAPS, false);
                     SetSelectionEffect(CharFormatEffect.SMALLCAPS, false);

@@ -253,11 +253,11 @@ namespace Zaldaren.Windows.Forms.Spelling
       get => richTextBox.SelectionNumberingFormat.Numbering switch
       {
         Numbering.Bullet => Model.Text.ListType.Bullet,
-        Numbering.ArabicNumbers => Model.Text.ListType.Numbered,
-        Numbering.LowerCaseLetters => Model.Text.ListType.LowerCaseLetters,
-        Numbering.UpperCaseLetters => Model.Text.ListType.UpperCaseLetters,
-        Numbering.LowerCaseRomanNumerals => Model.Text.ListType.LowerCaseRoman,
-        Numbering.UpperCaseRomanNumerals => Model.Text.ListType.UpperCaseRoman,
+        Numbering.Arabic => Model.Text.ListType.ListNumberedAsArabic,
+        Numbering.Lowercase => Model.Text.ListType.ListNumberAsLCLetter,
+        Numbering.Uppercase => Model.Text.ListType.ListNumberAsUCLetter,
+        Numbering.LowercaseRoman => Model.Text.ListType.ListNumberAsLCRoman,
+        Numbering.UppercaseRoman => Model.Text.ListType.ListNumberAsUCRoman,
         _ => Model.Text.ListType.None
       };
       set
@@ -270,11 +270,11 @@ namespace Zaldaren.Windows.Forms.Spelling
           switch(value.Value)
           {
             case Model.Text.ListType.Bullet: numbering = Numbering.Bullet; break;
-            case Model.Text.ListType.Numbered: numbering = Numbering.ArabicNumbers; break;
-            case Model.Text.ListType.LowerCaseLetters: numbering = Numbering.LowerCaseLetters; break;
-            case Model.Text.ListType.UpperCaseLetters: numbering = Numbering.UpperCaseLetters; break;
-            case Model.Text.ListType.LowerCaseRoman: numbering = Numbering.LowerCaseRomanNumerals; break;
-            case Model.Text.ListType.UpperCaseRoman: numbering = Numbering.UpperCaseRomanNumerals; break;
+            case Model.Text.ListType.ListNumberedAsArabic: numbering = Numbering.Arabic; break;
+            case Model.Text.ListType.ListNumberAsLCLetter: numbering = Numbering.Lowercase; break;
+            case Model.Text.ListType.ListNumberAsUCLetter: numbering = Numbering.Uppercase; break;
+            case Model.Text.ListType.ListNumberAsLCRoman: numbering = Numbering.LowercaseRoman; break;
+            case Model.Text.ListType.ListNumberAsUCRoman: numbering = Numbering.UppercaseRoman; break;
             default: numbering = Numbering.None; break;
           }
 
@@ -287,9 +287,9 @@ namespace Zaldaren.Windows.Forms.Spelling
     {
       get => richTextBox.SelectionNumberingFormat.NumberingStyle switch
       {
-        NumberingStyle.None => Model.Text.ListTypeFormat.Left,
-        NumberingStyle.Parens => Model.Text.ListTypeFormat.Right,
-        _ => Model.Text.ListTypeFormat.Center
+        NumberingStyle.None => Model.Text.ListTypeFormat.Plain,
+        NumberingStyle.Period => Model.Text.ListTypeFormat.Period,
+        _ => Model.Text.ListTypeFormat.Parentheses
       };
       set
       {
@@ -297,20 +297,18 @@ namespace Zaldaren.Windows.Forms.Spelling
         {
           var fmt = richTextBox.SelectionNumberingFormat;
           NumberingStyle numberingStyle = fmt.NumberingStyle;
-          // Hanging, Center and any other value all store UnWrapped, so a stored Hanging reads
-          // back as Center.
+          // Minus and any other value store None, so a stored Minus reads back as Plain.
           switch(value.Value)
           {
-            case Model.Text.ListTypeFormat.Left: numberingStyle = NumberingStyle.None; break;
-            case Model.Text.ListTypeFormat.Right:
-              numberingStyle = NumberingStyle.Parens;
+            case Model.Text.ListTypeFormat.Plain: numberingStyle = NumberingStyle.None; break;
+            case Model.Text.ListTypeFormat.Parentheses:
+              numberingStyle = NumberingStyle.RightParenthesis;
               break;
-            case Model.Text.ListTypeFormat.Hanging:
-            case Model.Text.ListTypeFormat.Center:
-              numberingStyle = NumberingStyle.UnWrapped;
+            case Model.Text.ListTypeFormat.Period:
+              numberingStyle = NumberingStyle.Period;
               break;
             default:
-              numberingStyle = NumberingStyle.UnWrapped;
+              numberingStyle = NumberingStyle.None;
               break;
 
           }

@@ -13,7 +13,7 @@ namespace Zaldaren.Windows.Forms.Spelling
         var p = base.CreateParams;
         // With this style, windows beneath the box are painted first, so the box appears
         // see-through.
-        p.ExStyle = p.ExStyle | (int)WindowExtendedStyle.WS_EX_TRANSPARENT;
+        p.ExStyle = p.ExStyle | (int)ExtendedWindowStyles.WS_EX_TRANSPARENT;
         return p;
       }
     }

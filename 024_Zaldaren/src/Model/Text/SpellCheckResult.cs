@@ -28,5 +28,10 @@ public enum SpellCheckResult
     MisspelledCapitalization = UncappedWord,
     MisspelledAbbreviation = 0x100,
     MisspelledUnknown = 0x200,
-    BadGrammar = 0x400
+    BadGrammar = 0x400,
+    CaseError = MixedCaseWord,
+    ProperCaseError = UncappedWord,
+    DuplicateWordError = DoubledWord,
+    /// <summary>A repeated misspelling; the spelling engine of this build never reports it.</summary>
+    RepeatedWordError = 0x800
 }

@@ -19,6 +19,20 @@ namespace Zaldaren.Runtime.InteropServices
 
 		public CHARRANGE Clone() => new CHARRANGE(cpMin, cpMax);
 
+		/// <summary>Makes this the range of length characters from start.</summary>
+		public void CollapseTo(int start, int length)
+		{
+			cpMin = start;
+			cpMax = start + length;
+		}
+
+		/// <summary>Moves both ends by delta characters.</summary>
+		public void Offset(int delta)
+		{
+			cpMin += delta;
+			cpMax += delta;
+		}
+
 		/// <summary>The number of characters; setting it moves cpMax.</summary>
 		public int Length
 		{

@@ -30,5 +30,19 @@ public enum CharFormatEffect : uint
     Imprint = 0x00001000,
     Disabled = 0x00002000,
     Revised = 0x00004000,
-    AutoBackColor = 0x04000000
+    AutoBackColor = 0x04000000,
+
+    // The names the rich text controls of 020 give these bits.
+    NONE = None,
+    BOLD = Bold,
+    ITALIC = Italic,
+    UNDERLINE = Underline, CFE_UNDERLINE = Underline,
+    STRIKEOUT = Strikeout, StrikeThrough = Strikeout,
+    SMALLCAPS = SmallCaps,
+    ALLCAPS = AllCaps,
+    AUTOCOLOR = AutoColor, CFE_AUTOCOLOR = AutoColor, Auto = AutoColor,
+    CFE_SUBSCRIPT = Subscript, CFE_SUPERSCRIPT = Superscript,
+    CFE_AUTOBACKCOLOR = AutoBackColor, BackColor = AutoBackColor,
+    /// <summary>Animated text, held in the bAnimation field: the value of CharFormatMask.Animation, which no dwEffects bit uses.</summary>
+    Blink = 0x00040000
 }

@@ -47,5 +47,21 @@ public enum CharFormatMask : uint
     /// <summary>
     /// Effects is Color plus the six low effect bits, 0x40000000 | 0x3F.
     /// </summary>
-    Effects = 0x4000003F
+    Effects = 0x4000003F,
+
+    // The names the rich text controls of 020 give these bits.
+    BOLD = Bold, CFM_BOLD = Bold,
+    ITALIC = Italic, CFM_ITALIC = Italic,
+    UNDERLINE = Underline, CFM_UNDERLINE = Underline,
+    STRIKEOUT = Strikeout,
+    SIZE = Size, CFM_SIZE = Size,
+    COLOR = Color, CFM_COLOR = Color,
+    FACE = Face, FaceName = Face, CFM_FACE = Face,
+    CFM_SUBSCRIPT = Subscript, CFM_SUPERSCRIPT = Superscript,
+    ANIMATION = Animation, CFM_ANIMATION = Animation,
+    CFM_STYLE = Style,
+    Lcid = LCID, CFM_LCID = LCID,
+    CFM_BACKCOLOR = BackColor,
+    CHARSET = CharSet, CFM_CHARSET = CharSet,
+    UNDERLINETYPE = UnderlineType, CFM_UNDERLINETYPE = UnderlineType
 }

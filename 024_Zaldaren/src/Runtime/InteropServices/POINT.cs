@@ -22,5 +22,7 @@ namespace Zaldaren.Runtime.InteropServices
 			: this(point.X, point.Y)
 		{
 		}
+
+		public static implicit operator Point(POINT point) => new Point(point.X, point.Y);
 	}
 }

@@ -10,6 +10,7 @@ public enum UnderlineStyle : byte
     Single = 1,
     CFU_UNDERLINE = Single,
     DOUBLE = 3,
+    Wave = 8,
     CFU_UNDERLINETHICK = 9,
     Mask = 0x0F,
 }
