@@ -306,8 +306,8 @@ namespace Zaldaren.Windows.Forms
 
         private System.ComponentModel.Container components = null;
 
-        private System.Drawing.Bitmap shadow = (System.Drawing.Bitmap)Zaldaren.Resources.GetSharedImage("DropShadow.png");
-        private System.Drawing.Bitmap complexshadow = (System.Drawing.Bitmap)Zaldaren.Resources.GetSharedImage("Shadow.png");
+        private System.Drawing.Bitmap shadow = (System.Drawing.Bitmap)Resources.GetSharedImage("DropShadow.png");
+        private System.Drawing.Bitmap complexshadow = (System.Drawing.Bitmap)Resources.GetSharedImage("Shadow.png");
 
         #endregion
 

@@ -24,4 +24,7 @@ public static class ZaldarenColors
     public static Color ControlHoverBackColor => SystemColors.ControlLight;
 
     public static Color ControlFrameColor => SystemColors.ControlDark;
+
+    /// <summary>The colour of a hyperlink.</summary>
+    public static Color LinkColor => SystemColors.HotTrack;
 }

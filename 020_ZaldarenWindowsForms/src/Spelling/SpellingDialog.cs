@@ -88,7 +88,7 @@ public sealed class SpellingDialog : BaseDialogForm {
 
     private SpellingDialog(SpellChecker spellChecker)
         : this() {
-        if (!Configuration.IDE.DesignMode) {
+        if (!Zaldaren.Configuration.IDE.DesignMode) {
             spellchecker = spellChecker;
         }
     }
@@ -267,7 +267,7 @@ public sealed class SpellingDialog : BaseDialogForm {
         // 
         resources.ApplyResources(textPane, "textPane");
         textPane.AllowScroll = true;
-        textPane.Autofit = TextAutofit.OverflowCropRight;
+        textPane.Autofit = TextAutofit.None;
         textPane.BackColor = Color.White;
         textPane.DefaultText = "";
         textPane.DisplayForeColor = Color.Black;
@@ -369,7 +369,7 @@ public sealed class SpellingDialog : BaseDialogForm {
     }
 
     private void HighlightWord() {
-        textPane.FocusedRange = new Range(checkrange.cpMin, checkrange.cpMax);
+        textPane.FocusedRange = new Zaldaren.Text.Range(checkrange.cpMin, checkrange.cpMax);
         textPane.Select(checkrange.cpMin, checkrange.Length);
     }
 
@@ -381,7 +381,7 @@ public sealed class SpellingDialog : BaseDialogForm {
     }
 
     private void UpdateTitle() {
-        if (Configuration.IDE.DesignMode) {
+        if (Zaldaren.Configuration.IDE.DesignMode) {
             return;
         }
         Text = string.Format(System.Globalization.CultureInfo.CurrentCulture,
@@ -454,7 +454,7 @@ public sealed class SpellingDialog : BaseDialogForm {
     }
 
     private void CheckDocument() {
-        if (Configuration.IDE.DesignMode) {
+        if (Zaldaren.Configuration.IDE.DesignMode) {
             return;
         }
         UpdateTitle();

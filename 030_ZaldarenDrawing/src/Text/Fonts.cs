@@ -82,6 +82,15 @@ public class Fonts : IFonts
         ScaleFontsCore(control);
     }
 
+    /// <summary>
+    /// A new font like font, its point size multiplied by the display's scale factor; the caller
+    /// disposes it.
+    /// </summary>
+    public static Font ScaleFont(Font font)
+    {
+        return new Font(font.FontFamily, font.SizeInPoints * DisplayUnit.ScaleFactor, font.Style, GraphicsUnit.Point, font.GdiCharSet, font.GdiVerticalFont);
+    }
+
     private static void ScaleFontsCore(Control control)
     {
         // Controls that opt out stop the walk, so their children keep their fonts as well.
