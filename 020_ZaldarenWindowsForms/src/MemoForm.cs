@@ -1,44 +1,35 @@
 using System.Drawing;
 using System.Windows.Forms;
-using Zaldaren.Windows.Forms.Spelling;
+using Zaldaren.Windows.Forms.Metro;
 
 namespace Zaldaren.Windows.Forms;
 
 /// <summary>
-/// The dialog Memo shows: a rich text file, read-only, above the dialog buttons. With the agree
-/// button the reader accepts the text with OK or declines it with Cancel; without it, OK only
-/// closes the dialog.
+/// Shows a rich text document (such as the licence agreement) read-only. With the agree button the
+/// user accepts with OK or declines with Cancel; without it the OK button only closes the window.
 /// </summary>
-internal class MemoForm : BaseDialogForm
+internal sealed class MemoForm : MetroDialog
 {
-    internal readonly RichTextBoxEx richTextBox;
-
-    private bool showAgreeButton;
+    internal readonly RichTextBox richTextBox = new()
+    {
+        ReadOnly = true,
+        BorderStyle = BorderStyle.None,
+        BackColor = SystemColors.Window,
+        Location = new Point(24, 24),
+        Size = new Size(552, 360),
+        Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right,
+    };
 
     public MemoForm()
     {
-        richTextBox = new RichTextBoxEx
-        {
-            Dock = DockStyle.Fill,
-            ReadOnly = true,
-            BorderStyle = BorderStyle.None,
-            SpellCheckEnabled = false
-        };
+        ClientSize = new Size(600, 408 + BottomPanelHeight);
         Controls.Add(richTextBox);
-        // In front of the bottom panel, so the text fills what the panel leaves.
-        richTextBox.BringToFront();
-        ClientSize = new Size(640, 480);
         ShowAgreeButton = false;
     }
 
     public bool ShowAgreeButton
     {
-        get { return showAgreeButton; }
-        set
-        {
-            showAgreeButton = value;
-            cancelButton.Visible = value;
-            PositionControls();
-        }
+        get => cancelButton.Visible;
+        set => cancelButton.Visible = value;
     }
 }

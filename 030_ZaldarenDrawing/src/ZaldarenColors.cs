@@ -25,6 +25,8 @@ public static class ZaldarenColors
 
     public static Color ControlFrameColor => SystemColors.ControlDark;
 
+    public static Color StatusBarText => SystemColors.ControlText;
+
     /// <summary>The colour of a hyperlink.</summary>
     public static Color LinkColor => SystemColors.HotTrack;
 }
