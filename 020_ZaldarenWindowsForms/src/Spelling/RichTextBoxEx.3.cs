@@ -471,9 +471,9 @@ namespace Zaldaren.Windows.Forms.Spelling
             CHARRANGE cr1 = charRange.Clone();
             cr1.CollapseTo(cr1.cpMin, 1);
             // This reads one character at a time: the selection is set to [i, i+1) and its format
-            // is stored under i. The bound is inclusive, so charRange.cpMax itself is also
-            // visited. For example, a range 2..4 reads positions 2, 3 and 4. The caller's
-            // selection is restored afterwards.
+            // is stored under i, for every i from cpMin up to, not including, cpMax. For
+            // example, a range 2..4 reads positions 2 and 3. The caller's selection is restored
+            // afterwards.
             while (cr1.cpMax <= charRange.cpMax)
             {
                 user32.SendMessage(new HandleRef(richTextBox, richTextBox.Handle), Messages.EM_EXSETSEL, 0, ref cr1);

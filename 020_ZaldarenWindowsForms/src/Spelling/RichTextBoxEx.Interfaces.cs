@@ -197,7 +197,7 @@ namespace Zaldaren.Windows.Forms.Spelling
             if (length == 0)
                 return list;
             string text = Text;
-            CharFormatTable formats = GetCharFormats(new CHARRANGE(0, length - 1));
+            CharFormatTable formats = GetCharFormats(new CHARRANGE(0, length));
             Guid current = Guid.Empty;
             int start = 0;
             for (int i = 0; i <= length; i++)
@@ -567,7 +567,8 @@ namespace Zaldaren.Windows.Forms.Spelling
         }
 
         /// <summary>
-        /// One block per paragraph of the text, with its bounds in the control and its RTF.
+        /// One block per paragraph of the text, with its bounds in the control and its RTF; an
+        /// empty text has none.
         /// </summary>
         public IEnumerable<IParagraphBlock> ParagraphBlocks
         {
@@ -579,15 +580,16 @@ namespace Zaldaren.Windows.Forms.Spelling
                 try
                 {
                     int start = 0;
-                    while (start <= text.Length)
+                    while (start < text.Length)
                     {
                         int end = text.IndexOf('\n', start);
                         if (end < 0)
                             end = text.Length;
-                        Point top = GetPositionFromCharIndex(start);
-                        int lastLine = GetLineFromCharIndex(Math.Max(start, end - 1));
-                        Point bottom = GetPositionFromCharIndex(GetFirstCharIndexFromLine(lastLine));
-                        var bounds = new Rectangle(0, top.Y, ClientSize.Width, bottom.Y - top.Y + GetLineHeightFromLine(lastLine));
+                        // A paragraph reaches down to the next one; the last one to the bottom of
+                        // the control, as GetLineHeightFromLine takes it.
+                        int top = GetPositionFromCharIndex(start).Y;
+                        int bottom = end + 1 < text.Length ? GetPositionFromCharIndex(end + 1).Y : Height;
+                        var bounds = new Rectangle(0, top, ClientSize.Width, bottom - top);
                         Select(start, end - start);
                         blocks.Add(new ParagraphBlock(new PARAGRAPH
                         {
@@ -938,7 +940,7 @@ namespace Zaldaren.Windows.Forms.Spelling
             int length = TextLength;
             if (length == 0)
                 return ranges;
-            CharFormatTable formats = GetCharFormats(new CHARRANGE(0, length - 1));
+            CharFormatTable formats = GetCharFormats(new CHARRANGE(0, length));
             string current = null;
             int start = 0;
             for (int i = 0; i <= length; i++)
