@@ -471,9 +471,9 @@ namespace Zaldaren.Windows.Forms.Spelling
             CHARRANGE cr1 = charRange.Clone();
             cr1.CollapseTo(cr1.cpMin, 1);
             // This reads one character at a time: the selection is set to [i, i+1) and its format
-            // is stored under i. The bound is inclusive, so charRange.cpMax itself is also
-            // visited. For example, a range 2..4 reads positions 2, 3 and 4. The caller's
-            // selection is restored afterwards.
+            // is stored under i, for every i from cpMin up to, not including, cpMax. For
+            // example, a range 2..4 reads positions 2 and 3. The caller's selection is restored
+            // afterwards.
             while (cr1.cpMax <= charRange.cpMax)
             {
                 user32.SendMessage(new HandleRef(richTextBox, richTextBox.Handle), Messages.EM_EXSETSEL, 0, ref cr1);
@@ -548,7 +548,7 @@ namespace Zaldaren.Windows.Forms.Spelling
             cf.cbSize = Marshal.SizeOf(cf);
             // With empty text there is no run to read from, so the format is taken from the
             // selection. Otherwise a wParam of 0 reads the control's default format.
-            var res = TextLength == 0 ? (int)SelectionAttributes.SCF_SELECTION : 0;
+            var res = TextLength == 0 ? Constants.SCF_SELECTION : 0;
             user32.SendMessage(new HandleRef(this, Handle), Messages.EM_GETCHARFORMAT,
                 (IntPtr)res, ref cf);
             return cf;
@@ -559,7 +559,7 @@ namespace Zaldaren.Windows.Forms.Spelling
             // The default format is set first. When the text is empty it is also applied to the
             // selection, so text typed next uses it.
             user32.SendMessage(new HandleRef(this, Handle), Messages.EM_SETCHARFORMAT, 0, ref cf);
-            var res = TextLength == 0 ? (int)SelectionAttributes.SCF_SELECTION : 0;
+            var res = TextLength == 0 ? Constants.SCF_SELECTION : 0;
             user32.SendMessage(new HandleRef(this, Handle), Messages.EM_SETCHARFORMAT, (IntPtr)res, ref cf);
         }
 
