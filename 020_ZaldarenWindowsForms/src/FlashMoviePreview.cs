@@ -46,7 +46,7 @@ namespace Zaldaren.Windows.Forms
             this.buttonPlay.Click += new EventHandler(buttonPlay_Click);
             this.buttonStop.Click += new EventHandler(buttonStop_Click);
             this.labelMovieFileName.Click += new EventHandler(labelMovieFileName_Click);
-            this.buttonStop.Image = Resources.StockResources.GetSharedImage(Resources.StockImages.AVF_Stop);
+            this.buttonStop.Image = Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.Audio_Stop_16X16);
             this.UpdateButtons();
 
         }
@@ -393,17 +393,17 @@ namespace Zaldaren.Windows.Forms
                 this.buttonStop.Enabled = true;
                 if (this.paused)
                 {
-                    this.buttonPlay.Image = Resources.StockResources.GetSharedImage(Resources.StockImages.AVF_Play);
+                    this.buttonPlay.Image = Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.Audio_Play_16X16);
                 }
                 else
                 {
-                    this.buttonPlay.Image = Resources.StockResources.GetSharedImage(Resources.StockImages.AVF_Pause);
+                    this.buttonPlay.Image = Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.Audio_Pause_16X16);
                 }
             }
             else
             {
                 this.buttonStop.Enabled = false;
-                this.buttonPlay.Image = Resources.StockResources.GetSharedImage(Resources.StockImages.AVF_Play);
+                this.buttonPlay.Image = Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.Audio_Play_16X16);
             }
         }
 
