@@ -384,6 +384,14 @@ public class TabControl : Control
                 MetroRenderer.DrawDropDownArrow(graphics, new Point(b.Left + 4, b.Top + 6), MetroTheme.ColorTable.ButtonTextColor, ArrowDirection.Down);
             }
 
+            if (ShowBadge)
+            {
+                // The badge follows the last tab.
+                var last = pages.LastOrDefault();
+                var x = last == null ? TabIndent : last.TabBounds.Right + TabControlPadding.Width;
+                FeatureBadge.PaintAtFontSize(graphics, new Point(x, TabControlPadding.Height + 4), 8, BadgeType);
+            }
+
         }
 
         DrawBorder(graphics);
