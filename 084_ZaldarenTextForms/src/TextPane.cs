@@ -206,7 +206,8 @@ namespace Zaldaren.Text.Forms
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && components != null)
+            // A pane made without a text engine (the constructor returns early) has no editor.
+            if (disposing && components != null && editor != null)
             {
                 editor.Document.Changed -= OnContentChanged;
                 editor.CaretChanged -= OnCaretChanged;

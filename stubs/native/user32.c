@@ -32,3 +32,16 @@ int ShowWindow(void *hwnd, int cmd)
 {
     return 0;
 }
+
+/* No native window has the keyboard focus: Mono keeps the focus of its own windows. */
+void *GetFocus(void)
+{
+    return 0;
+}
+
+/* Messages to native windows: Mono's windows are not native, so no window procedure answers; the
+   result is that of a message nobody handled. */
+intptr_t SendMessage(void *hwnd, int msg, intptr_t wparam, intptr_t lparam)
+{
+    return 0;
+}
