@@ -25,11 +25,12 @@ public static partial class MathEx
     }
 
     /// <summary>
-    /// The value clamped into [min, max].
+    /// Returns value clamped into [min, max].
     /// </summary>
-    public static int Constrain(int value, int min, int max)
+    public static T Constrain<T>(this T value, T min, T max) where T : System.IComparable<T>
     {
-        Constrain(ref value, min, max);
-        return value;
+        if (value.CompareTo(min) < 0)
+            return min;
+        return value.CompareTo(max) > 0 ? max : value;
     }
 }
