@@ -243,6 +243,9 @@ namespace Zaldaren.Text.Forms
                 // and the layout. This needs textDocument, so it only works after
                 // OnRenderingEngineChanged.
                 textBaseFormat = value ?? DefaultTextBaseFormat.Instance;
+                // A pane made without a text engine (see the constructor) has no editor to format.
+                if (editor == null)
+                    return;
 
                 fontCache?.Dispose();
                 editor.FontCache = fontCache = new TextPaneFontCache(Instances.TextRenderingEngine.FontFactory, textBaseFormat);

@@ -20,6 +20,7 @@ namespace Zaldaren.Tests.WindowsForms
         {
             IToolTipProvider previous = ZaldarenApplication.ToolTipProvider;
             // What the program sets at start.
+            Zaldaren.Configuration.IDE.DesignMode = false;
             ZaldarenApplication.ToolTipProvider = new DefaultToolTipProvider();
             var form = new Form { Size = new Size(300, 200) };
             var picker = new ColorPicker { Location = new Point(10, 10), Size = new Size(40, 22), Color = Color.White };

@@ -67,6 +67,8 @@ namespace Zaldaren.Tests.WindowsForms
         [Fact]
         public void BlankRowIsAddedEditedAndCommitted()
         {
+            // As the program sets it at start.
+            Zaldaren.Configuration.IDE.DesignMode = false;
             var group = new Group();
             var grid = new GridList
             {
