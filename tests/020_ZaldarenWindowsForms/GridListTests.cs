@@ -64,19 +64,14 @@ namespace Zaldaren.Tests.WindowsForms
             public bool Expanded { get; set; } = true;
         }
 
-        [Fact]
-        public void BlankRowIsAddedEditedAndCommitted()
+        /// <summary>A grid of two blank rows over an empty group, shown; the test gets the first row's answer cell in edit.</summary>
+        private static void WithGrid(bool deleteItemOnNull, Action<GridList, Group> test)
         {
             // As the program sets it at start.
             Zaldaren.Configuration.IDE.DesignMode = false;
             var group = new Group();
-            var grid = new GridList
-            {
-                Dock = DockStyle.Fill,
-                UseFixedRowCount = true,
-                FixedRowCount = 2,
-                Columns = new[] { new GridListColumn("Answer", "Answer", GridListItemDisplayType.Combo, 200, GridListColumnWidthType.Stretch) },
-            };
+            var column = new GridListColumn("Answer", "Answer", GridListItemDisplayType.Combo, 200, GridListColumnWidthType.Stretch) { DeleteItemOnNull = deleteItemOnNull };
+            var grid = new GridList { Dock = DockStyle.Fill, UseFixedRowCount = true, FixedRowCount = 2, Columns = new[] { column } };
             var form = new Form { Size = new Size(400, 300) };
             form.Controls.Add(grid);
             using (form)
@@ -87,10 +82,19 @@ namespace Zaldaren.Tests.WindowsForms
 
                 grid.SelectedRow = grid.Rows.OfType<GridListRow>().First();
                 grid.EditSelectedItem("Answer", 0, 0);
-                Item item = Assert.Single(group.Items);
-
+                Assert.Single(group.Items);
                 grid.EditSelectedItem("Answer", 0, 0);
                 Assert.True(grid.ComboBox.Visible);
+                test(grid, group);
+            }
+        }
+
+        [Fact]
+        public void BlankRowIsAddedEditedAndCommitted()
+        {
+            WithGrid(false, (grid, group) =>
+            {
+                Item item = group.Items[0];
                 grid.ComboBox.SelectedItem = "Rome";
                 grid.Commit();
 
@@ -98,7 +102,18 @@ namespace Zaldaren.Tests.WindowsForms
                 Assert.Same(item, Assert.Single(group.Items));
                 Assert.Equal("Rome", item.Values[0].Value);
                 Assert.Contains("ValueChanged:Rome", item.Changes);
-            }
+            });
+        }
+
+        [Fact]
+        public void RowLeftWithoutAnAnswerIsDroppedOnCommit()
+        {
+            WithGrid(true, (grid, group) =>
+            {
+                grid.Commit();
+
+                Assert.Empty(group.Items);
+            });
         }
     }
 }

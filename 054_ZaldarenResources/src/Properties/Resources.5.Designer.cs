@@ -604,6 +604,12 @@ namespace Zaldaren.Resources.Properties {
             }
         }
         
+        public static string ReportABug {
+            get {
+                return ResourceManager.GetString("ReportABug", resourceCulture);
+            }
+        }
+        
         public static string RenameLayoutToolTip {
             get {
                 return ResourceManager.GetString("RenameLayoutToolTip", resourceCulture);
