@@ -154,9 +154,6 @@ public class MetroButton : BaseButton
     }
 
     /// <summary>The size of the text laid out in <paramref name="bounds"/>.</summary>
-    /// <summary>The top at which something <paramref name="height"/> pixels high is centred vertically.</summary>
-    protected int centerY(int height) => (ClientSize.Height - height) / 2;
-
     protected SizeF MeasureText(Graphics g, Rectangle bounds) =>
         TextRenderer.MeasureText(g, Text ?? string.Empty, Font, bounds.Size, CreateTextFormatFlags());
 
@@ -239,6 +236,9 @@ public class MetroButton : BaseButton
         int left = Math.Max(bounds.Left, bounds.Left + (bounds.Width - groupWidth) / 2);
         return new Rectangle(left, top, imageWidth, imageHeight);
     }
+
+    /// <summary>The top at which an item of the given height sits centred in the client area.</summary>
+    protected int centerY(int height) => ClientRectangle.Top + (ClientRectangle.Height - height) / 2;
 
     /// <summary>The text takes the room right of the image.</summary>
     protected virtual Rectangle GetTextRectangle(Graphics g, Rectangle defaultBounds)
