@@ -206,7 +206,8 @@ namespace Zaldaren.Text.Forms
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && components != null)
+            // A pane made without a text engine (the constructor returns early) has no editor.
+            if (disposing && components != null && editor != null)
             {
                 editor.Document.Changed -= OnContentChanged;
                 editor.CaretChanged -= OnCaretChanged;
@@ -242,6 +243,9 @@ namespace Zaldaren.Text.Forms
                 // and the layout. This needs textDocument, so it only works after
                 // OnRenderingEngineChanged.
                 textBaseFormat = value ?? DefaultTextBaseFormat.Instance;
+                // A pane made without a text engine (see the constructor) has no editor to format.
+                if (editor == null)
+                    return;
 
                 fontCache?.Dispose();
                 editor.FontCache = fontCache = new TextPaneFontCache(Instances.TextRenderingEngine.FontFactory, textBaseFormat);

@@ -62,3 +62,9 @@ intptr_t GetWindowLongPtrW(void *hwnd, int index)
 {
     return 0;
 }
+
+/* No native window has the keyboard focus: Mono keeps the focus of its own windows. */
+void *GetFocus(void)
+{
+    return 0;
+}
