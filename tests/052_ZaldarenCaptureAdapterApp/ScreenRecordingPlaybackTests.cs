@@ -77,38 +77,18 @@ namespace Zaldaren.Tests.CaptureAdapterApp
         }
 
         /// <summary>
-        /// A thread running a Windows Forms message loop, set up as the program's main thread.
+        /// The test run's Windows Forms thread (<see cref="WindowsFormsThread"/>), set up as the
+        /// program's main thread.
         /// </summary>
         sealed class UiThread : IDisposable
         {
-            readonly Thread thread;
-            readonly ManualResetEventSlim ready = new ManualResetEventSlim();
-            WindowsFormsSynchronizationContext context;
+            public JoinableTaskFactory JoinableTaskFactory { get; } =
+                new JoinableTaskFactory(new JoinableTaskContext(WindowsFormsThread.Thread, WindowsFormsThread.Context));
 
-            public UiThread()
-            {
-                thread = new Thread(() =>
-                {
-                    context = new WindowsFormsSynchronizationContext();
-                    SynchronizationContext.SetSynchronizationContext(context);
-                    JoinableTaskFactory = new JoinableTaskFactory(new JoinableTaskContext(Thread.CurrentThread, context));
-                    ready.Set();
-                    Application.Run();
-                });
-                thread.SetApartmentState(ApartmentState.STA);
-                thread.IsBackground = true;
-                thread.Start();
-                ready.Wait();
-            }
-
-            public JoinableTaskFactory JoinableTaskFactory { get; private set; }
-
-            public void Invoke(Action action) => context.Send(_ => action(), null);
+            public void Invoke(Action action) => WindowsFormsThread.Context.Send(_ => action(), null);
 
             public void Dispose()
             {
-                context.Post(_ => Application.ExitThread(), null);
-                thread.Join(10000);
             }
         }
     }
