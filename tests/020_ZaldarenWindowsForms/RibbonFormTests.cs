@@ -98,7 +98,10 @@ namespace Zaldaren.Tests.WindowsForms
             using var form = new TestRibbonForm(button);
             form.ShowLaidOut();
             form.Activate();
-            Application.DoEvents();
+            // The window manager's answer, which activates the form, comes through the X server.
+            var activation = System.Diagnostics.Stopwatch.StartNew();
+            while (Form.ActiveForm != form && activation.Elapsed < TimeSpan.FromSeconds(10))
+                Application.DoEvents();
             Assert.Equal("Paste", button.Text);
             Assert.NotEqual(Rectangle.Empty, button.Bounds);
 
