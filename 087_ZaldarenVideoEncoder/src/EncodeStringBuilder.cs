@@ -172,7 +172,7 @@ public sealed class EncodeStringBuilder
             {
                 // -vol and the volume filter take different scales: FFmpegDefaultVolumeLevel (256)
                 // against a multiplier of 1.0.
-                sb.Append(string.Create(CultureInfo.InvariantCulture, $" -af \"volume={Volume}\""));
+                sb.AppendFormat(CultureInfo.InvariantCulture, " -af \"volume={0}\"", Volume);
             }
         }
 
@@ -363,7 +363,7 @@ public sealed class EncodeStringBuilder
                 break;
         }
 
-        if (options.AudioQualityType != EncodeQualityType.None)
+        if (options.AudioQualityType != EncodeQualityType.Unspecified)
         {
             encodeStringBuilder.NumberOfAudioChannels = 1;
             if (options.TargetFormat == ExportVideoFormat.H264MP4)

@@ -583,7 +583,7 @@ namespace Zaldaren.Video.Encoder
                 }
                 finally
                 {
-                    file.TryDelete();
+                    FileUtils.TryDelete(file);
                 }
             }
 
@@ -988,7 +988,8 @@ namespace Zaldaren.Video.Encoder
             {
                 StartTime = startTime,
                 Duration = duration,
-                KeyFrameInterval = TimeSpan.FromSeconds(8.33)
+                // A key frame every 8.33 s, counted in frames; left to the encoder when the frame rate is unknown.
+                GopSize = FrameRate > 0 ? (int)Math.Round(8.33 * FrameRate) : null
             };
 
             switch (codec)

@@ -1,0 +1,27 @@
+using System.Diagnostics;
+
+namespace Zaldaren.Video.Encoder;
+
+/// <summary>
+/// Shared ground of the FFmpeg encoders: the source file, a fresh ffmpeg process per job and the
+/// progress event.
+/// </summary>
+public abstract class FfmpegEncoderBase
+{
+    public string? SourceFile { get; }
+
+    public event EncodingProgressEventHandler? EncodingProgress;
+
+    protected FfmpegEncoderBase(string? sourceFile)
+    {
+        SourceFile = sourceFile;
+    }
+
+    protected static Process GetFfmpegProcess() => FFMpegProcess.GetFfmpegProcess();
+
+    /// <summary>
+    /// Raises EncodingProgress with a percentage.
+    /// </summary>
+    protected void NotifyProgress(int percentComplete)
+        => EncodingProgress?.Invoke(this, new EncodingProgressEventArgs(percentComplete));
+}
