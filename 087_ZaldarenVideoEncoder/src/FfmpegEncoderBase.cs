@@ -10,6 +10,11 @@ public abstract class FfmpegEncoderBase
 {
     public string? SourceFile { get; }
 
+    /// <summary>
+    /// An opaque value handed back in every progress report.
+    /// </summary>
+    public object? Argument { get; set; }
+
     public event EncodingProgressEventHandler? EncodingProgress;
 
     protected FfmpegEncoderBase(string? sourceFile)
@@ -20,8 +25,8 @@ public abstract class FfmpegEncoderBase
     protected static Process GetFfmpegProcess() => FFMpegProcess.GetFfmpegProcess();
 
     /// <summary>
-    /// Raises EncodingProgress with a percentage.
+    /// Raises EncodingProgress with a percentage and Argument.
     /// </summary>
     protected void NotifyProgress(int percentComplete)
-        => EncodingProgress?.Invoke(this, new EncodingProgressEventArgs(percentComplete));
+        => EncodingProgress?.Invoke(this, new EncodingProgressEventArgs(percentComplete, Argument));
 }

@@ -11,8 +11,8 @@ namespace Zaldaren.Video.Encoder;
 
 /// <summary>
 /// Reads a media file's streams and format through ffprobe's XML output, checked against the
-/// embedded ffprobe schema. A file ffprobe cannot read gives an empty container whose Success is
-/// false.
+/// embedded ffprobe schema. A file ffprobe cannot read (it reports an error) or output that does
+/// not fit the schema gives an empty container whose Success is false.
 /// </summary>
 public static class MediaInfoReader
 {
@@ -25,7 +25,7 @@ public static class MediaInfoReader
     {
         var xml = RunProbe(file.FullName);
         var probe = string.IsNullOrEmpty(xml) ? null : FFprobeTypeDeserializer.Deserialize(xml, Schemas.Value);
-        return new MediaContainer(probe) { Success = probe != null };
+        return new MediaContainer(probe) { Success = probe != null && probe.error == null };
     }
 
     private static string RunProbe(string fileName)
@@ -33,7 +33,7 @@ public static class MediaInfoReader
         // The XML writer's fully qualified, schema-strict form (x=1:q=1) is what the schema
         // describes; it refuses private fields, hence -noprivate.
         var arguments = string.Format(
-            "-v {0} -noprivate -print_format {1}=x=1:q=1 -show_format -show_streams \"{2}\"",
+            "-v {0} -noprivate -print_format {1}=x=1:q=1 -show_error -show_format -show_streams \"{2}\"",
             LogLevel.Quiet.ToString().ToLowerInvariant(),
             PrintFormat.Xml.ToString().ToLowerInvariant(),
             fileName);

@@ -6,7 +6,7 @@ namespace Zaldaren.Video.Encoder.FFProbe.Xml
 
     /// <summary>
     /// The root of ffprobe's XML output (schema type ffprobeType), with the streams and format
-    /// sections the media info reads.
+    /// sections the media info reads, or the error when ffprobe could not read the file.
     /// </summary>
     [Serializable]
     [XmlType(Namespace = "http://www.ffmpeg.org/schema/ffprobe")]
@@ -19,5 +19,8 @@ namespace Zaldaren.Video.Encoder.FFProbe.Xml
 
         [XmlElement(Form = XmlSchemaForm.Unqualified)]
         public formatType format { get; set; }
+
+        [XmlElement(Form = XmlSchemaForm.Unqualified)]
+        public errorType error { get; set; }
     }
 }
