@@ -81,6 +81,7 @@ public static class UpgradeCodeLookup
             ProductChannel.Perpetual => Guid.Empty,
             _ => throw new ArgumentOutOfRangeException(nameof(channel), channel, null)
         },
+        _ when Enum.IsDefined(typeof(ProductFamily), family) => Guid.Empty,
         _ => throw new ArgumentOutOfRangeException(nameof(family), family, null)
     };
 

@@ -112,6 +112,17 @@ namespace Zaldaren.Tests.ThreeSixtyModel
             Assert.Null(Detector().DetectVersion(ProductFamily.Storyline360, ProductChannel.Stable, Architecture.X86));
         }
 
+        /// <remarks>The desktop service offers the add-ins, whose families have no upgrade code.</remarks>
+        [Fact]
+        public void AFamilyWithoutUpgradeCodeIsUninstalledAndOnlyAValueOutsideTheEnumThrows()
+        {
+            var detector = Detector();
+
+            Assert.Equal(Guid.Empty, UpgradeCodeLookup.Lookup(ProductFamily.DesktopAddIn, ProductChannel.Stable));
+            Assert.Equal(ProductState.Uninstalled, detector.Detect(Metas("1.2.0"), ProductFamily.DesktopAddIn, ProductChannel.Stable, Architecture.X86));
+            Assert.Throws<ArgumentOutOfRangeException>(() => UpgradeCodeLookup.Lookup((ProductFamily)999, ProductChannel.Stable));
+        }
+
         private static T Nothing<T>() where T : class => new ProxyGenerator().CreateInterfaceProxyWithoutTarget<T>(new Returning(null));
 
         /// <summary>Answers every call with the given value, or the default of the member's type.</summary>
