@@ -87,7 +87,7 @@ namespace Zaldaren.Stubs.ThreeSixty
                     ["version"] = version,
                     ["product_family"] = family,
                     ["product_channel"] = channel,
-                    ["platform"] = new Dictionary<string, object> { ["os"] = "Windows", ["type"] = "Desktop" },
+                    ["platform"] = new Dictionary<string, object> { ["os"] = "Windows", ["type"] = "x86" },
                     ["published_at"] = DateTime.UtcNow.ToString("o"),
                     ["package"] = new Dictionary<string, object> { ["url"] = UploadUri(uploadKey).ToString(), ["md5_checksum"] = Md5Hex(file.Content), ["file_size"] = file.Content.Length }
                 });

@@ -39,6 +39,7 @@ namespace Zaldaren.Tests.ThreeSixtyCore
             var manifest = await fixture.Container.Resolve<ITypePersistence<IPackageManifest<IProductMeta>>>().LoadAsync();
             var meta = Assert.Single(manifest.Metas);
             Assert.Equal("3.90.1", meta.Version.ToString());
+            Assert.Equal(meta.Id, Assert.Single(fixture.Container.Resolve<IProductLibrary>().Metas).Id);
             var download = fixture.Container.Resolve<IPackageDownloader<IProductMeta>>().Create(meta);
             Assert.Equal(DownloadResultStatus.Succeeded, (await download.ExecuteTask).Status);
             var stored = fixture.Container.ResolveKeyed<IPackageAssetFactory<IProductMeta>>(AssetFactoryKeys.Network).LoadPackage(meta);
