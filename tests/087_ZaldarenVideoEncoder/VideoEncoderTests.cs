@@ -78,6 +78,23 @@ namespace Zaldaren.Tests.VideoEncoder
             Assert.Equal(TimeSpan.Zero, info.Duration);
         }
 
+        // Audio facts come from the first audio stream; a file without one answers false but
+        // still gives its duration.
+        [Fact]
+        public void MediaInfoServiceGivesTheAudioFactsOrFalseWithoutAudio()
+        {
+            var clip = MakeClip("clip.mp4");
+            var silent = Path.Combine(dir, "silent.mp4");
+            Ffmpeg($"-i \"{clip}\" -an -c copy", silent);
+
+            Assert.True(FfmpegMediaInfoService.GetMediaFileInfoStatic(clip, out var durationMs, out var channels, out var bitrate, out var frequency, out var fileType));
+            Assert.Equal((1, 22050, "aac"), (channels, frequency, fileType));
+            Assert.True(bitrate > 0);
+            Assert.InRange(durationMs, 900, 1100);
+            Assert.False(FfmpegMediaInfoService.GetMediaFileInfoStatic(silent, out durationMs, out _, out _, out _, out _));
+            Assert.InRange(durationMs, 900, 1100);
+        }
+
         // As the program encodes a video: options from the probed source, FFmpeg arguments from
         // them (here with an equalizer and a crop in the filter chain), the encoder run to its 100.
         [Fact]
