@@ -1,6 +1,7 @@
 using Zaldaren.Configuration;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
+using Zaldaren.Windows.Forms;
 using Serilog;
 using System;
 

@@ -14,14 +14,14 @@ internal sealed class SignedOutMessageBox : ISignedOutMessageBox
 {
     private readonly IReadOnlyDictionary<SignedOutMessageBoxButtons, MessageBoxButtons> buttonMap = new Dictionary<SignedOutMessageBoxButtons, MessageBoxButtons>
     {
-        { SignedOutMessageBoxButtons.Exit, MessageBoxButtons.RetryCancel },
-        { SignedOutMessageBoxButtons.Continue, MessageBoxButtons.OKCancel }
+        { SignedOutMessageBoxButtons.SignInExit, MessageBoxButtons.RetryCancel },
+        { SignedOutMessageBoxButtons.SignInCancel, MessageBoxButtons.OKCancel }
     };
 
     private readonly IReadOnlyDictionary<SignedOutMessageBoxButtons, string[]> buttonTextMap = new Dictionary<SignedOutMessageBoxButtons, string[]>
     {
-        { SignedOutMessageBoxButtons.Exit, [Properties.Resources.SignIn, Properties.Resources.Exit] },
-        { SignedOutMessageBoxButtons.Continue, [Properties.Resources.SignIn, Properties.Resources.Cancel] }
+        { SignedOutMessageBoxButtons.SignInExit, [Properties.Resources.SignIn, Properties.Resources.Exit] },
+        { SignedOutMessageBoxButtons.SignInCancel, [Properties.Resources.SignIn, Properties.Resources.Cancel] }
     };
 
     private IUnobservedMessageBox? MessageBox { get; set; }
@@ -47,7 +47,7 @@ internal sealed class SignedOutMessageBox : ISignedOutMessageBox
     /// <inheritdoc />
     public SignedOutDialogResult DialogResult
     {
-        // A missing box reads as Cancel, which translates to None.
+        // A missing box reads as Cancel, which translates to Cancel.
         get => TranslateDialogResult(MessageBox?.DialogResult ?? System.Windows.Forms.DialogResult.Cancel);
     }
 
@@ -111,8 +111,8 @@ internal sealed class SignedOutMessageBox : ISignedOutMessageBox
     /// <inheritdoc />
     public SignedOutDialogResult ShowDialog(IWin32Window parentWindow)
     {
-        // Returns None once the box has been disposed, so a dismissed prompt is never shown again.
-        if (MessageBox == null) return SignedOutDialogResult.None;
+        // Returns Cancel once the box has been disposed, so a dismissed prompt is never shown again.
+        if (MessageBox == null) return SignedOutDialogResult.Cancel;
 
         if (parentWindow is Form
             {
@@ -127,7 +127,7 @@ internal sealed class SignedOutMessageBox : ISignedOutMessageBox
     }
 
     /// <summary>
-    /// Maps OK or Yes to SignIn, None or No to Exit, and Cancel to None. Any other result throws.
+    /// Maps OK or Yes to SignIn, None or No to Exit, and Cancel to Cancel. Any other result throws.
     /// </summary>
     private static SignedOutDialogResult TranslateDialogResult(DialogResult dialogResult)
     {
@@ -145,7 +145,7 @@ internal sealed class SignedOutMessageBox : ISignedOutMessageBox
             }
             case System.Windows.Forms.DialogResult.Cancel:
             {
-                return SignedOutDialogResult.None;
+                return SignedOutDialogResult.Cancel;
             }
             default:
             {

@@ -1,3 +1,4 @@
+using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
