@@ -39,6 +39,31 @@ namespace Zaldaren.CustomActions
             }
         }
 
+        public string[] GetValueNames(string keyName)
+        {
+            using (var key = GetNonVirtualizedKey(keyName))
+            {
+                // A missing key has no values.
+                return key?.GetValueNames() ?? new string[0];
+            }
+        }
+
+        public void DeleteKeyTree(string keyName)
+        {
+            var parsedKeyName = ParseFullyQualifiedKey(keyName);
+
+            if (parsedKeyName.Item1 == RegistryHive.CurrentUser)
+            {
+                throw new ArgumentException($"Installer should not access registry values stored in HKCU: {keyName}");
+            }
+
+            // A missing key is no error.
+            using (var baseKey = registryBase.OpenBaseKey(parsedKeyName.Item1, environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32))
+            {
+                baseKey.DeleteSubKeyTree(parsedKeyName.Item2, false);
+            }
+        }
+
         private IRegistryKey GetNonVirtualizedKey(string keyName, bool writeable = false, bool createIfMissing = false)
         {
             var parsedKeyName = ParseFullyQualifiedKey(keyName);

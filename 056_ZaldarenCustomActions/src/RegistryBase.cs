@@ -44,6 +44,16 @@ namespace Zaldaren.CustomActions
             return subKey == null ? null : new RegistryKeyWrapper(subKey);
         }
 
+        public void DeleteSubKeyTree(string keyName, bool throwOnMissingSubKey)
+        {
+            registryKey.DeleteSubKeyTree(keyName, throwOnMissingSubKey);
+        }
+
+        public string[] GetValueNames()
+        {
+            return registryKey.GetValueNames();
+        }
+
         public void DeleteValue(string valueName, bool throwOnMissingValue)
         {
             registryKey.DeleteValue(valueName, throwOnMissingValue);
