@@ -167,7 +167,7 @@ namespace Zaldaren.Runtime.Remoting
 
                 try
                 {
-                    success = user32.PrintWindow(new HandleRef(this, Handle), hdc, PrintWindowFlags);
+                    success = user32.PrintWindow(new HandleRef(this, Handle), hdc, (uint)PrintWindowFlags);
                 }
                 finally
                 {

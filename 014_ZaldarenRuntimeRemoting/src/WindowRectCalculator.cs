@@ -16,14 +16,15 @@ namespace Zaldaren.Runtime.Remoting
         private static readonly IDictionary<WindowsVersion, IWindowRectCalculator>
             WindowRectCalculators = new Dictionary<WindowsVersion, IWindowRectCalculator>
                                         {
-                                            {WindowsVersion.Seven, new LegacyWindowRectCalculator()},
-                                            {WindowsVersion.Vista, new LegacyWindowRectCalculator()},
-                                            {WindowsVersion.EightOne, new WinEightOneWindowRectCalculator()},
-                                            {WindowsVersion.Eight, new WinEightOneWindowRectCalculator()},
-                                            {WindowsVersion.WinEight, new WinEightOneWindowRectCalculator()},
+                                            {WindowsVersion.Win7, new LegacyWindowRectCalculator()},
+                                            {WindowsVersion.Unknown, new LegacyWindowRectCalculator()},
+                                            {WindowsVersion.Win81, new WinEightOneWindowRectCalculator()},
+                                            {WindowsVersion.Win8, new WinEightOneWindowRectCalculator()},
                                             {WindowsVersion.Win10, new WinTenWindowRectCalculator()},
-                                            {WindowsVersion.Win10_2, new WinTenWindowRectCalculator()},
-                                            {WindowsVersion.Win10_3, new WinTenWindowRectCalculator()}
+                                            {WindowsVersion.Win10NovemberUpdate, new WinTenWindowRectCalculator()},
+                                            {WindowsVersion.Win10AnniversaryUpdate, new WinTenWindowRectCalculator()},
+                                            {WindowsVersion.Win10CreatorsUpdate, new WinTenWindowRectCalculator()},
+                                            {WindowsVersion.Win10Latest, new WinTenWindowRectCalculator()}
                                         };
 
         public static Rectangle CalculateRect(IWindow window)

@@ -14,5 +14,14 @@ namespace Zaldaren.Windows.Forms
         public static string GetText(TextDataFormat format) => Clipboard.GetText((System.Windows.Forms.TextDataFormat)format);
 
         public static void SetText(string text) => Clipboard.SetText(text);
+
+        /// <summary>Puts every format a <see cref="ClipboardState"/> copied back on the clipboard.</summary>
+        public static void Restore(ClipboardState state)
+        {
+            var data = new DataObject();
+            foreach (System.Collections.DictionaryEntry entry in state.hash)
+                data.SetData((string)entry.Key, entry.Value);
+            Clipboard.SetDataObject(data, true);
+        }
     }
 }

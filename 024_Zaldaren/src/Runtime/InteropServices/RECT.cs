@@ -29,9 +29,9 @@ namespace Zaldaren.Runtime.InteropServices
 
 		public int Y => Top;
 
-		public int Width => Right - Left;
+		public int Width { get => Right - Left; set => Right = Left + value; }
 
-		public int Height => Bottom - Top;
+		public int Height { get => Bottom - Top; set => Bottom = Top + value; }
 
 		public Size Size => new Size(Width, Height);
 
