@@ -85,9 +85,7 @@ namespace Zaldaren.Runtime.Remoting
                             stream.WriteLine("    name=\"" + Path.GetFileName(sf) + "\"");
                             stream.WriteLine("Content-Transfer-Encoding: base64");
                             stream.WriteLine("Content-Disposition: attachment;");
-                            // The filename here is written with a leading space inside the quotes,
-                            // unlike the name parameter above.
-                            stream.WriteLine("    filename=\" " + Path.GetFileName(sf) + "\"");
+                            stream.WriteLine("    filename=\"" + Path.GetFileName(sf) + "\"");
                             stream.WriteLine("");
                             stream.Write(Mime.Encode64FileBytes(sf));
                         }

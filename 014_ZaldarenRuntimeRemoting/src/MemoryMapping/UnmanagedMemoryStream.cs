@@ -99,9 +99,7 @@ namespace Zaldaren.Runtime.Remoting.MemoryMapping
         throw new ArgumentException("You cannot read beyond the end of stream.");
       if (this.position < 0)
         throw new ArgumentException("Invalid stream position.");
-      // The position is cut to int before it is added, so offsets past int.MaxValue cannot be
-      // reached even when the mapped block is larger.
-      return IntPtr.Add(baseAddress, (int)this.position);
+      return baseAddress + (nint)this.position;
     }
 
     /// <summary>
@@ -265,10 +263,7 @@ namespace Zaldaren.Runtime.Remoting.MemoryMapping
           this.Position += offset;
           break;
         case System.IO.SeekOrigin.End:
-          // SeekOrigin.End subtracts the offset, so a positive offset moves back from the end.
-          // With length 100 and offset 10 the position becomes 90, unlike the usual Stream
-          // convention of adding it.
-          this.Position = this.Length - offset;
+          this.Position = this.Length + offset;
           break;
       }
 
