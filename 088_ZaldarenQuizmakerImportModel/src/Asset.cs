@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Zaldaren.IO;
 
 namespace Zaldaren.QuizmakerImport.Model;
 

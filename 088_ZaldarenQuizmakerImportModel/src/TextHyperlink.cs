@@ -1,5 +1,4 @@
 using System;
-using Zaldaren.QuizmakerImport.Model.Object;
 
 namespace Zaldaren.QuizmakerImport.Model;
 
