@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using Zaldaren;
-using Zaldaren.Developer;
 using Zaldaren.Fireball;
 using Zaldaren.Model;
 
