@@ -1,7 +1,8 @@
 // Stand-in for CefSharp (the embedded Chromium browser: CefSharp, CefSharp.WinForms,
 // CefSharp.OffScreen), which no package registry here serves. It has no browser engine: a
 // browser control is a plain, empty control; it records the address it is told to load, reports
-// the page as loaded (no document), runs no script (every evaluation fails) and shows no content.
+// the page as loaded (no document), runs no script (every evaluation fails) and shows no content;
+// its developer tools have no browser to talk to (every command fails).
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -94,6 +95,8 @@ namespace CefSharp
     public interface IBrowserHost
     {
         IRequestContext RequestContext { get; }
+
+        IntPtr GetWindowHandle();
     }
 
     public interface IBrowser
@@ -126,6 +129,49 @@ namespace CefSharp
 
     public interface IBrowserSettings
     {
+    }
+
+    public class BrowserSettings : IBrowserSettings
+    {
+        public int WindowlessFrameRate { get; set; }
+    }
+
+    /// <summary>Options of an object bound into pages' script.</summary>
+    public class BindingOptions
+    {
+    }
+
+    public enum LogSeverity
+    {
+        Default,
+        Verbose,
+        Info,
+        Warning,
+        Error,
+        Fatal,
+        Disable = 99,
+    }
+
+    public class ConsoleMessageEventArgs : EventArgs
+    {
+        public ConsoleMessageEventArgs(IBrowser browser, LogSeverity level, string message, string source, int line)
+        {
+            Browser = browser;
+            Level = level;
+            Message = message;
+            Source = source;
+            Line = line;
+        }
+
+        public IBrowser Browser { get; }
+
+        public LogSeverity Level { get; }
+
+        public string Message { get; }
+
+        public string Source { get; }
+
+        public int Line { get; }
     }
 
     public interface IContextMenuParams
@@ -305,6 +351,23 @@ namespace CefSharp
             string ConvertToJavascript(string name);
         }
 
+        /// <summary>Names members for script in camel case: the first letter in lower case.</summary>
+        public class CamelCaseJavascriptNameConverter : IJavascriptNameConverter
+        {
+            public string ConvertToJavascript(string name)
+                => string.IsNullOrEmpty(name) ? name : char.ToLowerInvariant(name[0]) + name.Substring(1);
+        }
+
+        public class JavascriptBindingEventArgs : EventArgs
+        {
+            public JavascriptBindingEventArgs(string objectName)
+            {
+                ObjectName = objectName;
+            }
+
+            public string ObjectName { get; }
+        }
+
         public class JavascriptBindingSettings
         {
             public bool LegacyBindingEnabled { get; set; }
@@ -319,7 +382,15 @@ namespace CefSharp
 
             public IJavascriptNameConverter NameConverter { get; set; }
 
+            /// <summary>Raised when a page's script binds an object; no page runs script here.</summary>
+            public event EventHandler<JavascriptBindingEventArgs> ObjectBoundInJavascript;
+
             public void Register(string name, object objectToBind, bool isAsync)
+            {
+                objects[name] = objectToBind;
+            }
+
+            public void Register(string name, object objectToBind, BindingOptions options)
             {
                 objects[name] = objectToBind;
             }
@@ -353,6 +424,9 @@ namespace CefSharp
         public IBrowserHost GetHost() => this;
 
         public IRequestContext RequestContext => this;
+
+        /// <summary>No window: the browser is not shown anywhere.</summary>
+        public IntPtr GetWindowHandle() => IntPtr.Zero;
 
         public bool SetPreference(string name, object value, out string error)
         {
@@ -394,6 +468,52 @@ namespace CefSharp
 
         public static void ExecuteScriptAsync(this IWebBrowser browser, string methodName, params object[] args)
         {
+        }
+
+        public static DevTools.DevToolsClient GetDevToolsClient(this IWebBrowser browser) => new DevTools.DevToolsClient();
+    }
+
+    namespace DevTools
+    {
+        public class DevToolsClientException : Exception
+        {
+            public DevToolsClientException(string message)
+                : base(message)
+            {
+            }
+        }
+
+        /// <summary>The developer tools protocol of a browser; there is no browser engine to answer it.</summary>
+        public class DevToolsClient : IDisposable
+        {
+            public Page.PageClient Page { get; } = new Page.PageClient();
+
+            public void Dispose()
+            {
+            }
+        }
+
+        namespace Page
+        {
+            public enum CaptureScreenshotFormat
+            {
+                Jpeg,
+                Png,
+                Webp,
+            }
+
+            public class CaptureScreenshotResponse
+            {
+                public byte[] Data { get; set; }
+            }
+
+            public class PageClient
+            {
+                /// <summary>Fails: no engine renders the page.</summary>
+                public Task<CaptureScreenshotResponse> CaptureScreenshotAsync(CaptureScreenshotFormat? format = null, int? quality = null,
+                    object clip = null, bool? fromSurface = null, bool? captureBeyondViewport = null, bool? optimizeForSpeed = null)
+                    => Task.FromException<CaptureScreenshotResponse>(new DevToolsClientException("No browser engine."));
+            }
         }
     }
 
@@ -501,6 +621,14 @@ namespace CefSharp
                 IsBrowserInitialized = automaticallyCreateBrowser;
             }
 
+            public ChromiumWebBrowser(string address, IBrowserSettings browserSettings, IRequestContext requestContext = null, bool automaticallyCreateBrowser = true)
+                : this(address, automaticallyCreateBrowser)
+            {
+            }
+
+            /// <summary>The size of the view the page is laid out in.</summary>
+            public System.Drawing.Size Size { get; set; }
+
             public string Address { get; private set; }
 
             public bool IsBrowserInitialized { get; private set; }
@@ -515,7 +643,23 @@ namespace CefSharp
 
             public event EventHandler<LoadingStateChangedEventArgs> LoadingStateChanged;
 
+            public event EventHandler BrowserInitialized;
+
+            /// <summary>Messages of the page's script console; no script runs here.</summary>
+            public event EventHandler<ConsoleMessageEventArgs> ConsoleMessage;
+
             public IBrowser GetBrowser() => browser;
+
+            public IBrowserHost GetBrowserHost() => browser.GetHost();
+
+            /// <summary>Creates the (empty) browser, if it is not yet created.</summary>
+            public void CreateBrowser()
+            {
+                if (IsBrowserInitialized)
+                    return;
+                IsBrowserInitialized = true;
+                BrowserInitialized?.Invoke(this, EventArgs.Empty);
+            }
 
             public void Load(string url)
             {

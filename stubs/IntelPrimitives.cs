@@ -144,5 +144,62 @@ namespace IntelPrimitivesStandIn
             }
             return NoError;
         }
+
+        /// <summary>
+        /// Copies each 4-channel pixel into a 3-channel one: channel c of the destination is
+        /// channel order[c] of the source (the fourth source channel is dropped).
+        /// </summary>
+        public static int SwapChannels_8u_C4C3R(byte* src, int srcStep, byte* dst, int dstStep, int width, int height, int[] order)
+        {
+            int status = Check(src, dst, width, height);
+            if (status != NoError)
+                return status;
+            for (int y = 0; y < height; y++)
+            {
+                byte* s = src + y * srcStep;
+                byte* d = dst + y * dstStep;
+                for (int x = 0; x < width; x++, s += 4, d += 3)
+                {
+                    d[0] = s[order[0]]; d[1] = s[order[1]]; d[2] = s[order[2]];
+                }
+            }
+            return NoError;
+        }
+
+        /// <summary>
+        /// Converts 3-channel RGB to planar YCbCr 4:2:0 (ITU-R BT.601, Y 16..235, Cb/Cr 16..240):
+        /// dst holds the three plane pointers and dstStep their steps; each Cb/Cr sample is taken
+        /// from the mean colour of its 2x2 block.
+        /// </summary>
+        public static int RGBToYCbCr420_8u_C3P3R(byte* src, int srcStep, byte** dst, int[] dstStep, int width, int height)
+        {
+            int status = Check(src, dst, width, height);
+            if (status != NoError)
+                return status;
+            for (int y = 0; y < height; y++)
+            {
+                byte* s = src + y * srcStep;
+                byte* luma = dst[0] + y * dstStep[0];
+                for (int x = 0; x < width; x++, s += 3)
+                    luma[x] = (byte)((66 * s[0] + 129 * s[1] + 25 * s[2] + 128 >> 8) + 16);
+            }
+            for (int y = 0; y < height / 2; y++)
+            {
+                byte* cb = dst[1] + y * dstStep[1];
+                byte* cr = dst[2] + y * dstStep[2];
+                for (int x = 0; x < width / 2; x++)
+                {
+                    int r = 0, g = 0, b = 0;
+                    for (int i = 0; i < 4; i++)
+                    {
+                        byte* p = src + (2 * y + i / 2) * srcStep + (2 * x + i % 2) * 3;
+                        r += p[0]; g += p[1]; b += p[2];
+                    }
+                    cb[x] = (byte)((-38 * r - 74 * g + 112 * b + 512 >> 10) + 128);
+                    cr[x] = (byte)((112 * r - 94 * g - 18 * b + 512 >> 10) + 128);
+                }
+            }
+            return NoError;
+        }
     }
 }

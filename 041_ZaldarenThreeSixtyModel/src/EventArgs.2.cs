@@ -31,5 +31,7 @@ public static class EventArgsFactory
         public static EventArgs<T> Create<T>(T value) => new EventArgs<T>(value);
 
         public static EventArgs<T1, T2> Create<T1, T2>(T1 item1, T2 item2) => new EventArgs<T1, T2>(item1, item2);
+
+        public static EventArgs<T1, T2, T3> Create<T1, T2, T3>(T1 item1, T2 item2, T3 item3) => new EventArgs<T1, T2, T3>(item1, item2, item3);
     }
 }

@@ -1,13 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 
-namespace Zaldaren.Player.Fonts;
+namespace Zaldaren;
 
 /// <summary>
 /// Base of a helper program's arguments: each public property of the derived class is read from
-/// "-Name value" (or "/Name value"); a bool property given without a value is true.
+/// "-Name value" (or "/Name value"); a bool property given without a value is true. The program
+/// that starts the helper writes them with ToCommandLineArguments.
 /// </summary>
 public abstract class CommandLineArguments
 {
@@ -39,7 +41,19 @@ public abstract class CommandLineArguments
             if (!hasValue)
                 continue;
 
-            property.SetValue(this, Convert.ChangeType(args[++i], property.PropertyType, CultureInfo.InvariantCulture));
+            property.SetValue(this, Convert.ChangeType(args[++i], Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType, CultureInfo.InvariantCulture));
         }
+    }
+
+    /// <summary>
+    /// "-Name value" for each public property that has a value, each value quoted for the
+    /// command line.
+    /// </summary>
+    public string ToCommandLineArguments()
+    {
+        return string.Join(" ", GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+            .Select(property => (property.Name, Value: property.GetValue(this)))
+            .Where(argument => argument.Value != null)
+            .Select(argument => $"-{argument.Name} \"{Convert.ToString(argument.Value, CultureInfo.InvariantCulture).Replace("\"", "\\\"")}\""));
     }
 }

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
@@ -12,6 +16,7 @@ using Serilog;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Video.Encoder;
 using Zaldaren.Windows.Forms.EmbeddedBrowser;
+using ChromiumWebBrowser = CefSharp.OffScreen.ChromiumWebBrowser;
 using System.Drawing.Imaging;
 
 namespace Zaldaren.PublishToMp4;
@@ -437,7 +442,7 @@ internal sealed class ChromiumMp4Recorder : IDisposable
             logger.Warning(
                 "Reached maximum duration or maximum file size during MP4 capture; recording cancelled. Duration (minutes): {TotalDurationTotalMinutes} File size (kb): {ValueFileSizeKb}",
                 totalDurationEncoded.TotalMinutes, e.Value.FileSizeKb);
-            returnCode = Mp4CaptureProcessReturnCode.MaxDurationOrFileSizeExceeded;
+            returnCode = Mp4CaptureProcessReturnCode.MaxDurationOrSizeReached;
             // Fires from the encoder's progress event, so the capture loop stops after its current
             // step rather than immediately.
             isRecording = false;

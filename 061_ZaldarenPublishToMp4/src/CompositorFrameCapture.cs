@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
 using CefSharp.DevTools;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;

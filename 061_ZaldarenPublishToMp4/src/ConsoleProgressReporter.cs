@@ -1,3 +1,5 @@
+using System;
+
 namespace Zaldaren.PublishToMp4;
 
 /// <summary>

@@ -13,7 +13,7 @@ using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
+using Zaldaren.MemoryManagement.Platform;
 
 
 #nullable enable

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Zaldaren.ThreeSixty.Model;
 using Microsoft.VisualStudio.Threading;
 using Serilog;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
 
 #nullable enable
 
@@ -32,7 +31,7 @@ internal sealed class JavaScriptCallbacks
     /// Continuations are not inlined, so waiters do not resume on the thread that reports the
     /// failure.
     /// </summary>
-    private readonly AsyncManualResetEvent automationFailed = new(initialState: false, allowInliningContinuations: false);
+    private readonly AsyncManualResetEvent automationFailed = new(initialState: false, allowInliningAwaiters: false);
     private ExceptionDispatchInfo? automationFailure;
     private string pendingVideoIds = string.Empty;
 

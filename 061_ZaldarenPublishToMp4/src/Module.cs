@@ -18,6 +18,8 @@ internal sealed class Module : global::Autofac.Module
         builder.RegisterType<BackgroundServiceErrorReportAbortDialog>().SingleInstance().AsImplementedInterfaces();
         builder.RegisterType<BackgroundServiceErrorReportView>().SingleInstance().AsImplementedInterfaces();
         builder.RegisterType<ParentProcessMonitor>().SingleInstance().AsSelf();
+        // The network environment the desktop service sends comes as JSON in its (ruby case) form.
+        builder.RegisterType<Zaldaren.IO.RubyCaseJsonConvertSerializer>().As<Zaldaren.IO.ISerializer>().SingleInstance();
         builder.RegisterType<NetworkEnvironmentObservable>()
             .SingleInstance()
             .AsImplementedInterfaces()

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Serilog;
+using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.PublishToMp4;
 

@@ -6,4 +6,5 @@ namespace Zaldaren.UserSettings;
 public record AdvancedSettings
 {
 	public const string SectionPath = "Advanced";
+	public bool DisableGpuAcceleration { get; init; }
 }

@@ -75,7 +75,22 @@ namespace Zaldaren.UserSettings.PropertyWrappers {
                                                                                   IOptionsMonitor<TSettings> settingsMonitor,
                                                                                   ValueGetter<TProperty, TSettings> valueGetter)
             where TSettings : class, new() {
-            return legacyProperty.Modernize(settingsMonitor, valueGetter, null, null);
+            return legacyProperty.Modernize(settingsMonitor, valueGetter, (ISettingsUpdater)null, null);
+        }
+
+        /// <summary>
+        /// Modernize a legacy property with a new settings system whose writes are saved at once
+        /// through the settings persistence; without one, writes go to the legacy property alone.
+        /// </summary>
+        [PublicAPI]
+        public static ISettingProperty<TProperty> Modernize<TProperty, TSettings>(this ISettingProperty<TProperty> legacyProperty,
+                                                                                  IOptionsMonitor<TSettings> settingsMonitor,
+                                                                                  ValueGetter<TProperty, TSettings> getFromStored,
+                                                                                  ISettingsPersistence settingsPersistence,
+                                                                                  ValueSetter<TProperty, TSettings> updatePartial)
+            where TSettings : class, new() {
+            return legacyProperty.Modernize(settingsMonitor, getFromStored,
+                settingsPersistence == null ? null : new Internal.AlwaysPersistingSettingsUpdater(settingsPersistence), updatePartial);
         }
 
         /// <summary>

@@ -94,9 +94,8 @@ namespace Zaldaren.Drawing.IntelPrimitives.Interop
         [System.Security.SuppressUnmanagedCodeSecurity]
         public static extern unsafe IppStatus ippiFilterBoxBorder_8u_C4R(IntPtr pSrc, int srcStep, IntPtr pDst, int dstStep, IppiSize roiSize, IppiSize maskSize, IppiBorderType border, uint[] borderValue, IntPtr pBuffer);
 
-        [DllImport(Libname)]
-        [System.Security.SuppressUnmanagedCodeSecurity]
-        public static extern unsafe IppStatus ippiRGBToYCbCr420_8u_C3P3R(IntPtr pSrc, int srcStep, IntPtr pDst, int[] dstStep, IppiSize imageSize);
+        // Managed stand-in: the native library is not available (stubs/IntelPrimitives.cs).
+        public static unsafe IppStatus ippiRGBToYCbCr420_8u_C3P3R(IntPtr pSrc, int srcStep, IntPtr pDst, int[] dstStep, IppiSize imageSize) => (IppStatus)IntelPrimitivesStandIn.Ipp.RGBToYCbCr420_8u_C3P3R((byte*)pSrc, srcStep, (byte**)pDst, dstStep, imageSize.width, imageSize.height);
 
         [DllImport(Libname)]
         [System.Security.SuppressUnmanagedCodeSecurity]
@@ -309,9 +308,8 @@ namespace Zaldaren.Drawing.IntelPrimitives.Interop
         [System.Security.SuppressUnmanagedCodeSecurity]
         public static extern unsafe IppStatus ippiSwapChannels_8u_C4IR(byte* pSrcDst, int srcDstStep, IppiSize roiSize, Int32* dstOrder);
 
-        [DllImport(Libname)]
-        [System.Security.SuppressUnmanagedCodeSecurity]
-        public static extern unsafe IppStatus ippiSwapChannels_8u_C4C3R(IntPtr pSrc, int srcStep, IntPtr pDst, int dstStep, IppiSize roiSize, int[] dstOrder);
+        // Managed stand-in: the native library is not available (stubs/IntelPrimitives.cs).
+        public static unsafe IppStatus ippiSwapChannels_8u_C4C3R(IntPtr pSrc, int srcStep, IntPtr pDst, int dstStep, IppiSize roiSize, int[] dstOrder) => (IppStatus)IntelPrimitivesStandIn.Ipp.SwapChannels_8u_C4C3R((byte*)pSrc, srcStep, (byte*)pDst, dstStep, roiSize.width, roiSize.height, dstOrder);
 
         [DllImport(Libname)]
         [System.Security.SuppressUnmanagedCodeSecurity]
