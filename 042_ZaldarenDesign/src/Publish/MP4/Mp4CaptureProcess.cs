@@ -5,7 +5,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
+using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.Design.Publish.MP4;
 
