@@ -3,7 +3,6 @@ using Zaldaren.ThreeSixty.Model.AssetUnwatermark;
 using Zaldaren.ThreeSixty.Model.SharedLabs;
 using Zaldaren.ThreeSixty.Remoting.Client.Internal;
 using Zaldaren.ThreeSixty.Remoting.Client.Json;
-using Zaldaren.ThreeSixty.Remoting.Model;
 using Autofac;
 using Microsoft.Extensions.Logging;
 using System;
@@ -33,7 +32,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Client
             if (!IsFrameworkOrWindows())
                 throw new PlatformNotSupportedException();
 
-            builder.RegisterSingletonAsImplementedInterfaces<RemotingService>();
+            builder.RegisterSingletonAsImplementedInterfaces<Remoting.Model.RemotingService>();
             // AutoActivate builds these singletons when the container is built, so they start
             // observing without anyone resolving them first.
             builder.RegisterType<SubscriptionFeatureService>().AsImplementedInterfaces().SingleInstance().AutoActivate();
@@ -51,7 +50,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Client
             // The activation callback publishes the creator into Instances; because it
             // auto-activates, the static is set as soon as the container is built.
             builder.RegisterAutoActivatingSingleton<ClientFactoryCreator>(args => Instances.ClientFactoryCreator = args.Instance);
-            builder.RegisterType<AssemblyResolver>().SingleInstance().AutoActivate();
+            builder.RegisterType<Remoting.Model.AssemblyResolver>().SingleInstance().AutoActivate();
 
             builder.RegisterType<ClientProblemSimulator>().AsImplementedInterfaces().SingleInstance();
 

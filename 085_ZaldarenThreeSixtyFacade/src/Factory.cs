@@ -192,7 +192,7 @@ namespace Zaldaren.ThreeSixty.Facade
                 Loggers.ThreeSixtyClient.LogCritical("Failed to initialize 360 client. Exception = {0}", ex);
                 // Fire-and-forget, so a slow or failing error report never blocks or throws out of
                 // Initialize.
-                JoinableTaskExtensions.Forget(errorReporter.SendSilentlyAsync(ex));
+                errorReporter.SendSilentlyAsync(ex).Forget();
                 return false;
             }
         }

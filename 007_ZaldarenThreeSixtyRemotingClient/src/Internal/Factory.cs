@@ -150,7 +150,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Client.Internal
             {
                 var connected = remotingConnection.Connect();
                 // A false result still counts as attempted, so the service properties become
-                // usable even though Connect reports UnknownErrorOccurred.
+                // usable even though Connect reports UnspecifiedError.
                 connectionAttempted = true;
 
                 if (connected)
@@ -158,11 +158,11 @@ namespace Zaldaren.ThreeSixty.Remoting.Client.Internal
             }
             catch (Remoting.Model.ServiceException)
             {
-                return ConnectionResult.ErrorConnecting;
+                return ConnectionResult.ServiceError;
             }
             catch (Remoting.Model.ServiceNotFoundException)
             {
-                return ConnectionResult.TimedOut;
+                return ConnectionResult.ServiceNotFound;
             }
             catch (Remoting.Model.ServiceNotStartedException)
             {
@@ -170,7 +170,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Client.Internal
             }
 
             // Reached only when Connect returned false.
-            return ConnectionResult.UnknownErrorOccurred;
+            return ConnectionResult.UnspecifiedError;
         }
 
         public void Disconnect()

@@ -111,12 +111,12 @@ namespace Zaldaren.ThreeSixty.Remoting.Client.Internal
         {
             SharedLabsOwner currentOwner = Volatile.Read(ref signedInOwner);
             if (!currentOwner.IsSignedIn)
-                return SharedLabsUpdateResult.NotSignedIn;
+                return SharedLabsUpdateResult.NotAllowed;
 
             // The caller's owner must match the current one; a change aimed at a previous user or
             // environment is refused.
             if (currentOwner != owner)
-                return SharedLabsUpdateResult.OwnerChanged;
+                return SharedLabsUpdateResult.AccountChanged;
 
             SharedLabsUpdateResult result;
             try
@@ -129,7 +129,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Client.Internal
                 logger.Warning(ex, "Could not send the Labs change for {LabsKey}", labsKey);
                 // A send failure is reported as not signed in; the change is neither saved nor
                 // retried.
-                return SharedLabsUpdateResult.NotSignedIn;
+                return SharedLabsUpdateResult.NotAllowed;
             }
 
             switch (result)
@@ -137,7 +137,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Client.Internal
                 case SharedLabsUpdateResult.Updated:
                     await SaveChangeAsync(owner, labsKey, isEnabled).ConfigureAwait(false);
                     break;
-                case SharedLabsUpdateResult.SignedOut or SharedLabsUpdateResult.WorkspaceMissing:
+                case SharedLabsUpdateResult.NotAllowed or SharedLabsUpdateResult.NotOffered:
                     // The account no longer accepts changes for this owner, so a refresh is
                     // requested to pick up the new state.
                     refreshRequests.OnNext(Unit.Default);

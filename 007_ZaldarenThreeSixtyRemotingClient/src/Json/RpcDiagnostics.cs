@@ -162,7 +162,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Client.Json
         {
             // The options dictionary is forwarded unchanged; which cache kinds are cleared, and
             // what a false or absent entry means, is decided by the helper.
-            return this.helper.ClearLocalAssetsAsync(clearCacheOptions);
+            return this.helper.ClearLocalAssetsAsync(System.Linq.Enumerable.ToDictionary(clearCacheOptions, option => (CacheType)option.Key, option => option.Value));
         }
 
         /// <summary>

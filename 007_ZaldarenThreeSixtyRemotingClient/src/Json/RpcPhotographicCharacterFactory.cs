@@ -22,6 +22,8 @@ namespace Zaldaren.ThreeSixty.Remoting.Client.Json
 			this.helper = client.GetRpcImplementation<IRpcPhotographicCharacterFactoryHelper>();
 		}
 
+		public bool IsValid => this.jtf.Run(() => this.helper.GetIsValidAsync());
+
 		public IPhotographicCharacterPoseMap PoseMap
 		{
 			get { return this; }

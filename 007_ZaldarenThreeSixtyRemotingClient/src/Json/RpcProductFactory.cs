@@ -32,15 +32,15 @@ namespace Zaldaren.ThreeSixty.Remoting.Client.Json
 			{
 				// Raised with this object as sender, so subscribers see the factory rather than
 				// the RPC proxy.
-				this.TypedDownloadCreated?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgs.Create(args.Download));
+				this.TypedDownloadCreated?.Invoke(this, EventArgs.Create(args.Download));
 			};
 			helper.TypedDownloadProgressed += (sender, args) =>
 			{
-				this.TypedDownloadProgressed?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgs.Create(args.Download, args.Progress));
+				this.TypedDownloadProgressed?.Invoke(this, EventArgs.Create(args.Download, args.Progress));
 			};
 			helper.TypedDownloadCompleted += (sender, args) =>
 			{
-				this.TypedDownloadCompleted?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgs.Create(args.Download, args.Status));
+				this.TypedDownloadCompleted?.Invoke(this, EventArgs.Create(args.Download, args.Status));
 			};
 			helper.Updated += (sender, args) =>
 			{
@@ -100,6 +100,10 @@ namespace Zaldaren.ThreeSixty.Remoting.Client.Json
 		{
 			get { return this; }
 		}
+
+		public bool IsValid => this.jtf.Run(() => this.helper.GetIsValidAsync());
+
+		public IEnumerable<IProductMeta> Metas => this.cachedMetas ??= this.jtf.Run(() => this.helper.GetMetasAsync());
 
 		public System.Threading.Tasks.Task SynchronizationTask
 		{

@@ -33,6 +33,10 @@ namespace Zaldaren.ThreeSixty.Remoting.Client.Json
 
 		public event EventHandler<System.EventArgs> Updated;
 
+		public bool IsValid => this.jtf.Run(() => this.helper.GetIsValidAsync());
+
+		public System.Collections.Generic.IEnumerable<IReviewItemMeta> Metas => this.jtf.Run(() => this.helper.GetMetasAsync());
+
 		public IReviewItemMetaRenderer MetaRenderer => this;
 
 		public IReviewItemPublisher Publisher { get; }

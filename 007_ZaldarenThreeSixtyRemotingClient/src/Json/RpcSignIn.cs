@@ -26,6 +26,12 @@ namespace Zaldaren.ThreeSixty.Remoting.Client.Json
 
 		public event System.EventHandler<EventArgs<ISession>> SessionChanged;
 
+        [System.Obsolete("Kept for backward compatibility since U78 service release")]
+        public Task<ISession> SignInAsync()
+        {
+            return SignInAsync("unknown");
+        }
+
         public async Task<ISession> SignInAsync(string reason)
         {
             return await this.helper.SignInAsync(reason).ConfigureAwait(false);

@@ -28,15 +28,15 @@ namespace Zaldaren.ThreeSixty.Remoting.Client.Json
 
 			helper.TypedDownloadCreated += (sender, args) =>
 			{
-				this.TypedDownloadCreated?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgs.Create(args.Download));
+				this.TypedDownloadCreated?.Invoke(this, EventArgs.Create(args.Download));
 			};
 			helper.TypedDownloadProgressed += (sender, args) =>
 			{
-				this.TypedDownloadProgressed?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgs.Create(args.Download, args.Progress));
+				this.TypedDownloadProgressed?.Invoke(this, EventArgs.Create(args.Download, args.Progress));
 			};
 			helper.TypedDownloadCompleted += (sender, args) =>
 			{
-				this.TypedDownloadCompleted?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgs.Create(args.Download, args.Status));
+				this.TypedDownloadCompleted?.Invoke(this, EventArgs.Create(args.Download, args.Status));
 			};
 			helper.Removed += (sender, args) =>
 			{
@@ -100,6 +100,14 @@ namespace Zaldaren.ThreeSixty.Remoting.Client.Json
 		public ISlideMetaRenderer SlideMetaRenderer => this;
 		
 		public ILocalizer Localizer => this;
+
+		public bool IsValid => this.jtf.Run(() => this.helper.GetIsValidAsync());
+
+		public IEnumerable<ITemplateMeta> Metas => this.cachedMetas ??= this.jtf.Run(() => this.helper.GetMetasAsync());
+
+		public IEnumerable<IFilter> Filters => this.jtf.Run(() => this.helper.GetFiltersAsync());
+
+		public IEnumerable<IFilter> SlideFilters => this.jtf.Run(() => this.helper.GetSlideFiltersAsync());
 
 		/// <summary>
 		/// Never cleared, not even on Removed or Unpublished, so a translated string stays the same

@@ -4,16 +4,16 @@ using Zaldaren.Desktop.InstalledPackages.Properties;
 using Zaldaren.Diagnostics;
 using Zaldaren.ErrorReporting;
 using Zaldaren.Model;
-using Zaldaren.Model.ProductInformation;
 using Zaldaren.ProductInstallation;
 using Zaldaren.ThreeSixty.Facade.Properties;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Remoting.Client;
-using Zaldaren.ThreeSixty.Shared;
 using Microsoft.Extensions.Logging;
 
 namespace Zaldaren.ThreeSixty.Facade.Internal
 {
+    using Resources = Zaldaren.ThreeSixty.Facade.Properties.Resources;
+
     internal interface IDesktopServiceConnectionHandler
     {
         bool Connect(IFactory clientFactory);
@@ -71,10 +71,10 @@ namespace Zaldaren.ThreeSixty.Facade.Internal
             // or outdated.
             switch (connectionResult)
             {
-                case ConnectionResult.NotFound:
+                case ConnectionResult.ServiceNotFound:
                     Report360NotFound(connectionResult, product, productVersion);
                     break;
-                case ConnectionResult.NotStarted:
+                case ConnectionResult.ServiceNotStarted:
                     Report360NotStarted(connectionResult, product, productVersion);
                     break;
                 default:
