@@ -62,6 +62,8 @@ namespace Zaldaren.ThreeSixty.Core.Internal
                 logger.Information("Downloading {Product} {Version} in the background", product.Name, meta.Version);
                 productLibrary.CreateDownload(meta.Id);
             }
+
+            logger.Information("Background downloads checked {Count} product metas", metas.Count);
         }
     }
 }

@@ -8,11 +8,10 @@ using System.Runtime.InteropServices;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
 using System.Threading.Tasks;
+using Autofac;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Remoting.Model;
 using Zaldaren.ThreeSixty.Remoting.Model.Json;
-using Nerdbank.Streams;
-using StreamJsonRpc;
 
 namespace Zaldaren.Tests.DesktopService
 {
@@ -120,33 +119,34 @@ namespace Zaldaren.Tests.DesktopService
         });
 
         /// <summary>
-        /// A JSON-RPC connection framed as the service frames it; <see cref="Proxy{T}"/> gives its
-        /// services, named by interface as the service publishes them.
+        /// The 360 client (007) as the 360 app joins it, in a scope of the product container: its
+        /// module with the 360 JSON-RPC stream, and the timer factory and serializer its session
+        /// and network observables need (only the service's container registers them). Its
+        /// factory's Connect joins the pipe. The service is this process: 049's RemotingService
+        /// names no process for the 360 products, and under Mono its named event lives in one
+        /// process. The scope is given once the service serves its pipe.
         /// </summary>
-        public Task<JsonRpc> ConnectJsonRpcAsync() => WhenUpAsync(async () =>
+        public async Task<ILifetimeScope> BeginClientScopeAsync(ILifetimeScope productContainer)
         {
-            var pipe = new NamedPipeClientStream(".", jsonRpcConfiguration.NamedStreamName, PipeDirection.InOut, PipeOptions.Asynchronous);
-            try
+            await WhenUpAsync(async () =>
             {
-                await pipe.ConnectAsync(5000);
-            }
-            catch
-            {
-                pipe.Dispose();
-                throw;
-            }
+                using (var pipe = new NamedPipeClientStream(".", jsonRpcConfiguration.NamedStreamName, PipeDirection.InOut, PipeOptions.Asynchronous))
+                {
+                    await pipe.ConnectAsync(5000);
+                }
 
-            var formatter = new MessagePackFormatter();
-            formatter.SetMessagePackSerializerOptions(jsonRpcConfiguration.GetSerializerOptions());
-            return new JsonRpc(new LengthHeaderMessageHandler(pipe.UsePipe(), formatter));
-        });
-
-        public static T Proxy<T>(JsonRpc jsonRpc)
-            where T : class => jsonRpc.Attach<T>(new JsonRpcProxyOptions
-            {
-                MethodNameTransform = name => $"{typeof(T)}_{name}",
-                EventNameTransform = name => $"{typeof(T)}_{name}",
+                return true;
             });
+
+            return productContainer.BeginLifetimeScope(builder =>
+            {
+                builder.RegisterModule(new ThreeSixty.Remoting.Client.Module());
+                builder.RegisterType<JsonRpcConfigurationFactory>().AsImplementedInterfaces().SingleInstance();
+                builder.RegisterInstance(new StartedService(Process)).As<IRemotingService>();
+                builder.RegisterType<TimerFactory>().AsImplementedInterfaces();
+                builder.RegisterType<IO.RubyCaseJsonConvertSerializer>().As<IO.ISerializer>().SingleInstance();
+            });
+        }
 
         /// <summary>What the program's window gets when the session closes it: WM_DELETE_WINDOW, WM_CLOSE to Windows Forms.</summary>
         /// <remarks>The window is made just after the Remoting channel opens, so it is looked for until it is there.</remarks>
@@ -199,6 +199,30 @@ namespace Zaldaren.Tests.DesktopService
                 ChannelServices.RegisterChannel(new IpcChannel(properties, new BinaryClientFormatterSinkProvider(), new BinaryServerFormatterSinkProvider { TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full }), false);
                 isChannelRegistered = true;
             }
+        }
+
+        private sealed class StartedService : IRemotingService
+        {
+            private readonly Process process;
+
+            public StartedService(Process process)
+            {
+                this.process = process;
+            }
+
+            public bool IsAlive => !process.HasExited;
+
+            public void Start()
+            {
+                if (!IsAlive)
+                {
+                    throw new ServiceNotStartedException("The service has ended");
+                }
+            }
+
+            public void Kill(bool waitForExit = false) => throw new NotSupportedException();
+
+            public void UpdateProcessId(int? processId) => throw new NotSupportedException();
         }
 
         private sealed class RemotingClientInfo : MarshalByRefObject, ThreeSixty.Model.IClientInfo

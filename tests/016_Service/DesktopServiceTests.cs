@@ -1,8 +1,8 @@
 using System;
-using System.Globalization;
 using System.Threading.Tasks;
-using Zaldaren.Model;
-using Zaldaren.ThreeSixty.Remoting.Model;
+using Autofac;
+using Zaldaren.Tests.Foundation;
+using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Remoting.Model.Json;
 using Xunit;
 
@@ -17,15 +17,20 @@ namespace Zaldaren.Tests.DesktopService
         public const string Name = "016 desktop service";
     }
 
-    /// <summary>Calls to one running copy of the program from its clients' two transports.</summary>
-    [Collection(DesktopServiceCollection.Name)]
+    /// <summary>
+    /// Calls to one running copy of the program from its clients' two transports; the JSON-RPC
+    /// client is 007's, in a scope of the product container.
+    /// </summary>
+    [Collection(ProductContainerCollection.Name)]
     public sealed class DesktopServiceTests : IClassFixture<DesktopServiceProcess>
     {
         private readonly DesktopServiceProcess service;
+        private readonly ProductContainerFixture products;
 
-        public DesktopServiceTests(DesktopServiceProcess service)
+        public DesktopServiceTests(DesktopServiceProcess service, ProductContainerFixture products)
         {
             this.service = service;
+            this.products = products;
         }
 
         [Fact]
@@ -37,22 +42,18 @@ namespace Zaldaren.Tests.DesktopService
             Assert.Equal(new Version(1, 131, 39495, 0), factory.ServiceVersion);
         }
 
+        /// <remarks>The template list is a per-client service: the client's Connect has said who it is.</remarks>
         [Fact]
         public async Task OverJsonRpcANewUserIsSignedOutWithNoAdminAndTheTemplateListIsServed()
         {
-            using (var jsonRpc = await service.ConnectJsonRpcAsync())
+            using (var client = await service.BeginClientScopeAsync(products.Container))
             {
-                var signIn = DesktopServiceProcess.Proxy<IRpcSignInHelper>(jsonRpc);
-                var configurator = DesktopServiceProcess.Proxy<IRpcConnectionConfigurator>(jsonRpc);
-                var templates = DesktopServiceProcess.Proxy<IRpcTemplateFactoryHelper>(jsonRpc);
-                var admin = DesktopServiceProcess.Proxy<IAdminService>(jsonRpc);
-                jsonRpc.StartListening();
+                var factory = client.Resolve<IFactory>();
 
-                Assert.Null(await signIn.GetAccessTokenAsync());
-                Assert.False((await admin.GetAdminInfoAsync()).IsLoaded);
-                // The per-client services are added once the client has said who it is.
-                Assert.True(await configurator.ConfigureFactoriesAsync(new ClientInfo(Product.Storyline360, new Version(3, 0), new Version(1, 0), CultureInfo.InvariantCulture, 1)));
-                Assert.Empty(await templates.GetMetasAsync());
+                Assert.Equal(ConnectionResult.Success, factory.Connect());
+                Assert.Null(await factory.SignIn.GetAccessTokenAsync());
+                Assert.False((await client.Resolve<IAdminService>().GetAdminInfoAsync()).IsLoaded);
+                Assert.Empty(factory.TemplateFactory.Library.Metas);
             }
         }
 

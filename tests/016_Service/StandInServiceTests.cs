@@ -1,11 +1,14 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
+using Autofac;
+using Zaldaren.Model;
 using Zaldaren.Stubs.ThreeSixty;
+using Zaldaren.Tests.Foundation;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Model.CloudManager;
-using Zaldaren.ThreeSixty.Remoting.Model.Json;
 using Xunit;
 
 namespace Zaldaren.Tests.DesktopService
@@ -33,29 +36,33 @@ namespace Zaldaren.Tests.DesktopService
         }
     }
 
-    /// <summary>The jobs of the started service that reach the 360 services, behind the subscription check (the stand-in reports none).</summary>
-    [Collection(DesktopServiceCollection.Name)]
+    /// <summary>
+    /// The jobs of the started service that reach the 360 services, behind the subscription check
+    /// (the stand-in reports none), called through 007's client in a scope of the product container.
+    /// </summary>
+    [Collection(ProductContainerCollection.Name)]
     public sealed class StandInServiceTests : IClassFixture<StandInServiceFixture>
     {
         private readonly StandInServiceFixture fixture;
+        private readonly ProductContainerFixture products;
 
-        public StandInServiceTests(StandInServiceFixture fixture)
+        public StandInServiceTests(StandInServiceFixture fixture, ProductContainerFixture products)
         {
             this.fixture = fixture;
+            this.products = products;
         }
 
         [Fact]
         public async Task OverJsonRpcASignedInUserWithoutSubscriptionFindsAStockPhotoByName()
         {
             fixture.StandIn.Store("sunset-beach.jpg", new byte[] { 1, 2, 3, 4 }, "stock-media/photo");
-            using (var jsonRpc = await fixture.Service.ConnectJsonRpcAsync())
+            using (var client = await fixture.Service.BeginClientScopeAsync(products.Container))
             {
-                var signIn = DesktopServiceProcess.Proxy<IRpcSignInHelper>(jsonRpc);
-                var stockMedia = DesktopServiceProcess.Proxy<IStockMediaSearcher>(jsonRpc);
-                jsonRpc.StartListening();
+                var factory = client.Resolve<IFactory>();
+                Assert.Equal(ConnectionResult.Success, factory.Connect());
 
-                var session = await signIn.ExchangeCodeAsync(fixture.StandIn.SignInUser("author@example.com"), null, "http://127.0.0.1/callback");
-                var response = await stockMedia.JsonSearchAsync("sunset", StockMediaType.Photo, 1, CancellationToken.None);
+                var session = await factory.SignIn.ExchangeCodeAsync(fixture.StandIn.SignInUser("author@example.com"), null, "http://127.0.0.1/callback");
+                var response = await factory.StockMediaSearcher.JsonSearchAsync("sunset", StockMediaType.Photo, 1, CancellationToken.None);
 
                 Assert.Equal(SignInResult.SignedOutInvalidSubscription, session.SignInResult);
                 Assert.EndsWith("/sunset-beach.jpg", Assert.Single(response.Results).Id);
@@ -70,17 +77,56 @@ namespace Zaldaren.Tests.DesktopService
         [Fact]
         public async Task OverJsonRpcASignInWithoutSubscriptionCreatesNoCloudProject()
         {
-            using (var jsonRpc = await fixture.Service.ConnectJsonRpcAsync())
+            using (var client = await fixture.Service.BeginClientScopeAsync(products.Container))
             {
-                var signIn = DesktopServiceProcess.Proxy<IRpcSignInHelper>(jsonRpc);
-                var cloudProjects = DesktopServiceProcess.Proxy<ICloudProjectSync>(jsonRpc);
-                jsonRpc.StartListening();
+                var factory = client.Resolve<IFactory>();
+                Assert.Equal(ConnectionResult.Success, factory.Connect());
 
-                await signIn.ExchangeCodeAsync(fixture.StandIn.SignInUser("author@example.com"), null, "http://127.0.0.1/callback");
-                var created = await cloudProjects.CreateProjectAsync("Course", CancellationToken.None);
+                await factory.SignIn.ExchangeCodeAsync(fixture.StandIn.SignInUser("author@example.com"), null, "http://127.0.0.1/callback");
+                var created = await client.Resolve<ICloudProjectSync>().CreateProjectAsync("Course", CancellationToken.None);
 
                 Assert.Equal(CloudProjectSaveStatus.NotSignedIn, created.Status);
                 Assert.DoesNotContain(fixture.StandIn.Requests, request => request.Contains("/projects"));
+            }
+        }
+
+        /// <remarks>
+        /// The service offers the add-ins for background download (016's product factory), and
+        /// only updates of installed, out-of-date products are downloaded: the add-ins have no
+        /// upgrade code in this version, so no installed copy is found and nothing is downloaded.
+        /// </remarks>
+        [Fact]
+        public async Task OverJsonRpcAnAddInReleaseFoundByACheckForUpdatesIsListedAndBackgroundDownloadsLeaveItAlone()
+        {
+            var package = fixture.StandIn.Store("add-in.exe", new byte[] { 0x4D, 0x5A, 1, 2 });
+            fixture.StandIn.PublishProduct("desktop-add-in", "1.2.0", package, family: "desktop_add_in");
+            using (var client = await fixture.Service.BeginClientScopeAsync(products.Container))
+            {
+                var factory = client.Resolve<IFactory>();
+                var deploymentManager = client.Resolve<IDeploymentManager>();
+                Assert.Equal(ConnectionResult.Success, factory.Connect());
+                await factory.SignIn.ExchangeCodeAsync(fixture.StandIn.SignInUser("author@example.com"), null, "http://127.0.0.1/callback");
+
+                await deploymentManager.CheckForUpdatesAsync();
+                var release = Assert.Single(factory.ProductFactory.Library.Metas);
+                var checks = BackgroundDownloadChecks();
+                await deploymentManager.DownloadUpdatesInBackgroundAsync();
+                await WhenAsync(() => BackgroundDownloadChecks() > checks);
+
+                Assert.Equal(ProductFamily.DesktopAddIn, release.ProductFamily);
+                Assert.False(factory.ProductFactory.Library.IsDownloading(release.Id) || factory.ProductFactory.Library.IsDownloaded(release.Id));
+                Assert.DoesNotContain(fixture.StandIn.Requests, request => request.Contains(package));
+                Assert.DoesNotContain("[ERR]", fixture.Service.LogText);
+            }
+        }
+
+        private int BackgroundDownloadChecks() => Regex.Matches(fixture.Service.LogText, "Background downloads checked").Count;
+
+        private static async Task WhenAsync(Func<bool> condition)
+        {
+            for (var deadline = DateTime.UtcNow.AddSeconds(30); !condition(); await Task.Delay(250))
+            {
+                Assert.True(DateTime.UtcNow < deadline);
             }
         }
     }

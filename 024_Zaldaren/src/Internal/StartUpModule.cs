@@ -10,8 +10,8 @@ namespace Zaldaren.Internal;
 /// <summary>
 /// The start-up services every product's container needs first: which product runs, where it
 /// logs, the logger (the process's Serilog logger that ApplicationLog set up), the product
-/// information, the user's identification and the joinable task factory of the thread that
-/// builds the container.
+/// information, the user's identification, the joinable task factory of the thread that builds the
+/// container, and the resolver of the scope that asks for one.
 /// </summary>
 internal sealed class StartUpModule(Product product, ILogsDirectory logsDirectory) : Autofac.Module
 {
@@ -37,5 +37,6 @@ internal sealed class StartUpModule(Product product, ILogsDirectory logsDirector
 
         builder.Register(_ => new JoinableTaskContext()).SingleInstance();
         builder.Register(context => context.Resolve<JoinableTaskContext>().Factory).SingleInstance();
+        builder.RegisterType<Resolver>().As<IResolver>();
     }
 }
