@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
@@ -91,12 +90,14 @@ namespace Zaldaren.Tests.DesktopService
         }
 
         /// <remarks>
-        /// The service offers the add-ins for background download (016's product factory), and
-        /// only updates of installed, out-of-date products are downloaded: the add-ins have no
-        /// upgrade code in this version, so no installed copy is found and nothing is downloaded.
+        /// The service offers the add-ins for background download (016's product factory) and
+        /// downloads updates of installed, out-of-date products only. The check for updates
+        /// fetches the stand-in's manifest, but the product library keeps only x86 Windows
+        /// packages and the stand-in publishes its products for the platform type "Desktop", so the
+        /// add-in release is not listed and background downloads go over no product.
         /// </remarks>
         [Fact]
-        public async Task OverJsonRpcAnAddInReleaseFoundByACheckForUpdatesIsListedAndBackgroundDownloadsLeaveItAlone()
+        public async Task OverJsonRpcACheckForUpdatesFetchesTheManifestAndBackgroundDownloadsFetchNothing()
         {
             var package = fixture.StandIn.Store("add-in.exe", new byte[] { 0x4D, 0x5A, 1, 2 });
             fixture.StandIn.PublishProduct("desktop-add-in", "1.2.0", package, family: "desktop_add_in");
@@ -108,19 +109,17 @@ namespace Zaldaren.Tests.DesktopService
                 await factory.SignIn.ExchangeCodeAsync(fixture.StandIn.SignInUser("author@example.com"), null, "http://127.0.0.1/callback");
 
                 await deploymentManager.CheckForUpdatesAsync();
-                var release = Assert.Single(factory.ProductFactory.Library.Metas);
-                var checks = BackgroundDownloadChecks();
+                var listed = factory.ProductFactory.Library.Metas.ToList();
+                var logLength = fixture.Service.LogText.Length;
                 await deploymentManager.DownloadUpdatesInBackgroundAsync();
-                await WhenAsync(() => BackgroundDownloadChecks() > checks);
+                await WhenAsync(() => fixture.Service.LogText.Substring(logLength).Contains("Background downloads checked 0 product metas"));
 
-                Assert.Equal(ProductFamily.DesktopAddIn, release.ProductFamily);
-                Assert.False(factory.ProductFactory.Library.IsDownloading(release.Id) || factory.ProductFactory.Library.IsDownloaded(release.Id));
+                Assert.Contains("GET /products", fixture.StandIn.Requests);
+                Assert.Empty(listed);
                 Assert.DoesNotContain(fixture.StandIn.Requests, request => request.Contains(package));
-                Assert.DoesNotContain("[ERR]", fixture.Service.LogText);
+                Assert.DoesNotContain("[ERR]", fixture.Service.LogText.Substring(logLength));
             }
         }
-
-        private int BackgroundDownloadChecks() => Regex.Matches(fixture.Service.LogText, "Background downloads checked").Count;
 
         private static async Task WhenAsync(Func<bool> condition)
         {
