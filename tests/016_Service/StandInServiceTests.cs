@@ -91,13 +91,11 @@ namespace Zaldaren.Tests.DesktopService
 
         /// <remarks>
         /// The service offers the add-ins for background download (016's product factory) and
-        /// downloads updates of installed, out-of-date products only. The check for updates
-        /// fetches the stand-in's manifest, but the product library keeps only x86 Windows
-        /// packages and the stand-in publishes its products for the platform type "Desktop", so the
-        /// add-in release is not listed and background downloads go over no product.
+        /// downloads updates of installed, out-of-date products only: the add-ins have no upgrade
+        /// code in this version, so no installed copy is found and nothing is downloaded.
         /// </remarks>
         [Fact]
-        public async Task OverJsonRpcACheckForUpdatesFetchesTheManifestAndBackgroundDownloadsFetchNothing()
+        public async Task OverJsonRpcAnAddInReleaseFoundByACheckForUpdatesIsListedAndBackgroundDownloadsFetchNothing()
         {
             var package = fixture.StandIn.Store("add-in.exe", new byte[] { 0x4D, 0x5A, 1, 2 });
             fixture.StandIn.PublishProduct("desktop-add-in", "1.2.0", package, family: "desktop_add_in");
@@ -109,13 +107,13 @@ namespace Zaldaren.Tests.DesktopService
                 await factory.SignIn.ExchangeCodeAsync(fixture.StandIn.SignInUser("author@example.com"), null, "http://127.0.0.1/callback");
 
                 await deploymentManager.CheckForUpdatesAsync();
-                var listed = factory.ProductFactory.Library.Metas.ToList();
+                var release = Assert.Single(factory.ProductFactory.Library.Metas);
                 var logLength = fixture.Service.LogText.Length;
                 await deploymentManager.DownloadUpdatesInBackgroundAsync();
-                await WhenAsync(() => fixture.Service.LogText.Substring(logLength).Contains("Background downloads checked 0 product metas"));
+                await WhenAsync(() => fixture.Service.LogText.Substring(logLength).Contains("Background downloads checked 1 product metas"));
 
-                Assert.Contains("GET /products", fixture.StandIn.Requests);
-                Assert.Empty(listed);
+                Assert.Equal(ProductFamily.DesktopAddIn, release.ProductFamily);
+                Assert.DoesNotContain("in the background", fixture.Service.LogText.Substring(logLength));
                 Assert.DoesNotContain(fixture.StandIn.Requests, request => request.Contains(package));
                 Assert.DoesNotContain("[ERR]", fixture.Service.LogText.Substring(logLength));
             }
