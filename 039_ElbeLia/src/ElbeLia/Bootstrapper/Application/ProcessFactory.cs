@@ -52,7 +52,7 @@ namespace ElbeLia.Bootstrapper.Application
 
         private static string ValidatePath(string filePath)
         {
-            if (!PathHelperShared.IsValidFilePath(filePath))
+            if (!PathHelper.IsValidFilePath(filePath))
             {
                 throw new ArgumentException($"Invalid path: {filePath}");
             }

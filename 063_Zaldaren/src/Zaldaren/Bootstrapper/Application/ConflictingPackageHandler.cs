@@ -54,7 +54,7 @@ namespace Zaldaren.Bootstrapper.Application
             {
                 logger.Log("Attempting to silently uninstall conflicting packages...");
                 // The removal always runs with no UI, whatever display mode this setup uses.
-                conflictingPackageHandler.Uninstall(InstallerDisplay.None);
+                conflictingPackageHandler.Uninstall(InstallerDisplay.Silent);
                 logger.Log("Conflicting packages successfully uninstalled.");
 
                 return true;

@@ -1,5 +1,5 @@
 using System;
-using Microsoft.Tools.WindowsInstallerXml.Bootstrapper.Engine;
+using static Microsoft.Tools.WindowsInstallerXml.Bootstrapper.Engine;
 
 namespace Zaldaren.Bootstrapper.Application
 {

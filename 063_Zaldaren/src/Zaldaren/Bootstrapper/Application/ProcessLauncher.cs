@@ -1,4 +1,3 @@
-using Zaldaren.Bootstrapper.Common;
 using Zaldaren.CustomActions;
 
 namespace Zaldaren.Bootstrapper.Application

@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Zaldaren.Bootstrapper.Common;
 
 namespace Zaldaren.Bootstrapper.Application
 {

@@ -1,4 +1,3 @@
-using Zaldaren.Bootstrapper.Common;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 
 namespace Zaldaren.Bootstrapper.Application

@@ -297,6 +297,34 @@ namespace Zaldaren.Bootstrapper.Application.Properties {
             }
         }
         
+        public static System.Drawing.Bitmap StorylinePerpetualRingSmall96Dpi {
+            get {
+                object obj = ResourceManager.GetObject("StorylinePerpetualRingSmall96Dpi", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap StorylinePerpetualRingSmall120Dpi {
+            get {
+                object obj = ResourceManager.GetObject("StorylinePerpetualRingSmall120Dpi", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap StorylinePerpetualRingSmall144Dpi {
+            get {
+                object obj = ResourceManager.GetObject("StorylinePerpetualRingSmall144Dpi", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap StorylinePerpetualRingSmall192Dpi {
+            get {
+                object obj = ResourceManager.GetObject("StorylinePerpetualRingSmall192Dpi", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         public static string UninstallButton {
             get {
                 return ResourceManager.GetString("UninstallButton", resourceCulture);

@@ -28,7 +28,7 @@ namespace Zaldaren.Bootstrapper.Application.ViewModels
         {
             using (FolderBrowserDialog dialog = new FolderBrowserDialog
             {
-                Description = Resources.BrowseForFolderDescription,
+                Description = Properties.Resources.BrowseForFolderDescription,
                 SelectedPath = GetBrowsePath()
             })
             {

@@ -11,10 +11,10 @@ namespace Zaldaren.Bootstrapper.Application.ViewModels
         /// </summary>
         public PerpetualStorylineBackgroundImage() : base(new Dictionary<Dpi, System.Windows.Media.Imaging.BitmapSource>
         {
-            [Dpi.NinetySix] = ToBitmapSource(Resources.StorylinePerpetualRingSmall96Dpi),
-            [Dpi.OneHundredTwenty] = ToBitmapSource(Resources.StorylinePerpetualRingSmall120Dpi),
-            [Dpi.OneHundredFortyFour] = ToBitmapSource(Resources.StorylinePerpetualRingSmall144Dpi),
-            [Dpi.OneHundredNinetyTwo] = ToBitmapSource(Resources.StorylinePerpetualRingSmall192Dpi)
+            [Dpi.NinetySix] = ToBitmapSource(Properties.Resources.StorylinePerpetualRingSmall96Dpi),
+            [Dpi.OneHundredTwenty] = ToBitmapSource(Properties.Resources.StorylinePerpetualRingSmall120Dpi),
+            [Dpi.OneHundredFortyFour] = ToBitmapSource(Properties.Resources.StorylinePerpetualRingSmall144Dpi),
+            [Dpi.OneHundredNinetyTwo] = ToBitmapSource(Properties.Resources.StorylinePerpetualRingSmall192Dpi)
         })
         {
         }

@@ -15,10 +15,10 @@ namespace Zaldaren.Bootstrapper.Application.ViewModels
         public RingBackgroundImage()
             : base(new Dictionary<Dpi, BitmapSource>
             {
-                [Dpi.NinetySix] = ToBitmapSource(Resources.RingSmall96Dpi),
-                [Dpi.OneHundredTwenty] = ToBitmapSource(Resources.RingSmall120Dpi),
-                [Dpi.OneHundredFortyFour] = ToBitmapSource(Resources.RingSmall144Dpi),
-                [Dpi.OneHundredNinetyTwo] = ToBitmapSource(Resources.RingSmall192Dpi)
+                [Dpi.NinetySix] = ToBitmapSource(Properties.Resources.RingSmall96Dpi),
+                [Dpi.OneHundredTwenty] = ToBitmapSource(Properties.Resources.RingSmall120Dpi),
+                [Dpi.OneHundredFortyFour] = ToBitmapSource(Properties.Resources.RingSmall144Dpi),
+                [Dpi.OneHundredNinetyTwo] = ToBitmapSource(Properties.Resources.RingSmall192Dpi)
             })
         {
         }

@@ -1,0 +1,44 @@
+#pragma warning disable 1591
+
+namespace Zaldaren.Bootstrapper.Application.Views {
+    
+    
+    /// <summary>
+    /// MainView: the generated half of MainView.xaml.
+    /// </summary>
+    internal sealed partial class MainView : System.Windows.Window, System.Windows.Markup.IComponentConnector {
+        
+        /// <summary>
+        /// Set on first load, so later InitializeComponent calls return at once.
+        /// </summary>
+        private bool _contentLoaded;
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.4.0")]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/Zaldaren;component/zaldaren/bootstrapper/application/views/mainview.xaml", System.UriKind.Relative);
+            
+            #line 1 "..\..\..\Views\MainView.xaml"
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+            
+            #line default
+            #line hidden
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.4.0")]
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            this._contentLoaded = true;
+        }
+    }
+}
+
+#pragma warning restore 1591
