@@ -92,8 +92,8 @@ namespace WixToolset.BootstrapperApplicationApi
 
             foreach (var bundle in RelatedBundles)
             {
-                var recommended = action == LaunchAction.Uninstall ? RequestState.Absent : RequestState.None;
-                var planned = new PlanRelatedBundleEventArgs(bundle.Item1, recommended);
+                // Burn leaves related bundles alone unless the application asks otherwise.
+                var planned = new PlanRelatedBundleEventArgs(bundle.Item1, RequestState.None);
                 application.Raise(planned);
                 if (planned.State == RequestState.Absent)
                 {
