@@ -35,6 +35,13 @@ internal interface IModel : IInstallOptions
 
     bool IsEulaRequired { get; }
 
+    /// <summary>
+    /// True when the command line names the endpoint of a service to report progress to.
+    /// </summary>
+    bool CanReportProgress { get; }
+
+    Uri ProgressServiceEndpoint { get; }
+
     IEnumerable<ICultureInfo> SupportedCultures { get; }
 
     void SetWindowHandle(IntPtr handle);

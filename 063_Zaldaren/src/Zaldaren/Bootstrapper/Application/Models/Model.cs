@@ -13,6 +13,7 @@ namespace Zaldaren.Bootstrapper.Application.Models
     /// </summary>
     internal sealed class Model : IModel, IInstallOptions
     {
+        private const string ProgressServiceEndpointArgument = SharedInstallerArguments.ProgressServiceEndpointArgumentName + SharedInstallerArguments.ArgumentValueDelimiter;
         private IntPtr hWnd;
         private readonly IBootstrapperCommand bootstrapperCommand;
         private readonly IEngine engine;
@@ -100,6 +101,17 @@ namespace Zaldaren.Bootstrapper.Application.Models
         public bool SupportsCustomInstallLocation => installOptions.SupportsCustomInstallLocation;
 
         public bool IsEulaRequired => false;
+
+        public bool CanReportProgress => ProgressServiceEndpoint != null;
+
+        /// <summary>
+        /// From the last "ProgressServiceEndpoint=" argument that holds an absolute URI; null when
+        /// there is none.
+        /// </summary>
+        public Uri ProgressServiceEndpoint => bootstrapperCommand.GetCommandLineArgs()
+            .Where(argument => argument.StartsWith(ProgressServiceEndpointArgument, StringComparison.OrdinalIgnoreCase))
+            .Select(argument => Uri.TryCreate(argument.Substring(ProgressServiceEndpointArgument.Length), UriKind.Absolute, out var uri) ? uri : null)
+            .LastOrDefault(uri => uri != null);
 
         public IEnumerable<ICultureInfo> SupportedCultures => supportedCultures;
 

@@ -1,6 +1,7 @@
+using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
+
 namespace Zaldaren.Bootstrapper.Application.ViewModels
 {
-    using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
     using Models;
 
     /// <summary>
