@@ -139,6 +139,22 @@ namespace Zaldaren.Tests.BootstrapperV5
             Assert.Equal(@"HKLM\B", properties.LaunchProcesses.Last().InstallLocationRegistryKeyPath);
         }
 
+        [Fact]
+        public void A_failed_install_shows_the_message_registered_for_its_code_else_the_general_failure()
+        {
+            var model = NewModel();
+            model.FinalResult = StandInEngine.UserExit;
+
+            var known = (FinishedViewModel)FinishedViewModel.CreateInstallationComplete(LaunchAction.Install, model, null);
+            model.FinalResult = 1;
+            var unknown = (FinishedViewModel)FinishedViewModel.CreateInstallationComplete(LaunchAction.Install, model, null);
+
+            Assert.Equal("Error 0x80070642", known.Message);
+            Assert.Equal("Error -2147023294", known.ErrorNumber);
+            Assert.Equal("Install failure message Storyline", unknown.Message);
+            Assert.Throws<ArgumentOutOfRangeException>(() => FinishedViewModel.CreateInstallationComplete(LaunchAction.Repair, model, null));
+        }
+
         private InstallOptions NewOptions(params string[] commandLine) =>
             new InstallOptions(new StandInCommand(commandLine), new EnvironmentDouble(), Cultures(), engine, registry);
 
@@ -147,7 +163,7 @@ namespace Zaldaren.Tests.BootstrapperV5
             var logger = new Logger(engine);
             var command = new StandInCommand(new[] { "-quiet" });
             return new ElbeLia.Bootstrapper.Application.Models.Model(command, engine, new InstallProperties(engine, logger), new ProcessFactory(logger), Cultures(),
-                             new Dictionary<uint, string>(), NewOptions());
+                             new ErrorMessageFactory().Create(), NewOptions());
         }
 
         private static IEnumerable<ICultureInfo> Cultures() =>

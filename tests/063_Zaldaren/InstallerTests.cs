@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Xunit;
 using Zaldaren.Bootstrapper.Application;
+using Zaldaren.Bootstrapper.Application.ViewModels;
 using Zaldaren.Desktop.InstalledPackages;
 using IBootstrapperApplication = Zaldaren.Bootstrapper.Application.IBootstrapperApplication;
 using IConflictingPackageHandler = Zaldaren.Desktop.InstalledPackages.IConflictingPackageHandler;
@@ -81,6 +82,19 @@ namespace Zaldaren.Tests.Bootstrapper
             Assert.Equal(1, launcher.Launches);
             Assert.Equal(2, dispatcher.Shutdowns);
             Assert.Contains(burn.LogLines, line => line.StartsWith("Error: Exception occurred during finish command", StringComparison.Ordinal));
+        }
+
+        [Fact]
+        public void A_conflicting_package_ends_setup_with_its_own_message_and_finish_shuts_down()
+        {
+            var dispatcher = new Dispatcher();
+
+            var finished = (FinishedViewModel)FinishedViewModel.CreateConflictingPackageInstalled("Storyline", dispatcher);
+            finished.FinishCommand.Execute(null);
+
+            Assert.Equal("Install canceled", finished.Title);
+            Assert.Equal("Conflicting package installed Storyline", finished.Message);
+            Assert.Equal(1, dispatcher.Shutdowns);
         }
 
         private List<int> Percents(LaunchAction action)
