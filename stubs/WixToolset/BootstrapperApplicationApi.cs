@@ -401,7 +401,7 @@ namespace WixToolset.BootstrapperApplicationApi
         protected abstract void Run();
 
         /// <summary>Called by the engine for each callback; the handlers of its event run in order.</summary>
-        public void Raise<T>(T args) where T : EventArgs
+        internal void Raise<T>(T args) where T : EventArgs
         {
             Delegate handler;
             lock (handlers)
