@@ -88,8 +88,8 @@ namespace Zaldaren.ThreeSixty.Remoting.Model
             }
 
             var serviceProduct = desktopServiceConfiguration.IsBundledWithThreeSixtyApp
-                ? Product.ThreeSixty
-                : Product.Storyline360;
+                ? Product.DesktopService
+                : Product.StorylineDesktopService;
 
             // The product name gives the file name with extension; the bare name is needed for
             // Process.GetProcessesByName, and the shortcut name derives from it.

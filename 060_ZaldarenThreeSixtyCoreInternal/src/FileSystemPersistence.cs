@@ -46,8 +46,12 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             return new FileSystemPersistenceContainer(workspace, persistencePathFactory, directory);
         }
 
-        public IPersistenceItem GetItem(IPersistencePath path) =>
-            new FileSystemPersistenceItem(workspace, persistencePathFactory, new FileInfo(GetFullPathString(path)));
+        /// <summary>The stored item at the path, or null when nothing is stored there.</summary>
+        public IPersistenceItem GetItem(IPersistencePath path)
+        {
+            var file = new FileInfo(GetFullPathString(path));
+            return file.Exists ? new FileSystemPersistenceItem(workspace, persistencePathFactory, file) : null;
+        }
 
         public IPersistencePath GetFullPath(IPersistencePath path) =>
             persistencePathFactory.Create(new[] { workspace.RootPath }.Concat(path));

@@ -40,9 +40,12 @@ namespace Zaldaren.Tests.ThreeSixtyCore
             var meta = Assert.Single(manifest.Metas);
             Assert.Equal("3.90.1", meta.Version.ToString());
             Assert.Equal(meta.Id, Assert.Single(fixture.Container.Resolve<IProductLibrary>().Metas).Id);
+            // Product packages are kept in local app data, where the background downloads look.
+            var localAppData = fixture.Container.ResolveKeyed<IPackageAssetFactory<IProductMeta>>(AssetFactoryKeys.LocalAppData);
+            Assert.Null(localAppData.LoadPackage(meta));
             var download = fixture.Container.Resolve<IPackageDownloader<IProductMeta>>().Create(meta);
             Assert.Equal(DownloadResultStatus.Succeeded, (await download.ExecuteTask).Status);
-            var stored = fixture.Container.ResolveKeyed<IPackageAssetFactory<IProductMeta>>(AssetFactoryKeys.Network).LoadPackage(meta);
+            var stored = localAppData.LoadPackage(meta);
             using var file = new MemoryStream();
             using (var stream = fixture.Container.ResolveKeyed<IPersistence>(LocationKeys.LocalAppData).OpenStream(stored))
             {
