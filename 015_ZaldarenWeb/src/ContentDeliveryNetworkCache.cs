@@ -1,7 +1,7 @@
 namespace Zaldaren.Web;
 
 using Zaldaren.IO;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using System;
 using System.IO;
 

@@ -12,6 +12,7 @@ namespace Zaldaren.ACP.Package
 
 	using ICSharpCode.SharpZipLib.Zip;
 
+	using Zaldaren.Enums;
 	using Zaldaren.IO;
 	using Zaldaren.Windows.Forms;
 
@@ -759,7 +760,7 @@ namespace Zaldaren.ACP.Package
 		{
 			get
 			{
-				return GridListItemLinkType.EMail;
+				return GridListItemLinkType.none;
 			}
 			set
 			{
@@ -782,7 +783,7 @@ namespace Zaldaren.ACP.Package
 
 		public void OnItemEvent( GridListItemValue val, GridListItemEvent eventType, params object[] values )
 		{
-			if( eventType == GridListItemEvent.CheckboxChanged )
+			if( eventType == GridListItemEvent.CheckedChanged )
 			{
 				if( val.Value is bool )
 					this.Selected = (bool)val.Value;

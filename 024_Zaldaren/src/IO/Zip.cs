@@ -4,7 +4,7 @@ using ICSharpCode.SharpZipLib.Zip;
 namespace Zaldaren.IO
 {
     /// <summary>
-    /// Unpacks zip archives into folders.
+    /// Unpacks zip archives into folders and reads their entries.
     /// </summary>
     public static class Zip
     {
@@ -37,6 +37,22 @@ namespace Zaldaren.IO
                     input.CopyTo(output);
                 }
             }
+        }
+
+        /// <summary>
+        /// The contents of the named entry, in a seekable stream of their own that outlives the zip
+        /// file.
+        /// </summary>
+        public static Stream GetStream(ZipFile zipFile, string entryName)
+        {
+            var memory = new MemoryStream();
+            using (Stream input = zipFile.GetInputStream(zipFile.GetEntry(entryName)))
+            {
+                input.CopyTo(memory);
+            }
+
+            memory.Position = 0;
+            return memory;
         }
 
         /// <summary>Extracts every entry of the zip file at the path into the folder.</summary>
