@@ -3,7 +3,6 @@ namespace Zaldaren.Web;
 using Zaldaren.Configuration;
 using Zaldaren.IO;
 using Zaldaren.Net.Http;
-using Zaldaren.Reflection;
 using Autofac;
 using Microsoft.VisualStudio.Threading;
 using System;

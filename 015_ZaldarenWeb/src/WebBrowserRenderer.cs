@@ -155,7 +155,7 @@ public sealed class WebBrowserRenderer : HiddenWebBrowser
         {
             try
             {
-                renderer.UrlString = url;
+                renderer.Url = new Uri(url);
                 Application.Run(context);
             }
             catch (UriFormatException)
