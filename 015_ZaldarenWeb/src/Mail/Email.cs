@@ -2,6 +2,7 @@ namespace Zaldaren.Web.Mail;
 
 using Zaldaren.IO;
 using Zaldaren.Resources.Properties;
+using Resources = Zaldaren.Resources.Properties.Resources;
 using Zaldaren.Runtime;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Runtime.Remoting;

@@ -4,7 +4,7 @@ using ICSharpCode.SharpZipLib.Zip;
 namespace Zaldaren.IO
 {
     /// <summary>
-    /// Unpacks zip archives into folders and reads their entries.
+    /// Packs files into zip archives, unpacks archives into folders and reads their entries.
     /// </summary>
     public static class Zip
     {
@@ -53,6 +53,38 @@ namespace Zaldaren.IO
 
             memory.Position = 0;
             return memory;
+        }
+
+        /// <summary>
+        /// Zips the files into the archive, each under its path relative to
+        /// <paramref name="relativePath"/> (its bare name where it lies elsewhere or no path is
+        /// given); false when a file can't be read or the archive can't be written.
+        /// </summary>
+        public static bool ZipFiles(string[] files, ref string zipFileName, string relativePath)
+        {
+            try
+            {
+                string root = string.IsNullOrEmpty(relativePath) ? null : Path.GetFullPath(relativePath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                using (var zip = new ZipOutputStream(File.Create(zipFileName)))
+                {
+                    foreach (string file in files)
+                    {
+                        string path = Path.GetFullPath(file);
+                        string name = root != null && path.StartsWith(root, System.StringComparison.OrdinalIgnoreCase) ? path.Substring(root.Length) : Path.GetFileName(path);
+                        zip.PutNextEntry(new ZipEntry(ZipEntry.CleanName(name)));
+                        using (Stream input = File.OpenRead(path))
+                        {
+                            input.CopyTo(zip);
+                        }
+                    }
+                }
+
+                return true;
+            }
+            catch (System.Exception exception) when (exception is IOException || exception is System.UnauthorizedAccessException)
+            {
+                return false;
+            }
         }
 
         /// <summary>Extracts every entry of the zip file at the path into the folder.</summary>
