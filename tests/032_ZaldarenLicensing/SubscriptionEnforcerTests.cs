@@ -107,7 +107,7 @@ namespace Zaldaren.Tests.Licensing
             application.SignedOutActionResults.Enqueue(true);
 
             var (valid, silentlyValid) = WithLicensor((licensor, licensee) => (licensor.Validate(null, licensee), licensor.ValidateSilently(licensee)),
-                                                      box => Press(box, DialogResult.Cancel));
+                                                      box => Press(box, DialogResult.No));
 
             Assert.False(valid);
             Assert.False(silentlyValid);
@@ -122,6 +122,7 @@ namespace Zaldaren.Tests.Licensing
         [Fact]
         public void TheBoxComesBackUntilTheApplicationsSignedOutActionEndsIt()
         {
+            application.SignedOutButtons = SignedOutMessageBoxButtons.SignInCancel;
             application.SignedOutActionResults.Enqueue(false);
             application.SignedOutActionResults.Enqueue(true);
 
@@ -135,12 +136,11 @@ namespace Zaldaren.Tests.Licensing
         [Fact]
         public void SignInStartsTheSignInFlowAndKeepsTheBoxOpen()
         {
-            application.SignedOutButtons = SignedOutMessageBoxButtons.SignInCancel;
             application.SignedOutActionResults.Enqueue(true);
             int pressed = 0;
 
             bool valid = WithLicensor((licensor, licensee) => licensor.Validate(null, licensee),
-                                      box => Press(box, pressed++ == 0 ? DialogResult.OK : DialogResult.Cancel));
+                                      box => Press(box, pressed++ == 0 ? DialogResult.Yes : DialogResult.No));
 
             Assert.False(valid);
             Assert.Equal(2, pressed);

@@ -14,7 +14,7 @@ internal sealed class SignedOutMessageBox : ISignedOutMessageBox
 {
     private readonly IReadOnlyDictionary<SignedOutMessageBoxButtons, MessageBoxButtons> buttonMap = new Dictionary<SignedOutMessageBoxButtons, MessageBoxButtons>
     {
-        { SignedOutMessageBoxButtons.SignInExit, MessageBoxButtons.RetryCancel },
+        { SignedOutMessageBoxButtons.SignInExit, MessageBoxButtons.YesNo },
         { SignedOutMessageBoxButtons.SignInCancel, MessageBoxButtons.OKCancel }
     };
 
