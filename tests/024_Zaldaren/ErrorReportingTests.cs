@@ -49,7 +49,14 @@ namespace Zaldaren.Tests.Foundation
         public void Dispose()
         {
             container.Dispose();
-            Directory.Delete(logsPath, recursive: true);
+            try
+            {
+                Directory.Delete(logsPath, recursive: true);
+            }
+            catch (IOException)
+            {
+                // A report sent in the background may still be writing its file.
+            }
         }
 
         [Fact]
