@@ -1,5 +1,6 @@
 using Zaldaren.Audio.Design;
 using Zaldaren.Audio;
+using Zaldaren.Audio.DataModel.Design;
 using System;
 
 namespace Zaldaren.Audio

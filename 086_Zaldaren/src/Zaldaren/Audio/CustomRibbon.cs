@@ -8,8 +8,6 @@ using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Controls;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Items.Containers.Strips;
-using Zaldaren.Ribbon.Items.ImageAndText;
-using Zaldaren.Ribbon.Listeners;
 using Zaldaren.Windows.Forms.Metro;
 
 #endregion

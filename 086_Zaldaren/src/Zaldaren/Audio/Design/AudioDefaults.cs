@@ -1,3 +1,4 @@
+using System;
 namespace Zaldaren.Audio.Design;
 public sealed class AudioDefaults
 {

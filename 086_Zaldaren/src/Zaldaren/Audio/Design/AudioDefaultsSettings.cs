@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Xml;
 
 using Zaldaren.Audio.Design.Dialogs;
@@ -429,7 +431,7 @@ public sealed class AudioDefaultsSettings
     }
 
     public static string LameExeNameAndPath =>
-        Zaldaren.Runtime.InteropServices.kernel32.GetShortPathName(Path.Combine(Environment.ExePath, "lame.exe"), false);
+        Zaldaren.Runtime.InteropServices.kernel32.GetShortPathName(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lame.exe"), false);
 
     public static string AudioOpenFilter => "*.mp3;*.wav;*.m4a;*.wma;*.aac;*.aiff;*.aif;*.ogg";
 

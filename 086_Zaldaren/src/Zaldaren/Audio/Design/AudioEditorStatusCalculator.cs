@@ -2,6 +2,8 @@ using Zaldaren.Audio.Properties;
 
 namespace Zaldaren.Audio.Design;
 
+using Resources = Zaldaren.Audio.Properties.Resources;
+
 public static class AudioEditorStatusCalculator
 {
     /// <summary>

@@ -1,12 +1,14 @@
 using System.Globalization;
+using System.IO;
 
 using Zaldaren.Audio.Properties;
 using Zaldaren.Drawing;
 
-using Environment = Zaldaren.Runtime.InteropServices.Environment;
 using System;
 
 namespace Zaldaren.Audio.Design;
+
+using Resources = Zaldaren.Audio.Properties.Resources;
 
 public  sealed class AudioHelper
 {

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using Zaldaren.Configuration;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 
 namespace Zaldaren.Audio.Design
 {

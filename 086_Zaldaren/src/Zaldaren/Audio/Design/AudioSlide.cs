@@ -1,5 +1,6 @@
 using System.Drawing;
 using System;
+using System.IO;
 
 namespace Zaldaren.Audio.Design;
 

@@ -3,8 +3,6 @@ using System.Drawing.Drawing2D;
 using Zaldaren.Audio.Properties;
 using Zaldaren.Drawing;
 using Zaldaren.IO;
-using Zaldaren.NAudio.Wave;
-using Zaldaren.NAudio.WaveFormRenderer;
 
 namespace Zaldaren.Audio.Design;
 

@@ -4,6 +4,8 @@ using Zaldaren.Windows.Forms.Metro;
 
 namespace Zaldaren.Audio.Design;
 
+using Resources = Zaldaren.Audio.Properties.Resources;
+
 /// <summary>
 /// One position on the waveform. It can be the playhead, a selection bound, or a slide start tied
 /// to an AudioSlide.

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Runtime.InteropServices;
+using Zaldaren.Audio.Interop;
 
 namespace Zaldaren.Audio.Design;
 

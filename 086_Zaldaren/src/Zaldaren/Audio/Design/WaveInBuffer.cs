@@ -16,7 +16,7 @@ namespace Zaldaren.Audio.Design
         private bool disposed;
         private readonly int osFactor = 1;
         private nint headerPtr;
-        private readonly nint waveInHandle = nint.Zero;
+        private readonly nint waveInHandle = IntPtr.Zero;
 
         private WinMmWrapper.MmTime mmtime;
 
@@ -41,14 +41,14 @@ namespace Zaldaren.Audio.Design
             {
                 if (disposing)
                 {
-                    if (headerPtr != nint.Zero)
+                    if (headerPtr != IntPtr.Zero)
                     {
                         UnPrepareBuffer();
 
                         // Free it all
                         WinMmWrapper.CoTaskMemFree(Header.lpData);
                         WinMmWrapper.CoTaskMemFree(headerPtr);
-                        headerPtr = nint.Zero;
+                        headerPtr = IntPtr.Zero;
                     }
                     samplechange = null;
                 }
@@ -117,7 +117,7 @@ namespace Zaldaren.Audio.Design
 
         private void PrepareBuffer()
         {
-            if (waveInHandle == nint.Zero)
+            if (waveInHandle == IntPtr.Zero)
                 return;
 
             // Prepare the buffer
@@ -128,10 +128,10 @@ namespace Zaldaren.Audio.Design
 
         private void UnPrepareBuffer()
         {
-            if (waveInHandle == nint.Zero)
+            if (waveInHandle == IntPtr.Zero)
                 return;
 
-            if (headerPtr != nint.Zero)
+            if (headerPtr != IntPtr.Zero)
             {
                 // Unprepare the buffer
                 WinMmWrapper.Try(WinMmWrapper.waveInUnprepareHeader(waveInHandle, headerPtr, WinMmWrapper.WaveHdr.SizeOf()));
@@ -145,7 +145,7 @@ namespace Zaldaren.Audio.Design
         /// <returns></returns>
         public bool Record()
         {
-            if (waveInHandle == nint.Zero)
+            if (waveInHandle == IntPtr.Zero)
                 return false;
             // Locking on this makes queueing and waiting on one buffer mutually exclusive, so
             // WaitFor cannot read the header while it is being re-queued.

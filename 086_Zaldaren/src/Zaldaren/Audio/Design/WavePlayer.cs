@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 
 using Zaldaren.Audio.Interop;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 
 namespace Zaldaren.Audio.Design
 {

@@ -10,10 +10,7 @@ using Zaldaren.DataModel;
 using Zaldaren.DataModel.Design.Media;
 using Zaldaren.Runtime.Serialization;
 using System.Runtime.Serialization;
-using Zaldaren.Commands;
-using Zaldaren.InteropServices;
 using Zaldaren.DataModel.Design;
-using Zaldaren.Design.Interactivity;
 
 namespace Zaldaren.Audio.DataModel.Design;
 

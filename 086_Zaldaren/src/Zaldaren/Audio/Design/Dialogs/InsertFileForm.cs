@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Zaldaren.Audio.Properties;
-using Zaldaren.Core.Aspect;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 

@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Zaldaren.Audio.Aspect;
 using Zaldaren.Audio.Design;
-using Zaldaren.Core.Aspect;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 
