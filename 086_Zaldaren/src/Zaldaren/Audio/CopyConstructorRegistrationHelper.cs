@@ -1,4 +1,5 @@
 using Zaldaren.Audio.Design;
+using Zaldaren.Runtime.Serialization;
 using Zaldaren.Audio;
 using Zaldaren.Audio.DataModel.Design;
 using System;

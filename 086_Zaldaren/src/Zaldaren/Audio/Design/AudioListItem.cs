@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.Runtime.Serialization;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -245,9 +246,9 @@ namespace Zaldaren.Audio.Design
 
         object ICloneable.Clone()
         {
-            // Copies public properties only; private state such as the cached thumbnail, saved
-            // original name and default-duration delegate is not carried over through this call.
-            return ObjectCloner.Clone(this, null, CopyOptions.PublicProperties);
+            // Cloned through ObjectCloner with no copy options (this version has no public-properties option);
+            // see ObjectCloner for what a type without a copy constructor keeps.
+            return ObjectCloner.Clone(this, null, CopyOptions.None);
         }
     }
 }

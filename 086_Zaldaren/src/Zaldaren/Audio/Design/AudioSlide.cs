@@ -1,4 +1,5 @@
 using System.Drawing;
+using Zaldaren.Runtime.Serialization;
 using System;
 using System.IO;
 
@@ -251,7 +252,7 @@ public sealed class AudioSlide : IDisposable, IAudioSlide, ICloneable
     {
         // A shallow copy shares the cached thumbnail with the original, so disposing either one
         // leaves the other holding a disposed image.
-        var clone = ObjectCloner.Clone(this, CopyOptions.Shallow);
+        var clone = ObjectCloner.Clone(this, CopyOptions.ShallowCopy);
 
         return clone;
     }

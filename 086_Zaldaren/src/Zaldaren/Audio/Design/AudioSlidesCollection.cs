@@ -1,4 +1,5 @@
 using System.Collections;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Audio.Design;
 
@@ -85,7 +86,7 @@ public sealed class AudioSlidesCollection : CollectionBase
         {
             // Each clone is a shallow copy, so reference members such as the thumbnail are shared
             // with the source slide.
-            var newaf = ObjectCloner.Clone(af, CopyOptions.Shallow);
+            var newaf = ObjectCloner.Clone(af, CopyOptions.ShallowCopy);
             Add(newaf);
         }
     }

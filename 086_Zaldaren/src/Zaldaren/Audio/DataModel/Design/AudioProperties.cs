@@ -59,6 +59,13 @@ public sealed class AudioProperties : ModelItem<AudioAssetPropertiesModel>, IAud
         : base(model)
     {
     }
+    public AudioProperties(AudioProperties other, CopyOptions copyOptions)
+        : base(new AudioAssetPropertiesModel())
+    {
+        Model.CopyFrom(other.Model);
+        bits = other.bits;
+    }
+
     private AudioProperties(SerializationInfo info, StreamingContext context)
         : base(info, context)
     {
