@@ -930,6 +930,7 @@ namespace Zaldaren.Ribbon.Items
 			}
 
 			hostControl.AddAnimation(this);
+			OnAnimationStarted(animationContext);
 		}
 
 		/// <summary>Ends the running animation.</summary>
@@ -950,6 +951,11 @@ namespace Zaldaren.Ribbon.Items
 		protected internal virtual void OnAnimationTick(AnimationContext context, double progress)
 		{
 			InvalidateDrawing();
+		}
+
+		/// <summary>Called once a started animation runs on its host.</summary>
+		protected virtual void OnAnimationStarted(AnimationContext context)
+		{
 		}
 
 		protected virtual void OnAnimationStopped(AnimationContext context)

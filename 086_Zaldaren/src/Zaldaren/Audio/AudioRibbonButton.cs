@@ -38,7 +38,7 @@ namespace Zaldaren.Audio
         /// Any exception thrown by the base mouse-down handling is swallowed, so a press never
         /// propagates an error out of the button.
         /// </summary>
-        protected override void OnMouseDown(MouseEventArgs e)
+        protected internal override void OnMouseDown(MouseEventArgs e)
         {
             try
             {
@@ -73,7 +73,7 @@ namespace Zaldaren.Audio
             // Only the height is overridden; the width still comes from the base measurement.
             Size size = base.MeasureContent();
             // force height to cover 2 rows
-            size.Height = TextContentRelation == Zaldaren.Ribbon.TextContentRelation.ImageAboveText ? 32 : 16;
+            size.Height = TextContentRelation == Zaldaren.Ribbon.TextContentRelation.ContentAboveText ? 32 : 16;
             return size;
         }
 
@@ -124,7 +124,7 @@ namespace Zaldaren.Audio
         {
             // With the image above the text, the label gets a fixed band starting at y 42 and 40
             // pixels high, aligned to the top, with no format flags.
-            if (TextContentRelation == Zaldaren.Ribbon.TextContentRelation.ImageAboveText)
+            if (TextContentRelation == Zaldaren.Ribbon.TextContentRelation.ContentAboveText)
             {
                 textFormat.StringFormat.LineAlignment = StringAlignment.Near;
                 textFormat.StringFormat.FormatFlags = 0;

@@ -183,7 +183,7 @@ namespace Zaldaren.Audio
         
         private void DrawPlayZoomButtons(Graphics graphics)
         {
-            graphics.DrawImage(StockResources.GetSharedImage(StockImages.IconAudioPlay),
+            graphics.DrawImage(StockResources.GetSharedImage(StockImages.PlaySound),
             PlaySlideRectangle,
             0,
             0,

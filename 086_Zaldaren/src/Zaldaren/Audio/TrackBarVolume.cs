@@ -7,6 +7,7 @@ using Zaldaren.Windows.Forms.VisualStyles;
 using Color = System.Drawing.Color;
 using Rectangle = System.Drawing.Rectangle;
 using Region = System.Drawing.Region;
+using CustomDrawReturnFlags = Zaldaren.Runtime.InteropServices.CDRF;
 
 namespace Zaldaren.Audio;
 
@@ -168,36 +169,36 @@ public sealed class TrackBarVolume : TrackBar
 
                             ThemedElementDetails element = Theme.GetElementDetails(Orientation == Orientation.Horizontal
                                 ? ThemedTrackBar.Track
-                                : ThemedTrackBar.TrackVertical);
+                                : ThemedTrackBar.TrackVert);
                             Theme.DrawElement(nmcd.hdc, element, (Rectangle)rcChannel);
                             // Draw thumb
                             RECT rcThumb = new(0, 0, 0, 0);
                             user32.SendMessage(Handle, Messages.TBM_GETTHUMBRECT, 0, ref rcThumb);
                             // With TickStyle None or Both, a horizontal thumb stays ThumbBottom
                             // and a vertical one stays ThumbLeft.
-                            ThemedTrackBar thumbState = ThemedTrackBar.ThumbBottom;
+                            ThemedTrackBar thumbState = ThemedTrackBar.ThumbBottomNormal;
                             if (Orientation == Orientation.Horizontal)
                             {
                                 switch (TickStyle)
                                 {
                                     case TickStyle.BottomRight:
-                                        thumbState = ThemedTrackBar.ThumbBottom;
+                                        thumbState = ThemedTrackBar.ThumbBottomNormal;
                                         break;
                                     case TickStyle.TopLeft:
-                                        thumbState = ThemedTrackBar.ThumbTop;
+                                        thumbState = ThemedTrackBar.ThumbTopNormal;
                                         break;
                                 }
                             }
                             else
                             {
-                                thumbState = ThemedTrackBar.ThumbLeft;
+                                thumbState = ThemedTrackBar.ThumbLeftNormal;
                                 switch (TickStyle)
                                 {
                                     case TickStyle.BottomRight:
-                                        thumbState = ThemedTrackBar.ThumbRight;
+                                        thumbState = ThemedTrackBar.ThumbRightNormal;
                                         break;
                                     case TickStyle.TopLeft:
-                                        thumbState = ThemedTrackBar.ThumbLeft;
+                                        thumbState = ThemedTrackBar.ThumbLeftNormal;
                                         break;
                                 }
                             }

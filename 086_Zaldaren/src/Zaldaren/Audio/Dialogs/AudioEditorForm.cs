@@ -39,7 +39,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
     /// </summary>
     private const string ExportFolderSettingName = "AudioEditorExportFolder";
 
-    protected override InProductContentId? InProductContentId => Zaldaren.Model.InProductContentId.AudioEditor;
+    protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.AudioEditor;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="AudioEditorForm"/> class.

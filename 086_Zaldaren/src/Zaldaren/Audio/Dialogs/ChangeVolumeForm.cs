@@ -15,7 +15,7 @@ namespace Zaldaren.Audio.Dialogs
     {
         #region Initialize
 
-        protected override InProductContentId? InProductContentId => Windows.Forms.InProductContentId.HelpConverterForm;
+        protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.HelpConverterForm;
 
         private MetroLabel labelChange;
         private MetroLabel labelValue;

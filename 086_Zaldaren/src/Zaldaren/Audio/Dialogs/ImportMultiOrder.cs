@@ -23,7 +23,7 @@ namespace Zaldaren.Audio.Dialogs
 
         #region Initialize
 
-        protected override InProductContentId? InProductContentId => Windows.Forms.InProductContentId.ImportMultiOrder;
+        protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.ImportMultiOrder;
 
         private MetroToolButton buttonUp;
         private MetroToolButton buttonDown;

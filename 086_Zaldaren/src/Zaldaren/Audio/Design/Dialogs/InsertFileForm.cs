@@ -39,15 +39,15 @@ namespace Zaldaren.Audio.Design.Dialogs
 
         protected override InProductContentId? InProductContentId
         {
-            get { return InProductContentId.AudioInsertFileDialogs; }
+            get { return Zaldaren.InProductContentId.AudioInsertFileDialogs; }
         }
 
         public AudioSlide AudioSlide
         {
             set
             {
-                radioButtonBeginningOfslide.Text = value == null ? string.Empty : Resources.BeginningOfSlide;
-                radioButtonEndofSlide.Text= value == null ? string.Empty : Resources.EndOfSlide;
+                radioButtonBeginningOfslide.Text = value == null ? string.Empty : Zaldaren.Audio.Properties.Resources.BeginningOfSlide;
+                radioButtonEndofSlide.Text= value == null ? string.Empty : Zaldaren.Audio.Properties.Resources.EndOfSlide;
             }
         }
 

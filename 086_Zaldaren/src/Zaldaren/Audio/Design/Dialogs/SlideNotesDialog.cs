@@ -183,7 +183,7 @@ namespace Zaldaren.Audio.Design.Dialogs
             // richTextBoxExNotes
             // 
             this.richTextBoxExNotes.AllowScroll = true;
-            this.richTextBoxExNotes.Autofit = Zaldaren.Model.Text.TextAutofit.Shape;
+            this.richTextBoxExNotes.Autofit = Zaldaren.Model.Text.TextAutofit.ResizeShape;
             resources.ApplyResources(this.richTextBoxExNotes, "richTextBoxExNotes");
             this.richTextBoxExNotes.BackColor = System.Drawing.Color.White;
             this.richTextBoxExNotes.LayoutBounds = new System.Drawing.Rectangle(0, 0, 368, 342);
@@ -192,7 +192,7 @@ namespace Zaldaren.Audio.Design.Dialogs
                 this.richTextBoxExNotes.LayoutTransform = m;
             }
             this.richTextBoxExNotes.Name = "richTextBoxExNotes";
-            this.richTextBoxExNotes.PainterMode = Zaldaren.Model.Text.TextPainterMode.Standard;
+            this.richTextBoxExNotes.PainterMode = Zaldaren.Model.Text.TextPainterMode.None;
             this.richTextBoxExNotes.Rtf = "{\\rtf1\\ansi\\ansicpg1252\\deff0\\deflang1033{\\fonttbl{\\f0\\fnil Zaldaren;}}\r\n\\" +
     "viewkind4\\uc1\\pard\\sl240\\slmult1\\f0\\fs18\\par\r\n}\r\n";
             this.richTextBoxExNotes.SelectionHighlightColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(70)))), ((int)(((byte)(70)))), ((int)(((byte)(70)))));
@@ -229,7 +229,7 @@ namespace Zaldaren.Audio.Design.Dialogs
 
         protected override InProductContentId? InProductContentId
         {
-            get { return InProductContentId.AudioSlideNotesDialog; }
+            get { return Zaldaren.InProductContentId.AudioSlideNotesDialog; }
         }
     }
 
@@ -308,7 +308,7 @@ namespace Zaldaren.Audio.Design.Dialogs
 
         public LineSpacingRule DefaultLineSpacingRule
         {
-            get { return LineSpacingRule.Exact; }
+            get { return LineSpacingRule.Exactly; }
         }
 
         public float DefaultFirstLineMargin
@@ -356,7 +356,7 @@ namespace Zaldaren.Audio.Design.Dialogs
             // Behaviors/Layout
             AllowScroll = true;
             this.BackColor = System.Drawing.Color.White;
-            Autofit = TextAutofit.Shape;
+            Autofit = TextAutofit.ResizeShape;
             VerticalAlignment = VerticalAlign.Top;
 
             // Text handling
