@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 
 using Dalretro.Audio;
+using Zaldaren.Audio.DataModel.Design;
 
 namespace Zaldaren.Audio.Design;
 

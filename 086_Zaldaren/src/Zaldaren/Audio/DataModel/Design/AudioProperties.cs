@@ -59,6 +59,9 @@ public sealed class AudioProperties : ModelItem<AudioAssetPropertiesModel>, IAud
         : base(model)
     {
     }
+    /// <summary>A new asset's properties (see the parameterless constructor).</summary>
+    public static IAudioProperties Create() => new AudioProperties();
+
     public AudioProperties(AudioProperties other, CopyOptions copyOptions)
         : base(new AudioAssetPropertiesModel())
     {
