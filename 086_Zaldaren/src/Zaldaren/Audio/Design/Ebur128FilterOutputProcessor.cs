@@ -18,7 +18,7 @@ internal sealed class Ebur128FilterOutputProcessor : BaseOutputProcessor
         var line = e.Data?.Trim();
         if (line == null)
             return;
-        if (line.StartsWith("Summary:"))
+        if (line.EndsWith("Summary:"))
             inSummary = true;
         else if (inSummary && line.StartsWith("I:") && line.EndsWith("LUFS")
                  && double.TryParse(line.Substring(2, line.Length - 6).Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out var lufs))
