@@ -29,6 +29,9 @@ using MenuItem = Zaldaren.Ribbon.Items.Menuing.MenuItem;
 using WidgetBase = Zaldaren.Ribbon.Items.WidgetBase;
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
 
 namespace Zaldaren.Audio.Dialogs;
 
