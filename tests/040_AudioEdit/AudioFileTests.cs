@@ -10,14 +10,15 @@ using Zaldaren.Video.Encoder.FFMpeg;
 namespace Zaldaren.Tests.AudioEditor
 {
     /// <summary>
-    /// The editor's normalisation gain: FFmpeg's EBU R128 loudness of a file, taken to -23 LUFS.
+    /// The editor's audio files: their length, and the normalisation gain (FFmpeg's EBU R128
+    /// loudness of a file, taken to -23 LUFS).
     /// </summary>
-    public class AudioGainTests : IDisposable
+    public class AudioFileTests : IDisposable
     {
         private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "gain-" + Path.GetRandomFileName())).FullName;
 
         // The encoder's own setting for where the FFmpeg tools are: here, the installed ones.
-        static AudioGainTests()
+        static AudioFileTests()
         {
             FfmpegPaths.EncoderExeDirectory = Environment.GetEnvironmentVariable("PATH")!
                 .Split(Path.PathSeparator)
@@ -25,6 +26,14 @@ namespace Zaldaren.Tests.AudioEditor
         }
 
         public void Dispose() => Directory.Delete(dir, true);
+
+        [Fact]
+        public void LengthOfAWaveAndOfAnMp3File()
+        {
+            Assert.Equal(3000, AudioConversion.GetDurationInMs(Sine("tone.wav", 0.5)));
+            // The encoder adds up to a frame (26 ms) of padding at each end.
+            Assert.InRange(AudioConversion.GetDurationInMs(Sine("tone.mp3", 0.5, "-c:a libmp3lame -b:a 128k")), 2990, 3080);
+        }
 
         [Fact]
         public void GainOfAQuieterRecordingIsHigherByTheLevelDifference()
@@ -47,11 +56,11 @@ namespace Zaldaren.Tests.AudioEditor
             Assert.Null(new AudioGainCalculator(new FileSystemWrapper()).CalculateGain(Path.Combine(dir, "none.wav")));
         }
 
-        private string Sine(string name, double volume)
+        private string Sine(string name, double volume, string codec = "")
         {
             var output = Path.Combine(dir, name);
             using var process = Process.Start(new ProcessStartInfo("ffmpeg",
-                $"-nostdin -loglevel error -y -f lavfi -i sine=frequency=440:sample_rate=44100:duration=3 -af volume={volume.ToString(System.Globalization.CultureInfo.InvariantCulture)} -ac 1 \"{output}\"")
+                $"-nostdin -loglevel error -y -f lavfi -i sine=frequency=440:sample_rate=44100:duration=3 -af volume={volume.ToString(System.Globalization.CultureInfo.InvariantCulture)} -ac 1 {codec} \"{output}\"")
             {
                 UseShellExecute = false,
                 RedirectStandardError = true,
