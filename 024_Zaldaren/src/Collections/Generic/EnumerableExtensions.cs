@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+
+namespace Zaldaren.Collections.Generic;
+
+/// <summary>
+/// Extension methods for <see cref="IEnumerable{T}" />.
+/// </summary>
+public static class EnumerableExtensions
+{
+    /// <summary>
+    /// Runs <paramref name="action" /> on each item, in order.
+    /// </summary>
+    public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+    {
+        foreach (var item in source)
+            action(item);
+    }
+}
