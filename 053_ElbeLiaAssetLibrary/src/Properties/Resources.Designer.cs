@@ -48,6 +48,12 @@ namespace ElbeLia.AssetLibrary.Properties {
             }
         }
         
+        internal static string ElapsedTimeFormat {
+            get {
+                return ResourceManager.GetString("ElapsedTimeFormat", resourceCulture);
+            }
+        }
+        
         internal static string EditCaptionCommandText {
             get {
                 return ResourceManager.GetString("EditCaptionCommandText", resourceCulture);

@@ -16,7 +16,7 @@ namespace ElbeLia.AssetLibrary.Views
         /// <summary>
         /// Cached on first use by the Storyboard property so the resource lookup runs once.
         /// </summary>
-        private Storyboard storyboard;
+        private System.Windows.Media.Animation.Storyboard storyboard;
 
         /// <summary>
         /// Starts playback from idle, resumes from a pause, and restarts a stopped clock; a clock
@@ -108,13 +108,13 @@ namespace ElbeLia.AssetLibrary.Views
 
         private bool IsUpdatingTime { get; set; }
 
-        private Storyboard Storyboard
+        private System.Windows.Media.Animation.Storyboard Storyboard
         {
             get
             {
                 // Resolved lazily because the resource is only reachable after
                 // InitializeComponent; a missing or non-Storyboard resource yields null.
-                return this.storyboard ?? (this.storyboard = this.FindResource("Storyboard") as Storyboard);
+                return this.storyboard ?? (this.storyboard = this.FindResource("Storyboard") as System.Windows.Media.Animation.Storyboard);
             }
         }
 
