@@ -1,0 +1,27 @@
+using System;
+using System.Windows;
+using System.Windows.Interop;
+
+namespace Zaldaren.Wpf.View
+{
+    /// <summary>
+    /// A window shown modally, centred over its parent: a WPF window or a native (Windows Forms)
+    /// window handle.
+    /// </summary>
+    public class DialogWindow : System.Windows.Window
+    {
+        public bool? ShowCenteredDialog(IntPtr parentWindow)
+        {
+            new WindowInteropHelper(this).Owner = parentWindow;
+            WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            return ShowDialog();
+        }
+
+        public bool? ShowCenteredDialog(System.Windows.Window parentWindow)
+        {
+            Owner = parentWindow;
+            WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            return ShowDialog();
+        }
+    }
+}

@@ -1,0 +1,44 @@
+#pragma warning disable 1591
+
+namespace ElbeLia.AssetLibrary.Views {
+    
+    
+    /// <summary>
+    /// TranslateMediaWarningDialog
+    /// </summary>
+    internal partial class TranslateMediaWarningDialog : System.Windows.Markup.IComponentConnector {
+        
+        internal Zaldaren.Wpf.Controls.MarkdownTextBlock WarningText;
+        
+        private bool _contentLoaded;
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.4.0")]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/ElbeLia.AssetLibrary;component/views/translatemediawarningdialog.xaml", System.UriKind.Relative);
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.4.0")]
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            switch (connectionId)
+            {
+            case 1:
+            this.WarningText = ((Zaldaren.Wpf.Controls.MarkdownTextBlock)(target));
+            return;
+            }
+            this._contentLoaded = true;
+        }
+    }
+}
+
+#pragma warning restore 1591
