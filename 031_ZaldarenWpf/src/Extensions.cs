@@ -15,7 +15,7 @@ public static class Extensions
 	/// Wraps the WPF handle so Windows Forms APIs that expect an IWin32Window can parent to this
 	/// window.
 	/// </summary>
-	public static IWin32Window AsLegacyWindow(this Window window)
+	public static IWin32Window AsLegacyWindow(this System.Windows.Window window)
 	{
 		var legacyWindow = new NativeWindow();
 		legacyWindow.AssignHandle(new System.Windows.Interop.WindowInteropHelper(window).Handle);
