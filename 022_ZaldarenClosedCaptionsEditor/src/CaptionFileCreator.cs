@@ -2,6 +2,7 @@ using Zaldaren.ClosedCaptions;
 using Zaldaren.ClosedCaptions.Formats;
 using Zaldaren.Configuration;
 using Zaldaren.IO;
+using Zaldaren.ThreeSixty.Model;
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,6 @@
 using Zaldaren.ClosedCaptions;
 using System;
+using System.Linq;
 using System.Collections.Generic;
 
 namespace Zaldaren.ClosedCaptionsEditor;

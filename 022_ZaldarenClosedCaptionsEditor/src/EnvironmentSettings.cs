@@ -1,6 +1,7 @@
 using System.IO;
 using Zaldaren.ClosedCaptionsEditor.Properties;
 using Zaldaren.IO;
+using Zaldaren.Windows.Forms;
 using System;
 
 namespace Zaldaren.ClosedCaptionsEditor;

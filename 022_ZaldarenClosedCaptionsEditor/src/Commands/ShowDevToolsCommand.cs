@@ -1,5 +1,5 @@
 using Zaldaren.ClosedCaptionsEditor.ViewModel;
-using Zaldaren.Configuration.Instances;
+using static Zaldaren.Configuration.Instances;
 
 namespace Zaldaren.ClosedCaptionsEditor.Commands;
 

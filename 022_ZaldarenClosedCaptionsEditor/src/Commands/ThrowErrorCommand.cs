@@ -1,4 +1,5 @@
-using Zaldaren.Configuration.Instances;
+using System;
+using static Zaldaren.Configuration.Instances;
 
 namespace Zaldaren.ClosedCaptionsEditor.Commands;
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Buffers;
 using System.Buffers.Binary;
 using System.IO;

@@ -9,7 +9,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Zaldaren.ClosedCaptions;
-using Zaldaren.Configuration.Instances;
+using static Zaldaren.Configuration.Instances;
 
 namespace Zaldaren.ClosedCaptionsEditor.ViewModel;
 

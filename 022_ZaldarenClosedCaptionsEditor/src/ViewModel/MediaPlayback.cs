@@ -1,6 +1,6 @@
 using System;
 using Zaldaren.ClosedCaptionsEditor.View;
-using Zaldaren.Configuration.Instances;
+using static Zaldaren.Configuration.Instances;
 
 namespace Zaldaren.ClosedCaptionsEditor.ViewModel;
 
