@@ -1,4 +1,5 @@
 using System;
+using Polyfills;
 using System.Buffers.Binary;
 using System.IO;
 using System.Text;
