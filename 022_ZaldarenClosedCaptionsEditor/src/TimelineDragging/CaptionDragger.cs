@@ -4,7 +4,7 @@ using System.Reactive.Subjects;
 using Zaldaren.ClosedCaptions;
 using Zaldaren.ClosedCaptionsEditor.ViewModel;
 using Zaldaren.ThreeSixty.Model;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
+using EventArgs = System.EventArgs;
 using System;
 
 namespace Zaldaren.ClosedCaptionsEditor.TimelineDragging;
@@ -139,7 +139,7 @@ public sealed class CaptionDragger : INotifyPropertyChanged
 
     private void NotifyCaptionAdjusted(TimeSpan playheadTime)
     {
-        OnCaptionAdjusted(EventArgs.Create(playheadTime));
+        OnCaptionAdjusted(System.EventArgs.Create(playheadTime));
     }
 
     private void OnCaptionAdjusted(EventArgs<TimeSpan> eventArgs)

@@ -481,7 +481,7 @@ public sealed class ClosedCaptionDocument
         }
 
         // Raised even while Loading, so listeners are told of every change.
-        Changed?.Invoke(this, EventArgs.Empty);
+        Changed?.Invoke(this, System.EventArgs.Empty);
     }
 
     private static void IgnoreCommandExecution(object sender, ExecutedRoutedEventArgs e)
