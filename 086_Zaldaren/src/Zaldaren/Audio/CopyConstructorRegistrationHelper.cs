@@ -1,5 +1,7 @@
 using Zaldaren.Audio.Design;
+using Zaldaren.Runtime.Serialization;
 using Zaldaren.Audio;
+using Zaldaren.Audio.DataModel.Design;
 using System;
 
 namespace Zaldaren.Audio

@@ -14,7 +14,6 @@ using Zaldaren.IO;
 using Zaldaren.Model;
 using Zaldaren.Resources;
 using Zaldaren.Ribbon;
-using Zaldaren.Ribbon.Items.Containers.Ribbons;
 using Zaldaren.Ribbon.Items.Containers.Strips;
 using Zaldaren.Ribbon.Items.Menuing;
 using Zaldaren.Ribbon.ToolTips;
@@ -23,7 +22,6 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.VisualStyles;
-using Zaldaren.Ribbon.UI;
 using Label = Zaldaren.Ribbon.Items.Label;
 using MainMenuItem = Zaldaren.Ribbon.Items.MainMenuItem;
 using Menu = Zaldaren.Ribbon.Items.Menuing.Menu;
@@ -31,6 +29,9 @@ using MenuItem = Zaldaren.Ribbon.Items.Menuing.MenuItem;
 using WidgetBase = Zaldaren.Ribbon.Items.WidgetBase;
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
 
 namespace Zaldaren.Audio.Dialogs;
 
@@ -41,7 +42,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
     /// </summary>
     private const string ExportFolderSettingName = "AudioEditorExportFolder";
 
-    protected override InProductContentId? InProductContentId => Zaldaren.Model.InProductContentId.AudioEditor;
+    protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.AudioEditor;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="AudioEditorForm"/> class.

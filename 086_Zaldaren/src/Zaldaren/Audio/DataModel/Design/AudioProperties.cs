@@ -10,10 +10,7 @@ using Zaldaren.DataModel;
 using Zaldaren.DataModel.Design.Media;
 using Zaldaren.Runtime.Serialization;
 using System.Runtime.Serialization;
-using Zaldaren.Commands;
-using Zaldaren.InteropServices;
 using Zaldaren.DataModel.Design;
-using Zaldaren.Design.Interactivity;
 
 namespace Zaldaren.Audio.DataModel.Design;
 
@@ -62,6 +59,16 @@ public sealed class AudioProperties : ModelItem<AudioAssetPropertiesModel>, IAud
         : base(model)
     {
     }
+    /// <summary>A new asset's properties (see the parameterless constructor).</summary>
+    public static IAudioProperties Create() => new AudioProperties();
+
+    public AudioProperties(AudioProperties other, CopyOptions copyOptions)
+        : base(new AudioAssetPropertiesModel())
+    {
+        Model.CopyFrom(other.Model);
+        bits = other.bits;
+    }
+
     private AudioProperties(SerializationInfo info, StreamingContext context)
         : base(info, context)
     {
