@@ -9,7 +9,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Zaldaren.ClosedCaptions;
-using Zaldaren.Configuration.Instances;
+using static Zaldaren.Configuration.Instances;
 
 namespace Zaldaren.ClosedCaptionsEditor.ViewModel;
 
@@ -481,7 +481,7 @@ public sealed class ClosedCaptionDocument
         }
 
         // Raised even while Loading, so listeners are told of every change.
-        Changed?.Invoke(this, EventArgs.Empty);
+        Changed?.Invoke(this, System.EventArgs.Empty);
     }
 
     private static void IgnoreCommandExecution(object sender, ExecutedRoutedEventArgs e)
