@@ -491,13 +491,13 @@ namespace Zaldaren.Globalization
                         }
 
                         // The OR keeps any status flags set while the target was being set.
-                        args.Status |= TranslationStatus.Updated;
+                        args.Status |= TranslationStatus.Applied;
                     }
                     catch (Exception e)
                     {
                         // A failed set is logged, but it still counts and still adds its task.
                         // Failures caught by the outer catch count nothing.
-                        args.Status = TranslationStatus.Error;
+                        args.Status = TranslationStatus.Failed;
                         LogException(e, targetLanguage, projectId, translationUnit, translationLoader, content);
                     }
 

@@ -24,7 +24,7 @@ namespace Zaldaren.Globalization.HumanTranslationReview
         {
             // A null input returns null rather than throwing. For example, "a.b.c" becomes
             // "a_b_c".
-            return value?.Replace(".", "_", StringComparison.Ordinal);
+            return value?.Replace(".", "_");
         }
 
         #endregion Methods

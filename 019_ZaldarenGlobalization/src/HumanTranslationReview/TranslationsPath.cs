@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Collections.Generic;
 namespace Zaldaren.Globalization.HumanTranslationReview
 {
@@ -107,9 +109,9 @@ namespace Zaldaren.Globalization.HumanTranslationReview
         /// Gets the unique identifier for the translation path, constructed by joining all non-empty values from the
         /// path list (excluding the object type) using a period ('.').
         /// </summary>
-        public string PathTranslationId => PathList
+        public string PathTranslationId => string.Join(".", PathList
             .Skip(1)
-            .JoinNonEmpty(".");
+            .Where(value => !string.IsNullOrEmpty(value)));
 
         #endregion Properties
 

@@ -13,6 +13,10 @@ public enum TranslationStatus
     FailedToRegenAudio = 2,
     Failed = 4,
     /// <summary>
+    /// Set on a reviewer's edit imported as is: the target was not checked against the source.
+    /// </summary>
+    SourceAlignmentValidationSkipped = 8,
+    /// <summary>
     /// This combined value is 3. Testing equality with Applied misses it, so use HasFlag(Applied)
     /// to include it.
     /// </summary>

@@ -5,6 +5,8 @@ using Zaldaren.Enums;
 using Zaldaren.Text;
 using Zaldaren.Text.Xml;
 using DocumentFormat.OpenXml.Wordprocessing;
+using BlockStyle = Zaldaren.Text.Xml.BlockStyle;
+using SpanStyle = Zaldaren.Text.Xml.SpanStyle;
 
 namespace Zaldaren.Globalization.Internal.Word;
 
