@@ -126,7 +126,7 @@ namespace Zaldaren.Globalization.Internal.Xliff.Legacy
             {
                 if (match.Value.StartsWith(commentStartPattern, StringComparison.Ordinal))
                 {
-                    value = value.Replace(match.Value, string.Empty, StringComparison.Ordinal);
+                    value = value.Replace(match.Value, string.Empty);
                 }
             }
 
