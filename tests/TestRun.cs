@@ -23,6 +23,8 @@ namespace Zaldaren.Tests
         [ModuleInitializer]
         internal static void Start()
         {
+            // What every program sets at its start, before any form's statics are made.
+            Zaldaren.Configuration.IDE.DesignMode = false;
             var ready = new ManualResetEventSlim();
             Thread = new Thread(() =>
             {

@@ -44,7 +44,7 @@ namespace Zaldaren.Tests.Licensing
         {
             T result = default;
             Exception error = null;
-            var thread = new Thread(() =>
+            Action body = () =>
             {
                 using (var scope = BeginLicensingScope())
                 using (var sessions = new BehaviorSubject<ISession>(new NoSubscriptionSession()))
@@ -77,10 +77,13 @@ namespace Zaldaren.Tests.Licensing
                         Factory.Dispose();
                     }
                 }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromSeconds(30)), "The signed-out box did not close.");
+            };
+            using (var done = new ManualResetEventSlim())
+            {
+                // Mono's Windows Forms serve every form of the process from the tests' one thread.
+                WindowsFormsThread.Context.Post(_ => { body(); done.Set(); }, null);
+                Assert.True(done.Wait(TimeSpan.FromSeconds(30)), "The signed-out box did not close.");
+            }
             if (error != null)
                 throw new Exception("The licence check failed.", error);
             return result;
