@@ -1,5 +1,4 @@
 using System;
-using Zaldaren.Bridgewater.Player.Objects.Players;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player;

@@ -8,6 +8,7 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Imaging.Text.Records;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
+using TextDirection = Zaldaren.Enums.TextDirection;
 using Zaldaren.Model.Text;
 using Zaldaren.Progress;
 using Zaldaren.Translation;
@@ -217,7 +218,7 @@ public interface IPlayerService : IPlayerServiceState
     /// Adds a window to the document and returns it. This only has to be created once on an engine property to have access to
     /// change the engine dynamically on the stage. Otherwise it may be ok to set the engine at publish time.
     /// </summary>
-    bwWindow AddWindow(string id, string linkId, int width, int height, eAlign align = eAlign.Top, eVAlign vAlign = eVAlign.Top, eAlignTo alignTo = eAlignTo.Document);
+    bwWindow AddWindow(string id, string linkId, int width, int height, eAlign align = eAlign.left, eVAlign vAlign = eVAlign.top, eAlignTo alignTo = eAlignTo.content);
 
     /// <summary>
     /// Adds a variable on a slide. resume is true by default.

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Zaldaren.Bridgewater.Player.Objects.Players;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Collections.Generic;
 using System.Runtime.Serialization;

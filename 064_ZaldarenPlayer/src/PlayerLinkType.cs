@@ -1,4 +1,4 @@
-using Zaldaren.Bridgewater;
+using Frame = Zaldaren.Bridgewater.Frame;
 
 namespace Zaldaren.Player;
 

@@ -3,7 +3,6 @@ using Zaldaren.Bridgewater;
 using Zaldaren.Bridgewater.Frame;
 using Zaldaren.Bridgewater.Player;
 using Zaldaren.Bridgewater.Player.Vector;
-using Zaldaren.Bridgewater.Player.Vector.Shapes;
 using Zaldaren.Model.Text;
 using Zaldaren.Player.Fonts;
 using Zaldaren.Runtime.InteropServices;

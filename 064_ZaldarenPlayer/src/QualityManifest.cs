@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Zaldaren.Bridgewater.Utilities;
 
 namespace Zaldaren.Player;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Zaldaren.Model.Name;
 
 namespace Zaldaren.Player;
 

@@ -3,9 +3,7 @@ using System.Linq;
 using System;
 using System.Drawing;
 using Zaldaren.Bridgewater.Player.Objects.Data;
-using Zaldaren.Bridgewater.Utilities;
 using Zaldaren.Drawing.Imaging.Text.Records;
-using Zaldaren.Drawing.Presentation.Text;
 using Zaldaren.Model.Text;
 using Zaldaren.Drawing.Text;
 

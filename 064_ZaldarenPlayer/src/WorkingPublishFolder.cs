@@ -1,5 +1,5 @@
 using System.IO;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using JetBrains.Annotations;
 
 namespace Zaldaren.Player;

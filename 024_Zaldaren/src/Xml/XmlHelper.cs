@@ -1,5 +1,7 @@
 using System;
 using System.Globalization;
+using System.IO;
+using System.Runtime.Serialization;
 using System.Xml;
 
 namespace Zaldaren.Xml
@@ -22,5 +24,23 @@ namespace Zaldaren.Xml
         /// The value of the node's attribute <paramref name="name" />, or an empty string when the node has none.
         /// </summary>
         public static string GetAttribute(this XmlNode node, string name) => GetAttribute(node, name, null);
+
+        /// <summary>
+        /// Writes the value to the file (replacing it) as indented XML with a data contract serializer.
+        /// </summary>
+        public static void WriteXmlUsingDataContract<T>(FileInfo file, T value)
+        {
+            using XmlWriter writer = XmlWriter.Create(file.FullName, new XmlWriterSettings { Indent = true });
+            new DataContractSerializer(typeof(T)).WriteObject(writer, value);
+        }
+
+        /// <summary>
+        /// Reads a value written by <see cref="WriteXmlUsingDataContract{T}" />.
+        /// </summary>
+        public static T ReadXmlUsingDataContract<T>(FileInfo file)
+        {
+            using XmlReader reader = XmlReader.Create(file.FullName);
+            return (T)new DataContractSerializer(typeof(T)).ReadObject(reader);
+        }
     }
 }

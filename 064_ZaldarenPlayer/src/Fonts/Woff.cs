@@ -2,7 +2,6 @@ using Zaldaren.Configuration;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.DirectWrite;
 using Zaldaren.Drawing.Text;
-using Zaldaren.Exceptions;
 using static Zaldaren.Instances;
 using Zaldaren.Player.Fonts.Diagnostics;
 using Zaldaren.Runtime.InteropServices;

@@ -321,12 +321,12 @@ public static class PlayerStringDataRegistry
                 Resources.KnownPlayerStringSelectAnOption),
             Generate(KnownFrameDefString.acc_played, Resources.KnownPlayerStringPlayed)
                 .WithTokens(
-                    "%time%"),
+                    ["%time%"]),
             Generate(
                     KnownFrameDefString.acc_correct_choice,
                     Resources.KnownPlayerStringCorrectChoice)
                 .WithTokens(
-                    "%answer%"),
+                    ["%answer%"]),
         ];
     }
 
