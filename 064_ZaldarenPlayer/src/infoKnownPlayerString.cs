@@ -3,6 +3,8 @@ using Zaldaren.Resources.Properties;
 
 namespace Zaldaren.Player;
 
+using Resources = global::Zaldaren.Resources.Properties.Resources;
+
 /// <summary>
 /// Maps each known player caption or button to its localized resource text. A new KnownPlayerString
 /// member must get an arm here, or the player shows the raw member name instead of translated text.
@@ -46,7 +48,7 @@ public static class InfoKnownPlayerString
             KnownPlayerString.PrintPromptTitle => Resources.KnownPlayerStringPrintPromptTitle,
             KnownPlayerString.PrintResults => Resources.KnownPlayerStringPrintResults,
             KnownPlayerString.ResultsFeedBackTitle => Resources.KnownPlayerStringResultsFeedBackTitle,
-            KnownPlayerString.ResumeClassicPlayer => Resources.KnownPlayerStringResumeClassicPlayer,
+            KnownPlayerString.ResumePlayer => Resources.KnownPlayerStringResumeClassicPlayer,
             KnownPlayerString.ResumePlayerText => Resources.KnownPlayerStringResumePlayerText,
             KnownPlayerString.RetryQuiz => Resources.KnownPlayerStringRetryQuiz,
             KnownPlayerString.Review => Resources.KnownPlayerStringReview,
