@@ -66,6 +66,13 @@ namespace Zaldaren.Bridgewater.Player
             set { m_lScenes = value; }
         }
 
+        /// <summary>
+        /// The slides kept outside the scenes (question banks); null when there are none.
+        /// </summary>
+        [XmlElement(bwSlideBank.XML_NODE_NAME)]
+        [JsonProperty(PropertyName = bwSlideBank.XML_NODE_NAME)]
+        public bwSlideBank SlideBank { get; set; }
+
         public void AddScene(bwScene scene)
         {
             if (m_lScenes == null)
