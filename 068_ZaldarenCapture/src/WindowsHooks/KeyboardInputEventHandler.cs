@@ -6,4 +6,4 @@ namespace Zaldaren.Capture.WindowsHooks;
 /// Used by the KeyboardHook class to notify subscribers when a user
 /// presses a key.
 /// </summary>
-public delegate void KeyboardInputEventHandler(int markerid, int index, int nCode, nint wParam, user32.KBDLLHOOKSTRUCT kbhook);
+internal delegate void KeyboardInputEventHandler(int markerid, int index, int nCode, nint wParam, user32.KBDLLHOOKSTRUCT kbhook);
