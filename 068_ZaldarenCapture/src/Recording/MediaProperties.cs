@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using Zaldaren.Video.Encoder;
-using Zaldaren.Video.Encoder.Capture;
 using Zaldaren.Video.Encoder.MediaInfo;
 using Zaldaren.Configuration;
 
