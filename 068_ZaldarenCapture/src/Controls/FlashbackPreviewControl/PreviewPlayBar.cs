@@ -1,6 +1,5 @@
 namespace Zaldaren.Capture.Controls.FlashbackPreviewControl;
 
-using Zaldaren.UX;
 
 /// <summary>
 /// Handler for a timer event between the play bar and preview host.

@@ -1,7 +1,6 @@
 namespace Zaldaren.Capture.Forms.ScreenRegion;
 
 
-using Zaldaren.UX;
 
 /// <summary>
 /// Capture area has changed, notify any subscribers.

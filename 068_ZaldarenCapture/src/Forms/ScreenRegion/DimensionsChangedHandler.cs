@@ -1,6 +1,5 @@
 namespace Zaldaren.Capture.Forms.ScreenRegion;
 
-using Zaldaren.UX;
 
 /// <summary>
 /// Event to representing change in dimensions
