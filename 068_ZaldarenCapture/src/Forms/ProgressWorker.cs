@@ -68,7 +68,7 @@ namespace Zaldaren.Capture.Forms
             // drops any late BeginInvoke updates queued behind it.
             reportProgress = true;
             this.NotifyDoWork(this.worker, e);
-            this.UpdateProgress(100, Resources.Finished);
+            this.UpdateProgress(100, Properties.Resources.Finished);
             reportProgress = false;
 
             this.result = e.Result;
@@ -202,7 +202,7 @@ namespace Zaldaren.Capture.Forms
 
             this.completedEvent.Reset();
 
-            this.UpdateProgress(0, Resources.Starting);
+            this.UpdateProgress(0, Properties.Resources.Starting);
             this.Text = title;
             // The worker is started before the dialog is shown, so the work may begin before the
             // form is visible; wait on formAvailable if that matters.

@@ -69,7 +69,7 @@ namespace Zaldaren.Capture.ImageCapture
 
                 // Draw window into our memory DC.
                 gdi32.BitBlt(new HandleRef(null, hdcDest), 0, 0, rect.Width, rect.Height, 
-                             new HandleRef(null, hdcSrc), rect.Left, rect.Top, (RasterOp)Constants.SRCCOPY);
+                             new HandleRef(null, hdcSrc), rect.Left, rect.Top, RasterOp.SRCCOPY);
 
                 // return the bitmap as Bitmap
                 return BitmapWrapper.FromHBitmap(hBitmap, hdcDest);
