@@ -97,7 +97,7 @@ namespace Zaldaren.Video.Encoding
                 return this.Time.CompareTo(otherCuePoint.Time);
             }
             // Comparing with null or a non-CuePoint throws rather than returning an ordering.
-            throw new ArgumentException(Resources.ObjectNotCuePoint);
+            throw new ArgumentException(Properties.Resources.ObjectNotCuePoint);
         }
         #endregion
     }

@@ -29,7 +29,7 @@ namespace Zaldaren.Video.Encoding
             if (encoder == "FFmpeg")
                 currentVideoEncoder = new FFmpegVideoEncoder();
             else
-                throw new NotSupportedException(string.Format(Resources.InvalidEncoder, encoder));
+                throw new NotSupportedException(string.Format(Properties.Resources.InvalidEncoder, encoder));
         }
         #endregion
 
@@ -219,7 +219,7 @@ namespace Zaldaren.Video.Encoding
         {
             // Input must have been loaded first, either directly or through the XML load.
             if (InputVideoInfo == null)
-                throw new ArgumentNullException("inputVideoInfo", Resources.InputVideoInfoEncoderIsNull);
+                throw new ArgumentNullException("inputVideoInfo", Properties.Resources.InputVideoInfoEncoderIsNull);
             currentVideoEncoder.ImageOverlay = imageOverlay;
             currentVideoEncoder.CuePoints = cuePoints;
             currentVideoEncoder.CroppingWindow = croppingWindow;
@@ -247,7 +247,7 @@ namespace Zaldaren.Video.Encoding
             };
             encodingTimer.Elapsed += EncodeASyncMonitor;
             if (string.IsNullOrEmpty(outputFileLocation))
-                throw new ArgumentNullException(OutputFileLocation, Resources.OutputFileLocationIsNull);
+                throw new ArgumentNullException(OutputFileLocation, Properties.Resources.OutputFileLocationIsNull);
             // Settings are pushed before the timer starts so the first poll sees a configured
             // encoder.
             PrepareForEncoding();

@@ -9,8 +9,8 @@ namespace Zaldaren.Video.Encoding
         IVideoCroppingWindow CroppingWindow { get; set; }
         AudioEncodingMethod AudioEncodingMethod { get; set; }
         VideoEncodingMethod VideoEncodingMethod { get; set; }
-        Encoder.ExportVideoFormat VideoEncodingFormat { get; set; }
-        Encoder.IVideoInfo InputVideoInfo { get; set; }
+        Zaldaren.Video.Encoder.ExportVideoFormat VideoEncodingFormat { get; set; }
+        Zaldaren.Video.Encoder.IVideoInfo InputVideoInfo { get; set; }
         string OutputFileLocation { get; set; }
         ImageOverlay ImageOverlay { get; set; }
         bool ContentEquals(IEncoder encoder);

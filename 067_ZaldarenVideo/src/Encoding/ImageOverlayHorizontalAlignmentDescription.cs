@@ -21,13 +21,13 @@ namespace Zaldaren.Video.Encoding
             switch (imageOverlayHorizontalAlignment)
             {
                 case ImageOverlayHorizontalAlignment.None:
-                    return Resources.None;
+                    return Properties.Resources.None;
                 case ImageOverlayHorizontalAlignment.Left:
-                    return Resources.Left;
+                    return Properties.Resources.Left;
                 case ImageOverlayHorizontalAlignment.Center:
-                    return Resources.Center;
+                    return Properties.Resources.Center;
                 case ImageOverlayHorizontalAlignment.Right:
-                    return Resources.Right;
+                    return Properties.Resources.Right;
                 default:
                     // The parameter name is passed as a string literal, so it must be kept in step
                     // if the parameter is renamed.

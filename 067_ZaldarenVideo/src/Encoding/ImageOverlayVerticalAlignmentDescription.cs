@@ -21,13 +21,13 @@ namespace Zaldaren.Video.Encoding
             switch (encodingTypeAlignment)
             {
                 case ImageOverlayVerticalAlignment.None:
-                    return Resources.None;
+                    return Properties.Resources.None;
                 case ImageOverlayVerticalAlignment.Top:
-                    return Resources.Top;
+                    return Properties.Resources.Top;
                 case ImageOverlayVerticalAlignment.Center:
-                    return Resources.Center;
+                    return Properties.Resources.Center;
                 case ImageOverlayVerticalAlignment.Bottom:
-                    return Resources.Bottom;
+                    return Properties.Resources.Bottom;
                 default:
                     // This literal matches the parameter name encodingTypeAlignment and must be
                     // renamed along with it.

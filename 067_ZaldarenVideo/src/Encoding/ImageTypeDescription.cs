@@ -21,15 +21,15 @@ namespace Zaldaren.Video.Encoding
             switch (imageType)
             {
                 case ImageType.None:
-                    return Resources.None;
+                    return Properties.Resources.None;
                 case ImageType.Jpeg:
-                    return Resources.Jpeg;
+                    return Properties.Resources.Jpeg;
                 case ImageType.Png:
-                    return Resources.Png;
+                    return Properties.Resources.Png;
                 case ImageType.Gif:
-                    return Resources.Gif;
+                    return Properties.Resources.Gif;
                 case ImageType.Bmp:
-                    return Resources.Bmp;
+                    return Properties.Resources.Bmp;
                 default:
                     throw new ArgumentOutOfRangeException("imageType");
             }

@@ -18,7 +18,7 @@ namespace Zaldaren.Video.Encoding
             // GetHashCode on an enum returns its underlying integer value. Dividing by 1000 is
             // integer division, so, for example, a value of 128000 is shown as 128 and 96500 as
             // 96.
-            return mp3BitRate == MP3BitRate.None ? Resources.None : string.Format(Resources.MP3BitRate, mp3BitRate.GetHashCode() / 1000);
+            return mp3BitRate == MP3BitRate.None ? Properties.Resources.None : string.Format(Properties.Resources.MP3BitRate, mp3BitRate.GetHashCode() / 1000);
         }
         #endregion
     }

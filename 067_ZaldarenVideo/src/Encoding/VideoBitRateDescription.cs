@@ -17,7 +17,7 @@ namespace Zaldaren.Video.Encoding
         {
             // This uses the same formatting as the MP3 rate: the underlying integer value is
             // divided by 1000 with integer division. For example, 1500000 is shown as 1500.
-            return videoBitRate == VideoBitRate.None ? Resources.None : string.Format(Resources.MP3BitRate, videoBitRate.GetHashCode() / 1000);
+            return videoBitRate == VideoBitRate.None ? Properties.Resources.None : string.Format(Properties.Resources.MP3BitRate, videoBitRate.GetHashCode() / 1000);
         }
         #endregion
     }

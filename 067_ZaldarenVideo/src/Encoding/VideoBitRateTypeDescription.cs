@@ -21,13 +21,13 @@ namespace Zaldaren.Video.Encoding
             switch (videoBitRateType)
             {
                 case VideoBitRateType.None:
-                    return Resources.None;
+                    return Properties.Resources.None;
                 case VideoBitRateType.Constant:
-                    return Resources.VideoBitRateTypeCbr;
+                    return Properties.Resources.VideoBitRateTypeCbr;
                 case VideoBitRateType.VariableOnePass:
-                    return Resources.VideoBitRateTypeVbr1;
+                    return Properties.Resources.VideoBitRateTypeVbr1;
                 case VideoBitRateType.VariableTwoPasses:
-                    return Resources.VideoBitRateTypeVbr2;
+                    return Properties.Resources.VideoBitRateTypeVbr2;
                 default:
                     throw new ArgumentOutOfRangeException("videoBitRateType");
             }

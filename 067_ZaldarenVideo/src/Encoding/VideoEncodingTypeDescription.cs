@@ -1,3 +1,4 @@
+using System;
 namespace Zaldaren.Video.Encoding;
 
 public static class VideoEncodingTypeDescription

@@ -731,6 +731,33 @@ namespace Zaldaren.Video.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to FLV.
+        /// </summary>
+        internal static string Flv {
+            get {
+                return ResourceManager.GetString("Flv", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to MP4.
+        /// </summary>
+        internal static string Mp4 {
+            get {
+                return ResourceManager.GetString("Mp4", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SWF.
+        /// </summary>
+        internal static string Swf {
+            get {
+                return ResourceManager.GetString("Swf", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to JPG.
         /// </summary>
         internal static string Jpeg {
