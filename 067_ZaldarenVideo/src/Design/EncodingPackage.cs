@@ -19,17 +19,17 @@ namespace Zaldaren.Video.Design;
 [Serializable()]
 public sealed class EncodingPackage : IEncodingPackage, IXElementCreator, IDeepCloneable, ISerializable
 {
-  Encoder encoder;
+  Encoding.Encoder encoder;
 
   IEncoder IEncodingPackage.Encoder
   {
     get { return Encoder; }
     // A value that is not an Encoder becomes null rather than throwing, which leaves the package
     // without an encoder.
-    set { Encoder = value as Encoder; }
+    set { Encoder = value as Encoding.Encoder; }
   }
 
-  public Encoder Encoder
+  public Encoding.Encoder Encoder
   {
     get { return encoder; }
     set { encoder = value; }
@@ -256,7 +256,7 @@ public sealed class EncodingPackage : IEncodingPackage, IXElementCreator, IDeepC
   {
     ((IEncodingPackage)this).Encoder = 
       !String.IsNullOrEmpty(EncodingSetting) && EncodingSetting != EncodingSettings.AsIsSettingName ? 
-        Encoder.LoadFromXml(Path.Combine(EncodingSettings.UserSettingsPath, EncodingSetting + ".xml")) 
+        Encoding.Encoder.LoadFromXml(Path.Combine(EncodingSettings.UserSettingsPath, EncodingSetting + ".xml")) 
         : CreateAsIsEncoder();
 
     // The encoder holds the same TimeSlice and CroppingWindow instances as the package, not
@@ -423,7 +423,7 @@ public sealed class EncodingPackage : IEncodingPackage, IXElementCreator, IDeepC
   /// </summary>
   public static IEncodingPackage CreateDefaultEncodingPackage(string inputFileLocation)
   {
-    var package = new EncodingPackage() { Encoder = CreateDefaultEncoder() as Encoder, EncodingSetting = EncodingSettings.DefaultSettingName, InputFileLocation = inputFileLocation };
+    var package = new EncodingPackage() { Encoder = CreateDefaultEncoder() as Encoding.Encoder, EncodingSetting = EncodingSettings.DefaultSettingName, InputFileLocation = inputFileLocation };
     package.encoder.LoadInputVideo(inputFileLocation);
     if(!package.encoder.InputVideoInfo.HasVideo || package.encoder.InputVideoInfo.FrameSize.IsEmpty)
       throw new EncodingPackageException("The file " + inputFileLocation + " has no video.");
@@ -479,7 +479,7 @@ public sealed class EncodingPackage : IEncodingPackage, IXElementCreator, IDeepC
   /// </summary>
   static IEncoder CreateEncoder(string settingName)
   {
-    return Encoder.LoadFromXml(Path.Combine(EncodingSettings.UserSettingsPath, settingName + ".xml"));
+    return Encoding.Encoder.LoadFromXml(Path.Combine(EncodingSettings.UserSettingsPath, settingName + ".xml"));
   }
 
 

@@ -9,7 +9,7 @@ using Zaldaren.Video.Design.Dialogs;
 using Zaldaren.Video.Design.Interfaces;
 using Zaldaren.Video.Encoder;
 using Zaldaren.Video.Encoding;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using Microsoft.Extensions.Logging;
 
 namespace Zaldaren.Video.Design;
