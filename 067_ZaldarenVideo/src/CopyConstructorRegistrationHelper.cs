@@ -17,15 +17,15 @@ namespace Zaldaren.Video
 
 		void RegisterCopyConstructors() {
 			// Register each copy constructor
-			Zaldaren.Video.ObjectCloner.RegisterConstructor(typeof(Zaldaren.Video.Design.EncodingPackage),
+			Zaldaren.Runtime.Serialization.ObjectCloner.RegisterConstructor(typeof(Zaldaren.Video.Design.EncodingPackage),
 				new Func<object, CopyOptions, object>((other, copyOptions) => new Zaldaren.Video.Design.EncodingPackage((Zaldaren.Video.Design.EncodingPackage)other, copyOptions)));
 
 			// Each factory casts its argument to the registered type, so it must only be called
 			// with instances of that type.
-			Zaldaren.Video.ObjectCloner.RegisterConstructor(typeof(Zaldaren.Video.Encoding.VideoCroppingWindow),
+			Zaldaren.Runtime.Serialization.ObjectCloner.RegisterConstructor(typeof(Zaldaren.Video.Encoding.VideoCroppingWindow),
 				new Func<object, CopyOptions, object>((other, copyOptions) => new Zaldaren.Video.Encoding.VideoCroppingWindow((Zaldaren.Video.Encoding.VideoCroppingWindow)other, copyOptions)));
 
-			Zaldaren.Video.ObjectCloner.RegisterConstructor(typeof(Zaldaren.Video.Encoding.VideoTimeSlice),
+			Zaldaren.Runtime.Serialization.ObjectCloner.RegisterConstructor(typeof(Zaldaren.Video.Encoding.VideoTimeSlice),
 				new Func<object, CopyOptions, object>((other, copyOptions) => new Zaldaren.Video.Encoding.VideoTimeSlice((Zaldaren.Video.Encoding.VideoTimeSlice)other, copyOptions)));
 		}
 	}

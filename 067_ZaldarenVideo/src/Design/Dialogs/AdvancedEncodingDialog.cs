@@ -30,13 +30,13 @@ public sealed class AdvancedEncodingDialog : BaseDialogForm
 
         //initialize the ComboBox things
         TypeToUiConverter.FillComboWithEnum(comboBoxVideoEncodingMethod, typeof(VideoEncodingType),
-            String.Format("{0}, {1}, {2}", Resources.None, Resources.ConstantQuality, Resources.Lossless));
-        TypeToUiConverter.FillComboWithEnum(comboBoxVideoBitrate, typeof(VideoBitRate), Resources.None);
+            String.Format("{0}, {1}, {2}", Properties.Resources.None, Properties.Resources.ConstantQuality, Properties.Resources.Lossless));
+        TypeToUiConverter.FillComboWithEnum(comboBoxVideoBitrate, typeof(VideoBitRate), Properties.Resources.None);
 
         TypeToUiConverter.FillComboWithEnum(comboBoxAudioSampleRate, typeof(AudioSamplingRate),
-            String.Format("{0}, {1}", Resources.None, Resources.FivekHz));
-        TypeToUiConverter.FillComboWithEnum(comboBoxAudioBitrate, typeof(MP3BitRate), Resources.None);
-        TypeToUiConverter.FillComboWithEnum(comboBoxAudioChannels, typeof(AudioChannels), Resources.None);
+            String.Format("{0}, {1}", Properties.Resources.None, Properties.Resources.FivekHz));
+        TypeToUiConverter.FillComboWithEnum(comboBoxAudioBitrate, typeof(MP3BitRate), Properties.Resources.None);
+        TypeToUiConverter.FillComboWithEnum(comboBoxAudioChannels, typeof(AudioChannels), Properties.Resources.None);
         // This runs after every combo is filled, so the stored descriptions can match existing
         // items when they are selected.
         LoadSettings(null);
@@ -66,7 +66,7 @@ public sealed class AdvancedEncodingDialog : BaseDialogForm
         }
         else
         {
-            IEncoder settings = Encoder.LoadFromXml(settingsFile);
+            IEncoder settings = Encoding.Encoder.LoadFromXml(settingsFile);
             // The read-only flag is read from the file's attributes; the profile must already
             // exist, or the load or this call throws.
             bool isReadOnly = (File.GetAttributes(settingsFile) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
@@ -131,7 +131,7 @@ public sealed class AdvancedEncodingDialog : BaseDialogForm
         else
         {
             //auto-generate a custom profile name
-            var name = string.Format(Resources.XCustomProfileName, Path.GetFileNameWithoutExtension(settingsFile));
+            var name = string.Format(Properties.Resources.XCustomProfileName, Path.GetFileNameWithoutExtension(settingsFile));
             //ensure it's a different name than the params!
             string nameToSave;
             // The suffix starts at 1, so the first candidate is the generated name plus "1". If
@@ -162,7 +162,7 @@ public sealed class AdvancedEncodingDialog : BaseDialogForm
     /// <returns></returns>
     public IEncoder CreateEncoder()
     {
-        var encoder = new Encoder();
+        var encoder = new Encoding.Encoder();
         VideoEncodingMethod videoEncodingMethod = null;
         // Each combo must have a selected item here, because SelectedItem.ToString() is called
         // directly. The selected text is turned back into the enum value by its description.
@@ -270,12 +270,12 @@ public sealed class AdvancedEncodingDialog : BaseDialogForm
         // name never reaches the disk.
         if (EncodingSettings.IsProtectedName(fileName))
         {
-            MessageBoxEx.ShowWarning(string.Format(Resources.ERROR_SETTINGFILE_PROTECTED, fileName));
+            MessageBoxEx.ShowWarning(string.Format(Properties.Resources.ERROR_SETTINGFILE_PROTECTED, fileName));
             return;
         }
-        if (FileHelper.IsLegalName(fileNameAndExt) == false)
+        if (Zaldaren.IO.FileHelper.IsLegalName(fileNameAndExt) == false)
         {
-            MessageBoxEx.ShowWarning(string.Format(Resources.ERROR_SETTINGFILE_INVALID, fileName));
+            MessageBoxEx.ShowWarning(string.Format(Properties.Resources.ERROR_SETTINGFILE_INVALID, fileName));
             return;
         }
 
@@ -287,7 +287,7 @@ public sealed class AdvancedEncodingDialog : BaseDialogForm
         if (File.Exists(pathToSave))
         {
             //prompt to overwrite
-            if (MessageBoxEx.ShowWarning(string.Format(Resources.PROMPT_SETTINGFILE_OVERWRITE, fileName),
+            if (MessageBoxEx.ShowWarning(string.Format(Properties.Resources.PROMPT_SETTINGFILE_OVERWRITE, fileName),
                 MessageBoxButtons.YesNo) == DialogResult.No)
             {
                 return;
@@ -296,7 +296,7 @@ public sealed class AdvancedEncodingDialog : BaseDialogForm
 
         // Writing happens only after the overwrite prompt is answered Yes or no file exists.
         // Choosing No returns with the dialog still open and nothing written.
-        Encoder.SaveToXml(encoder, pathToSave);
+        Encoding.Encoder.SaveToXml(encoder, pathToSave);
 
         //update the user controls in the main form
         encodingSettingsUserControl.LoadSetting(fileName);
