@@ -244,7 +244,7 @@ public sealed class EncodingSettings
         package.Encoder.AudioEncodingMethod = newEncoder.AudioEncodingMethod;
         // The input is reloaded so InputVideoInfo and the cropping window refer to the package's
         // source before the scale is computed.
-        _ = package.Encoder.LoadInputVideo(package.InputFileLocation);
+        package.Encoder.LoadInputVideo(package.InputFileLocation);
 
         // create Rectangle based on cropping:
         var cropRect = package.CropEnabled
@@ -320,7 +320,7 @@ public sealed class EncodingSettings
             : Encoding.Encoder.LoadFromXml(Path.Combine(UserSettingsPath, settingName + ".xml"));
         encoder.OutputFileLocation = FileEnvironmentSettings.GetTempFileName(FileHelper.GetFileExtensionFromOutputFormat(outputFormat));
         encoder.VideoEncodingFormat = outputFormat;
-        _ = encoder.LoadInputVideo(video.SourceVideoFileName);
+        encoder.LoadInputVideo(video.SourceVideoFileName);
 
         // create Rectangle based on cropping:
         var cropRect = video.CroppingEnabled

@@ -13,8 +13,8 @@ public static class FileHelper
     {
         return videoFormat switch
         {
-            ExportVideoFormat.Mp4 => ".mp4",
-            ExportVideoFormat.WebM => ".webm",
+            ExportVideoFormat.H264MP4 => ".mp4",
+            ExportVideoFormat.VP9WEBM => ".webm",
             _ => ".mp4"
         };
     }

@@ -758,6 +758,24 @@ namespace Zaldaren.Video.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string named ERROR_VIDEO_NOT_FOUND.
+        /// </summary>
+        internal static string ERROR_VIDEO_NOT_FOUND {
+            get {
+                return ResourceManager.GetString("ERROR_VIDEO_NOT_FOUND", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string named VideoFileFilter.
+        /// </summary>
+        internal static string VideoFileFilter {
+            get {
+                return ResourceManager.GetString("VideoFileFilter", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to JPG.
         /// </summary>
         internal static string Jpeg {
