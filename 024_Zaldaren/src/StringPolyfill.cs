@@ -1,13 +1,13 @@
 using System;
 using System.Text;
 
-namespace Zaldaren.PublishToMp4;
+namespace Zaldaren;
 
 /// <summary>
 /// <c>string.Replace(string, string, StringComparison)</c> of newer .NET, which net48 and the
 /// served polyfill packages lack: replaces every match found with the given comparison.
 /// </summary>
-internal static class StringPolyfill
+public static class StringPolyfill
 {
     public static string Replace(this string text, string oldValue, string newValue, StringComparison comparisonType)
     {
