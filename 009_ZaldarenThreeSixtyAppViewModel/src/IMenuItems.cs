@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using Zaldaren.ThreeSixty.Design.ViewModel;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel;
 

@@ -8,7 +8,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel;
 /// </summary>
 public interface IUpdateAppProgressLabel : ILabel
 {
-    IProgressBar ProgressBar { get; }
+    Wpf.ViewModel.IProgressBar ProgressBar { get; }
 
     IMultiDpiImageSelector MarqueeImage { get; }
 

@@ -3,12 +3,11 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
 
 using Zaldaren.ThreeSixty.Common.Sessions;
 using Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel;
 using Zaldaren.ThreeSixty.Design.Properties;
-using Zaldaren.ThreeSixty.Design.ViewModel.DelegateFactories;
+using static Zaldaren.ThreeSixty.Design.ViewModel.DelegateFactories;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Threading;
 

@@ -1,4 +1,3 @@
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
 using Zaldaren.Configuration;
 using Zaldaren.ThreeSixty.Common.Sessions;
 using Zaldaren.ThreeSixty.Common.Startup;

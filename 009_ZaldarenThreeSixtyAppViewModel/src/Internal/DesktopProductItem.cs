@@ -5,7 +5,7 @@ using System.Reactive.Linq;
 using System.Runtime.InteropServices;
 using ApplicationDispatcher;
 using Common.Deployment;
-using Common.Deployment.ProductMessages;
+using static Common.Deployment.ProductMessages;
 using Design.ViewModel;
 using Model;
 using Properties;

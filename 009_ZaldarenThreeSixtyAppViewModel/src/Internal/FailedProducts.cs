@@ -7,7 +7,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ApplicationDispatcher;
 using Common.Deployment;
-using Common.Deployment.ProductMessages;
+using static Common.Deployment.ProductMessages;
 using Design.Deployment;
 using Model.InstallerService;
 using IProduct = Model.IProduct;

@@ -8,12 +8,11 @@ using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Serilog;
 using Zaldaren.Threading;
 using Zaldaren.ThreeSixty.Common.Deployment;
-using Zaldaren.ThreeSixty.Common.Deployment.ProductMessages;
+using static Zaldaren.ThreeSixty.Common.Deployment.ProductMessages;
 using Zaldaren.ThreeSixty.Design.Deployment;
 using Zaldaren.ThreeSixty.Model;
 using Newtonsoft.Json;
 using Serilog;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {

@@ -16,7 +16,6 @@ using Microsoft.VisualStudio.Threading;
 using Product.Messages;
 using Serilog.Events;
 using SerilogTracing;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {

@@ -1,7 +1,7 @@
 using System;
 using Zaldaren.Doubles.Windows.Threading;
 using Zaldaren.ThreeSixty.Design.ViewModel;
-using Zaldaren.ThreeSixty.Design.ViewModel.DelegateFactories;
+using static Zaldaren.ThreeSixty.Design.ViewModel.DelegateFactories;
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
     /// <summary>

@@ -7,7 +7,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Doubles;
 using Zaldaren.Doubles.Windows.Threading;
 using Zaldaren.ThreeSixty.Common.Deployment;
-using Zaldaren.ThreeSixty.Common.Deployment.ProductMessages;
+using static Zaldaren.ThreeSixty.Common.Deployment.ProductMessages;
 using Zaldaren.ThreeSixty.Design.Deployment;
 using Zaldaren.ThreeSixty.Design.ViewModel;
 using Zaldaren.ThreeSixty.Model;

@@ -6,4 +6,6 @@ namespace Zaldaren.Doubles.Windows.Forms;
 public sealed class ApplicationWrapper : IApplication
 {
     public string ProductName => System.Windows.Forms.Application.ProductName;
+
+    public void Exit() => System.Windows.Forms.Application.Exit();
 }

@@ -7,4 +7,6 @@ namespace Zaldaren.Doubles.Windows.Forms;
 public interface IApplication
 {
     string ProductName { get; }
+
+    void Exit();
 }

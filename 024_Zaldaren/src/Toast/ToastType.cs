@@ -30,5 +30,7 @@ public enum ToastType
     /// of every later one.
     /// </summary>
     Content,
-    Warning
+    Warning,
+    SuccessNoClose,
+    ErrorNoClose
 }

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Zaldaren.IO;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
 
 namespace Zaldaren.ThreeSixty.Design.ViewModel
 {

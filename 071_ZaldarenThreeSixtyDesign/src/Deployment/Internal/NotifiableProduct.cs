@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Threading;
 using Zaldaren.ThreeSixty.Common.Deployment;
-using Zaldaren.ThreeSixty.Common.Deployment.ProductMessages;
+using static Zaldaren.ThreeSixty.Common.Deployment.ProductMessages;
 using Zaldaren.ThreeSixty.Model;
 using Serilog;
 using SerilogTracing;

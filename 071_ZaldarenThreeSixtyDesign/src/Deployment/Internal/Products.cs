@@ -11,7 +11,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
     using Zaldaren.Threading.Tasks;
     using Common;
     using Common.Deployment;
-    using Common.Deployment.ProductMessages;
+    using static Common.Deployment.ProductMessages;
     using Common.Startup;
     using Configuration;
     using Microsoft.VisualStudio.Threading;

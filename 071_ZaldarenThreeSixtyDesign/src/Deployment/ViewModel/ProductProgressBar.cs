@@ -3,7 +3,7 @@ using System.Reactive.Linq;
 using System.Windows;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.ThreeSixty.Common.Deployment;
-using Zaldaren.ThreeSixty.Common.Deployment.ProductMessages;
+using static Zaldaren.ThreeSixty.Common.Deployment.ProductMessages;
 using Zaldaren.ThreeSixty.Design.Properties;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Wpf.ViewModel;

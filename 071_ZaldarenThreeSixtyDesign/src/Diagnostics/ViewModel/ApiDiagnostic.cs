@@ -7,7 +7,6 @@ using Zaldaren.IO;
 using Zaldaren.ThreeSixty.Common.Json;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Wpf;
-using NotifyPropertyChangedSource = Zaldaren.Wpf.NotifyPropertyChangedSource;
 
 namespace Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel
 {

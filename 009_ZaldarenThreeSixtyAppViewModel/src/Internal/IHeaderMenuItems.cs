@@ -1,0 +1,9 @@
+
+namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
+
+/// <summary>
+/// The items of the header's menu.
+/// </summary>
+internal interface IHeaderMenuItems : IMenuItems
+{
+}

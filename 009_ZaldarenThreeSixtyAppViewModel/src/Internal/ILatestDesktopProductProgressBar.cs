@@ -1,0 +1,9 @@
+
+namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
+
+/// <summary>
+/// The progress of the desktop app's own update.
+/// </summary>
+internal interface ILatestDesktopProductProgressBar : Wpf.ViewModel.IProgressBar
+{
+}

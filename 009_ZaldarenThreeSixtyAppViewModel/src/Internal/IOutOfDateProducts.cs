@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using Zaldaren.ThreeSixty.Model;
+
+namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
+
+/// <summary>
+/// The installed products that have an update.
+/// </summary>
+internal interface IOutOfDateProducts : IEnumerable<IProduct>
+{
+}

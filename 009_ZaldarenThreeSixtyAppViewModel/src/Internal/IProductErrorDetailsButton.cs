@@ -1,0 +1,9 @@
+
+namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
+
+/// <summary>
+/// Shows the details of a product's failed operation.
+/// </summary>
+internal interface IProductErrorDetailsButton : Design.ViewModel.IButton
+{
+}

@@ -1,0 +1,9 @@
+
+namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
+
+/// <summary>
+/// Opens the subscription page.
+/// </summary>
+internal interface ISubscribeButton : Design.ViewModel.IButton
+{
+}

@@ -1,0 +1,9 @@
+
+namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
+
+/// <summary>
+/// The banner that offers the available updates.
+/// </summary>
+internal interface IUpdateMarquee : IMarquee
+{
+}
