@@ -185,7 +185,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 
                     this.fileSystem.FileWriteAllText(
                         logFilePath,
-                        string.IsNullOrWhiteSpace(installedVersion) ? Resources.NoPowerPointInstallationFound : installedVersion);
+                        string.IsNullOrWhiteSpace(installedVersion) ? Properties.Resources.NoPowerPointInstallationFound : installedVersion);
                 });
         }
 

@@ -34,10 +34,16 @@ internal sealed class OidcClientException : Exception
 
 internal sealed class OidcClientWrapper : IOidcClient, IDisposable
 {
+    /// <summary>
+    /// The response mode OidcClient 5 no longer takes as an option: form post (0) is asked for in
+    /// the authorize request; redirect (1) is its default.
+    /// </summary>
+    private const int FormPostResponseMode = 0;
     private OidcClient oidcClient;
+    private int responseMode;
     private readonly IDisposable proxyUpdatedSubscription;
 
-    public OidcClientWrapper(IOidcConfig oidcConfig, IProxySettings proxySettings, IProxyProvider proxyProvider)
+    public OidcClientWrapper(IOidcConfig oidcConfig, ViewModel.IProxySettings proxySettings, IProxyProvider proxyProvider)
     {
         // Settings and proxy changes replace the whole client, so a login started before the swap
         // keeps its AuthorizeState but finishes on whichever client is current.
@@ -53,8 +59,6 @@ internal sealed class OidcClientWrapper : IOidcClient, IDisposable
                 Authority = oidcConfig.Authority,
                 ClientId = oidcConfig.ClientId,
                 Scope = oidcConfig.Scope,
-                ResponseMode = (OidcClientOptions.AuthorizeResponseMode)oidcConfig.ResponseMode,
-                Flow = OidcClientOptions.AuthenticationFlow.AuthorizationCode,
                 LoadProfile = false,
                 Policy = new IdentityModel.OidcClient.Policy
                 {
@@ -76,6 +80,7 @@ internal sealed class OidcClientWrapper : IOidcClient, IDisposable
                 options.LoggerFactory.AddProvider(new OidcClientTraceLoggerProvider());
             }
 
+            responseMode = oidcConfig.ResponseMode;
             return new OidcClient(options);
         }
     }
@@ -91,7 +96,13 @@ internal sealed class OidcClientWrapper : IOidcClient, IDisposable
         // The redirect URI is set on the live client's options just before preparing, since it
         // differs per listener and is not part of the configuration.
         this.oidcClient.Options.RedirectUri = redirectUri;
-        return await this.oidcClient.PrepareLoginAsync(extraParameters).ConfigureAwait(false);
+        var frontChannelParameters = extraParameters == null ? new IdentityModel.Client.Parameters() : IdentityModel.Client.Parameters.FromObject(extraParameters);
+        if (responseMode == FormPostResponseMode)
+        {
+            frontChannelParameters.Add("response_mode", "form_post");
+        }
+
+        return await this.oidcClient.PrepareLoginAsync(frontChannelParameters).ConfigureAwait(false);
     }
 
     public Task<LoginResult> ProcessResponseAsync(string data, AuthorizeState authorizeState) => this.oidcClient.ProcessResponseAsync(data, authorizeState, null);

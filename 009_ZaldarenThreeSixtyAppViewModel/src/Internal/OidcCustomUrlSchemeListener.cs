@@ -22,7 +22,7 @@ internal sealed class OidcCustomUrlSchemeListener : IOidcLoopbackListener
         this.data = data;
     }
 
-    public (string Url, Task<string> Task) StartListening(CancellationToken cancellationToken)
+    public (string RedirectUri, Task<string> WaitForCallbackAsync) StartListening(CancellationToken cancellationToken)
     {
         // Switching the response mode and calling UpdateConfig raises the config update, which
         // rebuilds the client before the login is prepared.
