@@ -7,7 +7,8 @@ using System.Threading.Tasks;
 using Zaldaren.ThreeSixty.Common.Sessions;
 using Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel;
 using Zaldaren.ThreeSixty.Design.Properties;
-using static Zaldaren.ThreeSixty.Design.ViewModel.DelegateFactories;
+using ApiDiagnostic = Zaldaren.ThreeSixty.Design.ViewModel.DelegateFactories.ApiDiagnostic;
+using ApiDiagnosticGroup = Zaldaren.ThreeSixty.Design.ViewModel.DelegateFactories.ApiDiagnosticGroup;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Threading;
 

@@ -1,3 +1,4 @@
+using Zaldaren.ThreeSixty.Design.ViewModel;
 using System;
 using System.Threading.Tasks;
 using Zaldaren.ThreeSixty.Model;

@@ -1,3 +1,4 @@
+using Zaldaren.ThreeSixty.Design.ViewModel;
 using System.Threading.Tasks;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;

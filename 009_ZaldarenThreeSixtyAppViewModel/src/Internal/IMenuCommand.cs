@@ -1,3 +1,4 @@
+using Zaldaren.ThreeSixty.Design.ViewModel;
 using System.Windows.Input;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;

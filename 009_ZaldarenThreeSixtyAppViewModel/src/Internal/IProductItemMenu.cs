@@ -1,3 +1,4 @@
+using Zaldaren.ThreeSixty.Design.ViewModel;
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using Zaldaren.ThreeSixty.Design.ViewModel;
 using System.Windows;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
