@@ -3,12 +3,12 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
 
 using Zaldaren.ThreeSixty.Common.Sessions;
 using Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel;
 using Zaldaren.ThreeSixty.Design.Properties;
-using Zaldaren.ThreeSixty.Design.ViewModel.DelegateFactories;
+using ApiDiagnostic = Zaldaren.ThreeSixty.Design.ViewModel.DelegateFactories.ApiDiagnostic;
+using ApiDiagnosticGroup = Zaldaren.ThreeSixty.Design.ViewModel.DelegateFactories.ApiDiagnosticGroup;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Threading;
 
