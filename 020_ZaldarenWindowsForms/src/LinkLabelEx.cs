@@ -19,6 +19,7 @@ namespace Zaldaren.Windows.Forms
         private int leftMargin;
         private LinkBehavior linkBehavior = LinkBehavior.HoverUnderline;
         private Image image;
+        private ICommand command;
 
         public LinkLabelEx()
         {
@@ -27,6 +28,40 @@ namespace Zaldaren.Windows.Forms
             BackColor = Color.Transparent;
             TabStop = true;
             UpdateCursor();
+        }
+
+        /// <summary>
+        /// The command the link runs when clicked; the link takes its enabled and visible state.
+        /// </summary>
+        [Browsable(false)]
+        public ICommand Command
+        {
+            get => command;
+            set
+            {
+                if (command == value)
+                    return;
+                if (command != null)
+                    command.Updated -= command_Updated;
+                command = value;
+                if (command != null)
+                {
+                    command.Updated += command_Updated;
+                    command_Updated(command, new CommandEventArgs(command));
+                }
+            }
+        }
+
+        private void command_Updated(object sender, CommandEventArgs e)
+        {
+            Enabled = e.Command.Enabled;
+            Visible = e.Command.Visible;
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            command?.Execute();
         }
 
         public Color ActiveColor

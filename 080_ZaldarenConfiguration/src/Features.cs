@@ -843,6 +843,13 @@ namespace Zaldaren.Configuration
 
 
         /// <summary>
+        /// A video's kept span is encoded from the source in one pass, instead of in chunks that are joined.
+        /// </summary>
+        public static readonly IFeature<Static, Static> ModelChangeVideos = new Feature(
+            new FeatureFlag("ModelChangeVideos", defaultValue: false,
+                description: "Encode a video's kept span from its source in one pass"));
+
+        /// <summary>
         /// Runs the experiments that check a new code path against the old one.
         /// </summary>
         public static readonly IFeature<Static, Static> Scientist = new Feature(

@@ -272,7 +272,7 @@ public sealed class EncodingPackage : IEncodingPackage, IXElementCreator, IDeepC
 
   public object DeepClone()
   {
-    return ObjectCloner.Clone(this, copyOptions: CopyOptions.CloneValidReferences);
+    return ObjectCloner.Clone(this, copyOptions: CopyOptions.DeepCopy);
   }
 
   public void GetObjectData(SerializationInfo info, StreamingContext context)

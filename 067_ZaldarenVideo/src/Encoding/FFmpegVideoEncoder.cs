@@ -96,7 +96,27 @@ namespace Zaldaren.Video.Encoding
         {
             if (videoInfo == null || encoding)
                 return false;
-            var arguments = EncodeStringBuilder.CreateForVideo(videoInfo.FileName, OutputFile, new EncodeVideoOptions(OutputFormat, videoInfo));
+            var options = new EncodeVideoOptions(OutputFormat, videoInfo);
+            // The quality that the encoding method set: a constant quantizer becomes ffmpeg's constant
+            // rate factor (a lower quantizer, a better quality), lossless the standard high quality.
+            if (VideoEncodingType == VideoEncodingType.Kq)
+            {
+                options.VideoQualityType = EncodeQualityType.Custom;
+                options.VideoQuality = (byte)Math.Max(0, EncodeStringBuilder.MaximumH264ConstantRateFactor - Quantizer);
+            }
+            else if (VideoEncodingType == VideoEncodingType.Lossless)
+                options.VideoQualityType = EncodeQualityType.Standard;
+            var arguments = EncodeStringBuilder.CreateForVideo(videoInfo.FileName, OutputFile, options);
+            // A bit rate type encodes at the method's bit rate (kbit/s).
+            if (VideoEncodingType is VideoEncodingType.Cbr or VideoEncodingType.Vbr1 or VideoEncodingType.Vbr2 && VideoBitRate != VideoBitRate.None)
+                arguments.ConstantVideoBitRate = (int)VideoBitRate / 1000;
+            // The cropping window, in the source's pixels; its size is made even, as H.264 needs.
+            if (CroppingWindow != null)
+            {
+                var crop = Rectangle.FromLTRB(CroppingWindow.UpperLeft.X, CroppingWindow.UpperLeft.Y, CroppingWindow.LowerRight.X, CroppingWindow.LowerRight.Y);
+                if (crop.Width > 1 && crop.Height > 1)
+                    arguments.CropFilter = new CropFilterChainItem(new Rectangle(crop.X, crop.Y, crop.Width & ~1, crop.Height & ~1));
+            }
             durationMs = videoInfo.Duration;
             if (TimeSlice != null && TimeSlice.End > TimeSlice.Start)
             {

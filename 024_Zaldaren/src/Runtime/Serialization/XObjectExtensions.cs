@@ -3,7 +3,7 @@ using System.Xml.Linq;
 namespace Zaldaren.Runtime.Serialization
 {
     /// <summary>
-    /// Reads enum attributes written by <see cref="EnumValue.ToXAttribute{T}"/>.
+    /// Reads enum attributes written by <see cref="EnumValue.ToXAttribute{T}"/>, and asks for child elements.
     /// </summary>
     public static class XObjectExtensions
     {
@@ -22,6 +22,14 @@ namespace Zaldaren.Runtime.Serialization
         {
             var attribute = element?.Attribute(name);
             return attribute == null ? null : EnumValue.Parse<T>(attribute.Value);
+        }
+
+        /// <summary>
+        /// True when the element has a child element of that name.
+        /// </summary>
+        public static bool HasElement(this XElement element, XName name)
+        {
+            return element.Element(name) != null;
         }
     }
 }

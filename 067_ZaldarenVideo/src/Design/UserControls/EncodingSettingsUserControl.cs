@@ -127,7 +127,7 @@ namespace Zaldaren.Video.Design.UserControls
 
             if (package != null)
             {
-                AdvancedDialog.PopulateUi(package.Encoder, forDefaults: false);
+                AdvancedDialog.PopulateUi(package.Encoder, isReadOnly: false);
             }
         }
 
