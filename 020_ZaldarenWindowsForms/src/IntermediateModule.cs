@@ -23,6 +23,7 @@ namespace Zaldaren.Windows.Forms
 
             // give UI access to EnvironmentSettings
             builder.RegisterAutoActivatingSingleton<EnvironmentSettings>(e => Instances.EnvironmentSettings = e.Instance);
+            builder.RegisterAutoActivatingSingleton<Zaldaren.Windows.Forms.Configuration.FileEnvironmentSettings>(e => Instances.FileEnvironmentSettings = e.Instance);
 
             RegisterSplashScreenComponents(builder);
         }
