@@ -1,6 +1,5 @@
 using Zaldaren.Diagnostics;
 using Zaldaren.Drawing;
-using Zaldaren.Drawing.Resources;
 using Zaldaren.DataModel;
 using Zaldaren.DataModel.Design.Media.EncodingPackage;
 using Zaldaren.DataModel.SimpleModels;
@@ -47,7 +46,7 @@ namespace Zaldaren.Video.DataModel.Design
 			{
 				// An encoder of any other IEncoder type becomes null here, and the next read of
 				// Encoder then builds a fresh one from the current settings.
-				Encoder = value as DataModel.Encoding.Encoder;
+				Encoder = value as Zaldaren.Video.Encoding.Encoder;
 			}
 		}
 
@@ -71,13 +70,13 @@ namespace Zaldaren.Video.DataModel.Design
 		/// <summary>
 		/// Gets or sets the encoder.
 		/// </summary>
-		public Zaldaren.Video.DataModel.Encoding.Encoder Encoder
+		public Zaldaren.Video.Encoding.Encoder Encoder
 		{
 			get
 			{
 				// The encoder is created lazily and cached, so it reflects the settings at first
 				// read; later changes to EncodingSetting, trim, crop or volume do not rebuild it.
-				return encoder ?? (encoder = CreateEncoder() as Zaldaren.Video.DataModel.Encoding.Encoder);
+				return encoder ?? (encoder = CreateEncoder() as Zaldaren.Video.Encoding.Encoder);
 			}
 			set
 			{
@@ -337,7 +336,7 @@ namespace Zaldaren.Video.DataModel.Design
 			// any other name must match an XML file in the user settings folder.
 			if (!string.IsNullOrEmpty(EncodingSetting) && (EncodingSetting != EncodingSettings.AsIsSettingName))
 			{
-				result = Zaldaren.Video.DataModel.Encoding.Encoder.LoadFromXml(Path.Combine(EncodingSettings.UserSettingsPath, EncodingSetting + @".xml"));
+				result = Zaldaren.Video.Encoding.Encoder.LoadFromXml(Path.Combine(EncodingSettings.UserSettingsPath, EncodingSetting + @".xml"));
 			}
 			else
 			{
@@ -623,10 +622,10 @@ namespace Zaldaren.Video.DataModel.Design
 		/// Creates an "As Is" Encoder (no changes)
 		/// </summary>
 		/// <returns></returns>
-		public static Zaldaren.Video.DataModel.Encoding.Encoder CreateAsIsEncoder()
+		public static Zaldaren.Video.Encoding.Encoder CreateAsIsEncoder()
 		{
 			// These fixed values are what the As Is choice encodes with.
-			return new Zaldaren.Video.DataModel.Encoding.Encoder
+			return new Zaldaren.Video.Encoding.Encoder
 			{
 				AudioEncodingMethod = new MP3AudioEncodingMethod
 				{
@@ -646,14 +645,14 @@ namespace Zaldaren.Video.DataModel.Design
 		/// Creates the default encoder based on the default system settings
 		/// </summary>
 		/// <returns></returns>
-		private static Zaldaren.Video.DataModel.Encoding.Encoder CreateDefaultEncoder()
+		private static Zaldaren.Video.Encoding.Encoder CreateDefaultEncoder()
 		{
 			return CreateEncoder(EncodingSettings.DefaultSettingName);
 		}
 
-		private static Zaldaren.Video.DataModel.Encoding.Encoder CreateEncoder(string settingName)
+		private static Zaldaren.Video.Encoding.Encoder CreateEncoder(string settingName)
 		{
-			return Zaldaren.Video.DataModel.Encoding.Encoder.LoadFromXml(Path.Combine(EncodingSettings.UserSettingsPath, settingName + ".xml")) as DataModel.Encoding.Encoder;
+			return Zaldaren.Video.Encoding.Encoder.LoadFromXml(Path.Combine(EncodingSettings.UserSettingsPath, settingName + ".xml")) as Zaldaren.Video.Encoding.Encoder;
 		}
 
 		#endregion
@@ -729,7 +728,7 @@ namespace Zaldaren.Video.DataModel.Design
 
 		#endregion
 
-		private Zaldaren.Video.DataModel.Encoding.Encoder encoder;
+		private Zaldaren.Video.Encoding.Encoder encoder;
         private Zaldaren.Video.DataModel.Encoding.VideoTimeSlice timeSlice;
         private Zaldaren.Video.DataModel.Encoding.VideoCroppingWindow croppingWindow;
 

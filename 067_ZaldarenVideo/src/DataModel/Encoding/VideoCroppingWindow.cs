@@ -93,8 +93,8 @@ namespace Zaldaren.Video.DataModel.Encoding
     protected override void LegacySetObjectData(SerializationInfo info, StreamingContext context)
       {
       base.LegacySetObjectData(info, context);
-      Runtime.Serialization.Serialization.GetPointValue(info, SerializationConstants.UpperLeft, Model.UpperLeft);
-      Runtime.Serialization.Serialization.GetPointValue(info, SerializationConstants.LowerRight, Model.LowerRight);
+      Model.UpperLeft.Value = info.GetPoint(SerializationConstants.UpperLeft, Point.Empty);
+      Model.LowerRight.Value = info.GetPoint(SerializationConstants.LowerRight, Point.Empty);
       }
     }
   }

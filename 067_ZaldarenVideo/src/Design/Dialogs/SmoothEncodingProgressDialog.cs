@@ -181,7 +181,7 @@ namespace Zaldaren.Video.Design.Dialogs
 			this.progressBar.ColorBarBorder = Color.FromArgb(196, 196, 196);
 			this.progressBar.ColorBarCenter = Color.FromArgb(227, 227, 227);
 			this.progressBar.ColorText = Color.Black;
-			this.progressBar.GradientStyle = GradientMode.LeftToRight;
+			this.progressBar.GradientStyle = GradientMode.Horizontal;
 			this.progressBar.Location = new Point(12, 53);
 			this.progressBar.Maximum = 100;
 			this.progressBar.Minimum = 0;
