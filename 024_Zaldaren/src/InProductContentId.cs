@@ -158,6 +158,7 @@ namespace Zaldaren
         UnsupportedSystem,
         VariableFormAddVariableReference,
         VariableFormManageVariables,
+        VideoAudioVolumeDialog,
         VoicesHelp,
         ZaldarenConnectionStatus,
         ZaldarenDesktop,

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
-using Zaldaren.Video.Resources;
+using Zaldaren.Resources;
 using Zaldaren.Video.Properties;
 
 namespace Zaldaren.Video.Design.Dialogs
@@ -189,7 +189,7 @@ namespace Zaldaren.Video.Design.Dialogs
 
         private void linkLabelExVolumeOnlyInPublished_Click(object sender, EventArgs e)
         {
-            Instances.InProductContent.OpenHelpLink(InProductContentId);
+            Zaldaren.Instances.InProductContent.OpenHelpLink(InProductContentId);
         }
     }
 }
