@@ -1,0 +1,281 @@
+using System;
+using System.Collections.Generic;
+using System.Xml.Linq;
+using Zaldaren.History;
+using Zaldaren.Model;
+using Zaldaren.Package;
+using Zaldaren.Runtime.Serialization;
+using Zaldaren.Timeline.Interfaces.Model;
+using Zaldaren.Undo;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Design.Document;
+using Zaldaren.Design.ErrorList.Analytics;
+using Zaldaren.Threading;
+using Zaldaren.Translation;
+
+namespace Zaldaren.Design
+{
+    /// <summary>
+    /// A project on disk: the open project, its package, its undo manager and its dirty state.
+    /// The static members hold the current project file (one at a time) and raise the program-wide
+    /// notifications of what is current in it. The program's own file (the story or quiz file)
+    /// says how a project is made and read.
+    /// </summary>
+    public abstract partial class ProjectFile : DisposableBase, IProjectFile
+    {
+        private static ProjectFile current;
+        private int suspendEventsCount;
+        private int suspendDirtyCount;
+        private bool isDirty;
+
+        protected ProjectFile(IEnvironmentOperations environmentOperations)
+        {
+            EnvironmentOperations = environmentOperations ?? throw new ArgumentNullException(nameof(environmentOperations));
+            FileVersionEnforcer = new FileVersionEnforcer(environmentOperations, ManifestFeatures.AvailableFeatureNames);
+            UndoManager = new UndoManager(() => new UndoGroupContext());
+        }
+
+        /// <summary>
+        /// Raised after Current changes.
+        /// </summary>
+        public static event EventHandler CurrentProjectChanged;
+
+        public static event EventHandler<SlideEventArgs> CurrentSlideChanged;
+
+        public static event EventHandler<SceneEventArgs> CurrentSceneChanged;
+
+        public static event EventHandler<SceneEventArgs> PrimarySceneChanged;
+
+        /// <summary>
+        /// The open project file; null when none is open.
+        /// </summary>
+        public static ProjectFile Current
+        {
+            get => current;
+            set
+            {
+                if (ReferenceEquals(current, value)) return;
+                current = value;
+                CurrentProjectChanged?.Invoke(null, EventArgs.Empty);
+            }
+        }
+
+        public static bool HasProject => Current?.Project != null;
+
+        /// <summary>
+        /// The rules of the program (story or quiz) that makes and reads projects.
+        /// </summary>
+        public static IProjectRules ProjectRules { get; set; }
+
+        /// <summary>
+        /// The timeline of the slide being edited.
+        /// </summary>
+        public static ITimelineService TimelineService { get; set; }
+
+        public static void NotifyCurrentSlideChanged()
+        {
+            CurrentSlideChanged?.Invoke(Current, new SlideEventArgs(ProjectProvider.CurrentSlide));
+        }
+
+        public static void NotifyCurrentSceneChanged()
+        {
+            CurrentSceneChanged?.Invoke(Current, new SceneEventArgs(ProjectProvider.CurrentScene));
+        }
+
+        public void NotifyPrimarySceneChanged(IScene scene)
+        {
+            if (CanRaiseEvents) PrimarySceneChanged?.Invoke(this, new SceneEventArgs(scene));
+        }
+
+        public string FileName { get; set; }
+
+        public IProjectBase Project { get; private set; }
+
+        public IPackage Package { get; private set; }
+
+        public bool IsNew { get; private set; }
+
+        public bool Saving { get; private set; }
+
+        public bool LegacyProject { get; set; }
+
+        public bool ReadOnly { get; private set; }
+
+        public IUndoManager UndoManager { get; }
+
+        public IFileVersionEnforcer FileVersionEnforcer { get; }
+
+        public IEnvironmentOperations EnvironmentOperations { get; }
+
+        public Version Version => EnvironmentOperations.FileVersion;
+
+        public bool CanRaiseEvents => suspendEventsCount == 0;
+
+        public bool IsDirty
+        {
+            get => isDirty;
+            set
+            {
+                if (isDirty == value) return;
+                isDirty = value;
+                NotifyDirtyChanged();
+            }
+        }
+
+        public event EventHandler DirtyChanged;
+
+        /// <summary>
+        /// Makes a new project; null lets the project choose its guid.
+        /// </summary>
+        public bool Create(Guid? projectGuid)
+        {
+            var project = CreateProjectInstance(projectGuid);
+            using (UndoManager.DisableUndoRegistration())
+            {
+                InitializeNewProjectFile(project);
+            }
+            Project = project;
+            IsNew = true;
+            isDirty = false;
+            return true;
+        }
+
+        /// <summary>
+        /// Reads the project from a package's main part.
+        /// </summary>
+        protected void Load(IPackage package, IXContext context, bool readOnly)
+        {
+            XElement element;
+            using (var stream = package.MainPart.Read())
+            {
+                element = XElement.Load(stream);
+            }
+            using (UndoManager.DisableUndoRegistration())
+            {
+                Project = CreateProjectInstance(element, context);
+            }
+            Package = package;
+            FileName = package.FilePath;
+            ReadOnly = readOnly;
+            IsNew = false;
+            isDirty = false;
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.Loaded(this));
+        }
+
+        public void MakeDirty(bool force)
+        {
+            if (suspendDirtyCount > 0 && !force) return;
+            IsDirty = true;
+        }
+
+        public void NotifyDirtyChanged()
+        {
+            if (CanRaiseEvents) DirtyChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void SuspendEvents() => suspendEventsCount++;
+
+        public void ResumeEvents()
+        {
+            if (suspendEventsCount > 0) suspendEventsCount--;
+        }
+
+        public void SuspendDirty() => suspendDirtyCount++;
+
+        public void ResumeDirty()
+        {
+            if (suspendDirtyCount > 0) suspendDirtyCount--;
+        }
+
+        public virtual void Close()
+        {
+            if (ReferenceEquals(Current, this))
+            {
+                Current = null;
+            }
+            Dispose();
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.Closed(this));
+        }
+
+        protected override void DisposeManagedResources()
+        {
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.Disposing(this));
+            UndoManager.Dispose();
+            (Project as IDisposable)?.Dispose();
+            Package?.Dispose();
+            base.DisposeManagedResources();
+        }
+
+        /// <summary>
+        /// Adds what a new project starts with (its first scene).
+        /// </summary>
+        protected virtual void InitializeNewProjectFile(IProject newProject)
+        {
+        }
+
+        public bool IsAiContentStagingProjectFile { get; private set; }
+
+        public void MarkAsAiContentStagingProjectFile() => IsAiContentStagingProjectFile = true;
+
+        public bool HasUnsavedAiAvatarCreditUse { get; private set; }
+
+        public void MarkAiAvatarCreditUsed() => HasUnsavedAiAvatarCreditUse = true;
+
+        public abstract ProjectPackageProperties Properties { get; }
+
+        public abstract ILayoutIssuesAnalyticsTracker LayoutIssuesAnalyticsTracker { get; }
+
+        public abstract bool Save();
+
+        public abstract bool SaveToFile(string fileName, bool addToMru = true);
+
+        public abstract bool SaveDocument(IPackage package, bool setAsNotNew = true, bool useWaitCursor = true);
+
+        public abstract OpenResult LoadFromFile(string fileName, bool readOnly = false, bool forceUpgrade = false);
+
+        public abstract bool ExportLanguageToPath(ILanguage language, string exportPath, IProgress progress);
+
+        public abstract void NotifyScenesPasted(IReadOnlyList<IScene> scenes);
+
+        public abstract bool CheckIfFileChanged();
+
+        public abstract void NotifyShapeTimeChanged(IReadOnlyList<IShape> shapes);
+
+        public abstract bool SaveAutoRecoveryInformation(string filePath);
+
+        protected abstract IProject CreateProjectInstance(Guid? projectGuid = null);
+
+        protected abstract IProject CreateProjectInstance(XElement xelement, IXContext context);
+
+        protected abstract IClassFactory CreateClassFactoryInstance();
+
+        protected abstract string GetBackupTag(Version fileVersion);
+
+        /// <summary>
+        /// The notifications the file sends through the application dispatcher.
+        /// </summary>
+        public static class Messages
+        {
+            public sealed class Loaded
+            {
+                public Loaded(ProjectFile projectFile) => ProjectFile = projectFile;
+
+                public ProjectFile ProjectFile { get; }
+            }
+
+            public sealed class Closed
+            {
+                public Closed(ProjectFile projectFile) => ProjectFile = projectFile;
+
+                public ProjectFile ProjectFile { get; }
+            }
+
+            public sealed class Disposing
+            {
+                public Disposing(ProjectFile projectFile) => ProjectFile = projectFile;
+
+                public ProjectFile ProjectFile { get; }
+            }
+        }
+    }
+}
