@@ -1,4 +1,17 @@
 using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren.Bridgewater.Player.Objects.Data;
+using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Drawing.Theme;
+using Zaldaren.Model;
+using Zaldaren.Player;
+using Zaldaren.Runtime.Serialization;
+using Zaldaren.Undo;
 namespace Zaldaren.Design;
 
 /// <summary>

@@ -1,3 +1,6 @@
+using System.Drawing;
+using Zaldaren.Drawing.Theme;
+using Zaldaren.Undo;
 namespace Zaldaren.Design;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using Zaldaren.Design.Questions;
 namespace Zaldaren.Design;
 
 /// <summary>

@@ -1,5 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.Serialization;
+using Zaldaren.Collections;
+using Zaldaren.Design.Ai.AltText;
+using Zaldaren.Model;
+using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design;
 
 /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Zaldaren.ThreeSixty.Model;
 namespace Zaldaren.Design;
 
 /// <summary>

@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren.Model;
+using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design;
 
 /// <summary>

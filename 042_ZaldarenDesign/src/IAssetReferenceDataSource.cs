@@ -1,3 +1,4 @@
+using Zaldaren.Model;
 namespace Zaldaren.Design;
 
 /// <summary>

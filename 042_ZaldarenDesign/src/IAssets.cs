@@ -2,6 +2,13 @@ using IDisposable = System.IDisposable;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using System.Drawing;
+using System.Xml.Linq;
+using Zaldaren.Design.Characters;
+using Zaldaren.Globalization;
+using Zaldaren.Model;
+using Zaldaren.Runtime.Serialization;
+using Zaldaren.Video.Design;
 
 namespace Zaldaren.Design;
 

@@ -1,4 +1,7 @@
 using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using Zaldaren.Audio.Design;
 namespace Zaldaren.Design;
 
 /// <summary>

@@ -1,5 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Drawing.Theme;
+using Zaldaren.Model;
+using Zaldaren.Player;
+using Zaldaren.Windows.Forms;
 namespace Zaldaren.Design;
 
 /// <summary>

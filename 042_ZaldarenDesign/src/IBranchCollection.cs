@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 namespace Zaldaren.Design;
 
 /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design;
 
 public interface IBranchingData : IXElementCreator

@@ -1,3 +1,6 @@
+using System.Drawing;
+using System.Xml.Linq;
+using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using Zaldaren.Design.Shapes.Simple.Buttons;
 namespace Zaldaren.Design;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using Zaldaren.Design.Characters;
 namespace Zaldaren.Design;
 
 public interface ICharacterAsset : IAsset

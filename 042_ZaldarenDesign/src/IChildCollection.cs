@@ -1,4 +1,6 @@
 using System;
+using System.Runtime.Serialization;
+using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design;
 
 /// <summary>

@@ -1,4 +1,7 @@
 using System;
+using System.Windows.Forms;
+using Zaldaren.Model;
+using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design;
 
 public interface IClipboardProjectData : IDisposable, IXSerializable, IXElementCreator

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Zaldaren.Collections;
+using Zaldaren.Design.Triggers;
 namespace Zaldaren.Design;
 
 /// <summary>

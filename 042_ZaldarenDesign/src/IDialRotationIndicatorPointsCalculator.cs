@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Drawing;
 namespace Zaldaren.Design;
 
 /// <summary>

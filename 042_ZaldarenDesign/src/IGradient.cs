@@ -8,6 +8,8 @@ using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
 using System;
+using System.Drawing;
+using System.Runtime.Serialization;
 
 namespace Zaldaren.Design;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
+using System.Runtime.Serialization;
 
 namespace Zaldaren.Design;
 

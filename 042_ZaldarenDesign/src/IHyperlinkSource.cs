@@ -1,4 +1,5 @@
 using Zaldaren.Drawing.Imaging;
+using System.Drawing;
 
 namespace Zaldaren.Design;
 

@@ -1,6 +1,8 @@
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
+using System.Drawing;
+using System.Runtime.Serialization;
 
 namespace Zaldaren.Design;
 

@@ -2,6 +2,7 @@ using Zaldaren.Enums;
 using Zaldaren.Design.Ai.AltText;
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 
 namespace Zaldaren.Design;
 

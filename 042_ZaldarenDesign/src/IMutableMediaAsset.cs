@@ -1,5 +1,6 @@
 using Zaldaren.Design.WordTimings;
 using System;
+using Zaldaren.Design.Ai.Captions;
 
 namespace Zaldaren.Design;
 

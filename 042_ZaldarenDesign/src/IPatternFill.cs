@@ -1,6 +1,7 @@
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
+using System.Runtime.Serialization;
 
 namespace Zaldaren.Design;
 

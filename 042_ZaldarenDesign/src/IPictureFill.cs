@@ -3,6 +3,7 @@ using Zaldaren.Runtime.Serialization;
 using System.Drawing.Drawing2D;
 using System.Xml.Linq;
 using System;
+using System.Drawing;
 
 namespace Zaldaren.Design;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Enums;
 using Zaldaren.Model;
+using System.Runtime.Serialization;
 
 namespace Zaldaren.Design;
 

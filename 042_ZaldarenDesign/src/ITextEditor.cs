@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 namespace Zaldaren.Design;
 
 using Zaldaren.Windows.Forms.Spelling;

@@ -1,5 +1,6 @@
 using Zaldaren.Runtime.Serialization;
 using System;
+using System.Drawing;
 
 namespace Zaldaren.Design;
 

@@ -14,7 +14,7 @@ namespace Zaldaren.History;
 /// IsUndoManagerAvailable.
 /// </summary>
 [Serializable]
-public class HistoryCollectionBase<T> : SerializedCollectionBase<T>, IHistoryData, IUndoRedoObject
+public class HistoryCollectionBase<T> : SerializedCollectionBase<T>, IHistoryCollectionBase<T>, IHistoryData, IUndoRedoObject
 {
     public HistoryCollectionBase()
     {
