@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using System.Xml.Linq;
 using Zaldaren.Design.Shapes.MotionPaths;
 using Zaldaren.Model.Annotations;

@@ -26,6 +26,8 @@ namespace Zaldaren.Design.DataModel
 	using Undo;
 	using System.Linq;
 	using ThreeSixty.Facade;
+	using Zaldaren.DataModel;
+	using Zaldaren.Drawing.Imaging;
 
     public abstract partial class Appearance<TModel> : ModelDisposableItem<TModel>, IAppearance where TModel : global::Zaldaren.DataModel.Design.Appearance.AppearanceModel, new()
 	{

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Collections;
+using Zaldaren.DataModel.History;
 using Zaldaren.Design.History;
 using Zaldaren.Design.Import;
 using Zaldaren.Design.Localization.HumanTranslationReview;

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Zaldaren.Design.ErrorList.Issues;
 using System.Collections.Generic;
 using Zaldaren.Design.ProjectVisitor;

@@ -1,3 +1,6 @@
+using System.Drawing;
+using Zaldaren.Model;
+using Zaldaren.Timeline.Model;
 namespace Zaldaren.Design.Shapes;
 
 /// <summary>

@@ -1,4 +1,5 @@
 using Collections.ViewModel;
+using Zaldaren.Drawing.Imaging;
 
 namespace Zaldaren.Design.Shapes;
 

@@ -1,7 +1,11 @@
+using System.Drawing;
+using Zaldaren.Bridgewater.Player.Objects;
+using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Model;
 using Collections.ViewModel;
 using Path=System.IO.Path;
 using System;
+using Zaldaren.Player;
 
 namespace Zaldaren.Design.Shapes;
 

@@ -1,3 +1,4 @@
+using System.Drawing;
 namespace Zaldaren.Design.Shapes;
 
 /// <summary>

@@ -1,8 +1,15 @@
+using System.Drawing;
+using Zaldaren.Collections.Generic;
+using Zaldaren.Design.Animations;
+using Zaldaren.Design.Triggers;
+using Zaldaren.Drawing.Theme;
+using Zaldaren.Model;
 using Zaldaren.Model.Text.TextStyles;
 using Collections.ViewModel;
 using Zaldaren.Drawing.Text;
 using Path=System.IO.Path;
 using System;
+using Zaldaren.Undo;
 
 namespace Zaldaren.Design.Shapes;
 

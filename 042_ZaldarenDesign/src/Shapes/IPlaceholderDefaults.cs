@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design.Shapes;
 
 /// <summary>

@@ -1,3 +1,11 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Model;
+using Zaldaren.Runtime.Serialization;
+using Zaldaren.SwfSource;
 namespace Zaldaren.Design.Shapes
 {
     /// <summary>

@@ -1,3 +1,5 @@
+using Zaldaren.Enums;
+using Zaldaren.Model;
 using Zaldaren.Threading;
 using Path=System.IO.Path;
 using System;

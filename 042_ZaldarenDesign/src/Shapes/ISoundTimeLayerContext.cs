@@ -1,4 +1,6 @@
 using Zaldaren.Audio;
+using Zaldaren.Model;
+using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;
 
 namespace Zaldaren.Design.Shapes;

@@ -1,3 +1,6 @@
+using System.Drawing;
+using Zaldaren.Bridgewater.Player.Objects.Data;
+using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 namespace Zaldaren.Design.Shapes;
 
 /// <summary>

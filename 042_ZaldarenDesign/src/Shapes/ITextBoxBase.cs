@@ -1,9 +1,18 @@
+using System.Drawing;
+using Zaldaren.Bridgewater.Player.Objects;
+using Zaldaren.Bridgewater.Player.Objects.Data;
+using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+using Zaldaren.Bridgewater.Player.Objects.VarText;
 using Zaldaren.Design.Toolbox.Tools;
+using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing.ASynchronousRendering;
 using Zaldaren.Drawing.Svg;
 using Zaldaren.Drawing.Theme;
+using Zaldaren.Globalization;
 using Zaldaren.Model;
+using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
+using Zaldaren.Player;
 using Zaldaren.Text;
 using Collections.ViewModel;
 using NormalizeLists = System.Collections.Generic.List<Zaldaren.Drawing.Imaging.ShapeNormal>;

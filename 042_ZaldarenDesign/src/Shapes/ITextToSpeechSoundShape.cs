@@ -1,3 +1,4 @@
+using Zaldaren.Design.Ai.Captions;
 using Zaldaren.Design.TextToSpeech;
 using Zaldaren.Design.TextToSpeech.ViewModel;
 using Zaldaren.Design.WordTimings;

@@ -1,3 +1,4 @@
+using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Browsing;
 using Zaldaren.Enums;

@@ -1,7 +1,9 @@
+using System.Drawing;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.FindReplace;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Globalization;
+using Zaldaren.Model;
 using Zaldaren.Windows.Forms;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;

@@ -42,6 +42,7 @@ using Zaldaren.Model.Timeline.Interfaces;
 using Zaldaren.Model.Timeline.Interfaces.Model;
 using Zaldaren.Player.Manifest;
 using Zaldaren.Runtime.Serialization;
+using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms;
 using Serilog;

@@ -1,13 +1,16 @@
 #region Using Directives
 
+using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Design.TextStyles.Model;
 using Zaldaren.Design.Timeline;
 using Zaldaren.Design.Triggers;
+using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Model.Text;
 using Zaldaren.Runtime.InteropServices;

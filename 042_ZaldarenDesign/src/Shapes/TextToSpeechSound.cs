@@ -4,6 +4,7 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Collections;
 using Zaldaren.Design.Ai;
+using Zaldaren.Design.Ai.Captions;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.TextToSpeech;
 using Zaldaren.Design.TextToSpeech.ViewModel;
@@ -11,6 +12,7 @@ using Zaldaren.Design.WordTimings;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
 using Zaldaren.Model;
+using Zaldaren.QuizmakerImport.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;
 

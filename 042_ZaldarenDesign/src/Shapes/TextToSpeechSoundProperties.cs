@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
+using Zaldaren.Design.Ai.Captions;
 using Zaldaren.Design.Localization;
 using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Design.Scoring;

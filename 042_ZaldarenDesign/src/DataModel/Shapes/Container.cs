@@ -2,6 +2,7 @@
 namespace Zaldaren.Design.DataModel.Shapes
 {
     using System;
+    using System.ComponentModel;
     using System.Drawing;
     using System.Runtime.CompilerServices;
     using System.Runtime.Serialization;

@@ -13,6 +13,7 @@ using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Configuration;
+using Zaldaren.DataModel.Design.Shapes;
 using Zaldaren.Design.Document;
 using Zaldaren.Design.DuplicationAssistant;
 using Zaldaren.Design.Experiments;

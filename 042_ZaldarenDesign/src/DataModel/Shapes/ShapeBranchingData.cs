@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Zaldaren.DataModel;
 using Zaldaren.DataModel.Design.Shapes;
 using static Zaldaren.Runtime.Serialization.Serialization;
 using Zaldaren.DataModel.Enums;

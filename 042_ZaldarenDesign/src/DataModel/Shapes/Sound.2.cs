@@ -34,6 +34,7 @@ using Zaldaren.Player;
 using Zaldaren.Resources;
 using Zaldaren.Text;
 using Zaldaren.Threading;
+using Zaldaren.Timeline.Model;
 using Zaldaren.Undo;
 using Zaldaren.Controlz.MotionPath.Controllers;
 using Zaldaren.Drawing.Imaging;

@@ -2,6 +2,7 @@ using Autofac;
 using Zaldaren.Animations;
 using Zaldaren.Bridgewater.Player;
 using Zaldaren.Bridgewater.Player.Actions;
+using Zaldaren.Collections;
 using Zaldaren.DataModel;
 using Zaldaren.DataModel.Design.Shapes;
 using Zaldaren.DataModel.Enums;

@@ -1,6 +1,11 @@
 using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
 using Zaldaren.Collections;
 using System;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Resources;
+using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design.Shapes.Controls
 {
   /// <summary>

@@ -1,3 +1,4 @@
+using Zaldaren.Drawing.Imaging;
 namespace Zaldaren.Design.Shapes.Controls
 {
   public class DragDropPanelLayer(Layers layers, IShape shape) : PanelLayer(layers, shape)

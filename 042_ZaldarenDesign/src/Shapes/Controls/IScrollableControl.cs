@@ -1,6 +1,7 @@
 using System.Drawing;
 using Zaldaren.Documents;
 using Zaldaren.Design.Shapes;
+using Zaldaren.Doubles.Windows.Forms;
 
 namespace Zaldaren.Design.Shapes.Controls
 {

@@ -1,5 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Player;
+using Zaldaren.Resources;
+using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design.Shapes.Controls
 {
   /// <summary>This class represents a text box that supports some drop down options</summary>

@@ -5,6 +5,7 @@ using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model;
 using HtmlAgilityPack;
+using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Shapes.Controls;
 

@@ -1,5 +1,6 @@
 using System.Drawing;
 using Zaldaren.Drawing.Imaging;
+using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Shapes.Controls
 {

@@ -6,6 +6,7 @@ using System.Drawing.Drawing2D;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Text;
 using Zaldaren.Drawing.Imaging;
+using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Shapes.Controls;
 

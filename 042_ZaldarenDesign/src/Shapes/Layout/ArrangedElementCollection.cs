@@ -1,6 +1,7 @@
 using System.Runtime.InteropServices;
 using System;
 using System.Collections.Generic;
+using Zaldaren.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes.Layout;
 

@@ -3,6 +3,7 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Zaldaren.Design.Shapes.MotionPaths.Layers;
 using Zaldaren.Drawing.Imaging;
+using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Shapes.MotionPaths
 {

@@ -1,4 +1,5 @@
 using Zaldaren.Collections;
+using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Drawing.Extensions;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model;

@@ -13,6 +13,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
     using Zaldaren.Bridgewater.Player.Objects.Data;
     using Zaldaren.Bridgewater.Player.Objects.Data.Droplist;
     using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+    using Zaldaren.DataModel.Design.Shapes.Controls;
     using Zaldaren.DataModel.Enums;
     using DataModel.Design.Shapes;
     using DataModel.Design.Shapes.Controls;
@@ -42,6 +43,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
     using Translation;
     using Undo;
     using Windows.Forms.Spelling;
+    using Zaldaren.Design.Shapes.Controls;
     using ErrorIssue = ErrorList.Issues.ErrorIssue;
     using License = Zaldaren.Design.Shapes.License;
     using HighlightColor = Drawing.Theme.HighlightColor;

@@ -27,6 +27,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
     using Zaldaren.Bridgewater.Player.Objects;
     using Zaldaren.Bridgewater.Player.Objects.Data;
     using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+    using Zaldaren.DataModel.Design.Shapes.Controls;
     using Zaldaren.DataModel.Enums;
     using System.Collections.Generic;
     using System.Windows.Forms;
@@ -41,6 +42,9 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
     using Shapes.Builders;
     using Timeline.Model.Builders;
     using Token.Collections;
+    using Zaldaren.Design.Publish.Player;
+    using Zaldaren.Design.Shapes.Controls;
+    using Zaldaren.Drawing.Theme;
     using ErrorIssue = ErrorList.Issues.ErrorIssue;
     using License = Zaldaren.Design.Shapes.License;
     using HighlightColor = Drawing.Theme.HighlightColor;

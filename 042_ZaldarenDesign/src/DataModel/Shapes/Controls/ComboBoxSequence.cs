@@ -7,7 +7,11 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
     using Zaldaren.Bridgewater.Player.Objects;
     using Zaldaren.Bridgewater.Player.Objects.Data;
     using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+    using Zaldaren.DataModel.Design.Shapes.Controls;
     using Zaldaren.DataModel.Enums;
+    using Zaldaren.Design.Publish.Player;
+    using Zaldaren.Design.Shapes.Controls;
+    using Zaldaren.Drawing.Theme;
     using Zaldaren.Resources;
     using DataModel.Design.Shapes.Controls;
     using DataModel.SimpleTypes;

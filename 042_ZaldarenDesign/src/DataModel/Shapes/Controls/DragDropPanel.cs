@@ -8,6 +8,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
     using Zaldaren.Bridgewater.Player.Objects;
     using Zaldaren.Bridgewater.Player.Objects.StageObjects;
     using Zaldaren.DataModel;
+    using Zaldaren.DataModel.Design.Shapes.Controls;
     using Zaldaren.Design.Document;
     using Zaldaren.Design.Experiments;
     using Zaldaren.Resources.Design.Properties;
@@ -27,6 +28,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
     using Shapes.Controls;
     using Timeline.Model;
     using Undo;
+    using Zaldaren.Runtime.Serialization;
 
     /// <summary>
     /// Concrete drag-and-drop panel. When its experiment is enabled, the saved XML is also checked

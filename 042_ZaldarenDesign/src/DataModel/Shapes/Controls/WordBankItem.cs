@@ -3,6 +3,7 @@ using System.Runtime.Serialization;
 using System.Drawing;
 using System.Windows.Forms;
 
+using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
 
 using Zaldaren.Design.Shapes.Controls;

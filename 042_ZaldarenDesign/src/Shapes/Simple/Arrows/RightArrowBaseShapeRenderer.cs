@@ -1,6 +1,9 @@
 #nullable disable
+using System.Runtime.Serialization;
+using System.Xml.Linq;
 using Zaldaren.Resources;
 using System;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes.Simple.Arrows;
 

@@ -1,4 +1,7 @@
 using System;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren.Runtime.Serialization;
 #nullable disable
 
 namespace Zaldaren.Design.Shapes.Simple.Arrows;

@@ -1,4 +1,9 @@
 using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren.Runtime.Serialization;
 #nullable disable
 
 namespace Zaldaren.Design.Shapes.Simple.Arrows;

@@ -1,6 +1,11 @@
 #nullable disable
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
 using Zaldaren.Drawing.Imaging;
 using System;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes.Simple.Arrows;
 

@@ -1,7 +1,11 @@
 #nullable disable
+using System.Drawing;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Resources;
 using System;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes.Simple.Arrows;
 

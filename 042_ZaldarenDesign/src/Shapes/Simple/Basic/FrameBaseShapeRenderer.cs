@@ -4,6 +4,7 @@ using System.Xml.Linq;
 using System.Runtime.Serialization;
 using Zaldaren;
 using Zaldaren.Design;
+using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;

@@ -1,7 +1,10 @@
 using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
 using System;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

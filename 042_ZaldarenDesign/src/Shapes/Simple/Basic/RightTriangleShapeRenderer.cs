@@ -1,4 +1,10 @@
 using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 
 /// <summary>

@@ -1,7 +1,11 @@
+using System.Drawing;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
 using System;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

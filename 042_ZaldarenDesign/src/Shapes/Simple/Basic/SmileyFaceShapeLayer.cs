@@ -1,3 +1,4 @@
+using Zaldaren.Drawing.Imaging;
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 
 public sealed class SmileyFaceShapeLayer : DrawingShapeLayer

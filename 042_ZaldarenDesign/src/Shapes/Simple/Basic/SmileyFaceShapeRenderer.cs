@@ -1,5 +1,10 @@
+using System.Drawing;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using System;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

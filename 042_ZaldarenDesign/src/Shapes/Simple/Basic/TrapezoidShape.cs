@@ -1,5 +1,9 @@
+using System.Drawing;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
 using Zaldaren.Resources;
 using System;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

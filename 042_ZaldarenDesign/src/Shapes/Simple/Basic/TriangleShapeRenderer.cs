@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
+using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Drawing.Imaging;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic

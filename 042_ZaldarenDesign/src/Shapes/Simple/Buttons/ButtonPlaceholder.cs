@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.Design.DataModel.Shapes.Simple.Buttons;
 using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes.Simple.Buttons {

@@ -1,5 +1,6 @@
 namespace Zaldaren.Design.Shapes.Simple.Buttons;
 
+using Zaldaren.Design.DataModel.Shapes;
 using Zaldaren.History;
 using Zaldaren.Model;
 using System;

@@ -1,3 +1,4 @@
+using Zaldaren.Design.DataModel.Shapes;
 using Zaldaren.Runtime.Serialization;
 using System;
 using System.Runtime.Serialization;

@@ -6,6 +6,8 @@ using Runtime.Serialization;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Xml.Linq;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Runtime.Serialization;
 
 /// <summary>
 /// Rounded speech bubble whose pointer is spliced into whichever edge faces the vertex; the

@@ -1,6 +1,7 @@
 namespace Zaldaren.Design.Shapes.Simple.Callouts;
 
 using Drawing.Imaging;
+using Zaldaren.Drawing.Imaging;
 
 /// <summary>
 /// Adds no behaviour of its own to the base layer.

@@ -8,6 +8,8 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Runtime.Serialization;
 
 /// <summary>
 /// A rectangle plus one leader line running from point 0 (the tip) to the vertex.

@@ -4,6 +4,7 @@ namespace Zaldaren.Design.Shapes.Simple.Callouts;
 using Runtime.Serialization;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
+using Zaldaren.Runtime.Serialization;
 
 /// <summary>
 /// A line callout with two segments, showing an accent bar and no border.

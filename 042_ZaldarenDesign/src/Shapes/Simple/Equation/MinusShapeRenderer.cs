@@ -1,3 +1,4 @@
+using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Undo;

@@ -4,6 +4,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Simple.Buttons
     using Zaldaren.Collections.Generic;
     using Zaldaren.Design;
     using Zaldaren.Design.Properties;
+    using Zaldaren.Design.Shapes.Controls.Dials;
     using Zaldaren.Design.UI;
     using Zaldaren.Drawing.Imaging;
     using Zaldaren.Globalization;

@@ -5,6 +5,7 @@ using Zaldaren.DataModel.SimpleModels;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Resources;
 using Zaldaren.Design.Shapes;
+using Zaldaren.Design.Shapes.Simple.Callouts;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Utility;
