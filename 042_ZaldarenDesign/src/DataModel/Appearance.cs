@@ -23,7 +23,6 @@ using Zaldaren.Drawing.Theme;
 using Zaldaren.Geometry;
 using Zaldaren.Model;
 using Zaldaren.Native;
-using Zaldaren.QuizmakerImport.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;

@@ -5,7 +5,6 @@ using System.Xml.Linq;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.SwfSource;
 namespace Zaldaren.Design.Shapes
 {
     /// <summary>

@@ -12,7 +12,6 @@ using Zaldaren.Design.WordTimings;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
 using Zaldaren.Model;
-using Zaldaren.QuizmakerImport.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;
 

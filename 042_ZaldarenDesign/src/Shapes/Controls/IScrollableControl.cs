@@ -1,7 +1,6 @@
 using System.Drawing;
 using Zaldaren.Documents;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Doubles.Windows.Forms;
 
 namespace Zaldaren.Design.Shapes.Controls
 {
