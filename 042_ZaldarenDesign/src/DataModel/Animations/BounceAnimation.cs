@@ -16,7 +16,7 @@ namespace Zaldaren.Design.DataModel.Animations
     {
         public override ShapeAnimation ShapeAnimation => ShapeAnimation.Bounce;
 
-        public override AnimationType AnimationType => AnimationType.BounceAnimation;
+        public override AnimationType AnimationType => AnimationType.Bounce;
 
         public BounceAnimation() { }
 

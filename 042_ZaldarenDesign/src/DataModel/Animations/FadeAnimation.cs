@@ -16,7 +16,7 @@ namespace Zaldaren.Design.DataModel.Animations
 
         public override ShapeAnimation ShapeAnimation => ShapeAnimation.Fade;
 
-        public override AnimationType AnimationType => AnimationType.FadeAnimation;
+        public override AnimationType AnimationType => AnimationType.Fade;
 
         public FadeAnimation() { }
 

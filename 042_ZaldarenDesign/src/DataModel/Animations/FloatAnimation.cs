@@ -27,7 +27,7 @@ namespace Zaldaren.Design.DataModel.Animations
                 {
                     return AnimationType.None;
                 }
-                return AnimationType.FloatAnimation;
+                return AnimationType.Float;
             }
         }
 

@@ -13,7 +13,7 @@ namespace Zaldaren.Design.DataModel.Animations
     internal sealed class FlyAnimation : DirectionAnimation<FlyAnimationModel>, IShapeFlyAnimation, IFlyAnimation
     {
         public override ShapeAnimation ShapeAnimation => ShapeAnimation.Fly;
-        public override AnimationType AnimationType => AnimationType.FlyAnimation;
+        public override AnimationType AnimationType => AnimationType.Fly;
 
         /// <summary>
         /// These timing members throw if they are read.

@@ -20,7 +20,7 @@ namespace Zaldaren.Design.DataModel.Animations
 
         public override ShapeAnimation ShapeAnimation => ShapeAnimation.GrowShrink;
 
-        public override AnimationType AnimationType => AnimationType.GrowShrinkAnimation;
+        public override AnimationType AnimationType => AnimationType.GrowShrink;
 
         public GrowShrinkAnimation() { }
         public GrowShrinkAnimation(GrowShrinkAnimationModel model) : base(model) { }

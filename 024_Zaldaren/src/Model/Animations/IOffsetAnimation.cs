@@ -1,0 +1,9 @@
+namespace Zaldaren.Model.Animations;
+
+/// <summary>
+/// A peek or push that moves the object by an offset.
+/// </summary>
+public interface IOffsetAnimation : IAnimation
+{
+    int Offset { get; }
+}
