@@ -1,5 +1,4 @@
 using Zaldaren.Collections;
-using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Drawing.Extensions;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model;

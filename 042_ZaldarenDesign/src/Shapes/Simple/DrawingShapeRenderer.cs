@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Xml.Linq;
 using Zaldaren.Bridgewater.Player;
 using Zaldaren.Bridgewater.Player.Objects.Data;
-using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model;

@@ -1,4 +1,3 @@
-using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Undo;
 using Zaldaren.Runtime.Serialization;

@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
-using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.GraphicsX;
 using Zaldaren.Scripting;

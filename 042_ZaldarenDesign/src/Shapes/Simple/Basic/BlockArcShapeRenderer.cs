@@ -3,7 +3,6 @@ using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Bridgewater.Player.Objects.Interaction;
-using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Runtime.Serialization;

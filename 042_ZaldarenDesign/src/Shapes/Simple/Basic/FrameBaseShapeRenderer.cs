@@ -4,7 +4,6 @@ using System.Xml.Linq;
 using System.Runtime.Serialization;
 using Zaldaren;
 using Zaldaren.Design;
-using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;

@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using System.Drawing;
 using Zaldaren;
-using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Design.Properties;
 using System.Drawing.Drawing2D;
 using Zaldaren.Drawing.Imaging;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
-using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Drawing.Imaging;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic

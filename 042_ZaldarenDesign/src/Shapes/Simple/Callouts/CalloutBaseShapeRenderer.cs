@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
-using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Undo;
 using Zaldaren.Runtime.Serialization;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
-using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Runtime.Serialization;
 
 #endregion

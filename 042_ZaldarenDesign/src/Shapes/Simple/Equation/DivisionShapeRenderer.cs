@@ -1,5 +1,4 @@
 using Zaldaren;
-using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Design.Properties;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Runtime.Serialization;

@@ -1,4 +1,3 @@
-using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Undo;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
-using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing;
 using Zaldaren.Runtime.Serialization;
