@@ -1,10 +1,8 @@
 using JetBrains.Annotations;
 using System.Xml.Linq;
 using Zaldaren.Design.Shapes.MotionPaths;
-using Zaldaren.Model.Annotations;
 using Zaldaren.Model.Animations;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Runtime.Serialization.Xml;
 
 namespace Zaldaren.Design.Animations
 {

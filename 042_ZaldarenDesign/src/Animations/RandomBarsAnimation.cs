@@ -4,9 +4,7 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Enums;
 using Zaldaren.Model.Animations;
-using Zaldaren.Model.Annotations;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Runtime.Serialization.Xml;
 
 namespace Zaldaren.Design.Animations
 {

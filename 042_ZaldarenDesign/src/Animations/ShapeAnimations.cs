@@ -12,8 +12,6 @@ using Zaldaren.Design.Animations.Emphasis;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.MotionPaths;
 using Zaldaren.Animations;
-using Zaldaren.Design.Shapes.Media;
-using Zaldaren.Design.Shapes.Text;
 using Zaldaren.History;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;

@@ -1,16 +1,9 @@
-using Zaldaren.Design.DataModel.Media;
-using Zaldaren.Design.DataModel.TimelineBars;
 using Zaldaren.DataModel;
 using Zaldaren.DataModel.Design.Appearance;
 using Zaldaren.DataModel.Design.Appearance.Format3D;
-using Zaldaren.DataModel.Design.Appearance.Rotation3D;
-using Zaldaren.DataModel.Design.Effects;
-using Zaldaren.DataModel.Design.Presentation;
 using Zaldaren.DataModel.Drawing;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.DataModel.Model;
 using Zaldaren.DataModel.SimpleTypes;
-using Zaldaren.DataModel.Theme;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;

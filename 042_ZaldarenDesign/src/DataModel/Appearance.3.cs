@@ -1,6 +1,5 @@
 namespace Zaldaren.Design.DataModel
 {
-	using ContentPackaging;
 	using DataModel;
 	using Design.DataModel.Themes;
 	using Experiments;
@@ -8,21 +7,19 @@ namespace Zaldaren.Design.DataModel
 	using Text.Xml;
 	using Text;
 	using DataModel.Drawing;
-	using DataModel.Enums;
-	using DataModel.SimpleTypes;
+	using Zaldaren.DataModel.Enums;
+	using Zaldaren.DataModel.SimpleTypes;
 	using Properties;
 	using Shapes;
 	using Model;
 	using Timeline;
-	using Text.Shared;
 	using Threading;
 	using System;
 	using System.Drawing;
 	using System.Drawing.Drawing2D;
 	using System.Xml.Serialization;
 	using Drawing;
-	using Drawing.Imaging;
-	using Runtime.Remoting.Tasks;
+	using Zaldaren.Drawing.Imaging;
 	using Undo;
 	using System.Linq;
 	using ThreeSixty.Facade;

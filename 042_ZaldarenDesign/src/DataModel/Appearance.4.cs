@@ -1,14 +1,11 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Zaldaren.Bridgewater.Player.Digger.Core.Vector.Path;
-using Zaldaren.Bridgewater.Player.Graphics;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.DataModel.Design.Appearance;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.Design.DataModel.Appearance.Graphics;
-using Zaldaren.Design.DataModel.Properties;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
@@ -19,7 +16,6 @@ using Zaldaren.Utility;
 namespace Zaldaren.Design.DataModel
 {
     using Zaldaren.DataModel;
-    using Zaldaren.Design.DataModel.Graphics;
 
     public abstract partial class Appearance<TModel> : ModelDisposableItem<TModel>, IAppearance where TModel : AppearanceModel, new()
     {

@@ -7,8 +7,6 @@ using Zaldaren.Design.Properties;
 using Zaldaren.DataModel;
 using Zaldaren.DataModel.Design.Appearance.Format3D;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.DataModel.ModelBuilder;
-using Zaldaren.DataModel.Shapes.Shapes;
 using Zaldaren.Undo;
 using Zaldaren.Utility;
 

@@ -6,14 +6,11 @@ using Zaldaren.DataModel;
 using Zaldaren.DataModel.Design.Appearance.Gradient;
 using Zaldaren.DataModel.Drawing;
 using Zaldaren.DataModel.History;
-using Zaldaren.Design.Actions;
 using Zaldaren.Design.Properties;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Runtime.Serialization.Legacy;
-using Zaldaren.Runtime.Serialization.Legacy.Upgrades;
 using Zaldaren.Undo;
 
 namespace Zaldaren.Design.DataModel

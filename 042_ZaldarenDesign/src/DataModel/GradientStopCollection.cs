@@ -6,7 +6,6 @@ using Zaldaren.Collections;
 using Zaldaren.DataModel.Collections;
 using Zaldaren.DataModel.Design.Appearance.Gradient;
 using Zaldaren.DataModel.Drawing;
-using Zaldaren.Design.Actions;
 using Zaldaren.Design.Properties;
 using Zaldaren.History;
 using Zaldaren.Model;

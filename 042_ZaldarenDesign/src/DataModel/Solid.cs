@@ -6,13 +6,10 @@ using Zaldaren.DataModel;
 using Zaldaren.DataModel.Design.Appearance.Solid;
 using Zaldaren.DataModel.Drawing;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.Design.Extensions;
 using Zaldaren.Drawing.Theme;
-using Zaldaren.ExtensionMethods;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;
-using Zaldaren.UndoActions;
 
 namespace Zaldaren.Design.DataModel
 {

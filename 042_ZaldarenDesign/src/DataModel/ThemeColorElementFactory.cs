@@ -3,7 +3,6 @@ using System.Xml;
 using System.Xml.Linq;
 using Zaldaren.DataModel.Drawing;
 using Zaldaren.Design;
-using Zaldaren.DataModel.Drawing.Appearance;
 using Zaldaren.Design.Drawing;
 using GraduationType = Zaldaren.Design.GraduationType;
 using RgbColorModel = Zaldaren.DataModel.Drawing.RgbColorModel;

@@ -8,7 +8,6 @@ using Zaldaren.Package;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
-using Zaldaren.Timeline.SoundTimeLayers;
 using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Shapes;

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using Zaldaren.Threading;
 using Zaldaren.Timeline.Interfaces.Model;
-using Zaldaren.Timeline.SoundTimeLayers;
 
 namespace Zaldaren.Design.Shapes;
 

@@ -1,5 +1,4 @@
 using System;
-using Zaldaren.Design.SlideComposition;
 using Zaldaren.Model.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;

@@ -1,15 +1,10 @@
-using Zaldaren.Design.Extensions;
 using Zaldaren.Model;
 using Zaldaren.Globalization;
-using Zaldaren.Model.Interfaces;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Runtime.Serialization.SerializationInfoExtensions;
 using Zaldaren.Enums;
-using Zaldaren.Design.Serialization.Version6_1;
 using System.Xml.Serialization;
 using Zaldaren.Design.TextToSpeech.ViewModel;
 using Zaldaren.Design.TextToSpeech;
-using Zaldaren.Logging;
 using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Shapes

@@ -1,11 +1,9 @@
 using System.ComponentModel;
 using Zaldaren.Design.ErrorList.Issues;
 using System.Collections.Generic;
-using Zaldaren.Design.ProjectVisitor;
 using Zaldaren.Design.TabOrder;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
-using Zaldaren.Rendering.Text;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline;
 using System.Drawing;

@@ -1,9 +1,6 @@
 using Zaldaren.Design.ErrorList.Issues;
-using Zaldaren.Design.ProjectVisitor;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
-using Zaldaren.Rendering.Text;
-using Zaldaren.Runtime.Rendering.Text;
 using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes

@@ -1,11 +1,8 @@
-using Zaldaren.Design.ProjectVisitor;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Globalization;
-using Zaldaren.Logging;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
-using Zaldaren.Utilities.IO;
 using Zaldaren.Design.TabOrder;
 using static System.Windows.Forms.AxHost;
 

@@ -1,7 +1,5 @@
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.Design.ProjectVisitor;
-using Zaldaren.Rendering.Text;
 
 namespace Zaldaren.Design.Shapes
 {

@@ -1,14 +1,8 @@
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.Design.ProjectVisitor;
 using Zaldaren.Globalization;
-using Zaldaren.Rendering.Text;
-using Zaldaren.Rendering.Drawing.Graphics;
-using Zaldaren.Rendering.Drawing.Strings;
-using Zaldaren.Rendering.FileFormat.PowerPoint;
 using System.Drawing.Imaging;
 using SortableList = Zaldaren.Collections.Generic.SortableList<Zaldaren.Design.Shapes.IInteraction>;
-using Zaldaren.Logging;
 using Text = System.Text;
 
 

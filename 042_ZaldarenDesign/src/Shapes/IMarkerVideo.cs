@@ -1,6 +1,5 @@
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.Design.ProjectVisitor;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;

@@ -1,9 +1,6 @@
 using Zaldaren.Collections.Generic;
 using Zaldaren.Globalization;
-using Zaldaren.Model.Collections;
-using Zaldaren.Model.Collections.Xml;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Runtime.Serialization.SerializationInfoExtensions;
 
 namespace Zaldaren.Design.Shapes
 {

@@ -1,9 +1,6 @@
 using Zaldaren.Collections.Generic;
 using System;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Runtime.Serialization.SerializationInfoExtensions;
-using Zaldaren.Design.ProjectVisitor;
-using Zaldaren.Model.Collections.Xml;
 using Zaldaren.Globalization;
 
 namespace Zaldaren.Design.Shapes

@@ -1,4 +1,3 @@
-using Collections.ViewModel;
 using Zaldaren.Drawing.Imaging;
 
 namespace Zaldaren.Design.Shapes;

@@ -2,7 +2,6 @@ using System.Drawing;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Model;
-using Collections.ViewModel;
 using Path=System.IO.Path;
 using System;
 using Zaldaren.Player;

@@ -5,7 +5,6 @@ using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Model;
 using Zaldaren.Model.Text.TextStyles;
-using Collections.ViewModel;
 using Zaldaren.Drawing.Text;
 using Path=System.IO.Path;
 using System;

@@ -1,4 +1,3 @@
-using Collections.ViewModel;
 
 namespace Zaldaren.Design.Shapes;
 

@@ -1,4 +1,3 @@
-using Collections.ViewModel;
 using Path=System.IO.Path;
 
 namespace Zaldaren.Design.Shapes;

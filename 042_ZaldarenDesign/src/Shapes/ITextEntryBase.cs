@@ -1,9 +1,6 @@
 using Zaldaren.Drawing.Text;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
-using Zaldaren.Model.Assets;
-using Zaldaren.Model.Resources;
-using Zaldaren.Model.Scoring;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Translation;

@@ -1,8 +1,6 @@
 using Zaldaren.Design.Ai.Captions;
 using Zaldaren.Design.TextToSpeech;
 using Zaldaren.Design.TextToSpeech.ViewModel;
-using Zaldaren.Design.WordTimings;
-using Zaldaren.Model.Players.Closed_Captions;
 
 namespace Zaldaren.Design.Shapes;
 

@@ -1,7 +1,5 @@
 using Zaldaren.Drawing;
 using Zaldaren.Model;
-using Zaldaren.Model.Assets;
-using Zaldaren.Model.Parsers;
 
 namespace Zaldaren.Design.Shapes;
 

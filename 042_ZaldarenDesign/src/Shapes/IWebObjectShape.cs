@@ -1,10 +1,7 @@
-using Zaldaren.Design.ErrorList.Elements;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
-using Zaldaren.Model.Assets;
-using Zaldaren.Model.Scoring;
 using Zaldaren.Translation;
 using System;
 using System.Drawing;

@@ -4,10 +4,8 @@ using System;
 using System.Drawing;
 using System.Xml.Linq;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.Design.Workflows.Steps;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Timeline.Runtime;
 
 #endregion
 

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Timeline.Model;
-using Zaldaren.Timeline.Runtime;
-using Zaldaren.Utilities;
 
 #endregion
 

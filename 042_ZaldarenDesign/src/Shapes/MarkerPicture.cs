@@ -7,13 +7,10 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Animations;
 using Zaldaren.Design.ErrorList.Issues;
-using Zaldaren.Design.Shapes.Models;
-using Zaldaren.Design.Workflows.Steps;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.So;
 
 #endregion
 

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Timeline.Model;
-using Zaldaren.Utilities;
 
 namespace Zaldaren.Design.Shapes;
 

@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 
 using Zaldaren.Bridgewater.Player.Actions;
-using Zaldaren.Bridgewater.Player.InputActions;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 

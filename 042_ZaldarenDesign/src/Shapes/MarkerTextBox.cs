@@ -8,7 +8,6 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
-using Zaldaren.Globalization.Xliff;
 using Zaldaren.Model;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;

@@ -1,5 +1,4 @@
 using Zaldaren.Attributes;
-using Zaldaren.Design.Localization.Shapes;
 namespace Zaldaren.Design.Shapes;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using Zaldaren.Timeline.View.Layers;
 using Zaldaren.Timeline.View;
-using Zaldaren.Timeline.Shapes;
 using Zaldaren.Timeline.Interfaces.Model;
-using Zaldaren.Timeline.Interfaces.View;
 
 namespace Zaldaren.Design.Shapes
 {

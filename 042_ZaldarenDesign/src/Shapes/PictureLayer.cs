@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Builder.Actions;
 using Zaldaren.Collections;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
@@ -14,7 +13,6 @@ using Zaldaren.Model;
 using Zaldaren.Translation;
 using Zaldaren.Utility;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Theme;
 using Zaldaren.Resources;
 using Zaldaren.Resources.Properties;
 

@@ -5,7 +5,6 @@ using Zaldaren.Globalization;
 using Zaldaren.History;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
-using Zaldaren.Model.Text.Rendering;
 using Zaldaren.Resources.Properties;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
@@ -14,7 +13,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.Serialization;
-using System.Src.Utility;
 using System.Xml.Linq;
 
 namespace Zaldaren.Design.Shapes

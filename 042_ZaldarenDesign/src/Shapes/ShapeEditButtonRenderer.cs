@@ -1,5 +1,4 @@
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Drawing.NativeInterfaces;
 using Zaldaren.Resources;
 using System;
 using System.Drawing;

@@ -1,5 +1,4 @@
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.Shapes.Browsing;
 using Zaldaren.Runtime.Serialization;
 using System;
 using System.Xml.Linq;

@@ -1,6 +1,5 @@
 using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.Shapes.Browsing;
 using Zaldaren.Enums;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Model;

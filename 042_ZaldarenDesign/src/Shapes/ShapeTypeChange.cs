@@ -1,4 +1,3 @@
-using Zaldaren.Design.Shapes.Renderers.Decorations;
 
 
 namespace Zaldaren.Design.Shapes;

@@ -1,7 +1,4 @@
 using Zaldaren.Attributes;
-using Zaldaren.Design.Localization.Shapes;
-using Zaldaren.Model.Assets;
-using Zaldaren.Model.Players;
 namespace Zaldaren.Design.Shapes;
 
 /// <summary>

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Zaldaren.IO;
 using Zaldaren.Model;
-using Zaldaren.Utilities;
 
 namespace Zaldaren.Design.Shapes
 {

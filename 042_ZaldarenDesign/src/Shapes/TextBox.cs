@@ -26,7 +26,6 @@ using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Model.Text.TextStyles;
-using Zaldaren.Design.Wizards.Triggers;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model;
 using Zaldaren.Timeline.Model;

@@ -7,27 +7,20 @@ using Zaldaren.Configuration;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.FindReplace;
-using Zaldaren.Design.ProjectModel;
 using Zaldaren.Design.TextStyles;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Text;
 using Zaldaren.Enums;
-using Zaldaren.ErrorList;
 using Zaldaren.Globalization;
-using Zaldaren.Model.Editing;
-using Zaldaren.Model.ProjectCompile;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
-using Zaldaren.ProjectModel;
 using Zaldaren.Properties;
-using Zaldaren.Rendering;
 using Zaldaren.Text;
 using Zaldaren.Text.Xml;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Spelling;
 using Zaldaren.Xml;
-using Zaldaren.Xml.Serialization;
 
 namespace Zaldaren.Design.Shapes;
 

@@ -1,12 +1,9 @@
 using System.Text.RegularExpressions;
-using Zaldaren.Design.Csml;
 using Zaldaren.Design.DataModel.Shapes;
 using Zaldaren.Design.ErrorList;
 using Zaldaren.Design.FindReplace;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Model.ErrorList;
 using Zaldaren.Model.Text.TextStyles;
-using Zaldaren.Navigation;
 using Zaldaren.Text;
 
 namespace Zaldaren.Design.Shapes
@@ -27,9 +24,7 @@ namespace Zaldaren.Design.Shapes
     using Utility;
     using Zaldaren.Text.TextStyles;
     using Zaldaren.Design.Localization.Properties;
-    using Design.Explorer;
     using Zaldaren.Globalization;
-    using Zaldaren.Design.TextStyles.Designer;
     using Zaldaren.Design.TextStyles.Model;
     using Zaldaren.Design.Toolbox.Tools;
     using Zaldaren.History;

@@ -8,7 +8,6 @@ using Zaldaren.Collections.Generic;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Design.TextStyles.Model;
-using Zaldaren.Design.Timeline;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;

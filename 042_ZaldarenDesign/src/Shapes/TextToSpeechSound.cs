@@ -8,7 +8,6 @@ using Zaldaren.Design.Ai.Captions;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.TextToSpeech;
 using Zaldaren.Design.TextToSpeech.ViewModel;
-using Zaldaren.Design.WordTimings;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
 using Zaldaren.Model;

@@ -1,9 +1,7 @@
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.PropertyGrid.Editors;
 using Zaldaren.Design.Commands;
 using System.Drawing;
 using Zaldaren.Drawing;
-using Zaldaren.Model.Effects;
 using Zaldaren.Enums;
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;

@@ -1,9 +1,7 @@
 using System.Linq;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Extensions;
 using Zaldaren.Model;
 using Zaldaren.Media;
-using Zaldaren.Model.Markup;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Text;
 using Zaldaren.Undo;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.TextStyles.Model;
-using Zaldaren.Documents;
 using Zaldaren.Enums;
 using Zaldaren.Media;
 using Zaldaren.Model;

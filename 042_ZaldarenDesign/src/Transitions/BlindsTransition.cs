@@ -1,10 +1,7 @@
 #nullable enable
 using System.Runtime.Serialization;
 using Zaldaren.Enums;
-using Zaldaren.Model.Slides;
 using Zaldaren.Model.Transitions;
-using Zaldaren.Models;
-using Zaldaren.Shapes;
 using System.Xml.Linq;
 using Zaldaren.Timeline;
 using System;

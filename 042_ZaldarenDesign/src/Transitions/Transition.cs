@@ -3,7 +3,6 @@ using Zaldaren.History;
 using Zaldaren.Model.Animations;
 using Zaldaren.Model.Transitions;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Slides;
 using System;
 using System.Runtime.Serialization;
 using System.Xml.Linq;

@@ -1,7 +1,5 @@
 using Zaldaren.Enums;
-using Zaldaren.Model.Attributes;
 using Zaldaren.Model.Transitions;
-using Zaldaren.Resources.Localization;
 using Zaldaren.Runtime.Serialization;
 using System;
 using System.Runtime.Serialization;

@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Design.Animations;
-using Zaldaren.Design.PropertyGridUtility;
 using Zaldaren.Model.Animations;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.DataModel.Animations;

@@ -1,6 +1,4 @@
 using Zaldaren.Design.Animations;
-using Zaldaren.Design.PropertyGridUtility;
-using Zaldaren.Design.VectorMarkup;
 using Zaldaren.Model.Animations;
 using Zaldaren.Undo;
 using Zaldaren.Design.Shapes.MotionPaths;

@@ -17,7 +17,6 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;
 using Zaldaren.Model;
 using Zaldaren.Collections;
-using Zaldaren.Api.Animations;
 
 namespace Zaldaren.Design.DataModel.Animations
 {

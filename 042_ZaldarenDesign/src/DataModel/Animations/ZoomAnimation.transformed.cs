@@ -6,7 +6,6 @@ using System.Xml.Linq;
 using Zaldaren.Animations;
 using Zaldaren.DataModel.Animations;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.Design.Annotations;
 using Zaldaren.Design.Animations;
 using Zaldaren.Model.Animations;
 using Zaldaren.Globalization;

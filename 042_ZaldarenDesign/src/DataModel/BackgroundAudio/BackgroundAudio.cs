@@ -9,7 +9,6 @@ using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.Design.DataModel;
 using Zaldaren.History;
 using Zaldaren.Model;
-using Zaldaren.Native;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;
 

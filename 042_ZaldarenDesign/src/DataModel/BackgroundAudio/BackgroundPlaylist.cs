@@ -9,7 +9,6 @@ using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.DataModel;
 using Zaldaren.History;
 using Zaldaren.Model;
-using Zaldaren.Native;
 using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.DataModel.BackgroundAudio

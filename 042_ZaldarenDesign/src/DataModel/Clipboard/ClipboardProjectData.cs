@@ -2,7 +2,6 @@ using System;
 using System.Xml.Linq;
 using Zaldaren.Design.Properties;
 using Zaldaren.Model;
-using Zaldaren.Runtime.DataContracts;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Utility;
 using Zaldaren.Windows.Forms.Spelling;

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Configuration;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.Design.Commands.Objects;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI;
 using Zaldaren.Model;

@@ -11,7 +11,6 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
-using Zaldaren.Native;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Text;
 using Zaldaren.Windows.Forms;

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using System.Security.Permissions;
 using Zaldaren.Model;
 using Zaldaren.Model.Text.TextStyles;
-using Zaldaren.Native;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Text;
 using Zaldaren.Design.TextStyles.Model;

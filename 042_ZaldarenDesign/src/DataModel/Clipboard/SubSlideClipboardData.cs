@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Security.Permissions;
 using System.Windows.Forms;
 using Zaldaren.Model;
-using Zaldaren.Native;
 using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.DataModel.Clipboard

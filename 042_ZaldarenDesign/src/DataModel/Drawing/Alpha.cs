@@ -1,7 +1,6 @@
 using System;
 using Zaldaren.Drawing.Drawing2D;
 using Zaldaren.DataModel.Drawing;
-using Zaldaren.DataModel.XML;
 using Zaldaren.Design.Drawing;
 using System.Windows.Media;
 using Zaldaren.Runtime.Serialization;

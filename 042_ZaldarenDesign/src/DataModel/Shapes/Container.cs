@@ -7,7 +7,6 @@ namespace Zaldaren.Design.DataModel.Shapes
     using System.Runtime.CompilerServices;
     using System.Runtime.Serialization;
     using Zaldaren.Design.Ai;
-    using Zaldaren.Design.BrowserSupport;
     using Zaldaren.Design.ErrorList.Issues;
     using Zaldaren.Design.Properties;
     using Zaldaren.Design.Shapes;
@@ -15,7 +14,6 @@ namespace Zaldaren.Design.DataModel.Shapes
     using Zaldaren.History;
     using Zaldaren.Model;
     using Zaldaren.Runtime.Serialization;
-    using Zaldaren.Runtime.Implementation.ContentLibrary;
     using Zaldaren.DataModel.Design.Shapes;
     using Zaldaren.Design.Accessibility;
 

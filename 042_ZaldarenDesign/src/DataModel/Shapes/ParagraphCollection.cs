@@ -13,10 +13,8 @@ using Zaldaren.History;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Timeline.Collections;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Xaml;
 using Zaldaren.Design.Document;
 using Zaldaren.Design.Shapes;
 

@@ -26,16 +26,11 @@ using Zaldaren.Undo;
 using Zaldaren.Bridgewater.Player.Actions.Object;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
-using Zaldaren.Bridgewater.Player.Objects.Animations;
-using Zaldaren.Bridgewater.Player.Objects.Style;
-using Zaldaren.Bridgewater.Player.Objects.Text;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Collections;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Player;
-using Zaldaren.Windows.Drawing;
-using Zaldaren.Bridgewater.Player.Objects.Text.Elements;
 
 namespace Zaldaren.Design.DataModel.Shapes
 {

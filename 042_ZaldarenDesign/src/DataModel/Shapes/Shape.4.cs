@@ -12,7 +12,6 @@ using Zaldaren.Design.Ai;
 using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Renderers.Diagrams;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.DataModel.Collections;
 using Zaldaren.DataModel.Design.Renderers.Shapes;
@@ -22,33 +21,23 @@ using Zaldaren.DataModel.Enums;
 using Zaldaren.Design.Accessibility;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.DataModel.Renderers.Shapes.Simple;
-using Zaldaren.Design.DataModel.Renderers.Triggers;
-using Zaldaren.Design.DataModel.Shapes.PointShapes;
-using Zaldaren.Design.Renderers;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.Shapes.Diagrams;
 using Zaldaren.Design.Shapes.Layout;
 using Zaldaren.Design.Shapes.MotionPaths;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Drawing.Animation;
-using Zaldaren.Drawing.Calligraphy;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Model;
-using Zaldaren.Model.Media;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Animations;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Design.UIControls;
 using Zaldaren.DataModel;
 
 using Zaldaren.Timeline.DataModel.Model;
 using Zaldaren.Windows.Forms.Spelling;
 using Zaldaren.Drawing.Text;
-using Zaldaren.Windows.Forms.Drawing;
 
 
 namespace Zaldaren.Design.DataModel.Shapes

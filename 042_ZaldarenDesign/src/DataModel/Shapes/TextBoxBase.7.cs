@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
 using System.Windows.Forms;
-using Zaldaren.Bridgewater.Animations;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Collections.Generic;
@@ -37,7 +36,6 @@ using Zaldaren.Translation;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Spelling;
 using Zaldaren.Drawing;
-using Scientist;
 
 namespace Zaldaren.Design.DataModel.Shapes
 {

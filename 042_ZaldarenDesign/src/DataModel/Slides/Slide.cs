@@ -10,7 +10,6 @@ using Zaldaren.Drawing;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
 using Zaldaren.Player;
-using Zaldaren.Presentation.Shapes;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Model;
 

@@ -7,14 +7,10 @@ namespace Zaldaren.Design.DataModel.Slides
     using System.Linq;
     using Zaldaren.Collections;
     using Zaldaren.DataModel.Design.Slides;
-    using Zaldaren.DataModel.Design.Symmetry;
     using Zaldaren.Design.DataModel.Clipboard;
     using Zaldaren.Design.TabOrder;
     using Zaldaren.Design.Triggers;
-    using Zaldaren.Design.Widgets.Finish;
-    using Zaldaren.Documents.Serializer;
     using Zaldaren.Drawing;
-    using Zaldaren.DynamicCode;
     using Zaldaren.Globalization;
     using Zaldaren.History;
     using Zaldaren.Model;

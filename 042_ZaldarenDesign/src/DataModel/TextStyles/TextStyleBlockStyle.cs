@@ -1,4 +1,3 @@
-using Zaldaren.AssetStorage;
 using Zaldaren.Configuration;
 using Zaldaren.DataModel;
 using Zaldaren.DataModel.Design.TextStyles;

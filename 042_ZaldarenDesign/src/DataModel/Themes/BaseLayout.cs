@@ -18,9 +18,7 @@ using Zaldaren.Design.DataModel.TextStyles;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.FindReplace;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.Publish.Player.Objects;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.UI.Layers.Participions;
 using Zaldaren.Design.UI.SlideLayers;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
@@ -30,11 +28,9 @@ using Zaldaren.Model;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.DataModel.Model;
-using Zaldaren.Timeline.Interfaces.Model.Shapes;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Design.UI.NavigationPane;
 
 namespace Zaldaren.Design.DataModel.Themes
 {

@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using Zaldaren.DataModel.Collections;
-using Zaldaren.DataModel.Design.Layouts;
 using Zaldaren.DataModel.Design.Themes;
 using Zaldaren.Design.DataModel.Clipboard;
 using Zaldaren.Diagnostics;

@@ -6,7 +6,6 @@ using Zaldaren.Timeline.Model.Collections;
 using Zaldaren.Runtime.Serialization;
 using System.Runtime.Serialization;
 using Zaldaren.DataModel;
-using Zaldaren.Timeline.Exceptions;
 
 namespace Zaldaren.Design.DataModel.Timeline
 {

@@ -12,7 +12,6 @@ using Zaldaren.DataModel.Triggers;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing.Theme;
-using Zaldaren.Geometry;
 using Zaldaren.History;
 using Zaldaren.Model;
 using Zaldaren.Runtime;

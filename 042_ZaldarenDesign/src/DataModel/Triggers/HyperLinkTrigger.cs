@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zaldaren.Design.Documents;
-using Zaldaren.Design.EditorServices;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers.UI;
-using Zaldaren.Definitions;
 using Zaldaren.DataModel;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.Triggers;
@@ -16,7 +13,6 @@ using Zaldaren.Model.Text;
 using System.Runtime.Serialization;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Text.RichText;
-using CNXSchema10Generated;
 
 namespace Zaldaren.Design.DataModel.Triggers
 {

@@ -23,9 +23,7 @@ using Zaldaren.DataModel.Enums;
 using System.Threading.Tasks;
 using Zaldaren.Design.Commands;
 using Zaldaren.Configuration;
-using Zaldaren.Design.Factories;
 using Zaldaren.DataModel.Triggers;
-using Zaldaren.Design.Commands.ProjectOptions;
 using Zaldaren.Design.DataModel.Triggers;
 
 namespace Zaldaren.Design.DataModel.Triggers

@@ -5,7 +5,6 @@ using Zaldaren.DataModel.Triggers;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Localization;
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Shapes.Commands;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.Triggers.UI;
 using Zaldaren.Drawing;

@@ -1,7 +1,6 @@
 using Zaldaren.DataModel;
 using Zaldaren.DataModel.Design;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.DataModel.Localization;
 using Zaldaren.DataModel.Triggers;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Localization;

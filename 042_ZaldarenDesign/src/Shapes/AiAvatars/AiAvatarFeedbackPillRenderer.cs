@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Shapes.Avatars.Rendering;
 using Zaldaren.Drawing;
 using Zaldaren.Wpf.Icons;
 

@@ -6,7 +6,6 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Drawing;
 using Zaldaren.Design.ErrorList;
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Tools;
 using Zaldaren.Globalization;
 using Zaldaren.Runtime;
 using System.Linq;

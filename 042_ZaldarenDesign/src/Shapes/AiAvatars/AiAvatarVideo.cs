@@ -1,12 +1,10 @@
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Ai.Avatars;
-using Zaldaren.Design.Primary;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Shapes.Controls.Video;
 using Zaldaren.Design.Video.VideoInitializationInfo;
 using Zaldaren.Enums;
 using Zaldaren.Model;
-using Zaldaren.Model.Layout;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Translation;

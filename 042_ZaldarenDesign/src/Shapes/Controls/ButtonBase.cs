@@ -3,7 +3,6 @@ using System.Xml.Linq;
 using Zaldaren.Design.Ai;
 using Zaldaren.Enums;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Runtime.Serialization.Forms;
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using Zaldaren.Model.Audio;
 
 namespace Zaldaren.Design.Shapes.Controls;
 

@@ -1,4 +1,3 @@
-using Zaldaren.Model.Assets;
 using System.Drawing;
 
 namespace Zaldaren.Design.Shapes.Controls;

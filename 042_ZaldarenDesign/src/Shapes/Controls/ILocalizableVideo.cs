@@ -1,4 +1,3 @@
-using Zaldaren.Model.Players;
 using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Shapes.Controls;

@@ -1,4 +1,3 @@
-using Zaldaren.Model.Assets;
 
 namespace Zaldaren.Design.Shapes.Controls;
 

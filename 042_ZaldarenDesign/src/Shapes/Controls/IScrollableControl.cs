@@ -1,5 +1,4 @@
 using System.Drawing;
-using Zaldaren.Documents;
 using Zaldaren.Design.Shapes;
 
 namespace Zaldaren.Design.Shapes.Controls

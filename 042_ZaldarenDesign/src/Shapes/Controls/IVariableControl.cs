@@ -1,6 +1,5 @@
 using System;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Documents;
 using Zaldaren.Model;
 
 namespace Zaldaren.Design.Shapes.Controls

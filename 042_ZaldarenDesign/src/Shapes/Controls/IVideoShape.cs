@@ -6,7 +6,6 @@ using Zaldaren.Design.Ai;
 using Zaldaren.Design.Video;
 using Zaldaren.Design.Video.Publish;
 using Zaldaren.Design.Video.VideoInitializationInfo;
-using Zaldaren.Design.Public;
 using Zaldaren.Model;
 using Zaldaren.Player;
 using Zaldaren.Translation;

@@ -5,7 +5,6 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Runtime.Serialization.Serializers;
 using Zaldaren.Timeline.Model;
 using System;
 

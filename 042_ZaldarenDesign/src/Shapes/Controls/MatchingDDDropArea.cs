@@ -4,18 +4,14 @@ using Zaldaren.Bridgewater.Common.Drawing;
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
-using Zaldaren.Collections.ViewModel;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
-using Zaldaren.Packaging;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Runtime.Serialization.Serializers;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Translation;
-using Zaldaren.Utilities;
 using HtmlAgilityPack;
 using System;
 

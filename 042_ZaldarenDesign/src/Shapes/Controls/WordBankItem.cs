@@ -13,7 +13,6 @@ using System.Xml.Linq;
 using Zaldaren.Model;
 using Zaldaren.Design.Properties;
 using Zaldaren.Translation;
-using Zaldaren.Publish;
 using Zaldaren.Design.Publish;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;

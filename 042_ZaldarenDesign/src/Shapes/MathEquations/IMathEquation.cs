@@ -1,6 +1,4 @@
 using Zaldaren.Design.Ai;
-using Zaldaren.Design.Serialization;
-using Zaldaren.Documents;
 using Zaldaren.Model;
 
 namespace Zaldaren.Design.Shapes.MathEquations

@@ -1,7 +1,5 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Zaldaren.Design.Attributes;
-using Zaldaren.Documents;
 using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Shapes.MotionPaths

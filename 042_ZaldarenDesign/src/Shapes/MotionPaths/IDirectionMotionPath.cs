@@ -1,8 +1,6 @@
 using System.Drawing;
 using System.Collections.Generic;
-using Zaldaren.Design.Serialization;
 using Zaldaren.Design.Shapes.MotionPaths.Layers;
-using Zaldaren.Documents;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 

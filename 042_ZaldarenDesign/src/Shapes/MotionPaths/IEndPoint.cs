@@ -1,10 +1,6 @@
 using System.Drawing;
-using Zaldaren.Design.Serialization;
-using Zaldaren.Design.Shapes.Data;
 using Zaldaren.Design.Shapes.MotionPaths.Layers;
-using Zaldaren.Documents;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Player.Preview.Messaging;
 using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes.MotionPaths

@@ -1,13 +1,9 @@
-using Zaldaren.Design.Serialization;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Design.Shapes.MotionPaths.Layers;
 using System.Xml.Serialization;
 using System.Drawing.Drawing2D;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Design.Shapes.Data;
 using Zaldaren.Model.Animations;
-using Zaldaren.Design.Utilities;
-using Zaldaren.Documents;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Model;

@@ -1,11 +1,8 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Zaldaren.Design.Attributes;
-using Zaldaren.Design.Serialization;
 using Zaldaren.Model;
 using Zaldaren.Model.Animations;
-using Zaldaren.Documents;
 using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Shapes.MotionPaths

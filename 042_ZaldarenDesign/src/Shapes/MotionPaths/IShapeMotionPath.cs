@@ -1,9 +1,6 @@
 using System.Drawing.Drawing2D;
 using System.Xml.Serialization;
-using Zaldaren.Design.Attributes;
-using Zaldaren.Design.Serialization;
 using Zaldaren.Model.Animations;
-using Zaldaren.Documents;
 using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Shapes.MotionPaths

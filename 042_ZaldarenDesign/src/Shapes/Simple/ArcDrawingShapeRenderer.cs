@@ -1,5 +1,4 @@
 using Zaldaren.Collections;
-using Zaldaren.Drawing.Extensions;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;

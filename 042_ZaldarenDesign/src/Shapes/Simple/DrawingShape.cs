@@ -1,8 +1,6 @@
 using Zaldaren.Collections;
-using Zaldaren.Ai.DesignChat.ShapeStyles;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Ai;
-using Zaldaren.Design.ShapeStyles;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;

@@ -2,10 +2,7 @@ using System.Linq;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.MotionPaths.Layers;
 using System.Drawing.Drawing2D;
-using Zaldaren.Design.Serialization;
-using Zaldaren.Design.Shapes.Renderer;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Player.Animations.Paths;
 using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes.Simple;

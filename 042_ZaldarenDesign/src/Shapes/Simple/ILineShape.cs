@@ -1,5 +1,4 @@
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Design.Serialization;
 using Zaldaren.Design.Shapes.MotionPaths.Layers;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model.Animations;

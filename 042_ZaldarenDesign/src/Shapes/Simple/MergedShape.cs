@@ -5,8 +5,6 @@ using System.Xml.Linq;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model;
 using Zaldaren.Resources;
-using Zaldaren.Resources.Animations.Sprites;
-using Zaldaren.Resources.Framework.Sprites;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;
 using Enum = System.Enum;

@@ -8,7 +8,6 @@ using Zaldaren.Model;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Windows.Language;
 
 namespace Zaldaren.Design.TextStyles.Model;
 

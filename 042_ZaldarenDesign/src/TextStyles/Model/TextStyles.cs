@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
-using Zaldaren.Core.Resources;
 using Zaldaren.Enums;
 using Zaldaren.History;
 using Zaldaren.Model;
@@ -11,7 +10,6 @@ using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Windows.Forms.Spelling;
-using Zaldaren.Windows.Language;
 
 namespace Zaldaren.Design.TextStyles.Model;
 

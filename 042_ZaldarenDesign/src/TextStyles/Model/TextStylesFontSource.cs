@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
-using Zaldaren.Windows.Language;
 
 namespace Zaldaren.Design.TextStyles.Model;
 

@@ -6,7 +6,6 @@ using Zaldaren.Design.Commands.Ribbon.TextStyles;
 using Zaldaren.Enums;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Resources;
-using Zaldaren.Theming;
 using Zaldaren.Undo;
 using Zaldaren.Wpf;
 using System;

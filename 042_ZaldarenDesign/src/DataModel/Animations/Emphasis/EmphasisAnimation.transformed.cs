@@ -2,16 +2,13 @@
 
 using System;
 using System.Runtime.Serialization;
-using Zaldaren.Annotations;
 using Zaldaren.DataModel.Animations.Emphasis;
 using Zaldaren.DataModel.Collections;
 using Zaldaren.DataModel.History;
-using Zaldaren.Design.Annotations;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Commands;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
-using PropertyGenerator;
 #endregion
 
 namespace Zaldaren.Design.DataModel.Animations.Emphasis

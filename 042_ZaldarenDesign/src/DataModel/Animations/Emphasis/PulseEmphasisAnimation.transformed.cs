@@ -2,7 +2,6 @@
 
 using System;
 using System.Runtime.Serialization;
-using Zaldaren.Annotations;
 using Zaldaren.DataModel.Animations.Emphasis;
 using Zaldaren.DataModel.Collections;
 using Zaldaren.DataModel.History;

@@ -4,11 +4,8 @@ using System.Linq;
 using Zaldaren.DataModel;
 using Zaldaren.DataModel.Design.Publish.Player;
 using Zaldaren.DataModel.SimpleTypes;
-using Zaldaren.DataModel.Types;
-using Zaldaren.Design.DataModel.Core.Undo;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;
-using Zaldaren.Model.Player;
 using Zaldaren.History;
 using Zaldaren.Model;
 

@@ -11,22 +11,16 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
     using Zaldaren.DataModel.Design.Shapes.Controls;
     using Zaldaren.Design.Document;
     using Zaldaren.Design.Experiments;
-    using Zaldaren.Resources.Design.Properties;
-    using DataModel.Design.Shapes.Controls;
+    using Zaldaren.DataModel.Design.Shapes.Controls;
     using Drawing;
     using Globalization;
     using Model;
-    using Model.Services;
-    using OpenXml;
     using Player;
     using Publish;
-    using Publish.GraphicsPublishing;
     using Publish.Player;
-    using Runtime.Serialization;
-    using Scientist;
-    using Shapes.Builders;
+    using Zaldaren.Runtime.Serialization;
     using Shapes.Controls;
-    using Timeline.Model;
+    using Zaldaren.Timeline.Model;
     using Undo;
     using Zaldaren.Runtime.Serialization;
 

@@ -7,7 +7,6 @@ using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.Shapes.Menus.ContextMenus;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model;

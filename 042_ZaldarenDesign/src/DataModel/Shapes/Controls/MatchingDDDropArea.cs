@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.Shapes.Menus.ContextMenus;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model;

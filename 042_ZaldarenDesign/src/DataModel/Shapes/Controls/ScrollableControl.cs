@@ -11,22 +11,14 @@ using Zaldaren.Drawing;
 using Zaldaren.Collections;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.DataModel.Shapes.Controls;
-using Zaldaren.Design.Editor;
-using Zaldaren.Design.Layers;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.DataModel.Design.Shapes;
 using Zaldaren.DataModel.Design.Shapes.Controls;
 using Zaldaren.DataModel;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.DataModel.Rendering;
 using Zaldaren.DataModel.SimpleModels;
-using Zaldaren.Design.Extensions;
-using Zaldaren.Design.Mementos;
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Rendering;
-using Zaldaren.Design.Serialization;
-using Zaldaren.Interfaces;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Player;
@@ -36,14 +28,11 @@ using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;
-using Zaldaren.Wpf.Media.Vector;
 using System.Collections;
 using Zaldaren.Globalization;
-using Zaldaren.Design.Provider;
 using Zaldaren.Licensing;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Accessibility;
-using Zaldaren.DataModel.Weights;
 
 /// <summary>
 /// Base for shapes that hold children and scroll them vertically. Scrolling moves the children

@@ -6,7 +6,6 @@ using Zaldaren.Bridgewater.Player;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
-using Zaldaren.Design.Undo;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;

@@ -1,14 +1,11 @@
 using System;
 using System.Runtime.Serialization;
-using Zaldaren.Design.Undo;
 using Zaldaren.Design.Ai;
-using Zaldaren.Design.Enums;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Accessibility;
 using Zaldaren.DataModel.Design.Shapes.Controls;
 using Zaldaren.Timeline.Model;
 using Zaldaren.DataModel.SimpleTypes;
-using Zaldaren.Design.ContentLibrary.Workspaces.Library.Vid;
 using Zaldaren.Bridgewater.Player;
 
 namespace Zaldaren.Design.DataModel.Shapes.Controls

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using Zaldaren.Windows.Forms;
 using Zaldaren.DataModel;
-using Zaldaren.DataModel.Configuration;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.DataModel.Design.Shapes.Controls;
 using Zaldaren.DataModel.Enums;
@@ -15,18 +14,12 @@ using Zaldaren.Design.Ai;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Design.ErrorList.Issues;
-using Zaldaren.Design.Extensions;
 using Zaldaren.Design.Drawing;
 using Zaldaren.Text;
-using Zaldaren.Design.Drawing.Imaging;
-using Zaldaren.Text.Xaml;
-using Zaldaren.Design.Scoring;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.Shapes.Controls.Actions;
 using Zaldaren.Design.Commands;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Resources;
-using Zaldaren.Design.Commands.Target;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Publish.Player;
 

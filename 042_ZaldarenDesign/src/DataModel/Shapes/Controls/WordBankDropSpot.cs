@@ -9,7 +9,6 @@ using Zaldaren.DataModel.Design.Shapes;
 using Zaldaren.DataModel.Design.Shapes.Controls;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.DataModel.Shapes.Controls;
-using Zaldaren.Design.Layers;
 using Zaldaren.Design.Shapes;
 
 /// <summary>

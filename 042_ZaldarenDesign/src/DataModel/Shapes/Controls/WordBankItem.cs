@@ -11,22 +11,14 @@ using Zaldaren.DataModel.Design.Shapes.Controls;
 using Zaldaren.DataModel;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Design.Drawing.Imaging;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.Design.Scoring;
-using Zaldaren.Design.Commands.Target;
 using Zaldaren.Design.Publish.Player;
 
 using Zaldaren.Text;
 
 using Zaldaren.Globalization;
 using Zaldaren.Bridgewater.Common.Drawing;
-using Zaldaren.Design.Text;
-using Zaldaren.Design.Extensions;
-using Zaldaren.DataModel.Configuration;
-using Zaldaren.Design.DataModel.Slides.Quiz;
 using Zaldaren.Design.DataModel.Slides;
-using Zaldaren.Text.Xaml;
 using Zaldaren.Model;
 using Zaldaren.Bridgewater.Player;
 using Zaldaren.Bridgewater.Player.Actions;

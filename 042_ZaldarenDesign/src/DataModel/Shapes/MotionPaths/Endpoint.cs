@@ -1,24 +1,15 @@
 using System.Drawing;
-using Zaldaren.Collections.Extensions;
 using Zaldaren.Design.Shapes.MotionPaths;
 using Zaldaren.DataModel.Design.Shapes.MotionPaths;
 using Zaldaren.Design.Shapes.MotionPaths.Layers;
-using Zaldaren.Design.Theming;
-using Zaldaren.Drawing.Enums;
-using Zaldaren.Drawing.Shapes;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Model;
-using Zaldaren.Design.DataModel.Shapes.Behaviors;
 using System.Collections.Generic;
 using Zaldaren.Text;
 using System.Xml.Linq;
-using Zaldaren.Design.DataModel.Shapes.Places;
-using Zaldaren.Design.DataModel.Shapes.Containers;
 using Zaldaren.Design.Properties;
 using Zaldaren.Drawing;
-using Zaldaren.DataModel.Design.Shapes.Media;
-using Zaldaren.Drawing.Primitives;
 using System.Windows;
 using ApplicationResources = Zaldaren.Design.Properties.Resources;
 

@@ -13,7 +13,6 @@ namespace Zaldaren.Design.DataModel.Shapes.Simple
     using Zaldaren.DataModel.Enums;
     using Zaldaren.Design.Shapes;
     using Zaldaren.Design.Shapes.Simple;
-    using Zaldaren.Design.Utility.Memento;
     using Zaldaren.Model;
     using Zaldaren.Runtime.Serialization;
     using Zaldaren.Timeline;

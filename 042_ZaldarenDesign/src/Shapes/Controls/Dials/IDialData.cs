@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.Serialization;
-using Zaldaren.Design.Serialization;
-using Zaldaren.Documents;
 using Zaldaren.Enums;
 using Zaldaren.Runtime.Serialization;
 

@@ -3,7 +3,6 @@ using System.Drawing.Drawing2D;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Player;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Documents;
 
 namespace Zaldaren.Design.Shapes.Controls.Dials;
 

@@ -1,9 +1,7 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using Zaldaren.Core;
 using Zaldaren;
-using Zaldaren.Documents;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Video.Design.UserControls;

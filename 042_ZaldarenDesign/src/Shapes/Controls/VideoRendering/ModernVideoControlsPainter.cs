@@ -19,10 +19,8 @@ using System.Xml.Linq;
 using Zaldaren.Design.StockMedia;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.PropertyGrid;
 using Zaldaren.Text;
 using Zaldaren.Video.Design.UserControls;
-using Zaldaren.Video.Design.UserControls.ControlStyling;
 using HtmlAgilityPack;
 using IVideoPlayerColorGenerator = Zaldaren.Design.Video.ControlStyling.IVideoPlayerColorGenerator;
 

@@ -3,7 +3,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Zaldaren.Design.Commands;
 using Zaldaren.Drawing;
-using Zaldaren.Drawing.Geometries;
 using Zaldaren.Drawing.Imaging;
 using System.Collections.Generic;
 

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Zaldaren.Drawing;
-using Zaldaren.Drawing.Geometries;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Runtime.InteropServices;
 

@@ -3,8 +3,6 @@ using System.Drawing.Imaging;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.GraphicsX;
-using Zaldaren.Scripting;
 using Zaldaren.Undo;
 using Properties = Zaldaren.Design.Properties;
 using Resources = Zaldaren.Globalization.Resources;

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Resources;
-using Zaldaren.Utility.Wpf;
 
 namespace Zaldaren.Design.Shapes.Simple.Arrows
 {

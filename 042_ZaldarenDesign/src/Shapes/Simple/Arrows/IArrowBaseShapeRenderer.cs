@@ -1,8 +1,5 @@
-using Zaldaren.Design.Shapes.Data;
 using Zaldaren.Design.Shapes.MotionPaths.Layers;
-using Zaldaren.Design.Shapes.Renderer;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Player.Animations.Paths;
 using Zaldaren.Runtime.Serialization;
 using System.Drawing.Drawing2D;
 

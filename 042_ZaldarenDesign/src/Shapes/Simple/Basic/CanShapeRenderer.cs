@@ -8,7 +8,6 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Design.Shapes.Simple;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Resources;
-using Zaldaren.Bridgewater.Player.Objects.Interaction;
 using Zaldaren.Enums;
 using System;
 

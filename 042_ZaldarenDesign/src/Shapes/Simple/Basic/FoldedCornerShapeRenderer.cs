@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 
-using Zaldaren.Design.Geometry;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;

@@ -1,7 +1,6 @@
 using Zaldaren.Design.Shapes.MotionPaths.Layers;
 using Zaldaren.Design.Shapes;
 using System.Drawing.Drawing2D;
-using Zaldaren.Design.Shapes.Renderer;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

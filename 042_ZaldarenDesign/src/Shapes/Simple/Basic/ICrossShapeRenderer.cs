@@ -1,7 +1,6 @@
 using Timer = System.Windows.Forms.Timer;
 using Zaldaren.Design.Shapes.MotionPaths.Layers;
 using System.Drawing.Drawing2D;
-using Zaldaren.Design.Shapes.Renderer;
 using Zaldaren.Design.Shapes;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;

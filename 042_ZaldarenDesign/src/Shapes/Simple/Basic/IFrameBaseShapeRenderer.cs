@@ -2,7 +2,6 @@ using Zaldaren.Design.Shapes.MotionPaths.Layers;
 using Timer = System.Windows.Forms.Timer;
 using Zaldaren.Design.Shapes;
 using System.Drawing.Drawing2D;
-using Zaldaren.Design.Shapes.Renderer;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;
 

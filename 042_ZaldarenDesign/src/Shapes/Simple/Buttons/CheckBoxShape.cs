@@ -7,7 +7,6 @@ using Zaldaren.Design.Ai;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.Rendering.Flash;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;

@@ -1,8 +1,4 @@
-using Zaldaren.Design.Computations;
 using Zaldaren.Design.Ai;
-using Zaldaren.Design.Rendering;
-using Zaldaren.Design.Rendering.Flash;
-using Zaldaren.Design.Undo;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Model;

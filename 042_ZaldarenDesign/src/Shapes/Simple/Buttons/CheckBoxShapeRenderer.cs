@@ -4,7 +4,6 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
 using Zaldaren.Model;
-using Zaldaren.Object.Factories;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
 using System;

@@ -1,12 +1,8 @@
 using System;
 using System.Xml.Schema;
-using Zaldaren.Drawing.Base;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Drawing.Model;
 using Zaldaren.Runtime.Serialization;
 using System.Windows.Forms;
-using Zaldaren.Drawing.Windows;
-using Zaldaren.Reporting;
 
 namespace Zaldaren.Design.Shapes.Simple.Buttons;
 

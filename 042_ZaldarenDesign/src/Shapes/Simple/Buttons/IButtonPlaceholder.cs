@@ -1,9 +1,5 @@
-using Zaldaren.Design.Shapes.Data;
-using Zaldaren.Player.Objects.StageObjects;
 using System.Drawing.Drawing2D;
 using Zaldaren.Design.Shapes.MotionPaths.Layers;
-using Zaldaren.Design.Shapes.Serialization;
-using Zaldaren.Design.Shapes.Widgets.DragDrop;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Drawing.Imaging;
 

@@ -1,10 +1,6 @@
-using Zaldaren.Design.Shapes.Data;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Zaldaren.Design.Shapes.MotionPaths.Layers;
-using Zaldaren.Design.Shapes.Renderer;
-using Zaldaren.Design.Shapes.Serialization;
-using Zaldaren.Design.Shapes.Widgets.DragDrop;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Model.Animations;

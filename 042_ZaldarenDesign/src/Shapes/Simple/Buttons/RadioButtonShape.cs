@@ -20,8 +20,6 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
-using Zaldaren.Graphics;
-using Zaldaren.Interop.PowerPoint;
 using Zaldaren.Player;
 using Zaldaren.Resources;
 
@@ -30,11 +28,9 @@ using Zaldaren.Drawing;
 using Zaldaren.Design.Ai;
 using Properties;
 using Publish.Player;
-using ShapeStates;
 using Undo;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Globalization;
-using Zaldaren.Interop.PowerPointNative;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 

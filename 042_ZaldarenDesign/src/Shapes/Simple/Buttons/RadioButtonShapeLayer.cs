@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Model;
-using Zaldaren.ThreeSixty.Runtime.Simple.Buttons;
 
 namespace Zaldaren.Design.Shapes.Simple.Buttons
 {

@@ -11,7 +11,6 @@ using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
-using Zaldaren.Presentation.Resources;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Windows.Forms;

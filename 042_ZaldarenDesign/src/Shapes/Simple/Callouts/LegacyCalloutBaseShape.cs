@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Extensions;
 using Zaldaren.Undo;
 
 namespace Zaldaren.Design.Shapes.Simple.Callouts;

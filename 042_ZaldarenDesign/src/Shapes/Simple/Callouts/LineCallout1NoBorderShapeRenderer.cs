@@ -1,7 +1,7 @@
 using System;
 namespace Zaldaren.Design.Shapes.Simple.Callouts;
 
-using Runtime.Serialization;
+using Zaldaren.Runtime.Serialization;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Runtime.Serialization;

@@ -1,6 +1,6 @@
 namespace Zaldaren.Design.Shapes.Simple.Callouts;
 
-using Drawing.Imaging;
+using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Imaging;
 
 /// <summary>

@@ -2,8 +2,8 @@ using System;
 namespace Zaldaren.Design.Shapes.Simple.Callouts;
 
 using Bridgewater.Player.Objects.Data;
-using Drawing.Imaging;
-using Runtime.Serialization;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Runtime.Serialization;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;

@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using System.Xml.Linq;
-using Zaldaren.Design.Interactivity;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.History;

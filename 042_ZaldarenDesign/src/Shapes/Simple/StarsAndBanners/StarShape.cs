@@ -1,4 +1,3 @@
-using Zaldaren.Design.ObjectModel;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
 using System;

@@ -4,7 +4,6 @@ using Zaldaren.DataModel;
 using Zaldaren.Design.DataModel.Renderers.Shapes;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Reflection;
 using Zaldaren.Drawing.Imaging;
 using System.Runtime.Serialization;
 

@@ -4,7 +4,6 @@ namespace Zaldaren.Design.DataModel.Shapes.Simple.Basic
     using System.Runtime.Serialization;
     using System.Windows.Media;
     using System.Xml.Linq;
-    using Zaldaren.Admin;
     using Zaldaren.Configuration;
     using Zaldaren.DataModel.Design.Shapes.Simple.Basic;
     using Zaldaren.DataModel.Enums;

@@ -3,7 +3,6 @@ namespace Zaldaren.Design.DataModel.Shapes.Simple.Basic
     using System;
     using System.Runtime.Serialization;
     using System.Xml.Linq;
-    using Zaldaren.Admin;
     using Zaldaren.Configuration;
     using Zaldaren.DataModel.Design.Shapes.Simple.Basic;
     using Zaldaren.Design.Properties;

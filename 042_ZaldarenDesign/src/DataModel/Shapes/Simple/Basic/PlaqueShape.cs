@@ -1,17 +1,11 @@
 using System;
-using Zaldaren.Design.DataModel.Shapes.Behaviors;
 using Zaldaren.Design.Shapes.Simple.Basic;
-using Zaldaren.Design.Theming;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Drawing.Shapes;
 using Zaldaren.Resources;
 using Zaldaren.Configuration;
 using Zaldaren.DataModel.Design.Shapes.Simple.Basic;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.Rendering;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Design.DataModel.Shapes.Places;
-using Zaldaren.Design.DataModel.Shapes.Containers;
 using Zaldaren.Design.Properties;
 using Zaldaren.Drawing;
 using System.Xml.Linq;

@@ -4,8 +4,6 @@ using Zaldaren.Resources;
 using Zaldaren.Configuration;
 using Zaldaren.DataModel.Design.Shapes.Simple.Basic;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Design.DataModel.Shapes.Places;
-using Zaldaren.Design.DataModel.Shapes.Containers;
 using Zaldaren.Design.Properties;
 using Zaldaren.Drawing;
 using Zaldaren.Utility;

@@ -12,7 +12,6 @@ namespace Zaldaren.Design.DataModel.Shapes.Simple.Buttons
     using Zaldaren.Bridgewater.Player;
     using Zaldaren.Bridgewater.Player.Accessibility;
     using Zaldaren.Bridgewater.Player.Objects.StageObjects;
-    using Zaldaren.Bridgewater.Player.Objects.StageObjects.Controls;
     using System;
     using System.Collections.Generic;
     using System.Drawing;
@@ -20,9 +19,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Simple.Buttons
     using System.Windows.Forms;
     using Zaldaren.Design.Shapes;
     using Zaldaren.Design.Shapes.Controls;
-    using Zaldaren.Design.Shapes.Controls.Buttons;
     using Zaldaren.DataModel.Design.Shapes.Simple.Buttons;
-    using Zaldaren.Design.Shapes.Controls.Slider;
     using Zaldaren.DataModel.Enums;
     using Zaldaren.Design.Shapes.Simple;
     using Zaldaren.Design.Shapes.Simple.Buttons;

@@ -1,6 +1,5 @@
 using System;
 using Zaldaren.Configuration;
-using Zaldaren.Design.Scientist;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.DataModel.Design.Shapes.Simple.Buttons;

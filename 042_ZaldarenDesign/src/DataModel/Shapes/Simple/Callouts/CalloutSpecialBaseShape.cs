@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Zaldaren.DataModel.Design.Shapes.Simple.Callouts;
 using Zaldaren.Design.Shapes.Simple.Callouts;
 using Zaldaren.Runtime.Serialization;
 

@@ -1,5 +1,4 @@
 using Zaldaren.DataModel.Design.Renderers.Shapes.Simple.Arrows;
-using Zaldaren.DataModel.Shapes.Arrows;
 using Zaldaren.DataModel.SimpleTypes;
 using System;
 using System.Drawing;

@@ -1,6 +1,5 @@
 using Zaldaren.Diagnostics;
 using Zaldaren.DataModel.Design.Renderers.Shapes.Simple.Arrows;
-using Zaldaren.DataModel.Shapes.Arrows;
 using Zaldaren.DataModel.SimpleTypes;
 using System;
 using System.Drawing;

@@ -1,8 +1,5 @@
-using Zaldaren.Design.DataModel.Shapes.Renderers;
-using Zaldaren.Design.DataModel.XML;
 using Zaldaren.Diagnostics;
 using Zaldaren.DataModel.Design.Renderers.Shapes.Simple.Arrows;
-using Zaldaren.DataModel.Shapes.Arrows;
 using Zaldaren.DataModel.SimpleTypes;
 using System;
 using System.Drawing;

@@ -8,7 +8,6 @@ using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Basic;
-using Zaldaren.Device;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Runtime.Serialization;

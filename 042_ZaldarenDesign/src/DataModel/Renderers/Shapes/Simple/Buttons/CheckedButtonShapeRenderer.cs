@@ -2,19 +2,13 @@ using System;
 using System.Linq;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using Zaldaren.DataModel.Design.Drawing;
 using Zaldaren.Design;
-using Zaldaren.Design.Drawing.Designers;
-using Zaldaren.Design.fmShapeError;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Design.Drawing.Renderers;
-using Zaldaren.Bridgewater.Player.App.StandardPages;
 using Zaldaren.DataModel.Design.Renderers.Shapes.Simple.Button;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Layer = Zaldaren.DataModel.Design.Drawing.Layer;
-using Zaldaren.Bridgewater.Player.Objects.Properties;
 
 namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
 {

@@ -5,7 +5,6 @@ using Zaldaren.DataModel.Design.Renderers.Shapes.Simple.Callouts;
 using Zaldaren.DataModel.SimpleModels;
 using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Resources;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Callouts;
 using Zaldaren.Drawing.Imaging;

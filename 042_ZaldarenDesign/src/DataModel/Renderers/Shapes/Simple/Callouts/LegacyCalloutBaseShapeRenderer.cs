@@ -3,7 +3,6 @@ using Zaldaren.DataModel.Design.Renderers.Shapes;
 using Zaldaren.DataModel.Design.Renderers.Shapes.Simple.Callouts;
 using Zaldaren.DataModel.SimpleModels;
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Resources;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Callouts;
 using Zaldaren.Drawing.Imaging;

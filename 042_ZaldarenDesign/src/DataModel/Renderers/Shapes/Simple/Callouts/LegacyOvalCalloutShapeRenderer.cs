@@ -1,6 +1,5 @@
 using Zaldaren.DataModel.Design.Renderers.Shapes.Simple.Callouts;
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Resources;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Callouts;
 using Zaldaren.Drawing.Imaging;

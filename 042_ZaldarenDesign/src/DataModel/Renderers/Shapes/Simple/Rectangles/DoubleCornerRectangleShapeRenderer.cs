@@ -7,7 +7,6 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes.Simple;
 using Zaldaren.Design.Shapes.Simple.Rectangles;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Reflection;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;
 using Zaldaren.Utility;
