@@ -19,6 +19,7 @@ using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.Design.Experiments;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Model;
+using Zaldaren.QuizmakerImport.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;

@@ -16,7 +16,7 @@ using Zaldaren.DataModel.Design.Appearance;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Remoting;
 using System.Drawing.Imaging;
-using Zaldaren.DataModel.Extensions;
+using static Zaldaren.DataModel.Extensions;
 using Zaldaren.DataModel.Design.Appearance.PictureFill;
 using System.ComponentModel.Design;
 using System.Windows;

@@ -5,6 +5,7 @@ using System.Xml.Linq;
 using Zaldaren.Collections;
 using Zaldaren.Model;
 using Zaldaren.Package;
+using Zaldaren.QuizmakerImport.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Design.ErrorList;
-using Zaldaren.Design.Shadow;
+using static Zaldaren.Design.Shadow;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Globalization;
 using Zaldaren.Model.Text;

@@ -805,7 +805,7 @@ namespace Zaldaren.Design.Shapes
             Appearance.Reset();
         }
 
-        public override string GetDisplayText(IShapeStateInfo shapeState, Drawing.Theme.DrawingTheme drawingTheme, ILanguage language = null)
+        public override string GetDisplayText(IShapeStateInfo shapeState, Zaldaren.Drawing.Theme.DrawingTheme drawingTheme, ILanguage language = null)
         {
             // This getter has a side effect. An empty placeholder has its prompt written into
             // PlainText before it is formatted.
@@ -977,7 +977,7 @@ namespace Zaldaren.Design.Shapes
             return result;
         }
 
-        public override void HardcodeThemeFonts(Drawing.Theme.DrawingTheme drawingTheme)
+        public override void HardcodeThemeFonts(Zaldaren.Drawing.Theme.DrawingTheme drawingTheme)
         {
             base.HardcodeThemeFonts(drawingTheme);
 

@@ -19,7 +19,7 @@ using Zaldaren.Model.Text;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Text.Forms;
-using Zaldaren.Text.Forms.Instances;
+using static Zaldaren.Text.Forms.Instances;
 using Zaldaren.Drawing.Text;
 using Zaldaren.Enums;
 using Zaldaren.Bridgewater.Player.Objects;
@@ -766,12 +766,12 @@ namespace Zaldaren.Design.Shapes
             get { return DisplayText; }
         }
 
-        Drawing.Imaging.IImageContext IHyperlinkSource.ImageContext
+        Zaldaren.Drawing.Imaging.IImageContext IHyperlinkSource.ImageContext
         {
             get { return Layer.Layers.StageContext; }
         }
 
-        void IHyperlinkSource.PaintText(Drawing.Imaging.PaintLayerEventArgs e)
+        void IHyperlinkSource.PaintText(Zaldaren.Drawing.Imaging.PaintLayerEventArgs e)
         {
             var layer = Layer as TextBoxLayer;
 

@@ -10,7 +10,7 @@ using Zaldaren.Globalization;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Text;
-using Zaldaren.Text.Forms.Instances;
+using static Zaldaren.Text.Forms.Instances;
 using Zaldaren.Translation;
 using Zaldaren.Utility;
 using Zaldaren.Windows.Forms;

@@ -41,6 +41,7 @@ using Zaldaren.Design.FindReplace;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
+using TextDirection = Zaldaren.Enums.TextDirection;
 
 namespace Zaldaren.Design.Shapes;
 

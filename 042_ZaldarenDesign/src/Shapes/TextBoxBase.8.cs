@@ -31,6 +31,9 @@ using Zaldaren.Timeline.Model;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Spelling;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
+using TextDirection = Zaldaren.Enums.TextDirection;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 
 namespace Zaldaren.Design.Shapes
 {

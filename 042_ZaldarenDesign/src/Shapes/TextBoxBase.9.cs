@@ -14,7 +14,7 @@ using Zaldaren.Design.ErrorList.Issues.Internal;
 using Zaldaren.Design.FindReplace;
 using Zaldaren.Design.Localization;
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Slides;
+using static Zaldaren.Design.Slides;
 using Zaldaren.Design.TextStyles.Model;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing.Imaging;

@@ -33,6 +33,9 @@ namespace Zaldaren.Design.Shapes
     using Zaldaren.Text.Forms;
     using Zaldaren.Windows.Forms;
     using Zaldaren.Model.Text;
+    using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
+    using TextDirection = Zaldaren.Enums.TextDirection;
+    using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 
     /// <summary>
     /// base box shape

@@ -11,6 +11,7 @@ using Zaldaren.Design.TextToSpeech.ViewModel;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
 using Zaldaren.Model;
+using Zaldaren.QuizmakerImport.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;
 

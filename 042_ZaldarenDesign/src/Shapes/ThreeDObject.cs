@@ -6,6 +6,7 @@ using Zaldaren.Bridgewater.Player;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+using Zaldaren.Common.Video.Encoding.UI;
 using Zaldaren.Configuration;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Properties;

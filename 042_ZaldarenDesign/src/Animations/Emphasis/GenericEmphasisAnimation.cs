@@ -121,7 +121,7 @@ public class GenericEmphasisAnimation : CollectionItem, IShapeEmphasisAnimation,
     ///     Initializes a new instance of the <see cref="GenericEmphasisAnimation" /> class.
     /// </summary>
     /// <param name="element">The animation element.</param>
-    public GenericEmphasisAnimation(XElement element, Runtime.Serialization.IXContext context)
+    public GenericEmphasisAnimation(XElement element, Zaldaren.Runtime.Serialization.IXContext context)
     {
         string name = element.Name.LocalName;
         // The emphasis type is resolved from the element name before ReadXElement, because XName
@@ -145,7 +145,7 @@ public class GenericEmphasisAnimation : CollectionItem, IShapeEmphasisAnimation,
     }
 
     /// <inheritdoc />
-    public override XElement CreateXElement(Runtime.Serialization.IXWriter writer)
+    public override XElement CreateXElement(Zaldaren.Runtime.Serialization.IXWriter writer)
     {
         XElement element = base.CreateXElement(writer);
         element.Add(new XAttribute("dur", duration));
@@ -173,7 +173,7 @@ public class GenericEmphasisAnimation : CollectionItem, IShapeEmphasisAnimation,
     }
 
     /// <inheritdoc />
-    public override void ReadXElement(XElement element, Runtime.Serialization.IXContext context)
+    public override void ReadXElement(XElement element, Zaldaren.Runtime.Serialization.IXContext context)
     {
         base.ReadXElement(element, context);
         // The explicit TimeSpan conversion throws if the "dur" attribute is missing or malformed.

@@ -13,7 +13,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.Triggers.Variables;
+using static Zaldaren.Design.Triggers.Variables;
 using Zaldaren.DataModel.Design.Shapes;
 using Zaldaren.Model;
 using Zaldaren.Resources;

@@ -21,6 +21,9 @@ namespace Zaldaren.Design.DataModel.Shapes
     using System.Runtime.Serialization;
     using PlaceholderShapeModel = Zaldaren.DataModel.Design.Shapes.PlaceholderShapeModel;
     using PlaceholderDefaultsModel = Zaldaren.DataModel.Design.Shapes.PlaceholderDefaultsModel;
+    using HorizontalAlign = Zaldaren.DataModel.Enums.HorizontalAlign;
+    using TextDirection = Zaldaren.DataModel.Enums.TextDirection;
+    using VerticalAlign = Zaldaren.DataModel.Enums.VerticalAlign;
 
     [Serializable]
     public sealed class Placeholder : TextBox<PlaceholderShapeModel>, IPlaceholder, IPlaceholderBaseProperties, IShape

@@ -60,6 +60,7 @@ using Zaldaren.Text;
 using Microsoft.Extensions.Logging;
 using RepaintView = Zaldaren.Design.Shapes.Visual.RepaintView;
 using TimelineModel = Zaldaren.Timeline.Interfaces.Model;
+using ShapeModel = Zaldaren.DataModel.Design.Shapes.ShapeModel;
 
 namespace Zaldaren.Design.DataModel.Shapes
 {

@@ -41,9 +41,10 @@ namespace Zaldaren.Design.DataModel.Shapes
     using Zaldaren.Windows.Forms.Forms;
     using Zaldaren.Design.Ai;
     using Zaldaren.Design.ErrorList.Issues;
-    using Zaldaren.Design.Shape.Messages;
+    using static Zaldaren.Design.Shape.Messages;
     using Zaldaren.Bridgewater.Player.Objects;
     using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+    using ShapeModel = Zaldaren.DataModel.Design.Shapes.ShapeModel;
 
     public abstract partial class Shape<TModel> : Zaldaren.Timeline.DataModel.Model.TimeCollectionItem<TModel>, IShape, IPlayerShape
         where TModel: ShapeModel, new()

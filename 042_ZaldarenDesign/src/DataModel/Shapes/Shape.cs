@@ -42,6 +42,7 @@ namespace Zaldaren.Design.DataModel.Shapes
 	using Zaldaren.Drawing.Text;
 	using Zaldaren.Undo;
 	using Zaldaren.Utility;
+	using ShapeAnimations = Zaldaren.Design.DataModel.Animations.ShapeAnimations;
 
 
 	/// <summary>

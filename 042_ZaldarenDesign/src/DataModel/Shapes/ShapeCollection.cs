@@ -10,7 +10,7 @@ using Autofac;
 using Zaldaren.Collections;
 using Zaldaren.DataModel.Design.Shapes;
 using Zaldaren.Design.DataModel.Clipboard;
-using Zaldaren.Design.Instances;
+using static Zaldaren.Design.Instances;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.MotionPaths;

@@ -14,7 +14,7 @@ using Zaldaren.Design.DataModel.Appearance;
 using Zaldaren.Design.DataModel.Triggers;
 using Zaldaren.Design.Document;
 using Zaldaren.Design.Experiments;
-using Zaldaren.Design.Layout;
+using static Zaldaren.Design.Layout;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;

@@ -18,7 +18,7 @@ using Zaldaren.Design.Ai;
 using Zaldaren.Design.ClosedCaptions;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Shape.Messages;
+using static Zaldaren.Design.Shape.Messages;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls.Dials;
 using Zaldaren.Design.Triggers;

@@ -21,7 +21,7 @@ using Zaldaren.Timeline.Model;
 using Zaldaren.Windows.Forms;
 using Zaldaren.DataModel.Design.Shapes;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.Layouts;
+using static Zaldaren.Design.Layouts;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.FindReplace;

@@ -19,7 +19,7 @@ using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Text;
 using Zaldaren.Text.Forms;
-using Zaldaren.Text.Forms.Instances;
+using static Zaldaren.Text.Forms.Instances;
 using Zaldaren.Text.RichText;
 using Zaldaren.Undo;
 using Zaldaren.Utility;

@@ -68,6 +68,7 @@ using Zaldaren.Utility;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Spelling;
 using Action = Zaldaren.Design.Triggers.Action;
+using SlideModel = Zaldaren.DataModel.Design.Slides.SlideModel;
 
 
 namespace Zaldaren.Design.DataModel.Slides

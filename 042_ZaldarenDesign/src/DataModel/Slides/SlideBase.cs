@@ -71,6 +71,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using SlideBaseMessages = Zaldaren.Design.SlideBase.Messages;
+using TriggerCollection = Zaldaren.Design.DataModel.Triggers.TriggerCollection;
 
 namespace Zaldaren.Design.DataModel.Slides
 {

@@ -3,7 +3,7 @@ namespace Zaldaren.Design.DataModel.Slides
     using Zaldaren.Collections;
     using Zaldaren.Collections.Generic;
     using Zaldaren.Design.DataModel.Clipboard;
-    using Zaldaren.Design.Slides.Messages;
+    using static Zaldaren.Design.Slides.Messages;
     using Zaldaren.Design.TextStyles;
     using Zaldaren.Design.Triggers;
     using Zaldaren.DataModel.Collections;

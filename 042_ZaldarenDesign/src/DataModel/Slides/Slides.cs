@@ -21,7 +21,7 @@ namespace Zaldaren.Design.DataModel.Slides
     using IDataObject = System.Windows.Forms.IDataObject;
     using EventArgs = System.EventArgs;
     using Zaldaren.Licensing;
-    using Zaldaren.Design.Slides.Messages;
+    using static Zaldaren.Design.Slides.Messages;
     using System.Security.AccessControl;
 using ClipboardEx = Zaldaren.Windows.Forms.ClipboardEx;
     using System.Runtime.Serialization;

@@ -17,7 +17,7 @@ using Zaldaren.Design.Accessibility;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.FindReplace;
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Scenes;
+using static Zaldaren.Design.Scenes;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Transitions;
 using Zaldaren.Design.Triggers;

@@ -12,7 +12,7 @@ using Zaldaren.Globalization;
 using Zaldaren.History;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.ThreeSixty.Facade.Factory;
+using static Zaldaren.ThreeSixty.Facade.Factory;
 using Zaldaren.Translation;
 using Zaldaren.Undo;
 using System;

@@ -1,7 +1,7 @@
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Ai.Avatars;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.Design.Shapes.Controls.Video;
+using static Zaldaren.Design.Shapes.Controls.Video;
 using Zaldaren.Design.Video.VideoInitializationInfo;
 using Zaldaren.Enums;
 using Zaldaren.Model;

@@ -28,6 +28,8 @@ using System.Runtime.Serialization;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 
 namespace Zaldaren.Design.Shapes.Controls;
 

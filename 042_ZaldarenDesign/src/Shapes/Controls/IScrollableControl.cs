@@ -1,5 +1,6 @@
 using System.Drawing;
 using Zaldaren.Design.Shapes;
+using Zaldaren.Doubles.Windows.Forms;
 
 namespace Zaldaren.Design.Shapes.Controls
 {

@@ -28,6 +28,8 @@ using Zaldaren.Text;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Bridgewater.Common.Drawing;
 using Zaldaren.Bridgewater.Player.Objects;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 
 namespace Zaldaren.Design.Shapes.Controls;
 

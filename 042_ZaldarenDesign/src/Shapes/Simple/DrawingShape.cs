@@ -18,6 +18,8 @@ using Zaldaren.Bridgewater.Player.Accessibility;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Player;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 
 namespace Zaldaren.Design.Shapes.Simple
 {

@@ -33,6 +33,8 @@ using Zaldaren.Globalization;
 using Zaldaren.Licensing;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Accessibility;
+using HorizontalAlign = Zaldaren.DataModel.Enums.HorizontalAlign;
+using VerticalAlign = Zaldaren.DataModel.Enums.VerticalAlign;
 
 /// <summary>
 /// Base for shapes that hold children and scroll them vertically. Scrolling moves the children

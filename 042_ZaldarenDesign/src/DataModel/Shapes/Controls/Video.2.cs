@@ -29,7 +29,7 @@ using Zaldaren.Design.Experiments;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.Shape.Messages;
+using static Zaldaren.Design.Shape.Messages;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Shapes.Controls.Dials;
@@ -75,6 +75,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
 {
     using Action = Zaldaren.Design.Triggers.Action;
     using Resources = Zaldaren.Design.Properties.Resources;
+    using FlvCodec = Zaldaren.DataModel.Enums.FlvCodec;
 
     [Serializable]
     public abstract class Video<TModel> : Control<TModel>,

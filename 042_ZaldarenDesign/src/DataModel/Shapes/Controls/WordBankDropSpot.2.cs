@@ -28,7 +28,7 @@ using Zaldaren.Globalization;
 using Zaldaren.Model;
 using Zaldaren.Design.Views.Animations.Timeline;
 
-using Zaldaren.Design.Slides;
+using static Zaldaren.Design.Slides;
 
 using Zaldaren.Runtime.Serialization;
 

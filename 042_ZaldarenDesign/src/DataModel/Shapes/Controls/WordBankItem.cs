@@ -25,6 +25,8 @@ using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Bridgewater.Player.Objects.Data;
+using HorizontalAlign = Zaldaren.DataModel.Enums.HorizontalAlign;
+using VerticalAlign = Zaldaren.DataModel.Enums.VerticalAlign;
 
 namespace Zaldaren.Design.DataModel.Shapes.Controls
 {

@@ -233,7 +233,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
         #endregion
 
         #region ISerializable Members
-        public override XElement CreateXElement(Runtime.Serialization.IXWriter writer)
+        public override XElement CreateXElement(Zaldaren.Runtime.Serialization.IXWriter writer)
         {
             XElement xelement = base.CreateXElement(writer);
             // "cx" holds the head width and "cy" the tail height. ReadXElement requires both
@@ -241,7 +241,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
             xelement.Add(new XAttribute("cx", headwidth), new XAttribute("cy", tailheight));
             return xelement;
         }
-        public override void ReadXElement(XElement xelement, Runtime.Serialization.IXContext context)
+        public override void ReadXElement(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
         {
             base.ReadXElement(xelement, context);
             headwidth = (float)xelement.Attribute("cx");
@@ -320,7 +320,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
             Warp(path, bounds, r);
         }
 
-        public override void OnPaintAppearance(Drawing.Imaging.PaintLayerEventArgs e)
+        public override void OnPaintAppearance(Zaldaren.Drawing.Imaging.PaintLayerEventArgs e)
         {
             GraphicsPath path = new GraphicsPath();
             AddToPath(path, e.Bounds);

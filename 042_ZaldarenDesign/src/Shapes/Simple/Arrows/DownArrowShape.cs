@@ -36,7 +36,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
         {
         }
 
-        public DownArrowShape(XElement xelement, Runtime.Serialization.IXContext context)
+        public DownArrowShape(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
             : base(xelement, context)
         {
 

@@ -136,7 +136,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
         {
         }
 
-        public DownArrowShapeRenderer(XElement xelement, Runtime.Serialization.IXContext context)
+        public DownArrowShapeRenderer(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
             : base(xelement, context)
         {
 

@@ -34,7 +34,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
         {
         }
 
-        public LeftArrowShape(XElement xelement, Runtime.Serialization.IXContext context)
+        public LeftArrowShape(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
             : base(xelement, context)
         {
 

@@ -82,7 +82,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
         {
         }
 
-        public LeftArrowShapeRenderer(XElement xelement, Runtime.Serialization.IXContext context)
+        public LeftArrowShapeRenderer(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
             : base(xelement, context)
         {
 

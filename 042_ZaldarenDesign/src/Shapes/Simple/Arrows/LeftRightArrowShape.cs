@@ -34,7 +34,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
         {
         }
 
-        public LeftRightArrowShape(XElement xelement, Runtime.Serialization.IXContext context)
+        public LeftRightArrowShape(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
             : base(xelement, context)
         {
 

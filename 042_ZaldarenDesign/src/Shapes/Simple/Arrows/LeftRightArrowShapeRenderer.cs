@@ -96,7 +96,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
         {
         }
 
-        public LeftRightArrowShapeRenderer(XElement xelement, Runtime.Serialization.IXContext context)
+        public LeftRightArrowShapeRenderer(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
             : base(xelement, context)
         {
 

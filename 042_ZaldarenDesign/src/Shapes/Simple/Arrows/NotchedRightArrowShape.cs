@@ -33,7 +33,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
         {
         }
 
-        public NotchedRightArrowShape(XElement xelement, Runtime.Serialization.IXContext context)
+        public NotchedRightArrowShape(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
             : base(xelement, context)
         {
 

@@ -47,7 +47,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
         {
         }
 
-        public NotchedRightArrowShapeRenderer(XElement xelement, Runtime.Serialization.IXContext context)
+        public NotchedRightArrowShapeRenderer(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
             : base(xelement, context)
         {
 

@@ -35,7 +35,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
         {
         }
 
-        public PentagonArrowShape(XElement xelement, Runtime.Serialization.IXContext context)
+        public PentagonArrowShape(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
             : base(xelement, context)
         {
 

@@ -74,7 +74,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
         {
         }
 
-        public PentagonArrowShapeRenderer(XElement xelement, Runtime.Serialization.IXContext context) : base(xelement, context)
+        public PentagonArrowShapeRenderer(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context) : base(xelement, context)
         {
         }
 

@@ -33,7 +33,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
         {
         }
 
-        protected RightArrowBaseShape(XElement xelement, Runtime.Serialization.IXContext context)
+        protected RightArrowBaseShape(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
             : base(xelement, context)
         {
 

@@ -177,7 +177,7 @@ namespace Zaldaren.Design.Shapes.Simple.Basic
             path.AddPolygon(pts);
         }
 
-        public override void OnPaintAppearance(Drawing.Imaging.PaintLayerEventArgs e)
+        public override void OnPaintAppearance(Zaldaren.Drawing.Imaging.PaintLayerEventArgs e)
         {
             GraphicsPath path = new GraphicsPath();
             AddToPath(path, e.Bounds);

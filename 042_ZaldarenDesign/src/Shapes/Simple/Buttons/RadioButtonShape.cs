@@ -33,6 +33,7 @@ using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Globalization;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
 
 [Serializable]
 public class RadioButtonShape : CheckedButtonBase, IRadioButtonShape, IButtonAppearanceWithStyle<RadioButtonStyle>, ISerializable

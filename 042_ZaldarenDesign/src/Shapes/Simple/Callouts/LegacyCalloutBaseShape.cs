@@ -57,7 +57,7 @@ public abstract class LegacyCalloutBaseShape : DrawingShape
     {
     }
 
-    protected LegacyCalloutBaseShape(XElement xelement, Runtime.Serialization.IXContext context)
+    protected LegacyCalloutBaseShape(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
         : base(xelement, context)
     {
     }

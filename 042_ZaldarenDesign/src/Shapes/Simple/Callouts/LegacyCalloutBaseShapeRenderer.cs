@@ -26,7 +26,7 @@ public abstract class LegacyCalloutBaseShapeRenderer : DrawingShapeRenderer, ILe
         vertex = other.vertex;
     }
 
-    protected LegacyCalloutBaseShapeRenderer(XElement xelement, Runtime.Serialization.IXContext context)
+    protected LegacyCalloutBaseShapeRenderer(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
         : base(xelement, context)
     {
     }

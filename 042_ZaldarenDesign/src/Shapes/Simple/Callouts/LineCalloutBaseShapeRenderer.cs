@@ -42,7 +42,7 @@ public abstract class LineCalloutBaseShapeRenderer : CalloutBaseShapeRenderer, I
         }
     }
 
-    protected LineCalloutBaseShapeRenderer(XElement xelement, Runtime.Serialization.IXContext context) : base(xelement,
+    protected LineCalloutBaseShapeRenderer(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context) : base(xelement,
         context)
     {
     }
@@ -180,7 +180,7 @@ public abstract class LineCalloutBaseShapeRenderer : CalloutBaseShapeRenderer, I
         return xelement;
     }
 
-    public override void ReadXElement(XElement xelement, Runtime.Serialization.IXContext context)
+    public override void ReadXElement(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
     {
         base.ReadXElement(xelement, context);
         // Replaces the list with whatever the file holds, so the count may differ from
@@ -244,7 +244,7 @@ public abstract class LineCalloutBaseShapeRenderer : CalloutBaseShapeRenderer, I
             return true;
         }
 
-        if (Runtime.Serialization.Serialization.GetValue(entry, "points") is not List<PointF> pts)
+        if (Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "points") is not List<PointF> pts)
         {
             return false;
         }

@@ -88,7 +88,7 @@ public sealed class OvalCalloutShapeRenderer : CalloutBaseShapeRenderer
     {
     }
 
-    public OvalCalloutShapeRenderer(XElement xelement, Runtime.Serialization.IXContext context) : base(xelement,
+    public OvalCalloutShapeRenderer(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context) : base(xelement,
         context)
     {
     }

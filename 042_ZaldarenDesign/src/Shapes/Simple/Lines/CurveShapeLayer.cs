@@ -23,7 +23,7 @@ namespace Zaldaren.Design.Shapes.Simple.Lines
 				vectorData.DrawCurve(points, 1f);
 			}
 		}
-		protected override void OnPaintAppearance(Drawing.Imaging.PaintLayerEventArgs e)
+		protected override void OnPaintAppearance(Zaldaren.Drawing.Imaging.PaintLayerEventArgs e)
 		{
 			if (Points == null || Points.Length < 2)
 			{
@@ -52,6 +52,6 @@ namespace Zaldaren.Design.Shapes.Simple.Lines
 			TransformPath(paintPath, e.Bounds);
 			SetPath(paintPath);
 		}
-		public CurveShapeLayer(Drawing.Imaging.Layers layers, IShape shape) : base(layers, shape) { }
+		public CurveShapeLayer(Zaldaren.Drawing.Imaging.Layers layers, IShape shape) : base(layers, shape) { }
     }
 }

@@ -9,6 +9,9 @@ using Zaldaren.Enums;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Drawing;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
+using TextDirection = Zaldaren.Enums.TextDirection;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 
 namespace Zaldaren.Design.Shapes.Simple.Lines
 {
@@ -75,9 +78,9 @@ namespace Zaldaren.Design.Shapes.Simple.Lines
 		/// <summary>
 		/// Defaults are filled in by ReadXElement, which the base constructor is expected to call.
 		/// </summary>
-		public LinePlaceholder(System.Xml.Linq.XElement xelement, Runtime.Serialization.IXContext context) : base(xelement, context) { }
+		public LinePlaceholder(System.Xml.Linq.XElement xelement, Zaldaren.Runtime.Serialization.IXContext context) : base(xelement, context) { }
 
-		public override XElement CreateXElement(Runtime.Serialization.IXWriter writer) {
+		public override XElement CreateXElement(Zaldaren.Runtime.Serialization.IXWriter writer) {
 			var x = base.CreateXElement(writer);
 			// Every saved placeholder carries a defaults element, and ReadXElement expects to find
 			// it.
@@ -85,7 +88,7 @@ namespace Zaldaren.Design.Shapes.Simple.Lines
 
 			return x;
 		}
-		public override void ReadXElement(XElement xelement, Runtime.Serialization.IXContext context) {
+		public override void ReadXElement(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context) {
 			base.ReadXElement(xelement, context);
 			
 			// Replaces the defaults with the ones read from the defaults child element, passing

@@ -10,6 +10,8 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Drawing;
 using System.Xml.Linq;
 using System.Runtime.Serialization;
+using HorizontalAlign = Zaldaren.DataModel.Enums.HorizontalAlign;
+using VerticalAlign = Zaldaren.DataModel.Enums.VerticalAlign;
 
 namespace Zaldaren.Design.DataModel.Shapes.Simple.Basic
 {

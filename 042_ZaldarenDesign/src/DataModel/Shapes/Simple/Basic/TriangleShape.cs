@@ -12,6 +12,8 @@ using Zaldaren.Utility;
 using System.Drawing;
 using System.Xml.Linq;
 using System.Runtime.Serialization;
+using HorizontalAlign = Zaldaren.DataModel.Enums.HorizontalAlign;
+using VerticalAlign = Zaldaren.DataModel.Enums.VerticalAlign;
 
 namespace Zaldaren.Design.DataModel.Shapes.Simple.Basic
 {
