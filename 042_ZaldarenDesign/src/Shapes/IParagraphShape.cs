@@ -1,6 +1,7 @@
 using System.Drawing;
 using Zaldaren.Model;
 using Zaldaren.Timeline.Model;
+using Zaldaren.Translation;
 namespace Zaldaren.Design.Shapes;
 
 /// <summary>

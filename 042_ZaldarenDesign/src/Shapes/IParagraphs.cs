@@ -1,4 +1,5 @@
 using Zaldaren.Drawing.Imaging;
+using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Shapes;
 

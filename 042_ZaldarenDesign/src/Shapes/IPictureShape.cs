@@ -1,6 +1,7 @@
 using System.Drawing;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+using Zaldaren.Enums;
 using Zaldaren.Model;
 using Path=System.IO.Path;
 using System;

@@ -3,6 +3,7 @@ using Zaldaren.Collections.Generic;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing.Theme;
+using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Drawing.Text;

@@ -1,3 +1,4 @@
+using Zaldaren.Enums;
 using Zaldaren.Model;
 
 namespace Zaldaren.Design.Shapes;

@@ -2,6 +2,7 @@ using Zaldaren.Audio;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;
+using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Shapes;
 

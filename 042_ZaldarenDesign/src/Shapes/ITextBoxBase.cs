@@ -6,6 +6,7 @@ using Zaldaren.Bridgewater.Player.Objects.VarText;
 using Zaldaren.Design.Toolbox.Tools;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing.Theme;
+using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
@@ -15,6 +16,7 @@ using Zaldaren.Text;
 using NormalizeLists = System.Collections.Generic.List<Zaldaren.Drawing.Imaging.ShapeNormal>;
 using System;
 using System.Collections.Generic;
+using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Shapes;
 

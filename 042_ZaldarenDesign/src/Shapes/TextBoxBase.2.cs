@@ -2,6 +2,7 @@ using System.Drawing;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.FindReplace;
 using Zaldaren.Design.Triggers;
+using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
 using Zaldaren.Windows.Forms;

@@ -11,6 +11,7 @@ using Zaldaren.Design.TextStyles.Model;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
+using Zaldaren.Enums;
 using Zaldaren.Model.Text;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Text;

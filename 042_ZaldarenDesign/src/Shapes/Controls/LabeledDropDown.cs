@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Drawing.Imaging;
+using Zaldaren.Enums;
 using Zaldaren.Player;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;

@@ -7,6 +7,7 @@ using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Drawing.Imaging;
+using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
 using Zaldaren.Player;

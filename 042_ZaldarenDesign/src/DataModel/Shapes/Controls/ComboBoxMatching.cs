@@ -36,6 +36,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
     using Zaldaren.Design.Publish.Player;
     using Zaldaren.Design.Shapes.Controls;
     using Zaldaren.Drawing.Theme;
+    using Zaldaren.Translation;
     using ErrorIssue = ErrorList.Issues.ErrorIssue;
     using License = Zaldaren.Design.Shapes.License;
     using HighlightColor = Drawing.Theme.HighlightColor;
