@@ -19,7 +19,7 @@ namespace Zaldaren.Design.Animations
     /// <seealso cref="IShapeAnimation"/>
     public abstract class Animation : IShapeAnimation
     {
-        public abstract Xml.XName XName { get; }
+        public abstract XName XName { get; }
 
         #region IAnimation Members
 

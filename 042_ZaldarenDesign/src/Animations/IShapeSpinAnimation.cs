@@ -1,3 +1,4 @@
+using Zaldaren.Model.Animations;
 using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Animations
@@ -5,7 +6,7 @@ namespace Zaldaren.Design.Animations
     /// <summary>
     /// Spin effect with an amount and a rotation direction.
     /// </summary>
-    public interface IShapeSpinAnimation : IShapeDirectionAnimation
+    public interface IShapeSpinAnimation : IShapeDirectionAnimation, ISpinAnimation
     {
         SpinAmount SpinAmount { get; set; }
         SpinDirection SpinDirection { get; set; }

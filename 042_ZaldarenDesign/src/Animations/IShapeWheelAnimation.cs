@@ -1,3 +1,4 @@
+using Zaldaren.Model.Animations;
 using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Animations
@@ -5,7 +6,7 @@ namespace Zaldaren.Design.Animations
     /// <summary>
     /// Wheel effect with a spoke count.
     /// </summary>
-    public interface IShapeWheelAnimation : IShapeDirectionAnimation
+    public interface IShapeWheelAnimation : IShapeDirectionAnimation, IWheelAnimation
     {
         SpokeCount SpokeCount { get; set; }
     }

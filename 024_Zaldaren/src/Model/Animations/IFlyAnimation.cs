@@ -1,15 +1,8 @@
-using System;
-
 namespace Zaldaren.Model.Animations;
 
 /// <summary>
-/// A fly-in or fly-out, with the times at which its smoothing and bounce end.
+/// A fly-in or fly-out from its direction.
 /// </summary>
 public interface IFlyAnimation : IDirectionAnimation
 {
-    TimeSpan SmoothStartTime { get; }
-
-    TimeSpan SmoothEndTime { get; }
-
-    TimeSpan BounceEndTime { get; }
 }
