@@ -5,10 +5,10 @@ using System.Xml.Linq;
 using Zaldaren.Collections;
 using Zaldaren.Model;
 using Zaldaren.Package;
+using Zaldaren.QuizmakerImport.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
-using Zaldaren.Timeline.SoundTimeLayers;
 using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Shapes;

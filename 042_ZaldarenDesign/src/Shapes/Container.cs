@@ -1,12 +1,10 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Design.ErrorList;
-using Zaldaren.Design.Matte;
-using Zaldaren.Design.Motion;
-using Zaldaren.Design.Shapes.Expression;
-using Zaldaren.Design.Shadow;
+using static Zaldaren.Design.Shadow;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Globalization;
 using Zaldaren.Model.Text;

@@ -1,4 +1,5 @@
-using Collections.ViewModel;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Shapes;
 

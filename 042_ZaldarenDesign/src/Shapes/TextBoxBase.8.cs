@@ -13,6 +13,7 @@ using Zaldaren;
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Configuration;
+using Zaldaren.Design.DataModel.Shapes;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.ErrorList.Issues.Internal;
 using Zaldaren.Design.FindReplace;
@@ -30,6 +31,9 @@ using Zaldaren.Timeline.Model;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Spelling;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
+using TextDirection = Zaldaren.Enums.TextDirection;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 
 namespace Zaldaren.Design.Shapes
 {

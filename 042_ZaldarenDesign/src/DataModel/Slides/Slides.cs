@@ -7,14 +7,10 @@ namespace Zaldaren.Design.DataModel.Slides
     using System.Linq;
     using Zaldaren.Collections;
     using Zaldaren.DataModel.Design.Slides;
-    using Zaldaren.DataModel.Design.Symmetry;
     using Zaldaren.Design.DataModel.Clipboard;
     using Zaldaren.Design.TabOrder;
     using Zaldaren.Design.Triggers;
-    using Zaldaren.Design.Widgets.Finish;
-    using Zaldaren.Documents.Serializer;
     using Zaldaren.Drawing;
-    using Zaldaren.DynamicCode;
     using Zaldaren.Globalization;
     using Zaldaren.History;
     using Zaldaren.Model;
@@ -25,7 +21,7 @@ namespace Zaldaren.Design.DataModel.Slides
     using IDataObject = System.Windows.Forms.IDataObject;
     using EventArgs = System.EventArgs;
     using Zaldaren.Licensing;
-    using Zaldaren.Design.Slides.Messages;
+    using static Zaldaren.Design.Slides.Messages;
     using System.Security.AccessControl;
 using ClipboardEx = Zaldaren.Windows.Forms.ClipboardEx;
     using System.Runtime.Serialization;

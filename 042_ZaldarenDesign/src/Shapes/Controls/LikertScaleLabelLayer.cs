@@ -1,10 +1,10 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Zaldaren.Color;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model;
 using HtmlAgilityPack;
+using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Shapes.Controls;
 

@@ -13,7 +13,6 @@ using System.Xml.Linq;
 using Zaldaren.Model;
 using Zaldaren.Design.Properties;
 using Zaldaren.Translation;
-using Zaldaren.Publish;
 using Zaldaren.Design.Publish;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
@@ -29,6 +28,8 @@ using Zaldaren.Text;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Bridgewater.Common.Drawing;
 using Zaldaren.Bridgewater.Player.Objects;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 
 namespace Zaldaren.Design.Shapes.Controls;
 

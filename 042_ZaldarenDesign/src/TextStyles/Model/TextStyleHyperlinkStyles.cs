@@ -1,13 +1,13 @@
 using System;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
+using Zaldaren.Design.DataModel.TextStyles;
 using Zaldaren.Enums;
 using Zaldaren.History;
 using Zaldaren.Model;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Windows.Language;
 
 namespace Zaldaren.Design.TextStyles.Model;
 
