@@ -1,4 +1,3 @@
-using Zaldaren.Drawing.Models;
 
 namespace Zaldaren.Design;
 

@@ -6,7 +6,6 @@ using System.Xml.Linq;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
-using Zaldaren.Utilities;
 
 namespace Zaldaren.Design
 {

@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Collections;
-using Zaldaren.ObjectModel;
 using Zaldaren.Package;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;

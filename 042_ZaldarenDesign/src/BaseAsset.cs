@@ -7,7 +7,6 @@ using System.Xml.Linq;
 using Zaldaren.Caching;
 using Zaldaren.History;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Structures;
 using static Zaldaren.Runtime.Serialization.Serialization;
 using static Zaldaren.Constants;
 using System;

@@ -1,7 +1,6 @@
 using Zaldaren.Collections;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Layout;
-using Zaldaren.Design.Shapes.Volatile;
 using Zaldaren.History;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;

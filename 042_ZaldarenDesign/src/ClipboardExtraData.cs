@@ -1,7 +1,5 @@
 using Zaldaren.Document;
-using Zaldaren.Model.Animation;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Timeline.Animations;
 using JetBrains.Annotations;
 using System;
 using System.Collections.Generic;

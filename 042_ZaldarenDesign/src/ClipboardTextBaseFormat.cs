@@ -3,7 +3,6 @@ namespace Zaldaren.Design;
 using System;
 using System.Drawing;
 using System.Xml.Linq;
-using Zaldaren.Drawing.Enums;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
 using Zaldaren.Model;

@@ -1,5 +1,4 @@
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Xml.Linq;
 
 namespace Zaldaren.Design;
 

@@ -3,7 +3,6 @@ using System.Xml.Linq;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
-using Zaldaren.Xml.Linq;
 using System;
 using System.Collections.Generic;
 

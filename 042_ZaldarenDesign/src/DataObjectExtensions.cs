@@ -6,7 +6,6 @@ using System.Threading;
 using System.Windows.Forms;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Diagnostics;
-using Zaldaren.Drawing.IO;
 using static Zaldaren.Instances;
 using Zaldaren.IO;
 using Zaldaren.Windows.Forms;

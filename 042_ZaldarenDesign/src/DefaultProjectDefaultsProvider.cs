@@ -1,4 +1,3 @@
-using Zaldaren.Models;
 
 namespace Zaldaren.Design;
 

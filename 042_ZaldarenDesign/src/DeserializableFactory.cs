@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Zaldaren.Models.Serialization;
 using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design;

@@ -7,7 +7,6 @@ using System.Xml;
 
 using Zaldaren;
 using Zaldaren.Drawing;
-using Zaldaren.Drawing.Enums;
 using Zaldaren.Xml;
 
 namespace Zaldaren.Design;

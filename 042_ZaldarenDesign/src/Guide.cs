@@ -8,7 +8,6 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model;
 using Zaldaren.Runtime;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Runtime.Serialization.Versioning;
 using Zaldaren.History;
 
 namespace Zaldaren.Design

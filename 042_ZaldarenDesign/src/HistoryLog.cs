@@ -4,10 +4,8 @@ using System.Reactive.Linq;
 using System.Windows.Forms;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Design.UI.Ribbon;
-using Zaldaren.Diagnostics.Logging;
 using Zaldaren.Dialogs;
 using Zaldaren.Undo;
-using Zaldaren.Undo.UndoMessages;
 using JetBrains.Annotations;
 using Microsoft.Extensions.Logging;
 

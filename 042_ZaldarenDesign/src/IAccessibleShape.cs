@@ -1,12 +1,8 @@
-using Zaldaren.AI.Prompting;
 using Zaldaren.Bridgewater.Player.Accessibility;
 using Zaldaren.Collections;
-using Zaldaren.Documents;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
-using Zaldaren.Model.Serialization;
 using Zaldaren.Runtime;
-using Zaldaren.Serialization;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Translation;
 using Newtonsoft.Json;

@@ -1,4 +1,3 @@
-using Zaldaren.Design.WordTimings;
 using System;
 using Zaldaren.Design.Ai.Captions;
 

@@ -5,7 +5,6 @@ using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Model;
 using Zaldaren.Windows.Forms.Spelling;
-using Zaldaren.Model.Player;
 using Zaldaren.Player;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Translation;

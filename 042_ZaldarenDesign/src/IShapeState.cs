@@ -1,11 +1,8 @@
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.Shapes.Entrances;
 using Zaldaren.Drawing;
-using Zaldaren.Escher;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
-using Zaldaren.Model.Review;
 using Zaldaren.Player;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;

@@ -1,10 +1,8 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Zaldaren.Design.ErrorList.Issues;
-using Zaldaren.Design.Shapes.Entrances;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Theme;
-using Zaldaren.Escher;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;

@@ -1,10 +1,8 @@
 using Zaldaren.Collections;
 using Zaldaren.Design.ErrorList.Issues;
-using Zaldaren.Design.Issues;
 using Zaldaren.Globalization;
 using Zaldaren.History;
 using Zaldaren.Model;
-using Zaldaren.Model.Review;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime;
 using System;

@@ -9,8 +9,6 @@ using Zaldaren.Drawing;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
-using Zaldaren.Model.Player;
-using Zaldaren.Model.Review;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Events;

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using System.Xml.Serialization;
-using Zaldaren.Configuration.Settings;
 using Zaldaren.Design.Shapes.Simple.Lines;
 using Zaldaren.Enums;
 using Zaldaren.Runtime.Serialization;

@@ -2,9 +2,7 @@ using System.Collections;
 using System.Drawing;
 using System.IO;
 using Zaldaren.Design.Publish;
-using Zaldaren.Design.Publish.LocalDiskFunctions;
 using Zaldaren.IO;
-using Zaldaren.Windows.Forms.Instances;
 
 namespace Zaldaren.Design
 {

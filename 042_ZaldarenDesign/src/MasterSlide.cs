@@ -17,7 +17,6 @@ using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using Zaldaren.History;
-using Zaldaren.Messages;
 using Zaldaren.Model;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Package;

@@ -1,7 +1,6 @@
 using System.Xml.Linq;
 using Zaldaren.Design.Document;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.SoftwareAsset;
 using Zaldaren.Windows.Forms;
 using System;
 using System.Collections.Generic;

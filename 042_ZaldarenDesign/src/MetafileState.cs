@@ -1,6 +1,4 @@
 #nullable enable
-using Zaldaren.Design.Controls.Diagram;
-using Zaldaren.Design.Publish.Xml;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;

@@ -2,9 +2,7 @@ using System.Collections;
 using System.IO;
 using Zaldaren.Design.Publish;
 using Zaldaren.Player;
-using Zaldaren.Player.Web;
 using Zaldaren.Web;
-using Zaldaren.Web.UI;
 using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design

@@ -5,7 +5,6 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Drawing;
 using Zaldaren.Model;
 using System.Drawing;
-using Zaldaren.Model.Serializers.Aspects;
 using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design

@@ -1,6 +1,5 @@
 using System;
 using Zaldaren.Model;
-using Zaldaren.Print;
 using System.Drawing;
 
 namespace Zaldaren.Design

@@ -10,7 +10,6 @@ using Zaldaren.Drawing;
 using Zaldaren.Enums;
 using Zaldaren.History;
 using Zaldaren.Model;
-using Zaldaren.Model.ManifestFeatures;
 using Zaldaren.Package;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Text;

@@ -1,7 +1,6 @@
 using System;
 using Zaldaren.Bridgewater.Player;
 using Zaldaren.Caching;
-using Zaldaren.Caching.Expirations;
 using Zaldaren.Design.Video.Publish.Hls;
 using Zaldaren.IO;
 using static Zaldaren.Instances;

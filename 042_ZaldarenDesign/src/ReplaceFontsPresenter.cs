@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
 using Zaldaren.Design.Internal;
-using Zaldaren.Design.Presets;
 using Zaldaren.Design.UI;
 using Zaldaren.Windows.Forms;
 

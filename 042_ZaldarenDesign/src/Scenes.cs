@@ -13,7 +13,6 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Design.Animation;
 using Zaldaren.Design.Internal;
 using Zaldaren.Design.Triggers;
 

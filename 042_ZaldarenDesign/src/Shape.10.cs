@@ -7,15 +7,10 @@ using Zaldaren.Collections.Generic;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.ErrorList.Issues;
-using Zaldaren.Design.Scoring;
-using Zaldaren.Design.Slides;
-using Zaldaren.Design.Texts;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Theme;
-using Zaldaren.Project;
 using Zaldaren.Resources;
-using Zaldaren.Resources.Icons;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
 
@@ -34,20 +29,12 @@ using Zaldaren.Bridgewater.Player.Events.Object.Links;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
-using Zaldaren.Bridgewater.CompilerMessages;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Shapes.Layout;
-using Zaldaren.Design.Shapes.Properties;
-using Zaldaren.Design.Slides.Layout;
-using Zaldaren.Design.Themes.Collections;
-using Zaldaren.Design.Triggers.Commands.Variables;
 using Zaldaren.IO;
-using Zaldaren.Menus;
 using Zaldaren.Model;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
-using Zaldaren.Translation.ThreeSixty.Entities;
-using Zaldaren.Units;
 using Zaldaren.Win32;
 
 namespace Zaldaren.Design

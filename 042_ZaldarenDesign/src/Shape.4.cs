@@ -20,7 +20,6 @@ using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Design.Properties;
 using Zaldaren.Timeline.Interfaces.Model;
-using Zaldaren.Timeline.Interfaces.View;
 using Zaldaren.Windows.Forms.Spelling;
 using Zaldaren.Text;
 using Zaldaren.Design.Internal;
@@ -29,23 +28,15 @@ using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Shapes.MotionPaths;
 using Zaldaren.ProjectVisitor;
-using Zaldaren.Drawing.Imaging.Metafile;
 using Zaldaren.Globalization;
 using Zaldaren.Player;
 using Zaldaren.Collections.Generic;
-using Zaldaren.Encoding.Serializer;
 using Zaldaren.Design.Shapes.Layout;
-using Zaldaren.Model.Serialization;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Design.Services;
-using Zaldaren.Design.Triggers.Design;
-using Zaldaren.Globalization.ComponentModel;
 using Zaldaren.Collections;
-using Zaldaren.Design.ErrorList.Issues.Providers;
 using Zaldaren.Configuration;
-using Zaldaren.Design.Ai.Common;
 
 namespace Zaldaren.Design
 {

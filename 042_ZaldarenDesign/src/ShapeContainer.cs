@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using Zaldaren.Design.Questions;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Wpf.Extensions;
 using Zaldaren.Collections;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
@@ -14,8 +13,6 @@ using System.ComponentModel.Design;
 using Zaldaren.Model;
 using Zaldaren.Globalization;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Design.PropertyGridUI.GridNodes;
-using Zaldaren.Design.Scrubber;
 
 namespace Zaldaren.Design;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design.Properties;
-using Zaldaren.ThreeSixty.Facade.Factory;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Resources;
 

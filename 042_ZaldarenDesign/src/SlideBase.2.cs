@@ -1,7 +1,6 @@
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.Data;
-using Zaldaren.Design.Localization.Constants;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Reactive;
 using Zaldaren.Design.Shapes;
@@ -14,8 +13,6 @@ using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using Zaldaren.History;
-using Zaldaren.Import.Context;
-using Zaldaren.Internal.Undo;
 using Zaldaren.Model;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Player;

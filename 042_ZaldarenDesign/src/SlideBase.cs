@@ -16,7 +16,6 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
-using Zaldaren.Internal.Undo;
 using Zaldaren.Model;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;

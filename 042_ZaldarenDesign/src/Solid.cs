@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Drawing.Theme;
-using Zaldaren.Drawing.Theme.StyleMatrix;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Enums;

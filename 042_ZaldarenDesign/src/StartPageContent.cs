@@ -1,7 +1,6 @@
 using Zaldaren.Configuration;
 using Zaldaren.Doubles.IO;
 using Zaldaren.Doubles.Net.Http;
-using Zaldaren.Doubles.Net.NetworkInformation;
 using Zaldaren.IO;
 using Zaldaren.Model;
 using Zaldaren.Windows.Forms;

@@ -1,6 +1,5 @@
 using Zaldaren.Configuration;
 using Zaldaren.Doubles.IO;
-using Zaldaren.Doubles.Net.NetworkInformation;
 using Zaldaren.Model;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;

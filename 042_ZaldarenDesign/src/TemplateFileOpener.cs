@@ -1,8 +1,6 @@
 using Zaldaren.Design.Commands;
 using Zaldaren.Model;
 using Zaldaren.Windows.Forms.Forms;
-using Zaldaren.Windows.Forms.Project;
-using Zaldaren.Windows.Forms.ProjectExplorer;
 using System.Collections.Generic;
 
 namespace Zaldaren.Design;

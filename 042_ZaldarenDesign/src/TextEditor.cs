@@ -13,11 +13,9 @@ using Zaldaren.Drawing.Theme;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
-using Zaldaren.Native;
 using Zaldaren.Text;
 using Zaldaren.Text.Forms;
 using Zaldaren.Undo;
-using Zaldaren.Utilities;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Spelling;
 

@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using Zaldaren.Design.Shapes.Animations;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.UI.Ribbon.Popups.Context;

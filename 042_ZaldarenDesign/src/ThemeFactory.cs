@@ -1,7 +1,6 @@
 using System.Linq;
 using Zaldaren.Configuration;
 using Zaldaren.Document;
-using Zaldaren.Document.Exceptions;
 using Zaldaren.Document.Parts;
 using Zaldaren.Package;
 using Zaldaren.Runtime.Serialization;

@@ -1,8 +1,6 @@
 using System.Linq;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Localization.Properties;
-using Zaldaren.Design.ProjectVisitors;
-using Zaldaren.Design.TranslationSupport;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Globalization;
@@ -10,9 +8,7 @@ using Zaldaren.ProjectVisitor;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Items.Menuing;
 using Zaldaren.Timeline.View.Layers;
-using Zaldaren.Timeline.View.TimeLines;
 using Zaldaren.Windows.Forms.Ribbon;
-using Zaldaren.Windows.Forms.TimeRanges.Linear;
 
 namespace Zaldaren.Design;
 

@@ -4,7 +4,6 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.UI.FeatureRestrictions;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Windows.Forms;

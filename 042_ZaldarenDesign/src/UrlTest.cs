@@ -3,10 +3,8 @@
 using System;
 using System.Windows.Forms;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.Renderers;
 using Zaldaren.Resources;
 using Zaldaren.Web;
-using Zaldaren.Windows.Forms.Components;
 using Zaldaren.Windows.Forms.Web;
 using Timer = System.Windows.Forms.Timer;
 

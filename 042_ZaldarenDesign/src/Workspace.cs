@@ -8,8 +8,6 @@ using System.Xml.Serialization;
 using Zaldaren;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Animations;
-using Zaldaren.Design.Models;
-using Zaldaren.Design.Templates;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.UserSettings;
 using Zaldaren.Drawing;

@@ -3,9 +3,8 @@ namespace Zaldaren.Design.Internal;
 using System.Drawing;
 using Zaldaren.Globalization;
 using Zaldaren.Windows.Forms.Spelling;
-using Zaldaren.ThreeSixty.Model.Animations.TransitionStates;
-using Publish.Player.Toc.Model;
-using Triggers;
+using Zaldaren.Design.Publish.Player.Toc.Model;
+using Zaldaren.Design.Triggers;
 
 internal sealed class TranslationPropertiesHelper : ITranslationPropertiesHelper
 {

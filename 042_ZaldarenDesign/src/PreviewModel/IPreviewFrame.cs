@@ -1,5 +1,4 @@
 using Zaldaren.Design.UI;
-using Zaldaren.Model.Player;
 using System;
 using System.Collections.Generic;
 

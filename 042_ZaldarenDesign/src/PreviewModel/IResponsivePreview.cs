@@ -1,6 +1,5 @@
 using Zaldaren.Design.UI;
 using Zaldaren.Player;
-using Zaldaren.Model.Player;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms.EmbeddedBrowser;
 using System;

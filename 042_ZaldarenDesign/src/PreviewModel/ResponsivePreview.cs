@@ -7,7 +7,6 @@ using System.Reactive.Disposables;
 using System.Threading.Tasks;
 using Zaldaren.Configuration;
 using Zaldaren.Design.UI;
-using Zaldaren.Model.Player;
 using Zaldaren.Player;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms.EmbeddedBrowser;

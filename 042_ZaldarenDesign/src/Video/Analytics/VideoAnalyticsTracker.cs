@@ -1,5 +1,4 @@
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.Design.Videos;
 using Zaldaren.Enums;
 using Zaldaren.Player;
 using Zaldaren.Model;

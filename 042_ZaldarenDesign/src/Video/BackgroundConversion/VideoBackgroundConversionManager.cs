@@ -11,14 +11,14 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Threading;
-using ApplicationDispatcher;
-using BackgroundJobs;
+using Zaldaren.ApplicationDispatcher;
+using Zaldaren.Design.BackgroundJobs;
 using Instances;
 using Messages;
 using Messages.Assets;
 using Project;
 using Zaldaren.Video.Encoder;
-using Windows.Forms;
+using Zaldaren.Windows.Forms;
 using Windows.Forms.Instances;
 
 internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConversionManager, IDisposable

@@ -2,7 +2,6 @@ using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Video.Publish;
 using Zaldaren.Player;
-using Zaldaren.Themes;
 
 namespace Zaldaren.Design.Video.ControlStyling
 {

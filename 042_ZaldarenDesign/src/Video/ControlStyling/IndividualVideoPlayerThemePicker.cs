@@ -1,7 +1,6 @@
 using System;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.Design.Slides;
 using Zaldaren.Design.Video.Publish;
 using Zaldaren.Player;
 using PlayerThemeKind = Zaldaren.Design.Publish.Player.PlayerThemeKind;

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Zaldaren.Bridgewater.Player.Actions.Video;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.Design.Publish;

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Zaldaren.Extensions;
 using Zaldaren.Video.Encoder;
 using Zaldaren.Video.Encoder.MediaInfo;
 
