@@ -1,11 +1,13 @@
+using Zaldaren.Design.Experiments;
+
 namespace Zaldaren.Design.Animations
 {
     /// <summary>
     /// Serializable pairing of an old and a new shape animation, built on the generic
-    /// AnimationExperiment base with IShapeAnimation.
+    /// Experiment base with IShapeAnimation.
     /// </summary>
     [System.Serializable]
-    public class AnimationExperiment : AnimationExperiment<IShapeAnimation>
+    public class AnimationExperiment : Experiment<IShapeAnimation>
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="AnimationExperiment"/> class.

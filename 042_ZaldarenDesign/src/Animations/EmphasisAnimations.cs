@@ -39,17 +39,17 @@ namespace Zaldaren.Design.Animations
         private EmphasisAnimations( System.Runtime.Serialization.SerializationInfo info,
             System.Runtime.Serialization.StreamingContext context ) : base( info, context ) { }
 
-        protected override void OnInsertComplete( IShapeEmphasisAnimation value )
+        protected override void OnInsertComplete( int index, IShapeEmphasisAnimation value )
         {
-            base.OnInsertComplete( value );
+            base.OnInsertComplete( index, value );
             // The base hook runs first, so the item is already in the collection when the owner is
             // marked dirty.
             ShapeAnimations.MakeDirty();
         }
 
-        protected override void OnRemoveComplete( IShapeEmphasisAnimation value )
+        protected override void OnRemoveComplete( int index, IShapeEmphasisAnimation value )
         {
-            base.OnRemoveComplete( value );
+            base.OnRemoveComplete( index, value );
 
             // This mirrors the insert hook: it marks the owner dirty once the item is out of the
             // collection.

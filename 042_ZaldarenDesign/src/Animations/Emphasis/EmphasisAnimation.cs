@@ -3,11 +3,14 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Collections;
 using Zaldaren.DataModel.Animations.Emphasis;
+using Zaldaren.Design.Ai;
 using Zaldaren.Design.Commands;
 using Zaldaren.History;
 using Zaldaren.Model;
 using Zaldaren.Runtime;
 using Zaldaren.Runtime.Serialization;
+using EmphasisAmount = Zaldaren.Enums.EmphasisAmount;
+using EmphasisEasing = Zaldaren.Enums.EmphasisEasing;
 
 namespace Zaldaren.Design.Animations.Emphasis;
 
@@ -69,6 +72,8 @@ internal abstract class EmphasisAnimation : CollectionItem, IShapeEmphasisAnimat
             this.MakeDirty();
         }
     }
+
+    public AiAnimationGenerationData AnimationGenerationData { get; set; }
 
     /// <summary>
     /// Only new animations get Initialize's defaults. The copy, XML and serialization constructors

@@ -51,7 +51,7 @@ internal sealed class TeeterEmphasisAnimation : EmphasisAnimation, IShapeTeeterA
     /// </summary>
     public const string TeeterDirectionProp = "teeterDirection";
 
-    private const TeeterDirection DefaultTeeterDirection = TeeterDirection.CounterClockwise;
+    private const TeeterDirection DefaultTeeterDirection = TeeterDirection.Left;
 
     public TeeterEmphasisAnimation()
     {
@@ -77,6 +77,6 @@ internal sealed class TeeterEmphasisAnimation : EmphasisAnimation, IShapeTeeterA
         base.Initialize();
         // This equals the default, so the setter returns early and stores nothing. A new teeter
         // therefore writes no property bag.
-        this.TeeterDirection = TeeterDirection.CounterClockwise;
+        this.TeeterDirection = TeeterDirection.Left;
     }
 }
