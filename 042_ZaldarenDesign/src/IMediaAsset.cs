@@ -1,5 +1,5 @@
-using Zaldaren.Design.WordTimings;
 using System;
+using Zaldaren.Design.Ai.Captions;
 
 namespace Zaldaren.Design;
 

@@ -4,22 +4,18 @@ using System.Drawing;
 namespace Zaldaren.Model;
 
 /// <summary>
-/// A thumbnail image of a slide, shape or state, made by its source at a preferred size.
+/// A thumbnail image of a slide, shape or asset, made at a preferred size; it is valid while its
+/// source has not changed since.
 /// </summary>
-public interface IThumbnail : ICloneable, IDisposable
+public interface IThumbnail : IDisposable, ICloneable
 {
-    IThumbnailSource Source { get; }
-
-    int PreferredSize { get; }
-
-    /// <summary>
-    /// False once the source has changed since the thumbnail was made.
-    /// </summary>
-    bool IsValid { get; }
-
     Image Image { get; }
 
     int Width { get; }
+
+    int PreferredSize { get; }
+
+    bool IsValid { get; }
 
     IThumbnail Clone(int maxSize);
 }

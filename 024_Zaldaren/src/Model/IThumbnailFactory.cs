@@ -3,7 +3,8 @@ using System;
 namespace Zaldaren.Model;
 
 /// <summary>
-/// Makes thumbnails at once or in the background; contextId tells apart the views that ask.
+/// Makes thumbnails, at once or in the background (Begin/End); contextId tells apart the callers
+/// that wait for one source.
 /// </summary>
 public interface IThumbnailFactory
 {
