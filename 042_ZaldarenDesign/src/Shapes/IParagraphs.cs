@@ -1,4 +1,5 @@
 using Zaldaren.Drawing.Imaging;
+using Zaldaren.History;
 using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Shapes;

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Configuration;
+using Zaldaren.DataModel.Design.Shapes.Simple.Callouts;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Shapes.Simple.Callouts;

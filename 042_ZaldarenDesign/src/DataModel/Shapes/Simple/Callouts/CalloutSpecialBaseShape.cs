@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using Zaldaren.DataModel.Design.Shapes.Simple.Callouts;
 using Zaldaren.Design.Shapes.Simple.Callouts;
 using Zaldaren.Runtime.Serialization;
 

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Runtime.Serialization;
+using Zaldaren.DataModel.Design.Shapes.Simple.Callouts;
 using Zaldaren.Design.Shapes.Simple.Callouts;
 using Zaldaren.Drawing;
 

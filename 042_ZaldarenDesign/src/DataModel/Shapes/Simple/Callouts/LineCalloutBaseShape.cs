@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
+using Zaldaren.DataModel.Design.Shapes.Simple.Callouts;
 using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.Design.Properties;
 using Zaldaren.Drawing;

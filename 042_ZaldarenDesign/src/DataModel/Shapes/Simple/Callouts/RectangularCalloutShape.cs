@@ -4,6 +4,7 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 
 using Zaldaren.Configuration;
+using Zaldaren.DataModel.Design.Shapes.Simple.Callouts;
 using Zaldaren.DataModel.SimpleTypes;
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;

@@ -1,0 +1,8 @@
+namespace Zaldaren.Design.Shapes.Simple.Arrows;
+
+/// <summary>
+/// A chevron's renderer.
+/// </summary>
+public interface IChevronShapeRenderer : IRightArrowBaseShapeRenderer
+{
+}

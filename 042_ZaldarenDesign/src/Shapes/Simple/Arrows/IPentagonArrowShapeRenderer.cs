@@ -1,0 +1,8 @@
+namespace Zaldaren.Design.Shapes.Simple.Arrows;
+
+/// <summary>
+/// A pentagon arrow's renderer.
+/// </summary>
+public interface IPentagonArrowShapeRenderer : IRightArrowBaseShapeRenderer
+{
+}

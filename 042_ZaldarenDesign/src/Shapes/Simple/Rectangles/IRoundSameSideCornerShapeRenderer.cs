@@ -1,0 +1,8 @@
+namespace Zaldaren.Design.Shapes.Simple.Rectangles;
+
+/// <summary>
+/// The renderer of a rectangle with two same-side corners rounded.
+/// </summary>
+public interface IRoundSameSideCornerShapeRenderer : IDoubleCornerRectangleShapeRenderer
+{
+}
