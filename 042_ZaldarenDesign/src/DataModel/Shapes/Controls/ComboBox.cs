@@ -37,8 +37,8 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
     using Zaldaren.Design.Shapes.Controls;
     using ErrorIssue = ErrorList.Issues.ErrorIssue;
     using License = Zaldaren.Design.Shapes.License;
-    using HighlightColor = Drawing.Theme.HighlightColor;
-    using ThemeColor = Drawing.Theme.ThemeColor;
+    using HighlightColor = Zaldaren.Drawing.Theme.HighlightColor;
+    using ThemeColor = Zaldaren.Drawing.Theme.ThemeColor;
     using Resources = Design.Properties.Resources;
     using AnswerShapes = Zaldaren.Design.Shapes;
 

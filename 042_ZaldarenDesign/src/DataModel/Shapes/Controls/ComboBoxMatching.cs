@@ -39,8 +39,8 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
     using Zaldaren.Translation;
     using ErrorIssue = ErrorList.Issues.ErrorIssue;
     using License = Zaldaren.Design.Shapes.License;
-    using HighlightColor = Drawing.Theme.HighlightColor;
-    using ThemeColor = Drawing.Theme.ThemeColor;
+    using HighlightColor = Zaldaren.Drawing.Theme.HighlightColor;
+    using ThemeColor = Zaldaren.Drawing.Theme.ThemeColor;
     using AnswerShapes = Zaldaren.Design.Shapes;
 
     /// <summary>
@@ -229,11 +229,11 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
             {
                 // Only editable lists can be resized, using north, east, south and west handles.
                 // Otherwise no size handles are shown.
-                this.Layer.SizeHandles = Drawing.Imaging.Handles.NorthEastSouthWest;
+                this.Layer.SizeHandles = Zaldaren.Drawing.Imaging.Handles.NorthEastSouthWest;
             }
             else
             {
-                this.Layer.SizeHandles = Drawing.Imaging.Handles.None;
+                this.Layer.SizeHandles = Zaldaren.Drawing.Imaging.Handles.None;
             }
         }
 
