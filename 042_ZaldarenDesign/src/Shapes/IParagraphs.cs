@@ -1,4 +1,6 @@
-using Collections.ViewModel;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.History;
+using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Shapes;
 

@@ -1,5 +1,8 @@
 using Zaldaren.Audio;
+using Zaldaren.Model;
+using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;
+using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Shapes;
 

@@ -1,14 +1,22 @@
+using System.Drawing;
+using Zaldaren.Bridgewater.Player.Objects;
+using Zaldaren.Bridgewater.Player.Objects.Data;
+using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+using Zaldaren.Bridgewater.Player.Objects.VarText;
 using Zaldaren.Design.Toolbox.Tools;
-using Zaldaren.Drawing.ASynchronousRendering;
-using Zaldaren.Drawing.Svg;
+using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing.Theme;
+using Zaldaren.Enums;
+using Zaldaren.Globalization;
 using Zaldaren.Model;
+using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
+using Zaldaren.Player;
 using Zaldaren.Text;
-using Collections.ViewModel;
 using NormalizeLists = System.Collections.Generic.List<Zaldaren.Drawing.Imaging.ShapeNormal>;
 using System;
 using System.Collections.Generic;
+using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Shapes;
 

@@ -5,7 +5,6 @@ using Zaldaren.Globalization;
 using Zaldaren.History;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
-using Zaldaren.Model.Text.Rendering;
 using Zaldaren.Resources.Properties;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
@@ -14,7 +13,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.Serialization;
-using System.Src.Utility;
 using System.Xml.Linq;
 
 namespace Zaldaren.Design.Shapes
@@ -807,7 +805,7 @@ namespace Zaldaren.Design.Shapes
             Appearance.Reset();
         }
 
-        public override string GetDisplayText(IShapeStateInfo shapeState, Drawing.Theme.DrawingTheme drawingTheme, ILanguage language = null)
+        public override string GetDisplayText(IShapeStateInfo shapeState, Zaldaren.Drawing.Theme.DrawingTheme drawingTheme, ILanguage language = null)
         {
             // This getter has a side effect. An empty placeholder has its prompt written into
             // PlainText before it is formatted.
@@ -979,7 +977,7 @@ namespace Zaldaren.Design.Shapes
             return result;
         }
 
-        public override void HardcodeThemeFonts(Drawing.Theme.DrawingTheme drawingTheme)
+        public override void HardcodeThemeFonts(Zaldaren.Drawing.Theme.DrawingTheme drawingTheme)
         {
             base.HardcodeThemeFonts(drawingTheme);
 

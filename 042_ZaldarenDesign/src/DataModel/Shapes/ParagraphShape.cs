@@ -13,7 +13,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.Triggers.Variables;
+using static Zaldaren.Design.Triggers.Variables;
 using Zaldaren.DataModel.Design.Shapes;
 using Zaldaren.Model;
 using Zaldaren.Resources;
@@ -26,16 +26,11 @@ using Zaldaren.Undo;
 using Zaldaren.Bridgewater.Player.Actions.Object;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
-using Zaldaren.Bridgewater.Player.Objects.Animations;
-using Zaldaren.Bridgewater.Player.Objects.Style;
-using Zaldaren.Bridgewater.Player.Objects.Text;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Collections;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Player;
-using Zaldaren.Windows.Drawing;
-using Zaldaren.Bridgewater.Player.Objects.Text.Elements;
 
 namespace Zaldaren.Design.DataModel.Shapes
 {

@@ -4,10 +4,7 @@ namespace Zaldaren.Design.DataModel.Shapes
     using Zaldaren.Design.Ai;
     using Zaldaren.Design.Animations;
     using Zaldaren.Design.Commands;
-	using Zaldaren.Design.Description;
-    using Zaldaren.Design.DragDrop;
     using Zaldaren.Design.ErrorList.Issues;
-    using Zaldaren.Design.Reflection;
     using Zaldaren.Design.Shapes;
     using Zaldaren.Design.Shapes.Controls.Dials;
     using Zaldaren.Design.Shapes.Layout;
@@ -31,33 +28,21 @@ namespace Zaldaren.Design.DataModel.Shapes
     using System.Windows.Forms;
 	using Zaldaren.DataModel;
 	using Zaldaren.DataModel.Collections;
-	using Zaldaren.DataModel.Design.Renderers.Conditional;
-	using Zaldaren.DataModel.Design.Renderers.ImageMasks;
-	using Zaldaren.DataModel.Design.Renderers.Path;
 	using Zaldaren.DataModel.Design.Renderers.Shapes;
 	using Zaldaren.DataModel.Design.Shapes;
 	using Zaldaren.DataModel.Enums;
 	using Zaldaren.DataModel.SimpleTypes;
-	using Zaldaren.Design.Calculators.AssetUsage;
-	using Zaldaren.Design.DragDrop.QuickStyles;
-	using Zaldaren.Design.DrawingTransactions;
 	using Zaldaren.Design.DataModel.Animations;
 	using Zaldaren.Design.DataModel.Renderers.Shapes;
-	using Zaldaren.Design.DataModel.Shapes.Controls.Dials;
 	using Zaldaren.Design.DataModel.Triggers;
-	using Zaldaren.Design.InsertHandlers;
-	using Zaldaren.Design.MediaLibrary.Model;
-	using Zaldaren.Design.Player;
 	using Zaldaren.Design.Properties;
 	using Zaldaren.Design.Shapes.Controls;
-	using Zaldaren.Design.Shapes.Controls.ScrollingArea;
 	using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
-	using Zaldaren.Design.UndoRedo;
 	using Zaldaren.Drawing.Imaging;
 	using Zaldaren.Drawing.Text;
-	using Zaldaren.Design.DialogChoice;
 	using Zaldaren.Undo;
 	using Zaldaren.Utility;
+	using ShapeAnimations = Zaldaren.Design.DataModel.Animations.ShapeAnimations;
 
 
 	/// <summary>

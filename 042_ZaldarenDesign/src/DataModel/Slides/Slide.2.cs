@@ -15,7 +15,6 @@ using Zaldaren.Bridgewater.Meta;
 using Zaldaren.Bridgewater.Player;
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Actions.Frame;
-using Zaldaren.Bridgewater.Player.Actions.Logic;
 using Zaldaren.Bridgewater.Player.Actions.Navigation;
 using Zaldaren.Bridgewater.Player.Actions.Timeline;
 using Zaldaren.Bridgewater.Player.Conditions;
@@ -55,7 +54,6 @@ using Zaldaren.Drawing.Theme;
 using Zaldaren.Globalization;
 using Zaldaren.History;
 using Zaldaren.Model;
-using Zaldaren.Model.Player;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Transitions;
 using Zaldaren.Player;
@@ -70,6 +68,7 @@ using Zaldaren.Utility;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Spelling;
 using Action = Zaldaren.Design.Triggers.Action;
+using SlideModel = Zaldaren.DataModel.Design.Slides.SlideModel;
 
 
 namespace Zaldaren.Design.DataModel.Slides

@@ -1,14 +1,11 @@
 using Zaldaren.Animations;
 using Zaldaren.ApplicationDispatcher;
-using Zaldaren.Bridgewater.Common.Actions;
 using Zaldaren.Bridgewater.Common.Drawing;
-using Zaldaren.Bridgewater.Common.Graphics;
 using Zaldaren.Bridgewater.Player;
 using Zaldaren.Bridgewater.Player.Accessibility;
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Actions.Timeline;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Bridgewater.Player.Objects.Collections;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Collections;
@@ -33,7 +30,6 @@ using Zaldaren.Design.Document;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Experiments;
 using Zaldaren.Design.Publish;
-using Zaldaren.Design.Publish.SwfPublish;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.MotionPaths;
 using Zaldaren.Design.TabOrder;
@@ -45,7 +41,6 @@ using Zaldaren.Diagnostics;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Globalization;
-using Zaldaren.Internal.Undo;
 using Zaldaren.IO;
 using Zaldaren.Model;
 using Zaldaren.Model.Text.TextStyles;
@@ -76,6 +71,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using SlideBaseMessages = Zaldaren.Design.SlideBase.Messages;
+using TriggerCollection = Zaldaren.Design.DataModel.Triggers.TriggerCollection;
 
 namespace Zaldaren.Design.DataModel.Slides
 {

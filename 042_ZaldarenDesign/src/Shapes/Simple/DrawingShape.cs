@@ -1,8 +1,6 @@
 using Zaldaren.Collections;
-using Zaldaren.Ai.DesignChat.ShapeStyles;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Ai;
-using Zaldaren.Design.ShapeStyles;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
@@ -20,6 +18,8 @@ using Zaldaren.Bridgewater.Player.Accessibility;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Player;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 
 namespace Zaldaren.Design.Shapes.Simple
 {

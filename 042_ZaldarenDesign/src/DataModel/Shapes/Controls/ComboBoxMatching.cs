@@ -4,29 +4,27 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
     using System.Drawing;
     using System.Runtime.Serialization;
     using Zaldaren.Bridgewater.Player.Actions;
-    using DataModel.Design.Shapes.Controls;
-    using DataModel.SimpleTypes;
+    using Zaldaren.DataModel.Design.Shapes.Controls;
+    using Zaldaren.DataModel.SimpleTypes;
     using Drawing;
-    using Drawing.Theme;
+    using Zaldaren.Drawing.Theme;
     using Globalization;
     using Model;
     using Model.Text;
     using Player;
     using Publish;
-    using Publish.GraphicsPublishing;
-    using Publish.Html;
     using Publish.Player;
     using Resources;
-    using Runtime.Serialization;
-    using SimpleTypes;
+    using Zaldaren.Runtime.Serialization;
     using Shapes.Controls;
-    using Timeline.Model;
+    using Zaldaren.Timeline.Model;
     using Undo;
     using Windows.Forms.Spelling;
     using Zaldaren.Bridgewater.Common.Drawing;
     using Zaldaren.Bridgewater.Player.Objects;
     using Zaldaren.Bridgewater.Player.Objects.Data;
     using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+    using Zaldaren.DataModel.Design.Shapes.Controls;
     using Zaldaren.DataModel.Enums;
     using System.Collections.Generic;
     using System.Windows.Forms;
@@ -34,17 +32,15 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
     using Ai;
     using ErrorList;
     using ErrorList.Issues;
-    using Globalization.FindReplace;
-    using OpenXml;
-    using Playback.Cursors;
     using Shapes;
-    using Shapes.Builders;
-    using Timeline.Model.Builders;
-    using Token.Collections;
+    using Zaldaren.Design.Publish.Player;
+    using Zaldaren.Design.Shapes.Controls;
+    using Zaldaren.Drawing.Theme;
+    using Zaldaren.Translation;
     using ErrorIssue = ErrorList.Issues.ErrorIssue;
     using License = Zaldaren.Design.Shapes.License;
-    using HighlightColor = Drawing.Theme.HighlightColor;
-    using ThemeColor = Drawing.Theme.ThemeColor;
+    using HighlightColor = Zaldaren.Drawing.Theme.HighlightColor;
+    using ThemeColor = Zaldaren.Drawing.Theme.ThemeColor;
     using AnswerShapes = Zaldaren.Design.Shapes;
 
     /// <summary>
@@ -233,11 +229,11 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
             {
                 // Only editable lists can be resized, using north, east, south and west handles.
                 // Otherwise no size handles are shown.
-                this.Layer.SizeHandles = Drawing.Imaging.Handles.NorthEastSouthWest;
+                this.Layer.SizeHandles = Zaldaren.Drawing.Imaging.Handles.NorthEastSouthWest;
             }
             else
             {
-                this.Layer.SizeHandles = Drawing.Imaging.Handles.None;
+                this.Layer.SizeHandles = Zaldaren.Drawing.Imaging.Handles.None;
             }
         }
 

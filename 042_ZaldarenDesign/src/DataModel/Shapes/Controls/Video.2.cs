@@ -26,11 +26,10 @@ using Zaldaren.Design.ClosedCaptions;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Document;
 using Zaldaren.Design.Experiments;
-using Zaldaren.Design.Models;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.Shape.Messages;
+using static Zaldaren.Design.Shape.Messages;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Shapes.Controls.Dials;
@@ -59,7 +58,6 @@ using Zaldaren.Utility;
 using Zaldaren.Video.Encoder;
 using Zaldaren.Web;
 using Zaldaren.Wpf;
-using Zaldaren.Wpf.Windows;
 using Zaldaren.Windows.Forms;
 using ABoolean = Zaldaren.DataModel.SimpleTypes.BooleanValue;
 using AGuid = Zaldaren.DataModel.SimpleTypes.GuidValue;
@@ -77,6 +75,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
 {
     using Action = Zaldaren.Design.Triggers.Action;
     using Resources = Zaldaren.Design.Properties.Resources;
+    using FlvCodec = Zaldaren.DataModel.Enums.FlvCodec;
 
     [Serializable]
     public abstract class Video<TModel> : Control<TModel>,

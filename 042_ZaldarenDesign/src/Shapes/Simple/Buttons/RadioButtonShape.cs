@@ -1,5 +1,6 @@
 namespace Zaldaren.Design.Shapes.Simple.Buttons;
 
+using Zaldaren.Design.DataModel.Shapes;
 using Zaldaren.History;
 using Zaldaren.Model;
 using System;
@@ -19,8 +20,6 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
-using Zaldaren.Graphics;
-using Zaldaren.Interop.PowerPoint;
 using Zaldaren.Player;
 using Zaldaren.Resources;
 
@@ -29,13 +28,12 @@ using Zaldaren.Drawing;
 using Zaldaren.Design.Ai;
 using Properties;
 using Publish.Player;
-using ShapeStates;
 using Undo;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Globalization;
-using Zaldaren.Interop.PowerPointNative;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
 
 [Serializable]
 public class RadioButtonShape : CheckedButtonBase, IRadioButtonShape, IButtonAppearanceWithStyle<RadioButtonStyle>, ISerializable

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Extensions;
 using Zaldaren.Undo;
 
 namespace Zaldaren.Design.Shapes.Simple.Callouts;
@@ -58,7 +57,7 @@ public abstract class LegacyCalloutBaseShape : DrawingShape
     {
     }
 
-    protected LegacyCalloutBaseShape(XElement xelement, Runtime.Serialization.IXContext context)
+    protected LegacyCalloutBaseShape(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
         : base(xelement, context)
     {
     }

@@ -2,12 +2,14 @@ using System;
 namespace Zaldaren.Design.Shapes.Simple.Callouts;
 
 using Bridgewater.Player.Objects.Data;
-using Drawing.Imaging;
-using Runtime.Serialization;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Runtime.Serialization;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Runtime.Serialization;
 
 /// <summary>
 /// A rectangle plus one leader line running from point 0 (the tip) to the vertex.
