@@ -132,8 +132,9 @@ public static class EngageImporter
 		}
 		AppDomain appDomain2 = AppDomain.CreateDomain("EngageImport", null, appDomainSetup);
 		// Removes ".vshost" so that under the Visual Studio hosting process the real executable is
-		// run.
-		appDomain2.ExecuteAssembly(Process.GetCurrentProcess().MainModule.FileName.Replace(".vshost", ""), new string[1] { "/initializingappdomain" });
+		// run. The entry assembly is the program's file under Mono too, where the main module is the
+		// runtime.
+		appDomain2.ExecuteAssembly(Assembly.GetEntryAssembly().Location.Replace(".vshost", ""), new string[1] { "/initializingappdomain" });
 		return appDomain2;
 	}
 
@@ -166,7 +167,15 @@ public static class EngageImporter
 			}
 			GC.Collect();
 			GC.WaitForPendingFinalizers();
-			GC.WaitForFullGCComplete();
+			// With no registration for full collection notices it returns at once; Mono does not
+			// implement it.
+			try
+			{
+				GC.WaitForFullGCComplete();
+			}
+			catch (NotImplementedException)
+			{
+			}
 			GC.Collect();
 		}
 		return EngageImportResult.Success;
