@@ -7,5 +7,7 @@ namespace Zaldaren.Windows.Forms
     /// </summary>
     public class BaseForm : MetroForm
     {
+        /// <summary>The window's help topic, kept for the forms that set or override it; help itself goes by InProductContentId.</summary>
+        public virtual string HelpTopic { get; set; }
     }
 }

@@ -32,7 +32,7 @@ namespace Zaldaren.ACP.Installer.UI
             this.panelSuccess = new Zaldaren.Windows.Forms.PanelEx();
             this.labelVersion = new Zaldaren.Windows.Forms.LabelEx();
             this.linkLabelPublisher = new Zaldaren.Windows.Forms.LinkLabelEx();
-            this.learnMoreLabel = new Zaldaren.Windows.Forms.LearnMoreLabel();
+            this.learnMoreLabel = new Zaldaren.Windows.Forms.Metro.MetroLearnMoreLabel();
             this.labelDescription = new Zaldaren.Windows.Forms.LabelEx();
             this.pictureBoxThumb = new Zaldaren.ACP.Package.UI.PackageThumbnailBox();
             this.pictureBoxIcon = new System.Windows.Forms.PictureBox();
@@ -83,9 +83,7 @@ namespace Zaldaren.ACP.Installer.UI
             // 
             this.linkLabelPublisher.ActiveColor = System.Drawing.Color.FromArgb(((int)(((byte)(49)))), ((int)(((byte)(106)))), ((int)(((byte)(197)))));
             this.linkLabelPublisher.AutoSize = true;
-            this.linkLabelPublisher.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.linkLabelPublisher.BackColor = System.Drawing.Color.Transparent;
-            this.linkLabelPublisher.Command = null;
             this.linkLabelPublisher.DisabledColor = System.Drawing.SystemColors.GrayText;
             this.linkLabelPublisher.HoverColor = System.Drawing.Color.FromArgb(((int)(((byte)(49)))), ((int)(((byte)(106)))), ((int)(((byte)(197)))));
             this.linkLabelPublisher.Image = null;
@@ -101,16 +99,7 @@ namespace Zaldaren.ACP.Installer.UI
             // 
             // learnMoreLabel
             // 
-            this.learnMoreLabel.ActiveColor = System.Drawing.Color.FromArgb(((int)(((byte)(49)))), ((int)(((byte)(106)))), ((int)(((byte)(197)))));
             this.learnMoreLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.learnMoreLabel.AutoSize = true;
-            this.learnMoreLabel.BackColor = System.Drawing.Color.Transparent;
-            this.learnMoreLabel.Command = null;
-            this.learnMoreLabel.DisabledColor = System.Drawing.SystemColors.GrayText;
-            this.learnMoreLabel.HoverColor = System.Drawing.Color.FromArgb(((int)(((byte)(49)))), ((int)(((byte)(106)))), ((int)(((byte)(197)))));
-            this.learnMoreLabel.Image = ((System.Drawing.Image)(resources.GetObject("learnMoreLabel.Image")));
-            this.learnMoreLabel.LeftMargin = 23;
-            this.learnMoreLabel.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
             this.learnMoreLabel.Location = new System.Drawing.Point(6, 413);
             this.learnMoreLabel.Name = "learnMoreLabel";
             this.learnMoreLabel.Size = new System.Drawing.Size(115, 24);
@@ -242,7 +231,6 @@ namespace Zaldaren.ACP.Installer.UI
             this.linkLabelBrowse.ActiveColor = System.Drawing.Color.FromArgb(((int)(((byte)(49)))), ((int)(((byte)(106)))), ((int)(((byte)(197)))));
             this.linkLabelBrowse.AutoSize = true;
             this.linkLabelBrowse.BackColor = System.Drawing.Color.Transparent;
-            this.linkLabelBrowse.Command = null;
             this.linkLabelBrowse.DisabledColor = System.Drawing.SystemColors.GrayText;
             this.linkLabelBrowse.HoverColor = System.Drawing.Color.FromArgb(((int)(((byte)(49)))), ((int)(((byte)(106)))), ((int)(((byte)(197)))));
             this.linkLabelBrowse.Image = null;
@@ -269,16 +257,11 @@ namespace Zaldaren.ACP.Installer.UI
             // 
             // InstallPackage
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(1050, 948);
             this.Controls.Add(this.panelNoFile);
             this.Controls.Add(this.panelFailure);
             this.Controls.Add(this.panelSuccess);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Fixed3D;
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
             this.Name = "InstallPackage";
             this.ShowInTaskbar = true;
             this.Text = "Zaldaren Community Package Installer";
@@ -304,7 +287,7 @@ namespace Zaldaren.ACP.Installer.UI
         private System.Windows.Forms.PictureBox pictureBoxIcon;
         private Zaldaren.Windows.Forms.Spelling.TextBoxEx textBoxErrors;
         private Zaldaren.Windows.Forms.LabelEx labelError;
-        private Zaldaren.Windows.Forms.LearnMoreLabel learnMoreLabel;
+        private Zaldaren.Windows.Forms.Metro.MetroLearnMoreLabel learnMoreLabel;
         private Zaldaren.Windows.Forms.LinkLabelEx linkLabelPublisher;
         private Zaldaren.Windows.Forms.LabelEx labelVersion;
         private Zaldaren.Windows.Forms.PanelEx panelNoFile;

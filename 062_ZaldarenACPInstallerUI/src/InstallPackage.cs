@@ -6,6 +6,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.ACP.Package;
 using Zaldaren.ACP.Package.UI;
 using System.IO;
+using Zaldaren.Configuration;
 namespace Zaldaren.ACP.Installer.UI
 {
     public partial class InstallPackage : Zaldaren.Windows.Forms.BaseForm
@@ -136,7 +137,7 @@ namespace Zaldaren.ACP.Installer.UI
         {
             InstallResult res = Program.Install(this.ACP);
 
-            if (res == InstallResult.Success)
+            if (res == InstallResult.Installed)
             {
                 this.Close();
             }

@@ -68,3 +68,10 @@ void *GetFocus(void)
 {
     return 0;
 }
+
+/* A window's text is Mono's to keep (the control sets it through Text as well): the native call
+   reaches no Mono window and fails, as for a window Windows does not know. */
+int SetWindowTextW(void *hwnd, const uint16_t *text)
+{
+    return 0;
+}

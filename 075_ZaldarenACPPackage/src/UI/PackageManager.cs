@@ -40,7 +40,15 @@ namespace Zaldaren.ACP.Package.UI
                 throw new NotImplementedException();
             }
 
-            public System.Drawing.Font DefaultRTFFont
+            public string ID
+            {
+                get
+                {
+                    throw new NotImplementedException();
+                }
+            }
+
+            public Zaldaren.Drawing.Text.GdiFont DefaultRTFFont
             {
                 get
                 {
@@ -56,7 +64,7 @@ namespace Zaldaren.ACP.Package.UI
                 }
             }
 
-            public System.Drawing.Font AlternateRTFFont
+            public Zaldaren.Drawing.Text.GdiFont AlternateRTFFont
             {
                 get
                 {
@@ -282,7 +290,7 @@ namespace Zaldaren.ACP.Package.UI
 
         void buttonGetMoreInteractions_Click(object sender, EventArgs e)
         {
-            Browser.OpenLink(GetMoreUrl);
+            CommonUtils.OpenLink(GetMoreUrl);
         }
 
        /// <summary>
@@ -366,12 +374,12 @@ namespace Zaldaren.ACP.Package.UI
 
         private void InitGridList()
         {
-            GridListColumn delcol = new GridListColumn("Delete", ACPInfo.DataIDDelete, GridListItemDisplayType.Checkbox, 50, false);
+            GridListColumn delcol = new GridListColumn("Delete", ACPInfo.DataIDDelete, GridListItemDisplayType.Checkbox, 50, GridListColumnWidthType.Fixed);
             delcol.CenterText = true;
 
-            GridListColumn namecol = new GridListColumn("Interaction", ACPInfo.DataIDContentName, GridListItemDisplayType.Text, 100, true);
+            GridListColumn namecol = new GridListColumn("Interaction", ACPInfo.DataIDContentName, GridListItemDisplayType.Text, 100, GridListColumnWidthType.Stretch);
             
-            GridListColumn verscol = new GridListColumn("Version", ACPInfo.DataIDContentVersion, GridListItemDisplayType.Text, 70, false);
+            GridListColumn verscol = new GridListColumn("Version", ACPInfo.DataIDContentVersion, GridListItemDisplayType.Text, 70, GridListColumnWidthType.Fixed);
             verscol.CenterText = true;
 
             // The Delete checkbox column is listed last, after name and version, even though it is
@@ -490,7 +498,6 @@ namespace Zaldaren.ACP.Package.UI
             this.gridList.CausesValidation = false;
             this.gridList.CheckCheckBoxOnClick = false;
             this.gridList.Columns = null;
-            this.gridList.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.None;
             this.gridList.EditableGroupHeaders = true;
             this.gridList.FixedRowCount = 0;
             this.gridList.Group = null;
@@ -501,12 +508,10 @@ namespace Zaldaren.ACP.Package.UI
             this.gridList.Name = "gridList";
             this.gridList.NumberingStyle = Zaldaren.Windows.Forms.GridListNumberingStyle.None;
             this.gridList.OverrideUndoRedo = false;
-            this.gridList.Padding = new System.Windows.Forms.Padding(2);
             this.gridList.Project = null;
             this.gridList.RowHeight = 23;
             this.gridList.SelectedGroup = null;
             this.gridList.SelectedItem = null;
-            this.gridList.SelectedItems = ((Zaldaren.Windows.Forms.GridListItemCollection)(resources.GetObject("gridList.SelectedItems")));
             this.gridList.ShowGroupIncludeCombo = false;
             this.gridList.ShowGroupIncludeOption = false;
             this.gridList.ShowHeader = true;
@@ -514,7 +519,6 @@ namespace Zaldaren.ACP.Package.UI
             this.gridList.ShowScrollbar = true;
             this.gridList.Size = new System.Drawing.Size(586, 305);
             this.gridList.SmallListMode = false;
-            this.gridList.SpellChecker = null;
             this.gridList.SuspendUpdates = false;
             this.gridList.TabIndex = 1;
             this.gridList.Text = "gridList1";
@@ -544,8 +548,6 @@ namespace Zaldaren.ACP.Package.UI
             // 
             // PackageManager
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(601, 464);
             this.Controls.Add(this.gridList);
             this.Controls.Add(this.btnDelete);
