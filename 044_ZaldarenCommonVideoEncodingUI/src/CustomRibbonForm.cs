@@ -6,7 +6,11 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Security.Permissions;
 
-using Divelements.SandRibbon;
+using Zaldaren.Ribbon;
+using Zaldaren.Ribbon.Controls;
+using Zaldaren.Ribbon.Items;
+using Zaldaren.Ribbon.Items.Containers;
+using Zaldaren.Ribbon.Items.Containers.Strips;
 using System.Runtime.InteropServices;
 using System.Xml;
 using Zaldaren;
@@ -15,7 +19,8 @@ using Zaldaren.Xml;
 using Zaldaren.Resources;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Text;
-using Zaldaren.Licensing;
+using Zaldaren.FireballClient;
+using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.UI.Ribbon;
 
@@ -25,18 +30,18 @@ namespace Zaldaren.Common.Video.Encoding.UI {
   /// bounds from the registry and exits the application unless the license state is Full, Trial or
   /// IgnoreTrial.
   /// </summary>
-  public class CustomRibbonForm : Divelements.SandRibbon.RibbonForm {
+  public class CustomRibbonForm : Zaldaren.Ribbon.Controls.RibbonForm {
 
-    protected Divelements.SandRibbon.RibbonManager ribbonManager;
-    protected Divelements.SandRibbon.StatusBar statusbar;
-    protected Zaldaren.Design.UI.Ribbon.CustomRibbon ribbon;
+    protected Zaldaren.Ribbon.Controls.RibbonManager ribbonManager;
+    protected Zaldaren.Ribbon.Controls.StatusBar statusbar;
+    protected Zaldaren.Windows.Forms.Ribbon.CustomRibbon ribbon;
 
     static CustomRibbonForm current = null;
     private System.ComponentModel.IContainer components;
     ArrayList tabs = new ArrayList();
 
     public CustomRibbonForm() {
-      if (!Zaldaren.IDE.DesignMode) Icon = Zaldaren.Windows.Forms.ZaldarenApplication.Icon;
+      if (!IDE.DesignMode) Icon = Zaldaren.Windows.Forms.ZaldarenApplication.Icon;
 
       InitializeComponent();
 
@@ -47,7 +52,7 @@ namespace Zaldaren.Common.Video.Encoding.UI {
 
       // The ribbon's layout stays suspended until every tab is populated, so items are not laid
       // out once per insertion.
-      ribbon = new CustomRibbon();
+      ribbon = new Zaldaren.Windows.Forms.Ribbon.CustomRibbon();
       ribbon.SuspendLayout();
       ribbon.ApplicationImage = StockResources.GetSharedImage(StockImages.Ribbon_ApplicationButton);
 
@@ -62,11 +67,11 @@ namespace Zaldaren.Common.Video.Encoding.UI {
 
       ribbonManager = new RibbonManager();
       ribbonManager.OwnerForm = this;
-      ribbonManager.Renderer = new CustomRibbonRenderer();
+      ribbonManager.Renderer = new Zaldaren.Windows.Forms.Ribbon.CustomRibbonRenderer();
       ribbon.Manager = ribbonManager;
 
-      statusbar = new Divelements.SandRibbon.StatusBar();
-      statusbar.MainStrip = new Divelements.SandRibbon.StatusBarStrip();
+      statusbar = new Zaldaren.Ribbon.Controls.StatusBar();
+      statusbar.MainStrip = new Zaldaren.Ribbon.Items.Containers.Strips.StatusBarStrip();
       statusbar.ExtendedStrip = new StatusBarStrip();
       statusbar.Manager = ribbonManager;
       // The status bar takes the ribbon font, so both use the same face chosen above.
@@ -232,17 +237,17 @@ namespace Zaldaren.Common.Video.Encoding.UI {
         if (item.NodeType == XmlNodeType.Element && XmlHelper.GetAttribute(item, "visible", "1") == "1") {
           if (item.Name == "custom") { }
           else if (item.Name == "button") {
-            Divelements.SandRibbon.Button button = new Divelements.SandRibbon.Button();
+            Zaldaren.Ribbon.Items.Button button = new Zaldaren.Ribbon.Items.Button();
             button.Text = XmlHelper.GetAttribute(item, "text", "None");
             string dropdownstyle = XmlHelper.GetAttribute(item, "dropdownstyle", "None");
             if (dropdownstyle == "Integral") {
-              button.DropDownStyle = Divelements.SandRibbon.DropDownStyle.Integral;
+              button.DropDownStyle = Zaldaren.Ribbon.DropDownStyle.Integral;
             }
             else if (dropdownstyle == "Separate") {
-              button.DropDownStyle = Divelements.SandRibbon.DropDownStyle.Separate;
+              button.DropDownStyle = Zaldaren.Ribbon.DropDownStyle.Separate;
             }
             else {
-              button.DropDownStyle = Divelements.SandRibbon.DropDownStyle.None;
+              button.DropDownStyle = Zaldaren.Ribbon.DropDownStyle.None;
             }
 
             string textlocation = XmlHelper.GetAttribute(item, "textlocation", null);
@@ -254,7 +259,7 @@ namespace Zaldaren.Common.Video.Encoding.UI {
             layout.Items.Add(button);
           }
           else if (item.Name == "combobox") {
-            Divelements.SandRibbon.ComboBox button = new Divelements.SandRibbon.ComboBox();
+            Zaldaren.Ribbon.Items.ComboBox button = new Zaldaren.Ribbon.Items.ComboBox();
             // Display and drop-down sizes apply only when both dimensions are positive; a
             // non-numeric value makes Convert throw.
             int swidth = Convert.ToInt32(XmlHelper.GetAttribute(item, "displaysizewidth", "0"));
@@ -268,12 +273,12 @@ namespace Zaldaren.Common.Video.Encoding.UI {
             layout.Items.Add(button);
           }
           else if (item.Name == "checkbox") {
-            Divelements.SandRibbon.CheckBox cb = new Divelements.SandRibbon.CheckBox();
+            Zaldaren.Ribbon.Items.CheckBox cb = new Zaldaren.Ribbon.Items.CheckBox();
             cb.Stretch = XmlHelper.GetAttribute(item, "stretch", "0") == "1";
             layout.Items.Add(cb);
           }
           else if (item.Name == "label") {
-            Divelements.SandRibbon.Label label = new Divelements.SandRibbon.Label();
+            Zaldaren.Ribbon.Items.Label label = new Zaldaren.Ribbon.Items.Label();
             label.Stretch = XmlHelper.GetAttribute(item, "stretch", "0") == "1";
             label.ShowText = XmlHelper.GetAttribute(item, "showtext", "1") == "1";
             label.LabelAlignment = XmlHelper.GetAttribute(item, "alignment", "Near") == "Far" ? Alignment.Far : Alignment.Near;
@@ -285,7 +290,7 @@ namespace Zaldaren.Common.Video.Encoding.UI {
             layout.Items.Add(separator);
           }
           else if (item.Name == "gallery") {
-            Divelements.SandRibbon.RibbonGallery gallery = new Divelements.SandRibbon.RibbonGallery();
+            Zaldaren.Ribbon.Items.Containers.RibbonGallery gallery = new Zaldaren.Ribbon.Items.Containers.RibbonGallery();
             int width = Convert.ToInt32(XmlHelper.GetAttribute(item, "width", "0"));
             if (width > 0) gallery.ViewportSize = new Size(width, gallery.ViewportSize.Height);
 
@@ -504,7 +509,7 @@ namespace Zaldaren.Common.Video.Encoding.UI {
 
       // The entry assembly's minor version serves as the current tag, and the build number is read
       // from a string resource.
-      int currenttag = Zaldaren.Reflection.AssemblyEx.GetEntryAssembly().GetName().Version.Minor;
+      int currenttag = AssemblyEx.GetEntryAssembly().GetName().Version.Minor;
       int currentbuild = Convert.ToInt32(StockResources.GetString("fireballbuildnumber"));
 
       // An empty update version skips the check. The "no updates" message appears only when the
