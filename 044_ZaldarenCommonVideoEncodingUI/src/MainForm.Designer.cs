@@ -1112,11 +1112,11 @@ namespace Zaldaren.Common.Video.Encoding.UI
 
         private void buttonActivate_Activate(object sender, EventArgs e)
         {
-            if (Licensing.Fireball.Instance.LicenseState == Licensing.LicenseState.NotActivated)
+            if (FireballClient.Fireball.Instance.LicenseState == FireballClient.LicenseState.NotActivated)
             {
                 ActivateProduct();		
             }
-            else if(Licensing.Fireball.Instance.LicenseState == Licensing.LicenseState.OK)
+            else if(FireballClient.Fireball.Instance.LicenseState == FireballClient.LicenseState.OK)
             {
                 DeactivateProduct();		
             }
@@ -1132,7 +1132,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
         {
             bool showContactInformation = false;
             Zaldaren.Windows.Forms.AboutForm.ShowAbout(
-				Licensing.Fireball.Instance.SerialNumber, "Contact_Information", "Contact information", showContactInformation);
+				FireballClient.Fireball.Instance.SerialNumber, "Contact_Information", "Contact information", showContactInformation);
         }
 
         protected override bool VerifyLicense()
@@ -1155,13 +1155,13 @@ namespace Zaldaren.Common.Video.Encoding.UI
         {
             base.LicenseStateChanged();
 
-            if (Licensing.Fireball.Instance.LicenseState == Licensing.LicenseState.NotActivated)
+            if (FireballClient.Fireball.Instance.LicenseState == FireballClient.LicenseState.NotActivated)
             {
                 buttonActivate.Text = "Activate";
                 buttonActivate.ToolTip.FeatureName = "Activate";
             
             }
-            else if(Licensing.Fireball.Instance.LicenseState == Licensing.LicenseState.OK)
+            else if(FireballClient.Fireball.Instance.LicenseState == FireballClient.LicenseState.OK)
             {
                 buttonActivate.Text = "Deactivate";
                 buttonActivate.ToolTip.FeatureName = "Deactivate";
