@@ -1,78 +1,145 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Xunit;
 using Zaldaren.Bootstrapper.Application;
 using Zaldaren.Bootstrapper.Application.ViewModels;
 using Zaldaren.Desktop.InstalledPackages;
-using IBootstrapperApplication = Zaldaren.Bootstrapper.Application.IBootstrapperApplication;
 using IConflictingPackageHandler = Zaldaren.Desktop.InstalledPackages.IConflictingPackageHandler;
+using IDowngradePackageHandler = Zaldaren.Desktop.InstalledPackages.IDowngradePackageHandler;
+using IEngine = Zaldaren.Bootstrapper.Application.IEngine;
 using InstallerModel = Zaldaren.Bootstrapper.Application.Models.Model;
-using LogLevel = Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel;
 
 namespace Zaldaren.Tests.Bootstrapper
 {
     /// <summary>
-    /// The WiX v3 installer UI (063): its progress, conflict handling, progress service and finish
-    /// command, driven through the application's own engine seams (IEngine, IBootstrapperApplication),
-    /// which a Burn stand-in plays here with the WiX v3 event arguments.
+    /// The WiX v3 installer UI (063): its bootstrapper application, created by BootstrapperCore's
+    /// factory for the WiX v3 engine stand-in, with its model, progress, conflict and downgrade
+    /// handling and finish command. Its main view model, title bar and views use WPF types, which
+    /// do not load under Mono.
     /// </summary>
-    public class InstallerTests
+    public sealed class InstallerTests : IDisposable
     {
-        private readonly Burn burn = new Burn();
+        private static readonly TimeSpan Patience = TimeSpan.FromSeconds(30);
+        private readonly StandInBurnEngine burn = new StandInBurnEngine();
+        private ZaldarenBootstrapperApplication application;
+        private IEngine engine;
+
+        public InstallerTests()
+        {
+            burn.Variables["WixBundleVersion"] = "3.0.0.0";
+            burn.Variables["ApplicationName"] = "Storyline";
+            burn.Variables["PackageFileName"] = "Storyline.msi";
+            burn.Packages.Add(new KeyValuePair<string, PackageState>("Storyline.msi", PackageState.Absent));
+        }
+
+        public void Dispose() => burn.Dispose();
+
+        [Fact]
+        public void Detects_an_absent_product_and_installs_it_with_progress_reaching_100()
+        {
+            Start("-quiet");
+            var model = new InstallerModel(new BootstrapperCommandWrapper(application.Command), engine, new InstallProperties(engine), null, null, null, null);
+            using var progressReporter = new ProgressReporter(application, model.DesiredAction);
+            var execute = new ExecuteViewModel(application, new MainViewModelDouble(), model, progressReporter, new DelegateCommandFactory());
+            var detected = new List<PackageState>();
+            var applied = new ManualResetEventSlim();
+            application.DetectPackageComplete += (sender, e) => detected.Add(e.State);
+            application.DetectComplete += (sender, e) => model.PlanAction(model.DesiredAction);
+            application.PlanComplete += (sender, e) => model.ApplyAction();
+            application.ApplyComplete += (sender, e) =>
+            {
+                model.FinalResult = e.Status;
+                applied.Set();
+            };
+
+            application.Engine.Detect();
+
+            Assert.True(applied.Wait(Patience));
+            Assert.Equal(PackageState.Absent, Assert.Single(detected));
+            Assert.Equal(LaunchAction.Install, burn.PlannedAction);
+            Assert.Equal(0, model.FinalResult);
+            Assert.Equal(100, execute.Progress);
+            Assert.Equal(PackageState.Present, burn.Packages[0].Value);
+        }
+
+        [Fact]
+        public void A_newer_bundle_is_detected_as_a_downgrade_that_an_interactive_install_refuses_to_remove()
+        {
+            burn.RelatedBundles.Add(Tuple.Create("{NEWER}", RelationType.Upgrade, new Version(4, 0, 0, 0)));
+            Start();
+            var newer = new List<RelatedOperation>();
+            var detected = new ManualResetEventSlim();
+            application.DetectRelatedBundle += (sender, e) => newer.Add(e.Operation);
+            application.DetectComplete += (sender, e) => detected.Set();
+            var downgrades = new Downgrades { Eligible = true };
+            var handler = new Zaldaren.Bootstrapper.Application.DowngradePackageHandler(new Logger(engine), NewModel(), downgrades);
+
+            application.Engine.Detect();
+
+            Assert.True(detected.Wait(Patience));
+            Assert.Equal(RelatedOperation.Downgrade, Assert.Single(newer));
+            Assert.False(handler.IsDowngradeEligible());
+            Assert.Equal(0, downgrades.Asked);
+        }
 
         [Fact]
         public void Install_progress_averages_cache_and_execute_and_uninstall_counts_execute_only()
         {
-            var install = Percents(LaunchAction.Install);
-            var uninstall = Percents(LaunchAction.Uninstall);
+            burn.Packages.Add(new KeyValuePair<string, PackageState>("Runtime.msi", PackageState.Absent));
+            Start();
 
-            burn.CacheAcquire(60);
-            burn.CacheComplete();
-            burn.Execute(40);
+            var install = Apply(LaunchAction.Install);
+            var uninstall = Apply(LaunchAction.Uninstall);
 
-            Assert.Equal(new[] { 30, 50, 70 }, install);
-            Assert.Equal(new[] { 0, 0, 40 }, uninstall);
+            Assert.Equal(new[] { 25, 50, 50, 75, 100 }, install);
+            Assert.Equal(new[] { 0, 50, 100 }, uninstall);
         }
 
         [Fact]
         public void Conflicting_packages_are_removed_silently_only_when_the_installer_is_not_interactive()
         {
+            Start("-passive");
             var conflicts = new Conflicts { Detected = true, Removable = true };
 
-            Assert.False(Handler(Display.Full, conflicts).HandleConflictingPackages());
+            Assert.False(Handler(NewModel(Display.Full), conflicts).HandleConflictingPackages());
             Assert.Empty(conflicts.Uninstalls);
 
-            Assert.True(Handler(Display.Passive, conflicts).HandleConflictingPackages());
+            Assert.True(Handler(NewModel(), conflicts).HandleConflictingPackages());
             Assert.Equal(InstallerDisplay.Silent, Assert.Single(conflicts.Uninstalls));
         }
 
         [Fact]
         public void Conflicts_that_cannot_be_removed_or_fail_to_uninstall_stop_the_install()
         {
-            Assert.False(Handler(Display.None, new Conflicts { Detected = true }).CanHandleConflictingPackages());
-            Assert.False(Handler(Display.None, new Conflicts { Detected = true, Removable = true, Fails = true }).HandleConflictingPackages());
-            Assert.True(Handler(Display.Full, new Conflicts()).HandleConflictingPackages());
+            Start("-quiet");
+
+            Assert.False(Handler(NewModel(), new Conflicts { Detected = true }).CanHandleConflictingPackages());
+            Assert.False(Handler(NewModel(), new Conflicts { Detected = true, Removable = true, Fails = true }).HandleConflictingPackages());
+            Assert.True(Handler(NewModel(Display.Full), new Conflicts()).HandleConflictingPackages());
         }
 
         [Fact]
         public void Progress_is_reported_only_to_an_absolute_endpoint_named_on_the_command_line()
         {
-            using var reporter = new ProgressReporter(burn, LaunchAction.Install);
-            var named = NewModel("-passive", "ProgressServiceEndpoint=net.pipe://localhost/Progress");
+            Start("-passive");
+            using var reporter = new ProgressReporter(application, LaunchAction.Install);
+            var named = NewModel(Display.Passive, "ProgressServiceEndpoint=net.pipe://localhost/Progress");
 
             Assert.True(named.CanReportProgress);
             Assert.Equal(new Uri("net.pipe://localhost/Progress"), named.ProgressServiceEndpoint);
-            Assert.False(NewModel("ProgressServiceEndpoint=Progress").CanReportProgress);
-            Assert.Null(new ProgressServiceClientFactory(NewModel("-quiet"), null).Create(reporter));
+            Assert.False(NewModel(Display.Full, "ProgressServiceEndpoint=Progress").CanReportProgress);
+            Assert.Null(new ProgressServiceClientFactory(NewModel(Display.None), null).Create(reporter));
         }
 
         [Fact]
         public void Finishing_starts_the_product_unless_it_was_uninstalled_and_always_shuts_down()
         {
+            Start();
             var launcher = new Launcher();
             var dispatcher = new Dispatcher();
-            var logger = new Logger(burn);
+            var logger = new Logger(engine);
 
             new FinishedCommand(logger, NewModel(), launcher, LaunchAction.Uninstall, dispatcher).Execute();
             Assert.Equal(0, launcher.Launches);
@@ -97,68 +164,41 @@ namespace Zaldaren.Tests.Bootstrapper
             Assert.Equal(1, dispatcher.Shutdowns);
         }
 
-        private List<int> Percents(LaunchAction action)
+        /// <summary>The engine's part of starting the application, without running it (its Run needs WPF).</summary>
+        private void Start(params string[] commandLine)
+        {
+            application = Assert.IsType<ZaldarenBootstrapperApplication>(burn.Create(commandLine));
+            engine = new EngineWrapper(application.Engine);
+        }
+
+        /// <summary>Plans and applies the action; the overall percentages the application shows.</summary>
+        private List<int> Apply(LaunchAction action)
         {
             var percents = new List<int>();
-            new ProgressReporter(burn, action).ProgressUpdated += (sender, e) => percents.Add(e.ProgressPercent);
+            var applied = new ManualResetEventSlim();
+            using var reporter = new ProgressReporter(application, action);
+            reporter.ProgressUpdated += (sender, e) => percents.Add(e.ProgressPercent);
+            EventHandler<PlanCompleteEventArgs> planned = (sender, e) => application.Engine.Apply(IntPtr.Zero);
+            EventHandler<ApplyCompleteEventArgs> done = (sender, e) => applied.Set();
+            application.PlanComplete += planned;
+            application.ApplyComplete += done;
+
+            application.Engine.Plan(action);
+
+            Assert.True(applied.Wait(Patience));
+            application.PlanComplete -= planned;
+            application.ApplyComplete -= done;
             return percents;
         }
 
-        private Zaldaren.Bootstrapper.Application.ConflictingPackageHandler Handler(Display display, Conflicts conflicts) =>
-            new Zaldaren.Bootstrapper.Application.ConflictingPackageHandler(new Logger(burn), NewModel(display), conflicts);
+        private Zaldaren.Bootstrapper.Application.ConflictingPackageHandler Handler(InstallerModel model, Conflicts conflicts) =>
+            new Zaldaren.Bootstrapper.Application.ConflictingPackageHandler(new Logger(engine), model, conflicts);
 
-        private InstallerModel NewModel(Display display) => new InstallerModel(new CommandLine(display, new string[0]), burn, null, null, null, null, null);
+        /// <summary>The model of the started application's command.</summary>
+        private InstallerModel NewModel() => new InstallerModel(new BootstrapperCommandWrapper(application.Command), engine, null, null, null, null, null);
 
-        private InstallerModel NewModel(params string[] arguments) => new InstallerModel(new CommandLine(Display.Full, arguments), burn, null, null, null, null, null);
-
-        /// <summary>Burn's side: variables, log, and the progress callbacks it raises.</summary>
-        private sealed class Burn : IEngine, IBootstrapperApplication
-        {
-            public List<string> LogLines { get; } = new List<string>();
-
-            public IEngineVariables<string> StringVariables => null;
-
-            public IEngineVariables<long> NumericVariables => null;
-
-            public Command Command => default;
-
-            public void CacheAcquire(int overallPercentage) => CacheAcquireProgress?.Invoke(this, new CacheAcquireProgressEventArgs("Storyline.msi", "cab1", overallPercentage, 100, overallPercentage));
-
-            public void CacheComplete() => CacheCompleteEvent?.Invoke(this, new CacheCompleteEventArgs(0));
-
-            public void Execute(int overallPercentage) => ExecuteProgress?.Invoke(this, new ExecuteProgressEventArgs("Storyline.msi", overallPercentage, overallPercentage));
-
-            public void Plan(LaunchAction action) => throw new NotSupportedException();
-
-            public void Apply(IntPtr hWnd) => throw new NotSupportedException();
-
-            public void Log(LogLevel logLevel, string message) => LogLines.Add(logLevel + ": " + message);
-
-            public int SendEmbeddedProgress(int progressPercentage, int overallPercentage) => 0;
-
-            private event EventHandler<CacheCompleteEventArgs> CacheCompleteEvent;
-
-            event EventHandler<CacheCompleteEventArgs> IBootstrapperApplication.CacheComplete
-            {
-                add => CacheCompleteEvent += value;
-                remove => CacheCompleteEvent -= value;
-            }
-
-            public event EventHandler<CacheAcquireProgressEventArgs> CacheAcquireProgress;
-            public event EventHandler<ExecuteProgressEventArgs> ExecuteProgress;
-            public event EventHandler<DetectRelatedBundleEventArgs> DetectRelatedBundle;
-            public event EventHandler<DetectCompleteEventArgs> DetectComplete;
-            public event EventHandler<DetectPackageCompleteEventArgs> DetectPackageComplete;
-            public event EventHandler<ResolveSourceEventArgs> ResolveSource;
-            public event EventHandler<PlanCompleteEventArgs> PlanComplete;
-            public event EventHandler<ApplyBeginEventArgs> ApplyBegin;
-            public event EventHandler<ApplyCompleteEventArgs> ApplyComplete;
-            public event EventHandler<ExecutePackageBeginEventArgs> ExecutePackageBegin;
-            public event EventHandler<ExecutePackageCompleteEventArgs> ExecutePackageComplete;
-            public event EventHandler<PlanBeginEventArgs> PlanBegin;
-            public event EventHandler<ExecuteMsiMessageEventArgs> ExecuteMsiMessage;
-            public event EventHandler<ProgressEventArgs> Progress;
-        }
+        /// <summary>A model whose command line is given (BootstrapperCore splits Burn's through shell32, which Mono lacks).</summary>
+        private InstallerModel NewModel(Display display, params string[] arguments) => new InstallerModel(new CommandLine(display, arguments), engine, null, null, null, null, null);
 
         private sealed class CommandLine : IBootstrapperCommand
         {
@@ -177,6 +217,21 @@ namespace Zaldaren.Tests.Bootstrapper
             public RelationType Relation => RelationType.None;
 
             public string[] GetCommandLineArgs() => arguments;
+        }
+
+        private sealed class MainViewModelDouble : IMainViewModel
+        {
+            public ITitleBarViewModel TitleBar => null;
+
+            public LaunchAction ActionToTake => LaunchAction.Install;
+
+            public InstallState State => InstallState.Applying;
+
+            public ITheme Theme => null;
+
+            public void Cancel() => throw new NotSupportedException();
+
+            public void Close() => throw new NotSupportedException();
         }
 
         private sealed class Conflicts : IConflictingPackageHandler
@@ -202,6 +257,21 @@ namespace Zaldaren.Tests.Bootstrapper
 
                 Uninstalls.Add(display);
             }
+        }
+
+        private sealed class Downgrades : IDowngradePackageHandler
+        {
+            public bool Eligible { get; set; }
+
+            public int Asked { get; private set; }
+
+            public bool IsDowngradeEligible()
+            {
+                Asked++;
+                return Eligible;
+            }
+
+            public void UninstallForDowngrade() => throw new NotSupportedException();
         }
 
         private sealed class Launcher : IProcessLauncher
