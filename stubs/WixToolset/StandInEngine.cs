@@ -1,10 +1,13 @@
 // Stand-in for the WiX v5 Burn engine, a host program that is not here. It keeps the bundle's
 // variables, the packages and related bundles it is told of, and answers Detect, Plan and Apply by
 // raising the matching callbacks on the application, on the calling thread, in Burn's order. It
-// installs nothing: Apply reports each package cached and executed. ManagedBootstrapperApplication.Run
-// starts an application with it, as Burn would, from this process's command line.
+// installs nothing: Apply reports each package cached and executed and records its new state.
+// ManagedBootstrapperApplication.Run starts an application with it, as Burn would, from this process's
+// command line, with the bundle and the machine's state read from the file that WIX_STANDIN_BUNDLE
+// names; the process ends with the exit code the application hands to Quit.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace WixToolset.BootstrapperApplicationApi
@@ -146,6 +149,18 @@ namespace WixToolset.BootstrapperApplicationApi
                 var progress = new ExecuteProgressEventArgs(Packages[i].Key, (i + 1) * 100 / count);
                 application.Raise(progress);
                 executeBegin.Cancel = packageBegin.Cancel || progress.Cancel;
+                if (!executeBegin.Cancel && (PlannedAction == LaunchAction.Uninstall || PlannedAction == LaunchAction.Install))
+                {
+                    Packages[i] = new KeyValuePair<string, PackageState>(Packages[i].Key, PlannedAction == LaunchAction.Uninstall ? PackageState.Absent : PackageState.Present);
+                }
+            }
+
+            if (!executeBegin.Cancel)
+            {
+                foreach (var removed in BundlesPlannedAbsent)
+                {
+                    RelatedBundles.Remove(RelatedBundles.First(bundle => bundle.Item1 == removed));
+                }
             }
 
             application.Raise(new ApplyCompleteEventArgs(executeBegin.Cancel ? UserExit : 0));
@@ -162,6 +177,41 @@ namespace WixToolset.BootstrapperApplicationApi
         public int SendEmbeddedProgress(int progressPercentage, int overallPercentage) => 0;
 
         public void Quit(int exitCode) => ExitCode = exitCode;
+
+        /// <summary>
+        /// Reads a bundle file: one "Variable name=value", "Package id State" or "RelatedBundle code
+        /// Relation version" a line.
+        /// </summary>
+        public void Load(string path)
+        {
+            foreach (var line in File.ReadAllLines(path).Select(l => l.Trim()).Where(l => l.Length > 0))
+            {
+                var parts = line.Split(new[] { ' ' }, 2);
+                var fields = parts.Length > 1 ? parts[1].Split(' ') : new string[0];
+                switch (parts[0])
+                {
+                    case "Variable" when parts.Length > 1 && parts[1].IndexOf('=') > 0:
+                        Variables[parts[1].Substring(0, parts[1].IndexOf('='))] = parts[1].Substring(parts[1].IndexOf('=') + 1);
+                        break;
+                    case "Package" when fields.Length == 2:
+                        Packages.Add(new KeyValuePair<string, PackageState>(fields[0], (PackageState)Enum.Parse(typeof(PackageState), fields[1])));
+                        break;
+                    case "RelatedBundle" when fields.Length == 3:
+                        RelatedBundles.Add(Tuple.Create(fields[0], (RelationType)Enum.Parse(typeof(RelationType), fields[1]), fields[2]));
+                        break;
+                    default:
+                        throw new FormatException("Not a bundle line: " + line);
+                }
+            }
+        }
+
+        /// <summary>Writes the packages' and related bundles' states back into the bundle file.</summary>
+        public void Save(string path)
+        {
+            var variables = File.ReadAllLines(path).Where(l => l.Trim().StartsWith("Variable ", StringComparison.Ordinal));
+            File.WriteAllLines(path, variables.Concat(Packages.Select(p => "Package " + p.Key + " " + p.Value))
+                                              .Concat(RelatedBundles.Select(b => "RelatedBundle " + b.Item1 + " " + b.Item2 + " " + b.Item3)));
+        }
 
         private static Version ParseVersion(string version) =>
             Version.TryParse(version?.TrimStart('v', 'V'), out var parsed) ? parsed : new Version(0, 0);
@@ -210,8 +260,28 @@ namespace WixToolset.BootstrapperApplicationApi
         public static void Run(IBootstrapperApplication application)
         {
             var engine = new StandInEngine((BootstrapperApplication)application);
-            application.Create(engine, new StandInCommand(Environment.GetCommandLineArgs().Skip(1).ToArray()));
+            var bundle = Environment.GetEnvironmentVariable("WIX_STANDIN_BUNDLE");
+            if (!string.IsNullOrEmpty(bundle))
+            {
+                engine.Load(bundle);
+            }
+
+            var command = new StandInCommand(Environment.GetCommandLineArgs().Skip(1).ToArray());
+            // Burn sets the bundle's variables that the command line names.
+            foreach (var variable in command.Variables.Where(v => engine.Variables.ContainsKey(v.Key)))
+            {
+                engine.Variables[variable.Key] = variable.Value;
+            }
+
+            application.Create(engine, command);
             application.Run();
+            if (!string.IsNullOrEmpty(bundle))
+            {
+                engine.Save(bundle);
+            }
+
+            // The engine's process ends with the application's result.
+            Environment.Exit(engine.ExitCode.GetValueOrDefault());
         }
     }
 }
