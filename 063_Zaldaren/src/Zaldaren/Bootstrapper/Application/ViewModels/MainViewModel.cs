@@ -8,7 +8,8 @@ namespace Zaldaren.Bootstrapper.Application.ViewModels
     /// <summary>
     /// Drives the installer screens from Burn's callbacks: detect, then plan, then apply, then a
     /// finished screen or shutdown. A newer version is removed first only where the downgrade
-    /// handler allows it; conflicting packages are removed before an install is applied.
+    /// handler allows it; conflicting packages are removed before an install is applied. Burn calls
+    /// back on its own thread: the screens change on the dispatcher's.
     /// </summary>
     internal sealed class MainViewModel : BindableBase, IMainViewModel
     {
@@ -144,7 +145,9 @@ namespace Zaldaren.Bootstrapper.Application.ViewModels
             }
         }
 
-        private void DetectPackageComplete(object sender, DetectPackageCompleteEventArgs e)
+        private void DetectPackageComplete(object sender, DetectPackageCompleteEventArgs e) => dispatcher.Invoke(() => PrepareAction(e));
+
+        private void PrepareAction(DetectPackageCompleteEventArgs e)
         {
             // Completions for packages other than the main one are ignored.
             if (!e.PackageId.Equals(model.PackageFileName, StringComparison.Ordinal))
@@ -297,7 +300,7 @@ namespace Zaldaren.Bootstrapper.Application.ViewModels
             // Conflicting packages are removed only once the install is about to be applied.
             if (ActionToTake == LaunchAction.Install && !conflictingPackageHandler.HandleConflictingPackages())
             {
-                HandleInvalidInstallState(viewModelFactory.CreateConflictingPackageInstalled());
+                dispatcher.Invoke(() => HandleInvalidInstallState(viewModelFactory.CreateConflictingPackageInstalled()));
                 return;
             }
 
@@ -305,7 +308,9 @@ namespace Zaldaren.Bootstrapper.Application.ViewModels
             model.ApplyAction();
         }
 
-        private void ApplyBegin(object sender, ApplyBeginEventArgs e)
+        private void ApplyBegin(object sender, ApplyBeginEventArgs e) => dispatcher.Invoke(() => ShowProgress(e));
+
+        private void ShowProgress(ApplyBeginEventArgs e)
         {
             // Cancel is checked first, so a cancelled run never switches to the progress view.
             OnCancelableEvent(e);
@@ -326,7 +331,9 @@ namespace Zaldaren.Bootstrapper.Application.ViewModels
             OperationFinished(e.Status);
         }
 
-        private void OperationFinished(int finalResult)
+        private void OperationFinished(int finalResult) => dispatcher.Invoke(() => ShowFinished(finalResult));
+
+        private void ShowFinished(int finalResult)
         {
             // Complete must be set before the finished screen appears, so that Close shuts the
             // window down instead of only cancelling.
