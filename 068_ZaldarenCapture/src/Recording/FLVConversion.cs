@@ -2,13 +2,11 @@ using System;
 using System.Drawing;
 using System.Threading;
 using Zaldaren.AxInterop.ShockwaveFlashObjects;
-using Zaldaren.Capture.Diagnostics;
 using Zaldaren.Capture.Properties;
 using Zaldaren.Drawing;
 using Zaldaren.IO;
 using Zaldaren.Resources;
 using Zaldaren.Video.Encoder;
-using Zaldaren.Video.Encoder.Capture;
 using Zaldaren.Video.Encoder.MediaInfo;
 using System.IO;
 using System.Diagnostics;
@@ -87,8 +85,8 @@ namespace Zaldaren.Capture.Recording
             EncodeArgs args = new EncodeArgs(path, targetpath, encode_size, editor, slideName);
             ExportVideoFormat format = exportFormat switch
             {
-                ExportFormat.MP4 => ExportVideoFormat.MP4,
-                ExportFormat.WEBM => ExportVideoFormat.WEBM,
+                ExportFormat.MP4 => ExportVideoFormat.H264MP4,
+                ExportFormat.WEBM => ExportVideoFormat.VP9WEBM,
                 _ => throw new NotImplementedException(),
             };
 
@@ -115,7 +113,7 @@ namespace Zaldaren.Capture.Recording
                 actualVideoSize = size;
             }
 
-            args.Process = encoder.BeginEncode(VideoEncodeReason.FlashbackExportFlvToMp4, args.Output, arguments.ToString(), info.Duration.TotalMilliseconds, null);
+            args.Process = encoder.BeginEncode(VideoEncodeReason.ScreenCaptureConvert, args.Output, arguments.ToString(), info.Duration.TotalMilliseconds, null);
             if (args.Process != null)
             {         
                 // Blocks until encoder_EncodingProgress signals completion or cancel. If no

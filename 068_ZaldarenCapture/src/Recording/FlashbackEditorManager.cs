@@ -21,6 +21,7 @@ public sealed class FlashbackEditorManager : DisposableBase, ISynchronizeInvoke
     /// it.
     /// </summary>
     private static readonly ReaderWriterLockWrapper threadLocker = new ReaderWriterLockWrapper();
+    private readonly object SyncRoot = new();
 
     static class FlashbackEditorManagerSingleton
     {

@@ -7,9 +7,7 @@ using Zaldaren.AxInterop.ShockwaveFlashObjects;
 using Zaldaren.IO;
 using Zaldaren.Video.Encoder;
 using Zaldaren.Video.Encoder.MediaInfo;
-using Zaldaren.Video.Encoder.Capture;
 using Zaldaren.Capture.Model;
-using Zaldaren.Capture.Diagnostics;
 using Zaldaren.Capture.Properties;
 using System.Collections.Generic;
 using Zaldaren.Media;
@@ -248,6 +246,11 @@ namespace Zaldaren.Capture.Recording
         /// </summary>
         internal bool HighlightCursor
         {
+            get
+            {
+                LogCall("get_HighlightCursor");
+                return jtf.Run(() => editor.GetHighlightCursorAsync());
+            }
             set
             {
                 LogCall("set_HighlightCursor");
@@ -342,6 +345,11 @@ namespace Zaldaren.Capture.Recording
 
         internal bool ApplyEffects
         {
+            get
+            {
+                LogCall("get_ApplyEffects");
+                return EditorIsValid && jtf.Run(() => editor.GetApplyEffectsAsync());
+            }
             set
             {
                 LogCall("set_ApplyEffects");
@@ -357,6 +365,11 @@ namespace Zaldaren.Capture.Recording
 
         internal bool EnableLogging
         {
+            get
+            {
+                LogCall("get_EnableLogging");
+                return jtf.Run(() => editor.GetEnableLoggingAsync());
+            }
             set
             {
                 LogCall("set_EnableLogging");
@@ -364,6 +377,51 @@ namespace Zaldaren.Capture.Recording
                 {
                     return editor.SetEnableLoggingAsync(value);
                 });
+            }
+        }
+
+        /// <summary>
+        /// The sound files taken out of the movie; empty when no recording is loaded.
+        /// </summary>
+        internal List<string> ExtractSoundFromMovie()
+        {
+            LogCall("ExtractSoundFromMovie");
+            if (EditorIsValid)
+            {
+                return jtf.Run(() => editor.ExtractSoundFromMovieAsync());
+            }
+            return new List<string>();
+        }
+
+        /// <summary>
+        /// Writes the edited movie back to its file.
+        /// </summary>
+        internal void Save()
+        {
+            LogCall("Save");
+            if (EditorIsValid)
+            {
+                jtf.Run(() => editor.SaveAsync());
+            }
+        }
+
+        /// <summary>
+        /// Closes the movie and the connection once; the editor program ends when its client is gone.
+        /// </summary>
+        internal void Close()
+        {
+            LogCall("Close");
+            if (!closed)
+            {
+                closed = true;
+                try
+                {
+                    jtf.Run(() => editor.CloseAsync());
+                }
+                finally
+                {
+                    editorStream.Dispose();
+                }
             }
         }
 
@@ -378,7 +436,7 @@ namespace Zaldaren.Capture.Recording
             {
                 jtf.Run(delegate
                 {
-                    return editor.SetConstantFrameRateHackAsync(SoundUtil.GetSoundResourceAsFile(StockSounds.COMMAND_SUCCEEDED));
+                    return editor.SetConstantFrameRateHackAsync(SoundUtil.GetSoundResourceAsFile(StockSounds.Blank));
                 });
             }
         }
@@ -460,7 +518,7 @@ namespace Zaldaren.Capture.Recording
                 return null;
             }
             BitmapWrapper wrapper = new BitmapWrapper(file.Width, file.Height, PixelFormat.Format32bppRgb);
-            using (Graphics graphics = Graphics.FromImage(wrapper))
+            using (Graphics graphics = Graphics.FromImage((Bitmap)wrapper))
             {
                 try
                 {

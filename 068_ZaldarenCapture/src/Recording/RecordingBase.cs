@@ -80,8 +80,8 @@ public abstract class RecordingBase : CollectionItem, IRecordingBase
     }
 
     protected RecordingBase(XElement xelement, IXContext context)
-        : base(xelement, context)
     {
+        ReadXElement(xelement, context);
     }
 
     /// <summary>
@@ -93,7 +93,7 @@ public abstract class RecordingBase : CollectionItem, IRecordingBase
     /// The media part name comes only from the guid, so copies that keep the same guid share one
     /// thumbnail part.
     /// </summary>
-    private string TargetName => "R" + CommonUtils.GetUniqueKey(guid) + Common.DescriptionOfEnum(AssetType.Jpg);
+    private string TargetName => "R" + CommonUtils.GetUniqueKey(guid) + Windows.Forms.Common.DescriptionOfEnum(AssetType.Jpeg);
 
     public override XElement CreateXElement(IXWriter writer)
     {
@@ -120,7 +120,7 @@ public abstract class RecordingBase : CollectionItem, IRecordingBase
             // the reference element is still added so reading can find it.
             if (!writer.Context.MediaDataPartExists(TargetName))
             {
-                using Stream stream = ((IDataPart)writer.AddMediaDataPart(MediaDataPartType.Thumbnail_Jpg, TargetName)).Write();
+                using Stream stream = ((IDataPart)writer.AddMediaDataPart(MediaDataPartType.Jpeg, TargetName)).Write();
                 thumbnail.SaveAsJpg(stream, 75L);
             }
             root.Add(new XElement("embedRef", writer.AddMediaReference(TargetName)));
@@ -199,7 +199,7 @@ public abstract class RecordingBase : CollectionItem, IRecordingBase
         }
     }
 
-    protected RecordingBase(RecordingBase other, CopyOptions copyOptions) : base(other, copyOptions)
+    protected RecordingBase(RecordingBase other, CopyOptions copyOptions)
     {
         eventData = ObjectCloner.CloneMember(other.InputEvents, copyOptions);
         recordingRect = other.recordingRect;
@@ -218,7 +218,7 @@ public abstract class RecordingBase : CollectionItem, IRecordingBase
         other.MakeThumbnailSerializable();
         if(other.thumbnail != null) 
         { 
-            thumbnail = copyOptions.HasFlag(CopyOptions.Deep) ? 
+            thumbnail = copyOptions.HasFlag(CopyOptions.DeepCopy) ? 
                 (BitmapWrapper)other.thumbnail.DeepCopy() : other.thumbnail;
         }
     }

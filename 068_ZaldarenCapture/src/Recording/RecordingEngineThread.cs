@@ -28,6 +28,7 @@ namespace Zaldaren.Capture.Recording
         public Thread Thread => this.thread;
 
         private readonly IRecordingMainForm ui;
+        private readonly object SyncRoot = new();
         private readonly AutoResetEvent morework;
         private readonly ManualResetEvent exit;
         private readonly WaitHandle[] waitevents;

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using Zaldaren.Capture.Settings;
 
@@ -11,7 +12,7 @@ public sealed class RecordingWorkerArguments
     public IRecordingBase? Recording { get; set; } = null;
     public System.Windows.Forms.Screen? Screen { get; set; } = null;
     public ICaptureSettings? CaptureSettings { get; set; } = null;
-    public nint SelectedWindowHandle { get; set; } = nint.Zero;
+    public nint SelectedWindowHandle { get; set; } = IntPtr.Zero;
 
     private RecordingFinishedReason reason = RecordingFinishedReason.None;
     /// <summary>

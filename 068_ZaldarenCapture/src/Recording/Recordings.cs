@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Collections;
@@ -15,12 +17,15 @@ public sealed class Recordings : SerializedCollectionBase<IRecordingBase>, IReco
 {
     private Guid selectedRecordingId = Guid.Empty;
 
+    [field: NonSerialized]
+    private EventHandlerList Events { get; } = new();
+
     public Recordings()
     {
 
     }
 
-    public Recordings(Recordings other, CopyOptions copyOptions) : base(other, copyOptions)
+    public Recordings(Recordings other, CopyOptions copyOptions) : base(other.AsReadOnly().Select(item => ObjectCloner.CloneMember(item, copyOptions)))
     {
         // Copies only the id. The copy looks it up in its own items whenever the selection is
         // read.
@@ -107,17 +112,17 @@ public sealed class Recordings : SerializedCollectionBase<IRecordingBase>, IReco
     #endregion
     public IRecordingBase FindByGuid(Guid recordingGuid) => Find(item => item.Guid == recordingGuid);
 
-    protected override void OnInsertComplete(IRecordingBase value)
+    protected override void OnInsertComplete(int index, IRecordingBase value)
     {
-        base.OnInsertComplete(value);
+        base.OnInsertComplete(index, value);
         // The owner is set before handlers run, so RecordingAdded listeners see the item already
         // attached.
         value.Owner = this;
         NotifyRecordingAdded(value);
     }
-    protected override void OnRemoveComplete(IRecordingBase value)
+    protected override void OnRemoveComplete(int index, IRecordingBase value)
     {
-        base.OnRemoveComplete(value);
+        base.OnRemoveComplete(index, value);
         // Cleared only if the item still points here. An item that has since been given another
         // owner keeps it.
         if (ReferenceEquals(value.Owner, this))

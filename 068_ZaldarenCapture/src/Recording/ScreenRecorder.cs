@@ -28,7 +28,7 @@ public sealed partial class ScreenRecorder : DisposableBase, IRecordingOperation
     private readonly InputEventListener listener;
     private readonly WebPageEvents webListener;
     private readonly InputEventIndexer indexer;
-    private readonly RawInputEvents.BackgroundColorLookup bglookup;
+    private readonly InputEvents.Model.RawInputEvents.BackgroundColorLookup bglookup;
     private readonly InputEvents.Interfaces.IInputEvents eventData;
     private readonly ICaptureSettingProperties captureSettings;
     private readonly Screen screen;
@@ -66,7 +66,7 @@ public sealed partial class ScreenRecorder : DisposableBase, IRecordingOperation
         this.recordingFrameHandle = recordingFrameHandle;
         this.recordingControlsHandle = recordingControlsHandle;
         this.applicationName = applicationName;
-        this.bglookup = new RawInputEvents.BackgroundColorLookup();
+        this.bglookup = new InputEvents.Model.RawInputEvents.BackgroundColorLookup();
         this.indexer = new InputEventIndexer();
         this.jtf = new JoinableTaskFactory(new JoinableTaskContext());
 
@@ -187,7 +187,7 @@ public sealed partial class ScreenRecorder : DisposableBase, IRecordingOperation
     /// <summary>
     /// Returns the background color lookup object
     /// </summary>
-    public RawInputEvents.BackgroundColorLookup BackgroundColorLookup => bglookup;
+    public InputEvents.Model.RawInputEvents.BackgroundColorLookup BackgroundColorLookup => bglookup;
 
     /// <summary>
     /// Return the settings for the capture session.
@@ -264,7 +264,7 @@ public sealed partial class ScreenRecorder : DisposableBase, IRecordingOperation
             // from another thread the method re-enters itself through Invoke and returns.
             if (this.ui.InvokeRequired)
             {
-                this.ui.Invoke(new StartRecordingUIThreadHandler(StartRecordingUIThread));
+                this.ui.Invoke(new StartRecordingUIThreadHandler(StartRecordingUIThread), null);
                 return;
             }
 
@@ -315,7 +315,7 @@ public sealed partial class ScreenRecorder : DisposableBase, IRecordingOperation
         {
             if (this.ui.InvokeRequired)
             {
-                this.ui.Invoke(new StopRecordingUIThreadHandler(StopRecordingUIThread));
+                this.ui.Invoke(new StopRecordingUIThreadHandler(StopRecordingUIThread), null);
                 return;
             }
 

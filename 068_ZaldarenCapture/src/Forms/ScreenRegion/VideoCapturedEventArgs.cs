@@ -9,9 +9,9 @@ namespace Zaldaren.Capture.Forms.ScreenRegion;
 /// </summary>
 public sealed class VideoCapturedEventArgs : EventArgs
 {
-    public ScreenRecorder Recorder { get; }
+    public Recording.ScreenRecorder Recorder { get; }
 
-    public VideoCapturedEventArgs(ScreenRecorder recorder)
+    public VideoCapturedEventArgs(Recording.ScreenRecorder recorder)
     {
         Recorder = recorder;
     }
