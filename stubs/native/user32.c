@@ -68,3 +68,44 @@ void *GetFocus(void)
 {
     return 0;
 }
+
+/* No native window is in the foreground: Mono keeps its own windows, out of reach here. */
+void *GetForegroundWindow(void)
+{
+    return 0;
+}
+
+/* Hooks: there is no Windows input system here, so a hook is taken (a handle that stands for it)
+   and never called; unhooking it succeeds, and passing a call on answers 0, as the end of the
+   chain does. */
+void *SetWindowsHookEx(int idHook, void *lpfn, void *hmod, uint32_t threadId)
+{
+    return (void *)(intptr_t)(idHook + 1);
+}
+
+int UnhookWindowsHookEx(void *hhk)
+{
+    return 1;
+}
+
+intptr_t CallNextHookEx(void *hhk, int code, intptr_t wparam, intptr_t lparam)
+{
+    return 0;
+}
+
+void *SetWinEventHook(uint32_t eventMin, uint32_t eventMax, void *hmod, void *proc, uint32_t idProcess, uint32_t idThread, uint32_t flags)
+{
+    return (void *)(intptr_t)eventMin;
+}
+
+int UnhookWinEvent(void *hook)
+{
+    return 1;
+}
+
+/* Display modes are the X server's, out of reach here: the call fails, as for a device Windows does
+   not know, and callers keep the screen bounds that Mono reports. */
+int EnumDisplaySettings(const uint16_t *deviceName, int modeNum, void *devMode)
+{
+    return 0;
+}
