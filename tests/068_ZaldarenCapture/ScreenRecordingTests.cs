@@ -11,6 +11,7 @@ using Zaldaren.Capture.InputEvents.Interfaces;
 using Zaldaren.Capture.Recording;
 using Zaldaren.Capture.Settings;
 using Zaldaren.Tests.Foundation;
+using Zaldaren.Video.Encoder.FFMpeg;
 
 namespace Zaldaren.Tests.Capture
 {
@@ -50,6 +51,10 @@ namespace Zaldaren.Tests.Capture
         public ScreenRecordingTests(ProductContainerFixture fixture)
         {
             Environment.SetEnvironmentVariable("FLASHBACK_STANDIN_SCREEN", ScreenImage());
+            // The encoder's own setting for where the FFmpeg tools are: here, the installed ones.
+            FfmpegPaths.EncoderExeDirectory = Environment.GetEnvironmentVariable("PATH")
+                .Split(Path.PathSeparator)
+                .First(directory => File.Exists(Path.Combine(directory, "ffmpeg")) && File.Exists(Path.Combine(directory, "ffprobe")));
         }
 
         static string ScreenImage()
@@ -135,6 +140,43 @@ namespace Zaldaren.Tests.Capture
             {
                 recorder?.Dispose();
                 form.Close(true);
+                if (recorder?.Filename != null)
+                {
+                    File.Delete(recorder.Filename);
+                }
+            }
+        }
+
+        [Fact]
+        public void RecordingLoadedByTheEditorManagerIsExportedAsAnMp4()
+        {
+            var form = TestRecordingMainForm.Create();
+            Zaldaren.Capture.Recording.ScreenRecorder recorder = null;
+            var movie = Path.Combine(Path.GetTempPath(), "zaldaren-tests-capture-" + Guid.NewGuid().ToString("N") + ".mp4");
+            try
+            {
+                recorder = Record(form);
+                var editor = FlashbackEditorManager.Instance.Load(recorder.Filename);
+                try
+                {
+                    var properties = editor.GenerateMovie(movie, 0, editor.FrameCount - 1, MouseCursorVisibility.Show, true,
+                        ExportFormat.MP4, KeyFrameFrequency.EverySecond, 80, "Slide 1");
+
+                    Assert.True(properties.Succeeded);
+                    Assert.Equal(new Size(Region.Width, Region.Height), properties.MovieSize);
+                    // The trimmed recording, at the editor's frame rate.
+                    Assert.InRange(properties.Duration, 1000 * (editor.FrameCount - 2) / editor.FramesPerSecond, 1000 * (editor.FrameCount + 2) / editor.FramesPerSecond);
+                }
+                finally
+                {
+                    FlashbackEditorManager.Instance.Close(editor);
+                }
+            }
+            finally
+            {
+                recorder?.Dispose();
+                form.Close(true);
+                File.Delete(movie);
                 if (recorder?.Filename != null)
                 {
                     File.Delete(recorder.Filename);
