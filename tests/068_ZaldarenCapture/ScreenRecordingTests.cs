@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using Zaldaren.Capture;
+using System.Xml.Linq;
 using Zaldaren.Capture.InputEvents.Interfaces;
 using Zaldaren.Capture.Recording;
 using Zaldaren.Capture.Settings;
@@ -177,6 +178,42 @@ namespace Zaldaren.Tests.Capture
                 recorder?.Dispose();
                 form.Close(true);
                 File.Delete(movie);
+                if (recorder?.Filename != null)
+                {
+                    File.Delete(recorder.Filename);
+                }
+            }
+        }
+
+        [Fact]
+        public void InputEventsOfARecordingAreWrittenWithItAndReadBack()
+        {
+            var form = TestRecordingMainForm.Create();
+            Zaldaren.Capture.Recording.ScreenRecorder recorder = null;
+            try
+            {
+                recorder = Record(form);
+                var recorded = recorder.InputEvents.Inputs.Peek();
+
+                // As a recording writes its input events ("eventData") and reads them back.
+                var xml = recorder.InputEvents.CreateXElement(null, "eventData").ToString();
+                var read = new Zaldaren.Capture.InputEvents.Model.InputEvents(XElement.Parse(xml), null);
+
+                Assert.Equal(1, read.Inputs.Count);
+                var input = read.Inputs.Dequeue();
+                Assert.Equal(InputEventType.Screenshot, input.EventType);
+                Assert.Equal(recorded.MarkerID, input.MarkerID);
+                Assert.Equal(recorded.Index, input.Index);
+                Assert.Equal(recorded.RecordingRect, input.RecordingRect);
+                Assert.Equal(recorded.CursorPosition, input.CursorPosition);
+                Assert.Equal(recorded.EventTime, input.EventTime);
+                // Reading takes the events out of the copy only.
+                Assert.Equal(1, recorder.InputEvents.Inputs.Count);
+            }
+            finally
+            {
+                recorder?.Dispose();
+                form.Close(true);
                 if (recorder?.Filename != null)
                 {
                     File.Delete(recorder.Filename);
