@@ -160,13 +160,19 @@ namespace Zaldaren.Tests.Capture
                 var editor = FlashbackEditorManager.Instance.Load(recorder.Filename);
                 try
                 {
+                    string prompt = null;
+                    ProgressCancelEventHandler progress = args => prompt = args.Status;
+                    FlashbackEditorManager.Instance.Progress += progress;
                     var properties = editor.GenerateMovie(movie, 0, editor.FrameCount - 1, MouseCursorVisibility.Show, true,
-                        ExportFormat.MP4, KeyFrameFrequency.EverySecond, 80, "Slide 1");
+                        ExportFormat.MP4, KeyFrameFrequency.EverySecond, 80, null);
 
+                    FlashbackEditorManager.Instance.Progress -= progress;
                     Assert.True(properties.Succeeded);
                     Assert.Equal(new Size(Region.Width, Region.Height), properties.MovieSize);
                     // The trimmed recording, at the editor's frame rate.
                     Assert.InRange(properties.Duration, 1000 * (editor.FrameCount - 2) / editor.FramesPerSecond, 1000 * (editor.FrameCount + 2) / editor.FramesPerSecond);
+                    // The last step reported is the encoding, in the part's own words.
+                    Assert.Equal("Encoding video...", prompt);
                 }
                 finally
                 {

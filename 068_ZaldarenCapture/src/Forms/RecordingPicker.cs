@@ -5,6 +5,8 @@ using System.Windows.Forms;
 
 namespace Zaldaren.Capture.Forms
 {
+    using Resources = Zaldaren.Capture.Properties.Resources;
+
     public sealed class RecordingPicker : BaseDialogForm
     {
         private readonly IRecordings recordings;

@@ -12,6 +12,8 @@ using Zaldaren.Threading;
 
 namespace Zaldaren.Capture.Controls.FlashbackPreviewControl
 {
+    using Resources = Zaldaren.Capture.Properties.Resources;
+
     /// <summary>
     /// Base for preview controls that export a loaded recording, either as an MP4 movie or as the
     /// current frame as a PNG, with a progress dialog followed by a success or failure message.
@@ -199,7 +201,7 @@ namespace Zaldaren.Capture.Controls.FlashbackPreviewControl
                                 {
                                     gr.InterpolationMode = InterpolationMode.HighQualityBicubic;
                                     gr.SmoothingMode = SmoothingMode.HighQuality;
-                                    gr.DrawImage(bmp, new Rectangle(Point.Empty, rect.Size),
+                                    gr.DrawImage((Bitmap)bmp, new Rectangle(Point.Empty, rect.Size),
                                         new Rectangle(Point.Empty, bmp.Size),
                                         GraphicsUnit.Pixel);
                                 }
