@@ -66,8 +66,6 @@ public static class AccessibilityHelper
     /// </summary>
     public const int SELF = 0;
 
-    private const int OBJID_CLIENT = unchecked((int)0xFFFFFFFC);
-
     /// <summary>
     /// IAccessible (oleacc.idl), its members up to accLocation in their vtable order.
     /// </summary>
