@@ -2,12 +2,14 @@
  * Stand-in for the Windows kernel32.dll under Mono on Linux (no Windows here): the entry points that
  * Mono lacks and a tested path calls. Compiled into libkernel32.so beside the tests (and beside the
  * programs that call it), where Mono finds it for [DllImport("kernel32")]; the library's app.config maps
- * the short-path entry points of kernel32.dll to it.
+ * its entry points of kernel32.dll to it.
  */
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <sys/syscall.h>
+#include <unistd.h>
 
 /* Linux has no 8.3 short names: a path is answered as itself. As on Windows, the result is the length
    copied (without the terminator), or the size needed (with it) when the buffer is too small. The
@@ -116,4 +118,16 @@ uint16_t *GetCommandLineW(void)
     free(raw);
     command_line = out;
     return command_line;
+}
+
+/* The calling thread's id, as the system numbers it. */
+uint32_t GetCurrentThreadId(void)
+{
+    return (uint32_t)syscall(SYS_gettid);
+}
+
+/* The program's own module: one handle that stands for it; other modules are not loaded as such. */
+void *GetModuleHandleW(const uint16_t *name)
+{
+    return name == 0 ? (void *)1 : 0;
 }
