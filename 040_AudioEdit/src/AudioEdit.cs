@@ -7,6 +7,9 @@ using System.ComponentModel;
 
 using Zaldaren;
 using Zaldaren.Audio;
+using Zaldaren.Audio.Controls;
+using Zaldaren.Audio.Dialogs;
+using Zaldaren.Audio.Presenter;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Resources;
@@ -23,6 +26,7 @@ namespace AudioEdit
         private int cancelmessageid = 0;
 
         public AudioEditor(IntPtr ppthandle)
+            : base(new Editor { PptHandle = ppthandle })
         {
             RegisterMessage();
 
@@ -74,7 +78,6 @@ namespace AudioEdit
                 Location = new Point(location.X, location.Y);
 			}
 
-            ModalButtonsBehaviour(false);
         }
 
         protected override void OnActivated(EventArgs e)
@@ -115,7 +118,7 @@ namespace AudioEdit
 
             // Runs only when no handler cancelled the close and a host window was named; without a
             // host nothing is signalled.
-            if (!e.Cancel && PPTHandle!= IntPtr.Zero)
+            if (!e.Cancel && PptHandle!= IntPtr.Zero)
             {
                 if (cancelled)
                 {
@@ -123,12 +126,12 @@ namespace AudioEdit
                     // Cancel is posted so closing never waits on the host, while confirm is sent
                     // and blocks until the host has handled the message, so the host can act
                     // before this process exits.
-                    user32.PostMessage(PPTHandle, cancelmessageid, (int)0, (int)0);
+                    user32.PostMessage(PptHandle, cancelmessageid, (int)0, (int)0);
                 }
                 else
                 {
                     AudioLog.LogMessage("Sending " + WM_AUDIOEDITOR);
-                    user32.SendMessage(PPTHandle, okmessageid, (int)0, (int)0);
+                    user32.SendMessage(PptHandle, okmessageid, (int)0, (int)0);
                 }
                 AudioLog.LogMessage("Shutting down AE");
             }
@@ -175,16 +178,15 @@ namespace AudioEdit
         {
 			Zaldaren.IDE.DesignMode = false;
 
-			CustomRibbon.Activate();
-
             IntPtr ppthandle = GetPowerPointHandle(args);
 
             AudioEditor app = new AudioEditor(ppthandle);
 
             if (ppthandle != IntPtr.Zero)
-                Zaldaren.Runtime.InteropServices.user32.SetWindowLong(app.Handle, (int)Zaldaren.Runtime.InteropServices.WinStyles.GWL_HWNDPARENT, ppthandle);
+                Zaldaren.Runtime.InteropServices.user32.SetWindowLong(app.Handle, (int)Zaldaren.Runtime.InteropServices.WindowLongs.GWL_HWNDPARENT, ppthandle);
 
-            app.CommandLine = args;
+            // The host names its .ini and the sound to edit.
+            app.FileToEdit = Array.Find(args, arg => !string.Equals(Path.GetExtension(arg), ".ini", StringComparison.OrdinalIgnoreCase));
 
             // Stock images are registered before the shared images are fetched.
             Resources.AddStockImageResources();

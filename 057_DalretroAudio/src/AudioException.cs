@@ -65,23 +65,4 @@ namespace Dalretro.Audio
         }
 	}
 
-	/// <summary>
-	/// Holds only the raw mixer result code; the message is not overridden.
-	/// </summary>
-	public class MixerException: AudioException
-	{
-		public MixerException(int errorCode)
-		{
-			_ErrorCode=errorCode;
-		}
-
-        private int _ErrorCode;
-        public int ErrorCode
-		{
-			get
-			{
-				return _ErrorCode;
-			}
-		}
-	}
 }

@@ -43,4 +43,14 @@ public static class ExceptionExtensions
 
         return string.Join(Environment.NewLine, messages);
     }
+
+    /// <summary>
+    /// Whether the exception tells that a file is in use by another process (a sharing or lock
+    /// violation, HRESULTs 0x80070020 and 0x80070021).
+    /// </summary>
+    public static bool IsFileLockException(this Exception exception)
+    {
+        int code = exception.HResult & 0xFFFF;
+        return exception is System.IO.IOException && (code == 32 || code == 33);
+    }
 }

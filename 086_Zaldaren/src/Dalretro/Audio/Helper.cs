@@ -94,6 +94,18 @@ namespace Dalretro.Audio
         /// Minimum buffer in bytes applied to MPEG Layer-3 buffers above.
         /// </summary>
         internal static int MinBuffer = 4000;
+
+        /// <summary>The size of a DWORD, the value of one channel in a mixer control's details.</summary>
+        internal const int DWORD_Length = 4;
+
+        /// <summary>The wave format tags the library names.</summary>
+        internal static class Format
+        {
+            internal const int WAVE_FORMAT_PCM = 0x0001;
+            internal const int WAVE_FORMAT_ALAW = 0x0006;
+            internal const int WAVE_FORMAT_MULAW = 0x0007;
+            internal const int WAVE_FORMAT_MPEGLAYER3 = 0x0055;
+        }
         internal static int BufferSizeInMS = 100;
 
         internal static Type typeOfWaveFormatEx = typeof(WinApi.WaveFormatEx);

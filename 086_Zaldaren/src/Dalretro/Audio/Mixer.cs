@@ -105,7 +105,7 @@ namespace Dalretro.Audio
 
                 IntPtr formatHandle = formats[0].FormatHandle;
                 // A device id of -1 gets flag 0; any other id gets flag 4.
-                int flag = (deviceId == -1) ? 0 : 4;
+                int flag = (deviceId == (IntPtr)(-1)) ? 0 : 4;
                 
 
                 if (isRecorder)

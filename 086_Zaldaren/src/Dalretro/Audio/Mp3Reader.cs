@@ -309,7 +309,7 @@ namespace Dalretro.Audio
                 dataLength = readBytes;
             byte[] bs = new byte[dataLength];
             this.BaseStream.Seek(skipBytes, SeekOrigin.Begin);
-            this.ReadExactly(bs, 0, bs.Length);
+            Zaldaren.IO.StreamExtensions.ReadExactly(this.BaseStream, bs, 0, bs.Length);
             return bs;
         }
         
@@ -325,7 +325,7 @@ namespace Dalretro.Audio
                 dataLength = readBytes;
             byte[] bs = new byte[dataLength];
             this.BaseStream.Seek(skipBytes, SeekOrigin.Begin);
-            this.ReadExactly(bs, 0, bs.Length);
+            Zaldaren.IO.StreamExtensions.ReadExactly(this.BaseStream, bs, 0, bs.Length);
             return bs;
         }
 

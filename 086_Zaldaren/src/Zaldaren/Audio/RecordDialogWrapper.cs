@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using Zaldaren.Audio.DataModel.Design;
 using Zaldaren.Audio.Design;
 using Zaldaren.Audio.Design.Dialogs;
 using Zaldaren.Audio.Dialogs;

@@ -3,7 +3,7 @@ namespace Zaldaren.Audio
     using System.Drawing;
     using System.Reflection;
 
-    public static class Resources
+    public class Resources : Properties.Resources
     {
         /// <summary>
         /// Gets the image.

@@ -5,6 +5,7 @@ using System.Drawing;
 using Zaldaren.Configuration;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms;
+using Zaldaren.Audio.Controls;
 
 namespace Zaldaren.Audio
 {

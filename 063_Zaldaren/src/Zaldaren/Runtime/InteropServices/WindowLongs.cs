@@ -7,5 +7,5 @@ namespace Zaldaren.Runtime.InteropServices;
 /// </summary>
 public enum WindowLongs
 {
-    GWL_WNDPROC = -4, GWL_STYLE = -16, GWL_EXSTYLE = -20,
+    GWL_WNDPROC = -4, GWL_HWNDPARENT = -8, GWL_STYLE = -16, GWL_EXSTYLE = -20,
 }

@@ -16,21 +16,21 @@ public sealed class SourceFile : IDisposable
 
     public SourceFile(string filename)
     {
-        Filename = filename ?? string.Empty;
-        if (Filename.Length == 0)
+        FileName = filename ?? string.Empty;
+        if (FileName.Length == 0)
         {
             AudioProperties = Zaldaren.Audio.DataModel.Design.AudioProperties.Create();
             return;
         }
-        AudioProperties = WaveFile.GetAudioPropertes(Filename);
+        AudioProperties = WaveFile.GetAudioPropertes(FileName);
         if (AudioProperties.IsValid && !AudioProperties.IsMp3)
         {
-            stream = new FileStream(Filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            stream = new FileStream(FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             SeekFromDataStart(0);
         }
     }
 
-    public string Filename { get; }
+    public string FileName { get; }
 
     public IAudioProperties AudioProperties { get; }
 
@@ -99,6 +99,9 @@ public sealed class SourceFile : IDisposable
             return b.Length == 1 ? b[0] : (byte)0x80;
         }
     }
+
+    /// <summary>An 8-bit (unsigned) sample as a short.</summary>
+    public short ReadInt8 => ReadByte;
 
     /// <summary>The lowest and highest sample values (signed for 16 bits, unsigned for 8 bits).</summary>
     public AudioPeaks PeakValues

@@ -8,7 +8,7 @@ public sealed class SourceFiles : List<SourceFile>, IDisposable
 {
     /// <summary>The source file read from the named file, or null.</summary>
     public SourceFile Find(string filename) =>
-        Find(f => f != null && f.Filename.Length > 0 && string.Equals(f.Filename, filename, StringComparison.OrdinalIgnoreCase));
+        Find(f => f != null && f.FileName.Length > 0 && string.Equals(f.FileName, filename, StringComparison.OrdinalIgnoreCase));
 
     /// <summary>Opens the named file as a source file and adds it.</summary>
     public SourceFile Add(string filename)
@@ -18,10 +18,13 @@ public sealed class SourceFiles : List<SourceFile>, IDisposable
         return source;
     }
 
-    public void Dispose()
+    /// <summary>Closes all the source files and empties the list.</summary>
+    public void ClearFiles()
     {
         foreach (var file in this)
             file?.Dispose();
         Clear();
     }
+
+    public void Dispose() => ClearFiles();
 }

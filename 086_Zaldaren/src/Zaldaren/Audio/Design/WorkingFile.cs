@@ -3,6 +3,7 @@ namespace Zaldaren.Audio.Design
     using Dalretro.Audio;
     using Zaldaren.ComponentModel;
     using Zaldaren.Audio.Design.Dialogs;
+    using Zaldaren.Audio.DataModel.Design;
     using Zaldaren.Audio.Properties;
     using System;
     using System.Collections;
@@ -311,7 +312,7 @@ namespace Zaldaren.Audio.Design
                 if (this.SamplesCount <= 0)
                     return false;
 
-                this.NotifyProgress(this, ProgressOperation.DisplayDialog, max, 0, Resources.StatusSaving, ProgressSpecified.Range | ProgressSpecified.Step | ProgressSpecified.Info);
+                this.NotifyProgress(this, ProgressOperation.Show, max, 0, Resources.StatusSaving, ProgressSpecified.UpperBound | ProgressSpecified.Current | ProgressSpecified.Message);
 
                 // The target is deleted first, so that OpenOrCreate never leaves stale trailing
                 // bytes from an older, longer file.
@@ -326,9 +327,9 @@ namespace Zaldaren.Audio.Design
                         {
                             AudioProperties waveprops = new AudioProperties
                             {
-                                datasize = this.DataSize,
-                                samplespersecond = this.SamplesPerSecond,
-                                bits = this.BitsPerSample
+                                DataSize = this.DataSize,
+                                SamplesPerSecond = this.SamplesPerSecond,
+                                Bits = this.BitsPerSample
                             };
                             this.InternalWriteWaveHeader(binarywriter, waveprops);
                         }
@@ -498,7 +499,7 @@ namespace Zaldaren.Audio.Design
                 success = this.SaveData(binarywriter, fromsample, samplescount, infotext, max, fileStateInfo);
 
                 if ((success == false) && stepifnodata)
-                    this.NotifyProgress(this, ProgressOperation.IterationStep, 0, 100, infotext, ProgressSpecified.Operation);
+                    this.NotifyProgress(this, ProgressOperation.Progress, 0, 100, infotext, ProgressSpecified.None);
 
                 binarywriter.Close();
                 binarywriter = null;
@@ -663,9 +664,9 @@ namespace Zaldaren.Audio.Design
 
             if (fileStateInfo == null)
             {
-                this.NotifyProgress(this, ProgressOperation.DisplayDialog, 100, 0, infotext, ProgressSpecified.Info);
+                this.NotifyProgress(this, ProgressOperation.Show, 100, 0, infotext, ProgressSpecified.Message);
                 if (max > 100)
-                    this.NotifyProgress(this, ProgressOperation.DisplayDialog, max, 0, infotext, ProgressSpecified.Range);
+                    this.NotifyProgress(this, ProgressOperation.Show, max, 0, infotext, ProgressSpecified.UpperBound);
             }
             else
             {
@@ -782,7 +783,7 @@ namespace Zaldaren.Audio.Design
 
                         if (fileStateInfo == null)
                         {
-                            this.NotifyProgress(this, ProgressOperation.IterationStep, 0, newpercent, infotext, ProgressSpecified.Step);
+                            this.NotifyProgress(this, ProgressOperation.Progress, 0, newpercent, infotext, ProgressSpecified.Current);
                         }
                         else
                         {
@@ -811,7 +812,7 @@ namespace Zaldaren.Audio.Design
             if (fileStateInfo == null)
             {
                 // A final Operation notification tells the dialog that this save step is finished.
-                this.NotifyProgress(this, ProgressOperation.IterationStep, 0, 0, infotext, ProgressSpecified.Operation);
+                this.NotifyProgress(this, ProgressOperation.Progress, 0, 0, infotext, ProgressSpecified.None);
             }
             else
             {
@@ -831,7 +832,7 @@ namespace Zaldaren.Audio.Design
             long readsize = BUFF_SIZE;
             long endsize = 0;
 
-            this.NotifyProgress(this, ProgressOperation.DisplayDialog, max, 0, string.Empty, ProgressSpecified.Range);
+            this.NotifyProgress(this, ProgressOperation.Show, max, 0, string.Empty, ProgressSpecified.UpperBound);
 
             DataBlock temp = this.rootblock;
 
@@ -904,7 +905,7 @@ namespace Zaldaren.Audio.Design
                     // Integer percent. Example: 3000 of 12000 bytes gives 25.
                     newpercent = (int)((overallpercentage * 100) / totalbytes);
 
-                    this.NotifyProgress(this, ProgressOperation.DisplayDialog, 0, newpercent, string.Empty, ProgressSpecified.Step);
+                    this.NotifyProgress(this, ProgressOperation.Show, 0, newpercent, string.Empty, ProgressSpecified.Current);
                 }
                 if (overallpercentage >= totalbytes)
                     break;
@@ -1134,7 +1135,7 @@ namespace Zaldaren.Audio.Design
         {
             using (AudioConversion conversion = new AudioConversion())
             {
-                this.NotifyProgress(this, ProgressOperation.DisplayDialog, 100, 0, string.Empty, ProgressSpecified.Range | ProgressSpecified.Step);
+                this.NotifyProgress(this, ProgressOperation.Show, 100, 0, string.Empty, ProgressSpecified.UpperBound | ProgressSpecified.Current);
 
                 try
                 {
@@ -1189,7 +1190,7 @@ namespace Zaldaren.Audio.Design
                         if (waveprops == null)
                             waveprops = WaveFile.GetAudioPropertes(filename);
 
-                        this.NotifyProgress(this, ProgressOperation.DisplayDialog, 100, 0, Resources.StatusImportingDotDotDot, ProgressSpecified.Range | ProgressSpecified.Step | ProgressSpecified.Info);
+                        this.NotifyProgress(this, ProgressOperation.Show, 100, 0, Resources.StatusImportingDotDotDot, ProgressSpecified.UpperBound | ProgressSpecified.Current | ProgressSpecified.Message);
 
                         if (conversion.InternalToCompatibleWav(filename, ref convertedWavFile, waveprops))
                         {
@@ -1201,7 +1202,7 @@ namespace Zaldaren.Audio.Design
                             }
                             else
                             {
-                                this.NotifyProgress(this, ProgressOperation.DisplayDialog, 100, 100, Resources.StatusReadingDotDotDot, ProgressSpecified.Range | ProgressSpecified.Step | ProgressSpecified.Info);
+                                this.NotifyProgress(this, ProgressOperation.Show, 100, 100, Resources.StatusReadingDotDotDot, ProgressSpecified.UpperBound | ProgressSpecified.Current | ProgressSpecified.Message);
                             }
                             filename = convertedWavFile;
                         }
@@ -1218,9 +1219,9 @@ namespace Zaldaren.Audio.Design
                 {
                     // The dialog either closes or is reset to 0 of 100 for the next step.
                     if (closeprogresswhendone)
-                        this.NotifyProgress(this, ProgressOperation.CloseDialog, 0, 0, string.Empty, ProgressSpecified.None);
+                        this.NotifyProgress(this, ProgressOperation.Hide, 0, 0, string.Empty, ProgressSpecified.None);
                     else
-                        this.NotifyProgress(this, ProgressOperation.DisplayDialog, 100, 0, string.Empty, ProgressSpecified.Range);
+                        this.NotifyProgress(this, ProgressOperation.Show, 100, 0, string.Empty, ProgressSpecified.UpperBound);
                 }
             }
         }
@@ -1234,7 +1235,7 @@ namespace Zaldaren.Audio.Design
         {
             using (AudioConversion conversion = new AudioConversion())
             {
-                this.NotifyProgress(this, ProgressOperation.DisplayDialog, 100, 0, string.Empty, ProgressSpecified.Range | ProgressSpecified.Step);
+                this.NotifyProgress(this, ProgressOperation.Show, 100, 0, string.Empty, ProgressSpecified.UpperBound | ProgressSpecified.Current);
 
                 try
                 {
@@ -1244,7 +1245,7 @@ namespace Zaldaren.Audio.Design
                 }
                 finally
                 {
-                    this.NotifyProgress(this, ProgressOperation.DisplayDialog, 100, 0, string.Empty, ProgressSpecified.Step);
+                    this.NotifyProgress(this, ProgressOperation.Show, 100, 0, string.Empty, ProgressSpecified.Current);
                 }
             }
         }
@@ -3424,7 +3425,7 @@ namespace Zaldaren.Audio.Design
             // Force 'info' argument to be specified when the message is non-blank.
             if (!string.IsNullOrWhiteSpace(message))
             {
-                specified |= ProgressSpecified.Info;
+                specified |= ProgressSpecified.Message;
             }
 
             this.OnProgress(new ProgressEventArgs(context, operation, specified, message, upperBound, current));
@@ -3432,12 +3433,12 @@ namespace Zaldaren.Audio.Design
 
         public void NotifyProgress(object context, string message)
         {
-            this.NotifyProgress(context, ProgressOperation.IterationStep, 0, 0, message, ProgressSpecified.Info);
+            this.NotifyProgress(context, ProgressOperation.Progress, 0, 0, message, ProgressSpecified.Message);
         }
 
         public void NotifyProgress(object context, int current)
         {
-            this.NotifyProgress(context, ProgressOperation.IterationStep, 0, current, null, ProgressSpecified.Step);
+            this.NotifyProgress(context, ProgressOperation.Progress, 0, current, null, ProgressSpecified.Current);
         }
 
         # endregion

@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using Autofac;
 using Microsoft.Extensions.Logging;
 using Zaldaren.Audio.Controls;
+using Zaldaren.Audio.DataModel.Design;
 using Zaldaren.Audio.Design;
 using Zaldaren.Audio.Design.Dialogs;
 using Zaldaren.Audio.Properties;
@@ -31,6 +32,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace Zaldaren.Audio.Dialogs;
@@ -378,7 +380,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
         AddContextMenuItem(buttonribbonCopy, StockResources.GetImage(StockImages.Copy));
         AddContextMenuItem(buttonribbonPaste, StockResources.GetImage(StockImages.Paste));
         contextMenuStrip.Items.Add(new ToolStripSeparator());
-        AddContextMenuItem(this.buttonPlay, StockResources.GetImage(StockImages.TransportPlay));
+        AddContextMenuItem(this.buttonPlay, StockResources.GetImage(StockImages.PlaySound));
         contextMenuStrip.Items.Add(new ToolStripSeparator());
         // The timing commands are shown only when the timing chunk is visible.
         if (editor.TimingVisible)
@@ -389,7 +391,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
         }
         if (editor.SelectionLength > 0)
         {
-            AddContextMenuItem(buttonribbonDelete, StockResources.GetImage(StockImages.Delete));
+            AddContextMenuItem(buttonribbonDelete, StockResources.GetImage(StockImages.Delete16x16));
             // Crop is offered only when timing is hidden.
             if (!editor.TimingVisible)
             {
@@ -444,7 +446,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
         // context-menu variant.
         if (item.Tag is AudioRibbonButton button)
         {
-            button.PerformActivate(new ContextMenuActivateArgs());
+            button.ActivateDirect(new ContextMenuActivateArgs());
         }
         else if (item.Tag == this.buttonPlay)
         {
@@ -514,7 +516,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
         buttonribbonZoomSelection = new AudioRibbonButton();
         ribbonChunkTools = new AudioRibbonChunk();
         buttonribbonOptions = new AudioRibbonButton();
-        this.Ribbon = new CustomRibbon();
+        this.Ribbon = new Zaldaren.Windows.Forms.Ribbon.CustomRibbon();
         ribbonTabHome = new RibbonTab(Ribbon);
         applicationMenu = new ApplicationMenu();
         mainMenuItemSaveAndClose = new MainMenuItem();
@@ -536,7 +538,6 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
         // ribbonManager
         // 
         this.ribbonManager.OwnerForm = this;
-        ribbonRenderer1.ColorScheme = Zaldaren.Ribbon.Rendering.Office2007ColorScheme.Word2007Silver;
         this.ribbonManager.Renderer = ribbonRenderer1;
         // 
         // statusBar
@@ -557,7 +558,6 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
         // sliderZoom
         // 
         resources.ApplyResources(this.sliderZoom, "sliderZoom");
-        this.sliderZoom.MarkerPosition = 1;
         this.sliderZoom.Minimum = 1;
         this.sliderZoom.Value = 1;
         // 
@@ -618,7 +618,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
         // buttonStop
         // 
         resources.ApplyResources(this.buttonStop, "buttonStop");
-        this.buttonStop.Action = Zaldaren.Audio.Controls.ThreeStateButtonAction.None;
+        this.buttonStop.Action = ThreeStateButtonAction.None;
         this.buttonStop.BackColor = System.Drawing.Color.Transparent;
         this.buttonStop.Cursor = System.Windows.Forms.Cursors.Hand;
         this.buttonStop.Down = false;
@@ -632,7 +632,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
         // buttonRecord
         // 
         resources.ApplyResources(this.buttonRecord, "buttonRecord");
-        this.buttonRecord.Action = Zaldaren.Audio.Controls.ThreeStateButtonAction.None;
+        this.buttonRecord.Action = ThreeStateButtonAction.None;
         this.buttonRecord.BackColor = System.Drawing.Color.Transparent;
         this.buttonRecord.Cursor = System.Windows.Forms.Cursors.Hand;
         this.buttonRecord.Down = false;
@@ -646,7 +646,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
         // buttonPlay
         // 
         resources.ApplyResources(this.buttonPlay, "buttonPlay");
-        this.buttonPlay.Action = Zaldaren.Audio.Controls.ThreeStateButtonAction.None;
+        this.buttonPlay.Action = ThreeStateButtonAction.None;
         this.buttonPlay.BackColor = System.Drawing.Color.Transparent;
         this.buttonPlay.Cursor = System.Windows.Forms.Cursors.Hand;
         this.buttonPlay.Down = false;
@@ -860,7 +860,6 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
         resources.ApplyResources(this.buttonribbonZoomSelection, "buttonribbonZoomSelection");
         this.buttonribbonZoomSelection.Collapsed = false;
         this.buttonribbonZoomSelection.DropDownStyle = DropDownStyle.None;
-        this.buttonribbonZoomSelection.LabelAlignment = Alignment.Center;
         this.buttonribbonZoomSelection.Padding = new Zaldaren.Ribbon.WidgetEdges(0, 2, 0, 2);
         this.buttonribbonZoomSelection.TextContentRelation = TextContentRelation.Vertical;
         // 
@@ -970,10 +969,10 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
     private void AssignImages()
     {
         applicationMenu.ExitButtonImage = StockResources.GetSharedImage(StockImages.Exit);
-        applicationMenu.OptionsButtonImage = StockResources.GetSharedImage(StockImages.Tools);
-        buttonribbonUndo.Image = StockResources.GetSharedImage(StockImages.Undo);
-        buttonribbonRedo.Image = StockResources.GetSharedImage(StockImages.Redo);
-        buttonribbonSaveAndClose.Image = StockResources.GetSharedImage(StockImages.Save);
+        applicationMenu.OptionsButtonImage = StockResources.GetSharedImage(StockImages.Options);
+        buttonribbonUndo.Image = StockResources.GetSharedImage(StockImages.Undo16x16);
+        buttonribbonRedo.Image = StockResources.GetSharedImage(StockImages.Redo16x16);
+        buttonribbonSaveAndClose.Image = StockResources.GetSharedImage(StockImages.SaveAndClose);
         buttonribbonCut.Image = StockResources.GetSharedImage(StockImages.Cut);
         buttonribbonCopy.Image = StockResources.GetSharedImage(StockImages.Copy);
         buttonribbonPaste.Image = StockResources.GetSharedImage(StockImages.Paste);
@@ -988,18 +987,18 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
         buttonribbonVolume.Image = Resources.GetImage("Volume.png");
         buttonribbonShowAll.Image = Resources.GetImage("ShowAll.png");
         buttonribbonZoomSelection.Image = Resources.GetImage("ZoomSelection.png");
-        buttonribbonOptions.Image = StockResources.GetSharedImage(StockImages.Settings);
+        buttonribbonOptions.Image = StockResources.GetSharedImage(StockImages.Options);
         menuItemExportAsWav.Image = Resources.GetImage("ExportAsWav.png");
         menuItemExportAsMp3.Image = Resources.GetImage("ExportAsMp3.png");
         buttonPause.Image = Resources.GetImage("Pause.png");
         buttonStop.Image = Resources.GetImage("Stop.png");
         buttonRecord.Image = Resources.GetImage("Record.png");
         buttonPlay.Image = Resources.GetImage("Play.png");
-        mainMenuItemSaveAndClose.Image = StockResources.GetSharedImage(StockImages.Save);
-        mainMenuItemClose.Image = StockResources.GetSharedImage(StockImages.UndoCheckOut); 
+        mainMenuItemSaveAndClose.Image = StockResources.GetSharedImage(StockImages.SaveAndClose16x16);
+        mainMenuItemClose.Image = StockResources.GetSharedImage(StockImages.Exit); 
         mainMenuItemImport.Image = Resources.GetImage("Import.png");
         mainMenuItemApImport.Image = Resources.GetImage("Import.png");
-        mainMenuItemExport.Image = StockResources.GetSharedImage(StockImages.Save);
+        mainMenuItemExport.Image = StockResources.GetSharedImage(StockImages.Save16x16);
         menuItemExportAsWav.Image = Resources.GetImage("ExportAsWav.png");
         menuItemExportAsMp3.Image = Resources.GetImage("ExportAsMp3.png");
     }
@@ -3010,8 +3009,8 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
         {
 
 
-            // ExportCompleted closes the progress form; other events update it.
-            if (e.Operation == Zaldaren.ComponentModel.ProgressOperation.ExportCompleted)
+            // Hide closes the progress form; other events update it.
+            if (e.Operation == Zaldaren.ComponentModel.ProgressOperation.Hide)
             {
                 this.editor.Progress -= this.editor_Progress;
                 this.CloseProgress();

@@ -5,6 +5,7 @@ namespace Zaldaren.Audio.Dialogs
     using System.Windows.Forms;
     using Zaldaren.Audio.Design;
     using Zaldaren.Audio.Design.Dialogs;
+    using Zaldaren.Audio.Controls;
     using Zaldaren.Audio.Presenter;
     using Zaldaren.Runtime.InteropServices;
     using Zaldaren.Windows.Forms;
@@ -25,7 +26,7 @@ namespace Zaldaren.Audio.Dialogs
         private Zaldaren.Windows.Forms.Metro.MetroLabel labelTopic;
         private MetroButton buttonExport;
 
-        protected override InProductContentId? InProductContentId => Design.InProductContentId.AudioPanel;
+        protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.AudioPanel;
 
         private readonly System.ComponentModel.Container components;
         private bool loaded;
@@ -188,7 +189,7 @@ namespace Zaldaren.Audio.Dialogs
             this.buttonBrowse = new Zaldaren.Windows.Forms.Metro.MetroButton();
             this.labelTopic = new Zaldaren.Windows.Forms.Metro.MetroLabel();
             this.buttonExport = new Zaldaren.Windows.Forms.Metro.MetroButton();
-            this.listBoxSlides = new Zaldaren.Audio.Dialogs.AudioSlidesPanel();
+            this.listBoxSlides = new Zaldaren.Audio.AudioSlidesPanel();
             this.bottomPanel.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -274,7 +275,7 @@ namespace Zaldaren.Audio.Dialogs
                 dlg.UpdateDefaultStartPositionIfHighDpi();
 
                 // Set the owner window
-                user32.SetWindowLongPtr(dlg.Handle, Declarations.GWL_HWNDPARENT, parentWindow.Handle);
+                user32.SetWindowLongPtr(dlg.Handle, (int)WindowLongs.GWL_HWNDPARENT, parentWindow.Handle);
                 bool val = (dlg.ShowDialog(parentWindow) == DialogResult.OK);
 
                 // Save State
@@ -544,7 +545,7 @@ namespace Zaldaren.Audio.Dialogs
             // disk.
             if (AudioListItems == null || !PresentationHasAudio())
             {
-                MessageBoxEx.Show(Resources.ImporMultiSlideListNoAudioAvailable);
+                MessageBoxEx.Show(Properties.Resources.ImporMultiSlideListNoAudioAvailable);
                 return;
             }
 
@@ -564,8 +565,8 @@ namespace Zaldaren.Audio.Dialogs
                 var result = progress.ConvertFilesToSingleMp3(destination, fileName);
                 // Success is judged only by whether the returned path exists afterward.
                 var message = File.Exists(result)
-                    ? Resources.ImportMultiSlideListExportSucceeded
-                    : Resources.ImportMultiSlideListExportFailed;
+                    ? Properties.Resources.ImportMultiSlideListExportSucceeded
+                    : Properties.Resources.ImportMultiSlideListExportFailed;
                 MessageBoxEx.ShowInformation(message);
             }
         }
@@ -577,7 +578,7 @@ namespace Zaldaren.Audio.Dialogs
             {
                 saveFileDialog.Filter = AudioDefaultsSettings.FilterMp3;
                 saveFileDialog.FilterIndex = 1;
-                Dialog.ShowDialog(saveFileDialog, null);
+                Dialog.ShowDialog(saveFileDialog, (IWin32Window)null);
                 return saveFileDialog.FileName;
             }
             finally

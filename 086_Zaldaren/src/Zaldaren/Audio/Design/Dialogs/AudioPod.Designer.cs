@@ -51,7 +51,7 @@ public partial class AudioPod
 		this.smoothProgressBar.ColorBarBorder = Color.FromArgb(196, 196, 196);
 		this.smoothProgressBar.ColorBarCenter = Color.FromArgb(227, 227, 227);
 		this.smoothProgressBar.ColorText = Color.Black;
-		this.smoothProgressBar.GradientStyle = Zaldaren.Windows.Forms.GradientMode.Linear;
+		this.smoothProgressBar.GradientStyle = Zaldaren.Windows.Forms.GradientMode.Horizontal;
 		this.smoothProgressBar.Location = new Point(113, 40);
 		this.smoothProgressBar.Maximum = 100;
 		this.smoothProgressBar.Minimum = 0;

@@ -6,7 +6,9 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Dalretro.Audio;
+using Zaldaren.Audio.DataModel.Design;
 using Zaldaren.Audio.Properties;
+using Zaldaren.Audio.Interop;
 using Zaldaren.IO;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.InteropServices;
@@ -23,7 +25,7 @@ public partial class AudioPod : BaseUserControl, IAudioConversionProgress, IAudi
 
 	private static AudioPod instance;
 
-	private Player player;
+	private Dalretro.Audio.Player player;
 
 	private WaveRecorder recorder;
 
@@ -350,7 +352,7 @@ public partial class AudioPod : BaseUserControl, IAudioConversionProgress, IAudi
 			Interval = 50
 		};
 		timer.Tick += TimerTick;
-		player = new Player();
+		player = new Dalretro.Audio.Player();
 		// The recorder is created before InitializeComponent. InitializeAudio runs afterwards
 		// because setting Status touches the controls.
 		InitializeRecorder();
@@ -589,17 +591,17 @@ public partial class AudioPod : BaseUserControl, IAudioConversionProgress, IAudi
 
 	private void SetButtonImages()
 	{
-		recordbutton.Image = StockResources.GetImage(StockImages.RecBtn1Png);
-		stopRecordingButton.Image = StockResources.GetImage(StockImages.RecordingRotationPng);
-		stopbutton.Image = StockResources.GetImage(StockImages.ContrStop2Png);
-		narrationbutton.Image = StockResources.GetImage(StockImages.AudioNarrationPng);
-		openbutton.Image = StockResources.GetImage(StockImages.Import24Png);
-		settingsbutton.Image = StockResources.GetImage(StockImages.Wrench2);
-		deletebutton.Image = StockResources.GetImage(StockImages.InbtnTrashh1Png);
-		editbutton.Image = StockResources.GetImage(StockImages.InbtnEditt1Png);
-		librarybutton.Image = StockResources.GetImage(StockImages.Library24Png);
-		pausebutton.Image = StockResources.GetImage(StockImages.ContrPause2Red24Png);
-		playbutton.Image = StockResources.GetImage(StockImages.ContrPlay2Png);
+		recordbutton.Image = StockResources.GetImage(StockImages.AudioRecord22X22);
+		stopRecordingButton.Image = StockResources.GetImage(StockImages.AudioStop22X22);
+		stopbutton.Image = StockResources.GetImage(StockImages.AudioStop22X22);
+		narrationbutton.Image = StockResources.GetImage(StockImages.AudioNarration22x22);
+		openbutton.Image = StockResources.GetImage(StockImages.AudioImport22X22);
+		settingsbutton.Image = StockResources.GetImage(StockImages.Options);
+		deletebutton.Image = StockResources.GetImage(StockImages.AudioDelete22X22);
+		editbutton.Image = StockResources.GetImage(StockImages.AudioEdit22X22);
+		librarybutton.Image = StockResources.GetImage(StockImages.AudioLibrary22x22);
+		pausebutton.Image = StockResources.GetImage(StockImages.AudioPause22X22);
+		playbutton.Image = StockResources.GetImage(StockImages.AudioPlay22X22);
 	}
 
 	private void UpdateButtons()
@@ -845,7 +847,7 @@ public partial class AudioPod : BaseUserControl, IAudioConversionProgress, IAudi
 			}
 			else if (num != 263)
 			{
-				MessageBox.Show(Player.GetErrorString(num));
+				MessageBox.Show(Dalretro.Audio.Player.GetErrorString(num));
 			}
 			break;
 		}
@@ -942,7 +944,7 @@ public partial class AudioPod : BaseUserControl, IAudioConversionProgress, IAudi
 		}
 		if (num != 0)
 		{
-			MessageBox.Show(Player.GetErrorString(num));
+			MessageBox.Show(Dalretro.Audio.Player.GetErrorString(num));
 		}
 	}
 
@@ -1275,7 +1277,7 @@ public partial class AudioPod : BaseUserControl, IAudioConversionProgress, IAudi
 			this.SettingsClick();
 		}
 		// The settings dialog opens after subscribers have handled SettingsClick.
-		AudioRecordingSettings.ShowAudioRecordingSettings(null, modal: true);
+		AudioRecordingSettings.ShowAudioRecordingSettings(null, canchangerecordingsettings: true);
 	}
 
 	private bool OpenFileInternal(ref string filename)
@@ -1289,7 +1291,7 @@ public partial class AudioPod : BaseUserControl, IAudioConversionProgress, IAudi
 			WorkingFile workingFile = new WorkingFile();
 			try
 			{
-				if (!workingFile.Open(ref filename, downmix: true, increaseVolume: false))
+				if (!workingFile.Open(ref filename, closeprogresswhendone: true, convertwav: true))
 				{
 					return false;
 				}

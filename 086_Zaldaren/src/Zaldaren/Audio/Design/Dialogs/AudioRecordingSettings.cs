@@ -125,7 +125,7 @@ public sealed class AudioRecordingSettings : BaseUserControl
  private void LoadResources()
  {
   pictureBoxPlayback.Image = StockResources.GetSharedImage(StockImages.Speaker);
-  pictureBoxRecording.Image = StockResources.GetSharedImage(StockImages.Microphone);
+  pictureBoxRecording.Image = StockResources.GetSharedImage(StockImages.AudioMicrophone32x32);
  }
 
  /// <summary>

@@ -24,7 +24,7 @@ public sealed class AudioSettingsForm : AudioBaseDialogForm
  /// <summary>
  /// InProduct ContentId.
  /// </summary>
- protected override InProductContentId? InProductContentId => FormFlags.RecordingSettings;
+ protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.AudioRecordingForm;
 
  /// <summary>
  /// Gets or sets the audio recording settings.

@@ -62,7 +62,7 @@ namespace Zaldaren.Audio.Design.Dialogs
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RecordingForm));
             this.linklabelSettings = new System.Windows.Forms.LinkLabel();
-            this.audioPod = new Zaldaren.Audio.Design.AudioPod();
+            this.audioPod = new Zaldaren.Audio.Design.Dialogs.AudioPod();
             this.bottomPanel.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -88,14 +88,13 @@ namespace Zaldaren.Audio.Design.Dialogs
             // audioPod
             // 
             resources.ApplyResources(this.audioPod, "audioPod");
-            this.audioPod.AllowHitTest = true;
             this.audioPod.BackColor = System.Drawing.Color.Transparent;
-            this.audioPod.Bitrate = Zaldaren.Audio.EncodingBitrates.Br24Kbps;
-            this.audioPod.Channels = Zaldaren.Audio.Channels.Mono;
+            this.audioPod.Bitrate = Zaldaren.Audio.Design.EncodingBitrates.Br24Kbps;
+            this.audioPod.Channels = Zaldaren.Audio.Design.Channels.Mono;
             this.audioPod.ConfirmOverwrite = false;
             this.audioPod.EditButtonVisible = true;
             this.audioPod.ForeColor = System.Drawing.Color.Black;
-            this.audioPod.Frequency = Zaldaren.Audio.Frequencies.Fq44KHz;
+            this.audioPod.Frequency = Zaldaren.Audio.Design.Frequencies.Fq44KHz;
             this.audioPod.InitialDir = "";
             this.audioPod.LastDir = "";
             this.audioPod.LibraryButtonVisible = false;
@@ -110,8 +109,8 @@ namespace Zaldaren.Audio.Design.Dialogs
             this.audioPod.ShowConvertProgress = true;
             this.audioPod.ShowMilliSeconds = false;
             this.audioPod.ShowOpenProgress = false;
-            this.audioPod.SimpleModeQuality = Zaldaren.Audio.SimpleMode.None;
-            this.audioPod.Status = Zaldaren.Audio.AudioStatus.None;
+            this.audioPod.SimpleModeQuality = Zaldaren.Audio.Design.SimpleMode.None;
+            this.audioPod.Status = Zaldaren.Audio.Design.AudioStatus.None;
             this.audioPod.TempFolder = null;
             this.audioPod.Uilayout = Zaldaren.Audio.Design.UiLayOut.ButtonsBottom;
             this.audioPod.ValidFileTypes = ".mp3;.wav;.m4a;.wma;.aac;.aiff;.aif;.ogg";
@@ -135,7 +134,7 @@ namespace Zaldaren.Audio.Design.Dialogs
         #endregion
         protected override InProductContentId? InProductContentId
         {
-            get { return InProductContentId.AudioRecordingForm; }
+            get { return Zaldaren.InProductContentId.AudioRecordingForm; }
         }
 
         public AudioPod AudioPod
