@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using System.ComponentModel;
+using Autofac;
 
 using Zaldaren;
 using Zaldaren.Audio;
@@ -126,7 +127,7 @@ namespace AudioEdit
                     // Cancel is posted so closing never waits on the host, while confirm is sent
                     // and blocks until the host has handled the message, so the host can act
                     // before this process exits.
-                    user32.PostMessage(PptHandle, cancelmessageid, (int)0, (int)0);
+                    user32.PostMessage(PptHandle, cancelmessageid, IntPtr.Zero, IntPtr.Zero);
                 }
                 else
                 {
@@ -141,8 +142,8 @@ namespace AudioEdit
         {
             // Both ids are registered by name so the host, registering the same strings, receives
             // the same ids; they must be set before any close can signal the host.
-            okmessageid = user32.RegisterWindowMessage(WM_AUDIOEDITOR);
-            cancelmessageid = user32.RegisterWindowMessage(WM_MSG_QUIT_AE);
+            okmessageid = (int)user32.RegisterWindowMessage(WM_AUDIOEDITOR);
+            cancelmessageid = (int)user32.RegisterWindowMessage(WM_MSG_QUIT_AE);
         }
 
         public static IntPtr GetPowerPointHandle(string[] args)
@@ -176,7 +177,14 @@ namespace AudioEdit
         [STAThread]
         static void Main(string[] args)
         {
-			Zaldaren.IDE.DesignMode = false;
+			Zaldaren.Configuration.IDE.DesignMode = false;
+
+            // The services the editor resolves: the message boxes, and the main thread's task
+            // factory (the recorder returns to it when a recording ends).
+            var builder = new ContainerBuilder();
+            builder.RegisterType<MessageBoxExService>().As<IMessageBoxExService>();
+            builder.RegisterInstance(new Microsoft.VisualStudio.Threading.JoinableTaskFactory(new Microsoft.VisualStudio.Threading.JoinableTaskContext()));
+            Zaldaren.Configuration.ContainerFactoryBase.Container = builder.Build();
 
             IntPtr ppthandle = GetPowerPointHandle(args);
 

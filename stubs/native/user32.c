@@ -68,3 +68,29 @@ void *GetFocus(void)
 {
     return 0;
 }
+
+/* Registered window messages: the same name gives the same id in every process (a hash of the
+   name, in the range Windows gives such messages, 0xC000 to 0xFFFF), so a program and its host that
+   register one string agree on it. The name comes as UTF-16. */
+uint32_t RegisterWindowMessage(const uint16_t *name)
+{
+    uint32_t hash = 2166136261u;
+    if (!name || !*name)
+        return 0;
+    for (; *name; name++)
+        hash = (hash ^ *name) * 16777619u;
+    return 0xC000 + hash % 0x4000;
+}
+
+/* A window's ancestors are Mono's to know: none is found (0), as for a window Windows does not know. */
+void *GetAncestor(void *hwnd, uint32_t flags)
+{
+    return 0;
+}
+
+/* Which window is under a point is Mono's to know: none (0), as over no window Windows knows. The
+   point comes by value (two 32-bit coordinates in one register). */
+void *WindowFromPoint(int64_t point)
+{
+    return 0;
+}

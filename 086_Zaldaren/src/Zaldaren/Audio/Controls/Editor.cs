@@ -181,7 +181,7 @@ public class Editor : UserControl, IAudioEvents
 
     public bool CropVisible => audioslides.Count == 0;
 
-    public bool CanPaste => hascopied && workingfile.CopiedFileDataCount > 0;
+    public bool CanPaste => hascopied && HasAudio;
 
     public bool CanMakeSilent => HasAudio;
 

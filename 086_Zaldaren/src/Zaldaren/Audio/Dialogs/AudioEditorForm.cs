@@ -3969,9 +3969,9 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
     private void LogCommand(string commandName)
     {
         // Every command is tracked as the same event, with the command name as detail; a null name
-        // from unmapped keys is still tracked.
+        // from unmapped keys is still tracked. Analytics is optional (none in the stand-alone program).
         var details = new Dictionary<string, object> { { "command-name", commandName } };
-        analytics.Track("audio-editor-command", details);
+        analytics?.Track("audio-editor-command", details);
     }
     #endregion
     #endregion
