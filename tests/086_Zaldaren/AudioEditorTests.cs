@@ -23,6 +23,14 @@ namespace Zaldaren.Tests.AudioEditor
         private const int Rate = 44100;
         private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "audio-" + Path.GetRandomFileName())).FullName;
 
+        // The encoder's own setting for where the FFmpeg tools are (the MP3 of a recording): here, the installed ones.
+        static AudioEditorTests()
+        {
+            Zaldaren.Video.Encoder.FFMpeg.FfmpegPaths.EncoderExeDirectory = Environment.GetEnvironmentVariable("PATH")!
+                .Split(Path.PathSeparator)
+                .First(directory => File.Exists(Path.Combine(directory, "ffmpeg")));
+        }
+
         public void Dispose() => Directory.Delete(dir, true);
 
         private static void Ui(Action action)
