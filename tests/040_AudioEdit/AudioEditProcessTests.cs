@@ -45,10 +45,12 @@ namespace Zaldaren.Tests.AudioEditor
                 Assert.True(window.HasValue, "The editor's window was not shown.");
                 Thread.Sleep(3000); // the sound loads once the window is up
                 X11.Keys(window.Value, "Control_L+a", "Control_L+c", "Control_L+v", "Escape");
-                Thread.Sleep(2000);
-                X11.Keys(window.Value, "Return");
+                // The save prompt's default button (Yes) takes Return, once the prompt is up.
+                var deadline = DateTime.UtcNow.AddSeconds(60);
+                while (!process.WaitForExit(2000) && DateTime.UtcNow < deadline)
+                    X11.Keys(window.Value, "Return");
 
-                Assert.True(process.WaitForExit(60000), "The editor did not close.");
+                Assert.True(process.HasExited, "The editor did not close.");
                 Assert.Equal(0, process.ExitCode);
                 var saved = Directory.GetFiles(Path.Combine(temp, "Zaldaren", "AudioEditor"), "{*}.wav").Single();
                 using var reader = new WaveReader(File.OpenRead(saved));

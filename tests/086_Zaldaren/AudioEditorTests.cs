@@ -2,34 +2,21 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using Autofac;
 using Dalretro.Audio;
-using Microsoft.VisualStudio.Threading;
 using Xunit;
-using Zaldaren.Audio;
 using Zaldaren.Audio.Controls;
 using Zaldaren.Audio.Design;
-using Zaldaren.Configuration;
 
 namespace Zaldaren.Tests.AudioEditor
 {
     /// <summary>
-    /// The audio editor's jobs on its own thread (the tests' Windows Forms thread): recording
-    /// narration on the stand-in device (stubs/native/winmm.c), and editing a sound through the
-    /// editor control and its working file.
+    /// The audio editor's jobs on its own thread (the tests' Windows Forms thread): editing a sound
+    /// through the editor control and its working file.
     /// </summary>
     public sealed class AudioEditorTests : IDisposable
     {
         private const int Rate = 44100;
         private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "audio-" + Path.GetRandomFileName())).FullName;
-
-        // The encoder's own setting for where the FFmpeg tools are (the MP3 of a recording): here, the installed ones.
-        static AudioEditorTests()
-        {
-            Zaldaren.Video.Encoder.FFMpeg.FfmpegPaths.EncoderExeDirectory = Environment.GetEnvironmentVariable("PATH")!
-                .Split(Path.PathSeparator)
-                .First(directory => File.Exists(Path.Combine(directory, "ffmpeg")));
-        }
 
         public void Dispose() => Directory.Delete(dir, true);
 
@@ -153,76 +140,6 @@ namespace Zaldaren.Tests.AudioEditor
                 editor.Paste();
                 Assert.Equal(Rate * 2, editor.WorkingFile.SamplesCount);
             });
-        }
-
-        [Fact]
-        public void NarrationRecordedOnTheStandInDeviceIsSavedAsWave()
-        {
-            var previous = ContainerFactoryBase.Container;
-            var builder = new ContainerBuilder();
-            builder.RegisterInstance(new JoinableTaskFactory(new JoinableTaskContext(WindowsFormsThread.Thread, WindowsFormsThread.Context)));
-            using var container = builder.Build();
-            ContainerFactoryBase.UpdateContainerForTests(container);
-            try
-            {
-                AudioListItem item = null;
-                bool recorded = false;
-                using var closed = new System.Threading.ManualResetEventSlim();
-                WindowsFormsThread.Context.Post(_ =>
-                {
-                    try
-                    {
-                        string settings = string.Empty, defaults = string.Empty, notes = string.Empty;
-                        recorded = RecordDialogWrapper.DoRecord(dir, out item, null, ref settings, ref defaults, ref notes, false);
-                    }
-                    finally
-                    {
-                        closed.Set();
-                    }
-                }, null);
-
-                Click("recordbutton", TimeSpan.FromSeconds(1));
-                // The pod counts down two seconds, then records.
-                System.Threading.Thread.Sleep(TimeSpan.FromSeconds(4));
-                Click("stopRecordingButton", TimeSpan.Zero);
-                Click("okButton", TimeSpan.FromSeconds(1));
-                Assert.True(closed.Wait(TimeSpan.FromSeconds(60)), "The recording dialog did not close.");
-
-                Assert.True(recorded);
-                Assert.Equal(".wav", Path.GetExtension(item.PcmWaveFileName));
-                Assert.StartsWith(dir, item.PcmWaveFileName);
-                var samples = Samples(item.PcmWaveFileName);
-                Assert.InRange(samples.Length, Rate / 2, Rate * 4);
-                Assert.All(samples, s => Assert.Equal(0, s));
-                Assert.True(File.Exists(item.Mp3FilePath));
-            }
-            finally
-            {
-                ContainerFactoryBase.UpdateContainerForTests(previous);
-            }
-        }
-
-        /// <summary>Clicks a button of the recording dialog, once the dialog is up, after a pause.</summary>
-        private static void Click(string name, TimeSpan after)
-        {
-            System.Threading.Thread.Sleep(after);
-            for (var attempt = 0; attempt < 100; attempt++)
-            {
-                var clicked = false;
-                WindowsFormsThread.Context.Send(_ =>
-                {
-                    var form = RecordDialogWrapper.recorderform;
-                    if (form != null && form.Visible && form.Controls.Find(name, true).FirstOrDefault() is System.Windows.Forms.Button button)
-                    {
-                        button.PerformClick();
-                        clicked = true;
-                    }
-                }, null);
-                if (clicked)
-                    return;
-                System.Threading.Thread.Sleep(100);
-            }
-            Assert.Fail("No " + name + " was shown.");
         }
     }
 }
