@@ -75,6 +75,25 @@ void *GetForegroundWindow(void)
     return 0;
 }
 
+/* Registered window messages: the same name gives the same id in every process (a hash of the
+   name, in the range Windows gives such messages, 0xC000 to 0xFFFF), so a program and its host that
+   register one string agree on it. The name comes as UTF-16. */
+uint32_t RegisterWindowMessage(const uint16_t *name)
+{
+    uint32_t hash = 2166136261u;
+    if (!name || !*name)
+        return 0;
+    for (; *name; name++)
+        hash = (hash ^ *name) * 16777619u;
+    return 0xC000 + hash % 0x4000;
+}
+
+/* A window's ancestors are Mono's to know: none is found (0), as for a window Windows does not know. */
+void *GetAncestor(void *hwnd, uint32_t flags)
+{
+    return 0;
+}
+
 /* Hooks: there is no Windows input system here, so a hook is taken (a handle that stands for it)
    and never called; unhooking it succeeds, and passing a call on answers 0, as the end of the
    chain does. */
@@ -113,6 +132,13 @@ int EnumDisplaySettings(const uint16_t *deviceName, int modeNum, void *devMode)
 /* A window's text is Mono's to keep (the control sets it through Text as well): the native call
    reaches no Mono window and fails, as for a window Windows does not know. */
 int SetWindowTextW(void *hwnd, const uint16_t *text)
+{
+    return 0;
+}
+
+/* Which window is under a point is Mono's to know: none (0), as over no window Windows knows. The
+   point comes by value (two 32-bit coordinates in one register). */
+void *WindowFromPoint(int64_t point)
 {
     return 0;
 }
