@@ -5,7 +5,7 @@ namespace Zaldaren.ClosedCaptions.Parsers
     /// <summary>
     /// A parsed captions file: where it came from and its captions with their file lines.
     /// </summary>
-    public sealed class ClosedCaptionsFileParseResult
+    public sealed partial class ClosedCaptionsFileParseResult
     {
         public ClosedCaptionsFileParseResult(ClosedCaptionsFileSource fileSource, IReadOnlyList<ParsedCaption> parsedCaptions)
         {
