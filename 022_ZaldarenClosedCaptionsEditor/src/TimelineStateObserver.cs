@@ -5,6 +5,8 @@ using Zaldaren.ClosedCaptionsEditor.UndoRedo;
 using Zaldaren.ClosedCaptionsEditor.ViewModel;
 using Zaldaren.ThreeSixty.Model;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.ClosedCaptionsEditor;
 

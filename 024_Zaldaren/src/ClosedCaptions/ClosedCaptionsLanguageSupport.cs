@@ -8,6 +8,12 @@ namespace Zaldaren.ClosedCaptions
     public enum ClosedCaptionsLanguageSupport
     {
         Single,
-        Multiple
+        Multiple,
+
+        // The names the editor keys its formats and files by.
+        NoLanguageSupport = Single,
+        SingleLanguage = Single,
+        LanguageSupport = Multiple,
+        MultiLanguage = Multiple
     }
 }

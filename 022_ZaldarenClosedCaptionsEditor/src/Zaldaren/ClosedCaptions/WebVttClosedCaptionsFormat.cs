@@ -319,7 +319,8 @@ namespace Zaldaren.ClosedCaptions.Writers
             output.WriteLine(WebVttClosedCaptionsFormatParser.AuthoringToolHeader + " editor");
             output.WriteLine(WebVttClosedCaptionsFormatParser.AuthoringToolVersionHeader + " " + productInformation.AssemblyVersion);
 
-            output.WriteLine(WebVttClosedCaptionsFormatParser.LanguageSupportHeader + " " + LanguageSupport);
+            // Named plainly, as the enum holds other names for the same values.
+            output.WriteLine(WebVttClosedCaptionsFormatParser.LanguageSupportHeader + " " + (LanguageSupport == ClosedCaptionsLanguageSupport.Multiple ? "Multiple" : "Single"));
             foreach (var checkSum in sourceCheckSums ?? new Dictionary<string, string>())
             {
                 output.WriteLine(WebVttClosedCaptionsFormatParser.SourceCheckSumHeader + " " + checkSum.Key + "=" + checkSum.Value);
