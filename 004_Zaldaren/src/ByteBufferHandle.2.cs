@@ -20,6 +20,6 @@ internal partial class ByteBufferHandle : IDisposable {
         // The balance is cleared first, so a repeated call leaves the GC count alone.
         this.memoryPressure = 0;
 
-        ((AutoByteBuffer)this).resetPtr(0);
+        ((AutoByteBuffer)this).resetPtr(null);
     }
 }

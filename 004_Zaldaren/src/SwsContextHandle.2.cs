@@ -20,6 +20,6 @@ internal partial class SwsContextHandle : IDisposable {
         // The balance is cleared so that pressure is never returned twice.
         this.memoryPressure = 0;
 
-        ((AutoSwsContext)this).resetPtr(0);
+        ((AutoSwsContext)this).resetPtr(null);
     }
 }

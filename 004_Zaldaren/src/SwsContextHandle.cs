@@ -1,3 +1,4 @@
+using FFmpeg.AutoGen;
 using System;
 using Zaldaren.Replay.Platform;
 
