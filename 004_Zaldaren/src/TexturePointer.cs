@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 
 // Manager class for a smart pointer to a native IDirect3DTexture9
 // To be used to wrap a DirectX native object
@@ -97,6 +98,14 @@ partial class TexturePointer : System.IDisposable
     public unsafe IDirect3DTexture9* GetPointer()
     {
         return TexturePtr;
+    }
+
+    // Release the texture held, if any, and keep the new one.
+    public unsafe void resetPtr(IDirect3DTexture9* p)
+    {
+        if (TexturePtr != null)
+            Marshal.Release(new IntPtr(TexturePtr));
+        TexturePtr = p;
     }
 
     public long MemoryPressure
