@@ -6,7 +6,7 @@ using Zaldaren.Replay.Platform;
 
 internal partial class FormatContextHandle : IDisposable {
     [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "Optimization false positive")]
-    private unsafe void dtor() {
+    private unsafe void finalize() {
         long bytesAllocated = this.memoryPressure;
 
         // Both GC calls reject zero or negative amounts, which is why the sign is checked and the
@@ -20,6 +20,6 @@ internal partial class FormatContextHandle : IDisposable {
         // A second call finds zero and leaves the GC count alone.
         this.memoryPressure = 0;
 
-        ((AutoSourceAVFormatContext)this).resetPtr(0);
+        ((AutoSourceAVFormatContext)this).resetPtr(null);
     }
 }

@@ -1,6 +1,7 @@
 #region
 
 using System;
+using FFmpeg.AutoGen;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Zaldaren.Replay.Platform;

@@ -19,6 +19,6 @@ internal partial class SwrContextHandle : IDisposable {
         // The field is zeroed before the pointer reset, so a repeat call changes no pressure.
         this.memoryPressure = 0;
 
-        ((AutoSwrContext)this).resetPtr(0);
+        ((AutoSwrContext)this).resetPtr(null);
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using FFmpeg.AutoGen;
 using Zaldaren.Replay.Platform;
 
 /// <summary>

@@ -29,5 +29,15 @@ namespace Zaldaren.Replay.Platform
         {
             ffmpeg.sws_freeContext(swsContext);
         }
+
+        public static void swr_free(SwrContext** s)
+        {
+            ffmpeg.swr_free(s);
+        }
+
+        public static void avformat_close_input(AVFormatContext** s)
+        {
+            ffmpeg.avformat_close_input(s);
+        }
     }
 }
