@@ -38,10 +38,10 @@ namespace Zaldaren.Globalization.Internal.Xliff.V1_2 {
                 string unitName = sourceTranslationUnit?.DisplayName;
                 if(string.IsNullOrEmpty(unitName))
                 {
-                    unitName = Resources.UnknownTranslationUnit;
+                    unitName = Properties.Resources.UnknownTranslationUnit;
                 }
                 translationLoader.AddError(string.Format(
-                    Resources.FailedToApplyTranslationToX,
+                    Properties.Resources.FailedToApplyTranslationToX,
                     unitName
                 ));
             }

@@ -1,6 +1,5 @@
 using Zaldaren.Collections.Generic;
 using Zaldaren.Diagnostics;
-using Zaldaren.Exceptions;
 using Zaldaren.Globalization.Internal.Xliff.V1_2.ObjectModel;
 using Microsoft.Extensions.Logging;
 using System;
