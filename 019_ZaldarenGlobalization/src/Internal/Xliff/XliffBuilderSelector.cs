@@ -42,21 +42,21 @@ public static class XliffBuilderSelector
         }
         catch (Exception e) when (e is XmlException or IOException)
         {
-            throw new TranslationException(string.Format(Resources.UnsupportedXliffFileX, e.Message), e);
+            throw new TranslationException(string.Format(Properties.Resources.UnsupportedXliffFileX, e.Message), e);
         }
         // The root must carry exactly one "version" attribute; a missing root, no attribute or
         // several attributes all count as unsupported.
         XAttribute[]? xliffVersion = xDocument.Root?.Attributes("version").ToArray();
         if (xliffVersion is not [var versionAttribute])
         {
-            throw new TranslationException(string.Format(Properties.Resources.UnsupportedXliffFileX, Resources.UnsupportedXliffVersion));
+            throw new TranslationException(string.Format(Properties.Resources.UnsupportedXliffFileX, Properties.Resources.UnsupportedXliffVersion));
         }
         // Only the literal values "1.2" and "2.0" are accepted; "2" or "1.2.0" are rejected.
         XliffVersion version = versionAttribute.Value switch
         {
             "1.2" => XliffVersion.V1_2,
             "2.0" => XliffVersion.V2_0,
-            _ => throw new TranslationException(string.Format(Properties.Resources.UnsupportedXliffFileX, Resources.UnsupportedXliffVersion))
+            _ => throw new TranslationException(string.Format(Properties.Resources.UnsupportedXliffFileX, Properties.Resources.UnsupportedXliffVersion))
         };
         try
         {
@@ -66,7 +66,7 @@ public static class XliffBuilderSelector
         }
         catch (DependencyResolutionException)
         {
-            throw new TranslationException(string.Format(Properties.Resources.UnsupportedXliffFileX, Resources.UnsupportedXliffVersion));
+            throw new TranslationException(string.Format(Properties.Resources.UnsupportedXliffFileX, Properties.Resources.UnsupportedXliffVersion));
         }
     }
 }
