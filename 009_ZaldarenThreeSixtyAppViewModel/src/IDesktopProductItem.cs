@@ -10,19 +10,19 @@ namespace Zaldaren.ThreeSixty.App.ViewModel;
 /// </summary>
 public interface IDesktopProductItem : IProductItem, IComparable<IDesktopProductItem>, IDisposable
 {
-    ILabel ChannelLabel { get; }
+    Design.ViewModel.ILabel ChannelLabel { get; }
 
     LabelType ChannelLabelType { get; }
 
-    IProgressBar ProgressBar { get; }
+    Wpf.ViewModel.IProgressBar ProgressBar { get; }
 
-    IMenuItems ProductMenuItems { get; }
+    Design.ViewModel.IMenuItems ProductMenuItems { get; }
 
-    IMenuItems ButtonMenuItems { get; }
+    Design.ViewModel.IMenuItems ButtonMenuItems { get; }
 
     string InstalledVersionToolTip { get; }
 
-    IProductStatusLabel ProductStatusLabel { get; }
+    Design.ViewModel.IProductStatusLabel ProductStatusLabel { get; }
 
     string? SuperscriptText { get; }
 

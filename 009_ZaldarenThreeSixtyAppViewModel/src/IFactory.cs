@@ -28,7 +28,7 @@ public interface IFactory
 
     IObsoleteDialog ObsoleteDialog { get; }
 
-    IDiagnosticsPage DiagnosticsPage { get; }
+    Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel.IDiagnosticsPage DiagnosticsPage { get; }
 
     IUpdateAppProgressLabel UpdateAppProgressLabel { get; }
 

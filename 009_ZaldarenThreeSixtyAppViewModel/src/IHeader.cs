@@ -14,5 +14,5 @@ public interface IHeader
 
     IProfile Profile { get; }
 
-    IMenuItems MenuItems { get; }
+    Design.ViewModel.IMenuItems MenuItems { get; }
 }

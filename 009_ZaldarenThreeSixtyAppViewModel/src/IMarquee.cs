@@ -3,7 +3,7 @@ using Zaldaren.ThreeSixty.Design.ViewModel;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel;
 
-public interface IMarquee : ILabel
+public interface IMarquee : Design.ViewModel.ILabel
 {
     /// <summary>
     /// Every part but the label may be null when a marquee has no such element.
@@ -12,7 +12,7 @@ public interface IMarquee : ILabel
 
     IButton? LearnMoreButton { get; }
 
-    IMenuItems? SnoozeUpdatesMenuItems { get; }
+    Design.ViewModel.IMenuItems? SnoozeUpdatesMenuItems { get; }
 
     Brush? Background { get; }
 }

@@ -37,7 +37,7 @@ public interface IPreferencesPage
 
     string SelectedLanguage { get; set; }
 
-    ILabel RestartRequiredLabel { get; }
+    Design.ViewModel.ILabel RestartRequiredLabel { get; }
 
     IProxySettings ProxySettings { get; }
 

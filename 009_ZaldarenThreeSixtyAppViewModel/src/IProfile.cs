@@ -13,7 +13,7 @@ public interface IProfile : INotifyPropertyChanged
 {
     BitmapSource? Avatar { get; }
 
-    IEnumerable<ILabel> Channels { get; }
+    IEnumerable<Design.ViewModel.ILabel> Channels { get; }
 
     string? EmailAddress { get; set; }
 

@@ -11,7 +11,7 @@ using Wpf;
 sealed class Factory : IFactory
 {
     public Factory(
-        IWindow window,
+        Zaldaren.ThreeSixty.App.ViewModel.IWindow window,
         ISignInPage browserSignInPage,
         ILoadingAnimation loadingAnimation,
         IMainPage mainPage,
@@ -39,7 +39,7 @@ sealed class Factory : IFactory
         LegacyFeedbackViewModel = legacyFeedbackViewModel;
     }
 
-    public IWindow Window { get; }
+    public Zaldaren.ThreeSixty.App.ViewModel.IWindow Window { get; }
     public object SignInPage { get; }
     public ILoadingAnimation LoadingAnimation { get; }
     public IMainPage MainPage { get; }

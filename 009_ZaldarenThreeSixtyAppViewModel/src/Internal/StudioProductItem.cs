@@ -12,9 +12,9 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
 /// </summary>
 internal sealed class StudioProductItem : DesktopProductItem
 {
-    private readonly IMenuItems buttonMenuItems;
+    private readonly Design.ViewModel.IMenuItems buttonMenuItems;
 
-    public override IMenuItems ButtonMenuItems
+    public override Design.ViewModel.IMenuItems ButtonMenuItems
     {
         get
         {
