@@ -28,6 +28,9 @@ using StreamJsonRpc;
 using DesignResources = Zaldaren.ThreeSixty.Design.Properties.Resources;
 using MessageBoxImage = System.Windows.MessageBoxImage;
 using Strings = Zaldaren.Wpf.Properties.Resources;
+using IDiagnostics = Zaldaren.ThreeSixty.Model.IDiagnostics;
+using IApiUriConfigurations = Zaldaren.ThreeSixty.Model.IApiUriConfigurations;
+using CacheType = Zaldaren.Caching.CacheType;
 using ToolTipIcon = System.Windows.Forms.ToolTipIcon;
 
 namespace Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel
