@@ -169,7 +169,7 @@ internal abstract class Animator : IAnimator
         // Exits hide the object, tied to this animation's id so the hide plays the effect.
         if (Animation.Exit)
         {
-            bwActionGroup.AddAction(new bwActHide("_this", eValueType.Static)
+            bwActionGroup.AddAction(new bwActHide("_this", eValueType.num)
             {
                 AnimationId = id,
                 Reverse = false
@@ -183,7 +183,7 @@ internal abstract class Animator : IAnimator
                     bwActionGroup.AddAction(new bwActExeAnimation(id));
                     break;
                 case "Formatting":
-                    bwActionGroup.AddAction(new bwActShow("_this", eValueType.Static)
+                    bwActionGroup.AddAction(new bwActShow("_this", eValueType.num)
                     {
                         AnimationId = id,
                         Reverse = false
@@ -199,7 +199,7 @@ internal abstract class Animator : IAnimator
                     }
                     else
                     {
-                        bwActionGroup.AddAction(new bwActShow("_this", eValueType.Static)
+                        bwActionGroup.AddAction(new bwActShow("_this", eValueType.num)
                         {
                             AnimationId = id,
                             Reverse = false
@@ -241,7 +241,7 @@ internal abstract class Animator : IAnimator
             case AnimationAfterEffect.Hide:
             case AnimationAfterEffect.HideOnNextMouseClick:
                 // Hides without an AnimationId, so no exit effect plays.
-                bwActionGroup.AddAction(new bwActHide("_this", eValueType.Static));
+                bwActionGroup.AddAction(new bwActHide("_this", eValueType.num));
                 break;
         }
         return bwActionGroup;
@@ -327,8 +327,8 @@ internal abstract class Animator : IAnimator
         TimeSpan duration,
         int startAlpha,
         int endAlpha,
-        eEasingType easingType = eEasingType.Sine,
-        eEasingDirection easingDirection = eEasingDirection.InOut)
+        eEasingType easingType = eEasingType.sine,
+        eEasingDirection easingDirection = eEasingDirection.easeinout)
     {
         return new bwTweenAlpha(duration, easingType, easingDirection)
         {
@@ -344,8 +344,8 @@ internal abstract class Animator : IAnimator
         int startHeight,
         int endWidth,
         int endHeight,
-        eEasingType easingType = eEasingType.Sine,
-        eEasingDirection easingDirection = eEasingDirection.InOut,
+        eEasingType easingType = eEasingType.sine,
+        eEasingDirection easingDirection = eEasingDirection.easeinout,
         float rotation = 0.0f)
     {
         // The end of the segment is relative by default (endRelative = true), and scaling uses
@@ -368,8 +368,8 @@ internal abstract class Animator : IAnimator
         float startY,
         float endX,
         float endY,
-        eEasingType easingType = eEasingType.Sine,
-        eEasingDirection easingDirection = eEasingDirection.InOut)
+        eEasingType easingType = eEasingType.sine,
+        eEasingDirection easingDirection = eEasingDirection.easeinout)
     {
         return new bwTweenPosition(duration, easingType, easingDirection)
         {
@@ -383,8 +383,8 @@ internal abstract class Animator : IAnimator
         float startY,
         float endX,
         float endY,
-        eEasingType easingType = eEasingType.Sine,
-        eEasingDirection easingDirection = eEasingDirection.InOut)
+        eEasingType easingType = eEasingType.sine,
+        eEasingDirection easingDirection = eEasingDirection.easeinout)
     {
         return new bwTweenPosition(duration, easingType, easingDirection)
         {
@@ -403,12 +403,12 @@ internal abstract class Animator : IAnimator
         // The offsets are formatted with the invariant culture so 1.5 is written "1.5" in every
         // locale. They are applied against the RawXPos/RawYPos variables rather than fixed
         // coordinates.
-        return new bwPositionSegment(new bwVarPoint("RawXPos", eValueType.Variable, "RawYPos", eValueType.Variable,
-          startX.ToString(CultureInfo.InvariantCulture), eValueType.Number, startY.ToString(CultureInfo.InvariantCulture), eValueType.Number,
-          "1", eValueType.Static, "1", eValueType.Static), new bwVarPoint("RawXPos", eValueType.Variable,
-          "RawYPos", eValueType.Variable, endX.ToString(CultureInfo.InvariantCulture), eValueType.Number,
-          endY.ToString(CultureInfo.InvariantCulture), eValueType.Number, "1", eValueType.Static,
-          "1", eValueType.Static));
+        return new bwPositionSegment(new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var,
+          startX.ToString(CultureInfo.InvariantCulture), eValueType.num, startY.ToString(CultureInfo.InvariantCulture), eValueType.num,
+          "1", eValueType.num, "1", eValueType.num), new bwVarPoint("RawXPos", eValueType.var,
+          "RawYPos", eValueType.var, endX.ToString(CultureInfo.InvariantCulture), eValueType.num,
+          endY.ToString(CultureInfo.InvariantCulture), eValueType.num, "1", eValueType.num,
+          "1", eValueType.num));
     }
     
     public bwPositionSegment CreateBwPositionSegment(float startX, float startY, float endX, float endY)
@@ -423,8 +423,8 @@ internal abstract class Animator : IAnimator
         TimeSpan duration,
         int startRotation,
         int endRotation,
-        eEasingType easingType = eEasingType.Sine,
-        eEasingDirection easingDirection = eEasingDirection.InOut)
+        eEasingType easingType = eEasingType.sine,
+        eEasingDirection easingDirection = eEasingDirection.easeinout)
     {
         return new bwTweenRotation(duration, easingType, easingDirection)
         {
@@ -442,8 +442,8 @@ internal abstract class Animator : IAnimator
         float endY,
         float regX,
         float regY,
-        eEasingType easingType = eEasingType.Sine,
-        eEasingDirection easingDirection = eEasingDirection.InOut)
+        eEasingType easingType = eEasingType.sine,
+        eEasingDirection easingDirection = eEasingDirection.easeinout)
     {
         // regX/regY is the registration point the skew is applied around.
         return new bwTweenSkew(duration, easingType, easingDirection, new bwVarPoint(regX, regY, 0.0f, 0.0f, 1f, 1f))
@@ -458,7 +458,7 @@ internal abstract class Animator : IAnimator
     {
         // Exits fade from 100 to 0, entrances from 0 to 100. The result is null when ShouldFade is
         // false.
-        return !ShouldFade ? null : new bwTweenAlpha(Duration, eEasingType.Sine, eEasingDirection.InOut)
+        return !ShouldFade ? null : new bwTweenAlpha(Duration, eEasingType.sine, eEasingDirection.easeinout)
         {
             Segments = {
             Animation.Exit ? new bwAlphaSegment(100f, 0.0f, 0.0f, 0.0f) : new bwAlphaSegment(0.0f, 100f, 0.0f, 0.0f)
@@ -472,7 +472,7 @@ internal abstract class Animator : IAnimator
     /// </summary>
     protected virtual bwTweenAlpha AddTweenAlpha(TimeSpan duration)
     {
-        return !ShouldFade ? null : new bwTweenAlpha(duration, eEasingType.Sine, eEasingDirection.InOut)
+        return !ShouldFade ? null : new bwTweenAlpha(duration, eEasingType.sine, eEasingDirection.easeinout)
         {
             Segments = {
             Animation.Exit ? new bwAlphaSegment(100f, 0.0f, 0.0f, 0.0f) : new bwAlphaSegment(0.0f, 100f, 0.0f, 0.0f)
@@ -482,7 +482,7 @@ internal abstract class Animator : IAnimator
 
     private bwTweenAlpha AddDimTweenAlpha()
     {
-        return new bwTweenAlpha(1, eEasingType.Sine, eEasingDirection.InOut) 
+        return new bwTweenAlpha(1, eEasingType.sine, eEasingDirection.easeinout) 
         { 
             Segments = { new bwAlphaSegment(100, 100, 0, 0)} 
         };
@@ -490,7 +490,7 @@ internal abstract class Animator : IAnimator
 
     protected virtual bwTweenColor AddDimTweenColor(bool reset)
     {
-        return new bwTweenColor(1, eEasingType.Sine, eEasingDirection.InOut, true, true, true)
+        return new bwTweenColor(1, eEasingType.sine, eEasingDirection.easeinout, true, true, true)
         {
             ResetBefore = reset,
             Segments = { new bwColorSegment(Animation.DimColor, 100, 100, 0, 0, 0, 0)}
@@ -509,8 +509,8 @@ internal abstract class Animator : IAnimator
         int endBrightness,
         int startSaturation,
         int endSaturation,
-        eEasingType easingType = eEasingType.Sine,
-        eEasingDirection easingDirection = eEasingDirection.InOut)
+        eEasingType easingType = eEasingType.sine,
+        eEasingDirection easingDirection = eEasingDirection.easeinout)
     {
         return new bwTweenColor(duration, easingType, easingDirection, border, fill, text)
         {
@@ -528,15 +528,15 @@ internal abstract class Animator : IAnimator
     {
         return easingType switch
         {
-            EasingType.Back => eEasingType.Back,
-            EasingType.Elastic => eEasingType.Elastic,
-            EasingType.Bounce => eEasingType.Bounce,
-            EasingType.Circular => eEasingType.Circular,
-            EasingType.Cubic => eEasingType.Cubic,
-            EasingType.Exponential => eEasingType.Exponential,
-            EasingType.Quadratic => eEasingType.Quadratic,
-            EasingType.Quartic => eEasingType.Quartic,
-            EasingType.Sine => eEasingType.Sine,
+            EasingType.Back => eEasingType.back,
+            EasingType.Elastic => eEasingType.elastic,
+            EasingType.Bounce => eEasingType.bounce,
+            EasingType.Circular => eEasingType.circular,
+            EasingType.Cubic => eEasingType.cubic,
+            EasingType.Exponential => eEasingType.exponential,
+            EasingType.Quadratic => eEasingType.quadratic,
+            EasingType.Quartic => eEasingType.quartic,
+            EasingType.Sine => eEasingType.sine,
             _ => throw new NotImplementedException()
         };
     }
@@ -544,9 +544,9 @@ internal abstract class Animator : IAnimator
     protected eEasingDirection GetEasingDirection(EasingDirection easingDirection) =>
         easingDirection switch
         {
-            EasingDirection.None or EasingDirection.Out => eEasingDirection.Out,
-            EasingDirection.In => eEasingDirection.In,
-            EasingDirection.InOut => eEasingDirection.InOut,
+            EasingDirection.None or EasingDirection.Out => eEasingDirection.easeout,
+            EasingDirection.In => eEasingDirection.easein,
+            EasingDirection.InOut => eEasingDirection.easeinout,
             _ => throw new NotImplementedException()
         };
 
@@ -554,8 +554,8 @@ internal abstract class Animator : IAnimator
         TimeSpan duration,
         int startRotation,
         int endRotation,
-        eEasingType easingType = eEasingType.Sine,
-        eEasingDirection easingDirection = eEasingDirection.InOut)
+        eEasingType easingType = eEasingType.sine,
+        eEasingDirection easingDirection = eEasingDirection.easeinout)
     {
         return new bwTweenRotation(duration, easingType, easingDirection)
         {
@@ -570,9 +570,9 @@ internal abstract class Animator : IAnimator
         // Without AllowFullMaskUsage the angles are plain numbers. With it they are combined with
         // the object's Rotation variable.
         return !animation.AllowFullMaskUsage ? new bwRotationSegment(startRotation, endRotation) : new bwRotationSegment(
-            startRotation.ToString(CultureInfo.InvariantCulture), eValueType.Number, Shape_Rotation,
-            eValueType.Variable, Shape_Rotation, eValueType.Variable,
-            endRotation.ToString(CultureInfo.InvariantCulture), eValueType.Number);
+            startRotation.ToString(CultureInfo.InvariantCulture), eValueType.num, Shape_Rotation,
+            eValueType.var, Shape_Rotation, eValueType.var,
+            endRotation.ToString(CultureInfo.InvariantCulture), eValueType.num);
     }
 
     protected bwTweenScale CreateRelativeTweenScale(
@@ -581,8 +581,8 @@ internal abstract class Animator : IAnimator
         int startScaleY,
         int endScaleX,
         int endScaleY,
-        eEasingType easingType = eEasingType.Sine,
-        eEasingDirection easingDirection = eEasingDirection.InOut)
+        eEasingType easingType = eEasingType.sine,
+        eEasingDirection easingDirection = eEasingDirection.easeinout)
     {
         return new bwTweenScale(duration, easingType, easingDirection)
         {
@@ -604,10 +604,10 @@ internal abstract class Animator : IAnimator
         // the variable form the start is an offset from 100 and the end is passed as is: start 80
         // becomes "-20", end 120 stays "120".
         return !animation.AllowFullMaskUsage ? new bwScaleSegment(startScaleX, startScaleY, 0, 0,
-            endScaleX, endScaleY, 0, 0, false, false) : new bwScaleSegment(Shape_ScaleX, eValueType.Variable, Shape_ScaleY, eValueType.Variable, (startScaleX - 100).ToString(CultureInfo.InvariantCulture),
-            eValueType.Number, (startScaleY - 100).ToString(CultureInfo.InvariantCulture), eValueType.Number, ScaleToPercentageString(endScaleX), eValueType.Number,
-            ScaleToPercentageString(endScaleY), eValueType.Number, "0", eValueType.Number,
-            "0", eValueType.Number,
+            endScaleX, endScaleY, 0, 0, false, false) : new bwScaleSegment(Shape_ScaleX, eValueType.var, Shape_ScaleY, eValueType.var, (startScaleX - 100).ToString(CultureInfo.InvariantCulture),
+            eValueType.num, (startScaleY - 100).ToString(CultureInfo.InvariantCulture), eValueType.num, ScaleToPercentageString(endScaleX), eValueType.num,
+            ScaleToPercentageString(endScaleY), eValueType.num, "0", eValueType.num,
+            "0", eValueType.num,
             startRelative,
             endRelative);
     }

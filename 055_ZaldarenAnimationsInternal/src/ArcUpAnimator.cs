@@ -21,14 +21,14 @@ namespace Zaldaren.Animations.Internal
             // the arc meet at normal size on the stage.
             return Animation.Exit
                 ? CreateTweenScale(Duration,
-                    100, 100, 250, 250, eEasingType.Exponential, eEasingDirection.InOut, 0)
+                    100, 100, 250, 250, eEasingType.exponential, eEasingDirection.easeinout, 0)
                 : CreateTweenScale(Duration,
-                    250, 250, 100, 100, eEasingType.Exponential, eEasingDirection.InOut, 0);
+                    250, 250, 100, 100, eEasingType.exponential, eEasingDirection.easeinout, 0);
         }
         
         protected override bwTweenPosition AddTweenPosition(IAnimatable animatable)
         {
-            var tween = new bwTweenPosition(Duration, eEasingType.Exponential, eEasingDirection.InOut);
+            var tween = new bwTweenPosition(Duration, eEasingType.exponential, eEasingDirection.easeinout);
             var stagePointF = animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X,
                 animatable.StageGeometry.RotatedOrigin.Y);
 
@@ -61,14 +61,14 @@ namespace Zaldaren.Animations.Internal
             {
                 for (int i = 0; i <= returnPoints.Count - 2; i++)
                 {
-                    tween.Segments.Add(new bwPositionSegment(returnPoints[i], returnPoints[i + 1], eSegmentType.Curve));
+                    tween.Segments.Add(new bwPositionSegment(returnPoints[i], returnPoints[i + 1], eSegmentType.cubic));
                 }
             }
             else
             {
                 for (int i = returnPoints.Count - 1; i >= 1; i--)
                 {
-                    tween.Segments.Add(new bwPositionSegment(returnPoints[i], returnPoints[i - 1], eSegmentType.Curve));
+                    tween.Segments.Add(new bwPositionSegment(returnPoints[i], returnPoints[i - 1], eSegmentType.cubic));
                 }
             }
 

@@ -17,7 +17,7 @@ namespace Zaldaren.Animations.Internal
         {
             // Exponential easing with the In direction starts slowly and speeds up towards the end
             // for both directions.
-            var tweenPosition = new bwTweenPosition(Duration, eEasingType.Exponential, eEasingDirection.In);
+            var tweenPosition = new bwTweenPosition(Duration, eEasingType.exponential, eEasingDirection.easein);
 
             if (Animation.Exit)
             {
@@ -38,29 +38,29 @@ namespace Zaldaren.Animations.Internal
         private void CreateAscendTween(bwTweenPosition tweenPosition, IAnimatable animatable)
         {
             // The target is the resting position: zero relative offset on both axes.
-            var toPoint = new bwVarPoint("RawXPos", eValueType.FormulaSetting, "RawYPos", eValueType.FormulaSetting, "0",
-                eValueType.Relational, "0", eValueType.Relational, "1", eValueType.Relational, "1",
-                eValueType.Relational);
+            var toPoint = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0",
+                eValueType.num, "0", eValueType.num, "1", eValueType.num, "1",
+                eValueType.num);
             // Starting point sits FloatPixels below the resting position as an exact offset, so
             // the object rises into place.
-            var fromPoint = new bwVarPoint("RawXPos", eValueType.FormulaSetting, "RawYPos", eValueType.FormulaSetting, "0",
-                eValueType.Exact, FloatPixels.ToString(CultureInfo.InvariantCulture), eValueType.Exact, "1",
-                eValueType.Relational, "1", eValueType.Relational);
+            var fromPoint = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0",
+                eValueType.num, FloatPixels.ToString(CultureInfo.InvariantCulture), eValueType.num, "1",
+                eValueType.num, "1", eValueType.num);
 
-            tweenPosition.Segments.Add(new bwPositionSegment(fromPoint, toPoint, eSegmentType.Curve));
+            tweenPosition.Segments.Add(new bwPositionSegment(fromPoint, toPoint, eSegmentType.cubic));
         }
 
         private void CreateDescendTween(bwTweenPosition tweenPosition, IAnimatable animatable)
         {
             // Exit reverses the entrance: start at rest and end FloatPixels below.
-            var fromPoint = new bwVarPoint("RawXPos", eValueType.FormulaSetting, "RawYPos", eValueType.FormulaSetting, "0",
-                eValueType.Relational, "0", eValueType.Relational, "1", eValueType.Relational, "1",
-                eValueType.Relational);
-            var toPoint = new bwVarPoint("RawXPos", eValueType.FormulaSetting, "RawYPos", eValueType.FormulaSetting, "0",
-                eValueType.Exact, FloatPixels.ToString(CultureInfo.InvariantCulture), eValueType.Exact, "1",
-                eValueType.Relational, "1", eValueType.Relational);
+            var fromPoint = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0",
+                eValueType.num, "0", eValueType.num, "1", eValueType.num, "1",
+                eValueType.num);
+            var toPoint = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0",
+                eValueType.num, FloatPixels.ToString(CultureInfo.InvariantCulture), eValueType.num, "1",
+                eValueType.num, "1", eValueType.num);
 
-            tweenPosition.Segments.Add(new bwPositionSegment(fromPoint, toPoint, eSegmentType.Curve));
+            tweenPosition.Segments.Add(new bwPositionSegment(fromPoint, toPoint, eSegmentType.cubic));
         }
 
         #endregion

@@ -42,7 +42,7 @@ namespace Zaldaren.Animations.Internal
             // fill tween
             var tweenB = new bwAnimationTween(duration,duration);
             tweenB.AddColorTween(CreateTweenColor(duration, BlastAnimation.FillColor, false, true, true, 0, 100, 0,
-                0, 0, 0, eEasingType.Exponential, eEasingDirection.InOut));
+                0, 0, 0, eEasingType.exponential, eEasingDirection.easeinout));
 
 
             bwAnimation.Tweens.Add(tweenB);
@@ -52,8 +52,8 @@ namespace Zaldaren.Animations.Internal
 
         private bwTweenScale AddTweenScaleA(TimeSpan duration)
         {
-            return new bwTweenScale(duration, eEasingType.Square,
-                eEasingDirection.In)
+            return new bwTweenScale(duration, eEasingType.square,
+                eEasingDirection.easein)
                 {
                     Segments =
                     {

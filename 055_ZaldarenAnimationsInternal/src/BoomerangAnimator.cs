@@ -55,7 +55,7 @@ namespace Zaldaren.Animations.Internal
             var duration = Animation.Exit ? ExitDurationB : EntranceDurationA;
             // The inner alpha tween always uses ExitDurationB, 80%, which on entrance equals
             // EntranceDurationA, so both lengths agree.
-            return new bwAnimationTween(TimeSpan.Zero, duration) {TweenAlpha = CreateTweenAlpha(ExitDurationB, fromAlpha, toAlpha, eEasingType.Exponential, eEasingDirection.InOut)};
+            return new bwAnimationTween(TimeSpan.Zero, duration) {TweenAlpha = CreateTweenAlpha(ExitDurationB, fromAlpha, toAlpha, eEasingType.exponential, eEasingDirection.easeinout)};
 
         }
         
@@ -75,10 +75,10 @@ namespace Zaldaren.Animations.Internal
             return new bwAnimationTween(TimeSpan.Zero, EntranceDurationA)
             {
                 TweenPosition =
-                    CreateTweenPosition(EntranceDurationA, fromPoint.X, fromPoint.Y, toPoint.X, toPoint.Y, eEasingType.Square, eEasingDirection.In),
-                TweenScale = CreateTweenScale(EntranceDurationA, 100, 100, 5, 100, eEasingType.Exponential, eEasingDirection.InOut, 0),
+                    CreateTweenPosition(EntranceDurationA, fromPoint.X, fromPoint.Y, toPoint.X, toPoint.Y, eEasingType.square, eEasingDirection.easein),
+                TweenScale = CreateTweenScale(EntranceDurationA, 100, 100, 5, 100, eEasingType.exponential, eEasingDirection.easeinout, 0),
                 TweenRotation = CreateTweenRotation(EntranceDurationA, rotateFrom,
-                        (int)animatable.StageGeometry.RotationDegrees, eEasingType.Exponential, eEasingDirection.InOut)
+                        (int)animatable.StageGeometry.RotationDegrees, eEasingType.exponential, eEasingDirection.easeinout)
             };
         }
 
@@ -89,8 +89,8 @@ namespace Zaldaren.Animations.Internal
             return new bwAnimationTween(TimeSpan.Zero, ExitDurationA)
             {
                 TweenPosition =
-                    CreateTweenPosition(ExitDurationA, fromPoint.X, fromPoint.Y, toPoint.X, toPoint.Y, eEasingType.Exponential, eEasingDirection.InOut),
-                TweenScale = CreateTweenScale(ExitDurationA, 100, 100, 5, 100, eEasingType.Exponential, eEasingDirection.InOut, 0)
+                    CreateTweenPosition(ExitDurationA, fromPoint.X, fromPoint.Y, toPoint.X, toPoint.Y, eEasingType.exponential, eEasingDirection.easeinout),
+                TweenScale = CreateTweenScale(ExitDurationA, 100, 100, 5, 100, eEasingType.exponential, eEasingDirection.easeinout, 0)
             };
         }
 
@@ -104,7 +104,7 @@ namespace Zaldaren.Animations.Internal
             return new bwAnimationTween(EntranceDurationA, EntranceDurationB)
             {
                 TweenPosition =
-                    CreateTweenPosition(EntranceDurationB, fromPoint.X, fromPoint.Y, fromPoint.X, fromPoint.Y, eEasingType.Exponential, eEasingDirection.InOut)
+                    CreateTweenPosition(EntranceDurationB, fromPoint.X, fromPoint.Y, fromPoint.X, fromPoint.Y, eEasingType.exponential, eEasingDirection.easeinout)
             };
         }
 
@@ -122,8 +122,8 @@ namespace Zaldaren.Animations.Internal
             return new bwAnimationTween(EntranceDurationA + EntranceDurationB, EntranceDurationC)
             {
                 TweenPosition =
-                    CreateTweenPosition(EntranceDurationC, fromPoint.X, fromPoint.Y, toPoint.X, toPoint.Y, eEasingType.Exponential, eEasingDirection.InOut),
-                TweenScale = CreateTweenScale(EntranceDurationC, 5, 100, 100, 100, eEasingType.Exponential, eEasingDirection.InOut, 0)
+                    CreateTweenPosition(EntranceDurationC, fromPoint.X, fromPoint.Y, toPoint.X, toPoint.Y, eEasingType.exponential, eEasingDirection.easeinout),
+                TweenScale = CreateTweenScale(EntranceDurationC, 5, 100, 100, 100, eEasingType.exponential, eEasingDirection.easeinout, 0)
             };
         }
 
@@ -138,9 +138,9 @@ namespace Zaldaren.Animations.Internal
             return new bwAnimationTween(ExitDurationA, ExitDurationB)
             {
                 TweenPosition =
-                    CreateTweenPosition(ExitDurationB, fromPoint.X, fromPoint.Y, toPoint.X, toPoint.Y, eEasingType.Square, eEasingDirection.In),
-                TweenScale = CreateTweenScale(ExitDurationB, 5, 100, 100, 100, eEasingType.Exponential, eEasingDirection.InOut, 0),
-                TweenRotation = CreateTweenRotation(ExitDurationB, (int)animatable.StageGeometry.RotationDegrees, rotateTo, eEasingType.Exponential, eEasingDirection.InOut)
+                    CreateTweenPosition(ExitDurationB, fromPoint.X, fromPoint.Y, toPoint.X, toPoint.Y, eEasingType.square, eEasingDirection.easein),
+                TweenScale = CreateTweenScale(ExitDurationB, 5, 100, 100, 100, eEasingType.exponential, eEasingDirection.easeinout, 0),
+                TweenRotation = CreateTweenRotation(ExitDurationB, (int)animatable.StageGeometry.RotationDegrees, rotateTo, eEasingType.exponential, eEasingDirection.easeinout)
             };
         }
 

@@ -56,7 +56,7 @@ namespace Zaldaren.Animations.Internal
         {
             return new bwAnimationTween(DurationA, DurationB)
             {
-                TweenAlpha = CreateTweenAlpha(DurationB, 100, 0, eEasingType.Exponential, eEasingDirection.InOut)
+                TweenAlpha = CreateTweenAlpha(DurationB, 100, 0, eEasingType.exponential, eEasingDirection.easeinout)
 
             };
         }
@@ -83,12 +83,12 @@ namespace Zaldaren.Animations.Internal
             // Relative target 155, 200, the exit origin offset with 20 extra on Y, so the object
             // drops a little further below its rest.
             var toPoint = new PointF(155, 200);
-            return CreateRelativeTweenPosition(timespan, fromPoint.X, fromPoint.Y, toPoint.X, toPoint.Y,eEasingType.Exponential, eEasingDirection.InOut);
+            return CreateRelativeTweenPosition(timespan, fromPoint.X, fromPoint.Y, toPoint.X, toPoint.Y,eEasingType.exponential, eEasingDirection.easeinout);
         }
 
         private bwTweenPosition GetTweenPosition(IAnimatable animatable, TimeSpan timespan)
         {
-            var tween = new bwTweenPosition(timespan, eEasingType.Exponential, eEasingDirection.In);
+            var tween = new bwTweenPosition(timespan, eEasingType.exponential, eEasingDirection.easein);
             AddPointsToTween(GetPoints(animatable,155f, 180, 4), tween);
             return tween;
         }
@@ -149,8 +149,8 @@ namespace Zaldaren.Animations.Internal
 
             foreach (var beizerPoint in beizerPoints)
             {
-                points.Add(new bwVarPoint("RawXPos", eValueType.FormulaSetting, "RawYPos", eValueType.FormulaSetting, beizerPoint.X.ToString(CultureInfo.InvariantCulture),
-                         eValueType.Exact, beizerPoint.Y.ToString(CultureInfo.InvariantCulture), eValueType.Exact, "1", eValueType.Relational, "1", eValueType.Relational));
+                points.Add(new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, beizerPoint.X.ToString(CultureInfo.InvariantCulture),
+                         eValueType.num, beizerPoint.Y.ToString(CultureInfo.InvariantCulture), eValueType.num, "1", eValueType.num, "1", eValueType.num));
             }
         }
 
@@ -158,7 +158,7 @@ namespace Zaldaren.Animations.Internal
         {
             for (int i = 0; i < points.Count - 1; i++)
             {
-                positionTween.Segments.Add(new bwPositionSegment(points[i], points[i + 1], eSegmentType.Curve));
+                positionTween.Segments.Add(new bwPositionSegment(points[i], points[i + 1], eSegmentType.cubic));
             }
         }
 

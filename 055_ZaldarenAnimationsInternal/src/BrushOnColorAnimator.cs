@@ -11,7 +11,7 @@ namespace Zaldaren.Animations.Internal
     {
         protected override bwTweenColor AddTweenColor()
         {
-            return new bwTweenColor(0, eEasingType.Exponential, eEasingDirection.InOut,EmphasisAnimation.ChangeBorderColor,EmphasisAnimation.ChangeFillColor,true)
+            return new bwTweenColor(0, eEasingType.exponential, eEasingDirection.easeinout,EmphasisAnimation.ChangeBorderColor,EmphasisAnimation.ChangeFillColor,true)
             {
                 Text = true,
                 Segments =

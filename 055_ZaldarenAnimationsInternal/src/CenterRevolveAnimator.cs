@@ -77,7 +77,7 @@ internal sealed class CenterRevolveAnimator : Animator
             tweenStartTime,
             dur)
         {
-            TweenAlpha = this.CreateTweenAlpha(dur, 100, 0, eEasingType.Exponential, eEasingDirection.InOut),
+            TweenAlpha = this.CreateTweenAlpha(dur, 100, 0, eEasingType.exponential, eEasingDirection.easeinout),
         };
 
         animation.Tweens.Add(tween2);
@@ -87,7 +87,7 @@ internal sealed class CenterRevolveAnimator : Animator
 
     protected override bwTweenPosition AddTweenPosition(IAnimatable animatable)
     {
-        var tweenPosition = new bwTweenPosition(this.PercentageOfDuration(70), eEasingType.Cubic, eEasingDirection.Out);
+        var tweenPosition = new bwTweenPosition(this.PercentageOfDuration(70), eEasingType.cubic, eEasingDirection.easeout);
 
         var x1 = animatable.StageGeometry.RotatedOrigin.X;
         // Entrance starts from the bottom of the ellipse (origin plus twice the radius); exit
@@ -131,7 +131,7 @@ internal sealed class CenterRevolveAnimator : Animator
     {
         var tween = new bwAnimationTween(TimeSpan.Zero, this.PercentageOfDuration(30));
 
-        var tweenPosition = new bwTweenPosition(this.PercentageOfDuration(30), eEasingType.Exponential, eEasingDirection.Out);
+        var tweenPosition = new bwTweenPosition(this.PercentageOfDuration(30), eEasingType.exponential, eEasingDirection.easeout);
 
         var hiddenPoint = animatable.StageGeometry.RotatedOrigin.Y + (RadiusHeight * 2);
         var point = animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X, hiddenPoint);
@@ -142,7 +142,7 @@ internal sealed class CenterRevolveAnimator : Animator
         tween.TweenPosition = tweenPosition;
         // The fade-in takes only the first 10% of the duration, so the object is fully visible
         // before the revolve starts at 30%.
-        tween.TweenAlpha = this.CreateTweenAlpha(this.PercentageOfDuration(10), 0, 100, eEasingType.Exponential, eEasingDirection.Out);
+        tween.TweenAlpha = this.CreateTweenAlpha(this.PercentageOfDuration(10), 0, 100, eEasingType.exponential, eEasingDirection.easeout);
 
         return tween;
     }

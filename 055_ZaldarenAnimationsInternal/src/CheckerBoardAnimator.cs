@@ -34,7 +34,7 @@ internal sealed class CheckerBoardAnimator : DirectionAnimator
             ? eMaskEffectType.Hide
             : eMaskEffectType.Show;
 
-        return new bwTweenMask(this.Duration, eEasingType.Exponential, eEasingDirection.Out, this.eMaskType, effectType)
+        return new bwTweenMask(this.Duration, eEasingType.exponential, eEasingDirection.easeout, this.eMaskType, effectType)
         {
             Settings = { new bwMaskSetting(this.eMaskSettingName, this.eMaskSettingValue) },
         };

@@ -34,8 +34,8 @@ internal sealed class ColorPulseAnimator : Animator
             endHue: 0,
             startLuminosity: 0,
             endLuminosity: 0,
-            eEasingType.Exponential,
-            eEasingDirection.In);
+            eEasingType.exponential,
+            eEasingDirection.easein);
 
         // Text is set even though changeTextColor is false, so the text follows the pulse along
         // with the fill.
@@ -58,8 +58,8 @@ internal sealed class ColorPulseAnimator : Animator
             endHue: 0,
             startLuminosity: 0,
             endLuminosity: 0,
-            eEasingType.Exponential,
-            eEasingDirection.Out);
+            eEasingType.exponential,
+            eEasingDirection.easeout);
 
         color.Text = true;
         // ResetBefore lets the second half start again from the pulse colour, so saturation runs 0

@@ -17,7 +17,7 @@ internal sealed class ColorWaveAnimator : EmphasisAnimator
 
         // The 1 ms tween applies the emphasis colour almost at once to the selected parts; the
         // second tween then eases only the text over the whole duration.
-        var tween = new bwTweenColor(TimeSpan.FromMilliseconds(1), eEasingType.Exponential, eEasingDirection.Out, this.EmphasisAnimation.ChangeBorderColor, this.EmphasisAnimation.ChangeFillColor, this.EmphasisAnimation.ChangeTextColor)
+        var tween = new bwTweenColor(TimeSpan.FromMilliseconds(1), eEasingType.exponential, eEasingDirection.easeout, this.EmphasisAnimation.ChangeBorderColor, this.EmphasisAnimation.ChangeFillColor, this.EmphasisAnimation.ChangeTextColor)
         {
             Text = false,
         };
@@ -25,7 +25,7 @@ internal sealed class ColorWaveAnimator : EmphasisAnimator
         tween.Segments.Add(new bwColorSegment(this.EmphasisAnimation.Color, 100, 100));
         list.Add(tween);
 
-        tween = new bwTweenColor(this.Duration, eEasingType.Exponential, eEasingDirection.Out, false, false, this.EmphasisAnimation.ChangeTextColor)
+        tween = new bwTweenColor(this.Duration, eEasingType.exponential, eEasingDirection.easeout, false, false, this.EmphasisAnimation.ChangeTextColor)
         {
             Text = true,
         };

@@ -43,17 +43,17 @@ internal sealed class ComplementaryAnimator : Animator
     {
         var list = new List<bwTweenColor>();
 
-        var tween = new bwTweenColor(this.TimeSpan, eEasingType.Exponential, eEasingDirection.Out, false, true, false);
+        var tween = new bwTweenColor(this.TimeSpan, eEasingType.exponential, eEasingDirection.easeout, false, true, false);
 
         tween.Segments.Add(new bwColorSegment(this.ComplementaryFillColor, 0, 100));
         list.Add(tween);
 
-        tween = new bwTweenColor(this.TimeSpan, eEasingType.Exponential, eEasingDirection.Out, true, false, false);
+        tween = new bwTweenColor(this.TimeSpan, eEasingType.exponential, eEasingDirection.easeout, true, false, false);
 
         tween.Segments.Add(new bwColorSegment(this.ComplementaryBorderColor, 0, 100));
         list.Add(tween);
 
-        tween = new bwTweenColor(this.Duration, eEasingType.Exponential, eEasingDirection.Out, false, false, true);
+        tween = new bwTweenColor(this.Duration, eEasingType.exponential, eEasingDirection.easeout, false, false, true);
         tween.Segments.Add(new bwColorSegment(this.ComplementaryTextColor, 0, 100));
         list.Add(tween);
 

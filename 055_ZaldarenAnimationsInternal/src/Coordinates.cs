@@ -1,7 +1,6 @@
 namespace Zaldaren.Animations.Internal;
 
 using System.Drawing;
-using Zaldaren.Animations.Common;
 using Zaldaren.Bridgewater.Player.Animations;
 using Zaldaren.Bridgewater.Player.Objects;
 
@@ -65,7 +64,7 @@ internal class Coordinates : ICoordinates
     /// </summary>
     private bwVarPoint CreateBwVarPoint(PointF point, bool relative) =>
         relative
-        ? new bwVarPoint("RawXPos", eValueType.Variable, "RawYPos", eValueType.Variable, point.X.ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.Numeric, point.Y.ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.Numeric, "1", eValueType.Numeric, "1", eValueType.Numeric)
+        ? new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, point.X.ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.num, point.Y.ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.num, "1", eValueType.num, "1", eValueType.num)
         : new bwVarPoint(point.X, point.Y);
 
     // Disallow.

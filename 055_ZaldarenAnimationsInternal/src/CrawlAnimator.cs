@@ -14,7 +14,7 @@ internal sealed class CrawlAnimator : DirectionAnimator
     /// Moves along the direction over the full duration, with no fade.
     /// </summary>
     protected override bwTweenPosition AddTweenPosition(IAnimatable animatable) =>
-        this.GetTweenPosition(animatable, this.Duration, eEasingType.Exponential, eEasingDirection.Out);
+        this.GetTweenPosition(animatable, this.Duration, eEasingType.exponential, eEasingDirection.easeout);
 
     protected override bool ShouldFade => false;
 }

@@ -13,7 +13,7 @@ internal sealed class CreditsAnimator : Animator
 
     protected override bwTweenPosition AddTweenPosition(IAnimatable animatable)
     {
-        var tweenPosition = new bwTweenPosition(this.Duration, eEasingType.Exponential, eEasingDirection.Out);
+        var tweenPosition = new bwTweenPosition(this.Duration, eEasingType.exponential, eEasingDirection.easeout);
 
         if (this.Animation.Exit)
         {

@@ -23,7 +23,7 @@ internal sealed class DarkenAnimator : Animator
     }
 
     private bwTweenColor AddTweenColorText() =>
-        new bwTweenColor(this.Duration, eEasingType.Exponential, eEasingDirection.Out, false, false, true)
+        new bwTweenColor(this.Duration, eEasingType.exponential, eEasingDirection.easeout, false, false, true)
         {
             Segments = { new bwColorSegment(Color.Empty, 0, 0, 0, -50, 0, 0) },
         };
@@ -33,7 +33,7 @@ internal sealed class DarkenAnimator : Animator
     /// carries only relative shifts, not a target colour.
     /// </summary>
     protected override bwTweenColor AddTweenColor() =>
-        new bwTweenColor(this.Duration, eEasingType.Exponential, eEasingDirection.Out, true, true, false)
+        new bwTweenColor(this.Duration, eEasingType.exponential, eEasingDirection.easeout, true, true, false)
         {
             Segments = { new bwColorSegment(Color.Empty, 0, 0, -65, -65, 0, 0) },
         };

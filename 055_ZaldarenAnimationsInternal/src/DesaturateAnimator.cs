@@ -17,7 +17,7 @@ internal sealed class DesaturateAnimator : Animator
     }
 
     protected override bwTweenColor AddTweenColor() =>
-        new bwTweenColor(this.Duration, eEasingType.Exponential, eEasingDirection.In, true, true, false)
+        new bwTweenColor(this.Duration, eEasingType.exponential, eEasingDirection.easein, true, true, false)
         {
             Segments = { new bwColorSegment(Color.Empty, 0, 0, 0, 0, 0, EndSaturation) },
         };

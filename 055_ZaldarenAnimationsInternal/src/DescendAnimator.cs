@@ -16,7 +16,7 @@ internal sealed class DescendAnimator : BaseFloatAnimator
 
     protected override bwTweenPosition AddTweenPosition(IAnimatable animatable)
     {
-        var tweenPosition = new bwTweenPosition(this.Duration, eEasingType.Exponential, eEasingDirection.In);
+        var tweenPosition = new bwTweenPosition(this.Duration, eEasingType.exponential, eEasingDirection.easein);
 
         if (this.Animation.Exit)
         {
@@ -36,8 +36,8 @@ internal sealed class DescendAnimator : BaseFloatAnimator
     /// </summary>
     private void CreateAscendTween(bwTweenPosition tweenPosition, IAnimatable animatable)
     {
-        var start = new bwVarPoint("RawXPos", eValueType.Variable, "RawYPos", eValueType.Variable, "0", eValueType.Numeric, "0", eValueType.Numeric, "1", eValueType.Numeric, "1", eValueType.Numeric);
-        var end = new bwVarPoint("RawXPos", eValueType.Variable, "RawYPos", eValueType.Variable, "0", eValueType.Pixels, (-FloatPixels).ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.Pixels, "1", eValueType.Numeric, "1", eValueType.Numeric);
+        var start = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.num, "0", eValueType.num, "1", eValueType.num, "1", eValueType.num);
+        var end = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.num, (-FloatPixels).ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.num, "1", eValueType.num, "1", eValueType.num);
 
         tweenPosition.Segments.Add(new bwPositionSegment(end, start));
     }
@@ -47,8 +47,8 @@ internal sealed class DescendAnimator : BaseFloatAnimator
     /// </summary>
     private void CreateDescendTween(bwTweenPosition tweenPosition, IAnimatable animatable)
     {
-        var start = new bwVarPoint("RawXPos", eValueType.Variable, "RawYPos", eValueType.Variable, "0", eValueType.Numeric, "0", eValueType.Numeric, "1", eValueType.Numeric, "1", eValueType.Numeric);
-        var end = new bwVarPoint("RawXPos", eValueType.Variable, "RawYPos", eValueType.Variable, "0", eValueType.Pixels, (-FloatPixels).ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.Pixels, "1", eValueType.Numeric, "1", eValueType.Numeric);
+        var start = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.num, "0", eValueType.num, "1", eValueType.num, "1", eValueType.num);
+        var end = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.num, (-FloatPixels).ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.num, "1", eValueType.num, "1", eValueType.num);
         tweenPosition.Segments.Add(new bwPositionSegment(start, end));
     }
 }

@@ -16,7 +16,7 @@ namespace Zaldaren.Animations.Internal
         {
             // The timeSpan, easingType and easingDirection arguments are ignored; every tween uses
             // Duration with a circular ease-out.
-            var tweenPosition = new bwTweenPosition(Duration, eEasingType.Circle, eEasingDirection.Out);
+            var tweenPosition = new bwTweenPosition(Duration, eEasingType.circular, eEasingDirection.easeout);
             if (Animation.Exit)
             {
                 // An exit runs the entrance path in reverse: from the resting position out to the
@@ -37,7 +37,7 @@ namespace Zaldaren.Animations.Internal
             // (or half its size past, see GetStartPointF).
             tweenPosition.Segments.Add(new bwPositionSegment(
                 GetStartPoint(animatable, DirectionAnimation.Direction, false), 
-                GetEndPoint(animatable), eSegmentType.Line));
+                GetEndPoint(animatable), eSegmentType.line));
 
         }
 
@@ -45,7 +45,7 @@ namespace Zaldaren.Animations.Internal
         {
             tweenPosition.Segments.Add(new bwPositionSegment(
                 GetEndPoint(animatable), 
-                GetStartPoint(animatable, DirectionAnimation.Direction, true), eSegmentType.Line));
+                GetStartPoint(animatable, DirectionAnimation.Direction, true), eSegmentType.line));
         }
 
         /// <summary>

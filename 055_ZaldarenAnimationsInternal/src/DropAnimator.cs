@@ -21,13 +21,13 @@ namespace Zaldaren.Animations.Internal
 
         private bwTweenPosition CreateEntranceTweenPosition1(TimeSpan duration, IAnimatable animatable)
         {
-            return new bwTweenPosition(duration, eEasingType.Ease, eEasingDirection.In)
+            return new bwTweenPosition(duration, eEasingType.ease, eEasingDirection.easein)
             {
                 Segments = {
                     new bwPositionSegment(
                         DirectionAnimator.GetStartPoint(animatable, Direction.Top, true, (int)animatable.LocalGeometry.BoundingBox.Height),
                         DirectionAnimator.GetEndPoint(animatable),
-                        eSegmentType.Line)
+                        eSegmentType.line)
                 }
             };
 
@@ -38,10 +38,10 @@ namespace Zaldaren.Animations.Internal
             PointF startPosition = animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X,
                 animatable.StageGeometry.RotatedOrigin.Y - OffsetBounce);
 
-            return new bwTweenPosition(duration, eEasingType.Circle, eEasingDirection.In)
+            return new bwTweenPosition(duration, eEasingType.circular, eEasingDirection.easein)
             {
                 Segments = {
-                    new bwPositionSegment(DirectionAnimator.GetEndPoint(animatable), new bwVarPoint(startPosition.X, startPosition.Y), eSegmentType.Line)
+                    new bwPositionSegment(DirectionAnimator.GetEndPoint(animatable), new bwVarPoint(startPosition.X, startPosition.Y), eSegmentType.line)
                 }
             };
 
@@ -52,10 +52,10 @@ namespace Zaldaren.Animations.Internal
             PointF startPosition = animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X,
                 animatable.StageGeometry.RotatedOrigin.Y - OffsetBounce);
 
-            return new bwTweenPosition(duration, eEasingType.Circle, eEasingDirection.In)
+            return new bwTweenPosition(duration, eEasingType.circular, eEasingDirection.easein)
             {
                 Segments = {
-                    new bwPositionSegment(new bwVarPoint(startPosition.X, startPosition.Y), DirectionAnimator.GetEndPoint(animatable), eSegmentType.Line)
+                    new bwPositionSegment(new bwVarPoint(startPosition.X, startPosition.Y), DirectionAnimator.GetEndPoint(animatable), eSegmentType.line)
                 }
             };
 
@@ -63,7 +63,7 @@ namespace Zaldaren.Animations.Internal
 
         private bwTweenRotation CreateEntranceTweenRotation(TimeSpan timeSpan, int startAngle, int endAngle)
         {
-            return new bwTweenRotation(timeSpan, eEasingType.Circle, eEasingDirection.Out)
+            return new bwTweenRotation(timeSpan, eEasingType.circular, eEasingDirection.easeout)
             {
                 Segments = { CreateRelativeBwRotationSegment(startAngle,endAngle) }
             };
@@ -71,13 +71,13 @@ namespace Zaldaren.Animations.Internal
 
         private bwTweenPosition CreateExitTweenPosition(TimeSpan duration, IAnimatable animatable)
         {
-            return new bwTweenPosition(duration, eEasingType.Circle, eEasingDirection.Out)
+            return new bwTweenPosition(duration, eEasingType.circular, eEasingDirection.easeout)
             {
                 Segments = {
                     new bwPositionSegment(
                         DirectionAnimator.GetEndPoint(animatable),
                         DirectionAnimator.GetStartPoint(animatable, Direction.Bottom, true),
-                        eSegmentType.Line)
+                        eSegmentType.line)
                 }
             };
 
@@ -104,7 +104,7 @@ namespace Zaldaren.Animations.Internal
             // stage. For a 1000 ms duration this tween runs 999-1000 ms.
             bwTween = new bwAnimationTween(Duration - TimeSpan.FromMilliseconds(1), TimeSpan.FromMilliseconds(1))
             {
-                TweenAlpha = CreateTweenAlpha(TimeSpan.FromMilliseconds(1), 100, 0, eEasingType.Circle, eEasingDirection.Out)
+                TweenAlpha = CreateTweenAlpha(TimeSpan.FromMilliseconds(1), 100, 0, eEasingType.circular, eEasingDirection.easeout)
             };
             list.Add(bwTween);
 

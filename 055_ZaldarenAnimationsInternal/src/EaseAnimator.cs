@@ -15,7 +15,7 @@ namespace Zaldaren.Animations.Internal
             // the position tween runs.
             if (animatable.AllowFullMaskUsage && !Animation.Exit)
             {
-                var tween = new bwTweenMask(Duration, eEasingType.Circle, eEasingDirection.Out, eMaskType.MaskLogoTextSingle, eMaskEffectType.FillBlockLeft);
+                var tween = new bwTweenMask(Duration, eEasingType.circular, eEasingDirection.easeout, eMaskType.MaskLogoTextSingle, eMaskEffectType.FillBlockLeft);
                 tween.Settings.Add(new bwMaskSetting(eMaskSettingName.MaskLogoTextEffectValue, eMaskSettingValue.MaskTutorialNormalTextLength));
                 return tween;
             }
@@ -36,13 +36,13 @@ namespace Zaldaren.Animations.Internal
                 : animatable.StageGeometry.RotatedOrigin.X;
             var start = animatable.TransformStagePointToLocalPoint(horizontal1, animatable.StageGeometry.RotatedOrigin.Y);
             var end = animatable.TransformStagePointToLocalPoint(horizontal2, animatable.StageGeometry.RotatedOrigin.Y);
-            return new bwTweenPosition(Duration, eEasingType.Circle, Animation.Exit ? eEasingDirection.InOut : eEasingDirection.In)
+            return new bwTweenPosition(Duration, eEasingType.circular, Animation.Exit ? eEasingDirection.easeinout : eEasingDirection.easein)
             {
                 Segments = {
                     new bwPositionSegment(
                         new bwVarPoint(start.X, start.Y,0.0f, 0.0f, 1f, 1f),
                         new bwVarPoint(end.X, end.Y,0.0f, 0.0f, 1f, 1f),
-                        eSegmentType.Line)
+                        eSegmentType.line)
                 }
             };
         }

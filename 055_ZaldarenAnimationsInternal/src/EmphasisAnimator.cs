@@ -14,7 +14,7 @@ namespace Zaldaren.Animations.Internal
         /// </summary>
         protected override bwTweenColor AddTweenColor()
         {
-            return new bwTweenColor(Duration, eEasingType.Circle, eEasingDirection.Out, EmphasisAnimation.ChangeBorderColor, EmphasisAnimation.ChangeFillColor, EmphasisAnimation.ChangeTextColor)
+            return new bwTweenColor(Duration, eEasingType.circular, eEasingDirection.easeout, EmphasisAnimation.ChangeBorderColor, EmphasisAnimation.ChangeFillColor, EmphasisAnimation.ChangeTextColor)
             {
                 // This is the TEXT Color
                 Text = EmphasisAnimation.ChangeTextColor,

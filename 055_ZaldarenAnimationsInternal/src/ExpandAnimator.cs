@@ -12,7 +12,7 @@ namespace Zaldaren.Animations.Internal
 
         protected override bwTweenScale AddTweenScale(IAnimatable animatable)
         {
-            return new bwTweenScale(Duration, eEasingType.Circle, eEasingDirection.InOut)
+            return new bwTweenScale(Duration, eEasingType.circular, eEasingDirection.easeinout)
             {
                 UseGlobalAxes = true,
                 Segments = {

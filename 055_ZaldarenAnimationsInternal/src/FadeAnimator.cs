@@ -10,8 +10,8 @@ namespace Zaldaren.Animations.Internal
         {
             // Entrance eases in from transparent; exit eases in and out to transparent.
             if (!Animation.Exit)
-                return CreateTweenAlpha(Duration, 0, 100, eEasingType.Circle, eEasingDirection.In);
-            return CreateTweenAlpha(Duration, 100, 0, eEasingType.Circle, eEasingDirection.InOut);
+                return CreateTweenAlpha(Duration, 0, 100, eEasingType.circular, eEasingDirection.easein);
+            return CreateTweenAlpha(Duration, 100, 0, eEasingType.circular, eEasingDirection.easeinout);
         }
 
         public FadeAnimator(IAnimation animation) : base(animation)

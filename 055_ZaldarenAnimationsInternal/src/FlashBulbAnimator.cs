@@ -36,13 +36,13 @@ namespace Zaldaren.Animations.Internal
             // The value is 1 ms, despite the variable name.
             var fiveMs = TimeSpan.FromMilliseconds(1);
             var blankTween = new bwAnimationTween(TimeSpan.Zero, fiveMs);
-            var blankColor = new bwTweenColor(fiveMs,eEasingType.Circle, eEasingDirection.Out,true,true,true) { };
+            var blankColor = new bwTweenColor(fiveMs,eEasingType.circular, eEasingDirection.easeout,true,true,true) { };
             blankColor.Segments.Add(new bwColorSegment(Color.White, 0, 0, 0, 100, 0, 0));
             blankTween.AddColorTween(blankColor);
             bwAnimation.Tweens.Add(blankTween);
 
             var fadeInTween = new bwAnimationTween(backDuration, frontDuration);
-            var fadeInColor = new bwTweenColor(frontDuration, eEasingType.Circle, eEasingDirection.Out,true,true,true) { };
+            var fadeInColor = new bwTweenColor(frontDuration, eEasingType.circular, eEasingDirection.easeout,true,true,true) { };
             fadeInColor.Segments.Add(new bwColorSegment(Color.White, 0, 0, 100, 0, 0, 0));
             fadeInTween.AddColorTween(fadeInColor);
             bwAnimation.Tweens.Add(fadeInTween);

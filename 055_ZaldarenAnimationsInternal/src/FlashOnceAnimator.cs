@@ -22,7 +22,7 @@ namespace Zaldaren.Animations.Internal
         {
             // Each alpha step lasts 1 ms, making the change effectively instant at the tween's
             // start time.
-            return new bwTweenAlpha(1, eEasingType.Circle, eEasingDirection.Out)
+            return new bwTweenAlpha(1, eEasingType.circular, eEasingDirection.easeout)
             {
                 Segments =
                 {

@@ -50,11 +50,11 @@ namespace Zaldaren.Animations.Internal
             var animationTween = new bwAnimationTween(TimeSpan.Zero, Duration)
             {
                 TweenPosition = CreateTweenPosition(Duration, endPoint.X, endPoint.Y, startPoint.X, startPoint.Y,
-                    eEasingType.Linear, eEasingDirection.None),
+                    eEasingType.linear, eEasingDirection.none),
                 TweenScale = CreateMultiTweenScale(),
                 TweenSkew = CreateMultiTweenSkew(PercentageOfDuration(70), animatable),
                 TweenRotation = CreateTweenRotation(PercentageOfDuration(70), (int)animatable.StageGeometry.RotationDegrees, rotation,
-                    eEasingType.Linear, eEasingDirection.None)
+                    eEasingType.linear, eEasingDirection.none)
             };
 
             animation.Tweens.Add(animationTween);
@@ -66,7 +66,7 @@ namespace Zaldaren.Animations.Internal
         /// </summary>
         private bwTweenSkew CreateMultiTweenSkew(TimeSpan duration, IAnimatable animatable)
         {
-            return new bwTweenSkew(duration, eEasingType.Linear, eEasingDirection.In,
+            return new bwTweenSkew(duration, eEasingType.linear, eEasingDirection.easein,
                 new bwVarPoint(animatable.StageGeometry.BoundingBox.Width, animatable.StageGeometry.BoundingBox.Height))
             {
                 Segments =
@@ -89,9 +89,9 @@ namespace Zaldaren.Animations.Internal
             var animationTween = new bwAnimationTween(TimeSpan.Zero, Duration)
             {
                 TweenPosition = CreateTweenPosition(Duration, startPoint.X, startPoint.Y, endPoint.X, endPoint.Y,
-                    eEasingType.Linear, eEasingDirection.None),
+                    eEasingType.linear, eEasingDirection.none),
                 TweenRotation = CreateTweenRotation(Duration, rotation, (int)animatable.StageGeometry.RotationDegrees, 
-                    eEasingType.Linear, eEasingDirection.None),
+                    eEasingType.linear, eEasingDirection.none),
                 TweenSkew = AddTweenSkew(animatable)
             };
 
@@ -104,32 +104,32 @@ namespace Zaldaren.Animations.Internal
 
             var animationTweenScale = new bwAnimationTween(TimeSpan.Zero, animationFourthDuration)
             {
-                TweenScale = CreateTweenScale(animationFourthDuration, 100, 100, -5, 80, eEasingType.Linear,
-                    eEasingDirection.In)
+                TweenScale = CreateTweenScale(animationFourthDuration, 100, 100, -5, 80, eEasingType.linear,
+                    eEasingDirection.easein)
             };
 
             animation.Tweens.Add(animationTweenScale);
 
             var tweenScale = new bwAnimationTween(animationFourthDuration, animationFourthDuration)
             {
-                TweenScale = CreateTweenScale(animationFourthDuration, -5, 80, 80, 100, eEasingType.Linear,
-                    eEasingDirection.In)
+                TweenScale = CreateTweenScale(animationFourthDuration, -5, 80, 80, 100, eEasingType.linear,
+                    eEasingDirection.easein)
             };
 
             animation.Tweens.Add(tweenScale);
 
             var tweenScale2 = new bwAnimationTween(PercentageOfDuration(50), animationFourthDuration)
             {
-                TweenScale = CreateTweenScale(animationFourthDuration, 80, 100, -5, 60, eEasingType.Linear,
-                    eEasingDirection.In)
+                TweenScale = CreateTweenScale(animationFourthDuration, 80, 100, -5, 60, eEasingType.linear,
+                    eEasingDirection.easein)
             };
 
             animation.Tweens.Add(tweenScale2);
 
             var tweenScale3 = new bwAnimationTween(PercentageOfDuration(75), animationFourthDuration)
             {
-                TweenScale = CreateTweenScale(animationFourthDuration, -5, 60, 100, 100, eEasingType.Linear,
-                    eEasingDirection.In)
+                TweenScale = CreateTweenScale(animationFourthDuration, -5, 60, 100, 100, eEasingType.linear,
+                    eEasingDirection.easein)
             };
 
             animation.Tweens.Add(tweenScale3);
@@ -139,7 +139,7 @@ namespace Zaldaren.Animations.Internal
         /// Six segments share 70% of the duration; each starts where the previous one ends, so the
         /// chain returns to 100 by 100.
         /// </summary>
-        private bwTweenScale CreateMultiTweenScale(eEasingType easingType = eEasingType.Linear, eEasingDirection easingDirection = eEasingDirection.In)
+        private bwTweenScale CreateMultiTweenScale(eEasingType easingType = eEasingType.linear, eEasingDirection easingDirection = eEasingDirection.easein)
         {
             return new bwTweenScale(PercentageOfDuration(70), easingType, easingDirection)
             {

@@ -54,11 +54,11 @@ namespace Zaldaren.Animations.Internal
                 {
                     TweenPosition = CreateTweenPositionUpExit(animationPercentEighty, animatable),
                     TweenAlpha = CreateTweenAlpha(PercentageOfDuration(60), 100, 0,
-                            eEasingType.Linear, eEasingDirection.In),
+                            eEasingType.linear, eEasingDirection.easein),
                     TweenRotation = CreateTweenRotation(animationPercentEighty,
                         (int)animatable.LocalGeometry.RotationDegrees,
                         (int)animatable.LocalGeometry.RotationDegrees - OffsetRotation,
-                        eEasingType.Linear, eEasingDirection.In)
+                        eEasingType.linear, eEasingDirection.easein)
                 };
 
                 animation.Tweens.Add(animationTweenUp);
@@ -70,11 +70,11 @@ namespace Zaldaren.Animations.Internal
                 {
                     TweenPosition = CreateTweenPositionDown(animationPercentEighty, animatable),
                     TweenAlpha = CreateTweenAlpha(animationPercentEighty, 0, 100,
-                        eEasingType.Linear, eEasingDirection.In),
+                        eEasingType.linear, eEasingDirection.easein),
                     TweenRotation = CreateTweenRotation(animationPercentEighty,
                         (int)animatable.LocalGeometry.RotationDegrees - OffsetRotation,
                         (int)animatable.LocalGeometry.RotationDegrees,
-                        eEasingType.Linear, eEasingDirection.In)
+                        eEasingType.linear, eEasingDirection.easein)
                 };
 
                 animation.Tweens.Add(animationTweenDown);
@@ -105,12 +105,12 @@ namespace Zaldaren.Animations.Internal
                 animatable.StageGeometry.RotatedOrigin.X + EndXOffsetPixels,
                 animatable.StageGeometry.RotatedOrigin.Y + EndYOffsetPixels);
 
-            return new bwTweenPosition(duration, eEasingType.SinusIn, eEasingDirection.Out)
+            return new bwTweenPosition(duration, eEasingType.sine, eEasingDirection.easeout)
             {
                 Segments =
                 {
                     new bwPositionSegment(new bwVarPoint(fromPoint.X, fromPoint.Y),
-                        new bwVarPoint(toPoint.X, toPoint.Y), eSegmentType.Relative)
+                        new bwVarPoint(toPoint.X, toPoint.Y), eSegmentType.line)
                 }
             };
         }
@@ -123,12 +123,12 @@ namespace Zaldaren.Animations.Internal
                 animatable.StageGeometry.RotatedOrigin.X + EndXOffsetPixels,
                 animatable.StageGeometry.RotatedOrigin.Y + EndYOffsetPixels);
 
-            return new bwTweenPosition(duration, eEasingType.SinusIn, eEasingDirection.Out)
+            return new bwTweenPosition(duration, eEasingType.sine, eEasingDirection.easeout)
             {
                 Segments =
                 {
                     new bwPositionSegment(new bwVarPoint(fromPoint.X, fromPoint.Y),
-                        new bwVarPoint(toPoint.X, toPoint.Y), eSegmentType.Relative)
+                        new bwVarPoint(toPoint.X, toPoint.Y), eSegmentType.line)
                 }
             };
         }
@@ -142,12 +142,12 @@ namespace Zaldaren.Animations.Internal
                 animatable.StageGeometry.RotatedOrigin.X,
                 animatable.StageGeometry.RotatedOrigin.Y);
 
-            return new bwTweenPosition(duration, eEasingType.SinusIn, eEasingDirection.Out)
+            return new bwTweenPosition(duration, eEasingType.sine, eEasingDirection.easeout)
             {
                 Segments =
                 {
                     new bwPositionSegment(new bwVarPoint(fromPoint.X, fromPoint.Y),
-                        new bwVarPoint(toPoint.X, toPoint.Y), eSegmentType.Relative)
+                        new bwVarPoint(toPoint.X, toPoint.Y), eSegmentType.line)
                 }
             };
         }
@@ -161,12 +161,12 @@ namespace Zaldaren.Animations.Internal
                 animatable.StageGeometry.RotatedOrigin.X + StartXOffsetPixels,
                 animatable.StageGeometry.RotatedOrigin.Y + StartYOffsetPixels);
 
-            return new bwTweenPosition(duration, eEasingType.SinusIn, eEasingDirection.Out)
+            return new bwTweenPosition(duration, eEasingType.sine, eEasingDirection.easeout)
             {
                 Segments =
                 {
                     new bwPositionSegment(new bwVarPoint(fromPoint.X, fromPoint.Y),
-                        new bwVarPoint(toPoint.X, toPoint.Y), eSegmentType.Relative)
+                        new bwVarPoint(toPoint.X, toPoint.Y), eSegmentType.line)
                 }
             };
         }

@@ -159,8 +159,8 @@ namespace Zaldaren.Animations.Internal
 
         private bwPositionSegment GetRelativeFlyOutPositionSegment(IAnimatable animatable, Direction direction)
         {
-            var from = new bwVarPoint("RawXPos", eValueType.Float, "RawYPos", eValueType.Float, "0", eValueType.Constant,
-                "0", eValueType.Constant, "1", eValueType.Constant, "1", eValueType.Constant);
+            var from = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.num,
+                "0", eValueType.num, "1", eValueType.num, "1", eValueType.num);
             var to = GetStartPointF(animatable, direction, true, 5);
 
             // The stage-minus-local bounding box gap is added or subtracted so the offset measured
@@ -174,33 +174,33 @@ namespace Zaldaren.Animations.Internal
                     // Vertical exits fix only Y as a constant and keep X as the per-unit RawXPos,
                     // so each unit moves straight up or down.
                     return new bwPositionSegment(from,
-                        new bwVarPoint("RawXPos", eValueType.Float, to.Y.ToString(CultureInfo.InvariantCulture)
-                        , eValueType.Constant, "0", eValueType.Constant,
-                            "0", eValueType.Constant, "1", eValueType.Constant, "1", eValueType.Constant), eSegmentType.Relative);
+                        new bwVarPoint("RawXPos", eValueType.var, to.Y.ToString(CultureInfo.InvariantCulture)
+                        , eValueType.num, "0", eValueType.num,
+                            "0", eValueType.num, "1", eValueType.num, "1", eValueType.num), eSegmentType.line);
 
                 case Direction.FromBottom:
                 case Direction.ToTop:
                     to.Y = to.Y - (animatable.StageGeometry.BoundingBox.Top - animatable.LocalGeometry.BoundingBox.Top);
                     return new bwPositionSegment(from,
-                        new bwVarPoint("RawXPos", eValueType.Float, to.Y.ToString(CultureInfo.InvariantCulture)
-                        , eValueType.Constant, "0", eValueType.Constant,
-                            "0", eValueType.Constant, "1", eValueType.Constant, "1", eValueType.Constant), eSegmentType.Relative);
+                        new bwVarPoint("RawXPos", eValueType.var, to.Y.ToString(CultureInfo.InvariantCulture)
+                        , eValueType.num, "0", eValueType.num,
+                            "0", eValueType.num, "1", eValueType.num, "1", eValueType.num), eSegmentType.line);
 
                 // Only FromLeft and FromRight are handled for horizontal exits; ToLeft and ToRight
                 // fall through to the plain segment at the end with no correction.
                 case Direction.FromLeft:
                     to.X = to.X - (animatable.StageGeometry.BoundingBox.Left - animatable.LocalGeometry.BoundingBox.Left);
                     return new bwPositionSegment(from,
-                        new bwVarPoint(to.X.ToString(CultureInfo.InvariantCulture), eValueType.Constant, "RawYPos", eValueType.Float
-                        , "0", eValueType.Constant,
-                            "0", eValueType.Constant, "1", eValueType.Constant, "1", eValueType.Constant), eSegmentType.Relative);
+                        new bwVarPoint(to.X.ToString(CultureInfo.InvariantCulture), eValueType.num, "RawYPos", eValueType.var
+                        , "0", eValueType.num,
+                            "0", eValueType.num, "1", eValueType.num, "1", eValueType.num), eSegmentType.line);
 
                 case Direction.FromRight:
                     to.X = to.X + (animatable.StageGeometry.BoundingBox.Left - animatable.LocalGeometry.BoundingBox.Left);
                     return new bwPositionSegment(from,
-                        new bwVarPoint(to.X.ToString(CultureInfo.InvariantCulture), eValueType.Constant, "RawYPos", eValueType.Float
-                        , "0", eValueType.Constant,
-                            "0", eValueType.Constant, "1", eValueType.Constant, "1", eValueType.Constant), eSegmentType.Relative);
+                        new bwVarPoint(to.X.ToString(CultureInfo.InvariantCulture), eValueType.num, "RawYPos", eValueType.var
+                        , "0", eValueType.num,
+                            "0", eValueType.num, "1", eValueType.num, "1", eValueType.num), eSegmentType.line);
 
                 // Diagonals correct only Y and then share the fixed-point segment below.
                 case Direction.FromTopLeft:
@@ -218,7 +218,7 @@ namespace Zaldaren.Animations.Internal
                     break;
             }
 
-            return new bwPositionSegment(from, new bwVarPoint(to.X, to.Y), eSegmentType.Relative);
+            return new bwPositionSegment(from, new bwVarPoint(to.X, to.Y), eSegmentType.line);
         }
         /// <summary>
         /// Whole and letter exits go from the resting end point to a point past the chosen edge.
@@ -252,7 +252,7 @@ namespace Zaldaren.Animations.Internal
                     break;
             }
 
-            return new bwPositionSegment(from, new bwVarPoint(to.X, to.Y), eSegmentType.Relative);
+            return new bwPositionSegment(from, new bwVarPoint(to.X, to.Y), eSegmentType.line);
         }
         private bwVarPoint GetStartPoint(IAnimatable animatable) 
         {

@@ -25,7 +25,7 @@ namespace Zaldaren.Animations.Internal
             PointF endPoint = DirectionAnimator.GetStartPointF(animatable, Direction.TopLeft, false, 5);
             // Cubic In easing here, against Quintic Out for the exit, so the two directions do not
             // mirror each other in timing.
-            return CreateTweenPosition(Duration, endPoint.X, endPoint.Y, startPoint.X, startPoint.Y, eEasingType.Cubic,eEasingDirection.In);
+            return CreateTweenPosition(Duration, endPoint.X, endPoint.Y, startPoint.X, startPoint.Y, eEasingType.cubic,eEasingDirection.easein);
         }
         private bwTweenPosition CreateExitTweenPosition(IAnimatable animatable)
         {
@@ -33,12 +33,12 @@ namespace Zaldaren.Animations.Internal
             PointF endPointF = DirectionAnimator.GetStartPointF(animatable,Direction.TopLeft,false,5);
             // Only Y moves on exit: X stays at the rotated origin while Y goes from the offset
             // point back to the origin.
-            return CreateTweenPosition(Duration, rotatedOrigin.X, endPointF.Y, rotatedOrigin.X, rotatedOrigin.Y, eEasingType.Quintic, eEasingDirection.Out);
+            return CreateTweenPosition(Duration, rotatedOrigin.X, endPointF.Y, rotatedOrigin.X, rotatedOrigin.Y, eEasingType.quintic, eEasingDirection.easeout);
         }
         protected override bwTweenAlpha AddTweenAlpha()
         {
             if (!ShouldFade) return null;
-            return new bwTweenAlpha(Duration, eEasingType.Cubic, Animation.Exit ? eEasingDirection.InOut : eEasingDirection.In)
+            return new bwTweenAlpha(Duration, eEasingType.cubic, Animation.Exit ? eEasingDirection.easeinout : eEasingDirection.easein)
             {
                 Segments = { Animation.Exit ? new bwAlphaSegment(100, 0) : new bwAlphaSegment(0, 100) }
             };
@@ -50,8 +50,8 @@ namespace Zaldaren.Animations.Internal
         protected override bwTweenScale AddTweenScale(IAnimatable animatable)
         {
             return Animation.Exit
-                  ? CreateTweenScale(Duration, 100, 100, 250, 50, eEasingType.Quintic, eEasingDirection.Out)
-                  : CreateTweenScale(Duration, 250, 0, 100, 100, eEasingType.Quintic, eEasingDirection.In);
+                  ? CreateTweenScale(Duration, 100, 100, 250, 50, eEasingType.quintic, eEasingDirection.easeout)
+                  : CreateTweenScale(Duration, 250, 0, 100, 100, eEasingType.quintic, eEasingDirection.easein);
         }
     }
 }

@@ -36,13 +36,13 @@ namespace Zaldaren.Animations.Internal
             PointF _startPoint = animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X - OffsetX - animatable.StageGeometry.BoundingBox.Width / 2, animatable.StageGeometry.RotatedOrigin.Y);
             // Exit moves from the resting origin out to the left point, the reverse of the
             // entrance segment.
-            return new bwTweenPosition(Duration, eEasingType.Quintic, eEasingDirection.Out) { Segments = { CreateBwPositionSegment(_rotatedOrigin.X, _rotatedOrigin.Y, _startPoint.X, _startPoint.Y) } };
+            return new bwTweenPosition(Duration, eEasingType.quintic, eEasingDirection.easeout) { Segments = { CreateBwPositionSegment(_rotatedOrigin.X, _rotatedOrigin.Y, _startPoint.X, _startPoint.Y) } };
         }
         private bwTweenPosition CreateEntranceTweenPosition(IAnimatable animatable)
         {
             PointF _startPoint = animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X - OffsetX - animatable.StageGeometry.BoundingBox.Width / 2, animatable.StageGeometry.RotatedOrigin.Y);
             PointF _rotatedOrigin = animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X, animatable.StageGeometry.RotatedOrigin.Y);
-            return new bwTweenPosition(Duration, eEasingType.Cubic, eEasingDirection.In) { Segments = { CreateBwPositionSegment(_startPoint.X, _startPoint.Y, _rotatedOrigin.X, _rotatedOrigin.Y) } };
+            return new bwTweenPosition(Duration, eEasingType.cubic, eEasingDirection.easein) { Segments = { CreateBwPositionSegment(_startPoint.X, _startPoint.Y, _rotatedOrigin.X, _rotatedOrigin.Y) } };
         }
         /// <summary>
         /// Only width changes, between 0 and 100 percent; height stays at 100 so the object
@@ -51,8 +51,8 @@ namespace Zaldaren.Animations.Internal
         protected override bwTweenScale AddTweenScale(IAnimatable animatable)
         {
             return Animation.Exit
-          ? CreateTweenScale(Duration, 100, 100, 0, 100, eEasingType.Quintic, eEasingDirection.Out)
-          : CreateTweenScale(Duration, 0, 100, 100, 100, eEasingType.Quintic, eEasingDirection.In);
+          ? CreateTweenScale(Duration, 100, 100, 0, 100, eEasingType.quintic, eEasingDirection.easeout)
+          : CreateTweenScale(Duration, 0, 100, 100, 100, eEasingType.quintic, eEasingDirection.easein);
         }
         #endregion
     }

@@ -24,8 +24,8 @@ namespace Zaldaren.Animations.Internal
         protected override bwTweenScale AddTweenScale(IAnimatable animatable)
         {
             return Animation.Exit
-                     ? CreateRelativeTweenScale(Duration, 100, 100, 10, 10, eEasingType.Quintic, eEasingDirection.In)
-                     : CreateRelativeTweenScale(Duration, 10, 10, 100, 100, eEasingType.Quintic, eEasingDirection.In);
+                     ? CreateRelativeTweenScale(Duration, 100, 100, 10, 10, eEasingType.quintic, eEasingDirection.easein)
+                     : CreateRelativeTweenScale(Duration, 10, 10, 100, 100, eEasingType.quintic, eEasingDirection.easein);
         }
         /// <summary>
         /// Rotation is in degrees: exit turns 0 to 90 and entrance undoes 90 back to 0, both with
@@ -34,8 +34,8 @@ namespace Zaldaren.Animations.Internal
         protected override bwTweenRotation AddTweenRotation(IAnimatable animatable)
         {
             return Animation.Exit
-                                 ? CreateRelativeTweenRotation(Duration, 0, 90, eEasingType.Quintic, eEasingDirection.InOut)
-                                 : CreateRelativeTweenRotation(Duration, 90, 0, eEasingType.Quintic, eEasingDirection.InOut);
+                                 ? CreateRelativeTweenRotation(Duration, 0, 90, eEasingType.quintic, eEasingDirection.easeinout)
+                                 : CreateRelativeTweenRotation(Duration, 90, 0, eEasingType.quintic, eEasingDirection.easeinout);
         }
         #endregion
     }

@@ -34,8 +34,8 @@ namespace Zaldaren.Animations.Internal
         protected override bwTweenScale AddTweenScale(IAnimatable animatable)
         {
              return Animation.Exit
-                ? CreateTweenScale(Duration, 100, 100, GrowShrinkAnimation.ScaleX, GrowShrinkAnimation.ScaleY, eEasingType.Quintic, Animation.Exit ? eEasingDirection.Out : eEasingDirection.In,0)
-                : CreateTweenScale(Duration, GrowShrinkAnimation.ScaleX, GrowShrinkAnimation.ScaleY, 100, 100, eEasingType.Quintic, Animation.Exit ? eEasingDirection.Out : eEasingDirection.In, 0);
+                ? CreateTweenScale(Duration, 100, 100, GrowShrinkAnimation.ScaleX, GrowShrinkAnimation.ScaleY, eEasingType.quintic, Animation.Exit ? eEasingDirection.easeout : eEasingDirection.easein,0)
+                : CreateTweenScale(Duration, GrowShrinkAnimation.ScaleX, GrowShrinkAnimation.ScaleY, 100, 100, eEasingType.quintic, Animation.Exit ? eEasingDirection.easeout : eEasingDirection.easein, 0);
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace Zaldaren.Animations.Internal
         /// </summary>
         protected override bwTweenScale AddTweenScale(IAnimatable animatable)
         {
-            return CreateRelativeTweenScale(Duration, 100, 100, GrowShrinkEmphasisAnimation.ScaleX, GrowShrinkEmphasisAnimation.ScaleY, eEasingType.Quintic, eEasingDirection.In);
+            return CreateRelativeTweenScale(Duration, 100, 100, GrowShrinkEmphasisAnimation.ScaleX, GrowShrinkEmphasisAnimation.ScaleY, eEasingType.quintic, eEasingDirection.easein);
         }
         protected override bool ShouldFade
         {

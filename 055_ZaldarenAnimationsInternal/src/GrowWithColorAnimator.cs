@@ -14,7 +14,7 @@ namespace Zaldaren.Animations.Internal
         /// </summary>
         protected override bwTweenScale AddTweenScale(IAnimatable animatable)
         {
-            return new bwTweenScale(Animation.Duration, eEasingType.Quintic, eEasingDirection.InOut) { Segments = { CreateRelativeBwScaleSegment(100,100,150,150, false, true) } };
+            return new bwTweenScale(Animation.Duration, eEasingType.quintic, eEasingDirection.easeinout) { Segments = { CreateRelativeBwScaleSegment(100,100,150,150, false, true) } };
         }
     }
 

@@ -67,7 +67,7 @@ namespace Zaldaren.Animations.Internal
         {
             PointF _rotatedOrigin = animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X, animatable.StageGeometry.RotatedOrigin.Y);
             PointF _startPointF = DirectionAnimator.GetStartPointF(animatable, Direction.TopRight, true, 5);
-            return new bwTweenPosition(duration, eEasingType.Cubic, eEasingDirection.In)
+            return new bwTweenPosition(duration, eEasingType.cubic, eEasingDirection.easein)
             {
                 Segments = { CreateBwPositionSegment(_startPointF.X, _startPointF.Y, _rotatedOrigin.X, _rotatedOrigin.Y) }
             };
@@ -76,7 +76,7 @@ namespace Zaldaren.Animations.Internal
         {
             PointF _rotatedOrigin = animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X, animatable.StageGeometry.RotatedOrigin.Y);
             PointF _startPointF = DirectionAnimator.GetStartPointF(animatable, Direction.TopRight, true, 5);
-            return new bwTweenPosition(duration, eEasingType.Quintic, eEasingDirection.Out)
+            return new bwTweenPosition(duration, eEasingType.quintic, eEasingDirection.easeout)
             {
                 Segments = { CreateBwPositionSegment(_rotatedOrigin.X, _rotatedOrigin.Y, _startPointF.X, _startPointF.Y)}
             };
@@ -86,7 +86,7 @@ namespace Zaldaren.Animations.Internal
         {
             // The skew pivots on the bounding box's bottom-right corner mapped into local space.
             var _startPoint = animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.BoundingBox.Right, animatable.StageGeometry.BoundingBox.Bottom);
-            var _tweenSkew = new bwTweenSkew(duration, eEasingType.Quintic, eEasingDirection.InOut, new bwVarPoint(_startPoint.X, _startPoint.Y, 0, 0, 1, 1)) { UseGlobalAxes = true, Corner = eObjectCorner.Center };
+            var _tweenSkew = new bwTweenSkew(duration, eEasingType.quintic, eEasingDirection.easeinout, new bwVarPoint(_startPoint.X, _startPoint.Y, 0, 0, 1, 1)) { UseGlobalAxes = true, Corner = eObjectCorner.Center };
             // First segment leans to 45 and stretches height to 140; entrance adds a second
             // segment that returns both to rest, exit keeps the lean.
             _tweenSkew.Segments.Add(new bwSkewSegment(0, 0, 0, 0, 45, 0, 0, 0, 100, 100, 100, 140));
@@ -97,7 +97,7 @@ namespace Zaldaren.Animations.Internal
         }
         private bwTweenScale AddTweenScaleA(TimeSpan duration)
         {
-            var _tweenScale = new bwTweenScale(duration, eEasingType.Quintic, eEasingDirection.Out) { UseGlobalAxes = true };
+            var _tweenScale = new bwTweenScale(duration, eEasingType.quintic, eEasingDirection.easeout) { UseGlobalAxes = true };
             // Height stretches to 140 percent; only entrance adds the segment that brings it back
             // to 100.
             _tweenScale.Segments.Add(CreateRelativeBwScaleSegment(100,100,100,140,false,true));

@@ -45,17 +45,17 @@ namespace Zaldaren.Animations.Internal
         {
             // The three booleans pick which part of the object the tween targets; each colour
             // tween here sets a different one.
-            return new bwTweenColor(Duration, eEasingType.Quintic, eEasingDirection.InOut, false, true, false) { Segments = { new bwColorSegment(Color.Empty, 0, 0, 0, EndBrightness, Saturation, Saturation) } };
+            return new bwTweenColor(Duration, eEasingType.quintic, eEasingDirection.easeinout, false, true, false) { Segments = { new bwColorSegment(Color.Empty, 0, 0, 0, EndBrightness, Saturation, Saturation) } };
         }
 
         private bwTweenColor AddTweenColorFrame()
         {
-            return new bwTweenColor(Duration, eEasingType.Quintic, eEasingDirection.InOut, true, false, false) { Segments = { new bwColorSegment(Color.Empty, 0, 0, 0, FrameAdjustment, FrameAdjustment, FrameAdjustment) } };
+            return new bwTweenColor(Duration, eEasingType.quintic, eEasingDirection.easeinout, true, false, false) { Segments = { new bwColorSegment(Color.Empty, 0, 0, 0, FrameAdjustment, FrameAdjustment, FrameAdjustment) } };
         }
 
         private bwTweenColor AddTweenColorText()
         {
-            return new bwTweenColor(Duration, eEasingType.Quintic, eEasingDirection.InOut, false, false, true) { Segments = { new bwColorSegment(Color.Empty, 0, 0, 0, EndBrightness, 0, 0) } };
+            return new bwTweenColor(Duration, eEasingType.quintic, eEasingDirection.easeinout, false, false, true) { Segments = { new bwColorSegment(Color.Empty, 0, 0, 0, EndBrightness, 0, 0) } };
         }
         protected override bool ShouldFade
         {

@@ -22,9 +22,9 @@ namespace Zaldaren.Animations.Internal
             // Each half lasts 50 percent of Duration. Entrance fades in during the first half and
             // exit fades to 10 percent during the second, so each tween has alpha on one side
             // only.
-            var animationTweenA = new bwAnimationTween(TimeSpan.Zero, PercentageOfDuration(50)) { TweenPosition = AddTweenPositionA(animatable), TweenAlpha = Animation.Exit ? null : CreateTweenAlpha(PercentageOfDuration(50), 0, 100, eEasingType.Quintic, eEasingDirection.InOut), TweenScale = AddTweenScaleA(animatable) };
+            var animationTweenA = new bwAnimationTween(TimeSpan.Zero, PercentageOfDuration(50)) { TweenPosition = AddTweenPositionA(animatable), TweenAlpha = Animation.Exit ? null : CreateTweenAlpha(PercentageOfDuration(50), 0, 100, eEasingType.quintic, eEasingDirection.easeinout), TweenScale = AddTweenScaleA(animatable) };
             animation.Tweens.Add(animationTweenA);
-            var animationTweenB = new bwAnimationTween(PercentageOfDuration(50), PercentageOfDuration(50)) { TweenPosition = AddTweenPositionB(animatable), TweenScale = AddTweenScaleB(animatable), TweenAlpha = Animation.Exit ? CreateTweenAlpha(PercentageOfDuration(50), 100, 10, eEasingType.Quintic, eEasingDirection.InOut) : null };
+            var animationTweenB = new bwAnimationTween(PercentageOfDuration(50), PercentageOfDuration(50)) { TweenPosition = AddTweenPositionB(animatable), TweenScale = AddTweenScaleB(animatable), TweenAlpha = Animation.Exit ? CreateTweenAlpha(PercentageOfDuration(50), 100, 10, eEasingType.quintic, eEasingDirection.easeinout) : null };
             animation.Tweens.Add(animationTweenB);
 
             return animation;
@@ -44,18 +44,18 @@ namespace Zaldaren.Animations.Internal
             if (Animation.Exit)
             {
                 _startPointF = animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X, animatable.StageGeometry.RotatedOrigin.Y);
-                return CreateTweenPosition(PercentageOfDuration(50), _startPointF.X, _startPointF.Y, _endPointF.X, _endPointF.Y, eEasingType.Quintic, eEasingDirection.Out);
+                return CreateTweenPosition(PercentageOfDuration(50), _startPointF.X, _startPointF.Y, _endPointF.X, _endPointF.Y, eEasingType.quintic, eEasingDirection.easeout);
             }
             // Start and end are the same point, so on entrance the first half holds the object at
             // the centre while scale and alpha change.
-            return CreateTweenPosition(PercentageOfDuration(50), _startPointF.X, _endPointF.Y, _endPointF.X, _endPointF.Y, eEasingType.Quintic, eEasingDirection.In);
+            return CreateTweenPosition(PercentageOfDuration(50), _startPointF.X, _endPointF.Y, _endPointF.X, _endPointF.Y, eEasingType.quintic, eEasingDirection.easein);
         }
         private bwTweenScale AddTweenScaleA(IAnimatable animatable)
         {
            var _scale = Animation.Exit ? 100 : 10;
            // Scale grows to 200 by 350 in 30 percent of the duration, shorter than the 50 percent
            // tween window that holds it.
-           return CreateTweenScale(PercentageOfDuration(30), _scale, _scale, 200, 350, eEasingType.Cubic, eEasingDirection.Out, 0);
+           return CreateTweenScale(PercentageOfDuration(30), _scale, _scale, 200, 350, eEasingType.cubic, eEasingDirection.easeout, 0);
         }
         private bwTweenPosition AddTweenPositionB(IAnimatable animatable)
         {
@@ -67,10 +67,10 @@ namespace Zaldaren.Animations.Internal
                 // On exit the second half ends horizontally centred, at the box's vertical
                 // midpoint, instead of the rotated origin.
                 _endPointF = animatable.TransformStagePointToLocalPoint((animatable.StageSize.Width - animatable.StageGeometry.BoundingBox.Width) /2, animatable.StageGeometry.BoundingBox.Bottom - (animatable.StageGeometry.BoundingBox.Height / 2));
-                return CreateTweenPosition(PercentageOfDuration(50), _startPointF.X, _startPointF.Y, _endPointF.X, _endPointF.Y, eEasingType.Cubic, eEasingDirection.Out);
+                return CreateTweenPosition(PercentageOfDuration(50), _startPointF.X, _startPointF.Y, _endPointF.X, _endPointF.Y, eEasingType.cubic, eEasingDirection.easeout);
             }
 
-            return CreateTweenPosition(PercentageOfDuration(50), _startPointF.X, _startPointF.Y, _endPointF.X, _endPointF.Y, eEasingType.Cubic, eEasingDirection.In);
+            return CreateTweenPosition(PercentageOfDuration(50), _startPointF.X, _startPointF.Y, _endPointF.X, _endPointF.Y, eEasingType.cubic, eEasingDirection.easein);
         }
 
         private bwTweenScale AddTweenScaleB(IAnimatable animatable)
@@ -78,7 +78,7 @@ namespace Zaldaren.Animations.Internal
              var _scale = Animation.Exit ? 10 : 100;
              // The second half starts from the 200 by 350 size the first half reaches, which keeps
              // the two halves continuous.
-             return CreateTweenScale(PercentageOfDuration(50), 200, 350, _scale, _scale, eEasingType.Cubic, Animation.Exit ? eEasingDirection.Out : eEasingDirection.In, 0);
+             return CreateTweenScale(PercentageOfDuration(50), 200, 350, _scale, _scale, eEasingType.cubic, Animation.Exit ? eEasingDirection.easeout : eEasingDirection.easein, 0);
         }
         #endregion
     }

@@ -144,7 +144,7 @@ namespace Zaldaren.Animations.Internal
             if (eMaskType == eMaskType.Rectangle && !animatable.AllowFullMaskUsage)
                 return null;
             // Exit maps to Reveal and entrance to Conceal.
-            return new bwTweenMask(Duration, eEasingType.Quintic, eEasingDirection.InOut, eMaskType, Animation.Exit ? eMaskEffectType.Reveal : eMaskEffectType.Conceal) { Settings = { new bwMaskSetting(eMaskSettingName, eMaskSettingValue) } };
+            return new bwTweenMask(Duration, eEasingType.quintic, eEasingDirection.easeinout, eMaskType, Animation.Exit ? eMaskEffectType.Reveal : eMaskEffectType.Conceal) { Settings = { new bwMaskSetting(eMaskSettingName, eMaskSettingValue) } };
         }
 
         protected override bool ShouldFade

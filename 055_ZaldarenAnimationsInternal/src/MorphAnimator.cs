@@ -19,7 +19,7 @@ namespace Zaldaren.Animations.Internal
         /// </summary>
         protected override bwTweenMorph AddTweenMorph(IAnimatable animatable)
         {
-            return new bwTweenMorph(Duration, eEasingType.Quintic, eEasingDirection.In);
+            return new bwTweenMorph(Duration, eEasingType.quintic, eEasingDirection.easein);
         }
 
         #endregion

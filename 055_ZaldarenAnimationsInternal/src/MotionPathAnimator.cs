@@ -74,10 +74,10 @@ namespace Zaldaren.Animations.Internal
                     switch (coordinates.CoordinatesType)
                     {
                         case PointSetType.Line:
-                            bwTweenPosition.Segments.Add(new bwPositionSegment(coordinates.AnchorB, coordinates.AnchorA, eSegmentType.Line));
+                            bwTweenPosition.Segments.Add(new bwPositionSegment(coordinates.AnchorB, coordinates.AnchorA, eSegmentType.line));
                             break;
                         case PointSetType.Curve:
-                            bwTweenPosition.Segments.Add(new bwPositionSegment(coordinates.AnchorB, coordinates.ControlB, coordinates.ControlA, coordinates.AnchorA, eSegmentType.Curve));
+                            bwTweenPosition.Segments.Add(new bwPositionSegment(coordinates.AnchorB, coordinates.ControlB, coordinates.ControlA, coordinates.AnchorA, eSegmentType.cubic));
                             break;
                     }
                 }
@@ -88,7 +88,7 @@ namespace Zaldaren.Animations.Internal
                 {
                     // This indexes the first and last sets, so it assumes the path produced at
                     // least one segment.
-                    bwTweenPosition.Segments.Add(new bwPositionSegment(coordinateSets[0].AnchorA, coordinateSets[coordinateSets.Count - 1].AnchorB, eSegmentType.Line));
+                    bwTweenPosition.Segments.Add(new bwPositionSegment(coordinateSets[0].AnchorA, coordinateSets[coordinateSets.Count - 1].AnchorB, eSegmentType.line));
                 }
             }
             else
@@ -98,17 +98,17 @@ namespace Zaldaren.Animations.Internal
                     switch (coordinates.CoordinatesType)
                     {
                         case PointSetType.Line:
-                            bwTweenPosition.Segments.Add(new bwPositionSegment(coordinates.AnchorA, coordinates.AnchorB, eSegmentType.Line));
+                            bwTweenPosition.Segments.Add(new bwPositionSegment(coordinates.AnchorA, coordinates.AnchorB, eSegmentType.line));
                             break;
                         case PointSetType.Curve:
-                            bwTweenPosition.Segments.Add(new bwPositionSegment(coordinates.AnchorA, coordinates.ControlA, coordinates.ControlB, coordinates.AnchorB, eSegmentType.Curve));
+                            bwTweenPosition.Segments.Add(new bwPositionSegment(coordinates.AnchorA, coordinates.ControlA, coordinates.ControlB, coordinates.AnchorB, eSegmentType.cubic));
                             break;
                     }
                 }
 
                 if (ClosePath)
                 {
-                    bwTweenPosition.Segments.Add(new bwPositionSegment(coordinateSets[coordinateSets.Count - 1].AnchorB, coordinateSets[0].AnchorA, eSegmentType.Line));
+                    bwTweenPosition.Segments.Add(new bwPositionSegment(coordinateSets[coordinateSets.Count - 1].AnchorB, coordinateSets[0].AnchorA, eSegmentType.line));
                 }
             }
 

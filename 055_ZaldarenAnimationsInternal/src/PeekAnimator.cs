@@ -69,11 +69,11 @@ namespace Zaldaren.Animations.Internal
                     break;
             }
 
-            return new bwTweenPosition(Duration, eEasingType.Cubic, eEasingDirection.In)
+            return new bwTweenPosition(Duration, eEasingType.cubic, eEasingDirection.easein)
             {
                 Segments =
                 {
-                    new bwPositionSegment(new bwVarPoint(anchorA.X, anchorA.Y), new bwVarPoint(anchorB.X, anchorB.Y), eSegmentType.Line)
+                    new bwPositionSegment(new bwVarPoint(anchorA.X, anchorA.Y), new bwVarPoint(anchorB.X, anchorB.Y), eSegmentType.line)
                 }
             };
         }
@@ -118,11 +118,11 @@ namespace Zaldaren.Animations.Internal
                     break;
             }
 
-            return new bwTweenPosition(Duration, eEasingType.Cubic, eEasingDirection.In)
+            return new bwTweenPosition(Duration, eEasingType.cubic, eEasingDirection.easein)
             {
                 Segments =
                 {
-                    new bwPositionSegment(new bwVarPoint(anchorA.X, anchorA.Y), anchorB, eSegmentType.Line)
+                    new bwPositionSegment(new bwVarPoint(anchorA.X, anchorA.Y), anchorB, eSegmentType.line)
                 }
             };
         }
@@ -165,7 +165,7 @@ namespace Zaldaren.Animations.Internal
         {
             if (animatable.AllowFullMaskUsage)
             {
-                return new bwTweenMask(Duration, eEasingType.Quint, eEasingDirection.InOut, eMaskType.Directional, Animation.Exit ? eMaskEffectType.Hide : eMaskEffectType.Reveal)
+                return new bwTweenMask(Duration, eEasingType.quintic, eEasingDirection.easeinout, eMaskType.Directional, Animation.Exit ? eMaskEffectType.Hide : eMaskEffectType.Reveal)
                 {
                     Settings =
                     {

@@ -16,12 +16,12 @@ namespace Zaldaren.Animations.Internal
         protected override bwTweenRotation AddTweenRotation(IAnimatable animatable)
         {
             // Entry turns +720 degrees and exit -720, so the two spin in opposite directions.
-            return !Animation.Exit ? CreateRelativeTweenRotation(Duration, 720, 0, eEasingType.Quint, eEasingDirection.InOut) : CreateRelativeTweenRotation(Duration, -720, 0, eEasingType.Quint, eEasingDirection.InOut);
+            return !Animation.Exit ? CreateRelativeTweenRotation(Duration, 720, 0, eEasingType.quintic, eEasingDirection.easeinout) : CreateRelativeTweenRotation(Duration, -720, 0, eEasingType.quintic, eEasingDirection.easeinout);
         }
 
         protected override bwTweenScale AddTweenScale(IAnimatable animatable)
         {
-            return new bwTweenScale(Duration, eEasingType.Quint, eEasingDirection.InOut)
+            return new bwTweenScale(Duration, eEasingType.quintic, eEasingDirection.easeinout)
             {
                 Segments =
                 {

@@ -21,7 +21,7 @@ namespace Zaldaren.Animations.Internal
         /// </summary>
         protected override bwTweenScale AddTweenScale(IAnimatable animatable)
         {
-            return new bwTweenScale(Duration, eEasingType.Quint, eEasingDirection.InOut)
+            return new bwTweenScale(Duration, eEasingType.quintic, eEasingDirection.easeinout)
             {
                 Segments =
                 {
@@ -34,7 +34,7 @@ namespace Zaldaren.Animations.Internal
         {
             // Two colour segments raise a value to 50 and bring it back, pairing with the grow and
             // shrink.
-            return new bwTweenColor(Duration, eEasingType.Quint, eEasingDirection.In, true, true, false)
+            return new bwTweenColor(Duration, eEasingType.quintic, eEasingDirection.easein, true, true, false)
             {
                 Segments =
                 {

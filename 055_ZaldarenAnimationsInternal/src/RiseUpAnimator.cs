@@ -85,11 +85,11 @@ namespace Zaldaren.Animations.Internal
             // rest.
             PointF anchorA = Animation.Exit ? animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X, animatable.StageGeometry.RotatedOrigin.Y) : DirectionAnimator.GetStartPointF(animatable, Direction.Down);
 
-            var bwTweenPosition = new bwTweenPosition(duration, eEasingType.Cubic, eEasingDirection.Out)
+            var bwTweenPosition = new bwTweenPosition(duration, eEasingType.cubic, eEasingDirection.easeout)
             {
                 Segments =
                 {
-                    new bwPositionSegment(new bwVarPoint(anchorA.X, anchorA.Y), new bwVarPoint(anchorB.X, anchorB.Y), eSegmentType.Line)
+                    new bwPositionSegment(new bwVarPoint(anchorA.X, anchorA.Y), new bwVarPoint(anchorB.X, anchorB.Y), eSegmentType.line)
                 }
             };
 
@@ -101,11 +101,11 @@ namespace Zaldaren.Animations.Internal
             PointF anchorA = animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X, animatable.StageGeometry.RotatedOrigin.Y - BouncePixels);
             PointF anchorB = Animation.Exit ? DirectionAnimator.GetStartPointF(animatable, Direction.Down) : animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X, animatable.StageGeometry.RotatedOrigin.Y);
 
-            var bwTweenPosition = new bwTweenPosition(duration, Animation.Exit ? eEasingType.Cubic : eEasingType.Quint, Animation.Exit ? eEasingDirection.Out : eEasingDirection.In)
+            var bwTweenPosition = new bwTweenPosition(duration, Animation.Exit ? eEasingType.cubic : eEasingType.quintic, Animation.Exit ? eEasingDirection.easeout : eEasingDirection.easein)
             {
                 Segments =
                 {
-                    new bwPositionSegment(new bwVarPoint(anchorA.X, anchorA.Y), new bwVarPoint(anchorB.X, anchorB.Y), eSegmentType.Line)
+                    new bwPositionSegment(new bwVarPoint(anchorA.X, anchorA.Y), new bwVarPoint(anchorB.X, anchorB.Y), eSegmentType.line)
                 }
             };
 
@@ -114,7 +114,7 @@ namespace Zaldaren.Animations.Internal
 
         private bwTweenAlpha CreateTweenAlpha(TimeSpan duration)
         {
-            return new bwTweenAlpha(duration, eEasingType.Quint, eEasingDirection.In)
+            return new bwTweenAlpha(duration, eEasingType.quintic, eEasingDirection.easein)
             {
                 Segments =
                 {

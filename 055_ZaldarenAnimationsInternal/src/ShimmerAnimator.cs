@@ -11,7 +11,7 @@ namespace Zaldaren.Animations.Internal
     {
         protected override bwTweenRotation AddTweenRotation(IAnimatable animatable)
         {
-            return new bwTweenRotation(Duration, eEasingType.Quint, eEasingDirection.InOut)
+            return new bwTweenRotation(Duration, eEasingType.quintic, eEasingDirection.easeinout)
             {
                 Segments =
                 {
@@ -22,7 +22,7 @@ namespace Zaldaren.Animations.Internal
 
         protected override bwTweenScale AddTweenScale(IAnimatable animatable)
         {
-            return new bwTweenScale(Duration, eEasingType.Quint, eEasingDirection.InOut)
+            return new bwTweenScale(Duration, eEasingType.quintic, eEasingDirection.easeinout)
             {
                 Segments =
                 {
@@ -34,7 +34,7 @@ namespace Zaldaren.Animations.Internal
         protected override bwTweenSkew AddTweenSkew(IAnimatable animatable)
         {
             // The skew reaches -5 on one axis and returns, matching the -5 degree tilt.
-            return new bwTweenSkew(Duration, eEasingType.Quint, eEasingDirection.InOut, new bwVarPoint(0, 0))
+            return new bwTweenSkew(Duration, eEasingType.quintic, eEasingDirection.easeinout, new bwVarPoint(0, 0))
             {
                 Segments =
                 {
@@ -50,7 +50,7 @@ namespace Zaldaren.Animations.Internal
             // The object drifts 15 pixels right and 15 up on the stage, then returns.
             PointF anchorB = animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X + 15, animatable.StageGeometry.RotatedOrigin.Y - 15);
 
-            return new bwTweenPosition(Duration, eEasingType.Quint, eEasingDirection.In)
+            return new bwTweenPosition(Duration, eEasingType.quintic, eEasingDirection.easein)
             {
                 Segments =
                 {

@@ -30,7 +30,7 @@ namespace Zaldaren.Animations.Internal
 
             var fadeIn = new bwAnimationTween(TimeSpan.Zero, Duration)
             {
-                TweenAlpha = CreateTweenAlpha(Duration, 0, 100, eEasingType.Quint, eEasingDirection.InOut)
+                TweenAlpha = CreateTweenAlpha(Duration, 0, 100, eEasingType.quintic, eEasingDirection.easeinout)
             };
             animation.Tweens.Add(fadeIn);
 
@@ -45,21 +45,21 @@ namespace Zaldaren.Animations.Internal
 
             var moveToTheRigth = new bwAnimationTween(TimeSpan.Zero, fadeInDuration)
             {
-                TweenPosition = CreateTweenPosition(fadeInDuration, anchorBLeft.X, anchorBLeft.Y, anchorBRight.X, anchorBRight.Y, eEasingType.Cubic, Animation.Exit ? eEasingDirection.Out : eEasingDirection.In),
-                TweenRotation = CreateTweenRotation(fadeInDuration, rotation, rotation, eEasingType.Quint, eEasingDirection.InOut)
+                TweenPosition = CreateTweenPosition(fadeInDuration, anchorBLeft.X, anchorBLeft.Y, anchorBRight.X, anchorBRight.Y, eEasingType.cubic, Animation.Exit ? eEasingDirection.easeout : eEasingDirection.easein),
+                TweenRotation = CreateTweenRotation(fadeInDuration, rotation, rotation, eEasingType.quintic, eEasingDirection.easeinout)
             };
             animation.Tweens.Add(moveToTheRigth);
 
             var moveToCenter = new bwAnimationTween(fadeInDuration, moveToCenterDuration)
             {
-                TweenPosition = CreateTweenPosition(moveToCenterDuration, anchorBRight.X, anchorBRight.Y, anchorCenter.X, anchorCenter.Y, eEasingType.Quint, Animation.Exit ? eEasingDirection.Out : eEasingDirection.In)
+                TweenPosition = CreateTweenPosition(moveToCenterDuration, anchorBRight.X, anchorBRight.Y, anchorCenter.X, anchorCenter.Y, eEasingType.quintic, Animation.Exit ? eEasingDirection.easeout : eEasingDirection.easein)
             };
             animation.Tweens.Add(moveToCenter);
 
             // Rotation only; the position tween before it handles the last move into place.
             var center = new bwAnimationTween(fadeInDuration + centerDuration, centerDuration)
             {
-                TweenRotation = CreateTweenRotation(centerDuration, rotation, (int)animatable.StageGeometry.RotationDegrees, eEasingType.Quint, eEasingDirection.InOut)
+                TweenRotation = CreateTweenRotation(centerDuration, rotation, (int)animatable.StageGeometry.RotationDegrees, eEasingType.quintic, eEasingDirection.easeinout)
             };
             animation.Tweens.Add(center);
 

@@ -15,8 +15,8 @@ internal sealed class SpinAnimator(ISpinAnimation animation) : Animator(animatio
             // Exit shrinks from full size to 10% and entrance grows from 10% to full, both easing
             // out; scale values are percentages of the object's own size.
             return Animation.Exit
-                ? CreateRelativeTweenScale(Duration, 100, 100, 10, 10, eEasingType.Cubic, eEasingDirection.Out)
-                : CreateRelativeTweenScale(Duration, 10, 10, 100, 100, eEasingType.Cubic, eEasingDirection.Out);
+                ? CreateRelativeTweenScale(Duration, 100, 100, 10, 10, eEasingType.cubic, eEasingDirection.easeout)
+                : CreateRelativeTweenScale(Duration, 10, 10, 100, 100, eEasingType.cubic, eEasingDirection.easeout);
         }
 
         // Without Grow the base scale tween is used unchanged.
@@ -27,8 +27,8 @@ internal sealed class SpinAnimator(ISpinAnimation animation) : Animator(animatio
     {
         // Rotation is relative: it turns from 0 to Degrees on top of the object's current angle,
         // so a negative value spins the other way.
-        return CreateRelativeTweenRotation(Duration, 0, SpinAnimation.Degrees, eEasingType.Cubic,
-            eEasingDirection.InAndOut);
+        return CreateRelativeTweenRotation(Duration, 0, SpinAnimation.Degrees, eEasingType.cubic,
+            eEasingDirection.easeinout);
     }
 
     protected override bool ShouldFade => false;

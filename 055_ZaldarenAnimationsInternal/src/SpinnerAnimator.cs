@@ -15,18 +15,18 @@ internal sealed class SpinnerAnimator(IDirectionAnimation animation) : Direction
         {
             case Direction.SpinnerDoubleClockWise:
                 // Starts 360 degrees behind and accelerates into the resting angle.
-                result = CreateRelativeTweenRotation(Duration, -360, 0, eEasingType.Quadratic, eEasingDirection.In);
+                result = CreateRelativeTweenRotation(Duration, -360, 0, eEasingType.quadratic, eEasingDirection.easein);
                 break;
             case Direction.SpinnerDoubleCounterClockwise:
                 // Mirror of the clockwise case: starts a full turn ahead and winds back to 0.
-                result = CreateRelativeTweenRotation(Duration, 360, 0, eEasingType.Quadratic, eEasingDirection.In);
+                result = CreateRelativeTweenRotation(Duration, 360, 0, eEasingType.quadratic, eEasingDirection.easein);
                 break;
             default:
                 // Exit decelerates out of a full turn while entrance accelerates into rest; both
                 // end at relative angle 0.
                 result = Animation.Exit
-                    ? CreateRelativeTweenRotation(Duration, -360, 0, eEasingType.Quadratic, eEasingDirection.Out)
-                    : CreateRelativeTweenRotation(Duration, 360, 0, eEasingType.Quadratic, eEasingDirection.In);
+                    ? CreateRelativeTweenRotation(Duration, -360, 0, eEasingType.quadratic, eEasingDirection.easeout)
+                    : CreateRelativeTweenRotation(Duration, 360, 0, eEasingType.quadratic, eEasingDirection.easein);
                 break;
         }
 
@@ -47,7 +47,7 @@ internal sealed class SpinnerAnimator(IDirectionAnimation animation) : Direction
     protected override bwTweenScale AddTweenScale(IAnimatable animatable)
     {
         // Exit eases in while shrinking 100% to 20%; entrance eases out while growing 20% to 100%.
-        return new bwTweenScale(Duration, eEasingType.Cubic, Animation.Exit ? eEasingDirection.In : eEasingDirection.Out)
+        return new bwTweenScale(Duration, eEasingType.cubic, Animation.Exit ? eEasingDirection.easein : eEasingDirection.easeout)
         {
             Segments =
             {

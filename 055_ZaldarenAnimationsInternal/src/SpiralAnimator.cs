@@ -11,7 +11,7 @@ internal sealed class SpiralAnimator(IAnimation animation) : Animator(animation)
         // Both builders list points from the outer start to the object's resting origin; exit
         // walks that list backwards so the object leaves along the same curve.
         var spiral = Animation.Exit ? SpiralOut(animatable) : SpiralIn(animatable);
-        var result = new bwTweenPosition(Duration, eEasingType.Quadratic, eEasingDirection.InAndOut);
+        var result = new bwTweenPosition(Duration, eEasingType.quadratic, eEasingDirection.easeinout);
 
         if (Animation.Exit)
         {
@@ -19,7 +19,7 @@ internal sealed class SpiralAnimator(IAnimation animation) : Animator(animation)
             // segments.
             for (var i = spiral.Count - 1; i > 0; i--)
             {
-                result.Segments.Add(new bwPositionSegment(spiral[i], spiral[i - 1], eSegmentType.Linear));
+                result.Segments.Add(new bwPositionSegment(spiral[i], spiral[i - 1], eSegmentType.line));
             }
         }
         else
@@ -27,7 +27,7 @@ internal sealed class SpiralAnimator(IAnimation animation) : Animator(animation)
             // Stops one short of the end because each segment uses spiral[i + 1].
             for (var i = 0; i < spiral.Count - 1; i++)
             {
-                result.Segments.Add(new bwPositionSegment(spiral[i], spiral[i + 1], eSegmentType.Linear));
+                result.Segments.Add(new bwPositionSegment(spiral[i], spiral[i + 1], eSegmentType.line));
             }
         }
 
@@ -91,7 +91,7 @@ internal sealed class SpiralAnimator(IAnimation animation) : Animator(animation)
     {
         // Exit collapses to 0% while entrance grows from 10%, matching the spiral that pulls into
         // or out of the origin.
-        return new bwTweenScale(Duration, eEasingType.Cubic, eEasingDirection.InAndOut)
+        return new bwTweenScale(Duration, eEasingType.cubic, eEasingDirection.easeinout)
         {
             Segments = {
                 Animation.Exit

@@ -36,7 +36,7 @@ internal sealed class StretchAnimator(IDirectionAnimation animation) : Direction
         // Passing the stage rotation keeps the stretch aligned to the object's own rotated axes.
         return CreateTweenScale(Duration, startWidthPercentage: startWidth, startHeightPercentage: startHeight,
             endWidthPercentage: endWidth, endHeightPercentage: endHeight,
-            easingType: eEasingType.Cubic, easingDirection: eEasingDirection.InAndOut, rotationDegrees: animatable.StageGeometry.RotationDegrees);
+            easingType: eEasingType.cubic, easingDirection: eEasingDirection.easeinout, rotationDegrees: animatable.StageGeometry.RotationDegrees);
     }
 
     protected override bwTweenPosition AddTweenPosition(IAnimatable animatable)
@@ -60,37 +60,37 @@ internal sealed class StretchAnimator(IDirectionAnimation animation) : Direction
             case Direction.Left:
                 // Expression values are resolved by the player; the start offset moves the object
                 // by half its rotated width so it stretches from the left edge.
-                startPoint = new bwVarPoint("RotatedMidXOffset", eValueType.Expression,
-                    BridgeWaterValueHelper.GetNumberString(currentPoint.Y), eValueType.Number,
-                    "-RotatedMidXOffset", eValueType.Expression,
-                    BridgeWaterValueHelper.GetNumberString(0), eValueType.Number,
-                    "1", eValueType.Scale, "1", eValueType.Scale);
+                startPoint = new bwVarPoint("RotatedMidXOffset", eValueType.var,
+                    BridgeWaterValueHelper.GetNumberString(currentPoint.Y), eValueType.num,
+                    "-RotatedMidXOffset", eValueType.var,
+                    BridgeWaterValueHelper.GetNumberString(0), eValueType.num,
+                    "1", eValueType.num, "1", eValueType.num);
                 break;
             case Direction.Right:
                 // Same as Left but with a positive offset, so the stretch grows from the right
                 // edge.
-                startPoint = new bwVarPoint("RotatedMidXOffset", eValueType.Expression,
-                    BridgeWaterValueHelper.GetNumberString(currentPoint.Y), eValueType.Number,
-                    "RotatedMidXOffset", eValueType.Expression,
-                    BridgeWaterValueHelper.GetNumberString(0), eValueType.Number,
-                    "1", eValueType.Scale, "1", eValueType.Scale);
+                startPoint = new bwVarPoint("RotatedMidXOffset", eValueType.var,
+                    BridgeWaterValueHelper.GetNumberString(currentPoint.Y), eValueType.num,
+                    "RotatedMidXOffset", eValueType.var,
+                    BridgeWaterValueHelper.GetNumberString(0), eValueType.num,
+                    "1", eValueType.num, "1", eValueType.num);
                 break;
             case Direction.Top:
                 // Vertical variants keep X fixed and shift by half the rotated height.
                 startPoint = new bwVarPoint(BridgeWaterValueHelper.GetNumberString(currentPoint.X),
-                    eValueType.Number,
-                    BridgeWaterValueHelper.GetNumberString(currentPoint.Y), eValueType.Number,
-                    BridgeWaterValueHelper.GetNumberString(0), eValueType.Number,
-                    "RotatedMidYOffset", eValueType.Expression,
-                    "1", eValueType.Scale, "1", eValueType.Scale);
+                    eValueType.num,
+                    BridgeWaterValueHelper.GetNumberString(currentPoint.Y), eValueType.num,
+                    BridgeWaterValueHelper.GetNumberString(0), eValueType.num,
+                    "RotatedMidYOffset", eValueType.var,
+                    "1", eValueType.num, "1", eValueType.num);
                 break;
             case Direction.Bottom:
                 startPoint = new bwVarPoint(BridgeWaterValueHelper.GetNumberString(currentPoint.X),
-                    eValueType.Number,
-                    BridgeWaterValueHelper.GetNumberString(currentPoint.Y), eValueType.Number,
-                    BridgeWaterValueHelper.GetNumberString(0), eValueType.Number,
-                    "-RotatedMidYOffset", eValueType.Expression,
-                    "1", eValueType.Scale, "1", eValueType.Scale);
+                    eValueType.num,
+                    BridgeWaterValueHelper.GetNumberString(currentPoint.Y), eValueType.num,
+                    BridgeWaterValueHelper.GetNumberString(0), eValueType.num,
+                    "-RotatedMidYOffset", eValueType.var,
+                    "1", eValueType.num, "1", eValueType.num);
                 break;
         }
 
@@ -99,9 +99,9 @@ internal sealed class StretchAnimator(IDirectionAnimation animation) : Direction
 
         // This overload takes whole milliseconds, so fractions of a millisecond in Duration are
         // dropped.
-        return new bwTweenPosition((int)Duration.TotalMilliseconds, eEasingType.Cubic, eEasingDirection.InAndOut)
+        return new bwTweenPosition((int)Duration.TotalMilliseconds, eEasingType.cubic, eEasingDirection.easeinout)
         {
-            Segments = { new bwPositionSegment(startPoint, new bwVarPoint(endPoint.X, endPoint.Y, 0, 0, 1, 1), eSegmentType.Linear) }
+            Segments = { new bwPositionSegment(startPoint, new bwVarPoint(endPoint.X, endPoint.Y, 0, 0, 1, 1), eSegmentType.line) }
         };
     }
 

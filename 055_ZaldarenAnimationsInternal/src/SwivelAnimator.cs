@@ -45,7 +45,7 @@ internal sealed class SwivelAnimator(ISwivelAnimation animation) : Animator(anim
             return null;
         }
 
-        return CreateTweenAlpha(duration, startAlpha: startAlpha, endAlpha: endAlpha, easingType: eEasingType.Cubic, easingDirection: eEasingDirection.InAndOut);
+        return CreateTweenAlpha(duration, startAlpha: startAlpha, endAlpha: endAlpha, easingType: eEasingType.cubic, easingDirection: eEasingDirection.easeinout);
     }
 
     private bwAnimationTween BwAnimationTweenA(TimeSpan startTime, TimeSpan duration)
@@ -54,9 +54,9 @@ internal sealed class SwivelAnimator(ISwivelAnimation animation) : Animator(anim
         {
             TweenScale = SwivelAnimation.SwivelDirection == Direction.LeftRight
                 ? CreateTweenScale(duration, startWidthPercentage: 100, startHeightPercentage: 100, endWidthPercentage: 0,
-                    endHeightPercentage: 100, easingType: eEasingType.Cubic, easingDirection: eEasingDirection.InAndOut, rotationDegrees: 0)
+                    endHeightPercentage: 100, easingType: eEasingType.cubic, easingDirection: eEasingDirection.easeinout, rotationDegrees: 0)
                 : CreateTweenScale(duration, startWidthPercentage: 100, startHeightPercentage: 100, endWidthPercentage: 100,
-                    endHeightPercentage: 0, easingType: eEasingType.Cubic, easingDirection: eEasingDirection.InAndOut, rotationDegrees: 0),
+                    endHeightPercentage: 0, easingType: eEasingType.cubic, easingDirection: eEasingDirection.easeinout, rotationDegrees: 0),
             TweenAlpha = Animation.Exit
                 ? CreateAlphaTween(duration, startAlpha: 100, endAlpha: 75)
                 : CreateAlphaTween(duration, startAlpha: 0, endAlpha: OneQuarter)
@@ -69,9 +69,9 @@ internal sealed class SwivelAnimator(ISwivelAnimation animation) : Animator(anim
         {
             TweenScale = SwivelAnimation.SwivelDirection == Direction.LeftRight
                 ? CreateTweenScale(duration, startWidthPercentage: 0, startHeightPercentage: 100, endWidthPercentage: -100,
-                    endHeightPercentage: 100, easingType: eEasingType.Cubic, easingDirection: eEasingDirection.InAndOut, rotationDegrees: 0)
+                    endHeightPercentage: 100, easingType: eEasingType.cubic, easingDirection: eEasingDirection.easeinout, rotationDegrees: 0)
                 : CreateTweenScale(duration, startWidthPercentage: 100, startHeightPercentage: 0, endWidthPercentage: 100,
-                    endHeightPercentage: -100, easingType: eEasingType.Cubic, easingDirection: eEasingDirection.InAndOut, rotationDegrees: 0),
+                    endHeightPercentage: -100, easingType: eEasingType.cubic, easingDirection: eEasingDirection.easeinout, rotationDegrees: 0),
             TweenAlpha =
                 Animation.Exit
                     ? CreateAlphaTween(duration, startAlpha: 75, endAlpha: 50)
@@ -85,9 +85,9 @@ internal sealed class SwivelAnimator(ISwivelAnimation animation) : Animator(anim
         {
             TweenScale = SwivelAnimation.SwivelDirection == Direction.LeftRight
                 ? CreateTweenScale(duration, startWidthPercentage: -100, startHeightPercentage: 100, endWidthPercentage: 0,
-                    endHeightPercentage: 100, easingType: eEasingType.Cubic, easingDirection: eEasingDirection.InAndOut, rotationDegrees: 0)
+                    endHeightPercentage: 100, easingType: eEasingType.cubic, easingDirection: eEasingDirection.easeinout, rotationDegrees: 0)
                 : CreateTweenScale(duration, startWidthPercentage: 100, startHeightPercentage: -100, endWidthPercentage: 100,
-                    endHeightPercentage: 0, easingType: eEasingType.Cubic, easingDirection: eEasingDirection.InAndOut, rotationDegrees: 0),
+                    endHeightPercentage: 0, easingType: eEasingType.cubic, easingDirection: eEasingDirection.easeinout, rotationDegrees: 0),
             TweenAlpha =
                 Animation.Exit
                     ? CreateAlphaTween(duration, startAlpha: 50, endAlpha: OneQuarter)
@@ -101,9 +101,9 @@ internal sealed class SwivelAnimator(ISwivelAnimation animation) : Animator(anim
         {
             TweenScale = SwivelAnimation.SwivelDirection == Direction.LeftRight
                 ? CreateTweenScale(duration, startWidthPercentage: 0, startHeightPercentage: 100, endWidthPercentage: 100,
-                    endHeightPercentage: 100, easingType: eEasingType.Cubic, easingDirection: eEasingDirection.InAndOut, rotationDegrees: 0)
+                    endHeightPercentage: 100, easingType: eEasingType.cubic, easingDirection: eEasingDirection.easeinout, rotationDegrees: 0)
                 : CreateTweenScale(duration, startWidthPercentage: 100, startHeightPercentage: 0, endWidthPercentage: 100,
-                    endHeightPercentage: 100, easingType: eEasingType.Cubic, easingDirection: eEasingDirection.InAndOut, rotationDegrees: 0),
+                    endHeightPercentage: 100, easingType: eEasingType.cubic, easingDirection: eEasingDirection.easeinout, rotationDegrees: 0),
             TweenAlpha =
                 Animation.Exit
                     ? CreateAlphaTween(duration, startAlpha: OneQuarter, endAlpha: 0)

@@ -15,7 +15,7 @@ internal sealed class TeeterAnimator(IAnimation animation) : Animator(animation)
     {
         // Eight segments share one duration: two full left-right wobbles, ending at relative 0 so
         // the object rests at its own angle.
-        return new bwTweenRotation(Duration, eEasingType.Cubic, eEasingDirection.InAndOut)
+        return new bwTweenRotation(Duration, eEasingType.cubic, eEasingDirection.easeinout)
         {
             Segments =
             {

@@ -49,21 +49,21 @@ internal sealed class ThreadAnimator(IAnimation animation) : Animator(animation)
         var endPoint =
             animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X - OffsetX,
                 animatable.StageGeometry.RotatedOrigin.Y);
-        return new bwTweenPosition(duration, eEasingType.Quadratic,
-            Animation.Exit ? eEasingDirection.In : eEasingDirection.Out)
+        return new bwTweenPosition(duration, eEasingType.quadratic,
+            Animation.Exit ? eEasingDirection.easein : eEasingDirection.easeout)
         {
             Segments =
             {
                 new bwPositionSegment(new bwVarPoint(endPoint.X, endPoint.Y, 0, 0, 1, 1), new bwVarPoint(startPoint.X, startPoint.Y, 0, 0, 1, 1),
-                    eSegmentType.Linear)
+                    eSegmentType.line)
             }
         };
     }
 
     private bwTweenScale AddTweenScaleB(TimeSpan duration)
     {
-        return new bwTweenScale(duration, eEasingType.Cubic,
-            Animation.Exit ? eEasingDirection.In : eEasingDirection.Out)
+        return new bwTweenScale(duration, eEasingType.cubic,
+            Animation.Exit ? eEasingDirection.easein : eEasingDirection.easeout)
         {
             UseGlobalAxes = true,
             Segments = { CreateRelativeBwScaleSegment(ScaleX, ScaleY, 100, 100, useGlobalAxes: false) }
@@ -72,8 +72,8 @@ internal sealed class ThreadAnimator(IAnimation animation) : Animator(animation)
 
     private bwTweenScale AddTweenScaleA(TimeSpan duration)
     {
-        return new bwTweenScale(duration, eEasingType.Cubic,
-            Animation.Exit ? eEasingDirection.In : eEasingDirection.Out)
+        return new bwTweenScale(duration, eEasingType.cubic,
+            Animation.Exit ? eEasingDirection.easein : eEasingDirection.easeout)
         {
             UseGlobalAxes = true,
             Segments = { CreateRelativeBwScaleSegment(ScaleX, ScaleY, ScaleX, ScaleY, useGlobalAxes: false) }

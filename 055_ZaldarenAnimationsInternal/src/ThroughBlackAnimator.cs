@@ -30,7 +30,7 @@ internal sealed class ThroughBlackAnimator(IThroughColorAnimation animation) : A
             var first = TimeSpan.FromMilliseconds(1);
 
             var bwAnimationTweenA = new bwAnimationTween(TimeSpan.Zero, first);
-            var tweenColorA = new bwTweenColor(first, eEasingType.Cubic, eEasingDirection.InAndOut, color: true,
+            var tweenColorA = new bwTweenColor(first, eEasingType.cubic, eEasingDirection.easeinout, color: true,
                 normal: true, glow: true)
             { ResetBefore = true, ResetAfter = false };
             tweenColorA.Segments.Add(new bwColorSegment(Color.Black, 0, 0, 0, -100,
@@ -43,7 +43,7 @@ internal sealed class ThroughBlackAnimator(IThroughColorAnimation animation) : A
             var fadeIn = ThroughBlackAnimation.FadeIn ? PercentageOfDuration(80) : transitionToColorDuration;
 
             var bwAnimationTweenB = new bwAnimationTween(Duration - fadeIn, fadeIn);
-            var tweenColorB = new bwTweenColor(fadeIn, eEasingType.Cubic, eEasingDirection.InAndOut, color: true,
+            var tweenColorB = new bwTweenColor(fadeIn, eEasingType.cubic, eEasingDirection.easeinout, color: true,
                 normal: true, glow: true)
             { ResetBefore = true, ResetAfter = true };
             tweenColorB.Segments.Add(new bwColorSegment(Color.Black, 0, 0, -100, 0,
@@ -62,7 +62,7 @@ internal sealed class ThroughBlackAnimator(IThroughColorAnimation animation) : A
         // With fade off the duration is zero, so the object jumps to black instead of darkening
         // gradually.
         var tweenColorTransitionTo = new bwTweenColor(
-            ShouldFade ? transitionToColorDuration : TimeSpan.Zero, eEasingType.Cubic, eEasingDirection.InAndOut,
+            ShouldFade ? transitionToColorDuration : TimeSpan.Zero, eEasingType.cubic, eEasingDirection.easeinout,
             color: true,
             normal: true, glow: true)
         { ResetBefore = true, ResetAfter = false };
@@ -76,7 +76,7 @@ internal sealed class ThroughBlackAnimator(IThroughColorAnimation animation) : A
         var bwAnimationTweenTransitionFrom = new bwAnimationTween(
             remainingDuration + transitionToColorDuration,
             transitionToColorDuration) 
-        { TweenAlpha = new bwTweenAlpha(transitionToColorDuration, eEasingType.Cubic, eEasingDirection.Out) };
+        { TweenAlpha = new bwTweenAlpha(transitionToColorDuration, eEasingType.cubic, eEasingDirection.easeout) };
         bwAnimationTweenTransitionFrom.TweenAlpha.Segments.Add(new bwAlphaSegment(100, 0, 0, 0));
         result.Tweens.Add(bwAnimationTweenTransitionFrom);
 

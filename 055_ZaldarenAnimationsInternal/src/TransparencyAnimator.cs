@@ -56,7 +56,7 @@ internal sealed class TransparencyAnimator(ITransparencyAnimation animation) : A
     private bwTweenAlpha CreateTweenAlpha(float alphaPercentage)
     {
         // Zero duration makes the alpha apply at once rather than animate.
-        return new bwTweenAlpha(0, eEasingType.Cubic, eEasingDirection.InAndOut)
+        return new bwTweenAlpha(0, eEasingType.cubic, eEasingDirection.easeinout)
         {
             Segments = { new bwAlphaSegment(0, alphaPercentage, 0, 0) }
         };
@@ -76,7 +76,7 @@ internal sealed class TransparencyAnimator(ITransparencyAnimation animation) : A
     {
         // Zero duration with only the last flag set, so this applies one instant change rather
         // than a transition.
-        return new bwTweenColor(0, eEasingType.Cubic, eEasingDirection.InAndOut, false, false, true)
+        return new bwTweenColor(0, eEasingType.cubic, eEasingDirection.easeinout, false, false, true)
         {
             Segments = { new bwColorSegment(Color.Empty, 0, 0, 10, 10, 0, 0) }
         };

@@ -19,7 +19,7 @@ namespace Zaldaren.Animations.Internal
 		{
 			// Exit runs the move in reverse, from the rest point back to 50 stage units left, so
 			// the same two points serve entrance and exit.
-			bwTweenPosition tweenPosition = new bwTweenPosition( Duration, eEasingType.Cubic, Animation.Exit ? eEasingDirection.Out : eEasingDirection.In );
+			bwTweenPosition tweenPosition = new bwTweenPosition( Duration, eEasingType.cubic, Animation.Exit ? eEasingDirection.easeout : eEasingDirection.easein );
 			// Both points are taken in stage space from the rotated origin and then mapped to
 			// local space, so the 50-unit shift stays horizontal on stage even when the object is
 			// rotated.
@@ -28,11 +28,11 @@ namespace Zaldaren.Animations.Internal
 
 			if ( Animation.Exit )
 			{
-				tweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( WaveEndPoint.X, WaveEndPoint.Y, 0, 0, 1, 1 ), new bwVarPoint( WaveStartPoint.X, WaveStartPoint.Y, 0, 0, 1, 1 ), eSegmentType.Linear ) );
+				tweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( WaveEndPoint.X, WaveEndPoint.Y, 0, 0, 1, 1 ), new bwVarPoint( WaveStartPoint.X, WaveStartPoint.Y, 0, 0, 1, 1 ), eSegmentType.line ) );
 			}
 			else
 			{
-				tweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( WaveStartPoint.X, WaveStartPoint.Y, 0, 0, 1, 1 ), new bwVarPoint( WaveEndPoint.X, WaveEndPoint.Y, 0, 0, 1, 1 ), eSegmentType.Linear ) );
+				tweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( WaveStartPoint.X, WaveStartPoint.Y, 0, 0, 1, 1 ), new bwVarPoint( WaveEndPoint.X, WaveEndPoint.Y, 0, 0, 1, 1 ), eSegmentType.line ) );
 			}
 			return tweenPosition;
 		}

@@ -18,7 +18,7 @@ namespace Zaldaren.Animations.Internal
 		/// </summary>
 		protected override bwTweenColor AddTweenColor()
 		{
-			return new bwTweenColor( PercentageOfDuration(33), eEasingType.Cubic, eEasingDirection.InOut, EmphasisAnimation.ChangeBorderColor, EmphasisAnimation.ChangeFillColor, EmphasisAnimation.ChangeTextColor )
+			return new bwTweenColor( PercentageOfDuration(33), eEasingType.cubic, eEasingDirection.easeinout, EmphasisAnimation.ChangeBorderColor, EmphasisAnimation.ChangeFillColor, EmphasisAnimation.ChangeTextColor )
 			{
 				Segments = { new bwColorSegment( EmphasisAnimation.Color, 0, 100, 0, 0, 0, 0 ) },
 			};
@@ -26,7 +26,7 @@ namespace Zaldaren.Animations.Internal
 
 		private bwTweenColor AddExtraTweenColor()
 		{
-			return new bwTweenColor( PercentageOfDuration(33), eEasingType.Cubic, eEasingDirection.InOut, EmphasisAnimation.ChangeBorderColor, EmphasisAnimation.ChangeFillColor, EmphasisAnimation.ChangeTextColor )
+			return new bwTweenColor( PercentageOfDuration(33), eEasingType.cubic, eEasingDirection.easeinout, EmphasisAnimation.ChangeBorderColor, EmphasisAnimation.ChangeFillColor, EmphasisAnimation.ChangeTextColor )
 			{
 				Segments = { new bwColorSegment( EmphasisAnimation.Color, 100, 0, 0, 0, 0, 0 ) },
 			};
@@ -59,7 +59,7 @@ namespace Zaldaren.Animations.Internal
 		/// </summary>
 		private bwTweenScale AddTweenScale()
 		{
-			return new bwTweenScale( PercentageOfDuration(33), eEasingType.Circular, eEasingDirection.In )
+			return new bwTweenScale( PercentageOfDuration(33), eEasingType.circular, eEasingDirection.easein )
 			{
 				Segments = { CreateRelativeBwScaleSegment( 100, 140, 100, 100, false, true ) },
 			};
@@ -71,7 +71,7 @@ namespace Zaldaren.Animations.Internal
 		/// </summary>
 		protected override bwTweenScale AddTweenScale(IAnimatable animatable)
 		{
-			return new bwTweenScale( PercentageOfDuration(33), eEasingType.Circular, eEasingDirection.In )
+			return new bwTweenScale( PercentageOfDuration(33), eEasingType.circular, eEasingDirection.easein )
 						 {
 							 Segments = { CreateRelativeBwScaleSegment( 100, 100, 100, 140, false, true ) },
 						 };

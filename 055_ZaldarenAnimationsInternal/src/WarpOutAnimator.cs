@@ -15,7 +15,7 @@ namespace Zaldaren.Animations.Internal
 		/// </summary>
 		protected override bwTweenScale AddTweenScale( IAnimatable animatable )
 		{
-		   return new bwTweenScale( Duration, eEasingType.Cubic, Animation.Exit ? eEasingDirection.Out : eEasingDirection.In ) 
+		   return new bwTweenScale( Duration, eEasingType.cubic, Animation.Exit ? eEasingDirection.easeout : eEasingDirection.easein ) 
 			   {
 					Segments = { 
 						new bwScaleSegment( 400.0f, 400.0f, 0, 0, 100f, 100f, 0, 0, false, false )

@@ -20,7 +20,7 @@ namespace Zaldaren.Animations.Internal
 		protected override bwTweenRotation AddTweenRotation( IAnimatable animatable )
 		{
 			// Swings 0 to 30 and back to 0 within AdjustedDurationMilliseconds.
-			return new bwTweenRotation( AdjustedDurationMilliseconds, eEasingType.Circular, eEasingDirection.InOut )
+			return new bwTweenRotation( AdjustedDurationMilliseconds, eEasingType.circular, eEasingDirection.easeinout )
 			{
 				Segments = { 
 					CreateRelativeBwRotationSegment( 0, SpinDegrees ), CreateRelativeBwRotationSegment( SpinDegrees, 0 )
@@ -56,7 +56,7 @@ namespace Zaldaren.Animations.Internal
 
 		private bwTweenRotation AddExtraTweenRotation()
 		{
-			return new bwTweenRotation( AdjustedDurationMilliseconds, eEasingType.Circular, eEasingDirection.InOut )
+			return new bwTweenRotation( AdjustedDurationMilliseconds, eEasingType.circular, eEasingDirection.easeinout )
 			{
 				Segments =
 				{

@@ -52,7 +52,7 @@ namespace Zaldaren.Animations.Internal
 
 		protected override bwTweenMask AddTweenMask(IAnimatable animatable)
 		{
-			return new bwTweenMask( Duration, eEasingType.Cubic, eEasingDirection.InOut, eMaskType, Animation.Exit ? eMaskEffectType.Remove : eMaskEffectType.Add ) {
+			return new bwTweenMask( Duration, eEasingType.cubic, eEasingDirection.easeinout, eMaskType, Animation.Exit ? eMaskEffectType.Remove : eMaskEffectType.Add ) {
 					Settings = { 
 						new bwMaskSetting( eMaskSettingName, eMaskSettingValue ),
 						new bwMaskSetting( eMaskSettingName.Direction, MaskDirection )

@@ -58,17 +58,17 @@ namespace Zaldaren.Animations.Internal
 		/// </summary>
 		private bwTweenPosition AddTweenPositionA(TimeSpan duration, IAnimatable animatable )
 		{
-			bwTweenPosition bwTweenPosition = new bwTweenPosition( duration, eEasingType.Cubic, Animation.Exit ? eEasingDirection.Out : eEasingDirection.In );
+			bwTweenPosition bwTweenPosition = new bwTweenPosition( duration, eEasingType.cubic, Animation.Exit ? eEasingDirection.easeout : eEasingDirection.easein );
 
 			var startPoint = animatable.TransformStagePointToLocalPoint( animatable.StageGeometry.RotatedOrigin.X, animatable.StageGeometry.RotatedOrigin.Y );
 			var endPoint = animatable.TransformStagePointToLocalPoint( animatable.StageGeometry.RotatedOrigin.X + Offset, animatable.StageGeometry.RotatedOrigin.Y );
 			if(Animation.Exit)
 			{
-				bwTweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( endPoint.X, endPoint.Y, 0, 0, 1, 1 ), new bwVarPoint( startPoint.X, startPoint.Y, 0, 0, 1, 1 ), eSegmentType.Linear ) );
+				bwTweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( endPoint.X, endPoint.Y, 0, 0, 1, 1 ), new bwVarPoint( startPoint.X, startPoint.Y, 0, 0, 1, 1 ), eSegmentType.line ) );
 			}
 			else
 			{
-				bwTweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( startPoint.X, startPoint.Y, 0, 0, 1, 1 ), new bwVarPoint( endPoint.X, endPoint.Y, 0, 0, 1, 1 ), eSegmentType.Linear ) );
+				bwTweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( startPoint.X, startPoint.Y, 0, 0, 1, 1 ), new bwVarPoint( endPoint.X, endPoint.Y, 0, 0, 1, 1 ), eSegmentType.line ) );
 			}
 
 			return bwTweenPosition;
@@ -80,17 +80,17 @@ namespace Zaldaren.Animations.Internal
 		/// </summary>
 		private bwTweenPosition AddTweenPositionB(TimeSpan duration, IAnimatable animatable )
 		{
-			bwTweenPosition bwTweenPosition = new bwTweenPosition( duration, eEasingType.Cubic, Animation.Exit ? eEasingDirection.Out : eEasingDirection.In );
+			bwTweenPosition bwTweenPosition = new bwTweenPosition( duration, eEasingType.cubic, Animation.Exit ? eEasingDirection.easeout : eEasingDirection.easein );
 
 			var startPoint = animatable.TransformStagePointToLocalPoint( animatable.StageGeometry.RotatedOrigin.X, animatable.StageGeometry.RotatedOrigin.Y );
 			var endPoint = animatable.TransformStagePointToLocalPoint( animatable.StageGeometry.RotatedOrigin.X + Offset, animatable.StageGeometry.RotatedOrigin.Y );
 			if(Animation.Exit)
 			{
-				bwTweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( startPoint.X, startPoint.Y, 0, 0, 1, 1 ), new bwVarPoint( endPoint.X, endPoint.Y, 0, 0, 1, 1 ), eSegmentType.Linear ) );
+				bwTweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( startPoint.X, startPoint.Y, 0, 0, 1, 1 ), new bwVarPoint( endPoint.X, endPoint.Y, 0, 0, 1, 1 ), eSegmentType.line ) );
 			}
 			else
 			{
-				bwTweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( endPoint.X, endPoint.Y, 0, 0, 1, 1 ), new bwVarPoint( startPoint.X, startPoint.Y, 0, 0, 1, 1 ), eSegmentType.Linear ) );
+				bwTweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( endPoint.X, endPoint.Y, 0, 0, 1, 1 ), new bwVarPoint( startPoint.X, startPoint.Y, 0, 0, 1, 1 ), eSegmentType.line ) );
 			}
 
 			return bwTweenPosition;
@@ -99,7 +99,7 @@ namespace Zaldaren.Animations.Internal
 
 		private bwTweenAlpha AddTweenAlphaA(TimeSpan duration )
 		{
-			bwTweenAlpha bwTweenAlpha = new bwTweenAlpha( duration, eEasingType.Cubic, eEasingDirection.InOut) {
+			bwTweenAlpha bwTweenAlpha = new bwTweenAlpha( duration, eEasingType.cubic, eEasingDirection.easeinout) {
 				Segments = { 
 					Animation.Exit ? new bwAlphaSegment( 100.0f, 0.0f, 0, 0 ) : new bwAlphaSegment( 0, 100.0f, 0, 0 )
 				}
@@ -112,7 +112,7 @@ namespace Zaldaren.Animations.Internal
 		/// </summary>
 		private bwTweenScale AddTweenScaleA(TimeSpan duration )
 		{
-		   bwTweenScale bwTweenScale = new bwTweenScale( duration, eEasingType.Cubic, Animation.Exit ? eEasingDirection.Out : eEasingDirection.In ) {
+		   bwTweenScale bwTweenScale = new bwTweenScale( duration, eEasingType.cubic, Animation.Exit ? eEasingDirection.easeout : eEasingDirection.easein ) {
 					Segments = { 
 						Animation.Exit ? CreateRelativeBwScaleSegment( 100, 100, 0, 0, false ,true ) : CreateRelativeBwScaleSegment( 0, 0, 105, 105, false ,true )
 					}
@@ -126,7 +126,7 @@ namespace Zaldaren.Animations.Internal
 		/// </summary>
 		private bwTweenScale AddTweenScaleB(TimeSpan duration )
 		{
-		   bwTweenScale bwTweenScale = new bwTweenScale( duration, eEasingType.Cubic, Animation.Exit ? eEasingDirection.Out : eEasingDirection.In ) {
+		   bwTweenScale bwTweenScale = new bwTweenScale( duration, eEasingType.cubic, Animation.Exit ? eEasingDirection.easeout : eEasingDirection.easein ) {
 					Segments = { 
 						CreateRelativeBwScaleSegment( 105, 105, 100, 100, false ,true )
 					}

@@ -34,7 +34,7 @@ namespace Zaldaren.Animations.Internal
 			var startPointF = DirectionAnimator.GetStartPointF( animatable, this.ZoomAnimation.Direction );
 			var endPointF = DirectionAnimator.GetEndPointF( animatable );
 
-			var easingDirection = eEasingDirection.In;
+			var easingDirection = eEasingDirection.easein;
 			var absoluteTextStart = false;
 			var absoluteTextEnd = false;
 
@@ -45,12 +45,12 @@ namespace Zaldaren.Animations.Internal
 				case Direction.FromRight:
 			 	case Direction.ToCenter:
 			 	case Direction.CenterObject :
-					easingDirection = eEasingDirection.Out;
+					easingDirection = eEasingDirection.easeout;
 					break;
 				case Direction.ToCenterSlide:
 				{
 					absoluteTextEnd = true;
-					easingDirection = eEasingDirection.Out;
+					easingDirection = eEasingDirection.easeout;
 				}
 				break;
 				case Direction.FromTop:
@@ -70,7 +70,7 @@ namespace Zaldaren.Animations.Internal
 			}
 
 
-			var bwTweenPosition = new bwTweenPosition( Duration, eEasingType.Cubic, easingDirection) { AbsoluteTextStart = absoluteTextStart, AbsoluteTextEnd = absoluteTextEnd };
+			var bwTweenPosition = new bwTweenPosition( Duration, eEasingType.cubic, easingDirection) { AbsoluteTextStart = absoluteTextStart, AbsoluteTextEnd = absoluteTextEnd };
 
 			if( Animation.Exit )
 			{
@@ -78,11 +78,11 @@ namespace Zaldaren.Animations.Internal
 				bwTweenPosition.AbsoluteTextEnd = absoluteTextEnd;
 				// The rest end uses the RawXPos/RawYPos expressions instead of fixed numbers, so
 				// it resolves to the object's own position when played.
-				bwTweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( "RawXPos", eValueType.Expression, "RawYPos", eValueType.Expression, "0", eValueType.Number, "0", eValueType.Number, "1", eValueType.Number, "1", eValueType.Number ), new bwVarPoint( startPointF.X, startPointF.Y, 0, 0, 1, 1 ), eSegmentType.Linear ) );
+				bwTweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( "RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.num, "0", eValueType.num, "1", eValueType.num, "1", eValueType.num ), new bwVarPoint( startPointF.X, startPointF.Y, 0, 0, 1, 1 ), eSegmentType.line ) );
 			}
 			else
 			{
-				bwTweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( startPointF.X, startPointF.Y, 0, 0, 1, 1 ), new bwVarPoint( "RawXPos", eValueType.Expression, "RawYPos", eValueType.Expression, "0", eValueType.Number, "0", eValueType.Number, "1", eValueType.Number, "1", eValueType.Number ), eSegmentType.Linear  ) );
+				bwTweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( startPointF.X, startPointF.Y, 0, 0, 1, 1 ), new bwVarPoint( "RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.num, "0", eValueType.num, "1", eValueType.num, "1", eValueType.num ), eSegmentType.line  ) );
 			}
 
 			// If the start point equals the end point there is no motion, so null is returned
@@ -96,7 +96,7 @@ namespace Zaldaren.Animations.Internal
 
 		protected override bwTweenScale AddTweenScale( IAnimatable animatable )
 		{
-			var bwTweenScale = new bwTweenScale( Duration, eEasingType.Cubic, Animation.Exit ? eEasingDirection.Out : eEasingDirection.In );
+			var bwTweenScale = new bwTweenScale( Duration, eEasingType.cubic, Animation.Exit ? eEasingDirection.easeout : eEasingDirection.easein );
 			Direction direction = ZoomAnimation.Direction;
 
 			// Exits remap the direction to a partner case so that each exit picks a different

@@ -161,7 +161,14 @@ public static partial class ImagingHelper {
     /// The bounds on the screen of the rectangle turned about its centre by angle degrees.
     /// </summary>
     public static RectangleF RotateRectangle(this RectangleF rect, float angle) {
-        var corners = rect.NormalizeRectangle().RotateRectangle(rect.CenterPt(), angle);
+        return rect.NormalizeRectangle().RotateRectangle(angle, rect.CenterPt());
+    }
+
+    /// <summary>
+    /// The bounds on the screen of the rectangle turned about center by angle degrees.
+    /// </summary>
+    public static RectangleF RotateRectangle(this RectangleF rect, float angle, PointF center) {
+        var corners = rect.RotateRectangle(center, angle);
         float left = System.Math.Min(System.Math.Min(corners[0].X, corners[1].X), System.Math.Min(corners[2].X, corners[3].X));
         float top = System.Math.Min(System.Math.Min(corners[0].Y, corners[1].Y), System.Math.Min(corners[2].Y, corners[3].Y));
         float right = System.Math.Max(System.Math.Max(corners[0].X, corners[1].X), System.Math.Max(corners[2].X, corners[3].X));

@@ -21,5 +21,8 @@ namespace Zaldaren.Bridgewater.Player.Animations
 
         [System.Xml.Serialization.XmlEnum("easeinout")]
         easeinout = 2,
+
+        [System.Xml.Serialization.XmlEnum("none")]
+        none = 3,
     }
 }

@@ -39,6 +39,18 @@ namespace Zaldaren.Bridgewater.Player.Animations
         quintic, 
         
         [System.Xml.Serialization.XmlEnum("sine")]
-        sine
+        sine,
+
+        [System.Xml.Serialization.XmlEnum("back")]
+        back,
+
+        [System.Xml.Serialization.XmlEnum("elastic")]
+        elastic,
+
+        [System.Xml.Serialization.XmlEnum("square")]
+        square,
+
+        [System.Xml.Serialization.XmlEnum("ease")]
+        ease
     }
 }

@@ -77,7 +77,7 @@ public sealed class AnimatableSlide : IAnimatable
         // The slide keeps the id of the most recently added animation, so a later call replaces
         // it.
         slide.AnimationId = animation.Id;
-        slide.TransitionType = eTransType.ttAnimation;
+        slide.TransitionType = eTransType.tween;
 
         switch (this.transition.TransitionType)
         {
@@ -143,7 +143,7 @@ public sealed class AnimatableSlide : IAnimatable
             case TransitionType.PowerPoint2010_Gallery:
                 // For these types only the push direction is set. WipeTrans keeps whatever value
                 // the animation arrived with.
-                animation.PushDirection = ePushTransitionDirection.td_Down;
+                animation.PushDirection = ePushTransitionDirection.down;
                 break;
             case TransitionType.PowerPoint2010_Drape:
             case TransitionType.PowerPoint2010_Dissolve:
@@ -153,7 +153,7 @@ public sealed class AnimatableSlide : IAnimatable
             case TransitionType.PowerPoint2010_Pan:
             case TransitionType.PowerPoint2010_Orbit:
             case TransitionType.PowerPoint2010_Curtains:
-                animation.PushDirection = ePushTransitionDirection.td_Up;
+                animation.PushDirection = ePushTransitionDirection.up;
                 break;
             case TransitionType.PowerPoint2010_Fracture:
             case TransitionType.PowerPoint2010_Prestige:
@@ -163,7 +163,7 @@ public sealed class AnimatableSlide : IAnimatable
             case TransitionType.PowerPoint2010_Curtain:
             case TransitionType.PowerPoint2010_Wheel:
             case TransitionType.PowerPoint2010_Spin:
-                animation.PushDirection = ePushTransitionDirection.td_Right;
+                animation.PushDirection = ePushTransitionDirection.right;
                 break;
             case TransitionType.PowerPoint2010_Crush:
             case TransitionType.PowerPoint2010_Honeycomb:
@@ -171,7 +171,7 @@ public sealed class AnimatableSlide : IAnimatable
             case TransitionType.PowerPoint2010_Split:
             case TransitionType.PowerPoint2010_Ripple:
             case TransitionType.PowerPoint2010_Cube:
-                animation.PushDirection = ePushTransitionDirection.td_Left;
+                animation.PushDirection = ePushTransitionDirection.left;
                 break;
             default:
                 // Only for unlisted transition types does the slide's own wipe flag get copied

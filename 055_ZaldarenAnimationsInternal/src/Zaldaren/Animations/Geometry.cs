@@ -36,8 +36,8 @@ public sealed class Geometry
     internal static Geometry CreateLocalGeometry(bwStageObject stageObject)
     {
         var rotationOrigin = new PointF(
-            stageObject.Bounds.Location.X + stageObject.RotateXPos,
-            stageObject.Bounds.Location.Y + stageObject.RotateYPos);
+            stageObject.Bounds.Location.X + (float)stageObject.RotateXPos,
+            stageObject.Bounds.Location.Y + (float)stageObject.RotateYPos);
 
         return new Geometry(
             stageObject.Bounds,

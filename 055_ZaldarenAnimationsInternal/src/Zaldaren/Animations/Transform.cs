@@ -22,7 +22,7 @@ public static class Transform
             RectangleF rect = new (bwStageObject.XPos, bwStageObject.YPos, bwStageObject.Width, bwStageObject.Height);
             // Where the ancestor's top-left corner lands after rotating about its pivot; this is
             // the offset that gets undone.
-            PointF pointF = ImagingHelper.RotatePoint(rect.Location, new PointF(bwStageObject.XPos + bwStageObject.RotateXPos, bwStageObject.YPos + bwStageObject.RotateYPos), bwStageObject.Rotation);
+            PointF pointF = ImagingHelper.RotatePoint(rect.Location, new PointF(bwStageObject.XPos + (float)bwStageObject.RotateXPos, bwStageObject.YPos + (float)bwStageObject.RotateYPos), bwStageObject.Rotation);
             matrix.Rotate(-bwStageObject.Rotation);
             matrix.Translate(-pointF.X, -pointF.Y);
         }
@@ -39,7 +39,7 @@ public static class Transform
             // Matrix calls prepend by default. Points are therefore rotated about the local pivot
             // before being moved into the parent, innermost ancestor first.
             matrix.Translate(bwStageObject.XPos, bwStageObject.YPos);
-            matrix.RotateAt(bwStageObject.Rotation, new PointF(bwStageObject.RotateXPos, bwStageObject.RotateYPos));
+            matrix.RotateAt(bwStageObject.Rotation, new PointF((float)bwStageObject.RotateXPos, (float)bwStageObject.RotateYPos));
         }
         return matrix;
     }
