@@ -45,9 +45,9 @@ internal abstract class Animator : IAnimator
     /// </summary>
     protected eAnimateByType AnimateByType => Animation.AnimationTextUnitEffect switch
     {
-        AnimationTextUnitEffect.Mixed or AnimationTextUnitEffect.ByCharacter => eAnimateByType.ByCharacter,
-        AnimationTextUnitEffect.ByWord => eAnimateByType.ByWord,
-        AnimationTextUnitEffect.ByParagraph => eAnimateByType.ByParagraph,
+        AnimationTextUnitEffect.Mixed or AnimationTextUnitEffect.ByCharacter => eAnimateByType.letter,
+        AnimationTextUnitEffect.ByWord => eAnimateByType.word,
+        AnimationTextUnitEffect.ByParagraph => eAnimateByType.paragraph,
         _ => throw new ArgumentOutOfRangeException()
     };
 
@@ -119,7 +119,7 @@ internal abstract class Animator : IAnimator
     {
         // AnimateByType is read only when the object can animate text, so unsupported text units
         // do not throw for shapes.
-        return new bwAnimation(Id, Duration, animatable.CanAnimateText ? AnimateByType : eAnimateByType.ByCharacter)
+        return new bwAnimation(Id, Duration, animatable.CanAnimateText ? AnimateByType : eAnimateByType.letter)
         {
             HideTextAtStart = HideTextAtStart,
             HideTextAtEnd = HideTextAtEnd,
@@ -169,7 +169,7 @@ internal abstract class Animator : IAnimator
         // Exits hide the object, tied to this animation's id so the hide plays the effect.
         if (Animation.Exit)
         {
-            bwActionGroup.AddAction(new bwActHide("_this", eValueType.num)
+            bwActionGroup.AddAction(new bwActHide("_this", eValueType.str)
             {
                 AnimationId = id,
                 Reverse = false
@@ -183,7 +183,7 @@ internal abstract class Animator : IAnimator
                     bwActionGroup.AddAction(new bwActExeAnimation(id));
                     break;
                 case "Formatting":
-                    bwActionGroup.AddAction(new bwActShow("_this", eValueType.num)
+                    bwActionGroup.AddAction(new bwActShow("_this", eValueType.str)
                     {
                         AnimationId = id,
                         Reverse = false
@@ -199,7 +199,7 @@ internal abstract class Animator : IAnimator
                     }
                     else
                     {
-                        bwActionGroup.AddAction(new bwActShow("_this", eValueType.num)
+                        bwActionGroup.AddAction(new bwActShow("_this", eValueType.str)
                         {
                             AnimationId = id,
                             Reverse = false
@@ -241,7 +241,7 @@ internal abstract class Animator : IAnimator
             case AnimationAfterEffect.Hide:
             case AnimationAfterEffect.HideOnNextMouseClick:
                 // Hides without an AnimationId, so no exit effect plays.
-                bwActionGroup.AddAction(new bwActHide("_this", eValueType.num));
+                bwActionGroup.AddAction(new bwActHide("_this", eValueType.str));
                 break;
         }
         return bwActionGroup;
@@ -404,11 +404,11 @@ internal abstract class Animator : IAnimator
         // locale. They are applied against the RawXPos/RawYPos variables rather than fixed
         // coordinates.
         return new bwPositionSegment(new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var,
-          startX.ToString(CultureInfo.InvariantCulture), eValueType.num, startY.ToString(CultureInfo.InvariantCulture), eValueType.num,
-          "1", eValueType.num, "1", eValueType.num), new bwVarPoint("RawXPos", eValueType.var,
-          "RawYPos", eValueType.var, endX.ToString(CultureInfo.InvariantCulture), eValueType.num,
-          endY.ToString(CultureInfo.InvariantCulture), eValueType.num, "1", eValueType.num,
-          "1", eValueType.num));
+          startX.ToString(CultureInfo.InvariantCulture), eValueType.str, startY.ToString(CultureInfo.InvariantCulture), eValueType.str,
+          "1", eValueType.str, "1", eValueType.str), new bwVarPoint("RawXPos", eValueType.var,
+          "RawYPos", eValueType.var, endX.ToString(CultureInfo.InvariantCulture), eValueType.str,
+          endY.ToString(CultureInfo.InvariantCulture), eValueType.str, "1", eValueType.str,
+          "1", eValueType.str));
     }
     
     public bwPositionSegment CreateBwPositionSegment(float startX, float startY, float endX, float endY)
@@ -570,9 +570,9 @@ internal abstract class Animator : IAnimator
         // Without AllowFullMaskUsage the angles are plain numbers. With it they are combined with
         // the object's Rotation variable.
         return !animation.AllowFullMaskUsage ? new bwRotationSegment(startRotation, endRotation) : new bwRotationSegment(
-            startRotation.ToString(CultureInfo.InvariantCulture), eValueType.num, Shape_Rotation,
+            startRotation.ToString(CultureInfo.InvariantCulture), eValueType.str, Shape_Rotation,
             eValueType.var, Shape_Rotation, eValueType.var,
-            endRotation.ToString(CultureInfo.InvariantCulture), eValueType.num);
+            endRotation.ToString(CultureInfo.InvariantCulture), eValueType.str);
     }
 
     protected bwTweenScale CreateRelativeTweenScale(
@@ -605,9 +605,9 @@ internal abstract class Animator : IAnimator
         // becomes "-20", end 120 stays "120".
         return !animation.AllowFullMaskUsage ? new bwScaleSegment(startScaleX, startScaleY, 0, 0,
             endScaleX, endScaleY, 0, 0, false, false) : new bwScaleSegment(Shape_ScaleX, eValueType.var, Shape_ScaleY, eValueType.var, (startScaleX - 100).ToString(CultureInfo.InvariantCulture),
-            eValueType.num, (startScaleY - 100).ToString(CultureInfo.InvariantCulture), eValueType.num, ScaleToPercentageString(endScaleX), eValueType.num,
-            ScaleToPercentageString(endScaleY), eValueType.num, "0", eValueType.num,
-            "0", eValueType.num,
+            eValueType.str, (startScaleY - 100).ToString(CultureInfo.InvariantCulture), eValueType.str, ScaleToPercentageString(endScaleX), eValueType.str,
+            ScaleToPercentageString(endScaleY), eValueType.str, "0", eValueType.str,
+            "0", eValueType.str,
             startRelative,
             endRelative);
     }

@@ -39,13 +39,13 @@ namespace Zaldaren.Animations.Internal
         {
             // The target is the resting position: zero relative offset on both axes.
             var toPoint = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0",
-                eValueType.num, "0", eValueType.num, "1", eValueType.num, "1",
-                eValueType.num);
+                eValueType.str, "0", eValueType.str, "1", eValueType.str, "1",
+                eValueType.str);
             // Starting point sits FloatPixels below the resting position as an exact offset, so
             // the object rises into place.
             var fromPoint = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0",
-                eValueType.num, FloatPixels.ToString(CultureInfo.InvariantCulture), eValueType.num, "1",
-                eValueType.num, "1", eValueType.num);
+                eValueType.str, FloatPixels.ToString(CultureInfo.InvariantCulture), eValueType.str, "1",
+                eValueType.str, "1", eValueType.str);
 
             tweenPosition.Segments.Add(new bwPositionSegment(fromPoint, toPoint, eSegmentType.cubic));
         }
@@ -54,11 +54,11 @@ namespace Zaldaren.Animations.Internal
         {
             // Exit reverses the entrance: start at rest and end FloatPixels below.
             var fromPoint = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0",
-                eValueType.num, "0", eValueType.num, "1", eValueType.num, "1",
-                eValueType.num);
+                eValueType.str, "0", eValueType.str, "1", eValueType.str, "1",
+                eValueType.str);
             var toPoint = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0",
-                eValueType.num, FloatPixels.ToString(CultureInfo.InvariantCulture), eValueType.num, "1",
-                eValueType.num, "1", eValueType.num);
+                eValueType.str, FloatPixels.ToString(CultureInfo.InvariantCulture), eValueType.str, "1",
+                eValueType.str, "1", eValueType.str);
 
             tweenPosition.Segments.Add(new bwPositionSegment(fromPoint, toPoint, eSegmentType.cubic));
         }

@@ -150,7 +150,7 @@ namespace Zaldaren.Animations.Internal
             foreach (var beizerPoint in beizerPoints)
             {
                 points.Add(new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, beizerPoint.X.ToString(CultureInfo.InvariantCulture),
-                         eValueType.num, beizerPoint.Y.ToString(CultureInfo.InvariantCulture), eValueType.num, "1", eValueType.num, "1", eValueType.num));
+                         eValueType.str, beizerPoint.Y.ToString(CultureInfo.InvariantCulture), eValueType.str, "1", eValueType.str, "1", eValueType.str));
             }
         }
 

@@ -64,7 +64,7 @@ internal class Coordinates : ICoordinates
     /// </summary>
     private bwVarPoint CreateBwVarPoint(PointF point, bool relative) =>
         relative
-        ? new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, point.X.ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.num, point.Y.ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.num, "1", eValueType.num, "1", eValueType.num)
+        ? new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, point.X.ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.str, point.Y.ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.str, "1", eValueType.str, "1", eValueType.str)
         : new bwVarPoint(point.X, point.Y);
 
     // Disallow.

@@ -36,8 +36,8 @@ internal sealed class DescendAnimator : BaseFloatAnimator
     /// </summary>
     private void CreateAscendTween(bwTweenPosition tweenPosition, IAnimatable animatable)
     {
-        var start = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.num, "0", eValueType.num, "1", eValueType.num, "1", eValueType.num);
-        var end = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.num, (-FloatPixels).ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.num, "1", eValueType.num, "1", eValueType.num);
+        var start = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.str, "0", eValueType.str, "1", eValueType.str, "1", eValueType.str);
+        var end = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.str, (-FloatPixels).ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.str, "1", eValueType.str, "1", eValueType.str);
 
         tweenPosition.Segments.Add(new bwPositionSegment(end, start));
     }
@@ -47,8 +47,8 @@ internal sealed class DescendAnimator : BaseFloatAnimator
     /// </summary>
     private void CreateDescendTween(bwTweenPosition tweenPosition, IAnimatable animatable)
     {
-        var start = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.num, "0", eValueType.num, "1", eValueType.num, "1", eValueType.num);
-        var end = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.num, (-FloatPixels).ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.num, "1", eValueType.num, "1", eValueType.num);
+        var start = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.str, "0", eValueType.str, "1", eValueType.str, "1", eValueType.str);
+        var end = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.str, (-FloatPixels).ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.str, "1", eValueType.str, "1", eValueType.str);
         tweenPosition.Segments.Add(new bwPositionSegment(start, end));
     }
 }

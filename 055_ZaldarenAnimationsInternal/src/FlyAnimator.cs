@@ -159,8 +159,8 @@ namespace Zaldaren.Animations.Internal
 
         private bwPositionSegment GetRelativeFlyOutPositionSegment(IAnimatable animatable, Direction direction)
         {
-            var from = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.num,
-                "0", eValueType.num, "1", eValueType.num, "1", eValueType.num);
+            var from = new bwVarPoint("RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.str,
+                "0", eValueType.str, "1", eValueType.str, "1", eValueType.str);
             var to = GetStartPointF(animatable, direction, true, 5);
 
             // The stage-minus-local bounding box gap is added or subtracted so the offset measured
@@ -175,32 +175,32 @@ namespace Zaldaren.Animations.Internal
                     // so each unit moves straight up or down.
                     return new bwPositionSegment(from,
                         new bwVarPoint("RawXPos", eValueType.var, to.Y.ToString(CultureInfo.InvariantCulture)
-                        , eValueType.num, "0", eValueType.num,
-                            "0", eValueType.num, "1", eValueType.num, "1", eValueType.num), eSegmentType.line);
+                        , eValueType.str, "0", eValueType.str,
+                            "0", eValueType.str, "1", eValueType.str, "1", eValueType.str), eSegmentType.line);
 
                 case Direction.FromBottom:
                 case Direction.ToTop:
                     to.Y = to.Y - (animatable.StageGeometry.BoundingBox.Top - animatable.LocalGeometry.BoundingBox.Top);
                     return new bwPositionSegment(from,
                         new bwVarPoint("RawXPos", eValueType.var, to.Y.ToString(CultureInfo.InvariantCulture)
-                        , eValueType.num, "0", eValueType.num,
-                            "0", eValueType.num, "1", eValueType.num, "1", eValueType.num), eSegmentType.line);
+                        , eValueType.str, "0", eValueType.str,
+                            "0", eValueType.str, "1", eValueType.str, "1", eValueType.str), eSegmentType.line);
 
                 // Only FromLeft and FromRight are handled for horizontal exits; ToLeft and ToRight
                 // fall through to the plain segment at the end with no correction.
                 case Direction.FromLeft:
                     to.X = to.X - (animatable.StageGeometry.BoundingBox.Left - animatable.LocalGeometry.BoundingBox.Left);
                     return new bwPositionSegment(from,
-                        new bwVarPoint(to.X.ToString(CultureInfo.InvariantCulture), eValueType.num, "RawYPos", eValueType.var
-                        , "0", eValueType.num,
-                            "0", eValueType.num, "1", eValueType.num, "1", eValueType.num), eSegmentType.line);
+                        new bwVarPoint(to.X.ToString(CultureInfo.InvariantCulture), eValueType.str, "RawYPos", eValueType.var
+                        , "0", eValueType.str,
+                            "0", eValueType.str, "1", eValueType.str, "1", eValueType.str), eSegmentType.line);
 
                 case Direction.FromRight:
                     to.X = to.X + (animatable.StageGeometry.BoundingBox.Left - animatable.LocalGeometry.BoundingBox.Left);
                     return new bwPositionSegment(from,
-                        new bwVarPoint(to.X.ToString(CultureInfo.InvariantCulture), eValueType.num, "RawYPos", eValueType.var
-                        , "0", eValueType.num,
-                            "0", eValueType.num, "1", eValueType.num, "1", eValueType.num), eSegmentType.line);
+                        new bwVarPoint(to.X.ToString(CultureInfo.InvariantCulture), eValueType.str, "RawYPos", eValueType.var
+                        , "0", eValueType.str,
+                            "0", eValueType.str, "1", eValueType.str, "1", eValueType.str), eSegmentType.line);
 
                 // Diagonals correct only Y and then share the fixed-point segment below.
                 case Direction.FromTopLeft:

@@ -61,36 +61,36 @@ internal sealed class StretchAnimator(IDirectionAnimation animation) : Direction
                 // Expression values are resolved by the player; the start offset moves the object
                 // by half its rotated width so it stretches from the left edge.
                 startPoint = new bwVarPoint("RotatedMidXOffset", eValueType.var,
-                    BridgeWaterValueHelper.GetNumberString(currentPoint.Y), eValueType.num,
+                    BridgeWaterValueHelper.GetNumberString(currentPoint.Y), eValueType.str,
                     "-RotatedMidXOffset", eValueType.var,
-                    BridgeWaterValueHelper.GetNumberString(0), eValueType.num,
-                    "1", eValueType.num, "1", eValueType.num);
+                    BridgeWaterValueHelper.GetNumberString(0), eValueType.str,
+                    "1", eValueType.str, "1", eValueType.str);
                 break;
             case Direction.Right:
                 // Same as Left but with a positive offset, so the stretch grows from the right
                 // edge.
                 startPoint = new bwVarPoint("RotatedMidXOffset", eValueType.var,
-                    BridgeWaterValueHelper.GetNumberString(currentPoint.Y), eValueType.num,
+                    BridgeWaterValueHelper.GetNumberString(currentPoint.Y), eValueType.str,
                     "RotatedMidXOffset", eValueType.var,
-                    BridgeWaterValueHelper.GetNumberString(0), eValueType.num,
-                    "1", eValueType.num, "1", eValueType.num);
+                    BridgeWaterValueHelper.GetNumberString(0), eValueType.str,
+                    "1", eValueType.str, "1", eValueType.str);
                 break;
             case Direction.Top:
                 // Vertical variants keep X fixed and shift by half the rotated height.
                 startPoint = new bwVarPoint(BridgeWaterValueHelper.GetNumberString(currentPoint.X),
-                    eValueType.num,
-                    BridgeWaterValueHelper.GetNumberString(currentPoint.Y), eValueType.num,
-                    BridgeWaterValueHelper.GetNumberString(0), eValueType.num,
+                    eValueType.str,
+                    BridgeWaterValueHelper.GetNumberString(currentPoint.Y), eValueType.str,
+                    BridgeWaterValueHelper.GetNumberString(0), eValueType.str,
                     "RotatedMidYOffset", eValueType.var,
-                    "1", eValueType.num, "1", eValueType.num);
+                    "1", eValueType.str, "1", eValueType.str);
                 break;
             case Direction.Bottom:
                 startPoint = new bwVarPoint(BridgeWaterValueHelper.GetNumberString(currentPoint.X),
-                    eValueType.num,
-                    BridgeWaterValueHelper.GetNumberString(currentPoint.Y), eValueType.num,
-                    BridgeWaterValueHelper.GetNumberString(0), eValueType.num,
+                    eValueType.str,
+                    BridgeWaterValueHelper.GetNumberString(currentPoint.Y), eValueType.str,
+                    BridgeWaterValueHelper.GetNumberString(0), eValueType.str,
                     "-RotatedMidYOffset", eValueType.var,
-                    "1", eValueType.num, "1", eValueType.num);
+                    "1", eValueType.str, "1", eValueType.str);
                 break;
         }
 

@@ -78,11 +78,11 @@ namespace Zaldaren.Animations.Internal
 				bwTweenPosition.AbsoluteTextEnd = absoluteTextEnd;
 				// The rest end uses the RawXPos/RawYPos expressions instead of fixed numbers, so
 				// it resolves to the object's own position when played.
-				bwTweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( "RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.num, "0", eValueType.num, "1", eValueType.num, "1", eValueType.num ), new bwVarPoint( startPointF.X, startPointF.Y, 0, 0, 1, 1 ), eSegmentType.line ) );
+				bwTweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( "RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.str, "0", eValueType.str, "1", eValueType.str, "1", eValueType.str ), new bwVarPoint( startPointF.X, startPointF.Y, 0, 0, 1, 1 ), eSegmentType.line ) );
 			}
 			else
 			{
-				bwTweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( startPointF.X, startPointF.Y, 0, 0, 1, 1 ), new bwVarPoint( "RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.num, "0", eValueType.num, "1", eValueType.num, "1", eValueType.num ), eSegmentType.line  ) );
+				bwTweenPosition.Segments.Add( new bwPositionSegment( new bwVarPoint( startPointF.X, startPointF.Y, 0, 0, 1, 1 ), new bwVarPoint( "RawXPos", eValueType.var, "RawYPos", eValueType.var, "0", eValueType.str, "0", eValueType.str, "1", eValueType.str, "1", eValueType.str ), eSegmentType.line  ) );
 			}
 
 			// If the start point equals the end point there is no motion, so null is returned

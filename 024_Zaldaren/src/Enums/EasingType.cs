@@ -35,5 +35,11 @@ public enum EasingType
     Quintic,
 
     [XmlEnum("sine")]
-    Sine
+    Sine,
+
+    [XmlEnum("back")]
+    Back,
+
+    [XmlEnum("elastic")]
+    Elastic
 }

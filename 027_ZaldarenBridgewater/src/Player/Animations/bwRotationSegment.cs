@@ -22,7 +22,7 @@ namespace Zaldaren.Bridgewater.Player.Animations
          m_de = new bwTypedNumber();
       }
 
-      public bwRotationSegment(float start, float end, float ds, float de)
+      public bwRotationSegment(float start, float end, float ds = 0, float de = 0)
       {
          // Invariant culture makes 1.5 always give "1.5".
          m_start = new bwTypedNumber(start.ToString(System.Globalization.CultureInfo.InvariantCulture), eValueType.str);

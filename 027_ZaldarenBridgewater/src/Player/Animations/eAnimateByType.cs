@@ -20,6 +20,9 @@ namespace Zaldaren.Bridgewater.Player.Animations
         letter,
 
         [System.Xml.Serialization.XmlEnum("word")]
-        word
+        word,
+
+        [System.Xml.Serialization.XmlEnum("paragraph")]
+        paragraph
     }
 }

@@ -13,6 +13,10 @@ namespace Zaldaren.Bridgewater.Player.Actions.Object
         : bwAction, bwIActAnimation
     {
         public bwActExeAnimation() { }
+        public bwActExeAnimation(string strAnimationId)
+            : this(strAnimationId, "_this", false)
+        {
+        }
         public bwActExeAnimation(string strAnimationId, string strObjectRef, bool reverse)
             : this(strAnimationId, strObjectRef, eValueType.str, reverse.ToString().ToLowerInvariant(), eValueType.boolean)
         {
