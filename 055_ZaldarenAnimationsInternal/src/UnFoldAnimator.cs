@@ -4,8 +4,6 @@ namespace Zaldaren.Animations.Internal
 
 	using Zaldaren.Animations;
 	using Zaldaren.Bridgewater.Player.Animations;
-	using Zaldaren.Bridgewater.Player.Drawing.Geometry;
-	using Zaldaren.Bridgewater.Player.View;
 	using Zaldaren.Model.Animations;
 	using Zaldaren.Bridgewater.Player.Objects;
 
