@@ -1,0 +1,68 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using Xunit;
+using Zaldaren.Animations;
+using Zaldaren.Animations.Internal;
+using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+using Zaldaren.Enums;
+using Zaldaren.Model.Animations;
+
+namespace Zaldaren.Tests.ZaldarenAnimationsInternal
+{
+    public class AnimatorTests
+    {
+        // The model's animation, as the editor hands it to the player's animators.
+        private sealed class ModelAnimation : ISpinAnimation, IMotionPathAnimation
+        {
+            public string Id { get; set; } = "Entrance";
+            public AnimationType AnimationType { get; set; }
+            public TimeSpan Duration { get; set; } = TimeSpan.FromSeconds(1);
+            public EasingType EasingType { get; set; } = EasingType.Cubic;
+            public EasingDirection EasingDirection { get; set; }
+            public bool RelativeStartPoint { get; set; }
+            public bool Exit { get; set; }
+            public bool IsMotionPath { get; set; }
+            public bool IsEmphasis { get; set; }
+            public bool AllowFullMaskUsage { get; set; }
+            public bool ShowUntilEnd { get; set; }
+            public bool AnimateTextInReverse { get; set; }
+            public AnimationAfterEffect AnimationAfterEffect { get; set; }
+            public AnimationTextUnitEffect AnimationTextUnitEffect { get; set; } = AnimationTextUnitEffect.ByCharacter;
+            public AnimateByLevel BuildByLevelEffect { get; set; }
+            public Color DimColor { get; set; }
+            public int Degrees { get; set; }
+            public bool Grow { get; set; }
+            public string VmlPath { get; set; }
+            public bool AutoReverse { get; set; }
+            public bool OrientShapeToPath { get; set; }
+        }
+
+        private static bwVectorShape Shape() => new bwVectorShape("shape1", 100, 50, 200, 100, 1);
+
+        [Fact]
+        public void SpinBecomesARotationTweenOverTheGivenDegrees()
+        {
+            var shape = Shape();
+            new SpinAnimator(new ModelAnimation { Degrees = 360 }).Animate(new AnimatableStageObject(shape, new Size(720, 540)));
+
+            var tween = Assert.Single(shape.Animations).Tweens.Single(t => t.TweenRotation != null);
+            var segment = Assert.Single(tween.TweenRotation.Segments);
+            Assert.Equal("0", segment.StartRotation);
+            Assert.Equal("360", segment.EndRotation);
+            Assert.Equal(1000, tween.Duration);
+        }
+
+        [Fact]
+        public void MotionPathBecomesAPositionTweenAlongThePath()
+        {
+            var shape = Shape();
+            var animation = new ModelAnimation { Id = "path1", IsMotionPath = true, VmlPath = "M 0 0 L 0.25 0.5 E" };
+            new MotionPathAnimator(animation).Animate(new AnimatableStageObject(shape, new Size(720, 540)));
+
+            var tween = Assert.Single(shape.Animations).Tweens.Single(t => t.TweenPosition != null);
+            var segment = Assert.Single(tween.TweenPosition.Segments);
+            Assert.NotEqual((segment.AnchorA.x, segment.AnchorA.y), (segment.AnchorB.x, segment.AnchorB.y));
+        }
+    }
+}
