@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// <summary>
 /// An item tied to a package meta, together with its state.
 /// </summary>
-public interface IMetaItem<out T> : IItem
+public interface IMetaItem<out T> : IItem, IEnumerable<ThreeSixty.Model.IFilterValueReference>
 {
 	event EventHandler StateChanged;
 	T Meta { get; }

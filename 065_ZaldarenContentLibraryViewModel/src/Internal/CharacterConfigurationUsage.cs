@@ -93,9 +93,9 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal
                     this.Perspective = illustratedCharacter.Perspective.ToString();
                     // CharacterName is left unchanged when no character factory is set, so Update
                     // can keep a name from an earlier configuration.
-                    if (Factory.CharacterFactory != null)
+                    if (ThreeSixty.Facade.Factory.CharacterFactory != null)
                     {
-                        this.CharacterName = Factory.CharacterFactory.IllustratedCharacterFactory.GetName(illustratedCharacter.CharacterId);
+                        this.CharacterName = ThreeSixty.Facade.Factory.CharacterFactory.IllustratedCharacterFactory.GetName(illustratedCharacter.CharacterId);
                     }
                     break;
                 case ModelCharacterType.Photographic:
@@ -103,9 +103,9 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal
                     this.Expression = string.Empty;
                     this.Pose = photographicCharacter.PoseId;
                     this.Perspective = string.Empty;
-                    if (Factory.CharacterFactory != null)
+                    if (ThreeSixty.Facade.Factory.CharacterFactory != null)
                     {
-                        this.CharacterName = Factory.CharacterFactory.PhotographicCharacterFactory.GetName(photographicCharacter.CharacterId);
+                        this.CharacterName = ThreeSixty.Facade.Factory.CharacterFactory.PhotographicCharacterFactory.GetName(photographicCharacter.CharacterId);
                     }
                     break;
                 default:

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zaldaren.Serialization;
 using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.ContentLibrary.ViewModel.Internal

@@ -1,6 +1,6 @@
 using System;
 using Zaldaren.ThreeSixty.Model;
-using Zaldaren.ThreeSixty.Model.JoinableTasks;
+using Microsoft.VisualStudio.Threading;
 using Microsoft.VisualStudio.Threading;
 using EventArgs = System.EventArgs;
 

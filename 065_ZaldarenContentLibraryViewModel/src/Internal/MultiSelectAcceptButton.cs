@@ -1,5 +1,5 @@
 using System;
-using Zaldaren.ThreeSixty.Model.JoinableTasks;
+using Microsoft.VisualStudio.Threading;
 using Zaldaren.Windows.Forms.Metro;
 
 namespace Zaldaren.ContentLibrary.ViewModel.Internal

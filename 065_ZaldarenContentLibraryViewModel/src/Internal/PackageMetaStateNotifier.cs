@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Zaldaren.ThreeSixty.Model;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
 
 namespace Zaldaren.ContentLibrary.ViewModel.Internal
 {

@@ -1,7 +1,7 @@
 namespace Zaldaren.ContentLibrary.ViewModel.Internal
 {
     using Newtonsoft.Json;
-    using TeamSlides;
+    using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 
     /// <summary>
     /// Profile read from JSON: UserId must be present and not null; the name fields must be present

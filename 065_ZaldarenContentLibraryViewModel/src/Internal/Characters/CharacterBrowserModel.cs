@@ -179,7 +179,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
 
 		public IItems PhotographicPoses => updateablePhotographicPoses;
 
-		public IPreview Preview => preview;
+		public ViewModel.Characters.IPreview Preview => preview;
 
 		public ITab Navigation => navigation;
 

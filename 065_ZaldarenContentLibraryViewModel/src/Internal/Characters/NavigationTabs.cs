@@ -6,6 +6,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
     using System.Linq;
     using System.Windows.Forms;
     using Zaldaren.ThreeSixty.Model;
+    using INotifications = Zaldaren.ContentLibrary.ViewModel.Characters.INotifications;
     using ViewModel.Characters;
     using Windows.Forms.Metro;
 

@@ -2,6 +2,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
 {
    using Zaldaren.ContentLibrary.ViewModel.Characters;
    using Zaldaren.ThreeSixty.Model;
+   using INotifications = Zaldaren.ContentLibrary.ViewModel.Characters.INotifications;
 
    internal sealed class ZoomLevel : Internal.ZoomLevel
    {

@@ -8,6 +8,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
     using Zaldaren.ThreeSixty.Model;
     using Zaldaren.Windows.Forms.Metro;
     using Zaldaren.Windows.Forms.ViewModel;
+    using INotifications = Zaldaren.ContentLibrary.ViewModel.INotifications;
 
     /// <summary>
     /// View model of the slide template browser. It builds the search, filter and sort pipeline,
@@ -19,7 +20,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
         private readonly IMarquee marquee;
         private readonly ITrialInfo<ISlideMeta> trialInfo;
         private readonly CombinedSlides slides;
-        private readonly Internal.Templates.Items updateableSlides;
+        private readonly Internal.Items updateableSlides;
         private readonly ConsolidatedUpdateable consolidatedUpdateableSlides;
         private readonly SelectionConsistencyEnforcer selectionConsistencyEnforcer;
         private readonly IEnumerable<IFilterItem> filterItems;
@@ -210,7 +211,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
                 // A change to the filters, the search text or the sort order triggers one update
                 // of the item list.
                 this.consolidatedUpdateableSlides = new ConsolidatedUpdateable(new List<IUpdateable> { filterFactory.Filters, textBoxUpdateable , sortingSelection });
-                this.updateableSlides = new Internal.Templates.Items(() => sortedSlides, selection, consolidatedUpdateableSlides);                
+                this.updateableSlides = new Internal.Items(() => sortedSlides, selection, consolidatedUpdateableSlides);                
                 this.selectionConsistencyEnforcer = new SelectionConsistencyEnforcer(updateableSlides, slides, updateableSlides);
 
                 var builtInKeyValue = templateFactory.Library;
