@@ -14,6 +14,7 @@ using Zaldaren.ContentLibrary.Core.Internal;
 using Zaldaren.ContentLibrary.Core.Internal.Subscription;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Core.Internal;
+using IWorkspace = Zaldaren.ThreeSixty.Core.Internal.IWorkspace;
 using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.Tests.ContentLibrary

@@ -7,6 +7,7 @@ using Xunit;
 using Zaldaren.ContentLibrary.Core.Internal;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Core.Internal;
+using IWorkspace = Zaldaren.ThreeSixty.Core.Internal.IWorkspace;
 
 namespace Zaldaren.Tests.ContentLibrary
 {
