@@ -23,7 +23,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal
                     availableSorting,
                     GetSortingLabel(availableSorting)));
 
-            Label = Resources.Properties.Resources.SortBy;
+            Label = Resources.SortBy;
             // Starts on the default without raising Updated.
             selected = viewOptions.DefaultSorting;
         }
@@ -86,11 +86,11 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal
             switch (sorting)
             {
                 case Sorting.Alphabetical:
-                    return Resources.Properties.Resources.Alphabetical;
+                    return Resources.Alphabetical;
                 case Sorting.PublishDate:
-                    return Resources.Properties.Resources.PublishDate;
+                    return Resources.PublishDate;
                 case Sorting.RecentlyUsed:
-                    return Resources.Properties.Resources.RecentlyUsed;
+                    return Resources.RecentlyUsed;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(sorting), sorting, null);
             }
