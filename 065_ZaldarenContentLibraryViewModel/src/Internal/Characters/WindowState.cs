@@ -50,7 +50,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
 
       private void NotifyPageChanged(Page newPage)
       {
-         OnPageChanged(Zaldaren.ThreeSixty.Model.EventArgs.Create(newPage));
+         OnPageChanged(EventArgs.Create(newPage));
       }
 
       private void OnPageChanged(Zaldaren.ThreeSixty.Model.EventArgs<Page> eventArgs)
