@@ -1,3 +1,4 @@
+using Zaldaren.Enums;
 using System;
 namespace Zaldaren.Design;
 

@@ -1,3 +1,4 @@
+using Zaldaren.Enums;
 using System.Linq;
 using static System.Linq.Enumerable;
 using System;

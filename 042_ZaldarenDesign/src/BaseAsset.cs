@@ -1,3 +1,4 @@
+using Zaldaren.DataModel.History;
 using System.Collections;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;

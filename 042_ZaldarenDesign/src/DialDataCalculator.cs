@@ -1,3 +1,5 @@
+using System;
+using System.Drawing;
 using System.Drawing.Drawing2D;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;

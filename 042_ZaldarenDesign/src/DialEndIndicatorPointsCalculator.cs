@@ -1,3 +1,4 @@
+using System.Drawing;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using System.Collections.Generic;

@@ -1,3 +1,5 @@
+using System.Windows.Forms;
+using System.Drawing;
 using System.ComponentModel;
 using Zaldaren.Configuration;
 using Zaldaren.Configuration.Internal;

@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using System.Xml.Serialization;

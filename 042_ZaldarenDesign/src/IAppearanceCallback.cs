@@ -1,3 +1,5 @@
+using System.Drawing.Drawing2D;
+using Zaldaren.Enums;
 using System.Drawing;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Undo;

@@ -1,3 +1,6 @@
+using Zaldaren.Package;
+using Zaldaren.Translation;
+using Zaldaren.Enums;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,3 +1,4 @@
+using Zaldaren.Package;
 using IDisposable = System.IDisposable;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Zaldaren.Translation;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

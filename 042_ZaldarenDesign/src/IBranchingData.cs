@@ -1,3 +1,4 @@
+using Zaldaren.Enums;
 using System;
 using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design;

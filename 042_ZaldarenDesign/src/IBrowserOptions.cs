@@ -1,3 +1,4 @@
+using Zaldaren.Enums;
 using System.Drawing;
 using System.Xml.Linq;
 using Zaldaren.Runtime.Serialization;

@@ -1,3 +1,4 @@
+using Zaldaren.Package;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,3 +1,4 @@
+using Zaldaren.Player;
 using Zaldaren.Bridgewater.Player.Events;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Design.ErrorList.Issues;

@@ -1,3 +1,4 @@
+using System.Drawing;
 using Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen;
 using Zaldaren.Bridgewater;
 using Zaldaren.Bridgewater.Player.Objects;
