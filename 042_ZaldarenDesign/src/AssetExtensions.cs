@@ -1,7 +1,6 @@
 using System;
 using Zaldaren.Collections;
 using Zaldaren.Model;
-using Mediascape;
 
 namespace Zaldaren.Design;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Zaldaren.DataModel.History;
 using System.Collections;
 using System.ComponentModel;
@@ -9,7 +10,6 @@ using Zaldaren.Caching;
 using Zaldaren.History;
 using Zaldaren.Runtime.Serialization;
 using static Zaldaren.Runtime.Serialization.Serialization;
-using static Zaldaren.Constants;
 using System;
 
 namespace Zaldaren.Design;

@@ -1,3 +1,4 @@
+using ICSharpCode.SharpZipLib.Zip;
 using Zaldaren.Package;
 using IDisposable = System.IDisposable;
 using System;

@@ -22,6 +22,6 @@ public interface IGradientStop : IXElementCreator, IHistoryData, ISerializable
     /// <summary>
     /// Takes a drawing theme, so theme-dependent color is resolved against that theme.
     /// </summary>
-    void FlattenHierarchy(Drawing.Theme.DrawingTheme drawingTheme);
+    void FlattenHierarchy(Zaldaren.Drawing.Theme.DrawingTheme drawingTheme);
     #endregion
 }

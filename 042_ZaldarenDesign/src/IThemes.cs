@@ -40,18 +40,18 @@ public interface IThemes
     ThemeFontsList CustomFonts { get; }
     ThemeFontsList TemplateFonts { get; }
 
-    IEnumerable<Drawing.Theme.IThemeFonts> GetAllThemeFonts();
+    IEnumerable<Zaldaren.Drawing.Theme.IThemeFonts> GetAllThemeFonts();
     ITheme GetTheme(int index);
     ITheme GetTheme(Guid guid);
     ITheme GetThemeByName(string name);
     ITheme LoadCustomTheme(string fileName);
     void AddCustomTheme(ITheme theme);
     void RemoveCustomTheme(ITheme theme);
-    void AddCustomColors(Drawing.Theme.IThemeColors themeColors);
-    void RemoveCustomColors(Drawing.Theme.IThemeColors themeColors);
+    void AddCustomColors(Zaldaren.Drawing.Theme.IThemeColors themeColors);
+    void RemoveCustomColors(Zaldaren.Drawing.Theme.IThemeColors themeColors);
     void SortCustomColors();
-    void AddCustomFonts(Drawing.Theme.IThemeFonts themeFonts);
-    void RemoveCustomFonts(Drawing.Theme.IThemeFonts themeFonts);
+    void AddCustomFonts(Zaldaren.Drawing.Theme.IThemeFonts themeFonts);
+    void RemoveCustomFonts(Zaldaren.Drawing.Theme.IThemeFonts themeFonts);
     void SortCustomFonts();
     /// <summary>
     /// BeginUpdate and EndUpdate are expected to be called as a pair around batched changes.
@@ -68,8 +68,8 @@ public interface IThemes
     /// The close flag is passed through to MasterSlideSelected subscribers along with the layout.
     /// </summary>
     void NotifyMasterSlideSelected(IBaseLayout layout, bool close);
-    void NotifyThemeFontsChanged(Drawing.Theme.IThemeFonts themeFonts);
-    void NotifyThemeColorsChanged(Drawing.Theme.IThemeColors themeColors);
+    void NotifyThemeFontsChanged(Zaldaren.Drawing.Theme.IThemeFonts themeFonts);
+    void NotifyThemeColorsChanged(Zaldaren.Drawing.Theme.IThemeColors themeColors);
     void NotifyCustomThemesChanged();
     void NotifyLayoutSelected(ILayout layout);
     void TemplatesChanged();

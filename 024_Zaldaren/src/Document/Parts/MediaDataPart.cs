@@ -19,7 +19,7 @@ public class MediaDataPart : IMediaDataPart
     /// <summary>
     /// Content type and default file extension of each media kind.
     /// </summary>
-    private static readonly Dictionary<MediaDataPartType, (string ContentType, string Extension)> MediaTypes =
+    internal static readonly Dictionary<MediaDataPartType, (string ContentType, string Extension)> MediaTypes =
         new Dictionary<MediaDataPartType, (string, string)>
         {
             [MediaDataPartType.Aiff] = ("audio/aiff", ".aiff"),

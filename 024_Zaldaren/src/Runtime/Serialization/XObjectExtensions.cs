@@ -25,6 +25,14 @@ namespace Zaldaren.Runtime.Serialization
         }
 
         /// <summary>
+        /// True when the element has an attribute of that name.
+        /// </summary>
+        public static bool HasAttribute(this XElement element, XName name)
+        {
+            return element.Attribute(name) != null;
+        }
+
+        /// <summary>
         /// True when the element has a child element of that name.
         /// </summary>
         public static bool HasElement(this XElement element, XName name)

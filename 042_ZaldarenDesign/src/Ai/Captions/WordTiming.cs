@@ -1,4 +1,3 @@
-using Zaldaren.Utilities;
 using Newtonsoft.Json;
 using System;
 using System.Text.Json;
