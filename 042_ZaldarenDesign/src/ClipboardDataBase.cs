@@ -108,7 +108,7 @@ public abstract class ClipboardDataBase :
         }
     }
 
-    [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+    [UsedImplicitly(ImplicitUseKindFlags.Default, ImplicitUseTargetFlags.WithMembers)]
     private static class SerializationConstants
     {
         [UsedImplicitly] public const string ManifestFeatureName = "manifestFeatureName";

@@ -163,7 +163,7 @@ public class ClipboardExtraData : IDisposable, IDeserializationCallback, IXSeria
         }
     }
 
-    [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+    [UsedImplicitly(ImplicitUseKindFlags.Default, ImplicitUseTargetFlags.WithMembers)]
     private static class SerializationConstants
     {
         [UsedImplicitly] public const string ExtraData = "extraData";

@@ -1,3 +1,4 @@
+using IBlock = Zaldaren.Windows.Forms.Spelling.IBlock;
 using Zaldaren.Model.Text;
 using Zaldaren.Text;
 using Zaldaren.Text.Forms;

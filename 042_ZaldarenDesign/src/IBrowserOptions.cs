@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Enums;
 using System.Drawing;
 using System.Xml.Linq;

@@ -55,7 +55,7 @@ public interface IGradient : IHistoryData, ISerializable, IXElementCreator, IAss
     /// <summary>
     /// Each tuple pairs a stop position with its theme color.
     /// </summary>
-    void SetStops(params (int position, ThemeColor themeColor)[] stops);
+    void SetStops(params (int position, ThemeColor color)[] stops);
 
     /// <summary>
     /// restore defaults to false, so a plain call records a normal change.

@@ -1,3 +1,4 @@
+using IClipboard = Zaldaren.Model.IClipboard;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,3 +1,5 @@
+using TextDirection = Zaldaren.Enums.TextDirection;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

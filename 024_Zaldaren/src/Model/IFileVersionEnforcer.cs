@@ -13,5 +13,5 @@ public interface IFileVersionEnforcer
     /// The result tuple elements are unnamed; their positions follow the manifest's (string,
     /// string, bool) shape.
     /// </summary>
-    IEnumerable<(string, string, bool)> GetMissingFeatures(IEnumerable<(string featureName, string featureCapability, bool forbidden)> featureManifest);
+    IEnumerable<(string featureName, string description, bool activated)> GetMissingFeatures(IEnumerable<(string featureName, string description, bool activated)> featureManifest);
 }

@@ -4,19 +4,14 @@ using System.Drawing;
 namespace Zaldaren.Drawing.Imaging
 {
     /// <summary>
-    /// Tells a cloned object why it is cloned, onto which layer, and how far the clone is moved.
+    /// Why a layer is cloned, the layer the clone goes with and, for a paste, the offset by which
+    /// the copies move.
     /// </summary>
     public class CloneEventArgs : EventArgs
     {
         public static new readonly CloneEventArgs Empty = new CloneEventArgs();
 
-        public Layer Layer { get; protected set; }
-
-        public CloneReason Reason { get; protected set; }
-
-        public Point Offset { get; protected set; }
-
-        protected CloneEventArgs()
+        public CloneEventArgs()
         {
         }
 
@@ -25,5 +20,16 @@ namespace Zaldaren.Drawing.Imaging
             Layer = layer;
             Reason = reason;
         }
+
+        public CloneEventArgs(Layer layer, CloneReason reason, PointF offset) : this(layer, reason)
+        {
+            Offset = offset;
+        }
+
+        public Layer Layer { get; protected set; }
+
+        public CloneReason Reason { get; protected set; }
+
+        public PointF Offset { get; protected set; }
     }
 }
