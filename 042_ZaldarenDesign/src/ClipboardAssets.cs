@@ -320,7 +320,7 @@ public sealed class ClipboardAssets : IDisposable, IXSerializable
         }
     }
 
-    [UsedImplicitly(ImplicitUseKindFlags.Default, ImplicitUseTargetFlags.WithMembers)]
+    [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
     private static class SerializationConstants
     {
         [UsedImplicitly] public const string Assets = "assets";

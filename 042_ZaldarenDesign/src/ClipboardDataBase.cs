@@ -108,7 +108,7 @@ public abstract class ClipboardDataBase :
         }
     }
 
-    [UsedImplicitly(ImplicitUseKindFlags.Default, ImplicitUseTargetFlags.WithMembers)]
+    [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
     private static class SerializationConstants
     {
         [UsedImplicitly] public const string ManifestFeatureName = "manifestFeatureName";

@@ -163,7 +163,7 @@ public class ClipboardExtraData : IDisposable, IDeserializationCallback, IXSeria
         }
     }
 
-    [UsedImplicitly(ImplicitUseKindFlags.Default, ImplicitUseTargetFlags.WithMembers)]
+    [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
     private static class SerializationConstants
     {
         [UsedImplicitly] public const string ExtraData = "extraData";
