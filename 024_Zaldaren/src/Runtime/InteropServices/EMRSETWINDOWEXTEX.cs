@@ -1,0 +1,15 @@
+using System.Runtime.InteropServices;
+
+namespace Zaldaren.Runtime.InteropServices
+{
+    /// <summary>
+    /// EMR_SETWINDOWEXTEX: the window extent.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public sealed class EMRSETWINDOWEXTEX
+    {
+        // The record header (type and size) is not part of these classes: the metafile enumeration
+        // hands the record data that follows it.
+        public SIZEL szlExtent;
+    }
+}
