@@ -13,5 +13,6 @@ public enum AudioImportSource
     Import,
     Recording,
     TextToSpeech,
+    VideoOrAudio,
     Unknown
 }
