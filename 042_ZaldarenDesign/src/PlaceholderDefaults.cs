@@ -15,6 +15,9 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Text;
 using Zaldaren.Text.Xml;
 using Zaldaren.Windows.Forms;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
+using TextDirection = Zaldaren.Enums.TextDirection;
 
 namespace Zaldaren.Design;
 

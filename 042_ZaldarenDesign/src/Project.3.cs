@@ -41,12 +41,12 @@ using Zaldaren.Progress;
 using Zaldaren.Text.Forms;
 using Zaldaren.Design.Document;
 using Zaldaren.Design.Localization.Properties;
-using JoinableTaskContext = Zaldaren.Progress.Concurrency.JoinableTaskContext;
+using JoinableTaskContext = Microsoft.VisualStudio.Threading.JoinableTaskContext;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI;
-using PropertyStore = Zaldaren.Design.Properties.PropertyStore;
+using PropertyStore = Zaldaren.Design.PropertyStore;
 
 namespace Zaldaren.Design
 {

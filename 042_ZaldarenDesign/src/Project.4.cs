@@ -68,6 +68,8 @@ using IDataObject = System.Windows.Forms.IDataObject;
 using DragEventArgs = System.Windows.Forms.DragEventArgs;
 using PictureShape = Zaldaren.Design.Shapes.PictureShape;
 using RichTextBox = Zaldaren.Windows.Forms.Spelling.RichTextBoxEx;
+using IDocument = Zaldaren.Windows.Forms.Spelling.IDocument;
+using IClipboard = Zaldaren.Model.IClipboard;
 
 namespace Zaldaren.Design
 {

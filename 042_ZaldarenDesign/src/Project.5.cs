@@ -167,7 +167,7 @@ namespace Zaldaren.Design
         #endregion
 
         #region feature references
-        private void WriteLrsFeatureReferences(Runtime.Serialization.IXWriter writer)
+        private void WriteLrsFeatureReferences(global::Zaldaren.Runtime.Serialization.IXWriter writer)
         {
             var lrsSettings = GetLmsLrsDataFromPublishSettings();
             if (lrsSettings != null)
@@ -219,7 +219,7 @@ namespace Zaldaren.Design
 
         public virtual XName XName { get { return "project"; } }
 
-        protected virtual XElement CreateXElement(Runtime.Serialization.IXWriter writer, XName name)
+        protected virtual XElement CreateXElement(global::Zaldaren.Runtime.Serialization.IXWriter writer, XName name)
         {
             // Default master guids and asset metadata must be complete before the XML is built,
             // since "defmgs" and "mediaLst" are taken from them just below.

@@ -53,6 +53,8 @@ using Zaldaren.Windows.Forms.Publishing;
 using Zaldaren.Windows.Forms.Spelling;
 using ReferenceResolver = Zaldaren.Runtime.Serialization.ReferenceResolver;
 using ISpellCheckerRules = Zaldaren.Windows.Forms.Spelling.ISpellCheckerRules;
+using IDocument = Zaldaren.Windows.Forms.Spelling.IDocument;
+using IClipboard = Zaldaren.Model.IClipboard;
 using Zaldaren.IO;
 using Autofac;
 namespace Zaldaren.Design
@@ -521,7 +523,7 @@ namespace Zaldaren.Design
         /// Returns all of the referenced variables used in the entire project.
         /// </summary>
         /// <returns></returns>
-        public IReadOnlyList<VariableReferenceItem> GetVariablesUsed()
+        public System.Collections.Generic.IReadOnlyList<VariableReferenceItem> GetVariablesUsed()
         {
             var items = new List<VariableReferenceItem>();
 

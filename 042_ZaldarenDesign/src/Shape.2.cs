@@ -32,11 +32,15 @@ using Zaldaren.Timeline.Model;
 using Zaldaren.Timeline.View;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
-using Fasterflect;
 using Newtonsoft.Json;
 using Serilog;
 using YamlDotNet.Serialization;
-using Size = Zaldaren.Design.Size;
+using Size = System.Drawing.Size;
+using System.Drawing;
+using System.Diagnostics.Contracts;
+using Zaldaren.Translation;
+using DataFormats = System.Windows.Forms.DataFormats;
+using IDataObject = System.Windows.Forms.IDataObject;
 using System.Diagnostics.CodeAnalysis;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.ProjectVisitor;
@@ -310,7 +314,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
     /// <summary>
     /// Defines the current asset reference.
     /// </summary>
-    [IgnoreSerialization]
+    [SerializationTestIgnore]
     protected IAssetReference AssetReference => assetReference ?? ( assetReference = CreateAssetReference() );
 
     /// <summary>
@@ -339,7 +343,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
     /// <summary>
     /// Gets or sets the asset for the current shape.
     /// </summary>
-    [IgnoreSerialization]
+    [SerializationTestIgnore]
     public virtual IAsset Asset
     {
         get { return AssetReference?.Asset; }

@@ -209,7 +209,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
         FireEvent(EventChildAdded, e);
     }
 
-    public void NotifyChildAdded(IReadOnlyList<IShape> children)
+    public void NotifyChildAdded(System.Collections.Generic.IReadOnlyList<IShape> children)
     {
         OnChildAdded(new ShapeEventArgs(children));
     }
@@ -231,7 +231,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
         FireEvent(EventChildRemoved, e);
     }
 
-    public void NotifyChildRemoved(IReadOnlyList<IShape> children)
+    public void NotifyChildRemoved(System.Collections.Generic.IReadOnlyList<IShape> children)
     {
         OnChildRemoved(new ShapeEventArgs(children));
     }
@@ -257,7 +257,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
         FireEvent(EventChildMoved, e);
     }
 
-    public void NotifyChildMoved(IReadOnlyList<IShape> children, MoveReason moveReason)
+    public void NotifyChildMoved(System.Collections.Generic.IReadOnlyList<IShape> children, MoveReason moveReason)
     {
         OnChildMoved(new ShapeMoveEventArgs(children, moveReason));
     }

@@ -41,11 +41,6 @@ using Zaldaren.Timeline.Events;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Undo;
-using KeyPressEventArgs = Zaldaren.Design.Common.KeyPressEventArgs;
-using MouseEventArgs = Zaldaren.Design.Common.MouseEventArgs;
-using MouseEventHandler = Zaldaren.Design.Common.MouseEventHandler;
-using QuestionItem = Zaldaren.Design.ScoringEngine.QuestionItem;
-using PaddingF = Zaldaren.Drawing.PaddingF;
 
 namespace Zaldaren.Design
 {
@@ -102,11 +97,6 @@ namespace Zaldaren.Design
 
         private string customName;
 
-        private IssueData issueData;
-        private int locksizecount = 0;
-        private IDragDropProperties dragDropProperties;
-        private IHyperlink hyperlink;
-        private IShapeCollection shapes;
         private int id;
         // Flag specific to Layer management, on when apply effects
         private bool inheritedopacitycheck = false;

@@ -27,7 +27,6 @@ using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Package;
 using Zaldaren.Runtime.Serialization;
 
-using IProject = Zaldaren.Design.Projects.IProject;
 
 namespace Zaldaren.Design
 {

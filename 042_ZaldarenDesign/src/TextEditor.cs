@@ -602,7 +602,7 @@ namespace Zaldaren.Design
         /// Cancelled is true only while hiding and afterHide run, and the finally block resets it
         /// even if either throws.
         /// </summary>
-        private void CancelAndHide(Action afterHide)
+        private void CancelAndHide(System.Action afterHide)
         {
             this.Cancelled = true;
             try

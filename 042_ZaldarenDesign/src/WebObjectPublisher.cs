@@ -427,7 +427,7 @@ public static class WebObjectPublisher {
         /// <summary>
         /// These options are only for building runtime actions and cannot be written to XML.
         /// </summary>
-        public XElement CreateXElement(Runtime.Serialization.IXWriter writer, XName name) { throw new NotSupportedException(); }
+        public XElement CreateXElement(global::Zaldaren.Runtime.Serialization.IXWriter writer, XName name) { throw new NotSupportedException(); }
         public object Clone() => ObjectCloner.Clone(this);
     }
 }

@@ -4,9 +4,9 @@ using System;
 namespace Zaldaren.Runtime.Serialization
 {
     /// <summary>
-    /// Limited to classes and fields. It carries no data, so only its presence matters.
+    /// Limited to classes, fields and properties. It carries no data, so only its presence matters.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Field)]
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Field | AttributeTargets.Property)]
     public sealed class SerializationTestIgnore : Attribute
     {
     }
