@@ -38,7 +38,7 @@ public sealed class PlayerBackgroundColorService : IPlayerBackgroundColorService
     public Color NotesPanelColor => notesPanelColor ?? DefaultBackgroundColor;
 
     /// <inheritdoc/>
-    public (Color Primary, Color Secondary) SlideBackgroundColors { get; }
+    public (Color fillColor, Color borderColor) SlideBackgroundColors { get; }
 
     private static readonly Color DefaultBackgroundColor = MetroTheme.ColorTable.WindowColor;
 

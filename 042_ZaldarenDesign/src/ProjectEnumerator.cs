@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Design.Commands;

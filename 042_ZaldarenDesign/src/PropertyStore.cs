@@ -42,7 +42,7 @@ namespace Zaldaren.Design
             values = ObjectCloner.CloneMember(other.values, copyOptions);
         }
 
-        public static Descriptor CreateDescriptor(int id) => new Descriptor(id);
+        public static Descriptor CreateDescriptor(int id, string name = null) => new Descriptor(id, name);
 
         public bool Contains(Descriptor descriptor) => values.ContainsKey(descriptor.Id);
 
@@ -89,7 +89,7 @@ namespace Zaldaren.Design
         public void Remove(Descriptor descriptor, string undoName = null)
         {
             if (!values.ContainsKey(descriptor.Id)) return;
-            PropertyChanging?.Invoke(this, new EventArgs<Descriptor, object, string>(descriptor, null, undoName));
+            PropertyChanging?.Invoke(this, new EventArgs<Descriptor, object, string>(descriptor, null, undoName ?? descriptor.Name));
             values.Remove(descriptor.Id);
             PropertyChanged?.Invoke(this, new EventArgs<Descriptor, object>(descriptor, null));
         }
@@ -105,7 +105,7 @@ namespace Zaldaren.Design
         private void Set(Descriptor descriptor, object value, string undoName)
         {
             if (values.TryGetValue(descriptor.Id, out var old) && Equals(old, value)) return;
-            PropertyChanging?.Invoke(this, new EventArgs<Descriptor, object, string>(descriptor, value, undoName));
+            PropertyChanging?.Invoke(this, new EventArgs<Descriptor, object, string>(descriptor, value, undoName ?? descriptor.Name));
             values[descriptor.Id] = value;
             PropertyChanged?.Invoke(this, new EventArgs<Descriptor, object>(descriptor, value));
         }
@@ -229,12 +229,18 @@ namespace Zaldaren.Design
         [Serializable]
         public sealed class Descriptor : IEquatable<Descriptor>
         {
-            public Descriptor(int id)
+            public Descriptor(int id, string name = null)
             {
                 Id = id;
+                Name = name;
             }
 
             public int Id { get; }
+
+            /// <summary>
+            /// The property's display name; a change made without an undo name is recorded under it.
+            /// </summary>
+            public string Name { get; }
 
             public bool Equals(Descriptor other) => other is not null && other.Id == Id;
 

@@ -570,7 +570,7 @@ namespace Zaldaren.Design
             /// <summary>
             /// Gets the drawing theme to be used for drawing this shape. 
             /// </summary>
-            public Drawing.Theme.DrawingTheme DrawingTheme { get; private set; }
+            public global::Zaldaren.Drawing.Theme.DrawingTheme DrawingTheme { get; private set; }
 
             public MetaInfoArgs(Player.IPlayerService service, IShapeStateInfo shapeState, ShapeStateAdornment adornment, string text, string linkId, ITextHyperlink link, string fileName, Bridgewater.Player.Objects.StageObjects.bwStageObject stageObj, string cacheKey, Zaldaren.Drawing.Theme.DrawingTheme drawingTheme)
             {

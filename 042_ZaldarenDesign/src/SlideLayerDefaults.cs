@@ -8,9 +8,9 @@ namespace Zaldaren.Design
         public const bool HideAtTimeEnd = false;
         public const bool Modal = false;
         public const bool PauseMainTimeline = false;
-        public const SeekMode SeekMode = Zaldaren.Enums.SeekMode.Seek;
+        public const SeekMode SeekMode = Zaldaren.Enums.SeekMode.Automatically;
         public const bool StopOtherSubSlides = true;
-        public const SlideLayerPresentAs PresentAs = SlideLayerPresentAs.Video;
+        public const SlideLayerPresentAs PresentAs = SlideLayerPresentAs.Layer;
         public const ResetMode ResetMode = ResetMode.None;
         public const bool HideAllDuringExtendedTime = false;
 

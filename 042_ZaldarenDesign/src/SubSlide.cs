@@ -438,7 +438,7 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
             //just do nothing!
         }
 
-        public override void DrawSlideImage(Graphics g, Rectangle bounds, bool hideBackgroundGraphics, IImageContext imageContext, PaintState paintState = PaintState.All, ILanguage language = null)
+        public override void DrawSlideImage(Graphics g, Rectangle bounds, bool hideBackgroundGraphics, IImageContext imageContext, PaintState paintState = PaintState.Default, ILanguage language = null)
         {
             // The base slide is drawn first and this layer on top; reversing the two calls would
             // hide the layer.
@@ -575,7 +575,7 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
                 bufferedGraphics.Graphics, 
                 this, 
                 drawingTheme, 
-                PaintState.All,
+                PaintState.Default,
                 null,
                 bgraBmp);
             // Copies the off-screen buffer into bmp; without this the returned bitmap stays blank.

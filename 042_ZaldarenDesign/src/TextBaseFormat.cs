@@ -9,6 +9,7 @@ using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Text;
 using Zaldaren.Design.Shapes;
+using Zaldaren.Text.Forms;
 
 namespace Zaldaren.Design
 {

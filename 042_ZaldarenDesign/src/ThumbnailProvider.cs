@@ -16,7 +16,7 @@ using Zaldaren.Model;
 using Zaldaren.Drawing.Imaging;
 
 
-using IImageContainer = Zaldaren.Drawing.IImageContainer;
+using IImageContainer = Zaldaren.IImageContainer;
 
 namespace Zaldaren.Design
 {

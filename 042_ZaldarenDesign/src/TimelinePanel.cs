@@ -4,6 +4,8 @@ using Zaldaren.Timeline.View;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Controls.CollapsiblePanel;
 using System;
+using System.Drawing;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design;
 

@@ -6,6 +6,9 @@ namespace Zaldaren.Drawing.Imaging
     public enum CloneReason
     {
         Unknown = 0, // Not sure why the layer was cloned (the default)
-        CopyOperation
+        CopyOperation,
+        Copy,
+        Move,
+        PasteFromClipboard
     }
 }
