@@ -243,6 +243,12 @@ namespace Zaldaren.Design.Properties {
             }
         }
         
+        public static string NotEqual {
+            get {
+                return ResourceManager.GetString("NotEqual", resourceCulture);
+            }
+        }
+        
         public static string TheNotEquals {
             get {
                 return ResourceManager.GetString("TheNotEquals", resourceCulture);

@@ -5,7 +5,6 @@ using System.Xml.Linq;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Undo;
 using Properties = Zaldaren.Design.Properties;
-using Resources = Zaldaren.Globalization.Resources;
 
 namespace Zaldaren.Design.Shapes.Simple.Arrows
 {

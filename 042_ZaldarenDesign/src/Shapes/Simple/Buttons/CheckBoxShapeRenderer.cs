@@ -618,7 +618,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
     public static void DrawCheckBox(
         Graphics g, DrawItemState state, RectangleF bounds,
         IAppearance a, DrawingTheme drawingTheme,
-        CheckBoxStyle style, PaintState paintState = PaintState.Normal)
+        CheckBoxStyle style, PaintState paintState = PaintState.Default)
     {
         g.SmoothingMode = SmoothingMode.AntiAlias;
 

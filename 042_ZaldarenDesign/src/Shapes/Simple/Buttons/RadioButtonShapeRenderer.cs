@@ -541,7 +541,7 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
 
     public static void DrawRadioButton(Graphics g, DrawItemState state,
         RectangleF bounds, IAppearance a, DrawingTheme drawingTheme, RadioButtonStyle style,
-        PaintState paintState = PaintState.Render)
+        PaintState paintState = PaintState.Default)
     {
         // Without an appearance nothing is drawn.
         if (a == null)

@@ -7,6 +7,7 @@ using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 
 namespace Zaldaren.Design.Shapes.Simple.Rectangles;
 

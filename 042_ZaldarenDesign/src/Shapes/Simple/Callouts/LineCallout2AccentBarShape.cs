@@ -1,0 +1,53 @@
+using System;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren.Resources;
+using Zaldaren.Runtime.Serialization;
+
+namespace Zaldaren.Design.Shapes.Simple.Callouts;
+
+/// <summary>
+/// Line callout 2 with an accent bar and no border.
+/// </summary>
+[Serializable]
+public sealed class LineCallout2AccentBarShape : LineCallout2BorderAndAccentBarShape
+{
+    /// <summary>
+    /// Element name in the XML form for this shape; saved shapes are matched by it.
+    /// </summary>
+    public new const string LocalName = "lnCall2Bar";
+
+    protected override XName XName => LocalName;
+
+    public override void Initialize(ISlideBase slide)
+    {
+        // The display name is set after base initialization so the base cannot overwrite it.
+        base.Initialize(slide);
+        name = DefaultTypeName;
+    }
+
+    protected override string DefaultTypeName => Properties.Resources.LineCallout2AccentBarShape;
+
+    public LineCallout2AccentBarShape()
+    {
+    }
+
+    public LineCallout2AccentBarShape(LineCallout2AccentBarShape other, CopyOptions copyOptions)
+        : base(other, copyOptions)
+    {
+    }
+
+    public LineCallout2AccentBarShape(XElement xelement, IXContext context)
+        : base(xelement, context)
+    {
+    }
+
+    private LineCallout2AccentBarShape(SerializationInfo info, StreamingContext context)
+        : base(info, context)
+    {
+    }
+
+    protected override StockImages TimeLayerIconType => StockImages.LineCallout2AccentBarShape;
+
+    public override ShapeRendererType ShapeRendererType => ShapeRendererType.LineCallout2AccentBar;
+}
