@@ -54,15 +54,15 @@ public sealed class MergedShape : DrawingShape
             switch (MergeAction)
             {
                 case MergeShapeAction.Union:
-                    return StockImages.LayerMergeUnion;
+                    return StockImages.MergeShapesUnion16x16;
                 case MergeShapeAction.Exclude:
-                    return StockImages.LayerMergeSplit;
+                    return StockImages.MergeShapesExclude16x16;
                 case MergeShapeAction.Fragment:
-                    return StockImages.LayerMergeFragment;
+                    return StockImages.MergeShapesFragment16x16;
                 case MergeShapeAction.Intersect:
-                    return StockImages.LayerMergeIntersect;
+                    return StockImages.MergeShapesIntersect16x16;
                 case MergeShapeAction.Subtract:
-                    return StockImages.LayerMergeSubtract;
+                    return StockImages.MergeShapesSubtract16x16;
                 default:
                     // An action outside the five known values has no icon and throws.
                     throw new ArgumentOutOfRangeException();

@@ -59,7 +59,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
 
         protected override StockImages TimeLayerIconType
         {
-            get { return StockImages.IconChevron; }
+            get { return StockImages.ChevronShape; }
         }
 
         public override System.Drawing.Size DefaultSize

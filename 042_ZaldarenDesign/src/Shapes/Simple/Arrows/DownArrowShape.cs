@@ -66,7 +66,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
         {
             get
             {
-                return StockImages.Shape_Arrow_Down;
+                return StockImages.DownArrowShape;
             }
         }
 

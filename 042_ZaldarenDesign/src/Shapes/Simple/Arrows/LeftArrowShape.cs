@@ -45,7 +45,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
         {
             get
             {
-                return StockImages.Shape_Arrow_Left;
+                return StockImages.LeftArrowShape;
             }
         }
 

@@ -53,7 +53,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
         {
             get
             {
-                return StockImages.Shape_Arrow_LeftRight;
+                return StockImages.LeftRightArrowShape;
             }
         }
 

@@ -40,7 +40,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
 
         }
 
-        protected override StockImages TimeLayerIconType => StockImages.Shape_Arrow_Notched_Right;
+        protected override StockImages TimeLayerIconType => StockImages.NotchedRightArrowShape;
 
         protected override Type LayerType => typeof(NotchedRightArrowShapeLayer);
 

@@ -44,7 +44,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
 
         public override Size DefaultSize => new Size(104, 52);
 
-        protected override StockImages TimeLayerIconType => StockImages.Shape_Arrow_Pentagon_Right;
+        protected override StockImages TimeLayerIconType => StockImages.PentagonArrowShape;
 
         protected override Type LayerType => typeof(PentagonArrowShapeLayer);
 

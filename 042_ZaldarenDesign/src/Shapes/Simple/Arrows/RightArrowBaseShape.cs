@@ -48,7 +48,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
             }
         }
 
-        protected override StockImages TimeLayerIconType => StockImages.Shape_Arrow_Right;
+        protected override StockImages TimeLayerIconType => StockImages.RightArrowShape;
 
         protected override Type LayerType => typeof(RightArrowBaseShapeLayer);
 

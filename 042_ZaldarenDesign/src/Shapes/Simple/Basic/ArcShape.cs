@@ -84,7 +84,7 @@ public sealed class ArcShape : DrawingShape, ILineShape
     {
         get
         {
-            return StockImages.TimeLayerBeginEndEffectArc16x16;
+            return StockImages.ArcShape;
         }
     }
 

@@ -63,7 +63,7 @@ namespace Zaldaren.Design.Shapes.Simple.Basic
         {
             get
             {
-                return StockImages.TimeLayerBeginEndEffectBevel16x16;
+                return StockImages.BevelShape;
             }
         }
 

@@ -62,7 +62,7 @@ public sealed class BlockArcShape : DrawingShape
     {
         get
         {
-            return StockImages.TimeLayerBeginEndEffectBlockArc16x16;
+            return StockImages.BlockArcShape;
         }
     }
 

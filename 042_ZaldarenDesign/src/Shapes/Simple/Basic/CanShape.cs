@@ -43,7 +43,7 @@ public sealed class CanShape : DrawingShape
 
     #region ILayerShape Members
 
-    protected override StockImages TimeLayerIconType => StockImages.ShapeCan;
+    protected override StockImages TimeLayerIconType => StockImages.CanShape;
 
     #endregion
 

@@ -36,7 +36,7 @@ public sealed class CheckMarkShape : FrameBaseShape
 
     #region ILayerShape Members
 
-    protected override StockImages TimeLayerIconType => StockImages.ShapeCheck;
+    protected override StockImages TimeLayerIconType => StockImages.CheckMarkShape;
 
     #endregion
 

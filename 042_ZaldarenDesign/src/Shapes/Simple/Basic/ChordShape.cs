@@ -36,7 +36,7 @@ public sealed class ChordShape : DrawingShape
 
     #region ILayerShape Members
 
-    protected override StockImages TimeLayerIconType => StockImages.ShapeChord;
+    protected override StockImages TimeLayerIconType => StockImages.ChordShape;
 
     #endregion
 

@@ -35,7 +35,7 @@ public sealed class CrossShape : DrawingShape
 
     #region ILayerShape Members
 
-    protected override StockImages TimeLayerIconType => StockImages.ShapeCross;
+    protected override StockImages TimeLayerIconType => StockImages.CrossShape;
 
     #endregion
 

@@ -46,7 +46,7 @@ public sealed class CubeShape : DrawingShape
 
     public override Size DefaultSize => new(130, 130);
 
-    protected override StockImages TimeLayerIconType => StockImages.Cube;
+    protected override StockImages TimeLayerIconType => StockImages.CubeShape;
 
     public override ShapeGroup ShapeGroup => ShapeGroup.Shape;
 

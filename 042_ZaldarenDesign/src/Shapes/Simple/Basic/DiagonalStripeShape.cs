@@ -51,7 +51,7 @@ public sealed class DiagonalStripeShape : DrawingShape
 
     public override Size DefaultSize => new(60, 60);
 
-    protected override StockImages TimeLayerIconType => StockImages.DiagonalStripe;
+    protected override StockImages TimeLayerIconType => StockImages.DiagonalStripeShape;
 
     public override ShapeGroup ShapeGroup => ShapeGroup.Shape;
 

@@ -82,7 +82,7 @@ public sealed class DiamondShape : DrawingShape
     #region IShape Members
 
     /// <inheritdoc />
-    protected override StockImages TimeLayerIconType => StockImages.DiamondLayerIcon;
+    protected override StockImages TimeLayerIconType => StockImages.DiamondShape;
 
     /// <inheritdoc />
     protected override Type LayerType

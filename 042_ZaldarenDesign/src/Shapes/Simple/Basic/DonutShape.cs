@@ -101,7 +101,7 @@ public sealed class DonutShape : DrawingShape
     }
 
     /// <inheritdoc />
-    protected override StockImages TimeLayerIconType => StockImages.DonutLayerIcon;
+    protected override StockImages TimeLayerIconType => StockImages.DonutShape;
 
     /// <inheritdoc />
     public override ShapeGroup ShapeGroup

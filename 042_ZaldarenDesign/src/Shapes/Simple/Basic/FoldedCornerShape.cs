@@ -79,7 +79,7 @@ public sealed class FoldedCornerShape : DrawingShape
     #region IShape Members
 
     /// <inheritdoc />
-    protected override StockImages TimeLayerIconType => StockImages.FrameLayerIcon;
+    protected override StockImages TimeLayerIconType => StockImages.FrameShape;
 
     /// <inheritdoc />
     public override ShapeGroup ShapeGroup

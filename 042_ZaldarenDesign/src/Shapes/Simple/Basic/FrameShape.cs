@@ -62,7 +62,7 @@ public class FrameShape : DrawingShape
     {
         get
         {
-            return StockImages.ZaldarenStageShapeFrame;
+            return StockImages.FrameShape;
         }
     }
     public override ShapeGroup ShapeGroup

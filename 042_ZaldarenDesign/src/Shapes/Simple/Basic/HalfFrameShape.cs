@@ -43,7 +43,7 @@ public sealed class HalfFrameShape : FrameBaseShape
     {
         get
         {
-            return StockImages.ZaldarenStageShapeHalfFrame;
+            return StockImages.HalfFrameShape;
         }
     }
 

@@ -45,7 +45,7 @@ public sealed class LShape : FrameBaseShape
     }
 
 
-    protected override StockImages TimeLayerIconType => StockImages.Shape_L;
+    protected override StockImages TimeLayerIconType => StockImages.LShape;
 
     protected override Type LayerType => typeof(LShapeLayer);
 

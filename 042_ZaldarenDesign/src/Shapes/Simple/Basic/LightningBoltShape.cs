@@ -49,7 +49,7 @@ public sealed class LightningBoltShape : DrawingShape
     {
         get
         {
-            return StockImages.ZaldarenStageShapeLightningBolt;
+            return StockImages.LightningBoltShape;
         }
     }
     protected override System.Type LayerType

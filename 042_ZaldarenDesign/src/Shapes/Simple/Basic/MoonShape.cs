@@ -50,7 +50,7 @@ public sealed class MoonShape : DrawingShape
     /// </summary>
     public override Size DefaultSize => new(49, 97);
 
-    protected override StockImages TimeLayerIconType => StockImages.Shape_Moon;
+    protected override StockImages TimeLayerIconType => StockImages.MoonShape;
 
     public override ShapeGroup ShapeGroup => ShapeGroup.Shape;
 

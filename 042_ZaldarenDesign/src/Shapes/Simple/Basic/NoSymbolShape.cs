@@ -67,7 +67,7 @@ public sealed class NoSymbolShape : DrawingShape
     }
 
 
-    protected override StockImages TimeLayerIconType => StockImages.Shape_NoSymbol;
+    protected override StockImages TimeLayerIconType => StockImages.NoSymbolShape;
 
     public override ShapeGroup ShapeGroup => ShapeGroup.Shape;
 

@@ -70,7 +70,7 @@ public class OvalShape : DrawingShape
         return margins;
     }
 
-    protected override StockImages TimeLayerIconType => StockImages.Shape_Oval;
+    protected override StockImages TimeLayerIconType => StockImages.OvalShape;
 
     protected override Type LayerType => typeof(OvalShapeLayer);
 

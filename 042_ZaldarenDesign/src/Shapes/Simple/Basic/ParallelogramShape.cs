@@ -47,7 +47,7 @@ public sealed class ParallelogramShape : DrawingShape
 
     public override Size DefaultSize => new(130, 100);
 
-    protected override StockImages TimeLayerIconType => StockImages.Shape_Parallelogram;
+    protected override StockImages TimeLayerIconType => StockImages.ParallelogramShape;
 
     public override ShapeGroup ShapeGroup => ShapeGroup.Shape;
 

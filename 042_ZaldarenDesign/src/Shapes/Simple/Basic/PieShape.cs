@@ -56,7 +56,7 @@ public sealed class PieShape : DrawingShape
 
     protected override StockImages TimeLayerIconType
     {
-        get { return StockImages.ImageIcon2B; }
+        get { return StockImages.PieShape; }
     }
 
     public override ShapeGroup ShapeGroup

@@ -44,7 +44,7 @@ public sealed class PlaqueShape : DrawingShape
 
     protected override StockImages TimeLayerIconType
     {
-        get { return StockImages.ImageIcon27; }
+        get { return StockImages.PlaqueShape; }
     }
 
     public override ShapeGroup ShapeGroup

@@ -117,20 +117,20 @@ public sealed class PolygonShape : DrawingShape
             switch ((Renderer as IPolygonShapeRenderer)!.Sides)
             {
                 case 5:
-                    return StockImages.ImageIcon30;
+                    return StockImages.PentagonShape;
                 case 6:
-                    return StockImages.ImageIcon31;
+                    return StockImages.HexagonShape;
                 case 7:
-                    return StockImages.ImageIcon32;
+                    return StockImages.HeptagonShape;
                 case 8:
-                    return StockImages.ImageIcon33;
+                    return StockImages.OctagonShape;
                 case 10:
-                    return StockImages.ImageIcon34;
+                    return StockImages.DecagonShape;
                 case 12:
-                    return StockImages.ImageIcon35;
+                    return StockImages.DodecagonShape;
                 // Side counts without their own icon fall back to the pentagon icon.
                 default:
-                    return StockImages.ImageIcon30;
+                    return StockImages.PentagonShape;
             } 
         }
     }

@@ -42,7 +42,7 @@ public sealed class RightTriangleShape : DrawingShape
     public override VerticalAlign DefaultVerticalAlign => VerticalAlign.Bottom;
 
     /// <inheritdoc />
-    protected override StockImages TimeLayerIconType => StockImages.RightTriangleLayer;
+    protected override StockImages TimeLayerIconType => StockImages.RightTriangleShape;
 
     /// <inheritdoc />
     protected override Type LayerType => typeof(RightTriangleShapeLayer);

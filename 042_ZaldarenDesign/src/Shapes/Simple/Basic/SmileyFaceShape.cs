@@ -42,7 +42,7 @@ public sealed class SmileyFaceShape : DrawingShape
     public override Size DefaultSize => new Size(97, 97);
 
     /// <inheritdoc />
-    protected override StockImages TimeLayerIconType => StockImages.SmileyFaceLayer;
+    protected override StockImages TimeLayerIconType => StockImages.SmileyFaceShape;
 
     /// <inheritdoc />
     public override ShapeGroup ShapeGroup => ShapeGroup.Shape;

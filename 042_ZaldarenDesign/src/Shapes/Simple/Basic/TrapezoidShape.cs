@@ -38,7 +38,7 @@ public sealed class TrapezoidShape : DrawingShape
     public override Size DefaultSize => new Size(100, 130);
 
     /// <inheritdoc />
-    protected override StockImages TimeLayerIconType => StockImages.TrapezoidLayer;
+    protected override StockImages TimeLayerIconType => StockImages.TrapezoidShape;
 
     /// <inheritdoc />
     public override ShapeGroup ShapeGroup => ShapeGroup.Shape;

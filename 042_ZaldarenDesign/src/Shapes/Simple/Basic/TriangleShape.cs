@@ -70,7 +70,7 @@ namespace Zaldaren.Design.Shapes.Simple.Basic
 
         protected override StockImages TimeLayerIconType
         {
-            get { return StockImages.IconSmallTriangle; }
+            get { return StockImages.TriangleShape; }
         }
 
         protected override Type LayerType

@@ -1042,7 +1042,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
         {
             get
             {
-                return StockImages.IconCheckbox;
+                return StockImages.CheckBox;
             }
         }
 

@@ -487,7 +487,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
 
         if (tag != null && (tag.Adornment & ShapeStateAdornment.ReviewChecked) > 0)
         {
-            using var img = StockResources.GetImage(StockImages.CommentsCheck16);
+            using var img = StockResources.GetImage(StockImages.ReviewCheck);
             // The review check icon is drawn 2 pixels from the left and centred vertically on the
             // original bounds.
             e.Graphics.DrawImage(img, new Rectangle(2, (int)((originalBounds.Height - img.Height) / 2), img.Width, img.Height));

@@ -726,7 +726,7 @@ public class RadioButtonShape : CheckedButtonBase, IRadioButtonShape, IButtonApp
 
     protected override string DefaultTypeName => Resources.RadioButton;
 
-    protected override StockImages TimeLayerIconType => StockImages.Radio;
+    protected override StockImages TimeLayerIconType => StockImages.ResourceRadio;
 
     public override ShapeGroup ShapeGroup => ShapeGroup.Button;
 

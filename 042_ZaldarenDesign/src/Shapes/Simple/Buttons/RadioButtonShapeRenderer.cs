@@ -455,7 +455,7 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
         {
             // The review icon is drawn at x 2 and centred on the bounds height: 40 px bounds and a
             // 16 px image give y 12.
-            using (var image = StockResources.GetImage(StockImages.Review))
+            using (var image = StockResources.GetImage(StockImages.ReviewCheck))
                 e.Graphics.DrawImage(image, new System.Drawing.Rectangle(2, (int)((bounds.Height - image.Height) / 2), image.Width,
                     image.Height));
         }

@@ -81,7 +81,7 @@ public class RectangleShape :
 
   protected override StockImages TimeLayerIconType
   {
-    get { return StockImages.VectorRectangle; }
+    get { return StockImages.RectangleShape; }
   }
 
   public override ShapeGroup ShapeGroup

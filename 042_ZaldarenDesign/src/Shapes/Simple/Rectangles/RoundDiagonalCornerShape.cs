@@ -59,7 +59,7 @@ public sealed class RoundDiagonalCornerShape :
 
   protected override StockImages TimeLayerIconType
   {
-    get { return StockImages.VectorRoundDiagCorner; }
+    get { return StockImages.RoundDiagonalCornerRectangleShape; }
   }
 
   public override ShapeGroup ShapeGroup

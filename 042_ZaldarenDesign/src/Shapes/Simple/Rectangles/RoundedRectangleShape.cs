@@ -58,7 +58,7 @@ public class RoundedRectangleShape : DrawingShape, INeedChangeShapeReset
     {
     }
 
-    protected override StockImages TimeLayerIconType => StockImages.RectangleIcon;
+    protected override StockImages TimeLayerIconType => StockImages.RoundedRectangleShape;
 
     public override ShapeGroup ShapeGroup => ShapeGroup.Rectangle;
 

@@ -23,7 +23,7 @@ namespace Zaldaren.Design.Shapes.Simple.StarsAndBanners
         /// </summary>
         protected override XName XName => LocalName;
 
-        protected override StockImages TimeLayerIconType => StockImages.Explosion1;
+        protected override StockImages TimeLayerIconType => StockImages.Explosion1Shape;
 
         public override ShapeRendererType ShapeRendererType => ShapeRendererType.Explosion1;
 

@@ -19,7 +19,7 @@ namespace Zaldaren.Design.Shapes.Simple.StarsAndBanners
         /// </summary>
         protected override XName XName => LocalName;
 
-        protected override StockImages TimeLayerIconType => StockImages.Explosion2;
+        protected override StockImages TimeLayerIconType => StockImages.Explosion2Shape;
 
         public override ShapeRendererType ShapeRendererType => ShapeRendererType.Explosion2;
 

@@ -66,7 +66,7 @@ namespace Zaldaren.Design.Shapes.Simple.StarsAndBanners
             get
             {
                 // Loaded on first use and then reused.
-                if (TimeLayerIconType != StockImages.Empty && icon == null)
+                if (TimeLayerIconType != StockImages.None && icon == null)
                 {
                     icon = StockResources.GetSharedImage(TimeLayerIconType);
                 }
@@ -84,37 +84,37 @@ namespace Zaldaren.Design.Shapes.Simple.StarsAndBanners
                 switch ((Renderer as IStarShapeRenderer).Points)
                 {
                     case 4:
-                        s = StockImages.ShapeStar4;
+                        s = StockImages.Point4StarShape;
                         break;
                     case 5:
-                        s = StockImages.ShapeStar5;
+                        s = StockImages.Point5StarShape;
                         break;
                     case 6:
-                        s = StockImages.ShapeStar6;
+                        s = StockImages.Point6StarShape;
                         break;
                     case 7:
-                        s = StockImages.ShapeStar7;
+                        s = StockImages.Point7StarShape;
                         break;
                     case 8:
-                        s = StockImages.ShapeStar8;
+                        s = StockImages.Point8StarShape;
                         break;
                     case 10:
-                        s = StockImages.ShapeStar10;
+                        s = StockImages.Point10StarShape;
                         break;
                     case 12:
-                        s = StockImages.ShapeStar12;
+                        s = StockImages.Point12StarShape;
                         break;
                     case 16:
-                        s = StockImages.ShapeStar16;
+                        s = StockImages.Point16StarShape;
                         break;
                     case 24:
-                        s = StockImages.ShapeStar24;
+                        s = StockImages.Point24StarShape;
                         break;
                     case 32:
-                        s = StockImages.ShapeStar32;
+                        s = StockImages.Point32StarShape;
                         break;
                     default:
-                        s = StockImages.ShapeStar5;
+                        s = StockImages.Point5StarShape;
                         break;
                 }
 
