@@ -714,27 +714,27 @@ public class ButtonShape : DrawingShape, IButtonShape
         {
             hover.Appearance.Reset();
             hover.Appearance.SolidFill.Color = Tinted("tint", 85000);
-            hover.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+            hover.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
         }
 
         if (GetState("Down") is { } down)
         {
             down.Appearance.Reset();
             down.Appearance.SolidFill.Color = Tinted("shade", 75000);
-            down.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+            down.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
         }
 
         if (GetState("Disabled") is { } disabled)
         {
             disabled.Appearance.Reset();
-            disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+            disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
             disabled.ShapeOnState.Opacity = 50;
         }
     }
 
     private void SetModernButtonStyle()
     {
-        var lineColor = ThemeColor.FromTheme(ThemeColorType.Tx2, 100000);
+        var lineColor = ThemeColor.FromTheme(ThemeColorType.Text2, 100000);
         lineColor.AddGraduation(10);
 
         if (GetState("Hover") is { } hover)
@@ -743,7 +743,7 @@ public class ButtonShape : DrawingShape, IButtonShape
             hover.Appearance.SolidLine.Color = lineColor;
             hover.Appearance.LineType = LineType.Solid;
             hover.Appearance.SolidFill.Color = Tinted("shade", 89000);
-            hover.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+            hover.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
         }
 
         if (GetState("Down") is { } down)
@@ -752,24 +752,24 @@ public class ButtonShape : DrawingShape, IButtonShape
             down.Appearance.SolidLine.Color = lineColor;
             down.Appearance.LineType = LineType.Solid;
             down.Appearance.SolidFill.Color = Tinted("shade", 52000);
-            down.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+            down.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
         }
 
         if (GetState("Disabled") is { } disabled)
         {
             disabled.Appearance.Reset();
-            var disabledLineColor = ThemeColor.FromTheme(ThemeColorType.Tx2, 100000);
+            var disabledLineColor = ThemeColor.FromTheme(ThemeColorType.Text2, 100000);
             disabledLineColor.AddGraduation(7);
             disabled.Appearance.SolidLine.Color = disabledLineColor;
             disabled.Appearance.LineType = LineType.Solid;
-            var disabledFontColor = ThemeColor.FromTheme(ThemeColorType.Tx2, 100000);
+            var disabledFontColor = ThemeColor.FromTheme(ThemeColorType.Text2, 100000);
             disabledFontColor.AddGraduation(9);
             disabled.Appearance.DefaultForeColor = disabledFontColor;
-            disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+            disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
         }
 
         // The normal state drops its colour scheme override too.
-        Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+        Appearance.ColorSchemeOverride = ThemeColorScheme.None;
     }
 
     private void SetButtonFlat()
@@ -778,7 +778,7 @@ public class ButtonShape : DrawingShape, IButtonShape
         {
             hover.Appearance.Reset();
             hover.Appearance.SolidFill.Color = Tinted("tint", 85000);
-            hover.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+            hover.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
             hover.Appearance.Shine = false;
         }
 
@@ -786,14 +786,14 @@ public class ButtonShape : DrawingShape, IButtonShape
         {
             down.Appearance.Reset();
             down.Appearance.SolidFill.Color = Tinted("shade", 75000);
-            down.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+            down.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
             down.Appearance.Shine = false;
         }
 
         if (GetState("Disabled") is { } disabled)
         {
             disabled.Appearance.Reset();
-            disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+            disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
             disabled.Appearance.Shine = false;
             disabled.ShapeOnState.Opacity = 50;
         }
@@ -821,7 +821,7 @@ public class ButtonShape : DrawingShape, IButtonShape
         down.Appearance.InnerStroke = true;
         down.Appearance.InnerStrokeColor = ThemeColor.FromColor(lineColor, 100000);
         down.Appearance.InnerStrokeWidth = 3;
-        down.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+        down.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
     }
 
     private void SetButtonStyle1()
@@ -832,7 +832,7 @@ public class ButtonShape : DrawingShape, IButtonShape
             hover.Appearance.SolidLine.Color = ThemeColor.FromColor(Color.FromArgb(140, Color.Black), 100000);
             hover.Appearance.GradientOverlayFill.Reverse = false;
             hover.Appearance.GradientOverlayFill.Alpha = 0.55f;
-            hover.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+            hover.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
             hover.Appearance.GradientOverlayFill.Style = GradientStyle.Linear;
             hover.Appearance.Shine = false;
         }
@@ -851,7 +851,7 @@ public class ButtonShape : DrawingShape, IButtonShape
         {
             disabled.Appearance.Reset();
             disabled.Appearance.GradientOverlayFill.Alpha = .4f;
-            disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+            disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
             disabled.Appearance.GradientOverlayFill.Reverse = false;
             disabled.Appearance.GradientOverlayFill.Style = GradientStyle.Linear;
             disabled.Appearance.Shine = false;
@@ -865,7 +865,7 @@ public class ButtonShape : DrawingShape, IButtonShape
         {
             hover.Appearance.Reset();
             hover.Appearance.GradientOverlayFill.Alpha = .4f;
-            hover.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+            hover.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
             hover.Appearance.GradientOverlayFill.Reverse = true;
             hover.Appearance.GradientOverlayFill.Style = GradientStyle.Radial;
             hover.Appearance.Shine = false;
@@ -886,7 +886,7 @@ public class ButtonShape : DrawingShape, IButtonShape
             disabled.Appearance.Reset();
             disabled.Appearance.GradientOverlayFill.Alpha = .25f;
             disabled.Appearance.GradientOverlayFill.Reverse = true;
-            disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+            disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
             disabled.Appearance.GradientOverlayFill.Style = GradientStyle.Radial;
             disabled.Appearance.Shine = false;
             disabled.ShapeOnState.Opacity = 50;
@@ -899,7 +899,7 @@ public class ButtonShape : DrawingShape, IButtonShape
         {
             hover.Appearance.Reset();
             hover.Appearance.GradientOverlayFill.Alpha = .6f;
-            hover.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+            hover.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
             hover.Appearance.GradientOverlayFill.Reverse = false;
             hover.Appearance.GradientOverlayFill.Style = GradientStyle.Linear;
             hover.Appearance.Shine = true;
@@ -920,7 +920,7 @@ public class ButtonShape : DrawingShape, IButtonShape
             disabled.Appearance.Reset();
             disabled.Appearance.GradientOverlayFill.Alpha = .25f;
             disabled.Appearance.GradientOverlayFill.Reverse = false;
-            disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+            disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
             disabled.Appearance.GradientOverlayFill.Style = GradientStyle.Linear;
             disabled.Appearance.Shine = true;
             disabled.ShapeOnState.Opacity = 50;
@@ -1004,7 +1004,7 @@ public class ButtonShape : DrawingShape, IButtonShape
                 var hover = states.Add("Hover");
                 hover.Appearance.Reset();
                 hover.Appearance.SolidFill.Color = Tinted("tint", 85000);
-                hover.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+                hover.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
             }
 
             if (states["Down"] == null)
@@ -1012,7 +1012,7 @@ public class ButtonShape : DrawingShape, IButtonShape
                 var down = states.Add("Down");
                 down.Appearance.Reset();
                 down.Appearance.SolidFill.Color = Tinted("shade", 75000);
-                down.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+                down.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
             }
 
             if (states["Visited"] == null)
@@ -1024,7 +1024,7 @@ public class ButtonShape : DrawingShape, IButtonShape
             {
                 var disabled = states.Add("Disabled");
                 disabled.Appearance.Reset();
-                disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+                disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
                 ((IShapeStateInfo)disabled).ShapeOnState.Opacity = 50;
             }
 

@@ -8,7 +8,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons;
 /// <summary>
 /// A button used as a placeholder; its defaults come from the placeholder.
 /// </summary>
-public interface IButtonPlaceholder : IButtonShape
+public interface IButtonPlaceholder : IButtonShape, IPlaceholder, IPlaceholderBaseProperties
 {
     IPlaceholderDefaults Defaults { get; }
 
