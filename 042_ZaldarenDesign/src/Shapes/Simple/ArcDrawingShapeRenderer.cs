@@ -79,7 +79,7 @@ namespace Zaldaren.Design.Shapes.Simple
                 {
                     // Repeated sets during one drag append to the same group until Commit clears
                     // it.
-                    this.angleOneHistory = this.BeginOrAppendToUndoGrouping(this.angleOneHistory, Resources.ResizeObject, null);
+                    this.angleOneHistory = this.BeginOrAppendToUndoGrouping(this.angleOneHistory, Properties.Resources.ResizeObject, null);
                     this.angleOne = value;
                     // Marks the angles as the shape's own, so GetAngle stops deferring to the
                     // placeholder.
@@ -96,7 +96,7 @@ namespace Zaldaren.Design.Shapes.Simple
             {
                 if (this.angleTwo != value)
                 {
-                    this.angleTwoHistory = this.BeginOrAppendToUndoGrouping(this.angleTwoHistory, Resources.ResizeObject, null);
+                    this.angleTwoHistory = this.BeginOrAppendToUndoGrouping(this.angleTwoHistory, Properties.Resources.ResizeObject, null);
                     this.angleTwo = value;
                     this.VertexSet = true;
                     this.MakeDirty(true);

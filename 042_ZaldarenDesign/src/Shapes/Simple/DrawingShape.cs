@@ -141,11 +141,11 @@ namespace Zaldaren.Design.Shapes.Simple
         }
         public override string PluralTriggerDescription
         {
-            get { return Resources.TheShapes; }
+            get { return Properties.Resources.TheShapes; }
         }
         protected override string DefaultTypeName
         {
-            get { return Resources.BasicShape; }
+            get { return Properties.Resources.BasicShape; }
         }
 
         protected DrawingShape()

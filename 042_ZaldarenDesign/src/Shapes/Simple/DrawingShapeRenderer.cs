@@ -6,6 +6,7 @@ using Zaldaren.Bridgewater.Player;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
+using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;

@@ -51,9 +51,9 @@ public sealed class LShape : FrameBaseShape
 
     public override ShapeRendererType ShapeRendererType => ShapeRendererType.L;
 
-    public override string PluralTriggerDescription => Resources.TheLShapes;
+    public override string PluralTriggerDescription => Properties.Resources.TheLShapes;
 
-    protected override string DefaultTypeName => Resources.LShape;
+    protected override string DefaultTypeName => Properties.Resources.LShape;
 }
 
 /// <summary>

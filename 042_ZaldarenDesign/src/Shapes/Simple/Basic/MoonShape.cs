@@ -54,9 +54,9 @@ public sealed class MoonShape : DrawingShape
 
     public override ShapeGroup ShapeGroup => ShapeGroup.Shape;
 
-    public override string PluralTriggerDescription => Resources.TheMoons;
+    public override string PluralTriggerDescription => Properties.Resources.TheMoons;
 
-    protected override string DefaultTypeName => Resources.Moon;
+    protected override string DefaultTypeName => Properties.Resources.Moon;
 
     protected override Type LayerType => typeof(MoonShapeLayer);
 

@@ -71,9 +71,9 @@ public sealed class NoSymbolShape : DrawingShape
 
     public override ShapeGroup ShapeGroup => ShapeGroup.Shape;
 
-    public override string PluralTriggerDescription => Resources.TheNoSymbols;
+    public override string PluralTriggerDescription => Properties.Resources.TheNoSymbols;
 
-    protected override string DefaultTypeName => Resources.NoSymbol;
+    protected override string DefaultTypeName => Properties.Resources.NoSymbol;
 
     protected override Type LayerType => typeof(NoSymbolShapeLayer);
 

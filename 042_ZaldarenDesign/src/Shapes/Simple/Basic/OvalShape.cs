@@ -76,9 +76,9 @@ public class OvalShape : DrawingShape
 
     public override ShapeRendererType ShapeRendererType => ShapeRendererType.Oval;
 
-    public override string PluralTriggerDescription => Resources.TheOvals;
+    public override string PluralTriggerDescription => Properties.Resources.TheOvals;
 
-    protected override string DefaultTypeName => Resources.Oval;
+    protected override string DefaultTypeName => Properties.Resources.Oval;
 }
 
 /// <summary>

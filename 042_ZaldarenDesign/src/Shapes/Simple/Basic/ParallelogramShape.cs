@@ -51,9 +51,9 @@ public sealed class ParallelogramShape : DrawingShape
 
     public override ShapeGroup ShapeGroup => ShapeGroup.Shape;
 
-    public override string PluralTriggerDescription => Resources.TheParallelograms;
+    public override string PluralTriggerDescription => Properties.Resources.TheParallelograms;
 
-    protected override string DefaultTypeName => Resources.Parallelogram;
+    protected override string DefaultTypeName => Properties.Resources.Parallelogram;
 
     protected override Type LayerType => typeof(ParallelogramShapeLayer);
 

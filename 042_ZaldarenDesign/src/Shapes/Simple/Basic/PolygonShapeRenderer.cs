@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
@@ -312,7 +313,7 @@ public sealed class PolygonShapeRenderer : OffsetDrawingShapeRenderer, IPolygonS
     protected override bool SetObjectData(SerializationEntry entry, IFormatterConverter c, StreamingContext context)
     {
         // Reads the side count only when the entry was not handled by the base class.
-        return base.SetObjectData(entry, c, context) || Runtime.Serialization.Serialization.GetInt32(entry, c, "sides", ref sides);
+        return base.SetObjectData(entry, c, context) || Zaldaren.Runtime.Serialization.Serialization.GetInt32(entry, c, "sides", ref sides);
     }
 
     #endregion

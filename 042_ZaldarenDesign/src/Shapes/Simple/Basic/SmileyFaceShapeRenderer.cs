@@ -1,9 +1,11 @@
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using System;
 using Zaldaren.Drawing.Imaging;
+using Zaldaren.Enums;
 using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes.Simple.Basic;

@@ -147,9 +147,9 @@ public class ButtonShape : DrawingShape, IButtonShape
 
     public override QuickStyleType QuickStyleType => QuickStyleType.Button;
 
-    protected override Autofit LegacyDefaultAutofit => Autofit.Minimum;
+    protected override Autofit LegacyDefaultAutofit => Autofit.Resize;
 
-    protected override Autofit DefaultAutofit => Autofit.Custom;
+    protected override Autofit DefaultAutofit => Autofit.Shrink;
 
     public override bool CanFlip => false;
 
@@ -282,7 +282,7 @@ public class ButtonShape : DrawingShape, IButtonShape
         // The pictogram is as tall as a line of the first character, within the text area.
         int size = (int)Math.Min(
             Math.Max(1, Math.Abs(Height) - (TextMarginTop + TextMarginBottom)),
-            Math.Ceiling((range.Font.Size ?? DefaultFontSize) * 1.2f));
+            Math.Ceiling((range.Font.Size ?? GetDefaultFontSize()) * 1.2f));
 
         var alignment = range.Paragraph.Alignment switch
         {
@@ -867,7 +867,7 @@ public class ButtonShape : DrawingShape, IButtonShape
             hover.Appearance.GradientOverlayFill.Alpha = .4f;
             hover.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
             hover.Appearance.GradientOverlayFill.Reverse = true;
-            hover.Appearance.GradientOverlayFill.Style = GradientStyle.Radial;
+            hover.Appearance.GradientOverlayFill.Style = GradientStyle.Reflected;
             hover.Appearance.Shine = false;
         }
 
@@ -877,7 +877,7 @@ public class ButtonShape : DrawingShape, IButtonShape
             down.Appearance.GradientOverlayFill.Alpha = .1f;
             down.Appearance.GradientOverlayFill.Reverse = true;
             SetPressedStroke(down, true);
-            down.Appearance.GradientOverlayFill.Style = GradientStyle.Radial;
+            down.Appearance.GradientOverlayFill.Style = GradientStyle.Reflected;
             down.Appearance.Shine = false;
         }
 
@@ -887,7 +887,7 @@ public class ButtonShape : DrawingShape, IButtonShape
             disabled.Appearance.GradientOverlayFill.Alpha = .25f;
             disabled.Appearance.GradientOverlayFill.Reverse = true;
             disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
-            disabled.Appearance.GradientOverlayFill.Style = GradientStyle.Radial;
+            disabled.Appearance.GradientOverlayFill.Style = GradientStyle.Reflected;
             disabled.Appearance.Shine = false;
             disabled.ShapeOnState.Opacity = 50;
         }
@@ -1124,7 +1124,7 @@ public class ButtonShape : DrawingShape, IButtonShape
         base.ReadXElement(xelement, context);
 
         style = xelement.Attribute<ButtonStyle>("style");
-        defaultTextShadow = xelement.HasAttribute("defTxtShdw") && (bool)xelement.Attribute("defTxtShdw");
+        defaultTextShadow = xelement.Attribute("defTxtShdw") is { } shadow && (bool)shadow;
 
         var pict = xelement.Element("pict");
         pictogram = pict?.Attribute<Pictogram>("val") ?? Pictogram.Default;

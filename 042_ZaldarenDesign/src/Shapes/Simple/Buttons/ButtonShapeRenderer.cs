@@ -19,6 +19,8 @@ using System.Drawing.Imaging;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using PictogramAlign = Zaldaren.Enums.PictogramAlign;
+using TextDirection = Zaldaren.Enums.TextDirection;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 using HorizontalAlignment = System.Windows.Forms.HorizontalAlignment;
 
 namespace Zaldaren.Design.Shapes.Simple.Buttons;

@@ -20,7 +20,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons;
 /// A base class looking after a checked button
 /// </summary>
 [Serializable]
-public abstract class CheckedButtonBase : DrawingShape, ICheckedButtonBase
+public abstract class CheckedButtonBase : DrawingShape, ICheckedButtonBase, ICheckedButton
 {
     protected const int ButtonMaxWidth = 31;
     protected const int ButtonMaxHeight = 31;
@@ -59,7 +59,7 @@ public abstract class CheckedButtonBase : DrawingShape, ICheckedButtonBase
                 return;
             }
 
-            using (var undoBatch = UndoManager.BeginUndoGrouping(Resources.Checked))
+            using (var undoBatch = UndoManager.BeginUndoGrouping(Properties.Resources.Checked))
             {
                 // The shape joins the group before anything changes. The state change and any
                 // reaction of handlers to CheckedChanged then fall inside one undo step.

@@ -29,11 +29,11 @@ namespace Zaldaren.Design.Shapes.Simple.Callouts
             name = DefaultTypeName;
         }
 
-        public override string PluralTriggerDescription => Resources.TheCallouts;
+        public override string PluralTriggerDescription => Properties.Resources.TheCallouts;
 
         #endregion
 
-        protected override string DefaultTypeName => Resources.Caption;
+        protected override string DefaultTypeName => Properties.Resources.Caption;
 
         protected CalloutBaseShape()
         { }

@@ -78,7 +78,7 @@ public sealed class DivisionShapeRenderer : DrawingShapeRenderer, IDivisionShape
       {
         // Repeated drags before Commit append to one undo group, so a whole drag undoes in a
         // single step.
-        lineheighthistory = BeginOrAppendToUndoGrouping(lineheighthistory, Resources.ResizeObject);
+        lineheighthistory = BeginOrAppendToUndoGrouping(lineheighthistory, Properties.Resources.ResizeObject);
         lineheight = value;
         // Marks this shape as having its own values, so the getters stop taking them from the
         // placeholder renderer.
@@ -120,7 +120,7 @@ public sealed class DivisionShapeRenderer : DrawingShapeRenderer, IDivisionShape
       MathEx.Constrain(ref value, 0, maxsh);
       if (spaceheight != value)
       {
-        spaceheighthistory = BeginOrAppendToUndoGrouping(spaceheighthistory, Resources.ResizeObject);
+        spaceheighthistory = BeginOrAppendToUndoGrouping(spaceheighthistory, Properties.Resources.ResizeObject);
         spaceheight = value;
         VertexSet = true;
         MakeDirty();
@@ -170,7 +170,7 @@ public sealed class DivisionShapeRenderer : DrawingShapeRenderer, IDivisionShape
       MathEx.Constrain(ref value, 0, maxcr);
       if (circleradius != value)
       {
-        circleradiushistory = BeginOrAppendToUndoGrouping(circleradiushistory, Resources.ResizeObject);
+        circleradiushistory = BeginOrAppendToUndoGrouping(circleradiushistory, Properties.Resources.ResizeObject);
         circleradius = value;
         VertexSet = true;
         MakeDirty();

@@ -60,7 +60,7 @@ public sealed class EqualShapeRenderer : DrawingShapeRenderer, IEqualShapeRender
       MathEx.Constrain(ref value, 0, maxlh);
       if (equalheight != value)
       {
-        equalheighthistory = BeginOrAppendToUndoGrouping(equalheighthistory, Resources.ResizeObject);
+        equalheighthistory = BeginOrAppendToUndoGrouping(equalheighthistory, Properties.Resources.ResizeObject);
         equalheight = value;
         VertexSet = true;
         MakeDirty();
@@ -98,7 +98,7 @@ public sealed class EqualShapeRenderer : DrawingShapeRenderer, IEqualShapeRender
       MathEx.Constrain(ref value, 0, maxsh);
       if (spaceheight != value)
       {
-        spaceheighthistory = BeginOrAppendToUndoGrouping(spaceheighthistory, Resources.ResizeObject);
+        spaceheighthistory = BeginOrAppendToUndoGrouping(spaceheighthistory, Properties.Resources.ResizeObject);
         spaceheight = value;
         // VertexSet is not set here, and the getter never reads the placeholder, so a space change
         // alone keeps the placeholder's bar height.

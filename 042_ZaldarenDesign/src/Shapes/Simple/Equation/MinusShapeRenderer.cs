@@ -93,7 +93,7 @@ public sealed class MinusShapeRenderer : DrawingShapeRenderer, IMinusShapeRender
             {
                 // Successive changes during one edit append to the same undo group until Commit
                 // clears it, so a whole drag undoes as one step.
-                minusHeightHistory = BeginOrAppendToUndoGrouping(minusHeightHistory, Resources.ResizeObject);
+                minusHeightHistory = BeginOrAppendToUndoGrouping(minusHeightHistory, Properties.Resources.ResizeObject);
                 minusheight = value;
                 // Marks the ratio as set on this shape, so GetMinusHeight stops taking the
                 // placeholder's ratio.

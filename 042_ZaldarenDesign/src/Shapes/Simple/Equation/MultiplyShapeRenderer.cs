@@ -98,7 +98,7 @@ public sealed class MultiplyShapeRenderer : DrawingShapeRenderer, IMultiplyShape
             if (multiplyheight != value)
             {
                 // Changes in one edit share an undo group until Commit clears it.
-                multiplyheighthistory = BeginOrAppendToUndoGrouping(multiplyheighthistory, Resources.ResizeObject);
+                multiplyheighthistory = BeginOrAppendToUndoGrouping(multiplyheighthistory, Properties.Resources.ResizeObject);
                 multiplyheight = value;
                 VertexSet = true;
                 MakeDirty(true);

@@ -106,7 +106,7 @@ public sealed class NotEqualShapeRenderer : DrawingShapeRenderer, INotEqualShape
 
             if (this.notequalheight != value)
             {
-                notequalheighthistory = BeginOrAppendToUndoGrouping(notequalheighthistory, Resources.ResizeObject);
+                notequalheighthistory = BeginOrAppendToUndoGrouping(notequalheighthistory, Properties.Resources.ResizeObject);
                 this.notequalheight = value;
                 // Marks the value as set by the user, so the placeholder's thickness no longer
                 // overrides it in GetNotEqualHeight.
@@ -150,7 +150,7 @@ public sealed class NotEqualShapeRenderer : DrawingShapeRenderer, INotEqualShape
             // the placeholder thickness applying.
             if (this.spaceheight != value)
             {
-                spaceheighthistory = BeginOrAppendToUndoGrouping(spaceheighthistory, Resources.ResizeObject);
+                spaceheighthistory = BeginOrAppendToUndoGrouping(spaceheighthistory, Properties.Resources.ResizeObject);
                 this.spaceheight = value;
                 MakeDirty(true);
             }
@@ -181,7 +181,7 @@ public sealed class NotEqualShapeRenderer : DrawingShapeRenderer, INotEqualShape
 
             if (slashangle != value)
             {
-                slashanglehistory = BeginOrAppendToUndoGrouping(slashanglehistory, Resources.ResizeObject);
+                slashanglehistory = BeginOrAppendToUndoGrouping(slashanglehistory, Properties.Resources.ResizeObject);
                 this.slashangle = value;
                 MakeDirty(true);
             }

@@ -83,7 +83,7 @@ public sealed class PlusShapeRenderer : DrawingShapeRenderer, IPlusShapeRenderer
 
             if (this.plusheight != value)
             {
-                plusHeightHistory = BeginOrAppendToUndoGrouping(plusHeightHistory, Resources.ResizeObject);
+                plusHeightHistory = BeginOrAppendToUndoGrouping(plusHeightHistory, Properties.Resources.ResizeObject);
                 this.plusheight = value;
                 // Marks a user edit so the placeholder's thickness stops overriding this one.
                 VertexSet = true;
