@@ -65,11 +65,11 @@ public class ButtonShapeLayer : DrawingShapeLayer
                     {
                         pictogramRectangle.X = rect.Right - (size + 12);
                     }
-                    else if (s.PictogramAlign == PictogramAlign.BeforeText)
+                    else if (s.PictogramAlign == PictogramAlign.LeftText)
                     {
                         var endPosition = s.GetNaturalWidth(text);
 
-                        if (s.TextDirection == TextDirection.Vertical)
+                        if (s.TextDirection == TextDirection.Rotated90)
                         {
                             // This centres the group of pictogram, a 12 gap and the text width,
                             // clamped so it never starts within 12 of the left edge. For a width
@@ -90,7 +90,7 @@ public class ButtonShapeLayer : DrawingShapeLayer
                                 pictogramRectangle.X = Math.Max(rect.Left + (rect.Width - (endPosition + 12 + size)) / 2f, rect.Left + 12);
                             }
                         }
-                        else if (s.TextDirection == TextDirection.VerticalFlipped)
+                        else if (s.TextDirection == TextDirection.Rotated270)
                         {
                             if (s.VerticalAlign == VerticalAlign.Top)
                             {
@@ -111,11 +111,11 @@ public class ButtonShapeLayer : DrawingShapeLayer
                             pictogramRectangle.X = rect.Right - endPosition - 12 - size;
                         }
                     }
-                    else if (s.PictogramAlign == PictogramAlign.AfterText)
+                    else if (s.PictogramAlign == PictogramAlign.RightText)
                     {
                         var beforeEnd = s.GetNaturalWidth(text);
 
-                        if (s.TextDirection == TextDirection.Vertical)
+                        if (s.TextDirection == TextDirection.Rotated90)
                         {
                             // This mirrors the before-text case. The pictogram sits 12 after the
                             // centred text, clamped so it never ends within 12 of the right edge.
@@ -138,7 +138,7 @@ public class ButtonShapeLayer : DrawingShapeLayer
                                 pictogramRectangle.X = Math.Min(rect.Right - (rect.Width - (beforeEnd + 12 + size)) / 2f - size, rect.Right - (size + 12));
                             }
                         }
-                        else if (s.TextDirection == TextDirection.VerticalFlipped)
+                        else if (s.TextDirection == TextDirection.Rotated270)
                         {
                             if (s.VerticalAlign == VerticalAlign.Top)
                             {

@@ -336,7 +336,7 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
                         {
                             x = bounds.Right - (pictogramSize + 12);
                         }
-                        else if (pictogramAlign == PictogramAlign.Before)
+                        else if (pictogramAlign == PictogramAlign.LeftText)
                         {
                             // For Before, the icon sits left of the text, so the combined block is
                             // text width + 12 px gap + icon size, centred in the bounds but never
@@ -351,7 +351,7 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
                                 x = Math.Max(bounds.Left + (bounds.Width - (maxTextWidth + 12 + pictogramSize)) / 2,
                                     bounds.Left + 12);
                             }
-                            else if (absoluteAlign == TextDirection.RotateClockwise)
+                            else if (absoluteAlign == TextDirection.Rotated90)
                             {
                                 // Only non-Top alignments move the icon here; with Top alignment
                                 // no case matches and x keeps the default bounds.Left + 12.
@@ -371,7 +371,7 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
                                         break;
                                 }
                             }
-                            else if (absoluteAlign == TextDirection.RotateCounterclockwisePreserveMargins)
+                            else if (absoluteAlign == TextDirection.Rotated270)
                             {
                                 // With Bottom alignment this branch sets nothing and x keeps the
                                 // default bounds.Left + 12.
@@ -404,7 +404,7 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
                             }
                             
                         }
-                        else if (pictogramAlign == PictogramAlign.After)
+                        else if (pictogramAlign == PictogramAlign.RightText)
                         {
                             // For After, the icon sits right of the text. x is the icon's left
                             // edge, so pictogramSize is subtracted from the right end of the
@@ -419,7 +419,7 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
                                 x = Math.Min(bounds.Right - (bounds.Width - (textWidth + 12 + pictogramSize)) / 2 - pictogramSize,
                                     bounds.Right - (pictogramSize + 12));
                             }
-                            else if (absoluteAlign == TextDirection.RotateClockwise)
+                            else if (absoluteAlign == TextDirection.Rotated90)
                             {
                                 if (userData.VerticalAlign == VerticalAlign.Bottom)
                                 {
@@ -436,7 +436,7 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
                                         bounds.Right - (pictogramSize + 12));
                                 }
                             }
-                            else if (absoluteAlign == TextDirection.RotateCounterclockwisePreserveMargins)
+                            else if (absoluteAlign == TextDirection.Rotated270)
                             {
                                 if (userData.VerticalAlign == VerticalAlign.Top)
                                 {

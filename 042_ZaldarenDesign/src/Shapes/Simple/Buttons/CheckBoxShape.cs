@@ -108,11 +108,10 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
                 switch (Style)
                 {
                     case CheckBoxStyle.Style1:
-                    case CheckBoxStyle.Style1Override:
                         height = 18 + 9;
                         break;
 
-                    case CheckBoxStyle.Style2p3:
+                    case CheckBoxStyle.Style2:
                         height = 31;
                         break;
 
@@ -246,7 +245,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
                     left = 24;
 
                     // Old shapes left alone so they look pixel perfect.
-                    if (Style == CheckBoxStyle.Style2p3)
+                    if (Style == CheckBoxStyle.Style2)
                     {
                         left = 16;
                     }
@@ -341,10 +340,9 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
                 switch (Style)
                 {
                     case CheckBoxStyle.Style1:
-                    case CheckBoxStyle.Style1Override:
                         top = 7;
                         break;
-                    case CheckBoxStyle.Style2p3:
+                    case CheckBoxStyle.Style2:
                         top = 7;
                         break;
                     case CheckBoxStyle.Style3:
@@ -572,7 +570,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
                     case CheckBoxStyle.Style1:
                         selectedCheckbox = quickStyles[QuickStyles.CheckStyle1Accent1];
                         break;
-                    case CheckBoxStyle.Style2p3:
+                    case CheckBoxStyle.Style2:
                         selectedCheckbox = quickStyles[QuickStyles.CheckStyle2Accent1];
                         break;
                     case CheckBoxStyle.Style3:
@@ -598,7 +596,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
                 case CheckBoxStyle.Style1:
                     return keyName + "Style1";
 
-                case CheckBoxStyle.Style2p3:
+                case CheckBoxStyle.Style2:
                     return keyName + "Style2";
 
                 case CheckBoxStyle.Style3:
@@ -608,7 +606,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
                     return keyName + "Style4";
             }
 
-            // Style1Override and any other unlisted style map to the bare key name with no suffix.
+            // Any unlisted style maps to the bare key name with no suffix.
             return keyName;
         }
         /// <summary>

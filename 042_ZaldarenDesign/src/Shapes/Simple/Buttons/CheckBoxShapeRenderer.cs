@@ -148,7 +148,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
             outputState &= ~AppearanceDrawState.ColorSchemeOverride;
         }
 
-        if (style == CheckBoxStyle.ThreeDee)
+        if (style == CheckBoxStyle.Style1)
         {
             // The gap takes about 10.7% off each side of the box, which is 3/28 of its size: for a
             // 28-pixel box the gap is (int)3.0 = 3, leaving a 22-pixel square centred in the
@@ -220,7 +220,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
                 outputVector.DrawPath(g.GetBounds(), g.PathData.Points, g.PathData.Types);
             }
         }
-        else if (style == CheckBoxStyle.Rounded)
+        else if (style == CheckBoxStyle.Style2)
         {
             var gap = (int)(checkHeight * 0.10714286f);
             checkHeight -= gap * 2;
@@ -280,7 +280,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
                 outputVector.DrawPath(g.GetBounds(), g.PathData.Points, g.PathData.Types);
             }
         }
-        else if (style is CheckBoxStyle.Square or CheckBoxStyle.Curved)
+        else if (style is CheckBoxStyle.Style3 or CheckBoxStyle.Style4)
         {
             if (a.LineType != LineType.None)
             {
@@ -306,11 +306,11 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
             outputVector.DrawRectangle(bounds);
             outputVector.ClearLineStyle();
 
-            // The inset of the overlay fill depends on the style: 3 pixels for Square and 2 for
-            // Curved.
+            // The inset of the overlay fill depends on the style: 3 pixels for Style3 and 2 for
+            // Style4.
             if (a.FillType == FillType.Solid)
             {
-                if (style == CheckBoxStyle.Square)
+                if (style == CheckBoxStyle.Style3)
                 {
                     bounds.Inflate(-3, -3);
                 }
@@ -330,10 +330,10 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
             if ((state & DrawItemState.Checked) != 0)
             {
                 var checkSize = 22;
-                if (style == CheckBoxStyle.Square)
+                if (style == CheckBoxStyle.Style3)
                 {
                     // The mark is centred on a nominal checkSize, and the extra +2 (or +1 for
-                    // Curved) compensates for the mark being shorter than it is wide.
+                    // Style4) compensates for the mark being shorter than it is wide.
                     bounds.Offset((bounds.Width - checkSize) / 2, (bounds.Height - checkSize) / 2 + 2);
                 }
                 else
@@ -499,21 +499,21 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
 
     /// <summary>
     /// Returns the nominal box size for the style, capped at maxSize so that the box never
-    /// overflows a small shape. Any style not listed here, Curved included, gets 12. If maxSize is
+    /// overflows a small shape. Any style not listed here, Style4 included, gets 12. If maxSize is
     /// zero or negative, that value is returned unchanged.
     /// </summary>
     public static int GetCheckSize(CheckBoxStyle checkStyle, int maxSize)
     {
         int checkSize;
-        if (checkStyle == CheckBoxStyle.ThreeDee)
+        if (checkStyle == CheckBoxStyle.Style1)
         {
             checkSize = 28;
         }
-        else if (checkStyle == CheckBoxStyle.Rounded)
+        else if (checkStyle == CheckBoxStyle.Style2)
         {
             checkSize = 34;
         }
-        else if (checkStyle == CheckBoxStyle.Square)
+        else if (checkStyle == CheckBoxStyle.Style3)
         {
             checkSize = 31;
         }
@@ -555,7 +555,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
 
     public static CheckBoxStyle QuickStyleToCheckStyle(IQuickStyle quickStyle)
     {
-        // Quick styles whose Guid is not listed here default to ThreeDee.
+        // Quick styles whose Guid is not listed here default to Style1.
         if (quickStyle.Guid == QuickStyles.CheckStyle1Dark1
             || quickStyle.Guid == QuickStyles.CheckStyle1Light1
             || quickStyle.Guid == QuickStyles.CheckStyle1Accent1
@@ -567,7 +567,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
             || quickStyle.Guid == QuickStyles.CheckStyle1Custom1
             || quickStyle.Guid == QuickStyles.CheckStyle1Custom2)
         {
-            return CheckBoxStyle.ThreeDee;
+            return CheckBoxStyle.Style1;
         }
 
         if (quickStyle.Guid == QuickStyles.CheckStyle2Dark1
@@ -581,7 +581,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
             || quickStyle.Guid == QuickStyles.CheckStyle2Custom1
             || quickStyle.Guid == QuickStyles.CheckStyle2Custom2)
         {
-            return CheckBoxStyle.Rounded;
+            return CheckBoxStyle.Style2;
         }
 
         if (quickStyle.Guid == QuickStyles.CheckStyle3Dark1
@@ -595,7 +595,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
             || quickStyle.Guid == QuickStyles.CheckStyle3Custom1
             || quickStyle.Guid == QuickStyles.CheckStyle3Custom2)
         {
-            return CheckBoxStyle.Square;
+            return CheckBoxStyle.Style3;
         }
 
         if (quickStyle.Guid == QuickStyles.CheckStyle4Dark1
@@ -609,10 +609,10 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
             || quickStyle.Guid == QuickStyles.CheckStyle4Custom1
             || quickStyle.Guid == QuickStyles.CheckStyle4Custom2)
         {
-            return CheckBoxStyle.Curved;
+            return CheckBoxStyle.Style4;
         }
 
-        return CheckBoxStyle.ThreeDee;
+        return CheckBoxStyle.Style1;
     }
 
     public static void DrawCheckBox(
@@ -633,7 +633,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
         {
             var r = bounds;
             var checkSize = Math.Min(r.Width, r.Height);
-            if (style == CheckBoxStyle.ThreeDee)
+            if (style == CheckBoxStyle.Style1)
             {
                 // This must match the gap used for the same style in AddVectorData, so that the
                 // painted box and the vector output line up. For a 28-pixel box, 28 - 2*3 = 22.
@@ -690,7 +690,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
                 return;
             }
 
-            if (style == CheckBoxStyle.Rounded)
+            if (style == CheckBoxStyle.Style2)
             {
                 var gap = (int)(checkSize * 0.10714286f);
                 checkSize -= gap * 2;
@@ -739,7 +739,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
                 return;
             }
 
-            if (style == CheckBoxStyle.Square || style == CheckBoxStyle.Curved)
+            if (style == CheckBoxStyle.Style3 || style == CheckBoxStyle.Style4)
             {
                 // Antialiasing is turned off for square boxes so that their edges stay crisp. It
                 // is turned back on only for the small Curved mark.
@@ -756,7 +756,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
                 if (a.FillType == FillType.Solid)
                 {
                     using var path2 = new GraphicsPath();
-                    if (style == CheckBoxStyle.Square)
+                    if (style == CheckBoxStyle.Style3)
                     {
                         r.Inflate(-3, -3);
                     }
@@ -774,7 +774,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
                 if ((state & DrawItemState.Checked) != 0)
                 {
                     var markSize = 22;
-                    if (style == CheckBoxStyle.Square)
+                    if (style == CheckBoxStyle.Style3)
                     {
                         r.Offset((r.Width - markSize) / 2, (r.Height - markSize) / 2 + 2);
                     }

@@ -110,19 +110,18 @@ public class RadioButtonShape : CheckedButtonBase, IRadioButtonShape, IButtonApp
             switch (Style)
             {
                 case RadioButtonStyle.Style1:
-                case RadioButtonStyle.Style1Accent1:
                     min = 27;
                     break;
 
-                case RadioButtonStyle.Style2Accent1:
+                case RadioButtonStyle.Style2:
                     min = 31;
                     break;
 
-                case RadioButtonStyle.Custom2:
+                case RadioButtonStyle.Style3:
                     min = 31;
                     break;
 
-                case RadioButtonStyle.Style4Custom2:
+                case RadioButtonStyle.Style4:
                     min = 15;
                     break;
             }
@@ -161,7 +160,7 @@ public class RadioButtonShape : CheckedButtonBase, IRadioButtonShape, IButtonApp
             if (OldIndent)
             {
                 var margin = 24;
-                if (Style == RadioButtonStyle.Style4Custom2)
+                if (Style == RadioButtonStyle.Style4)
                 {
                     margin = 30;
                 }
@@ -217,19 +216,18 @@ public class RadioButtonShape : CheckedButtonBase, IRadioButtonShape, IButtonApp
             switch (Style)
             {
                 case RadioButtonStyle.Style1:
-                case RadioButtonStyle.Style1Accent1:
                     topBottom = 7;
                     break;
 
-                case RadioButtonStyle.Style2Accent1:
+                case RadioButtonStyle.Style2:
                     topBottom = 7;
                     break;
 
-                case RadioButtonStyle.Custom2:
+                case RadioButtonStyle.Style3:
                     topBottom = 7;
                     break;
 
-                case RadioButtonStyle.Style4Custom2:
+                case RadioButtonStyle.Style4:
                     topBottom = 0;
                     break;
             }
@@ -399,15 +397,15 @@ public class RadioButtonShape : CheckedButtonBase, IRadioButtonShape, IButtonApp
                 q = quickStyles[QuickStyles.RadioStyle1Accent1];
                 break;
 
-            case RadioButtonStyle.Style2Accent1:
+            case RadioButtonStyle.Style2:
                 q = quickStyles[QuickStyles.RadioStyle2Accent1];
                 break;
 
-            case RadioButtonStyle.Custom2:
+            case RadioButtonStyle.Style3:
                 q = quickStyles[QuickStyles.RadioStyle3Custom2];
                 break;
 
-            case RadioButtonStyle.Style4Custom2:
+            case RadioButtonStyle.Style4:
                 q = quickStyles[QuickStyles.RadioStyle4Custom2];
                 break;
         }
@@ -416,8 +414,7 @@ public class RadioButtonShape : CheckedButtonBase, IRadioButtonShape, IButtonApp
     }
 
     /// <summary>
-    /// Style1Accent1 and unlisted styles return keyName unchanged. Style1 and Style1Accent1
-    /// therefore produce different keys.
+    /// Unlisted styles return keyName unchanged.
     /// </summary>
     public static string GetKeyNameFromStyle(string keyName, RadioButtonStyle radioStyle)
     {
@@ -426,13 +423,13 @@ public class RadioButtonShape : CheckedButtonBase, IRadioButtonShape, IButtonApp
             case RadioButtonStyle.Style1:
                 return keyName + "Style1";
 
-            case RadioButtonStyle.Style2Accent1:
+            case RadioButtonStyle.Style2:
                 return keyName + "Style2";
 
-            case RadioButtonStyle.Custom2:
+            case RadioButtonStyle.Style3:
                 return keyName + "Style3";
 
-            case RadioButtonStyle.Style4Custom2:
+            case RadioButtonStyle.Style4:
                 return keyName + "Style4";
         }
 
