@@ -243,6 +243,18 @@ namespace Zaldaren.Design.Properties {
             }
         }
         
+        public static string NoSymbol {
+            get {
+                return ResourceManager.GetString("NoSymbol", resourceCulture);
+            }
+        }
+        
+        public static string NotchedRightArrow {
+            get {
+                return ResourceManager.GetString("NotchedRightArrow", resourceCulture);
+            }
+        }
+        
         public static string NotEqual {
             get {
                 return ResourceManager.GetString("NotEqual", resourceCulture);

@@ -40,7 +40,7 @@ public sealed class RightArrowShape : RightArrowBaseShape
 	/// <summary>
 	/// The timeline icon reuses the generic arrow image rather than a right-arrow-specific one.
 	/// </summary>
-	protected override StockImages TimeLayerIconType => Bridgewater.Shapes.Arrow;
+	protected override StockImages TimeLayerIconType => StockImages.RightArrowShape;
 
 	protected override Type LayerType => typeof(RightArrowShapeLayer);
 

@@ -34,7 +34,7 @@ public sealed class StripedRightArrowShape : RightArrowBaseShape
 	public StripedRightArrowShape(XElement xelement, IXContext context)
 		: base(xelement, context) { }
 
-	protected override StockImages TimeLayerIconType => Bridgewater.Shapes.StripedRightArrow;
+	protected override StockImages TimeLayerIconType => StockImages.StripedRightArrowShape;
 
 	/// <summary>
 	/// The layer type chosen here is instantiated per shape; it inherits all behaviour from

@@ -42,7 +42,7 @@ public sealed class UpArrowShape : RightArrowBaseShape
 		return Renderer.GetMargins(bounds, base.GetMargins(bounds));
 	}
 
-	protected override StockImages TimeLayerIconType => Bridgewater.Shapes.UpArrow;
+	protected override StockImages TimeLayerIconType => StockImages.UpArrowShape;
 
 	protected override Type LayerType => typeof(UpArrowShapeLayer);
 

@@ -45,7 +45,7 @@ public sealed class UpDownArrowShape : RightArrowBaseShape
 		return Renderer.GetMargins(bounds, base.GetMargins(bounds));
 	}
 
-	protected override StockImages TimeLayerIconType => Bridgewater.Shapes.UpDownArrow;
+	protected override StockImages TimeLayerIconType => StockImages.UpDownArrowShape;
 
 	protected override Type LayerType => typeof(UpDownArrowShapeLayer);
 

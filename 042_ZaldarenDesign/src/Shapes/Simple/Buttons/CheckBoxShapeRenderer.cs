@@ -547,7 +547,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
         pts[8] = new(r.Left + 40 * scale, r.Top + 7 * scale);
         pts[9] = new(r.Left + 15 * scale, r.Top + 32 * scale);
         pts[10] = new(r.Left + 13 * scale, r.Top + 32 * scale);
-        gp.AddLines(pts);
+        gp.AddLines(pts.ToArray());
         gp.CloseAllFigures();
 
         return gp;

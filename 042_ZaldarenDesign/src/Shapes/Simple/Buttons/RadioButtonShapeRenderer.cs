@@ -331,7 +331,7 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
         // Draw review highlight rectangle.
         if ((e.Adornment & ShapeStateAdornment.Review) > 0)
         {
-            AddReviewCheck(bounds, vectorData, shape);
+            ButtonShapeRenderer.AddReviewCheck(bounds, vectorData, shape);
         }
     }
 

@@ -29,7 +29,7 @@ public abstract class LegacyCalloutBaseShapeLayer : DrawingShapeLayer
             // the handle stays selectable past the shape's edge.
             var legacyRect = legacyRenderer.VertexRectangle.NormalizeRectangle();
             legacyRect.Inflate(2, 2);
-            result = result.Union(legacyRect);
+            result = RectangleF.Union(result, legacyRect);
         }
 
         // Rotation is applied after the union so the tip rotates with the shape around its center.
