@@ -97,7 +97,7 @@ public abstract class DrawingShapeRenderer : ShapeRenderer, IDrawingShapeRendere
     {
         // First pass draws only the picture background with no outline; the flag must be cleared
         // afterwards or the normal pass below would skip the picture.
-        if (Picture != null && e.Appearance.FillType != FillType.Transparent)
+        if (Picture != null && e.Appearance.FillType != FillType.None)
         {
             e.BackgroundOnly = true;
             SetAppearance(e);
@@ -126,7 +126,7 @@ public abstract class DrawingShapeRenderer : ShapeRenderer, IDrawingShapeRendere
             // where the shape is see-through; nothing else is painted.
             if (e.Contains(PaintState.Alpha))
             {
-                if (appearance.FillType == FillType.Transparent)
+                if (appearance.FillType == FillType.None)
                 {
                     e.Graphics.FillPath(Brushes.Black, path);
                 }

@@ -57,11 +57,11 @@ public class OvalShape : DrawingShape
     {
         IMargins margins = base.GetMargins(bounds);
 
-        if (MarginCalculationType == MarginCalculationType.Ellipse)
+        if (MarginCalculationType == MarginCalculationType.Renderer)
         {
             margins = Renderer.GetMargins(bounds, margins);
         }
-        else if (HorizontalAlign == HorizontalAlign.Center && VerticalAlign == VerticalAlign.Center)
+        else if (HorizontalAlign == HorizontalAlign.Center && VerticalAlign == VerticalAlign.Middle)
         {
             // Returns early so the base margins are discarded only in the centered case.
             return Margins.Empty;

@@ -40,8 +40,8 @@ namespace Zaldaren.Design.Shapes.Simple.Basic
         {
             IMargins margins = base.GetMargins(bounds);
             // The base margins are replaced by the renderer's triangle-aware margins only in
-            // ExcludeShape mode. In every other mode they are returned unchanged.
-            if (MarginCalculationType == Enums.MarginCalculationType.ExcludeShape)
+            // Renderer mode. In every other mode they are returned unchanged.
+            if (MarginCalculationType == Enums.MarginCalculationType.Renderer)
                 margins = Renderer.GetMargins(bounds, margins);
             return margins;
         }
