@@ -96,7 +96,7 @@ namespace Zaldaren.Design.Shapes.Simple
         {
             get { return false; }
         }
-        protected override Autofit LegacyDefaultAutofit => Autofit.NoAutofit;
+        protected override Autofit LegacyDefaultAutofit => Autofit.None;
 
         protected internal override Type GetGroupType()
         {

@@ -530,7 +530,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
         }
 
         /// <inheritdoc />
-        protected override Autofit LegacyDefaultAutofit => Autofit.Height;
+        protected override Autofit LegacyDefaultAutofit => Autofit.Resize;
 
         /// <inheritdoc />
         public override HorizontalAlign DefaultHorizontalAlign => HorizontalAlign.Left;

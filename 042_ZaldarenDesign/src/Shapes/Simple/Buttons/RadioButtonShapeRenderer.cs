@@ -207,7 +207,7 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
 
                 // Draw outline as darker color.
                 vectorData.DrawEllipse(r);
-                if (a.LineType != LineType.NoLine)
+                if (a.LineType != LineType.None)
                 {
                     // Half the line width less one pixel: a 4 px line insets the disc by 1 px per
                     // side, but a line under 2 px gives a negative value and the disc grows, e.g.
@@ -277,7 +277,7 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
 
                 // Draw ring around button.
                 var outlineColor = Color.FromArgb(127, Color.White);
-                if (a.LineType != LineType.NoLine)
+                if (a.LineType != LineType.None)
                 {
                     // The ring is inset by half the line width from that circle, but r itself
                     // stays as is for the check.
@@ -577,7 +577,7 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
 
             a.Paint(e, g, bounds, path, 0, AppearanceDrawState.Line);
             // Draw a light inner outline.
-            if (a.LineType != LineType.NoLine)
+            if (a.LineType != LineType.None)
             {
                 using var outlinePen = new Pen(Color.FromArgb(191, Color.White)) { Alignment = PenAlignment.Center };
                 using var outlinePath = new GraphicsPath();
@@ -628,7 +628,7 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
             a.Paint(e, g, bounds, path, 0, AppearanceDrawState.All);
             using var innerPath = new GraphicsPath();
             var borderWidth = 0f;
-            if (a.LineType != LineType.NoLine)
+            if (a.LineType != LineType.None)
             {
                 // Same half-width-less-one inset as the vector path; with no line the inner circle
                 // matches the outer one.
@@ -656,7 +656,7 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
                     BlendMode.ExcludeOverlayMode, GradientStyle.BackAndForth);
             }
 
-            if (a.LineType != LineType.NoLine)
+            if (a.LineType != LineType.None)
             {
                 using var pen2 = new Pen(outerColour) { Alignment = PenAlignment.Center };
 
@@ -674,7 +674,7 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
             using var path2 = new GraphicsPath();
 
             var outlineColor = Color.FromArgb(127, Color.White);
-            if (a.LineType != LineType.NoLine)
+            if (a.LineType != LineType.None)
             {
                 // The light ring sits half the line width inside the outer ellipse; the check
                 // below is still measured from the full circle.

@@ -52,9 +52,9 @@ namespace Zaldaren.Design.Shapes.Simple.Callouts
 
         public override ShapeGroup ShapeGroup => ShapeGroup.Callout;
 
-        protected override Autofit LegacyDefaultAutofit => Autofit.ResizeShapeToFitText;
+        protected override Autofit LegacyDefaultAutofit => Autofit.Resize;
 
-        protected override Autofit DefaultAutofit => Autofit.ShrinkTextOnOverflow;
+        protected override Autofit DefaultAutofit => Autofit.Shrink;
 
         public override IList<object> GetDefaultShapeAppearanceKeys()
         {
