@@ -30,7 +30,7 @@ namespace Zaldaren.Drawing.Imaging
         /// <summary>
         /// The cursor the image shows while the pointer is over this layer; null keeps the image's.
         /// </summary>
-        public Cursor Cursor { get; set; }
+        public virtual Cursor Cursor { get; set; }
 
         /// <summary>
         /// The position in the layers, -1 while the layer belongs to none.

@@ -62,7 +62,7 @@ public interface IPictureShape : IShape, IAssetUser, IShapeInitializesFromAsset
     /// This overload renders for a given paint state and scale, while the parameterless GetImage
     /// takes neither.
     /// </summary>
-    IImageContainer GetImage(PaintState paintState, float scale);
+    IImageContainer GetImage(Zaldaren.Drawing.Imaging.PaintState paintState, float scale);
     void SaveCrop();
     /// <summary>
     /// resetSize chooses whether a reset also gives up the current size.

@@ -1,3 +1,4 @@
+using System.Drawing;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 

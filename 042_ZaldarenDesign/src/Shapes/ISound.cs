@@ -59,8 +59,8 @@ public interface ISound : IShape, IAssetUser
     /// Audio can come from a file, and the default import source is FromFile; word timings can also
     /// be supplied.
     /// </summary>
-    void Initialize(ISlideBase slide, string fileName, string customName = null, AudioImportSource importSource = AudioImportSource.FromFile, IGenerationData generationData = null,
-                    WordTimings.WordTiming[] wordTimings = null);
+    void Initialize(ISlideBase slide, string fileName, string customName = null, AudioImportSource importSource = AudioImportSource.File, IGenerationData generationData = null,
+                    Zaldaren.Design.Ai.Captions.WordTiming[] wordTimings = null);
 
     void ChangeAsset(IAsset asset);
 

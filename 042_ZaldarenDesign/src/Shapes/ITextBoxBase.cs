@@ -1,3 +1,4 @@
+using Zaldaren.Drawing.Imaging;
 using System.Drawing;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.Data;

@@ -6,7 +6,7 @@ namespace Zaldaren.Design.Shapes;
 /// <summary>
 /// Vector graphic shape that can be created from an asset, a placeholder or a file.
 /// </summary>
-public interface IVectorGraphicShape : IShapeInitializesFromAsset<VectorGraphicAsset>
+public interface IVectorGraphicShape : IShape, IShapeInitializesFromAsset
 {
     void Initialize(IPlaceholder placeHolder,
                     string imageFilePath);

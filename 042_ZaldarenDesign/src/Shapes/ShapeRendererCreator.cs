@@ -20,7 +20,7 @@ public static class ShapeRendererCreator
 /// Maps the enum to a concrete type and then constructs it with args, so args must match one of
 /// that type's constructors.
 /// </summary>
-public static global::Zaldaren.Design.Shapes.IShapeRenderer Create(global::Zaldaren.Design.Shapes.ShapeRendererType shapeRendererType, params object[] args)
+public static global::Zaldaren.Design.Shapes.IShapeRenderer Create(global::Zaldaren.Design.ShapeRendererType shapeRendererType, params object[] args)
 	{
 		return Create(TypeFromShapeRendererType(shapeRendererType), args);
 	}
@@ -28,19 +28,19 @@ public static global::Zaldaren.Design.Shapes.IShapeRenderer Create(global::Zalda
 	/// <summary>
 	/// Creates a polygon based shape renderer using the existing geometry, picture, image brush, outline and effects.
 	/// </summary>
-	public static global::Zaldaren.Design.Shapes.IShapeRenderer CreatePolygonShapeRendererForPictureShape(global::Zaldaren.Design.Shapes.IShape shape, int sides)
+	public static global::Zaldaren.Design.Shapes.IShapeRenderer CreatePolygonShapeRendererForPictureShape(global::Zaldaren.Design.IShape shape, int sides)
 	{
 		// The Polygon renderer type must have a constructor taking (IShape, int); otherwise
 		// Activator throws at runtime.
-		return (global::Zaldaren.Design.Shapes.IShapeRenderer)global::System.Activator.CreateInstance(TypeFromShapeRendererType(global::Zaldaren.Design.Shapes.ShapeRendererType.Polygon), shape, sides);
+		return (global::Zaldaren.Design.Shapes.IShapeRenderer)global::System.Activator.CreateInstance(TypeFromShapeRendererType(global::Zaldaren.Design.ShapeRendererType.Polygon), shape, sides);
 	}
 
 	/// <summary>
 	/// Creates a star shaped renderer using the existing geometry, picture, image brush, outline and effects.
 	/// </summary>
-	public static global::Zaldaren.Design.Shapes.IShapeRenderer CreateStarShapeRendererForPictureShape(global::Zaldaren.Design.Shapes.IShape shape, int starPoints)
+	public static global::Zaldaren.Design.Shapes.IShapeRenderer CreateStarShapeRendererForPictureShape(global::Zaldaren.Design.IShape shape, int starPoints)
 	{
-		return (global::Zaldaren.Design.Shapes.IShapeRenderer)global::System.Activator.CreateInstance(TypeFromShapeRendererType(global::Zaldaren.Design.Shapes.ShapeRendererType.Star), shape, starPoints);
+		return (global::Zaldaren.Design.Shapes.IShapeRenderer)global::System.Activator.CreateInstance(TypeFromShapeRendererType(global::Zaldaren.Design.ShapeRendererType.Star), shape, starPoints);
 	}
 
 /// <summary>
@@ -68,7 +68,7 @@ public static global::Zaldaren.Design.Shapes.IShapeRenderer Create(global::Zalda
 	/// <summary>
 	/// Gets the renderer type for the ShapeRendererType.
 	/// </summary>
-	public static global::System.Type TypeFromShapeRendererType(global::Zaldaren.Design.Shapes.ShapeRendererType shapeRendererType)
+	public static global::System.Type TypeFromShapeRendererType(global::Zaldaren.Design.ShapeRendererType shapeRendererType)
 	{
 		return global::Zaldaren.Design.Shapes.ShapeRendererFactory.TypeFromShapeRendererType(shapeRendererType);
 	}

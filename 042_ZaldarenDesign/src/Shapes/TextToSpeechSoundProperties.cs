@@ -74,7 +74,7 @@ namespace Zaldaren.Design.Shapes
                     slide,
                     soundFilePath,
                     AssetNameCalculator.CalculateDisplayNameFromText(ttsText),
-                    AudioImportSource.GeneratedFromWaveform,
+                    AudioImportSource.TextToSpeech,
                     null,
                     wordTimings);
             // The script and voice are stored after Sound.Initialize, which takes its display name

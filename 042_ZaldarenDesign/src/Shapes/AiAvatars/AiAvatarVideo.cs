@@ -20,7 +20,7 @@ using System.Xml.Linq;
 namespace Zaldaren.Design.Shapes.AiAvatars
 {
     [Serializable]
-    public class AiAvatarVideo : Video, IAiAvatarShape
+    public class AiAvatarVideo : Controls.Video, IAiAvatarShape
     {
         public const string LocalName = "aiAvatarVideo";
 

@@ -40,7 +40,7 @@ internal sealed class AiAvatarVideoLayer : VideoLayer, IAiAvatarHotspotHost
 
     public AiAvatarVideoLayer(
         Zaldaren.Drawing.Imaging.Layers layers,
-        Zaldaren.Model.IShape shape)
+        IShape shape)
             : base(layers, shape)
     {
         hotspotController = new AiAvatarHotspotController(this);

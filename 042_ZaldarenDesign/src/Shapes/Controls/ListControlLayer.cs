@@ -5,7 +5,6 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Translation;
 using Zaldaren.Collections;
 using Zaldaren.Model;
-using CollectionAction = Zaldaren.Collections.CollectionAction;
 using Zaldaren.Timeline.Model;
 
 namespace Zaldaren.Design.Shapes.Controls;

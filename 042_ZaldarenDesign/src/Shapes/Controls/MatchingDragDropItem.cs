@@ -23,7 +23,7 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Translation;
 using Zaldaren.Undo;
-using static Zaldaren.Design.Shapes.Controls.ShapeFactory;
+using static Zaldaren.Design.ShapeFactory;
 
 namespace Zaldaren.Design.Shapes.Controls
 {

@@ -20,6 +20,7 @@ using Zaldaren.Design.ClosedCaptions;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Localization.Analytics;
+using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
