@@ -18,157 +18,40 @@ namespace Zaldaren.Design.Shapes;
 /// <seealso cref="Zaldaren.Design.IShape" />
 public abstract partial class TextBoxBase : Shape, ITextBoxBase
 {
-    /// <summary>
-    /// The inherited automatic fit check
-    /// </summary>
-    private bool inheritedAutoFitCheck;
-    /// <summary>
-    /// The automatic fit
-    /// </summary>
-    protected Enums.Autofit autofit = Enums.Autofit.Default;
-
-    /// <summary>
-    /// The resizing
-    /// </summary>
-    private bool resizing;
-
-    /// <summary>
-    /// The resize slide size
-    /// </summary>
-    private SizeF resizeSlideSize;
-
-    /// <summary>
-    /// Gets the visual bounds.
-    /// </summary>
-    /// <value>The visual bounds.</value>
-    public Rectangle MinimumLayoutBounds => new(0, 0, Size.Width, Size.Height);
-
-    public Rectangle LayoutBounds { get; set; }
 
 
-    /// <summary>
-    /// The text margin left
-    /// </summary>
-    private int _textMarginLeft;
-    /// <summary>
-    /// The text margin right
-    /// </summary>
-    private int _textMarginRight;
-    /// <summary>
-    /// The text margin top
-    /// </summary>
-    private int _textMarginTop;
-    /// <summary>
-    /// The text margin bottom
-    /// </summary>
-    private int _textMarginBottom;
-    /// <summary>
-    /// The vertical align
-    /// </summary>
-    private Enums.VerticalAlign verticalAlign = Enums.VerticalAlign.Default;
-    /// <summary>
-    /// The horizontal align
-    /// </summary>
-    private Enums.HorizontalAlign horizontalAlign = Enums.HorizontalAlign._Default_;
-    /// <summary>
-    /// The text direction
-    /// </summary>
-    private Enums.TextDirection textDirection = Enums.TextDirection.Default;
 
-    /// <summary>
-    /// The textshadow
-    /// </summary>
-    private Enums.BoolState textshadow = Enums.BoolState.Default;
-    /// <summary>
-    /// The cache measure string text
-    /// </summary>
-    private CacheResizeToFitText _cacheResizeToFitText = CacheResizeToFitText.Empty;
 
-    /// <summary>
-    /// The wordwrap
-    /// </summary>
-    private Enums.BoolState wrapText = Enums.BoolState.Default;
 
-    public virtual VerticalAlign DefaultVerticalAlign { get; set; } = VerticalAlign.Center;
 
-    public virtual HorizontalAlign DefaultHorizontalAlign { get; set; } = HorizontalAlign.Center;
 
-    public virtual TextDirection DefaultTextDirection { get; set; } = TextDirection.Horizontal;
+
+
+
+
 
 
   
 
-    /// <summary>
-    /// Gets or sets the default line spacing. This value is multiplied by the font height.
-    /// </summary>
-    public virtual float DefaultLineSpacing { get; set; } = 1;
 
-    public virtual LineSpacingRule DefaultLineSpacingRule { get; set; } = LineSpacingRule.Multiple;
 
-    public virtual float DefaultFirstLineMargin { get; set; } = 0;
 
-    public virtual float DefaultLeadingMargin { get; set; } = 0;
 
-    public virtual float DefaultSpacingBefore { get; set; } = 0;
 
-    public virtual float DefaultSpacingAfter { get; set; } = 0;
 
-    protected virtual Enums.Autofit LegacyDefaultAutofit => Enums.Autofit.ResizeShapeToFitText;
 
-    protected virtual Enums.Autofit DefaultAutofit => Enums.Autofit.Normal;
 
     /// <summary>
     /// Default resolves through InheritedAutofit; any other stored value is drawn as it stands.
     /// </summary>
     public virtual Enums.Autofit DrawAutofit => Autofit.EqualIfDefault(Enums.Autofit.Default) ? InheritedAutofit : Autofit;
 
-    protected string MajorFontName => ProjectProvider.CurrentThemeFonts.MajorFontName;
 
-    public virtual ITextStyleRef DefaultTextStyle { get; set; } = ThemeTextStyle.BasicParagraph;
 
-    protected string MinorFontName => ProjectProvider.CurrentThemeFonts.MinorFontName;
 
-    private SizeF DefaultFontRelativeSize => new SizeF(Size.Width, Size.Height);
 
-    public float DocumentScaleFactor => Zaldaren.Windows.Forms.Spelling.FontScaler.DocumentScale(DefaultFontRelativeSize, Project.UseNewFontScaling);
 
-    /// <summary>
-    /// Gets or sets the shape name.
-    /// </summary>
-    /// <value>The shape name.</value>
-    public override string Name
-    {
-        get
-        {
-            string name = base.Name;
 
-            IPlaceholder ph = Placeholder;
-
-            if (ph != null)
-            {
-                string sq = ph.Name;
-
-                if (string.IsNullOrWhiteSpace(sq))
-                {
-                    sq = ph.Type.GetHumanReadableString();
-                }
-
-                if (name.Equals(sq)) return name;
-            }
-
-            return name;
-        }
-        set
-        {
-            base.Name = value;
-        }
-    }
-
-    /// <summary>
-    /// This is the inverse of the user setting: new autofit defaults apply when the new
-    /// format-text-box behaviour is turned off.
-    /// </summary>
-    protected bool UseNewAutofitDefaults => !UserReference.Current.EnableNewFormatTextBoxBehaviour;
 
     public Enums.Autofit DrawAutofitForLanguage(Translation.ILanguage language)
     {

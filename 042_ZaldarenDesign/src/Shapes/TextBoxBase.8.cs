@@ -174,8 +174,8 @@ namespace Zaldaren.Design.Shapes
         /// variant 2 against primary 0.
         /// </summary>
         private static bool IsExactIndexReverse(
-            IReadOnlyList<IParagraphShape> variant,
-            IReadOnlyList<IParagraphShape> primaryParagraphs)
+            System.Collections.Generic.IReadOnlyList<IParagraphShape> variant,
+            System.Collections.Generic.IReadOnlyList<IParagraphShape> primaryParagraphs)
         {
             return !variant
                 .Select(t => (ParagraphTimeLayerContext)t.TimeLayerContext)

@@ -35,7 +35,6 @@ namespace Zaldaren.Design.Shapes;
 /// <summary>
 /// Base class for in-built text boxes of a placeholder
 /// </summary>
-[Serializable]
 public abstract partial class TextBoxBase : Shape, ITextBoxBase, ITextBoxBasePrivateData, IImportComplete
 {
     public override void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -431,14 +430,6 @@ public abstract partial class TextBoxBase : ISupportsSearching
 
 public abstract partial class TextBoxBase : ITextFormatter
 {
-    protected static readonly Regex TextStylesRegex = new("<Style (.*?)StyleKey=", RegexOptions.Compiled);
-    protected static readonly Regex CustomFeedbackColorsRegex = new("<Style.*=\"(correct|incorrect),", RegexOptions.Compiled);
-
-    /// <summary>
-    /// Cache for formatted text
-    /// Key: Text, primaryLanguageHash, defaultTextStyleHash
-    /// </summary>
-    protected static readonly ConcurrentDictionary<(string Text, int primaryLanguageHash, int defaultTextStyleHash), string> FormatTextCache = new();
 
     void ITextFormatter.NotifyEditing() { NotifyEditing(); }
 

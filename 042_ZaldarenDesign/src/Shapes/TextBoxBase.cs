@@ -1082,6 +1082,5 @@ namespace Zaldaren.Design.Shapes
 
         protected virtual Autofit DefaultAutofit => LegacyDefaultAutofit;
 
-        public virtual Autofit DrawAutofit => Autofit;
     }
 }
