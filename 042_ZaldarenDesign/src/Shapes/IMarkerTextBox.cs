@@ -2,7 +2,6 @@ using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Globalization;
 using System.Drawing.Imaging;
-using SortableList = Zaldaren.Collections.Generic.SortableList<Zaldaren.Design.Shapes.IInteraction>;
 using Text = System.Text;
 
 

@@ -14,7 +14,6 @@ using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Player;
 using Zaldaren.Text;
-using NormalizeLists = System.Collections.Generic.List<Zaldaren.Drawing.Imaging.ShapeNormal>;
 using System;
 using System.Collections.Generic;
 using Zaldaren.Translation;

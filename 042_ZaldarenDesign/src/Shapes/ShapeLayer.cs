@@ -410,6 +410,16 @@ public class ShapeLayer : Layer
         }
     }
 
+    /// <summary>Adds the layer's own snap targets for a drag (beside its bounds, which every layer has).</summary>
+    protected virtual void AddDragRects(List<DragRectangle> dragrects)
+    {
+    }
+
+    /// <summary>Called while a drag changes the location, for layers that keep a crop in step with it.</summary>
+    protected virtual void UpdateLastCropLocationChange(RectangleF oldLocation, DragEdge dragEdge, PointF dragPosition)
+    {
+    }
+
     protected virtual bool CanMoveChildSelection(DragEdge dragEdge, Layer layer) => dragEdge == DragEdge.Move;
 
     protected virtual bool SnapSelection(DragEdge dragedge, MouseEventArgs e) => SnapSelection(dragedge, e, Location, false);
@@ -570,6 +580,8 @@ public class ShapeLayer : Layer
         if (DragEdge != DragEdge.None && e.Button == MouseButtons.Left)
         {
             NotifyMoving(MoveReason.Mouse, e);
+            dragrects.Clear();
+            AddDragRects(dragrects);
             IsDragging = true;
         }
     }
@@ -593,6 +605,7 @@ public class ShapeLayer : Layer
         }
         else if (CalcNewLocation(this, DragEdge, e, SnapSelection(DragEdge, e), null, null, out var newLocation, out var newRotation, IsFocused))
         {
+            UpdateLastCropLocationChange(Location, DragEdge, e.Location);
             Location = newLocation;
             Rotation = newRotation;
         }

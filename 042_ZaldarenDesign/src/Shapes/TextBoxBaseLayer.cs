@@ -19,7 +19,6 @@ using Zaldaren.Text.Forms;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Translation;
 using Zaldaren.Utility;
-using Tab = Zaldaren.Model.Text.Tab;
 using TextStyleLink = Zaldaren.Design.TextStyles.Model.TextStyleHyperlinkStyle;
 using System.Collections.Generic;
 

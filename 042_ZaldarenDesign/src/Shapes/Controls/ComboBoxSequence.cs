@@ -21,7 +21,6 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Text;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Windows.Forms.Spelling;
-using Constants = Zaldaren.Resources.Constants;
 
 /// <summary>
 /// Drop-down control whose correct answer is stored separately from its displayed text; when not

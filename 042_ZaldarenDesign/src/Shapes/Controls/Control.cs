@@ -33,7 +33,6 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Publishing;
 using Zaldaren.Windows.Forms.Spelling;
 using Action = Zaldaren.Design.Triggers.Action;
-using Constants = Zaldaren.Resources.Constants;
 
 namespace Zaldaren.Design.Shapes.Controls;
 
