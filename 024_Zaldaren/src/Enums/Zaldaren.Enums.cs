@@ -247,6 +247,9 @@ namespace Zaldaren.Enums {
         
         [XmlEnum("guided")]
         GuidedTour = 1,
+
+        [XmlEnum("tooltips")]
+        Tooltips = 2,
     }
     
     public enum ThreeSixtyDegreeImagePulse {
@@ -256,6 +259,11 @@ namespace Zaldaren.Enums {
         
         [XmlEnum("unvisited")]
         WhenUnvisited = 1,
+
+        [XmlEnum("once")]
+        Once = 2,
+
+        None = NoPulse,
     }
     
     public enum ThreeSixtyDegreeMediaMarkerTheme {

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using Zaldaren.Translation;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Animations;
 using Zaldaren.Bridgewater.Player.Actions;

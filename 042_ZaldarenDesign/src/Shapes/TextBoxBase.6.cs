@@ -19,8 +19,6 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Ai;
 using Zaldaren.Drawing.Imaging.Text.Records;
 using Zaldaren.Design.ErrorList.Issues;
-using ScoreOnEntry = Zaldaren.Bridgewater.Player.Objects.Triggers.ScoreOnEntry;
-using ScoreOnExit = Zaldaren.Bridgewater.Player.Objects.Triggers.ScoreOnExit;
 using Color = System.Drawing.Color;
 using JsonConverter = Zaldaren.Text.JsonConverter;
 using Zaldaren.Model.Text;

@@ -9,6 +9,7 @@ using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Bridgewater.Player.Windows;
 using Zaldaren.Bridgewater.Frame;
+using bwAsset = Zaldaren.Bridgewater.Player.bwAsset;
 using Zaldaren.Caching;
 using Zaldaren.Collections;
 using Zaldaren.Configuration;

@@ -10,7 +10,6 @@ using Zaldaren.Model;
 using Zaldaren.Player;
 using Zaldaren.Translation;
 using Zaldaren.Enums;
-using IVideoFileInfo = Zaldaren.Model.IVideoFileInfo;
 
 namespace Zaldaren.Design.Shapes.Controls
 {

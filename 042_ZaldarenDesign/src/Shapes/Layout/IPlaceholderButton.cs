@@ -10,6 +10,6 @@ namespace Zaldaren.Design.Shapes.Layout;
 /// </summary>
 internal interface IPlaceholderButton
 {
-    PlaceholderButton ButtonType { get; }
+    Zaldaren.Design.Shapes.PlaceholderButton ButtonType { get; }
     Rectangle DrawBounds { get; }
 }

@@ -9,5 +9,5 @@ internal interface IPlaceholderButtonsCalculator
     /// <summary>
     /// Chooses which buttons a placeholder of the given type shows.
     /// </summary>
-    IEnumerable<PlaceholderButton> Calculate(PlaceholderType placeholderType);
+    IEnumerable<Zaldaren.Design.Shapes.PlaceholderButton> Calculate(PlaceholderType placeholderType);
 }

@@ -9,5 +9,5 @@ internal interface IPlaceholderButtonsFactory
     /// <summary>
     /// Places the buttons inside the layer bounds, keeping the given pixel margin from the edge.
     /// </summary>
-    IEnumerable<IPlaceholderButton> Create(Rectangle layerBounds, IEnumerable<PlaceholderButton> placeholderButtons, float pixelMargin);
+    IEnumerable<IPlaceholderButton> Create(Rectangle layerBounds, IEnumerable<Zaldaren.Design.Shapes.PlaceholderButton> placeholderButtons, float pixelMargin);
 }

@@ -29,7 +29,7 @@ namespace Zaldaren.Design.Shapes.Controls.Dials
         private const float IncrementDefaultValue = 1;
         private const int DefaultRotationIndicatorOffsetDegrees = 0;
         private const float DefaultIncrementMinValue = 0.01f;
-        private const DialType DefaultDialType = DialType.NoValue;
+        private const DialType DefaultDialType = DialType.None;
         private const DraggableControlUpdateAction DefaultUpdateAction = DraggableControlUpdateAction.Drag;
         private Guid defaultVariableGuid = Guid.Empty;
         private float endValue = EndValueDefaultValue;
@@ -746,7 +746,7 @@ namespace Zaldaren.Design.Shapes.Controls.Dials
         private void EnsureVariableExists()
         {
             // NoValue dials have no variable and never create one.
-            if (variable != null || dialType == DialType.NoValue)
+            if (variable != null || dialType == DialType.None)
             {
                 return;
             }
