@@ -882,9 +882,12 @@ namespace Zaldaren.Design.Shapes
             initialImageContainer = null;
         }
 
-        protected override void InitializeShape()
+        /// <summary>
+        /// A new picture is named after its type and keeps its aspect ratio.
+        /// </summary>
+        public override void Initialize(ISlideBase slide)
         {
-            base.InitializeShape();
+            base.Initialize(slide);
 
             Name = DefaultTypeName;
             LockAspectRatio = true;

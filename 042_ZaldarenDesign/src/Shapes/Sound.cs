@@ -766,9 +766,12 @@ namespace Zaldaren.Design.Shapes
 
         public ISoundTimeLayerContext SoundTimeLayerContext => (ISoundTimeLayerContext)this.TimeLayerContext;
 
-        protected override void InitializeShape()
+        /// <summary>
+        /// A new sound is named after its type and takes the default size.
+        /// </summary>
+        public override void Initialize(ISlideBase slide)
         {
-            base.InitializeShape();
+            base.Initialize(slide);
             Name = DefaultTypeName;
             Size = DefaultSize;
         }
