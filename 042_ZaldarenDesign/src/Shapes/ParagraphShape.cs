@@ -39,7 +39,8 @@ namespace  Zaldaren.Design.Shapes
 	[SerializableAttribute]
 	public sealed class ParagraphShape : 
         TimeCollectionItem,
-		IParagraphShape
+		IParagraphShape,
+		IPlayerShape
 	{
 		#region Fields
 

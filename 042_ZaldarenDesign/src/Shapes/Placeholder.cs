@@ -20,7 +20,7 @@ namespace Zaldaren.Design.Shapes
     using Resources = Zaldaren.Resources.Properties.Resources;
 
     [Serializable]
-    public sealed class Placeholder : TextBox, IPlaceholderShape
+    public sealed class Placeholder : TextBox, IPlaceholderShape, IPlaceholder, IPlaceholderBaseProperties
     {
         const string ClickToEditDefaultText = "click to edit";
         const string ClickToEditMasterStyleDefaultText = "click to edit master style";

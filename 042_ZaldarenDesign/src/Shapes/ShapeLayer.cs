@@ -118,8 +118,8 @@ public class ShapeLayer : Layer
         }
     }
 
-    public IEnumerable<ShapeLayer> ChildLayers => Shape is IContainer container
-        ? container.Children.Select(child => child.Layer).Where(layer => layer != null)
+    public IEnumerable<ShapeLayer> ChildLayers => Shape is Zaldaren.Design.Shapes.IContainer container
+        ? ((Zaldaren.Collections.Generic.IThreadSafeList<IShape>)container.Children).ToArray().Select(child => child.Layer).Where(layer => layer != null)
         : Enumerable.Empty<ShapeLayer>();
 
     protected virtual bool HitTestPath => false;

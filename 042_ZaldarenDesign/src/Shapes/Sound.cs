@@ -898,7 +898,7 @@ namespace Zaldaren.Design.Shapes
         /// Publishes the audio and its trigger events into the slide itself; this method always
         /// returns null, so no stage object is added for the sound.
         /// </summary>
-        protected override P.StageObjects.bwStageObject CreateStageObject(IPlayerService service, P.bwSlideBase slide)
+        protected override P.StageObjects.bwStageObject CreateStageObjectInstance(IPlayerService service, P.bwSlideBase slide)
         {
             var audioApi = this.SoundTimeLayerContext?.AudioAPI;
 
@@ -1184,12 +1184,20 @@ namespace Zaldaren.Design.Shapes
             get { return Asset is IAudioAsset && HasAsset; }
         }
 
-        protected override IEnumerable<ITranslationUnit> GetTranslationItemsForTarget(TranslationTarget target)
+        /// <summary>
+        /// The sound's captions are translated with the shape; overlay targets take no caption units.
+        /// </summary>
+        protected override IEnumerable<ITranslationTextUnit> GetTranslationTextItemsForTarget(TranslationTarget target, ILanguage language)
         {
-            var items = base.GetTranslationItemsForTarget(target);
-            var ccItems = ClosedCaptionsAssetHelper.GetTranslationItems((IClosedCaptionedAudio) this, UniqueKey, DisplayName, ClosedCaptionsAsset, "Captions");
+            var items = base.GetTranslationTextItemsForTarget(target, language);
+            var asset = target == TranslationTarget.Overlay ? null : ClosedCaptionsAsset;
+            if (asset is null)
+            {
+                return items;
+            }
 
-            return items.Concat(ccItems);
+            var ccItems = ClosedCaptionsAssetHelper.GetTranslationTextItems(AssetReference.PrimaryAsset, this, UniqueKey, DisplayName, asset);
+            return items.Concat(ccItems ?? Array.Empty<ITranslationTextUnit>());
         }
 
         bool IDialConversionMetaData.CanConvertToDial => false;
