@@ -2498,7 +2498,7 @@ namespace Zaldaren.Design.Shapes
 		{
 			get
 			{
-				return eAccType.Custom;
+				return eAccType.button;
 			}
 		}
 

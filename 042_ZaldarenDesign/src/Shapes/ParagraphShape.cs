@@ -258,7 +258,7 @@ namespace  Zaldaren.Design.Shapes
 	        bwVectorShape stageobj = new bwVectorShape(drawingTheme)
 	        {
 	            Id = CommonUtils.GetUniqueKey(Guid.NewGuid()),
-	            AccType = eAccType.None
+	            AccType = eAccType.none
 	        };
 
 	        return stageobj;

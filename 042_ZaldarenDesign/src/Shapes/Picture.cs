@@ -758,7 +758,7 @@ namespace Zaldaren.Design.Shapes
         internal ImageCompressionSettings CompressionSettings { get; private set; } = null;
 
         public virtual bool OptimizeAsset => true;
-        public override eAccType DefaultAccType => eAccType.Graphic;
+        public override eAccType DefaultAccType => eAccType.image;
 
         public Enums.PictureContrast Contrast
         {
@@ -1792,8 +1792,12 @@ namespace Zaldaren.Design.Shapes
         /// and the default state keeps the caller's file name. The result is the default state's
         /// bounds.
         /// </summary>
-        protected internal override RectangleF Export(bwSlideBase slide, Zaldaren.Player.IPlayerService service, string fileName, bwStageObject stageObj, object context)
+        protected internal override void Export(ExportShapeArgs args)
         {
+            var slide = args.Slide;
+            var service = args.Service;
+            var fileName = args.FileName;
+            var stageObj = args.StageObject;
             RectangleF result = RectangleF.Empty;
             var states = States.AsReadOnly();
             if (states.Count > 0)
@@ -1824,22 +1828,14 @@ namespace Zaldaren.Design.Shapes
             {
                 result = Export(slide, service, (IShapeStateInfo)this, fileName, stageObj, (string)null);
             }
-
-            return result;
         }
 
         /// <summary>
-        /// Without compression settings the base exporter is used. With them, the configured JPEG
-        /// quality is applied.
+        /// The picture's metafiles go into one movie of the given size, at the JPEG quality the
+        /// compression settings give (the player's default quality without them).
         /// </summary>
-        protected override void ExportToSwf(Zaldaren.Player.IPlayerService playerService, IList<MetaSource> metaFiles, string swfFileName, float w, float h)
+        protected virtual void ExportToSwf(Zaldaren.Player.IPlayerService playerService, IList<MetaSource> metaFiles, string swfFileName, float w, float h)
         {
-            if (CompressionSettings == null)
-            {
-                base.ExportToSwf(playerService, metaFiles, swfFileName, w, h);
-                return;
-            }
-
             using (var emf2Swf = new Emf2Swf(swfFileName, (int)Math.Round(w), (int)Math.Round(h)))
             {
                 emf2Swf.Add(metaFiles, string.Empty, GetJpegQuality(playerService), (IList<ExternalSwf>)null);

@@ -85,7 +85,7 @@ namespace Zaldaren.Design.Shapes
             }
         }
 
-        public override eAccType DefaultAccType => eAccType.graphic;
+        public override eAccType DefaultAccType => eAccType.image;
 
         protected override Type LayerType => typeof(VectorGraphicLayer);
 
