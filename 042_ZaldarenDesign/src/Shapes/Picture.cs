@@ -1050,6 +1050,21 @@ namespace Zaldaren.Design.Shapes
             string linkId, string fileName, bwStageObject stageObj)
             => ExportMetafile(slide, service, shapeState, adornment, text, linkId, fileName, stageObj);
 
+        /// <summary>
+        /// Records a history step (the shape's whole state, restored on undo) and applies the new
+        /// value through the action.
+        /// </summary>
+        private void RegisterUndo<T>(Action<T> action, Func<T> currentValue, T value, string actionName)
+        {
+            AddHistory(actionName);
+            action(value);
+        }
+
+        /// <summary>Records a history step before a change the caller makes itself.</summary>
+        private void RegisterUndo<T>(Action<T> undoAction, T value, string actionName) => AddHistory(actionName);
+
+        private void RegisterUndo(string actionName) => AddHistory(actionName);
+
         protected virtual int? GetMaxImageSizeOverride(System.Drawing.Image image)
         {
             return null;

@@ -1131,6 +1131,21 @@ namespace Zaldaren.Design.Shapes
             }
         }
 
+        /// <summary>
+        /// Records a history step (the shape's whole state, restored on undo) and applies the new
+        /// value through the action.
+        /// </summary>
+        private void RegisterUndo<T>(Action<T> action, Func<T> currentValue, T value, string actionName)
+        {
+            AddHistory(actionName);
+            action(value);
+        }
+
+        /// <summary>Records a history step before a change the caller makes itself.</summary>
+        private void RegisterUndo<T>(Action<T> undoAction, T value, string actionName) => AddHistory(actionName);
+
+        private void RegisterUndo(string actionName) => AddHistory(actionName);
+
         public virtual SoundSourceType SoundSourceType => SoundSourceType.Sound;
 
         /// <summary>Called after the asset (and with it the shape's name) changed.</summary>
