@@ -288,11 +288,56 @@ public class ShapeLayer : Layer
 
     public virtual void CenterOnStage(RectangleF r) => Center(r);
 
-    public void InlineEdit(Action action, object undoGroup)
+    /// <summary>
+    /// Starts editing the shape in place: the layer takes the focus and the selection, and a typed
+    /// character is handed on as a key press.
+    /// </summary>
+    public void InlineEdit(char c, Zaldaren.Undo.IUndoGroup undoGroup)
     {
-        action?.Invoke();
+        if (!CanInlineEdit) return;
+        BeginInlineEdit();
+        if (c != '\0')
+        {
+            OnKeyPress(new KeyPressEventArgs(c));
+        }
         Invalidate();
     }
+
+    /// <summary>Starts editing in place and lets the editing layer run the action on its text document.</summary>
+    public void InlineEdit(Action<Zaldaren.Model.Text.ITextDocument> action, Zaldaren.Undo.IUndoGroup undoGroup)
+    {
+        if (!CanInlineEdit) return;
+        BeginInlineEdit();
+        OnInlineEdit(action);
+        Invalidate();
+    }
+
+    private void BeginInlineEdit()
+    {
+        if (Layers != null) Layers.FocusedLayer = this;
+        if (!Selected) Select(true, SelectionReason.MouseDown);
+    }
+
+    /// <summary>A layer that edits text runs the action on its editor's document.</summary>
+    protected virtual void OnInlineEdit(Action<Zaldaren.Model.Text.ITextDocument> action)
+    {
+    }
+
+    /// <summary>The shape drawn into a metafile (for publishing and the clipboard).</summary>
+    public virtual EnhMetafile GetEnhMetafile(MetafileEventArgs e)
+    {
+        var bounds = DrawLocation.NormalizeRectangle();
+        var metafile = new EnhMetafile();
+        using (var g = Graphics.FromImage(metafile.Metafile))
+        {
+            g.TranslateTransform(-bounds.X, -bounds.Y);
+            OnPaintLayer(new PaintLayerEventArgs(this, g, bounds, bounds, Rotation, PaintState.Default | PaintState.Publish, DrawHandleState.Never, null, null, null));
+        }
+        return metafile;
+    }
+
+    /// <summary>The group layer that holds this layer, if the shape is in a group.</summary>
+    public ShapeLayer GetParent() => (Shape?.Parent as IShape)?.Layer;
 
     public virtual bool CanRubberBandSelect(bool checkChildren = false) => CanSelect;
 
