@@ -120,6 +120,11 @@ namespace Zaldaren.Design.Shapes.AiAvatars
 		protected override string DefaultName => Resources.AiAvatarTypeName;
 
 		/// <summary>
+		/// The placeholder stands where the avatar's video will be; it never holds a video itself.
+		/// </summary>
+		public bool HasVideoAsset => false;
+
+		/// <summary>
 		/// Shows the avatar's name from its media when one is available, falling back to the
 		/// picture's own name.
 		/// </summary>
