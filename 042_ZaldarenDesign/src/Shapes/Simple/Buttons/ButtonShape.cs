@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using Zaldaren.Bridgewater.Player.Accessibility;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Design.UI;
 using Zaldaren.Drawing.Imaging;
@@ -177,6 +178,16 @@ public class ButtonShape : DrawingShape, IButtonShape
     {
         base.Initialize(slide);
         name = DefaultTypeName;
+    }
+
+    public override eAccType DefaultAccType => eAccType.button;
+
+    public override void AssignAccessibility(bwIAccessibility accObj)
+    {
+        base.AssignAccessibility(accObj);
+
+        // The default action is the release, as a click on the button fires on release.
+        accObj.AssignDefaultAction("onrelease");
     }
 
     public override void ClearCache()

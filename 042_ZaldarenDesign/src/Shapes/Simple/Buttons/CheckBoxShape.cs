@@ -923,7 +923,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
         {
             get
             {
-                return eAccType.CheckBox;
+                return eAccType.checkbox;
             }
         }
 

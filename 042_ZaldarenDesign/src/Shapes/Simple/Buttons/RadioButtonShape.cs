@@ -666,7 +666,7 @@ public class RadioButtonShape : CheckedButtonBase, IRadioButtonShape, IButtonApp
 
     public override string HotLinkId => string.Empty;
 
-    public override eAccType DefaultAccType => eAccType.RadioButton;
+    public override eAccType DefaultAccType => eAccType.radio;
 
     public override void AssignAccessibility(bwIAccessibility accObj)
     {
