@@ -13,7 +13,6 @@ using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Ai;
-using Zaldaren.Design.DataModel.Shapes;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.FindReplace;
 using Zaldaren.Design.Localization;

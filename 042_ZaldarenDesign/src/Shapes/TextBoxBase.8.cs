@@ -13,7 +13,6 @@ using Zaldaren;
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Configuration;
-using Zaldaren.Design.DataModel.Shapes;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.ErrorList.Issues.Internal;
 using Zaldaren.Design.FindReplace;

@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using Zaldaren.Design.DataModel.Shapes;
 using Zaldaren.Design.ErrorList;
 using Zaldaren.Design.FindReplace;
 using Zaldaren.Drawing.Imaging;

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
-using Zaldaren.Design.DataModel.TextStyles;
 using Zaldaren.Enums;
 using Zaldaren.History;
 using Zaldaren.Model;

@@ -1,5 +1,4 @@
 using System;
-using Zaldaren.Design.DataModel.Shapes.Simple.Buttons;
 using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes.Simple.Buttons {

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Linq;
-using Zaldaren.Design.DataModel.Shapes;
 using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes.Simple.Buttons;

@@ -1,6 +1,5 @@
 namespace Zaldaren.Design.Shapes.Simple.Buttons;
 
-using Zaldaren.Design.DataModel.Shapes;
 using Zaldaren.History;
 using Zaldaren.Model;
 using System;

@@ -1,4 +1,3 @@
-using Zaldaren.Design.DataModel.Shapes;
 using Zaldaren.Runtime.Serialization;
 using System;
 using System.Runtime.Serialization;

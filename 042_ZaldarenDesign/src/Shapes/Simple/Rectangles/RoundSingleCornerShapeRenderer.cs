@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
-using Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Rectangles;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Runtime.Serialization;

@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using System.Xml.Linq;
-using Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Rectangles;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
