@@ -1,0 +1,83 @@
+namespace Zaldaren.Drawing;
+
+using System;
+
+/// <summary>
+/// Converts between RGB and HSL, with hue, saturation and lightness each as a fraction from 0 to 1
+/// (a hue of 0.5 is 180 degrees).
+/// </summary>
+public static class ColorConverter
+{
+    public static void RGB2HSL(ColorRGB rgb, out double h, out double s, out double l)
+    {
+        double r = rgb.R / 255d;
+        double g = rgb.G / 255d;
+        double b = rgb.B / 255d;
+
+        double max = Math.Max(r, Math.Max(g, b));
+        double min = Math.Min(r, Math.Min(g, b));
+        double delta = max - min;
+
+        l = (max + min) / 2;
+        if (delta == 0)
+        {
+            // A gray has no hue and no saturation.
+            h = 0;
+            s = 0;
+            return;
+        }
+
+        s = l <= 0.5 ? delta / (max + min) : delta / (2 - max - min);
+
+        if (max == r)
+        {
+            h = (g - b) / delta + (g < b ? 6 : 0);
+        }
+        else if (max == g)
+        {
+            h = (b - r) / delta + 2;
+        }
+        else
+        {
+            h = (r - g) / delta + 4;
+        }
+        h /= 6;
+    }
+
+    /// <summary>
+    /// The hue wraps round (1.25 is 0.25); saturation and lightness outside 0 to 1 are limited to
+    /// that range. The result is opaque.
+    /// </summary>
+    public static System.Drawing.Color HSL2RGB(double h, double s, double l)
+    {
+        h -= Math.Floor(h);
+        s = Math.Min(1, Math.Max(0, s));
+        l = Math.Min(1, Math.Max(0, l));
+
+        if (s == 0)
+        {
+            var gray = ToByte(l);
+            return System.Drawing.Color.FromArgb(gray, gray, gray);
+        }
+
+        double q = l < 0.5 ? l * (1 + s) : l + s - l * s;
+        double p = 2 * l - q;
+
+        return System.Drawing.Color.FromArgb(
+            ToByte(HueToChannel(p, q, h + 1d / 3)),
+            ToByte(HueToChannel(p, q, h)),
+            ToByte(HueToChannel(p, q, h - 1d / 3)));
+    }
+
+    private static double HueToChannel(double p, double q, double t)
+    {
+        if (t < 0) t += 1;
+        if (t > 1) t -= 1;
+        if (t < 1d / 6) return p + (q - p) * 6 * t;
+        if (t < 1d / 2) return q;
+        if (t < 2d / 3) return p + (q - p) * (2d / 3 - t) * 6;
+        return p;
+    }
+
+    private static int ToByte(double value) => (int)Math.Round(value * 255);
+}
