@@ -1,8 +1,7 @@
 namespace Zaldaren.Design.Drawing
 {
     /// <summary>
-    /// The saturation scaling step of a theme colour; its Value is the factor in thousandths of a
-    /// percent.
+    /// The saturation modulation modifier of a theme colour, by which a colour's modifiers are found.
     /// </summary>
     public interface ISaturationModulation : IValueType
     {

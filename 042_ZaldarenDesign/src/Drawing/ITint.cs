@@ -1,7 +1,7 @@
 namespace Zaldaren.Design.Drawing
 {
     /// <summary>
-    /// The tint step of a theme colour; its Value is the tint in thousandths of a percent.
+    /// The tint modifier of a theme colour, by which a colour's modifiers are found.
     /// </summary>
     public interface ITint : IValueType
     {
