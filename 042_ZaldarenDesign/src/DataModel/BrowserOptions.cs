@@ -18,29 +18,29 @@ namespace Zaldaren.Design.DataModel
     public sealed class BrowserOptions : ModelItem<BrowserOptionsModel>, IBrowserOptions, ICloneable
     {
         [XmlAttribute(SerializationConstants.Action)]
-        public BrowserWindowType Action
+        public Zaldaren.Enums.BrowserWindowType Action
         {
-            get { return Model.Action; }
-            set { Model.Action = value; }
+            get { return (Zaldaren.Enums.BrowserWindowType)(BrowserWindowType)Model.Action; }
+            set { Model.Action = (BrowserWindowType)value; }
         }
 
-        BrowserWindowType IBrowserOptions.BrowserWindowType => Action;
+        Zaldaren.Enums.BrowserWindowType IBrowserOptions.BrowserWindowType => Action;
 
         [XmlAttribute(SerializationConstants.BrowserControls)]
-        public BrowserControls BrowserControls
+        public Zaldaren.Enums.BrowserControls BrowserControls
         {
-            get { return Model.BrowserControls; }
-            set { Model.BrowserControls.Value = value; }
+            get { return (Zaldaren.Enums.BrowserControls)(BrowserControls)Model.BrowserControls; }
+            set { Model.BrowserControls.Value = (BrowserControls)value; }
         }
 
         [XmlAttribute(SerializationConstants.WindowSize)]
-        public BrowserWindowSize WindowSize
+        public Zaldaren.Enums.BrowserWindowSize WindowSize
         {
-            get { return Model.WindowSize; }
-            set { Model.WindowSize.Value = value; }
+            get { return (Zaldaren.Enums.BrowserWindowSize)(BrowserWindowSize)Model.WindowSize; }
+            set { Model.WindowSize.Value = (BrowserWindowSize)value; }
         }
 
-        BrowserWindowSize IBrowserOptions.BrowserWindowSize => WindowSize;
+        Zaldaren.Enums.BrowserWindowSize IBrowserOptions.BrowserWindowSize => WindowSize;
 
         [XmlIgnore]
         public Size CustomWindowSize
@@ -114,9 +114,9 @@ namespace Zaldaren.Design.DataModel
 
             // The Custom controls value from older files is read as BrowserControlsCmi5, so Custom
             // never survives a legacy load.
-            if (Model.BrowserControls == BrowserControls.Custom)
+            if (Model.BrowserControls == Zaldaren.DataModel.Enums.BrowserControls.Custom)
             {
-                Model.BrowserControls = BrowserControls.BrowserControlsCmi5;
+                Model.BrowserControls = Zaldaren.DataModel.Enums.BrowserControls.BrowserControlsCmi5;
             }
         }
 

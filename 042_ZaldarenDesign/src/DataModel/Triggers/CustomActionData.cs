@@ -26,7 +26,7 @@ namespace Zaldaren.Design.DataModel.Triggers
     /// </summary>
     [Serializable]
     [XmlRoot("customActionData")]
-    public sealed class CustomActionData : ModelItem<CustomActionDataModel>, ICustomActionData
+    public sealed class CustomActionData : ModelItem<CustomActionDataModel>, ICustomActionData, IHistoryData, IIdentifierOwner
     {
         /// <summary>
         /// SerializationConstants

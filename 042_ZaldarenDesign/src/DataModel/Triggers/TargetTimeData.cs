@@ -20,7 +20,8 @@ namespace Zaldaren.Design.DataModel.Triggers
     [Serializable]
     public class TargetTimeData :
         ModelItem<TargetTimeDataModel>,
-        ITargetTimeData
+        ITargetTimeData,
+        IHistoryData
     {
         /// <summary>
         /// Guid.Empty marks a seek with no target chosen.
@@ -63,10 +64,10 @@ namespace Zaldaren.Design.DataModel.Triggers
             set => this.RegisterUndo(() => this.Model.RelativeTime, value);
         }
 
-        public SeekPlaybackState PlaybackState
+        public Zaldaren.Enums.SeekPlaybackState PlaybackState
         {
-            get => this.Model.PlaybackState;
-            set => this.RegisterUndo(() => this.Model.PlaybackState, value);
+            get => (Zaldaren.Enums.SeekPlaybackState)(SeekPlaybackState)this.Model.PlaybackState;
+            set => this.RegisterUndo(() => this.Model.PlaybackState, (SeekPlaybackState)value);
         }
 
         public bool ModifyPlaybackState
@@ -107,7 +108,7 @@ namespace Zaldaren.Design.DataModel.Triggers
             // relative times as the same.
             this.RelativeTime = Serialization.TryGetDouble(serializationInfo, SerializationConstants.RelativeTime, double.NaN);
             this.ModifyPlaybackState = Serialization.TryGetBoolean(serializationInfo, SerializationConstants.ModifyPlaybackState);
-            this.PlaybackState = Serialization.TryGetValue<SeekPlaybackState>(serializationInfo, SerializationConstants.PlaybackState);
+            this.PlaybackState = (Zaldaren.Enums.SeekPlaybackState)Serialization.TryGetValue<SeekPlaybackState>(serializationInfo, SerializationConstants.PlaybackState);
         }
 
         #region Equality

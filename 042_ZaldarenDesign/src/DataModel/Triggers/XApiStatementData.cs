@@ -31,19 +31,19 @@ namespace Zaldaren.Design.DataModel.Triggers
         IIdentifierOwner,
         IXmlSerializable
     {
-        public XApiStatementType StatementType
+        public Zaldaren.Enums.XApiStatementType StatementType
         {
-            get => (XApiStatementType)Model.StatementType;
+            get => (Zaldaren.Enums.XApiStatementType)(XApiStatementType)Model.StatementType;
             // Enum values are stored on the model and cast back on read; the setter registers an
             // undo entry named after the property.
-            set => this.RegisterUndo(() => Model.StatementType, value,
+            set => this.RegisterUndo(() => Model.StatementType, (XApiStatementType)value,
                 nameof(StatementType));
         }
 
-        public XApiTargetType TargetType
+        public Zaldaren.Enums.XApiTargetType TargetType
         {
-            get => (XApiTargetType)Model.TargetType;
-            set => this.RegisterUndo(() => Model.TargetType, value,
+            get => (Zaldaren.Enums.XApiTargetType)(XApiTargetType)Model.TargetType;
+            set => this.RegisterUndo(() => Model.TargetType, (XApiTargetType)value,
                 nameof(TargetType));
         }
 
@@ -63,10 +63,10 @@ namespace Zaldaren.Design.DataModel.Triggers
                 nameof(CustomTarget));
         }
 
-        public XApiVerb Verb
+        public Zaldaren.Enums.XApiVerb Verb
         {
-            get => (XApiVerb)Model.Verb;
-            set => this.RegisterUndo(() => Model.Verb, value,
+            get => (Zaldaren.Enums.XApiVerb)(XApiVerb)Model.Verb;
+            set => this.RegisterUndo(() => Model.Verb, (XApiVerb)value,
                 nameof(Verb));
         }
 
