@@ -81,7 +81,7 @@ namespace Zaldaren.Design.Animations
             object val;
             // Returning true means this level has used the entry. Any other key falls through to
             // the base.
-            if ((val = Runtime.Serialization.Serialization.GetValue(entry, "direction")) != null)
+            if ((val = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "direction")) != null)
             {
                 Direction = (Direction)val;
                 return true;

@@ -80,7 +80,7 @@ namespace Zaldaren.Design.Animations
         protected override bool SetObjectData( SerializationEntry entry, IFormatterConverter c, StreamingContext context )
         {
             object val;
-            if ((val = Runtime.Serialization.Serialization.GetValue(entry, "floatDirection")) != null)
+            if ((val = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "floatDirection")) != null)
             {
                 FloatDirection = (FloatDirection)val;
                 return true;

@@ -152,12 +152,12 @@ public sealed class ShapeMaskAnimation : MaskAnimation, IShapeMaskAnimation
         object value;
         // One entry is handled per call; return true as soon as a key matches so the entry is not
         // passed on.
-        if ((value = Runtime.Serialization.Serialization.GetValue(entry, "maskDirection")) is not null)
+        if ((value = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "maskDirection")) is not null)
         {
             MaskDirection = (ShapeMaskDirection)value;
             return true;
         }
-        if ((value = Runtime.Serialization.Serialization.GetValue(entry, "mask")) is not null)
+        if ((value = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "mask")) is not null)
         {
             Mask = (ShapeMask)value;
             return true;

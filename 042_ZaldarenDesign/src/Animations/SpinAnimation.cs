@@ -150,12 +150,12 @@ public class SpinAnimation : DirectionAnimation, IShapeSpinAnimation
     {
         object value;
         // Each call handles one entry; a match returns true at once so the base is not also asked.
-        if ((value = Runtime.Serialization.Serialization.GetValue(entry, "spinAmount")) is not null)
+        if ((value = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "spinAmount")) is not null)
         {
             SpinAmount = (SpinAmount)value;
             return true;
         }
-        if ((value = Runtime.Serialization.Serialization.GetValue(entry, "spinDirection")) is not null)
+        if ((value = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "spinDirection")) is not null)
         {
             SpinDirection = (SpinDirection)value;
             return true;

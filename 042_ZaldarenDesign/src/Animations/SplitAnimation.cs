@@ -110,7 +110,7 @@ public sealed class SplitAnimation : MaskAnimation, IShapeSplitAnimation
     {
         object value;
         // On a match the entry is handled and true is returned; other keys go to the base.
-        if ((value = Runtime.Serialization.Serialization.GetValue(entry, "splitDirection")) is not null)
+        if ((value = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "splitDirection")) is not null)
         {
             SplitDirection = (SplitDirection)value;
             return true;

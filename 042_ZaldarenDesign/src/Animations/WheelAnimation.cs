@@ -106,7 +106,7 @@ public sealed class WheelAnimation : DirectionAnimation, IShapeWheelAnimation
     {
         object value;
         // On a match the entry is handled and true is returned; other keys go to the base.
-        if ((value = Runtime.Serialization.Serialization.GetValue(entry, "spokeCount")) is not null)
+        if ((value = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "spokeCount")) is not null)
         {
             SpokeCount = (SpokeCount)value;
             return true;

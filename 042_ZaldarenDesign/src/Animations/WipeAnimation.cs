@@ -112,7 +112,7 @@ public sealed class WipeAnimation : MaskAnimation, IShapeWipeAnimation
     {
         object value;
         // On a match the entry is handled and true is returned; other keys go to the base.
-        if ((value = Runtime.Serialization.Serialization.GetValue(entry, "wipeDirection")) is not null)
+        if ((value = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "wipeDirection")) is not null)
         {
             WipeDirection = (WipeDirection)value;
             return true;

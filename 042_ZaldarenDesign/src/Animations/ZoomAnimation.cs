@@ -113,7 +113,7 @@ public sealed class ZoomAnimation : Animation, IZoomAnimation, IShapeZoomAnimati
     {
         object value;
         // On a match the entry is handled and true is returned; other keys go to the base.
-        if ((value = Runtime.Serialization.Serialization.GetValue(entry, "vanishingPoint")) is not null)
+        if ((value = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "vanishingPoint")) is not null)
         {
             VanishingPoint = (VanishingPoint)value;
             return true;

@@ -5,6 +5,7 @@ using Zaldaren.Model;
 using Zaldaren.Package;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;
+using Zaldaren.History;
 
 namespace Zaldaren.Design.BackgroundAudio
 {

@@ -1,4 +1,3 @@
-using Zaldaren.Ai;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.BackgroundJobs;
 using Zaldaren.Design.Ai;

@@ -2,9 +2,6 @@ namespace Zaldaren.Design.Experiments
 {
     using System;
     using System.Xml.Linq;
-    using Zaldaren.DataModel.Design.Appearance.Appearance.Options;
-    using Zaldaren.DataModel.Design.FormatShape;
-    using Zaldaren.Drawing.Imaging.Shadows;
     using Zaldaren.Runtime.Serialization;
     using GitHub;
 

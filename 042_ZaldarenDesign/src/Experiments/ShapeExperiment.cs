@@ -1,4 +1,3 @@
-using Zaldaren.DataModel.Forms;
 using System.Xml.Linq;
 using System.Xml.XPath;
 

@@ -1,4 +1,3 @@
-using Zaldaren.Design.FeedbackStringMigration;
 using System;
 using System.Runtime.Serialization;
 

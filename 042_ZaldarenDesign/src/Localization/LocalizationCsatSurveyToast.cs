@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using Zaldaren.Design.Localization.View;
 using Zaldaren.Design.Localization.ViewModel;
 using Zaldaren.Design.Properties;
-using Zaldaren.Globalization.Publishing;
 using Zaldaren.Model;
 using Zaldaren.Toast;
 using Zaldaren.Windows.Forms;

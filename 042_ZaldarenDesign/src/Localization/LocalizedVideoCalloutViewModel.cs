@@ -8,8 +8,6 @@ using System.Windows.Forms;
 using Zaldaren.Enums;
 using Point = System.Drawing.Point;
 using static Zaldaren.ApplicationDispatcher;
-using Zaldaren.Windows.Forms.Instances;
-
 namespace Zaldaren.Design.Localization
 {
     public sealed class LocalizedVideoCalloutViewModel : NewFeatureCalloutViewModel

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Globalization.HumanTranslationReview;
-using Zaldaren.Shapes;
-
 namespace Zaldaren.Design.Localization;
 
 public static class TranslationsPathFactory

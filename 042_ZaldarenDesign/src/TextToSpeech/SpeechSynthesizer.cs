@@ -5,9 +5,9 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Zaldaren.ComponentModel;
-using Zaldaren.Design.WordTimings;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
+using Zaldaren.Design.Ai.Captions;
 
 namespace Zaldaren.Design.TextToSpeech;
 

@@ -1,6 +1,4 @@
 using Zaldaren.Attributes;
-using Zaldaren.Model.Validators;
-
 namespace Zaldaren.Design.Triggers;
 
 /// <summary>

@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using Zaldaren.Model;
-using Zaldaren.Presentation;
 using Zaldaren.Runtime.Serialization;
 
 #endregion

@@ -47,7 +47,7 @@ namespace Zaldaren.Design.Triggers
 			this.SetObjectData(info, context);
 		}
 
-		public EmphasisAnimationData(XElement xelement, Runtime.Serialization.IXContext context)
+		public EmphasisAnimationData(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
 		{
 			this.ReadXElement(xelement, context);
 		}
@@ -65,7 +65,7 @@ namespace Zaldaren.Design.Triggers
 			this.EmphasisAnimationGuid = Serialization.GetValue<Guid>(info, SerializationConstants.EmphasisAnimationGuid, Guid.Empty);
 		}
 
-		public XElement CreateXElement(Runtime.Serialization.IXWriter writer, XName name)
+		public XElement CreateXElement(Zaldaren.Runtime.Serialization.IXWriter writer, XName name)
 		{
 			return new XElement(name,
 				new XAttribute("ShapeGuid", this.ShapeGuid),
@@ -73,7 +73,7 @@ namespace Zaldaren.Design.Triggers
 				);
 		}
 
-		public void ReadXElement(XElement xelement, Runtime.Serialization.IXContext context)
+		public void ReadXElement(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
 		{
 			// Unlike the binary path, a missing or malformed attribute throws here.
 			this.ShapeGuid = (Guid)xelement.Attribute("ShapeGuid");

@@ -10,7 +10,6 @@ using Zaldaren.ContentLibrary.ViewModel;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers.UI;
 using Zaldaren.Enums;
-using Zaldaren.Extensions;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;

@@ -1,7 +1,6 @@
 using Zaldaren.Player;
 using Zaldaren.Bridgewater.Player.Events;
 using Zaldaren.Bridgewater.Player.Objects;
-using Zaldaren.Design.Serialization;
 using Zaldaren.Design.Shapes;
 using Autofac;
 

@@ -10,7 +10,7 @@ internal interface IIdentifierOwner
     /// <summary>
     /// Gets every GUID contained in this object together with the <see cref="IIdentifierOwner"/> that owns it.
     /// </summary>
-    IEnumerable<(Guid Key, IIdentifierOwner Value)> Guids { get; }
+    IEnumerable<(Guid guid, IIdentifierOwner owner)> Guids { get; }
 
     /// <summary>
     /// Replaces every occurrence of <paramref name="oldGuid"/> in this object with <paramref name="newGuid"/>.

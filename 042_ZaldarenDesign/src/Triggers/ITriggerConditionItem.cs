@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using Zaldaren.Enums;
 using Zaldaren.Model;
-using Zaldaren.Model.Extensions;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
 

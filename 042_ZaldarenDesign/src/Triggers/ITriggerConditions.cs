@@ -1,10 +1,7 @@
 using System;
 using Zaldaren.Collections;
-using Zaldaren.Global.Globalization;
 using Zaldaren.History;
 using Zaldaren.Model;
-using Zaldaren.Model.Assets;
-using Zaldaren.Model.Extensions;
 using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Triggers;

@@ -5,9 +5,6 @@ using Zaldaren.Collections;
 using Zaldaren.Enums;
 using Zaldaren.History;
 using Zaldaren.Model;
-using Zaldaren.Model.Extensions;
-using Zaldaren.Model.Notes;
-
 namespace Zaldaren.Design.Triggers;
 
 /// <summary>

@@ -1,7 +1,4 @@
-using Zaldaren.Global.Globalization;
 using Zaldaren.Model;
-using Zaldaren.Model.Assets;
-using Zaldaren.Model.Extensions;
 using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Triggers;

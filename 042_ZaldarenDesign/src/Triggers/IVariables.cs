@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Enums;
-using Zaldaren.Global.Globalization;
 using Zaldaren.Globalization;
 using Zaldaren.History;
 using Zaldaren.Model;
-using Zaldaren.Model.Assets;
-using Zaldaren.Model.Extensions;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
 using System.Xml.XPath;
-using Zaldaren.Model.Javascript;
-
 namespace Zaldaren.Design.Triggers;
 
 /// <summary>

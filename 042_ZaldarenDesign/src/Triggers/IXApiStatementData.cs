@@ -1,8 +1,6 @@
 using System;
 using Zaldaren.Enums;
 using Zaldaren.Model;
-using Zaldaren.Model.Interactions.Questions;
-
 namespace Zaldaren.Design.Triggers;
 
 public interface IXApiStatementData

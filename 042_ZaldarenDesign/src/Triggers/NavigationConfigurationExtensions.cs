@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using Zaldaren.Design.Properties;
 using Zaldaren.Enums;
-using Zaldaren.Model.Player;
-
 /// <summary>
 /// Turns a configuration's button and gesture flags into a NavigationState and its display label.
 /// </summary>

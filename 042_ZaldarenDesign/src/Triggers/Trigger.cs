@@ -3,19 +3,15 @@ namespace Zaldaren.Design.Triggers
     using Zaldaren;
     using Zaldaren.Collections;
     using Zaldaren.Collections.Generic;
-    using Zaldaren.Design.Ignores;
     using Zaldaren.Design.Publish;
     using Zaldaren.Design.Shapes;
     using Zaldaren.Design.Shapes.MotionPaths;
-    using Zaldaren.Design.Slides;
     using Zaldaren.Design.Triggers.UI;
     using Zaldaren.Enums;
     using Zaldaren.Globalization;
     using Zaldaren.History;
     using Zaldaren.Model;
     using Zaldaren.ProjectVisitor;
-    using Zaldaren.Reporting;
-    using Zaldaren.Reporting.Interfaces;
     using Zaldaren.Resources;
     using Zaldaren.Runtime;
     using Zaldaren.Runtime.InteropServices;
@@ -3486,19 +3482,19 @@ namespace Zaldaren.Design.Triggers
                 return true;
             }
 
-            if (Runtime.Serialization.Serialization.GetString(entry, c, "name", ref name))
+            if (Zaldaren.Runtime.Serialization.Serialization.GetString(entry, c, "name", ref name))
             {
                 return true;
             }
 
             object val;
-            if ((val = Runtime.Serialization.Serialization.GetValue(entry, "alloweditofdata")) is not null)
+            if ((val = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "alloweditofdata")) is not null)
             {
                 alloweditofdata = (TriggerAllowEditOfData)val;
                 return true;
             }
 
-            if ((val = Runtime.Serialization.Serialization.GetValue(entry, "data")) is not null)
+            if ((val = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "data")) is not null)
             {
                 // The back-reference is set as data is read. Conditions get theirs in
                 // OnDeserialization.
@@ -3507,31 +3503,31 @@ namespace Zaldaren.Design.Triggers
                 return true;
             }
 
-            if ((val = Runtime.Serialization.Serialization.GetValue(entry, "triggertype")) is not null)
+            if ((val = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "triggertype")) is not null)
             {
                 triggertype = (TriggerType)val;
                 return true;
             }
 
-            if ((val = Runtime.Serialization.Serialization.GetValue(entry, "conditions")) is not null)
+            if ((val = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "conditions")) is not null)
             {
                 conditions = (TriggerConditionCollection)val;
                 return true;
             }
 
-            if ((val = Runtime.Serialization.Serialization.GetValue(entry, "group")) is not null)
+            if ((val = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "group")) is not null)
             {
                 triggerGroup = (TriggerGroup)val;
                 return true;
             }
 
-            if ((val = Runtime.Serialization.Serialization.GetValue(entry, "copiedtriggerguid")) is not null)
+            if ((val = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "copiedtriggerguid")) is not null)
             {
                 copiedtriggerguid = (Guid)val;
                 return true;
             }
 
-            if (Runtime.Serialization.Serialization.GetValue(entry, "generationData", out IGenerationData extra))
+            if (Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "generationData", out IGenerationData extra))
             {
                 GenerationData = extra;
                 return true;

@@ -1,7 +1,5 @@
 using Zaldaren.History;
-using Zaldaren.Runtime.Attributes;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Runtime.Serialization.Runtime;
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;

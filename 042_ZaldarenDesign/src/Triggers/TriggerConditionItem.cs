@@ -539,7 +539,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		}
 	}
 
-	public override System.Xml.Linq.XElement CreateXElement(Runtime.Serialization.IXWriter writer)
+	public override System.Xml.Linq.XElement CreateXElement(Zaldaren.Runtime.Serialization.IXWriter writer)
 	{
 		// Per-language exports leave language conditions out entirely by returning null, so
 		// callers writing a language-specific file must accept a missing element.
@@ -550,7 +550,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 
 		xel.Add(
 			  new System.Xml.Linq.XAttribute((System.Xml.Linq.XName)"lightBox", lightboxed),
-			  Runtime.Serialization.EnumValue.ToXAttribute<Enums.Operators>((System.Xml.Linq.XName)"op", _operator),
+			  Zaldaren.Runtime.Serialization.EnumValue.ToXAttribute<Enums.Operators>((System.Xml.Linq.XName)"op", _operator),
 			  new System.Xml.Linq.XAttribute((System.Xml.Linq.XName)"strVal1", writer.Language != null ? GetLocalizedStringForLanguage(writer.Language) ?? value1 : value1),
 			  new System.Xml.Linq.XAttribute((System.Xml.Linq.XName)"strVal2", value2),
 			  new System.Xml.Linq.XAttribute((System.Xml.Linq.XName)"floatVal1", floatvalue1),
@@ -558,11 +558,11 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 			  new System.Xml.Linq.XAttribute((System.Xml.Linq.XName)"boolVal", boolvalue),
 			  new System.Xml.Linq.XAttribute((System.Xml.Linq.XName)"varG", variableguid),
 			  new System.Xml.Linq.XAttribute((System.Xml.Linq.XName)"varG2", variable2guid),
-			  Runtime.Serialization.EnumValue.ToXAttribute<Enums.TriggerConditionDataType>((System.Xml.Linq.XName)"dataType", this.conditionDataType),
-			  Runtime.Serialization.EnumValue.ToXAttribute<Enums.TriggerANDOR>((System.Xml.Linq.XName)"andOr", this.andor),
+			  Zaldaren.Runtime.Serialization.EnumValue.ToXAttribute<Enums.TriggerConditionDataType>((System.Xml.Linq.XName)"dataType", this.conditionDataType),
+			  Zaldaren.Runtime.Serialization.EnumValue.ToXAttribute<Enums.TriggerANDOR>((System.Xml.Linq.XName)"andOr", this.andor),
 			  new System.Xml.Linq.XElement((System.Xml.Linq.XName)"shapeState",
 					new System.Xml.Linq.XAttribute((System.Xml.Linq.XName)"shapeG", this.shapeguid),
-					Runtime.Serialization.EnumValue.ToXAttribute<Enums.Operators>((System.Xml.Linq.XName)"op", this.shapestateoperator),
+					Zaldaren.Runtime.Serialization.EnumValue.ToXAttribute<Enums.Operators>((System.Xml.Linq.XName)"op", this.shapestateoperator),
 					new System.Xml.Linq.XAttribute((System.Xml.Linq.XName)"name", this.shapestatename))
 			  );
 
@@ -582,7 +582,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		return xel;
 	}
 
-	public override void ReadXElement(System.Xml.Linq.XElement xelement, Runtime.Serialization.IXContext context)
+	public override void ReadXElement(System.Xml.Linq.XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
 	{
 		base.ReadXElement(xelement, context);
 
@@ -842,7 +842,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 	/// <summary>
 	/// All three references are listed even when they are Guid.Empty.
 	/// </summary>
-	IEnumerable<(Guid Guid, IIdentifierOwner Owner)> IIdentifierOwner.Guids
+	IEnumerable<(Guid guid, IIdentifierOwner owner)> IIdentifierOwner.Guids
 	{
 		get
 		{

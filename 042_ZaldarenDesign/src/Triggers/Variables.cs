@@ -10,7 +10,6 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Globalization;
 using Zaldaren.History;
 using Zaldaren.Model.Text;
-using Zaldaren.Model.Triggers.Actions;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;

@@ -1,7 +1,7 @@
-using Zaldaren.Design.Annotations;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Properties;
 using Zaldaren.ProjectVisitor;
+using JetBrains.Annotations;
 
 namespace Zaldaren.Design.Accessibility.Checkers;
 

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zaldaren.Design.Annotations;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Properties;
 using Zaldaren.ProjectVisitor;
 using Serilog;
+using JetBrains.Annotations;
 
 namespace Zaldaren.Design.Accessibility.Checkers;
 

@@ -1,4 +1,3 @@
-using Zaldaren.Design.Media;
 using Zaldaren.Translation;
 using System.Collections.Generic;
 

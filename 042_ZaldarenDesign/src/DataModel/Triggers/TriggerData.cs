@@ -1258,7 +1258,7 @@ namespace Zaldaren.Design.DataModel.Triggers
         /// Callers need to skip empty ids. Custom action and xAPI ids are yielded with their own
         /// owners.
         /// </summary>
-        IEnumerable<(Guid Guid, IIdentifierOwner Owner)> IIdentifierOwner.Guids
+        IEnumerable<(Guid guid, IIdentifierOwner owner)> IIdentifierOwner.Guids
         {
             get
             {

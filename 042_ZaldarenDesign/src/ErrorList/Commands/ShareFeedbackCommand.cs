@@ -1,12 +1,7 @@
-using Zaldaren.Commands;
 using Zaldaren.Configuration;
 using Zaldaren.Design.ErrorList.ViewModel;
 using Zaldaren.Enums;
-using Zaldaren.Extensions;
 using Zaldaren.Model;
-using Zaldaren.Model.Extensions;
-using Zaldaren.Model.Shapes;
-using Zaldaren.Model.Slides;
 using System.Windows;
 
 namespace Zaldaren.Design.ErrorList.Commands;

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Zaldaren.Design.ErrorList.ViewModel;
+using Zaldaren.Design.BulkOperation.Contracts;
 namespace Zaldaren.Design.ErrorList.Issues;
 
 public static class IssueCodeBulkOperationExtensions

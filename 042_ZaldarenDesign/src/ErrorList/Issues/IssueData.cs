@@ -1,6 +1,10 @@
 using SerializationConstants = Zaldaren.Design.ErrorList.Issues.IssueData.SerializationConstants;
 using System;
 using System.Collections.Generic;
+using System.Xml.Linq;
+using System.Runtime.Serialization;
+using Zaldaren.Design.ErrorList.Actions;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.ErrorList.Issues;
 

@@ -23,8 +23,6 @@ using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Utility;
 using Zaldaren.Wpf;
 using Zaldaren.Windows.Forms.Commands;
-using Zaldaren.Windows.Forms.Commands.UICommandMessages;
-using Zaldaren.Windows.Forms.Commands.WpfCommands;
 using Zaldaren.Design.Properties;
 using Autofac;
 using Microsoft.VisualStudio.Threading;

@@ -7,9 +7,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
     using Zaldaren.Design.Properties;
     using Zaldaren.Design.Shapes;
     using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
-    using Zaldaren.Instances;
     using Zaldaren.Model;
-    using Zaldaren.Model.Player;
     using Zaldaren.Translation;
     using Zaldaren.Utility;
     using Zaldaren.Wpf;

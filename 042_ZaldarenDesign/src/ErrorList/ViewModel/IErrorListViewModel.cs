@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Zaldaren.Design.ErrorList.Issues;
-using Zaldaren.Design.ErrorList.Source;
-using Zaldaren.Design.ErrorList.Strategy;
-
 namespace Zaldaren.Design.ErrorList.ViewModel;
 
 public sealed class BulkSelectionChangedEventArgs : EventArgs

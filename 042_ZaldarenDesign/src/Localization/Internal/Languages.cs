@@ -8,7 +8,6 @@ using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
-using Zaldaren.Globalization.Translation.Messages;
 using Zaldaren.History;
 using static Zaldaren.Instances;
 using Zaldaren.Model;

@@ -12,8 +12,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Threading;
 using Zaldaren.Design.Properties;
-using Zaldaren.Webify;
-
 namespace Zaldaren.Design.Localization.ViewModel;
 
 /// <summary>

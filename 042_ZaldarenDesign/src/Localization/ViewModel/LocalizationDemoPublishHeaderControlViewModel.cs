@@ -6,8 +6,6 @@ using Autofac;
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
-using Zaldaren.Design.Localization.Builders;
-using Zaldaren.Globalization.Languages;
 using Zaldaren.Design.Localization;
 using Zaldaren.Design.Properties;
 

@@ -10,8 +10,6 @@ using System.Windows.Forms;
 using Zaldaren.Enums;
 using Point = System.Drawing.Point;
 using static Zaldaren.ApplicationDispatcher;
-using Zaldaren.Windows.Forms.Instances;
-
 namespace Zaldaren.Design.Localization.ViewModel
 {
     /// <summary>

@@ -1,8 +1,8 @@
 using Zaldaren.Design.Ai.Audio;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.WordTimings;
 using System;
 using System.Collections.Generic;
+using Zaldaren.Design.Ai.Captions;
 
 namespace Zaldaren.Design.TextToSpeech.ViewModel;
 

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using Zaldaren.Design.Ai.Audio;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.WordTimings;
 using Zaldaren.Enums;
 using Zaldaren.Model.Text;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms;
+using Zaldaren.Design.Ai.Captions;
 
 namespace Zaldaren.Design.TextToSpeech.ViewModel;
 

@@ -1,5 +1,3 @@
-using Zaldaren.Model.Design;
-using Zaldaren.Model.ShapeStates;
 using System;
 
 namespace Zaldaren.Design.Triggers.EmphasisAnimation;

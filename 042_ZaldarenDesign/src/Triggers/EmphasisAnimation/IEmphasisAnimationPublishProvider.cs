@@ -1,6 +1,4 @@
 using Zaldaren.Design.Triggers.EmphasisAnimation.PublishJavascript;
-using Zaldaren.Model.Design;
-using Zaldaren.Model.ShapeStates;
 using System.Collections.Generic;
 
 namespace Zaldaren.Design.Triggers.EmphasisAnimation;

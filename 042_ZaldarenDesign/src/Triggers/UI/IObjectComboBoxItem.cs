@@ -1,7 +1,5 @@
 using System;
 using System.Drawing;
-using Zaldaren.Design.Triggers.ViewModel;
-
 namespace Zaldaren.Design.Triggers.UI;
 
 /// <summary>

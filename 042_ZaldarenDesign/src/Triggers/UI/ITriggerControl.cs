@@ -2,14 +2,7 @@ using System.Collections.Immutable;
 using System.Windows.Forms;
 using Zaldaren.Collections;
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Triggers.ViewModel;
 using Zaldaren.Model;
-using Zaldaren.Model.Assets;
-using Zaldaren.Model.Extensions;
-using Zaldaren.Model.Media;
-using Zaldaren.Model.Media.Video;
-using Zaldaren.Model.Variables;
-
 namespace Zaldaren.Design.Triggers.UI;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Zaldaren.Design.Triggers.ViewModel;
 using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Triggers.UI;

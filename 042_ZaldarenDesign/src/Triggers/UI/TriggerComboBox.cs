@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Zaldaren.Design.Commands;
 using Zaldaren.Enums;
-using Zaldaren.Extensions;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms.Metro;
 

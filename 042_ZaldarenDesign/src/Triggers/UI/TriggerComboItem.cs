@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using Zaldaren.Design.Commands;
 using Zaldaren.Enums;
-using Zaldaren.Extensions;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 

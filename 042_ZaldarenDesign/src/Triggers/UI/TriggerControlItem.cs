@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using Zaldaren.Extensions;
-
 namespace Zaldaren.Design.Triggers.UI;
 
 using Zaldaren.Design.Properties;

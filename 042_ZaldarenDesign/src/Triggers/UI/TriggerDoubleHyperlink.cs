@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using Zaldaren.Design.Commands;
-using Zaldaren.Extensions;
-
 namespace Zaldaren.Design.Triggers.UI;
 
 using Zaldaren.Design.Properties;

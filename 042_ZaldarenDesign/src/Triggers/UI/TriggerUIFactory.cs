@@ -1,7 +1,3 @@
-using Zaldaren.Design.Results;
-using Zaldaren.Design.Triggers.Actions;
-using Zaldaren.Design.Triggers.Conditions;
-
 namespace Zaldaren.Design.Triggers.UI;
 
 /// <summary>

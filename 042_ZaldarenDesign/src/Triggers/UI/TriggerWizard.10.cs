@@ -1,11 +1,6 @@
 using System;
 using Zaldaren.DataModel;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.Design.Resources;
-using Zaldaren.Design.Triggers.Actions.Media;
-using Zaldaren.Design.Triggers.Actions.Media.Enums;
-using Zaldaren.Design.Triggers.Actions.Navigation;
-using Zaldaren.Design.Triggers.Actions.Variables;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
  

@@ -7,14 +7,9 @@ namespace Zaldaren.Design.Triggers.UI
     using Zaldaren.DataModel.Enums;
     using Zaldaren.Design.Triggers;
     using Zaldaren.Drawing;
-    using Zaldaren.Interop;
     using Zaldaren.Windows.Forms;
     using System.Windows.Forms;
-    using Zaldaren.Interfaces;
     using Zaldaren.Design.Properties;
-    using Zaldaren.XmlSerialization;
-    using Zaldaren.Play.Interfaces;
-
     public partial class TriggerWizard : BaseDialogForm
     {
         private void AddEventObjectBlock(ref int top, ref int tabIndex)

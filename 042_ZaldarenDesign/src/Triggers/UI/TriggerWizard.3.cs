@@ -7,19 +7,11 @@ using System.Windows.Forms;
 using Zaldaren.DataModel;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Screens;
-using Zaldaren.Design.Slides;
-using Zaldaren.Design.Triggers.DAL;
-using Zaldaren.Design.Triggers.Questions;
 using Zaldaren.Drawing;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Globalization;
 using Zaldaren.DataModel.Enums;
-using Zaldaren.Design.PropertiesUI;
-using Zaldaren.Design.PropertiesUI.Workers;
 using Zaldaren.Design.Triggers.UI;
-using Zaldaren.Design.Triggers.UI.Panels;
-
 namespace Zaldaren.Design.Triggers.UI
 {
     public partial class TriggerWizard : BaseDialogForm

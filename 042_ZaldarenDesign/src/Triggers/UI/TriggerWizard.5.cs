@@ -1,14 +1,10 @@
 using Zaldaren.Collections;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Presentations;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Drawing;
-using Zaldaren.Drawing.Geometry;
 using Zaldaren.Internal;
 using Zaldaren.Licensing;
-using Zaldaren.Model.Player;
-using Zaldaren.SwfGen.Triggers;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;

@@ -2,7 +2,6 @@ using Zaldaren.Collections;
 using Zaldaren.Configuration;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.Design.Variables;
 using Zaldaren.Resources;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Windows.Forms;

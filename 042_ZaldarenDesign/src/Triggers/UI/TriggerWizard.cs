@@ -10,8 +10,6 @@ using Zaldaren.Configuration;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.Design.Slides;
-using Zaldaren.Design.Variables;
 using Zaldaren.Design.UI;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Resources;

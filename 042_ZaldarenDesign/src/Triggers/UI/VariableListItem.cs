@@ -4,7 +4,6 @@ using System.Xml.Linq;
 using System.Runtime.Serialization;
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
-using Zaldaren.Design.Analysis;
 using Zaldaren.Runtime.Serialization;
 using System.ComponentModel;
 using Zaldaren.Enums;

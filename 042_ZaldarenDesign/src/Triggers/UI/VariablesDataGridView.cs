@@ -16,8 +16,6 @@ using Zaldaren.Resources;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
-using Zaldaren.Windows.Forms.Metro.DataGrid;
-
 namespace Zaldaren.Design.Triggers.UI;
 
 [DesignerCategory("")]

@@ -14,7 +14,6 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
-using Zaldaren.Runtime.Triggers;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Controls;

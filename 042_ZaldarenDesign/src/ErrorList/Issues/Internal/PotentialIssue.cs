@@ -1,3 +1,5 @@
+using Zaldaren.Design.ErrorList.ViewModel;
+using Zaldaren.Design.ErrorList.Actions;
 namespace Zaldaren.Design.ErrorList.Issues.Internal;
 
 /// <summary>

@@ -1,4 +1,8 @@
 using System;
+using System.Xml.Linq;
+using System.Runtime.Serialization;
+using System.Drawing;
+using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design.ErrorList.Issues.Internal;
 
 /// <summary>

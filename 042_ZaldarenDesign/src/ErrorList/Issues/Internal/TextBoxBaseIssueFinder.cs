@@ -11,7 +11,6 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Model.Text;
-using Zaldaren.Models;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
 

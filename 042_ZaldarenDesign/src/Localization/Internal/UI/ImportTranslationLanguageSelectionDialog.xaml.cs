@@ -1,3 +1,4 @@
+using System.Windows;
 namespace Zaldaren.Design.Localization.Internal.UI;
 
 /// <summary>

@@ -5,6 +5,7 @@ using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Wpf.View;
 using System;
 using System.Collections.Generic;
+using System.Windows;
 
 namespace Zaldaren.Design.Localization.Internal.UI;
 
