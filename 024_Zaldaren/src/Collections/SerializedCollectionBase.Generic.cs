@@ -74,6 +74,14 @@ namespace Zaldaren.Collections
                 item.NotifyAdded();
             }
             base.OnInsertComplete(index, value);
+            OnInsertComplete(value);
+        }
+
+        /// <summary>
+        /// Called after an item is inserted and owned by this list.
+        /// </summary>
+        protected virtual void OnInsertComplete(T value)
+        {
         }
 
         protected override void OnRemoveComplete(int index, T value)
@@ -87,6 +95,14 @@ namespace Zaldaren.Collections
                 item.NotifyRemoved();
             }
             base.OnRemoveComplete(index, value);
+            OnRemoveComplete(value);
+        }
+
+        /// <summary>
+        /// Called after an item is removed and released by this list.
+        /// </summary>
+        protected virtual void OnRemoveComplete(T value)
+        {
         }
 
         /// <summary>
@@ -141,9 +157,17 @@ namespace Zaldaren.Collections
             }
         }
 
+        /// <summary>
+        /// The items that the writer saves; a derived list may leave some out.
+        /// </summary>
+        protected virtual List<T> GetListToPersist(IXWriter writer)
+        {
+            return ToArray().ToList();
+        }
+
         public virtual XElement CreateXElement(IXWriter writer, XName name)
         {
-            return new XElement(name, ToArray().Select(item =>
+            return new XElement(name, GetListToPersist(writer).Select(item =>
                 item is IXElementCreator creator ? creator.CreateXElement(writer) : new XElement("item", item)));
         }
 

@@ -12,7 +12,6 @@ using Zaldaren.Model.Text;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
-using Word = Zaldaren.Globalization.Word;
 
 namespace Zaldaren.Design.Triggers;
 

@@ -1,3 +1,4 @@
+using Zaldaren.Model.Player;
 namespace Zaldaren.Design.Triggers;
 
 using System;

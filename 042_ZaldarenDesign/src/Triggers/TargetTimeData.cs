@@ -15,7 +15,7 @@ using System.Xml.Linq;
 /// Target-time settings of a seek trigger, saved to XML, to SerializationInfo and to undo history.
 /// </summary>
 [Serializable]
-internal sealed class TargetTimeData : ITargetTimeData, IEquatable<ITargetTimeData>
+internal sealed class TargetTimeData : ITargetTimeData, IEquatable<ITargetTimeData>, IHistoryData
 {
 	#region Constants
 

@@ -3805,7 +3805,7 @@ namespace Zaldaren.Design.Triggers
             }
         }
 
-        public ISet<string> ManifestFeatureNames => Data.ManifestFeatureNames;
+        public System.Collections.Generic.ISet<string> ManifestFeatureNames => Data.ManifestFeatureNames;
 
         public void CheckConditionShapeStates()
         {
@@ -3846,6 +3846,15 @@ namespace Zaldaren.Design.Triggers
         /// Data Guids are combined with condition Guids. Duplicates are removed by Union.
         /// </summary>
         IEnumerable<(Guid, IIdentifierOwner)> IIdentifierOwner.Guids => ((IIdentifierOwner)Data).Guids.Union(((IIdentifierOwner)Conditions)?.Guids ?? Array.Empty<(Guid, IIdentifierOwner)>());
+
+        /// <summary>
+        /// The trigger's Guids live in its data and its conditions, which swap them.
+        /// </summary>
+        void IIdentifierOwner.ReplaceGuidFast(Guid oldGuid, Guid newGuid)
+        {
+            Data?.ReplaceGuidFast(oldGuid, newGuid);
+            Conditions?.ReplaceGuidFast(oldGuid, newGuid);
+        }
 
         public IEnumerable<IProjectNode> GetNodes()
         {

@@ -965,7 +965,7 @@ sealed public class TriggerCollection : HistoryCollectionBase<ITriggerBase>, ICl
 
 		#region IProjectNodeData Members
 
-		public Zaldaren.Model.IProject Project
+		public IProject Project
 		{
 		get { return this.ITrigger.Project; }
 		}
@@ -996,7 +996,7 @@ sealed public class TriggerCollection : HistoryCollectionBase<ITriggerBase>, ICl
 		throw new NotImplementedException();
 		}
 
-		public void UpdateAsset( Guid oldAssetGuid, Zaldaren.Model.IAsset newAsset )
+		public void UpdateAsset( Guid oldAssetGuid, IAsset newAsset )
 		{
 		throw new NotImplementedException();
 		}
@@ -1022,7 +1022,7 @@ sealed public class TriggerCollection : HistoryCollectionBase<ITriggerBase>, ICl
 		/// Does nothing when the ids match. JavaScript references are skipped. The property name
 		/// picks which field is rewritten, and an unknown name falls back to VariableGuid.
 		/// </summary>
-		public void UpdateVariable( Zaldaren.Model.IVariable oldVariable, Zaldaren.Model.IVariable newVariable )
+		public void UpdateVariable( IVariable oldVariable, IVariable newVariable )
 		{
 		if ( oldVariable.Guid != newVariable.Guid )
 		{

@@ -10,7 +10,7 @@ using System.Xml.Linq;
 namespace Zaldaren.Design.Triggers;
 
 [Serializable]
-public sealed class TriggerConditionCollection : HistoryCollectionBase<ITriggerConditionItem>, ITriggerConditions
+public sealed class TriggerConditionCollection : HistoryCollectionBase<ITriggerConditionItem>, ITriggerConditions, IIdentifierOwner
 {
 
     ITriggerBase trigger;
@@ -81,6 +81,8 @@ public sealed class TriggerConditionCollection : HistoryCollectionBase<ITriggerC
     }
 
     int ITriggerConditions.IndexOf(Guid guid) => IndexOf(guid);
+
+    void ITriggerConditions.Move(int newIndex, ITriggerConditionItem value) => MoveTo(value, newIndex);
 
     /// <summary>
     /// Only items that implement IIdentifierOwner contribute identifiers, and the rest are skipped

@@ -19,7 +19,7 @@ using Zaldaren.Globalization;
 namespace Zaldaren.Design.Triggers;
 
 [Serializable, XmlRoot("triggerconditionitem")]
-public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerConditionItem, ISkipValidatingThisTranslationUnit
+public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerConditionItem, ISkipValidatingThisTranslationUnit, IIdentifierOwner
 {
 	Guid variableguid = Guid.Empty;
 	Guid variable2guid = Guid.Empty;

@@ -14,7 +14,7 @@ public static class TriggerDefaults
     public const bool Enabled = true;
     public const NavigationDirection NavigationIntent = NavigationDirection.Next;
     public const NavigationState NavigationState = NavigationState.None;
-    public const ActionSubType ActionSubType = Enums.ActionSubType.JumpToSlide;
+    public const ActionSubType ActionSubType = Enums.ActionSubType.JumpToNext;
     public const string OnStringEvent = "OnStart";
     public const string ActionName = "jumpToSlide";
 
@@ -42,7 +42,7 @@ public static class TriggerDefaults
         /// </summary>
         public const double RelativeTime = double.NaN;
         public const bool ModifyPlaybackState = false;
-        public const SeekPlaybackState PlaybackState = SeekPlaybackState.Default;
+        public const SeekPlaybackState PlaybackState = SeekPlaybackState.Play;
         public const bool UseRelativeTime = false;
 
         public static readonly Guid Target = Guid.Empty;
@@ -74,7 +74,7 @@ public static class TriggerDefaults
 
     public static class Other
     {
-        public const Operators VariableOperator = Operators.Equal;
+        public const Operators VariableOperator = Operators.Assignment;
         public static readonly TimeSpan Time = TimeSpan.Zero;
         public static readonly string Open = string.Empty;
         public static readonly string Email = string.Empty;
@@ -93,9 +93,9 @@ public static class TriggerDefaults
 
         public static class BrowserOptions
         {
-            public const BrowserWindowType Action = BrowserWindowType.Blank;
-            public const BrowserControls BrowserControls = BrowserControls.Hide;
-            public const BrowserWindowSize WindowSize = BrowserWindowSize.Normal;
+            public const BrowserWindowType Action = BrowserWindowType.New;
+            public const BrowserControls BrowserControls = Zaldaren.Enums.BrowserControls.Default;
+            public const BrowserWindowSize WindowSize = BrowserWindowSize.Default;
             /// <summary>
             /// This window size in pixels is used only when the browser window size is set to
             /// custom.
@@ -136,12 +136,12 @@ public static class TriggerDefaults
 
     public static class Shape
     {
-        public const StateOperators SetStateOperator = StateOperators.SetTo;
+        public const StateOperators SetStateOperator = StateOperators.Assignment;
         /// <summary>
-        /// The default include is modifier keys, and the default comparison covers all states.
+        /// A new state condition includes all of the listed states, compared with "is/are".
         /// </summary>
-        public const TriggerWizardInclude StateInclude = TriggerWizardInclude.ModifierKeys;
-        public const TriggerWizardAreNot StatesAreNot = TriggerWizardAreNot.All;
+        public const TriggerWizardInclude StateInclude = TriggerWizardInclude.includeAll;
+        public const TriggerWizardAreNot StatesAreNot = TriggerWizardAreNot.IsAre;
         public static readonly Guid ShowShapeGuid = Guid.Empty;
         public static readonly Guid HideShapeGuid = Guid.Empty;
         public static readonly Guid EnableShapeGuid = Guid.Empty;

@@ -18,7 +18,7 @@ namespace Zaldaren.Design.Triggers
 	/// and it is saved through ISerializable for history and as XML for project files.
 	/// </summary>
 	[Serializable]
-	public sealed class Variable : HistoryCollectionItem, IVListViewItem, IControlVariable
+	public sealed class Variable : HistoryCollectionItem, IVListViewItem, IControlVariable, Model.IHistoryData, Globalization.IWordTranslationUnit, Globalization.ITranslationTextUnit
     {
 	    public const string LocalName = "var";
         private bool isRandom;

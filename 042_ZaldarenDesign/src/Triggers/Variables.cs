@@ -21,7 +21,7 @@ using Zaldaren.Windows.Forms;
 namespace Zaldaren.Design.Triggers;
 
 [Serializable]
-public sealed class Variables : HistoryCollectionBase<IVariable>, IVariables
+public sealed class Variables : HistoryCollectionBase<IVariable>, IVariables, ITranslationItemsProvider
 {
     public const string ClosedCaptionsVariableName = "Player.DisplayCaptions";
     private readonly string ClosedCaptionsVariablePropertyPath = PlayerUtils.BuildPath("_playerVars", "displayCaptions");

@@ -771,7 +771,7 @@ namespace Zaldaren.Design.Triggers.UI
         private void UpdateVarValue1()
         {
             comboBoxIfVarValue1.Items.Clear();
-            comboBoxIfVarValue1.LoadEnum(typeof(Zaldaren.DataModel.Enums.Boolean));
+            comboBoxIfVarValue1.LoadEnum(typeof(Zaldaren.Design.Triggers.UI.Boolean));
             comboBoxIfVarValue1.SelectedEnum = BooleanInfo.GetBoolean(AndOrItem.BoolValue);
         }
 
@@ -1147,8 +1147,8 @@ namespace Zaldaren.Design.Triggers.UI
                         case VariableDataType.Boolean:
                             // With no selection, False is stored.
                             AndOrItem.BoolValue = comboBoxIfVarValue1.SelectedEnum != null
-                                ? BooleanInfo.GetSaveAsString((Zaldaren.DataModel.Enums.Boolean)comboBoxIfVarValue1.SelectedEnum)
-                                : BooleanInfo.GetSaveAsString(Zaldaren.DataModel.Enums.Boolean.False);
+                                ? BooleanInfo.GetSaveAsString((Zaldaren.Design.Triggers.UI.Boolean)comboBoxIfVarValue1.SelectedEnum)
+                                : BooleanInfo.GetSaveAsString(Zaldaren.Design.Triggers.UI.Boolean.False);
                             break;
                         case VariableDataType.String:
                             AndOrItem.Value1 = textBoxStringVarValue.Text;

@@ -7,7 +7,6 @@ using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Enums;
 using Zaldaren.Timeline.Interfaces.Model; using Zaldaren.Windows.Forms; using Zaldaren.Windows.Forms.Metro; using Zaldaren.Configuration;
 using ICollectionItem = Zaldaren.Collections.ICollectionItem;
-using INameableItem = Zaldaren.Collections.INameableItem;
 
 namespace Zaldaren.Design.Triggers.UI
 {

@@ -11,6 +11,7 @@ using Zaldaren.Windows.Forms.Metro;
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using Zaldaren.Model.Player;
 
 namespace Zaldaren.Design.Triggers.UI
 {

@@ -16,7 +16,7 @@ using Zaldaren.Model.Text;
 using Zaldaren.Resources;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Windows.Forms.Metro;
-using Formbox = Zaldaren.Windows.Forms.Formbox;
+using Zaldaren.Model.Player;
 
 namespace Zaldaren.Design.Triggers.UI
 {

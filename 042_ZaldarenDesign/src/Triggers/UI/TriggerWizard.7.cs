@@ -27,6 +27,7 @@ using Zaldaren.Undo;
 using Zaldaren.Web;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
+using ComboBox = System.Windows.Forms.ComboBox;
 
 namespace Zaldaren.Design.Triggers.UI
 {

@@ -16,6 +16,7 @@ using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.VisualStyles;
+using Panel = System.Windows.Forms.Panel;
 
 namespace Zaldaren.Design.Triggers.UI
 {
@@ -37,7 +38,6 @@ namespace Zaldaren.Design.Triggers.UI
         private bool showconditions;
         private int updatecount;
         private bool up;
-        private ISound soundclip;
         private IVideoShape videoclip;
         private List<Operators> draggableControlOperators;
 

@@ -181,7 +181,7 @@ namespace Zaldaren.Design.Triggers.UI
 
         #region IVariable Event Implementation
 
-        public event Zaldaren.VariableChangedEventHandler ValueChanged
+        public event VariableChangedEventHandler ValueChanged
         {
             add { }
             remove { }

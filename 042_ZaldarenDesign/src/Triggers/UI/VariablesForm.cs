@@ -144,7 +144,7 @@ namespace Zaldaren.Design.Triggers.UI
 				}
 			}
 
-				protected override void OnLayout(LayoutEventArgs args)
+				protected override void OnLayout(System.Windows.Forms.LayoutEventArgs args)
 				{
 						base.OnLayout(args);
 

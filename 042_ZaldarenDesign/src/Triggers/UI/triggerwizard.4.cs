@@ -657,8 +657,8 @@ namespace Zaldaren.Design.Triggers.UI
             comboBoxVarTrueFalse.BeginUpdate();
             try{
                 comboBoxVarTrueFalse.Items.Clear();
-                comboBoxVarTrueFalse.Items.Add(new TriggerWizardComboItem(Guid.Empty, true,  Zaldaren.DataModel.Enums.BooleanInfo.ToLocalizedString(true)));
-                comboBoxVarTrueFalse.Items.Add(new TriggerWizardComboItem(Guid.Empty, false,  Zaldaren.DataModel.Enums.BooleanInfo.ToLocalizedString(false)));
+                comboBoxVarTrueFalse.Items.Add(new TriggerWizardComboItem(Guid.Empty, true,  BooleanInfo.ToLocalizedString(true)));
+                comboBoxVarTrueFalse.Items.Add(new TriggerWizardComboItem(Guid.Empty, false,  BooleanInfo.ToLocalizedString(false)));
             }finally{
                 comboBoxVarTrueFalse.EndUpdate();
             }
@@ -685,10 +685,10 @@ namespace Zaldaren.Design.Triggers.UI
             TriggerWizardComboItem titem = (TriggerWizardComboItem)comboBoxVarTrueFalse.SelectedItem;
             Data.BoolValue =
                 titem.Object is bool && (bool) titem.Object == true
-                    ? Zaldaren.DataModel.Enums.BooleanInfo.GetSaveAsString(
-                        Zaldaren.DataModel.Enums.Boolean.True)
-                    : Zaldaren.DataModel.Enums.BooleanInfo.GetSaveAsString(
-                        Zaldaren.DataModel.Enums.Boolean.False);
+                    ? BooleanInfo.GetSaveAsString(
+                        Zaldaren.Design.Triggers.UI.Boolean.True)
+                    : BooleanInfo.GetSaveAsString(
+                        Zaldaren.Design.Triggers.UI.Boolean.False);
         }
 
 
