@@ -75,6 +75,10 @@ public sealed class Module : Autofac.Module
             .SingleInstance()
             .AsImplementedInterfaces();
 
+        builder.RegisterType<global::Zaldaren.Doubles.Windows.Forms.ClipboardWrapper>()
+            .SingleInstance()
+            .AsImplementedInterfaces();
+
         builder.RegisterType<ErrorReportAbortDialog>()
             .SingleInstance()
             .AsImplementedInterfaces();

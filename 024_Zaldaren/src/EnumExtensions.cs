@@ -58,4 +58,29 @@ public static class EnumExtensions
         var text = GetResourceDescription(value);
         return string.IsNullOrEmpty(text) ? value.GetDescriptionAttribute() : text;
     }
+
+    /// <summary>
+    /// The member's StringValue text, or its name where it has none.
+    /// </summary>
+    public static string StringValue(this Enum value)
+    {
+        var field = value.GetType().GetField(value.ToString());
+        return field?.GetCustomAttribute<Zaldaren.Globalization.StringValueAttribute>()?.Value ?? value.ToString();
+    }
+
+    /// <summary>
+    /// The defined single flags that a flags value holds, in the order of their values.
+    /// </summary>
+    public static System.Collections.Generic.IEnumerable<T> GetFlags<T>(this T value) where T : Enum
+    {
+        var bits = Convert.ToUInt64(value);
+        foreach (T flag in Enum.GetValues(typeof(T)))
+        {
+            var flagBits = Convert.ToUInt64(flag);
+            if (flagBits != 0 && (flagBits & (flagBits - 1)) == 0 && (bits & flagBits) == flagBits)
+            {
+                yield return flag;
+            }
+        }
+    }
 }

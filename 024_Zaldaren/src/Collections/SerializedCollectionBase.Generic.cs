@@ -55,6 +55,19 @@ namespace Zaldaren.Collections
         /// </summary>
         protected override bool AllowDups => false;
 
+        /// <summary>
+        /// Whether item may join the list; one that may not is not added.
+        /// </summary>
+        protected virtual bool CanAdd(T item) => true;
+
+        protected override void AddFromWriteLock(T item)
+        {
+            if (CanAdd(item))
+            {
+                base.AddFromWriteLock(item);
+            }
+        }
+
         protected override void OnChangeComplete(CollectionChangeReason reason, T value)
         {
             MakeDirty();
@@ -248,7 +261,15 @@ namespace Zaldaren.Collections
             {
                 item.OnDeserialization(sender);
             }
-            Deserialized?.Invoke(this, EventArgs.Empty);
+            OnDeserialized(EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Called once the items are read and told so; raises Deserialized.
+        /// </summary>
+        protected virtual void OnDeserialized(EventArgs e)
+        {
+            Deserialized?.Invoke(this, e);
         }
 
         #endregion

@@ -8,7 +8,7 @@ using Zaldaren.Wpf.ViewModel;
 using System.Reactive.Linq;
 using Zaldaren.Enums;
 using Zaldaren.Model;
-using static Zaldaren.ApplicationDispatcher;
+using Zaldaren.ApplicationDispatcher;
 using System;
 using System.Drawing;
 

@@ -14,6 +14,8 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Linq;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
 
 namespace Zaldaren.Design.Accessibility.Checkers
 {
@@ -1726,7 +1728,7 @@ namespace Zaldaren.Design.Accessibility.Checkers
         /// <param name="candidates">The candidate shapes to filter.</param>
         /// <param name="foregroundAnchor">The foreground anchor point to test against shape bounds, if available.</param>
         /// <returns>The candidates containing the anchor, or all candidates when there is no anchor.</returns>
-        private static IReadOnlyList<IShape> FilterCandidatesByAnchor(
+        private static System.Collections.Generic.IReadOnlyList<IShape> FilterCandidatesByAnchor(
             IEnumerable<IShape> candidates,
             PointF? foregroundAnchor)
         {

@@ -12,6 +12,7 @@ using System.Windows.Media;
 using Zaldaren.Resources;
 using Zaldaren.Configuration;
 using Autofac;
+using ICommand = System.Windows.Input.ICommand;
 
 namespace Zaldaren.Design.BackgroundAudio.UI;
 

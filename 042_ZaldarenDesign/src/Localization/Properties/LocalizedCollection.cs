@@ -77,6 +77,20 @@ public sealed class LocalizedCollection<T> : LocalizedProperty<T>, IDeserializat
     }
 
     /// <summary>
+    /// Each language value is written as its own child "value" element; a null value is not written.
+    /// </summary>
+    protected override bool WriteValue(IXWriter writer, XElement element, string name, T? value)
+    {
+        if (value is null)
+        {
+            return false;
+        }
+
+        element.Add(value.CreateXElement(writer, SerializationConstants.Value));
+        return true;
+    }
+
+    /// <summary>
     /// Applies values buffered by SetValues; cleared afterwards so a repeated callback does not
     /// reapply them.
     /// </summary>

@@ -192,7 +192,7 @@ public abstract class LocalizedProperty<T> : ILocalizedProperty<T>, IXmlSerializ
     /// <summary>
     ///     Clears all.
     /// </summary>
-    public void ClearAll()
+    public virtual void ClearAll()
     {
         this.values.Clear();
     }
@@ -201,7 +201,7 @@ public abstract class LocalizedProperty<T> : ILocalizedProperty<T>, IXmlSerializ
     /// Clears the specified language.
     /// </summary>
     /// <param name="language">The language.</param>
-    public void Clear(ILanguage language)
+    public virtual void Clear(ILanguage language)
     {
         this.Clear(language.Name);
     }

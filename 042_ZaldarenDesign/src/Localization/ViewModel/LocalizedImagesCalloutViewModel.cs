@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Forms;
 using Zaldaren.Enums;
 using Point = System.Drawing.Point;
-using static Zaldaren.ApplicationDispatcher;
+using Zaldaren.ApplicationDispatcher;
 namespace Zaldaren.Design.Localization.ViewModel
 {
     internal class LocalizedImagesCalloutViewModel : NewFeatureCalloutViewModel

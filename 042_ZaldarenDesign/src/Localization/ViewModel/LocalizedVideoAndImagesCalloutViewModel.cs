@@ -9,7 +9,7 @@ using System.Windows;
 using System.Windows.Forms;
 using Zaldaren.Enums;
 using Point = System.Drawing.Point;
-using static Zaldaren.ApplicationDispatcher;
+using Zaldaren.ApplicationDispatcher;
 namespace Zaldaren.Design.Localization.ViewModel
 {
     /// <summary>
