@@ -75,18 +75,18 @@ namespace Zaldaren.Design.Animations
     [LocalizableDescription(typeof(ShapeEmphasisAnimationInfo))]
     public enum ShapeEmphasisAnimation
     {
-        [ShapeAnimation(StockImages.EmphasisPulse24)] Pulse,
-        [ShapeAnimation(StockImages.EmphasisGrow24)] Grow,
-        [ShapeAnimation(StockImages.EmphasisShrink24)] Shrink,
-        [ShapeAnimation(StockImages.EmphasisShake24)] Shake,
-        [ShapeAnimation(StockImages.EmphasisTeeter24)] Teeter,
-        [ShapeAnimation(StockImages.EmphasisTilt24)] Tilt,
-        [ShapeAnimation(StockImages.EmphasisTiltAndGrow24)] TiltAndGrow,
-        [ShapeAnimation(StockImages.EmphasisFloat24)] Float,
-        [ShapeAnimation(StockImages.EmphasisElastic24)] Elastic,
-        [ShapeAnimation(StockImages.EmphasisBounce24)] Bounce,
-        [ShapeAnimation(StockImages.EmphasisFlash24)] Flash,
-        [ShapeAnimation(StockImages.EmphasisRotate24)] Rotate,
+        [ShapeAnimation(StockImages.EmphasisPulse32x32)] Pulse,
+        [ShapeAnimation(StockImages.EmphasisGrow32x32)] Grow,
+        [ShapeAnimation(StockImages.EmphasisShrink32x32)] Shrink,
+        [ShapeAnimation(StockImages.EmphasisShake32x32)] Shake,
+        [ShapeAnimation(StockImages.EmphasisTeeter32x32)] Teeter,
+        [ShapeAnimation(StockImages.EmphasisTilt32x32)] Tilt,
+        [ShapeAnimation(StockImages.EmphasisTiltGrow32x32)] TiltAndGrow,
+        [ShapeAnimation(StockImages.EmphasisFloat32x32)] Float,
+        [ShapeAnimation(StockImages.EmphasisElastic32x32)] Elastic,
+        [ShapeAnimation(StockImages.EmphasisBounce32x32)] Bounce,
+        [ShapeAnimation(StockImages.EmphasisFlash32x32)] Flash,
+        [ShapeAnimation(StockImages.EmphasisRotate32x32)] Rotate,
     }
 
     /// <summary>
@@ -99,15 +99,15 @@ namespace Zaldaren.Design.Animations
         
         Default, 
 
-        [ShapeAnimation(StockImages.MotionLines16, StockImages.MotionLines24)] Lines,
-        [ShapeAnimation(StockImages.MotionArcs16, StockImages.MotionArcs24)] Arcs,
-        [ShapeAnimation(StockImages.MotionTurns16, StockImages.MotionTurns24)] Turns,
-        [ShapeAnimation(StockImages.MotionCircle16, StockImages.MotionCircle24)] Circle,
-        [ShapeAnimation(StockImages.MotionSquare16, StockImages.MotionSquare24)] Square,
-        [ShapeAnimation(StockImages.MotionEqualTriangle16, StockImages.MotionEqualTriangle24)] EqualTriangle,
-        [ShapeAnimation(StockImages.MotionTrapezoid16, StockImages.MotionTrapezoid24)] Trapezoid,
-        [ShapeAnimation(StockImages.MotionFreeform16, StockImages.MotionFreeform24)] Freeform,
-        [ShapeAnimation(StockImages.MotionScribble16, StockImages.MotionScribble24)] Scribble,
-        [ShapeAnimation(StockImages.MotionCurve16, StockImages.MotionCurve24)] Curve,
+        [ShapeAnimation(StockImages.MotionPathLine18x18, StockImages.MotionPathLine)] Lines,
+        [ShapeAnimation(StockImages.MotionPathArc18x18, StockImages.MotionPathArc)] Arcs,
+        [ShapeAnimation(StockImages.MotionPathTurn18x18, StockImages.MotionPathTurn)] Turns,
+        [ShapeAnimation(StockImages.MotionPathCircle18x18, StockImages.MotionPathCircle)] Circle,
+        [ShapeAnimation(StockImages.MotionPathSquare18x18, StockImages.MotionPathSquare)] Square,
+        [ShapeAnimation(StockImages.MotionPathEqualTriangle18x18, StockImages.MotionPathEqualTriangle)] EqualTriangle,
+        [ShapeAnimation(StockImages.MotionPathTrapezoid18x18, StockImages.MotionPathTrapezoid)] Trapezoid,
+        [ShapeAnimation(StockImages.MotionPathFreeform18x18, StockImages.MotionPathFreeform)] Freeform,
+        [ShapeAnimation(StockImages.MotionPathScribble18x18, StockImages.MotionPathScribble)] Scribble,
+        [ShapeAnimation(StockImages.MotionPathCurve18x18, StockImages.MotionPathCurve)] Curve,
     }
 }

@@ -1,5 +1,6 @@
 using Zaldaren.Design.ErrorList.ViewModel;
 using Zaldaren.Design.ErrorList.Actions;
+using Zaldaren.Translation;
 namespace Zaldaren.Design.ErrorList.Issues.Internal;
 
 /// <summary>
