@@ -16,7 +16,7 @@ public class MenuLanguage: IMenuLanguage
     public int PendingChangesCount { get; init; }
     public bool IsSource { get; init; }
     public string DisplayName => Language.DisplayName;
-    public IList<(ICommand Command, string Label)> Commands { get; init; }
+    public IList<(ICommand, string)> Commands { get; init; }
     public string ReviewUrl { get; init; }
     public string ReviewStatus { get; init; }
 }

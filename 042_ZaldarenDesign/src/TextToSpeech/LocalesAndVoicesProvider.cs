@@ -9,7 +9,7 @@ using Zaldaren.Model;
 using Microsoft.VisualStudio.Threading;
 using Serilog.Context;
 using System.Windows.Forms;
-using IVoice = Zaldaren.ThreeSixty.Model.IVoice;
+using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.TextToSpeech;
 

@@ -33,6 +33,16 @@ internal sealed class Language : HistoryCollectionItem, ILanguage
 	/// </summary>
 	public bool IsRightToLeft => this.CultureInfo.TextInfo.IsRightToLeft;
 
+	public string DisplayName => this.CultureInfo.DisplayName;
+
+	public string DisplayNativeName => this.CultureInfo.DisplayNativeName();
+
+	public string TwoLetterName => this.CultureInfo.TwoLetterISOLanguageName;
+
+	public string ThreeLetterName => this.CultureInfo.ThreeLetterISOLanguageName;
+
+	public ILanguage GetNeutralLanguage() => new Language(CultureInfoExtensions.GetNeutralCulture(this.CultureInfo));
+
 	/// <summary>
 	/// Gets the CultureInfo.
 	/// </summary>
@@ -155,7 +165,7 @@ internal sealed class Language : HistoryCollectionItem, ILanguage
 
 	public bool Equals(ILanguage? other)
 	{
-		return other is not null && this.CultureInfo.Equals(other.CultureInfo);
+		return other is not null && this.CultureInfo.Equals(CultureInfoFactory.GetCultureInfo(other.Name, true));
 	}
 
 	public override string ToString()

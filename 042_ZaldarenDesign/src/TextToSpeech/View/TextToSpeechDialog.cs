@@ -19,6 +19,7 @@ using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Wpf.View;
+using ContextMenuEventArgs = System.Windows.Controls.ContextMenuEventArgs;
 using Size = System.Drawing.Size;
 using Point = System.Drawing.Point;
 using DialogResult = System.Windows.Forms.DialogResult;
