@@ -1,0 +1,28 @@
+#pragma warning disable 1591
+
+namespace Zaldaren.Design.Localization.View {
+
+    /// <summary>
+    /// LocalizationPlgPublishHeaderControl: the fields and loading that the markup compiler would generate from LocalizationPlgPublishHeaderControl.xaml.
+    /// </summary>
+    partial class LocalizationPlgPublishHeaderControl : System.Windows.Markup.IComponentConnector {
+
+        private bool _contentLoaded;
+
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/Zaldaren;component/localization/view/localizationplgpublishheadercontrol.xaml", System.UriKind.Relative);
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+        }
+
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            switch (connectionId)
+            {
+            }
+            this._contentLoaded = true;
+        }
+    }
+}
