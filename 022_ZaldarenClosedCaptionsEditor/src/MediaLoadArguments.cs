@@ -1,6 +1,7 @@
 using Zaldaren.ClosedCaptions;
 using Zaldaren.Design.ClosedCaptions;
 using Zaldaren.Translation;
+using ClosedCaptionsEditorFile = Zaldaren.ClosedCaptions.ClosedCaptionsEditorFile;
 
 namespace Zaldaren.ClosedCaptionsEditor;
 

@@ -1,5 +1,6 @@
 using System;
 using Zaldaren.Design.Triggers;
+using Action = System.Action;
 
 namespace Zaldaren.Triggers.Internal.ViewModel
 {
