@@ -1,14 +1,17 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 
 namespace Zaldaren.Collections
 {
     /// <summary>
-    /// A list of ids; a unique list takes each id once.
+    /// A list of Guids in the order they were added; a unique list keeps each Guid once.
     /// </summary>
     [Serializable]
-    public class GuidCollection : CollectionBase
+    public class GuidCollection : IEnumerable<Guid>
     {
+        private readonly List<Guid> items = new List<Guid>();
+
         private readonly bool unique;
 
         public GuidCollection(bool unique)
@@ -16,18 +19,31 @@ namespace Zaldaren.Collections
             this.unique = unique;
         }
 
-        public Guid this[int index] => (Guid)List[index];
+        public int Count => items.Count;
 
-        public void Add(Guid guid)
+        public Guid this[int index] => items[index];
+
+        /// <summary>
+        /// Adds guid unless the list is unique and already holds it; returns whether it was added.
+        /// </summary>
+        public bool Add(Guid guid)
         {
-            if (unique && Contains(guid))
+            if (unique && items.Contains(guid))
             {
-                return;
+                return false;
             }
-
-            List.Add(guid);
+            items.Add(guid);
+            return true;
         }
 
-        public bool Contains(Guid guid) => List.Contains(guid);
+        public bool Contains(Guid guid) => items.Contains(guid);
+
+        public bool Remove(Guid guid) => items.Remove(guid);
+
+        public void Clear() => items.Clear();
+
+        public IEnumerator<Guid> GetEnumerator() => items.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

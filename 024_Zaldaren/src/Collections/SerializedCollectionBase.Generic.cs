@@ -55,6 +55,19 @@ namespace Zaldaren.Collections
         /// </summary>
         protected override bool AllowDups => false;
 
+        /// <summary>
+        /// Whether item may join the list; one that may not is not added.
+        /// </summary>
+        protected virtual bool CanAdd(T item) => true;
+
+        protected override void AddFromWriteLock(T item)
+        {
+            if (CanAdd(item))
+            {
+                base.AddFromWriteLock(item);
+            }
+        }
+
         protected override void OnChangeComplete(CollectionChangeReason reason, T value)
         {
             MakeDirty();
@@ -74,6 +87,14 @@ namespace Zaldaren.Collections
                 item.NotifyAdded();
             }
             base.OnInsertComplete(index, value);
+            OnInsertComplete(value);
+        }
+
+        /// <summary>
+        /// Called after an item is inserted and owned by this list.
+        /// </summary>
+        protected virtual void OnInsertComplete(T value)
+        {
         }
 
         protected override void OnRemoveComplete(int index, T value)
@@ -87,6 +108,14 @@ namespace Zaldaren.Collections
                 item.NotifyRemoved();
             }
             base.OnRemoveComplete(index, value);
+            OnRemoveComplete(value);
+        }
+
+        /// <summary>
+        /// Called after an item is removed and released by this list.
+        /// </summary>
+        protected virtual void OnRemoveComplete(T value)
+        {
         }
 
         /// <summary>
@@ -141,9 +170,17 @@ namespace Zaldaren.Collections
             }
         }
 
+        /// <summary>
+        /// The items that the writer saves; a derived list may leave some out.
+        /// </summary>
+        protected virtual List<T> GetListToPersist(IXWriter writer)
+        {
+            return ToArray().ToList();
+        }
+
         public virtual XElement CreateXElement(IXWriter writer, XName name)
         {
-            return new XElement(name, ToArray().Select(item =>
+            return new XElement(name, GetListToPersist(writer).Select(item =>
                 item is IXElementCreator creator ? creator.CreateXElement(writer) : new XElement("item", item)));
         }
 
@@ -224,7 +261,15 @@ namespace Zaldaren.Collections
             {
                 item.OnDeserialization(sender);
             }
-            Deserialized?.Invoke(this, EventArgs.Empty);
+            OnDeserialized(EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Called once the items are read and told so; raises Deserialized.
+        /// </summary>
+        protected virtual void OnDeserialized(EventArgs e)
+        {
+            Deserialized?.Invoke(this, e);
         }
 
         #endregion

@@ -45,6 +45,16 @@ public abstract class HistoryCollectionItem : CollectionItem, IHistoryData
         undoGroup.Add(new SimpleHistoryData(this));
     }
 
+    /// <summary>
+    /// Records this item's state in an undo group named actionName; nothing is recorded without an
+    /// undo manager.
+    /// </summary>
+    public void AddHistory(string actionName)
+    {
+        using var undoGroup = UndoManager?.BeginUndoGrouping(actionName);
+        undoGroup?.Add(new SimpleHistoryData(this));
+    }
+
     public virtual IHistoryState Save()
     {
         return HistoryState.FromISerializable(this, true);

@@ -4,7 +4,6 @@ using System.Xml.Linq;
 using System.Runtime.Serialization;
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
-using Zaldaren.Design.Analysis;
 using Zaldaren.Runtime.Serialization;
 using System.ComponentModel;
 using Zaldaren.Enums;
@@ -182,7 +181,7 @@ namespace Zaldaren.Design.Triggers.UI
 
         #region IVariable Event Implementation
 
-        public event Zaldaren.VariableChangedEventHandler ValueChanged
+        public event VariableChangedEventHandler ValueChanged
         {
             add { }
             remove { }
