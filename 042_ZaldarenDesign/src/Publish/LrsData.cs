@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using Zaldaren.Model;
 using Zaldaren.Player;
-using Zaldaren.Text.Plugins;
 
 namespace Zaldaren.Design.Publish;
 

@@ -4,7 +4,6 @@ using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.IO;
 using Zaldaren.Resources;
-using Zaldaren.Windows.Forms.Editing;
 using Zaldaren.Xml;
 using System;
 using System.IO;

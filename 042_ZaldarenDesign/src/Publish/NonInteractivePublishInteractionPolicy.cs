@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Zaldaren.Design.Publish.Confirmations;
 using Zaldaren.Design.Publish.Tracking;
 
 namespace Zaldaren.Design.Publish

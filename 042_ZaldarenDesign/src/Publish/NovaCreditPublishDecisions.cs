@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using Zaldaren.Configuration.Subscriptions;
-using Zaldaren.Design.Publish.Requests;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Model.BillingDecision;
 using Zaldaren.Translation;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Zaldaren.Design.Publish.Requests;
 using Zaldaren.ThreeSixty.Model.BillingDecision;
 
 namespace Zaldaren.Design.Publish

@@ -1,4 +1,5 @@
 using Zaldaren.Attributes;
+using System.Drawing;
 
 namespace Zaldaren.Design.Publish;
 

@@ -4,7 +4,6 @@ using System.Text.RegularExpressions;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Publish.ThreeSixty.Model;
 using Zaldaren.Diagnostics;
-using Zaldaren.Exceptions;
 using static Zaldaren.Instances;
 using Zaldaren.Utility;
 using static Zaldaren.Design.Properties.Resources;

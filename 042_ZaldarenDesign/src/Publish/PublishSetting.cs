@@ -6,16 +6,11 @@ using Zaldaren.Bridgewater.Player.Quizzing;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Properties;
 using Zaldaren.Doubles.Xml;
-using Zaldaren.Extensibility;
 using Zaldaren.Model;
-using Zaldaren.Serialization;
-using Zaldaren.Services;
-using Zaldaren.Templates;
 using Zaldaren.Windows.Forms.Publishing;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Xml;
 using Zaldaren.Translation;
-using Zaldaren.Metadata;
 using Zaldaren.Player;
 
 namespace Zaldaren.Design.Publish

@@ -6,7 +6,7 @@ using Zaldaren.Doubles.Xml;
 using Zaldaren.Text;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using Zaldaren.Windows.Forms.Publishing;
 using Zaldaren.Xml;
 using Publishing = Zaldaren.Windows.Forms.Publishing;

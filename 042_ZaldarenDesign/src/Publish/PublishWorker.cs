@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using Zaldaren.Configuration;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Exceptions;
-using Zaldaren.Global;
 using Zaldaren.Player;
 using Zaldaren.Xml;
 using Zaldaren.Progress;

@@ -1,6 +1,5 @@
 using System;
 
-using Zaldaren.Quizzing;
 
 namespace Zaldaren.Design.Publish
 {

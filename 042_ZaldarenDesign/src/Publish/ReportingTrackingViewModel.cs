@@ -12,7 +12,7 @@ namespace Zaldaren.Design.Publish
     using Zaldaren.Design.TinCan;
     using Zaldaren.Design.Triggers;
     using Zaldaren.Doubles.Net.Http;
-    using Zaldaren.Instances;
+    using static Zaldaren.Instances;
     using Zaldaren.Model;
     using Zaldaren.Resources;
     using Zaldaren.Windows.Forms;

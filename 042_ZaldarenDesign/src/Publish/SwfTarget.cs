@@ -1,4 +1,3 @@
-using Zaldaren.Publish;
 using Zaldaren.Windows.Forms.Common;
 using Zaldaren.Windows.Forms.Publishing;
 

@@ -1,4 +1,3 @@
-using Zaldaren.Design.Browsing.WidgetHost;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;

@@ -5,7 +5,6 @@ using Zaldaren.Drawing;
 using Zaldaren.Drawing.IntelPrimitives;
 using Zaldaren.Enums;
 using Zaldaren.Player;
-using Zaldaren.Video.Helpers;
 using Zaldaren.Windows.Forms.EmbeddedBrowser;
 using CefSharp;
 using Microsoft.Extensions.Logging;

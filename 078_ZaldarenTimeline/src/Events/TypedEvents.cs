@@ -1,5 +1,4 @@
 using Zaldaren.Timeline.Interfaces.Model;
-using Zaldaren.View;
 
 namespace Zaldaren.Timeline.Events
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.ApplicationDispatcher;
-using Zaldaren.Base;
 using Zaldaren.Collections;
 using Zaldaren.History;
 using Zaldaren.Runtime.Serialization;

@@ -1,4 +1,3 @@
-using Zaldaren.Animation.UI;
 using Zaldaren.Diagnostics;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 
-using Zaldaren.ObjectModel;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Controls;

@@ -2,8 +2,6 @@ using System.IO;
 using Zaldaren.Enums;
 using Zaldaren.Text.Forms;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Wpf.Common;
-using Zaldaren.Wpf.Common.Frames;
 using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.Player;

@@ -3,6 +3,7 @@ using Zaldaren.Attributes;
 using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Design.UI.PlayerProperties;
 using Zaldaren.Player;
+using System.Drawing;
 
 namespace Zaldaren.Design.Publish.Player;
 

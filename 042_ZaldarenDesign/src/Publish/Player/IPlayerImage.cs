@@ -1,5 +1,6 @@
 using Zaldaren.Model;
 using System;
+using System.Drawing;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using System.Windows.Forms;
 namespace Zaldaren.Design.Publish.Player;
 
 public interface IPlayerPreview

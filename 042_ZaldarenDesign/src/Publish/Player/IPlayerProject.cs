@@ -2,6 +2,7 @@ using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Player;
 using Zaldaren.Translation;
 using System.Collections.Generic;
+using System.Drawing;
 
 namespace Zaldaren.Design.Publish.Player;
 

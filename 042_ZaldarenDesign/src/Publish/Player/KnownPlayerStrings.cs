@@ -4,7 +4,7 @@ using Zaldaren.Diagnostics;
 using System.Xml.Serialization;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using Microsoft.Extensions.Logging;
 using System;
 using System.IO;

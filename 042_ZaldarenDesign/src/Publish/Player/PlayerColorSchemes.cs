@@ -1,6 +1,4 @@
 using System.Runtime.Serialization;
-using Zaldaren.Design.IO;
-using Zaldaren.Extensions;
 using Zaldaren.History;
 using Zaldaren.IO;
 using Zaldaren.Model;

@@ -66,7 +66,7 @@ using Zaldaren.Utility;
 using Zaldaren.Wpf.UI;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using Zaldaren.Windows.Forms.Publishing;
 using Zaldaren.Windows.Forms.Spelling;
 using Zaldaren.Xml;

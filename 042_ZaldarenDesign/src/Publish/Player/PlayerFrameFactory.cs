@@ -5,7 +5,7 @@ using System.Linq;
 using Zaldaren.Configuration;
 using Zaldaren.Diagnostics;
 using Zaldaren.IO;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using Microsoft.Extensions.Logging;
 
 namespace Zaldaren.Design.Publish.Player

@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Windows.Forms;
-using Zaldaren.Design.Classes;
 using Zaldaren.Design.Controls;
-using Zaldaren.Serialization;
-using Zaldaren.Windows.Forms.TypeConverters;
 
 namespace Zaldaren.Design.Publish.Player;
 

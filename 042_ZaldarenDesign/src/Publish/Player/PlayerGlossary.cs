@@ -1,12 +1,10 @@
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Super.Reflection;
 using Zaldaren.Model;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Xml.Linq;
 using System;
 using System.Runtime.Serialization;
-using Zaldaren.Design.Publish.Content;
 
 namespace Zaldaren.Design.Publish.Player;
 

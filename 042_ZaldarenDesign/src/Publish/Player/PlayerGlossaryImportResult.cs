@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zaldaren.Design.Publish.Content;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Collections;
-using Zaldaren.Commands;
 using Zaldaren.History;
 using Zaldaren.IO;
 using Zaldaren.Model;

@@ -7,7 +7,7 @@ using Zaldaren.Bridgewater.Frame;
 using Zaldaren.Diagnostics;
 using Zaldaren.Model.Player;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using Microsoft.Extensions.Logging;
 
 namespace Zaldaren.Design.Publish.Player;

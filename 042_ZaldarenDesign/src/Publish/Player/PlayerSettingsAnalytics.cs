@@ -6,8 +6,6 @@ using System.Text.Json.Nodes;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Zaldaren.Design.Analytics;
-using Zaldaren.Design.Panels;
 using Zaldaren.Design.Publish.Player.Toc.Model;
 using Zaldaren.Design.UI.PlayerTemplate;
 using Zaldaren.Diagnostics;

@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Zaldaren.Bridgewater.Frame;
-using Zaldaren.Design.Publish.Player.PlayerFactoryUpdates;
-using Zaldaren.Design.Publish.Player.WebClientApi;
 using Zaldaren.Design.UI.PlayerTemplate;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Windows.Forms.Configuration;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -4,7 +4,6 @@ using Zaldaren.Bridgewater.Player;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Windows;
 using Zaldaren.Enums;
-using Zaldaren.Globalization.Language;
 using Zaldaren.Model.Text;
 using Zaldaren.Player;
 using Zaldaren.Progress;

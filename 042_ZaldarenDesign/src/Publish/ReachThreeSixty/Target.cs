@@ -5,6 +5,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.Publishing;
 using System;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Publish.ReachThreeSixty;
 

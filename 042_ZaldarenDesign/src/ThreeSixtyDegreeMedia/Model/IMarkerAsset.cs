@@ -1,4 +1,3 @@
-using Zaldaren.Design.Localization.Models;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using System;

@@ -5,11 +5,11 @@ using System.Threading.Tasks;
 using System.Windows.Data;
 using System.Windows.Media;
 using Zaldaren.Enums;
-using Zaldaren.Collections.ObjectModel;
 using Zaldaren.Resources;
 using Zaldaren.Wpf;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
+using System.Collections.ObjectModel;
 
 namespace Zaldaren.Design.ThreeSixtyDegreeMedia.ViewModel
 {

@@ -13,13 +13,13 @@ using System.IO;
 using System.Threading;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Design.BackgroundJobs;
-using Instances;
+using static Instances;
 using Messages;
 using Messages.Assets;
-using Project;
+using static Project;
 using Zaldaren.Video.Encoder;
 using Zaldaren.Windows.Forms;
-using Windows.Forms.Instances;
+using static Windows.Forms.Instances;
 
 internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConversionManager, IDisposable
 {

@@ -5,6 +5,7 @@ using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Drawing;
 using Zaldaren.Player;
 using System.Collections.Generic;
+using System.Drawing;
 
 namespace Zaldaren.Design.Video.ControlStyling;
 

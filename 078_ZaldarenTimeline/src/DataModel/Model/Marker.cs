@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using Zaldaren.DataModel.History;
-using Zaldaren.Messaging;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model.Markers.Messages;

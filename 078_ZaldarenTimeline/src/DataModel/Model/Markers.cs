@@ -6,7 +6,6 @@ using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using Zaldaren.DataModel.Collections;
-using Zaldaren.DataModel.History.Collections;
 using Zaldaren.DataModel.Timeline;
 using Zaldaren.Diagnostics;
 using Zaldaren.Runtime;

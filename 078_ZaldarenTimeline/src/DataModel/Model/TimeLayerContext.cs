@@ -1,14 +1,11 @@
 using System;
 using Zaldaren.Collections;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Historical;
-using Zaldaren.Model.Timeline;
 using Zaldaren.Timeline.DataModel.Model.Collections;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Timeline.Model.Collections;
 using Zaldaren.Undo;
 using Microsoft.Extensions.Logging;
-using Zaldaren.Reflection;
 using System.Runtime.Serialization;
 using Zaldaren.Runtime.Serialization;
 using ZaldarenModel = Zaldaren.DataModel.Timeline;

@@ -11,7 +11,6 @@ using Zaldaren.DataModel.Collections;
 using Zaldaren.DataModel.History;
 using Zaldaren.DataModel.Timeline;
 using Zaldaren.Diagnostics;
-using Zaldaren.Linq;
 using Zaldaren.Model;
 using Zaldaren.Reactive;
 using Zaldaren.Runtime.Serialization;

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Model;
-using Zaldaren.Reflection;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Translation;
 using Zaldaren.Undo;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Zaldaren.Model;
-using Zaldaren.Reflection;
 using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Timeline.Interfaces.Model

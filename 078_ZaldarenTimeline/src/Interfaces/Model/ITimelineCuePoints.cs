@@ -2,7 +2,6 @@ using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Enums;
 using Zaldaren.Model;
-using Zaldaren.Reflection;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
 

@@ -4,8 +4,6 @@ using Zaldaren.Drawing;
 using Zaldaren.Timeline.Events;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Timeline.View;
-using Zaldaren.View;
-using Zaldaren.View.Progress;
 
 namespace Zaldaren.Timeline.Interfaces.Model
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.History;
-using Zaldaren.Linq;
-using Zaldaren.Reflection;
 using Zaldaren.Utility;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Text;

@@ -12,7 +12,7 @@ using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Timeline.View.Layers

@@ -1,4 +1,5 @@
 using Zaldaren.Design.Publish.ThreeSixty.ViewModel;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Publish.ThreeSixty.View
 {

@@ -1,5 +1,6 @@
 using Zaldaren.Design.Publish.ThreeSixty.ViewModel;
 using Zaldaren.Windows.Forms.ViewModel;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Publish.ThreeSixty.View
 {

@@ -1,3 +1,5 @@
+using System.Windows.Forms;
+
 namespace Zaldaren.Design.Publish.ThreeSixty.View;
 
 public partial class Target

@@ -1,5 +1,3 @@
-using Zaldaren.Design.Dialogs;
-using Zaldaren.Design.ThreeSixty;
 using System;
 
 namespace Zaldaren.Design.Publish.ThreeSixty.ViewModel

@@ -1,10 +1,6 @@
-using Zaldaren.Design.NewsFeeds;
-using Zaldaren.Design.Plugins;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.Publish.Player.Theme;
 using Zaldaren.Design.Publish.ThreeSixty.Model;
 using Zaldaren.Design.Publish.ThreeSixty.View;
-using Zaldaren.Design.ThreeSixty;
 using System;
 
 namespace Zaldaren.Design.Publish.ThreeSixty.ViewModel

@@ -11,7 +11,7 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model.Collections;
 using Zaldaren.Timeline.Model;
-using Zaldaren.Timeline.Model.Instances;
+using static Zaldaren.Timeline.Model.Instances;
 using Zaldaren.Timeline.View.Layers;
 using Zaldaren.Model;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
-using Zaldaren.Runtime.Extensions;
 
 namespace Zaldaren.Design.Publish.Player.Toc.Model
 {
