@@ -1,6 +1,7 @@
 using Zaldaren.Design.UI;
 using System;
 using System.Collections.Generic;
+using Zaldaren.Model.Player;
 
 namespace Zaldaren.Design.PreviewModel
 {

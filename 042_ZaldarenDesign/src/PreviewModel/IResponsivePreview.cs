@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Threading.Tasks;
+using Zaldaren.Model.Player;
 
 namespace Zaldaren.Design.PreviewModel
 {

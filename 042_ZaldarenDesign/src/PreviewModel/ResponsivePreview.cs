@@ -11,6 +11,7 @@ using Zaldaren.Player;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms.EmbeddedBrowser;
 using Newtonsoft.Json.Linq;
+using Zaldaren.Model.Player;
 using EventArgs = System.EventArgs;
 
 namespace Zaldaren.Design.PreviewModel;

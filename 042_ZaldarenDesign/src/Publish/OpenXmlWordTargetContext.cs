@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using Zaldaren.Translation;
+using Zaldaren.Windows.Forms.Publishing;
 namespace Zaldaren.Design.Publish;
 
 public class OpenXmlWordTargetContext : TargetContext

@@ -1,5 +1,8 @@
 using Zaldaren.Attributes;
 using System.Drawing;
+using Zaldaren.Bridgewater.Player.Objects.Data;
+using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+using Zaldaren.Player;
 
 namespace Zaldaren.Design.Publish;
 

@@ -3,6 +3,7 @@ using Zaldaren.Design.UI;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.UserSettings;
 using Zaldaren.Windows.Forms;
+using Zaldaren.UserSettings.Attributes;
 
 namespace Zaldaren.Design.UserSettings;
 

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Zaldaren.Windows.Forms.Metro;
+using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Timeline.View
 {

@@ -1,6 +1,7 @@
 using System.Xml.Serialization;
 using Zaldaren.Design.Localization.Properties;
 using System;
+using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -1,5 +1,8 @@
 using System.Diagnostics;
 using System;
+using Zaldaren.Audio.Design;
+using Zaldaren.Player;
+using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Publish.Player;
 

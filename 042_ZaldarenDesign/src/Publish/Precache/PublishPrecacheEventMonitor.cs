@@ -682,6 +682,8 @@ internal sealed partial class PublishPrecacheEventMonitor : IDisposable
     /// A record is used so that settings are compared by value in the change handler.
     /// </summary>
     private sealed record CompressionSettings(bool ShouldStreamVideo, int VideoQuality, int AudioBitrate);
+    /// <summary>An event queued for the monitor's processing loop.</summary>
+    private interface IPrecacheEvent;
     private sealed record AbandonProjectJobsEvent : IPrecacheEvent;
     private sealed record ProjectReadyForBackgroundProcessingEvent : IPrecacheEvent;
     private sealed record ConsumerAddedEvent(Guid AssetGuid, IAssetConsumer[] Consumers) : IPrecacheEvent;

@@ -13,6 +13,9 @@ using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Zaldaren.Design.Shapes.Controls;
+using Zaldaren.Enums;
+using Zaldaren.Model;
 
 namespace Zaldaren.Design.Publish.Precache;
 

@@ -19,6 +19,7 @@ using Messages.Assets;
 using static Project;
 using Zaldaren.Video.Encoder;
 using Zaldaren.Windows.Forms;
+using Zaldaren.BackgroundJobs;
 using static Windows.Forms.Instances;
 
 internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConversionManager, IDisposable
