@@ -10,6 +10,7 @@ namespace VidGrab
 	{
 		public int sender;
 		public VidGrab.TThirdPartyFilterList location;
+		public int index;
 		public object intf;
 
 	}

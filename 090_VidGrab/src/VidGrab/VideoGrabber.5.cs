@@ -8,7 +8,6 @@ using Microsoft.Win32;
 
 namespace VidGrab
 {
-    [ToolboxBitmap(typeof(VideoGrabber), "VidGrab.VideoGrabber.bmp")]
     public partial class VideoGrabber : UserControl
     {
         # region Imports

@@ -1,0 +1,10 @@
+namespace VidGrab
+{
+    /// <summary>
+    /// The playlist actions (no caller names one).
+    /// </summary>
+    public enum TPlaylist
+    {
+
+    };
+}
