@@ -12,7 +12,8 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.IO;
 using Zaldaren.Common.Video.Encoding.UI.Properties;
 
-using Encoder = Zaldaren.Common.Video.Encoding.Encoder;
+using Encoder = Zaldaren.Video.Encoding.Encoder;
+using Zaldaren.Video.Encoding;
 
 namespace Zaldaren.Common.Video.Encoding.UI
 {
@@ -138,9 +139,9 @@ namespace Zaldaren.Common.Video.Encoding.UI
             {
                 PopulateUIFromMP3AudioEncodingMethod((MP3AudioEncodingMethod)currentEncoder.AudioEncodingMethod);
             }
-            else if (currentEncoder.AudioEncodingMethod is ADPCMAudioEncodingMethod)
+            else if (currentEncoder.AudioEncodingMethod is AdpcmAudioEncodingMethod)
             {
-                PopulateUIFromADPCMAudioEncodingMethod((ADPCMAudioEncodingMethod)currentEncoder.AudioEncodingMethod);
+                PopulateUIFromADPCMAudioEncodingMethod((AdpcmAudioEncodingMethod)currentEncoder.AudioEncodingMethod);
             }
             
 
@@ -209,7 +210,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
             comboBoxAudioChannels.SelectedItem = TypeToUIConverter.GetDescription(audioMethod.Channels);
         }
 
-        public void PopulateUIFromADPCMAudioEncodingMethod(ADPCMAudioEncodingMethod audioMethod)
+        public void PopulateUIFromADPCMAudioEncodingMethod(AdpcmAudioEncodingMethod audioMethod)
         {
         }
 
@@ -352,9 +353,9 @@ namespace Zaldaren.Common.Video.Encoding.UI
             return audioMethod;
         }
 
-        public ADPCMAudioEncodingMethod CreateADPCMEncodingMethod()
+        public AdpcmAudioEncodingMethod CreateADPCMEncodingMethod()
         {
-            ADPCMAudioEncodingMethod audioMethod = new ADPCMAudioEncodingMethod();
+            AdpcmAudioEncodingMethod audioMethod = new AdpcmAudioEncodingMethod();
 
             return audioMethod;
 

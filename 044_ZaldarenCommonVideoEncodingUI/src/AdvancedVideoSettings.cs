@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Zaldaren.Runtime;
 using Zaldaren.Windows.Forms;
+using Zaldaren.Video.Encoding;
 
 namespace Zaldaren.Common.Video.Encoding.UI
 {

@@ -6,6 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 using Zaldaren.Windows.Forms;
 using Zaldaren.IO;
+using Zaldaren.Video.Encoding;
 
 namespace Zaldaren.Common.Video.Encoding.UI {
     public class BatchEncodingDialog : BaseDialogForm {

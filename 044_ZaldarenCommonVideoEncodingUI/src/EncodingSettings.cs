@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Zaldaren.Design;
 using Zaldaren.Common.Video.Encoding.UI.Properties;
+using Zaldaren.Video.Encoding;
 
 namespace Zaldaren.Common.Video.Encoding.UI
 {

@@ -3,6 +3,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren.Common.Video.Encoding.UI.Properties;
+using Zaldaren.Video.Encoding;
+using Encoder = Zaldaren.Video.Encoding.Encoder;
 namespace Zaldaren.Common.Video.Encoding.UI
 {
     public class MainForm : CustomRibbonForm
@@ -20,12 +22,12 @@ namespace Zaldaren.Common.Video.Encoding.UI
         private VideoSettings videoSettings;
         private PublishDialog pubDialog;
 
-        private Divelements.SandRibbon.Label labelBrightness;
-        private Zaldaren.Design.UI.Ribbon.RibbonSpinner ribbonSpinnerBrightness;
-        private Divelements.SandRibbon.Label labelContrast;
-        private Zaldaren.Design.UI.Ribbon.RibbonSpinner ribbonSpinnerContrast;
-        private Divelements.SandRibbon.Label labelTransparency;
-        private Zaldaren.Design.UI.Ribbon.RibbonSpinner ribbonSpinnerWatermarkTransparency;
+        private Zaldaren.Ribbon.Items.Label labelBrightness;
+        private Zaldaren.Windows.Forms.Ribbon.RibbonSpinner ribbonSpinnerBrightness;
+        private Zaldaren.Ribbon.Items.Label labelContrast;
+        private Zaldaren.Windows.Forms.Ribbon.RibbonSpinner ribbonSpinnerContrast;
+        private Zaldaren.Ribbon.Items.Label labelTransparency;
+        private Zaldaren.Windows.Forms.Ribbon.RibbonSpinner ribbonSpinnerWatermarkTransparency;
 
         private bool playing;
 
@@ -40,39 +42,39 @@ namespace Zaldaren.Common.Video.Encoding.UI
         private ThreeStateButton threeStateButtonPlay;
         private ThreeStateButton threeStateButtonPause;
         private ThreeStateButton threeStateButtonStop;
-        private Divelements.SandRibbon.ApplicationMenu applicationMenu;
-        private Divelements.SandRibbon.MainMenuItem mainMenuItemImport;
-        private Divelements.SandRibbon.MainMenuItem mainMenuItemCaptureWebCam;
-        private Divelements.SandRibbon.MainMenuItem mainMenuItemPublish;
-        private Divelements.SandRibbon.MainMenuItem mainMenuItemClose;
-        private Divelements.SandRibbon.RibbonTab ribbonTabHome;
-        private Divelements.SandRibbon.RibbonChunk ribbonChunkEdit;
-        private Divelements.SandRibbon.RibbonChunk ribbonChunkAdjust;
-        private Divelements.SandRibbon.RibbonChunk ribbonChunkLogo;
-        private Divelements.SandRibbon.RibbonChunk ribbonChunkVideo;
-        private Divelements.SandRibbon.RibbonChunk ribbonChunkPublish;
-        private Divelements.SandRibbon.Button buttonTrim;
-        private Divelements.SandRibbon.Button buttonCrop;
-        private Divelements.SandRibbon.Button buttonVolume;
-        private Divelements.SandRibbon.Button buttonInsertLogo;
-        private Divelements.SandRibbon.Button buttonRemoveLogo;
-        private Divelements.SandRibbon.Button buttonChangeVideo;
-        private Divelements.SandRibbon.Button buttonResetVideo;
-        private Divelements.SandRibbon.Button buttonPublish;
-        private Divelements.SandRibbon.RibbonTab ribbonTabHelp;
-        private Divelements.SandRibbon.RibbonChunk ribbonChunkSupport;
-        private Divelements.SandRibbon.RibbonChunk ribbonChunkCommunity;
-        private Divelements.SandRibbon.RibbonChunk ribbonChunkAbout;
-        private Divelements.SandRibbon.Button buttonTutorials;
-        private Divelements.SandRibbon.Button buttonProductSupport;
-        private Divelements.SandRibbon.Button buttonDocumentation;
-        private Divelements.SandRibbon.Button buttonForums;
-        private Divelements.SandRibbon.Button buttonELearningBlog;
-        private Divelements.SandRibbon.Button buttonWordOfMouthBlog;
-        private Divelements.SandRibbon.Button buttonUpdates;
-        private Divelements.SandRibbon.Button buttonActivate;
-        private Divelements.SandRibbon.Button buttonWebsite;
-        private Divelements.SandRibbon.Button buttonAbout;
+        private Zaldaren.Ribbon.Items.Menuing.ApplicationMenu applicationMenu;
+        private Zaldaren.Ribbon.Items.MainMenuItem mainMenuItemImport;
+        private Zaldaren.Ribbon.Items.MainMenuItem mainMenuItemCaptureWebCam;
+        private Zaldaren.Ribbon.Items.MainMenuItem mainMenuItemPublish;
+        private Zaldaren.Ribbon.Items.MainMenuItem mainMenuItemClose;
+        private Zaldaren.Ribbon.Controls.RibbonTab ribbonTabHome;
+        private Zaldaren.Ribbon.Items.Containers.Strips.RibbonChunk ribbonChunkEdit;
+        private Zaldaren.Ribbon.Items.Containers.Strips.RibbonChunk ribbonChunkAdjust;
+        private Zaldaren.Ribbon.Items.Containers.Strips.RibbonChunk ribbonChunkLogo;
+        private Zaldaren.Ribbon.Items.Containers.Strips.RibbonChunk ribbonChunkVideo;
+        private Zaldaren.Ribbon.Items.Containers.Strips.RibbonChunk ribbonChunkPublish;
+        private Zaldaren.Ribbon.Items.Button buttonTrim;
+        private Zaldaren.Ribbon.Items.Button buttonCrop;
+        private Zaldaren.Ribbon.Items.Button buttonVolume;
+        private Zaldaren.Ribbon.Items.Button buttonInsertLogo;
+        private Zaldaren.Ribbon.Items.Button buttonRemoveLogo;
+        private Zaldaren.Ribbon.Items.Button buttonChangeVideo;
+        private Zaldaren.Ribbon.Items.Button buttonResetVideo;
+        private Zaldaren.Ribbon.Items.Button buttonPublish;
+        private Zaldaren.Ribbon.Controls.RibbonTab ribbonTabHelp;
+        private Zaldaren.Ribbon.Items.Containers.Strips.RibbonChunk ribbonChunkSupport;
+        private Zaldaren.Ribbon.Items.Containers.Strips.RibbonChunk ribbonChunkCommunity;
+        private Zaldaren.Ribbon.Items.Containers.Strips.RibbonChunk ribbonChunkAbout;
+        private Zaldaren.Ribbon.Items.Button buttonTutorials;
+        private Zaldaren.Ribbon.Items.Button buttonProductSupport;
+        private Zaldaren.Ribbon.Items.Button buttonDocumentation;
+        private Zaldaren.Ribbon.Items.Button buttonForums;
+        private Zaldaren.Ribbon.Items.Button buttonELearningBlog;
+        private Zaldaren.Ribbon.Items.Button buttonWordOfMouthBlog;
+        private Zaldaren.Ribbon.Items.Button buttonUpdates;
+        private Zaldaren.Ribbon.Items.Button buttonActivate;
+        private Zaldaren.Ribbon.Items.Button buttonWebsite;
+        private Zaldaren.Ribbon.Items.Button buttonAbout;
 
         #region Public Constructors
 
@@ -136,17 +138,17 @@ namespace Zaldaren.Common.Video.Encoding.UI
         private void PopulateCustomRibbonElements()
         {
             //Populate brightness custom control
-            Divelements.SandRibbon.StripLayout stripLayoutBrightness = new Divelements.SandRibbon.StripLayout();
-            stripLayoutBrightness.LayoutDirection = Divelements.SandRibbon.LayoutDirection.Vertical;
-            stripLayoutBrightness.ItemJustification = Divelements.SandRibbon.ItemJustification.Center;
+            Zaldaren.Ribbon.Items.Containers.Strips.StripLayout stripLayoutBrightness = new Zaldaren.Ribbon.Items.Containers.Strips.StripLayout();
+            stripLayoutBrightness.LayoutDirection = Zaldaren.Ribbon.LayoutDirection.Vertical;
+            stripLayoutBrightness.ItemJustification = Zaldaren.Ribbon.ItemJustification.Center;
 
-            labelBrightness = new Divelements.SandRibbon.Label();
+            labelBrightness = new Zaldaren.Ribbon.Items.Label();
             labelBrightness.Text = "Brightness:";
             labelBrightness.TextSpace = 60;
             labelBrightness.Image = Resources.PictureBrightness;
-            labelBrightness.LabelAlignment = Divelements.SandRibbon.Alignment.TopLeft;
+            labelBrightness.LabelAlignment = Zaldaren.Ribbon.Alignment.TopLeft;
 
-            ribbonSpinnerBrightness = new Zaldaren.Design.UI.Ribbon.RibbonSpinner();
+            ribbonSpinnerBrightness = new Zaldaren.Windows.Forms.Ribbon.RibbonSpinner();
             ribbonSpinnerBrightness.Minimum = -100;
             ribbonSpinnerBrightness.Maximum = 100;
             ribbonSpinnerBrightness.Value = 0;
@@ -159,13 +161,13 @@ namespace Zaldaren.Common.Video.Encoding.UI
 
 
             // Populate contrast custom control
-            labelContrast = new Divelements.SandRibbon.Label();
+            labelContrast = new Zaldaren.Ribbon.Items.Label();
             labelContrast.Text = "Contrast:";
             labelContrast.TextSpace = 60;
             labelContrast.Image = Resources.PictureContrast;
-            labelContrast.LabelAlignment = Divelements.SandRibbon.Alignment.TopLeft;
+            labelContrast.LabelAlignment = Zaldaren.Ribbon.Alignment.TopLeft;
 
-            ribbonSpinnerContrast = new Zaldaren.Design.UI.Ribbon.RibbonSpinner();
+            ribbonSpinnerContrast = new Zaldaren.Windows.Forms.Ribbon.RibbonSpinner();
             ribbonSpinnerContrast.Minimum = -100;
             ribbonSpinnerContrast.Maximum = 100;
             ribbonSpinnerContrast.Value = 0;
@@ -177,16 +179,16 @@ namespace Zaldaren.Common.Video.Encoding.UI
             ribbonSpinnerContrast.SpinButtonEx.TextBox.MaxLength = 4;
 
 
-            stripLayoutBrightness.Items.Add(new Divelements.SandRibbon.StripLayout(new Divelements.SandRibbon.WidgetBase[] { labelBrightness, ribbonSpinnerBrightness }, Divelements.SandRibbon.LayoutDirection.Horizontal));
-            stripLayoutBrightness.Items.Add(new Divelements.SandRibbon.StripLayout(new Divelements.SandRibbon.WidgetBase[] { labelContrast, ribbonSpinnerContrast }, Divelements.SandRibbon.LayoutDirection.Horizontal));
+            stripLayoutBrightness.Items.Add(new Zaldaren.Ribbon.Items.Containers.Strips.StripLayout(new Zaldaren.Ribbon.Items.WidgetBase[] { labelBrightness, ribbonSpinnerBrightness }, Zaldaren.Ribbon.LayoutDirection.Horizontal));
+            stripLayoutBrightness.Items.Add(new Zaldaren.Ribbon.Items.Containers.Strips.StripLayout(new Zaldaren.Ribbon.Items.WidgetBase[] { labelContrast, ribbonSpinnerContrast }, Zaldaren.Ribbon.LayoutDirection.Horizontal));
 
             this.ribbonChunkAdjust.Items.Add(stripLayoutBrightness);
 
-            Divelements.SandRibbon.StripLayout stripLayoutTransparency = new Divelements.SandRibbon.StripLayout();
-            stripLayoutTransparency.LayoutDirection = Divelements.SandRibbon.LayoutDirection.Vertical;
-            stripLayoutTransparency.ItemJustification = Divelements.SandRibbon.ItemJustification.Center;
+            Zaldaren.Ribbon.Items.Containers.Strips.StripLayout stripLayoutTransparency = new Zaldaren.Ribbon.Items.Containers.Strips.StripLayout();
+            stripLayoutTransparency.LayoutDirection = Zaldaren.Ribbon.LayoutDirection.Vertical;
+            stripLayoutTransparency.ItemJustification = Zaldaren.Ribbon.ItemJustification.Center;
 
-            ribbonSpinnerWatermarkTransparency = new Zaldaren.Design.UI.Ribbon.RibbonSpinner();
+            ribbonSpinnerWatermarkTransparency = new Zaldaren.Windows.Forms.Ribbon.RibbonSpinner();
             ribbonSpinnerWatermarkTransparency.Minimum = 0;
             ribbonSpinnerWatermarkTransparency.Maximum = 100;
             ribbonSpinnerWatermarkTransparency.Value = 0;
@@ -201,14 +203,14 @@ namespace Zaldaren.Common.Video.Encoding.UI
             ribbonSpinnerWatermarkTransparency.SpinButtonEx.Leave += new EventHandler(ribbonSpinnerWatermarkTransparencySpinButtonEx_Leave);
 
             // Populate transparency custom control
-            labelTransparency = new Divelements.SandRibbon.Label();
+            labelTransparency = new Zaldaren.Ribbon.Items.Label();
             labelTransparency.Text = "Transparency:";
             labelTransparency.TextSpace = 50;
             labelTransparency.Image = Resources.Transparency;
-            labelTransparency.LabelAlignment = Divelements.SandRibbon.Alignment.TopLeft;
+            labelTransparency.LabelAlignment = Zaldaren.Ribbon.Alignment.TopLeft;
             labelTransparency.Enabled = false;
 
-            stripLayoutTransparency.Items.Add(new Divelements.SandRibbon.StripLayout(new Divelements.SandRibbon.WidgetBase[] { labelTransparency, ribbonSpinnerWatermarkTransparency }, Divelements.SandRibbon.LayoutDirection.Horizontal));
+            stripLayoutTransparency.Items.Add(new Zaldaren.Ribbon.Items.Containers.Strips.StripLayout(new Zaldaren.Ribbon.Items.WidgetBase[] { labelTransparency, ribbonSpinnerWatermarkTransparency }, Zaldaren.Ribbon.LayoutDirection.Horizontal));
 
             this.ribbonChunkLogo.Items.Add(stripLayoutTransparency);
         }
@@ -842,7 +844,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
             System.Windows.Forms.Application.Exit();
         }
 
-        private void applicationMenu_LoadDocument(object sender, Divelements.SandRibbon.DocumentInformationEventArgs e)
+        private void applicationMenu_LoadDocument(object sender, Zaldaren.Ribbon.DocumentInformationEventArgs e)
         {
             string docFile = e.Document.Path;
             if (System.IO.File.Exists(docFile))
@@ -1015,34 +1017,34 @@ namespace Zaldaren.Common.Video.Encoding.UI
 
         public void PopulateTooltips()
         {
-            this.ribbon.ApplicationToolTip = new Divelements.SandRibbon.SuperToolTip(
+            this.ribbon.ApplicationToolTip = new Zaldaren.Ribbon.ToolTips.SuperToolTip(
                     Resources.TOOLTIP_FILE_TITLE, Resources.TOOLTIP_FILE_DESCRIPTION, null, true);
-            this.buttonTrim.ToolTip = new Divelements.SandRibbon.SuperToolTip(
+            this.buttonTrim.ToolTip = new Zaldaren.Ribbon.ToolTips.SuperToolTip(
                 Resources.TOOLTIP_TRIM_TITLE, Resources.TOOLTIP_TRIM_DESCRIPTION, null, false);
-            this.buttonCrop.ToolTip = new Divelements.SandRibbon.SuperToolTip(
+            this.buttonCrop.ToolTip = new Zaldaren.Ribbon.ToolTips.SuperToolTip(
                 Resources.TOOLTIP_CROP_TITLE, Resources.TOOLTIP_CROP_DESCRIPTION, null, false);
-            this.buttonVolume.ToolTip = new Divelements.SandRibbon.SuperToolTip(
+            this.buttonVolume.ToolTip = new Zaldaren.Ribbon.ToolTips.SuperToolTip(
                 Resources.TOOLTIP_VOLUME_TITLE, Resources.TOOLTIP_VOLUME_DESCRIPTION, null, false);
-            this.labelBrightness.ToolTip = new Divelements.SandRibbon.SuperToolTip(
+            this.labelBrightness.ToolTip = new Zaldaren.Ribbon.ToolTips.SuperToolTip(
                 Resources.TOOLTIP_BRIGHTNESS_TITLE, Resources.TOOLTIP_BRIGHTNESS_DESCRIPTION, null, false);
-            this.labelContrast.ToolTip = new Divelements.SandRibbon.SuperToolTip(
+            this.labelContrast.ToolTip = new Zaldaren.Ribbon.ToolTips.SuperToolTip(
                 Resources.TOOLTIP_CONTRAST_TITLE, Resources.TOOLTIP_CONTRAST_DESCRIPTION, null, false);
-            this.buttonInsertLogo.ToolTip = new Divelements.SandRibbon.SuperToolTip(
+            this.buttonInsertLogo.ToolTip = new Zaldaren.Ribbon.ToolTips.SuperToolTip(
                 Resources.TOOLTIP_LOGO_INSERT_TITLE, Resources.TOOLTIP_LOGO_INSERT_DESCRIPTION, null, false);
-            this.buttonRemoveLogo.ToolTip = new Divelements.SandRibbon.SuperToolTip(
+            this.buttonRemoveLogo.ToolTip = new Zaldaren.Ribbon.ToolTips.SuperToolTip(
                 Resources.TOOLTIP_LOGO_REMOVE_TITLE, Resources.TOOLTIP_LOGO_REMOVE_DESCRIPTION, null, false);
-            this.labelTransparency.ToolTip = new Divelements.SandRibbon.SuperToolTip(
+            this.labelTransparency.ToolTip = new Zaldaren.Ribbon.ToolTips.SuperToolTip(
                 Resources.TOOLTIP_LOGO_TRANSPARENCY_TITLE, Resources.TOOLTIP_LOGO_TRANSPARENCY_DESCRIPTION, null, false);
-            this.buttonChangeVideo.ToolTip = new Divelements.SandRibbon.SuperToolTip(
+            this.buttonChangeVideo.ToolTip = new Zaldaren.Ribbon.ToolTips.SuperToolTip(
                 Resources.TOOLTIP_CHANGE_VIDEO_TITLE, Resources.TOOLTIP_CHANGE_VIDEO_DESCRIPTION, null, false);
-            this.buttonResetVideo.ToolTip = new Divelements.SandRibbon.SuperToolTip(
+            this.buttonResetVideo.ToolTip = new Zaldaren.Ribbon.ToolTips.SuperToolTip(
                 Resources.TOOLTIP_RESET_VIDEO_TITLE, Resources.TOOLTIP_RESET_VIDEO_DESCRIPTION, null, false);
-            this.buttonPublish.ToolTip = new Divelements.SandRibbon.SuperToolTip(
+            this.buttonPublish.ToolTip = new Zaldaren.Ribbon.ToolTips.SuperToolTip(
                 Resources.TOOLTIP_PUBLISH_TITLE, Resources.TOOLTIP_PUBLISH_DESCRIPTION, null, false);
 
-            this.mainMenuItemImport.ToolTip = new Divelements.SandRibbon.SuperToolTip(
+            this.mainMenuItemImport.ToolTip = new Zaldaren.Ribbon.ToolTips.SuperToolTip(
                 Resources.TOOLTIP_IMPORT_TITLE, Resources.TOOLTIP_IMPORT_DESCRIPTION, null, false);
-            this.mainMenuItemCaptureWebCam.ToolTip = new Divelements.SandRibbon.SuperToolTip(
+            this.mainMenuItemCaptureWebCam.ToolTip = new Zaldaren.Ribbon.ToolTips.SuperToolTip(
                 Resources.TOOLTIP_CAPTURE_TITLE, Resources.TOOLTIP_CAPTURE_DESCRIPTION, null, false);
         }
 
@@ -1191,7 +1193,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
             ribbonSpinnerTextBox_KeyDown(ribbonSpinnerWatermarkTransparency, e);
         }
 
-        private void ribbonSpinnerTextBox_KeyDown(Zaldaren.Design.UI.Ribbon.RibbonSpinner ribbonSpinner, KeyEventArgs e)
+        private void ribbonSpinnerTextBox_KeyDown(Zaldaren.Windows.Forms.Ribbon.RibbonSpinner ribbonSpinner, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return || e.KeyCode == Keys.Enter)
             {
@@ -1232,7 +1234,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
             ribbonSpinnerTextBox_TextChanged(ribbonSpinnerWatermarkTransparency, e);
         }
 
-        private void ribbonSpinnerTextBox_TextChanged(Zaldaren.Design.UI.Ribbon.RibbonSpinner ribbonSpinner, EventArgs e)
+        private void ribbonSpinnerTextBox_TextChanged(Zaldaren.Windows.Forms.Ribbon.RibbonSpinner ribbonSpinner, EventArgs e)
         {            
             if (ribbonSpinner.SpinButtonEx.TextBox.Text.IndexOf('-') == 0)
             {
@@ -1332,13 +1334,13 @@ namespace Zaldaren.Common.Video.Encoding.UI
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
-            this.buttonProductSupport = new Divelements.SandRibbon.Button();
-            this.buttonDocumentation = new Divelements.SandRibbon.Button();
-            this.buttonELearningBlog = new Divelements.SandRibbon.Button();
-            this.buttonWordOfMouthBlog = new Divelements.SandRibbon.Button();
-            this.buttonActivate = new Divelements.SandRibbon.Button();
-            this.buttonWebsite = new Divelements.SandRibbon.Button();
-            this.buttonAbout = new Divelements.SandRibbon.Button();
+            this.buttonProductSupport = new Zaldaren.Ribbon.Items.Button();
+            this.buttonDocumentation = new Zaldaren.Ribbon.Items.Button();
+            this.buttonELearningBlog = new Zaldaren.Ribbon.Items.Button();
+            this.buttonWordOfMouthBlog = new Zaldaren.Ribbon.Items.Button();
+            this.buttonActivate = new Zaldaren.Ribbon.Items.Button();
+            this.buttonWebsite = new Zaldaren.Ribbon.Items.Button();
+            this.buttonAbout = new Zaldaren.Ribbon.Items.Button();
             this.controlButtonsPanel = new ControlButtonsPanel();
             this.threeStateButtonPause = new ThreeStateButton();
             this.threeStateButtonStop = new ThreeStateButton();
@@ -1346,35 +1348,35 @@ namespace Zaldaren.Common.Video.Encoding.UI
             this.timeline = new Timeline();
             this.video = new Video();
             this.startPage = new StartPage();
-            this.ribbonTabHome = new Divelements.SandRibbon.RibbonTab();
-            this.ribbonChunkEdit = new Divelements.SandRibbon.RibbonChunk();
-            this.buttonTrim = new Divelements.SandRibbon.Button();
-            this.buttonCrop = new Divelements.SandRibbon.Button();
-            this.buttonVolume = new Divelements.SandRibbon.Button();
-            this.ribbonChunkAdjust = new Divelements.SandRibbon.RibbonChunk();
-            this.ribbonChunkLogo = new Divelements.SandRibbon.RibbonChunk();
-            this.buttonInsertLogo = new Divelements.SandRibbon.Button();
-            this.buttonRemoveLogo = new Divelements.SandRibbon.Button();
-            this.ribbonChunkVideo = new Divelements.SandRibbon.RibbonChunk();
-            this.buttonChangeVideo = new Divelements.SandRibbon.Button();
-            this.buttonResetVideo = new Divelements.SandRibbon.Button();
-            this.ribbonChunkPublish = new Divelements.SandRibbon.RibbonChunk();
-            this.buttonPublish = new Divelements.SandRibbon.Button();
-            this.applicationMenu = new Divelements.SandRibbon.ApplicationMenu();
-            this.mainMenuItemImport = new Divelements.SandRibbon.MainMenuItem();
-            this.mainMenuItemCaptureWebCam = new Divelements.SandRibbon.MainMenuItem();
-            this.mainMenuItemPublish = new Divelements.SandRibbon.MainMenuItem();
-            this.mainMenuItemClose = new Divelements.SandRibbon.MainMenuItem();
-            this.ribbonTabHelp = new Divelements.SandRibbon.RibbonTab();
-            this.ribbonChunkSupport = new Divelements.SandRibbon.RibbonChunk();
-            this.buttonTutorials = new Divelements.SandRibbon.Button();
-            this.ribbonChunkCommunity = new Divelements.SandRibbon.RibbonChunk();
-            this.buttonForums = new Divelements.SandRibbon.Button();
-            this.ribbonChunkAbout = new Divelements.SandRibbon.RibbonChunk();
-            this.buttonUpdates = new Divelements.SandRibbon.Button();
-            Divelements.SandRibbon.StripLayout stripLayout11 = new Divelements.SandRibbon.StripLayout();
-            Divelements.SandRibbon.StripLayout stripLayout12 = new Divelements.SandRibbon.StripLayout();
-            Divelements.SandRibbon.StripLayout stripLayout13 = new Divelements.SandRibbon.StripLayout();
+            this.ribbonTabHome = new Zaldaren.Ribbon.Controls.RibbonTab();
+            this.ribbonChunkEdit = new Zaldaren.Ribbon.Items.Containers.Strips.RibbonChunk();
+            this.buttonTrim = new Zaldaren.Ribbon.Items.Button();
+            this.buttonCrop = new Zaldaren.Ribbon.Items.Button();
+            this.buttonVolume = new Zaldaren.Ribbon.Items.Button();
+            this.ribbonChunkAdjust = new Zaldaren.Ribbon.Items.Containers.Strips.RibbonChunk();
+            this.ribbonChunkLogo = new Zaldaren.Ribbon.Items.Containers.Strips.RibbonChunk();
+            this.buttonInsertLogo = new Zaldaren.Ribbon.Items.Button();
+            this.buttonRemoveLogo = new Zaldaren.Ribbon.Items.Button();
+            this.ribbonChunkVideo = new Zaldaren.Ribbon.Items.Containers.Strips.RibbonChunk();
+            this.buttonChangeVideo = new Zaldaren.Ribbon.Items.Button();
+            this.buttonResetVideo = new Zaldaren.Ribbon.Items.Button();
+            this.ribbonChunkPublish = new Zaldaren.Ribbon.Items.Containers.Strips.RibbonChunk();
+            this.buttonPublish = new Zaldaren.Ribbon.Items.Button();
+            this.applicationMenu = new Zaldaren.Ribbon.Items.Menuing.ApplicationMenu();
+            this.mainMenuItemImport = new Zaldaren.Ribbon.Items.MainMenuItem();
+            this.mainMenuItemCaptureWebCam = new Zaldaren.Ribbon.Items.MainMenuItem();
+            this.mainMenuItemPublish = new Zaldaren.Ribbon.Items.MainMenuItem();
+            this.mainMenuItemClose = new Zaldaren.Ribbon.Items.MainMenuItem();
+            this.ribbonTabHelp = new Zaldaren.Ribbon.Controls.RibbonTab();
+            this.ribbonChunkSupport = new Zaldaren.Ribbon.Items.Containers.Strips.RibbonChunk();
+            this.buttonTutorials = new Zaldaren.Ribbon.Items.Button();
+            this.ribbonChunkCommunity = new Zaldaren.Ribbon.Items.Containers.Strips.RibbonChunk();
+            this.buttonForums = new Zaldaren.Ribbon.Items.Button();
+            this.ribbonChunkAbout = new Zaldaren.Ribbon.Items.Containers.Strips.RibbonChunk();
+            this.buttonUpdates = new Zaldaren.Ribbon.Items.Button();
+            Zaldaren.Ribbon.Items.Containers.Strips.StripLayout stripLayout11 = new Zaldaren.Ribbon.Items.Containers.Strips.StripLayout();
+            Zaldaren.Ribbon.Items.Containers.Strips.StripLayout stripLayout12 = new Zaldaren.Ribbon.Items.Containers.Strips.StripLayout();
+            Zaldaren.Ribbon.Items.Containers.Strips.StripLayout stripLayout13 = new Zaldaren.Ribbon.Items.Containers.Strips.StripLayout();
             this.ribbon.SuspendLayout();
             this.controlButtonsPanel.SuspendLayout();
             this.SuspendLayout();
@@ -1390,10 +1392,10 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // 
             // buttonProductSupport
             // 
-            stripLayout11.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
+            stripLayout11.Items.AddRange(new Zaldaren.Ribbon.Items.WidgetBase[] {
             this.buttonProductSupport,
             this.buttonDocumentation});
-            stripLayout11.LayoutDirection = Divelements.SandRibbon.LayoutDirection.Vertical;
+            stripLayout11.LayoutDirection = Zaldaren.Ribbon.LayoutDirection.Vertical;
             this.buttonProductSupport.Image = global::Zaldaren.Common.Video.Encoding.UI.Properties.Resources.productsupport;
             this.buttonProductSupport.Text = "Product Support";
             this.buttonProductSupport.Activate += new System.EventHandler(this.buttonProductSupport_Activate);
@@ -1403,10 +1405,10 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // 
             // buttonELearningBlog
             // 
-            stripLayout12.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
+            stripLayout12.Items.AddRange(new Zaldaren.Ribbon.Items.WidgetBase[] {
             this.buttonELearningBlog,
             this.buttonWordOfMouthBlog});
-            stripLayout12.LayoutDirection = Divelements.SandRibbon.LayoutDirection.Vertical;
+            stripLayout12.LayoutDirection = Zaldaren.Ribbon.LayoutDirection.Vertical;
             this.buttonELearningBlog.Image = global::Zaldaren.Common.Video.Encoding.UI.Properties.Resources.RssFeed;
             this.buttonELearningBlog.Text = "Rapid E-Learning Blog";
             this.buttonELearningBlog.Activate += new System.EventHandler(this.buttonELearningBlog_Activate);
@@ -1416,14 +1418,14 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // 
             // buttonActivate
             // 
-            stripLayout13.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
+            stripLayout13.Items.AddRange(new Zaldaren.Ribbon.Items.WidgetBase[] {
             this.buttonActivate,
             this.buttonWebsite,
             this.buttonAbout});
-            stripLayout13.LayoutDirection = Divelements.SandRibbon.LayoutDirection.Vertical;
+            stripLayout13.LayoutDirection = Zaldaren.Ribbon.LayoutDirection.Vertical;
             this.buttonActivate.Image = global::Zaldaren.Common.Video.Encoding.UI.Properties.Resources.activate16x16;
             this.buttonActivate.Text = "Activate";
-            this.buttonActivate.ToolTip = new Divelements.SandRibbon.SuperToolTip("Activate");
+            this.buttonActivate.ToolTip = new Zaldaren.Ribbon.ToolTips.SuperToolTip("Activate");
             this.buttonActivate.Activate += new System.EventHandler(this.buttonActivate_Activate);
             this.buttonWebsite.Image = global::Zaldaren.Common.Video.Encoding.UI.Properties.Resources.web16x16;
             this.buttonWebsite.Text = "Zaldaren Website";
@@ -1551,7 +1553,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // 
             // ribbonTabHome
             // 
-            this.ribbonTabHome.Chunks.AddRange(new Divelements.SandRibbon.WidgetBase[] {
+            this.ribbonTabHome.Chunks.AddRange(new Zaldaren.Ribbon.Items.WidgetBase[] {
             this.ribbonChunkEdit,
             this.ribbonChunkAdjust,
             this.ribbonChunkLogo,
@@ -1567,7 +1569,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // ribbonChunkEdit
             // 
             this.ribbonChunkEdit.FurtherOptions = false;
-            this.ribbonChunkEdit.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
+            this.ribbonChunkEdit.Items.AddRange(new Zaldaren.Ribbon.Items.WidgetBase[] {
             this.buttonTrim,
             this.buttonCrop,
             this.buttonVolume});
@@ -1575,28 +1577,28 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // 
             // buttonTrim
             // 
-            this.buttonTrim.AutoToggle = Divelements.SandRibbon.AutoToggleType.Check;
+            this.buttonTrim.AutoToggle = Zaldaren.Ribbon.AutoToggleType.Check;
             this.buttonTrim.Image = global::Zaldaren.Common.Video.Encoding.UI.Properties.Resources.Trim;
-            this.buttonTrim.Padding = new Divelements.SandRibbon.WidgetEdges(3, 2, 4, 16);
+            this.buttonTrim.Padding = new Zaldaren.Ribbon.WidgetEdges(3, 2, 4, 16);
             this.buttonTrim.Text = "Trim";
-            this.buttonTrim.TextContentRelation = Divelements.SandRibbon.TextContentRelation.ImageAbove;
+            this.buttonTrim.TextContentRelation = Zaldaren.Ribbon.TextContentRelation.ImageAbove;
             this.buttonTrim.Activate += new System.EventHandler(this.buttonTrim_Activate);
             // 
             // buttonCrop
             // 
-            this.buttonCrop.AutoToggle = Divelements.SandRibbon.AutoToggleType.Check;
+            this.buttonCrop.AutoToggle = Zaldaren.Ribbon.AutoToggleType.Check;
             this.buttonCrop.Image = global::Zaldaren.Common.Video.Encoding.UI.Properties.Resources.PictureCrop;
-            this.buttonCrop.Padding = new Divelements.SandRibbon.WidgetEdges(3, 2, 4, 16);
+            this.buttonCrop.Padding = new Zaldaren.Ribbon.WidgetEdges(3, 2, 4, 16);
             this.buttonCrop.Text = "Crop";
-            this.buttonCrop.TextContentRelation = Divelements.SandRibbon.TextContentRelation.ImageAbove;
+            this.buttonCrop.TextContentRelation = Zaldaren.Ribbon.TextContentRelation.ImageAbove;
             this.buttonCrop.Activate += new System.EventHandler(this.buttonCrop_Activate);
             // 
             // buttonVolume
             // 
             this.buttonVolume.Image = global::Zaldaren.Common.Video.Encoding.UI.Properties.Resources.VOLUME;
-            this.buttonVolume.Padding = new Divelements.SandRibbon.WidgetEdges(3, 2, 4, 16);
+            this.buttonVolume.Padding = new Zaldaren.Ribbon.WidgetEdges(3, 2, 4, 16);
             this.buttonVolume.Text = "Volume";
-            this.buttonVolume.TextContentRelation = Divelements.SandRibbon.TextContentRelation.ImageAbove;
+            this.buttonVolume.TextContentRelation = Zaldaren.Ribbon.TextContentRelation.ImageAbove;
             this.buttonVolume.Activate += new System.EventHandler(this.buttonVolume_Activate);
             // 
             // ribbonChunkAdjust
@@ -1608,12 +1610,12 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // 
             this.ribbonChunkLogo.CenterLayout = false;
             this.ribbonChunkLogo.FurtherOptions = false;
-            this.ribbonChunkLogo.ItemJustification = Divelements.SandRibbon.ItemJustification.Near;
-            this.ribbonChunkLogo.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
+            this.ribbonChunkLogo.ItemJustification = Zaldaren.Ribbon.ItemJustification.Near;
+            this.ribbonChunkLogo.Items.AddRange(new Zaldaren.Ribbon.Items.WidgetBase[] {
             this.buttonInsertLogo,
             this.buttonRemoveLogo});
             this.ribbonChunkLogo.ItemSpacing = 0;
-            this.ribbonChunkLogo.LayoutDirection = Divelements.SandRibbon.LayoutDirection.Vertical;
+            this.ribbonChunkLogo.LayoutDirection = Zaldaren.Ribbon.LayoutDirection.Vertical;
             this.ribbonChunkLogo.Text = "Logo";
             // 
             // buttonInsertLogo
@@ -1630,9 +1632,9 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // 
             // ribbonChunkVideo
             // 
-            this.ribbonChunkVideo.LayoutDirection = Divelements.SandRibbon.LayoutDirection.Vertical;
+            this.ribbonChunkVideo.LayoutDirection = Zaldaren.Ribbon.LayoutDirection.Vertical;
             this.ribbonChunkVideo.FurtherOptions = false;
-            this.ribbonChunkVideo.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
+            this.ribbonChunkVideo.Items.AddRange(new Zaldaren.Ribbon.Items.WidgetBase[] {
             this.buttonChangeVideo,
             this.buttonResetVideo});
             this.ribbonChunkVideo.Text = "Video";
@@ -1641,37 +1643,37 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // 
             this.buttonChangeVideo.Image = global::Zaldaren.Common.Video.Encoding.UI.Properties.Resources.VideoChange;
             this.buttonChangeVideo.Text = "Change Video";
-            this.buttonChangeVideo.TextContentRelation = Divelements.SandRibbon.TextContentRelation.ImageInline;
+            this.buttonChangeVideo.TextContentRelation = Zaldaren.Ribbon.TextContentRelation.ImageInline;
             this.buttonChangeVideo.Activate += new System.EventHandler(this.buttonChangeVideo_Activate);
             // 
             // buttonResetVideo
             // 
             this.buttonResetVideo.Image = global::Zaldaren.Common.Video.Encoding.UI.Properties.Resources.VideoReset;
-            this.buttonResetVideo.Padding = new Divelements.SandRibbon.WidgetEdges(4, 2, 14, 2);
+            this.buttonResetVideo.Padding = new Zaldaren.Ribbon.WidgetEdges(4, 2, 14, 2);
             this.buttonResetVideo.Text = "Reset Video";
-            this.buttonResetVideo.TextContentRelation = Divelements.SandRibbon.TextContentRelation.ImageInline;
+            this.buttonResetVideo.TextContentRelation = Zaldaren.Ribbon.TextContentRelation.ImageInline;
             this.buttonResetVideo.Activate += new System.EventHandler(this.buttonResetVideo_Activate);
             // 
             // ribbonChunkPublish
             // 
             this.ribbonChunkPublish.FurtherOptions = false;
-            this.ribbonChunkPublish.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
+            this.ribbonChunkPublish.Items.AddRange(new Zaldaren.Ribbon.Items.WidgetBase[] {
             this.buttonPublish});
             this.ribbonChunkPublish.Text = "Publish";
             // 
             // buttonPublish
             // 
             this.buttonPublish.Image = global::Zaldaren.Common.Video.Encoding.UI.Properties.Resources.Publish;
-            this.buttonPublish.Padding = new Divelements.SandRibbon.WidgetEdges(7, 4, 6, 14);
+            this.buttonPublish.Padding = new Zaldaren.Ribbon.WidgetEdges(7, 4, 6, 14);
             this.buttonPublish.Text = "Publish";
-            this.buttonPublish.TextContentRelation = Divelements.SandRibbon.TextContentRelation.ImageAbove;
+            this.buttonPublish.TextContentRelation = Zaldaren.Ribbon.TextContentRelation.ImageAbove;
             this.buttonPublish.Activate += new System.EventHandler(this.buttonPublish_Activate);
             // 
             // applicationMenu
             // 
             this.applicationMenu.ExitButtonImage = ((System.Drawing.Image)(resources.GetObject("applicationMenu.ExitButtonImage")));
             this.applicationMenu.ExitButtonText = "E&xit Video Encoder";
-            this.applicationMenu.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
+            this.applicationMenu.Items.AddRange(new Zaldaren.Ribbon.Items.WidgetBase[] {
             this.mainMenuItemImport,
             this.mainMenuItemCaptureWebCam,
             this.mainMenuItemPublish,
@@ -1680,7 +1682,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
             this.applicationMenu.OptionsButtonVisible = false;
             this.applicationMenu.RecentDocumentsHeading = "Recent Videos";
             this.applicationMenu.Exit += new System.EventHandler(this.applicationMenu_Exit);
-            this.applicationMenu.LoadDocument += new Divelements.SandRibbon.DocumentInformationEventHandler(this.applicationMenu_LoadDocument);
+            this.applicationMenu.LoadDocument += new Zaldaren.Ribbon.DocumentInformationEventHandler(this.applicationMenu_LoadDocument);
             this.applicationMenu.ShowOptions += new System.EventHandler(this.applicationMenu_ShowOptions);
             // 
             // mainMenuItemImport
@@ -1711,7 +1713,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // 
             // ribbonTabHelp
             // 
-            this.ribbonTabHelp.Chunks.AddRange(new Divelements.SandRibbon.WidgetBase[] {
+            this.ribbonTabHelp.Chunks.AddRange(new Zaldaren.Ribbon.Items.WidgetBase[] {
             this.ribbonChunkSupport,
             this.ribbonChunkCommunity,
             this.ribbonChunkAbout});
@@ -1725,7 +1727,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // ribbonChunkSupport
             // 
             this.ribbonChunkSupport.FurtherOptions = false;
-            this.ribbonChunkSupport.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
+            this.ribbonChunkSupport.Items.AddRange(new Zaldaren.Ribbon.Items.WidgetBase[] {
             this.buttonTutorials,
             stripLayout11});
             this.ribbonChunkSupport.Text = "Help and Support";
@@ -1733,15 +1735,15 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // buttonTutorials
             // 
             this.buttonTutorials.Image = global::Zaldaren.Common.Video.Encoding.UI.Properties.Resources.Tutorials;
-            this.buttonTutorials.Padding = new Divelements.SandRibbon.WidgetEdges(3, 2, 4, 16);
+            this.buttonTutorials.Padding = new Zaldaren.Ribbon.WidgetEdges(3, 2, 4, 16);
             this.buttonTutorials.Text = "Tutorials";
-            this.buttonTutorials.TextContentRelation = Divelements.SandRibbon.TextContentRelation.ImageAbove;
+            this.buttonTutorials.TextContentRelation = Zaldaren.Ribbon.TextContentRelation.ImageAbove;
             this.buttonTutorials.Activate += new System.EventHandler(this.buttonTutorials_Activate);
             // 
             // ribbonChunkCommunity
             // 
             this.ribbonChunkCommunity.FurtherOptions = false;
-            this.ribbonChunkCommunity.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
+            this.ribbonChunkCommunity.Items.AddRange(new Zaldaren.Ribbon.Items.WidgetBase[] {
             this.buttonForums,
             stripLayout12});
             this.ribbonChunkCommunity.Text = "Community";
@@ -1749,15 +1751,15 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // buttonForums
             // 
             this.buttonForums.Image = global::Zaldaren.Common.Video.Encoding.UI.Properties.Resources.Forums;
-            this.buttonForums.Padding = new Divelements.SandRibbon.WidgetEdges(3, 2, 4, 16);
+            this.buttonForums.Padding = new Zaldaren.Ribbon.WidgetEdges(3, 2, 4, 16);
             this.buttonForums.Text = "Forums";
-            this.buttonForums.TextContentRelation = Divelements.SandRibbon.TextContentRelation.ImageAbove;
+            this.buttonForums.TextContentRelation = Zaldaren.Ribbon.TextContentRelation.ImageAbove;
             this.buttonForums.Activate += new System.EventHandler(this.buttonForums_Activate);
             // 
             // ribbonChunkAbout
             // 
             this.ribbonChunkAbout.FurtherOptions = false;
-            this.ribbonChunkAbout.Items.AddRange(new Divelements.SandRibbon.WidgetBase[] {
+            this.ribbonChunkAbout.Items.AddRange(new Zaldaren.Ribbon.Items.WidgetBase[] {
             this.buttonUpdates,
             stripLayout13});
             this.ribbonChunkAbout.Text = "Zaldaren Video Encoder '09";
@@ -1765,9 +1767,9 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // buttonUpdates
             // 
             this.buttonUpdates.Image = global::Zaldaren.Common.Video.Encoding.UI.Properties.Resources.CheckForUpdates;
-            this.buttonUpdates.Padding = new Divelements.SandRibbon.WidgetEdges(3, 2, 4, 3);
+            this.buttonUpdates.Padding = new Zaldaren.Ribbon.WidgetEdges(3, 2, 4, 3);
             this.buttonUpdates.Text = "Check for \r\nUpdates";
-            this.buttonUpdates.TextContentRelation = Divelements.SandRibbon.TextContentRelation.ImageAbove;
+            this.buttonUpdates.TextContentRelation = Zaldaren.Ribbon.TextContentRelation.ImageAbove;
             this.buttonUpdates.Activate += new System.EventHandler(this.buttonUpdates_Activate);
             // 
             // MainForm

@@ -8,6 +8,8 @@ using Zaldaren.Common.Video.Encoding;
 using Zaldaren.Windows.Forms;
 using kernel32 = Zaldaren.Runtime.InteropServices.kernel32;
 using Zaldaren.Common.Video.Encoding.UI.Properties;
+using Zaldaren.Video.Encoding;
+using Encoder = Zaldaren.Video.Encoding.Encoder;
 using Zaldaren.Runtime.Remoting;
 
 namespace Zaldaren.Common.Video.Encoding.UI

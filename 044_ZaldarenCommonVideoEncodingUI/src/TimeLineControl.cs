@@ -1,6 +1,5 @@
 namespace Zaldaren.Common.Video.Encoding.UI
 {
-    using Zaldaren.Designer.UI;
     using Zaldaren.Drawing.Imaging;
     using System;
     using System.ComponentModel;

@@ -8,7 +8,8 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Windows.Forms;
 using Microsoft.Win32;
 using VidGrab;
-using Encoder=Zaldaren.Common.Video.Encoding.Encoder;
+using Zaldaren.Video.Encoding;
+using Encoder=Zaldaren.Video.Encoding.Encoder;
 using Timer=System.Windows.Forms.Timer;
 using System.ComponentModel;
 using System.Globalization;
@@ -1690,6 +1691,20 @@ namespace Zaldaren.Common.Video.Encoding.UI
                     + "_" + CurrentPositionMilliseconds + ".jpg");
         }
 
+        /// <summary>
+        /// The frame at the current position as a bitmap file: the live frame while playing, else the
+        /// still frame taken from the source video.
+        /// </summary>
+        public bool SaveFrame(string fileName)
+        {
+            if (playbackEnabled && videoGrabber.CaptureFrameSyncTo(VidGrab.TFrameCaptureDest.fc_BmpFile, fileName))
+                return true;
+            if (!SaveStillFrame())
+                return false;
+            File.Copy(GetStillFramePath(), fileName, true);
+            return true;
+        }
+
         private bool SaveStillFrame()
         {
             string stillFrame = GetStillFramePath();
@@ -1766,7 +1781,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
                     // cached or extracted still frame is used.
                     captureSuccess =
                         videoGrabber.CaptureFrameSyncTo(
-                            VidGrab.TFrameCaptureDest.fcdVCGraber,
+                            VidGrab.TFrameCaptureDest.fc_TBitmap,
                             "");
                 }
 

@@ -11,7 +11,7 @@ using Zaldaren.Win32;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.VisualStyles;
 using VidGrab;
-using Environment=Zaldaren.Environment;
+using Environment=System.Environment;
 using Rectangle=System.Drawing.Rectangle;
 
 namespace Zaldaren.Common.Video.Encoding.UI

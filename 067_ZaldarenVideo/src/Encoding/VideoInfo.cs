@@ -7,7 +7,7 @@ namespace Zaldaren.Video.Encoding;
 /// <summary>
 /// An immutable snapshot of facts about one media file.
 /// </summary>
-internal sealed class VideoInfo : IVideoInfo
+public sealed class VideoInfo : IVideoInfo
 {
     /// <summary>
     /// The color and codec fields are copied from videoStream, so videoStream must not be null,

@@ -7,7 +7,6 @@ namespace Zaldaren.Video.Design.UserControls
 
     using Zaldaren.Video.Design.Interfaces;
     using Zaldaren.Video.Design.StillFrames;
-    using Zaldaren.Video.WinForms;
 
     /// <summary>
     /// A video player used to edit video content.

@@ -7,6 +7,8 @@ using Zaldaren.Common.Video.Encoding;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
+using Zaldaren.Video.Encoding;
+using Encoder = Zaldaren.Video.Encoding.Encoder;
 
 namespace Zaldaren.Common.Video.Encoding 
 {
