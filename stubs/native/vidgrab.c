@@ -11,6 +11,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <sys/mman.h>
 #include <sys/wait.h>
 #include <time.h>
 
@@ -69,17 +70,20 @@ static void SizeOf(const Engine *e, int *width, int *height)
     sscanf(Sizes[e->videoSize], "%dx%d", width, height);
 }
 
+/* The windowless grabber keeps the engine's handle in an int: engines live in the low 2 GB. */
 Engine *_CreateVideoGrabber(int sender)
 {
-    Engine *e = calloc(1, sizeof(Engine));
+    Engine *e = mmap(NULL, sizeof(Engine), PROT_READ | PROT_WRITE, MAP_PRIVATE | MAP_ANONYMOUS | MAP_32BIT, -1, 0);
     (void)sender;
+    if (e == MAP_FAILED)
+        return NULL;
     e->id = ++engines;
     e->videoDevice = 0;
     e->audioDevice = 0;
     return e;
 }
 
-void _DestroyVideoGrabber(Engine *e) { free(e); }
+void _DestroyVideoGrabber(Engine *e) { if (e) munmap(e, sizeof(Engine)); }
 
 /* The window that the video is shown in: there is no video to show, so placing it does nothing. */
 void _SetParentWindow(Engine *e, int window) { (void)e; (void)window; }

@@ -8,6 +8,7 @@ using System.Runtime.InteropServices;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
+using VidGrab;
 
 // ==================================================================================
 

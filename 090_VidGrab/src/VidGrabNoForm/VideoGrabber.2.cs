@@ -1,4 +1,5 @@
 using System;
+using VidGrab;
 
 namespace VidGrabNoForm
 {

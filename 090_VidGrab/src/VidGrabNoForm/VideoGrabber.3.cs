@@ -2,6 +2,7 @@ namespace VidGrabNoForm
 {
 using System;
 using System.Windows.Forms;
+using VidGrab;
 public partial class VideoGrabber: System.MarshalByRefObject, System.IDisposable
 {
 	/// <summary>

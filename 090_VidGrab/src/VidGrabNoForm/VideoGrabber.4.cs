@@ -1,3 +1,4 @@
+using VidGrab;
 namespace VidGrabNoForm
 {
 	public partial class VideoGrabber : System.MarshalByRefObject, System.IDisposable

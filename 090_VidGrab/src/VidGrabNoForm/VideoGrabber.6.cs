@@ -1,3 +1,4 @@
+using VidGrab;
 namespace VidGrabNoForm {
     using System;
     using System.Drawing.Design;

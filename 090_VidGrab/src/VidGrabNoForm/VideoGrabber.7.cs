@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.IO;
+using VidGrab;
 
 namespace VidGrabNoForm
 {

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
+using VidGrab;
 
 namespace VidGrabNoForm
 {
