@@ -65,8 +65,6 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // 
             // EncodingProgressDialog
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(294, 110);
             this.Controls.Add(this.buttonCancel);
             this.Name = "EncodingProgressDialog";

@@ -58,8 +58,8 @@ namespace Zaldaren.Common.Video.Encoding.UI
         /// The field names are swapped against the resources: zoomOutImage holds TimelineZoomIn and
         /// is drawn on the left.
         /// </summary>
-        private Image zoomOutImage = Resources.TimelineZoomIn;
-        private Image zoomInImage = Resources.TimelineZoomOut;
+        private Image zoomOutImage = Properties.Resources.TimelineZoomIn;
+        private Image zoomInImage = Properties.Resources.TimelineZoomOut;
 
         private int margin = 5;
 
