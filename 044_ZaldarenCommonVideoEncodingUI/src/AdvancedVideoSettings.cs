@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Zaldaren.Runtime;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Video.Encoding;
+using AssemblySettings = Zaldaren.Video.AssemblySettings;
 
 namespace Zaldaren.Common.Video.Encoding.UI
 {
@@ -321,17 +322,12 @@ namespace Zaldaren.Common.Video.Encoding.UI
 			// 
 			// AdvancedVideoSettings
 			// 
-			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(259, 296);
 			this.ControlBox = false;
 			this.Controls.Add(this.buttonCancel);
 			this.Controls.Add(this.buttonOK);
 			this.Controls.Add(this.groupBoxAdvanced);
-			this.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.Name = "AdvancedVideoSettings";
-			this.ShowIcon = false;
-			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Advanced Video";
 			this.Controls.SetChildIndex(this.bottomPanel, 0);

@@ -81,7 +81,6 @@ namespace Zaldaren.Common.Video.Encoding.UI
 			// learnMoreLabel
 			// 
 			this.learnMoreLabel.Anchor = ((System.Windows.Forms.AnchorStyles) ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)));
-			this.learnMoreLabel.AutoSize = false;
 			this.learnMoreLabel.Size = new System.Drawing.Size(264, 24);
 			this.learnMoreLabel.TabIndex = 6;
 			this.learnMoreLabel.Text = "Learn more about publishing";
@@ -338,7 +337,6 @@ namespace Zaldaren.Common.Video.Encoding.UI
 			this.Controls.Add(this.labelRemainingTimeValue);
 			this.Controls.Add(this.labelBatchVideoStatus);
 			this.Name = "PublishDialog";
-			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
 			this.Text = "Publish";
 			this.Load += new System.EventHandler(this.PublishDialog_Load);
 			this.Controls.SetChildIndex(this.labelBatchVideoStatus, 0);

@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using Zaldaren.IO;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Common.Video.Encoding.UI.Properties;
+using Zaldaren.Video.Encoding;
+using Encoder = Zaldaren.Video.Encoding.Encoder;
 
 namespace Zaldaren.Common.Video.Encoding.UI
 {
@@ -128,7 +130,6 @@ namespace Zaldaren.Common.Video.Encoding.UI
 			// SaveEncodingSettingsDialog
 			// 
 			this.AcceptButton = this.buttonSave;
-			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.CancelButton = this.buttonCancel;
 			this.ClientSize = new System.Drawing.Size(402, 50);
 			this.ControlBox = false;
@@ -136,9 +137,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
 			this.Controls.Add(this.buttonSave);
 			this.Controls.Add(this.textBoxSettingsName);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-			this.MaximizeBox = false;
 			this.Name = "SaveEncodingSettingsDialog";
-			this.ShowIcon = false;
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Save Encoding Settings";

@@ -68,7 +68,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
 
 				// Slots past the manager's count are hidden and their paths blanked, so a stale
 				// path cannot be opened from a hidden label.
-				if (i >= mruManager.Count)
+				if (i >= mruManager.GetShownFiles().Count)
 				{
 					ll.Visible = false;
 					ll.Text = "";
@@ -77,8 +77,8 @@ namespace Zaldaren.Common.Video.Encoding.UI
 				else
 				{
 					ll.Visible = true;
-					ll.Text = System.IO.Path.GetFileNameWithoutExtension (mruManager.FileNameAtPos (i));
-					mruFilePaths[i] = mruManager.FileNameAtPos (i);
+					ll.Text = System.IO.Path.GetFileNameWithoutExtension (mruManager.GetShownFiles()[i]);
+					mruFilePaths[i] = mruManager.GetShownFiles()[i];
 				}
 			}
 		}
