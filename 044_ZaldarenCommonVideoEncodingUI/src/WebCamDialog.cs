@@ -6,6 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 using Zaldaren.Common.Video.Encoding.UI.Properties;
 using Zaldaren.Design;
+using AssemblySettings = Zaldaren.Video.AssemblySettings;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Win32;
 using Zaldaren.Windows.Forms;
@@ -190,8 +191,8 @@ namespace Zaldaren.Common.Video.Encoding.UI
       {
          // Assigned here at run time; the designer value is replaced before any capture starts.
          videoGrabber.LicenseString = "YOUR_VIDGRAB_LICENSE_KEY";
-         videoGrabber.FrameGrabber = TFrameGrabber.fgNone;
-         videoGrabber.VideoRenderer = TVideoRenderer.vrSmartX;
+         videoGrabber.FrameGrabber = TFrameGrabber.fg_Disabled;
+         videoGrabber.VideoRenderer = TVideoRenderer.vr_AutoSelect;
          // The microphone is recorded but not played through the speakers while previewing.
          videoGrabber.AudioDeviceRendering = false;
          videoGrabber.AudioRecording = true;
@@ -407,7 +408,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
 
             if (currentMode == Mode.Recording)
             {
-               MessageBoxEx.ShowError(Resources.ERROR_VIDEO_CAPTURE_FAILED, MessageBoxButtons.OK);
+               MessageBoxEx.ShowError(Properties.Resources.ERROR_VIDEO_CAPTURE_FAILED, MessageBoxButtons.OK);
             }
             CleanUp();
             currentMode = Mode.NoSignal;
@@ -519,7 +520,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
          }
          else
          {
-            MessageBoxEx.ShowError(Resources.ERROR_VIDEO_CAPTURE_FAILED, MessageBoxButtons.OK);
+            MessageBoxEx.ShowError(Properties.Resources.ERROR_VIDEO_CAPTURE_FAILED, MessageBoxButtons.OK);
             // Only the UI is switched. currentMode is left as it was.
             ToggleUI(Mode.NoSignal);
          }
@@ -603,10 +604,10 @@ namespace Zaldaren.Common.Video.Encoding.UI
       /// </summary>
       private void videoGrabber_OnFrameProgress (object sender, TOnFrameProgressEventArgs e)
       {
-         int hour = videoGrabber.GetFrameInfo(e.frameId, TFrameInfoId.fiHour);
-         int min = videoGrabber.GetFrameInfo(e.frameId, TFrameInfoId.fiMin);
-         int sec = videoGrabber.GetFrameInfo(e.frameId, TFrameInfoId.fiSec);
-         int ms = videoGrabber.GetFrameInfo(e.frameId, TFrameInfoId.fiMs);
+         int hour = videoGrabber.GetFrameInfo(e.frameId, TFrameInfoId.fi_SampleTime_Hour);
+         int min = videoGrabber.GetFrameInfo(e.frameId, TFrameInfoId.fi_SampleTime_Min);
+         int sec = videoGrabber.GetFrameInfo(e.frameId, TFrameInfoId.fi_SampleTime_Sec);
+         int ms = videoGrabber.GetFrameInfo(e.frameId, TFrameInfoId.fi_SampleTime_Hs) * 10;
          recordingTime = new TimeSpan(0, hour, min, sec, ms);
 
          // Update on UI thread
@@ -673,14 +674,14 @@ namespace Zaldaren.Common.Video.Encoding.UI
                      InitializeAVIRecording();
                      if (!StartRecording())
                      {
-                        MessageBoxEx.ShowError(Resources.ERROR_VIDEO_CAPTURE_FAILED, MessageBoxButtons.OK);
+                        MessageBoxEx.ShowError(Properties.Resources.ERROR_VIDEO_CAPTURE_FAILED, MessageBoxButtons.OK);
                         currentMode = Mode.NoSignal;
                         ToggleUI(currentMode);
                      }
                   }
                   else
                   {
-                     MessageBoxEx.ShowError(Resources.ERROR_VIDEO_CAPTURE_FAILED, MessageBoxButtons.OK);
+                     MessageBoxEx.ShowError(Properties.Resources.ERROR_VIDEO_CAPTURE_FAILED, MessageBoxButtons.OK);
                      currentMode = Mode.NoSignal;
                      ToggleUI(currentMode);
                   }
@@ -810,13 +811,13 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // fire during the call and switch to Playback.
             if (!videoGrabber.OpenPlayerAtTimePositions(CountDownTimerStart * TimeSpan.TicksPerMillisecond, 0, true, false))
             {
-               MessageBoxEx.ShowError(Resources.ERROR_VIDEO_CANNOT_OPEN_CAPTURED, MessageBoxButtons.OK);
+               MessageBoxEx.ShowError(Properties.Resources.ERROR_VIDEO_CANNOT_OPEN_CAPTURED, MessageBoxButtons.OK);
                DialogResult = DialogResult.Cancel;
             }
          }
          catch (Exception)
          {
-            MessageBoxEx.ShowError(Resources.ERROR_VIDEO_CANNOT_OPEN_CAPTURED, MessageBoxButtons.OK);
+            MessageBoxEx.ShowError(Properties.Resources.ERROR_VIDEO_CANNOT_OPEN_CAPTURED, MessageBoxButtons.OK);
             DialogResult = DialogResult.Cancel;
          }
       }
@@ -935,7 +936,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
          {
             // Make sure we're playing!
 
-            if (videoGrabber.PlayerState == TPlayerState.psRunning)
+            if (videoGrabber.PlayerState == TPlayerState.ps_Playing)
             {
                // Update the label clock
 
@@ -1165,7 +1166,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
                {
                   // Show the cannot save error
 
-                  MessageBoxEx.ShowError(string.Format(Resources.ERROR_VIDEO_CANNOT_SAVE_CAPTURED, savedFile), MessageBoxButtons.OK);
+                  MessageBoxEx.ShowError(string.Format(Properties.Resources.ERROR_VIDEO_CANNOT_SAVE_CAPTURED, savedFile), MessageBoxButtons.OK);
                }
             }
          }
@@ -1452,12 +1453,12 @@ namespace Zaldaren.Common.Video.Encoding.UI
                ToggleUI(currentMode);
                break;
             case Mode.CountdownToRecording:
-               MessageBoxEx.ShowError(Resources.ERROR_VIDEO_CAPTURE_FAILED, MessageBoxButtons.OK);
+               MessageBoxEx.ShowError(Properties.Resources.ERROR_VIDEO_CAPTURE_FAILED, MessageBoxButtons.OK);
                currentMode = Mode.NoSignal;
                ToggleUI(currentMode);
                break;
             case Mode.Playback:
-               MessageBoxEx.ShowError(Resources.ERROR_VIDEO_CANNOT_OPEN_CAPTURED, MessageBoxButtons.OK);
+               MessageBoxEx.ShowError(Properties.Resources.ERROR_VIDEO_CANNOT_OPEN_CAPTURED, MessageBoxButtons.OK);
                DialogResult = DialogResult.Cancel;
                break;
             case Mode.Recording:
@@ -1525,7 +1526,6 @@ namespace Zaldaren.Common.Video.Encoding.UI
          // 
          // learnMoreLabel
          // 
-         this.learnMoreLabel.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
          this.learnMoreLabel.Size = new System.Drawing.Size(153, 23);
          this.learnMoreLabel.TabIndex = 9;
          this.learnMoreLabel.Visible = true;
@@ -1837,7 +1837,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
          this.buttonExDelete.Down = false;
          this.buttonExDelete.DownColor = System.Drawing.Color.Transparent;
          this.buttonExDelete.HoverColor = System.Drawing.Color.FromArgb(((int)(((byte)(49)))), ((int)(((byte)(106)))), ((int)(((byte)(197)))));
-         this.buttonExDelete.Image = Resources.Audio_Delete_16X16;
+         this.buttonExDelete.Image = Properties.Resources.Audio_Delete_16X16;
          this.buttonExDelete.Location = new System.Drawing.Point(305, 325);
          this.buttonExDelete.Name = "buttonExDelete";
          this.buttonExDelete.ShowFocusRect = true;
@@ -1997,7 +1997,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
          this.threeStateButtonPlay.BackColor = System.Drawing.Color.Transparent;
          this.threeStateButtonPlay.Cursor = System.Windows.Forms.Cursors.Hand;
          this.threeStateButtonPlay.Down = false;
-         this.threeStateButtonPlay.Image = Resources.Play3State;
+         this.threeStateButtonPlay.Image = Properties.Resources.Play3State;
          this.threeStateButtonPlay.Image2 = null;
          this.threeStateButtonPlay.Location = new System.Drawing.Point(158, 363);
          this.threeStateButtonPlay.Name = "threeStateButtonPlay";
@@ -2015,7 +2015,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
          this.threeStateButtonStop.BackColor = System.Drawing.Color.Transparent;
          this.threeStateButtonStop.Cursor = System.Windows.Forms.Cursors.Hand;
          this.threeStateButtonStop.Down = false;
-         this.threeStateButtonStop.Image = Resources.Stop3State;
+         this.threeStateButtonStop.Image = Properties.Resources.Stop3State;
          this.threeStateButtonStop.Image2 = null;
          this.threeStateButtonStop.Location = new System.Drawing.Point(58, 315);
          this.threeStateButtonStop.Name = "threeStateButtonStop";
@@ -2033,7 +2033,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
          this.threeStateButtonRecord.BackColor = System.Drawing.Color.Transparent;
          this.threeStateButtonRecord.Cursor = System.Windows.Forms.Cursors.Hand;
          this.threeStateButtonRecord.Down = false;
-         this.threeStateButtonRecord.Image = Resources.Record3State;
+         this.threeStateButtonRecord.Image = Properties.Resources.Record3State;
          this.threeStateButtonRecord.Image2 = null;
          this.threeStateButtonRecord.Location = new System.Drawing.Point(8, 315);
          this.threeStateButtonRecord.Name = "threeStateButtonRecord";
@@ -2048,8 +2048,6 @@ namespace Zaldaren.Common.Video.Encoding.UI
          // WebCamDialog
          // 
          this.AcceptButton = null;
-         this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
          this.ClientSize = new System.Drawing.Size(335, 598);
          this.Controls.Add(this.labelRecordingTime);
          this.Controls.Add(this.linkLabelExMore);
@@ -2062,7 +2060,6 @@ namespace Zaldaren.Common.Video.Encoding.UI
          this.Controls.Add(this.panelDeviceSettings);
          this.KeyPreview = true;
          this.Name = "WebCamDialog";
-         this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
          this.Text = "Record Webcam";
          this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.WebCamDialog_KeyDown);
          // SetChildIndex(…, 0) brings each control to the front in turn, so later calls end up on
