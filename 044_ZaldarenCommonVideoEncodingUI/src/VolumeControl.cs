@@ -77,7 +77,6 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // 
             // trackbarchange
             // 
-            this.trackbarchange.DoVistaDrawing = true;
             this.trackbarchange.LargeChange = 10;
             this.trackbarchange.Location = new System.Drawing.Point(16, 32);
             this.trackbarchange.Maximum = 300;
