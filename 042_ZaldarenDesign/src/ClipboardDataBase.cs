@@ -72,6 +72,13 @@ public abstract class ClipboardDataBase :
                dataObject.GetDataPresent(ShapeClipboardData.XmlDataFormat.Name));
     }
 
+    /// <summary>
+    /// Called once the data is read back from XML.
+    /// </summary>
+    public virtual void OnDeserialization(object sender)
+    {
+    }
+
     #region Serialization
 
     public override XElement CreateXElement(IXWriter writer, XName name = null)
@@ -94,6 +101,13 @@ public abstract class ClipboardDataBase :
 
     public override void ReadXElement(XElement element, IXContext context)
     {
+        // Data read back from XML owns what it holds: the subclasses take it over once the whole
+        // element is read.
+        if (context != null)
+        {
+            context.Deserialized += (sender, _) => OnDeserialization(sender);
+        }
+
         ProjectData = new ClipboardProjectData(element.Element("clipboardProjectData"), context);
         var manifestFeatureNamesElement = element.Element(SerializationConstants.ManifestFeatureNames);
         if (manifestFeatureNamesElement != null)

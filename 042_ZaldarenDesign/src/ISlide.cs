@@ -1,3 +1,4 @@
+using Zaldaren.Model.Player;
 using System.Collections;
 using System.Drawing;
 using Zaldaren.Collections;

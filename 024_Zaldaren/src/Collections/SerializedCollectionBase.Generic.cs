@@ -60,6 +60,13 @@ namespace Zaldaren.Collections
         /// </summary>
         protected virtual bool CanAdd(T item) => true;
 
+        /// <summary>
+        /// Whether item may leave the list; one that may not stays.
+        /// </summary>
+        protected virtual bool CanRemove(T item) => true;
+
+        public override bool Remove(T item) => CanRemove(item) && base.Remove(item);
+
         protected override void AddFromWriteLock(T item)
         {
             if (CanAdd(item))
@@ -87,14 +94,6 @@ namespace Zaldaren.Collections
                 item.NotifyAdded();
             }
             base.OnInsertComplete(index, value);
-            OnInsertComplete(value);
-        }
-
-        /// <summary>
-        /// Called after an item is inserted and owned by this list.
-        /// </summary>
-        protected virtual void OnInsertComplete(T value)
-        {
         }
 
         protected override void OnRemoveComplete(int index, T value)
@@ -108,14 +107,6 @@ namespace Zaldaren.Collections
                 item.NotifyRemoved();
             }
             base.OnRemoveComplete(index, value);
-            OnRemoveComplete(value);
-        }
-
-        /// <summary>
-        /// Called after an item is removed and released by this list.
-        /// </summary>
-        protected virtual void OnRemoveComplete(T value)
-        {
         }
 
         /// <summary>
@@ -221,7 +212,7 @@ namespace Zaldaren.Collections
         /// <summary>
         /// Puts the deserialized items in the list once the whole graph is read.
         /// </summary>
-        public virtual void OnDeserialization(object sender)
+        public override void OnDeserialization(object sender)
         {
             if (serializedList == null)
             {

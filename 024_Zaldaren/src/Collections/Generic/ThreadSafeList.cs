@@ -203,11 +203,55 @@ namespace Zaldaren.Collections.Generic
         protected virtual void OnInsertComplete(int index, T value)
         {
             Inserted?.Invoke(this, new ItemEventArgs<T>(value));
+            OnInsertComplete(value);
         }
 
         protected virtual void OnRemoveComplete(int index, T value)
         {
             Removed?.Invoke(this, new ItemEventArgs<T>(value));
+            OnRemoveComplete(value);
+        }
+
+        /// <summary>
+        /// Called under the lock before an item is inserted.
+        /// </summary>
+        protected virtual void OnInsert(T value)
+        {
+        }
+
+        /// <summary>
+        /// Called after an item is inserted.
+        /// </summary>
+        protected virtual void OnInsertComplete(T value)
+        {
+        }
+
+        /// <summary>
+        /// Called under the lock before an item is removed.
+        /// </summary>
+        protected virtual void OnRemove(T value)
+        {
+        }
+
+        /// <summary>
+        /// Called after an item is removed.
+        /// </summary>
+        protected virtual void OnRemoveComplete(T value)
+        {
+        }
+
+        /// <summary>
+        /// Called under the lock before an item is moved.
+        /// </summary>
+        protected virtual void OnMove(T value)
+        {
+        }
+
+        /// <summary>
+        /// Called once the list and its items are deserialized.
+        /// </summary>
+        public virtual void OnDeserialization(object sender)
+        {
         }
 
         protected virtual void OnMoveComplete(int index, T value)
@@ -220,6 +264,7 @@ namespace Zaldaren.Collections.Generic
         /// </summary>
         protected virtual void OnInsert(int index, T value)
         {
+            OnInsert(value);
             OnChange(CollectionChangeReason.Add, value);
             List.Insert(index, value);
             OnInsertComplete(index, value);
@@ -231,6 +276,7 @@ namespace Zaldaren.Collections.Generic
         /// </summary>
         protected virtual void OnRemove(int index, T value)
         {
+            OnRemove(value);
             OnChange(CollectionChangeReason.Remove, value);
             List.RemoveAt(index);
             OnRemoveComplete(index, value);
@@ -246,6 +292,7 @@ namespace Zaldaren.Collections.Generic
             {
                 return;
             }
+            OnMove(value);
             OnChange(CollectionChangeReason.Move, value);
             List.RemoveAt(oldIndex);
             List.Insert(newIndex, value);
