@@ -16,7 +16,7 @@ namespace Zaldaren.Design
     /// and changes mark the master and its theme dirty.
     /// </summary>
     [Serializable]
-    public sealed class Layouts : HistoryCollectionBase<ILayout>, ILayouts
+    public sealed class Layouts : HistoryCollectionBase<ILayout>, ILayouts, Zaldaren.Globalization.ITranslationItemsProvider
     {
         private IMasterSlide masterslide;
 
