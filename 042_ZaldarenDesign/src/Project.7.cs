@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -9,6 +10,9 @@ using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Translation;
 using Zaldaren.Undo;
+using Zaldaren.Windows.Forms;
+using DataObject = System.Windows.Forms.DataObject;
+using IClipboard = Zaldaren.Model.IClipboard;
 
 namespace Zaldaren.Design
 {
@@ -198,6 +202,102 @@ namespace Zaldaren.Design
             {
                 cancellationToken.ThrowIfCancellationRequested();
                 yield return provider;
+            }
+        }
+
+        #endregion
+    
+        #region Clipboard
+
+        bool IClipboard.CanCut => ShapeContainer?.ActiveShapeManager is ISlideBase slide && ProjectProvider.CanCopySelectedShapes(slide);
+
+        /// <summary>
+        /// As Copy, but the shapes leave the slide; guides are not cut.
+        /// </summary>
+        void IClipboard.Cut()
+        {
+            var dataObject = new DataObject();
+            if (CanCopyTimeLayerContext())
+                CopyTimeLayerContext(dataObject, true);
+
+            if (ShapeContainer?.ActiveShapeManager is not ISlideBase slide || !ProjectProvider.CanCopySelectedShapes(slide))
+                return;
+
+            slide.Shapes.Cut(dataObject);
+        }
+
+        /// <summary>
+        /// Pasting needs a slide to paste onto: the embedded slide or the active one.
+        /// </summary>
+        bool IClipboard.CanPaste => (EmbeddedSlide ?? ShapeContainer?.ActiveShapeManager as ISlideBase) != null;
+
+        public event EventHandler ClipboardChanged
+        {
+            add { Events.AddHandler(EventClipboardChanged, value); }
+            remove { Events.RemoveHandler(EventClipboardChanged, value); }
+        }
+
+        public void NotifyClipboardChanged()
+        {
+            (Events[EventClipboardChanged] as EventHandler)?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// A guide on the clipboard goes into the guides; otherwise the clipboard's shapes are
+        /// pasted onto the slide.
+        /// </summary>
+        public void PasteTo(ISlideBase slide, PasteFormatting pasteFormatting = PasteFormatting.KeepSourceFormatting, ShapePasteSpecialOptions pasteSpecialOptions = null)
+        {
+            if (slide == null)
+                return;
+
+            if (ClipboardEx.GetDataObject()?.GetData(GuideClipboardData.XmlDataFormat.Name) is string guideXml)
+            {
+                Guides.Paste(new GuideClipboardData(guideXml).Guide);
+                return;
+            }
+
+            slide.Shapes.Paste(pasteFormatting, pasteSpecialOptions);
+        }
+
+        #endregion
+    
+        #region Features and nodes
+
+        /// <summary>
+        /// A story supports every feature; other kinds of project (quizzes) switch some off.
+        /// </summary>
+        public virtual bool Supports(ProjectFeature feature) => true;
+
+        IEnumerator System.Collections.IEnumerable.GetEnumerator() => new ProjectEnumerator(this);
+
+        System.Collections.IList IBranchList.List => Scenes.ToList();
+
+        public Guid TranslationNodeGuid => Guid;
+
+        public IEnumerable<Zaldaren.ProjectVisitor.IProjectNode> GetNodes()
+        {
+            yield return Scenes;
+        }
+
+        /// <summary>
+        /// The slides of every scene, and the masters with their layouts, take part in a resize of
+        /// the project.
+        /// </summary>
+        public void AddResizeableObjects(IResizeableService service)
+        {
+            foreach (var slide in GetAllScenes().SelectMany(scene => scene.Slides).OfType<IResizeableProvider>())
+            {
+                slide.AddResizeableObjects(service);
+            }
+
+            foreach (var master in DefaultTheme.MasterSlides)
+            {
+                (master as IResizeableProvider)?.AddResizeableObjects(service);
+                foreach (var layout in master.Layouts.OfType<IResizeableProvider>())
+                {
+                    layout.AddResizeableObjects(service);
+                }
             }
         }
 

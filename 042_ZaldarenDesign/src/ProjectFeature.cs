@@ -15,4 +15,10 @@ public enum ProjectFeature
     VariableEditing,
     PlayVideoFromTrigger,
     ShapeStates,
+    VideoEncoding,
+    ChangeSlideStartTime,
+    TextVariables,
+    Links,
+    ZaldarenQuiz3,
+    MultiAppearanceShapes,
 }
