@@ -1,3 +1,5 @@
+using ICSharpCode.SharpZipLib.Zip;
+using Zaldaren.Package;
 using IDisposable = System.IDisposable;
 using System;
 using System.Collections.Generic;

@@ -39,7 +39,8 @@ namespace  Zaldaren.Design.Shapes
 	[SerializableAttribute]
 	public sealed class ParagraphShape : 
         TimeCollectionItem,
-		IParagraphShape
+		IParagraphShape,
+		IPlayerShape
 	{
 		#region Fields
 
@@ -257,7 +258,7 @@ namespace  Zaldaren.Design.Shapes
 	        bwVectorShape stageobj = new bwVectorShape(drawingTheme)
 	        {
 	            Id = CommonUtils.GetUniqueKey(Guid.NewGuid()),
-	            AccType = eAccType.None
+	            AccType = eAccType.none
 	        };
 
 	        return stageobj;

@@ -13,7 +13,6 @@ using Zaldaren;
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Configuration;
-using Zaldaren.Design.DataModel.Shapes;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.ErrorList.Issues.Internal;
 using Zaldaren.Design.FindReplace;
@@ -174,8 +173,8 @@ namespace Zaldaren.Design.Shapes
         /// variant 2 against primary 0.
         /// </summary>
         private static bool IsExactIndexReverse(
-            IReadOnlyList<IParagraphShape> variant,
-            IReadOnlyList<IParagraphShape> primaryParagraphs)
+            System.Collections.Generic.IReadOnlyList<IParagraphShape> variant,
+            System.Collections.Generic.IReadOnlyList<IParagraphShape> primaryParagraphs)
         {
             return !variant
                 .Select(t => (ParagraphTimeLayerContext)t.TimeLayerContext)

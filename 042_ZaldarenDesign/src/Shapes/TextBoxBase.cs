@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using Zaldaren.Design.DataModel.Shapes;
 using Zaldaren.Design.ErrorList;
 using Zaldaren.Design.FindReplace;
 using Zaldaren.Drawing.Imaging;
@@ -1082,6 +1081,5 @@ namespace Zaldaren.Design.Shapes
 
         protected virtual Autofit DefaultAutofit => LegacyDefaultAutofit;
 
-        public virtual Autofit DrawAutofit => Autofit;
     }
 }

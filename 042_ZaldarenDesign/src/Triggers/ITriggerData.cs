@@ -7,16 +7,11 @@ using Zaldaren.Design.Triggers.EmphasisAnimation;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using Zaldaren.History;
-using Zaldaren.Implementation.Drawing.Primitives;
-using Zaldaren.Implementation.Globalization;
 using Zaldaren.Model;
-using Zaldaren.Model.Interactions.Scoring;
-using Zaldaren.Model.Media;
 using Zaldaren.Model.Text;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
-using Word = Zaldaren.Globalization.Word;
 
 namespace Zaldaren.Design.Triggers;
 

@@ -1,11 +1,10 @@
+using Zaldaren.Model.Player;
 namespace Zaldaren.Design.Triggers;
 
 using System;
 using System.Collections.Generic;
 using Zaldaren.Design.Properties;
 using Zaldaren.Enums;
-using Zaldaren.Model.Player;
-
 /// <summary>
 /// Turns a configuration's button and gesture flags into a NavigationState and its display label.
 /// </summary>

@@ -10,14 +10,13 @@ using Zaldaren.Configuration;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.Design.Slides;
-using Zaldaren.Design.Variables;
 using Zaldaren.Design.UI;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.VisualStyles;
+using Panel = System.Windows.Forms.Panel;
 
 namespace Zaldaren.Design.Triggers.UI
 {
@@ -39,7 +38,6 @@ namespace Zaldaren.Design.Triggers.UI
         private bool showconditions;
         private int updatecount;
         private bool up;
-        private ISound soundclip;
         private IVideoShape videoclip;
         private List<Operators> draggableControlOperators;
 

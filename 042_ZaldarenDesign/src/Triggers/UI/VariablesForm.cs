@@ -14,7 +14,6 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
-using Zaldaren.Runtime.Triggers;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Controls;
@@ -145,7 +144,7 @@ namespace Zaldaren.Design.Triggers.UI
 				}
 			}
 
-				protected override void OnLayout(LayoutEventArgs args)
+				protected override void OnLayout(System.Windows.Forms.LayoutEventArgs args)
 				{
 						base.OnLayout(args);
 

@@ -50,13 +50,13 @@ public sealed class MoonShape : DrawingShape
     /// </summary>
     public override Size DefaultSize => new(49, 97);
 
-    protected override StockImages TimeLayerIconType => StockImages.Shape_Moon;
+    protected override StockImages TimeLayerIconType => StockImages.MoonShape;
 
     public override ShapeGroup ShapeGroup => ShapeGroup.Shape;
 
-    public override string PluralTriggerDescription => Resources.TheMoons;
+    public override string PluralTriggerDescription => Properties.Resources.TheMoons;
 
-    protected override string DefaultTypeName => Resources.Moon;
+    protected override string DefaultTypeName => Properties.Resources.Moon;
 
     protected override Type LayerType => typeof(MoonShapeLayer);
 

@@ -19,6 +19,8 @@ using System.Drawing.Imaging;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using PictogramAlign = Zaldaren.Enums.PictogramAlign;
+using TextDirection = Zaldaren.Enums.TextDirection;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 using HorizontalAlignment = System.Windows.Forms.HorizontalAlignment;
 
 namespace Zaldaren.Design.Shapes.Simple.Buttons;
@@ -334,7 +336,7 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
                         {
                             x = bounds.Right - (pictogramSize + 12);
                         }
-                        else if (pictogramAlign == PictogramAlign.Before)
+                        else if (pictogramAlign == PictogramAlign.LeftText)
                         {
                             // For Before, the icon sits left of the text, so the combined block is
                             // text width + 12 px gap + icon size, centred in the bounds but never
@@ -349,7 +351,7 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
                                 x = Math.Max(bounds.Left + (bounds.Width - (maxTextWidth + 12 + pictogramSize)) / 2,
                                     bounds.Left + 12);
                             }
-                            else if (absoluteAlign == TextDirection.RotateClockwise)
+                            else if (absoluteAlign == TextDirection.Rotated90)
                             {
                                 // Only non-Top alignments move the icon here; with Top alignment
                                 // no case matches and x keeps the default bounds.Left + 12.
@@ -369,7 +371,7 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
                                         break;
                                 }
                             }
-                            else if (absoluteAlign == TextDirection.RotateCounterclockwisePreserveMargins)
+                            else if (absoluteAlign == TextDirection.Rotated270)
                             {
                                 // With Bottom alignment this branch sets nothing and x keeps the
                                 // default bounds.Left + 12.
@@ -402,7 +404,7 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
                             }
                             
                         }
-                        else if (pictogramAlign == PictogramAlign.After)
+                        else if (pictogramAlign == PictogramAlign.RightText)
                         {
                             // For After, the icon sits right of the text. x is the icon's left
                             // edge, so pictogramSize is subtracted from the right end of the
@@ -417,7 +419,7 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
                                 x = Math.Min(bounds.Right - (bounds.Width - (textWidth + 12 + pictogramSize)) / 2 - pictogramSize,
                                     bounds.Right - (pictogramSize + 12));
                             }
-                            else if (absoluteAlign == TextDirection.RotateClockwise)
+                            else if (absoluteAlign == TextDirection.Rotated90)
                             {
                                 if (userData.VerticalAlign == VerticalAlign.Bottom)
                                 {
@@ -434,7 +436,7 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
                                         bounds.Right - (pictogramSize + 12));
                                 }
                             }
-                            else if (absoluteAlign == TextDirection.RotateCounterclockwisePreserveMargins)
+                            else if (absoluteAlign == TextDirection.Rotated270)
                             {
                                 if (userData.VerticalAlign == VerticalAlign.Top)
                                 {
@@ -670,9 +672,9 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
     private static Dictionary<Guid, ButtonStyle> CreateQuickStyleToButtonStyleDictionary()
     {
         // Flat styles = ButtonStyle.Flat (7)
-        // Style1 = ButtonStyle.Square1 (1)
-        // Style2 = ButtonStyle.Square2 (2)
-        // Style3 = ButtonStyle.Imperial (3)
+        // Style1 = ButtonStyle.Style1 (1)
+        // Style2 = ButtonStyle.Style2 (2)
+        // Style3 = ButtonStyle.Style3 (3)
         return new Dictionary<Guid, ButtonStyle>
         {
             // ButtonStyle.Flat = 7
@@ -685,36 +687,36 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
             [QuickStyles.ButtonFlatAccent5] = ButtonStyle.Flat,
             [QuickStyles.ButtonFlatAccent6] = ButtonStyle.Flat,
             [QuickStyles.ButtonFlatCustom1] = ButtonStyle.Flat,
-            // ButtonStyle.Square1 = 1
-            [QuickStyles.ButtonStyle1Dark1] = ButtonStyle.Square1,
-            [QuickStyles.ButtonStyle1Light1] = ButtonStyle.Square1,
-            [QuickStyles.ButtonStyle1Accent1] = ButtonStyle.Square1,
-            [QuickStyles.ButtonStyle1Accent2] = ButtonStyle.Square1,
-            [QuickStyles.ButtonStyle1Accent3] = ButtonStyle.Square1,
-            [QuickStyles.ButtonStyle1Accent4] = ButtonStyle.Square1,
-            [QuickStyles.ButtonStyle1Accent5] = ButtonStyle.Square1,
-            [QuickStyles.ButtonStyle1Accent6] = ButtonStyle.Square1,
-            [QuickStyles.ButtonStyle1Custom1] = ButtonStyle.Square1,
-            // ButtonStyle.Square2 = 2
-            [QuickStyles.ButtonStyle2Dark1] = ButtonStyle.Square2,
-            [QuickStyles.ButtonStyle2Light1] = ButtonStyle.Square2,
-            [QuickStyles.ButtonStyle2Accent1] = ButtonStyle.Square2,
-            [QuickStyles.ButtonStyle2Accent2] = ButtonStyle.Square2,
-            [QuickStyles.ButtonStyle2Accent3] = ButtonStyle.Square2,
-            [QuickStyles.ButtonStyle2Accent4] = ButtonStyle.Square2,
-            [QuickStyles.ButtonStyle2Accent5] = ButtonStyle.Square2,
-            [QuickStyles.ButtonStyle2Accent6] = ButtonStyle.Square2,
-            [QuickStyles.ButtonStyle2Custom1] = ButtonStyle.Square2,
-            // ButtonStyle.Imperial = 3
-            [QuickStyles.ButtonStyle3Dark1] = ButtonStyle.Imperial,
-            [QuickStyles.ButtonStyle3Light1] = ButtonStyle.Imperial,
-            [QuickStyles.ButtonStyle3Accent1] = ButtonStyle.Imperial,
-            [QuickStyles.ButtonStyle3Accent2] = ButtonStyle.Imperial,
-            [QuickStyles.ButtonStyle3Accent3] = ButtonStyle.Imperial,
-            [QuickStyles.ButtonStyle3Accent4] = ButtonStyle.Imperial,
-            [QuickStyles.ButtonStyle3Accent5] = ButtonStyle.Imperial,
-            [QuickStyles.ButtonStyle3Accent6] = ButtonStyle.Imperial,
-            [QuickStyles.ButtonStyle3Custom1] = ButtonStyle.Imperial,
+            // ButtonStyle.Style1 = 1
+            [QuickStyles.ButtonStyle1Dark1] = ButtonStyle.Style1,
+            [QuickStyles.ButtonStyle1Light1] = ButtonStyle.Style1,
+            [QuickStyles.ButtonStyle1Accent1] = ButtonStyle.Style1,
+            [QuickStyles.ButtonStyle1Accent2] = ButtonStyle.Style1,
+            [QuickStyles.ButtonStyle1Accent3] = ButtonStyle.Style1,
+            [QuickStyles.ButtonStyle1Accent4] = ButtonStyle.Style1,
+            [QuickStyles.ButtonStyle1Accent5] = ButtonStyle.Style1,
+            [QuickStyles.ButtonStyle1Accent6] = ButtonStyle.Style1,
+            [QuickStyles.ButtonStyle1Custom1] = ButtonStyle.Style1,
+            // ButtonStyle.Style2 = 2
+            [QuickStyles.ButtonStyle2Dark1] = ButtonStyle.Style2,
+            [QuickStyles.ButtonStyle2Light1] = ButtonStyle.Style2,
+            [QuickStyles.ButtonStyle2Accent1] = ButtonStyle.Style2,
+            [QuickStyles.ButtonStyle2Accent2] = ButtonStyle.Style2,
+            [QuickStyles.ButtonStyle2Accent3] = ButtonStyle.Style2,
+            [QuickStyles.ButtonStyle2Accent4] = ButtonStyle.Style2,
+            [QuickStyles.ButtonStyle2Accent5] = ButtonStyle.Style2,
+            [QuickStyles.ButtonStyle2Accent6] = ButtonStyle.Style2,
+            [QuickStyles.ButtonStyle2Custom1] = ButtonStyle.Style2,
+            // ButtonStyle.Style3 = 3
+            [QuickStyles.ButtonStyle3Dark1] = ButtonStyle.Style3,
+            [QuickStyles.ButtonStyle3Light1] = ButtonStyle.Style3,
+            [QuickStyles.ButtonStyle3Accent1] = ButtonStyle.Style3,
+            [QuickStyles.ButtonStyle3Accent2] = ButtonStyle.Style3,
+            [QuickStyles.ButtonStyle3Accent3] = ButtonStyle.Style3,
+            [QuickStyles.ButtonStyle3Accent4] = ButtonStyle.Style3,
+            [QuickStyles.ButtonStyle3Accent5] = ButtonStyle.Style3,
+            [QuickStyles.ButtonStyle3Accent6] = ButtonStyle.Style3,
+            [QuickStyles.ButtonStyle3Custom1] = ButtonStyle.Style3,
             // ButtonStyle.PillFlat = 8
             [QuickStyles.PillFlatDark1] = ButtonStyle.PillFlat,
             [QuickStyles.PillFlatLight1] = ButtonStyle.PillFlat,
