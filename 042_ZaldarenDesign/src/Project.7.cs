@@ -302,5 +302,20 @@ namespace Zaldaren.Design
         }
 
         #endregion
+    
+        #region Interface views
+
+        /// <summary>
+        /// The review project id as the metadata carries it: the Guid's text, null when not set.
+        /// </summary>
+        string IProjectMetadata.LocalizationProjectId
+        {
+            get => LocalizationProjectId == Guid.Empty ? null : LocalizationProjectId.ToString();
+            set => LocalizationProjectId = Guid.TryParse(value, out var id) ? id : Guid.Empty;
+        }
+
+        Zaldaren.Player.IPlayerCache Zaldaren.Player.IPlayerContentProvider.Cache => PlayerCache;
+
+        #endregion
     }
 }

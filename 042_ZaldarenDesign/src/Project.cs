@@ -51,7 +51,6 @@ using Zaldaren.Design.UI;
 using Zaldaren.Timeline;
 using Zaldaren.Windows.Forms.Publishing;
 using Zaldaren.Windows.Forms.Spelling;
-using ReferenceResolver = Zaldaren.Runtime.Serialization.ReferenceResolver;
 using ISpellCheckerRules = Zaldaren.Windows.Forms.Spelling.ISpellCheckerRules;
 using IDocument = Zaldaren.Windows.Forms.Spelling.IDocument;
 using IClipboard = Zaldaren.Model.IClipboard;

@@ -1641,7 +1641,7 @@ public abstract partial class SlideBase
       return ProgressCounts.Zero();
     }
 
-    public virtual IEnumerable<ITranslationNode> GetNodes()
+    public virtual IEnumerable<IProjectNode> GetNodes()
     {
       yield return Shapes;
       yield return Triggers;
