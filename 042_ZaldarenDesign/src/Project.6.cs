@@ -567,6 +567,7 @@ namespace Zaldaren.Design
         public void NotifyTitleChanged()
         {
             (Events[EventTitleChanged] as EventHandler)?.Invoke(this, EventArgs.Empty);
+            File?.NotifyTitleChanged();
         }
 
         public void NotifySaving()

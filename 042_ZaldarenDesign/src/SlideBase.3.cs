@@ -14,7 +14,6 @@ using Zaldaren.Configuration;
 using Zaldaren.Design.Accessibility;
 using Zaldaren.Design.Document;
 using Zaldaren.Design.ErrorList.Issues;
-using Zaldaren.Design.Experiments;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.MotionPaths;
@@ -1863,5 +1862,63 @@ public abstract partial class SlideBase
     IEnumerable<ITranslationTextUnit> ITranslationItemsProvider.GetTranslationTextItemsForTarget(TranslationTarget target, ILanguage language)
     {
       return Shapes.OfType<ITranslationItemsProvider>().GetNestedTranslationUnits(target, language);
+    }
+
+
+
+
+    // Shows the Id, or the 1-based index when Id is 0. For example, index 2 with no Id displays as
+    // "3 Title".
+    protected virtual string GetDisplayName(string displayName)
+    {
+      return $"{(Id == 0 ? Index + 1 : Id)} {displayName}";
+    }
+
+    protected virtual string DefaultName => Resources.Properties.Resources.UntitledUpperCaseStart;
+
+    public virtual bool LosslessBackground => Appearance.FillType == (FillType)5;
+
+    protected virtual SwfGen.ImageConverter GetImageConverter()
+    {
+      return new SwfGen.ImageConverter
+      {
+        SwfSize = Size,
+        UseAlpha = false
+      };
+    }
+
+    /// <summary>
+    /// Clears the background.
+    /// </summary>
+    /// <param name="g"></param>
+    /// <param name="clientRectangle"></param>
+    /// <param name="drawPlayerBackground"></param>
+    protected virtual void ClearBackground(Graphics g, RectangleF clientRectangle, bool drawPlayerBackground)
+    {
+      if (drawPlayerBackground)
+      {
+        PlayerBackgroundPainter.PaintSlideBackground(g, clientRectangle);
+      }
+      else
+      {
+        g.Clear(Color.White);
+        g.FillRectangle(Brushes.White, clientRectangle);
+      }
+    }
+
+    /// <summary>
+    /// If true calls HardcodeThemeColors on this object
+    /// </summary>
+    protected virtual bool NeedsHardcodedColors()
+    {
+      return false;
+    }
+    /// <summary>
+    /// If true calls HardcodeThemeFonts on this object
+    /// </summary>
+
+    protected virtual bool NeedsHardcodedFonts()
+    {
+      return false;
     }
 }
