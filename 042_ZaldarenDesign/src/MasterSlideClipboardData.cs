@@ -4,6 +4,7 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Windows.Forms;
 using System;
 using System.Collections.Generic;
+using DataFormats = System.Windows.Forms.DataFormats;
 
 namespace Zaldaren.Design;
 

@@ -177,7 +177,9 @@ namespace Zaldaren.Design
 
         public void NotifyLoaded(string filename, bool isNew)
         {
-            OnLoaded(new FileEventArgs(filename, isNew));
+            var e = new FileEventArgs(filename, isNew);
+            OnLoaded(e);
+            Loaded?.Invoke(this, e);
         }
 
         protected virtual void OnLoaded(FileEventArgs e)

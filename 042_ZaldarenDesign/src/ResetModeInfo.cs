@@ -13,7 +13,7 @@ namespace Zaldaren.Design
             string result;
             switch (resetMode)
             {
-                case ResetMode.Auto: result = Properties.Resources.ResetModeAuto; break;
+                case ResetMode.Automatically: result = Properties.Resources.ResetModeAuto; break;
                 case ResetMode.Yes: result = Properties.Resources.ResetModeYes; break;
                 case ResetMode.No: result = Properties.Resources.ResetModeNo; break;
                 // Any unlisted value, including one added to the enum later, throws.

@@ -817,7 +817,7 @@ public abstract partial class SlideBase
 
     public virtual bool ShouldResumeShape(IShape shape)
     {
-      if (ResetMode == ResetMode.ResumeAlways) return true;
+      if (ResetMode == ResetMode.No) return true;
 
       if (shape.IsPartOfState && !shape.IsDefaultShape)
       {

@@ -11,7 +11,7 @@ namespace Zaldaren.Design
         public const SeekMode SeekMode = Zaldaren.Enums.SeekMode.Automatically;
         public const bool StopOtherSubSlides = true;
         public const SlideLayerPresentAs PresentAs = SlideLayerPresentAs.Layer;
-        public const ResetMode ResetMode = ResetMode.None;
+        public const ResetMode ResetMode = Zaldaren.Enums.ResetMode.Automatically;
         public const bool HideAllDuringExtendedTime = false;
 
         public static readonly Guid LabeledBy = Guid.Empty;
