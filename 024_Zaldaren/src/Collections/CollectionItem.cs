@@ -76,7 +76,7 @@ namespace Zaldaren.Collections
                     uniqueKey = null;
                     Owner?.UpdateGuid(oldGuid, value, this);
                     SetVersion(Guid.NewGuid());
-                    GuidChanged?.Invoke(this, new GuidChangedEventArgs(oldGuid, value));
+                    OnGuidChanged(new GuidChangedEventArgs(oldGuid, value));
                 }
             }
         }
@@ -167,24 +167,38 @@ namespace Zaldaren.Collections
         public void NotifyAdded()
         {
             NotifyOwnerChanged();
-            Added?.Invoke(this, EventArgs.Empty);
+            OnAdded(EventArgs.Empty);
         }
 
         public void NotifyRemoved()
         {
             NotifyOwnerChanged();
-            Removed?.Invoke(this, EventArgs.Empty);
+            OnRemoved(EventArgs.Empty);
         }
 
         public void NotifyOwnerChanging(OwnerChangeReason reason = OwnerChangeReason.Unknown)
         {
-            OwnerChanging?.Invoke(this, new OwnerChangeEventArgs(reason));
+            OnOwnerChanging(new OwnerChangeEventArgs(reason));
         }
 
         public void NotifyOwnerChanged(OwnerChangeReason reason = OwnerChangeReason.Unknown)
         {
-            OwnerChanged?.Invoke(this, new OwnerChangeEventArgs(reason));
+            OnOwnerChanged(new OwnerChangeEventArgs(reason));
         }
+
+        /// <summary>
+        /// The notifications go through these hooks, so a derived item reacts before (or instead
+        /// of) raising the event.
+        /// </summary>
+        protected virtual void OnAdded(EventArgs e) => Added?.Invoke(this, e);
+
+        protected virtual void OnRemoved(EventArgs e) => Removed?.Invoke(this, e);
+
+        protected virtual void OnGuidChanged(GuidChangedEventArgs e) => GuidChanged?.Invoke(this, e);
+
+        protected virtual void OnOwnerChanging(OwnerChangeEventArgs e) => OwnerChanging?.Invoke(this, e);
+
+        protected virtual void OnOwnerChanged(OwnerChangeEventArgs e) => OwnerChanged?.Invoke(this, e);
 
         #endregion
 
