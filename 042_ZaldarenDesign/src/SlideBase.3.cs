@@ -194,12 +194,12 @@ public abstract partial class SlideBase
 
     ISlideBase IHasRole.SlideBase => this;
 
-    public bool NameIsEmpty => string.IsNullOrEmpty(Name) || Name == DefaultName;
+    public bool NameIsEmpty => string.IsNullOrEmpty(name) || name == DefaultName;
     public bool NameIsDefault { get; }
 
     public void SetName(string name)
     {
-      Name = name;
+      this.name = name;
     }
 
     public virtual string Title
@@ -1878,9 +1878,9 @@ public abstract partial class SlideBase
 
     public virtual bool LosslessBackground => Appearance.FillType == (FillType)5;
 
-    protected virtual SwfGen.ImageConverter GetImageConverter()
+    protected virtual Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen.ImageConverter GetImageConverter()
     {
-      return new SwfGen.ImageConverter
+      return new Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen.ImageConverter
       {
         SwfSize = Size,
         UseAlpha = false
@@ -1921,4 +1921,58 @@ public abstract partial class SlideBase
     {
       return false;
     }
+
+    private string name = string.Empty;
+
+    /// <summary>
+    /// An empty stored name shows the first title text of the slide, or the default name. A name
+    /// equal to the title or the default name is stored as empty, so the shown name keeps
+    /// following the title text.
+    /// </summary>
+    public override string Name
+    {
+      get
+      {
+        if (string.IsNullOrEmpty(name))
+        {
+          string title = Title;
+          return string.IsNullOrEmpty(title) ? DefaultName : title;
+        }
+        return name;
+      }
+      set
+      {
+        if (Name != value)
+        {
+          AddHistory(nameof(Name));
+          if (value == Title || value == DefaultName)
+          {
+            value = string.Empty;
+          }
+          name = value;
+          NotifyNameChanged();
+        }
+      }
+    }
+
+    /// <summary>
+    /// The slide's top-level shapes, as timeline rows.
+    /// </summary>
+    public override IList<ITime> GetChildrenAsITime()
+    {
+      List<ITime> children = new List<ITime>();
+      if (Shapes != null)
+      {
+        foreach (var shape in Shapes)
+        {
+          if (shape.Parent == null)
+          {
+            children.Add(shape as ITime);
+          }
+        }
+      }
+      return children;
+    }
+
+    public override bool HasChildren => Shapes != null && Shapes.Count > 0;
 }

@@ -25,7 +25,7 @@ using Zaldaren.Design.Internal;
 namespace Zaldaren.Design
 {
     [Serializable]
-    public class Slides : SlideCollection<ISlide>, ISlides
+    public class Slides : SlideCollection<ISlide>, ISlides, Zaldaren.Globalization.ITranslationItemsProvider, Zaldaren.Design.Triggers.ITriggerBranching
     {
         public static class Messages
         {

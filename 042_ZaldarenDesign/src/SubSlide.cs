@@ -44,7 +44,7 @@ using Encoder = System.Drawing.Imaging.Encoder;
 namespace Zaldaren.Design;
 
 [Serializable]
-public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFactory
+public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFactory, Zaldaren.Timeline.Interfaces.Model.ITimeManager, Zaldaren.Design.Triggers.ITrigger, ISlidePage, IBranchItem
 {
     internal const string LocalName = "sldLayer";
         
@@ -1312,6 +1312,7 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
         }
         string ISlidePage.DisplayName => DisplayName;
         bool ISlidePage.CanEditName => false;
+        bool ISlidePage.IsPinned { get; set; }
 
         public bool IsFavorite { get; set; }
 

@@ -22,7 +22,7 @@ namespace Zaldaren.Design;
 /// used.
 /// </summary>
 [Serializable]
-public sealed class SubSlides : SlideCollection<ISubSlide>, ISubSlides
+public sealed class SubSlides : SlideCollection<ISubSlide>, ISubSlides, Zaldaren.Globalization.ITranslationItemsProvider, Zaldaren.Design.Triggers.ITriggerBranching
 {
     /// <summary>
     /// This counter is saved as "nextIdx" and copied with the collection. It only ever increases,
