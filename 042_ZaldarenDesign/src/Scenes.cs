@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -125,6 +126,10 @@ namespace Zaldaren.Design
 		}
 
 		IList IBranchList.List => ToList();
+
+		public void CopyTo(IScene[] array, int arrayIndex) => AsReadOnly().ToList().CopyTo(array, arrayIndex);
+
+		bool ICollection<IScene>.IsReadOnly => false;
 
 		/// <summary>
 		/// Children are disposed before the base collection, and the project reference is cleared

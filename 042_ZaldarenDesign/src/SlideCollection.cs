@@ -34,7 +34,7 @@ using CompressionOption = Zaldaren.Package.CompressionOption;
 namespace Zaldaren.Design
 {
     [Serializable]
-    public abstract class SlideCollection<T> : HistoryCollectionBase<T>, ISlideCollection<T> where T : class, ISlideBase
+    public abstract class SlideCollection<T> : HistoryCollectionBase<T>, ISlideCollection<T>, IBranchList where T : class, ISlideBase
     {
         protected abstract T CreateSlideInstance();
         protected abstract T CreateSlideInstance(XElement xelement, IXContext context);
