@@ -118,6 +118,19 @@ namespace Zaldaren.Collections
         {
         }
 
+        protected override void OnMoveComplete(int index, T value)
+        {
+            base.OnMoveComplete(index, value);
+            OnMoveComplete(value);
+        }
+
+        /// <summary>
+        /// Called after an item has moved to another place in this list.
+        /// </summary>
+        protected virtual void OnMoveComplete(T value)
+        {
+        }
+
         /// <summary>
         /// The index of the collection item with this Guid, or -1.
         /// </summary>
