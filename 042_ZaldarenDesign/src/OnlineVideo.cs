@@ -15,7 +15,7 @@ namespace Zaldaren.Design
         private readonly string embedCode;
         private readonly Size dimensions;
 
-        public VideoSourceType SourceType => VideoSourceType.WebVideo;
+        public VideoSourceType SourceType => VideoSourceType.Online;
         public string EmbedCode => embedCode;
         public string Title => Resources.Properties.Resources.WebVideo;
         public string Description => string.Empty;

@@ -13,7 +13,6 @@ using Zaldaren.Drawing;
 using Zaldaren.Drawing.Vectors;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
-using Debug = Zaldaren.Dependencies.Debug;
 using Extensions = System.Xml.Linq.Extensions;
 using System;
 using System.Collections.Generic;
