@@ -14,7 +14,6 @@ using Zaldaren.Configuration;
 using Zaldaren.Design.Accessibility;
 using Zaldaren.Design.Document;
 using Zaldaren.Design.ErrorList.Issues;
-using Zaldaren.Design.Experiments;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.MotionPaths;
@@ -195,12 +194,12 @@ public abstract partial class SlideBase
 
     ISlideBase IHasRole.SlideBase => this;
 
-    public bool NameIsEmpty => string.IsNullOrEmpty(Name) || Name == DefaultName;
+    public bool NameIsEmpty => string.IsNullOrEmpty(name) || name == DefaultName;
     public bool NameIsDefault { get; }
 
     public void SetName(string name)
     {
-      Name = name;
+      this.name = name;
     }
 
     public virtual string Title
@@ -818,7 +817,7 @@ public abstract partial class SlideBase
 
     public virtual bool ShouldResumeShape(IShape shape)
     {
-      if (ResetMode == ResetMode.ResumeAlways) return true;
+      if (ResetMode == ResetMode.No) return true;
 
       if (shape.IsPartOfState && !shape.IsDefaultShape)
       {
@@ -1641,7 +1640,7 @@ public abstract partial class SlideBase
       return ProgressCounts.Zero();
     }
 
-    public virtual IEnumerable<ITranslationNode> GetNodes()
+    public virtual IEnumerable<IProjectNode> GetNodes()
     {
       yield return Shapes;
       yield return Triggers;
@@ -1864,4 +1863,116 @@ public abstract partial class SlideBase
     {
       return Shapes.OfType<ITranslationItemsProvider>().GetNestedTranslationUnits(target, language);
     }
+
+
+
+
+    // Shows the Id, or the 1-based index when Id is 0. For example, index 2 with no Id displays as
+    // "3 Title".
+    protected virtual string GetDisplayName(string displayName)
+    {
+      return $"{(Id == 0 ? Index + 1 : Id)} {displayName}";
+    }
+
+    protected virtual string DefaultName => Resources.Properties.Resources.UntitledUpperCaseStart;
+
+    public virtual bool LosslessBackground => Appearance.FillType == (FillType)5;
+
+    protected virtual Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen.ImageConverter GetImageConverter()
+    {
+      return new Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen.ImageConverter
+      {
+        SwfSize = Size,
+        UseAlpha = false
+      };
+    }
+
+    /// <summary>
+    /// Clears the background.
+    /// </summary>
+    /// <param name="g"></param>
+    /// <param name="clientRectangle"></param>
+    /// <param name="drawPlayerBackground"></param>
+    protected virtual void ClearBackground(Graphics g, RectangleF clientRectangle, bool drawPlayerBackground)
+    {
+      if (drawPlayerBackground)
+      {
+        PlayerBackgroundPainter.PaintSlideBackground(g, clientRectangle);
+      }
+      else
+      {
+        g.Clear(Color.White);
+        g.FillRectangle(Brushes.White, clientRectangle);
+      }
+    }
+
+    /// <summary>
+    /// If true calls HardcodeThemeColors on this object
+    /// </summary>
+    protected virtual bool NeedsHardcodedColors()
+    {
+      return false;
+    }
+    /// <summary>
+    /// If true calls HardcodeThemeFonts on this object
+    /// </summary>
+
+    protected virtual bool NeedsHardcodedFonts()
+    {
+      return false;
+    }
+
+    private string name = string.Empty;
+
+    /// <summary>
+    /// An empty stored name shows the first title text of the slide, or the default name. A name
+    /// equal to the title or the default name is stored as empty, so the shown name keeps
+    /// following the title text.
+    /// </summary>
+    public override string Name
+    {
+      get
+      {
+        if (string.IsNullOrEmpty(name))
+        {
+          string title = Title;
+          return string.IsNullOrEmpty(title) ? DefaultName : title;
+        }
+        return name;
+      }
+      set
+      {
+        if (Name != value)
+        {
+          AddHistory(nameof(Name));
+          if (value == Title || value == DefaultName)
+          {
+            value = string.Empty;
+          }
+          name = value;
+          NotifyNameChanged();
+        }
+      }
+    }
+
+    /// <summary>
+    /// The slide's top-level shapes, as timeline rows.
+    /// </summary>
+    public override IList<ITime> GetChildrenAsITime()
+    {
+      List<ITime> children = new List<ITime>();
+      if (Shapes != null)
+      {
+        foreach (var shape in Shapes)
+        {
+          if (shape.Parent == null)
+          {
+            children.Add(shape as ITime);
+          }
+        }
+      }
+      return children;
+    }
+
+    public override bool HasChildren => Shapes != null && Shapes.Count > 0;
 }
