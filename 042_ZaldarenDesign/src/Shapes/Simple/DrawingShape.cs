@@ -45,7 +45,7 @@ namespace Zaldaren.Design.Shapes.Simple
             get { return false; }
         }
 
-        public override Size DefaultSize => new Size(Model.ShapeDefaults.BasicWidth, Model.ShapeDefaults.BasicHeight);
+        public override Size DefaultSize => new Size(ShapeDefaults.BasicWidth, ShapeDefaults.BasicHeight);
 
         public override ShapeGroup ShapeGroup => ShapeGroup.Shape;
 
@@ -58,8 +58,8 @@ namespace Zaldaren.Design.Shapes.Simple
         protected override IAppearance CreateDefaultShapeAppearanceInstance(object key)
         {
             var appearance = base.CreateDefaultShapeAppearanceInstance(key);
-            var quickStyles = ShapeStyles.QuickStyles.Load();
-            appearance.QuickStyle = quickStyles[ShapeStyles.QuickStyles.ColoredFillAccent1];
+            var quickStyles = QuickStyles.Load();
+            appearance.QuickStyle = quickStyles[QuickStyles.ColoredFillAccent1];
             return appearance;
         }
 
