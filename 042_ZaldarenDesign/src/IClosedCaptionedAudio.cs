@@ -1,7 +1,7 @@
 namespace Zaldaren.Design;
 
 /// <summary>
-/// A shape whose audio can carry closed captions (its own captions asset, or one per language).
+/// A sound, or a shape that plays one, that can carry closed captions.
 /// </summary>
 public interface IClosedCaptionedAudio : IClosedCaptionedMedia<IClosedCaptionedAudio>
 {

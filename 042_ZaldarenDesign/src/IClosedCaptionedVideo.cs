@@ -1,7 +1,7 @@
 namespace Zaldaren.Design;
 
 /// <summary>
-/// A shape whose video can carry closed captions (its own captions asset, or one per language).
+/// A video, or a shape that plays one, that can carry closed captions.
 /// </summary>
 public interface IClosedCaptionedVideo : IClosedCaptionedMedia<IClosedCaptionedVideo>
 {

@@ -8,31 +8,15 @@ using System.Linq;
 using System.Windows.Forms;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.Design.Animations;
-using Zaldaren.Design.Assets;
-using Zaldaren.Design.Managers.Resources;
-using Zaldaren.Design.Resources;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.Shapes.Buttons;
 using Zaldaren.Design.Shapes.Controls.Dials;
 using Zaldaren.Design.Shapes.MotionPaths;
-using Zaldaren.Design.Shapes.Players;
-using Zaldaren.Design.Shapes.Quizzes;
-using Zaldaren.Design.Shapes.Quizzes.Model;
-using Zaldaren.Design.Shapes.Quizzes.ResponseConditions;
-using Zaldaren.Design.Strings;
-using Zaldaren.Design.Web.JsonResponse;
 using Zaldaren.Drawing;
-using Zaldaren.Encoding;
-using Zaldaren.Gesture;
-using Zaldaren.Model.Player;
 using Zaldaren.Model.Text;
 using Zaldaren.Resources;
-using Zaldaren.Themes;
-using Zaldaren.Themes.TableOfContents;
 using Zaldaren.Timeline.Interfaces.Model;
-using Zaldaren.Web.Helpers;
 using Zaldaren.Windows.Forms.Metro;
-using Formbox = Zaldaren.Windows.Forms.Formbox;
+using Zaldaren.Model.Player;
 
 namespace Zaldaren.Design.Triggers.UI
 {

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Zaldaren;
 using Zaldaren.Collections.Generic;
-using Zaldaren.Data;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.Design;
 using Zaldaren.Design.Characters;
@@ -19,23 +18,16 @@ using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.Video;
-using Zaldaren.Design.Video.Models;
-using Zaldaren.Design.Video.Players;
-using Zaldaren.Design.Web;
 using Zaldaren.Model;
-using Zaldaren.Model.Characters;
-using Zaldaren.Model.Media.Items;
 using Zaldaren.Model.Text;
-using Zaldaren.Model.Web;
 using Zaldaren.Text;
-using Zaldaren.ThreeSixty.Facade.Factory;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
-using Zaldaren.Ui;
 using Zaldaren.Undo;
 using Zaldaren.Web;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
+using ComboBox = System.Windows.Forms.ComboBox;
 
 namespace Zaldaren.Design.Triggers.UI
 {

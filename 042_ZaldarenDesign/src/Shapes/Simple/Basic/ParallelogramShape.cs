@@ -47,13 +47,13 @@ public sealed class ParallelogramShape : DrawingShape
 
     public override Size DefaultSize => new(130, 100);
 
-    protected override StockImages TimeLayerIconType => StockImages.Shape_Parallelogram;
+    protected override StockImages TimeLayerIconType => StockImages.ParallelogramShape;
 
     public override ShapeGroup ShapeGroup => ShapeGroup.Shape;
 
-    public override string PluralTriggerDescription => Resources.TheParallelograms;
+    public override string PluralTriggerDescription => Properties.Resources.TheParallelograms;
 
-    protected override string DefaultTypeName => Resources.Parallelogram;
+    protected override string DefaultTypeName => Properties.Resources.Parallelogram;
 
     protected override Type LayerType => typeof(ParallelogramShapeLayer);
 

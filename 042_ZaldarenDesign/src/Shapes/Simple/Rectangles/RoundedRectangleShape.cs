@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using System.Xml.Linq;
-using Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Rectangles;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
@@ -59,7 +58,7 @@ public class RoundedRectangleShape : DrawingShape, INeedChangeShapeReset
     {
     }
 
-    protected override StockImages TimeLayerIconType => StockImages.RectangleIcon;
+    protected override StockImages TimeLayerIconType => StockImages.RoundedRectangleShape;
 
     public override ShapeGroup ShapeGroup => ShapeGroup.Rectangle;
 
