@@ -23,7 +23,8 @@ namespace Zaldaren.Design.Shapes;
 [Serializable]
 public sealed class MarkerPicture :
     Picture,
-    IMarkerPicture
+    IMarkerPicture,
+    IAssetReferenceDataSource
 {
     /// <summary>
     /// Element name used when the picture is written to or read from XML.

@@ -18,7 +18,7 @@ using Zaldaren.Windows.Forms.Spelling;
 namespace Zaldaren.Design.Shapes;
 
 [Serializable]
-public sealed class MarkerTextBox : TextBox, IMarkerTextBox, ISupportsSearching
+public sealed class MarkerTextBox : TextBox, IMarkerTextBox, ISupportsSearching, ITranslationTextUnit, ITextFormatter
 {
     /// <summary>
     /// Serialized element name. Changing it breaks loading of files that were already saved.

@@ -12,7 +12,7 @@ using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design.Shapes;
 
 [Serializable]
-public sealed class MarkerVideo : Controls.Video, IMarkerVideo
+public sealed class MarkerVideo : Controls.Video, IMarkerVideo, IAssetReferenceDataSource
 {
     /// <summary>
     /// Serialized element name. Changing it breaks loading of files that were already saved.

@@ -13,7 +13,7 @@ namespace Zaldaren.Design.Shapes.Controls
 {
   /// <summary>This class represents a text box that supports some drop down options</summary>
   [Serializable]
-  public class LabeledDropDown : TextBox, ILabeledDropDownShape
+  public class LabeledDropDown : TextBox, ILabeledDropDownShape, IChoice
   {
     public const string LocalName = "labelDrDwn";
     /// <summary>Gets the type of the element for serialization of declarative state.</summary>
