@@ -38,7 +38,7 @@ namespace Zaldaren.Design.Shapes.Controls;
 /// flag is stored beyond the base list data.
 /// </summary>
 [Serializable]
-public class ComboBox : ListControl, IComboBoxShape
+public class ComboBox : ListControl, IComboBoxShape, IChoice
 {
     /// <summary>
     /// Element name used when saving to XML; ComboBoxMatching hides it with its own name, so each

@@ -37,7 +37,7 @@ namespace Zaldaren.Design.Shapes.Controls;
 /// shown as part of a labeled drop-down parent.
 /// </summary>
 [Serializable]
-public sealed class ComboBoxMatching : ComboBox, IComboBoxMatchingShape, IGenericTextBlockClient
+public sealed class ComboBoxMatching : ComboBox, IComboBoxMatchingShape, IGenericTextBlockClient, IChoice
 {
     public new const string LocalName = "comboMatch";
 
