@@ -41,7 +41,7 @@ namespace Zaldaren.Design.Triggers.UI
         private IVideoShape videoclip;
         private List<Operators> draggableControlOperators;
 
-        private IContainer components;
+        private System.ComponentModel.IContainer components;
         private MetroLabel labelAction;
         private MetroComboBox comboBoxAction;
         private MetroLabel labelActionObject;
