@@ -17,5 +17,15 @@ public abstract class UndoableObject : IUndoRedoObject
 
     public virtual string UndoActionName => null;
 
-    public virtual bool CanRegisterUndo => true;
+    private bool canRegisterUndo = true;
+
+    /// <summary>
+    /// True unless switched off; an owner switches off the undo registration of the parts it
+    /// holds while it is changed as a whole.
+    /// </summary>
+    public virtual bool CanRegisterUndo
+    {
+        get => canRegisterUndo;
+        set => canRegisterUndo = value;
+    }
 }

@@ -67,6 +67,18 @@ namespace Zaldaren.DataModel.Triggers
         [Schema("moveG"), NotRequired]
         public GuidValue MoveShapeGuid { get; set; } = TriggerDataModel.Defaults.Other.MoveShapeGuid;
 
+        /// <summary>
+        /// The name given to the trigger in the triggers panel.
+        /// </summary>
+        [Schema("triggerName"), NotRequired]
+        public StringValue TriggerName { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The shape that the SetFocus action moves the focus to.
+        /// </summary>
+        [Schema("setFocusG"), NotRequired]
+        public GuidValue SetFocusShapeGuid { get; set; } = System.Guid.Empty;
+
         [Schema("motionPathG"), NotRequired]
         public GuidValue MotionPathGuid { get; set; } = TriggerDataModel.Defaults.Other.MotionPathGuid;
 

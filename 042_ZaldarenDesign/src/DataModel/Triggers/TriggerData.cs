@@ -6,8 +6,10 @@ using Zaldaren.Design.Animations;
 using Zaldaren.Design.Localization;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Globalization;
+using Zaldaren.Globalization.HumanTranslationReview;
 using Zaldaren.History;
 using Zaldaren.Model;
+using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
 using Zaldaren.Undo;
@@ -27,7 +29,7 @@ namespace Zaldaren.Design.DataModel.Triggers
 {
     [Serializable]
     [XmlRoot("triggerdata")]
-    public sealed class TriggerData : ModelItem<TriggerDataModel>, IModelCompositeElementProvider, ITriggerData, IHistoryData, ITranslationUnit, IIdentifierOwner
+    public sealed class TriggerData : ModelItem<TriggerDataModel>, IModelCompositeElementProvider, ITriggerData, IHistoryData, ITranslationUnit, IIdentifierOwner, ITranslationNode, IWordTranslationUnit
     {
         private static class SerializationConstants
         {
@@ -1320,10 +1322,86 @@ namespace Zaldaren.Design.DataModel.Triggers
             }
         }
 
+        #region ITriggerData members of this version
+
+        /// <summary>
+        /// The name given to the trigger in the triggers panel; empty when none was given.
+        /// </summary>
+        public string TriggerName
+        {
+            get => Model.OtherData.TriggerName;
+            set => this.RegisterUndo(() => Model.OtherData.TriggerName, value);
+        }
+
+        /// <summary>
+        /// A trigger offers its panel name once one has been given.
+        /// </summary>
+        public bool SupportsTriggerName => !string.IsNullOrEmpty(TriggerName);
+
+        /// <summary>
+        /// The shape that the SetFocus action moves the focus to.
+        /// </summary>
+        public Guid SetFocusShapeGuid
+        {
+            get => Model.OtherData.SetFocusShapeGuid;
+            set => this.RegisterUndo(() => Model.OtherData.SetFocusShapeGuid, value);
+        }
+
+        /// <summary>
+        /// The model keeps one VariableValue1 for all languages, so every language reads it.
+        /// </summary>
+        public string GetVariableValue1ForLanguage(ILanguage language) => VariableValue1;
+
+        // The interface names this version's enums (024's Zaldaren.Enums); the model keeps 025's,
+        // which have the same members and values.
+        Zaldaren.Enums.ActionSubType ITriggerData.ActionSubType
+        {
+            get => (Zaldaren.Enums.ActionSubType)ActionSubType;
+            set => ActionSubType = (ActionSubType)value;
+        }
+
+        Zaldaren.Enums.NavigationDirection ITriggerData.NavigationIntent
+        {
+            get => (Zaldaren.Enums.NavigationDirection)NavigationIntent;
+            set => NavigationIntent = (NavigationDirection)value;
+        }
+
+        Zaldaren.Enums.NavigationState ITriggerData.NavigationState
+        {
+            get => (Zaldaren.Enums.NavigationState)NavigationState;
+            set => NavigationState = (NavigationState)value;
+        }
+
+        Zaldaren.Enums.StateOperators ITriggerData.SetStateOperator
+        {
+            get => (Zaldaren.Enums.StateOperators)SetStateOperator;
+            set => SetStateOperator = (StateOperators)value;
+        }
+
+        Zaldaren.Enums.TriggerWizardInclude ITriggerData.StateInclude
+        {
+            get => (Zaldaren.Enums.TriggerWizardInclude)StateInclude;
+            set => StateInclude = (TriggerWizardInclude)value;
+        }
+
+        Zaldaren.Enums.TriggerWizardAreNot ITriggerData.StatesAreNot
+        {
+            get => (Zaldaren.Enums.TriggerWizardAreNot)StatesAreNot;
+            set => StatesAreNot = (TriggerWizardAreNot)value;
+        }
+
+        Zaldaren.Enums.Operators ITriggerData.VariableOperator
+        {
+            get => (Zaldaren.Enums.Operators)VariableOperator;
+            set => VariableOperator = (Operators)value;
+        }
+
+        #endregion
+
         /// <summary>
         /// This unit has no child nodes.
         /// </summary>
-        IEnumerable<ITranslationNode> ITranslationNode.GetNodes()
+        IEnumerable<IProjectNode> IProjectNode.GetNodes()
         {
             yield break;
         }
@@ -1334,8 +1412,16 @@ namespace Zaldaren.Design.DataModel.Triggers
         /// </summary>
         Guid ITranslationNode.TranslationNodeGuid => Trigger.Guid;
 
-        string ITranslationUnit.ParentId => this.Trigger.ITrigger.RootSlide.GetParentId();
-        string ITranslationUnit.Id
+        /// <summary>
+        /// Found under the slide that holds the owning trigger, by this unit's id.
+        /// </summary>
+        TranslationsPath ITranslationUnitIdentity.Path =>
+            Localization.TranslationsPathFactory.Create(PlayerObjectType.TriggerData, Localization.TranslationUnitHelper.GetSlideForTrigger(Trigger.ITrigger), ((ITranslationUnitIdentity)this).Id);
+
+        public IEnumerable<string> GroupIds => [((ITranslationUnitIdentity)this).Path.JumpToContextId];
+
+        string ITranslationUnitIdentity.ParentId => Localization.TranslationUnitHelper.GetParentId(this.Trigger.ITrigger.RootSlide);
+        string ITranslationUnitIdentity.Id
         {
             get
             {
@@ -1348,20 +1434,20 @@ namespace Zaldaren.Design.DataModel.Triggers
         /// The only translatable text is VariableValue1, the value a set-variable action assigns.
         /// Every source and target form maps to it.
         /// </summary>
-        string ITranslationUnit.SourceRtf => VariableValue1;
-        string ITranslationUnit.SourceDocument => VariableValue1;
-        string ITranslationUnit.FlattenedSourceDocument => VariableValue1;
-        string ITranslationUnit.SourceText => VariableValue1;
-        string ITranslationUnit.TargetRtf { set => VariableValue1 = value; }
-        string ITranslationUnit.TargetDocument { set => VariableValue1 = value; }
-        string ITranslationUnit.TargetText { set => VariableValue1 = value; }
+        string IWordTranslationUnit.SourceRtf => VariableValue1;
+        public string SourceDocument => VariableValue1;
+        public string FlattenedSourceDocument => VariableValue1;
+        public string SourceText => VariableValue1;
+        string IWordTranslationUnit.TargetRtf { set => VariableValue1 = value; }
+        string IXliffTranslationUnit.TargetDocument { set => VariableValue1 = value; }
+        string IXliffTranslationUnit.TargetText { set => VariableValue1 = value; }
 
-        string ITranslationUnit.ParentDisplayName => Trigger.ITrigger.DisplayName;
+        string IWordTranslationUnit.ParentDisplayName => Trigger.ITrigger.DisplayName;
 
         /// <summary>
         /// Includes the variable's name when VariableGuid resolves, and an empty suffix otherwise.
         /// </summary>
-        string ITranslationUnit.DisplayName
+        string ITranslationUnitIdentity.DisplayName
         {
             get
             {
@@ -1374,33 +1460,33 @@ namespace Zaldaren.Design.DataModel.Triggers
         /// <summary>
         /// The unit is never marked for translation, in general or for any culture.
         /// </summary>
-        bool ITranslationUnit.ShouldBeTranslated => false;
+        bool ITranslationUnitIdentity.ShouldBeTranslated => false;
         public TranslationMetaData MetaData { get; } = null;
 
-        bool ITranslationUnit.ShouldBeTranslatedForCulture(CultureInfo cultureInfo, string sourceCheckSum) => false;
+        public bool ShouldBeTranslatedForCulture(CultureInfo cultureInfo, string sourceCheckSum) => false;
 
-        IList<WordHyperLink> ITranslationUnit.GetWordHyperlinks()
+        IList<WordHyperLink> IWordTranslationUnit.GetWordHyperlinks()
         {
             return new List<WordHyperLink>();
         }
 
-        TranslationUnitLoadResult ITranslationUnit.LoadResult { get; set; }
+        TranslationUnitLoadResult IXliffTranslationUnit.LoadResult { get; set; }
 
-        void ITranslationUnit.FixHyperLinks(IList<WordHyperLink> hyperlinks)
+        void IWordTranslationUnit.FixHyperLinks(IList<WordHyperLink> hyperlinks)
         {
         }
 
-        void ITranslationUnit.SetTargetRtfForCulture(CultureInfo cultureInfo, string value, string sourceCheckSum)
-        {
-            SetLocalizedText(cultureInfo, value);
-        }
-
-        void ITranslationUnit.SetTargetDocumentForCulture(CultureInfo cultureInfo, string value, string sourceCheckSum)
+        public void SetTargetRtfForCulture(CultureInfo cultureInfo, string value, string sourceCheckSum)
         {
             SetLocalizedText(cultureInfo, value);
         }
 
-        void ITranslationUnit.SetTargetTextForCulture(CultureInfo cultureInfo, string value, string sourceCheckSum)
+        public void SetTargetDocumentForCulture(CultureInfo cultureInfo, string value, string sourceCheckSum)
+        {
+            SetLocalizedText(cultureInfo, value);
+        }
+
+        public void SetTargetTextForCulture(CultureInfo cultureInfo, string value, string sourceCheckSum)
         {
             SetLocalizedText(cultureInfo, value);
         }
