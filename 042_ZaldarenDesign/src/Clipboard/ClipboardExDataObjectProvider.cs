@@ -18,4 +18,20 @@ internal sealed class ClipboardExDataObjectProvider : IClipboardDataObjectProvid
         // Returned as is, with no format check. Callers must handle a null result.
         return ClipboardEx.GetDataObject();
     }
+
+    /// <summary>
+    /// True only when the factory gives a value; a null value or a thrown exception gives false.
+    /// </summary>
+    public bool TryGetFormatData<T>(IDataObject dataObject, string formatName, System.Func<IDataObject, T> dataFactory, out T data, bool reportFailure = true)
+    {
+        try
+        {
+            data = dataFactory(dataObject);
+        }
+        catch (System.Exception)
+        {
+            data = default;
+        }
+        return data is not null;
+    }
 }
