@@ -1,3 +1,7 @@
+using ICSharpCode.SharpZipLib.Zip;
+using Zaldaren.Package;
+using Zaldaren.Translation;
+using Zaldaren.Enums;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,3 +1,5 @@
+using System;
+using Zaldaren.Enums;
 using System.Drawing;
 using System.Xml.Linq;
 using Zaldaren.Runtime.Serialization;

@@ -1,13 +1,15 @@
 using System;
 using System.Runtime.Serialization;
+using System.Xml.Linq;
 using Zaldaren.Collections;
 using Zaldaren.Model;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.History;
 
 /// <summary>
 /// A list item that takes part in undo: it saves and restores its state as its serialized object
-/// data (the model-backed items use <see cref="Zaldaren.DataModel.History.HistoryCollectionItem{TModel}"/>).
+/// data.
 /// </summary>
 [Serializable]
 public abstract class HistoryCollectionItem : CollectionItem, IHistoryData
@@ -16,8 +18,31 @@ public abstract class HistoryCollectionItem : CollectionItem, IHistoryData
     {
     }
 
-    protected HistoryCollectionItem(SerializationInfo info, StreamingContext context) : base(info, context)
+    /// <summary>
+    /// A copy takes the other item's Guid; Clone gives it a new one unless PreserveGuid is true.
+    /// </summary>
+    protected HistoryCollectionItem(HistoryCollectionItem other, CopyOptions copyOptions)
     {
+        Guid = other.Guid;
+    }
+
+    protected HistoryCollectionItem(XElement xelement, IXContext context)
+    {
+        ReadXElement(xelement, context);
+    }
+
+    protected HistoryCollectionItem(SerializationInfo info, StreamingContext context)
+        : base(info, context)
+    {
+    }
+
+    protected void AddSimpleHistory(string actionName)
+    {
+        // A null undo manager means nothing is recorded; the group is closed at the end of scope.
+        using var undoGroup = UndoManager?.BeginUndoGrouping(actionName);
+        if (undoGroup == null) return;
+
+        undoGroup.Add(new SimpleHistoryData(this));
     }
 
     /// <summary>
@@ -39,7 +64,8 @@ public abstract class HistoryCollectionItem : CollectionItem, IHistoryData
     {
         if (state == null) throw new ArgumentNullException(nameof(state));
 
-        // As in the model-backed items: the state rides in the streaming context.
+        // The state travels in the streaming context so restore code can tell this call from file
+        // deserialization.
         SetObjectData(state.Info, new StreamingContext(StreamingContextStates.Other, state));
     }
 }

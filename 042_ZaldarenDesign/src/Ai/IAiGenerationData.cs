@@ -1,7 +1,8 @@
 namespace Zaldaren.Design.Ai;
 
 /// <summary>
-/// Generation settings of content made by the AI service.
+/// Generation data of content made by the AI services (images, speech, sound effects, alt text,
+/// avatars ...).
 /// </summary>
 public interface IAiGenerationData : IGenerationData
 {

@@ -243,6 +243,24 @@ namespace Zaldaren.Design.Properties {
             }
         }
         
+        public static string NoSymbol {
+            get {
+                return ResourceManager.GetString("NoSymbol", resourceCulture);
+            }
+        }
+        
+        public static string NotchedRightArrow {
+            get {
+                return ResourceManager.GetString("NotchedRightArrow", resourceCulture);
+            }
+        }
+        
+        public static string NotEqual {
+            get {
+                return ResourceManager.GetString("NotEqual", resourceCulture);
+            }
+        }
+        
         public static string TheNotEquals {
             get {
                 return ResourceManager.GetString("TheNotEquals", resourceCulture);

@@ -67,13 +67,13 @@ public sealed class NoSymbolShape : DrawingShape
     }
 
 
-    protected override StockImages TimeLayerIconType => StockImages.Shape_NoSymbol;
+    protected override StockImages TimeLayerIconType => StockImages.NoSymbolShape;
 
     public override ShapeGroup ShapeGroup => ShapeGroup.Shape;
 
-    public override string PluralTriggerDescription => Resources.TheNoSymbols;
+    public override string PluralTriggerDescription => Properties.Resources.TheNoSymbols;
 
-    protected override string DefaultTypeName => Resources.NoSymbol;
+    protected override string DefaultTypeName => Properties.Resources.NoSymbol;
 
     protected override Type LayerType => typeof(NoSymbolShapeLayer);
 

@@ -57,11 +57,11 @@ public class OvalShape : DrawingShape
     {
         IMargins margins = base.GetMargins(bounds);
 
-        if (MarginCalculationType == MarginCalculationType.Ellipse)
+        if (MarginCalculationType == MarginCalculationType.Renderer)
         {
             margins = Renderer.GetMargins(bounds, margins);
         }
-        else if (HorizontalAlign == HorizontalAlign.Center && VerticalAlign == VerticalAlign.Center)
+        else if (HorizontalAlign == HorizontalAlign.Center && VerticalAlign == VerticalAlign.Middle)
         {
             // Returns early so the base margins are discarded only in the centered case.
             return Margins.Empty;
@@ -70,15 +70,15 @@ public class OvalShape : DrawingShape
         return margins;
     }
 
-    protected override StockImages TimeLayerIconType => StockImages.Shape_Oval;
+    protected override StockImages TimeLayerIconType => StockImages.OvalShape;
 
     protected override Type LayerType => typeof(OvalShapeLayer);
 
     public override ShapeRendererType ShapeRendererType => ShapeRendererType.Oval;
 
-    public override string PluralTriggerDescription => Resources.TheOvals;
+    public override string PluralTriggerDescription => Properties.Resources.TheOvals;
 
-    protected override string DefaultTypeName => Resources.Oval;
+    protected override string DefaultTypeName => Properties.Resources.Oval;
 }
 
 /// <summary>
