@@ -16,6 +16,7 @@ using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.VisualStyles;
+using IContainer = System.ComponentModel.IContainer;
 using Panel = System.Windows.Forms.Panel;
 
 namespace Zaldaren.Design.Triggers.UI
