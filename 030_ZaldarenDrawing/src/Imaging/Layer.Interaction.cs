@@ -39,6 +39,21 @@ namespace Zaldaren.Drawing.Imaging
 
         public float Bottom => Location.Bottom;
 
+        public float Top => Location.Top;
+
+        public float Left => Location.Left;
+
+        public float Right => Location.Right;
+
+        public float Width => Location.Width;
+
+        public float Height => Location.Height;
+
+        /// <summary>
+        /// Whether the layer is shown; a hidden layer keeps its place in the layers.
+        /// </summary>
+        public virtual bool Visible { get; set; } = true;
+
         public bool Selected { get; private set; }
 
         public bool IsHover { get; internal set; }
