@@ -10,7 +10,6 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Globalization;
 using Zaldaren.History;
 using Zaldaren.Model.Text;
-using Zaldaren.Model.Triggers.Actions;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
@@ -22,7 +21,7 @@ using Zaldaren.Windows.Forms;
 namespace Zaldaren.Design.Triggers;
 
 [Serializable]
-public sealed class Variables : HistoryCollectionBase<IVariable>, IVariables
+public sealed class Variables : HistoryCollectionBase<IVariable>, IVariables, ITranslationItemsProvider
 {
     public const string ClosedCaptionsVariableName = "Player.DisplayCaptions";
     private readonly string ClosedCaptionsVariablePropertyPath = PlayerUtils.BuildPath("_playerVars", "displayCaptions");

@@ -1,22 +1,12 @@
 using Zaldaren.Design.Accessibility.ColorContrast;
-using Zaldaren.Design.AccessibleObjects;
-using Zaldaren.Design.Opc;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Shapes.Simple.Buttons;
-using Zaldaren.Design.Shapes.Simple.TextBoxes;
-using Zaldaren.Design.Shapes.Simple.TextBoxes.Word;
-using Zaldaren.Design.Shapes.Simple.TextBoxes.Word.Paragraph.Run;
-using Zaldaren.Design.Shapes.Simple.TextBoxes.Word.Table;
 using Zaldaren.Design.TabOrder;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Drawing.Paths;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
-using Zaldaren.Model.Diagnostics;
-using Zaldaren.Model.ObjectItems;
-using Zaldaren.Presentation;
 using Zaldaren.Text;
 using System;
 using System.Collections.Generic;
@@ -24,6 +14,8 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Linq;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
+using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
 
 namespace Zaldaren.Design.Accessibility.Checkers
 {
@@ -1736,7 +1728,7 @@ namespace Zaldaren.Design.Accessibility.Checkers
         /// <param name="candidates">The candidate shapes to filter.</param>
         /// <param name="foregroundAnchor">The foreground anchor point to test against shape bounds, if available.</param>
         /// <returns>The candidates containing the anchor, or all candidates when there is no anchor.</returns>
-        private static IReadOnlyList<IShape> FilterCandidatesByAnchor(
+        private static System.Collections.Generic.IReadOnlyList<IShape> FilterCandidatesByAnchor(
             IEnumerable<IShape> candidates,
             PointF? foregroundAnchor)
         {

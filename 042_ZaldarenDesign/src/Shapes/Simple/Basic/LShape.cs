@@ -45,15 +45,15 @@ public sealed class LShape : FrameBaseShape
     }
 
 
-    protected override StockImages TimeLayerIconType => StockImages.Shape_L;
+    protected override StockImages TimeLayerIconType => StockImages.LShape;
 
     protected override Type LayerType => typeof(LShapeLayer);
 
     public override ShapeRendererType ShapeRendererType => ShapeRendererType.L;
 
-    public override string PluralTriggerDescription => Resources.TheLShapes;
+    public override string PluralTriggerDescription => Properties.Resources.TheLShapes;
 
-    protected override string DefaultTypeName => Resources.LShape;
+    protected override string DefaultTypeName => Properties.Resources.LShape;
 }
 
 /// <summary>
