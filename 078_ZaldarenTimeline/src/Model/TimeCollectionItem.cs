@@ -31,7 +31,7 @@ namespace Zaldaren.Timeline.Model;
 using Resources = Zaldaren.Timeline.Properties.Resources;
 
 [Serializable()]
-public abstract class TimeCollectionItem : TimeManagerCollectionItem, ITimeCollectionItem
+public abstract class TimeCollectionItem : TimeManagerCollectionItem, ITimeCollectionItem, ITime
 {
 
     int height = 29;

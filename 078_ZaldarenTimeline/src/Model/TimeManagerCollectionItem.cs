@@ -13,7 +13,6 @@ using System.Xml.Linq;
 using Zaldaren.Runtime;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.View;
-using Zaldaren.Timeline.View.Drawing;
 using Zaldaren.Timeline.View.Layers;
 using Zaldaren.Translation;
 using Zaldaren.Undo;
@@ -21,7 +20,7 @@ using Zaldaren.Undo;
 namespace Zaldaren.Timeline.Model
 {
     [Serializable()]
-    public abstract class TimeManagerCollectionItem : HistoryCollectionItem, ITimeManagerCollectionItem
+    public abstract class TimeManagerCollectionItem : HistoryCollectionItem, ITimeManagerCollectionItem, ITimeManager
     {
         #region Nested Types
 

@@ -5,7 +5,6 @@ using Zaldaren.History;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;
-using Zaldaren.Timeline.ViewModel;
 using Zaldaren.Translation;
 using Microsoft.Extensions.Logging;
 using System;

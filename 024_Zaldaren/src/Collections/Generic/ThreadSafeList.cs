@@ -296,6 +296,14 @@ namespace Zaldaren.Collections.Generic
                 OnRemoveComplete(i, items[i]);
             }
             OnChangeComplete(CollectionChangeReason.Clear, default);
+            OnClearComplete();
+        }
+
+        /// <summary>
+        /// Called under the lock once every item has been removed.
+        /// </summary>
+        protected virtual void OnClearComplete()
+        {
         }
 
         /// <summary>

@@ -6,7 +6,6 @@ using Zaldaren.Collections;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Model;
-using Zaldaren.Reflection;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Text;
 using Zaldaren.Timeline.Model;

@@ -51,6 +51,6 @@ namespace Zaldaren.Timeline.Model.Collections
         /// A read-only sorted view, so callers can read it in order without sorting the collection
         /// in place.
         /// </summary>
-        IReadOnlyList<ITimeLayerContext> AsReadOnlySorted();
+        System.Collections.Generic.IReadOnlyList<ITimeLayerContext> AsReadOnlySorted();
     }
 }

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using Zaldaren.Threading;
 
 namespace Zaldaren.Design.Publish.ThreeSixty.Model;
 

@@ -19,6 +19,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Publishing;
 using Autofac;
 using SerilogTracing;
+using Zaldaren.Threading;
 
 internal sealed class ReviewPublisher
 {
