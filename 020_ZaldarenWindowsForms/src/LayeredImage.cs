@@ -16,6 +16,19 @@ namespace Zaldaren.Windows.Forms
     /// </summary>
     public class LayeredImage : ScrollableControl, IImageContext
     {
+        /// <summary>
+        /// Where the selected layers move with the keyboard; Bottom orders layers by their place
+        /// from the start.
+        /// </summary>
+        public enum MoveDirection
+        {
+            Up,
+            Down,
+            Left,
+            Right,
+            Bottom
+        }
+
         private readonly Layers layers;
         private readonly ToolTip tooltip = new ToolTip();
         private Layer hoverLayer;

@@ -1,3 +1,5 @@
+using Zaldaren.Design.Publish.Player;
+
 namespace Zaldaren.Design.Publish;
 
 internal static class RestartResumeInfo

@@ -1,5 +1,5 @@
 using System.Collections;
-using Zaldaren.Windows.Forms.LayeredImage;
+using static Zaldaren.Windows.Forms.LayeredImage;
 
 namespace Zaldaren.Timeline.View;
 

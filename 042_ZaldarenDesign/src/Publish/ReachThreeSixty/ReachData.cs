@@ -2,6 +2,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using System;
 using System.Collections.Generic;
+using Zaldaren.Design.ReachThreeSixty;
 
 namespace Zaldaren.Design.Publish.ReachThreeSixty;
 
