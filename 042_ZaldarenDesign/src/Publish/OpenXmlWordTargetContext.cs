@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms.Publishing;
+using JetBrains.Annotations;
 namespace Zaldaren.Design.Publish;
 
 public class OpenXmlWordTargetContext : TargetContext

@@ -3,6 +3,7 @@ using System.Drawing;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Player;
+using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Publish;
 

@@ -2,15 +2,11 @@ using System.ComponentModel;
 
 using Zaldaren.Design.Localization.Internal.UI;
 using Zaldaren.Design.Publish.ReachThreeSixty;
-using Zaldaren.Design.Metadata;
-using Zaldaren.Design.Scorm;
 using Zaldaren.Runtime;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.Publishing;
-using Zaldaren.Windows.Forms.Projects;
-using Zaldaren.Windows.Forms.Translations;
 using Zaldaren.Xml;
 
 using Publishing = Zaldaren.Windows.Forms.Publishing;

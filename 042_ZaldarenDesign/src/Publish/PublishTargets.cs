@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using Zaldaren.Configuration;
 using Zaldaren.Drawing;
-using Zaldaren.Exceptions;
 using Zaldaren.Model;
 using Zaldaren.Player;
 using Zaldaren.ThreeSixty.Model;

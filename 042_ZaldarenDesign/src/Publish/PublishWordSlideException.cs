@@ -1,6 +1,5 @@
 using System;
 
-using Zaldaren.Exceptions;
 
 namespace Zaldaren.Design.Publish
 {

@@ -18,6 +18,7 @@ namespace Zaldaren.Design.Publish
     using Zaldaren.Windows.Forms;
     using Zaldaren.Wpf;
     using Zaldaren.Wpf.View;
+using ICommand = System.Windows.Input.ICommand;
 
     using ZaldarenWpfLoadingAnimation = Zaldaren.Wpf.LoadingAnimation;
 

@@ -1,5 +1,4 @@
 using System;
-using Zaldaren.Design.Scripting;
 using Zaldaren.Design.Shapes;
 
 namespace Zaldaren.Design.ThreeDMedia;

@@ -1,7 +1,6 @@
 using Zaldaren.Model;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Timeline.Interfaces.Model;
-using Zaldaren.Timeline.Interfaces.Presentation;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Timeline.Properties;
 using Zaldaren.Timeline.View.Layers;

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Windows.Forms;
 using Zaldaren.Design.Controls;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -8,7 +8,6 @@ using Zaldaren.BackgroundJobs;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Enums;
 using Zaldaren.Model;
-using Zaldaren.Nuke.Extensions;
 using Microsoft.VisualStudio.Threading;
 
 namespace Zaldaren.Design.Publish.Precache;

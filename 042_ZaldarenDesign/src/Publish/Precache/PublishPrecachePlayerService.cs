@@ -15,6 +15,7 @@ using CharacterRange = Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen.Character
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using FontStyle = System.Drawing.FontStyle;
 
 namespace Zaldaren.Design.Publish.Precache;
 
@@ -125,7 +126,7 @@ internal sealed class PublishPrecachePlayerService(
 
     public bwWindow GetWindow(string windowId) => throw new NotSupportedException();
 
-    public bwWindow AddWindow(string id, string linkId, int width, int height, eAlign align = eAlign.Middle, eVAlign vAlign = eVAlign.Middle, eAlignTo alignTo = eAlignTo.Stage) => throw new NotSupportedException();
+    public bwWindow AddWindow(string id, string linkId, int width, int height, eAlign align = eAlign.left, eVAlign vAlign = eVAlign.top, eAlignTo alignTo = eAlignTo.content) => throw new NotSupportedException();
 
     public bwVariable AddVariable(string slideId, string name, eVarType type, string value, bool resume = true) => throw new NotSupportedException();
 

@@ -2,8 +2,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Runtime;
 using System.Xml.Linq;
-using Zaldaren.Design.Video.Encoding.VideoEncodeEventArgs;
-using Zaldaren.Design.Video.MediaInputs;
 using Zaldaren.Design.Video.Publish;
 using Zaldaren.Design.Video.Publish.Encoding;
 using Zaldaren.Globalization.Translation;

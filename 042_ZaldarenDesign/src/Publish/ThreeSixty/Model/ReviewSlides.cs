@@ -1,5 +1,6 @@
 using System.Collections;
 using Zaldaren.Player;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.ThreeSixty.Model;
 

@@ -13,7 +13,6 @@ using Zaldaren.Globalization;
 using Zaldaren.History;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Design.Serialization;
 using Zaldaren.Drawing;
 using Zaldaren.Translation;
 using Microsoft.Extensions.Logging;
