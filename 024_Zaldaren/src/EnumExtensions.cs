@@ -65,7 +65,9 @@ public static class EnumExtensions
     public static string StringValue(this Enum value)
     {
         var field = value.GetType().GetField(value.ToString());
-        return field?.GetCustomAttribute<Zaldaren.Globalization.StringValueAttribute>()?.Value ?? value.ToString();
+        return field?.GetCustomAttribute<Zaldaren.Globalization.StringValueAttribute>()?.Value
+            ?? field?.GetCustomAttribute<Zaldaren.Attributes.StringValueAttribute>()?.Value
+            ?? value.ToString();
     }
 
     /// <summary>

@@ -49,12 +49,12 @@ namespace Zaldaren.Design.Publish.ThreeSixty.Model
         /// Returns the language codes (with per-stack unread counts) that have change
         /// requests unapplied relative to <paramref name="lastApplied"/>.
         /// </summary>
-        Task<System.Collections.Generic.List<(string Culture, int UnreadCount)>> LocalesWithPendingChangesAsync(string sourceProjectId, System.Collections.Generic.Dictionary<string, System.DateTime> lastApplied, CancellationToken cancellationToken);
+        Task<System.Collections.Generic.List<(string Locale, int PendingChanges)>> LocalesWithPendingChangesAsync(string sourceProjectId, System.Collections.Generic.Dictionary<string, System.DateTime> lastApplied, CancellationToken cancellationToken);
         /// <summary>
         /// Turns stack responses into language and unread-count pairs, as the pending-changes query
         /// does.
         /// </summary>
-        System.Collections.Generic.List<(string Culture, int UnreadCount)> MapResponseToLocalesWithPendingChanges(ReviewStackItemResponseArgs[] stacks);
+        System.Collections.Generic.List<(string Locale, int PendingChanges)> MapResponseToLocalesWithPendingChanges(ReviewStackItemResponseArgs[] stacks);
         /// <summary>
         /// Reports back the change request ids that were written into the project.
         /// </summary>

@@ -2,6 +2,7 @@ using System.Drawing;
 using Zaldaren.Design.Publish.ThreeSixty.ViewModel;
 using Zaldaren.Windows.Forms.ViewModel;
 using System.Threading;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Publish.ThreeSixty.View;
 

@@ -10,6 +10,8 @@ using HtmlAgilityPack;
 
 namespace Zaldaren.Design.ThreeSixtyDegreeMedia.Model.Text.Translation;
 
+using Document = Zaldaren.Text.Xml.Document;
+
 /// <summary>
 /// Converts a marker text element between its stored HTML and an editor document, then pushes edits
 /// back to the parent marker.

@@ -1,10 +1,11 @@
 using System.Linq;
 using Zaldaren.Text;
 using Zaldaren.Text.Xml;
-using Document = Zaldaren.Text.Xml.Document;
 using Span = Zaldaren.Text.Xml.Span;
 
 namespace Zaldaren.Design.ThreeSixtyDegreeMedia.Model.Text.Translation;
+
+using Document = Zaldaren.Text.Xml.Document;
 
 /// <summary>
 /// Horrible hack to enable bold be default for titles.
