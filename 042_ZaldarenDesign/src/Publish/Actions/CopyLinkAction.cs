@@ -3,6 +3,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Publishing;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.Design.Publish.Actions;
 

@@ -12,7 +12,7 @@ public class EmailAction : FilePublishAction
     [DefaultValue("")]
     public string Body { get; set; } = string.Empty;
 
-    public override IconType IconType => IconType.FontAwesomeEnvelope;
+    public override IconType IconType => IconType.Email;
 
     /// <summary>
     /// Has no effect when executed.
