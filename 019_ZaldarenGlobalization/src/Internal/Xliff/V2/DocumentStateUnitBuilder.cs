@@ -10,6 +10,8 @@ using Localization.Xliff.OM.Core;
 
 namespace Zaldaren.Globalization.Internal.Xliff.V2
 {
+    using Segment = global::Localization.Xliff.OM.Core.Segment;
+
     /// <summary>
     /// Builds an XLIFF 2.0 unit from a serialized document state, turning each Block into a
     /// spanning code and keeping Span styles and other elements as original data.

@@ -3,6 +3,8 @@ using Localization.Xliff.OM.Core;
 
 namespace Zaldaren.Globalization.Internal.Xliff.V2
 {
+    using Segment = global::Localization.Xliff.OM.Core.Segment;
+
     /// <summary>
     /// Builds a single-segment XLIFF 2.0 unit holding plain source text, with resegmentation turned
     /// off so the one segment maps back to one translation unit.

@@ -13,13 +13,15 @@ using Localization.Xliff.OM.Core;
 
 namespace Zaldaren.Globalization.Internal.Xliff.V2
 {
+    using Segment = global::Localization.Xliff.OM.Core.Segment;
+
     internal static class UnitParser
     {
         /// <summary>
         /// Turns a unit's target back into the project's text form, chosen by the unit type written
         /// on export; type matching ignores case.
         /// </summary>
-        public static string Parse(Unit unit, Localization.Xliff.OM.Core.Target target)
+        public static string Parse(Unit unit, global::Localization.Xliff.OM.Core.Target target)
         {
             // Duplicate original data ids make ToDictionary throw.
             IReadOnlyDictionary<string, string> originalDataById = unit.OriginalData == null 
@@ -70,7 +72,7 @@ namespace Zaldaren.Globalization.Internal.Xliff.V2
                             : string.Empty));
         }
 
-        private static string ParseDocumentState(Localization.Xliff.OM.Core.Target target,
+        private static string ParseDocumentState(global::Localization.Xliff.OM.Core.Target target,
             IReadOnlyDictionary<string, string> originalDataById)
         {
             var document = new XDocument(

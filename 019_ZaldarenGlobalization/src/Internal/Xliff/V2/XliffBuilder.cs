@@ -16,9 +16,6 @@ using Zaldaren.Threading.Tasks;
 using Localization.Xliff.OM;
 using Localization.Xliff.OM.Core;
 using Localization.Xliff.OM.Exceptions;
-using Localization.Xliff.OM.Modules.ChangeTracking;
-using Localization.Xliff.OM.Modules.Core;
-using Localization.Xliff.OM.Modules.Size;
 using Localization.Xliff.OM.Serialization;
 
 using Microsoft.Extensions.Logging;
@@ -27,6 +24,8 @@ using Range = Zaldaren.Text.Range;
 
 namespace Zaldaren.Globalization.Internal.Xliff.V2
 {
+    using Segment = global::Localization.Xliff.OM.Core.Segment;
+
     /// <summary>
     /// Reads and writes XLIFF 2.0 files through the XLIFF object model.
     /// </summary>
@@ -172,7 +171,7 @@ namespace Zaldaren.Globalization.Internal.Xliff.V2
 
             // The file id is the project name without extension, encoded as an NMTOKEN so
             // characters such as spaces are valid in the id.
-            var file = new Localization.Xliff.OM.Core.File(XmlConvert.EncodeNmToken(Path.GetFileNameWithoutExtension(projectName))) { CanResegment = false };
+            var file = new global::Localization.Xliff.OM.Core.File(XmlConvert.EncodeNmToken(Path.GetFileNameWithoutExtension(projectName))) { CanResegment = false };
 
             var translationUnitsArray = translationUnits.ToList();
             for (var i = 0; i < translationUnitsArray.Count; i++)
@@ -238,7 +237,7 @@ namespace Zaldaren.Globalization.Internal.Xliff.V2
             return sourceDocument.Files[0].Containers.OfType<Unit>();
         }
 
-        private static Localization.Xliff.OM.Core.Target? GetTargetResource(Unit unit)
+        private static global::Localization.Xliff.OM.Core.Target? GetTargetResource(Unit unit)
         {
             var resource = unit.Resources;
             // Only the first segment's target is used, which matches the single segment each
