@@ -10,12 +10,14 @@ using Zaldaren.Globalization.HumanTranslationReview;
 using Zaldaren.Globalization.Internal;
 using Zaldaren.Translation;
 using XliffBuilder12 = Zaldaren.Globalization.Internal.Xliff.V1_2.XliffBuilder;
+using XliffBuilder20 = Zaldaren.Globalization.Internal.Xliff.V2.XliffBuilder;
 
 namespace Zaldaren.Tests.Globalization
 {
     public class XliffTests : IDisposable
     {
         private static readonly XNamespace Ns = "urn:oasis:names:tc:xliff:document:1.2";
+        private static readonly XNamespace Ns20 = "urn:oasis:names:tc:xliff:document:2.0";
         private readonly string fileName = Path.Combine(Path.GetTempPath(), "xliff-test-" + Guid.NewGuid().ToString("N") + ".xlf");
 
         public void Dispose()
@@ -52,6 +54,49 @@ namespace Zaldaren.Tests.Globalization
                 unit.Add(target);
             }
             document.Save(fileName);
+
+            var loader = new Loader();
+            var result = builder.ReadAndApply("project", fileName, loader, new[] { title, body });
+
+            Assert.True(result.Applied);
+            Assert.Equal("de-DE", result.TargetLanguageCode);
+            Assert.Empty(loader.Errors);
+            Assert.Equal("Willkommen", title.TargetText);
+            var spans = XDocument.Parse(body.TargetDocument).Descendants("Span").ToArray();
+            Assert.Equal(new[] { "Hallo ", "Welt" }, spans.Select(s => (string)s.Attribute("Text")));
+            Assert.Equal("True", (string)spans[0].Element("Style").Attribute("FontIsBold"));
+        }
+
+        [Fact]
+        public void Xliff20ExportIsReadBackWithTheTranslatedEditApplied()
+        {
+            var title = new TextUnit { Id = "title", SourceText = "Welcome", TranslationUnitFormat = TranslationUnitFormat.None };
+            var body = new TextUnit
+            {
+                Id = "body",
+                TranslationUnitFormat = TranslationUnitFormat.Document,
+                SourceDocument = "<Document><Content><Block><Span Text=\"Hello \"><Style FontIsBold=\"True\" /></Span><Span Text=\"world\" /></Block></Content></Document>"
+            };
+            var builder = new XliffBuilder20(null);
+
+            Assert.True(builder.Save(fileName, "My Course.story", new CultureInfo("en-US"), new[] { title, body }, null, out long charCount));
+            Assert.Equal("Welcome".Length, charCount);
+            Assert.Equal("en-US", builder.GetSourceLanguage(fileName));
+
+            // The translator's edit: the target language set, each source copied into a target, its text replaced.
+            var document = XDocument.Load(fileName, LoadOptions.PreserveWhitespace);
+            Assert.Equal("2.0", (string)document.Root.Attribute("version"));
+            document.Root.SetAttributeValue("trgLang", "de-DE");
+            foreach (var segment in document.Descendants(Ns20 + "segment"))
+            {
+                var target = new XElement(segment.Element(Ns20 + "source")) { Name = Ns20 + "target" };
+                foreach (var text in target.DescendantNodes().OfType<XText>())
+                {
+                    text.Value = text.Value.Replace("Welcome", "Willkommen").Replace("Hello ", "Hallo ").Replace("world", "Welt");
+                }
+                segment.Add(target);
+            }
+            document.Save(fileName, SaveOptions.DisableFormatting);
 
             var loader = new Loader();
             var result = builder.ReadAndApply("project", fileName, loader, new[] { title, body });
