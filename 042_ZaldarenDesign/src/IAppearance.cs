@@ -72,9 +72,9 @@ public interface IAppearance : IAssetUser, IAssetConsumer, IHistoryData, ISerial
     IBackgroundStyle BackgroundStyle { get; set; }
     ThemeColorScheme ColorScheme { get; }
     /// <summary>
-    /// With no value stored, the override reads as Accent1.
+    /// With no value stored, the override reads as Default (no override).
     /// </summary>
-    [DefaultValue(ThemeColorScheme.Accent1)]
+    [DefaultValue(ThemeColorScheme.Default)]
     public ThemeColorScheme ColorSchemeOverride { get; set; }
 
     IAppearance AdornmentAppearance { get; set; }
