@@ -358,6 +358,12 @@ namespace Zaldaren.Design
         #region Publishing
 
         /// <summary>
+        /// The player id of a named part of this shape, built as the shape's other player names
+        /// are: its unique key, an underscore and the name.
+        /// </summary>
+        public virtual string GetId(string name) => string.IsNullOrEmpty(name) ? UniqueKey : UniqueKey + "_" + name;
+
+        /// <summary>
         /// The player shapes that this shape publishes: the shape itself.
         /// </summary>
         public virtual List<IPlayerShape> GetPlayerShapes(IPlayerService service)

@@ -1975,4 +1975,16 @@ public abstract partial class SlideBase
     }
 
     public override bool HasChildren => Shapes != null && Shapes.Count > 0;
+
+    /// <summary>
+    /// After a copy each top-level shape rebuilds what the copy left out (its children rebuild
+    /// through their parent).
+    /// </summary>
+    public virtual void UpdateAfterCopy()
+    {
+      foreach (var shape in Shapes.Where(shape => shape.Parent == null).OfType<IRequireUpdatesAfterCopy>())
+      {
+        shape.UpdateAfterCopy();
+      }
+    }
 }
