@@ -11,5 +11,6 @@ public enum SettingsGroup
     Privacy,
     Advanced,
     Updates,
-    Developer
+    Developer,
+    Workspace
 }

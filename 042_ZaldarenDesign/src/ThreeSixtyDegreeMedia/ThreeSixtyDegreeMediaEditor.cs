@@ -39,6 +39,7 @@ using Zaldaren.Design.TextToSpeech;
 using Zaldaren.Design.Triggers;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
+using TextRange = Zaldaren.Design.ThreeSixtyDegreeMedia.Model.Text.TextRange;
 using PanelMedia = Zaldaren.Design.ThreeSixtyDegreeMedia.Model.MarkerMessageDataPanelMedia;
 using PanelMediaType = Zaldaren.Design.ThreeSixtyDegreeMedia.Model.MarkerMessageDataPanelMediaType;
 

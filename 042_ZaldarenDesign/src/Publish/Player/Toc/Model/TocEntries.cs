@@ -18,7 +18,7 @@ namespace Zaldaren.Design.Publish.Player.Toc.Model;
 /// </summary>
 [Serializable]
 public sealed class TocEntries
-    : HistoryCollectionBase<ITocEntry>, ITocEntries
+    : HistoryCollectionBase<ITocEntry>, ITocEntries, ICloneable
 {
     private bool allowDuplicates;
     private ITableOfContents toc;
