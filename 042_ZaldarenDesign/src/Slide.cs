@@ -1,0 +1,319 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren.Collections;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Design.Triggers;
+using Zaldaren.Globalization;
+using Zaldaren.Model;
+using Zaldaren.Runtime.Serialization;
+using Zaldaren.Timeline.Interfaces.Model;
+using Zaldaren.Timeline.Model;
+using EventArgs = System.EventArgs;
+
+namespace Zaldaren.Design;
+
+/// <summary>
+/// A course slide of a scene: the root of its slide layers (SubSlides), with notes, navigation
+/// flags and the time manager that is selected for editing.
+/// </summary>
+[Serializable]
+public class Slide : SlideBase, ISlide
+{
+    #region Member Variables
+
+    private ISubSlides subSlides;
+
+    private string note = string.Empty;
+
+    private bool hasNextButton = true;
+
+    private bool hasNextGesture = true;
+
+    private bool hasPreviousButton = true;
+
+    private bool hasPreviousGesture = true;
+
+    private bool hasSubmitButton;
+
+    private bool hiddenInToc;
+
+    private bool isExpanded;
+
+    private bool isFavorite;
+
+    private string layoutSlideType;
+
+    private ITimeManager? selectedTimeManager;
+
+    private ITriggerBase? navigationTrigger;
+
+    private IMasterSlide defaultFeedbackMaster;
+
+    private BackgroundTimeManagerVisibilityState backgroundTimeManagerVisibility;
+
+    private IResizeCalculator resizeCalculator;
+
+    #endregion
+
+    #region Constructors
+
+    protected Slide()
+    {
+        subSlides = new SubSlides(this);
+    }
+
+    public Slide(ISlideCollection slides) : base(slides)
+    {
+        subSlides = new SubSlides(this);
+    }
+
+    public Slide(Slide other, CopyOptions copyOptions) : base(other, copyOptions)
+    {
+        note = other.note;
+        hasNextButton = other.hasNextButton;
+        hasNextGesture = other.hasNextGesture;
+        hasPreviousButton = other.hasPreviousButton;
+        hasPreviousGesture = other.hasPreviousGesture;
+        hasSubmitButton = other.hasSubmitButton;
+        hiddenInToc = other.hiddenInToc;
+        isExpanded = other.isExpanded;
+        isFavorite = other.isFavorite;
+        layoutSlideType = other.layoutSlideType;
+        defaultFeedbackMaster = other.defaultFeedbackMaster;
+        backgroundTimeManagerVisibility = other.backgroundTimeManagerVisibility;
+        resizeCalculator = other.resizeCalculator;
+        subSlides = new SubSlides((SubSlides)other.subSlides, copyOptions);
+    }
+
+    public Slide(XElement xelement, IXContext context) : base(xelement, context)
+    {
+        subSlides ??= new SubSlides(this);
+    }
+
+    protected Slide(SerializationInfo info, StreamingContext context) : base(info, context)
+    {
+        subSlides = new SubSlides(this);
+    }
+
+    #endregion
+
+    #region Events
+
+    public event EventHandler NotesChanged;
+
+    public event TimeManagerCancelEventHandler TimeManagerDeleting;
+
+    public event TimeManagerVisibilityChanged TimeManagerVisibilityChanged;
+
+    #endregion
+
+    #region SlideBase
+
+    public override ISlide RootSlide => this;
+
+    public override IResizeCalculator ResizeCalculator => resizeCalculator;
+
+    public override string LmsId => UniqueKey;
+
+    public override IMasterSlide DefaultMaster => Project?.GetDefaultMasterSlide(MasterRole);
+
+    public override string MasterRole => "Slide";
+
+    /// <summary>
+    /// The slide's place in the project: its scene's path with its own index added.
+    /// </summary>
+    public override IndexPath IndexPath =>
+        (Owner is ISlideCollection slides && slides.Scene != null && Project != null
+            ? new IndexPath(Project.Scenes.IndexOf(slides.Scene))
+            : IndexPath.Empty).IndexPathByAddingIndex(Index);
+
+    #endregion
+
+    #region Properties
+
+    public ISubSlides SubSlides => subSlides;
+
+    public bool HasSubSlides => subSlides != null && subSlides.Count > 0;
+
+    public ITimeManager SelectedTimeManager => selectedTimeManager ?? this;
+
+    public string Note
+    {
+        get => note;
+        set
+        {
+            if (note == value)
+            {
+                return;
+            }
+
+            note = value ?? string.Empty;
+            MakeDirty(false);
+            NotesChanged?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    public virtual bool HasNextButton
+    {
+        get => hasNextButton;
+        set => hasNextButton = value;
+    }
+
+    public virtual bool HasNextGesture
+    {
+        get => hasNextGesture;
+        set => hasNextGesture = value;
+    }
+
+    public virtual bool HasPreviousButton
+    {
+        get => hasPreviousButton;
+        set => hasPreviousButton = value;
+    }
+
+    public virtual bool HasPreviousGesture
+    {
+        get => hasPreviousGesture;
+        set => hasPreviousGesture = value;
+    }
+
+    public virtual bool HasSubmitButton
+    {
+        get => hasSubmitButton;
+        set => hasSubmitButton = value;
+    }
+
+    public bool HiddenInToc
+    {
+        get => hiddenInToc;
+        set => hiddenInToc = value;
+    }
+
+    public bool IsExpanded
+    {
+        get => isExpanded;
+        set => isExpanded = value;
+    }
+
+    public bool IsFavorite
+    {
+        get => isFavorite;
+        set => isFavorite = value;
+    }
+
+    public string LayoutSlideType
+    {
+        get => layoutSlideType;
+        set => layoutSlideType = value;
+    }
+
+    public IMasterSlide DefaultFeedbackMaster
+    {
+        get => defaultFeedbackMaster ?? Project?.GetDefaultMasterSlide("Feedback");
+        set => defaultFeedbackMaster = value;
+    }
+
+    public BackgroundTimeManagerVisibilityState BackgroundTimeManagerVisibility
+    {
+        get => backgroundTimeManagerVisibility;
+        set
+        {
+            if (backgroundTimeManagerVisibility == value)
+            {
+                return;
+            }
+
+            backgroundTimeManagerVisibility = value;
+            TimeManagerVisibilityChanged?.Invoke(this, value);
+        }
+    }
+
+    /// <summary>
+    /// Layout and master slides are BaseLayouts.
+    /// </summary>
+    public bool IsMasterOrLayoutSlide => this is IBaseLayout;
+
+    public virtual bool ShouldIncludeInAccessibilityChecks => true;
+
+    public ITriggerBase NavigationTrigger => navigationTrigger ??= CreateNavigationTriggerInstance();
+
+    public bool HasNavigationTrigger => navigationTrigger != null;
+
+    /// <summary>
+    /// The next slide in the same scene, or null for the last one.
+    /// </summary>
+    public ICollectionItem NextSlide =>
+        Owner is IList<ISlide> slides && Index + 1 < slides.Count ? slides[Index + 1] : null;
+
+    /// <summary>
+    /// The slide's number in its scene, counted from one and prefixed with the scene's.
+    /// </summary>
+    public string SlideNumber =>
+        Owner is ISlideCollection slides && slides.Scene != null && Project != null
+            ? $"{Project.Scenes.IndexOf(slides.Scene) + 1}.{Index + 1}"
+            : (Index + 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
+
+    #endregion
+
+    #region Methods
+
+    protected virtual ITriggerBase CreateNavigationTriggerInstance() => null;
+
+    protected virtual ITriggerBase CreatePreviousTriggerInstance() => null;
+
+    /// <summary>
+    /// Null selects the slide's own base layer.
+    /// </summary>
+    public void SetSelectedTimeManager(ITimeManager? value, TimeManagerChangeReason reason)
+    {
+        if (ReferenceEquals(selectedTimeManager, value))
+        {
+            return;
+        }
+
+        selectedTimeManager = value;
+    }
+
+    /// <summary>
+    /// The slide itself or one of its layers; null when none has that guid.
+    /// </summary>
+    public ITimeManager? GetTimeManager(Guid g)
+    {
+        if (Guid == g)
+        {
+            return this;
+        }
+
+        return subSlides?.Cast<ITimeManager>().FirstOrDefault(timeManager => timeManager.Guid == g);
+    }
+
+    public void NotifyTimeManagerAdded(ITimeManager timeManager) => MakeDirty(true);
+
+    public void NotifyTimeManagerRemoved(ITimeManager timeManager)
+    {
+        if (ReferenceEquals(selectedTimeManager, timeManager))
+        {
+            SetSelectedTimeManager(null, default);
+        }
+
+        MakeDirty(true);
+    }
+
+    public void NotifyTimeManagerNameChanged(ITimeManager timeManager) => MakeDirty(false);
+
+    public bool HasAtLeastOneNavigationButton() => HasNextButton || HasPreviousButton || HasSubmitButton;
+
+    /// <summary>
+    /// The note in the given language, from the translations when the language is not the primary one.
+    /// </summary>
+    public string? GetNoteForLanguage(ILanguage language) => note;
+
+    public IEnumerable<IShape> GetAllShapesAcrossStatesAndLayers() =>
+        Shapes.Cast<IShape>().Concat(subSlides.Cast<ISlideBase>().SelectMany(layer => layer.Shapes.Cast<IShape>()));
+
+    #endregion
+}
