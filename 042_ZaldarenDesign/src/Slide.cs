@@ -7,11 +7,14 @@ using System.Xml.Linq;
 using Zaldaren.Collections;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
+using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
+using Zaldaren.Timeline.Events;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
+using Zaldaren.Translation;
 using EventArgs = System.EventArgs;
 
 namespace Zaldaren.Design;
@@ -57,6 +60,12 @@ public class Slide : SlideBase, ISlide
 
     private IResizeCalculator resizeCalculator;
 
+    private bool hidden;
+
+    private bool locked;
+
+    private bool selected;
+
     #endregion
 
     #region Constructors
@@ -86,6 +95,8 @@ public class Slide : SlideBase, ISlide
         defaultFeedbackMaster = other.defaultFeedbackMaster;
         backgroundTimeManagerVisibility = other.backgroundTimeManagerVisibility;
         resizeCalculator = other.resizeCalculator;
+        hidden = other.hidden;
+        locked = other.locked;
         subSlides = new SubSlides((SubSlides)other.subSlides, copyOptions);
     }
 
@@ -131,9 +142,57 @@ public class Slide : SlideBase, ISlide
             ? new IndexPath(Project.Scenes.IndexOf(slides.Scene))
             : IndexPath.Empty).IndexPathByAddingIndex(Index);
 
+    public override ITimeManagerController TimeManagerController => this as ITimeManagerController;
+
+    public override bool Selected => selected;
+
+    public override void Select(ulong reason) => selected = true;
+
+    public override void Deselect(ulong reason) => selected = false;
+
+    public override bool Hidden
+    {
+        get => hidden;
+        set
+        {
+            if (hidden != value)
+            {
+                hidden = value;
+                MakeDirty(false);
+            }
+        }
+    }
+
+    public override bool Locked
+    {
+        get => locked;
+        set
+        {
+            if (locked != value)
+            {
+                locked = value;
+                MakeDirty(false);
+            }
+        }
+    }
+
     #endregion
 
     #region Properties
+
+    ISlideBase IAssetReferenceDataSource.Slide => this;
+
+    /// <summary>
+    /// The scene whose slide collection holds this slide.
+    /// </summary>
+    public IScene Scene => (Owner as ISlideCollection)?.Scene;
+
+    /// <summary>
+    /// Shapes are edited on the selected layer, or on the slide's base layer when none is.
+    /// </summary>
+    public IShapeManager ActiveShapeManager => SelectedTimeManager as IShapeManager ?? this;
+
+    public Size ThumbnailSize => DefaultThumbnailSize;
 
     public ISubSlides SubSlides => subSlides;
 
@@ -307,10 +366,17 @@ public class Slide : SlideBase, ISlide
 
     public bool HasAtLeastOneNavigationButton() => HasNextButton || HasPreviousButton || HasSubmitButton;
 
-    /// <summary>
-    /// The note in the given language, from the translations when the language is not the primary one.
-    /// </summary>
     public string? GetNoteForLanguage(ILanguage language) => note;
+
+    public string GetNameForLanguage(ILanguage language) => DisplayNameForLanguage(language);
+
+    public string GetTitleForLanguage(ILanguage language) => DisplayNameForLanguage(language);
+
+    public void CopySubSlides(IEnumerable<ITimeManager> timeManagers) =>
+        subSlides.Copy(timeManagers.OfType<ISubSlide>().ToArray());
+
+    public void DuplicateSubSlides(IEnumerable<ITimeManager> timeManagers) =>
+        subSlides.Duplicate(timeManagers.OfType<ISubSlide>().ToArray());
 
     public IEnumerable<IShape> GetAllShapesAcrossStatesAndLayers() =>
         Shapes.Cast<IShape>().Concat(subSlides.Cast<ISlideBase>().SelectMany(layer => layer.Shapes.Cast<IShape>()));
