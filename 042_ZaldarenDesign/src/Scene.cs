@@ -1,0 +1,388 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.ComponentModel;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Threading;
+using System.Xml.Linq;
+using Zaldaren.Collections;
+using Zaldaren.Design.ErrorList.Issues;
+using Zaldaren.Design.Triggers;
+using Zaldaren.History;
+using Zaldaren.Model;
+using Zaldaren.Player;
+using Zaldaren.Runtime.Serialization;
+using Zaldaren.Translation;
+
+namespace Zaldaren.Design;
+
+/// <summary>
+/// A scene of the project: its slides, its child scenes and the slide it starts with.
+/// </summary>
+[Serializable]
+public class Scene : HistoryCollectionItem, IScene
+{
+    #region Member Variables
+
+    private string name = string.Empty;
+
+    private string description = string.Empty;
+
+    private ISlides slides;
+
+    private IScenes scenes;
+
+    private ISlide primary;
+
+    private bool hidden;
+
+    private int slidePasteCount;
+
+    #endregion
+
+    #region Constructors
+
+    public Scene()
+    {
+        slides = new Slides(this);
+    }
+
+    public Scene(Scene other, CopyOptions copyOptions) : base(other, copyOptions)
+    {
+        name = other.name;
+        description = other.description;
+        hidden = other.hidden;
+        slides = new Slides((Slides)other.slides, copyOptions) { Scene = this };
+        scenes = other.scenes;
+        primary = other.primary == null ? null : slides.ElementAtOrDefault(other.slides.IndexOf(other.primary));
+    }
+
+    public Scene(XElement xelement, IXContext context) : base(xelement, context)
+    {
+        slides ??= new Slides(this);
+    }
+
+    protected Scene(SerializationInfo info, StreamingContext context) : base(info, context)
+    {
+        slides = new Slides(this);
+    }
+
+    #endregion
+
+    public event PropertyChangedEventHandler PropertyChanged;
+
+    #region Properties
+
+    public string Name
+    {
+        get => name;
+        set
+        {
+            if (name == value)
+            {
+                return;
+            }
+
+            name = value ?? string.Empty;
+            MakeDirty(false);
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Name)));
+        }
+    }
+
+    public string Id => UniqueKey;
+
+    public IScenes Scenes
+    {
+        get => scenes;
+        set => scenes = value;
+    }
+
+    public ISlides Slides => slides;
+
+    public bool NameIsEmpty => string.IsNullOrEmpty(name);
+
+    public string Description
+    {
+        get => description;
+        set
+        {
+            if (description != value)
+            {
+                description = value ?? string.Empty;
+                MakeDirty(false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The slide the scene starts with: the one set, else the first.
+    /// </summary>
+    public ISlide Primary
+    {
+        get => primary != null && slides.Contains(primary) ? primary : slides.FirstOrDefault();
+        set
+        {
+            if (!ReferenceEquals(primary, value))
+            {
+                primary = value;
+                MakeDirty(false);
+            }
+        }
+    }
+
+    public bool Hidden
+    {
+        get => hidden;
+        set
+        {
+            if (hidden != value)
+            {
+                hidden = value;
+                MakeDirty(true);
+            }
+        }
+    }
+
+    public bool SlidePasting => slidePasteCount > 0;
+
+    /// <summary>
+    /// The project file of the project whose scene list holds this scene.
+    /// </summary>
+    public IProjectFile ProjectFile => (Owner as IScenes)?.Project?.ProjectFile;
+
+    /// <summary>
+    /// A project keeps at least one scene.
+    /// </summary>
+    public bool CanDelete => Owner is not IScenes owner || owner.Count > 1;
+
+    public bool IsRandomized => false;
+
+    public int RandomizeSlideCount => slides.Count;
+
+    public IProject Project => (Owner as IScenes)?.Project;
+
+    public string DisplayName => name;
+
+    /// <summary>
+    /// A scene shows its start slide's thumbnail.
+    /// </summary>
+    public Image Thumbnail => Primary?.Thumbnail;
+
+    public IList List => (IList)slides;
+
+    public string ConsumerName => name;
+
+    public IAssetConsumerSlide ConsumerSlide => null;
+
+    public IndexPath IndexPath => new(Index);
+
+    /// <summary>
+    /// In the player's outline a scene is a group of its slides, linked through its start slide.
+    /// </summary>
+    public PlayerLinkType PlayerLinkType => PlayerLinkType.Slide;
+
+    public bool Expand => true;
+
+    public string Text => name;
+
+    public string TextForLanguage(ILanguage language) => GetNameForLanguage(language);
+
+    public bool IsGroup => true;
+
+    public IPlayerOutline SubItems => this;
+
+    /// <summary>
+    /// The scene's player layout is its start slide's.
+    /// </summary>
+    public string PlayerLayoutName => (Primary as IPlayerLayoutProvider)?.PlayerLayoutName;
+
+    #endregion
+
+    #region Assets and clipboard data
+
+    private IEnumerable<IClipboardProjectDataProvider> SlideData => slides.OfType<IClipboardProjectDataProvider>();
+
+    public bool IsContainedWithinScene(object scene) => ReferenceEquals(scene, this);
+
+    public bool IsContainedWithinSlide(object slide) => false;
+
+    public void Navigate() => Primary?.Navigate();
+
+    public void AddAssetReference(IAssetUsageCalculator calculator)
+    {
+        foreach (var slide in slides.OfType<IAssetUser>())
+        {
+            slide.AddAssetReference(calculator);
+        }
+    }
+
+    public void ReplaceAsset(IReplacementAssetInfo replacementAssetInfo)
+    {
+        foreach (var slide in slides.OfType<IAssetUser>())
+        {
+            slide.ReplaceAsset(replacementAssetInfo);
+        }
+    }
+
+    public List<Guid> GetAssetGuids() => SlideData.SelectMany(data => data.GetAssetGuids()).Distinct().ToList();
+
+    public void UpdateAsset(Guid oldAssetGuid, IAsset newAsset)
+    {
+        foreach (var data in SlideData)
+        {
+            data.UpdateAsset(oldAssetGuid, newAsset);
+        }
+    }
+
+    public List<Guid> GetLayoutGuids(IProject project) =>
+        SlideData.SelectMany(data => data.GetLayoutGuids(project)).Distinct().ToList();
+
+    public void UpdateGuids(GuidChangedEventArgs e)
+    {
+        foreach (var data in SlideData)
+        {
+            data.UpdateGuids(e);
+        }
+    }
+
+    public List<Guid> GetVariableGuids() => SlideData.SelectMany(data => data.GetVariableGuids()).Distinct().ToList();
+
+    public void UpdateVariable(IVariable oldVariable, IVariable newVariable)
+    {
+        foreach (var data in SlideData)
+        {
+            data.UpdateVariable(oldVariable, newVariable);
+        }
+    }
+
+    public void RenameVariable(IVariable variable, string oldName, string newName)
+    {
+        foreach (var data in SlideData)
+        {
+            data.RenameVariable(variable, oldName, newName);
+        }
+    }
+
+    public IEnumerable<Guid> GetExtraDataGuids(IProject project) =>
+        SlideData.SelectMany(data => data.GetExtraDataGuids(project)).Distinct();
+
+    public object GetExtraDataObject(Guid guid) =>
+        SlideData.Select(data => data.GetExtraDataObject(guid)).FirstOrDefault(extraData => extraData != null);
+
+    public void UpdateExtraData(object extraDataObject, Guid guid)
+    {
+        foreach (var data in SlideData)
+        {
+            data.UpdateExtraData(extraDataObject, guid);
+        }
+    }
+
+    /// <summary>
+    /// True when any slide's text boxes took the upgrade.
+    /// </summary>
+    public bool UpgradeAutofit() => SlideData.Select(data => data.UpgradeAutofit()).ToList().Contains(true);
+
+    public void DowngradeAutofit()
+    {
+        foreach (var data in SlideData)
+        {
+            data.DowngradeAutofit();
+        }
+    }
+
+    public void ScaleText(float scale)
+    {
+        foreach (var data in SlideData)
+        {
+            data.ScaleText(scale);
+        }
+    }
+
+    public bool AssetIsDirty(Guid assetGuid) =>
+        slides.OfType<ISlideBase>().Any(slide => slide.AssetIsDirty(assetGuid)) || (scenes?.Any(scene => scene.AssetIsDirty(assetGuid)) ?? false);
+
+    public void UpdateForAsset(Guid assetGuid)
+    {
+        foreach (var slide in slides.OfType<ISlideBase>())
+        {
+            slide.UpdateForAsset(assetGuid);
+        }
+
+        foreach (var scene in scenes ?? Enumerable.Empty<IScene>())
+        {
+            scene.UpdateForAsset(assetGuid);
+        }
+    }
+
+    public IList<VariableReferenceItem> GetVariablesUsed() =>
+        slides.OfType<ISlideBase>().SelectMany(slide => slide.GetVariablesUsed()).ToList();
+
+    public IEnumerable<IIssueProvider> GetIssueProviders(CancellationToken cancellationToken) =>
+        slides.OfType<IIssueProviders>().SelectMany(slide => slide.GetIssueProviders(cancellationToken));
+
+    public bool HasPlayerBottomButtons() => slides.Any(slide => slide.HasPlayerBottomButtons());
+
+    public bool HasPlayerSideBar() => slides.Any(slide => slide.HasPlayerSideBar());
+
+    public bool HasPlayerTitleLinks() => slides.Any(slide => slide.HasPlayerTitleLinks());
+
+    #endregion
+
+    #region Methods
+
+    public ISlide[] GetSlides() => slides.ToArray();
+
+    public ISlide GetSlide(Guid guid) => slides.FirstOrDefault(slide => slide.Guid == guid);
+
+    public ISlide GetSlide(string key) =>
+        slides.FirstOrDefault(slide => string.Equals(slide.UniqueKey, key, StringComparison.OrdinalIgnoreCase));
+
+    /// <summary>
+    /// Marks the project file dirty; a visual change also clears the scene's thumbnails.
+    /// </summary>
+    public void MakeDirty(bool visualChange)
+    {
+        base.MakeDirty();
+        ProjectFile?.MakeDirty(visualChange);
+    }
+
+    public void BeginSlidePaste() => slidePasteCount++;
+
+    public void EndSlidePaste()
+    {
+        if (slidePasteCount > 0)
+        {
+            slidePasteCount--;
+        }
+    }
+
+    public void ReplaceSlide(ISlide slideToReplace, List<ISlide> replacementSlides)
+    {
+        int index = slides.IndexOf(slideToReplace);
+        if (index < 0)
+        {
+            return;
+        }
+
+        slides.RemoveAt(index);
+        for (int i = 0; i < replacementSlides.Count; i++)
+        {
+            slides.Insert(index + i, replacementSlides[i]);
+        }
+
+        if (ReferenceEquals(primary, slideToReplace))
+        {
+            primary = replacementSlides.FirstOrDefault();
+        }
+    }
+
+    public string GetNameForLanguage(ILanguage language) => name;
+
+    public string DisplayNameForLanguage(ILanguage language) => GetNameForLanguage(language);
+
+    public override string ToString() => name;
+
+    #endregion
+}
