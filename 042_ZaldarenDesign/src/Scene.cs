@@ -340,12 +340,16 @@ public class Scene : HistoryCollectionItem, IScene
         slides.FirstOrDefault(slide => string.Equals(slide.UniqueKey, key, StringComparison.OrdinalIgnoreCase));
 
     /// <summary>
-    /// Marks the project file dirty; a visual change also clears the scene's thumbnails.
+    /// Marks the project dirty; a visual change also dirties the scene itself, as on a slide.
     /// </summary>
     public void MakeDirty(bool visualChange)
     {
-        base.MakeDirty();
-        ProjectFile?.MakeDirty(visualChange);
+        if (visualChange)
+        {
+            base.MakeDirty();
+        }
+
+        Project?.MakeDirty();
     }
 
     public void BeginSlidePaste() => slidePasteCount++;
