@@ -185,7 +185,7 @@ public class Slide : SlideBase, ISlide
     /// <summary>
     /// The scene whose slide collection holds this slide.
     /// </summary>
-    public IScene Scene => (Owner as ISlideCollection)?.Scene;
+    public virtual IScene Scene => (Owner as ISlideCollection)?.Scene;
 
     /// <summary>
     /// Shapes are edited on the selected layer, or on the slide's base layer when none is.
