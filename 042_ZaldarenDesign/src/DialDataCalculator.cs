@@ -475,20 +475,20 @@ public static class DialDataCalculator
         var rotationPointQuadrant = shapeBounds.GetQuadrant(rotationPoint);
         switch (rotationPointQuadrant)
         {
-            case Quadrant.Quadrant_2:
-            case Quadrant.Quadrant_3:
+            case Quadrant.NNE:
+            case Quadrant.ENE:
                 rotationArcMeasurementPoint = shapeBounds.BottomLeft();
                 break;
-            case Quadrant.Quadrant_4:
-            case Quadrant.Quadrant_5:
+            case Quadrant.ESE:
+            case Quadrant.SSE:
                 rotationArcMeasurementPoint = shapeBounds.TopLeft();
                 break;
-            case Quadrant.Quadrant_6:
-            case Quadrant.Quadrant_7:
+            case Quadrant.SSW:
+            case Quadrant.WSW:
                 rotationArcMeasurementPoint = shapeBounds.TopRight();
                 break;
-            case Quadrant.Quadrant_1:
-            case Quadrant.Quadrant_8:
+            case Quadrant.NNW:
+            case Quadrant.WNW:
                 rotationArcMeasurementPoint = shapeBounds.BottomRight();
                 break;
             default:

@@ -843,7 +843,7 @@ namespace Zaldaren.Design
 					{
 						// While the default shape of the current state is edited, its top-left
 						// resize handle is removed.
-						handles &= ~Handles.ResizeTL;
+						handles &= ~Handles.CornerTL;
 					}
 				}
 			}

@@ -4,7 +4,7 @@ namespace Zaldaren.Drawing.Imaging
 {
     /// <summary>
     /// Undefined is 0 while None is the 0x1 bit, so the two differ. HasFlag(Undefined) is true for
-    /// every value. Sides is 0x3C, Corners is 0x3C0, and Frame starts at 0x400.
+    /// every value. Sides is 0x3C, Corners is 0x3C0, Resize both (0x3FC), and Frame starts at 0x400.
     /// </summary>
     [Flags]
     public enum Handles
@@ -31,6 +31,8 @@ namespace Zaldaren.Drawing.Imaging
 
         Corners = CornerTL | CornerTR | CornerBL | CornerBR,
 
+        Resize = Sides | Corners,
+
         TopLeft = CornerTL,
         BottomLeft = CornerBL,
         BottomRight = CornerBR,
@@ -38,6 +40,14 @@ namespace Zaldaren.Drawing.Imaging
         Frame = 1 << 10,
         Rotation = 1 << 11,
         Vertex = 1 << 12,
-        Inline = 1 << 13
+        Inline = 1 << 13,
+        Adorners = 1 << 14,
+        ShowAlternateHandles = 1 << 15,
+        FixAspectRatio = 1 << 16,
+        MakeReturn = 1 << 17,
+        Open = 1 << 18,
+        MoveableGrid = 1 << 19,
+        Selected = 1 << 20,
+        Crop = 1 << 21
     };
 }

@@ -21,7 +21,7 @@ public sealed class GroupLayer : ShapeLayer
 
 	public override bool CanSnap => false;
 
-	protected override Handles DefaultSizeHandles => base.DefaultSizeHandles & ~Handles.MiddleLeft;
+	protected override Handles DefaultSizeHandles => base.DefaultSizeHandles & ~Handles.SideL;
 
 	/// <summary>
 	/// Padding flips sign on a flipped axis so inflating the bounds still grows the frame outward.

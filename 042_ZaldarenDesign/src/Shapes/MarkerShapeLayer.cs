@@ -467,10 +467,10 @@ namespace Zaldaren.Design.Shapes
         {
             get
             {
-                Zaldaren.Drawing.Imaging.Handles h = Zaldaren.Drawing.Imaging.Handles.Move | Zaldaren.Drawing.Imaging.Handles.BoundingBox;
+                Zaldaren.Drawing.Imaging.Handles h = Zaldaren.Drawing.Imaging.Handles.Center | Zaldaren.Drawing.Imaging.Handles.Frame;
                 if (Marker != null && Marker.CanRotate)
                 {
-                    h |= Zaldaren.Drawing.Imaging.Handles.Rotate;
+                    h |= Zaldaren.Drawing.Imaging.Handles.Rotation;
                 }
 
                 return h;
@@ -480,7 +480,7 @@ namespace Zaldaren.Design.Shapes
         protected override Zaldaren.Drawing.Imaging.Handles GetDragHandles()
         {
             // add our hittest bit to the default drag handles
-            return base.GetDragHandles() | Zaldaren.Drawing.Imaging.Handles.BoundingBox;
+            return base.GetDragHandles() | Zaldaren.Drawing.Imaging.Handles.Frame;
         }
 
         protected override Zaldaren.Drawing.Imaging.DragEdge GetDragEdge(int x, int y)
@@ -637,29 +637,29 @@ namespace Zaldaren.Design.Shapes
             switch (Marker.Position)
             {
                 case MarkerPosition.LeftMiddle:
-                    return Zaldaren.Drawing.Imaging.Handles.BottomLeft | Zaldaren.Drawing.Imaging.Handles.TopLeft | Zaldaren.Drawing.Imaging.Handles.TopCenter | Zaldaren.Drawing.Imaging.Handles.BottomCenter | Zaldaren.Drawing.Imaging.Handles.MiddleLeft;
+                    return Zaldaren.Drawing.Imaging.Handles.BottomLeft | Zaldaren.Drawing.Imaging.Handles.TopLeft | Zaldaren.Drawing.Imaging.Handles.SideT | Zaldaren.Drawing.Imaging.Handles.SideB | Zaldaren.Drawing.Imaging.Handles.SideL;
                 case MarkerPosition.LeftTop:
-                    return Zaldaren.Drawing.Imaging.Handles.TopCenter | Zaldaren.Drawing.Imaging.Handles.TopLeft | Zaldaren.Drawing.Imaging.Handles.MiddleLeft;
+                    return Zaldaren.Drawing.Imaging.Handles.SideT | Zaldaren.Drawing.Imaging.Handles.TopLeft | Zaldaren.Drawing.Imaging.Handles.SideL;
                 case MarkerPosition.LeftBottom:
-                    return Zaldaren.Drawing.Imaging.Handles.BottomLeft | Zaldaren.Drawing.Imaging.Handles.BottomCenter | Zaldaren.Drawing.Imaging.Handles.MiddleLeft;
+                    return Zaldaren.Drawing.Imaging.Handles.BottomLeft | Zaldaren.Drawing.Imaging.Handles.SideB | Zaldaren.Drawing.Imaging.Handles.SideL;
                 case MarkerPosition.TopLeft:
-                    return Zaldaren.Drawing.Imaging.Handles.TopLeft | Zaldaren.Drawing.Imaging.Handles.TopCenter | Zaldaren.Drawing.Imaging.Handles.MiddleLeft;
+                    return Zaldaren.Drawing.Imaging.Handles.TopLeft | Zaldaren.Drawing.Imaging.Handles.SideT | Zaldaren.Drawing.Imaging.Handles.SideL;
                 case MarkerPosition.TopCenter:
-                    return Zaldaren.Drawing.Imaging.Handles.TopLeft | Zaldaren.Drawing.Imaging.Handles.TopRight | Zaldaren.Drawing.Imaging.Handles.TopCenter | Zaldaren.Drawing.Imaging.Handles.MiddleLeft | Zaldaren.Drawing.Imaging.Handles.MiddleRight;
+                    return Zaldaren.Drawing.Imaging.Handles.TopLeft | Zaldaren.Drawing.Imaging.Handles.CornerTR | Zaldaren.Drawing.Imaging.Handles.SideT | Zaldaren.Drawing.Imaging.Handles.SideL | Zaldaren.Drawing.Imaging.Handles.SideR;
                 case MarkerPosition.TopRight:
-                    return Zaldaren.Drawing.Imaging.Handles.TopRight | Zaldaren.Drawing.Imaging.Handles.TopCenter | Zaldaren.Drawing.Imaging.Handles.MiddleRight;
+                    return Zaldaren.Drawing.Imaging.Handles.CornerTR | Zaldaren.Drawing.Imaging.Handles.SideT | Zaldaren.Drawing.Imaging.Handles.SideR;
                 case MarkerPosition.RightTop:
-                    return Zaldaren.Drawing.Imaging.Handles.TopCenter | Zaldaren.Drawing.Imaging.Handles.TopRight | Zaldaren.Drawing.Imaging.Handles.MiddleRight;
+                    return Zaldaren.Drawing.Imaging.Handles.SideT | Zaldaren.Drawing.Imaging.Handles.CornerTR | Zaldaren.Drawing.Imaging.Handles.SideR;
                 case MarkerPosition.RightMiddle:
-                    return Zaldaren.Drawing.Imaging.Handles.BottomRight | Zaldaren.Drawing.Imaging.Handles.TopRight | Zaldaren.Drawing.Imaging.Handles.TopCenter | Zaldaren.Drawing.Imaging.Handles.BottomCenter | Zaldaren.Drawing.Imaging.Handles.MiddleRight;
+                    return Zaldaren.Drawing.Imaging.Handles.BottomRight | Zaldaren.Drawing.Imaging.Handles.CornerTR | Zaldaren.Drawing.Imaging.Handles.SideT | Zaldaren.Drawing.Imaging.Handles.SideB | Zaldaren.Drawing.Imaging.Handles.SideR;
                 case MarkerPosition.RightBottom:
-                    return Zaldaren.Drawing.Imaging.Handles.BottomCenter | Zaldaren.Drawing.Imaging.Handles.BottomRight | Zaldaren.Drawing.Imaging.Handles.MiddleRight;
+                    return Zaldaren.Drawing.Imaging.Handles.SideB | Zaldaren.Drawing.Imaging.Handles.BottomRight | Zaldaren.Drawing.Imaging.Handles.SideR;
                 case MarkerPosition.BottomRight:
-                    return Zaldaren.Drawing.Imaging.Handles.BottomRight | Zaldaren.Drawing.Imaging.Handles.BottomCenter | Zaldaren.Drawing.Imaging.Handles.MiddleRight;
+                    return Zaldaren.Drawing.Imaging.Handles.BottomRight | Zaldaren.Drawing.Imaging.Handles.SideB | Zaldaren.Drawing.Imaging.Handles.SideR;
                 case MarkerPosition.BottomCenter:
-                    return Zaldaren.Drawing.Imaging.Handles.BottomLeft | Zaldaren.Drawing.Imaging.Handles.BottomRight | Zaldaren.Drawing.Imaging.Handles.BottomCenter | Zaldaren.Drawing.Imaging.Handles.MiddleLeft | Zaldaren.Drawing.Imaging.Handles.MiddleRight;
+                    return Zaldaren.Drawing.Imaging.Handles.BottomLeft | Zaldaren.Drawing.Imaging.Handles.BottomRight | Zaldaren.Drawing.Imaging.Handles.SideB | Zaldaren.Drawing.Imaging.Handles.SideL | Zaldaren.Drawing.Imaging.Handles.SideR;
                 case MarkerPosition.BottomLeft:
-                    return Zaldaren.Drawing.Imaging.Handles.MiddleLeft | Zaldaren.Drawing.Imaging.Handles.BottomLeft | Zaldaren.Drawing.Imaging.Handles.BottomCenter;
+                    return Zaldaren.Drawing.Imaging.Handles.SideL | Zaldaren.Drawing.Imaging.Handles.BottomLeft | Zaldaren.Drawing.Imaging.Handles.SideB;
                 default:
                     return Zaldaren.Drawing.Imaging.Handles.None;
             }
@@ -674,31 +674,31 @@ namespace Zaldaren.Design.Shapes
             switch (Marker.MediaPosition)
             {
                 case MarkerPosition.LeftMiddle:
-                    return Zaldaren.Drawing.Imaging.Handles.MiddleRight | Zaldaren.Drawing.Imaging.Handles.BoundingBox;
+                    return Zaldaren.Drawing.Imaging.Handles.SideR | Zaldaren.Drawing.Imaging.Handles.Frame;
                 case MarkerPosition.LeftTop:
-                    return Zaldaren.Drawing.Imaging.Handles.BottomRight | Zaldaren.Drawing.Imaging.Handles.BoundingBox;
+                    return Zaldaren.Drawing.Imaging.Handles.BottomRight | Zaldaren.Drawing.Imaging.Handles.Frame;
                 case MarkerPosition.LeftBottom:
-                    return Zaldaren.Drawing.Imaging.Handles.TopRight | Zaldaren.Drawing.Imaging.Handles.BoundingBox;
+                    return Zaldaren.Drawing.Imaging.Handles.CornerTR | Zaldaren.Drawing.Imaging.Handles.Frame;
                 case MarkerPosition.TopLeft:
-                    return Zaldaren.Drawing.Imaging.Handles.BottomRight | Zaldaren.Drawing.Imaging.Handles.BoundingBox;
+                    return Zaldaren.Drawing.Imaging.Handles.BottomRight | Zaldaren.Drawing.Imaging.Handles.Frame;
                 case MarkerPosition.TopCenter:
-                    return Zaldaren.Drawing.Imaging.Handles.BottomCenter | Zaldaren.Drawing.Imaging.Handles.BoundingBox;
+                    return Zaldaren.Drawing.Imaging.Handles.SideB | Zaldaren.Drawing.Imaging.Handles.Frame;
                 case MarkerPosition.TopRight:
-                    return Zaldaren.Drawing.Imaging.Handles.BottomLeft | Zaldaren.Drawing.Imaging.Handles.BoundingBox;
+                    return Zaldaren.Drawing.Imaging.Handles.BottomLeft | Zaldaren.Drawing.Imaging.Handles.Frame;
                 case MarkerPosition.RightTop:
-                    return Zaldaren.Drawing.Imaging.Handles.BottomLeft | Zaldaren.Drawing.Imaging.Handles.BoundingBox;
+                    return Zaldaren.Drawing.Imaging.Handles.BottomLeft | Zaldaren.Drawing.Imaging.Handles.Frame;
                 case MarkerPosition.RightMiddle:
-                    return Zaldaren.Drawing.Imaging.Handles.MiddleLeft | Zaldaren.Drawing.Imaging.Handles.BoundingBox;
+                    return Zaldaren.Drawing.Imaging.Handles.SideL | Zaldaren.Drawing.Imaging.Handles.Frame;
                 case MarkerPosition.RightBottom:
-                    return Zaldaren.Drawing.Imaging.Handles.TopLeft | Zaldaren.Drawing.Imaging.Handles.BoundingBox;
+                    return Zaldaren.Drawing.Imaging.Handles.TopLeft | Zaldaren.Drawing.Imaging.Handles.Frame;
                 case MarkerPosition.BottomRight:
-                    return Zaldaren.Drawing.Imaging.Handles.TopLeft | Zaldaren.Drawing.Imaging.Handles.BoundingBox;
+                    return Zaldaren.Drawing.Imaging.Handles.TopLeft | Zaldaren.Drawing.Imaging.Handles.Frame;
                 case MarkerPosition.BottomCenter:
-                    return Zaldaren.Drawing.Imaging.Handles.TopCenter | Zaldaren.Drawing.Imaging.Handles.BoundingBox;
+                    return Zaldaren.Drawing.Imaging.Handles.SideT | Zaldaren.Drawing.Imaging.Handles.Frame;
                 case MarkerPosition.BottomLeft:
-                    return Zaldaren.Drawing.Imaging.Handles.TopRight | Zaldaren.Drawing.Imaging.Handles.BoundingBox;
+                    return Zaldaren.Drawing.Imaging.Handles.CornerTR | Zaldaren.Drawing.Imaging.Handles.Frame;
                 default:
-                    return Zaldaren.Drawing.Imaging.Handles.BoundingBox;
+                    return Zaldaren.Drawing.Imaging.Handles.Frame;
             }
         }
 
@@ -779,15 +779,15 @@ namespace Zaldaren.Design.Shapes
         /// </summary>
         private void PaintHandles(Graphics g, RectangleF r, Zaldaren.Drawing.Imaging.Handles h)
         {
-            var corners = Zaldaren.Drawing.Imaging.Handles.TopLeft | Zaldaren.Drawing.Imaging.Handles.TopRight | Zaldaren.Drawing.Imaging.Handles.BottomLeft | Zaldaren.Drawing.Imaging.Handles.BottomRight;
-            var sides = Zaldaren.Drawing.Imaging.Handles.MiddleLeft | Zaldaren.Drawing.Imaging.Handles.MiddleRight | Zaldaren.Drawing.Imaging.Handles.TopCenter | Zaldaren.Drawing.Imaging.Handles.BottomCenter;
+            var corners = Zaldaren.Drawing.Imaging.Handles.TopLeft | Zaldaren.Drawing.Imaging.Handles.CornerTR | Zaldaren.Drawing.Imaging.Handles.BottomLeft | Zaldaren.Drawing.Imaging.Handles.BottomRight;
+            var sides = Zaldaren.Drawing.Imaging.Handles.SideL | Zaldaren.Drawing.Imaging.Handles.SideR | Zaldaren.Drawing.Imaging.Handles.SideT | Zaldaren.Drawing.Imaging.Handles.SideB;
 
             if ((h & Zaldaren.Drawing.Imaging.Handles.TopLeft) != 0)
             {
                 this.DrawHandle(g, new PointF(r.Left, r.Top), corners);
             }
 
-            if ((h & Zaldaren.Drawing.Imaging.Handles.TopRight) != 0)
+            if ((h & Zaldaren.Drawing.Imaging.Handles.CornerTR) != 0)
             {
                 this.DrawHandle(g, new PointF(r.Right, r.Top), corners);
             }
@@ -802,22 +802,22 @@ namespace Zaldaren.Design.Shapes
                 this.DrawHandle(g, new PointF(r.Right, r.Bottom), corners);
             }
 
-            if ((h & Zaldaren.Drawing.Imaging.Handles.MiddleLeft) != 0)
+            if ((h & Zaldaren.Drawing.Imaging.Handles.SideL) != 0)
             {
                 this.DrawHandle(g, new PointF(r.Left, r.Top + r.Height / 2f), sides);
             }
 
-            if ((h & Zaldaren.Drawing.Imaging.Handles.MiddleRight) != 0)
+            if ((h & Zaldaren.Drawing.Imaging.Handles.SideR) != 0)
             {
                 this.DrawHandle(g, new PointF(r.Right, r.Top + r.Height / 2f), sides);
             }
 
-            if ((h & Zaldaren.Drawing.Imaging.Handles.TopCenter) != 0)
+            if ((h & Zaldaren.Drawing.Imaging.Handles.SideT) != 0)
             {
                 this.DrawHandle(g, new PointF(r.Left + r.Width / 2f, r.Top), sides);
             }
 
-            if ((h & Zaldaren.Drawing.Imaging.Handles.BottomCenter) != 0)
+            if ((h & Zaldaren.Drawing.Imaging.Handles.SideB) != 0)
             {
                 this.DrawHandle(g, new PointF(r.Left + r.Width / 2f, r.Bottom), sides);
             }

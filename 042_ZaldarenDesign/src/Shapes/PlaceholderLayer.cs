@@ -91,7 +91,7 @@ namespace Zaldaren.Design.Shapes
         {
             // Content-like placeholders keep the plain size handles. The other types also get the
             // text handle.
-            get => IsContent ? base.SizeHandles : base.SizeHandles | Handles.Text;
+            get => IsContent ? base.SizeHandles : base.SizeHandles | Handles.Inline;
             set => base.SizeHandles = value;
         }
 

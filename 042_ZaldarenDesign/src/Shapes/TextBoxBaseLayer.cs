@@ -443,7 +443,7 @@ public class TextBoxBaseLayer : ShapeLayer
 		    string.IsNullOrEmpty(TextBox.DefaultText))
 		{
 			handles &= ~Handles.Adorners;
-			handles |= Handles.Move;
+			handles |= Handles.Center;
 		}
 		return handles;
 	}

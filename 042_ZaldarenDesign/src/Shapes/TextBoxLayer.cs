@@ -214,7 +214,7 @@ namespace Zaldaren.Design.Shapes
         /// Text boxes also get a center handle, a top handle and a grip handle in addition to the
         /// base handles.
         /// </summary>
-        protected override Handles DefaultSizeHandles => base.DefaultSizeHandles | Handles.Center | Handles.Top | Handles.Grip;
+        protected override Handles DefaultSizeHandles => base.DefaultSizeHandles | Handles.Center | Handles.SideT | Handles.Frame;
 
         public TextBoxLayer(Layers layers, IShape shape)
           : base(layers, shape)

@@ -55,7 +55,7 @@ namespace Zaldaren.Design.Shapes
             }
         }
 
-        protected override Handles DefaultSizeHandles => Handles.Middle;
+        protected override Handles DefaultSizeHandles => Handles.Sides;
 
         public WebObjectLayer(Layers layers, IShape shape) : base(layers, shape)
         {

@@ -98,7 +98,7 @@ public sealed class SlideLayoutLayer : Layer
 
     public IBaseLayout Layout => this.layout;
 
-    protected override Handles DefaultSizeHandles => Handles.MoveHandle;
+    protected override Handles DefaultSizeHandles => Handles.Center;
     internal void SelectDefault()
     {
         // Suppresses the selection-changed notification while the default selection is applied.

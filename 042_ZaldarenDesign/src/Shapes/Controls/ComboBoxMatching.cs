@@ -211,7 +211,7 @@ public sealed class ComboBoxMatching : ComboBox, IComboBoxMatchingShape, IGeneri
     private void FixHandles()
     {
         if (Editable)
-            Layer.SizeHandles = Handles.MiddleRight | Handles.Movable;
+            Layer.SizeHandles = Handles.SideR | Handles.Center;
         else
             Layer.SizeHandles = Handles.None;
     }

@@ -15,8 +15,8 @@ public sealed class ComboBoxSequenceLayer : ComboBoxLayer
         public override Handles SizeHandles
         {
             get => ((IComboBoxSequenceShape)this.Shape).Editable
-                ? Handles.Top | Handles.Bottom | Handles.MiddleLeft | Handles.MiddleRight
-                : Handles.MiddleLeft | Handles.MiddleRight;
+                ? Handles.SideT | Handles.SideB | Handles.SideL | Handles.SideR
+                : Handles.SideL | Handles.SideR;
             // Assigned handles are passed to the base, but the getter ignores them and always
             // computes from Editable.
             set => base.SizeHandles = value;

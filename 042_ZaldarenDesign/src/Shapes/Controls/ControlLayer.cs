@@ -45,6 +45,6 @@ public class ControlLayer : SWFBaseLayer
         : base(layers, shape)
     {
         //remove the rotate annotation
-        this.SizeHandles &= ~Handles.Rotate;
+        this.SizeHandles &= ~Handles.Rotation;
     }
 }

@@ -96,7 +96,7 @@ namespace Zaldaren.Design.Shapes.Controls
     public override void GetSizeHandles(ref Handles handles)
     {
       base.GetSizeHandles(ref handles);
-      handles &= ~Handles.RotationOnly;
+      handles &= ~Handles.Rotation;
     }
 
     public override void PerformLayout(RectangleF layoutRectangle)

@@ -99,7 +99,7 @@ public sealed class LikertScaleLayer : ShapeLayer
     protected override Handles GetDragHandles()
     {
         // Scales get a rotate handle on top of the base handles.
-        return base.GetDragHandles() | Handles.Rotate;
+        return base.GetDragHandles() | Handles.Rotation;
     }
 
 

@@ -40,7 +40,7 @@ public sealed class MatchingDDDragItem : ButtonBase, IMatchingDDDragItemShape
         base.Initialize(slide);
         // Only moving is allowed at first; the layer's SizeHandles getter decides the real handles
         // from Editable.
-        Layer.SizeHandles = Handles.Move;
+        Layer.SizeHandles = Handles.Center;
         this.ShowInTimeline = false;
         // Shape autofit applies only under the new autofit defaults; otherwise autofit is off.
         Autofit = UseNewAutofitDefaults ? Enums.Autofit.Shape : Enums.Autofit.None;

@@ -33,9 +33,9 @@ public sealed class MatchingDDDragItemLayer : ButtonBaseLayer
         {
             // This cast assumes the layer's shape always implements IMatchingDDDragItemShape.
             if (((IMatchingDDDragItemShape)Shape).Editable)
-                return Handles.Grip | Handles.Rotate;
+                return Handles.Frame | Handles.Rotation;
             else
-                return Handles.Move;
+                return Handles.Center;
         }
         set { base.SizeHandles = value; }
     }

@@ -37,7 +37,7 @@ public sealed class MatchingDDDropArea : ButtonBase,IMatchingDDDropAreaShape
     public override void Initialize(ISlideBase slide)
     {
         base.Initialize(slide);
-        Layer.SizeHandles = Handles.Move;
+        Layer.SizeHandles = Handles.Center;
         this.ShowInTimeline = false;
         Autofit = UseNewAutofitDefaults ? Enums.Autofit.Shape : Enums.Autofit.None;
         // The 20 right text margin keeps text clear of the graphic on the right side.

@@ -31,9 +31,9 @@ public sealed class MatchingDDDropAreaLayer : ButtonBaseLayer
         {
             // This cast assumes the layer's shape always implements IMatchingDDDropAreaShape.
             if (((IMatchingDDDropAreaShape)Shape).Editable)
-                return Handles.Grip | Handles.Rotate;
+                return Handles.Frame | Handles.Rotation;
             else
-                return Handles.Move;
+                return Handles.Center;
         }
 
         set { base.SizeHandles = value; }

@@ -46,7 +46,7 @@ namespace Zaldaren.Design.Shapes.Controls
         {
             base.Initialize(slide);
             ShowInTimeline = false;
-            Layer.SizeHandles = Handles.LocationOnly;
+            Layer.SizeHandles = Handles.Center;
             Height = defaultheight;
             // The drop area goes on the left, and the drag item starts ItemBetweenMargin past its
             // right edge. Each child is half of what is left after the margin, so a width of 216
@@ -154,7 +154,7 @@ namespace Zaldaren.Design.Shapes.Controls
                     dropArea.Editable = value;
 
                 if (value && HasLayer)
-                    Layer.SizeHandles = Handles.CornerOnly;
+                    Layer.SizeHandles = Handles.Corners;
 
                 editable = value;
                 ShowInTimeline = editable;
@@ -401,9 +401,9 @@ namespace Zaldaren.Design.Shapes.Controls
         {
             var layer = base.CreateLayerInstance();
             if (Editable)
-                layer.SizeHandles = Handles.CornerOnly;
+                layer.SizeHandles = Handles.Corners;
             else
-                layer.SizeHandles = Handles.LocationOnly;
+                layer.SizeHandles = Handles.Center;
             return layer;
         }
 

@@ -21,7 +21,7 @@ namespace Zaldaren.Design.Shapes.Controls
         public override Handles SizeHandles
         {
             // Rotate and text handles are always masked out, whatever value was set.
-            get => base.SizeHandles & ~Handles.Rotate & ~Handles.Text;
+            get => base.SizeHandles & ~Handles.Rotation & ~Handles.Inline;
             set => base.SizeHandles = value;
         }
 

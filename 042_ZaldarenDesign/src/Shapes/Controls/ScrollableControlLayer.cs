@@ -21,7 +21,7 @@ public class ScrollableControlLayer : ControlLayer
 
         Cursor = System.Windows.Forms.Cursors.Default;
         // Middle resize handles are removed from the panel.
-        SizeHandles &= ~Handles.Middle;
+        SizeHandles &= ~Handles.Sides;
     }
 
     public IScrollableControl ScrollableControlShape

@@ -673,8 +673,8 @@ namespace Zaldaren.Design.Shapes.Controls
         public VideoLayer(Layers layers, IShape shape) : base(layers, shape)
         {
             // The bottom-right and top-right size handles are removed.
-            SizeHandles &= ~Handles.BR;
-            SizeHandles &= ~Handles.TR;
+            SizeHandles &= ~Handles.CornerBR;
+            SizeHandles &= ~Handles.CornerTR;
         }
 
         public override void CenterOnStage(RectangleF r)

@@ -50,7 +50,7 @@ public class WordBankItem : ButtonBase, IWordBankItemShape, IComparable
     {
         base.Initialize(slide);
         ShowInTimeline = false;
-        Layer.SizeHandles = Handles.Select;
+        Layer.SizeHandles = Handles.None;
         Autofit = Autofit.None;
         Margins.Top = 3;
         Margins.Bottom = 3;
@@ -202,9 +202,9 @@ public class WordBankItem : ButtonBase, IWordBankItemShape, IComparable
     void FixHandles()
     {
         if (Editable)
-            Layer.SizeHandles = Handles.Resize | Handles.ShowAlternateHandles | Handles.Edit;
+            Layer.SizeHandles = Handles.Resize | Handles.ShowAlternateHandles | Handles.Inline;
         else
-            Layer.SizeHandles = Handles.Select;
+            Layer.SizeHandles = Handles.None;
     }
         
 

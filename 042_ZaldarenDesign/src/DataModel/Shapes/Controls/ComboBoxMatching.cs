@@ -229,7 +229,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
             {
                 // Only editable lists can be resized, using north, east, south and west handles.
                 // Otherwise no size handles are shown.
-                this.Layer.SizeHandles = Zaldaren.Drawing.Imaging.Handles.NorthEastSouthWest;
+                this.Layer.SizeHandles = Zaldaren.Drawing.Imaging.Handles.Sides;
             }
             else
             {

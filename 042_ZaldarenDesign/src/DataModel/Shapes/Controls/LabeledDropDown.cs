@@ -121,7 +121,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
             // The combo is a child shape that moves and resizes with the label, so it is hidden
             // from the timeline and resized only horizontally.
             dropDown.ShowInTimeline = false;
-            dropDown.Layer.SizeHandles = Handles.LeftRight;
+            dropDown.Layer.SizeHandles = Handles.SideLR;
             this.Children.Add(dropDown);
             dropDown.BringToFront();
 
@@ -193,7 +193,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
             base.GetSizeHandles(ref handles);
             // The top and bottom handles are removed because height follows the text and the
             // combo, not the user.
-            handles = handles & (~Zaldaren.Drawing.Imaging.Handles.TopBottom);
+            handles = handles & (~Zaldaren.Drawing.Imaging.Handles.SideTB);
         }
 
         public override void PerformLayout(RectangleF layoutRectangle)

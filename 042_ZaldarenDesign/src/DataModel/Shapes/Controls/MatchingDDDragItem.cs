@@ -38,7 +38,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
         {
             base.InitializeShape();
             // Plain size handles keep the item resizable but not free to move. The row places it.
-            Layer.SizeHandles = Handles.Size;
+            Layer.SizeHandles = Handles.Resize;
             ShowInTimeline = false;
             // Which autofit mode a new item gets depends on the document's autofit defaults flag.
             Autofit = UseNewAutofitDefaults ? Zaldaren.DataModel.Enums.Autofit.Text : Zaldaren.DataModel.Enums.Autofit.Inline;

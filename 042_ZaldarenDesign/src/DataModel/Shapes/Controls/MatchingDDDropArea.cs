@@ -34,7 +34,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
         protected override void InitializeShape()
         {
             base.InitializeShape();
-            Layer.SizeHandles = Handles.Size;
+            Layer.SizeHandles = Handles.Resize;
             ShowInTimeline = false;
             Autofit = UseNewAutofitDefaults ? Zaldaren.DataModel.Enums.Autofit.Text : Zaldaren.DataModel.Enums.Autofit.Inline;
             // The right text margin keeps the text clear of the gap before the drag item.

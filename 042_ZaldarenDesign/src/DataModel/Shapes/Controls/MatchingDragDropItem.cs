@@ -49,7 +49,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
             base.InitializeShape();
 
             ShowInTimeline = false;
-            Layer.SizeHandles = Handles.Size;
+            Layer.SizeHandles = Handles.Resize;
             // The height must be set before the children are created, because they copy it.
             this.Height = defaultheight;
 
@@ -147,7 +147,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
                         // Arrow handles appear only when editing is turned on. Turning it off does
                         // not reset them here. CreateLayerInstance picks the handles when a layer
                         // is created.
-                        Layer.SizeHandles = (Handles)(Handles.TopArrow | Handles.RightArrow | Handles.BottomArrow | Handles.LeftArrow);
+                        Layer.SizeHandles = (Handles)(Handles.SideT | Handles.SideR | Handles.SideB | Handles.SideL);
                     }
 
                 }
@@ -394,11 +394,11 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
             var layer = base.CreateLayerInstance();
             if (Editable)
             {
-                layer.SizeHandles = (Handles)(Handles.TopArrow | Handles.RightArrow | Handles.BottomArrow | Handles.LeftArrow);
+                layer.SizeHandles = (Handles)(Handles.SideT | Handles.SideR | Handles.SideB | Handles.SideL);
             }
             else
             {
-                layer.SizeHandles = Handles.Size;
+                layer.SizeHandles = Handles.Resize;
             }
 
             return layer;

@@ -84,7 +84,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
 			ShowInTimeline = false;
 			// Non-editable items only get edge resize handles; FixHandles applies the same rule
 			// again when Editable changes.
-			Layer.SizeHandles = (Handles)Handles.EdgeResize;
+			Layer.SizeHandles = (Handles)Handles.Sides;
 			Model.Autofit = Autofit.None;
 			// Shape margins are large top and bottom while the text margins there are zero, so
 			// vertical padding comes only from the shape.
@@ -295,7 +295,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
 			}
 			else
 			{
-				Layer.SizeHandles = (Handles)Handles.EdgeResize;
+				Layer.SizeHandles = (Handles)Handles.Sides;
 			}
 		}
 

@@ -16,7 +16,7 @@ namespace Zaldaren.Design.Shapes.MotionPaths.Layers
         /// <summary>
         /// Provides the default handles to display for the layer
         /// </summary>
-        protected override Handles DefaultSizeHandles => base.DefaultSizeHandles & ~Handles.Top;
+        protected override Handles DefaultSizeHandles => base.DefaultSizeHandles & ~Handles.SideT;
 
         /// <summary>
         ///     Draws the motion path.

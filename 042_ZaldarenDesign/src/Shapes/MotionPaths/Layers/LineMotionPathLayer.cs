@@ -15,7 +15,7 @@ internal sealed class LineMotionPathLayer : DirectionMotionPathLayer
 
     private ILineMotionPath MotionPath => Shape as ILineMotionPath;
 
-    protected override Handles DefaultSizeHandles => Handles.Move | Handles.Move2Point | Handles.SE | Handles.E | Handles.S;
+    protected override Handles DefaultSizeHandles => Handles.Center | Handles.Vertex | Handles.CornerBR | Handles.SideR | Handles.SideB;
 
     protected override bool HitTestFrame => false;
 
@@ -76,7 +76,7 @@ internal sealed class LineMotionPathLayer : DirectionMotionPathLayer
     {
     }
 
-    protected override Handles GetDragHandles() => Handles.Move | Handles.Move2Point;
+    protected override Handles GetDragHandles() => Handles.Center | Handles.Vertex;
 
     protected override Cursor GetDragCursor(DragEdge dragEdge, MouseEventArgs e)
     {

@@ -73,7 +73,7 @@ public class LegacyRectangularCalloutShapeRenderer : LegacyCalloutBaseShapeRende
         // For a side 97 long this is 16 to 42, so the base is 26 wide.
         switch(quad)
         {
-            case Zaldaren.Drawing.Imaging.Quadrant.TopLeft:
+            case Zaldaren.Drawing.Imaging.Quadrant.NNW:
                 // Both tail points sit on the top edge near the left corner. They come after the
                 // right corner so the vertices stay in perimeter order.
                 path.AddPolygon([new System.Drawing.PointF(normalized.Left, normalized.Top),
@@ -84,7 +84,7 @@ public class LegacyRectangularCalloutShapeRenderer : LegacyCalloutBaseShapeRende
                     vert,
                                         new System.Drawing.PointF(normalized.Left + (normalized.Width * 0.16494845f), normalized.Top)]);
                 break;
-            case Zaldaren.Drawing.Imaging.Quadrant.Left:
+            case Zaldaren.Drawing.Imaging.Quadrant.WNW:
                 // The vertices follow the left edge downward, so the tip is inserted between the
                 // two base points and the outline does not cross itself.
                 path.AddPolygon([new System.Drawing.PointF(normalized.Left, normalized.Top),
@@ -95,7 +95,7 @@ public class LegacyRectangularCalloutShapeRenderer : LegacyCalloutBaseShapeRende
                                         new System.Drawing.PointF(normalized.Right, normalized.Bottom),
                                         new System.Drawing.PointF(normalized.Right, normalized.Top)]);
                 break;
-            case Zaldaren.Drawing.Imaging.Quadrant.BottomLeft:
+            case Zaldaren.Drawing.Imaging.Quadrant.WSW:
                 // The offsets are measured up from the bottom so the tail hugs the bottom-left
                 // corner.
                 path.AddPolygon([new System.Drawing.PointF(normalized.Left, normalized.Top),
@@ -106,7 +106,7 @@ public class LegacyRectangularCalloutShapeRenderer : LegacyCalloutBaseShapeRende
                                         new System.Drawing.PointF(normalized.Right, normalized.Bottom),
                                         new System.Drawing.PointF(normalized.Right, normalized.Top)]);
                 break;
-            case Zaldaren.Drawing.Imaging.Quadrant.Bottom:
+            case Zaldaren.Drawing.Imaging.Quadrant.SSW:
                 // The base points run left to right along the bottom edge, with the tip between
                 // them.
                 path.AddPolygon([new System.Drawing.PointF(normalized.Left, normalized.Top),
@@ -117,7 +117,7 @@ public class LegacyRectangularCalloutShapeRenderer : LegacyCalloutBaseShapeRende
                                        new System.Drawing.PointF(normalized.Right, normalized.Bottom),
                                         new System.Drawing.PointF(normalized.Right, normalized.Top)]);
                 break;
-            case Zaldaren.Drawing.Imaging.Quadrant.BottomRight:
+            case Zaldaren.Drawing.Imaging.Quadrant.SSE:
                 // The offsets are taken from the right corner so that the 0.4329897 point comes
                 // first in left-to-right order.
                 path.AddPolygon([new System.Drawing.PointF(normalized.Left, normalized.Top),
@@ -128,7 +128,7 @@ public class LegacyRectangularCalloutShapeRenderer : LegacyCalloutBaseShapeRende
                                         new System.Drawing.PointF(normalized.Right, normalized.Bottom),
                                         new System.Drawing.PointF(normalized.Right, normalized.Top)]);
                 break;
-            case Zaldaren.Drawing.Imaging.Quadrant.Right:
+            case Zaldaren.Drawing.Imaging.Quadrant.ESE:
                 // The offsets are measured up from the bottom-right corner, with the tip between
                 // them as the edge is walked upward.
                 path.AddPolygon([new System.Drawing.PointF(normalized.Left, normalized.Top),
@@ -139,7 +139,7 @@ public class LegacyRectangularCalloutShapeRenderer : LegacyCalloutBaseShapeRende
                                         new System.Drawing.PointF(normalized.Right, normalized.Bottom - (normalized.Height * 0.4329897f)),
                                         new System.Drawing.PointF(normalized.Right, normalized.Top)]);
                 break;
-            case Zaldaren.Drawing.Imaging.Quadrant.TopRight:
+            case Zaldaren.Drawing.Imaging.Quadrant.ENE:
                 // The vertices climb the right edge from the bottom, so the 0.4329897 point comes
                 // before the 0.16494845 point.
                 path.AddPolygon([new System.Drawing.PointF(normalized.Left, normalized.Top),
@@ -150,7 +150,7 @@ public class LegacyRectangularCalloutShapeRenderer : LegacyCalloutBaseShapeRende
                                         new System.Drawing.PointF(normalized.Right, normalized.Top + (normalized.Height * 0.16494845f)),
                                         new System.Drawing.PointF(normalized.Right, normalized.Top)]);
                 break;
-            case Zaldaren.Drawing.Imaging.Quadrant.Top:
+            case Zaldaren.Drawing.Imaging.Quadrant.NNE:
                 // The polygon closes back to the top-left corner after the right-to-left tail
                 // points.
                 path.AddPolygon([new System.Drawing.PointF(normalized.Left, normalized.Top),

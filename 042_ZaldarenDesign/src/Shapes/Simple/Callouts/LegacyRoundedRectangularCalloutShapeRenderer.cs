@@ -61,10 +61,10 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer : LegacyRectang
         float cornerRadius = 0.1f * bNormal.Width;
 
         if (
-            quadrant == Quadrant.BottomLeft
-            || quadrant == Quadrant.RightMiddle
-            || quadrant == Quadrant.TopRight
-            || quadrant == Quadrant.TopLeft
+            quadrant == Quadrant.WSW
+            || quadrant == Quadrant.ESE
+            || quadrant == Quadrant.ENE
+            || quadrant == Quadrant.WNW
         )
         {
             cornerRadius = 0.1f * bNormal.Height;
@@ -86,7 +86,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer : LegacyRectang
         {
             // Pointer points sit on the top edge at about 16.5% and 43.3% of the width, after all
             // four corners.
-            case Quadrant.Center:
+            case Quadrant.NNW:
                 path.AddArc(r, t, cornerRadiusX, cornerRadiusY, 270, 90);
                 path.AddArc(r, b, cornerRadiusX, cornerRadiusY, 360, 90);
                 path.AddArc(l, b, cornerRadiusX, cornerRadiusY, 90, 90);
@@ -108,7 +108,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer : LegacyRectang
                 break;
             // The pointer goes on the left edge between the bottom-left and top-left arcs, running
             // upward, so the lower point comes first.
-            case Quadrant.TopLeft:
+            case Quadrant.WNW:
                 path.AddArc(r, t, cornerRadiusX, cornerRadiusY, 270, 90);
                 path.AddArc(r, b, cornerRadiusX, cornerRadiusY, 360, 90);
                 path.AddArc(l, b, cornerRadiusX, cornerRadiusY, 90, 90);
@@ -131,7 +131,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer : LegacyRectang
                 break;
             // Same edge as TopLeft, measured up from the bottom, so the pointer sits on the lower
             // part of the left edge.
-            case Quadrant.BottomLeft:
+            case Quadrant.WSW:
                 path.AddArc(r, t, cornerRadiusX, cornerRadiusY, 270, 90);
                 path.AddArc(r, b, cornerRadiusX, cornerRadiusY, 360, 90);
                 path.AddArc(l, b, cornerRadiusX, cornerRadiusY, 90, 90);
@@ -154,7 +154,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer : LegacyRectang
                 break;
             // Bottom edge, traversed right to left, placed between the bottom-right and
             // bottom-left arcs.
-            case Quadrant.LeftMiddle:
+            case Quadrant.SSW:
                 path.AddArc(r, t, cornerRadiusX, cornerRadiusY, 270, 90);
                 path.AddArc(r, b, cornerRadiusX, cornerRadiusY, 360, 90);
 
@@ -176,7 +176,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer : LegacyRectang
                 path.AddArc(l, t, cornerRadiusX, cornerRadiusY, 180, 90);
                 break;
             // Bottom edge measured in from the right, so the pointer sits near the right end.
-            case Quadrant.BottomRight:
+            case Quadrant.SSE:
                 path.AddArc(r, t, cornerRadiusX, cornerRadiusY, 270, 90);
                 path.AddArc(r, b, cornerRadiusX, cornerRadiusY, 360, 90);
 
@@ -198,7 +198,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer : LegacyRectang
                 path.AddArc(l, t, cornerRadiusX, cornerRadiusY, 180, 90);
                 break;
             // Right edge, traversed downward between the top-right and bottom-right arcs.
-            case Quadrant.RightMiddle:
+            case Quadrant.ESE:
                 path.AddArc(r, t, cornerRadiusX, cornerRadiusY, 270, 90);
                 path.AddLines(
                     [
@@ -220,7 +220,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer : LegacyRectang
                 break;
             // Upper part of the right edge; the point nearer the top comes first to keep the
             // clockwise order.
-            case Quadrant.TopRight:
+            case Quadrant.ENE:
                 path.AddArc(r, t, cornerRadiusX, cornerRadiusY, 270, 90);
                 path.AddLines(
                     [
@@ -242,7 +242,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer : LegacyRectang
                 break;
             // Top edge measured in from the right; the pointer lines come after the last arc and
             // close back toward the top-right arc.
-            case Quadrant.TopMiddle:
+            case Quadrant.NNE:
                 path.AddArc(r, t, cornerRadiusX, cornerRadiusY, 270, 90);
                 path.AddArc(r, b, cornerRadiusX, cornerRadiusY, 360, 90);
                 path.AddArc(l, b, cornerRadiusX, cornerRadiusY, 90, 90);

@@ -85,7 +85,7 @@ public class RectangularCalloutShapeRenderer : CalloutBaseShapeRenderer
 
         switch (q)
         {
-            case Quadrant.UpperLeft:
+            case Quadrant.NNW:
                 {
                     // Tail width is a quarter of the side but no more than the tip's distance from
                     // that side, so a tip close to the box gives a narrow tail: width 200 with the
@@ -102,7 +102,7 @@ public class RectangularCalloutShapeRenderer : CalloutBaseShapeRenderer
                     break;
                 }
 
-            case Quadrant.LeftBottom:
+            case Quadrant.WSW:
                 {
                     // Same rule on a left or right side, using height and horizontal distance.
                     var h = Math.Min(r.Height / 4f, r.Left - v.X);
@@ -113,7 +113,7 @@ public class RectangularCalloutShapeRenderer : CalloutBaseShapeRenderer
                     break;
                 }
 
-            case Quadrant.LeftTop:
+            case Quadrant.WNW:
                 {
                     var h = Math.Min(r.Height / 4f, r.Left - v.X);
                     // Here the base is anchored at the tip's height, capped at the bottom, and
@@ -125,7 +125,7 @@ public class RectangularCalloutShapeRenderer : CalloutBaseShapeRenderer
                     break;
                 }
 
-            case Quadrant.BottomLeft:
+            case Quadrant.SSW:
                 {
                     var w = Math.Min(r.Width / 4f, v.Y - r.Bottom);
                     var left = Math.Max(r.Left, v.X);
@@ -135,7 +135,7 @@ public class RectangularCalloutShapeRenderer : CalloutBaseShapeRenderer
                     break;
                 }
 
-            case Quadrant.BottomRight:
+            case Quadrant.SSE:
                 {
                     var w = Math.Min(r.Width / 4f, v.Y - r.Bottom);
                     var right = Math.Min(r.Right, v.X);
@@ -145,7 +145,7 @@ public class RectangularCalloutShapeRenderer : CalloutBaseShapeRenderer
                     break;
                 }
 
-            case Quadrant.RightBottom:
+            case Quadrant.ESE:
                 {
                     var h = Math.Min(r.Height / 4f, v.X - r.Right);
                     var bottom = Math.Min(r.Bottom, v.Y);
@@ -155,7 +155,7 @@ public class RectangularCalloutShapeRenderer : CalloutBaseShapeRenderer
                     break;
                 }
 
-            case Quadrant.RightTop:
+            case Quadrant.ENE:
                 {
                     var h = Math.Min(r.Height / 4f, v.X - r.Right);
                     var top = Math.Max(r.Top, v.Y);
@@ -165,7 +165,7 @@ public class RectangularCalloutShapeRenderer : CalloutBaseShapeRenderer
                     break;
                 }
 
-            case Quadrant.TopRight:
+            case Quadrant.NNE:
                 {
                     var w = Math.Min(r.Width / 4f, r.Top - v.Y);
                     var right = Math.Min(r.Right, v.X);

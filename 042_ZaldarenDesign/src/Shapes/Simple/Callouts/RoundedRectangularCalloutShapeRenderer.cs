@@ -48,7 +48,7 @@ public sealed class RoundedRectangularCalloutShapeRenderer : RectangularCalloutS
         {               
             switch (q)
             {
-                case  Quadrant.Northwest:
+                case  Quadrant.NNW:
                     // Arcs go clockwise: top-right, bottom-right, bottom-left, top-left. GDI+
                     // joins each added arc or line to the previous point of the open figure,
                     // so the pointer lines must be added between the right pair of arcs to
@@ -73,7 +73,7 @@ public sealed class RoundedRectangularCalloutShapeRenderer : RectangularCalloutS
                     }
                     path.AddLines( new PointF[] {new PointF(v1End, r.Top), v, new PointF(v1StartN, r.Top)});
                     break;
-                case Quadrant.Southwest:
+                case Quadrant.WNW:
                     path.AddArc(right, top, diameter, diameter2, 270, 90);
                     path.AddArc(right, bottom, diameter, diameter2, 360, 90);
                     path.AddArc(left, bottom, diameter, diameter2, 90, 90);
@@ -91,7 +91,7 @@ public sealed class RoundedRectangularCalloutShapeRenderer : RectangularCalloutS
                         path.AddArc(left, top, diameter, diameter2 - inset, 180, 90);
                     }                 
                     break;
-                case Quadrant.West:
+                case Quadrant.WSW:
                     path.AddArc(right, top, diameter, diameter2, 270, 90);
                     path.AddArc(right, bottom, diameter, diameter2, 360, 90);
                     var westLengthEnd = Math.Min(r.Height / 4, r.Left - v.X);
@@ -109,7 +109,7 @@ public sealed class RoundedRectangularCalloutShapeRenderer : RectangularCalloutS
                     path.AddLines(new PointF[] { new PointF(r.Left, v3End), v, new PointF(r.Left, v3ED) });
                     path.AddArc(left, top, diameter, diameter2 , 180, 90);
                     break;
-                case Quadrant.North:
+                case Quadrant.SSW:
                     path.AddArc(right, top, diameter, diameter2, 270, 90);
                     path.AddArc(right, bottom, diameter,diameter2, 360, 90);
                     // The base sits on the bottom edge, one pixel below Bottom, and runs
@@ -125,7 +125,7 @@ public sealed class RoundedRectangularCalloutShapeRenderer : RectangularCalloutS
                     }
                     path.AddArc(left, top, diameter, diameter2, 180, 90);
                     break;
-                case Quadrant.Northeast:
+                case Quadrant.SSE:
                     path.AddArc(right, top, diameter, diameter2, 270, 90);
                     var northEastLength = Math.Min(r.Width / 4, v.Y - r.Bottom);
                     // The base is clamped to the right edge and extends leftward, so the
@@ -145,7 +145,7 @@ public sealed class RoundedRectangularCalloutShapeRenderer : RectangularCalloutS
                     path.AddArc(left, bottom, diameter, diameter2, 90, 90);
                     path.AddArc(left, top, diameter, diameter2, 180, 90);
                     break;
-                case Quadrant.East:
+                case Quadrant.ESE:
                     path.AddArc(right, top, diameter, diameter2, 270, 90);
                     // The base runs up the right edge and ends at v6End, clamped to Bottom.
                     var eastLength = Math.Min(r.Height / 4, v.X - r.Right);
@@ -161,7 +161,7 @@ public sealed class RoundedRectangularCalloutShapeRenderer : RectangularCalloutS
                     path.AddArc(left, bottom, diameter, diameter2, 90, 90);
                     path.AddArc(left, top, diameter, diameter2, 180, 90);
                     break;
-                case Quadrant.Southeast:
+                case Quadrant.ENE:
                     var southEastLength = Math.Min(r.Height / 4, v.X - r.Right);
                     // On this side the first arc may be shortened or skipped. That makes the
                     // pointer base the first point of the figure.
@@ -178,7 +178,7 @@ public sealed class RoundedRectangularCalloutShapeRenderer : RectangularCalloutS
                     path.AddArc(left, bottom, diameter, diameter2, 90, 90);
                     path.AddArc(left, top, diameter, diameter2, 180, 90);
                     break;
-                case Quadrant.South:
+                case Quadrant.NNE:
                     // The base is on the top edge, left of v8End. Its lines are added last and
                     // are joined back to the first arc when all figures are closed.
                     var southLength = Math.Min(r.Width / 4, r.Top - v.Y);

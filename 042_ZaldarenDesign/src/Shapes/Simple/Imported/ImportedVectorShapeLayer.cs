@@ -10,8 +10,8 @@ public sealed class ImportedVectorShapeLayer(Layers layers, IShape shape) : Draw
 {
     private IImportedVectorShape? ImportedVectorShape => Shape as IImportedVectorShape;
 
-    protected override Handles DefaultSizeHandles => Handles.LeftTop
-                                                     | Handles.RightBottom | Handles.FixAspectRatio
+    protected override Handles DefaultSizeHandles => Handles.CornerTL
+                                                     | Handles.CornerBR | Handles.FixAspectRatio
                                                      | Handles.MakeReturn;
 
     /// <summary>

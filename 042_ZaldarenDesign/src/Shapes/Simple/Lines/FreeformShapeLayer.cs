@@ -30,7 +30,7 @@ namespace Zaldaren.Design.Shapes.Simple.Lines
 			get
 			{
 				// Freeform shapes get four corner handles and no rotate grip.
-				return ((Handles)(Handles.MoveGrip | Handles.TopLeftHandle | Handles.BottomLeftHandle | Handles.TopRightHandle | Handles.BottomRightHandle));
+				return ((Handles)(Handles.Center | Handles.CornerTL | Handles.CornerBL | Handles.CornerTR | Handles.CornerBR));
 			}
 		} 
         protected PointF[] Points

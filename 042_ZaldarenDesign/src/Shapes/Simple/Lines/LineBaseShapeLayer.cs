@@ -10,7 +10,7 @@ namespace Zaldaren.Design.Shapes.Simple.Lines
         protected override Handles DefaultSizeHandles {
             get
             {
-                return Handles.RotateGrip | Handles.MoveGrip | Handles.TopLeftHandle | Handles.BottomRightHandle;
+                return Handles.Rotation | Handles.Center | Handles.CornerTL | Handles.CornerBR;
             }
         }
         protected override bool HitTestFrame {

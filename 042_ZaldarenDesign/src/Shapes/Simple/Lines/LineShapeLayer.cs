@@ -184,7 +184,7 @@ public class LineShapeLayer(Layers layers, IShape shape) : LineBaseShapeLayer(la
 
     protected override Handles GetDragHandles()
     {
-        return Handles.LeftTop | Handles.RightBottom;
+        return Handles.CornerTL | Handles.CornerBR;
     }
 
     protected override void OnPaintHandles(PaintLayerEventArgs e, RectangleF bounds, Matrix m)

@@ -58,7 +58,7 @@ public abstract class LegacyRectangularCalloutShapeRenderer<TModel> : LegacyCall
         // An unrecognized quadrant adds nothing to the path.
         switch (q)
         {
-            case Quadrant.I:
+            case Quadrant.NNW:
                 // Each polygon walks the rectangle corners and detours to the vertex between the
                 // two base points, so the tail is part of a single closed outline and fills with
                 // the box.
@@ -73,7 +73,7 @@ public abstract class LegacyRectangularCalloutShapeRenderer<TModel> : LegacyCall
                     new PointF(b.Left + b.Width * accentBarFactor, b.Top)
                 });
                 break;
-            case Quadrant.VIII:
+            case Quadrant.WNW:
                 path.AddPolygon(new[]
                 {
                     new PointF(b.Left, b.Top),
@@ -85,7 +85,7 @@ public abstract class LegacyRectangularCalloutShapeRenderer<TModel> : LegacyCall
                     new PointF(b.Right, b.Top)
                 });
                 break;
-            case Quadrant.VII:
+            case Quadrant.WSW:
                 path.AddPolygon(new[]
                 {
                     new PointF(b.Left, b.Top),
@@ -97,7 +97,7 @@ public abstract class LegacyRectangularCalloutShapeRenderer<TModel> : LegacyCall
                     new PointF(b.Right, b.Top)
                 });
                 break;
-            case Quadrant.VI:
+            case Quadrant.SSW:
                 path.AddPolygon(new[]
                 {
                     new PointF(b.Left, b.Top),
@@ -109,7 +109,7 @@ public abstract class LegacyRectangularCalloutShapeRenderer<TModel> : LegacyCall
                     new PointF(b.Right, b.Top)
                 });
                 break;
-            case Quadrant.V:
+            case Quadrant.SSE:
                 path.AddPolygon(new[]
                 {
                     new PointF(b.Left, b.Top),
@@ -121,7 +121,7 @@ public abstract class LegacyRectangularCalloutShapeRenderer<TModel> : LegacyCall
                     new PointF(b.Right, b.Top)
                 });
                 break;
-            case Quadrant.IV:
+            case Quadrant.ESE:
                 path.AddPolygon(new[]
                 {
                     new PointF(b.Left, b.Top),
@@ -133,7 +133,7 @@ public abstract class LegacyRectangularCalloutShapeRenderer<TModel> : LegacyCall
                     new PointF(b.Right, b.Top)
                 });
                 break;
-            case Quadrant.III:
+            case Quadrant.ENE:
                 path.AddPolygon(new[]
                 {
                     new PointF(b.Left, b.Top),
@@ -145,7 +145,7 @@ public abstract class LegacyRectangularCalloutShapeRenderer<TModel> : LegacyCall
                     new PointF(b.Right, b.Top)
                 });
                 break;
-            case Quadrant.II:
+            case Quadrant.NNE:
                 path.AddPolygon(new[]
                 {
                     new PointF(b.Left, b.Top),

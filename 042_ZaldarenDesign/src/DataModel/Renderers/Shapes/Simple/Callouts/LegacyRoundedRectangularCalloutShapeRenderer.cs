@@ -49,7 +49,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer :
         // 20-unit radius, and the arc box is 40x40.
         var arrowWidth = arrowFactor * b.Width;
 
-        if (q == Quadrant.IV || q == Quadrant.III || q == Quadrant.VII || q == Quadrant.VIII)
+        if (q == Quadrant.ESE || q == Quadrant.ENE || q == Quadrant.WSW || q == Quadrant.WNW)
             arrowWidth = arrowFactor * b.Height;
 
         var getArrowWidthValue = arrowWidth * 2;
@@ -68,7 +68,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer :
         // without crossing.
         switch (q)
         {
-            case Quadrant.I:
+            case Quadrant.NNW:
                 //up right
                 path.AddArc(getArrowRightValue, getArrowTopValue, getArrowWidthValue, getArrowHeightValue, 270, 90);
                 //down right
@@ -86,7 +86,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer :
                     new PointF(b.Left + b.Width * accentBarFactorMax, b.Top)
                 ]);
                 break;
-            case Quadrant.VIII:
+            case Quadrant.WNW:
                 //up right
                 path.AddArc(getArrowRightValue, getArrowTopValue, getArrowWidthValue, getArrowHeightValue, 270, 90);
                 //down right
@@ -102,7 +102,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer :
                 //up left
                 path.AddArc(getArrowLeftValue, getArrowTopValue, getArrowWidthValue, getArrowHeightValue, 180, 90);
                 break;
-            case Quadrant.VII:
+            case Quadrant.WSW:
                 //up right
                 path.AddArc(getArrowRightValue, getArrowTopValue, getArrowWidthValue, getArrowHeightValue, 270, 90);
                 //down right
@@ -118,7 +118,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer :
                 //up left
                 path.AddArc(getArrowLeftValue, getArrowTopValue, getArrowWidthValue, getArrowHeightValue, 180, 90);
                 break;
-            case Quadrant.VI:
+            case Quadrant.SSW:
                 //up right
                 path.AddArc(getArrowRightValue, getArrowTopValue, getArrowWidthValue, getArrowHeightValue, 270, 90);
                 //down right
@@ -134,7 +134,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer :
                 //up left
                 path.AddArc(getArrowLeftValue, getArrowTopValue, getArrowWidthValue, getArrowHeightValue, 180, 90);
                 break;
-            case Quadrant.V:
+            case Quadrant.SSE:
                 //up right
                 path.AddArc(getArrowRightValue, getArrowTopValue, getArrowWidthValue, getArrowHeightValue, 270, 90);
                 //down right
@@ -151,7 +151,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer :
                 path.AddArc(getArrowLeftValue, getArrowTopValue, getArrowWidthValue, getArrowHeightValue, 180, 90);
 
                 break;
-            case Quadrant.IV:
+            case Quadrant.ESE:
                 //up right
                 path.AddArc(getArrowRightValue, getArrowTopValue, getArrowWidthValue, getArrowHeightValue, 270, 90);
                 path.AddLines(
@@ -167,7 +167,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer :
                 //up left
                 path.AddArc(getArrowLeftValue, getArrowTopValue, getArrowWidthValue, getArrowHeightValue, 180, 90);
                 break;
-            case Quadrant.III:
+            case Quadrant.ENE:
                 //up right
                 path.AddArc(getArrowRightValue, getArrowTopValue, getArrowWidthValue, getArrowHeightValue, 270, 90);
                 path.AddLines(
@@ -183,7 +183,7 @@ public sealed class LegacyRoundedRectangularCalloutShapeRenderer :
                 //up left
                 path.AddArc(getArrowLeftValue, getArrowTopValue, getArrowWidthValue, getArrowHeightValue, 180, 90);
                 break;
-            case Quadrant.II:
+            case Quadrant.NNE:
                 //up right
                 path.AddArc(getArrowRightValue, getArrowTopValue, getArrowWidthValue, getArrowHeightValue, 270, 90);
                 //down right

@@ -88,7 +88,7 @@ public abstract class RectangularCalloutShapeRenderer<TModel> : CalloutBaseShape
 
         switch (quadrant)
         {
-            case Quadrant.NorthWest:
+            case Quadrant.NNW:
                 {
                     // Pointer base width is a quarter of the edge but no more than the vertex's
                     // distance from the box, so a close vertex gives a narrow pointer.
@@ -111,7 +111,7 @@ public abstract class RectangularCalloutShapeRenderer<TModel> : CalloutBaseShape
                         });
                     break;
                 }
-            case Quadrant.West:
+            case Quadrant.WNW:
                 {
                     // Side quadrants measure the base along the height and the horizontal gap to
                     // the vertex.
@@ -130,7 +130,7 @@ public abstract class RectangularCalloutShapeRenderer<TModel> : CalloutBaseShape
                         });
                     break;
                 }
-            case Quadrant.SouthWest:
+            case Quadrant.WSW:
                 {
                     var l = Math.Min(r.Height / 4, r.Left - vp.X);
                     // Southern and eastern cases clamp toward the far edge with Min and extend the
@@ -149,7 +149,7 @@ public abstract class RectangularCalloutShapeRenderer<TModel> : CalloutBaseShape
                         });
                     break;
                 }
-            case Quadrant.South:
+            case Quadrant.SSW:
                 {
                     var l = Math.Min(r.Width / 4, vp.Y - r.Bottom);
                     var x1 = Math.Max(r.Left, vp.X);
@@ -166,7 +166,7 @@ public abstract class RectangularCalloutShapeRenderer<TModel> : CalloutBaseShape
                         });
                     break;
                 }
-            case Quadrant.SouthEast:
+            case Quadrant.SSE:
                 {
                     var l = Math.Min(r.Width / 4, vp.Y - r.Bottom);
                     var x1 = Math.Min(r.Right, vp.X);
@@ -183,7 +183,7 @@ public abstract class RectangularCalloutShapeRenderer<TModel> : CalloutBaseShape
                         });
                     break;
                 }
-            case Quadrant.East:
+            case Quadrant.ESE:
                 {
                     var l = Math.Min(r.Height / 4, vp.X - r.Right);
                     var y1 = Math.Min(r.Bottom, vp.Y);
@@ -200,7 +200,7 @@ public abstract class RectangularCalloutShapeRenderer<TModel> : CalloutBaseShape
                         });
                     break;
                 }
-            case Quadrant.NorthEast:
+            case Quadrant.ENE:
                 {
                     var l = Math.Min(r.Height / 4, vp.X - r.Right);
                     var y1 = Math.Max(r.Top, vp.Y);
@@ -217,7 +217,7 @@ public abstract class RectangularCalloutShapeRenderer<TModel> : CalloutBaseShape
                         });
                     break;
                 }
-            case Quadrant.North:
+            case Quadrant.NNE:
                 {
                     var l = Math.Min(r.Width / 4, r.Top - vp.Y);
                     var x1 = Math.Min(r.Right, vp.X);

@@ -34,7 +34,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Callouts
             {               
                 switch (q)
                 {
-                    case  Zaldaren.Drawing.Imaging.Quadrant.Northwest:
+                    case  Zaldaren.Drawing.Imaging.Quadrant.NNW:
                         // Arcs go clockwise: top-right, bottom-right, bottom-left, top-left. GDI+
                         // joins each added arc or line to the previous point of the open figure,
                         // so the pointer lines must be added between the right pair of arcs to
@@ -59,7 +59,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Callouts
                         }
                         path.AddLines( new PointF[] {new PointF(v1End, r.Top), v, new PointF(v1StartN, r.Top)});
                         break;
-                    case Zaldaren.Drawing.Imaging.Quadrant.Southwest:
+                    case Zaldaren.Drawing.Imaging.Quadrant.WNW:
                         path.AddArc(right, top, diameter, diameter2, 270, 90);
                         path.AddArc(right, bottom, diameter, diameter2, 360, 90);
                         path.AddArc(left, bottom, diameter, diameter2, 90, 90);
@@ -77,7 +77,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Callouts
                             path.AddArc(left, top, diameter, diameter2 - inset, 180, 90);
                         }                 
                         break;
-                    case Zaldaren.Drawing.Imaging.Quadrant.West:
+                    case Zaldaren.Drawing.Imaging.Quadrant.WSW:
                         path.AddArc(right, top, diameter, diameter2, 270, 90);
                         path.AddArc(right, bottom, diameter, diameter2, 360, 90);
                         var westLengthEnd = Math.Min(r.Height / 4, r.Left - v.X);
@@ -95,7 +95,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Callouts
                         path.AddLines(new PointF[] { new PointF(r.Left, v3End), v, new PointF(r.Left, v3ED) });
                         path.AddArc(left, top, diameter, diameter2 , 180, 90);
                         break;
-                    case Zaldaren.Drawing.Imaging.Quadrant.North:
+                    case Zaldaren.Drawing.Imaging.Quadrant.SSW:
                         path.AddArc(right, top, diameter, diameter2, 270, 90);
                         path.AddArc(right, bottom, diameter,diameter2, 360, 90);
                         // The base sits on the bottom edge, one pixel below Bottom, and runs
@@ -111,7 +111,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Callouts
                         }
                         path.AddArc(left, top, diameter, diameter2, 180, 90);
                         break;
-                    case Zaldaren.Drawing.Imaging.Quadrant.Northeast:
+                    case Zaldaren.Drawing.Imaging.Quadrant.SSE:
                         path.AddArc(right, top, diameter, diameter2, 270, 90);
                         var northEastLength = Math.Min(r.Width / 4, v.Y - r.Bottom);
                         // The base is clamped to the right edge and extends leftward, so the
@@ -131,7 +131,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Callouts
                         path.AddArc(left, bottom, diameter, diameter2, 90, 90);
                         path.AddArc(left, top, diameter, diameter2, 180, 90);
                         break;
-                    case Zaldaren.Drawing.Imaging.Quadrant.East:
+                    case Zaldaren.Drawing.Imaging.Quadrant.ESE:
                         path.AddArc(right, top, diameter, diameter2, 270, 90);
                         // The base runs up the right edge and ends at v6End, clamped to Bottom.
                         var eastLength = Math.Min(r.Height / 4, v.X - r.Right);
@@ -147,7 +147,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Callouts
                         path.AddArc(left, bottom, diameter, diameter2, 90, 90);
                         path.AddArc(left, top, diameter, diameter2, 180, 90);
                         break;
-                    case Zaldaren.Drawing.Imaging.Quadrant.Southeast:
+                    case Zaldaren.Drawing.Imaging.Quadrant.ENE:
                         var southEastLength = Math.Min(r.Height / 4, v.X - r.Right);
                         // On this side the first arc may be shortened or skipped. That makes the
                         // pointer base the first point of the figure.
@@ -164,7 +164,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Callouts
                         path.AddArc(left, bottom, diameter, diameter2, 90, 90);
                         path.AddArc(left, top, diameter, diameter2, 180, 90);
                         break;
-                    case Zaldaren.Drawing.Imaging.Quadrant.South:
+                    case Zaldaren.Drawing.Imaging.Quadrant.NNE:
                         // The base is on the top edge, left of v8End. Its lines are added last and
                         // are joined back to the first arc when all figures are closed.
                         var southLength = Math.Min(r.Width / 4, r.Top - v.Y);

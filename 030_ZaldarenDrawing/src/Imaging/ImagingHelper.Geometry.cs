@@ -1,0 +1,85 @@
+using System.Drawing;
+
+namespace Zaldaren.Drawing.Imaging;
+
+public static partial class ImagingHelper {
+    /// <summary>
+    /// Where the line through points[0] and points[1] crosses the line through points[2] and
+    /// points[3], both taken as endless. False, with intersection untouched, when they run parallel.
+    /// </summary>
+    public static bool LineIntersect(PointF[] points, ref PointF intersection) {
+        double x1 = points[0].X, y1 = points[0].Y, x2 = points[1].X, y2 = points[1].Y;
+        double x3 = points[2].X, y3 = points[2].Y, x4 = points[3].X, y4 = points[3].Y;
+        double denominator = (x1 - x2) * (y3 - y4) - (y1 - y2) * (x3 - x4);
+        if (System.Math.Abs(denominator) < 1e-9)
+            return false;
+
+        double a = x1 * y2 - y1 * x2;
+        double b = x3 * y4 - y3 * x4;
+        intersection = new PointF((float)((a * (x3 - x4) - (x1 - x2) * b) / denominator), (float)((a * (y3 - y4) - (y1 - y2) * b) / denominator));
+        return true;
+    }
+
+    /// <summary>
+    /// The point where a ray from the centre of rect at angle degrees (0 points right, 90 down, as
+    /// CalcAngle) meets the ellipse that fills rect.
+    /// </summary>
+    public static PointF PointFromEllipse(RectangleF rect, float angle) {
+        var center = rect.CenterPt();
+        double a = rect.Width / 2.0, b = rect.Height / 2.0;
+        double radians = angle * System.Math.PI / 180.0;
+        double cos = System.Math.Cos(radians), sin = System.Math.Sin(radians);
+        double denominator = System.Math.Sqrt(b * cos * b * cos + a * sin * a * sin);
+        if (denominator == 0)
+            return center;
+
+        double radius = a * b / denominator;
+        return new PointF((float)(center.X + radius * cos), (float)(center.Y + radius * sin));
+    }
+
+    /// <summary>
+    /// The angle in degrees (as CalcAngle) that angle comes to when its drawing is flipped as the
+    /// flip part of type says: a horizontal flip mirrors it about the vertical, a vertical one about
+    /// the horizontal.
+    /// </summary>
+    public static float RotateFlipAngle(float angle, RotateFlipType type) {
+        GetFlips(type, out bool flipX, out bool flipY);
+        if (flipX)
+            angle = 180f - angle;
+        if (flipY)
+            angle = -angle;
+        return angle.NormalizeAngle();
+    }
+
+    /// <summary>
+    /// The side and half of rect that point lies towards, seen from the centre of rect: the
+    /// rectangle's diagonals split it into the four sides, the lines through its centre into halves.
+    /// </summary>
+    public static Quadrant GetQuadrant(this RectangleF rect, PointF point) {
+        rect = rect.NormalizeRectangle();
+        var center = rect.CenterPt();
+        float dx = point.X - center.X, dy = point.Y - center.Y;
+        // Scaled by the half sides so that the diagonals of any rectangle become |dx| == |dy|.
+        float sx = rect.Width == 0 ? dx : dx / (rect.Width / 2f);
+        float sy = rect.Height == 0 ? dy : dy / (rect.Height / 2f);
+        if (System.Math.Abs(sy) >= System.Math.Abs(sx)) {
+            if (sy < 0)
+                return dx < 0 ? Quadrant.NNW : Quadrant.NNE;
+            return dx < 0 ? Quadrant.SSW : Quadrant.SSE;
+        }
+        if (sx < 0)
+            return dy < 0 ? Quadrant.WNW : Quadrant.WSW;
+        return dy < 0 ? Quadrant.ENE : Quadrant.ESE;
+    }
+
+    /// <summary>
+    /// The bounds of the image in pixels (a metafile's may not start at 0, 0); empty without an image.
+    /// </summary>
+    public static RectangleF GetImageBounds(Image image) {
+        if (image == null)
+            return RectangleF.Empty;
+
+        var unit = GraphicsUnit.Pixel;
+        return image.GetBounds(ref unit);
+    }
+}
