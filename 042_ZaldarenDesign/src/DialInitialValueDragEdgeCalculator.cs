@@ -9,7 +9,7 @@ namespace Zaldaren.Design;
 /// </summary>
 internal class DialInitialValueDragEdgeCalculator : IDialHandleDragEdgeCalculator
 {
-    public DragEdge DragEdge => DragEdge.InitialValue;
+    public DragEdge DragEdge => DragEdge.DialInitialValue;
 
     public DialRotationIndicatorMarkType MarkType => DialRotationIndicatorMarkType.Initial;
 

@@ -4,7 +4,7 @@ using Zaldaren.Drawing.Imaging;
 
 internal class DialStartPositionDragEdgeCalculator : IDialHandleDragEdgeCalculator
 {
-    public DragEdge DragEdge => DragEdge.DialStart;
+    public DragEdge DragEdge => DragEdge.DialStartPosition;
 
     public DialRotationIndicatorMarkType MarkType => DialRotationIndicatorMarkType.Start;
 

@@ -325,7 +325,7 @@ public interface ISlideBase : Zaldaren.Timeline.Model.ITimeCollectionItem,
     void OnPasted(Zaldaren.ThreeSixty.Model.EventArgs<bool> e);
 
     void DrawSlideImage(System.Drawing.Graphics g, System.Drawing.Rectangle bounds, bool hideBackgroundGraphics, Zaldaren.Drawing.Imaging.IImageContext imageContext,
-        Zaldaren.Drawing.Imaging.PaintState paintState = Zaldaren.Drawing.Imaging.PaintState.Design | Zaldaren.Drawing.Imaging.PaintState.Normal, Zaldaren.Translation.ILanguage? language = null);
+        Zaldaren.Drawing.Imaging.PaintState paintState = Zaldaren.Drawing.Imaging.PaintState.Design | Zaldaren.Drawing.Imaging.PaintState.Default, Zaldaren.Translation.ILanguage? language = null);
 
     string DisplayNameForLanguage(Zaldaren.Translation.ILanguage language);
 
@@ -394,7 +394,7 @@ public interface ISlideBase : Zaldaren.Timeline.Model.ITimeCollectionItem,
     /// <param name="hideBackgroundGraphics">Whether background graphics are represented in the slide image.</param>
     /// <param name="paintState">The paint state to draw the slide image.</param>
     /// <returns></returns>
-    System.Drawing.Image GetSlideImage(int maxSize, bool hideBackgroundGraphics = false, Zaldaren.Drawing.Imaging.PaintState paintState = Zaldaren.Drawing.Imaging.PaintState.Design | Zaldaren.Drawing.Imaging.PaintState.Normal,
+    System.Drawing.Image GetSlideImage(int maxSize, bool hideBackgroundGraphics = false, Zaldaren.Drawing.Imaging.PaintState paintState = Zaldaren.Drawing.Imaging.PaintState.Design | Zaldaren.Drawing.Imaging.PaintState.Default,
         Zaldaren.Translation.ILanguage? language = null);
 
     void ResetTransition();

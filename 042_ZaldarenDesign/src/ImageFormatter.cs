@@ -66,7 +66,7 @@ internal static class ImageFormatter
                     // corrections still run either way.
                     var blendMode = pictureFormat.BlendMode.Create();
                     blendMode?.Apply(sourceBitmap, pictureFormat.BlendColor.ToColor(drawingTheme));
-                    PictureFill.ApplyCorrections(PaintState.Normal, drawingTheme, sourceBitmap, pictureFormat);
+                    PictureFill.ApplyCorrections(PaintState.Default, drawingTheme, sourceBitmap, pictureFormat);
                 }
             }
             finally

@@ -1,8 +1,8 @@
 namespace Zaldaren.Drawing.Imaging
 {
     /// <summary>
-    /// Not a Flags enum. Values run from 0 (None) to 28 (Zoom) and don't combine. Reordering
-    /// renumbers every later member.
+    /// Not a Flags enum. Values run from 0 (None) to 51 (RemoveTransform) and don't combine.
+    /// Reordering renumbers every later member.
     /// </summary>
     public enum DragEdge
     {
@@ -34,6 +34,28 @@ namespace Zaldaren.Drawing.Imaging
         TableSelectAll,
         RoundedCorners,
         Pan,
-        Zoom
+        Zoom,
+        Text,
+        TextRotation,
+        Box,
+        Resize,
+        ResizeNotAllowed,
+        HotSpot,
+        PlayBar,
+        Crop,
+        CropTopLeft,
+        CropTopCenter,
+        CropTopRight,
+        CropRightMiddle,
+        CropBottomRight,
+        CropBottomCenter,
+        CropBottomLeft,
+        CropLeftMiddle,
+        MirrorHorizontal,
+        MirrorVertical,
+        MirrorLeftRight,
+        RotateLeft,
+        RotateRight,
+        RemoveTransform
     }
 }

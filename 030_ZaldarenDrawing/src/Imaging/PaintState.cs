@@ -2,7 +2,7 @@ using System;
 namespace Zaldaren.Drawing.Imaging
 {
     /// <summary>
-    /// Backed by ulong so bits up to 45 fit. Default is Appearance | Text | Effects | Content,
+    /// Backed by ulong so bits up to 55 fit. Default is Appearance | Text | Effects | Content,
     /// which is 0xF0000. None is bit 13 (0x2000), not zero, so it is tested like any other flag.
     /// </summary>
     [Flags]
@@ -115,9 +115,32 @@ namespace Zaldaren.Drawing.Imaging
         Brighten = 1UL << 44,
 
         /// <summary>
-        /// Highest declared bit: 1UL &lt;&lt; 45 is 0x2000_0000_0000.
+        /// 1UL &lt;&lt; 45 is 0x2000_0000_0000.
         /// </summary>
         OpaqueMask = 1UL << 45,
+
+        Design = 1UL << 46,
+
+        ShowDefaultState = 1UL << 47,
+
+        Correct = 1UL << 48,
+
+        DoNotRenderSource = 1UL << 49,
+
+        NoAppearance = 1UL << 50,
+
+        Property = 1UL << 51,
+
+        PropertyText = 1UL << 52,
+
+        State = 1UL << 53,
+
+        Alpha = 1UL << 54,
+
+        /// <summary>
+        /// Highest declared bit: 1UL &lt;&lt; 55 is 0x80_0000_0000_0000.
+        /// </summary>
+        Edit = 1UL << 55,
 
     }
 }

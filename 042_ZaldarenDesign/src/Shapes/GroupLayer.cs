@@ -43,8 +43,8 @@ public sealed class GroupLayer : ShapeLayer
         // pull the group along, so the group keeps its old location until that drag ends.
         var isResizingChildThatShouldPreventGroupMovement = ((IThreadSafeList<IShape>)Shape.Children).ToArray().Any(shape => shape.Selected && 
                                                                                                                               shape.Layer.IsDragging && 
-                                                                                                                              (shape.Layer.DragEdge is DragEdge.All 
-                                                                                                                               || shape.Layer.DragEdge is DragEdge.MiddleLeft));
+                                                                                                                              (shape.Layer.DragEdge is DragEdge.Move 
+                                                                                                                               || shape.Layer.DragEdge is DragEdge.SizeL));
         return isResizingChildThatShouldPreventGroupMovement ? OldLocation : base.GetDrawLocation(defaultLocation);
     }
 

@@ -119,9 +119,9 @@ namespace Zaldaren.Design.Shapes
         {
             // Inside the label, media or panel, the cursor follows the sub-edge found by
             // GetDragEdge, not the marker's own edge.
-            if (this.IsDraggingLabel || dragEdge == DragEdge.Box || this.IsDraggingMedia || dragEdge == DragEdge.Content || dragEdge == DragEdge.Scroll)
+            if (this.IsDraggingLabel || dragEdge == DragEdge.Box || this.IsDraggingMedia || dragEdge == DragEdge.Content || dragEdge == DragEdge.Pan)
             {
-                if (dragEdge == DragEdge.Scroll)
+                if (dragEdge == DragEdge.Pan)
                 {
                     return Cursors.Hand;
                 }
@@ -177,7 +177,7 @@ namespace Zaldaren.Design.Shapes
         {
             SetMarkerState(STATE_DRAGGINGLABEL, e.Button == MouseButtons.Left && this.DragEdge == DragEdge.Box);
             SetMarkerState(STATE_DRAGGINGMEDIA, e.Button == MouseButtons.Left && this.DragEdge == DragEdge.Content);
-            SetMarkerState(STATE_DRAGGINGSCROLL, e.Button == MouseButtons.Left && this.DragEdge == DragEdge.Scroll);
+            SetMarkerState(STATE_DRAGGINGSCROLL, e.Button == MouseButtons.Left && this.DragEdge == DragEdge.Pan);
             // The setter raises a selection change only when the value actually flips, so repeated
             // presses on the label do not re-notify.
             this.IsLabelSelected = IsDraggingLabel || IsDraggingMedia || IsDraggingScroll;
@@ -273,35 +273,35 @@ namespace Zaldaren.Design.Shapes
                     rc = new RectangleF(rc.X + p.X, rc.Y + p.Y, rc.Width, rc.Height);
                     break;
 
-                case DragEdge.Right:
+                case DragEdge.SizeR:
                     rc = new RectangleF(rc.Left, rc.Top, rc.Width + p.X, rc.Height);
                     break;
 
-                case DragEdge.Left:
+                case DragEdge.SizeL:
                     rc = RectangleF.FromLTRB(rc.X + p.X, rc.Top, rc.Right, rc.Bottom);
                     break;
 
-                case DragEdge.Top:
+                case DragEdge.SizeT:
                     rc = RectangleF.FromLTRB(rc.X, rc.Y + p.Y, rc.Right, rc.Bottom);
                     break;
 
-                case DragEdge.Bottom:
+                case DragEdge.SizeB:
                     rc = new RectangleF(rc.Left, rc.Top, rc.Width, rc.Height + p.Y);
                     break;
 
-                case DragEdge.TopLeft:
+                case DragEdge.SizeTL:
                     rc = RectangleF.FromLTRB(rc.X + p.X, rc.Y + p.Y, rc.Right, rc.Bottom);
                     break;
 
-                case DragEdge.TopRight:
+                case DragEdge.SizeTR:
                     rc = RectangleF.FromLTRB(rc.X, rc.Y + p.Y, rc.Right + p.X, rc.Bottom);
                     break;
 
-                case DragEdge.BottomLeft:
+                case DragEdge.SizeBL:
                     rc = RectangleF.FromLTRB(rc.X + p.X, rc.Y, rc.Right, rc.Bottom + p.Y);
                     break;
 
-                case DragEdge.BottomRight:
+                case DragEdge.SizeBR:
                     rc = RectangleF.FromLTRB(rc.X, rc.Y, rc.Right + p.X, rc.Bottom + p.Y);
                     break;
             }
@@ -352,35 +352,35 @@ namespace Zaldaren.Design.Shapes
                     rc = new RectangleF(rc.X + p.X, rc.Y + p.Y, rc.Width, rc.Height);
                     break;
 
-                case DragEdge.Right:
+                case DragEdge.SizeR:
                     rc = new RectangleF(rc.Left, rc.Top, rc.Width + p.X, rc.Height);
                     break;
 
-                case DragEdge.Left:
+                case DragEdge.SizeL:
                     rc = RectangleF.FromLTRB(rc.X + p.X, rc.Top, rc.Right, rc.Bottom);
                     break;
 
-                case DragEdge.Top:
+                case DragEdge.SizeT:
                     rc = RectangleF.FromLTRB(rc.X, rc.Y + p.Y, rc.Right, rc.Bottom);
                     break;
 
-                case DragEdge.Bottom:
+                case DragEdge.SizeB:
                     rc = new RectangleF(rc.Left, rc.Top, rc.Width, rc.Height + p.Y);
                     break;
 
-                case DragEdge.TopLeft:
+                case DragEdge.SizeTL:
                     rc = RectangleF.FromLTRB(rc.X + p.X, rc.Y + p.Y, rc.Right, rc.Bottom);
                     break;
 
-                case DragEdge.TopRight:
+                case DragEdge.SizeTR:
                     rc = RectangleF.FromLTRB(rc.X, rc.Y + p.Y, rc.Right + p.X, rc.Bottom);
                     break;
 
-                case DragEdge.BottomLeft:
+                case DragEdge.SizeBL:
                     rc = RectangleF.FromLTRB(rc.X + p.X, rc.Y, rc.Right, rc.Bottom + p.Y);
                     break;
 
-                case DragEdge.BottomRight:
+                case DragEdge.SizeBR:
                     rc = RectangleF.FromLTRB(rc.X, rc.Y, rc.Right + p.X, rc.Bottom + p.Y);
                     break;
             }
@@ -486,7 +486,7 @@ namespace Zaldaren.Design.Shapes
         protected override Zaldaren.Drawing.Imaging.DragEdge GetDragEdge(int x, int y)
         {
             var edge = base.GetDragEdge(x, y);
-            if (edge == Zaldaren.Drawing.Imaging.DragEdge.Interior)
+            if (edge == Zaldaren.Drawing.Imaging.DragEdge.Move)
             {
                 // we triggered a move for a marker because the mouse is clicked on the marker icon
                 edge = Zaldaren.Drawing.Imaging.DragEdge.Move;
@@ -535,7 +535,7 @@ namespace Zaldaren.Design.Shapes
                     panelBounds.Inflate(-3, -3);
                     if (titleBounds.Contains(x, y))
                     {
-                        edge = Zaldaren.Drawing.Imaging.DragEdge.Interior;
+                        edge = Zaldaren.Drawing.Imaging.DragEdge.Move;
                     }
                     else if(panelBounds.Contains(x, y))
                     {
@@ -545,11 +545,11 @@ namespace Zaldaren.Design.Shapes
                         edge = (this.Marker.Panel.Layer as MarkerPanelLayer).GetDragEdgeFromMarker(x, y);
                         if(edge == Zaldaren.Drawing.Imaging.DragEdge.Content)
                         {
-                            edge = Zaldaren.Drawing.Imaging.DragEdge.Scroll;
+                            edge = Zaldaren.Drawing.Imaging.DragEdge.Pan;
                         }
                         else
                         {
-                            edge = Zaldaren.Drawing.Imaging.DragEdge.Interior;
+                            edge = Zaldaren.Drawing.Imaging.DragEdge.Move;
                         }
                     }
                     // The order of the checks is deliberate: title/panel first, then media, then
@@ -563,7 +563,7 @@ namespace Zaldaren.Design.Shapes
                         // This overload hit-tests the handles of the given rectangle, not the
                         // marker itself.
                         this.mediadragedge = GetDragEdge(x, y, media, h);
-                        if (this.mediadragedge == Zaldaren.Drawing.Imaging.DragEdge.Interior)
+                        if (this.mediadragedge == Zaldaren.Drawing.Imaging.DragEdge.Move)
                         {
                             this.mediadragedge = Zaldaren.Drawing.Imaging.DragEdge.Move;
                         }
@@ -591,7 +591,7 @@ namespace Zaldaren.Design.Shapes
                 }
                 else if (this.PadRectangleWithHandles(new RectangleF(this.Marker.Location.BottomRight(), SizeF.Empty), 11, 0).Contains(x, y))
                 {
-                    edge = Zaldaren.Drawing.Imaging.DragEdge.BottomRight;
+                    edge = Zaldaren.Drawing.Imaging.DragEdge.SizeBR;
                 }
             }
 

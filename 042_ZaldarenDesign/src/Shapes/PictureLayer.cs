@@ -442,7 +442,7 @@ public class PictureLayer : ShapeLayer
                                 var location = Location;
                                 // During a whole-shape drag, the crop frame follows the drag
                                 // position instead of the stored location.
-                                if (this.StageLayers.IsDragging && this.DragEdge == DragEdge.Full)
+                                if (this.StageLayers.IsDragging && this.DragEdge == DragEdge.Move)
                                     location = DrawLocation;
 
                                 var d = location;
@@ -797,7 +797,7 @@ public class PictureLayer : ShapeLayer
         // While cropping, dragging the body moves the crop area and rotation is disabled.
         if (this.Shape is IPictureShape shape && shape.Cropping)
         {
-            if (edge == DragEdge.Full)
+            if (edge == DragEdge.Move)
                 return DragEdge.Crop;
             if (edge == DragEdge.Rotate)
                 return DragEdge.None;
@@ -1062,7 +1062,7 @@ public class PictureLayer : ShapeLayer
     protected override void PaintDrag(Graphics graphics, Metafile metaFile, RectangleF destRect, RectangleF srcRect, PaintLayerEventArgs e)
     {
         // Paint the outlines of the boxes we are dragging
-        if (!(this.Shape as IPictureShape).Cropping || this.DragEdge == DragEdge.Full)
+        if (!(this.Shape as IPictureShape).Cropping || this.DragEdge == DragEdge.Move)
         {
             // Clipping is too slow
             base.PaintDrag(graphics, metaFile, destRect, srcRect, e);

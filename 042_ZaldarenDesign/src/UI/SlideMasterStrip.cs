@@ -637,7 +637,7 @@ namespace Zaldaren.Design.UI
                 Layers.IsDragging = false;
 
                 if ( Layers.FocusedLayer != null && Layers.FocusedLayer.DragEdge == DragEdge.ResizeNotAllowed)
-                    Layers.FocusedLayer.DragEdge = DragEdge.Image;
+                    Layers.FocusedLayer.DragEdge = DragEdge.Content;
 
                 var slideLayoutLayer = Layers.FocusedLayer as SlideLayoutLayer;
                 if (slideLayoutLayer != null )

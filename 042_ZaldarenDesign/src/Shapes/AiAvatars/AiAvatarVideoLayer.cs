@@ -323,19 +323,19 @@ internal sealed class AiAvatarVideoLayer : VideoLayer, IAiAvatarHotspotHost
         // Reporting MiddleOfShape over a hotspot makes the frame hit test succeed on decorations
         // that lie outside the shape.
         return hotspotController.HoveredHotspot is not null
-            ? DragEdge.MiddleOfShape
+            ? DragEdge.Move
             : base.GetDragEdge(x, y);
     }
 
     protected override bool DoFrameHitTest(int x, int y)
     {
         return base.DoFrameHitTest(x, y)
-            || GetDragEdge(x, y) == DragEdge.MiddleOfShape;
+            || GetDragEdge(x, y) == DragEdge.Move;
     }
 
     protected override Cursor GetDragCursor(DragEdge dragEdge, MouseEventArgs e)
     {
-        return dragEdge == DragEdge.MiddleOfShape
+        return dragEdge == DragEdge.Move
             && hotspotController.TryHitTest(e.X, e.Y, out _)
             ? Cursors.Hand
             : base.GetDragCursor(dragEdge, e);

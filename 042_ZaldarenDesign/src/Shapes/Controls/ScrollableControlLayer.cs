@@ -119,7 +119,7 @@ public class ScrollableControlLayer : ControlLayer
         var p = new Point(x, y);
         if (IsOverScroll(p))
         {
-            return DragEdge.Scroll;
+            return DragEdge.Pan;
         }
 
         return base.GetDragEdge(x, y);

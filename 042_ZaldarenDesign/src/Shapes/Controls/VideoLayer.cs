@@ -72,7 +72,7 @@ namespace Zaldaren.Design.Shapes.Controls
             // The play button is checked before the play bar and both before the base edges, so a
             // click on a control never starts a resize.
             if (ControlsPainter.IsOnPlayButton(x, y, DrawLocation))
-                return DragEdge.PlayButton;
+                return DragEdge.Button;
             if (ControlsPainter.IsOnPlayBar(x, y, DrawLocation))
                 return DragEdge.PlayBar;
             return base.GetDragEdge(x, y);
@@ -80,7 +80,7 @@ namespace Zaldaren.Design.Shapes.Controls
 
         protected override Cursor GetDragCursor(DragEdge dragEdge, MouseEventArgs e)
         {
-            if (dragEdge == DragEdge.PlayButton)
+            if (dragEdge == DragEdge.Button)
                 return Cursors.Hand;
             return base.GetDragCursor(dragEdge, e);
         }
@@ -91,7 +91,7 @@ namespace Zaldaren.Design.Shapes.Controls
             // The edge is recomputed from the release point, so preview starts only when the
             // button is released over the play button.
             var result = GetDragEdge(e.X, e.Y);
-            if (result == DragEdge.PlayButton)
+            if (result == DragEdge.Button)
 			{
                 Layers.NotifyEvent(Zaldaren.Design.Shapes.Controls.Video.PreviewEventName, this);
             }
@@ -479,7 +479,7 @@ namespace Zaldaren.Design.Shapes.Controls
             // normal state.
             var textureSrc = video.IsWebObject && video.VideoDisplayMode == VideoDisplayMode.Slide;
             
-            if (e.Contains(PaintState.Normal) && textureSrc)
+            if (e.Contains(PaintState.Default) && textureSrc)
             {
                 WebObjectPainter.PaintWebObjectUnavailableOverlay(e.Graphics, retval, Zaldaren.Resources.Properties.Resources.WebVideo);
             }

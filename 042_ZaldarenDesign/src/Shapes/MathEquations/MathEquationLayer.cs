@@ -63,7 +63,7 @@ internal sealed class MathEquationLayer : VectorGraphicLayer
 
     protected override Cursor GetDragCursor(DragEdge dragEdge, MouseEventArgs e)
     {
-        return dragEdge == DragEdge.All && HoverButton == ShapeButton.Edit
+        return dragEdge == DragEdge.Move && HoverButton == ShapeButton.Edit
             ? Cursors.Hand
             : base.GetDragCursor(dragEdge, e);
     }

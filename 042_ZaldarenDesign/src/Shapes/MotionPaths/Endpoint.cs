@@ -155,9 +155,9 @@ namespace Zaldaren.Design.Shapes.MotionPaths
             // The drag edge is forced to TopLeft so snapping treats the handle as a single point,
             // then the previous edge is restored.
             var dragEdge = DragEdge;
-            DragEdge = DragEdge.TopLeft;
+            DragEdge = DragEdge.SizeTL;
             // When nothing snaps, the handle goes to the raw mouse location instead.
-            if (!SnapSelection(DragEdge.TopLeft, e))
+            if (!SnapSelection(DragEdge.SizeTL, e))
             {
                 Endpoint.SetHandleLocation(new RectangleF(e.Location, new SizeF()));
             }

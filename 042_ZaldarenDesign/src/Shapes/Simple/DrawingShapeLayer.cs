@@ -63,17 +63,17 @@ namespace Zaldaren.Design.Shapes.Simple
                         // also moved or rotated.
                         if (this.Location != this.OldLocation || !this.Rotation.Equals(this.OldRotation))
                         {
-                            state |= PaintState.BackgroundLayer;
+                            state |= PaintState.Background;
                         }
                     }
                     else
                     {
-                        state |= PaintState.BackgroundLayer;
+                        state |= PaintState.Background;
                     }
                 }
                 else if ((state & PaintState.PropertyText) == 0)
                 {
-                    state |= PaintState.NormalPaint;
+                    state |= PaintState.Default;
                 }
             }
 
@@ -149,7 +149,7 @@ namespace Zaldaren.Design.Shapes.Simple
             // drag sizes the new shape.
             if ((this.StageContext as Stage)?.IsInserting == true)
             {
-                return DragEdge.BottomRight;
+                return DragEdge.SizeBR;
             }
 
             PointF p;
@@ -179,20 +179,20 @@ namespace Zaldaren.Design.Shapes.Simple
                 edge != DragEdge.RotateRight &&
                 edge != DragEdge.MirrorLeftRight)
             {
-                edge = DragEdge.Inside;
+                edge = DragEdge.Move;
             }
             else
             {
                 // A selected shape keeps Inside anywhere the base reports it, so it can be dragged
                 // without hitting its exact outline.
-                if (edge == DragEdge.Inside && this.Selected && this.HitTestFrame && this.HitTestAllWhenSelected)
+                if (edge == DragEdge.Move && this.Selected && this.HitTestFrame && this.HitTestAllWhenSelected)
                 {
                     return edge;
                 }
 
-                if (edge == DragEdge.TextBounds && string.IsNullOrEmpty(text))
+                if (edge == DragEdge.Text && string.IsNullOrEmpty(text))
                 {
-                    edge = DragEdge.Inside;
+                    edge = DragEdge.Move;
                 }
             }
 
@@ -210,8 +210,8 @@ namespace Zaldaren.Design.Shapes.Simple
             if ((edge != DragEdge.None && !this.HitTestPath) ||
                 (this.HitTestPath &&
                  (edge == DragEdge.None ||
-                  edge == DragEdge.Inside ||
-                  edge == DragEdge.TextBounds)))
+                  edge == DragEdge.Move ||
+                  edge == DragEdge.Text)))
             {
                 if (!this.New && !this.Shape.ImmediateEdit)
                 {
@@ -253,15 +253,15 @@ namespace Zaldaren.Design.Shapes.Simple
                             // text; otherwise it falls back to the shape body.
                             if (rtextBounds.Contains(point.X, point.Y) && !string.IsNullOrEmpty(text))
                             {
-                                return DragEdge.TextBounds;
+                                return DragEdge.Text;
                             }
-                            else if (edge == DragEdge.TextBounds)
+                            else if (edge == DragEdge.Text)
                             {
-                                edge = DragEdge.Inside;
+                                edge = DragEdge.Move;
                             }
                         }
 
-                        if (edge == DragEdge.Inside || this.HitTestPath)
+                        if (edge == DragEdge.Move || this.HitTestPath)
                         {
                             if (path != null && !emptyBounds)
                             {
@@ -276,7 +276,7 @@ namespace Zaldaren.Design.Shapes.Simple
                                     pathBounds.Contains(p.X, p.Y) &&
                                     !outerPathBounds.Contains(p.X, p.Y))
                                 {
-                                    return DragEdge.Inside;
+                                    return DragEdge.Move;
                                 }
 
                                 if (outerPathBounds.Contains(p) || this.HitTestPath || !this.Selected)
@@ -285,7 +285,7 @@ namespace Zaldaren.Design.Shapes.Simple
                                         !this.HasTransparentFill &&
                                         this.PathIsVisible(path, point))
                                     {
-                                        return DragEdge.Inside;
+                                        return DragEdge.Move;
                                     }
                                     else if (this.HasTransparentFill || !this.PathIsVisible(path, point))
                                     {
@@ -306,7 +306,7 @@ namespace Zaldaren.Design.Shapes.Simple
                                                 }
                                                 else if (this.HitTestPath)
                                                 {
-                                                    return DragEdge.Inside;
+                                                    return DragEdge.Move;
                                                 }
                                             }
                                         }

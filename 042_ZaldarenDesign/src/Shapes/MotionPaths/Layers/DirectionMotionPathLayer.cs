@@ -254,9 +254,9 @@ public abstract class DirectionMotionPathLayer : MotionPathLayer
         // Positions are saved again only once, when the edge first changes.
         if (IsDragging && SelectedEndpoint.HasFlag(MotionPathEndpointType.Start | MotionPathEndpointType.End))
         {
-            if (DragEdge != DragEdge.TopLeft)
+            if (DragEdge != DragEdge.SizeTL)
             {
-                DragEdge = DragEdge.TopLeft;
+                DragEdge = DragEdge.SizeTL;
                 SaveSelectedLocations(e.X, e.Y);
             }
 
@@ -362,7 +362,7 @@ public abstract class DirectionMotionPathLayer : MotionPathLayer
     {
         if (GetEndpointAtPoint(new Point(x, y)) != MotionPathEndpointType.None)
         {
-            return (SelectedEndpoint & MotionPathEndpointType.Start & MotionPathEndpointType.End) != 0 ? DragEdge.TopLeft : DragEdge.BottomLeft | DragEdge.BottomRight;
+            return (SelectedEndpoint & MotionPathEndpointType.Start & MotionPathEndpointType.End) != 0 ? DragEdge.SizeTL : DragEdge.SizeBL | DragEdge.SizeBR;
         }
 
         return DragEdge.None;

@@ -82,6 +82,6 @@ internal sealed class LineMotionPathLayer : DirectionMotionPathLayer
     {
         // Every real drag edge uses the TopLeft cursor, so a line shows the same cursor wherever
         // it is grabbed.
-        return base.GetDragCursor(dragEdge == DragEdge.None ? DragEdge.None : DragEdge.TopLeft, e);
+        return base.GetDragCursor(dragEdge == DragEdge.None ? DragEdge.None : DragEdge.SizeTL, e);
     }
 }

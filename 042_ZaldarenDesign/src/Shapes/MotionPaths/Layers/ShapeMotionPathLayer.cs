@@ -110,7 +110,7 @@ internal sealed class ShapeMotionPathLayer : MotionPathLayer
     protected override bool CalcNewLocation(Layer layer, DragEdge dragedge, MouseEventArgs e, bool snap,
         float? fixedWidth, float? fixedHeight, out RectangleF newlocation, out float newrotation, bool focused, float angle = 0)
     {
-        if (dragedge != DragEdge.Image)
+        if (dragedge != DragEdge.Content)
         {
             return base.CalcNewLocation(layer, dragedge, e, snap, fixedWidth, fixedHeight, out newlocation,
                 out newrotation, focused, angle);
@@ -183,8 +183,8 @@ internal sealed class ShapeMotionPathLayer : MotionPathLayer
         //Use base implementation is the layer is not a ShapeMotionPathLayer
         if (shapeMotionPathLayer == null || growIsometrically ||
             ((ignoreAspectRatio &&
-              dragEdge != DragEdge.BottomLeft &&
-              dragEdge != DragEdge.BottomRight)
+              dragEdge != DragEdge.SizeBL &&
+              dragEdge != DragEdge.SizeBR)
              || shapeMotionPathLayer.MotionPath.ShapeType == ShapeMotionPathType.Input))
         {
             //Use base implementation
@@ -221,14 +221,14 @@ internal sealed class ShapeMotionPathLayer : MotionPathLayer
             case ShapeMotionPathType.Feedback:
                 switch (dragEdge)
                 {
-                    case DragEdge.Left:
-                    case DragEdge.TopLeft:
-                    case DragEdge.BottomLeft:
+                    case DragEdge.SizeL:
+                    case DragEdge.SizeTL:
+                    case DragEdge.SizeBL:
                         r = r + (layer.OldLocation.Left - l);
                         break;
-                    case DragEdge.Right:
-                    case DragEdge.TopRight:
-                    case DragEdge.BottomRight:
+                    case DragEdge.SizeR:
+                    case DragEdge.SizeTR:
+                    case DragEdge.SizeBR:
                         l = l - (r - layer.OldLocation.Right);
                         break;
                 }
@@ -240,17 +240,17 @@ internal sealed class ShapeMotionPathLayer : MotionPathLayer
                 var startPoint = shapeMotionPathLayer.MotionPath.GetStartPoint(OldLocation);
                 switch (dragEdge)
                 {
-                    case DragEdge.Left:
-                    case DragEdge.TopLeft:
-                    case DragEdge.BottomLeft:
+                    case DragEdge.SizeL:
+                    case DragEdge.SizeTL:
+                    case DragEdge.SizeBL:
                         // Divides by the distance from the start point to the left edge; a start
                         // point on an edge makes this infinite.
                         var mLeft = (l - layer.OldLocation.Left) / (startPoint.X - layer.OldLocation.Left);
                         r = r - ((layer.OldLocation.Right - startPoint.X) * mLeft);
                         break;
-                    case DragEdge.Right:
-                    case DragEdge.TopRight:
-                    case DragEdge.BottomRight:
+                    case DragEdge.SizeR:
+                    case DragEdge.SizeTR:
+                    case DragEdge.SizeBR:
                         var mRight = (r - layer.OldLocation.Right) / (startPoint.X - layer.OldLocation.Right);
                         l = l - ((layer.OldLocation.Left - startPoint.X) * mRight);
                         break;
@@ -285,9 +285,9 @@ internal sealed class ShapeMotionPathLayer : MotionPathLayer
         switch (dragEdge)
         {
 
-            case DragEdge.TopRight:
-            case DragEdge.TopLeft:
-            case DragEdge.Top:
+            case DragEdge.SizeTR:
+            case DragEdge.SizeTL:
+            case DragEdge.SizeT:
                 {
                     if (shape.ShapeType == ShapeMotionPathType.Output)
                     {
@@ -329,8 +329,8 @@ internal sealed class ShapeMotionPathLayer : MotionPathLayer
                 {
                     if (actualSnappedEdge.IsSameSide(draggedEdge))
                     {
-                        return draggedEdge == DragEdge.TopLeft ||
-                               draggedEdge == DragEdge.TopRight
+                        return draggedEdge == DragEdge.SizeTL ||
+                               draggedEdge == DragEdge.SizeTR
                                    ? 1f
                                    : actualSnappedEdge.IsSizingLeft()
                                        ? 1 / startPointPercentage

@@ -31,7 +31,7 @@ internal sealed class TurnMotionPathLayer : OffsetRotationMotionPathLayer
     protected override bool CalcNewLocation(Layer layer, DragEdge dragedge, MouseEventArgs e, bool snap,
         float? fixedWidth, float? fixedHeight, out RectangleF newlocation, out float newrotation, bool focused, float angle = 0)
     {
-        if (dragedge != DragEdge.Image)
+        if (dragedge != DragEdge.Content)
         {
             return base.CalcNewLocation(layer, dragedge, e, snap, fixedWidth, fixedHeight, out newlocation,
                 out newrotation, focused, angle);

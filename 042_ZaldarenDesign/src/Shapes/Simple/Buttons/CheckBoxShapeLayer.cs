@@ -66,7 +66,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
         protected override DragEdge GetDragEdge(int x, int y)
         {
             var dedge = base.GetDragEdge(x, y);
-            if (dedge == DragEdge.Center)
+            if (dedge == DragEdge.Move)
             {
                 // Clicks in the check area and the left margin get DragEdge.None, so they do not
                 // start a move and the check can be toggled.

@@ -390,7 +390,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
         {
             // Checked is left out when painting the disabled appearance, so a disabled box is
             // drawn unchecked.
-            if ((tag.Adornment & ShapeStateAdornment.Checked) != 0 && !e.Contains(PaintState.DisabledAppearance))
+            if ((tag.Adornment & ShapeStateAdornment.Checked) != 0 && !e.Contains(PaintState.Disabled))
             {
                 state |= DrawItemState.Checked;
             }
@@ -422,7 +422,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
 
             if (stateInfo != null)
             {
-                if (stateInfo.Name == "Selected" && !e.Contains(PaintState.DisabledAppearance))
+                if (stateInfo.Name == "Selected" && !e.Contains(PaintState.Disabled))
                 {
                     state |= DrawItemState.Checked;
                 }

@@ -545,7 +545,7 @@ public class RadioButtonShape : CheckedButtonBase, IRadioButtonShape, IButtonApp
         var a = ButtonAppearance;
 
         // Every bit of SelectedUnderMouse must be set, not just any one of them.
-        if ((pstate & PaintState.SelectedUnderMouse) == PaintState.SelectedUnderMouse && HasStates)
+        if ((pstate & PaintState.HotLight) == PaintState.HotLight && HasStates)
         {
             if (GetDefaultState().ShapeOnState is IRadioButtonShape d)
             {

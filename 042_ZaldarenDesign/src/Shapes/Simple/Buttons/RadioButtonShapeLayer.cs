@@ -16,7 +16,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
         {
             // Dragging is masked out of the paint state, so the radio is painted the same while
             // the shape is being dragged.
-            return base.GetPaintState(imageContext, pstate) & ~PaintState.Dragging;
+            return base.GetPaintState(imageContext, pstate) & ~PaintState.Drag;
         }
 
         protected override void OnPaintOverlay(PaintLayerEventArgs e) { }
@@ -47,7 +47,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
         {
             var dragEdge = base.GetDragEdge(x, y);
 
-            if (dragEdge == DragEdge.Inside)
+            if (dragEdge == DragEdge.Move)
             {
                 // check if the drag edge is the text
                 var r = ImagingHelper.NormalizeRectangle(Location);

@@ -62,7 +62,7 @@ public class LineShapeLayer(Layers layers, IShape shape) : LineBaseShapeLayer(la
             // end is the original left-top point.
             var angle1 = GetAngleFromPoint(p1, new PointF(r, b));
 
-            if (dragEdge == DragEdge.LT)
+            if (dragEdge == DragEdge.SizeTL)
             {
                 p1 = new PointF(bounds.Right, bounds.Bottom);
                 p2 = bounds.Location;
@@ -100,7 +100,7 @@ public class LineShapeLayer(Layers layers, IShape shape) : LineBaseShapeLayer(la
             // exactly distance away from p1.
             var newPoint = ImagingHelper.PointFromEllipse(rect, angle2);
 
-            if (dragEdge == DragEdge.RB)
+            if (dragEdge == DragEdge.SizeBR)
             {
                 r = newPoint.X;
                 b = newPoint.Y;
@@ -118,7 +118,7 @@ public class LineShapeLayer(Layers layers, IShape shape) : LineBaseShapeLayer(la
             var p1 = new PointF(l, t);
             var p2 = new PointF(r, b);
 
-            if (dragEdge == DragEdge.LT)
+            if (dragEdge == DragEdge.SizeTL)
             {
                 p1 = new PointF(r, b);
                 p2 = new PointF(l, t);

@@ -591,7 +591,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
         /// Draws the check box for the screen. Each branch mirrors the geometry used by
         /// AddVectorData, so any change must be made in both places.
         /// </summary>
-        public static void DrawCheckBox(Graphics g, WindowsFormsDrawItemState state, RectangleF bounds, IAppearance a, Zaldaren.Drawing.Theme.DrawingTheme drawingTheme, CheckBoxStyle style, PaintState paintState = PaintState.Normal)
+        public static void DrawCheckBox(Graphics g, WindowsFormsDrawItemState state, RectangleF bounds, IAppearance a, Zaldaren.Drawing.Theme.DrawingTheme drawingTheme, CheckBoxStyle style, PaintState paintState = PaintState.Default)
         {
 
             g.SmoothingMode = SmoothingMode.AntiAlias;

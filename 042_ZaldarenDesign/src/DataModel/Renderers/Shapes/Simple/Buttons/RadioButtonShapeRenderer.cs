@@ -637,7 +637,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
             IAppearance a,
             DrawingTheme drawingTheme,
             RadioButtonStyle style,
-            PaintState paintState = PaintState.Normal)
+            PaintState paintState = PaintState.Default)
         {
             // With no appearance nothing is painted.
             if (a == null)
