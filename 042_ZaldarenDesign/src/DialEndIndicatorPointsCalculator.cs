@@ -33,7 +33,7 @@ class DialEndIndicatorPointsCalculator : IDialRotationIndicatorPointsCalculator
 
 class DialEndPositionDragEdgeCalculator : IDialHandleDragEdgeCalculator
 {
-    public DragEdge DragEdge => DragEdge.Dial_EndPosition;
+    public DragEdge DragEdge => DragEdge.DialEndPosition;
 
     public DialRotationIndicatorMarkType MarkType => DialRotationIndicatorMarkType.End;
 

@@ -181,13 +181,13 @@ public sealed class GroupLayer : ShapeLayer
 		{
 			if (Shape.Parent is not IGroup)
 			{
-				state |= PaintState.ShowFrame | PaintState.ShowHandles | PaintState.ShowBadge;
+				state |= PaintState.Frame | PaintState.Handles | PaintState.ShowBadge;
 			}
 
 			//if livepreviewing, don't show frame
 			if (Shape.LivePreviewing)
 			{
-				state &= ~PaintState.ShowFrame;
+				state &= ~PaintState.Frame;
 			}
 		}
 

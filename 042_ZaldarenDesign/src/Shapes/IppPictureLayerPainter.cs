@@ -204,7 +204,7 @@ public class IppPictureLayerPainter
                 var scaleXRatio = physicalShapeRectangle.Width / Math.Abs(itemBounds.Width);
                 var scaleYRatio = physicalShapeRectangle.Height / Math.Abs(itemBounds.Height);
 
-                var selected = e.Contains(PaintState.ShapeSelected);
+                var selected = e.Contains(PaintState.Selected);
 
                 if (pictureLayer.Shape.SupportsEffect(VisualEffect.SoftEdges) &&
                     appearance.SoftEdgeType != SoftEdgeType.None && !selected)

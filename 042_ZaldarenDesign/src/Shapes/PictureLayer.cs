@@ -70,7 +70,7 @@ public class PictureLayer : ShapeLayer
 
                     // A mask pass for a raster picture only needs the fill shape. The picture
                     // pixels are skipped and the method returns early.
-                    if (e.Contains((PaintState.PaintMask)))
+                    if (e.Contains((PaintState.Mask)))
                     {
                         if ((image is Bitmap))
                         {
@@ -79,7 +79,7 @@ public class PictureLayer : ShapeLayer
                         }
                     }
 
-                    if (shape.BlendOperation == (BlendOperation.Dissolve) && !e.Contains((PaintState.PaintMask)))
+                    if (shape.BlendOperation == (BlendOperation.Dissolve) && !e.Contains((PaintState.Mask)))
                     {
                         // The cached blend bitmap holds a background drawn for one language. It is
                         // thrown away when the paint language changes, so the slide background is
@@ -191,7 +191,7 @@ public class PictureLayer : ShapeLayer
                             // Adjust dest Rect if Image Width and height are greater than allowed in vectored context
                             if (shape.Publish3X(image))
                             {
-                                if (!e.Contains((PaintState.PaintMask)))
+                                if (!e.Contains((PaintState.Mask)))
                                 {
                                     // For vectored output the destination is tripled, then clipped
                                     // to the image's pixel size and shrunk to fit within
@@ -206,7 +206,7 @@ public class PictureLayer : ShapeLayer
                             }
                             else
                             {
-                                if (!recoverBounds && !e.Contains((PaintState.PaintMask)))
+                                if (!recoverBounds && !e.Contains((PaintState.Mask)))
                                 {
                                     var unit = GraphicsUnit.Pixel;
                                     // When there is no flip to recover, the destination becomes

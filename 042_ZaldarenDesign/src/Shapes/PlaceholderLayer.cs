@@ -642,7 +642,7 @@ namespace Zaldaren.Design.Shapes
             if (e.Contains(PaintState.GetStarted) ||
                 e.Contains(PaintState.Selected) ||
                 e.Contains(PaintState.StrokeEditing) ||
-                e.Contains(PaintState.TextEditing)) return;
+                e.Contains(PaintState.EditText)) return;
 
             // A white solid pen under a half-transparent black dashed pen keeps the outline
             // visible on both dark and light backgrounds.

@@ -71,7 +71,7 @@ public abstract partial class TextBoxBase
 
            MetaInfoArgs metaIinfo = new(service, shapeStateInfo, shapeStateAdornment, text, linkId, link, linkId, stageObject, linkId + VersionKey, ((bwDisplayObject) stageObject)
                .DrawingTheme);
-           var paintState2 = service.Previewing ? PaintState.Previewing : 0;
+           var paintState2 = service.Previewing ? PaintState.Preview : 0;
 
            // Determine if the inputted user data is the TextBoxBase/SpeechBubble/WordBubble that invoked this
            // otherwise it must be a different TextBoxBase-derived shape, and we should prefer using that, such

@@ -465,12 +465,12 @@ public class TextBoxBaseLayer : ShapeLayer
 		{
 			if ((pstate & PaintState.AdornersOnly) == PaintState.None)
 			{
-				ps &= ~PaintState.TextEditState;
+				ps &= ~PaintState.EditText;
 				return ps;
 			}
 		}
 
-		ps |= PaintState.TextEditState;
+		ps |= PaintState.EditText;
 
 		if (ProjectFile.TimelineService.InScrubbing)
 			ps |= PaintState.ForceInScrubbing;
@@ -508,7 +508,7 @@ public class TextBoxBaseLayer : ShapeLayer
 			if (!e.Contains(PaintState.MouseButtonDown) &&
 			    !e.Contains(PaintState.ForceAdornersOnly) &&
 			    !e.Contains(PaintState.Editing) &&
-			    e.Contains(PaintState.TextEditState))
+			    e.Contains(PaintState.EditText))
 			{
 				OnPaintEditText(e); // Now paint the text
 			}
@@ -595,7 +595,7 @@ public class TextBoxBaseLayer : ShapeLayer
 
 			// Text is drawn here only while the mouse button is down. OnPaintShapeLayer paints it
 			// through OnPaintEditText only while the button is up.
-			if (e.Contains(PaintState.TextEditState) && e.Contains(PaintState.MouseButtonDown))
+			if (e.Contains(PaintState.EditText) && e.Contains(PaintState.MouseButtonDown))
 			{
 				using (var textEditor = new TextEditor(new TextBaseFormat(TextBox as ITextBaseFormat, drawingTheme, TextBox.GetDefaultFontName(), e.Contains(PaintState.MouseButtonDown), 1f)))
 				{
@@ -805,7 +805,7 @@ public class TextBoxBaseLayer : ShapeLayer
 			}
 
 			// Paint text.
-			if (eventArgs.Contains(PaintState.TextEditState) && !eventArgs.Contains(PaintState.MouseButtonDown))
+			if (eventArgs.Contains(PaintState.EditText) && !eventArgs.Contains(PaintState.MouseButtonDown))
 			{
 				// Get text data.
 				string plainText;

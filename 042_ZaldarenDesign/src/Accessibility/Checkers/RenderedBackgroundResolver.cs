@@ -1578,7 +1578,7 @@ namespace Zaldaren.Design.Accessibility.Checkers
 
             var defaultShapeBounds = GetPaintBounds(
                 defaultShape,
-                Zaldaren.Drawing.Imaging.PaintState.Full);
+                Zaldaren.Drawing.Imaging.PaintState.Default);
             // The default-state fill is used only where it actually covers the local anchor.
             if (!ContainsAnchor(defaultShapeBounds, localAnchor))
             {
@@ -1962,7 +1962,7 @@ namespace Zaldaren.Design.Accessibility.Checkers
                 if (usedOverlapFallback)
                 {
                     effectiveAnchor = GetOverlapSamplePoint(
-                        GetPaintBounds(candidate, Zaldaren.Drawing.Imaging.PaintState.Full),
+                        GetPaintBounds(candidate, Zaldaren.Drawing.Imaging.PaintState.Default),
                         searchBounds);
                     effectiveSamplePointOverride = effectiveAnchor;
                 }
@@ -2026,7 +2026,7 @@ namespace Zaldaren.Design.Accessibility.Checkers
                 drawingTheme);
             var candidateBounds = GetPaintBounds(
                 candidate,
-                Zaldaren.Drawing.Imaging.PaintState.Full);
+                Zaldaren.Drawing.Imaging.PaintState.Default);
 
             // Pictures are sampled before the generic appearance fill is inspected.
             if (candidate is Zaldaren.Design.Shapes.IPictureShape pictureCandidate &&
@@ -2096,7 +2096,7 @@ namespace Zaldaren.Design.Accessibility.Checkers
                     if (usedOverlapFallback)
                     {
                         effectiveAnchor = GetOverlapSamplePoint(
-                            GetPaintBounds(child, Zaldaren.Drawing.Imaging.PaintState.Full),
+                            GetPaintBounds(child, Zaldaren.Drawing.Imaging.PaintState.Default),
                             searchBounds);
                         effectiveSamplePointOverride = effectiveAnchor;
                     }

@@ -169,7 +169,7 @@ internal sealed class AiAvatarVideoLayer : VideoLayer, IAiAvatarHotspotHost
 
         // Pre-render and animated passes get no overlay, so exported or playing frames show only
         // the video.
-        if (e.Contains(PaintState.PreRender) || e.Contains(PaintState.Animated) ||
+        if (e.Contains(PaintState.PreRender) || e.Contains(PaintState.Animations) ||
             Shape is not AiAvatarVideo avatar)
         {
             return;

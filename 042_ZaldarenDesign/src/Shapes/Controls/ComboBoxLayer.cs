@@ -24,7 +24,7 @@ public class ComboBoxLayer : ControlLayer
         var cbs = this.Shape as IComboBoxShape;
         // The flag is set only for the length of the base paint. The finally block resets it even
         // if painting throws, so later screen paints do not use the print text.
-        cbs.PaintingForPrint = e.Contains(PaintState.ForPrint);
+        cbs.PaintingForPrint = e.Contains(PaintState.Print);
         try
         {
             base.OnPaintText(e);
@@ -38,7 +38,7 @@ public class ComboBoxLayer : ControlLayer
     protected internal override void OnPaintEditText(PaintLayerEventArgs e)
     {
         var cbs = this.Shape as IComboBoxShape;
-        cbs.PaintingForPrint = e.Contains(PaintState.ForPrint);
+        cbs.PaintingForPrint = e.Contains(PaintState.Print);
         try
         {
             base.OnPaintEditText(e);

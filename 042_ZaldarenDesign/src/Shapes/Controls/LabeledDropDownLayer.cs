@@ -34,25 +34,25 @@ public sealed class LabeledDropDownLayer : TextBoxLayer
         var paintState = base.GetPaintState(imageContext, pstate);
         // Only an on-screen control context, with the layer not already selected and its timeline
         // row not collapsed, lets a selected child mark this layer as selected.
-        if( imageContext is System.Windows.Forms.Control control && (paintState & PaintState.ItemSelected) == 0 && Shape.HasChildren && (paintState & PaintState.TimelineCollapsed) == 0)
+        if( imageContext is System.Windows.Forms.Control control && (paintState & PaintState.Selected) == 0 && Shape.HasChildren && (paintState & PaintState.TimelineCollapsed) == 0)
         {
             foreach( var shape in Shape.Children.AsReadOnly())
             {
                 if( shape.Selected)
                 {
-                    paintState |= PaintState.ItemSelected;
+                    paintState |= PaintState.Selected;
                     break;
                 }
             }
 
             // The imageContext null check is already implied by the type test above.
-            if( (paintState & PaintState.ItemSelected) > 0 && imageContext != null)
+            if( (paintState & PaintState.Selected) > 0 && imageContext != null)
             {
                 // A new layer drops the selection flag borrowed from its children, but the context
                 // still gets to adjust the state below.
                 if( New)
                 {
-                    paintState &= ~PaintState.ItemSelected;
+                    paintState &= ~PaintState.Selected;
                 }
 
                 imageContext.GetPaintState(ref paintState);

@@ -17,9 +17,9 @@ public sealed class LikertRadioLayer : RadioButtonShapeLayer
 
     public override Handles SizeHandles
     {
-        // Whatever is assigned, only Handle1 is offered, so scale radios cannot be resized through
+        // Whatever is assigned, only the centre handle is offered, so scale radios cannot be resized through
         // the other handles.
-        get => Handles.Handle1;
+        get => Handles.Center;
         set => base.SizeHandles = value;
     }
 

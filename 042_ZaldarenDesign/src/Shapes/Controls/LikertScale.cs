@@ -154,8 +154,8 @@ public sealed class LikertScale : Shape, ILikertScaleShape
     public override void GetSizeHandles( ref Handles handles)
     {
         base.GetSizeHandles(ref handles);
-        // Handle11 is taken away from the set of size handles.
-        handles &= ~Handles.Handle11;
+        // The rotation handle is taken away from the set of size handles.
+        handles &= ~Handles.Rotation;
     }
 
     protected override void OnGuidChanged(GuidChangedEventArgs e)

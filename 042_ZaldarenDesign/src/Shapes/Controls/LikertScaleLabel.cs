@@ -93,7 +93,7 @@ public sealed class LikertScaleLabel : TextBox, ILikertScaleLabelShape
     {
         base.Initialize(slide);
 
-        Layer.SizeHandles = Handles.Handle1;
+        Layer.SizeHandles = Handles.Center;
 
         ShowInTimeline = false;
         Autofit = Autofit.WrapHeight;
@@ -360,7 +360,7 @@ public sealed class LikertScaleLabel : TextBox, ILikertScaleLabelShape
         // it does.
         if (this.Layer != null)
         {
-            this.Layer.SizeHandles = Handles.Handle1;
+            this.Layer.SizeHandles = Handles.Center;
         }
 
         if( this.Parent is ILikertScaleShape likert)

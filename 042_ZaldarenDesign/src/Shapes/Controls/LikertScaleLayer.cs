@@ -44,7 +44,7 @@ public sealed class LikertScaleLayer : ShapeLayer
     protected override PaintState GetPaintState(IImageContext imageContext, PaintState pstate)
     {
         PaintState paintState = base.GetPaintState(imageContext, pstate);
-        if (imageContext is System.Windows.Forms.Control && (paintState & PaintState.Moving) == 0 && Shape.HasChildren &&
+        if (imageContext is System.Windows.Forms.Control && (paintState & PaintState.Drag) == 0 && Shape.HasChildren &&
             (paintState & PaintState.Fast) == 0)
         {
             // Walks a read-only snapshot of the children and stops at the first selected one.
@@ -52,17 +52,17 @@ public sealed class LikertScaleLayer : ShapeLayer
             {
                 if (item.Selected)
                 {
-                    paintState |= PaintState.Moving;
+                    paintState |= PaintState.Drag;
                     break;
                 }
             }
 
-            if ((paintState & PaintState.Moving) > 0 && imageContext!=null)
+            if ((paintState & PaintState.Drag) > 0 && imageContext!=null)
             {
                 // A new shape never paints in the moving state, even with a selected child.
                 if (New)
                 {
-                    paintState &= ~PaintState.Moving;
+                    paintState &= ~PaintState.Drag;
                 }
 
                 // The image context may adjust the state further, once the moving flag has been

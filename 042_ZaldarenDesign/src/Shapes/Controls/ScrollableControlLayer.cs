@@ -161,7 +161,7 @@ public class ScrollableControlLayer : ControlLayer
 
     protected override void OnPaintSwf(PaintLayerEventArgs e)
     {
-        if (!e.Contains(PaintState.PaintMask) && !e.Contains(PaintState.ExportVector) && !e.Contains(PaintState.Selecting))
+        if (!e.Contains(PaintState.Mask) && !e.Contains(PaintState.ExportVector) && !e.Contains(PaintState.Selecting))
         {
             var r = Location;
             r = r.NormalizeRectangle();

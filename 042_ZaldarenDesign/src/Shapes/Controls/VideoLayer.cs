@@ -371,7 +371,7 @@ namespace Zaldaren.Design.Shapes.Controls
                 buffer.ColorTwist(new ColorMatrix(new[] { new[] { 1f, 0f, 0, 0, 0 }, new[] { 0f, 1f, 0, 0, 0 }, new[] { 0f, 0, 1f, 0, 0 }, new[] { 0f, 0, 0, 1f, 0 }, new[] { .25f, .25f, .25f, 0f, 1f } }));
             }
 
-            if (e.PaintState.HasFlag(PaintState.Hot))
+            if (e.PaintState.HasFlag(PaintState.HotLight))
                 buffer.ColorTwist(AppearancePainter.GetColorMatrix(PictureRecolor.None));
 
             // Flips Y to the bottom-up buffer: a 100-high rect at top 0 in a 600-high client lands
