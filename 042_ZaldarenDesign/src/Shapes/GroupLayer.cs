@@ -21,7 +21,7 @@ public sealed class GroupLayer : ShapeLayer
 
 	public override bool CanSnap => false;
 
-	protected override Handles DefaultSizeHandles => base.DefaultSizeHandles & ~Handles.MiddleLeft;
+	protected override Handles DefaultSizeHandles => base.DefaultSizeHandles & ~Handles.SideL;
 
 	/// <summary>
 	/// Padding flips sign on a flipped axis so inflating the bounds still grows the frame outward.
@@ -43,8 +43,8 @@ public sealed class GroupLayer : ShapeLayer
         // pull the group along, so the group keeps its old location until that drag ends.
         var isResizingChildThatShouldPreventGroupMovement = ((IThreadSafeList<IShape>)Shape.Children).ToArray().Any(shape => shape.Selected && 
                                                                                                                               shape.Layer.IsDragging && 
-                                                                                                                              (shape.Layer.DragEdge is DragEdge.All 
-                                                                                                                               || shape.Layer.DragEdge is DragEdge.MiddleLeft));
+                                                                                                                              (shape.Layer.DragEdge is DragEdge.Move 
+                                                                                                                               || shape.Layer.DragEdge is DragEdge.SizeL));
         return isResizingChildThatShouldPreventGroupMovement ? OldLocation : base.GetDrawLocation(defaultLocation);
     }
 
@@ -181,13 +181,13 @@ public sealed class GroupLayer : ShapeLayer
 		{
 			if (Shape.Parent is not IGroup)
 			{
-				state |= PaintState.ShowFrame | PaintState.ShowHandles | PaintState.ShowBadge;
+				state |= PaintState.Frame | PaintState.Handles | PaintState.ShowBadge;
 			}
 
 			//if livepreviewing, don't show frame
 			if (Shape.LivePreviewing)
 			{
-				state &= ~PaintState.ShowFrame;
+				state &= ~PaintState.Frame;
 			}
 		}
 

@@ -169,7 +169,7 @@ internal sealed class AiAvatarVideoLayer : VideoLayer, IAiAvatarHotspotHost
 
         // Pre-render and animated passes get no overlay, so exported or playing frames show only
         // the video.
-        if (e.Contains(PaintState.PreRender) || e.Contains(PaintState.Animated) ||
+        if (e.Contains(PaintState.PreRender) || e.Contains(PaintState.Animations) ||
             Shape is not AiAvatarVideo avatar)
         {
             return;
@@ -323,19 +323,19 @@ internal sealed class AiAvatarVideoLayer : VideoLayer, IAiAvatarHotspotHost
         // Reporting MiddleOfShape over a hotspot makes the frame hit test succeed on decorations
         // that lie outside the shape.
         return hotspotController.HoveredHotspot is not null
-            ? DragEdge.MiddleOfShape
+            ? DragEdge.Move
             : base.GetDragEdge(x, y);
     }
 
     protected override bool DoFrameHitTest(int x, int y)
     {
         return base.DoFrameHitTest(x, y)
-            || GetDragEdge(x, y) == DragEdge.MiddleOfShape;
+            || GetDragEdge(x, y) == DragEdge.Move;
     }
 
     protected override Cursor GetDragCursor(DragEdge dragEdge, MouseEventArgs e)
     {
-        return dragEdge == DragEdge.MiddleOfShape
+        return dragEdge == DragEdge.Move
             && hotspotController.TryHitTest(e.X, e.Y, out _)
             ? Cursors.Hand
             : base.GetDragCursor(dragEdge, e);

@@ -21,7 +21,7 @@ public class ScrollableControlLayer : ControlLayer
 
         Cursor = System.Windows.Forms.Cursors.Default;
         // Middle resize handles are removed from the panel.
-        SizeHandles &= ~Handles.Middle;
+        SizeHandles &= ~Handles.Sides;
     }
 
     public IScrollableControl ScrollableControlShape
@@ -119,7 +119,7 @@ public class ScrollableControlLayer : ControlLayer
         var p = new Point(x, y);
         if (IsOverScroll(p))
         {
-            return DragEdge.Scroll;
+            return DragEdge.Pan;
         }
 
         return base.GetDragEdge(x, y);
@@ -161,7 +161,7 @@ public class ScrollableControlLayer : ControlLayer
 
     protected override void OnPaintSwf(PaintLayerEventArgs e)
     {
-        if (!e.Contains(PaintState.PaintMask) && !e.Contains(PaintState.ExportVector) && !e.Contains(PaintState.Selecting))
+        if (!e.Contains(PaintState.Mask) && !e.Contains(PaintState.ExportVector) && !e.Contains(PaintState.Selecting))
         {
             var r = Location;
             r = r.NormalizeRectangle();

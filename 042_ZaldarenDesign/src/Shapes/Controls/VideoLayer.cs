@@ -72,7 +72,7 @@ namespace Zaldaren.Design.Shapes.Controls
             // The play button is checked before the play bar and both before the base edges, so a
             // click on a control never starts a resize.
             if (ControlsPainter.IsOnPlayButton(x, y, DrawLocation))
-                return DragEdge.PlayButton;
+                return DragEdge.Button;
             if (ControlsPainter.IsOnPlayBar(x, y, DrawLocation))
                 return DragEdge.PlayBar;
             return base.GetDragEdge(x, y);
@@ -80,7 +80,7 @@ namespace Zaldaren.Design.Shapes.Controls
 
         protected override Cursor GetDragCursor(DragEdge dragEdge, MouseEventArgs e)
         {
-            if (dragEdge == DragEdge.PlayButton)
+            if (dragEdge == DragEdge.Button)
                 return Cursors.Hand;
             return base.GetDragCursor(dragEdge, e);
         }
@@ -91,7 +91,7 @@ namespace Zaldaren.Design.Shapes.Controls
             // The edge is recomputed from the release point, so preview starts only when the
             // button is released over the play button.
             var result = GetDragEdge(e.X, e.Y);
-            if (result == DragEdge.PlayButton)
+            if (result == DragEdge.Button)
 			{
                 Layers.NotifyEvent(Zaldaren.Design.Shapes.Controls.Video.PreviewEventName, this);
             }
@@ -371,7 +371,7 @@ namespace Zaldaren.Design.Shapes.Controls
                 buffer.ColorTwist(new ColorMatrix(new[] { new[] { 1f, 0f, 0, 0, 0 }, new[] { 0f, 1f, 0, 0, 0 }, new[] { 0f, 0, 1f, 0, 0 }, new[] { 0f, 0, 0, 1f, 0 }, new[] { .25f, .25f, .25f, 0f, 1f } }));
             }
 
-            if (e.PaintState.HasFlag(PaintState.Hot))
+            if (e.PaintState.HasFlag(PaintState.HotLight))
                 buffer.ColorTwist(AppearancePainter.GetColorMatrix(PictureRecolor.None));
 
             // Flips Y to the bottom-up buffer: a 100-high rect at top 0 in a 600-high client lands
@@ -479,7 +479,7 @@ namespace Zaldaren.Design.Shapes.Controls
             // normal state.
             var textureSrc = video.IsWebObject && video.VideoDisplayMode == VideoDisplayMode.Slide;
             
-            if (e.Contains(PaintState.Normal) && textureSrc)
+            if (e.Contains(PaintState.Default) && textureSrc)
             {
                 WebObjectPainter.PaintWebObjectUnavailableOverlay(e.Graphics, retval, Zaldaren.Resources.Properties.Resources.WebVideo);
             }
@@ -673,8 +673,8 @@ namespace Zaldaren.Design.Shapes.Controls
         public VideoLayer(Layers layers, IShape shape) : base(layers, shape)
         {
             // The bottom-right and top-right size handles are removed.
-            SizeHandles &= ~Handles.BR;
-            SizeHandles &= ~Handles.TR;
+            SizeHandles &= ~Handles.CornerBR;
+            SizeHandles &= ~Handles.CornerTR;
         }
 
         public override void CenterOnStage(RectangleF r)
