@@ -91,6 +91,11 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
         }
 
         /// <summary>
+        /// Widens the bounds to take in the rectangle.
+        /// </summary>
+        public void AdjustBounds(RectangleF bounds) => Include(bounds);
+
+        /// <summary>
         /// Makes the bounds those of the drawing rotated by the angle (degrees) around the point.
         /// </summary>
         public void AdjustRotation(float rotation, double xPos, double yPos)
@@ -131,7 +136,6 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
             {
                 Distance = distance, Angle = angle, Color = color, Alpha = alpha, BlurX = blurX, BlurY = blurY,
                 Strength = strength, Quality = quality, Inner = inner, Scale = 1f,
-                ShapeX = Left, ShapeY = Top, ShapeWidth = Right - Left, ShapeHeight = Bottom - Top,
             });
         }
 
