@@ -388,10 +388,10 @@ namespace Zaldaren.Design
                             _vectordata.ClearLineStyle();
                             break;
                         case StockObjects.WHITE_PEN:
-                            _vectordata.SetLineStyle(1, Color.White, eLineCapType.Round, eLineJoinType.Miter, eLineScaleMode.None);
+                            _vectordata.SetLineStyle(1, Color.White, eLineCapType.round, eLineJoinType.miter, eLineScaleMode.none);
                             break;
                         case StockObjects.BLACK_PEN:
-                            _vectordata.SetLineStyle(1, Color.Black, eLineCapType.Round, eLineJoinType.Miter, eLineScaleMode.None);
+                            _vectordata.SetLineStyle(1, Color.Black, eLineCapType.round, eLineJoinType.miter, eLineScaleMode.none);
                             break;
 
                         case StockObjects.DC_BRUSH:
@@ -419,26 +419,26 @@ namespace Zaldaren.Design
 
                         // Ends are round unless the style asks for flat or square ends. Flat is
                         // checked first, so flat wins when both bits are set.
-                        eLineCapType odlineCapStyle = eLineCapType.Round;
+                        eLineCapType odlineCapStyle = eLineCapType.round;
                         if ((pen.elpPenStyle & (UInt32)PenStyles.PS_ENDCAP_FLAT) > 0)
                         {
-                            odlineCapStyle = eLineCapType.None;
+                            odlineCapStyle = eLineCapType.flat;
                         }
                         else if ((pen.elpPenStyle & (UInt32)PenStyles.PS_ENDCAP_SQUARE) > 0)
                         {
-                            odlineCapStyle = eLineCapType.Square;
+                            odlineCapStyle = eLineCapType.square;
                         }
 
                         // Joins are round unless the style asks for bevel or miter joins. Bevel is
                         // checked first.
-                        eLineJoinType odjoinStyle = eLineJoinType.Round;
+                        eLineJoinType odjoinStyle = eLineJoinType.round;
                         if ((pen.elpPenStyle & (UInt32)PenStyles.PS_JOIN_BEVEL) > 0)
                         {
-                            odjoinStyle = eLineJoinType.Bevel;
+                            odjoinStyle = eLineJoinType.bevel;
                         }
                         else if ((pen.elpPenStyle & (UInt32)PenStyles.PS_JOIN_MITER) > 0)
                         {
-                            odjoinStyle = eLineJoinType.Miter;
+                            odjoinStyle = eLineJoinType.miter;
                         }
 
                         int odwidth = (int)pen.elpWidth;
@@ -455,7 +455,7 @@ namespace Zaldaren.Design
                             }
                             odwidth = pts[0].X;
                         }
-                        _vectordata.SetLineStyle(odwidth, ColorTranslator.FromWin32((int)pen.lbColor), odlineCapStyle, odjoinStyle, eLineScaleMode.None);
+                        _vectordata.SetLineStyle(odwidth, ColorTranslator.FromWin32((int)pen.lbColor), odlineCapStyle, odjoinStyle, eLineScaleMode.none);
                     }
                 }
 

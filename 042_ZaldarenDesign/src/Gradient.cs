@@ -759,7 +759,7 @@ namespace Zaldaren.Design
         protected virtual void SetLinearFill(bwVectorData v, RectangleF r, AppearanceDrawState state, RectangleF itemBounds, float rotation,
             DrawingTheme drawingTheme, bool shine = false)
         {
-            SetFillCore(eGradientType.eGradientLinear, v, r, state, itemBounds, rotation, drawingTheme, shine);
+            SetFillCore(eGradientType.linear, v, r, state, itemBounds, rotation, drawingTheme, shine);
         }
 
         internal virtual RectangleF GetRadialFillRectangleF(bwVectorData v, RectangleF r, AppearanceDrawState state, RectangleF itemBounds, float rotation)
@@ -829,7 +829,7 @@ namespace Zaldaren.Design
         protected virtual void SetRadialFill(bwVectorData v, RectangleF r, AppearanceDrawState state, RectangleF itemBounds, float rotation, DrawingTheme drawingTheme)
         {
             itemBounds = GetRadialFillRectangleF(v, r, state, itemBounds, rotation);
-            SetFillCore(eGradientType.eGradientRadial, v, r, state, itemBounds, rotation, drawingTheme);
+            SetFillCore(eGradientType.radial, v, r, state, itemBounds, rotation, drawingTheme);
         }
 
         public void PaintFill(Graphics g, GraphicsPath path,

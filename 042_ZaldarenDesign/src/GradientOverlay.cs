@@ -498,7 +498,7 @@ namespace Zaldaren.Design
             // The player output takes integer bounds, so the rectangle is rounded here after every
             // float adjustment.
             var rect = Rectangle.Round(dstRect);
-            v.StartGradientFill(eGradientType.GRADIENT_LINEAR,
+            v.StartGradientFill(eGradientType.linear,
                 rect.Left, rect.Top, rect.Width, rect.Height, angle,
                 colors, pcts, locs
             );
@@ -521,7 +521,7 @@ namespace Zaldaren.Design
                 null
             );
 
-            if (fillType == eGradientType.GRADIENT_LINEAR)
+            if (fillType == eGradientType.linear)
             {
                 List<Color> overlayBlendColors = null;
                 if (this.BlendMode == BlendMode.Screen)

@@ -184,11 +184,11 @@ namespace Zaldaren.Design.DataModel
                 // and not filled.
                 v.EndFill();
                 
-                v.SetLineStyle(1, Color.FromArgb(231, 231, 231), eLineCapType.Square, eLineJoinType.Miter);
+                v.SetLineStyle(1, Color.FromArgb(231, 231, 231), eLineCapType.square, eLineJoinType.miter);
                 v.DrawRectangle(innerBounds);
                 padding = 0;
                 v.CreateShape(true);
-                v.SetLineStyle(1, Color.FromArgb(228, 228, 228), eLineCapType.Square, eLineJoinType.Miter);
+                v.SetLineStyle(1, Color.FromArgb(228, 228, 228), eLineCapType.square, eLineJoinType.miter);
                 // Top right
                 v.DrawLines(new PointF(innerBounds.Left - padding, innerBounds.Top + 2),
                     new PointF(innerBounds.Left - padding, innerBounds.Bottom + padding - offset),
@@ -198,7 +198,7 @@ namespace Zaldaren.Design.DataModel
                 padding = offset;
                 // Top left
                 v.CreateShape(true);
-                v.SetLineStyle(1, Color.FromArgb(172, 172, 172), eLineCapType.Square, eLineJoinType.Miter);
+                v.SetLineStyle(1, Color.FromArgb(172, 172, 172), eLineCapType.square, eLineJoinType.miter);
                 v.DrawLines(new PointF(innerBounds.Left - padding, innerBounds.Top),
                     new PointF(innerBounds.Left - padding, innerBounds.Bottom + padding - offset),
                     new PointF(innerBounds.Right + padding, innerBounds.Bottom + padding - offset),
@@ -206,7 +206,7 @@ namespace Zaldaren.Design.DataModel
 
                 // Bottom left
                 v.CreateShape(true);
-                v.SetLineStyle(1, Color.FromArgb(143, 143, 143), eLineCapType.Square, eLineJoinType.Miter);
+                v.SetLineStyle(1, Color.FromArgb(143, 143, 143), eLineCapType.square, eLineJoinType.miter);
                 v.DrawLine(new PointF(innerBounds.Left - padding, innerBounds.Bottom + padding),
                     new PointF(innerBounds.Right + padding, innerBounds.Bottom + padding));
             }
@@ -351,30 +351,30 @@ namespace Zaldaren.Design.DataModel
                 ThemeColor innerStrokeColor = InnerStrokeColor;
                 Color c = innerStrokeColor.ToColor(d);
                 int cr = c.ToRgb();
-                v.SetLineStyle(InnerStrokeWidth, cr, (int)(100 * ((float)c.A / 255)), eLineCapType.Round,
-                    eLineJoinType.Round);
+                v.SetLineStyle(InnerStrokeWidth, cr, (int)(100 * ((float)c.A / 255)), eLineCapType.round,
+                    eLineJoinType.round);
             }
 
             if ((state & AppearanceDrawState.Line) != 0)
             {
-                eLineCapType lineCapType = eLineCapType.Round;
+                eLineCapType lineCapType = eLineCapType.round;
                 if (LineStyle.LineCapType == CapType.Square)
                 {
-                    lineCapType = eLineCapType.Square;
+                    lineCapType = eLineCapType.square;
                 }
                 else if (LineStyle.LineCapType == CapType.Flat)
                 {
-                    lineCapType = eLineCapType.None;
+                    lineCapType = eLineCapType.flat;
                 }
 
-                eLineJoinType lineJoinType = eLineJoinType.Round;
+                eLineJoinType lineJoinType = eLineJoinType.round;
                 if (LineStyle.LineJoinType == JoinType.Bevel)
                 {
-                    lineJoinType = eLineJoinType.Bevel;
+                    lineJoinType = eLineJoinType.bevel;
                 }
                 else if (LineStyle.LineJoinType == JoinType.Square)
                 {
-                    lineJoinType = eLineJoinType.Miter;
+                    lineJoinType = eLineJoinType.miter;
                 }
 
                 if ((LineType == LineType.Solid) || isMask)
@@ -422,8 +422,8 @@ namespace Zaldaren.Design.DataModel
                     // DisplayLineWidth.
                     v.SetGradientLineStyle((int)LineStyle.LineWidth,
                         GradientLine.Type == GradientType.Radial
-                            ? eGradientType.FocalRadial
-                            : eGradientType.Linear, bounds.Left, bounds.Top, bounds.Width, bounds.Height, angle, colors,
+                            ? eGradientType.radial
+                            : eGradientType.linear, bounds.Left, bounds.Top, bounds.Width, bounds.Height, angle, colors,
                         alphas, ratios, lineCapType, lineJoinType);
                 }
             }
@@ -492,7 +492,7 @@ namespace Zaldaren.Design.DataModel
                         }
 
                         var b = Rectangle.Round(itemBounds);
-                        v.StartGradientFill(eGradientType.Linear, b.Left, b.Top, b.Width, b.Height, shAngle, shColors,
+                        v.StartGradientFill(eGradientType.linear, b.Left, b.Top, b.Width, b.Height, shAngle, shColors,
                             shAlphas, shRatios);
                     }
                     else

@@ -679,7 +679,7 @@ namespace Zaldaren.Design.DataModel
 			gradAngle = gradAngle.NormalizeAngle();
 		    // Rounded to whole units because the vector output takes integer bounds.
 		    var rect = Rectangle.Round(gradientRect);
-		    v.StartGradientFill(eGradientType.Linear, rect.Left, rect.Top, rect.Width, rect.Height, gradAngle,
+		    v.StartGradientFill(eGradientType.linear, rect.Left, rect.Top, rect.Width, rect.Height, gradAngle,
 			    stopPottions, opacity, colors);
 	    }
 
@@ -693,7 +693,7 @@ namespace Zaldaren.Design.DataModel
             var solidBlendColor = GetSolidBlendColor(drawingTheme);
             float gradAngle = GradientRotationAngleCalculator.CalculateRotatedGradientAngle(Angle, rotation, RotateWithShape);
 
-            if (fillType == eGradientType.Linear)
+            if (fillType == eGradientType.linear)
             {
 			    List<Color> overlayBlendColors = null;
 				// Theme stop colours feed the overlay only in Lightened mode. The stops must

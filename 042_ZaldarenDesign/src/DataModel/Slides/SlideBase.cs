@@ -2856,14 +2856,14 @@ namespace Zaldaren.Design.DataModel.Slides
 
       if (!generateBitmaps && CanPublishSolidBackground())
       {
-        var fill = new bwFill(GetSolidBackgroundPublishColor(drawingTheme), 90, eFillType.Solid);
+        var fill = new bwFill(GetSolidBackgroundPublishColor(drawingTheme), 90, eFillType.linear);
         slide.Background = new bwBackground(fill);
       }
       else if (!generateBitmaps && CanPublishGradientBackground())
       {
         var fill = new bwFill
         {
-          Type = eFillType.Solid,
+          Type = eFillType.linear,
           Rotation = (int)Math.Round(Appearance.GradientFill.Angle),
         };
         IReadOnlyList<IGradientStop> stops = Appearance.GradientFill.Stops.AsReadOnly();

@@ -4265,7 +4265,7 @@ namespace Zaldaren.Design.Publish.Player
                 bwColorScheme.AddColorGroup(htmlColorGroup);
             }
 
-            htmlColorGroup.AddColor(new bwColor("htmlpage_bg_color", new bwFill(Color.White, 90, eFillType.Solid)));
+            htmlColorGroup.AddColor(new bwColor("htmlpage_bg_color", new bwFill(Color.White, 90, eFillType.linear)));
         }
 
         private void AddGlossaryData(

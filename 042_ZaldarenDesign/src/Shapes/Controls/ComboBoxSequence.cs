@@ -186,7 +186,7 @@ public sealed class ComboBoxSequence : ComboBox, IComboBoxSequenceShape, IChoice
                 new Zaldaren.Bridgewater.Common.Drawing.bwFill(
                     this.ThemeColors.GetColor(ThemeColorType.Hyperlink, ColorScheme),
                     0,
-                    Zaldaren.Bridgewater.Common.Drawing.eFillType.Solid));
+                    Zaldaren.Bridgewater.Common.Drawing.eFillType.linear));
             // The color list is created when missing so the review text color can always be
             // appended.
             comboBox.Colors ??= [];

@@ -67,7 +67,7 @@ public class WordBankDropSpot : ButtonBase, IWordBankDropSpotShape
     {
         bwObjDropArea stageObject = new bwObjDropArea(DrawingTheme) {Resume = true};
         var playerColors = new Zaldaren.Design.Publish.Player.PlayerColors(ThemeColors);
-        stageObject.AddColor("hover", new bwFill(playerColors.ControlHover, 90, eFillType.Solid));
+        stageObject.AddColor("hover", new bwFill(playerColors.ControlHover, 90, eFillType.linear));
         AddReviewColors(stageObject);
         return stageObject;
     }

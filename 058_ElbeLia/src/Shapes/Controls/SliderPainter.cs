@@ -383,7 +383,7 @@ namespace ElbeLia.Shapes.Controls
                 // The offset is applied only after the arc path has been created, so it moves the
                 // gradient box and leaves the arc where it is.
                 dotDropShadowBounds.Offset(0, dotDropShadowBounds.Height / 2f);
-                vectorData.SetGradientLineStyle(1, eGradientType.Linear,
+                vectorData.SetGradientLineStyle(1, eGradientType.linear,
                     (int)dotDropShadowBounds.Left, (int)dotDropShadowBounds.Top, (int)dotDropShadowBounds.Width, (int)dotDropShadowBounds.Height,
                     90, [Color.White.ToRgb(), Color.White.ToRgb()], [0, 70], [0, 100]);
                 vectorData.DrawPath(dotDropShadowPath.GetBounds(), dotDropShadowPath.PathData.Points, dotDropShadowPath.PathData.Types);
@@ -397,7 +397,7 @@ namespace ElbeLia.Shapes.Controls
             dotInnerShadowBounds.Y += 1;
             using (GraphicsPath dotInnerShadowPath = CreateThumbDotInnerShadowPath(dotInnerShadowBounds))
             {
-                vectorData.SetGradientLineStyle(1, eGradientType.Linear,
+                vectorData.SetGradientLineStyle(1, eGradientType.linear,
                     dotInnerShadowBounds.Left, dotInnerShadowBounds.Top, dotInnerShadowBounds.Width, dotInnerShadowBounds.Height,
                     90, [0, 0], [40, 0], [0, 100]);
                 vectorData.DrawPath(dotInnerShadowPath.GetBounds(), dotInnerShadowPath.PathData.Points, dotInnerShadowPath.PathData.Types);

@@ -114,7 +114,7 @@ namespace ElbeLia.Shapes.Controls
 				thumbShadow.Offset(0, 0.75f);
 				using (GraphicsPath shadowPath = CreateThumbInnerShadowPath(thumbShadow))
 				{
-					vectorData.SetLineStyle(1, Color.FromArgb(76, Color.White), eLineCapType.Round, eLineJoinType.Round, eLineScaleMode.None);
+					vectorData.SetLineStyle(1, Color.FromArgb(76, Color.White), eLineCapType.round, eLineJoinType.round, eLineScaleMode.none);
 					vectorData.DrawPath(shadowPath.GetBounds(), shadowPath.PathData.Points, shadowPath.PathData.Types);
 				}
 				this.AddThumbDotVectorData(vectorData, Rectangle.Round(GetDotBounds(thumbBounds)), thumbAppearance, drawingTheme);

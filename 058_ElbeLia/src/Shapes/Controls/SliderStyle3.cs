@@ -163,7 +163,7 @@ namespace ElbeLia.Shapes.Controls
                     {
                         // Same 1-wide, 30% white line as the on-screen highlight, so the published
                         // player matches the editor.
-                        vectorData.SetLineStyle(1, Color.FromArgb(76, Color.White), eLineCapType.Square, eLineJoinType.MiterClipped, eLineScaleMode.Normal);
+                        vectorData.SetLineStyle(1, Color.FromArgb(76, Color.White), eLineCapType.square, eLineJoinType.miter, eLineScaleMode.normal);
                         vectorData.DrawPath(path.GetBounds(), path.PathData.Points, path.PathData.Types, null);
                     }
 

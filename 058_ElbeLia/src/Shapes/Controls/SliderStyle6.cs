@@ -173,7 +173,7 @@ namespace ElbeLia.Shapes.Controls
 
                     using (var path = CreateThumbInnerShadowPath(innerShadowBounds))
                     {
-                        vectorData.SetLineStyle(1, Color.FromArgb(76, Color.White), eLineCapType.Square, eLineJoinType.MiterClipped, eLineScaleMode.Normal);
+                        vectorData.SetLineStyle(1, Color.FromArgb(76, Color.White), eLineCapType.square, eLineJoinType.miter, eLineScaleMode.normal);
                         vectorData.DrawPath(path.GetBounds(), path.PathData.Points, path.PathData.Types, null);
                     }
 

@@ -114,7 +114,7 @@ namespace ElbeLia.Shapes.Controls
                     {
                         // Matches the on-screen full white line so the published player shows the
                         // same highlight.
-                        vectorData.SetLineStyle(1, Color.White, eLineCapType.Square, eLineJoinType.MiterClipped, eLineScaleMode.Normal);
+                        vectorData.SetLineStyle(1, Color.White, eLineCapType.square, eLineJoinType.miter, eLineScaleMode.normal);
                         vectorData.DrawPath(path.GetBounds(), path.PathData.Points, path.PathData.Types, null);
                     }
                 }

@@ -135,7 +135,7 @@ namespace ElbeLia.Shapes.Controls
                 {
                     // The line style is set before DrawPath so the shadow is drawn as a one-pixel
                     // stroke.
-                    vectorData.SetLineStyle(1, Color.FromArgb(114, Color.White), eLineCapType.RoundCap, eLineJoinType.Bevel, eLineScaleMode.Normal);
+                    vectorData.SetLineStyle(1, Color.FromArgb(114, Color.White), eLineCapType.round, eLineJoinType.bevel, eLineScaleMode.normal);
                     vectorData.DrawPath(shadowPath.GetBounds(), shadowPath.PathData.Points, shadowPath.PathData.Types);
                 }
 
@@ -145,7 +145,7 @@ namespace ElbeLia.Shapes.Controls
                 smallShadow.Offset(0, 1);
                 using (GraphicsPath shadowPath = this.CreateThumbDotInnerShadowPath(smallShadow))
                 {
-                    vectorData.SetLineStyle(1, Color.FromArgb(76, Color.Black), eLineCapType.RoundCap, eLineJoinType.Bevel, eLineScaleMode.Normal);
+                    vectorData.SetLineStyle(1, Color.FromArgb(76, Color.Black), eLineCapType.round, eLineJoinType.bevel, eLineScaleMode.normal);
                     vectorData.DrawPath(shadowPath.GetBounds(), shadowPath.PathData.Points, shadowPath.PathData.Types);
                 }
             }

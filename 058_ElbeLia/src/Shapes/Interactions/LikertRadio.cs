@@ -361,7 +361,7 @@ internal sealed class LikertRadio : IPlayerShape
         Rectangle fill = vectorBounds;
         // Alpha becomes 0 or 100, because the rounding happens before the multiply. Both gradient
         // colours are opaque (alpha 255), so both give 100.
-        vectorData.StartGradientFill(eGradientType.Linear, fill.Left, fill.Top, fill.Width, fill.Height, 90, new[] { gradient1.ToRgb(), gradient2.ToRgb() }, new[] { (int)Math.Round(gradient1.A / 255f) * 100, (int)Math.Round(gradient2.A / 255f) * 100 }, new[] { 0, 255 });
+        vectorData.StartGradientFill(eGradientType.linear, fill.Left, fill.Top, fill.Width, fill.Height, 90, new[] { gradient1.ToRgb(), gradient2.ToRgb() }, new[] { (int)Math.Round(gradient1.A / 255f) * 100, (int)Math.Round(gradient2.A / 255f) * 100 }, new[] { 0, 255 });
         vectorData.DrawPath(path.GetBounds(), path.PathData.Points, path.PathData.Types, null);
 
         //Text rect.

@@ -346,7 +346,7 @@ public class SequenceDragDropInteraction : SequenceInteractionBase, ISequenceDra
 
         // Add number text color to player
         bwColor numberStedTextColor = new("number_text",
-            new(NumberTextColor, 90, eFillType.SingleColor));
+            new(NumberTextColor, 90, eFillType.linear));
         list.AddColor(numberStedTextColor);
 
         PlayerColors playerColors = new(ThemeColors);

@@ -199,6 +199,24 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
             MaxLineWidth = Math.Max(MaxLineWidth, width);
         }
 
+        public void SetGradientLineStyle(int width, eGradientType gradientType, int x, int y, int w, int h,
+            float rotation, int[] colors, int[] alphas, int[] stops, eLineCapType capType = eLineCapType.round,
+            eLineJoinType joinType = eLineJoinType.round, eLineScaleMode scaleMode = eLineScaleMode.normal)
+        {
+            var line = new SetGradientLineStyle
+            {
+                LineWidth = width, CapType = capType, JoinType = joinType, ScaleMode = scaleMode,
+                GradientType = gradientType, X = x, Y = y, Width = w, Height = h, Rotation = rotation,
+            };
+            for (var i = 0; i < colors.Length; i++)
+            {
+                line.AddStop(colors[i], alphas[i], stops[i]);
+            }
+
+            Commands.Add(line);
+            MaxLineWidth = Math.Max(MaxLineWidth, width);
+        }
+
         public void ClearLineStyle() => Commands.Add(new ClearLineStyle());
 
         public void ClosePath() => Commands.Add(new ClosePath());

@@ -235,6 +235,14 @@ namespace Zaldaren.Bridgewater.Player.Objects.StageObjects
         }
 
         /// <summary>
+        /// Text with no translation unit of its own, such as the player's own strings.
+        /// </summary>
+        public bwTextData AddTextData(string linkId)
+        {
+            return AddTextData(linkId, null, (textId, link, translationUnitId) => new bwTextData(textId, link, translationUnitId));
+        }
+
+        /// <summary>
         /// Writes a non-negative value in base 64, most significant digit first; e.g. 65 = 1*64 + 1
         /// gives "11" and 10 gives "A".
         /// </summary>

@@ -211,8 +211,8 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
             var colors = new PlayerColors(this.ThemeColors);
             // Both hover fills are linear gradients at 90, using colors taken from the shape's own
             // theme colors.
-            bwObj.AddColor("item_hover", new bwFill(colors.ListItemHover, 90, eFillType.Linear));
-            bwObj.AddColor("button_hover", new bwFill(colors.ListButtonHover, 90, eFillType.Linear));
+            bwObj.AddColor("item_hover", new bwFill(colors.ListItemHover, 90, eFillType.linear));
+            bwObj.AddColor("button_hover", new bwFill(colors.ListButtonHover, 90, eFillType.linear));
             return bwObj;
         }
 

@@ -128,7 +128,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
 
 			var colors = new Publish.Player.PlayerColors( ThemeColors );
 			// Hover fill is the player's control hover colour as a solid fill with a value of 90.
-			stageobj.AddColor( "hover", new bwFill( colors.ControlHover, 90, eFillType.Solid ) );
+			stageobj.AddColor( "hover", new bwFill( colors.ControlHover, 90, eFillType.linear ) );
 
 			AddReviewColors( stageobj );
 			return stageobj;

@@ -105,9 +105,9 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
             vectorData.StartSolidFill(targetShape.Slide.MasterSlide.GetColorsCore().Correct);
             vectorData.SetLineStyle(1,
                 penColor,
-                eLineCapType.Round,
-                eLineJoinType.Round,
-                eLineScaleMode.ScaleTextAndPictureLines);
+                eLineCapType.round,
+                eLineJoinType.round,
+                eLineScaleMode.normal);
             vectorData.DrawPath(path.GetBounds(), path.PathData.Points, path.PathData.Types, null);
             vectorData.EndFill();
             vectorData.ClearLineStyle();

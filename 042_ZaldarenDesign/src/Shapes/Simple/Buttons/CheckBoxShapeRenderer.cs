@@ -200,7 +200,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
 
             var fillColor = Color.White;
             outputVector.SetLineStyle(1, fillColor,
-                eLineCapType.Round, eLineJoinType.Round);
+                eLineCapType.round, eLineJoinType.round);
 
             SetRoundedPath(outputVector, bounds, 4);
 
@@ -213,7 +213,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
 
                 using var g = GetCheckMark(bounds, 16);
                 outputVector.SetLineStyle(1, foreColor,
-                    eLineCapType.Round, eLineJoinType.Round);
+                    eLineCapType.round, eLineJoinType.round);
 
                 GradientOverlay.SetLinearOverlayFill(outputVector, bounds, bounds, foreColor,
                     0.25f, 1.5f, false, 0, 0, BlendMode.HardLight, GradientStyle.Linear, false);
@@ -260,7 +260,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
             outputVector.EndFill();
 
             var fillColor = Color.White;
-            outputVector.SetLineStyle(1, fillColor, eLineCapType.Round, eLineJoinType.Round);
+            outputVector.SetLineStyle(1, fillColor, eLineCapType.round, eLineJoinType.round);
 
             SetRoundedPath(outputVector, bounds, 6);
 
@@ -273,7 +273,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
                 using var g = GetCheckMark(bounds, checkWidth: 40);
                 outputVector.CreateShape(true, 1.0f);
                 outputVector.SetLineStyle(1, foreColor,
-                    eLineCapType.Round, eLineJoinType.Round);
+                    eLineCapType.round, eLineJoinType.round);
 
                 GradientOverlay.SetLinearOverlayFill(outputVector, bounds, bounds, foreColor,
                     0.25f, 1.5f, false, 0, 0, BlendMode.HardLight, GradientStyle.Linear, false);
@@ -344,7 +344,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
 
                 using var g = GetCheckMark(bounds, checkSize);
                 outputVector.SetLineStyle(1, foreColor,
-                    eLineCapType.Round, eLineJoinType.Round);
+                    eLineCapType.round, eLineJoinType.round);
 
                 GradientOverlay.SetLinearOverlayFill(outputVector, bounds, bounds, foreColor,
                     0.25f, 1.5f, false, 0, 0, BlendMode.HardLight, GradientStyle.Linear, false);

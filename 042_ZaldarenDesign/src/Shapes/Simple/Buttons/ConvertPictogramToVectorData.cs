@@ -468,7 +468,7 @@ public sealed class ConvertPictogramToVectorData
         {
             // Strokes use the single pictogram color with flat caps and round joins. A zero width
             // means no outline.
-            vectorData.SetLineStyle((int)pen.elp.elpWidth, color, eLineCapType.Flat, eLineJoinType.Round, eLineScaleMode.None);
+            vectorData.SetLineStyle((int)pen.elp.elpWidth, color, eLineCapType.flat, eLineJoinType.round, eLineScaleMode.none);
         }
 
         return true;

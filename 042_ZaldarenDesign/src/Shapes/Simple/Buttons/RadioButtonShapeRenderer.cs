@@ -160,8 +160,8 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
                     // Draw primary outline as inner colour disc based on forecolor.
                     var primaryOutlineColor = Color.FromArgb(191, Color.White);
                     vectorData.SetLineStyle(1, primaryOutlineColor,
-                        eLineCapType.Round, eLineJoinType.Miter,
-                        eLineScaleMode.Normal);
+                        eLineCapType.round, eLineJoinType.miter,
+                        eLineScaleMode.normal);
 
                     vectorData.DrawEllipse(r);
                     // The check is measured from the outer ellipse, not the inner disc: a 23 px
@@ -174,8 +174,8 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
 
                         vectorData.SetLineStyle(1,
                             Color.FromArgb(63, Color.Black),
-                            eLineCapType.Round, eLineJoinType.Miter,
-                            eLineScaleMode.Normal);
+                            eLineCapType.round, eLineJoinType.miter,
+                            eLineScaleMode.normal);
 
                         GradientOverlay.SetLinearOverlayFill(vectorData, r,
                             checkTextColor, 0.25f, false, BlendMode.ExcludeOverlayMode, GradientStyle.BackAndForth, false);
@@ -241,8 +241,8 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
                 }
 
                 vectorData.SetLineStyle(1, outerColour,
-                    eLineCapType.Round, eLineJoinType.Miter,
-                    eLineScaleMode.Normal);
+                    eLineCapType.round, eLineJoinType.miter,
+                    eLineScaleMode.normal);
                 // Add a ring to the button.
                 vectorData.DrawEllipse(r);
                 break;
@@ -285,8 +285,8 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
                     var outlineRect = r;
                     outlineRect.Inflate(-borderWidth, -borderWidth);
                     vectorData.SetLineStyle(1, outlineColor,
-                        eLineCapType.Round, eLineJoinType.Miter,
-                        eLineScaleMode.Normal);
+                        eLineCapType.round, eLineJoinType.miter,
+                        eLineScaleMode.normal);
                     vectorData.DrawEllipse(outlineRect);
                 }
 
@@ -306,8 +306,8 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
 
                     // Draw second ring  
                     vectorData.SetLineStyle(1, Color.White,
-                        eLineCapType.Round, eLineJoinType.Miter,
-                        eLineScaleMode.Normal);
+                        eLineCapType.round, eLineJoinType.miter,
+                        eLineScaleMode.normal);
                     vectorData.DrawEllipse(r);
 
                     // Draw gradient overlap
@@ -320,8 +320,8 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
                     // Draw third ring
                     r.Inflate(-1, -1);
                     vectorData.SetLineStyle(1, Color.FromArgb(63, Color.Black),
-                        eLineCapType.Round, eLineJoinType.Miter,
-                        eLineScaleMode.Normal);
+                        eLineCapType.round, eLineJoinType.miter,
+                        eLineScaleMode.normal);
                     vectorData.DrawEllipse(r);
                 }
             }

@@ -89,7 +89,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
 
             // The player looks up these colours by the keys "number_text" and "hover".
             var numberTextColor = new bwColor("number_text",
-                new bwFill(NumberTextColor, 0, eFillType.Solid));
+                new bwFill(NumberTextColor, 0, eFillType.linear));
             obj.Colors.Add(numberTextColor);
 
             var colors = new PlayerColors(ThemeColors);

@@ -86,7 +86,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
 				}
 				// The line style is set after the fill and cleared after EndFill, so it applies
 				// only to this check path.
-				vectorData.SetLineStyle(1, lineColor, eLineCapType.Square, eLineJoinType.Bevel, eLineScaleMode.None);
+				vectorData.SetLineStyle(1, lineColor, eLineCapType.square, eLineJoinType.bevel, eLineScaleMode.none);
 				vectorData.DrawPath(checkMark.GetBounds(), checkMark.PathData.Points, checkMark.PathData.Types);
 				vectorData.EndFill();
 				vectorData.ClearLineStyle();

@@ -163,7 +163,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
                 v.EndFill();
 
                 var pen = System.Drawing.Color.White;
-                v.SetLineStyle(1, pen, eLineCapType.Round, eLineJoinType.Round, eLineScaleMode.Normal);
+                v.SetLineStyle(1, pen, eLineCapType.round, eLineJoinType.round, eLineScaleMode.normal);
 
                 SetRoundedPath(v, vmb, 4);
 
@@ -175,7 +175,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
                     vmb.Offset(1, 2);
                     using (var path = GetCheckMark(vmb, 16))
                     {
-                        v.SetLineStyle(1, fc, eLineCapType.Round, eLineJoinType.Round, eLineScaleMode.Normal);
+                        v.SetLineStyle(1, fc, eLineCapType.round, eLineJoinType.round, eLineScaleMode.normal);
                         GradientOverlay.SetLinearOverlayFill(v, vmb, vmb, fc, .25f, 1.5f, false, 0, 0, BlendMode.Glow);
                         v.DrawPath(path.GetBounds(), path.PathData.Points, path.PathData.Types);
                     }
@@ -219,7 +219,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
                 v.EndFill();
 
                 var pena = System.Drawing.Color.White;
-                v.SetLineStyle(1, pena, eLineCapType.Round, eLineJoinType.Round, eLineScaleMode.Normal);
+                v.SetLineStyle(1, pena, eLineCapType.round, eLineJoinType.round, eLineScaleMode.normal);
                 SetRoundedPath(v, vmb, 6);
 
                 if ((state & WindowsFormsDrawItemState.Checked) != 0)
@@ -232,7 +232,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
                         // Starts a new shape so the check mark's line style and glow do not apply
                         // to the box outline.
                         v.CreateShape(true);
-                        v.SetLineStyle(1, fc, eLineCapType.Round, eLineJoinType.Round, eLineScaleMode.Normal);
+                        v.SetLineStyle(1, fc, eLineCapType.round, eLineJoinType.round, eLineScaleMode.normal);
                         GradientOverlay.SetLinearOverlayFill(v, vmb, vmb, fc, .25f, 1.5f, false, 0, 0, BlendMode.Glow);
                         v.DrawPath(path.GetBounds(), path.PathData.Points, path.PathData.Types);
                     }
@@ -310,7 +310,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
 
                     using (var path = GetCheckMark(vmb, checkWidth))
                     {
-                        v.SetLineStyle(1, fc, eLineCapType.Round, eLineJoinType.Round, eLineScaleMode.Normal);
+                        v.SetLineStyle(1, fc, eLineCapType.round, eLineJoinType.round, eLineScaleMode.normal);
                         GradientOverlay.SetLinearOverlayFill(v, vmb, vmb, fc, .25f, 1.5f, false, 0, 0, BlendMode.Glow);
                         v.DrawPath(path.GetBounds(), path.PathData.Points, path.PathData.Types);
                     }

@@ -206,7 +206,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
 
                 var radioColor = Color.FromArgb(191, Color.White);
 
-                vectorData.SetLineStyle(1, radioColor, eLineCapType.Round, eLineJoinType.Round);
+                vectorData.SetLineStyle(1, radioColor, eLineCapType.round, eLineJoinType.round);
                 vectorData.DrawEllipse(bounds);
 
                 // Restored so the checked dot is inset 5 px from the outer circle, not from the
@@ -219,7 +219,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
 
                     bounds.Inflate(-5, -5);
 
-                    vectorData.SetLineStyle(1, Color.FromArgb(63, Color.Black), eLineCapType.Round, eLineJoinType.Round);
+                    vectorData.SetLineStyle(1, Color.FromArgb(63, Color.Black), eLineCapType.round, eLineJoinType.round);
                     GradientOverlay.SetLinearOverlayFill(vectorData, bounds, foreColor, alpha: 0.25f, push: false);
                     vectorData.DrawEllipse(bounds);
                     vectorData.EndFill();
@@ -281,7 +281,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
 
                     GradientOverlay.SetLinearOverlayFill(vectorData, bounds, foreColor, alpha: 0.4f, push: false);
 
-                    vectorData.SetLineStyle(1, Color.FromArgb(51, Color.Black), eLineCapType.Round, eLineJoinType.Round);
+                    vectorData.SetLineStyle(1, Color.FromArgb(51, Color.Black), eLineCapType.round, eLineJoinType.round);
                     vectorData.DrawEllipse(bounds);
 
                 }
@@ -289,7 +289,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
                 {
                     GradientOverlay.SetLinearOverlayFill(vectorData, bounds, appearance.SolidFill.Color.ToColor(theme), alpha: 1f);
 
-                    vectorData.SetLineStyle(1, Color.White, eLineCapType.Round, eLineJoinType.Round);
+                    vectorData.SetLineStyle(1, Color.White, eLineCapType.round, eLineJoinType.round);
                     vectorData.DrawEllipse(bounds);
                 }
 
@@ -340,7 +340,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
                     // stroke.
                     lineShape.Inflate(-lineWidth, -lineWidth);
 
-                    vectorData.SetLineStyle(1, radioColor, eLineCapType.Round, eLineJoinType.Round);
+                    vectorData.SetLineStyle(1, radioColor, eLineCapType.round, eLineJoinType.round);
                     vectorData.DrawEllipse(lineShape);
                 }
 
@@ -358,7 +358,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
                         bounds.Inflate(-1, -1);
                     }
 
-                    vectorData.SetLineStyle(1, Color.White, eLineCapType.Round, eLineJoinType.Round);
+                    vectorData.SetLineStyle(1, Color.White, eLineCapType.round, eLineJoinType.round);
                     vectorData.DrawEllipse(bounds);
 
                     GradientOverlay.SetLinearOverlayFill(vectorData, bounds, foreColor, alpha: 0.25f, push: false);
@@ -368,7 +368,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
                     // The dark outline is drawn one pixel inside the white ring so both remain
                     // visible.
                     bounds.Inflate(-1f, -1f);
-                    vectorData.SetLineStyle(1, Color.FromArgb(63, Color.Black), eLineCapType.Round, eLineJoinType.Round);
+                    vectorData.SetLineStyle(1, Color.FromArgb(63, Color.Black), eLineCapType.round, eLineJoinType.round);
                     vectorData.DrawEllipse(bounds);
                 }
 
