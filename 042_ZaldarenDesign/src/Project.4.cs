@@ -206,21 +206,21 @@ namespace Zaldaren.Design
                     continue;
 
                 // convert our type to the vars api
-                eVarType type = eVarType.Number;
+                eVarType type = eVarType.num;
                 string value = var.Value;
 
                 switch (var.VariableDataType)
                 {
                     case VariableDataType.Boolean:
                         {
-                            type = eVarType.Boolean;
+                            type = eVarType.boolean;
                             // Booleans are lowercased, so a value like "True" becomes "true".
                             value = var.Value.ToLowerInvariant();
                             break;
                         }
                     case VariableDataType.Number:
                         {
-                            type = eVarType.Number;
+                            type = eVarType.num;
                             break;
                         }
                     case VariableDataType.Text:
@@ -230,14 +230,14 @@ namespace Zaldaren.Design
                             // are added here, and the shared add at the end is skipped.
                             if (service.LanguageOutputType == LanguageOutputType.MultiLanguage)
                             {
-                                type = eVarType.TextReference;
+                                type = eVarType.stringL10nRef;
                                 var stringRef = LanguageReferenceHelper.CreateLanguageTextReference(service, null, var.GetValueForLanguage, "manifest");
 
                                 vars.Add(new bwVariable(var.Name, type, stringRef, true));
                                 continue;
                             }
 
-                            type = eVarType.String;
+                            type = eVarType.str;
 
                             // With single-language output, the value for the published language is
                             // used. Otherwise, the stored value is kept.
@@ -271,8 +271,8 @@ namespace Zaldaren.Design
             playerVars.AddRange(Variables.Where(var => var.VariableType == VariableType.PlayerVar)
                                              .Select(var => new bwPlayerVariable(
                                                                 var.PropertyPath.Replace("_playerVars.", string.Empty),
-                                                                var.VariableDataType == VariableDataType.Boolean ? eVarType.Boolean :
-                                                                var.VariableDataType == VariableDataType.Number ? eVarType.Number : eVarType.String,
+                                                                var.VariableDataType == VariableDataType.Boolean ? eVarType.boolean :
+                                                                var.VariableDataType == VariableDataType.Number ? eVarType.num : eVarType.str,
                                                                 var.Value)));
 
             // For MP4 output, zoom-to-fit is forced to "False" (from false.ToString()) when that
@@ -287,7 +287,7 @@ namespace Zaldaren.Design
             // Enable accessible text in player zoom in multi-language output to enable non-displayed language audio readout.
             if (service.PublishSettings.LanguageOutputType == LanguageOutputType.MultiLanguage && IsMultiLanguageProject)
             {
-                EnsurePlayerVariable(playerVars, "accessibleText", eVarType.Boolean, "true");
+                EnsurePlayerVariable(playerVars, "accessibleText", eVarType.boolean, "true");
             }
             if (IsMultiLanguageProject)
             {
@@ -298,15 +298,15 @@ namespace Zaldaren.Design
                     language = service.PublishSettings.Languages.FirstOrDefault();
 
                 // ToLower is culture-sensitive here, while the branch below uses ToLowerInvariant.
-                EnsurePlayerVariable(playerVars, "langCode", eVarType.String, language.Name.ToLower());
-                EnsurePlayerVariable(playerVars, "langIsRTL", eVarType.Boolean, language.IsRightToLeft.ToString());
+                EnsurePlayerVariable(playerVars, "langCode", eVarType.str, language.Name.ToLower());
+                EnsurePlayerVariable(playerVars, "langIsRTL", eVarType.boolean, language.IsRightToLeft.ToString());
             }
             // Always ensure the display language, even if no header/footer translation exist
             else if (Features.DefaultModernPlayerToCombinedIntoOneFolder.IsAvailable() && service.LanguageOutputType == LanguageOutputType.MultiLanguage)
             {
                 var language = service.PublishSettings.Language;
-                EnsurePlayerVariable(playerVars, "langCode", eVarType.String, language.Name.ToLowerInvariant());
-                EnsurePlayerVariable(playerVars, "langIsRTL", eVarType.Boolean, language.IsRightToLeft.ToString());
+                EnsurePlayerVariable(playerVars, "langCode", eVarType.str, language.Name.ToLowerInvariant());
+                EnsurePlayerVariable(playerVars, "langIsRTL", eVarType.boolean, language.IsRightToLeft.ToString());
             }
             return playerVars;
         }

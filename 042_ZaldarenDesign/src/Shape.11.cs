@@ -146,7 +146,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
         var slideObject = variablesStorageContext as bwObject ?? GetSlideObjectForStateActions(context);
 
         // create the actual variable to store the state
-        var stateVar = new bwVariable(keyBase + ResumeVariableName, eVarType.Text);
+        var stateVar = new bwVariable(keyBase + ResumeVariableName, eVarType.str);
         // The same variable can be reached from several triggers, so it is added only once.
         if (slideObject.FindVariable(stateVar.Name) == null)
         {
@@ -181,7 +181,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
 
             // create the actual variable to store the state - this inserts an additional 'itemKey' above in the key base that
             // would normally only be there if the 'ShouldPublishAsStateGroup' evaluates to true
-            stateVar = new bwVariable($"{keyBase}_{keyBase}{ResumeVariableName}", eVarType.Text);
+            stateVar = new bwVariable($"{keyBase}_{keyBase}{ResumeVariableName}", eVarType.str);
             if (slideObject.FindVariable(stateVar.Name) == null)
             {
                 slideObject.AddVariable(stateVar);
@@ -206,7 +206,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                     var key = setObjectName + shape.UniqueKey;
 
                     // create the actual variable to store the state
-                    stateVar = new bwVariable($"{keyBase}_{shape.UniqueKey}{ResumeVariableName}", eVarType.Text);
+                    stateVar = new bwVariable($"{keyBase}_{shape.UniqueKey}{ResumeVariableName}", eVarType.str);
                     if (slideObject.FindVariable(stateVar.Name) == null)
                     {
                         slideObject.AddVariable(stateVar);
@@ -230,7 +230,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                 }
 
                 slideKey = CommonUtils.GetUniqueKey(shape.Guid);
-                var stateVarName = new bwVariable(slideKey + "_state", eVarType.Text);
+                var stateVarName = new bwVariable(slideKey + "_state", eVarType.str);
                 if (slideObject.FindVariable(stateVarName.Name) == null)
                 {
                     slideObject.AddVariable(stateVarName);
@@ -346,7 +346,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
 
         // Visibility is restored from the slide's visible variable. The shape is hidden when it is
         // false and shown otherwise, including when the variable holds any other value.
-        var show = new bwActIfThen(new bwCompare(eCompareOp.EqualTo, PlayerUtils.BuildPath(restorePath, VisibleVarName), eValueType.Variable, BridgeWaterValueHelper.GetBooleanString(false), eValueType.Boolean));
+        var show = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(restorePath, VisibleVarName), eValueType.var, BridgeWaterValueHelper.GetBooleanString(false), eValueType.boolean));
         show.AddThenAction(new bwActHide(path, eValueType.LiteralValue));
         show.AddElseAction(new bwActShow(path, eValueType.LiteralValue));
         actions.Add(show);
@@ -373,7 +373,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
 
                 // Only a hide branch is needed here. The other group members keep their current
                 // visibility when the variable is not false.
-                var show2 = new bwActIfThen(new bwCompare(eCompareOp.EqualTo, PlayerUtils.BuildPath(restorePath, VisibleVarName), eValueType.Variable, BridgeWaterValueHelper.GetBooleanString(false), eValueType.Boolean));
+                var show2 = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(restorePath, VisibleVarName), eValueType.var, BridgeWaterValueHelper.GetBooleanString(false), eValueType.boolean));
                 show2.AddThenAction(new bwActHide(setObjectName, eValueType.LiteralValue));
                 actions.Add(show2);
             }
@@ -427,7 +427,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
         {
             var slideId = Slide.Id.ToString(CultureInfo.InvariantCulture);
             var showVar = UniqueKey + "_Visible";
-            service.AddVariable(slideId, showVar, eVarType.Boolean, BridgeWaterValueHelper.GetBooleanString(true), true);
+            service.AddVariable(slideId, showVar, eVarType.boolean, BridgeWaterValueHelper.GetBooleanString(true), true);
         }
 
         if (stateName == "Hidden")
@@ -436,14 +436,14 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
 
             if (showConditionally)
             {
-                toReturn.Add(new bwActAdjustVar(PlayerUtils.BuildPath("_player", UniqueKey + "_Visible"), eVarOperator.AssignValue, eValueType.Boolean, BridgeWaterValueHelper.GetBooleanString(false)));
+                toReturn.Add(new bwActAdjustVar(PlayerUtils.BuildPath("_player", UniqueKey + "_Visible"), eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false)));
             }
         }
         else
         {
             // The show actions run only when the shape is off stage, so setting a state on a
             // visible shape does not replay its entrance.
-            var ifAction = new bwActIfThen(new bwCompare(eCompareOp.EqualTo, relativeId + ".OnStage", eValueType.Property, BridgeWaterValueHelper.GetBooleanString(false), eValueType.Boolean));
+            var ifAction = new bwActIfThen(new bwCompare(eCompareOp.eq, relativeId + ".OnStage", eValueType.property, BridgeWaterValueHelper.GetBooleanString(false), eValueType.boolean));
             foreach (var a in CreateShowActions(service, stageObj, relativeId))
             {
                 ifAction.AddThenAction(a);
@@ -453,7 +453,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
 
             if (showConditionally)
             {
-                toReturn.Add(new bwActAdjustVar(PlayerUtils.BuildPath("_player", UniqueKey + "_Visible"), eVarOperator.AssignValue, eValueType.Boolean, BridgeWaterValueHelper.GetBooleanString(true)));
+                toReturn.Add(new bwActAdjustVar(PlayerUtils.BuildPath("_player", UniqueKey + "_Visible"), eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(true)));
             }
             if (!HasStates)
             {
@@ -495,15 +495,15 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                     // flag variables exist only for those states.
                     if (States.Contains("Hover"))
                     {
-                        toReturn.Add(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_hover"), eVarOperator.AssignValue, eValueType.Boolean, BridgeWaterValueHelper.GetBooleanString(false)));
+                        toReturn.Add(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_hover"), eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false)));
                     }
                     if (States.Contains("Down"))
                     {
-                        toReturn.Add(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_down"), eVarOperator.AssignValue, eValueType.Boolean, BridgeWaterValueHelper.GetBooleanString(false)));
+                        toReturn.Add(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_down"), eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false)));
                     }
                     if (States.Contains("Disabled"))
                     {
-                        toReturn.Add(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_disabled"), eVarOperator.AssignValue, eValueType.Boolean, BridgeWaterValueHelper.GetBooleanString(false)));
+                        toReturn.Add(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_disabled"), eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false)));
                     }
                     toReturn.Add(new bwActExeActionGroup(PlayerUtils.BuildPath(relativeId, "ActGrpSetReviewState")));
                 }
@@ -511,11 +511,11 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                 {
                     if (States.Contains("Hover"))
                     {
-                        toReturn.Add(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_hover"), eVarOperator.AssignValue, eValueType.Boolean, BridgeWaterValueHelper.GetBooleanString(false)));
+                        toReturn.Add(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_hover"), eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false)));
                     }
                     if (States.Contains("Down"))
                     {
-                        toReturn.Add(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_down"), eVarOperator.AssignValue, eValueType.Boolean, BridgeWaterValueHelper.GetBooleanString(false)));
+                        toReturn.Add(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_down"), eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false)));
                     }
                     toReturn.Add(new bwActExeActionGroup(PlayerUtils.BuildPath(relativeId, "ActGrpSetDisabledState")));
                 }
@@ -540,14 +540,14 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                     // through _setstates. Otherwise _state is assigned first, then the disabled
                     // flag is cleared, then the state vars are cleared before the state is set,
                     // and _setstates is run last.
-                    var action = new bwActIfThen(new bwCompare(eCompareOp.EqualTo, PlayerUtils.BuildPath(relativeId, "_state"), eValueType.Variable, stateName, eValueType.LiteralValue));
+                    var action = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(relativeId, "_state"), eValueType.var, stateName, eValueType.LiteralValue));
                     action.AddThenAction(new bwActExeActionGroup(PlayerUtils.BuildPath(relativeId, "ActGrpClearStateVars")));
                     action.AddThenAction(new bwActExeActionGroup(PlayerUtils.BuildPath("_player", "_setstates"), eValueType.LiteralValue, relativeId));
 
-                    action.AddElseAction(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_state"), eVarOperator.AssignValue, eValueType.LiteralValue, stateName));
+                    action.AddElseAction(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_state"), eVarOperator.assign, eValueType.LiteralValue, stateName));
                     if (States.Contains("Disabled"))
                     {
-                        action.AddElseAction(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_disabled"), eVarOperator.AssignValue, eValueType.Boolean, BridgeWaterValueHelper.GetBooleanString(false)));
+                        action.AddElseAction(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_disabled"), eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false)));
                     }
                     action.AddElseAction(new bwActExeActionGroup(PlayerUtils.BuildPath(relativeId, "ActGrpClearStateVars")));
                     action.AddElseAction(new bwActSetObjectState(relativeId, stateName));

@@ -771,11 +771,11 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                         c.ShapeStateName == "Visited") != null)
                 {
                     var visited = BridgeWaterValueHelper.GetBooleanString(false);
-                    stageObj.AddVariable("_visited", eVarType.BOOL, visited, true);
+                    stageObj.AddVariable("_visited", eVarType.boolean, visited, true);
                     var release = new bwEvtRelease();
                     var val = BridgeWaterValueHelper.GetBooleanString(true);
                     release.AddUserAction(new bwActAdjustVar("_visited", eVarOperator.equal,
-                        eValueType.Variable, val));
+                        eValueType.var, val));
                     events.Add(release);
                     // One match is enough, since the variable and release event must be added only
                     // once.
@@ -824,7 +824,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
             evt.AddAction(@if);
             // The click counter starts at 0 and goes up by 1 on each click, which lifts the pause
             // set on the timeline above.
-            stageObj.AddVariable(new bwVariable("_clickcount", eVarType.NUM, "0"));
+            stageObj.AddVariable(new bwVariable("_clickcount", eVarType.num, "0"));
             TriggerPublish.AdjustNumericVariable(stageObj, "_clickcount", 1);
             TriggerPublish.PauseShapeClicked(stageObj, slide);
         }
@@ -838,7 +838,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
         // starts as true.
         if (ShapePublishCache.GetShouldShowConditionally(stageObj, this))
         {
-            service.AddVariable(Slide.ToString(), stageObj.Id + "_Visible", eVarType.BOOL,
+            service.AddVariable(Slide.ToString(), stageObj.Id + "_Visible", eVarType.boolean,
                 BridgeWaterValueHelper.GetBooleanString(true), true);
         }
     }

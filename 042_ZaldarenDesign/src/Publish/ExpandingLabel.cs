@@ -22,7 +22,7 @@ namespace Zaldaren.Design.Publish
             // The label is brought to front before it expands, so it draws above overlapping
             // objects.
             BringToFront(rollover);
-            rollover.AddAction(new bwActObjectAction(showContentOnHover ? "showcomplete" : "showtitle", expandingLabelId, eValueType.String));
+            rollover.AddAction(new bwActObjectAction(showContentOnHover ? "showcomplete" : "showtitle", expandingLabelId, eValueType.str));
             return rollover;
         }
 
@@ -32,7 +32,7 @@ namespace Zaldaren.Design.Publish
         public static bwEvtRollout CreateRolloutEvent(string expandingLabelId, bool showContentOnHover)
         {
             var rollout = new bwEvtRollout();
-            rollout.AddAction(new bwActObjectAction(showContentOnHover ? "hidecomplete" : "hidetitle", expandingLabelId, eValueType.String));
+            rollout.AddAction(new bwActObjectAction(showContentOnHover ? "hidecomplete" : "hidetitle", expandingLabelId, eValueType.str));
             return rollout;
         }
 
@@ -48,8 +48,8 @@ namespace Zaldaren.Design.Publish
             var clickOutside = new bwEvtClickOutside();
             // Collapses only a label whose Expanded variable is true, so clicks outside a closed
             // label do nothing.
-            var ifThen = new bwActIfThen(new bwCompare(eCompareOp.EqualTo, "Expanded", eValueType.Variable, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Boolean));
-            ifThen.AddThenAction(new bwActObjectAction("hidecomplete", "_this", eValueType.String));
+            var ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, "Expanded", eValueType.var, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean));
+            ifThen.AddThenAction(new bwActObjectAction("hidecomplete", "_this", eValueType.str));
             clickOutside.AddAction(ifThen);
             return clickOutside;
         }
@@ -60,12 +60,12 @@ namespace Zaldaren.Design.Publish
         public static void CreateToggleContentActions(IActionList actionList, string expandingLabelId)
         {
             BringToFront(actionList);
-            actionList.AddAction(new bwActObjectAction("togglecontent", expandingLabelId, eValueType.String));
+            actionList.AddAction(new bwActObjectAction("togglecontent", expandingLabelId, eValueType.str));
         }
 
         private static void BringToFront(IActionList actionList)
         {
-            actionList.AddAction(new bwActBringToFront("_this", eValueType.String));
+            actionList.AddAction(new bwActBringToFront("_this", eValueType.str));
         }
     }
 }

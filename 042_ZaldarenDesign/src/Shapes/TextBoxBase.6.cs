@@ -129,7 +129,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         var rectangle = Location;
 
         var textSize = Size.Round(CalculateVariableTextBounds(rectangle).Size);
-        var valign = VerticalAlign == VerticalAlign.Top ? eVAlign.VALIGN_TOP : VerticalAlign == VerticalAlign.Bottom ? eVAlign.VALIGN_BOTTOM : eVAlign.VALIGN_MIDDLE;
+        var valign = VerticalAlign == VerticalAlign.Top ? eVAlign.top : VerticalAlign == VerticalAlign.Bottom ? eVAlign.bottom : eVAlign.center;
         // The rectangle is moved to the origin so the text position is relative to the shape and
         // not to the slide.
         rectangle.Offset(-rectangle.Left, -rectangle.Top);
@@ -152,7 +152,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
             }
 
             textData.AddAccessibleText(textSize.Width, textSize.Height,
-                boundsOverride is not null || scroll ? eVAlign.VALIGN_TOP : valign,
+                boundsOverride is not null || scroll ? eVAlign.top : valign,
                 WrapTextForLanguage(service.PublishSettings.Language), TextShadow, null, textForPublish, scroll, id: this.GetId());
     }
 
@@ -218,7 +218,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
 
         //Common arguments for both accessible and non-accessible text elements
 
-        var valign = VerticalAlign == VerticalAlign.Top ? eVAlign.VALIGN_TOP : VerticalAlign == VerticalAlign.Bottom ? eVAlign.VALIGN_BOTTOM : eVAlign.VALIGN_MIDDLE;
+        var valign = VerticalAlign == VerticalAlign.Top ? eVAlign.top : VerticalAlign == VerticalAlign.Bottom ? eVAlign.bottom : eVAlign.center;
 
         if (!(stageObj is bwVectorShape shape))
         {

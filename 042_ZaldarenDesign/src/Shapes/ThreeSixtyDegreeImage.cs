@@ -1523,11 +1523,11 @@ namespace Zaldaren.Design.Shapes
             // we add the Included=true because it can survive SetDefaultVariables
             if (totalVariable != null)
             {
-                variables.Add(new bwVariable(totalVariable.Name, eVarType.Number, totalVariable.Value, true));
+                variables.Add(new bwVariable(totalVariable.Name, eVarType.num, totalVariable.Value, true));
             }
             if (visitedVariable != null)
             {
-                variables.Add(new bwVariable(visitedVariable.Name, eVarType.Number, visitedVariable.Value, true));
+                variables.Add(new bwVariable(visitedVariable.Name, eVarType.num, visitedVariable.Value, true));
             }
 
             return variables;

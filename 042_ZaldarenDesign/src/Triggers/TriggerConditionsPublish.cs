@@ -79,7 +79,7 @@ internal static class TriggerConditionsPublish
 
 				foreach (var guid in trigger.Data.DropObjectGuids)
 				{
-					orCondition.Statements.Add(new bwCompare(eCompareOp.Equal, "DropTargetId", eValueType.VariableReflectionPath, guid.GetUniqueKey(), eValueType.String));
+					orCondition.Statements.Add(new bwCompare(eCompareOp.eq, "DropTargetId", eValueType.VariableReflectionPath, guid.GetUniqueKey(), eValueType.str));
 				}
 
 				rootAnd.Statements.Add(orCondition);
@@ -87,7 +87,7 @@ internal static class TriggerConditionsPublish
 			else
 			{
 				// With no drop targets the compare is against an empty string.
-				var bwCompCondition = new bwCompare(eCompareOp.Equal, "DropTargetId", eValueType.VariableReflectionPath, trigger.Data.DropObjectGuids.Count > 0 ? trigger.Data.DropObjectGuids[0].GetUniqueKey() : "", eValueType.String);
+				var bwCompCondition = new bwCompare(eCompareOp.eq, "DropTargetId", eValueType.VariableReflectionPath, trigger.Data.DropObjectGuids.Count > 0 ? trigger.Data.DropObjectGuids[0].GetUniqueKey() : "", eValueType.str);
 				rootAnd.Statements.Add(bwCompCondition);
 			}
 		}
@@ -109,14 +109,14 @@ internal static class TriggerConditionsPublish
 
 					foreach (var guid in trigger.Data.HoverObjectGuids)
 					{
-						orCondition.Statements.Add(new bwCompare(eCompareOp.Equal, "DragOverId", eValueType.VariableReflectionPath, guid.GetUniqueKey(), eValueType.String));
+						orCondition.Statements.Add(new bwCompare(eCompareOp.eq, "DragOverId", eValueType.VariableReflectionPath, guid.GetUniqueKey(), eValueType.str));
 					}
 
 					rootAnd.Statements.Add(orCondition);
 				}
 				else
 				{
-					var bwCompCondition = new bwCompare(eCompareOp.Equal, "DragOverId", eValueType.VariableReflectionPath, trigger.Data.HoverObjectGuids.Count > 0 ? trigger.Data.HoverObjectGuids[0].GetUniqueKey() : "", eValueType.String);
+					var bwCompCondition = new bwCompare(eCompareOp.eq, "DragOverId", eValueType.VariableReflectionPath, trigger.Data.HoverObjectGuids.Count > 0 ? trigger.Data.HoverObjectGuids[0].GetUniqueKey() : "", eValueType.str);
 					rootAnd.Statements.Add(bwCompCondition);
 				}
 			}
@@ -266,7 +266,7 @@ internal static class TriggerConditionsPublish
 					// variable is expected in lower case.
 					bwConditionStatement[] array =
 					[
-						new bwCompare(OperatorToCompareOp(condition._Operator), Variables.LanguageVariablePropertyPath, eValueType.Variable, condition.Value1.ToLower(), eValueType.String)
+						new bwCompare(OperatorToCompareOp(condition._Operator), Variables.LanguageVariablePropertyPath, eValueType.var, condition.Value1.ToLower(), eValueType.str)
 					];
 
 					return array;
@@ -336,11 +336,11 @@ internal static class TriggerConditionsPublish
 						{
 							// Hidden means OnStage is false. StatesAreNot flips the operator to
 							// NotEqual.
-							group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.Equal : eCompareOp.NotEqual, PlayerUtils.BuildPath(key, "OnStage"), eValueType.VariableReflectionPath, false.ToString().ToLowerInvariant(), eValueType.Bool);
+							group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.eq : eCompareOp.noteq, PlayerUtils.BuildPath(key, "OnStage"), eValueType.VariableReflectionPath, false.ToString().ToLowerInvariant(), eValueType.boolean);
 						}
 						else
 						{
-							group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.Equal : eCompareOp.NotEqual, PlayerUtils.BuildPath(key, "OnStage"), eValueType.VariableReflectionPath, true.ToString().ToLowerInvariant(), eValueType.Bool);
+							group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.eq : eCompareOp.noteq, PlayerUtils.BuildPath(key, "OnStage"), eValueType.VariableReflectionPath, true.ToString().ToLowerInvariant(), eValueType.boolean);
 						}
 					}
 
@@ -351,13 +351,13 @@ internal static class TriggerConditionsPublish
 					// Normal is tested as on stage and state name equal to _default.
 					if (string.Compare(trigger.Data.StateName, "Normal", StringComparison.Ordinal) == 0)
 					{
-						var operatorValue = (trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.Equal : eCompareOp.NotEqual);
+						var operatorValue = (trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.eq : eCompareOp.noteq);
 
 						bwConditionGroup ormore = group;
 
 						// For "is not Normal" an OR is nested under the group, and it holds the
 						// AND that checks on stage and not _default.
-						if (operatorValue == eCompareOp.NotEqual)
+						if (operatorValue == eCompareOp.noteq)
 						{
 							ormore = new bwOr();
 							group.Statements.Add(ormore);
@@ -365,8 +365,8 @@ internal static class TriggerConditionsPublish
 
 						//Normal
 						var normalAnd = new bwAnd();
-						normalAnd.AddCompare(eCompareOp.Equal, key + ".OnStage", eValueType.VariableReflectionPath, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Bool);
-						normalAnd.AddCompare(operatorValue, PlayerUtils.BuildPath(key, @"_stateName"), eValueType.Variable, "_default", eValueType.String);
+						normalAnd.AddCompare(eCompareOp.eq, key + ".OnStage", eValueType.VariableReflectionPath, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean);
+						normalAnd.AddCompare(operatorValue, PlayerUtils.BuildPath(key, @"_stateName"), eValueType.var, "_default", eValueType.str);
 						ormore.Statements.Add(normalAnd);
 						
 						return;
@@ -376,11 +376,11 @@ internal static class TriggerConditionsPublish
 					// string. Other state variables are boolean flags tested against true.
 					if (stateName == "_state"  || stateName == "_stateName")
 					{
-						group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.Equal : eCompareOp.NotEqual, key + "." + stateName, eValueType.Variable, stateName2, eValueType.String);
+						group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.eq : eCompareOp.noteq, key + "." + stateName, eValueType.var, stateName2, eValueType.str);
 						return;
 					}
 
-					group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.Equal : eCompareOp.NotEqual, key + "." + stateName, eValueType.Variable, @"true", eValueType.Bool);
+					group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.eq : eCompareOp.noteq, key + "." + stateName, eValueType.var, @"true", eValueType.boolean);
 				}
 			}
 		}
@@ -418,9 +418,9 @@ internal static class TriggerConditionsPublish
 		}
 
 		bwCompCondition.TypeA = eValueType.VariableReflectionPath;
-		bwCompCondition.Operator = condition.LightBoxed ? eCompareOp.Equal : eCompareOp.NotEqual;
+		bwCompCondition.Operator = condition.LightBoxed ? eCompareOp.eq : eCompareOp.noteq;
 
-		bwCompCondition.TypeB = eValueType.String;
+		bwCompCondition.TypeB = eValueType.str;
 		bwCompCondition.ValueB = valueB;
 
 		return bwCompCondition;
@@ -449,13 +449,13 @@ internal static class TriggerConditionsPublish
 		{
 			//user variable
 			checkValue = PlayerUtils.BuildPath("_player", variableRefName);
-			checkValueType = eValueType.Variable;
+			checkValueType = eValueType.var;
 		}
 		else if (templateVariable is { VariableType: VariableType.ObjectState })
 		{
 			//state variable in item library - eg. staircase
 			checkValue = templateVariable.PropertyPath;
-			checkValueType = eValueType.Variable;
+			checkValueType = eValueType.var;
 		}
 		else
 		{
@@ -470,8 +470,8 @@ internal static class TriggerConditionsPublish
 
 		bwCompare[] array =
 		[
-			new bwCompare(eCompareOp.GreaterThanOrEqual, checkValue, checkValueType, value1, eValueType.Number),
-			new bwCompare(eCompareOp.LessThanOrEqual, checkValue, checkValueType, value2, eValueType.Number)
+			new bwCompare(eCompareOp.gte, checkValue, checkValueType, value1, eValueType.num),
+			new bwCompare(eCompareOp.lte, checkValue, checkValueType, value2, eValueType.num)
 		];
 
 		return array;
@@ -504,7 +504,7 @@ internal static class TriggerConditionsPublish
 		}
 
 		string condtionValueRef = string.Empty;
-		eValueType valueType = eValueType.String;
+		eValueType valueType = eValueType.str;
 		var operatorValue = Operators.Equal;
 
 		if (condition.UsingVariable)
@@ -517,13 +517,13 @@ internal static class TriggerConditionsPublish
 			{
 				//user variable
 				condtionValueRef = PlayerUtils.BuildPath("_player", variableRefName);
-				valueType = eValueType.Variable;
+				valueType = eValueType.var;
 			}
 			else if (templateVariable != null && templateVariable.VariableType == VariableType.ObjectState)
 			{
 				//state variable in item library - eg. staircase
 				condtionValueRef = templateVariable.PropertyPath;
-				valueType = eValueType.Variable;
+				valueType = eValueType.var;
 			}
 			else
 			{
@@ -564,7 +564,7 @@ internal static class TriggerConditionsPublish
 
 			if (condition.TriggerConditionDataType == TriggerConditionDataType.State)
 			{
-				bwCompCondition.TypeA = eValueType.Variable;
+				bwCompCondition.TypeA = eValueType.var;
 
 				//shapes state change variable
 				if (targetShape != null)
@@ -583,7 +583,7 @@ internal static class TriggerConditionsPublish
 
 					//use the shapes state change variable
 					bwCompCondition.ValueA = key + "." + stateName;
-					bwCompCondition.TypeA = eValueType.Variable;
+					bwCompCondition.TypeA = eValueType.var;
 
 					// A shape without states cannot hold a state variable, so the test becomes
 					// OnStage. It is false only when the state is Hidden.
@@ -592,7 +592,7 @@ internal static class TriggerConditionsPublish
 						bwCompCondition.ValueA = PlayerUtils.BuildPath(key, "OnStage");
 						bwCompCondition.TypeA = eValueType.VariableReflectionPath;
 						bwCompCondition.ValueB = BridgeWaterValueHelper.GetBooleanString(condition.ShapeStateName != "Hidden");
-						bwCompCondition.TypeB = eValueType.Bool;
+						bwCompCondition.TypeB = eValueType.boolean;
 
 						return bwCompCondition;
 					}
@@ -622,7 +622,7 @@ internal static class TriggerConditionsPublish
 
 				bwCompCondition.TypeA = eValueType.VariableReflectionPath;
 				bwCompCondition.ValueB = "false";
-				bwCompCondition.TypeB = eValueType.Bool;
+				bwCompCondition.TypeB = eValueType.boolean;
 
 			}
 			else if (targetShape != null)
@@ -632,28 +632,28 @@ internal static class TriggerConditionsPublish
 				if (IsBuildInStateName(condition.ShapeStateName))
 				{
 					bwCompCondition.ValueB = true.ToString().ToLowerInvariant();
-					bwCompCondition.TypeB = eValueType.Bool;
+					bwCompCondition.TypeB = eValueType.boolean;
 				}
 				else
 				{
 					bwCompCondition.ValueB = (string.Compare(condition.ShapeStateName, "Normal", StringComparison.Ordinal) == 0) ? "_default" : condition.ShapeStateName;
-					bwCompCondition.TypeB = eValueType.String;
+					bwCompCondition.TypeB = eValueType.str;
 
 					//check for sticky states - we need to combine two states to get a third in sticky states
 					if ((targetShape.Guid == trigger.ITrigger?.Guid) && (string.Compare(condition.ShapeStateName, "Normal", StringComparison.Ordinal) == 0)  && targetShape.States.Any(state => (state.Name == "Hover" || state.Name == "Visited" || state.Name == "Selected")) &&
 					    (string.Compare(trigger.Data.OnStringEvent, "OnClick", true) == 0 || string.Compare(trigger.Data.OnStringEvent, "OnDoubleClick", true) == 0))
 					{
 						// The NAND negates the whole combination when the operator is not Equal.
-						var ormore = bwCompCondition.Operator != eCompareOp.Equal ? (bwConditionGroup)new bwNand() : new bwAnd();
-						ormore.AddCompare(eCompareOp.Equal,  PlayerUtils.BuildPath("_this", "_state"), eValueType.Variable, "_default", eValueType.String);
+						var ormore = bwCompCondition.Operator != eCompareOp.eq ? (bwConditionGroup)new bwNand() : new bwAnd();
+						ormore.AddCompare(eCompareOp.eq,  PlayerUtils.BuildPath("_this", "_state"), eValueType.var, "_default", eValueType.str);
 
 						if (targetShape.States.Any(state => state.Name == "Visited"))
 						{
-							ormore.AddCompare(eCompareOp.Equal, PlayerUtils.BuildPath("_this", "_savevisited"), eValueType.Variable, false.ToString().ToLowerInvariant(), eValueType.Bool);
+							ormore.AddCompare(eCompareOp.eq, PlayerUtils.BuildPath("_this", "_savevisited"), eValueType.var, false.ToString().ToLowerInvariant(), eValueType.boolean);
 						}
 						if (targetShape.States.Any(state => state.Name == "Selected"))
 						{
-							ormore.AddCompare(eCompareOp.Equal, PlayerUtils.BuildPath("_this", "_savechecked"), eValueType.Variable, false.ToString().ToLowerInvariant(), eValueType.Bool);
+							ormore.AddCompare(eCompareOp.eq, PlayerUtils.BuildPath("_this", "_savechecked"), eValueType.var, false.ToString().ToLowerInvariant(), eValueType.boolean);
 
 						}
 						// The group replaces the plain compare in the result.
@@ -676,23 +676,23 @@ internal static class TriggerConditionsPublish
 				{
 					case VariableDataType.Bool:
 						bwCompCondition.ValueB = condition.BoolValue.ToLowerInvariant();
-						bwCompCondition.TypeB = eValueType.Bool;
+						bwCompCondition.TypeB = eValueType.boolean;
 						break;
 					case VariableDataType.Number:
 						// Numbers are formatted with two decimals in invariant culture, matching
 						// the Between bounds.
 						bwCompCondition.ValueB = condition.FloatValue1.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
-						bwCompCondition.TypeB = eValueType.Number;
+						bwCompCondition.TypeB = eValueType.num;
 						break;
 					case VariableDataType.String:
 						bwCompCondition.ValueB = condition.Value1;
-						bwCompCondition.TypeB = eValueType.String;
+						bwCompCondition.TypeB = eValueType.str;
 
 						// In Reference output the string becomes a language text reference. In
 						// Default output the text for the publish language is used.
 						if (service.LanguageOutputType == LanguageOutputType.Reference)
 						{
-							bwCompCondition.TypeB = eValueType.LanguageTextReference;
+							bwCompCondition.TypeB = eValueType.stringL10nRef;
 							bwCompCondition.ValueBTextRef = LanguageReferenceHelper.CreateLanguageTextReference(service, null, condition.GetValue1ForLanguage, "manifest");
 						}
 						else if (service.LanguageOutputType == LanguageOutputType.Default)
@@ -712,7 +712,7 @@ internal static class TriggerConditionsPublish
 				{
 					//user variable
 					bwCompCondition.ValueB = PlayerUtils.BuildPath("_player", variable2RefName);
-					bwCompCondition.TypeB = eValueType.Variable;
+					bwCompCondition.TypeB = eValueType.var;
 				}
 				else
 				{
@@ -721,7 +721,7 @@ internal static class TriggerConditionsPublish
 						//state variable in item library
 						bwCompCondition.ValueB = trigger.Variables.Find(condition.Variable2Guid).PropertyPath;
 
-						bwCompCondition.TypeB = eValueType.Variable;
+						bwCompCondition.TypeB = eValueType.var;
 					}
 					else
 					{
@@ -804,33 +804,33 @@ internal static class TriggerConditionsPublish
 	/// </summary>
 	private static eCompareOp OperatorToCompareOp(Operators op)
 	{
-		var returnOp = eCompareOp.Equal;
+		var returnOp = eCompareOp.eq;
 
 		switch (op)
 		{
 			case Operators.Equal:
-				returnOp = eCompareOp.Equal;
+				returnOp = eCompareOp.eq;
 				break;
 			case Operators.Contains:
 				returnOp = eCompareOp.Contains;
 				break;
 			case Operators.GreaterThan:
-				returnOp = eCompareOp.GreaterThan;
+				returnOp = eCompareOp.gt;
 				break;
 			case Operators.GreaterThanOrEqualTo:
-				returnOp = eCompareOp.GreaterThanOrEqual;
+				returnOp = eCompareOp.gte;
 				break;
 			case Operators.LessThan:
-				returnOp = eCompareOp.LessThan;
+				returnOp = eCompareOp.lt;
 				break;
 			case Operators.NotEqual:
-				returnOp = eCompareOp.NotEqual;
+				returnOp = eCompareOp.noteq;
 				break;
 			case Operators.NotContains:
 				returnOp = eCompareOp.NotContains;
 				break;
 			case Operators.LessThanOrEqualTo:
-				returnOp = eCompareOp.LessThanOrEqual;
+				returnOp = eCompareOp.lte;
 				break;
 		}
 

@@ -90,8 +90,8 @@ namespace ElbeLia.Publish
 			// Both variables are registered whether or not the text input is built, so the print
 			// action's paths always resolve. The quiz variable is set by the trigger before the
 			// prompt opens.
-			playerService.AddVariable( messageSlide.Id, PrintPromptWindowQuizVar, eVarType.String, "", true );
-			playerService.AddVariable( messageSlide.Id, PrintPromptVariable, eVarType.String, string.Empty, true );
+			playerService.AddVariable( messageSlide.Id, PrintPromptWindowQuizVar, eVarType.str, "", true );
+			playerService.AddVariable( messageSlide.Id, PrintPromptVariable, eVarType.str, string.Empty, true );
 
 			bwActionGroup group = BuildActionGroup();
 			messageSlide.AddActionGroup( group );
@@ -145,7 +145,7 @@ namespace ElbeLia.Publish
 			textInput.FriendlyName = "Text Input";
 			textInput.TabEnabled = true;
 
-			var setVarAction = new bwActAdjustVar( PlayerUtils.BuildPath( "_player" , PrintPromptVariable ) , eVarOperator.Set , eValueType.Property , "Text" );
+			var setVarAction = new bwActAdjustVar( PlayerUtils.BuildPath( "_player" , PrintPromptVariable ) , eVarOperator.assign , eValueType.property , "Text" );
 
 			bwEvtLoseFocus lose = new bwEvtLoseFocus();
 			textInput.AddEvent( lose );

@@ -98,7 +98,7 @@ namespace ElbeLia.Publish
 			bwSlide messageSlide = PlayerPromptCreator.CreateMessageBox( playerService , Id , title , closeBtnText , buttons.ToArray() );
 			// Only the quiz variable is registered unconditionally. The username variable is
 			// registered only when a scroll area exists.
-			playerService.AddVariable( messageSlide.Id , PrintPromptWindowQuizVar( uniqueKey ) , eVarType.String , "" , true );
+			playerService.AddVariable( messageSlide.Id , PrintPromptWindowQuizVar( uniqueKey ) , eVarType.str , "" , true );
 			group.AddAction( new bwActCloseWindow( "MessageWnd" ) );
 
 			messageSlide.AddActionGroup( group );
@@ -131,8 +131,8 @@ namespace ElbeLia.Publish
 				bwTimeline timeline = messageSlide.Timeline;
 				timeline.AddAction( 0 , PlayerUtils.GetShowAction( messageSlide.GetRelativeId( textInput ) , "" ) );
 				timeline.AddAction( 1 , new bwActSetFocus( textInput.Id ) );
-				playerService.AddVariable( messageSlide.Id , PrintPromptVariable( uniqueKey ) , eVarType.String , string.Empty , true );
-				var setVarAction = new bwActAdjustVar( PlayerUtils.BuildPath( "_player" , PrintPromptVariable( uniqueKey ) ) , eVarOperator.Set , eValueType.Property , "Text" );
+				playerService.AddVariable( messageSlide.Id , PrintPromptVariable( uniqueKey ) , eVarType.str , string.Empty , true );
+				var setVarAction = new bwActAdjustVar( PlayerUtils.BuildPath( "_player" , PrintPromptVariable( uniqueKey ) ) , eVarOperator.assign , eValueType.property , "Text" );
 				lose.AddAction( setVarAction );
 			}
 			return messageSlide;

@@ -53,7 +53,7 @@ namespace ElbeLia.Publish
 			}
 			// The quiz key is stored in the variable shared with PrintPromptSlide, so the prompt
 			// knows which quiz to print.
-			bwAction addQuizIdToPrintPrompt = new bwActAdjustVar( PlayerUtils.BuildPath( "_player", PrintPromptSlide.PrintPromptWindowQuizVar ) , eVarOperator.Set , eValueType.Literal , PlayerUtils.BuildPath( "_player", quiz.UniqueKey ) );
+			bwAction addQuizIdToPrintPrompt = new bwActAdjustVar( PlayerUtils.BuildPath( "_player", PrintPromptSlide.PrintPromptWindowQuizVar ) , eVarOperator.assign , eValueType.Literal , PlayerUtils.BuildPath( "_player", quiz.UniqueKey ) );
 
 			TriggerPublish.PublishConditions( addQuizIdToPrintPrompt, service, bwObject, actions, trigger, context );
 
@@ -116,7 +116,7 @@ namespace ElbeLia.Publish
 			// into the prompt's path, and only then prints with that path.
 			var actionGroup = new bwEvtCustomObject( printPromptAction.ClosedEventName );
 
-			actionGroup.AddAction( new bwActAdjustVar( printPromptAction.PrintPromptUserNamePath , eVarOperator.Set , eValueType.Variable , "_ActPrintPromptUsername" ) );
+			actionGroup.AddAction( new bwActAdjustVar( printPromptAction.PrintPromptUserNamePath , eVarOperator.assign , eValueType.var , "_ActPrintPromptUsername" ) );
 			actionGroup.AddAction( new bwActPrintResults()
 			{
 					QuizIdType = eValueType.Literal,
@@ -127,7 +127,7 @@ namespace ElbeLia.Publish
 			service.Content.Events.Add( actionGroup );
 			// The name variable is registered under the quiz key as its owner, so each quiz gets
 			// its own registration.
-			service.AddVariable( quizId , printPromptAction.PrintPromptUserNameVariable , eVarType.String , string.Empty , true );
+			service.AddVariable( quizId , printPromptAction.PrintPromptUserNameVariable , eVarType.str , string.Empty , true );
 			return printPromptAction;
 		}
 

@@ -91,7 +91,7 @@ namespace ElbeLia.Publish
                         bwActIfThen then = new bwActIfThen();
                         // Outside review mode, the feedback layer is shown; in review mode,
                         // playback moves to the next slide instead.
-                        then.Condition.Statement = new bwCompare(eCompareOp.Equal, $"_player.{questionBank.ReviewModeVar}", eValueType.Variable, "false", eValueType.Boolean);
+                        then.Condition.Statement = new bwCompare(eCompareOp.eq, $"_player.{questionBank.ReviewModeVar}", eValueType.var, "false", eValueType.boolean);
                         then.ThenActions = new bwActionList();
                         TriggerPublish.CreateShowSlideLayerAction(then.ThenActions, service, bwObject, trigger, trigger.Data.ShowSubSlideGuid, context);
                         then.ElseActions = new bwActionList();
@@ -143,8 +143,8 @@ namespace ElbeLia.Publish
             {
                 // Both timer flags are cleared before the timer restarts, so the restarted timer
                 // does not start as stopped or expired.
-                list.Add(new bwActAdjustVar(PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable), eVarOperator.Assign, eValueType.Boolean, "false"));
-                list.Add(new bwActAdjustVar(PlayerUtils.BuildPath("_player", quiz.TimerExpiredVariable), eVarOperator.Assign, eValueType.Boolean, "false"));
+                list.Add(new bwActAdjustVar(PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable), eVarOperator.assign, eValueType.boolean, "false"));
+                list.Add(new bwActAdjustVar(PlayerUtils.BuildPath("_player", quiz.TimerExpiredVariable), eVarOperator.assign, eValueType.boolean, "false"));
                 list.Add(new bwActResetTimer(PlayerUtils.BuildPath("_player", quiz.TimerName)));
             }
 
@@ -181,7 +181,7 @@ namespace ElbeLia.Publish
 
                             // Assigning an empty literal clears the typed answer so the retried
                             // question starts blank.
-                            bwevent.AddAction(new bwActAdjustVar(name, eVarOperator.Assign, eValueType.Literal, "")); //set to empty
+                            bwevent.AddAction(new bwActAdjustVar(name, eVarOperator.assign, eValueType.Literal, "")); //set to empty
                         }
                     }
                 }
@@ -317,49 +317,49 @@ namespace ElbeLia.Publish
             bwAnd andConditions = new bwAnd();
             // The guard fires only while this quiz is the one being retried and the first-jump
             // flag is still true, which is set when the retry starts.
-            andConditions.AddCompare(eCompareOp.Equal, BuildPlayerPath("_currentRetryQuiz"), eValueType.Variable, quiz.UniqueKey, eValueType.Literal);
-            andConditions.AddCompare(eCompareOp.Equal, condition, eValueType.Variable, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Boolean);
+            andConditions.AddCompare(eCompareOp.eq, BuildPlayerPath("_currentRetryQuiz"), eValueType.var, quiz.UniqueKey, eValueType.Literal);
+            andConditions.AddCompare(eCompareOp.eq, condition, eValueType.var, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean);
 
             //if first entry into the quiz is the target slide to reset then it won't need to be reset so just exit the event execution
             bwActIfThen then1 = new bwActIfThen(andConditions);
             string tempTarget = BuildPlayerPath("_tempCurrentSlideQuiz");
             // Builds the runtime variable name from a literal prefix plus the jump target's short
             // id, evaluated as an expression. For a target id "abc", this gives "CurrentQuiz_abc".
-            then1.AddThenAction(new bwActAdjustVar(tempTarget, eVarOperator.Assign, eValueType.Literal, "CurrentQuiz_"));
+            then1.AddThenAction(new bwActAdjustVar(tempTarget, eVarOperator.assign, eValueType.Literal, "CurrentQuiz_"));
             then1.AddThenAction(new bwActAdjustVar(tempTarget, eVarOperator.Concatenate, eValueType.Expression, "_ActTargetSlideShortId"));
 
             //if the target slide belongs to the quiz being retried, check whether it was already complete
             bwAnd andConditions2 = new bwAnd();
             // The variable must exist before it is compared, because target slides outside any
             // quiz have no such variable.
-            andConditions2.Statements.Add(new bwVarExists(tempTarget, eValueType.Variable));
-            andConditions2.AddCompare(eCompareOp.Equal, tempTarget, eValueType.Text, quiz.UniqueKey, eValueType.Literal);
+            andConditions2.Statements.Add(new bwVarExists(tempTarget, eValueType.var));
+            andConditions2.AddCompare(eCompareOp.eq, tempTarget, eValueType.str, quiz.UniqueKey, eValueType.Literal);
             bwActIfThen then2 = new bwActIfThen(andConditions2);
             then1.AddThenAction(then2);
             string wasCompleteVar = BuildPlayerPath("_tempWasComplete");
             // Builds "<target short id>_wasComplete", the same naming pattern as the flag stored
             // by PublishStoreInteractionStatus.
-            then2.AddThenAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.Assign, eValueType.Expression, "_ActTargetSlideShortId"));
+            then2.AddThenAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.assign, eValueType.Expression, "_ActTargetSlideShortId"));
             then2.AddThenAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.Concatenate, eValueType.Literal, "_wasComplete"));
 
             //if the slide was already viewed no need in resetting so cancel the event action execution
             bwAnd andConditions3 = new bwAnd();
             // Checks whether the target slide was already complete before the retry started; only
             // those slides are replayed to reset their variables.
-            andConditions3.Statements.Add(new bwVarExists(wasCompleteVar, eValueType.Variable));
-            andConditions3.AddCompare(eCompareOp.Equal, wasCompleteVar, eValueType.Text, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Boolean);
+            andConditions3.Statements.Add(new bwVarExists(wasCompleteVar, eValueType.var));
+            andConditions3.AddCompare(eCompareOp.eq, wasCompleteVar, eValueType.str, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean);
             bwActIfThen then3 = new bwActIfThen(andConditions3);
             then2.AddThenAction(then3);
             // Cancelling stops the rest of the before-jump event, so the original jump does not
             // happen while the replacement jump below runs.
             then3.AddThenAction(new bwActCancelEvent());
             //disable before slide event for the sub-slide so the slide doesn't remain viewed for navigation restrictions
-            then3.AddThenAction(new bwActAdjustVar(condition, eVarOperator.Assign, eValueType.Boolean, BridgeWaterValueHelper.GetBooleanString(false)));
+            then3.AddThenAction(new bwActAdjustVar(condition, eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false)));
             //jump back to the slide so slide variables will get reset and then we will jump back to this current slide
             then3.AddThenAction(new bwActNextViewedSlide(BuildPlayerPath(quiz.UniqueKey), PlayerUtils.BuildPath("_player", resultSlide.Scene.UniqueKey, resultSlide.UniqueKey), quiz.RetryModeStatusFilter, quiz.RetryModeFlashStatusFilter, eValueType.Literal, eValueType.Literal));
             // Both branches clear the first-jump flag, so after the first jump the guard never
             // re-enters its inner checks through the outer condition.
-            then3.AddElseAction(new bwActAdjustVar(condition, eVarOperator.Assign, eValueType.Boolean, BridgeWaterValueHelper.GetBooleanString(false)));
+            then3.AddElseAction(new bwActAdjustVar(condition, eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false)));
 
             //add the event action(s) to the player service
             service.Content.FindEvent(typeof(bwEvtOnBeforeSlideJump), true).AddAction(then1);
@@ -382,14 +382,14 @@ namespace ElbeLia.Publish
             // quiz are set before any slide-status actions run.
             if (!review && quiz.ResetIncorrectQuestionsOnly)
             {
-                TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", quiz.RetryModeFirstSlideJumpVariable), eVarOperator.Assign, eValueType.Boolean, BridgeWaterValueHelper.GetBooleanString(true)), service, bwObject, bwevent, trigger, context);
+                TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", quiz.RetryModeFirstSlideJumpVariable), eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(true)), service, bwObject, bwevent, trigger, context);
                 // Created once per publish; it holds the key of the quiz being retried, which the
                 // before-jump guard compares against.
-                service.Content.AddVariable("_currentRetryQuiz", eVarType.Text, string.Empty, true);
+                service.Content.AddVariable("_currentRetryQuiz", eVarType.str, string.Empty, true);
                 //set the current quiz being retried, so the quiz can be used for the slide accessibility so checks such as visited etc. can check the actual quiz instead of the variable which will have been reset 
-                TriggerPublish.PublishConditions(new bwActAdjustVar(BuildPlayerPath("_currentRetryQuiz"), eVarOperator.Assign, eValueType.Literal, quiz.UniqueKey), service, bwObject, bwevent, trigger, context);
-                service.Content.AddVariable("_tempCurrentSlideQuiz", eVarType.Text, string.Empty, false);
-                service.Content.AddVariable("_tempWasComplete", eVarType.Text, string.Empty, false);
+                TriggerPublish.PublishConditions(new bwActAdjustVar(BuildPlayerPath("_currentRetryQuiz"), eVarOperator.assign, eValueType.Literal, quiz.UniqueKey), service, bwObject, bwevent, trigger, context);
+                service.Content.AddVariable("_tempCurrentSlideQuiz", eVarType.str, string.Empty, false);
+                service.Content.AddVariable("_tempWasComplete", eVarType.str, string.Empty, false);
             }
 
             //set review mode for question slides
@@ -414,7 +414,7 @@ namespace ElbeLia.Publish
                         }
 
                         //set the current quiz var for the slides inner workings
-                        TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", interaction.CurrentQuizVar), eVarOperator.Assign, eValueType.Literal, quiz.UniqueKey), service, bwObject, bwevent, trigger, context);
+                        TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", interaction.CurrentQuizVar), eVarOperator.assign, eValueType.Literal, quiz.UniqueKey), service, bwObject, bwevent, trigger, context);
                     }
                     else
                     {
@@ -431,7 +431,7 @@ namespace ElbeLia.Publish
                                 PublishReviewRetryModeActions(bwObject, service, trigger, bwevent, context, quiz, questionBankSlide.ReviewModeVar, questionBankSlide.RetryModeVar, review);
 
                                 //set the current quiz var for the slides inner workings
-                                TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", questionBankSlide.CurrentQuizVar), eVarOperator.Assign, eValueType.Literal, quiz.UniqueKey), service, bwObject, bwevent, trigger, context);
+                                TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", questionBankSlide.CurrentQuizVar), eVarOperator.assign, eValueType.Literal, quiz.UniqueKey), service, bwObject, bwevent, trigger, context);
 
                                 if (!review && quiz.ResetIncorrectQuestionsOnly)
                                 {
@@ -470,14 +470,14 @@ namespace ElbeLia.Publish
         private static void PublishReviewRetryModeActions(bwObject bwObject, IPlayerService service, ITriggerBase trigger, IActionList bwevent, object context, IQuiz quiz, string reviewModeVar, string retryModeVar, bool review)
         {
             //set if in review mode
-            TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", reviewModeVar), eVarOperator.Assign, eValueType.Boolean, review.ToString().ToLowerInvariant()), service, bwObject, bwevent, trigger, context);
+            TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", reviewModeVar), eVarOperator.assign, eValueType.boolean, review.ToString().ToLowerInvariant()), service, bwObject, bwevent, trigger, context);
 
             //set if in retry mode
             if (quiz.ResetIncorrectQuestionsOnly)
             {
                 // Retry mode is always the inverse of review mode, and it is set only for quizzes
                 // that reset just the incorrect questions.
-                TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", retryModeVar), eVarOperator.Assign, eValueType.Boolean, (!review).ToString().ToLowerInvariant()), service, bwObject, bwevent, trigger, context);
+                TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", retryModeVar), eVarOperator.assign, eValueType.boolean, (!review).ToString().ToLowerInvariant()), service, bwObject, bwevent, trigger, context);
             }
         }
 
@@ -509,7 +509,7 @@ namespace ElbeLia.Publish
             string var = slide.UniqueKey + "_wasComplete";
             // Registers the wasComplete variable so the assignments below have a declared target,
             // even if no earlier action created it.
-            service.Content.AddVariable(var, eVarType.Text, string.Empty, true);
+            service.Content.AddVariable(var, eVarType.str, string.Empty, true);
             string wasCompleteVar = BuildPlayerPath(var);
 
             //build status variable
@@ -517,13 +517,13 @@ namespace ElbeLia.Publish
             bwOr orStatement = new bwOr();
             // A status that is "incomplete" or empty counts as not complete. Any other status,
             // such as correct or incorrect, sets wasComplete to true.
-            orStatement.Statements.Add(new bwCompare(eCompareOp.Equal, interactionStatus, eValueType.Property, "incomplete", eValueType.Literal));
-            orStatement.Statements.Add(new bwCompare(eCompareOp.Equal, interactionStatus, eValueType.Property, string.Empty, eValueType.Literal));
+            orStatement.Statements.Add(new bwCompare(eCompareOp.eq, interactionStatus, eValueType.property, "incomplete", eValueType.Literal));
+            orStatement.Statements.Add(new bwCompare(eCompareOp.eq, interactionStatus, eValueType.property, string.Empty, eValueType.Literal));
 
             //if the incomplete status is set keep the status var default to false otherwise set to true
             bwActIfThen then1 = new bwActIfThen(orStatement);
-            then1.AddThenAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.Assign, eValueType.Boolean, BridgeWaterValueHelper.GetBooleanString(false)));
-            then1.AddElseAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.Assign, eValueType.Boolean, BridgeWaterValueHelper.GetBooleanString(true)));
+            then1.AddThenAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false)));
+            then1.AddElseAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(true)));
             TriggerPublish.PublishConditions(then1, service, bwObject, bwEvent, trigger, context);
         }
 
@@ -537,7 +537,7 @@ namespace ElbeLia.Publish
                 IInteractionBaseShape inter = slide.GetInteraction();
                 if (inter != null)
                 {
-                    TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", inter.CurrentQuizVar), eVarOperator.Assign, eValueType.Literal, quiz.UniqueKey), service, bwObject, bwEvent, trigger, context);
+                    TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", inter.CurrentQuizVar), eVarOperator.assign, eValueType.Literal, quiz.UniqueKey), service, bwObject, bwEvent, trigger, context);
                 }
             }
         }

@@ -517,8 +517,8 @@ namespace ElbeLia.Quiz
             }
 
             // add in the variables to track if a quiz was done in review mode
-            service.Content.AddVariable(this.ReviewModeVar, eVarType.Boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
-            service.Content.AddVariable(this.RetryModeVar, eVarType.Boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
+            service.Content.AddVariable(this.ReviewModeVar, eVarType.boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
+            service.Content.AddVariable(this.RetryModeVar, eVarType.boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
 
             return slideDraw;
         }

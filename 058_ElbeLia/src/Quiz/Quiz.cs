@@ -1263,7 +1263,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
 
         if (ResetIncorrectQuestionsOnly)
         {
-            playerService.Content.AddVariable(RetryModeFirstSlideJumpVariable, eVarType.Boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
+            playerService.Content.AddVariable(RetryModeFirstSlideJumpVariable, eVarType.boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
         }
         return quizref;
     }
@@ -1305,7 +1305,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
                 timerCompleteEvent.AddAction(new bwActGotoAndPlay(PlayerUtils.BuildPath("_player", StoryFile.CurrentProject.MessageSceneName, TimerPromptSlideId), SlideMap.eSlideMapLinkType.Slide, "MessageWnd"));
             }
 
-            timerCompleteEvent.AddAction(new bwActAdjustVar(PlayerUtils.BuildPath("_player", TimerExpiredVariable), eVarOperator.Assignment, eValueType.BooleanData, BridgeWaterValueHelper.GetBooleanString(true)));
+            timerCompleteEvent.AddAction(new bwActAdjustVar(PlayerUtils.BuildPath("_player", TimerExpiredVariable), eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(true)));
 
             timerObject.AddTimerEvent(timerCompleteEvent);
             return timerObject;
@@ -1321,10 +1321,10 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
     {
         if(Timed)
         {
-            bwContent.AddVariable(TimerExpiredVariable,eVarType.Boolean,BridgeWaterValueHelper.GetBooleanString(false), true);
-            bwContent.AddVariable(TimerStoppedVariable, eVarType.Boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
+            bwContent.AddVariable(TimerExpiredVariable,eVarType.boolean,BridgeWaterValueHelper.GetBooleanString(false), true);
+            bwContent.AddVariable(TimerStoppedVariable, eVarType.boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
         }
-        bwContent.AddVariable("QuizAdvanceModeWarningShown", eVarType.Boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
+        bwContent.AddVariable("QuizAdvanceModeWarningShown", eVarType.boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
         
         if (ResultsMode != QuizResultsMode.QuizQuestions)
         {
@@ -1333,14 +1333,14 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
                 var currentQuizInteraction = childSlideBase.GetInteraction();
                 if (currentQuizInteraction != null)
                 {
-                    bwContent.AddVariable(currentQuizInteraction.CurrentQuizVar, eVarType.String, string.Empty, true);
+                    bwContent.AddVariable(currentQuizInteraction.CurrentQuizVar, eVarType.str, string.Empty, true);
                 }
                 else if (childSlideBase is IQuestionBankSlide bank)
                 {
-                    bwContent.AddVariable(bank.CurrentQuizVar, eVarType.String, string.Empty, true);
+                    bwContent.AddVariable(bank.CurrentQuizVar, eVarType.str, string.Empty, true);
                     foreach (var question in bank.GetQuestionSlides().Select(q => q.GetInteraction()).Where(i => i != null))
                     {
-                        bwContent.AddVariable(question.CurrentQuizVar, eVarType.String, string.Empty, true);
+                        bwContent.AddVariable(question.CurrentQuizVar, eVarType.str, string.Empty, true);
                     }
                 }
             }

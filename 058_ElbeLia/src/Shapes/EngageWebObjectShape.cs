@@ -436,7 +436,7 @@ public sealed class EngageWebObjectShape : WebObjectShape, IEngageWebObjectShape
                     nextslideAction.Actions = null;
 
                     nextslideAction.AddAction(new bwActTriggerWebObjectClientEvent("NextSlide",
-                        new bwValueRef(eValueType.String, UniqueKey)));
+                        new bwValueRef(eValueType.str, UniqueKey)));
 
                     bwEvtClientEvent ev = new bwEvtClientEvent("NextSlide")
                     {
@@ -456,7 +456,7 @@ public sealed class EngageWebObjectShape : WebObjectShape, IEngageWebObjectShape
                     prevslideAction.Actions = null;
 
                     prevslideAction.AddAction(new bwActTriggerWebObjectClientEvent("PrevSlide",
-                        new bwValueRef(eValueType.String, UniqueKey)));
+                        new bwValueRef(eValueType.str, UniqueKey)));
 
                     bwEvtClientEvent ev = new bwEvtClientEvent("PrevSlide")
                     {

@@ -88,7 +88,7 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
             // surveys.
             if (!IsSurvey && (Project as Story).QuizManager.QuizType == QuizType.Quiz)
             {
-                var review = new bwActIfThen(new bwCompare(eCompareOp.Equal, Design.Publish.Player.PlayerUtils.BuildPath(InteractionID, "Status"), eValueType.Property,
+                var review = new bwActIfThen(new bwCompare(eCompareOp.eq, Design.Publish.Player.PlayerUtils.BuildPath(InteractionID, "Status"), eValueType.property,
                     "correct", eValueType.Path));
                 review.AddThenAction(
                     new bwActShow(CorrectReviewId, eValueType.Path)); // Show/Hide correct and incorrect responses based on the state the choice was answered in
@@ -178,7 +178,7 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
                                 var startActions = new bwActIfThen();
                                 // The timer restarts on entry only while its stopped variable is
                                 // "false".
-                                startActions.Condition.Statement= new bwCompare(eCompareOp.Equal, Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable), eValueType.Variable, "false", eValueType.Value);
+                                startActions.Condition.Statement= new bwCompare(eCompareOp.eq, Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable), eValueType.var, "false", eValueType.Value);
                                 startActions.AddThenAction(startTimer);
                                 eventTransitionIn.AddAction(startActions);
 
@@ -186,8 +186,8 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
                                 // When the quiz timer has expired, entering the slide puts the
                                 // question straight into answered mode so it can no longer be
                                 // answered.
-                                stopActions.Condition.Statement = new bwCompare(eCompareOp.Equal,
-                                    Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerExpiredVariable), eValueType.Variable, "true",
+                                stopActions.Condition.Statement = new bwCompare(eCompareOp.eq,
+                                    Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerExpiredVariable), eValueType.var, "true",
                                     eValueType.Value);
                                 stopActions.AddThenAction(new bwActExeActionGroup(AnsweredModeActGroup));
                                 eventTransitionIn.AddAction(stopActions);
@@ -202,15 +202,15 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
                             var reviewmodeaction = new bwActIfThen();
                             // Pool questions can be reached from more than one pool, so review
                             // handling runs only when the parent is the pool slide found above.
-                            reviewmodeaction.Condition.Statement = new bwCompare(eCompareOp.Equal,
+                            reviewmodeaction.Condition.Statement = new bwCompare(eCompareOp.eq,
                                 Design.Publish.Player.PlayerUtils.BuildPath("_parent",
-                                    "Id"), eValueType.Property,
+                                    "Id"), eValueType.property,
                                 slideinscene.UniqueKey, eValueType.Path);
 
                             //In review mode? Then execute review mode action group on choices. 
                             var reviewmodeaction2 = new bwActIfThen();
-                            reviewmodeaction2.Condition.Statement = new bwCompare(eCompareOp.Equal,
-                                Design.Publish.Player.PlayerUtils.BuildPath("_player", ((Design.Shapes.IReviewRetryModeVars)qbslide).ReviewModeVar), eValueType.Variable, "true",
+                            reviewmodeaction2.Condition.Statement = new bwCompare(eCompareOp.eq,
+                                Design.Publish.Player.PlayerUtils.BuildPath("_player", ((Design.Shapes.IReviewRetryModeVars)qbslide).ReviewModeVar), eValueType.var, "true",
                                 eValueType.Value);
                             reviewmodeaction2.AddThenAction(
                                 new bwActExeActionGroup(ReviewModeActGroup));
@@ -227,8 +227,8 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
                                 // Each quiz adds its own branch, so only the quiz held in the
                                 // pool's current-quiz variable sets the layout and shows its
                                 // responses.
-                                reviewanswersaction.Condition.Statement = new bwCompare(eCompareOp.Equal,
-                                    Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", qbslide.CurrentQuizVar), eValueType.Variable, q.UniqueKey,
+                                reviewanswersaction.Condition.Statement = new bwCompare(eCompareOp.eq,
+                                    Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", qbslide.CurrentQuizVar), eValueType.var, q.UniqueKey,
                                     eValueType.Path);
                                 reviewanswersaction.AddThenAction(
                                     new bwActExeActionGroup(GetSetLayoutActionGroup(slide)));
@@ -269,12 +269,12 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
                     var startTimer = new bwActPlayTimer(timerName);
 
                     var startActions = new bwActIfThen();
-                    startActions.Condition.Statement = new bwCompare(eCompareOp.Equal, Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable), eValueType.Variable, "false", eValueType.Value);
+                    startActions.Condition.Statement = new bwCompare(eCompareOp.eq, Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable), eValueType.var, "false", eValueType.Value);
                     startActions.AddThenAction(startTimer);
                     eventTransitionIn.AddAction(startActions);
 
                     var stopActions = new bwActIfThen();
-                    stopActions.Condition.Statement = new bwCompare(eCompareOp.Equal, Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerExpiredVariable), eValueType.Variable, "true", eValueType.Value);
+                    stopActions.Condition.Statement = new bwCompare(eCompareOp.eq, Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerExpiredVariable), eValueType.var, "true", eValueType.Value);
                     stopActions.AddThenAction(new bwActExeActionGroup(AnsweredModeActGroup));
                     eventTransitionIn.AddAction(stopActions);
 
@@ -288,8 +288,8 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
                 //In review mode? Then execute review mode action group on choices. 
                 var reviewmodeaction = new bwActIfThen();
                 // For a question outside a bank the review flag is this shape's own ReviewModeVar.
-                reviewmodeaction.Condition.Statement = new bwCompare(eCompareOp.Equal,
-                    Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", ReviewModeVar), eValueType.Variable, "true",
+                reviewmodeaction.Condition.Statement = new bwCompare(eCompareOp.eq,
+                    Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", ReviewModeVar), eValueType.var, "true",
                     eValueType.Value);
                 reviewmodeaction.AddThenAction(new bwActExeActionGroup(ReviewModeActGroup));
                 // Outside review mode the answered check runs with no pool slide.
@@ -302,8 +302,8 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
                     var reviewanswersaction = new bwActIfThen();
                     // Only the quiz named in CurrentQuizVar applies its layout and
                     // correct/incorrect responses.
-                    reviewanswersaction.Condition.Statement = new bwCompare(eCompareOp.Equal,
-                        Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", CurrentQuizVar), eValueType.Variable, q.UniqueKey,
+                    reviewanswersaction.Condition.Statement = new bwCompare(eCompareOp.eq,
+                        Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", CurrentQuizVar), eValueType.var, q.UniqueKey,
                         eValueType.Path);
                     reviewanswersaction.AddThenAction(
                         new bwActExeActionGroup(
@@ -393,9 +393,9 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
             var group = slide.AddActionGroup("CloseFeedback");
             // The condition reads the quiz's QuizComplete property under the player path, so the
             // layers close only after that quiz is complete and stay open while it is in progress.
-            var nestedIfThen = new bwActIfThen(new bwCompare(eCompareOp.Equal,
+            var nestedIfThen = new bwActIfThen(new bwCompare(eCompareOp.eq,
                 Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.UniqueKey, "QuizComplete"),
-                eValueType.Property, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Value));
+                eValueType.property, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Value));
 
             group.AddAction(nestedIfThen);
 

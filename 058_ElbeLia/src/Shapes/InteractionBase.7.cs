@@ -131,7 +131,7 @@ namespace ElbeLia.Shapes
                     {
                         // A jump is only published when the subclass allows it and the target
                         // slide is part of this publish. Otherwise no action is added.
-                        nextQuestionAction = new bwActGotoAndPlay(Slide.GetRelativeKey(nextSlide, Slide), eValueType.String, "_current", eWndType.Self);
+                        nextQuestionAction = new bwActGotoAndPlay(Slide.GetRelativeKey(nextSlide, Slide), eValueType.str, "_current", eWndType.Self);
                     }
                 }
                 else
@@ -196,13 +196,13 @@ namespace ElbeLia.Shapes
             }
             // The review-mode variable is always declared, starting as false, even when no overlay
             // was built. This is because the branching published elsewhere compares against it.
-            service.Content.AddVariable(ReviewModeVar, eVarType.Boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
+            service.Content.AddVariable(ReviewModeVar, eVarType.boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
             
             // The retry variable is only needed when some quiz resets only its incorrect
             // questions.
             if (GetQuizzesForPublish().Any(q => q.ResetIncorrectQuestionsOnly))
             {
-                service.Content.AddVariable(RetryModeVar, eVarType.Boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
+                service.Content.AddVariable(RetryModeVar, eVarType.boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
             }
 
             return stageObject;
@@ -226,7 +226,7 @@ namespace ElbeLia.Shapes
                 return new bwActNextViewedSlide(
                     PlayerUtils.BuildPath("_player", quiz.UniqueKey),
                     PlayerUtils.BuildPath(PlayerUtils.BuildPath("_player", resultSlide.Scene.UniqueKey, resultSlide.UniqueKey)),
-                    quiz.ReviewModeStatusFilter, quiz.ReviewModeStatusFilter, eValueType.String, eValueType.String);
+                    quiz.ReviewModeStatusFilter, quiz.ReviewModeStatusFilter, eValueType.str, eValueType.str);
             });
         }
         
@@ -237,7 +237,7 @@ namespace ElbeLia.Shapes
                 return new bwActNextViewedSlide(
                     PlayerUtils.BuildPath("_player", quiz.UniqueKey),
                     PlayerUtils.BuildPath(PlayerUtils.BuildPath("_player", resultSlide.Scene.UniqueKey, resultSlide.UniqueKey)),
-                    quiz.RetryModeStatusFilter, quiz.RetryModeFlashStatusFilter, eValueType.String, eValueType.String);
+                    quiz.RetryModeStatusFilter, quiz.RetryModeFlashStatusFilter, eValueType.str, eValueType.str);
             });
         }
 
@@ -267,9 +267,9 @@ namespace ElbeLia.Shapes
                     {
                         Condition =
                         {
-                            Statement = new bwCompare(eCompareOp.Equal,
+                            Statement = new bwCompare(eCompareOp.eq,
                                 PlayerUtils.BuildPath("_player", CurrentQuizVar),
-                                eValueType.Constant, quiz.UniqueKey, eValueType.String)
+                                eValueType.Constant, quiz.UniqueKey, eValueType.str)
                         }
                     };
 
@@ -321,7 +321,7 @@ namespace ElbeLia.Shapes
             if (Slide.Index + 1 < slides.Count)
             {
                 var nextSlide = slides[Slide.Index + 1];
-                return new bwActGotoAndPlay(Slide.GetRelativeKey(nextSlide, Slide), eValueType.String, "_current", eWndType.Self);
+                return new bwActGotoAndPlay(Slide.GetRelativeKey(nextSlide, Slide), eValueType.str, "_current", eWndType.Self);
             }
             else
             {
@@ -360,8 +360,8 @@ namespace ElbeLia.Shapes
 
                                 bwActIfThen ifReview =
                                     new bwActIfThen(
-                                        new bwCompare(eCompareOp.Equal, PlayerUtils.BuildPath(InteractionID, "Answered"),
-                                            eValueType.Variable, "true", eValueType.Boolean));
+                                        new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(InteractionID, "Answered"),
+                                            eValueType.var, "true", eValueType.boolean));
                                 // The "Answered" check is the only thing telling review from
                                 // normal play, so the original actions are what run the first time
                                 // through.
@@ -416,9 +416,9 @@ namespace ElbeLia.Shapes
             }
             else
             {
-                bwActIfThen ifCorrect = new bwActIfThen(new bwCompare(eCompareOp.Equal, PlayerUtils.BuildPath(InteractionID, "Status"), eValueType.Variable,
+                bwActIfThen ifCorrect = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(InteractionID, "Status"), eValueType.var,
                     "correct",
-                    eValueType.String));
+                    eValueType.str));
                 ifReview.AddThenAction(ifCorrect);
 
                 var cSlide = CorrectFeedbackSubslideForPublish;
@@ -475,7 +475,7 @@ namespace ElbeLia.Shapes
             bwActIfThen lastIf = null;
             foreach (var x in ChoiceShapes)
             {
-                bwActIfThen subIf = new bwActIfThen(new bwCompare(eCompareOp.Equal, PlayerUtils.BuildPath(InteractionID, "UserAnswerId"), eValueType.Variable, x.UniqueKey, eValueType.String));
+                bwActIfThen subIf = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(InteractionID, "UserAnswerId"), eValueType.var, x.UniqueKey, eValueType.str));
 
                 var subSlide = GetSubSlide(((IScoringDataProvider)x).GetScoringDataInstance().FeedbackGuid);
                 bwAction action = null;
@@ -587,7 +587,7 @@ namespace ElbeLia.Shapes
                     var jumpTo = Project.FindSlideFromGuid(trigger.Data.JumpToSlideGuid);
                     if (jumpTo != null)
                     {
-                        action = new bwActGotoAndPlay(jumpTo.GetAbsoluteKey(Slide), eValueType.String, "_current", eWndType.Self);
+                        action = new bwActGotoAndPlay(jumpTo.GetAbsoluteKey(Slide), eValueType.str, "_current", eWndType.Self);
                     }
                 }
             }
@@ -601,7 +601,7 @@ namespace ElbeLia.Shapes
                     var resultSlide = manager.GetQMResultSlide();
                     if (resultSlide != null)
                     {
-                        action = new bwActGotoAndPlay(resultSlide.GetAbsoluteKey(Slide), eValueType.String, "_current", eWndType.Self);
+                        action = new bwActGotoAndPlay(resultSlide.GetAbsoluteKey(Slide), eValueType.str, "_current", eWndType.Self);
                     }
                 }
                 else

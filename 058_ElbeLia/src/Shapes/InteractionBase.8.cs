@@ -257,8 +257,8 @@ namespace ElbeLia.Shapes
             // its own response.
             bwActIfThen actThen;
             actThen = new bwActIfThen();
-            actThen.Condition.Statement = new bwCompare(eCompareOp.Equals, relativeShapeId + "._checked", eValueType.Expression, "true", eValueType.Boolean);
-            actThen.AddThenAction(new bwActAddResponse(interaction.Id, "choices." + choiceId, eValueType.String));
+            actThen.Condition.Statement = new bwCompare(eCompareOp.eq, relativeShapeId + "._checked", eValueType.Expression, "true", eValueType.boolean);
+            actThen.AddThenAction(new bwActAddResponse(interaction.Id, "choices." + choiceId, eValueType.str));
             interaction.ResponseDefinition.AddAction(actThen);
         }
 
@@ -484,10 +484,10 @@ namespace ElbeLia.Shapes
                 bwCompare checkattmpts = new bwCompare()
                 {
                     ValueA = this.InteractionID + "." + Variables.AttemptCountVarNameRef,
-                    TypeA = eValueType.Variable,
-                    Operator = eCompareOp.LessThan,
+                    TypeA = eValueType.var,
+                    Operator = eCompareOp.lt,
                     ValueB = AttemptsCount.ToString(),
-                    TypeB = eValueType.Number
+                    TypeB = eValueType.num
                 };
                 bwActIfThen IfThenEvalStepIncorrect = new bwActIfThen()
                 {
@@ -551,11 +551,11 @@ namespace ElbeLia.Shapes
                     {
                         Statement = new bwCompare
                         {
-                            Operator = eCompareOp.GreaterThanEquals,
+                            Operator = eCompareOp.gte,
                             ValueA = this.InteractionID + "." + Variables.AttemptCountVarNameRef,
-                            TypeA = eValueType.Variable,
+                            TypeA = eValueType.var,
                             ValueB = this.AttemptsCount.ToString(),
-                            TypeB = eValueType.Number
+                            TypeB = eValueType.num
                         }
                     }
                 };
@@ -573,11 +573,11 @@ namespace ElbeLia.Shapes
                 {
                     IfThenEvalStepIncorrect.Condition.Statement = new bwCompare
                     {
-                        Operator = eCompareOp.LessThan,
+                        Operator = eCompareOp.lt,
                         ValueA = this.InteractionID + "." + Variables.AttemptCountVarNameRef,
-                        TypeA = eValueType.Variable,
+                        TypeA = eValueType.var,
                         ValueB = this.AttemptsCount.ToString(),
-                        TypeB = eValueType.Number
+                        TypeB = eValueType.num
                     };
                     AddTryAgainFeedback(answer, slide, subslide);
                 }
@@ -611,11 +611,11 @@ namespace ElbeLia.Shapes
                     // AddFeedBack.
                     IfThenEvalStepIncorrect.Condition.Statement = new bwCompare()
                     {
-                        Operator = eCompareOp.GreaterThan,
+                        Operator = eCompareOp.gt,
                         ValueA = this.InteractionID + "." + Variables.AttemptCountVarNameRef,
-                        TypeA = eValueType.Variable,
+                        TypeA = eValueType.var,
                         ValueB =  this.AttemptsCount.ToString(),
-                        TypeB = eValueType.Number
+                        TypeB = eValueType.num
                     };
                     IfThenEvalStepIncorrect.AddThenAction(act);
                     // The layer is made modal and pauses the main timeline as its subslide

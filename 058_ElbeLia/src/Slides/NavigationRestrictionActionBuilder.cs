@@ -158,7 +158,7 @@ namespace ElbeLia.Slides
                 : bwActExecuteNextSlideHandler);
 
             // The player variable is compared as text against the boolean string for true.
-            bwActIfThen condition = new bwActIfThen(new bwCompare(eCompareOp.Equal, BuildPath("_player", modeVariableName), eValueType.Variable, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Text))
+            bwActIfThen condition = new bwActIfThen(new bwCompare(eCompareOp.eq, BuildPath("_player", modeVariableName), eValueType.var, BridgeWaterValueHelper.GetBooleanString(true), eValueType.str))
             {
                 ThenActions = thenActions,
             };
@@ -180,7 +180,7 @@ namespace ElbeLia.Slides
 
             foreach (var qbSlide in associatedQbSlides)
             {
-                bwActIfThen qbStatement = new bwActIfThen(new bwCompare(eCompareOp.Equal, BuildPath("_player", getModeVariableName(qbSlide)), eValueType.Variable, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Text));
+                bwActIfThen qbStatement = new bwActIfThen(new bwCompare(eCompareOp.eq, BuildPath("_player", getModeVariableName(qbSlide)), eValueType.var, BridgeWaterValueHelper.GetBooleanString(true), eValueType.str));
 
                 foreach (var associatedQuiz in qbSlide.GetAssociatedQuizzes())
                 {
@@ -192,10 +192,10 @@ namespace ElbeLia.Slides
 
                     if (resultSlide != null)
                     {
-                        bwActIfThen quizStatement = new bwActIfThen(new bwCompare(eCompareOp.Equal, BuildPath("_player", interaction.CurrentQuizVar), eValueType.Variable, associatedQuiz.UniqueKey, eValueType.String));
+                        bwActIfThen quizStatement = new bwActIfThen(new bwCompare(eCompareOp.eq, BuildPath("_player", interaction.CurrentQuizVar), eValueType.var, associatedQuiz.UniqueKey, eValueType.str));
                         // In the mode, jumps to the next viewed slide, filtered by status, and
                         // uses the quiz's result slide as the end point.
-                        quizStatement.AddThenAction(new bwActNextViewedSlide(BuildPath("_player", associatedQuiz.UniqueKey), BuildPath("_player", resultSlide.Scene.UniqueKey, resultSlide.UniqueKey), getReviewRetryModeStatusFilter(associatedQuiz), getReviewRetryModeFlashStatusFilter(associatedQuiz), eValueType.String, eValueType.String));
+                        quizStatement.AddThenAction(new bwActNextViewedSlide(BuildPath("_player", associatedQuiz.UniqueKey), BuildPath("_player", resultSlide.Scene.UniqueKey, resultSlide.UniqueKey), getReviewRetryModeStatusFilter(associatedQuiz), getReviewRetryModeFlashStatusFilter(associatedQuiz), eValueType.str, eValueType.str));
                         quizStatement.AddElseAction(nextAction);
                         result = quizStatement;
                     }

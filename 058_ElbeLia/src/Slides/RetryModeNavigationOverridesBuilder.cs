@@ -146,17 +146,17 @@ namespace ElbeLia.Slides
         {
             // Variables are set through the "_player" path, using the value's own type and string
             // form.
-            return new bwActAdjustVar(BuildPath("_player", variableName), eVarOperator.Set, newValue.GetValueType(), newValue.GetValueString());
+            return new bwActAdjustVar(BuildPath("_player", variableName), eVarOperator.assign, newValue.GetValueType(), newValue.GetValueString());
         }
 
-        private bwCompare CompareProperty<T>(string propertyPath, T expectedValue, eCompareOp operation = eCompareOp.Equal)
+        private bwCompare CompareProperty<T>(string propertyPath, T expectedValue, eCompareOp operation = eCompareOp.eq)
         {
-            return new bwCompare(operation, propertyPath, eValueType.Property, expectedValue.GetValueString(), expectedValue.GetValueType());
+            return new bwCompare(operation, propertyPath, eValueType.property, expectedValue.GetValueString(), expectedValue.GetValueType());
         }
 
-        private bwCompare CompareVariable<T>(string variableName, T expectedValue, eCompareOp operation = eCompareOp.Equal)
+        private bwCompare CompareVariable<T>(string variableName, T expectedValue, eCompareOp operation = eCompareOp.eq)
         {
-            return new bwCompare(operation, BuildPath("_player", variableName), eValueType.Variable, expectedValue.GetValueString(), expectedValue.GetValueType());
+            return new bwCompare(operation, BuildPath("_player", variableName), eValueType.var, expectedValue.GetValueString(), expectedValue.GetValueType());
         }
     }
 }

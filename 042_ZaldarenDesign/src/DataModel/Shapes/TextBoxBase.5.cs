@@ -59,13 +59,13 @@ namespace Zaldaren.Design.DataModel.Shapes
             switch (VerticalAlign)
             {
                 case VerticalAlign.Center:
-                    valign = eVAlign.Center;
+                    valign = eVAlign.center;
                     break;
                 case VerticalAlign.Bottom:
-                    valign = eVAlign.Bottom;
+                    valign = eVAlign.bottom;
                     break;
                 default:
-                    valign = eVAlign.Top;
+                    valign = eVAlign.top;
                     break;
             }
 
@@ -100,7 +100,7 @@ namespace Zaldaren.Design.DataModel.Shapes
             // With a bounds override or published scroll the alignment is forced to Top, so
             // scrolling content starts at the top edge.
             textData.AddAccessibleText(virtualSize.Width, virtualSize.Height,
-                (!boundsOverride.HasValue && !publishScroll) ? valign : eVAlign.Top, // we don't want to use valign if they are over riding the bounds e.g. Table Cells
+                (!boundsOverride.HasValue && !publishScroll) ? valign : eVAlign.top, // we don't want to use valign if they are over riding the bounds e.g. Table Cells
                 WrapText, TextShadow, htmlText, htmlText5, publishScroll, ((ITranslationUnit)this).Id);
         }
 
@@ -161,14 +161,14 @@ namespace Zaldaren.Design.DataModel.Shapes
 
 
                     // Any alignment other than Center or Bottom falls through to Top.
-                    var valign = eVAlign.Top;
+                    var valign = eVAlign.top;
                     switch (VerticalAlign)
                     {
                         case VerticalAlign.Center:
-                            valign = eVAlign.Center;
+                            valign = eVAlign.center;
                             break;
                         case VerticalAlign.Bottom:
-                            valign = eVAlign.Bottom;
+                            valign = eVAlign.bottom;
                             break;
                     }
 

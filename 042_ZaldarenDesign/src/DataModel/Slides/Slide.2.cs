@@ -1827,9 +1827,9 @@ namespace Zaldaren.Design.DataModel.Slides
             }
 
             var ifThen = new bwActIfThen(
-                new bwCompare(eCompareOp.EqualTo,
+                new bwCompare(eCompareOp.eq,
                     Variables.HasPrevHistoryVariablePropertyPath,
-                    eValueType.Property, BridgeWaterValueHelper.GetBooleanString(false), eValueType.Literal));
+                    eValueType.property, BridgeWaterValueHelper.GetBooleanString(false), eValueType.Literal));
             ifThen.AddThenAction(new bwActEnableWindowControl("previous", false, true));
             slide
                 .FindEvent(typeof (bwEvtSlideStart), true)

@@ -3247,7 +3247,7 @@ namespace Zaldaren.Design.Publish.Player
 
             bwFrame frame = new bwFrame
             {
-                TextDirection = rtl ? eTextDirection.RightToLeft : eTextDirection.LeftToRight,
+                TextDirection = rtl ? eTextDirection.rtl : eTextDirection.ltr,
                 OutputType = OutputType,
                 EnableKeyboardShortcuts = EnableKeyboardShortcuts,
                 FontScale = FontScalingPercentage,
@@ -3332,7 +3332,7 @@ namespace Zaldaren.Design.Publish.Player
 
             var languageFrame = new bwLanguageFrame
             {
-                TextDirection = rtl ? eTextDirection.RightToLeft : eTextDirection.LeftToRight
+                TextDirection = rtl ? eTextDirection.rtl : eTextDirection.ltr
             };
 
             if (rtl)
@@ -3388,7 +3388,7 @@ namespace Zaldaren.Design.Publish.Player
             // Device fonts are switched on once and stay on. Right-to-left text, or any Chinese,
             // Japanese or Korean character, triggers them.
             frame.UseDeviceFonts =
-                frame.TextDirection == eTextDirection.RightToLeft ||
+                frame.TextDirection == eTextDirection.rtl ||
                 FontGenerator.ContainsCharacterRange(CharacterRange.ChineseSimplified, text) ||
                 FontGenerator.ContainsCharacterRange(CharacterRange.Japanese, text) ||
                 FontGenerator.ContainsCharacterRange(CharacterRange.Korean, text);

@@ -42,11 +42,11 @@ namespace Zaldaren.Design.Publish.Player
                 var group = new bwAnd();
                 // Next stays disabled only while this slide's timeline has not completed, so
                 // revisiting a finished slide leaves it enabled.
-                group.AddCompare(eCompareOp.EqualTo, PlayerUtils.BuildPath("_player", timelineCompletedVarName), eValueType.Boolean, BridgeWaterValueHelper.GetBooleanString(false));
+                group.AddCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", timelineCompletedVarName), eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false));
                 // With a review-mode variable, the lock also requires review mode to be off.
                 if (!string.IsNullOrEmpty(reviewModeVar)) 
                 {
-                    group.AddCompare(eCompareOp.EqualTo, PlayerUtils.BuildPath("_player", reviewModeVar), eValueType.Boolean, BridgeWaterValueHelper.GetBooleanString(false));
+                    group.AddCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", reviewModeVar), eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false));
                 }
                 var disableContinuesAction = new bwActIfThen(group);
                 disableContinuesAction.AddThenAction(new bwActEnableWindowControl("next", false, false));
@@ -76,8 +76,8 @@ namespace Zaldaren.Design.Publish.Player
             // Navigation proceeds when either the framework's timeline-complete flag or this
             // slide's own completion variable is true.
             var orCondition = new bwOr();
-            orCondition.AddCompare(eCompareOp.EqualTo, eFrameworkVars.TIMELINE_COMPLETE.Name, eValueType.Variable, BridgeWaterValueHelper.GetBooleanString(true));
-            orCondition.AddCompare(eCompareOp.EqualTo, PlayerUtils.BuildPath("_player", timelineCompletedVarName), eValueType.Boolean, BridgeWaterValueHelper.GetBooleanString(true));
+            orCondition.AddCompare(eCompareOp.eq, eFrameworkVars.TIMELINE_COMPLETE.Name, eValueType.var, BridgeWaterValueHelper.GetBooleanString(true));
+            orCondition.AddCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", timelineCompletedVarName), eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(true));
             var continuesAction = new bwActIfThen(orCondition);
             continuesAction.AddThenAction(nextAction);
 
@@ -181,10 +181,10 @@ namespace Zaldaren.Design.Publish.Player
             var timelineCompletedVarName = $"TimelineCompleted_{bwObject.Id}";
             if (bwContent.FindVariable(timelineCompletedVarName) == null)
             {
-                bwContent.AddVariable(new bwVariable(timelineCompletedVarName, eVarType.String, BridgeWaterValueHelper.GetBooleanString(false), true));
+                bwContent.AddVariable(new bwVariable(timelineCompletedVarName, eVarType.str, BridgeWaterValueHelper.GetBooleanString(false), true));
             }
 
-            var adjustVarAction = new bwActAdjustVar(PlayerUtils.BuildPath("_player", timelineCompletedVarName), eVarOperator.Set, eValueType.String, BridgeWaterValueHelper.GetBooleanString(true));
+            var adjustVarAction = new bwActAdjustVar(PlayerUtils.BuildPath("_player", timelineCompletedVarName), eVarOperator.assign, eValueType.str, BridgeWaterValueHelper.GetBooleanString(true));
             var completeEvent = bwObject.FindEvent<bwEvtTimelineComplete>();
 
             if (completeEvent == null)

@@ -490,7 +490,7 @@ namespace Zaldaren.Design.Publish.Player
                                                      window.Width, 
                                                      slide.Height,
                                                      eAlign.Center, 
-                                                     eVAlign.Center, 
+                                                     eVAlign.center, 
                                                      eAlignTo.ApplicationFrame);
                 }
                 else
@@ -632,7 +632,7 @@ namespace Zaldaren.Design.Publish.Player
             text1.VarText = text.Replace("&amp;", "&", StringComparison.Ordinal);
             text1.VarTextData = VarTextDataHelper.FromHtml5String(text1.VarText);
             text1.UseDeviceFont = true;
-            text1.VAlign = eVAlign.ValMid;
+            text1.VAlign = eVAlign.center;
             text1.Width = (int)bounds.Width;
             text1.Height = (int)bounds.Height;
 

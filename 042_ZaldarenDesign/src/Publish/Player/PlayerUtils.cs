@@ -691,8 +691,8 @@ public static class PlayerUtils
             new Zaldaren.Bridgewater.Player.Conditions.bwCompare()
             {
                 ValueA = "WindowId",
-                TypeA = Zaldaren.Bridgewater.Player.Objects.eValueType.Variable,
-                Operator = Zaldaren.Bridgewater.Player.Conditions.eCompareOp.Equals,
+                TypeA = Zaldaren.Bridgewater.Player.Objects.eValueType.var,
+                Operator = Zaldaren.Bridgewater.Player.Conditions.eCompareOp.eq,
                 TypeB = Zaldaren.Bridgewater.Player.Objects.eValueType.Literal,
                 ValueB = "_frame"
             }

@@ -38,7 +38,7 @@ public static class PlayerWindow
 
         return new Zaldaren.Bridgewater.Player.Windows.bwWindow(windowId, windowLinkId,
             width, height, Zaldaren.Bridgewater.Player.Windows.eAlign.Middle
-            , Zaldaren.Bridgewater.Player.eVAlign.Middle
+            , Zaldaren.Bridgewater.Player.eVAlign.center
             , Zaldaren.Bridgewater.Player.Windows.eAlignTo.Frame);
     }
 }

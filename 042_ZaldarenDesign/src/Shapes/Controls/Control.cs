@@ -265,9 +265,9 @@ public abstract class Control : SWFBase
             // middle maps to top.
             var horizontalAlign = this.VerticalAlign switch
             {
-                VerticalAlign.Bottom => eVAlign.Bottom,
-                VerticalAlign.Middle => eVAlign.Middle,
-                _ => eVAlign.Top
+                VerticalAlign.Bottom => eVAlign.bottom,
+                VerticalAlign.Middle => eVAlign.center,
+                _ => eVAlign.top
             };
 
             string altText = FeatureExtensions.IsAvailable(Features.Localization)

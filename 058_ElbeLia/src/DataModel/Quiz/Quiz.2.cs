@@ -1334,7 +1334,7 @@ namespace ElbeLia.DataModel.Quiz {
             // The retry jump flag is declared only when retry resets incorrect questions alone,
             // which is the only mode that uses it.
             if (this.ResetIncorrectQuestionsOnly) {
-                playerService.Content.AddVariable(this.RetryModeFirstSlideJumpVariable, eVarType.Boolean,
+                playerService.Content.AddVariable(this.RetryModeFirstSlideJumpVariable, eVarType.boolean,
                     BridgeWaterValueHelper.GetBooleanString(false), true);
             }
 
@@ -1360,7 +1360,7 @@ namespace ElbeLia.DataModel.Quiz {
                     eSlideMapLinkType.Player, "MessageWnd", eWndType.Message));
                 evtTimerComplete.AddAction(new bwActAdjustVar(
                     PlayerUtils.BuildPath("_player", TimerExpiredVariable),
-                    eVarOperator.EqualTo, eValueType.Immediate, BridgeWaterValueHelper.GetBooleanString(true)));
+                    eVarOperator.assign, eValueType.Immediate, BridgeWaterValueHelper.GetBooleanString(true)));
                 timer.AddTimerEvent(evtTimerComplete);
                 return timer;
             }
@@ -1370,14 +1370,14 @@ namespace ElbeLia.DataModel.Quiz {
 
         public void AddVariables(bwContent bwContent) {
             if (this.Timed) {
-                bwContent.AddVariable(this.TimerExpiredVariable, eVarType.Boolean,
+                bwContent.AddVariable(this.TimerExpiredVariable, eVarType.boolean,
                     BridgeWaterValueHelper.GetBooleanString(false), true);
-                bwContent.AddVariable(this.TimerStoppedVariable, eVarType.Boolean,
+                bwContent.AddVariable(this.TimerStoppedVariable, eVarType.boolean,
                     BridgeWaterValueHelper.GetBooleanString(false), true);
             }
 
             // This variable is declared for every quiz regardless of mode.
-            bwContent.AddVariable("QuizAdvanceModeWarningShown", eVarType.Boolean,
+            bwContent.AddVariable("QuizAdvanceModeWarningShown", eVarType.boolean,
                 BridgeWaterValueHelper.GetBooleanString(false), true);
 
             // Per-question "current quiz" variables exist only for direct question lists. In
@@ -1386,16 +1386,16 @@ namespace ElbeLia.DataModel.Quiz {
                 foreach (var slide in this.QuestionSlides) {
                     var interaction = slide.GetInteraction();
                     if (interaction != null) {
-                        bwContent.AddVariable(interaction.CurrentQuizVar, eVarType.String, string.Empty, true);
+                        bwContent.AddVariable(interaction.CurrentQuizVar, eVarType.str, string.Empty, true);
                     } else {
                         if (slide is IQuestionBankSlide qbs) {
-                            bwContent.AddVariable(qbs.CurrentQuizVar, eVarType.String, string.Empty, true);
+                            bwContent.AddVariable(qbs.CurrentQuizVar, eVarType.str, string.Empty, true);
                             foreach (var i in from q in qbs.GetQuestionSlides()
                                               select q.GetInteraction()
                                               into i
                                               where i != null
                                               select i) {
-                                bwContent.AddVariable(i.CurrentQuizVar, eVarType.String, string.Empty, true);
+                                bwContent.AddVariable(i.CurrentQuizVar, eVarType.str, string.Empty, true);
                             }
                         }
                     }

@@ -476,8 +476,8 @@ public sealed class QuestionBankSlide : exZoomPanSlideBase<QuestionBankSlideMode
         }
 
         // definitions
-        service.Content.AddVariable(ReviewModeVar, eVarType.Bool, BridgeWaterValueHelper.GetBooleanString(false), true);
-        service.Content.AddVariable(RetryModeVar, eVarType.Bool, BridgeWaterValueHelper.GetBooleanString(false), true);
+        service.Content.AddVariable(ReviewModeVar, eVarType.boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
+        service.Content.AddVariable(RetryModeVar, eVarType.boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
 
         return drawObject;
     }

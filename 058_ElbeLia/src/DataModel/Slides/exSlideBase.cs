@@ -683,7 +683,7 @@ namespace ElbeLia.DataModel.Slides
                 {
                     var timeLine = slide.FindEvent(typeof(bwEvtSlideStart), true) as bwEvtSlideStart;
                     var path = PlayerUtils.BuildPath("_player", timer.TimerName);
-                    var conditionStatement = new bwCompare(eCompareOp.Equal, PlayerUtils.BuildPath("_player", timer.UniqueKey, "QuizComplete"), eValueType.Variable, "false", eValueType.ImmediateValue);
+                    var conditionStatement = new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", timer.UniqueKey, "QuizComplete"), eValueType.var, "false", eValueType.ImmediateValue);
                     var ifThenAction = new bwActIfThen(conditionStatement);
                     ifThenAction.AddThenAction(new bwActPlayTimer(path));
                     ifThenAction.AddThenAction(new bwActShowTimer(path));
@@ -708,8 +708,8 @@ namespace ElbeLia.DataModel.Slides
             bwEvent transitionInEvent = slide.FindEvent(typeof(bwEvtTransitionIn), true);
             // The two actions first set the last-viewed variable to "_player." and then apply the
             // Format operator with AbsoluteId. They must run in this order.
-            transitionInEvent.AddAction(new bwActAdjustVar(PlayerUtils.BuildPath("_player", Project.LastViewedVariable), eVarOperator.Set, eValueType.String, "_player."));
-            transitionInEvent.AddAction(new bwActAdjustVar(PlayerUtils.BuildPath("_player", Project.LastViewedVariable), eVarOperator.Format, eValueType.Variable, "AbsoluteId"));
+            transitionInEvent.AddAction(new bwActAdjustVar(PlayerUtils.BuildPath("_player", Project.LastViewedVariable), eVarOperator.assign, eValueType.str, "_player."));
+            transitionInEvent.AddAction(new bwActAdjustVar(PlayerUtils.BuildPath("_player", Project.LastViewedVariable), eVarOperator.Format, eValueType.var, "AbsoluteId"));
 
             slide.ShowMenuResultIcon = ProjectRules.SupportsMenuResultIcons && Project.PlayerData.EnableResultsIcons;
             string entryTitle = ProjectRules.GetTableOfContentsEntryTitle(this);

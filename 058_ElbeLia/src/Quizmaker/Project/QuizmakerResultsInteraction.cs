@@ -2434,7 +2434,7 @@ namespace ElbeLia.Quizmaker.Project
                     // the results appear. The time spent on this slide is therefore not counted.
                     string timerstoppedvarpath = Design.Publish.Player.PlayerUtils.BuildPath("_player", myquiz.TimerStoppedVariable);
                     // Stop the timer
-                    bwActAdjustVar adjuststatAction = new bwActAdjustVar(timerstoppedvarpath, eVarOperator.Set, eValueType.Boolean, "true");
+                    bwActAdjustVar adjuststatAction = new bwActAdjustVar(timerstoppedvarpath, eVarOperator.assign, eValueType.boolean, "true");
                     transEvent.AddAction(adjuststatAction);
 
                     string timerPath = Design.Publish.Player.PlayerUtils.BuildPath("_player", myquiz.TimerName);
@@ -2458,7 +2458,7 @@ namespace ElbeLia.Quizmaker.Project
                         // The attempt counter is declared only when some retry button exists and
                         // attempts are limited. It starts at "0" and is the same variable that
                         // OnSlideBaseWrite increments and compares.
-                        service.Content.AddVariable(RetryAttemptsVar, eVarType.Number, "0", true);
+                        service.Content.AddVariable(RetryAttemptsVar, eVarType.num, "0", true);
                     }
                 }
             }
@@ -2490,7 +2490,7 @@ namespace ElbeLia.Quizmaker.Project
                         // Passed equal to true takes the success action and anything else takes
                         // the failure action. Each action defaults to closing the player unless
                         // its setting is OpenURL.
-                        bwActIfThen myif = new bwActIfThen(new bwCompare(eCompareOp.Equals, passpath, eValueType.Variable, "true", eValueType.Boolean));
+                        bwActIfThen myif = new bwActIfThen(new bwCompare(eCompareOp.eq, passpath, eValueType.var, "true", eValueType.boolean));
                         bwAction actionThen = new bwActClosePlayer();
                         if (FinishActionSuccess == ResultFinishAction.OpenURL)
                         {
@@ -2555,7 +2555,7 @@ namespace ElbeLia.Quizmaker.Project
                             if (mouserelease != null)
                             {
                                 bwActAdjustVar ov = new bwActAdjustVar(Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath(
-                                "_player", RetryAttemptsVar), eVarOperator.Increment, eValueType.Static, "1");
+                                "_player", RetryAttemptsVar), eVarOperator.add, eValueType.Static, "1");
                                 // The increment is inserted at position 0 of the button's release
                                 // event. The attempt counter is therefore bumped before the
                                 // button's other actions, such as reset and jump, run.
@@ -2582,7 +2582,7 @@ namespace ElbeLia.Quizmaker.Project
                                 // if-then. The button only appears while the counter is within the
                                 // limit.
                                 bwActIfThen ifthen = new bwActIfThen(new bwCompare(
-                                    eCompareOp.LessThanEquals, varPath, eValueType.Number,
+                                    eCompareOp.lte, varPath, eValueType.num,
                                     valStr, eValueType.Static));
                                 ifthen.AddThenAction(showAct);
                                 // The original show action is taken off the timeline event and

@@ -51,7 +51,7 @@ public static class QuizmakerTriggerPublish
             if (printPromptSlide is not null && resultSlide is not null)
             {
                 {
-                    Zaldaren.Design.Triggers.TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", QuizmakerPrintPromptSlide.PrintPromptWindowQuizVar(printPromptSlide.UniqueKey)), eVarOperator.Equals, eValueType.String, PlayerUtils.BuildPath("_player", quiz.UniqueKey)), service, bwObject, actions, trigger, context);
+                    Zaldaren.Design.Triggers.TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", QuizmakerPrintPromptSlide.PrintPromptWindowQuizVar(printPromptSlide.UniqueKey)), eVarOperator.assign, eValueType.str, PlayerUtils.BuildPath("_player", quiz.UniqueKey)), service, bwObject, actions, trigger, context);
                 }
 
                 {
@@ -66,7 +66,7 @@ public static class QuizmakerTriggerPublish
             // unless the slide is a results slide.
             var action = new bwActPrintResults
             {
-                QuizIdType = eValueType.String,
+                QuizIdType = eValueType.str,
                 QuizId = PlayerUtils.BuildPath("_player", quiz.UniqueKey),
                 DisplayUserName = false,
             };

@@ -79,9 +79,9 @@ internal sealed class SliderShapePublisher(
             var sliderOnStageModifier = new bwActIfThen(new bwCompare(
                 eCompareOp.Is,
                 "OnStage",
-                eValueType.BOOLEAN,
+                eValueType.boolean,
                 BridgeWaterValueHelper.GetBooleanString(true),
-                eValueType.TEXT));
+                eValueType.str));
 
             sliderOnStageModifier.AddThenAction(new bwActShow(sliderShapeStageObject.Id, eValueType.STAGEOBJECT));
             sliderOnStageModifier.AddThenAction(new bwActShow(sliderShapeStageObjectTrack.Id, eValueType.STAGEOBJECT));

@@ -376,7 +376,7 @@ public sealed class
         if (shape != null)
         {
           string relativeKey = itrigger.GetRelativeKey((ICollectionItem) shape, (object) this.Slide);
-          andCondition.AddCompare(eCompareOp.Equals, PlayerUtils.BuildPath(relativeKey, Draggedvar), eValueType.Variable, BridgeWaterValueHelper.GetBooleanString(true), eValueType.LiteralBool);
+          andCondition.AddCompare(eCompareOp.eq, PlayerUtils.BuildPath(relativeKey, Draggedvar), eValueType.var, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean);
         }
       }
       return new bwCondition((bwConditionStatement) andCondition);
@@ -453,7 +453,7 @@ public sealed class
           if (shape1 != null && shape2 != null)
           {
             string path1 = PlayerUtils.BuildPath(relativePath, this.Slide.GetRelativeKey((ICollectionItem) shape1, (object) this.Slide));
-            bwActIfThen elseActions = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.Equals, shape2.UniqueKey, eValueType.Literal, PlayerUtils.BuildPath(path1, "DropTargetId"), eValueType.Property)));
+            bwActIfThen elseActions = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.eq, shape2.UniqueKey, eValueType.Literal, PlayerUtils.BuildPath(path1, "DropTargetId"), eValueType.property)));
             string path2 = PlayerUtils.BuildPath(relativePath, this.Slide.GetRelativeKey((ICollectionItem) shape1, (object) this.Slide));
             if (flag1)
               elseActions.AddThenAction((bwAction) new bwActExeActionGroup(PlayerUtils.BuildPath(path2, "ActGrpSetDropCorrectState")));
@@ -503,7 +503,7 @@ public sealed class
             dragDropProperties.AddDragOverId(str);
             ((bwObject) bwStageObject).AddVariable("ItemWasDragged", eVarType.LiteralBool, BridgeWaterValueHelper.GetBooleanString(false), true);
             bwEvtDragStart bwEvtDragStart = new bwEvtDragStart();
-            bwActAdjustVar bwActAdjustVar = new bwActAdjustVar("ItemWasDragged", eVarOperator.Set, eValueType.LiteralBool, BridgeWaterValueHelper.GetBooleanString(true));
+            bwActAdjustVar bwActAdjustVar = new bwActAdjustVar("ItemWasDragged", eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(true));
             ((bwEvent) bwEvtDragStart).AddAction((bwAction) bwActAdjustVar);
             ((bwObject) bwStageObject).AddEvent((bwEvent) bwEvtDragStart);
             if (shape2 != null)
@@ -524,7 +524,7 @@ public sealed class
                 {
                   bwEvent evt = ((bwObject) bwSlideBase).FindEvent(typeof (bwEvtSubmitSlide), true);
                   string relativeKey = this.Slide.GetRelativeKey((ICollectionItem) shape1, (object) this.Slide);
-                  bwActIfThen bwActIfThen = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.Equals, shape2.UniqueKey, eValueType.Literal, PlayerUtils.BuildPath(relativeKey, "DropTargetId"), eValueType.Property)));
+                  bwActIfThen bwActIfThen = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.eq, shape2.UniqueKey, eValueType.Literal, PlayerUtils.BuildPath(relativeKey, "DropTargetId"), eValueType.property)));
                   if (flag1)
                     bwActIfThen.AddThenAction((bwAction) new bwActExeActionGroup(PlayerUtils.BuildPath(shape1.UniqueKey, "ActGrpSetDropCorrectState")));
                   if (flag2)
@@ -545,7 +545,7 @@ public sealed class
                  
                   if (flag1)
                   {
-                    bwActAdjustVar bwActAdjustVar1 = new bwActAdjustVar(str1 + "_dropcorrect", eVarOperator.Set, eValueType.LiteralBool, BridgeWaterValueHelper.GetBooleanString(false));
+                    bwActAdjustVar bwActAdjustVar1 = new bwActAdjustVar(str1 + "_dropcorrect", eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false));
                     bwEvtDragDisconnect.AddAction((bwAction) bwActAdjustVar1);
                   }
                   if (flag2)
@@ -556,7 +556,7 @@ public sealed class
                     {
                       Condition = new bwCondition((bwConditionStatement) new bwVarExists(str1 + "_dropincorrect", eValueType.Literal))
                     };
-                    bwActAdjustVar bwActAdjustVar2 = new bwActAdjustVar(str1 + "_dropincorrect", eVarOperator.Set, eValueType.LiteralBool, BridgeWaterValueHelper.GetBooleanString(false));
+                    bwActAdjustVar bwActAdjustVar2 = new bwActAdjustVar(str1 + "_dropincorrect", eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false));
                     bwActIfThen.AddThenAction((bwAction) bwActAdjustVar2);
                     bwEvtDragDisconnect.AddAction((bwAction) bwActIfThen);
                   }
@@ -675,7 +675,7 @@ public sealed class
       bool hasCorrectState,
       bool hasIncorrectState)
     {
-      bwActIfThen bwActIfThen = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.Equals, this.Slide.GetRelativeKey((ICollectionItem) dropTargetShape, (object) this.Slide), eValueType.Literal, "DropTargetId", eValueType.Property)));
+      bwActIfThen bwActIfThen = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.eq, this.Slide.GetRelativeKey((ICollectionItem) dropTargetShape, (object) this.Slide), eValueType.Literal, "DropTargetId", eValueType.property)));
       if (hasCorrectState)
         bwActIfThen.AddThenAction((bwAction) new bwActExeActionGroup("ActGrpSetDropCorrectState"));
       if (hasIncorrectState)
@@ -770,7 +770,7 @@ public sealed class
     {
       string relativeKey = this.Slide.GetRelativeKey((ICollectionItem) dragShape, (object) this.Slide);
       string uniqueKey = dropShape.UniqueKey;
-      bwActIfThen bwActIfThen = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.Equals, uniqueKey, eValueType.Literal, PlayerUtils.BuildPath(relativeKey, "DropTargetId"), eValueType.Property)));
+      bwActIfThen bwActIfThen = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.eq, uniqueKey, eValueType.Literal, PlayerUtils.BuildPath(relativeKey, "DropTargetId"), eValueType.property)));
       statementId = "statements." + statementId;
       choiceId = "choices." + choiceId;
       bwActIfThen.AddThenAction((bwAction) new bwActAddPairResponse(interactionobj.Id, statementId, choiceId, eValueType.Literal, eValueType.Literal));

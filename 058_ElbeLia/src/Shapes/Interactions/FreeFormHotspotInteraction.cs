@@ -492,7 +492,7 @@ namespace ElbeLia.Shapes.Interactions
             if (!string.IsNullOrEmpty(pathToRoot))
                 xvar = PlayerUtils.BuildPath(pathToRoot,xvar);
 
-            var compare = new bwCompare(eCompareOp.Greater, xvar, eValueType.Number, "-1", eValueType.Constant);
+            var compare = new bwCompare(eCompareOp.gt, xvar, eValueType.num, "-1", eValueType.Constant);
 
             condition.Statement = compare;
 
@@ -599,9 +599,9 @@ namespace ElbeLia.Shapes.Interactions
             {
                 // if error, respond with invalid response.
                 var ifthen = new bwActIfThen(
-                    new bwCompare(eCompareOp.Greater,
+                    new bwCompare(eCompareOp.gt,
                                   XVar,
-                                  eValueType.Number, "-1", eValueType.Constant)
+                                  eValueType.num, "-1", eValueType.Constant)
                     );
 
                 ifthen.AddThenAction(new bwActAddResponse(interactionobj.Id, "choices.choice_incorrect"));
@@ -614,8 +614,8 @@ namespace ElbeLia.Shapes.Interactions
         {
 
             var ifthen = new bwActIfThen(new bwHitTestPoint(new bwValueRef(eValueType.Literal, relativeShapeId), 
-                                                            new bwValueRef(eValueType.Number, XVar),
-                                                            new bwValueRef(eValueType.Number, YVar)));
+                                                            new bwValueRef(eValueType.num, XVar),
+                                                            new bwValueRef(eValueType.num, YVar)));
 
             ifthen.AddThenAction(new bwActAddResponse(interaction.Id,  "choices." + choiceId));
             return ifthen;
@@ -787,9 +787,9 @@ namespace ElbeLia.Shapes.Interactions
             {                
                 var evalObject = GetSubmitAction(null, "_parent");
 
-                var ifthen = new bwActIfThen(new bwCompare(eCompareOp.LessThanOrEqual,
+                var ifthen = new bwActIfThen(new bwCompare(eCompareOp.lte,
                                                            PlayerUtils.BuildPath("_parent", InteractionID, "AttemptCount"),
-                                                           eValueType.Property,
+                                                           eValueType.property,
                                                            AttemptsCount.ToString(),
                                                            eValueType.Constant));
 
@@ -813,8 +813,8 @@ namespace ElbeLia.Shapes.Interactions
             {
                 releaseEvent.InsertAction(1, new bwActShow(PlayerUtils.BuildPath("_parent", MarkerId)));
                 releaseEvent.InsertAction(2, new bwActMoveTo { ObjectRef = new bwValueRef(eValueType.Literal, PlayerUtils.BuildPath("_parent", MarkerId)), 
-                                                               XPos = new bwValueRef(eValueType.Number, xvar),
-                                                               YPos = new bwValueRef(eValueType.Number, yvar)});                
+                                                               XPos = new bwValueRef(eValueType.num, xvar),
+                                                               YPos = new bwValueRef(eValueType.num, yvar)});                
             }
         }
 
@@ -892,8 +892,8 @@ namespace ElbeLia.Shapes.Interactions
 
             // Both coordinates start at -1, the "no click yet" value that the valid condition and
             // the incorrect fallback test against.
-            slide.AddVariable(XVar, eVarType.Number, "-1", true);
-            slide.AddVariable(YVar, eVarType.Number, "-1", true);
+            slide.AddVariable(XVar, eVarType.num, "-1", true);
+            slide.AddVariable(YVar, eVarType.num, "-1", true);
             
             bwEvent evt = null;
 
@@ -929,7 +929,7 @@ namespace ElbeLia.Shapes.Interactions
             // In review mode the hotspot is put into review state so it does not take new answers.
             var reviewBehaviors = TriggerPublish.FindActionGroup(slide, ReviewModeActGroup, true);
 
-            var revMode = new bwActSetReviewMode(eValueType.Literal, hotspot.Id, eValueType.Boolean, "true");
+            var revMode = new bwActSetReviewMode(eValueType.Literal, hotspot.Id, eValueType.boolean, "true");
             reviewBehaviors.AddAction(revMode);
 
             slide.AddObject(hotspot);
@@ -966,8 +966,8 @@ namespace ElbeLia.Shapes.Interactions
                 actions.Add(new bwActMoveTo
                 {
                     ObjectRef = new bwValueRef(eValueType.Literal, MarkerId),
-                    XPos = new bwValueRef(eValueType.Number, XVar),
-                    YPos = new bwValueRef(eValueType.Number, YVar),
+                    XPos = new bwValueRef(eValueType.num, XVar),
+                    YPos = new bwValueRef(eValueType.num, YVar),
                     XOffset = new bwValueRef(eValueType.Constant, "-5"),
                     YOffset = new bwValueRef(eValueType.Constant, "-5")
                 });

@@ -115,7 +115,7 @@ namespace ElbeLia.Shapes.Interactions {
         /// Toggles instead of setting, so a second click clears the check.
         /// </summary>
         protected override bwActAdjustVar GetCheckedToggleAction() {
-            return new bwActAdjustVar("_checked", eVarOperator.Toggle, eValueType.Boolean, string.Empty);
+            return new bwActAdjustVar("_checked", eVarOperator.toggle, eValueType.boolean, string.Empty);
         }
 
         public override void PublishAddChoicesCore(IPlayerService service, bwSlide slide, bwInteraction interactionobj, bwStageObject stageObj) {

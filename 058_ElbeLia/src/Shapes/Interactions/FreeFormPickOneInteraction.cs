@@ -110,7 +110,7 @@ namespace ElbeLia.Shapes.Interactions
         {
             // The flag is set to true rather than flipped, so picking an already picked choice
             // keeps it picked, as a radio button does.
-            return new bwActAdjustVar("_checked", eVarOperator.Set, eValueType.String, BridgeWaterValueHelper.GetBooleanString(true));
+            return new bwActAdjustVar("_checked", eVarOperator.assign, eValueType.str, BridgeWaterValueHelper.GetBooleanString(true));
         }
 
         protected override void OnSlideBaseWrite(bwSlideBase slideBase)
@@ -154,7 +154,7 @@ namespace ElbeLia.Shapes.Interactions
                         if (!shapeToConfigure.SupportsStates || !shapeToConfigure.States.Contains("Selected"))
                         {
                             //add the checked variable
-                            stageObjectToConfigure.AddVariable("_checked", eVarType.String, "false", true);
+                            stageObjectToConfigure.AddVariable("_checked", eVarType.str, "false", true);
 
                             //*************************************************************
                             //add uncheck checkbox logic for the targetStageObject
@@ -165,9 +165,9 @@ namespace ElbeLia.Shapes.Interactions
                                 string checkedVar = PlayerUtils.BuildPath("_parent", groupedShape.UniqueKey, "_checked");
 
                                 //clear other checkboxes in the group
-                                bwActIfThen createFreeFormActivityResultsAction = new bwActIfThen(new bwCondition(new bwCompare(eCompareOp.EqualTo, checkedVar, eValueType.Boolean, "true", eValueType.String)));
+                                bwActIfThen createFreeFormActivityResultsAction = new bwActIfThen(new bwCondition(new bwCompare(eCompareOp.eq, checkedVar, eValueType.boolean, "true", eValueType.str)));
                                 createFreeFormActivityResultsAction.AddThenAction(
-                                    new bwActAdjustVar(checkedVar, eVarOperator.Set, eValueType.String, "false"));
+                                    new bwActAdjustVar(checkedVar, eVarOperator.assign, eValueType.str, "false"));
 
                                 //add to action
                                 uncheckGroup.AddAction(createFreeFormActivityResultsAction);

@@ -392,11 +392,11 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
       {
          var path = itrigger.GetRelativeKey(txtEntry, this);
          statement.Statement = new bwCompare(
-            eCompareOp.NotEquals,
+            eCompareOp.noteq,
             PlayerUtils.BuildPath(path, "Text"),
             eValueType.Expression,
             "",
-            eValueType.String);
+            eValueType.str);
       }
 
       return statement;
@@ -419,11 +419,11 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
             {
                var ifThenLang = new bwActIfThen(
                   new bwCompare(
-                     eCompareOp.Equals,
+                     eCompareOp.eq,
                      Design.Triggers.Variables.LanguageVariablePropertyPath,
                      eValueType.Literal,
                      lang.Name.ToLower(),
-                     eValueType.String));
+                     eValueType.str));
                ifThenLang.AddThenAction(
                   new bwActShow(this.ReviewShapeIdForLanguage(lang)));
                actReviewShowCorrectIncorrect.AddAction(ifThenLang);
@@ -444,7 +444,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
 
       var path = this.GetPathForReviewMode(s);
       // In review mode the text box is disabled so the learner cannot change the submitted answer.
-      var actSetEnabled = new bwActSetEnabled(eValueType.String, path, eValueType.LiteralEnum, "false");
+      var actSetEnabled = new bwActSetEnabled(eValueType.str, path, eValueType.LiteralEnum, "false");
       actReviewMode.AddAction(actSetEnabled);
    }
 

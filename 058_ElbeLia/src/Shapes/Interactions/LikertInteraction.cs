@@ -295,7 +295,7 @@ public sealed class LikertInteraction : InteractionBase, ILikertInteractionShape
           var relativeKey = itrigger != null
             ? itrigger.GetRelativeKey(this, Slide)
             : Slide.GetRelativeKey(this, Slide);
-          orStatement.AddCompare(eCompareOp.Equal, PlayerUtils.BuildPath(relativeKey, path) + "._checked", eValueType.variable, Boolean.TrueString.ToLower(), eValueType.literal);
+          orStatement.AddCompare(eCompareOp.eq, PlayerUtils.BuildPath(relativeKey, path) + "._checked", eValueType.variable, Boolean.TrueString.ToLower(), eValueType.literal);
         }
         statement.Statements.Add(orStatement);
       }
@@ -361,7 +361,7 @@ public sealed class LikertInteraction : InteractionBase, ILikertInteractionShape
           var ifthenAction = new bwActIfThen();
           // The response is recorded only when this radio's "_checked" variable is "true";
           // lower-casing TrueString gives the player's literal form.
-          ifthenAction.Condition.Statement = new bwCompare(eCompareOp.Equal, PlayerUtils.BuildPath(UniqueKey, path) + "._checked", eValueType.variable, Boolean.TrueString.ToLower(), eValueType.literal);
+          ifthenAction.Condition.Statement = new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(UniqueKey, path) + "._checked", eValueType.variable, Boolean.TrueString.ToLower(), eValueType.literal);
           // Each pick is stored as a statement/choice pair, e.g. "statements.Statement_<key>" with
           // "choices.<scale item key>".
           ifthenAction.AddThenAction(new bwActAddPairResponse(interactionobj.Id,

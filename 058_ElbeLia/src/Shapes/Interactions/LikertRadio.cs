@@ -164,15 +164,15 @@ internal sealed class LikertRadio : IPlayerShape
                         new bwCompare
                         {
                             ValueA = radioIdPath2,
-                            TypeA = eValueType.Var,
+                            TypeA = eValueType.var,
                             ValueB = @"true",
                             TypeB = eValueType.Literal,
-                            Operator = eCompareOp.IsEqual
+                            Operator = eCompareOp.eq
                         })
                     );
                     // Clear the other radio's checked variable, then make the player refresh that
                     // radio's visual states.
-                    otherRadioGroup.AddThenAction(new bwActAdjustVar(radioIdPath2, eVarOperator.Set, eValueType.Literal, @"false"));
+                    otherRadioGroup.AddThenAction(new bwActAdjustVar(radioIdPath2, eVarOperator.assign, eValueType.Literal, @"false"));
                     otherRadioGroup.AddThenAction(new bwActExeActionGroup(PlayerUtils.BuildPath(@"_player", @"_setstates"), eValueType.Object, radioIdPath));
                     uncheckGroup.AddAction(otherRadioGroup);
                 }
@@ -392,7 +392,7 @@ internal sealed class LikertRadio : IPlayerShape
             textData.XAccOffset = textData.XPos;
             textData.YAccOffset = textData.YPos;
             textData.Type = TextType.Question;
-            textData.VAlign = eVAlign.Middle;
+            textData.VAlign = eVAlign.center;
 
             // Need to set the language refs
             textData.VarTextRef = LanguageReferenceHelper.CreateLanguageHtml5TextReference(playerService, slide.Slide, language => radioShape.GetTextForPublish(playerService, getTooltipForLanguageFunc.Invoke(language), id, textrect.Width, radioShape.DocumentScaleFactor, textBaseFormat, textrect).AsLanguageStringValue);
@@ -422,12 +422,12 @@ internal sealed class LikertRadio : IPlayerShape
             //What are we moving.
             ObjectRef = new bwValueRef(eValueType.Object, path1),
             //Absolute position of final target.
-            XPos = new bwValueRef(eValueType.Double, tip.XPos.ToString()),
-            YPos = new bwValueRef(eValueType.Double, (tip.YPos + yscrollposition).ToString()),
+            XPos = new bwValueRef(eValueType.num, tip.XPos.ToString()),
+            YPos = new bwValueRef(eValueType.num, (tip.YPos + yscrollposition).ToString()),
 
             //Offset from the target, used for wobble effects. We dont want to use this.
-            YOffset = new bwValueRef(eValueType.Property, PlayerUtils.BuildPath(@"_parent", @"Position")),
-            XOffset = new bwValueRef(eValueType.Double, "0"),
+            YOffset = new bwValueRef(eValueType.property, PlayerUtils.BuildPath(@"_parent", @"Position")),
+            XOffset = new bwValueRef(eValueType.num, "0"),
             AddXOffset = false,
             AddYOffset = false
         };

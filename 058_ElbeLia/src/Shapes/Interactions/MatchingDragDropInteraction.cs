@@ -191,7 +191,7 @@ namespace ElbeLia.Shapes.Interactions
 					// passes; a choice without a drop area adds no term, so with no such choices
 					// the And has no terms at all.
 					string keyPath = PlayerUtils.BuildPath(itrigger.GetRelativeKey(this, ichoice), matchingChoice.DropArea.UniqueKey, "DragConnectData");
-					andCondition.AddCompare(eCompareOp.NotEqualTo, keyPath, eValueType.DynamicVariable, string.Empty, eValueType.Static);
+					andCondition.AddCompare(eCompareOp.noteq, keyPath, eValueType.var, string.Empty, eValueType.Static);
 				}
 			}
 
@@ -283,7 +283,7 @@ namespace ElbeLia.Shapes.Interactions
 				var addPairResponse = new bwActAddPairResponse(interactionobj.Id,
 												 $"statements.{StatementIdFromShape(matchingDDChoice.DropArea)}",
 												 PlayerUtils.BuildPath(UniqueKey, matchingDDChoice.DropArea.UniqueKey, "DragConnectData"), 
-												 eValueType.Static, eValueType.DynamicVariable);
+												 eValueType.Static, eValueType.var);
 				interactionobj.ResponseDefinition.AddAction(addPairResponse);
 			}
 		}

@@ -300,9 +300,9 @@ namespace ElbeLia.Shapes.Interactions
 
                 var selindex = new bwActIfThen(
                     new bwCondition(new bwCompare(
-                        eCompareOp.NotEqual,
+                        eCompareOp.noteq,
                         PlayerUtils.BuildPath("choices", choiceid), eValueType.Static,
-                        PlayerUtils.BuildPath(UniqueKey, guid, "SelectedItemData"), eValueType.VarName)));
+                        PlayerUtils.BuildPath(UniqueKey, guid, "SelectedItemData"), eValueType.var)));
                 selindex.AddThenAction(showact);
                 rcactiongroup.AddAction(selindex);
 
@@ -377,7 +377,7 @@ namespace ElbeLia.Shapes.Interactions
                 // item data at runtime.
                 interactionobj.ResponseDefinition.AddAction(new bwActAddPairResponse(interactionobj.Id,
                     PlayerUtils.BuildPath("statements", statementid), 
-                    PlayerUtils.BuildPath(UniqueKey, dropareashape.DropDown.UniqueKey, "SelectedItemData"), eValueType.Static, eValueType.VarName));
+                    PlayerUtils.BuildPath(UniqueKey, dropareashape.DropDown.UniqueKey, "SelectedItemData"), eValueType.Static, eValueType.var));
             }
         }
 

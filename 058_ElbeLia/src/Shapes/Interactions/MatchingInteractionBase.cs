@@ -103,7 +103,7 @@ namespace ElbeLia.Shapes.Interactions
                 if (labeledDropDown != null)
                 {
                     var guid = PlayerUtils.BuildPath(itrigger.GetRelativeKey(this, choice), labeledDropDown.DropDown.UniqueKey, "SelectedItemData");
-                    and.AddCompare(eCompareOp.NotEqual, guid, eValueType.VarName, "", eValueType.Static);
+                    and.AddCompare(eCompareOp.noteq, guid, eValueType.var, "", eValueType.Static);
                 }
             }
             return new bwCondition(and);

@@ -1552,8 +1552,8 @@ namespace ElbeLia.Shapes.Interactions
                 {
                     bwActAdjustVar stopTimerAction = new bwActAdjustVar(
                         PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable),
-                        eVarOperator.Set,
-                        eValueType.Bool,
+                        eVarOperator.assign,
+                        eValueType.boolean,
                         "true"
                     );
                     evt.AddAction(stopTimerAction);
@@ -1570,7 +1570,7 @@ namespace ElbeLia.Shapes.Interactions
                 // The retry counter starts at 0 and is only declared when attempts are limited.
                 if (this.QuizAttempts != InteractionAttempts.Enums_InteractionAttempts_Unlimited)
                 {
-                    service.Content.AddVariable(this.RetryAttemptsVar, eVarType.Number, "0", true);
+                    service.Content.AddVariable(this.RetryAttemptsVar, eVarType.num, "0", true);
                 }
             }
 
@@ -1605,8 +1605,8 @@ namespace ElbeLia.Shapes.Interactions
                         {
                             bwActAdjustVar incrementRetryAttemptsVar = new bwActAdjustVar(
                                 PlayerUtils.BuildPath("_player", this.RetryAttemptsVar),
-                                eVarOperator.Add,
-                                eValueType.Number,
+                                eVarOperator.add,
+                                eValueType.num,
                                 "1");
                             releaseEvt.InsertAction(0, incrementRetryAttemptsVar);
                         }
@@ -1623,7 +1623,7 @@ namespace ElbeLia.Shapes.Interactions
                             string maxAttempts = ((int)this.quizAttempts).ToString();
                             string retryAttemptsVar = PlayerUtils.BuildPath("_player", this.RetryAttemptsVar);
 
-                            var ifthen = new bwActIfThen(new bwCompare(eCompareOp.LessThan, retryAttemptsVar, eValueType.Variable, maxAttempts, eValueType.Number));             
+                            var ifthen = new bwActIfThen(new bwCompare(eCompareOp.lt, retryAttemptsVar, eValueType.var, maxAttempts, eValueType.num));             
                             ifthen.AddThenAction(showAction);
 
                             // The show action is moved, not copied, so it runs only inside the

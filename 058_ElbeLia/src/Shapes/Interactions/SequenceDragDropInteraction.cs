@@ -375,17 +375,17 @@ public class SequenceDragDropInteraction : SequenceInteractionBase, ISequenceDra
         // We still show the reference answer, but just don't draggable in this mode
         if (!IsSurvey)
         {
-            bwActSetReviewMode show = new(eValueType.Literal, listId, eValueType.Boolean, "true");
+            bwActSetReviewMode show = new(eValueType.Literal, listId, eValueType.boolean, "true");
             showCorrectIncorrectMode.AddAction(show);
         }
 
-        bwActSetEnabled disableOn = new(eValueType.Literal, listId, eValueType.Boolean, "false");
+        bwActSetEnabled disableOn = new(eValueType.Literal, listId, eValueType.boolean, "false");
         showReviewMode.AddAction(disableOn);
 
-        bwActSetEnabled disableOnShowMode = new(eValueType.Literal, listId, eValueType.Boolean, "false");
+        bwActSetEnabled disableOnShowMode = new(eValueType.Literal, listId, eValueType.boolean, "false");
         showAnsweredMode.AddAction(disableOnShowMode);
 
-        bwActSetEnabled disableChoices = new(eValueType.Literal, listId, eValueType.Boolean, "false");
+        bwActSetEnabled disableChoices = new(eValueType.Literal, listId, eValueType.boolean, "false");
         showDisabledChoicesMode.AddAction(disableChoices);
 
         list.XPos = (Int32)Location.Left;

@@ -261,7 +261,7 @@ public class SequenceDropDownInteraction : SequenceInteractionBase, ISequenceDro
         var path = PlayerUtils.BuildPath(itrigger.GetRelativeKey(this, combobox), combobox.UniqueKey, "SelectedItemData");
 
         // The answer is valid only when every dropdown has a non-empty selection.
-        and.AddCompare(eCompareOp.NotEquals, path, eValueType.Variable, "", eValueType.String);
+        and.AddCompare(eCompareOp.noteq, path, eValueType.var, "", eValueType.str);
       }
     }
 
@@ -289,7 +289,7 @@ public class SequenceDropDownInteraction : SequenceInteractionBase, ISequenceDro
 
       foreach (ITextBoxBase choice in ChoiceShapes)
       {
-        var actshow = new bwActShow(PlayerUtils.BuildPath(UniqueKey, GetReviewShapeID(choice)), eValueType.String);
+        var actshow = new bwActShow(PlayerUtils.BuildPath(UniqueKey, GetReviewShapeID(choice)), eValueType.str);
 
         // Each review shape is half the choice's width; index gives each one its review position.
         var width = (int)(choice.Width / 2);
@@ -351,7 +351,7 @@ public class SequenceDropDownInteraction : SequenceInteractionBase, ISequenceDro
   {
     interaction.ResponseDefinition.AddAction(
       new bwActAddPairResponse(interaction.Id, "statements." + choiceId,
-      PlayerUtils.BuildPath(this.UniqueKey, relativeShapeId, "SelectedItemData"), eValueType.String, eValueType.Variable));
+      PlayerUtils.BuildPath(this.UniqueKey, relativeShapeId, "SelectedItemData"), eValueType.str, eValueType.var));
   }
 
   public override void AddChild(Zaldaren.Player.IPlayerService service, bwSlideBase slideObj, bwStageObject stageObj)

@@ -139,7 +139,7 @@ namespace ElbeLia.Shapes.Interactions
             // one slide do not share a result.
             string resultid = $"{this.UniqueKey}_keyvalue";
 
-            slide.AddVariable(resultid, eVarType.String, string.Empty, true);
+            slide.AddVariable(resultid, eVarType.str, string.Empty, true);
 
             // construct an event to capture any key (except the reserved ones)
             // when a key is pressed, set the variable to the new value and submit this shape
@@ -152,7 +152,7 @@ namespace ElbeLia.Shapes.Interactions
             bwAnd notReservedKeyScan = new bwAnd();
             // The player reports reserved keys as -1 in LastKeyCode, so these never set the result
             // or submit.
-            notReservedKeyScan.AddCompare(eCompareOp.NotEqualTo, "LastKeyCode", eValueType.Variable, "-1", eValueType.String);
+            notReservedKeyScan.AddCompare(eCompareOp.noteq, "LastKeyCode", eValueType.var, "-1", eValueType.str);
             cond.Statement = notReservedKeyScan;
 
             bwActIfThen ifThen = new bwActIfThen();
@@ -160,7 +160,7 @@ namespace ElbeLia.Shapes.Interactions
 
             // The result must be assigned before the submit action, so the evaluation reads the
             // key just pressed.
-            bwActAdjustVar adjustResult = new bwActAdjustVar(resultid, eVarOperator.Assign, eValueType.Variable, "LastKeyCodeString");
+            bwActAdjustVar adjustResult = new bwActAdjustVar(resultid, eVarOperator.assign, eValueType.var, "LastKeyCodeString");
             ifThen.AddThenAction(adjustResult);
             ifThen.AddThenAction(this.GetSubmitAction(null, string.Empty));
             lastKeyCode.AddAction(ifThen);

@@ -389,7 +389,7 @@ namespace ElbeLia.Shapes.Interactions
                         var mouse = new Bridgewater.Player.Events.Object.Mouse.bwEvtRelease();
                         ccobj.AddEvent(mouse);
                         mouse.AddAction(new Bridgewater.Player.Actions.Object.bwActAdjustVar(tabsinteraction.SelectedStepIndexVariable,
-                            Bridgewater.Player.Actions.Object.eVarOperator.AddValue, Bridgewater.Player.Objects.eValueType.Integer,
+                            Bridgewater.Player.Actions.Object.eVarOperator.add, Bridgewater.Player.Objects.eValueType.num,
                             (cnt - Index - 1).ToString(System.Globalization.CultureInfo.InvariantCulture)));
                     }
                     else if (tabsinteraction.PlaybackType == Enums.InteractionPlaybackType.Guided ||

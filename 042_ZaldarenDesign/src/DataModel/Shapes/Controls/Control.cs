@@ -272,13 +272,13 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
             switch (this.VerticalAlign)
             {
                 case VerticalAlign.Center:
-                    vAlign = eVAlign.Middle;
+                    vAlign = eVAlign.center;
                     break;
                 case VerticalAlign.Bottom:
-                    vAlign = eVAlign.Bottom;
+                    vAlign = eVAlign.bottom;
                     break;
                 default:
-                    vAlign = eVAlign.Top;
+                    vAlign = eVAlign.top;
                     break;
             }
             var linkId = "txt_" + this.UniqueKey;

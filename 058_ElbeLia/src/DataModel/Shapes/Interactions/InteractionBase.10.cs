@@ -72,10 +72,10 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                     // A survey has no right answer, so it counts as answered once AttemptCount is
                     // greater than 1.
                     actAnsweredMode.Condition.Statement = new bwCompare(
-                        eCompareOp.Greater,
+                        eCompareOp.gt,
                         PlayerUtils.BuildPath(InteractionID, "AttemptCount"),
-                        eValueType.Number, "1",
-                        eValueType.Text
+                        eValueType.num, "1",
+                        eValueType.str
                     );
 
                     actAnsweredMode.AddThenAction(new bwActExeActionGroup(AnsweredModeActGroup));
@@ -89,10 +89,10 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                         // the status test remains in the Or group.
                         var comparisonGroup = new bwOr();
 
-                        comparisonGroup.AddCompare(eCompareOp.Equal,
+                        comparisonGroup.AddCompare(eCompareOp.eq,
                             PlayerUtils.BuildPath(InteractionID, "Status"),
-                            eValueType.Number, "correct",
-                            eValueType.InlineString);
+                            eValueType.num, "correct",
+                            eValueType.str);
 
                         // For a question bank question drawn onto a slide, the check also requires
                         // the parent slide's Id to match the bank slide, and the completion tests
@@ -102,19 +102,19 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                             var inSceneStatement = new bwAnd();
 
                             inSceneStatement.Statements.Add(new bwCompare(
-                                eCompareOp.Equal,
+                                eCompareOp.eq,
                                 PlayerUtils.BuildPath(
                                     "_parent", "Id"),
-                                eValueType.Number,
-                                currentQuestionBankSlide.UniqueKey, eValueType.InlineString)); ;
+                                eValueType.num,
+                                currentQuestionBankSlide.UniqueKey, eValueType.str)); ;
 
                             foreach (var quiz in GetQuizzesForPublishFromQuestionBankSlide(currentQuestionBankSlide))
                             {
                                 comparisonGroup.AddCompare(
-                                   eCompareOp.Equal,
+                                   eCompareOp.eq,
                                    PlayerUtils.BuildPath("_player", quiz.UniqueKey, "QuizComplete"),
-                                   eValueType.Number, BridgeWaterValueHelper.GetBooleanString(true),
-                                   eValueType.Variable);
+                                   eValueType.num, BridgeWaterValueHelper.GetBooleanString(true),
+                                   eValueType.var);
                             }
 
                             inSceneStatement.Statements.Add(comparisonGroup);
@@ -128,10 +128,10 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                             foreach (var quiz in GetQuizzesForPublish())
                             {
                                 comparisonGroup.AddCompare(
-                                   eCompareOp.Equal,
+                                   eCompareOp.eq,
                                    PlayerUtils.BuildPath("_player", quiz.UniqueKey, "QuizComplete"),
-                                   eValueType.Number, BridgeWaterValueHelper.GetBooleanString(true),
-                                   eValueType.Variable);
+                                   eValueType.num, BridgeWaterValueHelper.GetBooleanString(true),
+                                   eValueType.var);
                             }
 
                             actAnsweredMode.Condition.Statement = comparisonGroup;
@@ -142,10 +142,10 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                         // Outside quiz publishing, the only answered condition is a correct
                         // status.
                         actAnsweredMode.Condition.Statement = new bwCompare(
-                            eCompareOp.Equal,
+                            eCompareOp.eq,
                             PlayerUtils.BuildPath(InteractionID, "Status"),
-                            eValueType.Number, "correct",
-                            eValueType.InlineString);
+                            eValueType.num, "correct",
+                            eValueType.str);
                     }
 
                     actAnsweredMode.AddThenAction(new bwActExeActionGroup(AnsweredModeActGroup));
@@ -155,20 +155,20 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                     // For example, with Attempts set to 2, the third incorrect attempt qualifies.
                     var actCheckAnswered = new bwActIfThen();
                     actCheckAnswered.Condition.Statement = new bwCompare(
-                        eCompareOp.Equal,
+                        eCompareOp.eq,
                         PlayerUtils.BuildPath(InteractionID, "Status"),
-                        eValueType.Number, "incorrect",
-                        eValueType.InlineString);
+                        eValueType.num, "incorrect",
+                        eValueType.str);
 
                     var actCheckAnchored = new bwActIfThen();
                     // The Attempts value is cast to int so that the comparison gets a numeric
                     // string.
                     var selectedAttempts = ((int)Attempts).ToString();
                     actCheckAnchored.Condition.Statement = new bwCompare(
-                        eCompareOp.Greater,
+                        eCompareOp.gt,
                         PlayerUtils.BuildPath(InteractionID, "AttemptCount"),
-                        eValueType.Number, selectedAttempts,
-                        eValueType.Text
+                        eValueType.num, selectedAttempts,
+                        eValueType.str
                     );
 
                     actCheckAnchored.AddThenAction(new bwActExeActionGroup(AnsweredModeActGroup));
@@ -274,7 +274,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                     layoutDefault.Height = size.Height;
 
                     // Make sure the text is center aligned
-                    droplist.Data.TextData.VAlign = eVAlign.Center;
+                    droplist.Data.TextData.VAlign = eVAlign.center;
 
                     // The font from GetFont is disposed here once measuring is done.
                     regularFont.Dispose();

@@ -190,12 +190,12 @@ namespace ElbeLia.DataModel.Shapes.Interactions
 
             // Always make sure we publish the review and retry vars regardless even if we dont actually get our
             // review data overlays published as this will effect feedback image overlays if not set
-            service.Content.AddVariable(ReviewModeVar, eVarType.Boolean, BridgeWaterValueHelper.GetBooleanString(false));
+            service.Content.AddVariable(ReviewModeVar, eVarType.boolean, BridgeWaterValueHelper.GetBooleanString(false));
 
             // if any of our questions have reset for incorrect answers do the same
             if (GetQuizzesForPublish().Any(q => q.ResetIncorrectQuestionsOnly))
             {
-                service.Content.AddVariable(RetryModeVar, eVarType.Boolean, BridgeWaterValueHelper.GetBooleanString(false));
+                service.Content.AddVariable(RetryModeVar, eVarType.boolean, BridgeWaterValueHelper.GetBooleanString(false));
             }
 
             return so;
@@ -255,9 +255,9 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 // Each quiz contributes one test of the player's current-quiz variable against
                 // that quiz's key. The tests are chained through their else branches, so the first
                 // matching quiz wins.
-                ifTrue.Condition.Statement = new bwCompare(eCompareOp.Equal,
+                ifTrue.Condition.Statement = new bwCompare(eCompareOp.eq,
                     PlayerUtils.BuildPath("_player", CurrentQuizVar),
-                    eValueType.Variable, quiz.UniqueKey, eValueType.String);
+                    eValueType.var, quiz.UniqueKey, eValueType.str);
 
                 // second step is the check the question it has been seen (retry slide mode - check next question, normal mode - results slide)
 
@@ -348,9 +348,9 @@ namespace ElbeLia.DataModel.Shapes.Interactions
 
                     // Create an if Thenelse for the whole event scope - this gets added to the event after we configure it below
                     bwActIfThen top =
-                        new bwActIfThen(new bwCompare(eCompareOp.Equal,
+                        new bwActIfThen(new bwCompare(eCompareOp.eq,
                             PlayerUtils.BuildPath(InteractionID, "Answered"),
-                            eValueType.Reference, "true", eValueType.Boolean));
+                            eValueType.Reference, "true", eValueType.boolean));
 
                     // then check what we have for feedback:
 
@@ -399,8 +399,8 @@ namespace ElbeLia.DataModel.Shapes.Interactions
             else
             {
                 // Then add an if that sends the user to the "correct" or "incorrect" slide (i'm only dealing with "when" events here)
-                bwActIfThen correctIncorrect = new bwActIfThen(new bwCompare(eCompareOp.Equal, PlayerUtils.BuildPath(InteractionID, "Status"),
-                        eValueType.Reference, "correct", eValueType.String));
+                bwActIfThen correctIncorrect = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(InteractionID, "Status"),
+                        eValueType.Reference, "correct", eValueType.str));
 
                 ifReview.AddThenAction(correctIncorrect);
 
@@ -463,8 +463,8 @@ namespace ElbeLia.DataModel.Shapes.Interactions
             foreach (IShape shape in ChoiceShapes)
             {
                 bwActIfThen eachChoice =
-                    new bwActIfThen(new bwCompare(eCompareOp.Equal,
-                        PlayerUtils.BuildPath(InteractionID, "UserAnswerId"), eValueType.Reference, shape.UniqueKey, eValueType.String));
+                    new bwActIfThen(new bwCompare(eCompareOp.eq,
+                        PlayerUtils.BuildPath(InteractionID, "UserAnswerId"), eValueType.Reference, shape.UniqueKey, eValueType.str));
 
                 ISubSlide ss = GetSubSlide(((IScoringDataProvider)shape).GetScoringDataInstance().FeedbackGuid);
                 bwAction choiceAction = null;

@@ -414,15 +414,15 @@ namespace ElbeLia.DataModel.Shapes.Interactions
             {
                 Condition =
                 {
-                    Statement = new bwCompare(eCompareOp.EQ,
+                    Statement = new bwCompare(eCompareOp.eq,
                         relativeShapeId + "._checked",
-                        eValueType.PROPERTY,
+                        eValueType.property,
                         "true",
-                        eValueType.BOOLEAN)
+                        eValueType.boolean)
                 }
             };
 
-            ourif.AddThenAction(new bwActAddResponse(interaction.Id, "choices." + choiceId, eValueType.STRING));
+            ourif.AddThenAction(new bwActAddResponse(interaction.Id, "choices." + choiceId, eValueType.str));
             interaction.ResponseDefinition.AddAction(ourif);
         }
 
@@ -649,8 +649,8 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 bwCompare compareA = new bwCompare()
                 {
                     ValueA = this.InteractionID + "."+ Variables.AttemptCountVarNameRef,
-                    TypeA = eValueType.VARIABLE,
-                    Operator = eCompareOp.GT,
+                    TypeA = eValueType.var,
+                    Operator = eCompareOp.gt,
                     ValueB = this.AttemptsCount.ToString(),
                     TypeB = eValueType.CONSTANT
                 };
@@ -718,9 +718,9 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                     Condition =
                     {
                         Statement = new bwCompare(
-                            eCompareOp.LEQ,
+                            eCompareOp.lte,
                             this.InteractionID + "."+ Variables.AttemptCountVarNameRef,
-                            eValueType.VARIABLE,
+                            eValueType.var,
                             this.AttemptsCount.ToString(),
                             eValueType.CONSTANT)
                     }
@@ -738,9 +738,9 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 if (status == eStatusType.INCORRECT)
                 {
                     ourif.Condition.Statement = new bwCompare(
-                        eCompareOp.GT,
+                        eCompareOp.gt,
                         this.InteractionID + "."+ Variables.AttemptCountVarNameRef,
-                        eValueType.VARIABLE,
+                        eValueType.var,
                         this.AttemptsCount.ToString(),
                         eValueType.CONSTANT);
                     AddTryAgainFeedback(answer, slide, subslide);
@@ -781,9 +781,9 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                         Condition =
                         {
                             Statement = new bwCompare(
-                                eCompareOp.LT,
+                                eCompareOp.lt,
                                 this.InteractionID + "."+Variables.AttemptCountVarNameRef,
-                                eValueType.VARIABLE,
+                                eValueType.var,
                                 this.AttemptsCount.ToString(),
                                 eValueType.CONSTANT)
                         }

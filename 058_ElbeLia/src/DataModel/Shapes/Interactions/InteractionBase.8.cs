@@ -274,8 +274,8 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 // When a trigger is given, choice paths are made relative to it, otherwise to this
                 // slide, so the condition resolves from wherever the submit action runs.
                 string path = itrigger != null ? itrigger.GetRelativeKey(shape, this.Slide) : this.Slide.GetRelativeKey(shape, this.Slide);
-                orCond.AddCompare(eCompareOp.EQUAL, path + "._checked",
-                    eValueType.PATH, "true", eValueType.BOOLEAN);
+                orCond.AddCompare(eCompareOp.eq, path + "._checked",
+                    eValueType.PATH, "true", eValueType.boolean);
             }
 
             bwCondition cond = new bwCondition(orCond);

@@ -91,10 +91,10 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                     // review marking.
                     if (!this.IsSurvey)
                     {
-                      showCorrectIncorrectReviewActionGroup.AddAction(new bwActSetReviewMode(eValueType.Literal, shapePath, eValueType.Boolean, "true"));
+                      showCorrectIncorrectReviewActionGroup.AddAction(new bwActSetReviewMode(eValueType.Literal, shapePath, eValueType.boolean, "true"));
                     }
                     
-                    reviewModeActionGroup.AddAction(new bwActSetEnabled(eValueType.Literal, shapePath, eValueType.Boolean, "false"));
+                    reviewModeActionGroup.AddAction(new bwActSetEnabled(eValueType.Literal, shapePath, eValueType.boolean, "false"));
                 }
                 else
                 {
@@ -112,7 +112,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 // otherwise.
                 if (!this.IsSurvey && story.QuizManager.QuizType == QuizType.Graded)
                 {
-                    bwActIfThen showReviewFeedback = new bwActIfThen(new bwCompare(eCompareOp.IsEqual, PlayerUtils.BuildPath(this.InteractionID, "Status"), eValueType.Path, "correct", eValueType.Literal));
+                    bwActIfThen showReviewFeedback = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(this.InteractionID, "Status"), eValueType.Path, "correct", eValueType.Literal));
                     showReviewFeedback.AddThenAction(new bwActShow(this.CorrectReviewId, eValueType.Literal));
                     showReviewFeedback.AddElseAction(new bwActShow(this.IncorrectReviewId, eValueType.Literal));
                     reviewModeActionGroup.AddAction(showReviewFeedback);
@@ -209,14 +209,14 @@ namespace ElbeLia.DataModel.Shapes.Interactions
 
                                     bwActPlayTimer playTimersAct = new bwActPlayTimer(path);
                                     bwActIfThen playIfTimerIsNotStopped = new bwActIfThen();
-                                    playIfTimerIsNotStopped.Condition.Statement = new bwCompare(eCompareOp.IsEqual, PlayerUtils.BuildPath("_player", q.TimerStoppedVariable), eValueType.Variable, "false", eValueType.Boolean);
+                                    playIfTimerIsNotStopped.Condition.Statement = new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", q.TimerStoppedVariable), eValueType.var, "false", eValueType.boolean);
                                     playIfTimerIsNotStopped.AddThenAction(playTimersAct);
 
                                     evt.AddAction(playIfTimerIsNotStopped);
 
                                     // Handle LockInAnswerWhenTimeExpires operations
                                     bwActIfThen playIfTimeIsExpired = new bwActIfThen();
-                                    playIfTimeIsExpired.Condition.Statement = new bwCompare(eCompareOp.IsEqual, PlayerUtils.BuildPath("_player", q.TimerExpiredVariable), eValueType.Variable, "true", eValueType.Boolean);
+                                    playIfTimeIsExpired.Condition.Statement = new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", q.TimerExpiredVariable), eValueType.var, "true", eValueType.boolean);
                                     // When the timer has expired, answered mode runs on entry, so
                                     // the learner can no longer change the answer.
                                     playIfTimeIsExpired.AddThenAction(new bwActExeActionGroup(this.AnsweredModeActGroup));
@@ -234,12 +234,12 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                                     // The whole review check is wrapped in a test that the parent
                                     // is this bank slide. That way only the bank currently
                                     // presenting the question runs it.
-                                    showRevIfNotGraded.Condition.Statement = new bwCompare(eCompareOp.IsEqual, PlayerUtils.BuildPath("_parent", "Id"), eValueType.Path, sld.UniqueKey, eValueType.Literal);
+                                    showRevIfNotGraded.Condition.Statement = new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_parent", "Id"), eValueType.Path, sld.UniqueKey, eValueType.Literal);
                                     
                                     bwActIfThen act = new bwActIfThen();
                                     // When the bank's review variable is true, review mode runs.
                                     // Otherwise the answered check runs for this bank.
-                                    act.Condition.Statement = new bwCompare(eCompareOp.IsEqual, PlayerUtils.BuildPath("_player", ((IReviewRetryModeVars)quiz).ReviewModeVar), eValueType.Variable, "true", eValueType.Boolean);
+                                    act.Condition.Statement = new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", ((IReviewRetryModeVars)quiz).ReviewModeVar), eValueType.var, "true", eValueType.boolean);
                                     act.AddThenAction(new bwActExeActionGroup(this.ReviewModeActGroup));
                                     act.AddElseAction(this.GetCheckAnsweredAction(service, slide, quiz));
                                     showRevIfNotGraded.AddThenAction(act);
@@ -252,7 +252,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                                         // Each quiz's review layout and correct/incorrect display
                                         // apply only while the bank's current-quiz variable holds
                                         // that quiz's key.
-                                        calculateCorrect.Condition.Statement = new bwCompare(eCompareOp.IsEqual, PlayerUtils.BuildPath("_player", quiz.CurrentQuizVar), eValueType.Variable, q.UniqueKey, eValueType.Literal);
+                                        calculateCorrect.Condition.Statement = new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", quiz.CurrentQuizVar), eValueType.var, q.UniqueKey, eValueType.Literal);
                                         calculateCorrect.AddThenAction(new bwActExeActionGroup(this.GetSetLayoutActionGroup(slide)));
 
                                         foreach (bwAction additionalReviewAction in GetAdditionalReviewModeActions())
@@ -288,14 +288,14 @@ namespace ElbeLia.DataModel.Shapes.Interactions
 
                         bwActPlayTimer playTimersAct = new bwActPlayTimer(path);
                         bwActIfThen playIfTimerIsNotStopped = new bwActIfThen();
-                        playIfTimerIsNotStopped.Condition.Statement = new bwCompare(eCompareOp.IsEqual, PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable), eValueType.Variable, "false", eValueType.Boolean);
+                        playIfTimerIsNotStopped.Condition.Statement = new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable), eValueType.var, "false", eValueType.boolean);
                         playIfTimerIsNotStopped.AddThenAction(playTimersAct);
 
                         evt.AddAction(playIfTimerIsNotStopped);
 
                         // Handle LockInAnswerWhenTimeExpires operations
                         bwActIfThen playIfTimeIsExpired = new bwActIfThen();
-                        playIfTimeIsExpired.Condition.Statement = new bwCompare(eCompareOp.IsEqual, PlayerUtils.BuildPath("_player", quiz.TimerExpiredVariable), eValueType.Variable, "true", eValueType.Boolean);
+                        playIfTimeIsExpired.Condition.Statement = new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", quiz.TimerExpiredVariable), eValueType.var, "true", eValueType.boolean);
                         playIfTimeIsExpired.AddThenAction(new bwActExeActionGroup(this.AnsweredModeActGroup));
 
                         evt.AddAction(playIfTimeIsExpired);
@@ -310,7 +310,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 if (this.HasReviewMode)
                 {
                     bwActIfThen act = new bwActIfThen();
-                    act.Condition.Statement = new bwCompare(eCompareOp.IsEqual, PlayerUtils.BuildPath("_player", this.ReviewModeVar), eValueType.Variable, "true", eValueType.Boolean);
+                    act.Condition.Statement = new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", this.ReviewModeVar), eValueType.var, "true", eValueType.boolean);
                     act.AddThenAction(new bwActExeActionGroup(this.ReviewModeActGroup));
                     // Null is passed as the quiz here, unlike the bank case, which passes the bank
                     // slide.
@@ -321,7 +321,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                     foreach (IQuiz quiz in quizzes)
                     {
                         bwActIfThen calculateCorrect = new bwActIfThen();
-                        calculateCorrect.Condition.Statement = new bwCompare(eCompareOp.IsEqual, PlayerUtils.BuildPath("_player", this.CurrentQuizVar), eValueType.Variable, quiz.UniqueKey, eValueType.Literal);
+                        calculateCorrect.Condition.Statement = new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", this.CurrentQuizVar), eValueType.var, quiz.UniqueKey, eValueType.Literal);
                         calculateCorrect.AddThenAction(new bwActExeActionGroup(this.GetSetLayoutActionGroup(slide)));
 
                         reviewModeActionGroup.AddAction(calculateCorrect);
@@ -419,7 +419,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 bwActionGroup closeActionGroup = slide.AddActionGroup("CloseFeedback");
                 // The test reads the quiz's QuizComplete path under _player, using the key of the
                 // quiz passed in.
-                var ifthen = new bwActIfThen(new bwCompare(eCompareOp.IsEqual, PlayerUtils.BuildPath("_player", quiz.UniqueKey, "QuizComplete"), eValueType.Path, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Boolean));
+                var ifthen = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", quiz.UniqueKey, "QuizComplete"), eValueType.Path, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean));
                 closeActionGroup.AddAction(ifthen);
 
                 foreach (ISubSlide feedback in subSlidesToClose)

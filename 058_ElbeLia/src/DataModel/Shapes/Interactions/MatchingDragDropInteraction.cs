@@ -199,7 +199,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                     // The choice counts as answered only while its drop area's DragConnectData
                     // differs from the empty string, so the whole interaction is valid only when
                     // every complete choice has something dropped on it.
-                    and.AddCompare(eCompareOp.Neq, path, eValueType.Reference, "", eValueType.Constant);
+                    and.AddCompare(eCompareOp.noteq, path, eValueType.Reference, "", eValueType.Constant);
                 }
             }
 

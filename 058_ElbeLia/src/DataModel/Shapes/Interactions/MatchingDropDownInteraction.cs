@@ -354,12 +354,12 @@ namespace ElbeLia.DataModel.Shapes.Interactions
 
                 //create an action which will show the correct or incorrect version of each menu
                 //if the menu is correct, show the correct state at the end of review
-                var showaction = new bwActShow(PlayerUtils.BuildPath(new[] { UniqueKey, SequenceDropDownInteraction<SequenceDropDownInteractionShapeModel>.GetReviewShapeID(cdropdown) }), eValueType.String);
+                var showaction = new bwActShow(PlayerUtils.BuildPath(new[] { UniqueKey, SequenceDropDownInteraction<SequenceDropDownInteractionShapeModel>.GetReviewShapeID(cdropdown) }), eValueType.str);
 
                 var choiceid = ChoiceIdFromShape(cdropdown);
                 var choiceguid = ((ICollectionItem)cdropdown).UniqueKey;
 
-                var ifthen = new bwActIfThen(new bwCondition(new bwCompare(eCompareOp.IsEqualTo, PlayerUtils.BuildPath("choices", choiceid), eValueType.String, PlayerUtils.BuildPath(UniqueKey, choiceguid, "SelectedItemData"), eValueType.Other)));
+                var ifthen = new bwActIfThen(new bwCondition(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("choices", choiceid), eValueType.str, PlayerUtils.BuildPath(UniqueKey, choiceguid, "SelectedItemData"), eValueType.Other)));
                 ifthen.AddThenAction(showaction);
 
                 reviewmodeshowcorrectincorrectactiongroup.AddAction(ifthen);
@@ -453,7 +453,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                                                             new bwActAddPairResponse(interactionobj.Id,
                                                                                      PlayerUtils.BuildPath("statements", statementid),
                                                                                      PlayerUtils.BuildPath(UniqueKey, ((ICollectionItem)cdropdown.DropDown).UniqueKey, "SelectedItemData"),
-                                                                                     eValueType.String, eValueType.Other));
+                                                                                     eValueType.str, eValueType.Other));
             }
         }
 

@@ -97,7 +97,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 {
                     string rstatemnetkey = PlayerUtils.BuildPath(itrigger.GetRelativeKey(this, choice), ((ICollectionItem)cdropdown.DropDown).UniqueKey, "SelectedItemData");
 
-                    and.AddCompare(eCompareOp.IsEqualTo, rstatemnetkey, eValueType.Other, "", eValueType.String);
+                    and.AddCompare(eCompareOp.eq, rstatemnetkey, eValueType.Other, "", eValueType.str);
                 }
             }
 

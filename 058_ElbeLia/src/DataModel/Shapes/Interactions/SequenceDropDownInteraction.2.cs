@@ -360,7 +360,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                     childShape.UniqueKey,
                     "SelectedItemData",
                 });
-                and.AddCompare(eCompareOp.NotEqual, relativekey, eValueType.Expression, "", eValueType.String);
+                and.AddCompare(eCompareOp.noteq, relativekey, eValueType.Expression, "", eValueType.str);
             }
             return new bwCondition(and); 
         }
@@ -389,7 +389,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                     bwActShow show = new bwActShow(PlayerUtils.BuildPath(new string[]
                     {
                         this.UniqueKey, GetReviewShapeID(choice)
-                    }), eValueType.String); 
+                    }), eValueType.str); 
                     var textbox = (ITextBoxBase)choice;
                     int halfWidth = (int)(choice.Width / 2f);
 
@@ -455,7 +455,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                         "statements." + choiceId, Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath(new string[]
                 {
                     UniqueKey, relativeShapeId, "SelectedItemData",
-                }), eValueType.String, eValueType.Expression);
+                }), eValueType.str, eValueType.Expression);
             interaction.ResponseDefinition.AddAction(resp);
         }
 

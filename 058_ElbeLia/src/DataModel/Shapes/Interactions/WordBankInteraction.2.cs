@@ -265,7 +265,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 // The question counts as answered once something has been dropped, meaning the
                 // drop spot's DragConnectData is no longer empty.
                 bwCompare compare = new bwCompare(
-                   eCompareOp.NotEqualTo,
+                   eCompareOp.noteq,
                    PlayerUtils.BuildPath(key, "DragConnectData"),
                    eValueType.CompareTarget,
                    "",

@@ -262,12 +262,12 @@ namespace ElbeLia.DataModel.Shapes.SubFrame
             if (((ITime)this).CanShow)
             {
                 timeLine.AddAction(0, PlayerUtils.GetShowAction(uid));
-                timeLine.AddAction(0, new bwActMediaPause(uid, eValueType.Variable));
+                timeLine.AddAction(0, new bwActMediaPause(uid, eValueType.var));
             }
             // Automatic play starts at the layer's start time instead of at 0.
             if (Play == PlayMovie.Automatically)
             {
-                timeLine.AddAction(TimeLayerContext.StartTime, new bwActMediaPlay(uid, eValueType.Variable));
+                timeLine.AddAction(TimeLayerContext.StartTime, new bwActMediaPlay(uid, eValueType.var));
             }
         }
 

@@ -509,7 +509,7 @@ namespace ElbeLia.Shapes.Controls.Dials
                 // One if/then block shows all extra parts while OnStage is true and hides them
                 // otherwise. Nothing is added when the group has no _setstates action.
                 bwActIfThen showHideShapeIfThen = new bwActIfThen(
-                    new bwCompare(eCompareOp.EqualTo, "OnStage", eValueType.Variable, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Literal));
+                    new bwCompare(eCompareOp.eq, "OnStage", eValueType.var, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Literal));
                 foreach (string shapeId in additionalShapeIds)
                 {
                     showHideShapeIfThen.AddThenAction(new bwActShow(shapeId, eValueType.Literal));

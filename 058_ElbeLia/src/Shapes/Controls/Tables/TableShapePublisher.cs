@@ -343,9 +343,9 @@ internal static class TableShapePublisher
   {
     return verticalAlign switch
     {
-      VerticalAlign.Middle => eVAlign.Middle,
-      VerticalAlign.Bottom => eVAlign.Bottom,
-      _ => eVAlign.Top
+      VerticalAlign.Middle => eVAlign.center,
+      VerticalAlign.Bottom => eVAlign.bottom,
+      _ => eVAlign.top
     };
   }
 
