@@ -139,7 +139,7 @@ internal static class ImagePublisher
             mobileSize = new Size((int)Math.Round(Math.Min(image.Width, parameters.VisibleWidth)), (int)Math.Round(Math.Min(image.Height, parameters.VisibleHeight)));
         }
 
-        var dataType = eImageDataType.Standard;
+        var dataType = eImageDataType.normal;
         var mobileOffset = Point.Empty;
 
         var iOSPath = playerService.Html5Folder;
@@ -163,7 +163,7 @@ internal static class ImagePublisher
         // SWF it is not used at all.
         var standardBasename = "Papyrus.jpeg";
         var uri = filename;
-        if (dataType == eImageDataType.Standard || dataType == eImageDataType.Animated)
+        if (dataType == eImageDataType.normal || dataType == eImageDataType.animatedgif)
         {
             standardBasename = Path.GetFileName(filename);
             filename = Path.Combine(playerService.ContentFolder, standardBasename);
@@ -295,7 +295,7 @@ internal static class ImagePublisher
 
         if (info.IsAnimated)
         {
-            dataType = eImageDataType.Animated;
+            dataType = eImageDataType.animatedgif;
         }
 
         // html5Path enters as the output folder and leaves as the full path of the file written or

@@ -260,7 +260,7 @@ namespace Zaldaren.Design
             var primaryType = (primaryStageObject as bwIAccType)?.AccType ?? default(eAccType);
             var childType = childAccType?.AccType ?? default(eAccType);
 
-            var updateType = primaryType is eAccType.Repeat or eAccType.Select or eAccType.Button
+            var updateType = primaryType is eAccType.Repeat or eAccType.Select or eAccType.button
                              &&
                              childType is eAccType.Children or eAccType.Decorative;
 

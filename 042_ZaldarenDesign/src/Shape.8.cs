@@ -702,7 +702,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
         if (stage is bwIAccType accType)
         {
             AssignAccessibility(accType);
-            if (accType.AccType == eAccType.RadioButton)
+            if (accType.AccType == eAccType.radio)
             {
                 stage.RadioGroup = GroupId;
             }

@@ -157,7 +157,7 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
         var act = new bwActShowSlideLayer
         {
             ObjectRef = new bwValueRef(eValueType.Object, objectRef ?? UniqueKey),
-            HideOthers = StopOtherSubSlides ?eSlideLayerHideOthersType.StopOthers: eSlideLayerHideOthersType.None,
+            HideOthers = StopOtherSubSlides ?eSlideLayerHideOthersType.StopOthers: eSlideLayerHideOthersType.never,
             Duration = transitionName == null? 0: (int)TransitionDuration.TotalMilliseconds,
             AnimationId = transitionName
         };

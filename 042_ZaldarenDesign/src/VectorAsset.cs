@@ -153,7 +153,7 @@ sealed class VectorAsset : Asset, IVectorAsset
             Width = NativeResolution.Width,
             Height = NativeResolution.Height,
             Type = bwAssetType.SVG,
-            JsType = eJsType.Svg,
+            JsType = eJsType.jssvg,
             DataId = dynamicSvgRootIdentifier,
         });
 

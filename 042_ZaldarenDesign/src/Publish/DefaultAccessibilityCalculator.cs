@@ -76,20 +76,20 @@ namespace Zaldaren.Design.Publish
             switch (stageObject.GetObjectType())
             {
                 case BridgewaterObjectType.Button:
-                    accessible.AccType = eAccType.Button;
+                    accessible.AccType = eAccType.button;
                     break;
                 case BridgewaterObjectType.CheckBox:
-                    accessible.AccType = eAccType.Checkbox;
+                    accessible.AccType = eAccType.checkbox;
                     break;
                 case BridgewaterObjectType.Radio:
-                    accessible.AccType = eAccType.Radio;
+                    accessible.AccType = eAccType.radio;
                     break;
                 case BridgewaterObjectType.Emf:
                 case BridgewaterObjectType.Swf:
                 case BridgewaterObjectType.Video:
                 case BridgewaterObjectType.VectorShape:
                 case BridgewaterObjectType.Image:
-                    accessible.AccType = eAccType.Graphic;
+                    accessible.AccType = eAccType.image;
                     break;
                 case BridgewaterObjectType.Annotation:
                 case BridgewaterObjectType.DragItem:

@@ -1339,7 +1339,7 @@ namespace Zaldaren.Design.Shapes
                     Html5Url = imagePublishedPath,
                     LocalUrl = localPublishedPath,
                     LowResUrl = halfImagePublishedPath,
-                    ImageType = eImageDataType.Panorama
+                    ImageType = eImageDataType.panorama
                 });
 
             var fullImageFileItem = PublishImage(fullImage!, maxImageDimension, imageFileName, imageOutputPath);

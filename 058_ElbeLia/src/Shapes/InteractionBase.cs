@@ -229,7 +229,7 @@ namespace ElbeLia.Shapes
             }
         }
 
-        protected virtual eAccType DefaultChoiceAccType => eAccType.ROLE_SYSTEM_PUSHBUTTON;
+        protected virtual eAccType DefaultChoiceAccType => eAccType.button;
 
         /// <summary>
         /// Can gets overridden where needed (in the case of checklists that should support mobile).

@@ -209,7 +209,7 @@ namespace Zaldaren.Design.DataModel.Shapes
 
         private bwVectorShape CreateStageObjectInstance(DrawingTheme drawingTheme)
         {
-            return new bwVectorShape(drawingTheme) { Id = CommonUtils.GetUniqueKey(Guid.NewGuid()), AccType = Bridgewater.Player.Accessibility.eAccType.Text };
+            return new bwVectorShape(drawingTheme) { Id = CommonUtils.GetUniqueKey(Guid.NewGuid()), AccType = Bridgewater.Player.Accessibility.eAccType.text };
         }
 
         private bwObjectData CreateObjectDataInstance(bwVectorShape stageobj, IPlayerService service)

@@ -744,7 +744,7 @@ namespace Zaldaren.Design.DataModel.Shapes
         internal ImageCompressionSettings CompressionSettings { get; private set; } = null;
 
         public virtual bool OptimizeAsset => true;
-        public override eAccType DefaultAccType => eAccType.Graphic;
+        public override eAccType DefaultAccType => eAccType.image;
 
         public Enums.PictureContrast Contrast
         {

@@ -1713,7 +1713,7 @@ namespace Zaldaren.Design.DataModel.Slides
                 {
                     bwEvtSlideStart.AddAction(
                         new bwActShowSlideLayer(0, 0, 0, subslide.UniqueKey, eValueType.Value,
-                            eSlideLayerHideOthersType.None));
+                            eSlideLayerHideOthersType.never));
                     bwEvtSlideStart.AddAction(new bwActSetActiveTimeline(subslide.UniqueKey, eValueType.Value));
                 }
             }

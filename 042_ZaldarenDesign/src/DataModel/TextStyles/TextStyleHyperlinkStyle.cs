@@ -179,7 +179,7 @@ namespace Zaldaren.Design.DataModel.TextStyles
             // no mapping here and throws.
             return GetDecorationOrDefault(hoverDecoration, normalUnderlined) switch
             {
-                TextStyleHyperlinkDecoration.None => eHyperlinkDecoration.None,
+                TextStyleHyperlinkDecoration.None => eHyperlinkDecoration.none,
                 TextStyleHyperlinkDecoration.Underline => eHyperlinkDecoration.Single,
                 TextStyleHyperlinkDecoration.Double => eHyperlinkDecoration.Double,
                 _ => throw new ArgumentException()

@@ -171,7 +171,7 @@ public sealed class TextStyleHyperlinkStyle : ITextStyleHyperlinkStyle, ITextSty
     {
         return GetDecorationOrDefault(hoverDecoration, normalUnderlined) switch
         {
-            TextStyleHyperlinkDecoration.None => eHyperlinkDecoration.None,
+            TextStyleHyperlinkDecoration.None => eHyperlinkDecoration.none,
             TextStyleHyperlinkDecoration.Underline => eHyperlinkDecoration.Single,
             TextStyleHyperlinkDecoration.Double => eHyperlinkDecoration.Double,
             _ => throw new ArgumentException()

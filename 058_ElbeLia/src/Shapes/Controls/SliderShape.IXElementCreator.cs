@@ -105,7 +105,7 @@ public partial class SliderShape // IXElementCreator
         base.CreateStageObjectDataInstance(service, stageObjWrapper, slide);
     }
 
-    public override bwIAccessibility.eAccType DefaultAccType => bwIAccessibility.eAccType.ROLE_SYSTEM_SLIDER;
+    public override bwIAccessibility.eAccType DefaultAccType => bwIAccessibility.eAccType.slider;
 
     public override void AssignAccessibility(bwIAccessibility accObj)
     {

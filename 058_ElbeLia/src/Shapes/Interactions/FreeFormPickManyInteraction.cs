@@ -70,7 +70,7 @@ namespace ElbeLia.Shapes.Interactions {
         public override InteractionType InteractionType => InteractionType.FreeFormPickMany;
 
         protected override eAccType DefaultChoiceAccType {
-            get { return eAccType.Checkbox; }
+            get { return eAccType.checkbox; }
         }
 
         /// <summary>

@@ -47,7 +47,7 @@ namespace ElbeLia.Shapes.Interactions
         /// Choices are exposed to accessibility tools as radio buttons, matching the pick-one
         /// behaviour.
         /// </summary>
-        protected override eAccType DefaultChoiceAccType => eAccType.Radio;
+        protected override eAccType DefaultChoiceAccType => eAccType.radio;
 
         public override void PublishAddChoicesCore(Zaldaren.Player.IPlayerService service, bwSlide slide, bwInteraction interactionobj, bwStageObject stageObj)
         {

@@ -74,7 +74,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
 
    public override InteractionType InteractionType => InteractionType.FreeFormTextEntry;
 
-   protected override eAccType DefaultChoiceAccType => eAccType.Text;
+   protected override eAccType DefaultChoiceAccType => eAccType.text;
 
    public override bool SupportsShuffle => false;
 

@@ -223,7 +223,7 @@ internal sealed class LikertRadio : IPlayerShape
         //Accessibility.
         if (radioObject is bwIAccessibility accessibleObject)
         {
-            accessibleObject.AssignAccType(eAccType.RadioButton);
+            accessibleObject.AssignAccType(eAccType.radio);
         }
 
         // After this the stored appearance is gone. A second call would copy from a disposed

@@ -98,7 +98,7 @@ public class MultipleChoiceInteraction
 
     public override TabOrderSortingMode TabOrderChildSortingMode => TabOrderSortingMode.Forward;
 
-    protected override eAccType DefaultChoiceAccType => eAccType.Radio;
+    protected override eAccType DefaultChoiceAccType => eAccType.radio;
 
     public override void UpdateChildZOrder() => UpdateChoiceZOrder();
     

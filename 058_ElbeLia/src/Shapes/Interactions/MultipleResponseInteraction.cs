@@ -51,7 +51,7 @@ public class MultipleResponseInteraction
 
     protected override XName XName => LocalName;
 
-    protected override eAccType DefaultChoiceAccType => eAccType.Checkbox;
+    protected override eAccType DefaultChoiceAccType => eAccType.checkbox;
 
     public override InteractionType InteractionType => InteractionType.MultiResponse;
 

@@ -229,7 +229,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
             }
         }
 
-        protected virtual eAccType DefaultChoiceAccType => eAccType.BUTTON;
+        protected virtual eAccType DefaultChoiceAccType => eAccType.button;
 
         public virtual void AssignAccessibility(IAccessibleShape shape, bwIAccessibility accObj)
         {

@@ -54,7 +54,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
 
         public override TabOrderSortingMode TabOrderChildSortingMode => TabOrderSortingMode.Manual;
 
-        protected override eAccType DefaultChoiceAccType => eAccType.Text;
+        protected override eAccType DefaultChoiceAccType => eAccType.text;
 
         /// <summary>
         /// Shuffle is switched on after the drop spot exists, so new word banks start shuffled by

@@ -248,7 +248,7 @@ namespace ElbeLia.Shapes.Controls.Dials
 
         public override Type RendererType => typeof(DialShapeRenderer);
 
-        public override eAccType DefaultAccType => eAccType.RADIOBTN;
+        public override eAccType DefaultAccType => eAccType.radio;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="DialShape"/> class.

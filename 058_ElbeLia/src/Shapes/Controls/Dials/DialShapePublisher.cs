@@ -75,7 +75,7 @@ namespace ElbeLia.Shapes.Controls.Dials
             // This reads the alt text and also clears it on the dial, so only the pointer group
             // carries it.
             dialPointer.AltText = this.GetPointerAltText(dialShapeStageObject);
-            dialPointer.AccType = Zaldaren.Bridgewater.Player.Accessibility.eAccType.Button;
+            dialPointer.AccType = Zaldaren.Bridgewater.Player.Accessibility.eAccType.button;
 
             // find the index of where we previously had the dial inside 
             // the state group

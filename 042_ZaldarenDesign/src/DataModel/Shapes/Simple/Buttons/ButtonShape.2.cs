@@ -1655,7 +1655,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Simple.Buttons
         /// <summary>
         /// Returns the default accessibility role type for this shape.
         /// </summary>
-        public override eAccType DefaultAccType => eAccType.ROLE_SYSTEM_PUSHBUTTON;
+        public override eAccType DefaultAccType => eAccType.button;
 
         /// <param name="accObj"></param>
         public override void AssignAccessibility(bwIAccessibility accObj)
