@@ -1221,8 +1221,8 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
             quizref.SubmitUnansweredType = eSubmitUnansweredType.Skip;
             quizref.MaxScoreType = eMaxScoreType.AnsweredItems;
         }
-        quizref.ReviewType = reviewIncorrectQuestionsOnly ? eReviewType.Incorrect : eReviewType.None;
-        quizref.ResetType = resetIncorrectQuestionsOnly ? eReviewType.Incorrect : eReviewType.None;
+        quizref.ReviewType = reviewIncorrectQuestionsOnly ? eReviewType.incorrectonly : eReviewType.None;
+        quizref.ResetType = resetIncorrectQuestionsOnly ? eReviewType.incorrectonly : eReviewType.None;
         quizref.RoundUpScorePercent = RoundUpScorePercent;
 
         // The timer's completion event runs this action group by its path, so

@@ -677,7 +677,7 @@ namespace ElbeLia.Shapes
             }
         }
 
-        public virtual eInteractionType PublishInteractionType => eInteractionType.Hotspot;
+        public virtual eInteractionType PublishInteractionType => eInteractionType.hotspot;
 
         public bool IsSurvey
         {

@@ -64,7 +64,7 @@ namespace ElbeLia.Shapes
         {
             var publishAnswer = new bwAnswer
             {
-                Status = IsSurvey ? eStatusType.Completed : eStatusType.Incorrect,
+                Status = IsSurvey ? eStatusType.Completed : eStatusType.incorrect,
                 Id = CommonUtils.GetUniqueKey(Guid.NewGuid()),
                 Points = IsSurvey ? 0 : IncorrectPoints,
                 Evaluate = new bwEvaluate(),
@@ -72,7 +72,7 @@ namespace ElbeLia.Shapes
 
             publishAnswer.Evaluate.AddStatement(new bwEvalStatementOther());
             interactionobj.AddAnswer(publishAnswer);
-            AdjustVars(publishAnswer, slide, IsSurvey ? 0 : IncorrectPoints, IsSurvey ? eStatusType.Completed : eStatusType.Incorrect);
+            AdjustVars(publishAnswer, slide, IsSurvey ? 0 : IncorrectPoints, IsSurvey ? eStatusType.Completed : eStatusType.incorrect);
             // With no subslide (feedback type None, or no incorrect or thank-you layer), the
             // answer resumes and branches directly. With a subslide, it shows the feedback layer
             // instead.
@@ -85,11 +85,11 @@ namespace ElbeLia.Shapes
                 {
                     publishAnswer.Actions = new bwActionList();
                 }
-                ResumeAndBranchOnEvalAnswer(publishAnswer.Actions, slide, publishAnswer, IsSurvey ? eStatusType.Completed : eStatusType.Incorrect);
+                ResumeAndBranchOnEvalAnswer(publishAnswer.Actions, slide, publishAnswer, IsSurvey ? eStatusType.Completed : eStatusType.incorrect);
             }
             else
             {
-                AddFeedBack(publishAnswer, subslide, slide, IsSurvey ? eStatusType.Completed : eStatusType.Incorrect);
+                AddFeedBack(publishAnswer, subslide, slide, IsSurvey ? eStatusType.Completed : eStatusType.incorrect);
             }
         }
 
@@ -239,7 +239,7 @@ namespace ElbeLia.Shapes
                     key = iscoredata.Shape.UniqueKey;
                 }
                 // Survey answers are always Completed, regardless of the Correct flag.
-                var publishAnswer = PublishAddAnswer(interactionobj, points, IsSurvey ? eStatusType.Completed : iscoredata.Correct ? eStatusType.Correct : eStatusType.Incorrect, key);
+                var publishAnswer = PublishAddAnswer(interactionobj, points, IsSurvey ? eStatusType.Completed : iscoredata.Correct ? eStatusType.correct : eStatusType.incorrect, key);
                 return publishAnswer;
             }
             return null;
@@ -460,7 +460,7 @@ namespace ElbeLia.Shapes
                     }
                 }
             }
-            AdjustVars(answer, slide, points, IsSurvey ? eStatusType.Completed : iscoringdata.Correct ? eStatusType.Correct : eStatusType.Incorrect);
+            AdjustVars(answer, slide, points, IsSurvey ? eStatusType.Completed : iscoringdata.Correct ? eStatusType.correct : eStatusType.incorrect);
         }
 
         public void AdjustVars(bwAnswer answer, bwSlide slide, int score, eStatusType status)
@@ -469,7 +469,7 @@ namespace ElbeLia.Shapes
 
         protected void ResumeAndBranchOnEvalAnswer(bwActionList actions, bwSlide slide, bwAnswer ccanswer, bool iscorrect)
         {
-            ResumeAndBranchOnEvalAnswer(actions, slide, ccanswer, iscorrect ? eStatusType.Correct : eStatusType.Incorrect);
+            ResumeAndBranchOnEvalAnswer(actions, slide, ccanswer, iscorrect ? eStatusType.correct : eStatusType.incorrect);
         }
 
         protected void ResumeAndBranchOnEvalAnswer(bwActionList actions, bwSlide slide, bwAnswer ccanswer, eStatusType status)
@@ -479,7 +479,7 @@ namespace ElbeLia.Shapes
             // statuses always advance. For example, with AttemptsCount 3, a wrong answer on the
             // second attempt advances, because 2 < 3.
             bwActTriggerNextSlide actnextslide = new bwActTriggerNextSlide();
-            if (status == eStatusType.Incorrect)
+            if (status == eStatusType.incorrect)
             {
                 bwCompare checkattmpts = new bwCompare()
                 {
@@ -533,7 +533,7 @@ namespace ElbeLia.Shapes
 
         public virtual void AddFeedBack(bwAnswer answer, ISubSlide subslide, bwSlide slide, bool iscorrect)
         {
-            AddFeedBack(answer, subslide, slide, iscorrect ? eStatusType.Correct : eStatusType.Incorrect);
+            AddFeedBack(answer, subslide, slide, iscorrect ? eStatusType.correct : eStatusType.incorrect);
         }
 
         /// <summary>
@@ -569,7 +569,7 @@ namespace ElbeLia.Shapes
                 {
                     //Do nothing, always add feedback
                 }
-                else if (status == eStatusType.Incorrect)
+                else if (status == eStatusType.incorrect)
                 {
                     IfThenEvalStepIncorrect.Condition.Statement = new bwCompare
                     {

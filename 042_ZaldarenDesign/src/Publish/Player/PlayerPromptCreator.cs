@@ -489,7 +489,7 @@ namespace Zaldaren.Design.Publish.Player
                                                      window.LinkId, 
                                                      window.Width, 
                                                      slide.Height,
-                                                     eAlign.Center, 
+                                                     eAlign.center, 
                                                      eVAlign.center, 
                                                      eAlignTo.ApplicationFrame);
                 }

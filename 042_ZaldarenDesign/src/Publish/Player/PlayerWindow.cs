@@ -37,7 +37,7 @@ public static class PlayerWindow
         var height = (int)(contentSize.Height * scale) + margins.Top + margins.Bottom;
 
         return new Zaldaren.Bridgewater.Player.Windows.bwWindow(windowId, windowLinkId,
-            width, height, Zaldaren.Bridgewater.Player.Windows.eAlign.Middle
+            width, height, Zaldaren.Bridgewater.Player.Windows.eAlign.center
             , Zaldaren.Bridgewater.Player.eVAlign.center
             , Zaldaren.Bridgewater.Player.Windows.eAlignTo.Frame);
     }

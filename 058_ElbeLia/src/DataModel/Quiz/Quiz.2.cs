@@ -1293,8 +1293,8 @@ namespace ElbeLia.DataModel.Quiz {
                 quiz.MaxScoreType = eMaxScoreType.CalculatedMaxScore;
             }
 
-            quiz.ReviewType = Model.ResetIncorrectQuestionsOnly ? eReviewType.MissedQuestionsOnly : eReviewType.All;
-            quiz.ResetType = Model.ResetIncorrectQuestionsOnly ? eReviewType.MissedQuestionsOnly : eReviewType.All;
+            quiz.ReviewType = Model.ResetIncorrectQuestionsOnly ? eReviewType.MissedQuestionsOnly : eReviewType.all;
+            quiz.ResetType = Model.ResetIncorrectQuestionsOnly ? eReviewType.MissedQuestionsOnly : eReviewType.all;
 
             // The timer's completion event runs this named action group through the path
             // "_player.<key>.EvaluateQuiz". It must be registered on the quiz under that same

@@ -69,7 +69,7 @@ namespace ElbeLia.Shapes.Interactions
             {
                 // Only answers whose status is Correct are rerouted. Other answers keep their
                 // actions as published.
-                foreach (bwAnswer item in interactionobj.Answers.Where(item => item.Status == eStatusType.Correct))
+                foreach (bwAnswer item in interactionobj.Answers.Where(item => item.Status == eStatusType.correct))
                 {
                     InjectMedia(slide, item);
                 }

@@ -503,7 +503,7 @@ namespace ElbeLia.Shapes.Interactions
         {
             get
             {
-                return eInteractionType.Hotspot;
+                return eInteractionType.hotspot;
             }
         }
 

@@ -108,7 +108,7 @@ namespace ElbeLia.Shapes.Interactions {
         #region Publish Stage
 
         public override eInteractionType PublishInteractionType {
-            get { return eInteractionType.MultipleResponse; }
+            get { return eInteractionType.multipleresponse; }
         }
 
         /// <summary>

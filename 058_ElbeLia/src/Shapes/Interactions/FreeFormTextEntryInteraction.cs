@@ -732,7 +732,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
       this.AddKeyPressSubmission(slideBase, slideBase.FindObject(this.textEntryGuid.GetUniqueKey()));
    }
 
-   public override eInteractionType PublishInteractionType => eInteractionType.FillIn;
+   public override eInteractionType PublishInteractionType => eInteractionType.fillin;
 
    public static void PublishAddChoice(
       IPlayerService service,
@@ -797,7 +797,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
                {
                   Id = Guid.NewGuid().GetUniqueKey(),
                   Points = this.CorrectPoints,
-                  Status = eStatusType.Correct
+                  Status = eStatusType.correct
                };
 
                interactionobj.AddAnswer(answer1);
@@ -816,7 +816,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
                // no correct answer is added at all.
                if (i == 0)
                {
-                  this.AdjustVars(answer1, slide, this.MaxPoints, eStatusType.Correct);
+                  this.AdjustVars(answer1, slide, this.MaxPoints, eStatusType.correct);
                   if (this.CorrectFeedbackSubslideForPublish == null)
                   {
                      answer1.Actions = answer1.Actions ?? new bwActionList();
@@ -833,7 +833,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
                answer1.Evaluate.AddStatement(new bwEvalStatementEquals($"choices.{choiceid}", false));
                if (i == 0)
                {
-                  this.AdjustVars(answer1, slide, this.MaxPoints, eStatusType.Correct);
+                  this.AdjustVars(answer1, slide, this.MaxPoints, eStatusType.correct);
                   if (this.CorrectFeedbackSubslideForPublish == null)
                   {
                      answer1.Actions = answer1.Actions ?? new bwActionList();

@@ -71,7 +71,7 @@ namespace ElbeLia.Shapes.Interactions
 
         public override eInteractionType PublishInteractionType
         {
-            get { return eInteractionType.Match; }
+            get { return eInteractionType.matching; }
         }
 
         public override bool IsTracked

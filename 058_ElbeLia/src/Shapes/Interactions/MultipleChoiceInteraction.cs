@@ -199,7 +199,7 @@ public class MultipleChoiceInteraction
 
     protected override string InteractionTypeId => "Multiple Choice";
     
-    public override eInteractionType PublishInteractionType => eInteractionType.multipleChoice;
+    public override eInteractionType PublishInteractionType => eInteractionType.multiplechoice;
     
     public override bool IsTracked => true;
 

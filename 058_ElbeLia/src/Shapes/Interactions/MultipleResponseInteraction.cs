@@ -66,7 +66,7 @@ public class MultipleResponseInteraction
 
     protected override string InteractionTypeId => "Multiple Response";
     
-    public override eInteractionType PublishInteractionType => eInteractionType.multipleResponse;
+    public override eInteractionType PublishInteractionType => eInteractionType.multipleresponse;
 
     public override void PublishAddChoicesCore(IPlayerService service, bwSlide slide, bwInteraction interactionobj, bwStageObject stageObj)
     {

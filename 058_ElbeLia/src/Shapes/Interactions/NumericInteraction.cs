@@ -175,7 +175,7 @@ public class NumericInteraction
             {
                 mainanswer = new bwAnswer
                 {
-                    Status = eStatusType.Correct,
+                    Status = eStatusType.correct,
                     Id = CommonUtils.GetUniqueKey(Guid.NewGuid()),
                     Points = CorrectPoints
                 };
@@ -206,7 +206,7 @@ public class NumericInteraction
                 ResumeAndBranchOnEvalAnswer(mainanswer.Actions ??= new bwActionList(), slide, mainanswer, true);
             }
 
-            AdjustVars(mainanswer, slide, MaxPoints, eStatusType.Correct);
+            AdjustVars(mainanswer, slide, MaxPoints, eStatusType.correct);
         }
     }
 

@@ -96,7 +96,7 @@ namespace ElbeLia.Shapes.Interactions
         /// Published as fill-in: the pressed key's string is the response, and it is matched
         /// against one choice.
         /// </summary>
-        public override Zaldaren.Bridgewater.Player.Quizzing.eInteractionType PublishInteractionType => eInteractionType.FillIn;
+        public override Zaldaren.Bridgewater.Player.Quizzing.eInteractionType PublishInteractionType => eInteractionType.fillin;
 
         protected override bool PublishInteraction => true;
 

@@ -270,7 +270,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
             int points = IsSurvey ? 0 : IncorrectPoints;
             bwAnswer wrongans = new bwAnswer()
             {
-                Status = IsSurvey ? eStatusType.NEUTRAL : eStatusType.INCORRECT,
+                Status = IsSurvey ? eStatusType.neutral : eStatusType.incorrect,
                 Id = CommonUtils.GetUniqueKey(System.Guid.NewGuid()),
                 Points = IsSurvey ? 0 : IncorrectPoints,
                 Evaluate = new bwEvaluate()
@@ -282,7 +282,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
 
             interactionobj.AddAnswer(wrongans);
 
-            AdjustVars(wrongans, slide, points, IsSurvey ? eStatusType.NEUTRAL : eStatusType.INCORRECT);
+            AdjustVars(wrongans, slide, points, IsSurvey ? eStatusType.neutral : eStatusType.incorrect);
             ISubSlide subslide = GetSingleWrongChoiceSubslide();
             // With no feedback subslide the answer branches on right away. Otherwise the feedback
             // layer handles the attempts.
@@ -292,11 +292,11 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 {
                     wrongans.Actions = new bwActionList();
                 }
-                ResumeAndBranchOnEvalAnswer(wrongans.Actions, slide, wrongans, this.IsSurvey ? eStatusType.NEUTRAL : eStatusType.INCORRECT);
+                ResumeAndBranchOnEvalAnswer(wrongans.Actions, slide, wrongans, this.IsSurvey ? eStatusType.neutral : eStatusType.incorrect);
             }
             else
             {
-                AddFeedBack(wrongans, subslide, slide, this.IsSurvey ? eStatusType.NEUTRAL : eStatusType.INCORRECT);
+                AddFeedBack(wrongans, subslide, slide, this.IsSurvey ? eStatusType.neutral : eStatusType.incorrect);
             }
         }
 
@@ -400,7 +400,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 {
                     dropareaid = iscoredata.Shape.UniqueKey;
                 }
-                return PublishAddAnswer(interactionobj, points, this.IsSurvey ? eStatusType.NEUTRAL : iscoredata.Correct ? eStatusType.CORRECT : eStatusType.INCORRECT, dropareaid);
+                return PublishAddAnswer(interactionobj, points, this.IsSurvey ? eStatusType.neutral : iscoredata.Correct ? eStatusType.correct : eStatusType.incorrect, dropareaid);
             }
 
             return null;
@@ -516,7 +516,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                     // attempt limit.
                     if (this.IsSurvey)
                     {
-                        ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, eStatusType.NEUTRAL);
+                        ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, eStatusType.neutral);
                     }
                     else
                     {
@@ -541,7 +541,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                             {
                                 answer.Actions = new bwActionList();
                             }
-                            ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, eStatusType.NEUTRAL);
+                            ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, eStatusType.neutral);
                         }
                     }
                     else if (scoredata.ShowFeedback && feedBackSubSlide != null)
@@ -564,7 +564,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                     {
                         if (this.ThankYouFeedbackSubslideForPublish != null)
                         {
-                            AddFeedBack(answer, ThankYouFeedbackSubslideForPublish,slide, eStatusType.NEUTRAL);
+                            AddFeedBack(answer, ThankYouFeedbackSubslideForPublish,slide, eStatusType.neutral);
                         }
                         else
                         {
@@ -572,7 +572,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                             {
                                 answer.Actions = new bwActionList();
                             }
-                            ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, eStatusType.NEUTRAL);
+                            ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, eStatusType.neutral);
                         }
                     }
                     else if ((scoredata.Correct && this.CorrectFeedbackSubslideForPublish != null) 
@@ -620,7 +620,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
             }
 
             // Outside surveys, a null iscoringdata throws here when Correct is read.
-            AdjustVars(answer, slide, points,this.IsSurvey ? eStatusType.NEUTRAL : iscoringdata.Correct ? eStatusType.CORRECT : eStatusType.INCORRECT);
+            AdjustVars(answer, slide, points,this.IsSurvey ? eStatusType.neutral : iscoringdata.Correct ? eStatusType.correct : eStatusType.incorrect);
         }
         
         public void AdjustVars(bwAnswer answer, bwSlide slide, int score,eStatusType status)
@@ -636,7 +636,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
         {
             // The bool is mapped to CORRECT or INCORRECT. Survey callers use the status overload
             // with NEUTRAL, so the attempt test is skipped for them.
-            ResumeAndBranchOnEvalAnswer(actions, slide, ccanswer, iscorrect?eStatusType.CORRECT:eStatusType.INCORRECT);
+            ResumeAndBranchOnEvalAnswer(actions, slide, ccanswer, iscorrect?eStatusType.correct:eStatusType.incorrect);
         }
         protected void ResumeAndBranchOnEvalAnswer(bwActionList actions, bwSlide slide, bwAnswer ccanswer, eStatusType status)
         {
@@ -644,7 +644,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
 
             //here attempts are tested, this should only be done on incorrect answers, not on hints and cats as these have their own
             //rules and requests to break out of an attempt - they should not be affected by attempt counts
-            if (status == eStatusType.INCORRECT)
+            if (status == eStatusType.incorrect)
             {
                 bwCompare compareA = new bwCompare()
                 {
@@ -702,7 +702,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
         }
         public virtual void AddFeedBack(bwAnswer answer, ISubSlide subslide, bwSlide slide, bool iscorrect)
         {
-            AddFeedBack(answer, subslide,slide, iscorrect? eStatusType.CORRECT : eStatusType.INCORRECT);
+            AddFeedBack(answer, subslide,slide, iscorrect? eStatusType.correct : eStatusType.incorrect);
         }
 
         public virtual void AddFeedBack(bwAnswer answer, ISubSlide subslide, bwSlide slide, eStatusType status)
@@ -735,7 +735,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 // layer then appears only after the last allowed attempt, and earlier wrong
                 // answers get the try-again layer instead. With AttemptsCount 2, counts 1 and 2
                 // show try-again and count 3 shows this subslide.
-                if (status == eStatusType.INCORRECT)
+                if (status == eStatusType.incorrect)
                 {
                     ourif.Condition.Statement = new bwCompare(
                         eCompareOp.gt,
@@ -749,9 +749,9 @@ namespace ElbeLia.DataModel.Shapes.Interactions
             }
             // Neutral (survey) answers never reach the attempt feedback. Correct and incorrect
             // answers do, and they pass on whether they were correct.
-            if (status != eStatusType.NEUTRAL)
+            if (status != eStatusType.neutral)
             {
-                AddMaxAttemptFeedback(answer, slide, status == eStatusType.CORRECT);
+                AddMaxAttemptFeedback(answer, slide, status == eStatusType.correct);
             }
 
         }
@@ -819,13 +819,13 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 {
                     answer.Actions = new bwActionList();
                 }
-                ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, eStatusType.NEUTRAL);
+                ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, eStatusType.neutral);
             }
             else
             {
                 // NEUTRAL keeps the thank-you layer on its LEQ attempt test and adds no try-again
                 // or max-attempt feedback.
-                AddFeedBack(answer, ThankYouFeedbackSubslideForPublish, slide, eStatusType.NEUTRAL);
+                AddFeedBack(answer, ThankYouFeedbackSubslideForPublish, slide, eStatusType.neutral);
             }
 
         }

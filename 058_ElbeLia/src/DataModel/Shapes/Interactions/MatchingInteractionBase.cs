@@ -66,7 +66,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
         public override bool SupportsShuffle => false;
 
         //Player specific stuff
-        public override eInteractionType PublishInteractionType => eInteractionType.Matching;
+        public override eInteractionType PublishInteractionType => eInteractionType.matching;
         public override bool IsTracked => true;
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                                               ScoreType == InteractionScoreType.AttemptBased
                                                   ? 0
                                                   : MaxPoints,
-                                              eStatusType.Neutral,
+                                              eStatusType.neutral,
                                               rchoices[_i].UniqueKey);
                 }
 
@@ -160,7 +160,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 // is shared.
                 if (_i == 0)
                 {
-                    AdjustVars(answer, slide, MaxPoints, eStatusType.Neutral);
+                    AdjustVars(answer, slide, MaxPoints, eStatusType.neutral);
 
                     if (CorrectFeedbackSubslideForPublish == null)
                     {

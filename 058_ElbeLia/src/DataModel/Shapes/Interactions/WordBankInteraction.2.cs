@@ -287,7 +287,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
            /// <summary>
            /// Published as a matching interaction: each drag item is matched to the drop spot.
            /// </summary>
-           public override eInteractionType PublishInteractionType => eInteractionType.Matching;
+           public override eInteractionType PublishInteractionType => eInteractionType.matching;
 
         public override bool IsTracked => true;
 
