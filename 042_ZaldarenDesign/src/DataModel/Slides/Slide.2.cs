@@ -1713,7 +1713,7 @@ namespace Zaldaren.Design.DataModel.Slides
                 {
                     bwEvtSlideStart.AddAction(
                         new bwActShowSlideLayer(0, 0, 0, subslide.UniqueKey, eValueType.Value,
-                            eSlideLayerHideOthersType.None));
+                            eSlideLayerHideOthersType.never));
                     bwEvtSlideStart.AddAction(new bwActSetActiveTimeline(subslide.UniqueKey, eValueType.Value));
                 }
             }
@@ -1827,9 +1827,9 @@ namespace Zaldaren.Design.DataModel.Slides
             }
 
             var ifThen = new bwActIfThen(
-                new bwCompare(eCompareOp.EqualTo,
+                new bwCompare(eCompareOp.eq,
                     Variables.HasPrevHistoryVariablePropertyPath,
-                    eValueType.Property, BridgeWaterValueHelper.GetBooleanString(false), eValueType.Literal));
+                    eValueType.property, BridgeWaterValueHelper.GetBooleanString(false), eValueType.Literal));
             ifThen.AddThenAction(new bwActEnableWindowControl("previous", false, true));
             slide
                 .FindEvent(typeof (bwEvtSlideStart), true)

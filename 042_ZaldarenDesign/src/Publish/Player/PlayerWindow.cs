@@ -37,8 +37,8 @@ public static class PlayerWindow
         var height = (int)(contentSize.Height * scale) + margins.Top + margins.Bottom;
 
         return new Zaldaren.Bridgewater.Player.Windows.bwWindow(windowId, windowLinkId,
-            width, height, Zaldaren.Bridgewater.Player.Windows.eAlign.Middle
-            , Zaldaren.Bridgewater.Player.eVAlign.Middle
+            width, height, Zaldaren.Bridgewater.Player.Windows.eAlign.center
+            , Zaldaren.Bridgewater.Player.eVAlign.center
             , Zaldaren.Bridgewater.Player.Windows.eAlignTo.Frame);
     }
 }

@@ -70,7 +70,7 @@ namespace ElbeLia.Shapes.Interactions {
         public override InteractionType InteractionType => InteractionType.FreeFormPickMany;
 
         protected override eAccType DefaultChoiceAccType {
-            get { return eAccType.Checkbox; }
+            get { return eAccType.checkbox; }
         }
 
         /// <summary>
@@ -108,14 +108,14 @@ namespace ElbeLia.Shapes.Interactions {
         #region Publish Stage
 
         public override eInteractionType PublishInteractionType {
-            get { return eInteractionType.MultipleResponse; }
+            get { return eInteractionType.multipleresponse; }
         }
 
         /// <summary>
         /// Toggles instead of setting, so a second click clears the check.
         /// </summary>
         protected override bwActAdjustVar GetCheckedToggleAction() {
-            return new bwActAdjustVar("_checked", eVarOperator.Toggle, eValueType.Boolean, string.Empty);
+            return new bwActAdjustVar("_checked", eVarOperator.toggle, eValueType.boolean, string.Empty);
         }
 
         public override void PublishAddChoicesCore(IPlayerService service, bwSlide slide, bwInteraction interactionobj, bwStageObject stageObj) {

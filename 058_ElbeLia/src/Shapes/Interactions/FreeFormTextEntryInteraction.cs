@@ -74,7 +74,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
 
    public override InteractionType InteractionType => InteractionType.FreeFormTextEntry;
 
-   protected override eAccType DefaultChoiceAccType => eAccType.Text;
+   protected override eAccType DefaultChoiceAccType => eAccType.text;
 
    public override bool SupportsShuffle => false;
 
@@ -392,11 +392,11 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
       {
          var path = itrigger.GetRelativeKey(txtEntry, this);
          statement.Statement = new bwCompare(
-            eCompareOp.NotEquals,
+            eCompareOp.noteq,
             PlayerUtils.BuildPath(path, "Text"),
             eValueType.Expression,
             "",
-            eValueType.String);
+            eValueType.str);
       }
 
       return statement;
@@ -419,11 +419,11 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
             {
                var ifThenLang = new bwActIfThen(
                   new bwCompare(
-                     eCompareOp.Equals,
+                     eCompareOp.eq,
                      Design.Triggers.Variables.LanguageVariablePropertyPath,
                      eValueType.Literal,
                      lang.Name.ToLower(),
-                     eValueType.String));
+                     eValueType.str));
                ifThenLang.AddThenAction(
                   new bwActShow(this.ReviewShapeIdForLanguage(lang)));
                actReviewShowCorrectIncorrect.AddAction(ifThenLang);
@@ -444,7 +444,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
 
       var path = this.GetPathForReviewMode(s);
       // In review mode the text box is disabled so the learner cannot change the submitted answer.
-      var actSetEnabled = new bwActSetEnabled(eValueType.String, path, eValueType.LiteralEnum, "false");
+      var actSetEnabled = new bwActSetEnabled(eValueType.str, path, eValueType.LiteralEnum, "false");
       actReviewMode.AddAction(actSetEnabled);
    }
 
@@ -732,7 +732,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
       this.AddKeyPressSubmission(slideBase, slideBase.FindObject(this.textEntryGuid.GetUniqueKey()));
    }
 
-   public override eInteractionType PublishInteractionType => eInteractionType.FillIn;
+   public override eInteractionType PublishInteractionType => eInteractionType.fillin;
 
    public static void PublishAddChoice(
       IPlayerService service,
@@ -797,7 +797,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
                {
                   Id = Guid.NewGuid().GetUniqueKey(),
                   Points = this.CorrectPoints,
-                  Status = eStatusType.Correct
+                  Status = eStatusType.correct
                };
 
                interactionobj.AddAnswer(answer1);
@@ -816,7 +816,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
                // no correct answer is added at all.
                if (i == 0)
                {
-                  this.AdjustVars(answer1, slide, this.MaxPoints, eStatusType.Correct);
+                  this.AdjustVars(answer1, slide, this.MaxPoints, eStatusType.correct);
                   if (this.CorrectFeedbackSubslideForPublish == null)
                   {
                      answer1.Actions = answer1.Actions ?? new bwActionList();
@@ -833,7 +833,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
                answer1.Evaluate.AddStatement(new bwEvalStatementEquals($"choices.{choiceid}", false));
                if (i == 0)
                {
-                  this.AdjustVars(answer1, slide, this.MaxPoints, eStatusType.Correct);
+                  this.AdjustVars(answer1, slide, this.MaxPoints, eStatusType.correct);
                   if (this.CorrectFeedbackSubslideForPublish == null)
                   {
                      answer1.Actions = answer1.Actions ?? new bwActionList();

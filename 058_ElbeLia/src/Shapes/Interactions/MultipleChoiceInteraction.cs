@@ -98,7 +98,7 @@ public class MultipleChoiceInteraction
 
     public override TabOrderSortingMode TabOrderChildSortingMode => TabOrderSortingMode.Forward;
 
-    protected override eAccType DefaultChoiceAccType => eAccType.Radio;
+    protected override eAccType DefaultChoiceAccType => eAccType.radio;
 
     public override void UpdateChildZOrder() => UpdateChoiceZOrder();
     
@@ -199,7 +199,7 @@ public class MultipleChoiceInteraction
 
     protected override string InteractionTypeId => "Multiple Choice";
     
-    public override eInteractionType PublishInteractionType => eInteractionType.multipleChoice;
+    public override eInteractionType PublishInteractionType => eInteractionType.multiplechoice;
     
     public override bool IsTracked => true;
 

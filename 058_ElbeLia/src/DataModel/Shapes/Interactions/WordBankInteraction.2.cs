@@ -54,7 +54,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
 
         public override TabOrderSortingMode TabOrderChildSortingMode => TabOrderSortingMode.Manual;
 
-        protected override eAccType DefaultChoiceAccType => eAccType.Text;
+        protected override eAccType DefaultChoiceAccType => eAccType.text;
 
         /// <summary>
         /// Shuffle is switched on after the drop spot exists, so new word banks start shuffled by
@@ -265,7 +265,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 // The question counts as answered once something has been dropped, meaning the
                 // drop spot's DragConnectData is no longer empty.
                 bwCompare compare = new bwCompare(
-                   eCompareOp.NotEqualTo,
+                   eCompareOp.noteq,
                    PlayerUtils.BuildPath(key, "DragConnectData"),
                    eValueType.CompareTarget,
                    "",
@@ -287,7 +287,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
            /// <summary>
            /// Published as a matching interaction: each drag item is matched to the drop spot.
            /// </summary>
-           public override eInteractionType PublishInteractionType => eInteractionType.Matching;
+           public override eInteractionType PublishInteractionType => eInteractionType.matching;
 
         public override bool IsTracked => true;
 
