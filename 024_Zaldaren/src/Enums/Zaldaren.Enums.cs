@@ -121,6 +121,8 @@ namespace Zaldaren.Enums {
         Hover = 0,
         Active = 1,
         Visited = 2,
+        /// <summary>The link's own look, which the hyperlink text style itself holds.</summary>
+        Normal = 3,
     }
     
     /// <summary>

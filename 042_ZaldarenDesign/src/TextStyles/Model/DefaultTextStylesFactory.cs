@@ -18,12 +18,12 @@ namespace Zaldaren.Design.TextStyles.Model
         {
             return new List<ITextStyle>
             {
-                CreateDefaultStyle(TextStyleLevel.Default, notesStyles),
-                CreateDefaultStyle(TextStyleLevel.Heading1, notesStyles),
-                CreateDefaultStyle(TextStyleLevel.Heading2, notesStyles),
-                CreateDefaultStyle(TextStyleLevel.Heading3, notesStyles),
-                CreateDefaultStyle(TextStyleLevel.Heading4, notesStyles),
-                CreateDefaultStyle(TextStyleLevel.Hyperlink, notesStyles),
+                CreateDefaultStyle(TextStyleLevel.P, notesStyles),
+                CreateDefaultStyle(TextStyleLevel.H1, notesStyles),
+                CreateDefaultStyle(TextStyleLevel.H2, notesStyles),
+                CreateDefaultStyle(TextStyleLevel.H3, notesStyles),
+                CreateDefaultStyle(TextStyleLevel.H4, notesStyles),
+                CreateDefaultStyle(TextStyleLevel.A, notesStyles),
             }.ToArray();
         }
 
@@ -31,7 +31,7 @@ namespace Zaldaren.Design.TextStyles.Model
         /// A null displayName takes the name derived from the level; levels without a case below
         /// throw ArgumentOutOfRangeException.
         /// </summary>
-        public static ITextStyle CreateDefaultStyle(TextStyleLevel level, bool notesStyle, string displayName = null, TextStyleType type = TextStyleType.Text)
+        public static ITextStyle CreateDefaultStyle(TextStyleLevel level, bool notesStyle, string displayName = null, TextStyleType type = TextStyleType.BuiltIn)
         {
             displayName = displayName ?? TextStyle.DisplayNameFromLevel(level);
             // Paragraph and hyperlink levels start from a bare TextStyle; other levels get the
@@ -40,7 +40,7 @@ namespace Zaldaren.Design.TextStyles.Model
 
             switch (level)
             {
-                case TextStyleLevel.Heading1:
+                case TextStyleLevel.H1:
                     // Heading sizes step down 24, 20, 16, 14 with spacing before and after
                     // shrinking in step, all using the theme's major font.
                     textStyle.BlockStyle.BaseSpanStyle.FontSize = 24;
@@ -48,32 +48,32 @@ namespace Zaldaren.Design.TextStyles.Model
                     textStyle.BlockStyle.SpacingAfter = 8;
                     textStyle.BlockStyle.BaseSpanStyle.FontFamily = "+major";
                     break;
-                case TextStyleLevel.Heading2:
+                case TextStyleLevel.H2:
                     textStyle.BlockStyle.BaseSpanStyle.FontSize = 20;
                     textStyle.BlockStyle.SpacingBefore = 12;
                     textStyle.BlockStyle.SpacingAfter = 6;
                     textStyle.BlockStyle.BaseSpanStyle.FontFamily = "+major";
                     break;
-                case TextStyleLevel.Heading3:
+                case TextStyleLevel.H3:
                     textStyle.BlockStyle.BaseSpanStyle.FontSize = 16;
                     textStyle.BlockStyle.SpacingBefore = 8;
                     textStyle.BlockStyle.SpacingAfter = 4;
                     textStyle.BlockStyle.BaseSpanStyle.FontFamily = "+major";
                     break;
-                case TextStyleLevel.Heading4:
+                case TextStyleLevel.H4:
                     textStyle.BlockStyle.BaseSpanStyle.FontSize = 14;
                     textStyle.BlockStyle.SpacingBefore = 4;
                     textStyle.BlockStyle.SpacingAfter = 4;
                     textStyle.BlockStyle.BaseSpanStyle.FontFamily = "+major";
                     break;
-                case TextStyleLevel.Hyperlink:
+                case TextStyleLevel.A:
                     textStyle.BlockStyle.BaseSpanStyle.FontIsUnderline = true;
                     // Hyperlinks get underline plus the theme's DrkTwo color, so they follow the
                     // theme rather than a fixed color.
-                    textStyle.BlockStyle.BaseSpanStyle.ForegroundColor = (TextColor)ThemeColor.FromTheme(ThemeColorType.DrkTwo, 100000);
+                    textStyle.BlockStyle.BaseSpanStyle.ForegroundColor = (TextColor)ThemeColor.FromTheme(ThemeColorType.Dark2, 100000);
                     break;
                 // Default keeps the base settings unchanged.
-                case TextStyleLevel.Default:
+                case TextStyleLevel.P:
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(level), level, null);
@@ -89,7 +89,7 @@ namespace Zaldaren.Design.TextStyles.Model
         {
             var textStyle = new TextStyle(displayName, level) { Type = type};
             textStyle.BlockStyle.BaseSpanStyle.BackgroundColor = new TextColor(Color.Empty);
-            textStyle.BlockStyle.BaseSpanStyle.DisplayCase = TextCase.Normal;
+            textStyle.BlockStyle.BaseSpanStyle.DisplayCase = TextCase.AsIs;
             textStyle.BlockStyle.BaseSpanStyle.Elevation = Elevation.Normal;
             textStyle.BlockStyle.BaseSpanStyle.FontFamily = "+major";
             textStyle.BlockStyle.BaseSpanStyle.FontIsBold = false;
@@ -102,7 +102,7 @@ namespace Zaldaren.Design.TextStyles.Model
             if (!notesStyle)
             {
                 textStyle.BlockStyle.BaseSpanStyle.ForegroundColor = new TextColor(ThemeColorType.Background);
-                textStyle.BlockStyle.BaseSpanStyle.LinkColor = new TextColor(ThemeColorType.DrkTwo);
+                textStyle.BlockStyle.BaseSpanStyle.LinkColor = new TextColor(ThemeColorType.Dark2);
             }
 
             return textStyle;

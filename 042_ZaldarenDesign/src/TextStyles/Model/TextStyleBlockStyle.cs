@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Xml.Linq;
 using Zaldaren.Enums;
 using Zaldaren.History;

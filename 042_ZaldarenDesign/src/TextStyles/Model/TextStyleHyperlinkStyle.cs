@@ -22,7 +22,7 @@ public sealed class TextStyleHyperlinkStyle : ITextStyleHyperlinkStyle, ITextSty
 {
     private ThemeColor foreColor = ThemeColor.Empty;
     private ThemeColor decorationColor = ThemeColor.Empty;
-    private TextStyleHyperlinkDecoration decoration = TextStyleHyperlinkDecoration.Inherit;
+    private TextStyleHyperlinkDecoration decoration = TextStyleHyperlinkDecoration.NotSet;
 
     /// <summary>
     /// Only the Normal look has a decoration of its own (underline, or double in the legacy
@@ -32,8 +32,8 @@ public sealed class TextStyleHyperlinkStyle : ITextStyleHyperlinkStyle, ITextSty
     {
         StyleType = styleType;
         decoration = styleType == TextStyleHyperlinkStyleType.Normal
-            ? ProjectProvider.Current?.UseModernHyperlinkStyle ?? true ? TextStyleHyperlinkDecoration.Underline : TextStyleHyperlinkDecoration.Double
-            : TextStyleHyperlinkDecoration.Inherit;
+            ? ProjectProvider.Current?.UseModernHyperlinkStyle ?? true ? TextStyleHyperlinkDecoration.Underline : TextStyleHyperlinkDecoration.Highlight
+            : TextStyleHyperlinkDecoration.NotSet;
     }
 
     /// <summary>A missing element gives an unmodified look that inherits everything.</summary>
@@ -145,7 +145,7 @@ public sealed class TextStyleHyperlinkStyle : ITextStyleHyperlinkStyle, ITextSty
             return color;
         }
 
-        return StyleType == TextStyleHyperlinkStyleType.Visited ? ThemeColor.FromTheme(ThemeColorType.AccentColor2) : !ProjectProvider.Current.UseModernHyperlinkStyle ? ThemeColor.FromTheme(ThemeColorType.AccentColor) : (ThemeColor)GetHotColor(normalForeColor, drawingTheme);
+        return StyleType == TextStyleHyperlinkStyleType.Visited ? ThemeColor.FromTheme(ThemeColorType.Accent2) : !ProjectProvider.Current.UseModernHyperlinkStyle ? ThemeColor.FromTheme(ThemeColorType.Accent1) : (ThemeColor)GetHotColor(normalForeColor, drawingTheme);
     }
 
     /// <summary>
@@ -154,7 +154,7 @@ public sealed class TextStyleHyperlinkStyle : ITextStyleHyperlinkStyle, ITextSty
     /// </summary>
     public TextStyleHyperlinkDecoration GetDecorationOrDefault(TextStyleHyperlinkDecoration hoverDecoration, bool normalUnderlined)
     {
-        if (Decoration != TextStyleHyperlinkDecoration.Inherit)
+        if (Decoration != TextStyleHyperlinkDecoration.NotSet)
         {
             return Decoration;
         }
@@ -173,7 +173,7 @@ public sealed class TextStyleHyperlinkStyle : ITextStyleHyperlinkStyle, ITextSty
         {
             TextStyleHyperlinkDecoration.None => eHyperlinkDecoration.None,
             TextStyleHyperlinkDecoration.Underline => eHyperlinkDecoration.Single,
-            TextStyleHyperlinkDecoration.Double => eHyperlinkDecoration.Double,
+            TextStyleHyperlinkDecoration.Highlight => eHyperlinkDecoration.Double,
             _ => throw new ArgumentException()
         };
     }
@@ -184,7 +184,7 @@ public sealed class TextStyleHyperlinkStyle : ITextStyleHyperlinkStyle, ITextSty
     /// </summary>
     public static System.Drawing.Color GetHyperlinkHoverColor(DrawingTheme drawingTheme)
     {
-        var color = ThemeColor.FromTheme(ThemeColorType.AccentColor);
+        var color = ThemeColor.FromTheme(ThemeColorType.Accent1);
         if (color.ToColor(drawingTheme).GetBrightness() > 0.6f)
         {
             color.AddGraduation(10);

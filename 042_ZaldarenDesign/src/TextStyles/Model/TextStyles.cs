@@ -102,6 +102,15 @@ public sealed partial class TextStyles : HistoryCollectionBase<ITextStyle>, ITex
    }
 
    /// <summary>
+   /// Puts the style back to its level's defaults in its place, keeping its name; a modified type
+   /// goes back to its unmodified one.
+   /// </summary>
+   public void ResetTextStyle(ITextStyle textStyle, bool notesStyle = false) {
+      var type = textStyle.IsModified ? textStyle.Type - 1 : textStyle.Type;
+      this[IndexOf(textStyle)] = DefaultTextStylesFactory.CreateDefaultStyle(textStyle.Level, notesStyle, textStyle.DisplayName, type);
+   }
+
+   /// <summary>
    /// Gets the name of the unique.
    /// </summary>
    /// <param name="styleName">Name of the template.</param>
@@ -155,7 +164,7 @@ public sealed partial class TextStyles : HistoryCollectionBase<ITextStyle>, ITex
       // different level or name, means the user added their own.
       var customStyles = this.Where(style => style.Type.IsCustom()).ToList();
 
-      return customStyles.Count() > 2 || customStyles.Any(style => style.Level != TextStyleLevel.Custom || (style.DisplayName != Properties.Resources.Custom1 && style.DisplayName != Properties.Resources.Custom2));
+      return customStyles.Count() > 2 || customStyles.Any(style => style.Level != TextStyleLevel.Blockquote || (style.DisplayName != Properties.Resources.Custom1 && style.DisplayName != Properties.Resources.Custom2));
    }
 
    /// <summary>

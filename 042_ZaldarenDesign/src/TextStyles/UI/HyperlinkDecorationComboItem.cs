@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Enums;
 using Zaldaren.Model.Text.TextStyles;
 

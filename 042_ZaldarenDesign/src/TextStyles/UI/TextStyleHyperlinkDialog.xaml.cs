@@ -1,4 +1,5 @@
 #nullable disable
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Zaldaren.Collections.Generic;

@@ -15,7 +15,7 @@ internal sealed class TextStyleHyperlinkStyleViewModel : NotifyPropertyChangedSo
             // A link state left on Inherit shows the decoration it resolves to, worked out from
             // Hover's decoration and whether Normal is underlined; the Normal state, which has a
             // text style, always shows its own value.
-            TextStyleHyperlinkDecoration decoration = (textStyle is not null || hyperlinkDecoration != TextStyleHyperlinkDecoration.Inherit) ? hyperlinkDecoration : HyperlinkState.GetDecorationOrDefault(HyperlinkViewModel.HoverHyperlink.hyperlinkDecoration, HyperlinkViewModel.NormalHyperlink.hyperlinkDecoration == TextStyleHyperlinkDecoration.Underline);
+            TextStyleHyperlinkDecoration decoration = (textStyle is not null || hyperlinkDecoration != TextStyleHyperlinkDecoration.NotSet) ? hyperlinkDecoration : HyperlinkState.GetDecorationOrDefault(HyperlinkViewModel.HoverHyperlink.hyperlinkDecoration, HyperlinkViewModel.NormalHyperlink.hyperlinkDecoration == TextStyleHyperlinkDecoration.Underline);
             return HyperlinkDecorations.FirstOrDefault(decorationItem => decorationItem.HyperlinkDecoration == decoration);
         }
         set

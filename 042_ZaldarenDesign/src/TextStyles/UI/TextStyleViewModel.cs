@@ -132,12 +132,12 @@ namespace Zaldaren.Design.TextStyles.UI
 
             LevelItems = new List<LevelComboItem>
             {
-                new LevelComboItem(TextStyleLevel.Default),
-                new LevelComboItem(TextStyleLevel.Heading1),
-                new LevelComboItem(TextStyleLevel.Heading2),
-                new LevelComboItem(TextStyleLevel.Heading3),
-                new LevelComboItem(TextStyleLevel.Heading4),
-                new LevelComboItem(TextStyleLevel.Custom),
+                new LevelComboItem(TextStyleLevel.P),
+                new LevelComboItem(TextStyleLevel.H1),
+                new LevelComboItem(TextStyleLevel.H2),
+                new LevelComboItem(TextStyleLevel.H3),
+                new LevelComboItem(TextStyleLevel.H4),
+                new LevelComboItem(TextStyleLevel.Blockquote),
             };
 
             // Null when the style's level is not in the list, such as Hyperlink; Commit then
