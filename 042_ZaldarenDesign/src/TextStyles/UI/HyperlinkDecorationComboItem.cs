@@ -20,7 +20,7 @@ internal sealed class HyperlinkDecorationComboItem
             return HyperlinkDecoration switch
             {
                 TextStyleHyperlinkDecoration.Highlight => Properties.Resources.Highlight,
-                TextStyleHyperlinkDecoration.None => Properties.Resources.None,
+                TextStyleHyperlinkDecoration.None => Zaldaren.Properties.Resources.None,
                 TextStyleHyperlinkDecoration.Underline => Properties.Resources.Underline,
                 _ => throw new ArgumentException()
             };

@@ -2,6 +2,7 @@ using Zaldaren.Enums;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.Design.TextStyles.UI;
 

@@ -155,7 +155,7 @@ namespace Zaldaren.Design.TextStyles.UI
                 }
                 // The style is added to the undo group before it is changed so the undo step can
                 // restore the old name and level.
-                using (var group = ProjectProvider.Current.UndoManager.BeginUndoGrouping(Resources.UpdateTextStyleCommandTransactionName))
+                using (var group = ProjectProvider.Current.UndoManager.BeginUndoGrouping(Properties.Resources.UpdateTextStyleCommandTransactionName))
                 {
                     group.Add(textStyle);
                     textStyle.DisplayName = StyleName;
@@ -180,7 +180,7 @@ namespace Zaldaren.Design.TextStyles.UI
 
             if (string.IsNullOrEmpty(StyleName))
             {
-                message = Resources.PleaseTypeNameForStyle;
+                message = Properties.Resources.PleaseTypeNameForStyle;
                 return false;
             }
             // Comparison ignores case, so "Title" and "title" clash; matching the style's own
@@ -188,14 +188,14 @@ namespace Zaldaren.Design.TextStyles.UI
             var existing = currentTextStyles.FirstOrDefault(style => style.DisplayName.Equals(StyleName, StringComparison.OrdinalIgnoreCase));
             if (existing != null && existing != textStyle)
             {
-                message = string.Format(Resources.AlreadyAStyleWithName, existing.DisplayName);
+                message = string.Format(Properties.Resources.AlreadyAStyleWithName, existing.DisplayName);
                 return false;
             }
 
             // A name equal to any existing style's level name, ignoring case, is refused.
             if (currentTextStyles.Any(style => StyleName.Equals(style.Level.ToString(), StringComparison.OrdinalIgnoreCase)))
             {
-                message = string.Format(Resources.ReservedStyleName, StyleName);
+                message = string.Format(Properties.Resources.ReservedStyleName, StyleName);
                 return false;
             }
             return true;
