@@ -57,12 +57,12 @@ internal abstract class TextStylesOperationBase : ITextStylesProgressOperation
     public void DoProgressWork(TextStylesProgressDialog progressDialog)
     {
         ThreadHelper.AssertOnUIThread();
-        UpdateProgress(progressDialog, ProgressOperation.Load, ProgressSpecified.Steps, null, 0);
+        UpdateProgress(progressDialog, ProgressOperation.Show, ProgressSpecified.UpperBound, null, 0);
         foreach (ITextBoxBase textBox in allTextBoxes)
         {
             // The counter is raised before the box is processed, so progress reports the box being
             // worked on.
-            UpdateProgress(progressDialog, ProgressOperation.Progress, ProgressSpecified.Value, null, ++processedTextBoxCount);
+            UpdateProgress(progressDialog, ProgressOperation.Progress, ProgressSpecified.Current, null, ++processedTextBoxCount);
             ProcessTextBox(textBox);
         }
     }
@@ -106,7 +106,7 @@ internal abstract class TextStylesOperationBase : ITextStylesProgressOperation
         ThreadHelper.AssertOnUIThread();
         // The step count is kept at least 1, so a run with no boxes still gives the dialog a valid
         // total.
-        ProgressEventArgs e = new ProgressEventArgs(this, operation, progressSpecified, message, ((progressSpecified & ProgressSpecified.Steps) != 0) ? Math.Max(textBoxCount, 1) : 0, value);
+        ProgressEventArgs e = new ProgressEventArgs(this, operation, progressSpecified, message, ((progressSpecified & ProgressSpecified.UpperBound) != 0) ? Math.Max(textBoxCount, 1) : 0, value);
         progressDialog.Progress(this, e);
     }
 
