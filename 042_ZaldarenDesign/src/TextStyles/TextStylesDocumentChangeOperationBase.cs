@@ -4,6 +4,7 @@ using Zaldaren.Model;
 using Zaldaren.Media;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Text;
+using Zaldaren.Translation;
 using Zaldaren.Undo;
 
 namespace Zaldaren.Design.TextStyles;
