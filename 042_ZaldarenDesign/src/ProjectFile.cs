@@ -75,11 +75,13 @@ namespace Zaldaren.Design
         public static void NotifyCurrentSlideChanged()
         {
             CurrentSlideChanged?.Invoke(Current, new SlideEventArgs(ProjectProvider.CurrentSlide));
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.SlideChanged(ProjectProvider.CurrentSlide));
         }
 
         public static void NotifyCurrentSceneChanged()
         {
             CurrentSceneChanged?.Invoke(Current, new SceneEventArgs(ProjectProvider.CurrentScene));
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.SceneChanged(ProjectProvider.CurrentScene));
         }
 
         public void NotifyPrimarySceneChanged(IScene scene)
@@ -160,6 +162,7 @@ namespace Zaldaren.Design
             IsNew = false;
             isDirty = false;
             Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.Loaded(this));
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.Loaded(Project));
         }
 
         public void MakeDirty(bool force)
@@ -193,7 +196,9 @@ namespace Zaldaren.Design
             {
                 Current = null;
             }
+            var closing = Project;
             Dispose();
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.Closed(closing));
             Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.Closed(this));
         }
 

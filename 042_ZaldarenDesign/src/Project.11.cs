@@ -1,0 +1,271 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Zaldaren.Design.Publish.Player;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Enums;
+using Zaldaren.Player;
+
+namespace Zaldaren.Design
+{
+    /// <summary>
+    /// The project's player content (its player data, frame flags and title), its output settings,
+    /// its upgrade steps, the readiness it announces and the notifications it sends through the
+    /// application dispatcher.
+    /// </summary>
+    public abstract partial class Project
+    {
+        private bool isReadyForBackgroundProcessing;
+
+        #region Player content
+
+        public IPlayerData PlayerData
+        {
+            get => playerdata;
+            set
+            {
+                playerdata = value;
+                if (playerdata != null)
+                {
+                    playerdata.Project = this;
+                }
+            }
+        }
+
+        public string PlayerLayoutName => PlayerData?.PlayerLayoutName;
+
+        public IPlayerFrameData PlayerFrameData => PlayerData;
+
+        public IPlayerContent PlayerContent => this;
+
+        public IPlayerOutline Outline => this;
+
+        public Zaldaren.Bridgewater.Player.bwContent GetContentObject(IPlayerService service) => GetContentObject(service, this);
+
+        /// <summary>
+        /// Whether a table-of-contents tab of the player stands left or right, in the side bar.
+        /// </summary>
+        public bool HasPlayerSideBarLinks()
+        {
+            var data = PlayerData;
+            return data != null && PlayerTocTabs.Any(tab => data.GetControlState(tab, null, false) && data.IsLeftOrRightAligned(TabAlignment(data, tab)));
+        }
+
+        /// <summary>
+        /// Whether the title bar holds links: a tab that is not in the side bar, or a custom link.
+        /// </summary>
+        public bool HasPlayerTitleLinks()
+        {
+            var data = PlayerData;
+            if (data == null)
+            {
+                return false;
+            }
+            return PlayerTocTabs.Any(tab => data.GetControlState(tab, null, false) && !data.IsLeftOrRightAligned(TabAlignment(data, tab)))
+                   || data.Links?.Items.Any(link => link.Checked) == true;
+        }
+
+        /// <summary>
+        /// Whether a control of the player's bottom bar (other than the bar's own switch) is on.
+        /// </summary>
+        public bool HasPlayerBottomButtons()
+        {
+            var group = PlayerData?.GetBottomBarGroup();
+            return group?.Options != null && group.Options.OfType<PlayerControlOption>()
+                .Any(option => option.Name != "bottombar_enabled" && string.Equals(option.Value, "true", StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// The bottom bar also carries the closed-captions button when a caption is there to show.
+        /// </summary>
+        public bool HasPlayerBottomOrCCButtons()
+        {
+            return HasPlayerBottomButtons() || (PlayerData?.ShowClosedCaptionsControl == true && ContainsCaptions());
+        }
+
+        public string GetPlayerTitle() => PlayerData?.GetTitle(true) ?? string.Empty;
+
+        public void SetPlayerTitle(string newTitle, bool userDefined = false)
+        {
+            if (PlayerData == null)
+            {
+                return;
+            }
+            PlayerData.SetTitle(newTitle);
+            if (userDefined)
+            {
+                PlayerData.IsUserDefinedTitle = true;
+            }
+            MakeDirty(false);
+        }
+
+        private static readonly string[] PlayerTocTabs = { "glossary", "outline", "resources", "transcript" };
+
+        private static string TabAlignment(IPlayerData data, string tab) => (data as Publish.Player.PlayerData)?.GetTabAlignment(tab);
+
+        #endregion
+
+        #region Output
+
+        /// <summary>
+        /// Slides are published at the project's size.
+        /// </summary>
+        public Size OutputSize => Size;
+
+        /// <summary>
+        /// The folder a publish writes into: the project file's name, made safe for the file system
+        /// (with the modern name, spaces are kept).
+        /// </summary>
+        public string OutputFolderName
+        {
+            get
+            {
+                var name = Path.GetFileNameWithoutExtension(ProjectFile?.FileName ?? string.Empty);
+                name = string.IsNullOrWhiteSpace(name) ? PublishContentName : name;
+                var invalid = Path.GetInvalidFileNameChars();
+                var safe = new string(name.Select(c => invalid.Contains(c) || (!UseModernOutputFolderName && c == ' ') ? '_' : c).ToArray()).Trim();
+                return safe.Length == 0 ? PublishContentName : safe;
+            }
+        }
+
+        /// <summary>
+        /// The output folder beside the project's file.
+        /// </summary>
+        public string FullOutputPath => Path.Combine(Directory ?? string.Empty, OutputFolderName);
+
+        #endregion
+
+        #region Upgrades
+
+        /// <summary>
+        /// An upgradable project takes the new autofit defaults once.
+        /// </summary>
+        public void UpgradeAutofit()
+        {
+            if (AutofitSettingsUpgraded || !AutofitUpgradable)
+            {
+                return;
+            }
+            UseNewAutofitDefaults = true;
+            AutofitSettingsUpgraded = true;
+            MakeDirty(false);
+        }
+
+        public void UpgradeFontScaling()
+        {
+            if (UseNewFontScaling)
+            {
+                return;
+            }
+            UseNewFontScaling = true;
+            MakeDirty(false);
+        }
+
+        public void TryUpgradeReviewItemLinking()
+        {
+            if (reviewItemLinkingUpgraded)
+            {
+                return;
+            }
+            reviewItemLinkingUpgraded = true;
+            MakeDirty(false);
+        }
+
+        #endregion
+
+        #region Readiness
+
+        /// <summary>
+        /// Set once the project has been opened (or created) and shown; background work waits for
+        /// it.
+        /// </summary>
+        public bool IsReadyForBackgroundProcessing => isReadyForBackgroundProcessing && !IsDisposing && !IsDisposed;
+
+        public Task DispatchReadyForInteraction(bool isNewStory)
+        {
+            Instances.EventSources.ProjectOps.ProjectReadyForInteraction(isNewStory);
+            isReadyForBackgroundProcessing = true;
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.ProjectReadyForBackgroundProcessing(this));
+            return Task.CompletedTask;
+        }
+
+        public void DispatchImportedAdditionalSlides()
+        {
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.ProjectImportedAdditionalSlides(this));
+        }
+
+        #endregion
+
+        #region Counts
+
+        /// <summary>
+        /// The sound shapes whose audio is spoken from text.
+        /// </summary>
+        public int TextToSpeechShapesCount => GetAllShapes().OfType<ITextToSpeechSoundShape>().Count(shape => shape.SoundSourceType == SoundSourceType.Medium);
+
+        #endregion
+
+        /// <summary>
+        /// The notifications about the project sent through the application dispatcher.
+        /// </summary>
+        public static class Messages
+        {
+            public abstract class ProjectMessage
+            {
+                protected ProjectMessage(IProject project) => Project = project;
+
+                public IProject Project { get; }
+            }
+
+            /// <summary>
+            /// Asks the issue lists to check the project again.
+            /// </summary>
+            public sealed class ReportIssues
+            {
+            }
+
+            public sealed class ProjectReadyForBackgroundProcessing : ProjectMessage
+            {
+                public ProjectReadyForBackgroundProcessing(IProject project) : base(project) { }
+            }
+
+            public sealed class ProjectImportedAdditionalSlides : ProjectMessage
+            {
+                public ProjectImportedAdditionalSlides(IProject project) : base(project) { }
+            }
+
+            public sealed class Loaded : ProjectMessage
+            {
+                public Loaded(IProject project) : base(project) { }
+            }
+
+            public sealed class Closed : ProjectMessage
+            {
+                public Closed(IProject project) : base(project) { }
+            }
+
+            /// <summary>
+            /// The scene being edited changed.
+            /// </summary>
+            public sealed class SceneChanged
+            {
+                public SceneChanged(IScene scene) => Scene = scene;
+
+                public IScene Scene { get; }
+            }
+
+            /// <summary>
+            /// The slide being edited changed.
+            /// </summary>
+            public sealed class SlideChanged
+            {
+                public SlideChanged(ISlide slide) => Slide = slide;
+
+                public ISlide Slide { get; }
+            }
+        }
+    }
+}
