@@ -102,6 +102,30 @@ namespace Zaldaren.Design
             MakeDirty(false);
         }
 
+        public IPlayerPublishSettings PlayerPublishSettings => new PlayerPublishSettings(PublishSetting, AudioSettings, PublishContentName);
+
+        /// <summary>
+        /// The slide size with the player's frame around it, as the frame is set now.
+        /// </summary>
+        public Size SizeWithFrame => GetSizeWithFrame(
+            PlayerData?.GetShowBottomBar() == true || HasPlayerBottomOrCCButtons(),
+            PlayerData?.GetShowSideBar() == true || HasPlayerSideBarLinks(),
+            HasPlayerTitleLinks());
+
+        /// <summary>
+        /// The slide size plus the margins that the player's frame adds for the given bars.
+        /// </summary>
+        public Size GetSizeWithFrame(bool hasplayerbottombuttons, bool hasplayersidebar, bool hasplayertitlebarlinks)
+        {
+            var frame = PlayerData?.FrameDefaultData;
+            if (frame == null)
+            {
+                return Size;
+            }
+            var margins = frame.Margins(hasplayersidebar, hasplayertitlebarlinks, false, PlayerData.GetShowTitle(), hasplayerbottombuttons);
+            return new Size(Size.Width + margins.Left + margins.Right, Size.Height + margins.Top + margins.Bottom);
+        }
+
         private static readonly string[] PlayerTocTabs = { "glossary", "outline", "resources", "transcript" };
 
         private static string TabAlignment(IPlayerData data, string tab) => (data as Publish.Player.PlayerData)?.GetTabAlignment(tab);
@@ -137,6 +161,34 @@ namespace Zaldaren.Design
         public string FullOutputPath => Path.Combine(Directory ?? string.Empty, OutputFolderName);
 
         #endregion
+
+        /// <summary>
+        /// The project's own scratch folder under the program's temporary folder, made on first
+        /// use.
+        /// </summary>
+        public string TempDirectory
+        {
+            get
+            {
+                var path = Path.Combine(Instances.FileEnvironmentSettings.TempDirectory, guid.ToString("N"));
+                System.IO.Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+
+        /// <summary>
+        /// Makes the project a new one (from a template or an import): it gets a fresh id and, when
+        /// asked, lets go of the review items it was linked to.
+        /// </summary>
+        public void SetAsNewInstance(bool unlinkReviewItems = false)
+        {
+            guid = Guid.NewGuid();
+            if (unlinkReviewItems)
+            {
+                linkedReviewItems.Clear();
+            }
+            MakeDirty(false);
+        }
 
         #region Upgrades
 
