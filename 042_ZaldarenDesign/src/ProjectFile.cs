@@ -6,6 +6,7 @@ using Zaldaren.Model;
 using Zaldaren.Package;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;
+using Zaldaren.Timeline.Model;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Document;
@@ -162,7 +163,7 @@ namespace Zaldaren.Design
             IsNew = false;
             isDirty = false;
             Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.Loaded(this));
-            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.Loaded(Project));
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.Loaded(Project as IProject));
         }
 
         public void MakeDirty(bool force)
@@ -196,7 +197,7 @@ namespace Zaldaren.Design
             {
                 Current = null;
             }
-            var closing = Project;
+            var closing = Project as IProject;
             Dispose();
             Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.Closed(closing));
             Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.Closed(this));
