@@ -206,6 +206,45 @@ namespace Zaldaren.Design
             MakeDirty(false);
         }
 
+        #region Rendering engine
+
+        /// <summary>
+        /// Text is laid out anew by another engine, so boxes sized to their text are fitted again.
+        /// </summary>
+        public void ChangeRenderingEngineType(RenderingEngineType value)
+        {
+            RenderingEngineType = value;
+            ResizeTextboxesForRenderingEngine();
+        }
+
+        /// <summary>
+        /// As ChangeRenderingEngineType, yielding between text boxes when the slicer says so.
+        /// </summary>
+        public async Task ChangeRenderingEngineTypeInSlicesAsync(RenderingEngineType value, Zaldaren.Threading.IWorkSlicer workSlicer)
+        {
+            RenderingEngineType = value;
+            foreach (var textBox in TextBoxesSizedToText().ToList())
+            {
+                textBox.ResizeToFitText();
+                await workSlicer.YieldIfDueAsync(System.Threading.CancellationToken.None).ConfigureAwait(true);
+            }
+        }
+
+        public void ResizeTextboxesForRenderingEngine()
+        {
+            foreach (var textBox in TextBoxesSizedToText().ToList())
+            {
+                textBox.ResizeToFitText();
+            }
+        }
+
+        private IEnumerable<TextBoxBase> TextBoxesSizedToText() =>
+            GetAllShapes().OfType<TextBoxBase>().Where(textBox => textBox.DrawAutofit == Autofit.Resize);
+
+        public bool ContainsThreeSixtyDegreeImage() => GetAllShapes().OfType<ThreeSixtyDegreeImage>().Any();
+
+        #endregion
+
         #region Upgrades
 
         /// <summary>
