@@ -206,6 +206,24 @@ namespace Zaldaren.Design
             MakeDirty(false);
         }
 
+        /// <summary>
+        /// A shape's hot link id is kept as the shape made it; a project kind that names its links
+        /// otherwise replaces it here.
+        /// </summary>
+        public virtual void GetShapeHotLinkId(IShape shape, ref string hotLinkID)
+        {
+        }
+
+        /// <summary>
+        /// The open issues that the project's issue providers find.
+        /// </summary>
+        public int GetLayoutIssueCount()
+        {
+            return GetIssueProviders(System.Threading.CancellationToken.None)
+                .SelectMany(provider => provider.GetIssues(System.Threading.CancellationToken.None))
+                .Count(issue => !issue.Suppress && !issue.IsResolved && !issue.Passed);
+        }
+
         #region Rendering engine
 
         /// <summary>
@@ -259,6 +277,16 @@ namespace Zaldaren.Design
             UseNewAutofitDefaults = true;
             AutofitSettingsUpgraded = true;
             MakeDirty(false);
+        }
+
+        /// <summary>
+        /// The project can take the new autofit defaults only when every text box of its slides
+        /// can.
+        /// </summary>
+        public void CheckAutofitUpgradable()
+        {
+            AutofitUpgradable = !GetAllScenes().SelectMany(scene => scene.Slides).OfType<ISlide>()
+                .SelectMany(slide => slide.CheckAutofitUpgradable()).Any();
         }
 
         public void UpgradeFontScaling()
