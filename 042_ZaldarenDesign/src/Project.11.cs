@@ -43,6 +43,19 @@ namespace Zaldaren.Design
 
         public IPlayerOutline Outline => this;
 
+        /// <summary>
+        /// The player's outline is the project's table of contents.
+        /// </summary>
+        public IList<IPlayerOutlineItem> GetItems(IPlayerService service, bool topLevel, List<Guid> constrainTo = null)
+        {
+            return (TableOfContents?.GetToc(null) as Publish.Player.Toc.Model.TocEntries)?.GetItems(service, topLevel, constrainTo) ?? new List<IPlayerOutlineItem>();
+        }
+
+        /// <summary>
+        /// The slides that the player's search looks through.
+        /// </summary>
+        public IList<IPlayerSearch> SearchData => GetAllScenes().SelectMany(scene => scene.Slides).OfType<IPlayerSearch>().ToList();
+
         public Zaldaren.Bridgewater.Player.bwContent GetContentObject(IPlayerService service) => GetContentObject(service, this);
 
         /// <summary>
