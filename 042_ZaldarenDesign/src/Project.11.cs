@@ -56,6 +56,15 @@ namespace Zaldaren.Design
         /// </summary>
         public IList<IPlayerSearch> SearchData => GetAllScenes().SelectMany(scene => scene.Slides).OfType<IPlayerSearch>().ToList();
 
+        /// <summary>
+        /// The player's timer option is on when the quiz has a time limit (the value is the
+        /// option's text, "true" or "false").
+        /// </summary>
+        public virtual string HasPlayerTimer(IPlayerService service, string timerFormat)
+        {
+            return HasTimeLimit ? "true" : "false";
+        }
+
         public Zaldaren.Bridgewater.Player.bwContent GetContentObject(IPlayerService service) => GetContentObject(service, this);
 
         /// <summary>
