@@ -6,6 +6,7 @@ using Zaldaren.Model;
 using Zaldaren.Package;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Interfaces.Model;
+using Zaldaren.Timeline.Model;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Document;
@@ -75,11 +76,13 @@ namespace Zaldaren.Design
         public static void NotifyCurrentSlideChanged()
         {
             CurrentSlideChanged?.Invoke(Current, new SlideEventArgs(ProjectProvider.CurrentSlide));
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.SlideChanged(ProjectProvider.CurrentSlide));
         }
 
         public static void NotifyCurrentSceneChanged()
         {
             CurrentSceneChanged?.Invoke(Current, new SceneEventArgs(ProjectProvider.CurrentScene));
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.SceneChanged(ProjectProvider.CurrentScene));
         }
 
         public void NotifyPrimarySceneChanged(IScene scene)
@@ -160,6 +163,7 @@ namespace Zaldaren.Design
             IsNew = false;
             isDirty = false;
             Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.Loaded(this));
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.Loaded(Project as IProject));
         }
 
         public void MakeDirty(bool force)
@@ -193,7 +197,9 @@ namespace Zaldaren.Design
             {
                 Current = null;
             }
+            var closing = Project as IProject;
             Dispose();
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.Closed(closing));
             Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.Closed(this));
         }
 
