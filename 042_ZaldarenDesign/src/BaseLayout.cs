@@ -31,7 +31,7 @@ using Zaldaren.Windows.Forms.Spelling;
 namespace Zaldaren.Design
 {
     [Serializable]
-    public abstract class BaseLayout : Slide, IBaseLayout
+    public abstract class BaseLayout : Slide, IBaseLayout, ICatalogViewItem
     {
         #region Serialization/Constructor
 
@@ -734,6 +734,12 @@ namespace Zaldaren.Design
         }
 
         #endregion Serialization
+
+        /// <summary>
+        /// The master's shapes stand behind the layout's unless the layout hides background
+        /// graphics; a master has none behind it (MasterSlide overrides).
+        /// </summary>
+        public virtual bool HasBackgroundShapes => !HideBackgroundGraphics && LayoutHasVisibleShapes;
 
         #region ICatalogViewItem Members
         private CatalogViewLayer layer;

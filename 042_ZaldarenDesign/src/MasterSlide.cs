@@ -42,7 +42,7 @@ using Zaldaren.Design.Properties;
 namespace Zaldaren.Design
 {
     [Serializable]
-    public sealed class MasterSlide : BaseLayout, IMasterSlide
+    public sealed class MasterSlide : BaseLayout, IMasterSlide, IMasterSlidePrivateData
     {
         public const string LocalName = "master";
 

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml.Linq;
+using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Collections;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Triggers;
@@ -168,7 +169,7 @@ public class Scene : HistoryCollectionItem, IScene
     /// <summary>
     /// A scene shows its start slide's thumbnail.
     /// </summary>
-    public Image Thumbnail => Primary?.Thumbnail;
+    public Image Thumbnail => Primary?.GetSlideImage(Math.Max(Primary.ThumbnailSize.Width, Primary.ThumbnailSize.Height));
 
     public IList List => (IList)slides;
 
@@ -389,4 +390,42 @@ public class Scene : HistoryCollectionItem, IScene
     public override string ToString() => name;
 
     #endregion
+    #region Player
+
+    public virtual bwScene GetSceneObject(IPlayerService service) =>
+        new bwScene(Id, GetStartSlide(service)?.Id ?? string.Empty, false) { FriendlyName = name };
+
+    public IList<IPlayerSlide> GetSlides(IPlayerService service) => slides.OfType<IPlayerSlide>().ToList();
+
+    public IList<IPlayerSlideDraw> GetSlideDraws(IPlayerService service) => slides.OfType<IPlayerSlideDraw>().ToList();
+
+    /// <summary>
+    /// The scene starts on its primary slide, or on its first when none is set.
+    /// </summary>
+    public IPlayerSlide GetStartSlide(IPlayerService service) => (Primary ?? slides.FirstOrDefault()) as IPlayerSlide;
+
+    /// <summary>
+    /// The outline items of the scene's slides that are shown in the table of contents; with
+    /// constrainTo only those slides are taken.
+    /// </summary>
+    public IList<IPlayerOutlineItem> GetItems(IPlayerService service, bool topLevel, List<Guid> constrainTo = null) =>
+        slides.Where(slide => !slide.HiddenInToc && (constrainTo == null || constrainTo.Contains(slide.Guid)))
+            .SelectMany(slide => slide.GetItems(service, false, constrainTo))
+            .ToList();
+
+    public virtual bool IsSlideBank(IPlayerService service) => false;
+
+    #endregion
+
+    public void AddBlocksToSpellCheck(Windows.Forms.Spelling.BlockCollection blocks)
+    {
+        foreach (ISlideBase slide in slides.OfType<ISlideBase>())
+        {
+            slide.AddBlocksToSpellCheck(blocks);
+        }
+    }
+
+    public List<ISlide> FindSlideDrawSlides() => slides.Where(slide => slide is IPlayerSlideDraw).ToList();
+
+    public List<ISlide> FindNonSlideDrawSlides() => slides.Where(slide => slide is not IPlayerSlideDraw).ToList();
 }

@@ -10,6 +10,7 @@ using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
+using Zaldaren.Model.Player;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Events;
 using Zaldaren.Timeline.Interfaces.Model;
@@ -24,7 +25,7 @@ namespace Zaldaren.Design;
 /// flags and the time manager that is selected for editing.
 /// </summary>
 [Serializable]
-public class Slide : SlideBase, ISlide
+public class Slide : SlideBase, ISlide, INavigationConfiguration
 {
     #region Member Variables
 
@@ -65,6 +66,16 @@ public class Slide : SlideBase, ISlide
     private bool locked;
 
     private bool selected;
+
+    private Guid nextGuid;
+
+    private ISlideNavigationData slideNavigationData;
+
+    /// <summary>
+    /// The bottom bar counts as present when any one of these controls is on. See
+    /// HasPlayerBottomButtons.
+    /// </summary>
+    private static readonly IEnumerable<string> BottomBarButtons = new[] { "next", "previous", "volume", "seekbar", "replay", "pauseplay", "submit", "finish", "submitall", "settings", "fullScreenToggle", "playbackSpeedControl" };
 
     #endregion
 
@@ -380,6 +391,239 @@ public class Slide : SlideBase, ISlide
 
     public IEnumerable<IShape> GetAllShapesAcrossStatesAndLayers() =>
         Shapes.Cast<IShape>().Concat(subSlides.Cast<ISlideBase>().SelectMany(layer => layer.Shapes.Cast<IShape>()));
+
+    #endregion
+    #region Navigation
+
+    public INavigationConfiguration NavigationConfiguration => this;
+
+    public Guid NextGuid => nextGuid;
+
+    public string PartId => "slide" + Guid.ToString("N");
+
+    public virtual bool IsQuestionBankSlide => false;
+
+    public virtual bool ShouldSerialize => true;
+
+    public virtual bool HasQuestionShapes => false;
+
+    public ISlideNavigationData SlideNavigationData => slideNavigationData;
+
+    public bool HasSlideNavigationData => slideNavigationData != null;
+
+    public bool HasDefaultFeatures => !HasSlideNavigationData || slideNavigationData.DefaultFeatures;
+
+    /// <summary>
+    /// The fixed navigation trigger counts by its guid. Any other trigger counts when it is
+    /// bound to the next button, except the placeholder fake trigger.
+    /// </summary>
+    public bool HasNextButtonTrigger =>
+        Triggers.Any(trigger => trigger.Guid == TriggerCollection.NavigationTriggerGuid ||
+                                (trigger.Guid != TriggerCollection.fakeTriggerGuid &&
+                                 trigger.Data.FrameActionGuid == TriggerCollection.nextbuttonTriggerGuid));
+
+    public bool HasPrevButtonTrigger => Triggers.Any(trigger => trigger.Data.FrameActionGuid == TriggerCollection.PrevButtonTriggerGuid);
+
+    public void ResetSlideNavigationData()
+    {
+        slideNavigationData = null;
+        MakeDirty(false);
+    }
+
+    /// <summary>
+    /// Drops the slide's own player settings; with includeNavigationControls the buttons and
+    /// gestures go back to their defaults too.
+    /// </summary>
+    public void ResetPlayerLayout(bool includeNavigationControls = true)
+    {
+        ResetSlideNavigationData();
+
+        if (includeNavigationControls)
+        {
+            hasNextButton = hasNextGesture = hasPreviousButton = hasPreviousGesture = true;
+            hasSubmitButton = false;
+        }
+    }
+
+    /// <summary>
+    /// Without per-slide navigation data the navigation buttons follow the slide's flags and
+    /// every other control keeps the player's default (on).
+    /// </summary>
+    public bool GetPlayerControlCheckedState(string controlname)
+    {
+        if (HasSlideNavigationData)
+        {
+            return slideNavigationData.GetControlState(controlname);
+        }
+
+        switch (controlname)
+        {
+            case "next":
+                return HasNextButton;
+            case "previous":
+                return HasPreviousButton;
+            case "submit":
+                return HasSubmitButton;
+            default:
+                return true;
+        }
+    }
+
+    public bool HasPlayerTranscript() => GetPlayerControlCheckedState("transcript");
+
+    public bool HasPlayerGlossary() => GetPlayerControlCheckedState("glossary");
+
+    public bool HasPlayerOutLine() => GetPlayerControlCheckedState("outline");
+
+    public bool HasPlayerResources() => GetPlayerControlCheckedState("resources");
+
+    public bool HasPlayerBottomButtons() => BottomBarButtons.Any(GetPlayerControlCheckedState);
+
+    public bool HasPlayerSideBar() => HasPlayerOutLine() || HasPlayerTranscript() || HasPlayerGlossary();
+
+    public bool HasPlayerTitleLinks() => HasPlayerResources() || HasPlayerGlossary();
+
+    public virtual bool HasTransparentPublishedBackground() => false;
+
+    public INavigationTriggers CreateNavigationTriggersInstance() =>
+        new NavigationTriggers(Triggers, CreateNavigationTriggerInstance, CreatePreviousTriggerInstance, CreateSubmitTriggerInstance);
+
+    public virtual Guid GetSubmitActionGuid() => Guid.Empty;
+
+    private ITriggerBase CreateSubmitTriggerInstance() =>
+        TriggerBaseCreator.Create("SubmitInteraction", TriggerType.System, data =>
+        {
+            data.OnStringEvent = "OnClick";
+            data.Action = Design.Triggers.Action.submitInteraction;
+            data.FrameActionGuid = TriggerCollection.submitbuttonTriggerGuid;
+            data.SubmitInteractionGuid = GetSubmitActionGuid();
+        });
+
+    /// <summary>
+    /// At most one submit trigger is added; any submitInteraction trigger counts as present.
+    /// </summary>
+    public void AddSubmitTrigger()
+    {
+        if (Triggers.Any(trigger => trigger.Data.Action == Design.Triggers.Action.submitInteraction))
+        {
+            return;
+        }
+
+        ITriggerBase newTrigger = CreateSubmitTriggerInstance();
+        Triggers.Add(newTrigger);
+        Project?.NotifyTriggerAdded(newTrigger);
+    }
+
+    /// <summary>
+    /// Iterates backwards so every trigger bound to the submit button is removed.
+    /// </summary>
+    public void RemoveSubmitTrigger()
+    {
+        for (int i = Triggers.Count - 1; i >= 0; i--)
+        {
+            ITriggerBase trigger = Triggers[i];
+            if (trigger.Data.FrameActionGuid == TriggerCollection.submitbuttonTriggerGuid)
+            {
+                Triggers.Remove(trigger);
+                Project?.NotifyTriggerRemoved(trigger);
+            }
+        }
+    }
+
+    #endregion
+
+    #region Player and publish
+
+    IList<Player.IPlayerOutlineItem> Player.IPlayerOutline.GetItems(Player.IPlayerService service, bool topLevel, List<Guid> constrainTo) =>
+        this is Player.IPlayerOutlineItem item && (constrainTo == null || constrainTo.Contains(Guid))
+            ? new[] { item }
+            : new Player.IPlayerOutlineItem[0];
+
+    public virtual List<Player.IPlayerSlideLayer> GetSlideLayersCore(Player.IPlayerService service) =>
+        subSlides.OfType<Player.IPlayerSlideLayer>().ToList();
+
+    /// <summary>
+    /// The layout's triggers are published first, then the slide's own; with excludeShapeTriggers
+    /// the slide's triggers that reference a shape are left out.
+    /// </summary>
+    public virtual void PublishTriggers(Player.IPlayerService service, Bridgewater.Player.Objects.bwSlide slide, bool excludeShapeTriggers)
+    {
+        if (slide.Events == null)
+            slide.Events = new List<Bridgewater.Player.Events.bwEvent>();
+
+        (Layout as ISlide)?.PublishTriggers(service, slide, excludeShapeTriggers);
+
+        List<ITriggerBase> triggers = new List<ITriggerBase>(Triggers.ToArray());
+        if (excludeShapeTriggers)
+            triggers.RemoveAll(t => t.ReferencesShape);
+
+        TriggerPublish.PublishTriggers(service, slide.Events, slide, triggers, slide);
+    }
+
+    public virtual void WriteXDocument(IXWriter writer)
+    {
+        if (!ShouldSerialize)
+            return;
+
+        using (var w = writer.AddNewPart<Document.Parts.SlidePart>(PartId))
+            w.Add(CreateXElement(w));
+    }
+
+    public virtual IList<string> GetAdditionalEmbedChars() => null;
+
+    /// <summary>
+    /// A slide shows the layout's shapes behind its own unless it hides background graphics.
+    /// </summary>
+    public virtual bool LayoutHasVisibleShapes => Layout != null && (Layout.HasVisibleShapes || Layout.HasBackgroundShapes);
+
+    #endregion
+
+    #region Autofit, import and scenes
+
+    /// <summary>
+    /// Yields the text boxes that cannot be upgraded, not the ones that can.
+    /// </summary>
+    public IEnumerable<ITextBoxBase> CheckAutofitUpgradable() =>
+        GetAllShapesAcrossStatesAndLayers().OfType<ITextBoxBase>().Where(textBox => !textBox.IsAutofitUpgradable);
+
+    public void MakeUpgradable()
+    {
+        foreach (ITextBoxBase textBox in GetAllShapesAcrossStatesAndLayers().OfType<ITextBoxBase>())
+        {
+            textBox.MakeUpgradable();
+        }
+    }
+
+    public void OnImportComplete(object sender)
+    {
+        foreach (IShape shape in Shapes)
+        {
+            (shape as Windows.Forms.IImportComplete)?.OnImportComplete(sender);
+        }
+    }
+
+    public void NotifySceneRemoved(EventArgs e) => OnSceneRemoved(e);
+
+    protected virtual void OnSceneRemoved(EventArgs e)
+    {
+    }
+
+    #endregion
+
+    #region IFindReplaceTextProvider
+
+    FindReplace.IFindReplaceTextOperation FindReplace.IFindReplaceTextProvider.Begin() => new FindReplace.SlideFindReplaceTextOperation(this);
+
+    /// <summary>
+    /// Replaces in the slide's note; an empty note replaces nothing.
+    /// </summary>
+    int FindReplace.IFindReplaceTextProvider.ReplaceAll(string pattern, string replacement, System.Windows.Forms.RichTextBoxFinds options)
+    {
+        if (string.IsNullOrEmpty(Note))
+            return 0;
+
+        return FindReplaceTextHelper.Replace(Note, TextEditor.GetPlainText(Note), pattern, replacement, options, document => Note = document.State);
+    }
 
     #endregion
 }
