@@ -31,7 +31,7 @@ using Zaldaren.Windows.Forms.Spelling;
 namespace Zaldaren.Design
 {
     [Serializable]
-    public abstract class BaseLayout : Slide, IBaseLayout, ICatalogViewItem
+    public abstract class BaseLayout : Slide, IBaseLayout, ICatalogViewItem, ISubSlideProperties
     {
         #region Serialization/Constructor
 

@@ -40,7 +40,7 @@ using System.Xml.Linq;
 namespace Zaldaren.Design
 {
     [Serializable]
-    public sealed class Layout : BaseLayout
+    public sealed class Layout : BaseLayout, ILayout
         , ISerializable
         , IIssueProviders
     {

@@ -355,7 +355,7 @@ namespace Zaldaren.Design
             //set the object
             if (fonts == null || fonts.Equals(value) == false)
             {
-                AddHistory(Resources.Fonts);
+                AddHistory(Properties.Resources.Fonts);
                 fonts = value;
                 PerformThemeFontsChanged();
             }
@@ -566,7 +566,7 @@ namespace Zaldaren.Design
             if (masterSlides == null)
                 return null;
 
-            using (var transaction = UndoManager.BeginUndoGrouping(Resources.InsertNewSlideMaster))
+            using (var transaction = UndoManager.BeginUndoGrouping(Properties.Resources.InsertNewSlideMaster))
             {
                 // `masterSlides` is recorded in the undo group before registration is turned off.
                 // Undoing the insert then restores the collection, while the edits made to the
@@ -576,7 +576,7 @@ namespace Zaldaren.Design
                 using (UndoManager.DisableUndoRegistration())//no point adding design to the history on source
                 {
                     var numMasters = 0;
-                    var baseName = Resources.CustomDesign;
+                    var baseName = Properties.Resources.CustomDesign;
                     var newMasterName = baseName;
 
                     // Finds the first free name: the base name, then "1_" + base, "2_" + base, and
@@ -718,13 +718,13 @@ namespace Zaldaren.Design
                 switch (useCount)
                 {
                     case 0:
-                        return string.Format(Resources.MasterSlideXUsedByNoSlides, Name);
+                        return string.Format(Properties.Resources.MasterSlideXUsedByNoSlides, Name);
 
                     case 1:
-                        return string.Format(Resources.MasterSlideXUsedByOneSlide, Name);
+                        return string.Format(Properties.Resources.MasterSlideXUsedByOneSlide, Name);
 
                     default:
-                        return string.Format(Resources.MasterSlideXUsedXSlides, Name, useCount);
+                        return string.Format(Properties.Resources.MasterSlideXUsedXSlides, Name, useCount);
                 }
             }
 
@@ -1628,7 +1628,7 @@ namespace Zaldaren.Design
 
             set
             {
-                this.AddHistory(Resources.HideLayerAtEnd);
+                this.AddHistory(Properties.Resources.HideLayerAtEnd);
                 hideAtTimeEnd = value;
             }
         }
@@ -1644,7 +1644,7 @@ namespace Zaldaren.Design
 
             set
             {
-                this.AddHistory(Resources.ShowThisLayerModal);
+                this.AddHistory(Properties.Resources.ShowThisLayerModal);
                 modal = value;
             }
         }
@@ -1660,7 +1660,7 @@ namespace Zaldaren.Design
 
             set
             {
-                this.AddHistory(Resources.PauseMainTimelineOnStart);
+                this.AddHistory(Properties.Resources.PauseMainTimelineOnStart);
                 pauseMainTimeline = value;
             }
         }
@@ -1674,7 +1674,7 @@ namespace Zaldaren.Design
 
             set
             {
-                this.AddHistory(Resources.SeekMode);
+                this.AddHistory(Properties.Resources.SeekMode);
                 seekMode = value;
             }
         }
@@ -1689,7 +1689,7 @@ namespace Zaldaren.Design
 
             set
             {
-                this.AddHistory(Resources.HideOtherLayersOnStart);
+                this.AddHistory(Properties.Resources.HideOtherLayersOnStart);
                 stopOtherSubSlides = value;
             }
         }

@@ -16,4 +16,9 @@ public static class EnumerableExtensions
         foreach (var item in source)
             action(item);
     }
+
+    /// <summary>
+    /// The sequence itself, or an empty one when it is null, so a foreach needs no null check.
+    /// </summary>
+    public static IEnumerable<T> EmptyIfNull<T>(this IEnumerable<T> source) => source ?? Array.Empty<T>();
 }
