@@ -602,7 +602,7 @@ namespace Zaldaren.Design
                     // The copy goes right after this master when this master is in the collection,
                     // and at the end if that insert fails. When `insertAtEnd` is false, or this
                     // master is not in the collection, it goes first.
-                    if (insertAtEnd && wreadOnly.IndexOf(this) >= 0)
+                    if (insertAtEnd && wreadOnly.Contains(this))
                     {
                         if (!masterSlides.TryInsertAfter(this, master))
                             masterSlides.Add(master);
