@@ -14,6 +14,14 @@ namespace Zaldaren
         ClipboardOperation = 4,
         DuplicatingLayerOperation = 8,
         ShapeStatesOperation = 16,
+        /// <summary>
+        /// The default of a slide's clone: the copy made for a cut, whose source leaves the project.
+        /// </summary>
+        OptimizedForCut = 32,
+        /// <summary>
+        /// The copy gets its own duplicates of its children (a slide layer's shapes and their references).
+        /// </summary>
+        CreateDuplicateChildren = 64,
         PreserveCollectionKeyReferences = 256, // 0x00000100
         PreserveCollectionValueReferences = 512, // 0x00000200
         /// <summary>

@@ -587,7 +587,7 @@ public abstract partial class SlideBase
     {
       if (visualChange)
       {
-        base.MakeDirty();
+        InternalMakeDirty();
       }
     }
 
@@ -1861,7 +1861,7 @@ public abstract partial class SlideBase
 
     IEnumerable<ITranslationTextUnit> ITranslationItemsProvider.GetTranslationTextItemsForTarget(TranslationTarget target, ILanguage language)
     {
-      return Shapes.OfType<ITranslationItemsProvider>().GetNestedTranslationUnits(target, language);
+      return TranslationItemsForTarget(target, language);
     }
 
 
