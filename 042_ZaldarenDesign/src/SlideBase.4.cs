@@ -27,6 +27,27 @@ public abstract partial class SlideBase
 
     private Guid layoutguid;
 
+    private PaintState paintstate;
+
+    #endregion
+
+    #region Event Keys
+
+    private static readonly object EventTriggerChanged = new object();
+    private static readonly object EventSizeChanged = new object();
+    private static readonly object EventNameChanged = new object();
+    private static readonly object EventShapeMoved = new object();
+    private static readonly object EventShapeAdding = new object();
+    private static readonly object EventShapeAdded = new object();
+    private static readonly object EventShapeRemoving = new object();
+    private static readonly object EventShapeRemoved = new object();
+    private static readonly object EventShapeHighlighted = new object();
+    private static readonly object EventShapeZOrderChanging = new object();
+    private static readonly object EventShapeZOrderChanged = new object();
+    private static readonly object EventThumbnailChanged = new object();
+    private static readonly object EventTransitionChanged = new object();
+    private static readonly object EventHideBackgroundShapesChanged = new object();
+
     #endregion
 
     #region Constructors
@@ -156,9 +177,70 @@ public abstract partial class SlideBase
     protected virtual DrawingTheme GetThumbnailDrawingTheme() => DrawingTheme;
 
     /// <summary>
-    /// The player backdrop is painted behind a transparent background, except while scrubbing.
+    /// The player backdrop is painted behind a transparent background unless publishing; while
+    /// scrubbing it is always painted.
     /// </summary>
-    protected virtual bool ShouldPaintPlayerBackground(IImageContext context, bool scrubbing) => !scrubbing;
+    protected virtual bool ShouldPaintPlayerBackground(IImageContext context, bool scrubbing)
+    {
+        return (context.PaintState & PaintState.Publish) == 0 || scrubbing;
+    }
+
+    #endregion
+
+    #region Shapes and Transition
+
+    /// <summary>
+    /// Advances when the background is made dirty.
+    /// </summary>
+    public int BackgroundVersion { get; private set; }
+
+    /// <summary>
+    /// The shapes told when the slide is pasted.
+    /// </summary>
+    protected virtual IEnumerable<INotifySlidePasted> ShapesToNotifyOnPasted => Shapes.OfType<INotifySlidePasted>();
+
+    /// <summary>
+    /// The shapes of a shape's states; none for a shape without states.
+    /// </summary>
+    private static IEnumerable<IShape> GetStateShapes(IShape shape)
+    {
+        if (shape is not Shape { HasStates: true })
+        {
+            return Enumerable.Empty<IShape>();
+        }
+        return shape.States.SelectMany(shapeState => ((ISlideBase)shapeState).Shapes);
+    }
+
+    private void NotifyInvalidated()
+    {
+        OnInvalidated();
+    }
+
+    protected virtual void OnInvalidated()
+    {
+        Invalidated?.Invoke(this, System.EventArgs.Empty);
+    }
+
+    /// <summary>
+    /// True while shapes are being deleted (between the delete's begin and end).
+    /// </summary>
+    public bool ShapeDeleting => shapeDeleting > 0;
+
+    protected virtual ITransition DefaultTransition => Layout?.Transition ?? TransitionCreator.Empty;
+
+    /// <summary>
+    /// The layout's duration when the layout has a transition, else the transition's own default.
+    /// </summary>
+    protected virtual TimeSpan DefaultTransitionDuration
+    {
+        get
+        {
+            IBaseLayout layout = Layout;
+            if (layout != null && layout.Transition != null && layout.Transition.SlideTransition != SlideTransition.None)
+                return layout.TransitionDuration;
+            return Transition.DefaultDuration;
+        }
+    }
 
     #endregion
 
