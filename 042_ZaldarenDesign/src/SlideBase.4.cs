@@ -221,10 +221,42 @@ public abstract partial class SlideBase
         Invalidated?.Invoke(this, System.EventArgs.Empty);
     }
 
+    internal void NotifyTransitionChanged()
+    {
+        OnTransitionChanged(System.EventArgs.Empty);
+    }
+
+    protected virtual void OnTransitionChanged(System.EventArgs e)
+    {
+        FireEvent(EventTransitionChanged, e);
+    }
+
+    /// <summary>
+    /// A changed background clears the thumbnail and is told to the shapes and the project.
+    /// </summary>
+    private void NotifyAppearanceChanged()
+    {
+        ClearThumbnail();
+        if (Project != null)
+        {
+            if (shapes != null)
+            {
+                foreach (var shape in shapes.AsReadOnly())
+                {
+                    shape.OnSlideBackgroundChanged(System.EventArgs.Empty);
+                }
+            }
+            Project.NotifySlideBackgroundChanged(this);
+        }
+        MakeDirty(true);
+    }
+
     /// <summary>
     /// True while shapes are being deleted (between the delete's begin and end).
     /// </summary>
     public bool ShapeDeleting => shapeDeleting > 0;
+
+    public bool HasTransition => Transition.SlideTransition != SlideTransition.None;
 
     protected virtual ITransition DefaultTransition => Layout?.Transition ?? TransitionCreator.Empty;
 
