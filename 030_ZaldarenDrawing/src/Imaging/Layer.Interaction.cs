@@ -60,6 +60,11 @@ namespace Zaldaren.Drawing.Imaging
 
         public bool IsMouseDown { get; private set; }
 
+        /// <summary>
+        /// The edge or handle the layer is being dragged by (None when no drag is on).
+        /// </summary>
+        public DragEdge DragEdge { get; set; }
+
         public virtual bool CanSelect => true;
 
         public virtual bool CanMove => true;
@@ -113,7 +118,11 @@ namespace Zaldaren.Drawing.Imaging
             OnSelectionChanged(e);
         }
 
-        protected virtual void OnSelectionChanged(LayerSelectionEventArgs e) => StageContext?.SelectionChanged(e);
+        protected virtual void OnSelectionChanged(LayerSelectionEventArgs e)
+        {
+            Layers?.InvokeSelectionChange(e);
+            StageContext?.SelectionChanged(e);
+        }
 
         public void Invalidate() => StageContext?.Invalidate();
 

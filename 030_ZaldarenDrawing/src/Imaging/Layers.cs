@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Drawing.Imaging;
 
@@ -15,13 +17,17 @@ public class Layers : List<Layer>
 
     public Layers(IImageContext owner)
     {
-        Owner = owner;
+        StageContext = owner;
     }
 
     /// <summary>
     /// The image the layers are on; Add stages each layer on it.
     /// </summary>
-    public IImageContext Owner { get; }
+    public virtual IImageContext StageContext { get; set; }
+
+    public IImageContext Owner => StageContext;
+
+    private int selectionDepth;
 
     /// <summary>
     /// The layer that took the last mouse press; it gets the moves and the release.
@@ -61,5 +67,104 @@ public class Layers : List<Layer>
         var layer = FindLayer(LayerMouseEvent.Move, e);
         layer?.MouseMove(e);
         return layer;
+    }
+
+    /// <summary>
+    /// Removes every layer, after OnClear.
+    /// </summary>
+    public new void Clear()
+    {
+        OnClear();
+        base.Clear();
+    }
+
+    protected virtual void OnClear()
+    {
+    }
+
+    /// <summary>
+    /// Copies the selected layers while they are dragged by offset; true when the collection did it.
+    /// </summary>
+    public virtual bool DragCopy(PointF offset)
+    {
+        return false;
+    }
+
+    /// <summary>
+    /// Starts a batch of selection changes; the image is repainted once at EndSelection.
+    /// </summary>
+    public void BeginSelection(ulong reason)
+    {
+        selectionDepth++;
+    }
+
+    public void EndSelection()
+    {
+        if (selectionDepth > 0 && --selectionDepth == 0)
+            StageContext?.Invalidate();
+    }
+
+    public bool InSelection => selectionDepth > 0;
+
+    public virtual void ClearSelection(ulong reason)
+    {
+        ClearSelection(null, reason);
+    }
+
+    /// <summary>
+    /// Deselects every selected layer that excludePredicate (when given) doesn't keep.
+    /// </summary>
+    public virtual void ClearSelection(Predicate<Layer> excludePredicate, ulong reason)
+    {
+        BeginSelection(reason);
+        try
+        {
+            foreach (var layer in SelectedLayers)
+            {
+                if (excludePredicate == null || !excludePredicate(layer))
+                    layer.Deselect(reason);
+            }
+        }
+        finally
+        {
+            EndSelection();
+        }
+    }
+
+    public virtual void SelectAll(ulong reason)
+    {
+        BeginSelection(reason);
+        try
+        {
+            foreach (var layer in ToArray())
+                layer.Select(reason);
+        }
+        finally
+        {
+            EndSelection();
+        }
+    }
+
+    internal void InvokeSelectionChange(LayerSelectionEventArgs e) => SelectionChange(e);
+
+    /// <summary>
+    /// Called when a layer of the collection is selected or deselected.
+    /// </summary>
+    protected virtual void SelectionChange(LayerSelectionEventArgs e)
+    {
+    }
+
+    /// <summary>
+    /// Paints the visible layers in paint order.
+    /// </summary>
+    public void Paint(PaintLayeredEventArgs e) => OnPaint(e);
+
+    protected virtual void OnPaint(PaintLayeredEventArgs e)
+    {
+        foreach (var layer in ToArray())
+        {
+            if (layer.Visible)
+                layer.Paint(e);
+        }
     }
 }

@@ -43,8 +43,6 @@ public class ShapeLayer : Layer
 
     public bool HasMoved { get; set; }
 
-    public DragEdge DragEdge { get; protected set; }
-
     public virtual bool IsDragging { get; set; }
 
     public bool IsResizing => IsDragging && DragEdge.IsSizing();

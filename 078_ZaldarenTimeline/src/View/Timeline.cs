@@ -1075,7 +1075,7 @@ namespace Zaldaren.Timeline.View
             {
                 switch (focused.DragEdge)
                 {
-                    case DragEdge.Left:
+                    case DragEdge.SizeL:
                         foreach (var layer in timeline.Layers.SelectedLayers)
                         {
                             var tlayer = layer as TimeLayer;
@@ -1093,7 +1093,7 @@ namespace Zaldaren.Timeline.View
                         }
 
                         break;
-                    case DragEdge.Right:
+                    case DragEdge.SizeR:
                         foreach (var layer in timeline.Layers.SelectedLayers)
                         {
                             var tlayer = layer as TimeLayer;
@@ -1208,7 +1208,7 @@ namespace Zaldaren.Timeline.View
             {
                 switch (focused.DragEdge)
                 {
-                    case DragEdge.Left:
+                    case DragEdge.SizeL:
                         foreach (var layer in timeline.Layers.SelectedLayers)
                         {
                             var tlayer = layer as TimeLayer;
@@ -1227,7 +1227,7 @@ namespace Zaldaren.Timeline.View
                         }
 
                         break;
-                    case DragEdge.Right:
+                    case DragEdge.SizeR:
                         foreach (var layer in timeline.Layers.SelectedLayers)
                         {
                             var tlayer = layer as TimeLayer;

@@ -488,7 +488,7 @@ namespace Zaldaren.Timeline.View
                     var layer = layers[i];
                     if (layer.Visible)
                     {
-                        layer.InvokePaint(e);
+                        layer.Paint(e);
                     }
                 }
                 DrawHighlight(e.Graphics);
@@ -497,7 +497,7 @@ namespace Zaldaren.Timeline.View
                     var layer = selection[i];
                     if (layer.Visible)
                     {
-                        layer.InvokePaint(e);
+                        layer.Paint(e);
                     }
                 }
             }
@@ -524,7 +524,7 @@ namespace Zaldaren.Timeline.View
 
             // The range highlight is shown only while the selection includes a layer that supports
             // highlight dragging and either a top-edge drag or a layer drag is in progress.
-            paintHighlight = selectedLayers != null && TimelineContext.TimelineService != null && (Listener?.DragEdge == DragEdge.Top || TimelineContext.TimelineService.TimeLayerDragging);
+            paintHighlight = selectedLayers != null && TimelineContext.TimelineService != null && (Listener?.DragEdge == DragEdge.SizeT || TimelineContext.TimelineService.TimeLayerDragging);
 
 
             if (paintHighlight == false)

@@ -1969,8 +1969,8 @@ namespace Zaldaren.Timeline.View
                 return false;
             }
 
-            return Layers.SelectedLayers.Any(l => l.DragEdge == DragEdge.Left ||
-                l.DragEdge == DragEdge.Right || l.DragEdge == DragEdge.Bottom);
+            return Layers.SelectedLayers.Any(l => l.DragEdge == DragEdge.SizeL ||
+                l.DragEdge == DragEdge.SizeR || l.DragEdge == DragEdge.SizeB);
         }
 
         /// <summary>
