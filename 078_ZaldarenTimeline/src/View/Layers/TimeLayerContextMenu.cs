@@ -175,7 +175,7 @@ namespace Zaldaren.Timeline.View.Layers
         /// Cancelling on an empty menu stops an empty popup from opening after the sync has removed
         /// every item.
         /// </summary>
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             // Cancels the popup if the menu has no items in it
             if (Menu.Items.Count == 0)
