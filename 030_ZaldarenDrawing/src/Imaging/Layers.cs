@@ -152,7 +152,17 @@ public class Layers : List<Layer>
     /// </summary>
     protected virtual void SelectionChange(LayerSelectionEventArgs e)
     {
+        OnSelectionChanged(e);
     }
+
+    /// <summary>
+    /// Raised when a layer of the collection is selected or deselected.
+    /// </summary>
+    public event LayerSelectionEventHandler SelectionChanged;
+
+    protected virtual void OnSelectionChanged(LayerSelectionEventArgs e) => SelectionChanged?.Invoke(this, e);
+
+    public bool IsShiftPressed => (Control.ModifierKeys & Keys.Shift) == Keys.Shift;
 
     /// <summary>
     /// Paints the visible layers in paint order.

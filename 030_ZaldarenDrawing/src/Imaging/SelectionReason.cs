@@ -9,5 +9,7 @@ namespace Zaldaren.Drawing.Imaging
         public static readonly ulong Unknown = 0x00000001;
 
         public static readonly ulong MouseDown = 0x00000002;
+
+        public static readonly ulong SelectAll = 0x00000004;
     }
 }

@@ -437,7 +437,7 @@ namespace Zaldaren.Timeline.View
             {
                 var temp = new System.Collections.Generic.HashSet<TimeLayer>();
 
-                var all = _selectedlist.FindAll(item => item.Visible && item.Selected).ConvertAll((item => item as TimeLayer));
+                var all = SelectedLayers.FindAll(item => item.Visible && item.Selected).ConvertAll((item => item as TimeLayer));
                 // Group layers are swapped for their leaf child layers. The HashSet keeps a layer
                 // that is both selected and a child from appearing twice.
                 var groups = all.FindAll(item => ((ITimeManager)item.Time).HasChildren);
@@ -524,7 +524,7 @@ namespace Zaldaren.Timeline.View
 
             // The range highlight is shown only while the selection includes a layer that supports
             // highlight dragging and either a top-edge drag or a layer drag is in progress.
-            paintHighlight = selectedLayers != null && TimelineContext.TimelineService != null && (Listener?.DragEdge == DragEdge.SizeT || TimelineContext.TimelineService.TimeLayerDragging);
+            paintHighlight = selectedLayers != null && TimelineContext.TimelineService != null && (FocusedLayer?.DragEdge == DragEdge.SizeT || TimelineContext.TimelineService.TimeLayerDragging);
 
 
             if (paintHighlight == false)
