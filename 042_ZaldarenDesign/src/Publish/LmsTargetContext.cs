@@ -125,7 +125,7 @@ namespace Zaldaren.Design.Publish
             return MinViewCount;
         }
 
-        protected override Player.IXApiData GetXApiData()
+        protected override global::Zaldaren.Player.IXApiData GetXApiData()
         {
             return LmsData.LrsData;
         }
@@ -134,7 +134,7 @@ namespace Zaldaren.Design.Publish
         /// The base player files are saved first, then the LMS package files with colours and
         /// languages from the project's player data.
         /// </summary>
-        protected override void SaveFiles(Player.IPlayerService service, string folder, string title)
+        protected override void SaveFiles(global::Zaldaren.Player.IPlayerService service, string folder, string title)
         {
             base.SaveFiles(service, folder, title);
 

@@ -1,4 +1,4 @@
-using Zaldaren.Windows.Forms.Common;
+using static Zaldaren.Windows.Forms.Common;
 using Zaldaren.Windows.Forms.Publishing;
 
 namespace Zaldaren.Design.Publish

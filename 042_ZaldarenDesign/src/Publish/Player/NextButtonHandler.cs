@@ -1,6 +1,5 @@
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Actions.Navigation;
-using Zaldaren.Design.Project.PlayerSettings;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Zaldaren.Model;
 using Zaldaren.Model.Player;
-using Zaldaren.Design.Project.Messages;
+using static Zaldaren.Design.Project.Messages;
 using Zaldaren.Runtime.Serialization;
 using System;
 

@@ -1,7 +1,7 @@
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Resources.Properties;
-using static Zaldaren.Instances.InProductContent;
+using static Zaldaren.Instances;
 
 namespace Zaldaren.Design.Publish.Player;
 
@@ -16,6 +16,6 @@ public static class PlayerStringGroups
         ChromeSecurityWarning.Strings.Add(new bwString("description", Resources.ChromeSecurityMessageDescription));
         ChromeSecurityWarning.Strings.Add(new bwString("linkText", Resources.ChromeSecurityMessageLinkText));
         // The link target comes from in-product content, not from the resource strings.
-        ChromeSecurityWarning.Strings.Add(new bwString("linkUrl", GetUrl(InProductContentId.SupportChromeSecurity)));
+        ChromeSecurityWarning.Strings.Add(new bwString("linkUrl", InProductContent.GetUrl(InProductContentId.SupportChromeSecurity)));
     }
 }

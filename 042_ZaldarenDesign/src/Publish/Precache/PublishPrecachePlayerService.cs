@@ -110,9 +110,9 @@ internal sealed class PublishPrecachePlayerService(
 
     public void AddTextToEmbed(ref string html, PlayerTextType textType, Func<string, bool> isTextVariable) => throw new NotSupportedException();
 
-    public void AddJsonTextToEmbed(ref string html, PlayerTextType textType, Func<string, bool> isTextVariable, ITextControl textControl, string linkId, TextDirection textDirection, Drawing.Imaging.Text.Records.TextRecords textRecords) => throw new NotSupportedException();
+    public void AddJsonTextToEmbed(ref string html, PlayerTextType textType, Func<string, bool> isTextVariable, ITextControl textControl, string linkId, TextDirection textDirection, global::Zaldaren.Drawing.Imaging.Text.Records.TextRecords textRecords) => throw new NotSupportedException();
 
-    public Newtonsoft.Json.Linq.JObject AddJObjectTextToEmbed(Newtonsoft.Json.Linq.JObject jObject, PlayerTextType textType, Func<string, bool> isTextVariable, ITextControl textControl, string linkId, TextDirection textDirection, Drawing.Imaging.Text.Records.TextRecords textRecords) => throw new NotSupportedException();
+    public Newtonsoft.Json.Linq.JObject AddJObjectTextToEmbed(Newtonsoft.Json.Linq.JObject jObject, PlayerTextType textType, Func<string, bool> isTextVariable, ITextControl textControl, string linkId, TextDirection textDirection, global::Zaldaren.Drawing.Imaging.Text.Records.TextRecords textRecords) => throw new NotSupportedException();
 
     public void AddTitleTextToFrame(string text) => throw new NotSupportedException();
 
@@ -165,7 +165,7 @@ internal sealed class PublishPrecachePlayerService(
     public string Html5TranscriptsFolderName => throw new NotSupportedException();
     public string Html5TranscriptsFolder => throw new NotSupportedException();
     public string TempFolder => throw new NotSupportedException();
-    public Drawing.Imaging.IImageContext ImageContext => throw new NotSupportedException();
+    public global::Zaldaren.Drawing.Imaging.IImageContext ImageContext => throw new NotSupportedException();
     public bool SupportJavaScript => throw new NotSupportedException();
     public string TitleTextToEmbed => throw new NotSupportedException();
     public IList<string> Files => throw new NotSupportedException();
