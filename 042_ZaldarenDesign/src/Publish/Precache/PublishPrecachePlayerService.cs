@@ -110,9 +110,9 @@ internal sealed class PublishPrecachePlayerService(
 
     public void AddTextToEmbed(ref string html, PlayerTextType textType, Func<string, bool> isTextVariable) => throw new NotSupportedException();
 
-    public void AddJsonTextToEmbed(ref string html, PlayerTextType textType, Func<string, bool> isTextVariable, ITextControl textControl, string linkId, TextDirection textDirection, global::Zaldaren.Drawing.Imaging.Text.Records.TextRecords textRecords) => throw new NotSupportedException();
+    public void AddJsonTextToEmbed(ref string html, PlayerTextType textType, Func<string, bool> isTextVariable, ITextControl textControl, string linkId, global::Zaldaren.Enums.TextDirection textDirection, global::Zaldaren.Drawing.Imaging.Text.Records.TextRecords textRecords) => throw new NotSupportedException();
 
-    public Newtonsoft.Json.Linq.JObject AddJObjectTextToEmbed(Newtonsoft.Json.Linq.JObject jObject, PlayerTextType textType, Func<string, bool> isTextVariable, ITextControl textControl, string linkId, TextDirection textDirection, global::Zaldaren.Drawing.Imaging.Text.Records.TextRecords textRecords) => throw new NotSupportedException();
+    public Newtonsoft.Json.Linq.JObject AddJObjectTextToEmbed(Newtonsoft.Json.Linq.JObject jObject, PlayerTextType textType, Func<string, bool> isTextVariable, ITextControl textControl, string linkId, global::Zaldaren.Enums.TextDirection textDirection, global::Zaldaren.Drawing.Imaging.Text.Records.TextRecords textRecords) => throw new NotSupportedException();
 
     public void AddTitleTextToFrame(string text) => throw new NotSupportedException();
 
