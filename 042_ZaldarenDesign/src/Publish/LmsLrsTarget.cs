@@ -10,7 +10,7 @@ namespace Zaldaren.Design.Publish;
 
 using System.Xml;
 
-public partial class LmsLrsTarget : Zaldaren.Windows.Forms.Publishing.SwfTarget
+public partial class LmsLrsTarget : SwfTarget
 {
 }
 
