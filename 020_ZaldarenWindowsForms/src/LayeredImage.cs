@@ -29,7 +29,8 @@ namespace Zaldaren.Windows.Forms
             Bottom
         }
 
-        private readonly Layers layers;
+        private Layers layers;
+        private int updateCount;
         private readonly ToolTip tooltip = new ToolTip();
         private Layer hoverLayer;
         private float scale = 1f;
@@ -47,7 +48,18 @@ namespace Zaldaren.Windows.Forms
             layers = new Layers(this);
         }
 
-        public Layers Layers => layers;
+        public Layers Layers
+        {
+            get => layers;
+            set
+            {
+                layers = value;
+                if (value != null)
+                    value.StageContext = this;
+                CalcAutoScroll();
+                Invalidate();
+            }
+        }
 
         public List<Layer> SelectedLayers => layers.SelectedLayers;
 
@@ -110,13 +122,54 @@ namespace Zaldaren.Windows.Forms
                 if (hoverLayer != null)
                     hoverLayer.IsHover = true;
 
-                tooltip.SetToolTip(this, hoverLayer?.Tooltip ?? ToolTipText);
+                tooltip.SetToolTip(this, GetTooltip(hoverLayer, null));
                 Cursor = hoverLayer?.Cursor ?? DefaultCursor;
                 Invalidate();
             }
         }
 
-        public Point ScrollPosition => AutoScrollPosition;
+        public virtual Point ScrollPosition => AutoScrollPosition;
+
+        /// <summary>
+        /// While set, a mouse press doesn't move the focus to the image.
+        /// </summary>
+        protected virtual bool IgnoreSetFocus => false;
+
+        /// <summary>
+        /// Whether a press on no layer clears the selection.
+        /// </summary>
+        protected virtual bool ClearIfSelectionEmpty => true;
+
+        /// <summary>
+        /// The tooltip for the layer under the pointer (e is null where no mouse event is at hand).
+        /// </summary>
+        protected virtual string GetTooltip(Layer layer, MouseEventArgs e) => layer?.Tooltip ?? ToolTipText;
+
+        /// <summary>
+        /// Painting waits while updates are open; the last EndUpdate repaints.
+        /// </summary>
+        public virtual void BeginUpdate() => updateCount++;
+
+        public virtual void EndUpdate()
+        {
+            if (updateCount > 0 && --updateCount == 0)
+                Invalidate();
+        }
+
+        /// <summary>
+        /// The layers' extent in stage coordinates, from the origin.
+        /// </summary>
+        public virtual RectangleF GetLayerRect()
+        {
+            var size = SizeF.Empty;
+            foreach (var layer in layers)
+            {
+                var location = layer.Location;
+                size = new SizeF(Math.Max(size.Width, location.Right), Math.Max(size.Height, location.Bottom));
+            }
+
+            return new RectangleF(PointF.Empty, size);
+        }
 
         public Matrix Matrix => GetMatrix();
 
@@ -157,13 +210,7 @@ namespace Zaldaren.Windows.Forms
             {
                 var size = StageSize;
                 if (size.IsEmpty)
-                {
-                    foreach (var layer in layers)
-                    {
-                        var location = layer.Location;
-                        size = new SizeF(Math.Max(size.Width, location.Right), Math.Max(size.Height, location.Bottom));
-                    }
-                }
+                    size = GetLayerRect().Size;
 
                 AutoScrollMinSize = Size.Ceiling(new SizeF(size.Width * scale, size.Height * scale));
                 if (scrollPos.HasValue)
@@ -201,16 +248,47 @@ namespace Zaldaren.Windows.Forms
         /// <summary>
         /// Selects the layer after the first selected one, or before it when previous is set.
         /// </summary>
-        public void SelectNext(bool previous)
+        public void SelectNext(bool previous) => SelectNext(previous, true);
+
+        /// <summary>
+        /// Selects the layer after (or before) the first selected one, alone when clearAll is set;
+        /// true when a layer was selected.
+        /// </summary>
+        protected virtual bool SelectNext(bool backwards, bool clearAll)
         {
             if (layers.Count == 0)
-                return;
+                return false;
 
             var selected = SelectedLayers;
-            int index = selected.Count == 0 ? (previous ? layers.Count : -1) : selected[0].Index;
-            index += previous ? -1 : 1;
-            if (index >= 0 && index < layers.Count)
-                layers[index].Select(true, SelectionReason.Unknown);
+            int index = selected.Count == 0 ? (backwards ? layers.Count : -1) : selected[0].Index;
+            index += backwards ? -1 : 1;
+            if (index < 0 || index >= layers.Count)
+                return false;
+
+            layers[index].Select(clearAll, SelectionReason.Unknown);
+            return true;
+        }
+
+        /// <summary>
+        /// Moves the selected layers one pixel (fine) or ten, or sizes them by as much when size is
+        /// set.
+        /// </summary>
+        protected virtual void MoveSelection(MoveDirection move, bool fine, bool size)
+        {
+            float step = fine ? 1f : 10f;
+            float dx = move == MoveDirection.Left ? -step : move == MoveDirection.Right ? step : 0f;
+            float dy = move == MoveDirection.Up ? -step : move == MoveDirection.Down ? step : 0f;
+            foreach (var layer in SelectedLayers)
+            {
+                var location = layer.Location;
+                if (size)
+                    location.Size = new SizeF(Math.Max(0f, location.Width + dx), Math.Max(0f, location.Height + dy));
+                else
+                    location.Offset(dx, dy);
+                layer.Location = location;
+            }
+
+            Invalidate();
         }
 
         protected virtual bool CanShowBand(MouseEventArgs e) => true;
@@ -223,6 +301,9 @@ namespace Zaldaren.Windows.Forms
 
         protected override void OnPaint(PaintEventArgs e)
         {
+            if (updateCount > 0)
+                return;
+
             var g = e.Graphics;
             using (var back = new SolidBrush(BackColor))
                 g.FillRectangle(back, e.ClipRectangle);
@@ -231,19 +312,52 @@ namespace Zaldaren.Windows.Forms
             g.Transform = GetMatrix();
             var clip = Rectangle.Ceiling(g.ClipBounds);
 
+            var args = new PaintLayeredEventArgs(null, g, clip, clip, PaintState);
+            OnPaintStage(args);
+            OnPaintLayers(args);
+            OnPaintCustom(args);
+            OnPaintRubberBand(args);
+            g.Restore(state);
+            base.OnPaint(e);
+        }
+
+        /// <summary>
+        /// Paints the stage under the layers, in stage coordinates.
+        /// </summary>
+        protected virtual void OnPaintStage(PaintLayeredEventArgs e)
+        {
             if (ShowStage && !StageSize.IsEmpty)
-                g.FillRectangle(Brushes.White, new RectangleF(PointF.Empty, StageSize));
+                e.Graphics.FillRectangle(Brushes.White, new RectangleF(PointF.Empty, StageSize));
+        }
+
+        /// <summary>
+        /// Paints the layers in the clip, in order, each with its own bounds; a derived layer
+        /// collection paints them itself (Layers.Paint).
+        /// </summary>
+        protected virtual void OnPaintLayers(PaintLayeredEventArgs e)
+        {
+            if (layers == null)
+                return;
+
+            if (layers.GetType() != typeof(Layers))
+            {
+                layers.Paint(e);
+                return;
+            }
 
             foreach (var layer in layers.ToArray())
             {
                 var bounds = layer.Location;
-                if (bounds.IntersectsWith(clip))
-                    layer.Paint(new PaintLayeredEventArgs(layer, g, bounds, clip, PaintState));
+                if (bounds.IntersectsWith(e.ClipRectangle))
+                    layer.Paint(new PaintLayeredEventArgs(layer, e.Graphics, bounds, e.ClipRectangle, e.PaintState));
             }
+        }
 
-            OnPaintCustom(new PaintLayeredEventArgs(null, g, clip, clip, PaintState));
-            g.Restore(state);
-            base.OnPaint(e);
+        /// <summary>
+        /// Paints the rubber band of a selection drag; the image draws none of its own.
+        /// </summary>
+        protected virtual void OnPaintRubberBand(PaintLayeredEventArgs e)
+        {
         }
 
         /// <summary>
@@ -255,7 +369,8 @@ namespace Zaldaren.Windows.Forms
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            Focus();
+            if (!IgnoreSetFocus)
+                Focus();
             base.OnMouseDown(e);
             var args = TransformMouseEvent(e);
             var layer = layers.FindLayer(LayerMouseEvent.Down, args);
@@ -264,7 +379,7 @@ namespace Zaldaren.Windows.Forms
             {
                 layer.MouseDown(args);
             }
-            else if (CanShowBand(e))
+            else if (ClearIfSelectionEmpty && CanShowBand(e))
             {
                 foreach (var selected in SelectedLayers)
                     selected.Deselect(SelectionReason.MouseDown);
@@ -279,6 +394,9 @@ namespace Zaldaren.Windows.Forms
                 layers.FocusedLayer.MouseMove(args);
             else
                 HoverLayer = layers.OnMouseMove(args);
+            var text = GetTooltip(HoverLayer, e);
+            if (tooltip.GetToolTip(this) != text)
+                tooltip.SetToolTip(this, text);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
