@@ -302,7 +302,7 @@ public abstract class LocalizedProperty<T> : ILocalizedProperty<T>, IXmlSerializ
     }
 
     /// <inheritdoc />
-    public XElement CreateXElement(
+    public virtual XElement CreateXElement(
         IXWriter writer, XName name = null)
     {
         // The optional name is effectively required; a call without it throws.
@@ -320,7 +320,7 @@ public abstract class LocalizedProperty<T> : ILocalizedProperty<T>, IXmlSerializ
     }
 
     /// <inheritdoc />
-    public void ReadXElement(XElement element, IXContext context)
+    public virtual void ReadXElement(XElement element, IXContext context)
     {
         foreach (var langElement in element.Elements(
             SerializationConstants.Language))
