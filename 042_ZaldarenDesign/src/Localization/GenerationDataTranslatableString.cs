@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Zaldaren.Configuration;
+using Zaldaren.Design.Ai.Captions;
 using Zaldaren.Design.TextToSpeech;
 using Zaldaren.Doubles.IO;
 using Zaldaren.Globalization;
@@ -86,7 +87,7 @@ public abstract class GenerationDataTranslatableString : CultureSpecificTranslat
     /// Creates the translated audio asset, makes it the language's variant and then retimes every
     /// slide that uses the source asset.
     /// </summary>
-    protected void SetTargetGenerationDataForCulture(ILanguage language, string audioFile, string closedCaptionsFile, ITranslatableGenerationData translatableGenerationData, WordTimings.WordTiming[] wordTimings, AudioImportSource audioImportSource)
+    protected void SetTargetGenerationDataForCulture(ILanguage language, string audioFile, string closedCaptionsFile, ITranslatableGenerationData translatableGenerationData, WordTiming[] wordTimings, AudioImportSource audioImportSource)
     {
         var targetAsset = ProjectProvider.Current.Assets.CreateAudioAsset(audioFile, null, audioImportSource, mutableAudioAsset =>
         {
