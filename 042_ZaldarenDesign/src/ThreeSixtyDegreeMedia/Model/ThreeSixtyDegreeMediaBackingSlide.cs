@@ -368,7 +368,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
                     s => s.GetUpdatedMarkerJsonFromShapeData(colorService, themeFonts, language));
     }
 
-    public (IEnumerable<bwThreeSixtyMediaMarker> MarkerBwObjects, IEnumerable<bwEvent> TriggerBwEvents, IEnumerable<bwAssetBase> Assets) GetMarkerPublishData(
+    public (IEnumerable<bwThreeSixtyMediaMarker> markers, IEnumerable<bwEvent> events, IEnumerable<bwAssetBase> assets) GetMarkerPublishData(
         IPlayerService service,
         bwThreeSixtyImage imageStageObject,
         Zaldaren.Bridgewater.Player.Objects.bwSlideBase slide)
