@@ -1,4 +1,5 @@
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
+using Zaldaren.Design.Triggers;
 using Zaldaren.Model;
 using Zaldaren.Windows.Forms;
 
