@@ -25,6 +25,9 @@ namespace Zaldaren
 
         public static IInProductContent InProductContent { get; set; }
 
+        /// <summary>The ambient streaming context of a load in progress; null when none is open.</summary>
+        public static Runtime.Serialization.IXContext XContext { get; set; }
+
         private static readonly Lazy<Diagnostics.Instrumentation.IEventSources> eventSources =
             new(() => new Diagnostics.Instrumentation.EventSources());
 

@@ -2,6 +2,7 @@ using Zaldaren.Enums;
 using System.Linq;
 using static System.Linq.Enumerable;
 using System;
+using System.Drawing;
 
 namespace Zaldaren.Design;
 

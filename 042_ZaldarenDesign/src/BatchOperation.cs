@@ -122,7 +122,7 @@ public class BatchOperation : DisposableBase
         // appear duplicated while a batch is active.
         applySharedEditorBatchSideEffects = project != null && ProjectProvider.Current != null && project == ProjectProvider.Current;
         // Diagnostics: defer the activity stop until this scope exits (OnDispose) so long batches are not treated as stale.
-        using (var activity = Instances.EventSources.BatchOperation.Activities.BatchOperation(this, caller,
+        using (var activity = Zaldaren.Instances.EventSources.BatchOperation.Activities.BatchOperation(this, caller,
                    static operation => operation.Name,
                    static operation => operation.CanRaiseEventsAsString()))
         {

@@ -315,7 +315,7 @@ public sealed class ClipboardAssets : IDisposable, IXSerializable
         {
             // Any failure is reported without interrupting the user, and the paste continues with
             // the original path.
-            Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
+            Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
             return originalPath;
         }
     }

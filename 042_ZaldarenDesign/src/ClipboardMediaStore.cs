@@ -169,7 +169,7 @@ internal sealed class ClipboardMediaStore : IClipboardMediaStore, IDisposable
         // are staged. GetFullPath first resolves ".." segments so they cannot escape the root.
         if (!fullFilePath.StartsWith(_rootDirectory + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
         {
-            Instances.ErrorReporter.SendSilentlyAsync(new InvalidOperationException("Clipboard media file path is outside the expected directory")
+            Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(new InvalidOperationException("Clipboard media file path is outside the expected directory")
             {
                 Data = { { "FilePath", filePath }, { "RootDirectory", _rootDirectory } }
             }).Forget();
@@ -208,7 +208,7 @@ internal sealed class ClipboardMediaStore : IClipboardMediaStore, IDisposable
             // replaced or altered after the copy, so its content is not returned.
             if (actualHashFunction.GetCurrentHashAsUInt32() != expectedHash)
             {
-                Instances.ErrorReporter.SendSilentlyAsync(new InvalidOperationException("Clipboard media file content hash mismatch")
+                Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(new InvalidOperationException("Clipboard media file content hash mismatch")
                 {
                     Data = { { "FilePath", filePath } }
                 }).Forget();
@@ -229,7 +229,7 @@ internal sealed class ClipboardMediaStore : IClipboardMediaStore, IDisposable
         catch (Exception ex)
         {
             await stream.DisposeAsync().ConfigureAwait(false);
-            Instances.ErrorReporter.SendSilentlyAsync(new InvalidOperationException("Failed to read clipboard media file", ex)
+            Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(new InvalidOperationException("Failed to read clipboard media file", ex)
             {
                 Data = { { "FilePath", filePath } }
             }).Forget();
@@ -252,7 +252,7 @@ internal sealed class ClipboardMediaStore : IClipboardMediaStore, IDisposable
         }
         catch (Exception ex)
         {
-            Instances.ErrorReporter.SendSilentlyAsync(new InvalidOperationException("Failed to create clipboard media operation directory", ex)
+            Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(new InvalidOperationException("Failed to create clipboard media operation directory", ex)
             {
                 Data = { { "OperationDirectory", operationDirectory } }
             }).Forget();
@@ -273,7 +273,7 @@ internal sealed class ClipboardMediaStore : IClipboardMediaStore, IDisposable
             // whole copy, so the returned list may hold fewer entries than the input.
             if (dataPart is not Document.IExtendedMediaDataPart extendedMediaDataPart)
             {
-                Instances.ErrorReporter.SendSilentlyAsync(new InvalidOperationException("Unexpected data part implementation")
+                Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(new InvalidOperationException("Unexpected data part implementation")
                 {
                     Data = { { "DataPartType", dataPart.GetType() } }
                 }).Forget();
@@ -291,7 +291,7 @@ internal sealed class ClipboardMediaStore : IClipboardMediaStore, IDisposable
             }
             catch (Exception ex) when (ex is not OperationCanceledException)
             {
-                Instances.ErrorReporter.SendSilentlyAsync(new InvalidOperationException("Failed to stage clipboard media data part", ex)
+                Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(new InvalidOperationException("Failed to stage clipboard media data part", ex)
                 {
                     Data = { { "DataPartType", extendedMediaDataPart.MediaDataPartType }, { "Reference", reference } }
                 }).Forget();

@@ -224,8 +224,8 @@ public sealed class ClosedCaptionsFileService
     /// </summary>
     public static readonly AssetType[] ClosedCaptionAssetTypes =
     {
-        AssetType.SubRip,
-        AssetType.WebVTT,
+        AssetType.Srt,
+        AssetType.Vtt,
         AssetType.TeleText
     };
 

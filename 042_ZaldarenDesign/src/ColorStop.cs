@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Globalization;
+using System;
 
 namespace Zaldaren.Design;
 

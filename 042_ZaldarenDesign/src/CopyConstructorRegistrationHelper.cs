@@ -1,5 +1,6 @@
 using System;
 using Zaldaren.Design.TextStyles.Model;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design
 {

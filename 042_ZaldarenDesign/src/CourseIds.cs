@@ -2,6 +2,7 @@ using Zaldaren.Model;
 using Zaldaren.Translation;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.Design;
 

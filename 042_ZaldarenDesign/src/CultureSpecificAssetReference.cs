@@ -5,6 +5,7 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.Design;
 

@@ -108,5 +108,5 @@ public static class DataModelExtensions
         return false;
     }
 
-    public static BoolState ToBoolState(this bool value) => value ? BoolState.Zero : BoolState.One;
+    public static BoolState ToBoolState(this bool value) => value ? BoolState.True : BoolState.False;
 }

@@ -9,6 +9,7 @@ using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Shapes.Controls.Dials;
 using Zaldaren.Enums;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.Design;
 

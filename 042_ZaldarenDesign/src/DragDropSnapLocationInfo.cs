@@ -1,6 +1,7 @@
 namespace Zaldaren.Design;
 
 using Zaldaren.Enums;
+using System;
 
 /// <summary>
 /// Maps each snap location to its display text.

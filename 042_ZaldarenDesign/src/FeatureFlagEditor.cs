@@ -10,6 +10,7 @@ using Zaldaren.ThreeSixty.Remoting.Model;
 using Zaldaren.Windows.Forms;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.Design;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
+using System;
 
 namespace Zaldaren.Design;
 

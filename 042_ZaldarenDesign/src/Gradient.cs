@@ -325,7 +325,7 @@ namespace Zaldaren.Design
         {
             get
             {
-                if (rotatewithshape != BoolState.NA)
+                if (rotatewithshape != BoolState.Indeterminate)
                     return rotatewithshape == BoolState.True;
                 var default_ = GetDefaultGradient();
                 // When neither this gradient nor a default sets RotateWithShape, it counts as
@@ -367,7 +367,7 @@ namespace Zaldaren.Design
         public GradientStyle style;
 
         [XmlAttribute("rotWithShape")]
-        public BoolState rotatewithshape = BoolState.NA;
+        public BoolState rotatewithshape = BoolState.Indeterminate;
 
         [XmlArray("gsLst")]
         [XmlArrayItem("gs")]
@@ -383,7 +383,7 @@ namespace Zaldaren.Design
         {
             base.Reset();
             SetDefaultValues((Array.Empty<IGradientStop>(), GradientType.Inherit, GradientStyle.Inherit, float.MaxValue,
-                              BoolState.NA, new PointF(-1, -1), Rectangle.Empty));
+                              BoolState.Indeterminate, new PointF(-1, -1), Rectangle.Empty));
         }
 
         private void SetDefaultValues((IGradientStop[], GradientType, GradientStyle, float, BoolState, PointF, Rectangle)
@@ -1172,7 +1172,7 @@ namespace Zaldaren.Design
                 if (tempangle == float.MaxValue)
                     tempangle = angle;
 
-                if (temprotatewithshape == BoolState.NA)
+                if (temprotatewithshape == BoolState.Indeterminate)
                     temprotatewithshape = rotatewithshape;
             }
 

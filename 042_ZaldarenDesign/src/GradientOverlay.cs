@@ -104,13 +104,13 @@ namespace Zaldaren.Design
         }
 
         [XmlAttribute("reverse")]
-        public BoolState reverse = BoolState.Default;
+        public BoolState reverse = BoolState.Indeterminate;
         [XmlIgnore]
         public bool Reverse
         {
             get
             {
-                if ((this.reverse == BoolState.Default))
+                if ((this.reverse == BoolState.Indeterminate))
                 {
                     var a = GetDefaultAppearance(AppearanceDefault.Fill);
                     return (a != null && this.EffectType == EffectType.Shape) && a.GradientOverlayFill.Reverse;
@@ -194,7 +194,7 @@ namespace Zaldaren.Design
             this.blendmode = default;
             this.alpha = -1;
             this.scale = -1;
-            this.reverse = BoolState.Default;
+            this.reverse = BoolState.Indeterminate;
             this.adjusty = int.MinValue;
         }
 

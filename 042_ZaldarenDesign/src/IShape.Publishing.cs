@@ -339,7 +339,7 @@ public abstract partial class Shape
             if (stageObj.DrawingTheme is null)
             {
 #pragma warning disable VSTHRD110
-                Instances.ErrorReporter.SendSilentlyAsync(new Exception("Error: Stage Object DrawingTheme is null. " + stageObj.GetType().FullName)).Forget();
+                Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(new Exception("Error: Stage Object DrawingTheme is null. " + stageObj.GetType().FullName)).Forget();
 #pragma warning restore VSTHRD110
 
                 stageObj.DrawingTheme = this.DrawingTheme;

@@ -6,6 +6,7 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
 using Zaldaren.Model;
+using System;
 using ImageBlends = Zaldaren.Drawing.Imaging.Blends;
 
 namespace Zaldaren.Design;

@@ -100,7 +100,7 @@ public static class ImageImportAnalytics
     {
         var rawFormat = image.RawFormat;
         if (rawFormat.Equals(ImageFormat.Bmp))
-            return AssetType.Bitmap;
+            return AssetType.Bmp;
         if (rawFormat.Equals(ImageFormat.Emf))
             return AssetType.Emf;
         if (rawFormat.Equals(ImageFormat.Wmf))

@@ -672,7 +672,7 @@ internal static class ImagePublisher
 
     private static string GetHtml5Filename(string uniqueKey, (string,RotateFlipType,bool,bool) imageAnalysis, ImageInfo info, bool convertToPng)
     {
-        var html5Filename = $"{uniqueKey}{imageAnalysis.Item1}{AssetType.Image.DescriptionOfEnum()}";
+        var html5Filename = $"{uniqueKey}{imageAnalysis.Item1}{AssetType.Jpeg.DescriptionOfEnum()}";
         if (info.IsAnimated)
         {
             return Path.ChangeExtension(html5Filename, ".gif");
@@ -705,7 +705,7 @@ internal static class ImagePublisher
             return isGifTransparent;
         }
 
-        return assetType != AssetType.Image;
+        return assetType != AssetType.Jpeg;
     }
 
     /// <summary>
@@ -841,7 +841,7 @@ internal static class ImagePublisher
                      && !info.IsAnimated 
                      && !image.RawFormat.Equals(ImageFormat.Tiff) 
                      && !image.RawFormat.Equals(ImageFormat.Bmp)
-                     && rotateFlip == RotateFlipType.RotateNoneFlipNone && assetType != AssetType.Flash;
+                     && rotateFlip == RotateFlipType.RotateNoneFlipNone && assetType != AssetType.Swf;
 
 
         return (optionsBuilder.ToString(), rotateFlip, useWSF, useOriginalAsset);
@@ -851,7 +851,7 @@ internal static class ImagePublisher
     {
         // Files with the standard image extension are saved as JPEG at the given quality; other
         // files use the format their extension implies.
-        if (Path.GetExtension(targetPath) == AssetType.Image.DescriptionOfEnum())
+        if (Path.GetExtension(targetPath) == AssetType.Jpeg.DescriptionOfEnum())
         {
             image.SaveAsJpg(targetPath, jpegQuality);
         }

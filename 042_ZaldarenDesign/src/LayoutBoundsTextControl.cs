@@ -41,7 +41,7 @@ namespace Zaldaren.Design
         private IAutoFit autoFit;
         private bool layoutInitialized;
 
-        private static IEditableTextRenderingEngine TextRenderingEngine => Instances.TextRenderingEngine;
+        private static IEditableTextRenderingEngine TextRenderingEngine => Zaldaren.Text.Forms.Instances.TextRenderingEngine;
 
         public LayoutBoundsTextControl(ITextBaseFormat textBaseFormat)
         {
@@ -83,7 +83,7 @@ namespace Zaldaren.Design
             {
                 baseFormat = value ?? DefaultTextBaseFormat.Instance;
                 fontCache?.Dispose();
-                editor.FontCache = fontCache = new TextPaneFontCache(Instances.TextRenderingEngine.FontFactory, baseFormat);
+                editor.FontCache = fontCache = new TextPaneFontCache(Zaldaren.Text.Forms.Instances.TextRenderingEngine.FontFactory, baseFormat);
                 editor.ThemeStyle = new ScaledDynamicBlockStyle(textPaneThemeStyle, Document.Scale);
                 editor.ColorFactory = colorFactory = new TextPaneColorFactory(baseFormat, 1f);
                 layout.FontCache = fontCache;
@@ -114,12 +114,12 @@ namespace Zaldaren.Design
             layout = TextRenderingEngine.CreateLayout(new DocumentWrapper(editor.Document), editor, fontCache, colorFactory);
             layout.ValidateLayout += OnValidateLayout;
             layout.LayoutUpdated += OnLayoutUpdated;
-            Instances.TextRenderingEngine.CreateRenderer(layout);
+            Zaldaren.Text.Forms.Instances.TextRenderingEngine.CreateRenderer(layout);
             Document = new TextDocument(editor, layout);
             // Assigning the property to itself reruns the setter, which wires the font cache and
             // color factory into the new layout.
             TextBaseFormat = TextBaseFormat;
-            editor.UpdateScriptAnalyzer(Instances.TextRenderingEngine.CreateScriptAnalyzer(layout));
+            editor.UpdateScriptAnalyzer(Zaldaren.Text.Forms.Instances.TextRenderingEngine.CreateScriptAnalyzer(layout));
             Autofit = autoFit;
         }
 

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.Design
 {

@@ -12,6 +12,8 @@ using Zaldaren.Utility;
 using Zaldaren.Windows.Forms;
 using System.Drawing.Imaging;
 using System.Text;
+using System;
+using System.IO;
 
 namespace Zaldaren.Design
 {
@@ -148,7 +150,7 @@ namespace Zaldaren.Design
             {
                 needsUniqueImage = true;
             }
-            var backingStoreKey = Common.DescriptionOfEnum(AssetType.Jpg);
+            var backingStoreKey = Common.DescriptionOfEnum(AssetType.Jpeg);
             // The base cache key is taken before the mobile size is added, so HTML5 and iOS output
             // with different target sizes share one full-size entry, unless zoom is on.
             var imageKeyString = $"{imageKey}{backingStoreKey}";
@@ -355,7 +357,7 @@ namespace Zaldaren.Design
                         {
                             // The JPG path uses the requested quality. Other extensions, such as
                             // .gif, use the default encoder.
-                            if (Path.GetExtension(html5Path) == Common.DescriptionOfEnum(AssetType.Jpg))
+                            if (Path.GetExtension(html5Path) == Common.DescriptionOfEnum(AssetType.Jpeg))
                             {
                                 cropped2.SaveAsJpg(html5Path, jpegQuality);
                             }

@@ -71,7 +71,7 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults
     private VerticalAlign defaultVerticalAlign = VerticalAlign.NotSet;
     private HorizontalAlign defaultHorizontalAlign = HorizontalAlign.NotSet;
     private TextDirection defaultTextDirection = TextDirection.NotSet;
-    private BoolState defaultTextShadow = BoolState.NotSet;
+    private BoolState defaultTextShadow = BoolState.Indeterminate;
     private IExplicitPlaceholderDefaults explicitDefaults = null!;
 
     /// <summary>
@@ -134,7 +134,7 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults
 
     public void ResetDefaultTextShadow()
     {
-        this.defaultTextShadow = BoolState.NotSet;
+        this.defaultTextShadow = BoolState.Indeterminate;
     }
 
     public void ResetDefaultTextDirection()
@@ -622,12 +622,12 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults
     {
         get
         {
-            if (this.defaultTextShadow == BoolState.NotSet && this.BaseProperties != null)
+            if (this.defaultTextShadow == BoolState.Indeterminate && this.BaseProperties != null)
             {
                 return this.BaseProperties.DefaultTextShadow;
             }
 
-            return this.defaultTextShadow == BoolState.On;
+            return this.defaultTextShadow == BoolState.True;
         }
         set
         {
@@ -642,7 +642,7 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults
                     return;
                 }
 
-                this.defaultTextShadow = value ? BoolState.On : BoolState.Off;
+                this.defaultTextShadow = value ? BoolState.True : BoolState.False;
             }
         }
     }
@@ -1291,8 +1291,8 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults
         /// Off is false.
         /// </summary>
         public bool? DefaultTextShadow =>
-            placeholderDefaults.defaultTextShadow != BoolState.NotSet
-                ? placeholderDefaults.defaultTextShadow == BoolState.On
+            placeholderDefaults.defaultTextShadow != BoolState.Indeterminate
+                ? placeholderDefaults.defaultTextShadow == BoolState.True
                 : this.BaseDefaults?.DefaultTextShadow;
 
         /// <summary>

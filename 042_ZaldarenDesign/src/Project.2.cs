@@ -720,7 +720,7 @@ namespace Zaldaren.Design {
             catch (Exception e) {
                 // Other failures are reported silently in the background and an empty list is
                 // returned, so the caller cannot tell a failure apart from having no issues.
-                Instances.ErrorReporter.SendSilentlyAsync(e).Forget();
+                Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(e).Forget();
             }
 
             return new List<LayoutIssueData>();

@@ -615,7 +615,7 @@ namespace Zaldaren.Design
 
                 if (writer.Context.ContainsWrittenFeature(ManifestFeatures.TextStyles))
                 {
-                    Instances.Analytics.Track("text-styles-saved", new Dictionary<string, object>
+                    Zaldaren.Instances.Analytics.Track("text-styles-saved", new Dictionary<string, object>
                     {
                         {"text-styles-applied", containsTextStyles },
                         {"text-styles-modified", DefaultTheme.MasterSlides.Any(masterSlide => masterSlide.TextStyles.IsModified())}
@@ -670,7 +670,7 @@ namespace Zaldaren.Design
 
             rendered?.Dispose();
 
-            Instances.ErrorReporter.SendSilentlyAsync(new InvalidOperationException(
+            Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(new InvalidOperationException(
                 "Thumbnail render returned null; writing fallback thumbnail part.")
                 { Data = { ["ThumbnailSizePixels"] = ProjectFile.ThumbnailSizePixels } }).Forget();
 
@@ -709,7 +709,7 @@ namespace Zaldaren.Design
                 part.XContainer.Add(new XElement("Properties",
                                                  new XElement("Company", app.CompanyName),
                                                  new XElement("Application", app.ProductName),
-                                                 new XElement("AppVersion", Instances.ProductInformation.AssemblyVersion)));
+                                                 new XElement("AppVersion", Zaldaren.Instances.ProductInformation.AssemblyVersion)));
             }
         }
 

@@ -229,7 +229,7 @@ namespace Zaldaren.Design
             // is inserted at index 0 of the transition-in event, created if missing, so it runs
             // before any actions already on that event.
             var showActionGroup = stateGroup.AddActionGroup("_show");
-            showActionGroup.AddAction(new bwActShow(stageObj.Id, eValueType.Literal));
+            showActionGroup.AddAction(new bwActShow(stageObj.Id, eValueType.str));
 
             if (stateGroup.FindActionGroup("_setstates") != null)
             {

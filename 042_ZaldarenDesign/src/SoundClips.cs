@@ -8,7 +8,7 @@ public static class SoundClips
 {
     private static readonly List<SoundClip> clips;
 
-    public static string CommonPath => Path.Combine(Instances.EnvironmentSettings.SharedProgramFiles, "Sounds");
+    public static string CommonPath => Path.Combine(Zaldaren.Windows.Forms.Instances.EnvironmentSettings.SharedProgramFiles, "Sounds");
 
     public static List<SoundClip> Clips => SoundClips.clips;
 

@@ -156,7 +156,7 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
         string transitionName = HasTransition ? "enterTransition" : null;
         var act = new bwActShowSlideLayer
         {
-            ObjectRef = new bwValueRef(eValueType.Object, objectRef ?? UniqueKey),
+            ObjectRef = new bwValueRef(eValueType.str, objectRef ?? UniqueKey),
             HideOthers = StopOtherSubSlides ?eSlideLayerHideOthersType.StopOthers: eSlideLayerHideOthersType.never,
             Duration = transitionName == null? 0: (int)TransitionDuration.TotalMilliseconds,
             AnimationId = transitionName

@@ -85,7 +85,7 @@ namespace Zaldaren.Design
         /// <summary>
         /// Gets the name of the resource.
         /// </summary>
-        private string TargetName => "R" + CommonUtils.GetUniqueKey(guid) + AssetType.Thumbnail.DescriptionOfEnum();
+        private string TargetName => "R" + CommonUtils.GetUniqueKey(guid) + AssetType.Jpeg.DescriptionOfEnum();
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ThumbnailProvider"/> class.

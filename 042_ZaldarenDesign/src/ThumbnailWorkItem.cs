@@ -223,7 +223,7 @@ namespace Zaldaren.Design
                 exception.Data["ThumbnailVersion"] = version;
             }
 
-            Instances.ErrorReporter?.SendThrottledSilentlyAsync(exception).Forget();
+            Zaldaren.Instances.ErrorReporter?.SendThrottledSilentlyAsync(exception).Forget();
         }
 
         internal object MethodReturnedValue

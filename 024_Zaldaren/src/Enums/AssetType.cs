@@ -225,4 +225,50 @@ public enum AssetType
     [Description(".stl")]
     Stl,
 
+    // The kinds of asset that are no single file format; they follow the formats so that the
+    // numbers above keep their places.
+
+    [XmlEnum("audio")]
+    [Description(".mp3")]
+    Audio,
+
+    [XmlEnum("video")]
+    Video,
+
+    [XmlEnum("videoFile")]
+    VideoFile,
+
+    [XmlEnum("largeMp4")]
+    [Description(".mp4")]
+    LargeMp4,
+
+    [XmlEnum("largeMedia")]
+    LargeMedia,
+
+    [XmlEnum("html5Movie")]
+    [Description(".mp4")]
+    Html5Movie,
+
+    [XmlEnum("html")]
+    [Description(".html")]
+    HtmlDocument,
+
+    [XmlEnum("timeline")]
+    Timeline,
+
+    [XmlEnum("slide")]
+    Slide,
+
+    [XmlEnum("teletext")]
+    TeleText,
+
+    [XmlEnum("assetsLibrary")]
+    AssetsLibrary,
+
+    [XmlEnum("contentLibrary")]
+    ContentLibrary,
+
+    [XmlEnum("genericAnimationContent")]
+    GenericAnimationContent,
+
 }

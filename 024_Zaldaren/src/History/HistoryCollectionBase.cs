@@ -1,9 +1,12 @@
 using System;
+using System.Linq;
 using System.Runtime.Serialization;
+using System.Xml.Linq;
 using Autofac;
 using Zaldaren.Collections;
 using Zaldaren.Configuration;
 using Zaldaren.Model;
+using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;
 
 namespace Zaldaren.History;
@@ -22,6 +25,21 @@ public class HistoryCollectionBase<T> : SerializedCollectionBase<T>, IHistoryCol
 
     protected HistoryCollectionBase(SerializationInfo info, StreamingContext context) : base(info, context)
     {
+    }
+
+    public HistoryCollectionBase(XElement xelement, IXContext context) : base(xelement, context)
+    {
+    }
+
+    /// <summary>
+    /// Copy constructor: each item is copied through ObjectCloner with the same options, or kept
+    /// as it is with PreserveCollectionValueReferences.
+    /// </summary>
+    public HistoryCollectionBase(HistoryCollectionBase<T> other, CopyOptions copyOptions)
+    {
+        AddRange(other.Select(item => copyOptions.HasFlag(CopyOptions.PreserveCollectionValueReferences)
+            ? item
+            : ObjectCloner.CloneMember(item, copyOptions)).ToList());
     }
 
     protected virtual bool IsUndoManagerAvailable => false;

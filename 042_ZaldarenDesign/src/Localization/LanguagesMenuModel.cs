@@ -527,7 +527,7 @@ public class LanguagesMenuModel : IDisposable
                 string jsonString = new CamelCaseJsonConvertSerializer().Serialize(translations);
 
                 // Save to the user-specified location
-                using (StreamWriter file = Instances.FileSystem.FileCreateText(filePath))
+                using (StreamWriter file = Zaldaren.Configuration.Instances.FileSystem.FileCreateText(filePath))
                 {
                     // With ConfigureAwait(false), the code after this may run off the UI thread,
                     // so nothing after it should touch controls.

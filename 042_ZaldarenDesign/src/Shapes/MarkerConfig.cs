@@ -438,10 +438,10 @@ public sealed class MarkerConfig
 
         // Pausing and seeking to 0 at slide start keeps the video idle until the label opens.
         timeline.AddAction(0,
-            new bwActMediaPause(videoPath, eValueType.Literal), null);
+            new bwActMediaPause(videoPath, eValueType.str), null);
 
         timeline.AddAction(0,
-            new bwActMediaSeek(videoPath, 0, eValueType.Literal), null);
+            new bwActMediaSeek(videoPath, 0, eValueType.str), null);
 
         // Volume actions on slide start that point at the bare video id are changed to the full
         // path inside the label; only the last path segment is compared.
@@ -464,19 +464,19 @@ public sealed class MarkerConfig
             // With autoplay the video plays when the content opens and is paused and rewound when
             // it closes.
             var autoeVideoRestartEvent = new bwEvtCustomObject("contentincomplete");
-            autoeVideoRestartEvent.AddAction(new bwActMediaPlay(videoObject.Id, eValueType.Literal));
+            autoeVideoRestartEvent.AddAction(new bwActMediaPlay(videoObject.Id, eValueType.str));
             container.AddEvent(autoeVideoRestartEvent);
             var resetVideoEvent = new bwEvtCustomObject("contentoutcomplete");
-            resetVideoEvent.AddAction(new bwActMediaPause(videoObject.Id, eValueType.Literal));
-            resetVideoEvent.AddAction(new bwActMediaSeek(videoObject.Id, 0, eValueType.Literal));
+            resetVideoEvent.AddAction(new bwActMediaPause(videoObject.Id, eValueType.str));
+            resetVideoEvent.AddAction(new bwActMediaSeek(videoObject.Id, 0, eValueType.str));
             container.AddEvent(resetVideoEvent);
         }
         else
         {
             // Without autoplay the video is only paused and rewound when the content closes.
             var videoResetEvent = new bwEvtCustomObject("contentoutcomplete");
-            videoResetEvent.AddAction(new bwActMediaPause(videoObject.Id, eValueType.Literal));
-            videoResetEvent.AddAction(new bwActMediaSeek(videoObject.Id, 0, eValueType.Literal));
+            videoResetEvent.AddAction(new bwActMediaPause(videoObject.Id, eValueType.str));
+            videoResetEvent.AddAction(new bwActMediaSeek(videoObject.Id, 0, eValueType.str));
             container.AddEvent(videoResetEvent);
         }
     }

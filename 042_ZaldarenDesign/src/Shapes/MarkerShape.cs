@@ -2471,7 +2471,7 @@ namespace Zaldaren.Design.Shapes
             stateGroup.TabEnabled = false;
 		    stateGroup.TabIndex = -1;
 
-            stateGroup.FindActionGroup(@"_show")?.InsertAction(0, new bwActShow(markerLabel.Id, eValueType.vtNone));
+            stateGroup.FindActionGroup(@"_show")?.InsertAction(0, new bwActShow(markerLabel.Id, eValueType.str));
             return stateGroup;
         }
 
@@ -2643,25 +2643,25 @@ namespace Zaldaren.Design.Shapes
 					var targetStringSeekToStart = PlayerUtils.BuildPath(markerShapeKey.Substring("_parent".Length + 1), markerAudio.Id);
 					var targetString = PlayerUtils.BuildPath(markerShapeKey.Substring("_parent".Length + 1), markerAudio.Id);
 					playActionContent =
-						new bwActMediaPlay(targetString, eValueType.vtNone);
+						new bwActMediaPlay(targetString, eValueType.str);
 					seekActionContent =
 						new bwActMediaSeek(targetString, 0,
-										eValueType.vtNone);
+										eValueType.str);
 					pauseActionContent =
 						new bwActMediaPause(targetString,
-											eValueType.vtNone);
+											eValueType.str);
 					setVolumeActionContent =
-						new bwActSetVolume(targetString, Volume, eValueType.vtNone);
+						new bwActSetVolume(targetString, Volume, eValueType.str);
 					//Audio playing action on marker label
 					seekToStartActionMedia =
 						new bwActMediaSeek(targetStringSeekToStart, 0,
-										eValueType.vtNone);
+										eValueType.str);
 					pauseActionMedia =
 						new bwActMediaPause(targetStringSeekToStart,
-											eValueType.vtNone);
+											eValueType.str);
 					//Used in the configuration of the media event triggers
-					toggleAction = new bwActMediaToggle(targetStringSeekToStart, eValueType.vtNone);
-					setVolumeActionMedia = new bwActSetVolume(targetStringSeekToStart, Volume, eValueType.vtNone);
+					toggleAction = new bwActMediaToggle(targetStringSeekToStart, eValueType.str);
+					setVolumeActionMedia = new bwActSetVolume(targetStringSeekToStart, Volume, eValueType.str);
 
 				}
             }

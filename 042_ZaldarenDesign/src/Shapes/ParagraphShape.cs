@@ -815,7 +815,7 @@ namespace  Zaldaren.Design.Shapes
                 // variable. This requires Language to be set in Single mode.
                 if (service.LanguageOutputType == LanguageOutputType.Single)
                 {
-                    bwActIfThen ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, Variables.LanguageVariablePropertyPath, eValueType.var, Language.Name.ToLower(), eValueType.Literal));
+                    bwActIfThen ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, Variables.LanguageVariablePropertyPath, eValueType.var, Language.Name.ToLower(), eValueType.str));
                     ifThen.AddThenAction(showAction);
                     timeLine.AddAction(startTime, ifThen);
                 }
@@ -833,7 +833,7 @@ namespace  Zaldaren.Design.Shapes
 
                 if (service.LanguageOutputType == LanguageOutputType.Single)
                 {
-                    bwActIfThen ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, Variables.LanguageVariablePropertyPath, eValueType.var, Language.Name.ToLower(), eValueType.Literal));
+                    bwActIfThen ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, Variables.LanguageVariablePropertyPath, eValueType.var, Language.Name.ToLower(), eValueType.str));
                     ifThen.AddThenAction(showAction);
                     timeLine.AddAction(startTime, ifThen);
                 }
@@ -855,7 +855,7 @@ namespace  Zaldaren.Design.Shapes
 
                 if (service.LanguageOutputType == LanguageOutputType.Single)
                 {
-                    bwActIfThen ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, Variables.LanguageVariablePropertyPath, eValueType.var, Language.Name.ToLower(), eValueType.Literal));
+                    bwActIfThen ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, Variables.LanguageVariablePropertyPath, eValueType.var, Language.Name.ToLower(), eValueType.str));
                     ifThen.AddThenAction(hideAction);
                     timeLine.AddAction(endTime - exitDuration, ifThen);
                 }
@@ -875,7 +875,7 @@ namespace  Zaldaren.Design.Shapes
 
                 if (service.LanguageOutputType == LanguageOutputType.Single)
                 {
-                    bwActIfThen ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, Variables.LanguageVariablePropertyPath, eValueType.var, Language.Name.ToLower(), eValueType.Literal));
+                    bwActIfThen ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, Variables.LanguageVariablePropertyPath, eValueType.var, Language.Name.ToLower(), eValueType.str));
                     ifThen.AddThenAction(hideAction);
                     timeLine.AddAction(endTime, ifThen);
                 }

@@ -371,7 +371,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
 
     #region "TextShape Interface"
 
-    public void ResetWrapText() => wrapText = BoolState.None;
+    public void ResetWrapText() => wrapText = BoolState.Indeterminate;
 
     private bool InheritedWrapText
     {
@@ -403,7 +403,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
 
     public bool WrapText
     {
-        get => wrapText != BoolState.None ? GetWrapTextCore() : InheritedWrapText;
+        get => wrapText != BoolState.Indeterminate ? GetWrapTextCore() : InheritedWrapText;
         set
         {
             if (WrapText == value)
@@ -419,14 +419,14 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
                 // Storing None when the value equals the inherited one keeps the box following
                 // later changes to its default. Only a real difference becomes a local override.
                 wrapText = value == InheritedWrapText
-                    ? BoolState.None
+                    ? BoolState.Indeterminate
                     : value.ToBoolState();
             }
             else
             {
                 // When another shape is the editing context, the value is written there and this
                 // shape's own override is cleared.
-                wrapText = BoolState.None;
+                wrapText = BoolState.Indeterminate;
                 editingBox.WrapText = value;
             }
 
@@ -524,7 +524,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
                 return false;
             }
 
-            if (scrollOnOverflow == BoolState.None)
+            if (scrollOnOverflow == BoolState.Indeterminate)
             {
                 return InheritedScrollOnOverflow;
             }
@@ -551,12 +551,12 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
             if (ReferenceEquals(editingBox, this))
             {
                 scrollOnOverflow = value == InheritedScrollOnOverflow
-                    ? BoolState.None
+                    ? BoolState.Indeterminate
                     : value.ToBoolState();
             }
             else
             {
-                scrollOnOverflow = BoolState.None;
+                scrollOnOverflow = BoolState.Indeterminate;
                 editingBox.ScrollOnOverflow = value;
             }
 

@@ -49,11 +49,11 @@ namespace Zaldaren.Design.Shapes
         private VerticalAlign verticalAlign = VerticalAlign.Inherit;
         private HorizontalAlign horizontalAlign = HorizontalAlign.Inherit;
         private TextDirection textDirection = TextDirection.Inherit;
-        private BoolState textshadow = BoolState.Inherit;
+        private BoolState textshadow = BoolState.Indeterminate;
         private TextBoxBase.CacheResizeToFitText _cacheResizeToFitText = TextBoxBase.CacheResizeToFitText.Empty;
 
-        private BoolState wrapText = BoolState.Inherit;
-        private BoolState scrollOnOverflow = BoolState.Inherit;
+        private BoolState wrapText = BoolState.Indeterminate;
+        private BoolState scrollOnOverflow = BoolState.Indeterminate;
 
         private string lastResizedDefaultFontName = string.Empty;
 
@@ -227,7 +227,7 @@ namespace Zaldaren.Design.Shapes
         {
             base.Initialize(slide);
             this.name = DefaultTypeName;
-            this.wrapText = BoolState.Inherit;
+            this.wrapText = BoolState.Indeterminate;
             this.InternalText = string.Empty;
         }
 
@@ -516,7 +516,7 @@ namespace Zaldaren.Design.Shapes
             this.textshadow = xelement.Attribute<BoolState>("shdw");
             this.wrapText = xelement.Attribute<BoolState>("wrap");
             // Files without the attribute load as Inherit.
-            this.scrollOnOverflow = xelement.HasAttribute("scrollOverflow") ? xelement.Attribute<BoolState>("scrollOverflow") : BoolState.Inherit;
+            this.scrollOnOverflow = xelement.HasAttribute("scrollOverflow") ? xelement.Attribute<BoolState>("scrollOverflow") : BoolState.Indeterminate;
 
             this.rightToLeft = (bool)xelement.Attribute("rtl");
             this.defHorizontalAlign = xelement.Attribute<HorizontalAlign>("defHorzAlign");

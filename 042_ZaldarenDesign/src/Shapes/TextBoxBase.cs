@@ -773,7 +773,7 @@ namespace Zaldaren.Design.Shapes
         public virtual bool TextShadow
         {
             // BoolState.None means "inherit". True and False are explicit overrides.
-            get => textshadow == BoolState.None ? DefaultTextShadow : textshadow == BoolState.True;
+            get => textshadow == BoolState.Indeterminate ? DefaultTextShadow : textshadow == BoolState.True;
             set
             {
                 if (TextShadow == value)
@@ -785,7 +785,7 @@ namespace Zaldaren.Design.Shapes
                 if (editor == this)
                 {
                     textshadow = value == DefaultTextShadow
-                        ? BoolState.None : value.ToBoolState();
+                        ? BoolState.Indeterminate : value.ToBoolState();
                 }
                 else
                 {
@@ -864,7 +864,7 @@ namespace Zaldaren.Design.Shapes
 
             // A null DefaultTextShadow means the shadow was inherited, so applying the appearance
             // later will not force a value.
-            appearance.DefaultTextShadow = textshadow == BoolState.None ? null : textshadow == BoolState.True;
+            appearance.DefaultTextShadow = textshadow == BoolState.Indeterminate ? null : textshadow == BoolState.True;
 
             return appearance;
         }
@@ -1055,8 +1055,8 @@ namespace Zaldaren.Design.Shapes
             autofit = 0;
             textDirection = (TextDirection)(-1);
             verticalAlign = (VerticalAlign)(-1);
-            wrapText = BoolState.None;
-            textshadow = BoolState.None;
+            wrapText = BoolState.Indeterminate;
+            textshadow = BoolState.Indeterminate;
             _textMarginLeft = -1;
             _textMarginTop = -1;
             _textMarginRight = -1;

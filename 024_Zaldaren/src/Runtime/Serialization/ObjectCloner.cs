@@ -25,13 +25,13 @@ namespace Zaldaren.Runtime.Serialization
             constructors[type] = constructor;
         }
 
-        public static T Clone<T>(T obj, CopyOptions options)
+        public static T Clone<T>(this T obj, CopyOptions options)
         {
             return Clone(obj, null, options);
         }
 
         /// <summary>The context reaches only the legacy clone of a type without a copy constructor.</summary>
-        public static T Clone<T>(T obj, StreamingContext? context = null, CopyOptions copyOptions = CopyOptions.None)
+        public static T Clone<T>(this T obj, StreamingContext? context = null, CopyOptions copyOptions = CopyOptions.None)
         {
             if (obj == null)
             {
@@ -47,7 +47,7 @@ namespace Zaldaren.Runtime.Serialization
         /// Copies a member inside a copy constructor. A null member gives defaultValue; with
         /// ShallowCopy the member itself is kept, so the copy shares it with the source.
         /// </summary>
-        public static T CloneMember<T>(T member, CopyOptions copyOptions, T defaultValue = default)
+        public static T CloneMember<T>(this T member, CopyOptions copyOptions, T defaultValue = default)
         {
             if (member == null)
             {

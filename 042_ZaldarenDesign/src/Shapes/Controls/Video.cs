@@ -2271,7 +2271,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     /// </summary>
     public void UpdateThumbnail()
     {
-        if (Asset is { AssetType: not AssetType.Image } && ThumbnailType != ThumbnailType.Custom)
+        if (Asset is { AssetType: not AssetType.Jpeg } && ThumbnailType != ThumbnailType.Custom)
             thumbfile = Asset.SaveAssetToTempFile();
 
         if (Layer is VideoLayer videoLayer && videoLayer.ShowPosterFrame is false)
@@ -2823,7 +2823,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         {
             if (Volume != 100)
             {
-                var act = new bwActSetVolume(Slide.GetRelativeKey(this, slide), Volume, eValueType.Set);
+                var act = new bwActSetVolume(Slide.GetRelativeKey(this, slide), Volume, eValueType.str);
                 slide.FindEvent(typeof(bwEvtSlideStart), true)
                     .AddAction(act);
             }
