@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using Zaldaren.ComponentModel;
+using Zaldaren.Doubles.Windows.Forms;
 using Zaldaren.Design.ErrorList.Analytics;
 using Zaldaren.Model;
 using Zaldaren.Package;
@@ -29,6 +32,12 @@ namespace Zaldaren.Design
         bool Saving { get; }
         bool IsDirty { get; set; }
         bool IsDisposed { get; }
+        bool IsDisposing { get; }
+        IApplication Application { get; }
+        int ThumbnailSizePixels { get; }
+        Image GetPrimaryLanguageThumbnail(int thumbnailSizePixels);
+        void NotifyPrimarySceneChanged(IScene scene);
+        void OnProgress(ProgressEventArgs e);
         bool LegacyProject { get; set; }
         IUndoManager UndoManager { get; }
         bool ReadOnly { get; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Zaldaren.ComponentModel;
 using Zaldaren.Design.Triggers;
 
 namespace Zaldaren.Design
@@ -40,6 +41,14 @@ namespace Zaldaren.Design
         public static event EventHandler LockGuidesChanged;
         public static event EventHandler GuideChanged;
         public static event EventHandler TitleChanged;
+        public static event EventHandler VariableChanged;
+        public static event EventHandler<IVariable> VariableRemoved;
+        public static event EventHandler<IVariable> VariableUseCountChanged;
+
+        /// <summary>The progress of the current file's long operations (load, save, export).</summary>
+        public static event ProgressEventHandler Progress;
+
+        private int suspendTriggerUpdatesCount;
 
         private void Raise<T>(EventHandler<T> handler, T e)
         {
@@ -132,5 +141,56 @@ namespace Zaldaren.Design
         public void NotifyGuideChanged() => Raise(GuideChanged);
 
         public void NotifyTitleChanged() => Raise(TitleChanged);
+
+        public void NotifyTriggerAdded(ITriggerBase trigger) => OnTriggerAdded(trigger);
+
+        public void NotifyTriggerRemoved(ITriggerBase trigger) => OnTriggerRemoved(trigger);
+
+        public void NotifyTriggerChanged(ITriggerBase trigger) => OnTriggerChanged(trigger);
+
+        public void NotifyTriggerLinkToChanged(ITriggerBase trigger) => OnTriggerLinkToChanged(trigger);
+
+        public void NotifyVariableChanged() => Raise(VariableChanged);
+
+        public void NotifyVariableRemoved(IVariable variable) => Raise(VariableRemoved, variable);
+
+        public void NotifyVariableUseCountChange(IVariable variable) => Raise(VariableUseCountChanged, variable);
+
+        /// <summary>
+        /// While shapes are pasted, triggers keep the references of the shapes they name, so that
+        /// the references are not lost before the pasted shapes are renamed. Calls nest.
+        /// </summary>
+        public bool TriggerUpdatesSuspended => suspendTriggerUpdatesCount > 0;
+
+        public void SuspendTriggerUpdates()
+        {
+            if (suspendTriggerUpdatesCount++ == 0)
+            {
+                Zaldaren.Instances.EventSources.ProjectFile.TriggerUpdatesSuspended();
+            }
+        }
+
+        public void ResumeTriggerUpdates()
+        {
+            if (suspendTriggerUpdatesCount > 0 && --suspendTriggerUpdatesCount == 0)
+            {
+                Zaldaren.Instances.EventSources.ProjectFile.TriggerUpdatesResumed();
+            }
+        }
+
+        public void OnProgress(ProgressEventArgs e)
+        {
+            if (CanRaiseEvents)
+            {
+                Progress?.Invoke(this, e);
+            }
+        }
+
+        /// <summary>
+        /// Passes a step of the current file's progress on (the dispatcher's messages during a
+        /// long operation).
+        /// </summary>
+        public static void NotifyProgress() =>
+            Current?.OnProgress(new ProgressEventArgs(Current, ProgressOperation.Progress, ProgressSpecified.StepBy, null, 0, 0) { StepBy = 1 });
     }
 }

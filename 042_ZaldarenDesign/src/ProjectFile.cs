@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Xml.Linq;
 using Zaldaren.History;
 using Zaldaren.Model;
@@ -10,6 +11,9 @@ using Zaldaren.Timeline.Model;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Document;
+using Zaldaren.Design.Triggers;
+using Zaldaren.Doubles.Windows.Forms;
+using Zaldaren.Player;
 using Zaldaren.Design.ErrorList.Analytics;
 using Zaldaren.Threading;
 using Zaldaren.Translation;
@@ -96,13 +100,48 @@ namespace Zaldaren.Design
 
         public IPackage Package { get; private set; }
 
-        public bool IsNew { get; private set; }
+        public bool IsNew { get; set; }
 
         public bool Saving { get; private set; }
 
         public bool LegacyProject { get; set; }
 
         public bool ReadOnly { get; private set; }
+
+        /// <summary>
+        /// Whether the file is a template (the program opens a template as a new project that is
+        /// no longer one).
+        /// </summary>
+        public bool IsTemplate { get; set; }
+
+        /// <summary>The program that writes the file's properties; null gives the container's.</summary>
+        public IApplication Application { get; set; }
+
+        /// <summary>The size of the thumbnail that the package and the file's properties hold.</summary>
+        public int ThumbnailSizePixels => 256;
+
+        public Guid Guid => Project?.Guid ?? Guid.Empty;
+
+        public IAssets Assets => Project?.Assets;
+
+        public IVariables Variables => (Project as IProject)?.Variables;
+
+        public ISlide GetSlide(Guid guid) => (Project as IProject)?.GetSlide(guid);
+
+        public Image GetPrimaryLanguageThumbnail(int thumbnailSizePixels) => Project?.GetPrimaryLanguageThumbnail(thumbnailSizePixels);
+
+        /// <summary>The player's timer option of the project ("true" or "false").</summary>
+        public string HasPlayerTimer(IPlayerService service, string timerFormat) =>
+            (Project as Project)?.HasPlayerTimer(service, timerFormat) ?? "false";
+
+        /// <summary>
+        /// Makes the file's properties those of this program's version, as for a project that is
+        /// new (a template opened as a project).
+        /// </summary>
+        public void UpdateProperties()
+        {
+            Properties.Version = Version?.ToString();
+        }
 
         public IUndoManager UndoManager { get; }
 
