@@ -63,7 +63,7 @@ namespace Zaldaren.Design
                     break;
                 // The Stealth shape uses yOffset, which is 0 here because it is only set for
                 // OpenArrow.
-                case ArrowType.Stealth:
+                case ArrowType.StealthArrow:
                     path = new GraphicsPath();
                     path.AddLines(new PointF[] {
 						new PointF(0, 0 + yOffset),
@@ -73,7 +73,7 @@ namespace Zaldaren.Design
 					});
                     path.CloseAllFigures();
                     break;
-                case ArrowType.Diamond:
+                case ArrowType.DiamondArrow:
                     path = new GraphicsPath();
                     path.AddLines(new PointF[] {
 						new PointF(0, -1.5f * h),
@@ -82,7 +82,7 @@ namespace Zaldaren.Design
 						new PointF(-1.5f * w, 0),
 					});
                     break;
-                case ArrowType.Oval:
+                case ArrowType.OvalArrow:
                     path = new GraphicsPath();
                     path.AddEllipse(-1.5f * w, -1.5f * h, w * 3, h * 3);
                     break;
@@ -129,7 +129,7 @@ namespace Zaldaren.Design
                 }
 
                 LineCap cap = linestylecaptype == CapType.Flat ? LineCap.Flat : linestylecaptype == CapType.Square ? LineCap.Square : LineCap.Round;
-                pen.SetLineCap(cap, cap, lineStyle.LineDashType == DashType.Square ? DashCap.Round : DashCap.Flat);
+                pen.SetLineCap(cap, cap, lineStyle.LineDashType == DashType.SquareDot ? DashCap.Round : DashCap.Flat);
 
                 pen.LineJoin = lineStyle.LineJoinType == JoinType.Bevel ? LineJoin.Bevel : (lineStyle.LineJoinType == JoinType.Miter) ? LineJoin.MiterClipped : LineJoin.Round;
 
@@ -154,7 +154,7 @@ namespace Zaldaren.Design
             CustomLineCap CreateLineCap(SizeF arrowSize, ArrowType arrowType)
             {
                 CustomLineCap cap;
-                if (arrowType == ArrowType.FillArrow)
+                if (arrowType == ArrowType.Arrow)
                 {
                     cap = new AdjustableArrowCap(arrowSize.Width, arrowSize.Height, true);
                     FixEndCapOnOnePixelPen(cap);
@@ -169,7 +169,7 @@ namespace Zaldaren.Design
                     {
                         FixEndCapOnOnePixelPen(cap);
                     }
-                    if (arrowType == ArrowType.Stealth)
+                    if (arrowType == ArrowType.StealthArrow)
                     {
                         // Inset by half the height so the line ends inside the notched back of the
                         // stealth head instead of poking through its tip.
@@ -328,17 +328,17 @@ namespace Zaldaren.Design
 
             switch (spreadType)
             {
-                case ReflectionSpreadType.Close:
+                case ReflectionSpreadType.Tight:
                     begin = 52000;
                     end = 300;
                     alpha = 35000;
                     break;
-                case ReflectionSpreadType.Medium:
+                case ReflectionSpreadType.Half:
                     begin = 50000;
                     end = 300;
                     alpha = 55000;
                     break;
-                case ReflectionSpreadType.Far:
+                case ReflectionSpreadType.Full:
                     begin = 50000;
                     end = 300;
                     alpha = 90000;
@@ -714,7 +714,7 @@ namespace Zaldaren.Design
                             new float[] {0, 0, 0, 1, 0},
                             new float[] {0, 0, 0, 0, 1}
                         });
-                case PictureRecolor.GrayScaleWhiteOut:
+                case PictureRecolor.BlackAndWhite:
                     return new ColorMatrix(new float[][]  
                         {
                             new float[] {1.5f, 1.5f, 1.5f, 0, 0},
@@ -723,7 +723,7 @@ namespace Zaldaren.Design
                             new float[] {0, 0, 0, 1, 0},
                             new float[] {-1f, -1f, -1f, 0, 1}
                         });
-                case PictureRecolor.Watermark:
+                case PictureRecolor.Washout:
                     float scale = 1.803f;
                     float alpha = 0.3f;
 
@@ -759,7 +759,7 @@ namespace Zaldaren.Design
                         new float[] {0, 0, 0, 0, 1}
                     });
 
-            if (recolor == PictureRecolor.Tint)
+            if (recolor == PictureRecolor.Custom)
                 return recolorMatrix;
 
             ColorMatrix grayScaleMatrix =
@@ -774,7 +774,7 @@ namespace Zaldaren.Design
 
             // AlphaFadeTint keeps the grey as it is and adds the tint colour as an offset instead
             // of multiplying by it.
-            if (recolorType == PictureRecolorType.AlphaFadeTint)
+            if (recolorType == PictureRecolorType.Light)
             {
                 recolorMatrix = new ColorMatrix(new float[][]
                     {
@@ -795,7 +795,7 @@ namespace Zaldaren.Design
         {
             // Color.Empty has all channels at 0, so this path multiplies the result toward black
             // and transparent for tint recolors.
-            return GetColorMatrix(recolor, Color.Empty, PictureRecolorType.GrayscaleFadeTint);
+            return GetColorMatrix(recolor, Color.Empty, PictureRecolorType.Dark);
         }
     }
 }

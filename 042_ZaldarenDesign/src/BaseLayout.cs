@@ -94,7 +94,7 @@ namespace Zaldaren.Design
         /// The guid is preserved for every theme type except OfficeTheme, and never when there is
         /// no theme.
         /// </summary>
-        protected override bool PreserveGuid => Theme != null && Theme.Type != ThemeType.OfficeTheme;
+        protected override bool PreserveGuid => Theme != null && Theme.Type != ThemeType.BuiltIn;
 
         public Guid ImportInternalGuid { get; set; }
 
@@ -154,7 +154,7 @@ namespace Zaldaren.Design
                         (pauseMainTimeline.HasValue && pauseMainTimeline != false) ||
                         (stopOtherSubSlides.HasValue && stopOtherSubSlides != true) ||
                         (hideAtTimeEnd.HasValue && hideAtTimeEnd != false) ||
-                        (seekMode.HasValue && seekMode != SeekMode.Off) ||
+                        (seekMode.HasValue && seekMode != SeekMode.No) ||
                         (presentAs.HasValue && presentAs != SlideLayerPresentAs.Toast) ||
                         (labeledBy.HasValue && labeledBy != SlideLayerDefaults.LabeledBy) ||
                         (describedBy.HasValue && describedBy != SlideLayerDefaults.DescribedBy))
@@ -412,7 +412,7 @@ namespace Zaldaren.Design
                 {
                     // Theme assets are used for non-Office themes; an Office theme takes them from
                     // the project, so Project must not be null there.
-                    return Theme.Type != ThemeType.OfficeTheme ? Theme.Assets : Project.Assets;
+                    return Theme.Type != ThemeType.BuiltIn ? Theme.Assets : Project.Assets;
                 }
 
                 return null;
@@ -819,7 +819,7 @@ namespace Zaldaren.Design
             //set default stuff based on present as setting
             Modal = !isToaster;
             PauseMainTimeline = !isToaster;
-            SeekMode = isToaster ? SeekMode.Off : SeekMode.LastSwipedAccessibleObject;
+            SeekMode = isToaster ? SeekMode.No : SeekMode.LastSwipedAccessibleObject;
         }
     }
 }

@@ -21,7 +21,7 @@ public sealed class BrowserOptions
     /// </summary>
     private static readonly Size DefaultBrowserWindowSize = new(800, 600);
 
-    private BrowserWindowType action = BrowserWindowType.Window;
+    private BrowserWindowType action = BrowserWindowType.New;
 
     private BrowserControls browserControls;
 
@@ -137,9 +137,9 @@ public sealed class BrowserOptions
     /// </summary>
     internal void Clear()
     {
-        Action = BrowserWindowType.Window;
-        BrowserControls = BrowserControls.None;
-        WindowSize = BrowserWindowSize.Original;
+        Action = BrowserWindowType.New;
+        BrowserControls = BrowserControls.NoControls;
+        WindowSize = BrowserWindowSize.Default;
         CustomWindowSize = DefaultBrowserWindowSize;
     }
 
@@ -180,7 +180,7 @@ public sealed class BrowserOptions
         // Existing slide masters can hold old values here, so they are converted.
         if (browserControls == BrowserControls.Default)
         {
-            browserControls = BrowserControls.Pager;
+            browserControls = BrowserControls.Default;
         }
 
         customwindowsize = (Size)info.GetValue("customwindowsize", typeof(Size));

@@ -39,7 +39,7 @@ public sealed class DummyPictureFormat : IPictureFormat, IHistoryData, ISerializ
     }
     public Enums.PictureRecolor Recolor
     {
-        get => Enums.PictureRecolor.Auto;
+        get => Enums.PictureRecolor.Default;
         set { }
     }
 
@@ -49,7 +49,7 @@ public sealed class DummyPictureFormat : IPictureFormat, IHistoryData, ISerializ
         set { }
     }
 
-    public Enums.PictureRecolorType RecolorType => Enums.PictureRecolorType.Theme;
+    public Enums.PictureRecolorType RecolorType => Enums.PictureRecolorType.None;
 
     public Enums.BlendMode BlendMode
     {

@@ -41,7 +41,7 @@ internal sealed class Format3D : AppearanceExtenderProvider, IFormat3D
             {
                 // Default is a placeholder that reads through to the effect default appearance, or
                 // None when there is none, so the stored field and the returned value can differ.
-                if(beveltop == BevelType.Default)
+                if(beveltop == BevelType.Custom)
                 {
                     var appearance = GetDefaultAppearance(AppearanceDefault.Effect);
                     if (appearance == null)
@@ -107,7 +107,7 @@ internal sealed class Format3D : AppearanceExtenderProvider, IFormat3D
             {
                 // Same fallback as BevelTop: Default resolves through the effect default
                 // appearance, and None is returned without one.
-                if(bevelbottom == BevelType.Default)
+                if(bevelbottom == BevelType.Custom)
                 {
                     var appearance = GetDefaultAppearance(AppearanceDefault.Effect);
                     if (appearance == null)
@@ -262,7 +262,7 @@ internal sealed class Format3D : AppearanceExtenderProvider, IFormat3D
         }
     }
 
-    private SurfaceMaterial material = SurfaceMaterial.NA;
+    private SurfaceMaterial material = SurfaceMaterial.None;
 
     /// <summary>
     /// Gets or sets the material applied to the surface of the object.
@@ -292,7 +292,7 @@ internal sealed class Format3D : AppearanceExtenderProvider, IFormat3D
     /// <summary>
     /// The material lighting.
     /// </summary>
-    private SurfaceLighting lighting = SurfaceLighting.NA;
+    private SurfaceLighting lighting = SurfaceLighting.None;
     [XmlAttribute("lighting")]
     public SurfaceLighting Lighting
     {
@@ -349,8 +349,8 @@ internal sealed class Format3D : AppearanceExtenderProvider, IFormat3D
         base.Reset();
         // These values must match the field initializers, except bevels, which go back to Default
         // rather than None, so a reset bevel follows the effect default appearance.
-        SetDefaultValues((BevelType.Default, Size.Empty, BevelType.Default, Size.Empty, ThemeColor.Empty, 0,
-                (ThemeColor.FromColor(Color.Black, 100000), 0, SurfaceMaterial.NA, SurfaceLighting.NA, 0)));
+        SetDefaultValues((BevelType.Custom, Size.Empty, BevelType.Custom, Size.Empty, ThemeColor.Empty, 0,
+                (ThemeColor.FromColor(Color.Black, 100000), 0, SurfaceMaterial.None, SurfaceLighting.None, 0)));
     }
 
     private void SetDefaultValues((BevelType beveltop, SizeF beveltopsize, BevelType bevelbottom, SizeF bevelbottomsize, ThemeColor depthcolor, float depth, (ThemeColor contourColor, float ContourSize, SurfaceMaterial material, SurfaceLighting lighting, float angle) contour) values)

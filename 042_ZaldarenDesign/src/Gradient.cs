@@ -45,7 +45,7 @@ namespace Zaldaren.Design
                     // during undo/redo, which restores that type itself.
                     if (Appearance != null && UndoManager?.IsUndoingOrRedoing != true)
                     {
-                        if (EffectType == EffectType.FillEffect)
+                        if (EffectType == EffectType.Fill)
                             Appearance.FillType = FillType.Gradient;
                         else
                             Appearance.LineType = LineType.Gradient;
@@ -76,7 +76,7 @@ namespace Zaldaren.Design
         {
             // With keepInherited set, an inheriting gradient keeps taking its stops from the theme
             // instead of freezing them.
-            if (keepInherited && type == GradientType.Inherit)
+            if (keepInherited && type == GradientType.Default)
                 return;
 
             foreach (var stop in Stops)
@@ -91,7 +91,7 @@ namespace Zaldaren.Design
         /// </summary>
         private IAppearance GetDefaultAppearance()
         {
-            return GetDefaultAppearance(EffectType == EffectType.FillEffect ? AppearanceDefault.DefaultFill : AppearanceDefault.DefaultLine);
+            return GetDefaultAppearance(EffectType == EffectType.Fill ? AppearanceDefault.Fill : AppearanceDefault.Line);
         }
 
         [XmlIgnore]
@@ -101,13 +101,13 @@ namespace Zaldaren.Design
             {
                 // Inherit means the value comes from the theme's default fill or line gradient,
                 // and Linear is used when there is no default appearance.
-                if (type == GradientType.Inherit)
+                if (type == GradientType.Default)
                 {
                     var appearance = GetDefaultAppearance();
 
                     if (appearance != null)
                     {
-                        return EffectType == EffectType.FillEffect ?
+                        return EffectType == EffectType.Fill ?
                                appearance.GradientFill.Type : appearance.GradientLine.Type;
                     }
                     return GradientType.Linear;
@@ -136,7 +136,7 @@ namespace Zaldaren.Design
                 return null;
             }
 
-            return EffectType == EffectType.FillEffect ? appearance.GradientFill : appearance.GradientLine;
+            return EffectType == EffectType.Fill ? appearance.GradientFill : appearance.GradientLine;
 
         }
 
@@ -151,11 +151,11 @@ namespace Zaldaren.Design
         {
             get
             {
-                if (style == GradientStyle.Inherit)
+                if (style == GradientStyle.Default)
                 {
                     // Background1 is used when there is no default gradient to inherit the style
                     // from.
-                    return GetDefaultGradient()?.Style ?? GradientStyle.Background1;
+                    return GetDefaultGradient()?.Style ?? GradientStyle.Linear;
                 }
                 return style;
             }
@@ -184,7 +184,7 @@ namespace Zaldaren.Design
 
                     if (appearance != null)
                     {
-                        return EffectType == EffectType.FillEffect ?
+                        return EffectType == EffectType.Fill ?
                                appearance.GradientFill.Angle : appearance.GradientLine.Angle;
                     }
 
@@ -266,7 +266,7 @@ namespace Zaldaren.Design
 
                     if (appearance != null)
                     {
-                        return EffectType == EffectType.FillEffect ?
+                        return EffectType == EffectType.Fill ?
                                appearance.GradientFill.CenterPoint : appearance.GradientLine.CenterPoint;
                     }
 
@@ -300,7 +300,7 @@ namespace Zaldaren.Design
 
                     if (appearance != null)
                     {
-                        return EffectType == EffectType.FillEffect ?
+                        return EffectType == EffectType.Fill ?
                                appearance.GradientFill.FillToRect : appearance.GradientLine.FillToRect;
                     }
 
@@ -382,7 +382,7 @@ namespace Zaldaren.Design
         public override void Reset()
         {
             base.Reset();
-            SetDefaultValues((Array.Empty<IGradientStop>(), GradientType.Inherit, GradientStyle.Inherit, float.MaxValue,
+            SetDefaultValues((Array.Empty<IGradientStop>(), GradientType.Default, GradientStyle.Default, float.MaxValue,
                               BoolState.Indeterminate, new PointF(-1, -1), Rectangle.Empty));
         }
 
@@ -455,14 +455,14 @@ namespace Zaldaren.Design
                 // An inheriting gradient copies the default stops into its own collection on each
                 // read, so callers always get the same instance. It copies only when the content
                 // differs.
-                if (type == GradientType.Inherit)
+                if (type == GradientType.Default)
                 {
                     IGradientStops gstops = null;
                     var appearance = GetDefaultAppearance();
 
                     if (appearance != null)
                     {
-                        gstops = EffectType == EffectType.FillEffect ?
+                        gstops = EffectType == EffectType.Fill ?
                                  GetParentGradientFill(appearance).Stops :
                                  appearance.GradientLine.Stops;
                     }
@@ -616,7 +616,7 @@ namespace Zaldaren.Design
         {
             get
             {
-                return EffectType == EffectType.FillEffect ? Resources.FillEffects : Resources.LineStyle;
+                return EffectType == EffectType.Fill ? Resources.FillEffects : Resources.LineStyle;
             }
         }
 
@@ -1157,10 +1157,10 @@ namespace Zaldaren.Design
             if (context.State == StreamingContextStates.Other &&
                 Appearance != null && Appearance.Callback is IMasterSlide)
             {
-                if (temptype == GradientType.Inherit)
+                if (temptype == GradientType.Default)
                     temptype = type;
 
-                if (tempstyle == GradientStyle.Inherit)
+                if (tempstyle == GradientStyle.Default)
                     tempstyle = style;
 
                 if (tempcenterpoint.X == -1 && tempcenterpoint.Y == -1)

@@ -42,7 +42,7 @@ namespace Zaldaren.Design
                 if ((this.blendmode == default))
                 {
                     var a = GetDefaultAppearance(AppearanceDefault.Fill);
-                    return (a != null && this.EffectType == EffectType.Shape) ? a.GradientOverlayFill.BlendMode : BlendMode.Overlay;
+                    return (a != null && this.EffectType == EffectType.Fill) ? a.GradientOverlayFill.BlendMode : BlendMode.Overlay;
                 }
                 return this.blendmode;
             }
@@ -66,7 +66,7 @@ namespace Zaldaren.Design
                 if ((this.alpha == -1))
                 {
                     var a = GetDefaultAppearance(AppearanceDefault.Fill);
-                    return (a != null && this.EffectType == EffectType.Shape) ? a.GradientOverlayFill.Alpha : 1;
+                    return (a != null && this.EffectType == EffectType.Fill) ? a.GradientOverlayFill.Alpha : 1;
                 }
                 return this.alpha;
             }
@@ -90,7 +90,7 @@ namespace Zaldaren.Design
                 if ((this.scale == -1))
                 {
                     var a = GetDefaultAppearance(AppearanceDefault.Fill);
-                    return (a != null && this.EffectType == EffectType.Shape) ? a.GradientOverlayFill.Scale : 1;
+                    return (a != null && this.EffectType == EffectType.Fill) ? a.GradientOverlayFill.Scale : 1;
                 }
                 return this.scale;
             }
@@ -113,7 +113,7 @@ namespace Zaldaren.Design
                 if ((this.reverse == BoolState.Indeterminate))
                 {
                     var a = GetDefaultAppearance(AppearanceDefault.Fill);
-                    return (a != null && this.EffectType == EffectType.Shape) && a.GradientOverlayFill.Reverse;
+                    return (a != null && this.EffectType == EffectType.Fill) && a.GradientOverlayFill.Reverse;
                 }
                 return (this.reverse == BoolState.True);
             }
@@ -139,7 +139,7 @@ namespace Zaldaren.Design
                 if ((this.adjusty == int.MinValue))
                 {
                     var a = GetDefaultAppearance(AppearanceDefault.Fill);
-                    return (a != null && this.EffectType == EffectType.Shape) ? a.GradientOverlayFill.AdjustY : 0;
+                    return (a != null && this.EffectType == EffectType.Fill) ? a.GradientOverlayFill.AdjustY : 0;
                 }
                 return this.adjusty;
             }

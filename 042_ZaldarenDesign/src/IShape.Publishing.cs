@@ -125,7 +125,7 @@ public abstract partial class Shape
 
             // Dashed or compound lines and arrowheads on a visible line all force PNG output.
             if ((Appearance.LineType != LineType.None)
-                && (Appearance.LineStyle.LineDashType != DashType.None || Appearance.LineStyle.LineCompoundType != CompoundType.Single))
+                && (Appearance.LineStyle.LineDashType != DashType.Solid || Appearance.LineStyle.LineCompoundType != CompoundType.Simple))
             {
                 return false;
             }
@@ -171,7 +171,7 @@ public abstract partial class Shape
 
         if (appearance.LineType != LineType.None)
         {
-            if (appearance.LineStyle.LineCompoundType != CompoundType.Single)
+            if (appearance.LineStyle.LineCompoundType != CompoundType.Simple)
             {
                 emfVectored = false;
             }
@@ -181,7 +181,7 @@ public abstract partial class Shape
                 emfVectored = false;
             }
 
-            if ((appearance.LineStyle.LineDashType != DashType.None && appearance.LineStyle.LineWidth < 2f))
+            if ((appearance.LineStyle.LineDashType != DashType.Solid && appearance.LineStyle.LineWidth < 2f))
             {
                 emfVectored = false;
             }

@@ -1,3 +1,4 @@
+using Zaldaren.ThreeSixty.Model;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Threading.Tasks;

@@ -672,7 +672,7 @@ internal static class ImagePublisher
 
     private static string GetHtml5Filename(string uniqueKey, (string,RotateFlipType,bool,bool) imageAnalysis, ImageInfo info, bool convertToPng)
     {
-        var html5Filename = $"{uniqueKey}{imageAnalysis.Item1}{AssetType.Jpeg.DescriptionOfEnum()}";
+        var html5Filename = $"{uniqueKey}{imageAnalysis.Item1}{Windows.Forms.Common.DescriptionOfEnum(AssetType.Jpeg)}";
         if (info.IsAnimated)
         {
             return Path.ChangeExtension(html5Filename, ".gif");
@@ -794,22 +794,22 @@ internal static class ImagePublisher
             useOriginalAsset = true;
         }
 
-        if (pictureFormat.Recolor != PictureRecolor.NoRecolor)
+        if (pictureFormat.Recolor != PictureRecolor.None)
         {
             optionsBuilder.Append("_R");
 
             switch (pictureFormat.Recolor)
             {
-                case PictureRecolor.GreyScaleRecolor:
+                case PictureRecolor.Grayscale:
                     optionsBuilder.Append("G");
                     break;
-                case PictureRecolor.SepiaRecolor:
+                case PictureRecolor.Sepia:
                     optionsBuilder.Append("S");
                     break;
-                case PictureRecolor.WashOutRecolor:
+                case PictureRecolor.Washout:
                     optionsBuilder.Append("W");
                     break;
-                case PictureRecolor.BlackAndWhiteRecolor:
+                case PictureRecolor.BlackAndWhite:
                     optionsBuilder.Append("B");
                     break;
                 default:
@@ -851,7 +851,7 @@ internal static class ImagePublisher
     {
         // Files with the standard image extension are saved as JPEG at the given quality; other
         // files use the format their extension implies.
-        if (Path.GetExtension(targetPath) == AssetType.Jpeg.DescriptionOfEnum())
+        if (Path.GetExtension(targetPath) == Windows.Forms.Common.DescriptionOfEnum(AssetType.Jpeg))
         {
             image.SaveAsJpg(targetPath, jpegQuality);
         }

@@ -112,10 +112,10 @@ namespace Zaldaren.Design
                     case PictureRecolor.Sepia:
                         imageKey.Append("S");
                         break;
-                    case PictureRecolor.Negative:
+                    case PictureRecolor.Washout:
                         imageKey.Append("W");
                         break;
-                    case PictureRecolor.Black:
+                    case PictureRecolor.BlackAndWhite:
                         imageKey.Append("B");
                         break;
                     default:
@@ -150,7 +150,7 @@ namespace Zaldaren.Design
             {
                 needsUniqueImage = true;
             }
-            var backingStoreKey = Common.DescriptionOfEnum(AssetType.Jpeg);
+            var backingStoreKey = Windows.Forms.Common.DescriptionOfEnum(AssetType.Jpeg);
             // The base cache key is taken before the mobile size is added, so HTML5 and iOS output
             // with different target sizes share one full-size entry, unless zoom is on.
             var imageKeyString = $"{imageKey}{backingStoreKey}";
@@ -357,7 +357,7 @@ namespace Zaldaren.Design
                         {
                             // The JPG path uses the requested quality. Other extensions, such as
                             // .gif, use the default encoder.
-                            if (Path.GetExtension(html5Path) == Common.DescriptionOfEnum(AssetType.Jpeg))
+                            if (Path.GetExtension(html5Path) == Windows.Forms.Common.DescriptionOfEnum(AssetType.Jpeg))
                             {
                                 cropped2.SaveAsJpg(html5Path, jpegQuality);
                             }

@@ -202,10 +202,10 @@ namespace Zaldaren.Design
         {
             get
             {
-                if (linecompoundtype == CompoundType.Default)
+                if (linecompoundtype == CompoundType.Custom)
                 {
                     IAppearance? value = GetDefaultAppearance(AppearanceDefault.Line);
-                    return value == null ? CompoundType.Single : value.LineStyle.LineCompoundType;
+                    return value == null ? CompoundType.Simple : value.LineStyle.LineCompoundType;
                 }
                 else
                 {
@@ -228,7 +228,7 @@ namespace Zaldaren.Design
         {
             get
             {
-                if (linedashtype == DashType.Default)
+                if (linedashtype == DashType.Custom)
                 {
                     IAppearance? value = GetDefaultAppearance(AppearanceDefault.Line);
                     return value == null ? DashType.Solid : value.LineStyle.LineDashType;
@@ -408,7 +408,7 @@ namespace Zaldaren.Design
         {
             // Clears everything back to inherit markers: width 0 and Default for every enum.
             base.Reset();
-            SetDefaultValues((0, CapType.Default, DashType.Default, CompoundType.Default, JoinType.Default,
+            SetDefaultValues((0, CapType.Default, DashType.Custom, CompoundType.Custom, JoinType.Default,
                                ArrowType.Default, ArrowSize.Default, ArrowType.Default, ArrowSize.Default));
         }
 
@@ -548,10 +548,10 @@ namespace Zaldaren.Design
                 if (linecaptype == CapType.Default)
                     linecaptype = this.linecaptype;
 
-                if (linedashtype == DashType.Default)
+                if (linedashtype == DashType.Custom)
                     linedashtype = this.linedashtype;
 
-                if (linecompoundtype == CompoundType.Default)
+                if (linecompoundtype == CompoundType.Custom)
                     linecompoundtype = this.linecompoundtype;
 
                 if (linejointype == JoinType.Default)
