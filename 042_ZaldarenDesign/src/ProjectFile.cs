@@ -26,7 +26,7 @@ namespace Zaldaren.Design
     /// notifications of what is current in it. The program's own file (the story or quiz file)
     /// says how a project is made and read.
     /// </summary>
-    public abstract partial class ProjectFile : DisposableBase, IProjectFile
+    public abstract partial class ProjectFile : ProjectFileBase<IProject>, IProjectFile
     {
         private static ProjectFile current;
         private int suspendEventsCount;
@@ -96,7 +96,7 @@ namespace Zaldaren.Design
 
         public string FileName { get; set; }
 
-        public IProjectBase Project { get; private set; }
+        IProjectBase IProjectFile.Project => Project;
 
         public IPackage Package { get; private set; }
 
@@ -151,7 +151,7 @@ namespace Zaldaren.Design
 
         public Version Version => EnvironmentOperations.FileVersion;
 
-        public bool CanRaiseEvents => suspendEventsCount == 0;
+        public override bool CanRaiseEvents => suspendEventsCount == 0;
 
         public bool IsDirty
         {
@@ -163,8 +163,6 @@ namespace Zaldaren.Design
                 NotifyDirtyChanged();
             }
         }
-
-        public event EventHandler DirtyChanged;
 
         /// <summary>
         /// Makes a new project; null lets the project choose its guid.
@@ -201,11 +199,11 @@ namespace Zaldaren.Design
             ReadOnly = readOnly;
             IsNew = false;
             isDirty = false;
-            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.Loaded(this));
+            OnLoaded(FileName);
             Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.Loaded(Project as IProject));
         }
 
-        public void MakeDirty(bool force)
+        public override void MakeDirty(bool force)
         {
             if (suspendDirtyCount > 0 && !force) return;
             IsDirty = true;
@@ -213,7 +211,7 @@ namespace Zaldaren.Design
 
         public void NotifyDirtyChanged()
         {
-            if (CanRaiseEvents) DirtyChanged?.Invoke(this, EventArgs.Empty);
+            if (CanRaiseEvents) OnDirtyChanged();
         }
 
         public void SuspendEvents() => suspendEventsCount++;
@@ -295,32 +293,5 @@ namespace Zaldaren.Design
         protected abstract IClassFactory CreateClassFactoryInstance();
 
         protected abstract string GetBackupTag(Version fileVersion);
-
-        /// <summary>
-        /// The notifications the file sends through the application dispatcher.
-        /// </summary>
-        public static class Messages
-        {
-            public sealed class Loaded
-            {
-                public Loaded(ProjectFile projectFile) => ProjectFile = projectFile;
-
-                public ProjectFile ProjectFile { get; }
-            }
-
-            public sealed class Closed
-            {
-                public Closed(ProjectFile projectFile) => ProjectFile = projectFile;
-
-                public ProjectFile ProjectFile { get; }
-            }
-
-            public sealed class Disposing
-            {
-                public Disposing(ProjectFile projectFile) => ProjectFile = projectFile;
-
-                public ProjectFile ProjectFile { get; }
-            }
-        }
     }
 }
