@@ -57,6 +57,9 @@ public static class AssetTypeCalculator
 
     private static readonly AssetType[] AudioTypes = { AssetType.Wma, AssetType.Mp3, AssetType.Wav, AssetType.M4a, AssetType.AAC, AssetType.AIFF, AssetType.AIF, AssetType.OGG };
 
+    /// <summary>Whether the type is WebM, the web video format that the program plays and publishes.</summary>
+    public static bool IsWebmAndIsSupported(this AssetType assetType) => assetType == AssetType.WebM;
+
     /// <summary>
     /// The type that the file's extension stands for; Unknown for an unknown or missing extension.
     /// </summary>

@@ -195,23 +195,23 @@ public sealed class BackgroundStyles
          */
 
         CreateColoredFill(
-            ThemeColorType.PlaceholderBackground,
-            ThemeColorScheme.Primary,
+            ThemeColorType.Light1,
+            ThemeColorScheme.Light,
             new Guid("{1F56EAF9-283F-4066-9011-02594C58E470}"));
 
         CreateColoredFill(
-            ThemeColorType.Secondary,
-            ThemeColorScheme.Primary,
+            ThemeColorType.Light2,
+            ThemeColorScheme.Light,
             new Guid("{1129A1B1-69A8-4aea-AA2A-88C64BE2C745}"));
 
         CreateColoredFill(
-            ThemeColorType.Secondary,
-            ThemeColorScheme.Background,
+            ThemeColorType.Light2,
+            ThemeColorScheme.Dark,
             new Guid("{F35094AF-F8D6-4fb7-8671-EAFB3FE91E20}"));
 
         CreateColoredFill(
-            ThemeColorType.PlaceholderBackground,
-            ThemeColorScheme.Background,
+            ThemeColorType.Light1,
+            ThemeColorScheme.Dark,
             new Guid("{F44E8C0C-840A-4ee6-8E00-C07F981A40B4}")
             );
 
@@ -220,26 +220,26 @@ public sealed class BackgroundStyles
          */
 
         CreateSubtleEffect(
-            ThemeColorType.PlaceholderBackground,
-            ThemeColorScheme.Primary,
+            ThemeColorType.Light1,
+            ThemeColorScheme.Light,
             new Guid("{751EFE39-BC68-4b6f-B2EA-A85798F22E4E}")
             );
 
         CreateSubtleEffect(
-            ThemeColorType.Secondary,
-            ThemeColorScheme.Primary,
+            ThemeColorType.Light2,
+            ThemeColorScheme.Light,
             new Guid("{62F85CF1-B864-4413-91E5-C7D913D527A0}")
             );
 
         CreateSubtleEffect(
-            ThemeColorType.Secondary,
-            ThemeColorScheme.Background,
+            ThemeColorType.Light2,
+            ThemeColorScheme.Dark,
             new Guid("{EDDC3AD6-3C79-4bb8-907A-ECA222C894B6}")
             );
 
         CreateSubtleEffect(
-            ThemeColorType.PlaceholderBackground,
-            ThemeColorScheme.Background,
+            ThemeColorType.Light1,
+            ThemeColorScheme.Dark,
             new Guid("{FFF32F98-C8A4-4b76-8986-C1BFC0FDA1BE}")
             );
 
@@ -247,26 +247,26 @@ public sealed class BackgroundStyles
          * Moderate Effect
          */
         CreateModerateEffect(
-            ThemeColorType.PlaceholderBackground,
-            ThemeColorScheme.Primary,
+            ThemeColorType.Light1,
+            ThemeColorScheme.Light,
             new Guid("{E973D6F6-8FD4-448a-A31C-6A3366C291CF}")
             );
 
         CreateModerateEffect(
-            ThemeColorType.Secondary,
-            ThemeColorScheme.Primary,
+            ThemeColorType.Light2,
+            ThemeColorScheme.Light,
             new Guid("{3A60B651-555C-4acc-BB2B-FF647C453024}")
             );
 
         CreateModerateEffect(
-            ThemeColorType.Secondary,
-            ThemeColorScheme.Background,
+            ThemeColorType.Light2,
+            ThemeColorScheme.Dark,
             new Guid("{1CD11EA6-E7E6-4e47-8233-A938D9AD57CE}")
             );
 
         CreateModerateEffect(
-            ThemeColorType.PlaceholderBackground,
-            ThemeColorScheme.Background,
+            ThemeColorType.Light1,
+            ThemeColorScheme.Dark,
             new Guid("{DFA7BE63-7889-43a3-A6B2-032010FD63BB}")
             );
     }

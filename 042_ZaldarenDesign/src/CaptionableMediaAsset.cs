@@ -72,5 +72,5 @@ public class CaptionableMediaAsset
     /// <summary>
     /// Type of asset.
     /// </summary>
-    public AssetType AssetType => Asset?.AssetType ?? AssetType.Blank;
+    public AssetType AssetType => Asset?.AssetType ?? AssetType.Unknown;
 }

@@ -1,3 +1,4 @@
+using Zaldaren.Threading.Tasks;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Video.Design;
 using Zaldaren.Video.Design.UserControls;

@@ -77,7 +77,7 @@ public sealed class DialFaceQuickStyleBuilder : IQuickStyleBuilder
         {DialFaceStyleBackgroundAccent4, new DialFaceQuickStyleBuilderArgs(ThemeColorType.Accent4, QuickStyleType.DialFace,Properties.Resources.Round)},
         {DialFaceStyleBackgroundAccent5, new DialFaceQuickStyleBuilderArgs(ThemeColorType.Accent5, QuickStyleType.DialFace,Properties.Resources.Round)},
         {DialFaceStyleBackgroundAccent6, new DialFaceQuickStyleBuilderArgs(ThemeColorType.Accent6, QuickStyleType.DialFace,Properties.Resources.Round)},
-        {DialFaceStyleBackgroundCustom1, new DialFaceQuickStyleBuilderArgs(ThemeColorType.Custom, QuickStyleType.DialFace,Properties.Resources.Round)},
+        {DialFaceStyleBackgroundCustom1, new DialFaceQuickStyleBuilderArgs(ThemeColorType.Custom1, QuickStyleType.DialFace,Properties.Resources.Round)},
         {DialFaceStyleForegroundDark1, new DialFaceQuickStyleBuilderArgs(ThemeColorType.Dark1, QuickStyleType.DialPin,Properties.Resources.Round)},
         {DialFaceStyleForegroundLight1, new DialFaceQuickStyleBuilderArgs(ThemeColorType.Light1, QuickStyleType.DialPin,Properties.Resources.Round)},
         {DialFaceStyleForegroundAccent1, new DialFaceQuickStyleBuilderArgs(ThemeColorType.Accent1, QuickStyleType.DialPin,Properties.Resources.Round)},
@@ -86,7 +86,7 @@ public sealed class DialFaceQuickStyleBuilder : IQuickStyleBuilder
         {DialFaceStyleForegroundAccent4, new DialFaceQuickStyleBuilderArgs(ThemeColorType.Accent4, QuickStyleType.DialPin,Properties.Resources.Round)},
         {DialFaceStyleForegroundAccent5, new DialFaceQuickStyleBuilderArgs(ThemeColorType.Accent5, QuickStyleType.DialPin,Properties.Resources.Round)},
         {DialFaceStyleForegroundAccent6, new DialFaceQuickStyleBuilderArgs(ThemeColorType.Accent6, QuickStyleType.DialPin,Properties.Resources.Round)},
-        {DialFaceStyleForegroundCustom1, new DialFaceQuickStyleBuilderArgs(ThemeColorType.Custom, QuickStyleType.DialPin,Properties.Resources.Round)},
+        {DialFaceStyleForegroundCustom1, new DialFaceQuickStyleBuilderArgs(ThemeColorType.Custom1, QuickStyleType.DialPin,Properties.Resources.Round)},
     };
 
     public DialFaceQuickStyleBuilder(IThemeColorLookup themeColorLookup)
@@ -123,7 +123,7 @@ public sealed class DialFaceQuickStyleBuilder : IQuickStyleBuilder
             // Then redefine the darker style with the pre-defined specific light1 color.
             successiveDarkThemeColor = themeColorLookup.FromSystemColor(Light1OverrideColor); ;
         }
-        else if (args.ThemeColorType == ThemeColorType.Custom)
+        else if (args.ThemeColorType == ThemeColorType.Custom1)
         {
             // Custom styles borrow the pointer builder's custom colour so faces, pins and pointers
             // share one custom shade.

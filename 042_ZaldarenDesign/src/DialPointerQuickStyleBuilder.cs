@@ -95,7 +95,7 @@ public sealed class DialPointerQuickStyleBuilder : IQuickStyleBuilder
         {DialStyle1Accent4, new DialQuickStyleBuilderArgs(ThemeColorType.Accent4, QuickStyleType.DialPointerWithFace, "1", true)},
         {DialStyle1Accent5, new DialQuickStyleBuilderArgs(ThemeColorType.Accent5, QuickStyleType.DialPointerWithFace, "1", true)},
         {DialStyle1Accent6, new DialQuickStyleBuilderArgs(ThemeColorType.Accent6, QuickStyleType.DialPointerWithFace, "1", true)},
-        {DialStyle1Custom1, new DialQuickStyleBuilderArgs(ThemeColorType.Custom, QuickStyleType.DialPointerWithFace, "1", true)},
+        {DialStyle1Custom1, new DialQuickStyleBuilderArgs(ThemeColorType.Custom1, QuickStyleType.DialPointerWithFace, "1", true)},
 
         {DialStyle2Dark1, new DialQuickStyleBuilderArgs(ThemeColorType.Dark1, QuickStyleType.DialPointerWithFace, "2", true)},
         {DialStyle2Light1, new DialQuickStyleBuilderArgs(ThemeColorType.Light1, QuickStyleType.DialPointerWithFace, "2", true)},
@@ -105,7 +105,7 @@ public sealed class DialPointerQuickStyleBuilder : IQuickStyleBuilder
         {DialStyle2Accent4, new DialQuickStyleBuilderArgs(ThemeColorType.Accent4, QuickStyleType.DialPointerWithFace, "2", true)},
         {DialStyle2Accent5, new DialQuickStyleBuilderArgs(ThemeColorType.Accent5, QuickStyleType.DialPointerWithFace,"2",true)},
         {DialStyle2Accent6, new DialQuickStyleBuilderArgs(ThemeColorType.Accent6, QuickStyleType.DialPointerWithFace, "2", true)},
-        {DialStyle2Custom1, new DialQuickStyleBuilderArgs(ThemeColorType.Custom, QuickStyleType.DialPointerWithFace, "2", true)},
+        {DialStyle2Custom1, new DialQuickStyleBuilderArgs(ThemeColorType.Custom1, QuickStyleType.DialPointerWithFace, "2", true)},
 
         {DialStyle3Dark1, new DialQuickStyleBuilderArgs(ThemeColorType.Dark1, QuickStyleType.DialPointerWithPin, "3", false)},
         {DialStyle3Light1, new DialQuickStyleBuilderArgs(ThemeColorType.Light1, QuickStyleType.DialPointerWithPin,"3",false)},
@@ -115,7 +115,7 @@ public sealed class DialPointerQuickStyleBuilder : IQuickStyleBuilder
         {DialStyle3Accent4, new DialQuickStyleBuilderArgs(ThemeColorType.Accent4, QuickStyleType.DialPointerWithPin,"3",false)},
         {DialStyle3Accent5, new DialQuickStyleBuilderArgs(ThemeColorType.Accent5, QuickStyleType.DialPointerWithPin,"3",false)},
         {DialStyle3Accent6, new DialQuickStyleBuilderArgs(ThemeColorType.Accent6, QuickStyleType.DialPointerWithPin,"3",false)},
-        {DialStyle3Custom1, new DialQuickStyleBuilderArgs(ThemeColorType.Custom, QuickStyleType.DialPointerWithPin,"3",false)},
+        {DialStyle3Custom1, new DialQuickStyleBuilderArgs(ThemeColorType.Custom1, QuickStyleType.DialPointerWithPin,"3",false)},
     };
 
     public DialPointerQuickStyleBuilder(IThemeColorLookup themeColorLookup)
@@ -156,7 +156,7 @@ public sealed class DialPointerQuickStyleBuilder : IQuickStyleBuilder
         {
             themeColor.AddGraduation(4);
         }
-        else if (builderArgs.ThemeColorType == ThemeColorType.Custom)
+        else if (builderArgs.ThemeColorType == ThemeColorType.Custom1)
         {
             // A custom colour replaces the theme colour completely, so no graduation is applied to
             // it.

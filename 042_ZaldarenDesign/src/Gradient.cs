@@ -491,7 +491,7 @@ namespace Zaldaren.Design
 
                     // Explicit stops cancel any colour scheme override on the owning appearance.
                     if (Appearance != null)
-                        Appearance.ColorSchemeOverride = ThemeColorScheme.None;
+                        Appearance.ColorSchemeOverride = ThemeColorScheme.Default;
                 }
             }
         }

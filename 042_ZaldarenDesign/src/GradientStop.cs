@@ -68,7 +68,7 @@ namespace Zaldaren.Design
 					if (Owner is IGradientStops stops && stops?.Gradient != null)
 					{
 						if (stops.Gradient.Appearance != null)
-							stops.Gradient.Appearance.ColorSchemeOverride = Zaldaren.Enums.ThemeColorScheme.Slide;
+							stops.Gradient.Appearance.ColorSchemeOverride = Zaldaren.Enums.ThemeColorScheme.Default;
 					}
 					Change();
 				}

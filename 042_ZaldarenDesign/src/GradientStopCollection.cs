@@ -221,17 +221,17 @@ public sealed class GradientStopCollection : HistoryCollectionBase<IGradientStop
 				{
 					this.Clear();
 
-					ThemeColor clr1 = ThemeColor.FromTheme(Zaldaren.Enums.ThemeColorType.Background1);
+					ThemeColor clr1 = ThemeColor.FromTheme(Zaldaren.Enums.ThemeColorType.Light1);
 					clr1.AddElementWithValue("tint", 66000);
 					clr1.AddElementWithValue("satMod", 160000);
 					Add(new GradientStop(0, clr1));
 
-					ThemeColor clr2 = ThemeColor.FromTheme(Zaldaren.Enums.ThemeColorType.Background1);
+					ThemeColor clr2 = ThemeColor.FromTheme(Zaldaren.Enums.ThemeColorType.Light1);
 					clr2.AddElementWithValue("tint", 44500);
 					clr2.AddElementWithValue("satMod", 160000);
 					Add(new GradientStop(50, clr2));
 
-					ThemeColor clr5 = ThemeColor.FromTheme(Zaldaren.Enums.ThemeColorType.Background1);
+					ThemeColor clr5 = ThemeColor.FromTheme(Zaldaren.Enums.ThemeColorType.Light1);
 					clr5.AddElementWithValue("tint", 23500);
 					clr5.AddElementWithValue("satMod", 160000);
 					Add(new GradientStop(100, clr5));

@@ -79,7 +79,7 @@ namespace Zaldaren.Design
         /// </summary>
         OpenResult LoadFromFile(string fileName, bool readOnly = false, bool forceUpgrade = false);
         bool ExportLanguageToPath(ILanguage language, string exportPath, IProgress progress);
-        void MakeDirty(bool force);
+        void MakeDirty(bool force = false);
         void NotifyDirtyChanged();
         void NotifyScenesPasted(IReadOnlyList<IScene> scenes);
         bool CheckIfFileChanged();

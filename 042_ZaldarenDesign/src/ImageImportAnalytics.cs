@@ -1,3 +1,4 @@
+using Zaldaren.Threading.Tasks;
 using Zaldaren.ThreeSixty.Model;
 using System.Drawing;
 using System.Drawing.Imaging;

@@ -18,6 +18,7 @@ using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using Font = System.Drawing.Font;
+using ILayout = Zaldaren.Text.ILayout;
 
 namespace Zaldaren.Design
 {
@@ -124,7 +125,7 @@ namespace Zaldaren.Design
         }
 
         public VerticalAlign VerticalAlignment { get; set; }
-        private TextAutofit autoFitPolicy = TextAutofit.ShrinkTextToFit;
+        private TextAutofit autoFitPolicy = TextAutofit.ShrinkText;
         public TextAutofit Autofit
         {
             get => autoFitPolicy;
@@ -136,18 +137,18 @@ namespace Zaldaren.Design
 
                 // Only full resize-to-fit lets the layout grow itself. Width-only fitting uses
                 // AutoFitWidth instead.
-                layout.Resize = autoFitPolicy == TextAutofit.ResizeShapeToFitText;
+                layout.Resize = autoFitPolicy == TextAutofit.ResizeShape;
 
                 switch (autoFitPolicy)
                 {
-                    case TextAutofit.ShrinkTextToFit:
-                    case TextAutofit.ShrinkTextOnOverflow:
-                        var style = autoFitPolicy == TextAutofit.ShrinkTextOnOverflow
-                            ? ScaleStyle.ScaleOnly | ScaleStyle.StripLines
-                            : ScaleStyle.ScaleOnly;
+                    case TextAutofit.ShrinkText:
+                    case TextAutofit.ShrinkTextAndParagraphMetrics:
+                        var style = autoFitPolicy == TextAutofit.ShrinkTextAndParagraphMetrics
+                            ? ScaleStyle.Span | ScaleStyle.Block
+                            : ScaleStyle.Span;
                         autoFit = new AutoFitScale(layout, AutoFitScaleStep, AutoFitScaleMin, AutoFitScaleMax, style);
                         break;
-                    case TextAutofit.ResizeShapeWidthToFitText:
+                    case TextAutofit.ResizeWidth:
                         // The upper bound is halved, presumably to leave headroom against int
                         // overflow in width arithmetic.
                         autoFit = new AutoFitWidth(layout, 1, int.MaxValue / 2);
@@ -239,7 +240,7 @@ namespace Zaldaren.Design
         {
             var width = -1;
             var height = -1;
-            if (Autofit == TextAutofit.ResizeShapeToFitText)
+            if (Autofit == TextAutofit.ResizeShape)
             {
                 if (!layout.Wrap)
                 {
@@ -587,7 +588,7 @@ namespace Zaldaren.Design
         
         public float LayoutScale => layout.Scale;
 
-        public bool CanGetFontMetrics => TextRenderingEngine.EngineType == RenderingEngineType.Gdi;
+        public bool CanGetFontMetrics => TextRenderingEngine.EngineType == RenderingEngineType.Uniscribe;
 
         public Rectangle GetCaretRect()
         {

@@ -203,7 +203,7 @@ namespace Zaldaren.Design
             Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.Loaded(Project as IProject));
         }
 
-        public override void MakeDirty(bool force)
+        public override void MakeDirty(bool force = false)
         {
             if (suspendDirtyCount > 0 && !force) return;
             IsDirty = true;

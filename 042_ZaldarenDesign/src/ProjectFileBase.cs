@@ -34,7 +34,7 @@ namespace Zaldaren.Design
         public abstract bool CanRaiseEvents { get; }
 
         /// <summary>Marks the file changed; force marks it even while dirtying is suspended.</summary>
-        public abstract void MakeDirty(bool force);
+        public abstract void MakeDirty(bool force = false);
 
         public static void NotifyBeginLoading()
         {

@@ -59,7 +59,7 @@ namespace Zaldaren.Design.Video.Publish
         public Size VideoSize { get; set; }
         public Size EncodeSize { get; set; }
         public Size MaskSize { get; set; }
-        private AssetType assetType = AssetType.MP4;
+        private AssetType assetType = AssetType.Mp4;
         public AssetType AssetType
         {
             get
@@ -70,7 +70,7 @@ namespace Zaldaren.Design.Video.Publish
             {
                 // SWF, FLV and MP4 are always accepted, WebM only where IsWebmAndIsSupported
                 // allows it.
-                if (value != AssetType.SWF && value != AssetType.FLV && value != AssetType.MP4 && !value.IsWebmAndIsSupported())
+                if (value != AssetType.Swf && value != AssetType.Flv && value != AssetType.Mp4 && !value.IsWebmAndIsSupported())
                     throw new ArgumentOutOfRangeException("This is not a supported asset type.");
                 assetType = value;
             }
