@@ -39,6 +39,13 @@ namespace Zaldaren.Drawing
             }
         }
 
+        /// <summary>The image's bounds in pixels.</summary>
+        public static RectangleF GetBounds(this Image image)
+        {
+            var unit = GraphicsUnit.Pixel;
+            return image.GetBounds(ref unit);
+        }
+
         public static SizeF DisplaySize(this Image image, Graphics g)
         {
             return DisplaySize(image, g.DpiX, g.DpiY);
