@@ -18,7 +18,6 @@ using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using Font = System.Drawing.Font;
-using ILayout = Zaldaren.Text.ILayout;
 
 namespace Zaldaren.Design
 {
@@ -38,7 +37,7 @@ namespace Zaldaren.Design
         private IColorFactory colorFactory;
         private TextPaneThemeStyle textPaneThemeStyle;
         private readonly IEditor editor;
-        private ILayout layout;
+        private Zaldaren.Text.ILayout layout;
         private IAutoFit autoFit;
         private bool layoutInitialized;
 

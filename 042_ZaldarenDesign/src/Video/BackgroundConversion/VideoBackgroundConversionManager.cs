@@ -342,9 +342,9 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 			return !project.IsDisposing && !project.IsDisposed
 			                            && ReferenceEquals(project, ProjectFile.Current?.Project)
 			                            && !videoAsset.IsAlternateFormat
-			                            && videoAsset.AssetType != AssetType.WebmAudio
-			                            && videoAsset.AssetType != AssetType.WebMVideo
-			                            && videoAsset.AlternateFormatAsset?.AssetType != AssetType.WebMVideo;
+			                            && videoAsset.AssetType != AssetType.WebM
+			                            && videoAsset.AssetType != AssetType.WebM
+			                            && videoAsset.AlternateFormatAsset?.AssetType != AssetType.WebM;
 		}
 
 		private bool ShouldExecute()
@@ -438,7 +438,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 
 				var importAsset = new VideoImportAsset
 				{
-					AssetType = AssetType.WebMVideo,
+					AssetType = AssetType.WebM,
 					CompressedOnInsert = true,
 					EncodingPackage = package!,
 					InputFilePath = useSourceFile ? inputFilePath : this.VideoAsset.DisplayName,
