@@ -253,6 +253,11 @@ internal sealed class Assets : DisposableBase, IAssets
             return null;
         }
 
+        if (!string.IsNullOrEmpty(waveFileName))
+        {
+            asset.WorkingWave = waveFileName;
+        }
+
         createAction?.Invoke(asset);
         Add(asset);
         return asset;
