@@ -20,7 +20,7 @@ public static class AssetInfoExtensions
             // Otherwise the check relies on the first consumer alone; an audio asset with no
             // consumers is never counted.
             return assetInfo.Consumers.FirstOrDefault() is ITextToSpeechSoundShape soundShape &&
-                   soundShape.SoundSourceType == SoundSourceType.Medium;
+                   soundShape.SoundSourceType == SoundSourceType.TextToSpeech;
         }
 
         return false;

@@ -129,7 +129,7 @@ public static class AudioPublisher
             var totalCount = backgroundAudio.Playlists.SelectMany(pl => pl.Tracks).Count();
             // The total counts every track, including ones skipped later, so progress is only
             // stepped for tracks that were found. The bar may then stop short of the total.
-            service.Progress.UpdateProgress(Player.PublishProgressSectionId.Assets, 0, totalCount);
+            service.Progress.UpdateProgress(Player.PublishProgressSectionId.SaveEmbeddedContent, 0, totalCount);
 
             foreach (var pl in backgroundAudio.Playlists)
             {
@@ -154,7 +154,7 @@ public static class AudioPublisher
                     }
 
                     // track background audio
-                    PublishTelemetry.Increment(PublishTelemetryCounter.BackgroundAudio);
+                    PublishTelemetry.Increment(PublishTelemetryCounter.AudioPublishes);
 
                     reader.OpenFile(trackAsset.WorkingFilename);
                     var filename = CreateBackgroundTrack(service, reader,
@@ -167,7 +167,7 @@ public static class AudioPublisher
 
                     // The file is closed before the next track is opened on the same reader.
                     reader.Close(false);
-                    service.Progress.StepProgress(Player.PublishProgressSectionId.Assets, 1);
+                    service.Progress.StepProgress(Player.PublishProgressSectionId.SaveEmbeddedContent, 1);
 
                     // An empty result means the reader had not loaded the file, so no track is
                     // added.

@@ -155,7 +155,7 @@ namespace Zaldaren.Design
                         (stopOtherSubSlides.HasValue && stopOtherSubSlides != true) ||
                         (hideAtTimeEnd.HasValue && hideAtTimeEnd != false) ||
                         (seekMode.HasValue && seekMode != SeekMode.No) ||
-                        (presentAs.HasValue && presentAs != SlideLayerPresentAs.Toast) ||
+                        (presentAs.HasValue && presentAs != SlideLayerPresentAs.Layer) ||
                         (labeledBy.HasValue && labeledBy != SlideLayerDefaults.LabeledBy) ||
                         (describedBy.HasValue && describedBy != SlideLayerDefaults.DescribedBy))
                     {
@@ -807,7 +807,7 @@ namespace Zaldaren.Design
             SlideLayerHelper.UpdateBackgroundColor(PresentAs, Appearance);
 
             //if toast is the setting - we need to modif some sensitive properties
-            bool isToaster = PresentAs == SlideLayerPresentAs.Toast;
+            bool isToaster = PresentAs == SlideLayerPresentAs.Layer;
 
             // Toast clears the labeledBy and describedBy links to Guid.Empty.
             if (isToaster)
@@ -819,7 +819,7 @@ namespace Zaldaren.Design
             //set default stuff based on present as setting
             Modal = !isToaster;
             PauseMainTimeline = !isToaster;
-            SeekMode = isToaster ? SeekMode.No : SeekMode.LastSwipedAccessibleObject;
+            SeekMode = isToaster ? SeekMode.No : SeekMode.Automatically;
         }
     }
 }

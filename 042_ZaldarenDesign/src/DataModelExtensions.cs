@@ -12,7 +12,7 @@ public static class DataModelExtensions
     /// <summary>
     /// Also matches the values next to each chevron in the enum.
     /// </summary>
-    public static bool IsChevron(this Pictogram value) => value is Pictogram.ChevronLeft or Pictogram.ChevronRight or (Pictogram.ChevronRight + 1) or (Pictogram.ChevronLeft + 1);
+    public static bool IsChevron(this Pictogram value) => value is Pictogram.LeftChevron or Pictogram.RightChevron or (Pictogram.RightChevron + 1) or (Pictogram.LeftChevron + 1);
 
     /// <summary>
     /// Only the first 8 ASCII bytes are used; strings shorter than 8 bytes throw.

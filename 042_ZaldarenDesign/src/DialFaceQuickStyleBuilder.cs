@@ -167,7 +167,7 @@ public sealed class DialFaceQuickStyleBuilder : IQuickStyleBuilder
 
         // Every face and pin gets the same inner shadow: black at alpha 153 out of 255, about 60
         // percent opaque, offset 2 along 45 degrees.
-        quickStyle.Shadow.Preset = ShadowPreset.InnerTopLeft;
+        quickStyle.Shadow.Preset = ShadowPreset.InsideDiagonalTopLeft;
         quickStyle.Shadow.Color = this.themeColorLookup.FromSystemColor(Color.FromArgb((int)Math.Round(153d), Color.Black));
         quickStyle.Shadow.Size = 100f;
         quickStyle.Shadow.Blur = 4f;
@@ -187,7 +187,7 @@ public sealed class DialFaceQuickStyleBuilder : IQuickStyleBuilder
         appearance.OverlayFillType = FillType.Gradient;
         // DarkenSource lets the light-to-grey gradient shade the underlying fill rather than
         // replace it.
-        appearance.GradientOverlayFill.BlendMode = BlendMode.DarkenSource;
+        appearance.GradientOverlayFill.BlendMode = BlendMode.Darken;
         ((IGradient)appearance.GradientOverlayFill).Type = GradientType.Linear;
         appearance.GradientOverlayFill.Scale = 1f;
         appearance.GradientOverlayFill.Alpha = 1f;

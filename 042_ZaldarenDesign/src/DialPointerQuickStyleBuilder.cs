@@ -175,7 +175,7 @@ public sealed class DialPointerQuickStyleBuilder : IQuickStyleBuilder
         ((IAppearance)quickStyle).SolidFill.Color = themeColor;
 
         quickStyle.OverlayFillType = FillType.Gradient;
-        quickStyle.GradientOverlayFill.BlendMode = BlendMode.DarkenSource;
+        quickStyle.GradientOverlayFill.BlendMode = BlendMode.Darken;
         ((IGradient)quickStyle.GradientOverlayFill).Type = GradientType.Linear;
         quickStyle.GradientOverlayFill.Scale = GradientOverlayFillScale;
         quickStyle.GradientOverlayFill.Alpha = GradientOverlayFillAlpha;
@@ -194,7 +194,7 @@ public sealed class DialPointerQuickStyleBuilder : IQuickStyleBuilder
         // When Shadow is false the default shadow stays as it is, and nothing clears it.
         if (builderArgs.Shadow)
         {
-            quickStyle.Shadow.Preset = ShadowPreset.OuterOneOffsetTopLeft;
+            quickStyle.Shadow.Preset = ShadowPreset.OffsetDiagonalTopLeft;
             quickStyle.Shadow.Color = themeColorLookup.FromSystemColor(Color.FromArgb(ShadowColorAlpha, ShadowColor));
             quickStyle.Shadow.Size = ShadowSize;
             quickStyle.Shadow.Blur = ShadowBlur;

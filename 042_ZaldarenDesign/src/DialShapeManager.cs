@@ -200,7 +200,7 @@ public class DialShapeManager
         this.CloseDialHandleTransaction(this.dialRotationHandleHistory, shapeMoved);
         this.dialRotationHandleHistory = default;
 
-        this.shape.OnMoved(MoveReason.DraggingItem);
+        this.shape.OnMoved(MoveReason.Mouse);
     }
 
     internal void FinishDraggingInitialValue(bool shapeMoved)
@@ -208,7 +208,7 @@ public class DialShapeManager
         this.CloseDialHandleTransaction(this.dialInitialValueHistory, shapeMoved);
         this.dialInitialValueHistory = default;
 
-        this.shape.OnMoved(MoveReason.DraggingItem);
+        this.shape.OnMoved(MoveReason.Mouse);
     }
 
     internal void FinishDraggingStartPosition(bool shapeMoved)
@@ -216,7 +216,7 @@ public class DialShapeManager
         this.CloseDialHandleTransaction(this.dialStartPositionHistory, shapeMoved);
         this.dialStartPositionHistory = default;
 
-        this.shape.OnMoved(MoveReason.DraggingItem);
+        this.shape.OnMoved(MoveReason.Mouse);
     }
 
     internal void FinishDraggingEndPosition(bool shapeMoved)
@@ -224,7 +224,7 @@ public class DialShapeManager
         this.CloseDialHandleTransaction(this.dialEndPositionHistory, shapeMoved);
         this.dialEndPositionHistory = default;
 
-        this.shape.OnMoved(MoveReason.DraggingItem);
+        this.shape.OnMoved(MoveReason.Mouse);
     }
 
     internal void EnlistDialShapeInTransaction(IUndoGroup currentUndoGroup, IDialConvertible dialShape, Action<IUndoGroup>? additionalTransactionEnlist = default)

@@ -165,11 +165,11 @@ public sealed class DragDropProperties : IDragDropProperties, IHistoryData, ISer
         // DragDropAlign.
         if (context.State == StreamingContextStates.File)
         {
-            this.align = (Enums.DragDropAlign)info.GetValue("align", Bridgewater.Player.Objects.StageObjects.eObjectAlign.None);
+            this.align = (Enums.DragDropAlign)info.GetValue("align", Bridgewater.Player.Objects.StageObjects.eObjectAlign.top);
         }
         else
         {
-            this.align = info.GetValue("align", Enums.DragDropAlign.None);
+            this.align = info.GetValue("align", Enums.DragDropAlign.Top);
         }
     }
 

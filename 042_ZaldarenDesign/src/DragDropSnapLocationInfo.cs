@@ -12,7 +12,7 @@ internal static class DragDropSnapLocationInfo
     {
         return dragDropSnapLocation switch
         {
-            DragDropSnapLocation.TileOnGrid => Properties.Resources.DragDropSnapLocationTile,
+            DragDropSnapLocation.Tile => Properties.Resources.DragDropSnapLocationTile,
             DragDropSnapLocation.StackRandom => Properties.Resources.DragDropSnapLocationStackRandom,
             DragDropSnapLocation.StackOffset => Properties.Resources.DragDropSnapLocationStackOffset,
             DragDropSnapLocation.SnapToCenter => Properties.Resources.DragDropSnapLocationSnapToCenter,

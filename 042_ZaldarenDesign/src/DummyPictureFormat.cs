@@ -19,7 +19,7 @@ public sealed class DummyPictureFormat : IPictureFormat, IHistoryData, ISerializ
     }
     public Enums.PictureContrast Contrast
     {
-        get => Enums.PictureContrast.Undefined;
+        get => Enums.PictureContrast.Default;
         set { }
     }
     public float ContrastLevel
@@ -29,7 +29,7 @@ public sealed class DummyPictureFormat : IPictureFormat, IHistoryData, ISerializ
     }
     public Enums.PictureBrightness Brightness
     {
-        get => Enums.PictureBrightness.Undefined;
+        get => Enums.PictureBrightness.Default;
         set { }
     }
     public float BrightnessLevel
@@ -53,7 +53,7 @@ public sealed class DummyPictureFormat : IPictureFormat, IHistoryData, ISerializ
 
     public Enums.BlendMode BlendMode
     {
-        get => Enums.BlendMode.None;
+        get => Enums.BlendMode.Normal;
         set { }
     }
 

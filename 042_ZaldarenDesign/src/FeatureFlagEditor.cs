@@ -252,11 +252,11 @@ internal sealed partial class FeatureFlagEditor : Form
         var isEnabled = featureFlagService.IsEnabled(featureFlag);
         var source = featureFlagService.GetSource(featureFlag);
         var description = featureFlag.FlagDescription;
-        var isEnabledDescription = source is FeatureFlagSource.Default ? FeatureFlagDefaultStatus(featureFlag) : isEnabled.ToString();
+        var isEnabledDescription = source is FeatureFlagSource.DefaultValue ? FeatureFlagDefaultStatus(featureFlag) : isEnabled.ToString();
         var compareChannelStatus = GetStatusForCompareChannel(featureFlag);
         // A defaulted flag is compared by its default value, the same value its status text shows,
         // so the comparison agrees with what the row displays.
-        var areSame = ((source is FeatureFlagSource.Default ? featureFlagService.GetDefaultValue(featureFlag) : isEnabled) == compareChannelStatus);
+        var areSame = ((source is FeatureFlagSource.DefaultValue ? featureFlagService.GetDefaultValue(featureFlag) : isEnabled) == compareChannelStatus);
         listViewItem.ToolTipText = description;
         listViewItem.SubItems.Add(new ListViewItem.ListViewSubItem(listViewItem, description));
         listViewItem.SubItems.Add(new ListViewItem.ListViewSubItem(listViewItem, isEnabledDescription)
@@ -343,7 +343,7 @@ internal sealed partial class FeatureFlagEditor : Form
                 CancelStatisComboBox();
                 // Escape restores index 1 for a flag forced on and 0 otherwise, through the
                 // guarded setter so the restore doesn't write the flag again.
-                SetComboBoxStatusSelectedIndex(source is not FeatureFlagSource.Default && isOn is true ? 1 : 0);
+                SetComboBoxStatusSelectedIndex(source is not FeatureFlagSource.DefaultValue && isOn is true ? 1 : 0);
                 break;
             }
         }
@@ -368,7 +368,7 @@ internal sealed partial class FeatureFlagEditor : Form
         {
             comboBoxStatus.Items[0] = FeatureFlagDefaultStatus(featureFlag);
             // Index order matches LoadStatusComboBox: 0 is Default, 1 is True, 2 is False.
-            comboBoxStatus.SelectedIndex = source is FeatureFlagSource.Default ? 0 : isOn is true ? 1 : 2;
+            comboBoxStatus.SelectedIndex = source is FeatureFlagSource.DefaultValue ? 0 : isOn is true ? 1 : 2;
             comboBoxStatus.Visible = true;
             comboBoxStatus.BringToFront();
             comboBoxStatus.Focus();

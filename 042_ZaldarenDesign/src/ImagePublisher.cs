@@ -819,7 +819,7 @@ internal static class ImagePublisher
             useOriginalAsset = true;
         }
         
-        if (pictureFormat.BlendMode != BlendMode.NoBlend)
+        if (pictureFormat.BlendMode != BlendMode.Normal)
         {
             optionsBuilder.Append("_Q");
             optionsBuilder.Append((int)pictureFormat.BlendMode);

@@ -124,7 +124,7 @@ namespace Zaldaren.Design
                 }
                 needsUniqueImage = true;
             }
-            if (pictureFormat.BlendMode != BlendMode.None)
+            if (pictureFormat.BlendMode != BlendMode.Normal)
             {
                 imageKey.Append("_Q");
                 imageKey.Append((int)pictureFormat.BlendMode);
@@ -394,7 +394,7 @@ namespace Zaldaren.Design
                 {
                     item[iosImageName] = new PublishBackingStoreItem(iosPath);
                 }
-                cache?.Add(imageKeyString, item, CacheItemPriority.Default);
+                cache?.Add(imageKeyString, item, CacheItemPriority.Normal);
                 return html;
             }
             finally

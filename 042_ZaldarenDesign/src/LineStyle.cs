@@ -80,7 +80,7 @@ namespace Zaldaren.Design
         public ArrowSize arrowendsize;
 
         /// <summary>
-        /// Editing any line property while the appearance has LineType.Line promotes it to
+        /// Editing any line property while the appearance has LineType.Default promotes it to
         /// SolidColorLine, but not while undo or redo replays, so the replay does not add a second
         /// type change.
         /// </summary>
@@ -90,9 +90,9 @@ namespace Zaldaren.Design
             {
                 if (Appearance != null && !(UndoManager?.IsUndoingOrRedoing ?? false))
                 {
-                    if (Appearance.LineType == LineType.Line)
+                    if (Appearance.LineType == LineType.Default)
                     {
-                        Appearance.LineType = LineType.SolidColorLine;
+                        Appearance.LineType = LineType.Solid;
                     }
                 }
             }
@@ -332,7 +332,7 @@ namespace Zaldaren.Design
                 if (arrowbeginsize == ArrowSize.Default)
                 {
                     IAppearance? value = GetDefaultAppearance(AppearanceDefault.Line);
-                    return value == null ? ArrowSize.Medium : value.LineStyle.ArrowBeginSize;
+                    return value == null ? ArrowSize.Size5 : value.LineStyle.ArrowBeginSize;
                 }
                 else
                 {
@@ -384,7 +384,7 @@ namespace Zaldaren.Design
                 if (arrowendsize == ArrowSize.Default)
                 {
                     IAppearance? value = GetDefaultAppearance(AppearanceDefault.Line);
-                    return value == null ? ArrowSize.Medium : value.LineStyle.ArrowEndSize;
+                    return value == null ? ArrowSize.Size5 : value.LineStyle.ArrowEndSize;
                 }
                 else
                 {
