@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
+using System.Runtime.InteropServices;
 
 namespace Zaldaren.Drawing;
 
@@ -15,18 +16,27 @@ public sealed class BufferedGraphics : IDisposable
     private readonly IntPtr targetDC;
     private readonly Rectangle targetRectangle;
     private readonly Bitmap buffer;
+    private readonly IntPtr bits;
 
     internal BufferedGraphics(Graphics targetGraphics, IntPtr targetDC, Rectangle targetRectangle)
     {
         this.targetGraphics = targetGraphics;
         this.targetDC = targetDC;
         this.targetRectangle = targetRectangle;
-        buffer = new Bitmap(Math.Max(1, targetRectangle.Width), Math.Max(1, targetRectangle.Height), PixelFormat.Format32bppPArgb);
+        int width = Math.Max(1, targetRectangle.Width), height = Math.Max(1, targetRectangle.Height);
+        // The pixels live in memory of the buffer's own, so that Bits can be written directly
+        // alongside the drawing; they start transparent.
+        bits = Marshal.AllocHGlobal(width * 4 * height);
+        Marshal.Copy(new byte[width * 4 * height], 0, bits, width * 4 * height);
+        buffer = new Bitmap(width, height, width * 4, PixelFormat.Format32bppPArgb, bits);
         Graphics = Graphics.FromImage(buffer);
         Graphics.TranslateTransform(-targetRectangle.X, -targetRectangle.Y);
     }
 
     public Graphics Graphics { get; }
+
+    /// <summary>The buffer's pixels: top-down rows of 32-bit premultiplied ARGB, four bytes a pixel.</summary>
+    public IntPtr Bits => bits;
 
     /// <summary>Copies the buffer onto the target it was allocated for.</summary>
     public void Render()
@@ -54,5 +64,6 @@ public sealed class BufferedGraphics : IDisposable
     {
         Graphics.Dispose();
         buffer.Dispose();
+        Marshal.FreeHGlobal(bits);
     }
 }

@@ -87,7 +87,7 @@ namespace Zaldaren.Design
 
         public IHistoryState Save()
         {
-            return HistoryState.FromISerializable(this, true, false);
+            return HistoryState.FromISerializable(this, true);
         }
 
         public void Restore(IHistoryState state)

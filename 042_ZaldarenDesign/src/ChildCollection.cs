@@ -176,7 +176,7 @@ public sealed class ChildCollection : ArrangedElementCollection<IShape>, IChildC
 
     public IHistoryState Save()
     {
-        return HistoryState.FromISerializable(this, true, false);
+        return HistoryState.FromISerializable(this, true);
     }
 
     public void Restore(IHistoryState state)

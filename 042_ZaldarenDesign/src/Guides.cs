@@ -181,7 +181,7 @@ namespace Zaldaren.Design
         {
             // The history snapshot goes through GetObjectData, so the two serialization keys must
             // match those read in Restore and in the serialization constructor.
-            return HistoryState.FromISerializable(this, true, false);
+            return HistoryState.FromISerializable(this, true);
         }
 
         public void Restore(IHistoryState state)

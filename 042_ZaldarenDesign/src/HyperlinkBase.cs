@@ -115,7 +115,7 @@ namespace Zaldaren.Design
                 
         public virtual IHistoryState Save()
         {
-            return HistoryState.FromISerializable(this, true, false);
+            return HistoryState.FromISerializable(this, true);
         }
         
         public virtual void Restore(IHistoryState state)

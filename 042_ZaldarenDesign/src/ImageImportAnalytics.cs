@@ -47,7 +47,7 @@ public static class ImageImportAnalytics
                 using var imageContainer = asset.GetImage();
                 var imageProperties = GetImageProperties(source, imageContainer.Image);
                 Track(imageProperties);
-            }), nameof(TrackImport));
+            }));
         }
     }
 
@@ -68,7 +68,7 @@ public static class ImageImportAnalytics
                 var imageProperties = GetImageProperties(source, null, filePath);
                 Track(imageProperties);
             }
-        }), nameof(TrackImport));
+        }));
     }
 
     private static Dictionary<string, object> GetImageProperties(ImageImportSource source, Image image = null, string? sourceFilePath = null)
@@ -95,7 +95,7 @@ public static class ImageImportAnalytics
 
     private static void Track(Dictionary<string, object> imageProperties)
     {
-        Analytics.Track("image-import", imageProperties);
+        Zaldaren.Instances.Analytics.Track("image-import", imageProperties);
     }
 
     private static AssetType GetAssetType(Image image)

@@ -62,7 +62,7 @@ public sealed class ImagePainter
         {
             using (var graphics = Graphics.FromImage(maskBitmap))
             {
-                using (var bufferedContext = BufferedGraphicsManager.Current.Allocate(graphics, new Rectangle(0, 0, width, height)))
+                using (var bufferedContext = Zaldaren.Drawing.BufferedGraphicsManager.Current.Allocate(graphics, new Rectangle(0, 0, width, height)))
                 {
                     var renderGraphics = bufferedContext.Graphics;
                     renderGraphics.TranslateTransform(offset.X, offset.Y);
@@ -76,7 +76,7 @@ public sealed class ImagePainter
             {
                 using (var graphics = Graphics.FromImage(patternBitmap))
                 {
-                    using (var bufferedContext = BufferedGraphicsManager.Current.Allocate(graphics, new Rectangle(0, 0, width, height)))
+                    using (var bufferedContext = Zaldaren.Drawing.BufferedGraphicsManager.Current.Allocate(graphics, new Rectangle(0, 0, width, height)))
                     {
                         var renderGraphics = bufferedContext.Graphics;
                         renderGraphics.TranslateTransform(offset.X, offset.Y);
