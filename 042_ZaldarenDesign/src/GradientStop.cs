@@ -88,7 +88,7 @@ namespace Zaldaren.Design
 			get
 			{
 				// This throws if the stop has no owning gradient, since Gradient is then null.
-				if (Gradient.EffectType != Zaldaren.Drawing.Enums.GradientEffectType.Line)
+				if (Gradient.EffectType != EffectType.Line)
 				{
 					return Properties.Resources.FillEffects;
 				}

@@ -18,6 +18,10 @@ namespace Zaldaren.Design;
 [Serializable]
 public sealed class GradientStopCollection : HistoryCollectionBase<IGradientStop>, IGradientStops
 {
+	/// <summary>A gradient has from two to ten stops.</summary>
+	private const int MinLength = 2;
+	private const int MaxLength = 10;
+
 	public GradientStopCollection()
 	{ }
 
@@ -86,7 +90,7 @@ public sealed class GradientStopCollection : HistoryCollectionBase<IGradientStop
 	{
 		get
 		{
-			if (Gradient.EffectType != Zaldaren.Drawing.Enums.GradientEffectType.Line)
+			if (Gradient.EffectType != EffectType.Line)
 			{
 				return Properties.Resources.FillEffects;
 			}
@@ -170,7 +174,7 @@ public sealed class GradientStopCollection : HistoryCollectionBase<IGradientStop
 			this.BeginUpdate();
 			try
 			{
-				using (this.WriteLock())
+				using (this.WriteLock)
 				{
 					ClearFromWriteLock();
 					foreach (IGradientStop stop in stops.AsReadOnly())

@@ -290,5 +290,20 @@ namespace Zaldaren.Collections
         protected virtual void DisposeManagedResources()
         {
         }
+
+        /// <summary>The item with the guid; default when none has it.</summary>
+        protected T GetItem(Guid guid)
+        {
+            return AsReadOnly().FirstOrDefault(item => item is Model.IIdentifiable identifiable && identifiable.Guid == guid);
+        }
+
+        /// <summary>Disposes the items the list holds (those that are disposable).</summary>
+        protected void DisposeChildResources()
+        {
+            foreach (var item in AsReadOnly().OfType<IDisposable>())
+            {
+                item.Dispose();
+            }
+        }
     }
 }
