@@ -38,7 +38,7 @@ namespace Zaldaren.Design
             // The publish settings of the passed project are changed in place before publishing.
             project.PublishSetting.Language = project.Languages.DisplayLanguage;
             project.PublishSetting.LanguageOutputType = LanguageOutputTypeResolver.ForStagePreview(project);
-            if (project.IsMultiLanguageProject == false && project.PublishSetting.LanguageOutputType == LanguageOutputType.DefaultLanguage)
+            if (project.IsMultiLanguageProject == false && project.PublishSetting.LanguageOutputType == LanguageOutputType.None)
             {
                 project.PublishSetting.Languages = [project.Languages.DisplayLanguage];
                 project.PublishSetting.PrimaryLanguage = project.Languages.PrimaryLanguage;

@@ -73,10 +73,10 @@ namespace Zaldaren.Design
             // degrees for Rotate270, 270 for Rotate90.
             switch (textBox.TextDirection)
             {
-                case Enums.TextDirection.VerticalRotate270:
+                case Enums.TextDirection.Rotated270:
                     layoutBounds = Rectangle.Round(((RectangleF)layoutBounds).RotateRectangle(90));
                     break;
-                case Enums.TextDirection.VerticalRotate90:
+                case Enums.TextDirection.Rotated90:
                     layoutBounds = Rectangle.Round(((RectangleF)layoutBounds).RotateRectangle(270));
                     break;
                 default:
@@ -88,7 +88,7 @@ namespace Zaldaren.Design
                 textEditor.Control.Document.Scale = textBox.DocumentScaleFactor;
                 textEditor.Control.VerticalAlignment = textBox.VerticalAlign;
                 textEditor.Control.Wrap = textBox.WrapText;
-                textEditor.Control.Autofit = textBox.Autofit == Enums.Autofit.Shrink ? Zaldaren.Model.Text.TextAutofit.Shrink : Zaldaren.Model.Text.TextAutofit.None;
+                textEditor.Control.Autofit = textBox.Autofit == Enums.Autofit.Shrink ? Zaldaren.Model.Text.TextAutofit.ShrinkText : Zaldaren.Model.Text.TextAutofit.None;
                 textEditor.Control.LayoutBounds = layoutBounds;
                 textEditor.Control.UpdateLayout();
                 foreach (ITextHyperlink item in Values)
@@ -113,9 +113,9 @@ namespace Zaldaren.Design
                                 var cb = (RectangleF)textEditor.Control.BoundsToClient(Rectangle.Round(b)); 
                                 switch (textBox.TextDirection)
                                 {
-                                    case Enums.TextDirection.VerticalRotate270:
+                                    case Enums.TextDirection.Rotated270:
                                         return ((RectangleF)Rectangle.Round(cb.RotateRectangle(90, layoutBounds.Center()))).NormalizeRectangle();
-                                    case Enums.TextDirection.VerticalRotate90:
+                                    case Enums.TextDirection.Rotated90:
                                         return ((RectangleF)Rectangle.Round(cb.RotateRectangle(270, layoutBounds.Center()))).NormalizeRectangle();
                                     default:
                                         return cb.NormalizeRectangle();

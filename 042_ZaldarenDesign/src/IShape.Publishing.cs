@@ -57,7 +57,7 @@ public abstract partial class Shape
 
         // In multiple-language output each language is published on its own, so the timing is
         // narrowed to the language being published before any times are read.
-        if (service.LanguageOutputType == LanguageOutputType.Multiple)
+        if (service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
         {
             shapeTiming = shapeTiming.GetTimingForLanguage(service.PublishSettings.Language);
         }
@@ -76,7 +76,7 @@ public abstract partial class Shape
         {
             variantTimings = new Dictionary<ILanguage, int> { { singleLanguage, time } };
         }
-        else if (service.LanguageOutputType == LanguageOutputType.Composite)
+        else if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
         {
             variantTimings = shapeTiming.Variants?.ToDictionary(variant => variant.Key, variant => this.HasExitAnimation ? (int)(variant.Value.EndTime - variant.Value.ExitDuration).TotalMilliseconds : (int)variant.Value.EndTime.TotalMilliseconds);
         }
@@ -253,7 +253,7 @@ public abstract partial class Shape
 
         if (ShouldExport(service, stageObj, state))
         {
-            PaintState suffix = service.Previewing ? PaintState.IsPublishing : PaintState.NotSet;
+            PaintState suffix = service.Previewing ? PaintState.Publish : PaintState.NotSet;
             string linkId = state.ShapeOnSlide.HotLinkId;
             // The cache key joins the state file name, VersionKey, the shape size and the slide
             // colour scheme, so resizing the shape or changing the scheme produces a different key

@@ -91,7 +91,7 @@ namespace Zaldaren.Design
                     // Setting it back to the inherited value clears the override, so later changes
                     // on the parent show through again.
                     this.resetModeInheritable = value != ((IResetable)this.Layout).ResetMode ? value : (ResetMode?)null;
-                    MakeDirty(invalidateShapes: false);
+                    MakeDirty(false);
                 }
             }
         }
@@ -121,8 +121,8 @@ namespace Zaldaren.Design
                     foreach (var item in this.Shapes)
                         item.Invalidate();
                     //notify subscribers of this layout, including shapes on this layout of the change
-                    this.OnHideBackgroundShapesChanged(Zaldaren.ThreeSixty.Model.EventArgs.Create(value));
-                    MakeDirty(invalidateShapes: true);
+                    this.OnHideBackgroundShapesChanged(new Zaldaren.ThreeSixty.Model.EventArgs<bool>(value));
+                    MakeDirty(true);
                 }
 
             }
@@ -194,7 +194,7 @@ namespace Zaldaren.Design
                 if ((t.Data.OnStringEvent == "OnClick" ||
                     t.Data.OnStringEvent == "OnNextButtonClick") &&
                     t.Data.Action == Design.Triggers.Action.jumpToSlide &&
-                    (t.Data.ActionSubType == ActionSubType.JumpToNextSlide))
+                    (t.Data.ActionSubType == ActionSubType.JumpToNext))
                     return true;
                 return false;
             });
