@@ -153,7 +153,7 @@ public abstract partial class Shape
 
             if (Slide is not null)
             {
-                return Slide.IsVectorShape(this, allowHosted: true);
+                return Slide.IsVectorShape(this, true);
             }
 
             return true;
@@ -200,6 +200,15 @@ public abstract partial class Shape
         return emfVectored;
     }
 
+    /// <summary>
+    /// Writes the shape into the published output; shapes that publish more (or otherwise) add to
+    /// it and call this.
+    /// </summary>
+    protected internal virtual void Export(ExportShapeArgs args)
+    {
+        ExportCore(args);
+    }
+
     protected virtual void ExportCore(ExportShapeArgs args)
     {
         String htmlFilePath = String.Empty;
@@ -229,6 +238,48 @@ public abstract partial class Shape
         }
 
         return bounds;
+    }
+
+    /// <summary>
+    /// Draws the metafile sources into one PNG in the project's temporary folder, named after the
+    /// file name. The PNG covers the sources' bounds together with the bounds passed in (when not
+    /// empty); bounds become the PNG's rectangle in the shape's coordinates. Null when there is
+    /// nothing to draw.
+    /// </summary>
+    protected String? ConvertMetafilesToPng(IList<MetaSource>? sources, bwStageObject? stageObj, String? fileName, ref Rectangle bounds)
+    {
+        RectangleF area = bounds;
+        foreach (var source in sources ?? Array.Empty<MetaSource>())
+        {
+            var sourceBounds = source.Metafile.GetBounds();
+            area = area.IsEmpty ? sourceBounds : RectangleF.Union(area, sourceBounds);
+        }
+
+        var pngBounds = Rectangle.Ceiling(area);
+        if (pngBounds.Width <= 0 || pngBounds.Height <= 0)
+        {
+            return null;
+        }
+
+        var pngFileName = Path.Combine(((IProjectBase)Project).TempDirectory,
+            Path.GetFileNameWithoutExtension(String.IsNullOrEmpty(fileName) ? UniqueKey : fileName) + ".png");
+        using (var bitmap = new Bitmap(pngBounds.Width, pngBounds.Height, PixelFormat.Format32bppArgb))
+        {
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.SmoothingMode = SmoothingMode.AntiAlias;
+                graphics.TranslateTransform(-pngBounds.X, -pngBounds.Y);
+                foreach (var source in sources ?? Array.Empty<MetaSource>())
+                {
+                    graphics.DrawImage(source.Metafile, source.Metafile.GetBounds());
+                }
+            }
+
+            bitmap.Save(pngFileName, ImageFormat.Png);
+        }
+
+        bounds = pngBounds;
+        return pngFileName;
     }
 
     protected virtual String GetPublishCacheKey(IPlayerService service, String key)
@@ -730,8 +781,8 @@ public abstract partial class Shape
         {
             stageObj.Tag = this;
 
-            stageObj.ReferenceName = EmphasisAnimationPublisher.GetShapeRefName(this);
-            stageObj.MorphReferenceName = EmphasisAnimationPublisher.GetShapeRefMorphName(this);
+            stageObj.ReferenceName = Triggers.EmphasisAnimation.EmphasisAnimationPublisher.GetShapeRefName(this);
+            stageObj.MorphReferenceName = Triggers.EmphasisAnimation.EmphasisAnimationPublisher.GetShapeRefMorphName(this);
         }
 
         String stageObjPath = CreateSwfPath(service);

@@ -116,6 +116,9 @@ namespace Zaldaren.Collections
 
         public Guid VersionGuid => versionGuid;
 
+        /// <summary>The version as a key, for the caches of published output.</summary>
+        public string VersionKey => CommonUtils.GetUniqueKey(versionGuid);
+
         public void SetVersion(Guid id)
         {
             versionGuid = id;
