@@ -64,6 +64,7 @@ public sealed class UndoManager : IHistory
         bool nested = openAction != null;
         if (!nested)
         {
+            ApplicationDispatcher.Messages.Dispatch(new BeforeOpenUndoGroup(this));
             openAction = new HistoryAction(this, actionName) { UndoContext = contextFactory?.Invoke() };
         }
         openDepth++;
@@ -191,6 +192,7 @@ public sealed class UndoManager : IHistory
         if (!CanUndo) return;
         CommitTopLevelUndoGroup();
         Perform((HistoryAction)undoStack.Pop(), HistoryActionType.Undo);
+        ApplicationDispatcher.Messages.Dispatch(new AfterUndo(this));
     }
 
     public void Redo()
@@ -198,6 +200,7 @@ public sealed class UndoManager : IHistory
         if (!CanRedo) return;
         CommitTopLevelUndoGroup();
         Perform((HistoryAction)redoStack.Pop(), HistoryActionType.Redo);
+        ApplicationDispatcher.Messages.Dispatch(new AfterRedo(this));
     }
 
     public void Dispose() => Clear();
@@ -245,9 +248,12 @@ public sealed class UndoManager : IHistory
         if (!ReferenceEquals(action, openAction) || action.Closed) return;
         openAction = null;
         action.Closed = true;
-        if (action.IsEmpty) return;
-        undoStack.Push(action);
-        redoStack.Clear();
+        if (!action.IsEmpty)
+        {
+            undoStack.Push(action);
+            redoStack.Clear();
+        }
+        ApplicationDispatcher.Messages.Dispatch(new AfterCloseUndoGroup(this));
     }
 
     internal void Leave(HistoryAction action)

@@ -1,0 +1,37 @@
+namespace Zaldaren.Undo
+{
+    /// <summary>
+    /// Sent through the application dispatcher when an undo manager opens a top-level group, before
+    /// anything is recorded in it.
+    /// </summary>
+    public sealed class BeforeOpenUndoGroup
+    {
+        public BeforeOpenUndoGroup(object undoManager) => UndoManager = undoManager;
+
+        public object UndoManager { get; }
+    }
+
+    /// <summary>Sent when an undo manager has closed its top-level group.</summary>
+    public sealed class AfterCloseUndoGroup
+    {
+        public AfterCloseUndoGroup(object undoManager) => UndoManager = undoManager;
+
+        public object UndoManager { get; }
+    }
+
+    /// <summary>Sent when an undo manager has undone a group.</summary>
+    public sealed class AfterUndo
+    {
+        public AfterUndo(object undoManager) => UndoManager = undoManager;
+
+        public object UndoManager { get; }
+    }
+
+    /// <summary>Sent when an undo manager has redone a group.</summary>
+    public sealed class AfterRedo
+    {
+        public AfterRedo(object undoManager) => UndoManager = undoManager;
+
+        public object UndoManager { get; }
+    }
+}
