@@ -29,4 +29,8 @@ public static class ColorExtensions
                 return $"{color.R}, {color.G}, {color.B}";
         }
     }
+
+    /// <summary>The colour with its alpha multiplied by the factor (0 to 1).</summary>
+    public static Color ApplyAlpha(this Color color, float alpha) =>
+        Color.FromArgb((int)Math.Round(Math.Max(0f, Math.Min(1f, alpha)) * color.A), color);
 }

@@ -30,5 +30,15 @@ namespace Zaldaren.Drawing
         {
             return new PointF(point.X / factor, point.Y / factor);
         }
+
+        /// <summary>
+        /// The angle in degrees, from 0 up to 360, at which point lies seen from center: 0 to the
+        /// right, growing clockwise on the screen (y down).
+        /// </summary>
+        public static float CalculateAngleDegrees(this PointF center, PointF point)
+        {
+            var degrees = (float)(System.Math.Atan2(point.Y - center.Y, point.X - center.X) * 180.0 / System.Math.PI);
+            return degrees < 0 ? degrees + 360f : degrees;
+        }
     }
 }

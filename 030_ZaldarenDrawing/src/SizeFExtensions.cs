@@ -40,4 +40,8 @@ public static class SizeFExtensions
     {
         return new Size((int)Math.Abs(size.Width), (int)Math.Abs(size.Height));
     }
+
+    /// <summary>Whether the two sizes are equal within FloatingPointHelper's tolerance.</summary>
+    public static bool Equal(this SizeF size, SizeF other) =>
+        Zaldaren.Utility.FloatingPointHelper.Equal(size.Width, other.Width) && Zaldaren.Utility.FloatingPointHelper.Equal(size.Height, other.Height);
 }

@@ -61,7 +61,7 @@ namespace Zaldaren.Design
             // The provider is registered with the shared logger factory, so log output from
             // anywhere in the process lands in this text box until the form closes.
             textBoxLoggerProvider = new TextBoxLoggerProvider(textBoxLog);
-            LoggerFactory.AddProvider(textBoxLoggerProvider);
+            Zaldaren.Diagnostics.Logging.LoggerFactory.AddProvider(textBoxLoggerProvider);
         }
 
         private HistoryLog([NotNull] IUndoManager undoManager)

@@ -83,7 +83,7 @@ namespace Zaldaren.Design
         {
             // The page is built from a template in the local content directory, with the
             // __REPLACE__ keyword swapped for the embed code.
-            string sourcePath = Path.Combine(FileEnvironmentSettings.LocalContentDirectory, EmbeddedObjectHtmlFileName);
+            string sourcePath = Path.Combine(Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.LocalContentDirectory, EmbeddedObjectHtmlFileName);
 
             var Keywords = new Hashtable()
             {

@@ -53,4 +53,13 @@ public static class ExceptionExtensions
         int code = exception.HResult & 0xFFFF;
         return exception is System.IO.IOException && (code == 32 || code == 33);
     }
+
+    /// <summary>
+    /// Whether the exception is an out-of-memory, or GDI+'s "out of memory" status, which GDI+ also
+    /// gives for images it cannot handle (an OutOfMemoryException or an ExternalException with
+    /// that message).
+    /// </summary>
+    public static bool IsOutOfMemoryOrGdiPlusOutOfMemoryStatus(this Exception exception) =>
+        exception is OutOfMemoryException ||
+        (exception is System.Runtime.InteropServices.ExternalException && exception.Message.IndexOf("out of memory", StringComparison.OrdinalIgnoreCase) >= 0);
 }

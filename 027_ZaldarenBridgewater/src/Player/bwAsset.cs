@@ -56,6 +56,16 @@ namespace Zaldaren.Bridgewater.Player
         [JsonProperty(PropertyName = "mobileUrl")]
         public string MobileUrl { get; set; }
 
+        /// <summary>The run-length mask of the image's opaque pixels (HTML5 hit testing).</summary>
+        [XmlAttribute("mask")]
+        [JsonProperty(PropertyName = "mask", NullValueHandling = NullValueHandling.Ignore)]
+        public string Mask { get; set; }
+
+        /// <summary>The size in bytes of the published file.</summary>
+        [XmlAttribute("fileSize")]
+        [JsonProperty(PropertyName = "fileSize")]
+        public long FileSize { get; set; }
+
         [XmlAttribute("html5Url")]
         [JsonProperty(PropertyName = "html5Url")]
         public string Html5Url { get; set; }
