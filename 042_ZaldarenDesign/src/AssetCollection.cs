@@ -279,7 +279,7 @@ internal class AssetCollection : DisposableBase, IEnumerable<IAsset>, IDeseriali
     {
         // Lock-free fast path: a non-null snapshot is immutable and stays valid until a change
         // writes null.
-        var snapshot = Volatile.Read(in published);
+        var snapshot = Volatile.Read(ref published);
 
         if (snapshot is not null)
         {
@@ -290,7 +290,7 @@ internal class AssetCollection : DisposableBase, IEnumerable<IAsset>, IDeseriali
         {
             // Read again under the lock because another thread may have published a snapshot
             // meanwhile.
-            snapshot = Volatile.Read(in published);
+            snapshot = Volatile.Read(ref published);
 
             if (snapshot is null)
             {
@@ -618,11 +618,11 @@ internal class AssetCollection : DisposableBase, IEnumerable<IAsset>, IDeseriali
     private void SubscribeToConsumerMessages()
     {
         // ReSharper disable once ConvertClosureToMethodGroup
-        consumersAddedSubscription ??= ApplicationDispatcher.Messages.Observe<AssetMessages.ConsumerAdded>(false)?.Subscribe(message =>
+        consumersAddedSubscription ??= ApplicationDispatcher.Messages.Observe<AssetMessages.ConsumerAdded>().Subscribe(message =>
                                        FindAssetByGuid(message.AssetGuid)?.AddConsumers(message.Consumers));
 
         // ReSharper disable once ConvertClosureToMethodGroup
-        consumersRemovedSubscription ??= ApplicationDispatcher.Messages.Observe<AssetMessages.ConsumerRemoved>(false)?.Subscribe(message =>
+        consumersRemovedSubscription ??= ApplicationDispatcher.Messages.Observe<AssetMessages.ConsumerRemoved>().Subscribe(message =>
                                          FindAssetByGuid(message.AssetGuid)?.RemoveConsumers(message.Consumers));
     }
 
