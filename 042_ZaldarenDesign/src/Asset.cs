@@ -208,7 +208,11 @@ internal class Asset : BaseAsset, IAsset, IMutableAsset, ITranslationItemsProvid
     /// <summary>
     /// The file that holds the asset's data while the project is open; empty when no data was set.
     /// </summary>
-    public string WorkingFilename => workingFilename ?? string.Empty;
+    public string WorkingFilename
+    {
+        get => workingFilename ?? string.Empty;
+        internal set => workingFilename = value;
+    }
 
     public IReadOnlyList<IAssetConsumer> Consumers => consumers;
 

@@ -170,7 +170,7 @@ internal abstract class BaseAsset : HistoryCollectionItem, INotifyPropertyChange
             {
                 if (OwningCollection != null)
                 {
-                    OwningCollection.ReindexAssetGuid(this);
+                    OwningCollection.ReindexAssetGuid((IAsset)this);
                 }
             }
             return true;
@@ -180,11 +180,11 @@ internal abstract class BaseAsset : HistoryCollectionItem, INotifyPropertyChange
         string str1 = null;
         // Each entry holds one value: a display name, or failing that an asset type. False means
         // this class does not recognise the entry.
-        if (GetString(entry, c, "displayname", ref str1))
+        if (entry.GetString(c, "displayname", ref str1))
         {
             this.displayName = str1;
         }
-        else if ((id = GetValue(entry, "assettype")) != null)
+        else if ((id = entry.GetValue("assettype")) != null)
         {
             this.assetType = (Zaldaren.Enums.AssetType)id;
         }

@@ -24,7 +24,7 @@ namespace Zaldaren.Design;
 /// are looked up on the owning slide when the collection is rebuilt.
 /// </summary>
 [Serializable]
-public sealed class ChildCollection : ArrangedElementCollection<IShape>, IChildCollection, IXSerializable, IRequireUpdatesAfterCopy, IList<ITime>
+public sealed class ChildCollection : ArrangedElementCollection<IShape>, IChildCollection, IXSerializable, IRequireUpdatesAfterCopy, IList<ITime>, IHistoryData
 {
     private IShape shape;
     private Guid[] guids;

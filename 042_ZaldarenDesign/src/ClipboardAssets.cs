@@ -298,7 +298,7 @@ public sealed class ClipboardAssets : IDisposable, IXSerializable
                 // Registered before the file is written so a partly written file is still removed
                 // when the pool is disposed.
                 _tempFilePool.Value.Add(tempFile);
-                await using var tempFileStream = new FileStream(tempFile, FileMode.Create, FileAccess.Write, FileShare.None);
+                using var tempFileStream = new FileStream(tempFile, FileMode.Create, FileAccess.Write, FileShare.None);
                 await stream.CopyToAsync(tempFileStream).ConfigureAwait(false);
                 return tempFile;
             }

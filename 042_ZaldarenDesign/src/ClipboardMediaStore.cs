@@ -354,7 +354,7 @@ internal sealed class ClipboardMediaStore : IClipboardMediaStore, IDisposable
             {
                 // CreateNew fails if the file already exists, so an existing staged file is never
                 // overwritten.
-                await using var targetStream = _fileSystem.FileOpen(filePath, FileMode.CreateNew, FileAccess.Write, FileShare.None);
+                using var targetStream = _fileSystem.FileOpen(filePath, FileMode.CreateNew, FileAccess.Write, FileShare.None);
                 var hashFunction = new XxHash32();
                 var rentedBuffer = ArrayPool<byte>.Shared.Rent(RentedBufferSize);
                 try
@@ -404,8 +404,8 @@ internal sealed class ClipboardMediaStore : IClipboardMediaStore, IDisposable
             return false;
         }
 
-        await using var leftStream = _fileSystem.FileOpen(leftPath, FileMode.Open, FileAccess.Read, FileShare.Read);
-        await using var rightStream = _fileSystem.FileOpen(rightPath, FileMode.Open, FileAccess.Read, FileShare.Read);
+        using var leftStream = _fileSystem.FileOpen(leftPath, FileMode.Open, FileAccess.Read, FileShare.Read);
+        using var rightStream = _fileSystem.FileOpen(rightPath, FileMode.Open, FileAccess.Read, FileShare.Read);
         var rentedLeftBuffer = ArrayPool<byte>.Shared.Rent(RentedBufferSize);
         try
         {
