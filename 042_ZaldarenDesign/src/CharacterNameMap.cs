@@ -58,7 +58,7 @@ namespace Zaldaren.Design
                     return;
                 }
                 map[key] = value;
-                _ = Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.CharacterNameChanged(key));
+                Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.CharacterNameChanged(key));
             }
         }
 
@@ -80,7 +80,7 @@ namespace Zaldaren.Design
         {
             // Duplicate keys in the XML would throw here; a missing attribute casts to a null key
             // or value.
-            map = xelement.ToDictionary(
+            map = xelement.Elements(SerializationConstants.Item).ToDictionary(
                 item => (string)item.Attribute(SerializationConstants.Key),
                 item => (string)item.Attribute(SerializationConstants.Value));
         }
@@ -104,7 +104,7 @@ namespace Zaldaren.Design
                     .ToList();
             // Nothing is dispatched when undo or redo restores an identical map.
             if (changed.Count > 0)
-                _ = Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.CharacterNameChanged(changed.ToArray()));
+                Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.CharacterNameChanged(changed.ToArray()));
         }
 
         

@@ -12,7 +12,7 @@ public sealed class GridListTextHost : TextHost
 	private readonly ITextEditor textEditor;
 
 	public GridListTextHost(ITextControl textControl)
-		: base(null)
+		: base((ITextEditor)null)
 	{
 		this.textEditor = new TextEditor(textControl, this);
 

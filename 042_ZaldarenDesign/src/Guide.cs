@@ -72,7 +72,7 @@ namespace Zaldaren.Design
 				// The position is offset by half the project width for vertical guides or half its
 				// height otherwise, or by 0 with no project. With Shift held, the value is taken
 				// relative to Last. For example, position 100 on a 1000-wide project gives 600.
-				return (Layers.IsShiftPressed ? (Position - Last) : Position) + ((Orientation == Orientation.Vertical ? ProjectProvider.Current?.Size.Width / 2 :ProjectProvider.Current?.Size.Height / 2) ?? 0);
+				return ((Control.ModifierKeys & Keys.Shift) == Keys.Shift ? (Position - Last) : Position) + ((Orientation == Orientation.Vertical ? ProjectProvider.Current?.Size.Width / 2 :ProjectProvider.Current?.Size.Height / 2) ?? 0);
 			}
 		}
 		public int Last { get; protected set; }

@@ -119,7 +119,7 @@ namespace Zaldaren.Design
             // Vertical guides are searched first and matched on x, so where a vertical and a
             // horizontal guide both lie within tolerance of the point, the vertical one is
             // returned.
-            return verticalguides?.Find(v => IsWithinTolerance(v.Position, x, tolerance)) ??
+            return (Guide)verticalguides?.Find(v => IsWithinTolerance(v.Position, x, tolerance)) ??
                    horizontalguides?.Find(h => IsWithinTolerance(h.Position, y, tolerance));
         }
 
