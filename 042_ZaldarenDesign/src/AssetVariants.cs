@@ -221,7 +221,7 @@ public sealed class AssetVariants : IXElementCreator
     {
         // ToDictionary throws on a repeated lang value. A missing lang or g attribute causes a
         // cast failure.
-        var variants = element.ToDictionary(item => (string)item.Attribute(SerializationConstants.VariantLang)!, item => (Guid)item.Attribute(SerializationConstants.VariantGuid)!);
+        var variants = element.Elements(SerializationConstants.VariantAsset).ToDictionary(item => (string)item.Attribute(SerializationConstants.VariantLang)!, item => (Guid)item.Attribute(SerializationConstants.VariantGuid)!);
         foreach (var variant in variants)
         {
             assetGuids[variant.Key] = variant.Value;
