@@ -12,7 +12,7 @@ namespace Zaldaren.Design;
 /// <summary>
 /// Layout slide that counts how many slides use it.
 /// </summary>
-public interface IBaseLayout : ISlide
+public interface IBaseLayout : ISlide, ISubSlideProperties
 {
     int UseCount { get; }
 

@@ -1134,7 +1134,7 @@ namespace Zaldaren.Design
         public override void Reset()
         {
             this.Appearance.FillType = FillType.Solid;
-            this.Appearance.SolidFill.Color = ThemeColor.FromTheme(ThemeColorType.Background1, 100000);
+            this.Appearance.SolidFill.Color = ThemeColor.FromTheme(ThemeColorType.Light1, 100000);
         }
         #endregion
 
@@ -1312,16 +1312,16 @@ namespace Zaldaren.Design
 
             // Each entry is claimed by the first branch that matches. The base class gets the
             // first chance at every entry.
-            if (Runtime.Serialization.Serialization.GetBoolean(entry, c, "preserve", ref preserve))
+            if (Zaldaren.Runtime.Serialization.Serialization.GetBoolean(entry, c, "preserve", ref preserve))
                 return true;
 
-            if (Runtime.Serialization.Serialization.GetValue(entry, "fonts") is IThemeFonts fots)
+            if (Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "fonts") is IThemeFonts fots)
             {
                 fonts = fots;
                 return true;
             }
 
-            if (Runtime.Serialization.Serialization.GetValue(entry, "layouts") is ILayouts lays)
+            if (Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "layouts") is ILayouts lays)
             {
                 this.Layouts = lays;
                 // The deserialized collection must point back at this master. The setter only
@@ -1330,25 +1330,25 @@ namespace Zaldaren.Design
                 return true;
             }
 
-            if (Runtime.Serialization.Serialization.GetValue(entry, "thumbnail60x44") is Image img)
+            if (Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "thumbnail60x44") is Image img)
             {
                 thumbnail60x44 = img;
                 return true;
             }
 
-            if (Runtime.Serialization.Serialization.GetValue(entry, "thumbnail28x28") is Image img2)
+            if (Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "thumbnail28x28") is Image img2)
             {
                 thumbnail28x28 = img2;
                 return true;
             }
 
-            if (Runtime.Serialization.Serialization.GetValue(entry, "textStyles") is TextStyles.Model.TextStyles stys)
+            if (Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "textStyles") is TextStyles.Model.TextStyles stys)
             {
                 textStyles = stys;
                 return true;
             }
 
-            if (Runtime.Serialization.Serialization.GetValue(entry, "notesTextStyles") is TextStyles.Model.TextStyles noteStys)
+            if (Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "notesTextStyles") is TextStyles.Model.TextStyles noteStys)
             {
                 notesTextStyles = noteStys;
                 return true;

@@ -37,6 +37,7 @@ using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Win32;
 
+using Zaldaren.Design.Publish;
 namespace Zaldaren.Design
 {
     public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback,
@@ -412,9 +413,9 @@ namespace Zaldaren.Design
 
             // AccState is a bit set: selected adds STATE_LOCKED, pressed adds 8 and disabled adds
             // 1. Flags combine, so a selected and pressed state has both bits.
-            if ((adornment & ShapeStateAdornment.Selected) > 0)
+            if ((adornment & ShapeStateAdornment.Checked) > 0)
                 data.AccState |= STATE_LOCKED;
-            if ((adornment & ShapeStateAdornment.Pressed) > 0)
+            if ((adornment & ShapeStateAdornment.Down) > 0)
                 data.AccState |= 8;
             if ((adornment & ShapeStateAdornment.Disabled) > 0)
                 data.AccState |= 1;
@@ -449,19 +450,19 @@ namespace Zaldaren.Design
 
                     if ((adornment & ShapeStateAdornment.Hover) > 0)
                         AddStateShapes(state, shape, "Hover");
-                    if ((adornment & ShapeStateAdornment.Selected) > 0)
+                    if ((adornment & ShapeStateAdornment.Checked) > 0)
                         AddStateShapes(state, shape, "Selected");
                     if ((adornment & ShapeStateAdornment.Visited) > 0)
                         AddStateShapes(state, shape, "Visited");
-                    if ((adornment & ShapeStateAdornment.Pressed) > 0)
+                    if ((adornment & ShapeStateAdornment.Down) > 0)
                         AddStateShapes(state, shape, "Down");
                     if ((adornment & ShapeStateAdornment.Disabled) > 0)
                         AddStateShapes(state, shape, "Disabled");
-                    if ((adornment & ShapeStateAdornment.DropTargetHover) > 0)
+                    if ((adornment & ShapeStateAdornment.DragOver) > 0)
                         AddStateShapes(state, shape, "Drag Over");
-                    if ((adornment & ShapeStateAdornment.DropTargetCorrect) > 0)
+                    if ((adornment & ShapeStateAdornment.DropCorrect) > 0)
                         AddStateShapes(state, shape, "Drop Correct");
-                    if ((adornment & ShapeStateAdornment.DropTargetIncorrect) > 0)
+                    if ((adornment & ShapeStateAdornment.DropIncorrect) > 0)
                         AddStateShapes(state, shape, "Drop Incorrect");
                 }
             }

@@ -758,10 +758,10 @@ namespace Zaldaren.Design
             {
                 return drawingTheme;
             }
-            // A theme in the Error scheme is drawn as Light, and any colour-scheme override on the
+            // A theme in the Default scheme is drawn as Light, and any colour-scheme override on the
             // appearance is then applied on top of that.
             return drawingTheme
-                .UpdateColorScheme(drawingTheme.ThemeColorScheme == ThemeColorScheme.Error ? ThemeColorScheme.Light : drawingTheme.ThemeColorScheme)
+                .UpdateColorScheme(drawingTheme.ThemeColorScheme == ThemeColorScheme.Default ? ThemeColorScheme.Light : drawingTheme.ThemeColorScheme)
                 .UpdateColorScheme(Appearance.ColorSchemeOverride);
         }
 

@@ -1,3 +1,6 @@
+using System.Linq;
+using System.Text;
+using System.Collections;
 using System.ComponentModel;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;

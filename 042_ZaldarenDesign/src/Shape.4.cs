@@ -197,44 +197,44 @@ namespace Zaldaren.Design
 			// matches, the shape itself is returned.
 			if ((adornment & ShapeStateAdornment.Visited) > 0)
 			{
-				if (States.Contains(ShapeStateType.Visited.ToString()))
-					return States.GetState(ShapeStateType.Visited.ToString()).ShapeOnState;
+				if (States.Contains(Constants.StateVisited))
+					return States.GetState(Constants.StateVisited).ShapeOnState;
 			}
 
-			if ((adornment & ShapeStateAdornment.Selected) > 0)
+			if ((adornment & ShapeStateAdornment.Checked) > 0)
 			{
-				if (States.Contains(ShapeStateType.Selected.ToString()))
-					return States.GetState(ShapeStateType.Selected.ToString()).ShapeOnState;
+				if (States.Contains(Constants.StateSelected))
+					return States.GetState(Constants.StateSelected).ShapeOnState;
 			}
 			if ((adornment & ShapeStateAdornment.Hover) > 0)
 			{
-				if (States.Contains(ShapeStateType.Hover.ToString()))
-					return States.GetState(ShapeStateType.Hover.ToString()).ShapeOnState;
+				if (States.Contains(Constants.StateHover))
+					return States.GetState(Constants.StateHover).ShapeOnState;
 			}
 			if ((adornment & ShapeStateAdornment.Down) > 0)
 			{
-				if (States.Contains(ShapeStateType.Down.ToString()))
-					return States.GetState(ShapeStateType.Down.ToString()).ShapeOnState;
+				if (States.Contains(Constants.StateDown))
+					return States.GetState(Constants.StateDown).ShapeOnState;
 			}
-			if ((adornment & ShapeStateAdornment.Transparent) > 0)
+			if ((adornment & ShapeStateAdornment.DropIncorrect) > 0)
 			{
 				if (States.Contains("Drop Incorrect"))
 					return States.GetState("Drop Incorrect").ShapeOnState;
 			}
-			if ((adornment & ShapeStateAdornment.LockAspectRatio) > 0)
+			if ((adornment & ShapeStateAdornment.DropCorrect) > 0)
 			{
 				if (States.Contains("Drop Correct"))
 					return States.GetState("Drop Correct").ShapeOnState;
 			}
-			if ((adornment & ShapeStateAdornment.Hidden) > 0)
+			if ((adornment & ShapeStateAdornment.DragOver) > 0)
 			{
 				if (States.Contains("Drag Over"))
 					return States.GetState("Drag Over").ShapeOnState;
 			}
-			if ((adornment & ShapeStateAdornment.Locked) > 0)
+			if ((adornment & ShapeStateAdornment.Disabled) > 0)
 			{
-				if (States.Contains(ShapeStateType.Disabled.ToString()))
-					return States.GetState(ShapeStateType.Disabled.ToString()).ShapeOnState;
+				if (States.Contains(Constants.StateDisabled))
+					return States.GetState(Constants.StateDisabled).ShapeOnState;
 			}
 			return this;
 		}
@@ -396,7 +396,7 @@ namespace Zaldaren.Design
 				{
 					foreach (var s in q)
 					{
-						if (s != this && s.ContainsState(ShapeStateType.Selected.ToString()))
+						if (s != this && s.ContainsState(Constants.StateSelected))
 						{
 
 							var checkedShape = s;

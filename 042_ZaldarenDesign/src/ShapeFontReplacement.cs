@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.TextStyles.Model;
@@ -7,6 +8,7 @@ using Zaldaren.Text;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 
+using Zaldaren.Model;
 namespace Zaldaren.Design;
 
 /// <summary>

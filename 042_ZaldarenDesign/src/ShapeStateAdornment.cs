@@ -15,6 +15,10 @@ public enum ShapeStateAdornment
     Visited = 1 << 2, // 4 // mouse down and then up, animators play for hotspot type
     Checked = 1 << 3, // 8 // check button
     /// <summary>
+    /// The same bit as Checked: a checked shape shows its "Selected" state.
+    /// </summary>
+    Selected = Checked,
+    /// <summary>
     /// Disabled overrides Normal and Hover but can still be combined with Checked, for example 16 |
     /// 8 = 24.
     /// </summary>

@@ -57,10 +57,14 @@ using System.Threading.Tasks;
 using System.Xml.Linq;
 using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Drawing;
+using BufferedGraphics = Zaldaren.Drawing.BufferedGraphics;
+using BufferedGraphicsContext = Zaldaren.Drawing.BufferedGraphicsContext;
 using Zaldaren.Enums;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Timeline;
+using Zaldaren.DataModel.Design.Slides;
+using Zaldaren.Design.Shapes.Controls;
 using EventArgs = System.EventArgs;
 
 namespace Zaldaren.Design;

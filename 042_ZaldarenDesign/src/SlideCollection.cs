@@ -184,7 +184,7 @@ namespace Zaldaren.Design
                                 else
                                 {
                                     // We need to reset the colour scheme back to original because the paste hierarchy flatten operation will do it.
-                                    copy.ColorScheme = ThemeColorScheme.None; 
+                                    copy.ColorScheme = ThemeColorScheme.Default;
                                 }
 
                                 if (clipboardData.CustomTextStyles.TryGetValue(slide.Guid, out var textStyles))
@@ -335,14 +335,14 @@ namespace Zaldaren.Design
                 if (envelope != null && envelope.StorageInfo.SubStorageExists("slides"))
                 {
                     StorageInfo slidesStorage = envelope.StorageInfo.GetSubStorageInfo("slides");
-                    var subStorageName = Runtime.Serialization.Serialization.TryGetString(info, "substoragename", string.Empty);
+                    var subStorageName = Zaldaren.Runtime.Serialization.Serialization.TryGetString(info, "substoragename", string.Empty);
 
                     if (!string.IsNullOrEmpty(subStorageName) && slidesStorage.SubStorageExists(subStorageName))
                     {
                         slidesStorage = slidesStorage.GetSubStorageInfo(subStorageName);
 
 
-                        if (Runtime.Serialization.Serialization.GetValue(info, "streams", typeof(List<string>)) is List<string> streamNames)
+                        if (Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "streams", typeof(List<string>)) is List<string> streamNames)
                         {
                             var list = new ArrayList();
 
@@ -378,7 +378,7 @@ namespace Zaldaren.Design
                     }
                     else
                     {
-                        var streamName = Runtime.Serialization.Serialization.TryGetString(info, "streamname", string.Empty);
+                        var streamName = Zaldaren.Runtime.Serialization.Serialization.TryGetString(info, "streamname", string.Empty);
                         if (!string.IsNullOrEmpty(streamName) && slidesStorage.StreamExists(streamName))
                         {
                             using (var streamInfo = slidesStorage.GetStreamInfo(streamName))

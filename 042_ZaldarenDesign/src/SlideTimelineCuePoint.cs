@@ -5,6 +5,7 @@ using System.Xml.Linq;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
+using Zaldaren.Design.Localization.Properties;
 using TimelineCuePoint = Zaldaren.Timeline.Model.TimelineCuePoint;
 
 // ReSharper disable CheckNamespace

@@ -9,6 +9,7 @@ using Zaldaren.Model;
 using Zaldaren.Package;
 using Zaldaren.Translation;
 
+using Zaldaren.Design.Localization.Properties;
 namespace Zaldaren.Design;
 
 [Serializable]

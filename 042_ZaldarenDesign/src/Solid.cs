@@ -74,13 +74,13 @@ namespace Zaldaren.Design
                         if (EffectType == EffectType.Line)
                         {
                             // lines look like a half shaded black line
-                            var lineshade = ThemeColor.FromTheme(ThemeColorType.Text1, 100000);
+                            var lineshade = ThemeColor.FromTheme(ThemeColorType.Dark1, 100000);
                             lineshade.AddElementWithValue("shade", 50000);
                             return lineshade;
                         }
                         else
                         {
-                            return ThemeColor.FromTheme(ThemeColorType.Text1, 100000);
+                            return ThemeColor.FromTheme(ThemeColorType.Dark1, 100000);
                         }
                     }
                 }
@@ -109,8 +109,8 @@ namespace Zaldaren.Design
                             Appearance.LineType = LineType.Solid;
                         }
 
-                        // reset any color scheme to automatic
-                        Appearance.ColorSchemeOverride = ThemeColorScheme.Automatic;
+                        // reset any color scheme to the default
+                        Appearance.ColorSchemeOverride = ThemeColorScheme.Default;
                     }
                     Change(false);
                 }

@@ -25,6 +25,8 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI.SlideLayers;
 using Zaldaren.Drawing;
+using BufferedGraphics = Zaldaren.Drawing.BufferedGraphics;
+using BufferedGraphicsContext = Zaldaren.Drawing.BufferedGraphicsContext;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
@@ -157,7 +159,7 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
         var act = new bwActShowSlideLayer
         {
             ObjectRef = new bwValueRef(eValueType.Object, objectRef ?? UniqueKey),
-            HideOthers = StopOtherSubSlides ?eSlideLayerHideOthersType.StopOthers: eSlideLayerHideOthersType.never,
+            HideOthers = StopOtherSubSlides ?eSlideLayerHideOthersType.onstart: eSlideLayerHideOthersType.never,
             Duration = transitionName == null? 0: (int)TransitionDuration.TotalMilliseconds,
             AnimationId = transitionName
         };
@@ -198,7 +200,7 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
     {
         // Resolution order: an explicit inheritable value wins; otherwise a stored Topmost means
         // "follow the layout", any other stored value is used as is.
-        get => presentAsInheritable ?? (presentAsOld == SlideLayerPresentAs.Topmost ? Layout.PresentAs : presentAsOld);
+        get => presentAsInheritable ?? (presentAsOld == SlideLayerPresentAs.Layer ? Layout.PresentAs : presentAsOld);
         set
         {
             // Runs even when the value matches presentAsOld if no explicit value is set, so
@@ -210,7 +212,7 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
                 // Choosing the layout's value clears the override: presentAsOld goes back to
                 // Topmost and the inheritable is nulled, so later layout changes flow through.
                 bool old = value == Layout?.PresentAs;
-                presentAsOld = old ? SlideLayerPresentAs.Topmost : value;
+                presentAsOld = old ? SlideLayerPresentAs.Layer : value;
                 presentAsInheritable = old ? (SlideLayerPresentAs?) null : value;
                 // Called directly and also passed to the undo group, so the side effects are
                 // reapplied when the change is undone or redone.
@@ -226,10 +228,10 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
     private void PresentAsChangedSideAffects()
     {
         SlideLayerHelper.UpdateBackgroundColor(PresentAs, Appearance);
-        bool isTopMost = PresentAs == SlideLayerPresentAs.Topmost;
+        bool isTopMost = PresentAs == SlideLayerPresentAs.Layer;
         // A topmost layer carries no labelled-by or described-by shape, so both the stored and the
         // explicit values are cleared.
-        if (PresentAs == SlideLayerPresentAs.Topmost)
+        if (PresentAs == SlideLayerPresentAs.Layer)
         {
             labeledByOld = Guid.Empty;
             describedByOld = Guid.Empty;
@@ -238,9 +240,9 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
         }
         Modal = !isTopMost;
         PauseMainTimeline = !isTopMost;
-        // Topmost maps to SeekMode.Topmost, which makes the getter defer to the layout; any other
-        // presentation forces InheritFromMaster explicitly.
-        SeekMode = isTopMost ? SeekMode.Topmost: SeekMode.InheritFromMaster;
+        // Topmost maps to SeekMode.Automatically, which makes the getter defer to the layout; any other
+        // presentation forces Yes explicitly.
+        SeekMode = isTopMost ? SeekMode.Automatically: SeekMode.Yes;
         ApplicationDispatcher.Messages.Dispatch(new SubSlidePropertiesMessages.PresentAsChanged(this));
     }
 
@@ -250,8 +252,8 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
     /// PresentAs.
     /// </summary>
     public bool HasDefaultBackground => 
-        presentAsOld == SlideLayerPresentAs.Topmost 
-        && Appearance.FillType == FillType.Transparent || 
+        presentAsOld == SlideLayerPresentAs.Layer 
+        && Appearance.FillType == FillType.None || 
         presentAsOld == SlideLayerPresentAs.Dialog 
         && Appearance.FillType == FillType.Solid 
         && Appearance.SolidFill.Color == SlideLayerHelper.DialogBackgroundColor;
@@ -333,9 +335,9 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
     }
     public override ResetMode ResetMode
     {
-        // ResetMode.Inherit stored in resetModeOld means "use the layout's ResetMode"; an explicit
+        // ResetMode.Automatically stored in resetModeOld means "use the layout's ResetMode"; an explicit
         // inheritable value overrides both.
-        get => resetModeInheritable ?? (resetModeOld == ResetMode.Inherit ? Layout.ResetMode : resetModeOld); 
+        get => resetModeInheritable ?? (resetModeOld == ResetMode.Automatically ? Layout.ResetMode : resetModeOld); 
         set
         {
             if (resetModeOld != value || resetModeInheritable == null)
@@ -344,7 +346,7 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
                 // When the layout is null, value == null is false, so the value is always kept as
                 // an explicit override.
                 bool inherit = value == Layout?.ResetMode;
-                resetModeOld = inherit ? ResetMode.Inherit : value;
+                resetModeOld = inherit ? ResetMode.Automatically : value;
                 resetModeInheritable = inherit ? (ResetMode?)null : value;
                 MakeDirty(false);
             }
@@ -785,23 +787,23 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
         /// </summary>
         private bool ShouldSeekTimeline()
         {
-            return SeekMode == SeekMode.Topmost
+            return SeekMode == SeekMode.Automatically
                 ? (PauseMainTimeline || HideAllDuringExtendedTime) || Modal
-                : SeekMode == SeekMode.Enabled;
+                : SeekMode == SeekMode.Yes;
         }
 
 
         public SeekMode SeekMode
         {
             // As with PresentAs, a stored Topmost means "follow the layout's SeekMode".
-            get => seekModeInheritable ?? (seekModeOld == SeekMode.Topmost ? Layout.SeekMode : seekModeOld); 
+            get => seekModeInheritable ?? (seekModeOld == SeekMode.Automatically ? Layout.SeekMode : seekModeOld); 
             set
             {
                 if (seekModeOld != value || seekModeInheritable == null)
                 {
                     AddHistory(Zaldaren.Design.Properties.Resources.SeekMode);
                     bool inherit = value == Layout?.SeekMode;
-                    seekModeOld = inherit ? SeekMode.Topmost : value;
+                    seekModeOld = inherit ? SeekMode.Automatically : value;
                     seekModeInheritable = inherit ? (SeekMode?) null : value;
                     MakeDirty(false);
                 }
@@ -975,7 +977,7 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
             seekModeOld = xelement.Attribute<SeekMode>("seek");
             // Older files may lack these attributes, so defaults are used: Topmost, which means
             // "follow the layout", and Guid.Empty for the links.
-            presentAsOld = xelement.HasAttribute("presentAs") ? xelement.Attribute<SlideLayerPresentAs>("presentAs") : SlideLayerPresentAs.Topmost;
+            presentAsOld = xelement.HasAttribute("presentAs") ? xelement.Attribute<SlideLayerPresentAs>("presentAs") : SlideLayerPresentAs.Layer;
             labeledByOld = xelement.HasAttribute("labeledBy") ? (Guid) xelement.Attribute("labeledBy") : Guid.Empty;
             describedByOld = xelement.HasAttribute("describedBy") ? (Guid) xelement.Attribute("describedBy") : Guid.Empty;
             if (xelement.HasAttribute("modalInheritable"))
@@ -1161,7 +1163,7 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
         }
         public override ThemeColorScheme DefaultColorScheme
         {
-            get { return RootSlide?.ColorScheme ?? ThemeColorScheme.Dark1Light2; }
+            get { return RootSlide?.ColorScheme ?? ThemeColorScheme.Light; }
         }
 
         public override List<IPlayerShape> GetShapesCore(IPlayerService service)
@@ -1186,7 +1188,7 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
         public virtual bwSlideLayer GetSlideLayerObject(IPlayerService service, bwSlide slide)
         {
             bwSlideLayer layer = new bwSlideLayer(DrawingTheme);
-            layer.ElapsedTimeMode = eElapsedTimeMode.Page;
+            layer.ElapsedTimeMode = eElapsedTimeMode.normal;
             layer.FriendlyName = DisplayName;
             layer.Id = UniqueKey;
             layer.Modal = Modal;
@@ -1210,7 +1212,7 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
                 layer.Depth = Index + 1;
             }
 
-            if (Appearance.FillType != FillType.Transparent)
+            if (Appearance.FillType != FillType.None)
             {
                 PublishSlideBackground(service, layer);
             }

@@ -18,6 +18,7 @@ using Zaldaren.Text.Forms;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Spelling;
+using IClipboard = Zaldaren.Model.IClipboard;
 
 namespace Zaldaren.Design
 {

@@ -11,6 +11,8 @@ using Zaldaren.Text.RichText;
 using Zaldaren.Translation;
 using Forms = Zaldaren.Text.Forms;
 using Range = Zaldaren.Text.Range;
+using ILayout = Zaldaren.Text.ILayout;
+using RtfConverter = Zaldaren.Text.RichText.RtfConverter;
 
 namespace Zaldaren.Design
 {
@@ -36,7 +38,7 @@ namespace Zaldaren.Design
         /// <summary>
         /// Used as the fallback for RTF-or-state input; throws from Rtf when RTF cannot be parsed.
         /// </summary>
-        public TextReader(ITextBaseFormat textBaseFormat, string stateOrRtf) : this(textBaseFormat, null)
+        public TextReader(ITextBaseFormat textBaseFormat, string stateOrRtf) : this(textBaseFormat, (ITextStyleFactory)null)
         {
             LoadRtfOrState(stateOrRtf);
         }
@@ -185,15 +187,15 @@ namespace Zaldaren.Design
 
                 // Only shape-to-fit lets the layout grow; the other modes keep the bounds and
                 // scale the text or width instead.
-                layout.Resize = autoFitPolicy == TextAutofit.ShapeToFit;
+                layout.Resize = autoFitPolicy == TextAutofit.ResizeShape;
 
                 autoFit = autoFitPolicy switch
                 {
-                    TextAutofit.None or TextAutofit.ShrinkOnOverflow
+                    TextAutofit.None or TextAutofit.ShrinkText
                         => new AutoFitScale(layout, TextAutoFitConstants.AutoFitScaleStep,
                             0.01f, 1f,
-                            autoFitPolicy == TextAutofit.None ? ScaleStyle.FontSize : ScaleStyle.FontSize | ScaleStyle.CharacterSpacing),
-                    TextAutofit.ShapeToFitWidth => new AutoFitWidth(layout, 1, int.MaxValue / 2),
+                            autoFitPolicy == TextAutofit.None ? ScaleStyle.Span : ScaleStyle.Both),
+                    TextAutofit.ResizeWidth => new AutoFitWidth(layout, 1, int.MaxValue / 2),
                     _ => null,
                 };
 
@@ -253,7 +255,7 @@ namespace Zaldaren.Design
 
             // Shape-to-fit with wrapping keeps the width and grows only the height; without
             // wrapping both follow the occupied text. -1 means the current size is kept.
-            if (Autofit == TextAutofit.ShapeToFit)
+            if (Autofit == TextAutofit.ResizeShape)
             {
                 if (!layout.Wrap)
                 {
@@ -321,7 +323,7 @@ namespace Zaldaren.Design
                 }
 
                 Editor.Clear();
-                Editor.Insert(content, InsertionStyleInheritance.LeftPreferred);
+                Editor.Insert(content, InsertionStyleInheritance.FromPrevious);
             }
         }
 
@@ -397,12 +399,12 @@ namespace Zaldaren.Design
 
                 // Rotated text keeps its anchored edge: bottom-up stays at the bottom, top-down at
                 // the right.
-                if (TextDirection == TextDirection.BottomUp)
+                if (TextDirection == TextDirection.Rotated270)
                 {
                     bounds.Offset(0, LayoutBounds.Height - bounds.Height);
                 }
 
-                if (TextDirection == TextDirection.TopDown)
+                if (TextDirection == TextDirection.Rotated90)
                 {
                     bounds.Offset(LayoutBounds.Width - bounds.Width, 0);
                 }
@@ -481,7 +483,7 @@ namespace Zaldaren.Design
         }
 
         private bool TextDirectionIsRotatedVertical
-            => TextDirection == TextDirection.BottomUp || TextDirection == TextDirection.TopDown;
+            => TextDirection == TextDirection.Rotated270 || TextDirection == TextDirection.Rotated90;
 
         public float LayoutScale => layout.Scale;
 

@@ -812,7 +812,7 @@ namespace Zaldaren.Design
         {
             get
             {
-                return ThemeColorType == ThemeColorType.FeedbackCorrect || ThemeColorType == ThemeColorType.FeedbackIncorrect;
+                return ThemeColorType == ThemeColorType.Correct || ThemeColorType == ThemeColorType.Incorrect;
             }
         }
 

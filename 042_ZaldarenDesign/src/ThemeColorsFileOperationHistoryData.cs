@@ -5,6 +5,7 @@ using Zaldaren.IO;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
 
+using System.IO;
 namespace Zaldaren.Design;
 
 /// <summary>

@@ -4,6 +4,7 @@ using System.Xml.Serialization;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.IO;
 
+using System.IO;
 namespace Zaldaren.Design;
 
 /// <summary>

@@ -17,6 +17,7 @@ using Extensions = System.Xml.Linq.Extensions;
 using System;
 using System.Collections.Generic;
 
+using System.IO;
 namespace Zaldaren.Design;
 
 [Serializable]

@@ -19,6 +19,7 @@ using Zaldaren.IO;
 using Zaldaren.Player;
 using Zaldaren.Windows.Forms.Publishing;
 
+using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design;
 
 /// <summary>

@@ -159,6 +159,10 @@ namespace Zaldaren.Enums {
         
         [XmlEnum("dk")]
         Dark = 2,
+        
+        // No colour-scheme override: the same value as Default, written as "def".
+        [XmlEnum("def")]
+        None = Default,
     }
     
     /// <summary>

@@ -226,6 +226,26 @@ namespace Zaldaren.Bridgewater.Player.Objects
             set;
         }
 
+        /// <summary>
+        /// How the layer's elapsed time counts toward its slide.
+        /// </summary>
+        [XmlAttribute("elapsedtimemode")]
+        public eElapsedTimeMode ElapsedTimeMode
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// The time the layer starts at; -1 when it starts when shown.
+        /// </summary>
+        [XmlAttribute("starttime")]
+        public int StartTime
+        {
+            get;
+            set;
+        } = -1;
+
         private bool m_bRotateXSet;
         private bool m_bRotateYSet;
         private bool m_bModal = true;
