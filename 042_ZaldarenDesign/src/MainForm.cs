@@ -1,0 +1,34 @@
+using Zaldaren.Design.Controls;
+using Zaldaren.Undo;
+using Zaldaren.Windows.Forms.Forms;
+
+namespace Zaldaren.Design.UI;
+
+/// <summary>
+/// The authoring program's main window as the design part sees it: the slide view it edits in,
+/// the slide tabs, and the undo context it restores. The program's own window derives from it and
+/// supplies each of these.
+/// </summary>
+public abstract class MainForm : MainFormBase
+{
+    /// <summary>The view the current slide is edited in; null before the window has built it.</summary>
+    public abstract SlideView SlideView { get; }
+
+    /// <summary>The stage of the slide view; null while there is no slide view.</summary>
+    public virtual Stage Stage => SlideView?.Stage;
+
+    /// <summary>The tabs of the open slides.</summary>
+    public abstract CustomTabControl TabControl { get; set; }
+
+    /// <summary>The tab that shows the slide; null when none does.</summary>
+    public abstract CustomTabPage GetSlidePage(ISlidePage slide);
+
+    /// <summary>Opens a tab for the slide (or brings its tab forward) and shows it.</summary>
+    public abstract void ShowSlidePage(ISlidePage slide);
+
+    /// <summary>Selects the tab that shows the slide; false when no tab shows it.</summary>
+    public abstract bool SelectSlidePage(ISlidePage slide);
+
+    /// <summary>Brings the views back to the selection an undo group recorded.</summary>
+    protected internal abstract void RestoreUndoGroupContext(IUndoGroupContext context);
+}
