@@ -36,7 +36,7 @@ public sealed class PictureStyles
     private void CreateNoStyle(Guid g)
     {
         IPictureStyle style = CreatePictureStyle(g);
-        style.Name = Resources.NoStyle;
+        style.Name = Properties.Resources.NoStyle;
         style.SolidFill.Color = ThemeColor.Empty;
         style.SolidLine.Color = ThemeColor.Empty;
         style.LineStyle.LineWidth = 1;
@@ -55,7 +55,7 @@ public sealed class PictureStyles
     private void CreateSimpleRectangle(Guid g)
     {
         IPictureStyle style = CreatePictureStyle(g);
-        style.Name = Resources.SimpleRectangle;
+        style.Name = Properties.Resources.SimpleRectangle;
         style.FillType = FillType.Solid;
         // Fill is a fixed light grey of 237, 237, 237 rather than a theme colour, so it stays the
         // same across themes.
@@ -76,15 +76,15 @@ public sealed class PictureStyles
     private void CreateSimpleFrameWhite(Guid g)
     {
         IPictureStyle style = CreatePictureStyle(g);
-        style.Name = Resources.SimpleFrameWhite;
+        style.Name = Properties.Resources.SimpleFrameWhite;
         style.FillType = FillType.Solid;
         style.SolidFill.Color = ThemeColor.FromColor(Color.FromArgb(237, 237, 237), 100000);
-        style.LineType = LineType.Double;
+        style.LineType = LineType.Solid;
         style.SolidLine.Color = ThemeColor.FromColor(Color.White, 100000);
         style.LineStyle.LineWidth = 3;
         style.LineStyle.LineCapType = CapType.Flat;
         style.LineStyle.LineJoinType = JoinType.Miter;
-        style.Shadow.Preset = ShadowPreset.OuterBottomRight;
+        style.Shadow.Preset = ShadowPreset.OffsetDiagonalBottomRight;
         // Shadow alpha of 102 out of 255 is about 40 percent opacity black.
         style.Shadow.Color = ThemeColor.FromColor(Color.FromArgb((int)Math.Round(102d), Color.Black), 100000);
         style.Shadow.Size = 100;
@@ -103,7 +103,7 @@ public sealed class PictureStyles
         style.Format3D.ContourColor = ThemeColor.FromColor(Color.Black, 100000);
         style.Format3D.ContourSize = 0;
         style.Format3D.Angle = 120;
-        style.Format3D.Material = SurfaceMaterial.PowderedChalk;
+        style.Format3D.Material = SurfaceMaterial.Powder;
         style.Format3D.Lighting = SurfaceLighting.Morning;
         style.OverlayFillType = FillType.None;
         Styles.Add(style);
@@ -112,15 +112,15 @@ public sealed class PictureStyles
     private void CreateBeveledMatteWhite(Guid g)
     {
         IPictureStyle style = CreatePictureStyle(g);
-        style.Name = Resources.BeveledMatteWhite;
+        style.Name = Properties.Resources.BeveledMatteWhite;
         style.FillType = FillType.Solid;
         style.SolidFill.Color = ThemeColor.FromColor(Color.FromArgb(237, 237, 237), 100000);
-        style.LineType = LineType.Double;
+        style.LineType = LineType.Solid;
         style.SolidLine.Color = ThemeColor.FromColor(Color.White, 100000);
         style.LineStyle.LineWidth = 9;
         style.LineStyle.LineCapType = CapType.Flat;
         style.LineStyle.LineJoinType = JoinType.Miter;
-        style.Shadow.Preset = ShadowPreset.OuterBottomRight;
+        style.Shadow.Preset = ShadowPreset.OffsetDiagonalBottomRight;
         style.Shadow.Color = ThemeColor.FromColor(Color.FromArgb((int)Math.Round(102d), Color.Black), 100000);
         style.Shadow.Size = 100;
         style.Shadow.Blur = 6;
@@ -135,7 +135,7 @@ public sealed class PictureStyles
         style.Format3D.ContourColor = ThemeColor.FromColor(Color.Black, 100000);
         style.Format3D.ContourSize = 0;
         style.Format3D.Angle = 120;
-        style.Format3D.Material = SurfaceMaterial.PowderedChalk;
+        style.Format3D.Material = SurfaceMaterial.Powder;
         style.Format3D.Lighting = SurfaceLighting.Morning;
         style.OverlayFillType = FillType.None;
         Styles.Add(style);
@@ -147,7 +147,7 @@ public sealed class PictureStyles
     private void CreateDropShadowRectangle(Guid g)
     {
         IPictureStyle style = CreatePictureStyle(g);
-        style.Name = Resources.DropShadowRectangle;
+        style.Name = Properties.Resources.DropShadowRectangle;
         style.FillType = FillType.Gradient;
         style.GradientFill.Angle = 270;
         style.GradientFill.Type = GradientType.Linear;
@@ -170,7 +170,7 @@ public sealed class PictureStyles
             ]);
 
         style.LineType = LineType.None;
-        style.Shadow.Preset = ShadowPreset.OuterBottomRight;
+        style.Shadow.Preset = ShadowPreset.OffsetDiagonalBottomRight;
         // 165.75 rounds to an alpha of 166, about 65 percent opacity.
         style.Shadow.Color = ThemeColor.FromColor(Color.FromArgb((int)Math.Round(165.75), Color.Black), 100000);
         style.Shadow.Size = 100;
@@ -185,12 +185,12 @@ public sealed class PictureStyles
     private void CreateSoftEdgeRectangle(Guid g)
     {
         IPictureStyle style = CreatePictureStyle(g);
-        style.Name = Resources.SoftEdgeRectangle;
+        style.Name = Properties.Resources.SoftEdgeRectangle;
         style.FillType = FillType.None;
         style.LineType = LineType.None;
         style.Shadow.Preset = ShadowPreset.None;
         // Soft edges come only from the edge type; there is no fill, line or shadow.
-        style.SoftEdgeType = SoftEdgeType.Circle;
+        style.SoftEdgeType = SoftEdgeType.Soft33Px;
 
         style.Format3D = null!;
         style.OverlayFillType = FillType.None;
@@ -203,7 +203,7 @@ public sealed class PictureStyles
     private void CreateDoubleFrameBlack(Guid g)
     {
         IPictureStyle style = CreatePictureStyle(g);
-        style.Name = Resources.DoubleFrameBlack;
+        style.Name = Properties.Resources.DoubleFrameBlack;
         style.FillType = FillType.Gradient;
         style.GradientFill.Angle = 270;
         style.GradientFill.Type = GradientType.Linear;
@@ -223,7 +223,7 @@ public sealed class PictureStyles
                 (100, stopColor3),
             ]);
 
-        style.LineType = LineType.Double;
+        style.LineType = LineType.Solid;
         style.SolidLine.Color = ThemeColor.FromColor(Color.Black, 100000);
         style.LineStyle.LineWidth = 24;
         // The thin-thick compound line draws the 24-unit border as two strokes of unequal width.
@@ -242,16 +242,16 @@ public sealed class PictureStyles
     private void CreateThickMatteBlack(Guid g)
     {
         IPictureStyle style = CreatePictureStyle(g);
-        style.Name = Resources.ThickMatteBlack;
+        style.Name = Properties.Resources.ThickMatteBlack;
         style.FillType = FillType.Solid;
         style.SolidFill.Color = ThemeColor.FromColor(Color.Black, 100000);
-        style.LineType = LineType.Double;
+        style.LineType = LineType.Solid;
         style.SolidLine.Color = ThemeColor.FromColor(Color.Black, 100000);
         // The 47-unit line is clamped by PictureStyle to a 5 pixel line width.
         style.LineStyle.LineWidth = 47;
         style.LineStyle.LineCapType = CapType.Flat;
         style.LineStyle.LineJoinType = JoinType.Miter;
-        style.Shadow.Preset = ShadowPreset.OuterBottomRight;
+        style.Shadow.Preset = ShadowPreset.OffsetDiagonalBottomRight;
         style.Shadow.Color = ThemeColor.FromColor(Color.FromArgb((int)Math.Round(102d), Color.Black), 100000);
         style.Shadow.Size = 100;
         style.Shadow.Blur = 27;
@@ -265,14 +265,14 @@ public sealed class PictureStyles
     private void CreateSimpleFrameBlack(Guid g)
     {
         IPictureStyle style = CreatePictureStyle(g);
-        style.Name = Resources.SimpleFrameBlack;
+        style.Name = Properties.Resources.SimpleFrameBlack;
         style.FillType = FillType.None;
-        style.LineType = LineType.Double;
+        style.LineType = LineType.Solid;
         style.SolidLine.Color = ThemeColor.FromColor(Color.Black, 100000);
         style.LineStyle.LineWidth = 3;
         style.LineStyle.LineCapType = CapType.Flat;
         style.LineStyle.LineJoinType = JoinType.Miter;
-        style.Shadow.Preset = ShadowPreset.OuterBottomRight;
+        style.Shadow.Preset = ShadowPreset.OffsetDiagonalBottomRight;
         // 109.65 rounds to an alpha of 110, about 43 percent opacity.
         style.Shadow.Color = ThemeColor.FromColor(Color.FromArgb((int)Math.Round(109.6500015258789), Color.Black), 100000);
         style.Shadow.Size = 100;
@@ -290,7 +290,7 @@ public sealed class PictureStyles
     private void CreateCompoundFrameBlack(Guid g)
     {
         IPictureStyle style = CreatePictureStyle(g);
-        style.Name = Resources.CompoundFrameBlack;
+        style.Name = Properties.Resources.CompoundFrameBlack;
         style.FillType = FillType.Gradient;
         style.GradientFill.Angle = 270;
         style.GradientFill.Type = GradientType.Linear;
@@ -310,7 +310,7 @@ public sealed class PictureStyles
                 (100, stopColor3),
             ]);
 
-        style.LineType = LineType.Double;
+        style.LineType = LineType.Solid;
         style.SolidLine.Color = ThemeColor.FromColor(Color.Black, 100000);
         style.LineStyle.LineWidth = 9;
         style.LineStyle.LineCompoundType = CompoundType.ThinThick;
@@ -318,7 +318,7 @@ public sealed class PictureStyles
         style.LineStyle.LineJoinType = JoinType.Miter;
         // A fading outer shadow with angle and distance 0 forms a glow centred on the picture;
         // Size is left at its default.
-        style.Shadow.Preset = ShadowPreset.FadingOuter;
+        style.Shadow.Preset = ShadowPreset.OffsetCenter;
         style.Shadow.Color = ThemeColor.FromColor(Color.Black, 100000);
         style.Shadow.Blur = 8;
         style.Shadow.Angle = 0;
@@ -331,14 +331,14 @@ public sealed class PictureStyles
     private void CreateModerateFrameBlack(Guid g)
     {
         IPictureStyle style = CreatePictureStyle(g);
-        style.Name = Resources.ModerateFrameBlack;
+        style.Name = Properties.Resources.ModerateFrameBlack;
         style.FillType = FillType.None;
-        style.LineType = LineType.Double;
+        style.LineType = LineType.Solid;
         style.SolidLine.Color = ThemeColor.FromColor(Color.Black, 100000);
         style.LineStyle.LineWidth = 13;
         style.LineStyle.LineCapType = CapType.Flat;
         style.LineStyle.LineJoinType = JoinType.Miter;
-        style.Shadow.Preset = ShadowPreset.OuterBottomRight;
+        style.Shadow.Preset = ShadowPreset.OffsetDiagonalBottomRight;
         style.Shadow.Color = ThemeColor.FromColor(Color.FromArgb((int)Math.Round(102d), Color.Black), 100000);
         style.Shadow.Size = 100;
         style.Shadow.Blur = 6;
@@ -352,10 +352,10 @@ public sealed class PictureStyles
     private void CreateCenterShadowRectangle(Guid g)
     {
         IPictureStyle style = CreatePictureStyle(g);
-        style.Name = Resources.CenterShadowRectangle;
+        style.Name = Properties.Resources.CenterShadowRectangle;
         style.FillType = FillType.None;
         style.LineType = LineType.None;
-        style.Shadow.Preset = ShadowPreset.OuterBottomRight;
+        style.Shadow.Preset = ShadowPreset.OffsetDiagonalBottomRight;
         // 178.5 rounds to 178 under banker's rounding; with distance 0 the shadow spreads evenly
         // around the picture.
         style.Shadow.Color = ThemeColor.FromColor(Color.FromArgb((int)Math.Round(178.5), Color.Black), 100000);
@@ -371,15 +371,15 @@ public sealed class PictureStyles
     private void CreateModerateFrameWhite(Guid g)
     {
         IPictureStyle style = CreatePictureStyle(g);
-        style.Name = Resources.ModerateFrameWhite;
+        style.Name = Properties.Resources.ModerateFrameWhite;
         style.FillType = FillType.Solid;
         style.SolidFill.Color = ThemeColor.FromColor(Color.FromArgb(237, 237, 237), 100000);
-        style.LineType = LineType.Double;
+        style.LineType = LineType.Solid;
         style.SolidLine.Color = ThemeColor.FromColor(Color.White, 100000);
         style.LineStyle.LineWidth = 20;
         style.LineStyle.LineCapType = CapType.Flat;
         style.LineStyle.LineJoinType = JoinType.Miter;
-        style.Shadow.Preset = ShadowPreset.OuterBottomRight;
+        style.Shadow.Preset = ShadowPreset.OffsetDiagonalBottomRight;
         style.Shadow.Color = ThemeColor.FromColor(Color.FromArgb((int)Math.Round(102d), Color.Black), 100000);
         style.Shadow.Size = 100;
         style.Shadow.Blur = 6;
@@ -395,7 +395,7 @@ public sealed class PictureStyles
         style.Format3D.ContourColor = ThemeColor.FromColor(Color.Black, 100000);
         style.Format3D.ContourSize = 0;
         style.Format3D.Angle = 120;
-        style.Format3D.Material = SurfaceMaterial.PowderedChalk;
+        style.Format3D.Material = SurfaceMaterial.Powder;
         style.Format3D.Lighting = SurfaceLighting.Morning;
         style.OverlayFillType = FillType.None;
         Styles.Add(style);
@@ -404,14 +404,14 @@ public sealed class PictureStyles
     private void CreatePerspectiveShadowWhite(Guid g)
     {
         IPictureStyle style = CreatePictureStyle(g);
-        style.Name = Resources.PerspectiveShadowWhite;
+        style.Name = Properties.Resources.PerspectiveShadowWhite;
         style.FillType = FillType.None;
-        style.LineType = LineType.Double;
+        style.LineType = LineType.Solid;
         style.SolidLine.Color = ThemeColor.FromColor(Color.White, 100000);
         style.LineStyle.LineWidth = 13;
         style.LineStyle.LineCapType = CapType.Flat;
         style.LineStyle.LineJoinType = JoinType.Miter;
-        style.Shadow.Preset = ShadowPreset.PerspectiveBottomRight;
+        style.Shadow.Preset = ShadowPreset.PerspectiveDiagonalLowerRight;
         // Alpha 51 is about 20 percent opacity; size 97 shrinks the perspective shadow slightly.
         style.Shadow.Color = ThemeColor.FromColor(Color.FromArgb((int)Math.Round(51d), Color.Black), 100000);
         style.Shadow.Size = 97;
@@ -428,7 +428,7 @@ public sealed class PictureStyles
         style.Format3D.ContourColor = ThemeColor.FromColor(Color.FromArgb(192, 192, 192), 100000);
         style.Format3D.ContourSize = 0.375f;
         style.Format3D.Angle = 130;
-        style.Format3D.Material = SurfaceMaterial.PowderedChalk;
+        style.Format3D.Material = SurfaceMaterial.Powder;
         style.Format3D.Lighting = SurfaceLighting.Morning;
         style.OverlayFillType = FillType.None;
         Styles.Add(style);
@@ -437,12 +437,12 @@ public sealed class PictureStyles
     private void CreateReflectedRectangle(Guid g)
     {
         IPictureStyle style = CreatePictureStyle(g);
-        style.Name = Resources.ReflectedRectangle;
+        style.Name = Properties.Resources.ReflectedRectangle;
         style.FillType = FillType.None;
         style.LineType = LineType.None;
         style.Shadow.Preset = ShadowPreset.None;
         // The reflection comes only from ReflectionType; there is no fill, line or shadow.
-        style.ReflectionType = ReflectionType.Threshold;
+        style.ReflectionType = ReflectionType.Tight;
         style.Format3D = null!;
         style.OverlayFillType = FillType.None;
         Styles.Add(style);
@@ -451,12 +451,12 @@ public sealed class PictureStyles
     private void CreateReflectedRoundedRectangle(Guid g)
     {
         IPictureStyle style = CreatePictureStyle(g);
-        style.Name = Resources.ReflectedRoundedRectangle;
+        style.Name = Properties.Resources.ReflectedRoundedRectangle;
         style.FillType = FillType.Solid;
         style.SolidFill.Color = ThemeColor.FromColor(Color.FromArgb(237, 237, 237), 100000);
         style.LineType = LineType.None;
         style.Shadow.Preset = ShadowPreset.None;
-        style.ReflectionType = ReflectionType.Threshold;
+        style.ReflectionType = ReflectionType.Tight;
 
         // The cast assumes the factory returns a rounded-rectangle renderer for this renderer
         // type.

@@ -55,9 +55,9 @@ namespace Zaldaren.Design
         public Zaldaren.Translation.ILanguage Language =>
             publishSetting.Language ?? (publishSetting.LanguageOutputType switch
             {
-                LanguageOutputType.Primary => PrimaryLanguage,
-                LanguageOutputType.Display => ProjectProvider.Current.Languages.DisplayLanguage,
-                LanguageOutputType.Current => ProjectProvider.Current.Languages.DisplayLanguage,
+                LanguageOutputType.None => PrimaryLanguage,
+                LanguageOutputType.CombinedIntoOneFolder => ProjectProvider.Current.Languages.DisplayLanguage,
+                LanguageOutputType.SeparatedIntoIndividualFolders => ProjectProvider.Current.Languages.DisplayLanguage,
                 _ => ProjectProvider.Current.Languages.DisplayLanguage
             });
 

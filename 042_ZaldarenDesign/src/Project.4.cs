@@ -87,9 +87,9 @@ namespace Zaldaren.Design
                 Tag = service.ContentProvider,
                 Version = AssemblyEx.GetEntryAssemblyVersion().ToString(),
                 ProjectId = CommonUtils.GetUniqueKey(),
-                CourseId = (service.PublishSettings.LanguageOutputType == LanguageOutputType.Default) ? CourseIds.Id : CourseIds[service.PublishSettings.Language, string.Empty],
-                TinCanVersion = eTinCanVersion._1,
-                TinCanLanguage = (service.PublishSettings.LanguageOutputType == LanguageOutputType.Default) ? TinCanLanguage : service.PublishSettings.Language.Name,
+                CourseId = (service.PublishSettings.LanguageOutputType == LanguageOutputType.None) ? CourseIds.Id : CourseIds[service.PublishSettings.Language, string.Empty],
+                TinCanVersion = eTinCanVersion.v1_0,
+                TinCanLanguage = (service.PublishSettings.LanguageOutputType == LanguageOutputType.None) ? TinCanLanguage : service.PublishSettings.Language.Name,
                 DefaultFont = font,
                 FontScale = fontScale,
                 ColorGroups = slideColorGenerator.GenerateSlideColors(PlayerData.ColorScheme)
@@ -228,7 +228,7 @@ namespace Zaldaren.Design
                             // In multi-language output, text variables get a per-language
                             // reference with the "manifest" key instead of a literal value. They
                             // are added here, and the shared add at the end is skipped.
-                            if (service.LanguageOutputType == LanguageOutputType.MultiLanguage)
+                            if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
                             {
                                 type = eVarType.stringL10nRef;
                                 var stringRef = LanguageReferenceHelper.CreateLanguageTextReference(service, null, var.GetValueForLanguage, "manifest");
@@ -241,7 +241,7 @@ namespace Zaldaren.Design
 
                             // With single-language output, the value for the published language is
                             // used. Otherwise, the stored value is kept.
-                            if (service.LanguageOutputType == LanguageOutputType.SingleLanguage)
+                            if (service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
                                 value = var.GetValueForLanguage(service.PublishSettings.Language);
                             break;
                         }
@@ -285,7 +285,7 @@ namespace Zaldaren.Design
             }
 
             // Enable accessible text in player zoom in multi-language output to enable non-displayed language audio readout.
-            if (service.PublishSettings.LanguageOutputType == LanguageOutputType.MultiLanguage && IsMultiLanguageProject)
+            if (service.PublishSettings.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder && IsMultiLanguageProject)
             {
                 EnsurePlayerVariable(playerVars, "accessibleText", eVarType.boolean, "true");
             }
@@ -294,7 +294,7 @@ namespace Zaldaren.Design
                 var language = service.PublishSettings.Language;
                 // If the chosen language is not among the output languages, the first one is used.
                 // An empty list would leave language null and fail on language.Name.
-                if (service.LanguageOutputType == LanguageOutputType.MultiLanguage && !service.PublishSettings.Languages.Contains(language))
+                if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder && !service.PublishSettings.Languages.Contains(language))
                     language = service.PublishSettings.Languages.FirstOrDefault();
 
                 // ToLower is culture-sensitive here, while the branch below uses ToLowerInvariant.
@@ -302,7 +302,7 @@ namespace Zaldaren.Design
                 EnsurePlayerVariable(playerVars, "langIsRTL", eVarType.boolean, language.IsRightToLeft.ToString());
             }
             // Always ensure the display language, even if no header/footer translation exist
-            else if (Features.DefaultModernPlayerToCombinedIntoOneFolder.IsAvailable() && service.LanguageOutputType == LanguageOutputType.MultiLanguage)
+            else if (Features.DefaultModernPlayerToCombinedIntoOneFolder.IsAvailable() && service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
             {
                 var language = service.PublishSettings.Language;
                 EnsurePlayerVariable(playerVars, "langCode", eVarType.str, language.Name.ToLowerInvariant());

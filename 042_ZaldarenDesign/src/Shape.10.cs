@@ -230,7 +230,7 @@ namespace Zaldaren.Design
             // is inserted at index 0 of the transition-in event, created if missing, so it runs
             // before any actions already on that event.
             var showActionGroup = stateGroup.AddActionGroup("_show");
-            showActionGroup.AddAction(new bwActShow(stageObj.Id, eValueType.Literal));
+            showActionGroup.AddAction(new bwActShow(stageObj.Id, eValueType.str));
 
             if (stateGroup.FindActionGroup("_setstates") != null)
             {
@@ -538,11 +538,11 @@ namespace Zaldaren.Design
                     // is added, and with a single output language the text for that language
                     // replaces it.
                     imgData.AltText = GetAltText(e.Service, out bool translated);
-                    if (e.Service.LanguageOutputType == LanguageOutputType.LanguageAssets)
+                    if (e.Service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
                     {
                         imgData.AltTextRef = LanguageReferenceHelper.CreateLanguageTextReference(e.Service, e.Slide.Slide, lang => JsonUtils.EncodeVarText(GetAltTextForLanguage(e.Service, lang)), null);
                     }
-                    else if (e.Service.LanguageOutputType == LanguageOutputType.Language)
+                    else if (e.Service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
                     {
                         imgData.AltText = GetAltTextForLanguage(e.Service, e.Service.PublishSettings.Language);
                     }

@@ -293,7 +293,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
         {
             // setup states for a state shape - the section should be available
             // this is needed only if restoring because publish normally handles this
-            actions.Add(new bwActExeActionGroup(PlayerUtils.BuildPath("_player", "_setstates"), eValueType.LiteralValue, setObjectName));
+            actions.Add(new bwActExeActionGroup(PlayerUtils.BuildPath("_player", "_setstates"), eValueType.str, setObjectName));
         }
 
         if (ShouldPublishAsStateGroup(service))
@@ -347,8 +347,8 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
         // Visibility is restored from the slide's visible variable. The shape is hidden when it is
         // false and shown otherwise, including when the variable holds any other value.
         var show = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(restorePath, VisibleVarName), eValueType.var, BridgeWaterValueHelper.GetBooleanString(false), eValueType.boolean));
-        show.AddThenAction(new bwActHide(path, eValueType.LiteralValue));
-        show.AddElseAction(new bwActShow(path, eValueType.LiteralValue));
+        show.AddThenAction(new bwActHide(path, eValueType.str));
+        show.AddElseAction(new bwActShow(path, eValueType.str));
         actions.Add(show);
 
         if (!string.IsNullOrEmpty(GroupId) && string.Compare(trigger.Data.SetShapeStateName, "Selected", StringComparison.OrdinalIgnoreCase) == 0)
@@ -374,7 +374,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                 // Only a hide branch is needed here. The other group members keep their current
                 // visibility when the variable is not false.
                 var show2 = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(restorePath, VisibleVarName), eValueType.var, BridgeWaterValueHelper.GetBooleanString(false), eValueType.boolean));
-                show2.AddThenAction(new bwActHide(setObjectName, eValueType.LiteralValue));
+                show2.AddThenAction(new bwActHide(setObjectName, eValueType.str));
                 actions.Add(show2);
             }
         }
@@ -540,18 +540,18 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                     // through _setstates. Otherwise _state is assigned first, then the disabled
                     // flag is cleared, then the state vars are cleared before the state is set,
                     // and _setstates is run last.
-                    var action = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(relativeId, "_state"), eValueType.var, stateName, eValueType.LiteralValue));
+                    var action = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(relativeId, "_state"), eValueType.var, stateName, eValueType.str));
                     action.AddThenAction(new bwActExeActionGroup(PlayerUtils.BuildPath(relativeId, "ActGrpClearStateVars")));
-                    action.AddThenAction(new bwActExeActionGroup(PlayerUtils.BuildPath("_player", "_setstates"), eValueType.LiteralValue, relativeId));
+                    action.AddThenAction(new bwActExeActionGroup(PlayerUtils.BuildPath("_player", "_setstates"), eValueType.str, relativeId));
 
-                    action.AddElseAction(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_state"), eVarOperator.assign, eValueType.LiteralValue, stateName));
+                    action.AddElseAction(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_state"), eVarOperator.assign, eValueType.str, stateName));
                     if (States.Contains("Disabled"))
                     {
                         action.AddElseAction(new bwActAdjustVar(PlayerUtils.BuildPath(relativeId, "_disabled"), eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false)));
                     }
                     action.AddElseAction(new bwActExeActionGroup(PlayerUtils.BuildPath(relativeId, "ActGrpClearStateVars")));
                     action.AddElseAction(new bwActSetObjectState(relativeId, stateName));
-                    action.AddElseAction(new bwActExeActionGroup(PlayerUtils.BuildPath("_player", "_setstates"), eValueType.LiteralValue, relativeId));
+                    action.AddElseAction(new bwActExeActionGroup(PlayerUtils.BuildPath("_player", "_setstates"), eValueType.str, relativeId));
 
                     toReturn.Add(action);
                 }

@@ -795,7 +795,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                 // 4600, and with 0 it pauses at 4999.
                 evt = new bwEvtTimeline(GetActualEndTime() - Math.Max(ExitDuration, 1));
             }
-            else if (service.LanguageOutputType == LanguageOutputType.Single)
+            else if (service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
             {
                 evt = new bwEvtTimeline(
                     GetActualEndTimeForLanguage(service.PublishSettings.Language) - Math.Max(ExitDuration, 1));

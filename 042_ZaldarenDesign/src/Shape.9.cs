@@ -473,8 +473,8 @@ public abstract partial class Shape : TimeCollectionItem
                 this.AddShowAction(service, timeLine, timingCalc, this.Slide.GetRelativeKey(this, timeLine), condition);
             }
             //adding hide action
-            var timingForLanguage = service.LanguageOutputType == LanguageOutputType.OneFilePerLanguage ? timingCalc.GetTimingForLanguage(service.PublishSettings.Language) : timingCalc;
-            if (service.LanguageOutputType == LanguageOutputType.DynamicLanguageContent)
+            var timingForLanguage = service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders ? timingCalc.GetTimingForLanguage(service.PublishSettings.Language) : timingCalc;
+            if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
             {
                 List<bwEvtTransitionOutComplete> tranOutEvents = null;
                 bwActIfThen thenAction = null;
@@ -662,7 +662,7 @@ public abstract partial class Shape : TimeCollectionItem
     {
         var showAction = PlayerUtils.GetShowAction(targetId, EntranceAnimationId);
         this.AddShowMotionPaths(showAction);
-        if (service.LanguageOutputType == LanguageOutputType.OneFilePerLanguage)
+        if (service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
         {
             // With one file per language, the timing of the published language replaces the
             // default timing before the start time is read.
@@ -671,13 +671,13 @@ public abstract partial class Shape : TimeCollectionItem
         var startTime = (int) shapeTiming.StartTime.TotalMilliseconds;
         // The per-language start times are only passed along for dynamic language content.
         // Otherwise null is passed and the single start time applies.
-        var translations = service.LanguageOutputType == LanguageOutputType.DynamicLanguageContent ? shapeTiming.Variants?.ToDictionary(variant => variant.Key, variant => (int) variant.Value.StartTime.TotalMilliseconds) : null;
+        var translations = service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder ? shapeTiming.Variants?.ToDictionary(variant => variant.Key, variant => (int) variant.Value.StartTime.TotalMilliseconds) : null;
         if (condition != null)
         {
             var ifthen = new bwActIfThen(condition);
             ifthen.AddThenAction(showAction);
             // The visibility variable is set to true along with the show.
-            ifthen.AddThenAction(new bwActAdjustVar(PlayerUtils.BuildPath("_player", this.UniqueKey + "_Visible"), eVarOperator.assign, eValueType.Literal, BridgeWaterValueHelper.GetBooleanString(true)));
+            ifthen.AddThenAction(new bwActAdjustVar(PlayerUtils.BuildPath("_player", this.UniqueKey + "_Visible"), eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(true)));
             timeLine.AddAction(startTime, ifthen, translations);
         }
         else

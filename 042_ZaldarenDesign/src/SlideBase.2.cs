@@ -845,11 +845,11 @@ public abstract partial class SlideBase : TimeCollectionItem, ISlideBase, ISlide
 
             switch (service.LanguageOutputType)
             {
-                // For Foreign output the main duration is computed with a null language. Each
+                // For combined output the main duration is computed with a null language. Each
                 // published language then gets its own entry in VariantDurations.
-                case LanguageOutputType.Foreign: Language = null; break;
-                case LanguageOutputType.CurrentForeignAndMaster:
-                case LanguageOutputType.Current: Language = service.PublishSettings.Language; break;
+                case LanguageOutputType.CombinedIntoOneFolder: Language = null; break;
+                case LanguageOutputType.SeparatedIntoIndividualFolders:
+                case LanguageOutputType.None: Language = service.PublishSettings.Language; break;
                 default: Language = service.PublishSettings.Language; break;
             }
 
@@ -868,7 +868,7 @@ public abstract partial class SlideBase : TimeCollectionItem, ISlideBase, ISlide
             // 3000.
             timeline.Duration = service.MP4 ? Math.Max(50, duration) : duration;
 
-            if (service.LanguageOutputType == LanguageOutputType.Foreign)
+            if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
             {
                 foreach (var item in service.PublishSettings.Languages)
                 {
@@ -903,9 +903,9 @@ public abstract partial class SlideBase : TimeCollectionItem, ISlideBase, ISlide
 
         slide.Timeline = timeline;
 
-        if (service.LanguageOutputType == LanguageOutputType.Foreign)
+        if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
         {
-            // Foreign output also gets a language timeline reference keyed by the slide id,
+            // Combined output also gets a language timeline reference keyed by the slide id,
             // alongside the per-language durations.
             slide.TimelineRef = new bwLanguageTimelineReference(slide.Id);
         }

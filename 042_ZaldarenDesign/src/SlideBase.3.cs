@@ -1666,7 +1666,7 @@ public abstract partial class SlideBase
     /// <returns></returns>
     public bwAction CreatebwActResumeTimeline(string objectRef)
     {
-      return new bwActPlayTimeline { ObjectRef = new bwValueRef(eValueType.Reference, objectRef ?? UniqueKey) };
+      return new bwActPlayTimeline { ObjectRef = new bwValueRef(eValueType.str, objectRef ?? UniqueKey) };
     }
 
     public virtual IList<ITabOrderedObjectContainer> GetLayersForTabOrder()

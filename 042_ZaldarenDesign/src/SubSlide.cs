@@ -158,7 +158,7 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
         string transitionName = HasTransition ? "enterTransition" : null;
         var act = new bwActShowSlideLayer
         {
-            ObjectRef = new bwValueRef(eValueType.Object, objectRef ?? UniqueKey),
+            ObjectRef = new bwValueRef(eValueType.str, objectRef ?? UniqueKey),
             HideOthers = StopOtherSubSlides ?eSlideLayerHideOthersType.onstart: eSlideLayerHideOthersType.never,
             Duration = transitionName == null? 0: (int)TransitionDuration.TotalMilliseconds,
             AnimationId = transitionName
@@ -1252,7 +1252,7 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
                     // With every language being output, paragraphs from all languages are
                     // gathered; Distinct keeps a paragraph shared by several languages from being
                     // hidden twice.
-                    IList<ILanguage> languages = Project.IsMultiLanguageProject && service.PublishSettings.LanguageOutputType == Zaldaren.Windows.Forms.Publishing.LanguageOutputType.AllLanguages ? 
+                    IList<ILanguage> languages = Project.IsMultiLanguageProject && service.PublishSettings.LanguageOutputType == Zaldaren.Windows.Forms.Publishing.LanguageOutputType.CombinedIntoOneFolder ? 
                                  service.PublishSettings.Languages : [service.PublishSettings.Language];
                     foreach (var paragraph in languages
                                  .SelectMany(language => textBox.GetParagraphsForLanguage(language)

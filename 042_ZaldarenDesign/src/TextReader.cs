@@ -11,7 +11,6 @@ using Zaldaren.Text.RichText;
 using Zaldaren.Translation;
 using Forms = Zaldaren.Text.Forms;
 using Range = Zaldaren.Text.Range;
-using ILayout = Zaldaren.Text.ILayout;
 using RtfConverter = Zaldaren.Text.RichText.RtfConverter;
 
 namespace Zaldaren.Design
@@ -25,7 +24,7 @@ namespace Zaldaren.Design
         private IFontCache fontCache;
         private IColorFactory colorFactory;
         private readonly TextPaneThemeStyle textPaneThemeStyle;
-        private ILayout layout;
+        private Zaldaren.Text.ILayout layout;
         private IAutoFit autoFit;
         private bool layoutInitialized;
         private ITextBaseFormat textBaseFormat;

@@ -259,12 +259,12 @@ public static class WebObjectPublisher {
                 mobileAsset.MobileYOffset = stageObj.YOffset;
                 mobileAsset.FileSize = FileHelper.GetFileSizeSafe(appThumbnailLocation).GetValueOrDefault();
             }
-            if (service.LanguageOutputType == LanguageOutputType.TextFile) {
+            if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder) {
                 // The text-file mode stores a reference resolved per language; the chosen-language
                 // mode inlines one language; otherwise the default alt text is used.
                 img.AltTextRef = LanguageReferenceHelper.CreateLanguageTextReference(service, slide, lang => JsonUtils.EncodeVarText(webObject.GetAltTextForLanguage(service, lang)), null);
             }
-            else if (service.LanguageOutputType == LanguageOutputType.ChosenLanguage) {
+            else if (service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders) {
                 img.AltText = webObject.GetAltTextForLanguage(service, service.PublishSettings.Language);
             }
             else {

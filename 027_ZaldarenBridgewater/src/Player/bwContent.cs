@@ -1,6 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
+using Zaldaren.Bridgewater.Common;
+using Zaldaren.Translation;
 using Zaldaren.Bridgewater.Player.Mobile;
 using Zaldaren.Bridgewater.Player.Objects;
 
@@ -15,6 +19,9 @@ namespace Zaldaren.Bridgewater.Player
     public sealed class bwContent : bwObject
     {
         public const string XML_NODE_NAME = "content";
+
+        /// <summary>The version of the player data format this content is written in.</summary>
+        public const string XML_VERSION = "3.0";
 
         private static bwContent current;
 
@@ -73,6 +80,138 @@ namespace Zaldaren.Bridgewater.Player
         [JsonProperty(PropertyName = bwSlideBank.XML_NODE_NAME)]
         public bwSlideBank SlideBank { get; set; }
 
+        [XmlAttribute("version")]
+        [JsonProperty(PropertyName = "version")]
+        public string Version { get; set; }
+
+        [XmlAttribute("debug")]
+        [JsonProperty(PropertyName = "debug")]
+        public bool DebugMode { get; set; }
+
+        [XmlAttribute("projectid")]
+        [JsonProperty(PropertyName = "projectid")]
+        public string ProjectId { get; set; }
+
+        [XmlAttribute("courseid")]
+        [JsonProperty(PropertyName = "courseid")]
+        public string CourseId { get; set; }
+
+        [XmlAttribute("tincanversion")]
+        [JsonProperty(PropertyName = "tincanversion")]
+        public eTinCanVersion TinCanVersion { get; set; }
+
+        [XmlAttribute("tincanlang")]
+        [JsonProperty(PropertyName = "tincanlang")]
+        public string TinCanLanguage { get; set; }
+
+        [XmlAttribute("font")]
+        [JsonProperty(PropertyName = "font")]
+        public string DefaultFont { get; set; }
+
+        [XmlAttribute("fontscale")]
+        [JsonProperty(PropertyName = "fontscale")]
+        public int FontScale { get; set; }
+
+        /// <summary>The player's slide colours; null for players that take none.</summary>
+        [XmlIgnore]
+        [JsonIgnore]
+        public IEnumerable<bwSlideColorGroup> ColorGroups
+        {
+            get => ColorGroupList;
+            set => ColorGroupList = value?.ToList();
+        }
+
+        [XmlArray("colorgroups")]
+        [XmlArrayItem(typeof(bwSlideColorGroup), ElementName = bwSlideColorGroup.XML_NODE_NAME)]
+        [JsonProperty(PropertyName = "colorgroups")]
+        public List<bwSlideColorGroup> ColorGroupList { get; set; }
+
+        [XmlElement(Objects.bwPlayerMeta.XML_NODE_NAME)]
+        [JsonProperty(PropertyName = "meta")]
+        public Objects.bwPlayerMeta Meta { get; set; } = new Objects.bwPlayerMeta();
+
+        [XmlElement(bwDisplay.XML_NODE_NAME)]
+        [JsonProperty(PropertyName = "display")]
+        public bwDisplay Display { get; set; }
+
+        [XmlElement(bwResumeInfo.XML_NODE_NAME)]
+        [JsonProperty(PropertyName = "resume")]
+        public bwResumeInfo ResumeInfo { get; set; }
+
+        [XmlArray("stringgroups")]
+        [XmlArrayItem(typeof(Objects.bwStringGroup), ElementName = Objects.bwStringGroup.XML_NODE_NAME)]
+        [JsonProperty(PropertyName = "stringgroups")]
+        public List<Objects.bwStringGroup> StringGroups { get; set; } = new List<Objects.bwStringGroup>();
+
+        [XmlArray("errors")]
+        [XmlArrayItem(typeof(Objects.bwError), ElementName = Objects.bwError.XML_NODE_NAME)]
+        [JsonProperty(PropertyName = "errors")]
+        public List<Objects.bwError> Errors { get; set; } = new List<Objects.bwError>();
+
+        /// <summary>The strings and assets that differ per language, one entry a language.</summary>
+        [XmlArray("languages")]
+        [XmlArrayItem(typeof(bwLanguageContent), ElementName = bwLanguageContent.XML_NODE_NAME)]
+        [JsonProperty(PropertyName = "languages")]
+        public List<bwLanguageContent> Languages { get; set; } = new List<bwLanguageContent>();
+
+        /// <summary>Adds the group unless a group of the same id is there already.</summary>
+        public void AddStringGroup(Objects.bwStringGroup group)
+        {
+            if (group != null && !StringGroups.Any(existing => existing.Id == group.Id))
+            {
+                StringGroups.Add(group);
+            }
+        }
+
+        /// <summary>Registers an error the player shows on the slide at slideId, in the target window.</summary>
+        public void AddError(string id, string slideId, string targetWindow)
+        {
+            Errors.Add(new Objects.bwError(id, slideId, targetWindow));
+        }
+
+        public void SetResumeInfo(string id, string slideId, string targetWindow, bool cookieOnly, bool allowResume, bool allowRestart)
+        {
+            ResumeInfo = new bwResumeInfo
+            {
+                Id = id,
+                SlideId = slideId,
+                TargetWindow = targetWindow,
+                CookieOnly = cookieOnly,
+                AllowResume = allowResume,
+                AllowRestart = allowRestart
+            };
+        }
+
+        public void AddLanguageString(ILanguage language, bwLanguageString languageString)
+        {
+            GetLanguageContent(language).Strings.Add(languageString);
+        }
+
+        /// <summary>
+        /// Adds the asset to the language's asset library; an equal asset there already is
+        /// returned instead, and callers go on with the returned one.
+        /// </summary>
+        public bwAsset AddLanguageAsset(ILanguage language, bwAsset asset)
+        {
+            return GetLanguageContent(language).Assets.AddAsset(asset);
+        }
+
+        private bwLanguageContent GetLanguageContent(ILanguage language)
+        {
+            lock (Languages)
+            {
+                var name = language?.Name ?? string.Empty;
+                var content = Languages.FirstOrDefault(item => string.Equals(item.Language, name, StringComparison.OrdinalIgnoreCase));
+                if (content == null)
+                {
+                    content = new bwLanguageContent { Language = name };
+                    Languages.Add(content);
+                }
+
+                return content;
+            }
+        }
+
         public void AddScene(bwScene scene)
         {
             if (m_lScenes == null)
@@ -83,5 +222,26 @@ namespace Zaldaren.Bridgewater.Player
             scene.ObjectParent = this;
             m_lScenes.Add(scene);
         }
+    }
+
+    /// <summary>
+    /// What one language of a multi-language publish holds of its own: its strings and assets.
+    /// </summary>
+    public sealed class bwLanguageContent : bwInfiniteLifetimeMarshalByRefObject
+    {
+        public const string XML_NODE_NAME = "language";
+
+        [XmlAttribute("name")]
+        [JsonProperty(PropertyName = "name")]
+        public string Language { get; set; }
+
+        [XmlArray("strings")]
+        [XmlArrayItem(typeof(bwLanguageString), ElementName = "string")]
+        [JsonProperty(PropertyName = "strings")]
+        public List<bwLanguageString> Strings { get; set; } = new List<bwLanguageString>();
+
+        [XmlElement(bwAssetLib.XML_NODE_NAME)]
+        [JsonProperty(PropertyName = bwAssetLib.XML_NODE_NAME)]
+        public bwAssetLib Assets { get; set; } = new bwAssetLib();
     }
 }
