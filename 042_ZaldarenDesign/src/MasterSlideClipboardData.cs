@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Xml.Linq;
 using Zaldaren.Design.Document;
 using Zaldaren.Runtime.Serialization;

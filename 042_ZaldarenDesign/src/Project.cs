@@ -286,7 +286,7 @@ namespace Zaldaren.Design
                     // In player outline view, an existing page for the object is selected.
                     // Otherwise the selected tab is retargeted to it. This assumes the selected
                     // page is a CustomTabPage, because the cast result is used unchecked.
-                    if (Command.View == ViewType.PlayerOutline) // playeroutline
+                    if (Command.View == Views.QuickTab) // playeroutline
                     {
                         // find the playerobject page and show it or sync it...
                         var page = mainForm.GetSlidePage(shapeContainer as ISlidePage );
@@ -419,7 +419,7 @@ namespace Zaldaren.Design
 
         public virtual bool IsSlideView
         {
-            get { return Command.View == ViewType.Slide; }
+            get { return Command.View == Views.Slide; }
         }
 
         public virtual bool Resizing { get; } = false;

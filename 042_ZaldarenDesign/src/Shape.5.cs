@@ -309,7 +309,7 @@ public abstract partial class Shape
         try
         {
 
-            MakeDirty(true, hasChangedSize ? DirtyReason.SizeChange : DirtyReason.PositionChange);
+            MakeDirty(true, hasChangedSize ? DirtyReason.PositionChange : DirtyReason.PositionChange);
 
         }
         finally
@@ -619,7 +619,7 @@ public abstract partial class Shape
                 // states, image or theme fills, gradients or bitmaps not rotated with the shape,
                 // or a visible shadow.
                 this.MakeDirty(
-                    HasStates || Appearance.FillType == FillType.Image || Appearance.FillType == FillType.Theme || (Appearance.FillType == FillType.Gradient && !Appearance.GradientFill.RotateWithShape) || (Appearance.FillType == FillType.Bitmap && !Appearance.PictureFill.RotateWithShape) || SupportsEffect(VisualEffect.Shadow) && Appearance.Shadow.Visible
+                    HasStates || Appearance.FillType == FillType.Pattern || Appearance.FillType == FillType.Slide || (Appearance.FillType == FillType.Gradient && !Appearance.GradientFill.RotateWithShape) || (Appearance.FillType == FillType.Picture && !Appearance.PictureFill.RotateWithShape) || SupportsEffect(VisualEffect.Shadow) && Appearance.Shadow.Visible
                 );
 
                 if (Parent != null)
@@ -721,7 +721,7 @@ public abstract partial class Shape
             Rotation = (-tempRot).NormalizeAngle();
         }
         // Raised after the undo group closes, so listeners see the finished flip.
-        Layer.NotifyMoved(MoveReason.Programmatic, null);
+        Layer.NotifyMoved(MoveReason.Unknown, null);
     }
 
     public void FlipVertical()
@@ -738,7 +738,7 @@ public abstract partial class Shape
             Location = RectangleF.FromLTRB(loc.Left, loc.Bottom, loc.Right, loc.Top);
             Rotation = (-tempRot).NormalizeAngle();
         }
-        Layer.NotifyMoved(MoveReason.Programmatic, null);
+        Layer.NotifyMoved(MoveReason.Unknown, null);
     }
 
     public IPropertyBag AdditionalProperties

@@ -819,7 +819,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
             @if.Condition = new bwCondition();
             // The pause applies only while this object's _clickcount is still 0, so once the
             // learner has clicked the shape, reaching this point on the timeline no longer pauses.
-            @if.Condition.Statement = new bwCompare(eCompareOp.equal, stageObj.Id + "._clickcount", eValueType.Value, "0");
+            @if.Condition.Statement = new bwCompare(eCompareOp.eq, stageObj.Id + "._clickcount", eValueType.num, "0");
             @if.AddThenAction(pause);
             evt.AddAction(@if);
             // The click counter starts at 0 and goes up by 1 on each click, which lifts the pause

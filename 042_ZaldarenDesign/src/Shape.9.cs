@@ -468,7 +468,7 @@ public abstract partial class Shape : TimeCollectionItem
                 // visibility variable for this shape is true.
                 if (shouldShowCondition)
                 {
-                    condition = new bwCondition(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", UniqueKey + "_Visible"), eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Literal));
+                    condition = new bwCondition(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", UniqueKey + "_Visible"), eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean));
                 }
                 this.AddShowAction(service, timeLine, timingCalc, this.Slide.GetRelativeKey(this, timeLine), condition);
             }
@@ -528,7 +528,7 @@ public abstract partial class Shape : TimeCollectionItem
                                 // The group only runs from the timeline while the shape is still
                                 // on stage. This keeps the transition-out actions from firing for
                                 // a shape that is already hidden.
-                                thenAction = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(relativeKey, "OnStage"), eValueType.property, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Literal));
+                                thenAction = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(relativeKey, "OnStage"), eValueType.property, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean));
                                 thenAction.AddThenAction(new bwActExeActionGroup(PlayerUtils.BuildPath(relativeKey, grp.Name)));
                             }
                         }
@@ -584,7 +584,7 @@ public abstract partial class Shape : TimeCollectionItem
                         stageObj.AddEvent(trigger);
                         {
                             var relativeKey = this.Slide.GetRelativeKey(this, timeLine);
-                            var thenAction = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(relativeKey, "OnStage"), eValueType.property, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Literal));
+                            var thenAction = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(relativeKey, "OnStage"), eValueType.property, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean));
                             thenAction.AddThenAction(new bwActExeActionGroup(PlayerUtils.BuildPath(relativeKey, grp.Name)));
                             timeLine.AddAction((int)timingForLanguage.EndTime.TotalMilliseconds, thenAction);
                         }

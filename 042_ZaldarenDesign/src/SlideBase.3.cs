@@ -1469,7 +1469,7 @@ public abstract partial class SlideBase
             bitmap.SaveAsJpg(ms, 75L);
             model.Thumbnail = new Bitmap(Image.FromStream(ms));
           }
-          ModelThumbnailProvider provider = new ModelThumbnailProvider(this, model);
+          var provider = new ThumbnailProvider(this, new ImageContainer(model.Thumbnail), maxSize);
           if (title)
           {
             return provider;

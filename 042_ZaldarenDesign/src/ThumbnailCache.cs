@@ -32,6 +32,16 @@ internal sealed class ThumbnailCache
         }
     }
 
+    /// <summary>The main preview itself (not a copy); null when there is none. The cache keeps owning it.</summary>
+    public ThumbnailProvider? Primary
+    {
+        get
+        {
+            using Lock.Scope _ = syncRoot.EnterScope();
+            return primary;
+        }
+    }
+
     public bool IsDirty
     {
         get

@@ -43,6 +43,9 @@ namespace Zaldaren.Design
         private IThumbnailSource source;
         private readonly Size size = Size.Empty;
 
+        /// <summary>Guards the image container against a clone made while it is disposed.</summary>
+        private object SyncRoot { get; } = new object();
+
         /// <summary>
         /// Gets or sets the thumbnail source.
         /// </summary>

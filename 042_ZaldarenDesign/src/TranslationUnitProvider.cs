@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
 using Zaldaren.ProjectVisitor;

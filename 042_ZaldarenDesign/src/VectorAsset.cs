@@ -1,3 +1,4 @@
+using System.Linq;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO.Compression;

@@ -39,16 +39,16 @@ public static class WebObjectPublisher {
         // MP4 output can't host live web content, so it is always treated as an overlay. The
         // overlay branch then takes the thumbnail-image path, because MP4 is one of its
         // conditions.
-        VideoDisplayMode videoDisplayMode = service.MP4 ? VideoDisplayMode.Overlay : webObject.VideoDisplayMode;
+        VideoDisplayMode videoDisplayMode = service.MP4 ? VideoDisplayMode.InSlide : webObject.VideoDisplayMode;
 
         switch (videoDisplayMode) {
-            case VideoDisplayMode.Overlay:
+            case VideoDisplayMode.InSlide:
                 // NOTE: Once a web object is used the background must always be transparent (not just for single web object view).
                 service.Transparent = true;
 
                 if (service.Previewing || service.MP4) {
                     // Create image stageObj with the thumbnail.
-                    stageObj = new bwObjImage(drawingTheme) { ZoomType = eImageZoomType.FitWithTransparency };
+                    stageObj = new bwObjImage(drawingTheme) { ZoomType = eImageZoomType.none };
                 }
                 else {
                     string url = GetUrl(service, webObject);
@@ -57,15 +57,15 @@ public static class WebObjectPublisher {
                         Url = url,
                         Html5Url = url,
                         AltText = webObject.AltText,
-                        LoadType = webObject.LoadMode == PlayMovie.OnClick ? eLoadType.Instant : eLoadType.Lazy
+                        LoadType = webObject.LoadMode == PlayMovie.WhenClicked ? eLoadType.onclick : eLoadType.auto
                     };
                 }
                 break;
-            case VideoDisplayMode.Thumbnail:
+            case VideoDisplayMode.InNewBrowserWindow:
                 // Only OnClick and OnPageLoad produce results here; any other load mode leaves
                 // stageObj null.
-                if (webObject.LoadMode == PlayMovie.OnClick) {
-                    stageObj = new bwObjImage { ZoomType = eImageZoomType.FitWithTransparency };
+                if (webObject.LoadMode == PlayMovie.WhenClicked) {
+                    stageObj = new bwObjImage { ZoomType = eImageZoomType.none };
                     var evtRelease = new bwEvtRelease();
                     var evtOpenUrl = GetOpenUrlAction(webObject, GetUrl(service, webObject));
 
@@ -74,7 +74,7 @@ public static class WebObjectPublisher {
                 }
                 // A null result means no stage object. The URL is instead opened from the timeline
                 // in AddTimelineEvents.
-                if (webObject.LoadMode == PlayMovie.OnPageLoad) {
+                if (webObject.LoadMode == PlayMovie.Automatically) {
                     // done on timeline, when the slide loads.
                     stageObj = null;
                 }
@@ -106,7 +106,7 @@ public static class WebObjectPublisher {
         IPlayerService service = e.Service;
         bwStageObject stageObj = e.StageObj;
         var objData = CreateObjectDataCore(e, webObject, typeName, jpegQuality);
-        if (webObject.VideoDisplayMode == VideoDisplayMode.Overlay && !service.Previewing) {
+        if (webObject.VideoDisplayMode == VideoDisplayMode.InSlide && !service.Previewing) {
             // A live web object does not get separate image data. Its thumbnail becomes the
             // object's ThumbAsset and null is returned, so no separate image object is emitted.
             if (NeedSimpleThumbnail(stageObj)) {
@@ -118,22 +118,22 @@ public static class WebObjectPublisher {
     }
 
     public static void AddTimelineEvents(IPlayerService service, IPlayerTimeline timeline, IStageWebObject webObject, bwStageObject webStageObject) {
-        VideoDisplayMode videoDisplayMode = service.MP4 ? VideoDisplayMode.Overlay : webObject.VideoDisplayMode;
+        VideoDisplayMode videoDisplayMode = service.MP4 ? VideoDisplayMode.InSlide : webObject.VideoDisplayMode;
         switch (videoDisplayMode) {
-            case VideoDisplayMode.Overlay:
+            case VideoDisplayMode.InSlide:
                 webObject.AddTimelineEvents(service, timeline, webStageObject);
                 break;
-            case VideoDisplayMode.Thumbnail:
+            case VideoDisplayMode.InNewBrowserWindow:
                 // A null start time means zero. It is truncated to whole milliseconds, e.g. 1.5 s
                 // gives 1500.
                 int startTimeMd = (int)webObject.StartTime.GetValueOrDefault(TimeSpan.Zero).TotalMilliseconds;
-                if (webObject.LoadMode == PlayMovie.OnPageLoad) {
+                if (webObject.LoadMode == PlayMovie.Automatically) {
                     bwActOpenUrl openUrl = GetOpenUrlAction(webObject, GetUrl(service, webObject));
                     // Page-load thumbnails open the URL at the start time instead of using a stage
                     // object, which matches CreateStageObject returning null.
                     timeline.AddAction(startTimeMd, openUrl, null);
                 }
-                if (webObject.LoadMode == PlayMovie.OnClick) {
+                if (webObject.LoadMode == PlayMovie.WhenClicked) {
                     // Done in CreateStageObject
                     webObject.AddTimelineEvents(service, timeline, webStageObject);
                 }
@@ -188,7 +188,7 @@ public static class WebObjectPublisher {
         using (Image retimedThumbnail = CreatePublishThumbnail(stageObj, thumbnail)) {
             Size outputImageSize = retimedThumbnail.Size;
 
-            eImageDataType imageType = eImageDataType.File;
+            eImageDataType imageType = eImageDataType.normal;
 
             bool iOS = service.iOS;
             string appThumbnailLocation = service.Html5Folder;
@@ -211,13 +211,13 @@ public static class WebObjectPublisher {
             // File images are re-rooted into the content folder by file name. Other types keep an
             // empty name and so get a URL ending in "/", except Shared, which uses the returned
             // location as is.
-            if (imageType == eImageDataType.File) {
+            if (imageType == eImageDataType.normal) {
                 fileNameOnly = Path.GetFileName(imgLocation);
                 imgLocation = Path.Combine(service.ContentFolder, fileNameOnly);
             }
             string webImageLocation;
             switch (imageType) {
-                case eImageDataType.Shared:
+                case eImageDataType.vectordata:
                     webImageLocation = imgLocation;
                     break;
                 default:

@@ -1,0 +1,91 @@
+using Zaldaren.Design.UI;
+using Zaldaren.Windows.Forms.Commands;
+using Zaldaren.Windows.Forms.Forms;
+using ZaldarenInstances = Zaldaren.Windows.Forms.Instances;
+
+namespace Zaldaren.Design.Commands;
+
+/// <summary>
+/// The design part's way to the program's command set (the UI commands the program loaded) and to
+/// its main window: commands by name or class, the current view, and the project events that make
+/// the commands waiting for them update.
+/// </summary>
+public static class Command
+{
+    private static IUICommands Commands => ZaldarenInstances.UICommands;
+
+    /// <summary>The main window, when it is the design part's main form.</summary>
+    public static MainForm MainForm => MainFormBase.Current as MainForm;
+
+    /// <summary>The view the main window shows (see <see cref="Views"/>); setting it switches the view.</summary>
+    public static int View
+    {
+        get => MainFormBase.CurrentView;
+        set => MainFormBase.CurrentView = value;
+    }
+
+    public static Zaldaren.Windows.Forms.ICommand GetCommand(string name) => Commands?.GetCommand(name);
+
+    public static T GetCommand<T>() => Commands == null ? default : Commands.GetCommand<T>();
+
+    /// <summary>True when the project was opened (or the open goes on); false when it failed or was cancelled.</summary>
+    public static bool CheckOpenResult(OpenResult result, string fileName) =>
+        result == OpenResult.Success || result == OpenResult.Continue;
+
+    public static void SuspendEvents() => Commands?.SuspendEvents();
+
+    public static void ResumeEvents() => Commands?.ResumeEvents();
+
+    /// <summary>Gathers the events; the commands waiting for them update on the next pass.</summary>
+    public static void Notify(ProjectEvent events) => Commands?.NotifyEventChanged((uint)events);
+
+    public static void NotifyViewChanged() => Notify(ProjectEvent.ViewChanged);
+
+    public static void NotifyCurrentProjectChanged() => Notify(ProjectEvent.CurrentProjectChanged);
+
+    public static void NotifyCurrentSceneChanged() => Notify(ProjectEvent.CurrentSceneChanged);
+
+    public static void NotifyCurrentSlideChanged() => Notify(ProjectEvent.CurrentSlideChanged);
+
+    public static void NotifyZoomChanged() => Notify(ProjectEvent.ZoomChanged);
+
+    public static void NotifyHistoryChanged() => Notify(ProjectEvent.HistoryChanged);
+
+    public static void NotifyClipboardChanged() => Notify(ProjectEvent.ClipboardChanged);
+
+    public static void NotifyShapeSelectionChanged() => Notify(ProjectEvent.ShapeSelectionChanged);
+
+    public static void NotifyShapeEffectChanged() => Notify(ProjectEvent.ShapeEffectChanged);
+
+    public static void NotifySlideTransitionChanged() => Notify(ProjectEvent.SlideTransitionChanged);
+
+    public static void NotifyModeChanged() => Notify(ProjectEvent.ModeChanged);
+
+    public static void NotifyLicenseStateChanged() => Notify(ProjectEvent.LicenseStateChanged);
+
+    public static void NotifyShapeAnimationChanged() => Notify(ProjectEvent.ShapeAnimationChanged);
+
+    public static void NotifyCurrentTimeChanged() => Notify(ProjectEvent.CurrentTimeChanged);
+
+    public static void NotifyTimeManagerChanged() => Notify(ProjectEvent.TimeManagerChanged);
+
+    public static void NotifyVariableReferenceChanged() => Notify(ProjectEvent.VariableReferenceChanged);
+
+    public static void NotifyTriggerChanged() => Notify(ProjectEvent.TriggerChanged);
+
+    public static void NotifyQuickStyleChanged() => Notify(ProjectEvent.QuickStyleChanged);
+
+    public static void NotifyFeatureStateChanged() => Notify(ProjectEvent.FeaturesChanged);
+
+    public static void NotifyGuideChanged() => Notify(ProjectEvent.GuideChanged);
+
+    public static void NotifyProjectSizeChanged() => Notify(ProjectEvent.ProjectSizeChanged);
+
+    public static void NotifyThemeChanged() => Notify(ProjectEvent.ThemeChanged);
+
+    public static void NotifyPlayerPropertiesChanged() => Notify(ProjectEvent.PlayerPropertiesChanged);
+
+    public static void NotifyCurrentLanguageChanged() => Notify(ProjectEvent.CurrentLanguageChanged);
+
+    public static void NotifyPreviewReadyChanged() => Notify(ProjectEvent.PreviewReadyChanged);
+}
