@@ -15,6 +15,21 @@ namespace Zaldaren.Windows.Forms
 
         public static void SetText(string text) => Clipboard.SetText(text);
 
+        /// <summary>Puts data on the clipboard; with copy, it stays there after the program exits.</summary>
+        public static void SetDataObject(object data, bool copy) => Clipboard.SetDataObject(data, copy);
+
+        /// <summary>
+        /// The clipboard format for the type's data, named after the type, the optional kind
+        /// (such as "xml") and this program's major and minor version, so data another version
+        /// copied is not read as this version's.
+        /// </summary>
+        public static DataFormats.Format GetVersionSpecificDataFormat(System.Type type, string kind = null)
+        {
+            var version = typeof(ClipboardEx).Assembly.GetName().Version;
+            var name = type.FullName + (string.IsNullOrEmpty(kind) ? string.Empty : "." + kind) + "." + version.Major + "." + version.Minor;
+            return DataFormats.GetFormat(name);
+        }
+
         /// <summary>Puts every format a <see cref="ClipboardState"/> copied back on the clipboard.</summary>
         public static void Restore(ClipboardState state)
         {

@@ -17,6 +17,9 @@ public abstract class MainForm : MainFormBase
     /// <summary>The stage of the slide view; null while there is no slide view.</summary>
     public virtual Stage Stage => SlideView?.Stage;
 
+    /// <summary>The view the project is previewed in; null while no preview is shown.</summary>
+    public abstract IPreviewView PreviewView { get; }
+
     /// <summary>The tabs of the open slides.</summary>
     public abstract CustomTabControl TabControl { get; set; }
 

@@ -1804,16 +1804,16 @@ namespace Zaldaren.Design
             switch (args.Reason)
             {
                 //item added
-                case CollectionChangeReason.Added:
+                case CollectionChangeReason.Add:
                     ((ItemEventArgs<ILayout>)args).Value.GuidChanged += Layout_GuidChanged;
                     break;
 
                 //item removed
-                case CollectionChangeReason.Removed:
+                case CollectionChangeReason.Remove:
                     ((ItemEventArgs<ILayout>)args).Value.GuidChanged -= Layout_GuidChanged;
                     break;
 
-                case CollectionChangeReason.Cleared:
+                case CollectionChangeReason.Clear:
                     foreach (var layout in Layouts)
                         layout.GuidChanged -= Layout_GuidChanged;
                     break;

@@ -18,13 +18,13 @@ public static class PictureRecolorAttributeExtensions
         // Any type other than these two returns the bare theme colour with no tint or shade.
         switch (attribute.Type)
         {
-            case PictureRecolorType.LightTint:
+            case PictureRecolorType.Light:
                 // Light tint uses tint 45000 with a strong saturation boost of 400000, which is
                 // four times the 100000 base.
                 themeColor.AddElementWithValue("tint", 45000);
                 themeColor.AddElementWithValue("satMod", 400000);
                 break;
-            case PictureRecolorType.DarkShade:
+            case PictureRecolorType.Dark:
                 // Dark shade uses the same 45000 amount as shade, with a milder saturation boost
                 // of 135000.
                 themeColor.AddElementWithValue("shade", 45000);

@@ -71,7 +71,7 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults
     private VerticalAlign defaultVerticalAlign = VerticalAlign.NotSet;
     private HorizontalAlign defaultHorizontalAlign = HorizontalAlign.NotSet;
     private TextDirection defaultTextDirection = TextDirection.NotSet;
-    private BoolState defaultTextShadow = BoolState.NotSet;
+    private BoolState defaultTextShadow = BoolState.Indeterminate;
     private IExplicitPlaceholderDefaults explicitDefaults = null!;
 
     /// <summary>
@@ -134,7 +134,7 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults
 
     public void ResetDefaultTextShadow()
     {
-        this.defaultTextShadow = BoolState.NotSet;
+        this.defaultTextShadow = BoolState.Indeterminate;
     }
 
     public void ResetDefaultTextDirection()
@@ -487,7 +487,7 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults
                 // left-associative, a missing theme style compares null with the ALL test and can
                 // still reset.
                 if (ShouldCheckMatchingBaseProperty && BaseProperties.DefaultCapitalizationType.Equals(value) ||
-                    PlaceholderThemeBaseSpanStyle?.DisplayCase == TextCase.UPPER == (value == CapitalizationType.ALL))
+                    PlaceholderThemeBaseSpanStyle?.DisplayCase == TextCase.Upper == (value == CapitalizationType.AllCaps))
                 {
                     ResetDefaultCapitalizationType();
                     return;
@@ -622,12 +622,12 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults
     {
         get
         {
-            if (this.defaultTextShadow == BoolState.NotSet && this.BaseProperties != null)
+            if (this.defaultTextShadow == BoolState.Indeterminate && this.BaseProperties != null)
             {
                 return this.BaseProperties.DefaultTextShadow;
             }
 
-            return this.defaultTextShadow == BoolState.On;
+            return this.defaultTextShadow == BoolState.True;
         }
         set
         {
@@ -642,7 +642,7 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults
                     return;
                 }
 
-                this.defaultTextShadow = value ? BoolState.On : BoolState.Off;
+                this.defaultTextShadow = value ? BoolState.True : BoolState.False;
             }
         }
     }
@@ -1105,7 +1105,7 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults
                 bool center = legacyAlignment == ContentAlignment.TopCenter || legacyAlignment == ContentAlignment.MiddleCenter ||
                               legacyAlignment == ContentAlignment.BottomCenter;
 
-                this.defaultVerticalAlign = top ? VerticalAlign.Top : (middle ? VerticalAlign.Center : VerticalAlign.Bottom);
+                this.defaultVerticalAlign = top ? VerticalAlign.Top : (middle ? VerticalAlign.Middle : VerticalAlign.Bottom);
                 this.defaultHorizontalAlign = left ? HorizontalAlign.Left : (center ? HorizontalAlign.Center : HorizontalAlign.Right);
             }
         }
@@ -1291,8 +1291,8 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults
         /// Off is false.
         /// </summary>
         public bool? DefaultTextShadow =>
-            placeholderDefaults.defaultTextShadow != BoolState.NotSet
-                ? placeholderDefaults.defaultTextShadow == BoolState.On
+            placeholderDefaults.defaultTextShadow != BoolState.Indeterminate
+                ? placeholderDefaults.defaultTextShadow == BoolState.True
                 : this.BaseDefaults?.DefaultTextShadow;
 
         /// <summary>

@@ -263,7 +263,7 @@ namespace Zaldaren.Design {
         }
 
         private IThemeFonts GetDefaultFontForLocal(ThemeFontsList builtInFonts) {
-            foreach (var font in builtInFonts) {
+            foreach (IThemeFonts font in builtInFonts) {
                 if (font.Name == Fonts.DefaultFont) {
                     return font;
                 }
@@ -468,7 +468,7 @@ namespace Zaldaren.Design {
             }
             // Only built-in themes with exactly two or three masters get the localized variant
             // names. All other masters keep the theme name.
-            if (theme.Type == ThemeType.UserDefined || masterReadOnly.Count <= 0) {
+            if (theme.Type == ThemeType.Custom || masterReadOnly.Count <= 0) {
                 return;
             };
             if (masterReadOnly.Count == 2) {
@@ -549,11 +549,11 @@ namespace Zaldaren.Design {
                     // command.
                     placeHolder.InlineEdit(null);
                     break;
-                case PlaceholderType.TextPlaceholder:
+                case PlaceholderType.Body:
                     break;
-                case PlaceholderType.ContentPlaceholder:
+                case PlaceholderType.Content:
                     break;
-                case PlaceholderType.OptionPlaceHolder:
+                case PlaceholderType.Decision:
                     break;
                 case PlaceholderType.Flash:
                     AddFlash(placeHolder);
@@ -567,7 +567,7 @@ namespace Zaldaren.Design {
                 case PlaceholderType.Picture:
                     AddPicture(placeHolder);
                     break;
-                case PlaceholderType.Avatar:
+                case PlaceholderType.AiAvatar:
                     AddAiAvatar(placeHolder);
                     break;
 
@@ -580,11 +580,11 @@ namespace Zaldaren.Design {
                 case PlaceholderType.StockMedia:
                     AddStockMedia(placeHolder);
                     break;
-                case PlaceholderType.AiPictures:
+                case PlaceholderType.AiPicture:
                     AddAiPicture(placeHolder);
                     break;
 
-                case PlaceholderType.Media:
+                case PlaceholderType.MediaLibrary:
                     AddMediaLibrary(placeHolder);
                     break;
                 

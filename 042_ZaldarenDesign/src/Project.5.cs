@@ -419,7 +419,7 @@ namespace Zaldaren.Design
             WriteLrsFeatureReferences(writer);
 
             // Any connectivity checking mode other than Never needs player support.
-            if (this.playerdata.InternetConnectivityCheckingMode != InternetConnectivityCheckingMode.Never)
+            if (this.playerdata.InternetConnectivityCheckingMode != InternetConnectivityCheckingMode.Disabled)
             {
                 writer.AddFeatureReference(ManifestFeatures.ConnectivityCheckSettings.FeatureName);
             }

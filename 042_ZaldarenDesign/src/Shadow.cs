@@ -31,12 +31,12 @@ namespace Zaldaren.Design
 
         public ShadowPresetGroup PresetGroup
         {
-            get { return ShadowPresetAttribute.GetShadowPreset(this.PresetMode)?.Group ?? ShadowPresetGroup.OuterDiagonalShadow; }
+            get { return ShadowPresetAttribute.GetShadowPreset(this.PresetMode)?.Group ?? ShadowPresetGroup.Outer; }
         }
 
         public bool Inner
         {
-            get { return this.PresetGroup == ShadowPresetGroup.InnerShadow; }
+            get { return this.PresetGroup == ShadowPresetGroup.Inner; }
         }
 
         public bool Perspective
@@ -315,7 +315,7 @@ namespace Zaldaren.Design
 
         public override string UndoActionName
         {
-            get { return Resources.Shadow; }
+            get { return Properties.Resources.Shadow; }
         }
 
         public Shadow(IAppearance appearance) : base(appearance)

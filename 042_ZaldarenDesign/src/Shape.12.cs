@@ -408,7 +408,7 @@ namespace Zaldaren.Design
                         var shape = newshapestate.DefaultShape;
                         if (shape != null)
                         {
-                            shape.Appearance.GlowType = GlowType.ThickGlow;
+                            shape.Appearance.GlowType = GlowType.Accent1_11px;
                         }
                     }
                     newshapestate.ResetDefault();
@@ -723,7 +723,7 @@ namespace Zaldaren.Design
                 {
                     return placeholder.DefaultCapitalizationType;
                 }
-                return CapitalizationType.Normal;
+                return CapitalizationType.None;
             }
             set
             {

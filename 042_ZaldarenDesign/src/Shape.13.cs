@@ -671,15 +671,15 @@ namespace Zaldaren.Design
                 }
                 // The three-valued state tells "not computed yet" apart from a stored false, so a
                 // false result is also computed only once.
-                if (cache._shouldshowconditionally == BoolState.NotInitialized)
+                if (cache._shouldshowconditionally == BoolState.Indeterminate)
                 {
                     cache._shouldshowconditionally = shape.ShouldShowConditionally(stageObj).ToBoolState();
                 }
 
-                return cache._shouldshowconditionally == BoolState.Yes;
+                return cache._shouldshowconditionally == BoolState.True;
             }
 
-            private BoolState _shouldshowconditionally = BoolState.NotInitialized;
+            private BoolState _shouldshowconditionally = BoolState.Indeterminate;
         }
     }
 }

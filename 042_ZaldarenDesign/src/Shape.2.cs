@@ -73,7 +73,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
             case AppearanceProp.LineType:
                 // A Bezier line can draw control points outside the current bounds, so the whole
                 // layer rectangle is marked for redraw.
-                if ( e.NewValue.Equals( LineType.Bezier ) ) //if the line type has changed to a Bezier line then we have to redraw more space,
+                if ( e.NewValue.Equals( LineType.Gradient ) ) //if the line type has changed to a Bezier line then we have to redraw more space,
                 { //because the BezierLine might use aditional space for the control points which arent covered,
                     //by the current rendered shape.
                     renderrect = Layer.RenderRectangle;
@@ -234,7 +234,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
 
     public virtual CapType GetCapType( CapType capType )
     {
-        return CapType.Arrow;
+        return CapType.Default;
     }
 
     /// <summary>

@@ -645,14 +645,14 @@ namespace Zaldaren.Design
         {
 
             //If this shape had a "background" fill, then we need to dirty and repaint.
-            if (this.Appearance.FillType == Zaldaren.Enums.FillType.SlideBackround)
+            if (this.Appearance.FillType == Zaldaren.Enums.FillType.Slide)
                 this.MakeDirty(true);
 
             //This shape may have states with background colors;
             foreach (IShapeState state in this.States)
             {
                 IShape defShape = state.DefaultShape;
-                if (defShape is not null && defShape.Appearance.FillType == Zaldaren.Enums.FillType.SlideBackround)
+                if (defShape is not null && defShape.Appearance.FillType == Zaldaren.Enums.FillType.Slide)
                 {
                     defShape.MakeDirty(true);
                     state.MakeDirty(true);

@@ -71,7 +71,7 @@ namespace Zaldaren.Design
 				{
 					if (base.HiddenDuringConditionalEndTime != value)
 					{
-						AddSimpleHistory(Resources.HiddenChange);
+						AddSimpleHistory(Properties.Resources.HiddenChange);
 						base.HiddenDuringConditionalEndTime = value;
 						Slide.RootSlide.MakeBackgroundDirty();
 						MakeDirty();
@@ -83,7 +83,7 @@ namespace Zaldaren.Design
 				{
 					if (GetState(STATE_HIDDEN) != value)
 					{
-						AddHistory(Resources.HiddenChange);
+						AddHistory(Properties.Resources.HiddenChange);
 						SetState(STATE_HIDDEN, value);
 						// The layer visibility is kept in step with the hidden bit.
 						if (HasLayer)
@@ -126,7 +126,7 @@ namespace Zaldaren.Design
 			{
 				if (GetState(STATE_LOCKED) != value)
 				{
-					AddSimpleHistory(Resources.LockChange);
+					AddSimpleHistory(Properties.Resources.LockChange);
 					SetState(STATE_LOCKED, value);
 					if (HasLayer)
 					{
@@ -658,7 +658,7 @@ namespace Zaldaren.Design
 			{
 				if (ColorKey != value)
 				{
-					AddHistory(Resources.SetTransparentColorTransactionName);
+					AddHistory(Properties.Resources.SetTransparentColorTransactionName);
 					var contextshape = this.EditingContextShape<IShape>();
 					if (contextshape == this)
 					{
@@ -792,7 +792,7 @@ namespace Zaldaren.Design
 			{
 				if (Pause != value)
 				{
-					AddHistory(Resources.Pause);
+					AddHistory(Properties.Resources.Pause);
 					SetState(STATE_USEPAUSE, value);
 					MakeDirty();
 					NotifyTimeChanged();
@@ -1014,7 +1014,7 @@ namespace Zaldaren.Design
 				{
 					Width = value;
 				}
-				OnMoved(MoveReason.Drag);
+				OnMoved(MoveReason.Mouse);
 			}
 		}
 		/// <summary>
@@ -1044,7 +1044,7 @@ namespace Zaldaren.Design
 				{
 					Height = value;
 				}
-				OnMoved(MoveReason.Drag);
+				OnMoved(MoveReason.Mouse);
 			}
 		}
 
@@ -1128,8 +1128,8 @@ namespace Zaldaren.Design
 			//return original location if mode resize or center
 			if (IsStateShape)
 			{
-				// In Resize and Center modes, a state shape keeps its original bounds.
-				if (Slide.ResizeCalculator.Mode == Zaldaren.Enums.ResizeMode.Resize || Slide.ResizeCalculator.Mode == Zaldaren.Enums.ResizeMode.Center)
+				// In Scale and Crop modes, a state shape keeps its original bounds.
+				if (Slide.ResizeCalculator.Mode == Zaldaren.Enums.ResizeMode.Scale || Slide.ResizeCalculator.Mode == Zaldaren.Enums.ResizeMode.Crop)
 				{
 					newBounds = oldBounds;
 				}

@@ -136,15 +136,15 @@ namespace Zaldaren.Design
             // NotifyMoving/NotifyMoved pair, and rotation is set before location.
             if (MovedOnRestore(rState))
             {
-                this.OnMoving(MoveReason.Restore);
-                this.OnMoved(MoveReason.Restore);
+                this.OnMoving(MoveReason.Reset);
+                this.OnMoved(MoveReason.Reset);
 
                 if (HasLayer)
                 {
-                    this.Layer.NotifyMoving(MoveReason.Restore);
+                    this.Layer.NotifyMoving(MoveReason.Reset);
                     this.Layer.Rotation = Rotation;
                     this.Layer.Location = Location;
-                    this.Layer.NotifyMoved(MoveReason.Restore);
+                    this.Layer.NotifyMoved(MoveReason.Reset);
                 }
 
                 var size = Size;
@@ -243,8 +243,8 @@ namespace Zaldaren.Design
 
         public virtual List<TriggerAction> GetSupportedActions()
         {
-            // Action.None is never offered as a choice.
-            return TriggerActions.Items.Where(value => value.Action != Action.None).ToList();
+            // Action.noAction is never offered as a choice.
+            return TriggerActions.Items.Where(value => value.Action != Action.noAction).ToList();
         }
 
         List<IShape> ITriggerProvider.GetAvailableShapes()
@@ -789,7 +789,7 @@ namespace Zaldaren.Design
         public void ConvertToDial()
         {
             this.AddHistory(Resources.ConvertToDial);
-            this.DialData.DialType = Enums.DialType.RemoteControlDial;
+            this.DialData.DialType = Enums.DialType.Dial;
         }
 
         /// <summary>

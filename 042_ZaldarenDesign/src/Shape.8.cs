@@ -537,11 +537,11 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                     PlaceholderGuid = placeholder.Guid;
                     if (placeholder.PlaceholderType == PlaceholderType.Title)
                     {
-                        Name = Resources.Title;
+                        Name = Properties.Resources.Title;
                     }
                     else if (placeholder.PlaceholderType == PlaceholderType.Subtitle)
                     {
-                        Name = Resources.Subtitle;
+                        Name = Properties.Resources.Subtitle;
                     }
 
                     // Type and subtype are copied after Name, so their change hooks run with the

@@ -691,7 +691,7 @@ namespace Zaldaren.Design
                 // Animating by first level needs child items, so with no children this is false
                 // whatever EntranceLevel holds.
                 if (HasEntranceAnimation && SupportsEntranceAnimationByFirstLevel)
-                    return Animations.EntranceLevel == AnimateByLevel.ToFirstLevel;
+                    return Animations.EntranceLevel == AnimateByLevel.AnimateTextByFirstLevel;
 
                 return false;
             }
@@ -717,7 +717,7 @@ namespace Zaldaren.Design
             {
                 // Same rule as for entrance: first-level exit needs support and children.
                 if (HasExitAnimation && SupportsExitAnimationByFirstLevel)
-                    return Animations.ExitLevel == AnimateByLevel.ToFirstLevel;
+                    return Animations.ExitLevel == AnimateByLevel.AnimateTextByFirstLevel;
 
                 return false;
             }
@@ -1254,7 +1254,7 @@ namespace Zaldaren.Design
         {
             IAppearance appearance = Appearance;
             // Pressed painting on a shape with states uses the default state's appearance.
-            if ((pstate & PaintState.Pressed) == PaintState.Pressed && HasStates)
+            if ((pstate & PaintState.ShowDefaultState) == PaintState.ShowDefaultState && HasStates)
                 appearance = GetDefaultState().Appearance;
             return appearance;
         }

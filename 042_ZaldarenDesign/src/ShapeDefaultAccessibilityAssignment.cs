@@ -80,7 +80,7 @@ internal sealed class ShapeDefaultAccessibilityAssignment
 
     bool ShapeIsCustomDial()
     {
-        return shape.DialData != null && shape.DialData.DialType == Enums.DialType.Custom;
+        return shape.DialData != null && shape.DialData.DialType == Enums.DialType.Dial;
     }
 
     bool ShapeIsButton()

@@ -122,7 +122,7 @@ public abstract partial class SlideBase : TimeCollectionItem, ISlideBase, ISlide
     {
         if (!ReferenceEquals(colors, value))
         {
-            AddHistory(Resources.Colors);
+            AddHistory(Properties.Resources.Colors);
             colors = value;
 
             PerformThemeColorsChanged();
@@ -197,7 +197,7 @@ public abstract partial class SlideBase : TimeCollectionItem, ISlideBase, ISlide
 
                     try
                     {
-                        using (IUndoGroup mg = UndoManager.BeginUndoGrouping(Resources.ModifyTheme))
+                        using (IUndoGroup mg = UndoManager.BeginUndoGrouping(Properties.Resources.ModifyTheme))
                         {
                             mg.Add(this);
                             var newlist = AddTheme(value, false);
@@ -246,7 +246,7 @@ public abstract partial class SlideBase : TimeCollectionItem, ISlideBase, ISlide
             {
                 // A master change is only carried out when the current master's theme is not built
                 // in. Otherwise the setter does nothing.
-                if (MasterSlide.Theme.Type == ThemeType.NonBuiltIn)
+                if (MasterSlide.Theme.Type == ThemeType.Custom)
                 {
                     ThemesProvider.Current.BeginUpdate();
                     try
@@ -413,7 +413,7 @@ public abstract partial class SlideBase : TimeCollectionItem, ISlideBase, ISlide
                 // Without an undo manager the assignment is ignored and the current layout stays.
                 if (UndoManager != null)
                 {
-                    using (IUndoGroup mg = UndoManager.BeginUndoGrouping(Resources.SlideLayout))
+                    using (IUndoGroup mg = UndoManager.BeginUndoGrouping(Properties.Resources.SlideLayout))
                     {
                         // The text styles are read before the layout changes because TextStyles
                         // follows the layout's master. Styles used under the old master but absent
@@ -500,7 +500,7 @@ public abstract partial class SlideBase : TimeCollectionItem, ISlideBase, ISlide
     {
         if (UndoManager.IsGrouping)
         {
-            AddHistory(Resources.Layout);
+            AddHistory(Properties.Resources.Layout);
         }
         // Placeholders are removed before the layout is walked. The shapes that survive are the
         // ones bound to a placeholder, and they are re-bound below.

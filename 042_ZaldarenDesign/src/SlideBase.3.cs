@@ -753,7 +753,7 @@ public abstract partial class SlideBase
             // scale is 300/720, about 0.417.
             g.ScaleTransform(clipRect.Width / thumbSize.Width, clipRect.Height / thumbSize.Height);
             using (Matrix m = g.Transform)
-            using (var eventArgs = new PaintLayerEventArgs(this, g, clipRect, clipRect, 0, (PaintState)8192, DrawHandleState.None, "", null, ippBitmap, drawingTheme) { PaintTransform = m })
+            using (var eventArgs = new PaintLayerEventArgs(this, g, clipRect, clipRect, 0, (PaintState)8192, DrawHandleState.Never, "", null, ippBitmap, drawingTheme) { PaintTransform = m })
             {
               appearance.Paint(eventArgs, g, new Rectangle(0, 0, thumbSize.Width, thumbSize.Height), AppearanceDrawState.All, m);
             }
@@ -963,7 +963,7 @@ public abstract partial class SlideBase
       var items = new List<TriggerAction>();
       foreach (var item in TriggerActions.Items)
       {
-        if (item.Action != Design.Triggers.Action.None) items.Add(item);
+        if (item.Action != Design.Triggers.Action.noAction) items.Add(item);
       }
       return items;
     }

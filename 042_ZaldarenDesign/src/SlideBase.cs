@@ -690,7 +690,7 @@ public abstract partial class SlideBase : TimeCollectionItem, ITriggerProvider, 
         {
             // Hidden background graphics map to HideWhenTimeManagerOpen, and shown ones map to
             // Visible.
-            tmController.BackgroundTimeManagerVisibility = e.Value ? BackgroundTimeManagerVisibilityState.HideWhenTimeManagerOpen : BackgroundTimeManagerVisibilityState.Visible;
+            tmController.BackgroundTimeManagerVisibility = e.Value ? BackgroundTimeManagerVisibilityState.Hide : BackgroundTimeManagerVisibilityState.Show;
         }
         EventHandler? handler = (EventHandler?)Events[EventHideBackgroundShapesChanged];
         if (handler != null)

@@ -221,7 +221,7 @@ namespace Zaldaren.Design
             base.OnPasting(e);
 
             e.Slide.Size = e.OldProjectSize;
-            e.Slide.ResizeCalculator.Update(ResizeMode.Resize, ResizeFillAnchor.Center, Rectangle.Empty, e.NewProjectSize, e.OldProjectSize);
+            e.Slide.ResizeCalculator.Update(ResizeMode.Scale, ResizeFillAnchor.MiddleCenter, Rectangle.Empty, e.NewProjectSize, e.OldProjectSize);
         }
 
         protected override void ScalePastedSlide(PasteSlideEventArgs<ISlide> e)
@@ -243,9 +243,9 @@ namespace Zaldaren.Design
                         new Rectangle(0, 0, e.NewProjectSize.Width, e.NewProjectSize.Height),
                         new Rectangle(0, 0, scaledUpSlideSize.Width, scaledUpSlideSize.Height)).Size;
 
-                    e.Slide.ResizeCalculator.Update(ResizeMode.Resize, ResizeFillAnchor.TopLeft, Rectangle.Empty, resizedSize, e.OldProjectSize); // Do simply resize instead of accounting for positions.
+                    e.Slide.ResizeCalculator.Update(ResizeMode.Scale, ResizeFillAnchor.TopLeft, Rectangle.Empty, resizedSize, e.OldProjectSize); // Do simply resize instead of accounting for positions.
                     e.Slide.Resize(e.OldProjectSize, resizedSize);
-                    e.Slide.ResizeCalculator.Update(ResizeMode.FitToShow, ResizeFillAnchor.Center, Rectangle.Empty, e.NewProjectSize, resizedSize); // Do a stretch scaling to represeant reading window size scaling.
+                    e.Slide.ResizeCalculator.Update(ResizeMode.Fill, ResizeFillAnchor.MiddleCenter, Rectangle.Empty, e.NewProjectSize, resizedSize); // Do a stretch scaling to represeant reading window size scaling.
                     e.Slide.Resize(resizedSize, e.NewProjectSize);
                 }
                 else

@@ -67,7 +67,7 @@ namespace Zaldaren.Design
         /// </summary>
         private void OnChanged(EventArgs e)
         {
-            using (this.shape.UndoManager.BeginUndoGrouping(Resources.ReplaceText))
+            using (this.shape.UndoManager.BeginUndoGrouping(Properties.Resources.ReplaceText))
             {
                 this.shape.Text = this.textEditor.Control.Document.State;
                 this.shape.Invalidate();

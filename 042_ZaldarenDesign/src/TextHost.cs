@@ -84,7 +84,7 @@ namespace Zaldaren.Design
             {
                 // Bad spelling or grammar gets the spelling menu, and anything else gets the stage
                 // ribbon popup or the text popup.
-                if (spellCheckResult == SpellCheckResult.BadSpelling || spellCheckResult == SpellCheckResult.BadGrammar)
+                if (spellCheckResult == SpellCheckResult.MisspelledWord || spellCheckResult == SpellCheckResult.BadGrammar)
                 {
                     this.SpellingContextPopup.ShowStandalone(wordRange, spellCheckResult, position);
                 }

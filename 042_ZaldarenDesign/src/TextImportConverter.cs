@@ -82,7 +82,7 @@ namespace Zaldaren.Design
 
             // For shape-to-fit boxes the text is laid out once with shrink-on-overflow in the
             // box's bounds, and the resulting shrink factor is baked into the paragraph metrics.
-            if (textBoxBase.Autofit == Autofit.ShapeToFit && isRtf)
+            if (textBoxBase.Autofit == Autofit.Resize && isRtf)
             {
                 state.Control.Document.Scale = 1;
                 // Reloaded at scale 1 so the box's own scale factor is applied to the unscaled
@@ -93,7 +93,7 @@ namespace Zaldaren.Design
                 state.Control.VerticalAlignment = textBoxBase.VerticalAlign;
                 state.Control.Wrap = textBoxBase.WrapText;
                 state.Control.LayoutBounds = textBoxBase.CalcLayoutBounds(new Rectangle(0, 0, (int)textBoxBase.VisibleWidth, (int)textBoxBase.VisibleHeight));
-                state.Control.Autofit = TextAutofit.ShrinkOnOverflow;
+                state.Control.Autofit = TextAutofit.ShrinkText;
                 state.Control.UpdateLayout();
 
                 var fontSizeScale = state.Control.LayoutScale;
@@ -192,7 +192,7 @@ namespace Zaldaren.Design
                     return @"\qr";
                 case TextAlign.Center:
                     return @"\qc";
-                case TextAlign.Justified:
+                case TextAlign.Justify:
                     return @"\qj";
                 default:
                     return @"\ql";

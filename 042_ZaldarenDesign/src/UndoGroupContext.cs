@@ -140,7 +140,7 @@ namespace Zaldaren.Design
             // is skipped then.
             if (language is not null && ProjectProvider.Current.Languages.Contains(language))
             {
-                ProjectProvider.Current.Languages.SetDisplayLanguage(language, DisplayLanguageChangeReason.Default);
+                ProjectProvider.Current.Languages.SetDisplayLanguage(language, DisplayLanguageChangeReason.UndoRedo);
             }
 
             if (ProjectProvider.CurrentSlide is { } currentSlide)
@@ -152,7 +152,7 @@ namespace Zaldaren.Design
                     // exists.
                     timeManager = currentSlide.GetTimeManager(timeManagerGuid) ?? currentSlide as ITimeManager;
                 }
-                currentSlide.TimeManagerController.SetSelectedTimeManager(timeManager, Timeline.Interfaces.Model.TimeManagerChangeReason.UndoRedo);
+                currentSlide.TimeManagerController.SetSelectedTimeManager(timeManager, Timeline.Interfaces.Model.TimeManagerChangeReason.Selected);
 
                 if (shapeContainerGuid != Guid.Empty)
                 {
