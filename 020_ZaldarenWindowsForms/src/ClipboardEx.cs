@@ -16,7 +16,7 @@ namespace Zaldaren.Windows.Forms
         public static void SetText(string text) => Clipboard.SetText(text);
 
         /// <summary>Puts data on the clipboard; with copy, it stays there after the program exits.</summary>
-        public static void SetDataObject(object data, bool copy) => Clipboard.SetDataObject(data, copy);
+        public static void SetDataObject(object data, bool copy = false) => Clipboard.SetDataObject(data, copy);
 
         /// <summary>
         /// The clipboard format for the type's data, named after the type, the optional kind

@@ -1,3 +1,4 @@
+using static Zaldaren.ThreeSixty.Facade.Factory;
 using Zaldaren.Design.Properties;
 using Zaldaren.ThreeSixty.Model;
 

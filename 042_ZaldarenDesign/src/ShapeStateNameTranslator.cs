@@ -1,3 +1,5 @@
+using static Zaldaren.ThreeSixty.Facade.Factory;
+using Zaldaren.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Linq;
