@@ -1,3 +1,4 @@
+using Zaldaren.Design.Shapes.Controls.Dials;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Design.Animations;

@@ -185,6 +185,25 @@ namespace Zaldaren.Design
         public ITextFormatter Shape
         {
             get { return this.targetShape; }
+            set
+            {
+                if (ReferenceEquals(this.targetShape, value))
+                {
+                    return;
+                }
+
+                // The editor lets go of its shape when the shape leaves its editing context.
+                if (this.targetShape is Shape oldShape)
+                {
+                    oldShape.EditingContextStateChanging -= shape_EditingContextStateChanging;
+                }
+
+                this.targetShape = value;
+                if (this.targetShape is Shape newShape)
+                {
+                    newShape.EditingContextStateChanging += shape_EditingContextStateChanging;
+                }
+            }
         }
 
         private void shape_EditingContextStateChanging(object sender, EventArgs e)
@@ -554,32 +573,32 @@ namespace Zaldaren.Design
 
         public void Undo()
         {
-            this.Control.Undo();
+            ((IUndoRedo)this.Control).Undo();
         }
 
         public bool CanUndo
         {
-            get { return this.Control.CanUndo; }
+            get { return ((IUndoRedo)this.Control).CanUndo; }
         }
 
         public string UndoActionName
         {
-            get { return this.Control.UndoActionName; }
+            get { return ((IUndoRedo)this.Control).UndoActionName; }
         }
 
         public void Redo()
         {
-            this.Control.Redo();
+            ((IUndoRedo)this.Control).Redo();
         }
 
         public bool CanRedo
         {
-            get { return this.Control.CanRedo; }
+            get { return ((IUndoRedo)this.Control).CanRedo; }
         }
 
         public string RedoActionName
         {
-            get { return this.Control.RedoActionName; }
+            get { return ((IUndoRedo)this.Control).RedoActionName; }
         }
 
         public event EventHandler UndoRedoChanged
