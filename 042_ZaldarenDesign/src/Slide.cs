@@ -483,7 +483,7 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration
 
     public bool HasPlayerTitleLinks() => HasPlayerResources() || HasPlayerGlossary();
 
-    public virtual bool HasTransparentPublishedBackground() => false;
+    public override bool HasTransparentPublishedBackground() => false;
 
     public INavigationTriggers CreateNavigationTriggersInstance() =>
         new NavigationTriggers(Triggers, CreateNavigationTriggerInstance, CreatePreviousTriggerInstance, CreateSubmitTriggerInstance);
