@@ -280,6 +280,9 @@ public abstract partial class SlideBase
 
     protected virtual bool CanLocalizeName => true;
 
+    /// <summary>Whether the slide's notes are offered for translation; a layout's are not.</summary>
+    protected virtual bool TranslationIncludeNotes => true;
+
     protected virtual IEnumerable<ITranslationTextUnit> TranslationItemsForTarget(TranslationTarget target, ILanguage language)
     {
         return Shapes.OfType<ITranslationItemsProvider>().GetNestedTranslationUnits(target, language);
