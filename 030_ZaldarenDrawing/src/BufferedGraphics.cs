@@ -16,18 +16,19 @@ public sealed class BufferedGraphics : IDisposable
     private readonly IntPtr targetDC;
     private readonly Rectangle targetRectangle;
     private readonly Bitmap buffer;
-    private readonly IntPtr bits;
+    private IntPtr bits;
 
     internal BufferedGraphics(Graphics targetGraphics, IntPtr targetDC, Rectangle targetRectangle)
     {
         this.targetGraphics = targetGraphics;
         this.targetDC = targetDC;
         this.targetRectangle = targetRectangle;
-        int width = Math.Max(1, targetRectangle.Width), height = Math.Max(1, targetRectangle.Height);
-        // The pixels live in memory of the buffer's own, so that Bits can be written directly
-        // alongside the drawing; they start transparent.
-        bits = Marshal.AllocHGlobal(width * 4 * height);
-        Marshal.Copy(new byte[width * 4 * height], 0, bits, width * 4 * height);
+        int width = Math.Max(1, targetRectangle.Width);
+        int height = Math.Max(1, targetRectangle.Height);
+        // The pixels live in memory of our own, so Bits can hand them to pixel-level drawing while
+        // Graphics draws into the same buffer.
+        bits = Marshal.AllocHGlobal(width * height * 4);
+        Marshal.Copy(new byte[width * height * 4], 0, bits, width * height * 4);
         buffer = new Bitmap(width, height, width * 4, PixelFormat.Format32bppPArgb, bits);
         Graphics = Graphics.FromImage(buffer);
         Graphics.TranslateTransform(-targetRectangle.X, -targetRectangle.Y);
@@ -35,8 +36,18 @@ public sealed class BufferedGraphics : IDisposable
 
     public Graphics Graphics { get; }
 
-    /// <summary>The buffer's pixels: top-down rows of 32-bit premultiplied ARGB, four bytes a pixel.</summary>
-    public IntPtr Bits => bits;
+    /// <summary>Bits per pixel of the buffer; always 32 (premultiplied ARGB).</summary>
+    public int ColorDepth => 32;
+
+    /// <summary>The buffer's first pixel row: top-down rows of 32-bit pixels, width * 4 bytes each.</summary>
+    public IntPtr Bits
+    {
+        get
+        {
+            Graphics.Flush(FlushIntention.Sync);
+            return bits;
+        }
+    }
 
     /// <summary>Copies the buffer onto the target it was allocated for.</summary>
     public void Render()
@@ -64,6 +75,10 @@ public sealed class BufferedGraphics : IDisposable
     {
         Graphics.Dispose();
         buffer.Dispose();
-        Marshal.FreeHGlobal(bits);
+        if (bits != IntPtr.Zero)
+        {
+            Marshal.FreeHGlobal(bits);
+            bits = IntPtr.Zero;
+        }
     }
 }

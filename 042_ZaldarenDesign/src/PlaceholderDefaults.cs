@@ -487,7 +487,7 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults
                 // left-associative, a missing theme style compares null with the ALL test and can
                 // still reset.
                 if (ShouldCheckMatchingBaseProperty && BaseProperties.DefaultCapitalizationType.Equals(value) ||
-                    PlaceholderThemeBaseSpanStyle?.DisplayCase == TextCase.UPPER == (value == CapitalizationType.ALL))
+                    PlaceholderThemeBaseSpanStyle?.DisplayCase == TextCase.Upper == (value == CapitalizationType.AllCaps))
                 {
                     ResetDefaultCapitalizationType();
                     return;
@@ -1105,7 +1105,7 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults
                 bool center = legacyAlignment == ContentAlignment.TopCenter || legacyAlignment == ContentAlignment.MiddleCenter ||
                               legacyAlignment == ContentAlignment.BottomCenter;
 
-                this.defaultVerticalAlign = top ? VerticalAlign.Top : (middle ? VerticalAlign.Center : VerticalAlign.Bottom);
+                this.defaultVerticalAlign = top ? VerticalAlign.Top : (middle ? VerticalAlign.Middle : VerticalAlign.Bottom);
                 this.defaultHorizontalAlign = left ? HorizontalAlign.Left : (center ? HorizontalAlign.Center : HorizontalAlign.Right);
             }
         }

@@ -71,7 +71,7 @@ namespace Zaldaren.Design
 				{
 					if (base.HiddenDuringConditionalEndTime != value)
 					{
-						AddSimpleHistory(Resources.HiddenChange);
+						AddSimpleHistory(Properties.Resources.HiddenChange);
 						base.HiddenDuringConditionalEndTime = value;
 						Slide.RootSlide.MakeBackgroundDirty();
 						MakeDirty();
@@ -83,7 +83,7 @@ namespace Zaldaren.Design
 				{
 					if (GetState(STATE_HIDDEN) != value)
 					{
-						AddHistory(Resources.HiddenChange);
+						AddHistory(Properties.Resources.HiddenChange);
 						SetState(STATE_HIDDEN, value);
 						// The layer visibility is kept in step with the hidden bit.
 						if (HasLayer)
@@ -126,7 +126,7 @@ namespace Zaldaren.Design
 			{
 				if (GetState(STATE_LOCKED) != value)
 				{
-					AddSimpleHistory(Resources.LockChange);
+					AddSimpleHistory(Properties.Resources.LockChange);
 					SetState(STATE_LOCKED, value);
 					if (HasLayer)
 					{
@@ -197,44 +197,44 @@ namespace Zaldaren.Design
 			// matches, the shape itself is returned.
 			if ((adornment & ShapeStateAdornment.Visited) > 0)
 			{
-				if (States.Contains(ShapeStateType.Visited.ToString()))
-					return States.GetState(ShapeStateType.Visited.ToString()).ShapeOnState;
+				if (States.Contains(Constants.StateVisited))
+					return States.GetState(Constants.StateVisited).ShapeOnState;
 			}
 
-			if ((adornment & ShapeStateAdornment.Selected) > 0)
+			if ((adornment & ShapeStateAdornment.Checked) > 0)
 			{
-				if (States.Contains(ShapeStateType.Selected.ToString()))
-					return States.GetState(ShapeStateType.Selected.ToString()).ShapeOnState;
+				if (States.Contains(Constants.StateSelected))
+					return States.GetState(Constants.StateSelected).ShapeOnState;
 			}
 			if ((adornment & ShapeStateAdornment.Hover) > 0)
 			{
-				if (States.Contains(ShapeStateType.Hover.ToString()))
-					return States.GetState(ShapeStateType.Hover.ToString()).ShapeOnState;
+				if (States.Contains(Constants.StateHover))
+					return States.GetState(Constants.StateHover).ShapeOnState;
 			}
 			if ((adornment & ShapeStateAdornment.Down) > 0)
 			{
-				if (States.Contains(ShapeStateType.Down.ToString()))
-					return States.GetState(ShapeStateType.Down.ToString()).ShapeOnState;
+				if (States.Contains(Constants.StateDown))
+					return States.GetState(Constants.StateDown).ShapeOnState;
 			}
-			if ((adornment & ShapeStateAdornment.Transparent) > 0)
+			if ((adornment & ShapeStateAdornment.DropIncorrect) > 0)
 			{
 				if (States.Contains("Drop Incorrect"))
 					return States.GetState("Drop Incorrect").ShapeOnState;
 			}
-			if ((adornment & ShapeStateAdornment.LockAspectRatio) > 0)
+			if ((adornment & ShapeStateAdornment.DropCorrect) > 0)
 			{
 				if (States.Contains("Drop Correct"))
 					return States.GetState("Drop Correct").ShapeOnState;
 			}
-			if ((adornment & ShapeStateAdornment.Hidden) > 0)
+			if ((adornment & ShapeStateAdornment.DragOver) > 0)
 			{
 				if (States.Contains("Drag Over"))
 					return States.GetState("Drag Over").ShapeOnState;
 			}
-			if ((adornment & ShapeStateAdornment.Locked) > 0)
+			if ((adornment & ShapeStateAdornment.Disabled) > 0)
 			{
-				if (States.Contains(ShapeStateType.Disabled.ToString()))
-					return States.GetState(ShapeStateType.Disabled.ToString()).ShapeOnState;
+				if (States.Contains(Constants.StateDisabled))
+					return States.GetState(Constants.StateDisabled).ShapeOnState;
 			}
 			return this;
 		}
@@ -396,7 +396,7 @@ namespace Zaldaren.Design
 				{
 					foreach (var s in q)
 					{
-						if (s != this && s.ContainsState(ShapeStateType.Selected.ToString()))
+						if (s != this && s.ContainsState(Constants.StateSelected))
 						{
 
 							var checkedShape = s;
@@ -658,7 +658,7 @@ namespace Zaldaren.Design
 			{
 				if (ColorKey != value)
 				{
-					AddHistory(Resources.SetTransparentColorTransactionName);
+					AddHistory(Properties.Resources.SetTransparentColorTransactionName);
 					var contextshape = this.EditingContextShape<IShape>();
 					if (contextshape == this)
 					{
@@ -792,7 +792,7 @@ namespace Zaldaren.Design
 			{
 				if (Pause != value)
 				{
-					AddHistory(Resources.Pause);
+					AddHistory(Properties.Resources.Pause);
 					SetState(STATE_USEPAUSE, value);
 					MakeDirty();
 					NotifyTimeChanged();
@@ -1014,7 +1014,7 @@ namespace Zaldaren.Design
 				{
 					Width = value;
 				}
-				OnMoved(MoveReason.Drag);
+				OnMoved(MoveReason.Mouse);
 			}
 		}
 		/// <summary>
@@ -1044,7 +1044,7 @@ namespace Zaldaren.Design
 				{
 					Height = value;
 				}
-				OnMoved(MoveReason.Drag);
+				OnMoved(MoveReason.Mouse);
 			}
 		}
 
@@ -1128,8 +1128,8 @@ namespace Zaldaren.Design
 			//return original location if mode resize or center
 			if (IsStateShape)
 			{
-				// In Resize and Center modes, a state shape keeps its original bounds.
-				if (Slide.ResizeCalculator.Mode == Zaldaren.Enums.ResizeMode.Resize || Slide.ResizeCalculator.Mode == Zaldaren.Enums.ResizeMode.Center)
+				// In Scale and Crop modes, a state shape keeps its original bounds.
+				if (Slide.ResizeCalculator.Mode == Zaldaren.Enums.ResizeMode.Scale || Slide.ResizeCalculator.Mode == Zaldaren.Enums.ResizeMode.Crop)
 				{
 					newBounds = oldBounds;
 				}

@@ -537,11 +537,11 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                     PlaceholderGuid = placeholder.Guid;
                     if (placeholder.PlaceholderType == PlaceholderType.Title)
                     {
-                        Name = Resources.Title;
+                        Name = Properties.Resources.Title;
                     }
                     else if (placeholder.PlaceholderType == PlaceholderType.Subtitle)
                     {
-                        Name = Resources.Subtitle;
+                        Name = Properties.Resources.Subtitle;
                     }
 
                     // Type and subtype are copied after Name, so their change hooks run with the
@@ -795,7 +795,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                 // 4600, and with 0 it pauses at 4999.
                 evt = new bwEvtTimeline(GetActualEndTime() - Math.Max(ExitDuration, 1));
             }
-            else if (service.LanguageOutputType == LanguageOutputType.Single)
+            else if (service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
             {
                 evt = new bwEvtTimeline(
                     GetActualEndTimeForLanguage(service.PublishSettings.Language) - Math.Max(ExitDuration, 1));
@@ -819,7 +819,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
             @if.Condition = new bwCondition();
             // The pause applies only while this object's _clickcount is still 0, so once the
             // learner has clicked the shape, reaching this point on the timeline no longer pauses.
-            @if.Condition.Statement = new bwCompare(eCompareOp.equal, stageObj.Id + "._clickcount", eValueType.property, "0");
+            @if.Condition.Statement = new bwCompare(eCompareOp.eq, stageObj.Id + "._clickcount", eValueType.property, "0", eValueType.num);
             @if.AddThenAction(pause);
             evt.AddAction(@if);
             // The click counter starts at 0 and goes up by 1 on each click, which lifts the pause

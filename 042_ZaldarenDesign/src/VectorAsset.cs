@@ -1,3 +1,4 @@
+using System.Linq;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO.Compression;
@@ -17,6 +18,7 @@ using Extensions = System.Xml.Linq.Extensions;
 using System;
 using System.Collections.Generic;
 
+using System.IO;
 namespace Zaldaren.Design;
 
 [Serializable]
