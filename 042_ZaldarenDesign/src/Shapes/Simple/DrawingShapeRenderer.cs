@@ -27,6 +27,14 @@ public abstract class DrawingShapeRenderer : ShapeRenderer, IDrawingShapeRendere
 
     protected abstract override XName XName { get; }
 
+    /// <summary>
+    /// Opens the undo group of a drag's changes, or opens the given one again while it is still the latest step.
+    /// </summary>
+    protected IUndoGroup BeginOrAppendToUndoGrouping(IUndoGroup appendToUndoGroup, string actionName, Action undoAction = null)
+    {
+        return UndoManager?.BeginOrAppendToUndoGrouping(appendToUndoGroup, actionName, undoAction);
+    }
+
     [XmlIgnore]
     public IPictureShape Picture
     {
