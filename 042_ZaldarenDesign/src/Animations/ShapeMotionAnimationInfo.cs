@@ -2,6 +2,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Animations;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Extension methods that give display text for each motion path kind.
 /// </summary>

@@ -12,6 +12,8 @@ using Zaldaren.Design.Triggers.EmphasisAnimation.PublishProviders;
 
 namespace Zaldaren.Design.Animations.Emphasis;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Provides metadata and factory methods for all supported emphasis animation types.
 /// </summary>

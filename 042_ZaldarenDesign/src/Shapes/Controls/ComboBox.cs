@@ -33,6 +33,8 @@ using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 
 namespace Zaldaren.Design.Shapes.Controls;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Drop-down shape for slides; in the player it becomes a droplist stage object. Only the shuffle
 /// flag is stored beyond the base list data.

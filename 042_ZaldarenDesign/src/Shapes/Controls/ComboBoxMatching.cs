@@ -32,6 +32,8 @@ using System.Xml.Linq;
 
 namespace Zaldaren.Design.Shapes.Controls;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Drop-down inside a matching question. Its correct answer text is stored per language, and it is
 /// shown as part of a labeled drop-down parent.

@@ -8,6 +8,8 @@ using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design.Shapes.Controls
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
   /// <summary>
   /// Panel that adopts shapes dropped or resized onto it as children and releases them when they
   /// move out.

@@ -1,5 +1,7 @@
 using Zaldaren.Enums;
 namespace Zaldaren.Design.Shapes.Controls;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 public static class DraggableControlUpdateActionInfo
 {
   public static string GetDescription(this DraggableControlUpdateAction updateAction)

@@ -11,6 +11,8 @@ using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design.Shapes.Controls
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
   /// <summary>This class represents a text box that supports some drop down options</summary>
   [Serializable]
   public class LabeledDropDown : TextBox, ILabeledDropDownShape, IChoice

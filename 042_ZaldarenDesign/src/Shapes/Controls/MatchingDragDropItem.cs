@@ -27,6 +27,8 @@ using static Zaldaren.Design.ShapeFactory;
 
 namespace Zaldaren.Design.Shapes.Controls
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     /// <summary>
     /// Pairs a drop area with a drag item laid side by side at the same height. Both children are
     /// created in Initialize and later found by interface type, not by index.

@@ -75,7 +75,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     /// </summary>
     protected const int MinTimelineDurationMs = 3000;
 
-    private PlayMovie play = PlayMovie.Auto;
+    private PlayMovie play = PlayMovie.Automatically;
     private bool pauseOnClickSetting = true;
     private int volume = 50;
     private bool mute;
@@ -500,7 +500,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         // comes back if the display mode changes.
         get
         {
-            if (VideoDisplayMode == VideoDisplayMode.Transparent)
+            if (VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow)
                 return PlayMovie.UntilComplete;
 
             return play;
@@ -524,7 +524,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     /// Pause-on-click is only offered when the video autoplays with no visible controls and is not
     /// a web object.
     /// </summary>
-    public bool SupportsPauseOnClickChoice => !IsWebObject && Play == PlayMovie.Auto && !ShowControls;
+    public bool SupportsPauseOnClickChoice => !IsWebObject && Play == PlayMovie.Automatically && !ShowControls;
 
     public bool PauseOnClickSetting
     {
@@ -1825,7 +1825,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
         // MP4 output plays anything non-transparent as Auto. Transparent videos keep their play
         // mode.
-        e.PlayMovie = service.MP4 && VideoDisplayMode != VideoDisplayMode.Transparent ? PlayMovie.Auto : Play;
+        e.PlayMovie = service.MP4 && VideoDisplayMode != VideoDisplayMode.InNewBrowserWindow ? PlayMovie.Automatically : Play;
         e.PauseOnClickSetting = PauseOnClickSetting;
         e.VideoDisplayMode = VideoDisplayMode;
         e.ShowControls = ShowControls;
@@ -1976,7 +1976,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         var size = Size.ToSize();
 
         if (MovieSize.Width > 0)
-            if (MovieSize.Height > 0 && VideoDisplayMode == VideoDisplayMode.Transparent)
+            if (MovieSize.Height > 0 && VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow)
                 size = MovieSize;
 
         if (Slide is IVideoEncodeInfoProvider encodeInfoProvider)
@@ -2215,7 +2215,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
             throw new ArgumentNullException(nameof(onlineVideo));
 
         Initialize(slide);
-        Initialize(onlineVideo, VideoDisplayMode.Opaque);
+        Initialize(onlineVideo, VideoDisplayMode.InSlide);
 
         EmbedCode = embedCode;
         TimeLayerContext.ShowUntilEnd = true;
@@ -2295,7 +2295,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         //Only increase slide duration if this isn't a transparent video...
         // TransparentVideo - don't want to apply these settings...
 
-        if (videoDisplayMode != VideoDisplayMode.Transparent)
+        if (videoDisplayMode != VideoDisplayMode.InNewBrowserWindow)
         {
             if (movieDurationSource > Slide.Duration && UsesTimeline)
                 Slide.Duration = movieDurationSource;
@@ -2397,7 +2397,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
         //Only increase slide duration if this isn't a transparent video...
         // TransparentVideo - don't want to apply these settings...
-        if (videoDisplayMode != VideoDisplayMode.Transparent)
+        if (videoDisplayMode != VideoDisplayMode.InNewBrowserWindow)
         {
             if (Slide != null && movieDuration > Slide.Duration)
                 Slide.Duration = movieDuration;
@@ -2819,7 +2819,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
         // Publish video volume
         // volume is a child property - Video.VolumeLevel
-        if (VideoDisplayMode == VideoDisplayMode.Transparent) return;
+        if (VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow) return;
         {
             if (Volume != 100)
             {

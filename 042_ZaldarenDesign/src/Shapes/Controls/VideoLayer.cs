@@ -477,7 +477,7 @@ namespace Zaldaren.Design.Shapes.Controls
             retval = OnPaintControls(e);
             // Only web objects shown in the slide get the unavailable overlay, and only in the
             // normal state.
-            var textureSrc = video.IsWebObject && video.VideoDisplayMode == VideoDisplayMode.Slide;
+            var textureSrc = video.IsWebObject && video.VideoDisplayMode == VideoDisplayMode.InSlide;
             
             if (e.Contains(PaintState.Default) && textureSrc)
             {

@@ -4,6 +4,8 @@ using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Shapes.Controls
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     public static class WebObjectDisplayModeInfo
     {
         /// <summary>
@@ -14,9 +16,9 @@ namespace Zaldaren.Design.Shapes.Controls
         {
             switch (displayMode)
             {
-                case WebObjectDisplayMode.Slide:
+                case WebObjectDisplayMode.InSlide:
                     return Resources.WebObjectDisplayModeSlide;
-                case WebObjectDisplayMode.NewBrowserWindow:
+                case WebObjectDisplayMode.InNewBrowserWindow:
                     return Resources.WebObjectDisplayModeNewBrowserWindow;
             }
 

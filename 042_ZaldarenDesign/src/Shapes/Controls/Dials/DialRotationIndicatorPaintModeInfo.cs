@@ -4,6 +4,8 @@ using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Shapes.Controls.Dials
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     public static class DialRotationIndicatorPaintModeInfo
     {
         /// <summary>

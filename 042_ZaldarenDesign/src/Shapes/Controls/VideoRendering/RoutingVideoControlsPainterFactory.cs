@@ -52,7 +52,7 @@ namespace Zaldaren.Design.Shapes.Controls.VideoRendering
         private static bool ShouldShowVideoControls(IVideoShape video)
         {
             return video.ShowControls
-                   && video.VideoDisplayMode == VideoDisplayMode.Normal
+                   && video.VideoDisplayMode == VideoDisplayMode.InSlide
                    && video.IsWebObject == false;
         }
     }
