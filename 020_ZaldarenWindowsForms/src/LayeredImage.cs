@@ -76,6 +76,11 @@ namespace Zaldaren.Windows.Forms
         /// </summary>
         public string ToolTipText { get; set; } = string.Empty;
 
+        /// <summary>
+        /// The tooltip that shows the hovered layer's text.
+        /// </summary>
+        public ToolTip ToolTip => tooltip;
+
         public SizeF StageSize { get; set; }
 
         public int StageWidth => (int)StageSize.Width;
