@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using Zaldaren.Runtime.Serialization;
+using Zaldaren.Design.Shapes.Layout;
 namespace Zaldaren.Design;
 
 /// <summary>
