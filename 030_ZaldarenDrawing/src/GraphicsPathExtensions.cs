@@ -29,4 +29,14 @@ public static class GraphicsPathExtensions
         matrix.Translate(-bounds.Left, -bounds.Top);
         path.Transform(matrix);
     }
+
+    /// <summary>
+    /// Maps the path from <paramref name="srcRect"/> onto the parallelogram whose upper-left, upper-right and
+    /// lower-left corners are <paramref name="destPoints"/> (the three-point form of <see cref="GraphicsPath.Warp(PointF[], RectangleF)"/>).
+    /// </summary>
+    public static void WarpPath(this GraphicsPath path, PointF[] destPoints, RectangleF srcRect)
+    {
+        using var matrix = new Matrix(srcRect, destPoints);
+        path.Transform(matrix);
+    }
 }

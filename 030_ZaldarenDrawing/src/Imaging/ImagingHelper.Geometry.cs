@@ -42,7 +42,7 @@ public static partial class ImagingHelper {
     /// flip part of type says: a horizontal flip mirrors it about the vertical, a vertical one about
     /// the horizontal.
     /// </summary>
-    public static float RotateFlipAngle(float angle, RotateFlipType type) {
+    public static float RotateFlipAngle(this float angle, RotateFlipType type) {
         GetFlips(type, out bool flipX, out bool flipY);
         if (flipX)
             angle = 180f - angle;

@@ -25,6 +25,12 @@ public abstract class DrawingShapeRenderer : ShapeRenderer, IDrawingShapeRendere
 {
     private bool vertexSet;
 
+    /// <summary>
+    /// The side of the square hit area around an adjustment (state) point, in stage pixels; as the
+    /// shape layer's handles.
+    /// </summary>
+    protected const int STATEPOINTSIZE = 7;
+
     protected abstract override XName XName { get; }
 
     /// <summary>

@@ -504,18 +504,18 @@ namespace Zaldaren.Design.Shapes.Controls.Dials
         {
             // Every field falls back to its default when the key is absent, so older saved data
             // still loads.
-            dialType = Runtime.Serialization.Serialization.TryGetValue(info, "dialType", DefaultDialType);
-            startValue = Runtime.Serialization.Serialization.GetSingle(info, "startValue", StartValueDefaultValue);
-            endValue = Runtime.Serialization.Serialization.GetSingle(info, "endValue", EndValueDefaultValue);
-            rotation = Runtime.Serialization.Serialization.GetSingle(info, "rotation", RotationDefaultValue);
-            increment = Runtime.Serialization.Serialization.GetSingle(info, "increment", IncrementDefaultValue);
-            rotateXPosOffset = Runtime.Serialization.Serialization.GetSingle(info, "rotateXPosOffset", RotateXPosOffsetDefaultValue);
-            rotateYPosOffset = Runtime.Serialization.Serialization.GetSingle(info, "rotateYPosOffset", RotateyPosOffsetDefaultValue);
-            updateAction = Runtime.Serialization.Serialization.TryGetValue(info, "updateAction", DefaultUpdateAction);
-            variableGuid = Runtime.Serialization.Serialization.GetGuid(info, "variableGuid", Guid.Empty);
-            defaultVariableGuid = Runtime.Serialization.Serialization.GetGuid(info, "defaultVariableGuid", Guid.Empty);
-            indicatorPaintMode = Runtime.Serialization.Serialization.TryGetValue(info, "indicatorPaintMode", DialRotationIndicatorPaintMode.Always);
-            rotationIndicatorOffsetDegrees = Runtime.Serialization.Serialization.TryGetInt32(info, "rotationIndicatorOffsetDegrees", DefaultRotationIndicatorOffsetDegrees);
+            dialType = Zaldaren.Runtime.Serialization.Serialization.TryGetValue(info, "dialType", DefaultDialType);
+            startValue = Zaldaren.Runtime.Serialization.Serialization.GetSingle(info, "startValue", StartValueDefaultValue);
+            endValue = Zaldaren.Runtime.Serialization.Serialization.GetSingle(info, "endValue", EndValueDefaultValue);
+            rotation = Zaldaren.Runtime.Serialization.Serialization.GetSingle(info, "rotation", RotationDefaultValue);
+            increment = Zaldaren.Runtime.Serialization.Serialization.GetSingle(info, "increment", IncrementDefaultValue);
+            rotateXPosOffset = Zaldaren.Runtime.Serialization.Serialization.GetSingle(info, "rotateXPosOffset", RotateXPosOffsetDefaultValue);
+            rotateYPosOffset = Zaldaren.Runtime.Serialization.Serialization.GetSingle(info, "rotateYPosOffset", RotateyPosOffsetDefaultValue);
+            updateAction = Zaldaren.Runtime.Serialization.Serialization.TryGetValue(info, "updateAction", DefaultUpdateAction);
+            variableGuid = Zaldaren.Runtime.Serialization.Serialization.GetGuid(info, "variableGuid", Guid.Empty);
+            defaultVariableGuid = Zaldaren.Runtime.Serialization.Serialization.GetGuid(info, "defaultVariableGuid", Guid.Empty);
+            indicatorPaintMode = Zaldaren.Runtime.Serialization.Serialization.TryGetValue(info, "indicatorPaintMode", DialRotationIndicatorPaintMode.Always);
+            rotationIndicatorOffsetDegrees = Zaldaren.Runtime.Serialization.Serialization.TryGetInt32(info, "rotationIndicatorOffsetDegrees", DefaultRotationIndicatorOffsetDegrees);
             // Undo restore goes through here, so the live variable is re-resolved when the saved
             // guid differs.
             UpdateVariableReference();
