@@ -101,7 +101,7 @@ namespace Zaldaren.Design.Animations
         {
             this.id = string.Empty;
             this.Duration = TimeSpan.FromMilliseconds(750);
-            this.Level = AnimateByLevel.AllParagraphs;
+            this.Level = AnimateByLevel.AnimateTextByAllLevels;
         }
 
         /// <summary>

@@ -120,14 +120,14 @@ namespace Zaldaren.Design.Animations
                 };
 
         /// <summary>
-        /// Codes 0 and 1 both map to None; any other code throws when looked up.
+        /// Codes 0 and 1 both map to AnimateLevelNone; any other code throws when looked up.
         /// </summary>
         private readonly Dictionary<int, AnimateByLevel> legacyCodeToAnimationLevelMap =
             new Dictionary<int, AnimateByLevel>
             {
-                { NoAnimationLevelLegacyCode, AnimateByLevel.None },
-                { AllAtOnceAnimationLevelLegacyCode, AnimateByLevel.None },
-                { FirstLevelAnimationLevelLegacyCode, AnimateByLevel.One }
+                { NoAnimationLevelLegacyCode, AnimateByLevel.AnimateLevelNone },
+                { AllAtOnceAnimationLevelLegacyCode, AnimateByLevel.AnimateLevelNone },
+                { FirstLevelAnimationLevelLegacyCode, AnimateByLevel.AnimateTextByFirstLevel }
             };
 
         /// <summary>

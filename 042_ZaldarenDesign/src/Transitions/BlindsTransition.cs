@@ -27,8 +27,8 @@ public sealed class BlindsTransition : MaskTransition
         {
             return Direction switch
             {
-                Direction.StripsMiddleToBorders => TransitionType.BlindsLeftRight,
-                Direction.StripsTopDown => TransitionType.BlindsUpDown,
+                Direction.Horizontal => TransitionType.BlindsLeftRight,
+                Direction.Vertical => TransitionType.BlindsUpDown,
                 _ => throw new NotImplementedException(),
             };
         }
@@ -46,8 +46,8 @@ public sealed class BlindsTransition : MaskTransition
         {
             return Direction switch
             {
-                Direction.StripsMiddleToBorders => TimeSpan.FromMilliseconds(1400),
-                Direction.StripsTopDown => TimeSpan.FromMilliseconds(1600),
+                Direction.Horizontal => TimeSpan.FromMilliseconds(1400),
+                Direction.Vertical => TimeSpan.FromMilliseconds(1600),
                 _ => throw new NotImplementedException(),
             };
         }
@@ -59,7 +59,7 @@ public sealed class BlindsTransition : MaskTransition
     /// </summary>
     public BlindsTransition()
     {
-        Direction = Direction.StripsTopDown;
+        Direction = Direction.Vertical;
     }
 
     public BlindsTransition(BlindsTransition other, CopyOptions copyOptions)
@@ -78,9 +78,9 @@ public sealed class BlindsTransition : MaskTransition
 
     #region MaskTransition Members
     /// <summary>
-    /// The advanced mask type is used for the strip mask.
+    /// The blinds mask type is used for the strip mask.
     /// </summary>
-    public override MaskType MaskType => MaskType.Advanced;
+    public override MaskType MaskType => MaskType.Blinds;
 
     #endregion
 }

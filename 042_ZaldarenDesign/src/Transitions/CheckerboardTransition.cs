@@ -20,13 +20,13 @@ public sealed class CheckerboardTransition : DirectionTransition
     public override XName XName => LocalName;
 
     /// <summary>
-    /// StripsMiddleToBorders maps to across and StripsTopDown maps to down. Anything else throws
+    /// Horizontal maps to across and Vertical maps to down. Anything else throws
     /// when read.
     /// </summary>
     public override TransitionType TransitionType => Direction switch
     {
-        Direction.StripsMiddleToBorders => TransitionType.CheckerboardAcross,
-        Direction.StripsTopDown => TransitionType.CheckerboardDown,
+        Direction.Horizontal => TransitionType.CheckerboardAcross,
+        Direction.Vertical => TransitionType.CheckerboardDown,
         _ => throw new NotImplementedException(),
     };
 
@@ -42,7 +42,7 @@ public sealed class CheckerboardTransition : DirectionTransition
     /// </summary>
     public CheckerboardTransition()
     {
-        Direction = Direction.StripsMiddleToBorders;
+        Direction = Direction.Horizontal;
     }
 
     public CheckerboardTransition(CheckerboardTransition other, CopyOptions copyOptions)

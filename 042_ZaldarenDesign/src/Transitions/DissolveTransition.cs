@@ -44,7 +44,7 @@ public sealed class DissolveTransition : MaskTransition
     /// <summary>
     /// A random mask with a fixed None direction; any loaded "dir" value is shadowed by the getter.
     /// </summary>
-    public override MaskType MaskType => MaskType.Random;
+    public override MaskType MaskType => MaskType.Dissolve;
 
     public override Direction Direction => Direction.None;
 }

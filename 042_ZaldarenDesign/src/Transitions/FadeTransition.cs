@@ -20,14 +20,14 @@ public sealed class FadeTransition : Transition, IFadeTransition
 
     public override SlideTransition SlideTransition => SlideTransition.Fade;
 
-    public override TransitionType TransitionType => this.FadeType == FadeType.Black
+    public override TransitionType TransitionType => this.FadeType == FadeType.ThroughBlack
         ? TransitionType.FadeBlack
         : TransitionType.Fade;
 
     /// <summary>
     /// Fade to black defaults to 1000 ms and a plain fade to 700 ms.
     /// </summary>
-    public override TimeSpan DefaultDuration => this.FadeType == FadeType.Black
+    public override TimeSpan DefaultDuration => this.FadeType == FadeType.ThroughBlack
         ? TimeSpan.FromMilliseconds(1000)
         : TimeSpan.FromMilliseconds(700);
 

@@ -56,7 +56,7 @@ public sealed class MorphTransition : Transition
         if (analytics is not null)
         {
             analytics.Add("publish-instance-id", publishInstanceId);
-            Instances.Analytics.Track("morph-transition-publish", analytics);
+            Zaldaren.Instances.Analytics.Track("morph-transition-publish", analytics);
         }
     }
 
@@ -64,7 +64,7 @@ public sealed class MorphTransition : Transition
     {
         Dictionary<string, object> analytics = GetAnalytics(1);
         if (analytics is not null)
-            Instances.Analytics.Track("morph-transition-added", analytics);
+            Zaldaren.Instances.Analytics.Track("morph-transition-added", analytics);
     }
     
     /// <summary>

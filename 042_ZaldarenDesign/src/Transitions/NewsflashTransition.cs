@@ -7,7 +7,7 @@ using Zaldaren.Model.Transitions;
 namespace Zaldaren.Design.Transitions;
 
 /// <summary>
-/// Newsflash transition whose direction defaults to three clockwise spokes.
+/// Newsflash transition whose direction defaults to clockwise.
 /// </summary>
 [Serializable]
 public sealed class NewsflashTransition : DirectionTransition
@@ -24,7 +24,7 @@ public sealed class NewsflashTransition : DirectionTransition
 
     public NewsflashTransition()
     {
-        this.Direction = Direction.Clockwise3Spokes;
+        this.Direction = Direction.Clockwise;
     }
 
     public NewsflashTransition(NewsflashTransition other, CopyOptions copyOptions)

@@ -29,8 +29,8 @@ public sealed class ShapeTransition : MaskTransition, IShapeTransition
             ShapeType.Circle => TransitionType.Circle,
             ShapeType.Diamond => TransitionType.Diamond,
             ShapeType.Plus => TransitionType.Plus,
-            ShapeType.Frame => TransitionType.FrameIn,
-            ShapeType.FrameOut => TransitionType.FrameOut,
+            ShapeType.In => TransitionType.FrameIn,
+            ShapeType.Out => TransitionType.FrameOut,
             _ => throw new NotImplementedException()
         };
 
@@ -40,8 +40,8 @@ public sealed class ShapeTransition : MaskTransition, IShapeTransition
             ShapeType.Circle => SlideTransition.ShapeCircle,
             ShapeType.Diamond => SlideTransition.ShapeDiamond,
             ShapeType.Plus => SlideTransition.ShapePlus,
-            ShapeType.Frame => SlideTransition.ShapeIn,
-            ShapeType.FrameOut => SlideTransition.ShapeOut,
+            ShapeType.In => SlideTransition.ShapeIn,
+            ShapeType.Out => SlideTransition.ShapeOut,
             _ => throw new NotImplementedException()
         };
 
@@ -51,7 +51,7 @@ public sealed class ShapeTransition : MaskTransition, IShapeTransition
     public override TimeSpan DefaultDuration =>
         this.ShapeType switch
         {
-            ShapeType.Frame or ShapeType.FrameOut => TimeSpan.FromMilliseconds(1200),
+            ShapeType.In or ShapeType.Out => TimeSpan.FromMilliseconds(1200),
             ShapeType.Circle or ShapeType.Diamond => TimeSpan.FromMilliseconds(800),
             ShapeType.Plus => TimeSpan.FromMilliseconds(1000),
             _ => throw new NotImplementedException()
@@ -116,7 +116,7 @@ public sealed class ShapeTransition : MaskTransition, IShapeTransition
     }
 
     /// <summary>
-    /// FrameOut shares the Frame mask; only TransitionType and SlideTransition tell the two apart.
+    /// Out shares the In shape's box mask; only TransitionType and SlideTransition tell the two apart.
     /// </summary>
     public override MaskType MaskType =>
         this.ShapeType switch
@@ -124,15 +124,15 @@ public sealed class ShapeTransition : MaskTransition, IShapeTransition
             ShapeType.Circle => MaskType.Circle,
             ShapeType.Diamond => MaskType.Diamond,
             ShapeType.Plus => MaskType.Plus,
-            ShapeType.Frame => MaskType.Frame,
-            ShapeType.FrameOut => MaskType.Frame,
+            ShapeType.In => MaskType.Box,
+            ShapeType.Out => MaskType.Box,
             _ => throw new NotImplementedException()
         };
 
     /// <summary>
-    /// Derived from the shape and never from the stored direction: Frame gives four spokes, and
-    /// every other shape, FrameOut included, gives eight.
+    /// Derived from the shape and never from the stored direction: In gives In, and every other
+    /// shape, Out included, gives Out.
     /// </summary>
     public override Direction Direction =>
-        this.ShapeType == ShapeType.Frame ? Direction.Clockwise4Spokes : Direction.Clockwise8Spokes;
+        this.ShapeType == ShapeType.In ? Direction.In : Direction.Out;
 }

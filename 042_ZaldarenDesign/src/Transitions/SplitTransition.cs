@@ -26,10 +26,10 @@ public sealed class SplitTransition : MaskTransition
             // NotImplementedException.
             return this.Direction switch
             {
-                Direction.IncomingVertical => TransitionType.SplitInVertical,
-                Direction.IncomingHorizontal => TransitionType.SplitInHorizontal,
-                Direction.OutgoingVertical => TransitionType.SplitOutVertical,
-                Direction.OutgoingHorizontal => TransitionType.SplitOutHorizontal,
+                Direction.VerticalIn => TransitionType.SplitInVertical,
+                Direction.HorizontalIn => TransitionType.SplitInHorizontal,
+                Direction.VerticalOut => TransitionType.SplitOutVertical,
+                Direction.HorizontalOut => TransitionType.SplitOutHorizontal,
                 _ => throw new NotImplementedException(),
             };
         }
@@ -43,7 +43,7 @@ public sealed class SplitTransition : MaskTransition
     public SplitTransition()
     {
         // Outgoing horizontal is the default so a new split maps to a valid code.
-        this.Direction = Direction.OutgoingHorizontal;
+        this.Direction = Direction.HorizontalOut;
     }
 
     public SplitTransition(SplitTransition other, CopyOptions copyOptions)

@@ -73,7 +73,7 @@ public abstract class Transition : ITransition, ISlideTransitionAnimation
 
     bool IAnimation.AnimateTextInReverse => false;
 
-    AnimateByLevel IAnimation.BuildByLevelEffect => AnimateByLevel.All;
+    AnimateByLevel IAnimation.BuildByLevelEffect => AnimateByLevel.AnimateTextByAllLevels;
 
     System.Drawing.Color IAnimation.DimColor => System.Drawing.Color.Black;
 
@@ -174,7 +174,7 @@ public abstract class Transition : ITransition, ISlideTransitionAnimation
     /// </summary>
     public IHistoryState Save()
     {
-        return HistoryState.FromISerializable(this, bRaiseEvent: true);
+        return HistoryState.FromISerializable(this, true);
     }
 
     public void Restore(IHistoryState state)

@@ -83,11 +83,11 @@ public sealed class TransitionItem
     {
         return transition switch{
             SlideTransition.None => null,
-            SlideTransition.Fade or SlideTransition.Morph => Bridgewater.Player.Actions.eTransType.GLIDE,
-            SlideTransition.Uncover or SlideTransition.Cover or SlideTransition.Push or SlideTransition.Split => Bridgewater.Player.Actions.eTransType.WIPE,
-            SlideTransition.Newsflash => Bridgewater.Player.Actions.eTransType.EFFECT,
-            SlideTransition.Dissolve or SlideTransition.RandomBars or SlideTransition.Checkerboard or SlideTransition.Blinds or SlideTransition.Clock => Bridgewater.Player.Actions.eTransType.BLINDS,
-            SlideTransition.Zoom or SlideTransition.ShapeCircle or SlideTransition.ShapeDiamond or SlideTransition.ShapePlus or SlideTransition.ShapeIn or SlideTransition.ShapeOut => Bridgewater.Player.Actions.eTransType.ZOOM,
+            SlideTransition.Fade or SlideTransition.Morph => Bridgewater.Player.Actions.eTransType.fade,
+            SlideTransition.Uncover or SlideTransition.Cover or SlideTransition.Push or SlideTransition.Split => Bridgewater.Player.Actions.eTransType.fly,
+            SlideTransition.Newsflash => Bridgewater.Player.Actions.eTransType.spin,
+            SlideTransition.Dissolve or SlideTransition.RandomBars or SlideTransition.Checkerboard or SlideTransition.Blinds or SlideTransition.Clock => Bridgewater.Player.Actions.eTransType.tween,
+            SlideTransition.Zoom or SlideTransition.ShapeCircle or SlideTransition.ShapeDiamond or SlideTransition.ShapePlus or SlideTransition.ShapeIn or SlideTransition.ShapeOut => Bridgewater.Player.Actions.eTransType.grow,
             _ => throw new NotImplementedException()
         };
     }

@@ -25,12 +25,12 @@ public class UncoverTransition : OffsetTransition
     public override TransitionType TransitionType => Direction switch
     {
         Direction.Right => TransitionType.PP_WIPE_FROM_RIGHT,
-        Direction.UpAndRight => TransitionType.PP_WIPE_FROM_UPRIGHT,
-        Direction.DownAndRight => TransitionType.PP_WIPE_FROM_DOWNRIGHT,
+        Direction.UpRight => TransitionType.PP_WIPE_FROM_UPRIGHT,
+        Direction.DownRight => TransitionType.PP_WIPE_FROM_DOWNRIGHT,
         Direction.Left => TransitionType.PP_WIPE_FROM_LEFT,
         Direction.Up => TransitionType.PP_WIPE_FROM_TOP,
-        Direction.DownAndLeft => TransitionType.PP_WIPE_FROM_DOWNLEFT,
-        Direction.UpAndLeft => TransitionType.PP_WIPE_FROM_UPLEFT,
+        Direction.DownLeft => TransitionType.PP_WIPE_FROM_DOWNLEFT,
+        Direction.UpLeft => TransitionType.PP_WIPE_FROM_UPLEFT,
         Direction.Down => TransitionType.PP_WIPE_FROM_BOTTOM,
         _ => throw new NotImplementedException()
     };
