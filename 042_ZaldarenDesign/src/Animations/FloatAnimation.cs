@@ -17,10 +17,10 @@ namespace Zaldaren.Design.Animations
         public override ShapeAnimation ShapeAnimation => ShapeAnimation.Float;
 
         /// <summary>
-        /// This is derived, not stored. FloatDirection None reports FloatIn, and any other value
+        /// This is derived, not stored. FloatDirection Ascend reports FloatIn, and any other value
         /// reports FloatOut.
         /// </summary>
-        public override AnimationType AnimationType => FloatDirection == FloatDirection.None
+        public override AnimationType AnimationType => FloatDirection == FloatDirection.Ascend
                     ? AnimationType.FloatIn
                     : AnimationType.FloatOut;
 
@@ -34,11 +34,11 @@ namespace Zaldaren.Design.Animations
         /// Code reading IDirectionAnimation gets this mapped value, and the interface offers no
         /// setter.
         /// </summary>
-        Direction IDirectionAnimation.Direction => FloatDirection.ToDirection();
+        Direction IDirectionAnimation.Direction => (Direction)FloatDirection;
 
         public FloatAnimation(bool exit)
         {
-            FloatDirection = FloatDirection.None;
+            FloatDirection = FloatDirection.Ascend;
         }
 
         public FloatAnimation(FloatAnimation other, CopyOptions copyOptions)

@@ -23,8 +23,8 @@ namespace Zaldaren.Design.Animations
 
         public FlyAnimation()
         {
-            // A plain new FlyAnimation starts from FromDown, not from the None set by the base.
-            Direction = Direction.FromDown;
+            // A plain new FlyAnimation starts from Down, not from the None set by the base.
+            Direction = Direction.Down;
         }
 
         public FlyAnimation(bool exit)

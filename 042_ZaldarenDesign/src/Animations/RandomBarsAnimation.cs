@@ -21,7 +21,7 @@ namespace Zaldaren.Design.Animations
 
         public RandomBarsDirection RandomBarsDirection { get; set; }
 
-        Direction IDirectionAnimation.Direction => RandomBarsDirection;
+        Direction IDirectionAnimation.Direction => (Direction)RandomBarsDirection;
 
         public override MaskType MaskType => MaskType.RandomBars;
 

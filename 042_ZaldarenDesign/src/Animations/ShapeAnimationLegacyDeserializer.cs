@@ -132,22 +132,22 @@ namespace Zaldaren.Design.Animations
 
         /// <summary>
         /// Direction codes combine horizontal and vertical parts, so a diagonal is the sum of its
-        /// two sides, for example 1 plus 8 gives 9 for LeftDown... The table itself gives 9 as
-        /// LeftUp, so go by the table and not by that sum.
+        /// two sides, for example 1 plus 8 gives 9 for DownLeft... The table itself gives 9 as
+        /// UpLeft, so go by the table and not by that sum.
         /// </summary>
         private readonly Dictionary<int, Direction> legacyCodeToDirectionMap = new Dictionary<int, Direction>
                                                                                    {
-                                                                                       { NoDirectionLegacyCode, Direction.Default },
+                                                                                       { NoDirectionLegacyCode, Direction.None },
 
                                                                                        { 1, Direction.Left },
                                                                                        { 4, Direction.Up },
                                                                                        { 2, Direction.Right },
                                                                                        { 8, Direction.Down },
 
-                                                                                       { 9, Direction.LeftUp },
-                                                                                       { 10, Direction.RightUp },
-                                                                                       { 5, Direction.LeftDown },
-                                                                                       { 6, Direction.RightDown }
+                                                                                       { 9, Direction.UpLeft },
+                                                                                       { 10, Direction.UpRight },
+                                                                                       { 5, Direction.DownLeft },
+                                                                                       { 6, Direction.DownRight }
                                                                                    };
 
         /// <summary>

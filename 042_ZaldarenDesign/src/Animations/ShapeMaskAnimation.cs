@@ -35,9 +35,9 @@ public sealed class ShapeMaskAnimation : MaskAnimation, IShapeMaskAnimation
         {
             switch (Mask)
             {
-                case ShapeMask.Ellipse:
+                case ShapeMask.Circle:
                     return AnimationType.ShapeEllipseMask;
-                case ShapeMask.Rectangle:
+                case ShapeMask.Box:
                     return AnimationType.ShapeRectangleMask;
                 case ShapeMask.Diamond:
                     return AnimationType.ShapeDiamondMask;
@@ -68,10 +68,10 @@ public sealed class ShapeMaskAnimation : MaskAnimation, IShapeMaskAnimation
     /// Gives the mask direction through the shared direction interface, so code that reads any
     /// direction animation sees In or Out.
     /// </summary>
-    Direction IDirectionAnimation.Direction => MaskDirection;
+    Direction IDirectionAnimation.Direction => (Direction)MaskDirection;
 
     /// <inheritdoc cref="MaskAnimation.MaskType"/>
-    public override MaskType MaskType => Mask;
+    public override MaskType MaskType => (MaskType)Mask;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="ShapeMaskAnimation"/> class.
@@ -81,9 +81,9 @@ public sealed class ShapeMaskAnimation : MaskAnimation, IShapeMaskAnimation
         // An exit mask starts as Out and an entrance mask as In, so the shape moves the matching
         // way when it shows or hides.
         MaskDirection = exit ? ShapeMaskDirection.Out : ShapeMaskDirection.In;
-        // Rectangle is the default shape; Ellipse, Diamond and Plus must be set after
+        // Box is the default shape; Circle, Diamond and Plus must be set after
         // construction.
-        Mask = ShapeMask.Rectangle;
+        Mask = ShapeMask.Box;
     }
 
     /// <summary>

@@ -59,7 +59,7 @@ public class SpinAnimation : DirectionAnimation, IShapeSpinAnimation
     {
         get
         {
-            if (SpinDirection == SpinDirection.ClockWise)
+            if (SpinDirection == SpinDirection.Clockwise)
             {
                 // The SpinAmount value is read as a degree count by this cast.
                 return (int)SpinAmount;
@@ -81,8 +81,8 @@ public class SpinAnimation : DirectionAnimation, IShapeSpinAnimation
     public SpinAnimation()
     {
         // A new spin defaults to a full clockwise turn.
-        SpinAmount = SpinAmount.FullTurn360;
-        SpinDirection = SpinDirection.ClockWise;
+        SpinAmount = SpinAmount.Full;
+        SpinDirection = SpinDirection.Clockwise;
     }
 
     /// <summary>

@@ -38,7 +38,7 @@ public sealed class SplitAnimation : MaskAnimation, IShapeSplitAnimation
     /// <summary>
     /// Split direction is given as the general direction so shared direction code can use it.
     /// </summary>
-    Direction IDirectionAnimation.Direction => SplitDirection;
+    Direction IDirectionAnimation.Direction => (Direction)SplitDirection;
 
     /// <inheritdoc cref="MaskAnimation.MaskType"/>
     public override MaskType MaskType => MaskType.Diamond;
@@ -48,8 +48,8 @@ public sealed class SplitAnimation : MaskAnimation, IShapeSplitAnimation
     /// </summary>
     public SplitAnimation()
     {
-        // New splits start horizontal.
-        SplitDirection = SplitDirection.Horizontal;
+        // New splits start horizontal, outwards.
+        SplitDirection = SplitDirection.HorizontalOut;
     }
 
     /// <summary>

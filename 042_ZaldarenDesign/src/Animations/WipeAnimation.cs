@@ -39,7 +39,7 @@ public sealed class WipeAnimation : MaskAnimation, IShapeWipeAnimation
     /// <summary>
     /// Wipe direction is given as the general direction for shared direction code.
     /// </summary>
-    Direction IDirectionAnimation.Direction => WipeDirection;
+    Direction IDirectionAnimation.Direction => (Direction)WipeDirection;
 
     /// <inheritdoc cref="MaskAnimation.MaskType"/>
     public override MaskType MaskType => MaskType.Wipe;

@@ -39,7 +39,7 @@ public sealed class ZoomAnimation : Animation, IZoomAnimation, IShapeZoomAnimati
     /// <summary>
     /// The vanishing point is given as the general direction for shared direction code.
     /// </summary>
-    Direction IDirectionAnimation.Direction => VanishingPoint;
+    Direction IDirectionAnimation.Direction => (Direction)VanishingPoint;
 
     /// <summary>
     /// Zoom always fades; no property can turn the fade off.
@@ -51,8 +51,8 @@ public sealed class ZoomAnimation : Animation, IZoomAnimation, IShapeZoomAnimati
     /// </summary>
     public ZoomAnimation()
     {
-        // New zooms start with the vanishing point on the right.
-        VanishingPoint = VanishingPoint.Right;
+        // New zooms start with the vanishing point on the shape.
+        VanishingPoint = VanishingPoint.Shape;
     }
 
     /// <summary>

@@ -26,8 +26,8 @@ internal abstract class EmphasisAnimation : CollectionItem, IShapeEmphasisAnimat
     /// The field initialisers also apply to instances loaded from XML, before ReadXElement
     /// overwrites them.
     /// </summary>
-    private EmphasisAmount emphasisAmount = EmphasisAmount.Large;
-    private EmphasisEasing easing = EmphasisEasing.EaseInEaseOut;
+    private EmphasisAmount emphasisAmount = EmphasisAmount.Medium;
+    private EmphasisEasing easing = EmphasisEasing.InOut;
     private IPropertyBag propertyBag;
 
     /// <summary>

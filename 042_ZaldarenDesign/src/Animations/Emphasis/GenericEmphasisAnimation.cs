@@ -34,8 +34,8 @@ public class GenericEmphasisAnimation : CollectionItem, IShapeEmphasisAnimation,
     /// Defaults used when a new instance is built from animation info; XML and history loading
     /// overwrite them.
     /// </summary>
-    private EmphasisAmount emphasisAmount = EmphasisAmount.Normal;
-    private EmphasisEasing easing = EmphasisEasing.EaseInOut;
+    private EmphasisAmount emphasisAmount = EmphasisAmount.Medium;
+    private EmphasisEasing easing = EmphasisEasing.InOut;
     private IPropertyBag propertyBag;
 
     /// <summary>
