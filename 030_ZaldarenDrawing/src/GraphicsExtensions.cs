@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 
 namespace Zaldaren.Drawing;
@@ -10,5 +11,21 @@ public static class GraphicsExtensions
     public static void StretchDraw(this Graphics graphics, Rectangle destination, Rectangle source, Image image)
     {
         graphics.DrawImage(image, destination, source, GraphicsUnit.Pixel);
+    }
+
+    /// <summary>
+    /// Runs the action and then puts the graphics' state (transform, clip, quality settings) back as it was.
+    /// </summary>
+    public static void PerformActionAndRestoreState(this Graphics graphics, Action action)
+    {
+        var state = graphics.Save();
+        try
+        {
+            action();
+        }
+        finally
+        {
+            graphics.Restore(state);
+        }
     }
 }

@@ -29,4 +29,7 @@ public static class ZaldarenColors
 
     /// <summary>The colour of a hyperlink.</summary>
     public static Color LinkColor => SystemColors.HotTrack;
+
+    /// <summary>The text colour of a question's choices (answers, drop-down items, word bank items).</summary>
+    public static Color ChoiceForeColor => SystemColors.WindowText;
 }

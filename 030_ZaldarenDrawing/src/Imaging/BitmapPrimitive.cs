@@ -741,6 +741,32 @@ public sealed class BitmapPrimitive : DisposableBase, ICloneable, ISerializable
     }
 
     /// <summary>
+    ///     Applies the colour matrix to every pixel's colour channels; alpha stays as it is.
+    /// </summary>
+    /// <param name="colorMatrix">A GDI+ colour matrix (row vector convention, RGBA order).</param>
+    public void ColorTwist(System.Drawing.Imaging.ColorMatrix colorMatrix)
+    {
+        // The buffer holds B, G, R, A; the matrix indexes R, G, B. Row 4 is the translation, in
+        // units of full intensity.
+        int[] colorIndex = [2, 1, 0];
+        unsafe
+        {
+            float* twist = stackalloc float[12];
+            for (var i = 0; i < 3; i++)
+            {
+                for (var j = 0; j < 3; j++)
+                {
+                    twist[i * 4 + j] = colorMatrix[colorIndex[j], colorIndex[i]];
+                }
+
+                twist[i * 4 + 3] = colorMatrix[4, colorIndex[i]] * 255f;
+            }
+
+            IntelPerformancePrimitives.ippiColorTwist32f_8u_AC4IR((byte*)Buffer, Stride, RoiSize, twist);
+        }
+    }
+
+    /// <summary>
     ///     Filters plain bitmaps
     /// </summary>
     /// <param name="blurSize"></param>

@@ -80,7 +80,7 @@ public sealed class MatchingDDDragItem : ButtonBase, IMatchingDDDragItemShape
     {
         get
         {
-            return ThemeColor.FromColor(Drawing.ZaldarenColors.ChoiceForeColor, 100000);
+            return ThemeColor.FromColor(Zaldaren.Drawing.ZaldarenColors.ChoiceForeColor, 100000);
         }
         set { base.DefaultForeColor = value; }
     }

@@ -71,7 +71,7 @@ public sealed class MatchingDDDropArea : ButtonBase,IMatchingDDDropAreaShape
     {
         get
         {
-            return ThemeColor.FromColor(Drawing.ZaldarenColors.ChoiceForeColor, 100000);
+            return ThemeColor.FromColor(Zaldaren.Drawing.ZaldarenColors.ChoiceForeColor, 100000);
         }
         set { base.DefaultForeColor = value; }
     }

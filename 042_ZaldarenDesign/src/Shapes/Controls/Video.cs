@@ -398,7 +398,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         {
             return VideoSourceType switch
             {
-                VideoSourceType.WebUrl => Resources.VideoSourceTypeOnlineDefaultName,
+                VideoSourceType.Online => Resources.VideoSourceTypeOnlineDefaultName,
                 VideoSourceType.Screenr => Resources.VideoSourceTypeScreenrDefaultName,
                 VideoSourceType.YouTube => Resources.VideoSourceTypeYouTubeDefaultName,
                 _ => Resources.VideoSourceTypeDefaultName
@@ -473,7 +473,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
             if (!string.IsNullOrEmpty(name))
                 switch (VideoSourceType)
                 {
-                    case VideoSourceType.WebUrl:
+                    case VideoSourceType.Online:
                         break;
 
                     case VideoSourceType.Screenr:
@@ -805,7 +805,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
             if (calculator.Language is not null)
             {
                 // thumbnail
-                if (GetThumbnailTypeForLanguage(calculator.Language) == ThumbnailType.Default)
+                if (GetThumbnailTypeForLanguage(calculator.Language) == ThumbnailType.Internal)
                 {
                     ThumbnailAssetReference.AddAssetReference(calculator,
                         (calc, guid) => calc.AddWeakReference(this, [guid]));
@@ -831,7 +831,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
                     var thumbType = GetThumbnailTypeForLanguage(lang);
                     foreach (var guid in ThumbnailAssetReference.GetAssetGuidsForLanguage(lang))
                     {
-                        if (thumbType == ThumbnailType.Default)
+                        if (thumbType == ThumbnailType.Internal)
                             calculator.AddWeakReference(this, [guid]);
                         else
                             calculator.AddReference(this, guid);
@@ -844,7 +844,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         else
         {
             // thumbnail
-            if (ThumbnailType == ThumbnailType.Default)
+            if (ThumbnailType == ThumbnailType.Internal)
                 calculator.AddWeakReference(this, [ThumbnailAssetGuid]);
             else
                 calculator.AddReference(this, ThumbnailAssetGuid);
@@ -1110,7 +1110,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     }
 
     public bool IsWebObject =>
-        VideoSourceType == VideoSourceType.WebUrl
+        VideoSourceType == VideoSourceType.Online
         || VideoSourceType == VideoSourceType.Screenr;
 
     public bool HasCustomThumbnail => ThumbnailType == ThumbnailType.Custom;
@@ -1223,7 +1223,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         {
             if (SupportsCultureSpecificMedia &&
                 Project is { IsMultiLanguageProject: true } proj &&
-                GetThumbnailTypeForLanguage(proj.Languages.DisplayLanguage) == ThumbnailType.Default &&
+                GetThumbnailTypeForLanguage(proj.Languages.DisplayLanguage) == ThumbnailType.Internal &&
                 AssetReference.HasAssetForLanguage(proj.Languages.DisplayLanguage) &&
                 !ThumbnailAssetReference.HasAssetForLanguage(proj.Languages.DisplayLanguage))
                 return true;
@@ -2466,8 +2466,8 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
         x.Add(
             //obsolete
-            Serialization.EnumValue(LocalName, "link", 0),
-            Serialization.EnumValue(FlvCodec.Unknown, "codec"),
+            new XAttribute("link", 0),
+            EnumValue.ToXAttribute("codec", FlvCodec.Unknown),
 
             new XAttribute("play", play),
             new XAttribute("vol", volume),
@@ -2480,14 +2480,14 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
                 new XAttribute("dur", movieduration),
                 new XAttribute("fps", framespersecond),
                 moviesize.CreateXElement("sz")),
-            Serialization.EnumValue(LocalName, "thumbType", thumbType),
-            Serialization.EnumValue(LocalName, "mode", mode),
+            EnumValue.ToXAttribute("thumbType", thumbType),
+            EnumValue.ToXAttribute("mode", mode),
             new XAttribute("compressOnPublish", compressOnPublish),
-            Serialization.EnumValue(LocalName, "vidDispMode", videodisplaymode),
-            Serialization.EnumValue(LocalName, "brwsrDispMode", browserControls),
+            EnumValue.ToXAttribute("vidDispMode", videodisplaymode),
+            EnumValue.ToXAttribute("brwsrDispMode", browserControls),
             new XElement("embed", embedcode),
             new XElement("url", url),
-            Serialization.EnumValue(LocalName, "vidSrcType", _videosourcetype),
+            EnumValue.ToXAttribute("vidSrcType", _videosourcetype),
             new XAttribute("vidG", videoassetguid),
             new XAttribute("flvG", flvAssetGuid),
             new XAttribute("srcG", sourceAssetGuid));
@@ -2590,11 +2590,11 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         moviesize = movieElement.Element("sz").ToSize();
 
 
-        // YouTube is upgraded on load to WebUrl with iframe embed HTML, sized from the shape's
+        // YouTube is upgraded on load to Online with iframe embed HTML, sized from the shape's
         // current location.
         if (_videosourcetype == VideoSourceType.YouTube)
         {
-            _videosourcetype = VideoSourceType.WebUrl;
+            _videosourcetype = VideoSourceType.Online;
             url = String.Format(YoutubeEmbedTemplate, Location.Width, Location.Height, url);
         }
     }
@@ -2899,7 +2899,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     {
         lock (ThumbnailLocker)
         {
-            ThumbnailType = ThumbnailType.Default;
+            ThumbnailType = ThumbnailType.Internal;
 
             if (IsResettingPosterForDisplayLanguageOnly)
             {

@@ -308,7 +308,7 @@ namespace Zaldaren.Design.Shapes.Controls
                     frame = BitmapPrimitive.FromBitmap(backgroundBitmap);
                     // Mirrored about the horizontal axis because the bit buffer is filled
                     // bottom-up.
-                    frame.Mirror(IppiAxis.HORIZONTAL);
+                    frame.Mirror(IppiAxis.ippAxsHorizontal);
 
                     // Cache.Add's result tells the wrapper whether the cache owns the frame or it
                     // must be disposed on release.
@@ -343,7 +343,7 @@ namespace Zaldaren.Design.Shapes.Controls
                 if (thumbnail is Bitmap bitmap)
                 {
                     frame = BitmapPrimitive.FromBitmap(bitmap);
-                    frame.Mirror(IppiAxis.HORIZONTAL);
+                    frame.Mirror(IppiAxis.ippAxsHorizontal);
 
                     return new CachedBitmapPrimitive(frame, Cache.Add(PosterFrameCacheKey, frame));
                 }

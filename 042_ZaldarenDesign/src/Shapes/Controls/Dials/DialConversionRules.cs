@@ -37,13 +37,13 @@ namespace Zaldaren.Design.Shapes.Controls.Dials
         }
 
         /// <summary>
-        /// Shapes whose dial type is still Uninitialized carry no dial data and may be pasted onto
+        /// Shapes whose dial type is still None carry no dial data and may be pasted onto
         /// any slide type.
         /// </summary>
         public static bool CanPasteDialData(IDialConvertible shape, ISlideBase targetSlide)
         {
             // Dial data can only be pasted to Slides and SubSlides, but shapes that are not dials can be pasted to anything
-            if (shape.DialData.DialType == DialType.Uninitialized)
+            if (shape.DialData.DialType == DialType.None)
             {
                 return true;
             }
@@ -57,7 +57,7 @@ namespace Zaldaren.Design.Shapes.Controls.Dials
         /// </summary>
         public bool CanCreateTriggerForEvent(IDialData dialData, string eventId)
         {
-            if (dialData.DialType == DialType.Uninitialized)
+            if (dialData.DialType == DialType.None)
             {
                 return true;
             }
@@ -82,7 +82,7 @@ namespace Zaldaren.Design.Shapes.Controls.Dials
 
         private bool IsAlreadyDial(IDialConvertible shapeToCheck)
         {
-            return ShapeOrChildrenFailRule(shapeToCheck, shape => shape.DialData.DialType != DialType.Uninitialized);
+            return ShapeOrChildrenFailRule(shapeToCheck, shape => shape.DialData.DialType != DialType.None);
         }
 
         /// <summary>

@@ -17,11 +17,11 @@ namespace Zaldaren.Design.Shapes.Controls.Dials
         }
 
         /// <summary>
-        /// Builds the player's drag settings; returns null for NoValue dials.
+        /// Builds the player's drag settings; returns null for None dials.
         /// </summary>
         public bwDragRotationProperties BuildProperties()
         {
-            if (dialData.DialType == DialType.NoValue)
+            if (dialData.DialType == DialType.None)
             {
                 return null;
             }

@@ -154,7 +154,7 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
                     if (a.FillType == FillType.Solid)
                         GradientOverlay.SetLinearOverlayFill(vectorData, r,
                             a.SolidFill.Color.ToColor(drawingTheme), 0.15f,
-                            true, BlendMode.ExcludeOverlayMode, GradientStyle.BackAndForth, false);
+                            true, BlendMode.Exclusion, GradientStyle.Reflected, false);
                     vectorData.DrawEllipse(r);
                     vectorData.EndFill();
                     // Draw primary outline as inner colour disc based on forecolor.
@@ -178,7 +178,7 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
                             eLineScaleMode.normal);
 
                         GradientOverlay.SetLinearOverlayFill(vectorData, r,
-                            checkTextColor, 0.25f, false, BlendMode.ExcludeOverlayMode, GradientStyle.BackAndForth, false);
+                            checkTextColor, 0.25f, false, BlendMode.Exclusion, GradientStyle.Reflected, false);
 
                         vectorData.DrawEllipse(r);
                         vectorData.EndFill();
@@ -229,14 +229,14 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
                     vectorData.EndFill();
 
                     GradientOverlay.SetLinearOverlayFill(vectorData, r, checkTextColor,
-                        0.4f, false, BlendMode.ExcludeOverlayMode, GradientStyle.BackAndForth, false);
+                        0.4f, false, BlendMode.Exclusion, GradientStyle.Reflected, false);
                     outerColour = Color.FromArgb(51, Color.Black);
                 }
                 else
                 {
                     GradientOverlay.SetLinearOverlayFill(vectorData, r,
                         a.SolidFill.Color.ToColor(drawingTheme), 1f, true,
-                        BlendMode.ExcludeOverlayMode, GradientStyle.BackAndForth, false);
+                        BlendMode.Exclusion, GradientStyle.Reflected, false);
                     outerColour = Color.White;
                 }
 
@@ -313,7 +313,7 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
                     // Draw gradient overlap
                     GradientOverlay.SetLinearOverlayFill(vectorData, r,
                         checkTextColor, 0.25f, false,
-                        BlendMode.ExcludeOverlayMode, GradientStyle.BackAndForth, false);
+                        BlendMode.Exclusion, GradientStyle.Reflected, false);
                     vectorData.DrawEllipse(r);
                     vectorData.EndFill();
 
@@ -572,7 +572,7 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
             {
                 GradientOverlay.PaintLinearOverlayFill(g, path, r,
                     a.SolidFill.Color.ToColor(e.DrawingTheme), 0.15f, 1, true,
-                    BlendMode.ExcludeOverlayMode, GradientStyle.BackAndForth);
+                    BlendMode.Exclusion, GradientStyle.Reflected);
             }
 
             a.Paint(e, g, bounds, path, 0, AppearanceDrawState.Line);
@@ -601,7 +601,7 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
 
                     GradientOverlay.PaintLinearOverlayFill(g, checkPath, r,
                         checkTextColor, 0.25f, 1, false,
-                        BlendMode.ExcludeOverlayMode, GradientStyle.BackAndForth);
+                        BlendMode.Exclusion, GradientStyle.Reflected);
                     using var checkPen = new Pen(Color.FromArgb(63, Color.Black)) { Alignment = PenAlignment.Center };
                     g.DrawPath(checkPen, checkPath);
                 }
@@ -646,14 +646,14 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
                 g.FillPath(fillCheckBrush, innerPath);
                 GradientOverlay.PaintLinearOverlayFill(g, innerPath, r, checkTextColor,
                     0.4f, 1, false,
-                    BlendMode.ExcludeOverlayMode, GradientStyle.BackAndForth);
+                    BlendMode.Exclusion, GradientStyle.Reflected);
                 outerColour = Color.FromArgb(51, Color.Black);
             }
             else
             {
                 GradientOverlay.PaintLinearOverlayFill(g, innerPath, r,
                     a.SolidFill.Color.ToColor(drawingTheme), 1, 1, true,
-                    BlendMode.ExcludeOverlayMode, GradientStyle.BackAndForth);
+                    BlendMode.Exclusion, GradientStyle.Reflected);
             }
 
             if (a.LineType != LineType.None)
@@ -707,7 +707,7 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
                     g.DrawPath(pen, circle2);
                 GradientOverlay.PaintLinearOverlayFill(g, circle2, r,
                     checkTextColor, 0.25f, 1, false,
-                    BlendMode.ExcludeOverlayMode, GradientStyle.BackAndForth);
+                    BlendMode.Exclusion, GradientStyle.Reflected);
                 using var pen3 = new Pen(Color.FromArgb(63, Color.Black)) { Alignment = PenAlignment.Center };
                 g.DrawPath(pen3, circle2);
             }
