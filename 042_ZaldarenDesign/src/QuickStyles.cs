@@ -720,7 +720,7 @@ public sealed class QuickStyles
         var family = name.Substring(0, colorIndex);
         var colorName = name.Substring(colorIndex);
         var colorType = colorName.StartsWith("Custom", StringComparison.Ordinal)
-            ? ThemeColorType.Custom
+            ? ThemeColorType.CustomColor
             : (ThemeColorType)Enum.Parse(typeof(ThemeColorType), colorName);
         ThemeColor Color() => colorName switch
         {

@@ -23,7 +23,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
             name = DefaultTypeName;
             // The outline colour is set to the theme's Background1 here and again in
             // UpdateDefaultShapeAppearance, so both new and default appearances match.
-            Appearance.ForeColor = ThemeColor.FromTheme(Enums.ThemeColorType.Background1, 100000);
+            Appearance.ForeColor = ThemeColor.FromTheme(Enums.ThemeColorType.Light1, 100000);
         }
 
         protected override string DefaultTypeName
@@ -51,7 +51,7 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
         protected override void UpdateDefaultShapeAppearance(object key, IAppearance a)
         {
             base.UpdateDefaultShapeAppearance(key, a);
-            a.ForeColor = ThemeColor.FromTheme(Enums.ThemeColorType.Background1, 100000);
+            a.ForeColor = ThemeColor.FromTheme(Enums.ThemeColorType.Light1, 100000);
             // The colour-scheme override is cleared so that the Background1 outline follows the
             // theme directly.
             a.ColorSchemeOverride = Enums.ThemeColorScheme.None;

@@ -118,7 +118,7 @@ public sealed class BlockArcShapeRenderer : ArcDrawingShapeRenderer, IBlockArcSh
     {
         base.SetHandlePos(r, p);
         // Only the offset handle drives Radius; other handles are left to the base.
-        if (GetState(HandleType.Offset))
+        if (GetState(STATE_DRAGGINGANGLETWO))
             Radius = GetRadiusFromHandlePos(r, p);
     }
 

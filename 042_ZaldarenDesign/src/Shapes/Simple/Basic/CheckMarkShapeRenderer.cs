@@ -53,10 +53,10 @@ public sealed class CheckMarkShapeRenderer : FrameBaseShapeRenderer
 
     protected override void SetHandlePos(RectangleF r, PointF p)
     {
-        if (GetState(HandleType.Corner))
+        if (GetState(STATE_DRAGGINGFRAMEWIDTH))
             FrameWidth = (p.X - r.Left) / GetRelativeFrameWidthDimension(r);
         // Frame height is measured up from the bottom edge, matching GetFrameHeightCore.
-        if (GetState(HandleType.Offset))
+        if (GetState(STATE_DRAGGINGFRAMEHEIGHT))
             FrameHeight = (r.Bottom - p.Y) / GetRelativeFrameHeightDimension(r);
     }
 

@@ -22,7 +22,7 @@ public sealed class DiagonalStripeShape : DrawingShape
 
         name = DefaultTypeName;
         // The default foreground is the theme's Background1 at 100000.
-        Appearance.ForeColor = ThemeColor.FromTheme(ThemeColorType.Background1, 100000);
+        Appearance.ForeColor = ThemeColor.FromTheme(ThemeColorType.Light1, 100000);
     }
 
     public DiagonalStripeShape()
@@ -45,8 +45,8 @@ public sealed class DiagonalStripeShape : DrawingShape
     {
         base.UpdateDefaultShapeAppearance(key, a);
 
-        a.ForeColor = ThemeColor.FromTheme(ThemeColorType.Background1, 100000);
-        a.ColorSchemeOverride = ThemeColorScheme.Undefined;
+        a.ForeColor = ThemeColor.FromTheme(ThemeColorType.Light1, 100000);
+        a.ColorSchemeOverride = ThemeColorScheme.Default;
     }
 
     public override Size DefaultSize => new(60, 60);

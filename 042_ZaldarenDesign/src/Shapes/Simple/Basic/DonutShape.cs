@@ -34,7 +34,7 @@ public sealed class DonutShape : DrawingShape
 
         name = DefaultTypeName;
         // New donuts take the theme's first text colour as their fore colour.
-        Appearance.ForeColor = ThemeColor.FromTheme(ThemeColorType.Tx1);
+        Appearance.ForeColor = ThemeColor.FromTheme(ThemeColorType.Dark1);
     }
 
     /// <summary>
@@ -95,9 +95,9 @@ public sealed class DonutShape : DrawingShape
         base.UpdateDefaultShapeAppearance(key, a);
 
         // Keeps the default fore colour in step with the one set in Initialize.
-        a.ForeColor = ThemeColor.FromTheme(ThemeColorType.Tx1);
+        a.ForeColor = ThemeColor.FromTheme(ThemeColorType.Dark1);
         // The default appearance is marked as not using a theme colour scheme override.
-        a.ColorSchemeOverride = ThemeColorScheme.NotThemeColor;
+        a.ColorSchemeOverride = ThemeColorScheme.Default;
     }
 
     /// <inheritdoc />

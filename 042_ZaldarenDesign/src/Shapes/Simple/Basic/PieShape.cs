@@ -50,7 +50,7 @@ public sealed class PieShape : DrawingShape
     {
         base.UpdateDefaultShapeAppearance(key, a);
         // The second argument is passed to the theme color factory unchanged.
-        a.ForeColor = ThemeColor.FromTheme(ThemeColorType.BackgroundAccent4, 100000);
+        a.ForeColor = ThemeColor.FromTheme(ThemeColorType.Accent4, 100000);
         a.ColorSchemeOverride = ThemeColorScheme.None;
     }
 

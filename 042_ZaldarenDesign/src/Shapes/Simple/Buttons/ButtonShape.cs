@@ -745,7 +745,7 @@ public class ButtonShape : DrawingShape, IButtonShape
 
     private void SetModernButtonStyle()
     {
-        var lineColor = ThemeColor.FromTheme(ThemeColorType.Text2, 100000);
+        var lineColor = ThemeColor.FromTheme(ThemeColorType.Dark2, 100000);
         lineColor.AddGraduation(10);
 
         if (GetState("Hover") is { } hover)
@@ -769,11 +769,11 @@ public class ButtonShape : DrawingShape, IButtonShape
         if (GetState("Disabled") is { } disabled)
         {
             disabled.Appearance.Reset();
-            var disabledLineColor = ThemeColor.FromTheme(ThemeColorType.Text2, 100000);
+            var disabledLineColor = ThemeColor.FromTheme(ThemeColorType.Dark2, 100000);
             disabledLineColor.AddGraduation(7);
             disabled.Appearance.SolidLine.Color = disabledLineColor;
             disabled.Appearance.LineType = LineType.Solid;
-            var disabledFontColor = ThemeColor.FromTheme(ThemeColorType.Text2, 100000);
+            var disabledFontColor = ThemeColor.FromTheme(ThemeColorType.Dark2, 100000);
             disabledFontColor.AddGraduation(9);
             disabled.Appearance.DefaultForeColor = disabledFontColor;
             disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.None;

@@ -70,7 +70,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
             {
                 // Clicks in the check area and the left margin get DragEdge.None, so they do not
                 // start a move and the check can be toggled.
-                RectangleF rect = NormalizeRectangle(Location);
+                RectangleF rect = Location.NormalizeRectangle();
 
                 // Make a minimum hitbox around the checkboxes.
                 if (((ICheckBoxShape)Shape).RightToLeft)
@@ -121,7 +121,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
                 return false;
             }
 
-            RectangleF rect = NormalizeRectangle(Location);
+            RectangleF rect = Location.NormalizeRectangle();
 
             // Use rect.X, rect.Y - the actual location of the shape on the screen...
             if (Rotated)

@@ -36,7 +36,7 @@ public class RectangularCalloutShapeRenderer : CalloutBaseShapeRenderer
 
     protected override void SetHandlePos(RectangleF r, PointF p)
     {
-        var u = NormalizeRectangle(r);
+        var u = r.NormalizeRectangle();
 
         // Each coordinate snaps on its own within 3 units of an edge, so a tip near a corner snaps
         // to both edges.
@@ -73,15 +73,15 @@ public class RectangularCalloutShapeRenderer : CalloutBaseShapeRenderer
 
         // With the tail hidden, or the tip inside the box, a plain rectangle is drawn and no tail
         // is cut.
-        var vertexInBounds = ShowVertex == false || NormalizeRectangle(bounds).Contains(v) == true;
+        var vertexInBounds = ShowVertex == false || bounds.NormalizeRectangle().Contains(v) == true;
 
         if (vertexInBounds == true)
         {
-            path.AddRectangle(NormalizeRectangle(bounds));
+            path.AddRectangle(bounds.NormalizeRectangle());
             return;
         }
 
-        var r = NormalizeRectangle(bounds);
+        var r = bounds.NormalizeRectangle();
 
         switch (q)
         {

@@ -31,7 +31,7 @@ public sealed class RoundedRectangularCalloutShapeRenderer : RectangularCalloutS
 
     public static void Render(GraphicsPath path, RectangleF r, Quadrant q, PointF v, float radius, bool showVertex)
     {
-        r = NormalizeRectangle(r);
+        r = r.NormalizeRectangle();
 
         var diameter = radius * 2;
         var diameter2 = radius * 2;
