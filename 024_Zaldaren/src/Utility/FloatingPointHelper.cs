@@ -14,6 +14,9 @@ public static class FloatingPointHelper
 
     public static bool Equal(float a, float b, float epsilon = (float)DefaultEpsilon) => Math.Abs(a - b) <= epsilon;
 
+    /// <summary>Both coordinates within the tolerance.</summary>
+    public static bool Equal(System.Drawing.PointF a, System.Drawing.PointF b, double epsilon = DefaultEpsilon) => Equal(a.X, b.X, epsilon) && Equal(a.Y, b.Y, epsilon);
+
     public static bool NotEqual(double a, double b, double epsilon = DefaultEpsilon) => !Equal(a, b, epsilon);
 
     public static bool NotEqual(float a, float b, float epsilon = (float)DefaultEpsilon) => !Equal(a, b, epsilon);

@@ -315,10 +315,10 @@ public abstract class Control : SWFBase
                 textData.VectorText = new bwVectorData();
                 textData.Type = TextType.VectorText;
 
-                string textKey = CreateTextKey(linkid, this.Location, PaintStates.Export, altText);
+                string textKey = CreateTextKey(linkid, this.Location, PaintState.Export, altText);
                 MetafileState metafileState = new (null, ShapeStateAdornment.None, null, new PublishTextArgs(service, linkid, textKey, textData));
 
-                using Zaldaren.Drawing.Imaging.PaintLayerEventArgs e = new (imageContext, null, RectangleF.Empty, this.Location, 0, PaintStates.Export, DrawHandleState.None, altText, metafileState, null, stageObj.DrawingTheme);
+                using Zaldaren.Drawing.Imaging.PaintLayerEventArgs e = new (imageContext, null, RectangleF.Empty, this.Location, 0, PaintState.Export, DrawHandleState.None, altText, metafileState, null, stageObj.DrawingTheme);
                 ((TextBoxBaseLayer)this.Layer).OnPaintText(e);
 
                 data.TextData = textData;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Drawing;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 using System.Xml.Linq;

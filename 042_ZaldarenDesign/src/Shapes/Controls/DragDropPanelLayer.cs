@@ -1,3 +1,4 @@
+using System.Drawing;
 using Zaldaren.Drawing.Imaging;
 namespace Zaldaren.Design.Shapes.Controls
 {

@@ -28,6 +28,7 @@ using static Zaldaren.Design.ShapeFactory;
 namespace Zaldaren.Design.Shapes.Controls
 {
     using Resources = Zaldaren.Design.Properties.Resources;
+    using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 
     /// <summary>
     /// Pairs a drop area with a drag item laid side by side at the same height. Both children are

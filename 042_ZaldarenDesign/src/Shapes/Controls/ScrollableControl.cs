@@ -679,8 +679,8 @@ public abstract class ScrollableControl : Control, IScrollableControl
     {
         if (base.SetObjectData(entry, c, context)) return true;
 
-        if (Runtime.Serialization.Serialization.GetSizeF(entry, c, "autoscrollmargin", ref autoscrollmargin)) return true;
-        if (Runtime.Serialization.Serialization.GetPointF(entry, c, "autoscrollposition", ref autoscrollposition)) return true;
+        if (Zaldaren.Runtime.Serialization.Serialization.GetSizeF(entry, c, "autoscrollmargin", ref autoscrollmargin)) return true;
+        if (Zaldaren.Runtime.Serialization.Serialization.GetPointF(entry, c, "autoscrollposition", ref autoscrollposition)) return true;
 
         return false;
     }

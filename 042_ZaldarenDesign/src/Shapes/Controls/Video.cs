@@ -2262,7 +2262,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
         if (Layer is VideoLayer videoLayer && ProjectProvider.CurrentSlideBase != null &&
             ReferenceEquals(Slide, ProjectProvider.CurrentSlideBase))
-            videoLayer.UpdateBackgroundFromPlayheadTime(playheadTime);
+            videoLayer.UpdateBackgroundFromPlayheadTime(playheadTime, false);
     }
 
     /// <summary>
@@ -2275,7 +2275,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
             thumbfile = Asset.SaveAssetToTempFile();
 
         if (Layer is VideoLayer videoLayer && videoLayer.ShowPosterFrame is false)
-            videoLayer.UpdateBackgroundFromPlayheadTime(ProjectFile.TimelineService.CurrentTime);
+            videoLayer.UpdateBackgroundFromPlayheadTime(ProjectFile.TimelineService.CurrentTime, true);
     }
 
     /// <summary>

@@ -71,7 +71,7 @@ public abstract class OffsetDrawingShapeRenderer : DrawingShapeRenderer, IOffset
                 offset = value;
                 // Setting an offset stops it following the placeholder's offset.
                 VertexSet = true;
-                MakeDirty(delayVertexUpdate: true);
+                MakeDirty(true);
             }
         }
     }
@@ -214,7 +214,7 @@ public abstract class OffsetDrawingShapeRenderer : DrawingShapeRenderer, IOffset
         // Only a changed offset marks the shape dirty.
         if (ws != null && ws.Offset != offset)
         {
-            MakeDirty(delayVertexUpdate: true);
+            MakeDirty(true);
         }
     }
 

@@ -176,7 +176,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons {
 
             // The cloned defaults still point at the source shape, so they are rebound to this
             // copy.
-            this.defaults = Zaldaren.ObjectCloner.CloneMember(other.defaults, copyOptions, (PlaceholderDefaults)null);
+            this.defaults = Zaldaren.Runtime.Serialization.ObjectCloner.CloneMember(other.defaults, copyOptions, (PlaceholderDefaults)null);
 
             if (this.defaults != null) {
                 this.defaults.BaseProperties = this;

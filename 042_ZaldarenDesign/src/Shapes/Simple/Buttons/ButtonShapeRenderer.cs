@@ -587,9 +587,9 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
         {
             // Custom rounded corners take priority over both the default radius and IsRect. They
             // use the raw bounds, not the normalized ones.
-            if (RoundedCorners != null)
+            if (Shape.RoundedCorners != null)
             {
-                RoundedCornersShapeRenderer.AddRoundedRectanglePath(path, bounds, RoundedCorners);
+                RoundedCornersShapeRenderer.AddRoundedRectanglePath(path, bounds, Shape.RoundedCorners);
                 return;
             }
 

@@ -9,6 +9,7 @@ using Zaldaren.Enums;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Drawing;
+using Zaldaren.Runtime.Serialization;
 using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
 using TextDirection = Zaldaren.Enums.TextDirection;
 using VerticalAlign = Zaldaren.Enums.VerticalAlign;

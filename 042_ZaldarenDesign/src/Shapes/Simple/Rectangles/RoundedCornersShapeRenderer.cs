@@ -73,7 +73,7 @@ internal class RoundedCornersShapeRenderer :
 
   public override void AddToPath(GraphicsPath path, RectangleF bounds)
   {
-    RoundedCorners roundedCorners = RoundedCorners;
+    RoundedCorners roundedCorners = Shape.RoundedCorners;
     // Without rounding settings, the base renderer draws the shape.
     if (roundedCorners is null)
     {
