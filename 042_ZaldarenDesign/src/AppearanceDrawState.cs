@@ -54,5 +54,17 @@ public enum AppearanceDrawState
         /// <summary>
         /// All effects EXCEPT bitmap clipping mask and opaque mask
         /// </summary>
+        /// <summary>
+        /// The inner shadow follows the normalized (unflipped) path.
+        /// </summary>
+        Normalize = 1 << 10,
+        /// <summary>
+        /// The appearance's colour scheme override is applied.
+        /// </summary>
+        ColorSchemeOverride = 1 << 11,
+        /// <summary>
+        /// The luminance overlay is applied.
+        /// </summary>
+        Luminance = 1 << 12,
         All = Line | Fill | Shadow | Glow | Reflection | SoftEdges | Overlay | InnerStroke
 }

@@ -77,7 +77,7 @@ internal sealed class VmlBuilder
                     if (points[i] != points[i - 1])
                         LineTo(points[i]);
                     // A closed point adds a line back to the path's first point.
-                    if ((path.PathTypes[i] & (byte)PathPointType.Closed) == (byte)PathPointType.Closed)
+                    if ((path.PathTypes[i] & (byte)PathPointType.CloseSubpath) == (byte)PathPointType.CloseSubpath)
                         LineTo(points[0]);
                     i++;
                     if (i < points.Length)

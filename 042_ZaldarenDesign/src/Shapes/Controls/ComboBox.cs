@@ -76,7 +76,7 @@ public class ComboBox : ListControl, IComboBoxShape, IChoice
         base.Initialize(slide);
 
         name = Resources.ComboBox;
-        Appearance.FillType = FillType.Background;
+        Appearance.FillType = FillType.Slide;
     }
 
     /// <summary>

@@ -9,8 +9,8 @@ public static class DraggableControlUpdateActionInfo
     // Values other than the two known update actions throw rather than get a blank description.
     return updateAction switch
     {
-      DraggableControlUpdateAction.UpdateOnMouseUp => Resources.DraggableControlUpdateActionRelease,
-      DraggableControlUpdateAction.UpdateOnDrag => Resources.DraggableControlUpdateActionDrag,
+      DraggableControlUpdateAction.Release => Resources.DraggableControlUpdateActionRelease,
+      DraggableControlUpdateAction.Drag => Resources.DraggableControlUpdateActionDrag,
       _ => throw new ArgumentOutOfRangeException(nameof(updateAction))
     };
   }

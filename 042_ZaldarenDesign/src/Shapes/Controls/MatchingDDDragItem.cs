@@ -158,7 +158,7 @@ public sealed class MatchingDDDragItem : ButtonBase, IMatchingDDDragItemShape
         f.AddColorStop(colors.DragItemHover2, 100);
         obj.AddColor("hover", f);
         AddReviewColors(obj);
-        obj.Style = eDragDropStyle.Transparent;
+        obj.Style = eDragDropStyle.matching;
         return obj;
     }
 

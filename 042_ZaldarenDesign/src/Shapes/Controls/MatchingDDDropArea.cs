@@ -138,7 +138,7 @@ public sealed class MatchingDDDropArea : ButtonBase,IMatchingDDDropAreaShape
     protected override bwStageObject CreateStageObjectInstance(Zaldaren.Player.IPlayerService service, bwSlideBase slide)
     {
         // Unlike the drag item, no hover colours are added.
-        bwObjDropArea item = new bwObjDropArea(DrawingTheme) { Style = eDragDropStyle.Transparent, Resume = true};
+        bwObjDropArea item = new bwObjDropArea(DrawingTheme) { Style = eDragDropStyle.matching, Resume = true};
         AddReviewColors(item);
         return item;
     }

@@ -235,7 +235,7 @@ public abstract class ScrollableControl : Control, IScrollableControl
         get
         {
             return base.IsVectored
-                && Appearance.FillType != FillType.Texture
+                && Appearance.FillType != FillType.Picture
                 && Appearance.FillType != FillType.Picture
                 && Appearance.FillType != FillType.Pattern;
         }

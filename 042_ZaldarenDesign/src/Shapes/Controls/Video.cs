@@ -110,7 +110,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     private Guid sourceAssetGuid;
     private VideoMode mode;
     private VideoDisplayMode videodisplaymode;
-    private BrowserControls browserControls = BrowserControls.All;
+    private BrowserControls browserControls = BrowserControls.Default;
     private bool compressOnPublish = true;
     private bool eventsConfigured;
     private string thumbfile = string.Empty;
@@ -496,12 +496,12 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     /// <value>The play.</value>
     public PlayMovie Play
     {
-        // Transparent videos always report UntilComplete, whatever is stored. The stored value
+        // Videos shown in a new browser window always report WhenClicked, whatever is stored. The stored value
         // comes back if the display mode changes.
         get
         {
             if (VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow)
-                return PlayMovie.UntilComplete;
+                return PlayMovie.WhenClicked;
 
             return play;
         }
@@ -1714,9 +1714,9 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     /// <value><c>true</c> if this instance is video; otherwise, <c>false</c>.</value>
     public virtual bool IsVideo =>
         ShowControls
-        || Mode == VideoMode.Embed
-        || Play == PlayMovie.UntilComplete
-        || Play == PlayMovie.EntireTime
+        || Mode == VideoMode.Video
+        || Play == PlayMovie.WhenClicked
+        || Play == PlayMovie.AcrossSlides
         || Loop
         || Rewind
         || !string.IsNullOrEmpty(Url)
@@ -1727,7 +1727,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         get
         {
             // A local embedded video with zero duration is not published.
-            if (Mode == VideoMode.Embed &&
+            if (Mode == VideoMode.Video &&
                 VideoSourceType == VideoSourceType.Local &&
                 MovieDuration == 0)
                 return false;
@@ -1823,7 +1823,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
         e.AltText = GetAltText(e.Service, out _);
 
-        // MP4 output plays anything non-transparent as Auto. Transparent videos keep their play
+        // MP4 output plays anything shown in the slide as Automatically. New-window videos keep their play
         // mode.
         e.PlayMovie = service.MP4 && VideoDisplayMode != VideoDisplayMode.InNewBrowserWindow ? PlayMovie.Automatically : Play;
         e.PauseOnClickSetting = PauseOnClickSetting;
@@ -1965,13 +1965,13 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     }
 
     /// <summary>
-    /// Gets the size at which to encode the video: the movie size for transparent videos,
+    /// Gets the size at which to encode the video: the movie size for new-window videos,
     /// otherwise the shape size, optionally adjusted by the slide.
     /// </summary>
     /// <returns>A size usable for encoding</returns>
     private Size GetEncodeSize()
     {
-        // Shape size is used unless the video is transparent with a positive movie size. The slide
+        // Shape size is used unless the video opens in a new window with a positive movie size. The slide
         // may then adjust the result.
         var size = Size.ToSize();
 
@@ -2279,7 +2279,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     }
 
     /// <summary>
-    /// Transparent videos leave the slide and shape durations alone. Other videos grow the slide
+    /// New-window videos leave the slide and shape durations alone. Other videos grow the slide
     /// and set the shape duration to at least 3000 ms.
     /// </summary>
     public void Initialize(IVideoInitializationInfo info, VideoDisplayMode videoDisplayMode, bool centerOnStage)
@@ -2292,7 +2292,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         if (centerOnStage)
             CenterOnStage(new RectangleF(0, 0, MovieSize.Width, MovieSize.Height));
 
-        //Only increase slide duration if this isn't a transparent video...
+        //Only increase slide duration if this video is not shown in a new window...
         // TransparentVideo - don't want to apply these settings...
 
         if (videoDisplayMode != VideoDisplayMode.InNewBrowserWindow)
@@ -2395,7 +2395,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         if (!string.IsNullOrEmpty(title))
             name = title;
 
-        //Only increase slide duration if this isn't a transparent video...
+        //Only increase slide duration if this video is not shown in a new window...
         // TransparentVideo - don't want to apply these settings...
         if (videoDisplayMode != VideoDisplayMode.InNewBrowserWindow)
         {
@@ -2713,8 +2713,8 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
             browserControls = (BrowserControls)Serialization.GetValue(entry, "browserdisplaymode");
 
             // For backwards compatibility 'None' is upgraded to 'All'.
-            if (browserControls == BrowserControls.None)
-                browserControls = BrowserControls.All;
+            if (browserControls == BrowserControls.NoControls)
+                browserControls = BrowserControls.Default;
 
             return true;
         }
@@ -2933,7 +2933,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
         bool IWebObjectPreviewState.ShowControls => video.ShowControls && !video.IsWebObject;
 
-        public BrowserWindowType BrowserWindowType => BrowserWindowType.Child;
+        public BrowserWindowType BrowserWindowType => BrowserWindowType.New;
 
         string IWebObjectPreviewState.Url
         {
@@ -3015,7 +3015,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     VideoDisplayMode IWebObjectData.VideoDisplayMode { get => VideoDisplayMode; set => VideoDisplayMode = value; }
     PlayMovie IWebObjectData.LoadMode { get => Play; set => Play = value; }
     BrowserControls IWebObjectData.BrowserControls { get => BrowserControls; set => BrowserControls = value; }
-    BrowserWindowSize IWebObjectData.BrowserWindowSize { get => BrowserWindowSize.Offscreen; set { } }
+    BrowserWindowSize IWebObjectData.BrowserWindowSize { get => BrowserWindowSize.Default; set { } }
     Size IWebObjectData.CustomWindowSize { get => System.Drawing.Size.Empty; set { } }
 
     TimeSpan? IWebObjectData.StartTime

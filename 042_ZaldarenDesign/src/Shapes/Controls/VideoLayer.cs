@@ -452,7 +452,7 @@ namespace Zaldaren.Design.Shapes.Controls
 
                                 // For poster frames the original image is drawn first and the
                                 // thumbnail on top of it.
-                                if (video.ThumbnailType == ThumbnailType.PosterFrame)
+                                if (video.ThumbnailType == ThumbnailType.Custom)
                                 {
                                     using (var imgContainer = video.GetOriginalThumbnail())
                                     {
@@ -621,7 +621,7 @@ namespace Zaldaren.Design.Shapes.Controls
         {
             get
             {
-                return Shape is IVideoShape video && video.ThumbnailType == ThumbnailType.PosterFrame && video.ThumbnailAsset != null;
+                return Shape is IVideoShape video && video.ThumbnailType == ThumbnailType.Custom && video.ThumbnailAsset != null;
             }
         }
 

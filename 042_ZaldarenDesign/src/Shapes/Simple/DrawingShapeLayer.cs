@@ -52,7 +52,7 @@ namespace Zaldaren.Design.Shapes.Simple
             // Outside editing, a shape with no stroke and no fill has nothing of its own to draw,
             // so changes are routed to the background layer or a normal paint.
             if (((long)state & (long)PaintState.Edit) == 0 &&
-                this.Shape.Appearance.LineType == LineType.NoStroke &&
+                this.Shape.Appearance.LineType == LineType.None &&
                 this.Shape.Appearance.FillType == FillType.None)
             {
                 if ((state & (PaintState.Property | PaintState.PropertyText)) > 0)
@@ -120,7 +120,7 @@ namespace Zaldaren.Design.Shapes.Simple
         /// </summary>
         protected virtual bool IsStrokeVisible
         {
-            get { return this.Shape.Appearance.LineType != Zaldaren.Enums.LineType.NoStroke; }
+            get { return this.Shape.Appearance.LineType != Zaldaren.Enums.LineType.None; }
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace Zaldaren.Design.Shapes.Controls.VideoRendering
         {
             return new VideoControlsData
             {
-                ControlMode = VideoControls.ExternalControls,
+                ControlMode = VideoControls.External,
                 ExternalControlSetName = ClassicControlSetName,
                 ExternalControlSetInitializationData = GetChromiumControlData(stage),
             };

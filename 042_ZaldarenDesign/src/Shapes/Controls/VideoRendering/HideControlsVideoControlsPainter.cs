@@ -7,7 +7,7 @@ using System.Drawing;
 namespace Zaldaren.Design.Shapes.Controls.VideoRendering
 {
     /// <summary>
-    /// Used with <see cref="VideoControls.NoControls"/>; renders no transport bar.
+    /// Used with <see cref="VideoControls.None"/>; renders no transport bar.
     /// </summary>
     internal sealed class HideControlsVideoControlsPainter : IVideoControlsPainter
     {
@@ -22,7 +22,7 @@ namespace Zaldaren.Design.Shapes.Controls.VideoRendering
         {
             return new VideoControlsData
             {
-                ControlMode = VideoControls.NoControls,
+                ControlMode = VideoControls.None,
             };
         }
 

@@ -57,7 +57,7 @@ public class ButtonShapeLayer : DrawingShapeLayer
 
                     // Centring applies only when the shape has no plain text, so the pictogram
                     // does not overlap any.
-                    if (s.PictogramAlign.HasFlag(PictogramAlign.Center) && string.IsNullOrEmpty(s.PlainText) && !s.HideText)
+                    if (s.PictogramAlign.HasFlag(PictogramAlign.Text) && string.IsNullOrEmpty(s.PlainText) && !s.HideText)
                     {
                         pictogramRectangle.X = rect.Left + (rect.Width - size) / 2f;
                     }

@@ -68,9 +68,9 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
     {
         //Calculate the origin
         var origin = new PointF(-22, 0);
-        if (shape.Appearance.LineType == LineType.Rounded)
+        if (shape.Appearance.LineStyle.LineJoinType == JoinType.Round)
         {
-            if (shape.Parent == null || shape.Parent.Appearance.LineType == LineType.Rounded)
+            if (shape.Parent == null || shape.Parent.Appearance.LineStyle.LineJoinType == JoinType.Round)
             {
                 origin = new PointF(-8, 0);
             }
@@ -321,7 +321,7 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
 
                         var textMargins = userData!.GetTextMargins();
                         //Position the pictogram
-                        if ((pictogramAlign & PictogramAlign.Center) > 0 
+                        if ((pictogramAlign & PictogramAlign.Text) > 0 
                             && string.IsNullOrEmpty(userData.PlainText) 
                             && !userData.HideText)
                         {

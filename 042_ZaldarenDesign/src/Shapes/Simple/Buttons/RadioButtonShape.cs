@@ -612,7 +612,7 @@ public class RadioButtonShape : CheckedButtonBase, IRadioButtonShape, IButtonApp
         var button = (IButtonAppearance)(((IShapeStateInfo)state).ShapeOnState as IRadioButtonShape);
 
         button.ButtonAppearance.Reset();
-        button.ButtonAppearance.GlowType = GlowType.Medium;
+        button.ButtonAppearance.GlowType = GlowType.Accent4_11px;
 
         #endregion MouseOver State
 

@@ -48,7 +48,7 @@ namespace Zaldaren.Design.Shapes.Simple.Lines
 			}
 
 			// An inner shadow is normalized only for a closed filled curve.
-			Shape.Appearance.Paint(e, e.Graphics, e.Bounds, paintPath, Shape.Rotation, (Shape.Appearance.Shadow.Inner && hasClosedFill ? AppearanceDrawState.Normalize : AppearanceDrawState.Paint));
+			Shape.Appearance.Paint(e, e.Graphics, e.Bounds, paintPath, Shape.Rotation, (Shape.Appearance.Shadow.Inner && hasClosedFill ? AppearanceDrawState.All | AppearanceDrawState.Normalize : AppearanceDrawState.All));
 			TransformPath(paintPath, e.Bounds);
 			SetPath(paintPath);
 		}

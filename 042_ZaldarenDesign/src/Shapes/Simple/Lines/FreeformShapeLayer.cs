@@ -122,7 +122,7 @@ namespace Zaldaren.Design.Shapes.Simple.Lines
 
 			// An inner shadow is normalized only when the outline is actually closed. An open line
 			// is always painted plainly.
-			Shape.Appearance.Paint(e, e.Graphics, e.Bounds, paintPath, Shape.Rotation, (Shape.Appearance.Shadow.Inner && hasClosedFill ? AppearanceDrawState.Normalize : AppearanceDrawState.Paint));
+			Shape.Appearance.Paint(e, e.Graphics, e.Bounds, paintPath, Shape.Rotation, (Shape.Appearance.Shadow.Inner && hasClosedFill ? AppearanceDrawState.All | AppearanceDrawState.Normalize : AppearanceDrawState.All));
 			// The path is transformed only after painting, so Paint receives untransformed
 			// coordinates while the stored path used for hit testing is transformed.
 			TransformPath(paintPath, e.Bounds);
