@@ -14,7 +14,7 @@ namespace Zaldaren.Design.Transitions;
 /// <summary>
 /// Represents a transition that can be between two slides.
 /// </summary>
-public abstract class Transition : ITransition, ISlideTransitionAnimation
+public abstract class Transition : ITransition, ISlideTransitionAnimation, IHistoryData
 {
     /// <summary>
     /// Set only by the parameterless constructor and by CreateTransition; the copy, markup and

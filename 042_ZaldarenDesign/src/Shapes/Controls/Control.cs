@@ -183,7 +183,7 @@ public abstract class Control : SWFBase
                 this.Appearance.GlowType != GlowType.None) //need some kind of graphic if we are glowing
             {
                 var htmlFilePath = string.Empty;
-                var rect = this.ExportCore(service, filePath, stageObj, context, out htmlFilePath);
+                var rect = this.ExportCore(service, filePath, stageObj, context, ref htmlFilePath);
                 // A zero-size export rectangle produces no background asset at all.
                 if (rect.Width > 0 && rect.Height > 0)
                 {
@@ -265,8 +265,8 @@ public abstract class Control : SWFBase
             // middle maps to top.
             var horizontalAlign = this.VerticalAlign switch
             {
-                VerticalAlign.Bottom => eVAlign.bottom,
-                VerticalAlign.Middle => eVAlign.center,
+                Zaldaren.Enums.VerticalAlign.Bottom => eVAlign.bottom,
+                Zaldaren.Enums.VerticalAlign.Middle => eVAlign.center,
                 _ => eVAlign.top
             };
 

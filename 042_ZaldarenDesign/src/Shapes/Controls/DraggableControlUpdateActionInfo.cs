@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Enums;
 namespace Zaldaren.Design.Shapes.Controls;
 
