@@ -16,6 +16,22 @@ namespace Zaldaren.Runtime.Serialization
         }
 
         /// <summary>
+        /// The attribute's value, or <paramref name="defaultValue"/> when the attribute is missing.
+        /// </summary>
+        public static bool Attribute(this XElement element, XName name, bool defaultValue)
+        {
+            return (bool?)element?.Attribute(name) ?? defaultValue;
+        }
+
+        /// <summary>
+        /// The attribute's value, or <paramref name="defaultValue"/> when the attribute is missing.
+        /// </summary>
+        public static System.Guid Attribute(this XElement element, XName name, System.Guid defaultValue)
+        {
+            return (System.Guid?)element?.Attribute(name) ?? defaultValue;
+        }
+
+        /// <summary>
         /// Null when the attribute is missing or its text names no member.
         /// </summary>
         public static T? TryAttribute<T>(this XElement element, string name) where T : struct

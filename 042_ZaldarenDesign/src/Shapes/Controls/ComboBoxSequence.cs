@@ -127,7 +127,7 @@ public sealed class ComboBoxSequence : ComboBox, IComboBoxSequenceShape, IChoice
         {
             base.OnTextChanged(e);
             // The parent is told the child moved because new text can change the drawn extent.
-            this.Parent?.NotifyChildMoved(this);
+            this.Parent?.NotifyChildMoved(this, MoveReason.Unknown);
         }
 
         public bool Editable

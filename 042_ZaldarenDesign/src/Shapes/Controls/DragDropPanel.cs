@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Collections.ObjectModel;
@@ -101,7 +102,7 @@ namespace Zaldaren.Design.Shapes.Controls
         if (!ShapeWasResized(shape))
         {
           var imageContext = Layer.StageContext;
-          var control = imageContext as Control;
+          var control = imageContext as System.Windows.Forms.Control;
           // PointToClient needs the UI thread, so off-thread calls fall back to the base bounds
           // test.
           if (control != null && !control.InvokeRequired)
@@ -110,7 +111,7 @@ namespace Zaldaren.Design.Shapes.Controls
             {
               if (matrix != null)
               {
-                var point = Control.MousePosition;
+                var point = System.Windows.Forms.Control.MousePosition;
                 point = control.PointToClient(point);
                 var bounds = Location;
                 var pts = new[] {bounds.Location, new PointF(bounds.Right, bounds.Bottom)};

@@ -16,7 +16,7 @@ namespace Zaldaren.Design.Shapes.Controls
         // inside the panel area.
         bounds.Height += 1;
         bounds.Width += 1;
-        ControlPaint.DrawFocusRectangle(e.Graphics, Rectangle.Round(bounds), Color.White, Color.Black);
+        System.Windows.Forms.ControlPaint.DrawFocusRectangle(e.Graphics, Rectangle.Round(bounds), Color.White, Color.Black);
       }
     }
 

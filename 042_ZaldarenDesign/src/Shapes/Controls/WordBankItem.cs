@@ -107,7 +107,7 @@ public class WordBankItem : ButtonBase, IWordBankItemShape, IComparable
 
         var playerColors = new Zaldaren.Design.Publish.Player.PlayerColors(ThemeColors);
         var hoverFill = new bwFill();
-        hoverFill.AddColorStop(playerColors.DragItemHover1);
+        hoverFill.AddColorStop(playerColors.DragItemHover1, 0);
         hoverFill.AddColorStop(playerColors.DragItemHover2, 100);
         stageObject.AddColor("hover", hoverFill);
         

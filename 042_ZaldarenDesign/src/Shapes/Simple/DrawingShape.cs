@@ -51,7 +51,7 @@ namespace Zaldaren.Design.Shapes.Simple
 
         public override IMargins GetExportMargins(RectangleF bounds)
         {
-            return Margins.Empty;
+            return Zaldaren.Margins.Empty;
         }
         protected override bool AddPlaceholderOnDelete => false;
 

@@ -64,7 +64,7 @@ public class OvalShape : DrawingShape
         else if (HorizontalAlign == HorizontalAlign.Center && VerticalAlign == VerticalAlign.Middle)
         {
             // Returns early so the base margins are discarded only in the centered case.
-            return Margins.Empty;
+            return Zaldaren.Margins.Empty;
         }
 
         return margins;

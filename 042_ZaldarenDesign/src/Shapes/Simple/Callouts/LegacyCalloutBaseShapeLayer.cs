@@ -1,4 +1,5 @@
 using System.Drawing;
+using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 
 namespace Zaldaren.Design.Shapes.Simple.Callouts;

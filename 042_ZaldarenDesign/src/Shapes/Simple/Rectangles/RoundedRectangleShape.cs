@@ -117,6 +117,6 @@ public class RoundedRectangleShape : DrawingShape, INeedChangeShapeReset
     void UpdateRoundedCorners(
         RoundedRectangleShapeRenderer roundedRectangleShapeRenderer)
     {
-        RoundedCorners = RoundedCorners.NewAll(roundedRectangleShapeRenderer.Radius, false);
+        RoundedCorners = RoundedCorners.NewUsePercentages(false).NewAll(roundedRectangleShapeRenderer.Radius);
     }
 }
