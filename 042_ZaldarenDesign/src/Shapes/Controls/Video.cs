@@ -942,7 +942,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
                 return Asset as IVideoAsset;
 
             // Multiple time layer contexts are not expected; report it and publish a merged asset.
-            JoinableTaskExtensions.Forget(ErrorReporter.SendReachedUnreachableAsync("Video shape with multiple time layer contexts"));
+            Zaldaren.Threading.Tasks.JoinableTaskExtensions.Forget(ErrorReporter.SendReachedUnreachableAsync("Video shape with multiple time layer contexts"));
 
             if (VideoAsset is null)
                 CreatePublishedVideoAsset(contexts);
@@ -965,10 +965,10 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         // Match the workflow used in Entire Project Compression Widget
         var encoder = new VideoChunkEncoder
         {
-            ExportFormat = ExportVideoFormat.Mp4
+            ExportFormat = ExportVideoFormat.H264MP4
         };
 
-        var outputFile = PathHelper.GetTempFileName(FileHelper.GetFileExtensionFromOutputFormat(encoder.ExportFormat));
+        var outputFile = PathHelper.GetTempFileName(Zaldaren.Video.Design.FileHelper.GetFileExtensionFromOutputFormat(encoder.ExportFormat));
 
         try
         {
@@ -1077,7 +1077,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
         browser = new WebBrowserRenderer(MovieSize)
         {
-            UrlString = localWebFiles.HtmlFilePath
+            Url = new Uri(localWebFiles.HtmlFilePath)
         };
         browser.Ready += (s, e) =>
         {
@@ -2176,7 +2176,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         Transparent = false;
         ShowUntilEnd = false;
         Autofit = Autofit.Proportional;
-        this.Appearance.Shadow.Preset = ShadowPreset.PerspectiveRight;
+        this.Appearance.Shadow.Preset = ShadowPreset.PerspectiveDiagonalLowerRight;
     }
 
     /// <summary>
