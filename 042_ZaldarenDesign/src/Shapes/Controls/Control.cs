@@ -340,7 +340,7 @@ public abstract class Control : SWFBase
 
             // HTML5 output gets a per-language text reference built lazily from each language's
             // display text.
-            if (service.LanguageOutputType == LanguageOutputType.Html5)
+            if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
             {
                 string thisPath = this.Slide.RootSlide.GetAbsoluteKey(this.Slide);
                 var variableInfo = this.Project

@@ -218,14 +218,14 @@ public sealed class LikertScaleLabel : TextBox, ILikertScaleLabelShape
                 bwLanguageTextReference reference = null;
                 // For per-language output the alt text is kept as a reference built for each
                 // language, and the plain text is also kept as set above.
-                if (service.LanguageOutputType == LanguageOutputType.LanguageParameter)
+                if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
                 {
                     reference = LanguageReferenceHelper.CreateLanguageTextReference(service, (bwSlide)slide, (lang) =>
                     {
                         return JsonUtils.EncodeVarText(likertScale.GetAltTextForLanguage(service, lang));
                     });
                 }
-                else if (service.LanguageOutputType == LanguageOutputType.CurrentLanguage)
+                else if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder)
                 {
                     text = likertScale.GetAltTextForLanguage(service, service.PublishSettings.Language);
                 }

@@ -1852,13 +1852,13 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         var video = PublishedVideo; // default as published video asset
         var assetForLanguage = GetAssetForLanguage(service.PublishSettings.Language) as IVideoAsset;
 
-        if (SupportsCultureSpecificMedia && service.LanguageOutputType == LanguageOutputType.SeparateLocalized)
+        if (SupportsCultureSpecificMedia && service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
             video = assetForLanguage ?? video;
 
         var e = CreateVideoPublishArgsInstance(video);
 
         var posterType = SupportsCultureSpecificMedia &&
-                         service.LanguageOutputType == LanguageOutputType.SeparateLocalized
+                         service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders
             ? GetThumbnailTypeForLanguage(service.PublishSettings.Language)
             : this.ThumbnailType;
         PopulateCommonVideoPublishArgs(e, service, posterType);
@@ -2029,7 +2029,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         // In combined localized mode, check if any language has a variant.
         // If so, produce language-specific ObjectData with per-language URLs for both assets.
         if (!publishArgs.IsPerLanguageArg
-            && e.Service.LanguageOutputType == LanguageOutputType.CombinedLocalized
+            && e.Service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder
             && SupportsCultureSpecificMedia
             && ((ILocalizableVideo)this).HasVideoVariants)
         {
@@ -2051,7 +2051,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
         IAsset closedCaptionsAsset = this.ClosedCaptionsAsset;
         if (SupportsCultureSpecificMedia &&
-            e.Service.LanguageOutputType == LanguageOutputType.SeparateLocalized &&
+            e.Service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders &&
             !e.Service.PublishSettings.PrimaryLanguage.Equals(e.Service.PublishSettings.Language))
             closedCaptionsAsset = GetPublishClosedCaptionsAssetForLanguage(e.Service.PublishSettings.Language);
         videoPublishArgs.ClosedCaptionsAsset = closedCaptionsAsset;
@@ -2059,7 +2059,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         if (e.Service.iOS || e.Service.Html5)
         {
             var posterLanguage = SupportsCultureSpecificMedia &&
-                                 e.Service.LanguageOutputType == LanguageOutputType.SeparateLocalized
+                                 e.Service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders
                 ? e.Service.PublishSettings.Language
                 : null;
             using var posterContainer = GetThumbnailForLanguage(posterLanguage);

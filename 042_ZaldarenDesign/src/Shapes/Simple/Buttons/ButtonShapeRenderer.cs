@@ -515,7 +515,7 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
     /// </summary>
     private static int GetPublishTextWidth(IButtonShape button, VectorDataArgs e, string text)
     {
-        if (button.HideText || e.Service.LanguageOutputType != LanguageOutputType.MultipleLanguages)
+        if (button.HideText || e.Service.LanguageOutputType != LanguageOutputType.CombinedIntoOneFolder)
         {
             return button.GetNaturalWidth(text);
         }
