@@ -338,8 +338,8 @@ public abstract class Control : SWFBase
             // Set again here because creating the metafile state and painting can overwrite it.
             textData.VAlign = horizontalAlign; //Need to set this after creation of metafileState
 
-            // HTML5 output gets a per-language text reference built lazily from each language's
-            // display text.
+            // Output of several languages in one folder gets a per-language text reference built
+            // lazily from each language's display text.
             if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
             {
                 string thisPath = this.Slide.RootSlide.GetAbsoluteKey(this.Slide);
