@@ -12,7 +12,7 @@ namespace ElbeLia.Shapes
     /// Animated cursor that moves from a start point to an end point, straight or along a Bezier
     /// curve.
     /// </summary>
-    public interface IMouseCursorShape : IStorylineShape, ICollectionItem, IHistoryData
+    public interface IMouseCursorShape : IStorylineShape, ICollectionItem, IHistoryData, IMouseCursor
     {
         Guid CursorID { get; set; }
 

@@ -165,7 +165,7 @@ public abstract class Control : SWFBase
             // document asset type.
             return !string.IsNullOrEmpty(htmlFilePath)
                 ? Path.GetExtension(htmlFilePath)
-                : Common.DescriptionOfEnum(AssetType.HtmlDocument);
+                : Zaldaren.Windows.Forms.Common.DescriptionOfEnum(AssetType.HtmlDocument);
         }
 
         protected internal override void Export(ExportShapeArgs args)
