@@ -106,21 +106,21 @@ public static class SlideLayerHelper
             case SlideLayerPresentAs.Layer:
                 // Only the exact dialog colour is cleared, so a solid fill the user picked is
                 // kept.
-                if (appearance.FillType == FillType.SolidFill && appearance.SolidFill.Color == DialogBackgroundColor)
+                if (appearance.FillType == FillType.Solid && appearance.SolidFill.Color == DialogBackgroundColor)
                 {
-                    appearance.FillType = FillType.NoFill;
+                    appearance.FillType = FillType.None;
                 }
                 
                 break;
             case SlideLayerPresentAs.Dialog:
                 // An existing fill is left alone, so only an empty background gets the dialog
                 // colour.
-                if (appearance.FillType != FillType.NoFill)
+                if (appearance.FillType != FillType.None)
                 {
                     break;
                 }
                 
-                appearance.FillType = FillType.SolidFill;
+                appearance.FillType = FillType.Solid;
                 appearance.SolidFill.Color = DialogBackgroundColor;
                 
                 break;
