@@ -275,7 +275,7 @@ namespace Zaldaren.Drawing
         /// Unlike the shrink version, this scales up as well as down whenever the size differs from
         /// the bounds. A zero source dimension gives an infinite ratio here.
         /// </summary>
-        public static RectangleF GrowRectangleToFit(RectangleF bounds, RectangleF r)
+        public static RectangleF GrowRectangleToFit(this RectangleF bounds, RectangleF r)
         {
             var inSource = r;
 

@@ -28,4 +28,19 @@ public static class GraphicsExtensions
             graphics.Restore(state);
         }
     }
+
+    /// <summary>
+    /// Draws the source part of the image (in pixels) into the destination rectangle, with the
+    /// attributes' colour adjustments when given; a negative width or height mirrors the image.
+    /// </summary>
+    public static void DrawImageUnmanaged(this Graphics graphics, Image image, RectangleF destination, RectangleF source, DrawImageAttributes attributes)
+    {
+        PointF[] destinationPoints =
+        [
+            new PointF(destination.Left, destination.Top),
+            new PointF(destination.Right, destination.Top),
+            new PointF(destination.Left, destination.Bottom)
+        ];
+        graphics.DrawImage(image, destinationPoints, source, GraphicsUnit.Pixel, attributes?.Attributes);
+    }
 }

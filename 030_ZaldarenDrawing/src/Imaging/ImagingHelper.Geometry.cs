@@ -75,7 +75,7 @@ public static partial class ImagingHelper {
     /// <summary>
     /// The bounds of the image in pixels (a metafile's may not start at 0, 0); empty without an image.
     /// </summary>
-    public static RectangleF GetImageBounds(Image image) {
+    public static RectangleF GetImageBounds(this Image image) {
         if (image == null)
             return RectangleF.Empty;
 
