@@ -322,10 +322,10 @@ internal sealed class ModernVideoControlsPainter : IVideoControlsPainter
     /// </summary>
     private Image PaintSvgImage(RectangleF iconRect, string unformattedSvg, Color iconColor)
     {
-        var htmlColor = iconColor.ToHtml();
+        var htmlColor = ColorTranslator.ToHtml(iconColor);
         var svgString = string.Format(unformattedSvg, htmlColor);
         using var svgStream = new MemoryStream(Encoding.UTF8.GetBytes(svgString));
-        var icon = svgRenderer.RenderBitmap(svgStream, iconRect.Size, cachable: false);
+        var icon = svgRenderer.RenderBitmap(svgStream, iconRect.Size, false);
         return icon;
     }
 
