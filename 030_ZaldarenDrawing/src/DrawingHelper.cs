@@ -85,7 +85,7 @@ namespace Zaldaren.Drawing
             return path;
         }
 
-        public static GraphicsPath GetRoundedPath(RectangleF bounds, int radius = 5)
+        public static GraphicsPath GetRoundedPath(this RectangleF bounds, int radius = 5)
         {
             var path = new GraphicsPath();
 

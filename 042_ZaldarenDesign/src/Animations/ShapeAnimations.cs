@@ -1232,7 +1232,7 @@ namespace Zaldaren.Design.Animations
         /// </summary>
         public IHistoryState Save()
         {
-            return HistoryState.FromISerializable(this, true, false);
+            return HistoryState.FromISerializable(this, true);
         }
 
         public IHistoryState CopyData()

@@ -144,7 +144,7 @@ internal abstract class EmphasisAnimation : CollectionItem, IShapeEmphasisAnimat
 
     public IHistoryState Save()
     {
-        return HistoryState.FromISerializable(this, true, false);
+        return HistoryState.FromISerializable(this, true);
     }
 
     /// <summary>

@@ -128,7 +128,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
             {
                 // The point is rotated back around the shape's centre, so the test can use a
                 // rectangle that isn't rotated.
-                PointF p = RotatePoint(new PointF(x, y), new PointF((rect.Left + rect.Width / 2), ((rect.Top) + (rect.Height / 2))), -Rotation);
+                PointF p = ImagingHelper.RotatePoint(new PointF(x, y), new PointF((rect.Left + rect.Width / 2), ((rect.Top) + (rect.Height / 2))), -Rotation);
                 x = (float)p.X;
                 y = (float)p.Y;
             }
