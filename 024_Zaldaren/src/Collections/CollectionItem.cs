@@ -38,6 +38,14 @@ namespace Zaldaren.Collections
             SetObjectData(info, context);
         }
 
+        /// <summary>
+        /// A copy of an item is a new item: it gets its own Guid and version and belongs to no list
+        /// until it is added to one; the derived copy constructors copy the item's data.
+        /// </summary>
+        protected CollectionItem(CollectionItem other, CopyOptions copyOptions)
+        {
+        }
+
         #region Owner, Guid and version
 
         [XmlIgnore]
