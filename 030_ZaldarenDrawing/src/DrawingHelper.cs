@@ -85,7 +85,7 @@ namespace Zaldaren.Drawing
             return path;
         }
 
-        public static GraphicsPath GetRoundedPath(RectangleF bounds, int radius = 5)
+        public static GraphicsPath GetRoundedPath(this RectangleF bounds, int radius = 5)
         {
             var path = new GraphicsPath();
 
@@ -275,7 +275,7 @@ namespace Zaldaren.Drawing
         /// Unlike the shrink version, this scales up as well as down whenever the size differs from
         /// the bounds. A zero source dimension gives an infinite ratio here.
         /// </summary>
-        public static RectangleF GrowRectangleToFit(RectangleF bounds, RectangleF r)
+        public static RectangleF GrowRectangleToFit(this RectangleF bounds, RectangleF r)
         {
             var inSource = r;
 

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 
@@ -14,18 +15,34 @@ public static class GraphicsExtensions
     }
 
     /// <summary>
-    /// Draws the source part of the image (in pixels) over the destination rectangle, through the
-    /// attributes when there are any.
+    /// Runs the action and then puts the graphics' state (transform, clip, quality settings) back as it was.
     /// </summary>
-    public static void DrawImageUnmanaged(this Graphics graphics, Image image, RectangleF destination, RectangleF source, ImageAttributes attributes)
+    public static void PerformActionAndRestoreState(this Graphics graphics, Action action)
     {
-        var points = new[]
+        var state = graphics.Save();
+        try
         {
-            destination.Location,
+            action();
+        }
+        finally
+        {
+            graphics.Restore(state);
+        }
+    }
+
+    /// <summary>
+    /// Draws the source part of the image (in pixels) into the destination rectangle, with the
+    /// attributes' colour adjustments when given; a negative width or height mirrors the image.
+    /// </summary>
+    public static void DrawImageUnmanaged(this Graphics graphics, Image image, RectangleF destination, RectangleF source, DrawImageAttributes attributes)
+    {
+        PointF[] destinationPoints =
+        [
+            new PointF(destination.Left, destination.Top),
             new PointF(destination.Right, destination.Top),
-            new PointF(destination.Left, destination.Bottom),
-        };
-        graphics.DrawImage(image, points, source, GraphicsUnit.Pixel, attributes);
+            new PointF(destination.Left, destination.Bottom)
+        ];
+        graphics.DrawImage(image, destinationPoints, source, GraphicsUnit.Pixel, attributes?.Attributes);
     }
 
     /// <summary>Draws the whole image over the destination rectangle.</summary>
@@ -40,3 +57,4 @@ public static class GraphicsExtensions
         graphics.DrawImage(image, new Rectangle(location, image.Size));
     }
 }
+

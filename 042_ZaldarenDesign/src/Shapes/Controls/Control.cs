@@ -165,7 +165,7 @@ public abstract class Control : SWFBase
             // document asset type.
             return !string.IsNullOrEmpty(htmlFilePath)
                 ? Path.GetExtension(htmlFilePath)
-                : Common.DescriptionOfEnum(AssetType.HtmlDocument);
+                : Zaldaren.Windows.Forms.Common.DescriptionOfEnum(AssetType.HtmlDocument);
         }
 
         protected internal override void Export(ExportShapeArgs args)
@@ -183,7 +183,7 @@ public abstract class Control : SWFBase
                 this.Appearance.GlowType != GlowType.None) //need some kind of graphic if we are glowing
             {
                 var htmlFilePath = string.Empty;
-                var rect = this.ExportCore(service, filePath, stageObj, context, out htmlFilePath);
+                var rect = this.ExportCore(service, filePath, stageObj, context, ref htmlFilePath);
                 // A zero-size export rectangle produces no background asset at all.
                 if (rect.Width > 0 && rect.Height > 0)
                 {
@@ -265,8 +265,8 @@ public abstract class Control : SWFBase
             // middle maps to top.
             var horizontalAlign = this.VerticalAlign switch
             {
-                VerticalAlign.Bottom => eVAlign.bottom,
-                VerticalAlign.Middle => eVAlign.center,
+                Zaldaren.Enums.VerticalAlign.Bottom => eVAlign.bottom,
+                Zaldaren.Enums.VerticalAlign.Middle => eVAlign.center,
                 _ => eVAlign.top
             };
 
@@ -315,10 +315,10 @@ public abstract class Control : SWFBase
                 textData.VectorText = new bwVectorData();
                 textData.Type = TextType.VectorText;
 
-                string textKey = CreateTextKey(linkid, this.Location, PaintStates.Export, altText);
+                string textKey = CreateTextKey(linkid, this.Location, PaintState.Export, altText);
                 MetafileState metafileState = new (null, ShapeStateAdornment.None, null, new PublishTextArgs(service, linkid, textKey, textData));
 
-                using Zaldaren.Drawing.Imaging.PaintLayerEventArgs e = new (imageContext, null, RectangleF.Empty, this.Location, 0, PaintStates.Export, DrawHandleState.None, altText, metafileState, null, stageObj.DrawingTheme);
+                using Zaldaren.Drawing.Imaging.PaintLayerEventArgs e = new (imageContext, null, RectangleF.Empty, this.Location, 0, PaintState.Export, DrawHandleState.None, altText, metafileState, null, stageObj.DrawingTheme);
                 ((TextBoxBaseLayer)this.Layer).OnPaintText(e);
 
                 data.TextData = textData;
@@ -338,9 +338,9 @@ public abstract class Control : SWFBase
             // Set again here because creating the metafile state and painting can overwrite it.
             textData.VAlign = horizontalAlign; //Need to set this after creation of metafileState
 
-            // HTML5 output gets a per-language text reference built lazily from each language's
-            // display text.
-            if (service.LanguageOutputType == LanguageOutputType.Html5)
+            // Output of several languages in one folder gets a per-language text reference built
+            // lazily from each language's display text.
+            if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
             {
                 string thisPath = this.Slide.RootSlide.GetAbsoluteKey(this.Slide);
                 var variableInfo = this.Project

@@ -1,5 +1,8 @@
+using System;
 using Zaldaren.Enums;
 namespace Zaldaren.Design.Shapes.Controls;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 public static class DraggableControlUpdateActionInfo
 {
   public static string GetDescription(this DraggableControlUpdateAction updateAction)
@@ -7,8 +10,8 @@ public static class DraggableControlUpdateActionInfo
     // Values other than the two known update actions throw rather than get a blank description.
     return updateAction switch
     {
-      DraggableControlUpdateAction.UpdateOnMouseUp => Resources.DraggableControlUpdateActionRelease,
-      DraggableControlUpdateAction.UpdateOnDrag => Resources.DraggableControlUpdateActionDrag,
+      DraggableControlUpdateAction.Release => Resources.DraggableControlUpdateActionRelease,
+      DraggableControlUpdateAction.Drag => Resources.DraggableControlUpdateActionDrag,
       _ => throw new ArgumentOutOfRangeException(nameof(updateAction))
     };
   }

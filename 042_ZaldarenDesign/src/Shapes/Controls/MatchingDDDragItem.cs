@@ -80,7 +80,7 @@ public sealed class MatchingDDDragItem : ButtonBase, IMatchingDDDragItemShape
     {
         get
         {
-            return ThemeColor.FromColor(Drawing.ZaldarenColors.ChoiceForeColor, 100000);
+            return ThemeColor.FromColor(Zaldaren.Drawing.ZaldarenColors.ChoiceForeColor, 100000);
         }
         set { base.DefaultForeColor = value; }
     }
@@ -158,7 +158,7 @@ public sealed class MatchingDDDragItem : ButtonBase, IMatchingDDDragItemShape
         f.AddColorStop(colors.DragItemHover2, 100);
         obj.AddColor("hover", f);
         AddReviewColors(obj);
-        obj.Style = eDragDropStyle.Transparent;
+        obj.Style = eDragDropStyle.matching;
         return obj;
     }
 

@@ -308,7 +308,7 @@ namespace Zaldaren.Design.Shapes.Controls
                     frame = BitmapPrimitive.FromBitmap(backgroundBitmap);
                     // Mirrored about the horizontal axis because the bit buffer is filled
                     // bottom-up.
-                    frame.Mirror(IppiAxis.HORIZONTAL);
+                    frame.Mirror(IppiAxis.ippAxsHorizontal);
 
                     // Cache.Add's result tells the wrapper whether the cache owns the frame or it
                     // must be disposed on release.
@@ -343,7 +343,7 @@ namespace Zaldaren.Design.Shapes.Controls
                 if (thumbnail is Bitmap bitmap)
                 {
                     frame = BitmapPrimitive.FromBitmap(bitmap);
-                    frame.Mirror(IppiAxis.HORIZONTAL);
+                    frame.Mirror(IppiAxis.ippAxsHorizontal);
 
                     return new CachedBitmapPrimitive(frame, Cache.Add(PosterFrameCacheKey, frame));
                 }
@@ -452,7 +452,7 @@ namespace Zaldaren.Design.Shapes.Controls
 
                                 // For poster frames the original image is drawn first and the
                                 // thumbnail on top of it.
-                                if (video.ThumbnailType == ThumbnailType.PosterFrame)
+                                if (video.ThumbnailType == ThumbnailType.Custom)
                                 {
                                     using (var imgContainer = video.GetOriginalThumbnail())
                                     {
@@ -477,7 +477,7 @@ namespace Zaldaren.Design.Shapes.Controls
             retval = OnPaintControls(e);
             // Only web objects shown in the slide get the unavailable overlay, and only in the
             // normal state.
-            var textureSrc = video.IsWebObject && video.VideoDisplayMode == VideoDisplayMode.Slide;
+            var textureSrc = video.IsWebObject && video.VideoDisplayMode == VideoDisplayMode.InSlide;
             
             if (e.Contains(PaintState.Default) && textureSrc)
             {
@@ -621,7 +621,7 @@ namespace Zaldaren.Design.Shapes.Controls
         {
             get
             {
-                return Shape is IVideoShape video && video.ThumbnailType == ThumbnailType.PosterFrame && video.ThumbnailAsset != null;
+                return Shape is IVideoShape video && video.ThumbnailType == ThumbnailType.Custom && video.ThumbnailAsset != null;
             }
         }
 

@@ -70,7 +70,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
             {
                 // Clicks in the check area and the left margin get DragEdge.None, so they do not
                 // start a move and the check can be toggled.
-                RectangleF rect = NormalizeRectangle(Location);
+                RectangleF rect = Location.NormalizeRectangle();
 
                 // Make a minimum hitbox around the checkboxes.
                 if (((ICheckBoxShape)Shape).RightToLeft)
@@ -121,14 +121,14 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
                 return false;
             }
 
-            RectangleF rect = NormalizeRectangle(Location);
+            RectangleF rect = Location.NormalizeRectangle();
 
             // Use rect.X, rect.Y - the actual location of the shape on the screen...
             if (Rotated)
             {
                 // The point is rotated back around the shape's centre, so the test can use a
                 // rectangle that isn't rotated.
-                PointF p = RotatePoint(new PointF(x, y), new PointF((rect.Left + rect.Width / 2), ((rect.Top) + (rect.Height / 2))), -Rotation);
+                PointF p = ImagingHelper.RotatePoint(new PointF(x, y), new PointF((rect.Left + rect.Width / 2), ((rect.Top) + (rect.Height / 2))), -Rotation);
                 x = (float)p.X;
                 y = (float)p.Y;
             }
