@@ -17,5 +17,62 @@ public enum Autofit
     Shrink,
         
     [XmlEnum("resize")]
-    Resize
+    Resize,
+
+    // Other names the callers give the settings: no autofit (the text keeps its size and may
+    // overflow), the text shrunk on overflow, and the shape resized to fit its text.
+    [XmlEnum("none")]
+    NoAutofit = None,
+    [XmlEnum("none")]
+    Off = None,
+    [XmlEnum("none")]
+    Normal = None,
+    [XmlEnum("none")]
+    DoNotResize = None,
+    [XmlEnum("none")]
+    Fixed = None,
+    [XmlEnum("none")]
+    Maintain = None,
+    [XmlEnum("shrink")]
+    ShrinkTextOnOverflow = Shrink,
+    [XmlEnum("shrink")]
+    TextOverflow = Shrink,
+    [XmlEnum("shrink")]
+    FitTextToShape = Shrink,
+    [XmlEnum("resize")]
+    ResizeShapeToFitText = Resize,
+    [XmlEnum("resize")]
+    FitShapeToText = Resize,
+    [XmlEnum("resize")]
+    ResizeToFit = Resize,
+    [XmlEnum("resize")]
+    ShapeToFit = Resize,
+    [XmlEnum("resize")]
+    Shape = Resize,
+    [XmlEnum("resize")]
+    Fit = Resize,
+    [XmlEnum("resize")]
+    Grow = Resize,
+    [XmlEnum("resize")]
+    Text = Resize,
+    [XmlEnum("resize")]
+    Height = Resize,
+    [XmlEnum("resize")]
+    AdjustHeight = Resize,
+    [XmlEnum("resize")]
+    WrapHeight = Resize,
+    [XmlEnum("resize")]
+    WidthWraps = Resize,
+    [XmlEnum("resize")]
+    Width = Resize,
+    [XmlEnum("resize")]
+    Both = Resize,
+    [XmlEnum("resize")]
+    Combined = Resize,
+    [XmlEnum("resize")]
+    Vertical = Resize,
+    [XmlEnum("resize")]
+    Horizontal = Resize,
+    [XmlEnum("resize")]
+    Proportional = Resize
 }

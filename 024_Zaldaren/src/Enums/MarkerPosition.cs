@@ -95,6 +95,25 @@ namespace Zaldaren.Enums
         /// </summary>
         [XmlEnum("rb")]
         [Description("rb")]
-        RightBottom
+        RightBottom,
+
+        // Other names of the side positions: a label left or right of the marker, above its
+        // middle, on it or below it.
+        [XmlEnum("lt")]
+        CenterLeft = LeftTop,
+        [XmlEnum("lc")]
+        CenterLeftCenter = LeftCenter,
+        [XmlEnum("lb")]
+        CenterLeftLower = LeftBottom,
+        [XmlEnum("rt")]
+        CenterRight = RightTop,
+        [XmlEnum("rc")]
+        CenterRightCenter = RightCenter,
+        [XmlEnum("rb")]
+        CenterRightLower = RightBottom,
+        [XmlEnum("lc")]
+        LeftMiddle = LeftCenter,
+        [XmlEnum("rc")]
+        RightMiddle = RightCenter
     }
 }

@@ -24,5 +24,16 @@ namespace Zaldaren.Enums
 
         [XmlEnum("ur")]
         UpRight,
+
+        // The turn path's names, after the way it goes: right then down, down then right, right
+        // then up, up then right.
+        [XmlEnum("d")]
+        RightDown = Down,
+        [XmlEnum("dr")]
+        LeftUp = DownRight,
+        [XmlEnum("u")]
+        LeftDown = Up,
+        [XmlEnum("ur")]
+        RightUp = UpRight,
     }
 }

@@ -129,6 +129,99 @@ namespace Zaldaren.Enums
         /// Marks the element as an AI avatar placeholder.
         /// </summary>
         [XmlEnum("aiAvatar")]
-        AiAvatar
+        AiAvatar,
+
+        // Placeholders of a slide master and its layouts that hold no content of their own.
+        [XmlEnum("hdr")]
+        Header = 7,
+
+        [XmlEnum("ftr")]
+        Footer = 8,
+
+        [XmlEnum("sldNum")]
+        SlideNumber = 18,
+
+        [XmlEnum("dt")]
+        Date = 23,
+
+        // Content placed upright in a tall placeholder, centred on its height.
+        [XmlEnum("vertContent")]
+        VerticalContent = 24,
+
+        // A text placeholder that keeps its size when the text defaults change.
+        DucknessMachine = 25,
+
+        // Other names the callers give the types above.
+        [XmlEnum("none")]
+        Default = None,
+
+        [XmlEnum("none")]
+        Undefined = None,
+
+        [XmlEnum("none")]
+        NotAPlaceholder = None,
+
+        [XmlEnum("title")]
+        TitleOnly = Title,
+
+        [XmlEnum("subTitle")]
+        SubTitle = Subtitle,
+
+        [XmlEnum("subTitle")]
+        CenteredTitle = Subtitle,
+
+        [XmlEnum("body")]
+        TextPlaceholder = Body,
+
+        [XmlEnum("content")]
+        ContentPlaceholder = Content,
+
+        [XmlEnum("content")]
+        AndContent = Content,
+
+        [XmlEnum("text")]
+        AndText = Text,
+
+        [XmlEnum("text")]
+        ButtonLabel = Text,
+
+        [XmlEnum("pic")]
+        Image = Picture,
+
+        [XmlEnum("pic")]
+        AndPicture = Picture,
+
+        [XmlEnum("dcsn")]
+        Action = Decision,
+
+        [XmlEnum("dcsn")]
+        Question = Decision,
+
+        [XmlEnum("dcsn")]
+        OptionPlaceHolder = Decision,
+
+        [XmlEnum("fla")]
+        FlashObject = Flash,
+
+        [XmlEnum("fla")]
+        AndFlash = Flash,
+
+        [XmlEnum("web")]
+        AndWebObject = WebObject,
+
+        [XmlEnum("mov")]
+        AndMovie = Movie,
+
+        [XmlEnum("cha")]
+        AndCharacter = Character,
+
+        [XmlEnum("aiPicture")]
+        AiPictures = AiPicture,
+
+        [XmlEnum("mediaLibrary")]
+        Media = MediaLibrary,
+
+        [XmlEnum("aiAvatar")]
+        Avatar = AiAvatar
     }
 }

@@ -108,6 +108,54 @@ namespace Zaldaren.Enums {
         [XmlEnum("stack")]
         [Obsolete("Not implemented")]
         Stacked = 3,
+
+        // Other names the callers give the directions: none chosen (inherited), rotated a
+        // quarter turn clockwise (text running top down), rotated a quarter turn counterclockwise
+        // (text running bottom up).
+        [XmlEnum("not")]
+        Inherit = NotSet,
+
+        [XmlEnum("not")]
+        Auto = NotSet,
+
+        [XmlEnum("rot90")]
+        Vertical = Rotated90,
+
+        [XmlEnum("rot90")]
+        Vertical90 = Rotated90,
+
+        [XmlEnum("rot90")]
+        VerticalRotate90 = Rotated90,
+
+        [XmlEnum("rot90")]
+        TopDown = Rotated90,
+
+        [XmlEnum("rot90")]
+        RotateClock = Rotated90,
+
+        [XmlEnum("rot90")]
+        RotateLandscape = Rotated90,
+
+        [XmlEnum("rot270")]
+        VerticalUp = Rotated270,
+
+        [XmlEnum("rot270")]
+        Vertical270 = Rotated270,
+
+        [XmlEnum("rot270")]
+        VerticalRotate270 = Rotated270,
+
+        [XmlEnum("rot270")]
+        VerticalRotated = Rotated270,
+
+        [XmlEnum("rot270")]
+        BottomUp = Rotated270,
+
+        [XmlEnum("rot270")]
+        RotateCounterClock = Rotated270,
+
+        [XmlEnum("rot270")]
+        RotateAllText270 = Rotated270,
     }
     
     public enum TextStyleHyperlinkDecoration {

@@ -37,5 +37,24 @@ public enum MoveReason
     Unknown,
     Mouse,
     Keyboard,
-    Reset
+    Reset,
+
+    /// <summary>The layer moved because its size changed.</summary>
+    Resize,
+
+    // Other names the callers give the reasons.
+    Resized = Resize,
+    MouseMove = Mouse,
+    Drag = Mouse,
+    DraggingItem = Mouse,
+    ShapeDragged = Mouse,
+    ResetSize = Reset,
+    ResetLocation = Reset,
+    Restore = Reset,
+    Undetermined = Unknown,
+    Undefined = Unknown,
+    Other = Unknown,
+    Programmatic = Unknown,
+    Replace = Unknown,
+    Moved = Unknown
 }

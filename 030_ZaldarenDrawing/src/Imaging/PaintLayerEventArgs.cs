@@ -1,5 +1,8 @@
 using System;
 using System.Drawing;
+using System.Drawing.Drawing2D;
+using Zaldaren.Drawing.Theme;
+using Zaldaren.Translation;
 
 namespace Zaldaren.Drawing.Imaging;
 
@@ -7,7 +10,7 @@ namespace Zaldaren.Drawing.Imaging;
 /// What a layer paints with: the graphics, its bounds and rotation, the visual states asked for
 /// (PaintState flags) and the state of its handles, and the text and value it shows.
 /// </summary>
-public class PaintLayerEventArgs : EventArgs
+public class PaintLayerEventArgs : EventArgs, IDisposable
 {
     public PaintLayerEventArgs(
         Layer layer
@@ -33,9 +36,62 @@ public class PaintLayerEventArgs : EventArgs
         Image = image;
     }
 
+    /// <summary>
+    /// The form a shape paints with outside a layer: the image context it paints for, the text
+    /// (or text source) and tag it hands on, the bits it may paint into and its drawing theme.
+    /// </summary>
+    public PaintLayerEventArgs(
+        IImageContext imageContext
+        , Graphics graphics
+        , RectangleF bounds
+        , RectangleF clipBounds
+        , float angle
+        , PaintState paintState
+        , DrawHandleState drawHandleState
+        , object text
+        , object tag
+        , BitmapPrimitive bits
+        , DrawingTheme drawingTheme)
+        : this(null, graphics, bounds, clipBounds, angle, paintState, drawHandleState, text as string, tag, null)
+    {
+        imageContextOverride = imageContext;
+        Bits = bits;
+        DrawingTheme = drawingTheme;
+    }
+
+    /// <summary>
+    /// Only a theme, for painting an appearance into a gallery or a thumbnail.
+    /// </summary>
+    public PaintLayerEventArgs(DrawingTheme drawingTheme)
+        : this(null, null, RectangleF.Empty, RectangleF.Empty, 0f, PaintState.Default, DrawHandleState.Never, null, null, null)
+    {
+        DrawingTheme = drawingTheme;
+    }
+
+    /// <summary>
+    /// A copy of e that paints with another theme.
+    /// </summary>
+    public PaintLayerEventArgs(PaintLayerEventArgs e, DrawingTheme drawingTheme)
+        : this(e.Layer, e.Graphics, e.Bounds, e.ClipBounds, e.Rotation, e.PaintState, e.DrawHandleState, e.Text, e.Value, e.Image)
+    {
+        imageContextOverride = e.imageContextOverride;
+        DrawingTheme = drawingTheme;
+        Language = e.Language;
+        Bits = e.Bits;
+        Alpha = e.Alpha;
+        Offset = e.Offset;
+        PaintTransform = e.PaintTransform;
+        Transform = e.Transform;
+        TransformAngle = e.TransformAngle;
+        TransformRotation = e.TransformRotation;
+        TransformPoint = e.TransformPoint;
+    }
+
+    private readonly IImageContext imageContextOverride;
+
     public Layer Layer { get; }
 
-    public IImageContext Context => Layer?.StageContext;
+    public IImageContext Context => imageContextOverride ?? Layer?.StageContext;
 
     public IImageContext ImageContext => Context;
 
@@ -47,7 +103,13 @@ public class PaintLayerEventArgs : EventArgs
 
     public float Rotation { get; set; }
 
+    public float Angle { get => Rotation; set => Rotation = value; }
+
+    public bool Rotated => Rotation % 360f != 0f;
+
     public PaintState PaintState { get; set; }
+
+    public PaintState State { get => PaintState; set => PaintState = value; }
 
     public DrawHandleState DrawHandleState { get; set; }
 
@@ -55,10 +117,67 @@ public class PaintLayerEventArgs : EventArgs
 
     public object Value { get; set; }
 
+    /// <summary>
+    /// What the painter hands on to the shape (a MetafileState, a shape state ...): the value.
+    /// </summary>
+    public object Tag { get => Value; set => Value = value; }
+
     public Image Image { get; set; }
+
+    /// <summary>
+    /// The bits the layer paints into directly, where the painter lends them.
+    /// </summary>
+    public BitmapPrimitive Bits { get; set; }
+
+    public DrawingTheme DrawingTheme { get; set; }
+
+    public IThemeColors ThemeColors { get; set; }
+
+    public ILanguage Language { get; set; }
+
+    /// <summary>
+    /// The opacity the layer is painted with, 1 for opaque.
+    /// </summary>
+    public float Alpha { get; set; } = 1f;
+
+    public bool ShouldOverrideAlpha => Alpha < 1f;
+
+    public PointF Offset { get; set; }
+
+    /// <summary>
+    /// Stage to device transform of the paint; null where the image context's matrix applies.
+    /// </summary>
+    public Matrix PaintTransform { get; set; }
+
+    public Matrix Transform { get; set; }
+
+    public float TransformAngle { get; set; }
+
+    public Func<float, float> TransformRotation { get; set; }
+
+    public Func<PointF, PointF> TransformPoint { get; set; }
+
+    public void SetPaintState(PaintState state, bool set = true)
+    {
+        if (set)
+        {
+            PaintState |= state;
+        }
+        else
+        {
+            PaintState &= ~state;
+        }
+    }
 
     /// <summary>
     /// True when any of the given state bits is set.
     /// </summary>
     public bool Contains(PaintState state) => (PaintState & state) != 0;
+
+    /// <summary>
+    /// The arguments own nothing: the graphics, bits and matrices are the painter's.
+    /// </summary>
+    public void Dispose()
+    {
+    }
 }

@@ -18,4 +18,9 @@ public static class AutofitExtensions
             _ => TextAutofit.None
         };
     }
+
+    /// <summary>
+    /// True when the setting is the given default, Default for a setting that inherits.
+    /// </summary>
+    public static bool EqualIfDefault(this Autofit instance, Autofit defaultValue) => instance == defaultValue;
 }

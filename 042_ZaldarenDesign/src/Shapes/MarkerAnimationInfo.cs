@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Enums;
 using CommonResources = Zaldaren.Resources.Properties.Resources;

@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.Drawing;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Common.Drawing;
@@ -126,11 +128,11 @@ public sealed class MarkerConfig
         LabelWidth = 218;
         LabelHeight = 218;
         BorderWidth = 1;
-        Position = MarkerPosition.Right | MarkerPosition.Middle;
+        Position = MarkerPosition.RightCenter;
         Description = "";
         Title = "";
         MediaEnabled = false;
-        MediaAlign = MarkerPosition.Center;
+        MediaAlign = MarkerPosition.None;
         BgFill = new MarkerConfigFill();
         BorderFill = new MarkerConfigFill();
         ThemeArgs = drawingTheme;

@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren.Bridgewater.Player.Objects.Data;

@@ -1,3 +1,6 @@
+using System.Linq;
+using static Zaldaren.ThreeSixty.Model.HumanReadableStringExtensions;
+using System;
 using System.Drawing;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.FindReplace;

@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 #region Using Directives
 
 using System.Drawing;

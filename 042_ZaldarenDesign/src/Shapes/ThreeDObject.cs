@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+using System.IO;
 using System.Drawing;
 using System.Runtime.Serialization;
 using System.Windows;

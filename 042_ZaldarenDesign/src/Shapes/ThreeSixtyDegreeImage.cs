@@ -1,3 +1,4 @@
+using static Zaldaren.ThreeSixty.Model.HumanReadableStringExtensions;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Bridgewater.Meta;

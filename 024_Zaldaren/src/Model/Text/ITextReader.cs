@@ -20,7 +20,25 @@ public enum TextAutofit
     // Leaves the text and the shape as they are.
     NoChange,
     // Widens the shape to fit the text.
-    ResizeWidth
+    ResizeWidth,
+
+    // Other names the callers give the policies.
+    ShrinkTextOnOverflow = ShrinkText,
+    ShrinkOnOverflow = ShrinkText,
+    Shrink = ShrinkText,
+    Size = ShrinkText,
+    ShrinkTextToFit = ShrinkTextAndParagraphMetrics,
+    ResizeShapeToFitText = ResizeShape,
+    ShapeToFit = ResizeShape,
+    Both = ResizeShape,
+    Resize = ResizeShape,
+    Grow = ResizeShape,
+    Break = ResizeShape,
+    ResizeShapeWidthToFitText = ResizeWidth,
+    ShapeToFitWidth = ResizeWidth,
+    Height = FitHeight,
+    Lock = NoChange,
+    Unbounded = Client
 }
 
 public interface ITextReader : IDisposable

@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Drawing.Imaging;
 
 using System.Drawing;

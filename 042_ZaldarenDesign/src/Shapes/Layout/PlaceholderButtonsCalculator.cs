@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Configuration;
 using Zaldaren.Enums;
 using System.Collections.Generic;

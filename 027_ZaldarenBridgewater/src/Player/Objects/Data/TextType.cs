@@ -21,6 +21,24 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
         [XmlEnum(Name = "hiddentext")]
         hiddentext,
         [XmlEnum(Name = "string")]
-        plaintext
+        plaintext,
+
+        // Other names the callers give the types: text drawn as vector shapes, plain text,
+        // variable text, accessible text, and text drawn into the object's colour fill, whose own
+        // text is hidden.
+        [XmlEnum(Name = "vectortext")]
+        Vector = vectortext,
+        [XmlEnum(Name = "vectortext")]
+        VectorText = vectortext,
+        [XmlEnum(Name = "string")]
+        Text = plaintext,
+        [XmlEnum(Name = "vartext")]
+        VarText = vartext,
+        [XmlEnum(Name = "vartext")]
+        Variable = vartext,
+        [XmlEnum(Name = "acctext")]
+        Unicode = acctext,
+        [XmlEnum(Name = "hiddentext")]
+        ColorFill = hiddentext
     }
 }

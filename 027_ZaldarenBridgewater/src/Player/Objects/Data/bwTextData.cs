@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using Zaldaren.Bridgewater.Player.Accessibility;
+using Zaldaren.Bridgewater.Player.Objects.VarText;
 
 namespace Zaldaren.Bridgewater.Player.Objects.Data
 {
@@ -24,6 +26,15 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
             Id = textId;
             LinkId = linkId;
             TranslationUnitId = translationUnitId;
+        }
+
+        /// <summary>
+        /// Text data of one of several texts of an object; index is its place among them.
+        /// </summary>
+        public bwTextData(string textId, string linkId, string translationUnitId, int index)
+            : this(textId, linkId, translationUnitId)
+        {
+            Index = index;
         }
 
         [XmlAttribute("id")]
@@ -63,5 +74,141 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
         [XmlElement("vectortext")]
         [JsonProperty(PropertyName = "vectortext", NullValueHandling = NullValueHandling.Ignore)]
         public bwVectorData VectorText { get; set; }
+
+        [XmlAttribute("index")]
+        [JsonProperty(PropertyName = "index")]
+        public int Index { get; set; }
+
+        [XmlAttribute("type")]
+        [JsonProperty(PropertyName = "type")]
+        public TextType Type { get; set; } = TextType.vectortext;
+
+        [XmlAttribute("width")]
+        [JsonProperty(PropertyName = "width")]
+        public int Width { get; set; }
+
+        [XmlAttribute("height")]
+        [JsonProperty(PropertyName = "height")]
+        public int Height { get; set; }
+
+        [XmlAttribute("xpos")]
+        [JsonProperty(PropertyName = "xpos")]
+        public int XPos { get; set; }
+
+        [XmlAttribute("ypos")]
+        [JsonProperty(PropertyName = "ypos")]
+        public int YPos { get; set; }
+
+        /// <summary>
+        /// Where the accessible text stands, relative to XPos and YPos.
+        /// </summary>
+        [XmlAttribute("xaccoffset")]
+        [JsonProperty(PropertyName = "xaccoffset")]
+        public int XAccOffset { get; set; }
+
+        [XmlAttribute("yaccoffset")]
+        [JsonProperty(PropertyName = "yaccoffset")]
+        public int YAccOffset { get; set; }
+
+        /// <summary>
+        /// The offset of the vector text's origin from the object's, where its drawing does not
+        /// start at 0,0.
+        /// </summary>
+        [XmlAttribute("originxoffset")]
+        [JsonProperty(PropertyName = "originxoffset")]
+        public float OriginXOffset { get; set; }
+
+        [XmlAttribute("originyoffset")]
+        [JsonProperty(PropertyName = "originyoffset")]
+        public float OriginYOffset { get; set; }
+
+        [XmlAttribute("usedevicefont")]
+        [JsonProperty(PropertyName = "usedevicefont")]
+        public bool UseDeviceFont { get; set; }
+
+        [XmlAttribute("valign")]
+        [JsonProperty(PropertyName = "valign")]
+        public eVAlign VAlign { get; set; }
+
+        [XmlAttribute("wrap")]
+        [JsonProperty(PropertyName = "wrap")]
+        public bool Wrap { get; set; } = true;
+
+        [XmlAttribute("shadow")]
+        [JsonProperty(PropertyName = "shadow")]
+        public bool Shadow { get; set; }
+
+        [XmlAttribute("scroll")]
+        [JsonProperty(PropertyName = "scroll")]
+        public bool Scroll { get; set; }
+
+        /// <summary>
+        /// The index of the shadow sprite drawn under the text, -1 for none.
+        /// </summary>
+        [XmlAttribute("shadowindex")]
+        [JsonProperty(PropertyName = "shadowindex")]
+        public int ShadowIndex { get; set; } = -1;
+
+        [XmlAttribute("alttextoverridestext")]
+        [JsonProperty(PropertyName = "alttextoverridestext")]
+        public bool AltTextOverridesText { get; set; }
+
+        [XmlElement("alttextref")]
+        [JsonProperty(PropertyName = "alttextref", NullValueHandling = NullValueHandling.Ignore)]
+        public bwLanguageTextReference AltTextRef { get; set; }
+
+        /// <summary>
+        /// The text itself, for variable, accessible and plain text.
+        /// </summary>
+        [XmlElement("text")]
+        [JsonProperty(PropertyName = "text", NullValueHandling = NullValueHandling.Ignore)]
+        public string VarText { get; set; }
+
+        /// <summary>
+        /// The text as HTML, for accessible text.
+        /// </summary>
+        [XmlElement("html")]
+        [JsonProperty(PropertyName = "html", NullValueHandling = NullValueHandling.Ignore)]
+        public string HtmlText { get; set; }
+
+        /// <summary>
+        /// The variable text in the form the player reads; VarText stays null when this is set.
+        /// </summary>
+        [XmlIgnore]
+        [JsonProperty(PropertyName = "vartextdata", NullValueHandling = NullValueHandling.Ignore)]
+        public IVarTextData VarTextData { get; set; }
+
+        [XmlElement(bwLink.XML_NODE_NAME)]
+        [JsonProperty(PropertyName = "links", NullValueHandling = NullValueHandling.Ignore)]
+        public List<bwLink> Links { get; set; }
+
+        public void AddLink(bwLink link)
+        {
+            Links ??= new List<bwLink>();
+            Links.Add(link);
+        }
+
+        /// <summary>
+        /// Makes this the accessible text of its object: the box it fills, its alignment, wrapping,
+        /// shadow and scrolling, and the text as HTML (htmlText) and as the player's HTML5
+        /// (html5Text). id, where given, becomes the text's id.
+        /// </summary>
+        public void AddAccessibleText(int width, int height, eVAlign valign, bool wrap, bool shadow,
+            string htmlText, string html5Text, bool scroll, string id = null)
+        {
+            Type = TextType.acctext;
+            Width = width;
+            Height = height;
+            VAlign = valign;
+            Wrap = wrap;
+            Shadow = shadow;
+            HtmlText = htmlText;
+            VarText = html5Text;
+            Scroll = scroll;
+            if (id is not null)
+            {
+                Id = id;
+            }
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
