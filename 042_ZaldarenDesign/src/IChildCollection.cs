@@ -1,3 +1,4 @@
+using Zaldaren.Design.Shapes.Layout;
 using System;
 using System.Runtime.Serialization;
 using Zaldaren.Runtime.Serialization;

@@ -388,7 +388,15 @@ namespace Zaldaren.Enums
         [XmlEnum("cir")] Circle,
         [XmlEnum("sq")] Square,
         [XmlEnum("triangle")] EqualTriangle,
-        [XmlEnum("trapezoid")] Trapezoid
+        [XmlEnum("trapezoid")] Trapezoid,
+
+        // The names the motion path layer gives the shapes, after where the path starts: at the
+        // top middle (circle and triangle, whose start stays centred), at a corner (square, which
+        // turns about its own bounds) or off centre (trapezoid).
+        [XmlEnum("cir")] Path = Circle,
+        [XmlEnum("triangle")] Feedback = EqualTriangle,
+        [XmlEnum("sq")] Input = Square,
+        [XmlEnum("trapezoid")] Output = Trapezoid
     }
 
     /// <summary>

@@ -162,7 +162,9 @@ public class Layers : List<Layer>
 
     protected virtual void OnSelectionChanged(LayerSelectionEventArgs e) => SelectionChanged?.Invoke(this, e);
 
-    public bool IsShiftPressed => (Control.ModifierKeys & Keys.Shift) == Keys.Shift;
+    public static bool IsShiftPressed => (Control.ModifierKeys & Keys.Shift) == Keys.Shift;
+
+    public static bool IsCtrlPressed => (Control.ModifierKeys & Keys.Control) == Keys.Control;
 
     /// <summary>
     /// Paints the visible layers in paint order.

@@ -134,7 +134,7 @@ public sealed class Answer : HistoryCollectionItem, IAnswerItem, IAnswer, IChoic
             // the same value records nothing.
             if (correct != value)
             {
-                AddHistory(Resources.ChangeCorrectTransactionName);
+                AddHistory(Properties.Resources.ChangeCorrectTransactionName);
             }
 
             correct = value;
@@ -151,7 +151,7 @@ public sealed class Answer : HistoryCollectionItem, IAnswerItem, IAnswer, IChoic
         {
             if (points != value)
             {
-                AddHistory(Resources.ChangePointsTransactionName);
+                AddHistory(Properties.Resources.ChangePointsTransactionName);
             }
 
             points = value;
@@ -170,7 +170,7 @@ public sealed class Answer : HistoryCollectionItem, IAnswerItem, IAnswer, IChoic
             // value neither records history nor touches the localized strings.
             if (Text != value)
             {
-                AddHistory(Resources.ChangeTextTransactionName);
+                AddHistory(Properties.Resources.ChangeTextTransactionName);
                 LocalizedText = value;
             }
         }
@@ -215,7 +215,7 @@ public sealed class Answer : HistoryCollectionItem, IAnswerItem, IAnswer, IChoic
         {
             if (includeInShuffle != value)
             {
-                AddHistory(Resources.ChangeShuffleTransactionName);
+                AddHistory(Properties.Resources.ChangeShuffleTransactionName);
             }
 
             includeInShuffle = value;
@@ -503,7 +503,7 @@ public sealed class Answer : HistoryCollectionItem, IAnswerItem, IAnswer, IChoic
 
     string IWordTranslationUnit.ParentDisplayName => string.Empty;
 
-    string ITranslationUnitIdentity.DisplayName => Resources.Answer;
+    string ITranslationUnitIdentity.DisplayName => Properties.Resources.Answer;
 
     public TranslationUnitFormat TranslationUnitFormat =>
         TranslationUnitFormatHelper.FormatFromText(this.Text);

@@ -123,7 +123,7 @@ public class IppPictureLayerPainter
             using (buffer = ippBitmap.Resize(physicalShapeRectangle.Size, sourceRect))
             {
                 if (e.Bounds.Width < 0 || e.Bounds.Height < 0)
-                    buffer.Mirror(e.Bounds.Width < 0 ? e.Bounds.Height < 0 ? IppiAxis.Both : IppiAxis.Vertical : IppiAxis.Horizontal);
+                    buffer.Mirror(e.Bounds.Width < 0 ? e.Bounds.Height < 0 ? IppiAxis.ippAxsBoth : IppiAxis.ippAxsVertical : IppiAxis.ippAxsHorizontal);
 
                 var colorKey = pictureLayer.ColorKey;
                 if (!colorKey.IsEmpty)
@@ -228,7 +228,7 @@ public class IppPictureLayerPainter
                 }
 
                 // The buffer is flipped to the surface row order before any rotation or blending.
-                buffer.Mirror(IppiAxis.Horizontal);
+                buffer.Mirror(IppiAxis.ippAxsHorizontal);
 
                 // The buffer was flipped vertically just above, so Y is measured from the other
                 // edge of the surface. For example, height 600 and bottom 150 give Y = 450. The
@@ -279,7 +279,7 @@ public class IppPictureLayerPainter
                                 }
 
                                 ippMask = BitmapPrimitive.FromBitmap(mask);
-                                ippMask.Mirror(IppiAxis.Horizontal);
+                                ippMask.Mirror(IppiAxis.ippAxsHorizontal);
                                 RotateBufferAndBounds(transform, center, bounds.Height, angle, ref ippMask, ref newShapeBounds);
                                 physicalRect = Rectangle.Round(newShapeBounds);
                                 // The mask offset is first relative to the rotated mask bounds,
@@ -364,7 +364,7 @@ public class IppPictureLayerPainter
                                 // The gap is in item units scaled to pixels. The
                                 // rotation-dependent adjustment can only reduce it.
                                 int spreadOffset = (int)(scaleYRatio * (reflection.Offset + reflectionSpreadAdjustment * 2));
-                                buffer.Mirror(IppiAxis.Horizontal);
+                                buffer.Mirror(IppiAxis.ippAxsHorizontal);
                                 // The reflection sits below the picture, which is above in flipped
                                 // rows. The +1 overlaps one pixel.
                                 physicalShapeRectangle.Offset(0, -physicalShapeRectangle.Height - spreadOffset + 1);
@@ -405,7 +405,7 @@ public class IppPictureLayerPainter
                                         }
 
                                         iBuffer2 = BitmapPrimitive.FromBitmap(reflectionBitmap);
-                                        iBuffer2.Mirror(IppiAxis.Horizontal);
+                                        iBuffer2.Mirror(IppiAxis.ippAxsHorizontal);
                                         // The gradient is rotated opposite to the picture, because
                                         // the reflection itself is mirrored.
                                         RotateBufferAndBounds(transform, center, bounds.Height, -angle, ref iBuffer2,

@@ -14,7 +14,7 @@ public static class MarkerAnimationInfo
     public static string GetDescription(this MarkerAnimation markerAnimation) =>
         markerAnimation switch
         {
-            MarkerAnimation.Unset => string.Empty,
+            MarkerAnimation.Default => string.Empty,
             MarkerAnimation.None => CommonResources.None,
             MarkerAnimation.Swirl => DesignResources.MarkerAnimationSwirl,
             MarkerAnimation.Pulse => DesignResources.MarkerAnimationPulse,
@@ -28,7 +28,7 @@ public static class MarkerAnimationInfo
     public static eMarkerType ConvertToPublishMarkerType(this MarkerAnimation markerAnimation) =>
         markerAnimation switch
         {
-            MarkerAnimation.Unset => eMarkerType.Unset,
+            MarkerAnimation.Default => eMarkerType.Unset,
             MarkerAnimation.None => eMarkerType.None,
             MarkerAnimation.Swirl => eMarkerType.Swirl,
             MarkerAnimation.Pulse => eMarkerType.Pulse,

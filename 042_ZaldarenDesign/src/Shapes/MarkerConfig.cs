@@ -257,7 +257,7 @@ public sealed class MarkerConfig
             // scale.
             titleTextNode.Control.Document.Scale = marker.DocumentScaleFactor;
             d.Title = titleTextNode.Control.ToFormattedText(d.LabelWidth,
-                service.Html5 ? TextConvertType.Html : TextConvertType.Flash);
+                service.Html5 ? TextConvertType.Html5 : TextConvertType.Flash);
         }
 
         if (!string.IsNullOrEmpty(marker.DescriptionRtf))
@@ -267,7 +267,7 @@ public sealed class MarkerConfig
             descriptionTextNode.LoadRtfOrState(d.Description);
             descriptionTextNode.Control.Document.Scale = marker.DocumentScaleFactor;
             d.Description = descriptionTextNode.Control.ToFormattedText(d.LabelWidth,
-                service.Html5 ? TextConvertType.Html : TextConvertType.Flash);
+                service.Html5 ? TextConvertType.Html5 : TextConvertType.Flash);
         }
 
         d.TitleBounds = Rectangle.Truncate(marker.TitleBounds);

@@ -952,7 +952,7 @@ namespace Zaldaren.Design.Shapes
             if (m.Pictogram != Pictogram.None)
             {
                 var pic = PictogramAttribute.GetPictogram(m.Pictogram);
-                if (pic != null && pic.Group == PictogramGroup.Number)
+                if (pic != null && pic.Group == PictogramGroup.Numbers)
                 {
                     PictogramPublisher.PublishNumber(e.Service, m.Pictogram, v, e.VectorData, m.UniqueKey, e.LinkId, rc, color, this.Marker.MarkerScale);
                 }
@@ -996,7 +996,7 @@ namespace Zaldaren.Design.Shapes
                     var dr = c;
                     var pic = this.Marker.Pictogram;
                     var pictogram = PictogramAttribute.GetPictogram(pic);
-                    if (pictogram != null && pictogram.Group == PictogramGroup.Number)
+                    if (pictogram != null && pictogram.Group == PictogramGroup.Numbers)
                     {
                         // A drop shadow (black, alpha 50, offset 2 px) is drawn only under light
                         // icon colors, brightness above 0.5, where it helps contrast.

@@ -1334,7 +1334,7 @@ namespace Zaldaren.Design.Shapes
                                 IPlayerCache cache = service == null ? Project.PlayerCache : service.Cache;
                                 RectangleF crop = CropRectangle;
                                 Size newSize = System.Drawing.Size.Empty;
-                                eImageDataType dataType = eImageDataType.Jpeg;
+                                eImageDataType dataType = eImageDataType.normal;
                                 bool swf = service.Swf;
                                 bool iOS = service.iOS;
                                 bool html5 = service.Html5;
@@ -1735,7 +1735,7 @@ namespace Zaldaren.Design.Shapes
                         string temp = "Papyrus.jpeg";
                         var outFile = Path.Combine(Project.TempDirectory, temp);
                         Size size = image.Size;
-                        eImageDataType sourceDataType = eImageDataType.Jpeg;
+                        eImageDataType sourceDataType = eImageDataType.normal;
                         bool swf = playerService.Swf;
                         bool iOS = false;
                         bool html5 = false;
@@ -1753,7 +1753,7 @@ namespace Zaldaren.Design.Shapes
                             Size visibleSize = new Size((int)Math.Round(Math.Min(image.Width, VisibleWidth)), (int)Math.Round(Math.Min(image.Height, VisibleHeight)));
 
                             outFile = ImagePublisher.SaveImageToFolder(cache, mediaAsset.AssetType, mediaAsset.Size, image, mediaAsset.UniqueKey, Appearance.PictureFill, e.DrawingTheme, Project.TempDirectory, maxSize, Location, GetJpegQuality(e.Service), ColorKey, Cropped, crop, out size, ref sourceDataType, swf, iOS, html5, html5support: false, originalSize: Size, html5Out: ref mobileOut, html5Out2: ref html5Out, maskOffset: ref maskOffset, size: visibleSize, mediaAsset);
-                            if (sourceDataType == eImageDataType.Jpeg)
+                            if (sourceDataType == eImageDataType.normal)
                             {
                                 sources[pictureSource].Swf = true;
                                 sources[pictureSource].SwfFilename = outFile;

@@ -975,12 +975,12 @@ public class PictureLayer : ShapeLayer
                 {
                     shape.PictureCrop = PictureCrop.CropTopCenter;
                     return StockResources.GetSharedCursor(right
-                        ? StockCursors.CropTop
+                        ? StockCursors.CropTopCenter
                         : bottom
-                            ? StockCursors.CropRight
+                            ? StockCursors.CropRightMiddle
                             : left
-                                ? StockCursors.CropBottom
-                                : StockCursors.CropLeft);
+                                ? StockCursors.CropBottomCenter
+                                : StockCursors.CropLeftMiddle);
                 }
 
                 if (dragEdge == DragEdge.CropTopRight)
@@ -999,12 +999,12 @@ public class PictureLayer : ShapeLayer
                 {
                     shape.PictureCrop = PictureCrop.CropRightMiddle;
                     return StockResources.GetSharedCursor(right
-                        ? StockCursors.CropRight
+                        ? StockCursors.CropRightMiddle
                         : bottom
-                            ? StockCursors.CropBottom
+                            ? StockCursors.CropBottomCenter
                             : left
-                                ? StockCursors.CropLeft
-                                : StockCursors.CropTop);
+                                ? StockCursors.CropLeftMiddle
+                                : StockCursors.CropTopCenter);
                 }
 
                 if (dragEdge == DragEdge.CropBottomRight)
@@ -1023,12 +1023,12 @@ public class PictureLayer : ShapeLayer
                 {
                     shape.PictureCrop = PictureCrop.CropBottomCenter;
                     return StockResources.GetSharedCursor(right
-                        ? StockCursors.CropBottom
+                        ? StockCursors.CropBottomCenter
                         : bottom
-                            ? StockCursors.CropLeft
+                            ? StockCursors.CropLeftMiddle
                             : left
-                                ? StockCursors.CropTop
-                                : StockCursors.CropRight);
+                                ? StockCursors.CropTopCenter
+                                : StockCursors.CropRightMiddle);
                 }
 
                 if (dragEdge == DragEdge.CropBottomLeft)
@@ -1047,12 +1047,12 @@ public class PictureLayer : ShapeLayer
                 {
                     shape.PictureCrop = PictureCrop.CropLeftMiddle;
                     return StockResources.GetSharedCursor(right
-                        ? StockCursors.CropLeft
+                        ? StockCursors.CropLeftMiddle
                         : bottom
-                            ? StockCursors.CropTop
+                            ? StockCursors.CropTopCenter
                             : left
-                                ? StockCursors.CropRight
-                                : StockCursors.CropBottom);
+                                ? StockCursors.CropRightMiddle
+                                : StockCursors.CropBottomCenter);
                 }
             }
 
@@ -1082,7 +1082,7 @@ public class PictureLayer : ShapeLayer
                     // rotated about its new center, so its axis-aligned size stays correct on
                     // screen.
                     if (e.Rotated)
-                        m.RotateAt(-angle, Layer.RotationPt(RotationStyle.AboutCenter, e.Bounds));
+                        m.RotateAt(-angle, Layer.RotationPt(RotationStyle.Center, e.Bounds));
                     var rect = ImagingHelper.NormalizeRectangle(e.Bounds);
 
                     var pts = new PointF[] { rect.Location, new PointF(rect.Right, rect.Bottom) };
@@ -1091,7 +1091,7 @@ public class PictureLayer : ShapeLayer
                     g.Transform = m;
                     m.Reset();
                     if (e.Rotated)
-                        m.RotateAt(angle, Layer.RotationPt(RotationStyle.AboutCenter, rect));
+                        m.RotateAt(angle, Layer.RotationPt(RotationStyle.Center, rect));
 
                     g.Transform = m;
                     g.SmoothingMode = SmoothingMode.None;
@@ -1636,19 +1636,19 @@ public class PictureLayer : ShapeLayer
         // Catch all shapes that we do not support during screen drawing
         // reflections don't show on all shapes so it's hard to check
         if (appearance.Shadow.Visible)
-            if (appearance.HasFormat3D || (appearance.LineType != LineType.Single) || appearance.Shadow.Inner ||
+            if (appearance.HasFormat3D || (appearance.LineType != LineType.Solid) || appearance.Shadow.Inner ||
                 appearance.Shadow.Perspective)
                 return false;
         // Effects combined with 3D formatting, non-single lines, or, for reflections, a rotated
         // parent, fall back to the general renderer.
         if (appearance.ReflectionType != ReflectionType.Tight)
-            if (appearance.HasFormat3D || (appearance.LineType != LineType.Single) || shape.HasRotatedParent)
+            if (appearance.HasFormat3D || (appearance.LineType != LineType.Solid) || shape.HasRotatedParent)
                 return false;
         if (appearance.SoftEdgeType != SoftEdgeType.Tight)
-            if (appearance.HasFormat3D || (appearance.LineType != LineType.Single))
+            if (appearance.HasFormat3D || (appearance.LineType != LineType.Solid))
                 return false;
         if (appearance.GlowType != GlowType.Tight)
-            if (appearance.HasFormat3D || (appearance.LineType != LineType.Single))
+            if (appearance.HasFormat3D || (appearance.LineType != LineType.Solid))
                 return false;
         // Only top-level pictures and pictures inside groups qualify.
         if (shape2.Parent is not null && (shape2.Parent is not IGroup))

@@ -38,6 +38,11 @@ public class ShapeLayer : Layer
 
     public IShape Shape { get; }
 
+    /// <summary>
+    /// The project of the layer's shape.
+    /// </summary>
+    public IProject Project => Shape?.Project;
+
     /// <summary>True until the shape has been placed by its first drag.</summary>
     public bool New { get; set; }
 

@@ -234,7 +234,7 @@ namespace Zaldaren.Design.Shapes
                                                                                             AudioImportSource.Recording,
                         mutableAudioAsset =>
                                                                                                 {
-                                                        mutableAudioAsset.CalculateDisplayName(Resources.Recorded);
+                                                        mutableAudioAsset.CalculateDisplayName(Properties.Resources.Recorded);
                                                         mutableAudioAsset.WorkingWave = workingfile;
                                                     }, workingfile);
                     // NeedsToSaveMp3 is cleared only once the new asset exists, so a failed
@@ -275,7 +275,7 @@ namespace Zaldaren.Design.Shapes
                                         {
                                             Properties.Volume = oldValue;
                                             this.MakeDirty();
-                                        }, () => Properties.Volume, value, Resources.Volume);
+                                        }, () => Properties.Volume, value, Properties.Resources.Volume);
                 }
             }
         }
@@ -286,7 +286,7 @@ namespace Zaldaren.Design.Shapes
             {
                 if (Properties.Mute != value)
                 {
-                    this.RegisterUndo(Resources.Mute);
+                    this.RegisterUndo(Properties.Resources.Mute);
                     Properties.Mute = value;
                     this.MakeDirty();
                 }
@@ -299,7 +299,7 @@ namespace Zaldaren.Design.Shapes
             {
                 if (Properties.Loop != value)
                 {
-                    this.RegisterUndo(Resources.Loop);
+                    this.RegisterUndo(Properties.Resources.Loop);
                     Properties.Loop = value;
                     this.MakeDirty();
                 }
@@ -312,7 +312,7 @@ namespace Zaldaren.Design.Shapes
             {
                 if (Properties.PlayAll != value)
                 {
-                    this.RegisterUndo(Resources.PlayAcrossSlides);
+                    this.RegisterUndo(Properties.Resources.PlayAcrossSlides);
                     Properties.PlayAll = value;
                     this.MakeDirty();
                 }
@@ -325,7 +325,7 @@ namespace Zaldaren.Design.Shapes
             {
                 if (Properties.CompressOnPublish != value)
                 {
-                    this.RegisterUndo(Resources.CompressOnPublishTransactionName);
+                    this.RegisterUndo(Properties.Resources.CompressOnPublishTransactionName);
                     Properties.CompressOnPublish = value;
                     this.MakeDirty();
                 }
@@ -386,7 +386,7 @@ namespace Zaldaren.Design.Shapes
             {
                 if (Properties.AdvanceMode != value)
                 {
-                    this.RegisterUndo(Resources.StartPlaying);
+                    this.RegisterUndo(Properties.Resources.StartPlaying);
                     Properties.AdvanceMode = value;
                     this.OnAdvancedModeChanged(EventArgs.Empty);
                 }
@@ -519,7 +519,7 @@ namespace Zaldaren.Design.Shapes
         /// </summary>
         public override void Reset()
         {
-            using (this.UndoManager.BeginUndoGrouping(Resources.ResetSound))
+            using (this.UndoManager.BeginUndoGrouping(Properties.Resources.ResetSound))
             {
                 this.Volume = 50;
                 this.Mute = false;
@@ -649,7 +649,7 @@ namespace Zaldaren.Design.Shapes
                 if(newasset != null)
                 {
                     this.DesiredWaveSize = SizeF.Empty;
-                    using (this.UndoManager.BeginUndoGrouping(Resources.SoundEdit))
+                    using (this.UndoManager.BeginUndoGrouping(Properties.Resources.SoundEdit))
                     {
                         this.Asset = newasset;
                     }
@@ -775,10 +775,10 @@ namespace Zaldaren.Design.Shapes
             Name = DefaultTypeName;
             Size = DefaultSize;
         }
-        public override string PluralTriggerDescription => Resources.TheSounds;
+        public override string PluralTriggerDescription => Properties.Resources.TheSounds;
         protected override string DefaultTypeName
         {
-            get { return Resources.Sound; }
+            get { return Properties.Resources.Sound; }
         }
 
         public void Initialize(ISlideBase slide, string fileName, string customName = null, AudioImportSource importSource = AudioImportSource.File, IGenerationData generationData = null,
@@ -1115,7 +1115,7 @@ namespace Zaldaren.Design.Shapes
                 this.RegisterUndo(oldValue =>
                                     {
                                         ((IClosedCaptionedMedia<IClosedCaptionedAudio>) this).ClosedCaptionsAsset = oldValue;
-                                    }, value, Resources.SetClosedCaptionsAssetTransactionName);
+                                    }, value, Properties.Resources.SetClosedCaptionsAssetTransactionName);
                 if (((IClosedCaptionedMedia<IClosedCaptionedAudio>) this).ClosedCaptionsAsset != value)
                 {
                     closedCaptionsAsset = value;

@@ -136,7 +136,8 @@ public sealed class SoundTimeLayerContext : ShapeTimeLayerContext, ISoundTimeLay
         if (api == null && ProjectProvider.Current != null) {
             //setup API
             api = new AudioApi(((IProjectBase)ProjectProvider.Current).TempDirectory);
-            api.OnAudioApiEvent += api_OnAudioApiEvent;
+            var sender = api;
+            api.OnAudioApiEvent += e => api_OnAudioApiEvent(sender, e);
             apis[audioAsset] = api;
         }
 

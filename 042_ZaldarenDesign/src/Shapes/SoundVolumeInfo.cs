@@ -13,15 +13,15 @@ namespace Zaldaren.Design.Shapes
             switch (soundVolume)
             {
                 case SoundVolume.Custom:
-                    return Resources.SoundVolumeCustom;
+                    return Properties.Resources.SoundVolumeCustom;
                 case SoundVolume.Low:
-                    return Resources.SoundVolumeLow;
+                    return Properties.Resources.SoundVolumeLow;
                 case SoundVolume.Medium:
-                    return Resources.SoundVolumeMedium;
+                    return Properties.Resources.SoundVolumeMedium;
                 case SoundVolume.High:
-                    return Resources.SoundVolumeHigh;
+                    return Properties.Resources.SoundVolumeHigh;
                 case SoundVolume.Mute:
-                    return Resources.SoundVolumeMute;
+                    return Properties.Resources.SoundVolumeMute;
                 default:
                     throw new ArgumentOutOfRangeException("soundVolume");
             }

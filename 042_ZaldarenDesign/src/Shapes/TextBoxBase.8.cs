@@ -41,12 +41,12 @@ namespace Zaldaren.Design.Shapes
         ITextBoxBasePrivateData,
         ISupportsSearching
     {
-        private MarginCalculationType marginCalcType = MarginCalculationType.Auto;
+        private MarginCalculationType marginCalcType = MarginCalculationType.Bounds;
         private int _textMarginLeft = -1;
         private int _textMarginRight = -1;
         private int _textMarginTop = -1;
         private int _textMarginBottom = -1;
-        private VerticalAlign verticalAlign = VerticalAlign.Inherit;
+        private VerticalAlign verticalAlign = VerticalAlign.NotSet;
         private HorizontalAlign horizontalAlign = HorizontalAlign.Inherit;
         private TextDirection textDirection = TextDirection.Inherit;
         private BoolState textshadow = BoolState.Inherit;
@@ -248,13 +248,13 @@ namespace Zaldaren.Design.Shapes
         {
             get
             {
-                return Resources.TheTextBoxes;
+                return Properties.Resources.TheTextBoxes;
             }
         }
 
         protected override string DefaultTypeName
         {
-            get { return Resources.TextBox; }
+            get { return Properties.Resources.TextBox; }
         }
 
         public override IEnumerable<string> AiSubInputText
@@ -471,8 +471,8 @@ namespace Zaldaren.Design.Shapes
                 }
             }
 
-            // Auto is the default on read, so the attribute is written only when it differs.
-            if (this.marginCalcType != MarginCalculationType.Auto)
+            // Bounds is the default on read, so the attribute is written only when it differs.
+            if (this.marginCalcType != MarginCalculationType.Bounds)
             {
                 element.Add(Zaldaren.Runtime.Serialization.EnumValue.ToXAttribute<MarginCalculationType>("margCalcType", this.marginCalcType));
             }
@@ -570,10 +570,10 @@ namespace Zaldaren.Design.Shapes
                 ? new Margins(xelement.Element("margins"), context)
                 : null;
 
-            // Missing attribute means Auto, matching the write side, which omits Auto.
+            // Missing attribute means Bounds, matching the write side, which omits Bounds.
             marginCalcType = xelement.HasAttribute("margCalcType")
                    ? xelement.Attribute<MarginCalculationType>("margCalcType")
-                   : MarginCalculationType.Auto;
+                   : MarginCalculationType.Bounds;
 
             // Read after localizedParagraphs, so MigrateLocalizedParagraphTiming can run against
             // these primary paragraphs once loading finishes.

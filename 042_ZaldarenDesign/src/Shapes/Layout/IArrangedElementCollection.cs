@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Zaldaren.Collections.Generic;
 
 namespace Zaldaren.Design.Shapes.Layout;
@@ -8,4 +10,10 @@ namespace Zaldaren.Design.Shapes.Layout;
 public interface IArrangedElementCollection<T> : IThreadSafeList<T>
     where T : class
 {
+    /// <summary>
+    /// Raised after children were added, removed or moved.
+    /// </summary>
+    event EventHandler<CollectionChangeEventArgs<T>> Changed;
+
+    new IEnumerator<T> GetEnumerator();
 }

@@ -100,7 +100,7 @@ public sealed class CustomMotionPath : MotionPath, ICustomMotionPath
     /// </summary>
     protected override StockImages TimeLayerIconType => PathType switch
     {
-        CustomMotionPathType.FreeForm => StockImages.MotionPathFreeform,
+        CustomMotionPathType.Freeform => StockImages.MotionPathFreeform,
         CustomMotionPathType.Scribble => StockImages.MotionPathScribble,
         CustomMotionPathType.Curve => StockImages.MotionPathCurve,
         _ => throw new ArgumentOutOfRangeException(nameof(PathType), PathType, $"Unrecognized {nameof(CustomMotionPathType)}: {PathType}")
@@ -111,7 +111,7 @@ public sealed class CustomMotionPath : MotionPath, ICustomMotionPath
     /// </summary>
     protected override string DefaultTypeName => PathType switch
     {
-        CustomMotionPathType.FreeForm => Properties.Resources.FreeformMotionPath,
+        CustomMotionPathType.Freeform => Properties.Resources.FreeformMotionPath,
         CustomMotionPathType.Scribble => Properties.Resources.ScribbleMotionPath,
         CustomMotionPathType.Curve => Properties.Resources.CurveMotionPath,
         _ => throw new ArgumentOutOfRangeException(nameof(PathType), PathType, $"Unrecognized {nameof(CustomMotionPathType)}: {PathType}")
@@ -319,7 +319,7 @@ public sealed class CustomMotionPath : MotionPath, ICustomMotionPath
 
         switch (PathType)
         {
-            case CustomMotionPathType.FreeForm:
+            case CustomMotionPathType.Freeform:
             case CustomMotionPathType.Scribble:
                 // AddLines and AddCurve throw on too few points. The Curve check in
                 // ValidateInternalState reports false for fewer than two.

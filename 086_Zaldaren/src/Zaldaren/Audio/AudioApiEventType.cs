@@ -14,6 +14,20 @@ namespace Zaldaren.Audio
         PlaybackStarted,
         PlaybackStopped,
         PlaybackComplete,
-        PathReady
+        PathReady,
+
+        /// <summary>The audio itself was changed (edited, replaced or closed after an edit).</summary>
+        AudioChanged,
+
+        // The names the timelines give the events: the duration known, the wave path to be drawn
+        // again, the path ready, playback stopped, the audio changed.
+        Started = Durationchange,
+        DurationChanged = Durationchange,
+        ZoomChanged = PathPathDirty,
+        PathDataChanged = PathPathDirty,
+        ReadyToPlay = PathReady,
+        VolumeChanged = PathReady,
+        Stop = PlaybackStopped,
+        Closed = AudioChanged
     }
 }
