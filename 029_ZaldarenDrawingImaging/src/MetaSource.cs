@@ -48,6 +48,38 @@ public sealed class MetaSource
     /// </summary>
     public bool Exported { get; internal set; }
 
+    /// <summary>
+    /// The source is the picture itself (not its border or effects).
+    /// </summary>
+    public bool Picture { get; set; }
+
+    /// <summary>
+    /// Written with its alpha channel kept.
+    /// </summary>
+    public bool Alpha { get; set; }
+
+    /// <summary>
+    /// May be written with lossy compression.
+    /// </summary>
+    public bool Lossy { get; set; }
+
+    /// <summary>
+    /// The picture is taken from an image file already written (SwfFilename) instead of being
+    /// drawn from the metafile, scaled by SwfScaleX and SwfScaleY to SwfSize and moved by
+    /// PictureOffset.
+    /// </summary>
+    public bool Swf { get; set; }
+
+    public string SwfFilename { get; set; }
+
+    public float SwfScaleX { get; set; } = 1f;
+
+    public float SwfScaleY { get; set; } = 1f;
+
+    public Size SwfSize { get; set; }
+
+    public Point PictureOffset { get; set; }
+
     public event EventHandler<MetaSourceDrawEventArgs> Paint;
 
     public static MetaSource[] FromMetafiles(Metafile[] metafiles, RectangleF location) =>

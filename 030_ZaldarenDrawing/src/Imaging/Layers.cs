@@ -162,6 +162,11 @@ public class Layers : List<Layer>
 
     protected virtual void OnSelectionChanged(LayerSelectionEventArgs e) => SelectionChanged?.Invoke(this, e);
 
+    /// <summary>
+    /// True while a layer of the collection is dragged with the mouse.
+    /// </summary>
+    public bool IsDragging { get; set; }
+
     public static bool IsShiftPressed => (Control.ModifierKeys & Keys.Shift) == Keys.Shift;
 
     public static bool IsCtrlPressed => (Control.ModifierKeys & Keys.Control) == Keys.Control;

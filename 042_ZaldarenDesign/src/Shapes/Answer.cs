@@ -134,7 +134,7 @@ public sealed class Answer : HistoryCollectionItem, IAnswerItem, IAnswer, IChoic
             // the same value records nothing.
             if (correct != value)
             {
-                AddHistory(Properties.Resources.ChangeCorrectTransactionName);
+                AddHistory(Zaldaren.Design.Properties.Resources.ChangeCorrectTransactionName);
             }
 
             correct = value;
@@ -151,7 +151,7 @@ public sealed class Answer : HistoryCollectionItem, IAnswerItem, IAnswer, IChoic
         {
             if (points != value)
             {
-                AddHistory(Properties.Resources.ChangePointsTransactionName);
+                AddHistory(Zaldaren.Design.Properties.Resources.ChangePointsTransactionName);
             }
 
             points = value;
@@ -170,7 +170,7 @@ public sealed class Answer : HistoryCollectionItem, IAnswerItem, IAnswer, IChoic
             // value neither records history nor touches the localized strings.
             if (Text != value)
             {
-                AddHistory(Properties.Resources.ChangeTextTransactionName);
+                AddHistory(Zaldaren.Design.Properties.Resources.ChangeTextTransactionName);
                 LocalizedText = value;
             }
         }
@@ -215,7 +215,7 @@ public sealed class Answer : HistoryCollectionItem, IAnswerItem, IAnswer, IChoic
         {
             if (includeInShuffle != value)
             {
-                AddHistory(Properties.Resources.ChangeShuffleTransactionName);
+                AddHistory(Zaldaren.Design.Properties.Resources.ChangeShuffleTransactionName);
             }
 
             includeInShuffle = value;
@@ -503,7 +503,7 @@ public sealed class Answer : HistoryCollectionItem, IAnswerItem, IAnswer, IChoic
 
     string IWordTranslationUnit.ParentDisplayName => string.Empty;
 
-    string ITranslationUnitIdentity.DisplayName => Properties.Resources.Answer;
+    string ITranslationUnitIdentity.DisplayName => Zaldaren.Design.Properties.Resources.Answer;
 
     public TranslationUnitFormat TranslationUnitFormat =>
         TranslationUnitFormatHelper.FormatFromText(this.Text);

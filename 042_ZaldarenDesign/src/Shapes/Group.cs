@@ -672,11 +672,11 @@ public sealed class Group : Container, IGroup
     /// </summary>
     private void ChildrenChanged(object sender, Collections.Generic.CollectionChangeEventArgs<IShape> e)
     {
-        if (e.Reason == Collections.CollectionChangeReason.Added)
+        if (e.Reason == Collections.CollectionChangeReason.Add)
         {
             e.Value.Rotated += ChildShapeRotated;
         }
-        else if (e.Reason == Collections.CollectionChangeReason.Removed)
+        else if (e.Reason == Collections.CollectionChangeReason.Remove)
         {
             e.Value.Rotated -= ChildShapeRotated;
         }

@@ -29,7 +29,7 @@ public sealed class GroupLayer : ShapeLayer
 	private SizeF GetFramePadding => new(FramePadding * (Shape.FlippedYAxis ? -1 : 1),
 		FramePadding * (Shape.FlippedXAxis ? -1 : 1));
 
-	private Layer draglayer;
+	private ShapeLayer draglayer;
 
 	public GroupLayer(Layers layers, IShape shape) : base(layers, shape)
 	{

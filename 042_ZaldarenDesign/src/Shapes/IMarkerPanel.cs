@@ -6,7 +6,7 @@ namespace Zaldaren.Design.Shapes
     /// <summary>
     /// The content panel of a marker.
     /// </summary>
-    public interface IMarkerPanel : IPanel
+    public interface IMarkerPanel : IPanel, IScrollableControl
     {
         #region Properties
 

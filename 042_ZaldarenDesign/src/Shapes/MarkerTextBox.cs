@@ -237,7 +237,7 @@ public sealed class MarkerTextBox : TextBox, IMarkerTextBox, ISupportsSearching,
     {
         // Without a slide, the text is the marker resource string instead of the marker's stored
         // text.
-        return Marker?.Slide == null ? Properties.Resources.Marker : GetTextCore(EditingContextRawText);
+        return Marker?.Slide == null ? Zaldaren.Design.Properties.Resources.Marker : GetTextCore(EditingContextRawText);
     }
     protected override void SetText(string value)
     {

@@ -1306,7 +1306,7 @@ namespace Zaldaren.Design.Shapes
 
                         string fileName = "Shape" + UniqueKey + ".swf";
 
-                        imageData.Asset.Url = service.ContentFolderName + "/" + fileName;
+                        imageData.FullAsset.Url = service.ContentFolderName + "/" + fileName;
 
                         objImage.ZoomType = Zaldaren.Bridgewater.Player.Objects.StageObjects.eImageZoomType.Zoom;
                         objImage.ZoomData = new Zaldaren.Bridgewater.Player.Objects.Data.bwObjectData();
@@ -1428,30 +1428,30 @@ namespace Zaldaren.Design.Shapes
                                     service.AddFile(swfOut);
                                 }
 
-                                imageData.Asset.Url = service.ContentFolderName + "/" + Path.GetFileName(swfOut);
-                                imageData.Asset.Width = newSize.Width;
-                                imageData.Asset.Height = newSize.Height;
+                                imageData.FullAsset.Url = service.ContentFolderName + "/" + Path.GetFileName(swfOut);
+                                imageData.FullAsset.Width = newSize.Width;
+                                imageData.FullAsset.Height = newSize.Height;
 
                                 if (iOS)
                                 {
-                                    imageData.Asset.MobileUrl = service.Html5FolderName + "/" + Path.GetFileName(mobileOut);
-                                    imageData.Asset.MobileXOffset = maskOffset.X;
-                                    imageData.Asset.MobileYOffset = maskOffset.Y;
+                                    imageData.FullAsset.MobileUrl = service.Html5FolderName + "/" + Path.GetFileName(mobileOut);
+                                    imageData.FullAsset.MobileXOffset = maskOffset.X;
+                                    imageData.FullAsset.MobileYOffset = maskOffset.Y;
                                     service.AddFile(mobileOut);
 
-                                    imageData.Asset.FileSize = FileHelper.GetFileSizeSafe(mobileOut) ?? 0;
+                                    imageData.FullAsset.FileSize = FileHelper.GetFileSizeSafe(mobileOut) ?? 0;
                                 }
 
                                 if (html5)
                                 {
-                                    imageData.Asset.Html5Url = service.Html5FolderName + "/" + Path.GetFileName(html5Out);
-                                    imageData.Asset.MobileXOffset = maskOffset.X;
-                                    imageData.Asset.MobileYOffset = maskOffset.Y;
-                                    imageData.Asset.FileSize = FileHelper.GetFileSizeSafe(html5Out) ?? 0;
+                                    imageData.FullAsset.Html5Url = service.Html5FolderName + "/" + Path.GetFileName(html5Out);
+                                    imageData.FullAsset.MobileXOffset = maskOffset.X;
+                                    imageData.FullAsset.MobileYOffset = maskOffset.Y;
+                                    imageData.FullAsset.FileSize = FileHelper.GetFileSizeSafe(html5Out) ?? 0;
 
                                     // The HTML5 zoom data uses the rounded crop bounds as its
                                     // offset and the published size.
-                                    Zaldaren.Bridgewater.Player.Objects.Data.bwHtml5Data html5Data = new Zaldaren.Bridgewater.Player.Objects.Data.bwHtml5Data(Path.GetFileName(html5Out), (int)cropBounds.Left, (int)cropBounds.Top, imageData.Asset.Width, imageData.Asset.Height, 0)
+                                    Zaldaren.Bridgewater.Player.Objects.Data.bwHtml5Data html5Data = new Zaldaren.Bridgewater.Player.Objects.Data.bwHtml5Data(Path.GetFileName(html5Out), (int)cropBounds.Left, (int)cropBounds.Top, imageData.FullAsset.Width, imageData.FullAsset.Height, 0)
                                     {
                                         Mask = ImagePublisher.GetRLEMask(html5Out)
                                     };

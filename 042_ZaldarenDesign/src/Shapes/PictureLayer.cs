@@ -1082,7 +1082,7 @@ public class PictureLayer : ShapeLayer
                     // rotated about its new center, so its axis-aligned size stays correct on
                     // screen.
                     if (e.Rotated)
-                        m.RotateAt(-angle, Layer.RotationPt(RotationStyle.Center, e.Bounds));
+                        m.RotateAt(-angle, RotationPt(RotationStyle.Center, e.Bounds));
                     var rect = ImagingHelper.NormalizeRectangle(e.Bounds);
 
                     var pts = new PointF[] { rect.Location, new PointF(rect.Right, rect.Bottom) };
@@ -1091,7 +1091,7 @@ public class PictureLayer : ShapeLayer
                     g.Transform = m;
                     m.Reset();
                     if (e.Rotated)
-                        m.RotateAt(angle, Layer.RotationPt(RotationStyle.Center, rect));
+                        m.RotateAt(angle, RotationPt(RotationStyle.Center, rect));
 
                     g.Transform = m;
                     g.SmoothingMode = SmoothingMode.None;
@@ -1662,7 +1662,7 @@ public class PictureLayer : ShapeLayer
         // Brightening, lowering contrast, or a tint-and-shade recolor is not combined with
         // transparency on this path.
         if (shape2.BrightnessLevel > 0 || shape2.ContrastLevel < 0 ||
-            shape2.Recolor != PictureRecolor.NoRecolor && PictureRecolorAttribute.GetPictureRecolor(shape2.Recolor)?.Type == PictureRecolorType.TintAndShade)
+            shape2.Recolor != PictureRecolor.None && PictureRecolorAttribute.GetPictureRecolor(shape2.Recolor)?.Type == PictureRecolorType.TintAndShade)
         {
             if (shape2.HasTransparency)
                 return false;

@@ -1030,7 +1030,7 @@ namespace Zaldaren.Design.Shapes
                 // An uppercase display case in the text style maps to AllCaps. Any other case
                 // falls through to the base value.
                 return ParentPlaceholderExplicitDefaults?.DefaultCapitalizationType
-                    ?? (ParentPlaceholderExplicitTextStyle?.BlockStyle.BaseSpanStyle.DisplayCase == Enums.TextCase.Uppercase ?
+                    ?? (ParentPlaceholderExplicitTextStyle?.BlockStyle.BaseSpanStyle.DisplayCase == Enums.TextCase.Upper ?
                     Enums.CapitalizationType.AllCaps : base.DefaultCapitalizationType);
             }
         }

@@ -38,7 +38,7 @@ namespace Zaldaren.Design.Shapes
         {
             base.Initialize(slide);
             // Replaces the name set by SWFBase.Initialize.
-            name = Properties.Resources.Movie;
+            name = Zaldaren.Design.Properties.Resources.Movie;
             this.LockAspectRatio = true;
             Autofit = Autofit.Maintain;
             Center();

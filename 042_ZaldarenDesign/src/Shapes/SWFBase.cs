@@ -77,7 +77,7 @@ namespace Zaldaren.Design.Shapes
         public override void Initialize(ISlideBase slide)
         {
             base.Initialize(slide);
-            name = Properties.Resources.SWF;
+            name = Zaldaren.Design.Properties.Resources.SWF;
             Center();
             SelectOnly(ShapeSelectionReason.Added);
         }

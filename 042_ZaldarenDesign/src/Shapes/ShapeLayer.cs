@@ -43,6 +43,39 @@ public class ShapeLayer : Layer
     /// </summary>
     public IProject Project => Shape?.Project;
 
+    /// <summary>
+    /// The layers of the stage the layer is painted on.
+    /// </summary>
+    public Layers StageLayers => Layers;
+
+    public IShapeRenderer Renderer => Shape?.Renderer;
+
+    /// <summary>
+    /// The shape's opacity, in percent.
+    /// </summary>
+    public float Opacity => Shape?.Opacity ?? 100f;
+
+    public Color ColorKey => Shape?.ColorKey ?? Color.Empty;
+
+    public bool Locked => Shape?.Locked ?? false;
+
+    public bool HasParent => Shape?.HasParent ?? false;
+
+    /// <summary>
+    /// Whether the layer was selected when the mouse was last pressed on it.
+    /// </summary>
+    protected bool WasSelected { get; private set; }
+
+    /// <summary>
+    /// Whether the last press on the layer began a copy (Ctrl held), not a move.
+    /// </summary>
+    protected bool IsCopyOperation { get; private set; }
+
+    /// <summary>
+    /// Where the layer is drawn, with a positive width and height.
+    /// </summary>
+    protected RectangleF GetDrawBounds() => DrawLocation.NormalizeRectangle();
+
     /// <summary>True until the shape has been placed by its first drag.</summary>
     public bool New { get; set; }
 
@@ -214,6 +247,28 @@ public class ShapeLayer : Layer
 
     protected virtual List<RectangleF> GetClipRects(IScrollableControl panel, bool unscaled) => new List<RectangleF>();
 
+    /// <summary>
+    /// Inside a scrollable panel, clips the graphics to what the panel shows, plus the areas the
+    /// layer paints outside it (GetClipRects).
+    /// </summary>
+    protected void ClipGraphics(PaintLayerEventArgs e, bool unscaled)
+    {
+        for (var parent = Shape?.Parent as IShape; parent != null; parent = parent.Parent as IShape)
+        {
+            if (parent is IScrollableControl panel)
+            {
+                using var region = new Region(panel.ScrollableRectangle);
+                foreach (var rect in GetClipRects(panel, unscaled))
+                {
+                    region.Union(rect);
+                }
+
+                e.Graphics.SetClip(region, CombineMode.Intersect);
+                return;
+            }
+        }
+    }
+
     protected virtual Image GetSharedImage() => null;
 
     public virtual RectangleF AreaRectangle(RectangleF r, float angle) => angle % 360f == 0f ? r : r.RotateRectangle(angle);
@@ -341,6 +396,48 @@ public class ShapeLayer : Layer
 
     /// <summary>The group layer that holds this layer, if the shape is in a group.</summary>
     public ShapeLayer GetParent() => (Shape?.Parent as IShape)?.Layer;
+
+    /// <summary>
+    /// The box the layer covers on the stage, turned with its rotation.
+    /// </summary>
+    public RectangleF BoundingBox(float zoomScaleFactor) => AreaRectangle(UnrotatedBoundingBox(zoomScaleFactor), Rotation);
+
+    /// <summary>
+    /// Opens the undo group of a move, closed by the caller when the move ends.
+    /// </summary>
+    protected Zaldaren.Undo.IUndoGroup CreateMovingUndoGroup() =>
+        Shape?.UndoManager?.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.MoveObject);
+
+    /// <summary>
+    /// The bounds grown by half a handle and the padding on every side: where the handles of
+    /// the bounds can be hit.
+    /// </summary>
+    protected RectangleF PadRectangleWithHandles(RectangleF bounds, float handleSize, float padding)
+    {
+        var pad = handleSize / 2f + padding;
+        return RectangleF.Inflate(bounds.NormalizeRectangle(), pad, pad);
+    }
+
+    /// <summary>
+    /// The box around the rectangle's corners after the matrix.
+    /// </summary>
+    protected RectangleF TransformRect(Matrix matrix, RectangleF rect)
+    {
+        var points = new[] { new PointF(rect.Left, rect.Top), new PointF(rect.Right, rect.Top), new PointF(rect.Right, rect.Bottom), new PointF(rect.Left, rect.Bottom) };
+        matrix.TransformPoints(points);
+        var left = points.Min(p => p.X);
+        var top = points.Min(p => p.Y);
+        return RectangleF.FromLTRB(left, top, points.Max(p => p.X), points.Max(p => p.Y));
+    }
+
+    /// <summary>
+    /// Clicks the layer: a press and a release at the given point.
+    /// </summary>
+    public void PerformClick(MouseEventArgs e)
+    {
+        OnMouseDown(e);
+        OnMouseUp(e);
+    }
 
     public virtual bool CanRubberBandSelect(bool checkChildren = false) => CanSelect;
 
@@ -622,6 +719,8 @@ public class ShapeLayer : Layer
 
     protected override void OnMouseDown(MouseEventArgs e)
     {
+        WasSelected = Selected;
+        IsCopyOperation = Layers.IsCtrlPressed;
         base.OnMouseDown(e);
         DragEdge = GetDragEdge(e.X, e.Y);
         dragStart = e.Location;
@@ -631,6 +730,7 @@ public class ShapeLayer : Layer
             dragrects.Clear();
             AddDragRects(dragrects);
             IsDragging = true;
+            if (Layers != null) Layers.IsDragging = true;
         }
     }
 
@@ -668,6 +768,7 @@ public class ShapeLayer : Layer
         if (IsDragging)
         {
             IsDragging = false;
+            if (Layers != null) Layers.IsDragging = false;
             NotifyMoved(MoveReason.Mouse, e);
             New = false;
         }

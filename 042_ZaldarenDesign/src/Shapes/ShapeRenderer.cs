@@ -370,7 +370,7 @@ namespace Zaldaren.Design.Shapes
             if(Layer.Rotated ||Shape.HasRotatedParent)
             {
 
-                for (Layer layer = Layer.GetParent(); layer != null;
+                for (ShapeLayer layer = Layer.GetParent(); layer != null;
                      layer = layer.GetParent())
                 {
                     ptf = ImagingHelper.RotatePoint(ptf, ImagingHelper.CenterPt(layer.DrawLocation),

@@ -234,7 +234,7 @@ namespace Zaldaren.Design.Shapes
                                                                                             AudioImportSource.Recording,
                         mutableAudioAsset =>
                                                                                                 {
-                                                        mutableAudioAsset.CalculateDisplayName(Properties.Resources.Recorded);
+                                                        mutableAudioAsset.CalculateDisplayName(Zaldaren.Design.Properties.Resources.Recorded);
                                                         mutableAudioAsset.WorkingWave = workingfile;
                                                     }, workingfile);
                     // NeedsToSaveMp3 is cleared only once the new asset exists, so a failed
@@ -275,7 +275,7 @@ namespace Zaldaren.Design.Shapes
                                         {
                                             Properties.Volume = oldValue;
                                             this.MakeDirty();
-                                        }, () => Properties.Volume, value, Properties.Resources.Volume);
+                                        }, () => Properties.Volume, value, Zaldaren.Design.Properties.Resources.Volume);
                 }
             }
         }
@@ -286,7 +286,7 @@ namespace Zaldaren.Design.Shapes
             {
                 if (Properties.Mute != value)
                 {
-                    this.RegisterUndo(Properties.Resources.Mute);
+                    this.RegisterUndo(Zaldaren.Design.Properties.Resources.Mute);
                     Properties.Mute = value;
                     this.MakeDirty();
                 }
@@ -299,7 +299,7 @@ namespace Zaldaren.Design.Shapes
             {
                 if (Properties.Loop != value)
                 {
-                    this.RegisterUndo(Properties.Resources.Loop);
+                    this.RegisterUndo(Zaldaren.Design.Properties.Resources.Loop);
                     Properties.Loop = value;
                     this.MakeDirty();
                 }
@@ -312,7 +312,7 @@ namespace Zaldaren.Design.Shapes
             {
                 if (Properties.PlayAll != value)
                 {
-                    this.RegisterUndo(Properties.Resources.PlayAcrossSlides);
+                    this.RegisterUndo(Zaldaren.Design.Properties.Resources.PlayAcrossSlides);
                     Properties.PlayAll = value;
                     this.MakeDirty();
                 }
@@ -325,7 +325,7 @@ namespace Zaldaren.Design.Shapes
             {
                 if (Properties.CompressOnPublish != value)
                 {
-                    this.RegisterUndo(Properties.Resources.CompressOnPublishTransactionName);
+                    this.RegisterUndo(Zaldaren.Design.Properties.Resources.CompressOnPublishTransactionName);
                     Properties.CompressOnPublish = value;
                     this.MakeDirty();
                 }
@@ -386,7 +386,7 @@ namespace Zaldaren.Design.Shapes
             {
                 if (Properties.AdvanceMode != value)
                 {
-                    this.RegisterUndo(Properties.Resources.StartPlaying);
+                    this.RegisterUndo(Zaldaren.Design.Properties.Resources.StartPlaying);
                     Properties.AdvanceMode = value;
                     this.OnAdvancedModeChanged(EventArgs.Empty);
                 }
@@ -440,29 +440,25 @@ namespace Zaldaren.Design.Shapes
             bool wasRemoved = false;
             switch (operation)
             {
-                case TimeRemoveOperation.BeginDeleteOverride:
+                case TimeRemoveOperation.TrimLeft:
                     context.AudioAPI.SelectionStartMilliseconds = 0;
                     context.AudioAPI.SelectionEndMilliseconds = duration;
                     wasRemoved = true;
                     break;
-                case TimeRemoveOperation.AfterDeleteOverride:
+                case TimeRemoveOperation.TrimRight:
                     // Removing from the end selects the last "duration" ms; for example 10000 ms
                     // of audio with duration 2000 deletes 8000 to 10000.
                     context.AudioAPI.SelectionStartMilliseconds = context.AudioAPI.DurationInMs - duration;
                     context.AudioAPI.SelectionEndMilliseconds = context.AudioAPI.DurationInMs;
                     wasRemoved = true;
                     break;
-                case TimeRemoveOperation.Remove:
+                case TimeRemoveOperation.TrimMiddle:
                     context.AudioAPI.SelectionStartMilliseconds = start;
                     context.AudioAPI.SelectionEndMilliseconds = start + duration;
                     wasRemoved = true;
                     break;
-                // Fade and split operations leave the audio untouched.
-                case TimeRemoveOperation.Fade:
-                    break;
-                case TimeRemoveOperation.SplitAndSplice:
-                    break;
-                case TimeRemoveOperation.Split:
+                // Removing the whole sound leaves its audio untouched.
+                case TimeRemoveOperation.Removed:
                     break;
             }
 
@@ -519,7 +515,7 @@ namespace Zaldaren.Design.Shapes
         /// </summary>
         public override void Reset()
         {
-            using (this.UndoManager.BeginUndoGrouping(Properties.Resources.ResetSound))
+            using (this.UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.ResetSound))
             {
                 this.Volume = 50;
                 this.Mute = false;
@@ -649,7 +645,7 @@ namespace Zaldaren.Design.Shapes
                 if(newasset != null)
                 {
                     this.DesiredWaveSize = SizeF.Empty;
-                    using (this.UndoManager.BeginUndoGrouping(Properties.Resources.SoundEdit))
+                    using (this.UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.SoundEdit))
                     {
                         this.Asset = newasset;
                     }
@@ -775,10 +771,10 @@ namespace Zaldaren.Design.Shapes
             Name = DefaultTypeName;
             Size = DefaultSize;
         }
-        public override string PluralTriggerDescription => Properties.Resources.TheSounds;
+        public override string PluralTriggerDescription => Zaldaren.Design.Properties.Resources.TheSounds;
         protected override string DefaultTypeName
         {
-            get { return Properties.Resources.Sound; }
+            get { return Zaldaren.Design.Properties.Resources.Sound; }
         }
 
         public void Initialize(ISlideBase slide, string fileName, string customName = null, AudioImportSource importSource = AudioImportSource.File, IGenerationData generationData = null,
@@ -1115,7 +1111,7 @@ namespace Zaldaren.Design.Shapes
                 this.RegisterUndo(oldValue =>
                                     {
                                         ((IClosedCaptionedMedia<IClosedCaptionedAudio>) this).ClosedCaptionsAsset = oldValue;
-                                    }, value, Properties.Resources.SetClosedCaptionsAssetTransactionName);
+                                    }, value, Zaldaren.Design.Properties.Resources.SetClosedCaptionsAssetTransactionName);
                 if (((IClosedCaptionedMedia<IClosedCaptionedAudio>) this).ClosedCaptionsAsset != value)
                 {
                     closedCaptionsAsset = value;

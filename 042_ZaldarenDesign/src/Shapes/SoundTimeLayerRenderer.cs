@@ -348,12 +348,12 @@ namespace Zaldaren.Design.Shapes
 
         private void AddLoadingText(Graphics g, RectangleF rect, bool selected)
         {
-            AddText(g, rect, Properties.Resources.LoadingAudioDotDotDot, selected);
+            AddText(g, rect, Zaldaren.Design.Properties.Resources.LoadingAudioDotDotDot, selected);
         }
 
         private void AddMissingAudio(Graphics g, RectangleF rect, bool selected)
         {
-            AddText(g, rect, Properties.Resources.MissingAudio, selected);
+            AddText(g, rect, Zaldaren.Design.Properties.Resources.MissingAudio, selected);
         }
 
         private void AddText(Graphics g, RectangleF rect, string text, bool selected)

@@ -13,15 +13,15 @@ namespace Zaldaren.Design.Shapes
             switch (soundVolume)
             {
                 case SoundVolume.Custom:
-                    return Properties.Resources.SoundVolumeCustom;
+                    return Zaldaren.Design.Properties.Resources.SoundVolumeCustom;
                 case SoundVolume.Low:
-                    return Properties.Resources.SoundVolumeLow;
+                    return Zaldaren.Design.Properties.Resources.SoundVolumeLow;
                 case SoundVolume.Medium:
-                    return Properties.Resources.SoundVolumeMedium;
+                    return Zaldaren.Design.Properties.Resources.SoundVolumeMedium;
                 case SoundVolume.High:
-                    return Properties.Resources.SoundVolumeHigh;
+                    return Zaldaren.Design.Properties.Resources.SoundVolumeHigh;
                 case SoundVolume.Mute:
-                    return Properties.Resources.SoundVolumeMute;
+                    return Zaldaren.Design.Properties.Resources.SoundVolumeMute;
                 default:
                     throw new ArgumentOutOfRangeException("soundVolume");
             }

@@ -255,7 +255,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         var spanStyle = textStyle?.BlockStyle.BaseSpanStyle;
 
         if (ShouldCopySourceProperty(destination.AllCaps, source.AllCaps,
-                spanStyle?.DisplayCase == TextCase.AllCaps))
+                spanStyle?.DisplayCase == TextCase.Upper))
         {
             destination.AllCaps = source.AllCaps;
         }

@@ -47,7 +47,7 @@ namespace Zaldaren.Design.Shapes
         private int _textMarginTop = -1;
         private int _textMarginBottom = -1;
         private VerticalAlign verticalAlign = VerticalAlign.NotSet;
-        private HorizontalAlign horizontalAlign = HorizontalAlign.Inherit;
+        private HorizontalAlign horizontalAlign = HorizontalAlign.NotSet;
         private TextDirection textDirection = TextDirection.Inherit;
         private BoolState textshadow = BoolState.Inherit;
         private TextBoxBase.CacheResizeToFitText _cacheResizeToFitText = TextBoxBase.CacheResizeToFitText.Empty;
@@ -248,13 +248,13 @@ namespace Zaldaren.Design.Shapes
         {
             get
             {
-                return Properties.Resources.TheTextBoxes;
+                return Zaldaren.Design.Properties.Resources.TheTextBoxes;
             }
         }
 
         protected override string DefaultTypeName
         {
-            get { return Properties.Resources.TextBox; }
+            get { return Zaldaren.Design.Properties.Resources.TextBox; }
         }
 
         public override IEnumerable<string> AiSubInputText

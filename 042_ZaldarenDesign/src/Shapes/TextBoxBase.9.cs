@@ -94,7 +94,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase, ITextBoxBasePri
         wrapText = Serialization.TryGetValue(info, "_wraptext", wrapText);
 
         //WordArt 
-        if (horizontalAlign != HorizontalAlign.Default || verticalAlign != VerticalAlign.NotSet)
+        if (horizontalAlign != HorizontalAlign.NotSet || verticalAlign != VerticalAlign.NotSet)
             return;
 
         // -1 is outside every ContentAlignment member, so it marks "key not present" without

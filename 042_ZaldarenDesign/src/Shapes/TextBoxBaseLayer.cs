@@ -1088,7 +1088,7 @@ public class TextBoxBaseLayer : ShapeLayer
 			}
 		}
 	}
-	Layer GetParent(Layer layer)
+	ShapeLayer GetParent(Layer layer)
 	{
 		var shape = ((layer as ShapeLayer).Shape);
 		if (shape is { HasParent: true })

@@ -202,7 +202,7 @@ namespace Zaldaren.Design.Shapes
         public override bool SupportsStates => false;
 
         /// <inheritdoc/>
-        protected override string DefaultTypeName => Properties.Resources.ThreeDObject;
+        protected override string DefaultTypeName => Zaldaren.Design.Properties.Resources.ThreeDObject;
 
         /// <inheritdoc/>
         protected override XName XName => LocalName;
@@ -839,7 +839,7 @@ namespace Zaldaren.Design.Shapes
         /// </summary>
         private void InteractiveMode(ThreeDObjectDialog.InputMode inputMode)
         {
-            using (var grouping = UndoManager.BeginUndoGrouping(Properties.Resources.ThreeDObjectTransactionName,
+            using (var grouping = UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.ThreeDObjectTransactionName,
                        UndoAction))
             {
                 // The shape's state is recorded before editing, so undo returns it and UndoAction

@@ -126,7 +126,7 @@ namespace Zaldaren.Design.Shapes
                 // highlight being suppressed when locked.
                 if (Locked)
                     return string.Empty;
-                 return Properties.Resources.EditThreeSixtyDegreeImageTooltip;
+                 return Zaldaren.Design.Properties.Resources.EditThreeSixtyDegreeImageTooltip;
             }
             else
                 return base.GetButtonTooltip(shapeButton);
@@ -172,7 +172,7 @@ namespace Zaldaren.Design.Shapes
                         g.FillPath(OverlayButtonHoverBrush, path);
                 }
 
-                gdi32.DrawText(g, Properties.Resources.EditThreeSixtyDegreeImageCommandText.ToUpper(), MetroTheme.DefaultFont, rounded, Color.White, TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter | TextFormatFlags.SingleLine);
+                gdi32.DrawText(g, Zaldaren.Design.Properties.Resources.EditThreeSixtyDegreeImageCommandText.ToUpper(), MetroTheme.DefaultFont, rounded, Color.White, TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter | TextFormatFlags.SingleLine);
             }
             finally
             {

@@ -6,6 +6,6 @@ public static class AiAvatarFailureKindExtensions
     /// Connection, download and unexpected failures may be retried; other kinds are final.
     /// </summary>
     public static bool IsRetryable(this AiAvatarFailureKind kind) =>
-        kind is AiAvatarFailureKind.ConnectivityOrApi or AiAvatarFailureKind.DownloadFailed
+        kind is AiAvatarFailureKind.Connectivity or AiAvatarFailureKind.DownloadFailed
         or AiAvatarFailureKind.Unexpected;
 }

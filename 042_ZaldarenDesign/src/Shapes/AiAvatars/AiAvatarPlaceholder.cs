@@ -115,9 +115,9 @@ namespace Zaldaren.Design.Shapes.AiAvatars
 
 		protected override XName XName => LocalName;
 
-		protected override string DefaultTypeName => Properties.Resources.AiAvatarTypeName;
+		protected override string DefaultTypeName => Zaldaren.Design.Properties.Resources.AiAvatarTypeName;
 
-		protected override string DefaultName => Properties.Resources.AiAvatarTypeName;
+		protected override string DefaultName => Zaldaren.Design.Properties.Resources.AiAvatarTypeName;
 
 		/// <summary>
 		/// The placeholder stands where the avatar's video will be; it never holds a video itself.

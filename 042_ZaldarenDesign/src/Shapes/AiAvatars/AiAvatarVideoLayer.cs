@@ -81,7 +81,7 @@ internal sealed class AiAvatarVideoLayer : VideoLayer, IAiAvatarHotspotHost
                     Features.AiAssistantSubscription.IsAvailable(),
                     SubscriptionFeatures.AiAssistant.Status))
             {
-                return $"{Properties.Resources.AiAvatarInactiveSubscriptionOverlayTitle}. {Properties.Resources.AiAvatarInactiveSubscriptionOverlayDescription}";
+                return $"{Zaldaren.Design.Properties.Resources.AiAvatarInactiveSubscriptionOverlayTitle}. {Zaldaren.Design.Properties.Resources.AiAvatarInactiveSubscriptionOverlayDescription}";
             }
 
             if (!Features.AiAvatarsAvailable.IsAvailable())
@@ -96,14 +96,14 @@ internal sealed class AiAvatarVideoLayer : VideoLayer, IAiAvatarHotspotHost
 
             if (avatar.IsGenerating)
             {
-                var generating = $"{Properties.Resources.AiAvatarGeneratingOverlayTitle}. {Properties.Resources.AiAvatarGeneratingOverlayDescription}";
+                var generating = $"{Zaldaren.Design.Properties.Resources.AiAvatarGeneratingOverlayTitle}. {Zaldaren.Design.Properties.Resources.AiAvatarGeneratingOverlayDescription}";
                 return AppendEditAction(generating);
             }
 
             if (IsFeedbackPillVisible())
             {
                 var baseDesc = AppendEditAction(base.AccessibleDescription);
-                var pillDesc = Properties.Resources.AiAvatarFeedbackPillAccessibleDescription;
+                var pillDesc = Zaldaren.Design.Properties.Resources.AiAvatarFeedbackPillAccessibleDescription;
                 // When the base description is empty, only the pill text is returned, with no
                 // leading ". " separator.
                 return string.IsNullOrEmpty(baseDesc) ? pillDesc : $"{baseDesc}. {pillDesc}";
@@ -119,7 +119,7 @@ internal sealed class AiAvatarVideoLayer : VideoLayer, IAiAvatarHotspotHost
     /// </summary>
     private string AppendEditAction(string description)
     {
-        var editActionName = Properties.Resources.AiAvatarEditActionName;
+        var editActionName = Zaldaren.Design.Properties.Resources.AiAvatarEditActionName;
         if (!IsEditButtonAvailable || description?.Contains(editActionName) == true)
         {
             return description;
@@ -212,8 +212,8 @@ internal sealed class AiAvatarVideoLayer : VideoLayer, IAiAvatarHotspotHost
                 hasPoster,
                 posterDeviceRect,
                 zoomScaleFactor,
-                Properties.Resources.AiAvatarInactiveSubscriptionOverlayTitle,
-                [(Properties.Resources.AiAvatarInactiveSubscriptionOverlayDescription, false)],
+                Zaldaren.Design.Properties.Resources.AiAvatarInactiveSubscriptionOverlayTitle,
+                [(Zaldaren.Design.Properties.Resources.AiAvatarInactiveSubscriptionOverlayDescription, false)],
                 infoButtonLabel: null,
                 isError: true);
         }
@@ -221,7 +221,7 @@ internal sealed class AiAvatarVideoLayer : VideoLayer, IAiAvatarHotspotHost
         {
             var bodyRuns = AiAvatarOverlayRenderer.BuildFailedBodyRuns(avatar);
             var infoButtonLabel = AiAvatarOverlayRenderer.IsRetryAvailable(avatar)
-                ? Properties.Resources.AiAvatarRetryButtonLabel
+                ? Zaldaren.Design.Properties.Resources.AiAvatarRetryButtonLabel
                 : null;
             buttonRect = AiAvatarOverlayRenderer.Paint(
                 e.Graphics,
@@ -229,7 +229,7 @@ internal sealed class AiAvatarVideoLayer : VideoLayer, IAiAvatarHotspotHost
                 hasPoster,
                 posterDeviceRect,
                 zoomScaleFactor,
-                Properties.Resources.AiAvatarFailedOverlayTitle,
+                Zaldaren.Design.Properties.Resources.AiAvatarFailedOverlayTitle,
                 bodyRuns,
                 infoButtonLabel,
                 isError: true,
@@ -243,8 +243,8 @@ internal sealed class AiAvatarVideoLayer : VideoLayer, IAiAvatarHotspotHost
                 hasPoster,
                 posterDeviceRect,
                 zoomScaleFactor,
-                Properties.Resources.AiAvatarGeneratingOverlayTitle,
-                [(Properties.Resources.AiAvatarGeneratingOverlayDescription, false)],
+                Zaldaren.Design.Properties.Resources.AiAvatarGeneratingOverlayTitle,
+                [(Zaldaren.Design.Properties.Resources.AiAvatarGeneratingOverlayDescription, false)],
                 infoButtonLabel: null,
                 isError: false,
                 showProgressIndicator: true);
@@ -368,8 +368,8 @@ internal sealed class AiAvatarVideoLayer : VideoLayer, IAiAvatarHotspotHost
         {
             return hotspot switch
             {
-                AiAvatarHotspot.Edit => Properties.Resources.AiAvatarEditTooltip,
-                AiAvatarHotspot.ThumbsUp or AiAvatarHotspot.ThumbsDown => Properties.Resources.AiAvatarFeedbackPillTooltip,
+                AiAvatarHotspot.Edit => Zaldaren.Design.Properties.Resources.AiAvatarEditTooltip,
+                AiAvatarHotspot.ThumbsUp or AiAvatarHotspot.ThumbsDown => Zaldaren.Design.Properties.Resources.AiAvatarFeedbackPillTooltip,
                 _ => base.GetToolTip(mousePoint)
             };
         }

@@ -198,7 +198,7 @@ internal sealed class ShapeMotionPathLayer : MotionPathLayer
         {
             var line = new LineF(shapeMotionPathLayer.MotionPath.GetStartPoint(OldLocation), shapeMotionPathLayer.MotionPath.GetStartPoint(RectangleF.FromLTRB(l, t, r, b)));
 
-            var distX = line.P2.X - line.P1.X;
+            var distX = line.B.X - line.A.X;
 
             l = l - distX;
             r = r - distX;
