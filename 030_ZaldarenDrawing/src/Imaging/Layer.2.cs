@@ -25,7 +25,7 @@ namespace Zaldaren.Drawing.Imaging
         /// <summary>
         /// The location from before the current drag.
         /// </summary>
-        protected RectangleF OldLocation { get; set; }
+        public RectangleF OldLocation { get; protected set; }
 
         /// <summary>
         /// The turn of the layer about its centre, in degrees.

@@ -95,7 +95,7 @@ public class PaintLayerEventArgs : EventArgs, IDisposable
 
     public IImageContext ImageContext => Context;
 
-    public Graphics Graphics { get; }
+    public Graphics Graphics { get; set; }
 
     public RectangleF Bounds { get; set; }
 

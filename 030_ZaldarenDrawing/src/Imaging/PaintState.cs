@@ -179,315 +179,315 @@ namespace Zaldaren.Drawing.Imaging
 
         /// <summary>
         /// States that callers set or hand on and that no layer of this version reads. A ulong has no
-        /// bit left for each, so they share bit 62, which no layer tests.
+        /// bit left for each, so they share bit 63, which no layer tests.
         /// </summary>
-        AlternateText = 1UL << 62,
+        AlternateText = 1UL << 63,
 
-        CaptureAlternate = 1UL << 62,
+        CaptureAlternate = 1UL << 63,
 
-        ClipRectangle = 1UL << 62,
+        ClipRectangle = 1UL << 63,
 
-        Container = 1UL << 62,
+        Container = 1UL << 63,
 
-        Decorative = 1UL << 62,
+        Decorative = 1UL << 63,
 
-        DefaultBorder = 1UL << 62,
+        DefaultBorder = 1UL << 63,
 
-        Desktop = 1UL << 62,
+        Desktop = 1UL << 63,
 
-        DisableShadowRamping = 1UL << 62,
+        DisableShadowRamping = 1UL << 63,
 
-        DisableSmoothingMode = 1UL << 62,
+        DisableSmoothingMode = 1UL << 63,
 
-        DoNotCountAgainstExecCount = 1UL << 62,
+        DoNotCountAgainstExecCount = 1UL << 63,
 
-        DontPrintBorder = 1UL << 62,
+        DontPrintBorder = 1UL << 63,
 
-        DrawBase = 1UL << 62,
+        DrawBase = 1UL << 63,
 
-        DrawBaseWithgOutAnimations = 1UL << 62,
+        DrawBaseWithgOutAnimations = 1UL << 63,
 
-        DrawCompact = 1UL << 62,
+        DrawCompact = 1UL << 63,
 
-        DrawFeedback = 1UL << 62,
+        DrawFeedback = 1UL << 63,
 
-        DrawMetafile = 1UL << 62,
+        DrawMetafile = 1UL << 63,
 
-        DrawMetafileLowRes = 1UL << 62,
+        DrawMetafileLowRes = 1UL << 63,
 
-        DrawText = 1UL << 62,
+        DrawText = 1UL << 63,
 
-        DrawVectored = 1UL << 62,
+        DrawVectored = 1UL << 63,
 
-        Emphasize2 = 1UL << 62,
+        Emphasize2 = 1UL << 63,
 
-        ExitingObject = 1UL << 62,
+        ExitingObject = 1UL << 63,
 
-        ExportEmf = 1UL << 62,
+        ExportEmf = 1UL << 63,
 
-        ExportImage = 1UL << 62,
+        ExportImage = 1UL << 63,
 
-        ExportPictureSource = 1UL << 62,
+        ExportPictureSource = 1UL << 63,
 
-        ExportPlayer = 1UL << 62,
+        ExportPlayer = 1UL << 63,
 
-        ExportVectorData = 1UL << 62,
+        ExportVectorData = 1UL << 63,
 
-        ExportVectorNoMask = 1UL << 62,
+        ExportVectorNoMask = 1UL << 63,
 
-        ExportingBackground = 1UL << 62,
+        ExportingBackground = 1UL << 63,
 
-        ExportingNoPlayerBackground = 1UL << 62,
+        ExportingNoPlayerBackground = 1UL << 63,
 
-        ForceBitmapPaint = 1UL << 62,
+        ForceBitmapPaint = 1UL << 63,
 
-        ForceInScrubbing = 1UL << 62,
+        ForceInScrubbing = 1UL << 63,
 
-        Global = 1UL << 62,
+        Global = 1UL << 63,
 
-        HideRightToLeft = 1UL << 62,
+        HideRightToLeft = 1UL << 63,
 
-        HighQuality = 1UL << 62,
+        HighQuality = 1UL << 63,
 
-        HotZone = 1UL << 62,
+        HotZone = 1UL << 63,
 
-        HotZone2 = 1UL << 62,
+        HotZone2 = 1UL << 63,
 
-        IgnoreAlwaysPrintVector = 1UL << 62,
+        IgnoreAlwaysPrintVector = 1UL << 63,
 
-        InBackgroundThread = 1UL << 62,
+        InBackgroundThread = 1UL << 63,
 
-        Interactive = 1UL << 62,
+        Interactive = 1UL << 63,
 
-        InvisibleElements = 1UL << 62,
+        InvisibleElements = 1UL << 63,
 
-        IsPublishing = 1UL << 62,
+        IsPublishing = 1UL << 63,
 
-        IsTextPrimitive = 1UL << 62,
+        IsTextPrimitive = 1UL << 63,
 
-        Label = 1UL << 62,
+        Label = 1UL << 63,
 
-        LeavingObject = 1UL << 62,
+        LeavingObject = 1UL << 63,
 
-        Media = 1UL << 62,
+        Media = 1UL << 63,
 
-        Media_Swf = 1UL << 62,
+        Media_Swf = 1UL << 63,
 
-        NoFillOrLine = 1UL << 62,
+        NoFillOrLine = 1UL << 63,
 
-        NoScriptManagementNecessary = 1UL << 62,
+        NoScriptManagementNecessary = 1UL << 63,
 
-        NoShadow = 1UL << 62,
+        NoShadow = 1UL << 63,
 
-        NotSet = 1UL << 62,
+        NotSet = 1UL << 63,
 
-        Null = 1UL << 62,
+        Null = 1UL << 63,
 
-        OnDraw = 1UL << 62,
+        OnDraw = 1UL << 63,
 
-        OnlyFirstLayer = 1UL << 62,
+        OnlyFirstLayer = 1UL << 63,
 
-        PaintCropping = 1UL << 62,
+        PaintCropping = 1UL << 63,
 
-        PreserveTransform = 1UL << 62,
+        PreserveTransform = 1UL << 63,
 
-        PreviewInsert = 1UL << 62,
+        PreviewInsert = 1UL << 63,
 
-        ProjectThumbnailMask = 1UL << 62,
+        ProjectThumbnailMask = 1UL << 63,
 
-        PublishFontEmbeddingNoScript = 1UL << 62,
+        PublishFontEmbeddingNoScript = 1UL << 63,
 
-        Published = 1UL << 62,
+        Published = 1UL << 63,
 
-        Question = 1UL << 62,
+        Question = 1UL << 63,
 
-        RawTextData = 1UL << 62,
+        RawTextData = 1UL << 63,
 
-        SelectedShapeEditing = 1UL << 62,
+        SelectedShapeEditing = 1UL << 63,
 
-        ShowBadge = 1UL << 62,
+        ShowBadge = 1UL << 63,
 
-        ShowSurveyResults = 1UL << 62,
+        ShowSurveyResults = 1UL << 63,
 
-        SimpleMaskRectangle = 1UL << 62,
+        SimpleMaskRectangle = 1UL << 63,
 
-        SkipCustomPaint = 1UL << 62,
+        SkipCustomPaint = 1UL << 63,
 
-        SkipEmbedded = 1UL << 62,
+        SkipEmbedded = 1UL << 63,
 
-        SkipImPadding = 1UL << 62,
+        SkipImPadding = 1UL << 63,
 
-        SmallButtonMask = 1UL << 62,
+        SmallButtonMask = 1UL << 63,
 
-        States = 1UL << 62,
+        States = 1UL << 63,
 
-        StaticScale = 1UL << 62,
+        StaticScale = 1UL << 63,
 
-        TextEditorClipMask = 1UL << 62,
+        TextEditorClipMask = 1UL << 63,
 
-        ThemePickerman = 1UL << 62,
+        ThemePickerman = 1UL << 63,
 
-        TransparentFill = 1UL << 62,
+        TransparentFill = 1UL << 63,
 
-        TwoPassInkSpaceAlignment = 1UL << 62,
+        TwoPassInkSpaceAlignment = 1UL << 63,
 
-        UpdateText = 1UL << 62,
+        UpdateText = 1UL << 63,
 
-        UseBackgroundColor = 1UL << 62,
+        UseBackgroundColor = 1UL << 63,
 
-        UseIntrinsicColors = 1UL << 62,
+        UseIntrinsicColors = 1UL << 63,
 
         /// <summary>
         /// States that layers read (or clear) and that no caller of this version sets. They share bit
-        /// 63, which nothing sets, so each reads as not set.
+        /// 62, which nothing sets, so each reads as not set.
         /// </summary>
-        ActiveState = 1UL << 63,
+        ActiveState = 1UL << 62,
 
-        Adorner = 1UL << 63,
+        Adorner = 1UL << 62,
 
-        AdornerHidden = 1UL << 63,
+        AdornerHidden = 1UL << 62,
 
-        AdornersOnly = 1UL << 63,
+        AdornersOnly = 1UL << 62,
 
-        Alternate = 1UL << 63,
+        Alternate = 1UL << 62,
 
-        AnyEvent = 1UL << 63,
+        AnyEvent = 1UL << 62,
 
-        AnySize = 1UL << 63,
+        AnySize = 1UL << 62,
 
-        Aspecteditor = 1UL << 63,
+        Aspecteditor = 1UL << 62,
 
-        BEGINACTION = 1UL << 63,
+        BEGINACTION = 1UL << 62,
 
-        Baking = 1UL << 63,
+        Baking = 1UL << 62,
 
-        BoundingAreOpaque = 1UL << 63,
+        BoundingAreOpaque = 1UL << 62,
 
-        Bounds = 1UL << 63,
+        Bounds = 1UL << 62,
 
-        ButtonDown = 1UL << 63,
+        ButtonDown = 1UL << 62,
 
-        ClickOnly = 1UL << 63,
+        ClickOnly = 1UL << 62,
 
-        ContextMenu = 1UL << 63,
+        ContextMenu = 1UL << 62,
 
-        DescribePicture = 1UL << 63,
+        DescribePicture = 1UL << 62,
 
-        DesignTime = 1UL << 63,
+        DesignTime = 1UL << 62,
 
-        Down = 1UL << 63,
+        Down = 1UL << 62,
 
-        DragRectangles = 1UL << 63,
+        DragRectangles = 1UL << 62,
 
-        DrawAsShape = 1UL << 63,
+        DrawAsShape = 1UL << 62,
 
-        DrawForThumbnailAnimation = 1UL << 63,
+        DrawForThumbnailAnimation = 1UL << 62,
 
-        DrawingProcess = 1UL << 63,
+        DrawingProcess = 1UL << 62,
 
-        DroppingShape = 1UL << 63,
+        DroppingShape = 1UL << 62,
 
-        EditMode = 1UL << 63,
+        EditMode = 1UL << 62,
 
-        Erase = 1UL << 63,
+        Erase = 1UL << 62,
 
-        Examine = 1UL << 63,
+        Examine = 1UL << 62,
 
-        ExportingTemplateThumbnail = 1UL << 63,
+        ExportingTemplateThumbnail = 1UL << 62,
 
-        Fast = 1UL << 63,
+        Fast = 1UL << 62,
 
-        ForceAdornersOnly = 1UL << 63,
+        ForceAdornersOnly = 1UL << 62,
 
-        ForceShowChildImages = 1UL << 63,
+        ForceShowChildImages = 1UL << 62,
 
-        GetStarted = 1UL << 63,
+        GetStarted = 1UL << 62,
 
-        HidePanelFrame = 1UL << 63,
+        HidePanelFrame = 1UL << 62,
 
-        INNERSHADOW = 1UL << 63,
+        INNERSHADOW = 1UL << 62,
 
-        Inactive = 1UL << 63,
+        Inactive = 1UL << 62,
 
-        InlineEditing = 1UL << 63,
+        InlineEditing = 1UL << 62,
 
-        InteractionsAlways = 1UL << 63,
+        InteractionsAlways = 1UL << 62,
 
-        Layout = 1UL << 63,
+        Layout = 1UL << 62,
 
-        Line = 1UL << 63,
+        Line = 1UL << 62,
 
-        MetaMaskPaint = 1UL << 63,
+        MetaMaskPaint = 1UL << 62,
 
-        MouseButtonDown = 1UL << 63,
+        MouseButtonDown = 1UL << 62,
 
-        MousePaint = 1UL << 63,
+        MousePaint = 1UL << 62,
 
-        NoBitmapBorrow = 1UL << 63,
+        NoBitmapBorrow = 1UL << 62,
 
-        NoWatermark = 1UL << 63,
+        NoWatermark = 1UL << 62,
 
-        OnCustomPaintPass = 1UL << 63,
+        OnCustomPaintPass = 1UL << 62,
 
-        Overlay = 1UL << 63,
+        Overlay = 1UL << 62,
 
-        PaintAsBitmap = 1UL << 63,
+        PaintAsBitmap = 1UL << 62,
 
-        PaintImage = 1UL << 63,
+        PaintImage = 1UL << 62,
 
-        Parent = 1UL << 63,
+        Parent = 1UL << 62,
 
-        PlusClickable = 1UL << 63,
+        PlusClickable = 1UL << 62,
 
-        PreRender = 1UL << 63,
+        PreRender = 1UL << 62,
 
-        PreparingForSwing = 1UL << 63,
+        PreparingForSwing = 1UL << 62,
 
-        Pressed = 1UL << 63,
+        Pressed = 1UL << 62,
 
-        PrintPreview = 1UL << 63,
+        PrintPreview = 1UL << 62,
 
-        PrintTabOrder = 1UL << 63,
+        PrintTabOrder = 1UL << 62,
 
-        RecordPublisherProperties = 1UL << 63,
+        RecordPublisherProperties = 1UL << 62,
 
-        RenderTitleThumbnailPlaceholders = 1UL << 63,
+        RenderTitleThumbnailPlaceholders = 1UL << 62,
 
-        RequestFakePlayerLayerRepaint = 1UL << 63,
+        RequestFakePlayerLayerRepaint = 1UL << 62,
 
-        Runtime = 1UL << 63,
+        Runtime = 1UL << 62,
 
-        ScaledOut = 1UL << 63,
+        ScaledOut = 1UL << 62,
 
-        Scrubbing = 1UL << 63,
+        Scrubbing = 1UL << 62,
 
-        Selecting = 1UL << 63,
+        Selecting = 1UL << 62,
 
-        SettingsImage = 1UL << 63,
+        SettingsImage = 1UL << 62,
 
-        Shape = 1UL << 63,
+        Shape = 1UL << 62,
 
-        ShapeRenderMask = 1UL << 63,
+        ShapeRenderMask = 1UL << 62,
 
-        ShapeRotate = 1UL << 63,
+        ShapeRotate = 1UL << 62,
 
-        SimpleOutline = 1UL << 63,
+        SimpleOutline = 1UL << 62,
 
-        Snap = 1UL << 63,
+        Snap = 1UL << 62,
 
-        StrokeEditing = 1UL << 63,
+        StrokeEditing = 1UL << 62,
 
-        TIMELINE = 1UL << 63,
+        TIMELINE = 1UL << 62,
 
-        Themeediting = 1UL << 63,
+        Themeediting = 1UL << 62,
 
-        ThumbnailRequired = 1UL << 63,
+        ThumbnailRequired = 1UL << 62,
 
-        TimelineCollapsed = 1UL << 63,
+        TimelineCollapsed = 1UL << 62,
 
-        Transform = 1UL << 63,
+        Transform = 1UL << 62,
 
-        TrueHitTest = 1UL << 63,
+        TrueHitTest = 1UL << 62,
 
 
     }

@@ -25,7 +25,7 @@ public interface IPictureShape : IShape, IAssetUser, IShapeInitializesFromAsset
     bool Cropped { get; set; }
     bool IsCropping { get; }
     bool Zoom { get; set; }
-    PictureCrop PictureCrop { get; set; }
+    PictureCrop? PictureCrop { get; set; }
     float BrightnessLevel { get; set; }
     float ContrastLevel { get; set; }
     RectangleF CropRectangle { get; set; }

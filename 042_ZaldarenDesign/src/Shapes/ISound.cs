@@ -1,3 +1,4 @@
+using Zaldaren.Audio;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Threading;

@@ -124,7 +124,7 @@ public sealed class MarkerPanel :
         // Marks the size as set by hand and clears the scroll margin so the panel keeps the
         // marker's rectangle.
         UserDefinedSize = true;
-        AutoScrollMargin = Size.Empty;
+        AutoScrollMargin = System.Drawing.Size.Empty;
     }
 
     /// <inheritdoc />

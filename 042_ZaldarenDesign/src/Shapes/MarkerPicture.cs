@@ -68,15 +68,13 @@ public sealed class MarkerPicture :
     /// <inheritdoc />
     public override void SelectOnly(ulong reason)
     {
-        switch (reason)
+        // Being added does not select the picture, so the marker keeps the selection.
+        if (reason == ShapeSelectionReason.Added)
         {
-            // Being added does not select the picture, so the marker keeps the selection.
-            case ShapeSelectionReason.Added:
-                return;
-            default:
-                base.SelectOnly(reason);
-                break;
+            return;
         }
+
+        base.SelectOnly(reason);
     }
 
     /// <summary>

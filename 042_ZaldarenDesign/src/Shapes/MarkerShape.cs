@@ -60,7 +60,7 @@ namespace Zaldaren.Design.Shapes
 
 		private string url = string.Empty;
 
-		private Size mediaSize = Size.Empty;
+		private Size mediaSize = System.Drawing.Size.Empty;
 
         private MarkerPosition position = MarkerPosition.TopCenter;
 

@@ -501,7 +501,7 @@ namespace Zaldaren.Design.Shapes
             }
         }
 
-        public PictureCrop PictureCrop { get; set; } = null;
+        public PictureCrop? PictureCrop { get; set; } = null;
 
         protected override string DefaultName => Freeform ? Properties.Resources.Freeform : base.DefaultName;
 

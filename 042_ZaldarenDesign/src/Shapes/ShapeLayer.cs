@@ -125,7 +125,7 @@ public class ShapeLayer : Layer
 
     protected bool IsSelectingWithinShape { get; set; }
 
-    protected static Keys ModifierKeys => Control.ModifierKeys;
+    protected static Keys ModifierKeys => System.Windows.Forms.Control.ModifierKeys;
 
     protected virtual bool HitTestFrame => true;
 
@@ -396,6 +396,11 @@ public class ShapeLayer : Layer
 
     /// <summary>The group layer that holds this layer, if the shape is in a group.</summary>
     public ShapeLayer GetParent() => (Shape?.Parent as IShape)?.Layer;
+
+    /// <summary>
+    /// The point turned with the layer's rotation about the centre of where it is drawn.
+    /// </summary>
+    public PointF RotatePoint(PointF point) => ImagingHelper.RotatePoint(point, ImagingHelper.CenterPt(DrawLocation), Rotation);
 
     /// <summary>
     /// The box the layer covers on the stage, turned with its rotation.
@@ -677,7 +682,7 @@ public class ShapeLayer : Layer
         if (dragedge == DragEdge.Rotate)
         {
             var c = old.CenterPt();
-            newrotation = (float)(Math.Atan2(p.Y - c.Y, p.X - c.X) * 180.0 / Math.PI + 90.0).NormalizeAngle();
+            newrotation = ((float)(Math.Atan2(p.Y - c.Y, p.X - c.X) * 180.0 / Math.PI + 90.0)).NormalizeAngle();
             return true;
         }
         if (Rotated)

@@ -1,3 +1,4 @@
+using CharacterRange = Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen.CharacterRange;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -399,7 +399,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         try
         {
             var rect = Rectangle.Round(Location);
-            rect = rect.NormalizeRectangle();
+            rect = Zaldaren.Drawing.Imaging.ImagingHelper.NormalizeRectangle(rect);
 
             var layoutTextDirection = TextDirection;
             var marginRect1 = GetMargins(rect); // for cache check in case text changes
@@ -778,7 +778,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
                 bool saveUser = UserDefinedSize;
                 bool saveLocation = UserDefinedLocation;
 
-                var prev = Location.NormalizeRectangle();
+                var prev = Zaldaren.Drawing.Imaging.ImagingHelper.NormalizeRectangle(Location);
 
                 // Autofit is set to Normal before the bounds are set, so the shape does not refit
                 // itself back to the primary text.

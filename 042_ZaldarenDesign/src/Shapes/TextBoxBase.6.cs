@@ -129,7 +129,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         var rectangle = Location;
 
         var textSize = Size.Round(CalculateVariableTextBounds(rectangle).Size);
-        var valign = VerticalAlign == VerticalAlign.Top ? eVAlign.top : VerticalAlign == VerticalAlign.Bottom ? eVAlign.bottom : eVAlign.center;
+        var valign = VerticalAlign == Zaldaren.Enums.VerticalAlign.Top ? eVAlign.top : VerticalAlign == Zaldaren.Enums.VerticalAlign.Bottom ? eVAlign.bottom : eVAlign.center;
         // The rectangle is moved to the origin so the text position is relative to the shape and
         // not to the slide.
         rectangle.Offset(-rectangle.Left, -rectangle.Top);

@@ -462,10 +462,10 @@ public abstract partial class TextBoxBase
            PointF textPoint;
            switch (box.TextDirection)
            {
-               case TextDirection.Vertical:
+               case Zaldaren.Enums.TextDirection.Vertical:
                    textPoint = bounds.TopRight();
                    break;
-               case TextDirection.VerticalUp:
+               case Zaldaren.Enums.TextDirection.VerticalUp:
                    textPoint = bounds.BottomLeft();
                    break;
                default:
@@ -488,10 +488,10 @@ public abstract partial class TextBoxBase
            PointF textPoint;
            switch (box.TextDirection)
            {
-               case TextDirection.Vertical:
+               case Zaldaren.Enums.TextDirection.Vertical:
                    textPoint = bounds.TopRight();
                    break;
-               case TextDirection.VerticalUp:
+               case Zaldaren.Enums.TextDirection.VerticalUp:
                    textPoint = bounds.BottomLeft();
                    break;
                default:

@@ -1,31 +1,26 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
-using System.Text;
+using System.Threading;
+using Zaldaren.Audio.Design;
 
 namespace Zaldaren.Audio
 {
     /// <summary>
-    /// The audio of one sound: a PCM wave file loaded into memory, with a selection, a playhead,
-    /// deletion with undo and redo, the wave's outline for the timeline and saving to a wave file.
-    /// Playback goes through the audio library's player.
+    /// The audio of one sound for the design part: the audio editor's working file with a
+    /// selection and a playhead in milliseconds, deletion with undo and redo, the wave's outline
+    /// for the timeline and saving to wave and MP3 files. Playback goes through the audio
+    /// library's player.
     /// </summary>
     public class AudioApi : IDisposable
     {
         public delegate void AudioApiEventHandler(AudioApiEventArgs e);
 
         private readonly string tempDirectory;
-        private readonly Stack<byte[]> undoStack = new Stack<byte[]>();
-        private readonly Stack<byte[]> redoStack = new Stack<byte[]>();
+        private readonly UndoRedoManager undoRedoManager = new UndoRedoManager();
+        private WorkingFile workingFile = new WorkingFile();
         private IAudioPlayer player;
-        private byte[] data;
-        private short channels;
-        private int sampleRate;
-        private short bitsPerSample;
-        private short blockAlign;
-        private volatile bool cancelPath;
 
         public AudioApi(string tempDirectory)
         {
@@ -38,7 +33,7 @@ namespace Zaldaren.Audio
 
         public event EventHandler Stopped;
 
-        public bool IsLoaded => data != null;
+        public bool IsLoaded => workingFile?.Valid ?? false;
 
         public bool IsPlaying => player?.IsPlaying ?? false;
 
@@ -47,9 +42,7 @@ namespace Zaldaren.Audio
         /// </summary>
         public bool NeedsToSaveMp3 { get; set; }
 
-        public int DurationInMs => IsLoaded && blockAlign > 0 && sampleRate > 0
-            ? (int)(data.LongLength / blockAlign * 1000L / sampleRate)
-            : 0;
+        public int DurationInMs => IsLoaded ? (int)(workingFile.Duration * 1000f) : 0;
 
         public int SelectionStartMilliseconds { get; set; }
 
@@ -58,7 +51,7 @@ namespace Zaldaren.Audio
         public int PlayheadPositionMilliseconds { get; set; }
 
         /// <summary>
-        /// Loads a PCM wave file; false where the file is missing or holds no PCM wave.
+        /// Opens a sound file (converted to a wave where it is none); false where it cannot be read.
         /// </summary>
         public bool OpenFile(string fileName)
         {
@@ -67,54 +60,13 @@ namespace Zaldaren.Audio
                 return false;
             }
 
-            using (var reader = new BinaryReader(File.OpenRead(fileName)))
+            workingFile.Close();
+            undoRedoManager.Clear();
+            if (!workingFile.Open(ref fileName) || !workingFile.Valid)
             {
-                if (reader.BaseStream.Length < 12 || Encoding.ASCII.GetString(reader.ReadBytes(4)) != "RIFF")
-                {
-                    return false;
-                }
-
-                reader.ReadInt32();
-                if (Encoding.ASCII.GetString(reader.ReadBytes(4)) != "WAVE")
-                {
-                    return false;
-                }
-
-                byte[] samples = null;
-                var format = false;
-                while (reader.BaseStream.Position + 8 <= reader.BaseStream.Length)
-                {
-                    var id = Encoding.ASCII.GetString(reader.ReadBytes(4));
-                    var size = reader.ReadInt32();
-                    var next = reader.BaseStream.Position + size + (size & 1);
-                    if (id == "fmt ")
-                    {
-                        var formatTag = reader.ReadInt16();
-                        channels = reader.ReadInt16();
-                        sampleRate = reader.ReadInt32();
-                        reader.ReadInt32();
-                        blockAlign = reader.ReadInt16();
-                        bitsPerSample = reader.ReadInt16();
-                        format = formatTag == 1;
-                    }
-                    else if (id == "data")
-                    {
-                        samples = reader.ReadBytes((int)Math.Min(size, reader.BaseStream.Length - reader.BaseStream.Position));
-                    }
-
-                    reader.BaseStream.Position = Math.Min(next, reader.BaseStream.Length);
-                }
-
-                if (!format || samples == null || blockAlign <= 0)
-                {
-                    return false;
-                }
-
-                data = samples;
+                return false;
             }
 
-            undoStack.Clear();
-            redoStack.Clear();
             SelectionStartMilliseconds = SelectionEndMilliseconds = PlayheadPositionMilliseconds = 0;
             NeedsToSaveMp3 = false;
             Raise(AudioApiEventType.Durationchange, true);
@@ -123,7 +75,7 @@ namespace Zaldaren.Audio
         }
 
         /// <summary>
-        /// Removes the selected time from the audio.
+        /// Removes the selected time from the audio, as one undo step.
         /// </summary>
         public void Delete()
         {
@@ -132,40 +84,21 @@ namespace Zaldaren.Audio
                 return;
             }
 
-            var start = ToByteOffset(Math.Min(SelectionStartMilliseconds, SelectionEndMilliseconds));
-            var end = ToByteOffset(Math.Max(SelectionStartMilliseconds, SelectionEndMilliseconds));
-            if (end <= start)
+            var from = ToSample(Math.Min(SelectionStartMilliseconds, SelectionEndMilliseconds));
+            var to = ToSample(Math.Max(SelectionStartMilliseconds, SelectionEndMilliseconds));
+            if (to <= from)
             {
                 return;
             }
 
-            var result = new byte[data.Length - (end - start)];
-            Buffer.BlockCopy(data, 0, result, 0, start);
-            Buffer.BlockCopy(data, end, result, start, data.Length - end);
-            Change(result);
+            undoRedoManager.AddUndo(workingFile.Root, AudioAction.Delete, new MarkerCollection(false), 0f, 0, new AudioSlidesCollection(), from, to);
+            workingFile.Cut(from, to);
+            Changed();
         }
 
-        public void Undo()
-        {
-            if (undoStack.Count == 0)
-            {
-                return;
-            }
+        public void Undo() => Restore(undoRedoManager.Undo(Current(undoRedoManager.UndoAction)));
 
-            redoStack.Push(data);
-            Replace(undoStack.Pop());
-        }
-
-        public void Redo()
-        {
-            if (redoStack.Count == 0)
-            {
-                return;
-            }
-
-            undoStack.Push(data);
-            Replace(redoStack.Pop());
-        }
+        public void Redo() => Restore(undoRedoManager.Redo(Current(undoRedoManager.RedoAction)));
 
         /// <summary>
         /// Writes the audio into a new wave file in the temp directory and gives its path.
@@ -180,40 +113,29 @@ namespace Zaldaren.Audio
         }
 
         /// <summary>
-        /// Writes the audio as a PCM wave file.
+        /// Writes the audio as a wave file.
         /// </summary>
-        public void SaveWorkingFile(string fileName)
-        {
-            using (var stream = File.Create(fileName))
-            {
-                InternalWriteWaveHeader(stream, data?.Length ?? 0);
-                if (data != null)
-                {
-                    stream.Write(data, 0, data.Length);
-                }
-            }
-        }
+        public bool SaveWorkingFile(string fileName) => IsLoaded && workingFile.SaveToFile(fileName);
 
         /// <summary>
-        /// Writes the RIFF header and format of a wave file whose samples take dataLength bytes.
+        /// Writes the audio as an MP3 file at its own sample rate.
         /// </summary>
-        public void InternalWriteWaveHeader(Stream stream, int dataLength)
+        public bool ExtractMp3(string fileName)
         {
-            var writer = new BinaryWriter(stream, Encoding.ASCII, true);
-            writer.Write(Encoding.ASCII.GetBytes("RIFF"));
-            writer.Write(36 + dataLength);
-            writer.Write(Encoding.ASCII.GetBytes("WAVE"));
-            writer.Write(Encoding.ASCII.GetBytes("fmt "));
-            writer.Write(16);
-            writer.Write((short)1);
-            writer.Write(channels);
-            writer.Write(sampleRate);
-            writer.Write(sampleRate * blockAlign);
-            writer.Write(blockAlign);
-            writer.Write(bitsPerSample);
-            writer.Write(Encoding.ASCII.GetBytes("data"));
-            writer.Write(dataLength);
-            writer.Flush();
+            if (!IsLoaded)
+            {
+                return false;
+            }
+
+            var wave = SaveAsTempFile();
+            try
+            {
+                return workingFile.WavToMp3(wave, fileName, (Frequencies)workingFile.SamplesPerSecond, EncodingBitrates.Br128Kbps);
+            }
+            finally
+            {
+                File.Delete(wave);
+            }
         }
 
         public void Play()
@@ -237,63 +159,27 @@ namespace Zaldaren.Audio
         }
 
         /// <summary>
-        /// The outline of the wave between startMs and endMs, fitted to size: the peaks of each
-        /// column above the middle line and the troughs below it. Null where nothing is loaded or
-        /// the request is cancelled.
+        /// The outline of the wave from startMs to endMs, fitted to size; null where nothing is
+        /// loaded.
         /// </summary>
-        public PathData GetWaveGraphicsPathData(Size size, int startMs, int endMs, IProgress<int> progress = null)
-        {
-            cancelPath = false;
-            if (!IsLoaded || size.Width <= 0 || size.Height <= 0 || bitsPerSample <= 0)
-            {
-                return null;
-            }
+        public PathData GetWaveGraphicsPathData(Size size, long startMs, long endMs, CancellationToken? cancellationToken = null) =>
+            IsLoaded ? workingFile.GetWavePathData(size, startMs, endMs, cancellationToken) : null;
 
-            var first = ToByteOffset(startMs) / blockAlign;
-            var last = Math.Max(first + 1, ToByteOffset(endMs <= startMs ? DurationInMs : endMs) / blockAlign);
-            var bytesPerSample = bitsPerSample / 8;
-            var top = new PointF[size.Width];
-            var bottom = new PointF[size.Width];
-            var middle = size.Height / 2f;
-            for (var x = 0; x < size.Width; x++)
-            {
-                if (cancelPath)
-                {
-                    return null;
-                }
+        public void CancelGetWaveGraphicsPath() => workingFile?.CancelGetWaveDataPath();
 
-                var from = first + (long)(last - first) * x / size.Width;
-                var to = Math.Max(from + 1, first + (long)(last - first) * (x + 1) / size.Width);
-                float max = 0, min = 0;
-                for (var frame = from; frame < to && (frame + 1) * blockAlign <= data.Length; frame++)
-                {
-                    var value = Sample((int)(frame * blockAlign), bytesPerSample);
-                    max = Math.Max(max, value);
-                    min = Math.Min(min, value);
-                }
-
-                top[x] = new PointF(x, middle - max * middle);
-                bottom[size.Width - 1 - x] = new PointF(x, middle - min * middle);
-                progress?.Report(x * 100 / size.Width);
-            }
-
-            using (var path = new GraphicsPath())
-            {
-                path.AddLines(top);
-                path.AddLines(bottom);
-                path.CloseFigure();
-                return path.PathData;
-            }
-        }
-
-        public void CancelGetWaveGraphicsPath() => cancelPath = true;
-
-        public void Close()
+        /// <summary>
+        /// Unloads the audio; unless silent, listeners are told (Closed) that the audio changed.
+        /// </summary>
+        public void Close(bool silent = true)
         {
             player?.Stop();
-            data = null;
-            undoStack.Clear();
-            redoStack.Clear();
+            var wasLoaded = IsLoaded;
+            workingFile?.Close();
+            undoRedoManager.Clear();
+            if (wasLoaded && !silent)
+            {
+                Raise(AudioApiEventType.Closed, true);
+            }
         }
 
         public void Dispose()
@@ -301,21 +187,29 @@ namespace Zaldaren.Audio
             Close();
             player?.Dispose();
             player = null;
+            workingFile?.Dispose();
+            workingFile = null;
             OnAudioApiEvent = null;
             Playing = null;
             Stopped = null;
         }
 
-        private void Change(byte[] result)
+        private UndoRedoItemCollection Current(AudioAction action) =>
+            new UndoRedoItemCollection(workingFile.Root, action, new MarkerCollection(false), 0f, 0, new AudioSlidesCollection(),
+                ToSample(SelectionStartMilliseconds), ToSample(SelectionEndMilliseconds));
+
+        private void Restore(UndoRedoItemCollection state)
         {
-            undoStack.Push(data);
-            redoStack.Clear();
-            Replace(result);
+            if (state == null || !workingFile.UndoRedo(state))
+            {
+                return;
+            }
+
+            Changed();
         }
 
-        private void Replace(byte[] result)
+        private void Changed()
         {
-            data = result;
             NeedsToSaveMp3 = true;
             var duration = DurationInMs;
             SelectionStartMilliseconds = Math.Min(SelectionStartMilliseconds, duration);
@@ -325,29 +219,8 @@ namespace Zaldaren.Audio
             Raise(AudioApiEventType.AudioChanged, true);
         }
 
-        private int ToByteOffset(int milliseconds)
-        {
-            var frame = (long)Math.Max(0, milliseconds) * sampleRate / 1000L;
-            return (int)Math.Min(frame * blockAlign, data.LongLength / blockAlign * blockAlign);
-        }
-
-        /// <summary>
-        /// The first channel's sample at offset, from -1 to 1.
-        /// </summary>
-        private float Sample(int offset, int bytesPerSample)
-        {
-            switch (bytesPerSample)
-            {
-                case 1:
-                    return (data[offset] - 128) / 128f;
-                case 2:
-                    return BitConverter.ToInt16(data, offset) / 32768f;
-                case 3:
-                    return ((data[offset] << 8 | data[offset + 1] << 16 | data[offset + 2] << 24) >> 8) / 8388608f;
-                default:
-                    return BitConverter.ToInt32(data, offset) / 2147483648f;
-            }
-        }
+        private long ToSample(int milliseconds) =>
+            Math.Min(workingFile.SamplesCount, (long)Math.Max(0, milliseconds) * workingFile.SamplesPerSecond / 1000L);
 
         private void Raise(AudioApiEventType type, bool pathDirty)
         {
