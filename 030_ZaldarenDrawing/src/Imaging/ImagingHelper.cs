@@ -145,6 +145,12 @@ public static partial class ImagingHelper {
     }
 
     /// <summary>
+    /// The point turned about center by angle degrees, rounded to whole units.
+    /// </summary>
+    public static Point RotatePoint(this Point point, Point center, float angle) =>
+        Point.Round(RotatePoint((PointF)point, (PointF)center, angle));
+
+    /// <summary>
     /// The corners top-left, top-right, bottom-right and bottom-left of the rectangle turned about
     /// center by angle degrees.
     /// </summary>

@@ -6,4 +6,9 @@ namespace Zaldaren.Design.Shapes;
 public interface IMarkerPicture : IPictureShape, IChangePicture
 {
     IMarkerShape Marker { get; set; }
+
+    /// <summary>
+    /// The shape's asset, which is also the picture it changes.
+    /// </summary>
+    new IAsset Asset { get; set; }
 }

@@ -10,7 +10,7 @@ namespace Zaldaren.Design.Shapes
     /// <summary>
     /// A text box inside a marker's label.
     /// </summary>
-    public interface IMarkerTextBox : ITextBox
+    public interface IMarkerTextBox : ITextBox, Zaldaren.ProjectVisitor.IProjectNode, Zaldaren.Globalization.ITranslationTextUnit
     {
         #region Properties
 

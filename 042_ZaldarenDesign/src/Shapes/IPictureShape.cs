@@ -81,7 +81,7 @@ public interface IPictureShape : IShape, IAssetUser, IShapeInitializesFromAsset
     /// </summary>
     void Initialize(ISlideBase slide, Image image, Uri downloadUri, string customName = null);
     void Initialize(ISlideBase slide, Image image, Uri downloadUri, Size? initialSize, string customName = null);
-    void Export(bwSlideBase slide, IPlayerService service, IShapeStateInfo state, string fileName, bwStageObject stageObj, string linkId);
+    RectangleF Export(bwSlideBase slide, IPlayerService service, IShapeStateInfo state, string fileName, bwStageObject stageObj, string linkId);
     /// <summary>
     /// Unlike Export, this takes a state adornment and text as well.
     /// </summary>

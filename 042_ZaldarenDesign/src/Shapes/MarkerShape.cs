@@ -800,7 +800,7 @@ namespace Zaldaren.Design.Shapes
                 selectedShape = value;
                 (Layer as MarkerShapeLayer)?.NotifySelectionChanged(selectedShape);
                 
-                MakeDirty(DirtyReason.NonVisual);
+                MakeDirty(false);
             }
         }
 
@@ -1228,7 +1228,7 @@ namespace Zaldaren.Design.Shapes
             {
                 if (titleBounds.Height == value.Height) return;
                 titleBounds = value;
-                MakeDirty(DirtyReason.NonVisual);
+                MakeDirty(false);
             }
         }
 
@@ -1294,7 +1294,7 @@ namespace Zaldaren.Design.Shapes
 	            if (descriptionBounds.Height == value.Height) return;
 	            descriptionBounds = value;
 		        panel?.RecalculateAutoScroll();
-	            MakeDirty(DirtyReason.NonVisual);
+	            MakeDirty(false);
             }
         }
 
@@ -1362,7 +1362,7 @@ namespace Zaldaren.Design.Shapes
             {
                 if (panelBounds.Height == value.Height) return;
                 panelBounds = value;
-                MakeDirty(DirtyReason.NonVisual);
+                MakeDirty(false);
             }
         }
 
@@ -1431,7 +1431,7 @@ namespace Zaldaren.Design.Shapes
                 mediaBounds = value;
                 PerformMediaLayout();
                 PerformTextLayout();
-                MakeDirty(DirtyReason.NonVisual);
+                MakeDirty(false);
             }
         }
         /// <summary>
@@ -1514,7 +1514,7 @@ namespace Zaldaren.Design.Shapes
                 AddHistory(Design.Properties.Resources.TitleTransactionName);
                 LocalizedTitle = value;
 
-                MakeDirty(DirtyReason.NonVisual);
+                MakeDirty(false);
             }
         }
 
@@ -1611,7 +1611,7 @@ namespace Zaldaren.Design.Shapes
                 if (LocalizedDescription == value) return;
                 AddHistory(Design.Properties.Resources.DescriptionTransactionName);
                 LocalizedDescription = value;
-                MakeDirty(DirtyReason.NonVisual);
+                MakeDirty(false);
             }
         }
 
@@ -1818,7 +1818,7 @@ namespace Zaldaren.Design.Shapes
             {
                 if (labelWidth == value) return;
                 labelWidth = value;
-                MakeDirty(DirtyReason.NonVisual);
+                MakeDirty(false);
             }
         }
 
@@ -1829,7 +1829,7 @@ namespace Zaldaren.Design.Shapes
             {
                 if (labelHeight == value) return;
                 labelHeight = value;
-                MakeDirty(DirtyReason.NonVisual);
+                MakeDirty(false);
             }
         }
 
@@ -1848,7 +1848,7 @@ namespace Zaldaren.Design.Shapes
                 labelHeight = value.Height;
                 PerformTextLayout();
                 panel?.MakeDirty(true, DirtyReason.NonVisual);
-                MakeDirty(DirtyReason.NonVisual);
+                MakeDirty(false);
             }
         }
         protected override Type LayerType
@@ -2330,7 +2330,7 @@ namespace Zaldaren.Design.Shapes
                     case Pictogram.Icon2:
                         result.Add(ManifestFeatures.QuizReviewIcons.FeatureName);
                         break;
-                    case Pictogram.Icon3:
+                    case Pictogram.XSocial:
                         result.Add(ManifestFeatures.XSocialIcon.FeatureName);
                         break;
                 }

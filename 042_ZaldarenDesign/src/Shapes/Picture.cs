@@ -1255,7 +1255,7 @@ namespace Zaldaren.Design.Shapes
 
         public RectangleF ExportToFile(bwSlideBase slide, string fileName)
         {
-            return Export(slide, null, fileName, null, null);
+            return Export(slide, null, GetDefaultState(), fileName, null, null);
         }
 
         /// <summary>

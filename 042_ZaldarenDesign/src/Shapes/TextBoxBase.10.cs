@@ -113,7 +113,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase, IWordTranslatio
     /// </summary>
     private ITextReader CreateTextReaderWith(string text, TextAutofit autoFit)
     {
-        var reader = new TextReader(this, null);
+        var reader = new TextReader(this, textStyleFactory: null);
         reader.LoadRtfOrState(text, null, null);
         reader.Document.Scale = DocumentScaleFactor;
         reader.TextDirection = TextDirection;

@@ -474,7 +474,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         Rectangle minimumLayoutBounds,
         Enums.TextDirection layoutTextDirection)
     {
-        using TextReader ctrl = new(this, null);
+        using TextReader ctrl = new(this, textStyleFactory: null);
         // Size maps to shrink-on-overflow; every other mode lays out with Both, and wrapping is
         // turned off only for Height.
         ctrl.Autofit = textAutofit == Model.Text.TextAutofit.Size ? Model.Text.TextAutofit.ShrinkOnOverflow : Model.Text.TextAutofit.Both;
@@ -531,7 +531,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
             // cannot loop forever.
             for (int i = 0; i < 20; i++)
             {
-                using TextReader ctrl = new(this, null);
+                using TextReader ctrl = new(this, textStyleFactory: null);
                 LoadTextReaderForLanguage(ctrl, language);
                 if (!ctrl.HasScrollBars)
                 {
@@ -591,7 +591,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         Enums.TextDirection layoutTextDirection,
         bool forAnalytics = false)
     {
-        using TextReader ctrl = new(this, null);
+        using TextReader ctrl = new(this, textStyleFactory: null);
         ctrl.Autofit = Model.Text.TextAutofit.Both;
         ctrl.MinimumLayoutBounds = minimumLayoutBounds;
         ctrl.LayoutBounds = layoutBounds;

@@ -697,7 +697,7 @@ namespace Zaldaren.Design.Shapes
             // Without any theme the text cannot be formatted and is returned unchanged.
             if (drawingTheme == null) return text;
 
-            using (var textReader = new TextReader(new TextBaseFormat(this, drawingTheme, GetDefaultFontName(), false, 1f), null))
+            using (var textReader = new TextReader(new TextBaseFormat(this, drawingTheme, GetDefaultFontName(), false, 1f), textStyleFactory: null))
             {
                 textReader.LoadRtfOrState(text,
                                           new TextStyleFactory(drawingTheme.TextStyles),

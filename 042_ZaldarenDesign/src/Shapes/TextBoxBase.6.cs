@@ -128,7 +128,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         var textForPublish = GetTextForPublish(service, displaytext, linkId, (int)Math.Abs(Width), DocumentScaleFactor);
         var rectangle = Location;
 
-        var textSize = Size.Round(CalculateVariableTextBounds(rectangle).Size);
+        var textSize = System.Drawing.Size.Round(CalculateVariableTextBounds(rectangle).Size);
         var valign = VerticalAlign == Zaldaren.Enums.VerticalAlign.Top ? eVAlign.top : VerticalAlign == Zaldaren.Enums.VerticalAlign.Bottom ? eVAlign.bottom : eVAlign.center;
         // The rectangle is moved to the origin so the text position is relative to the shape and
         // not to the slide.
@@ -278,7 +278,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
     {
         var rectangle = Location;
 
-        return Size.Round(CalculateVariableTextBounds(rectangle).Size);
+        return System.Drawing.Size.Round(CalculateVariableTextBounds(rectangle).Size);
     }
 
     internal TextEditor GetTextEditor(ILanguage language = null)

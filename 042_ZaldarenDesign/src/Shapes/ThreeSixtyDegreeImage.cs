@@ -185,7 +185,7 @@ namespace Zaldaren.Design.Shapes
                 ThreeSixtyDegreeMediaAssetsHelper.ImportFromExistingAsset(
                     replacementAssetInfo.NewAsset,
                     Properties.Resources.ReplaceThreeSixtyDegreeImage,
-                    Size.Round(Size),
+                    System.Drawing.Size.Round(Size),
                     this,
                     result =>
                     {

@@ -110,13 +110,13 @@ public sealed class ArcMotionPath : DirectionMotionPath, IArcMotionPath
             // Seven points give two cubic Bezier segments sharing p3 at (0.5, 1). The second
             // segment mirrors x as 1 - x, so with width 240 the arc leaves at x 64.3 and returns
             // at x 175.7.
-            gp.AddBeziers(new PointF(startPoint.X + (bounds.Width * p0.X), startPoint.Y + (bounds.Height * p0.Y)),
+            gp.AddBeziers(new[] { new PointF(startPoint.X + (bounds.Width * p0.X), startPoint.Y + (bounds.Height * p0.Y)),
                 new PointF(startPoint.X + (bounds.Width * p1.X), startPoint.Y + (bounds.Height * p1.Y)),
                 new PointF(startPoint.X + (bounds.Width * p2.X), startPoint.Y + (bounds.Height * p2.Y)),
                 new PointF(startPoint.X + (bounds.Width * p3.X), startPoint.Y + (bounds.Height * p3.Y)),
                 new PointF(startPoint.X + (bounds.Width * (1 - p2.X)), startPoint.Y + (bounds.Height * p2.Y)),
                 new PointF(startPoint.X + (bounds.Width * (1 - p1.X)), startPoint.Y + (bounds.Height * p1.Y)),
-                new PointF(startPoint.X + (bounds.Width * (1 - p0.X)), startPoint.Y + (bounds.Height * p0.Y)));
+                new PointF(startPoint.X + (bounds.Width * (1 - p0.X)), startPoint.Y + (bounds.Height * p0.Y)) });
             // Closes the figure from the mirrored first point to the end point.
             gp.AddLine(new PointF(startPoint.X + (bounds.Width * (1 - p0.X)), startPoint.Y + (bounds.Height * p0.Y)), endPoint);
 
@@ -143,13 +143,13 @@ public sealed class ArcMotionPath : DirectionMotionPath, IArcMotionPath
             gp.AddLine(startPoint, new PointF(startPoint.X + (bounds.Width * p0.X), startPoint.Y + (bounds.Height * p0.Y)));                        
 
             // The mirror is now on y (1 - y) rather than x, matching the swapped axes.
-            gp.AddBeziers(new PointF(startPoint.X + (bounds.Width * p0.X), startPoint.Y + (bounds.Height * p0.Y)),
+            gp.AddBeziers(new[] { new PointF(startPoint.X + (bounds.Width * p0.X), startPoint.Y + (bounds.Height * p0.Y)),
                 new PointF(startPoint.X + (bounds.Width * p1.X), startPoint.Y + (bounds.Height * p1.Y)),
                 new PointF(startPoint.X + (bounds.Width * p2.X), startPoint.Y + (bounds.Height * p2.Y)),
                 new PointF(startPoint.X + (bounds.Width * p3.X), startPoint.Y + (bounds.Height * p3.Y)),
                 new PointF(startPoint.X + (bounds.Width * p2.X), startPoint.Y + (bounds.Height * (1 - p2.Y))),
                 new PointF(startPoint.X + (bounds.Width * p1.X), startPoint.Y + (bounds.Height * (1 - p1.Y))),
-                new PointF(startPoint.X + (bounds.Width * p0.X), startPoint.Y + (bounds.Height * (1 - p0.Y))));
+                new PointF(startPoint.X + (bounds.Width * p0.X), startPoint.Y + (bounds.Height * (1 - p0.Y))) });
 
             gp.AddLine(new PointF(startPoint.X + (bounds.Width * p0.X), startPoint.Y + (bounds.Height * (1 - p0.Y))), endPoint);
 
