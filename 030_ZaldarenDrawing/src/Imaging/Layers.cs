@@ -163,6 +163,12 @@ public class Layers : List<Layer>
     protected virtual void OnSelectionChanged(LayerSelectionEventArgs e) => SelectionChanged?.Invoke(this, e);
 
     /// <summary>
+    /// Passes an event of a layer (a named request such as a preview) on to the stage that shows
+    /// the layers.
+    /// </summary>
+    public void NotifyEvent(string eventName, Layer sender) => StageContext?.NotifyEvent(eventName, sender);
+
+    /// <summary>
     /// True while a layer of the collection is dragged with the mouse.
     /// </summary>
     public bool IsDragging { get; set; }

@@ -164,6 +164,11 @@ namespace Zaldaren.Drawing.Imaging
 
         ForPublish = Publish,
 
+        // No state at all, for a state that is added to others.
+        NotSet = 0,
+
+        Null = 0,
+
         // States that callers both set and read, each on a bit of its own.
         Slide = 1UL << 56,
 
@@ -278,10 +283,6 @@ namespace Zaldaren.Drawing.Imaging
         NoScriptManagementNecessary = 1UL << 63,
 
         NoShadow = 1UL << 63,
-
-        NotSet = 1UL << 63,
-
-        Null = 1UL << 63,
 
         OnDraw = 1UL << 63,
 

@@ -20,7 +20,7 @@ namespace Zaldaren.Design;
 /// content, text, overlay, frame and handles), and moves go back to the shape through
 /// NotifyMoving and NotifyMoved.
 /// </summary>
-public class ShapeLayer : Layer
+public class ShapeLayer : Layer, IShapeLayer
 {
     protected const float HandleSize = 7f;
 
@@ -396,6 +396,12 @@ public class ShapeLayer : Layer
 
     /// <summary>The group layer that holds this layer, if the shape is in a group.</summary>
     public ShapeLayer GetParent() => (Shape?.Parent as IShape)?.Layer;
+
+    /// <summary>
+    /// Whether a dial handle (rotation point, initial value, start or end) is being dragged.
+    /// </summary>
+    public bool IsDraggingDialHandle() => IsDragging && DragEdge is DragEdge.DialRotationPoint or DragEdge.DialInitialValue
+        or DragEdge.DialStartPosition or DragEdge.DialEndPosition;
 
     /// <summary>
     /// The point turned with the layer's rotation about the centre of where it is drawn.
@@ -964,13 +970,45 @@ public class ShapeLayer : Layer
         e.Graphics.DrawRectangle(pen, r.X, r.Y, r.Width, r.Height);
     }
 
-    protected virtual void PaintDrag(Graphics graphics, Metafile metaFile, RectangleF destRect, RectangleF srcRect, PaintLayerEventArgs e)
+    protected virtual void PaintDrag(Graphics graphics, Metafile metaFile, RectangleF destRect, RectangleF srcRect, PaintLayerEventArgs e) =>
+        PaintDragCore(graphics, metaFile, destRect, srcRect, e);
+
+    /// <summary>
+    /// Draws the dragged image of the layer (its metafile) where the drag has taken it.
+    /// </summary>
+    protected void PaintDragCore(Graphics graphics, Metafile metaFile, RectangleF destRect, RectangleF srcRect, PaintLayerEventArgs e)
     {
         if (metaFile != null)
         {
             graphics.DrawImage(metaFile, destRect, srcRect, GraphicsUnit.Pixel);
         }
     }
+
+    /// <summary>
+    /// The layer changed: it is drawn again.
+    /// </summary>
+    protected void Change() => Invalidate();
+
+    /// <summary>
+    /// Turns the painted path with the layer's rotation about the centre of the bounds it was
+    /// built in, as the layer is drawn on the stage.
+    /// </summary>
+    public void TransformPath(GraphicsPath path, RectangleF bounds)
+    {
+        if (path == null || Rotation % 360f == 0f)
+        {
+            return;
+        }
+
+        using var matrix = new Matrix();
+        matrix.RotateAt(Rotation, bounds.NormalizeRectangle().CenterPt());
+        path.Transform(matrix);
+    }
+
+    /// <summary>
+    /// Keeps the path as the shape's hit and edit path.
+    /// </summary>
+    protected void SetPath(GraphicsPath path) => Shape?.SetPath(path);
 
     protected virtual PaintState GetPaintState(IImageContext imageContext, PaintState pstate) => pstate;
 
@@ -998,19 +1036,19 @@ public class ShapeLayer : Layer
         g.DrawLine(pen, bounds.Right, bounds.Top, bounds.Left, bounds.Bottom);
     }
 
-    /// <summary>A shape whose asset is missing shows the given placeholder image, centred and kept in proportion.</summary>
-    public static void PaintMissingAsset(PaintLayerEventArgs e, RectangleF bounds, Image placeholder)
+    /// <summary>A shape whose asset is missing shows the red cross on grey with the given message centred.</summary>
+    public static void PaintMissingAsset(PaintLayerEventArgs e, RectangleF bounds, string message)
     {
         var r = bounds.NormalizeRectangle();
         e.Graphics.FillRectangle(Brushes.LightGray, r);
-        if (placeholder == null)
+        DrawError(e.Graphics, r);
+        if (string.IsNullOrEmpty(message))
         {
-            DrawError(e.Graphics, r);
             return;
         }
-        var scale = Math.Min(1f, Math.Min(r.Width / placeholder.Width, r.Height / placeholder.Height));
-        var size = new SizeF(placeholder.Width * scale, placeholder.Height * scale);
-        e.Graphics.DrawImage(placeholder, new RectangleF(r.X + (r.Width - size.Width) / 2f, r.Y + (r.Height - size.Height) / 2f, size.Width, size.Height));
+
+        using var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
+        e.Graphics.DrawString(message, SystemFonts.DefaultFont, Brushes.Black, r, format);
     }
 
     /// <summary>The slide a stage context shows, where the context is a slide.</summary>

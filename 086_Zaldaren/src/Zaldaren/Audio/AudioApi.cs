@@ -3,7 +3,9 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 using Zaldaren.Audio.Design;
+using Zaldaren.Audio.Dialogs;
 
 namespace Zaldaren.Audio
 {
@@ -136,6 +138,29 @@ namespace Zaldaren.Audio
             {
                 File.Delete(wave);
             }
+        }
+
+        /// <summary>
+        /// Opens the audio editor on the audio; when the edit is saved, the edited sound is written
+        /// to outputFile and loaded here. False where nothing was changed.
+        /// </summary>
+        public bool Edit(IWin32Window owner, string outputFile)
+        {
+            if (!IsLoaded)
+            {
+                return false;
+            }
+
+            var toEdit = SaveAsTempFile();
+            string newWave = null;
+            string newMp3 = null;
+            if (!AudioEditorForm.Edit(tempDirectory, toEdit, ref newWave, ref newMp3, out _, owner) || string.IsNullOrEmpty(newWave))
+            {
+                return false;
+            }
+
+            File.Copy(newWave, outputFile, true);
+            return OpenFile(outputFile);
         }
 
         public void Play()
