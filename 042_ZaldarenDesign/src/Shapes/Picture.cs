@@ -2503,7 +2503,7 @@ namespace Zaldaren.Design.Shapes
             var cacheKey = GetPublishCacheKey(playerService, e.CacheKey);
             IPlayerCache cache = playerService == null ? Project.PlayerCache : playerService.Cache;
 
-            var data = cache.Get(cacheKey) as PublishBackingStoreItem;
+            var data = cache.Get<object>(cacheKey) as PublishBackingStoreItem;
             if (data != null)
             {
                 bool success = false;

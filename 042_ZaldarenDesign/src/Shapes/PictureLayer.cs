@@ -79,7 +79,7 @@ public class PictureLayer : ShapeLayer
                         }
                     }
 
-                    if (shape.BlendOperation == (BlendOperation.Dissolve) && !e.Contains((PaintState.Mask)))
+                    if (shape.BlendOperation == (Zaldaren.Enums.BlendOperation.Dissolve) && !e.Contains((PaintState.Mask)))
                     {
                         // The cached blend bitmap holds a background drawn for one language. It is
                         // thrown away when the paint language changes, so the slide background is
@@ -225,7 +225,7 @@ public class PictureLayer : ShapeLayer
 
                         // Only the dissolve path keeps the blended bitmap as the painted image.
                         // Every other blend mode goes back to the original or full image.
-                        if (shape.BlendOperation != (BlendOperation.Dissolve))
+                        if (shape.BlendOperation != (Zaldaren.Enums.BlendOperation.Dissolve))
                             image = bitmap;
                         if (image is not null)
                             srcrect = new RectangleF(0, 0, image.Width, image.Height);

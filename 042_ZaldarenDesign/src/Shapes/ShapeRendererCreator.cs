@@ -13,7 +13,7 @@ public static class ShapeRendererCreator
 {
 	public static global::Zaldaren.Design.Shapes.IShapeRenderer Create(global::System.Xml.Linq.XElement xelement, global::Zaldaren.Runtime.Serialization.IXContext context)
 	{
-		return global::Zaldaren.Design.Shapes.ShapeRendererFactory.Create(xelement, context);
+		return global::Zaldaren.Design.ShapeRendererFactory.Create(xelement, context);
 	}
 
 /// <summary>
@@ -70,6 +70,6 @@ public static global::Zaldaren.Design.Shapes.IShapeRenderer Create(global::Zalda
 	/// </summary>
 	public static global::System.Type TypeFromShapeRendererType(global::Zaldaren.Design.ShapeRendererType shapeRendererType)
 	{
-		return global::Zaldaren.Design.Shapes.ShapeRendererFactory.TypeFromShapeRendererType(shapeRendererType);
+		return global::Zaldaren.Design.ShapeRendererFactory.TypeFromShapeRendererType(shapeRendererType);
 	}
 }

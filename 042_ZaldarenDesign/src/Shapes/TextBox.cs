@@ -463,10 +463,10 @@ namespace Zaldaren.Design.Shapes
 
 			var ranges = new List<CharacterRange>(FontGenerator.GetCharacterRanges(textEditor.Control.Document.Selection.Text));
 
-			// Numerals are always embedded, since a variable can show numbers not present in the
+			// Basic Latin (the numerals) is always embedded, since a variable can show numbers not present in the
 			// reference text.
-			if (!ranges.Contains(CharacterRange.Numeral))
-				ranges.Add(CharacterRange.Numeral);
+			if (!ranges.Contains(CharacterRange.BasicLatin))
+				ranges.Add(CharacterRange.BasicLatin);
 
 			var rargs = new CharacterRange[ranges.Count];
 			ranges.CopyTo(rargs);
