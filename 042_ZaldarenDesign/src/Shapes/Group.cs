@@ -647,7 +647,7 @@ public sealed class Group : Container, IGroup
         if (args.Service.LanguageOutputType == LanguageOutputType.AllText)
         {
             stageObj.AltTextRef =
-                LanguageReferenceHelper.CreateLanguageTextReference(
+                Zaldaren.Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(
                     args.Service,
                     args.Slide.Slide,
                     lang => GetAltTextForLanguage(

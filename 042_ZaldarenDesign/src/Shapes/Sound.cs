@@ -336,7 +336,7 @@ namespace Zaldaren.Design.Shapes
         /// Compression on publish is offered only when the asset's original file has the MP3
         /// extension, compared without regard to case.
         /// </summary>
-        public bool SupportsCompressOnPublish => Path.GetExtension(Asset.OriginalFilename).Equals(AudioDefaultsSettings.FileExtentionMp3, StringComparison.InvariantCultureIgnoreCase);
+        public bool SupportsCompressOnPublish => Path.GetExtension(Asset.OriginalFilename).Equals(Zaldaren.Audio.Design.AudioDefaultsSettings.FileExtentionMp3, StringComparison.InvariantCultureIgnoreCase);
 
         public override bool SupportsMotionPathAnimation => false;
         

@@ -642,7 +642,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
             }
         }
 
-        if (e.PasteFormatting != PasteFormatting.TextAndFormatting)
+        if (e.PasteFormatting != Zaldaren.Model.PasteFormatting.TextAndFormatting)
         {
             return;
         }

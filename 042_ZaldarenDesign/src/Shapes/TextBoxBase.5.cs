@@ -704,7 +704,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
 
                 var thisPath = Slide.RootSlide.GetAbsoluteKey(Slide);
                 var visibleVariableInfo = Project.Variables.GetVisibleVariableInfo(Slide.RootSlide, true);
-                textData.VarTextRef = LanguageReferenceHelper.CreateLanguageHtml5TextReference(e.Service, vs, e.Slide.Slide,
+                textData.VarTextRef = Zaldaren.Design.Publish.LanguageReferenceHelper.CreateLanguageHtml5TextReference(e.Service, vs, e.Slide.Slide,
                     language =>
                     {
                         // Non-default states always get HTML text; the default state gets it only

@@ -245,7 +245,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
 
         // Each published language gets its own text reference, built from that language's display
         // text with the same variable wrapping and layout width.
-        textData.VarTextRef = LanguageReferenceHelper.CreateLanguageHtml5TextReference(service, shape, slide.Slide,
+        textData.VarTextRef = Zaldaren.Design.Publish.LanguageReferenceHelper.CreateLanguageHtml5TextReference(service, shape, slide.Slide,
             language =>
             {
                 var displayTextForLang = GetDisplayTextForLanguage(language);

@@ -415,7 +415,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase, ITextBoxBasePri
 
     public override bool HasChildren => HasFirstLevelAnimations;
 
-    public override IList<ITime> GetChildrenAsITime() => Paragraphs?.OfType<ITime>().ToList() ?? TimelineService.Empty;
+    public override IList<ITime> GetChildrenAsITime() => Paragraphs?.OfType<ITime>().ToList() ?? Zaldaren.Timeline.Model.TimelineService.Empty;
 }
 
 public abstract partial class TextBoxBase : ISupportsSearching

@@ -502,7 +502,7 @@ public class TextBoxBaseLayer : ShapeLayer
 	/// <param name="e">The event arguments.</param>
 	protected override void OnPaintShapeLayer(PaintLayerEventArgs e)
 	{
-		using (GdiSafeLock.Enter())
+		using (Zaldaren.Drawing.GdiSafeLock.Enter())
 		{
 			base.OnPaintShapeLayer(e); // Paints shape itself
 

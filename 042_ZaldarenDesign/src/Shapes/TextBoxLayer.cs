@@ -116,7 +116,7 @@ namespace Zaldaren.Design.Shapes
             }
             // Autofit markers are drawn after the preview in every case, on top of whichever
             // preview was painted.
-            PaintDragAutofitBorders(graphics, ((PaintLayeredEventArgs)e).ClipRectangle);
+            PaintDragAutofitBorders(graphics, ((Zaldaren.Windows.Forms.PaintLayeredEventArgs)e).ClipRectangle);
         }
 
         /// <summary>

@@ -569,7 +569,7 @@ namespace Zaldaren.Design.Shapes
                 // overwrites the alternate text with the text for the publish language.
                 if (service.LanguageOutputType == LanguageOutputType.CreateLocalizedFiles)
                 {
-                    objData.ImageData.AltTextRef = Publish.Player.LanguageReferenceHelper.CreateLanguageTextReference(service, slide, lang => GetAltTextForLanguage(service, lang).EncodeVarText());
+                    objData.ImageData.AltTextRef = Zaldaren.Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, slide, lang => GetAltTextForLanguage(service, lang).EncodeVarText());
                 }
                 else if (service.LanguageOutputType == LanguageOutputType.DefaultLanguage)
                 {
