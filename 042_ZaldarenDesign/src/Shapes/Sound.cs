@@ -225,8 +225,8 @@ namespace Zaldaren.Design.Shapes
                 // convert our file into mp3 and save it as a new asset
                 var ok = Zaldaren.Audio.Design.AudioConversion.Wav2Mp3(workingfile, mp3,
                                                                          progress: null,
-                                                                         frequency: Zaldaren.Audio.Design.Frequencies.Hz44100,
-                                                                         encodingBitrate: Zaldaren.Audio.Design.EncodingBitrates.Kbitrate192);
+                                                                         frequency: Zaldaren.Audio.Design.Frequencies.Fq44KHz,
+                                                                         encodingBitrate: Zaldaren.Audio.Design.EncodingBitrates.Br192Kbps);
 
                 if (ok)
                 {

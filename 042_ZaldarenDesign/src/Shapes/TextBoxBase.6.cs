@@ -218,7 +218,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
 
         //Common arguments for both accessible and non-accessible text elements
 
-        var valign = VerticalAlign == VerticalAlign.Top ? eVAlign.top : VerticalAlign == VerticalAlign.Bottom ? eVAlign.bottom : eVAlign.center;
+        var valign = VerticalAlign == Zaldaren.Enums.VerticalAlign.Top ? eVAlign.top : VerticalAlign == Zaldaren.Enums.VerticalAlign.Bottom ? eVAlign.bottom : eVAlign.center;
 
         if (!(stageObj is bwVectorShape shape))
         {
@@ -577,7 +577,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
                         new System.Drawing.Imaging.Metafile[] { metafile, metafileLowRes, textOnlyEmfRaster }, Location);
                     
                     metaSources[2].Text = true;
-                    metaSources[2].TextDirection = TextDirection;
+                    metaSources[2].TextDirection = (Zaldaren.Drawing.TextDirection)TextDirection;
                     metaSources[2].Vectored = true;
                     metaSources[2].PlainText = PlainText;
                     metaSources[2].Paint += TextBoxBase_Paint;

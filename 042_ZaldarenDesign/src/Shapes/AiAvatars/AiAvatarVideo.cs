@@ -731,7 +731,7 @@ namespace Zaldaren.Design.Shapes.AiAvatars
 
             // Playback settings carry over from any video source, but its asset is dropped so that
             // a foreign video never looks like a generated one.
-            if (source is Video video)
+            if (source is Controls.Video video)
             {
                 CopyPlaybackSettingsFrom(video);
                 ClearVideoAsset();

@@ -44,6 +44,11 @@ namespace Zaldaren.Audio
         /// </summary>
         public bool NeedsToSaveMp3 { get; set; }
 
+        /// <summary>
+        /// Set when the audio was edited since it was opened, so what was published of it is stale.
+        /// </summary>
+        public bool IsWaveDirty { get; private set; }
+
         public int DurationInMs => IsLoaded ? (int)(workingFile.Duration * 1000f) : 0;
 
         public int SelectionStartMilliseconds { get; set; }
@@ -71,6 +76,7 @@ namespace Zaldaren.Audio
 
             SelectionStartMilliseconds = SelectionEndMilliseconds = PlayheadPositionMilliseconds = 0;
             NeedsToSaveMp3 = false;
+            IsWaveDirty = false;
             Raise(AudioApiEventType.Durationchange, true);
             Raise(AudioApiEventType.PathReady, false);
             return true;
@@ -236,6 +242,7 @@ namespace Zaldaren.Audio
         private void Changed()
         {
             NeedsToSaveMp3 = true;
+            IsWaveDirty = true;
             var duration = DurationInMs;
             SelectionStartMilliseconds = Math.Min(SelectionStartMilliseconds, duration);
             SelectionEndMilliseconds = Math.Min(SelectionEndMilliseconds, duration);

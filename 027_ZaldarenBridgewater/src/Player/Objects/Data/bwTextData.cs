@@ -29,6 +29,26 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
         }
 
         /// <summary>
+        /// Variable text: the text (varTextData) in a box of width by height, its alignment,
+        /// wrapping, shadow and scrolling, the link it was made for, whether the player shows it in
+        /// a device font, and the id of its translation unit.
+        /// </summary>
+        public bwTextData(string textId, string varTextData, int width, int height, eVAlign valign, bool wrap,
+            bool textShadow, bool scroll, string linkId, bool deviceFont, string id)
+            : this(textId, linkId, id)
+        {
+            Type = TextType.vartext;
+            VarText = varTextData;
+            Width = width;
+            Height = height;
+            VAlign = valign;
+            Wrap = wrap;
+            Shadow = textShadow;
+            Scroll = scroll;
+            UseDeviceFont = deviceFont;
+        }
+
+        /// <summary>
         /// Text data of one of several texts of an object; index is its place among them.
         /// </summary>
         public bwTextData(string textId, string linkId, string translationUnitId, int index)
