@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.Drawing;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Common.Drawing;
@@ -126,11 +128,11 @@ public sealed class MarkerConfig
         LabelWidth = 218;
         LabelHeight = 218;
         BorderWidth = 1;
-        Position = MarkerPosition.Right | MarkerPosition.Middle;
+        Position = MarkerPosition.RightCenter;
         Description = "";
         Title = "";
         MediaEnabled = false;
-        MediaAlign = MarkerPosition.Center;
+        MediaAlign = MarkerPosition.None;
         BgFill = new MarkerConfigFill();
         BorderFill = new MarkerConfigFill();
         ThemeArgs = drawingTheme;
@@ -255,7 +257,7 @@ public sealed class MarkerConfig
             // scale.
             titleTextNode.Control.Document.Scale = marker.DocumentScaleFactor;
             d.Title = titleTextNode.Control.ToFormattedText(d.LabelWidth,
-                service.Html5 ? TextConvertType.Html : TextConvertType.Flash);
+                service.Html5 ? TextConvertType.Html5 : TextConvertType.Flash);
         }
 
         if (!string.IsNullOrEmpty(marker.DescriptionRtf))
@@ -265,7 +267,7 @@ public sealed class MarkerConfig
             descriptionTextNode.LoadRtfOrState(d.Description);
             descriptionTextNode.Control.Document.Scale = marker.DocumentScaleFactor;
             d.Description = descriptionTextNode.Control.ToFormattedText(d.LabelWidth,
-                service.Html5 ? TextConvertType.Html : TextConvertType.Flash);
+                service.Html5 ? TextConvertType.Html5 : TextConvertType.Flash);
         }
 
         d.TitleBounds = Rectangle.Truncate(marker.TitleBounds);

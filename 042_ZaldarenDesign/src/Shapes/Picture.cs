@@ -501,7 +501,7 @@ namespace Zaldaren.Design.Shapes
             }
         }
 
-        public PictureCrop PictureCrop { get; set; } = null;
+        public PictureCrop? PictureCrop { get; set; } = null;
 
         protected override string DefaultName => Freeform ? Properties.Resources.Freeform : base.DefaultName;
 
@@ -1255,7 +1255,7 @@ namespace Zaldaren.Design.Shapes
 
         public RectangleF ExportToFile(bwSlideBase slide, string fileName)
         {
-            return Export(slide, null, fileName, null, null);
+            return Export(slide, null, GetDefaultState(), fileName, null, null);
         }
 
         /// <summary>
@@ -1306,7 +1306,7 @@ namespace Zaldaren.Design.Shapes
 
                         string fileName = "Shape" + UniqueKey + ".swf";
 
-                        imageData.Asset.Url = service.ContentFolderName + "/" + fileName;
+                        imageData.FullAsset.Url = service.ContentFolderName + "/" + fileName;
 
                         objImage.ZoomType = Zaldaren.Bridgewater.Player.Objects.StageObjects.eImageZoomType.Zoom;
                         objImage.ZoomData = new Zaldaren.Bridgewater.Player.Objects.Data.bwObjectData();
@@ -1334,7 +1334,7 @@ namespace Zaldaren.Design.Shapes
                                 IPlayerCache cache = service == null ? Project.PlayerCache : service.Cache;
                                 RectangleF crop = CropRectangle;
                                 Size newSize = System.Drawing.Size.Empty;
-                                eImageDataType dataType = eImageDataType.Jpeg;
+                                eImageDataType dataType = eImageDataType.normal;
                                 bool swf = service.Swf;
                                 bool iOS = service.iOS;
                                 bool html5 = service.Html5;
@@ -1428,30 +1428,30 @@ namespace Zaldaren.Design.Shapes
                                     service.AddFile(swfOut);
                                 }
 
-                                imageData.Asset.Url = service.ContentFolderName + "/" + Path.GetFileName(swfOut);
-                                imageData.Asset.Width = newSize.Width;
-                                imageData.Asset.Height = newSize.Height;
+                                imageData.FullAsset.Url = service.ContentFolderName + "/" + Path.GetFileName(swfOut);
+                                imageData.FullAsset.Width = newSize.Width;
+                                imageData.FullAsset.Height = newSize.Height;
 
                                 if (iOS)
                                 {
-                                    imageData.Asset.MobileUrl = service.Html5FolderName + "/" + Path.GetFileName(mobileOut);
-                                    imageData.Asset.MobileXOffset = maskOffset.X;
-                                    imageData.Asset.MobileYOffset = maskOffset.Y;
+                                    imageData.FullAsset.MobileUrl = service.Html5FolderName + "/" + Path.GetFileName(mobileOut);
+                                    imageData.FullAsset.MobileXOffset = maskOffset.X;
+                                    imageData.FullAsset.MobileYOffset = maskOffset.Y;
                                     service.AddFile(mobileOut);
 
-                                    imageData.Asset.FileSize = FileHelper.GetFileSizeSafe(mobileOut) ?? 0;
+                                    imageData.FullAsset.FileSize = FileHelper.GetFileSizeSafe(mobileOut) ?? 0;
                                 }
 
                                 if (html5)
                                 {
-                                    imageData.Asset.Html5Url = service.Html5FolderName + "/" + Path.GetFileName(html5Out);
-                                    imageData.Asset.MobileXOffset = maskOffset.X;
-                                    imageData.Asset.MobileYOffset = maskOffset.Y;
-                                    imageData.Asset.FileSize = FileHelper.GetFileSizeSafe(html5Out) ?? 0;
+                                    imageData.FullAsset.Html5Url = service.Html5FolderName + "/" + Path.GetFileName(html5Out);
+                                    imageData.FullAsset.MobileXOffset = maskOffset.X;
+                                    imageData.FullAsset.MobileYOffset = maskOffset.Y;
+                                    imageData.FullAsset.FileSize = FileHelper.GetFileSizeSafe(html5Out) ?? 0;
 
                                     // The HTML5 zoom data uses the rounded crop bounds as its
                                     // offset and the published size.
-                                    Zaldaren.Bridgewater.Player.Objects.Data.bwHtml5Data html5Data = new Zaldaren.Bridgewater.Player.Objects.Data.bwHtml5Data(Path.GetFileName(html5Out), (int)cropBounds.Left, (int)cropBounds.Top, imageData.Asset.Width, imageData.Asset.Height, 0)
+                                    Zaldaren.Bridgewater.Player.Objects.Data.bwHtml5Data html5Data = new Zaldaren.Bridgewater.Player.Objects.Data.bwHtml5Data(Path.GetFileName(html5Out), (int)cropBounds.Left, (int)cropBounds.Top, imageData.FullAsset.Width, imageData.FullAsset.Height, 0)
                                     {
                                         Mask = ImagePublisher.GetRLEMask(html5Out)
                                     };
@@ -1735,7 +1735,7 @@ namespace Zaldaren.Design.Shapes
                         string temp = "Papyrus.jpeg";
                         var outFile = Path.Combine(Project.TempDirectory, temp);
                         Size size = image.Size;
-                        eImageDataType sourceDataType = eImageDataType.Jpeg;
+                        eImageDataType sourceDataType = eImageDataType.normal;
                         bool swf = playerService.Swf;
                         bool iOS = false;
                         bool html5 = false;
@@ -1753,7 +1753,7 @@ namespace Zaldaren.Design.Shapes
                             Size visibleSize = new Size((int)Math.Round(Math.Min(image.Width, VisibleWidth)), (int)Math.Round(Math.Min(image.Height, VisibleHeight)));
 
                             outFile = ImagePublisher.SaveImageToFolder(cache, mediaAsset.AssetType, mediaAsset.Size, image, mediaAsset.UniqueKey, Appearance.PictureFill, e.DrawingTheme, Project.TempDirectory, maxSize, Location, GetJpegQuality(e.Service), ColorKey, Cropped, crop, out size, ref sourceDataType, swf, iOS, html5, html5support: false, originalSize: Size, html5Out: ref mobileOut, html5Out2: ref html5Out, maskOffset: ref maskOffset, size: visibleSize, mediaAsset);
-                            if (sourceDataType == eImageDataType.Jpeg)
+                            if (sourceDataType == eImageDataType.normal)
                             {
                                 sources[pictureSource].Swf = true;
                                 sources[pictureSource].SwfFilename = outFile;
@@ -2503,7 +2503,7 @@ namespace Zaldaren.Design.Shapes
             var cacheKey = GetPublishCacheKey(playerService, e.CacheKey);
             IPlayerCache cache = playerService == null ? Project.PlayerCache : playerService.Cache;
 
-            var data = cache.Get(cacheKey) as PublishBackingStoreItem;
+            var data = cache.Get<object>(cacheKey) as PublishBackingStoreItem;
             if (data != null)
             {
                 bool success = false;

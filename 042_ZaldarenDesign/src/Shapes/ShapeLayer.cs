@@ -20,7 +20,7 @@ namespace Zaldaren.Design;
 /// content, text, overlay, frame and handles), and moves go back to the shape through
 /// NotifyMoving and NotifyMoved.
 /// </summary>
-public class ShapeLayer : Layer
+public class ShapeLayer : Layer, IShapeLayer
 {
     protected const float HandleSize = 7f;
 
@@ -37,6 +37,44 @@ public class ShapeLayer : Layer
     }
 
     public IShape Shape { get; }
+
+    /// <summary>
+    /// The project of the layer's shape.
+    /// </summary>
+    public IProject Project => Shape?.Project;
+
+    /// <summary>
+    /// The layers of the stage the layer is painted on.
+    /// </summary>
+    public Layers StageLayers => Layers;
+
+    public IShapeRenderer Renderer => Shape?.Renderer;
+
+    /// <summary>
+    /// The shape's opacity, in percent.
+    /// </summary>
+    public float Opacity => Shape?.Opacity ?? 100f;
+
+    public Color ColorKey => Shape?.ColorKey ?? Color.Empty;
+
+    public bool Locked => Shape?.Locked ?? false;
+
+    public bool HasParent => Shape?.HasParent ?? false;
+
+    /// <summary>
+    /// Whether the layer was selected when the mouse was last pressed on it.
+    /// </summary>
+    protected bool WasSelected { get; private set; }
+
+    /// <summary>
+    /// Whether the last press on the layer began a copy (Ctrl held), not a move.
+    /// </summary>
+    protected bool IsCopyOperation { get; private set; }
+
+    /// <summary>
+    /// Where the layer is drawn, with a positive width and height.
+    /// </summary>
+    protected RectangleF GetDrawBounds() => DrawLocation.NormalizeRectangle();
 
     /// <summary>True until the shape has been placed by its first drag.</summary>
     public bool New { get; set; }
@@ -87,7 +125,7 @@ public class ShapeLayer : Layer
 
     protected bool IsSelectingWithinShape { get; set; }
 
-    protected static Keys ModifierKeys => Control.ModifierKeys;
+    protected static Keys ModifierKeys => System.Windows.Forms.Control.ModifierKeys;
 
     protected virtual bool HitTestFrame => true;
 
@@ -208,6 +246,28 @@ public class ShapeLayer : Layer
     }
 
     protected virtual List<RectangleF> GetClipRects(IScrollableControl panel, bool unscaled) => new List<RectangleF>();
+
+    /// <summary>
+    /// Inside a scrollable panel, clips the graphics to what the panel shows, plus the areas the
+    /// layer paints outside it (GetClipRects).
+    /// </summary>
+    protected void ClipGraphics(PaintLayerEventArgs e, bool unscaled)
+    {
+        for (var parent = Shape?.Parent as IShape; parent != null; parent = parent.Parent as IShape)
+        {
+            if (parent is IScrollableControl panel)
+            {
+                using var region = new Region(panel.ScrollableRectangle);
+                foreach (var rect in GetClipRects(panel, unscaled))
+                {
+                    region.Union(rect);
+                }
+
+                e.Graphics.SetClip(region, CombineMode.Intersect);
+                return;
+            }
+        }
+    }
 
     protected virtual Image GetSharedImage() => null;
 
@@ -336,6 +396,59 @@ public class ShapeLayer : Layer
 
     /// <summary>The group layer that holds this layer, if the shape is in a group.</summary>
     public ShapeLayer GetParent() => (Shape?.Parent as IShape)?.Layer;
+
+    /// <summary>
+    /// Whether a dial handle (rotation point, initial value, start or end) is being dragged.
+    /// </summary>
+    public bool IsDraggingDialHandle() => IsDragging && DragEdge is DragEdge.DialRotationPoint or DragEdge.DialInitialValue
+        or DragEdge.DialStartPosition or DragEdge.DialEndPosition;
+
+    /// <summary>
+    /// The point turned with the layer's rotation about the centre of where it is drawn.
+    /// </summary>
+    public PointF RotatePoint(PointF point) => ImagingHelper.RotatePoint(point, ImagingHelper.CenterPt(DrawLocation), Rotation);
+
+    /// <summary>
+    /// The box the layer covers on the stage, turned with its rotation.
+    /// </summary>
+    public RectangleF BoundingBox(float zoomScaleFactor) => AreaRectangle(UnrotatedBoundingBox(zoomScaleFactor), Rotation);
+
+    /// <summary>
+    /// Opens the undo group of a move, closed by the caller when the move ends.
+    /// </summary>
+    protected Zaldaren.Undo.IUndoGroup CreateMovingUndoGroup() =>
+        Shape?.UndoManager?.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.MoveObject);
+
+    /// <summary>
+    /// The bounds grown by half a handle and the padding on every side: where the handles of
+    /// the bounds can be hit.
+    /// </summary>
+    protected RectangleF PadRectangleWithHandles(RectangleF bounds, float handleSize, float padding)
+    {
+        var pad = handleSize / 2f + padding;
+        return RectangleF.Inflate(bounds.NormalizeRectangle(), pad, pad);
+    }
+
+    /// <summary>
+    /// The box around the rectangle's corners after the matrix.
+    /// </summary>
+    protected RectangleF TransformRect(Matrix matrix, RectangleF rect)
+    {
+        var points = new[] { new PointF(rect.Left, rect.Top), new PointF(rect.Right, rect.Top), new PointF(rect.Right, rect.Bottom), new PointF(rect.Left, rect.Bottom) };
+        matrix.TransformPoints(points);
+        var left = points.Min(p => p.X);
+        var top = points.Min(p => p.Y);
+        return RectangleF.FromLTRB(left, top, points.Max(p => p.X), points.Max(p => p.Y));
+    }
+
+    /// <summary>
+    /// Clicks the layer: a press and a release at the given point.
+    /// </summary>
+    public void PerformClick(MouseEventArgs e)
+    {
+        OnMouseDown(e);
+        OnMouseUp(e);
+    }
 
     public virtual bool CanRubberBandSelect(bool checkChildren = false) => CanSelect;
 
@@ -575,7 +688,7 @@ public class ShapeLayer : Layer
         if (dragedge == DragEdge.Rotate)
         {
             var c = old.CenterPt();
-            newrotation = (float)(Math.Atan2(p.Y - c.Y, p.X - c.X) * 180.0 / Math.PI + 90.0).NormalizeAngle();
+            newrotation = ((float)(Math.Atan2(p.Y - c.Y, p.X - c.X) * 180.0 / Math.PI + 90.0)).NormalizeAngle();
             return true;
         }
         if (Rotated)
@@ -617,6 +730,8 @@ public class ShapeLayer : Layer
 
     protected override void OnMouseDown(MouseEventArgs e)
     {
+        WasSelected = Selected;
+        IsCopyOperation = Layers.IsCtrlPressed;
         base.OnMouseDown(e);
         DragEdge = GetDragEdge(e.X, e.Y);
         dragStart = e.Location;
@@ -626,6 +741,7 @@ public class ShapeLayer : Layer
             dragrects.Clear();
             AddDragRects(dragrects);
             IsDragging = true;
+            if (Layers != null) Layers.IsDragging = true;
         }
     }
 
@@ -663,6 +779,7 @@ public class ShapeLayer : Layer
         if (IsDragging)
         {
             IsDragging = false;
+            if (Layers != null) Layers.IsDragging = false;
             NotifyMoved(MoveReason.Mouse, e);
             New = false;
         }
@@ -853,13 +970,45 @@ public class ShapeLayer : Layer
         e.Graphics.DrawRectangle(pen, r.X, r.Y, r.Width, r.Height);
     }
 
-    protected virtual void PaintDrag(Graphics graphics, Metafile metaFile, RectangleF destRect, RectangleF srcRect, PaintLayerEventArgs e)
+    protected virtual void PaintDrag(Graphics graphics, Metafile metaFile, RectangleF destRect, RectangleF srcRect, PaintLayerEventArgs e) =>
+        PaintDragCore(graphics, metaFile, destRect, srcRect, e);
+
+    /// <summary>
+    /// Draws the dragged image of the layer (its metafile) where the drag has taken it.
+    /// </summary>
+    protected void PaintDragCore(Graphics graphics, Metafile metaFile, RectangleF destRect, RectangleF srcRect, PaintLayerEventArgs e)
     {
         if (metaFile != null)
         {
             graphics.DrawImage(metaFile, destRect, srcRect, GraphicsUnit.Pixel);
         }
     }
+
+    /// <summary>
+    /// The layer changed: it is drawn again.
+    /// </summary>
+    protected void Change() => Invalidate();
+
+    /// <summary>
+    /// Turns the painted path with the layer's rotation about the centre of the bounds it was
+    /// built in, as the layer is drawn on the stage.
+    /// </summary>
+    public void TransformPath(GraphicsPath path, RectangleF bounds)
+    {
+        if (path == null || Rotation % 360f == 0f)
+        {
+            return;
+        }
+
+        using var matrix = new Matrix();
+        matrix.RotateAt(Rotation, bounds.NormalizeRectangle().CenterPt());
+        path.Transform(matrix);
+    }
+
+    /// <summary>
+    /// Keeps the path as the shape's hit and edit path.
+    /// </summary>
+    protected void SetPath(GraphicsPath path) => Shape?.SetPath(path);
 
     protected virtual PaintState GetPaintState(IImageContext imageContext, PaintState pstate) => pstate;
 
@@ -887,19 +1036,19 @@ public class ShapeLayer : Layer
         g.DrawLine(pen, bounds.Right, bounds.Top, bounds.Left, bounds.Bottom);
     }
 
-    /// <summary>A shape whose asset is missing shows the given placeholder image, centred and kept in proportion.</summary>
-    public static void PaintMissingAsset(PaintLayerEventArgs e, RectangleF bounds, Image placeholder)
+    /// <summary>A shape whose asset is missing shows the red cross on grey with the given message centred.</summary>
+    public static void PaintMissingAsset(PaintLayerEventArgs e, RectangleF bounds, string message)
     {
         var r = bounds.NormalizeRectangle();
         e.Graphics.FillRectangle(Brushes.LightGray, r);
-        if (placeholder == null)
+        DrawError(e.Graphics, r);
+        if (string.IsNullOrEmpty(message))
         {
-            DrawError(e.Graphics, r);
             return;
         }
-        var scale = Math.Min(1f, Math.Min(r.Width / placeholder.Width, r.Height / placeholder.Height));
-        var size = new SizeF(placeholder.Width * scale, placeholder.Height * scale);
-        e.Graphics.DrawImage(placeholder, new RectangleF(r.X + (r.Width - size.Width) / 2f, r.Y + (r.Height - size.Height) / 2f, size.Width, size.Height));
+
+        using var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
+        e.Graphics.DrawString(message, SystemFonts.DefaultFont, Brushes.Black, r, format);
     }
 
     /// <summary>The slide a stage context shows, where the context is a slide.</summary>

@@ -94,7 +94,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase, ITextBoxBasePri
         wrapText = Serialization.TryGetValue(info, "_wraptext", wrapText);
 
         //WordArt 
-        if (horizontalAlign != HorizontalAlign.Default || verticalAlign != VerticalAlign.Default)
+        if (horizontalAlign != HorizontalAlign.NotSet || verticalAlign != VerticalAlign.NotSet)
             return;
 
         // -1 is outside every ContentAlignment member, so it marks "key not present" without
@@ -415,7 +415,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase, ITextBoxBasePri
 
     public override bool HasChildren => HasFirstLevelAnimations;
 
-    public override IList<ITime> GetChildrenAsITime() => Paragraphs?.OfType<ITime>().ToList() ?? TimelineService.Empty;
+    public override IList<ITime> GetChildrenAsITime() => Paragraphs?.OfType<ITime>().ToList() ?? Zaldaren.Timeline.Model.TimelineService.Empty;
 }
 
 public abstract partial class TextBoxBase : ISupportsSearching

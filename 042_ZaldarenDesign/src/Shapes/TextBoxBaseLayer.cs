@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 #region Using Directives
 
 using System.Drawing;
@@ -500,7 +502,7 @@ public class TextBoxBaseLayer : ShapeLayer
 	/// <param name="e">The event arguments.</param>
 	protected override void OnPaintShapeLayer(PaintLayerEventArgs e)
 	{
-		using (GdiSafeLock.Enter())
+		using (Zaldaren.Drawing.GdiSafeLock.Enter())
 		{
 			base.OnPaintShapeLayer(e); // Paints shape itself
 
@@ -1086,7 +1088,7 @@ public class TextBoxBaseLayer : ShapeLayer
 			}
 		}
 	}
-	Layer GetParent(Layer layer)
+	ShapeLayer GetParent(Layer layer)
 	{
 		var shape = ((layer as ShapeLayer).Shape);
 		if (shape is { HasParent: true })
