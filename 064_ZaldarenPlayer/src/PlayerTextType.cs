@@ -8,5 +8,14 @@ public enum PlayerTextType
     Player,
     Content,
     Font,
-    Variable
+    Variable,
+    External,
+    Html,
+    Text,
+    Label,
+    OneLine,
+    String,
+    Tlf,
+    ClosedCaptions,
+    TranscriptText
 }

@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 

@@ -1,3 +1,4 @@
+using Zaldaren.Internal;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Shapes;

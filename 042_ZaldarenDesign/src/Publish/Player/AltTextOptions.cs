@@ -1,3 +1,4 @@
+using Zaldaren.Runtime.Serialization;
 using System.Xml.Serialization;
 using Zaldaren.Design.Localization.Properties;
 using System;

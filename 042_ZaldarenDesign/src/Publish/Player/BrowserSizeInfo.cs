@@ -1,7 +1,10 @@
+using System;
 using System.Xml.Serialization;
 using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Publish.Player;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 internal static class BrowserSizeInfo
 {

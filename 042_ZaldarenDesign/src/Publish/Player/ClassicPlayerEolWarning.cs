@@ -10,6 +10,8 @@ using static Zaldaren.Instances;
 
 namespace Zaldaren.Design.Publish.Player;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Shows the retirement warning for the classic player at most once per project per session, unless
 /// the user has opted out for this major.minor version.
@@ -74,7 +76,7 @@ internal static class ClassicPlayerEolWarning
             }
 
             var changingToClassicContext = changingToClassic ? ChangingToClassicContext : KeepingClassicContext;
-            Analytics.Track(
+            Instances.Analytics.Track(
                 eventName: "classic-player-eol-warning",
                 eventProperties: new Dictionary<string, object>
                 {

@@ -5,6 +5,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Publish.Player;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 [Serializable]
 [XmlRoot("courseThumbnail")]
 #pragma warning disable SYSLIB0003

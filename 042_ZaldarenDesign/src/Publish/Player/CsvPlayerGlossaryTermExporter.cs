@@ -8,6 +8,8 @@ using CsvHelper.Configuration;
 
 namespace Zaldaren.Design.Publish.Player;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 internal sealed class CsvPlayerGlossaryTermExporter : IPlayerGlossaryTermExporter
 {
     private readonly string path;

@@ -1,3 +1,4 @@
+using Zaldaren.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Zaldaren.Enums;
 using Zaldaren.Text.Forms;

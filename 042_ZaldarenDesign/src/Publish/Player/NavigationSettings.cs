@@ -113,9 +113,9 @@ public class NavigationSettings : INavigationSettings, IHistoryData, ISerializab
     public void SetObjectData(SerializationInfo info, StreamingContext context)
     {
         browsersettings =
-            (PlayerBrowserSettings)Runtime.Serialization.Serialization.GetValue(info, "browsersettings", typeof(PlayerBrowserSettings));
+            (PlayerBrowserSettings)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "browsersettings", typeof(PlayerBrowserSettings));
         resumesettings =
-            (PlayerResumeSettings)Runtime.Serialization.Serialization.GetValue(info, "resumesettings", typeof(PlayerResumeSettings));
+            (PlayerResumeSettings)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "resumesettings", typeof(PlayerResumeSettings));
         ForceDecisionScroll = info.GetBoolean("forcescroll", ForceDecisionScroll);
         AllowFinishWithoutAnsweringAll =
             info.GetBoolean("allowfinishwithoutanswering", AllowFinishWithoutAnsweringAll);

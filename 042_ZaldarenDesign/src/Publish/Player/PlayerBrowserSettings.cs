@@ -206,18 +206,18 @@ public sealed class PlayerBrowserSettings : IPlayerBrowserSettings, IHistoryData
     /// </summary>
     public void SetObjectData(SerializationInfo info, StreamingContext context)
     {
-        browsersize = (BrowserSize)Runtime.Serialization.Serialization.GetValue(info, "browsersize", typeof(BrowserSize));
-        playersize = (PlayerSize)Runtime.Serialization.Serialization.GetValue(info, "playersize", typeof(PlayerSize));
-        modernPlayerSize = Runtime.Serialization.Serialization.TryGetValue<PlayerSize>(info, "modernplayersize", modernPlayerSize);
+        browsersize = (BrowserSize)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "browsersize", typeof(BrowserSize));
+        playersize = (PlayerSize)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "playersize", typeof(PlayerSize));
+        modernPlayerSize = Zaldaren.Runtime.Serialization.Serialization.TryGetValue<PlayerSize>(info, "modernplayersize", modernPlayerSize);
         responsivePhoneOrientation =
-            Runtime.Serialization.Serialization.TryGetValue(info, "responsivePhoneOrientation", responsivePhoneOrientation);
+            Zaldaren.Runtime.Serialization.Serialization.TryGetValue(info, "responsivePhoneOrientation", responsivePhoneOrientation);
         responsiveTabletOrientation =
-            Runtime.Serialization.Serialization.TryGetValue(info, "responsiveTabletOrientation",
+            Zaldaren.Runtime.Serialization.Serialization.TryGetValue(info, "responsiveTabletOrientation",
                 responsiveTabletOrientation);
         newwindow = info.GetBoolean("newwindow", newwindow);
         showcontrols = info.GetBoolean("showcontrols", showcontrols);
         allowresize = info.GetBoolean("allowresize", allowresize);
-        pagecolor = (ThemeColor)Runtime.Serialization.Serialization.GetValue(info, "pagecolor", typeof(ThemeColor));
+        pagecolor = (ThemeColor)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "pagecolor", typeof(ThemeColor));
         preventUpscale = info.GetBoolean("preventUpscale", preventUpscale);
     }
 

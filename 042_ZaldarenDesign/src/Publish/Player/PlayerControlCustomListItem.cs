@@ -1,3 +1,4 @@
+using Zaldaren.Runtime.Serialization;
 using System.Xml.Serialization;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Zaldaren.Runtime.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,6 +8,8 @@ using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Publish.Player
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     /// <summary>
     /// Player options read from XML: named value types give the allowed choices, and option groups
     /// hold the chosen settings.

@@ -262,7 +262,7 @@ namespace Zaldaren.Design.Publish.Player
 
         public string GetPublishPlayerString(IPlayerString value)
         {
-            if (!PlayerStrings.InfoKnownFrameDefString.SupportsVariables(value.Id))
+            if (!Zaldaren.Player.PlayerStrings.InfoKnownFrameDefString.SupportsVariables(value.Id))
             {
                 // Does NOT support vars - just return raw value.
                 return value.Value;
@@ -304,7 +304,7 @@ namespace Zaldaren.Design.Publish.Player
             // Returns on the first match; with no match the result is empty.
             foreach (PlayerFrameStringDefinition str in this.Strings.Where(str => str.Id == Id))
             {
-                return PlayerStrings.InfoKnownFrameDefString.StringToEnum(str.Id);
+                return Zaldaren.Player.PlayerStrings.InfoKnownFrameDefString.StringToEnum(str.Id);
             }
 
             return string.Empty;
@@ -321,7 +321,7 @@ namespace Zaldaren.Design.Publish.Player
                 {
                     // using any dynamic replacement - used to be ToDescriptionString()
                     // Changed Sep 2016 for new player
-                    return PlayerStrings.InfoKnownFrameDefString.StringToEnum(value.Id);
+                    return Zaldaren.Player.PlayerStrings.InfoKnownFrameDefString.StringToEnum(value.Id);
                 }
             }
 

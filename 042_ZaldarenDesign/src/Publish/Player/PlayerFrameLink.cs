@@ -24,6 +24,8 @@ using Action = Zaldaren.Design.Triggers.Action;
 
 namespace Zaldaren.Design.Publish.Player
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     /// <summary>
     /// A clickable link in the player frame. It carries its own triggers, supports binary and XML
     /// storage, and takes part in undo through Save and Restore.

@@ -14,6 +14,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Publish.Player;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Base class for a player image stored as a project asset. It keeps its asset registration in step
 /// with the asset guid, and it can hold bytes in a temp file until a project asset exists.

@@ -5,6 +5,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Publish.Player
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     [Serializable]
     [XmlRoot("logo")]
     public sealed class PlayerLogo : PlayerImageBase

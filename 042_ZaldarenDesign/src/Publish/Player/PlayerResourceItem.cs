@@ -22,6 +22,8 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 
 namespace Zaldaren.Design.Publish.Player {
+	using Resources = Zaldaren.Design.Properties.Resources;
+
 	[Serializable]
 	[XmlRoot( "item" )]
 	public sealed class PlayerResourceItem : IXmlSerializable, IHistoryData, ISerializable, IAssetUser, IAssetConsumer, IGenericTextBlockClient

@@ -3,6 +3,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Publish.Player;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 internal static class PlayerSizeInfo
 {
     public static string GetDescription(this PlayerSize playerSize)

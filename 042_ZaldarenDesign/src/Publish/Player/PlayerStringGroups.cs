@@ -5,6 +5,8 @@ using static Zaldaren.Instances;
 
 namespace Zaldaren.Design.Publish.Player;
 
+using Resources = Zaldaren.Resources.Properties.Resources;
+
 public static class PlayerStringGroups
 {
     public static readonly bwStringGroup ChromeSecurityWarning;

@@ -1,3 +1,8 @@
+using Zaldaren.Analytics;
+using Zaldaren.Design.ClosedCaptions;
+using Zaldaren.IO;
+using System.IO;
+using System.Threading;
 using System.Diagnostics;
 using System;
 using Zaldaren.Audio.Design;

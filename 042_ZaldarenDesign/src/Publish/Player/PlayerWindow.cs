@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 
 namespace Zaldaren.Design.Publish.Player;

@@ -1,3 +1,6 @@
+using System.Drawing;
+using System.IO;
+using System.Net.Http;
 using Zaldaren.Design.ReachThreeSixty;
 using Zaldaren.Windows.Forms.Metro;
 

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using System;

@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.ComponentModel;
 
 using Zaldaren.Design.Properties;
@@ -8,6 +9,8 @@ using System;
 using System.Windows.Forms;
 
 namespace Zaldaren.Design.Publish.ReachThreeSixty;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 public abstract class Target : SwfTarget
 {
@@ -243,8 +246,8 @@ public abstract class Target : SwfTarget
         if (Target is TargetContext target)
         {
             // Always includes the quiz part and drops the questions part for this target.
-            target.Parts |= Player.PlayerParts.Quiz;
-            target.Parts &= ~Player.PlayerParts.Questions;
+            target.Parts |= Zaldaren.Player.PlayerParts.Quiz;
+            target.Parts &= ~Zaldaren.Player.PlayerParts.Questions;
         }
     }
 

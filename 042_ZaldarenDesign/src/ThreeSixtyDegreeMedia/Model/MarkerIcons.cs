@@ -4,6 +4,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Static catalogue of marker icons. Every property is a getter-only auto-property set once during
 /// type initialization, so each access returns the same instance. That lets callers compare a

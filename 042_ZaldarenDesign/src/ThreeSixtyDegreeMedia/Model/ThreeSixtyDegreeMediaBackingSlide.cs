@@ -438,7 +438,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
 
                     if (service.LanguageOutputType == LanguageOutputType.PerLanguage)
                     {
-                        panel.Button.AltTextRef = Design.Publish.Player.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
+                        panel.Button.AltTextRef = Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
                             lang => Bridgewater.JsonUtils.EncodeVarText(markerShape.Button?.GetAltTextForLanguage(lang)));
                     }
                 }
@@ -459,9 +459,9 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
                     bwLanguageTextReference imgMediaDescRef = null;
                     if (service.LanguageOutputType == LanguageOutputType.PerLanguage)
                     {
-                        imgAltRef = Design.Publish.Player.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
+                        imgAltRef = Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
                             lang => Bridgewater.JsonUtils.EncodeVarText(markerImageAsset.GetAltTextForLanguage(lang)));
-                        imgMediaDescRef = Design.Publish.Player.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
+                        imgMediaDescRef = Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
                             lang => Bridgewater.JsonUtils.EncodeVarText(markerImageAsset.GetMediaDescriptionForLanguage(lang)));
                     }
 
@@ -496,9 +496,9 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
                     bwLanguageTextReference videoMediaDescRef = null;
                     if (service.LanguageOutputType == LanguageOutputType.PerLanguage)
                     {
-                        videoAltRef = Design.Publish.Player.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
+                        videoAltRef = Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
                             lang => Bridgewater.JsonUtils.EncodeVarText(markerVideoAsset.GetAltTextForLanguage(lang)));
-                        videoMediaDescRef = Design.Publish.Player.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
+                        videoMediaDescRef = Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
                             lang => Bridgewater.JsonUtils.EncodeVarText(markerVideoAsset.GetMediaDescriptionForLanguage(lang)));
                     }
 

@@ -11,6 +11,8 @@ using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Panel button shape that adds a theme background colour and a corner radius to the base shape,
 /// kept in sync across XML, binary serialization and copy.

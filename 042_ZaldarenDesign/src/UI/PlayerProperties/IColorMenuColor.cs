@@ -1,4 +1,3 @@
-using Zaldaren.Color;
 
 namespace Zaldaren.Design.UI.PlayerProperties;
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Zaldaren.Color;
 
 namespace Zaldaren.Design.UI.PlayerProperties;
 

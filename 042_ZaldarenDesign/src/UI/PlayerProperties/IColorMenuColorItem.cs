@@ -1,5 +1,4 @@
 using System;
-using Zaldaren.Color;
 
 namespace Zaldaren.Design.UI.PlayerProperties;
 

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Zaldaren.ClosedCaptions;
 using Zaldaren.ClosedCaptions.Formats;
 using Zaldaren.ClosedCaptions.Parsers;

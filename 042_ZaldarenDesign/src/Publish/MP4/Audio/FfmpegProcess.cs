@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Video.Encoder;
 using System.Diagnostics;

@@ -41,7 +41,7 @@ internal static class PlayerStringUpgrader
             Items = new List<PlayerStringUpgradeItem>
             {
                 // AccessibilityTooltip
-                new(PlayerStrings.KnownFrameDefString.AccessibilityTooltip.ToString())
+                new(Zaldaren.Player.PlayerStrings.KnownFrameDefString.AccessibilityTooltip.ToString())
                 {
                     // No new is used here, so this collection initializer calls Add on the
                     // collection the item's constructor already created. That collection must not
@@ -165,7 +165,7 @@ internal static class PlayerStringUpgrader
                 },
 
                 // PreviousSlideAccessibilityTooltip
-                new(PlayerStrings.KnownFrameDefString.PreviousSlideAccessibilityTooltip.ToString())
+                new(Zaldaren.Player.PlayerStrings.KnownFrameDefString.PreviousSlideAccessibilityTooltip.ToString())
                 {
                     LangCodeToValue =
                     {
@@ -284,7 +284,7 @@ internal static class PlayerStringUpgrader
                 },
 
                 //ReplayAccessibilityTooltip
-                new(PlayerStrings.KnownFrameDefString.ReplayAccessibilityTooltip.ToString())
+                new(Zaldaren.Player.PlayerStrings.KnownFrameDefString.ReplayAccessibilityTooltip.ToString())
                 {
                     LangCodeToValue =
                     {
@@ -407,7 +407,7 @@ internal static class PlayerStringUpgrader
                 },
 
                 // SubmitAccessibilityTooltip
-                new(PlayerStrings.KnownFrameDefString.SubmitAccessibilityTooltip.ToString())
+                new(Zaldaren.Player.PlayerStrings.KnownFrameDefString.SubmitAccessibilityTooltip.ToString())
                 {
                     LangCodeToValue =
                     {
@@ -523,7 +523,7 @@ internal static class PlayerStringUpgrader
                 },
 
                 // ToggleClosedCaptionsAccessibilityTooltip
-                new(PlayerStrings.KnownFrameDefString.ToggleClosedCaptionsAccessibilityTooltip.ToString())
+                new(Zaldaren.Player.PlayerStrings.KnownFrameDefString.ToggleClosedCaptionsAccessibilityTooltip.ToString())
                 {
                     LangCodeToValue =
                     {
@@ -645,7 +645,7 @@ internal static class PlayerStringUpgrader
                 },
 
                 // ToggleFullScreenAccessibilityTooltip
-                new(PlayerStrings.KnownFrameDefString.ToggleFullScreenAccessibilityTooltip.ToString())
+                new(Zaldaren.Player.PlayerStrings.KnownFrameDefString.ToggleFullScreenAccessibilityTooltip.ToString())
                 {
                     LangCodeToValue =
                     {
@@ -770,7 +770,7 @@ internal static class PlayerStringUpgrader
                 },
 
                 // ToggleFullScreenOnAccessibilityTooltip
-                new(PlayerStrings.KnownFrameDefString.ToggleFullScreenOnAccessibilityTooltip.ToString())
+                new(Zaldaren.Player.PlayerStrings.KnownFrameDefString.ToggleFullScreenOnAccessibilityTooltip.ToString())
                 {
                     LangCodeToValue =
                     {
@@ -894,7 +894,7 @@ internal static class PlayerStringUpgrader
                 },
 
                 // ToggleFullScreenOffAccessibilityTooltip
-                new(PlayerStrings.KnownFrameDefString.ToggleFullScreenOffAccessibilityTooltip.ToString())
+                new(Zaldaren.Player.PlayerStrings.KnownFrameDefString.ToggleFullScreenOffAccessibilityTooltip.ToString())
                 {
                     LangCodeToValue =
                     {
@@ -1019,7 +1019,7 @@ internal static class PlayerStringUpgrader
 
 
                 // NextText
-                new(PlayerStrings.KnownFrameDefString.NextText.ToString())
+                new(Zaldaren.Player.PlayerStrings.KnownFrameDefString.NextText.ToString())
                 {
                     LangCodeToValue =
                     {
@@ -1135,7 +1135,7 @@ internal static class PlayerStringUpgrader
                 },
 
                 // PauseText
-                new(PlayerStrings.KnownFrameDefString.PauseText.ToString())
+                new(Zaldaren.Player.PlayerStrings.KnownFrameDefString.PauseText.ToString())
                 {
                     LangCodeToValue =
                     {
@@ -1251,7 +1251,7 @@ internal static class PlayerStringUpgrader
                 },
 
                 // PlayText
-                new(PlayerStrings.KnownFrameDefString.PlayText.ToString())
+                new(Zaldaren.Player.PlayerStrings.KnownFrameDefString.PlayText.ToString())
                 {
                     LangCodeToValue =
                     {
@@ -1364,7 +1364,7 @@ internal static class PlayerStringUpgrader
                 },
 
                 // PlaybackRateText
-                new(PlayerStrings.KnownFrameDefString.PlaybackRateText.ToString())
+                new(Zaldaren.Player.PlayerStrings.KnownFrameDefString.PlaybackRateText.ToString())
                 {
                     LangCodeToValue =
                     {
@@ -1490,7 +1490,7 @@ internal static class PlayerStringUpgrader
                 },
 
                 // PreviousText
-                new(PlayerStrings.KnownFrameDefString.PreviousText.ToString())
+                new(Zaldaren.Player.PlayerStrings.KnownFrameDefString.PreviousText.ToString())
                 {
                     LangCodeToValue =
                     {
@@ -1607,7 +1607,7 @@ internal static class PlayerStringUpgrader
                 },
 
                 // ReplayText
-                new(PlayerStrings.KnownFrameDefString.ReplayText.ToString())
+                new(Zaldaren.Player.PlayerStrings.KnownFrameDefString.ReplayText.ToString())
                 {
                     LangCodeToValue =
                     {
@@ -1731,7 +1731,7 @@ internal static class PlayerStringUpgrader
                 },
 
                 // SubmitText
-                new(PlayerStrings.KnownFrameDefString.SubmitText.ToString())
+                new(Zaldaren.Player.PlayerStrings.KnownFrameDefString.SubmitText.ToString())
                 {
                     LangCodeToValue =
                     {

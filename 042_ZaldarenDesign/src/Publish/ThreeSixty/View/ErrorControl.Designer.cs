@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Windows.Forms;
 namespace Zaldaren.Design.Publish.ThreeSixty.View
 {
     partial class ErrorControl

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Drawing;
 using Zaldaren.Caching;
 using Zaldaren.Design.Properties;
@@ -10,6 +11,8 @@ using System;
 using System.Collections.Generic;
 
 namespace Zaldaren.Design.Publish.ThreeSixty.ViewModel;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Dropdown for the publish-a-new-version option: a linked-items section followed by an other-items

@@ -5,6 +5,8 @@ using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Publish.ThreeSixty.ViewModel;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Retry action shown with a connection error; executing it reruns the supplied state check.
 /// </summary>

@@ -4,6 +4,8 @@ using System;
 
 namespace Zaldaren.Design.Publish.ThreeSixty.ViewModel;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 internal sealed class DisconnectedTargetContext : ErrorTargetContext
 {
     /// <summary>

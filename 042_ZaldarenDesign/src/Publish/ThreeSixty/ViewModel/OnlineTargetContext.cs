@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Linq;
 using Zaldaren.Design.Properties;
@@ -7,6 +8,8 @@ using Zaldaren.Windows.Forms.ViewModel;
 using Zaldaren.Model;
 
 namespace Zaldaren.Design.Publish.ThreeSixty.ViewModel;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Target context when the review service is reachable; holds the three mutually exclusive publish

@@ -4,9 +4,10 @@ using System.Xml.Linq;
 using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
-using Resources = Zaldaren.Design.Properties.Resources;
 
 namespace Zaldaren.Design.Publish.Player.Toc.Model;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 [Serializable]
 public sealed class TocSceneEntry : TocEntry, ITocSceneEntry

@@ -9,6 +9,8 @@ using Zaldaren.Drawing.Text;
 
 namespace Zaldaren.Design.Publish.Player.Toc.View
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     public sealed partial class InsertFromProjectDialog : BaseDialogForm
     {
         public InsertFromProjectDialog()

@@ -7,6 +7,8 @@ using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Publish.Player.Toc.View
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     /// <summary>
     /// Presents the project's scenes to the grid, one group per scene in project order.
     /// </summary>

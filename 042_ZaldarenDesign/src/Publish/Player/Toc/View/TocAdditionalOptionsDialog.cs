@@ -8,6 +8,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Publish.Player.Toc.View
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     public class TocAdditionalOptionsDialog : BaseDialogForm
     {
         protected MetroCheckBox checkBoxAutoCollapse;
