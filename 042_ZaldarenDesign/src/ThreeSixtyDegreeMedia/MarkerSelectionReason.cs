@@ -13,4 +13,6 @@ public enum MarkerSelectionReason
     MarkerDeleted = 3,
     MarkerDuplicated = 4,
     ModeChanged = 5,
+    UI = 6,
+    Keyboard = 7,
 }

@@ -38,7 +38,7 @@ internal sealed class ThreeSixtyDegreeMediaClipboardData : ClipboardDataBase, IT
     {
         // A deep clone, so later edits to the original do not show up in the copied data.
         MarkerShape = ObjectCloner.Clone(markerShape,
-            new StreamingContext(StreamingContextStates.Clone, this), CopyOptions.DeepClone);
+            new StreamingContext(StreamingContextStates.Clone, this), CopyOptions.DeepCopy);
 
         if (markerShape.HasChildren)
         {
@@ -47,7 +47,7 @@ internal sealed class ThreeSixtyDegreeMediaClipboardData : ClipboardDataBase, IT
             ChildShapes = [];
             foreach (var shape in markerShape.Children)
                 ChildShapes.Add(ObjectCloner.Clone(shape,
-                    new StreamingContext(StreamingContextStates.Clone, this), CopyOptions.DeepClone)!);
+                    new StreamingContext(StreamingContextStates.Clone, this), CopyOptions.DeepCopy)!);
         }
 
         // Only the cloned marker is a provider, so assets, variables and extra data are gathered

@@ -195,7 +195,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
         {
             if (ForceFitInWindow)
             {
-                return ImageSize.Fit;
+                return ImageSize.FitInWindow;
             }
             
             return imageSize;
@@ -237,9 +237,9 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
 
             return ImageSize switch
             {
-                ImageSize.Fit => (int) Math.Floor(Math.Min((ClientSize.Width - padding) / image.Size.Width, (ClientSize.Height - padding) / image.Size.Height) * 100f),
-                ImageSize.ActualSize => (int) Math.Floor((ClientSize.Width - padding) / image.Size.Width * 100f),
-                ImageSize.Stretch => zoomPercent,
+                ImageSize.FitInWindow => (int) Math.Floor(Math.Min((ClientSize.Width - padding) / image.Size.Width, (ClientSize.Height - padding) / image.Size.Height) * 100f),
+                ImageSize.PageWidth => (int) Math.Floor((ClientSize.Width - padding) / image.Size.Width * 100f),
+                ImageSize.Percentage => zoomPercent,
                 _ => throw new ArgumentOutOfRangeException(nameof(ImageSize), ImageSize.ToString())
             };
         }
@@ -251,10 +251,10 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
             // mode to Stretch. When already in Fit, the change is applied even if the number
             // matches, so the mode still leaves Fit. Otherwise, differences of 0.1 or less are
             // ignored.
-            if (ImageSize == ImageSize.Fit || Math.Abs(zoomPercent - value) > 0.1f)
+            if (ImageSize == ImageSize.FitInWindow || Math.Abs(zoomPercent - value) > 0.1f)
             {
                 zoomPercent = value;
-                imageSize = ImageSize.Stretch;
+                imageSize = ImageSize.Percentage;
                 UpdateEditorLayout();
                 NotifyZoomChanged();
             }
@@ -507,7 +507,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
         // Setting the zoom first also switches the size to Stretch, so ImageSize is set to Fit
         // afterwards to make Fit the starting mode.
         ZoomPercent = 100F;
-        ImageSize = ImageSize.Fit;
+        ImageSize = ImageSize.FitInWindow;
 
         // Runs once, on the first true PageLoaded value. The editor is initialized, then the image
         // and markers are loaded, then layout is applied, in that order, since each step needs the
@@ -863,7 +863,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
                 shape => shape.Initialize(selectedMarker.Slide));
 
             selectedMarker.Button.BackgroundColor = ThemeColor.FromTheme(ThemeColorType.AccentColor);
-            selectedMarker.Button.Triggers.Add(TriggerBaseCreator.Create(string.Empty, TriggerType.onClick, td =>
+            selectedMarker.Button.Triggers.Add(TriggerBaseCreator.Create(string.Empty, TriggerType.User, td =>
                                                                                                             {
                                                                                                                 td.LightBoxSlideGuid = Guid.Empty;
                                                                                                                 td.Action = TriggerActions.FindByAction(Triggers.Action.LightboxSlide).Action;
@@ -1273,14 +1273,14 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
     {
         image.PulseMarkers = markerPulse;
         // The page only knows on or off. Any pulse value other than Off turns pulsing on.
-        var effectsData = new SetEffectsMessageData { PulseMarkers = markerPulse is not ThreeSixtyDegreeImagePulse.Off };
+        var effectsData = new SetEffectsMessageData { PulseMarkers = markerPulse is not ThreeSixtyDegreeImagePulse.NoPulse };
         await editorApi.SendEditorMessageAsync(EditorMessages.SetEffects, effectsData);
     }
 
     public async Task SetPulseHotspotsEffect(ThreeSixtyDegreeImagePulse hotspotPulse)
     {
         image.PulseHotspots = hotspotPulse;
-        var effectsData = new SetEffectsMessageData { PulseHotspots = hotspotPulse is not ThreeSixtyDegreeImagePulse.Off };
+        var effectsData = new SetEffectsMessageData { PulseHotspots = hotspotPulse is not ThreeSixtyDegreeImagePulse.NoPulse };
         await editorApi.SendEditorMessageAsync(EditorMessages.SetEffects, effectsData);
     }
 
@@ -1695,8 +1695,8 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
 
     private async Task DeleteMarkersAsync(string[] markerIds, bool forceDelete = false)
     {
-        var deleteMessage = forceDelete ? EditorMessages.ForceDeleteMarker
-                                : EditorMessages.DeleteMarker;
+        var deleteMessage = forceDelete ? EditorMessages.ForceRemoveMarker
+                                : EditorMessages.RemoveMarker;
 
         // Sends one message per id, in order, each awaited. The model itself is changed only when
         // the page reports MarkerRemoved.
@@ -1791,7 +1791,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
         // track analytics
         if (source != MediaSelectionSource.LegacyEditor)
         {
-            Analytics.Track("360media-insert-label-media", new Dictionary<string, object>
+            Zaldaren.Instances.Analytics.Track("360media-insert-label-media", new Dictionary<string, object>
                                                            {
                                                                { "360media-label-media-type", mediaType.ToString() }, { "360media-label-media-source", source.ToString() }
                                                            });
@@ -1843,7 +1843,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
         await SetFocusAsync(MarkerFocus.None);
 
         var eventType = fromContextMenu == true
-                            ? EditorMessages.AddMarkerFromContextMenu
+                            ? EditorMessages.PlaceMarkerFromContextMenu
                             : EditorMessages.AddMarker;
 
         await editorApi.SendEditorMessageAsync<MarkerMessageData>(eventType, markerData);
@@ -2430,8 +2430,8 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
             ThreeSixtyDegreeMediaMarkerColorService.GetPlayerAccentColor(((Zaldaren.Player.IPlayerContentProvider) ProjectProvider.Current).PlayerFrameData).ToHtml(),
             image.HotspotColor.ToColor(ProjectProvider.CurrentThemeColors, ThemeColorScheme.Even).ToHtml(),
             image.HotspotReveal,
-            image.PulseMarkers is not ThreeSixtyDegreeImagePulse.Off,
-            image.PulseHotspots is not ThreeSixtyDegreeImagePulse.Off,
+            image.PulseMarkers is not ThreeSixtyDegreeImagePulse.NoPulse,
+            image.PulseHotspots is not ThreeSixtyDegreeImagePulse.NoPulse,
             image.Slide.Size.Width,
             image.Slide.Size.Height,
             new EditorSettings(Image.NavigationType).ToJson(false),
@@ -2678,13 +2678,13 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
             analyticsProps.Add(kvp.Key, kvp.Value);
         }
 
-        Analytics.Track("360media-editor-save", analyticsProps);
+        Zaldaren.Instances.Analytics.Track("360media-editor-save", analyticsProps);
     }
 
     private void TrackEditorShutdown(EditorShutdownType shutdownType)
     {
         editorStopwatch.Stop();
-        Analytics.Track("360media-editor-closes", new Dictionary<string, object>
+        Zaldaren.Instances.Analytics.Track("360media-editor-closes", new Dictionary<string, object>
                                                   {
                                                       { "360media-time-in-editor-secs", (int) editorStopwatch.Elapsed.TotalSeconds },
                                                       { "360media-editor-close-type", shutdownType.ToString() },

@@ -76,11 +76,11 @@ internal static class ClassicPlayerEolWarning
             }
 
             var changingToClassicContext = changingToClassic ? ChangingToClassicContext : KeepingClassicContext;
-            Instances.Analytics.Track(
+            Zaldaren.Instances.Analytics.Track(
                 eventName: "classic-player-eol-warning",
                 eventProperties: new Dictionary<string, object>
                 {
-                    { "project-id", ProjectFile.Current?.Guid.ToString() },
+                    { "project-id", ProjectFile.Current?.Project.Guid.ToString() },
                     { "classic-player-eol-warning-context", changingToClassicContext },
                     { "classic-player-eol-warning-use-modern", useModern }
                 });

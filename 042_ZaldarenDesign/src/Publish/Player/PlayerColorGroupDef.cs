@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Globalization;
 using System.Xml.Serialization;
 using Zaldaren.Design.Properties;

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.IO;
 using System.Runtime.Serialization;
 using Zaldaren.History;

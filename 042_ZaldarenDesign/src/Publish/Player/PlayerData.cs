@@ -3313,7 +3313,7 @@ namespace Zaldaren.Design.Publish.Player
             if (SettingsAnalytics.Generate(this))
             {
                 var data = SettingsAnalytics.GetData();
-                Analytics.Track("player-settings-published", data);
+                Zaldaren.Instances.Analytics.Track("player-settings-published", data);
 
                 if (BuildConfiguration.IsDeveloper)
                 {
@@ -3660,7 +3660,7 @@ namespace Zaldaren.Design.Publish.Player
             string strOptionValue = GetPlayerControlOptionValue(service, bwOptionGroup, option);
             if (string.CompareOrdinal(option.Name, "time_enabled") == 0)
             {
-                strOptionValue = ProjectFile.Current.HasPlayerTimer(service, TimerFormat);
+                strOptionValue = ((IPlayerProject)ProjectFile.Current.Project).HasPlayerTimer(service, TimerFormat);
             }
 
             CheckForDeviceFonts(frame, strOptionValue);
@@ -3912,7 +3912,7 @@ namespace Zaldaren.Design.Publish.Player
                     var assetGuid = item.GetAssetGuidForLanguage(language ?? ((IProjectBase)ProjectProvider.Current)?.Languages?.DisplayLanguage);
                     var originalFile = language != null ? item.GetOriginalUrlForLanguage(language) : item.OriginalUrl;
                     var languageFile = string.Empty;
-                    if (assetGuid != Guid.Empty && ProjectFile.Current.Assets.FindAsset(assetGuid) != null && !string.IsNullOrEmpty(originalFile))
+                    if (assetGuid != Guid.Empty && ProjectFile.Current.Project.Assets.FindAsset(assetGuid) != null && !string.IsNullOrEmpty(originalFile))
                     {
                         languageFile = Path.Combine(playerService.TempFolder, Path.GetFileName(originalFile));
                     }

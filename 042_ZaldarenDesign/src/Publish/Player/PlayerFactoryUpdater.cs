@@ -1,3 +1,4 @@
+using Zaldaren.ThreeSixty.Model;
 namespace Zaldaren.Design.Publish.Player
 {
     using System;

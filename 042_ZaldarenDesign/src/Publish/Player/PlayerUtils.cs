@@ -206,7 +206,7 @@ public static class PlayerUtils
     public static Zaldaren.Bridgewater.Player.Actions.Object.bwActShow GetShowAction(string targetId, string animationId = "")
     {
         var action = new Zaldaren.Bridgewater.Player.Actions.Object.bwActShow(targetId,
-            Zaldaren.Bridgewater.Player.Objects.eValueType.Literal)
+            Zaldaren.Bridgewater.Player.Objects.eValueType.str)
         { AnimationId = animationId };
         return action;
     }
@@ -218,7 +218,7 @@ public static class PlayerUtils
     public static Zaldaren.Bridgewater.Player.Actions.Object.bwActHide GetHideAction(string targetId, string animationId = "")
     {
         var action = new Zaldaren.Bridgewater.Player.Actions.Object.bwActHide(targetId,
-            Zaldaren.Bridgewater.Player.Objects.eValueType.Literal)
+            Zaldaren.Bridgewater.Player.Objects.eValueType.str)
         { AnimationId = animationId };
         return action;
     }
@@ -355,7 +355,7 @@ public static class PlayerUtils
                         var ccAsset = args.ClosedCaptionedAsset;
                         if (ccAsset != null && !ccAsset.IsMissing)
                         {
-                            using (var ccParser = new ClosedCaptionsAssetParser(Instances.ErrorReporter,
+                            using (var ccParser = new ClosedCaptionsAssetParser(Zaldaren.Instances.ErrorReporter,
                                 new StreamReaderFactory(),
                                 ccAsset))
                             {
@@ -450,7 +450,7 @@ public static class PlayerUtils
                 ClosedCaptionsPublishedFiles ccPublised = null;
                 if (closedCaptionsAsset != null && !closedCaptionsAsset.IsMissing)
                 {
-                    using (var ccParser = new ClosedCaptionsAssetParser(Instances.ErrorReporter,
+                    using (var ccParser = new ClosedCaptionsAssetParser(Zaldaren.Instances.ErrorReporter,
                         new StreamReaderFactory(),
                         closedCaptionsAsset))
                     {
@@ -682,7 +682,7 @@ public static class PlayerUtils
     {
         // The true argument to FindEvent presumably creates the event when absent, so focus is set
         // once the transition-in completes.
-        stageObject.FindEvent(typeof(Zaldaren.Bridgewater.Player.Events.Object.bwEvtTransitionInComplete), true).AddAction(new Zaldaren.Bridgewater.Player.Actions.Object.bwActSetFocus(PlayerUtils.ThisRef, Zaldaren.Bridgewater.Player.Objects.eValueType.Literal));
+        stageObject.FindEvent(typeof(Zaldaren.Bridgewater.Player.Events.Object.bwEvtTransitionInComplete), true).AddAction(new Zaldaren.Bridgewater.Player.Actions.Object.bwActSetFocus(PlayerUtils.ThisRef, Zaldaren.Bridgewater.Player.Objects.eValueType.str));
     }
 
     /// <summary>
@@ -698,7 +698,7 @@ public static class PlayerUtils
                 ValueA = "WindowId",
                 TypeA = Zaldaren.Bridgewater.Player.Objects.eValueType.var,
                 Operator = Zaldaren.Bridgewater.Player.Conditions.eCompareOp.eq,
-                TypeB = Zaldaren.Bridgewater.Player.Objects.eValueType.Literal,
+                TypeB = Zaldaren.Bridgewater.Player.Objects.eValueType.str,
                 ValueB = "_frame"
             }
             );

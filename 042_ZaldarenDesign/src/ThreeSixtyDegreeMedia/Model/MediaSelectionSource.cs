@@ -33,5 +33,8 @@ public enum MediaSelectionSource
     VideoEditor,
 
     /// <summary>Media was created using the Audio Editor.</summary>
-    AudioEditor
+    AudioEditor,
+
+    /// <summary>Media was set by the legacy editor; not tracked.</summary>
+    LegacyEditor
 }

@@ -245,7 +245,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
     {
         // Only a Trigger reason is kept; every other selection reason is reported to listeners as
         // UI.
-        var reason = selectionReason == ShapeSelectionReason.Trigger ? MarkerSelectionReason.Trigger : MarkerSelectionReason.UI;
+        var reason = selectionReason == ShapeSelectionReason.Trigger ? MarkerSelectionReason.TriggerSelected : MarkerSelectionReason.UI;
         SelectedMarkerChanged?.Invoke(this, new(marker, reason));
     }
 

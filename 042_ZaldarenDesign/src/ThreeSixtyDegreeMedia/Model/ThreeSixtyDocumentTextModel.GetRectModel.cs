@@ -13,8 +13,8 @@ namespace Zaldaren.Design.ThreeSixtyDegreeMedia.Model
             // Any value not listed, including hints and tooltips, gives false.
             return textSelectionType switch
             {
-                TextSelectionType.PanelHeading => true,
-                TextSelectionType.PanelContent => true,
+                TextSelectionType.PanelTitle => true,
+                TextSelectionType.PanelBody => true,
                 TextSelectionType.Button => true,
                 _ => false,
             };

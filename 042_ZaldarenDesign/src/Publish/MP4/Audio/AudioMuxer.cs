@@ -1,3 +1,4 @@
+using System.Linq;
 using System.IO;
 using Zaldaren.Configuration;
 using Zaldaren.IO;

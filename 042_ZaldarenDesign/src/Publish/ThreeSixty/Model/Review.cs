@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Configuration;
 using Zaldaren.Globalization.HumanTranslationReview;
 using Zaldaren.IO;

@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Configuration;
 using Zaldaren.IO;

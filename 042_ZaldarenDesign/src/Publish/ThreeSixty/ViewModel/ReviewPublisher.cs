@@ -1,3 +1,4 @@
+using System.Linq;
 using System.IO;
 using System;
 using System.Collections.Generic;

@@ -17,7 +17,7 @@ internal sealed class ThreeSixtyModule : Autofac.Module
 	{
 		// ExternallyOwned keeps this container from disposing an instance it did not create; the
 		// product information and the project resource cache are only borrowed here.
-		builder.Register<IProductInformation>(_ => Instances.ProductInformation).SingleInstance().ExternallyOwned();
+		builder.Register<IProductInformation>(_ => Zaldaren.Instances.ProductInformation).SingleInstance().ExternallyOwned();
 		// The cache is resolved from the shared container, so this module and the rest of the
 		// application use one instance.
 		builder.Register(_ => ContainerFactoryBase.Container.Resolve<IProjectResourceCache>()).SingleInstance().ExternallyOwned();
@@ -56,6 +56,6 @@ internal sealed class ThreeSixtyModule : Autofac.Module
 	{
 		builder.RegisterType<DisconnectedTargetContext>().SingleInstance().Keyed<ITargetContext>(ConnectionStatus.Disconnected);
 		builder.RegisterType<UnavailableTargetContext>().SingleInstance().Keyed<ITargetContext>(ConnectionStatus.Unavailable);
-		builder.RegisterType<OnlineTargetContext>().SingleInstance().Keyed<ITargetContext>(ConnectionStatus.Online);
+		builder.RegisterType<OnlineTargetContext>().SingleInstance().Keyed<ITargetContext>(ConnectionStatus.Connected);
 	}
 }
