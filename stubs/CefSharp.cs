@@ -64,9 +64,17 @@ namespace CefSharp
         Back = 100,
         Forward = 101,
         Reload = 102,
+        Cut = 110,
         Copy = 111,
         Paste = 112,
         SelectAll = 115,
+        SpellCheckNoSuggestions = 205,
+    }
+
+    public enum PaintElementType
+    {
+        View,
+        Popup,
     }
 
     public enum WindowOpenDisposition
@@ -97,6 +105,9 @@ namespace CefSharp
         IRequestContext RequestContext { get; }
 
         IntPtr GetWindowHandle();
+
+        /// <summary>Asks for the view to be painted again.</summary>
+        void Invalidate(PaintElementType type);
     }
 
     public interface IBrowser
@@ -180,10 +191,21 @@ namespace CefSharp
 
     public interface IMenuModel
     {
+        string GetLabel(CefMenuCommand commandId);
+
+        /// <summary>-1 when the menu has no item of the command.</summary>
+        int GetIndexOf(CefMenuCommand commandId);
+
+        bool IsEnabled(CefMenuCommand commandId);
+
+        bool IsVisible(CefMenuCommand commandId);
     }
 
     public interface IRunContextMenuCallback
     {
+        void Continue(CefMenuCommand commandId, CefEventFlags eventFlags);
+
+        void Cancel();
     }
 
     public interface IJsDialogCallback
@@ -279,6 +301,17 @@ namespace CefSharp
         public object Result { get; set; }
     }
 
+    /// <summary>The outcome of a load: Success is false, as no page is really loaded.</summary>
+    public class LoadUrlAsyncResponse
+    {
+        public LoadUrlAsyncResponse(bool success)
+        {
+            Success = success;
+        }
+
+        public bool Success { get; }
+    }
+
     public class LoadingStateChangedEventArgs : EventArgs
     {
         public LoadingStateChangedEventArgs(IBrowser browser, bool canGoBack, bool canGoForward, bool isLoading)
@@ -305,6 +338,11 @@ namespace CefSharp
         public static bool? IsInitialized => null;
 
         public static bool IsShutdown => false;
+
+        /// <summary>
+        /// Runs tasks on the engine's UI thread; with no engine they run on the thread pool.
+        /// </summary>
+        public static System.Threading.Tasks.TaskFactory UIThreadTaskFactory { get; } = new System.Threading.Tasks.TaskFactory();
     }
 
     namespace Handler
@@ -428,6 +466,11 @@ namespace CefSharp
         /// <summary>No window: the browser is not shown anywhere.</summary>
         public IntPtr GetWindowHandle() => IntPtr.Zero;
 
+        /// <summary>Nothing is painted, so there is nothing to paint again.</summary>
+        public void Invalidate(PaintElementType type)
+        {
+        }
+
         public bool SetPreference(string name, object value, out string error)
         {
             preferences[name] = value;
@@ -471,6 +514,19 @@ namespace CefSharp
         }
 
         public static DevTools.DevToolsClient GetDevToolsClient(this IWebBrowser browser) => new DevTools.DevToolsClient();
+
+        /// <summary>The page's clipboard commands: the empty page has no selection, so they do nothing.</summary>
+        public static void Copy(this IWebBrowser browser)
+        {
+        }
+
+        public static void Cut(this IWebBrowser browser)
+        {
+        }
+
+        public static void Paste(this IWebBrowser browser)
+        {
+        }
     }
 
     namespace DevTools
@@ -669,6 +725,16 @@ namespace CefSharp
 
             public Task<JavascriptResponse> EvaluateScriptAsync(string script, TimeSpan? timeout = null, bool useImmediatelyInvokedFuncExpression = false)
                 => Task.FromResult(new JavascriptResponse { Success = false, Message = "No browser engine." });
+
+            /// <summary>Loads the address and completes once the (empty) page is loaded.</summary>
+            public Task<LoadUrlAsyncResponse> LoadUrlAsync(string url)
+            {
+                Load(url);
+                return Task.FromResult(new LoadUrlAsyncResponse(false));
+            }
+
+            /// <summary>The last painted frame; nothing is painted here, so there is none.</summary>
+            public System.Drawing.Bitmap ScreenshotOrNull() => null;
 
             public void Dispose()
             {

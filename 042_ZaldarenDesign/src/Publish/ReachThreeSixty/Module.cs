@@ -16,7 +16,7 @@ internal sealed class Module : Autofac.Module
             .AsImplementedInterfaces()
             .SingleInstance();
 
-        builder.RegisterType<CrossPlatformZipFileCreator>()
+        builder.RegisterType<Zaldaren.Doubles.IO.ZipFileWrapper>()
             .AsImplementedInterfaces()
             .SingleInstance();
     }

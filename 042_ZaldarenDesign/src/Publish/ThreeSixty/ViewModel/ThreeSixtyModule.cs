@@ -41,7 +41,7 @@ internal sealed class ThreeSixtyModule : Autofac.Module
 		// resolving it by interface and by key gives two different objects.
 		builder.RegisterType<OnlineTargetContext>().AsImplementedInterfaces().SingleInstance();
 
-		builder.RegisterType<CrossPlatformZipFileCreator>().AsImplementedInterfaces().SingleInstance();
+		builder.RegisterType<Zaldaren.Doubles.IO.ZipFileWrapper>().AsImplementedInterfaces().SingleInstance();
 
 		// Each connection status resolves to its own target context, so callers can pick the
 		// context by the current status.
