@@ -29,4 +29,9 @@ public static class ColorExtensions
                 return $"{color.R}, {color.G}, {color.B}";
         }
     }
+
+    /// <summary>
+    /// The colour as an HTML/CSS hex colour, "#RRGGBB" (alpha dropped).
+    /// </summary>
+    public static string ToHtml(this Color color) => color.GetColorString(ColorFormat.Hex);
 }

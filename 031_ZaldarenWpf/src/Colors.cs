@@ -25,7 +25,7 @@ namespace Zaldaren.Wpf
 
         public static Color HeaderBackgroundColor => Color.FromRgb(253, 253, 253);
 
-        public static Brush MakeFrozenBrush(Color color)
+        public static Brush MakeFrozenBrush(this Color color)
         {
             var brush = new SolidColorBrush(color);
             brush.Freeze();

@@ -7,7 +7,7 @@ namespace Zaldaren.Wpf;
 
 public static class VisualTreeHelperUtilities
 {
-    public static T? FindVisualChild<T>(DependencyObject? obj)
+    public static T? FindVisualChild<T>(this DependencyObject? obj)
         where T : DependencyObject =>
         obj is not null
             ? obj.FindChild<T>()
@@ -17,7 +17,7 @@ public static class VisualTreeHelperUtilities
     /// Only Visual or Visual3D nodes are part of the visual tree; other objects return null instead
     /// of walking.
     /// </summary>
-    public static T? FindVisualParent<T>(DependencyObject? obj)
+    public static T? FindVisualParent<T>(this DependencyObject? obj)
         where T : DependencyObject =>
         obj is not null and (Visual or Visual3D)
             ? obj.FindParent<T>()

@@ -252,6 +252,9 @@ namespace Zaldaren.Enums {
 
         [XmlEnum("tooltips")]
         Tooltips = 2,
+
+        [XmlEnum("hotspots")]
+        Hotspots = 3,
     }
     
     public enum ThreeSixtyDegreeImagePulse {

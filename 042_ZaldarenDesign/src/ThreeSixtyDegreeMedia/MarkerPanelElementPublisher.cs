@@ -1,5 +1,6 @@
 using Zaldaren.Bridgewater;
 using Zaldaren.Bridgewater.Player.Objects;
+using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Player;

@@ -2647,7 +2647,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
             }
 
             // Only track hints for context help label
-            if (NavigationType is ThreeSixtyDegreeImageNavigationType.ContextHelp && marker.MarkerType == MarkerType.Hotspot && marker.HasHotspotHint)
+            if (NavigationType is ThreeSixtyDegreeImageNavigationType.Hotspots && marker.MarkerType == MarkerType.Hotspot && marker.HasHotspotHint)
             {
                 analyticsNumericProps["360media-hotspot-hint-count"] += 1;
             }

@@ -61,16 +61,16 @@ namespace Zaldaren.Design.ThreeSixtyDegreeMedia
             // Panel label colors are passed in swapped order, which gives Light a white label
             // background.
             return new ThreeSixtyDegreeMediaMarkerColors(
-                iconBackgroundColor: themeMode == ThreeSixtyDegreeMediaMarkerTheme.Light
+                markerBackgroundColorHtml: themeMode == ThreeSixtyDegreeMediaMarkerTheme.Light
                     ? iconAccentColor
                     : DefaultNonAccentColor,
-                iconInvertedBackgroundColor: themeMode == ThreeSixtyDegreeMediaMarkerTheme.Light
+                markerIconColorHtml: themeMode == ThreeSixtyDegreeMediaMarkerTheme.Light
                     ? DefaultNonAccentColor
                     : iconAccentColor,
-                panelLabelBackgroundColor: panelLabelInvertedColor,
-                panelLabelInvertedBackgroundColor: panelLabelColor,
-                mediaAccentColor: mediaAccentColorMapped,
-                panelButtonBackgroundColor: MapThemeColor(currentThemeColors, panelButtonColor)
+                panelFillColorHtml: panelLabelInvertedColor,
+                panelTextColorHtml: panelLabelColor,
+                mediaAccentColorHtml: mediaAccentColorMapped,
+                panelButtonColorHtml: MapThemeColor(currentThemeColors, panelButtonColor)
             );
         }
 

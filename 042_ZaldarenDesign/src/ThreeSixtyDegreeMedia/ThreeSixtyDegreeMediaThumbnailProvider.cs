@@ -97,7 +97,7 @@ internal sealed class ThreeSixtyDegreeMediaThumbnailProvider : IDisposable
                             isTransitioningToVr: false,
                             width: targetSize.Width,
                             height: targetSize.Height,
-                            settingsJson: new EditorSettings(ThreeSixtyDegreeImageNavigationType.ClickAndDragWithCompass).ToJson())
+                            settingsJson: new EditorSettings(ThreeSixtyDegreeImageNavigationType.FreeNavigation).ToJson())
                         .ConfigureAwait(true);
                     imageLoadTask.SetResult(true);
                 }

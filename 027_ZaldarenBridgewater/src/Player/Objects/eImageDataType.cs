@@ -19,6 +19,9 @@ namespace Zaldaren.Bridgewater.Player.Objects
         [XmlEnum("vectordata")]
         vectordata,
         [XmlEnum("panorama")]
-        panorama
+        panorama,
+        /// <summary>The image is loaded from its URL.</summary>
+        [XmlEnum("url")]
+        url_
     }
 }

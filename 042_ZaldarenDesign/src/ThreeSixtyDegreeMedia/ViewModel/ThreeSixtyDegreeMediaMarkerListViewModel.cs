@@ -305,7 +305,7 @@ namespace Zaldaren.Design.ThreeSixtyDegreeMedia.ViewModel
             }
 
             if (itemsChanged)
-                await editor.UpdateMarkerNumberedIconsAsync().ConfigureAwait(true);
+                await editor.UpdateMarkerNumberedIconsAsync(false).ConfigureAwait(true);
         }
 
         private ThreeSixtyDegreeMediaMarkerListItemViewModel CreateListItem(IThreeSixtyDegreeMediaMarker marker)
