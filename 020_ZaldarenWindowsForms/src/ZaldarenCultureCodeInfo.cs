@@ -5,7 +5,7 @@ namespace Zaldaren.Windows.Forms
 {
     /// <summary>
     /// Maps each ZaldarenCultureCode member to the name of its language, in the language of the
-    /// user interface.
+    /// user interface, and to its culture name.
     /// </summary>
     internal static class ZaldarenCultureCodeInfo
     {
@@ -20,6 +20,22 @@ namespace Zaldaren.Windows.Forms
                 _ => throw new ArgumentOutOfRangeException(nameof(zaldarenCultureCode)),
             };
             return CultureInfo.GetCultureInfo(name).DisplayName;
+        }
+
+        /// <summary>
+        /// The culture name of the user interface language, as the player's string tables name
+        /// their languages (e.g. "en-US").
+        /// </summary>
+        public static string GetCode(ZaldarenCultureCode zaldarenCultureCode)
+        {
+            return zaldarenCultureCode switch
+            {
+                ZaldarenCultureCode.English => "en-US",
+                ZaldarenCultureCode.French => "fr-FR",
+                ZaldarenCultureCode.German => "de-DE",
+                ZaldarenCultureCode.Spanish => "es-ES",
+                _ => throw new ArgumentOutOfRangeException(nameof(zaldarenCultureCode)),
+            };
         }
     }
 }

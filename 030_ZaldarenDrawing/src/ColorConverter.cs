@@ -8,6 +8,11 @@ using System;
 /// </summary>
 public static class ColorConverter
 {
+    /// <summary>
+    /// The colour's red, green and blue as six hex digits, "RRGGBB" (no prefix, alpha dropped).
+    /// </summary>
+    public static string ColorToHex(System.Drawing.Color color) => $"{color.R:X2}{color.G:X2}{color.B:X2}";
+
     public static void RGB2HSL(ColorRGB rgb, out double h, out double s, out double l)
     {
         double r = rgb.R / 255d;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace Zaldaren.Collections
@@ -13,6 +14,19 @@ namespace Zaldaren.Collections
 
         public StringList(IEnumerable<string> strings) : base(strings)
         {
+        }
+
+        /// <summary>
+        /// When set, Contains and IndexOf match strings whatever their case.
+        /// </summary>
+        public bool IgnoreCase { get; set; }
+
+        public new bool Contains(string value) => IndexOf(value) >= 0;
+
+        public new int IndexOf(string value)
+        {
+            var comparison = IgnoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal;
+            return FindIndex(item => string.Equals(item, value, comparison));
         }
     }
 }

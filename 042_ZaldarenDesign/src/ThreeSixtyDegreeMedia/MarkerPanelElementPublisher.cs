@@ -114,7 +114,7 @@ internal static class MarkerPanelElementPublisher
         // unannotated name.
         panelElement.Style.FontFamily = GetHtml5FontName(fontFamily, topLevelNodeFontStyle);
 
-        if (service.LanguageOutputType == LanguageOutputType.LanguageFiles)
+        if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
         {
             // In language-file output each language's HTML is rewritten separately, so characters
             // of every language get embedded.

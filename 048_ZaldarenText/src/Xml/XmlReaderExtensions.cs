@@ -25,6 +25,19 @@ public static class XmlReaderExtensions
 	}
 
 	/// <summary>
+	/// Reads past the node (after skipping whitespace) when it is the named node of the given
+	/// type, e.g. the end element of a list; any other node is left for the caller.
+	/// </summary>
+	public static void ReadEndIfNode(this XmlReader reader, string name, XmlNodeType nodeType)
+	{
+		reader.MoveToContent();
+		if (reader.NodeType == nodeType && reader.LocalName == name)
+		{
+			reader.Read();
+		}
+	}
+
+	/// <summary>
 	/// Absent and unparsable attributes both come back as null, so callers cannot tell them apart.
 	/// </summary>
 	public static T? GetAttributeAs<T>(this XmlReader reader, string name, TryParseDelegate<T> tryParse) where T : struct

@@ -171,5 +171,24 @@ public enum KnownFrameDefString
     acc_ordinal_tenth,
     acc_select_an_option,
     acc_played,
-    acc_correct_choice
+    acc_correct_choice,
+    /// <summary>
+    /// The keys of the tooltips and button texts that the player string upgrade (version 1)
+    /// writes into projects' string tables.
+    /// </summary>
+    AccessibilityTooltip,
+    PreviousSlideAccessibilityTooltip,
+    ReplayAccessibilityTooltip,
+    SubmitAccessibilityTooltip,
+    ToggleClosedCaptionsAccessibilityTooltip,
+    ToggleFullScreenAccessibilityTooltip,
+    ToggleFullScreenOnAccessibilityTooltip,
+    ToggleFullScreenOffAccessibilityTooltip,
+    NextText,
+    PauseText,
+    PlayText,
+    PlaybackRateText,
+    PreviousText,
+    ReplayText,
+    SubmitText
 }

@@ -78,7 +78,7 @@ internal static class ClassicPlayerEolWarning
             var changingToClassicContext = changingToClassic ? ChangingToClassicContext : KeepingClassicContext;
             Zaldaren.Instances.Analytics.Track(
                 eventName: "classic-player-eol-warning",
-                eventProperties: new Dictionary<string, object>
+                eventData: new Dictionary<string, object>
                 {
                     { "project-id", ProjectFile.Current?.Project.Guid.ToString() },
                     { "classic-player-eol-warning-context", changingToClassicContext },

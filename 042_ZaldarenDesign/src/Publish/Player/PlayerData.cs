@@ -3259,7 +3259,7 @@ namespace Zaldaren.Design.Publish.Player
             };
             
             var language = playerService.PublishSettings.Language;
-            if (playerService.PublishSettings.LanguageOutputType == LanguageOutputType.Multilingual)
+            if (playerService.PublishSettings.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
                 AddLocalizationData(playerService, frame);
             frame.EnableSkipNavigation = AccessibilitySettings?.SkipNavigation ?? true;
             frame.PreventUpscale = Browsersettings.PreventUpscale;
@@ -3407,7 +3407,7 @@ namespace Zaldaren.Design.Publish.Player
 
             PlayerLinks clonedLinks = (PlayerLinks)Links.Clone();
 
-            if (service.LanguageOutputType == LanguageOutputType.SingleLanguage)
+            if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder)
             {
                 var titleOption = workingOptions.GetOption("title_enabled");
                 if (titleOption != null)
@@ -3512,7 +3512,7 @@ namespace Zaldaren.Design.Publish.Player
             }
 
             var url = playerFrameLink.Link;
-            if (service.LanguageOutputType == LanguageOutputType.SingleLanguage)
+            if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder)
             {
                 url = playerFrameLink.GetLinkForLanguage(service.PublishSettings.Language);
             }
@@ -3715,7 +3715,7 @@ namespace Zaldaren.Design.Publish.Player
                     strValue = TimerFormat;
                     break;
                 case "sidebarpos":
-                    strValue = PlayerControlOptions.GetSidebarPosition(playerControlOption, playerService.PublishSettings.Language, playerService.LanguageOutputType == LanguageOutputType.Multilingual);
+                    strValue = PlayerControlOptions.GetSidebarPosition(playerControlOption, playerService.PublishSettings.Language, playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder);
                     break;
                 case "logo_url":
                     break;

@@ -129,7 +129,7 @@ public sealed class PlayerGlossary : Model.IHistoryData, ISerializable
     /// </summary>
     public IHistoryState Save()
     {
-        return Zaldaren.History.HistoryState.FromISerializable(this, shouldCacheData: true);
+        return Zaldaren.History.HistoryState.FromISerializable(this, true);
     }
 
     /// <summary>

@@ -142,14 +142,14 @@ public abstract class PlayerImageBase : IHistoryData, ISerializable, IAssetUser,
             {
                 if (assetguid != Guid.Empty)
                 {
-                    Messages.Dispatch(new AssetMessages.ConsumerRemoved(assetguid, new IAssetConsumer[] { this }));
+                    Zaldaren.ApplicationDispatcher.Messages.Dispatch(new AssetMessages.ConsumerRemoved(assetguid, new IAssetConsumer[] { this }));
                 }
 
                 assetguid = value;
 
                 if (assetguid != Guid.Empty)
                 {
-                    Messages.Dispatch(new AssetMessages.ConsumerAdded(assetguid, new IAssetConsumer[] { this }));
+                    Zaldaren.ApplicationDispatcher.Messages.Dispatch(new AssetMessages.ConsumerAdded(assetguid, new IAssetConsumer[] { this }));
                 }
             }
         }

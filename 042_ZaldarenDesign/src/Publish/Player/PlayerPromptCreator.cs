@@ -107,7 +107,7 @@ namespace Zaldaren.Design.Publish.Player
 
             // HTML5 output resolves text once per published language, so the prompt passes
             // functions of the language and not fixed strings.
-            if (playerService.LanguageOutputType == LanguageOutputType.Html5)
+            if (playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
             {
                 Func<Translation.ILanguage, string> getText = (lang) => {
                     return playerService.PlayerFrameData.GetKnownStringForLanguage(lang, Enums.KnownPlayerString.PlayerResumePromptMessageAE);
@@ -294,7 +294,7 @@ namespace Zaldaren.Design.Publish.Player
 
             // For HTML5 the visible text is built per language through VarTextRef. Embedded text
             // for the publish language is added only when the combined-folder feature is on.
-            if(playerService.LanguageOutputType == LanguageOutputType.Html5) {
+            if(playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder) {
                 if(FeatureExtensions.IsAvailable(Features.DefaultModernPlayerToCombinedIntoOneFolder)) {
                     using(var textProvider = TextPane.CreateTextProvider(new Rectangle(0, 0, layoutRectangle.Width, layoutRectangle.Height), text, familyName, emSize, foreColor, style, Enums.TextAlign.Center, Enums.VerticalAlign.Top)) {
                         playerService.AddText(textProvider, strId, strId, retval.Data.TextData);
@@ -427,7 +427,7 @@ namespace Zaldaren.Design.Publish.Player
             slide.Html5Title = Html5FontHelper.AnnotateHtml5FontNames(slide.Title);
             slide.LmsTitle = slide.Html5Title;
 
-            if (playerService.LanguageOutputType == LanguageOutputType.Html5) {
+            if (playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder) {
                 slide.TitleRef = LanguageReferenceHelper.CreateLanguageTextReference(playerService, slide, language => {                
                     var rightToLeftForLanguage = playerService.PlayerFrameData.GetRightToLeft(language);
                     var titleForLanguage = getTitleFunc(language);
@@ -491,7 +491,7 @@ namespace Zaldaren.Design.Publish.Player
                                                      slide.Height,
                                                      eAlign.center, 
                                                      eVAlign.center, 
-                                                     eAlignTo.ApplicationFrame);
+                                                     eAlignTo.player);
                 }
                 else
                 {
@@ -502,7 +502,7 @@ namespace Zaldaren.Design.Publish.Player
 
                 List<string> buttonTextToUse = new List<string>();
 
-                if(playerService.LanguageOutputType == LanguageOutputType.Html5) {
+                if(playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder) {
                     // For HTML5 the buttons are sized from their longest caption across all
                     // published languages, so one layout fits every language.
                     buttonTextToUse = buttons.Select(button => 
@@ -652,7 +652,7 @@ namespace Zaldaren.Design.Publish.Player
                                                         slide.Height - bwMargins.WINDOW_MARGIN_BOTTOM - ButtonHeight, 
                                                         buttonWidth, 
                                                         ButtonHeight),
-                                        lang => { return playerService.LanguageOutputType == LanguageOutputType.Html5 ? playerService.PlayerFrameData.GetKnownStringForLanguage(lang, Enums.KnownPlayerString.PlayerResumePromptOk) : playerService.PlayerFrameData.GetKnownString(Enums.KnownPlayerString.PlayerResumePromptOk);},
+                                        lang => { return playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder ? playerService.PlayerFrameData.GetKnownStringForLanguage(lang, Enums.KnownPlayerString.PlayerResumePromptOk) : playerService.PlayerFrameData.GetKnownString(Enums.KnownPlayerString.PlayerResumePromptOk);},
                                         playerService.PlayerFrameData.FontName, ButtonFontSize,
                                         GetTemplateColor(playerService.PlayerFrameData, EditorColorGroupName, ButtonTextColorId), FontStyle.Regular);
 
@@ -707,7 +707,7 @@ namespace Zaldaren.Design.Publish.Player
             vectorData.AddText(bwTextData.Id, 0, 0);
             retval.Data.VectorData = vectorData;
 
-            if(service.LanguageOutputType == LanguageOutputType.Html5) {
+            if(service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder) {
                 if(FeatureExtensions.IsAvailable(Features.DefaultModernPlayerToCombinedIntoOneFolder)) {
                     using(var textProvider = TextPane.CreateTextProvider(layoutRectangle, text, familyName, emSize, foreColor, style, align.ToTextAlign(), Enums.VerticalAlign.Top, rightToLeft)) {
                         service.AddText(textProvider, strId, strId, bwTextData);

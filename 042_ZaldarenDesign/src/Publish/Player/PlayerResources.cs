@@ -192,7 +192,7 @@ public sealed class PlayerResources : IXmlSerializable, IHistoryData, ISerializa
 
     public IHistoryState Save()
     {
-        return HistoryState.FromISerializable(this, saveLanguageStrings: true, useAssetObjectLinks: false);
+        return HistoryState.FromISerializable(this, true);
     }
 
     public void Restore(IHistoryState state)

@@ -66,7 +66,7 @@ public sealed class PlayerResumeSettings : IPlayerResumeSettings, IHistoryData, 
 
     public IHistoryState Save()
     {
-        return HistoryState.FromISerializable(this, saveLanguageStrings: true, useAssetObjectLinks: false);
+        return HistoryState.FromISerializable(this, true);
     }
 
     public void Restore(IHistoryState state)

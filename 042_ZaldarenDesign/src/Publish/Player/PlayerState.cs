@@ -34,7 +34,7 @@ public sealed class PlayerState
     {
         // Components is get-only, so the serializer fills this instance on load; it must exist
         // before deserialization starts.
-        components = new StringList(false);
+        components = new StringList();
         // Case-insensitive matching for component names held in the list.
         components.IgnoreCase = true;
     }
@@ -123,7 +123,7 @@ public sealed class PlayerState
     /// </summary>
     public void AddComponents(StringList components)
     {
-        StringListEnumerator componentEnumerator = components.GetEnumerator();
+        var componentEnumerator = components.GetEnumerator();
         while (componentEnumerator.MoveNext())
         {
             string component = componentEnumerator.Current;

@@ -135,7 +135,7 @@ namespace Zaldaren.Design.Publish.Player
             var frameStrings = PlayerStrings.LoadFromFile(fileName);
             // Files in V1 "en", converted to V2, are refused, and so are files that fail to load.
             // The caller then gets null.
-            if (frameStrings == null || frameStrings.LanguageCode.EqualsIgnoreCase(FrameCultureCodeUpdater.GetV2Code(FrameCultureCodesV1.en)))
+            if (frameStrings == null || frameStrings.LanguageCode.EqualsIgnoreCase(FrameCultureCodeUpdater.GetV2Code(FrameCultureCodesV1.English)))
             {
                 return null;
             }

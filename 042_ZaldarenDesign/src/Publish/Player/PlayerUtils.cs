@@ -231,7 +231,7 @@ public static class PlayerUtils
         return new Zaldaren.Bridgewater.Player.Actions.Navigation.bwActGotoAndPlay(id,
             linkType,
             targetWindow,
-            Zaldaren.Bridgewater.Player.Windows.eWndType.WindowsInterior);
+            Zaldaren.Bridgewater.Player.Windows.eWndType.normal);
     }
 
     public static Zaldaren.Bridgewater.Player.Actions.Navigation.bwActGotoAndPlay GotoAndPlay(Guid guid, Zaldaren.Bridgewater.Player.SlideMap.eSlideMapLinkType linkType, string targetWindow = "_current")
@@ -323,7 +323,7 @@ public static class PlayerUtils
     {
         if (slideObj is null) { throw new ArgumentNullException(nameof(slideObj)); }
 
-        using (PublishTelemetry.Scope(PublishTelemetryPhase.Media))
+        using (PublishTelemetry.Scope(PublishTelemetryPhase.AudioPublish))
         {
 
             // Try and find it first
@@ -350,7 +350,7 @@ public static class PlayerUtils
                     // one.
                     if (File.Exists(mp3FilePath))
                     {
-                        PublishTelemetry.Increment(PublishTelemetryCounter.ConvertedMedia, 1);
+                        PublishTelemetry.Increment(PublishTelemetryCounter.AudioPublishes, 1);
                         ClosedCaptionsPublishedFiles ccPublished = null;
                         var ccAsset = args.ClosedCaptionedAsset;
                         if (ccAsset != null && !ccAsset.IsMissing)
@@ -428,7 +428,7 @@ public static class PlayerUtils
             return null;
         }
 
-        using (PublishTelemetry.Scope(PublishTelemetryPhase.Media))
+        using (PublishTelemetry.Scope(PublishTelemetryPhase.AudioPublish))
         {
             if (string.IsNullOrEmpty(mp3Filename))
             {
@@ -446,7 +446,7 @@ public static class PlayerUtils
             var newFile = CreateMp3AudioFile(service, sourceFilePath, mp3Filename, friendlyName, progress, out durationInMilliseconds, canNormalize, preserveOriginalFile);
             if (File.Exists(newFile))
             {
-                PublishTelemetry.Increment(PublishTelemetryCounter.ConvertedMedia, 1);
+                PublishTelemetry.Increment(PublishTelemetryCounter.AudioPublishes, 1);
                 ClosedCaptionsPublishedFiles ccPublised = null;
                 if (closedCaptionsAsset != null && !closedCaptionsAsset.IsMissing)
                 {

@@ -40,6 +40,6 @@ public static class PlayerWindow
         return new Zaldaren.Bridgewater.Player.Windows.bwWindow(windowId, windowLinkId,
             width, height, Zaldaren.Bridgewater.Player.Windows.eAlign.center
             , Zaldaren.Bridgewater.Player.eVAlign.center
-            , Zaldaren.Bridgewater.Player.Windows.eAlignTo.Frame);
+            , Zaldaren.Bridgewater.Player.Windows.eAlignTo.player);
     }
 }

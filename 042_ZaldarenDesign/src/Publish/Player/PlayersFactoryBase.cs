@@ -32,7 +32,7 @@ public sealed class PlayersFactoryBase<T> : IPlayersFactory where T : class, IPl
     static PlayersFactoryBase()
     {
         // Verify the Users Template folder exists. - Users/<Username>/Documents/My Zaldaren Templates/Players/
-        var userTemplateFolder = FileEnvironmentSettings.UserPlayersPath;
+        var userTemplateFolder = Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.UserPlayersPath;
         if (!Directory.Exists(userTemplateFolder))
         {
             // CreateDirectory also creates missing parent folders.
@@ -63,7 +63,7 @@ public sealed class PlayersFactoryBase<T> : IPlayersFactory where T : class, IPl
         PlayerFrameFactory.Unload();
     }
 
-    string IPlayersFactory.Folder => FileEnvironmentSettings.UserPlayersPath;
+    string IPlayersFactory.Folder => Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.UserPlayersPath;
 
     /// <summary>
     /// Gets the built in player path list.
@@ -176,8 +176,8 @@ public sealed class PlayersFactoryBase<T> : IPlayersFactory where T : class, IPl
         {
             // Check to see if the player has been inherited from a user player.
             // This happens when a user player is loaded and saved with a different name
-            var userPlayer = Path.Combine(FileEnvironmentSettings.UserPlayersPath, $"{CurrentPlayer.InheritedFrom}.xml");
-            var builtPlayer = Path.Combine(FileEnvironmentSettings.BuiltInPlayersPath, $"{CurrentPlayer.InheritedFrom}.xml");
+            var userPlayer = Path.Combine(Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.UserPlayersPath, $"{CurrentPlayer.InheritedFrom}.xml");
+            var builtPlayer = Path.Combine(Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.BuiltInPlayersPath, $"{CurrentPlayer.InheritedFrom}.xml");
             // If neither file exists, the built-in path is used anyway and the load outcome is
             // left to the loader.
             var inheritPath = File.Exists(userPlayer) ? userPlayer : builtPlayer;

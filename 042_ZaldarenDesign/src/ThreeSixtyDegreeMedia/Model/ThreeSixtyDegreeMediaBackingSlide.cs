@@ -382,7 +382,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
         var triggerEvents = new List<bwEvent>();
         // A single publish language is set only for per-presentation output to a translated
         // language. Otherwise it stays null and the primary alt texts are used.
-        var publishLanguage = service.LanguageOutputType == LanguageOutputType.PerPresentation &&
+        var publishLanguage = service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder &&
                               Project.Languages.IsTranslated(service.PublishSettings.Language)
             ? service.PublishSettings.Language
             : null;
@@ -436,7 +436,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
                         ? markerShape.Button?.AltText
                         : markerShape.Button?.GetAltTextForLanguage(publishLanguage);
 
-                    if (service.LanguageOutputType == LanguageOutputType.PerLanguage)
+                    if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
                     {
                         panel.Button.AltTextRef = Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
                             lang => Bridgewater.JsonUtils.EncodeVarText(markerShape.Button?.GetAltTextForLanguage(lang)));
@@ -457,7 +457,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
                         : markerImageAsset.MediaDescription;
                     bwLanguageTextReference imgAltRef = null;
                     bwLanguageTextReference imgMediaDescRef = null;
-                    if (service.LanguageOutputType == LanguageOutputType.PerLanguage)
+                    if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
                     {
                         imgAltRef = Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
                             lang => Bridgewater.JsonUtils.EncodeVarText(markerImageAsset.GetAltTextForLanguage(lang)));
@@ -494,7 +494,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
                         : markerVideoAsset.MediaDescription;
                     bwLanguageTextReference videoAltRef = null;
                     bwLanguageTextReference videoMediaDescRef = null;
-                    if (service.LanguageOutputType == LanguageOutputType.PerLanguage)
+                    if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
                     {
                         videoAltRef = Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
                             lang => Bridgewater.JsonUtils.EncodeVarText(markerVideoAsset.GetAltTextForLanguage(lang)));
@@ -510,7 +510,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
                     // variants and the output is per-language. Otherwise one poster for the
                     // publish language is used.
                     if (markerVideoAsset.PrimaryAsset?.Variants.HasVariants == true &&
-                        service.LanguageOutputType == LanguageOutputType.PerLanguage)
+                        service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
                     {
                         posterAssetRef = AddCombinedLocalizedMarkerVideoPosterAsset(
                             service, slide, assetLib, panel, editorVarsData, DrawingTheme, markerVideoAsset);
@@ -689,7 +689,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
 
         var audioId = CommonUtils.GetUniqueKey(Guid.NewGuid());
 
-        if (service.LanguageOutputType == LanguageOutputType.PerLanguage)
+        if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
         {
             return AudioPublisher.CreateBwAudio(service, slide, audioId,
                 lang =>
@@ -727,7 +727,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
         var audio = audioAsset.PrimaryAsset;
         // For per-presentation output to a non-primary language, only that language's variant is
         // published. If that variant is missing, nothing is published.
-        if (service.LanguageOutputType == LanguageOutputType.PerPresentation &&
+        if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder &&
             !Equals(service.PublishSettings.Language, service.PublishSettings.PrimaryLanguage))
         {
             audio = audio?.Variants.GetAssetForLanguage(service.PublishSettings.Language) as IAudioAsset;
@@ -1009,7 +1009,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
             return AddSingleVideoAsset(service, assetLib, videoAsset.PrimaryAsset, closedCaptionsAsset);
         }
 
-        if (service.LanguageOutputType == LanguageOutputType.PerLanguage)
+        if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
         {
             return AddCombinedOutputVideoAsset(service, assetLib, videoAsset, closedCaptionsAsset);
         }
