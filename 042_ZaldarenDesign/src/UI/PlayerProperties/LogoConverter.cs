@@ -91,7 +91,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
 
                 var sourceImage = imageContainer.Image;
 
-                eImageDataType imageDataType = eImageDataType.jpeg;
+                eImageDataType imageDataType = eImageDataType.normal;
                 string path = Path.GetTempPath();
                 string tempHtml5DataPath = string.Empty;
                 Point offset = Point.Empty;
