@@ -43,5 +43,11 @@ namespace Zaldaren.Windows.Forms.Publishing
         public string SuccessDescription { get; set; }
 
         public string ViewButtonText { get; set; }
+
+        /// <summary>
+        /// A Review 360 publish of several languages: the existing review stack the item joins;
+        /// null creates a new stack.
+        /// </summary>
+        public Zaldaren.ThreeSixty.Model.ReviewStackItemResponseArgs Stack { get; set; }
     }
 }

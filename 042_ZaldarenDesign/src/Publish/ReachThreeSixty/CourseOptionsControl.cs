@@ -5,6 +5,7 @@ namespace Zaldaren.Design.Publish.ReachThreeSixty {
     using Zaldaren.Design.Properties;
     using Zaldaren.Design.ReachThreeSixty;
     using Zaldaren.Windows.Forms;
+    using Resources = Zaldaren.Design.Properties.Resources;
 
     public sealed partial class CourseOptionsControl : BaseUserControl {
         private const int DefaultDueDateDays = 14;
@@ -357,7 +358,7 @@ namespace Zaldaren.Design.Publish.ReachThreeSixty {
                 case CourseDueType.Relative:
                     return Resources.Days;
                 default:
-                    return Resources.None;
+                    return Zaldaren.Resources.Properties.Resources.None;
             }
         }
 

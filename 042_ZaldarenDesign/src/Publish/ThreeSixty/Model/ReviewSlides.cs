@@ -22,7 +22,7 @@ internal sealed class ReviewSlides : IEnumerable<IThreeSixtyReviewSlide>
             .Where(slide => slide is not IPlayerSlideDraw)
             .Cast<ISlide>();
 
-        var slideBankSlides = (project.SlideBank?.GetSlides() ?? Enumerable.Empty<IPlayerSlide>()).Cast<ISlide>();
+        var slideBankSlides = (project.SlideBank?.GetSlides(null) ?? Enumerable.Empty<IPlayerSlide>()).Cast<ISlide>();
 
         var combinedSlides = slides.Concat(slideBankSlides);
 

@@ -25,7 +25,7 @@ namespace Zaldaren.Design.Publish.ThreeSixty.View
             // metroLabelText
             // 
             metroLabelText.Anchor = AnchorStyles.Top;
-            metroLabelText.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Default;
+            metroLabelText.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Normal;
             metroLabelText.Location = new Point(0, 174);
             metroLabelText.Name = "metroLabelText";
             metroLabelText.Padding = new Padding(15, 0, 15, 0);
@@ -46,7 +46,7 @@ namespace Zaldaren.Design.Publish.ThreeSixty.View
             // metroLinkLabel
             // 
             metroLinkLabel.Anchor = AnchorStyles.Top;
-            metroLinkLabel.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Default;
+            metroLinkLabel.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Normal;
             metroLinkLabel.Location = new Point(0, 246);
             metroLinkLabel.Name = "metroLinkLabel";
             metroLinkLabel.Size = new Size(534, 17);

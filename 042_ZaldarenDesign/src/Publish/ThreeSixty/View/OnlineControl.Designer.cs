@@ -67,7 +67,7 @@ namespace Zaldaren.Design.Publish.ThreeSixty.View
             itemLabel.Location = new Point(30, 22);
             itemLabel.Name = "itemLabel";
             itemLabel.Text = "";
-            itemLabel.LabelType = Windows.Forms.Metro.MetroLabelType.Default;
+            itemLabel.LabelType = Windows.Forms.Metro.MetroLabelType.Normal;
             itemLabel.Visible = false;
             itemLabel.AutoSize = true;
             // 
@@ -111,7 +111,7 @@ namespace Zaldaren.Design.Publish.ThreeSixty.View
             backupLabel.Location = new Point(30, 266);
             backupLabel.Name = "backupLabel";
             backupLabel.Text = Properties.Resources.CloudBackup;
-            backupLabel.LabelType = Windows.Forms.Metro.MetroLabelType.Default;
+            backupLabel.LabelType = Windows.Forms.Metro.MetroLabelType.Normal;
             backupLabel.Visible = true;
             backupLabel.AutoSize = true;
             // 

@@ -22,6 +22,7 @@ using Zaldaren.Windows.Forms.Publishing;
 using Autofac;
 using SerilogTracing;
 using Zaldaren.Threading;
+using Resources = Zaldaren.Design.Properties.Resources;
 
 internal sealed class ReviewPublisher
 {
@@ -133,12 +134,12 @@ internal sealed class ReviewPublisher
                         var packagePublishResults = await PublishSinglePackageAsync(stackId.Value, reviewProjectId, publishArguments, cancellationToken).ConfigureAwait(false);
                         if (packagePublishResults is not null && !packagePublishResults.HasError)
                         {
-                            foreach (var response in packagePublishResults.Ok)
+                            foreach (var variantResponse in packagePublishResults.Ok)
                             {
                                 // Results are keyed by the locale the service returns for each
                                 // variant, not by the requested language objects.
-                                var language = new Language(response.Locale);
-                                results[language] = Result<ReviewResponseArgs>.Success(response);
+                                var language = new Language(variantResponse.Locale);
+                                results[language] = Result<ReviewResponseArgs>.Success(variantResponse);
                             }
                         }
                     }
@@ -304,7 +305,7 @@ internal sealed class ReviewPublisher
         // it.
         var variants = publishArgs.Languages.Where(ci => !ci.Equals(publishArgs.PrimaryLanguage)).Select(ci =>
         {
-            var title = ProjectProvider.Current.GetTitleForLanguage(ci, true);
+            var title = ((IProjectBase)ProjectProvider.Current).GetTitleForLanguage(ci, true);
             return new VariantInfo
             {
                 LanguageCode = ci.Name,

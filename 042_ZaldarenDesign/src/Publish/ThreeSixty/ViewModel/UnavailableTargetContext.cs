@@ -13,7 +13,7 @@ internal sealed class UnavailableTargetContext : ErrorTargetContext
 {
     public override bool CanRetry => true;
 
-    public override string Text => Resources.LandaraIsTemporarilyUnavailable;
+    public override string Text => Resources.LandaraIsTemporarily;
 
     public override string LinkText => Resources.CheckTheStatusOfLandara;
 
