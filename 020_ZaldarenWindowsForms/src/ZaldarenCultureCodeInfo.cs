@@ -37,5 +37,21 @@ namespace Zaldaren.Windows.Forms
                 _ => throw new ArgumentOutOfRangeException(nameof(zaldarenCultureCode)),
             };
         }
+
+        /// <summary>
+        /// The culture name of a spell checker language (its id in Spelling/Languages.resx, e.g.
+        /// 24941 for American English); null for a language it does not name.
+        /// </summary>
+        public static string GetCode(int spellCheckerLanguageId)
+        {
+            return spellCheckerLanguageId switch
+            {
+                24941 => "en-US",
+                25202 => "en-GB",
+                26226 => "fr-FR",
+                26996 => "it-IT",
+                _ => null,
+            };
+        }
     }
 }

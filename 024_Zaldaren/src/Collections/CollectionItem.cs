@@ -18,7 +18,7 @@ namespace Zaldaren.Collections
     public abstract class CollectionItem : UndoableDisposableObject, ICollectionItem
     {
         [NonSerialized]
-        private IThreadSafeList owner;
+        protected IThreadSafeList owner;
 
         private Guid guid = Guid.NewGuid();
 
@@ -41,7 +41,7 @@ namespace Zaldaren.Collections
         #region Owner, Guid and version
 
         [XmlIgnore]
-        public IThreadSafeList Owner
+        public virtual IThreadSafeList Owner
         {
             get { return owner; }
             set

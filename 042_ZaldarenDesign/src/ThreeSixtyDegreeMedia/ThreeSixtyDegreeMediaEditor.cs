@@ -1,4 +1,4 @@
-using Zaldaren.Internal;
+using Autofac;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Shapes;
@@ -107,6 +107,9 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
     /// Guards reading and changing the backing slide's marker collection. Snapshots, paste JSON
     /// generation and marker placement all take it, so they never observe a half-added marker.
     /// </summary>
+    /// <summary>The signed-in user, as the program's container holds it.</summary>
+    private static IIdentification Identification => ContainerFactoryBase.Container.Resolve<IIdentification>();
+
     private readonly object addMarkerBarrier = new object();
     private readonly object updateMarkerNumberedIconsLock = new object();
     /// <summary>

@@ -87,7 +87,7 @@ internal sealed class ThreeSixtyDegreeMediaThumbnailProvider : IDisposable
                 try
                 {
                     await editorApi.LoadImageAsync(
-                            dataUri: imageDataUri,
+                            imageUri: imageDataUri,
                             initialLatitude,
                             initialLongitude,
                             markerAccentColor: ThreeSixtyDegreeMediaMarkerColorService.GetPlayerAccentColor(ProjectProvider.Current.PlayerFrameData).ToHtml(),
