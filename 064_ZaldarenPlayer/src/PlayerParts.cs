@@ -33,8 +33,5 @@ public enum PlayerParts
     ThreeSixty = 512,
     MP4 = 1024,
     HonorNextButtonNavigation = 2048,
-    Cmi5 = 4096,
-    Resume = 8192,
-    Quiz = 16384,
-    Questions = 32768
+    Cmi5 = 4096
 }
