@@ -182,6 +182,9 @@ namespace Zaldaren.Runtime.Serialization
             return ValueExists(info , name , typeof(bool)) ? GetBoolean(info , name , defaultValue) : defaultValue;
         }
 
+        /// <summary>The stored boolean, or false when the member is absent.</summary>
+        public static bool TryGetBoolean( this SerializationInfo info , string name) => TryGetBoolean(info , name , false);
+
         public static bool TryGetBoolean( this SerializationInfo info , string name , ref bool value)
         {
             // The incoming value is the fallback. True means the member exists, even if the read

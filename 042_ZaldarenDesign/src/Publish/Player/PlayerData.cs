@@ -15,6 +15,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using Autofac;
 using Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen;
+using CharacterRange = Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen.CharacterRange;
 using Zaldaren.Bridgewater;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Common.Drawing;
@@ -90,7 +91,7 @@ namespace Zaldaren.Design.Publish.Player
         };
 
         private FrameDefaultData defaultframedata;
-        private Bridgewater.Frame.eProductCode productCode = Bridgewater.Frame.eProductCode.Zaldaren;
+        private Bridgewater.Frame.eProductCode productCode = Bridgewater.Frame.eProductCode.Storyline;
         private string inheritedfrom;
         private Zaldaren.Design.UI.PlayerTemplate.TemplatePlayerOutline outline;
         private AltTextOptions logoAltTextOptions;
@@ -233,7 +234,7 @@ namespace Zaldaren.Design.Publish.Player
 
         public FrameDefaultData FrameDefaultData => defaultframedata ?? (defaultframedata = new FrameDefaultData());
 
-        public virtual eProductCode OutputType => eProductCode.Zaldaren;
+        public virtual eProductCode OutputType => eProductCode.Storyline;
 
         [XmlAttribute("product")]
         public eProductCode ProductCode
@@ -2265,7 +2266,7 @@ namespace Zaldaren.Design.Publish.Player
         }
 
         [XmlElement("internetConnectivityCheckingMode")]
-        public InternetConnectivityCheckingMode InternetConnectivityCheckingMode { get; set; } = InternetConnectivityCheckingMode.Optional;
+        public InternetConnectivityCheckingMode InternetConnectivityCheckingMode { get; set; } = InternetConnectivityCheckingMode.Normal;
 
         public void GetButtonStateFromSlideType(ref bool previousButton, ref bool nextButton, ref bool submitButton, ref bool finishButton, ref bool submitAllButton, ref bool lightboxCloseButton, string slidetype)
         {
@@ -2764,7 +2765,7 @@ namespace Zaldaren.Design.Publish.Player
             // This goes through the property setter; the getter's type check only affects reads.
             Chromeless = info.TryGetBoolean("chromeless");
             HasTutor = info.TryGetBoolean("hasTutor");
-            InternetConnectivityCheckingMode = info.TryGetValue("internetConnectivityCheckingMode", InternetConnectivityCheckingMode.Optional);
+            InternetConnectivityCheckingMode = info.TryGetValue("internetConnectivityCheckingMode", InternetConnectivityCheckingMode.Normal);
         }
 
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -2847,7 +2848,7 @@ namespace Zaldaren.Design.Publish.Player
             }
 
             if (PlayerType == PlayerUnifiedHelper.PlayerType &&
-                Browsersettings.ModernPlayerSize != PlayerSize.FullScreen)
+                Browsersettings.ModernPlayerSize != PlayerSize.Scaled)
             {
                 writer.AddFeatureReference(ManifestFeatures.PlayerSizeOption.FeatureName);
             }
@@ -5156,7 +5157,7 @@ namespace Zaldaren.Design.Publish.Player
                 false,
                 new TranslationsPath
                 {
-                    PlayerObjectType = PlayerObjectType.Course,
+                    PlayerObjectType = PlayerObjectType.ProjectTitle,
                     JumpToContextId = "project",
                     Id = "project",
                     PropertyName = "Title"
@@ -5175,7 +5176,7 @@ namespace Zaldaren.Design.Publish.Player
                 false,
                 new TranslationsPath
                 {
-                    PlayerObjectType = PlayerObjectType.CourseLogo,
+                    PlayerObjectType = PlayerObjectType.AltText,
                     JumpToContextId = "course",
                     Id = "logoAltText",
                     PropertyName = "AltText"
@@ -5196,7 +5197,7 @@ namespace Zaldaren.Design.Publish.Player
                     false,
                     new TranslationsPath
                     {
-                        PlayerObjectType = PlayerObjectType.TopBarLink,
+                        PlayerObjectType = PlayerObjectType.FrameLink,
                         JumpToContextId = "topBar",
                         Id = link.Id,
                         PropertyName = "Link"
@@ -5216,7 +5217,7 @@ namespace Zaldaren.Design.Publish.Player
                 false,
                 new TranslationsPath
                 {
-                    PlayerObjectType = PlayerObjectType.ResourcesPanel,
+                    PlayerObjectType = PlayerObjectType.Resource,
                     JumpToContextId = "resources",
                     Id = "resources",
                     PropertyName = "Description"
@@ -5237,7 +5238,7 @@ namespace Zaldaren.Design.Publish.Player
                     false,
                     new TranslationsPath
                     {
-                        PlayerObjectType = PlayerObjectType.ResourcesItem,
+                        PlayerObjectType = PlayerObjectType.ResourceItem,
                         JumpToContextId = "resources",
                         Id = resourceItem.Guid.GetUniqueKey(),
                         PropertyName = "Title"
@@ -5438,7 +5439,7 @@ namespace Zaldaren.Design.Publish.Player
         {
             if (PlayerType == PlayerClassicHelper.PlayerType)
             {
-                if (Browsersettings.PlayerSize == PlayerSize.FullScreen)
+                if (Browsersettings.PlayerSize == PlayerSize.Scaled)
                 {
                     Browsersettings.ModernPlayerSize = PlayerSize.LockedFit;
                 }

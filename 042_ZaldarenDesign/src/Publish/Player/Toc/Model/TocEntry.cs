@@ -292,7 +292,7 @@ public class TocEntry
 
     public TranslationsPath TranslationsPath => new()
     {
-        PlayerObjectType = PlayerObjectType.TocEntry,
+        PlayerObjectType = PlayerObjectType.MenuItem,
         JumpToContextId = "menu",
         Id = CommonUtils.GetUniqueKey(CorrelationGuid),
         PropertyName = nameof(Name)
