@@ -870,7 +870,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
                                                                                                             {
                                                                                                                 td.LightBoxSlideGuid = Guid.Empty;
                                                                                                                 td.Action = TriggerActions.FindByAction(Triggers.Action.LightboxSlide).Action;
-                                                                                                                td.ActionSubType = ActionSubType.LightboxSlide;
+                                                                                                                td.ActionSubType = ActionSubType.Specific;
                                                                                                                 td.OnStringEvent = "OnClick";
                                                                                                             }));
         }

@@ -108,17 +108,17 @@ namespace Zaldaren.Design.Publish.Player
         private static void UpdateTrigger(XElement element)
         {
             // Fix #392 - Resolve enum parse
-            element.Attribute(GroupName).Value = GetXmlEnumString(TryParse(element.Attribute(GroupName).Value, TriggerGroup.Slide));
-            element.Attribute(TriggerTypeName).Value = GetXmlEnumString(TryParse(element.Attribute(TriggerTypeName).Value, TriggerType.Event));
+            element.Attribute(GroupName).Value = GetXmlEnumString(TryParse(element.Attribute(GroupName).Value, TriggerGroup.None));
+            element.Attribute(TriggerTypeName).Value = GetXmlEnumString(TryParse(element.Attribute(TriggerTypeName).Value, TriggerType.User));
         }
 
         private static void UpdateTriggreData(XElement element)
         {
             // Fix #392 - Resolve enum parse
-            element.Attribute(ActionSubTypeName).Value = GetXmlEnumString(TryParse(element.Attribute(ActionSubTypeName).Value, ActionSubType.SetState));
-            element.Attribute(StateIncludeName).Value = GetXmlEnumString(TryParse(element.Attribute(StateIncludeName).Value, TriggerWizardInclude.Timelines));
-            element.Attribute(StatesAreNotName).Value = GetXmlEnumString(TryParse(element.Attribute(StatesAreNotName).Value, TriggerWizardAreNot.Is));
-            element.Attribute(VariableOperatorName).Value = GetXmlEnumString(TryParse(element.Attribute(VariableOperatorName).Value, Operators.Unknown));
+            element.Attribute(ActionSubTypeName).Value = GetXmlEnumString(TryParse(element.Attribute(ActionSubTypeName).Value, ActionSubType.JumpToNext));
+            element.Attribute(StateIncludeName).Value = GetXmlEnumString(TryParse(element.Attribute(StateIncludeName).Value, TriggerWizardInclude.includeAll));
+            element.Attribute(StatesAreNotName).Value = GetXmlEnumString(TryParse(element.Attribute(StatesAreNotName).Value, TriggerWizardAreNot.IsAre));
+            element.Attribute(VariableOperatorName).Value = GetXmlEnumString(TryParse(element.Attribute(VariableOperatorName).Value, Operators.None));
 
             // Browser options update
             UpdateBrowserOptions(element.Element(BrowserOptionsElementName));
@@ -129,8 +129,8 @@ namespace Zaldaren.Design.Publish.Player
         /// </summary>
         private static void UpdateBrowserOptions(XElement element)
         {
-            element.Attribute(BrowserActionName).Value = GetXmlEnumString(TryParse(element.Attribute(BrowserActionName).Value, BrowserWindowType.NewWindow));
-            element.Attribute(BrowserControlsName).Value = GetXmlEnumString(TryParse(element.Attribute(BrowserControlsName).Value, BrowserControls.Hide_Navigation_Location));
+            element.Attribute(BrowserActionName).Value = GetXmlEnumString(TryParse(element.Attribute(BrowserActionName).Value, BrowserWindowType.New));
+            element.Attribute(BrowserControlsName).Value = GetXmlEnumString(TryParse(element.Attribute(BrowserControlsName).Value, BrowserControls.Default));
             element.Attribute(WindowSizeName).Value = GetXmlEnumString(TryParse(element.Attribute(WindowSizeName).Value, BrowserWindowSize.Default));
         }
 

@@ -870,10 +870,10 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
         e.AutoRewind = false;
         e.ToggleOnKeyPress = false;
         e.Bounds = Rectangle.Empty;
-        e.BrowserControls = BrowserControls.None;
-        e.VideoDisplayMode = VideoDisplayMode.Normal;
-        e.PlayMovie = PlayMovie.WhenShown;
-        e.PosterType = ThumbnailType.Normal;
+        e.BrowserControls = BrowserControls.NoControls;
+        e.VideoDisplayMode = VideoDisplayMode.InSlide;
+        e.PlayMovie = PlayMovie.Automatically;
+        e.PosterType = ThumbnailType.Internal;
         // Shared defaults for marker videos: 50 is the base volume, and the marker's own volume is
         // set separately in the panel media. Playback controls are handled by the marker panel,
         // not the video object.
