@@ -34,6 +34,17 @@ public partial class GdiFont
     public SizeF MeasureString(string text, DrawTextFlags flags) =>
         TextRenderer.MeasureText(text, font, System.Drawing.Size.Empty, (TextFormatFlags)(int)flags);
 
+    /// <summary>The size of the text on one line.</summary>
+    public System.Drawing.Size MeasureString(string text) => TextRenderer.MeasureText(text, font);
+
+    /// <summary>
+    /// The size of the text laid out within the bounds' width with the DrawText flags (e.g.
+    /// DT_WORDBREAK); a height of 0 leaves the height open.
+    /// </summary>
+    public System.Drawing.Size MeasureString(string text, Rectangle bounds, DrawTextFlags flags) =>
+        TextRenderer.MeasureText(text, font, new System.Drawing.Size(bounds.Width, bounds.Height > 0 ? bounds.Height : int.MaxValue),
+            (TextFormatFlags)(int)flags);
+
     /// <summary>
     /// The name of the face's style where it was identified from the font file (for example
     /// "Semibold Italic"); null where the Style flags say it all.
