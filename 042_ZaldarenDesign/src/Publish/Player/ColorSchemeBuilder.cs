@@ -157,7 +157,7 @@ internal sealed class ColorSchemeBuilder : IColorSchemeBuilder
         /// <summary>
         /// Replaces rotation and type but keeps any stops already added.
         /// </summary>
-        public IPlayerColorSchemeGroupColorBuilder Fill(int rotation, string type)
+        public IPlayerColorSchemeGroupColorBuilder Fill(int rotation, string type = null)
         {
             schemeColor.Fill.Rotation = rotation;
             schemeColor.Fill.Type = type;

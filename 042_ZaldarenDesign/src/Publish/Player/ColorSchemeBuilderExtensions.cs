@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Linq;
 using Zaldaren.Design.Drawing;
 using Zaldaren.Windows;
+using Zaldaren.Wpf;
 
 namespace Zaldaren.Design.Publish.Player;
 

@@ -34,7 +34,7 @@ internal interface IPlayerColorSchemeGroupColorBuilder : IPlayerColorSchemeGroup
     /// <summary>
     /// Fill starts a gradient at the given rotation; later Rgb or Value calls add its stops.
     /// </summary>
-    IPlayerColorSchemeGroupColorBuilder Fill(int rotation, string type);
+    IPlayerColorSchemeGroupColorBuilder Fill(int rotation, string type = null);
     
     IPlayerColorSchemeGroupColorBuilder Value(PlayerColorSchemeColorFillStop colorFillStop,int? alpha = null);
     

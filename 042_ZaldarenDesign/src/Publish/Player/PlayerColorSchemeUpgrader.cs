@@ -1,3 +1,4 @@
+using System.Linq;
 namespace Zaldaren.Design.Publish.Player;
 
 public static class PlayerColorSchemeUpgrader

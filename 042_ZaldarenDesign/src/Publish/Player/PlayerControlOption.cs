@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Runtime.Serialization;
 using System.Xml.Serialization;
 using System;
