@@ -181,7 +181,7 @@ public interface IPlayerData : IPlayerFrameData, INavigationRestrictionRules, IT
     /// <summary>
     /// defaultvalue is returned when the slide's navigation data does not name the control.
     /// </summary>
-    bool GetControlState(string controlName, ISlideNavigationData data, bool defaultvalue);
+    bool GetControlState(string controlName, ISlideNavigationData data, bool defaultValue);
 
     void UpdatePlayerTabData(bool value, string tabname);
     Task UpdatePreviewAsync(IPlayerPreview playerPreview);

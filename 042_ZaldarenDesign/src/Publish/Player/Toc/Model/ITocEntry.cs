@@ -22,7 +22,7 @@ namespace Zaldaren.Design.Publish.Player.Toc.Model
     /// <summary>
     /// One node in the table of contents; scene, slide and slide draw entries derive from it.
     /// </summary>
-    public interface ITocEntry : IPlayerOutlineItem
+    public interface ITocEntry : IPlayerOutlineItem, ICollectionItem
     {
 
         ITableOfContents TableOfContents { get; set; }

@@ -19,7 +19,7 @@ namespace Zaldaren.Design.Publish.Player.Toc.Model;
 /// </summary>
 [Serializable]
 public sealed class TocEntries
-    : HistoryCollectionBase<ITocEntry>, ITocEntries, ICloneable
+    : HistoryCollectionBase<ITocEntry>, ITocEntries, ICloneable, IPlayerOutline
 {
     private bool allowDuplicates;
     private ITableOfContents toc;
