@@ -304,6 +304,9 @@ namespace Zaldaren.Enums {
 
         [XmlEnum("tooltips")]
         Tooltips = 2,
+
+        [XmlEnum("hotspots")]
+        Hotspots = 3,
     }
     
     public enum ThreeSixtyDegreeImagePulse {

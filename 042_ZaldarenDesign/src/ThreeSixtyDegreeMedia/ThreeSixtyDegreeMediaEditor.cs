@@ -1,3 +1,4 @@
+using Autofac;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Shapes;
@@ -106,6 +107,9 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
     /// Guards reading and changing the backing slide's marker collection. Snapshots, paste JSON
     /// generation and marker placement all take it, so they never observe a half-added marker.
     /// </summary>
+    /// <summary>The signed-in user, as the program's container holds it.</summary>
+    private static IIdentification Identification => ContainerFactoryBase.Container.Resolve<IIdentification>();
+
     private readonly object addMarkerBarrier = new object();
     private readonly object updateMarkerNumberedIconsLock = new object();
     /// <summary>
@@ -194,7 +198,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
         {
             if (ForceFitInWindow)
             {
-                return ImageSize.Fit;
+                return ImageSize.FitInWindow;
             }
             
             return imageSize;
@@ -236,9 +240,9 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
 
             return ImageSize switch
             {
-                ImageSize.Fit => (int) Math.Floor(Math.Min((ClientSize.Width - padding) / image.Size.Width, (ClientSize.Height - padding) / image.Size.Height) * 100f),
-                ImageSize.ActualSize => (int) Math.Floor((ClientSize.Width - padding) / image.Size.Width * 100f),
-                ImageSize.Stretch => zoomPercent,
+                ImageSize.FitInWindow => (int) Math.Floor(Math.Min((ClientSize.Width - padding) / image.Size.Width, (ClientSize.Height - padding) / image.Size.Height) * 100f),
+                ImageSize.PageWidth => (int) Math.Floor((ClientSize.Width - padding) / image.Size.Width * 100f),
+                ImageSize.Percentage => zoomPercent,
                 _ => throw new ArgumentOutOfRangeException(nameof(ImageSize), ImageSize.ToString())
             };
         }
@@ -250,10 +254,10 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
             // mode to Stretch. When already in Fit, the change is applied even if the number
             // matches, so the mode still leaves Fit. Otherwise, differences of 0.1 or less are
             // ignored.
-            if (ImageSize == ImageSize.Fit || Math.Abs(zoomPercent - value) > 0.1f)
+            if (ImageSize == ImageSize.FitInWindow || Math.Abs(zoomPercent - value) > 0.1f)
             {
                 zoomPercent = value;
-                imageSize = ImageSize.Stretch;
+                imageSize = ImageSize.Percentage;
                 UpdateEditorLayout();
                 NotifyZoomChanged();
             }
@@ -506,7 +510,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
         // Setting the zoom first also switches the size to Stretch, so ImageSize is set to Fit
         // afterwards to make Fit the starting mode.
         ZoomPercent = 100F;
-        ImageSize = ImageSize.Fit;
+        ImageSize = ImageSize.FitInWindow;
 
         // Runs once, on the first true PageLoaded value. The editor is initialized, then the image
         // and markers are loaded, then layout is applied, in that order, since each step needs the
@@ -862,11 +866,11 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
                 shape => shape.Initialize(selectedMarker.Slide));
 
             selectedMarker.Button.BackgroundColor = ThemeColor.FromTheme(ThemeColorType.AccentColor);
-            selectedMarker.Button.Triggers.Add(TriggerBaseCreator.Create(string.Empty, TriggerType.onClick, td =>
+            selectedMarker.Button.Triggers.Add(TriggerBaseCreator.Create(string.Empty, TriggerType.User, td =>
                                                                                                             {
                                                                                                                 td.LightBoxSlideGuid = Guid.Empty;
                                                                                                                 td.Action = TriggerActions.FindByAction(Triggers.Action.LightboxSlide).Action;
-                                                                                                                td.ActionSubType = ActionSubType.LightboxSlide;
+                                                                                                                td.ActionSubType = ActionSubType.Specific;
                                                                                                                 td.OnStringEvent = "OnClick";
                                                                                                             }));
         }
@@ -1272,14 +1276,14 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
     {
         image.PulseMarkers = markerPulse;
         // The page only knows on or off. Any pulse value other than Off turns pulsing on.
-        var effectsData = new SetEffectsMessageData { PulseMarkers = markerPulse is not ThreeSixtyDegreeImagePulse.Off };
+        var effectsData = new SetEffectsMessageData { PulseMarkers = markerPulse is not ThreeSixtyDegreeImagePulse.NoPulse };
         await editorApi.SendEditorMessageAsync(EditorMessages.SetEffects, effectsData);
     }
 
     public async Task SetPulseHotspotsEffect(ThreeSixtyDegreeImagePulse hotspotPulse)
     {
         image.PulseHotspots = hotspotPulse;
-        var effectsData = new SetEffectsMessageData { PulseHotspots = hotspotPulse is not ThreeSixtyDegreeImagePulse.Off };
+        var effectsData = new SetEffectsMessageData { PulseHotspots = hotspotPulse is not ThreeSixtyDegreeImagePulse.NoPulse };
         await editorApi.SendEditorMessageAsync(EditorMessages.SetEffects, effectsData);
     }
 
@@ -1694,8 +1698,8 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
 
     private async Task DeleteMarkersAsync(string[] markerIds, bool forceDelete = false)
     {
-        var deleteMessage = forceDelete ? EditorMessages.ForceDeleteMarker
-                                : EditorMessages.DeleteMarker;
+        var deleteMessage = forceDelete ? EditorMessages.ForceRemoveMarker
+                                : EditorMessages.RemoveMarker;
 
         // Sends one message per id, in order, each awaited. The model itself is changed only when
         // the page reports MarkerRemoved.
@@ -1790,7 +1794,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
         // track analytics
         if (source != MediaSelectionSource.LegacyEditor)
         {
-            Analytics.Track("360media-insert-label-media", new Dictionary<string, object>
+            Zaldaren.Instances.Analytics.Track("360media-insert-label-media", new Dictionary<string, object>
                                                            {
                                                                { "360media-label-media-type", mediaType.ToString() }, { "360media-label-media-source", source.ToString() }
                                                            });
@@ -1842,7 +1846,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
         await SetFocusAsync(MarkerFocus.None);
 
         var eventType = fromContextMenu == true
-                            ? EditorMessages.AddMarkerFromContextMenu
+                            ? EditorMessages.PlaceMarkerFromContextMenu
                             : EditorMessages.AddMarker;
 
         await editorApi.SendEditorMessageAsync<MarkerMessageData>(eventType, markerData);
@@ -2429,8 +2433,8 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
             ThreeSixtyDegreeMediaMarkerColorService.GetPlayerAccentColor(((Zaldaren.Player.IPlayerContentProvider) ProjectProvider.Current).PlayerFrameData).ToHtml(),
             image.HotspotColor.ToColor(ProjectProvider.CurrentThemeColors, ThemeColorScheme.Even).ToHtml(),
             image.HotspotReveal,
-            image.PulseMarkers is not ThreeSixtyDegreeImagePulse.Off,
-            image.PulseHotspots is not ThreeSixtyDegreeImagePulse.Off,
+            image.PulseMarkers is not ThreeSixtyDegreeImagePulse.NoPulse,
+            image.PulseHotspots is not ThreeSixtyDegreeImagePulse.NoPulse,
             image.Slide.Size.Width,
             image.Slide.Size.Height,
             new EditorSettings(Image.NavigationType).ToJson(false),
@@ -2646,7 +2650,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
             }
 
             // Only track hints for context help label
-            if (NavigationType is ThreeSixtyDegreeImageNavigationType.ContextHelp && marker.MarkerType == MarkerType.Hotspot && marker.HasHotspotHint)
+            if (NavigationType is ThreeSixtyDegreeImageNavigationType.Hotspots && marker.MarkerType == MarkerType.Hotspot && marker.HasHotspotHint)
             {
                 analyticsNumericProps["360media-hotspot-hint-count"] += 1;
             }
@@ -2677,13 +2681,13 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
             analyticsProps.Add(kvp.Key, kvp.Value);
         }
 
-        Analytics.Track("360media-editor-save", analyticsProps);
+        Zaldaren.Instances.Analytics.Track("360media-editor-save", analyticsProps);
     }
 
     private void TrackEditorShutdown(EditorShutdownType shutdownType)
     {
         editorStopwatch.Stop();
-        Analytics.Track("360media-editor-closes", new Dictionary<string, object>
+        Zaldaren.Instances.Analytics.Track("360media-editor-closes", new Dictionary<string, object>
                                                   {
                                                       { "360media-time-in-editor-secs", (int) editorStopwatch.Elapsed.TotalSeconds },
                                                       { "360media-editor-close-type", shutdownType.ToString() },

@@ -87,7 +87,7 @@ internal sealed class ThreeSixtyDegreeMediaThumbnailProvider : IDisposable
                 try
                 {
                     await editorApi.LoadImageAsync(
-                            dataUri: imageDataUri,
+                            imageUri: imageDataUri,
                             initialLatitude,
                             initialLongitude,
                             markerAccentColor: ThreeSixtyDegreeMediaMarkerColorService.GetPlayerAccentColor(ProjectProvider.Current.PlayerFrameData).ToHtml(),
@@ -97,7 +97,7 @@ internal sealed class ThreeSixtyDegreeMediaThumbnailProvider : IDisposable
                             isTransitioningToVr: false,
                             width: targetSize.Width,
                             height: targetSize.Height,
-                            settingsJson: new EditorSettings(ThreeSixtyDegreeImageNavigationType.ClickAndDragWithCompass).ToJson())
+                            settingsJson: new EditorSettings(ThreeSixtyDegreeImageNavigationType.FreeNavigation).ToJson())
                         .ConfigureAwait(true);
                     imageLoadTask.SetResult(true);
                 }

@@ -1,3 +1,5 @@
+using System.Linq;
+using System.IO;
 using System.Runtime.Serialization;
 using Zaldaren.History;
 using Zaldaren.IO;

@@ -1,3 +1,5 @@
+using System.Linq;
+using Zaldaren.Runtime.Serialization;
 using System.Xml.Serialization;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,5 @@
+using System.Linq;
+using System.IO;
 using Zaldaren.Configuration;
 using Zaldaren.IO;
 using Zaldaren.Resources;
