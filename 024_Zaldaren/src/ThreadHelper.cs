@@ -12,5 +12,14 @@ namespace Zaldaren
     public static class ThreadHelper
     {
         public static JoinableTaskFactory JoinableTaskFactory => ContainerFactoryBase.Container.Resolve<JoinableTaskFactory>();
+
+        /// <summary>
+        /// Throws when the calling thread is not the program's main (UI) thread.
+        /// </summary>
+        public static void ThrowIfNotOnUIThread([System.Runtime.CompilerServices.CallerMemberName] string callerMemberName = "")
+        {
+            if (!JoinableTaskFactory.Context.IsOnMainThread)
+                throw new System.InvalidOperationException($"{callerMemberName} must be called on the UI thread.");
+        }
     }
 }

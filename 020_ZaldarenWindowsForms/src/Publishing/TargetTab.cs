@@ -177,13 +177,13 @@ namespace Zaldaren.Windows.Forms.Publishing
                 {
                     var textColor = isLearnMoreHovered ? MetroTheme.ColorTable.ButtonNormalHoverColor : MetroTheme.ColorTable.WindowTextColor;
 
-                    var size = g.MeasureString(Resources.Properties.Resources.LearnMoreDotDotDot, fnt);
+                    var size = g.MeasureString(Zaldaren.Resources.Properties.Resources.LearnMoreDotDotDot, fnt);
                     // The hit rectangle is rebuilt on every paint from the measured text width, so
                     // click and hover follow the drawn link. It starts 16 pixels above the bottom
                     // of the name area and is 20 pixels tall.
                     learnMoreLinkRectangle = new Rectangle(contentOffset, rectHeight - 16, (int)Math.Ceiling(size.Width), LearnMoreContentOffset);
 
-                    DrawText(g, learnMoreLinkRectangle.Value, Resources.Properties.Resources.LearnMoreDotDotDot, fnt, textColor);
+                    DrawText(g, learnMoreLinkRectangle.Value, Zaldaren.Resources.Properties.Resources.LearnMoreDotDotDot, fnt, textColor);
                 }
             }
             else

@@ -26,6 +26,12 @@ namespace Zaldaren.Xml
         public static string GetAttribute(this XmlNode node, string name) => GetAttribute(node, name, null);
 
         /// <summary>
+        /// The text with XML's special characters (&amp; &lt; &gt; &quot; &apos;) escaped, for use in element text or an
+        /// attribute value; an empty string for null.
+        /// </summary>
+        public static string Encode(string value) => value == null ? string.Empty : System.Security.SecurityElement.Escape(value);
+
+        /// <summary>
         /// Writes the value to the file (replacing it) as indented XML with a data contract serializer.
         /// </summary>
         public static void WriteXmlUsingDataContract<T>(FileInfo file, T value)

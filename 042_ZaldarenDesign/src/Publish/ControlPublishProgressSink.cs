@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using Zaldaren.Windows.Forms.Publishing;
 using System;
 

@@ -18,7 +18,7 @@ public class LmsLrsTargetContext: Zaldaren.Design.Publish.TargetContext
 {
     internal const string LmsTargetNodeName = "lms";
 
-    public override InProductContentId? InProductContentId => Design.InProductContentId.PublishLmsLrsTarget;
+    public override InProductContentId? InProductContentId => Zaldaren.InProductContentId.PublishLmsLrsTarget;
 
     protected virtual IQuizData QuizData => this.Project;
 

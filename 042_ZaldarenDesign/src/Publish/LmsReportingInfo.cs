@@ -1,3 +1,4 @@
+using System;
 namespace Zaldaren.Design.Publish
 {
     /// <summary>

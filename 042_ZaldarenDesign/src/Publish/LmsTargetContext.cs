@@ -1,3 +1,4 @@
+using System;
 using System.Xml;
 using Zaldaren.Doubles.Xml;
 using Zaldaren.Windows.Forms.Publishing;
@@ -34,7 +35,7 @@ namespace Zaldaren.Design.Publish
 
         #region Properties
 
-        public override InProductContentId? InProductContentId => Perspective.InProductContentId.PublishToAnyLms;
+        public override InProductContentId? InProductContentId => Zaldaren.InProductContentId.PublishToAnyLms;
         protected virtual IQuizData QuizData => Project;
 
         #endregion

@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Doubles;
 
 namespace Zaldaren.Design.Publish

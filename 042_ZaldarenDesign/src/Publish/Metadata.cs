@@ -457,7 +457,7 @@ public sealed class Metadata : BaseDialogForm
 
     #endregion
 
-    protected override InProductContentId? InProductContentId => InProductContentId.PublishProperties;
+    protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.PublishProperties;
 
     private System.Collections.Generic.IDictionary<ILanguage, string> CourseIds
     {

@@ -1,3 +1,7 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using System.Collections.Generic;
 using System.IO;
 using Zaldaren.Translation;
@@ -18,7 +22,7 @@ public class OpenXmlWordTargetContext : TargetContext
 
     #region properties ----------
 
-    public override InProductContentId? InProductContentId => Zaldaren.Design.Publish.InProductContentId.OpenXmlWordConversion;
+    public override InProductContentId? InProductContentId => Zaldaren.InProductContentId.OpenXmlWordConversion;
 
     #endregion
 

@@ -1,3 +1,5 @@
+using System;
+using System.Drawing.Imaging;
 using Zaldaren.Attributes;
 using System.Drawing;
 using Zaldaren.Bridgewater.Player.Objects.Data;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 
 using Zaldaren.Design.Localization.Internal.UI;

@@ -21,6 +21,7 @@ namespace Zaldaren.Design.Publish
 using ICommand = System.Windows.Input.ICommand;
 
     using ZaldarenWpfLoadingAnimation = Zaldaren.Wpf.LoadingAnimation;
+    using Resources = Zaldaren.Design.Properties.Resources;
 
     /// <summary>
     /// View model behind the publish dialog's LMS, LRS and tracking tabs. It edits cloned

@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Design.Publish.Player;
 
 namespace Zaldaren.Design.Publish;

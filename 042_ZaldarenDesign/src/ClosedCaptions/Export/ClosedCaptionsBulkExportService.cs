@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using Zaldaren.Collections;
 using Zaldaren.ClosedCaptions;
 using Zaldaren.ClosedCaptions.Parsers;

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Zaldaren.Translation;
 using System.Collections.Generic;
 

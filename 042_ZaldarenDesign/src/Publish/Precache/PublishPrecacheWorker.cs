@@ -1,3 +1,4 @@
+using System.IO;
 using Zaldaren.Design.Video.Publish.Encoding;
 using Zaldaren.IO;
 using Zaldaren.Model;

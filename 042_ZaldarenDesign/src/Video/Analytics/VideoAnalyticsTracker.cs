@@ -1,3 +1,4 @@
+using System.Drawing;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Enums;
 using Zaldaren.Player;

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Immutable;
 using System.Collections.ObjectModel;
 using Zaldaren.Design.Publish.Player;

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using System.Globalization;
 using System.Text;
 using System;

@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Caching;
 using System.Collections.Generic;
 
