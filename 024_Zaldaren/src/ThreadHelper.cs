@@ -14,11 +14,21 @@ namespace Zaldaren
         public static JoinableTaskFactory JoinableTaskFactory => ContainerFactoryBase.Container.Resolve<JoinableTaskFactory>();
 
         /// <summary>
+        /// True on the program's main (UI) thread.
+        /// </summary>
+        public static bool IsMainThread => JoinableTaskFactory.Context.IsOnMainThread;
+
+        /// <summary>
+        /// Asserts (in debug builds) that the calling thread is the program's main (UI) thread.
+        /// </summary>
+        public static void AssertOnUIThread() => System.Diagnostics.Debug.Assert(IsMainThread, "Expected to be on the UI thread.");
+
+        /// <summary>
         /// Throws when the calling thread is not the program's main (UI) thread.
         /// </summary>
         public static void ThrowIfNotOnUIThread([System.Runtime.CompilerServices.CallerMemberName] string callerMemberName = "")
         {
-            if (!JoinableTaskFactory.Context.IsOnMainThread)
+            if (!IsMainThread)
                 throw new System.InvalidOperationException($"{callerMemberName} must be called on the UI thread.");
         }
     }

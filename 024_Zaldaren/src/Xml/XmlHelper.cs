@@ -29,7 +29,22 @@ namespace Zaldaren.Xml
         /// The text with XML's special characters (&amp; &lt; &gt; &quot; &apos;) escaped, for use in element text or an
         /// attribute value; an empty string for null.
         /// </summary>
-        public static string Encode(string value) => value == null ? string.Empty : System.Security.SecurityElement.Escape(value);
+        public static string Encode(this string value) => value == null ? string.Empty : System.Security.SecurityElement.Escape(value);
+
+        /// <summary>
+        /// The object serialized by XmlSerializer as an XML fragment: its element alone, without the XML declaration
+        /// and the xsi/xsd namespace declarations.
+        /// </summary>
+        public static string CreateXmlFragment<T>(T value)
+        {
+            var namespaces = new System.Xml.Serialization.XmlSerializerNamespaces();
+            namespaces.Add(string.Empty, string.Empty);
+            var settings = new XmlWriterSettings { OmitXmlDeclaration = true };
+            using var text = new StringWriter(CultureInfo.InvariantCulture);
+            using (var writer = XmlWriter.Create(text, settings))
+                new System.Xml.Serialization.XmlSerializer(value?.GetType() ?? typeof(T)).Serialize(writer, value, namespaces);
+            return text.ToString();
+        }
 
         /// <summary>
         /// Writes the value to the file (replacing it) as indented XML with a data contract serializer.

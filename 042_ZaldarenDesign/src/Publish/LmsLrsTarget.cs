@@ -65,7 +65,7 @@ public class LmsLrsTargetContext: Zaldaren.Design.Publish.TargetContext
     {
         // Save and SkipWelcome are the starting player parts; the reporting parts are added or
         // removed later from the LMS settings.
-        this.Parts = Player.PlayerParts.Save | Player.PlayerParts.SkipWelcome;
+        this.Parts = PlayerParts.Save | PlayerParts.SkipWelcome;
     }
 
     #endregion Constructors

@@ -1,3 +1,4 @@
+using Zaldaren.Player;
 using System.ComponentModel;
 using Zaldaren.Configuration;
 using Zaldaren.Doubles.Xml;
@@ -242,19 +243,19 @@ namespace Zaldaren.Design.Publish
             switch (targetContext.LmsData.Lms)
             {
                 case LmsType.TinCan:
-                    targetContext.Parts |= Player.PlayerParts.XApiLaunch;
-                    targetContext.Parts &= ~Player.PlayerParts.LMS;
+                    targetContext.Parts |= PlayerParts.XApiLaunch;
+                    targetContext.Parts &= ~PlayerParts.LMS;
                     break;
 
                 case LmsType.Cmi5:
                     // Cmi5 is added without clearing LMS or XApiLaunch, so those keep whatever
                     // value they already had.
-                    targetContext.Parts |= Player.PlayerParts.Cmi5;
+                    targetContext.Parts |= PlayerParts.Cmi5;
                     break;
 
                 default:
-                    targetContext.Parts |= Player.PlayerParts.LMS;
-                    targetContext.Parts &= ~(Player.PlayerParts.XApiLaunch | Player.PlayerParts.Cmi5);
+                    targetContext.Parts |= PlayerParts.LMS;
+                    targetContext.Parts &= ~(PlayerParts.XApiLaunch | PlayerParts.Cmi5);
                     break;
             }
         }

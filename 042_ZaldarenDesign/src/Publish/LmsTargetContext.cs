@@ -1,3 +1,4 @@
+using Zaldaren.Player;
 using System;
 using System.Xml;
 using Zaldaren.Doubles.Xml;
@@ -28,7 +29,7 @@ namespace Zaldaren.Design.Publish
 
         public LmsTargetContext()
         {
-            this.Parts = Player.PlayerParts.Html5 | Player.PlayerParts.LMS;
+            this.Parts = PlayerParts.Html5 | PlayerParts.LMS;
         }
 
         #endregion

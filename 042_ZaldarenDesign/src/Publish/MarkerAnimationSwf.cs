@@ -1,3 +1,4 @@
+using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;

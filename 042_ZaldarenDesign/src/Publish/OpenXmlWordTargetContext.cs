@@ -1,3 +1,9 @@
+using Zaldaren.ComponentModel;
+using Zaldaren.Design.Publish.Actions;
+using Zaldaren.Player;
+using Zaldaren.Resources;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.Forms;
 using System;
 using System.Linq;
 using System.Threading;

@@ -1,3 +1,7 @@
+using Zaldaren.Design.Shapes.Simple.Buttons;
+using Zaldaren.Design.UI;
+using Zaldaren.Drawing;
+using Zaldaren.Text.Forms;
 using System;
 using System.Drawing.Imaging;
 using Zaldaren.Attributes;

@@ -1,3 +1,5 @@
+using Zaldaren.Collections;
+using Zaldaren.Configuration;
 using System.Threading;
 using System.Diagnostics;
 using System.Linq;

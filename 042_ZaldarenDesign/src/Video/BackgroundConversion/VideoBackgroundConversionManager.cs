@@ -1,3 +1,4 @@
+using Zaldaren.ErrorReporting;
 using System.Diagnostics.CodeAnalysis;
 using System.Reactive.Disposables;
 using Zaldaren.Configuration;
