@@ -39,6 +39,11 @@ public interface IPlayerService : IPlayerServiceState
     /// </summary>
     bool Offline { get; }
 
+    /// <summary>
+    /// Whether Flash (SWF) output is written (PlayerParts.Swf; no longer supported).
+    /// </summary>
+    bool Swf { get; }
+
     bool Lrs { get; }
 
     bool ThreeSixty { get; }

@@ -18,5 +18,20 @@ public enum PublishProgressSectionId
     CompressImages,
     Encoding,
     BackgroundAudio,
-    Translating
+    Translating,
+    InitializingPublish,
+    LoadingLanguages,
+    RenderPlayer,
+    UpdatingPackage,
+    UpdatingContent,
+    GeneratingSearchContent,
+    ProcessingVideos,
+    ProcessingAudios,
+    UpdateBanner,
+    FinalizingContent,
+    CompileVideo,
+    SavePackage,
+    PublishCompiling,
+    Assets,
+    VideoCapture
 }

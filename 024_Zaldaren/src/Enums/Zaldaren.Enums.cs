@@ -328,6 +328,13 @@ namespace Zaldaren.Enums {
         
         [XmlEnum("trigger")]
         Trigger = 8,
+
+        /// <summary>
+        /// Marks a mode computed from content shared by the course (not the LMS's own choice); it is stripped before
+        /// the mode is stored.
+        /// </summary>
+        [XmlEnum("common")]
+        CommonContent = 16,
     }
     
     [LocalizableDescription(typeof(TriggerANDORInfo))]

@@ -48,6 +48,11 @@ namespace Zaldaren.IO
         /// <summary>The temporary folder's path, created when missing.</summary>
         public static string GetOrCreateTempPath() => GetTempPath();
 
+        /// <summary>
+        /// The path of <paramref name="path" /> relative to the folder <paramref name="relativeTo" />.
+        /// </summary>
+        public static string GetRelativePath(string relativeTo, string path) => Path.GetRelativePath(relativeTo, path);
+
         /// <summary>Throws PathTooLongException when the path has maxLength characters or more.</summary>
         public static void ThrowIfPathIsTooLong(string path, int maxLength = 260)
         {

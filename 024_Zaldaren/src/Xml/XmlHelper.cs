@@ -32,6 +32,16 @@ namespace Zaldaren.Xml
         public static string Encode(this string value) => value == null ? string.Empty : System.Security.SecurityElement.Escape(value);
 
         /// <summary>
+        /// The XML text loaded into a document (malformed text throws XmlException).
+        /// </summary>
+        public static XmlDocument XmlAsDocument(this string xml)
+        {
+            var document = new XmlDocument();
+            document.LoadXml(xml);
+            return document;
+        }
+
+        /// <summary>
         /// The object serialized by XmlSerializer as an XML fragment: its element alone, without the XML declaration
         /// and the xsi/xsd namespace declarations.
         /// </summary>

@@ -284,7 +284,7 @@ namespace Zaldaren.Design.Publish
                 tokenReplacements.Add("_AICC_URL_", lmsData.Course.AiccLaunchUrl);
                 tokenReplacements.Add("_AICC_MAX_SCORE_", lmsData.Quiz.Track ? "100" : "");
                 tokenReplacements.Add("_AICC_MASTERY_SCORE_", lmsData.Quiz.Track ? lmsData.Quiz.PassPercent.ToString() : "");
-                tokenReplacements.Add("_AUTHORING_TOOL_", ProductInformation.LmsPublishingProductName);
+                tokenReplacements.Add("_AUTHORING_TOOL_", Zaldaren.Instances.ProductInformation.LmsPublishingProductName);
                 tokenReplacements.Add("_OUTPUT_TYPE_", contentName);
 
                 var file = Path.Combine(target, "course.au");
@@ -296,7 +296,7 @@ namespace Zaldaren.Design.Publish
                 tokenReplacements.Add("_AICC_COURSE_ID_", identifier2);
                 tokenReplacements.Add("_AICC_COURSE_TITLE_", title2);
                 tokenReplacements.Add("_AICC_COURSE_DESCRIPTION_", lmsData.Course.Description);
-                tokenReplacements.Add("_AUTHORING_TOOL_", ProductInformation.LmsPublishingProductName);
+                tokenReplacements.Add("_AUTHORING_TOOL_", Zaldaren.Instances.ProductInformation.LmsPublishingProductName);
                 file = Path.Combine(target, "course.crs");
                 Html.CopyFile(Path.Combine(source, "course.crs"), file, tokenReplacements);
                 service.AddFile(file);

@@ -172,7 +172,7 @@ public partial class LmsLrsTarget
         // labelOptions
         // 
         resources.ApplyResources(labelOptions, "labelOptions");
-        labelOptions.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Heading4;
+        labelOptions.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.SubHeader;
         labelOptions.Name = "labelOptions";
         // 
         // LmsLrsTarget
@@ -298,7 +298,7 @@ public partial class LmsLrsTarget
         if (updating == false)
         {
             var provider = ProjectProvider.Current;
-            provider.MakeDirty(updateModified: false);
+            provider.MakeDirty(false);
         }
     }
 

@@ -57,9 +57,9 @@ namespace Zaldaren.Design.Publish
         /// </summary>
         public void SetState(IQuizManager quizManager)
         {
-            if (quizManager.TrackingMode == Enums.TrackingMode.SlideComplete)
+            if (quizManager.TrackingMode == Enums.TrackingMode.Slides)
                 radioButtonSlides.Checked = true;
-            else if (quizManager.TrackingMode == Enums.TrackingMode.ReportQuizResult)
+            else if (quizManager.TrackingMode == Enums.TrackingMode.Results)
                 radioButtonQuizResults.Checked = true;
             else
                 radioButtonTrigger.Checked = true;

@@ -13,6 +13,8 @@ using System.IO;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms.Publishing;
 using JetBrains.Annotations;
+using Zaldaren.IO;
+using IPublishAction = Zaldaren.Windows.Forms.Publishing.IPublishAction;
 namespace Zaldaren.Design.Publish;
 
 public class OpenXmlWordTargetContext : TargetContext
@@ -45,7 +47,7 @@ public class OpenXmlWordTargetContext : TargetContext
 
         var mainForm = MainFormBase.Current;
         var folder = args.OutputFolder;
-        var title = Project.GetTitle(true);
+        var title = ((IProjectBase)Project).GetTitle(true);
         if (string.IsNullOrWhiteSpace(folder))
         {
             folder = PublishTargets.DefaultFolder;
@@ -218,7 +220,7 @@ public class OpenXmlWordTargetContext : TargetContext
 
                     PathHelper.ThrowIfPathIsTooLong(unicode);
 
-                    using var docx = new OpenXmlWordDoc(FileEnvironmentSettings.OpenXmlWordTemplatePath);
+                    using var docx = new OpenXmlWordDoc(Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.OpenXmlWordTemplatePath);
 
                     PublishCore(docx, slideCount, ref progressIndex);
                     if (Cancelled)
@@ -251,7 +253,7 @@ public class OpenXmlWordTargetContext : TargetContext
                     Project.PublishSetting.Language = language;
                     Project.PublishSetting.LanguageOutputType = LanguageOutputType.Current;
                     UI.SetProgressLanguage(language);
-                    using var docx = new OpenXmlWordDoc(FileEnvironmentSettings.OpenXmlWordTemplatePath);
+                    using var docx = new OpenXmlWordDoc(Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.OpenXmlWordTemplatePath);
                     PublishCore(docx, slideCount, ref progressIndex, language);
                     if (Cancelled)
                     {

@@ -76,7 +76,7 @@ namespace Zaldaren.Design.Publish
             {
                 { TokenTitle, string.Empty },
                 { TokenScrolling, "false" },
-                {TokenCreatedBy, string.Format(Resources.Properties.Resources.PublishCreatedByX, ProductInformation.MonikeredProductName + " x64") },
+                {TokenCreatedBy, string.Format(Resources.Properties.Resources.PublishCreatedByX, Zaldaren.Instances.ProductInformation.MonikeredProductName + " x64") },
                 {TokenProductFullVersion, AssemblyEx.GetEntryAssemblyVersion() },
                 {TokenScale, GetPreviewScale(playerData) },
                 {TokenBrowserSize, playerData.NavigationSettings.BrowserSettings.BrowserSize == BrowserSize.Fill ? "fullscreen" : playerData.NavigationSettings.BrowserSettings.BrowserSize == BrowserSize.Optimal ? "optimal":"default" },
@@ -113,7 +113,7 @@ namespace Zaldaren.Design.Publish
             var htmlTokenHashTable = new Hashtable
             {
                 { TokenTitle, Html.HtmlEncode(title) },
-                { TokenCreatedBy, string.Format(Resources.Properties.Resources.PublishCreatedByX, ProductInformation.MonikeredProductName + " x64") },
+                { TokenCreatedBy, string.Format(Resources.Properties.Resources.PublishCreatedByX, Zaldaren.Instances.ProductInformation.MonikeredProductName + " x64") },
                 {TokenProductFullVersion, AssemblyEx.GetEntryAssemblyVersion() },
                 {TokenLanguage, languageCode }
             };

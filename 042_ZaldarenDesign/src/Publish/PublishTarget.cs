@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using System.ComponentModel;
 
@@ -345,7 +346,7 @@ public class PublishTarget : PublishFileTargetBase
         {
             var project = ProjectProvider.Current;
             project.UseModernOutputFolderName = true;
-            project.MakeDirty(raiseEvent: false);
+            project.MakeDirty(false);
         }
 
         this.Target.PublishTargets.DefaultFolder = this.Folder;
@@ -353,7 +354,7 @@ public class PublishTarget : PublishFileTargetBase
 
     private void buttonMetadata_Click(object sender, EventArgs e)
     {
-        if (Metadata.Metadata.Show(this.Target.ProjectMetadata))
+        if (Metadata.Show(this.Target.ProjectMetadata))
         {
             this.UpdateTitle(this.Target.ProjectMetadata.Title);
             this.textBoxDescription.Text = this.Target.ProjectMetadata.Description;

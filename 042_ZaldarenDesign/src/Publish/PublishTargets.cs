@@ -1,4 +1,3 @@
-using Zaldaren.Windows.Forms.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -195,7 +194,7 @@ namespace Zaldaren.Design.Publish
 
 		    // Leaving the directory out keeps the saved settings portable; SetState fills the
 		    // folder back in when it is empty.
-		    if (string.Compare(defaultfolder, FileEnvironmentSettings.DefaultProjectDirectory, StringComparison.OrdinalIgnoreCase) == 0)
+		    if (string.Compare(defaultfolder, Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.DefaultProjectDirectory, StringComparison.OrdinalIgnoreCase) == 0)
 		    {
 				// if default folder matches default project folder just don't publish it
 				// The default folder will be derived when the project opens (Loading.)
@@ -273,11 +272,11 @@ namespace Zaldaren.Design.Publish
 				    // then to the default project directory, taking the first that exists.
 				    if (!System.IO.Directory.Exists(defaultfolder))
 				    {
-					    defaultfolder = EnvironmentSettings.ProjectDirectory;
+					    defaultfolder = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.ProjectDirectory;
 
 					    if (!System.IO.Directory.Exists(defaultfolder))
 					    {
-						    defaultfolder = FileEnvironmentSettings.DefaultProjectDirectory;
+						    defaultfolder = Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.DefaultProjectDirectory;
 					    }
 				    }
 			    }
@@ -302,7 +301,7 @@ namespace Zaldaren.Design.Publish
                 // directory is used.
                 if (project.ProjectFile.IsNew)
                 {
-                    this.defaultfolder = EnvironmentSettings.ProjectDirectory;
+                    this.defaultfolder = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.ProjectDirectory;
                 }
                 else
                 {
@@ -312,7 +311,7 @@ namespace Zaldaren.Design.Publish
 
             foreach (var a in this.actions.Cast<Actions.FilePublishAction>())
 			{
-				a.UUID = EnvironmentSettings.UUID;
+				a.UUID = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.UUID.ToString();
 				a.SetState(state, defaultState);
 			}
 
@@ -405,7 +404,7 @@ namespace Zaldaren.Design.Publish
 
 		public void View(IList<string> files, ILanguage? language = null)
 		{
-			this.ActiveTarget.View(files, language);
+			(this.ActiveTarget as TargetContext)?.View(files, language);
         }
 
         #region IPublishTargets Members

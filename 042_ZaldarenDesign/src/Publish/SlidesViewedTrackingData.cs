@@ -32,7 +32,7 @@ public sealed class SlidesViewedTrackingData : ISlidesViewedTrackingData {
         var totalSlideCount = TotalSlidesSource switch {
             Quiz.SlidesViewedMode.AllSlidesInProject => slideNumbersProvider.SlideNumbers.SlidesInActiveMenu,
             Quiz.SlidesViewedMode.SlidesInMenu => slideNumbersProvider.SlideNumbers.TotalOfAllScenes,
-            Quiz.SlidesViewedMode.SlidesInProject => slideNumbersProvider.SlideNumbers.SlidesInProject,
+            Quiz.SlidesViewedMode.NumberedSlidesInProject => slideNumbersProvider.SlideNumbers.SlidesInProject,
             _ => throw new ArgumentOutOfRangeException()
         };
 
@@ -40,7 +40,7 @@ public sealed class SlidesViewedTrackingData : ISlidesViewedTrackingData {
         // total and cast to int, which truncates, so 2.9 becomes 2.
         var requiredSlides = SlidesViewedUnit switch {
             SlidesViewedUnit.Percentage => (int)Math.Ceiling(totalSlideCount * (SlidesViewedNumber / 100d)),
-            SlidesViewedUnit.Slides => (int)Math.Min(SlidesViewedNumber, totalSlideCount),
+            SlidesViewedUnit.Count => (int)Math.Min(SlidesViewedNumber, totalSlideCount),
             _ => throw new ArgumentOutOfRangeException()
         };
 

@@ -15,7 +15,7 @@ internal sealed class SlidesViewedViewModel : NotifyPropertyChangedSource {
         var format = mode switch {
             Quiz.SlidesViewedMode.AllSlidesInProject => Properties.Resources.AllSlidesInProject,
             Quiz.SlidesViewedMode.SlidesInMenu => Properties.Resources.SlidesInMenu,
-            Quiz.SlidesViewedMode.SlidesInProject => Properties.Resources.SlidesInProject,
+            Quiz.SlidesViewedMode.NumberedSlidesInProject => Properties.Resources.SlidesInProject,
             _ => throw new ArgumentOutOfRangeException(nameof(mode), mode, null)
         };
 

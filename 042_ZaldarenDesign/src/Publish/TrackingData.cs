@@ -13,7 +13,7 @@ namespace Zaldaren.Design.Publish
         public const string SlidesViewedName = "slidesviewed";
         public const string QuizSlideIdName = "quizslideid";
 
-        TrackingMode trackingMode = TrackingMode.SlidesViewed;
+        TrackingMode trackingMode = TrackingMode.Slides;
         /// <summary>
         /// Starts at -1, not zero, and is written out as -1 unless a count is set.
         /// </summary>

@@ -29,13 +29,13 @@ namespace Zaldaren.Design.Publish
 
         public bool SlidesViewedTracking
         {
-            get => TrackingMode.HasFlag(TrackingMode.SlidesViewed);
+            get => TrackingMode.HasFlag(TrackingMode.Slides);
             set
             {
                 if (value)
-                    TrackingMode |= TrackingMode.SlidesViewed;
+                    TrackingMode |= TrackingMode.Slides;
                 else
-                    TrackingMode &= ~TrackingMode.SlidesViewed;
+                    TrackingMode &= ~TrackingMode.Slides;
             }
         }
 
@@ -60,7 +60,7 @@ namespace Zaldaren.Design.Publish
 
         public bool QuizResultTracking
         {
-            get => TrackingMode.HasFlag(TrackingMode.KnowledgeCheckResults);
+            get => TrackingMode.HasFlag(TrackingMode.Results);
             set
             {
                 // Avoid infinite loop if we're changing the status of the triggers because TrackingMode changed
@@ -68,17 +68,17 @@ namespace Zaldaren.Design.Publish
                     return;
 
                 // Avoid endless loop if this was programmatically set
-                if (value && TrackingMode.HasFlag(TrackingMode.KnowledgeCheckResults))
+                if (value && TrackingMode.HasFlag(TrackingMode.Results))
                     return;
-                if (!value && !TrackingMode.HasFlag(TrackingMode.KnowledgeCheckResults))
+                if (!value && !TrackingMode.HasFlag(TrackingMode.Results))
                     return;
 
                 // The flag is updated before the per-quiz triggers are pushed, so the submission
                 // models see the new mode when they raise their own change events.
                 if (value)
-                    TrackingMode |= TrackingMode.KnowledgeCheckResults;
+                    TrackingMode |= TrackingMode.Results;
                 else
-                    TrackingMode &= ~TrackingMode.KnowledgeCheckResults;
+                    TrackingMode &= ~TrackingMode.Results;
 
                 // While the triggers are being pushed, any call back into this setter is ignored,
                 // so one toggle cannot start another loop through the list.
@@ -194,13 +194,13 @@ namespace Zaldaren.Design.Publish
 
         public bool CompleteCourseTriggerTracking
         {
-            get => TrackingMode.HasFlag(TrackingMode.CompleteCourseTrigger);
+            get => TrackingMode.HasFlag(TrackingMode.Trigger);
             set
             {
                 if (value)
-                    TrackingMode |= TrackingMode.CompleteCourseTrigger;
+                    TrackingMode |= TrackingMode.Trigger;
                 else
-                    TrackingMode &= ~TrackingMode.CompleteCourseTrigger;
+                    TrackingMode &= ~TrackingMode.Trigger;
             }
         }
 
@@ -282,7 +282,7 @@ namespace Zaldaren.Design.Publish
                     PercentToView = quizManager.SlidesViewedTrackingData.SlidesViewedNumber;
                 }
                     break;
-                case SlidesViewedUnit.SlideNumber:
+                case SlidesViewedUnit.Count:
                 {
                     IsSlidesViewedPercent = false;
                     int slidesViewedNumber = quizManager.SlidesViewedTrackingData.CalculateRequiredSlidesViewedCount();
@@ -335,7 +335,7 @@ namespace Zaldaren.Design.Publish
 
             // Maintain consistency between the KnowledgeCheckResults flag and the QuizSubmissionViewModels
             if (!QuizSubmissionViewModels.Any(vm => vm.HasEnabledSubmitTriggers()))
-                TrackingMode = TrackingMode & ~TrackingMode.KnowledgeCheckResults;
+                TrackingMode = TrackingMode & ~TrackingMode.Results;
 
             // True when the count equals the full target of the chosen mode. The count is then
             // saved as -1, which the constructor reads back as "all".
@@ -350,7 +350,7 @@ namespace Zaldaren.Design.Publish
             // In percent mode the percentage is saved and the count is not.
             quizManager.SlidesViewedTrackingData.SlidesViewedNumber = IsSlidesViewedPercent ? PercentToView :
                 use100000Slides ? -1 : CountToView;
-            quizManager.SlidesViewedTrackingData.SlidesViewedUnit = IsSlidesViewedPercent ? SlidesViewedUnit.Percentage : SlidesViewedUnit.SlideNumber;
+            quizManager.SlidesViewedTrackingData.SlidesViewedUnit = IsSlidesViewedPercent ? SlidesViewedUnit.Percentage : SlidesViewedUnit.Count;
             quizManager.SlidesViewedTrackingData.TotalSlidesSource = SelectedSlidesViewedMode.Mode;
         }
 
@@ -364,9 +364,9 @@ namespace Zaldaren.Design.Publish
             { 
                 // Update the QuizResultTracking legacy flag when triggers change
                 if (quizSubmissionViewModels.Any(vm => vm.EnableSubmitTriggers && !vm.IsPendingDeletion))
-                    TrackingMode |= TrackingMode.KnowledgeCheckResults;
+                    TrackingMode |= TrackingMode.Results;
                 else
-                    TrackingMode &= ~TrackingMode.KnowledgeCheckResults;
+                    TrackingMode &= ~TrackingMode.Results;
                 NotifyPropertyChanged("QuizResultTracking");
             }
 

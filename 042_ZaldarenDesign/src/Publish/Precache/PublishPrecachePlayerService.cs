@@ -57,6 +57,8 @@ internal sealed class PublishPrecachePlayerService(
     public bool FrameOnly => false;
     public bool iOS => false;
     public bool Html5 => true;
+
+    public bool Swf => false;
     public bool MP4 => false;
     public VideoEncodeReason VideoEncodeReason { get; } = videoEncodeReason;
     public bool HonorNextButtonNavigation => false;

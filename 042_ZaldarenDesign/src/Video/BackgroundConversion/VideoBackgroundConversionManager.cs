@@ -1,4 +1,3 @@
-using Zaldaren.ErrorReporting;
 using System.Diagnostics.CodeAnalysis;
 using System.Reactive.Disposables;
 using Zaldaren.Configuration;
@@ -15,8 +14,7 @@ using System.Threading;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Design.BackgroundJobs;
 using static Instances;
-using Messages;
-using Messages.Assets;
+using static AssetMessages;
 using static Project;
 using Zaldaren.Video.Encoder;
 using Zaldaren.Windows.Forms;
@@ -173,7 +171,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 			// replaced, so a re-import never encodes the same asset twice at once.
 			if (this.projectWorkItemsByAssetId.TryGetValue(assetGuid, out var existring))
 			{
-				if (existring.BackgroundJobInfo.Status == BackgroundJobStatus.Started)
+				if (existring.BackgroundJobInfo.Status == BackgroundJobStatus.Busy)
 					return false;
 
 				// The replaced item stays in the queue; it may still run, since ShouldExecute
@@ -204,7 +202,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 			{
 				await this.joinableTaskFactory.SwitchToMainThreadAsync();
 				var dsn = false;
-				MessageBoxEx.Show(Windows.Forms.Forms.MainFormBase.Current, Resources.Properties.Resources.WebmVideoConversionNoticeText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, ref dsn, Resources.Properties.Resources.DontShowAgain, true);
+				MessageBoxEx.Show(Windows.Forms.Forms.MainFormBase.Current, Zaldaren.Resources.Properties.Resources.WebmVideoConversionNoticeText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, ref dsn, Zaldaren.Resources.Properties.Resources.DontShowAgain, true);
 				if (dsn)
 					Workspace.ShowWebmVideoConversionNotice = false;
 			});
@@ -288,7 +286,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 					}
 					catch (Exception ex)
 					{
-						ErrorReporter.SendSilentlyAsync(ex).Forget();
+						Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
 					}
 
 					// Cleared outside the lock, so AbandonProjectJob or Stop may see the finished
@@ -381,7 +379,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 			var size = this.Project.Size;
 			var mediaInfo = MediaInfoReader.ReadMediaInfo(inputFilePath);
 
-			var outputPath = EnvironmentSettings.GetTempFileName(FileHelper.GetFileExtensionFromOutputFormat(outputFormat));
+			var outputPath = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.GetTempFileName(FileHelper.GetFileExtensionFromOutputFormat(outputFormat));
 			
 			var args = new EncodeArgs(inputFilePath, outputPath, outputFormat, startPosition, size, mediaInfo);
 
@@ -396,7 +394,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 
 				this.Cancelled += handler;
 				
-				this.BackgroundJobInfo.Update(BackgroundJobStatus.Started, Resources.Properties.Resources.Encoding + " - 0%", cancelAction, Resources.Properties.Resources.ButtonCancelText);
+				this.BackgroundJobInfo.Update(BackgroundJobStatus.Busy, Zaldaren.Resources.Properties.Resources.Encoding + " - 0%", cancelAction, Zaldaren.Resources.Properties.Resources.ButtonCancelText);
 				
 				encodingOperation.EncodingProgress += (_, e) =>
 				{
@@ -408,8 +406,8 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 						return;
 					}
 
-					if (this.BackgroundJobInfo.Status == BackgroundJobStatus.Started)
-						this.BackgroundJobInfo.Update(BackgroundJobStatus.Started, $"{Resources.Properties.Resources.Encoding} - {e.PercentComplete}%", cancelAction, Resources.Properties.Resources.ButtonCancelText);
+					if (this.BackgroundJobInfo.Status == BackgroundJobStatus.Busy)
+						this.BackgroundJobInfo.Update(BackgroundJobStatus.Busy, $"{Zaldaren.Resources.Properties.Resources.Encoding} - {e.PercentComplete}%", cancelAction, Zaldaren.Resources.Properties.Resources.ButtonCancelText);
 				};
 
 				try
@@ -418,7 +416,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 				}
 				catch (Exception ex)
 				{
-					ErrorReporter.SendSilentlyAsync(ex).Forget();
+					Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
 				}
 
 				// deregister event handler to make sure that the jobmanager can still cancel the current background job work
@@ -428,7 +426,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 
 				if (!wasSuccessful)
 				{
-					this.BackgroundJobInfo.Update(BackgroundJobStatus.Error);
+					this.BackgroundJobInfo.Update(BackgroundJobStatus.Failed);
 					return;
 				}
 
