@@ -14,6 +14,8 @@ using Zaldaren.Windows.Forms.Metro;
 
 namespace Zaldaren.Design.Publish;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public sealed class LmsMetadataControl : BaseUserControl
 {
 

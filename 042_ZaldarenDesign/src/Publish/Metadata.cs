@@ -12,6 +12,8 @@ using System.Windows.Forms;
 
 namespace Zaldaren.Design.Publish;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public sealed class Metadata : BaseDialogForm
 {
 

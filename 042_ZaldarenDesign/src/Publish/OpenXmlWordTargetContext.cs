@@ -110,7 +110,7 @@ public class OpenXmlWordTargetContext : TargetContext
             if (mainForm is { Enabled: true })
             {
                 mainForm.BeginInvoke(new Action(() =>
-                    MessageBoxEx.ShowWarning(string.Format(Properties.Resources.ReadonlyPathX,
+                    MessageBoxEx.ShowWarning(string.Format(Zaldaren.Resources.Properties.Resources.ReadonlyPathX,
                         Path.GetFileName(folder)))));
             }
 
@@ -126,7 +126,7 @@ public class OpenXmlWordTargetContext : TargetContext
 
             args.SuccessDescription = string.IsNullOrWhiteSpace(title)
                 ? StockResources.GetString("PublishSuccessNoTitle")
-                : string.Format(Properties.Resources.XPublishSuccess, title);
+                : string.Format(Zaldaren.Resources.Properties.Resources.XPublishSuccess, title);
             args.ShowSuccess = true;
             args.ViewButtonText = Properties.Resources.ViewPublishedToWord;
             // Success is false whenever Cancelled is set, even though the success text was
@@ -298,7 +298,7 @@ public class OpenXmlWordTargetContext : TargetContext
 
     private bool PromptToCreateMissingDirectory(DirectoryInfo di)
     {
-        var response = MessageBoxEx.ShowWarning(string.Format(Properties.Resources.AskCreateFolder, di.FullName),
+        var response = MessageBoxEx.ShowWarning(string.Format(Zaldaren.Resources.Properties.Resources.AskCreateFolder, di.FullName),
             MessageBoxButtons.YesNo);
         if (response == DialogResult.Yes)
         {

@@ -15,6 +15,7 @@ using Zaldaren.Player;
 
 namespace Zaldaren.Design.Publish
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Represents the current project publish settings
     /// </summary>   

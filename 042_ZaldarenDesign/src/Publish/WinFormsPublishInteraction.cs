@@ -38,7 +38,7 @@ namespace Zaldaren.Design.Publish
             // Set by the "don't show again" box in the dialog and returned beside the outcome.
             var dontPublish = false;
             var dialogResult = MessageBoxEx.Show(parentForm,
-                message, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, ref dontPublish, Resources.DontShowAgain);
+                message, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, ref dontPublish, Zaldaren.Resources.Properties.Resources.DontShowAgain);
 
             return new PublishInteractionResult(ToOutcome(dialogResult, MessageBoxButtons.OKCancel), dontPublish);
         }

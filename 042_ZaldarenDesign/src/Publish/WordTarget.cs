@@ -7,6 +7,7 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Publish
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     public class WordTarget : PublishTarget
     {
         public const string WordDocumentFileExtensionX = ".docx";

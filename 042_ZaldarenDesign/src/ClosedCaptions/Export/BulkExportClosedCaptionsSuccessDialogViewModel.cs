@@ -6,6 +6,8 @@ using Zaldaren.Wpf;
 
 namespace Zaldaren.Design.ClosedCaptions.Export;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 internal sealed class BulkExportClosedCaptionsSuccessDialogViewModel
 {
     private readonly string outputPath;

@@ -3,6 +3,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.ClosedCaptions.Export;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 internal static class ClosedCaptionsExportMediaTypeExtensions
 {
     /// <summary>
