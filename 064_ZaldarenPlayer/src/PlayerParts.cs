@@ -68,6 +68,12 @@ public enum PlayerParts : long
     /// <summary>The Flash movie's preloader launch page.</summary>
     FlashMoviePreloader = 1L << 23,
 
+    /// <summary>The classic player scales the course to the browser window.</summary>
+    ForceScaling = 1L << 24,
+
+    /// <summary>The learner can download the course's files from the player.</summary>
+    CourseFilesDownloadable = 1L << 25,
+
     LMS = Lms,
     TinCanPublishing = Tincan,
     XApi = Tincan,

@@ -273,6 +273,12 @@ namespace Zaldaren.Configuration
         public static   readonly IFeature<Static, Static> Staging                   = new Feature(new FeatureFlag(name: "Staging", defaultValue: false));
 
         /// <summary>
+        /// Off by default. When on, videos get a WebM alternate made in the background for the
+        /// Chromium (CefSharp) preview and player.
+        /// </summary>
+        public static   readonly IFeature<Static, Static> PublicCefSharpSupport     = new Feature(new FeatureFlag(name: "PublicCefSharpSupport", defaultValue: false));
+
+        /// <summary>
         /// Defaults to on. Like the other plain flags below it has no internal or staff gate, so
         /// the flag alone decides.
         /// </summary>

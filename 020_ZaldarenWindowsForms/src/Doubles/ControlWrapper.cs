@@ -31,6 +31,8 @@ public sealed class ControlWrapper : IControl
 
     public void SendToBack() => WrappedControl.SendToBack();
 
+    public bool InvokeRequired => WrappedControl.InvokeRequired;
+
     public object Invoke(Delegate method) => WrappedControl.Invoke(method);
 
     public IAsyncResult BeginInvoke(Delegate method) => WrappedControl.BeginInvoke(method);

@@ -21,6 +21,11 @@ public interface IControl
 
     void SendToBack();
 
+    /// <summary>
+    /// True when the caller is on another thread than the control's, so calls must go through Invoke.
+    /// </summary>
+    bool InvokeRequired { get; }
+
     object Invoke(Delegate method);
 
     IAsyncResult BeginInvoke(Delegate method);

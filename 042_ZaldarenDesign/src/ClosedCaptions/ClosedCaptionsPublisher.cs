@@ -112,7 +112,7 @@ public sealed class ClosedCaptionsPublisher
         if (videoPublishArgs is { IsPerLanguageArg: true })
         {
             ILanguage? combinedLanguage = videoPublishArgs.CombinedLocalizedPublishLanguage;
-            if (combinedLanguage is not null && playerService.LanguageOutputType == LanguageOutputType.Combined)
+            if (combinedLanguage is not null && playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
             {
                 return [combinedLanguage];
             }
@@ -120,7 +120,7 @@ public sealed class ClosedCaptionsPublisher
 
         // Combined output takes every publish language; any other output type takes only the main
         // publish language.
-        return playerService.LanguageOutputType == LanguageOutputType.Combined
+        return playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder
             ? playerService.PublishSettings.Languages.ToList()
             : [playerService.PublishSettings.Language];
     }

@@ -81,7 +81,7 @@ namespace Zaldaren.Design.Publish
             var combinedIndexFilePath = Path.Combine(outputDirectoryPath, LmsFileName);
             // Translated titles are used only when AI course translation is available and output
             // is per language. Otherwise the course's own title is used.
-            var title2 = Features.AiCourseTranslation.IsAvailable() && service.LanguageOutputType == LanguageOutputType.Multiple ? lmsData.Course.GetTitleForLanguage(language) :
+            var title2 = Features.Localization.IsAvailable() && service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders ? lmsData.Course.GetTitleForLanguage(language) :
                  lmsData.Course.Title;
 
             var tokensAndReplacements = PlayerHashHelper.GetHtmlHash(service, navigationSettings, languages, title2, lmsData.Course.Description, backgroundColor, preloaderColor, false);
@@ -180,22 +180,22 @@ namespace Zaldaren.Design.Publish
                 LocalizeTargetFolder(service, source, target);
             }
 
-            var title2 = Features.AiCourseTranslation.IsAvailable() && service.LanguageOutputType == LanguageOutputType.Multiple ? lmsData.Course.GetTitleForLanguage(language) : lmsData.Course.Title;
+            var title2 = Features.Localization.IsAvailable() && service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders ? lmsData.Course.GetTitleForLanguage(language) : lmsData.Course.Title;
             if (string.IsNullOrEmpty(title2))
                 title2 = title;
 
-            var lessonTitle2 = Features.AiCourseTranslation.IsAvailable() && service.LanguageOutputType == LanguageOutputType.Multiple ? lmsData.Lesson.GetTitleForLanguage(language) : lmsData.Lesson.Title;
+            var lessonTitle2 = Features.Localization.IsAvailable() && service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders ? lmsData.Lesson.GetTitleForLanguage(language) : lmsData.Lesson.Title;
             if (string.IsNullOrEmpty(lessonTitle2))
                 lessonTitle2 = title;
 
             // Identifiers must start with a letter and contain no spaces. For example, "1 intro"
             // becomes "_1_intro". A null identifier throws at Replace.
-            var identifier2 = service.LanguageOutputType == LanguageOutputType.Single ? lmsData.Course.Identifiers.Id : lmsData.Course.Identifiers[language, string.Empty];
+            var identifier2 = service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder ? lmsData.Course.Identifiers.Id : lmsData.Course.Identifiers[language, string.Empty];
             if (!string.IsNullOrEmpty(identifier2) && !char.IsLetter(identifier2[0]))
                 identifier2 = "_" + identifier2;
             identifier2 = identifier2.Replace(" ", "_");
 
-            var lessonIdentifier2 = Features.AiCourseTranslation.IsAvailable() && service.LanguageOutputType == LanguageOutputType.Multiple ? lmsData.Lesson.GetIdentifierForLanguage(language) : lmsData.Lesson.Identifier;
+            var lessonIdentifier2 = Features.Localization.IsAvailable() && service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders ? lmsData.Lesson.GetIdentifierForLanguage(language) : lmsData.Lesson.Identifier;
             if (!string.IsNullOrEmpty(lessonIdentifier2) && !char.IsLetter(lessonIdentifier2[0]))
                 lessonIdentifier2 = "_" + lessonIdentifier2;
             lessonIdentifier2 = lessonIdentifier2.Replace(" ", "_");
@@ -358,8 +358,8 @@ namespace Zaldaren.Design.Publish
                     // For multi-language AI-translated output, only files under this output folder
                     // are listed, leaving out files of other language packages that share
                     // service.Files.
-                    if (!Features.AiCourseTranslation.IsAvailable() || cultureInfos.Count() <= 1 ||
-                        service.LanguageOutputType != LanguageOutputType.Multiple ||
+                    if (!Features.Localization.IsAvailable() || cultureInfos.Count() <= 1 ||
+                        service.LanguageOutputType != LanguageOutputType.SeparatedIntoIndividualFolders ||
                         file.StartsWith(outputDirectoryPath + "\\", StringComparison.OrdinalIgnoreCase))
                     {
                         var libFilePath = file;

@@ -76,7 +76,7 @@ public static class LmsLrs
 
 	private static Hashtable GetHtmlTokenReplacements(IPlayerService service, INavigationSettings navigationSettings, LocalizedLanguages languages, ILanguage language, ILmsData lmsData, Color backgroundColor, Color preloaderColor)
 	{
-		var title = service.LanguageOutputType == LanguageOutputType.MultipleLocalized ? lmsData.Course.GetTitleForLanguage(language) : lmsData.Course.Title;
+		var title = service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders ? lmsData.Course.GetTitleForLanguage(language) : lmsData.Course.Title;
 		return PlayerHashHelper.GetHtmlHash(service, navigationSettings, languages, title, lmsData.Course.Description, backgroundColor, preloaderColor, false);
 	}
 
@@ -128,17 +128,17 @@ public static class LmsLrs
 		}
 
 		// prepare tokens
-		var lmsTitle = service.LanguageOutputType == LanguageOutputType.MultipleLocalized ? lmsData.Course.GetTitleForLanguage(language) : lmsData.Course.Title;
+		var lmsTitle = service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders ? lmsData.Course.GetTitleForLanguage(language) : lmsData.Course.Title;
 		if (string.IsNullOrEmpty(lmsTitle))
 		{
 			lmsTitle = title;
 		}
-		var lessonTitle = service.LanguageOutputType == LanguageOutputType.MultipleLocalized ? lmsData.Lesson.GetTitleForLanguage(language) : lmsData.Lesson.Title;
+		var lessonTitle = service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders ? lmsData.Lesson.GetTitleForLanguage(language) : lmsData.Lesson.Title;
 		if (string.IsNullOrEmpty(lessonTitle))
 		{
 			lessonTitle = title;
 		}
-		var lmsIdentifier = service.LanguageOutputType == LanguageOutputType.MultipleDynamic ? lmsData.Course.Identifiers.Id : lmsData.Course.Identifiers[language, string.Empty];
+		var lmsIdentifier = service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder ? lmsData.Course.Identifiers.Id : lmsData.Course.Identifiers[language, string.Empty];
 		// Identifiers get a leading underscore when they start with a digit or symbol, for example
 		// "2024 Quiz" becomes "_2024_Quiz".
 		if (!string.IsNullOrEmpty(lmsIdentifier) && !char.IsLetter(lmsIdentifier[0]))
@@ -147,7 +147,7 @@ public static class LmsLrs
 		}
 		// Throws if the identifier is null; only the empty string passes.
 		lmsIdentifier = lmsIdentifier.Replace(" ", "_"); // Not allowed characters
-		var lessonIdentifier = service.LanguageOutputType == LanguageOutputType.MultipleLocalized ? lmsData.Lesson.GetIdentifierForLanguage(language) : lmsData.Lesson.Identifier;
+		var lessonIdentifier = service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders ? lmsData.Lesson.GetIdentifierForLanguage(language) : lmsData.Lesson.Identifier;
 		if (!string.IsNullOrEmpty(lessonIdentifier) && !char.IsLetter(lessonIdentifier[0]))
 		{
 			lessonIdentifier = "_" + lessonIdentifier;
@@ -306,7 +306,7 @@ public static class LmsLrs
 			foreach (var file in service.Files)
 			{
 				// only localize what's in the output directory
-				if (cultureInfos.Count() <= 1 || service.LanguageOutputType != LanguageOutputType.MultipleLocalized || file.StartsWith(outputDirectoryPath + "\\", StringComparison.OrdinalIgnoreCase))
+				if (cultureInfos.Count() <= 1 || service.LanguageOutputType != LanguageOutputType.SeparatedIntoIndividualFolders || file.StartsWith(outputDirectoryPath + "\\", StringComparison.OrdinalIgnoreCase))
 				{
 					var fileName = file;
 					if (outputDirectoryPath.Length != 0)

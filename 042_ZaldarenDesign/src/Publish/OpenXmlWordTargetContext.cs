@@ -210,7 +210,7 @@ public class OpenXmlWordTargetContext : TargetContext
                 // A single-document path is taken when only the primary language is requested, or
                 // when exactly one language is chosen and it is the primary one; that file name
                 // carries no language suffix.
-                if (args.LanguageOutputType == LanguageOutputType.Primary ||
+                if (args.LanguageOutputType == LanguageOutputType.NonLocalized ||
                     (args.Languages is [var onlyLanguage] &&
                      Project.Languages.PrimaryLanguage.Equals(onlyLanguage)))
                 {
@@ -251,7 +251,7 @@ public class OpenXmlWordTargetContext : TargetContext
                     // Each language is written into the project's publish settings before its
                     // document is built, so after the loop the last language stays selected.
                     Project.PublishSetting.Language = language;
-                    Project.PublishSetting.LanguageOutputType = LanguageOutputType.Current;
+                    Project.PublishSetting.LanguageOutputType = LanguageOutputType.SingleLanguageFolder;
                     UI.SetProgressLanguage(language);
                     using var docx = new OpenXmlWordDoc(Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.OpenXmlWordTemplatePath);
                     PublishCore(docx, slideCount, ref progressIndex, language);

@@ -143,17 +143,17 @@ namespace Zaldaren.Design.Publish
             var jsFileName = names.JsFileName;
 
             // is there an lms or api object present?
-            var lmsPresent = !publishStandalone && ((service.Parts & PublishParts.LmsSupport) > 0);
-            var tinCanPresent = !publishStandalone && ((service.Parts & PublishParts.TinCanSupport) > 0);
+            var lmsPresent = !publishStandalone && ((service.Parts & PlayerParts.Lms) > 0);
+            var tinCanPresent = !publishStandalone && ((service.Parts & PlayerParts.Tincan) > 0);
 
             // Multilingual output takes its language from the current publish language, bilingual
             // output from the primary language, and all other output from the player frame.
             string publishLanguageCode = service.PlayerFrameData.ISO639LanguageCode;
-            if (service.LanguageOutputType == LanguageOutputType.MultiLingual)
+            if (service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
             {
                 publishLanguageCode = service.PublishSettings.Language.Name;
             }
-            else if (service.LanguageOutputType == LanguageOutputType.BiLingual)
+            else if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
             {
                 publishLanguageCode = service.PublishSettings.PrimaryLanguage.Name;
             }
@@ -275,7 +275,7 @@ namespace Zaldaren.Design.Publish
             // Only bilingual output embeds both the localization data and the script, which is
             // read from the snippet folder and throws if the file is absent. Other output gets
             // empty values so the placeholders are still replaced.
-            if (service.LanguageOutputType == LanguageOutputType.BiLingual)
+            if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
             {
                 htmlTokenHashTable.Add("__LOCALIZATION_DATA__", "window.globals.localization = " + JsonConvert.SerializeObject(languages, Formatting.Indented) + ";");
                 htmlTokenHashTable.Add("__LOCALIZATION_SCRIPT__", File.ReadAllText(Path.Combine(PlayerDirectoryNames.GetSnippetDirectoryPath(service), "localization.js")));
@@ -433,7 +433,7 @@ namespace Zaldaren.Design.Publish
         /// </summary>
         private static bool ForceScaling(IPlayerService playerService)
         {
-            return (playerService.Parts & PublishParts.ForceScaling) > 0 || (playerService.PublishType & PublishType.MSIXScorm) > 0;
+            return (playerService.Parts & PlayerParts.ForceScaling) > 0 || (playerService.PublishType & PublishType.MSIXScorm) > 0;
         }
 
 
@@ -443,7 +443,7 @@ namespace Zaldaren.Design.Publish
             {
                 return "transparent";
             }
-            else if ((playerService.Parts & PublishParts.ForceScaling) > 0 && playerService.PlayerFrameData.PlayerType == "classic")
+            else if ((playerService.Parts & PlayerParts.ForceScaling) > 0 && playerService.PlayerFrameData.PlayerType == "classic")
             {
                 return "#F5F5F5";
             }

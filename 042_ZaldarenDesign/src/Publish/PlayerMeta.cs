@@ -24,7 +24,7 @@ namespace Zaldaren.Design.Publish
             }
             
             string projectTitle;
-            if (playerService.LanguageOutputType == LanguageOutputType.MultiLingual)
+            if (playerService.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
             {
                 projectTitle = projectMetadata.TitleForLanguage(language);
             }
@@ -58,7 +58,7 @@ namespace Zaldaren.Design.Publish
             meta.Project.Duration = string.IsNullOrEmpty(projectMetadata.Duration) ? MetaHelper.DurationToString(projectMetadata.CalculateDuration()) : projectMetadata.Duration;
             meta.Project.TotalAudio = playerService.AudioDurationInMilliseconds;
             meta.Project.TotalVideo = playerService.VideoDurationInMilliseconds;
-            meta.Project.EnableDownload = (playerService.Parts & PublishParts.CourseFilesDownloadable) > 0;
+            meta.Project.EnableDownload = (playerService.Parts & PlayerParts.CourseFilesDownloadable) > 0;
             meta.Project.TinCanLaunchUrl = quizData.TinCanLaunchUrl;
             meta.Project.Cmi5LaunchUrl = quizData.Cmi5LaunchUrl;
             meta.Project.Cmi5CourseIri = quizData.Cmi5CourseIris[language, meta.Project.CourseId];

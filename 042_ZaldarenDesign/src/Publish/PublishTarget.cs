@@ -124,8 +124,8 @@ public class PublishTarget : PublishFileTargetBase
             // chosen and the single-package option is checked. Any other case, including a single
             // language, gives multiple outputs.
             this.LanguageOutputType = this.SupportsCombiningLanguagesIntoSinglePackage && this.Languages.Count > 1 && this.radioButtonSinglePackage.Checked
-               ? LanguageOutputType.SingleOutput
-               : LanguageOutputType.MultipleOutput;
+               ? LanguageOutputType.CombinedIntoOneFolder
+               : LanguageOutputType.SeparatedIntoIndividualFolders;
         }
     }
 

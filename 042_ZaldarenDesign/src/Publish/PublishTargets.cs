@@ -448,11 +448,11 @@ namespace Zaldaren.Design.Publish
         {
             get 
             {
-	            return projectMetadata.SingleLanguageOutput ? LanguageOutputType.SingleLanguage : LanguageOutputType.AllLanguages;
+	            return projectMetadata.SingleLanguageOutput ? LanguageOutputType.SeparatedIntoIndividualFolders : LanguageOutputType.CombinedIntoOneFolder;
             }
             set
             {
-	            projectMetadata.SingleLanguageOutput = value == LanguageOutputType.SingleLanguage;
+	            projectMetadata.SingleLanguageOutput = value == LanguageOutputType.SeparatedIntoIndividualFolders;
             }
         }
 

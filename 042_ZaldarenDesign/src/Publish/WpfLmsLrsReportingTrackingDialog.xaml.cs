@@ -12,6 +12,7 @@ using System.Windows.Interop;
 using System.Windows.Media.Effects;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms;
+using Window = System.Windows.Window;
 
 namespace Zaldaren.Design.Publish;
 

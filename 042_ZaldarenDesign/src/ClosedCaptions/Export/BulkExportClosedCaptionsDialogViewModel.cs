@@ -11,6 +11,7 @@ using Microsoft.Win32;
 namespace Zaldaren.Design.ClosedCaptions.Export;
 
 using Resources = Zaldaren.Design.Properties.Resources;
+using Window = System.Windows.Window;
 
 /// <summary>
 /// View model for the bulk export dialog. It keeps the output choices, the file extension and the

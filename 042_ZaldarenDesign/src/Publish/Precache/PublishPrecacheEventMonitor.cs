@@ -45,7 +45,7 @@ internal sealed partial class PublishPrecacheEventMonitor : IDisposable
 
         CompositeDisposable =
         [
-            messageDispatcher.GetObservable<ProjectFileBase<IProject>.Messages.Disposing>().Subscribe(OnProjectDisposing),
+            messageDispatcher.GetObservable<ProjectFile.Messages.Disposing>().Subscribe(OnProjectDisposing),
             messageDispatcher.GetObservable<Project.Messages.ProjectReadyForBackgroundProcessing>().Subscribe(OnProjectReadyForBackgroundProcessing),
             messageDispatcher.GetObservable<AssetMessages.ConsumerAdded>().Subscribe(OnConsumerAdded),
             messageDispatcher.GetObservable<AssetMessages.ConsumerRemoved>().Subscribe(OnConsumerRemoved),
@@ -210,13 +210,13 @@ internal sealed partial class PublishPrecacheEventMonitor : IDisposable
         foreach (var shape in shapes)
         {
             TrackShape(shape);
-            WorkManager.AddShapeOrAsset(shape, null, VideoEncodeReason.ProjectReadyForBackgroundProcessing);
+            WorkManager.AddShapeOrAsset(shape, null, VideoEncodeReason.PrecacheProjectOpen);
         }
 
         LogState("ProjectReadyForBackgroundProcessing");
     }
 
-    private void OnProjectDisposing(ProjectFileBase<IProject>.Messages.Disposing message)
+    private void OnProjectDisposing(ProjectFile.Messages.Disposing message)
     {
         // Only the disposal of the current project file abandons work. Messages about any other
         // file are ignored.
@@ -297,7 +297,7 @@ internal sealed partial class PublishPrecacheEventMonitor : IDisposable
         foreach (var shape in usedShapes)
         {
             TrackShape(shape);
-            WorkManager.AddShapeOrAsset(shape, consumerAddedEvent.AssetGuid, VideoEncodeReason.ConsumerAdded);
+            WorkManager.AddShapeOrAsset(shape, consumerAddedEvent.AssetGuid, VideoEncodeReason.PrecacheConsumerAdd);
         }
 
         LogState("ConsumerAdded");
@@ -439,7 +439,7 @@ internal sealed partial class PublishPrecacheEventMonitor : IDisposable
 
         WorkManager.RemoveShapeOrAsset(shape);
         await WorkManager.UncacheEncodingsAsync().ConfigureAwait(true);
-        WorkManager.AddShapeOrAsset(shape, null, VideoEncodeReason.ShapeDimensionsChanged);
+        WorkManager.AddShapeOrAsset(shape, null, VideoEncodeReason.PrecacheShapeSizeChange);
 
         LogState("ShapeSizeChangeComplete");
     }
@@ -486,7 +486,7 @@ internal sealed partial class PublishPrecacheEventMonitor : IDisposable
 
         foreach (var shape in shapes)
         {
-            WorkManager.AddShapeOrAsset(shape, null, VideoEncodeReason.CompressionSettingsChanged);
+            WorkManager.AddShapeOrAsset(shape, null, VideoEncodeReason.PrecacheCompressionSettingsChange);
         }
 
         LogState("PublishCompressionSettingsChanged");
@@ -520,7 +520,7 @@ internal sealed partial class PublishPrecacheEventMonitor : IDisposable
             Logger.Information("PublishPrecacheEventMonitor CompressOnPublish enabled for shape {ShapeGuid}", shape.Guid);
             WorkManager.RemoveShapeOrAsset(shape);
             await WorkManager.UncacheEncodingsAsync().ConfigureAwait(true);
-            WorkManager.AddShapeOrAsset(shape, null, VideoEncodeReason.ShapeCompressOnPublishChanged);
+            WorkManager.AddShapeOrAsset(shape, null, VideoEncodeReason.PrecacheCompressOnPublishChange);
         }
         else
         {

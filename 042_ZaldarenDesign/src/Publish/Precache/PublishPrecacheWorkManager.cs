@@ -148,7 +148,7 @@ internal sealed class PublishPrecacheWorkManager : IDisposable
     /// A null assetGuid removes every request and cache entry for the shape. A value limits removal
     /// to that one asset.
     /// </summary>
-    public void RemoveShapeOrAsset(IVideoShape shape, Guid? assetGuid)
+    public void RemoveShapeOrAsset(IVideoShape shape, Guid? assetGuid = null)
     {
         ThreadHelper.ThrowIfNotOnUIThread();
         lock (WaitingRequests)
