@@ -19,5 +19,11 @@ public enum PlayerWriterType
     Scene = 32,
     FrameOnly = 64,
     SelectedSlidesQuestionBank = 128,
-    InteractionOnly = 256
+    InteractionOnly = 256,
+
+    /// <summary>
+    /// The Flash players' XAML and HTML writers (Flash is no longer written; nothing sets these).
+    /// </summary>
+    XAML = 512,
+    HTML = 1024
 }

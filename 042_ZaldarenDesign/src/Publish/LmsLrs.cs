@@ -229,7 +229,7 @@ public static class LmsLrs
 			// Without tracking, the score fields are left blank rather than zero.
 			tokenReplacements.Add("_AICC_MAX_SCORE_", lmsData.Quiz.Track ? "100" : "");
 			tokenReplacements.Add("_AICC_MASTERY_SCORE_", lmsData.Quiz.Track ? lmsData.Quiz.PassPercent.ToString() : "");
-			tokenReplacements.Add("_AUTHORING_TOOL_", ProductInformation.LmsPublishingProductName);
+			tokenReplacements.Add("_AUTHORING_TOOL_", Zaldaren.Instances.ProductInformation.LmsPublishingProductName);
 			tokenReplacements.Add("_OUTPUT_TYPE_", fileNameBuilder.ContentName);
 			var targetFile = Path.Combine(targetDirectoryPath, "course.au");
 			Html.CopyFile(Path.Combine(sourceDirectoryPath, "course.au"), targetFile, tokenReplacements);
@@ -240,7 +240,7 @@ public static class LmsLrs
 			tokenReplacements.Add("_AICC_COURSE_ID_", lmsIdentifier);
 			tokenReplacements.Add("_AICC_COURSE_TITLE_", lmsTitle);
 			tokenReplacements.Add("_AICC_COURSE_DESCRIPTION_", lmsData.Course.Description);
-			tokenReplacements.Add("_AUTHORING_TOOL_", ProductInformation.LmsPublishingProductName);
+			tokenReplacements.Add("_AUTHORING_TOOL_", Zaldaren.Instances.ProductInformation.LmsPublishingProductName);
 			targetFile = Path.Combine(targetDirectoryPath, "course.crs");
 			Html.CopyFile(Path.Combine(sourceDirectoryPath, "course.crs"), targetFile, tokenReplacements);
 			service.AddFile(targetFile);

@@ -166,7 +166,7 @@ namespace Zaldaren.Design.Publish
             // labelOptions
             // 
             resources.ApplyResources(this.labelOptions, "labelOptions");
-            this.labelOptions.LabelType = Windows.Forms.Metro.MetroLabelType.Label;
+            this.labelOptions.LabelType = Windows.Forms.Metro.MetroLabelType.Normal;
             this.labelOptions.Name = "labelOptions";
             // 
             // $this

@@ -208,7 +208,7 @@ public sealed class Metadata : BaseDialogForm
         resources.ApplyResources(labelUse, "labelUse");
         labelUse.Name = "labelUse";
         resources.ApplyResources(linkLabelSlide, "linkLabelSlide");
-        linkLabelSlide.LabelType = MetroLinkLabelType.Underline;
+        linkLabelSlide.LabelType = MetroLinkLabelType.Normal;
         linkLabelSlide.Name = "linkLabelSlide";
         linkLabelSlide.TabStop = true;
         linkLabelSlide.Click += linkLabelSlide_Click;

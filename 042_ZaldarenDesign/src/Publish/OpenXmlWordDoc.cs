@@ -13,6 +13,7 @@ using DW = DocumentFormat.OpenXml.Drawing.Wordprocessing;
 using PIC = DocumentFormat.OpenXml.Drawing.Pictures;
 using Image = System.Drawing.Image;
 using Size = System.Drawing.Size;
+using Text = DocumentFormat.OpenXml.Wordprocessing.Text;
 
 namespace Zaldaren.Design.Publish;
 

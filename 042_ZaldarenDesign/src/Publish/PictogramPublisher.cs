@@ -10,6 +10,7 @@ using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Player;
 using Zaldaren.Enums;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 
 namespace Zaldaren.Design.Publish;
 

@@ -322,7 +322,7 @@ namespace Zaldaren.Design.Publish
                 fallbackEntries.Add(new FallbackEntry(AmpJsonType, "amplaunch.html"));
             }
 
-            if (playerService.PublishSettings.Format == PublishFormat.Html5)
+            if (playerService.PublishSettings.Format == PublishFormat.HTML5)
             {
                 fallbackEntries.Add(html5Entry);
             }
@@ -342,7 +342,7 @@ namespace Zaldaren.Design.Publish
 
             string cannotPlayText;
             string learnMoreUrl;
-            if (publishFormat == PublishFormat.Html5)
+            if (publishFormat == PublishFormat.HTML5)
             {
                 cannotPlayText = Resources.Properties.Resources.CannotPlayHtml5NotSupported;
                 learnMoreUrl = string.Empty;

@@ -12,7 +12,7 @@ public static class PublishConstants
     /// </summary>
     public const string LmsTargetPrefix = "lms_";
     public const string WebTargetPrefix = "web_";
-    public static readonly PublishFormat DefaultPublishFormat = PublishFormat.Html5;
+    public static readonly PublishFormat DefaultPublishFormat = PublishFormat.HTML5;
     public const bool DefaultIosSetting = false;
     public const bool DefaultAllowOfflineViewing = true;
 }

@@ -148,7 +148,7 @@ namespace Zaldaren.Design.Publish
 			// linkLabelLearnMore
 			// 
 			resources.ApplyResources(this.linkLabelLearnMore, "linkLabelLearnMore");
-			this.linkLabelLearnMore.LabelType = Windows.Forms.Metro.MetroLinkLabelType.Plain;
+			this.linkLabelLearnMore.LabelType = Windows.Forms.Metro.MetroLinkLabelType.Normal;
 			this.linkLabelLearnMore.Name = "linkLabelLearnMore";
 			this.linkLabelLearnMore.TabStop = true;
 			this.linkLabelLearnMore.Click += new System.EventHandler(this.linkLabelLearnMore_Click);
@@ -315,10 +315,10 @@ namespace Zaldaren.Design.Publish
 
 
             // From here on Format is always Web, whatever was stored or defaulted above.
-            if (this.Format != PublishFormat.Web)
+            if (this.Format != PublishFormat.HTML5)
             {
                 //Force to web, mobile types are no longer supported
-                this.Format = PublishFormat.Web;
+                this.Format = PublishFormat.HTML5;
             }
 
             // The base class receives the same raw state after the mobile options are set.

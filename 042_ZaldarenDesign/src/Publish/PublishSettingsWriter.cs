@@ -204,7 +204,7 @@ public sealed class PublishSettingsWriter : DisposableBase, IPublishSettingsWrit
         xmlWriter.WriteAttributeString("savepwd", savePassword ? "1" : "0");
         xmlWriter.WriteAttributeString("manual", manual ? "1" : "0");
         xmlWriter.WriteAttributeString("manualfolder", manualUploadFolder);
-        xmlWriter.WriteAttributeString("uuid", XmlConvert.ToString(EnvironmentSettings.UUID));
+        xmlWriter.WriteAttributeString("uuid", XmlConvert.ToString(Zaldaren.Windows.Forms.Instances.EnvironmentSettings.UUID));
         xmlWriter.WriteAttributeString("resumereporting", Convert.ToString(resumeReporting));
         xmlWriter.WriteAttributeString("trackingmode", Convert.ToString(trackingData.TrackingMode));
         // The invariant culture keeps the count's text the same whatever the machine's regional

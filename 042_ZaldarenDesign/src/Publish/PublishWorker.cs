@@ -106,7 +106,7 @@ namespace Zaldaren.Design.Publish
             {
                 // Single-language output titles the page in the publish language; otherwise the
                 // page uses the project title.
-                Html.SaveToFile(this.Writer, this.workingFolder, this.Writer.LanguageOutputType == Windows.Forms.Publishing.LanguageOutputType.SingleLanguageFolder ? this.currentProject.GetTitleForLanguage(this.Writer.PublishSettings.Language, true) : this.currentProject.GetTitle(true),
+                Html.SaveToFile(this.Writer, this.workingFolder, this.Writer.LanguageOutputType == Windows.Forms.Publishing.LanguageOutputType.SingleLanguageFolder ? ((IProjectBase)this.currentProject).GetTitleForLanguage(this.Writer.PublishSettings.Language, true) : ((IProjectBase)this.currentProject).GetTitle(true),
                              this.currentProject.Description,
                              this.currentProject.PlayerData.NavigationSettings,
                              this.currentProject.PlayerData.GetLanguages(this.Writer),
