@@ -8,5 +8,6 @@ public enum PlayerTextType
     Player,
     Content,
     Font,
-    Variable
+    Variable,
+    ClosedCaptions
 }

@@ -62,6 +62,23 @@ namespace Zaldaren.Design.ClosedCaptions
                    PrimaryLanguageFile;
         }
 
+        /// <summary>
+        /// The editor process's command line: these arguments in the editor's own form (languages
+        /// by name, this process as its parent), written to a file whose quoted path is returned.
+        /// </summary>
+        public string ToCommandLineArguments() =>
+            new Zaldaren.ClosedCaptions.ClosedCaptionsEditorArguments(
+                Files.Select(file => new Zaldaren.ClosedCaptions.ClosedCaptionsEditorFile(file.Culture, file.MediaType, file.MediaInputPath,
+                    file.OriginalMediaFileName, file.ClosedCaptionsOutputPath, file.ClosedCaptionsInputPath, file.ClosedCaptionsImportPath)).ToArray(),
+                PrimaryLanguage?.Name,
+                DisplayLanguage?.Name,
+                Languages?.Select(language => language.Name).ToArray(),
+                System.Globalization.CultureInfo.CurrentUICulture.Name,
+                CaptionsFontFamily,
+                CaptionsFontScalingPercentage,
+                System.Diagnostics.Process.GetCurrentProcess().Id,
+                null, null, null, null).ToCommandLineArguments();
+
         private bool IsPrimaryLanguage(ILanguage language)
         {
             // Without a PrimaryLanguage, no language counts as primary, so matching goes by

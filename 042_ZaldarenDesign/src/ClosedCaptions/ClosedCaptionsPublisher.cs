@@ -36,8 +36,8 @@ public sealed class ClosedCaptionsPublisher
 
     private ClosedCaptionsPublishedFiles PublishMultipleClosedCaptions(ClosedCaptionsAssetParser closedCaptionsAssetParser, string publishedMediaFileName, VideoPublishArgs? videoPublishArgs)
     {
-        using var telemetryScope = PublishTelemetry.Scope(PublishTelemetryPhase.ClosedCaptions);
-        PublishTelemetry.Increment(PublishTelemetryCounter.ClosedCaptionTracks);
+        using var telemetryScope = PublishTelemetry.Scope(PublishTelemetryPhase.CaptionsPublish);
+        PublishTelemetry.Increment(PublishTelemetryCounter.CaptionsPublished);
         var publishedFiles = new ClosedCaptionsPublishedFiles();
         MultiLanguageClosedCaptionsFile multiLanguageFile = closedCaptionsAssetParser.CreateMultiLanguageClosedCaptionsFile();
         List<PlayerTextType> textTypesToEmbed = new();

@@ -64,7 +64,7 @@ public sealed class ClosedCaptionsBulkExportService : IClosedCaptionsBulkExportS
             // path the archive was actually written to.
             var destinationPath = request.DestinationPath;
             var failures = new List<ClosedCaptionsBulkExportFailure>();
-            var exportedCount = request.OutputStructure == ClosedCaptionsBulkExportOutputStructure.IndividualFiles
+            var exportedCount = request.OutputStructure == ClosedCaptionsBulkExportOutputStructure.IndividualFilesZip
                 ? this.ExportIndividualFiles(request, targets, failures, out destinationPath)
                 : this.ExportCombinedFile(request, targets, failures);
 
@@ -127,7 +127,7 @@ public sealed class ClosedCaptionsBulkExportService : IClosedCaptionsBulkExportS
             var outputPath = request.DestinationPath;
             // ZipFiles may change outputPath, so the result reports outputPath rather than the
             // requested path.
-            if (!Zip.ZipFiles(filesToZip, ref outputPath, tempFolder))
+            if (!Zip.ZipFiles(filesToZip.ToArray(), ref outputPath, tempFolder))
             {
                 throw new InvalidOperationException("Could not create the closed captions export zip file.")
                 {
