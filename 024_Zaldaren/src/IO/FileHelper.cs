@@ -29,6 +29,25 @@ public static partial class FileHelper
     }
 
     /// <summary>
+    /// Copies the file, trying again a few times while the source or target is in use.
+    /// </summary>
+    public static void CopyFileWithRetry(string sourcePath, string targetPath, bool overwrite)
+    {
+        for (int attempt = 1; ; attempt++)
+        {
+            try
+            {
+                File.Copy(sourcePath, targetPath, overwrite);
+                return;
+            }
+            catch (IOException) when (attempt < RetryCount && File.Exists(sourcePath))
+            {
+                Thread.Sleep(RetryDelayMilliseconds);
+            }
+        }
+    }
+
+    /// <summary>
     /// Empties the stream and puts it back at the start.
     /// </summary>
     public static void ResetStreamWithRetry(FileStream stream)

@@ -32,6 +32,21 @@ namespace Zaldaren.Xml
         public static string Encode(this string value) => value == null ? string.Empty : System.Security.SecurityElement.Escape(value);
 
         /// <summary>
+        /// Sets the attribute on the element at <paramref name="path" /> (element names separated by '/') under
+        /// <paramref name="parent" />, creating the missing elements of the path; the value is written as invariant
+        /// text.
+        /// </summary>
+        public static void SetAttribute<T>(this XmlDocument document, XmlNode parent, string path, string attributeName, T value)
+        {
+            XmlNode node = parent;
+            foreach (var name in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+                node = node.SelectSingleNode(name) ?? node.AppendChild(document.CreateElement(name));
+
+            var attribute = node.Attributes[attributeName] ?? node.Attributes.Append(document.CreateAttribute(attributeName));
+            attribute.Value = Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
         /// The XML text loaded into a document (malformed text throws XmlException).
         /// </summary>
         public static XmlDocument XmlAsDocument(this string xml)

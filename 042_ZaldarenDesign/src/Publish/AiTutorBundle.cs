@@ -46,7 +46,7 @@ public static class AiTutorBundle
         var folder = PathHelper.GetTempFolder().FullName;
         try
         {
-            await using var gzip = new GZipInputStream(new MemoryStream(data));
+            using var gzip = new GZipInputStream(new MemoryStream(data));
             using var tar = new TarInputStream(gzip, Encoding.UTF8);
             var root = Path.GetFullPath(folder);
             TarEntry entry;

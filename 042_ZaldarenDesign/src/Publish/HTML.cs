@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.Collections;
 using System.Drawing;
@@ -73,7 +74,7 @@ namespace Zaldaren.Design.Publish
             string encodedHtml = HttpUtility.HtmlEncode(text);
             
             // Returns early when encoding already gave pure ASCII, avoiding a rebuild.
-            if (System.Text.Ascii.IsValid(encodedHtml.AsSpan()))
+            if (encodedHtml.All(c => c <= 0x7F))
             {
                 return encodedHtml;
             }

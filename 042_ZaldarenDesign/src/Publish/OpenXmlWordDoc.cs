@@ -13,9 +13,10 @@ using DW = DocumentFormat.OpenXml.Drawing.Wordprocessing;
 using PIC = DocumentFormat.OpenXml.Drawing.Pictures;
 using Image = System.Drawing.Image;
 using Size = System.Drawing.Size;
-using Text = DocumentFormat.OpenXml.Wordprocessing.Text;
 
 namespace Zaldaren.Design.Publish;
+
+using Text = DocumentFormat.OpenXml.Wordprocessing.Text;
 
 /// <summary>
 /// A wrapper around OpenXml specific document manipulation.

@@ -107,7 +107,7 @@ namespace Zaldaren.Design.Publish {
 
         internal System.Windows.Controls.RadioButton ActorJsRadio;
 
-        internal Zaldaren.Wpf.View.LearnMoreLabel LearnMoreLabel;
+        internal System.Windows.FrameworkElement LearnMoreLabel;
 
         internal System.Windows.Controls.StackPanel OneButtonPanel;
 
@@ -276,7 +276,7 @@ namespace Zaldaren.Design.Publish {
             this.ActorJsRadio = ((System.Windows.Controls.RadioButton)(target));
             return;
             case 51:
-            this.LearnMoreLabel = ((Zaldaren.Wpf.View.LearnMoreLabel)(target));
+            this.LearnMoreLabel = ((System.Windows.FrameworkElement)(target));
             return;
             case 52:
             this.OneButtonPanel = ((System.Windows.Controls.StackPanel)(target));

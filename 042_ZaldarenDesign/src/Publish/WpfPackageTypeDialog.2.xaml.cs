@@ -5,7 +5,7 @@ namespace Zaldaren.Design.Publish {
     /// <summary>
     /// WpfPackageTypeDialog: the fields and loading that the markup compiler would generate from WpfPackageTypeDialog.xaml.
     /// </summary>
-    partial class WpfPackageTypeDialog : System.Windows.Markup.IComponentConnector {
+    partial class WpfPackageTypeDialog : Zaldaren.Wpf.View.DialogWindow, System.Windows.Markup.IComponentConnector {
 
         internal System.Windows.Controls.Label Label;
 

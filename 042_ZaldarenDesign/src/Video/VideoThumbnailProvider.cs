@@ -141,7 +141,7 @@ namespace Zaldaren.Design.Video
             if (methodReturnState is not Image && methodReturnState != null)
                 return;
 
-            OnThumbnailReady?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgs.Create(methodReturnState as Image));
+            OnThumbnailReady?.Invoke(this, EventArgs.Create(methodReturnState as Image));
         }
     }
 }

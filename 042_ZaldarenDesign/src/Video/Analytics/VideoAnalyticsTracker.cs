@@ -1,3 +1,4 @@
+using Zaldaren.ThreeSixty.Model;
 using System.Drawing;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Enums;

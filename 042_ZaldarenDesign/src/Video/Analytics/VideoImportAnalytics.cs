@@ -1,3 +1,4 @@
+using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Enums;
 using static Zaldaren.Instances;
 using Zaldaren.Model;
@@ -47,7 +48,7 @@ public static class VideoImportAnalytics
             { DurationSecondsKey, (int)videoInfo.Duration.TotalSeconds },
         };
 
-        Analytics.Track("video-import", videoProperties);
+        Zaldaren.Instances.Analytics.Track("video-import", videoProperties);
     }
 
     /// <summary>
@@ -92,6 +93,6 @@ public static class VideoImportAnalytics
     {
         // Import events from files and from embeds share the same event name and differ only in
         // their property keys.
-        Analytics.Track("video-import", videoProperties);
+        Zaldaren.Instances.Analytics.Track("video-import", videoProperties);
     }
 }

@@ -379,7 +379,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 			var size = this.Project.Size;
 			var mediaInfo = MediaInfoReader.ReadMediaInfo(inputFilePath);
 
-			var outputPath = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.GetTempFileName(FileHelper.GetFileExtensionFromOutputFormat(outputFormat));
+			var outputPath = Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.GetTempFileName(FileHelper.GetFileExtensionFromOutputFormat(outputFormat));
 			
 			var args = new EncodeArgs(inputFilePath, outputPath, outputFormat, startPosition, size, mediaInfo);
 

@@ -62,7 +62,7 @@ internal sealed class HlsStreamAdjuster
             })
             .Select(ld => ld.Line);
 
-        File.WriteAllLines(mainPlaylistPath, adjustedMainPlaylist, Encoding.UTF8);
+        File.WriteAllLines(mainPlaylistPath, adjustedMainPlaylist, System.Text.Encoding.UTF8);
     }
 
     private StreamMetadataMapping AdjustStreamMetadata(string hlsRoot, StreamMetadataMapping streamMetadataMapping)
@@ -100,7 +100,7 @@ internal sealed class HlsStreamAdjuster
                 durationString = durationString[..indexOfComma];
             }
 
-            float duration = float.Parse(durationString, CultureInfo.InvariantCulture);
+            float duration = float.Parse(durationString.ToString(), CultureInfo.InvariantCulture);
 
             FileInfo file = new(Path.Combine(hlsRoot, streamMetadataMapping1.UriLine.Uri));
             long bytes = file.Length;
