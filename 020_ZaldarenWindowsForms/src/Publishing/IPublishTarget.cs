@@ -25,5 +25,16 @@ namespace Zaldaren.Windows.Forms.Publishing
         bool SupportsPropertiesControls { get; }
         bool SupportsMobileControls { get; }
         bool ExposesPlayerOptions { get; }
+
+        /// <summary>
+        /// Publishes with this target (the publish dialog's Publish button); the callback gets the
+        /// outcome. The player writer factory is the one the dialog was shown with.
+        /// </summary>
+        void Publish(object playerWriterFactory, PublishArgs args, PublishCompletedDelegate completedCallbackDelegate);
+
+        /// <summary>
+        /// Cancels a running publish.
+        /// </summary>
+        void Cancel();
     }
 }

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Zaldaren.Model;
 using Zaldaren.Windows.Forms.Metro;
 
 namespace Zaldaren.Windows.Forms.Publishing
@@ -18,6 +19,10 @@ namespace Zaldaren.Windows.Forms.Publishing
         private readonly Panel panelTabs;
         private readonly Panel panelContainer;
         private readonly Button buttonClose;
+        private readonly Button buttonPublish;
+        private readonly object playerWriterFactory;
+        private readonly Func<PublishArgs, IPublishFailureDialog> createFailureDialog;
+        private readonly PublishHeaderControl header;
         private readonly IPublishTargets publishTargets;
         private readonly List<TargetTab> tabs = new List<TargetTab>();
         private TargetTab selectedTab;
@@ -26,16 +31,41 @@ namespace Zaldaren.Windows.Forms.Publishing
         private int tabHeight = 60;
 
         public Publish(IPublishTargets publishTargets)
+            : this(publishTargets, null, null, null)
+        {
+        }
+
+        public Publish(IPublishTargets publishTargets, object playerWriterFactory,
+            Func<PublishArgs, IPublishFailureDialog> createFailureDialog, PublishHeaderControl header)
         {
             this.publishTargets = publishTargets ?? throw new ArgumentNullException(nameof(publishTargets));
+            this.playerWriterFactory = playerWriterFactory;
+            this.createFailureDialog = createFailureDialog;
+            this.header = header;
 
             SuspendLayout();
             panelTabs = new Panel { Name = "panelTabs", Dock = DockStyle.Left, Width = 220 };
             panelContainer = new Panel { Name = "panelContainer", Dock = DockStyle.Fill };
-            buttonClose = new Button { Name = "buttonClose", Text = "Close", DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom, Height = 30 };
+            var panelButtons = new Panel { Name = "panelButtons", Dock = DockStyle.Bottom, Height = 40 };
+            buttonPublish = new Button { Name = "buttonPublish", Text = "Publish", Dock = DockStyle.Right, Width = 100 };
+            buttonClose = new Button { Name = "buttonClose", Text = "Close", Dock = DockStyle.Right, Width = 100 };
+            buttonPublish.Click += (sender, e) => PublishSelectedTarget();
+            buttonClose.Click += (sender, e) => CloseOrCancel();
+            panelButtons.Controls.Add(buttonPublish);
+            panelButtons.Controls.Add(buttonClose);
             Controls.Add(panelContainer);
             Controls.Add(panelTabs);
-            Controls.Add(buttonClose);
+            Controls.Add(panelButtons);
+            if (header != null && header.ShouldShow)
+            {
+                header.Dock = DockStyle.Top;
+                header.Height = header.DesiredHeight;
+                header.BackColor = header.BackgroundColor;
+                header.CloseRequested += (sender, e) => Close();
+                header.HideRequested += (sender, e) => header.Hide();
+                Controls.Add(header);
+            }
+            AcceptButton = buttonPublish;
             CancelButton = buttonClose;
             ClientSize = new Size(860, 560);
             Name = "Publish";
@@ -84,6 +114,9 @@ namespace Zaldaren.Windows.Forms.Publishing
                     ui.BringToFront();
                     IsValid = ui.IsValid;
                     publishTargets.ActiveTargetIndex = publishTargets.Targets.IndexOf(selectedTab.Target);
+                    header?.NotifyTargetChanged(selectedTab.Target);
+                    if (header != null && header.ShouldShow)
+                        header.Visible = !header.ShouldHideForTarget(selectedTab.Target);
                 }
 
                 if (lastTab != null)
@@ -99,7 +132,11 @@ namespace Zaldaren.Windows.Forms.Publishing
         public bool IsValid
         {
             get => isValid;
-            set => isValid = value;
+            set
+            {
+                isValid = value;
+                buttonPublish.Enabled = isValid && !publishing;
+            }
         }
 
         /// <summary>
@@ -116,7 +153,9 @@ namespace Zaldaren.Windows.Forms.Publishing
                 publishing = value;
                 panelTabs.Enabled = !publishing;
                 panelContainer.Enabled = !publishing;
+                buttonPublish.Enabled = isValid && !publishing;
                 UseWaitCursor = publishing;
+                header?.NotifyPublishingChanged(publishing);
             }
         }
 
@@ -125,7 +164,7 @@ namespace Zaldaren.Windows.Forms.Publishing
         /// </summary>
         public void ShowPublishResult(PublishArgs args)
         {
-            if (args == null || args.Aborted || args.Cancelled)
+            if (args == null || args.Cancelled)
                 return;
 
             if (args.Success)
@@ -137,6 +176,105 @@ namespace Zaldaren.Windows.Forms.Publishing
             {
                 MessageBox.Show(this, args.FailureException.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
+        }
+
+        /// <summary>
+        /// Shows the dialog on the targets, starting on the target whose type (or panel type) is
+        /// <paramref name="defaultPage" /> when <paramref name="setTarget" />; true when a publish
+        /// succeeded.
+        /// </summary>
+        public static bool Show(IWin32Window owner, object playerWriterFactory, IPublishTargets targets, Type defaultPage,
+            bool setTarget, Size clientSize, Func<PublishArgs, IPublishFailureDialog> createFailureDialog,
+            PublishHeaderControl header)
+        {
+            if (setTarget && defaultPage != null)
+            {
+                var index = targets.Targets.ToList().FindIndex(target => defaultPage.IsInstanceOfType(target) || defaultPage.IsInstanceOfType(target.UI));
+                if (index >= 0)
+                    targets.ActiveTargetIndex = index;
+            }
+
+            using var dialog = new Publish(targets, playerWriterFactory, createFailureDialog, header);
+            if (!clientSize.IsEmpty)
+                dialog.ClientSize = clientSize;
+
+            return dialog.ShowDialog(owner) == DialogResult.OK;
+        }
+
+        /// <summary>
+        /// Validates the selected target's panel and publishes with its folder and languages; a
+        /// success saves the publish settings and closes the dialog, a failure is shown.
+        /// </summary>
+        private void PublishSelectedTarget()
+        {
+            if (selectedTab == null || !selectedTab.NotifyValidating())
+                return;
+
+            var target = selectedTab.Target;
+            var ui = target.UI;
+            var args = new PublishArgs
+            {
+                OutputFolder = ui.Folder,
+                Languages = ui.Languages?.Count > 0 ? ui.Languages : null,
+                LanguageOutputType = ui.LanguageOutputType,
+            };
+            foreach (var action in publishTargets.Actions)
+                args.Actions.Add(action);
+
+            Publishing = true;
+            try
+            {
+                target.Publish(playerWriterFactory, args, (sender, e) => PublishCompleted(e));
+            }
+            catch (Exception ex)
+            {
+                args.FailureException = ex;
+                PublishCompleted(args);
+            }
+        }
+
+        private void PublishCompleted(PublishArgs args)
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new Action(() => PublishCompleted(args)));
+                return;
+            }
+
+            Publishing = false;
+            if (args.Success)
+            {
+                publishTargets.SaveState();
+                if (args.ShowSuccess)
+                    ShowPublishResult(args);
+                DialogResult = DialogResult.OK;
+            }
+            else if (!args.Aborted && !args.Cancelled && createFailureDialog != null)
+            {
+                using var failureDialog = createFailureDialog(args);
+                failureDialog?.ShowCenteredDialog(Handle);
+            }
+            else
+            {
+                ShowPublishResult(args);
+            }
+        }
+
+        /// <summary>
+        /// Close cancels a running publish, else closes the dialog.
+        /// </summary>
+        private void CloseOrCancel()
+        {
+            if (publishing)
+                selectedTab?.Target.Cancel();
+            else
+                DialogResult = DialogResult.Cancel;
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            base.OnFormClosed(e);
+            header?.NotifyPublishClosed();
         }
 
         private void LoadTargets()

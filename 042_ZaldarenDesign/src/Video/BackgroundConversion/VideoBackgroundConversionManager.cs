@@ -202,7 +202,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 			{
 				await this.joinableTaskFactory.SwitchToMainThreadAsync();
 				var dsn = false;
-				MessageBoxEx.Show(Windows.Forms.Forms.MainFormBase.Current, Zaldaren.Resources.Properties.Resources.WebmVideoConversionNoticeText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, ref dsn, Zaldaren.Resources.Properties.Resources.DontShowAgain, true);
+				MessageBoxEx.Show(Windows.Forms.Forms.MainFormBase.Current, Zaldaren.Design.Properties.Resources.WebmVideoConversionNoticeText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, ref dsn, Zaldaren.Resources.Properties.Resources.DontShowAgain, true);
 				if (dsn)
 					Workspace.ShowWebmVideoConversionNotice = false;
 			});
@@ -394,7 +394,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 
 				this.Cancelled += handler;
 				
-				this.BackgroundJobInfo.Update(BackgroundJobStatus.Busy, Zaldaren.Resources.Properties.Resources.Encoding + " - 0%", cancelAction, Zaldaren.Resources.Properties.Resources.ButtonCancelText);
+				this.BackgroundJobInfo.Update(BackgroundJobStatus.Busy, Zaldaren.Design.Properties.Resources.Encoding + " - 0%", cancelAction, Zaldaren.Resources.Properties.Resources.ButtonCancelText);
 				
 				encodingOperation.EncodingProgress += (_, e) =>
 				{
@@ -407,7 +407,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 					}
 
 					if (this.BackgroundJobInfo.Status == BackgroundJobStatus.Busy)
-						this.BackgroundJobInfo.Update(BackgroundJobStatus.Busy, $"{Zaldaren.Resources.Properties.Resources.Encoding} - {e.PercentComplete}%", cancelAction, Zaldaren.Resources.Properties.Resources.ButtonCancelText);
+						this.BackgroundJobInfo.Update(BackgroundJobStatus.Busy, $"{Zaldaren.Design.Properties.Resources.Encoding} - {e.PercentComplete}%", cancelAction, Zaldaren.Resources.Properties.Resources.ButtonCancelText);
 				};
 
 				try
