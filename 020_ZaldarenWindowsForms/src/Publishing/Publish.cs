@@ -23,6 +23,7 @@ namespace Zaldaren.Windows.Forms.Publishing
         private readonly object playerWriterFactory;
         private readonly Func<PublishArgs, IPublishFailureDialog> createFailureDialog;
         private readonly PublishHeaderControl header;
+        private readonly ElementHostEx headerHost;
         private readonly IPublishTargets publishTargets;
         private readonly List<TargetTab> tabs = new List<TargetTab>();
         private TargetTab selectedTab;
@@ -58,12 +59,18 @@ namespace Zaldaren.Windows.Forms.Publishing
             Controls.Add(panelButtons);
             if (header != null && header.ShouldShow)
             {
-                header.Dock = DockStyle.Top;
-                header.Height = header.DesiredHeight;
-                header.BackColor = header.BackgroundColor;
+                // The header is a WPF control, hosted at the top of the dialog.
+                headerHost = new ElementHostEx
+                {
+                    Name = "headerHost",
+                    Dock = DockStyle.Top,
+                    Height = header.DesiredHeight,
+                    BackColor = header.BackgroundColor,
+                    Child = header,
+                };
                 header.CloseRequested += (sender, e) => Close();
-                header.HideRequested += (sender, e) => header.Hide();
-                Controls.Add(header);
+                header.HideRequested += (sender, e) => headerHost.Hide();
+                Controls.Add(headerHost);
             }
             AcceptButton = buttonPublish;
             CancelButton = buttonClose;
@@ -115,8 +122,8 @@ namespace Zaldaren.Windows.Forms.Publishing
                     IsValid = ui.IsValid;
                     publishTargets.ActiveTargetIndex = publishTargets.Targets.IndexOf(selectedTab.Target);
                     header?.NotifyTargetChanged(selectedTab.Target);
-                    if (header != null && header.ShouldShow)
-                        header.Visible = !header.ShouldHideForTarget(selectedTab.Target);
+                    if (headerHost != null)
+                        headerHost.Visible = !header.ShouldHideForTarget(selectedTab.Target);
                 }
 
                 if (lastTab != null)

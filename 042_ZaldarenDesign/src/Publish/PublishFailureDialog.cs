@@ -101,7 +101,7 @@ public class PublishFailureDialogViewModel : IPublishFailureViewModel
         {
             try
             {
-                errorReport.AddTag(ErrorReportTag.UserAction);
+                errorReport.AddTag(ErrorReportTag.UserActionable);
                 errorReport.Details = UserDetails;
                 // Sending is fire-and-forget; the catch only covers synchronous failures before
                 // the send starts.
