@@ -843,7 +843,7 @@ namespace Zaldaren.Design.Publish
 
         private void ShowLrsInfo()
         {
-            Instances.InProductContent.OpenHelpLink(InProductContentId.PublishSetAdvancedLms, null);
+            Zaldaren.Instances.InProductContent.OpenHelpLink(InProductContentId.PublishSetAdvancedLms, null);
         }
     }
 }

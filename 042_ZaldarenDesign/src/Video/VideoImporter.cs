@@ -300,7 +300,7 @@ namespace Zaldaren.Design.Video
             {
                 // The output is always MP4, trimmed from the package's hidden trim start and
                 // limited to maxSize.
-                var encodeResult = EncodeForImport(owner, ExportVideoFormat.MP4, importResult.Video.InputFilePath, trimMilliseconds, maxSize, mediaContainer);
+                var encodeResult = EncodeForImport(owner, ExportVideoFormat.H264MP4, importResult.Video.InputFilePath, trimMilliseconds, maxSize, mediaContainer);
                 if (!encodeResult.Success)
                 {
                     // Carries the cancel flag up so callers can tell a user cancel from an

@@ -371,7 +371,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 			
 			var package = this.VideoAsset.EncodingPackage;
 
-			var outputFormat = ExportVideoFormat.WebM;
+			var outputFormat = ExportVideoFormat.VP9WEBM;
 			
 			// Encoding starts after the hidden trim, so the WebM copy lines up with the working
 			// file's timeline.
