@@ -74,6 +74,9 @@ public class MetroComboBox : ComboBox, IMetroComboBox
 
     public void AddItem(IMetroComboBoxItem item) => Items.Add(item);
 
+    /// <summary>Adds a plain text item (selectable, no value of its own).</summary>
+    public void AddItem(string text) => AddItem(new MetroComboBoxItem(text, false));
+
     /// <summary>Fills the list with the values of <paramref name="enumType"/> (their descriptions as text).</summary>
     public void LoadEnum(Type enumType)
     {

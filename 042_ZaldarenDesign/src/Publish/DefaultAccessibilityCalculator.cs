@@ -66,9 +66,9 @@ namespace Zaldaren.Design.Publish
 
         private static void SetAccessibilityType(bwStageObject stageObject)
         {
-            // Only objects whose AccType is still Unknown are changed, so values already assigned
+            // Only objects whose AccType is still none are changed, so values already assigned
             // are kept.
-            if (stageObject is not bwIAccType { AccType: eAccType.Unknown } accessible)
+            if (stageObject is not bwIAccType { AccType: eAccType.none } accessible)
             {
                 return;
             }
@@ -106,7 +106,7 @@ namespace Zaldaren.Design.Publish
                 case BridgewaterObjectType.WebObject:
                 case BridgewaterObjectType.ImageHotspot:
                 case BridgewaterObjectType.StateGroup:
-                    accessible.AccType = eAccType.Others;
+                    accessible.AccType = eAccType.none;
                     break;
                 // Any object type not listed throws, so a new object type must be added to one of
                 // these groups.

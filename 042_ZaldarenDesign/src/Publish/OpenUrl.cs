@@ -9,18 +9,18 @@ namespace Zaldaren.Design.Publish
         public static void Populate(bwActOpenUrl bwActOpenUrl, IBrowserOptions browserOptions)
         {
             // The in-player window opens in the same frame; every other type opens a new one.
-            bwActOpenUrl.Window = browserOptions.BrowserWindowType == BrowserWindowType.InPlayerWindow ? "_self" : "_blank";
-            // Maximise maps to Special, AutoSize to Fit, and any other size to Custom.
-            bwActOpenUrl.WndSize = browserOptions.BrowserWindowSize == BrowserWindowSize.Maximise ?
-                eWindowSize.Special :
-                browserOptions.BrowserWindowSize == BrowserWindowSize.AutoSize ?
-                eWindowSize.Fit : eWindowSize.Custom;
-            bwActOpenUrl.WndUseDefaultControls = browserOptions.BrowserControls == BrowserControls.Standard;
-            // The location bar follows the same Standard rule as the default controls.
-            bwActOpenUrl.WndLocation = browserOptions.BrowserControls == BrowserControls.Standard;
-            // Only MinimalControls turns these features off; every other choice, not just
-            // Standard, keeps them on.
-            var toggleControls = browserOptions.BrowserControls != BrowserControls.MinimalControls;
+            bwActOpenUrl.Window = browserOptions.BrowserWindowType == BrowserWindowType.Current ? "_self" : "_blank";
+            // Full screen maps to fullscreen, Default to defaultsize, and any other size to custom.
+            bwActOpenUrl.WndSize = browserOptions.BrowserWindowSize == BrowserWindowSize.FullScreen ?
+                eWindowSize.fullscreen :
+                browserOptions.BrowserWindowSize == BrowserWindowSize.Default ?
+                eWindowSize.defaultsize : eWindowSize.custom;
+            bwActOpenUrl.WndUseDefaultControls = browserOptions.BrowserControls == BrowserControls.Default;
+            // The location bar follows the same Default rule as the default controls.
+            bwActOpenUrl.WndLocation = browserOptions.BrowserControls == BrowserControls.Default;
+            // Only NoControls turns these features off; every other choice, not just
+            // Default, keeps them on.
+            var toggleControls = browserOptions.BrowserControls != BrowserControls.NoControls;
             bwActOpenUrl.WndMenubar = toggleControls;
             bwActOpenUrl.WndResizable = toggleControls;
             bwActOpenUrl.WndToolbar = toggleControls;
