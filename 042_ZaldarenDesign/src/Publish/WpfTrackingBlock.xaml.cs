@@ -83,7 +83,7 @@ namespace Zaldaren.Design.Publish
                 }
                 else
                 {
-                    cboQuizzes.FindParent<ReportingTrackingDialog>().LearnMoreLabel.Focus();
+                    cboQuizzes.FindParent<WpfLmsLrsReportingTrackingDialog>().LearnMoreLabel.Focus();
                 }
             }
         }
