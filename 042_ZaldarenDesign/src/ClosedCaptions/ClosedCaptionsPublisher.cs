@@ -36,8 +36,8 @@ public sealed class ClosedCaptionsPublisher
 
     private ClosedCaptionsPublishedFiles PublishMultipleClosedCaptions(ClosedCaptionsAssetParser closedCaptionsAssetParser, string publishedMediaFileName, VideoPublishArgs? videoPublishArgs)
     {
-        using var telemetryScope = PublishTelemetry.Scope(PublishTelemetryPhase.ClosedCaptions);
-        PublishTelemetry.Increment(PublishTelemetryCounter.ClosedCaptionTracks);
+        using var telemetryScope = PublishTelemetry.Scope(PublishTelemetryPhase.CaptionsPublish);
+        PublishTelemetry.Increment(PublishTelemetryCounter.CaptionsPublished);
         var publishedFiles = new ClosedCaptionsPublishedFiles();
         MultiLanguageClosedCaptionsFile multiLanguageFile = closedCaptionsAssetParser.CreateMultiLanguageClosedCaptionsFile();
         List<PlayerTextType> textTypesToEmbed = new();
@@ -112,7 +112,7 @@ public sealed class ClosedCaptionsPublisher
         if (videoPublishArgs is { IsPerLanguageArg: true })
         {
             ILanguage? combinedLanguage = videoPublishArgs.CombinedLocalizedPublishLanguage;
-            if (combinedLanguage is not null && playerService.LanguageOutputType == LanguageOutputType.Combined)
+            if (combinedLanguage is not null && playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
             {
                 return [combinedLanguage];
             }
@@ -120,7 +120,7 @@ public sealed class ClosedCaptionsPublisher
 
         // Combined output takes every publish language; any other output type takes only the main
         // publish language.
-        return playerService.LanguageOutputType == LanguageOutputType.Combined
+        return playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder
             ? playerService.PublishSettings.Languages.ToList()
             : [playerService.PublishSettings.Language];
     }

@@ -18,7 +18,7 @@ public class LmsLrsTargetContext: Zaldaren.Design.Publish.TargetContext
 {
     internal const string LmsTargetNodeName = "lms";
 
-    public override InProductContentId? InProductContentId => Design.InProductContentId.PublishLmsLrsTarget;
+    public override InProductContentId? InProductContentId => Zaldaren.InProductContentId.PublishLmsLrsTarget;
 
     protected virtual IQuizData QuizData => this.Project;
 
@@ -65,7 +65,7 @@ public class LmsLrsTargetContext: Zaldaren.Design.Publish.TargetContext
     {
         // Save and SkipWelcome are the starting player parts; the reporting parts are added or
         // removed later from the LMS settings.
-        this.Parts = Player.PlayerParts.Save | Player.PlayerParts.SkipWelcome;
+        this.Parts = PlayerParts.Save | PlayerParts.SkipWelcome;
     }
 
     #endregion Constructors

@@ -1,3 +1,5 @@
+using Zaldaren.Player;
+using System;
 using System.Xml;
 using Zaldaren.Doubles.Xml;
 using Zaldaren.Windows.Forms.Publishing;
@@ -27,14 +29,14 @@ namespace Zaldaren.Design.Publish
 
         public LmsTargetContext()
         {
-            this.Parts = Player.PlayerParts.Html5 | Player.PlayerParts.LMS;
+            this.Parts = PlayerParts.Html5 | PlayerParts.LMS;
         }
 
         #endregion
 
         #region Properties
 
-        public override InProductContentId? InProductContentId => Perspective.InProductContentId.PublishToAnyLms;
+        public override InProductContentId? InProductContentId => Zaldaren.InProductContentId.PublishToAnyLms;
         protected virtual IQuizData QuizData => Project;
 
         #endregion

@@ -12,6 +12,8 @@ using System.Windows.Forms;
 
 namespace Zaldaren.Design.Publish;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public sealed class Metadata : BaseDialogForm
 {
 
@@ -206,7 +208,7 @@ public sealed class Metadata : BaseDialogForm
         resources.ApplyResources(labelUse, "labelUse");
         labelUse.Name = "labelUse";
         resources.ApplyResources(linkLabelSlide, "linkLabelSlide");
-        linkLabelSlide.LabelType = MetroLinkLabelType.Underline;
+        linkLabelSlide.LabelType = MetroLinkLabelType.Normal;
         linkLabelSlide.Name = "linkLabelSlide";
         linkLabelSlide.TabStop = true;
         linkLabelSlide.Click += linkLabelSlide_Click;
@@ -457,7 +459,7 @@ public sealed class Metadata : BaseDialogForm
 
     #endregion
 
-    protected override InProductContentId? InProductContentId => InProductContentId.PublishProperties;
+    protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.PublishProperties;
 
     private System.Collections.Generic.IDictionary<ILanguage, string> CourseIds
     {

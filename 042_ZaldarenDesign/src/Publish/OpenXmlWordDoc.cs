@@ -16,6 +16,8 @@ using Size = System.Drawing.Size;
 
 namespace Zaldaren.Design.Publish;
 
+using Text = DocumentFormat.OpenXml.Wordprocessing.Text;
+
 /// <summary>
 /// A wrapper around OpenXml specific document manipulation.
 /// </summary>

@@ -1,8 +1,20 @@
+using Zaldaren.ComponentModel;
+using Zaldaren.Design.Publish.Actions;
+using Zaldaren.Player;
+using Zaldaren.Resources;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.Forms;
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using System.Collections.Generic;
 using System.IO;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms.Publishing;
 using JetBrains.Annotations;
+using Zaldaren.IO;
+using IPublishAction = Zaldaren.Windows.Forms.Publishing.IPublishAction;
 namespace Zaldaren.Design.Publish;
 
 public class OpenXmlWordTargetContext : TargetContext
@@ -18,7 +30,7 @@ public class OpenXmlWordTargetContext : TargetContext
 
     #region properties ----------
 
-    public override InProductContentId? InProductContentId => Zaldaren.Design.Publish.InProductContentId.OpenXmlWordConversion;
+    public override InProductContentId? InProductContentId => Zaldaren.InProductContentId.OpenXmlWordConversion;
 
     #endregion
 
@@ -35,7 +47,7 @@ public class OpenXmlWordTargetContext : TargetContext
 
         var mainForm = MainFormBase.Current;
         var folder = args.OutputFolder;
-        var title = Project.GetTitle(true);
+        var title = ((IProjectBase)Project).GetTitle(true);
         if (string.IsNullOrWhiteSpace(folder))
         {
             folder = PublishTargets.DefaultFolder;
@@ -98,7 +110,7 @@ public class OpenXmlWordTargetContext : TargetContext
             if (mainForm is { Enabled: true })
             {
                 mainForm.BeginInvoke(new Action(() =>
-                    MessageBoxEx.ShowWarning(string.Format(Properties.Resources.ReadonlyPathX,
+                    MessageBoxEx.ShowWarning(string.Format(Zaldaren.Resources.Properties.Resources.ReadonlyPathX,
                         Path.GetFileName(folder)))));
             }
 
@@ -114,7 +126,7 @@ public class OpenXmlWordTargetContext : TargetContext
 
             args.SuccessDescription = string.IsNullOrWhiteSpace(title)
                 ? StockResources.GetString("PublishSuccessNoTitle")
-                : string.Format(Properties.Resources.XPublishSuccess, title);
+                : string.Format(Zaldaren.Resources.Properties.Resources.XPublishSuccess, title);
             args.ShowSuccess = true;
             args.ViewButtonText = Properties.Resources.ViewPublishedToWord;
             // Success is false whenever Cancelled is set, even though the success text was
@@ -198,7 +210,7 @@ public class OpenXmlWordTargetContext : TargetContext
                 // A single-document path is taken when only the primary language is requested, or
                 // when exactly one language is chosen and it is the primary one; that file name
                 // carries no language suffix.
-                if (args.LanguageOutputType == LanguageOutputType.Primary ||
+                if (args.LanguageOutputType == LanguageOutputType.NonLocalized ||
                     (args.Languages is [var onlyLanguage] &&
                      Project.Languages.PrimaryLanguage.Equals(onlyLanguage)))
                 {
@@ -208,7 +220,7 @@ public class OpenXmlWordTargetContext : TargetContext
 
                     PathHelper.ThrowIfPathIsTooLong(unicode);
 
-                    using var docx = new OpenXmlWordDoc(FileEnvironmentSettings.OpenXmlWordTemplatePath);
+                    using var docx = new OpenXmlWordDoc(Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.OpenXmlWordTemplatePath);
 
                     PublishCore(docx, slideCount, ref progressIndex);
                     if (Cancelled)
@@ -239,9 +251,9 @@ public class OpenXmlWordTargetContext : TargetContext
                     // Each language is written into the project's publish settings before its
                     // document is built, so after the loop the last language stays selected.
                     Project.PublishSetting.Language = language;
-                    Project.PublishSetting.LanguageOutputType = LanguageOutputType.Current;
+                    Project.PublishSetting.LanguageOutputType = LanguageOutputType.SingleLanguageFolder;
                     UI.SetProgressLanguage(language);
-                    using var docx = new OpenXmlWordDoc(FileEnvironmentSettings.OpenXmlWordTemplatePath);
+                    using var docx = new OpenXmlWordDoc(Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.OpenXmlWordTemplatePath);
                     PublishCore(docx, slideCount, ref progressIndex, language);
                     if (Cancelled)
                     {
@@ -286,7 +298,7 @@ public class OpenXmlWordTargetContext : TargetContext
 
     private bool PromptToCreateMissingDirectory(DirectoryInfo di)
     {
-        var response = MessageBoxEx.ShowWarning(string.Format(Properties.Resources.AskCreateFolder, di.FullName),
+        var response = MessageBoxEx.ShowWarning(string.Format(Zaldaren.Resources.Properties.Resources.AskCreateFolder, di.FullName),
             MessageBoxButtons.YesNo);
         if (response == DialogResult.Yes)
         {

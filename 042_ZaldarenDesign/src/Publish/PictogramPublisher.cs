@@ -1,9 +1,16 @@
+using Zaldaren.Design.Shapes.Simple.Buttons;
+using Zaldaren.Design.UI;
+using Zaldaren.Drawing;
+using Zaldaren.Text.Forms;
+using System;
+using System.Drawing.Imaging;
 using Zaldaren.Attributes;
 using System.Drawing;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Player;
 using Zaldaren.Enums;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 
 namespace Zaldaren.Design.Publish;
 

@@ -14,8 +14,7 @@ using System.Threading;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Design.BackgroundJobs;
 using static Instances;
-using Messages;
-using Messages.Assets;
+using static AssetMessages;
 using static Project;
 using Zaldaren.Video.Encoder;
 using Zaldaren.Windows.Forms;
@@ -172,7 +171,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 			// replaced, so a re-import never encodes the same asset twice at once.
 			if (this.projectWorkItemsByAssetId.TryGetValue(assetGuid, out var existring))
 			{
-				if (existring.BackgroundJobInfo.Status == BackgroundJobStatus.Started)
+				if (existring.BackgroundJobInfo.Status == BackgroundJobStatus.Busy)
 					return false;
 
 				// The replaced item stays in the queue; it may still run, since ShouldExecute
@@ -203,7 +202,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 			{
 				await this.joinableTaskFactory.SwitchToMainThreadAsync();
 				var dsn = false;
-				MessageBoxEx.Show(Windows.Forms.Forms.MainFormBase.Current, Resources.Properties.Resources.WebmVideoConversionNoticeText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, ref dsn, Resources.Properties.Resources.DontShowAgain, true);
+				MessageBoxEx.Show(Windows.Forms.Forms.MainFormBase.Current, Zaldaren.Design.Properties.Resources.WebmVideoConversionNoticeText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, ref dsn, Zaldaren.Resources.Properties.Resources.DontShowAgain, true);
 				if (dsn)
 					Workspace.ShowWebmVideoConversionNotice = false;
 			});
@@ -287,7 +286,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 					}
 					catch (Exception ex)
 					{
-						ErrorReporter.SendSilentlyAsync(ex).Forget();
+						Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
 					}
 
 					// Cleared outside the lock, so AbandonProjectJob or Stop may see the finished
@@ -372,7 +371,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 			
 			var package = this.VideoAsset.EncodingPackage;
 
-			var outputFormat = ExportVideoFormat.WebM;
+			var outputFormat = ExportVideoFormat.VP9WEBM;
 			
 			// Encoding starts after the hidden trim, so the WebM copy lines up with the working
 			// file's timeline.
@@ -380,7 +379,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 			var size = this.Project.Size;
 			var mediaInfo = MediaInfoReader.ReadMediaInfo(inputFilePath);
 
-			var outputPath = EnvironmentSettings.GetTempFileName(FileHelper.GetFileExtensionFromOutputFormat(outputFormat));
+			var outputPath = Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.GetTempFileName(FileHelper.GetFileExtensionFromOutputFormat(outputFormat));
 			
 			var args = new EncodeArgs(inputFilePath, outputPath, outputFormat, startPosition, size, mediaInfo);
 
@@ -395,7 +394,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 
 				this.Cancelled += handler;
 				
-				this.BackgroundJobInfo.Update(BackgroundJobStatus.Started, Resources.Properties.Resources.Encoding + " - 0%", cancelAction, Resources.Properties.Resources.ButtonCancelText);
+				this.BackgroundJobInfo.Update(BackgroundJobStatus.Busy, Zaldaren.Design.Properties.Resources.Encoding + " - 0%", cancelAction, Zaldaren.Resources.Properties.Resources.ButtonCancelText);
 				
 				encodingOperation.EncodingProgress += (_, e) =>
 				{
@@ -407,8 +406,8 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 						return;
 					}
 
-					if (this.BackgroundJobInfo.Status == BackgroundJobStatus.Started)
-						this.BackgroundJobInfo.Update(BackgroundJobStatus.Started, $"{Resources.Properties.Resources.Encoding} - {e.PercentComplete}%", cancelAction, Resources.Properties.Resources.ButtonCancelText);
+					if (this.BackgroundJobInfo.Status == BackgroundJobStatus.Busy)
+						this.BackgroundJobInfo.Update(BackgroundJobStatus.Busy, $"{Zaldaren.Design.Properties.Resources.Encoding} - {e.PercentComplete}%", cancelAction, Zaldaren.Resources.Properties.Resources.ButtonCancelText);
 				};
 
 				try
@@ -417,7 +416,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 				}
 				catch (Exception ex)
 				{
-					ErrorReporter.SendSilentlyAsync(ex).Forget();
+					Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
 				}
 
 				// deregister event handler to make sure that the jobmanager can still cancel the current background job work
@@ -427,7 +426,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 
 				if (!wasSuccessful)
 				{
-					this.BackgroundJobInfo.Update(BackgroundJobStatus.Error);
+					this.BackgroundJobInfo.Update(BackgroundJobStatus.Failed);
 					return;
 				}
 
