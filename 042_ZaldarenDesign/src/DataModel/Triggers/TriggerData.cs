@@ -24,8 +24,9 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using Action = Zaldaren.Design.Triggers.Action;
+using DM = Zaldaren.Design.DataModel;
 
-namespace Zaldaren.Design.DataModel.Triggers
+namespace Zaldaren.Design.Triggers
 {
     [Serializable]
     [XmlRoot("triggerdata")]
@@ -108,11 +109,11 @@ namespace Zaldaren.Design.DataModel.Triggers
         }
 
         private bool canRegisterUndo = true;
-        private TargetTimeData seekTimelineData;
-        private BrowserOptions openOptions;
-        private CustomActionData customActionData;
-        private XApiStatementData xApiStatementData;
-        private EmphasisAnimationData emphasisAnimationData;
+        private DM.Triggers.TargetTimeData seekTimelineData;
+        private DM.BrowserOptions openOptions;
+        private DM.Triggers.CustomActionData customActionData;
+        private DM.Triggers.XApiStatementData xApiStatementData;
+        private DM.Triggers.EmphasisAnimationData emphasisAnimationData;
 
         ModelCompositeElement IModelCompositeElementProvider.Model => base.Model;
 
@@ -403,7 +404,7 @@ namespace Zaldaren.Design.DataModel.Triggers
         /// </summary>
         private void SetSeekTimelineData(ITargetTimeData value)
         {
-            if (value is TargetTimeData ttd)
+            if (value is DM.Triggers.TargetTimeData ttd)
                 Model.SeekTimelineData.CopyFrom(ttd.Model);
             else
                 Model.SeekTimelineData.CopyFrom(value.CreateXElement(null, "SeekTimelineData"));
@@ -414,10 +415,10 @@ namespace Zaldaren.Design.DataModel.Triggers
         }
 
         [XmlIgnore]
-        public TargetTimeData SeekTimelineData
+        public DM.Triggers.TargetTimeData SeekTimelineData
         {
             // Created lazily over Model.SeekTimelineData, so every access shares one wrapper.
-            get => seekTimelineData ?? (seekTimelineData = new TargetTimeData(Model.SeekTimelineData));
+            get => seekTimelineData ?? (seekTimelineData = new DM.Triggers.TargetTimeData(Model.SeekTimelineData));
             private set => SetSeekTimelineData(value);
         }
 
@@ -548,13 +549,13 @@ namespace Zaldaren.Design.DataModel.Triggers
         public bool HasOpenOptions() => Action == Action.jumpToFileUrl && openOptions != null;
 
         [XmlElement("browseroptions")]
-        public BrowserOptions OpenOptions
+        public DM.BrowserOptions OpenOptions
         {
             get
             {
                 // The first read creates both a model element and a wrapper when none are stored,
                 // so reading the property alone adds browser options to the model.
-                return openOptions ?? (openOptions = new BrowserOptions(Model.OtherData.OpenOptions ?? (Model.OtherData.OpenOptions = new BrowserOptionsModel())));
+                return openOptions ?? (openOptions = new DM.BrowserOptions(Model.OtherData.OpenOptions ?? (Model.OtherData.OpenOptions = new BrowserOptionsModel())));
             }
             set
             {
@@ -569,13 +570,13 @@ namespace Zaldaren.Design.DataModel.Triggers
                     // The incoming model is deep-cloned, so this trigger never shares an element
                     // with the caller's instance.
                     Model.OtherData.OpenOptions = value.Model.Clone<BrowserOptionsModel>(true);
-                    openOptions = new BrowserOptions(Model.OtherData.OpenOptions);
+                    openOptions = new DM.BrowserOptions(Model.OtherData.OpenOptions);
                 }
             }
         }
 
         [XmlIgnore]
-        IBrowserOptions ITriggerData.OpenOptions { get => OpenOptions; set => OpenOptions = value as BrowserOptions; }
+        IBrowserOptions ITriggerData.OpenOptions { get => OpenOptions; set => OpenOptions = value as DM.BrowserOptions; }
 
         [XmlAttribute("email")]
         public string Email
@@ -733,7 +734,7 @@ namespace Zaldaren.Design.DataModel.Triggers
             }
             else
             {
-                if (value is CustomActionData cad)
+                if (value is DM.Triggers.CustomActionData cad)
                     Model.CustomActionData.CopyFrom(cad.Model);
                 else
                     Model.CustomActionData.CopyFrom(value.CreateXElement(null, "CustomActionData"));
@@ -742,7 +743,7 @@ namespace Zaldaren.Design.DataModel.Triggers
         }
 
         [XmlElement("customActionData")]
-        public CustomActionData CustomActionData { get => customActionData ?? (customActionData = new CustomActionData(Model.CustomActionData)); set => SetCustomActionData(value); }
+        public DM.Triggers.CustomActionData CustomActionData { get => customActionData ?? (customActionData = new DM.Triggers.CustomActionData(Model.CustomActionData)); set => SetCustomActionData(value); }
 
         [XmlAttribute("restoreonmouseleave")]
         public bool RestoreOnMouseLeave
@@ -752,13 +753,13 @@ namespace Zaldaren.Design.DataModel.Triggers
         }
 
         [XmlIgnore]
-        IXApiStatementData ITriggerData.XApiStatementData { get => XApiStatementData; set => XApiStatementData = value as XApiStatementData; }
+        IXApiStatementData ITriggerData.XApiStatementData { get => XApiStatementData; set => XApiStatementData = value as DM.Triggers.XApiStatementData; }
 
         [XmlElement("xApiStatementData")]
-        public XApiStatementData XApiStatementData
+        public DM.Triggers.XApiStatementData XApiStatementData
         {
             // Lazily wraps the element returned by GetElement on first read.
-            get => xApiStatementData ?? (xApiStatementData = new XApiStatementData(GetElement<XApiStatementDataModel>()));
+            get => xApiStatementData ?? (xApiStatementData = new DM.Triggers.XApiStatementData(GetElement<XApiStatementDataModel>()));
 
             set
             {
@@ -772,19 +773,19 @@ namespace Zaldaren.Design.DataModel.Triggers
                     // Deep clone, so the assigned object's model stays separate from this
                     // trigger's model.
                     Model.XApiStatementData = ((ModelElement)value.Model).Clone<XApiStatementDataModel>(true);
-                    xApiStatementData = new XApiStatementData(Model.XApiStatementData);
+                    xApiStatementData = new DM.Triggers.XApiStatementData(Model.XApiStatementData);
                 }
             }
         }
 
         [XmlIgnore]
-        IEmphasisAnimationData ITriggerData.EmphasisAnimationData { get => EmphasisAnimationData; set => EmphasisAnimationData = value as EmphasisAnimationData; }
+        IEmphasisAnimationData ITriggerData.EmphasisAnimationData { get => EmphasisAnimationData; set => EmphasisAnimationData = value as DM.Triggers.EmphasisAnimationData; }
 
         [XmlElement("emphasisAnimationData")]
-        public EmphasisAnimationData EmphasisAnimationData
+        public DM.Triggers.EmphasisAnimationData EmphasisAnimationData
         {
             // Lazily wraps the element returned by GetElement on first read.
-            get => emphasisAnimationData ?? (emphasisAnimationData = new EmphasisAnimationData(GetElement<EmphasisAnimationDataModel>()));
+            get => emphasisAnimationData ?? (emphasisAnimationData = new DM.Triggers.EmphasisAnimationData(GetElement<EmphasisAnimationDataModel>()));
 
             set
             {
@@ -798,7 +799,7 @@ namespace Zaldaren.Design.DataModel.Triggers
                     // Deep clone, so the assigned object's model stays separate from this
                     // trigger's model.
                     Model.EmphasisAnimationData = ((ModelElement)value.Model).Clone<EmphasisAnimationDataModel>(true);
-                    emphasisAnimationData = new EmphasisAnimationData(Model.EmphasisAnimationData);
+                    emphasisAnimationData = new DM.Triggers.EmphasisAnimationData(Model.EmphasisAnimationData);
                 }
             }
         }
@@ -937,7 +938,7 @@ namespace Zaldaren.Design.DataModel.Triggers
             Model.AudioData.StopGuid = (Guid)info.GetValue(SerializationConstants.StopSoundGuid, typeof(Guid));
             Model.OtherData.Open = info.GetString(SerializationConstants.Open, string.Empty);
             // A missing value sets null, which also clears the model's browser options.
-            OpenOptions = (BrowserOptions)info.TryGetValue(SerializationConstants.OpenOptions, typeof(BrowserOptions));
+            OpenOptions = (DM.BrowserOptions)info.TryGetValue(SerializationConstants.OpenOptions, typeof(DM.BrowserOptions));
             Model.OtherData.Email = info.GetString(SerializationConstants.Email, string.Empty);
             Model.OtherData.JavaScript = info.GetString(SerializationConstants.JavaScript, string.Empty);
             Model.OtherData.VariableGuid = (Guid)info.GetValue(SerializationConstants.VariableGuid, typeof(Guid));
@@ -970,7 +971,7 @@ namespace Zaldaren.Design.DataModel.Triggers
 
             // When no seek timeline is stored, a fresh TargetTimeData is copied in. The model is
             // therefore always reset, never left holding earlier values.
-            SetSeekTimelineData((ITargetTimeData)info.TryGetValue(SerializationConstants.SeekTimeline, typeof(TargetTimeData)) ?? new TargetTimeData());
+            SetSeekTimelineData((ITargetTimeData)info.TryGetValue(SerializationConstants.SeekTimeline, typeof(DM.Triggers.TargetTimeData)) ?? new DM.Triggers.TargetTimeData());
         }              
 
         #region IHistoryData-IHistoryState
