@@ -23,11 +23,13 @@ public static class UndoExtensions
 
     /// <summary>
     /// Sets the property that <paramref name="property"/> reads (a settable property or field) to
-    /// <paramref name="value"/> and registers the way back.
+    /// <paramref name="value"/>, converted to the property's type as an assignment would, and
+    /// registers the way back.
     /// </summary>
-    public static void RegisterUndo<T>(this UndoableObject owner, Expression<Func<T>> property, T value, [CallerMemberName] string actionName = null)
+    public static void RegisterUndo<TProperty, TValue>(this UndoableObject owner, Expression<Func<TProperty>> property, TValue value, [CallerMemberName] string actionName = null)
     {
-        owner.RegisterUndo(CreateSetter(property), property.Compile(), value, actionName);
+        var convert = Expression.Lambda<Func<TProperty>>(Expression.Convert(Expression.Constant(value, typeof(TValue)), typeof(TProperty))).Compile();
+        owner.RegisterUndo(CreateSetter(property), property.Compile(), convert(), actionName);
     }
 
     /// <summary>

@@ -6,6 +6,7 @@ using Zaldaren.DataModel;
 using Zaldaren.DataModel.Design;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.DataModel.SimpleTypes;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.DataModel
 {
@@ -86,7 +87,7 @@ namespace Zaldaren.Design.DataModel
 
         public object Clone()
         {
-            return this.Clone<BrowserOptions>();
+            return ObjectCloner.Clone(this);
         }
 
         /// <summary>
@@ -94,7 +95,7 @@ namespace Zaldaren.Design.DataModel
         /// </summary>
         public object DeepClone(IBrowserOptions browserOptions)
         {
-            return browserOptions.Clone<IBrowserOptions>();
+            return ObjectCloner.Clone(browserOptions);
         }
 
         /// <summary>

@@ -1138,5 +1138,383 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("ThumbnailTypeCustom", resourceCulture);
             }
         }
+        
+        public static string NewMotionPath {
+            get {
+                return ResourceManager.GetString("NewMotionPath", resourceCulture);
+            }
+        }
+        
+        public static string NextButton {
+            get {
+                return ResourceManager.GetString("NextButton", resourceCulture);
+            }
+        }
+        
+        public static string NextButtonOrSwipeNext {
+            get {
+                return ResourceManager.GetString("NextButtonOrSwipeNext", resourceCulture);
+            }
+        }
+        
+        public static string NextScene {
+            get {
+                return ResourceManager.GetString("NextScene", resourceCulture);
+            }
+        }
+        
+        public static string NoUnusedVariablesToDelete {
+            get {
+                return ResourceManager.GetString("NoUnusedVariablesToDelete", resourceCulture);
+            }
+        }
+        
+        public static string ObjectEvents {
+            get {
+                return ResourceManager.GetString("ObjectEvents", resourceCulture);
+            }
+        }
+        
+        public static string ObjectLosesFocusComboName {
+            get {
+                return ResourceManager.GetString("ObjectLosesFocusComboName", resourceCulture);
+            }
+        }
+        
+        public static string ObjectTriggers {
+            get {
+                return ResourceManager.GetString("ObjectTriggers", resourceCulture);
+            }
+        }
+        
+        public static string ObjectsOnX {
+            get {
+                return ResourceManager.GetString("ObjectsOnX", resourceCulture);
+            }
+        }
+        
+        public static string OffByDefault {
+            get {
+                return ResourceManager.GetString("OffByDefault", resourceCulture);
+            }
+        }
+        
+        public static string OnAnimationCompleteComboName {
+            get {
+                return ResourceManager.GetString("OnAnimationCompleteComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnAnimationCompleteDisplayName {
+            get {
+                return ResourceManager.GetString("OnAnimationCompleteDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnByDefault {
+            get {
+                return ResourceManager.GetString("OnByDefault", resourceCulture);
+            }
+        }
+        
+        public static string OnClickComboName {
+            get {
+                return ResourceManager.GetString("OnClickComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnClickDisplayName {
+            get {
+                return ResourceManager.GetString("OnClickDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnClickFailureComboName {
+            get {
+                return ResourceManager.GetString("OnClickFailureComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnClickFailureDisplayName {
+            get {
+                return ResourceManager.GetString("OnClickFailureDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnClicksOutSideComboName {
+            get {
+                return ResourceManager.GetString("OnClicksOutSideComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnClicksOutSideDisplayName {
+            get {
+                return ResourceManager.GetString("OnClicksOutSideDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnDialTurnsComboName {
+            get {
+                return ResourceManager.GetString("OnDialTurnsComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnDialTurnsDisplayName {
+            get {
+                return ResourceManager.GetString("OnDialTurnsDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnDoubleClickComboName {
+            get {
+                return ResourceManager.GetString("OnDoubleClickComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnDoubleClickDisplayName {
+            get {
+                return ResourceManager.GetString("OnDoubleClickDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnDropComboName {
+            get {
+                return ResourceManager.GetString("OnDropComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnDropDisplayName {
+            get {
+                return ResourceManager.GetString("OnDropDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnEndComboName {
+            get {
+                return ResourceManager.GetString("OnEndComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnEndDisplayName {
+            get {
+                return ResourceManager.GetString("OnEndDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnEntersSlideComboName {
+            get {
+                return ResourceManager.GetString("OnEntersSlideComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnEntersSlideDisplayName {
+            get {
+                return ResourceManager.GetString("OnEntersSlideDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnHoverComboName {
+            get {
+                return ResourceManager.GetString("OnHoverComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnHoverDisplayName {
+            get {
+                return ResourceManager.GetString("OnHoverDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnIntersectComboName {
+            get {
+                return ResourceManager.GetString("OnIntersectComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnIntersectDisplayName {
+            get {
+                return ResourceManager.GetString("OnIntersectDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnKeyPressComboName {
+            get {
+                return ResourceManager.GetString("OnKeyPressComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnKeyPressDisplayName {
+            get {
+                return ResourceManager.GetString("OnKeyPressDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnLeavesSlideComboName {
+            get {
+                return ResourceManager.GetString("OnLeavesSlideComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnLeavesSlideDisplayName {
+            get {
+                return ResourceManager.GetString("OnLeavesSlideDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnLeft {
+            get {
+                return ResourceManager.GetString("OnLeft", resourceCulture);
+            }
+        }
+        
+        public static string OnLostFocusDisplayName {
+            get {
+                return ResourceManager.GetString("OnLostFocusDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnMediaCompleteComboName {
+            get {
+                return ResourceManager.GetString("OnMediaCompleteComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnMediaCompleteDisplayName {
+            get {
+                return ResourceManager.GetString("OnMediaCompleteDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnMouseHoverComboName {
+            get {
+                return ResourceManager.GetString("OnMouseHoverComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnMouseHoverDisplayName {
+            get {
+                return ResourceManager.GetString("OnMouseHoverDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnNextButtonClickComboName {
+            get {
+                return ResourceManager.GetString("OnNextButtonClickComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnNextButtonClickDisplayName {
+            get {
+                return ResourceManager.GetString("OnNextButtonClickDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnRight {
+            get {
+                return ResourceManager.GetString("OnRight", resourceCulture);
+            }
+        }
+        
+        public static string OnRightClickComboName {
+            get {
+                return ResourceManager.GetString("OnRightClickComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnRightClickDisplayName {
+            get {
+                return ResourceManager.GetString("OnRightClickDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnSliderMovesComboName {
+            get {
+                return ResourceManager.GetString("OnSliderMovesComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnSliderMovesDisplayName {
+            get {
+                return ResourceManager.GetString("OnSliderMovesDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnStartComboName {
+            get {
+                return ResourceManager.GetString("OnStartComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnStartDisplayName {
+            get {
+                return ResourceManager.GetString("OnStartDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnStateChangeDisplayName {
+            get {
+                return ResourceManager.GetString("OnStateChangeDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnStopIntersectComboName {
+            get {
+                return ResourceManager.GetString("OnStopIntersectComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnStopIntersectDisplayName {
+            get {
+                return ResourceManager.GetString("OnStopIntersectDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnTimelineEventComboName {
+            get {
+                return ResourceManager.GetString("OnTimelineEventComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnTimelineEventDisplayName {
+            get {
+                return ResourceManager.GetString("OnTimelineEventDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OnVariableValueChangeComboName {
+            get {
+                return ResourceManager.GetString("OnVariableValueChangeComboName", resourceCulture);
+            }
+        }
+        
+        public static string OnVariableValueChangeDisplayName {
+            get {
+                return ResourceManager.GetString("OnVariableValueChangeDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string OrCaps {
+            get {
+                return ResourceManager.GetString("OrCaps", resourceCulture);
+            }
+        }
+        
+        public static string OtherItemsHeader {
+            get {
+                return ResourceManager.GetString("OtherItemsHeader", resourceCulture);
+            }
+        }
+        
+        public static string OtherItemsPlaceholder {
+            get {
+                return ResourceManager.GetString("OtherItemsPlaceholder", resourceCulture);
+            }
+        }
+        
+        public static string XApiStatementMustIncludeX {
+            get {
+                return ResourceManager.GetString("XApiStatementMustIncludeX", resourceCulture);
+            }
+        }
     }
 }

@@ -233,9 +233,9 @@ namespace Zaldaren.Design.Triggers
         {
             return amount switch
             {
-                DataModel.Animations.Emphasis.EmphasisAmount.Small => 0.03f,
+                DataModel.Animations.Emphasis.EmphasisAmount.Low => 0.03f,
                 DataModel.Animations.Emphasis.EmphasisAmount.Medium => 0.07f,
-                DataModel.Animations.Emphasis.EmphasisAmount.Large => 0.1f,
+                DataModel.Animations.Emphasis.EmphasisAmount.High => 0.1f,
                 _ => throw new ArgumentOutOfRangeException(nameof(amount), amount, null)
             };
         }
@@ -246,9 +246,9 @@ namespace Zaldaren.Design.Triggers
             return reverse ? 0
                 : amount switch
             {
-                DataModel.Animations.Emphasis.EmphasisAmount.Small => 0.1f,
+                DataModel.Animations.Emphasis.EmphasisAmount.Low => 0.1f,
                 DataModel.Animations.Emphasis.EmphasisAmount.Medium => 0.2f,
-                DataModel.Animations.Emphasis.EmphasisAmount.Large => 0.3f,
+                DataModel.Animations.Emphasis.EmphasisAmount.High => 0.3f,
                 DataModel.Animations.Emphasis.EmphasisAmount.Custom => 0,
                 _ => throw new ArgumentOutOfRangeException(nameof(amount), amount, null)
             };
@@ -259,9 +259,9 @@ namespace Zaldaren.Design.Triggers
             return reverse ? 0
                 : amount switch
             {
-                DataModel.Animations.Emphasis.EmphasisAmount.Small => 0.1f,
+                DataModel.Animations.Emphasis.EmphasisAmount.Low => 0.1f,
                 DataModel.Animations.Emphasis.EmphasisAmount.Medium => 0.2f,
-                DataModel.Animations.Emphasis.EmphasisAmount.Large => 0.3f,
+                DataModel.Animations.Emphasis.EmphasisAmount.High => 0.3f,
                 DataModel.Animations.Emphasis.EmphasisAmount.Custom => 0,
                 _ => throw new ArgumentOutOfRangeException(nameof(amount), amount, null)
             };
@@ -271,9 +271,9 @@ namespace Zaldaren.Design.Triggers
         {
             return amount switch
             {
-                DataModel.Animations.Emphasis.EmphasisAmount.Small => 1.0f,
+                DataModel.Animations.Emphasis.EmphasisAmount.Low => 1.0f,
                 DataModel.Animations.Emphasis.EmphasisAmount.Medium => 2.0f,
-                DataModel.Animations.Emphasis.EmphasisAmount.Large => 5.0f,
+                DataModel.Animations.Emphasis.EmphasisAmount.High => 5.0f,
                 _ => throw new ArgumentOutOfRangeException(nameof(amount), amount, null)
             };
         }
@@ -282,9 +282,9 @@ namespace Zaldaren.Design.Triggers
         {
             return amount switch
             {
-                DataModel.Animations.Emphasis.EmphasisAmount.Small => 2f,
+                DataModel.Animations.Emphasis.EmphasisAmount.Low => 2f,
                 DataModel.Animations.Emphasis.EmphasisAmount.Medium => 4f,
-                DataModel.Animations.Emphasis.EmphasisAmount.Large => 10f,
+                DataModel.Animations.Emphasis.EmphasisAmount.High => 10f,
                 _ => throw new ArgumentOutOfRangeException(nameof(amount), amount, null)
             };
         }

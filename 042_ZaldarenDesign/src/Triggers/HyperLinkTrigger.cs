@@ -38,7 +38,7 @@ namespace Zaldaren.Design.Triggers
         /// A new trigger opens a file or URL on click. It gets its own CustomActionData so LinkText
         /// has a place to live from the start.
         /// </summary>
-        public HyperLinkTrigger() : base(string.Empty, TriggerType.Standard)
+        public HyperLinkTrigger() : base(string.Empty, TriggerType.User)
         {
             Data.Action = Action.jumpToFileUrl;
             Data.OnStringEvent = "OnClick";

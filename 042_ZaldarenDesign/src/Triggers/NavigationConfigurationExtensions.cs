@@ -18,16 +18,16 @@ public static class NavigationConfigurationExtensions
     {
         { NavigationState.None, Resources.NextButton },
         { NavigationState.Button, Resources.NextButton },
-        { NavigationState.Swipe, Resources.SwipeNext },
-        { NavigationState.Button | NavigationState.Swipe, Resources.NextButtonOrSwipeNext },
+        { NavigationState.Gesture, Resources.SwipeNext },
+        { NavigationState.Button | NavigationState.Gesture, Resources.NextButtonOrSwipeNext },
     };
 
     private static readonly IDictionary<NavigationState, string> PreviousText = new Dictionary<NavigationState, string>
     {
         { NavigationState.None, Resources.PreviousButton },
         { NavigationState.Button, Resources.PreviousButton },
-        { NavigationState.Swipe, Resources.SwipePrevious },
-        { NavigationState.Button | NavigationState.Swipe, Resources.PreviousButtonOrSwipePrevious },
+        { NavigationState.Gesture, Resources.SwipePrevious },
+        { NavigationState.Button | NavigationState.Gesture, Resources.PreviousButtonOrSwipePrevious },
     };
 
     public static Tuple<NavigationState, string> GetNextNav(this INavigationConfiguration navigationConfiguration)
@@ -55,7 +55,7 @@ public static class NavigationConfigurationExtensions
         }
         if (hasGesture)
         {
-            navState |= NavigationState.Swipe;
+            navState |= NavigationState.Gesture;
         }
 
         return navState;

@@ -30,9 +30,9 @@ public static class NavigationTriggerRules
 
     public static bool IsPreviousTrigger(ITriggerData triggerData) => IsPreviousButtonTrigger(triggerData) || IsPreviousGestureTrigger(triggerData);
 
-    public static bool IsNextGestureTrigger(ITriggerData triggerData) => IsNextNavigation(triggerData) && triggerData.NavigationState.HasFlag(NavigationState.Swipe);
+    public static bool IsNextGestureTrigger(ITriggerData triggerData) => IsNextNavigation(triggerData) && triggerData.NavigationState.HasFlag(NavigationState.Gesture);
 
-    public static bool IsPreviousGestureTrigger(ITriggerData triggerData) => IsPreviousNavigation(triggerData) && triggerData.NavigationState.HasFlag(NavigationState.Swipe);
+    public static bool IsPreviousGestureTrigger(ITriggerData triggerData) => IsPreviousNavigation(triggerData) && triggerData.NavigationState.HasFlag(NavigationState.Gesture);
 
     /// <summary>
     /// A next or previous jump with no navigation flags and no live conditions counts as unused.

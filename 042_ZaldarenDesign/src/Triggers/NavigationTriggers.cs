@@ -61,7 +61,7 @@ internal sealed class NavigationTriggers : INavigationTriggers
 
     public void RemoveNextButton() => this.RemoveNextNavigation(NavigationState.Button);
 
-    public void RemoveNextGesture() => this.RemoveNextNavigation(NavigationState.Swipe);
+    public void RemoveNextGesture() => this.RemoveNextNavigation(NavigationState.Gesture);
 
     private void RemoveNextNavigation(NavigationState navigationStateToRemove)
     {
@@ -118,7 +118,7 @@ internal sealed class NavigationTriggers : INavigationTriggers
 
     public void RemovePreviousButton() => this.RemovePreviousNavigation(NavigationState.Button);
 
-    public void RemovePreviousGesture() => this.RemovePreviousNavigation(NavigationState.Swipe);
+    public void RemovePreviousGesture() => this.RemovePreviousNavigation(NavigationState.Gesture);
 
     private void RemovePreviousNavigation(NavigationState navigationStateToRemove)
     {

@@ -14,8 +14,8 @@ internal static class NumericVariableInitializationInfo
 		// switch.
 		return numericVariableInitialization switch
 		{
-			NumericVariableInitialization.Random => Resources.Random,
-			NumericVariableInitialization.Value => Resources.Value,
+			NumericVariableInitialization.Random => Properties.Resources.Random,
+			NumericVariableInitialization.Value => Properties.Resources.Value,
 			_ => throw new ArgumentOutOfRangeException( nameof(numericVariableInitialization), numericVariableInitialization, null )
 		};
 	}

@@ -15,7 +15,7 @@ internal static class SeekTriggerLegacyDescriptionBuilder
 	{
 		var triggerData   = trigger.Data;
 		var targetSlide   = trigger.GetSlideBase( triggerData.SeekTimelineData.Target );
-		var targetName    = Resources.CapsUnassigned;
+		var targetName    = Properties.Resources.CapsUnassigned;
 		// A slide that resolves but is still the unassigned Guid.Empty counts as no target, so
 		// "unassigned" is shown.
 		var isTargetValid = targetSlide != null && !triggerData.SeekTimelineData.Target.Equals( TargetTimeData.UnassignedTarget );
@@ -26,8 +26,8 @@ internal static class SeekTriggerLegacyDescriptionBuilder
 			if ( targetSlide == trigger.Shapes.Slide )
 			{
 				targetName = targetSlide is ISubSlideModel
-					? Resources.ThisLayerSimple
-					: Resources.this_slide;
+					? Properties.Resources.ThisLayerSimple
+					: Properties.Resources.this_slide;
 			}
 			else
 			{
@@ -39,7 +39,7 @@ internal static class SeekTriggerLegacyDescriptionBuilder
 		{
 			// Only a Number variable whose Guid matches is accepted; otherwise the text falls back
 			// to "unassigned".
-			return trigger.Variables.FirstOrDefault( variable => variable.VariableDataType == VariableDataType.Number && Equals( variable.Guid, triggerData.VariableGuid ) )?.Name ?? Resources.CapsUnassigned;
+			return trigger.Variables.FirstOrDefault( variable => variable.VariableDataType == VariableDataType.Number && Equals( variable.Guid, triggerData.VariableGuid ) )?.Name ?? Properties.Resources.CapsUnassigned;
 		}
 
 		string getSeekTimeString( bool showSign = false )
@@ -54,25 +54,25 @@ internal static class SeekTriggerLegacyDescriptionBuilder
 		{
 			// Zero counts as a forward jump.
 			return triggerData.SeekTimelineData.RelativeTime >= 0 ? 
-				string.Format( Resources.SeekTriggerRelativeTimeForwardFormat, getSeekTimeString(), targetName ) : 
-				string.Format( Resources.SeekTriggerRelativeTimeBackwardFormat, getSeekTimeString(), targetName );
+				string.Format( Properties.Resources.SeekTriggerRelativeTimeForwardFormat, getSeekTimeString(), targetName ) : 
+				string.Format( Properties.Resources.SeekTriggerRelativeTimeBackwardFormat, getSeekTimeString(), targetName );
 		}
 
 		if ( double.IsPositiveInfinity( triggerData.SeekTimelineData.RelativeTime ) )
 		{
-			return string.Format( Resources.SeekTriggerEndOfSlideFormat, targetName );
+			return string.Format( Properties.Resources.SeekTriggerEndOfSlideFormat, targetName );
 		}
 
 		if ( double.IsNegativeInfinity( triggerData.SeekTimelineData.RelativeTime ) )
 		{
-			return string.Format( Resources.SeekTriggerStartOfSlideFormat, targetName );
+			return string.Format( Properties.Resources.SeekTriggerStartOfSlideFormat, targetName );
 		}
         
 		// This exact cue point and time pair marks a cue-point choice that has no cue point picked
 		// yet.
 		if ( triggerData.SeekTimelineData.CuePoint == -2147483647 && triggerData.SeekTimelineData.TimeSeconds == -2147483646d )
 		{
-			return string.Format( Resources.SeekTriggerCuepointFormat, Resources.CapsUnassigned, targetName );
+			return string.Format( Properties.Resources.SeekTriggerCuepointFormat, Properties.Resources.CapsUnassigned, targetName );
 		}
 
 		// A null target slide gives no marker, so the text falls through to the variable or time
@@ -81,20 +81,20 @@ internal static class SeekTriggerLegacyDescriptionBuilder
         
 		if ( cuePointWithId != null )
 		{
-			return string.Format( Resources.SeekTriggerCuepointFormat, cuePointWithId, targetName );
+			return string.Format( Properties.Resources.SeekTriggerCuepointFormat, cuePointWithId, targetName );
 		}
 
 		if ( triggerData.SeekTimelineData.UseVariableReference )
 		{
-			return string.Format( Resources.SeekTriggerTimeVariableFormat, getVariableNameOrUnassigned(), targetName );
+			return string.Format( Properties.Resources.SeekTriggerTimeVariableFormat, getVariableNameOrUnassigned(), targetName );
 		}
 		
 		// An invalid target reads as unassigned even when a time has been stored.
 		if ( !isTargetValid || triggerData.SeekTimelineData.TimeSeconds == -2147483646d )
 		{
-			return string.Format( Resources.SeekTriggerUnassignedTimeFormat, targetName );
+			return string.Format( Properties.Resources.SeekTriggerUnassignedTimeFormat, targetName );
 		}
         
-		return string.Format( Resources.SeekTriggerTimeFormat, triggerData.SeekTimelineData.TimeSeconds, targetName );
+		return string.Format( Properties.Resources.SeekTriggerTimeFormat, triggerData.SeekTimelineData.TimeSeconds, targetName );
 	}
 }

@@ -54,7 +54,7 @@ namespace Zaldaren.Design.Triggers
         /// Empty constructor
         /// </summary>
         public Trigger()
-            : this(string.Empty, TriggerType.start)
+            : this(string.Empty, TriggerType.User)
         {
         }
 
@@ -85,14 +85,14 @@ namespace Zaldaren.Design.Triggers
         [SerializationTestIgnore]
         private Guid copiedtriggerguid = Guid.Empty;
 
-        private TriggerAllowEditOfData alloweditofdata = TriggerAllowEditOfData.All;
+        private TriggerAllowEditOfData alloweditofdata = TriggerAllowEditOfData.all;
         private string name = string.Empty;
         private IProject project;
 
         /// <summary>
         /// The type of trigger
         /// </summary>
-        protected TriggerType triggertype = TriggerType.start;
+        protected TriggerType triggertype = TriggerType.User;
 
         private string notsetString = string.Empty;
 
@@ -854,7 +854,7 @@ namespace Zaldaren.Design.Triggers
                         case VariableDataType.Boolean:
                             return "BoolValue";
 
-                        case VariableDataType.Float:
+                        case VariableDataType.Number:
                             return "DoubleValue";
                     }
                 }
@@ -879,7 +879,7 @@ namespace Zaldaren.Design.Triggers
                             var res = Data.BoolValue.ToLowerInvariant();
                             return res.Length == 0 ? Zaldaren.Resources.Properties.Resources.BooleanTrue.ToLowerInvariant() : res;
 
-                        case VariableDataType.Float:
+                        case VariableDataType.Number:
                             // Floats are shown with two decimals. For example, 3.14159 displays as
                             // "3.14".
                             return Data.DoubleValue.ToString("F2");
@@ -907,7 +907,7 @@ namespace Zaldaren.Design.Triggers
                                 Data.BoolValue = value;
                                 break;
 
-                            case VariableDataType.Float:
+                            case VariableDataType.Number:
                                 float dblvalue;
                                 // A failed parse leaves dblvalue at 0, so text that is not a
                                 // number stores 0.
@@ -946,7 +946,7 @@ namespace Zaldaren.Design.Triggers
                 case Action.jumpToSlide:
                     // For a jump subtype other than jump (for example, next or previous), there is
                     // no target Guid.
-                    return (triggerData.ActionSubType != ActionSubType.jump) ? Guid.Empty : triggerData.JumpToSlideGuid;
+                    return (triggerData.ActionSubType != ActionSubType.Specific) ? Guid.Empty : triggerData.JumpToSlideGuid;
 
                 case Action.LightboxSlide:
                     return triggerData.LightBoxSlideGuid;
@@ -974,14 +974,14 @@ namespace Zaldaren.Design.Triggers
 
                 case Action.playMedia:
                     // Any subtype other than media is read as audio. For example,
-                    // ActionSubType.audio returns PlaySoundGuid.
-                    return triggerData.ActionSubType != ActionSubType.media ? triggerData.PlaySoundGuid : triggerData.PlayVideoGuid;
+                    // ActionSubType.MediaSound returns PlaySoundGuid.
+                    return triggerData.ActionSubType != ActionSubType.MediaVideo ? triggerData.PlaySoundGuid : triggerData.PlayVideoGuid;
 
                 case Action.stopMedia:
-                    return triggerData.ActionSubType != ActionSubType.media ? triggerData.StopSoundGuid : triggerData.StopVideoGuid;
+                    return triggerData.ActionSubType != ActionSubType.MediaVideo ? triggerData.StopSoundGuid : triggerData.StopVideoGuid;
 
                 case Action.pauseMedia:
-                    return triggerData.ActionSubType != ActionSubType.media ? triggerData.PauseSoundGuid : triggerData.PauseVideoGuid;
+                    return triggerData.ActionSubType != ActionSubType.MediaVideo ? triggerData.PauseSoundGuid : triggerData.PauseVideoGuid;
 
                 case Action.submitInteraction:
                     return triggerData.SubmitInteractionGuid;
@@ -1046,11 +1046,11 @@ namespace Zaldaren.Design.Triggers
                 case Action.playMedia:
                     // Media setters write only for audio or media subtypes. Any other subtype
                     // drops the Guid.
-                    if (triggerData.ActionSubType == ActionSubType.audio)
+                    if (triggerData.ActionSubType == ActionSubType.MediaSound)
                     {
                         triggerData.PlaySoundGuid = guid;
                     }
-                    else if (triggerData.ActionSubType == ActionSubType.media)
+                    else if (triggerData.ActionSubType == ActionSubType.MediaVideo)
                     {
                         triggerData.PlayVideoGuid = guid;
                     }
@@ -1058,11 +1058,11 @@ namespace Zaldaren.Design.Triggers
                     break;
 
                 case Action.pauseMedia:
-                    if (triggerData.ActionSubType == ActionSubType.audio)
+                    if (triggerData.ActionSubType == ActionSubType.MediaSound)
                     {
                         triggerData.PauseSoundGuid = guid;
                     }
-                    else if (triggerData.ActionSubType == ActionSubType.media)
+                    else if (triggerData.ActionSubType == ActionSubType.MediaVideo)
                     {
                         triggerData.PauseVideoGuid = guid;
                     }
@@ -1070,11 +1070,11 @@ namespace Zaldaren.Design.Triggers
                     break;
 
                 case Action.stopMedia:
-                    if (triggerData.ActionSubType == ActionSubType.audio)
+                    if (triggerData.ActionSubType == ActionSubType.MediaSound)
                     {
                         triggerData.StopSoundGuid = guid;
                     }
-                    else if (triggerData.ActionSubType == ActionSubType.media)
+                    else if (triggerData.ActionSubType == ActionSubType.MediaVideo)
                     {
                         triggerData.StopVideoGuid = guid;
                     }
@@ -1108,7 +1108,7 @@ namespace Zaldaren.Design.Triggers
                     break;
 
                 case Action.playMedia:
-                    guid = Data.ActionSubType == ActionSubType.audio ? Data.PlaySoundGuid : Data.PlayVideoGuid;
+                    guid = Data.ActionSubType == ActionSubType.MediaSound ? Data.PlaySoundGuid : Data.PlayVideoGuid;
                     break;
 
                 case Action.Move:
@@ -1400,7 +1400,7 @@ namespace Zaldaren.Design.Triggers
             return conditionItem._Operator == Operators.GreaterThan
                 && conditionItem.VariableGuid == parentQuiz.ScorePointsGuid
                 && conditionItem.Variable2Guid == parentQuiz.PassPointsGuid
-                && conditionItem.TriggerConditionDataType == TriggerConditionDataType.Variable;
+                && conditionItem.TriggerConditionDataType == TriggerConditionDataType.VariableValue;
         }
 
         public bool IsFinalAssessmentSubmitTrigger()
@@ -1630,13 +1630,13 @@ namespace Zaldaren.Design.Triggers
                 case Action.jumpToSlide:
                     switch (triggerData.ActionSubType)
                     {
-                        case ActionSubType.previousFrame:
+                        case ActionSubType.JumpToPrevious:
                             return Zaldaren.Resources.Properties.Resources.PreviousSlide;
 
-                        case ActionSubType.nextFrame:
+                        case ActionSubType.JumpToNext:
                             return Zaldaren.Resources.Properties.Resources.NextSlide;
 
-                        case ActionSubType.anchor:
+                        case ActionSubType.Repeat:
                             // Anchor jumps have no target text and return empty, not NotSet.
                             return string.Empty;
 
@@ -1650,13 +1650,13 @@ namespace Zaldaren.Design.Triggers
                 case Action.LightboxSlide:
                     switch (triggerData.ActionSubType)
                     {
-                        case ActionSubType.previousFrame:
+                        case ActionSubType.JumpToPrevious:
                             return Zaldaren.Resources.Properties.Resources.PreviousSlide;
 
-                        case ActionSubType.nextFrame:
+                        case ActionSubType.JumpToNext:
                             return Zaldaren.Resources.Properties.Resources.NextSlide;
 
-                        case ActionSubType.anchor:
+                        case ActionSubType.Repeat:
                             return string.Empty;
 
                         default:
@@ -1671,13 +1671,13 @@ namespace Zaldaren.Design.Triggers
                     // object here, because triggerData is assigned from Data.
                     switch (data.ActionSubType)
                     {
-                        case ActionSubType.previousFrame:
+                        case ActionSubType.JumpToPrevious:
                             return Design.Properties.Resources.PreviousScene;
 
-                        case ActionSubType.nextFrame:
+                        case ActionSubType.JumpToNext:
                             return Design.Properties.Resources.NextScene;
 
-                        case ActionSubType.anchor:
+                        case ActionSubType.Repeat:
                             return string.Empty;
 
                         default:
@@ -1700,7 +1700,7 @@ namespace Zaldaren.Design.Triggers
                     break;
 
                 case Action.hideSubSlide:
-                    if (triggerData.ActionSubType == ActionSubType.thisFrame)
+                    if (triggerData.ActionSubType == ActionSubType.Me)
                     {
                         return Properties.Resources.ThisLayerSimple;
                     }
@@ -1709,7 +1709,7 @@ namespace Zaldaren.Design.Triggers
                     break;
 
                 case Action.ResumeTimeline:
-                    if (triggerData.ActionSubType == ActionSubType.thisFrame)
+                    if (triggerData.ActionSubType == ActionSubType.Me)
                     {
                         return GetDescriptionForTimelineOnSlide(Shapes?.Slide);
                     }
@@ -1718,7 +1718,7 @@ namespace Zaldaren.Design.Triggers
                     break;
 
                 case Action.PauseTimeline:
-                    if (triggerData.ActionSubType == ActionSubType.thisFrame)
+                    if (triggerData.ActionSubType == ActionSubType.Me)
                     {
                         return GetDescriptionForTimelineOnSlide(Shapes?.Slide);
                     }
@@ -1730,15 +1730,15 @@ namespace Zaldaren.Design.Triggers
                     return SeekTriggerLegacyDescriptionBuilder.Get(this);
 
                 case Action.playMedia:
-                    s = ShapeName(triggerData.ActionSubType == ActionSubType.media ? triggerData.PlayVideoGuid : triggerData.PlaySoundGuid);
+                    s = ShapeName(triggerData.ActionSubType == ActionSubType.MediaVideo ? triggerData.PlayVideoGuid : triggerData.PlaySoundGuid);
                     break;
 
                 case Action.pauseMedia:
-                    s = ShapeName(triggerData.ActionSubType == ActionSubType.media ? triggerData.PauseVideoGuid : triggerData.PauseSoundGuid);
+                    s = ShapeName(triggerData.ActionSubType == ActionSubType.MediaVideo ? triggerData.PauseVideoGuid : triggerData.PauseSoundGuid);
                     break;
 
                 case Action.stopMedia:
-                    s = ShapeName(triggerData.ActionSubType == ActionSubType.media ? triggerData.StopVideoGuid : triggerData.StopSoundGuid);
+                    s = ShapeName(triggerData.ActionSubType == ActionSubType.MediaVideo ? triggerData.StopVideoGuid : triggerData.StopSoundGuid);
                     break;
 
                 case Action.jumpToFileUrl:
@@ -1766,8 +1766,8 @@ namespace Zaldaren.Design.Triggers
                     break;
 
                 case Action.PrintSlide:
-                    s = triggerData.ActionSubType == ActionSubType.thisFrame ? Properties.Resources.this_slide
-                        : triggerData.ActionSubType == ActionSubType.currentSlide ? Properties.Resources.CurrentSlide
+                    s = triggerData.ActionSubType == ActionSubType.Me ? Properties.Resources.this_slide
+                        : triggerData.ActionSubType == ActionSubType.CurrentSlide ? Properties.Resources.CurrentSlide
                         : SlideName(triggerData.PrintSlideGuid);
                     break;
 
@@ -1915,8 +1915,8 @@ namespace Zaldaren.Design.Triggers
 
                     switch (trigger.Data.VariableOperator)
                     {
-                        case Operators.Plus:
-                        case Operators.Minus:
+                        case Operators.Addition:
+                        case Operators.Subtraction:
 
                             sz = textSizeCache.MeasureText(text, font);
                             DrawText(g, text, font, pt, foreColor);
@@ -1948,7 +1948,7 @@ namespace Zaldaren.Design.Triggers
                             // NotSet in the unassigned color.
                             if (string.IsNullOrEmpty(varname) || varname == NotSet)
                             {
-                                text = trigger.Data.VariableOperator == Operators.Plus ? Properties.Resources.ToSimple : Properties.Resources.FromSimple;
+                                text = trigger.Data.VariableOperator == Operators.Addition ? Properties.Resources.ToSimple : Properties.Resources.FromSimple;
                                 sz = textSizeCache.MeasureText(text, font);
                                 DrawText(g, text, font, pt, foreColor);
                                 AppendTextToStringBuilder(stringBuilder, text);
@@ -1959,7 +1959,7 @@ namespace Zaldaren.Design.Triggers
                             }
                             else
                             {
-                                text = trigger.Data.VariableOperator == Operators.Plus ? string.Format(Properties.Resources.TriggerVarToX, varname) : string.Format(Properties.Resources.TriggerVarFromX, varname);
+                                text = trigger.Data.VariableOperator == Operators.Addition ? string.Format(Properties.Resources.TriggerVarToX, varname) : string.Format(Properties.Resources.TriggerVarFromX, varname);
                                 sz = textSizeCache.MeasureText(text, font);
                                 DrawText(g, text, font, pt, foreColor);
                             }
@@ -1977,7 +1977,7 @@ namespace Zaldaren.Design.Triggers
                             text = OperatorsAssignment(g, textrect, stringBuilder, foreColor, font, linkFont, textSizeCache, text, varname, unassignedColor, hyperlinks, trigger, ref sz, ref pt);
                             break;
 
-                        case Operators.ToggleOnOff:
+                        case Operators.NOTAssignment:
                             text = OperatorsNotAssignment(g, textrect, stringBuilder, foreColor, font, linkFont, textSizeCache, text, varname, unassignedColor, hyperlinks, trigger, ref sz, ref pt);
                             break;
                     }
@@ -1986,8 +1986,8 @@ namespace Zaldaren.Design.Triggers
                 {
                     switch (trigger.Data.VariableOperator)
                     {
-                        case Operators.Plus:
-                        case Operators.Minus:
+                        case Operators.Addition:
+                        case Operators.Subtraction:
 
                             sz = textSizeCache.MeasureText(text, font);
                             DrawText(g, text, font, pt, foreColor);
@@ -2024,7 +2024,7 @@ namespace Zaldaren.Design.Triggers
                             AppendTextToStringBuilder(stringBuilder, text);
                             IncrementPoint(ref pt, sz);
 
-                            text = trigger.Data.VariableOperator == Operators.Plus ? string.Format(Properties.Resources.TriggerVarToX, varname) : string.Format(Properties.Resources.TriggerVarFromX, varname);
+                            text = trigger.Data.VariableOperator == Operators.Addition ? string.Format(Properties.Resources.TriggerVarToX, varname) : string.Format(Properties.Resources.TriggerVarFromX, varname);
                             sz = textSizeCache.MeasureText(text, font);
                             DrawText(g, text, font, pt, foreColor);
                             AppendTextToStringBuilder(stringBuilder, text);
@@ -2077,7 +2077,7 @@ namespace Zaldaren.Design.Triggers
                             IncrementPoint(ref pt, sz);
                             break;
 
-                        case Operators.ToggleOnOff:
+                        case Operators.NOTAssignment:
                             text = string.Format(Properties.Resources.TriggerToggleVariableX, varname);
                             sz = textSizeCache.MeasureText(text, font);
                             DrawText(g, text, font, pt, foreColor);
@@ -2147,7 +2147,7 @@ namespace Zaldaren.Design.Triggers
 
                                             break;
 
-                                        case VariableDataType.Float:
+                                        case VariableDataType.Number:
                                             if (trigger.Data.UseRandom)
                                             {
                                                 text = GetRandomNumberString(trigger.Data);
@@ -2278,18 +2278,18 @@ namespace Zaldaren.Design.Triggers
                         case Action.jumpToSlide:
                             // Next and previous jumps link to the action choice itself instead of
                             // a target Guid.
-                            res = (trigger.Data.ActionSubType == ActionSubType.previousFrame || trigger.Data.ActionSubType == ActionSubType.nextFrame);
+                            res = (trigger.Data.ActionSubType == ActionSubType.JumpToPrevious || trigger.Data.ActionSubType == ActionSubType.JumpToNext);
                             AddHyperlink(hyperlinks, new TriggerSlideGuidHyperlink(trigger, res ? "Action" : "JumpToSlideGuid", LinkRectangle(textrect, pt, sz), openDescription));
                             break;
 
                         case Action.LightboxSlide:
-                            res = trigger.Data.ActionSubType == ActionSubType.previousFrame
-                                    || trigger.Data.ActionSubType == ActionSubType.nextFrame;
+                            res = trigger.Data.ActionSubType == ActionSubType.JumpToPrevious
+                                    || trigger.Data.ActionSubType == ActionSubType.JumpToNext;
                             AddHyperlink(hyperlinks, new TriggerLightBoxSlideGuidHyperlink(trigger, res ? "Action" : "LightBoxSlideGuid", LinkRectangle(textrect, pt, sz), openDescription));
                             break;
 
                         case Action.jumpToScene:
-                            res = (trigger.Data.ActionSubType == ActionSubType.previousFrame || trigger.Data.ActionSubType == ActionSubType.nextFrame);
+                            res = (trigger.Data.ActionSubType == ActionSubType.JumpToPrevious || trigger.Data.ActionSubType == ActionSubType.JumpToNext);
                             AddHyperlink(hyperlinks, new TriggerSceneGuidHyperlink(trigger, res ? "Action" : "JumpToSceneGuid", LinkRectangle(textrect, pt, sz), openDescription));
                             break;
 
@@ -2310,11 +2310,11 @@ namespace Zaldaren.Design.Triggers
                             break;
 
                         case Action.playMedia:
-                            if (trigger.Data.ActionSubType == ActionSubType.audio)
+                            if (trigger.Data.ActionSubType == ActionSubType.MediaSound)
                             {
                                 AddHyperlink(hyperlinks, new TriggerSoundGuidHyperlink(trigger, "PlaySoundGuid", LinkRectangle(textrect, pt, sz), openDescription));
                             }
-                            else if (trigger.Data.ActionSubType == ActionSubType.media)
+                            else if (trigger.Data.ActionSubType == ActionSubType.MediaVideo)
                             {
                                 AddHyperlink(hyperlinks, new TriggerVideoGuidHyperlink(trigger, "PlayVideoGuid", LinkRectangle(textrect, pt, sz), openDescription));
                             }
@@ -2328,11 +2328,11 @@ namespace Zaldaren.Design.Triggers
                             break;
 
                         case Action.pauseMedia:
-                            if (trigger.Data.ActionSubType == ActionSubType.audio)
+                            if (trigger.Data.ActionSubType == ActionSubType.MediaSound)
                             {
                                 AddHyperlink(hyperlinks, new TriggerSoundGuidHyperlink(trigger, "PauseSoundGuid", LinkRectangle(textrect, pt, sz), openDescription));
                             }
-                            else if (trigger.Data.ActionSubType == ActionSubType.media)
+                            else if (trigger.Data.ActionSubType == ActionSubType.MediaVideo)
                             {
                                 AddHyperlink(hyperlinks, new TriggerVideoGuidHyperlink(trigger, "PauseVideoGuid", LinkRectangle(textrect, pt, sz), openDescription));
                             }
@@ -2344,11 +2344,11 @@ namespace Zaldaren.Design.Triggers
                             break;
 
                         case Action.stopMedia:
-                            if (trigger.Data.ActionSubType == ActionSubType.audio)
+                            if (trigger.Data.ActionSubType == ActionSubType.MediaSound)
                             {
                                 AddHyperlink(hyperlinks, new TriggerSoundGuidHyperlink(trigger, "StopSoundGuid", LinkRectangle(textrect, pt, sz), openDescription));
                             }
-                            else if (trigger.Data.ActionSubType == ActionSubType.media)
+                            else if (trigger.Data.ActionSubType == ActionSubType.MediaVideo)
                             {
                                 AddHyperlink(hyperlinks, new TriggerVideoGuidHyperlink(trigger, "StopVideoGuid", LinkRectangle(textrect, pt, sz), openDescription));
                             }
@@ -2390,7 +2390,7 @@ namespace Zaldaren.Design.Triggers
             {
                 // Simple state changes read "to <state>" with the state as a link. Toggle changes
                 // use plain text.
-                res = trigger.Data.SetStateOperator == StateOperators.Simple;
+                res = trigger.Data.SetStateOperator == StateOperators.Assignment;
                 text = res ? Properties.Resources.ToSimple : Properties.Resources.ToggleSimple;
                 sz = textSizeCache.MeasureText(text, font);
                 CheckTextRect(textrect, stringBuilder, ref pt, sz);
@@ -2491,15 +2491,15 @@ namespace Zaldaren.Design.Triggers
                 
                 switch (Data.NavigationState)
                 {
-                    case NavigationState.Enabled:
+                    case NavigationState.Button:
                         text = Properties.Resources.WhenTheUserClicksTheNextButton;
                         break;
 
-                    case NavigationState.Visited:
+                    case NavigationState.Gesture:
                         text = Properties.Resources.WhenTheUserSwipesNext;
                         break;
 
-                    case NavigationState.All:
+                    case NavigationState.Button | NavigationState.Gesture:
                         text = Properties.Resources.WhenTheUserClicksTheNextButtonOrSwipesNext;
                         break;
                 }
@@ -2508,13 +2508,13 @@ namespace Zaldaren.Design.Triggers
             {
                 switch (Data.NavigationState)
                 {
-                    case NavigationState.Enabled:
+                    case NavigationState.Button:
                         text = Properties.Resources.WhenTheUserClicksThePreviousButton;
                         break;
-                    case NavigationState.Visited:
+                    case NavigationState.Gesture:
                         text = Properties.Resources.WhenTheUserSwipesPrevious;
                         break;
-                    case NavigationState.All:
+                    case NavigationState.Button | NavigationState.Gesture:
                         text = Properties.Resources.WhenTheUserClicksThePreviousButtonOrSwipesPrevious;
                         break;
                 }
@@ -2774,7 +2774,7 @@ namespace Zaldaren.Design.Triggers
 
                 // The key is clickable only when editing of key-press data is allowed. The
                 // hyperlink is added only for the selected row.
-                var hf = CanEditOfDataType(trigger, TriggerAllowEditOfData.OnKeyPress);
+                var hf = CanEditOfDataType(trigger, TriggerAllowEditOfData.keypresskeys);
                 sz = textSizeCache.MeasureText(text, hf ? linkFont : font);
                 if (isSelected && drawing && hf)
                 {
@@ -2829,7 +2829,7 @@ namespace Zaldaren.Design.Triggers
 
                         if (j != trigger.Data.StatesObjectsGuids.Count)
                         {
-                            text = text + " " + (trigger.Data.StateInclude == TriggerWizardInclude.One ? Properties.Resources.TriggerOr : Properties.Resources.TriggerAnd);
+                            text = text + " " + (trigger.Data.StateInclude == TriggerWizardInclude.includeAnyOf ? Properties.Resources.TriggerOr : Properties.Resources.TriggerAnd);
                         }
 
                         sz = textSizeCache.MeasureText(text, font);
@@ -2845,9 +2845,9 @@ namespace Zaldaren.Design.Triggers
                     var areNot = trigger.Data.StatesAreNot;
                     // For "all" wording, the are/are-not sense is inverted before the description
                     // is chosen.
-                    if (trigger.Data.StateInclude == TriggerWizardInclude.All)
+                    if (trigger.Data.StateInclude == TriggerWizardInclude.includeAll)
                     {
-                        areNot = areNot == TriggerWizardAreNot.Are ? TriggerWizardAreNot.AreNot : TriggerWizardAreNot.Are;
+                        areNot = areNot == TriggerWizardAreNot.IsAre ? TriggerWizardAreNot.IsAreNot : TriggerWizardAreNot.IsAre;
                     }
 
                     text = TriggerWizardAreNotInfo.Description(areNot, trigger.Data.StatesObjectsGuids.Count == 1, false);
@@ -3172,7 +3172,7 @@ namespace Zaldaren.Design.Triggers
 
                         AppendTextToStringBuilder(stringBuilder, txt);
                         IncrementPoint(ref pt, sz);
-                        if (cond.TriggerConditionDataType == TriggerConditionDataType.Variable)
+                        if (cond.TriggerConditionDataType == TriggerConditionDataType.VariableValue)
                         {
                             txt = VariableName(cond.Variable2Guid);
                             var color = foreColor;
@@ -3194,7 +3194,7 @@ namespace Zaldaren.Design.Triggers
                         if (cond.TriggerConditionDataType == TriggerConditionDataType.Basic)
                         {
                             // BetweenEqual shows two bounds, whatever the variable type.
-                            if (cond._Operator == Operators.BetweenEqual)
+                            if (cond._Operator == Operators.Between)
                             {
                                 // draw float1
                                 txt = cond.FloatValue1.ToString("F2");
@@ -3253,7 +3253,7 @@ namespace Zaldaren.Design.Triggers
                                 AppendTextToStringBuilder(stringBuilder, txt);
                                 IncrementPoint(ref pt, sz);
                             }
-                            else if (vardatatype == VariableDataType.Float)
+                            else if (vardatatype == VariableDataType.Number)
                             {
                                 // draw float1
                                 txt = cond.FloatValue1.ToString("F2");
@@ -3378,7 +3378,7 @@ namespace Zaldaren.Design.Triggers
                         AppendTextToStringBuilder(stringBuilder, txt);
                         IncrementPoint(ref pt, sz);
 
-                        txt = cond._Operator == Operators.NotEqual ? Design.Properties.Resources.IsNot : Design.Properties.Resources.Is;
+                        txt = cond._Operator == Operators.Inequality ? Design.Properties.Resources.IsNot : Design.Properties.Resources.Is;
                         sz = textSizeCache.MeasureText(txt, font);
 
                         // see if we have to continue drawing on the next line
@@ -3544,7 +3544,7 @@ namespace Zaldaren.Design.Triggers
             // through ObjectCloner instead.
             var result = (ITriggerBase)(base.Clone());
             result.Guid = Guid.NewGuid();
-            result.TriggerType = TriggerType.start;
+            result.TriggerType = TriggerType.User;
             return result;
         }
 
@@ -3598,7 +3598,7 @@ namespace Zaldaren.Design.Triggers
                     res.Add(new VariableReferenceItem(condition.VariableGuid, this.ITrigger?.Guid ?? Guid.Empty, condition.Trigger.Name, condition, "VariableGuid"));
                 }
 
-                if (condition.TriggerConditionDataType == TriggerConditionDataType.Variable && condition.Variable2Guid != Guid.Empty)
+                if (condition.TriggerConditionDataType == TriggerConditionDataType.VariableValue && condition.Variable2Guid != Guid.Empty)
                 {
                     res.Add(new VariableReferenceItem(condition.Variable2Guid, this.ITrigger?.Guid ?? Guid.Empty, condition.Trigger.Name, condition, "Variable2Guid"));
                 }

@@ -1195,7 +1195,7 @@ sealed public class TriggerCollection : HistoryCollectionBase<ITriggerBase>, ICl
 		TriggerAction ta = TriggerActions.FindByAction( trigger.Data.Action );
 		if ( ta != null && ta.Navigates )
 		{
-		  return trigger.Data.ActionSubType != ActionSubType.nav_url;
+		  return trigger.Data.ActionSubType != ActionSubType.JumpToNext;
 		}
 		}
 		return false;

@@ -23,12 +23,12 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 {
 	Guid variableguid = Guid.Empty;
 	Guid variable2guid = Guid.Empty;
-	Operators _operator = Operators.EqualTo;
+	Operators _operator = Operators.Equality;
 	string value1 = string.Empty;
 	string boolvalue = string.Empty;
 	string value2 = string.Empty;
 	Guid shapeguid = Guid.Empty;
-	Operators shapestateoperator = Operators.Is;
+	Operators shapestateoperator = Operators.Equality;
 	string shapestatename = "Normal";
 	string shapeStateLocalName = string.Empty;
 	TriggerConditionDataType conditionDataType = TriggerConditionDataType.VariableValue;
@@ -101,12 +101,12 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		// conjunction.
 		if (idx > 0)
 		{
-			s = (AndOrTemp == TriggerANDOR.AND) ? TriggerANDORInfo.GetDescription(TriggerANDOR.AND) : TriggerANDORInfo.GetDescription(TriggerANDOR.OR);
+			s = (AndOrTemp == TriggerANDOR.And) ? TriggerANDORInfo.GetDescription(TriggerANDOR.And) : TriggerANDORInfo.GetDescription(TriggerANDOR.Or);
 		}
 
 		switch (TriggerConditionDataType)
 		{
-			case TriggerConditionDataType.Variable:
+			case TriggerConditionDataType.VariableValue:
 				string operand2Text = Trigger.VariableName(Variable2Guid);
 				if (string.IsNullOrEmpty(operand2Text))
 				{
@@ -118,7 +118,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 					 OperatorsInfo.GetName(_Operator),
 					 operand2Text);
 				break;
-			case TriggerConditionDataType.SlideIsInState:
+			case TriggerConditionDataType.ShapeState:
 				if (LightBoxed)
 				{
 					s = string.Format(Properties.Resources.TriggerSlideIsLightBoxedX, s);
@@ -131,7 +131,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 
 				break;
 			case TriggerConditionDataType.CurrentLanguage:
-				string condition = _Operator == Operators.IsNot ? Properties.Resources.IsNot : Properties.Resources.Is;
+				string condition = _Operator == Operators.Inequality ? Properties.Resources.IsNot : Properties.Resources.Is;
 				string languageDisplayName = Trigger?.GetLanguageConditionDisplayName(Value1) ?? Properties.Resources.Unassigned;
 				s =  string.Format(Properties.Resources.TriggerLanguageX, s, condition, languageDisplayName);
 				break;
@@ -142,7 +142,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 					{
 						// Float bounds always show two decimals, for example 2.5 shows as "2.50"
 						// and 10 shows as "10.00".
-						if (Variables.GetVariableType(VariableGuid) == VariableDataType.Float)
+						if (Variables.GetVariableType(VariableGuid) == VariableDataType.Number)
 						{
 							s = string.Format(Properties.Resources.TriggerVarBetweenXandY, s, Trigger.VariableName(VariableGuid), FloatValue1.ToString("F2"), FloatValue2.ToString("F2"));
 						}
@@ -157,7 +157,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 						{
 							s = $"{s} {Trigger.VariableName(VariableGuid)} {this._Operator.GetLocalizedDescription()} {UI.BooleanInfo.BooleanValueToLocalizedString(boolvalue)}";
 						}
-						else if (Variables.GetVariableType(VariableGuid) == VariableDataType.Float)
+						else if (Variables.GetVariableType(VariableGuid) == VariableDataType.Number)
 						{
 							s = $"{s} {Trigger.VariableName(VariableGuid)} {this._Operator.GetLocalizedDescription()} {FloatValue1:F2}";
 						}
@@ -183,12 +183,12 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 					// description.
 					string statename = Zaldaren.Enums.OperatorsInfo.GetDescription(shapestateoperator);
 
-					if (shapestateoperator == Operators.Is)
+					if (shapestateoperator == Operators.Equality)
 					{
 						statename = Properties.Resources.Is;
 					}
 
-					if (shapestateoperator == Operators.IsNot)
+					if (shapestateoperator == Operators.Inequality)
 					{
 						statename = Properties.Resources.IsNot;
 					}
@@ -343,7 +343,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 	double floatvalue2 = 0;
 
 	bool lightboxed = false;
-	TriggerANDOR andor = TriggerANDOR.AND;
+	TriggerANDOR andor = TriggerANDOR.And;
 
 	LocalizedString LocalizedValue1String => localizedValue1String ??= new LocalizedString();
 
@@ -517,7 +517,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		get
 		{
 			if (TriggerConditionDataType == TriggerConditionDataType.VariableValue ||
-				 TriggerConditionDataType == TriggerConditionDataType.Variable)
+				 TriggerConditionDataType == TriggerConditionDataType.VariableValue)
 				return true;
 
 			return false;
@@ -651,7 +651,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		variableguid = (Guid)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "variableguid", typeof(Guid));
 		variable2guid = Zaldaren.Runtime.Serialization.Serialization.TryGetValue<Guid>(info, "variable2guid", Guid.Empty);
 		shapeguid = Zaldaren.Runtime.Serialization.Serialization.TryGetGuid(info, "shapeguid", Guid.Empty);
-		shapestateoperator = Zaldaren.Runtime.Serialization.Serialization.TryGetValue<Enums.Operators>(info, "shapestateoperator", Enums.Operators.Is);
+		shapestateoperator = Zaldaren.Runtime.Serialization.Serialization.TryGetValue<Enums.Operators>(info, "shapestateoperator", Enums.Operators.Equality);
 		shapestatename = Zaldaren.Runtime.Serialization.Serialization.TryGetString(info, "shapestatename", string.Empty);
 		// Clear the cached display name so it is looked up again from the restored internal name.
 		shapeStateLocalName = string.Empty;

@@ -129,13 +129,13 @@ internal static class TriggerConditionsPublish
 
 			switch (trigger.Data.StateInclude)
 			{
-				case TriggerWizardInclude.AllSelections:
+				case TriggerWizardInclude.includeAll:
 					bwStateGroup = new bwAnd();
 					break;
-				case TriggerWizardInclude.AnySelections:
+				case TriggerWizardInclude.includeAnyOf:
 					bwStateGroup = new bwOr();
 					break;
-				case TriggerWizardInclude.None:
+				case TriggerWizardInclude.includeNoneOf:
 					bwStateGroup = new bwNor();
 					break;
 				default:
@@ -260,7 +260,7 @@ internal static class TriggerConditionsPublish
 
 					return LightBoxCondition;
 				}
-				if (condition.TriggerConditionDataType == TriggerConditionDataType.Culture)
+				if (condition.TriggerConditionDataType == TriggerConditionDataType.Language)
 				{
 					// The language compare uses the lowercased value, so the player language
 					// variable is expected in lower case.
@@ -336,11 +336,11 @@ internal static class TriggerConditionsPublish
 						{
 							// Hidden means OnStage is false. StatesAreNot flips the operator to
 							// NotEqual.
-							group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.eq : eCompareOp.noteq, PlayerUtils.BuildPath(key, "OnStage"), eValueType.VariableReflectionPath, false.ToString().ToLowerInvariant(), eValueType.boolean);
+							group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.IsAre ? eCompareOp.eq : eCompareOp.noteq, PlayerUtils.BuildPath(key, "OnStage"), eValueType.VariableReflectionPath, false.ToString().ToLowerInvariant(), eValueType.boolean);
 						}
 						else
 						{
-							group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.eq : eCompareOp.noteq, PlayerUtils.BuildPath(key, "OnStage"), eValueType.VariableReflectionPath, true.ToString().ToLowerInvariant(), eValueType.boolean);
+							group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.IsAre ? eCompareOp.eq : eCompareOp.noteq, PlayerUtils.BuildPath(key, "OnStage"), eValueType.VariableReflectionPath, true.ToString().ToLowerInvariant(), eValueType.boolean);
 						}
 					}
 
@@ -351,7 +351,7 @@ internal static class TriggerConditionsPublish
 					// Normal is tested as on stage and state name equal to _default.
 					if (string.Compare(trigger.Data.StateName, "Normal", StringComparison.Ordinal) == 0)
 					{
-						var operatorValue = (trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.eq : eCompareOp.noteq);
+						var operatorValue = (trigger.Data.StatesAreNot == TriggerWizardAreNot.IsAre ? eCompareOp.eq : eCompareOp.noteq);
 
 						bwConditionGroup ormore = group;
 
@@ -376,11 +376,11 @@ internal static class TriggerConditionsPublish
 					// string. Other state variables are boolean flags tested against true.
 					if (stateName == "_state"  || stateName == "_stateName")
 					{
-						group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.eq : eCompareOp.noteq, key + "." + stateName, eValueType.var, stateName2, eValueType.str);
+						group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.IsAre ? eCompareOp.eq : eCompareOp.noteq, key + "." + stateName, eValueType.var, stateName2, eValueType.str);
 						return;
 					}
 
-					group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.eq : eCompareOp.noteq, key + "." + stateName, eValueType.var, @"true", eValueType.boolean);
+					group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.IsAre ? eCompareOp.eq : eCompareOp.noteq, key + "." + stateName, eValueType.var, @"true", eValueType.boolean);
 				}
 			}
 		}
@@ -505,7 +505,7 @@ internal static class TriggerConditionsPublish
 
 		string condtionValueRef = string.Empty;
 		eValueType valueType = eValueType.str;
-		var operatorValue = Operators.Equal;
+		var operatorValue = Operators.Equality;
 
 		if (condition.UsingVariable)
 		{
@@ -562,7 +562,7 @@ internal static class TriggerConditionsPublish
 			// The fallback path under _parent is kept when the target shape cannot be found.
 			bwCompCondition.ValueA = PlayerUtils.BuildPath("_parent", condition.ShapeGuid.GetUniqueKey(), "ObjectState");
 
-			if (condition.TriggerConditionDataType == TriggerConditionDataType.State)
+			if (condition.TriggerConditionDataType == TriggerConditionDataType.ShapeState)
 			{
 				bwCompCondition.TypeA = eValueType.var;
 
@@ -670,11 +670,11 @@ internal static class TriggerConditionsPublish
 		// outside the three cases leaves ValueB unset.
 		if (condition.UsingVariable && (bwCompCondition is not null))
 		{
-			if (condition.TriggerConditionDataType == TriggerConditionDataType.Value)
+			if (condition.TriggerConditionDataType == TriggerConditionDataType.VariableValue)
 			{
 				switch (vType)
 				{
-					case VariableDataType.Bool:
+					case VariableDataType.Boolean:
 						bwCompCondition.ValueB = condition.BoolValue.ToLowerInvariant();
 						bwCompCondition.TypeB = eValueType.boolean;
 						break;
@@ -808,7 +808,7 @@ internal static class TriggerConditionsPublish
 
 		switch (op)
 		{
-			case Operators.Equal:
+			case Operators.Equality:
 				returnOp = eCompareOp.eq;
 				break;
 			case Operators.Contains:
@@ -823,7 +823,7 @@ internal static class TriggerConditionsPublish
 			case Operators.LessThan:
 				returnOp = eCompareOp.lt;
 				break;
-			case Operators.NotEqual:
+			case Operators.Inequality:
 				returnOp = eCompareOp.noteq;
 				break;
 			case Operators.NotContains:

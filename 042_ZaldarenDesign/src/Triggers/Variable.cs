@@ -225,7 +225,7 @@ namespace Zaldaren.Design.Triggers
             }
         }
 
-        public VariableDataType VariableDataType { get; set; } = VariableDataType.Text;
+        public VariableDataType VariableDataType { get; set; } = VariableDataType.String;
         public VariableType VariableType { get; set; } = VariableType.User;
 
         private LocalizedString LocalizedValueString => localizedValueString ?? (localizedValueString = new LocalizedString());
@@ -238,7 +238,7 @@ namespace Zaldaren.Design.Triggers
         {
             get
             {
-                if (VariableDataType == VariableDataType.Text && VariableType != VariableType.Metadata)
+                if (VariableDataType == VariableDataType.String && VariableType != VariableType.Metadata)
                 {
                     return LocalizedValueString[ProjectProvider.Current?.Languages, varvalue];
                 }
@@ -247,7 +247,7 @@ namespace Zaldaren.Design.Triggers
             }
             set
             {
-                if (VariableDataType == VariableDataType.Text && VariableType != VariableType.Metadata)
+                if (VariableDataType == VariableDataType.String && VariableType != VariableType.Metadata)
                 {
                     LocalizedValueString.Set(ProjectProvider.Current?.Languages, value, ref varvalue);
                     return;
@@ -430,7 +430,7 @@ namespace Zaldaren.Design.Triggers
             {
                 case VariableDataType.Boolean:
                     return BooleanInfo.GetSaveAsString(UI.Boolean.False);
-                case VariableDataType.Text:
+                case VariableDataType.String:
                     return string.Empty;
                 case VariableDataType.Number:
                     // Integer division truncates toward zero: min 1 and max 4 give "2", and min -3
@@ -448,7 +448,7 @@ namespace Zaldaren.Design.Triggers
             {
                 case VariableDataType.Boolean:
                     return BooleanInfo.GetSaveAsString(UI.Boolean.False);
-                case VariableDataType.Text:
+                case VariableDataType.String:
                     return string.Empty;
                 case VariableDataType.Number:
                     return "0";
@@ -565,7 +565,7 @@ namespace Zaldaren.Design.Triggers
 		/// <summary>
 		/// Only non-metadata text variables with a non-empty source value are sent for translation.
 		/// </summary>
-		bool Globalization.ITranslationUnitIdentity.ShouldBeTranslated => VariableDataType == VariableDataType.Text 
+		bool Globalization.ITranslationUnitIdentity.ShouldBeTranslated => VariableDataType == VariableDataType.String 
                                                                           && VariableType != VariableType.Metadata 
                                                                           && !string.IsNullOrEmpty(((Globalization.ITranslationTextUnit) this).SourceText);
 

@@ -84,8 +84,8 @@ public sealed class Variables : HistoryCollectionBase<IVariable>, IVariables, IT
         EnsureDefaultVariable(ClosedCaptionsVariable, ClosedCaptionsVariableName, VariableDataType.Boolean, "false", closedCaptionsVariableGuid, ClosedCaptionsVariablePropertyPath);
         EnsureDefaultVariable(ZoomToFitVariable, ZoomToFitVariableName, VariableDataType.Boolean, "false", zoomToFitVariableGuid, ZoomToFitVariablePropertyPath);
         EnsureDefaultVariable(AccessibleTextVariable, AccessibleTextVariableName, VariableDataType.Boolean, "false", accessibleTextVariableGuid, AccessibleTextVariablePropertyPath);
-        EnsureDefaultVariable(ActivityIdVariable, ActivityIdVariableName, VariableDataType.Text, "", activityIdVariableGuid, ActivityIdVariablePropertyPath);
-        EnsureDefaultVariable(SlideIdVariable, SlideIdVariableName, VariableDataType.Text, "", slideIdVariableGuid, SlideIdVariablePropertyPath);
+        EnsureDefaultVariable(ActivityIdVariable, ActivityIdVariableName, VariableDataType.String, "", activityIdVariableGuid, ActivityIdVariablePropertyPath);
+        EnsureDefaultVariable(SlideIdVariable, SlideIdVariableName, VariableDataType.String, "", slideIdVariableGuid, SlideIdVariablePropertyPath);
         EnsureDefaultVariable(SlideElapsedTimeVariable, SlideElapsedTimeVariableName, VariableDataType.Number, "", slideElapsedTimeVariableGuid, SlideElapsedTimeVariablePropertyPath);
         EnsureDefaultVariable(SceneElapsedTimeVariable, SceneElapsedTimeVariableName, VariableDataType.Number, "", sceneElapsedTimeVariableGuid, SceneElapsedTimeVariablePropertyPath);
         EnsureDefaultVariable(ProjectElapsedTimeVariable, ProjectElapsedTimeVariableName, VariableDataType.Number, "", projectElapsedTimeVariableGuid, ProjectElapsedTimeVariablePropertyPath);
@@ -169,7 +169,7 @@ public sealed class Variables : HistoryCollectionBase<IVariable>, IVariables, IT
     /// </summary>
     public void EnsureMultiLanguageVariablesExists()
     {
-        EnsureMultiLanguageVariable(LanguageVariable, LanguageVariableName, VariableDataType.Text, "en", languageVariableGuid, LanguageVariablePropertyPath);
+        EnsureMultiLanguageVariable(LanguageVariable, LanguageVariableName, VariableDataType.String, "en", languageVariableGuid, LanguageVariablePropertyPath);
         EnsureMultiLanguageVariable(LanguageIsRightToLeftVariable, LanguageIsRightToLeftVariableName, VariableDataType.Boolean, "false", languageIsRightToLeftVariableGuid, LanguageIsRightToLeftVariablePropertyPath);
     }
 
@@ -304,7 +304,7 @@ public sealed class Variables : HistoryCollectionBase<IVariable>, IVariables, IT
             return VariableDataType.Number;
 
         IVariable variable = Find(guid);
-        return variable != null ? variable.VariableDataType : VariableDataType.Text;
+        return variable != null ? variable.VariableDataType : VariableDataType.String;
     }
 
     public string? GetVariableRefName(Guid guid)
@@ -368,7 +368,7 @@ public sealed class Variables : HistoryCollectionBase<IVariable>, IVariables, IT
         // when the Guid is not special.
         name = string.Empty;
         propertypath = string.Empty;
-        datatype = VariableDataType.Text;
+        datatype = VariableDataType.String;
         access = VariableAccess.readwrite;
         value = string.Empty;
 
@@ -776,7 +776,7 @@ public sealed class Variables : HistoryCollectionBase<IVariable>, IVariables, IT
     {
         // Only text variables created by users are offered for translation. System variables are
         // excluded.
-        return this.Where(variable => variable.VariableDataType == VariableDataType.Text && variable.VariableType != VariableType.System)
+        return this.Where(variable => variable.VariableDataType == VariableDataType.String && variable.VariableType != VariableType.System)
             .OfType<ITranslationTextUnit>();
     }
 
@@ -792,7 +792,7 @@ public sealed class Variables : HistoryCollectionBase<IVariable>, IVariables, IT
 
     public IEnumerable<IProjectNode> GetNodes()
     {
-        return this.Where(variable => variable.VariableDataType == VariableDataType.Text).OfType<ITranslationNode>();
+        return this.Where(variable => variable.VariableDataType == VariableDataType.String).OfType<ITranslationNode>();
     }
 
     public string TranslationSectionHeader => "Variables";
@@ -812,7 +812,7 @@ public sealed class Variables : HistoryCollectionBase<IVariable>, IVariables, IT
         // Without a current project file or variables collection, the type defaults to Text.
         if (ProjectFile.Current == null || ProjectFile.Current.Variables == null)
         {
-            return VariableDataType.Text;
+            return VariableDataType.String;
         }
 
         return ProjectFile.Current.Variables.GetVariableDataType(guid);

@@ -136,7 +136,7 @@ namespace Zaldaren.Design.Triggers
         /// </summary>
         private static string ToJsonValue(IVariable variable) => variable.VariableDataType switch
         {
-            Enums.VariableDataType.Bool => Convert.ToBoolean(variable.Value).ToString().ToLowerInvariant(),
+            Enums.VariableDataType.Boolean => Convert.ToBoolean(variable.Value).ToString().ToLowerInvariant(),
             Enums.VariableDataType.String => variable.Value,
             Enums.VariableDataType.Number => $"{(double.TryParse(variable.Value, out double result) ? result : 0D)}",
             _ => throw new ArgumentOutOfRangeException(),

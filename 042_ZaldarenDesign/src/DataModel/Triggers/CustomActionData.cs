@@ -48,7 +48,7 @@ namespace Zaldaren.Design.DataModel.Triggers
                 // The comparison is made before RegisterUndo writes the new value, since
                 // afterwards it would always match.
                 var changed = (Model.Guid != value);
-                this.RegisterUndo<Guid>(() => Model.Guid, value);
+                this.RegisterUndo(() => Model.Guid, value);
 
                 // There may be no open project, as when loading, so marking dirty is skipped then.
                 if (changed && ProjectFile.Current != null)
@@ -65,7 +65,7 @@ namespace Zaldaren.Design.DataModel.Triggers
             // Unlike the other setters, this one never marks the project dirty.
             set
             {
-                this.RegisterUndo<string>(() => Model.EnumName, value);
+                this.RegisterUndo(() => Model.EnumName, value);
             }
         }
 
@@ -76,7 +76,7 @@ namespace Zaldaren.Design.DataModel.Triggers
             set
             {
                 var changed = (Model.StringData != value);
-                this.RegisterUndo<string>(() => Model.StringData, value);
+                this.RegisterUndo(() => Model.StringData, value);
 
                 if (changed && ProjectFile.Current != null)
                 {
@@ -92,7 +92,7 @@ namespace Zaldaren.Design.DataModel.Triggers
             set
             {
                 var changed = (Model.BoolData != value);
-                this.RegisterUndo<bool>(() => Model.BoolData, value);
+                this.RegisterUndo(() => Model.BoolData, value);
 
                 if (changed && ProjectFile.Current != null)
                 {

@@ -99,15 +99,15 @@ namespace Zaldaren.Design.DataModel.Triggers
         /// </summary>
         protected override void LegacySetObjectData(SerializationInfo serializationInfo, StreamingContext context)
         {
-            this.Target = Serialization.GetGuid(serializationInfo, SerializationConstants.Target);
-            this.TimeSeconds = Serialization.GetDouble(serializationInfo, SerializationConstants.TimeSeconds);
+            this.Target = (Guid)serializationInfo.GetValue(SerializationConstants.Target, typeof(Guid));
+            this.TimeSeconds = serializationInfo.GetDouble(SerializationConstants.TimeSeconds);
             this.CuePoint = Serialization.GetInt32(serializationInfo, SerializationConstants.CuePoint, -1);
-            this.UseVariableReference = Serialization.GetBoolean(serializationInfo, SerializationConstants.VariableReference);
-            this.UseRelativeTime = Serialization.GetBoolean(serializationInfo, SerializationConstants.UseRelativeTime);
+            this.UseVariableReference = serializationInfo.GetBoolean(SerializationConstants.VariableReference);
+            this.UseRelativeTime = serializationInfo.GetBoolean(SerializationConstants.UseRelativeTime);
             // NaN never equals itself, so equality needs the extra Equals call to treat two unset
             // relative times as the same.
             this.RelativeTime = Serialization.TryGetDouble(serializationInfo, SerializationConstants.RelativeTime, double.NaN);
-            this.ModifyPlaybackState = Serialization.TryGetBoolean(serializationInfo, SerializationConstants.ModifyPlaybackState);
+            this.ModifyPlaybackState = serializationInfo.TryGetBoolean(SerializationConstants.ModifyPlaybackState, false);
             this.PlaybackState = (Zaldaren.Enums.SeekPlaybackState)Serialization.TryGetValue<SeekPlaybackState>(serializationInfo, SerializationConstants.PlaybackState);
         }
 

@@ -187,7 +187,7 @@ namespace Zaldaren.Design.Triggers
                 // Triggers fired by "OnNextButtonClick" move into the Next group and every other
                 // event moves into Default. The group is only updated when a Trigger is attached.
                 if (Trigger != null)
-                    Trigger.Group = value == "OnNextButtonClick" ? TriggerGroup.Next : TriggerGroup.Default;
+                    Trigger.Group = value == "OnNextButtonClick" ? Zaldaren.Enums.TriggerGroup.NextButton : Zaldaren.Enums.TriggerGroup.None;
             }
         }
 
@@ -759,7 +759,7 @@ namespace Zaldaren.Design.Triggers
         public DM.Triggers.XApiStatementData XApiStatementData
         {
             // Lazily wraps the element returned by GetElement on first read.
-            get => xApiStatementData ?? (xApiStatementData = new DM.Triggers.XApiStatementData(GetElement<XApiStatementDataModel>()));
+            get => xApiStatementData ?? (xApiStatementData = new DM.Triggers.XApiStatementData(Model.GetElement<XApiStatementDataModel>()));
 
             set
             {
@@ -785,7 +785,7 @@ namespace Zaldaren.Design.Triggers
         public DM.Triggers.EmphasisAnimationData EmphasisAnimationData
         {
             // Lazily wraps the element returned by GetElement on first read.
-            get => emphasisAnimationData ?? (emphasisAnimationData = new DM.Triggers.EmphasisAnimationData(GetElement<EmphasisAnimationDataModel>()));
+            get => emphasisAnimationData ?? (emphasisAnimationData = new DM.Triggers.EmphasisAnimationData(Model.GetElement<EmphasisAnimationDataModel>()));
 
             set
             {
@@ -824,6 +824,14 @@ namespace Zaldaren.Design.Triggers
             action = ActionInfo.GetAction(Model.ActionName);
         }
 
+        /// <summary>
+        /// Read from the trigger's "data" element, as the trigger reads its other parts.
+        /// </summary>
+        public TriggerData(XElement element, IXContext context) : base(element, context)
+        {
+            action = ActionInfo.GetAction(Model.ActionName);
+        }
+
         private TriggerData(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }
@@ -841,7 +849,6 @@ namespace Zaldaren.Design.Triggers
             seekTimelineData?.OnModelChanged();
             customActionData?.OnModelChanged();
             xApiStatementData?.OnModelChanged();
-            elseTrigger?.OnModelChanged();
         }
 
         /// <summary>
@@ -897,7 +904,7 @@ namespace Zaldaren.Design.Triggers
             Model.SlideData.LightBoxSlideGuid = info.TryGetValue(SerializationConstants.LightBoxSlideGuid, Guid.Empty);
             Model.SlideData.LightBoxShowNavigation = info.TryGetBoolean(SerializationConstants.LightBoxShowNavigation, false);
             Model.SlideData.PrintSlideGuid = info.TryGetValue(SerializationConstants.PrintSlideGuid, Guid.Empty);
-            Model.ActionSubType = info.TryGetValue(SerializationConstants.ActionSubType, ActionSubType.jumpToNext);
+            Model.ActionSubType = info.TryGetValue(SerializationConstants.ActionSubType, ActionSubType.JumpToNext);
             Model.SceneData.JumpToSceneGuid = (Guid)info.GetValue(SerializationConstants.JumpToSceneGuid, typeof(Guid));
             Model.ShapeData.ShowShapeGuid = (Guid)info.GetValue(SerializationConstants.ShowShapeGuid, typeof(Guid));
             Model.ShapeData.HideShapeGuid = (Guid)info.GetValue(SerializationConstants.HideShapeGuid, typeof(Guid));
@@ -966,7 +973,7 @@ namespace Zaldaren.Design.Triggers
             Model.FrameData.FrameActionGuid = info.TryGetValue(SerializationConstants.FrameActionGuid, Model.FrameData.FrameActionGuid.Value);
             Model.FrameData.FrameStateGuid = info.TryGetValue(SerializationConstants.FrameStateGuid, Model.FrameData.FrameStateGuid.Value);
             Model.FrameData.RestoreOnMouseLeave = info.TryGetBoolean(SerializationConstants.RestoreOnMouseLeave, Model.FrameData.RestoreOnMouseLeave);
-            Model.NavigationIntent = info.TryGetValue(SerializationConstants.NavigationIntent, NavigationDirection.None);
+            Model.NavigationIntent = info.TryGetValue(SerializationConstants.NavigationIntent, NavigationDirection.Unspecified);
             Model.NavigationState = info.TryGetValue(SerializationConstants.NavigationState, default(NavigationState));
 
             // When no seek timeline is stored, a fresh TargetTimeData is copied in. The model is
@@ -1158,7 +1165,7 @@ namespace Zaldaren.Design.Triggers
         public void CreateElseTrigger()
         {
             Model.ElseTrigger = new ElseTriggerModel();
-            elseTrigger = new Trigger(Model.ElseTrigger) { OwnerData = (ITriggerData)this };
+            elseTrigger = new Trigger { OwnerData = (ITriggerData)this };
         }
 
         /// <summary>
@@ -1184,7 +1191,7 @@ namespace Zaldaren.Design.Triggers
             {
                 if (elseTrigger == null && Model.ElseTrigger != null)
                 {
-                    elseTrigger = new Trigger(Model.ElseTrigger) { OwnerData = this };
+                    elseTrigger = new Trigger { OwnerData = this };
                 }
                 return elseTrigger;
             }
@@ -1198,11 +1205,9 @@ namespace Zaldaren.Design.Triggers
                 {
                     // Deep clone, so the assigned trigger's model stays separate. The new wrapper
                     // is owned by this trigger.
-                    Model.ElseTrigger = value.Model.Clone<ElseTriggerModel>(true);
-                    elseTrigger = new Trigger(Model.ElseTrigger) { OwnerData = this };
+                    Model.ElseTrigger = new ElseTriggerModel();
+                    elseTrigger = new Trigger(value, CopyOptions.DeepCopy) { OwnerData = this };
                 }
-
-                elseTrigger?.OnModelChanged();
             }
         }
 
@@ -1457,7 +1462,7 @@ namespace Zaldaren.Design.Triggers
             }
         }
 
-        public TranslationUnitFormat TranslationUnitFormat => TranslationUnitFormat.Text;
+        public TranslationUnitFormat TranslationUnitFormat => TranslationUnitFormat.None;
         /// <summary>
         /// The unit is never marked for translation, in general or for any culture.
         /// </summary>

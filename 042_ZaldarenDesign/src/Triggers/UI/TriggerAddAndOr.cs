@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Zaldaren.Collections;
 using Zaldaren.Configuration;
-using Zaldaren.DataModel.Enums;
+using Zaldaren.Enums;
 using Zaldaren.Design.Characters;
 using Zaldaren.Design.DataModel.Triggers;
 using Zaldaren.Drawing.Imaging;
@@ -489,13 +489,13 @@ namespace Zaldaren.Design.Triggers.UI
                 case TriggerConditionDataType.ShapeState:
                     SetupUiForShapeState(ref top, ref tabIndex);
                     break;
-                case TriggerConditionDataType.Variable:
+                case TriggerConditionDataType.VariableValue:
                     SetupUiForVariableValue(ref top, ref tabIndex);
                     break;
-                case TriggerConditionDataType.Variable2:
+                case TriggerConditionDataType.VariableVariable:
                     SetupUiForVariableVariable(ref top, ref tabIndex);
                     break;
-                case TriggerConditionDataType.Window:
+                case TriggerConditionDataType.WindowType:
                     SetupUiForWindowType(ref top, ref tabIndex);
                     break;
                 default:
@@ -709,8 +709,8 @@ namespace Zaldaren.Design.Triggers.UI
 
         private void LoadUISettings()
         {
-            radioButtonVars.Checked = andOrItem.TriggerConditionDataType == TriggerConditionDataType.Variable ||
-                                      andOrItem.TriggerConditionDataType == TriggerConditionDataType.Variable2;
+            radioButtonVars.Checked = andOrItem.TriggerConditionDataType == TriggerConditionDataType.VariableValue ||
+                                      andOrItem.TriggerConditionDataType == TriggerConditionDataType.VariableVariable;
             radioButtonShapes.Checked = andOrItem.TriggerConditionDataType == TriggerConditionDataType.ShapeState;
 
             if (radioButtonShapes.Checked)
@@ -719,7 +719,7 @@ namespace Zaldaren.Design.Triggers.UI
                 RedoShapeSelection();
             }
 
-            radioButtonWindow.Checked = andOrItem.TriggerConditionDataType == TriggerConditionDataType.Window;
+            radioButtonWindow.Checked = andOrItem.TriggerConditionDataType == TriggerConditionDataType.WindowType;
         }
 
         private IShape FindShape(Guid shapeguid)
@@ -784,10 +784,10 @@ namespace Zaldaren.Design.Triggers.UI
 
         private void UpdateVarValueOrVarIndex()
         {
-            if (AndOrItem.TriggerConditionDataType == TriggerConditionDataType.Variable ||
-                AndOrItem.TriggerConditionDataType == TriggerConditionDataType.Variable2)
+            if (AndOrItem.TriggerConditionDataType == TriggerConditionDataType.VariableValue ||
+                AndOrItem.TriggerConditionDataType == TriggerConditionDataType.VariableVariable)
             {
-                comboBoxValueOrVar.SelectedIndex = AndOrItem.TriggerConditionDataType == TriggerConditionDataType.Variable
+                comboBoxValueOrVar.SelectedIndex = AndOrItem.TriggerConditionDataType == TriggerConditionDataType.VariableValue
                     ? 0
                     : 1;
             }
@@ -829,7 +829,7 @@ namespace Zaldaren.Design.Triggers.UI
                 return;
             }
 
-            comboBoxAndor.SelectedIndex = AndOrItem.AndOrTemp == TriggerANDOR.AND ? 0 : 1;
+            comboBoxAndor.SelectedIndex = AndOrItem.AndOrTemp == TriggerANDOR.And ? 0 : 1;
         }
 
         private void UpdateVariableIndex()
@@ -1084,7 +1084,7 @@ namespace Zaldaren.Design.Triggers.UI
         {
             // Only the temporary AND/OR is set here; it becomes the stored AndOr only when the
             // dialog ends with OK.
-            AndOrItem.AndOrTemp = comboBoxAndor.SelectedIndex == 0 ? TriggerANDOR.AND : TriggerANDOR.OR;
+            AndOrItem.AndOrTemp = comboBoxAndor.SelectedIndex == 0 ? TriggerANDOR.And : TriggerANDOR.Or;
         }
 
         private void comboBoxIfVar_SelectedIndexChanged(object sender, EventArgs e)
@@ -1100,8 +1100,8 @@ namespace Zaldaren.Design.Triggers.UI
                 comboBoxIfVar.SelectedIndex += 1;
             }
 
-            if (AndOrItem.TriggerConditionDataType == TriggerConditionDataType.Variable ||
-                AndOrItem.TriggerConditionDataType == TriggerConditionDataType.Variable2)
+            if (AndOrItem.TriggerConditionDataType == TriggerConditionDataType.VariableValue ||
+                AndOrItem.TriggerConditionDataType == TriggerConditionDataType.VariableVariable)
             {
                 RedoVarSelection();
             }
@@ -1141,7 +1141,7 @@ namespace Zaldaren.Design.Triggers.UI
                     break;
                     #endregion ShapeState
                     #region Variable
-                case TriggerConditionDataType.Variable:
+                case TriggerConditionDataType.VariableValue:
                     switch (VariableDataType)
                     {
                         case VariableDataType.Boolean:
@@ -1161,14 +1161,14 @@ namespace Zaldaren.Design.Triggers.UI
                     break;
                     #endregion Variable
                     #region Variable2
-                case TriggerConditionDataType.Variable2:
+                case TriggerConditionDataType.VariableVariable:
                     AndOrItem.Variable2Guid = comboBoxIfVar2.SelectedEnum != null
                         ? ((VariableListItem) comboBoxIfVar2.SelectedEnum).Guid
                         : Guid.Empty;
                     break;
                     #endregion
                     #region Window
-                case TriggerConditionDataType.Window:
+                case TriggerConditionDataType.WindowType:
                     AndOrItem.LightBoxed = comboBoxLightBox.SelectedIndex == 0;
                     break;
                     #endregion Window
@@ -1194,8 +1194,8 @@ namespace Zaldaren.Design.Triggers.UI
             if (radioButtonVars.Checked)
             {
                 AndOrItem.TriggerConditionDataType = comboBoxValueOrVar.SelectedIndex == 1
-                    ? TriggerConditionDataType.Variable2
-                    : TriggerConditionDataType.Variable;
+                    ? TriggerConditionDataType.VariableVariable
+                    : TriggerConditionDataType.VariableValue;
                 UpdateUI();
             }
         }
@@ -1205,7 +1205,7 @@ namespace Zaldaren.Design.Triggers.UI
             if (loading) return;
             if (radioButtonWindow.Checked)
             {
-                AndOrItem.TriggerConditionDataType = TriggerConditionDataType.Window;
+                AndOrItem.TriggerConditionDataType = TriggerConditionDataType.WindowType;
                 // Setting the type above raises no handler that changes loading, so this check
                 // repeats the one at the top of the method.
                 if (loading) return;
@@ -1416,8 +1416,8 @@ namespace Zaldaren.Design.Triggers.UI
             try
             {
                 comboBoxShapeOperators.Items.Clear();
-                comboBoxShapeOperators.AddItem(Operators.EqualTo);
-                comboBoxShapeOperators.AddItem(Operators.NotEqualTo);
+                comboBoxShapeOperators.AddItem(Operators.Equality);
+                comboBoxShapeOperators.AddItem(Operators.Inequality);
             }
             finally
             {
@@ -1490,8 +1490,8 @@ namespace Zaldaren.Design.Triggers.UI
         {
             if (loading) return;
             AndOrItem.TriggerConditionDataType = comboBoxValueOrVar.SelectedIndex == 0
-                ? TriggerConditionDataType.Variable
-                : TriggerConditionDataType.Variable2;
+                ? TriggerConditionDataType.VariableValue
+                : TriggerConditionDataType.VariableVariable;
             UpdateUiLayout();
         }
 
@@ -1542,7 +1542,7 @@ namespace Zaldaren.Design.Triggers.UI
                 {
                     // AndOrTemp is written again from the combo and then committed to AndOr; AndOr
                     // itself is set only on OK.
-                    conditionItem.AndOrTemp = editor.comboBoxAndor.SelectedIndex == 0 ? TriggerANDOR.AND : TriggerANDOR.OR;
+                    conditionItem.AndOrTemp = editor.comboBoxAndor.SelectedIndex == 0 ? TriggerANDOR.And : TriggerANDOR.Or;
                     conditionItem.AndOr = conditionItem.AndOrTemp;
                     return true;
                 }

@@ -79,15 +79,15 @@ namespace Zaldaren.Design.Triggers.UI
             {
                 // Media actions keep a Sound or NewObject subtype when an existing shape is
                 // chosen, since that subtype picks which media Guid property applies.
-                if ((data.ActionSubType == ActionSubType.Sound || data.ActionSubType == ActionSubType.NewObject))
+                if ((data.ActionSubType == ActionSubType.MediaSound || data.ActionSubType == ActionSubType.MediaVideo))
                 {
-                    if (data.Action == Enums.Action.playMedia || data.Action == Enums.Action.pauseMedia || data.Action == Enums.Action.stopMedia)
+                    if (data.Action == Triggers.Action.playMedia || data.Action == Triggers.Action.pauseMedia || data.Action == Triggers.Action.stopMedia)
                     {
                         return;
                     }
                 }
             }
-            propertyToEdit.SetValue(DataObject, ActionSubType.ExistingObject, null);
+            propertyToEdit.SetValue(DataObject, ActionSubType.Specific, null);
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace Zaldaren.Design.Triggers.UI
 
         protected override void AddCustomListItems(ITriggerControl control)
         {
-            control.Add(new TriggerComboActionChangeItem(this, Resources.Properties.Resources.NextSlide, ActionSubType.Custom) );
+            control.Add(new TriggerComboActionChangeItem(this, Resources.Properties.Resources.NextSlide, ActionSubType.JumpToNext) );
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace Zaldaren.Design.Triggers.UI
 
                             if (propertyInfo != null)
                             {
-                                propertyInfo.SetValue(DataObject, ActionSubType.ExistingObject, null);
+                                propertyInfo.SetValue(DataObject, ActionSubType.Specific, null);
                             }
                         }
                         finally

@@ -32,7 +32,7 @@ namespace Zaldaren.Design.Triggers.UI
                     control.Add(new TriggerComboItem(this, s, s.DisplayName + " - " + s.TypeName));
                 }
             }
-            control.Add(new TriggerComboNewItem(this, Resources.Properties.Resources.VideoFromFileDotDotDot, (Commands.IShapeAddCommand)Commands.Command.GetCommand("RibbonMovieFromFile"), ActionSubType.NewObject));
+            control.Add(new TriggerComboNewItem(this, Resources.Properties.Resources.VideoFromFileDotDotDot, (Commands.IShapeAddCommand)Commands.Command.GetCommand("RibbonMovieFromFile"), ActionSubType.MediaVideo));
             control.Add(new TriggerComboItem(this, Guid.Empty, Resources.Properties.Resources.Audio, true, true));
             foreach (var s in shapes)
             {
@@ -41,8 +41,8 @@ namespace Zaldaren.Design.Triggers.UI
                     control.Add(new TriggerComboItem(this, s, s.DisplayName + " - " + s.TypeName));
                 }
             }
-            control.Add(new TriggerComboNewItem(this, Resources.Properties.Resources.RecordMicDotDotDot, (Commands.IShapeAddCommand)Commands.Command.GetCommand("RibbonSoundRecord"), ActionSubType.Sound));
-            control.Add(new TriggerComboNewItem(this, Resources.Properties.Resources.ImportSoundDotDotDot, (Commands.IShapeAddCommand)Commands.Command.GetCommand("RibbonSoundFromFile"), ActionSubType.Sound));
+            control.Add(new TriggerComboNewItem(this, Resources.Properties.Resources.RecordMicDotDotDot, (Commands.IShapeAddCommand)Commands.Command.GetCommand("RibbonSoundRecord"), ActionSubType.MediaSound));
+            control.Add(new TriggerComboNewItem(this, Resources.Properties.Resources.ImportSoundDotDotDot, (Commands.IShapeAddCommand)Commands.Command.GetCommand("RibbonSoundFromFile"), ActionSubType.MediaSound));
 
         }
 
@@ -62,38 +62,38 @@ namespace Zaldaren.Design.Triggers.UI
                 var addItem = item as TriggerComboNewItem;
                 if (addItem != null)
                 {
-                    if (addItem.ActionSubType == ActionSubType.NewObject)
+                    if (addItem.ActionSubType == ActionSubType.MediaVideo)
                     {
                         // Subtype is written outside any undo group, before base.Save opens its
                         // transaction.
-                        Trigger.Data.ActionSubType = ActionSubType.NewObject;
+                        Trigger.Data.ActionSubType = ActionSubType.MediaVideo;
                         // For actions other than play, pause or stop, PropertyName stays as it
                         // was.
-                        if (Trigger.Data.Action == Enums.Action.playMedia)
+                        if (Trigger.Data.Action == Triggers.Action.playMedia)
                         {
                             PropertyName = "PlayVideoGuid";
                         }
-                        else if (Trigger.Data.Action == Enums.Action.pauseMedia)
+                        else if (Trigger.Data.Action == Triggers.Action.pauseMedia)
                         {
                             PropertyName = "PauseVideoGuid";
                         }
-                        else if (Trigger.Data.Action == Enums.Action.stopMedia)
+                        else if (Trigger.Data.Action == Triggers.Action.stopMedia)
                         {
                             PropertyName = "StopVideoGuid";
                         }
                     }
-                    else if (addItem.ActionSubType == ActionSubType.Sound)
+                    else if (addItem.ActionSubType == ActionSubType.MediaSound)
                     {
-                        Trigger.Data.ActionSubType = ActionSubType.Sound;
-                        if (Trigger.Data.Action == Enums.Action.playMedia)
+                        Trigger.Data.ActionSubType = ActionSubType.MediaSound;
+                        if (Trigger.Data.Action == Triggers.Action.playMedia)
                         {
                             PropertyName = "PlaySoundGuid";
                         }
-                        else if (Trigger.Data.Action == Enums.Action.pauseMedia)
+                        else if (Trigger.Data.Action == Triggers.Action.pauseMedia)
                         {
                             PropertyName = "PauseSoundGuid";
                         }
-                        else if (Trigger.Data.Action == Enums.Action.stopMedia)
+                        else if (Trigger.Data.Action == Triggers.Action.stopMedia)
                         {
                             PropertyName = "StopSoundGuid";
                         }
@@ -103,32 +103,32 @@ namespace Zaldaren.Design.Triggers.UI
                 {
                     // Videos use the NewObject subtype whether they are new or existing, which
                     // lines up with the subtype kept by UpdateActionSubType.
-                    Trigger.Data.ActionSubType = ActionSubType.NewObject;
-                    if (Trigger.Data.Action == Enums.Action.playMedia)
+                    Trigger.Data.ActionSubType = ActionSubType.MediaVideo;
+                    if (Trigger.Data.Action == Triggers.Action.playMedia)
                     {
                         PropertyName = "PlayVideoGuid";
                     }
-                    else if (Trigger.Data.Action == Enums.Action.pauseMedia)
+                    else if (Trigger.Data.Action == Triggers.Action.pauseMedia)
                     {
                         PropertyName = "PauseVideoGuid";
                     }
-                    else if (Trigger.Data.Action == Enums.Action.stopMedia)
+                    else if (Trigger.Data.Action == Triggers.Action.stopMedia)
                     {
                         PropertyName = "StopVideoGuid";
                     }
                 }
                 else if (item.Object is ISound)
                 {
-                    Trigger.Data.ActionSubType = ActionSubType.Sound;
-                    if (Trigger.Data.Action == Enums.Action.playMedia)
+                    Trigger.Data.ActionSubType = ActionSubType.MediaSound;
+                    if (Trigger.Data.Action == Triggers.Action.playMedia)
                     {
                         PropertyName = "PlaySoundGuid";
                     }
-                    else if (Trigger.Data.Action == Enums.Action.pauseMedia)
+                    else if (Trigger.Data.Action == Triggers.Action.pauseMedia)
                     {
                         PropertyName = "PauseSoundGuid";
                     }
-                    else if (Trigger.Data.Action == Enums.Action.stopMedia)
+                    else if (Trigger.Data.Action == Triggers.Action.stopMedia)
                     {
                         PropertyName = "StopSoundGuid";
                     }

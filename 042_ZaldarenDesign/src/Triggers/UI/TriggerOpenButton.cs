@@ -200,7 +200,7 @@ public sealed class TriggerOpenButton : PanelEx, ITriggerControl
     {
         string text = item.Text;
         // The Unassigned placeholder text is shown as an empty box and not as a literal path.
-        if (string.Compare(text, Resources.Unassigned, StringComparison.CurrentCultureIgnoreCase) == 0)
+        if (string.Compare(text, Properties.Resources.Unassigned, StringComparison.CurrentCultureIgnoreCase) == 0)
         {
             text = string.Empty;
         }

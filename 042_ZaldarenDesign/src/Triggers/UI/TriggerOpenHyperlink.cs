@@ -47,7 +47,7 @@ public sealed class TriggerOpenHyperlink : TriggerHyperlink
             PropertyInfo? propertyToEdit = GetPropertyToEdit();
             if (propertyToEdit != null)
             {
-                StartTransaction(Resources.ChangeTriggerOpenValue);
+                StartTransaction(Properties.Resources.ChangeTriggerOpenValue);
                 try
                 {
                     // The path is run through UrlHelper.ValidateFileOrUrl before it is stored,

@@ -69,7 +69,7 @@ public sealed class TriggerOperatorHyperlink : TriggerHyperlink
             foreach (Operators op in Enum.GetValues(typeof(Operators)))
             {
                 // NotSet is a placeholder and is never offered.
-                if (op != Operators.NotSet)
+                if (op != Operators.None)
                 {
                     if (OperatorDataValues.ContainsVarDataType([var.VariableDataType], op))
                     {
@@ -115,8 +115,8 @@ public sealed class TriggerOperatorHyperlink : TriggerHyperlink
                 // changed.
                 StartTransaction(
                     ConditionItem == null ?
-                    Resources.ChangeTriggerOperator :
-                    Resources.ChangeTriggerConditionOperator);
+                    Properties.Resources.ChangeTriggerOperator :
+                    Properties.Resources.ChangeTriggerConditionOperator);
                 try
                 {
                     propertyToEdit.SetValue(DataObject, item.Object, null);

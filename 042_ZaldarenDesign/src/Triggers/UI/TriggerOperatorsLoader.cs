@@ -28,7 +28,7 @@ public class TriggerOperatorsLoader
             {
                 foreach (Operators op in Enum.GetValues(typeof(Operators)))
                 {
-                    if (op != Operators.NotSet)
+                    if (op != Operators.None)
                     {
                         if (OperatorDataValues.ContainsVarDataType([variabletouse.VariableDataType], op))
                         {

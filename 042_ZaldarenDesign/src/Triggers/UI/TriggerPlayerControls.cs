@@ -41,24 +41,24 @@ public static class TriggerPlayerControls
     {
         { TriggerCollection.nextbuttonTriggerGuid, new TriggerPlayerControlInfo
             {
-                Title = Resources.NextButton,
-                InlineDescription = Resources.TriggerTheNextButton,
+                Title = Properties.Resources.NextButton,
+                InlineDescription = Properties.Resources.TriggerTheNextButton,
                 ControlName = "next",
                 ControlEnabledOnSlide = slide => slide.HasNextButton
             }
         },
         { TriggerCollection.PrevButtonTriggerGuid, new TriggerPlayerControlInfo
             {
-                Title = Resources.PreviousButton,
-                InlineDescription = Resources.TriggerThePreviousButton,
+                Title = Properties.Resources.PreviousButton,
+                InlineDescription = Properties.Resources.TriggerThePreviousButton,
                 ControlName = "previous",
                 ControlEnabledOnSlide = slide => slide.HasPreviousButton
             }
         },
         { TriggerCollection.submitbuttonTriggerGuid, new TriggerPlayerControlInfo
             {
-                Title = Resources.SubmitButton,
-                InlineDescription = Resources.TriggerTheSubmitButton,
+                Title = Properties.Resources.SubmitButton,
+                InlineDescription = Properties.Resources.TriggerTheSubmitButton,
                 ControlName = "submit",
                 ControlEnabledOnSlide = slide => slide.HasSubmitButton
             }
@@ -71,9 +71,9 @@ public static class TriggerPlayerControls
     /// </summary>
     private static readonly Dictionary<string, string> statesForPlayerControls = new()
     {
-        { "Normal", Resources.StateDefaultName },
-        { "Hidden", Resources.StateHiddenName },
-        { "Disabled", Resources.StateDisabledName }
+        { "Normal", Properties.Resources.StateDefaultName },
+        { "Hidden", Properties.Resources.StateHiddenName },
+        { "Disabled", Properties.Resources.StateDisabledName }
     };
 
     public static bool IsPlayerControlAvailableOnSlide(ISlide? slide, Guid playerControlGuid)

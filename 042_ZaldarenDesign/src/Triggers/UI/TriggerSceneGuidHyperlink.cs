@@ -20,8 +20,8 @@ public sealed class TriggerSceneGuidHyperlink : TriggerGuidHyperlink
 
     protected override void AddCustomListItems(ITriggerControl control)
     {
-        control.Add(new TriggerComboActionChangeItem(this, Zaldaren.Resources.Properties.Resources.PreviousScene, ActionSubType.GotoPreviousItem));
-        control.Add(new TriggerComboActionChangeItem(this, Zaldaren.Resources.Properties.Resources.NextScene, ActionSubType.GotoNextItem));
+        control.Add(new TriggerComboActionChangeItem(this, Zaldaren.Resources.Properties.Resources.PreviousScene, ActionSubType.JumpToPrevious));
+        control.Add(new TriggerComboActionChangeItem(this, Zaldaren.Resources.Properties.Resources.NextScene, ActionSubType.JumpToNext));
     }
 
 
@@ -79,7 +79,7 @@ public sealed class TriggerSceneGuidHyperlink : TriggerGuidHyperlink
                 PropertyInfo? propertyToEdit = GetPropertyToEdit();
                 if (propertyToEdit != null)
                 {
-                    StartTransaction(string.Format(Resources.ChangeTriggerX, Trigger.ActionDescription()));
+                    StartTransaction(string.Format(Properties.Resources.ChangeTriggerX, Trigger.ActionDescription()));
                     try
                     {
                         propertyToEdit.SetValue(DataObject, subtype, null);
@@ -101,7 +101,7 @@ public sealed class TriggerSceneGuidHyperlink : TriggerGuidHyperlink
                     // The scene GUID is read by name through reflection. Setting it and updating
                     // the sub-type share one undo step.
                     guid = GetObjectProperty(item.Object, "Guid");
-                    StartTransaction(string.Format(Resources.ChangeTriggerX, Trigger.ActionDescription()));
+                    StartTransaction(string.Format(Properties.Resources.ChangeTriggerX, Trigger.ActionDescription()));
                     try
                     {
                         propertyToEdit.SetValue(DataObject, guid, null);

@@ -23,7 +23,7 @@ public sealed class TriggerSlideBaseGuidHyperlink : TriggerGuidHyperlink
     public override void Edit(ITriggerControl control)
     {
         control.Clear();
-        control.Add(new TriggerComboItem(this, Guid.Empty, Resources.Unassigned, false, true));
+        control.Add(new TriggerComboItem(this, Guid.Empty, Properties.Resources.Unassigned, false, true));
 
         // For resume and pause timeline actions, the current slide is offered first, under a
         // timeline-specific name.
@@ -120,8 +120,8 @@ public sealed class TriggerSlideBaseGuidHyperlink : TriggerGuidHyperlink
         }
 
         ActionSubType jumpToGuidType = item.Object == Trigger.Shapes.Slide
-            ? ActionSubType.WithinMaster
-            : ActionSubType.WithinMasterToMaster;
+            ? ActionSubType.Me
+            : ActionSubType.Specific;
 
         propertyToEdit.SetValue(DataObject, jumpToGuidType, null);
     }

@@ -20,8 +20,8 @@ public class TriggerSlideGuidHyperlink : TriggerGuidHyperlink
 
     protected override void AddCustomListItems(ITriggerControl control)
     {
-        control.Add(new TriggerComboActionChangeItem(this, Zaldaren.Resources.Properties.Resources.PreviousSlide, ActionSubType.GotoPreviousItem));
-        control.Add(new TriggerComboActionChangeItem(this, Zaldaren.Resources.Properties.Resources.NextSlide, ActionSubType.GotoNextItem));
+        control.Add(new TriggerComboActionChangeItem(this, Zaldaren.Resources.Properties.Resources.PreviousSlide, ActionSubType.JumpToPrevious));
+        control.Add(new TriggerComboActionChangeItem(this, Zaldaren.Resources.Properties.Resources.NextSlide, ActionSubType.JumpToNext));
     }
 
     protected override void LoadBranchList(IBranchList branchList, ITriggerControl control, bool justparents)
@@ -81,7 +81,7 @@ public class TriggerSlideGuidHyperlink : TriggerGuidHyperlink
                 PropertyInfo? propertyToEdit = GetPropertyToEdit();
                 if (propertyToEdit != null)
                 {
-                    StartTransaction(string.Format(Resources.ChangeTriggerX, Trigger.ActionDescription()));
+                    StartTransaction(string.Format(Properties.Resources.ChangeTriggerX, Trigger.ActionDescription()));
                     try
                     {
                         propertyToEdit.SetValue(DataObject, subtype, null);
@@ -100,7 +100,7 @@ public class TriggerSlideGuidHyperlink : TriggerGuidHyperlink
                 if (propertyToEdit != null)
                 {
                     guid = GetObjectProperty(item.Object, "Guid");
-                    StartTransaction(string.Format(Resources.ChangeTriggerX, Trigger.ActionDescription()));
+                    StartTransaction(string.Format(Properties.Resources.ChangeTriggerX, Trigger.ActionDescription()));
                     try
                     {
                         propertyToEdit.SetValue(DataObject, guid, null);
@@ -112,7 +112,7 @@ public class TriggerSlideGuidHyperlink : TriggerGuidHyperlink
                         propertyToEdit = GetPropertyToEdit();
                         if (propertyToEdit != null)
                         {
-                            propertyToEdit.SetValue(DataObject, ActionSubType.WithinMasterToMaster, null);
+                            propertyToEdit.SetValue(DataObject, ActionSubType.Specific, null);
                         }
                     }
                     finally

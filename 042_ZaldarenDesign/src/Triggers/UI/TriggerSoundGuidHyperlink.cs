@@ -23,10 +23,10 @@ public sealed class TriggerSoundGuidHyperlink : TriggerGuidHyperlink
     {
         // Clearing here resets the list, so it holds only the entries added below.
         control.Clear();
-        control.Add(new TriggerComboItem(this, Guid.Empty, Resources.Unassigned, false, true));
+        control.Add(new TriggerComboItem(this, Guid.Empty, Properties.Resources.Unassigned, false, true));
 
-        control.Add(new TriggerComboNewItem(this, Zaldaren.Resources.Properties.Resources.RecordMicDotDotDot, (IShapeAddCommand)Command.GetCommand("RibbonSoundRecord"), ActionSubType.AddAndEditShape));
-        control.Add(new TriggerComboNewItem(this, Zaldaren.Resources.Properties.Resources.ImportSoundDotDotDot, (IShapeAddCommand)Command.GetCommand("RibbonSoundFromFile"), ActionSubType.AddAndEditShape));
+        control.Add(new TriggerComboNewItem(this, Zaldaren.Resources.Properties.Resources.RecordMicDotDotDot, (IShapeAddCommand)Command.GetCommand("RibbonSoundRecord"), ActionSubType.MediaSound));
+        control.Add(new TriggerComboNewItem(this, Zaldaren.Resources.Properties.Resources.ImportSoundDotDotDot, (IShapeAddCommand)Command.GetCommand("RibbonSoundFromFile"), ActionSubType.MediaSound));
 
         foreach (var shape in Trigger.Shapes)
         {

@@ -22,7 +22,7 @@ namespace Zaldaren.Design.Triggers.UI
 
             //add a 'this layer'
             if (Trigger.Data.Action == Action.hideSubSlide && Trigger.ITrigger.Shapes.Slide is ISubSlide) {
-                control.Add(new TriggerComboActionChangeItem(this, Properties.Resources.ThisLayer, ActionSubType.changeValue));
+                control.Add(new TriggerComboActionChangeItem(this, Properties.Resources.ThisLayer, ActionSubType.Me));
             }
             // Showing a layer from inside itself lists that layer explicitly at the top of the
             // list.
@@ -89,7 +89,7 @@ namespace Zaldaren.Design.Triggers.UI
             var prop = GetPropertyToEdit();
             if (prop != null) {
                 // Resets the subtype to valueIds so the trigger uses the chosen guid again.
-                prop.SetValue(DataObject, ActionSubType.valueIds, null);
+                prop.SetValue(DataObject, ActionSubType.Specific, null);
             }
         }
     }

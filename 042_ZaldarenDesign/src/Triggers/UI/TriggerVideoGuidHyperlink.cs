@@ -25,12 +25,12 @@ namespace Zaldaren.Design.Triggers.UI
         protected override void LoadBranchList(IBranchList branchList, ITriggerControl control, bool justparents) {
             control.Clear();
             control.Add(new TriggerComboItem(this, Guid.Empty, Properties.Resources.Unassigned, false));
-            control.Add(new TriggerComboNewItem(this, Zaldaren.Resources.Properties.Resources.VideoFromFileDotDotDot, (IShapeAddCommand)Command.GetCommand("RibbonMovieFromFile"), ActionSubType.video));
+            control.Add(new TriggerComboNewItem(this, Zaldaren.Resources.Properties.Resources.VideoFromFileDotDotDot, (IShapeAddCommand)Command.GetCommand("RibbonMovieFromFile"), ActionSubType.MediaVideo));
 
             // Without an ITrigger, the trigger's own shapes are used as a copy.
             foreach (var shape in Trigger.ITrigger != null ? Trigger.ITrigger.GetAvailableShapes() : new List<IShape>(Trigger.Shapes.ToArray())) {
                 //only shapes that are video controls and actually support playMedia, can be triggered.
-                if (shape is IVideoShape && shape.SupportsAction(Enums.Action.playMedia)) {
+                if (shape is IVideoShape && shape.SupportsAction(Triggers.Action.playMedia)) {
                     control.Add(new TriggerComboItem(this, shape, shape.DisplayName + " - " + shape.TypeName));
                 }
             }  

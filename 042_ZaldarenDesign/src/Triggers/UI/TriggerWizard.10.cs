@@ -1,6 +1,6 @@
 using System;
 using Zaldaren.DataModel;
-using Zaldaren.DataModel.Enums;
+using Zaldaren.Enums;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
  
@@ -44,7 +44,7 @@ namespace Zaldaren.Design.Triggers.UI
         /// </summary>
         internal static bool IsOtherBooleanVariable(IVariable variable, IVariable referenceVariable)
         {
-            return variable.VariableDataType == DataModel.Enums.VariableDataType.Bool 
+            return variable.VariableDataType == DataModel.Enums.VariableDataType.Boolean 
                 && variable != referenceVariable;
         }
     }

@@ -4,7 +4,7 @@ namespace Zaldaren.Design.Triggers.UI
     using System.Linq;
 
     using Zaldaren.DataModel;
-    using Zaldaren.DataModel.Enums;
+    using Zaldaren.Enums;
     using Zaldaren.Design.Triggers;
     using Zaldaren.Drawing;
     using Zaldaren.Windows.Forms;
@@ -15,8 +15,8 @@ namespace Zaldaren.Design.Triggers.UI
         private void AddEventObjectBlock(ref int top, ref int tabIndex)
         {
             labelEventObject.Text = Data.OnStringEvent == "OnVariableValueChange"
-                                    ? Resources.AndVariableColon
-                                    : Resources.AndObjectColon;
+                                    ? Properties.Resources.AndVariableColon
+                                    : Properties.Resources.AndObjectColon;
 
             // Clicks outside shows only the shape list and returns, so the event-object combo is
             // never placed for it.
@@ -97,12 +97,12 @@ namespace Zaldaren.Design.Triggers.UI
             // the condition is read for.
             if (Data.OnStringEvent == "OnSliderMoves")
             {
-                SetupUiForDraggableControlEvent(ref top, ref tabIndex, Resources.AndSliderColon, SliderCondition);
+                SetupUiForDraggableControlEvent(ref top, ref tabIndex, Properties.Resources.AndSliderColon, SliderCondition);
             }
 
             if (Data.OnStringEvent == "OnDialTurns")
             {
-                SetupUiForDraggableControlEvent(ref top, ref tabIndex, Resources.AndDialColon, DialCondition);
+                SetupUiForDraggableControlEvent(ref top, ref tabIndex, Properties.Resources.AndDialColon, DialCondition);
             }
 
         }
@@ -130,7 +130,7 @@ namespace Zaldaren.Design.Triggers.UI
 
                 // This overrides the text set at the top of AddEventObjectBlock, because state
                 // changes read "and on" rather than "and object".
-                labelEventObject.Text = Resources.AndOnColon;
+                labelEventObject.Text = Properties.Resources.AndOnColon;
 
                 // The shape list is laid out first. The are/not and states combos then take the
                 // next row, under the list.
@@ -227,7 +227,7 @@ namespace Zaldaren.Design.Triggers.UI
                     var condition = Trigger.Conditions.First(c => !c.MarkedForDeleting);
 
                     //These are the only datatypes we support for a draggable control condition
-                    if (condition.TriggerConditionDataType == TriggerConditionDataType.Variable || condition.TriggerConditionDataType == TriggerConditionDataType.Constant)
+                    if (condition.TriggerConditionDataType == TriggerConditionDataType.VariableValue || condition.TriggerConditionDataType == TriggerConditionDataType.VariableValue)
                     {
                         if (!DraggableControlOperators.Contains(condition._Operator))
                         {
@@ -394,27 +394,27 @@ namespace Zaldaren.Design.Triggers.UI
             {
                 if (Data.OnStringEvent == "OnDrop")
                 {
-                    return Resources.AndDroppedOnColon;
+                    return Properties.Resources.AndDroppedOnColon;
                 }
 
                 if (Data.OnStringEvent == "OnIntersect")
                 {
-                    return Resources.AndIntersectsWithColon;
+                    return Properties.Resources.AndIntersectsWithColon;
                 }
 
                 if (Data.OnStringEvent == "OnStopIntersect")
                 {
-                    return Resources.AndWithColon;
+                    return Properties.Resources.AndWithColon;
                 }
 
                 if (Data.OnStringEvent == "OnHover")
                 {
-                    return Resources.AndHoverOverColon;
+                    return Properties.Resources.AndHoverOverColon;
                 }
 
                 if (Data.OnStringEvent == "OnClicksOutSide")
                 {
-                    return Resources.AndClicksOutSideColon;
+                    return Properties.Resources.AndClicksOutSideColon;
                 }
 
                 return string.Empty;

@@ -10,7 +10,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Drawing;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Globalization;
-using Zaldaren.DataModel.Enums;
+using Zaldaren.Enums;
 using Zaldaren.Design.Triggers.UI;
 namespace Zaldaren.Design.Triggers.UI
 {
@@ -127,7 +127,7 @@ namespace Zaldaren.Design.Triggers.UI
 
             ButtonOpen.Visible = true;
             ButtonOpen.TabIndex = tabIndex++;
-            ButtonOpen.Tooltip = Resources.LoadFileDotDotDot;
+            ButtonOpen.Tooltip = Properties.Resources.LoadFileDotDotDot;
             ButtonTestURL.Visible = true;
             ButtonTestURL.TabIndex = tabIndex++;
             buttonWindow.Visible = true;
@@ -163,7 +163,7 @@ namespace Zaldaren.Design.Triggers.UI
             labelEvent.Location = new Point(ControlsMargin, top);
             labelEvent.Visible = true;
             labelEvent.TabIndex = tabIndex++;
-            ButtonOpen.Tooltip = Resources.AddEditJavaScript;
+            ButtonOpen.Tooltip = Properties.Resources.AddEditJavaScript;
             ButtonOpen.Location = new Point(ControlsLeft, top - 7);
             ButtonOpen.Visible = true;
             ButtonOpen.TabIndex = tabIndex++;
@@ -500,7 +500,7 @@ namespace Zaldaren.Design.Triggers.UI
 
         private void UpdateConditionsButtonText()
         {
-            ButtonShowConditions.Text = ShowConditions ? Resources.AndHideConditions : Resources.AndShowConditions;
+            ButtonShowConditions.Text = ShowConditions ? Properties.Resources.AndHideConditions : Properties.Resources.AndShowConditions;
         }
 
 

@@ -52,13 +52,13 @@ namespace Zaldaren.Design.Triggers.UI
 
                         switch (Data.ActionSubType)
                         {
-                            case Zaldaren.DataModel.Enums.ActionSubType.Previous:
+                            case Zaldaren.Enums.ActionSubType.JumpToPrevious:
                                 // LoadBranchList is expected to put the "previous" entry at index
                                 // 1 and the "next" entry at index 2; these fixed indices depend on
                                 // that layout.
                                 combo.SelectedIndex = 1;
                                 break;
-                            case Zaldaren.DataModel.Enums.ActionSubType.Next:
+                            case Zaldaren.Enums.ActionSubType.JumpToNext:
                                 combo.SelectedIndex = 2;
                                 break;
                             default:
@@ -75,7 +75,7 @@ namespace Zaldaren.Design.Triggers.UI
                         checkBoxOption.Checked = Data.LightBoxShowNavigation;
                         LoadBranchList(combo, false, TriggerActions.FindByAction(Data.Action));
 
-                        if (Data.ActionSubType == Zaldaren.DataModel.Enums.ActionSubType.FromFile)
+                        if (Data.ActionSubType == Zaldaren.Enums.ActionSubType.JumpToNext)
                         {
                             // With the FromFile subtype, index 1 is taken as the "from file" entry
                             // built by LoadBranchList.
@@ -91,12 +91,12 @@ namespace Zaldaren.Design.Triggers.UI
                         LoadBranchList(combo, true, TriggerActions.FindByAction(Action.jumpToScene));
                         switch (Data.ActionSubType)
                         {
-                            case Zaldaren.DataModel.Enums.ActionSubType.Previous:
+                            case Zaldaren.Enums.ActionSubType.JumpToPrevious:
                                 {
                                     combo.SelectedIndex = 1;
                                     break;
                                 }
-                            case Zaldaren.DataModel.Enums.ActionSubType.Next:
+                            case Zaldaren.Enums.ActionSubType.JumpToNext:
                                 {
                                     combo.SelectedIndex = 2;
                                     break;
@@ -109,9 +109,9 @@ namespace Zaldaren.Design.Triggers.UI
                     else if (Data.Action == Action.showSubSlide)
                     {
                         LoadSubSlides(combo, false);
-                        if (Data.ActionSubType == Zaldaren.DataModel.Enums.ActionSubType.None && Data.Action == Action.hideSubSlide)
+                        if (Data.ActionSubType == Zaldaren.Enums.ActionSubType.Me && Data.Action == Action.hideSubSlide)
                         {
-                            combo.SelectedIndex = FindIndexOfSubType(combo, Zaldaren.DataModel.Enums.ActionSubType.None);
+                            combo.SelectedIndex = FindIndexOfSubType(combo, Zaldaren.Enums.ActionSubType.Me);
                         }
                         else
                         {
@@ -121,15 +121,15 @@ namespace Zaldaren.Design.Triggers.UI
                     else if (Data.Action == Action.hideSubSlide)
                     {
                         LoadSubSlides(combo, true);
-                        if (Data.ActionSubType == Zaldaren.DataModel.Enums.ActionSubType.None)
+                        if (Data.ActionSubType == Zaldaren.Enums.ActionSubType.Me)
                         {
-                            int index = FindIndexOfSubType(combo, Zaldaren.DataModel.Enums.ActionSubType.None);
+                            int index = FindIndexOfSubType(combo, Zaldaren.Enums.ActionSubType.Me);
                             if (index == -1)
                             {
                                 // There is no "this layer" entry on a normal slide. The subtype
                                 // changes to Any so the stored data matches the selection at index
                                 // 0, the empty item.
-                                Data.ActionSubType = Zaldaren.DataModel.Enums.ActionSubType.Any;
+                                Data.ActionSubType = Zaldaren.Enums.ActionSubType.Specific;
                             }
                             // Max clamps the -1 "not found" result to the empty item at index 0.
                             combo.SelectedIndex = System.Math.Max(index, 0);
@@ -145,13 +145,13 @@ namespace Zaldaren.Design.Triggers.UI
                                 // Defaults the selection to the "this layer" entry and writes the
                                 // None subtype back into Data so the stored data agrees with the
                                 // list.
-                                combo.SelectedIndex = FindIndexOfSubType(combo, Zaldaren.DataModel.Enums.ActionSubType.None);
-                                Data.ActionSubType = Zaldaren.DataModel.Enums.ActionSubType.None;
+                                combo.SelectedIndex = FindIndexOfSubType(combo, Zaldaren.Enums.ActionSubType.Me);
+                                Data.ActionSubType = Zaldaren.Enums.ActionSubType.Me;
                             }
                             else
                             {
                                 combo.SelectedIndex = 0;
-                                Data.ActionSubType = Zaldaren.DataModel.Enums.ActionSubType.Any;
+                                Data.ActionSubType = Zaldaren.Enums.ActionSubType.Specific;
                             }
                         }
                         else
@@ -160,14 +160,14 @@ namespace Zaldaren.Design.Triggers.UI
                             int guidSlide = FindIndexOfGuid(combo, Data.HideSubSlideGuid);
                             // An explicit layer Guid takes priority only when the subtype is Any
                             // and that layer is still in the list.
-                            if (Data.ActionSubType == Zaldaren.DataModel.Enums.ActionSubType.Any && guidSlide != -1)
+                            if (Data.ActionSubType == Zaldaren.Enums.ActionSubType.Specific && guidSlide != -1)
                             {
                                 combo.SelectedIndex = guidSlide;
                             }
                             else if ((Shapes != null && Shapes.Slide is ISubSlide) || forceThisSlide)
                             {
-                                combo.SelectedIndex = FindIndexOfSubType(combo, Zaldaren.DataModel.Enums.ActionSubType.None);
-                                Data.ActionSubType = Zaldaren.DataModel.Enums.ActionSubType.None;
+                                combo.SelectedIndex = FindIndexOfSubType(combo, Zaldaren.Enums.ActionSubType.Me);
+                                Data.ActionSubType = Zaldaren.Enums.ActionSubType.Me;
                             }
                             else
                             {
@@ -200,11 +200,11 @@ namespace Zaldaren.Design.Triggers.UI
                     {
                         LoadMedia(combo);
 
-                        if (Data.ActionSubType == Zaldaren.DataModel.Enums.ActionSubType.Video)
+                        if (Data.ActionSubType == Zaldaren.Enums.ActionSubType.MediaVideo)
                         {
                             combo.SelectedIndex = FindIndexOfGuid(combo, Data.PlayVideoGuid);
                         }
-                        else if (Data.ActionSubType == Zaldaren.DataModel.Enums.ActionSubType.Sound)
+                        else if (Data.ActionSubType == Zaldaren.Enums.ActionSubType.MediaSound)
                         {
                             combo.SelectedIndex = FindIndexOfGuid(combo, Data.PlaySoundGuid);
                         }
@@ -217,11 +217,11 @@ namespace Zaldaren.Design.Triggers.UI
                     {
                         LoadMedia(combo);
 
-                        if (Data.ActionSubType == Zaldaren.DataModel.Enums.ActionSubType.Video)
+                        if (Data.ActionSubType == Zaldaren.Enums.ActionSubType.MediaVideo)
                         {
                             combo.SelectedIndex = FindIndexOfGuid(combo, Data.PauseVideoGuid);
                         }
-                        else if (Data.ActionSubType == Zaldaren.DataModel.Enums.ActionSubType.Sound)
+                        else if (Data.ActionSubType == Zaldaren.Enums.ActionSubType.MediaSound)
                         {
                             combo.SelectedIndex = FindIndexOfGuid(combo, Data.PauseSoundGuid);
                         }
@@ -234,11 +234,11 @@ namespace Zaldaren.Design.Triggers.UI
                     {
                         LoadMedia(combo);
 
-                        if (Data.ActionSubType == Zaldaren.DataModel.Enums.ActionSubType.Video)
+                        if (Data.ActionSubType == Zaldaren.Enums.ActionSubType.MediaVideo)
                         {
                             combo.SelectedIndex = FindIndexOfGuid(combo, Data.StopVideoGuid);
                         }
-                        else if (Data.ActionSubType == Zaldaren.DataModel.Enums.ActionSubType.Sound)
+                        else if (Data.ActionSubType == Zaldaren.Enums.ActionSubType.MediaSound)
                         {
                             combo.SelectedIndex = FindIndexOfGuid(combo, Data.StopSoundGuid);
                         }
@@ -342,15 +342,15 @@ namespace Zaldaren.Design.Triggers.UI
                 // means "no media".
                 combo.Items.Add(new TriggerWizardComboItem());
                 AddGroup(combo, Zaldaren.Design.Properties.Resources.VideoGroup);
-                AddCommandItem(combo, Zaldaren.DataModel.Enums.ActionSubType.Video, "RibbonMovieFromFile");
-                AddCommandItem(combo, Zaldaren.DataModel.Enums.ActionSubType.Video, "RibbonMovieRecord");
+                AddCommandItem(combo, Zaldaren.Enums.ActionSubType.MediaVideo, "RibbonMovieFromFile");
+                AddCommandItem(combo, Zaldaren.Enums.ActionSubType.MediaVideo, "RibbonMovieRecord");
                 var shapes = this.ITrigger.GetAvailableShapes();
                 // The video pass runs before the audio pass, so if both passes replace the Guid,
                 // the audio pass wins.
                 guid = AddVideoShapes(combo, shapes, guid);
                 AddGroup(combo, Zaldaren.Design.Properties.Resources.AudioGroup);
-                AddCommandItem(combo, Zaldaren.DataModel.Enums.ActionSubType.Sound, "RibbonSoundFromFile");
-                AddCommandItem(combo, Zaldaren.DataModel.Enums.ActionSubType.Sound, "RibbonSoundRecord");
+                AddCommandItem(combo, Zaldaren.Enums.ActionSubType.MediaSound, "RibbonSoundFromFile");
+                AddCommandItem(combo, Zaldaren.Enums.ActionSubType.MediaSound, "RibbonSoundRecord");
                 guid = AddAudioShapes(combo, shapes, guid);
                 combo.SelectedIndex = FindIndexOfGuid(combo, guid);
             }
@@ -372,7 +372,7 @@ namespace Zaldaren.Design.Triggers.UI
                 {
                     guid1 = this.ITrigger.Guid;
                 }
-                AddShapeItem(combo, Zaldaren.DataModel.Enums.ActionSubType.Sound, shape);                
+                AddShapeItem(combo, Zaldaren.Enums.ActionSubType.MediaSound, shape);                
             }
             return guid1;
         }
@@ -391,7 +391,7 @@ namespace Zaldaren.Design.Triggers.UI
                 {
                     guid1 = this.ITrigger.Guid;
                 }
-                AddShapeItem(combo, Zaldaren.DataModel.Enums.ActionSubType.Video, shape);                
+                AddShapeItem(combo, Zaldaren.Enums.ActionSubType.MediaVideo, shape);                
             }
             return guid1;
         }
@@ -422,7 +422,7 @@ namespace Zaldaren.Design.Triggers.UI
                 .ToList();
         }
 
-        private void AddCommandItem(ComboBox combo, Zaldaren.DataModel.Enums.ActionSubType actionSubType, string commandName)
+        private void AddCommandItem(ComboBox combo, Zaldaren.Enums.ActionSubType actionSubType, string commandName)
         {
             CommandBase command = Zaldaren.Design.Commands.Command.GetCommand(commandName) as CommandBase;
             if (command != null)
@@ -433,7 +433,7 @@ namespace Zaldaren.Design.Triggers.UI
             }
         }
 
-        private void AddShapeItem(ComboBox combo, Zaldaren.DataModel.Enums.ActionSubType actionSubType, IShape shape)
+        private void AddShapeItem(ComboBox combo, Zaldaren.Enums.ActionSubType actionSubType, IShape shape)
         {
             // The Guid comes from the shape as a collection item and the label joins the display
             // name with the timeline name, e.g. "Video 1 - Intro".
@@ -458,7 +458,7 @@ namespace Zaldaren.Design.Triggers.UI
                 if (this.Shapes != null && this.Shapes.Slide != null)
                 {
                     var description = GetDescriptionForTimelineOnSlide(this.Shapes.Slide);
-                    combo.Items.Add(new TriggerWizardComboItem(this.Shapes.Slide.Guid, null, description) { ActionSubType = Zaldaren.DataModel.Enums.ActionSubType.None });
+                    combo.Items.Add(new TriggerWizardComboItem(this.Shapes.Slide.Guid, null, description) { ActionSubType = Zaldaren.Enums.ActionSubType.Me });
 
                     ISubSlides collection = null;
                     if (this.Shapes.Slide is ISubSlide)
@@ -537,7 +537,7 @@ namespace Zaldaren.Design.Triggers.UI
                     if ((Shapes != null && Shapes.Slide is ISubSlide) || forceThisSlide)
                     {
                         combo.Items.Add(new TriggerWizardComboItem(
-                            Guid.Empty, Zaldaren.DataModel.Enums.ActionSubType.None, Zaldaren.Design.Properties.Resources.ThisLayer) { ActionSubType = Zaldaren.DataModel.Enums.ActionSubType.None });
+                            Guid.Empty, Zaldaren.Enums.ActionSubType.Me, Zaldaren.Design.Properties.Resources.ThisLayer) { ActionSubType = Zaldaren.Enums.ActionSubType.Me });
                     }
                 }
                 ISubSlides collection = null;

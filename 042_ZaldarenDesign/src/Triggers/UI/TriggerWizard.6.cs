@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
-using Zaldaren.DataModel.Enums;
+using Zaldaren.Enums;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls.Dials;

@@ -8,7 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Zaldaren;
 using Zaldaren.Collections.Generic;
-using Zaldaren.DataModel.Enums;
+using Zaldaren.Enums;
 using Zaldaren.Design;
 using Zaldaren.Design.Characters;
 using Zaldaren.Design.Commands;
@@ -79,11 +79,11 @@ namespace Zaldaren.Design.Triggers.UI
             try
             {
                 combo.Items.Clear();
-                combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, false, Resources.Value));
-                combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, true, Resources.Variable));
+                combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, false, Properties.Resources.Value));
+                combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, true, Properties.Resources.Variable));
                 if (ShowRandomNumberOption())
                 {
-                    combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, true, Resources.RandomNumber));
+                    combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, true, Properties.Resources.RandomNumber));
                 }
             }
             finally
@@ -137,8 +137,8 @@ namespace Zaldaren.Design.Triggers.UI
             try
             {
                 combo.Items.Clear();
-                combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, Resources.TriggerTime, Resources.TriggerTime));
-                combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, Resources.TriggerCuePoint, Resources.TriggerCuePoint));
+                combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, Properties.Resources.TriggerTime, Properties.Resources.TriggerTime));
+                combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, Properties.Resources.TriggerCuePoint, Properties.Resources.TriggerCuePoint));
             }
             finally
             {
@@ -250,7 +250,7 @@ namespace Zaldaren.Design.Triggers.UI
             combo.Text = string.Empty;
             if ((condition != null))
             {
-                if (condition.TriggerConditionDataType == TriggerConditionDataType.FloatValue)
+                if (condition.TriggerConditionDataType == TriggerConditionDataType.VariableValue)
                 {
                     combo.Text = condition.FloatValue1.ToString(System.Globalization.CultureInfo.CurrentUICulture);
                 }
@@ -316,9 +316,9 @@ namespace Zaldaren.Design.Triggers.UI
                                             navigationState = SelectedCreateNavigationOptions.NavigationState;
                                         }
                                         if (navigationState == DataModel.Enums.NavigationState.UserClicksOrSwipes)
-                                            name = Resources.UserClicksOrSwipes;
-                                        else if (navigationState == DataModel.Enums.NavigationState.OnGesture)
-                                            name = Resources.OnGestureComboName;
+                                            name = Properties.Resources.UserClicksOrSwipes;
+                                        else if (navigationState == DataModel.Enums.NavigationState.Gesture)
+                                            name = Properties.Resources.OnGestureComboName;
                                     }
                                     comboBoxEvent.Items.Add(new TriggerWizardComboItem(Guid.Empty, triggerEvent, name));
                                 }
@@ -674,7 +674,7 @@ namespace Zaldaren.Design.Triggers.UI
                             // Navigation changes and the data copy share one undo group, so a
                             // single undo reverts both. The trigger is added to the group before
                             // CopyFrom so that the group holds its prior state.
-                            using (IUndoGroup undoGroup = ((IProjectBase)provider.Project).UndoManager.BeginUndoGrouping(Resources.EditTrigger, null))
+                            using (IUndoGroup undoGroup = ((IProjectBase)provider.Project).UndoManager.BeginUndoGrouping(Properties.Resources.EditTrigger, null))
                             {
                                 // Try to add/remove next/prev navigation
                                 UpdateSlideNavigation(newTriggerProvider as ISlide, wizard.Data, undoGroup);
@@ -696,7 +696,7 @@ namespace Zaldaren.Design.Triggers.UI
                         // returned.
                         if ((newTriggerProvider != provider) && (newTriggerProvider != null))
                         {
-                            using (IUndoGroup undoGroup = ((IProjectBase)provider.Project).UndoManager.BeginUndoGrouping(Resources.MoveAndEditTrigger, null))
+                            using (IUndoGroup undoGroup = ((IProjectBase)provider.Project).UndoManager.BeginUndoGrouping(Properties.Resources.MoveAndEditTrigger, null))
                             {
                                 // Try to add/remove next/prev navigation
                                 UpdateSlideNavigation(newTriggerProvider as ISlide, wizard.Data, undoGroup);
@@ -748,16 +748,16 @@ namespace Zaldaren.Design.Triggers.UI
             {
                 // The flags are only ever set here with |=, never cleared. For a next trigger, the
                 // button and gesture flags come from the NavigationState flags.
-                slide.HasNextButton |= triggerData.NavigationState.HasFlag(NavigationState.NextButton);
-                slide.HasNextGesture |= triggerData.NavigationState.HasFlag(NavigationState.OnGesture);
+                slide.HasNextButton |= triggerData.NavigationState.HasFlag(NavigationState.Button);
+                slide.HasNextGesture |= triggerData.NavigationState.HasFlag(NavigationState.Gesture);
                 slide.CreateNavigationTriggersInstance().AddNextNavigation(triggerData.NavigationState, false);
             }
             else if (NavigationTriggerRules.IsPreviousTrigger(triggerData))
             {
                 // The previous button is also driven by the NextButton flag, the same flag used
                 // for next navigation.
-                slide.HasPreviousButton |= triggerData.NavigationState.HasFlag(NavigationState.NextButton);
-                slide.HasPreviousGesture |= triggerData.NavigationState.HasFlag(NavigationState.OnGesture);
+                slide.HasPreviousButton |= triggerData.NavigationState.HasFlag(NavigationState.Button);
+                slide.HasPreviousGesture |= triggerData.NavigationState.HasFlag(NavigationState.Gesture);
                 slide.CreateNavigationTriggersInstance().AddPreviousNavigation(triggerData.NavigationState, false);
             }
         }

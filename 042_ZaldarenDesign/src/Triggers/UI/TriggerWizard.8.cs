@@ -1,7 +1,7 @@
 namespace Zaldaren.Design.Triggers.UI
 {
 	using Animations;
-	using Zaldaren.DataModel.Enums;
+	using Zaldaren.Enums;
 	using Zaldaren.Design.Properties;
 	using Zaldaren.Design.UI;
 	using Zaldaren.Undo;
@@ -142,7 +142,7 @@ namespace Zaldaren.Design.Triggers.UI
 						}
 						else
 						{
-							using (undoGroup = provider.Project.UndoManager.BeginUndoGrouping(Resources.NewTrigger))
+							using (undoGroup = provider.Project.UndoManager.BeginUndoGrouping(Properties.Resources.NewTrigger))
 							{
 								TriggerWizard.UpdateSlideNavigation(provider as ISlide ?? ProjectProvider.CurrentSlide, triggerWizard.Data, undoGroup);
 								// Variable-change and click-outside triggers go on the current
@@ -905,7 +905,7 @@ namespace Zaldaren.Design.Triggers.UI
 			}
 			if (!flag)
 			{
-				_ = MessageBoxEx.ShowInformation(Resources.InvalidURLOrfileNotFound, MessageBoxButtons.OK);
+				_ = MessageBoxEx.ShowInformation(Properties.Resources.InvalidURLOrfileNotFound, MessageBoxButtons.OK);
 			}
 		}
 		private void buttonWindow_Click(object sender, EventArgs e)

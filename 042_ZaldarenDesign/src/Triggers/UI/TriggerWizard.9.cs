@@ -1,6 +1,6 @@
 using Zaldaren.Collections;
 using Zaldaren.Configuration;
-using Zaldaren.DataModel.Enums;
+using Zaldaren.Enums;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Resources;
 using Zaldaren.Timeline.Model;
@@ -135,7 +135,7 @@ namespace Zaldaren.Design.Triggers.UI
             var draggableControl = VariableControlConverter.ConvertToVariableControl(ITrigger);
             
             draggableControlCondition._Operator = ((Operators)comboBoxConditions.SelectedEnum);
-            draggableControlCondition.TriggerConditionDataType = variable == null ? TriggerConditionDataType.Constant : TriggerConditionDataType.Variable;
+            draggableControlCondition.TriggerConditionDataType = variable == null ? TriggerConditionDataType.VariableValue : TriggerConditionDataType.VariableValue;
             // For a variable operand the constant is stored as 0, and the second variable Guid
             // carries the comparison target instead.
             draggableControlCondition.FloatValue1 = variable == null ? value : 0;

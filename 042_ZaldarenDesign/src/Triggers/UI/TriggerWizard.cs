@@ -7,7 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Zaldaren.Collections;
 using Zaldaren.Configuration;
-using Zaldaren.DataModel.Enums;
+using Zaldaren.Enums;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.UI;
@@ -113,37 +113,37 @@ namespace Zaldaren.Design.Triggers.UI
                 {
                     CreateNextButtonNavTriggerGuid,
                     new CreateNavigationOptions(
-                        NavigationState.NextButton,
+                        NavigationState.Button,
                         TriggerCollection.nextbuttonTriggerGuid)
                 },
                 {
                     CreateNextButtonSwipeNavTriggerGuid,
                     new CreateNavigationOptions(
-                        NavigationState.Both,
+                        NavigationState.Button | NavigationState.Gesture,
                         TriggerCollection.nextbuttonTriggerGuid)
                 },
                 {
                     CreateNextSwipeNavTriggerGuid,
                     new CreateNavigationOptions(
-                        NavigationState.Swipe,
+                        NavigationState.Gesture,
                         TriggerCollection.nextbuttonTriggerGuid)
                 },
                 {
                     CreatePreviousButtonNavTriggerGuid,
                     new CreateNavigationOptions(
-                        NavigationState.NextButton,
+                        NavigationState.Button,
                         TriggerCollection.PrevButtonTriggerGuid)
                 },
                 {
                     CreatePreviousButtonSwipeNavTriggerGuid,
                     new CreateNavigationOptions(
-                        NavigationState.Both,
+                        NavigationState.Button | NavigationState.Gesture,
                         TriggerCollection.PrevButtonTriggerGuid)
                 },
                 {
                     CreatePreviousSwipeNavTriggerGuid,
                     new CreateNavigationOptions(
-                        NavigationState.Swipe,
+                        NavigationState.Gesture,
                         TriggerCollection.PrevButtonTriggerGuid)
                 }
             };
@@ -670,7 +670,7 @@ namespace Zaldaren.Design.Triggers.UI
                     // The order of these cases matters. A Guid that maps to a create-navigation
                     // shortcut must be matched before the plain Guid case, or the shortcut's own
                     // Guid would be stored as the frame action. For example, the "next via button
-                    // and swipe" item stores nextbuttonTriggerGuid with NavigationState.Both.
+                    // and swipe" item stores nextbuttonTriggerGuid with NavigationState.Button | NavigationState.Gesture.
                     case Guid _ when SelectedCreateNavigationOptions is CreateNavigationOptions navState:
                         Data.FrameActionGuid = navState.FrameActionGuid;
                         Data.NavigationState = navState.NavigationState;

@@ -79,7 +79,7 @@ namespace Zaldaren.Design.Triggers.UI {
             IsEnabled = isEnabled;
             Valid = true;
             Checked = false;
-            ActionSubType = ActionSubType.valueIds;
+            ActionSubType = ActionSubType.Specific;
             // The thumbnail is loaded later on the current UI context. This throws if no
             // SynchronizationContext is installed, for example outside a WinForms message loop.
             SynchronizationContext.Current.Post(InitThumbnail, null);

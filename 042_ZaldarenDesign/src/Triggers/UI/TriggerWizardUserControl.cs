@@ -40,7 +40,7 @@ namespace Zaldaren.Design.Triggers.UI
         /// </summary>
         public virtual string DefaultTriggerAction { get { return null; } }
 
-        public virtual Enums.ActionSubType DefaultTriggerActionSubType { get { return Enums.ActionSubType.eventTrigger; } }
+        public virtual Enums.ActionSubType DefaultTriggerActionSubType { get { return Enums.ActionSubType.JumpToNext; } }
 
         public virtual object Data { get; set; }
 

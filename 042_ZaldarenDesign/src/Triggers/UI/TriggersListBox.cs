@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Properties;
 using Zaldaren.DataModel;
-using Zaldaren.DataModel.Enums;
+using Zaldaren.Enums;
 using Zaldaren.Drawing;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Buttons;
@@ -1535,7 +1535,7 @@ namespace Zaldaren.Design.Triggers.UI
                 return;
             }
 
-            string text = Resources.AddTrigger;
+            string text = Properties.Resources.AddTrigger;
 
             gdi32.DrawText(g, text, LinkFont, textrect, isselected ? ColorTable.WindowColor : ColorTable.TriggerLinkColor, TextFormatFlags.VerticalCenter);
 

@@ -116,7 +116,7 @@ namespace Zaldaren.Design.Triggers.UI
                         this.comboBoxVarTypes.Enabled = true;
                         // A new variable starts as a String whose name is the context's next
                         // default name.
-                        this.textBoxName.Text = variablesContext != null ? variablesContext.NextDefaultVarname : string.Format(Resources.DefaultVariableNameX, 1);
+                        this.textBoxName.Text = variablesContext != null ? variablesContext.NextDefaultVarname : string.Format(Properties.Resources.DefaultVariableNameX, 1);
                         spinButtonEx.Value = 0;
                     }
                 }
@@ -134,7 +134,7 @@ namespace Zaldaren.Design.Triggers.UI
             {
                 // An empty name is replaced by a default name. A null value throws on Length.
                 if (value.Length == 0)
-                    value = variablesContext?.NextDefaultVarname ?? string.Format(Resources.DefaultVariableNameX, 1);
+                    value = variablesContext?.NextDefaultVarname ?? string.Format(Properties.Resources.DefaultVariableNameX, 1);
                 textBoxName.Text = value;
             }
         }

@@ -832,7 +832,7 @@ internal sealed class VariablesDataGridView : DataGridView
                             CommonUtils.GetLocalizedDescription(Boolean.False),
                         }
                     };
-                case VariableDataType.Text:
+                case VariableDataType.String:
                     return new DataGridViewTextBoxCell
                     {
                         Value = variable.Value

@@ -667,7 +667,7 @@ sealed class VariablesDataGridViewSingleSelect : DataGridView
                 {
                     // The variable is recorded in the undo group before its name changes, so that
                     // undo restores the earlier state.
-                    using (var group = ProjectProvider.Current.UndoManager.BeginUndoGrouping(Resources.EditVariableTransactionName))
+                    using (var group = ProjectProvider.Current.UndoManager.BeginUndoGrouping(Properties.Resources.EditVariableTransactionName))
                     {
                         group.Add(variable);
                     }
@@ -704,7 +704,7 @@ sealed class VariablesDataGridViewSingleSelect : DataGridView
 
             // The default value is always recorded for undo and written here, even when it is
             // unchanged, so every validation of this column adds an undo entry.
-            using (var group = ProjectProvider.Current.UndoManager.BeginUndoGrouping(Resources.EditVariableTransactionName))
+            using (var group = ProjectProvider.Current.UndoManager.BeginUndoGrouping(Properties.Resources.EditVariableTransactionName))
             {
                 group.Add(variable as Model.IHistoryData);
             }
@@ -837,7 +837,7 @@ sealed class VariablesDataGridViewSingleSelect : DataGridView
 
             if (IsLink)
             {
-                ToolTipText = Resources.ClickToSeeUsageToolTip;
+                ToolTipText = Properties.Resources.ClickToSeeUsageToolTip;
             }
         }
 
@@ -862,7 +862,7 @@ sealed class VariablesDataGridViewSingleSelect : DataGridView
     {
         public DataGridViewBuiltInValueCell()
         {
-            Value = Resources.SetAutomatically;
+            Value = Properties.Resources.SetAutomatically;
         }
     }
 
@@ -873,7 +873,7 @@ sealed class VariablesDataGridViewSingleSelect : DataGridView
     {
         public DataGridRandomValueCell(IVariable variable)
         {
-            Value = string.Format(Resources.BetweenXandY, variable.RandomMin, variable.RandomMax);
+            Value = string.Format(Properties.Resources.BetweenXandY, variable.RandomMin, variable.RandomMax);
         }
     }
 
@@ -928,13 +928,13 @@ sealed class VariablesDataGridViewSingleSelect : DataGridView
                     };
                     return boolCell;
 
-                case VariableDataType.Decimal:
+                case VariableDataType.Number:
                     return new DataGridViewTextBoxCell
                     {
                         Value = variable.Value
                     };
 
-                case VariableDataType.Integer:
+                case VariableDataType.Number:
                     if (variable.IsRandom)
                     {
                         return new DataGridRandomValueCell(variable);

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Zaldaren.AxInterop.ShockwaveFlashObjects;
 using Zaldaren.Collections;
 using Zaldaren.Configuration;
-using Zaldaren.DataModel.Enums;
+using Zaldaren.Enums;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.DataModel.Slides;
 using Zaldaren.Design.Properties;
@@ -190,14 +190,14 @@ namespace Zaldaren.Design.Triggers.UI
 		/// layer; anything else opens a file picker.
 		/// </summary>
 		private void HandleNewObject(TriggerWizardComboItem item){
-			Zaldaren.DataModel.Enums.ActionSubType subtype = Data.ActionSubType;
+			Zaldaren.Enums.ActionSubType subtype = Data.ActionSubType;
 			if(item != null && item.Object != null && item.Object is CommandBase){
 				subtype = item.ActionSubType;
 			}
-			if (subtype == Zaldaren.DataModel.Enums.ActionSubType.Audio){
+			if (subtype == Zaldaren.Enums.ActionSubType.MediaSound){
 				AddSoundClip(item);
 				ProcessAddedSoundClip(subtype);
-			}else if(subtype == Zaldaren.DataModel.Enums.ActionSubType.Video){
+			}else if(subtype == Zaldaren.Enums.ActionSubType.MediaVideo){
 				AddVideoClip(item);
 				ProcessAddedVideoClip(subtype);
 			}else if (Data.Action == Action.showSubSlide || Data.Action == Action.hideSubSlide){
@@ -306,7 +306,7 @@ namespace Zaldaren.Design.Triggers.UI
                 }
                 else
                 {
-                    this.Data.ActionSubType = ActionSubType.None;
+                    this.Data.ActionSubType = ActionSubType.Me;
                     // An empty Guid means the blank row or a row that picks by subtype. Only the
                     // blank row, whose Object is null, clears the stored target.
                     if (item.Guid == Guid.Empty)
@@ -350,7 +350,7 @@ namespace Zaldaren.Design.Triggers.UI
                 }
                 else
                 {
-                    this.Data.ActionSubType = ActionSubType.None;
+                    this.Data.ActionSubType = ActionSubType.Me;
                     if (item.Guid == Guid.Empty)
                     {
                         if (item.Object == null)
@@ -390,7 +390,7 @@ namespace Zaldaren.Design.Triggers.UI
                 }
                 else
                 {
-                    this.Data.ActionSubType = ActionSubType.None;
+                    this.Data.ActionSubType = ActionSubType.Me;
                     if (item.Guid == Guid.Empty)
                     {
                         if (item.Object == null)
@@ -448,14 +448,14 @@ namespace Zaldaren.Design.Triggers.UI
                 {
                     this.Data.ActionSubType = item.ActionSubType;
                 }
-                if (sub == ActionSubType.Audio)
+                if (sub == ActionSubType.MediaSound)
                 {
                     this.Data.PlaySoundGuid = item.Guid;
                 }
-                else if (sub == ActionSubType.Video)
+                else if (sub == ActionSubType.MediaVideo)
                 {
                     this.Data.PlayVideoGuid = item.Guid;
-                    this.Data.ActionSubType = ActionSubType.Video;
+                    this.Data.ActionSubType = ActionSubType.MediaVideo;
                 }
             }
             else if (Data.Action == Action.pauseMedia)
@@ -469,11 +469,11 @@ namespace Zaldaren.Design.Triggers.UI
                 {
                     this.Data.ActionSubType = item.ActionSubType;
                 }
-                if (sub == ActionSubType.Audio)
+                if (sub == ActionSubType.MediaSound)
                 {
                     this.Data.PauseSoundGuid = item.Guid;
                 }
-                else if (sub == ActionSubType.Video)
+                else if (sub == ActionSubType.MediaVideo)
                 {
                     this.Data.PauseVideoGuid = item.Guid;
                 }
@@ -489,11 +489,11 @@ namespace Zaldaren.Design.Triggers.UI
                 {
                     this.Data.ActionSubType = item.ActionSubType;
                 }
-                if (sub == ActionSubType.Audio)
+                if (sub == ActionSubType.MediaSound)
                 {
                     this.Data.StopSoundGuid = item.Guid;
                 }
-                else if (sub == ActionSubType.Video)
+                else if (sub == ActionSubType.MediaVideo)
                 {
                     this.Data.StopVideoGuid = item.Guid;
                 }
@@ -544,7 +544,7 @@ namespace Zaldaren.Design.Triggers.UI
                 if (Data.Action == Action.adjustVar){
                     IVariable variable = GetVariableFromGuid(this.Data.VariableGuid);
                     if(variable != null){
-                        visible = variable.VariableDataType == VariableDataType.Double && ValueOrVariableCombo.SelectedIndex == 0;
+                        visible = variable.VariableDataType == VariableDataType.Number && ValueOrVariableCombo.SelectedIndex == 0;
                     }
                     if (!OperatorsVisible()){
                         visible = false;
@@ -566,7 +566,7 @@ namespace Zaldaren.Design.Triggers.UI
                 if (Data.Action == Action.adjustVar){
                     IVariable variable = GetVariableFromGuid(this.Data.VariableGuid);
                     if(variable != null){
-                        visible = variable.VariableDataType == VariableDataType.Double && ValueOrVariableCombo.SelectedIndex == 2;
+                        visible = variable.VariableDataType == VariableDataType.Number && ValueOrVariableCombo.SelectedIndex == 2;
                     }
                     if (!OperatorsVisible()){
                         visible = false;
@@ -582,7 +582,7 @@ namespace Zaldaren.Design.Triggers.UI
                 if (Data.Action == Action.adjustVar){
                     IVariable variable = GetVariableFromGuid(this.Data.VariableGuid);
                     if(variable != null){
-                        visible = variable.VariableDataType == VariableDataType.Bool && ValueOrVariableCombo.SelectedIndex == 0;
+                        visible = variable.VariableDataType == VariableDataType.Boolean && ValueOrVariableCombo.SelectedIndex == 0;
                     }
                 }
                 return visible;
@@ -592,12 +592,12 @@ namespace Zaldaren.Design.Triggers.UI
         void UpdateVarUi(IVariable variable){
             if(variable != null){
                 switch (variable.VariableDataType) {
-                    case VariableDataType.Bool:
+                    case VariableDataType.Boolean:
                         // For true/false variables, the stored text is compared to "True" without
                         // regard to case; any other text selects False.
                         this.LoadTrueFalse(this.trigger.Data.BoolValue.Equals(true.ToString(), StringComparison.OrdinalIgnoreCase));
                     break;
-                    case VariableDataType.Double:
+                    case VariableDataType.Number:
                         spinButtonTime.PostFix = string.Empty;
                         // The full double range lets the box hold any stored value without
                         // clamping it.
@@ -630,7 +630,7 @@ namespace Zaldaren.Design.Triggers.UI
             TriggerWizardComboItem item = (TriggerWizardComboItem)comboBoxOperators.SelectedItem;
             bool visible;
             if(item != null){
-                visible = (Operators)item.Object != Operators.Nothing;
+                visible = (Operators)item.Object != Operators.None;
             }else{
                 visible = Data.Action == Action.adjustVar;
             }
@@ -747,15 +747,15 @@ namespace Zaldaren.Design.Triggers.UI
                 switch (ActionInfo.GetAction(triggerAction.EnumName))
                 {
                     case Action.jumpToSlide:
-                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.PreviousSlide, Zaldaren.Resources.Properties.Resources.PreviousSlide));
-                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.NextSlide, Zaldaren.Resources.Properties.Resources.NextSlide));
+                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.JumpToPrevious, Zaldaren.Resources.Properties.Resources.PreviousSlide));
+                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.JumpToNext, Zaldaren.Resources.Properties.Resources.NextSlide));
                         break;
                     case Action.jumpToScene:
-                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.PreviousSlide, Zaldaren.Resources.Properties.Resources.PreviousScene));
-                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.NextSlide, Zaldaren.Resources.Properties.Resources.NextScene));
+                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.JumpToPrevious, Zaldaren.Resources.Properties.Resources.PreviousScene));
+                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.JumpToNext, Zaldaren.Resources.Properties.Resources.NextScene));
                         break;
                     case Action.LightboxSlide:
-                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.NextSlide, Zaldaren.Resources.Properties.Resources.NextSlide));
+                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.JumpToNext, Zaldaren.Resources.Properties.Resources.NextSlide));
                         break;
                 }
                 LoadBranchList(trigger.Project == null ? (IBranchList)ProjectProvider.Current : trigger.BranchList, combo, justparents);

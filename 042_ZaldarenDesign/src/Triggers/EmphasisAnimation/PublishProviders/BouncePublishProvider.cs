@@ -39,11 +39,11 @@ namespace Zaldaren.Design.Triggers.EmphasisAnimation.PublishProviders
         {
             switch (amount)
             {
-                case EmphasisAmount.Small:
+                case EmphasisAmount.Low:
                     return 0.5f;
                 case EmphasisAmount.Medium:
                     return 1;
-                case EmphasisAmount.Large:
+                case EmphasisAmount.High:
                     return 1.2f;
                 default:
                     throw new ArgumentOutOfRangeException("amount", amount, null);

@@ -44,12 +44,12 @@ namespace Zaldaren.Design.Triggers.EmphasisAnimation.PublishProviders
         {
             switch (amount)
             {
-                case EmphasisAmount.Small:
+                case EmphasisAmount.Low:
                     return 1;
                 
                 case EmphasisAmount.Medium:
                     return 1.2f;
-                case EmphasisAmount.Large:
+                case EmphasisAmount.High:
                     return 1.3f;
 
 

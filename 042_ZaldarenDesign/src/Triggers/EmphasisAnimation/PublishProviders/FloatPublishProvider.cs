@@ -43,7 +43,7 @@ public class FloatPublishProvider : EmphasisPublishProvider
             EmphasisAmount.Low => 3,
             EmphasisAmount.Medium => 5,
             EmphasisAmount.High => 7,
-            EmphasisAmount.None => 0,
+            EmphasisAmount.Restore => 0,
             _ => throw new ArgumentOutOfRangeException(nameof(amount), amount, null),
         };
     }

@@ -43,7 +43,7 @@ public class ShrinkPublishProvider : EmphasisPublishProvider
             EmphasisAmount.Low => 0.1f,
             EmphasisAmount.Medium => 0.2f,
             EmphasisAmount.High => 0.3f,
-            EmphasisAmount.None => 0f,
+            EmphasisAmount.Restore => 0f,
             _ => throw new ArgumentOutOfRangeException(nameof(amount), amount, null),
         };
     }

@@ -52,7 +52,7 @@ public class TiltAndGrowPublishProvider : EmphasisPublishProvider
             EmphasisAmount.Low => 0.05f,
             EmphasisAmount.Medium => 0.2f,
             EmphasisAmount.High => 0.4f,
-            EmphasisAmount.None => 0f,
+            EmphasisAmount.Restore => 0f,
             _ => throw new ArgumentOutOfRangeException(nameof(amount), amount, null),
         };
     }
