@@ -194,14 +194,14 @@ namespace Zaldaren.Design.Triggers
             return reverse ? idString + "_reverse" : idString;
         }
 
-        private static string GetEasingString(Zaldaren.DataModel.Animations.Emphasis.EmphasisEasing easing)
+        private static string GetEasingString(Zaldaren.Enums.EmphasisEasing easing)
         {
             return easing switch
             {
-                DataModel.Animations.Emphasis.EmphasisEasing.Linear => "linear",
-                DataModel.Animations.Emphasis.EmphasisEasing.EaseIn => "ease-in",
-                DataModel.Animations.Emphasis.EmphasisEasing.EaseOut => "ease-out",
-                DataModel.Animations.Emphasis.EmphasisEasing.EaseInOut => "ease-in-out",
+                Zaldaren.Enums.EmphasisEasing.Linear => "linear",
+                Zaldaren.Enums.EmphasisEasing.In => "ease-in",
+                Zaldaren.Enums.EmphasisEasing.Out => "ease-out",
+                Zaldaren.Enums.EmphasisEasing.InOut => "ease-in-out",
                 _ => throw new ArgumentOutOfRangeException(nameof(easing), easing, null)
             };
         }
@@ -214,7 +214,7 @@ namespace Zaldaren.Design.Triggers
                 builder.AppendLine(string.Format(FormatStrings.ConstTeeterAmount, GetTeeterAmount(animation.EmphasisAmount).ToString(CultureInfo.InvariantCulture)));
                 // Right-first starts with a negative rotation: ['-', '', '-'] swings -, +, -;
                 // otherwise +, -, +.
-                builder.AppendLine(string.Format(FormatStrings.ConstTeeterSigns, ((animation as IShapeTeeterAnimation)?.TeeterDirection == DataModel.Animations.Emphasis.TeeterDirection.RightStartingFirst) ? "['-', '', '-']" : "['', '-', '']"));
+                builder.AppendLine(string.Format(FormatStrings.ConstTeeterSigns, ((animation as IShapeTeeterAnimation)?.TeeterDirection == Zaldaren.DataModel.Animations.Emphasis.TeeterDirection.Right) ? "['-', '', '-']" : "['', '-', '']"));
                 return builder.ToString();
             }
 
@@ -229,62 +229,62 @@ namespace Zaldaren.Design.Triggers
             };
         }
 
-        private static float GetPulseAmount(Zaldaren.DataModel.Animations.Emphasis.EmphasisAmount amount)
+        private static float GetPulseAmount(Zaldaren.Enums.EmphasisAmount amount)
         {
             return amount switch
             {
-                DataModel.Animations.Emphasis.EmphasisAmount.Low => 0.03f,
-                DataModel.Animations.Emphasis.EmphasisAmount.Medium => 0.07f,
-                DataModel.Animations.Emphasis.EmphasisAmount.High => 0.1f,
+                Zaldaren.Enums.EmphasisAmount.Low => 0.03f,
+                Zaldaren.Enums.EmphasisAmount.Medium => 0.07f,
+                Zaldaren.Enums.EmphasisAmount.High => 0.1f,
                 _ => throw new ArgumentOutOfRangeException(nameof(amount), amount, null)
             };
         }
 
-        private static float GetGrowAmount(Zaldaren.DataModel.Animations.Emphasis.EmphasisAmount amount, bool reverse)
+        private static float GetGrowAmount(Zaldaren.Enums.EmphasisAmount amount, bool reverse)
         {
             // Reverse uses 0, scaling the shape back to 1 from where the forward run left it.
             return reverse ? 0
                 : amount switch
             {
-                DataModel.Animations.Emphasis.EmphasisAmount.Low => 0.1f,
-                DataModel.Animations.Emphasis.EmphasisAmount.Medium => 0.2f,
-                DataModel.Animations.Emphasis.EmphasisAmount.High => 0.3f,
-                DataModel.Animations.Emphasis.EmphasisAmount.Custom => 0,
+                Zaldaren.Enums.EmphasisAmount.Low => 0.1f,
+                Zaldaren.Enums.EmphasisAmount.Medium => 0.2f,
+                Zaldaren.Enums.EmphasisAmount.High => 0.3f,
+                Zaldaren.Enums.EmphasisAmount.Restore => 0,
                 _ => throw new ArgumentOutOfRangeException(nameof(amount), amount, null)
             };
         }
 
-        private static float GetShrinkAmount(Zaldaren.DataModel.Animations.Emphasis.EmphasisAmount amount, bool reverse)
+        private static float GetShrinkAmount(Zaldaren.Enums.EmphasisAmount amount, bool reverse)
         {
             return reverse ? 0
                 : amount switch
             {
-                DataModel.Animations.Emphasis.EmphasisAmount.Low => 0.1f,
-                DataModel.Animations.Emphasis.EmphasisAmount.Medium => 0.2f,
-                DataModel.Animations.Emphasis.EmphasisAmount.High => 0.3f,
-                DataModel.Animations.Emphasis.EmphasisAmount.Custom => 0,
+                Zaldaren.Enums.EmphasisAmount.Low => 0.1f,
+                Zaldaren.Enums.EmphasisAmount.Medium => 0.2f,
+                Zaldaren.Enums.EmphasisAmount.High => 0.3f,
+                Zaldaren.Enums.EmphasisAmount.Restore => 0,
                 _ => throw new ArgumentOutOfRangeException(nameof(amount), amount, null)
             };
         }
 
-        private static float GetShakeAmount(Zaldaren.DataModel.Animations.Emphasis.EmphasisAmount amount)
+        private static float GetShakeAmount(Zaldaren.Enums.EmphasisAmount amount)
         {
             return amount switch
             {
-                DataModel.Animations.Emphasis.EmphasisAmount.Low => 1.0f,
-                DataModel.Animations.Emphasis.EmphasisAmount.Medium => 2.0f,
-                DataModel.Animations.Emphasis.EmphasisAmount.High => 5.0f,
+                Zaldaren.Enums.EmphasisAmount.Low => 1.0f,
+                Zaldaren.Enums.EmphasisAmount.Medium => 2.0f,
+                Zaldaren.Enums.EmphasisAmount.High => 5.0f,
                 _ => throw new ArgumentOutOfRangeException(nameof(amount), amount, null)
             };
         }
 
-        private static float GetTeeterAmount(Zaldaren.DataModel.Animations.Emphasis.EmphasisAmount amount)
+        private static float GetTeeterAmount(Zaldaren.Enums.EmphasisAmount amount)
         {
             return amount switch
             {
-                DataModel.Animations.Emphasis.EmphasisAmount.Low => 2f,
-                DataModel.Animations.Emphasis.EmphasisAmount.Medium => 4f,
-                DataModel.Animations.Emphasis.EmphasisAmount.High => 10f,
+                Zaldaren.Enums.EmphasisAmount.Low => 2f,
+                Zaldaren.Enums.EmphasisAmount.Medium => 4f,
+                Zaldaren.Enums.EmphasisAmount.High => 10f,
                 _ => throw new ArgumentOutOfRangeException(nameof(amount), amount, null)
             };
         }

@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Triggers;

@@ -271,9 +271,9 @@ namespace Zaldaren.Design.Triggers.UI
                 // An existing OnClickFailure trigger on a provider that supports it gets a list
                 // with only that event, which locks the event. Otherwise the full grouped list
                 // below is built, and there OnClickFailure is always left out.
-                if ((trigger != null) && (Data.OnStringEvent == TriggerEvents.EventsIds.OnClickFailure.ToString()))
+                if ((trigger != null) && (Data.OnStringEvent == TriggerEvents.OnClickFailure))
                 {
-                    TriggerEvent onClickFailureEvent = TriggerEvents.FindEventById(TriggerEvents.EventsIds.OnClickFailure.ToString());
+                    TriggerEvent onClickFailureEvent = TriggerEvents.FindEventById(TriggerEvents.OnClickFailure);
                     if ((ITrigger != null) && (onClickFailureEvent != null) && ITrigger.SupportsEvent(onClickFailureEvent.Id))
                     {
                         comboBoxEvent.Items.Add(new TriggerWizardComboItem(Guid.Empty, onClickFailureEvent, onClickFailureEvent.ComboName));
@@ -290,11 +290,11 @@ namespace Zaldaren.Design.Triggers.UI
                         if (triggerEvent.Group == teg)
                         {
                             // Hyperlink triggers never offer the "clicks outside" event.
-                            if ((!(trigger is IHyperLinkTrigger)) || (!(triggerEvent.Id == TriggerEvents.EventsIds.OnClicksOutSide.ToString())))
+                            if ((!(trigger is IHyperLinkTrigger)) || (!(triggerEvent.Id == TriggerEvents.OnClicksOutSide)))
                             {
                                 // Include/Exclude NextButton Event
-                                if ((triggerEvent.Id != TriggerEvents.EventsIds.OnNextButtonClick.ToString()) &&
-                                    (triggerEvent.Id != TriggerEvents.EventsIds.OnClickFailure.ToString()))
+                                if ((triggerEvent.Id != TriggerEvents.OnNextButtonClick) &&
+                                    (triggerEvent.Id != TriggerEvents.OnClickFailure))
                                 {
 
                                     string name = triggerEvent.ComboName;
@@ -303,7 +303,7 @@ namespace Zaldaren.Design.Triggers.UI
                                     // guid rather than a NavigationState, the state comes from
                                     // SelectedCreateNavigationOptions. This means the event combo
                                     // must be reloaded whenever that selection changes.
-                                    if (triggerEvent.Id == TriggerEvents.EventsIds.OnClick.ToString())
+                                    if (triggerEvent.Id == TriggerEvents.OnClick)
                                     {
                                         TriggerWizardComboItem item = comboBoxEventObject.SelectedItem as TriggerWizardComboItem;
                                         NavigationState? navigationState = null;
@@ -654,9 +654,9 @@ namespace Zaldaren.Design.Triggers.UI
                     // Variable-change and clicks-outside events on a shape belong to the shape's
                     // slide, so the trigger is moved there. A shape that has no slide keeps itself
                     // as the provider.
-                    if ((wizard.Data.OnStringEvent.Equals(TriggerEvents.EventsIds.OnVariableValueChange.ToString(), System.StringComparison.OrdinalIgnoreCase)
+                    if ((wizard.Data.OnStringEvent.Equals(TriggerEvents.OnVariableValueChange, System.StringComparison.OrdinalIgnoreCase)
                                 && newTriggerProvider is IShape ||
-                            wizard.Data.OnStringEvent.Equals(TriggerEvents.EventsIds.OnClicksOutSide.ToString(), System.StringComparison.OrdinalIgnoreCase)
+                            wizard.Data.OnStringEvent.Equals(TriggerEvents.OnClicksOutSide, System.StringComparison.OrdinalIgnoreCase)
                                 && newTriggerProvider is IShape))
                     {
                         var shape = newTriggerProvider as IShape;

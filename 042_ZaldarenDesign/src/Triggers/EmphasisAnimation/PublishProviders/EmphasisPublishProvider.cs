@@ -1,4 +1,5 @@
 #nullable enable
+using System;
 using System.Globalization;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Triggers.EmphasisAnimation.PublishJavascript;

@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Triggers.EmphasisAnimation.PublishJavascript;
 using Zaldaren.Enums;
