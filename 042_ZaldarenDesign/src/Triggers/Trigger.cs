@@ -193,10 +193,10 @@ namespace Zaldaren.Design.Triggers
                 {
                     return OwnerData.Trigger?.ITrigger;
                 }
-                else if (owner is not null)
+                else if (Owner is not null)
                 {
                     // This cast throws if owner is not an ITriggerCollection.
-                    return ((ITriggerCollection)owner).ITrigger;
+                    return ((ITriggerCollection)Owner).ITrigger;
                 }
 
                 return itrigger;
@@ -3468,7 +3468,7 @@ namespace Zaldaren.Design.Triggers
         {
             base.Restore(state);
 
-            if (owner is not null)
+            if (Owner is not null)
             {
                 // Only an owned trigger reports the link change after an undo or redo.
                 Project.NotifyTriggerLinkToChanged(this);

@@ -73,7 +73,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		{
 			// A condition inside a collection always reports the collection's trigger. The field
 			// is used only while the condition has no owner.
-			return owner != null ? ((ITriggerConditions)owner).Trigger : trigger;
+			return Owner != null ? ((ITriggerConditions)Owner).Trigger : trigger;
 		}
 		set
 		{
@@ -260,7 +260,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		{
 			// Casts owner with no null check, so this property works only while the item belongs
 			// to a conditions collection.
-			return GetDescription(((ITriggerConditions)owner).IndexOf(Guid));
+			return GetDescription(((ITriggerConditions)Owner).IndexOf(Guid));
 		}
 	}
 

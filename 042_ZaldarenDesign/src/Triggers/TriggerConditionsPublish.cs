@@ -79,7 +79,7 @@ internal static class TriggerConditionsPublish
 
 				foreach (var guid in trigger.Data.DropObjectGuids)
 				{
-					orCondition.Statements.Add(new bwCompare(eCompareOp.eq, "DropTargetId", eValueType.VariableReflectionPath, guid.GetUniqueKey(), eValueType.str));
+					orCondition.Statements.Add(new bwCompare(eCompareOp.eq, "DropTargetId", eValueType.var, guid.GetUniqueKey(), eValueType.str));
 				}
 
 				rootAnd.Statements.Add(orCondition);
@@ -87,7 +87,7 @@ internal static class TriggerConditionsPublish
 			else
 			{
 				// With no drop targets the compare is against an empty string.
-				var bwCompCondition = new bwCompare(eCompareOp.eq, "DropTargetId", eValueType.VariableReflectionPath, trigger.Data.DropObjectGuids.Count > 0 ? trigger.Data.DropObjectGuids[0].GetUniqueKey() : "", eValueType.str);
+				var bwCompCondition = new bwCompare(eCompareOp.eq, "DropTargetId", eValueType.var, trigger.Data.DropObjectGuids.Count > 0 ? trigger.Data.DropObjectGuids[0].GetUniqueKey() : "", eValueType.str);
 				rootAnd.Statements.Add(bwCompCondition);
 			}
 		}
@@ -109,14 +109,14 @@ internal static class TriggerConditionsPublish
 
 					foreach (var guid in trigger.Data.HoverObjectGuids)
 					{
-						orCondition.Statements.Add(new bwCompare(eCompareOp.eq, "DragOverId", eValueType.VariableReflectionPath, guid.GetUniqueKey(), eValueType.str));
+						orCondition.Statements.Add(new bwCompare(eCompareOp.eq, "DragOverId", eValueType.var, guid.GetUniqueKey(), eValueType.str));
 					}
 
 					rootAnd.Statements.Add(orCondition);
 				}
 				else
 				{
-					var bwCompCondition = new bwCompare(eCompareOp.eq, "DragOverId", eValueType.VariableReflectionPath, trigger.Data.HoverObjectGuids.Count > 0 ? trigger.Data.HoverObjectGuids[0].GetUniqueKey() : "", eValueType.str);
+					var bwCompCondition = new bwCompare(eCompareOp.eq, "DragOverId", eValueType.var, trigger.Data.HoverObjectGuids.Count > 0 ? trigger.Data.HoverObjectGuids[0].GetUniqueKey() : "", eValueType.str);
 					rootAnd.Statements.Add(bwCompCondition);
 				}
 			}
@@ -336,11 +336,11 @@ internal static class TriggerConditionsPublish
 						{
 							// Hidden means OnStage is false. StatesAreNot flips the operator to
 							// NotEqual.
-							group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.IsAre ? eCompareOp.eq : eCompareOp.noteq, PlayerUtils.BuildPath(key, "OnStage"), eValueType.VariableReflectionPath, false.ToString().ToLowerInvariant(), eValueType.boolean);
+							group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.IsAre ? eCompareOp.eq : eCompareOp.noteq, PlayerUtils.BuildPath(key, "OnStage"), eValueType.var, false.ToString().ToLowerInvariant(), eValueType.boolean);
 						}
 						else
 						{
-							group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.IsAre ? eCompareOp.eq : eCompareOp.noteq, PlayerUtils.BuildPath(key, "OnStage"), eValueType.VariableReflectionPath, true.ToString().ToLowerInvariant(), eValueType.boolean);
+							group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.IsAre ? eCompareOp.eq : eCompareOp.noteq, PlayerUtils.BuildPath(key, "OnStage"), eValueType.var, true.ToString().ToLowerInvariant(), eValueType.boolean);
 						}
 					}
 
@@ -365,7 +365,7 @@ internal static class TriggerConditionsPublish
 
 						//Normal
 						var normalAnd = new bwAnd();
-						normalAnd.AddCompare(eCompareOp.eq, key + ".OnStage", eValueType.VariableReflectionPath, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean);
+						normalAnd.AddCompare(eCompareOp.eq, key + ".OnStage", eValueType.var, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean);
 						normalAnd.AddCompare(operatorValue, PlayerUtils.BuildPath(key, @"_stateName"), eValueType.var, "_default", eValueType.str);
 						ormore.Statements.Add(normalAnd);
 						
@@ -417,7 +417,7 @@ internal static class TriggerConditionsPublish
 			bwCompCondition.ValueA = "_player.CurrentSlideId";
 		}
 
-		bwCompCondition.TypeA = eValueType.VariableReflectionPath;
+		bwCompCondition.TypeA = eValueType.var;
 		bwCompCondition.Operator = condition.LightBoxed ? eCompareOp.eq : eCompareOp.noteq;
 
 		bwCompCondition.TypeB = eValueType.str;
@@ -465,7 +465,7 @@ internal static class TriggerConditionsPublish
 			// Shape-based paths are resolved from the root slide and have $ removed. For example,
 			// key ".$Box.count" becomes "key.Box.count".
 			checkValue = (TriggerPublish.GetRelativeKey(bwObject, trigger, context, trigger.ITrigger.RootSlide) + "." + propPath).Replace("$", string.Empty, StringComparison.Ordinal);
-			checkValueType = eValueType.VariableReflectionPath;
+			checkValueType = eValueType.var;
 		}
 
 		bwCompare[] array =
@@ -531,7 +531,7 @@ internal static class TriggerConditionsPublish
 				// replace $shapename with shapename only - mousdown conditions etc use the $name to select the child and _parent for this
 				var propPath = variablePropertyPath.Contains(Variables.AttemptCountVarNameRef, StringComparison.Ordinal) ? trigger.ITrigger.RootSlide.GetVariablePropertyPath(condition.VariableGuid) : variablePropertyPath;
 				condtionValueRef = (TriggerPublish.GetRelativeKey(bwObject, trigger, context, trigger.ITrigger.RootSlide) + "." + propPath).Replace("$", string.Empty, StringComparison.Ordinal);
-				valueType = eValueType.VariableReflectionPath;
+				valueType = eValueType.var;
 			}
 
 			//get operator
@@ -590,7 +590,7 @@ internal static class TriggerConditionsPublish
 					if (targetShape.HasStates == false && (string.Compare(stateName, "_state", StringComparison.Ordinal) == 0 || string.Compare(stateName, "_stateName", StringComparison.Ordinal) == 0))
 					{
 						bwCompCondition.ValueA = PlayerUtils.BuildPath(key, "OnStage");
-						bwCompCondition.TypeA = eValueType.VariableReflectionPath;
+						bwCompCondition.TypeA = eValueType.var;
 						bwCompCondition.ValueB = BridgeWaterValueHelper.GetBooleanString(condition.ShapeStateName != "Hidden");
 						bwCompCondition.TypeB = eValueType.boolean;
 
@@ -606,7 +606,7 @@ internal static class TriggerConditionsPublish
 					bwCompCondition.ValueA = TriggerPublish.GetRelativeKey(bwObject, trigger, context, targetShape) + ".ObjectState";
 				}
 
-				bwCompCondition.TypeA = eValueType.VariableReflectionPath;
+				bwCompCondition.TypeA = eValueType.var;
 			}
 
 			// Hidden is matched case-insensitively and always overrides the path set above with an
@@ -620,7 +620,7 @@ internal static class TriggerConditionsPublish
 					bwCompCondition.ValueA = PlayerUtils.BuildPath(TriggerPublish.GetRelativeKey(bwObject, trigger, context, targetShape), "OnStage");
 				}
 
-				bwCompCondition.TypeA = eValueType.VariableReflectionPath;
+				bwCompCondition.TypeA = eValueType.var;
 				bwCompCondition.ValueB = "false";
 				bwCompCondition.TypeB = eValueType.boolean;
 
@@ -732,7 +732,7 @@ internal static class TriggerConditionsPublish
 						// The $ is already removed on the line above, so this Replace does not
 						// change the value.
 						bwCompCondition.ValueB = condtionValueRef.Replace("$", string.Empty, StringComparison.Ordinal);
-						bwCompCondition.TypeB = eValueType.VariableReflectionPath;
+						bwCompCondition.TypeB = eValueType.var;
 					}
 				}
 			}

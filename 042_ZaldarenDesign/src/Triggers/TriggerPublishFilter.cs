@@ -35,12 +35,12 @@ namespace Zaldaren.Design.Triggers
         /// </summary>
         private static bool ShouldRemoveTrigger(IPlayerService service, ITriggerBase trigger)
         {
-            var triggerIsTimelineEvent = trigger.Data.OnStringEvent == nameof(ZaldarenTokenTriggeredEvent.OnTimelineEvent) ||
-                                         trigger.Data.OnStringEvent == nameof(ZaldarenTokenTriggeredEvent.OnEnd) ||
-                                         trigger.Data.OnStringEvent == nameof(ZaldarenTokenTriggeredEvent.OnStart) ||
-                                         trigger.Data.OnStringEvent == nameof(ZaldarenTokenTriggeredEvent.OnAnimationComplete) ||
-                                         trigger.Data.OnStringEvent == nameof(ZaldarenTokenTriggeredEvent.OnIntersect) ||
-                                         trigger.Data.OnStringEvent == nameof(ZaldarenTokenTriggeredEvent.OnStopIntersect);
+            var triggerIsTimelineEvent = trigger.Data.OnStringEvent == TriggerEvents.OnTimelineEvent ||
+                                         trigger.Data.OnStringEvent == TriggerEvents.OnEnd ||
+                                         trigger.Data.OnStringEvent == TriggerEvents.OnStart ||
+                                         trigger.Data.OnStringEvent == TriggerEvents.OnAnimationComplete ||
+                                         trigger.Data.OnStringEvent == TriggerEvents.OnIntersect ||
+                                         trigger.Data.OnStringEvent == TriggerEvents.OnStopIntersect;
             // Scrubbing checks first, so when both scrubbing and MP4 are set the scrubbing rule
             // wins.
             if (service.Scrubbing)

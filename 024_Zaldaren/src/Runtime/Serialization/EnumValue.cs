@@ -18,6 +18,11 @@ namespace Zaldaren.Runtime.Serialization
             return new XAttribute(name, ToXmlString(value));
         }
 
+        public static XAttribute ToXAttribute<T>(XName name, T value) where T : struct
+        {
+            return new XAttribute(name, ToXmlString(value));
+        }
+
         internal static string ToXmlString<T>(T value) where T : struct
         {
             var names = XmlNames(typeof(T));

@@ -15,6 +15,12 @@ namespace Zaldaren.Runtime.Serialization
             return element.TryAttribute<T>(name) ?? default;
         }
 
+        public static T Attribute<T>(this XElement element, XName name) where T : struct
+        {
+            var attribute = element?.Attribute(name);
+            return (attribute == null ? null : EnumValue.Parse<T>(attribute.Value)) ?? default;
+        }
+
         /// <summary>
         /// Null when the attribute is missing or its text names no member.
         /// </summary>

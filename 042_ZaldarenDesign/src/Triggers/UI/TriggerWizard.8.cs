@@ -8,6 +8,7 @@ namespace Zaldaren.Design.Triggers.UI
 	using Zaldaren.Windows.Forms;
 	using Zaldaren.Windows.Forms.Metro;
 	using System;
+	using Action = Zaldaren.Design.Triggers.Action;
 	using System.Collections.Generic;
 	using System.ComponentModel;
 	using System.ComponentModel.Design;
