@@ -2132,7 +2132,7 @@ namespace Zaldaren.Design.Triggers
                                             }
                                             // The boolean value becomes clickable only when the
                                             // action is supported for this data.
-                                            var actvalid = TriggerData.IsTriggerActionSupported(trigger.Data);
+                                            var actvalid = UI.TriggersManager.IsTriggerActionSupported(trigger.Data);
                                             var font1 = actvalid ? linkFont : font;
                                             var color1 = actvalid ? linkColor : foreColor;
                                             sz = textSizeCache.MeasureText(text, font1);
