@@ -89,15 +89,15 @@ namespace Zaldaren.Design.Triggers.UI
         private void LoadAndOr()
         {
             comboBoxAndor.Items.Clear();
-            comboBoxAndor.AddItem(Resources.AndCaps);
-            comboBoxAndor.AddItem(Resources.OrCaps);
+            comboBoxAndor.Items.Add(Resources.AndCaps);
+            comboBoxAndor.Items.Add(Resources.OrCaps);
         }
 
         private void FillComboBoxValueOrVar()
         {
             comboBoxValueOrVar.Items.Clear();
-            comboBoxValueOrVar.AddItem(Resources.Value);
-            comboBoxValueOrVar.AddItem(Resources.Variable);
+            comboBoxValueOrVar.Items.Add(Resources.Value);
+            comboBoxValueOrVar.Items.Add(Resources.Variable);
         }
 
         private void HighlightIndexChanged(object sender, HighlightIndexChangedArgs e)
@@ -1416,8 +1416,8 @@ namespace Zaldaren.Design.Triggers.UI
             try
             {
                 comboBoxShapeOperators.Items.Clear();
-                comboBoxShapeOperators.AddItem(Operators.Equality);
-                comboBoxShapeOperators.AddItem(Operators.Inequality);
+                comboBoxShapeOperators.AddItem(new EnumItem(Operators.Equality));
+                comboBoxShapeOperators.AddItem(new EnumItem(Operators.Inequality));
             }
             finally
             {

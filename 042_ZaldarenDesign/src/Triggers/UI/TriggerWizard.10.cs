@@ -44,7 +44,7 @@ namespace Zaldaren.Design.Triggers.UI
         /// </summary>
         internal static bool IsOtherBooleanVariable(IVariable variable, IVariable referenceVariable)
         {
-            return variable.VariableDataType == DataModel.Enums.VariableDataType.Boolean 
+            return variable.VariableDataType == Zaldaren.Enums.VariableDataType.Boolean 
                 && variable != referenceVariable;
         }
     }

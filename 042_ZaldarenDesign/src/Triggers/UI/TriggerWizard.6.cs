@@ -350,7 +350,7 @@ namespace Zaldaren.Design.Triggers.UI
 
 
                     // must have a non-motion-path dial type
-                    if (shape.DialData.DialType == DataModel.Enums.DialType.None || (new DialConversionRules().CanCreateTriggerForEvent(shape.DialData, Data.OnStringEvent)))
+                    if (shape.DialData.DialType == Zaldaren.Enums.DialType.None || (new DialConversionRules().CanCreateTriggerForEvent(shape.DialData, Data.OnStringEvent)))
                     {
                         // check if it already exists (either by child or by parent)
                         if (FindIndexOfGuid(combo, shape.Guid) == -1)
@@ -661,7 +661,7 @@ namespace Zaldaren.Design.Triggers.UI
                             continue; // skip all motion paths
 
                         // must have a non-motion-path dial type
-                        if (shape.DialData.DialType == DataModel.Enums.DialType.None || (new DialConversionRules().CanCreateTriggerForEvent(shape.DialData, Data.OnStringEvent)))
+                        if (shape.DialData.DialType == Zaldaren.Enums.DialType.None || (new DialConversionRules().CanCreateTriggerForEvent(shape.DialData, Data.OnStringEvent)))
                         {
                             // check if it already exists (either by child or by parent)
                             if (FindIndexOfGuid(listbox, shape.Guid) == -1)

@@ -315,9 +315,9 @@ namespace Zaldaren.Design.Triggers.UI
                                         {
                                             navigationState = SelectedCreateNavigationOptions.NavigationState;
                                         }
-                                        if (navigationState == DataModel.Enums.NavigationState.UserClicksOrSwipes)
+                                        if (navigationState == (Zaldaren.Enums.NavigationState.Button | Zaldaren.Enums.NavigationState.Gesture))
                                             name = Properties.Resources.UserClicksOrSwipes;
-                                        else if (navigationState == DataModel.Enums.NavigationState.Gesture)
+                                        else if (navigationState == Zaldaren.Enums.NavigationState.Gesture)
                                             name = Properties.Resources.OnGestureComboName;
                                     }
                                     comboBoxEvent.Items.Add(new TriggerWizardComboItem(Guid.Empty, triggerEvent, name));

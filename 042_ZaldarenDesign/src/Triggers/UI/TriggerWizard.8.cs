@@ -139,7 +139,7 @@ namespace Zaldaren.Design.Triggers.UI
 							// after OK. Cancelling therefore never touches the trigger that was
 							// created.
 							result.Data.CopyFrom(triggerWizard.Data);
-							_ = provider.Triggers.Add(result);
+							provider.Triggers.Add(result);
 						}
 						else
 						{
@@ -152,12 +152,12 @@ namespace Zaldaren.Design.Triggers.UI
 								if ((triggerWizard.Data.OnStringEvent == "OnVariableValueChange" || triggerWizard.Data.OnStringEvent == "OnClicksOutSide") && ProjectProvider.CurrentSlideBase != null && !(provider is ISlide))
 								{
 									result.Data.CopyFrom(triggerWizard.Data);
-									_ = ProjectProvider.CurrentSlideBase.Triggers.Add(result);
+									ProjectProvider.CurrentSlideBase.Triggers.Add(result);
 								}
 								else
 								{
 									result.Data.CopyFrom(triggerWizard.Data);
-									_ = provider.Triggers.Add(result);
+									provider.Triggers.Add(result);
 								}
 							}
 						}
