@@ -1516,5 +1516,125 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("XApiStatementMustIncludeX", resourceCulture);
             }
         }
+        
+        public static string AccessibilityCheckerHiddenPlural {
+            get {
+                return ResourceManager.GetString("AccessibilityCheckerHiddenPlural", resourceCulture);
+            }
+        }
+        
+        public static string AccessibilityCheckerHiddenSingular {
+            get {
+                return ResourceManager.GetString("AccessibilityCheckerHiddenSingular", resourceCulture);
+            }
+        }
+        
+        public static string CalloutLocalizedImagesContent {
+            get {
+                return ResourceManager.GetString("CalloutLocalizedImagesContent", resourceCulture);
+            }
+        }
+        
+        public static string CalloutLocalizedImagesTitle {
+            get {
+                return ResourceManager.GetString("CalloutLocalizedImagesTitle", resourceCulture);
+            }
+        }
+        
+        public static string CalloutLocalizedVideoAndImagesContent {
+            get {
+                return ResourceManager.GetString("CalloutLocalizedVideoAndImagesContent", resourceCulture);
+            }
+        }
+        
+        public static string CalloutLocalizedVideoAndImagesTitle {
+            get {
+                return ResourceManager.GetString("CalloutLocalizedVideoAndImagesTitle", resourceCulture);
+            }
+        }
+        
+        public static string CalloutLocalizedVideoContent {
+            get {
+                return ResourceManager.GetString("CalloutLocalizedVideoContent", resourceCulture);
+            }
+        }
+        
+        public static string CalloutLocalizedVideoTitle {
+            get {
+                return ResourceManager.GetString("CalloutLocalizedVideoTitle", resourceCulture);
+            }
+        }
+        
+        public static string Encoding {
+            get {
+                return ResourceManager.GetString("Encoding", resourceCulture);
+            }
+        }
+        
+        public static string NewHeadingToolTip {
+            get {
+                return ResourceManager.GetString("NewHeadingToolTip", resourceCulture);
+            }
+        }
+        
+        public static string NoSyncedWithStoryboard {
+            get {
+                return ResourceManager.GetString("NoSyncedWithStoryboard", resourceCulture);
+            }
+        }
+        
+        public static string NoUpdatesPending {
+            get {
+                return ResourceManager.GetString("NoUpdatesPending", resourceCulture);
+            }
+        }
+        
+        public static string OfX {
+            get {
+                return ResourceManager.GetString("OfX", resourceCulture);
+            }
+        }
+        
+        public static string OpenFolder {
+            get {
+                return ResourceManager.GetString("OpenFolder", resourceCulture);
+            }
+        }
+        
+        public static string PublishOpenXmlWordEmailBody {
+            get {
+                return ResourceManager.GetString("PublishOpenXmlWordEmailBody", resourceCulture);
+            }
+        }
+        
+        public static string ViewPublishedToWord {
+            get {
+                return ResourceManager.GetString("ViewPublishedToWord", resourceCulture);
+            }
+        }
+        
+        public static string WebmVideoConversionNoticeText {
+            get {
+                return ResourceManager.GetString("WebmVideoConversionNoticeText", resourceCulture);
+            }
+        }
+        
+        public static string XBModifiedB {
+            get {
+                return ResourceManager.GetString("XBModifiedB", resourceCulture);
+            }
+        }
+        
+        public static string Zip {
+            get {
+                return ResourceManager.GetString("Zip", resourceCulture);
+            }
+        }
+        
+        public static string xAPI {
+            get {
+                return ResourceManager.GetString("xAPI", resourceCulture);
+            }
+        }
     }
 }

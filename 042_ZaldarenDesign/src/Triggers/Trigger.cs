@@ -1400,7 +1400,7 @@ namespace Zaldaren.Design.Triggers
             return conditionItem._Operator == Operators.GreaterThan
                 && conditionItem.VariableGuid == parentQuiz.ScorePointsGuid
                 && conditionItem.Variable2Guid == parentQuiz.PassPointsGuid
-                && conditionItem.TriggerConditionDataType == TriggerConditionDataType.VariableValue;
+                && conditionItem.TriggerConditionDataType == TriggerConditionDataType.VariableVariable;
         }
 
         public bool IsFinalAssessmentSubmitTrigger()
@@ -3172,7 +3172,7 @@ namespace Zaldaren.Design.Triggers
 
                         AppendTextToStringBuilder(stringBuilder, txt);
                         IncrementPoint(ref pt, sz);
-                        if (cond.TriggerConditionDataType == TriggerConditionDataType.VariableValue)
+                        if (cond.TriggerConditionDataType == TriggerConditionDataType.VariableVariable)
                         {
                             txt = VariableName(cond.Variable2Guid);
                             var color = foreColor;
@@ -3598,7 +3598,7 @@ namespace Zaldaren.Design.Triggers
                     res.Add(new VariableReferenceItem(condition.VariableGuid, this.ITrigger?.Guid ?? Guid.Empty, condition.Trigger.Name, condition, "VariableGuid"));
                 }
 
-                if (condition.TriggerConditionDataType == TriggerConditionDataType.VariableValue && condition.Variable2Guid != Guid.Empty)
+                if (condition.TriggerConditionDataType == TriggerConditionDataType.VariableVariable && condition.Variable2Guid != Guid.Empty)
                 {
                     res.Add(new VariableReferenceItem(condition.Variable2Guid, this.ITrigger?.Guid ?? Guid.Empty, condition.Trigger.Name, condition, "Variable2Guid"));
                 }

@@ -106,7 +106,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 
 		switch (TriggerConditionDataType)
 		{
-			case TriggerConditionDataType.VariableValue:
+			case TriggerConditionDataType.VariableVariable:
 				string operand2Text = Trigger.VariableName(Variable2Guid);
 				if (string.IsNullOrEmpty(operand2Text))
 				{
@@ -517,7 +517,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		get
 		{
 			if (TriggerConditionDataType == TriggerConditionDataType.VariableValue ||
-				 TriggerConditionDataType == TriggerConditionDataType.VariableValue)
+				 TriggerConditionDataType == TriggerConditionDataType.VariableVariable)
 				return true;
 
 			return false;

@@ -1046,7 +1046,7 @@ namespace Zaldaren.Design.Triggers.UI
             if (comboBoxIfVarOperator.SelectedItem != null)
             {
                 var operat = (TriggerWizardComboItem)comboBoxIfVarOperator.SelectedItem;
-                AndOrItem._Operator = (Zaldaren.DataModel.Enums.Operators)operat.Object;
+                AndOrItem._Operator = (Operators)operat.Object;
                 UpdateTypeFilter();
                 UpdateUiLayout();
             }

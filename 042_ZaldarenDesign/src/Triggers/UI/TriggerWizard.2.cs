@@ -227,7 +227,7 @@ namespace Zaldaren.Design.Triggers.UI
                     var condition = Trigger.Conditions.First(c => !c.MarkedForDeleting);
 
                     //These are the only datatypes we support for a draggable control condition
-                    if (condition.TriggerConditionDataType == TriggerConditionDataType.VariableValue || condition.TriggerConditionDataType == TriggerConditionDataType.VariableValue)
+                    if (condition.TriggerConditionDataType == TriggerConditionDataType.VariableVariable || condition.TriggerConditionDataType == TriggerConditionDataType.VariableValue)
                     {
                         if (!DraggableControlOperators.Contains(condition._Operator))
                         {

@@ -762,7 +762,7 @@ namespace Zaldaren.Design.Triggers.UI
 
             var nav = navigationConfiguration.GetPreviousNav();
             var nav1 = navigationConfiguration.GetNextNav();
-            if (nav.Item1 != Zaldaren.DataModel.Enums.NavigationState.None)
+            if (nav.Item1 != Zaldaren.Enums.NavigationState.None)
             {
                 TriggerWizardComboItem item = new TriggerWizardComboItem(TriggerCollection.PrevButtonTriggerGuid, nav.Item1, nav.Item2);
                 combooooItems.Add(item);
@@ -776,7 +776,7 @@ namespace Zaldaren.Design.Triggers.UI
                     }
                 }
             }
-            if (nav1.Item1 != Zaldaren.DataModel.Enums.NavigationState.None)
+            if (nav1.Item1 != Zaldaren.Enums.NavigationState.None)
             {
                 TriggerWizardComboItem item = new TriggerWizardComboItem(TriggerCollection.nextbuttonTriggerGuid, nav1.Item1, nav1.Item2);
                 combooooItems.Add(item);

@@ -135,7 +135,7 @@ namespace Zaldaren.Design.Triggers.UI
             var draggableControl = VariableControlConverter.ConvertToVariableControl(ITrigger);
             
             draggableControlCondition._Operator = ((Operators)comboBoxConditions.SelectedEnum);
-            draggableControlCondition.TriggerConditionDataType = variable == null ? TriggerConditionDataType.VariableValue : TriggerConditionDataType.VariableValue;
+            draggableControlCondition.TriggerConditionDataType = variable == null ? TriggerConditionDataType.VariableValue : TriggerConditionDataType.VariableVariable;
             // For a variable operand the constant is stored as 0, and the second variable Guid
             // carries the comparison target instead.
             draggableControlCondition.FloatValue1 = variable == null ? value : 0;

@@ -928,7 +928,7 @@ sealed class VariablesDataGridViewSingleSelect : DataGridView
                     };
                     return boolCell;
 
-                case VariableDataType.Number:
+                case VariableDataType.String:
                     return new DataGridViewTextBoxCell
                     {
                         Value = variable.Value

@@ -39,7 +39,7 @@ namespace Zaldaren.Design.Triggers.UI
                 LoadShapes(comboBoxEventObject, shape => shape is Zaldaren.Design.Shapes.ISlider );
             }
             else if (Data.OnStringEvent == "OnDialTurns"){
-                LoadShapes(comboBoxEventObject, shape => shape.DialData.DialType != Zaldaren.DataModel.Enums.Dials.None);
+                LoadShapes(comboBoxEventObject, shape => shape.DialData.DialType != Zaldaren.Enums.DialType.None);
             }else{
                 LoadAllShapes();
             }
@@ -89,7 +89,7 @@ namespace Zaldaren.Design.Triggers.UI
                     if (soundclip != null)
                     {
                         // New sound clips are set to advance on click.
-                        soundclip.AdvanceMode = Zaldaren.DataModel.Enums.AdvanceMode.AdvanceOnClick;
+                        soundclip.AdvanceMode = Zaldaren.Enums.AdvanceMode.ByUser;
                     }
                 }
             }
@@ -163,7 +163,7 @@ namespace Zaldaren.Design.Triggers.UI
                     {
                         LoadMedia(comboBoxActionObject);
                         Data.ActionSubType = subtype;
-						videoclip.Play = Zaldaren.DataModel.Enums.PlayMovie.PlayOnce;
+						videoclip.Play = Zaldaren.Enums.PlayMovie.FromTrigger;
 						videoclip.StartTime = 0;
                     }
                     if (Data.OnStringEvent == "OnMediaComplete")
@@ -616,7 +616,7 @@ namespace Zaldaren.Design.Triggers.UI
                     break;
                 }
             }
-            comboBoxOperators.SelectedIndex = FindIndexOfDisplayName(comboBoxOperators, Zaldaren.DataModel.Enums.OperatorsInfo.GetDescription(this.Data.VariableOperator));
+            comboBoxOperators.SelectedIndex = FindIndexOfDisplayName(comboBoxOperators, OperatorsInfo.GetDescription(this.Data.VariableOperator));
             UpdateToggleUI();
             this.UpdateUiLayout();
         }
