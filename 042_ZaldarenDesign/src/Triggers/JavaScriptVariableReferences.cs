@@ -61,10 +61,11 @@ internal static class JavaScriptVariableReferences
         // and the first spelling is kept.
         names.AddRange(VariableAccessRegex
             .Matches(script)
+            .Cast<Match>()
             .Select(match => DecodeEscapeSequences(match.Groups["name"].Value))
             .Distinct(StringComparer.OrdinalIgnoreCase));
         
-        return new ReadOnlyList<string>(names);
+        return names.AsReadOnly();
     }
 
     /// <summary>

@@ -75,7 +75,7 @@ public static class NavigationTriggerRules
             return NavigationDirection.Previous;
         }
 
-        return NavigationDirection.Unknown;
+        return NavigationDirection.Unspecified;
     }
 
     public static bool IsJumpAction(ITriggerData triggerData) => triggerData.Action == Action.jumpToSlide || triggerData.Action == Action.jumpToScene;
@@ -106,5 +106,5 @@ public static class NavigationTriggerRules
     /// A trigger is fake if its type is Fake or it carries the fake guid. Data with no Trigger is
     /// not fake.
     /// </summary>
-    private static bool IsFakeTrigger(ITriggerData triggerData) => triggerData.Trigger != null && (triggerData.Trigger.TriggerType == TriggerType.Fake || triggerData.Trigger.Guid == TriggerCollection.fakeTriggerGuid);
+    private static bool IsFakeTrigger(ITriggerData triggerData) => triggerData.Trigger != null && (triggerData.Trigger.TriggerType == TriggerType.Internal || triggerData.Trigger.Guid == TriggerCollection.fakeTriggerGuid);
 }

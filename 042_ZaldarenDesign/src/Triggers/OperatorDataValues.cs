@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Triggers;

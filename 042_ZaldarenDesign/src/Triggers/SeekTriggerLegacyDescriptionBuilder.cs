@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Zaldaren.Design.Properties;
 using Zaldaren.Enums;
 using Zaldaren.Model;

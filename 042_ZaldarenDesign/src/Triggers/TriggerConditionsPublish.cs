@@ -451,7 +451,7 @@ internal static class TriggerConditionsPublish
 			checkValue = PlayerUtils.BuildPath("_player", variableRefName);
 			checkValueType = eValueType.var;
 		}
-		else if (templateVariable is { VariableType: VariableType.ObjectState })
+		else if (templateVariable is { VariableType: VariableType.Property })
 		{
 			//state variable in item library - eg. staircase
 			checkValue = templateVariable.PropertyPath;
@@ -519,7 +519,7 @@ internal static class TriggerConditionsPublish
 				condtionValueRef = PlayerUtils.BuildPath("_player", variableRefName);
 				valueType = eValueType.var;
 			}
-			else if (templateVariable != null && templateVariable.VariableType == VariableType.ObjectState)
+			else if (templateVariable != null && templateVariable.VariableType == VariableType.Property)
 			{
 				//state variable in item library - eg. staircase
 				condtionValueRef = templateVariable.PropertyPath;
@@ -716,7 +716,7 @@ internal static class TriggerConditionsPublish
 				}
 				else
 				{
-					if (trigger.Variables.Find(condition.Variable2Guid) is { VariableType: VariableType.ObjectState })
+					if (trigger.Variables.Find(condition.Variable2Guid) is { VariableType: VariableType.Property })
 					{
 						//state variable in item library
 						bwCompCondition.ValueB = trigger.Variables.Find(condition.Variable2Guid).PropertyPath;

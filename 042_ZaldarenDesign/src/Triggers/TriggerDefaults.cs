@@ -60,8 +60,8 @@ public static class TriggerDefaults
     {
         public static readonly Guid TargetGuid = Guid.Empty;
         public static readonly XApiVerb Verb = XApiVerb.Interacted;
-        public static readonly XApiStatementType StatementType = XApiStatementType.Event;
-        public static readonly XApiTargetType TargetType = XApiTargetType.SlideName;
+        public static readonly XApiStatementType StatementType = XApiStatementType.Basic;
+        public static readonly XApiTargetType TargetType = XApiTargetType.Slide;
         public static readonly string CustomTarget = string.Empty;
         public static readonly string AdvancedJson = string.Empty;
         public static readonly string AdvancedDisplayName = string.Empty;

@@ -114,8 +114,8 @@ namespace Zaldaren.Design.Triggers
             {
                 // Variables bound to a property path are read-only unless they are metadata
                 // variables.
-                if (VariableType != VariableType.Metadata && !string.IsNullOrEmpty(PropertyPath))
-                    return VariableAccess.@readonly;
+                if (VariableType != VariableType.User && !string.IsNullOrEmpty(PropertyPath))
+                    return VariableAccess._readonly;
                 return VariableAccess.readwrite;
             }
         }
@@ -238,7 +238,7 @@ namespace Zaldaren.Design.Triggers
         {
             get
             {
-                if (VariableDataType == VariableDataType.String && VariableType != VariableType.Metadata)
+                if (VariableDataType == VariableDataType.String && VariableType != VariableType.User)
                 {
                     return LocalizedValueString[ProjectProvider.Current?.Languages, varvalue];
                 }
@@ -247,7 +247,7 @@ namespace Zaldaren.Design.Triggers
             }
             set
             {
-                if (VariableDataType == VariableDataType.String && VariableType != VariableType.Metadata)
+                if (VariableDataType == VariableDataType.String && VariableType != VariableType.User)
                 {
                     LocalizedValueString.Set(ProjectProvider.Current?.Languages, value, ref varvalue);
                     return;
@@ -566,7 +566,7 @@ namespace Zaldaren.Design.Triggers
 		/// Only non-metadata text variables with a non-empty source value are sent for translation.
 		/// </summary>
 		bool Globalization.ITranslationUnitIdentity.ShouldBeTranslated => VariableDataType == VariableDataType.String 
-                                                                          && VariableType != VariableType.Metadata 
+                                                                          && VariableType != VariableType.User 
                                                                           && !string.IsNullOrEmpty(((Globalization.ITranslationTextUnit) this).SourceText);
 
         public bool ShouldBeTranslatedForLanguage(ILanguage language, string sourceCheckSum)

@@ -357,7 +357,7 @@ public sealed class Variables : HistoryCollectionBase<IVariable>, IVariables, IT
         {
             // Question.Correct is a system variable, yet it is shown with the quiz variables. It
             // is matched by Guid through the current project file.
-            return var.VariableType == VariableType.Question || var.Guid == ProjectFile.Current.Variables.QuestionCorrectVariable?.Guid;
+            return var.VariableType == VariableType.BuildIn || var.Guid == ProjectFile.Current.Variables.QuestionCorrectVariable?.Guid;
         }
     }
 

@@ -63,7 +63,7 @@ namespace Zaldaren.Design.Triggers
         {
             // forceReset makes even a custom template fall through to the verb-and-target
             // statement built below.
-            bool IsCustomTemplate = statementData.StatementType == Enums.XApiStatementType.CustomTemplate && !forceReset;
+            bool IsCustomTemplate = statementData.StatementType == Enums.XApiStatementType.Advanced && !forceReset;
 
             if (IsCustomTemplate)
             {
@@ -160,7 +160,7 @@ namespace Zaldaren.Design.Triggers
         {
             // The cheap substring test skips the regex parse when the name cannot occur in the
             // template at all.
-            if (statementData is null || statementData.StatementType != Enums.XApiStatementType.CustomTemplate || statementData.AdvancedJson.IndexOf(variableName, StringComparison.OrdinalIgnoreCase) < 0)
+            if (statementData is null || statementData.StatementType != Enums.XApiStatementType.Advanced || statementData.AdvancedJson.IndexOf(variableName, StringComparison.OrdinalIgnoreCase) < 0)
                 return false;
 
             var customTemplate = new XApiJsonTemplate(statementData.AdvancedJson);

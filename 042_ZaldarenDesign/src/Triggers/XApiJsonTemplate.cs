@@ -87,7 +87,7 @@ namespace Zaldaren.Design.Triggers
             var variable = variables.GetVariableByName(match.Value);
             return variable is null
                 ? match.Value
-                : variable.VariableType is Enums.VariableType.StoryVariableMotif or Enums.VariableType.UriMotif
+                : variable.VariableType is Enums.VariableType.Property
                     ? variable.PropertyPath //leave motif variables
                     : PlayerUtils.BuildPath("_player", variable.Name); //Do not change
         });

@@ -921,7 +921,7 @@ namespace Zaldaren.Design.Triggers.UI
 
                         // readonly access keeps only readonly variables; readwrite applies no
                         // access filter.
-                        if (accessmode == VariableAccess.@readonly)
+                        if (accessmode == VariableAccess._readonly)
                         {
                             if (variable.VariableAccess != accessmode)
                                 return false;

@@ -38,7 +38,7 @@ namespace Zaldaren.Design.Triggers.UI
             // other users.
             Trigger.Variables.Sort(CompareVarsByName);
             foreach (var item in TriggerVariableItemGrouper.CreateGroupedVariableItems(
-                        Trigger.Variables.Where(variable => variable.VariableType != VariableType.csharp && !OperatorDataValues.IsConditional(Trigger.Data.VariableOperator) && OperatorDataValues.ContainsVarDataType(new[] { variable.VariableDataType }, Trigger.Data.VariableOperator)),
+                        Trigger.Variables.Where(variable => variable.VariableType != VariableType.BuildIn && !OperatorDataValues.IsConditional(Trigger.Data.VariableOperator) && OperatorDataValues.ContainsVarDataType(new[] { variable.VariableDataType }, Trigger.Data.VariableOperator)),
                         variable => new TriggerComboItem(this, variable, variable.Name),
                         headerText => new TriggerComboItem(this, null, headerText, true))) {
                 if (item.IsGroup) {

@@ -25,7 +25,7 @@ internal static class TriggerVariableItemGrouper
         // A group with no variables produces no header; for example, three project variables give
         // four items.
         return variables
-            .GroupBy(variable => variable.VariableType == Enums.VariableType.webBrowserDocument)
+            .GroupBy(variable => variable.VariableType == Enums.VariableType.BuildIn)
             .OrderBy(grouping => Array.IndexOf(groupingMap, grouping.Key))
             .SelectMany(grouping =>
                 new[] { headerItemFactory(grouping.Key ? Properties.Resources.Project : Properties.Resources.BuiltIn) }

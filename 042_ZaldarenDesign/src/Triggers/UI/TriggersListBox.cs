@@ -571,7 +571,7 @@ namespace Zaldaren.Design.Triggers.UI
                 {
                     // Timeline-position and disabled triggers are skipped. This matches what
                     // GetVisibleTriggerCount leaves out.
-                    if (trigger.TriggerType == TriggerType.OnTimelinePositionChange || !trigger.Data.Enabled)
+                    if (trigger.TriggerType == TriggerType.Internal || !trigger.Data.Enabled)
                     {
                         return;
                     }
@@ -930,8 +930,8 @@ namespace Zaldaren.Design.Triggers.UI
                 // Triggers of type Always or timeline position, placeholder triggers and disabled
                 // triggers are not counted. A collection with only such triggers yields 0, so no
                 // group is created for it.
-                if (trigger.TriggerType == TriggerType.Always
-                    || trigger.TriggerType == TriggerType.OnTimelinePositionChange
+                if (trigger.TriggerType == TriggerType.Internal
+                    || trigger.TriggerType == TriggerType.Internal
                     || trigger.Guid == TriggerCollection.fakeTriggerGuid
                     || !trigger.Data.Enabled)
                 {

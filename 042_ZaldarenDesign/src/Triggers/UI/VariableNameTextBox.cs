@@ -26,7 +26,7 @@ namespace Zaldaren.Design.Triggers.UI
         private bool HandlePasted()
         {
             // Empty clipboard text falls through to the normal paste.
-            var clipboardText = Clipboard.GetText();
+            var clipboardText = System.Windows.Forms.Clipboard.GetText();
             if (!string.IsNullOrEmpty(clipboardText))
             {
                 for (int i = 0; i < clipboardText.Length; i++)

@@ -830,7 +830,7 @@ namespace Zaldaren.Design.Triggers.UI
 					return variables.Where(variable =>
 							variable.VariableType switch
 							{
-									VariableType.Input or VariableType.Output or VariableType.Internal => !showUserVariables,
+									VariableType.BuildIn or VariableType.System or VariableType.Property => !showUserVariables,
 									VariableType.User => showUserVariables,
 									_ => throw new ArgumentOutOfRangeException()
 							})

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 namespace Zaldaren.Design.Triggers.EmphasisAnimation.PublishJavascript;
 

@@ -1,4 +1,5 @@
 #nullable enable
+using System;
 using System.Globalization;
 
 namespace Zaldaren.Design.Triggers.EmphasisAnimation.PublishJavascript;
