@@ -681,7 +681,7 @@ namespace Zaldaren.Design.Triggers
         {
             get
             {
-                return Conditions.Any(condition => condition.TriggerConditionDataType == TriggerConditionDataType.LightBox);
+                return Conditions.Any(condition => condition.TriggerConditionDataType == TriggerConditionDataType.WindowType);
             }
         }
         
@@ -3191,7 +3191,7 @@ namespace Zaldaren.Design.Triggers
                             IncrementPoint(ref pt, sz);
                         }
 
-                        if (cond.TriggerConditionDataType == TriggerConditionDataType.Basic)
+                        if (cond.TriggerConditionDataType == TriggerConditionDataType.VariableValue)
                         {
                             // BetweenEqual shows two bounds, whatever the variable type.
                             if (cond._Operator == Operators.Between)
@@ -3355,7 +3355,7 @@ namespace Zaldaren.Design.Triggers
                         IncrementPoint(ref pt, sz);
                     }
 
-                    if (cond.TriggerConditionDataType == TriggerConditionDataType.LightBox)
+                    if (cond.TriggerConditionDataType == TriggerConditionDataType.WindowType)
                     {
                         txt = cond.LightBoxed ? Properties.Resources.TriggerThisSlideIsLightBoxed : Properties.Resources.TriggerSlideIsInsidePlayerFrame;
                         sz = textSizeCache.MeasureText(txt, font);

@@ -130,7 +130,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 				}
 
 				break;
-			case TriggerConditionDataType.CurrentLanguage:
+			case TriggerConditionDataType.Language:
 				string condition = _Operator == Operators.Inequality ? Properties.Resources.IsNot : Properties.Resources.Is;
 				string languageDisplayName = Trigger?.GetLanguageConditionDisplayName(Value1) ?? Properties.Resources.Unassigned;
 				s =  string.Format(Properties.Resources.TriggerLanguageX, s, condition, languageDisplayName);
@@ -543,7 +543,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 	{
 		// Per-language exports leave language conditions out entirely by returning null, so
 		// callers writing a language-specific file must accept a missing element.
-		if (writer.Language != null && conditionDataType == TriggerConditionDataType.CurrentLanguage)
+		if (writer.Language != null && conditionDataType == TriggerConditionDataType.Language)
 			return null;
 
 		var xel = base.CreateXElement(writer);
@@ -573,7 +573,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 			xel.Add(localizedValue1String.CreateXElement(writer, (System.Xml.Linq.XName)"localizedValue1"));
 			// A saved language condition that has localized values marks the package as needing
 			// multi-language support.
-			if (this.conditionDataType == TriggerConditionDataType.CurrentLanguage)
+			if (this.conditionDataType == TriggerConditionDataType.Language)
 			{
 				((Zaldaren.Package.IModelWriter)writer).AddFeatureReference("MultiLanguageSupport");
 			}
@@ -662,7 +662,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		var usingvariable = Zaldaren.Runtime.Serialization.Serialization.TryGetBoolean(info, "usingvariable", true);
 		if (!usingvariable)
 		{
-			conditionDataType = TriggerConditionDataType.NothingSelected;
+			conditionDataType = TriggerConditionDataType.ShapeState;
 		}
 		else
 		{
@@ -713,7 +713,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 	{
 		// Only NothingSelected conditions are checked. GetDescription's default branch renders
 		// this type as a shape-state condition.
-		if (TriggerConditionDataType == TriggerConditionDataType.NothingSelected)
+		if (TriggerConditionDataType == TriggerConditionDataType.ShapeState)
 		{
 			var shape = Trigger.FindShape(ShapeGuid);
 			if (shape != null)

@@ -239,7 +239,7 @@ internal static class TriggerConditionsPublish
 			}
 			else
 			{
-				if (condition.TriggerConditionDataType == TriggerConditionDataType.LightBoxed)
+				if (condition.TriggerConditionDataType == TriggerConditionDataType.WindowType)
 				{
 					// One test each for the two lightbox window ids. Their operators come from
 					// LightBoxed.
@@ -811,8 +811,8 @@ internal static class TriggerConditionsPublish
 			case Operators.Equality:
 				returnOp = eCompareOp.eq;
 				break;
-			case Operators.Contains:
-				returnOp = eCompareOp.Contains;
+			case Operators.EqualityIgnoreCase:
+				returnOp = eCompareOp.iceq;
 				break;
 			case Operators.GreaterThan:
 				returnOp = eCompareOp.gt;
@@ -826,8 +826,8 @@ internal static class TriggerConditionsPublish
 			case Operators.Inequality:
 				returnOp = eCompareOp.noteq;
 				break;
-			case Operators.NotContains:
-				returnOp = eCompareOp.NotContains;
+			case Operators.InequalityIgnoreCase:
+				returnOp = eCompareOp.icneq;
 				break;
 			case Operators.LessThanOrEqualTo:
 				returnOp = eCompareOp.lte;

@@ -582,7 +582,7 @@ namespace Zaldaren.Design.Triggers.UI
                     ShowLabel(labelIfvalue1, top, ref tabIndex);
                     // IsAnyValue on a number shows a two-spinner range: each spinner gets half of
                     // the width left after both labels and a 10 pixel gap.
-                    if (AndOrItem._Operator == Operators.IsAnyValue)
+                    if (AndOrItem._Operator == Operators.Between)
                     {
                         labelIfvalue1.Text = Resources.AndGreaterThanColon;
                         int spinWidth = (ClientRectangle.Width - ControlsMargin - ControlsLeft - labelIfvalue1.Width - labelIfvalue2.Width - 10) / 2;
@@ -1061,7 +1061,7 @@ namespace Zaldaren.Design.Triggers.UI
                 comboBoxValueOrVar.Items.Add(Resources.Value);
 
                 //Cant use variables data types. Must use static static values.
-                if (AndOrItem._Operator != Operators.IsAnyValue)
+                if (AndOrItem._Operator != Operators.Between)
                     comboBoxValueOrVar.Items.Add(Resources.Variable);
             }
             finally
@@ -1070,7 +1070,7 @@ namespace Zaldaren.Design.Triggers.UI
             }
 
 
-            if (AndOrItem._Operator != Operators.IsAnyValue)
+            if (AndOrItem._Operator != Operators.Between)
             {
                 UpdateVarValueOrVarIndex();
             }

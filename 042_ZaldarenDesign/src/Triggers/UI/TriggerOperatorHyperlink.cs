@@ -56,8 +56,8 @@ public sealed class TriggerOperatorHyperlink : TriggerHyperlink
 
     private void LoadShapeOperators(ITriggerControl control)
     {
-        control.Add(new TriggerComboItem(this, Operators.True, OperatorsInfo.GetName(Operators.True)));
-        control.Add(new TriggerComboItem(this, Operators.False, OperatorsInfo.GetName(Operators.False)));
+        control.Add(new TriggerComboItem(this, Operators.Equality, OperatorsInfo.GetName(Operators.Equality)));
+        control.Add(new TriggerComboItem(this, Operators.Inequality, OperatorsInfo.GetName(Operators.Inequality)));
     }
 
     private void LoadVariableOperators(ITriggerControl control)

@@ -53,7 +53,7 @@ namespace Zaldaren.Design.Triggers.UI
             if (SelectedVariable != null)
             {
                 labelVarvalue.Location = new Point(ControlsMargin, top);
-                labelVarvalue.Visible = !(Data.VariableOperator == Operators.inList);
+                labelVarvalue.Visible = !(Data.VariableOperator == Operators.NOTAssignment);
                 labelVarvalue.TabIndex = tabIndex++;
 
                 ValueOrVariableCombo.Location = new Point(ControlsLeft, labelVarvalue.Top - 7);
@@ -62,12 +62,12 @@ namespace Zaldaren.Design.Triggers.UI
                 var singlecontrolwidth = ((ClientRectangle.Width - ControlsMargin - ControlsLeft) / 2) - 5;
                 ValueOrVariableCombo.Width = singlecontrolwidth;
                 ValueOrVariableCombo.TabIndex = tabIndex++;
-                ValueOrVariableCombo.Visible = !(Data.VariableOperator == Operators.inList);
+                ValueOrVariableCombo.Visible = !(Data.VariableOperator == Operators.NOTAssignment);
 
                 comboboxVariable1.Width = singlecontrolwidth;
                 comboboxVariable1.Location = new Point(ClientRectangle.Right - singlecontrolwidth - ControlsMargin, labelVarvalue.Top - 7);
                 comboboxVariable1.TabIndex = tabIndex++;
-                comboboxVariable1.Visible = ComboBoxVariable1Visible() && !(Data.VariableOperator == Operators.inList);
+                comboboxVariable1.Visible = ComboBoxVariable1Visible() && !(Data.VariableOperator == Operators.NOTAssignment);
 
                 spinButtonTime.Width = singlecontrolwidth;
                 spinButtonTime.Location = new Point(ClientRectangle.Right - singlecontrolwidth - ControlsMargin, labelVarvalue.Top - 7);
@@ -93,7 +93,7 @@ namespace Zaldaren.Design.Triggers.UI
                 textBoxEx.Visible = !ComboBoxVariable1Visible() && !GetSpinButtonVisible && !comboBoxVarTrueFalse.Visible && !panelRandom.Visible;
 
                 // With the inList operator the value row is hidden and adds no height.
-                if (Data.VariableOperator != Operators.inList)
+                if (Data.VariableOperator != Operators.NOTAssignment)
                     top = ValueOrVariableCombo.Bottom + ControlsSpace;
             }
 

@@ -520,7 +520,7 @@ namespace Zaldaren.Design.Triggers.UI
                     {
                         if (OperatorDataValues.ContainsVarDataType(new VariableDataType[] { VariableDataType.Number }, item))
                         {
-                            if (OperatorDataValues.IsConditional(item) && item != Operators.TertiaryCondition)
+                            if (OperatorDataValues.IsConditional(item) && item != Operators.Between)
                             {
                                 draggableControlOperators.Add(item);
                             }
