@@ -1636,5 +1636,17 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("xAPI", resourceCulture);
             }
         }
+        
+        public static string NewTrigger {
+            get {
+                return ResourceManager.GetString("NewTrigger", resourceCulture);
+            }
+        }
+        
+        public static string OnGestureComboName {
+            get {
+                return ResourceManager.GetString("OnGestureComboName", resourceCulture);
+            }
+        }
     }
 }

@@ -84,7 +84,7 @@ namespace Zaldaren.Design.Triggers
             }
 
             string key = CommonUtils.GetUniqueKey(Guid.NewGuid());
-            service.AddJavaScript(key, javascript, JavaScriptType.Plain);
+            service.AddJavaScript(key, javascript, JavaScriptType.Triggers);
 
             bwActExeJavaScript action = new bwActExeJavaScript(key);
 

@@ -1174,7 +1174,7 @@ sealed public class TriggerCollection : HistoryCollectionBase<ITriggerBase>, ICl
 		/// </summary>
 		public bool HasBranching( TriggerBranchingType triggerBranchingType )
 		{
-		if ( triggerBranchingType == TriggerBranchingType.None )
+		if ( triggerBranchingType == TriggerBranchingType.Internal )
 		{
 		return HasInternalTriggerBranching();
 		}

@@ -467,7 +467,7 @@ namespace Zaldaren.Design.Triggers
         Globalization.HumanTranslationReview.TranslationsPath Globalization.ITranslationUnitIdentity.Path =>
 	        new()
 	        {
-		        PlayerObjectType = Globalization.HumanTranslationReview.PlayerObjectType.String,
+		        PlayerObjectType = Globalization.HumanTranslationReview.PlayerObjectType.Variable,
 		        JumpToContextId = ((Globalization.ITranslationUnitIdentity) this).ParentId,
 		        Id = ((Globalization.ITranslationUnitIdentity) this).Id
 	        };

@@ -118,7 +118,7 @@ namespace Zaldaren.Design.Triggers
 
             switch (statementData.TargetType)
             {
-                case Enums.XApiTargetType.Self:
+                case Enums.XApiTargetType.Slide:
                     // Targeting the trigger's own slide uses the runtime slide id reference, while
                     // another slide uses its fixed unique key.
                     if (statementData.TargetGuid == triggerSlide?.Guid)
@@ -129,7 +129,7 @@ namespace Zaldaren.Design.Triggers
                         return (BuildActivityId([slide.UniqueKey]), slideTitleVariable); //don't translate
 
                     break;
-                case Enums.XApiTargetType.Shape:
+                case Enums.XApiTargetType.Object:
                     // A 360 degree media shape trigger gets its target from that service, not from
                     // TargetGuid.
                     var shape = ThreeSixtyDegreeMediaShapeTriggerService.IsThreeSixtyDegreeMediaShapeTrigger(trigger)

@@ -40,7 +40,7 @@ public static class EmphasisAnimationPublisher
         // other.
         var key = CommonUtils.GetUniqueKey(Guid.NewGuid());
 
-        service.AddJavaScript(key, javascript, JavaScriptType.CustomBodyJavaScript);
+        service.AddJavaScript(key, javascript, JavaScriptType.Triggers);
 
         TriggerPublish.PublishConditions(
             new bwActExeJavaScript(key),

@@ -464,7 +464,7 @@ namespace Zaldaren.Design.Triggers.UI
         {
             if (ProjectFile.Current == null || ProjectFile.Current.Variables == null)
             {
-                return VariableDataType.None;
+                return default(VariableDataType);
             }
 
             return ProjectFile.Current.Variables.GetVariableDataType(varguid);

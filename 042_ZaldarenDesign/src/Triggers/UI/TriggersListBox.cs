@@ -699,7 +699,7 @@ namespace Zaldaren.Design.Triggers.UI
                                     }
                                     if (gslide == null)
                                     {
-                                        gslide = CreateGroupOfType(slide is ISubSlide ? TriggerControlGroup.OnSubSlide : TriggerControlGroup.OnSlide, slide.Triggers);
+                                        gslide = CreateGroupOfType(slide is ISubSlide ? TriggerControlGroup.OnLayer : TriggerControlGroup.OnSlide, slide.Triggers);
                                     }
                                     CreateTriggerItem(gslide, slide as ITriggerProvider, trigger, trigger.Version);
                                 }

@@ -250,7 +250,7 @@ namespace Zaldaren.Design.Triggers.UI
         void SetSelectedVariableType(Enums.VariableDataType variableDataType, bool isRandom)
         {
             comboBoxVarTypes.SelectedEnum = variableDataType;
-            comboBoxNumericType.SelectedEnum = (NumericVariableInitialization)(isRandom ? NumericVariableInitialization.Random : NumericVariableInitialization.Fixed);
+            comboBoxNumericType.SelectedEnum = (NumericVariableInitialization)(isRandom ? NumericVariableInitialization.Random : NumericVariableInitialization.Value);
             comboBoxNumericType.Visible = variableDataType == Enums.VariableDataType.Number;
             panelBetween.Visible = variableDataType == Enums.VariableDataType.Number && isRandom;
         }

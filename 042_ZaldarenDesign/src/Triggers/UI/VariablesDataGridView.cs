@@ -637,7 +637,7 @@ internal sealed class VariablesDataGridView : DataGridView
             {
                 var result = Instances.VariableValidator.ValidateName(text, variable, getVariablesForValidation!());
 
-                if (result is VariableValidationResult.Ok)
+                if (result is VariableValidationResult.Valid)
                 {
                     // The variable is added to an undo group before it is changed, so the group
                     // captures the old state. The group is disposed before the assignment below.
@@ -684,7 +684,7 @@ internal sealed class VariablesDataGridView : DataGridView
             {
                 var result = Instances.VariableValidator.ValidateDefaultValue(text);
 
-                if (result is VariableValidationResult.Ok)
+                if (result is VariableValidationResult.Valid)
                 {
                     using (var undoGroup = ProjectProvider.Current.UndoManager.BeginUndoGrouping(Properties.Resources.EditVariableTransactionName))
                     {

@@ -663,7 +663,7 @@ sealed class VariablesDataGridViewSingleSelect : DataGridView
                 // same name produces no undo entry.
                 var result = Instances.VariableValidator.ValidateName(newValue, variable, ProjectProvider.Current.Variables);
 
-                if (result == VariableValidationResult.Success)
+                if (result == VariableValidationResult.Valid)
                 {
                     // The variable is recorded in the undo group before its name changes, so that
                     // undo restores the earlier state.

@@ -72,9 +72,9 @@ public class EmphasisPublishProvider : IEmphasisAnimationPublishProvider
         return easing switch
         {
             EmphasisEasing.Linear => "linear",
-            EmphasisEasing.EaseIn => "ease-in",
-            EmphasisEasing.EaseOut => "ease-out",
-            EmphasisEasing.EaseInOut => "ease-in-out",
+            EmphasisEasing.In => "ease-in",
+            EmphasisEasing.Out => "ease-out",
+            EmphasisEasing.InOut => "ease-in-out",
             _ => throw new ArgumentOutOfRangeException(nameof(easing), easing, null),
         };
     }
