@@ -39,6 +39,10 @@ public interface ITriggerConditionItem : IHistoryData
     TriggerANDOR AndOrTemp { get; set; }
     TriggerANDOR AndOr { get; set; }
     bool IsTemp { get; set; }
+    /// <summary>
+    /// The condition's position in its trigger's conditions; the first is 0.
+    /// </summary>
+    int Index { get; }
 
     ITriggerBase Trigger { get; set; }
     /// <summary>

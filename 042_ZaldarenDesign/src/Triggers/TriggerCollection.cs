@@ -30,6 +30,11 @@ sealed public class TriggerCollection : HistoryCollectionBase<ITriggerBase>, ICl
 		public static readonly System.Guid PrevButtonTriggerGuid = new System.Guid("{AE475CC5-601C-414E-82C1-DF8DC7D39471}");
 		public static readonly System.Guid submitbuttonTriggerGuid = new System.Guid("{DED656E9-96D2-4BB0-825C-2290FA8C4A2B}");
 		public static readonly System.Guid fakeTriggerGuid = new System.Guid("{DD82E339-5D55-4B50-990A-77DEF52C9473}");
+		/// <summary>
+		/// False while InternalAdd adds a trigger without marking the owning object changed.
+		/// </summary>
+		public bool CanRaiseEvents { get; set; } = true;
+
 		public const string ResumeTimeLineVar = "ResumeTimeline";
 		public const string NextSlideIdVar = "NextSlideId";
 

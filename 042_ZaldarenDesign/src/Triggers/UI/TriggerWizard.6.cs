@@ -69,8 +69,8 @@ namespace Zaldaren.Design.Triggers.UI
                     Guid.Empty,
                     null,
                     Properties.Resources.CreateNavigation,
-                    heading: true,
-                    enabled: true));
+                    isHeader: true,
+                    isEnabled: true));
                 result.AddRange(createItems);
             }
 
@@ -176,11 +176,11 @@ namespace Zaldaren.Design.Triggers.UI
                 // offer player states.
                 if (ProjectProvider.CurrentSlide?.HasAtLeastOneNavigationButton() == true)
                 {
-                    combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, null, Properties.Resources.ButtonsOnThePlayerGroup, heading: true, enabled: true));
+                    combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, null, Properties.Resources.ButtonsOnThePlayerGroup, isHeader: true, isEnabled: true));
 
                     foreach (var control in TriggerPlayerControls.GetPlayerControlsEnabledForSlide(ProjectProvider.CurrentSlide))
                     {
-                        combo.Items.Add(new TriggerWizardComboItem(control.Key, control.Key, control.Value, typeName: "PlayerControlButton", iconId: control.Value));
+                        combo.Items.Add(new TriggerWizardComboItem(control.Key, control.Key, control.Value, typename: "PlayerControlButton", name: control.Value));
                     }
                 }
             }

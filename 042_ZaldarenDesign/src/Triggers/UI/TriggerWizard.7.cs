@@ -124,7 +124,7 @@ namespace Zaldaren.Design.Triggers.UI
             // The combo is matched by display text, so the same singular/plural flag
             // (CheckedItemsCount <= 1) must be used when building and when matching. If they
             // differ, the search finds nothing and SelectedIndex becomes -1.
-            combo.SelectedIndex = this.FindIndexOfDisplayName(combo, TriggerWizardAreNotInfo.Description(Data.StatesAreNot, CheckedItemsCount <= 1, true));
+            combo.SelectedIndex = FindIndexOfDisplayName(combo, TriggerWizardAreNotInfo.Description(Data.StatesAreNot, CheckedItemsCount <= 1, true));
         }
         
         private void LoadTimelineOptions(ComboBox combo, int selectedCuePoint, ISlideBase slideBase)
@@ -552,7 +552,7 @@ namespace Zaldaren.Design.Triggers.UI
                 combo.DropDownHeight = Math.Min((combo.Items.Count + 1) * ObjectComboDrawing.ComboItemsHeight, (20 * ObjectComboDrawing.ComboItemsHeight));
                 if (condition != null)
                 {
-                    combo.SelectedIndex = this.FindIndexOfDisplayName(combo, OperatorsInfo.GetDescription(condition._Operator));
+                    combo.SelectedIndex = FindIndexOfDisplayName(combo, OperatorsInfo.GetDescription(condition._Operator));
                 }
                 // A condition whose operator is not in the list, or no condition at all, selects
                 // None at index 0.

@@ -854,7 +854,7 @@ namespace Zaldaren.Design.Triggers.UI
 					// is selected by its GUID.
 					TriggerWizard.LoadVariables(this.comboBoxActionObject, null, VariableAccess.readwrite, false);
 					this.Data.VariableGuid = variable.Guid;
-					this.comboBoxActionObject.SelectedIndex = TriggerWizard.FindIndexOfGuid(this.comboBoxActionObject, this.Data.VariableGuid);
+					this.comboBoxActionObject.SelectedIndex = FindIndexOfGuid(this.comboBoxActionObject, this.Data.VariableGuid);
 					if (this.comboBoxActionObject.SelectedItem != null)
 					{
 						TriggerWizardComboItem triggerWizardComboItem = (TriggerWizardComboItem)this.comboBoxActionObject.SelectedItem;
