@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Globalization;
-using Zaldaren.Design.Properties;
 using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Triggers.UI;
@@ -36,7 +35,7 @@ public sealed class TriggerAndOrHyperlink : TriggerHyperlink
             return false;
         }
 
-        StartTransaction(string.Format(CultureInfo.CurrentCulture, Resources.ChangeTriggerX, Trigger.ActionDescription()));
+        StartTransaction(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ChangeTriggerX, Trigger.ActionDescription()));
         try
         {
             ConditionItem.AndOr = value;

@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Globalization;
-using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Triggers.UI;
 
@@ -44,7 +43,7 @@ public sealed class TriggerBooleanHyperlink : TriggerHyperlink
             return false;
         }
 
-        StartTransaction(string.Format(CultureInfo.CurrentCulture, Resources.ChangeTriggerX, Trigger.ActionDescription()));
+        StartTransaction(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ChangeTriggerX, Trigger.ActionDescription()));
         try
         {
             property.SetValue(DataObject, property.PropertyType == typeof(bool)
