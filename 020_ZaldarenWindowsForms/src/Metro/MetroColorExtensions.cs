@@ -15,4 +15,9 @@ public static class MetroColorExtensions
     public static Color Hover(this Color baseColor) => DrawingHelper.InterpolateColors(baseColor, Color.White, HoverPercent);
 
     public static Color Down(this Color baseColor, float downPercent = DownPercent) => DrawingHelper.InterpolateColors(baseColor, Color.Black, downPercent);
+
+    /// <summary>
+    /// The colour moved toward white by the given fraction (0 keeps it, 1 gives white).
+    /// </summary>
+    public static Color Brighten(this Color baseColor, float percent) => DrawingHelper.InterpolateColors(baseColor, Color.White, percent);
 }

@@ -71,7 +71,7 @@ namespace Zaldaren.Design.Triggers.UI
             LoadAndOr();
             FillComboBoxValueOrVar();
             buttonIfVar.Image = Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.AddObject);
-            buttonIfVar.Image = (Image)((Bitmap)buttonIfVar.Image).TintBitmap(MetroTheme.ColorTable.BaseColor);
+            buttonIfVar.Image = ImagingHelper.TintBitmap((Bitmap)buttonIfVar.Image, MetroTheme.ColorTable.BaseColor);
             comboBoxShapes.HighlightIndexChanged += HighlightIndexChanged;
             radioButtonWindow.CheckedChanged += radioButtonWindow_CheckedChanged;
             

@@ -17,6 +17,7 @@ using Zaldaren.Resources;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Model.Player;
+using Zaldaren.Text;
 
 namespace Zaldaren.Design.Triggers.UI
 {

@@ -220,7 +220,7 @@ namespace Zaldaren.Design.Triggers.UI
             labelFlag.Visible = false;
             ButtonAddCondition.Image = (Image)StockResources.GetSharedImage(StockImages.New);
 
-            ButtonAddCondition.Image = ((Bitmap) ButtonAddCondition.Image).TintBitmap(MetroTheme.ColorTable.BaseColor);
+            ButtonAddCondition.Image = ImagingHelper.TintBitmap((Bitmap) ButtonAddCondition.Image, MetroTheme.ColorTable.BaseColor);
             ButtonEditCondition.Image = (Image)StockResources.GetSharedImage(StockImages.Edit);
             ButtonDeleteCondition.Image = (Image)StockResources.GetSharedImage(StockImages.Delete);
             ButtonTestURL.Image = (Image) Zaldaren.Resources.Properties.Resources.HyperlinkVerify;

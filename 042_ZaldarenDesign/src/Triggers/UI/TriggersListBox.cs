@@ -713,10 +713,10 @@ namespace Zaldaren.Design.Triggers.UI
                             var shapes = new List<IShape>(slide.Shapes);
                             shapes.Sort((shape1, shape2) =>
                             {
-                                var result = shape1.GetType().Name.CompareStrings(shape2.GetType().Name);
+                                var result = TriggerWizard.CompareStrings(shape1.GetType().Name, shape2.GetType().Name);
                                 if (result == 0)
                                 {
-                                    result = shape1.DisplayName.CompareStrings(shape2.DisplayName);
+                                    result = TriggerWizard.CompareStrings(shape1.DisplayName, shape2.DisplayName);
                                 }
                                 return result;
                             });
