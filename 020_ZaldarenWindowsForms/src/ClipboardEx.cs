@@ -15,16 +15,6 @@ namespace Zaldaren.Windows.Forms
 
         public static void SetText(string text) => Clipboard.SetText(text);
 
-        /// <summary>
-        /// The clipboard format of a type's data as this program version writes it (the type's name,
-        /// the suffix and the version), so that another version does not read data it cannot.
-        /// </summary>
-        public static DataFormats.Format GetVersionSpecificDataFormat(System.Type type, string suffix = null)
-        {
-            var name = type.FullName + (string.IsNullOrEmpty(suffix) ? string.Empty : "." + suffix) + ".v" + typeof(ClipboardEx).Assembly.GetName().Version;
-            return DataFormats.GetFormat(name);
-        }
-
         /// <summary>Puts every format a <see cref="ClipboardState"/> copied back on the clipboard.</summary>
         public static void Restore(ClipboardState state)
         {

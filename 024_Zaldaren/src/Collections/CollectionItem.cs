@@ -38,6 +38,22 @@ namespace Zaldaren.Collections
             SetObjectData(info, context);
         }
 
+        /// <summary>
+        /// A copy takes the other item's Guid.
+        /// </summary>
+        protected CollectionItem(CollectionItem other, CopyOptions copyOptions)
+        {
+            Guid = other.Guid;
+        }
+
+        /// <summary>
+        /// Read from its element.
+        /// </summary>
+        protected CollectionItem(XElement xelement, IXContext context)
+        {
+            ReadXElement(xelement, context);
+        }
+
         #region Owner, Guid and version
 
         [XmlIgnore]

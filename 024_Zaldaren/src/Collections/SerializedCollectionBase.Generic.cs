@@ -139,15 +139,6 @@ namespace Zaldaren.Collections
         }
 
         /// <summary>
-        /// The collection item with this Guid, or the default when none has it.
-        /// </summary>
-        protected T GetItem(Guid guid)
-        {
-            var index = IndexOf(guid);
-            return index < 0 ? default : this[index];
-        }
-
-        /// <summary>
         /// The indexes of the collection items by their Guid.
         /// </summary>
         protected ILookup<Guid, int> GuidLookup =>

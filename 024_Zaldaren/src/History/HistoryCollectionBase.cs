@@ -24,24 +24,6 @@ public class HistoryCollectionBase<T> : SerializedCollectionBase<T>, IHistoryCol
     {
     }
 
-    /// <summary>
-    /// Read from its element; each child element becomes an item through CreateChildItem.
-    /// </summary>
-    protected HistoryCollectionBase(System.Xml.Linq.XElement xelement, Zaldaren.Runtime.Serialization.IXContext context) : base(xelement, context)
-    {
-    }
-
-    /// <summary>
-    /// The copy holds a copy of each of the other list's items, in order.
-    /// </summary>
-    protected HistoryCollectionBase(HistoryCollectionBase<T> other, CopyOptions copyOptions)
-    {
-        foreach (var item in other.ToArray())
-        {
-            Add(Zaldaren.Runtime.Serialization.ObjectCloner.CloneMember(item, copyOptions));
-        }
-    }
-
     protected virtual bool IsUndoManagerAvailable => false;
 
     public virtual bool CanRegisterUndo => true;
