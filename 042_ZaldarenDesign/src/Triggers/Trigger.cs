@@ -3536,7 +3536,7 @@ namespace Zaldaren.Design.Triggers
             return false;
         }
 
-        public object DeepClone() => ObjectCloner.Clone(this, null, CopyOptions.Default);
+        public object DeepClone() => ObjectCloner.Clone(this, null, CopyOptions.None);
 
         public override object Clone()
         {

@@ -800,7 +800,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 
 	string ITranslationUnitIdentity.DisplayName => Properties.Resources.Condition;
 
-	public TranslationUnitFormat TranslationUnitFormat => TranslationUnitFormat.Text;
+	public TranslationUnitFormat TranslationUnitFormat => TranslationUnitFormat.None;
 
 	bool ITranslationUnitIdentity.ShouldBeTranslated => ShouldTranslate;
 
@@ -815,7 +815,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 
 	private string GetLocalizedStringForLanguage(Translation.ILanguage language)
 	{
-		Translation.ILanguages languages = Zaldaren.ProjectProvider.Current.Languages;
+		Translation.ILanguages languages = Zaldaren.Design.ProjectProvider.Current.Languages;
 		// The primary language reads value1. Any other language reads the table entry, which may
 		// be null, and CreateXElement then falls back to value1.
 		return Object.Equals(language, languages.PrimaryLanguage) == false ? LocalizedValue1String[language] : this.value1;

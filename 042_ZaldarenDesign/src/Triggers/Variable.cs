@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Design.Triggers.UI;
+using Zaldaren.Configuration;
 using Zaldaren.Enums;
 using Zaldaren.History;
 using Zaldaren.Runtime.Serialization;

@@ -447,7 +447,7 @@ namespace Zaldaren.Design.Triggers.UI
             }
             else
             {
-                var combobox = sender as ComboBox;
+                var combobox = sender as System.Windows.Forms.ComboBox;
                 if (combobox != null)
                 {
                     if (combobox.SelectedItem == null)

@@ -112,7 +112,7 @@ namespace Zaldaren.Design.Triggers.UI
                     {
                         this.textBoxName.Enabled = true;
                         this.comboBoxVarTypes.DropDownStyle = ComboBoxStyle.DropDownList;
-                        SetSelectedVariableType(Enums.VariableDataType.String, random: false);
+                        SetSelectedVariableType(Enums.VariableDataType.String, isRandom: false);
                         this.comboBoxVarTypes.Enabled = true;
                         // A new variable starts as a String whose name is the context's next
                         // default name.

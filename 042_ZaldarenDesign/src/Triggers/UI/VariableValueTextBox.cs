@@ -16,7 +16,7 @@ namespace Zaldaren.Design.Triggers.UI
             {
                 if (HandlePasted())
                 {
-                    m.Result = new nint(1);
+                    m.Result = new System.IntPtr(1);
                     return;
                 }
 
@@ -28,7 +28,7 @@ namespace Zaldaren.Design.Triggers.UI
 
         private bool HandlePasted()
         {
-            var text = Clipboard.GetText();
+            var text = System.Windows.Forms.Clipboard.GetText();
 
             if (!string.IsNullOrEmpty(text))
             {

@@ -533,7 +533,7 @@ namespace Zaldaren.Design.Triggers.UI
 
 			private void NewVariable()
 			{
-				using (var variableEditor = new VariableEditor(variables: EffectiveVariables))
+				using (var variableEditor = new VariableEditor(variablesContext: EffectiveVariables))
 				{
 					variableEditor.Variable = null;
 
@@ -733,7 +733,9 @@ namespace Zaldaren.Design.Triggers.UI
 							MessageBoxEx.Show(
 									Resources.NoUnusedVariablesToDelete,
 									Resources.Variables,
-									icon: MessageBoxIcon.Information);
+									MessageBoxButtons.OK,
+									MessageBoxIcon.Information,
+									null);
 							return;
 					}
 
