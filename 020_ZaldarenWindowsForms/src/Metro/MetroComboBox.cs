@@ -74,6 +74,21 @@ public class MetroComboBox : ComboBox, IMetroComboBox
 
     public void AddItem(IMetroComboBoxItem item) => Items.Add(item);
 
+    /// <summary>
+    /// Adds the item under its group's header: the header (a group entry, not selectable) goes in
+    /// first when the last header in the list is another one.
+    /// </summary>
+    public void Add(string header, IMetroComboBoxItem item)
+    {
+        var lastHeader = Items.OfType<IMetroComboBoxItem>().LastOrDefault(entry => entry.IsHeader);
+        if (!string.IsNullOrEmpty(header) && lastHeader?.Description != header)
+        {
+            Items.Add(new MetroComboBoxItem(header, true));
+        }
+
+        Items.Add(item);
+    }
+
     /// <summary>Fills the list with the values of <paramref name="enumType"/> (their descriptions as text).</summary>
     public void LoadEnum(Type enumType)
     {

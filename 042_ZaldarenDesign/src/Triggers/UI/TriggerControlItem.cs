@@ -130,7 +130,7 @@ public sealed class TriggerControlItem : DisposableBase
     /// </summary>
     private bool MouseInHyperlinkRect(Point pt)
     {
-        foreach (var link in hyperlinks)
+        foreach (TriggerHyperlink link in hyperlinks)
             if (link.Rectangle.Contains(pt))
             {
                 link.Focused = true;
@@ -155,7 +155,7 @@ public sealed class TriggerControlItem : DisposableBase
     public int HyperLinkToEditIndex(Point pt)
     {
         var i = -1;
-        foreach (var link in hyperlinks)
+        foreach (TriggerHyperlink link in hyperlinks)
         {
             i++;
             if (link.Rectangle.Contains(pt)) return i;
