@@ -134,6 +134,16 @@ public interface ITriggerBase : IDeepCloneable, IVariableReferenced, ITranslatio
     bool IsAction(Action action);
     
     bool IsDropTarget(Guid guid);
+
+    /// <summary>
+    /// True when the data equals this trigger's data, property by property.
+    /// </summary>
+    bool CompareData(ITriggerData data);
+
+    /// <summary>
+    /// Tells the project's variables that the variable's references changed.
+    /// </summary>
+    void NotifyVariableRefChanged(IVariable variable);
     
     string InlineString();
 

@@ -11,7 +11,7 @@ namespace Zaldaren.Design.Triggers;
 /// One condition of a trigger; it is recorded for undo through IHistoryData, and Trigger points
 /// back to the trigger that owns it.
 /// </summary>
-public interface ITriggerConditionItem : IHistoryData
+public interface ITriggerConditionItem : IHistoryData, System.ICloneable, System.IDisposable
 {
     TriggerConditionDataType TriggerConditionDataType { get; set; }
     string BoolValue { get; set; }

@@ -3632,6 +3632,16 @@ namespace Zaldaren.Design.Triggers
             return Data.OnStringEvent == "OnDrop" && Data.DropObjectGuids.Any(g => g == guid);
         }
 
+        public bool CompareData(ITriggerData data)
+        {
+            return data != null && ComparePropertyInfo(Data.GetType().GetProperties(), Data, data);
+        }
+
+        public void NotifyVariableRefChanged(IVariable variable)
+        {
+            Variables?.NotifyVariableChanged(variable);
+        }
+
         /// <summary>
         /// Compares two data objects property by property, using text. Case is ignored, and lists
         /// are compared by the concatenated text of their items.

@@ -96,7 +96,7 @@ namespace Zaldaren.Design.Triggers.UI
             var draggableControlCondition = Data.OnStringEvent == "OnSliderMoves" ? SliderCondition : DialCondition;
             // Choosing None marks any existing slider or dial condition for deletion, and choosing
             // an operator clears that mark so the condition is kept.
-            draggableControlCondition.IfNotNull(c => c.MarkedForDeleting = (Operators)comboBoxConditions.SelectedEnum == Operators.None);
+            if (draggableControlCondition != null) draggableControlCondition.MarkedForDeleting = (Operators)comboBoxConditions.SelectedEnum == Operators.None;
 
             if ((Operators)comboBoxConditions.SelectedEnum == Operators.None)
             {

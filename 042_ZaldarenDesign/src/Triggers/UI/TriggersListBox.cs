@@ -1495,7 +1495,7 @@ namespace Zaldaren.Design.Triggers.UI
             ITriggerBase trigger = item != null ? item.Trigger : null;
             if (trigger != null)
             {
-                return trigger.DrawTrigger(
+                return ((Trigger)trigger).DrawTrigger(
                   item,
                   g,
                   textrect,
