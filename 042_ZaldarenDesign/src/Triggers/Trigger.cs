@@ -3436,11 +3436,11 @@ namespace Zaldaren.Design.Triggers
             get
             {
                 StringBuilder builder = new StringBuilder();
-                using (var font = new Drawing.DeviceIndependentFont(Zaldaren.Windows.Forms.Metro.MetroTheme.SymbolsFontname, 8.25f, FontStyle.Regular, GraphicsUnit.Pixel, 1, null, true))
+                using (var font = new Zaldaren.Drawing.DeviceIndependentFont(Zaldaren.Windows.Forms.Metro.MetroTheme.SymbolsFontname, 8.25f, FontStyle.Regular, GraphicsUnit.Pixel, 1, null, true))
                 {
                     // Builds plain text by laying out without Graphics into a fixed 300 by 500
                     // area. Line breaks therefore follow that width.
-                    DrawTrigger(null, null, new Rectangle(0, 0, 300, 500), false, builder, Drawing.ZaldarenColors.LinkColor, Color.Black, font, font, null);
+                    DrawTrigger(null, null, new Rectangle(0, 0, 300, 500), false, builder, Zaldaren.Drawing.ZaldarenColors.LinkColor, Color.Black, font, font, null);
                 }
                 return builder.ToString();
             }

@@ -492,7 +492,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 			// again on every read.
 			if (string.IsNullOrEmpty(shapeStateLocalName))
 			{
-				shapeStateLocalName = ThreeSixty.ShapeStateNameTranslator.GetLocalName(this.ShapeStateName, ThreeSixty.Facade.Factory.CharacterFactory.IllustratedCharacterFactory);
+				shapeStateLocalName = Design.ShapeStateNameTranslator.GetLocalName(this.ShapeStateName, ThreeSixty.Facade.Factory.CharacterFactory.IllustratedCharacterFactory);
 			}
 
 			return shapeStateLocalName;
@@ -611,7 +611,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		shapestateoperator = shapeState.Attribute<Enums.Operators>((System.Xml.Linq.XName)"op");
 		// Files with a major version below 3 stored the displayed, localized state name. It is
 		// mapped back to the internal name so comparisons with shape states keep working.
-		shapestatename = context.Version.Major < 3 ? ThreeSixty.ShapeStateNameTranslator
+		shapestatename = context.Version.Major < 3 ? Design.ShapeStateNameTranslator
 			.CreateFromAnyLocalName((string)shapeState.Attribute((System.Xml.Linq.XName)"name")).Name : (string)shapeState.Attribute((System.Xml.Linq.XName)"name");
 	}
 

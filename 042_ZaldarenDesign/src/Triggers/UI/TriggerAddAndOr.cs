@@ -30,7 +30,7 @@ namespace Zaldaren.Design.Triggers.UI
         private const int ControlsSpace = 12;
         private const int ToolButtonSpace = 5;
 
-        protected override InProductContentId? InProductContentId => Design.InProductContentId.IX_FlashTriggerInterface;
+        protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.IX_FlashTriggerInterface;
 
         // UI For Ands and Logic
         private MetroComboBox comboBoxIfVarValue2;

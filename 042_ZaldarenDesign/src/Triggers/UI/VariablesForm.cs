@@ -29,7 +29,7 @@ namespace Zaldaren.Design.Triggers.UI
 		public sealed class VariablesForm : BaseDialogForm, IVariablesView
 		{
 
-				protected override InProductContentId? InProductContentId => addingReference ? InProductContentId.VariableFormAddVariableReference : InProductContentId.VariableFormManageVariables;
+				protected override InProductContentId? InProductContentId => addingReference ? Zaldaren.InProductContentId.VariableFormAddVariableReference : Zaldaren.InProductContentId.VariableFormManageVariables;
 
 				protected override bool RemoveClientHorizontalPadding => true;
 

@@ -145,7 +145,7 @@ namespace Zaldaren.Design.Triggers.UI
                             ((ISlideBase)ProjectProvider.CurrentSlide).Shapes.Remove(videoclip);
                             videoclip = null;
                         }
-                        videoclip = addedShapes[0] as IVideoShape;
+                        videoclip = addedShapes[0] as Shapes.Controls.IVideoShape;
                     }
                 }
             }
