@@ -1648,5 +1648,23 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("OnGestureComboName", resourceCulture);
             }
         }
+        
+        public static string NoSpellingSuggestions {
+            get {
+                return ResourceManager.GetString("NoSpellingSuggestions", resourceCulture);
+            }
+        }
+        
+        public static string NoStyle {
+            get {
+                return ResourceManager.GetString("NoStyle", resourceCulture);
+            }
+        }
+        
+        public static string NewState {
+            get {
+                return ResourceManager.GetString("NewState", resourceCulture);
+            }
+        }
     }
 }

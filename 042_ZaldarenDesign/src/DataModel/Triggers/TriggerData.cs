@@ -825,6 +825,16 @@ namespace Zaldaren.Design.Triggers
         }
 
         /// <summary>
+        /// A copy holds a deep copy of the other data's model; the owning trigger is not copied.
+        /// </summary>
+        public TriggerData(TriggerData other, CopyOptions copyOptions) : base(other.Model.Clone<TriggerDataModel>(true))
+        {
+            action = ActionInfo.GetAction(Model.ActionName);
+            ChicoValueType = other.ChicoValueType;
+            ChicoStageObjectId = other.ChicoStageObjectId;
+        }
+
+        /// <summary>
         /// Read from the trigger's "data" element, as the trigger reads its other parts.
         /// </summary>
         public TriggerData(XElement element, IXContext context) : base(element, context)
