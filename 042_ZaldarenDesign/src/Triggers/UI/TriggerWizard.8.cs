@@ -660,7 +660,7 @@ namespace Zaldaren.Design.Triggers.UI
 				}
 				if (TriggerWizard.ToolTipProvider != null)
 				{
-					TriggerWizard.ToolTipProvider.SetToolTip(this, this.Tooltip);
+					TriggerWizard.ToolTipProvider.SetToolTip(this, this.Tooltip, false);
 				}
 			}
 		}
@@ -796,7 +796,7 @@ namespace Zaldaren.Design.Triggers.UI
 			{
 				graphics.FillRectangle(solidBrush, conditionBounds);
 			}
-			base.DrawText(graphics, conditionText, this.listBoxConditions.Font, false, color2, conditionBounds, 0);
+			DrawText(graphics, conditionText, this.listBoxConditions.Font, false, color2, conditionBounds, 0);
 		}
 		private void ListBoxConditionsSelectedIndexChanged(object sender, EventArgs e)
 		{
