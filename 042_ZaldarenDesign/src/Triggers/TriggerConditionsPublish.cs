@@ -693,7 +693,7 @@ internal static class TriggerConditionsPublish
 						if (service.LanguageOutputType == LanguageOutputType.Reference)
 						{
 							bwCompCondition.TypeB = eValueType.stringL10nRef;
-							bwCompCondition.ValueBTextRef = Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, null, condition.GetValue1ForLanguage, "manifest");
+							bwCompCondition.ValueBTextRef = Zaldaren.Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, null, condition.GetValue1ForLanguage, "manifest");
 						}
 						else if (service.LanguageOutputType == LanguageOutputType.Default)
 						{

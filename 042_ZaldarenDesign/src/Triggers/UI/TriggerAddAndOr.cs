@@ -1504,7 +1504,7 @@ namespace Zaldaren.Design.Triggers.UI
         private static void CopyTriggerConditionItem(ITriggerConditionItem source, ITriggerConditionItem destination)
         {
             //Copy everything from live item to our temp item
-            var stageType = typeof(Zaldaren.Design.DataModel.Triggers.TriggerConditionItem);
+            var stageType = typeof(TriggerConditionItem);
             var vector2dType = typeof(TriggerConditionItem);
             // The property list comes from one of two types chosen by the ModelChangeTriggers
             // feature; both sources are read with public and non-public instance flags.

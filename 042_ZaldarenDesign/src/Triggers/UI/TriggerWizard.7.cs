@@ -590,7 +590,7 @@ namespace Zaldaren.Design.Triggers.UI
             return ShowEditTriggerWizard(null, provider, trigger, canchangeprovider, topusercontrol, loadlastaction, showAdditionalControls);
         }
         
-        public static bool ShowHyperlinkDialog(ITriggerProvider triggerProvider, IHyperLinkTrigger hyperlinkTrigger, IHyperlink hyperLink)
+        public static bool ShowHyperlinkDialog(ITriggerProvider triggerProvider, IHyperLinkTrigger hyperlinkTrigger, Zaldaren.Model.Text.IHyperlink hyperLink)
         {
             HyperlinkTriggerUserControl hyperLinkTrigger = (hyperlinkTrigger.UserControl as HyperlinkTriggerUserControl);
             if (hyperLinkTrigger != null)

@@ -210,7 +210,7 @@ namespace Zaldaren.Design.Triggers.UI
                     // The feature flag decides which SubSlide model class is built; both are added
                     // to the current slide's sub-slide list.
                     if(Features.ModelChangeSlides.IsAvailable()){
-                        subs = new DataModel.Slides.SubSlide(ProjectProvider.CurrentSlide.SubSlides);
+                        subs = new SubSlide(ProjectProvider.CurrentSlide.SubSlides);
                     }else{
                         subs = new SubSlide(ProjectProvider.CurrentSlide.SubSlides);
                     }
@@ -225,7 +225,7 @@ namespace Zaldaren.Design.Triggers.UI
                 try{
                     ISubSlide subs;
                     if(Features.ModelChangeSlides.IsAvailable()){
-                        subs = new DataModel.Slides.SubSlide(ProjectProvider.CurrentSlide.SubSlides);
+                        subs = new SubSlide(ProjectProvider.CurrentSlide.SubSlides);
                     }else{
                         subs = new SubSlide(ProjectProvider.CurrentSlide.SubSlides);
                     }
@@ -780,13 +780,13 @@ namespace Zaldaren.Design.Triggers.UI
                 if (branchItem != null)
                 {
                     //do not load sub slides
-                    if (!(branchItem is Zaldaren.DataModel.Slides.ISubSlide))
+                    if (!(branchItem is Zaldaren.Design.ISubSlide))
                     {
                         TriggerWizardComboItem comboItem = new TriggerWizardComboItem(branchItem.Guid, branchItem,
                                                                                       branchItem.DisplayName,
                                                                                       IsBranchItemHeader(branchItem), true)
                         {
-                            ItemHeight = branchItem is Zaldaren.DataModel.Slides.ISlide ? 48 : 24
+                            ItemHeight = branchItem is Zaldaren.Design.ISlide ? 48 : 24
                         };
                         combo.Items.Add(comboItem);
                     }
@@ -803,7 +803,7 @@ namespace Zaldaren.Design.Triggers.UI
         /// </summary>
         bool IsBranchItemHeader(IBranchItem bitem)
         {
-            return bitem is Zaldaren.DataModel.Slides.IScene && (Data.Action == Action.jumpToSlide || Data.Action == Action.LightboxSlide);
+            return bitem is Zaldaren.Design.IScene && (Data.Action == Action.jumpToSlide || Data.Action == Action.LightboxSlide);
 
         }
         int FindIndexOfGuid(ComboBox combo, Guid guid)
