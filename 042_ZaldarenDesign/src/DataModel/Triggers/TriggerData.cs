@@ -135,21 +135,20 @@ namespace Zaldaren.Design.Triggers
         }
 
         [XmlIgnore]
-        public NavigationDirection NavigationIntent
+        public Zaldaren.Enums.NavigationDirection NavigationIntent
         {
-            // The model value is cast to NavigationDirection. The two enums must keep matching
-            // numeric values.
-            get => (NavigationDirection)Model.NavigationIntent;
-            set => this.RegisterUndo(() => Model.NavigationIntent, value);
+            // The model keeps 025's enum; this version's has the same members and values.
+            get => (Zaldaren.Enums.NavigationDirection)(NavigationDirection)Model.NavigationIntent;
+            set => this.RegisterUndo(() => Model.NavigationIntent, (NavigationDirection)value);
         }
 
         [XmlIgnore]
-        public NavigationState NavigationState
+        public Zaldaren.Enums.NavigationState NavigationState
         {
             // Only click triggers report a stored navigation state. Every other event reads as the
             // default value, whatever the model holds.
-            get => NavigationTriggerRules.IsClick(this) ? Model.NavigationState.Value : default(NavigationState);
-            set => this.RegisterUndo(() => Model.NavigationState, value);
+            get => NavigationTriggerRules.IsClick(this) ? (Zaldaren.Enums.NavigationState)Model.NavigationState.Value : default(Zaldaren.Enums.NavigationState);
+            set => this.RegisterUndo(() => Model.NavigationState, (NavigationState)value);
         }
 
         [XmlIgnore]
@@ -197,10 +196,10 @@ namespace Zaldaren.Design.Triggers
         public Action Action { get => action; set => SetAction(value); }
 
         [XmlAttribute("actionsubtype")]
-        public ActionSubType ActionSubType
+        public Zaldaren.Enums.ActionSubType ActionSubType
         {
-            get => Model.ActionSubType;
-            set => this.RegisterUndo(() => Model.ActionSubType, value);
+            get => (Zaldaren.Enums.ActionSubType)(ActionSubType)Model.ActionSubType;
+            set => this.RegisterUndo(() => Model.ActionSubType, (ActionSubType)value);
         }
 
         [XmlAttribute("onkeypressdata")]
@@ -309,17 +308,17 @@ namespace Zaldaren.Design.Triggers
         }
 
         [XmlAttribute("stateinclude")]
-        public TriggerWizardInclude StateInclude
+        public Zaldaren.Enums.TriggerWizardInclude StateInclude
         {
-            get => Model.ShapeData.StateInclude;
-            set => this.RegisterUndo(() => Model.ShapeData.StateInclude, value);
+            get => (Zaldaren.Enums.TriggerWizardInclude)(TriggerWizardInclude)Model.ShapeData.StateInclude;
+            set => this.RegisterUndo(() => Model.ShapeData.StateInclude, (TriggerWizardInclude)value);
         }
 
         [XmlAttribute("statesarenot")]
-        public TriggerWizardAreNot StatesAreNot
+        public Zaldaren.Enums.TriggerWizardAreNot StatesAreNot
         {
-            get => Model.ShapeData.StatesAreNot;
-            set => this.RegisterUndo(() => Model.ShapeData.StatesAreNot, value);
+            get => (Zaldaren.Enums.TriggerWizardAreNot)(TriggerWizardAreNot)Model.ShapeData.StatesAreNot;
+            set => this.RegisterUndo(() => Model.ShapeData.StatesAreNot, (TriggerWizardAreNot)value);
         }
 
         [XmlArray("statesobjectsguids")]
@@ -614,16 +613,16 @@ namespace Zaldaren.Design.Triggers
         }
 
         [XmlAttribute("variableoperator")]
-        public Operators VariableOperator
+        public Zaldaren.Enums.Operators VariableOperator
         {
-            get => Model.OtherData.VariableOperator;
-            set => this.RegisterUndo(() => Model.OtherData.VariableOperator, value);
+            get => (Zaldaren.Enums.Operators)(Operators)Model.OtherData.VariableOperator;
+            set => this.RegisterUndo(() => Model.OtherData.VariableOperator, (Operators)value);
         }
         [XmlAttribute("setstateop")]
-        public StateOperators SetStateOperator
+        public Zaldaren.Enums.StateOperators SetStateOperator
         {
-            get => Model.ShapeData.SetStateOperator;
-            set => this.RegisterUndo(() => Model.ShapeData.SetStateOperator, value);
+            get => (Zaldaren.Enums.StateOperators)(StateOperators)Model.ShapeData.SetStateOperator;
+            set => this.RegisterUndo(() => Model.ShapeData.SetStateOperator, (StateOperators)value);
         }
 
         [XmlAttribute("usevariable1")]
@@ -701,12 +700,12 @@ namespace Zaldaren.Design.Triggers
                 this.RegisterUndo(() => Model.FrameData.FrameActionGuid, value);
                 if (NavigationTriggerRules.HasNextFrameActionGuid(this))
                 {
-                    NavigationIntent = NavigationDirection.Next;
+                    NavigationIntent = Zaldaren.Enums.NavigationDirection.Next;
                     return;
                 }
                 if (NavigationTriggerRules.HasPreviousFrameActionGuid(this))
                 {
-                    NavigationIntent = NavigationDirection.Previous;
+                    NavigationIntent = Zaldaren.Enums.NavigationDirection.Previous;
                 }
             }
         }
@@ -914,7 +913,7 @@ namespace Zaldaren.Design.Triggers
             Model.SlideData.LightBoxSlideGuid = info.TryGetValue(SerializationConstants.LightBoxSlideGuid, Guid.Empty);
             Model.SlideData.LightBoxShowNavigation = info.TryGetBoolean(SerializationConstants.LightBoxShowNavigation, false);
             Model.SlideData.PrintSlideGuid = info.TryGetValue(SerializationConstants.PrintSlideGuid, Guid.Empty);
-            Model.ActionSubType = info.TryGetValue(SerializationConstants.ActionSubType, ActionSubType.JumpToNext);
+            Model.ActionSubType = info.TryGetValue(SerializationConstants.ActionSubType, Zaldaren.DataModel.Enums.ActionSubType.JumpToNext);
             Model.SceneData.JumpToSceneGuid = (Guid)info.GetValue(SerializationConstants.JumpToSceneGuid, typeof(Guid));
             Model.ShapeData.ShowShapeGuid = (Guid)info.GetValue(SerializationConstants.ShowShapeGuid, typeof(Guid));
             Model.ShapeData.HideShapeGuid = (Guid)info.GetValue(SerializationConstants.HideShapeGuid, typeof(Guid));
@@ -1367,50 +1366,6 @@ namespace Zaldaren.Design.Triggers
         /// The model keeps one VariableValue1 for all languages, so every language reads it.
         /// </summary>
         public string GetVariableValue1ForLanguage(ILanguage language) => VariableValue1;
-
-        // The interface names this version's enums (024's Zaldaren.Enums); the model keeps 025's,
-        // which have the same members and values.
-        Zaldaren.Enums.ActionSubType ITriggerData.ActionSubType
-        {
-            get => (Zaldaren.Enums.ActionSubType)ActionSubType;
-            set => ActionSubType = (ActionSubType)value;
-        }
-
-        Zaldaren.Enums.NavigationDirection ITriggerData.NavigationIntent
-        {
-            get => (Zaldaren.Enums.NavigationDirection)NavigationIntent;
-            set => NavigationIntent = (NavigationDirection)value;
-        }
-
-        Zaldaren.Enums.NavigationState ITriggerData.NavigationState
-        {
-            get => (Zaldaren.Enums.NavigationState)NavigationState;
-            set => NavigationState = (NavigationState)value;
-        }
-
-        Zaldaren.Enums.StateOperators ITriggerData.SetStateOperator
-        {
-            get => (Zaldaren.Enums.StateOperators)SetStateOperator;
-            set => SetStateOperator = (StateOperators)value;
-        }
-
-        Zaldaren.Enums.TriggerWizardInclude ITriggerData.StateInclude
-        {
-            get => (Zaldaren.Enums.TriggerWizardInclude)StateInclude;
-            set => StateInclude = (TriggerWizardInclude)value;
-        }
-
-        Zaldaren.Enums.TriggerWizardAreNot ITriggerData.StatesAreNot
-        {
-            get => (Zaldaren.Enums.TriggerWizardAreNot)StatesAreNot;
-            set => StatesAreNot = (TriggerWizardAreNot)value;
-        }
-
-        Zaldaren.Enums.Operators ITriggerData.VariableOperator
-        {
-            get => (Zaldaren.Enums.Operators)VariableOperator;
-            set => VariableOperator = (Operators)value;
-        }
 
         #endregion
 
