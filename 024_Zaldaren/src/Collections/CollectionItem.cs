@@ -39,11 +39,19 @@ namespace Zaldaren.Collections
         }
 
         /// <summary>
-        /// A copy of an item is a new item: it gets its own Guid and version and belongs to no list
-        /// until it is added to one; the derived copy constructors copy the item's data.
+        /// A copy takes the other item's Guid.
         /// </summary>
         protected CollectionItem(CollectionItem other, CopyOptions copyOptions)
         {
+            Guid = other.Guid;
+        }
+
+        /// <summary>
+        /// Read from its element.
+        /// </summary>
+        protected CollectionItem(XElement xelement, IXContext context)
+        {
+            ReadXElement(xelement, context);
         }
 
         #region Owner, Guid and version

@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Triggers;
@@ -14,8 +15,8 @@ internal static class NumericVariableInitializationInfo
 		// switch.
 		return numericVariableInitialization switch
 		{
-			NumericVariableInitialization.Random => Resources.Random,
-			NumericVariableInitialization.Value => Resources.Value,
+			NumericVariableInitialization.Random => Properties.Resources.Random,
+			NumericVariableInitialization.Value => Properties.Resources.Value,
 			_ => throw new ArgumentOutOfRangeException( nameof(numericVariableInitialization), numericVariableInitialization, null )
 		};
 	}

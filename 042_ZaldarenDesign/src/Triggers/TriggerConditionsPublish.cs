@@ -79,7 +79,7 @@ internal static class TriggerConditionsPublish
 
 				foreach (var guid in trigger.Data.DropObjectGuids)
 				{
-					orCondition.Statements.Add(new bwCompare(eCompareOp.eq, "DropTargetId", eValueType.property, guid.GetUniqueKey(), eValueType.str));
+					orCondition.Statements.Add(new bwCompare(eCompareOp.eq, "DropTargetId", eValueType.var, guid.GetUniqueKey(), eValueType.str));
 				}
 
 				rootAnd.Statements.Add(orCondition);
@@ -87,7 +87,7 @@ internal static class TriggerConditionsPublish
 			else
 			{
 				// With no drop targets the compare is against an empty string.
-				var bwCompCondition = new bwCompare(eCompareOp.eq, "DropTargetId", eValueType.property, trigger.Data.DropObjectGuids.Count > 0 ? trigger.Data.DropObjectGuids[0].GetUniqueKey() : "", eValueType.str);
+				var bwCompCondition = new bwCompare(eCompareOp.eq, "DropTargetId", eValueType.var, trigger.Data.DropObjectGuids.Count > 0 ? trigger.Data.DropObjectGuids[0].GetUniqueKey() : "", eValueType.str);
 				rootAnd.Statements.Add(bwCompCondition);
 			}
 		}
@@ -109,14 +109,14 @@ internal static class TriggerConditionsPublish
 
 					foreach (var guid in trigger.Data.HoverObjectGuids)
 					{
-						orCondition.Statements.Add(new bwCompare(eCompareOp.eq, "DragOverId", eValueType.property, guid.GetUniqueKey(), eValueType.str));
+						orCondition.Statements.Add(new bwCompare(eCompareOp.eq, "DragOverId", eValueType.var, guid.GetUniqueKey(), eValueType.str));
 					}
 
 					rootAnd.Statements.Add(orCondition);
 				}
 				else
 				{
-					var bwCompCondition = new bwCompare(eCompareOp.eq, "DragOverId", eValueType.property, trigger.Data.HoverObjectGuids.Count > 0 ? trigger.Data.HoverObjectGuids[0].GetUniqueKey() : "", eValueType.str);
+					var bwCompCondition = new bwCompare(eCompareOp.eq, "DragOverId", eValueType.var, trigger.Data.HoverObjectGuids.Count > 0 ? trigger.Data.HoverObjectGuids[0].GetUniqueKey() : "", eValueType.str);
 					rootAnd.Statements.Add(bwCompCondition);
 				}
 			}
@@ -129,13 +129,13 @@ internal static class TriggerConditionsPublish
 
 			switch (trigger.Data.StateInclude)
 			{
-				case TriggerWizardInclude.AllSelections:
+				case TriggerWizardInclude.includeAll:
 					bwStateGroup = new bwAnd();
 					break;
-				case TriggerWizardInclude.AnySelections:
+				case TriggerWizardInclude.includeAnyOf:
 					bwStateGroup = new bwOr();
 					break;
-				case TriggerWizardInclude.None:
+				case TriggerWizardInclude.includeNoneOf:
 					bwStateGroup = new bwNor();
 					break;
 				default:
@@ -239,7 +239,7 @@ internal static class TriggerConditionsPublish
 			}
 			else
 			{
-				if (condition.TriggerConditionDataType == TriggerConditionDataType.LightBoxed)
+				if (condition.TriggerConditionDataType == TriggerConditionDataType.WindowType)
 				{
 					// One test each for the two lightbox window ids. Their operators come from
 					// LightBoxed.
@@ -260,7 +260,7 @@ internal static class TriggerConditionsPublish
 
 					return LightBoxCondition;
 				}
-				if (condition.TriggerConditionDataType == TriggerConditionDataType.Culture)
+				if (condition.TriggerConditionDataType == TriggerConditionDataType.Language)
 				{
 					// The language compare uses the lowercased value, so the player language
 					// variable is expected in lower case.
@@ -336,11 +336,11 @@ internal static class TriggerConditionsPublish
 						{
 							// Hidden means OnStage is false. StatesAreNot flips the operator to
 							// NotEqual.
-							group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.eq : eCompareOp.noteq, PlayerUtils.BuildPath(key, "OnStage"), eValueType.property, false.ToString().ToLowerInvariant(), eValueType.boolean);
+							group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.IsAre ? eCompareOp.eq : eCompareOp.noteq, PlayerUtils.BuildPath(key, "OnStage"), eValueType.var, false.ToString().ToLowerInvariant(), eValueType.boolean);
 						}
 						else
 						{
-							group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.eq : eCompareOp.noteq, PlayerUtils.BuildPath(key, "OnStage"), eValueType.property, true.ToString().ToLowerInvariant(), eValueType.boolean);
+							group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.IsAre ? eCompareOp.eq : eCompareOp.noteq, PlayerUtils.BuildPath(key, "OnStage"), eValueType.var, true.ToString().ToLowerInvariant(), eValueType.boolean);
 						}
 					}
 
@@ -351,7 +351,7 @@ internal static class TriggerConditionsPublish
 					// Normal is tested as on stage and state name equal to _default.
 					if (string.Compare(trigger.Data.StateName, "Normal", StringComparison.Ordinal) == 0)
 					{
-						var operatorValue = (trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.eq : eCompareOp.noteq);
+						var operatorValue = (trigger.Data.StatesAreNot == TriggerWizardAreNot.IsAre ? eCompareOp.eq : eCompareOp.noteq);
 
 						bwConditionGroup ormore = group;
 
@@ -365,7 +365,7 @@ internal static class TriggerConditionsPublish
 
 						//Normal
 						var normalAnd = new bwAnd();
-						normalAnd.AddCompare(eCompareOp.eq, key + ".OnStage", eValueType.property, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean);
+						normalAnd.AddCompare(eCompareOp.eq, key + ".OnStage", eValueType.var, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean);
 						normalAnd.AddCompare(operatorValue, PlayerUtils.BuildPath(key, @"_stateName"), eValueType.var, "_default", eValueType.str);
 						ormore.Statements.Add(normalAnd);
 						
@@ -376,11 +376,11 @@ internal static class TriggerConditionsPublish
 					// string. Other state variables are boolean flags tested against true.
 					if (stateName == "_state"  || stateName == "_stateName")
 					{
-						group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.eq : eCompareOp.noteq, key + "." + stateName, eValueType.var, stateName2, eValueType.str);
+						group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.IsAre ? eCompareOp.eq : eCompareOp.noteq, key + "." + stateName, eValueType.var, stateName2, eValueType.str);
 						return;
 					}
 
-					group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.Are ? eCompareOp.eq : eCompareOp.noteq, key + "." + stateName, eValueType.var, @"true", eValueType.boolean);
+					group.AddCompare(trigger.Data.StatesAreNot == TriggerWizardAreNot.IsAre ? eCompareOp.eq : eCompareOp.noteq, key + "." + stateName, eValueType.var, @"true", eValueType.boolean);
 				}
 			}
 		}
@@ -417,7 +417,7 @@ internal static class TriggerConditionsPublish
 			bwCompCondition.ValueA = "_player.CurrentSlideId";
 		}
 
-		bwCompCondition.TypeA = eValueType.property;
+		bwCompCondition.TypeA = eValueType.var;
 		bwCompCondition.Operator = condition.LightBoxed ? eCompareOp.eq : eCompareOp.noteq;
 
 		bwCompCondition.TypeB = eValueType.str;
@@ -451,7 +451,7 @@ internal static class TriggerConditionsPublish
 			checkValue = PlayerUtils.BuildPath("_player", variableRefName);
 			checkValueType = eValueType.var;
 		}
-		else if (templateVariable is { VariableType: VariableType.ObjectState })
+		else if (templateVariable is { VariableType: VariableType.Property })
 		{
 			//state variable in item library - eg. staircase
 			checkValue = templateVariable.PropertyPath;
@@ -465,7 +465,7 @@ internal static class TriggerConditionsPublish
 			// Shape-based paths are resolved from the root slide and have $ removed. For example,
 			// key ".$Box.count" becomes "key.Box.count".
 			checkValue = (TriggerPublish.GetRelativeKey(bwObject, trigger, context, trigger.ITrigger.RootSlide) + "." + propPath).Replace("$", string.Empty, StringComparison.Ordinal);
-			checkValueType = eValueType.property;
+			checkValueType = eValueType.var;
 		}
 
 		bwCompare[] array =
@@ -505,7 +505,7 @@ internal static class TriggerConditionsPublish
 
 		string condtionValueRef = string.Empty;
 		eValueType valueType = eValueType.str;
-		var operatorValue = Operators.Equal;
+		var operatorValue = Operators.Equality;
 
 		if (condition.UsingVariable)
 		{
@@ -519,7 +519,7 @@ internal static class TriggerConditionsPublish
 				condtionValueRef = PlayerUtils.BuildPath("_player", variableRefName);
 				valueType = eValueType.var;
 			}
-			else if (templateVariable != null && templateVariable.VariableType == VariableType.ObjectState)
+			else if (templateVariable != null && templateVariable.VariableType == VariableType.Property)
 			{
 				//state variable in item library - eg. staircase
 				condtionValueRef = templateVariable.PropertyPath;
@@ -531,7 +531,7 @@ internal static class TriggerConditionsPublish
 				// replace $shapename with shapename only - mousdown conditions etc use the $name to select the child and _parent for this
 				var propPath = variablePropertyPath.Contains(Variables.AttemptCountVarNameRef, StringComparison.Ordinal) ? trigger.ITrigger.RootSlide.GetVariablePropertyPath(condition.VariableGuid) : variablePropertyPath;
 				condtionValueRef = (TriggerPublish.GetRelativeKey(bwObject, trigger, context, trigger.ITrigger.RootSlide) + "." + propPath).Replace("$", string.Empty, StringComparison.Ordinal);
-				valueType = eValueType.property;
+				valueType = eValueType.var;
 			}
 
 			//get operator
@@ -562,7 +562,7 @@ internal static class TriggerConditionsPublish
 			// The fallback path under _parent is kept when the target shape cannot be found.
 			bwCompCondition.ValueA = PlayerUtils.BuildPath("_parent", condition.ShapeGuid.GetUniqueKey(), "ObjectState");
 
-			if (condition.TriggerConditionDataType == TriggerConditionDataType.State)
+			if (condition.TriggerConditionDataType == TriggerConditionDataType.ShapeState)
 			{
 				bwCompCondition.TypeA = eValueType.var;
 
@@ -590,7 +590,7 @@ internal static class TriggerConditionsPublish
 					if (targetShape.HasStates == false && (string.Compare(stateName, "_state", StringComparison.Ordinal) == 0 || string.Compare(stateName, "_stateName", StringComparison.Ordinal) == 0))
 					{
 						bwCompCondition.ValueA = PlayerUtils.BuildPath(key, "OnStage");
-						bwCompCondition.TypeA = eValueType.property;
+						bwCompCondition.TypeA = eValueType.var;
 						bwCompCondition.ValueB = BridgeWaterValueHelper.GetBooleanString(condition.ShapeStateName != "Hidden");
 						bwCompCondition.TypeB = eValueType.boolean;
 
@@ -606,7 +606,7 @@ internal static class TriggerConditionsPublish
 					bwCompCondition.ValueA = TriggerPublish.GetRelativeKey(bwObject, trigger, context, targetShape) + ".ObjectState";
 				}
 
-				bwCompCondition.TypeA = eValueType.property;
+				bwCompCondition.TypeA = eValueType.var;
 			}
 
 			// Hidden is matched case-insensitively and always overrides the path set above with an
@@ -620,7 +620,7 @@ internal static class TriggerConditionsPublish
 					bwCompCondition.ValueA = PlayerUtils.BuildPath(TriggerPublish.GetRelativeKey(bwObject, trigger, context, targetShape), "OnStage");
 				}
 
-				bwCompCondition.TypeA = eValueType.property;
+				bwCompCondition.TypeA = eValueType.var;
 				bwCompCondition.ValueB = "false";
 				bwCompCondition.TypeB = eValueType.boolean;
 
@@ -670,11 +670,11 @@ internal static class TriggerConditionsPublish
 		// outside the three cases leaves ValueB unset.
 		if (condition.UsingVariable && (bwCompCondition is not null))
 		{
-			if (condition.TriggerConditionDataType == TriggerConditionDataType.Value)
+			if (condition.TriggerConditionDataType == TriggerConditionDataType.VariableValue)
 			{
 				switch (vType)
 				{
-					case VariableDataType.Bool:
+					case VariableDataType.Boolean:
 						bwCompCondition.ValueB = condition.BoolValue.ToLowerInvariant();
 						bwCompCondition.TypeB = eValueType.boolean;
 						break;
@@ -693,7 +693,7 @@ internal static class TriggerConditionsPublish
 						if (service.LanguageOutputType == LanguageOutputType.Reference)
 						{
 							bwCompCondition.TypeB = eValueType.stringL10nRef;
-							bwCompCondition.ValueBTextRef = LanguageReferenceHelper.CreateLanguageTextReference(service, null, condition.GetValue1ForLanguage, "manifest");
+							bwCompCondition.ValueBTextRef = Zaldaren.Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, null, condition.GetValue1ForLanguage, "manifest");
 						}
 						else if (service.LanguageOutputType == LanguageOutputType.Default)
 						{
@@ -716,7 +716,7 @@ internal static class TriggerConditionsPublish
 				}
 				else
 				{
-					if (trigger.Variables.Find(condition.Variable2Guid) is { VariableType: VariableType.ObjectState })
+					if (trigger.Variables.Find(condition.Variable2Guid) is { VariableType: VariableType.Property })
 					{
 						//state variable in item library
 						bwCompCondition.ValueB = trigger.Variables.Find(condition.Variable2Guid).PropertyPath;
@@ -732,7 +732,7 @@ internal static class TriggerConditionsPublish
 						// The $ is already removed on the line above, so this Replace does not
 						// change the value.
 						bwCompCondition.ValueB = condtionValueRef.Replace("$", string.Empty, StringComparison.Ordinal);
-						bwCompCondition.TypeB = eValueType.property;
+						bwCompCondition.TypeB = eValueType.var;
 					}
 				}
 			}
@@ -808,11 +808,11 @@ internal static class TriggerConditionsPublish
 
 		switch (op)
 		{
-			case Operators.Equal:
+			case Operators.Equality:
 				returnOp = eCompareOp.eq;
 				break;
-			case Operators.Contains:
-				returnOp = eCompareOp.Contains;
+			case Operators.EqualityIgnoreCase:
+				returnOp = eCompareOp.iceq;
 				break;
 			case Operators.GreaterThan:
 				returnOp = eCompareOp.gt;
@@ -823,11 +823,11 @@ internal static class TriggerConditionsPublish
 			case Operators.LessThan:
 				returnOp = eCompareOp.lt;
 				break;
-			case Operators.NotEqual:
+			case Operators.Inequality:
 				returnOp = eCompareOp.noteq;
 				break;
-			case Operators.NotContains:
-				returnOp = eCompareOp.NotContains;
+			case Operators.InequalityIgnoreCase:
+				returnOp = eCompareOp.icneq;
 				break;
 			case Operators.LessThanOrEqualTo:
 				returnOp = eCompareOp.lte;

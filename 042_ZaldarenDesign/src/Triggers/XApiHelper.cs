@@ -63,7 +63,7 @@ namespace Zaldaren.Design.Triggers
         {
             // forceReset makes even a custom template fall through to the verb-and-target
             // statement built below.
-            bool IsCustomTemplate = statementData.StatementType == Enums.XApiStatementType.CustomTemplate && !forceReset;
+            bool IsCustomTemplate = statementData.StatementType == Enums.XApiStatementType.Advanced && !forceReset;
 
             if (IsCustomTemplate)
             {
@@ -118,7 +118,7 @@ namespace Zaldaren.Design.Triggers
 
             switch (statementData.TargetType)
             {
-                case Enums.XApiTargetType.Self:
+                case Enums.XApiTargetType.Slide:
                     // Targeting the trigger's own slide uses the runtime slide id reference, while
                     // another slide uses its fixed unique key.
                     if (statementData.TargetGuid == triggerSlide?.Guid)
@@ -129,7 +129,7 @@ namespace Zaldaren.Design.Triggers
                         return (BuildActivityId([slide.UniqueKey]), slideTitleVariable); //don't translate
 
                     break;
-                case Enums.XApiTargetType.Shape:
+                case Enums.XApiTargetType.Object:
                     // A 360 degree media shape trigger gets its target from that service, not from
                     // TargetGuid.
                     var shape = ThreeSixtyDegreeMediaShapeTriggerService.IsThreeSixtyDegreeMediaShapeTrigger(trigger)
@@ -160,7 +160,7 @@ namespace Zaldaren.Design.Triggers
         {
             // The cheap substring test skips the regex parse when the name cannot occur in the
             // template at all.
-            if (statementData is null || statementData.StatementType != Enums.XApiStatementType.CustomTemplate || statementData.AdvancedJson.IndexOf(variableName, StringComparison.OrdinalIgnoreCase) < 0)
+            if (statementData is null || statementData.StatementType != Enums.XApiStatementType.Advanced || statementData.AdvancedJson.IndexOf(variableName, StringComparison.OrdinalIgnoreCase) < 0)
                 return false;
 
             var customTemplate = new XApiJsonTemplate(statementData.AdvancedJson);

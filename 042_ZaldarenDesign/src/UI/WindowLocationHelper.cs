@@ -7,6 +7,7 @@ namespace Zaldaren.Design.UI
     using Zaldaren.Text.Forms;
     using Zaldaren.Windows.Forms;
     using Zaldaren.Xml;
+    using Instances = Zaldaren.Windows.Forms.Instances;
 
     /// <summary>
     /// Centralized window location management

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Zaldaren.Collections;
 using Zaldaren.Configuration;
-using Zaldaren.DataModel.Enums;
+using Zaldaren.Enums;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.UI;
@@ -113,37 +113,37 @@ namespace Zaldaren.Design.Triggers.UI
                 {
                     CreateNextButtonNavTriggerGuid,
                     new CreateNavigationOptions(
-                        NavigationState.NextButton,
+                        NavigationState.Button,
                         TriggerCollection.nextbuttonTriggerGuid)
                 },
                 {
                     CreateNextButtonSwipeNavTriggerGuid,
                     new CreateNavigationOptions(
-                        NavigationState.Both,
+                        NavigationState.Button | NavigationState.Gesture,
                         TriggerCollection.nextbuttonTriggerGuid)
                 },
                 {
                     CreateNextSwipeNavTriggerGuid,
                     new CreateNavigationOptions(
-                        NavigationState.Swipe,
+                        NavigationState.Gesture,
                         TriggerCollection.nextbuttonTriggerGuid)
                 },
                 {
                     CreatePreviousButtonNavTriggerGuid,
                     new CreateNavigationOptions(
-                        NavigationState.NextButton,
+                        NavigationState.Button,
                         TriggerCollection.PrevButtonTriggerGuid)
                 },
                 {
                     CreatePreviousButtonSwipeNavTriggerGuid,
                     new CreateNavigationOptions(
-                        NavigationState.Both,
+                        NavigationState.Button | NavigationState.Gesture,
                         TriggerCollection.PrevButtonTriggerGuid)
                 },
                 {
                     CreatePreviousSwipeNavTriggerGuid,
                     new CreateNavigationOptions(
-                        NavigationState.Swipe,
+                        NavigationState.Gesture,
                         TriggerCollection.PrevButtonTriggerGuid)
                 }
             };
@@ -220,7 +220,7 @@ namespace Zaldaren.Design.Triggers.UI
             labelFlag.Visible = false;
             ButtonAddCondition.Image = (Image)StockResources.GetSharedImage(StockImages.New);
 
-            ButtonAddCondition.Image = ((Bitmap) ButtonAddCondition.Image).TintBitmap(MetroTheme.ColorTable.BaseColor);
+            ButtonAddCondition.Image = ImagingHelper.TintBitmap((Bitmap) ButtonAddCondition.Image, MetroTheme.ColorTable.BaseColor);
             ButtonEditCondition.Image = (Image)StockResources.GetSharedImage(StockImages.Edit);
             ButtonDeleteCondition.Image = (Image)StockResources.GetSharedImage(StockImages.Delete);
             ButtonTestURL.Image = (Image) Zaldaren.Resources.Properties.Resources.HyperlinkVerify;
@@ -447,7 +447,7 @@ namespace Zaldaren.Design.Triggers.UI
             }
             else
             {
-                var combobox = sender as ComboBox;
+                var combobox = sender as System.Windows.Forms.ComboBox;
                 if (combobox != null)
                 {
                     if (combobox.SelectedItem == null)
@@ -670,7 +670,7 @@ namespace Zaldaren.Design.Triggers.UI
                     // The order of these cases matters. A Guid that maps to a create-navigation
                     // shortcut must be matched before the plain Guid case, or the shortcut's own
                     // Guid would be stored as the frame action. For example, the "next via button
-                    // and swipe" item stores nextbuttonTriggerGuid with NavigationState.Both.
+                    // and swipe" item stores nextbuttonTriggerGuid with NavigationState.Button | NavigationState.Gesture.
                     case Guid _ when SelectedCreateNavigationOptions is CreateNavigationOptions navState:
                         Data.FrameActionGuid = navState.FrameActionGuid;
                         Data.NavigationState = navState.NavigationState;

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Properties;
 using Zaldaren.DataModel;
-using Zaldaren.DataModel.Enums;
+using Zaldaren.Enums;
 using Zaldaren.Drawing;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Buttons;
@@ -571,7 +571,7 @@ namespace Zaldaren.Design.Triggers.UI
                 {
                     // Timeline-position and disabled triggers are skipped. This matches what
                     // GetVisibleTriggerCount leaves out.
-                    if (trigger.TriggerType == TriggerType.OnTimelinePositionChange || !trigger.Data.Enabled)
+                    if (trigger.TriggerType == TriggerType.Internal || !trigger.Data.Enabled)
                     {
                         return;
                     }
@@ -699,7 +699,7 @@ namespace Zaldaren.Design.Triggers.UI
                                     }
                                     if (gslide == null)
                                     {
-                                        gslide = CreateGroupOfType(slide is ISubSlide ? TriggerControlGroup.OnSubSlide : TriggerControlGroup.OnSlide, slide.Triggers);
+                                        gslide = CreateGroupOfType(slide is ISubSlide ? TriggerControlGroup.OnLayer : TriggerControlGroup.OnSlide, slide.Triggers);
                                     }
                                     CreateTriggerItem(gslide, slide as ITriggerProvider, trigger, trigger.Version);
                                 }
@@ -713,10 +713,10 @@ namespace Zaldaren.Design.Triggers.UI
                             var shapes = new List<IShape>(slide.Shapes);
                             shapes.Sort((shape1, shape2) =>
                             {
-                                var result = shape1.GetType().Name.CompareStrings(shape2.GetType().Name);
+                                var result = TriggerWizard.CompareStrings(shape1.GetType().Name, shape2.GetType().Name);
                                 if (result == 0)
                                 {
-                                    result = shape1.DisplayName.CompareStrings(shape2.DisplayName);
+                                    result = TriggerWizard.CompareStrings(shape1.DisplayName, shape2.DisplayName);
                                 }
                                 return result;
                             });
@@ -930,8 +930,8 @@ namespace Zaldaren.Design.Triggers.UI
                 // Triggers of type Always or timeline position, placeholder triggers and disabled
                 // triggers are not counted. A collection with only such triggers yields 0, so no
                 // group is created for it.
-                if (trigger.TriggerType == TriggerType.Always
-                    || trigger.TriggerType == TriggerType.OnTimelinePositionChange
+                if (trigger.TriggerType == TriggerType.Internal
+                    || trigger.TriggerType == TriggerType.Internal
                     || trigger.Guid == TriggerCollection.fakeTriggerGuid
                     || !trigger.Data.Enabled)
                 {
@@ -1495,7 +1495,7 @@ namespace Zaldaren.Design.Triggers.UI
             ITriggerBase trigger = item != null ? item.Trigger : null;
             if (trigger != null)
             {
-                return trigger.DrawTrigger(
+                return ((Trigger)trigger).DrawTrigger(
                   item,
                   g,
                   textrect,
@@ -1535,7 +1535,7 @@ namespace Zaldaren.Design.Triggers.UI
                 return;
             }
 
-            string text = Resources.AddTrigger;
+            string text = Properties.Resources.AddTrigger;
 
             gdi32.DrawText(g, text, LinkFont, textrect, isselected ? ColorTable.WindowColor : ColorTable.TriggerLinkColor, TextFormatFlags.VerticalCenter);
 

@@ -1,4 +1,5 @@
 #nullable enable
+using System;
 using System.Globalization;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Triggers.EmphasisAnimation.PublishJavascript;
@@ -71,9 +72,9 @@ public class EmphasisPublishProvider : IEmphasisAnimationPublishProvider
         return easing switch
         {
             EmphasisEasing.Linear => "linear",
-            EmphasisEasing.EaseIn => "ease-in",
-            EmphasisEasing.EaseOut => "ease-out",
-            EmphasisEasing.EaseInOut => "ease-in-out",
+            EmphasisEasing.In => "ease-in",
+            EmphasisEasing.Out => "ease-out",
+            EmphasisEasing.InOut => "ease-in-out",
             _ => throw new ArgumentOutOfRangeException(nameof(easing), easing, null),
         };
     }

@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Triggers.EmphasisAnimation.PublishJavascript;
 using Zaldaren.Enums;
@@ -43,7 +44,7 @@ public class ShrinkPublishProvider : EmphasisPublishProvider
             EmphasisAmount.Low => 0.1f,
             EmphasisAmount.Medium => 0.2f,
             EmphasisAmount.High => 0.3f,
-            EmphasisAmount.None => 0f,
+            EmphasisAmount.Restore => 0f,
             _ => throw new ArgumentOutOfRangeException(nameof(amount), amount, null),
         };
     }
