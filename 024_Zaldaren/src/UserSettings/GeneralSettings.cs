@@ -11,4 +11,6 @@ public record GeneralSettings
 	public bool AutoRecover { get; init; } = true;
 	public int AutoRecoverMinutes { get; init; } = 10;
 	public bool InAppNotificationsEnabled { get; init; } = true;
+	/// <summary>Whether the browser previews expose their content to screen readers.</summary>
+	public bool EnableCefAccessibility { get; init; }
 }
