@@ -70,7 +70,7 @@ namespace Zaldaren.Design
 
         protected virtual void OnPasted(PasteSlideEventArgs<T> e)
         {
-            e.Slide?.OnPasted(ThreeSixty.Model.EventArgs.Create(e.IsImport));
+            e.Slide?.OnPasted(new ThreeSixty.Model.EventArgs<bool>(e.IsImport));
         }
 
 

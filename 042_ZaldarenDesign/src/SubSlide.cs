@@ -837,7 +837,7 @@ public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFac
                     {
                         shape.Invalidate();
                     }
-                    OnHideBackgroundShapesChanged(Zaldaren.ThreeSixty.Model.EventArgs.Create(value));
+                    OnHideBackgroundShapesChanged(new Zaldaren.ThreeSixty.Model.EventArgs<bool>(value));
 
                     MakeDirty(true);
                 }
