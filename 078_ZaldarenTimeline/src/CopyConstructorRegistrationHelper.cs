@@ -1,4 +1,5 @@
 using Zaldaren.Configuration;
+using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Timeline.Model.Collections;
 

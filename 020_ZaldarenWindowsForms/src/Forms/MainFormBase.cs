@@ -7,7 +7,7 @@ namespace Zaldaren.Windows.Forms.Forms
     /// Base of the authoring program's main window: the one open instance, the view it shows, its
     /// status bar and progress display, and the start page that keeps the recent-files list.
     /// </summary>
-    public abstract class MainFormBase : RibbonForm
+    public abstract class MainFormBase : RibbonForm, Zaldaren.Model.IViewChangedSource
     {
         private static int currentView;
 

@@ -10,5 +10,9 @@ public enum CalloutPositions
     TopRight,
     LeftTop,
     Bottom,
-    BottomRight
+    BottomRight,
+    Left,
+    Right,
+    Top,
+    AboveWidth
 }

@@ -19,6 +19,11 @@ namespace Zaldaren.Translation
         /// </summary>
         public static string DisplayNativeName(this CultureInfo cultureInfo) => cultureInfo.NativeName;
 
+        /// <summary>
+        /// The neutral culture (the language) the culture belongs to: "en" for en-GB.
+        /// </summary>
+        public static CultureInfo NeutralCulture(this CultureInfo cultureInfo) => GetNeutralCulture(cultureInfo);
+
         internal static CultureInfo GetNeutralCulture(CultureInfo cultureInfo)
         {
             // Walks up the parents until a neutral culture; the invariant culture is its own parent.

@@ -44,6 +44,11 @@ public interface ILanguage
     bool IsRightToLeft { get; }
 
     /// <summary>
+    ///     Gets the culture the language stands for.
+    /// </summary>
+    System.Globalization.CultureInfo CultureInfo { get; }
+
+    /// <summary>
     /// returns the pure virtual language for this langauge, i.e. en for en-GB, en-AU, en-CA, en-US, etc...
     /// </summary>
     /// <returns></returns>

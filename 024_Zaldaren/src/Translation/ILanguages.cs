@@ -12,6 +12,33 @@ public interface ILanguages : IReadOnlyCollection<ILanguage>
 
     ILanguage DisplayLanguage { get; }
 
+    /// <summary>
+    /// The primary language as set, or null when none is set (no fallback).
+    /// </summary>
+    ILanguage ExplicitPrimaryLanguage { get; }
+
+    /// <summary>
+    /// Every language but the primary one.
+    /// </summary>
+    IEnumerable<ILanguage> TranslatedLanguages { get; }
+
+    void SetDisplayLanguage(ILanguage language, DisplayLanguageChangeReason reason);
+
+    void SetPrimaryCulture(string languageCode);
+
+    /// <summary>
+    /// The language with that code, added first when the project has none.
+    /// </summary>
+    ILanguage GetOrAdd(string languageCode);
+
+    void RemoveLanguage(ILanguage language);
+
+    bool IsTranslated(ILanguage language);
+
+    bool IsDisplayingPrimaryLanguage();
+
+    bool ContainsRtlAndLtrLanguages();
+
     bool IsPrimary(ILanguage language);
 
     /// <summary>

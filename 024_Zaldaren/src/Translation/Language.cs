@@ -27,6 +27,8 @@ public sealed class Language : ILanguage
 
     public string ThreeLetterName => this.cultureInfo.ThreeLetterISOLanguageName;
 
+    public CultureInfo CultureInfo => this.cultureInfo;
+
     public bool IsRightToLeft => this.cultureInfo.TextInfo.IsRightToLeft;
 
     public ILanguage GetNeutralLanguage() => new Language(CultureInfoExtensions.GetNeutralCulture(this.cultureInfo).Name);

@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Design.UI;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Diagnostics;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Text;

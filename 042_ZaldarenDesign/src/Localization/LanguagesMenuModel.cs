@@ -176,7 +176,7 @@ public class LanguagesMenuModel : IDisposable
     private IList<(ICommand, string)> BuildCommands(ILanguage language, bool isSource,
         (int PendingChangesCount, string ReviewUrl, string Status) reviewTuple, Action importAction, bool importAll = false)
     {
-        var publishCommand = new ActionWrapperCommand(Properties.Resources.Publish, true, () => PublishLanguage(language));
+        var publishCommand = new ActionWrapperCommand(Zaldaren.Design.Properties.Resources.Publish, true, () => PublishLanguage(language));
         var importViewOrPublishCommands = GetImportViewOrPublishCommands(isSource, reviewTuple.PendingChangesCount,
             reviewTuple.ReviewUrl, importAction, publishCommand, importAll);
 
@@ -184,7 +184,7 @@ public class LanguagesMenuModel : IDisposable
         // localization plugin feature is off or translation publishing is available.
         bool isOpenEnabled = isSource || !Features.LocalizationPlg.IsAvailable() || Features.LocalizationCanPublishTranslations.IsAvailable();
 
-        var saveAsCommand = new ActionWrapperCommand(isSource ? Properties.Resources.SaveSourceAs : Properties.Resources.SaveTranslationAs, true,
+        var saveAsCommand = new ActionWrapperCommand(isSource ? Zaldaren.Design.Properties.Resources.SaveSourceAs : Zaldaren.Design.Properties.Resources.SaveTranslationAs, true,
             () => SaveAs(language)) { Enabled = isOpenEnabled };
 
         importViewOrPublishCommands.Add((saveAsCommand, string.Empty));
@@ -213,7 +213,7 @@ public class LanguagesMenuModel : IDisposable
         {
             return new List<(ICommand, string)>
             {
-                (new ActionWrapperCommand(Properties.Resources.PublishToReviewToValidateTranslations, true)
+                (new ActionWrapperCommand(Zaldaren.Design.Properties.Resources.PublishToReviewToValidateTranslations, true)
                     { Enabled = false }, ReviewGroupName),
                 (publishCommand, string.Empty)
             };
@@ -228,17 +228,17 @@ public class LanguagesMenuModel : IDisposable
         // formatted into the import text. With zero, a disabled "no updates" item takes its place.
         var (item1, item2) = pendingChangesCount > 0
             ? (new ActionWrapperCommand(string.Format(importAll
-                ? Properties.Resources.ImportAllUpdatesParenthesisCount
-                : Properties.Resources.ImportUpdatesParenthesesCount, pendingChangesCount), !isSource, importAction),
+                ? Zaldaren.Design.Properties.Resources.ImportAllUpdatesParenthesisCount
+                : Zaldaren.Design.Properties.Resources.ImportUpdatesParenthesesCount, pendingChangesCount), !isSource, importAction),
                 ValidationGroupName)
-            : (new ActionWrapperCommand(Properties.Resources.NoUpdatesPending, !isSource) { Enabled = false },
+            : (new ActionWrapperCommand(Zaldaren.Design.Properties.Resources.NoUpdatesPending, !isSource) { Enabled = false },
                 ValidationGroupName);
 
         validationGroupList.Add((item1, item2));
 
         // reviewUrl is non-empty here, but a whitespace-only URL still reaches this line and gets
         // false.
-        commands.Add((new ActionWrapperCommand(Properties.Resources.ViewInReview360DotDotDot,
+        commands.Add((new ActionWrapperCommand(Zaldaren.Design.Properties.Resources.ViewInReview360DotDotDot,
             !string.IsNullOrWhiteSpace(reviewUrl), () => OpenUrl(reviewUrl)), ReviewGroupName));
 
         return commands;
@@ -279,7 +279,7 @@ public class LanguagesMenuModel : IDisposable
     {
         using var dialog = new SaveFileDialog();
 
-        dialog.Filter = Properties.Resources.StoryFilter;
+        dialog.Filter = Zaldaren.Design.Properties.Resources.StoryFilter;
         // For example, project file "Course.x" and language "fr-FR" (French) give "Course-fr-FR
         // (French)".
         dialog.FileName =
@@ -309,7 +309,7 @@ public class LanguagesMenuModel : IDisposable
                                       }
                                   }))
                     {
-                        var title = string.Format(Properties.Resources.ExportByLanguageProgressTitle,
+                        var title = string.Format(Zaldaren.Design.Properties.Resources.ExportByLanguageProgressTitle,
                             language.DisplayName);
                         // The dialog starts with the slide count as its total before export
                         // reports progress.
@@ -350,7 +350,7 @@ public class LanguagesMenuModel : IDisposable
     internal static ActionWrapperCommand CreateDeleteFromProjectCommand(bool isSource, bool isTranslating, Action removeLanguage)
     {
         return new ActionWrapperCommand(
-            Properties.Resources.DeleteFromProject, !isSource, removeLanguage){ Enabled = !isTranslating };
+            Zaldaren.Design.Properties.Resources.DeleteFromProject, !isSource, removeLanguage){ Enabled = !isTranslating };
     }
 
     /// <summary>
@@ -371,8 +371,8 @@ public class LanguagesMenuModel : IDisposable
             return;
         }
 
-        if (MessageBoxEx.Show(Properties.Resources.DeleteLanguageMessage,
-                string.Format(Properties.Resources.DeleteLanguage, language.DisplayName), MessageBoxButtons.OKCancel,
+        if (MessageBoxEx.Show(Zaldaren.Design.Properties.Resources.DeleteLanguageMessage,
+                string.Format(Zaldaren.Design.Properties.Resources.DeleteLanguage, language.DisplayName), MessageBoxButtons.OKCancel,
                 MessageBoxIcon.Warning) != DialogResult.OK)
         {
             return;
@@ -527,7 +527,7 @@ public class LanguagesMenuModel : IDisposable
                 string jsonString = new CamelCaseJsonConvertSerializer().Serialize(translations);
 
                 // Save to the user-specified location
-                using (StreamWriter file = Instances.FileSystem.FileCreateText(filePath))
+                using (StreamWriter file = Zaldaren.Configuration.Instances.FileSystem.FileCreateText(filePath))
                 {
                     // With ConfigureAwait(false), the code after this may run off the UI thread,
                     // so nothing after it should touch controls.

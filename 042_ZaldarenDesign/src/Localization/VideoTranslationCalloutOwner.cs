@@ -71,9 +71,9 @@ public sealed class VideoTranslationCalloutOwner : IDisposable
         {
             Pages =
             [
-                new CalloutPage(Properties.Resources.CalloutVideoTranslationPage1Title, Properties.Resources.CalloutVideoTranslationPage1Content),
-                new CalloutPage(Properties.Resources.CalloutVideoTranslationPage2Title, Properties.Resources.CalloutVideoTranslationPage2Content, _ => InProductContent.OpenHelpLink(InProductContentId.LocalizationVideoTranslation)),
-                new CalloutPage(Properties.Resources.CalloutVideoTranslationPage3Title, Properties.Resources.CalloutVideoTranslationPage3Content),
+                new CalloutPage(Zaldaren.Design.Properties.Resources.CalloutVideoTranslationPage1Title, Zaldaren.Design.Properties.Resources.CalloutVideoTranslationPage1Content),
+                new CalloutPage(Zaldaren.Design.Properties.Resources.CalloutVideoTranslationPage2Title, Zaldaren.Design.Properties.Resources.CalloutVideoTranslationPage2Content, _ => InProductContent.OpenHelpLink(InProductContentId.LocalizationVideoTranslation)),
+                new CalloutPage(Zaldaren.Design.Properties.Resources.CalloutVideoTranslationPage3Title, Zaldaren.Design.Properties.Resources.CalloutVideoTranslationPage3Content),
             ],
             EnvironmentSettingsName = "CalloutWindowVideoTranslation",
             TooltipName = "video_translation_callout",

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Globalization;
 using Zaldaren.Translation;
 using System.Collections.Generic;

@@ -100,6 +100,11 @@ public sealed class Voice : IXSerializable, IXElementCreator, IVoice, IEquatable
     {
     }
 
+    public Voice(string id, string gender, string languageCode, string languageName, string name)
+      : this(id, gender, languageCode, languageName, name, null, null, null)
+    {
+    }
+
     public Voice(
       string id,
       string gender,

@@ -1,5 +1,6 @@
 namespace Zaldaren.Design.ThreeDMedia;
 
+using System.Linq;
 using Zaldaren.Design.Shapes;
 
 internal static class ThreeDObjectConverter

@@ -259,8 +259,8 @@ public class TimeLayerContext :
             {
                 
                 // A group reports true only when every child has the flag. With no children, the
-                // state is None, so the result is false.
-                return GroupShowUntilEnd == BoolState.All;
+                // state is False, so the result is false.
+                return GroupShowUntilEnd == BoolState.True;
                 
             }
             else
@@ -327,7 +327,7 @@ public class TimeLayerContext :
             if (HasChildren)
             {
                 // This is All only when every child is always shown, as with GroupShowUntilEnd.
-                return GroupAlwaysShow == BoolState.All;
+                return GroupAlwaysShow == BoolState.True;
             }
             else
             {
@@ -596,22 +596,22 @@ public class TimeLayerContext :
     {
         get
         {
-            var val = BoolState.None;
+            var val = BoolState.False;
             if (Children is { } children)
             {
                 var containsAlways = children.Find(item => item.AlwaysShow) != null;
                 var containsNotAlways = children.Find(item => item.AlwaysShow == false) != null;
                 if (containsAlways && containsNotAlways)
                 {
-                    val = BoolState.Some;
+                    val = BoolState.Indeterminate;
                 }
                 else if (containsAlways)
                 {
-                    val = BoolState.All;
+                    val = BoolState.True;
                 }
                 else if (containsNotAlways)
                 {
-                    val = BoolState.None;
+                    val = BoolState.False;
                 }
             }
             return val;
@@ -620,22 +620,22 @@ public class TimeLayerContext :
 
     protected BoolState GetGroupAlwaysShowForLanguage(ILanguage language)
     {
-        var val = BoolState.None;
+        var val = BoolState.False;
         if (Children is { } children)
         {
             var containsAlways = children.Find(item => item.GetAlwaysShowForLanguage(language)) != null;
             var containsNotAlways = children.Find(item => item.GetAlwaysShowForLanguage(language) == false) != null;
             if (containsAlways && containsNotAlways)
             {
-                val = BoolState.Some;
+                val = BoolState.Indeterminate;
             }
             else if (containsAlways)
             {
-                val = BoolState.All;
+                val = BoolState.True;
             }
             else if (containsNotAlways)
             {
-                val = BoolState.None;
+                val = BoolState.False;
             }
         }
         return val;
@@ -645,22 +645,22 @@ public class TimeLayerContext :
     {
         get
         {
-            var val = BoolState.None;
+            var val = BoolState.False;
             if (Children is { } children)
             {
                 var containsAlways = children.Find(item => item.ShowUntilEnd) != null;
                 var containsNotAlways = children.Find(item => item.ShowUntilEnd == false) != null;
                 if (containsAlways && containsNotAlways)
                 {
-                    val = BoolState.Some;
+                    val = BoolState.Indeterminate;
                 }
                 else if (containsAlways)
                 {
-                    val = BoolState.All;
+                    val = BoolState.True;
                 }
                 else if (containsNotAlways)
                 {
-                    val = BoolState.None;
+                    val = BoolState.False;
                 }
             }
 
@@ -670,22 +670,22 @@ public class TimeLayerContext :
 
     public BoolState GetGroupShowUntilEndForLanguage(ILanguage language)
     {
-        var val = BoolState.None;
+        var val = BoolState.False;
         if (Children is { } children)
         {
             var containsAlways = children.Find(item => item.GetShowUntilEndForLanguage(language)) != null;
             var containsNotAlways = children.Find(item => item.GetShowUntilEndForLanguage(language) == false) != null;
             if (containsAlways && containsNotAlways)
             {
-                val = BoolState.Some;
+                val = BoolState.Indeterminate;
             }
             else if (containsAlways)
             {
-                val = BoolState.All;
+                val = BoolState.True;
             }
             else if (containsNotAlways)
             {
-                val = BoolState.None;
+                val = BoolState.False;
             }
         }
         return val;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Zaldaren.Timeline.Interfaces.Model;
 
 namespace Zaldaren.Timeline.Model;

@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Timeline.Interfaces.Model;
 
 namespace Zaldaren.Timeline.Model;

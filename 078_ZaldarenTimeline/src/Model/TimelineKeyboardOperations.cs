@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.View;

@@ -82,7 +82,7 @@ namespace Zaldaren.Bridgewater.Player.Objects
 		/// </summary>
 		[System.Xml.Serialization.XmlIgnore]
 		[JsonIgnore]
-		private CultureInfo CultureInfo => CultureInfoFactory.GetCultureInfo(LanguageCode, true);
+		public CultureInfo CultureInfo => CultureInfoFactory.GetCultureInfo(LanguageCode, true);
 
 		#endregion
 

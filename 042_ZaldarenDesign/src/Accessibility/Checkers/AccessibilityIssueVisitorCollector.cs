@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.ProjectVisitor;
 using Serilog;

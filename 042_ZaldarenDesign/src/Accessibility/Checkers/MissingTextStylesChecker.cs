@@ -1,4 +1,5 @@
 namespace Zaldaren.Design.Accessibility.Checkers;
+using System;
 using Model.Text.TextStyles;
 using ProjectVisitor;
 using Shapes;

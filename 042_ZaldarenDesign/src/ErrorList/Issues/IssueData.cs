@@ -1,3 +1,4 @@
+using System.Linq;
 using SerializationConstants = Zaldaren.Design.ErrorList.Issues.IssueData.SerializationConstants;
 using System;
 using System.Collections.Generic;

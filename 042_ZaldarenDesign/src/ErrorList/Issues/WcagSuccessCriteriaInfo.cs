@@ -1,3 +1,5 @@
+using System;
+
 namespace Zaldaren.Design.ErrorList.Issues;
 
 static class WcagSuccessCriteriaInfo

@@ -1288,7 +1288,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
                 }
                 catch (Exception exception)
                 {
-                    Instances.ErrorReporter.SendSilentlyAsync(exception).Forget();
+                    Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(exception).Forget();
                 }
                 if (potentialIssues == null)
                 {
@@ -1544,7 +1544,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
             }
             catch (Exception exception)
             {
-                Instances.ErrorReporter.SendSilentlyAsync(exception).Forget();
+                Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(exception).Forget();
             }
             return Array.Empty<IIssueProvider>();
         }
@@ -1904,7 +1904,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
             {
                 properties[propertyName] = propertyValue;
             }
-            Instances.Analytics.Track(analyticsEvent, properties);
+            Zaldaren.Instances.Analytics.Track(analyticsEvent, properties);
         }
 
         public static class Messages

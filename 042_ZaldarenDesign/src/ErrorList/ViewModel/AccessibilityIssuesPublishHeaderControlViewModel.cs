@@ -68,7 +68,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
         {
             // Both flags go in every event, so each event records which of the two buttons was
             // pressed.
-            Instances.Analytics.Track("publish-banner-interaction", new Dictionary<string, object>
+            Zaldaren.Instances.Analytics.Track("publish-banner-interaction", new Dictionary<string, object>
             {
                 {"accessibility-publish-banner-review", review},
                 {"accessibility-publish-banner-close", hide},

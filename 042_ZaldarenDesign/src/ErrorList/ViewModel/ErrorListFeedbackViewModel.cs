@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Toast;

@@ -217,7 +217,7 @@ public sealed class ErrorListViewModel : global::NotifyPropertyChangedSource, IE
 
     public ICommand ClearBulkSelectionCommand { get; }
 
-    public bool IsLanguageSupported => ProjectProvider.ProjectProvider.Current?.IsMultiLanguageProject ?? false;
+    public bool IsLanguageSupported => ProjectProvider.Current?.IsMultiLanguageProject ?? false;
 
     public bool IsLocalizedLayoutsSupported => true;
 
@@ -594,7 +594,7 @@ public sealed class ErrorListViewModel : global::NotifyPropertyChangedSource, IE
         // is true; with 4 left it is false. It is never true while loading or when none were
         // found.
         return
-            ProjectProvider.ProjectProvider.Current?.CanCollectLayoutIssueFinderFeedback is true &&
+            ProjectProvider.Current?.CanCollectLayoutIssueFinderFeedback is true &&
             !isLoading &&
             numberOfResolvableIssues > 0 &&
             (numberOfResolvableIssues - GetNumberOfResolvableIssues()) <= (numberOfResolvableIssues / 2f);
@@ -754,7 +754,7 @@ public sealed class ErrorListViewModel : global::NotifyPropertyChangedSource, IE
 
     private IEnumerable<IIssueProvider> GetIssueProviders()
     {
-        return ProjectProvider.ProjectProvider.Current?.GetIssueProviders() ?? Enumerable.Empty<IIssueProvider>();
+        return ProjectProvider.Current?.GetIssueProviders() ?? Enumerable.Empty<IIssueProvider>();
     }
 
     private void ClearIssues()
@@ -1134,7 +1134,7 @@ public sealed class ErrorListViewModel : global::NotifyPropertyChangedSource, IE
             }
         }
 
-        if (ScopeIndex == 1 && issue.Scene != ProjectProvider.ProjectProvider.CurrentScene)
+        if (ScopeIndex == 1 && issue.Scene != ProjectProvider.CurrentScene)
         {
             return false;
         }
@@ -1143,7 +1143,7 @@ public sealed class ErrorListViewModel : global::NotifyPropertyChangedSource, IE
         {
             // Compared by RootSlide, so any slide sharing the current slide's root passes; a null
             // on either side compares as null.
-            if (issue.Slide?.RootSlide != ProjectProvider.ProjectProvider.CurrentSlide?.RootSlide)
+            if (issue.Slide?.RootSlide != ProjectProvider.CurrentSlide?.RootSlide)
             {
                 return false;
             }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Zaldaren.Analytics;
 using Zaldaren.Design.Localization.Internal.UI;
 using Zaldaren.Model;

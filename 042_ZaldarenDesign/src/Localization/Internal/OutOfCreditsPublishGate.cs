@@ -73,8 +73,8 @@ internal sealed class OutOfCreditsPublishGate : IOutOfCreditsPublishGate
     private OutOfCreditsChoice ShowTeamAdminDialog(bool hasNovaCredits)
     {
         var orgCreditsBody = hasNovaCredits
-            ? Properties.Resources.LocalizationOutOfCreditsWithNovaCreditsBody
-            : Properties.Resources.LocalizationOutOfCreditsBody;
+            ? Zaldaren.Design.Properties.Resources.LocalizationOutOfCreditsWithNovaCreditsBody
+            : Zaldaren.Design.Properties.Resources.LocalizationOutOfCreditsBody;
 
         return OutOfCreditsDialog.ShowOutOfCreditsDialog(
             Zaldaren.Windows.Forms.Forms.MainFormBase.Current.Handle,
@@ -89,8 +89,8 @@ internal sealed class OutOfCreditsPublishGate : IOutOfCreditsPublishGate
     {
         var superAdmin = await superAdminProvider.GetSuperAdminAsync().ConfigureAwait(true);
         var creatorBody = hasNovaCredits
-            ? Properties.Resources.LocalizationOutOfCreditsWithNovaCreditsCreatorBody
-            : Properties.Resources.LocalizationOutOfCreditsCreatorBody;
+            ? Zaldaren.Design.Properties.Resources.LocalizationOutOfCreditsWithNovaCreditsCreatorBody
+            : Zaldaren.Design.Properties.Resources.LocalizationOutOfCreditsCreatorBody;
 
         return OutOfCreditsCreatorDialog.ShowOutOfCreditsDialog(
             Zaldaren.Windows.Forms.Forms.MainFormBase.Current.Handle,

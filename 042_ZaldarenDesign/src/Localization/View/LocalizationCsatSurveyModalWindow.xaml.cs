@@ -1,3 +1,4 @@
+using System.Media;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Zaldaren.Translation;

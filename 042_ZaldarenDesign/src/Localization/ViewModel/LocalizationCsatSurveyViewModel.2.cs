@@ -281,13 +281,13 @@ public sealed class LocalizationCsatSurveyViewModel : NotifyPropertyChangedSourc
     public void Share(IFilePublishAction action)
     {
         // Reports the action's runtime type name, so renaming the class changes the tracked value.
-        Instances.Analytics.Track("post-publish-action-executed", new Dictionary<string, object> { { "post-publish-action", action.GetType().Name } });
+        Zaldaren.Instances.Analytics.Track("post-publish-action-executed", new Dictionary<string, object> { { "post-publish-action", action.GetType().Name } });
         action.Execute(Files);
     }
 
     public void View()
     {
-        Instances.Analytics.Track("post-publish-action-executed", new Dictionary<string, object> { { "post-publish-action", "View" } });
+        Zaldaren.Instances.Analytics.Track("post-publish-action-executed", new Dictionary<string, object> { { "post-publish-action", "View" } });
         publishTargets.View(Files, null);
     }
 
@@ -298,7 +298,7 @@ public sealed class LocalizationCsatSurveyViewModel : NotifyPropertyChangedSourc
     /// </summary>
     public void ViewLanguage(ILanguage language)
     {
-        Instances.Analytics.Track("post-publish-action-executed", new Dictionary<string, object> { { "post-publish-action", "View" } });
+        Zaldaren.Instances.Analytics.Track("post-publish-action-executed", new Dictionary<string, object> { { "post-publish-action", "View" } });
         var projectOutputFolderPath = PublishArgs.OutputFolder;
         var languageFolder = Path.Combine(projectOutputFolderPath, language.Name);
         var filesToView = Files.Where(file => file.StartsWith(languageFolder, StringComparison.OrdinalIgnoreCase)).ToList();
@@ -326,7 +326,7 @@ public sealed class LocalizationCsatSurveyViewModel : NotifyPropertyChangedSourc
         // false is returned.
         var action = ShareActions.OfType<IMultiLanguagePublishAction>().FirstOrDefault();
         if (action != null)
-            Instances.Analytics.Track("post-publish-action-executed", new Dictionary<string, object> { { "post-publish-action", action.GetType().Name } });
+            Zaldaren.Instances.Analytics.Track("post-publish-action-executed", new Dictionary<string, object> { { "post-publish-action", action.GetType().Name } });
         action?.Execute(language);
         return action != null;
     }
@@ -353,7 +353,7 @@ public sealed class LocalizationCsatSurveyViewModel : NotifyPropertyChangedSourc
 
     public void LearnMore()
     {
-        Instances.InProductContent.OpenHelpLink(InProductContentId.CsatSurveyLearnMore);
+        Zaldaren.Instances.InProductContent.OpenHelpLink(InProductContentId.CsatSurveyLearnMore);
     }
 
     public void SubmitSurvey()
@@ -390,7 +390,7 @@ public sealed class LocalizationCsatSurveyViewModel : NotifyPropertyChangedSourc
         catch (Exception ex)
         {
             // Errors are reported without reaching the user. The send is not awaited.
-            Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
+            Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
         }
     }
 }

@@ -45,9 +45,9 @@ internal sealed class LocalizationDemoPublishHeaderControlViewModel : NotifyProp
 
             // The destination is built with the same parameters as the link that opens. When
             // InProductContent is null it is tracked as null and nothing opens.
-            TrackBannerButtonClicked("contact_sales", ButtonTextInvariant, Instances.InProductContent?.GetUrl(InProductContentId.ContactSales, parameters));
+            TrackBannerButtonClicked("contact_sales", ButtonTextInvariant, Zaldaren.Instances.InProductContent?.GetUrl(InProductContentId.ContactSales, parameters));
 
-            Instances.InProductContent?.OpenHelpLink(InProductContentId.ContactSales, parameters);
+            Zaldaren.Instances.InProductContent?.OpenHelpLink(InProductContentId.ContactSales, parameters);
         });
     }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Input;
 using Zaldaren.Configuration;
@@ -204,8 +205,8 @@ public class NovaCreditBannerViewModel : NotifyPropertyChangedSource
         string? ctaText)
     {
         var eventProperties = new Dictionary<string, string> { ["sent_from"] = SentFrom };
-        TrackBannerCtaClicked(button, ctaType, ctaText, Instances.InProductContent?.GetUrl(contentId, eventProperties));
-        Instances.InProductContent?.OpenHelpLink(contentId, eventProperties);
+        TrackBannerCtaClicked(button, ctaType, ctaText, Zaldaren.Instances.InProductContent?.GetUrl(contentId, eventProperties));
+        Zaldaren.Instances.InProductContent?.OpenHelpLink(contentId, eventProperties);
     }
 
     /// <summary>

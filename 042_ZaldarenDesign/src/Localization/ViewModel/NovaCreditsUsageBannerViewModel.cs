@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Input;
 using Zaldaren.Configuration.Subscriptions;
@@ -94,7 +95,7 @@ public class NovaCreditsUsageBannerViewModel
     private void OpenLearnMore()
     {
         var eventProperties = new Dictionary<string, string> { ["sent_from"] = SentFrom };
-        var destination = Instances.InProductContent?
+        var destination = Zaldaren.Instances.InProductContent?
             .GetUrl(InProductContentId.NovaCreditsUsageLearnMoreLink, eventProperties);
         IDictionary<string, object> properties = new Dictionary<string, object>
         {
@@ -118,6 +119,6 @@ public class NovaCreditsUsageBannerViewModel
             standardAnalytics.Track("CTA Clicked", properties);
         }
 
-        Instances.InProductContent?.OpenHelpLink(InProductContentId.NovaCreditsUsageLearnMoreLink, eventProperties);
+        Zaldaren.Instances.InProductContent?.OpenHelpLink(InProductContentId.NovaCreditsUsageLearnMoreLink, eventProperties);
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren.Translation;

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.ObjectModel;
 using Zaldaren.Translation;
 using System;

@@ -1,3 +1,4 @@
+using System.IO;
 using GlobalizationTranslationType = Zaldaren.Globalization.TranslationType;
 using System;
 

@@ -109,7 +109,7 @@ internal partial class NovaCreditsUpdateBlockedDialog
 
     private void LearnMore_Click(object sender, RoutedEventArgs e)
     {
-        TrackClicked("learn_more", "link", learnMoreTextInvariant, Instances.InProductContent?.GetUrl(LearnMoreLink.InProductContentId, false));
+        TrackClicked("learn_more", "link", learnMoreTextInvariant, Zaldaren.Instances.InProductContent?.GetUrl(LearnMoreLink.InProductContentId, false));
     }
 
     private void AddCredits_Click(object sender, RoutedEventArgs e)
@@ -117,10 +117,10 @@ internal partial class NovaCreditsUpdateBlockedDialog
         // This tag is passed both to the tracked destination and to the opened link, so the
         // recorded URL matches the page that is opened.
         var sentFrom = new Dictionary<string, string> { ["sent_from"] = "storyline_update_translations_dialog" };
-        var destination = Instances.InProductContent?.GetUrl(addCreditsContentId, sentFrom);
+        var destination = Zaldaren.Instances.InProductContent?.GetUrl(addCreditsContentId, sentFrom);
         // The click is tracked before the browser opens and the dialog closes.
         TrackClicked("add_nova_credits", "button", actionTextInvariant, destination);
-        Instances.InProductContent?.OpenHelpLink(addCreditsContentId, sentFrom);
+        Zaldaren.Instances.InProductContent?.OpenHelpLink(addCreditsContentId, sentFrom);
         RequestClose(true);
     }
 

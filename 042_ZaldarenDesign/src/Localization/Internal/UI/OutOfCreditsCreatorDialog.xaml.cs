@@ -23,7 +23,7 @@ internal partial class OutOfCreditsCreatorDialog : DialogWindow
 		// The accessible name carries the admin's display name so a screen reader says who will be
 		// emailed.
 		System.Windows.Automation.AutomationProperties.SetName(EmailAdminButton,
-			string.Format(System.Globalization.CultureInfo.CurrentCulture, Properties.Resources.LocalizationOutOfCreditsEmailAdminButtonAccessibleName, superAdmin.DisplayName));
+			string.Format(System.Globalization.CultureInfo.CurrentCulture, Zaldaren.Design.Properties.Resources.LocalizationOutOfCreditsEmailAdminButtonAccessibleName, superAdmin.DisplayName));
 		System.Windows.Automation.AutomationProperties.SetHelpText(EmailAdminButton, superAdmin.EmailAddress);
 
 		DataContext = superAdmin;
