@@ -41,11 +41,17 @@ namespace Zaldaren.Windows.Forms
         /// </summary>
         protected bool updatingsize;
 
+        /// <summary>
+        /// Set while a context menu of the image is shown, so the pointer shows no drag cursors.
+        /// </summary>
+        protected bool showingcontextmenu;
+
         public LayeredImage()
         {
             SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer
                      | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
             layers = new Layers(this);
+            layers.SelectionChanged += OnLayersSelectionChanged;
         }
 
         public Layers Layers
@@ -53,12 +59,42 @@ namespace Zaldaren.Windows.Forms
             get => layers;
             set
             {
+                if (layers != null)
+                    layers.SelectionChanged -= OnLayersSelectionChanged;
                 layers = value;
                 if (value != null)
+                {
                     value.StageContext = this;
+                    value.SelectionChanged += OnLayersSelectionChanged;
+                }
+
                 CalcAutoScroll();
                 Invalidate();
             }
+        }
+
+        /// <summary>Raised when the selection of the image's layers changes.</summary>
+        public event LayerSelectionEventHandler SelectionChanged;
+
+        private void OnLayersSelectionChanged(object sender, LayerSelectionEventArgs e) => SelectionChanged?.Invoke(this, e);
+
+        /// <summary>The tool tips shown over the image's layers.</summary>
+        public IToolTipProvider ToolTip { get; set; }
+
+        /// <summary>Whether dragged layers snap to the grid (SnapToGrid) and to other layers (SnapToObjects).</summary>
+        public bool SnapObjectsToGrid { get; set; }
+
+        public bool SnapObjectsToObjects { get; set; }
+
+        /// <summary>
+        /// Brings the stage up to date: its scroll size (layout) and its picture (invalidate).
+        /// </summary>
+        public void UpdateStage(bool layout, bool invalidate)
+        {
+            if (layout)
+                CalcAutoScroll();
+            if (invalidate)
+                Invalidate();
         }
 
         public List<Layer> SelectedLayers => layers.SelectedLayers;
@@ -439,9 +475,9 @@ namespace Zaldaren.Windows.Forms
 
         public bool HideBackgroundGraphics => false;
 
-        public bool SnapToGrid => false;
+        public bool SnapToGrid => SnapObjectsToGrid;
 
-        public bool SnapToObjects => false;
+        public bool SnapToObjects => SnapObjectsToObjects;
 
         public SizeF GridSpacing => SizeF.Empty;
 

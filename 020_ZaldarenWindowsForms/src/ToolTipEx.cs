@@ -10,6 +10,15 @@ public class ToolTipEx : ToolTip
 {
     private Control control;
 
+    public ToolTipEx()
+    {
+    }
+
+    /// <summary>A tool tip disposed with the container (a form's components).</summary>
+    public ToolTipEx(System.ComponentModel.IContainer container) : base(container)
+    {
+    }
+
     /// <summary>
     /// Sets the text as the base does and remembers the control, which Hide acts on.
     /// </summary>

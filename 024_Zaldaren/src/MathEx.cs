@@ -5,6 +5,12 @@ namespace Zaldaren;
 /// </summary>
 public static partial class MathEx
 {
+    /// <summary>Exchanges the two values.</summary>
+    public static void Swap<T>(ref T first, ref T second)
+    {
+        (first, second) = (second, first);
+    }
+
     /// <summary>
     /// The largest power of two not above value, as its exponent: floor(log2(value)); 0 for
     /// values below 2. For 11 it is 3.

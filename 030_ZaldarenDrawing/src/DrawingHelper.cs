@@ -85,6 +85,9 @@ namespace Zaldaren.Drawing
             return path;
         }
 
+        /// <summary>The rounded outline of a whole-pixel rectangle.</summary>
+        public static GraphicsPath GetRoundedPath(this Rectangle bounds, int radius = 5) => GetRoundedPath((RectangleF)bounds, radius);
+
         public static GraphicsPath GetRoundedPath(RectangleF bounds, int radius = 5)
         {
             var path = new GraphicsPath();

@@ -7,7 +7,7 @@ namespace Zaldaren.Wpf;
 
 public static class VisualTreeHelperUtilities
 {
-    public static T? FindVisualChild<T>(DependencyObject? obj)
+    public static T? FindVisualChild<T>(this DependencyObject? obj)
         where T : DependencyObject =>
         obj is not null
             ? obj.FindChild<T>()

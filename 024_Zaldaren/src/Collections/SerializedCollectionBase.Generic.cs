@@ -17,7 +17,7 @@ namespace Zaldaren.Collections
     [Serializable]
     public class SerializedCollectionBase<T> : ThreadSafeList<T>, ISerializedCollectionBase<T>, ISerializable, IDeserializationCallback, IXSerializable
     {
-        private int version;
+        protected int version;
 
         [NonSerialized]
         private List<T> serializedList;

@@ -274,6 +274,36 @@ namespace Zaldaren.Enums
         /// <summary>
         /// YouAreOffline
         /// </summary>
-        YouAreOffline
+        YouAreOffline,
+
+        /// <summary>
+        /// PlayerResumePromptMessageAE
+        /// </summary>
+        PlayerResumePromptMessageAE,
+
+        /// <summary>
+        /// PlayerResumePromptTitleAE
+        /// </summary>
+        PlayerResumePromptTitleAE,
+
+        /// <summary>
+        /// PlayerResumePromptYes
+        /// </summary>
+        PlayerResumePromptYes,
+
+        /// <summary>
+        /// PlayerResumePromptNo
+        /// </summary>
+        PlayerResumePromptNo,
+
+        /// <summary>
+        /// PlayerResumePromptOk
+        /// </summary>
+        PlayerResumePromptOk,
+
+        /// <summary>
+        /// ComboBoxTemplateText
+        /// </summary>
+        ComboBoxTemplateText
     }
 }

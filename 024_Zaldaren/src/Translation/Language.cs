@@ -9,6 +9,11 @@ public sealed class Language : ILanguage
 {
     private readonly CultureInfo cultureInfo;
 
+    /// <summary>
+    /// The language of the invariant culture (no language).
+    /// </summary>
+    public static Language Invariant { get; } = new Language(CultureInfo.InvariantCulture.Name);
+
     public Language(string name)
     {
         this.Name = name;

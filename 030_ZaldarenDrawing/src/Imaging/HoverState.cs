@@ -15,6 +15,10 @@ namespace Zaldaren.Drawing.Imaging
         /// <summary>
         /// The hovered layer (item) is highlighted.
         /// </summary>
-        Highlight = Hover
+        Highlight = Hover,
+        /// <summary>
+        /// The hover follows the pointer from layer to layer as it moves.
+        /// </summary>
+        Dynamic = Hover
     }
 }

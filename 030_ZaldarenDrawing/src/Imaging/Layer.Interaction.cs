@@ -25,6 +25,9 @@ namespace Zaldaren.Drawing.Imaging
         /// </summary>
         public Layers Layers { get; set; }
 
+        /// <summary>Whether the layer is in a collection (of an image).</summary>
+        public bool HasParent => Layers != null;
+
         public object Tag { get; set; }
 
         /// <summary>

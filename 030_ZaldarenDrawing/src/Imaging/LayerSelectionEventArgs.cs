@@ -39,6 +39,9 @@ namespace Zaldaren.Drawing.Imaging
         /// </summary>
         public bool Select { get; set; }
 
+        /// <summary>Whether Ctrl was held when the selection changed (a toggle of one layer).</summary>
+        public bool Ctrl { get; set; } = (System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Control) == System.Windows.Forms.Keys.Control;
+
         public LayerSelectionType Type { get; }
 
         public Layers Selected { get; }

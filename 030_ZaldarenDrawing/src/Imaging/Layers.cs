@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Zaldaren.Collections.Generic;
 using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Drawing.Imaging;
@@ -36,12 +37,34 @@ public class Layers : List<Layer>
 
     public List<Layer> SelectedLayers => FindAll(layer => layer.Selected);
 
+    public bool HasSelectedLayers => Exists(layer => layer.Selected);
+
+    /// <summary>Raised after Add put a layer in the collection.</summary>
+    public event EventHandler<ItemEventArgs<Layer>> Inserted;
+
+    /// <summary>Raised after Remove took a layer out of the collection.</summary>
+    public event EventHandler<ItemEventArgs<Layer>> Removed;
+
     public new void Add(Layer layer)
     {
         layer.Layers = this;
         if (Owner != null)
             layer.StageContext = Owner;
         base.Add(layer);
+        Inserted?.Invoke(this, new ItemEventArgs<Layer>(layer));
+    }
+
+    public new bool Remove(Layer layer)
+    {
+        if (!base.Remove(layer))
+            return false;
+
+        if (FocusedLayer == layer)
+            FocusedLayer = null;
+        if (layer.Layers == this)
+            layer.Layers = null;
+        Removed?.Invoke(this, new ItemEventArgs<Layer>(layer));
+        return true;
     }
 
     /// <summary>
@@ -57,6 +80,17 @@ public class Layers : List<Layer>
         }
 
         return null;
+    }
+
+    /// <summary>
+    /// Passes a press to the layer under the point, which becomes the focused layer, and returns it.
+    /// </summary>
+    public Layer OnMouseDown(MouseEventArgs e)
+    {
+        var layer = FindLayer(LayerMouseEvent.Down, e);
+        FocusedLayer = layer;
+        layer?.MouseDown(e);
+        return layer;
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Window = System.Windows.Window;
 using System.Windows.Forms.Integration;
 using System.Windows.Input;
 using System.Windows.Interop;
@@ -25,7 +24,7 @@ namespace Zaldaren.Wpf.ViewModel
         private bool shouldCalloutBeShown = true;
         private bool disposed;
 
-        protected Window hostWindow;
+        protected System.Windows.Window hostWindow;
 
         public NewBadgeCalloutViewModel(Func<System.Windows.Forms.Form> owner)
         {
@@ -34,7 +33,7 @@ namespace Zaldaren.Wpf.ViewModel
         }
 
         /// <summary>The open callout window, or null.</summary>
-        protected Window HostWindow
+        protected System.Windows.Window HostWindow
         {
             get => hostWindow;
             set => hostWindow = value;
@@ -82,6 +81,12 @@ namespace Zaldaren.Wpf.ViewModel
 
         public InProductContentId InProductContentFeedbackId { get; set; }
 
+        /// <summary>The help content that the callout's learn-more link opens.</summary>
+        public InProductContentId InProductContentId { get; set; } = InProductContentId.NewDevExperience;
+
+        /// <summary>The text of the learn-more link; without it the link is hidden.</summary>
+        public string LearnMoreLabelText { get; set; }
+
         /// <summary>Closes the callout; the parameter names the button that closed it.</summary>
         public ICommand CloseCalloutCommand { get; }
 
@@ -99,7 +104,7 @@ namespace Zaldaren.Wpf.ViewModel
             return BaseLocationComponent is not null && BaseLocationComponent.Visible();
         }
 
-        protected virtual Window CreateCallout() => new NewBadgeCallout(this);
+        protected virtual System.Windows.Window CreateCallout() => new NewBadgeCallout(this);
 
         public void ShowCalloutWindow()
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using Window = System.Windows.Window;
 using Zaldaren.Enums;
 using Zaldaren.IO;
 using Zaldaren.Model;
@@ -113,9 +112,9 @@ namespace Zaldaren.Wpf.ViewModel
         /// </summary>
         protected virtual bool ShouldSuppressForLocalizationDemoFile() => false;
 
-        protected virtual Window CreateCalloutWindow() => new NewFeatureCallout(this);
+        protected virtual System.Windows.Window CreateCalloutWindow() => new NewFeatureCallout(this);
 
-        protected sealed override Window CreateCallout() => CreateCalloutWindow();
+        protected sealed override System.Windows.Window CreateCallout() => CreateCalloutWindow();
 
         protected override void OnCalloutShown()
         {
@@ -130,6 +129,25 @@ namespace Zaldaren.Wpf.ViewModel
                 ["tooltip-name"] = TooltipName,
                 ["tooltip-category"] = TooltipCategory ?? string.Empty
             });
+        }
+
+        /// <summary>
+        /// The project changed: the open callout closes, and the callout waits for its base
+        /// location and owner form again to show for the new project.
+        /// </summary>
+        public void CloseForProjectChange()
+        {
+            var window = hostWindow;
+            if (window is null)
+            {
+                return;
+            }
+
+            window.Dispatcher.Invoke(window.Close);
+            HostWindow = null;
+            ResetTooltipTracking();
+            UnsubscribeEvents();
+            SubscribeEvents();
         }
 
         protected override void ResetTooltipTracking()

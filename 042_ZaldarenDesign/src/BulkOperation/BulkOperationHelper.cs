@@ -13,6 +13,8 @@ using System.Threading.Tasks;
 
 namespace Zaldaren.Design.BulkOperation
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     /// <inheritdoc cref="IBulkOperationHelper"/>
     public class BulkOperationHelper : IBulkOperationHelper
     {

@@ -16,6 +16,7 @@ using Zaldaren.Wpf;
 using Microsoft.VisualStudio.Threading;
 using Serilog;
 using System.IO;
+using System.Windows.Forms;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;

@@ -13,6 +13,7 @@ using Serilog;
 
 namespace Zaldaren.Design.Localization;
 
+using Resources = Zaldaren.Design.Properties.Resources;
 /// <summary>
 /// Shows the post-publish satisfaction survey as a persistent toast. After a submission it swaps in
 /// a thank-you toast.

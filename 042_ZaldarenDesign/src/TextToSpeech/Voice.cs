@@ -9,6 +9,7 @@ using Resources = Zaldaren.Design.Properties.Resources;
 
 namespace Zaldaren.Design.TextToSpeech;
 
+using Resources = Zaldaren.Design.Properties.Resources;
 /// <summary>
 /// Describes a synthesized voice, its supported engines and the engine it was recorded with;
 /// serialized to XML and JSON.

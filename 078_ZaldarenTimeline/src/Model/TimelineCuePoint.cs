@@ -9,6 +9,7 @@ using System;
 
 namespace Zaldaren.Timeline.Model;
 
+using Resources = Zaldaren.Timeline.Properties.Resources;
 /// <summary>
 /// Timeline marker.
 /// </summary>

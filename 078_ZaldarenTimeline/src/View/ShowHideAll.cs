@@ -5,6 +5,7 @@ using Zaldaren.Timeline.Interfaces.Model;
 
 namespace Zaldaren.Timeline.View;
 
+using Resources = Zaldaren.Resources.Properties.Resources;
 /// <summary>
 /// Shows or hides all included 'Time' objects in one undo step.
 /// </summary>

@@ -2100,7 +2100,7 @@ namespace Zaldaren.Timeline.View
 
                 if (authoringAutomationNonModal)
                 {
-                    if (!c.CanShowStandaloneForAuthoringAutomation(this, new Point(p.X, p.Y)))
+                    if (!c.CanShowStandaloneForAuthoringAutomation(this, new Point(p.X, p.Y), fromMenuKey))
                     {
                         lastOpenedLayerContextMenuForAutomation = null;
                         if (!fromMenuKey)

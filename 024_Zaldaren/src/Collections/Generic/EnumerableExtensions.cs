@@ -21,4 +21,24 @@ public static class EnumerableExtensions
     /// The sequence itself, or an empty one when it is null, so a foreach needs no null check.
     /// </summary>
     public static IEnumerable<T> EmptyIfNull<T>(this IEnumerable<T> source) => source ?? Array.Empty<T>();
+
+    /// <summary>
+    /// The item after <paramref name="item" /> in the list, or the default when it is the last one
+    /// or not in the list.
+    /// </summary>
+    public static T NextOrDefault<T>(this IList<T> list, T item)
+    {
+        var index = list.IndexOf(item);
+        return index >= 0 && index < list.Count - 1 ? list[index + 1] : default;
+    }
+
+    /// <summary>
+    /// The item before <paramref name="item" /> in the list, or the default when it is the first
+    /// one or not in the list.
+    /// </summary>
+    public static T PreviousOrDefault<T>(this IList<T> list, T item)
+    {
+        var index = list.IndexOf(item);
+        return index > 0 ? list[index - 1] : default;
+    }
 }

@@ -5,6 +5,7 @@ using JetBrains.Annotations;
 
 namespace Zaldaren.Design.Accessibility.Checkers;
 
+using Resources = Zaldaren.Design.Properties.Resources;
 [UsedImplicitly]
 internal sealed class DefaultSlideTitleChecker : IAccessibilityChecker
 {

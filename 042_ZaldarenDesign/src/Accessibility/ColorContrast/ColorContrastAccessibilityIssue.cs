@@ -5,6 +5,7 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Accessibility.ColorContrast;
 
+using Resources = Zaldaren.Design.Properties.Resources;
 internal sealed record ColorContrastAccessibilityIssue : AccessibilityIssue
 {
     /// <summary>

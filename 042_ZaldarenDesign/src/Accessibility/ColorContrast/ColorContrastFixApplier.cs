@@ -5,6 +5,7 @@ using System.Drawing;
 
 namespace Zaldaren.Design.Accessibility.ColorContrast;
 
+using Resources = Zaldaren.Design.Properties.Resources;
 internal sealed class ColorContrastFixApplier : IColorContrastFixApplier
 {
     /// <summary>

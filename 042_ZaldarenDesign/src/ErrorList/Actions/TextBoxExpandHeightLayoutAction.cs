@@ -4,6 +4,8 @@ using Zaldaren.Enums;
 
 namespace Zaldaren.Design.ErrorList.Actions
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     /// <summary>
     /// Lets the text box grow in height to hold its text.
     /// </summary>

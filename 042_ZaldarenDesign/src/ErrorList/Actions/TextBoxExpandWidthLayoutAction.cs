@@ -4,6 +4,8 @@ using Zaldaren.Model.Text;
 
 namespace Zaldaren.Design.ErrorList.Actions
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     /// <summary>
     /// Widens the text box until its text fits, in every language of the project.
     /// </summary>

@@ -4,6 +4,8 @@ using Zaldaren.Enums;
 
 namespace Zaldaren.Design.ErrorList.Actions
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     /// <summary>
     /// Shrinks the text on overflow so that it fits the box as it is.
     /// </summary>

@@ -5,6 +5,8 @@ using System.Linq;
 
 namespace Zaldaren.Design.ErrorList.Issues
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     /// <summary>
     /// Placed on IssueCode enum fields; the description is looked up from resources by code when
     /// the attribute is built.

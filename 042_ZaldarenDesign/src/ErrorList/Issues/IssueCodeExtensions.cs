@@ -4,6 +4,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.ErrorList.Issues
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     /// <summary>
     /// What the error list and the accessibility checker show and do for an issue code: its
     /// category, severity, WCAG success criterion and conformance level, the kind of automatic fix,

@@ -2,6 +2,7 @@ using System;
 
 namespace Zaldaren.Design.ErrorList.Issues;
 
+using Resources = Zaldaren.Design.Properties.Resources;
 static class IssueComplexityInfo
 {
     /// <summary>

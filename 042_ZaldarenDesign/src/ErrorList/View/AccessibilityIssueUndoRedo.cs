@@ -6,6 +6,8 @@ using Zaldaren.Undo;
 
 namespace Zaldaren.Design.ErrorList.View
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     /// <summary>
     /// Wraps the text box's own undo stack, so both directions use the same typing action name.
     /// </summary>

@@ -5,6 +5,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.ErrorList.ViewModel
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     public sealed class AccessibilityIssueGroupKey : NotifyPropertyChangedSource, IComparable
     {
         private bool groupSelected;

@@ -1822,12 +1822,12 @@ namespace Zaldaren.Design.ErrorList.ViewModel
                 return false;
             }
 
-            if (!ShowAccessibilityCategory && issue.Category == AccessibilityIssueCategory.Accessibility)
+            if (!ShowAccessibilityCategory && issue.Category == Issues.AccessibilityIssueCategory.Accessibility)
             {
                 return false;
             }
             
-            if (!ShowLayoutCategory && issue.Category == AccessibilityIssueCategory.Layout)
+            if (!ShowLayoutCategory && issue.Category == Issues.AccessibilityIssueCategory.Layout)
             {
                 return false;
             }

@@ -9,6 +9,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
     using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
     using Zaldaren.Model;
     using Zaldaren.Translation;
+    using Zaldaren.ThreeSixty.Model;
     using Zaldaren.Utility;
     using Zaldaren.Wpf;
     using Autofac;
@@ -75,7 +76,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
 
         public string ShortName => Code.ShortName();
 
-        public AccessibilityIssueCategory Category => Code.Category();
+        public Issues.AccessibilityIssueCategory Category => Code.Category();
 
         /// <summary>
         /// Some solutions are format strings whose placeholders are filled with IDs in order, for
@@ -103,8 +104,8 @@ namespace Zaldaren.Design.ErrorList.ViewModel
         /// <summary>
         /// A passed issue never offers an automatic fix, even when its code has one.
         /// </summary>
-        public AccessibilityAutoFixType AutoFixType =>
-            issue.Passed ? AccessibilityAutoFixType.None : Code.AutoFixType();
+        public Issues.AccessibilityAutoFixType AutoFixType =>
+            issue.Passed ? Issues.AccessibilityAutoFixType.None : Code.AutoFixType();
 
         public IScene Scene => issue.Scene;
 
@@ -601,6 +602,51 @@ namespace Zaldaren.Design.ErrorList.ViewModel
         }
 
         public void Show(IErrorListViewModel viewModel) => issue.Show(viewModel);
+
+        /// <summary>The layout action that Resolve applies; accessibility issues are fixed by their own commands.</summary>
+        public Actions.ILayoutAction LayoutAction { get; set; }
+
+        public bool IsResolved => issue.IsResolved;
+
+        /// <summary>Only an issue with a layout action chosen can be resolved from the list.</summary>
+        public bool IsResolvable => LayoutAction != null && !Passed;
+
+        public ISlide Group => Slide?.RootSlide;
+
+        public void Resolve()
+        {
+            if (LayoutAction != null)
+            {
+                Resolve(LayoutAction.Type);
+            }
+        }
+
+        public void Resolve(Actions.LayoutActionType layoutActionType)
+        {
+            issue.Resolve(layoutActionType);
+            NotifyPropertyChanged(nameof(IsResolved));
+        }
+
+        public void Unresolve()
+        {
+            issue.Unresolve();
+            NotifyPropertyChanged(nameof(IsResolved));
+        }
+
+        /// <summary>Refreshes every bound property of the row.</summary>
+        public void Refresh() => NotifyPropertyChanged(string.Empty);
+
+        public IDictionary<string, object> CreateAnalyticsProperties()
+        {
+            return new Dictionary<string, object>
+            {
+                ["code"] = Code.ToHumanReadableString(),
+                ["short_name"] = ShortName,
+                ["severity"] = Severity.ToHumanReadableString(),
+                ["passed"] = Passed,
+                ["language"] = Language?.Name
+            };
+        }
 
         public bool Matches(AccessibilityIssueViewModel other, bool passedCodeMatchOnly = false)
         {

@@ -6,6 +6,8 @@ using Zaldaren.Wpf;
 
 namespace Zaldaren.Design.ErrorList.ViewModel
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     internal sealed class AccessibilityIssuesPublishHeaderControlViewModel
     {
         private bool reviewRequested;

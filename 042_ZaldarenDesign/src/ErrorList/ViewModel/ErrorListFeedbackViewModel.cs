@@ -11,6 +11,7 @@ using Microsoft.Win32;
 using System.Drawing;
 using System.IO;
 using System.Windows;
+using Window = System.Windows.Window;
 using System.Windows.Input;
 
 namespace Zaldaren.Design.ErrorList.ViewModel;

@@ -1,3 +1,4 @@
+using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Analytics;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Configuration;
@@ -34,6 +35,7 @@ using ICollectionView = System.ComponentModel.ICollectionView;
 
 namespace Zaldaren.Design.ErrorList.ViewModel;
 
+using Resources = Zaldaren.Design.Properties.Resources;
 public sealed class ErrorListViewModel : global::NotifyPropertyChangedSource, IErrorListViewModel, IDisposable
 {
     private readonly IDisposable projectFileLoadedSubscription;

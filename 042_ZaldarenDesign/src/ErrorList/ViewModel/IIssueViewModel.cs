@@ -11,6 +11,10 @@ namespace Zaldaren.Design.ErrorList.ViewModel
         ILanguage Language { get; }
         IShape Shape { get; }
         /// <summary>
+        /// The root slide of the slide, by which the list groups.
+        /// </summary>
+        ISlide Group { get; }
+        /// <summary>
         /// Settable, so the chosen action is in place before Resolve runs without arguments.
         /// </summary>
         ILayoutAction LayoutAction { get; set; }

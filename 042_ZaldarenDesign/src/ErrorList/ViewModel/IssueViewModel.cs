@@ -1,3 +1,4 @@
+using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Collections;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.ErrorList.Actions;
@@ -22,6 +23,8 @@ using System.Windows.Input;
 
 namespace Zaldaren.Design.ErrorList.ViewModel
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     /// <summary>
     /// Row view model for one potential issue; it forwards most values to the issue and owns the
     /// layout action applied to its shape.

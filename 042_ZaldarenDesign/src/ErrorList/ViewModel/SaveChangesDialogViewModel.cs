@@ -1,5 +1,6 @@
 using Zaldaren.Wpf;
 using System.Windows;
+using Window = System.Windows.Window;
 using System.Windows.Forms;
 using System.Windows.Input;
 

@@ -1,3 +1,4 @@
+using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Doubles;
 using Zaldaren.Model;
 using Zaldaren.Translation;
@@ -14,6 +15,7 @@ using System.Windows.Threading;
 using Zaldaren.Design.Properties;
 namespace Zaldaren.Design.Localization.ViewModel;
 
+using Resources = Zaldaren.Design.Properties.Resources;
 /// <summary>
 /// Drives the post-publish dialog: per-language view, share or copy-link actions, and a
 /// satisfaction survey. A frequency rule paces whether the survey shows.

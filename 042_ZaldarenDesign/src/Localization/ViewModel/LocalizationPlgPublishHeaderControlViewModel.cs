@@ -11,6 +11,7 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Localization.ViewModel;
 
+using Resources = Zaldaren.Design.Properties.Resources;
 /// <summary>
 /// Publish-dialog banner. Its button records a CTA click and then opens the contact-sales page
 /// tagged as sent from the PLG banner.

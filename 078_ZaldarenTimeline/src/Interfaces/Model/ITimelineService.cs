@@ -168,7 +168,7 @@ namespace Zaldaren.Timeline.Model
         /// <summary>
         /// Pass notify false to move the playhead without raising change events.
         /// </summary>
-        void SetCurrentTime(int value, bool notify);
+        void SetCurrentTime(int value, bool notify = true);
 
         /// <summary>
         /// Must follow SuspendUpdate; the flag controls the refresh that follows resuming.
