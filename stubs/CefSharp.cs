@@ -582,7 +582,7 @@ namespace CefSharp
             /// <summary>Builds a life span handler; the built one allows every popup and close.</summary>
             public class LifeSpanHandler : ILifeSpanHandler
             {
-                public static LifeSpanHandler Create(object popupCreated) => new LifeSpanHandler();
+                public static LifeSpanHandler Create(object popupCreated = null) => new LifeSpanHandler();
 
                 public ILifeSpanHandler Build() => this;
 

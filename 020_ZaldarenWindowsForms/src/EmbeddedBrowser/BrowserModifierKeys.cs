@@ -11,6 +11,8 @@ namespace Zaldaren.Windows.Forms.EmbeddedBrowser
         Alt = 1,
         /// <summary>Specifies the CTRL key.</summary>
         Ctrl = 2,
+        /// <summary>The CTRL key, under its other name.</summary>
+        Control = Ctrl,
         /// <summary>Specifies the SHIFT key.</summary>
         Shift = 4,
     }

@@ -9,6 +9,8 @@ using Colors = Zaldaren.Windows.Forms.Colors;
 
 namespace Zaldaren.Wpf.View;
 
+using Resources = Zaldaren.Wpf.Properties.Resources;
+
 /// <summary>
 ///     Resources that exist in the Forms application wrapped up in WPF
 /// </summary>

@@ -128,7 +128,7 @@ namespace Zaldaren.Wpf.ViewModel
         /// <see cref="PagesProvider"/> (when set). Without a provider the pre-set
         /// <see cref="Pages"/> are used as-is.
         /// </summary>
-        protected override Window CreateCalloutWindow()
+        protected override System.Windows.Window CreateCalloutWindow()
         {
             PreparePagesForNewWindow();
             return new PagedNewFeatureCallout(this);

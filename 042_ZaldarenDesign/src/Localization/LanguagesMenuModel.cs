@@ -304,7 +304,7 @@ public class LanguagesMenuModel : IDisposable
                                   {
                                       // Events flagged as Step are not forwarded; all other
                                       // progress events go to the dialog.
-                                      if (!e.EventArgs.IsSpecified(ProgressSpecified.Step))
+                                      if (!e.EventArgs.IsSpecified(ProgressSpecified.StepBy))
                                       {
                                           progressDialog.Progress(this, e.EventArgs);
                                       }
@@ -315,9 +315,9 @@ public class LanguagesMenuModel : IDisposable
                         // The dialog starts with the slide count as its total before export
                         // reports progress.
                         progressDialog.Progress(this,
-                            new ProgressEventArgs(this, ProgressOperation.Started, ProgressSpecified.Information |
-                                                                                   ProgressSpecified.MessageTitle,
-                                title, ProjectProvider.Current.TotalSlideCount));
+                            new ProgressEventArgs(this, ProgressOperation.Show, ProgressSpecified.Message |
+                                                                                ProgressSpecified.UpperBound,
+                                title, ProjectProvider.Current.TotalSlideCount, 0));
 
                         // Export runs from the Shown handler so it starts only once the modal
                         // dialog is visible.

@@ -56,7 +56,7 @@ internal class SpeechSynthesizer
         List<string> audioFiles = [];
         // The total is twice the piece count, one step for audio and one for speech marks per
         // piece; with the generative engine only the first half is ever stepped.
-        UpdateProgress(progressDialog, new ProgressEventArgs(this, ProgressOperation.Start, ProgressSpecified.Percentage, null, speechPartCount * 2, 0));
+        UpdateProgress(progressDialog, new ProgressEventArgs(this, ProgressOperation.Show, ProgressSpecified.UpperBound, null, speechPartCount * 2, 0));
 
         int progressCount = 0;
         foreach (string piece in textPieces)
@@ -69,7 +69,7 @@ internal class SpeechSynthesizer
 
             audioFiles.Add(audioFile);
             cancellationToken?.ThrowIfCancellationRequested();
-            UpdateProgress(progressDialog, new ProgressEventArgs(this, ProgressOperation.Step, ProgressSpecified.Value, null, 0, progressCount++));
+            UpdateProgress(progressDialog, new ProgressEventArgs(this, ProgressOperation.Progress, ProgressSpecified.Current, null, 0, progressCount++));
         }
         // The generative engine gets no speech marks, so captions and word timings stay null for
         // it and only audio is produced.
@@ -88,7 +88,7 @@ internal class SpeechSynthesizer
 
                 jsonSpeeches.Add(jsonSpeech);
                 cancellationToken?.ThrowIfCancellationRequested();
-                UpdateProgress(progressDialog, new ProgressEventArgs(this, ProgressOperation.Step, ProgressSpecified.Value, null, 0, progressCount++));
+                UpdateProgress(progressDialog, new ProgressEventArgs(this, ProgressOperation.Progress, ProgressSpecified.Current, null, 0, progressCount++));
             }
 
             CaptionsFile = captionsGenerator.Generate(textPieces, jsonSpeeches, audioFiles);
@@ -96,7 +96,7 @@ internal class SpeechSynthesizer
         }
         cancellationToken?.ThrowIfCancellationRequested();
         AudioFile = audioStitcher.Stitch(audioFiles);
-        UpdateProgress(progressDialog, new ProgressEventArgs(this, ProgressOperation.Complete, ProgressSpecified.None, null, 0, 0));
+        UpdateProgress(progressDialog, new ProgressEventArgs(this, ProgressOperation.Hide, ProgressSpecified.None, null, 0, 0));
         return true;
     }
 

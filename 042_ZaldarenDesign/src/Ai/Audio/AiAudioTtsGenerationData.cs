@@ -6,6 +6,7 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq.Expressions;
 using Zaldaren.Translation;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Ai.Audio;
 [Serializable]
@@ -79,7 +80,7 @@ public sealed record AiAudioTtsGenerationData : IAiAudioGenerationData, ITransla
     /// <summary>
     /// Created on first read, so callers never see null even when the constructor got null.
     /// </summary>
-    public LocalizedString LocalizedText => localizedText ??= [];
+    public LocalizedString LocalizedText => localizedText ??= new LocalizedString();
     /// <summary>
     /// The explicit implementation lets translation code replace Text despite the private setter.
     /// </summary>

@@ -29,6 +29,8 @@ using ComboBoxStyle = System.Windows.Forms.ComboBoxStyle;
 
 namespace Zaldaren.Design.TextToSpeech.View;
 
+using TextEditor = ICSharpCode.AvalonEdit.TextEditor;
+
 internal sealed class TextToSpeechDialog : MetroDialog
 {
     private class ResourceStrings
@@ -43,7 +45,7 @@ internal sealed class TextToSpeechDialog : MetroDialog
 
     #region Protected Properties
 
-    protected override InProductContentId? InProductContentId => InProductContentId.TextToSpeech;
+    protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.TextToSpeech;
 
     #endregion
 
@@ -787,7 +789,7 @@ internal sealed class TextToSpeechDialog : MetroDialog
 
         // labelPreviewVoice
         resourceManager.ApplyResources(labelPreviewVoice, "labelPreviewVoice");
-        labelPreviewVoice.LabelType = MetroLabelType.Description;
+        labelPreviewVoice.LabelType = MetroLabelType.Secondary;
         labelPreviewVoice.Name = "labelPreviewVoice";
 
         // panelTextEntry
@@ -804,12 +806,12 @@ internal sealed class TextToSpeechDialog : MetroDialog
 
         // labelOr
         resourceManager.ApplyResources(labelOr, "labelOr");
-        labelOr.LabelType = MetroLabelType.Description;
+        labelOr.LabelType = MetroLabelType.Secondary;
         labelOr.Name = "labelOr";
 
         // labelTypeOrPasteScript
         resourceManager.ApplyResources(labelTypeOrPasteScript, "labelTypeOrPasteScript");
-        labelTypeOrPasteScript.LabelType = MetroLabelType.Description;
+        labelTypeOrPasteScript.LabelType = MetroLabelType.Secondary;
         labelTypeOrPasteScript.Name = "labelTypeOrPasteScript";
 
         // checkboxGenerateCaptions

@@ -1,0 +1,287 @@
+// Stand-in for AvalonEdit (ICSharpCode.AvalonEdit, the WPF text editor control), which no package
+// registry here serves. TextEditor is a plain WPF control over a TextDocument: it holds the text,
+// the selection and an undo history, and does cut, copy, paste and select-all through the
+// clipboard; it draws no text of its own and highlights nothing (a highlighting definition only
+// names its rule sets).
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ICSharpCode.AvalonEdit
+{
+    using ICSharpCode.AvalonEdit.Document;
+    using ICSharpCode.AvalonEdit.Highlighting;
+
+    /// <summary>The editor control: text, selection, undo and the clipboard commands.</summary>
+    public class TextEditor : Control
+    {
+        public static readonly DependencyProperty WordWrapProperty =
+            DependencyProperty.Register(nameof(WordWrap), typeof(bool), typeof(TextEditor), new PropertyMetadata(false));
+
+        public static readonly DependencyProperty SyntaxHighlightingProperty =
+            DependencyProperty.Register(nameof(SyntaxHighlighting), typeof(IHighlightingDefinition), typeof(TextEditor), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty VerticalScrollBarVisibilityProperty =
+            ScrollViewer.VerticalScrollBarVisibilityProperty.AddOwner(typeof(TextEditor));
+
+        public static readonly DependencyProperty HorizontalScrollBarVisibilityProperty =
+            ScrollViewer.HorizontalScrollBarVisibilityProperty.AddOwner(typeof(TextEditor));
+
+        private readonly Stack<string> undoStack = new Stack<string>();
+        private TextDocument document;
+        private bool undoing;
+
+        public TextEditor()
+        {
+            Document = new TextDocument();
+        }
+
+        /// <summary>Raised after the text changed, by typing, a command or the Text property.</summary>
+        public event EventHandler TextChanged;
+
+        public TextDocument Document
+        {
+            get => document;
+            set
+            {
+                if (document != null)
+                {
+                    document.Changing -= OnDocumentChanging;
+                    document.Changed -= OnDocumentChanged;
+                }
+
+                document = value ?? new TextDocument();
+                document.Changing += OnDocumentChanging;
+                document.Changed += OnDocumentChanged;
+                undoStack.Clear();
+                SelectionStart = 0;
+                SelectionLength = 0;
+                TextChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public string Text
+        {
+            get => document.Text;
+            set => document.Text = value ?? string.Empty;
+        }
+
+        public bool WordWrap
+        {
+            get => (bool)GetValue(WordWrapProperty);
+            set => SetValue(WordWrapProperty, value);
+        }
+
+        public IHighlightingDefinition SyntaxHighlighting
+        {
+            get => (IHighlightingDefinition)GetValue(SyntaxHighlightingProperty);
+            set => SetValue(SyntaxHighlightingProperty, value);
+        }
+
+        public int SelectionStart { get; set; }
+
+        public int SelectionLength { get; set; }
+
+        public string SelectedText
+        {
+            get
+            {
+                ClampSelection();
+                return document.Text.Substring(SelectionStart, SelectionLength);
+            }
+            set
+            {
+                ClampSelection();
+                document.Replace(SelectionStart, SelectionLength, value ?? string.Empty);
+                SelectionLength = (value ?? string.Empty).Length;
+            }
+        }
+
+        public bool CanUndo => undoStack.Count > 0;
+
+        public void Undo()
+        {
+            if (!CanUndo)
+            {
+                return;
+            }
+
+            undoing = true;
+            try
+            {
+                document.Text = undoStack.Pop();
+            }
+            finally
+            {
+                undoing = false;
+            }
+
+            ClampSelection();
+        }
+
+        public void SelectAll()
+        {
+            SelectionStart = 0;
+            SelectionLength = document.TextLength;
+        }
+
+        public void Copy()
+        {
+            if (SelectionLength > 0)
+            {
+                Clipboard.SetText(SelectedText);
+            }
+        }
+
+        public void Cut()
+        {
+            if (SelectionLength > 0)
+            {
+                Copy();
+                SelectedText = string.Empty;
+            }
+        }
+
+        public void Paste()
+        {
+            if (Clipboard.ContainsText())
+            {
+                var text = Clipboard.GetText();
+                SelectedText = text;
+                SelectionStart += text.Length;
+                SelectionLength = 0;
+            }
+        }
+
+        private void ClampSelection()
+        {
+            SelectionStart = Math.Max(0, Math.Min(SelectionStart, document.TextLength));
+            SelectionLength = Math.Max(0, Math.Min(SelectionLength, document.TextLength - SelectionStart));
+        }
+
+        private void OnDocumentChanging(object sender, EventArgs e)
+        {
+            if (!undoing)
+            {
+                undoStack.Push(document.Text);
+            }
+        }
+
+        private void OnDocumentChanged(object sender, EventArgs e)
+        {
+            ClampSelection();
+            TextChanged?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}
+
+namespace ICSharpCode.AvalonEdit.Document
+{
+    /// <summary>The text of an editor; every change raises Changing before and Changed after.</summary>
+    public sealed class TextDocument
+    {
+        private string text = string.Empty;
+
+        public TextDocument()
+        {
+        }
+
+        public TextDocument(string initialText)
+        {
+            text = initialText ?? string.Empty;
+        }
+
+        public event EventHandler Changing;
+
+        public event EventHandler Changed;
+
+        public string Text
+        {
+            get => text;
+            set => Replace(0, text.Length, value ?? string.Empty);
+        }
+
+        public int TextLength => text.Length;
+
+        public void Insert(int offset, string value) => Replace(offset, 0, value);
+
+        public void Remove(int offset, int length) => Replace(offset, length, string.Empty);
+
+        public void Replace(int offset, int length, string value)
+        {
+            if (offset < 0 || length < 0 || offset + length > text.Length)
+            {
+                throw new ArgumentOutOfRangeException(nameof(offset));
+            }
+
+            var newText = text.Substring(0, offset) + value + text.Substring(offset + length);
+            if (newText == text)
+            {
+                return;
+            }
+
+            Changing?.Invoke(this, EventArgs.Empty);
+            text = newText;
+            Changed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}
+
+namespace ICSharpCode.AvalonEdit.Highlighting
+{
+    /// <summary>A syntax highlighting: its name and rule sets.</summary>
+    public interface IHighlightingDefinition
+    {
+        string Name { get; }
+
+        HighlightingRuleSet MainRuleSet { get; }
+    }
+
+    public sealed class HighlightingRuleSet
+    {
+        public string Name { get; set; }
+
+        public IList<HighlightingRule> Rules { get; } = new List<HighlightingRule>();
+
+        public IList<HighlightingSpan> Spans { get; } = new List<HighlightingSpan>();
+    }
+
+    public sealed class HighlightingRule
+    {
+        public System.Text.RegularExpressions.Regex Regex { get; set; }
+    }
+
+    public sealed class HighlightingSpan
+    {
+        public System.Text.RegularExpressions.Regex StartExpression { get; set; }
+
+        public System.Text.RegularExpressions.Regex EndExpression { get; set; }
+    }
+
+    /// <summary>A highlighting known by name (XML, JavaScript ...), with empty rule sets.</summary>
+    public sealed class NamedHighlightingDefinition : IHighlightingDefinition
+    {
+        public NamedHighlightingDefinition(string name)
+        {
+            Name = name;
+            MainRuleSet = new HighlightingRuleSet { Name = name };
+        }
+
+        public string Name { get; }
+
+        public HighlightingRuleSet MainRuleSet { get; }
+    }
+
+    /// <summary>Turns a highlighting's name into its definition.</summary>
+    public sealed class HighlightingDefinitionTypeConverter : TypeConverter
+    {
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) =>
+            sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+
+        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value) =>
+            value is string name ? new NamedHighlightingDefinition(name) : base.ConvertFrom(context, culture, value);
+    }
+}
