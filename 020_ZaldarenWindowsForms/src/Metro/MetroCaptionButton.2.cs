@@ -25,6 +25,8 @@ namespace Zaldaren.Windows.Forms.Metro
         Minimize,
         Restore,
         Dock,
-        Custom
+        Custom,
+        /// <summary>A custom button showing a bullhorn (announcements, "only show objects at the playhead").</summary>
+        Bullhorn
     }
 }

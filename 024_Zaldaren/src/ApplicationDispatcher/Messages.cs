@@ -17,6 +17,9 @@ namespace Zaldaren.ApplicationDispatcher
 
         public static IObservable<TEvent> Observe<TEvent>() => Hub.OfType<TEvent>();
 
+        /// <summary>Messages of type <typeparamref name="TEvent"/>, observed on the program's current (UI) scheduler.</summary>
+        public static IObservable<TEvent> ObserveOnCurrent<TEvent>() => Zaldaren.Reactive.ObservableExtensions.ObserveOnCurrentScheduler(Observe<TEvent>());
+
         /// <summary>Messages of any of <paramref name="messageTypes"/> (or of types derived from them).</summary>
         public static IObservable<object> Observe(params Type[] messageTypes) =>
             Hub.Where(message => messageTypes.Any(type => type.IsInstanceOfType(message)));

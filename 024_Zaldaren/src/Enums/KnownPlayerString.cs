@@ -304,6 +304,31 @@ namespace Zaldaren.Enums
         /// <summary>
         /// ComboBoxTemplateText
         /// </summary>
-        ComboBoxTemplateText
+        ComboBoxTemplateText,
+
+        /// <summary>
+        /// BtnClose
+        /// </summary>
+        BtnClose,
+
+        /// <summary>
+        /// Passed
+        /// </summary>
+        Passed,
+
+        /// <summary>
+        /// Buttons_StartCourse
+        /// </summary>
+        Buttons_StartCourse,
+
+        /// <summary>
+        /// Buttons_NewWindow
+        /// </summary>
+        Buttons_NewWindow,
+
+        /// <summary>
+        /// NetConnectivityMessage
+        /// </summary>
+        NetConnectivityMessage
     }
 }

@@ -12,8 +12,25 @@ namespace Zaldaren.IO
         public static string GetChecksum(string filePath)
         {
             using var stream = File.OpenRead(filePath);
-            using var md5 = MD5.Create();
-            return BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", string.Empty).ToLowerInvariant();
+            return GetChecksum(stream);
         }
+
+        /// <summary>The checksum of the rest of the stream, read from its current position.</summary>
+        public static string GetChecksum(Stream stream)
+        {
+            using var md5 = MD5.Create();
+            return ToHex(md5.ComputeHash(stream));
+        }
+
+        public static string GetChecksum(byte[] bytes)
+        {
+            using var md5 = MD5.Create();
+            return ToHex(md5.ComputeHash(bytes));
+        }
+
+        /// <summary>The checksum of the bytes the function gives, asked for only now.</summary>
+        public static string GetChecksum(Func<byte[]> bytesFunc) => GetChecksum(bytesFunc());
+
+        private static string ToHex(byte[] hash) => BitConverter.ToString(hash).Replace("-", string.Empty).ToLowerInvariant();
     }
 }

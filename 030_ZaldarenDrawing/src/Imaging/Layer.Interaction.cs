@@ -44,7 +44,12 @@ namespace Zaldaren.Drawing.Imaging
 
         public float Top => Location.Top;
 
-        public float Left => Location.Left;
+        /// <summary>The left edge; setting it moves the layer and keeps its width.</summary>
+        public float Left
+        {
+            get => Location.Left;
+            set => Location = new RectangleF(value, Location.Top, Location.Width, Location.Height);
+        }
 
         public float Right => Location.Right;
 

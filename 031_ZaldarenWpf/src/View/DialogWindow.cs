@@ -23,5 +23,21 @@ namespace Zaldaren.Wpf.View
             WindowStartupLocation = WindowStartupLocation.CenterOwner;
             return ShowDialog();
         }
+
+        /// <summary>
+        /// Closes the dialog with the given result: a modal dialog returns it from ShowDialog; one
+        /// shown modelessly just closes.
+        /// </summary>
+        protected void RequestClose(bool? dialogResult)
+        {
+            try
+            {
+                DialogResult = dialogResult;
+            }
+            catch (InvalidOperationException)
+            {
+                Close();
+            }
+        }
     }
 }

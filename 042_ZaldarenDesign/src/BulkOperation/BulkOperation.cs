@@ -624,13 +624,13 @@ public class BulkOperation : IBulkOperation
             this.queueCount > 0 && this.showToaster)
         {
             var action = helper.GetCompletionAction(Name);
-            toasterService.Pop(ToastType.Verbose, helper.GetCompletionMessage(Name),
+            toasterService.Pop(ToastType.Info, helper.GetCompletionMessage(Name),
                 10000, Resx.StateReviewName, action, false);
         }
         else if (!IsCanceling && !IsCanceled && this.queueCount > 0 && this.showToaster)
         {
             var action = helper.GetCompletionAction(Name);
-            toasterService.Pop(ToastType.Verbose, helper.GetCompletionMessage(string.Empty),
+            toasterService.Pop(ToastType.Info, helper.GetCompletionMessage(string.Empty),
                 10000, Resx.StateReviewName, action, false);
         }
 

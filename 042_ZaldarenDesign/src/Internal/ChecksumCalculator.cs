@@ -1,5 +1,6 @@
 using System.Drawing;
 using System;
+using Zaldaren.IO;
 
 namespace Zaldaren.Design.Internal;
 

@@ -11,17 +11,17 @@ internal sealed class TranslationPropertiesHelper : ITranslationPropertiesHelper
     public Zaldaren.Globalization.OutlineLevel CalculateOutlineLevel(IDisplayedTranslationNode node)
     {
         // Arms are tested top to bottom, so ISubSlide must stay above ISlideBase; an object
-        // implementing both would otherwise get the Slide level. Nodes matching no arm get Root.
+        // implementing both would otherwise get the Slide level. Nodes matching no arm get Heading1 (the root).
         return node switch
         {
-            ISubSlide => Zaldaren.Globalization.OutlineLevel.TextUnit,
-            ISlideBase => Zaldaren.Globalization.OutlineLevel.Slide,
-            IScene => Zaldaren.Globalization.OutlineLevel.Scene,
-            ITheme => Zaldaren.Globalization.OutlineLevel.Scene,
-            Publish.Player.IPlayerData => Zaldaren.Globalization.OutlineLevel.Scene,
-            ITableOfContents => Zaldaren.Globalization.OutlineLevel.Scene,
-            IVariables => Zaldaren.Globalization.OutlineLevel.Scene,
-            _ => Zaldaren.Globalization.OutlineLevel.Root,
+            ISubSlide => Zaldaren.Globalization.OutlineLevel.Heading4,
+            ISlideBase => Zaldaren.Globalization.OutlineLevel.Heading3,
+            IScene => Zaldaren.Globalization.OutlineLevel.Heading2,
+            ITheme => Zaldaren.Globalization.OutlineLevel.Heading2,
+            Publish.Player.IPlayerData => Zaldaren.Globalization.OutlineLevel.Heading2,
+            ITableOfContents => Zaldaren.Globalization.OutlineLevel.Heading2,
+            IVariables => Zaldaren.Globalization.OutlineLevel.Heading2,
+            _ => Zaldaren.Globalization.OutlineLevel.Heading1,
         };
     }
 

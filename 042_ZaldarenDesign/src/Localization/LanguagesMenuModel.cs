@@ -385,7 +385,7 @@ public class LanguagesMenuModel : IDisposable
         {
             SlideView?.Commit(false, true);
             ProjectProvider.Current.Languages.SetDisplayLanguage(ProjectProvider.Current.Languages.PrimaryLanguage,
-                DisplayLanguageChangeReason.RemoveDisplayLanguage);
+                DisplayLanguageChangeReason.LanguageRemoved);
         }
 
         ProjectProvider.Current.Languages.RemoveLanguage(language);

@@ -122,11 +122,11 @@ public sealed class TextToSpeechGenerationDataTranslatableString: GenerationData
         // Regenerate tts audio if necessary
         args.RetryTask = () => GetAudioGenerationTaskAsync(args, variantGenerationData as ITextToSpeechGenerationData);
         
-        // Test switch: skips synthesis and marks the string incomplete, simulating a failed
+        // Test switch: skips synthesis and marks the audio as not regenerated, simulating a failed
         // regeneration.
         if (Features.LocalizationTestFailTTSAudioRegen.IsAvailable())
         {
-            args.Status = TranslationStatus.InComplete;
+            args.Status = TranslationStatus.FailedToRegenAudio;
             args.Task = Task.CompletedTask;
         }
         else
@@ -181,7 +181,7 @@ public sealed class TextToSpeechGenerationDataTranslatableString: GenerationData
                     if (result.IsFaulted || !result.Result || !File.Exists(synthesizer.AudioFile))
                     {
                         // Variation tasked failed to synth audio, but leave the original audio and captions alone! 
-                        args.Status |= TranslationStatus.InComplete;//ADO#26553 Hack to work around Does not propagate needsUpdate:true to the API when outdated
+                        args.Status |= TranslationStatus.FailedToRegenAudio;//ADO#26553 Hack to work around Does not propagate needsUpdate:true to the API when outdated
                         return;
                     }
                     // Records the running engine on the resolved voice instance when no engine has
@@ -194,9 +194,9 @@ public sealed class TextToSpeechGenerationDataTranslatableString: GenerationData
                     SetTargetGenerationDataForCulture(args.Language, synthesizer.AudioFile, synthesizer.CaptionsFile,
                      ttsGenerationData, synthesizer.WordTimings, AudioImportSource.TextToSpeech);
                     
-                    // Clears an InComplete flag left by an earlier failed attempt, for example
+                    // Clears a FailedToRegenAudio flag left by an earlier failed attempt, for example
                     // when this is a retry.
-                    args.Status &= ~TranslationStatus.InComplete;//ADO#26553 Hack to work around Does not propagate needsUpdate:true to the API when outdated
+                    args.Status &= ~TranslationStatus.FailedToRegenAudio;//ADO#26553 Hack to work around Does not propagate needsUpdate:true to the API when outdated
                 }, cancellationToken: cts.Token,
              continuationOptions: TaskContinuationOptions.None,
              scheduler: TaskScheduler.Default)
@@ -206,7 +206,7 @@ public sealed class TextToSpeechGenerationDataTranslatableString: GenerationData
         {
             // Any exception, including timeout or cancellation, keeps the existing audio and
             // captions and marks the string incomplete.
-            args.Status |= TranslationStatus.InComplete;//ADO#26553 Hack to work around Does not propagate needsUpdate:true to the API when outdated
+            args.Status |= TranslationStatus.FailedToRegenAudio;//ADO#26553 Hack to work around Does not propagate needsUpdate:true to the API when outdated
             
             return;
         }

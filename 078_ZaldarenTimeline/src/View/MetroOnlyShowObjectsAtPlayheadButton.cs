@@ -59,7 +59,7 @@ public sealed class MetroOnlyShowObjectsAtPlayheadButton : MetroCaptionButton {
         }
         // draw eye image
         Image image = StockResources.GetSharedImage(StockImages._16X16_eye_redEye);
-        Point ptLocation = ImagingHelper.CenterPt(bounds);
+        Point ptLocation = Point.Round(ImagingHelper.CenterPt(bounds));
         // Centres the image: with 24x24 bounds at (0,0) and a 16x16 image, the centre is (12,12)
         // and the image is drawn at (4,4).
         g.DrawImage(image, new Point(ptLocation.X - image.Width / 2, ptLocation.Y - image.Height / 2));

@@ -41,4 +41,19 @@ public static class EnumerableExtensions
         var index = list.IndexOf(item);
         return index > 0 ? list[index - 1] : default;
     }
+
+    /// <summary>The index of the first item equal to <paramref name="item" />, or -1.</summary>
+    public static int IndexOf<T>(this IReadOnlyList<T> list, T item)
+    {
+        var comparer = EqualityComparer<T>.Default;
+        for (var i = 0; i < list.Count; i++)
+        {
+            if (comparer.Equals(list[i], item))
+            {
+                return i;
+            }
+        }
+
+        return -1;
+    }
 }

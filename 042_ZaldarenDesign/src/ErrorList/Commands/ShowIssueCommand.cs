@@ -25,12 +25,12 @@ public sealed class ShowIssueCommand : BaseErrorListCommand
             {
                 // ReSharper disable once MissingIndent
                 Design.Commands.BaseCommand.SlideView?.Commit(false, true);
-                ProjectProvider.Current.Languages.SetDisplayLanguage(language, DisplayLanguageChangeReason.ErrorList);
+                ProjectProvider.Current.Languages.SetDisplayLanguage(language, DisplayLanguageChangeReason.IssueShown);
             }
             else if (ProjectProvider.Current.IsMultiLanguageProject)
             {
                 Design.Commands.BaseCommand.SlideView?.Commit(false, true);
-                ProjectProvider.Current.Languages.SetDisplayLanguage(this.viewModel.SelectedIssue.Language, DisplayLanguageChangeReason.ErrorList);
+                ProjectProvider.Current.Languages.SetDisplayLanguage(this.viewModel.SelectedIssue.Language, DisplayLanguageChangeReason.IssueShown);
             }
 
             this.viewModel.SelectedIssue.Show(this.viewModel);

@@ -10,6 +10,7 @@ using Microsoft.Win32;
 
 using System.Drawing;
 using System.IO;
+using System.Threading;
 using System.Windows;
 using Window = System.Windows.Window;
 using System.Windows.Input;
@@ -190,9 +191,9 @@ public sealed class ErrorListFeedbackViewModel : NotifyPropertyChangedSource, IE
 
                  // Toast success/failure.
                  if (hasFeedback)
-                     this.toasterService.Pop(ToastType.Accept, Properties.Resources.ErrorListFeedbackSuccessToastMessage);
+                     this.toasterService.Pop(ToastType.Success, Properties.Resources.ErrorListFeedbackSuccessToastMessage);
                  else
-                     this.toasterService.Pop(ToastType.Deny, toastMessage);
+                     this.toasterService.Pop(ToastType.Error, toastMessage);
              }).Forget();
         }
 

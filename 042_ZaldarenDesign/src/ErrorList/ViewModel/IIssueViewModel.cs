@@ -14,6 +14,8 @@ namespace Zaldaren.Design.ErrorList.ViewModel
         /// The root slide of the slide, by which the list groups.
         /// </summary>
         ISlide Group { get; }
+        string SlideName { get; }
+        string ShapeName { get; }
         /// <summary>
         /// Settable, so the chosen action is in place before Resolve runs without arguments.
         /// </summary>

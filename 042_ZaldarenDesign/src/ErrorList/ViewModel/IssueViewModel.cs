@@ -262,7 +262,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
             // Pending edits in the slide view are committed before the display language changes.
             BaseCommand.SlideView?.Commit();
             ProjectProvider.Current.Languages.SetDisplayLanguage(issue.Language,
-                DisplayLanguageChangeReason.ErrorListNavigation);
+                DisplayLanguageChangeReason.IssueShown);
             issue.Show(errorListViewModel);
         }
 

@@ -1,4 +1,5 @@
 using Zaldaren.Resources;
+using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Wpf;
 

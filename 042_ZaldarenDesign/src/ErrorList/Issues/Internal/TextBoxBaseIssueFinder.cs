@@ -217,7 +217,7 @@ internal sealed class TextBoxBaseIssueFinder : IXSerializable
     {
         cancellationToken.ThrowIfCancellationRequested();
 
-        if (textControl.HasScrollBars || TextBox.Autofit != Autofit.FitShapeToText)
+        if (textControl.HasScrollBars || TextBox.Autofit != Autofit.Resize)
         {
             return null;
         }
@@ -227,7 +227,7 @@ internal sealed class TextBoxBaseIssueFinder : IXSerializable
 
         // For vertical text the measured width and height are swapped before comparing, e.g. a
         // 40x200 measurement is checked as 200x40.
-        if (TextBox.TextDirection == TextDirection.Vertical || TextBox.TextDirection == TextDirection.VerticalRotated)
+        if (TextBox.TextDirection == TextDirection.Rotated90 || TextBox.TextDirection == TextDirection.Rotated270)
         {
             textSize = new Size(textSize.Height, textSize.Width);
         }
@@ -235,7 +235,7 @@ internal sealed class TextBoxBaseIssueFinder : IXSerializable
         if (textSize.Height > shapeSize.Height || textSize.Width > shapeSize.Width)
         {
             var visible = TextBox.Appearance.Visible;
-            var code = visible ? IssueCode.TextBoxAutofitShapeToTextChangedAfterTranslation : IssueCode.TextBoxAutofitShapeToTextChangedAfterTranslationHidden;
+            var code = visible ? IssueCode.TextOverflowWithAppearance : IssueCode.TextOverflowWithoutAppearance;
             var severity = visible ? IssueSeverity.Error : IssueSeverity.Warning;
             return new ShapeIssue(TextBox) { Code = code, Severity = severity, Language = language };
         }
@@ -256,7 +256,7 @@ internal sealed class TextBoxBaseIssueFinder : IXSerializable
         // Any change in scroll bars is reported as a warning, whichever way it changed.
         if (textControl.HasScrollBars != preTranslationState.HasScrollBars)
         {
-            var issueCode = textControl.HasScrollBars ? IssueCode.TextBoxScrollBarsAppearedAfterTranslation : IssueCode.TextBoxScrollBarsDisappearedAfterTranslation;
+            var issueCode = textControl.HasScrollBars ? IssueCode.TextScrollBarsAdded : IssueCode.TextScrollBarsRemoved;
             return new ShapeIssue(TextBox) { Code = issueCode, Severity = IssueSeverity.Warning, Language = language };
         }
 
@@ -271,7 +271,7 @@ internal sealed class TextBoxBaseIssueFinder : IXSerializable
     {
         cancellationToken.ThrowIfCancellationRequested();
 
-        if (TextBox.Autofit != Autofit.FitTextToShape)
+        if (TextBox.Autofit != Autofit.Shrink)
         {
             return null;
         }
@@ -289,8 +289,8 @@ internal sealed class TextBoxBaseIssueFinder : IXSerializable
             if (TextBox.Appearance.Visible)
             {
                 var code = shapeSize.Width > languageDefaultSize.Width || shapeSize.Height > languageDefaultSize.Height
-                    ? IssueCode.TextBoxShapeResizedIncreasedAfterTranslation
-                    : IssueCode.TextBoxShapeResizedDecreasedAfterTranslation;
+                    ? IssueCode.TextBoundsIsNowLarger
+                    : IssueCode.TextBoundsIsNowSmaller;
 
                 return new ShapeIssue(TextBox) { Code = code, Severity = IssueSeverity.Error, Language = language };
             }
