@@ -686,7 +686,7 @@ public class BulkOperation : IBulkOperation
             dict.Add("acc-checker-ai-bulk-gen-source", Source);
         }
 
-        Analytics.Track("acc-checker-ai-bulk-gen-completed", dict);
+        Zaldaren.Instances.Analytics.Track("acc-checker-ai-bulk-gen-completed", dict);
     }
 
     private sealed class ReferenceComparer : IEqualityComparer<IBulkOperationItem>

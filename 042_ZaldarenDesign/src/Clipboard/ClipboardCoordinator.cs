@@ -33,7 +33,7 @@ internal sealed class ClipboardCoordinator : IDisposable
     /// <summary>
     /// Gets the current clipboard data.
     /// </summary>
-    public ClipboardSnapshot CurrentSnapshot => Volatile.Read(in _currentSnapshot);
+    public ClipboardSnapshot CurrentSnapshot => Volatile.Read(ref _currentSnapshot);
 
     public ClipboardCoordinator(
         ClipboardSnapshotFactory snapshotFactory,

@@ -1,6 +1,7 @@
 using Zaldaren.Globalization;
 using Zaldaren.Translation;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.Design.Internal;
 

@@ -326,7 +326,7 @@ namespace Zaldaren.Design.Localization
                     result => result.Value.Select(unit => unit.contextId).ToArray()
                 ));
 
-                Analytics.Track("fix-empty-captions-completed", new Dictionary<string, object>
+                Zaldaren.Instances.Analytics.Track("fix-empty-captions-completed", new Dictionary<string, object>
                 {
                     { "translation-items-count", totalFixed },
                     { "successful-languages-count", languagesWithFixes },

@@ -25,6 +25,7 @@ using Task = System.Threading.Tasks.Task;
 using Command = Zaldaren.Design.Commands.Command;
 using EventChanged = Zaldaren.Windows.Forms.Commands.UICommandMessages.EventChanged;
 using System;
+using static Zaldaren.Globalization.Translation.Messages;
 using System.Collections.Generic;
 using System.Threading;
 

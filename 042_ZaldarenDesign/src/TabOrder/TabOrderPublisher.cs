@@ -25,7 +25,7 @@ namespace Zaldaren.Design.TabOrder
             foreach (TabOrderShape tabOrderShape in orderedShapes)
             {
                 IShape shape = tabOrderShape.GetShape();
-                string shapeKey = TabOrderShapeKeyBuilder.BuildContainerKey(tabOrderShape);
+                string shapeKey = TabOrderShapeKeyBuilder.BuildTabOrderShapeKey(tabOrderShape);
                 this.SetAndIncrementTabIndexValue(shapeKey, shape, ref nextTabIndex);
 
                 this.AssignTabOrderToShapesInStates(shapeKey, tabOrderShape, shape, ref nextTabIndex);

@@ -726,7 +726,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
                 properties[key] = value;
             }
 
-            Analytics.Track(analyticsEvent, properties);
+            Zaldaren.Instances.Analytics.Track(analyticsEvent, properties);
         }
 
         /// <summary>

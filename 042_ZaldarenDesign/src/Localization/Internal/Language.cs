@@ -114,8 +114,8 @@ internal sealed class Language : HistoryCollectionItem, ILanguage
 		base.ReadXElement(xelement, context);
 
 		this.Name = (string)xelement.Attribute("name");
-		// Files without a formality attribute read as Formal.
-		this.Formality = xelement.Attribute("formality", Formality.Formal);
+		// Files without a formality attribute read as More (the formal form).
+		this.Formality = xelement.Attribute("formality", Formality.More);
 	}
 
 	private static class SerializationConstants

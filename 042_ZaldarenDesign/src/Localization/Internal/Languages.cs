@@ -1,4 +1,5 @@
 using System;
+using static Zaldaren.Globalization.Translation.Messages;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -140,7 +141,7 @@ internal sealed class Languages : HistoryCollectionBase<ILanguage>, ILanguages
             }
             Remove(existingPrimary);
         }
-        AnalyticsSession.IncrementDisplayLanguageChangeCount();
+        AnalyticsSession.IncrementDisplayLanguageChangeCount(DisplayLanguageChangeReason.PrimaryLanguageChanged);
     }
 
     public ILanguage GetOrAdd(string languageCode)
@@ -152,7 +153,7 @@ internal sealed class Languages : HistoryCollectionBase<ILanguage>, ILanguages
             var language = GetLanguage(languageCode);
             if (language == null)
             {
-                language = new Language(languageCode);
+                language = new Language(CultureInfoFactory.GetCultureInfo(languageCode, true));
                 Add(language);
             }
             return language;
@@ -180,7 +181,7 @@ internal sealed class Languages : HistoryCollectionBase<ILanguage>, ILanguages
         }
 
         Remove(language);
-        Analytics.Track("language-removed", new Dictionary<string, object>
+        Zaldaren.Instances.Analytics.Track("language-removed", new Dictionary<string, object>
         {
             ["project-language"] = primaryName,
             ["project-id"] = ProjectFile.Current?.Project?.Guid
