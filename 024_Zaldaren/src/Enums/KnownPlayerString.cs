@@ -329,6 +329,16 @@ namespace Zaldaren.Enums
         /// <summary>
         /// NetConnectivityMessage
         /// </summary>
-        NetConnectivityMessage
+        NetConnectivityMessage,
+
+        /// <summary>
+        /// DialDegreeDescription
+        /// </summary>
+        DialDegreeDescription,
+
+        /// <summary>
+        /// DialDegreeSeparator
+        /// </summary>
+        DialDegreeSeparator
     }
 }

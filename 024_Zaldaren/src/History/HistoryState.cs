@@ -21,9 +21,10 @@ public sealed class HistoryState : IHistoryState
 
     /// <summary>
     /// With saveBeforeValue the data is read now, before the coming change; otherwise on first
-    /// use of Info.
+    /// use of Info. overrideProhibition is the callers' request to snapshot even data that would
+    /// not be recorded; nothing here prohibits a snapshot, so every state is taken.
     /// </summary>
-    public static HistoryState FromISerializable(IHistoryData data, bool saveBeforeValue = false)
+    public static HistoryState FromISerializable(IHistoryData data, bool saveBeforeValue = false, bool overrideProhibition = false)
     {
         var state = new HistoryState(data);
         if (saveBeforeValue)

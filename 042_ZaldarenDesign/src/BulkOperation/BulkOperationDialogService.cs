@@ -20,7 +20,7 @@ namespace Zaldaren.Design.BulkOperation
 
             // Centering on the main form's handle keeps the dialog modal over the authoring window
             // rather than floating at a default position.
-            dialog.ShowCenteredDialog(Forms.MainFormBase.Current.Handle);
+            dialog.ShowCenteredDialog(Zaldaren.Windows.Forms.Forms.MainFormBase.Current.Handle);
         }
 
         #endregion Overrides Methods

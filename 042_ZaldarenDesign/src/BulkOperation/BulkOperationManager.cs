@@ -231,7 +231,7 @@ namespace Zaldaren.Design.BulkOperation
             {
                 // Disposing the registration stops a late cancellation from terminating a later
                 // operation with the same name.
-                await cancellationRegistration.DisposeAsync().ConfigureAwait(false);
+                cancellationRegistration.Dispose();
             }
         }
 

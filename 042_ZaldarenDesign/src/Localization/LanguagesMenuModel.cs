@@ -406,8 +406,8 @@ public class LanguagesMenuModel : IDisposable
             {
                 ProjectProvider.Current.PlayerData.SetTextDirection(
                     ProjectProvider.Current.Languages.PrimaryLanguage.IsRightToLeft
-                        ? PlayerTextDirection.Rtl
-                        : PlayerTextDirection.Ltr);
+                        ? PlayerTextDirection.RightToLeft
+                        : PlayerTextDirection.LeftToRight);
             }
         }
 

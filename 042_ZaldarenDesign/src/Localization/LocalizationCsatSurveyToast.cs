@@ -14,6 +14,7 @@ using Serilog;
 namespace Zaldaren.Design.Localization;
 
 using Resources = Zaldaren.Design.Properties.Resources;
+using TextBlock = System.Windows.Controls.TextBlock;
 /// <summary>
 /// Shows the post-publish satisfaction survey as a persistent toast. After a submission it swaps in
 /// a thank-you toast.

@@ -43,7 +43,7 @@ internal sealed class VideoTranscriptsPublisher
         var playerUrl = $"{playerService.ContentFolderName}/{transcriptFileNameBase}";
         var destinationPath = Path.Combine(playerService.ContentFolder, transcriptFileNameBase);
 
-        if (playerService.LanguageOutputType == Windows.Forms.Publishing.LanguageOutputType.Multiple)
+        if (playerService.LanguageOutputType == Windows.Forms.Publishing.LanguageOutputType.CombinedIntoOneFolder)
         {
             SaveMultipleCaptionsToTranscriptFile(destinationPath, playerUrl, publishArgs);
         }

@@ -33,7 +33,7 @@ namespace Zaldaren.Runtime.Serialization
         /// The existence check comes first, so a missing member returns defaultValue silently. Only
         /// a member that is present but unreadable reaches GetString and gets logged.
         /// </summary>
-        public static string ? TryGetString( this SerializationInfo info , string name , string ? defaultValue)
+        public static string ? TryGetString( this SerializationInfo info , string name , string ? defaultValue = null)
         {
             return ValueExists(info , name , typeof(string)) ? GetString(info , name , defaultValue) : defaultValue;
         }

@@ -63,7 +63,7 @@ namespace Zaldaren.Design.BulkOperation.ViewModel
             // this field.
             this.helper = helper;
             ValidationMessages = validationMessages;
-            _ = this.OnPropertyChanged(nameof(ValidationMessages));
+            this.OnPropertyChanged(nameof(ValidationMessages));
         }
 
         #endregion

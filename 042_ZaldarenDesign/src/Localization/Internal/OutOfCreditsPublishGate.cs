@@ -59,14 +59,14 @@ internal sealed class OutOfCreditsPublishGate : IOutOfCreditsPublishGate
         // including dismissal, cancels.
         return choice == OutOfCreditsChoice.PublishSourceLanguageOnly
             ? OutOfCreditsResolution.PublishSourceLanguageOnly
-            : OutOfCreditsResolution.Cancel;
+            : OutOfCreditsResolution.Halt;
     }
 
     /// <summary>
     /// Null when the feature is off or the registry holds nothing, so the session decides instead.
     /// </summary>
     private bool? GetTeamAdminOverride() =>
-        Configuration.Features.LocalizationTestOrcaOverride.IsAvailable(defaultValue: false)
+        Configuration.Features.LocalizationTestOrcaOverride.IsAvailable(false)
             ? overrideRegistry.Read()?.IsTeamAdmin
             : null;
 
@@ -101,11 +101,11 @@ internal sealed class OutOfCreditsPublishGate : IOutOfCreditsPublishGate
     private async Task<bool> HasNovaCreditsAsync()
     {
         // With the feature off, Nova credits count as absent and the plain body texts are used.
-        if (!Configuration.Features.NewVisionLighthouse.IsAvailable(defaultValue: false))
+        if (!Configuration.Features.NewVisionLighthouse.IsAvailable(false))
             return false;
 
         var result = await novaCreditStatusService.RefreshAsync().ConfigureAwait(true);
-        // Every status except Exhausted and Expired counts as having Nova credits.
-        return result.Status is not (NovaCreditStatus.Exhausted or NovaCreditStatus.Expired);
+        // Every status except Depleted and Inactive counts as having Nova credits.
+        return result.Status is not (NovaCreditStatus.Depleted or NovaCreditStatus.Inactive);
     }
 }

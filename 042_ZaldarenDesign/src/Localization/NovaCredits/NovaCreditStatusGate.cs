@@ -109,15 +109,15 @@ internal class NovaCreditStatusGate : INovaCreditStatusGate
     }
 
     /// <summary>
-    /// Any status not listed maps to Unknown rather than to Proceed or Blocked. NotEnrolled means
+    /// Any status not listed maps to Unknown rather than to Proceed or Blocked. Inactive (not enrolled) means
     /// the gate does not apply.
     /// </summary>
     private static NovaCreditGateDecision ToDecision(NovaCreditStatus status) => status switch
     {
-        NovaCreditStatus.Proceed => NovaCreditGateDecision.Proceed,
-        NovaCreditStatus.ProceedWithNotice => NovaCreditGateDecision.ProceedWithNotice,
-        NovaCreditStatus.Blocked => NovaCreditGateDecision.Blocked,
-        NovaCreditStatus.NotEnrolled => NovaCreditGateDecision.NotApplicable,
+        NovaCreditStatus.Ok => NovaCreditGateDecision.Proceed,
+        NovaCreditStatus.Low => NovaCreditGateDecision.ProceedWithNotice,
+        NovaCreditStatus.Depleted => NovaCreditGateDecision.Blocked,
+        NovaCreditStatus.Inactive => NovaCreditGateDecision.NotApplicable,
         _ => NovaCreditGateDecision.Unknown
     };
 }

@@ -172,8 +172,8 @@ public sealed class TextStyleHyperlinkStyle : ITextStyleHyperlinkStyle, ITextSty
         return GetDecorationOrDefault(hoverDecoration, normalUnderlined) switch
         {
             TextStyleHyperlinkDecoration.None => eHyperlinkDecoration.none,
-            TextStyleHyperlinkDecoration.Underline => eHyperlinkDecoration.Single,
-            TextStyleHyperlinkDecoration.Highlight => eHyperlinkDecoration.Double,
+            TextStyleHyperlinkDecoration.Underline => eHyperlinkDecoration.underline,
+            TextStyleHyperlinkDecoration.Highlight => eHyperlinkDecoration.highlight,
             _ => throw new ArgumentException()
         };
     }

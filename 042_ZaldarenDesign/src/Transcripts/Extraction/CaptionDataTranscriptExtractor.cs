@@ -68,7 +68,7 @@ namespace Zaldaren.Design.Transcripts.Extraction
             if (publishArgs is { IsPerLanguageArg: true })
             {
                 ILanguage language = publishArgs.CombinedLocalizedPublishLanguage;
-                if (language is not null && service.LanguageOutputType == LanguageOutputType.OnePerLanguage)
+                if (language is not null && service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
                 {
                     return [
                      new MultipleTranscriptTrack(language.Name, language.Name, 
