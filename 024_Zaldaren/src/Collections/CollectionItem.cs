@@ -214,7 +214,7 @@ namespace Zaldaren.Collections
             return new XElement(XName, new XAttribute("g", Guid));
         }
 
-        XElement IXElementCreator.CreateXElement(IXWriter writer, XName name)
+        public virtual XElement CreateXElement(IXWriter writer, XName name)
         {
             var element = CreateXElement(writer);
             if (name != null)

@@ -123,6 +123,22 @@ namespace Zaldaren.Collections
         }
 
         /// <summary>
+        /// The collection item with this Guid, or the default when there is none.
+        /// </summary>
+        public T GetItem(Guid guid)
+        {
+            foreach (var value in ToArray())
+            {
+                if (value is ICollectionItem item && item.Guid == guid)
+                {
+                    return value;
+                }
+            }
+
+            return default;
+        }
+
+        /// <summary>
         /// The index of the collection item with this Guid, or -1.
         /// </summary>
         public virtual int IndexOf(Guid guid)

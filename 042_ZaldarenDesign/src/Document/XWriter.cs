@@ -66,7 +66,7 @@ public class XWriter : DisposableBase, IXWriter
     }
 
     public bool CanRunExperiment(IFeature feature) =>
-        feature.IsAvailable() && Context.State == ModelWriterContextState.Save;
+        feature.IsAvailable() && Context.State == ModelWriterContextState.File;
 
     public bool CanAddUnknownContent => true;
 

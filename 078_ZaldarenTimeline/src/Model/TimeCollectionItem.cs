@@ -406,7 +406,7 @@ public abstract class TimeCollectionItem : TimeManagerCollectionItem, ITimeColle
         // only a paste marks the layers to be refreshed.
         if ( timelayercontextcollection != null && !( sender is HistoryState ) )
         {
-            this.isClipboardOperation = sender is IModelWriterContext mwc && mwc.State == ModelWriterContextState.Paste;
+            this.isClipboardOperation = sender is IModelWriterContext mwc && mwc.State == ModelWriterContextState.Clipboard;
             timelayercontextcollection.Deserialized += timelayercontextcollection_Deserialized;
         }
 

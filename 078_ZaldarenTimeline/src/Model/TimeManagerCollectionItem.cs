@@ -20,7 +20,7 @@ using Zaldaren.Undo;
 namespace Zaldaren.Timeline.Model
 {
     [Serializable()]
-    public abstract class TimeManagerCollectionItem : HistoryCollectionItem, ITimeManagerCollectionItem, ITimeManager
+    public abstract class TimeManagerCollectionItem : HistoryCollectionItem, ITimeManagerCollectionItem, ITimeManagerInternal
     {
         #region Nested Types
 

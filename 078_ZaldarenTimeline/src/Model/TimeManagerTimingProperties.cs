@@ -42,7 +42,7 @@ public class TimeManagerTimingProperties : HistoryCollectionItem, ITimeManagerTi
         TotalDuration = other.TotalDuration;
         // Cue points are copied only when the source has created them, so an uncreated set stays
         // uncreated in the copy.
-        timelineCuePoints = other.timelineCuePoints.CloneMember(copyOptions);
+        timelineCuePoints = ObjectCloner.CloneMember(other.timelineCuePoints, copyOptions);
         TimeManagerVisible = other.TimeManagerVisible;
         HideAllDuringExtendedTime = other.HideAllDuringExtendedTime;
     }

@@ -174,7 +174,7 @@ public sealed class TimeLayerContextCollection : HistoryCollectionBase<ITimeLaye
 
     public object Clone()
     {
-        return this.Clone<TimeLayerContextCollection>(copyOptions: CopyOptions.ContinueCopyChildren);
+        return ObjectCloner.Clone(this, CopyOptions.DeepCopy);
     }
 
     /// <summary>
