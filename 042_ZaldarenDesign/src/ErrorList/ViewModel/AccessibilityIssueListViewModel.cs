@@ -1379,6 +1379,25 @@ namespace Zaldaren.Design.ErrorList.ViewModel
             }, cancellationToken);
         }
         
+        /// <summary>The issues checked for a bulk action.</summary>
+        public BulkSelectionModel BulkSelection { get; } = new();
+
+        /// <summary>The accessibility list holds no chosen-but-unapplied fixes, so it can always close.</summary>
+        public bool CanClose() => true;
+
+        /// <summary>Feedback is collected on the layout issues' list, not on this one.</summary>
+        public bool CanCollectFeedback() => false;
+
+        public void Refresh() => RefreshIssues();
+
+        public void ToggleAllVisibleBulkSelection() =>
+            BulkSelection.ToggleAllVisible(IssuesCollectionView?.OfType<IIssueViewModel>().ToList() ?? new List<IIssueViewModel>());
+
+        /// <summary>A fixed (or un-fixed) issue changes which rows pass the filters.</summary>
+        public void ResolvedIssue(IIssueViewModel issue) => RefreshIssues();
+
+        public void UnresolveIssue(IIssueViewModel issue) => RefreshIssues();
+
         /// <summary>Refreshes the issues unless the filter is being cleared.</summary>
         private void RefreshIssues()
         {
