@@ -29,4 +29,18 @@ public static partial class CommonUtils
             return false;
         }
     }
+
+    /// <summary>
+    /// Shows the folder in the system's file browser; false when it does not exist or cannot be
+    /// shown.
+    /// </summary>
+    public static bool OpenFolder(string folder)
+    {
+        if (string.IsNullOrWhiteSpace(folder) || !System.IO.Directory.Exists(folder))
+        {
+            return false;
+        }
+
+        return OpenLink(folder);
+    }
 }
