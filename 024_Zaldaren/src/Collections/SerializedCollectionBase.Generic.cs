@@ -17,7 +17,7 @@ namespace Zaldaren.Collections
     [Serializable]
     public class SerializedCollectionBase<T> : ThreadSafeList<T>, ISerializedCollectionBase<T>, ISerializable, IDeserializationCallback, IXSerializable
     {
-        private int version;
+        protected int version;
 
         [NonSerialized]
         private List<T> serializedList;
@@ -120,6 +120,22 @@ namespace Zaldaren.Collections
         /// </summary>
         protected virtual void OnMoveComplete(T value)
         {
+        }
+
+        /// <summary>
+        /// The collection item with this Guid, or the default when there is none.
+        /// </summary>
+        public T GetItem(Guid guid)
+        {
+            foreach (var value in ToArray())
+            {
+                if (value is ICollectionItem item && item.Guid == guid)
+                {
+                    return value;
+                }
+            }
+
+            return default;
         }
 
         /// <summary>

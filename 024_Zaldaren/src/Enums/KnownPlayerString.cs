@@ -274,6 +274,71 @@ namespace Zaldaren.Enums
         /// <summary>
         /// YouAreOffline
         /// </summary>
-        YouAreOffline
+        YouAreOffline,
+
+        /// <summary>
+        /// PlayerResumePromptMessageAE
+        /// </summary>
+        PlayerResumePromptMessageAE,
+
+        /// <summary>
+        /// PlayerResumePromptTitleAE
+        /// </summary>
+        PlayerResumePromptTitleAE,
+
+        /// <summary>
+        /// PlayerResumePromptYes
+        /// </summary>
+        PlayerResumePromptYes,
+
+        /// <summary>
+        /// PlayerResumePromptNo
+        /// </summary>
+        PlayerResumePromptNo,
+
+        /// <summary>
+        /// PlayerResumePromptOk
+        /// </summary>
+        PlayerResumePromptOk,
+
+        /// <summary>
+        /// ComboBoxTemplateText
+        /// </summary>
+        ComboBoxTemplateText,
+
+        /// <summary>
+        /// BtnClose
+        /// </summary>
+        BtnClose,
+
+        /// <summary>
+        /// Passed
+        /// </summary>
+        Passed,
+
+        /// <summary>
+        /// Buttons_StartCourse
+        /// </summary>
+        Buttons_StartCourse,
+
+        /// <summary>
+        /// Buttons_NewWindow
+        /// </summary>
+        Buttons_NewWindow,
+
+        /// <summary>
+        /// NetConnectivityMessage
+        /// </summary>
+        NetConnectivityMessage,
+
+        /// <summary>
+        /// DialDegreeDescription
+        /// </summary>
+        DialDegreeDescription,
+
+        /// <summary>
+        /// DialDegreeSeparator
+        /// </summary>
+        DialDegreeSeparator
     }
 }

@@ -9,6 +9,11 @@ public sealed class Language : ILanguage
 {
     private readonly CultureInfo cultureInfo;
 
+    /// <summary>
+    /// The language of the invariant culture (no language).
+    /// </summary>
+    public static Language Invariant { get; } = new Language(CultureInfo.InvariantCulture.Name);
+
     public Language(string name)
     {
         this.Name = name;
@@ -26,6 +31,8 @@ public sealed class Language : ILanguage
     public string TwoLetterName => this.cultureInfo.TwoLetterISOLanguageName;
 
     public string ThreeLetterName => this.cultureInfo.ThreeLetterISOLanguageName;
+
+    public CultureInfo CultureInfo => this.cultureInfo;
 
     public bool IsRightToLeft => this.cultureInfo.TextInfo.IsRightToLeft;
 

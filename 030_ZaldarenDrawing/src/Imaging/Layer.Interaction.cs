@@ -25,6 +25,9 @@ namespace Zaldaren.Drawing.Imaging
         /// </summary>
         public Layers Layers { get; set; }
 
+        /// <summary>Whether the layer is in a collection (of an image).</summary>
+        public bool HasParent => Layers != null;
+
         public object Tag { get; set; }
 
         /// <summary>
@@ -41,7 +44,12 @@ namespace Zaldaren.Drawing.Imaging
 
         public float Top => Location.Top;
 
-        public float Left => Location.Left;
+        /// <summary>The left edge; setting it moves the layer and keeps its width.</summary>
+        public float Left
+        {
+            get => Location.Left;
+            set => Location = new RectangleF(value, Location.Top, Location.Width, Location.Height);
+        }
 
         public float Right => Location.Right;
 

@@ -16,6 +16,7 @@ using Zaldaren.Wpf;
 using Microsoft.VisualStudio.Threading;
 using Serilog;
 using System.IO;
+using System.Windows.Forms;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
@@ -24,6 +25,7 @@ using Task = System.Threading.Tasks.Task;
 using Command = Zaldaren.Design.Commands.Command;
 using EventChanged = Zaldaren.Windows.Forms.Commands.UICommandMessages.EventChanged;
 using System;
+using static Zaldaren.Globalization.Translation.Messages;
 using System.Collections.Generic;
 using System.Threading;
 
@@ -176,7 +178,7 @@ public class LanguagesMenuModel : IDisposable
     private IList<(ICommand, string)> BuildCommands(ILanguage language, bool isSource,
         (int PendingChangesCount, string ReviewUrl, string Status) reviewTuple, Action importAction, bool importAll = false)
     {
-        var publishCommand = new ActionWrapperCommand(Properties.Resources.Publish, true, () => PublishLanguage(language));
+        var publishCommand = new ActionWrapperCommand(Zaldaren.Design.Properties.Resources.Publish, true, () => PublishLanguage(language));
         var importViewOrPublishCommands = GetImportViewOrPublishCommands(isSource, reviewTuple.PendingChangesCount,
             reviewTuple.ReviewUrl, importAction, publishCommand, importAll);
 
@@ -184,7 +186,7 @@ public class LanguagesMenuModel : IDisposable
         // localization plugin feature is off or translation publishing is available.
         bool isOpenEnabled = isSource || !Features.LocalizationPlg.IsAvailable() || Features.LocalizationCanPublishTranslations.IsAvailable();
 
-        var saveAsCommand = new ActionWrapperCommand(isSource ? Properties.Resources.SaveSourceAs : Properties.Resources.SaveTranslationAs, true,
+        var saveAsCommand = new ActionWrapperCommand(isSource ? Zaldaren.Design.Properties.Resources.SaveSourceAs : Zaldaren.Design.Properties.Resources.SaveTranslationAs, true,
             () => SaveAs(language)) { Enabled = isOpenEnabled };
 
         importViewOrPublishCommands.Add((saveAsCommand, string.Empty));
@@ -213,7 +215,7 @@ public class LanguagesMenuModel : IDisposable
         {
             return new List<(ICommand, string)>
             {
-                (new ActionWrapperCommand(Properties.Resources.PublishToReviewToValidateTranslations, true)
+                (new ActionWrapperCommand(Zaldaren.Design.Properties.Resources.PublishToReviewToValidateTranslations, true)
                     { Enabled = false }, ReviewGroupName),
                 (publishCommand, string.Empty)
             };
@@ -228,17 +230,17 @@ public class LanguagesMenuModel : IDisposable
         // formatted into the import text. With zero, a disabled "no updates" item takes its place.
         var (item1, item2) = pendingChangesCount > 0
             ? (new ActionWrapperCommand(string.Format(importAll
-                ? Properties.Resources.ImportAllUpdatesParenthesisCount
-                : Properties.Resources.ImportUpdatesParenthesesCount, pendingChangesCount), !isSource, importAction),
+                ? Zaldaren.Design.Properties.Resources.ImportAllUpdatesParenthesisCount
+                : Zaldaren.Design.Properties.Resources.ImportUpdatesParenthesesCount, pendingChangesCount), !isSource, importAction),
                 ValidationGroupName)
-            : (new ActionWrapperCommand(Properties.Resources.NoUpdatesPending, !isSource) { Enabled = false },
+            : (new ActionWrapperCommand(Zaldaren.Design.Properties.Resources.NoUpdatesPending, !isSource) { Enabled = false },
                 ValidationGroupName);
 
         validationGroupList.Add((item1, item2));
 
         // reviewUrl is non-empty here, but a whitespace-only URL still reaches this line and gets
         // false.
-        commands.Add((new ActionWrapperCommand(Properties.Resources.ViewInReview360DotDotDot,
+        commands.Add((new ActionWrapperCommand(Zaldaren.Design.Properties.Resources.ViewInReview360DotDotDot,
             !string.IsNullOrWhiteSpace(reviewUrl), () => OpenUrl(reviewUrl)), ReviewGroupName));
 
         return commands;
@@ -279,7 +281,7 @@ public class LanguagesMenuModel : IDisposable
     {
         using var dialog = new SaveFileDialog();
 
-        dialog.Filter = Properties.Resources.StoryFilter;
+        dialog.Filter = Zaldaren.Design.Properties.Resources.StoryFilter;
         // For example, project file "Course.x" and language "fr-FR" (French) give "Course-fr-FR
         // (French)".
         dialog.FileName =
@@ -303,20 +305,20 @@ public class LanguagesMenuModel : IDisposable
                                   {
                                       // Events flagged as Step are not forwarded; all other
                                       // progress events go to the dialog.
-                                      if (!e.EventArgs.IsSpecified(ProgressSpecified.Step))
+                                      if (!e.EventArgs.IsSpecified(ProgressSpecified.StepBy))
                                       {
                                           progressDialog.Progress(this, e.EventArgs);
                                       }
                                   }))
                     {
-                        var title = string.Format(Properties.Resources.ExportByLanguageProgressTitle,
+                        var title = string.Format(Zaldaren.Design.Properties.Resources.ExportByLanguageProgressTitle,
                             language.DisplayName);
                         // The dialog starts with the slide count as its total before export
                         // reports progress.
                         progressDialog.Progress(this,
-                            new ProgressEventArgs(this, ProgressOperation.Started, ProgressSpecified.Information |
-                                                                                   ProgressSpecified.MessageTitle,
-                                title, ProjectProvider.Current.TotalSlideCount));
+                            new ProgressEventArgs(this, ProgressOperation.Show, ProgressSpecified.Message |
+                                                                                ProgressSpecified.UpperBound,
+                                title, ProjectProvider.Current.TotalSlideCount, 0));
 
                         // Export runs from the Shown handler so it starts only once the modal
                         // dialog is visible.
@@ -350,7 +352,7 @@ public class LanguagesMenuModel : IDisposable
     internal static ActionWrapperCommand CreateDeleteFromProjectCommand(bool isSource, bool isTranslating, Action removeLanguage)
     {
         return new ActionWrapperCommand(
-            Properties.Resources.DeleteFromProject, !isSource, removeLanguage){ Enabled = !isTranslating };
+            Zaldaren.Design.Properties.Resources.DeleteFromProject, !isSource, removeLanguage){ Enabled = !isTranslating };
     }
 
     /// <summary>
@@ -371,8 +373,8 @@ public class LanguagesMenuModel : IDisposable
             return;
         }
 
-        if (MessageBoxEx.Show(Properties.Resources.DeleteLanguageMessage,
-                string.Format(Properties.Resources.DeleteLanguage, language.DisplayName), MessageBoxButtons.OKCancel,
+        if (MessageBoxEx.Show(Zaldaren.Design.Properties.Resources.DeleteLanguageMessage,
+                string.Format(Zaldaren.Design.Properties.Resources.DeleteLanguage, language.DisplayName), MessageBoxButtons.OKCancel,
                 MessageBoxIcon.Warning) != DialogResult.OK)
         {
             return;
@@ -384,7 +386,7 @@ public class LanguagesMenuModel : IDisposable
         {
             SlideView?.Commit(false, true);
             ProjectProvider.Current.Languages.SetDisplayLanguage(ProjectProvider.Current.Languages.PrimaryLanguage,
-                DisplayLanguageChangeReason.RemoveDisplayLanguage);
+                DisplayLanguageChangeReason.LanguageRemoved);
         }
 
         ProjectProvider.Current.Languages.RemoveLanguage(language);
@@ -404,8 +406,8 @@ public class LanguagesMenuModel : IDisposable
             {
                 ProjectProvider.Current.PlayerData.SetTextDirection(
                     ProjectProvider.Current.Languages.PrimaryLanguage.IsRightToLeft
-                        ? PlayerTextDirection.Rtl
-                        : PlayerTextDirection.Ltr);
+                        ? PlayerTextDirection.RightToLeft
+                        : PlayerTextDirection.LeftToRight);
             }
         }
 

@@ -9,6 +9,7 @@ using Resources = Zaldaren.Design.Properties.Resources;
 
 namespace Zaldaren.Design.TextToSpeech;
 
+using Resources = Zaldaren.Design.Properties.Resources;
 /// <summary>
 /// Describes a synthesized voice, its supported engines and the engine it was recorded with;
 /// serialized to XML and JSON.
@@ -97,6 +98,11 @@ public sealed class Voice : IXSerializable, IXElementCreator, IVoice, IEquatable
         voice.SupportedEngines,
         voice.RecordedEngine,
         voice.RunningEngine)
+    {
+    }
+
+    public Voice(string id, string gender, string languageCode, string languageName, string name)
+      : this(id, gender, languageCode, languageName, name, null, null, null)
     {
     }
 

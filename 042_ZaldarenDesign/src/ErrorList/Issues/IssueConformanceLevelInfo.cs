@@ -1,5 +1,8 @@
+using System;
+
 namespace Zaldaren.Design.ErrorList.Issues;
 
+using Resources = Zaldaren.Design.Properties.Resources;
 static class IssueConformanceLevelInfo
 {
     /// <summary>

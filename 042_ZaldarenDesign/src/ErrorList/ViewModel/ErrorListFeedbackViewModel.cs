@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Toast;
@@ -8,7 +10,9 @@ using Microsoft.Win32;
 
 using System.Drawing;
 using System.IO;
+using System.Threading;
 using System.Windows;
+using Window = System.Windows.Window;
 using System.Windows.Input;
 
 namespace Zaldaren.Design.ErrorList.ViewModel;
@@ -187,9 +191,9 @@ public sealed class ErrorListFeedbackViewModel : NotifyPropertyChangedSource, IE
 
                  // Toast success/failure.
                  if (hasFeedback)
-                     this.toasterService.Pop(ToastType.Accept, Properties.Resources.ErrorListFeedbackSuccessToastMessage);
+                     this.toasterService.Pop(ToastType.Success, Properties.Resources.ErrorListFeedbackSuccessToastMessage);
                  else
-                     this.toasterService.Pop(ToastType.Deny, toastMessage);
+                     this.toasterService.Pop(ToastType.Error, toastMessage);
              }).Forget();
         }
 

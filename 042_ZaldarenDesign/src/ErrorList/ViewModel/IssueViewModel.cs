@@ -1,3 +1,4 @@
+using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Collections;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.ErrorList.Actions;
@@ -22,6 +23,8 @@ using System.Windows.Input;
 
 namespace Zaldaren.Design.ErrorList.ViewModel
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     /// <summary>
     /// Row view model for one potential issue; it forwards most values to the issue and owns the
     /// layout action applied to its shape.
@@ -259,7 +262,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
             // Pending edits in the slide view are committed before the display language changes.
             BaseCommand.SlideView?.Commit();
             ProjectProvider.Current.Languages.SetDisplayLanguage(issue.Language,
-                DisplayLanguageChangeReason.ErrorListNavigation);
+                DisplayLanguageChangeReason.IssueShown);
             issue.Show(errorListViewModel);
         }
 

@@ -59,22 +59,22 @@ internal sealed class OutOfCreditsPublishGate : IOutOfCreditsPublishGate
         // including dismissal, cancels.
         return choice == OutOfCreditsChoice.PublishSourceLanguageOnly
             ? OutOfCreditsResolution.PublishSourceLanguageOnly
-            : OutOfCreditsResolution.Cancel;
+            : OutOfCreditsResolution.Halt;
     }
 
     /// <summary>
     /// Null when the feature is off or the registry holds nothing, so the session decides instead.
     /// </summary>
     private bool? GetTeamAdminOverride() =>
-        Configuration.Features.LocalizationTestOrcaOverride.IsAvailable(defaultValue: false)
+        Configuration.Features.LocalizationTestOrcaOverride.IsAvailable(false)
             ? overrideRegistry.Read()?.IsTeamAdmin
             : null;
 
     private OutOfCreditsChoice ShowTeamAdminDialog(bool hasNovaCredits)
     {
         var orgCreditsBody = hasNovaCredits
-            ? Properties.Resources.LocalizationOutOfCreditsWithNovaCreditsBody
-            : Properties.Resources.LocalizationOutOfCreditsBody;
+            ? Zaldaren.Design.Properties.Resources.LocalizationOutOfCreditsWithNovaCreditsBody
+            : Zaldaren.Design.Properties.Resources.LocalizationOutOfCreditsBody;
 
         return OutOfCreditsDialog.ShowOutOfCreditsDialog(
             Zaldaren.Windows.Forms.Forms.MainFormBase.Current.Handle,
@@ -89,8 +89,8 @@ internal sealed class OutOfCreditsPublishGate : IOutOfCreditsPublishGate
     {
         var superAdmin = await superAdminProvider.GetSuperAdminAsync().ConfigureAwait(true);
         var creatorBody = hasNovaCredits
-            ? Properties.Resources.LocalizationOutOfCreditsWithNovaCreditsCreatorBody
-            : Properties.Resources.LocalizationOutOfCreditsCreatorBody;
+            ? Zaldaren.Design.Properties.Resources.LocalizationOutOfCreditsWithNovaCreditsCreatorBody
+            : Zaldaren.Design.Properties.Resources.LocalizationOutOfCreditsCreatorBody;
 
         return OutOfCreditsCreatorDialog.ShowOutOfCreditsDialog(
             Zaldaren.Windows.Forms.Forms.MainFormBase.Current.Handle,
@@ -101,11 +101,11 @@ internal sealed class OutOfCreditsPublishGate : IOutOfCreditsPublishGate
     private async Task<bool> HasNovaCreditsAsync()
     {
         // With the feature off, Nova credits count as absent and the plain body texts are used.
-        if (!Configuration.Features.NewVisionLighthouse.IsAvailable(defaultValue: false))
+        if (!Configuration.Features.NewVisionLighthouse.IsAvailable(false))
             return false;
 
         var result = await novaCreditStatusService.RefreshAsync().ConfigureAwait(true);
-        // Every status except Exhausted and Expired counts as having Nova credits.
-        return result.Status is not (NovaCreditStatus.Exhausted or NovaCreditStatus.Expired);
+        // Every status except Depleted and Inactive counts as having Nova credits.
+        return result.Status is not (NovaCreditStatus.Depleted or NovaCreditStatus.Inactive);
     }
 }
