@@ -31,7 +31,8 @@ namespace Zaldaren.Windows.Forms
 
         private Layers layers;
         private int updateCount;
-        private readonly ToolTip tooltip = new ToolTip();
+        private readonly ToolTipEx tooltip = new ToolTipEx();
+        private IToolTipProvider toolTipProvider;
         private Layer hoverLayer;
         private float scale = 1f;
         private ScrollBars scrollBars = ScrollBars.Both;
@@ -78,8 +79,12 @@ namespace Zaldaren.Windows.Forms
 
         private void OnLayersSelectionChanged(object sender, LayerSelectionEventArgs e) => SelectionChanged?.Invoke(this, e);
 
-        /// <summary>The tool tips shown over the image's layers.</summary>
-        public IToolTipProvider ToolTip { get; set; }
+        /// <summary>The tool tips shown over the image's layers; the hovered layer's own tooltip until one is set.</summary>
+        public IToolTipProvider ToolTip
+        {
+            get => toolTipProvider ?? tooltip;
+            set => toolTipProvider = value;
+        }
 
         /// <summary>Whether dragged layers snap to the grid (SnapToGrid) and to other layers (SnapToObjects).</summary>
         public bool SnapObjectsToGrid { get; set; }
@@ -111,11 +116,6 @@ namespace Zaldaren.Windows.Forms
         /// The tooltip the image shows where the pointer is over no layer.
         /// </summary>
         public string ToolTipText { get; set; } = string.Empty;
-
-        /// <summary>
-        /// The tooltip that shows the hovered layer's text.
-        /// </summary>
-        public ToolTip ToolTip => tooltip;
 
         public SizeF StageSize { get; set; }
 

@@ -6,7 +6,7 @@ namespace Zaldaren.Windows.Forms;
 /// ToolTip that can be shown on demand for a control (<see cref="Activate"/>) and hidden again
 /// without naming the window (<see cref="Hide"/>).
 /// </summary>
-public class ToolTipEx : ToolTip
+public class ToolTipEx : ToolTip, IToolTipProvider
 {
     private Control control;
 
@@ -26,6 +26,12 @@ public class ToolTipEx : ToolTip
     {
         base.SetToolTip(control, caption);
         this.control = control;
+    }
+
+    void IToolTipProvider.SetToolTip(Control control, string toolTip, bool showF1) => SetToolTip(control, toolTip);
+
+    void IToolTipProvider.SetToolTipMaxWidth(int width)
+    {
     }
 
     /// <summary>

@@ -307,12 +307,6 @@ namespace Zaldaren.Collections
         {
         }
 
-        /// <summary>The item with the guid; default when none has it.</summary>
-        protected T GetItem(Guid guid)
-        {
-            return AsReadOnly().FirstOrDefault(item => item is Model.IIdentifiable identifiable && identifiable.Guid == guid);
-        }
-
         /// <summary>Disposes the items the list holds (those that are disposable).</summary>
         protected void DisposeChildResources()
         {

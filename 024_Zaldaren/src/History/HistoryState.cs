@@ -34,12 +34,6 @@ public sealed class HistoryState : IHistoryState
         return state;
     }
 
-    /// <summary>
-    /// The form its callers use with a second flag; only <paramref name="saveBeforeValue"/> decides.
-    /// </summary>
-    public static HistoryState FromISerializable(IHistoryData data, bool saveBeforeValue, bool overrideProhibition)
-        => FromISerializable(data, saveBeforeValue);
-
     private static SerializationInfo Capture(IHistoryData data)
     {
         var result = new SerializationInfo(data.GetType(), new FormatterConverter());

@@ -88,19 +88,6 @@ public static partial class FileHelper
     /// Deletes the file; true when it is gone afterwards (a missing file counts as deleted),
     /// false when it could not be deleted.
     /// </summary>
-    /// <summary>The file's size in bytes; null when it is missing or cannot be read.</summary>
-    public static long? GetFileSizeSafe(string path)
-    {
-        try
-        {
-            return File.Exists(path) ? new FileInfo(path).Length : null;
-        }
-        catch (Exception ex) when (ex is IOException or UnauthorizedAccessException or ArgumentException or NotSupportedException)
-        {
-            return null;
-        }
-    }
-
     public static bool TryDelete(string path)
     {
         if (string.IsNullOrEmpty(path))

@@ -107,13 +107,6 @@ namespace Zaldaren.Bridgewater.Player
         public int MobileYOffset { get; set; }
 
         /// <summary>
-        /// The size in bytes of the file the player downloads for the asset.
-        /// </summary>
-        [XmlAttribute("fileSize")]
-        [JsonProperty(PropertyName = "fileSize")]
-        public long FileSize { get; set; }
-
-        /// <summary>
         /// True when the asset has these three urls.
         /// </summary>
         public bool Matches(string url, string mobileUrl, string html5Url)
