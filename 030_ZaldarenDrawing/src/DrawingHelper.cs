@@ -321,7 +321,7 @@ namespace Zaldaren.Drawing
         /// After fitting, a non-negative width or height below 1 is raised to 1 so a tiny image
         /// still draws at least one pixel. Negative (flipped) sizes are left alone.
         /// </summary>
-        public static RectangleF ShrinkImageToFit(RectangleF destRect, RectangleF srcRect, Image image)
+        public static RectangleF ShrinkImageToFit(this RectangleF destRect, RectangleF srcRect, Image image)
         {
             var ret = ShrinkRectangleToFit(destRect, srcRect);
 
@@ -343,7 +343,7 @@ namespace Zaldaren.Drawing
         /// <summary>
         /// Uses the image's pixel bounds as the source size.
         /// </summary>
-        public static RectangleF ShrinkImageToFit(RectangleF destRect, Image image)
+        public static RectangleF ShrinkImageToFit(this RectangleF destRect, Image image)
         {
             GraphicsUnit unit = GraphicsUnit.Pixel;
             var inSource = image.GetBounds(ref unit);
@@ -352,7 +352,7 @@ namespace Zaldaren.Drawing
             return ret;
         }
 
-        public static Rectangle ShrinkImageToFit(Rectangle destRect, Image image)
+        public static Rectangle ShrinkImageToFit(this Rectangle destRect, Image image)
         {
             GraphicsUnit unit = GraphicsUnit.Pixel;
             Rectangle inSource = Rectangle.Round(image.GetBounds(ref unit));
@@ -361,7 +361,7 @@ namespace Zaldaren.Drawing
             return ret;
         }
 
-        public static Rectangle ShrinkImageToFit(Rectangle destRect, Rectangle srcRect, Image image)
+        public static Rectangle ShrinkImageToFit(this Rectangle destRect, Rectangle srcRect, Image image)
         {
             var ret = ShrinkImageToFit((RectangleF)destRect, (RectangleF)srcRect, image);
             return Rectangle.Round(ret);

@@ -465,7 +465,7 @@ internal sealed partial class FeatureFlagEditor : Form
 
     private void linkCopyToClipboard_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
-        Clipboard.SetText(string.Join(Environment.NewLine, currentFeatureFlags?.Select(ff => $"{ff.Flag}, {ff.Value}") ?? []), TextDataFormat.Text);
+        System.Windows.Forms.Clipboard.SetText(string.Join(Environment.NewLine, currentFeatureFlags?.Select(ff => $"{ff.Flag}, {ff.Value}") ?? []), System.Windows.Forms.TextDataFormat.Text);
     }
 
     private void buttonLocalizationOverride_Click(object sender, EventArgs e)
