@@ -781,8 +781,8 @@ public abstract partial class Shape
         {
             stageObj.Tag = this;
 
-            stageObj.ReferenceName = Triggers.EmphasisAnimation.EmphasisAnimationPublisher.GetShapeRefName(this);
-            stageObj.MorphReferenceName = Triggers.EmphasisAnimation.EmphasisAnimationPublisher.GetShapeRefMorphName(this);
+            stageObj.ReferenceName = Zaldaren.Design.Triggers.EmphasisAnimation.EmphasisAnimationPublisher.GetShapeRefName(this);
+            stageObj.MorphReferenceName = Zaldaren.Design.Triggers.EmphasisAnimation.EmphasisAnimationPublisher.GetShapeRefMorphName(this);
         }
 
         String stageObjPath = CreateSwfPath(service);

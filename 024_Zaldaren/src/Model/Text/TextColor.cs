@@ -1,6 +1,9 @@
 using System;
 using System.Drawing;
+using System.Globalization;
+using System.Xml.Linq;
 using Zaldaren.Enums;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Model.Text;
 
@@ -27,6 +30,18 @@ public readonly struct TextColor : IEquatable<TextColor>
     }
 
     /// <summary>
+    /// Reads the colour that CreateXElement wrote: its theme slot, graduation and, for a custom
+    /// colour, its ARGB value.
+    /// </summary>
+    public TextColor(XElement element, IXContext context)
+    {
+        ThemeColorType = Enum.TryParse((string)element?.Attribute("type"), out ThemeColorType type) ? type : ThemeColorType.None;
+        ThemeColorGraduation = (byte?)(int?)element?.Attribute("grad") ?? 0;
+        var argb = (string)element?.Attribute("argb");
+        Color = string.IsNullOrEmpty(argb) ? Color.Empty : Color.FromArgb(int.Parse(argb, NumberStyles.HexNumber, CultureInfo.InvariantCulture));
+    }
+
+    /// <summary>
     /// The custom colour; Color.Empty for a theme colour.
     /// </summary>
     public Color Color { get; }
@@ -41,6 +56,20 @@ public readonly struct TextColor : IEquatable<TextColor>
     public bool IsEmpty => (ThemeColorType == ThemeColorType.None || ThemeColorType == ThemeColorType.CustomColor) && Color.IsEmpty;
 
     public static implicit operator TextColor(Color color) => new TextColor(color);
+
+    /// <summary>The colour as an element: its theme slot, graduation and custom colour.</summary>
+    public XElement CreateXElement(IXWriter writer, XName name)
+    {
+        var element = new XElement(name,
+            new XAttribute("type", ThemeColorType),
+            new XAttribute("grad", ThemeColorGraduation));
+        if (!Color.IsEmpty)
+        {
+            element.Add(new XAttribute("argb", Color.ToArgb().ToString("X8", CultureInfo.InvariantCulture)));
+        }
+
+        return element;
+    }
 
     public static bool operator ==(TextColor left, TextColor right) => left.Equals(right);
 
