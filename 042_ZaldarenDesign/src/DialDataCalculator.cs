@@ -259,7 +259,7 @@ public static class DialDataCalculator
             initialValueRotationRange);
     }
 
-    internal static bool IsRotationPointOffset(IDialData dialData)
+    internal static bool IsRotationPointOffset(this IDialData dialData)
     {
         return !dialData.RotateXPosOffset.Equal(0) ||
                !dialData.RotateYPosOffset.Equal(0);

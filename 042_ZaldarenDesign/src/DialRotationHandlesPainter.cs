@@ -308,7 +308,7 @@ namespace Zaldaren.Design
             }
 
             Zaldaren.Design.Shapes.Controls.Dials.IDialData defaultDialData = dialShape.GetDefaultShapeDialData();
-            return dialShape.Selected && defaultDialData.DialType == DialType.Rotation;
+            return dialShape.Selected && defaultDialData.DialType == DialType.Dial;
         }
 
         /// <summary>

@@ -176,7 +176,7 @@ public class DialShapeManager
 
         // A radial dial with an offset rotation point keeps its offset here; HandleLocationChanged
         // recomputes it from the face bounds instead.
-        if (shapeDialData.DialType is DialType.Radial && shapeDialData.IsRotationPointOffset())
+        if (shapeDialData.DialType is DialType.Dial && shapeDialData.IsRotationPointOffset())
         {
             return;
         }
@@ -306,7 +306,7 @@ public class DialShapeManager
         // painter, a real size change and a non-zero size.
         if (this.shape.StylePainter is null ||
             args.NewLocation.Size.Equal(args.OldLocation.Size) ||
-            dialData.DialType is not DialType.Radial ||
+            dialData.DialType is not DialType.Dial ||
             !dialData.IsRotationPointOffset() ||
             (this.shape.Location.Width == 0 || this.shape.Location.Height == 0))
         {
@@ -329,7 +329,7 @@ public class DialShapeManager
 
     private void SyncIndicatorRotationToShapeRotation(IDialData shapeDialData, float shapeRotation)
     {
-        if (shapeDialData.DialType is not DialType.Radial)
+        if (shapeDialData.DialType is not DialType.Dial)
         {
             return;
         }
