@@ -169,7 +169,7 @@ internal static class ImagePublisher
             filename = Path.Combine(playerService.ContentFolder, standardBasename);
         }
 
-        if (dataType == eImageDataType.SWF)
+        if (dataType == eImageDataType.swf)
         {
             uri = filename;
         }

@@ -171,7 +171,7 @@ namespace Zaldaren.Design
             // extension.
             if (imageInfo.IsAnimated)
             {
-                dataType = eImageDataType.SWF;
+                dataType = eImageDataType.swf;
                 imageNameString = Path.ChangeExtension(imageNameString, ".gif");
             }
             iosPath = Path.Combine(iosPath, iosImageName);

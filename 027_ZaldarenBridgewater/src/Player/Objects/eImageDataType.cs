@@ -22,6 +22,9 @@ namespace Zaldaren.Bridgewater.Player.Objects
         panorama,
         /// <summary>The image is loaded from its URL.</summary>
         [XmlEnum("url")]
-        url_
+        url_,
+        /// <summary>The image was published as a Flash movie (the legacy publisher's animated images).</summary>
+        [XmlEnum("swf")]
+        swf
     }
 }
