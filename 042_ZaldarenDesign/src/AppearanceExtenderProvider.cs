@@ -32,7 +32,7 @@ public abstract class AppearanceExtenderProvider : UndoableObject, IDeserializat
         }
 
         // The action name falls back to the caller's member name only when UndoActionName is null.
-        UndoExtensions.RegisterUndo<T>(this, action, value, UndoActionName ?? actionName, null);
+        UndoExtensions.RegisterUndo<T>(this, action, value, UndoActionName ?? actionName);
     }
 
     protected internal virtual IAppearance? GetDefaultAppearance(AppearanceDefault prop) =>
@@ -59,7 +59,7 @@ public abstract class AppearanceExtenderProvider : UndoableObject, IDeserializat
 
     private IAppearance? appearance;
 
-    public override string UndoActionName => Resources.ShapeStyle;
+    public override string UndoActionName => Properties.Resources.ShapeStyle;
 
     #region Constructors
 

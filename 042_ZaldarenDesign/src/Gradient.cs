@@ -616,7 +616,7 @@ namespace Zaldaren.Design
         {
             get
             {
-                return EffectType == EffectType.Fill ? Resources.FillEffects : Resources.LineStyle;
+                return EffectType == EffectType.Fill ? Properties.Resources.FillEffects : Properties.Resources.LineStyle;
             }
         }
 
