@@ -8,7 +8,7 @@ using Zaldaren.ThreeSixty.Facade;
 namespace Zaldaren.Design;
 
 [Serializable]
-internal sealed class CharacterAsset : Asset, ICharacterAsset
+internal sealed class CharacterAsset : Asset, ICharacterAsset, IMutableCharacterAsset
 {
     internal const string LocalName = "character";
 

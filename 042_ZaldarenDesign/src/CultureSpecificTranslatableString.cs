@@ -32,7 +32,7 @@ public class CultureSpecificTranslatableString : TranslatableString
 
     public override void SetSourceCheckSumForAllLanguages()
     {
-        LocalizedString.SetSourceCheckSumForAllLanguages(SourceCheckSum);
+        LocalizedString.SetSourceCheckSumForAllLanguages(((ITranslationTextUnit)this).SourceCheckSum);
     }
 
     public CultureSpecificTranslatableString(object parent, string parentId, string propertyName, string text, [CanBeNull] string parentDesc, [CanBeNull] string desc, ILocalizedString localizedString, bool useEditor = false, TranslationsPath path = null, TranslationMetaData metaData = null)
