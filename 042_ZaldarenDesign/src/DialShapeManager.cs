@@ -8,6 +8,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes.Controls.Dials;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing;
+using Zaldaren.Model;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.History;
@@ -229,7 +230,7 @@ public class DialShapeManager
 
     internal void EnlistDialShapeInTransaction(IUndoGroup currentUndoGroup, IDialConvertible dialShape, Action<IUndoGroup>? additionalTransactionEnlist = default)
     {
-        currentUndoGroup.Add(new SimpleHistoryData(this.shape));
+        currentUndoGroup.Add(new SimpleHistoryData((IHistoryData)this.shape));
         currentUndoGroup.Add(this.shape.DialData);
 
         additionalTransactionEnlist?.Invoke(currentUndoGroup);
