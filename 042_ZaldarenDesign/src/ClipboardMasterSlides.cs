@@ -119,7 +119,7 @@ namespace Zaldaren.Design
 
                         // Text styles the existing master lacks are merged into it, so pasted
                         // slides keep styles that only the copied master had.
-                        List<ITextStyle> textStyles = (master.TextStyles ?? Enumerable.Empty<ITextStyle>()).GetMissingTextStyles(restoredSlide.TextStyles).ToList();
+                        List<ITextStyle> textStyles = TextStylesHelper.GetMissingTextStyles(master.TextStyles ?? Enumerable.Empty<ITextStyle>(), restoredSlide.TextStyles).ToList();
                         if (textStyles.Any())
                         {
                             restoredSlide.TextStyles.AddRange(textStyles);
