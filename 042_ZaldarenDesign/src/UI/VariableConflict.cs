@@ -230,7 +230,7 @@ namespace Zaldaren.Design.UI
                     f.Next(VariableAction.None);
                     var mainForm = Commands.Command.MainForm;
                     var ok = false;
-                    Action call = () =>
+                    System.Action call = () =>
                     {
                         ok = (f.ShowDialog(mainForm) == DialogResult.OK);
                     };
