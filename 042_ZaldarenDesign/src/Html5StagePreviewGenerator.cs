@@ -47,7 +47,7 @@ namespace Zaldaren.Design
             var outputFolder = WorkingPublishFolder.GetProjectPreviewScratchPath(project.UniqueKey);
             // The worker publishes ProjectFile.Current.Project, not the project argument, though
             // the output folder uses the argument's key.
-            var publishWorker = new PublishWorker(ProjectFile.Current.Project, PlayerWriterType.Html5StagePreview, PlayerParts.Presentation, contentProvider,
+            var publishWorker = new PublishWorker(ProjectFile.Current.Project, PlayerWriterType.Preview, PlayerParts.Html5, contentProvider,
                                                   cancellationTokenState, new PlayerWriterFactory(), [], outputFolder);
             var workerTask = Task.Factory.StartNew(() => publishWorker.PerformPublish(), cancellationTokenState.Token, TaskCreationOptions.None, taskScheduler);
             var publishCompleted = await WaitForWorkerAsync(workerTask).ConfigureAwait(false);

@@ -22,6 +22,11 @@ namespace Zaldaren.Design
     public interface IScene : IAssetUser, INotifyPropertyChanged, IBranchItem, IBranchList, IPlayerScene, IPlayerOutline, IPlayerOutlineItem, IPlayerLayoutProvider, IClipboardProjectDataProvider, IIssueProviders
     {
         /// <summary>
+        /// The scene's key in the published player, seen from the context (null: from the top).
+        /// </summary>
+        string GetAbsoluteKey(object context = null);
+
+        /// <summary>
         /// Gets/sets the scene title.
         /// </summary>
         string Name { get; set; }
