@@ -44,7 +44,7 @@ internal sealed class SpecialButton : MetroToolButton
                 }
             }
 
-            var lines = WordWrap.Wrap(s, 38);
+            var lines = Zaldaren.Text.WordWrap.Wrap(s, 38);
             var sb = new System.Text.StringBuilder();
             foreach (var line in lines)
             {
@@ -88,7 +88,7 @@ internal sealed class SpecialButton : MetroToolButton
     /// </summary>
     private void CreateTextFont()
     {
-        textFont ??= (System.Drawing.Font)new Drawing.DeviceIndependentFont(
+        textFont ??= (System.Drawing.Font)new Zaldaren.Drawing.DeviceIndependentFont(
                 MetroTheme.Fontname,
                 12,
                 System.Drawing.FontStyle.Regular,
@@ -154,7 +154,7 @@ internal sealed class SpecialButton : MetroToolButton
                     rect.Y += 20;
 
                     // A bold font is created and disposed for each paint of the variable name.
-                    using (var font = new Drawing.DeviceIndependentFont(MetroTheme.Fontname, 12, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel))
+                    using (var font = new Zaldaren.Drawing.DeviceIndependentFont(MetroTheme.Fontname, 12, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel))
                     {
                         g.DrawString(s, (System.Drawing.Font)font, brTx, rect, format);
                     }
