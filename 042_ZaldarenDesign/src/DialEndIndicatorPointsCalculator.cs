@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Drawing;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;

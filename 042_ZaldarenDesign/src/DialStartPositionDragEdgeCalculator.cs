@@ -1,5 +1,6 @@
 namespace Zaldaren.Design;
 
+using System.Linq;
 using Zaldaren.Drawing.Imaging;
 
 internal class DialStartPositionDragEdgeCalculator : IDialHandleDragEdgeCalculator
