@@ -279,7 +279,7 @@ namespace Zaldaren.Design
                 return;
             }
 
-            mainView.PreviewView.ShowProgress(this, new ProgressEventArgs(this, ProgressOperation.Show, ProgressSpecified.Both, message: null, value: e.Value.RoundToInt(), maxValue: LastPropertyId));
+            mainView.PreviewView.ShowProgress(this, new ProgressEventArgs(this, ProgressOperation.Show, ProgressSpecified.UpperBound | ProgressSpecified.Current, message: null, upperBound: LastPropertyId, current: e.Value.RoundToInt()));
         }
 
         void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -292,7 +292,7 @@ namespace Zaldaren.Design
 
             if (worker.WorkerReportsProgress)
             {
-                ProjectFile.OnProgress(new ProgressEventArgs(this, ProgressOperation.Hide, ProgressSpecified.Both, message: null, value: LastPropertyId, maxValue: LastPropertyId));
+                ProjectFile.OnProgress(new ProgressEventArgs(this, ProgressOperation.Hide, ProgressSpecified.UpperBound | ProgressSpecified.Current, message: null, upperBound: LastPropertyId, current: LastPropertyId));
             }
             worker.Dispose();
 
@@ -544,7 +544,7 @@ namespace Zaldaren.Design
 
             DefaultRadioStyle = RadioButtonStyle.Default;
             DefaultCheckStyle = CheckBoxStyle.Default;
-            LoadedRenderingEngineType = RenderingEngineType.StandardV1;
+            LoadedRenderingEngineType = RenderingEngineType.Uniscribe;
                 
             UseNewAutofitDefaults = false;
             UseNewFontScaling = true;

@@ -197,12 +197,12 @@ namespace Zaldaren.Design
             if (service.Scrubbing || Variables == null)
                 return vars;
 
-            // Player variables and variables of type Neither are skipped here. Player variables
+            // Player (property) variables and system variables are skipped here. Player variables
             // are emitted by GetPlayerVariables.
             foreach (var var in Variables)
             {
                 // playerVars are separate
-                if (var.VariableType == VariableType.PlayerVar || var.VariableType == VariableType.Neither)
+                if (var.VariableType == VariableType.Property || var.VariableType == VariableType.System)
                     continue;
 
                 // convert our type to the vars api
@@ -223,7 +223,7 @@ namespace Zaldaren.Design
                             type = eVarType.num;
                             break;
                         }
-                    case VariableDataType.Text:
+                    case VariableDataType.String:
                         {
                             // In multi-language output, text variables get a per-language
                             // reference with the "manifest" key instead of a literal value. They
@@ -268,7 +268,7 @@ namespace Zaldaren.Design
             // The "_playerVars." prefix is removed from the path to form the name, so
             // "_playerVars.zoomToFit" becomes "zoomToFit". Any data type other than Boolean or
             // Number maps to String.
-            playerVars.AddRange(Variables.Where(var => var.VariableType == VariableType.PlayerVar)
+            playerVars.AddRange(Variables.Where(var => var.VariableType == VariableType.Property)
                                              .Select(var => new bwPlayerVariable(
                                                                 var.PropertyPath.Replace("_playerVars.", string.Empty),
                                                                 var.VariableDataType == VariableDataType.Boolean ? eVarType.boolean :

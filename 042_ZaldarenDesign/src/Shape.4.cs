@@ -1120,7 +1120,7 @@ namespace Zaldaren.Design
 			if (Slide is IBaseLayout)
 				return;
 
-			var oldBounds = GetBoundsCore(new BoundsArgs(oldSize, resizemode: true));
+			var oldBounds = GetBoundsCore(new BoundsArgs(oldSize, resizing: true));
 			var newBounds = CalculateResizeBounds(oldBounds);
 
 
@@ -1161,7 +1161,7 @@ namespace Zaldaren.Design
 			{
 				// The old size is passed in resize mode so that GetBoundsCore reads the unscaled
 				// stored location rather than a slide-scaled one.
-				SetBoundsCore(newBounds.X, newBounds.Y, newBounds.Width, newBounds.Height, BoundsSpecified.All, new BoundsArgs(oldSize, resizemode: true));
+				SetBoundsCore(newBounds.X, newBounds.Y, newBounds.Width, newBounds.Height, BoundsSpecified.All, new BoundsArgs(oldSize, resizing: true));
 				// Recording the new designed size stops later GetBoundsCore calls from scaling
 				// these already-resized bounds again.
 				UpdateSlideSize(newSize);

@@ -74,7 +74,7 @@ public abstract class ShapeContainer : SlideBase, IShapeContainer, ISlidePage
         {
             // The thumbnail is dropped without marking dirty, since the move itself reports its
             // own change.
-            ClearThumbnail(markDirty: false);
+            ClearThumbnailProvider();
         }
 
         base.OnShapeMoved(e);
@@ -83,7 +83,7 @@ public abstract class ShapeContainer : SlideBase, IShapeContainer, ISlidePage
     [EditorBrowsable(EditorBrowsableState.Advanced)]
     protected override void OnSizeChanged(EventArgs e)
     {
-        ClearThumbnail(markDirty: false);
+        ClearThumbnailProvider();
         base.OnSizeChanged(e);
     }
 
