@@ -1805,12 +1805,12 @@ namespace Zaldaren.Design
             {
                 //item added
                 case CollectionChangeReason.Add:
-                    ((ItemEventArgs<ILayout>)args).Value.GuidChanged += Layout_GuidChanged;
+                    args.Value.GuidChanged += Layout_GuidChanged;
                     break;
 
                 //item removed
                 case CollectionChangeReason.Remove:
-                    ((ItemEventArgs<ILayout>)args).Value.GuidChanged -= Layout_GuidChanged;
+                    args.Value.GuidChanged -= Layout_GuidChanged;
                     break;
 
                 case CollectionChangeReason.Clear:

@@ -26,6 +26,15 @@ namespace Zaldaren.Design
             this.CreateMissingParts();
         }
 
+        /// <summary>The shape and then each shape it sits in, up to the outermost; empty for null.</summary>
+        private static System.Collections.Generic.IEnumerable<IShape> SelfAndAncestors(IShape shape)
+        {
+            for (var current = shape; current != null; current = current.Parent)
+            {
+                yield return current;
+            }
+        }
+
         private void CreateMissingParts()
         {
             this.SuspendLayout();

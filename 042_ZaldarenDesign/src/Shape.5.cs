@@ -956,8 +956,8 @@ public abstract partial class Shape
         {
             return
             (
-                ToplevelAnimations.EntranceShapeAnimation != EntranceShapeAnimation.Unknown ||
-                ToplevelAnimations.ExitShapeAnimation != ExitShapeAnimation.Unknown ||
+                ToplevelAnimations.EntranceShapeAnimation != ShapeAnimation.None ||
+                ToplevelAnimations.ExitShapeAnimation != ShapeAnimation.None ||
                 ToplevelAnimations.HasMotionPaths ||
                 ToplevelAnimations.EmphasisAnimations.Any()
             ) &&

@@ -681,7 +681,7 @@ namespace Zaldaren.Design
         {
             // Both the animation setting and the shape's support are required, so a shape that
             // doesn't support entrance never reports one even if a value is set.
-            get { return ((Animations.EntranceShapeAnimation != EntranceShapeAnimation.None) && SupportsEntranceAnimation); }
+            get { return ((Animations.EntranceShapeAnimation != ShapeAnimation.None) && SupportsEntranceAnimation); }
         }
 
         public bool EntersByFirstLevel
@@ -708,7 +708,7 @@ namespace Zaldaren.Design
         /// </value>
         public bool HasExitAnimation
         {
-            get { return ((Animations.ExitShapeAnimation != ExitShapeAnimation.None) && SupportsExitAnimation); }
+            get { return ((Animations.ExitShapeAnimation != ShapeAnimation.None) && SupportsExitAnimation); }
         }
 
         public bool ExitsByFirstLevel

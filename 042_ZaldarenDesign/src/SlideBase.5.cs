@@ -15,6 +15,9 @@ public abstract partial class SlideBase
 
     public void ClearThumbnailProvider() => thumbnailCache.Clear(null);
 
+    /// <summary>Releases every cached preview, the main one and each language's.</summary>
+    private void ClearThumbnailProvidersCore() => thumbnailCache.ClearAll();
+
     /// <summary>Stores provider as the main preview; the one it replaces is disposed.</summary>
     internal void ReassignThumbnailProvider(ThumbnailProvider provider) => thumbnailCache.Replace(provider, null);
 
