@@ -346,7 +346,7 @@ namespace Zaldaren.Design
 
         protected bwStageObject CreateStageObjectInstanceCore(IPlayerService service, bwSlideBase slide)
         {
-            var ret = new bwObjImage(OverrideDrawingTheme(slide.DrawingTheme)) { ZoomType = eImageZoomType.KeepOriginal };
+            var ret = new bwObjImage(OverrideDrawingTheme(slide.DrawingTheme)) { ZoomType = eImageZoomType.none };
 
             return ret;
         }

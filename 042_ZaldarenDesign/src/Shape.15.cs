@@ -35,6 +35,9 @@ namespace Zaldaren.Design
             }
         }
 
+        /// <summary>Drops the layer's cached outline, so it is built again from the shape.</summary>
+        private void ClearLayerPath() => Layer?.SetPath(null);
+
         private void CreateMissingParts()
         {
             this.SuspendLayout();

@@ -141,10 +141,10 @@ namespace Zaldaren.Design
 
                 if (HasLayer)
                 {
-                    this.Layer.NotifyMoving(MoveReason.Reset);
+                    this.Layer.NotifyMoving(MoveReason.Reset, null);
                     this.Layer.Rotation = Rotation;
                     this.Layer.Location = Location;
-                    this.Layer.NotifyMoved(MoveReason.Reset);
+                    this.Layer.NotifyMoved(MoveReason.Reset, null);
                 }
 
                 var size = Size;

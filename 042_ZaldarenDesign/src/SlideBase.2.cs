@@ -608,7 +608,7 @@ public abstract partial class SlideBase : TimeCollectionItem, ISlideBase, ISlide
             }
         }
 
-        Shapes?.Layers.ClearSelection(SelectionReason.ClearAll);
+        Shapes?.Layers.ClearSelection(SelectionReason.Unknown);
 
         OnLayoutApplied(new EventArgs());
     }

@@ -19,6 +19,11 @@ namespace Zaldaren.Bridgewater.Player.Objects
 
         }
 
+        /// <summary>A variable with no value yet; its value is set afterwards.</summary>
+        public bwVariable(string strName, eVarType eType) : this(strName, eType, (string)null)
+        {
+        }
+
         public bwVariable(string strName, eVarType eType, string strValue, bool bResume = true)
         {
             m_strName = strName;
