@@ -348,7 +348,7 @@ namespace Zaldaren.Design
         {
             get
             {
-                return Children ?? ArrangedElementCollection<IShape>.Empty;
+                return (IArrangedElementCollection<IShape>)Children ?? ArrangedElementCollection<IShape>.Empty;
             }
         }
 
