@@ -14,6 +14,9 @@ namespace Zaldaren.Design
     /// </summary>
     public abstract partial class Shape
     {
+        /// <summary>The shapes' logger, resolved once by <see cref="Logger"/>.</summary>
+        private static Serilog.ILogger cvk;
+
         protected Shape(XElement xelement, IXContext context)
             : base(xelement, context)
         {

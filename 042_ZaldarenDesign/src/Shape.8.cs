@@ -774,7 +774,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                     stageObj.AddVariable("_visited", eVarType.boolean, visited, true);
                     var release = new bwEvtRelease();
                     var val = BridgeWaterValueHelper.GetBooleanString(true);
-                    release.AddUserAction(new bwActAdjustVar("_visited", eVarOperator.equal,
+                    release.AddUserAction(new bwActAdjustVar("_visited", eVarOperator.assign,
                         eValueType.var, val));
                     events.Add(release);
                     // One match is enough, since the variable and release event must be added only
@@ -808,7 +808,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                 var languages = service.PublishSettings.Languages
                     .ToDictionary(lang => lang,
                         lang => GetActualEndTimeForLanguage(lang) - Math.Max(ExitDuration, 1));
-                evt = new bwEvtTimeline(GetActualEndTimeForLanguage()
+                evt = new bwEvtTimeline(GetActualEndTime()
                                         - Math.Max(ExitDuration, 1),
                     languages);
             }
