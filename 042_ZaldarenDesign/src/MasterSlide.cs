@@ -488,7 +488,7 @@ namespace Zaldaren.Design
             // publishing. Only these three conditions together remove a trigger.
             triggers.RemoveAll(t => (t.Data.OnStringEvent is "OnClick" or "OnNextButtonClick") &&
                 t.Data.Action == Zaldaren.Design.Triggers.Action.jumpToSlide &&
-                t.Data.ActionSubType == ActionSubType.NextSlide); //we don't need to publish 'next' triggers here
+                t.Data.ActionSubType == ActionSubType.JumpToNext); //we don't need to publish 'next' triggers here
 
             if (excludeShapeTriggers)
                 triggers.RemoveAll(t => t.ReferencesShape);

@@ -17,9 +17,9 @@ namespace Zaldaren.Design
             subSlide.StopOtherSubSlides = subSlide.Layout.StopOtherSubSlides;
             subSlide.ResetMode = subSlide.Layout.ResetMode;
 
-            // Labels are copied only when the layout presents as DescribedBy, and only when the
+            // Labels are copied only when the layout presents as a dialog, and only when the
             // value is non-null. Otherwise the layer keeps its current labels.
-            if (subSlide.Layout.PresentAs == Enums.SlideLayerPresentAs.DescribedBy)
+            if (subSlide.Layout.PresentAs == Enums.SlideLayerPresentAs.Dialog)
             {
                 if (subSlide.Layout.LabeledBy != null)
                 {

@@ -88,7 +88,7 @@ namespace Zaldaren.Design
         /// <summary>
         /// Gets the name of the resource.
         /// </summary>
-        private string TargetName => "R" + CommonUtils.GetUniqueKey(guid) + AssetType.Jpeg.DescriptionOfEnum();
+        private string TargetName => "R" + CommonUtils.GetUniqueKey(guid) + Windows.Forms.Common.DescriptionOfEnum(AssetType.Jpeg);
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ThumbnailProvider"/> class.
@@ -214,7 +214,7 @@ namespace Zaldaren.Design
             // only referenced again.
             if (!writer.Context.MediaDataPartExists(TargetName))
             {
-                using (Stream stream = writer.AddMediaDataPart(MediaDataPartType.Image, TargetName).Write())
+                using (Stream stream = writer.AddMediaDataPart(MediaDataPartType.Jpeg, TargetName).Write())
                 {
                     // Images with transparency are kept as PNG to keep the alpha channel; all
                     // others go to JPEG at quality 75 to keep the project smaller.

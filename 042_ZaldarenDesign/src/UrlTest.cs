@@ -35,7 +35,7 @@ namespace Zaldaren.Design
         internal UrlTest(string url, Enums.BrowserWindowType browserWindowType)
         {
             var webBrowser = new HiddenWebBrowser(BrowserSize); //For performance reasons, we keep WebBrowser hidden.
-            webBrowser.UrlString = browserWindowType == Enums.BrowserWindowType.Internal ? LocalWebFiles.Create(string.Format(FrameBaseString, url), true).HtmlFilePath : url;
+            webBrowser.UrlString = browserWindowType == Enums.BrowserWindowType.Current ? LocalWebFiles.Create(string.Format(FrameBaseString, url), true).HtmlFilePath : url;
 
             var browserTimer = new Timer {Enabled = true, Interval = TimeoutInterval};
             bool framingError = false, navigationError = false;

@@ -101,11 +101,11 @@ public class WebObjectData : DisposableBase, IWebObjectData {
         // custom window size is seeded from the slide size so switching to a custom size starts at
         // slide dimensions. Start time is zero rather than null.
         return new WebObjectData() {
-            VideoDisplayMode = VideoDisplayMode.Overlay,
+            VideoDisplayMode = VideoDisplayMode.InSlide,
             BrowserControls = BrowserControls.Default,
-            BrowserWindowSize = BrowserWindowSize.CurrentWindow,
+            BrowserWindowSize = BrowserWindowSize.Default,
             CustomWindowSize = slideSize,
-            LoadMode = PlayMovie.OnPageLoad,
+            LoadMode = PlayMovie.Automatically,
             StartTime = TimeSpan.Zero
         };
     }

@@ -46,7 +46,7 @@ public static class WebObjectThumbnailProvider
         // rendered off-screen.
         switch (onlineVideo.SourceType)
         {
-            case VideoSourceType.YouTubeLink:
+            case VideoSourceType.YouTube:
                 var youTubeThumbnail = GetYouTubeThumbnail(onlineVideo, requestedSize);
                 image = youTubeThumbnail != null ? youTubeThumbnail.Image : CreateDefaultThumbnail(requestedSize, onlineVideo.EmbedCode, drawOverlayAction);
                 placeholderImageGenerated = youTubeThumbnail == null;
