@@ -23,7 +23,7 @@ namespace Zaldaren.Windows.Forms
             return fontName.EndsWith( FontBody, StringComparison.Ordinal );
         }
 
-        public static bool IsThemeFontName( string fontName )
+        public static bool IsThemeFontName( this string fontName )
         {
             return IsHeadingFontName( fontName ) || IsBodyFontName( fontName );
         }

@@ -11,5 +11,5 @@ public static class TextStylePlaceholders
 {
     public static readonly string[] PlaceHolderFonts = { "+major", "+minor" };
 
-    public static bool IsPlaceholder(string fontName) => PlaceHolderFonts.Contains(fontName, StringComparer.Ordinal);
+    public static bool IsPlaceholder(this string fontName) => PlaceHolderFonts.Contains(fontName, StringComparer.Ordinal);
 }
