@@ -1712,7 +1712,7 @@ namespace Zaldaren.Design
                         presentAs = value;
                         PresentAsChangedSideAffects();
 
-                        Dispatch(new SubSlidePropertiesMessages.PresentAsChanged(this));
+                        Zaldaren.ApplicationDispatcher.Messages.Dispatch(new SubSlidePropertiesMessages.PresentAsChanged(this));
                     }
                 }
             }

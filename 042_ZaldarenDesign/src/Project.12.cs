@@ -6,6 +6,9 @@ namespace Zaldaren.Design
     /// </summary>
     public abstract partial class Project
     {
+        /// <summary>Whether the project's LMS publish keeps the older tracking detection; saved only when set.</summary>
+        public bool UseLegacyLmsTrackingDetection { get; set; }
+
         private void NotifyCurrentSceneChanged(IScene scene) => ProjectProvider.CurrentScene = scene;
 
         private void NotifyCurrentSlideChanged(ISlide slide) => ProjectProvider.CurrentSlide = slide;
