@@ -32,6 +32,9 @@ public abstract class MainForm : MainFormBase
     /// <summary>Selects the tab that shows the slide; false when no tab shows it.</summary>
     public abstract bool SelectSlidePage(ISlidePage slide);
 
+    /// <summary>Opens the project file in the window; forceUpgrade upgrades an older file without asking.</summary>
+    public abstract OpenResult OpenProject(string fileName, bool forceUpgrade = false);
+
     /// <summary>Brings the views back to the selection an undo group recorded.</summary>
     protected internal abstract void RestoreUndoGroupContext(IUndoGroupContext context);
 }

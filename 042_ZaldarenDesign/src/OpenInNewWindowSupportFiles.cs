@@ -27,7 +27,7 @@ namespace Zaldaren.Design
 
             // This copy has no overwrite flag, so it throws if the file appears between the check
             // and the copy.
-            File.Copy(Path.Combine(Zaldaren.Windows.Forms.Instances.EnvironmentSettings.LocalContentDirectory, OpenSwfNewWindowHtmlFileName), Path.Combine(playerService.ContentFolder, OpenSwfNewWindowHtmlFileName));
+            File.Copy(Path.Combine(Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.LocalContentDirectory, OpenSwfNewWindowHtmlFileName), Path.Combine(playerService.ContentFolder, OpenSwfNewWindowHtmlFileName));
             playerService.AddFile(Path.Combine(playerService.ContentFolder, OpenSwfNewWindowHtmlFileName));
         }
 
@@ -44,8 +44,8 @@ namespace Zaldaren.Design
             }
             
             var videoSwfFile = Path.Combine(ZaldarenApplication.StartupPath, VideoPlayerSwf);
-            var videoHtmlFile = Path.Combine(Zaldaren.Windows.Forms.Instances.EnvironmentSettings.LocalContentDirectory, VideoPlayerHtml);
-            var videoUtilsFile = Path.Combine(Zaldaren.Windows.Forms.Instances.EnvironmentSettings.LocalContentDirectory, UtilsJavaScript);
+            var videoHtmlFile = Path.Combine(Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.LocalContentDirectory, VideoPlayerHtml);
+            var videoUtilsFile = Path.Combine(Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.LocalContentDirectory, UtilsJavaScript);
 
             // All three source files must exist; if any is missing, nothing is copied, so the
             // output never holds a partial set.

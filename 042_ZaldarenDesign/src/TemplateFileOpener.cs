@@ -19,7 +19,7 @@ public sealed class TemplateFileOpener
 
     public bool Open(string filePath)
     {
-        if (!Command.CheckOpenResult(MainFormBase.Current.OpenProject(filePath), filePath))
+        if (!Command.CheckOpenResult(Command.MainForm.OpenProject(filePath), filePath))
         {
             return false;
         }
