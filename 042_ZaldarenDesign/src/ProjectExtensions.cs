@@ -1,3 +1,4 @@
+using Zaldaren.Configuration;
 using System.Linq;
 using Zaldaren.Design.Publish.Tracking;
 using Zaldaren.Design.Shapes;

@@ -45,14 +45,14 @@ namespace Zaldaren.Design
             if (HasStates)
             {
                 var builtinstates = States.BuiltInStates();
-                var dragdropstates = States.DragDropStates();
+                var dragDropStateNames = States.DragDropStates();
                 foreach (var state in States)
                 {
                     if (builtinstates.Contains(state.Name, StringComparer.InvariantCultureIgnoreCase))
                     {
                         normalstates.Add(state.Name);
                     }
-                    else if (!dragdropstates.Contains(state.Name, StringComparer.InvariantCultureIgnoreCase))
+                    else if (!dragDropStateNames.Contains(state.Name, StringComparer.InvariantCultureIgnoreCase))
                     {
                         customstates.Add(state.Name);
                     }

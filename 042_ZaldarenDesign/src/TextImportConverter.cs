@@ -7,6 +7,7 @@ using Zaldaren.Enums;
 using Zaldaren.Model.Text;
 using Zaldaren.Text;
 using Zaldaren.Text.RichText;
+using RtfConverter = Zaldaren.Text.RichText.RtfConverter;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms.Spelling;
 
