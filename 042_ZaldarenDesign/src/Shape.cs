@@ -369,7 +369,7 @@ namespace Zaldaren.Design
         /// <returns></returns>
         protected virtual ShapeAltTextBuilder GetAltTextBuilder()
         {
-            if (DialData.DialType is DialType.List)
+            if (DialData.DialType is DialType.Dial)
                 return new DialShapeAltTextBuilder(this, Project.Variables);
             return new ShapeAltTextBuilder(this, Project.Variables);
         }
