@@ -1058,7 +1058,7 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults
     {
         // The snapshot is taken through GetObjectData, so only fields written there survive undo
         // and live preview.
-        return HistoryState.FromISerializable(this, save: true, restore: false);
+        return HistoryState.FromISerializable(this, saveBeforeValue: true);
     }
 
     public void Restore(IHistoryState state)

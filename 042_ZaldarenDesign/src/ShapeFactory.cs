@@ -298,7 +298,7 @@ namespace Zaldaren.Design
         {
             // All setup runs inside one grouped design edit on the given project, so the steps an
             // initializer takes are grouped as a single operation rather than recorded one by one.
-            using (new BatchOperation("ShapeFactory.Initialize", batchOperationProject, isDesignMember: true, operationId: "Initialize"))
+            using (new BatchOperation("ShapeFactory.Initialize", batchOperationProject, suspendHistory: true, caller: "Initialize"))
             {
                 shape.SuspendLayout();
                 try
