@@ -107,6 +107,13 @@ internal sealed partial class ShapeStateComboBoxItems
         }
     }
     
+    /// <summary>True when every state of the group is excluded (ignoring case); an empty group counts as excluded.</summary>
+    private bool AreAllStatesExcluded(IEnumerable<string> states)
+    {
+        var excluded = EffectiveExcludedStates.ToList();
+        return states.All(state => excluded.Contains(state, StringComparer.OrdinalIgnoreCase));
+    }
+
     private void AddHeaderItem(string headerDescription)
     {
         // The header is not re-added when the combo box already has it, but its children are still
