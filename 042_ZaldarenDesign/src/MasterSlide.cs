@@ -488,7 +488,7 @@ namespace Zaldaren.Design
             // publishing. Only these three conditions together remove a trigger.
             triggers.RemoveAll(t => (t.Data.OnStringEvent is "OnClick" or "OnNextButtonClick") &&
                 t.Data.Action == Zaldaren.Design.Triggers.Action.jumpToSlide &&
-                t.Data.ActionSubType == ActionSubType.NextSlide); //we don't need to publish 'next' triggers here
+                t.Data.ActionSubType == ActionSubType.JumpToNext); //we don't need to publish 'next' triggers here
 
             if (excludeShapeTriggers)
                 triggers.RemoveAll(t => t.ReferencesShape);
@@ -1712,7 +1712,7 @@ namespace Zaldaren.Design
                         presentAs = value;
                         PresentAsChangedSideAffects();
 
-                        Dispatch(new SubSlidePropertiesMessages.PresentAsChanged(this));
+                        Zaldaren.ApplicationDispatcher.Messages.Dispatch(new SubSlidePropertiesMessages.PresentAsChanged(this));
                     }
                 }
             }
@@ -1805,12 +1805,12 @@ namespace Zaldaren.Design
             {
                 //item added
                 case CollectionChangeReason.Add:
-                    ((ItemEventArgs<ILayout>)args).Value.GuidChanged += Layout_GuidChanged;
+                    args.Value.GuidChanged += Layout_GuidChanged;
                     break;
 
                 //item removed
                 case CollectionChangeReason.Remove:
-                    ((ItemEventArgs<ILayout>)args).Value.GuidChanged -= Layout_GuidChanged;
+                    args.Value.GuidChanged -= Layout_GuidChanged;
                     break;
 
                 case CollectionChangeReason.Clear:

@@ -14,6 +14,9 @@ namespace Zaldaren.Design
     /// </summary>
     public abstract partial class Shape
     {
+        /// <summary>The shapes' logger, resolved once by <see cref="Logger"/>.</summary>
+        private static Serilog.ILogger cvk;
+
         protected Shape(XElement xelement, IXContext context)
             : base(xelement, context)
         {
@@ -25,6 +28,18 @@ namespace Zaldaren.Design
         {
             this.CreateMissingParts();
         }
+
+        /// <summary>The shape and then each shape it sits in, up to the outermost; empty for null.</summary>
+        private static System.Collections.Generic.IEnumerable<IShape> SelfAndAncestors(IShape shape)
+        {
+            for (var current = shape; current != null; current = current.Parent)
+            {
+                yield return current;
+            }
+        }
+
+        /// <summary>Drops the layer's cached outline, so it is built again from the shape.</summary>
+        private void ClearLayerPath() => Layer?.SetPath(null);
 
         private void CreateMissingParts()
         {

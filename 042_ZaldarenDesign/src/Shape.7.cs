@@ -141,10 +141,10 @@ namespace Zaldaren.Design
 
                 if (HasLayer)
                 {
-                    this.Layer.NotifyMoving(MoveReason.Reset);
+                    this.Layer.NotifyMoving(MoveReason.Reset, null);
                     this.Layer.Rotation = Rotation;
                     this.Layer.Location = Location;
-                    this.Layer.NotifyMoved(MoveReason.Reset);
+                    this.Layer.NotifyMoved(MoveReason.Reset, null);
                 }
 
                 var size = Size;
@@ -348,7 +348,7 @@ namespace Zaldaren.Design
         {
             get
             {
-                return Children ?? ArrangedElementCollection<IShape>.Empty;
+                return (IArrangedElementCollection<IShape>)Children ?? ArrangedElementCollection<IShape>.Empty;
             }
         }
 
