@@ -128,7 +128,7 @@ public abstract class Control : SWFBase
                     // Only a play-sound media trigger on the exact, case-sensitive "OnHover" event
                     // counts.
                     if (trigger.Data.Action == Action.playMedia &&
-                        trigger.Data.ActionSubType == ActionSubType.PlaySound &&
+                        trigger.Data.ActionSubType == ActionSubType.MediaSound &&
                         string.Compare(trigger.Data.OnStringEvent, "OnHover", StringComparison.Ordinal) == 0)
                     {
                         return true;
@@ -145,7 +145,7 @@ public abstract class Control : SWFBase
                 foreach (var trigger in this.Triggers)
                 {
                     if (trigger.Data.Action == Action.playMedia &&
-                        trigger.Data.ActionSubType == ActionSubType.PlaySound &&
+                        trigger.Data.ActionSubType == ActionSubType.MediaSound &&
                         string.Compare(trigger.Data.OnStringEvent, "OnClick", StringComparison.Ordinal) == 0)
                     {
                         return true;

@@ -16,7 +16,7 @@ public class ControlDefaultVariableCreator(IVariables projectVariables)
             {
                 // Guid.Empty is passed for the new variable's guid; the variable name is derived
                 // from the shape type name.
-                var variable = new Variable(this.GetNewVariableName(shapeTypeName), VariableDataType.String, defaultValue, Guid.Empty, VariableType.Shape);
+                var variable = new Variable(this.GetNewVariableName(shapeTypeName), VariableDataType.String, defaultValue, Guid.Empty, VariableType.User);
                 this.projectVariables.Add(variable);
                 return variable;
             }

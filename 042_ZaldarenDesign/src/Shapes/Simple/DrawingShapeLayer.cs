@@ -237,13 +237,13 @@ namespace Zaldaren.Design.Shapes.Simple
                         // The mouse point is undone through every ancestor's rotation and then
                         // this layer's own, then made relative to the top-left corner, so it
                         // matches the unrotated path and text bounds.
-                        for (Layer parent2 = this.GetParent(); parent2 != null; parent2 = parent2.GetParent())
+                        for (ShapeLayer parent2 = this.GetParent(); parent2 != null; parent2 = parent2.GetParent())
                         {
                             _ = parent2.DrawRotation;
-                            point = ImagingHelper.RotatePoint(point, Layer.RotationPt(RotationStyle.DrawRotation, parent2.DrawLocation), 0f - parent2.Rotation);
+                            point = ImagingHelper.RotatePoint(point, RotationPt(RotationStyle.Center, parent2.DrawLocation), 0f - parent2.Rotation);
                         }
 
-                        point = ImagingHelper.RotatePoint(point, Layer.RotationPt(RotationStyle.DrawRotation, this.Location), 0f - this.Rotation);
+                        point = ImagingHelper.RotatePoint(point, RotationPt(RotationStyle.Center, this.Location), 0f - this.Rotation);
                         point = new PointF(point.X - (float)this.Location.Left, point.Y - (float)this.Location.Top);
 
                         RectangleF rtextBounds = ImagingHelper.NormalizeRectangle((this.Shape as IDrawingShape)?.TextBounds ?? Rectangle.Empty);
