@@ -191,7 +191,7 @@ public abstract class Control : SWFBase
                     string url = service.ContentFolderName + "/" + fileName;
                     var imageData = new bwImageData
                     {
-                        Asset = new bwAsset(bwAssetType.Flash)
+                        Asset = new bwAsset(bwAssetType.Swf)
                         {
                             Url = url,
                             Html5Url = service.Html5FolderName + "/" + unitKey + extension,
