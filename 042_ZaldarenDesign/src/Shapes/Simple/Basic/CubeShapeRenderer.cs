@@ -108,8 +108,8 @@ public sealed class CubeShapeRenderer : OffsetDrawingShapeRenderer
             // 128 gives round(50 / 255 × 128) = 25.
             var opacity = 50;
 
-            // Strong fills and background-only output get no shading.
-            if (appearance.FillType == FillType.Strong || e.BackgroundOnly)
+            // Unfilled shapes and background-only output get no shading.
+            if (appearance.FillType == FillType.None || e.BackgroundOnly)
             {
                 opacity = 0;
             }
@@ -198,7 +198,7 @@ public sealed class CubeShapeRenderer : OffsetDrawingShapeRenderer
 
             var opacity = 50;
 
-            if (appearance.FillType == FillType.Strong)
+            if (appearance.FillType == FillType.None)
             {
                 opacity = 0;
             }
