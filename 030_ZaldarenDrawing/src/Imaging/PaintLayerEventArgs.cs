@@ -131,7 +131,16 @@ public class PaintLayerEventArgs : EventArgs, IDisposable
 
     public DrawingTheme DrawingTheme { get; set; }
 
-    public IThemeColors ThemeColors { get; set; }
+    private IThemeColors themeColors;
+
+    /// <summary>
+    /// The theme colours painted with; those of the drawing theme unless set.
+    /// </summary>
+    public IThemeColors ThemeColors
+    {
+        get => themeColors ?? DrawingTheme?.ThemeColors;
+        set => themeColors = value;
+    }
 
     public ILanguage Language { get; set; }
 
