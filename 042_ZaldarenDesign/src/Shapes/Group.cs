@@ -644,7 +644,7 @@ public sealed class Group : Container, IGroup
 
         // For all-text output, a language reference resolves the alt text for each language. For
         // single-language output, only the publish language is embedded.
-        if (args.Service.LanguageOutputType == LanguageOutputType.AllText)
+        if (args.Service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
         {
             stageObj.AltTextRef =
                 Zaldaren.Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(
@@ -654,7 +654,7 @@ public sealed class Group : Container, IGroup
                         args.Service,
                         lang));
         }
-        else if (args.Service.LanguageOutputType == LanguageOutputType.SingleLanguageText)
+        else if (args.Service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder)
         {
             stageObj.AltText = GetAltTextForLanguage(
                 args.Service,

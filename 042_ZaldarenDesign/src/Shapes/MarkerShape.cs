@@ -1304,11 +1304,11 @@ namespace Zaldaren.Design.Shapes
         /// </summary>
         private bool HasPlayerControls
         {
-            get { return ((Asset == null || Asset is IVideoAsset) && Video.ShowControls && Video.VideoDisplayMode == VideoDisplayMode.Video);   }
+            get { return ((Asset == null || Asset is IVideoAsset) && Video.ShowControls && Video.VideoDisplayMode == VideoDisplayMode.InSlide);   }
         }
         private bool HasPlayButton
         {
-            get { return (Asset == null || Asset is IVideoAsset) && Video.VideoDisplayMode == VideoDisplayMode.CustomVideo; }
+            get { return (Asset == null || Asset is IVideoAsset) && Video.VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow; }
         }
         /// <summary>
         /// The panel fills the padded label below the title, at least the minimum title height plus
@@ -2577,7 +2577,7 @@ namespace Zaldaren.Design.Shapes
             if (hasAudio)
             {
 	            bwAudio markerAudio;
-	            if (SupportsCultureSpecificMedia && service.LanguageOutputType == LanguageOutputType.Multiple && HasCultureSpecificMedia)
+	            if (SupportsCultureSpecificMedia && service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder && HasCultureSpecificMedia)
 	            {
 		            markerAudio = AudioPublisher.CreateBwAudio(service, slide, Asset.UniqueKey, lang =>
 					{
@@ -2621,7 +2621,7 @@ namespace Zaldaren.Design.Shapes
 
 	                if (SupportsCultureSpecificMedia &&
 	                    service.LanguageOutputType ==
-	                    LanguageOutputType.Single)
+	                    LanguageOutputType.SingleLanguageFolder)
 	                {
                         asset = GetAssetForLanguage(service.PublishSettings.Language);
 

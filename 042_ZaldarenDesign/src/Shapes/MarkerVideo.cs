@@ -155,10 +155,10 @@ public sealed class MarkerVideo : Controls.Video, IMarkerVideo, IAssetReferenceD
         Initialize(marker);
         Asset = asset ?? throw new ArgumentNullException(nameof(asset));
         var filename = asset.WorkingFilename;
-        Initialize(filename, VideoDisplayMode.FitProportional, false);
+        Initialize(filename, VideoDisplayMode.InSlide, false);
         
         
-        VideoDisplayMode = VideoDisplayMode.InAppPlayer;
+        VideoDisplayMode = VideoDisplayMode.InSlide;
         VideoSourceType = VideoSourceType.FlashCoreBuiltIn;
     }
 
@@ -176,8 +176,8 @@ public sealed class MarkerVideo : Controls.Video, IMarkerVideo, IAssetReferenceD
         Initialize(marker);
 
         EmbedCode = embedCode;
-        Initialize(onlineVideo, VideoDisplayMode.FitProportional, true);
-        VideoDisplayMode = VideoDisplayMode.InAppPlayer;
+        Initialize(onlineVideo, VideoDisplayMode.InSlide, true);
+        VideoDisplayMode = VideoDisplayMode.InSlide;
     }
 
     public MarkerVideo()

@@ -784,7 +784,7 @@ namespace  Zaldaren.Design.Shapes
                 language = service.PublishSettings.Language;
                 paragraphs = TextBox.GetParagraphsForLanguage(language);
             }
-            else if (service.LanguageOutputType == LanguageOutputType.Single)
+            else if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder)
             {
                 language = Language;
             }
@@ -813,7 +813,7 @@ namespace  Zaldaren.Design.Shapes
 
                 // Language.Name is lower-cased to match the value compared against the language
                 // variable. This requires Language to be set in Single mode.
-                if (service.LanguageOutputType == LanguageOutputType.Single)
+                if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder)
                 {
                     bwActIfThen ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, Variables.LanguageVariablePropertyPath, eValueType.var, Language.Name.ToLower(), eValueType.str));
                     ifThen.AddThenAction(showAction);
@@ -831,7 +831,7 @@ namespace  Zaldaren.Design.Shapes
             {
                 bwActShow showAction = PlayerUtils.GetShowAction(path, "");
 
-                if (service.LanguageOutputType == LanguageOutputType.Single)
+                if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder)
                 {
                     bwActIfThen ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, Variables.LanguageVariablePropertyPath, eValueType.var, Language.Name.ToLower(), eValueType.str));
                     ifThen.AddThenAction(showAction);
@@ -853,7 +853,7 @@ namespace  Zaldaren.Design.Shapes
                 string butId = parent.Animations.AddExitAnimation(stageObj, "Exit", TimeSpan.FromMilliseconds(exitDuration));
                 bwActHide hideAction = PlayerUtils.GetHideAction(path, butId);
 
-                if (service.LanguageOutputType == LanguageOutputType.Single)
+                if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder)
                 {
                     bwActIfThen ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, Variables.LanguageVariablePropertyPath, eValueType.var, Language.Name.ToLower(), eValueType.str));
                     ifThen.AddThenAction(hideAction);
@@ -873,7 +873,7 @@ namespace  Zaldaren.Design.Shapes
             {
                 bwActHide hideAction = PlayerUtils.GetHideAction(path, "");
 
-                if (service.LanguageOutputType == LanguageOutputType.Single)
+                if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder)
                 {
                     bwActIfThen ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, Variables.LanguageVariablePropertyPath, eValueType.var, Language.Name.ToLower(), eValueType.str));
                     ifThen.AddThenAction(hideAction);

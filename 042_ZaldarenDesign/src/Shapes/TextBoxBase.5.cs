@@ -285,7 +285,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
 
         // Izumi output for multilanguage projects publishes paragraphs for every published
         // language, each tagged with its culture; the other branch publishes only one language.
-        if (Project.IsMultiLanguageProject && service.LanguageOutputType == LanguageOutputType.Izumi)
+        if (Project.IsMultiLanguageProject && service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
         {
             var layer = Layer as TextBoxBaseLayer;
             foreach(var culture in service.PublishSettings.Languages)
@@ -329,7 +329,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
             paragraphs.Validate(Slide.GetImageContext(), displayLanguage);
 
             // Assign languages explicitly
-            if (!(displayLanguage is null) && service.LanguageOutputType == LanguageOutputType.Izumi && Features.DefaultModernPlayerToCombinedIntoOneFolder.IsAvailable())
+            if (!(displayLanguage is null) && service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder && Features.DefaultModernPlayerToCombinedIntoOneFolder.IsAvailable())
             {
                 foreach (var paragraph in paragraphs.OfType<ParagraphShape>())
                 {
@@ -681,7 +681,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
             var textData = new bwTextData();
             // Device fonts are decided only for variable text or Izumi output; other outputs keep
             // the bwTextData default.
-            if (HasVariableText || e.Service?.LanguageOutputType == LanguageOutputType.Izumi)
+            if (HasVariableText || e.Service?.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
             {
                 textData.UseDeviceFont = UseDeviceFont();
             }
@@ -693,7 +693,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
             textData.AltText = GetAltText(e.Service, out bool altTextOverridesText);
             textData.AltTextOverridesText = altTextOverridesText;
 
-            if (e.Service?.LanguageOutputType == LanguageOutputType.Izumi)
+            if (e.Service?.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
             {
                 var point = CalcAccTextOffset(bounds, this);
 

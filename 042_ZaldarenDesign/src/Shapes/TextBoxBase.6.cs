@@ -170,7 +170,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         var variables = Project.Variables.GetVisibleVariableInfo(Slide.RootSlide, true);
         // For accessibility output the export continues even when no variables were wrapped, so
         // plain rich text still gets accessible text data.
-        if (!TextBox.WrapVariableText(variables, ref displaytext, service, stageObj, thisPath) && service.LanguageOutputType != LanguageOutputType.Accessibility)
+        if (!TextBox.WrapVariableText(variables, ref displaytext, service, stageObj, thisPath) && service.LanguageOutputType != LanguageOutputType.CombinedIntoOneFolder)
         {
             return null;
         }
@@ -232,7 +232,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         textData.XPos = (int)location.X;
         textData.YPos = (int)location.Y;
 
-        if (service.LanguageOutputType != LanguageOutputType.Accessibility)
+        if (service.LanguageOutputType != LanguageOutputType.CombinedIntoOneFolder)
         {
             return textData;
         }

@@ -233,7 +233,7 @@ public abstract partial class TextBoxBase
                    bwTextData textData;
 
                    // If variable text, no sense in publishing twice to HTML5
-                   if (box.HasVariableText || service.LanguageOutputType == LanguageOutputType.Html5)
+                   if (box.HasVariableText || service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
                    {
                        textData = box.ExportVariableText(slide, args.Service, text, stageObject, null, textId, context);
                        UpdateTextData(textData);
@@ -242,7 +242,7 @@ public abstract partial class TextBoxBase
                        // as vector path data so that it performs better on mobile
                        if (!box.HasVariableText
                            && Features.DefaultModernPlayerToCombinedIntoOneFolder.IsAvailable()
-                           && service.LanguageOutputType == LanguageOutputType.Html5
+                           && service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder
                            && textData is not null)
                        {
                            PaintTextToVector(
@@ -538,7 +538,7 @@ public abstract partial class TextBoxBase
 
        private Point CalcTextOffset(IPlayerService service, RectangleF bounds, ITextBoxBase box)
        {
-           if (service.LanguageOutputType == LanguageOutputType.Html5)
+           if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
            {
                return CalcAccTextOffset(bounds, box);
            }

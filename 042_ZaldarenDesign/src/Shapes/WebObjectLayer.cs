@@ -37,7 +37,7 @@ namespace Zaldaren.Design.Shapes
             // mode is ThumbnailAndUnavailable.
             if (e.Contains(PaintState.DroppingShape) && shape is not null)
             {
-                if (shape.VideoDisplayMode == Enums.VideoDisplayMode.ThumbnailAndUnavailable)
+                if (shape.VideoDisplayMode == Enums.VideoDisplayMode.InSlide)
                 {
                     WebObjectPainter.PaintWebObjectUnavailableOverlay(e.Graphics, bounds, shape.WebObjectTypeName);
                 }

@@ -192,10 +192,17 @@ namespace Zaldaren.Design.Shapes.AiAvatars
         protected override string DefaultName => Properties.Resources.AiAvatarTypeName;
 
         /// <summary>
+        /// The avatar's name from its media (its transcript, in the current project's display
+        /// language); null where the media gives none.
+        /// </summary>
+        internal static string NameFromMedia(IAiAvatarMedia media) =>
+            AiAvatarTranscript.GetTranscriptDisplayName(media, ProjectProvider.Current?.Languages);
+
+        /// <summary>
         /// The on-top aspect-ratio mode does not use the slide timeline, so durations are never
         /// pushed to the slide in that mode.
         /// </summary>
-        private bool UsesSlideTimeline => VideoDisplayMode != VideoDisplayMode.AspectRatioOnTop && UsesTimeline;
+        private bool UsesSlideTimeline => VideoDisplayMode != VideoDisplayMode.InNewBrowserWindow && UsesTimeline;
 
         private bool IsPosterOnly => !HasVideoAsset && HasPoster;
 
