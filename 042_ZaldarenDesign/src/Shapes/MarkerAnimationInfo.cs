@@ -28,7 +28,7 @@ public static class MarkerAnimationInfo
     public static eMarkerType ConvertToPublishMarkerType(this MarkerAnimation markerAnimation) =>
         markerAnimation switch
         {
-            MarkerAnimation.Default => eMarkerType.Unset,
+            MarkerAnimation.Default => eMarkerType.Default,
             MarkerAnimation.None => eMarkerType.None,
             MarkerAnimation.Swirl => eMarkerType.Swirl,
             MarkerAnimation.Pulse => eMarkerType.Pulse,

@@ -378,8 +378,8 @@ public sealed class MarkerConfig
             {
                 // A media type other than video or image adds nothing.
                 case "video":
-                    // The video is switched to actual mode before its stage object is built.
-                    marker.Video.Mode = VideoMode.Actual;
+                    // The video is switched to video mode before its stage object is built.
+                    marker.Video.Mode = VideoMode.Video;
                     CreateVideoContent(service, marker, depth, slide, container, timeline, relativeId, mediaTabIndex);
                     break;
                 case "image":

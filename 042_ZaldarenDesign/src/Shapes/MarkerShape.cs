@@ -172,7 +172,7 @@ namespace Zaldaren.Design.Shapes
 		}
 		public override bool ShouldApplyTransparentFill(VectorDataArgs e)
 		{
-			return (e.Appearance.FillType == FillType.Transparent);
+			return (e.Appearance.FillType == FillType.None);
 		}
 		public override void ResetPlaceholderStates(IShapeStateInfo shapeState)
 		{
@@ -761,7 +761,7 @@ namespace Zaldaren.Design.Shapes
 		/// </summary>
 		public override void Delete(DeleteReason reason)
         {
-            if ((reason == DeleteReason.User || reason == DeleteReason.Cut) && TopMost && SelectedShape != null)
+            if ((reason == DeleteReason.UserRequested || reason == DeleteReason.Cut) && TopMost && SelectedShape != null)
             {
                 ClearMedia();
             }

@@ -49,7 +49,7 @@ namespace Zaldaren.Design.Shapes.AiAvatars
 			base.ReadXElement(element, context);
 			// Base state is read first; when the element holds no avatar media, the value already
 			// held is kept rather than cleared to null.
-			AvatarMedia = AiAvatarMedia.ReadXElement(element) ?? AvatarMedia;
+			AvatarMedia = AiAvatarMedia.ReadXElement(element, context) ?? AvatarMedia;
 		}
 
 		/// <summary>
@@ -61,7 +61,7 @@ namespace Zaldaren.Design.Shapes.AiAvatars
 			// A placeholder without media writes only the picture element, so reading it back
 			// keeps AvatarMedia null.
 			if (AvatarMedia != null)
-				newElement.Add(AiAvatarMedia.CreateXElement(AvatarMedia));
+				newElement.Add(AiAvatarMedia.CreateXElement(AvatarMedia, writer, Project?.Languages));
 			return newElement;
 		}
 
