@@ -1,3 +1,4 @@
+using static Zaldaren.Drawing.RectangleFExtensions;
 using System.Linq;
 using System;
 #region Using Directives

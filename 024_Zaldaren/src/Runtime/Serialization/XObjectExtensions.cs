@@ -38,6 +38,14 @@ namespace Zaldaren.Runtime.Serialization
         }
 
         /// <summary>
+        /// The attribute's value, or <paramref name="defaultValue"/> when the attribute is missing.
+        /// </summary>
+        public static string Attribute(this XElement element, XName name, string defaultValue)
+        {
+            return (string)element?.Attribute(name) ?? defaultValue;
+        }
+
+        /// <summary>
         /// Null when the attribute is missing or its text names no member.
         /// </summary>
         public static T? TryAttribute<T>(this XElement element, string name) where T : struct
