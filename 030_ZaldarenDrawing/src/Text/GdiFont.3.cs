@@ -84,6 +84,15 @@ public partial class GdiFont
         return height;
     }
 
+    /// <summary>
+    /// Draws the text in the rectangle with the string format, through GDI+.
+    /// </summary>
+    public void DrawString(Graphics graphics, object text, Color color, RectangleF rect, StringFormat format)
+    {
+        using var brush = new SolidBrush(color);
+        graphics.DrawString(text?.ToString(), font, brush, rect, format);
+    }
+
     public Size GetTextExtent(Graphics graphics, string text, int maxWidth) =>
         TextRenderer.MeasureText(graphics, text, font, new Size(maxWidth, int.MaxValue), TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine);
 

@@ -430,6 +430,29 @@ public class ShapeLayer : Layer, IShapeLayer
     }
 
     /// <summary>
+    /// The layer's frame (location with a positive size), with the point turned back by the
+    /// layer's rotation about its centre into the frame's unrotated space and then through the
+    /// matrix, where one is given.
+    /// </summary>
+    protected RectangleF Transform(RectangleF location, Matrix matrix, ref PointF point)
+    {
+        var frame = location.NormalizeRectangle();
+        if (Rotation % 360f != 0f)
+        {
+            point = ImagingHelper.RotatePoint(point, frame.CenterPt(), -Rotation);
+        }
+
+        if (matrix != null)
+        {
+            var points = new[] { point };
+            matrix.TransformPoints(points);
+            point = points[0];
+        }
+
+        return frame;
+    }
+
+    /// <summary>
     /// The box around the rectangle's corners after the matrix.
     /// </summary>
     protected RectangleF TransformRect(Matrix matrix, RectangleF rect)

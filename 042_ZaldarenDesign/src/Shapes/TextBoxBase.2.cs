@@ -440,7 +440,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
 
                 z.LoadRtfOrState(editText, new TextStyles.Model.TextStyleFactory(Slide));
 
-                c.Document.Scale = Spelling.FontScaler.DocumentScale(DefaultFontRelativeSize, Project.UseNewFontScaling);
+                c.Document.Scale = Zaldaren.Windows.Forms.Spelling.FontScaler.DocumentScale(DefaultFontRelativeSize, Project.UseNewFontScaling);
 
                 c.TextDirection = TextDirection;
                 c.VerticalAlignment = VerticalAlign;
@@ -598,7 +598,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         ctrl.TextDirection = layoutTextDirection;
         ctrl.VerticalAlignment = Enums.VerticalAlign.Top;
         ctrl.Wrap = WrapText;
-        ctrl.Document.Scale = Spelling.FontScaler.DocumentScale(DefaultFontRelativeSize, Project.UseNewFontScaling);
+        ctrl.Document.Scale = Zaldaren.Windows.Forms.Spelling.FontScaler.DocumentScale(DefaultFontRelativeSize, Project.UseNewFontScaling);
         ctrl.LayoutBounds = layoutBounds;
 
         string strValue = GetDisplayTextForLanguage(language);
@@ -804,11 +804,11 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
                     }
                 }
 
-                if (VerticalAlign.In(Enums.VerticalAlign.Bottom, Enums.VerticalAlign.DistributedBottom))
+                if (VerticalAlign is Enums.VerticalAlign.Bottom or Enums.VerticalAlign.BottomCentered)
                 {
                     Bottom = prev.Bottom;
                 }
-                else if (VerticalAlign.In(Enums.VerticalAlign.Middle, Enums.VerticalAlign.DistributedMiddle))
+                else if (VerticalAlign is Enums.VerticalAlign.Middle or Enums.VerticalAlign.MiddleCentered)
                 {
                     // preserve top and bottom
                     Top += (prev.Height - Height) / 2.0F;
