@@ -243,6 +243,9 @@ public sealed class Answer : HistoryCollectionItem, IAnswerItem, IAnswer, IChoic
 
     public Guid BlockGuid => Guid;
 
+    /// <summary>The guid the answer's unique key is made from: its own.</summary>
+    private Guid UniqueKeyGuid => Guid;
+
     public void SpellingLinkClicked(SpellingLinkClickedEventArgs e)
     {
         ProjectProvider.Current.SpellingLinkClicked(this, e);
@@ -493,7 +496,7 @@ public sealed class Answer : HistoryCollectionItem, IAnswerItem, IAnswer, IChoic
             // changes where the answer appears in exports.
             var slide = ProjectProvider.Current.GetSlide(slideGuid);
             return Zaldaren.Design.Localization.TranslationsPathFactory.Create(
-                PlayerObjectType.Answer, slide,
+                PlayerObjectType.TextLibItem, slide,
                 CommonUtils.GetUniqueKey(UniqueKeyGuid), null);
         }
     }

@@ -384,7 +384,7 @@ namespace Zaldaren.Design.Shapes
 		{
 			switch (variableInfo.Type)
 			{
-				case VariableType.Attribute:
+				case VariableType.Property:
 					{
 						// Attribute paths that hold the attempt count reference are prefixed with
 						// the caller's path, as in &myPath.path;, but only when the service has
@@ -407,7 +407,7 @@ namespace Zaldaren.Design.Shapes
 							}
 						}
 					}
-				case VariableType.Account:
+				case VariableType.User:
 					{
 						if (string.IsNullOrEmpty(variableInfo.Path) == false)
 						{
@@ -417,7 +417,7 @@ namespace Zaldaren.Design.Shapes
 					// Account variables without a path fall through to the general path lookup
 					// below.
 					break;
-				case VariableType.Lmsuser:
+				case VariableType.System:
 					{
 						return "&_player." + variableInfo.Name + ";";
 					}

@@ -746,7 +746,7 @@ namespace Zaldaren.Design.Shapes
 
             if (DocumentStateHelper.IsRtf(this.InternalText))
             {
-                this.InternalText = RtfConverter.CommonRtfToDocumentState(this.InternalText);
+                this.InternalText = Zaldaren.Text.RichText.RtfConverter.CommonRtfToDocumentState(this.InternalText);
             }
         }
 

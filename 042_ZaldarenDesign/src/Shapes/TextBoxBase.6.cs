@@ -103,8 +103,8 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         var var = Project.Variables.GetVariableByName(variableName) ??
                   Project.Variables.GetVariableByPropertyPath(variableName);
 
-        // We need to exclude Sub object variables here
-        return var != null && var.VariableDataType != VariableDataType.SubObject;
+        // This version has no sub-object variables to exclude.
+        return var != null;
     }
 
     private bool UseDeviceFont()
@@ -438,7 +438,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
             }
         
             // this is in reverse order so all the string index positions are still valid at the time they are inserted
-            foreach (var match in allValuesInHtml.Reverse())
+            foreach (var match in allValuesInHtml.Cast<Match>().Reverse())
             {
                 // A link is wrapped only when the underlined run equals the link text from the
                 // document state, either HTML-encoded or raw, so text containing characters like &

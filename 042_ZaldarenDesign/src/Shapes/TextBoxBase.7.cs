@@ -853,14 +853,14 @@ public abstract partial class TextBoxBase
                 GetTextFromAdornment(stateShape, normalShape, ref textShape, ref localText, language);
             }
 
-            if ((adornment & ShapeStateAdornment.HitWrong) > 0)
+            if ((adornment & ShapeStateAdornment.DropIncorrect) > 0)
             {
                 var defaultShapeState = States.GetState("Drop Incorrect");
                 stateShape = defaultShapeState.ShapeOnState as ITextBoxBase;
                 GetTextFromAdornment(stateShape, normalShape, ref textShape, ref localText, language);
             }
 
-            if ((adornment & ShapeStateAdornment.HitCorrect) > 0)
+            if ((adornment & ShapeStateAdornment.DropCorrect) > 0)
             {
                 var defaultShapeState = States.GetState("Drop Correct");
                 stateShape = defaultShapeState.ShapeOnState as ITextBoxBase;

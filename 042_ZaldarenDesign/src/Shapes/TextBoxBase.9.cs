@@ -665,7 +665,7 @@ public abstract partial class TextBoxBase : ITranslationUnitWithNotificationProv
 
     #region ITranslationItem
 
-    TranslationsPath ITranslationUnitIdentity.Path => TranslationsPathFactory.Create(PlayerObjectType.TextBoxBase, Slide, UniqueKey);
+    TranslationsPath ITranslationUnitIdentity.Path => TranslationsPathFactory.Create(PlayerObjectType.TextLibItem, Slide, UniqueKey);
 
     string ITranslationUnitIdentity.Id => CommonUtils.GetUniqueKey(Guid);
 

@@ -1017,12 +1017,12 @@ public class TextBoxBaseLayer : ShapeLayer
 		{
 			icon = wrapText ? Properties.Resources.expandheight : Properties.Resources.expandwidth;
 		}
-		using (var attributes = new ImageAttributes())
+		using (var attributes = new System.Drawing.Imaging.ImageAttributes())
 		{
 			if (!hover)
 			{
 				// When not hovered, the icon is drawn in greyscale using luminance weights.
-				var colorMatrix = new ColorMatrix(
+				var colorMatrix = new System.Drawing.Imaging.ColorMatrix(
 					[
 						[0.3f, 0.3f, 0.3f, 0.0f, 0.0f],
 						[0.59f, 0.59f, 0.59f, 0.0f, 0.0f],

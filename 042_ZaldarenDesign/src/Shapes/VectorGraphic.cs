@@ -599,7 +599,7 @@ namespace Zaldaren.Design.Shapes
             // to get here.
             if (stateInfo.IsAdornment && ShapeStates.NameToAdornmentDictionary.TryGetValue(stateInfo.Name, out var accState))
             {
-                if (accState.HasFlag(ShapeStateAdornment.Focus))
+                if (accState.HasFlag(ShapeStateAdornment.Checked))
                 {
                     objData.AccState |= 1 << (int)bwAccState.Focused;
                 }
@@ -607,7 +607,7 @@ namespace Zaldaren.Design.Shapes
                 {
                     objData.AccState |= 1 << (int)bwAccState.Hover;
                 }
-                if (accState.HasFlag(ShapeStateAdornment.Active))
+                if (accState.HasFlag(ShapeStateAdornment.Down))
                 {
                     objData.AccState |= 1 << (int)bwAccState.Pressed;
                 }

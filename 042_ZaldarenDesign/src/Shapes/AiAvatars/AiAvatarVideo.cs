@@ -930,7 +930,7 @@ namespace Zaldaren.Design.Shapes.AiAvatars
                     TranslatableStringFactory.Create(this, UniqueKey, "Transcript", transcript,
                         Slide.DisplayName, Properties.Resources.Group_Transcript, target,
                         AvatarMedia.LocalizedTranscript, false,
-                        Localization.TranslationsPathFactory.Create(Globalization.HumanTranslationReview.PlayerObjectType.Transcript, Slide, UniqueKey, "Transcript"),
+                        Localization.TranslationsPathFactory.Create(Globalization.HumanTranslationReview.PlayerObjectType.VideoTranscript, Slide, UniqueKey, "Transcript"),
                         new Globalization.TranslationMetaData(this) { Type = "script" }));
         }
 

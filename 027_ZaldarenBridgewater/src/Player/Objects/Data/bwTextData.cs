@@ -33,12 +33,12 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
         /// wrapping, shadow and scrolling, the link it was made for, whether the player shows it in
         /// a device font, and the id of its translation unit.
         /// </summary>
-        public bwTextData(string textId, string varTextData, int width, int height, eVAlign valign, bool wrap,
+        public bwTextData(string textId, IVarTextData varTextData, int width, int height, eVAlign valign, bool wrap,
             bool textShadow, bool scroll, string linkId, bool deviceFont, string id)
             : this(textId, linkId, id)
         {
             Type = TextType.vartext;
-            VarText = varTextData;
+            VarTextData = varTextData;
             Width = width;
             Height = height;
             VAlign = valign;
@@ -210,11 +210,11 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
 
         /// <summary>
         /// Makes this the accessible text of its object: the box it fills, its alignment, wrapping,
-        /// shadow and scrolling, and the text as HTML (htmlText) and as the player's HTML5
+        /// shadow and scrolling, and the text as HTML (htmlText) and in the player's form
         /// (html5Text). id, where given, becomes the text's id.
         /// </summary>
         public void AddAccessibleText(int width, int height, eVAlign valign, bool wrap, bool shadow,
-            string htmlText, string html5Text, bool scroll, string id = null)
+            string htmlText, IVarTextData html5Text, bool scroll, string id = null)
         {
             Type = TextType.acctext;
             Width = width;
@@ -223,7 +223,7 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
             Wrap = wrap;
             Shadow = shadow;
             HtmlText = htmlText;
-            VarText = html5Text;
+            VarTextData = html5Text;
             Scroll = scroll;
             if (id is not null)
             {
