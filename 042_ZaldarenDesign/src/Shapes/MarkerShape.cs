@@ -1464,7 +1464,7 @@ namespace Zaldaren.Design.Shapes
 	                    ? Zaldaren.Model.Text.TextAutofit.Grow
 	                    : Zaldaren.Model.Text.TextAutofit.Lock;
                 tc.LayoutBounds = tb.LayoutBounds;
-                editor.LoadRtfOrState(Project.IsMultiLanguageProject ? tb.GetTextForLanguage() : tb.Text);
+                editor.LoadRtfOrState(Project.IsMultiLanguageProject ? tb.GetTextForLanguage(Project.Languages.DisplayLanguage) : tb.Text);
                 tc.Document.Scale = DocumentScaleFactor;
                 tc.UpdateLayout();
                 return tc.LayoutBounds;

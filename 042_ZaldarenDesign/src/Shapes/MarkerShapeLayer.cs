@@ -140,7 +140,7 @@ namespace Zaldaren.Design.Shapes
             return base.GetDragCursor(dragEdge, e);
         }
 
-        public void NotifySelectionChanged(IShape shape, ulong reason)
+        public void NotifySelectionChanged(IShape shape, ulong reason = 0)
         {
             if (shape == null)
                 this.OnSelectionChanged(new LayerSelectionEventArgs(null, reason));

@@ -1,3 +1,4 @@
+using static Zaldaren.Enums.TextDirectionExtensions;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1043,7 +1043,7 @@ namespace Zaldaren.Design.Shapes
 
         public bool CanLocalize => SupportsCultureSpecificMedia;
 
-        void IPictureShape.Export(bwSlideBase slide, Zaldaren.Player.IPlayerService service, IShapeStateInfo state, string fileName, bwStageObject stageObj, string linkId)
+        RectangleF IPictureShape.Export(bwSlideBase slide, Zaldaren.Player.IPlayerService service, IShapeStateInfo state, string fileName, bwStageObject stageObj, string linkId)
             => Export(slide, service, state, fileName, stageObj, linkId);
 
         void IPictureShape.ExportMetafile(bwSlideBase slide, Zaldaren.Player.IPlayerService service, IShapeStateInfo shapeState, ShapeStateAdornment adornment, string text,

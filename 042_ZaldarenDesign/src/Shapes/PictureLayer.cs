@@ -878,7 +878,7 @@ public class PictureLayer : ShapeLayer
             if (s.Rotation != 0)
             {
                 var pt = this.startcroplocation;
-                position = ImagingHelper.RotatePoint(position, pt, -s.Rotation);
+                position = Point.Round(ImagingHelper.RotatePoint(position, pt, -s.Rotation));
             }
 
             var deltax = this.startcroplocation.X - position.X;

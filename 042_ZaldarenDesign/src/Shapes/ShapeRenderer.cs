@@ -727,7 +727,7 @@ namespace Zaldaren.Design.Shapes
             }
 
 
-            if (appearance.OverlayFillType != FillType.Bitmap)
+            if (appearance.OverlayFillType != FillType.Picture)
             {
                 e.DrawState &= ~AppearanceDrawState.Image;
             }

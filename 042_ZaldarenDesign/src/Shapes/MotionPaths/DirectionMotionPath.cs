@@ -95,7 +95,7 @@ namespace Zaldaren.Design.Shapes.MotionPaths
         public override XElement CreateXElement(IXWriter writer)
         {
             var xelement = base.CreateXElement(writer);
-            xelement.Add(direction.ToXAttribute("dir"));
+            xelement.Add(EnumValue.ToXAttribute("dir", direction));
             return xelement;
         }
 

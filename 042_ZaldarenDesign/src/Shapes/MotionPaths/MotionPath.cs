@@ -35,7 +35,7 @@ public abstract class MotionPath : LineShape, IMotionPath
     private bool relativeStartPoint;
     private bool orientShapeToPath;
     private EasingType easingType = EasingType.Quadratic;
-    private EasingDirection easingDirection = EasingDirection.EaseInOut;
+    private EasingDirection easingDirection = EasingDirection.InOut;
 
     protected MotionPath() { }
 

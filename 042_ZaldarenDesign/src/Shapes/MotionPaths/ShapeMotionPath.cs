@@ -174,7 +174,7 @@ namespace Zaldaren.Design.Shapes.MotionPaths
         public override XElement CreateXElement(IXWriter writer)
         {
             var xe = base.CreateXElement(writer);
-            xe.Add(((XName)"shapeType").ToXAttribute(shapeType));
+            xe.Add(EnumValue.ToXAttribute("shapeType", shapeType));
             return xe;
         }
 
