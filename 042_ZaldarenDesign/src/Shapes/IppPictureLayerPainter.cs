@@ -178,7 +178,7 @@ public class IppPictureLayerPainter
                             {
                                 var contextBounds = physicalPictureRect;
                                 contextBounds.Offset(-physicalShapeRectangle.Left, -physicalShapeRectangle.Top);
-                                var ptCenter = contextBounds.CenterF();
+                                var ptCenter = ImagingHelper.CenterPt(contextBounds);
                                 var imagePtCenter = new PointF(buffer.Roi.Width / 2f, buffer.Roi.Height / 2f);
                                 // The centre of the picture is rotated about the buffer centre,
                                 // and the difference shifts the bounds to match.

@@ -371,9 +371,9 @@ namespace Zaldaren.Design.Shapes
                 // This is cleared before AddContent so a nested mouse event cannot insert twice.
                 IsMouseDown = false;
                 Project.AddContent(Shape as IPlaceholder, Button.GetPlaceholderType());
-                // Without an Owner the field is reset directly, which skips the invalidate and the
+                // Without a stage context the field is reset directly, which skips the invalidate and the
                 // StageContext update that the setter would do.
-                if (Owner != null)
+                if (StageContext != null)
                 {
                     Button = PlaceholderButton.None;
                 }

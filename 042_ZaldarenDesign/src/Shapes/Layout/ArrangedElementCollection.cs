@@ -26,7 +26,7 @@ public class ArrangedElementCollection<T> : ThreadSafeList<T>, IArrangedElementC
     }
 
     internal ArrangedElementCollection(ArrangedElementCollection<T> other, CopyOptions copyOptions)
-        : base(other, copyOptions)
+        : base(other)
     {
     }
 

@@ -60,7 +60,9 @@ internal sealed class GroupLayout : LayoutEngine
     {
         return children.Aggregate(
             RectangleF.Empty,
-            (current, element) => current.ExpandRectToFillBounds(element.Bounds.NormalizeRectangle())
+            (current, element) => current.IsEmpty
+                ? element.Bounds.NormalizeRectangle()
+                : RectangleF.Union(current, element.Bounds.NormalizeRectangle())
         );
     }
 
