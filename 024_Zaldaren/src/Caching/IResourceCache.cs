@@ -9,6 +9,11 @@ namespace Zaldaren.Caching
     {
         int Count { get; }
 
+        /// <summary>
+        /// The entry's value; null where there is none.
+        /// </summary>
+        object this[string key] { get; }
+
         bool Add<T>(string key, T value);
 
         bool Add<T>(string key, T value, TimeSpan slidingExpiration);

@@ -57,6 +57,13 @@ public class ShapeLayer : Layer, IShapeLayer
 
     public Color ColorKey => Shape?.ColorKey ?? Color.Empty;
 
+    private Zaldaren.Caching.IResourceCache cache;
+
+    /// <summary>
+    /// The layer's own cache of what it paints (frames, images), dropped with the layer.
+    /// </summary>
+    protected Zaldaren.Caching.IResourceCache Cache => cache ??= new Zaldaren.Caching.ResourceCache();
+
     public bool Locked => Shape?.Locked ?? false;
 
     public bool HasParent => Shape?.HasParent ?? false;
