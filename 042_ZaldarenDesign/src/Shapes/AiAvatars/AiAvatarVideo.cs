@@ -564,7 +564,7 @@ namespace Zaldaren.Design.Shapes.AiAvatars
                     {
                         ResizeToMovieDimensions(originalSize);
 
-                        ThumbnailType = ThumbnailType.ImageFromCurrentTime;
+                        ThumbnailType = ThumbnailType.Internal;
                         // A null thumbnail with ImageFromCurrentTime makes the canvas show a frame
                         // of the video instead of the placeholder image.
                         SetThumbnail(null);
@@ -706,7 +706,7 @@ namespace Zaldaren.Design.Shapes.AiAvatars
         {
             // The primary language has no poster unless the thumbnail type is a custom image. A
             // frame-from-video thumbnail must not be mistaken for a generation poster.
-            if (IsPrimaryLanguage(language) && GetThumbnailTypeForLanguage(null) != ThumbnailType.ImageOrObject)
+            if (IsPrimaryLanguage(language) && GetThumbnailTypeForLanguage(null) != ThumbnailType.Custom)
             {
                 return null;
             }
@@ -1207,7 +1207,7 @@ namespace Zaldaren.Design.Shapes.AiAvatars
             }
             else if (oldMediaSize != MovieSize)
             {
-                Location = Rectangle.Round(Drawing.DrawingHelper.ShrinkRectangleToFit(Location,
+                Location = Rectangle.Round(Zaldaren.Drawing.DrawingHelper.ShrinkRectangleToFit(Location,
                     new RectangleF(0, 0, MovieSize.Width, MovieSize.Height)));
             }
         }
@@ -1227,7 +1227,7 @@ namespace Zaldaren.Design.Shapes.AiAvatars
                 return;
             }
 
-            ThumbnailType = ThumbnailType.ImageOrObject;
+            ThumbnailType = ThumbnailType.Custom;
             SetThumbnail(posterImage);
 
             MovieSize = posterImage.Size;

@@ -143,7 +143,7 @@ internal sealed class AiAvatarVideoLayer : VideoLayer, IAiAvatarHotspotHost
         var bounds = base.UnrotatedBoundingBox(zoomScaleFactor);
         // Decorations are placed against the normalized shape rectangle rather than the bounding
         // box, so a rotated or flipped box does not shift them.
-        var shapeBounds = base.AdjustRenderRectangle(Drawing.Imaging.ImagingHelper.NormalizeRectangle(DrawLocation));
+        var shapeBounds = base.AdjustRenderRectangle(Zaldaren.Drawing.Imaging.ImagingHelper.NormalizeRectangle(DrawLocation));
         return UnionDecorationBounds(shapeBounds, bounds);
     }
 
