@@ -1,6 +1,6 @@
 using System;
 using System.Text.Json.Serialization;
-using Zaldaren.Architecture;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Ai.Avatars;
 

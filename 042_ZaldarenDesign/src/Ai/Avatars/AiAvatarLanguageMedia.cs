@@ -1,5 +1,5 @@
 using System;
-using Zaldaren.Architecture;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Ai.Avatars;
 
