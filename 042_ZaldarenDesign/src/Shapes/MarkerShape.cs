@@ -172,7 +172,7 @@ namespace Zaldaren.Design.Shapes
 		}
 		public override bool ShouldApplyTransparentFill(VectorDataArgs e)
 		{
-			return (e.Appearance.FillType == FillType.Transparent);
+			return (e.Appearance.FillType == FillType.None);
 		}
 		public override void ResetPlaceholderStates(IShapeStateInfo shapeState)
 		{
@@ -761,7 +761,7 @@ namespace Zaldaren.Design.Shapes
 		/// </summary>
 		public override void Delete(DeleteReason reason)
         {
-            if ((reason == DeleteReason.User || reason == DeleteReason.Cut) && TopMost && SelectedShape != null)
+            if ((reason == DeleteReason.UserRequested || reason == DeleteReason.Cut) && TopMost && SelectedShape != null)
             {
                 ClearMedia();
             }
@@ -1304,11 +1304,11 @@ namespace Zaldaren.Design.Shapes
         /// </summary>
         private bool HasPlayerControls
         {
-            get { return ((Asset == null || Asset is IVideoAsset) && Video.ShowControls && Video.VideoDisplayMode == VideoDisplayMode.Video);   }
+            get { return ((Asset == null || Asset is IVideoAsset) && Video.ShowControls && Video.VideoDisplayMode == VideoDisplayMode.InSlide);   }
         }
         private bool HasPlayButton
         {
-            get { return (Asset == null || Asset is IVideoAsset) && Video.VideoDisplayMode == VideoDisplayMode.CustomVideo; }
+            get { return (Asset == null || Asset is IVideoAsset) && Video.VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow; }
         }
         /// <summary>
         /// The panel fills the padded label below the title, at least the minimum title height plus
@@ -1464,7 +1464,7 @@ namespace Zaldaren.Design.Shapes
 	                    ? Zaldaren.Model.Text.TextAutofit.Grow
 	                    : Zaldaren.Model.Text.TextAutofit.Lock;
                 tc.LayoutBounds = tb.LayoutBounds;
-                editor.LoadRtfOrState(Project.IsMultiLanguageProject ? tb.GetTextForLanguage() : tb.Text);
+                editor.LoadRtfOrState(Project.IsMultiLanguageProject ? tb.GetTextForLanguage(Project.Languages.DisplayLanguage) : tb.Text);
                 tc.Document.Scale = DocumentScaleFactor;
                 tc.UpdateLayout();
                 return tc.LayoutBounds;
@@ -2577,7 +2577,7 @@ namespace Zaldaren.Design.Shapes
             if (hasAudio)
             {
 	            bwAudio markerAudio;
-	            if (SupportsCultureSpecificMedia && service.LanguageOutputType == LanguageOutputType.Multiple && HasCultureSpecificMedia)
+	            if (SupportsCultureSpecificMedia && service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder && HasCultureSpecificMedia)
 	            {
 		            markerAudio = AudioPublisher.CreateBwAudio(service, slide, Asset.UniqueKey, lang =>
 					{
@@ -2621,7 +2621,7 @@ namespace Zaldaren.Design.Shapes
 
 	                if (SupportsCultureSpecificMedia &&
 	                    service.LanguageOutputType ==
-	                    LanguageOutputType.Single)
+	                    LanguageOutputType.SingleLanguageFolder)
 	                {
                         asset = GetAssetForLanguage(service.PublishSettings.Language);
 

@@ -1,3 +1,4 @@
+using static Zaldaren.Enums.TextDirectionExtensions;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -784,7 +785,7 @@ namespace  Zaldaren.Design.Shapes
                 language = service.PublishSettings.Language;
                 paragraphs = TextBox.GetParagraphsForLanguage(language);
             }
-            else if (service.LanguageOutputType == LanguageOutputType.Single)
+            else if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder)
             {
                 language = Language;
             }
@@ -813,7 +814,7 @@ namespace  Zaldaren.Design.Shapes
 
                 // Language.Name is lower-cased to match the value compared against the language
                 // variable. This requires Language to be set in Single mode.
-                if (service.LanguageOutputType == LanguageOutputType.Single)
+                if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder)
                 {
                     bwActIfThen ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, Variables.LanguageVariablePropertyPath, eValueType.var, Language.Name.ToLower(), eValueType.str));
                     ifThen.AddThenAction(showAction);
@@ -831,7 +832,7 @@ namespace  Zaldaren.Design.Shapes
             {
                 bwActShow showAction = PlayerUtils.GetShowAction(path, "");
 
-                if (service.LanguageOutputType == LanguageOutputType.Single)
+                if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder)
                 {
                     bwActIfThen ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, Variables.LanguageVariablePropertyPath, eValueType.var, Language.Name.ToLower(), eValueType.str));
                     ifThen.AddThenAction(showAction);
@@ -853,7 +854,7 @@ namespace  Zaldaren.Design.Shapes
                 string butId = parent.Animations.AddExitAnimation(stageObj, "Exit", TimeSpan.FromMilliseconds(exitDuration));
                 bwActHide hideAction = PlayerUtils.GetHideAction(path, butId);
 
-                if (service.LanguageOutputType == LanguageOutputType.Single)
+                if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder)
                 {
                     bwActIfThen ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, Variables.LanguageVariablePropertyPath, eValueType.var, Language.Name.ToLower(), eValueType.str));
                     ifThen.AddThenAction(hideAction);
@@ -873,7 +874,7 @@ namespace  Zaldaren.Design.Shapes
             {
                 bwActHide hideAction = PlayerUtils.GetHideAction(path, "");
 
-                if (service.LanguageOutputType == LanguageOutputType.Single)
+                if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder)
                 {
                     bwActIfThen ifThen = new bwActIfThen(new bwCompare(eCompareOp.eq, Variables.LanguageVariablePropertyPath, eValueType.var, Language.Name.ToLower(), eValueType.str));
                     ifThen.AddThenAction(hideAction);

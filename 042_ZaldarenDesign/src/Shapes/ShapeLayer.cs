@@ -57,6 +57,13 @@ public class ShapeLayer : Layer, IShapeLayer
 
     public Color ColorKey => Shape?.ColorKey ?? Color.Empty;
 
+    private Zaldaren.Caching.IResourceCache cache;
+
+    /// <summary>
+    /// The layer's own cache of what it paints (frames, images), dropped with the layer.
+    /// </summary>
+    protected Zaldaren.Caching.IResourceCache Cache => cache ??= new Zaldaren.Caching.ResourceCache();
+
     public bool Locked => Shape?.Locked ?? false;
 
     public bool HasParent => Shape?.HasParent ?? false;
@@ -427,6 +434,29 @@ public class ShapeLayer : Layer, IShapeLayer
     {
         var pad = handleSize / 2f + padding;
         return RectangleF.Inflate(bounds.NormalizeRectangle(), pad, pad);
+    }
+
+    /// <summary>
+    /// The layer's frame (location with a positive size), with the point turned back by the
+    /// layer's rotation about its centre into the frame's unrotated space and then through the
+    /// matrix, where one is given.
+    /// </summary>
+    protected RectangleF Transform(RectangleF location, Matrix matrix, ref PointF point)
+    {
+        var frame = location.NormalizeRectangle();
+        if (Rotation % 360f != 0f)
+        {
+            point = ImagingHelper.RotatePoint(point, frame.CenterPt(), -Rotation);
+        }
+
+        if (matrix != null)
+        {
+            var points = new[] { point };
+            matrix.TransformPoints(points);
+            point = points[0];
+        }
+
+        return frame;
     }
 
     /// <summary>

@@ -103,8 +103,8 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         var var = Project.Variables.GetVariableByName(variableName) ??
                   Project.Variables.GetVariableByPropertyPath(variableName);
 
-        // We need to exclude Sub object variables here
-        return var != null && var.VariableDataType != VariableDataType.SubObject;
+        // This version has no sub-object variables to exclude.
+        return var != null;
     }
 
     private bool UseDeviceFont()
@@ -170,7 +170,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         var variables = Project.Variables.GetVisibleVariableInfo(Slide.RootSlide, true);
         // For accessibility output the export continues even when no variables were wrapped, so
         // plain rich text still gets accessible text data.
-        if (!TextBox.WrapVariableText(variables, ref displaytext, service, stageObj, thisPath) && service.LanguageOutputType != LanguageOutputType.Accessibility)
+        if (!TextBox.WrapVariableText(variables, ref displaytext, service, stageObj, thisPath) && service.LanguageOutputType != LanguageOutputType.CombinedIntoOneFolder)
         {
             return null;
         }
@@ -232,7 +232,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         textData.XPos = (int)location.X;
         textData.YPos = (int)location.Y;
 
-        if (service.LanguageOutputType != LanguageOutputType.Accessibility)
+        if (service.LanguageOutputType != LanguageOutputType.CombinedIntoOneFolder)
         {
             return textData;
         }
@@ -438,7 +438,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
             }
         
             // this is in reverse order so all the string index positions are still valid at the time they are inserted
-            foreach (var match in allValuesInHtml.Reverse())
+            foreach (var match in allValuesInHtml.Cast<Match>().Reverse())
             {
                 // A link is wrapped only when the underlined run equals the link text from the
                 // document state, either HTML-encoded or raw, so text containing characters like &

@@ -192,10 +192,17 @@ namespace Zaldaren.Design.Shapes.AiAvatars
         protected override string DefaultName => Properties.Resources.AiAvatarTypeName;
 
         /// <summary>
+        /// The avatar's name from its media (its transcript, in the current project's display
+        /// language); null where the media gives none.
+        /// </summary>
+        internal static string NameFromMedia(IAiAvatarMedia media) =>
+            AiAvatarTranscript.GetTranscriptDisplayName(media, ProjectProvider.Current?.Languages);
+
+        /// <summary>
         /// The on-top aspect-ratio mode does not use the slide timeline, so durations are never
         /// pushed to the slide in that mode.
         /// </summary>
-        private bool UsesSlideTimeline => VideoDisplayMode != VideoDisplayMode.AspectRatioOnTop && UsesTimeline;
+        private bool UsesSlideTimeline => VideoDisplayMode != VideoDisplayMode.InNewBrowserWindow && UsesTimeline;
 
         private bool IsPosterOnly => !HasVideoAsset && HasPoster;
 
@@ -557,7 +564,7 @@ namespace Zaldaren.Design.Shapes.AiAvatars
                     {
                         ResizeToMovieDimensions(originalSize);
 
-                        ThumbnailType = ThumbnailType.ImageFromCurrentTime;
+                        ThumbnailType = ThumbnailType.Internal;
                         // A null thumbnail with ImageFromCurrentTime makes the canvas show a frame
                         // of the video instead of the placeholder image.
                         SetThumbnail(null);
@@ -699,7 +706,7 @@ namespace Zaldaren.Design.Shapes.AiAvatars
         {
             // The primary language has no poster unless the thumbnail type is a custom image. A
             // frame-from-video thumbnail must not be mistaken for a generation poster.
-            if (IsPrimaryLanguage(language) && GetThumbnailTypeForLanguage(null) != ThumbnailType.ImageOrObject)
+            if (IsPrimaryLanguage(language) && GetThumbnailTypeForLanguage(null) != ThumbnailType.Custom)
             {
                 return null;
             }
@@ -923,7 +930,7 @@ namespace Zaldaren.Design.Shapes.AiAvatars
                     TranslatableStringFactory.Create(this, UniqueKey, "Transcript", transcript,
                         Slide.DisplayName, Properties.Resources.Group_Transcript, target,
                         AvatarMedia.LocalizedTranscript, false,
-                        Localization.TranslationsPathFactory.Create(Globalization.HumanTranslationReview.PlayerObjectType.Transcript, Slide, UniqueKey, "Transcript"),
+                        Localization.TranslationsPathFactory.Create(Globalization.HumanTranslationReview.PlayerObjectType.VideoTranscript, Slide, UniqueKey, "Transcript"),
                         new Globalization.TranslationMetaData(this) { Type = "script" }));
         }
 
@@ -1200,7 +1207,7 @@ namespace Zaldaren.Design.Shapes.AiAvatars
             }
             else if (oldMediaSize != MovieSize)
             {
-                Location = Rectangle.Round(Drawing.DrawingHelper.ShrinkRectangleToFit(Location,
+                Location = Rectangle.Round(Zaldaren.Drawing.DrawingHelper.ShrinkRectangleToFit(Location,
                     new RectangleF(0, 0, MovieSize.Width, MovieSize.Height)));
             }
         }
@@ -1220,7 +1227,7 @@ namespace Zaldaren.Design.Shapes.AiAvatars
                 return;
             }
 
-            ThumbnailType = ThumbnailType.ImageOrObject;
+            ThumbnailType = ThumbnailType.Custom;
             SetThumbnail(posterImage);
 
             MovieSize = posterImage.Size;
