@@ -90,14 +90,14 @@ internal sealed class ThreeSixtyDegreeMediaThumbnailProvider : IDisposable
                             imageUri: imageDataUri,
                             initialLatitude,
                             initialLongitude,
-                            markerAccentColor: ThreeSixtyDegreeMediaMarkerColorService.GetPlayerAccentColor(ProjectProvider.Current.PlayerFrameData).ToHtml(),
-                            hotspotIconColorHex: hotspotColor.Color.ToHtml(),
-                            isInPhotoMode: false,
-                            isInVrMode: false,
-                            isTransitioningToVr: false,
-                            width: targetSize.Width,
-                            height: targetSize.Height,
-                            settingsJson: new EditorSettings(ThreeSixtyDegreeImageNavigationType.FreeNavigation).ToJson())
+                            playerAccentColor: ThreeSixtyDegreeMediaMarkerColorService.GetPlayerAccentColor(ProjectProvider.Current.PlayerFrameData).ToHtml(),
+                            hotspotColor: hotspotColor.Color.ToHtml(),
+                            hotspotReveal: false,
+                            pulseMarkers: false,
+                            pulseHotspots: false,
+                            slideObjectWidth: targetSize.Width,
+                            slideObjectHeight: targetSize.Height,
+                            editorSettings: new EditorSettings(ThreeSixtyDegreeImageNavigationType.FreeNavigation).ToJson())
                         .ConfigureAwait(true);
                     imageLoadTask.SetResult(true);
                 }

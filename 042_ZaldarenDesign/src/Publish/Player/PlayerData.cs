@@ -3390,9 +3390,9 @@ namespace Zaldaren.Design.Publish.Player
             // Japanese or Korean character, triggers them.
             frame.UseDeviceFonts =
                 frame.TextDirection == eTextDirection.rtl ||
-                FontGenerator.ContainsCharacterRange(CharacterRange.ChineseSimplified, text) ||
-                FontGenerator.ContainsCharacterRange(CharacterRange.Japanese, text) ||
-                FontGenerator.ContainsCharacterRange(CharacterRange.Korean, text);
+                FontGenerator.ContainsCharacterRange(CharacterRange.CjkUnifiedIdeographs, text) ||
+                FontGenerator.ContainsCharacterRange(CharacterRange.Hiragana, text) ||
+                FontGenerator.ContainsCharacterRange(CharacterRange.HangulSyllables, text);
         }
 
         private void AddControlOptions(bool preview, IPlayerService service, bwFrame frame, bwContent content, IPlayerFrameDefinition playerFrameDefinition)

@@ -58,7 +58,7 @@ public abstract class Target : SwfTarget
     {
         get
         {
-            return PublishFormat.Swf;
+            return PublishFormat.HTML5;
         }
     }
 
@@ -176,7 +176,7 @@ public abstract class Target : SwfTarget
         buttonReporting.Name = "buttonReporting";
 
         resources.ApplyResources(labelVersion, "labelVersion");
-        labelVersion.LabelType = MetroLabelType.Header2;
+        labelVersion.LabelType = MetroLabelType.SubHeader;
         labelVersion.Name = "labelVersion";
 
         resources.ApplyResources(labelLastVersion, "labelLastVersion");
@@ -189,7 +189,7 @@ public abstract class Target : SwfTarget
         panelCourseOptionsControl.Name = "panelCourseOptionsControl";
 
         resources.ApplyResources(labelCourseOptions, "labelCourseOptions");
-        labelCourseOptions.LabelType = MetroLabelType.Header2;
+        labelCourseOptions.LabelType = MetroLabelType.SubHeader;
         labelCourseOptions.Name = "labelCourseOptions";
 
         BackColor = Color.Transparent;

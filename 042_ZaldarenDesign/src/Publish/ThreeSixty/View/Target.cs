@@ -31,7 +31,7 @@ public partial class Target : PublishMobileTarget
         InitializeComponent();
 
         Name = AccessibleName = TargetName;
-        labelLocation.Text = Properties.Resources.Publish;
+        labelLocation.Text = Zaldaren.Design.Properties.Resources.Publish;
 
         HidePublishControls();
         // Captured on the constructing thread so that Updated, which may fire on any thread, posts
@@ -113,7 +113,7 @@ public partial class Target : PublishMobileTarget
             // the hidden item options.
             if (ProjectProvider.Current?.IsMultiLanguageProject ?? false)
             {
-                labelLanguages.Text = Properties.Resources.PublishReviewLanguagesLabel;
+                labelLanguages.Text = Zaldaren.Design.Properties.Resources.PublishReviewLanguagesLabel;
                 labelLanguages.Parent = onlineControl;
                 comboBoxLanguages.Parent = onlineControl;
                 radioButtonSinglePackage.Parent = onlineControl;
