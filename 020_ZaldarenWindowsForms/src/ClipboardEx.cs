@@ -10,6 +10,8 @@ namespace Zaldaren.Windows.Forms
     {
         public static bool ContainsData(string format) => Clipboard.ContainsData(format);
 
+        public static bool ContainsText() => Clipboard.ContainsText();
+
         public static IDataObject GetDataObject() => Clipboard.GetDataObject();
 
         public static string GetText(TextDataFormat format) => Clipboard.GetText((System.Windows.Forms.TextDataFormat)format);

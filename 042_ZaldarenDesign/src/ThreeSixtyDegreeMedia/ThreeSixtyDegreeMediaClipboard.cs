@@ -197,7 +197,7 @@ internal sealed class ThreeSixtyDegreeMediaClipboard(ThreeSixtyDegreeMediaEditor
 
         // Assets and variables go back into the project first, so the marker can then be updated
         // to point at them.
-        if (!payload.ProjectData.Restore(dataObject, ProjectProvider.Current))
+        if (!payload.ProjectData.Restore(dataObject, ProjectProvider.Current, Zaldaren.Model.PasteFormatting.Default))
             return null;
 
         var structure = imageShape;

@@ -1809,7 +1809,8 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
         var markerData = MarkerMessageData.CreateWithId();
 
         // Get the colors for the marker theme and the accent color.
-        var markerColors = colorService.MapColors(image.MarkerTheme, lastAccentColor ?? ThreeSixtyDegreeMediaMarkerColorService.DefaultAccentColor);
+        var markerColors = colorService.MapColors(image.MarkerTheme, lastAccentColor ?? ThreeSixtyDegreeMediaMarkerColorService.DefaultAccentColor,
+            themeInverted: false, mediaAccentColor: ThemeColor.Empty, useCustomMediaAccentColor: false, panelButtonColor: ThemeColor.Empty);
 
         
         markerData.Props = new MarkerMessageDataProps

@@ -61,13 +61,13 @@ internal static class ClassicPlayerEolWarning
             var checkDoNotAskAgain = false;
             var useModern = MessageBoxEx.Show(
                 owner: Form.ActiveForm,
-                text: changingToClassic
+                message: changingToClassic
                     ? Resources.ClassicPlayerWarningTextKeepModern
                     : Resources.ClassicPlayerWarningTextSwitchToModern,
                 buttons: MessageBoxButtons.YesNo,
                 icon: MessageBoxIcon.Question,
-                @checked: ref checkDoNotAskAgain,
-                checkText: Resources.DontAskAgainThisUpdate) == DialogResult.Yes;
+                isChecked: ref checkDoNotAskAgain,
+                checkBoxText: Resources.DontAskAgainThisUpdate) == DialogResult.Yes;
 
             if (checkDoNotAskAgain)
             {

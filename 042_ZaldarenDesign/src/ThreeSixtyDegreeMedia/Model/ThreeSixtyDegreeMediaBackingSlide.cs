@@ -778,7 +778,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
         var published = ImagePublisher.PublishImageData(service, args, imageAsset, SizeF.Empty);
         if (published is not null)
         {
-            return PublishedImageMetadata.CreateAsset(published);
+            return PublishedImageMetadata.CreateAsset(published.Value);
         }
 
         return null;
@@ -849,7 +849,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
 
         var bwBg = ImagePublisher.PublishImageData(service, imageParams, imageAsset, SizeF.Empty);
 
-        return assetLib.AddAsset(PublishedImageMetadata.CreateAsset(bwBg));
+        return assetLib.AddAsset(PublishedImageMetadata.CreateAsset(bwBg.Value));
     }
 
     private static void PopulateCommonVideoPublishArgs(VideoPublishArgs e, IPlayerService service)
