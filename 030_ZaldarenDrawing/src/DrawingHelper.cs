@@ -125,7 +125,7 @@ namespace Zaldaren.Drawing
         /// Draws the header image stretched to the parent's width, with the control's own left
         /// offset mirrored on the right. Control.Parent must not be null for a visible control.
         /// </summary>
-        public static void DrawGroupHeader(Graphics g, Control control, bool useAbsoluteFormPosition = false)
+        public static void DrawGroupHeader(this Graphics g, Control control, bool useAbsoluteFormPosition = false)
         {
           
             if (control == null || !control.Visible)

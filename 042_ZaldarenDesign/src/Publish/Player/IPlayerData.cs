@@ -33,6 +33,9 @@ public interface IPlayerData : IPlayerFrameData, INavigationRestrictionRules, IT
     bool EnableKeyboardShortcuts { get; set; }
     bool Chromeless { get; set; }
 
+    /// <summary>The menu's navigation (free, restricted or locked), which the menu options set.</summary>
+    new MenuFlow MenuFlow { get; set; }
+
     Guid Guid { get; set; }
 
     string Name { get; set; }

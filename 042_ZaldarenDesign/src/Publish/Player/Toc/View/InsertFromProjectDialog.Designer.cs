@@ -49,7 +49,7 @@ namespace Zaldaren.Design.Publish.Player.Toc.View
             this.gridList.CausesValidation = false;
             this.gridList.CheckCheckBoxOnClick = false;
             this.gridList.Columns = null;
-            this.gridList.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.Count;
+            this.gridList.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.Unlimited;
             this.gridList.EditableGroupHeaders = true;
             this.gridList.FixedRowCount = 0;
             this.gridList.Group = null;

@@ -43,7 +43,7 @@ namespace Zaldaren.Design.Publish.Player.Toc.View
 
             this.gridList.Columns = new GridListColumn[]
                 {
-                    new GridListColumn(Resources.MenuItem, "slideText")
+                    new GridListColumn(Resources.MenuItem, "slideText", GridListItemDisplayType.Text, 100, GridListColumnWidthType.Stretch)
                     {
                         CustomImageSize = new Size(65, 40),
                         DrawImageBorder = true

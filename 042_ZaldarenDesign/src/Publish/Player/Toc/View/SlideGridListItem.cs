@@ -203,7 +203,7 @@ namespace Zaldaren.Design.Publish.Player.Toc.View
         {
             get
             {
-                return Enums.GridListItemLinkType.None;
+                return Enums.GridListItemLinkType.none;
             }
             set
             {
