@@ -865,7 +865,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
             selectedMarker.Button = ShapeFactory.CreateShape<IThreeSixtyDegreeMediaPanelButton>(
                 shape => shape.Initialize(selectedMarker.Slide));
 
-            selectedMarker.Button.BackgroundColor = ThemeColor.FromTheme(ThemeColorType.AccentColor);
+            selectedMarker.Button.BackgroundColor = ThemeColor.FromTheme(ThemeColorType.Accent1);
             selectedMarker.Button.Triggers.Add(TriggerBaseCreator.Create(string.Empty, TriggerType.User, td =>
                                                                                                             {
                                                                                                                 td.LightBoxSlideGuid = Guid.Empty;
@@ -1295,7 +1295,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
         var effectsData = new SetEffectsMessageData
                           {
                               HotspotReveal = image.HotspotReveal,
-                              HotspotColor = image.HotspotColor.ToColor(ProjectProvider.CurrentThemeColors, ThemeColorScheme.Even).ToHtml()
+                              HotspotColor = image.HotspotColor.ToColor(ProjectProvider.CurrentThemeColors, ThemeColorScheme.Default).ToHtml()
                           };
 
         await editorApi.SendEditorMessageAsync(EditorMessages.SetEffects, effectsData);
@@ -1307,7 +1307,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
         var effectsData = new SetEffectsMessageData
                           {
                               HotspotReveal = image.HotspotReveal,
-                              HotspotColor = image.HotspotColor.ToColor(ProjectProvider.CurrentThemeColors, ThemeColorScheme.Even).ToHtml()
+                              HotspotColor = image.HotspotColor.ToColor(ProjectProvider.CurrentThemeColors, ThemeColorScheme.Default).ToHtml()
                           };
 
         await editorApi.SendEditorMessageAsync(EditorMessages.SetEffects, effectsData);
@@ -2432,7 +2432,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
             image.InitialLatitude,
             image.InitialLongitude,
             ThreeSixtyDegreeMediaMarkerColorService.GetPlayerAccentColor(((Zaldaren.Player.IPlayerContentProvider) ProjectProvider.Current).PlayerFrameData).ToHtml(),
-            image.HotspotColor.ToColor(ProjectProvider.CurrentThemeColors, ThemeColorScheme.Even).ToHtml(),
+            image.HotspotColor.ToColor(ProjectProvider.CurrentThemeColors, ThemeColorScheme.Default).ToHtml(),
             image.HotspotReveal,
             image.PulseMarkers is not ThreeSixtyDegreeImagePulse.NoPulse,
             image.PulseHotspots is not ThreeSixtyDegreeImagePulse.NoPulse,

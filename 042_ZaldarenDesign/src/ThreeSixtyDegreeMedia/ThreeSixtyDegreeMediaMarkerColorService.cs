@@ -17,10 +17,10 @@ namespace Zaldaren.Design.ThreeSixtyDegreeMedia
     {
         internal const ThreeSixtyDegreeMediaMarkerTheme DefaultMarkerTheme = ThreeSixtyDegreeMediaMarkerTheme.Dark;
         internal const ThemeColorType DefaultAccentColorType = ThemeColorType.Accent2;
-        internal const ThemeColorType DefaultHotspotColorType = ThemeColorType.Background;
+        internal const ThemeColorType DefaultHotspotColorType = ThemeColorType.Light1;
         internal static readonly ThemeColor DefaultAccentColor = ThemeColor.FromTheme(DefaultAccentColorType);
         internal static readonly ThemeColor DefaultHotspotColor = ThemeColor.FromTheme(DefaultHotspotColorType);
-        public const ThemeColorScheme DefaultColorScheme = ThemeColorScheme.Theme1;
+        public const ThemeColorScheme DefaultColorScheme = ThemeColorScheme.Default;
         private const string DefaultNonAccentColor = "#FFFFFF";
         private const string LightThemeLabelColor = "#FFFFFF";
         private const string DarkThemeLabelColor = "#212121";

@@ -4238,7 +4238,7 @@ namespace Zaldaren.Design.Publish.Player
                             alpha = 100;
                             hasMP4WhiteBG = true;
                         }
-                        bridgeFill.AddColorStop(fillColor.Name, alpha, fillStop.Stop);
+                        bridgeFill.AddColorStop(fillColor, alpha, fillStop.Stop);
                     }
 
                     var bridgeColor = new bwColor(iColor.Name, bridgeFill);

@@ -35,7 +35,7 @@ namespace Zaldaren.Design.Publish.Player
 
             // Only a stop still bound to the default accent theme colour is rewritten; explicit
             // colours and other theme slots are kept.
-            if (accentstop.ThemeColor.ThemeColorType != ThemeColorType.AccentColorDefault)
+            if (accentstop.ThemeColor.ThemeColorType != ThemeColorType.Accent1)
                 return;
 
             IMasterSlide master = ProjectFile.Current?.Project?.DefaultTheme?.DefaultContentMaster;
