@@ -1,3 +1,4 @@
+using Zaldaren.Runtime.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;

@@ -1,3 +1,4 @@
+using Zaldaren.Runtime.Serialization;
 using System;
 using System.Xml.Serialization;
 

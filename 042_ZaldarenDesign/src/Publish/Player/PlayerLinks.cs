@@ -51,7 +51,7 @@ public sealed class PlayerLinks : IHistoryData, ISerializable, ICloneable
         Items = ObjectCloner.CloneMember(other.Items, copyOptions);
     }
 
-    public object Clone() => this.CloneSerializable();
+    public object Clone() => ObjectCloner.Clone(this, CopyOptions.None);
 
     # region Save/Restore
 
