@@ -4511,7 +4511,7 @@ namespace Zaldaren.Design.Publish.Player
                         }
                     }
 
-                    if ((service.PublishType & PublishType.Scenario) > 0)
+                    if ((service.PublishType & PlayerWriterType.Scene) > 0)
                     {
                         bwScene firstScene = content.Scenes.FirstOrDefault(s => !s.Id.Contains("MsgScene", StringComparison.Ordinal) && !s.Id.Contains("PromptScene", StringComparison.Ordinal));
                         if (firstScene != null)
@@ -4520,7 +4520,7 @@ namespace Zaldaren.Design.Publish.Player
                         }
                     }
 
-                    if ((service.PublishType & PublishType.Level) > 0 && content.Scenes != null && content.Scenes.Count > 1)
+                    if ((service.PublishType & PlayerWriterType.Slide) > 0 && content.Scenes != null && content.Scenes.Count > 1)
                     {
                         foreach (bwScene scene in content.Scenes)
                         {
