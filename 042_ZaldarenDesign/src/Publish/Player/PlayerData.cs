@@ -3390,9 +3390,9 @@ namespace Zaldaren.Design.Publish.Player
             // Japanese or Korean character, triggers them.
             frame.UseDeviceFonts =
                 frame.TextDirection == eTextDirection.rtl ||
-                FontGenerator.ContainsCharacterRange(CharacterRange.ChineseSimplified, text) ||
-                FontGenerator.ContainsCharacterRange(CharacterRange.Japanese, text) ||
-                FontGenerator.ContainsCharacterRange(CharacterRange.Korean, text);
+                FontGenerator.ContainsCharacterRange(CharacterRange.CjkUnifiedIdeographs, text) ||
+                FontGenerator.ContainsCharacterRange(CharacterRange.Hiragana, text) ||
+                FontGenerator.ContainsCharacterRange(CharacterRange.HangulSyllables, text);
         }
 
         private void AddControlOptions(bool preview, IPlayerService service, bwFrame frame, bwContent content, IPlayerFrameDefinition playerFrameDefinition)
@@ -4238,7 +4238,7 @@ namespace Zaldaren.Design.Publish.Player
                             alpha = 100;
                             hasMP4WhiteBG = true;
                         }
-                        bridgeFill.AddColorStop(fillColor.Name, alpha, fillStop.Stop);
+                        bridgeFill.AddColorStop(fillColor, alpha, fillStop.Stop);
                     }
 
                     var bridgeColor = new bwColor(iColor.Name, bridgeFill);
@@ -4511,7 +4511,7 @@ namespace Zaldaren.Design.Publish.Player
                         }
                     }
 
-                    if ((service.PublishType & PublishType.Scenario) > 0)
+                    if ((service.PublishType & PlayerWriterType.Scene) > 0)
                     {
                         bwScene firstScene = content.Scenes.FirstOrDefault(s => !s.Id.Contains("MsgScene", StringComparison.Ordinal) && !s.Id.Contains("PromptScene", StringComparison.Ordinal));
                         if (firstScene != null)
@@ -4520,7 +4520,7 @@ namespace Zaldaren.Design.Publish.Player
                         }
                     }
 
-                    if ((service.PublishType & PublishType.Level) > 0 && content.Scenes != null && content.Scenes.Count > 1)
+                    if ((service.PublishType & PlayerWriterType.Slide) > 0 && content.Scenes != null && content.Scenes.Count > 1)
                     {
                         foreach (bwScene scene in content.Scenes)
                         {
