@@ -163,5 +163,6 @@ namespace Zaldaren
         ZaldarenConnectionStatus,
         ZaldarenDesktop,
         d8f52161d145_TheNameYouTypeHereWill,
+        PublishFtp,
     }
 }

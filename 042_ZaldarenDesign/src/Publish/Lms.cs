@@ -532,7 +532,7 @@ namespace Zaldaren.Design.Publish
                     // The template is a composite format string: {0} is the font list and {1} is
                     // the close-button text. Any literal braces in it would need doubling or
                     // Format throws.
-                    content = string.Format(content, service.PlayerFrameData.FontName + ", zaldaren, tahoma, arial", service.PlayerFrameData.GetKnownString(Zaldaren.DataModel.Enums.KnownPlayerString.BtnClose));
+                    content = string.Format(content, service.PlayerFrameData.FontName + ", zaldaren, tahoma, arial", service.PlayerFrameData.GetKnownString(Zaldaren.Enums.KnownPlayerString.BtnClose));
                 }
                 File.WriteAllText(targetFileName, content);
             }

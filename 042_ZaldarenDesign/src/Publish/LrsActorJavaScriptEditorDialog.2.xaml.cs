@@ -19,6 +19,8 @@ namespace Zaldaren.Design.Publish {
 
         internal System.Windows.Controls.StackPanel OneButtonPanel;
 
+        internal ICSharpCode.AvalonEdit.TextEditor TextEditor;
+
         private bool _contentLoaded;
 
         public void InitializeComponent() {
@@ -50,6 +52,9 @@ namespace Zaldaren.Design.Publish {
             return;
             case 6:
             this.OneButtonPanel = ((System.Windows.Controls.StackPanel)(target));
+            return;
+            case 7:
+            this.TextEditor = ((ICSharpCode.AvalonEdit.TextEditor)(target));
             return;
             }
             this._contentLoaded = true;

@@ -11,6 +11,7 @@ using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Player;
 using Zaldaren.Enums;
 using VerticalAlign = Zaldaren.Enums.VerticalAlign;
+using Fonts = Zaldaren.Drawing.Text.Fonts;
 
 namespace Zaldaren.Design.Publish;
 

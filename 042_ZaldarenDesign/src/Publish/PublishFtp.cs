@@ -39,7 +39,7 @@ namespace Zaldaren.Design.Publish
 		bool uploading;
 		bool cancelled;
 
-		protected override InProductContentId? InProductContentId => Design.InProductContentIds.PublishFtp;
+		protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.PublishFtp;
 		PublishFtp()
 		{
 			InitializeComponent();

@@ -1,3 +1,4 @@
+using AssetType = Zaldaren.Enums.AssetType;
 using System.Diagnostics.CodeAnalysis;
 using System.Reactive.Disposables;
 using Zaldaren.Configuration;

@@ -1,3 +1,4 @@
+using AssetType = Zaldaren.Enums.AssetType;
 using System;
 using System.Drawing;
 using Zaldaren.Bridgewater.Player.Objects.Data;
