@@ -30,9 +30,9 @@ public sealed class SlidesViewedTrackingData : ISlidesViewedTrackingData {
     /// </summary>
     public int CalculateRequiredSlidesViewedCount() {
         var totalSlideCount = TotalSlidesSource switch {
-            Quiz.SlidesViewedMode.AllSlidesInProject => slideNumbersProvider.SlideNumbers.SlidesInActiveMenu,
-            Quiz.SlidesViewedMode.SlidesInMenu => slideNumbersProvider.SlideNumbers.TotalOfAllScenes,
-            Quiz.SlidesViewedMode.NumberedSlidesInProject => slideNumbersProvider.SlideNumbers.SlidesInProject,
+            Quiz.SlidesViewedMode.AllSlidesInProject => slideNumbersProvider.SlideNumbers.Item2,
+            Quiz.SlidesViewedMode.SlidesInMenu => slideNumbersProvider.SlideNumbers.Item5,
+            Quiz.SlidesViewedMode.NumberedSlidesInProject => slideNumbersProvider.SlideNumbers.Item1,
             _ => throw new ArgumentOutOfRangeException()
         };
 

@@ -262,10 +262,10 @@ namespace Zaldaren.Design.Publish
             // mode filters with OfType, as the next statement does.
             SlidesViewedModes = new List<object>
             {
-                new SlidesViewedViewModel(quizManager.SlideCount, SlidesViewedMode.EveryPage),
+                new SlidesViewedViewModel(quizManager.SlideCount, SlidesViewedMode.AllSlidesInProject),
                 new ComboBoxSubHeaderViewModel(Properties.Resources.Slide_Numbers),
-                new SlidesViewedViewModel(quizManager.SlideNumbers.Item5, SlidesViewedMode.EveryCount),
-                new SlidesViewedViewModel(quizManager.SlideNumbers.Item1, SlidesViewedMode.Required)
+                new SlidesViewedViewModel(quizManager.SlideNumbers.Item5, SlidesViewedMode.SlidesInMenu),
+                new SlidesViewedViewModel(quizManager.SlideNumbers.Item1, SlidesViewedMode.NumberedSlidesInProject)
             };
 
             // First throws if the saved TotalSlidesSource matches none of the three modes.
@@ -288,9 +288,9 @@ namespace Zaldaren.Design.Publish
                     int slidesViewedNumber = quizManager.SlidesViewedTrackingData.CalculateRequiredSlidesViewedCount();
                     int targetCount = SelectedSlidesViewedMode.Mode switch
                     {
-                        SlidesViewedMode.EveryPage => quizManager.SlideNumbers.Item2,
-                        SlidesViewedMode.EveryCount => quizManager.SlideNumbers.Item5,
-                        SlidesViewedMode.Required => quizManager.SlideNumbers.Item1,
+                        SlidesViewedMode.AllSlidesInProject => quizManager.SlideNumbers.Item2,
+                        SlidesViewedMode.SlidesInMenu => quizManager.SlideNumbers.Item5,
+                        SlidesViewedMode.NumberedSlidesInProject => quizManager.SlideNumbers.Item1,
                         _ => throw new ArgumentOutOfRangeException()
                     };
                     // A saved -1 means "all slides of the selected mode" and is turned back into
@@ -341,9 +341,9 @@ namespace Zaldaren.Design.Publish
             // saved as -1, which the constructor reads back as "all".
             var use100000Slides = SelectedSlidesViewedMode.Mode switch
             {
-                SlidesViewedMode.EveryPage => CountToView == quizManager.SlideNumbers.Item2,
-                SlidesViewedMode.EveryCount => CountToView == quizManager.SlideNumbers.Item5,
-                SlidesViewedMode.Required => CountToView == quizManager.SlideNumbers.Item1,
+                SlidesViewedMode.AllSlidesInProject => CountToView == quizManager.SlideNumbers.Item2,
+                SlidesViewedMode.SlidesInMenu => CountToView == quizManager.SlideNumbers.Item5,
+                SlidesViewedMode.NumberedSlidesInProject => CountToView == quizManager.SlideNumbers.Item1,
                 _ => throw new ArgumentOutOfRangeException()
             };
             quizManager.TrackingMode = TrackingMode;
