@@ -26,10 +26,10 @@ public static class LanguageReferenceHelper
         var reference = new bwLanguageTextReference(CommonUtils.GetUniqueKey() ?? "", stringTableId ?? slide.Id);
         if (slide != null)
             foreach (var lang in service.PublishSettings.Languages)
-                slide.AddLanguageString(lang, new bwLanguageString(reference.StringId, getTextFunc.Invoke(lang), TextType.NonObject));
+                slide.AddLanguageString(lang, new bwLanguageString(reference.StringId, getTextFunc.Invoke(lang), TextType.plaintext));
         else
             foreach (var lang in service.PublishSettings.Languages)
-                service.Content.AddLanguageString(lang, new bwLanguageString(reference.StringId, getTextFunc.Invoke(lang), TextType.NonObject));
+                service.Content.AddLanguageString(lang, new bwLanguageString(reference.StringId, getTextFunc.Invoke(lang), TextType.plaintext));
 
         return reference;
     }
@@ -59,7 +59,7 @@ public static class LanguageReferenceHelper
             reference = new bwLanguageTextReference(textReferenceId,stringTableToLookIn);
             foreach (var languageTextValue in html5StringDictionary)
             {
-                slide.AddLanguageString(languageTextValue.Key,new bwLanguageString(reference.StringId,languageTextValue.Value, TextType.Default));
+                slide.AddLanguageString(languageTextValue.Key,new bwLanguageString(reference.StringId,languageTextValue.Value, TextType.vartext));
             }
             
             vectorShape?.AddTextReference(reference);
