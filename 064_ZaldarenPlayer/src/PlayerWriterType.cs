@@ -25,5 +25,10 @@ public enum PlayerWriterType
     /// The Flash players' XAML and HTML writers (Flash is no longer written; nothing sets these).
     /// </summary>
     XAML = 512,
-    HTML = 1024
+    HTML = 1024,
+
+    /// <summary>
+    /// A SCORM package published as an MSIX app (its player always scales to the window).
+    /// </summary>
+    MSIXScorm = 2048
 }

@@ -433,7 +433,7 @@ namespace Zaldaren.Design.Publish
         /// </summary>
         private static bool ForceScaling(IPlayerService playerService)
         {
-            return (playerService.Parts & PlayerParts.ForceScaling) > 0 || (playerService.PublishType & PublishType.MSIXScorm) > 0;
+            return (playerService.Parts & PlayerParts.ForceScaling) > 0 || (playerService.PublishType & PlayerWriterType.MSIXScorm) > 0;
         }
 
 
