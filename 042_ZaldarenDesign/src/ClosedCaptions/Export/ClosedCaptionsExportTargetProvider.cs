@@ -97,7 +97,7 @@ public sealed class ClosedCaptionsExportTargetProvider : IClosedCaptionsExportTa
             {
                 if (marker.HasVideo)
                 {
-                    AddTarget(targets, dedupeKeys, ref projectOrder, scene, slide, marker, marker, ClosedCaptionsExportMediaType.Video, language);
+                    AddTarget(targets, dedupeKeys, ref projectOrder, scene, slide, marker, (IClosedCaptionedVideo)marker, ClosedCaptionsExportMediaType.Video, language);
                 }
             }
         }

@@ -117,7 +117,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 
 	public void EnsureWebmAlternateFormat(IProject project, IMutableVideoAsset videoAsset)
 	{
-		this.EnsureWebmAlternateFormatForAssets(project, [videoAsset], false);
+		this.EnsureWebmAlternateFormatForAssets(project, [(IAsset)videoAsset], false);
 	}
 
 	private void EnsureWebmAlternateFormat(IProject project, IMediaAsset[] mediaAssets, bool preferSourceFile)
