@@ -27,7 +27,7 @@ public class TargetContext : IPublishTarget
 
     public TargetContext()
     {
-        Parts = PlayerParts.Html5;
+        Parts = PlayerParts.Html5 | PlayerParts.HtmlPlayer;
         Logger = Log.ForContext(GetType());
     }
 
