@@ -211,7 +211,7 @@ public class TargetContext : IPublishTarget
                 if (worker.PerformPublish() && !Cancelled)
                 {
                     SaveFiles(worker.Writer, folder, title);
-                    if (PerformPostProcessing(null, worker.Writer.Content, args))
+                    if (PerformPostProcessing(new NullProgressProvider<PublishProgressSectionId>(), worker.Writer.Content, args))
                     {
                         args.OutputFolder = folder;
                         GetPublishArgs(args);
