@@ -313,11 +313,15 @@ public class TargetContext : IPublishTarget
     }
 
     /// <summary>
-    /// Opens the published content (the first published file, else the output folder).
+    /// Opens the published content (its launch page, else the first published file).
     /// </summary>
     public virtual void View(IList<string> files, ILanguage language = null)
     {
-        var file = files?.FirstOrDefault(f => f.EndsWith(".html", StringComparison.OrdinalIgnoreCase)) ?? files?.FirstOrDefault();
+        // The launch page is the HTML file nearest the output folder's top.
+        var file = files?.Where(f => f.EndsWith(".html", StringComparison.OrdinalIgnoreCase))
+                       .OrderBy(f => f.Count(c => c == Path.DirectorySeparatorChar || c == Path.AltDirectorySeparatorChar))
+                       .FirstOrDefault()
+                   ?? files?.FirstOrDefault();
         if (string.IsNullOrEmpty(file))
             return;
 
