@@ -1,3 +1,4 @@
+using AssetType = Zaldaren.Enums.AssetType;
 using System.Diagnostics.CodeAnalysis;
 using System.Reactive.Disposables;
 using Zaldaren.Configuration;
@@ -116,7 +117,7 @@ internal sealed class VideoBackgroundConversionManager : IVideoBackgroundConvers
 
 	public void EnsureWebmAlternateFormat(IProject project, IMutableVideoAsset videoAsset)
 	{
-		this.EnsureWebmAlternateFormatForAssets(project, [videoAsset], false);
+		this.EnsureWebmAlternateFormatForAssets(project, [(IAsset)videoAsset], false);
 	}
 
 	private void EnsureWebmAlternateFormat(IProject project, IMediaAsset[] mediaAssets, bool preferSourceFile)
