@@ -199,7 +199,7 @@ namespace Zaldaren.Design.Triggers.UI
                 // Ordinal comparison means "B" comes before "a".
                 ProjectFile.Current.Variables.Sort(CompareVarsByName);
                 IEnumerable<IVariable> availableVariables = ProjectFile.Current.Variables
-                    .Where(x => (isvar2 && x.Access == VariableAccess._readonly) || x.Access == accessmode)
+                    .Where(x => (isvar2 && x.VariableAccess == VariableAccess._readonly) || x.VariableAccess == accessmode)
                     .Where(v => !isvar2 || v != selectedVariable);
                 combo.Items.AddRange(CreateGroupedVariableComboItems(availableVariables));
             }
