@@ -3803,9 +3803,9 @@ namespace Zaldaren.Design.Triggers
                 yield return condition;
             }
 
-            if (Data?.ShouldBeTranslated ?? false)
+            if (Data is ITranslationTextUnit dataTranslationTextUnit && dataTranslationTextUnit.ShouldBeTranslated)
             {
-                yield return Data;
+                yield return dataTranslationTextUnit;
             }
 
             if (Data?.ElseTrigger?.Data is ITranslationTextUnit elseTranslationTextUnit

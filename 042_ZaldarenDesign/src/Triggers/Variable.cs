@@ -371,7 +371,7 @@ namespace Zaldaren.Design.Triggers
 
         public object DeepClone()
         {
-            return ObjectCloner.Clone(this,options: CopyOptions.GuidsToNewGuids);
+            return Clone();
         }
 
 

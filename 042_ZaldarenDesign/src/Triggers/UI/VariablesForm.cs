@@ -334,7 +334,7 @@ namespace Zaldaren.Design.Triggers.UI
 											throw new InvalidOperationException("Variables collection must contain Variable instances.");
 
 									// Add clones rather than borrowing the source item references.
-									target.Add((Variable)managedVariable.Clone(CopyOptions.ResetObjectId));
+									target.Add((Variable)managedVariable.Clone());
 							}
 					}
 					finally
