@@ -2760,7 +2760,7 @@ namespace Zaldaren.Design.Triggers
 
             if (trigger.Data.OnStringEvent == "OnKeyPress")
             {
-                text = OnKeyPressTextBox.KeyToText(trigger.Data.OnKeyPressData);
+                text = UI.TriggerOnKeyPressTextBox.KeysToString(trigger.Data.OnKeyPressData);
                 var color = linkColor;
                 if (string.IsNullOrEmpty(text))
                 {
