@@ -13,7 +13,7 @@ namespace Zaldaren.Design.Triggers;
 /// <summary>
 /// Thread-safe list of the triggers owned by a single ITrigger host.
 /// </summary>
-public interface ITriggerCollection : IThreadSafeList<ITriggerBase>, ITriggerList
+public interface ITriggerCollection : IThreadSafeList<ITriggerBase>, ITriggerList, Zaldaren.ProjectVisitor.IProjectNode
 {
     ITrigger ITrigger { get; set; }
 
