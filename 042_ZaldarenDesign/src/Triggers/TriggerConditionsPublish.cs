@@ -688,14 +688,14 @@ internal static class TriggerConditionsPublish
 						bwCompCondition.ValueB = condition.Value1;
 						bwCompCondition.TypeB = eValueType.str;
 
-						// In Reference output the string becomes a language text reference. In
-						// Default output the text for the publish language is used.
-						if (service.LanguageOutputType == LanguageOutputType.Reference)
+						// In combined output (all languages in one) the string becomes a language text reference. In
+						// separated output (a folder per language) the text for the publish language is used.
+						if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
 						{
 							bwCompCondition.TypeB = eValueType.stringL10nRef;
 							bwCompCondition.ValueBTextRef = Zaldaren.Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, null, condition.GetValue1ForLanguage, "manifest");
 						}
-						else if (service.LanguageOutputType == LanguageOutputType.Default)
+						else if (service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
 						{
 							bwCompCondition.ValueB = condition.GetValue1ForLanguage(service.PublishSettings.Language);
 						}
