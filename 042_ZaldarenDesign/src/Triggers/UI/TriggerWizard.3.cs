@@ -690,7 +690,7 @@ namespace Zaldaren.Design.Triggers.UI
             if (LoadingData) return;
             var item = (TriggerWizardComboItem)comboBoxMotionPath.SelectedItem;
             Data.MotionPathGuid = item.Guid;
-            Data.NewMotionPath = item.Object is ShapeMotionAnimation ? (ShapeMotionAnimation)item.Object : ShapeMotionAnimation.None;
+            Data.NewMotionPath = item.Object is ShapeMotionAnimation ? (ShapeMotionAnimation)item.Object : ShapeMotionAnimation.Default;
 
         }
 

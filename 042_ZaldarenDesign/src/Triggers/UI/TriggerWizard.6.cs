@@ -469,7 +469,7 @@ namespace Zaldaren.Design.Triggers.UI
                     // without an animation attribute are left out.
                     foreach (ShapeMotionAnimation animationmotionpath in Enum.GetValues(typeof(ShapeMotionAnimation)))
                     {
-                        if (animationmotionpath == ShapeMotionAnimation.UseCustomMotionPath)
+                        if (animationmotionpath == ShapeMotionAnimation.Default)
                             continue;
 
                         var attribute = ShapeAnimationAttribute.GetShapeMotionAnimation(animationmotionpath);

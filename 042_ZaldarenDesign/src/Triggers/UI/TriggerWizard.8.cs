@@ -518,7 +518,7 @@ namespace Zaldaren.Design.Triggers.UI
 			if (shape != null && dataParam.MotionPathGuid == Guid.Empty)
 			{
 				ShapeMotionAnimation newMotionPath = dataParam.NewMotionPath;
-				if (newMotionPath != ShapeMotionAnimation.None)
+				if (newMotionPath != ShapeMotionAnimation.Default)
 				{
 					Zaldaren.Timeline.Interfaces.Model.ITimeManager selectedTimeManager = ProjectFile.TimelineService.TimeManager;
 					ProjectFile.TimelineService.TimeManagerController.SetSelectedTimeManager(shape.Slide as Zaldaren.Timeline.Interfaces.Model.ITimeManager, Zaldaren.Timeline.Interfaces.Model.TimeManagerChangeReason.SelectedOnScene);
