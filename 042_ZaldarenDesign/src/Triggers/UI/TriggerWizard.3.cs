@@ -228,7 +228,7 @@ namespace Zaldaren.Design.Triggers.UI
         /// The zhTW interface culture gets a wider label column of 125 instead of 115, and every
         /// input's left edge follows it.
         /// </summary>
-        protected int ControlsLeft => ZaldarenCultureCodeInfo.CodeToEnum(Workspace.CurrentUiCulture.ToString()) == ZaldarenCultureCode.zhTW ? 125 : 115;
+        protected int ControlsLeft => Workspace.CurrentUiCulture.ToString() == "zh-TW" ? 125 : 115;
 
 
         /// <summary>

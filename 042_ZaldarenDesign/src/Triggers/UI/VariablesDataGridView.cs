@@ -148,7 +148,7 @@ internal sealed class VariablesDataGridView : DataGridView
         // columnDefaultValue
         // 
         columnDefaultValue.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-        columnDefaultValue.FillWeight = Workspace.ZaldarenCulture == ZaldarenCultureCode.FrenchCanada ? 180F : 140F;
+        columnDefaultValue.FillWeight = Workspace.ZaldarenCulture == ZaldarenCultureCode.French ? 180F : 140F;
         columnDefaultValue.Name = VariableDefaultValueColumnName;
         columnDefaultValue.SortMode = DataGridViewColumnSortMode.Programmatic;
         //

@@ -138,7 +138,7 @@ sealed class VariablesDataGridViewSingleSelect : DataGridView
         ((DataGridViewBand)columnType).ReadOnly = true;
         columnType.SortMode = DataGridViewColumnSortMode.Programmatic;
         ((DataGridViewColumn)columnDefaultValue).AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-        ((DataGridViewColumn)columnDefaultValue).FillWeight = Workspace.ZaldarenCulture == ZaldarenCultureCode.DeDe ? 180f : 140f;
+        ((DataGridViewColumn)columnDefaultValue).FillWeight = Workspace.ZaldarenCulture == ZaldarenCultureCode.German ? 180f : 140f;
         ((DataGridViewColumn)columnDefaultValue).Name = VariableDefaultValueColumnName;
         columnDefaultValue.SortMode = DataGridViewColumnSortMode.Programmatic;
         ((DataGridViewColumn)columnUseCount).AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
