@@ -26,7 +26,7 @@ public sealed class TriggerOpenButton : PanelEx, ITriggerControl
     private readonly MetroButton button = new();
     private readonly MetroTextBox textbox = new();
 
-    private ViewMode viewmode = ViewMode.VistaWin7FileDialog;
+    private ViewMode viewmode = ViewMode.List;
     /// <summary>
     /// The text loaded by Add, compared with the text box so that Change reports whether the author
     /// edited anything.

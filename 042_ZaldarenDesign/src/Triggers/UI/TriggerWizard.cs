@@ -162,7 +162,7 @@ namespace Zaldaren.Design.Triggers.UI
         /// cast of null succeeds and dereferencing it throws.
         /// </summary>
         private TriggerAction SelectedAction => ((TriggerWizardComboItem)comboBoxAction.SelectedItem).Object as TriggerAction;
-        private ViewMode viewmode = ViewMode.Both;
+        private ViewMode viewmode = ViewMode.List;
         private string tooltip = string.Empty;
         private int listBoxConditionsIndex = -1;
 
