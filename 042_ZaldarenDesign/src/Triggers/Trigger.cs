@@ -2760,7 +2760,7 @@ namespace Zaldaren.Design.Triggers
 
             if (trigger.Data.OnStringEvent == "OnKeyPress")
             {
-                text = OnKeyPressTextBox.KeyToText(trigger.Data.OnKeyPressData);
+                text = UI.TriggerOnKeyPressTextBox.KeysToString(trigger.Data.OnKeyPressData);
                 var color = linkColor;
                 if (string.IsNullOrEmpty(text))
                 {
@@ -3803,9 +3803,9 @@ namespace Zaldaren.Design.Triggers
                 yield return condition;
             }
 
-            if (Data?.ShouldBeTranslated ?? false)
+            if (Data is ITranslationTextUnit dataTranslationTextUnit && dataTranslationTextUnit.ShouldBeTranslated)
             {
-                yield return Data;
+                yield return dataTranslationTextUnit;
             }
 
             if (Data?.ElseTrigger?.Data is ITranslationTextUnit elseTranslationTextUnit
