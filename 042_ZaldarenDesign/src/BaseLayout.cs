@@ -94,7 +94,7 @@ namespace Zaldaren.Design
         /// The guid is preserved for every theme type except OfficeTheme, and never when there is
         /// no theme.
         /// </summary>
-        protected override bool PreserveGuid => Theme != null && Theme.Type != ThemeType.OfficeTheme;
+        protected override bool PreserveGuid => Theme != null && Theme.Type != ThemeType.BuiltIn;
 
         public Guid ImportInternalGuid { get; set; }
 
@@ -154,8 +154,8 @@ namespace Zaldaren.Design
                         (pauseMainTimeline.HasValue && pauseMainTimeline != false) ||
                         (stopOtherSubSlides.HasValue && stopOtherSubSlides != true) ||
                         (hideAtTimeEnd.HasValue && hideAtTimeEnd != false) ||
-                        (seekMode.HasValue && seekMode != SeekMode.Off) ||
-                        (presentAs.HasValue && presentAs != SlideLayerPresentAs.Toast) ||
+                        (seekMode.HasValue && seekMode != SeekMode.No) ||
+                        (presentAs.HasValue && presentAs != SlideLayerPresentAs.Layer) ||
                         (labeledBy.HasValue && labeledBy != SlideLayerDefaults.LabeledBy) ||
                         (describedBy.HasValue && describedBy != SlideLayerDefaults.DescribedBy))
                     {
@@ -412,7 +412,7 @@ namespace Zaldaren.Design
                 {
                     // Theme assets are used for non-Office themes; an Office theme takes them from
                     // the project, so Project must not be null there.
-                    return Theme.Type != ThemeType.OfficeTheme ? Theme.Assets : Project.Assets;
+                    return Theme.Type != ThemeType.BuiltIn ? Theme.Assets : Project.Assets;
                 }
 
                 return null;
@@ -807,7 +807,7 @@ namespace Zaldaren.Design
             SlideLayerHelper.UpdateBackgroundColor(PresentAs, Appearance);
 
             //if toast is the setting - we need to modif some sensitive properties
-            bool isToaster = PresentAs == SlideLayerPresentAs.Toast;
+            bool isToaster = PresentAs == SlideLayerPresentAs.Layer;
 
             // Toast clears the labeledBy and describedBy links to Guid.Empty.
             if (isToaster)
@@ -819,7 +819,7 @@ namespace Zaldaren.Design
             //set default stuff based on present as setting
             Modal = !isToaster;
             PauseMainTimeline = !isToaster;
-            SeekMode = isToaster ? SeekMode.Off : SeekMode.LastSwipedAccessibleObject;
+            SeekMode = isToaster ? SeekMode.No : SeekMode.Automatically;
         }
     }
 }

@@ -58,7 +58,7 @@ namespace Zaldaren.Design
                     return;
                 }
                 map[key] = value;
-                _ = Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.CharacterNameChanged(key));
+                Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.CharacterNameChanged(key));
             }
         }
 
@@ -80,14 +80,14 @@ namespace Zaldaren.Design
         {
             // Duplicate keys in the XML would throw here; a missing attribute casts to a null key
             // or value.
-            map = xelement.ToDictionary(
+            map = xelement.Elements(SerializationConstants.Item).ToDictionary(
                 item => (string)item.Attribute(SerializationConstants.Key),
                 item => (string)item.Attribute(SerializationConstants.Value));
         }
 
         public IHistoryState Save()
         {
-            return HistoryState.FromISerializable(this, true, false);
+            return HistoryState.FromISerializable(this, true);
         }
 
         public void Restore(IHistoryState state)
@@ -104,7 +104,7 @@ namespace Zaldaren.Design
                     .ToList();
             // Nothing is dispatched when undo or redo restores an identical map.
             if (changed.Count > 0)
-                _ = Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.CharacterNameChanged(changed.ToArray()));
+                Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.CharacterNameChanged(changed.ToArray()));
         }
 
         

@@ -24,7 +24,7 @@ namespace Zaldaren.Design;
 /// are looked up on the owning slide when the collection is rebuilt.
 /// </summary>
 [Serializable]
-public sealed class ChildCollection : ArrangedElementCollection<IShape>, IChildCollection, IXSerializable, IRequireUpdatesAfterCopy, IList<ITime>
+public sealed class ChildCollection : ArrangedElementCollection<IShape>, IChildCollection, IXSerializable, IRequireUpdatesAfterCopy, IList<ITime>, IHistoryData
 {
     private IShape shape;
     private Guid[] guids;
@@ -176,7 +176,7 @@ public sealed class ChildCollection : ArrangedElementCollection<IShape>, IChildC
 
     public IHistoryState Save()
     {
-        return HistoryState.FromISerializable(this, true, false);
+        return HistoryState.FromISerializable(this, true);
     }
 
     public void Restore(IHistoryState state)

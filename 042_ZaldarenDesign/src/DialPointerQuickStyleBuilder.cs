@@ -95,7 +95,7 @@ public sealed class DialPointerQuickStyleBuilder : IQuickStyleBuilder
         {DialStyle1Accent4, new DialQuickStyleBuilderArgs(ThemeColorType.Accent4, QuickStyleType.DialPointerWithFace, "1", true)},
         {DialStyle1Accent5, new DialQuickStyleBuilderArgs(ThemeColorType.Accent5, QuickStyleType.DialPointerWithFace, "1", true)},
         {DialStyle1Accent6, new DialQuickStyleBuilderArgs(ThemeColorType.Accent6, QuickStyleType.DialPointerWithFace, "1", true)},
-        {DialStyle1Custom1, new DialQuickStyleBuilderArgs(ThemeColorType.Custom, QuickStyleType.DialPointerWithFace, "1", true)},
+        {DialStyle1Custom1, new DialQuickStyleBuilderArgs(ThemeColorType.Custom1, QuickStyleType.DialPointerWithFace, "1", true)},
 
         {DialStyle2Dark1, new DialQuickStyleBuilderArgs(ThemeColorType.Dark1, QuickStyleType.DialPointerWithFace, "2", true)},
         {DialStyle2Light1, new DialQuickStyleBuilderArgs(ThemeColorType.Light1, QuickStyleType.DialPointerWithFace, "2", true)},
@@ -105,7 +105,7 @@ public sealed class DialPointerQuickStyleBuilder : IQuickStyleBuilder
         {DialStyle2Accent4, new DialQuickStyleBuilderArgs(ThemeColorType.Accent4, QuickStyleType.DialPointerWithFace, "2", true)},
         {DialStyle2Accent5, new DialQuickStyleBuilderArgs(ThemeColorType.Accent5, QuickStyleType.DialPointerWithFace,"2",true)},
         {DialStyle2Accent6, new DialQuickStyleBuilderArgs(ThemeColorType.Accent6, QuickStyleType.DialPointerWithFace, "2", true)},
-        {DialStyle2Custom1, new DialQuickStyleBuilderArgs(ThemeColorType.Custom, QuickStyleType.DialPointerWithFace, "2", true)},
+        {DialStyle2Custom1, new DialQuickStyleBuilderArgs(ThemeColorType.Custom1, QuickStyleType.DialPointerWithFace, "2", true)},
 
         {DialStyle3Dark1, new DialQuickStyleBuilderArgs(ThemeColorType.Dark1, QuickStyleType.DialPointerWithPin, "3", false)},
         {DialStyle3Light1, new DialQuickStyleBuilderArgs(ThemeColorType.Light1, QuickStyleType.DialPointerWithPin,"3",false)},
@@ -115,7 +115,7 @@ public sealed class DialPointerQuickStyleBuilder : IQuickStyleBuilder
         {DialStyle3Accent4, new DialQuickStyleBuilderArgs(ThemeColorType.Accent4, QuickStyleType.DialPointerWithPin,"3",false)},
         {DialStyle3Accent5, new DialQuickStyleBuilderArgs(ThemeColorType.Accent5, QuickStyleType.DialPointerWithPin,"3",false)},
         {DialStyle3Accent6, new DialQuickStyleBuilderArgs(ThemeColorType.Accent6, QuickStyleType.DialPointerWithPin,"3",false)},
-        {DialStyle3Custom1, new DialQuickStyleBuilderArgs(ThemeColorType.Custom, QuickStyleType.DialPointerWithPin,"3",false)},
+        {DialStyle3Custom1, new DialQuickStyleBuilderArgs(ThemeColorType.Custom1, QuickStyleType.DialPointerWithPin,"3",false)},
     };
 
     public DialPointerQuickStyleBuilder(IThemeColorLookup themeColorLookup)
@@ -156,7 +156,7 @@ public sealed class DialPointerQuickStyleBuilder : IQuickStyleBuilder
         {
             themeColor.AddGraduation(4);
         }
-        else if (builderArgs.ThemeColorType == ThemeColorType.Custom)
+        else if (builderArgs.ThemeColorType == ThemeColorType.Custom1)
         {
             // A custom colour replaces the theme colour completely, so no graduation is applied to
             // it.
@@ -175,7 +175,7 @@ public sealed class DialPointerQuickStyleBuilder : IQuickStyleBuilder
         ((IAppearance)quickStyle).SolidFill.Color = themeColor;
 
         quickStyle.OverlayFillType = FillType.Gradient;
-        quickStyle.GradientOverlayFill.BlendMode = BlendMode.DarkenSource;
+        quickStyle.GradientOverlayFill.BlendMode = BlendMode.Darken;
         ((IGradient)quickStyle.GradientOverlayFill).Type = GradientType.Linear;
         quickStyle.GradientOverlayFill.Scale = GradientOverlayFillScale;
         quickStyle.GradientOverlayFill.Alpha = GradientOverlayFillAlpha;
@@ -194,7 +194,7 @@ public sealed class DialPointerQuickStyleBuilder : IQuickStyleBuilder
         // When Shadow is false the default shadow stays as it is, and nothing clears it.
         if (builderArgs.Shadow)
         {
-            quickStyle.Shadow.Preset = ShadowPreset.OuterOneOffsetTopLeft;
+            quickStyle.Shadow.Preset = ShadowPreset.OffsetDiagonalTopLeft;
             quickStyle.Shadow.Color = themeColorLookup.FromSystemColor(Color.FromArgb(ShadowColorAlpha, ShadowColor));
             quickStyle.Shadow.Size = ShadowSize;
             quickStyle.Shadow.Blur = ShadowBlur;

@@ -1,6 +1,7 @@
 namespace Zaldaren.Design;
 
 using Zaldaren.Enums;
+using System;
 
 /// <summary>
 /// Maps each snap location to its display text.
@@ -11,7 +12,7 @@ internal static class DragDropSnapLocationInfo
     {
         return dragDropSnapLocation switch
         {
-            DragDropSnapLocation.TileOnGrid => Properties.Resources.DragDropSnapLocationTile,
+            DragDropSnapLocation.Tile => Properties.Resources.DragDropSnapLocationTile,
             DragDropSnapLocation.StackRandom => Properties.Resources.DragDropSnapLocationStackRandom,
             DragDropSnapLocation.StackOffset => Properties.Resources.DragDropSnapLocationStackOffset,
             DragDropSnapLocation.SnapToCenter => Properties.Resources.DragDropSnapLocationSnapToCenter,

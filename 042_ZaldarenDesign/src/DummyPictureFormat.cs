@@ -19,7 +19,7 @@ public sealed class DummyPictureFormat : IPictureFormat, IHistoryData, ISerializ
     }
     public Enums.PictureContrast Contrast
     {
-        get => Enums.PictureContrast.Undefined;
+        get => Enums.PictureContrast.Default;
         set { }
     }
     public float ContrastLevel
@@ -29,7 +29,7 @@ public sealed class DummyPictureFormat : IPictureFormat, IHistoryData, ISerializ
     }
     public Enums.PictureBrightness Brightness
     {
-        get => Enums.PictureBrightness.Undefined;
+        get => Enums.PictureBrightness.Default;
         set { }
     }
     public float BrightnessLevel
@@ -39,7 +39,7 @@ public sealed class DummyPictureFormat : IPictureFormat, IHistoryData, ISerializ
     }
     public Enums.PictureRecolor Recolor
     {
-        get => Enums.PictureRecolor.Auto;
+        get => Enums.PictureRecolor.Default;
         set { }
     }
 
@@ -49,11 +49,11 @@ public sealed class DummyPictureFormat : IPictureFormat, IHistoryData, ISerializ
         set { }
     }
 
-    public Enums.PictureRecolorType RecolorType => Enums.PictureRecolorType.Theme;
+    public Enums.PictureRecolorType RecolorType => Enums.PictureRecolorType.None;
 
     public Enums.BlendMode BlendMode
     {
-        get => Enums.BlendMode.None;
+        get => Enums.BlendMode.Normal;
         set { }
     }
 

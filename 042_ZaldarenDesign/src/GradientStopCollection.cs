@@ -18,6 +18,10 @@ namespace Zaldaren.Design;
 [Serializable]
 public sealed class GradientStopCollection : HistoryCollectionBase<IGradientStop>, IGradientStops
 {
+	/// <summary>A gradient has from two to ten stops.</summary>
+	private const int MinLength = 2;
+	private const int MaxLength = 10;
+
 	public GradientStopCollection()
 	{ }
 
@@ -86,7 +90,7 @@ public sealed class GradientStopCollection : HistoryCollectionBase<IGradientStop
 	{
 		get
 		{
-			if (Gradient.EffectType != Zaldaren.Drawing.Enums.GradientEffectType.Line)
+			if (Gradient.EffectType != EffectType.Line)
 			{
 				return Properties.Resources.FillEffects;
 			}
@@ -170,7 +174,7 @@ public sealed class GradientStopCollection : HistoryCollectionBase<IGradientStop
 			this.BeginUpdate();
 			try
 			{
-				using (this.WriteLock())
+				using (this.WriteLock)
 				{
 					ClearFromWriteLock();
 					foreach (IGradientStop stop in stops.AsReadOnly())
@@ -221,17 +225,17 @@ public sealed class GradientStopCollection : HistoryCollectionBase<IGradientStop
 				{
 					this.Clear();
 
-					ThemeColor clr1 = ThemeColor.FromTheme(Zaldaren.Enums.ThemeColorType.Background1);
+					ThemeColor clr1 = ThemeColor.FromTheme(Zaldaren.Enums.ThemeColorType.Light1);
 					clr1.AddElementWithValue("tint", 66000);
 					clr1.AddElementWithValue("satMod", 160000);
 					Add(new GradientStop(0, clr1));
 
-					ThemeColor clr2 = ThemeColor.FromTheme(Zaldaren.Enums.ThemeColorType.Background1);
+					ThemeColor clr2 = ThemeColor.FromTheme(Zaldaren.Enums.ThemeColorType.Light1);
 					clr2.AddElementWithValue("tint", 44500);
 					clr2.AddElementWithValue("satMod", 160000);
 					Add(new GradientStop(50, clr2));
 
-					ThemeColor clr5 = ThemeColor.FromTheme(Zaldaren.Enums.ThemeColorType.Background1);
+					ThemeColor clr5 = ThemeColor.FromTheme(Zaldaren.Enums.ThemeColorType.Light1);
 					clr5.AddElementWithValue("tint", 23500);
 					clr5.AddElementWithValue("satMod", 160000);
 					Add(new GradientStop(100, clr5));

@@ -119,7 +119,7 @@ namespace Zaldaren.Design
             // Vertical guides are searched first and matched on x, so where a vertical and a
             // horizontal guide both lie within tolerance of the point, the vertical one is
             // returned.
-            return verticalguides?.Find(v => IsWithinTolerance(v.Position, x, tolerance)) ??
+            return (Guide)verticalguides?.Find(v => IsWithinTolerance(v.Position, x, tolerance)) ??
                    horizontalguides?.Find(h => IsWithinTolerance(h.Position, y, tolerance));
         }
 
@@ -181,7 +181,7 @@ namespace Zaldaren.Design
         {
             // The history snapshot goes through GetObjectData, so the two serialization keys must
             // match those read in Restore and in the serialization constructor.
-            return HistoryState.FromISerializable(this, true, false);
+            return HistoryState.FromISerializable(this, true);
         }
 
         public void Restore(IHistoryState state)

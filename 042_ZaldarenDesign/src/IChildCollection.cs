@@ -1,6 +1,8 @@
+using Zaldaren.Design.Shapes.Layout;
 using System;
 using System.Runtime.Serialization;
 using Zaldaren.Runtime.Serialization;
+using Zaldaren.Design.Shapes.Layout;
 namespace Zaldaren.Design;
 
 /// <summary>

@@ -57,7 +57,7 @@ public abstract partial class Shape
 
         // In multiple-language output each language is published on its own, so the timing is
         // narrowed to the language being published before any times are read.
-        if (service.LanguageOutputType == LanguageOutputType.Multiple)
+        if (service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
         {
             shapeTiming = shapeTiming.GetTimingForLanguage(service.PublishSettings.Language);
         }
@@ -76,7 +76,7 @@ public abstract partial class Shape
         {
             variantTimings = new Dictionary<ILanguage, int> { { singleLanguage, time } };
         }
-        else if (service.LanguageOutputType == LanguageOutputType.Composite)
+        else if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
         {
             variantTimings = shapeTiming.Variants?.ToDictionary(variant => variant.Key, variant => this.HasExitAnimation ? (int)(variant.Value.EndTime - variant.Value.ExitDuration).TotalMilliseconds : (int)variant.Value.EndTime.TotalMilliseconds);
         }
@@ -125,7 +125,7 @@ public abstract partial class Shape
 
             // Dashed or compound lines and arrowheads on a visible line all force PNG output.
             if ((Appearance.LineType != LineType.None)
-                && (Appearance.LineStyle.LineDashType != DashType.None || Appearance.LineStyle.LineCompoundType != CompoundType.Single))
+                && (Appearance.LineStyle.LineDashType != DashType.Solid || Appearance.LineStyle.LineCompoundType != CompoundType.Simple))
             {
                 return false;
             }
@@ -153,7 +153,7 @@ public abstract partial class Shape
 
             if (Slide is not null)
             {
-                return Slide.IsVectorShape(this, allowHosted: true);
+                return Slide.IsVectorShape(this, true);
             }
 
             return true;
@@ -171,7 +171,7 @@ public abstract partial class Shape
 
         if (appearance.LineType != LineType.None)
         {
-            if (appearance.LineStyle.LineCompoundType != CompoundType.Single)
+            if (appearance.LineStyle.LineCompoundType != CompoundType.Simple)
             {
                 emfVectored = false;
             }
@@ -181,7 +181,7 @@ public abstract partial class Shape
                 emfVectored = false;
             }
 
-            if ((appearance.LineStyle.LineDashType != DashType.None && appearance.LineStyle.LineWidth < 2f))
+            if ((appearance.LineStyle.LineDashType != DashType.Solid && appearance.LineStyle.LineWidth < 2f))
             {
                 emfVectored = false;
             }
@@ -198,6 +198,15 @@ public abstract partial class Shape
         }
 
         return emfVectored;
+    }
+
+    /// <summary>
+    /// Writes the shape into the published output; shapes that publish more (or otherwise) add to
+    /// it and call this.
+    /// </summary>
+    protected internal virtual void Export(ExportShapeArgs args)
+    {
+        ExportCore(args);
     }
 
     protected virtual void ExportCore(ExportShapeArgs args)
@@ -231,6 +240,48 @@ public abstract partial class Shape
         return bounds;
     }
 
+    /// <summary>
+    /// Draws the metafile sources into one PNG in the project's temporary folder, named after the
+    /// file name. The PNG covers the sources' bounds together with the bounds passed in (when not
+    /// empty); bounds become the PNG's rectangle in the shape's coordinates. Null when there is
+    /// nothing to draw.
+    /// </summary>
+    protected String? ConvertMetafilesToPng(IList<MetaSource>? sources, bwStageObject? stageObj, String? fileName, ref Rectangle bounds)
+    {
+        RectangleF area = bounds;
+        foreach (var source in sources ?? Array.Empty<MetaSource>())
+        {
+            var sourceBounds = source.Metafile.GetBounds();
+            area = area.IsEmpty ? sourceBounds : RectangleF.Union(area, sourceBounds);
+        }
+
+        var pngBounds = Rectangle.Ceiling(area);
+        if (pngBounds.Width <= 0 || pngBounds.Height <= 0)
+        {
+            return null;
+        }
+
+        var pngFileName = Path.Combine(((IProjectBase)Project).TempDirectory,
+            Path.GetFileNameWithoutExtension(String.IsNullOrEmpty(fileName) ? UniqueKey : fileName) + ".png");
+        using (var bitmap = new Bitmap(pngBounds.Width, pngBounds.Height, PixelFormat.Format32bppArgb))
+        {
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.SmoothingMode = SmoothingMode.AntiAlias;
+                graphics.TranslateTransform(-pngBounds.X, -pngBounds.Y);
+                foreach (var source in sources ?? Array.Empty<MetaSource>())
+                {
+                    graphics.DrawImage(source.Metafile, source.Metafile.GetBounds());
+                }
+            }
+
+            bitmap.Save(pngFileName, ImageFormat.Png);
+        }
+
+        bounds = pngBounds;
+        return pngFileName;
+    }
+
     protected virtual String GetPublishCacheKey(IPlayerService service, String key)
     {
         return key + Size.ToString() + Slide.ColorScheme.ToString();
@@ -253,7 +304,7 @@ public abstract partial class Shape
 
         if (ShouldExport(service, stageObj, state))
         {
-            PaintState suffix = service.Previewing ? PaintState.IsPublishing : PaintState.NotSet;
+            PaintState suffix = service.Previewing ? PaintState.Publish : PaintState.NotSet;
             string linkId = state.ShapeOnSlide.HotLinkId;
             // The cache key joins the state file name, VersionKey, the shape size and the slide
             // colour scheme, so resizing the shape or changing the scheme produces a different key
@@ -339,7 +390,7 @@ public abstract partial class Shape
             if (stageObj.DrawingTheme is null)
             {
 #pragma warning disable VSTHRD110
-                Instances.ErrorReporter.SendSilentlyAsync(new Exception("Error: Stage Object DrawingTheme is null. " + stageObj.GetType().FullName)).Forget();
+                Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(new Exception("Error: Stage Object DrawingTheme is null. " + stageObj.GetType().FullName)).Forget();
 #pragma warning restore VSTHRD110
 
                 stageObj.DrawingTheme = this.DrawingTheme;
@@ -730,8 +781,8 @@ public abstract partial class Shape
         {
             stageObj.Tag = this;
 
-            stageObj.ReferenceName = EmphasisAnimationPublisher.GetShapeRefName(this);
-            stageObj.MorphReferenceName = EmphasisAnimationPublisher.GetShapeRefMorphName(this);
+            stageObj.ReferenceName = Triggers.EmphasisAnimation.EmphasisAnimationPublisher.GetShapeRefName(this);
+            stageObj.MorphReferenceName = Triggers.EmphasisAnimation.EmphasisAnimationPublisher.GetShapeRefMorphName(this);
         }
 
         String stageObjPath = CreateSwfPath(service);

@@ -1,3 +1,5 @@
+using Zaldaren.Threading.Tasks;
+using Zaldaren.ThreeSixty.Model;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Threading.Tasks;
@@ -45,7 +47,7 @@ public static class ImageImportAnalytics
                 using var imageContainer = asset.GetImage();
                 var imageProperties = GetImageProperties(source, imageContainer.Image);
                 Track(imageProperties);
-            }), nameof(TrackImport));
+            }));
         }
     }
 
@@ -66,7 +68,7 @@ public static class ImageImportAnalytics
                 var imageProperties = GetImageProperties(source, null, filePath);
                 Track(imageProperties);
             }
-        }), nameof(TrackImport));
+        }));
     }
 
     private static Dictionary<string, object> GetImageProperties(ImageImportSource source, Image image = null, string? sourceFilePath = null)
@@ -93,14 +95,14 @@ public static class ImageImportAnalytics
 
     private static void Track(Dictionary<string, object> imageProperties)
     {
-        Analytics.Track("image-import", imageProperties);
+        Zaldaren.Instances.Analytics.Track("image-import", imageProperties);
     }
 
     private static AssetType GetAssetType(Image image)
     {
         var rawFormat = image.RawFormat;
         if (rawFormat.Equals(ImageFormat.Bmp))
-            return AssetType.Bitmap;
+            return AssetType.Bmp;
         if (rawFormat.Equals(ImageFormat.Emf))
             return AssetType.Emf;
         if (rawFormat.Equals(ImageFormat.Wmf))

@@ -37,11 +37,11 @@ namespace Zaldaren.Design
         private IColorFactory colorFactory;
         private TextPaneThemeStyle textPaneThemeStyle;
         private readonly IEditor editor;
-        private ILayout layout;
+        private Zaldaren.Text.ILayout layout;
         private IAutoFit autoFit;
         private bool layoutInitialized;
 
-        private static IEditableTextRenderingEngine TextRenderingEngine => Instances.TextRenderingEngine;
+        private static IEditableTextRenderingEngine TextRenderingEngine => Zaldaren.Text.Forms.Instances.TextRenderingEngine;
 
         public LayoutBoundsTextControl(ITextBaseFormat textBaseFormat)
         {
@@ -83,7 +83,7 @@ namespace Zaldaren.Design
             {
                 baseFormat = value ?? DefaultTextBaseFormat.Instance;
                 fontCache?.Dispose();
-                editor.FontCache = fontCache = new TextPaneFontCache(Instances.TextRenderingEngine.FontFactory, baseFormat);
+                editor.FontCache = fontCache = new TextPaneFontCache(Zaldaren.Text.Forms.Instances.TextRenderingEngine.FontFactory, baseFormat);
                 editor.ThemeStyle = new ScaledDynamicBlockStyle(textPaneThemeStyle, Document.Scale);
                 editor.ColorFactory = colorFactory = new TextPaneColorFactory(baseFormat, 1f);
                 layout.FontCache = fontCache;
@@ -114,17 +114,17 @@ namespace Zaldaren.Design
             layout = TextRenderingEngine.CreateLayout(new DocumentWrapper(editor.Document), editor, fontCache, colorFactory);
             layout.ValidateLayout += OnValidateLayout;
             layout.LayoutUpdated += OnLayoutUpdated;
-            Instances.TextRenderingEngine.CreateRenderer(layout);
+            Zaldaren.Text.Forms.Instances.TextRenderingEngine.CreateRenderer(layout);
             Document = new TextDocument(editor, layout);
             // Assigning the property to itself reruns the setter, which wires the font cache and
             // color factory into the new layout.
             TextBaseFormat = TextBaseFormat;
-            editor.UpdateScriptAnalyzer(Instances.TextRenderingEngine.CreateScriptAnalyzer(layout));
+            editor.UpdateScriptAnalyzer(Zaldaren.Text.Forms.Instances.TextRenderingEngine.CreateScriptAnalyzer(layout));
             Autofit = autoFit;
         }
 
         public VerticalAlign VerticalAlignment { get; set; }
-        private TextAutofit autoFitPolicy = TextAutofit.ShrinkTextToFit;
+        private TextAutofit autoFitPolicy = TextAutofit.ShrinkText;
         public TextAutofit Autofit
         {
             get => autoFitPolicy;
@@ -136,18 +136,18 @@ namespace Zaldaren.Design
 
                 // Only full resize-to-fit lets the layout grow itself. Width-only fitting uses
                 // AutoFitWidth instead.
-                layout.Resize = autoFitPolicy == TextAutofit.ResizeShapeToFitText;
+                layout.Resize = autoFitPolicy == TextAutofit.ResizeShape;
 
                 switch (autoFitPolicy)
                 {
-                    case TextAutofit.ShrinkTextToFit:
-                    case TextAutofit.ShrinkTextOnOverflow:
-                        var style = autoFitPolicy == TextAutofit.ShrinkTextOnOverflow
-                            ? ScaleStyle.ScaleOnly | ScaleStyle.StripLines
-                            : ScaleStyle.ScaleOnly;
+                    case TextAutofit.ShrinkText:
+                    case TextAutofit.ShrinkTextAndParagraphMetrics:
+                        var style = autoFitPolicy == TextAutofit.ShrinkTextAndParagraphMetrics
+                            ? ScaleStyle.Span | ScaleStyle.Block
+                            : ScaleStyle.Span;
                         autoFit = new AutoFitScale(layout, AutoFitScaleStep, AutoFitScaleMin, AutoFitScaleMax, style);
                         break;
-                    case TextAutofit.ResizeShapeWidthToFitText:
+                    case TextAutofit.ResizeWidth:
                         // The upper bound is halved, presumably to leave headroom against int
                         // overflow in width arithmetic.
                         autoFit = new AutoFitWidth(layout, 1, int.MaxValue / 2);
@@ -239,7 +239,7 @@ namespace Zaldaren.Design
         {
             var width = -1;
             var height = -1;
-            if (Autofit == TextAutofit.ResizeShapeToFitText)
+            if (Autofit == TextAutofit.ResizeShape)
             {
                 if (!layout.Wrap)
                 {
@@ -587,7 +587,7 @@ namespace Zaldaren.Design
         
         public float LayoutScale => layout.Scale;
 
-        public bool CanGetFontMetrics => TextRenderingEngine.EngineType == RenderingEngineType.Gdi;
+        public bool CanGetFontMetrics => TextRenderingEngine.EngineType == RenderingEngineType.Uniscribe;
 
         public Rectangle GetCaretRect()
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Xml.Linq;
 using Zaldaren.History;
 using Zaldaren.Model;
@@ -10,6 +11,9 @@ using Zaldaren.Timeline.Model;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Document;
+using Zaldaren.Design.Triggers;
+using Zaldaren.Doubles.Windows.Forms;
+using Zaldaren.Player;
 using Zaldaren.Design.ErrorList.Analytics;
 using Zaldaren.Threading;
 using Zaldaren.Translation;
@@ -22,7 +26,7 @@ namespace Zaldaren.Design
     /// notifications of what is current in it. The program's own file (the story or quiz file)
     /// says how a project is made and read.
     /// </summary>
-    public abstract partial class ProjectFile : DisposableBase, IProjectFile
+    public abstract partial class ProjectFile : ProjectFileBase<IProject>, IProjectFile
     {
         private static ProjectFile current;
         private int suspendEventsCount;
@@ -92,17 +96,52 @@ namespace Zaldaren.Design
 
         public string FileName { get; set; }
 
-        public IProjectBase Project { get; private set; }
+        IProjectBase IProjectFile.Project => Project;
 
         public IPackage Package { get; private set; }
 
-        public bool IsNew { get; private set; }
+        public bool IsNew { get; set; }
 
         public bool Saving { get; private set; }
 
         public bool LegacyProject { get; set; }
 
         public bool ReadOnly { get; private set; }
+
+        /// <summary>
+        /// Whether the file is a template (the program opens a template as a new project that is
+        /// no longer one).
+        /// </summary>
+        public bool IsTemplate { get; set; }
+
+        /// <summary>The program that writes the file's properties; null gives the container's.</summary>
+        public IApplication Application { get; set; }
+
+        /// <summary>The size of the thumbnail that the package and the file's properties hold.</summary>
+        public int ThumbnailSizePixels => 256;
+
+        public Guid Guid => Project?.Guid ?? Guid.Empty;
+
+        public IAssets Assets => Project?.Assets;
+
+        public IVariables Variables => (Project as IProject)?.Variables;
+
+        public ISlide GetSlide(Guid guid) => (Project as IProject)?.GetSlide(guid);
+
+        public Image GetPrimaryLanguageThumbnail(int thumbnailSizePixels) => Project?.GetPrimaryLanguageThumbnail(thumbnailSizePixels);
+
+        /// <summary>The player's timer option of the project ("true" or "false").</summary>
+        public string HasPlayerTimer(IPlayerService service, string timerFormat) =>
+            (Project as Project)?.HasPlayerTimer(service, timerFormat) ?? "false";
+
+        /// <summary>
+        /// Makes the file's properties those of this program's version, as for a project that is
+        /// new (a template opened as a project).
+        /// </summary>
+        public void UpdateProperties()
+        {
+            Properties.Version = Version?.ToString();
+        }
 
         public IUndoManager UndoManager { get; }
 
@@ -112,7 +151,7 @@ namespace Zaldaren.Design
 
         public Version Version => EnvironmentOperations.FileVersion;
 
-        public bool CanRaiseEvents => suspendEventsCount == 0;
+        public override bool CanRaiseEvents => suspendEventsCount == 0;
 
         public bool IsDirty
         {
@@ -124,8 +163,6 @@ namespace Zaldaren.Design
                 NotifyDirtyChanged();
             }
         }
-
-        public event EventHandler DirtyChanged;
 
         /// <summary>
         /// Makes a new project; null lets the project choose its guid.
@@ -162,11 +199,11 @@ namespace Zaldaren.Design
             ReadOnly = readOnly;
             IsNew = false;
             isDirty = false;
-            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.Loaded(this));
+            OnLoaded(FileName);
             Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.Loaded(Project as IProject));
         }
 
-        public void MakeDirty(bool force)
+        public override void MakeDirty(bool force = false)
         {
             if (suspendDirtyCount > 0 && !force) return;
             IsDirty = true;
@@ -174,7 +211,7 @@ namespace Zaldaren.Design
 
         public void NotifyDirtyChanged()
         {
-            if (CanRaiseEvents) DirtyChanged?.Invoke(this, EventArgs.Empty);
+            if (CanRaiseEvents) OnDirtyChanged();
         }
 
         public void SuspendEvents() => suspendEventsCount++;
@@ -256,32 +293,5 @@ namespace Zaldaren.Design
         protected abstract IClassFactory CreateClassFactoryInstance();
 
         protected abstract string GetBackupTag(Version fileVersion);
-
-        /// <summary>
-        /// The notifications the file sends through the application dispatcher.
-        /// </summary>
-        public static class Messages
-        {
-            public sealed class Loaded
-            {
-                public Loaded(ProjectFile projectFile) => ProjectFile = projectFile;
-
-                public ProjectFile ProjectFile { get; }
-            }
-
-            public sealed class Closed
-            {
-                public Closed(ProjectFile projectFile) => ProjectFile = projectFile;
-
-                public ProjectFile ProjectFile { get; }
-            }
-
-            public sealed class Disposing
-            {
-                public Disposing(ProjectFile projectFile) => ProjectFile = projectFile;
-
-                public ProjectFile ProjectFile { get; }
-            }
-        }
     }
 }

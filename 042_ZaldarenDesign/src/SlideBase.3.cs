@@ -57,10 +57,14 @@ using System.Threading.Tasks;
 using System.Xml.Linq;
 using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Drawing;
+using BufferedGraphics = Zaldaren.Drawing.BufferedGraphics;
+using BufferedGraphicsContext = Zaldaren.Drawing.BufferedGraphicsContext;
 using Zaldaren.Enums;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Timeline;
+using Zaldaren.DataModel.Design.Slides;
+using Zaldaren.Design.Shapes.Controls;
 using EventArgs = System.EventArgs;
 
 namespace Zaldaren.Design;
@@ -749,7 +753,7 @@ public abstract partial class SlideBase
             // scale is 300/720, about 0.417.
             g.ScaleTransform(clipRect.Width / thumbSize.Width, clipRect.Height / thumbSize.Height);
             using (Matrix m = g.Transform)
-            using (var eventArgs = new PaintLayerEventArgs(this, g, clipRect, clipRect, 0, (PaintState)8192, DrawHandleState.None, "", null, ippBitmap, drawingTheme) { PaintTransform = m })
+            using (var eventArgs = new PaintLayerEventArgs(this, g, clipRect, clipRect, 0, (PaintState)8192, DrawHandleState.Never, "", null, ippBitmap, drawingTheme) { PaintTransform = m })
             {
               appearance.Paint(eventArgs, g, new Rectangle(0, 0, thumbSize.Width, thumbSize.Height), AppearanceDrawState.All, m);
             }
@@ -959,7 +963,7 @@ public abstract partial class SlideBase
       var items = new List<TriggerAction>();
       foreach (var item in TriggerActions.Items)
       {
-        if (item.Action != Design.Triggers.Action.None) items.Add(item);
+        if (item.Action != Design.Triggers.Action.noAction) items.Add(item);
       }
       return items;
     }
@@ -1465,7 +1469,7 @@ public abstract partial class SlideBase
             bitmap.SaveAsJpg(ms, 75L);
             model.Thumbnail = new Bitmap(Image.FromStream(ms));
           }
-          ModelThumbnailProvider provider = new ModelThumbnailProvider(this, model);
+          var provider = new ThumbnailProvider(this, new ImageContainer(model.Thumbnail), maxSize);
           if (title)
           {
             return provider;
@@ -1662,7 +1666,7 @@ public abstract partial class SlideBase
     /// <returns></returns>
     public bwAction CreatebwActResumeTimeline(string objectRef)
     {
-      return new bwActPlayTimeline { ObjectRef = new bwValueRef(eValueType.Reference, objectRef ?? UniqueKey) };
+      return new bwActPlayTimeline { ObjectRef = new bwValueRef(eValueType.str, objectRef ?? UniqueKey) };
     }
 
     public virtual IList<ITabOrderedObjectContainer> GetLayersForTabOrder()

@@ -43,6 +43,9 @@ namespace Zaldaren.Design
         private IThumbnailSource source;
         private readonly Size size = Size.Empty;
 
+        /// <summary>Guards the image container against a clone made while it is disposed.</summary>
+        private object SyncRoot { get; } = new object();
+
         /// <summary>
         /// Gets or sets the thumbnail source.
         /// </summary>
@@ -85,7 +88,7 @@ namespace Zaldaren.Design
         /// <summary>
         /// Gets the name of the resource.
         /// </summary>
-        private string TargetName => "R" + CommonUtils.GetUniqueKey(guid) + AssetType.Thumbnail.DescriptionOfEnum();
+        private string TargetName => "R" + CommonUtils.GetUniqueKey(guid) + AssetType.Jpeg.DescriptionOfEnum();
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ThumbnailProvider"/> class.

@@ -18,7 +18,7 @@ namespace Zaldaren.Collections
     public abstract class CollectionItem : UndoableDisposableObject, ICollectionItem
     {
         [NonSerialized]
-        private IThreadSafeList owner;
+        protected IThreadSafeList owner;
 
         private Guid guid = Guid.NewGuid();
 
@@ -38,10 +38,26 @@ namespace Zaldaren.Collections
             SetObjectData(info, context);
         }
 
+        /// <summary>
+        /// A copy takes the other item's Guid.
+        /// </summary>
+        protected CollectionItem(CollectionItem other, CopyOptions copyOptions)
+        {
+            Guid = other.Guid;
+        }
+
+        /// <summary>
+        /// Read from its element.
+        /// </summary>
+        protected CollectionItem(XElement xelement, IXContext context)
+        {
+            ReadXElement(xelement, context);
+        }
+
         #region Owner, Guid and version
 
         [XmlIgnore]
-        public IThreadSafeList Owner
+        public virtual IThreadSafeList Owner
         {
             get { return owner; }
             set
@@ -115,6 +131,9 @@ namespace Zaldaren.Collections
         }
 
         public Guid VersionGuid => versionGuid;
+
+        /// <summary>The version as a key, for the caches of published output.</summary>
+        public string VersionKey => CommonUtils.GetUniqueKey(versionGuid);
 
         public void SetVersion(Guid id)
         {

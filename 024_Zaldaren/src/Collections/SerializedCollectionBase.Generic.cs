@@ -306,5 +306,14 @@ namespace Zaldaren.Collections
         protected virtual void DisposeManagedResources()
         {
         }
+
+        /// <summary>Disposes the items the list holds (those that are disposable).</summary>
+        protected void DisposeChildResources()
+        {
+            foreach (var item in AsReadOnly().OfType<IDisposable>())
+            {
+                item.Dispose();
+            }
+        }
     }
 }

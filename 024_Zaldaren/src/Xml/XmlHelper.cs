@@ -26,6 +26,52 @@ namespace Zaldaren.Xml
         public static string GetAttribute(this XmlNode node, string name) => GetAttribute(node, name, null);
 
         /// <summary>
+        /// The text with XML's special characters (&amp; &lt; &gt; &quot; &apos;) escaped, for use in element text or an
+        /// attribute value; an empty string for null.
+        /// </summary>
+        public static string Encode(this string value) => value == null ? string.Empty : System.Security.SecurityElement.Escape(value);
+
+        /// <summary>
+        /// Sets the attribute on the element at <paramref name="path" /> (element names separated by '/') under
+        /// <paramref name="parent" />, creating the missing elements of the path; the value is written as invariant
+        /// text.
+        /// </summary>
+        public static void SetAttribute<T>(this XmlDocument document, XmlNode parent, string path, string attributeName, T value)
+        {
+            XmlNode node = parent;
+            foreach (var name in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+                node = node.SelectSingleNode(name) ?? node.AppendChild(document.CreateElement(name));
+
+            var attribute = node.Attributes[attributeName] ?? node.Attributes.Append(document.CreateAttribute(attributeName));
+            attribute.Value = Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The XML text loaded into a document (malformed text throws XmlException).
+        /// </summary>
+        public static XmlDocument XmlAsDocument(this string xml)
+        {
+            var document = new XmlDocument();
+            document.LoadXml(xml);
+            return document;
+        }
+
+        /// <summary>
+        /// The object serialized by XmlSerializer as an XML fragment: its element alone, without the XML declaration
+        /// and the xsi/xsd namespace declarations.
+        /// </summary>
+        public static string CreateXmlFragment<T>(T value)
+        {
+            var namespaces = new System.Xml.Serialization.XmlSerializerNamespaces();
+            namespaces.Add(string.Empty, string.Empty);
+            var settings = new XmlWriterSettings { OmitXmlDeclaration = true };
+            using var text = new StringWriter(CultureInfo.InvariantCulture);
+            using (var writer = XmlWriter.Create(text, settings))
+                new System.Xml.Serialization.XmlSerializer(value?.GetType() ?? typeof(T)).Serialize(writer, value, namespaces);
+            return text.ToString();
+        }
+
+        /// <summary>
         /// Writes the value to the file (replacing it) as indented XML with a data contract serializer.
         /// </summary>
         public static void WriteXmlUsingDataContract<T>(FileInfo file, T value)

@@ -42,7 +42,7 @@ public static partial class ImagingHelper {
     /// flip part of type says: a horizontal flip mirrors it about the vertical, a vertical one about
     /// the horizontal.
     /// </summary>
-    public static float RotateFlipAngle(float angle, RotateFlipType type) {
+    public static float RotateFlipAngle(this float angle, RotateFlipType type) {
         GetFlips(type, out bool flipX, out bool flipY);
         if (flipX)
             angle = 180f - angle;
@@ -75,7 +75,7 @@ public static partial class ImagingHelper {
     /// <summary>
     /// The bounds of the image in pixels (a metafile's may not start at 0, 0); empty without an image.
     /// </summary>
-    public static RectangleF GetImageBounds(Image image) {
+    public static RectangleF GetImageBounds(this Image image) {
         if (image == null)
             return RectangleF.Empty;
 

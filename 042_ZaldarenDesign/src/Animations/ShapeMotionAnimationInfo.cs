@@ -1,6 +1,9 @@
+using System;
 using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Animations;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Extension methods that give display text for each motion path kind.

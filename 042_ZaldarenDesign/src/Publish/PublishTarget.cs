@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Collections.Generic;
 using System.ComponentModel;
 
 using Zaldaren.Design.Localization.Internal.UI;
@@ -122,8 +124,8 @@ public class PublishTarget : PublishFileTargetBase
             // chosen and the single-package option is checked. Any other case, including a single
             // language, gives multiple outputs.
             this.LanguageOutputType = this.SupportsCombiningLanguagesIntoSinglePackage && this.Languages.Count > 1 && this.radioButtonSinglePackage.Checked
-               ? LanguageOutputType.SingleOutput
-               : LanguageOutputType.MultipleOutput;
+               ? LanguageOutputType.CombinedIntoOneFolder
+               : LanguageOutputType.SeparatedIntoIndividualFolders;
         }
     }
 
@@ -344,7 +346,7 @@ public class PublishTarget : PublishFileTargetBase
         {
             var project = ProjectProvider.Current;
             project.UseModernOutputFolderName = true;
-            project.MakeDirty(raiseEvent: false);
+            project.MakeDirty(false);
         }
 
         this.Target.PublishTargets.DefaultFolder = this.Folder;
@@ -352,7 +354,7 @@ public class PublishTarget : PublishFileTargetBase
 
     private void buttonMetadata_Click(object sender, EventArgs e)
     {
-        if (Metadata.Metadata.Show(this.Target.ProjectMetadata))
+        if (Metadata.Show(this.Target.ProjectMetadata))
         {
             this.UpdateTitle(this.Target.ProjectMetadata.Title);
             this.textBoxDescription.Text = this.Target.ProjectMetadata.Description;

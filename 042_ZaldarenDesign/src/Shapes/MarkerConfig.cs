@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.Drawing;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Common.Drawing;
@@ -126,11 +128,11 @@ public sealed class MarkerConfig
         LabelWidth = 218;
         LabelHeight = 218;
         BorderWidth = 1;
-        Position = MarkerPosition.Right | MarkerPosition.Middle;
+        Position = MarkerPosition.RightCenter;
         Description = "";
         Title = "";
         MediaEnabled = false;
-        MediaAlign = MarkerPosition.Center;
+        MediaAlign = MarkerPosition.None;
         BgFill = new MarkerConfigFill();
         BorderFill = new MarkerConfigFill();
         ThemeArgs = drawingTheme;
@@ -255,7 +257,7 @@ public sealed class MarkerConfig
             // scale.
             titleTextNode.Control.Document.Scale = marker.DocumentScaleFactor;
             d.Title = titleTextNode.Control.ToFormattedText(d.LabelWidth,
-                service.Html5 ? TextConvertType.Html : TextConvertType.Flash);
+                service.Html5 ? TextConvertType.Html5 : TextConvertType.Flash);
         }
 
         if (!string.IsNullOrEmpty(marker.DescriptionRtf))
@@ -265,7 +267,7 @@ public sealed class MarkerConfig
             descriptionTextNode.LoadRtfOrState(d.Description);
             descriptionTextNode.Control.Document.Scale = marker.DocumentScaleFactor;
             d.Description = descriptionTextNode.Control.ToFormattedText(d.LabelWidth,
-                service.Html5 ? TextConvertType.Html : TextConvertType.Flash);
+                service.Html5 ? TextConvertType.Html5 : TextConvertType.Flash);
         }
 
         d.TitleBounds = Rectangle.Truncate(marker.TitleBounds);
@@ -438,10 +440,10 @@ public sealed class MarkerConfig
 
         // Pausing and seeking to 0 at slide start keeps the video idle until the label opens.
         timeline.AddAction(0,
-            new bwActMediaPause(videoPath, eValueType.Literal), null);
+            new bwActMediaPause(videoPath, eValueType.str), null);
 
         timeline.AddAction(0,
-            new bwActMediaSeek(videoPath, 0, eValueType.Literal), null);
+            new bwActMediaSeek(videoPath, 0, eValueType.str), null);
 
         // Volume actions on slide start that point at the bare video id are changed to the full
         // path inside the label; only the last path segment is compared.
@@ -464,19 +466,19 @@ public sealed class MarkerConfig
             // With autoplay the video plays when the content opens and is paused and rewound when
             // it closes.
             var autoeVideoRestartEvent = new bwEvtCustomObject("contentincomplete");
-            autoeVideoRestartEvent.AddAction(new bwActMediaPlay(videoObject.Id, eValueType.Literal));
+            autoeVideoRestartEvent.AddAction(new bwActMediaPlay(videoObject.Id, eValueType.str));
             container.AddEvent(autoeVideoRestartEvent);
             var resetVideoEvent = new bwEvtCustomObject("contentoutcomplete");
-            resetVideoEvent.AddAction(new bwActMediaPause(videoObject.Id, eValueType.Literal));
-            resetVideoEvent.AddAction(new bwActMediaSeek(videoObject.Id, 0, eValueType.Literal));
+            resetVideoEvent.AddAction(new bwActMediaPause(videoObject.Id, eValueType.str));
+            resetVideoEvent.AddAction(new bwActMediaSeek(videoObject.Id, 0, eValueType.str));
             container.AddEvent(resetVideoEvent);
         }
         else
         {
             // Without autoplay the video is only paused and rewound when the content closes.
             var videoResetEvent = new bwEvtCustomObject("contentoutcomplete");
-            videoResetEvent.AddAction(new bwActMediaPause(videoObject.Id, eValueType.Literal));
-            videoResetEvent.AddAction(new bwActMediaSeek(videoObject.Id, 0, eValueType.Literal));
+            videoResetEvent.AddAction(new bwActMediaPause(videoObject.Id, eValueType.str));
+            videoResetEvent.AddAction(new bwActMediaSeek(videoObject.Id, 0, eValueType.str));
             container.AddEvent(videoResetEvent);
         }
     }

@@ -79,7 +79,7 @@ public class PictureLayer : ShapeLayer
                         }
                     }
 
-                    if (shape.BlendOperation == (BlendOperation.Dissolve) && !e.Contains((PaintState.Mask)))
+                    if (shape.BlendOperation == (Zaldaren.Enums.BlendOperation.Dissolve) && !e.Contains((PaintState.Mask)))
                     {
                         // The cached blend bitmap holds a background drawn for one language. It is
                         // thrown away when the paint language changes, so the slide background is
@@ -225,7 +225,7 @@ public class PictureLayer : ShapeLayer
 
                         // Only the dissolve path keeps the blended bitmap as the painted image.
                         // Every other blend mode goes back to the original or full image.
-                        if (shape.BlendOperation != (BlendOperation.Dissolve))
+                        if (shape.BlendOperation != (Zaldaren.Enums.BlendOperation.Dissolve))
                             image = bitmap;
                         if (image is not null)
                             srcrect = new RectangleF(0, 0, image.Width, image.Height);
@@ -975,12 +975,12 @@ public class PictureLayer : ShapeLayer
                 {
                     shape.PictureCrop = PictureCrop.CropTopCenter;
                     return StockResources.GetSharedCursor(right
-                        ? StockCursors.CropTop
+                        ? StockCursors.CropTopCenter
                         : bottom
-                            ? StockCursors.CropRight
+                            ? StockCursors.CropRightMiddle
                             : left
-                                ? StockCursors.CropBottom
-                                : StockCursors.CropLeft);
+                                ? StockCursors.CropBottomCenter
+                                : StockCursors.CropLeftMiddle);
                 }
 
                 if (dragEdge == DragEdge.CropTopRight)
@@ -999,12 +999,12 @@ public class PictureLayer : ShapeLayer
                 {
                     shape.PictureCrop = PictureCrop.CropRightMiddle;
                     return StockResources.GetSharedCursor(right
-                        ? StockCursors.CropRight
+                        ? StockCursors.CropRightMiddle
                         : bottom
-                            ? StockCursors.CropBottom
+                            ? StockCursors.CropBottomCenter
                             : left
-                                ? StockCursors.CropLeft
-                                : StockCursors.CropTop);
+                                ? StockCursors.CropLeftMiddle
+                                : StockCursors.CropTopCenter);
                 }
 
                 if (dragEdge == DragEdge.CropBottomRight)
@@ -1023,12 +1023,12 @@ public class PictureLayer : ShapeLayer
                 {
                     shape.PictureCrop = PictureCrop.CropBottomCenter;
                     return StockResources.GetSharedCursor(right
-                        ? StockCursors.CropBottom
+                        ? StockCursors.CropBottomCenter
                         : bottom
-                            ? StockCursors.CropLeft
+                            ? StockCursors.CropLeftMiddle
                             : left
-                                ? StockCursors.CropTop
-                                : StockCursors.CropRight);
+                                ? StockCursors.CropTopCenter
+                                : StockCursors.CropRightMiddle);
                 }
 
                 if (dragEdge == DragEdge.CropBottomLeft)
@@ -1047,12 +1047,12 @@ public class PictureLayer : ShapeLayer
                 {
                     shape.PictureCrop = PictureCrop.CropLeftMiddle;
                     return StockResources.GetSharedCursor(right
-                        ? StockCursors.CropLeft
+                        ? StockCursors.CropLeftMiddle
                         : bottom
-                            ? StockCursors.CropTop
+                            ? StockCursors.CropTopCenter
                             : left
-                                ? StockCursors.CropRight
-                                : StockCursors.CropBottom);
+                                ? StockCursors.CropRightMiddle
+                                : StockCursors.CropBottomCenter);
                 }
             }
 
@@ -1082,7 +1082,7 @@ public class PictureLayer : ShapeLayer
                     // rotated about its new center, so its axis-aligned size stays correct on
                     // screen.
                     if (e.Rotated)
-                        m.RotateAt(-angle, Layer.RotationPt(RotationStyle.AboutCenter, e.Bounds));
+                        m.RotateAt(-angle, RotationPt(RotationStyle.Center, e.Bounds));
                     var rect = ImagingHelper.NormalizeRectangle(e.Bounds);
 
                     var pts = new PointF[] { rect.Location, new PointF(rect.Right, rect.Bottom) };
@@ -1091,7 +1091,7 @@ public class PictureLayer : ShapeLayer
                     g.Transform = m;
                     m.Reset();
                     if (e.Rotated)
-                        m.RotateAt(angle, Layer.RotationPt(RotationStyle.AboutCenter, rect));
+                        m.RotateAt(angle, RotationPt(RotationStyle.Center, rect));
 
                     g.Transform = m;
                     g.SmoothingMode = SmoothingMode.None;
@@ -1636,19 +1636,19 @@ public class PictureLayer : ShapeLayer
         // Catch all shapes that we do not support during screen drawing
         // reflections don't show on all shapes so it's hard to check
         if (appearance.Shadow.Visible)
-            if (appearance.HasFormat3D || (appearance.LineType != LineType.Single) || appearance.Shadow.Inner ||
+            if (appearance.HasFormat3D || (appearance.LineType != LineType.Solid) || appearance.Shadow.Inner ||
                 appearance.Shadow.Perspective)
                 return false;
         // Effects combined with 3D formatting, non-single lines, or, for reflections, a rotated
         // parent, fall back to the general renderer.
         if (appearance.ReflectionType != ReflectionType.Tight)
-            if (appearance.HasFormat3D || (appearance.LineType != LineType.Single) || shape.HasRotatedParent)
+            if (appearance.HasFormat3D || (appearance.LineType != LineType.Solid) || shape.HasRotatedParent)
                 return false;
         if (appearance.SoftEdgeType != SoftEdgeType.Tight)
-            if (appearance.HasFormat3D || (appearance.LineType != LineType.Single))
+            if (appearance.HasFormat3D || (appearance.LineType != LineType.Solid))
                 return false;
         if (appearance.GlowType != GlowType.Tight)
-            if (appearance.HasFormat3D || (appearance.LineType != LineType.Single))
+            if (appearance.HasFormat3D || (appearance.LineType != LineType.Solid))
                 return false;
         // Only top-level pictures and pictures inside groups qualify.
         if (shape2.Parent is not null && (shape2.Parent is not IGroup))
@@ -1662,7 +1662,7 @@ public class PictureLayer : ShapeLayer
         // Brightening, lowering contrast, or a tint-and-shade recolor is not combined with
         // transparency on this path.
         if (shape2.BrightnessLevel > 0 || shape2.ContrastLevel < 0 ||
-            shape2.Recolor != PictureRecolor.NoRecolor && PictureRecolorAttribute.GetPictureRecolor(shape2.Recolor)?.Type == PictureRecolorType.TintAndShade)
+            shape2.Recolor != PictureRecolor.None && PictureRecolorAttribute.GetPictureRecolor(shape2.Recolor)?.Type == PictureRecolorType.TintAndShade)
         {
             if (shape2.HasTransparency)
                 return false;

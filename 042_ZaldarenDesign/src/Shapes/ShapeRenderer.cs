@@ -1,3 +1,4 @@
+using Zaldaren.Enums;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -370,7 +371,7 @@ namespace Zaldaren.Design.Shapes
             if(Layer.Rotated ||Shape.HasRotatedParent)
             {
 
-                for (Layer layer = Layer.GetParent(); layer != null;
+                for (ShapeLayer layer = Layer.GetParent(); layer != null;
                      layer = layer.GetParent())
                 {
                     ptf = ImagingHelper.RotatePoint(ptf, ImagingHelper.CenterPt(layer.DrawLocation),

@@ -13,15 +13,15 @@ namespace Zaldaren.Design.Shapes
             switch (soundVolume)
             {
                 case SoundVolume.Custom:
-                    return Resources.SoundVolumeCustom;
+                    return Zaldaren.Design.Properties.Resources.SoundVolumeCustom;
                 case SoundVolume.Low:
-                    return Resources.SoundVolumeLow;
+                    return Zaldaren.Design.Properties.Resources.SoundVolumeLow;
                 case SoundVolume.Medium:
-                    return Resources.SoundVolumeMedium;
+                    return Zaldaren.Design.Properties.Resources.SoundVolumeMedium;
                 case SoundVolume.High:
-                    return Resources.SoundVolumeHigh;
+                    return Zaldaren.Design.Properties.Resources.SoundVolumeHigh;
                 case SoundVolume.Mute:
-                    return Resources.SoundVolumeMute;
+                    return Zaldaren.Design.Properties.Resources.SoundVolumeMute;
                 default:
                     throw new ArgumentOutOfRangeException("soundVolume");
             }

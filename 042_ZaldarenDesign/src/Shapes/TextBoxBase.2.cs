@@ -1,3 +1,6 @@
+using System.Linq;
+using static Zaldaren.ThreeSixty.Model.HumanReadableStringExtensions;
+using System;
 using System.Drawing;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.FindReplace;
@@ -396,7 +399,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         try
         {
             var rect = Rectangle.Round(Location);
-            rect = rect.NormalizeRectangle();
+            rect = Zaldaren.Drawing.Imaging.ImagingHelper.NormalizeRectangle(rect);
 
             var layoutTextDirection = TextDirection;
             var marginRect1 = GetMargins(rect); // for cache check in case text changes
@@ -471,7 +474,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         Rectangle minimumLayoutBounds,
         Enums.TextDirection layoutTextDirection)
     {
-        using TextReader ctrl = new(this, null);
+        using TextReader ctrl = new(this, textStyleFactory: null);
         // Size maps to shrink-on-overflow; every other mode lays out with Both, and wrapping is
         // turned off only for Height.
         ctrl.Autofit = textAutofit == Model.Text.TextAutofit.Size ? Model.Text.TextAutofit.ShrinkOnOverflow : Model.Text.TextAutofit.Both;
@@ -528,7 +531,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
             // cannot loop forever.
             for (int i = 0; i < 20; i++)
             {
-                using TextReader ctrl = new(this, null);
+                using TextReader ctrl = new(this, textStyleFactory: null);
                 LoadTextReaderForLanguage(ctrl, language);
                 if (!ctrl.HasScrollBars)
                 {
@@ -588,7 +591,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         Enums.TextDirection layoutTextDirection,
         bool forAnalytics = false)
     {
-        using TextReader ctrl = new(this, null);
+        using TextReader ctrl = new(this, textStyleFactory: null);
         ctrl.Autofit = Model.Text.TextAutofit.Both;
         ctrl.MinimumLayoutBounds = minimumLayoutBounds;
         ctrl.LayoutBounds = layoutBounds;
@@ -775,7 +778,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
                 bool saveUser = UserDefinedSize;
                 bool saveLocation = UserDefinedLocation;
 
-                var prev = Location.NormalizeRectangle();
+                var prev = Zaldaren.Drawing.Imaging.ImagingHelper.NormalizeRectangle(Location);
 
                 // Autofit is set to Normal before the bounds are set, so the shape does not refit
                 // itself back to the primary text.

@@ -128,8 +128,8 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         var textForPublish = GetTextForPublish(service, displaytext, linkId, (int)Math.Abs(Width), DocumentScaleFactor);
         var rectangle = Location;
 
-        var textSize = Size.Round(CalculateVariableTextBounds(rectangle).Size);
-        var valign = VerticalAlign == VerticalAlign.Top ? eVAlign.top : VerticalAlign == VerticalAlign.Bottom ? eVAlign.bottom : eVAlign.center;
+        var textSize = System.Drawing.Size.Round(CalculateVariableTextBounds(rectangle).Size);
+        var valign = VerticalAlign == Zaldaren.Enums.VerticalAlign.Top ? eVAlign.top : VerticalAlign == Zaldaren.Enums.VerticalAlign.Bottom ? eVAlign.bottom : eVAlign.center;
         // The rectangle is moved to the origin so the text position is relative to the shape and
         // not to the slide.
         rectangle.Offset(-rectangle.Left, -rectangle.Top);
@@ -218,7 +218,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
 
         //Common arguments for both accessible and non-accessible text elements
 
-        var valign = VerticalAlign == VerticalAlign.Top ? eVAlign.top : VerticalAlign == VerticalAlign.Bottom ? eVAlign.bottom : eVAlign.center;
+        var valign = VerticalAlign == Zaldaren.Enums.VerticalAlign.Top ? eVAlign.top : VerticalAlign == Zaldaren.Enums.VerticalAlign.Bottom ? eVAlign.bottom : eVAlign.center;
 
         if (!(stageObj is bwVectorShape shape))
         {
@@ -245,7 +245,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
 
         // Each published language gets its own text reference, built from that language's display
         // text with the same variable wrapping and layout width.
-        textData.VarTextRef = LanguageReferenceHelper.CreateLanguageHtml5TextReference(service, shape, slide.Slide,
+        textData.VarTextRef = Zaldaren.Design.Publish.LanguageReferenceHelper.CreateLanguageHtml5TextReference(service, shape, slide.Slide,
             language =>
             {
                 var displayTextForLang = GetDisplayTextForLanguage(language);
@@ -278,7 +278,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
     {
         var rectangle = Location;
 
-        return Size.Round(CalculateVariableTextBounds(rectangle).Size);
+        return System.Drawing.Size.Round(CalculateVariableTextBounds(rectangle).Size);
     }
 
     internal TextEditor GetTextEditor(ILanguage language = null)
@@ -577,7 +577,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
                         new System.Drawing.Imaging.Metafile[] { metafile, metafileLowRes, textOnlyEmfRaster }, Location);
                     
                     metaSources[2].Text = true;
-                    metaSources[2].TextDirection = TextDirection;
+                    metaSources[2].TextDirection = (Zaldaren.Drawing.TextDirection)TextDirection;
                     metaSources[2].Vectored = true;
                     metaSources[2].PlainText = PlainText;
                     metaSources[2].Paint += TextBoxBase_Paint;

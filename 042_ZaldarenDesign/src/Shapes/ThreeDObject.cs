@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+using System.IO;
 using System.Drawing;
 using System.Runtime.Serialization;
 using System.Windows;
@@ -200,7 +202,7 @@ namespace Zaldaren.Design.Shapes
         public override bool SupportsStates => false;
 
         /// <inheritdoc/>
-        protected override string DefaultTypeName => Resources.ThreeDObject;
+        protected override string DefaultTypeName => Zaldaren.Design.Properties.Resources.ThreeDObject;
 
         /// <inheritdoc/>
         protected override XName XName => LocalName;
@@ -837,7 +839,7 @@ namespace Zaldaren.Design.Shapes
         /// </summary>
         private void InteractiveMode(ThreeDObjectDialog.InputMode inputMode)
         {
-            using (var grouping = UndoManager.BeginUndoGrouping(Resources.ThreeDObjectTransactionName,
+            using (var grouping = UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.ThreeDObjectTransactionName,
                        UndoAction))
             {
                 // The shape's state is recorded before editing, so undo returns it and UndoAction

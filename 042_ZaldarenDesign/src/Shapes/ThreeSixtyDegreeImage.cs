@@ -1,3 +1,4 @@
+using static Zaldaren.ThreeSixty.Model.HumanReadableStringExtensions;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Bridgewater.Meta;
@@ -184,7 +185,7 @@ namespace Zaldaren.Design.Shapes
                 ThreeSixtyDegreeMediaAssetsHelper.ImportFromExistingAsset(
                     replacementAssetInfo.NewAsset,
                     Properties.Resources.ReplaceThreeSixtyDegreeImage,
-                    Size.Round(Size),
+                    System.Drawing.Size.Round(Size),
                     this,
                     result =>
                     {

@@ -14,7 +14,7 @@ namespace Zaldaren.Design.Transitions;
 /// <summary>
 /// Represents a transition that can be between two slides.
 /// </summary>
-public abstract class Transition : ITransition, ISlideTransitionAnimation
+public abstract class Transition : ITransition, ISlideTransitionAnimation, IHistoryData
 {
     /// <summary>
     /// Set only by the parameterless constructor and by CreateTransition; the copy, markup and
@@ -73,7 +73,7 @@ public abstract class Transition : ITransition, ISlideTransitionAnimation
 
     bool IAnimation.AnimateTextInReverse => false;
 
-    AnimateByLevel IAnimation.BuildByLevelEffect => AnimateByLevel.All;
+    AnimateByLevel IAnimation.BuildByLevelEffect => AnimateByLevel.AnimateTextByAllLevels;
 
     System.Drawing.Color IAnimation.DimColor => System.Drawing.Color.Black;
 
@@ -174,7 +174,7 @@ public abstract class Transition : ITransition, ISlideTransitionAnimation
     /// </summary>
     public IHistoryState Save()
     {
-        return HistoryState.FromISerializable(this, bRaiseEvent: true);
+        return HistoryState.FromISerializable(this, true);
     }
 
     public void Restore(IHistoryState state)

@@ -11,7 +11,7 @@ namespace Zaldaren.Design.Triggers;
 /// One condition of a trigger; it is recorded for undo through IHistoryData, and Trigger points
 /// back to the trigger that owns it.
 /// </summary>
-public interface ITriggerConditionItem : IHistoryData
+public interface ITriggerConditionItem : IHistoryData, System.ICloneable, System.IDisposable
 {
     TriggerConditionDataType TriggerConditionDataType { get; set; }
     string BoolValue { get; set; }
@@ -39,6 +39,10 @@ public interface ITriggerConditionItem : IHistoryData
     TriggerANDOR AndOrTemp { get; set; }
     TriggerANDOR AndOr { get; set; }
     bool IsTemp { get; set; }
+    /// <summary>
+    /// The condition's position in its trigger's conditions; the first is 0.
+    /// </summary>
+    int Index { get; }
 
     ITriggerBase Trigger { get; set; }
     /// <summary>

@@ -30,9 +30,9 @@ public static class NavigationTriggerRules
 
     public static bool IsPreviousTrigger(ITriggerData triggerData) => IsPreviousButtonTrigger(triggerData) || IsPreviousGestureTrigger(triggerData);
 
-    public static bool IsNextGestureTrigger(ITriggerData triggerData) => IsNextNavigation(triggerData) && triggerData.NavigationState.HasFlag(NavigationState.Swipe);
+    public static bool IsNextGestureTrigger(ITriggerData triggerData) => IsNextNavigation(triggerData) && triggerData.NavigationState.HasFlag(NavigationState.Gesture);
 
-    public static bool IsPreviousGestureTrigger(ITriggerData triggerData) => IsPreviousNavigation(triggerData) && triggerData.NavigationState.HasFlag(NavigationState.Swipe);
+    public static bool IsPreviousGestureTrigger(ITriggerData triggerData) => IsPreviousNavigation(triggerData) && triggerData.NavigationState.HasFlag(NavigationState.Gesture);
 
     /// <summary>
     /// A next or previous jump with no navigation flags and no live conditions counts as unused.
@@ -75,7 +75,7 @@ public static class NavigationTriggerRules
             return NavigationDirection.Previous;
         }
 
-        return NavigationDirection.Unknown;
+        return NavigationDirection.Unspecified;
     }
 
     public static bool IsJumpAction(ITriggerData triggerData) => triggerData.Action == Action.jumpToSlide || triggerData.Action == Action.jumpToScene;
@@ -106,5 +106,5 @@ public static class NavigationTriggerRules
     /// A trigger is fake if its type is Fake or it carries the fake guid. Data with no Trigger is
     /// not fake.
     /// </summary>
-    private static bool IsFakeTrigger(ITriggerData triggerData) => triggerData.Trigger != null && (triggerData.Trigger.TriggerType == TriggerType.Fake || triggerData.Trigger.Guid == TriggerCollection.fakeTriggerGuid);
+    private static bool IsFakeTrigger(ITriggerData triggerData) => triggerData.Trigger != null && (triggerData.Trigger.TriggerType == TriggerType.Internal || triggerData.Trigger.Guid == TriggerCollection.fakeTriggerGuid);
 }

@@ -23,12 +23,12 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 {
 	Guid variableguid = Guid.Empty;
 	Guid variable2guid = Guid.Empty;
-	Operators _operator = Operators.EqualTo;
+	Operators _operator = Operators.Equality;
 	string value1 = string.Empty;
 	string boolvalue = string.Empty;
 	string value2 = string.Empty;
 	Guid shapeguid = Guid.Empty;
-	Operators shapestateoperator = Operators.Is;
+	Operators shapestateoperator = Operators.Equality;
 	string shapestatename = "Normal";
 	string shapeStateLocalName = string.Empty;
 	TriggerConditionDataType conditionDataType = TriggerConditionDataType.VariableValue;
@@ -73,7 +73,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		{
 			// A condition inside a collection always reports the collection's trigger. The field
 			// is used only while the condition has no owner.
-			return owner != null ? ((ITriggerConditions)owner).Trigger : trigger;
+			return Owner != null ? ((ITriggerConditions)Owner).Trigger : trigger;
 		}
 		set
 		{
@@ -101,12 +101,12 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		// conjunction.
 		if (idx > 0)
 		{
-			s = (AndOrTemp == TriggerANDOR.AND) ? TriggerANDORInfo.GetDescription(TriggerANDOR.AND) : TriggerANDORInfo.GetDescription(TriggerANDOR.OR);
+			s = (AndOrTemp == TriggerANDOR.And) ? TriggerANDORInfo.GetDescription(TriggerANDOR.And) : TriggerANDORInfo.GetDescription(TriggerANDOR.Or);
 		}
 
 		switch (TriggerConditionDataType)
 		{
-			case TriggerConditionDataType.Variable:
+			case TriggerConditionDataType.VariableVariable:
 				string operand2Text = Trigger.VariableName(Variable2Guid);
 				if (string.IsNullOrEmpty(operand2Text))
 				{
@@ -118,7 +118,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 					 OperatorsInfo.GetName(_Operator),
 					 operand2Text);
 				break;
-			case TriggerConditionDataType.SlideIsInState:
+			case TriggerConditionDataType.ShapeState:
 				if (LightBoxed)
 				{
 					s = string.Format(Properties.Resources.TriggerSlideIsLightBoxedX, s);
@@ -130,8 +130,8 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 				}
 
 				break;
-			case TriggerConditionDataType.CurrentLanguage:
-				string condition = _Operator == Operators.IsNot ? Properties.Resources.IsNot : Properties.Resources.Is;
+			case TriggerConditionDataType.Language:
+				string condition = _Operator == Operators.Inequality ? Properties.Resources.IsNot : Properties.Resources.Is;
 				string languageDisplayName = Trigger?.GetLanguageConditionDisplayName(Value1) ?? Properties.Resources.Unassigned;
 				s =  string.Format(Properties.Resources.TriggerLanguageX, s, condition, languageDisplayName);
 				break;
@@ -142,7 +142,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 					{
 						// Float bounds always show two decimals, for example 2.5 shows as "2.50"
 						// and 10 shows as "10.00".
-						if (Variables.GetVariableType(VariableGuid) == VariableDataType.Float)
+						if (Variables.GetVariableType(VariableGuid) == VariableDataType.Number)
 						{
 							s = string.Format(Properties.Resources.TriggerVarBetweenXandY, s, Trigger.VariableName(VariableGuid), FloatValue1.ToString("F2"), FloatValue2.ToString("F2"));
 						}
@@ -157,7 +157,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 						{
 							s = $"{s} {Trigger.VariableName(VariableGuid)} {this._Operator.GetLocalizedDescription()} {UI.BooleanInfo.BooleanValueToLocalizedString(boolvalue)}";
 						}
-						else if (Variables.GetVariableType(VariableGuid) == VariableDataType.Float)
+						else if (Variables.GetVariableType(VariableGuid) == VariableDataType.Number)
 						{
 							s = $"{s} {Trigger.VariableName(VariableGuid)} {this._Operator.GetLocalizedDescription()} {FloatValue1:F2}";
 						}
@@ -183,12 +183,12 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 					// description.
 					string statename = Zaldaren.Enums.OperatorsInfo.GetDescription(shapestateoperator);
 
-					if (shapestateoperator == Operators.Is)
+					if (shapestateoperator == Operators.Equality)
 					{
 						statename = Properties.Resources.Is;
 					}
 
-					if (shapestateoperator == Operators.IsNot)
+					if (shapestateoperator == Operators.Inequality)
 					{
 						statename = Properties.Resources.IsNot;
 					}
@@ -260,7 +260,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		{
 			// Casts owner with no null check, so this property works only while the item belongs
 			// to a conditions collection.
-			return GetDescription(((ITriggerConditions)owner).IndexOf(Guid));
+			return GetDescription(((ITriggerConditions)Owner).IndexOf(Guid));
 		}
 	}
 
@@ -343,7 +343,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 	double floatvalue2 = 0;
 
 	bool lightboxed = false;
-	TriggerANDOR andor = TriggerANDOR.AND;
+	TriggerANDOR andor = TriggerANDOR.And;
 
 	LocalizedString LocalizedValue1String => localizedValue1String ??= new LocalizedString();
 
@@ -492,7 +492,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 			// again on every read.
 			if (string.IsNullOrEmpty(shapeStateLocalName))
 			{
-				shapeStateLocalName = ThreeSixty.ShapeStateNameTranslator.GetLocalName(this.ShapeStateName, ThreeSixty.Facade.Factory.CharacterFactory.IllustratedCharacterFactory);
+				shapeStateLocalName = Design.ShapeStateNameTranslator.GetLocalName(this.ShapeStateName, ThreeSixty.Facade.Factory.CharacterFactory.IllustratedCharacterFactory);
 			}
 
 			return shapeStateLocalName;
@@ -517,7 +517,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		get
 		{
 			if (TriggerConditionDataType == TriggerConditionDataType.VariableValue ||
-				 TriggerConditionDataType == TriggerConditionDataType.Variable)
+				 TriggerConditionDataType == TriggerConditionDataType.VariableVariable)
 				return true;
 
 			return false;
@@ -543,7 +543,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 	{
 		// Per-language exports leave language conditions out entirely by returning null, so
 		// callers writing a language-specific file must accept a missing element.
-		if (writer.Language != null && conditionDataType == TriggerConditionDataType.CurrentLanguage)
+		if (writer.Language != null && conditionDataType == TriggerConditionDataType.Language)
 			return null;
 
 		var xel = base.CreateXElement(writer);
@@ -573,7 +573,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 			xel.Add(localizedValue1String.CreateXElement(writer, (System.Xml.Linq.XName)"localizedValue1"));
 			// A saved language condition that has localized values marks the package as needing
 			// multi-language support.
-			if (this.conditionDataType == TriggerConditionDataType.CurrentLanguage)
+			if (this.conditionDataType == TriggerConditionDataType.Language)
 			{
 				((Zaldaren.Package.IModelWriter)writer).AddFeatureReference("MultiLanguageSupport");
 			}
@@ -611,7 +611,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		shapestateoperator = shapeState.Attribute<Enums.Operators>((System.Xml.Linq.XName)"op");
 		// Files with a major version below 3 stored the displayed, localized state name. It is
 		// mapped back to the internal name so comparisons with shape states keep working.
-		shapestatename = context.Version.Major < 3 ? ThreeSixty.ShapeStateNameTranslator
+		shapestatename = context.Version.Major < 3 ? Design.ShapeStateNameTranslator
 			.CreateFromAnyLocalName((string)shapeState.Attribute((System.Xml.Linq.XName)"name")).Name : (string)shapeState.Attribute((System.Xml.Linq.XName)"name");
 	}
 
@@ -651,7 +651,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		variableguid = (Guid)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "variableguid", typeof(Guid));
 		variable2guid = Zaldaren.Runtime.Serialization.Serialization.TryGetValue<Guid>(info, "variable2guid", Guid.Empty);
 		shapeguid = Zaldaren.Runtime.Serialization.Serialization.TryGetGuid(info, "shapeguid", Guid.Empty);
-		shapestateoperator = Zaldaren.Runtime.Serialization.Serialization.TryGetValue<Enums.Operators>(info, "shapestateoperator", Enums.Operators.Is);
+		shapestateoperator = Zaldaren.Runtime.Serialization.Serialization.TryGetValue<Enums.Operators>(info, "shapestateoperator", Enums.Operators.Equality);
 		shapestatename = Zaldaren.Runtime.Serialization.Serialization.TryGetString(info, "shapestatename", string.Empty);
 		// Clear the cached display name so it is looked up again from the restored internal name.
 		shapeStateLocalName = string.Empty;
@@ -662,7 +662,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		var usingvariable = Zaldaren.Runtime.Serialization.Serialization.TryGetBoolean(info, "usingvariable", true);
 		if (!usingvariable)
 		{
-			conditionDataType = TriggerConditionDataType.NothingSelected;
+			conditionDataType = TriggerConditionDataType.ShapeState;
 		}
 		else
 		{
@@ -713,7 +713,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 	{
 		// Only NothingSelected conditions are checked. GetDescription's default branch renders
 		// this type as a shape-state condition.
-		if (TriggerConditionDataType == TriggerConditionDataType.NothingSelected)
+		if (TriggerConditionDataType == TriggerConditionDataType.ShapeState)
 		{
 			var shape = Trigger.FindShape(ShapeGuid);
 			if (shape != null)
@@ -800,7 +800,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 
 	string ITranslationUnitIdentity.DisplayName => Properties.Resources.Condition;
 
-	public TranslationUnitFormat TranslationUnitFormat => TranslationUnitFormat.Text;
+	public TranslationUnitFormat TranslationUnitFormat => TranslationUnitFormat.None;
 
 	bool ITranslationUnitIdentity.ShouldBeTranslated => ShouldTranslate;
 
@@ -815,7 +815,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 
 	private string GetLocalizedStringForLanguage(Translation.ILanguage language)
 	{
-		Translation.ILanguages languages = Zaldaren.ProjectProvider.Current.Languages;
+		Translation.ILanguages languages = Zaldaren.Design.ProjectProvider.Current.Languages;
 		// The primary language reads value1. Any other language reads the table entry, which may
 		// be null, and CreateXElement then falls back to value1.
 		return Object.Equals(language, languages.PrimaryLanguage) == false ? LocalizedValue1String[language] : this.value1;

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Design.Triggers.UI;
+using Zaldaren.Configuration;
 using Zaldaren.Enums;
 using Zaldaren.History;
 using Zaldaren.Runtime.Serialization;
@@ -114,8 +115,8 @@ namespace Zaldaren.Design.Triggers
             {
                 // Variables bound to a property path are read-only unless they are metadata
                 // variables.
-                if (VariableType != VariableType.Metadata && !string.IsNullOrEmpty(PropertyPath))
-                    return VariableAccess.@readonly;
+                if (VariableType != VariableType.User && !string.IsNullOrEmpty(PropertyPath))
+                    return VariableAccess._readonly;
                 return VariableAccess.readwrite;
             }
         }
@@ -225,7 +226,7 @@ namespace Zaldaren.Design.Triggers
             }
         }
 
-        public VariableDataType VariableDataType { get; set; } = VariableDataType.Text;
+        public VariableDataType VariableDataType { get; set; } = VariableDataType.String;
         public VariableType VariableType { get; set; } = VariableType.User;
 
         private LocalizedString LocalizedValueString => localizedValueString ?? (localizedValueString = new LocalizedString());
@@ -238,7 +239,7 @@ namespace Zaldaren.Design.Triggers
         {
             get
             {
-                if (VariableDataType == VariableDataType.Text && VariableType != VariableType.Metadata)
+                if (VariableDataType == VariableDataType.String && VariableType != VariableType.User)
                 {
                     return LocalizedValueString[ProjectProvider.Current?.Languages, varvalue];
                 }
@@ -247,7 +248,7 @@ namespace Zaldaren.Design.Triggers
             }
             set
             {
-                if (VariableDataType == VariableDataType.Text && VariableType != VariableType.Metadata)
+                if (VariableDataType == VariableDataType.String && VariableType != VariableType.User)
                 {
                     LocalizedValueString.Set(ProjectProvider.Current?.Languages, value, ref varvalue);
                     return;
@@ -430,7 +431,7 @@ namespace Zaldaren.Design.Triggers
             {
                 case VariableDataType.Boolean:
                     return BooleanInfo.GetSaveAsString(UI.Boolean.False);
-                case VariableDataType.Text:
+                case VariableDataType.String:
                     return string.Empty;
                 case VariableDataType.Number:
                     // Integer division truncates toward zero: min 1 and max 4 give "2", and min -3
@@ -448,7 +449,7 @@ namespace Zaldaren.Design.Triggers
             {
                 case VariableDataType.Boolean:
                     return BooleanInfo.GetSaveAsString(UI.Boolean.False);
-                case VariableDataType.Text:
+                case VariableDataType.String:
                     return string.Empty;
                 case VariableDataType.Number:
                     return "0";
@@ -467,7 +468,7 @@ namespace Zaldaren.Design.Triggers
         Globalization.HumanTranslationReview.TranslationsPath Globalization.ITranslationUnitIdentity.Path =>
 	        new()
 	        {
-		        PlayerObjectType = Globalization.HumanTranslationReview.PlayerObjectType.String,
+		        PlayerObjectType = Globalization.HumanTranslationReview.PlayerObjectType.Variable,
 		        JumpToContextId = ((Globalization.ITranslationUnitIdentity) this).ParentId,
 		        Id = ((Globalization.ITranslationUnitIdentity) this).Id
 	        };
@@ -565,8 +566,8 @@ namespace Zaldaren.Design.Triggers
 		/// <summary>
 		/// Only non-metadata text variables with a non-empty source value are sent for translation.
 		/// </summary>
-		bool Globalization.ITranslationUnitIdentity.ShouldBeTranslated => VariableDataType == VariableDataType.Text 
-                                                                          && VariableType != VariableType.Metadata 
+		bool Globalization.ITranslationUnitIdentity.ShouldBeTranslated => VariableDataType == VariableDataType.String 
+                                                                          && VariableType != VariableType.User 
                                                                           && !string.IsNullOrEmpty(((Globalization.ITranslationTextUnit) this).SourceText);
 
         public bool ShouldBeTranslatedForLanguage(ILanguage language, string sourceCheckSum)

@@ -15,6 +15,28 @@ namespace Zaldaren.Runtime.Serialization
             return element.TryAttribute<T>(name) ?? default;
         }
 
+        public static T Attribute<T>(this XElement element, XName name) where T : struct
+        {
+            var attribute = element?.Attribute(name);
+            return (attribute == null ? null : EnumValue.Parse<T>(attribute.Value)) ?? default;
+        }
+
+        /// <summary>
+        /// The attribute's value, or <paramref name="defaultValue"/> when the attribute is missing.
+        /// </summary>
+        public static bool Attribute(this XElement element, XName name, bool defaultValue)
+        {
+            return (bool?)element?.Attribute(name) ?? defaultValue;
+        }
+
+        /// <summary>
+        /// The attribute's value, or <paramref name="defaultValue"/> when the attribute is missing.
+        /// </summary>
+        public static System.Guid Attribute(this XElement element, XName name, System.Guid defaultValue)
+        {
+            return (System.Guid?)element?.Attribute(name) ?? defaultValue;
+        }
+
         /// <summary>
         /// Null when the attribute is missing or its text names no member.
         /// </summary>

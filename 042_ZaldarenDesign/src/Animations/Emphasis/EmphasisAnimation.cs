@@ -26,8 +26,8 @@ internal abstract class EmphasisAnimation : CollectionItem, IShapeEmphasisAnimat
     /// The field initialisers also apply to instances loaded from XML, before ReadXElement
     /// overwrites them.
     /// </summary>
-    private EmphasisAmount emphasisAmount = EmphasisAmount.Large;
-    private EmphasisEasing easing = EmphasisEasing.EaseInEaseOut;
+    private EmphasisAmount emphasisAmount = EmphasisAmount.Medium;
+    private EmphasisEasing easing = EmphasisEasing.InOut;
     private IPropertyBag propertyBag;
 
     /// <summary>
@@ -144,7 +144,7 @@ internal abstract class EmphasisAnimation : CollectionItem, IShapeEmphasisAnimat
 
     public IHistoryState Save()
     {
-        return HistoryState.FromISerializable(this, true, false);
+        return HistoryState.FromISerializable(this, true);
     }
 
     /// <summary>

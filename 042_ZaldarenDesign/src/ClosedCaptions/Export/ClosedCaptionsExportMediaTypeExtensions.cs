@@ -1,6 +1,9 @@
+using System;
 using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.ClosedCaptions.Export;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 internal static class ClosedCaptionsExportMediaTypeExtensions
 {

@@ -24,8 +24,9 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using Action = Zaldaren.Design.Triggers.Action;
+using DM = Zaldaren.Design.DataModel;
 
-namespace Zaldaren.Design.DataModel.Triggers
+namespace Zaldaren.Design.Triggers
 {
     [Serializable]
     [XmlRoot("triggerdata")]
@@ -108,11 +109,11 @@ namespace Zaldaren.Design.DataModel.Triggers
         }
 
         private bool canRegisterUndo = true;
-        private TargetTimeData seekTimelineData;
-        private BrowserOptions openOptions;
-        private CustomActionData customActionData;
-        private XApiStatementData xApiStatementData;
-        private EmphasisAnimationData emphasisAnimationData;
+        private DM.Triggers.TargetTimeData seekTimelineData;
+        private DM.BrowserOptions openOptions;
+        private DM.Triggers.CustomActionData customActionData;
+        private DM.Triggers.XApiStatementData xApiStatementData;
+        private DM.Triggers.EmphasisAnimationData emphasisAnimationData;
 
         ModelCompositeElement IModelCompositeElementProvider.Model => base.Model;
 
@@ -134,21 +135,20 @@ namespace Zaldaren.Design.DataModel.Triggers
         }
 
         [XmlIgnore]
-        public NavigationDirection NavigationIntent
+        public Zaldaren.Enums.NavigationDirection NavigationIntent
         {
-            // The model value is cast to NavigationDirection. The two enums must keep matching
-            // numeric values.
-            get => (NavigationDirection)Model.NavigationIntent;
-            set => this.RegisterUndo(() => Model.NavigationIntent, value);
+            // The model keeps 025's enum; this version's has the same members and values.
+            get => (Zaldaren.Enums.NavigationDirection)(NavigationDirection)Model.NavigationIntent;
+            set => this.RegisterUndo(() => Model.NavigationIntent, (NavigationDirection)value);
         }
 
         [XmlIgnore]
-        public NavigationState NavigationState
+        public Zaldaren.Enums.NavigationState NavigationState
         {
             // Only click triggers report a stored navigation state. Every other event reads as the
             // default value, whatever the model holds.
-            get => NavigationTriggerRules.IsClick(this) ? Model.NavigationState.Value : default(NavigationState);
-            set => this.RegisterUndo(() => Model.NavigationState, value);
+            get => NavigationTriggerRules.IsClick(this) ? (Zaldaren.Enums.NavigationState)Model.NavigationState.Value : default(Zaldaren.Enums.NavigationState);
+            set => this.RegisterUndo(() => Model.NavigationState, (NavigationState)value);
         }
 
         [XmlIgnore]
@@ -186,7 +186,7 @@ namespace Zaldaren.Design.DataModel.Triggers
                 // Triggers fired by "OnNextButtonClick" move into the Next group and every other
                 // event moves into Default. The group is only updated when a Trigger is attached.
                 if (Trigger != null)
-                    Trigger.Group = value == "OnNextButtonClick" ? TriggerGroup.Next : TriggerGroup.Default;
+                    Trigger.Group = value == "OnNextButtonClick" ? Zaldaren.Enums.TriggerGroup.NextButton : Zaldaren.Enums.TriggerGroup.None;
             }
         }
 
@@ -196,10 +196,10 @@ namespace Zaldaren.Design.DataModel.Triggers
         public Action Action { get => action; set => SetAction(value); }
 
         [XmlAttribute("actionsubtype")]
-        public ActionSubType ActionSubType
+        public Zaldaren.Enums.ActionSubType ActionSubType
         {
-            get => Model.ActionSubType;
-            set => this.RegisterUndo(() => Model.ActionSubType, value);
+            get => (Zaldaren.Enums.ActionSubType)(ActionSubType)Model.ActionSubType;
+            set => this.RegisterUndo(() => Model.ActionSubType, (ActionSubType)value);
         }
 
         [XmlAttribute("onkeypressdata")]
@@ -308,17 +308,17 @@ namespace Zaldaren.Design.DataModel.Triggers
         }
 
         [XmlAttribute("stateinclude")]
-        public TriggerWizardInclude StateInclude
+        public Zaldaren.Enums.TriggerWizardInclude StateInclude
         {
-            get => Model.ShapeData.StateInclude;
-            set => this.RegisterUndo(() => Model.ShapeData.StateInclude, value);
+            get => (Zaldaren.Enums.TriggerWizardInclude)(TriggerWizardInclude)Model.ShapeData.StateInclude;
+            set => this.RegisterUndo(() => Model.ShapeData.StateInclude, (TriggerWizardInclude)value);
         }
 
         [XmlAttribute("statesarenot")]
-        public TriggerWizardAreNot StatesAreNot
+        public Zaldaren.Enums.TriggerWizardAreNot StatesAreNot
         {
-            get => Model.ShapeData.StatesAreNot;
-            set => this.RegisterUndo(() => Model.ShapeData.StatesAreNot, value);
+            get => (Zaldaren.Enums.TriggerWizardAreNot)(TriggerWizardAreNot)Model.ShapeData.StatesAreNot;
+            set => this.RegisterUndo(() => Model.ShapeData.StatesAreNot, (TriggerWizardAreNot)value);
         }
 
         [XmlArray("statesobjectsguids")]
@@ -403,7 +403,7 @@ namespace Zaldaren.Design.DataModel.Triggers
         /// </summary>
         private void SetSeekTimelineData(ITargetTimeData value)
         {
-            if (value is TargetTimeData ttd)
+            if (value is DM.Triggers.TargetTimeData ttd)
                 Model.SeekTimelineData.CopyFrom(ttd.Model);
             else
                 Model.SeekTimelineData.CopyFrom(value.CreateXElement(null, "SeekTimelineData"));
@@ -414,10 +414,10 @@ namespace Zaldaren.Design.DataModel.Triggers
         }
 
         [XmlIgnore]
-        public TargetTimeData SeekTimelineData
+        public DM.Triggers.TargetTimeData SeekTimelineData
         {
             // Created lazily over Model.SeekTimelineData, so every access shares one wrapper.
-            get => seekTimelineData ?? (seekTimelineData = new TargetTimeData(Model.SeekTimelineData));
+            get => seekTimelineData ?? (seekTimelineData = new DM.Triggers.TargetTimeData(Model.SeekTimelineData));
             private set => SetSeekTimelineData(value);
         }
 
@@ -548,13 +548,13 @@ namespace Zaldaren.Design.DataModel.Triggers
         public bool HasOpenOptions() => Action == Action.jumpToFileUrl && openOptions != null;
 
         [XmlElement("browseroptions")]
-        public BrowserOptions OpenOptions
+        public DM.BrowserOptions OpenOptions
         {
             get
             {
                 // The first read creates both a model element and a wrapper when none are stored,
                 // so reading the property alone adds browser options to the model.
-                return openOptions ?? (openOptions = new BrowserOptions(Model.OtherData.OpenOptions ?? (Model.OtherData.OpenOptions = new BrowserOptionsModel())));
+                return openOptions ?? (openOptions = new DM.BrowserOptions(Model.OtherData.OpenOptions ?? (Model.OtherData.OpenOptions = new BrowserOptionsModel())));
             }
             set
             {
@@ -569,13 +569,13 @@ namespace Zaldaren.Design.DataModel.Triggers
                     // The incoming model is deep-cloned, so this trigger never shares an element
                     // with the caller's instance.
                     Model.OtherData.OpenOptions = value.Model.Clone<BrowserOptionsModel>(true);
-                    openOptions = new BrowserOptions(Model.OtherData.OpenOptions);
+                    openOptions = new DM.BrowserOptions(Model.OtherData.OpenOptions);
                 }
             }
         }
 
         [XmlIgnore]
-        IBrowserOptions ITriggerData.OpenOptions { get => OpenOptions; set => OpenOptions = value as BrowserOptions; }
+        IBrowserOptions ITriggerData.OpenOptions { get => OpenOptions; set => OpenOptions = value as DM.BrowserOptions; }
 
         [XmlAttribute("email")]
         public string Email
@@ -613,16 +613,16 @@ namespace Zaldaren.Design.DataModel.Triggers
         }
 
         [XmlAttribute("variableoperator")]
-        public Operators VariableOperator
+        public Zaldaren.Enums.Operators VariableOperator
         {
-            get => Model.OtherData.VariableOperator;
-            set => this.RegisterUndo(() => Model.OtherData.VariableOperator, value);
+            get => (Zaldaren.Enums.Operators)(Operators)Model.OtherData.VariableOperator;
+            set => this.RegisterUndo(() => Model.OtherData.VariableOperator, (Operators)value);
         }
         [XmlAttribute("setstateop")]
-        public StateOperators SetStateOperator
+        public Zaldaren.Enums.StateOperators SetStateOperator
         {
-            get => Model.ShapeData.SetStateOperator;
-            set => this.RegisterUndo(() => Model.ShapeData.SetStateOperator, value);
+            get => (Zaldaren.Enums.StateOperators)(StateOperators)Model.ShapeData.SetStateOperator;
+            set => this.RegisterUndo(() => Model.ShapeData.SetStateOperator, (StateOperators)value);
         }
 
         [XmlAttribute("usevariable1")]
@@ -700,12 +700,12 @@ namespace Zaldaren.Design.DataModel.Triggers
                 this.RegisterUndo(() => Model.FrameData.FrameActionGuid, value);
                 if (NavigationTriggerRules.HasNextFrameActionGuid(this))
                 {
-                    NavigationIntent = NavigationDirection.Next;
+                    NavigationIntent = Zaldaren.Enums.NavigationDirection.Next;
                     return;
                 }
                 if (NavigationTriggerRules.HasPreviousFrameActionGuid(this))
                 {
-                    NavigationIntent = NavigationDirection.Previous;
+                    NavigationIntent = Zaldaren.Enums.NavigationDirection.Previous;
                 }
             }
         }
@@ -733,7 +733,7 @@ namespace Zaldaren.Design.DataModel.Triggers
             }
             else
             {
-                if (value is CustomActionData cad)
+                if (value is DM.Triggers.CustomActionData cad)
                     Model.CustomActionData.CopyFrom(cad.Model);
                 else
                     Model.CustomActionData.CopyFrom(value.CreateXElement(null, "CustomActionData"));
@@ -742,7 +742,7 @@ namespace Zaldaren.Design.DataModel.Triggers
         }
 
         [XmlElement("customActionData")]
-        public CustomActionData CustomActionData { get => customActionData ?? (customActionData = new CustomActionData(Model.CustomActionData)); set => SetCustomActionData(value); }
+        public DM.Triggers.CustomActionData CustomActionData { get => customActionData ?? (customActionData = new DM.Triggers.CustomActionData(Model.CustomActionData)); set => SetCustomActionData(value); }
 
         [XmlAttribute("restoreonmouseleave")]
         public bool RestoreOnMouseLeave
@@ -752,13 +752,13 @@ namespace Zaldaren.Design.DataModel.Triggers
         }
 
         [XmlIgnore]
-        IXApiStatementData ITriggerData.XApiStatementData { get => XApiStatementData; set => XApiStatementData = value as XApiStatementData; }
+        IXApiStatementData ITriggerData.XApiStatementData { get => XApiStatementData; set => XApiStatementData = value as DM.Triggers.XApiStatementData; }
 
         [XmlElement("xApiStatementData")]
-        public XApiStatementData XApiStatementData
+        public DM.Triggers.XApiStatementData XApiStatementData
         {
             // Lazily wraps the element returned by GetElement on first read.
-            get => xApiStatementData ?? (xApiStatementData = new XApiStatementData(GetElement<XApiStatementDataModel>()));
+            get => xApiStatementData ?? (xApiStatementData = new DM.Triggers.XApiStatementData(Model.GetElement<XApiStatementDataModel>()));
 
             set
             {
@@ -772,19 +772,19 @@ namespace Zaldaren.Design.DataModel.Triggers
                     // Deep clone, so the assigned object's model stays separate from this
                     // trigger's model.
                     Model.XApiStatementData = ((ModelElement)value.Model).Clone<XApiStatementDataModel>(true);
-                    xApiStatementData = new XApiStatementData(Model.XApiStatementData);
+                    xApiStatementData = new DM.Triggers.XApiStatementData(Model.XApiStatementData);
                 }
             }
         }
 
         [XmlIgnore]
-        IEmphasisAnimationData ITriggerData.EmphasisAnimationData { get => EmphasisAnimationData; set => EmphasisAnimationData = value as EmphasisAnimationData; }
+        IEmphasisAnimationData ITriggerData.EmphasisAnimationData { get => EmphasisAnimationData; set => EmphasisAnimationData = value as DM.Triggers.EmphasisAnimationData; }
 
         [XmlElement("emphasisAnimationData")]
-        public EmphasisAnimationData EmphasisAnimationData
+        public DM.Triggers.EmphasisAnimationData EmphasisAnimationData
         {
             // Lazily wraps the element returned by GetElement on first read.
-            get => emphasisAnimationData ?? (emphasisAnimationData = new EmphasisAnimationData(GetElement<EmphasisAnimationDataModel>()));
+            get => emphasisAnimationData ?? (emphasisAnimationData = new DM.Triggers.EmphasisAnimationData(Model.GetElement<EmphasisAnimationDataModel>()));
 
             set
             {
@@ -798,7 +798,7 @@ namespace Zaldaren.Design.DataModel.Triggers
                     // Deep clone, so the assigned object's model stays separate from this
                     // trigger's model.
                     Model.EmphasisAnimationData = ((ModelElement)value.Model).Clone<EmphasisAnimationDataModel>(true);
-                    emphasisAnimationData = new EmphasisAnimationData(Model.EmphasisAnimationData);
+                    emphasisAnimationData = new DM.Triggers.EmphasisAnimationData(Model.EmphasisAnimationData);
                 }
             }
         }
@@ -823,6 +823,24 @@ namespace Zaldaren.Design.DataModel.Triggers
             action = ActionInfo.GetAction(Model.ActionName);
         }
 
+        /// <summary>
+        /// A copy holds a deep copy of the other data's model; the owning trigger is not copied.
+        /// </summary>
+        public TriggerData(TriggerData other, CopyOptions copyOptions) : base(other.Model.Clone<TriggerDataModel>(true))
+        {
+            action = ActionInfo.GetAction(Model.ActionName);
+            ChicoValueType = other.ChicoValueType;
+            ChicoStageObjectId = other.ChicoStageObjectId;
+        }
+
+        /// <summary>
+        /// Read from the trigger's "data" element, as the trigger reads its other parts.
+        /// </summary>
+        public TriggerData(XElement element, IXContext context) : base(element, context)
+        {
+            action = ActionInfo.GetAction(Model.ActionName);
+        }
+
         private TriggerData(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }
@@ -840,7 +858,6 @@ namespace Zaldaren.Design.DataModel.Triggers
             seekTimelineData?.OnModelChanged();
             customActionData?.OnModelChanged();
             xApiStatementData?.OnModelChanged();
-            elseTrigger?.OnModelChanged();
         }
 
         /// <summary>
@@ -896,7 +913,7 @@ namespace Zaldaren.Design.DataModel.Triggers
             Model.SlideData.LightBoxSlideGuid = info.TryGetValue(SerializationConstants.LightBoxSlideGuid, Guid.Empty);
             Model.SlideData.LightBoxShowNavigation = info.TryGetBoolean(SerializationConstants.LightBoxShowNavigation, false);
             Model.SlideData.PrintSlideGuid = info.TryGetValue(SerializationConstants.PrintSlideGuid, Guid.Empty);
-            Model.ActionSubType = info.TryGetValue(SerializationConstants.ActionSubType, ActionSubType.jumpToNext);
+            Model.ActionSubType = info.TryGetValue(SerializationConstants.ActionSubType, Zaldaren.DataModel.Enums.ActionSubType.JumpToNext);
             Model.SceneData.JumpToSceneGuid = (Guid)info.GetValue(SerializationConstants.JumpToSceneGuid, typeof(Guid));
             Model.ShapeData.ShowShapeGuid = (Guid)info.GetValue(SerializationConstants.ShowShapeGuid, typeof(Guid));
             Model.ShapeData.HideShapeGuid = (Guid)info.GetValue(SerializationConstants.HideShapeGuid, typeof(Guid));
@@ -937,7 +954,7 @@ namespace Zaldaren.Design.DataModel.Triggers
             Model.AudioData.StopGuid = (Guid)info.GetValue(SerializationConstants.StopSoundGuid, typeof(Guid));
             Model.OtherData.Open = info.GetString(SerializationConstants.Open, string.Empty);
             // A missing value sets null, which also clears the model's browser options.
-            OpenOptions = (BrowserOptions)info.TryGetValue(SerializationConstants.OpenOptions, typeof(BrowserOptions));
+            OpenOptions = (DM.BrowserOptions)info.TryGetValue(SerializationConstants.OpenOptions, typeof(DM.BrowserOptions));
             Model.OtherData.Email = info.GetString(SerializationConstants.Email, string.Empty);
             Model.OtherData.JavaScript = info.GetString(SerializationConstants.JavaScript, string.Empty);
             Model.OtherData.VariableGuid = (Guid)info.GetValue(SerializationConstants.VariableGuid, typeof(Guid));
@@ -965,12 +982,12 @@ namespace Zaldaren.Design.DataModel.Triggers
             Model.FrameData.FrameActionGuid = info.TryGetValue(SerializationConstants.FrameActionGuid, Model.FrameData.FrameActionGuid.Value);
             Model.FrameData.FrameStateGuid = info.TryGetValue(SerializationConstants.FrameStateGuid, Model.FrameData.FrameStateGuid.Value);
             Model.FrameData.RestoreOnMouseLeave = info.TryGetBoolean(SerializationConstants.RestoreOnMouseLeave, Model.FrameData.RestoreOnMouseLeave);
-            Model.NavigationIntent = info.TryGetValue(SerializationConstants.NavigationIntent, NavigationDirection.None);
+            Model.NavigationIntent = info.TryGetValue(SerializationConstants.NavigationIntent, NavigationDirection.Unspecified);
             Model.NavigationState = info.TryGetValue(SerializationConstants.NavigationState, default(NavigationState));
 
             // When no seek timeline is stored, a fresh TargetTimeData is copied in. The model is
             // therefore always reset, never left holding earlier values.
-            SetSeekTimelineData((ITargetTimeData)info.TryGetValue(SerializationConstants.SeekTimeline, typeof(TargetTimeData)) ?? new TargetTimeData());
+            SetSeekTimelineData((ITargetTimeData)info.TryGetValue(SerializationConstants.SeekTimeline, typeof(DM.Triggers.TargetTimeData)) ?? new DM.Triggers.TargetTimeData());
         }              
 
         #region IHistoryData-IHistoryState
@@ -1157,7 +1174,7 @@ namespace Zaldaren.Design.DataModel.Triggers
         public void CreateElseTrigger()
         {
             Model.ElseTrigger = new ElseTriggerModel();
-            elseTrigger = new Trigger(Model.ElseTrigger) { OwnerData = (ITriggerData)this };
+            elseTrigger = new Trigger { OwnerData = (ITriggerData)this };
         }
 
         /// <summary>
@@ -1183,7 +1200,7 @@ namespace Zaldaren.Design.DataModel.Triggers
             {
                 if (elseTrigger == null && Model.ElseTrigger != null)
                 {
-                    elseTrigger = new Trigger(Model.ElseTrigger) { OwnerData = this };
+                    elseTrigger = new Trigger { OwnerData = this };
                 }
                 return elseTrigger;
             }
@@ -1197,11 +1214,9 @@ namespace Zaldaren.Design.DataModel.Triggers
                 {
                     // Deep clone, so the assigned trigger's model stays separate. The new wrapper
                     // is owned by this trigger.
-                    Model.ElseTrigger = value.Model.Clone<ElseTriggerModel>(true);
-                    elseTrigger = new Trigger(Model.ElseTrigger) { OwnerData = this };
+                    Model.ElseTrigger = new ElseTriggerModel();
+                    elseTrigger = new Trigger(value, CopyOptions.DeepCopy) { OwnerData = this };
                 }
-
-                elseTrigger?.OnModelChanged();
             }
         }
 
@@ -1352,50 +1367,6 @@ namespace Zaldaren.Design.DataModel.Triggers
         /// </summary>
         public string GetVariableValue1ForLanguage(ILanguage language) => VariableValue1;
 
-        // The interface names this version's enums (024's Zaldaren.Enums); the model keeps 025's,
-        // which have the same members and values.
-        Zaldaren.Enums.ActionSubType ITriggerData.ActionSubType
-        {
-            get => (Zaldaren.Enums.ActionSubType)ActionSubType;
-            set => ActionSubType = (ActionSubType)value;
-        }
-
-        Zaldaren.Enums.NavigationDirection ITriggerData.NavigationIntent
-        {
-            get => (Zaldaren.Enums.NavigationDirection)NavigationIntent;
-            set => NavigationIntent = (NavigationDirection)value;
-        }
-
-        Zaldaren.Enums.NavigationState ITriggerData.NavigationState
-        {
-            get => (Zaldaren.Enums.NavigationState)NavigationState;
-            set => NavigationState = (NavigationState)value;
-        }
-
-        Zaldaren.Enums.StateOperators ITriggerData.SetStateOperator
-        {
-            get => (Zaldaren.Enums.StateOperators)SetStateOperator;
-            set => SetStateOperator = (StateOperators)value;
-        }
-
-        Zaldaren.Enums.TriggerWizardInclude ITriggerData.StateInclude
-        {
-            get => (Zaldaren.Enums.TriggerWizardInclude)StateInclude;
-            set => StateInclude = (TriggerWizardInclude)value;
-        }
-
-        Zaldaren.Enums.TriggerWizardAreNot ITriggerData.StatesAreNot
-        {
-            get => (Zaldaren.Enums.TriggerWizardAreNot)StatesAreNot;
-            set => StatesAreNot = (TriggerWizardAreNot)value;
-        }
-
-        Zaldaren.Enums.Operators ITriggerData.VariableOperator
-        {
-            get => (Zaldaren.Enums.Operators)VariableOperator;
-            set => VariableOperator = (Operators)value;
-        }
-
         #endregion
 
         /// <summary>
@@ -1456,7 +1427,7 @@ namespace Zaldaren.Design.DataModel.Triggers
             }
         }
 
-        public TranslationUnitFormat TranslationUnitFormat => TranslationUnitFormat.Text;
+        public TranslationUnitFormat TranslationUnitFormat => TranslationUnitFormat.None;
         /// <summary>
         /// The unit is never marked for translation, in general or for any culture.
         /// </summary>

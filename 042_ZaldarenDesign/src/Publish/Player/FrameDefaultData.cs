@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.IO;
 using Zaldaren.Enums;
 using Zaldaren.Text.Forms;

@@ -1,3 +1,8 @@
+using Zaldaren.Analytics;
+using Zaldaren.Design.ClosedCaptions;
+using Zaldaren.IO;
+using System.IO;
+using System.Threading;
 using System.Diagnostics;
 using System;
 using Zaldaren.Audio.Design;
@@ -201,7 +206,7 @@ public static class PlayerUtils
     public static Zaldaren.Bridgewater.Player.Actions.Object.bwActShow GetShowAction(string targetId, string animationId = "")
     {
         var action = new Zaldaren.Bridgewater.Player.Actions.Object.bwActShow(targetId,
-            Zaldaren.Bridgewater.Player.Objects.eValueType.Literal)
+            Zaldaren.Bridgewater.Player.Objects.eValueType.str)
         { AnimationId = animationId };
         return action;
     }
@@ -213,7 +218,7 @@ public static class PlayerUtils
     public static Zaldaren.Bridgewater.Player.Actions.Object.bwActHide GetHideAction(string targetId, string animationId = "")
     {
         var action = new Zaldaren.Bridgewater.Player.Actions.Object.bwActHide(targetId,
-            Zaldaren.Bridgewater.Player.Objects.eValueType.Literal)
+            Zaldaren.Bridgewater.Player.Objects.eValueType.str)
         { AnimationId = animationId };
         return action;
     }
@@ -226,7 +231,7 @@ public static class PlayerUtils
         return new Zaldaren.Bridgewater.Player.Actions.Navigation.bwActGotoAndPlay(id,
             linkType,
             targetWindow,
-            Zaldaren.Bridgewater.Player.Windows.eWndType.WindowsInterior);
+            Zaldaren.Bridgewater.Player.Windows.eWndType.normal);
     }
 
     public static Zaldaren.Bridgewater.Player.Actions.Navigation.bwActGotoAndPlay GotoAndPlay(Guid guid, Zaldaren.Bridgewater.Player.SlideMap.eSlideMapLinkType linkType, string targetWindow = "_current")
@@ -318,7 +323,7 @@ public static class PlayerUtils
     {
         if (slideObj is null) { throw new ArgumentNullException(nameof(slideObj)); }
 
-        using (PublishTelemetry.Scope(PublishTelemetryPhase.Media))
+        using (PublishTelemetry.Scope(PublishTelemetryPhase.AudioPublish))
         {
 
             // Try and find it first
@@ -345,12 +350,12 @@ public static class PlayerUtils
                     // one.
                     if (File.Exists(mp3FilePath))
                     {
-                        PublishTelemetry.Increment(PublishTelemetryCounter.ConvertedMedia, 1);
+                        PublishTelemetry.Increment(PublishTelemetryCounter.AudioPublishes, 1);
                         ClosedCaptionsPublishedFiles ccPublished = null;
                         var ccAsset = args.ClosedCaptionedAsset;
                         if (ccAsset != null && !ccAsset.IsMissing)
                         {
-                            using (var ccParser = new ClosedCaptionsAssetParser(Instances.ErrorReporter,
+                            using (var ccParser = new ClosedCaptionsAssetParser(Zaldaren.Instances.ErrorReporter,
                                 new StreamReaderFactory(),
                                 ccAsset))
                             {
@@ -423,7 +428,7 @@ public static class PlayerUtils
             return null;
         }
 
-        using (PublishTelemetry.Scope(PublishTelemetryPhase.Media))
+        using (PublishTelemetry.Scope(PublishTelemetryPhase.AudioPublish))
         {
             if (string.IsNullOrEmpty(mp3Filename))
             {
@@ -441,11 +446,11 @@ public static class PlayerUtils
             var newFile = CreateMp3AudioFile(service, sourceFilePath, mp3Filename, friendlyName, progress, out durationInMilliseconds, canNormalize, preserveOriginalFile);
             if (File.Exists(newFile))
             {
-                PublishTelemetry.Increment(PublishTelemetryCounter.ConvertedMedia, 1);
+                PublishTelemetry.Increment(PublishTelemetryCounter.AudioPublishes, 1);
                 ClosedCaptionsPublishedFiles ccPublised = null;
                 if (closedCaptionsAsset != null && !closedCaptionsAsset.IsMissing)
                 {
-                    using (var ccParser = new ClosedCaptionsAssetParser(Instances.ErrorReporter,
+                    using (var ccParser = new ClosedCaptionsAssetParser(Zaldaren.Instances.ErrorReporter,
                         new StreamReaderFactory(),
                         closedCaptionsAsset))
                     {
@@ -677,7 +682,7 @@ public static class PlayerUtils
     {
         // The true argument to FindEvent presumably creates the event when absent, so focus is set
         // once the transition-in completes.
-        stageObject.FindEvent(typeof(Zaldaren.Bridgewater.Player.Events.Object.bwEvtTransitionInComplete), true).AddAction(new Zaldaren.Bridgewater.Player.Actions.Object.bwActSetFocus(PlayerUtils.ThisRef, Zaldaren.Bridgewater.Player.Objects.eValueType.Literal));
+        stageObject.FindEvent(typeof(Zaldaren.Bridgewater.Player.Events.Object.bwEvtTransitionInComplete), true).AddAction(new Zaldaren.Bridgewater.Player.Actions.Object.bwActSetFocus(PlayerUtils.ThisRef, Zaldaren.Bridgewater.Player.Objects.eValueType.str));
     }
 
     /// <summary>
@@ -693,7 +698,7 @@ public static class PlayerUtils
                 ValueA = "WindowId",
                 TypeA = Zaldaren.Bridgewater.Player.Objects.eValueType.var,
                 Operator = Zaldaren.Bridgewater.Player.Conditions.eCompareOp.eq,
-                TypeB = Zaldaren.Bridgewater.Player.Objects.eValueType.Literal,
+                TypeB = Zaldaren.Bridgewater.Player.Objects.eValueType.str,
                 ValueB = "_frame"
             }
             );

@@ -1,3 +1,6 @@
+using System.Linq;
+using System.Collections.Generic;
+using System.Drawing;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
@@ -8,6 +11,8 @@ using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
 namespace Zaldaren.Design.Shapes.Controls
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
   /// <summary>
   /// Panel that adopts shapes dropped or resized onto it as children and releases them when they
   /// move out.
@@ -97,7 +102,7 @@ namespace Zaldaren.Design.Shapes.Controls
         if (!ShapeWasResized(shape))
         {
           var imageContext = Layer.StageContext;
-          var control = imageContext as Control;
+          var control = imageContext as System.Windows.Forms.Control;
           // PointToClient needs the UI thread, so off-thread calls fall back to the base bounds
           // test.
           if (control != null && !control.InvokeRequired)
@@ -106,7 +111,7 @@ namespace Zaldaren.Design.Shapes.Controls
             {
               if (matrix != null)
               {
-                var point = Control.MousePosition;
+                var point = System.Windows.Forms.Control.MousePosition;
                 point = control.PointToClient(point);
                 var bounds = Location;
                 var pts = new[] {bounds.Location, new PointF(bounds.Right, bounds.Bottom)};

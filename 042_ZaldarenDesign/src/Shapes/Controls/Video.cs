@@ -75,7 +75,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     /// </summary>
     protected const int MinTimelineDurationMs = 3000;
 
-    private PlayMovie play = PlayMovie.Auto;
+    private PlayMovie play = PlayMovie.Automatically;
     private bool pauseOnClickSetting = true;
     private int volume = 50;
     private bool mute;
@@ -110,7 +110,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     private Guid sourceAssetGuid;
     private VideoMode mode;
     private VideoDisplayMode videodisplaymode;
-    private BrowserControls browserControls = BrowserControls.All;
+    private BrowserControls browserControls = BrowserControls.Default;
     private bool compressOnPublish = true;
     private bool eventsConfigured;
     private string thumbfile = string.Empty;
@@ -398,7 +398,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         {
             return VideoSourceType switch
             {
-                VideoSourceType.WebUrl => Resources.VideoSourceTypeOnlineDefaultName,
+                VideoSourceType.Online => Resources.VideoSourceTypeOnlineDefaultName,
                 VideoSourceType.Screenr => Resources.VideoSourceTypeScreenrDefaultName,
                 VideoSourceType.YouTube => Resources.VideoSourceTypeYouTubeDefaultName,
                 _ => Resources.VideoSourceTypeDefaultName
@@ -473,7 +473,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
             if (!string.IsNullOrEmpty(name))
                 switch (VideoSourceType)
                 {
-                    case VideoSourceType.WebUrl:
+                    case VideoSourceType.Online:
                         break;
 
                     case VideoSourceType.Screenr:
@@ -496,12 +496,12 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     /// <value>The play.</value>
     public PlayMovie Play
     {
-        // Transparent videos always report UntilComplete, whatever is stored. The stored value
+        // Videos shown in a new browser window always report WhenClicked, whatever is stored. The stored value
         // comes back if the display mode changes.
         get
         {
-            if (VideoDisplayMode == VideoDisplayMode.Transparent)
-                return PlayMovie.UntilComplete;
+            if (VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow)
+                return PlayMovie.WhenClicked;
 
             return play;
         }
@@ -524,7 +524,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     /// Pause-on-click is only offered when the video autoplays with no visible controls and is not
     /// a web object.
     /// </summary>
-    public bool SupportsPauseOnClickChoice => !IsWebObject && Play == PlayMovie.Auto && !ShowControls;
+    public bool SupportsPauseOnClickChoice => !IsWebObject && Play == PlayMovie.Automatically && !ShowControls;
 
     public bool PauseOnClickSetting
     {
@@ -805,7 +805,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
             if (calculator.Language is not null)
             {
                 // thumbnail
-                if (GetThumbnailTypeForLanguage(calculator.Language) == ThumbnailType.Default)
+                if (GetThumbnailTypeForLanguage(calculator.Language) == ThumbnailType.Internal)
                 {
                     ThumbnailAssetReference.AddAssetReference(calculator,
                         (calc, guid) => calc.AddWeakReference(this, [guid]));
@@ -831,7 +831,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
                     var thumbType = GetThumbnailTypeForLanguage(lang);
                     foreach (var guid in ThumbnailAssetReference.GetAssetGuidsForLanguage(lang))
                     {
-                        if (thumbType == ThumbnailType.Default)
+                        if (thumbType == ThumbnailType.Internal)
                             calculator.AddWeakReference(this, [guid]);
                         else
                             calculator.AddReference(this, guid);
@@ -844,7 +844,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         else
         {
             // thumbnail
-            if (ThumbnailType == ThumbnailType.Default)
+            if (ThumbnailType == ThumbnailType.Internal)
                 calculator.AddWeakReference(this, [ThumbnailAssetGuid]);
             else
                 calculator.AddReference(this, ThumbnailAssetGuid);
@@ -942,7 +942,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
                 return Asset as IVideoAsset;
 
             // Multiple time layer contexts are not expected; report it and publish a merged asset.
-            JoinableTaskExtensions.Forget(ErrorReporter.SendReachedUnreachableAsync("Video shape with multiple time layer contexts"));
+            Zaldaren.Threading.Tasks.JoinableTaskExtensions.Forget(ErrorReporter.SendReachedUnreachableAsync("Video shape with multiple time layer contexts"));
 
             if (VideoAsset is null)
                 CreatePublishedVideoAsset(contexts);
@@ -965,10 +965,10 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         // Match the workflow used in Entire Project Compression Widget
         var encoder = new VideoChunkEncoder
         {
-            ExportFormat = ExportVideoFormat.Mp4
+            ExportFormat = ExportVideoFormat.H264MP4
         };
 
-        var outputFile = PathHelper.GetTempFileName(FileHelper.GetFileExtensionFromOutputFormat(encoder.ExportFormat));
+        var outputFile = PathHelper.GetTempFileName(Zaldaren.Video.Design.FileHelper.GetFileExtensionFromOutputFormat(encoder.ExportFormat));
 
         try
         {
@@ -1077,7 +1077,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
         browser = new WebBrowserRenderer(MovieSize)
         {
-            UrlString = localWebFiles.HtmlFilePath
+            Url = new Uri(localWebFiles.HtmlFilePath)
         };
         browser.Ready += (s, e) =>
         {
@@ -1110,7 +1110,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     }
 
     public bool IsWebObject =>
-        VideoSourceType == VideoSourceType.WebUrl
+        VideoSourceType == VideoSourceType.Online
         || VideoSourceType == VideoSourceType.Screenr;
 
     public bool HasCustomThumbnail => ThumbnailType == ThumbnailType.Custom;
@@ -1223,7 +1223,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         {
             if (SupportsCultureSpecificMedia &&
                 Project is { IsMultiLanguageProject: true } proj &&
-                GetThumbnailTypeForLanguage(proj.Languages.DisplayLanguage) == ThumbnailType.Default &&
+                GetThumbnailTypeForLanguage(proj.Languages.DisplayLanguage) == ThumbnailType.Internal &&
                 AssetReference.HasAssetForLanguage(proj.Languages.DisplayLanguage) &&
                 !ThumbnailAssetReference.HasAssetForLanguage(proj.Languages.DisplayLanguage))
                 return true;
@@ -1714,9 +1714,9 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     /// <value><c>true</c> if this instance is video; otherwise, <c>false</c>.</value>
     public virtual bool IsVideo =>
         ShowControls
-        || Mode == VideoMode.Embed
-        || Play == PlayMovie.UntilComplete
-        || Play == PlayMovie.EntireTime
+        || Mode == VideoMode.Video
+        || Play == PlayMovie.WhenClicked
+        || Play == PlayMovie.AcrossSlides
         || Loop
         || Rewind
         || !string.IsNullOrEmpty(Url)
@@ -1727,7 +1727,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         get
         {
             // A local embedded video with zero duration is not published.
-            if (Mode == VideoMode.Embed &&
+            if (Mode == VideoMode.Video &&
                 VideoSourceType == VideoSourceType.Local &&
                 MovieDuration == 0)
                 return false;
@@ -1823,9 +1823,9 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
         e.AltText = GetAltText(e.Service, out _);
 
-        // MP4 output plays anything non-transparent as Auto. Transparent videos keep their play
+        // MP4 output plays anything shown in the slide as Automatically. New-window videos keep their play
         // mode.
-        e.PlayMovie = service.MP4 && VideoDisplayMode != VideoDisplayMode.Transparent ? PlayMovie.Auto : Play;
+        e.PlayMovie = service.MP4 && VideoDisplayMode != VideoDisplayMode.InNewBrowserWindow ? PlayMovie.Automatically : Play;
         e.PauseOnClickSetting = PauseOnClickSetting;
         e.VideoDisplayMode = VideoDisplayMode;
         e.ShowControls = ShowControls;
@@ -1852,13 +1852,13 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         var video = PublishedVideo; // default as published video asset
         var assetForLanguage = GetAssetForLanguage(service.PublishSettings.Language) as IVideoAsset;
 
-        if (SupportsCultureSpecificMedia && service.LanguageOutputType == LanguageOutputType.SeparateLocalized)
+        if (SupportsCultureSpecificMedia && service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
             video = assetForLanguage ?? video;
 
         var e = CreateVideoPublishArgsInstance(video);
 
         var posterType = SupportsCultureSpecificMedia &&
-                         service.LanguageOutputType == LanguageOutputType.SeparateLocalized
+                         service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders
             ? GetThumbnailTypeForLanguage(service.PublishSettings.Language)
             : this.ThumbnailType;
         PopulateCommonVideoPublishArgs(e, service, posterType);
@@ -1965,18 +1965,18 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     }
 
     /// <summary>
-    /// Gets the size at which to encode the video: the movie size for transparent videos,
+    /// Gets the size at which to encode the video: the movie size for new-window videos,
     /// otherwise the shape size, optionally adjusted by the slide.
     /// </summary>
     /// <returns>A size usable for encoding</returns>
     private Size GetEncodeSize()
     {
-        // Shape size is used unless the video is transparent with a positive movie size. The slide
+        // Shape size is used unless the video opens in a new window with a positive movie size. The slide
         // may then adjust the result.
         var size = Size.ToSize();
 
         if (MovieSize.Width > 0)
-            if (MovieSize.Height > 0 && VideoDisplayMode == VideoDisplayMode.Transparent)
+            if (MovieSize.Height > 0 && VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow)
                 size = MovieSize;
 
         if (Slide is IVideoEncodeInfoProvider encodeInfoProvider)
@@ -2029,7 +2029,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         // In combined localized mode, check if any language has a variant.
         // If so, produce language-specific ObjectData with per-language URLs for both assets.
         if (!publishArgs.IsPerLanguageArg
-            && e.Service.LanguageOutputType == LanguageOutputType.CombinedLocalized
+            && e.Service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder
             && SupportsCultureSpecificMedia
             && ((ILocalizableVideo)this).HasVideoVariants)
         {
@@ -2051,7 +2051,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
         IAsset closedCaptionsAsset = this.ClosedCaptionsAsset;
         if (SupportsCultureSpecificMedia &&
-            e.Service.LanguageOutputType == LanguageOutputType.SeparateLocalized &&
+            e.Service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders &&
             !e.Service.PublishSettings.PrimaryLanguage.Equals(e.Service.PublishSettings.Language))
             closedCaptionsAsset = GetPublishClosedCaptionsAssetForLanguage(e.Service.PublishSettings.Language);
         videoPublishArgs.ClosedCaptionsAsset = closedCaptionsAsset;
@@ -2059,7 +2059,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         if (e.Service.iOS || e.Service.Html5)
         {
             var posterLanguage = SupportsCultureSpecificMedia &&
-                                 e.Service.LanguageOutputType == LanguageOutputType.SeparateLocalized
+                                 e.Service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders
                 ? e.Service.PublishSettings.Language
                 : null;
             using var posterContainer = GetThumbnailForLanguage(posterLanguage);
@@ -2176,7 +2176,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         Transparent = false;
         ShowUntilEnd = false;
         Autofit = Autofit.Proportional;
-        this.Appearance.Shadow.Preset = ShadowPreset.PerspectiveRight;
+        this.Appearance.Shadow.Preset = ShadowPreset.PerspectiveDiagonalLowerRight;
     }
 
     /// <summary>
@@ -2215,7 +2215,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
             throw new ArgumentNullException(nameof(onlineVideo));
 
         Initialize(slide);
-        Initialize(onlineVideo, VideoDisplayMode.Opaque);
+        Initialize(onlineVideo, VideoDisplayMode.InSlide);
 
         EmbedCode = embedCode;
         TimeLayerContext.ShowUntilEnd = true;
@@ -2262,7 +2262,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
         if (Layer is VideoLayer videoLayer && ProjectProvider.CurrentSlideBase != null &&
             ReferenceEquals(Slide, ProjectProvider.CurrentSlideBase))
-            videoLayer.UpdateBackgroundFromPlayheadTime(playheadTime);
+            videoLayer.UpdateBackgroundFromPlayheadTime(playheadTime, false);
     }
 
     /// <summary>
@@ -2271,15 +2271,15 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     /// </summary>
     public void UpdateThumbnail()
     {
-        if (Asset is { AssetType: not AssetType.Image } && ThumbnailType != ThumbnailType.Custom)
+        if (Asset is { AssetType: not AssetType.Jpeg } && ThumbnailType != ThumbnailType.Custom)
             thumbfile = Asset.SaveAssetToTempFile();
 
         if (Layer is VideoLayer videoLayer && videoLayer.ShowPosterFrame is false)
-            videoLayer.UpdateBackgroundFromPlayheadTime(ProjectFile.TimelineService.CurrentTime);
+            videoLayer.UpdateBackgroundFromPlayheadTime(ProjectFile.TimelineService.CurrentTime, true);
     }
 
     /// <summary>
-    /// Transparent videos leave the slide and shape durations alone. Other videos grow the slide
+    /// New-window videos leave the slide and shape durations alone. Other videos grow the slide
     /// and set the shape duration to at least 3000 ms.
     /// </summary>
     public void Initialize(IVideoInitializationInfo info, VideoDisplayMode videoDisplayMode, bool centerOnStage)
@@ -2292,10 +2292,10 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         if (centerOnStage)
             CenterOnStage(new RectangleF(0, 0, MovieSize.Width, MovieSize.Height));
 
-        //Only increase slide duration if this isn't a transparent video...
+        //Only increase slide duration if this video is not shown in a new window...
         // TransparentVideo - don't want to apply these settings...
 
-        if (videoDisplayMode != VideoDisplayMode.Transparent)
+        if (videoDisplayMode != VideoDisplayMode.InNewBrowserWindow)
         {
             if (movieDurationSource > Slide.Duration && UsesTimeline)
                 Slide.Duration = movieDurationSource;
@@ -2395,9 +2395,9 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         if (!string.IsNullOrEmpty(title))
             name = title;
 
-        //Only increase slide duration if this isn't a transparent video...
+        //Only increase slide duration if this video is not shown in a new window...
         // TransparentVideo - don't want to apply these settings...
-        if (videoDisplayMode != VideoDisplayMode.Transparent)
+        if (videoDisplayMode != VideoDisplayMode.InNewBrowserWindow)
         {
             if (Slide != null && movieDuration > Slide.Duration)
                 Slide.Duration = movieDuration;
@@ -2466,8 +2466,8 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
         x.Add(
             //obsolete
-            Serialization.EnumValue(LocalName, "link", 0),
-            Serialization.EnumValue(FlvCodec.Unknown, "codec"),
+            new XAttribute("link", 0),
+            EnumValue.ToXAttribute("codec", FlvCodec.Unknown),
 
             new XAttribute("play", play),
             new XAttribute("vol", volume),
@@ -2480,14 +2480,14 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
                 new XAttribute("dur", movieduration),
                 new XAttribute("fps", framespersecond),
                 moviesize.CreateXElement("sz")),
-            Serialization.EnumValue(LocalName, "thumbType", thumbType),
-            Serialization.EnumValue(LocalName, "mode", mode),
+            EnumValue.ToXAttribute("thumbType", thumbType),
+            EnumValue.ToXAttribute("mode", mode),
             new XAttribute("compressOnPublish", compressOnPublish),
-            Serialization.EnumValue(LocalName, "vidDispMode", videodisplaymode),
-            Serialization.EnumValue(LocalName, "brwsrDispMode", browserControls),
+            EnumValue.ToXAttribute("vidDispMode", videodisplaymode),
+            EnumValue.ToXAttribute("brwsrDispMode", browserControls),
             new XElement("embed", embedcode),
             new XElement("url", url),
-            Serialization.EnumValue(LocalName, "vidSrcType", _videosourcetype),
+            EnumValue.ToXAttribute("vidSrcType", _videosourcetype),
             new XAttribute("vidG", videoassetguid),
             new XAttribute("flvG", flvAssetGuid),
             new XAttribute("srcG", sourceAssetGuid));
@@ -2590,11 +2590,11 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         moviesize = movieElement.Element("sz").ToSize();
 
 
-        // YouTube is upgraded on load to WebUrl with iframe embed HTML, sized from the shape's
+        // YouTube is upgraded on load to Online with iframe embed HTML, sized from the shape's
         // current location.
         if (_videosourcetype == VideoSourceType.YouTube)
         {
-            _videosourcetype = VideoSourceType.WebUrl;
+            _videosourcetype = VideoSourceType.Online;
             url = String.Format(YoutubeEmbedTemplate, Location.Width, Location.Height, url);
         }
     }
@@ -2713,8 +2713,8 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
             browserControls = (BrowserControls)Serialization.GetValue(entry, "browserdisplaymode");
 
             // For backwards compatibility 'None' is upgraded to 'All'.
-            if (browserControls == BrowserControls.None)
-                browserControls = BrowserControls.All;
+            if (browserControls == BrowserControls.NoControls)
+                browserControls = BrowserControls.Default;
 
             return true;
         }
@@ -2819,11 +2819,11 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
         // Publish video volume
         // volume is a child property - Video.VolumeLevel
-        if (VideoDisplayMode == VideoDisplayMode.Transparent) return;
+        if (VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow) return;
         {
             if (Volume != 100)
             {
-                var act = new bwActSetVolume(Slide.GetRelativeKey(this, slide), Volume, eValueType.Set);
+                var act = new bwActSetVolume(Slide.GetRelativeKey(this, slide), Volume, eValueType.str);
                 slide.FindEvent(typeof(bwEvtSlideStart), true)
                     .AddAction(act);
             }
@@ -2899,7 +2899,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     {
         lock (ThumbnailLocker)
         {
-            ThumbnailType = ThumbnailType.Default;
+            ThumbnailType = ThumbnailType.Internal;
 
             if (IsResettingPosterForDisplayLanguageOnly)
             {
@@ -2933,7 +2933,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
         bool IWebObjectPreviewState.ShowControls => video.ShowControls && !video.IsWebObject;
 
-        public BrowserWindowType BrowserWindowType => BrowserWindowType.Child;
+        public BrowserWindowType BrowserWindowType => BrowserWindowType.New;
 
         string IWebObjectPreviewState.Url
         {
@@ -3015,7 +3015,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     VideoDisplayMode IWebObjectData.VideoDisplayMode { get => VideoDisplayMode; set => VideoDisplayMode = value; }
     PlayMovie IWebObjectData.LoadMode { get => Play; set => Play = value; }
     BrowserControls IWebObjectData.BrowserControls { get => BrowserControls; set => BrowserControls = value; }
-    BrowserWindowSize IWebObjectData.BrowserWindowSize { get => BrowserWindowSize.Offscreen; set { } }
+    BrowserWindowSize IWebObjectData.BrowserWindowSize { get => BrowserWindowSize.Default; set { } }
     Size IWebObjectData.CustomWindowSize { get => System.Drawing.Size.Empty; set { } }
 
     TimeSpan? IWebObjectData.StartTime

@@ -25,7 +25,21 @@ public abstract class DrawingShapeRenderer : ShapeRenderer, IDrawingShapeRendere
 {
     private bool vertexSet;
 
+    /// <summary>
+    /// The side of the square hit area around an adjustment (state) point, in stage pixels; as the
+    /// shape layer's handles.
+    /// </summary>
+    protected const int STATEPOINTSIZE = 7;
+
     protected abstract override XName XName { get; }
+
+    /// <summary>
+    /// Opens the undo group of a drag's changes, or opens the given one again while it is still the latest step.
+    /// </summary>
+    protected IUndoGroup BeginOrAppendToUndoGrouping(IUndoGroup appendToUndoGroup, string actionName, Action undoAction = null)
+    {
+        return UndoManager?.BeginOrAppendToUndoGrouping(appendToUndoGroup, actionName, undoAction);
+    }
 
     [XmlIgnore]
     public IPictureShape Picture

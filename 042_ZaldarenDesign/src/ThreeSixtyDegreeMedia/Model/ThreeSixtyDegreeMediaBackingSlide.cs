@@ -245,7 +245,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
     {
         // Only a Trigger reason is kept; every other selection reason is reported to listeners as
         // UI.
-        var reason = selectionReason == ShapeSelectionReason.Trigger ? MarkerSelectionReason.Trigger : MarkerSelectionReason.UI;
+        var reason = selectionReason == ShapeSelectionReason.Trigger ? MarkerSelectionReason.TriggerSelected : MarkerSelectionReason.UI;
         SelectedMarkerChanged?.Invoke(this, new(marker, reason));
     }
 
@@ -382,7 +382,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
         var triggerEvents = new List<bwEvent>();
         // A single publish language is set only for per-presentation output to a translated
         // language. Otherwise it stays null and the primary alt texts are used.
-        var publishLanguage = service.LanguageOutputType == LanguageOutputType.PerPresentation &&
+        var publishLanguage = service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder &&
                               Project.Languages.IsTranslated(service.PublishSettings.Language)
             ? service.PublishSettings.Language
             : null;
@@ -436,9 +436,9 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
                         ? markerShape.Button?.AltText
                         : markerShape.Button?.GetAltTextForLanguage(publishLanguage);
 
-                    if (service.LanguageOutputType == LanguageOutputType.PerLanguage)
+                    if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
                     {
-                        panel.Button.AltTextRef = Design.Publish.Player.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
+                        panel.Button.AltTextRef = Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
                             lang => Bridgewater.JsonUtils.EncodeVarText(markerShape.Button?.GetAltTextForLanguage(lang)));
                     }
                 }
@@ -457,11 +457,11 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
                         : markerImageAsset.MediaDescription;
                     bwLanguageTextReference imgAltRef = null;
                     bwLanguageTextReference imgMediaDescRef = null;
-                    if (service.LanguageOutputType == LanguageOutputType.PerLanguage)
+                    if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
                     {
-                        imgAltRef = Design.Publish.Player.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
+                        imgAltRef = Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
                             lang => Bridgewater.JsonUtils.EncodeVarText(markerImageAsset.GetAltTextForLanguage(lang)));
-                        imgMediaDescRef = Design.Publish.Player.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
+                        imgMediaDescRef = Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
                             lang => Bridgewater.JsonUtils.EncodeVarText(markerImageAsset.GetMediaDescriptionForLanguage(lang)));
                     }
 
@@ -494,11 +494,11 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
                         : markerVideoAsset.MediaDescription;
                     bwLanguageTextReference videoAltRef = null;
                     bwLanguageTextReference videoMediaDescRef = null;
-                    if (service.LanguageOutputType == LanguageOutputType.PerLanguage)
+                    if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
                     {
-                        videoAltRef = Design.Publish.Player.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
+                        videoAltRef = Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
                             lang => Bridgewater.JsonUtils.EncodeVarText(markerVideoAsset.GetAltTextForLanguage(lang)));
-                        videoMediaDescRef = Design.Publish.Player.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
+                        videoMediaDescRef = Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide,
                             lang => Bridgewater.JsonUtils.EncodeVarText(markerVideoAsset.GetMediaDescriptionForLanguage(lang)));
                     }
 
@@ -510,7 +510,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
                     // variants and the output is per-language. Otherwise one poster for the
                     // publish language is used.
                     if (markerVideoAsset.PrimaryAsset?.Variants.HasVariants == true &&
-                        service.LanguageOutputType == LanguageOutputType.PerLanguage)
+                        service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
                     {
                         posterAssetRef = AddCombinedLocalizedMarkerVideoPosterAsset(
                             service, slide, assetLib, panel, editorVarsData, DrawingTheme, markerVideoAsset);
@@ -689,7 +689,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
 
         var audioId = CommonUtils.GetUniqueKey(Guid.NewGuid());
 
-        if (service.LanguageOutputType == LanguageOutputType.PerLanguage)
+        if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
         {
             return AudioPublisher.CreateBwAudio(service, slide, audioId,
                 lang =>
@@ -727,7 +727,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
         var audio = audioAsset.PrimaryAsset;
         // For per-presentation output to a non-primary language, only that language's variant is
         // published. If that variant is missing, nothing is published.
-        if (service.LanguageOutputType == LanguageOutputType.PerPresentation &&
+        if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder &&
             !Equals(service.PublishSettings.Language, service.PublishSettings.PrimaryLanguage))
         {
             audio = audio?.Variants.GetAssetForLanguage(service.PublishSettings.Language) as IAudioAsset;
@@ -870,10 +870,10 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
         e.AutoRewind = false;
         e.ToggleOnKeyPress = false;
         e.Bounds = Rectangle.Empty;
-        e.BrowserControls = BrowserControls.None;
-        e.VideoDisplayMode = VideoDisplayMode.Normal;
-        e.PlayMovie = PlayMovie.WhenShown;
-        e.PosterType = ThumbnailType.Normal;
+        e.BrowserControls = BrowserControls.NoControls;
+        e.VideoDisplayMode = VideoDisplayMode.InSlide;
+        e.PlayMovie = PlayMovie.Automatically;
+        e.PosterType = ThumbnailType.Internal;
         // Shared defaults for marker videos: 50 is the base volume, and the marker's own volume is
         // set separately in the panel media. Playback controls are handled by the marker panel,
         // not the video object.
@@ -1009,7 +1009,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
             return AddSingleVideoAsset(service, assetLib, videoAsset.PrimaryAsset, closedCaptionsAsset);
         }
 
-        if (service.LanguageOutputType == LanguageOutputType.PerLanguage)
+        if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
         {
             return AddCombinedOutputVideoAsset(service, assetLib, videoAsset, closedCaptionsAsset);
         }

@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
-using Zaldaren.DataModel.Enums;
+using Zaldaren.Enums;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls.Dials;
@@ -17,6 +17,7 @@ using Zaldaren.Resources;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Model.Player;
+using Zaldaren.Text;
 
 namespace Zaldaren.Design.Triggers.UI
 {
@@ -69,8 +70,8 @@ namespace Zaldaren.Design.Triggers.UI
                     Guid.Empty,
                     null,
                     Properties.Resources.CreateNavigation,
-                    heading: true,
-                    enabled: true));
+                    isHeader: true,
+                    isEnabled: true));
                 result.AddRange(createItems);
             }
 
@@ -176,11 +177,11 @@ namespace Zaldaren.Design.Triggers.UI
                 // offer player states.
                 if (ProjectProvider.CurrentSlide?.HasAtLeastOneNavigationButton() == true)
                 {
-                    combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, null, Properties.Resources.ButtonsOnThePlayerGroup, heading: true, enabled: true));
+                    combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, null, Properties.Resources.ButtonsOnThePlayerGroup, isHeader: true, isEnabled: true));
 
                     foreach (var control in TriggerPlayerControls.GetPlayerControlsEnabledForSlide(ProjectProvider.CurrentSlide))
                     {
-                        combo.Items.Add(new TriggerWizardComboItem(control.Key, control.Key, control.Value, typeName: "PlayerControlButton", iconId: control.Value));
+                        combo.Items.Add(new TriggerWizardComboItem(control.Key, control.Key, control.Value, typename: "PlayerControlButton", name: control.Value));
                     }
                 }
             }
@@ -350,7 +351,7 @@ namespace Zaldaren.Design.Triggers.UI
 
 
                     // must have a non-motion-path dial type
-                    if (shape.DialData.DialType == DataModel.Enums.DialType.None || (new DialConversionRules().CanCreateTriggerForEvent(shape.DialData, Data.OnStringEvent)))
+                    if (shape.DialData.DialType == Zaldaren.Enums.DialType.None || (new DialConversionRules().CanCreateTriggerForEvent(shape.DialData, Data.OnStringEvent)))
                     {
                         // check if it already exists (either by child or by parent)
                         if (FindIndexOfGuid(combo, shape.Guid) == -1)
@@ -661,7 +662,7 @@ namespace Zaldaren.Design.Triggers.UI
                             continue; // skip all motion paths
 
                         // must have a non-motion-path dial type
-                        if (shape.DialData.DialType == DataModel.Enums.DialType.None || (new DialConversionRules().CanCreateTriggerForEvent(shape.DialData, Data.OnStringEvent)))
+                        if (shape.DialData.DialType == Zaldaren.Enums.DialType.None || (new DialConversionRules().CanCreateTriggerForEvent(shape.DialData, Data.OnStringEvent)))
                         {
                             // check if it already exists (either by child or by parent)
                             if (FindIndexOfGuid(listbox, shape.Guid) == -1)

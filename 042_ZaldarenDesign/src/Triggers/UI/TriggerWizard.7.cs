@@ -8,7 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Zaldaren;
 using Zaldaren.Collections.Generic;
-using Zaldaren.DataModel.Enums;
+using Zaldaren.Enums;
 using Zaldaren.Design;
 using Zaldaren.Design.Characters;
 using Zaldaren.Design.Commands;
@@ -79,11 +79,11 @@ namespace Zaldaren.Design.Triggers.UI
             try
             {
                 combo.Items.Clear();
-                combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, false, Resources.Value));
-                combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, true, Resources.Variable));
+                combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, false, Properties.Resources.Value));
+                combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, true, Properties.Resources.Variable));
                 if (ShowRandomNumberOption())
                 {
-                    combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, true, Resources.RandomNumber));
+                    combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, true, Properties.Resources.RandomNumber));
                 }
             }
             finally
@@ -124,7 +124,7 @@ namespace Zaldaren.Design.Triggers.UI
             // The combo is matched by display text, so the same singular/plural flag
             // (CheckedItemsCount <= 1) must be used when building and when matching. If they
             // differ, the search finds nothing and SelectedIndex becomes -1.
-            combo.SelectedIndex = this.FindIndexOfDisplayName(combo, TriggerWizardAreNotInfo.Description(Data.StatesAreNot, CheckedItemsCount <= 1, true));
+            combo.SelectedIndex = FindIndexOfDisplayName(combo, TriggerWizardAreNotInfo.Description(Data.StatesAreNot, CheckedItemsCount <= 1, true));
         }
         
         private void LoadTimelineOptions(ComboBox combo, int selectedCuePoint, ISlideBase slideBase)
@@ -137,8 +137,8 @@ namespace Zaldaren.Design.Triggers.UI
             try
             {
                 combo.Items.Clear();
-                combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, Resources.TriggerTime, Resources.TriggerTime));
-                combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, Resources.TriggerCuePoint, Resources.TriggerCuePoint));
+                combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, Properties.Resources.TriggerTime, Properties.Resources.TriggerTime));
+                combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, Properties.Resources.TriggerCuePoint, Properties.Resources.TriggerCuePoint));
             }
             finally
             {
@@ -199,7 +199,7 @@ namespace Zaldaren.Design.Triggers.UI
                 // Ordinal comparison means "B" comes before "a".
                 ProjectFile.Current.Variables.Sort(CompareVarsByName);
                 IEnumerable<IVariable> availableVariables = ProjectFile.Current.Variables
-                    .Where(x => (isvar2 && x.Access == VariableAccess.read) || x.Access == accessmode)
+                    .Where(x => (isvar2 && x.Access == VariableAccess._readonly) || x.Access == accessmode)
                     .Where(v => !isvar2 || v != selectedVariable);
                 combo.Items.AddRange(CreateGroupedVariableComboItems(availableVariables));
             }
@@ -250,7 +250,7 @@ namespace Zaldaren.Design.Triggers.UI
             combo.Text = string.Empty;
             if ((condition != null))
             {
-                if (condition.TriggerConditionDataType == TriggerConditionDataType.FloatValue)
+                if (condition.TriggerConditionDataType == TriggerConditionDataType.VariableValue)
                 {
                     combo.Text = condition.FloatValue1.ToString(System.Globalization.CultureInfo.CurrentUICulture);
                 }
@@ -271,9 +271,9 @@ namespace Zaldaren.Design.Triggers.UI
                 // An existing OnClickFailure trigger on a provider that supports it gets a list
                 // with only that event, which locks the event. Otherwise the full grouped list
                 // below is built, and there OnClickFailure is always left out.
-                if ((trigger != null) && (Data.OnStringEvent == TriggerEvents.EventsIds.OnClickFailure.ToString()))
+                if ((trigger != null) && (Data.OnStringEvent == TriggerEvents.OnClickFailure))
                 {
-                    TriggerEvent onClickFailureEvent = TriggerEvents.FindEventById(TriggerEvents.EventsIds.OnClickFailure.ToString());
+                    TriggerEvent onClickFailureEvent = TriggerEvents.FindEventById(TriggerEvents.OnClickFailure);
                     if ((ITrigger != null) && (onClickFailureEvent != null) && ITrigger.SupportsEvent(onClickFailureEvent.Id))
                     {
                         comboBoxEvent.Items.Add(new TriggerWizardComboItem(Guid.Empty, onClickFailureEvent, onClickFailureEvent.ComboName));
@@ -290,11 +290,11 @@ namespace Zaldaren.Design.Triggers.UI
                         if (triggerEvent.Group == teg)
                         {
                             // Hyperlink triggers never offer the "clicks outside" event.
-                            if ((!(trigger is IHyperLinkTrigger)) || (!(triggerEvent.Id == TriggerEvents.EventsIds.OnClicksOutSide.ToString())))
+                            if ((!(trigger is IHyperLinkTrigger)) || (!(triggerEvent.Id == TriggerEvents.OnClicksOutSide)))
                             {
                                 // Include/Exclude NextButton Event
-                                if ((triggerEvent.Id != TriggerEvents.EventsIds.OnNextButtonClick.ToString()) &&
-                                    (triggerEvent.Id != TriggerEvents.EventsIds.OnClickFailure.ToString()))
+                                if ((triggerEvent.Id != TriggerEvents.OnNextButtonClick) &&
+                                    (triggerEvent.Id != TriggerEvents.OnClickFailure))
                                 {
 
                                     string name = triggerEvent.ComboName;
@@ -303,7 +303,7 @@ namespace Zaldaren.Design.Triggers.UI
                                     // guid rather than a NavigationState, the state comes from
                                     // SelectedCreateNavigationOptions. This means the event combo
                                     // must be reloaded whenever that selection changes.
-                                    if (triggerEvent.Id == TriggerEvents.EventsIds.OnClick.ToString())
+                                    if (triggerEvent.Id == TriggerEvents.OnClick)
                                     {
                                         TriggerWizardComboItem item = comboBoxEventObject.SelectedItem as TriggerWizardComboItem;
                                         NavigationState? navigationState = null;
@@ -315,10 +315,10 @@ namespace Zaldaren.Design.Triggers.UI
                                         {
                                             navigationState = SelectedCreateNavigationOptions.NavigationState;
                                         }
-                                        if (navigationState == DataModel.Enums.NavigationState.UserClicksOrSwipes)
-                                            name = Resources.UserClicksOrSwipes;
-                                        else if (navigationState == DataModel.Enums.NavigationState.OnGesture)
-                                            name = Resources.OnGestureComboName;
+                                        if (navigationState == (Zaldaren.Enums.NavigationState.Button | Zaldaren.Enums.NavigationState.Gesture))
+                                            name = Properties.Resources.UserClicksOrSwipes;
+                                        else if (navigationState == Zaldaren.Enums.NavigationState.Gesture)
+                                            name = Properties.Resources.OnGestureComboName;
                                     }
                                     comboBoxEvent.Items.Add(new TriggerWizardComboItem(Guid.Empty, triggerEvent, name));
                                 }
@@ -464,7 +464,7 @@ namespace Zaldaren.Design.Triggers.UI
         {
             if (ProjectFile.Current == null || ProjectFile.Current.Variables == null)
             {
-                return VariableDataType.None;
+                return default(VariableDataType);
             }
 
             return ProjectFile.Current.Variables.GetVariableDataType(varguid);
@@ -520,7 +520,7 @@ namespace Zaldaren.Design.Triggers.UI
                     {
                         if (OperatorDataValues.ContainsVarDataType(new VariableDataType[] { VariableDataType.Number }, item))
                         {
-                            if (OperatorDataValues.IsConditional(item) && item != Operators.TertiaryCondition)
+                            if (OperatorDataValues.IsConditional(item) && item != Operators.Between)
                             {
                                 draggableControlOperators.Add(item);
                             }
@@ -552,7 +552,7 @@ namespace Zaldaren.Design.Triggers.UI
                 combo.DropDownHeight = Math.Min((combo.Items.Count + 1) * ObjectComboDrawing.ComboItemsHeight, (20 * ObjectComboDrawing.ComboItemsHeight));
                 if (condition != null)
                 {
-                    combo.SelectedIndex = this.FindIndexOfDisplayName(combo, OperatorsInfo.GetDescription(condition._Operator));
+                    combo.SelectedIndex = FindIndexOfDisplayName(combo, OperatorsInfo.GetDescription(condition._Operator));
                 }
                 // A condition whose operator is not in the list, or no condition at all, selects
                 // None at index 0.
@@ -590,7 +590,7 @@ namespace Zaldaren.Design.Triggers.UI
             return ShowEditTriggerWizard(null, provider, trigger, canchangeprovider, topusercontrol, loadlastaction, showAdditionalControls);
         }
         
-        public static bool ShowHyperlinkDialog(ITriggerProvider triggerProvider, IHyperLinkTrigger hyperlinkTrigger, IHyperlink hyperLink)
+        public static bool ShowHyperlinkDialog(ITriggerProvider triggerProvider, IHyperLinkTrigger hyperlinkTrigger, Zaldaren.Model.Text.IHyperlink hyperLink)
         {
             HyperlinkTriggerUserControl hyperLinkTrigger = (hyperlinkTrigger.UserControl as HyperlinkTriggerUserControl);
             if (hyperLinkTrigger != null)
@@ -654,9 +654,9 @@ namespace Zaldaren.Design.Triggers.UI
                     // Variable-change and clicks-outside events on a shape belong to the shape's
                     // slide, so the trigger is moved there. A shape that has no slide keeps itself
                     // as the provider.
-                    if ((wizard.Data.OnStringEvent.Equals(TriggerEvents.EventsIds.OnVariableValueChange.ToString(), System.StringComparison.OrdinalIgnoreCase)
+                    if ((wizard.Data.OnStringEvent.Equals(TriggerEvents.OnVariableValueChange, System.StringComparison.OrdinalIgnoreCase)
                                 && newTriggerProvider is IShape ||
-                            wizard.Data.OnStringEvent.Equals(TriggerEvents.EventsIds.OnClicksOutSide.ToString(), System.StringComparison.OrdinalIgnoreCase)
+                            wizard.Data.OnStringEvent.Equals(TriggerEvents.OnClicksOutSide, System.StringComparison.OrdinalIgnoreCase)
                                 && newTriggerProvider is IShape))
                     {
                         var shape = newTriggerProvider as IShape;
@@ -674,7 +674,7 @@ namespace Zaldaren.Design.Triggers.UI
                             // Navigation changes and the data copy share one undo group, so a
                             // single undo reverts both. The trigger is added to the group before
                             // CopyFrom so that the group holds its prior state.
-                            using (IUndoGroup undoGroup = ((IProjectBase)provider.Project).UndoManager.BeginUndoGrouping(Resources.EditTrigger, null))
+                            using (IUndoGroup undoGroup = ((IProjectBase)provider.Project).UndoManager.BeginUndoGrouping(Properties.Resources.EditTrigger, null))
                             {
                                 // Try to add/remove next/prev navigation
                                 UpdateSlideNavigation(newTriggerProvider as ISlide, wizard.Data, undoGroup);
@@ -696,7 +696,7 @@ namespace Zaldaren.Design.Triggers.UI
                         // returned.
                         if ((newTriggerProvider != provider) && (newTriggerProvider != null))
                         {
-                            using (IUndoGroup undoGroup = ((IProjectBase)provider.Project).UndoManager.BeginUndoGrouping(Resources.MoveAndEditTrigger, null))
+                            using (IUndoGroup undoGroup = ((IProjectBase)provider.Project).UndoManager.BeginUndoGrouping(Properties.Resources.MoveAndEditTrigger, null))
                             {
                                 // Try to add/remove next/prev navigation
                                 UpdateSlideNavigation(newTriggerProvider as ISlide, wizard.Data, undoGroup);
@@ -748,16 +748,16 @@ namespace Zaldaren.Design.Triggers.UI
             {
                 // The flags are only ever set here with |=, never cleared. For a next trigger, the
                 // button and gesture flags come from the NavigationState flags.
-                slide.HasNextButton |= triggerData.NavigationState.HasFlag(NavigationState.NextButton);
-                slide.HasNextGesture |= triggerData.NavigationState.HasFlag(NavigationState.OnGesture);
+                slide.HasNextButton |= triggerData.NavigationState.HasFlag(NavigationState.Button);
+                slide.HasNextGesture |= triggerData.NavigationState.HasFlag(NavigationState.Gesture);
                 slide.CreateNavigationTriggersInstance().AddNextNavigation(triggerData.NavigationState, false);
             }
             else if (NavigationTriggerRules.IsPreviousTrigger(triggerData))
             {
                 // The previous button is also driven by the NextButton flag, the same flag used
                 // for next navigation.
-                slide.HasPreviousButton |= triggerData.NavigationState.HasFlag(NavigationState.NextButton);
-                slide.HasPreviousGesture |= triggerData.NavigationState.HasFlag(NavigationState.OnGesture);
+                slide.HasPreviousButton |= triggerData.NavigationState.HasFlag(NavigationState.Button);
+                slide.HasPreviousGesture |= triggerData.NavigationState.HasFlag(NavigationState.Gesture);
                 slide.CreateNavigationTriggersInstance().AddPreviousNavigation(triggerData.NavigationState, false);
             }
         }

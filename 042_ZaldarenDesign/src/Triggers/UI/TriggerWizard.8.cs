@@ -1,13 +1,14 @@
 namespace Zaldaren.Design.Triggers.UI
 {
 	using Animations;
-	using Zaldaren.DataModel.Enums;
+	using Zaldaren.Enums;
 	using Zaldaren.Design.Properties;
 	using Zaldaren.Design.UI;
 	using Zaldaren.Undo;
 	using Zaldaren.Windows.Forms;
 	using Zaldaren.Windows.Forms.Metro;
 	using System;
+	using Action = Zaldaren.Design.Triggers.Action;
 	using System.Collections.Generic;
 	using System.ComponentModel;
 	using System.ComponentModel.Design;
@@ -138,11 +139,11 @@ namespace Zaldaren.Design.Triggers.UI
 							// after OK. Cancelling therefore never touches the trigger that was
 							// created.
 							result.Data.CopyFrom(triggerWizard.Data);
-							_ = provider.Triggers.Add(result);
+							provider.Triggers.Add(result);
 						}
 						else
 						{
-							using (undoGroup = provider.Project.UndoManager.BeginUndoGrouping(Resources.NewTrigger))
+							using (undoGroup = provider.Project.UndoManager.BeginUndoGrouping(Properties.Resources.NewTrigger))
 							{
 								TriggerWizard.UpdateSlideNavigation(provider as ISlide ?? ProjectProvider.CurrentSlide, triggerWizard.Data, undoGroup);
 								// Variable-change and click-outside triggers go on the current
@@ -151,12 +152,12 @@ namespace Zaldaren.Design.Triggers.UI
 								if ((triggerWizard.Data.OnStringEvent == "OnVariableValueChange" || triggerWizard.Data.OnStringEvent == "OnClicksOutSide") && ProjectProvider.CurrentSlideBase != null && !(provider is ISlide))
 								{
 									result.Data.CopyFrom(triggerWizard.Data);
-									_ = ProjectProvider.CurrentSlideBase.Triggers.Add(result);
+									ProjectProvider.CurrentSlideBase.Triggers.Add(result);
 								}
 								else
 								{
 									result.Data.CopyFrom(triggerWizard.Data);
-									_ = provider.Triggers.Add(result);
+									provider.Triggers.Add(result);
 								}
 							}
 						}
@@ -659,7 +660,7 @@ namespace Zaldaren.Design.Triggers.UI
 				}
 				if (TriggerWizard.ToolTipProvider != null)
 				{
-					TriggerWizard.ToolTipProvider.SetToolTip(this, this.Tooltip);
+					TriggerWizard.ToolTipProvider.SetToolTip(this, this.Tooltip, false);
 				}
 			}
 		}
@@ -795,7 +796,7 @@ namespace Zaldaren.Design.Triggers.UI
 			{
 				graphics.FillRectangle(solidBrush, conditionBounds);
 			}
-			base.DrawText(graphics, conditionText, this.listBoxConditions.Font, false, color2, conditionBounds, 0);
+			DrawText(graphics, conditionText, this.listBoxConditions.Font, false, color2, conditionBounds, 0);
 		}
 		private void ListBoxConditionsSelectedIndexChanged(object sender, EventArgs e)
 		{
@@ -853,7 +854,7 @@ namespace Zaldaren.Design.Triggers.UI
 					// is selected by its GUID.
 					TriggerWizard.LoadVariables(this.comboBoxActionObject, null, VariableAccess.readwrite, false);
 					this.Data.VariableGuid = variable.Guid;
-					this.comboBoxActionObject.SelectedIndex = TriggerWizard.FindIndexOfGuid(this.comboBoxActionObject, this.Data.VariableGuid);
+					this.comboBoxActionObject.SelectedIndex = FindIndexOfGuid(this.comboBoxActionObject, this.Data.VariableGuid);
 					if (this.comboBoxActionObject.SelectedItem != null)
 					{
 						TriggerWizardComboItem triggerWizardComboItem = (TriggerWizardComboItem)this.comboBoxActionObject.SelectedItem;
@@ -905,7 +906,7 @@ namespace Zaldaren.Design.Triggers.UI
 			}
 			if (!flag)
 			{
-				_ = MessageBoxEx.ShowInformation(Resources.InvalidURLOrfileNotFound, MessageBoxButtons.OK);
+				_ = MessageBoxEx.ShowInformation(Properties.Resources.InvalidURLOrfileNotFound, MessageBoxButtons.OK);
 			}
 		}
 		private void buttonWindow_Click(object sender, EventArgs e)

@@ -29,7 +29,7 @@ namespace Zaldaren.Design.Triggers.UI
 		public sealed class VariablesForm : BaseDialogForm, IVariablesView
 		{
 
-				protected override InProductContentId? InProductContentId => addingReference ? InProductContentId.VariableFormAddVariableReference : InProductContentId.VariableFormManageVariables;
+				protected override InProductContentId? InProductContentId => addingReference ? Zaldaren.InProductContentId.VariableFormAddVariableReference : Zaldaren.InProductContentId.VariableFormManageVariables;
 
 				protected override bool RemoveClientHorizontalPadding => true;
 
@@ -533,7 +533,7 @@ namespace Zaldaren.Design.Triggers.UI
 
 			private void NewVariable()
 			{
-				using (var variableEditor = new VariableEditor(variables: EffectiveVariables))
+				using (var variableEditor = new VariableEditor(variablesContext: EffectiveVariables))
 				{
 					variableEditor.Variable = null;
 
@@ -733,7 +733,9 @@ namespace Zaldaren.Design.Triggers.UI
 							MessageBoxEx.Show(
 									Resources.NoUnusedVariablesToDelete,
 									Resources.Variables,
-									icon: MessageBoxIcon.Information);
+									MessageBoxButtons.OK,
+									MessageBoxIcon.Information,
+									null);
 							return;
 					}
 
@@ -830,7 +832,7 @@ namespace Zaldaren.Design.Triggers.UI
 					return variables.Where(variable =>
 							variable.VariableType switch
 							{
-									VariableType.Input or VariableType.Output or VariableType.Internal => !showUserVariables,
+									VariableType.BuildIn or VariableType.System or VariableType.Property => !showUserVariables,
 									VariableType.User => showUserVariables,
 									_ => throw new ArgumentOutOfRangeException()
 							})

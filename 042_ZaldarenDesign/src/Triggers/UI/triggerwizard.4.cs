@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Zaldaren.AxInterop.ShockwaveFlashObjects;
 using Zaldaren.Collections;
 using Zaldaren.Configuration;
-using Zaldaren.DataModel.Enums;
+using Zaldaren.Enums;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.DataModel.Slides;
 using Zaldaren.Design.Properties;
@@ -39,7 +39,7 @@ namespace Zaldaren.Design.Triggers.UI
                 LoadShapes(comboBoxEventObject, shape => shape is Zaldaren.Design.Shapes.ISlider );
             }
             else if (Data.OnStringEvent == "OnDialTurns"){
-                LoadShapes(comboBoxEventObject, shape => shape.DialData.DialType != Zaldaren.DataModel.Enums.Dials.None);
+                LoadShapes(comboBoxEventObject, shape => shape.DialData.DialType != Zaldaren.Enums.DialType.None);
             }else{
                 LoadAllShapes();
             }
@@ -89,7 +89,7 @@ namespace Zaldaren.Design.Triggers.UI
                     if (soundclip != null)
                     {
                         // New sound clips are set to advance on click.
-                        soundclip.AdvanceMode = Zaldaren.DataModel.Enums.AdvanceMode.AdvanceOnClick;
+                        soundclip.AdvanceMode = Zaldaren.Enums.AdvanceMode.ByUser;
                     }
                 }
             }
@@ -145,7 +145,7 @@ namespace Zaldaren.Design.Triggers.UI
                             ((ISlideBase)ProjectProvider.CurrentSlide).Shapes.Remove(videoclip);
                             videoclip = null;
                         }
-                        videoclip = addedShapes[0] as IVideoShape;
+                        videoclip = addedShapes[0] as Shapes.Controls.IVideoShape;
                     }
                 }
             }
@@ -163,7 +163,7 @@ namespace Zaldaren.Design.Triggers.UI
                     {
                         LoadMedia(comboBoxActionObject);
                         Data.ActionSubType = subtype;
-						videoclip.Play = Zaldaren.DataModel.Enums.PlayMovie.PlayOnce;
+						videoclip.Play = Zaldaren.Enums.PlayMovie.FromTrigger;
 						videoclip.StartTime = 0;
                     }
                     if (Data.OnStringEvent == "OnMediaComplete")
@@ -190,14 +190,14 @@ namespace Zaldaren.Design.Triggers.UI
 		/// layer; anything else opens a file picker.
 		/// </summary>
 		private void HandleNewObject(TriggerWizardComboItem item){
-			Zaldaren.DataModel.Enums.ActionSubType subtype = Data.ActionSubType;
+			Zaldaren.Enums.ActionSubType subtype = Data.ActionSubType;
 			if(item != null && item.Object != null && item.Object is CommandBase){
 				subtype = item.ActionSubType;
 			}
-			if (subtype == Zaldaren.DataModel.Enums.ActionSubType.Audio){
+			if (subtype == Zaldaren.Enums.ActionSubType.MediaSound){
 				AddSoundClip(item);
 				ProcessAddedSoundClip(subtype);
-			}else if(subtype == Zaldaren.DataModel.Enums.ActionSubType.Video){
+			}else if(subtype == Zaldaren.Enums.ActionSubType.MediaVideo){
 				AddVideoClip(item);
 				ProcessAddedVideoClip(subtype);
 			}else if (Data.Action == Action.showSubSlide || Data.Action == Action.hideSubSlide){
@@ -210,7 +210,7 @@ namespace Zaldaren.Design.Triggers.UI
                     // The feature flag decides which SubSlide model class is built; both are added
                     // to the current slide's sub-slide list.
                     if(Features.ModelChangeSlides.IsAvailable()){
-                        subs = new DataModel.Slides.SubSlide(ProjectProvider.CurrentSlide.SubSlides);
+                        subs = new SubSlide(ProjectProvider.CurrentSlide.SubSlides);
                     }else{
                         subs = new SubSlide(ProjectProvider.CurrentSlide.SubSlides);
                     }
@@ -225,7 +225,7 @@ namespace Zaldaren.Design.Triggers.UI
                 try{
                     ISubSlide subs;
                     if(Features.ModelChangeSlides.IsAvailable()){
-                        subs = new DataModel.Slides.SubSlide(ProjectProvider.CurrentSlide.SubSlides);
+                        subs = new SubSlide(ProjectProvider.CurrentSlide.SubSlides);
                     }else{
                         subs = new SubSlide(ProjectProvider.CurrentSlide.SubSlides);
                     }
@@ -306,7 +306,7 @@ namespace Zaldaren.Design.Triggers.UI
                 }
                 else
                 {
-                    this.Data.ActionSubType = ActionSubType.None;
+                    this.Data.ActionSubType = ActionSubType.Me;
                     // An empty Guid means the blank row or a row that picks by subtype. Only the
                     // blank row, whose Object is null, clears the stored target.
                     if (item.Guid == Guid.Empty)
@@ -350,7 +350,7 @@ namespace Zaldaren.Design.Triggers.UI
                 }
                 else
                 {
-                    this.Data.ActionSubType = ActionSubType.None;
+                    this.Data.ActionSubType = ActionSubType.Me;
                     if (item.Guid == Guid.Empty)
                     {
                         if (item.Object == null)
@@ -390,7 +390,7 @@ namespace Zaldaren.Design.Triggers.UI
                 }
                 else
                 {
-                    this.Data.ActionSubType = ActionSubType.None;
+                    this.Data.ActionSubType = ActionSubType.Me;
                     if (item.Guid == Guid.Empty)
                     {
                         if (item.Object == null)
@@ -448,14 +448,14 @@ namespace Zaldaren.Design.Triggers.UI
                 {
                     this.Data.ActionSubType = item.ActionSubType;
                 }
-                if (sub == ActionSubType.Audio)
+                if (sub == ActionSubType.MediaSound)
                 {
                     this.Data.PlaySoundGuid = item.Guid;
                 }
-                else if (sub == ActionSubType.Video)
+                else if (sub == ActionSubType.MediaVideo)
                 {
                     this.Data.PlayVideoGuid = item.Guid;
-                    this.Data.ActionSubType = ActionSubType.Video;
+                    this.Data.ActionSubType = ActionSubType.MediaVideo;
                 }
             }
             else if (Data.Action == Action.pauseMedia)
@@ -469,11 +469,11 @@ namespace Zaldaren.Design.Triggers.UI
                 {
                     this.Data.ActionSubType = item.ActionSubType;
                 }
-                if (sub == ActionSubType.Audio)
+                if (sub == ActionSubType.MediaSound)
                 {
                     this.Data.PauseSoundGuid = item.Guid;
                 }
-                else if (sub == ActionSubType.Video)
+                else if (sub == ActionSubType.MediaVideo)
                 {
                     this.Data.PauseVideoGuid = item.Guid;
                 }
@@ -489,11 +489,11 @@ namespace Zaldaren.Design.Triggers.UI
                 {
                     this.Data.ActionSubType = item.ActionSubType;
                 }
-                if (sub == ActionSubType.Audio)
+                if (sub == ActionSubType.MediaSound)
                 {
                     this.Data.StopSoundGuid = item.Guid;
                 }
-                else if (sub == ActionSubType.Video)
+                else if (sub == ActionSubType.MediaVideo)
                 {
                     this.Data.StopVideoGuid = item.Guid;
                 }
@@ -544,7 +544,7 @@ namespace Zaldaren.Design.Triggers.UI
                 if (Data.Action == Action.adjustVar){
                     IVariable variable = GetVariableFromGuid(this.Data.VariableGuid);
                     if(variable != null){
-                        visible = variable.VariableDataType == VariableDataType.Double && ValueOrVariableCombo.SelectedIndex == 0;
+                        visible = variable.VariableDataType == VariableDataType.Number && ValueOrVariableCombo.SelectedIndex == 0;
                     }
                     if (!OperatorsVisible()){
                         visible = false;
@@ -566,7 +566,7 @@ namespace Zaldaren.Design.Triggers.UI
                 if (Data.Action == Action.adjustVar){
                     IVariable variable = GetVariableFromGuid(this.Data.VariableGuid);
                     if(variable != null){
-                        visible = variable.VariableDataType == VariableDataType.Double && ValueOrVariableCombo.SelectedIndex == 2;
+                        visible = variable.VariableDataType == VariableDataType.Number && ValueOrVariableCombo.SelectedIndex == 2;
                     }
                     if (!OperatorsVisible()){
                         visible = false;
@@ -582,7 +582,7 @@ namespace Zaldaren.Design.Triggers.UI
                 if (Data.Action == Action.adjustVar){
                     IVariable variable = GetVariableFromGuid(this.Data.VariableGuid);
                     if(variable != null){
-                        visible = variable.VariableDataType == VariableDataType.Bool && ValueOrVariableCombo.SelectedIndex == 0;
+                        visible = variable.VariableDataType == VariableDataType.Boolean && ValueOrVariableCombo.SelectedIndex == 0;
                     }
                 }
                 return visible;
@@ -592,12 +592,12 @@ namespace Zaldaren.Design.Triggers.UI
         void UpdateVarUi(IVariable variable){
             if(variable != null){
                 switch (variable.VariableDataType) {
-                    case VariableDataType.Bool:
+                    case VariableDataType.Boolean:
                         // For true/false variables, the stored text is compared to "True" without
                         // regard to case; any other text selects False.
                         this.LoadTrueFalse(this.trigger.Data.BoolValue.Equals(true.ToString(), StringComparison.OrdinalIgnoreCase));
                     break;
-                    case VariableDataType.Double:
+                    case VariableDataType.Number:
                         spinButtonTime.PostFix = string.Empty;
                         // The full double range lets the box hold any stored value without
                         // clamping it.
@@ -616,7 +616,7 @@ namespace Zaldaren.Design.Triggers.UI
                     break;
                 }
             }
-            comboBoxOperators.SelectedIndex = FindIndexOfDisplayName(comboBoxOperators, Zaldaren.DataModel.Enums.OperatorsInfo.GetDescription(this.Data.VariableOperator));
+            comboBoxOperators.SelectedIndex = FindIndexOfDisplayName(comboBoxOperators, OperatorsInfo.GetDescription(this.Data.VariableOperator));
             UpdateToggleUI();
             this.UpdateUiLayout();
         }
@@ -630,7 +630,7 @@ namespace Zaldaren.Design.Triggers.UI
             TriggerWizardComboItem item = (TriggerWizardComboItem)comboBoxOperators.SelectedItem;
             bool visible;
             if(item != null){
-                visible = (Operators)item.Object != Operators.Nothing;
+                visible = (Operators)item.Object != Operators.None;
             }else{
                 visible = Data.Action == Action.adjustVar;
             }
@@ -747,15 +747,15 @@ namespace Zaldaren.Design.Triggers.UI
                 switch (ActionInfo.GetAction(triggerAction.EnumName))
                 {
                     case Action.jumpToSlide:
-                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.PreviousSlide, Zaldaren.Resources.Properties.Resources.PreviousSlide));
-                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.NextSlide, Zaldaren.Resources.Properties.Resources.NextSlide));
+                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.JumpToPrevious, Zaldaren.Resources.Properties.Resources.PreviousSlide));
+                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.JumpToNext, Zaldaren.Resources.Properties.Resources.NextSlide));
                         break;
                     case Action.jumpToScene:
-                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.PreviousSlide, Zaldaren.Resources.Properties.Resources.PreviousScene));
-                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.NextSlide, Zaldaren.Resources.Properties.Resources.NextScene));
+                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.JumpToPrevious, Zaldaren.Resources.Properties.Resources.PreviousScene));
+                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.JumpToNext, Zaldaren.Resources.Properties.Resources.NextScene));
                         break;
                     case Action.LightboxSlide:
-                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.NextSlide, Zaldaren.Resources.Properties.Resources.NextSlide));
+                        combo.Items.Add(new TriggerWizardComboItem(Guid.Empty, ActionSubType.JumpToNext, Zaldaren.Resources.Properties.Resources.NextSlide));
                         break;
                 }
                 LoadBranchList(trigger.Project == null ? (IBranchList)ProjectProvider.Current : trigger.BranchList, combo, justparents);
@@ -780,13 +780,13 @@ namespace Zaldaren.Design.Triggers.UI
                 if (branchItem != null)
                 {
                     //do not load sub slides
-                    if (!(branchItem is Zaldaren.DataModel.Slides.ISubSlide))
+                    if (!(branchItem is Zaldaren.Design.ISubSlide))
                     {
                         TriggerWizardComboItem comboItem = new TriggerWizardComboItem(branchItem.Guid, branchItem,
                                                                                       branchItem.DisplayName,
                                                                                       IsBranchItemHeader(branchItem), true)
                         {
-                            ItemHeight = branchItem is Zaldaren.DataModel.Slides.ISlide ? 48 : 24
+                            ItemHeight = branchItem is Zaldaren.Design.ISlide ? 48 : 24
                         };
                         combo.Items.Add(comboItem);
                     }
@@ -803,7 +803,7 @@ namespace Zaldaren.Design.Triggers.UI
         /// </summary>
         bool IsBranchItemHeader(IBranchItem bitem)
         {
-            return bitem is Zaldaren.DataModel.Slides.IScene && (Data.Action == Action.jumpToSlide || Data.Action == Action.LightboxSlide);
+            return bitem is Zaldaren.Design.IScene && (Data.Action == Action.jumpToSlide || Data.Action == Action.LightboxSlide);
 
         }
         int FindIndexOfGuid(ComboBox combo, Guid guid)

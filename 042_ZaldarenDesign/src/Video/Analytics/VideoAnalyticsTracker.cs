@@ -1,3 +1,5 @@
+using Zaldaren.ThreeSixty.Model;
+using System.Drawing;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Enums;
 using Zaldaren.Player;

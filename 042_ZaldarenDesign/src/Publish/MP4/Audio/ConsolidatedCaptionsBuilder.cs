@@ -1,3 +1,6 @@
+using System.Linq;
+using System;
+using System.IO;
 using Zaldaren.ClosedCaptions;
 using Zaldaren.ClosedCaptions.Formats;
 using Zaldaren.ClosedCaptions.Parsers;

@@ -68,9 +68,9 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
     {
         //Calculate the origin
         var origin = new PointF(-22, 0);
-        if (shape.Appearance.LineType == LineType.Rounded)
+        if (shape.Appearance.LineStyle.LineJoinType == JoinType.Round)
         {
-            if (shape.Parent == null || shape.Parent.Appearance.LineType == LineType.Rounded)
+            if (shape.Parent == null || shape.Parent.Appearance.LineStyle.LineJoinType == JoinType.Round)
             {
                 origin = new PointF(-8, 0);
             }
@@ -321,7 +321,7 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
 
                         var textMargins = userData!.GetTextMargins();
                         //Position the pictogram
-                        if ((pictogramAlign & PictogramAlign.Center) > 0 
+                        if ((pictogramAlign & PictogramAlign.Text) > 0 
                             && string.IsNullOrEmpty(userData.PlainText) 
                             && !userData.HideText)
                         {
@@ -515,7 +515,7 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
     /// </summary>
     private static int GetPublishTextWidth(IButtonShape button, VectorDataArgs e, string text)
     {
-        if (button.HideText || e.Service.LanguageOutputType != LanguageOutputType.MultipleLanguages)
+        if (button.HideText || e.Service.LanguageOutputType != LanguageOutputType.CombinedIntoOneFolder)
         {
             return button.GetNaturalWidth(text);
         }
@@ -587,9 +587,9 @@ public class ButtonShapeRenderer : DrawingShapeRenderer
         {
             // Custom rounded corners take priority over both the default radius and IsRect. They
             // use the raw bounds, not the normalized ones.
-            if (RoundedCorners != null)
+            if (Shape.RoundedCorners != null)
             {
-                RoundedCornersShapeRenderer.AddRoundedRectanglePath(path, bounds, RoundedCorners);
+                RoundedCornersShapeRenderer.AddRoundedRectanglePath(path, bounds, Shape.RoundedCorners);
                 return;
             }
 

@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Triggers.EmphasisAnimation.PublishJavascript;
 using Zaldaren.Enums;
@@ -43,7 +44,7 @@ public class FloatPublishProvider : EmphasisPublishProvider
             EmphasisAmount.Low => 3,
             EmphasisAmount.Medium => 5,
             EmphasisAmount.High => 7,
-            EmphasisAmount.None => 0,
+            EmphasisAmount.Restore => 0,
             _ => throw new ArgumentOutOfRangeException(nameof(amount), amount, null),
         };
     }

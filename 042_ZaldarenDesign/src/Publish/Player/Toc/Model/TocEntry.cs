@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Collections;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Collections.Generic;
@@ -290,7 +292,7 @@ public class TocEntry
 
     public TranslationsPath TranslationsPath => new()
     {
-        PlayerObjectType = PlayerObjectType.TocEntry,
+        PlayerObjectType = PlayerObjectType.MenuItem,
         JumpToContextId = "menu",
         Id = CommonUtils.GetUniqueKey(CorrelationGuid),
         PropertyName = nameof(Name)
