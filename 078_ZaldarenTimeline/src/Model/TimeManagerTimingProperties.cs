@@ -83,9 +83,7 @@ public class TimeManagerTimingProperties : HistoryCollectionItem, ITimeManagerTi
         if (item is ITimeManager timeManager)
         {
             duration = timeManager
-                .GetChildrenForITimeManager(applyWithinBeforeCalculatingChildren: true,
-                    recurse: false,
-                    includeThisTimeManager: true)
+                .GetChildrenAsITime(false)
                 .Where(child => child.HasTimeLayerContext)
                 .Aggregate(duration, (current, child) => child.TimeLayerContexts
                     .Where(context => !context.AlwaysShow)
