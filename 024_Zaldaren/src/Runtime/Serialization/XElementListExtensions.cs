@@ -22,5 +22,28 @@ namespace Zaldaren.Runtime.Serialization
         {
             return element?.Elements().Select(readItem).ToList() ?? new List<T>();
         }
+
+        /// <summary>
+        /// The child elements read as a set; a missing element reads as an empty set.
+        /// </summary>
+        public static HashSet<T> ToHashSet<T>(this XElement element, Func<XElement, T> readItem)
+        {
+            return new HashSet<T>(element?.Elements().Select(readItem) ?? Enumerable.Empty<T>());
+        }
+
+        /// <summary>
+        /// The child elements read as a dictionary (a later key replaces an earlier one); a missing
+        /// element reads as an empty dictionary.
+        /// </summary>
+        public static Dictionary<TKey, TValue> ToDictionary<TKey, TValue>(this XElement element, Func<XElement, TKey> readKey, Func<XElement, TValue> readValue)
+        {
+            var result = new Dictionary<TKey, TValue>();
+            foreach (var child in element?.Elements() ?? Enumerable.Empty<XElement>())
+            {
+                result[readKey(child)] = readValue(child);
+            }
+
+            return result;
+        }
     }
 }

@@ -22,6 +22,16 @@ namespace Zaldaren.Runtime.Serialization
         }
 
         /// <summary>
+        /// The attribute's value (an enum by name or number), or <paramref name="defaultValue"/>
+        /// when the attribute is missing or unreadable.
+        /// </summary>
+        public static T Attribute<T>(this XElement element, XName name, T defaultValue) where T : struct, System.Enum
+        {
+            var attribute = element?.Attribute(name);
+            return (attribute == null ? null : EnumValue.Parse<T>(attribute.Value)) ?? defaultValue;
+        }
+
+        /// <summary>
         /// The attribute's value, or <paramref name="defaultValue"/> when the attribute is missing.
         /// </summary>
         public static bool Attribute(this XElement element, XName name, bool defaultValue)

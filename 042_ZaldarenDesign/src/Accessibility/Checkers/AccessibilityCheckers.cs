@@ -14,6 +14,7 @@ using Zaldaren.Design.TextStyles.Model;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Enums;
 using Zaldaren.Model;
+using Zaldaren.Model.Player;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Text;

@@ -7,7 +7,9 @@ namespace Zaldaren.Design.ErrorList.ViewModel
     using Zaldaren.Design.Properties;
     using Zaldaren.Design.Shapes;
     using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
+    using Zaldaren.Configuration.Subscriptions;
     using Zaldaren.Model;
+    using Zaldaren.Model.Player;
     using Zaldaren.Translation;
     using Zaldaren.ThreeSixty.Model;
     using Zaldaren.Utility;
@@ -547,7 +549,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
                 }
                 catch (Exception ex)
                 {
-                    ErrorReporter.SendSilentlyAsync(ex).Forget();
+                    Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
                 }
                 finally
                 {

@@ -29,7 +29,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
     /// Row view model for one potential issue; it forwards most values to the issue and owns the
     /// layout action applied to its shape.
     /// </summary>
-    public sealed class IssueViewModel : NotifyPropertyChangedSource, IIssueViewModel
+    public sealed class IssueViewModel : NotifyPropertyChangedSource, IIssueViewModel, IPotentialIssue, IHistoryData
     {
         private readonly IPotentialIssue issue;
         private readonly IErrorListViewModel errorListViewModel;

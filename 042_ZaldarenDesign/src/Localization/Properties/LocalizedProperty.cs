@@ -29,7 +29,7 @@ public abstract class LocalizedProperty<T> : ILocalizedProperty<T>, IXmlSerializ
     /// Keys are culture names compared ignoring case, so "en-US" and "en-us" address the same
     /// entry; any replacement dictionary must keep this comparer.
     /// </summary>
-    private ConcurrentDictionary<string, T> values = new ConcurrentDictionary<string, T>(
+    protected ConcurrentDictionary<string, T> values = new ConcurrentDictionary<string, T>(
         StringComparer.OrdinalIgnoreCase);
 
     /// <summary>
@@ -288,10 +288,7 @@ public abstract class LocalizedProperty<T> : ILocalizedProperty<T>, IXmlSerializ
     {
         // Undo state is a full serialized snapshot of all languages, so Restore replaces the set
         // wholesale.
-        return HistoryState.FromISerializable(
-            this,
-            fullState: true,
-            serializeDataContractOnly: false);
+        return HistoryState.FromISerializable(this, true, false);
     }
 
     /// <inheritdoc />

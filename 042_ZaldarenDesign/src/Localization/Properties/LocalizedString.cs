@@ -156,7 +156,7 @@ public sealed class LocalizedString : LocalizedProperty<string>, ILocalizedStrin
         return string.IsNullOrWhiteSpace(plainText)
             ? string.Empty
             : plainText
-                .RemoveWhiteSpace()
+                .RemoveWhitespace()
                 .ToLowerInvariant();
     }
 

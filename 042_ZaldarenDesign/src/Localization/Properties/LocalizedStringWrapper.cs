@@ -50,12 +50,12 @@ public class LocalizedStringWrapper
     }
 
     /// <summary>
-    /// Single-primary output always publishes the primary text; otherwise the publish language
+    /// Non-localized output always publishes the primary text; otherwise the publish language
     /// picks the value.
     /// </summary>
     public string? GetPublishTimeLanguageValue(IPlayerService service)
     {
-        return service.LanguageOutputType == LanguageOutputType.SinglePrimaryLanguage
+        return service.LanguageOutputType == LanguageOutputType.NonLocalized
             ? PrimaryLanguageValue
             : GetLanguageValue(service.PublishSettings?.Language);
     }
@@ -70,7 +70,7 @@ public class LocalizedStringWrapper
         // player.
         return service.LanguageOutputType switch
         {
-            LanguageOutputType.MultipleLanguages =>
+            LanguageOutputType.CombinedIntoOneFolder =>
                 LanguageReferenceHelper.CreateLanguageTextReference(
                     service,
                     slide,

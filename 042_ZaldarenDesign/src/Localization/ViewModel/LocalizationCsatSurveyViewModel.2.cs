@@ -61,9 +61,9 @@ public sealed class LocalizationCsatSurveyViewModel : NotifyPropertyChangedSourc
     public IList<LocalizationCsatLanguageViewModel> LanguageViewModels => languages ??= Languages.Select(lang => new LocalizationCsatLanguageViewModel(lang, this)).ToList();
 
     /// <summary>
-    /// A single language is never multi-language. Split output counts only for review publishes.
+    /// A single language is never multi-language. Output separated into folders counts only for review publishes.
     /// </summary>
-    public bool IsMultiLanguage => Languages is { Count: > 1 } && (PublishArgs.LanguageOutputType != LanguageOutputType.Split || PublishArgs.IsReviewPublish);
+    public bool IsMultiLanguage => Languages is { Count: > 1 } && (PublishArgs.LanguageOutputType != LanguageOutputType.SeparatedIntoIndividualFolders || PublishArgs.IsReviewPublish);
 
     public bool ShowViewButton => PublishArgs.ViewButtonVisible;
 

@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.IO;
+using Microsoft.Extensions.Logging;
 using GlobalizationTranslationType = Zaldaren.Globalization.TranslationType;
 using System;
 

@@ -3,6 +3,7 @@ using Zaldaren.Configuration.Internal;
 using Zaldaren.Configuration.Subscriptions;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Input;
 
 namespace Zaldaren.Design.Localization.Internal.UI;
