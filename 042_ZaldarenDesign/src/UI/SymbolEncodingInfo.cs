@@ -5,6 +5,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.UI;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 internal static class SymbolEncodingInfo
 {
     /// <summary>
