@@ -215,6 +215,20 @@ public class MetroComboBox : ComboBox, IMetroComboBox
         PaintText(graphics, CalculateText(), textBounds, color, CreateTextFormatFlags(DrawItemState.None));
     }
 
+    /// <summary>The room kept around a text when it is measured into a rectangle.</summary>
+    protected const int TextBorder = 2;
+
+    /// <summary>The closed box's text area: the client area left of the arrow, past the text offset.</summary>
+    protected Rectangle TextRectangle =>
+        new Rectangle(TextOffset, 0, Math.Max(0, ClientSize.Width - ArrowWidth - TextOffset), ClientSize.Height);
+
+    /// <summary>The item at the index as a combo box item; null when out of range or of another kind.</summary>
+    protected IMetroComboBoxItem MetroItemAt(int index) =>
+        index >= 0 && index < Items.Count ? Items[index] as IMetroComboBoxItem : null;
+
+    /// <summary>Whether the drawn item is a group header (shown, not selectable).</summary>
+    protected bool DrawItemAsHeader(DrawItemEventArgs e) => MetroItemAt(e.Index) is { IsHeader: true };
+
     protected virtual void PaintText(Graphics graphics) =>
         PaintDefaultItemCore(graphics, new Rectangle(0, 0, Math.Max(0, ClientSize.Width - ArrowWidth), ClientSize.Height));
 

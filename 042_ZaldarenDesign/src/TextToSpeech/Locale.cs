@@ -174,7 +174,7 @@ public sealed class Locale : IEquatable<Locale>
         Name = GetName(cultureCode, languageName);
     }
 
-    public bool HasPreview() => LanguageCode.PreviewText(string.Empty) != string.Empty;
+    public bool HasPreview() => VoiceExtensions.PreviewText(LanguageCode, string.Empty) != string.Empty;
 
     public override bool Equals(object obj) => Equals(obj as Locale);
 

@@ -268,11 +268,11 @@ internal sealed class TextToSpeechDialog : MetroDialog
         comboBoxVoices.SelectedItem =
             comboBoxVoices.Items.OfType<IVoiceComboBoxItem>()
                 .FirstOrDefault(i => i.CanSelect &&
-                                     i.Value.Id == textToSpeechViewModel.Voice?.Id &&
-                                     i.Value.RunningEngine == (textToSpeechViewModel.Voice?.RunningEngine ??
+                                     ((IVoice)i.Value).Id == textToSpeechViewModel.Voice?.Id &&
+                                     ((IVoice)i.Value).RunningEngine == (textToSpeechViewModel.Voice?.RunningEngine ??
                                                                "standard")) ??
             comboBoxVoices.Items.OfType<IVoiceComboBoxItem>().FirstOrDefault(i =>
-                i.CanSelect && i.Value.Id == textToSpeechViewModel.Voice?.Id) ??
+                i.CanSelect && ((IVoice)i.Value).Id == textToSpeechViewModel.Voice?.Id) ??
             comboBoxVoices.Items.OfType<IVoiceComboBoxItem>().FirstOrDefault(i => i.CanSelect) ??
             comboBoxVoices.Items[0];
 
@@ -307,7 +307,7 @@ internal sealed class TextToSpeechDialog : MetroDialog
             var locales = textToSpeechViewModel.Locales.ToList();
             foreach (Locale voiceLocale in locales)
             {
-                comboBoxLocales.AddItem(new MetroComboBoxItem(voiceLocale, voiceLocale.Name));
+                comboBoxLocales.AddItem(new MetroComboBoxItem(voiceLocale, voiceLocale.Name, false));
             }
 
             // In a multi-language project whose display language is supported, the locale list
