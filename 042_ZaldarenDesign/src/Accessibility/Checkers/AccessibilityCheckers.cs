@@ -259,7 +259,7 @@ public static class AccessibilityCheckers
 
         public static AccessibilityChecker<IVideoShape> VideoSetToAutoplay => new(
             new AccessibilityIssueMetadata(ShortNames.VideoSetToAutoplay, IssueCode.A11yIssueVideoSetToAutoplay),
-            video => !video.IsWebObject && video.Play == PlayMovie.Automatic);
+            video => !video.IsWebObject && video.Play == PlayMovie.Automatically);
 
         public static AccessibilityChecker<TextBoxBase> MinimumFontSize => new(
             new(ShortNames.MinimumFontSize, IssueCode.A11yIssueMinimumFontSize),
@@ -322,7 +322,7 @@ public static class AccessibilityCheckers
             marker =>
             {
                 var animation = marker.MarkerAnimation;
-                return animation is MarkerAnimation.Rotate or MarkerAnimation.Swing;
+                return animation is MarkerAnimation.Swirl or MarkerAnimation.Pulse;
             });
 
         public static AccessibilityChecker<IVideoShape> DisabledVideoControlBar => new(

@@ -499,19 +499,19 @@ namespace Zaldaren.Design.Accessibility.Checkers
             {
                 HorizontalAlign.Center => 0.5F,
                 HorizontalAlign.Right => 0.85F,
-                HorizontalAlign.Distributed => 0.5F,
+                HorizontalAlign.Justify => 0.5F,
                 _ => 0.15F
             };
 
             float verticalBias = verticalAlign switch
             {
-                VerticalAlign.None => 0.15F,
+                VerticalAlign.NotSet => 0.15F,
                 VerticalAlign.Top => 0.15F,
-                VerticalAlign.Distributed => 0.15F,
+                VerticalAlign.TopCentered => 0.15F,
                 VerticalAlign.Middle => 0.5F,
-                VerticalAlign.MiddleDistributed => 0.5F,
+                VerticalAlign.MiddleCentered => 0.5F,
                 VerticalAlign.Bottom => 0.85F,
-                VerticalAlign.BottomDistributed => 0.85F,
+                VerticalAlign.BottomCentered => 0.85F,
                 _ => 0.5F
             };
 
@@ -618,7 +618,7 @@ namespace Zaldaren.Design.Accessibility.Checkers
                     foregroundShapeForGradientSampling,
                     backgroundContext.SamplePointOverride);
                 backgroundSource = slideBackgroundAtPoint.HasValue
-                    ? ContrastBackgroundProvenance.SlideAppearance
+                    ? ContrastBackgroundProvenance.SlideOrLayer
                     : ContrastBackgroundProvenance.Unknown;
                 return slideBackgroundAtPoint;
             }
@@ -671,7 +671,7 @@ namespace Zaldaren.Design.Accessibility.Checkers
                 foregroundBlended,
                 foregroundShapeForGradientSampling);
             backgroundSource = slideBackground.HasValue
-                ? ContrastBackgroundProvenance.SlideAppearance
+                ? ContrastBackgroundProvenance.SlideOrLayer
                 : ContrastBackgroundProvenance.Unknown;
             return slideBackground;
         }
@@ -1717,7 +1717,7 @@ namespace Zaldaren.Design.Accessibility.Checkers
                 TextAlign.Left => HorizontalAlign.Left,
                 TextAlign.Center => HorizontalAlign.Center,
                 TextAlign.Right => HorizontalAlign.Right,
-                TextAlign.FullJustify => HorizontalAlign.Distributed,
+                TextAlign.Justify => HorizontalAlign.Justify,
                 _ => default(System.Nullable<HorizontalAlign>)
             };
         }

@@ -846,7 +846,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
                     if (Shape is IMarkerShape marker)
                     {
                         marker.AddHistory(Properties.Resources.Animation);
-                        marker.MarkerAnimation = Zaldaren.DataModel.Enums.MarkerAnimation.Ambient;
+                        marker.MarkerAnimation = Zaldaren.DataModel.Enums.MarkerAnimation.None;
 
                         Commands.Command.GetCommand("RibbonMarkerAnimation")?.Update();
                     }
