@@ -48,6 +48,15 @@ namespace Zaldaren.Windows.Forms.Forms
         /// <summary>True while <see cref="SuspendProgress"/> calls outnumber <see cref="ResumeProgress"/> calls.</summary>
         public bool IsProgressSuspended => suspendProgressCount > 0;
 
+        /// <summary>
+        /// The WPF text box of a side panel that has the keyboard focus (set and cleared by the
+        /// panels), so that select-all, clipboard and undo commands reach it; null otherwise.
+        /// </summary>
+        public System.Windows.Controls.TextBox FocusedPanelTextBox { get; set; }
+
+        /// <summary>Whether a side panel's text box has the keyboard focus.</summary>
+        public bool PanelTextBoxHasFocus => FocusedPanelTextBox is { IsKeyboardFocused: true };
+
         /// <summary>The start page, which keeps the recent-files list.</summary>
         public IStartPage StartPage { get; protected set; }
 

@@ -25,7 +25,9 @@ using DataGrid = System.Windows.Controls.DataGrid;
 using System.Windows.Data;
 
 namespace Zaldaren.Design.ErrorList.View
-{ 
+{
+    using Hyperlink = System.Windows.Documents.Hyperlink;
+
     /// <summary>
     /// Interaction logic for AccessibilityIssueListView.xaml
     /// </summary>
@@ -217,7 +219,7 @@ namespace Zaldaren.Design.ErrorList.View
                 return;
             }
 
-            if (issue.Code is IssueCode.A11yIssueMissingAltTextForEmmaQuestions or IssueCode.A11yIssueMissingAltTextToggled)
+            if (issue.Code is IssueCode.A11yIssueBackgroundAudioVolume or IssueCode.A11yIssueBackgroundAudioNotPaused)
             {
                 Zaldaren.Design.Commands.Command.GetCommand<RibbonCreateBackgroundAudioPlaylistCommand>().Execute();
                 return;
