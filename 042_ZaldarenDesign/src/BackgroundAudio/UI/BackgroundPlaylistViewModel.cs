@@ -13,6 +13,7 @@ using Zaldaren.Resources;
 using Zaldaren.Configuration;
 using Autofac;
 using ICommand = System.Windows.Input.ICommand;
+using Command = Zaldaren.Wpf.Command;
 
 namespace Zaldaren.Design.BackgroundAudio.UI;
 

@@ -332,7 +332,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
         public ICommand ToggleSuppressedCommand { get; }
 
         public bool ShowAiAltTextButton =>
-            SubscriptionFeatures.AiAssistant.Status != SubscriptionFeatureStatus.RegionRestricted;
+            SubscriptionFeatures.AiAssistant.Status != SubscriptionFeatureStatus.Prohibited;
 
         public bool VisibleToAccessibilityTools
         {
@@ -846,9 +846,9 @@ namespace Zaldaren.Design.ErrorList.ViewModel
                     if (Shape is IMarkerShape marker)
                     {
                         marker.AddHistory(Properties.Resources.Animation);
-                        marker.MarkerAnimation = Zaldaren.DataModel.Enums.MarkerAnimation.None;
+                        marker.MarkerAnimation = Zaldaren.Enums.MarkerAnimation.None;
 
-                        Commands.Command.GetCommand("RibbonMarkerAnimation")?.Update();
+                        Design.Commands.Command.GetCommand("RibbonMarkerAnimation")?.Update();
                     }
 
                     break;
@@ -873,14 +873,14 @@ namespace Zaldaren.Design.ErrorList.ViewModel
                     break;
 
                 case IssueCode.A11yIssueMissingModernText:
-                    Commands.Command.GetCommand<Commands.Ribbon.RibbonUpgradeAutofitCommand>().Execute();
+                    Design.Commands.Command.GetCommand<Design.Commands.Ribbon.RibbonUpgradeAutofitCommand>().Execute();
                     break;
             }
 
             // Player-level fixes must tell the player UI that its properties changed.
             if (Code.IsPlayer())
             {
-                Commands.Command.NotifyPlayerPropertiesChanged();
+                Design.Commands.Command.NotifyPlayerPropertiesChanged();
             }
 
             FocusIssuesList();
@@ -888,7 +888,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
 
         private void FocusIssuesList()
         {
-            parentViewModel.RequestFocus();
+            parentViewModel.RequestFocus(GroupKey);
         }
 
         /// <summary>
