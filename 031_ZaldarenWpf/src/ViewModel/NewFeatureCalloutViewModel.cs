@@ -16,7 +16,7 @@ namespace Zaldaren.Wpf.ViewModel
     public class NewFeatureCalloutViewModel : NewBadgeCalloutViewModel
     {
         private readonly Func<CalloutPositions, System.Drawing.Point> getOffset;
-        private readonly Func<bool> isVisible;
+        protected readonly Func<bool> shouldShowFunc;
         private readonly ISettingPersistence settingPersistence;
         private readonly Action<string, IDictionary<string, object>> track;
         private bool tooltipTracked;
@@ -50,7 +50,7 @@ namespace Zaldaren.Wpf.ViewModel
             : base(mainformFunc)
         {
             this.getOffset = getOffset;
-            this.isVisible = isVisible;
+            this.shouldShowFunc = isVisible;
             this.settingPersistence = settingPersistence;
             this.track = track;
         }
@@ -82,7 +82,7 @@ namespace Zaldaren.Wpf.ViewModel
         {
             get
             {
-                if (isVisible != null && !isVisible())
+                if (shouldShowFunc != null && !shouldShowFunc())
                 {
                     return false;
                 }
@@ -114,7 +114,7 @@ namespace Zaldaren.Wpf.ViewModel
 
         protected virtual System.Windows.Window CreateCalloutWindow() => new NewFeatureCallout(this);
 
-        protected sealed override System.Windows.Window CreateCallout() => CreateCalloutWindow();
+        protected override System.Windows.Window CreateCallout() => CreateCalloutWindow();
 
         protected override void OnCalloutShown()
         {

@@ -21,7 +21,7 @@ namespace Zaldaren.Design.Localization.Properties;
 /// </summary>
 /// <typeparam name="T"></typeparam>
 [Serializable]
-public abstract class LocalizedProperty<T> : ILocalizedProperty<T>, IXmlSerializable
+public abstract class LocalizedProperty<T> : ILocalizedProperty<T>, IXmlSerializable, IHistoryData
 {
     private XmlSerializer valueXmlSerializer;
 
