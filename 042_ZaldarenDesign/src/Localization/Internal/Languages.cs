@@ -350,7 +350,7 @@ internal sealed class Languages : HistoryCollectionBase<ILanguage>, ILanguages
         exception.Data.Add("ResolvedLanguageName", resolvedLanguageName);
         exception.Data.Add("LanguageCodes", string.Join(",", this.Select(l => l.Name)));
         // Fire-and-forget, so deserialization does not wait on reporting.
-        JoinableTaskExtensions.Forget(errorReporter.SendSilentlyAsync(exception));
+        errorReporter.SendSilentlyAsync(exception).Forget();
     }
 
     private static class SerializationConstants
