@@ -6,12 +6,12 @@ namespace Zaldaren.Windows.Forms
     /// </summary>
     public static class Colors
     {
-        public static System.Windows.Media.Brush MakeFrozenBrush(this System.Drawing.Color color)
+        public static System.Windows.Media.Brush MakeFrozenBrush(System.Drawing.Color color)
         {
-            return System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B).MakeFrozenBrush();
+            return MakeFrozenBrush(System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B));
         }
 
-        public static System.Windows.Media.Brush MakeFrozenBrush(this System.Windows.Media.Color color)
+        public static System.Windows.Media.Brush MakeFrozenBrush(System.Windows.Media.Color color)
         {
             var brush = new System.Windows.Media.SolidColorBrush(color);
             brush.Freeze();

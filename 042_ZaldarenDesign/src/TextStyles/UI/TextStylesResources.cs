@@ -1,5 +1,4 @@
 using Zaldaren.Resources;
-using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Wpf;
 
