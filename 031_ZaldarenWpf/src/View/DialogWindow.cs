@@ -10,6 +10,16 @@ namespace Zaldaren.Wpf.View
     /// </summary>
     public class DialogWindow : System.Windows.Window
     {
+        public static readonly DependencyProperty FooterProperty =
+            DependencyProperty.Register(nameof(Footer), typeof(object), typeof(DialogWindow), new PropertyMetadata(null));
+
+        /// <summary>The content of the dialog's footer (its buttons), which its template shows.</summary>
+        public object Footer
+        {
+            get => GetValue(FooterProperty);
+            set => SetValue(FooterProperty, value);
+        }
+
         public bool? ShowCenteredDialog(IntPtr parentWindow)
         {
             new WindowInteropHelper(this).Owner = parentWindow;
