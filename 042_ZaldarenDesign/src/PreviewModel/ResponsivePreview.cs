@@ -287,7 +287,7 @@ sealed class ResponsivePreview : IResponsivePreview
 
     void OnNotificationReceived(PreviewNotification notification)
     {
-        NotificationReceived?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgs.Create(notification));
+        NotificationReceived?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgsFactory.Create(notification));
     }
 
     void OnPreviewStopped()
