@@ -152,7 +152,7 @@ public sealed class TextToSpeechGenerationDataTranslatableString: GenerationData
         
         IVoice voice = GetDefaultVoiceForLocale(locale, defaultVoice);
         
-        var ttsGenerationData = new TextToSpeechSoundProperties(null)
+        var ttsGenerationData = new TextToSpeechSoundProperties((ISound)null)
         {
             GenerateCaptions = variantTtsGenerationData.GenerateCaptions,
             SynthesizedText = args.Value,

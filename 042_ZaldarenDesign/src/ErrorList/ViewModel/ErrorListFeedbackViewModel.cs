@@ -191,9 +191,9 @@ public sealed class ErrorListFeedbackViewModel : NotifyPropertyChangedSource, IE
 
                  // Toast success/failure.
                  if (hasFeedback)
-                     this.toasterService.Pop(ToastType.Success, Properties.Resources.ErrorListFeedbackSuccessToastMessage);
+                     this.toasterService.Pop(ToastType.Success, Properties.Resources.ErrorListFeedbackSuccessToastMessage, 5000);
                  else
-                     this.toasterService.Pop(ToastType.Error, toastMessage);
+                     this.toasterService.Pop(ToastType.Error, toastMessage, 5000);
              }).Forget();
         }
 
