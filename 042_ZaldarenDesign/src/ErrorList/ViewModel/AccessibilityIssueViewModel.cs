@@ -7,7 +7,9 @@ namespace Zaldaren.Design.ErrorList.ViewModel
     using Zaldaren.Design.Properties;
     using Zaldaren.Design.Shapes;
     using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
+    using Zaldaren.Configuration.Subscriptions;
     using Zaldaren.Model;
+    using Zaldaren.Model.Player;
     using Zaldaren.Translation;
     using Zaldaren.ThreeSixty.Model;
     using Zaldaren.Utility;
@@ -330,7 +332,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
         public ICommand ToggleSuppressedCommand { get; }
 
         public bool ShowAiAltTextButton =>
-            SubscriptionFeatures.AiAssistant.Status != SubscriptionFeatureStatus.RegionRestricted;
+            SubscriptionFeatures.AiAssistant.Status != SubscriptionFeatureStatus.Prohibited;
 
         public bool VisibleToAccessibilityTools
         {
@@ -547,7 +549,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
                 }
                 catch (Exception ex)
                 {
-                    ErrorReporter.SendSilentlyAsync(ex).Forget();
+                    Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
                 }
                 finally
                 {
@@ -844,9 +846,9 @@ namespace Zaldaren.Design.ErrorList.ViewModel
                     if (Shape is IMarkerShape marker)
                     {
                         marker.AddHistory(Properties.Resources.Animation);
-                        marker.MarkerAnimation = Zaldaren.DataModel.Enums.MarkerAnimation.Ambient;
+                        marker.MarkerAnimation = Zaldaren.Enums.MarkerAnimation.None;
 
-                        Commands.Command.GetCommand("RibbonMarkerAnimation")?.Update();
+                        Design.Commands.Command.GetCommand("RibbonMarkerAnimation")?.Update();
                     }
 
                     break;
@@ -871,14 +873,14 @@ namespace Zaldaren.Design.ErrorList.ViewModel
                     break;
 
                 case IssueCode.A11yIssueMissingModernText:
-                    Commands.Command.GetCommand<Commands.Ribbon.RibbonUpgradeAutofitCommand>().Execute();
+                    Design.Commands.Command.GetCommand<Design.Commands.Ribbon.RibbonUpgradeAutofitCommand>().Execute();
                     break;
             }
 
             // Player-level fixes must tell the player UI that its properties changed.
             if (Code.IsPlayer())
             {
-                Commands.Command.NotifyPlayerPropertiesChanged();
+                Design.Commands.Command.NotifyPlayerPropertiesChanged();
             }
 
             FocusIssuesList();
@@ -886,7 +888,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
 
         private void FocusIssuesList()
         {
-            parentViewModel.RequestFocus();
+            parentViewModel.RequestFocus(GroupKey);
         }
 
         /// <summary>
