@@ -353,7 +353,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
         }
 
         // Review
-        if ((e.Adornment & ShapeStateAdornment.ReviewChecked) > 0)
+        if ((e.Adornment & ShapeStateAdornment.Review) > 0)
         {
             ButtonShapeRenderer.AddReviewCheck(originalBounds, outputVector, topLevelShape);
         }
@@ -485,7 +485,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
 
         DrawCheckBox(e.Graphics, state, bounds, a, e.DrawingTheme, style, e.PaintState);
 
-        if (tag != null && (tag.Adornment & ShapeStateAdornment.ReviewChecked) > 0)
+        if (tag != null && (tag.Adornment & ShapeStateAdornment.Review) > 0)
         {
             using var img = StockResources.GetImage(StockImages.ReviewCheck);
             // The review check icon is drawn 2 pixels from the left and centred vertically on the
