@@ -1036,9 +1036,30 @@ public class ShapeLayer : Layer, IShapeLayer
     }
 
     /// <summary>
-    /// Keeps the path as the shape's hit and edit path.
+    /// The shape's size changed: the kept path no longer fits it and is dropped; the layer is
+    /// drawn again where invalidate is set.
     /// </summary>
-    protected void SetPath(GraphicsPath path) => Shape?.SetPath(path);
+    public void NotifySizeChanged(bool invalidate)
+    {
+        SetPath(null);
+        if (invalidate)
+        {
+            Invalidate();
+        }
+    }
+
+    private GraphicsPath keptPath;
+
+    /// <summary>
+    /// Keeps (a copy of) the path as the shape's hit and edit path, which GetPath then gives;
+    /// null drops it. The shape's SetPath ends here.
+    /// </summary>
+    public void SetPath(GraphicsPath path)
+    {
+        var old = keptPath;
+        keptPath = (GraphicsPath)path?.Clone();
+        old?.Dispose();
+    }
 
     protected virtual PaintState GetPaintState(IImageContext imageContext, PaintState pstate) => pstate;
 
@@ -1046,6 +1067,11 @@ public class ShapeLayer : Layer, IShapeLayer
 
     protected internal virtual GraphicsPath GetPath(IShape desiredShape = null)
     {
+        if (keptPath != null)
+        {
+            return (GraphicsPath)keptPath.Clone();
+        }
+
         var path = new GraphicsPath();
         path.AddRectangle(DrawLocation.NormalizeRectangle());
         return path;
