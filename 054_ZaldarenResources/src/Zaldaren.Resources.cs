@@ -6815,6 +6815,7 @@ namespace Zaldaren.Resources
         totalElapsedTime16,
         Videoplayerstart16,
         Videoplayerpause16,
-        Videoplayerstop16
+        Videoplayerstop16,
+        OptionB
     }
 }

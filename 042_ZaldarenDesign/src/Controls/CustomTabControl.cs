@@ -1,4 +1,5 @@
-using Zaldaren.Windows.Forms.Controls;
+using System.Windows.Forms;
+using TabControl = Zaldaren.Windows.Forms.Controls.TabControl;
 
 namespace Zaldaren.Design.Controls;
 
@@ -7,4 +8,19 @@ namespace Zaldaren.Design.Controls;
 /// </summary>
 public class CustomTabControl : TabControl
 {
+    /// <summary>True while a tab page is being added (its control joins the tab control).</summary>
+    public bool IsAddingTab { get; private set; }
+
+    protected override void OnControlAdded(ControlEventArgs e)
+    {
+        IsAddingTab = true;
+        try
+        {
+            base.OnControlAdded(e);
+        }
+        finally
+        {
+            IsAddingTab = false;
+        }
+    }
 }

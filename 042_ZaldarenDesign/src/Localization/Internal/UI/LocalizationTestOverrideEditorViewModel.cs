@@ -132,6 +132,30 @@ public sealed class LocalizationTestOverrideEditorViewModel : NotifyPropertyChan
     public ICommand ClearCommand { get; }
 
     /// <summary>
+    /// Offers every value the test overrides can take (each list with "Not Set" first) and shows
+    /// the overrides stored in the registry.
+    /// </summary>
+    public LocalizationTestOverrideEditorViewModel(ILocalizationTestOverrideRegistry registry)
+    {
+        this.registry = registry;
+        StatusOptions = BuildEnumOptions<SubscriptionFeatureStatus>();
+        PlanOptions = BuildEnumOptions<SubscriptionFeaturePlan>();
+        BillingModelOptions = BuildEnumOptions<SubscriptionFeatureBillingModel>();
+        NovaCreditStatusOptions = BuildEnumOptions<NovaCreditStatus>();
+        LocalizationCreditSystemOptions = BuildEnumOptions<LocalizationCreditSystem>();
+        LocalizationPublishBillingResultOptions = BuildEnumOptions<LocalizationBillingResult>();
+        BoolOptions = new List<NullableItem<bool?>>
+        {
+            new(null, "Not Set"),
+            new(true, "True"),
+            new(false, "False")
+        };
+        SaveCommand = new Zaldaren.Wpf.Command(Save);
+        ClearCommand = new Zaldaren.Wpf.Command(Clear);
+        LoadFromRegistry();
+    }
+
+    /// <summary>
     /// Every field is written together, so a field left on "Not Set" stores null rather than
     /// keeping an earlier stored value.
     /// </summary>
