@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren.Collections.Generic;
+using Zaldaren.Drawing.Theme;
+using Zaldaren.Translation;
 using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Drawing.Imaging;
@@ -215,6 +217,24 @@ public class Layers : List<Layer>
     /// Paints the visible layers in paint order.
     /// </summary>
     public void Paint(PaintLayeredEventArgs e) => OnPaint(e);
+
+    /// <summary>
+    /// Paints the visible layers in paint order outside the stage (thumbnails, exports): each
+    /// paints for context with the given theme, state, language and bits; pagingContext (the
+    /// slide or shape painted for) is handed on as the paint's value.
+    /// </summary>
+    public void DrawThumbnail(IImageContext context, Graphics g, object pagingContext, DrawingTheme theme, PaintState state = PaintState.Thumbnail, ILanguage language = null, BitmapPrimitive ipp = null)
+    {
+        foreach (var layer in ToArray())
+        {
+            if (!layer.Visible)
+                continue;
+            using (var e = new PaintLayerEventArgs(context, g, layer.Location, g.ClipBounds, layer.Rotation, state, DrawHandleState.Never, null, pagingContext, ipp, theme) { Language = language })
+            {
+                layer.Paint(e);
+            }
+        }
+    }
 
     protected virtual void OnPaint(PaintLayeredEventArgs e)
     {
