@@ -1,10 +1,12 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren.Design.Shapes;
+using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.History;
 using Zaldaren.Model;
+using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;
 using System;
 using System.Collections.Generic;
@@ -15,7 +17,7 @@ namespace Zaldaren.Design;
 /// Shapes on a slide or state, with grouping, selection, clipboard and stacking order; edits go
 /// through the history collection base it extends.
 /// </summary>
-public interface IShapeCollection : IHistoryCollectionBase<IShape>, IXSerializable, IShapeList
+public interface IShapeCollection : IHistoryCollectionBase<IShape>, IXSerializable, IShapeList, IProjectNode, ITriggerBranching
 {
     Layers Layers { get; }
 
