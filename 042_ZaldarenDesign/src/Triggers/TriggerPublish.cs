@@ -14,7 +14,7 @@ namespace Zaldaren.Design.Triggers;
 /// actions that the publishers of slides, shapes and quizzes share, the trigger's slide and
 /// project, and a trigger's actions added to an event under its conditions.
 /// </summary>
-public static class TriggerPublish
+public static partial class TriggerPublish
 {
     /// <summary>
     /// The first event of exactly this type in the list; with create, a new one is added when the
