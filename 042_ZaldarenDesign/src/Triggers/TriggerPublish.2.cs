@@ -131,6 +131,12 @@ public static partial class TriggerPublish
             return;
         }
 
+        if (trigger.Data.Action == Action.Emphasize)
+        {
+            EmphasisAnimation.EmphasisAnimationPublisher.PublishEmphasizeAction(service, bwEvent, bwObject, trigger, context, false);
+            return;
+        }
+
         var actions = new List<bwAction>();
         var publisher = ContainerFactoryBase.Container?.ResolveOptionalKeyed<IActionPublisher>(trigger.Data.Action);
         if (publisher != null)
@@ -206,7 +212,15 @@ public static partial class TriggerPublish
             case Action.sendEmail:
                 return new bwActEmailTo(data.Email);
             case Action.executeJavaScript:
-                return new bwActExeJavaScript(trigger.Guid.ToString());
+                if (string.IsNullOrEmpty(data.JavaScript))
+                {
+                    return null;
+                }
+
+                // The script is written once under its own key; the action runs it by that key.
+                var key = CommonUtils.GetUniqueKey(Guid.NewGuid());
+                service.AddJavaScript(key, data.JavaScript, JavaScriptType.Triggers);
+                return new bwActExeJavaScript(key);
             case Action.PrintSlide:
                 return new bwActPrintSlide("_this");
             default:
@@ -291,6 +305,16 @@ public static partial class TriggerPublish
             return prop;
         }
 
+        prop.DropType = !shapeProps.Snap ? eDropType.free : shapeProps.SnapLocation switch
+        {
+            DragDropSnapLocation.Tile => eDropType.tile,
+            DragDropSnapLocation.StackRandom => eDropType.stackrandom,
+            DragDropSnapLocation.StackOffset => eDropType.stackoffset,
+            DragDropSnapLocation.SnapToCenter => eDropType.snap,
+            _ => eDropType.free,
+        };
+        prop.DropOffsetX = shapeProps.Margin;
+        prop.DropOffsetY = shapeProps.Margin;
         prop.SnapX = shapeProps.SnapX;
         prop.SnapY = shapeProps.SnapY;
         prop.DragReturn = shapeProps.DragReturn;
