@@ -365,4 +365,26 @@ public static partial class TriggerPublish
             actions.AddAction(new bwActGotoAndPlay(key, eValueType.str, targetWindow));
         }
     }
+
+    /// <summary>
+    /// The slide that follows this one: its own next setting (a scene's Guid stands for the
+    /// scene's first slide), else the next slide of its scene; Guid.Empty on the last.
+    /// </summary>
+    public static Guid FindNextSlideGuid(ISlide slide, IPlayerService service)
+    {
+        if (slide == null)
+        {
+            return Guid.Empty;
+        }
+
+        if (slide.NextGuid != Guid.Empty)
+        {
+            var scene = slide.Project?.GetScene(slide.NextGuid);
+            return scene?.Primary?.Guid ?? slide.NextGuid;
+        }
+
+        var slides = slide.Scene?.GetSlides();
+        var index = slides == null ? -1 : Array.IndexOf(slides, slide);
+        return index >= 0 && index + 1 < slides.Length ? slides[index + 1].Guid : Guid.Empty;
+    }
 }
