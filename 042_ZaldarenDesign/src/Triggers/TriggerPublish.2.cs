@@ -189,6 +189,12 @@ public static partial class TriggerPublish
                 return new bwActGotoAndPlay(KeyOf(bwObject, trigger, context, FindSlideFromGuid(trigger, data.JumpToSlideGuid)), eValueType.str, targetWindow);
             case Action.jumpToScene:
                 return new bwActGotoAndPlay(KeyOf(bwObject, trigger, context, FindSlideFromGuid(trigger, data.JumpToSceneGuid)), eValueType.str, targetWindow);
+            case Action.LightboxSlide:
+                // The lightbox windows the project writes: with or without the player's controls.
+                return new bwActGotoAndPlay(KeyOf(bwObject, trigger, context, FindSlideFromGuid(trigger, data.LightBoxSlideGuid)), eValueType.str,
+                    data.LightBoxShowNavigation ? "LightboxControlsWnd" : "LightboxWnd");
+            case Action.CloseWindow:
+                return new bwActCloseWindow();
             case Action.SetFocus:
                 return new bwActSetFocus(Key(data.SetFocusShapeGuid));
             case Action.playMedia:
