@@ -140,6 +140,12 @@ namespace Zaldaren.Windows.Forms
 
         public void Execute(params object[] values)
         {
+            if (IsAsync)
+            {
+                // An asynchronous command runs through ExecuteAsync only.
+                _ = ExecuteAsync(values);
+                return;
+            }
             if (!CanRun)
                 return;
             BeginRun(values);
@@ -213,6 +219,9 @@ namespace Zaldaren.Windows.Forms
                 Executed = null;
             }
         }
+
+        /// <summary>True for a command that runs only through <see cref="OnExecuteAsync"/>; <see cref="Execute"/> then starts it.</summary>
+        protected virtual bool IsAsync => false;
 
         /// <summary>What the command does; by default nothing.</summary>
         protected virtual void OnExecute(params object[] values)

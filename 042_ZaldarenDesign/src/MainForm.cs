@@ -1,5 +1,6 @@
 using Zaldaren.Design.Controls;
 using Zaldaren.Undo;
+using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 
 namespace Zaldaren.Design.UI;
@@ -11,6 +12,19 @@ namespace Zaldaren.Design.UI;
 /// </summary>
 public abstract class MainForm : MainFormBase
 {
+    /// <summary>
+    /// The view the window shows (2 project, 3 preview, 11 and 12 slide editing, 14 the 360° media
+    /// editor ...); setting it switches the window to that view.
+    /// </summary>
+    public new virtual int View
+    {
+        get => base.View;
+        set => CurrentView = value;
+    }
+
+    /// <summary>The view that shows the project's scenes and slides, zoomable; null before it is built.</summary>
+    public abstract IZoomControl ProjectView { get; set; }
+
     /// <summary>The view the current slide is edited in; null before the window has built it.</summary>
     public abstract SlideView SlideView { get; }
 

@@ -67,6 +67,9 @@ namespace Zaldaren.Design
 
         public static bool HasProject => Current?.Project != null;
 
+        /// <summary>True while a project is open and not being loaded, so its slides may be edited.</summary>
+        public static bool CanEditSlide => HasProject && !Loading;
+
         /// <summary>
         /// The rules of the program (story or quiz) that makes and reads projects.
         /// </summary>

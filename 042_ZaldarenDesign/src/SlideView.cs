@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
+using Zaldaren.Design.Timeline.Presenter;
 
 namespace Zaldaren.Design;
 
@@ -13,12 +14,25 @@ public class SlideView : UserControl
 {
     private IShapeContainer slide;
     private Stage stage;
+    private TimelinePresenter timeline;
+
+    /// <summary>
+    /// The setup or teardown of the 360° media editor's UI that the next change of the slide view's
+    /// mode is to run.
+    /// </summary>
+    protected ThreeSixtyDegreeMediaEditorUiOperation threeSixtyDegreeMediaEditorUiPendingOperation;
 
     /// <summary>Raised after <see cref="Slide"/> changed.</summary>
     public event EventHandler SlideChanged;
 
     /// <summary>The stage the slide is drawn and edited on, made on first use.</summary>
     public Stage Stage => stage ??= CreateStageInstance();
+
+    /// <summary>The timeline of the edited slide, made on first use; null when the view makes none.</summary>
+    public TimelinePresenter Timeline => timeline ??= CreateTimelineInstance();
+
+    /// <summary>True while the slide view or one of its controls has the input focus.</summary>
+    public bool IsFocused => ContainsFocus;
 
     /// <summary>The slide being edited; null when none is.</summary>
     public virtual IShapeContainer Slide
@@ -58,7 +72,50 @@ public class SlideView : UserControl
         }
     }
 
+    /// <summary>Stops the slide's timeline playback and closes the preview laid over the stage.</summary>
+    public virtual void CancelPreview()
+    {
+        timeline?.PausePlayback();
+        stage?.HidePreview();
+    }
+
+    /// <summary>Ends the in-place editing and any preview, so that the slide is drawn afresh.</summary>
+    public virtual void Reset()
+    {
+        Commit(updateCurrentSlide: true, noMasterThumbsUpdate: false);
+        CancelPreview();
+    }
+
+    /// <summary>Shows the 360° media editor in place of the stage (main window view 14).</summary>
+    public void SetupThreeSixtyDegreeMediaEditor()
+    {
+        threeSixtyDegreeMediaEditorUiPendingOperation = ThreeSixtyDegreeMediaEditorUiOperation.Setup;
+        SetMainFormView(14);
+    }
+
+    /// <summary>Closes the 360° media editor and goes back to editing the slide (main window view 11).</summary>
+    public void TeardownThreeSixtyDegreeMediaEditor()
+    {
+        threeSixtyDegreeMediaEditorUiPendingOperation = ThreeSixtyDegreeMediaEditorUiOperation.Teardown;
+        SetMainFormView(11);
+    }
+
+    private static void SetMainFormView(int view)
+    {
+        if (Zaldaren.Windows.Forms.Forms.MainFormBase.Current is UI.MainForm mainForm)
+        {
+            mainForm.View = view;
+        }
+        else
+        {
+            Zaldaren.Windows.Forms.Forms.MainFormBase.CurrentView = view;
+        }
+    }
+
     protected virtual Stage CreateStageInstance() => new Stage();
+
+    /// <summary>Makes the timeline presenter; the program's slide view supplies its own.</summary>
+    protected virtual TimelinePresenter CreateTimelineInstance() => null;
 
     protected virtual void OnSlideChanged(EventArgs e) => SlideChanged?.Invoke(this, e);
 
@@ -70,8 +127,18 @@ public class SlideView : UserControl
             InplaceEditor = null;
             stage?.Dispose();
             stage = null;
+            timeline?.Dispose();
+            timeline = null;
         }
 
         base.Dispose(disposing);
     }
+}
+
+/// <summary>The 360° media editor UI change that a slide view runs at its next mode change.</summary>
+public enum ThreeSixtyDegreeMediaEditorUiOperation
+{
+    None,
+    Setup,
+    Teardown,
 }

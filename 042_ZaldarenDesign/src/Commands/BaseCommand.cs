@@ -14,6 +14,7 @@ using Zaldaren.Design.Timeline.Presenter;
 using Zaldaren.Design.UI;
 using Zaldaren.Model;
 using Zaldaren.Player;
+using Zaldaren.History;
 using Zaldaren.Undo;
 using Zaldaren.Windows;
 using Zaldaren.Windows.Forms;
@@ -561,7 +562,7 @@ public class ChangeAudioFromFileCommand : ChangeAudioCommand
 {
     public ChangeAudioFromFileCommand()
     {
-        Image = StockResources.GetSharedImage(StockImages.Microphone);
+        Image = StockResources.GetSharedImage(StockImages.Record16);
     }
 
     public override string Text => Zaldaren.Design.Properties.Resources.SoundFromAndFileDotDotDot;
@@ -590,7 +591,7 @@ class ChangeAudioFromTextToSpeechCommand : ChangeAudioCommand
 {
     public ChangeAudioFromTextToSpeechCommand()
     {
-        Image = StockResources.GetSharedImage(StockImages.ReplaceWithTextToSpeech);
+        Image = StockResources.GetSharedImage(StockImages.ReplaceTextToSpeech);
     }
 
     public override string Text => Zaldaren.Design.Properties.Resources.TextToSpeechDotDotDot;
@@ -653,7 +654,7 @@ internal sealed class ChangeCharacterContextMenuCommand : ChangeCharacterFromCha
 
     public ChangeCharacterContextMenuCommand()
     {
-        Image = StockResources.GetSharedImage(StockImages.ChangeCharacterContextMenu);
+        Image = StockResources.GetSharedImage(StockImages.ReplaceCharacter);
     }
 
     public override string Text => Zaldaren.Design.Properties.Resources.ReplaceCharacterCommandText;
