@@ -152,7 +152,7 @@ namespace Zaldaren.Design
                     // exists.
                     timeManager = currentSlide.GetTimeManager(timeManagerGuid) ?? currentSlide as ITimeManager;
                 }
-                currentSlide.TimeManagerController.SetSelectedTimeManager(timeManager, Timeline.Interfaces.Model.TimeManagerChangeReason.Selected);
+                currentSlide.TimeManagerController.SetSelectedTimeManager(timeManager, Zaldaren.Timeline.Interfaces.Model.TimeManagerChangeReason.Selected);
 
                 if (shapeContainerGuid != Guid.Empty)
                 {

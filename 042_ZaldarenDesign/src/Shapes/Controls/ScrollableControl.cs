@@ -482,9 +482,9 @@ public abstract class ScrollableControl : Control, IScrollableControl
         }
     }
 
-    public override IList<Timeline.Interfaces.Model.ITime> GetChildrenAsITime()
+    public override IList<Zaldaren.Timeline.Interfaces.Model.ITime> GetChildrenAsITime()
     {
-        return Children.OfType<Timeline.Interfaces.Model.ITime>().ToList();
+        return Children.OfType<Zaldaren.Timeline.Interfaces.Model.ITime>().ToList();
     }
 
     public override void MakeUpgradable()

@@ -2251,7 +2251,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         }
     }
 
-    private void Project_TimelineTimeChanged(object sender, Timeline.Events.ScrubbingEventArgs e)
+    private void Project_TimelineTimeChanged(object sender, Zaldaren.Timeline.Events.ScrubbingEventArgs e)
     {
         UpdateSlideBackground();
     }

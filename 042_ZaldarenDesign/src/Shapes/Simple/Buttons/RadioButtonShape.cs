@@ -22,7 +22,7 @@ using Zaldaren.Enums;
 using Zaldaren.Player;
 using Zaldaren.Resources;
 
-using Timeline.Model;
+using Zaldaren.Timeline.Model;
 using Zaldaren.Drawing;
 using Zaldaren.Design.Ai;
 using Properties;
