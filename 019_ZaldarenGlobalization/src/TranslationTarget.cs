@@ -9,6 +9,18 @@ namespace Zaldaren.Globalization
         Word,
         Ai,
         Html,
-        Review
+        Review,
+        Standard,
+        Proofing,
+        GenerateCaptions,
+        LocalizationPlatform
+    }
+
+    public static class TranslationTargetExtensions
+    {
+        /// <summary>
+        /// True for the target that gathers units for the localization platform.
+        /// </summary>
+        public static bool IsLocalizationPlatformTarget(this TranslationTarget target) => target == TranslationTarget.LocalizationPlatform;
     }
 }

@@ -39,6 +39,22 @@ namespace Zaldaren.Windows.Forms
         }
 
         /// <summary>
+        /// The user interface language of a culture name (e.g. "fr-FR" or "fr"), by its language part;
+        /// English for a language the user interface does not have.
+        /// </summary>
+        public static ZaldarenCultureCode CodeToEnum(string cultureName)
+        {
+            string language = (cultureName ?? string.Empty).Split('-')[0].ToLowerInvariant();
+            return language switch
+            {
+                "fr" => ZaldarenCultureCode.French,
+                "de" => ZaldarenCultureCode.German,
+                "es" => ZaldarenCultureCode.Spanish,
+                _ => ZaldarenCultureCode.English,
+            };
+        }
+
+        /// <summary>
         /// The culture name of a spell checker language (its id in Spelling/Languages.resx, e.g.
         /// 24941 for American English); null for a language it does not name.
         /// </summary>

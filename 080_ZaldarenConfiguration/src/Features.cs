@@ -856,6 +856,20 @@ namespace Zaldaren.Configuration
                 description: "Encode a video's kept span from its source in one pass"));
 
         /// <summary>
+        /// A slide's theme colors and fonts are read through the data model's themes.
+        /// </summary>
+        public static readonly IFeature<Static, Static> ModelChangeThemes = new Feature(
+            new FeatureFlag("ModelChangeThemes", defaultValue: false,
+                description: "Read a slide's theme colors and fonts through the data model's themes"));
+
+        /// <summary>
+        /// The start page's content is fetched from the staging site instead of the live one.
+        /// </summary>
+        public static readonly IFeature<Static, Static> StagingStartPage = new Feature(
+            new FeatureFlag("StagingStartPage", defaultValue: false,
+                description: "Fetch the start page's content from the staging site"));
+
+        /// <summary>
         /// Runs the experiments that check a new code path against the old one.
         /// </summary>
         public static readonly IFeature<Static, Static> Scientist = new Feature(

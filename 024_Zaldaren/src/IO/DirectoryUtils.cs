@@ -8,6 +8,35 @@ namespace Zaldaren.IO
     /// </summary>
     public static class DirectoryUtils
     {
+        private static readonly string[] IndexFileNames = { "index.html", "index.htm", "default.html", "default.htm" };
+
+        /// <summary>
+        /// The name of the start page in the folder: the preferred name when that file stands there,
+        /// else the first of index.html, index.htm, default.html, default.htm found; null when none is.
+        /// </summary>
+        public static string GetIndexFileNameFromDirectory(string directory, string preferredFileName)
+        {
+            if (string.IsNullOrEmpty(directory) || !Directory.Exists(directory))
+            {
+                return null;
+            }
+
+            if (!string.IsNullOrEmpty(preferredFileName) && File.Exists(Path.Combine(directory, preferredFileName)))
+            {
+                return preferredFileName;
+            }
+
+            foreach (var name in IndexFileNames)
+            {
+                if (File.Exists(Path.Combine(directory, name)))
+                {
+                    return name;
+                }
+            }
+
+            return null;
+        }
+
         /// <summary>Creates the directory and its parents; false when that fails.</summary>
         public static bool TryCreateDirectory(string path)
         {

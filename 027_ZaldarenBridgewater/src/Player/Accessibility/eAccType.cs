@@ -39,7 +39,25 @@ namespace Zaldaren.Bridgewater.Player.Accessibility
         radiogroup,
 
         [System.Xml.Serialization.XmlEnum("table")]
-        table
+        table,
+
+        [System.Xml.Serialization.XmlEnum("custom")]
+        custom,
+
+        [System.Xml.Serialization.XmlEnum("repeat")]
+        Repeat,
+
+        [System.Xml.Serialization.XmlEnum("select")]
+        Select,
+
+        [System.Xml.Serialization.XmlEnum("children")]
+        Children,
+
+        [System.Xml.Serialization.XmlEnum("decorative")]
+        Decorative,
+
+        [System.Xml.Serialization.XmlEnum("noninteracting")]
+        kNonInteracting
     }
 
 }
