@@ -112,6 +112,15 @@ public class HiddenWebBrowser : Zaldaren.Windows.Forms.Web.WebBrowser
     [CLSCompliant(false)]
     protected ParkingWindow ParkingWindow => parkingwindow;
 
+    /// <summary>
+    /// The address as text; setting it navigates there.
+    /// </summary>
+    public string UrlString
+    {
+        get => Url?.ToString();
+        set => Url = new Uri(value);
+    }
+
     #endregion Public Properties
 
     #region Protected Methods

@@ -308,6 +308,12 @@ public sealed class EnvironmentSettings : IEnvironmentSettings, ISettingPersiste
         }
     }
 
+    /// <summary>
+    /// The installed files shared by the programs (Common Program Files\Zaldaren).
+    /// </summary>
+    public string SharedProgramFiles =>
+        Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles), "Zaldaren");
+
     public string ApplicationTitle
     {
         get

@@ -20,6 +20,7 @@ public interface IEnvironmentSettings
     bool IsFirstInstance { get; }
     void CheckIfFirstInstance(bool emptyFolder = true);
     string ApplicationTitle { get; }
+    string SharedProgramFiles { get; }
     string ProjectOpenFilter { get; }
     string ProjectSaveFilter { get; }
     string DefaultExt { get; }

@@ -767,7 +767,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                 if (trigger.ITrigger == this) continue;
                 if (trigger.VisitedStateReferencedByStateObject(Guid) ||
                     trigger.Conditions.Find(c =>
-                        c.ShapeGuid == Guid && c.TriggerConditionDataType == TriggerConditionDataType.State &&
+                        c.ShapeGuid == Guid && c.TriggerConditionDataType == TriggerConditionDataType.ShapeState &&
                         c.ShapeStateName == "Visited") != null)
                 {
                     var visited = BridgeWaterValueHelper.GetBooleanString(false);

@@ -10,6 +10,8 @@ namespace Zaldaren.Enums
         [XmlEnum("as2")]
         AS2,
         [XmlEnum("as3")]
-        AS3
+        AS3,
+        [XmlEnum("unknown")]
+        Unknown
     }
 }

@@ -107,6 +107,20 @@ namespace Zaldaren.Bridgewater.Player
         public int MobileYOffset { get; set; }
 
         /// <summary>
+        /// How the player loads a script asset (jssvg for an SVG drawn by script); Unknown for the others.
+        /// </summary>
+        [XmlAttribute("jsType")]
+        [JsonProperty(PropertyName = "jsType")]
+        public eJsType JsType { get; set; }
+
+        /// <summary>
+        /// The id the script asset's data is found under.
+        /// </summary>
+        [XmlAttribute("dataId")]
+        [JsonProperty(PropertyName = "dataId", NullValueHandling = NullValueHandling.Ignore)]
+        public string DataId { get; set; }
+
+        /// <summary>
         /// True when the asset has these three urls.
         /// </summary>
         public bool Matches(string url, string mobileUrl, string html5Url)

@@ -10,6 +10,7 @@ namespace Zaldaren.Bridgewater.Player
         Video,
         Audio,
         Swf,
-        JavaScript
+        JavaScript,
+        SVG
     }
 }
