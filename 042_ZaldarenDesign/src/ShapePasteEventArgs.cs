@@ -52,6 +52,16 @@ public class ShapePasteEventArgs : EventArgs
 
     public bool UseNewFontScaling { get; set; }
 
+    /// <summary>
+    /// True when the clipboard's shapes were cut (ShapeClipboardData.IsCutting).
+    /// </summary>
+    public bool IsCut { get; set; }
+
+    /// <summary>
+    /// The guid of the root slide the shapes were copied from (ShapeClipboardData.SourceRootSlideGuid).
+    /// </summary>
+    public Guid SourceRootSlideGuid { get; set; }
+
     public ITextStyles TextStyles { get; set; }
 
     public ITextBaseFormat TextBaseFormat { get; set; }

@@ -74,6 +74,9 @@ public enum PlayerParts : long
     /// <summary>The learner can download the course's files from the player.</summary>
     CourseFilesDownloadable = 1L << 25,
 
+    /// <summary>The player's own resources alone, as a preview needs them.</summary>
+    PlayerResources = 1L << 26,
+
     LMS = Lms,
     TinCanPublishing = Tincan,
     XApi = Tincan,

@@ -8,5 +8,7 @@ public interface IApplication
 {
     string ProductName { get; }
 
+    string CompanyName { get; }
+
     void Exit();
 }

@@ -33,6 +33,40 @@ namespace Zaldaren.Drawing.IntelPrimitives
         }
 
         /// <summary>
+        /// A copy of the part of the bitmap that holds its pixels that are not fully transparent;
+        /// rectangle is where that part stands in the bitmap. With no such pixel, the whole bitmap.
+        /// </summary>
+        public static unsafe Bitmap CropTransparent(Bitmap bitmap, out Rectangle rectangle)
+        {
+            int left = int.MaxValue, top = int.MaxValue, right = -1, bottom = -1;
+            var data = bitmap.LockBits(new Rectangle(Point.Empty, bitmap.Size), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+            try
+            {
+                for (int y = 0; y < data.Height; y++)
+                {
+                    byte* pixel = (byte*)data.Scan0 + y * data.Stride;
+                    for (int x = 0; x < data.Width; x++, pixel += 4)
+                    {
+                        if (pixel[3] == 0) continue;
+                        if (x < left) left = x;
+                        if (x > right) right = x;
+                        if (y < top) top = y;
+                        bottom = y;
+                    }
+                }
+            }
+            finally
+            {
+                bitmap.UnlockBits(data);
+            }
+
+            rectangle = right < 0
+                ? new Rectangle(Point.Empty, bitmap.Size)
+                : Rectangle.FromLTRB(left, top, right + 1, bottom + 1);
+            return bitmap.Clone(rectangle, PixelFormat.Format32bppArgb);
+        }
+
+        /// <summary>
         /// Blurs the bitmap in place with a box filter of the given size (the mean of each pixel's
         /// size-by-size neighbourhood, channel by channel). With a colour, the blurred image becomes
         /// a shadow of that colour: its red, green and blue are the colour's and its alpha the
