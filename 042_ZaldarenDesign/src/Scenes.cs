@@ -125,7 +125,7 @@ namespace Zaldaren.Design
 		{
 		}
 
-		IList IBranchList.List => ToList();
+		IList IBranchList.List => this.ToList();
 
 		public void CopyTo(IScene[] array, int arrayIndex) => AsReadOnly().ToList().CopyTo(array, arrayIndex);
 
@@ -235,7 +235,7 @@ namespace Zaldaren.Design
 									IScene currentScene = ProjectProvider.CurrentScene;
 									if (currentScene != null)
 									{
-										if (AsReadOnly().IndexOf(currentScene) >= 0)
+										if (IndexOf(currentScene) >= 0)
 										{
 											insertAfterScene = currentScene;
 										}
