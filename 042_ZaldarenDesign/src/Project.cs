@@ -637,7 +637,7 @@ namespace Zaldaren.Design
                 PlayerData.ShowPlaybackSpeedControl = true;  // default the playback speed control to on, happens for up-versioned V10 projects
             }
 
-            if (EnvironmentSettings.NewProjectsUseUpgradedText)
+            if (Zaldaren.Windows.Forms.Instances.EnvironmentSettings.NewProjectsUseUpgradedText)
             {
                 this.UpgradeAutofit();
             }
