@@ -69,6 +69,22 @@ public static class AssetTypeCalculator
         return !string.IsNullOrEmpty(extension) && TypesByExtension.Value.TryGetValue(extension, out var type) ? type : AssetType.Unknown;
     }
 
+    /// <summary>
+    /// The type of the image's own format (png, jpeg, gif ...); Unknown for an image made in memory.
+    /// </summary>
+    public static AssetType ExtractAssetType(System.Drawing.Image image)
+    {
+        var format = image?.RawFormat.Guid;
+        if (format == System.Drawing.Imaging.ImageFormat.Png.Guid) return AssetType.Png;
+        if (format == System.Drawing.Imaging.ImageFormat.Jpeg.Guid) return AssetType.Jpeg;
+        if (format == System.Drawing.Imaging.ImageFormat.Gif.Guid) return AssetType.Gif;
+        if (format == System.Drawing.Imaging.ImageFormat.Bmp.Guid) return AssetType.Bmp;
+        if (format == System.Drawing.Imaging.ImageFormat.Tiff.Guid) return AssetType.Tiff;
+        if (format == System.Drawing.Imaging.ImageFormat.Emf.Guid) return AssetType.Emf;
+        if (format == System.Drawing.Imaging.ImageFormat.Wmf.Guid) return AssetType.Wmf;
+        return AssetType.Unknown;
+    }
+
     public static AssetType CalculateFromFileName(string fileName) => ExtractAssetType(fileName);
 
     /// <summary>

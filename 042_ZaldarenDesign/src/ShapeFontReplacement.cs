@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.TextStyles.Model;

@@ -42,7 +42,7 @@ public sealed class WebObject : WebObjectData, IWebObject
         }
     }
 
-    IImageContainer IWebObject.Thumbnail => new CachedImageContainer(Thumbnail);
+    IImageContainer IWebObject.Thumbnail => new CachedImageContainer(Thumbnail, true);
 
     public Image Thumbnail
     {
