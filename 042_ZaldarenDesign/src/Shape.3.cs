@@ -756,7 +756,7 @@ namespace Zaldaren.Design
                     result = DefaultTypeName;
                     if (string.IsNullOrEmpty(result))
                     {
-                        if(ShapeGroup == ShapeNames.None)
+                        if(ShapeGroup == ShapeGroup.None)
                         {
                             result = Zaldaren.Windows.Forms.Common.SpaceText(this.GetType().Name);
                         }

@@ -809,7 +809,7 @@ public abstract partial class Shape
 
                 ApplyTriggersToPlaceholder(shape as IPlaceholder);
 
-                shape.ResetPlaceholderStates();
+                shape.ResetPlaceholderStates(null);
 
                 shape.Parent = Parent;
             }

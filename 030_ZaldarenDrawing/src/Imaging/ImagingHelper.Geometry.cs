@@ -4,6 +4,15 @@ namespace Zaldaren.Drawing.Imaging;
 
 public static partial class ImagingHelper {
     /// <summary>
+    /// A scale factor made usable: each side that is not a finite number above zero (a size divided
+    /// by an old size of zero) becomes 1, so that side keeps its size.
+    /// </summary>
+    public static SizeF Clamp(SizeF factor) {
+        static float Usable(float value) => float.IsNaN(value) || float.IsInfinity(value) || value <= 0 ? 1f : value;
+        return new SizeF(Usable(factor.Width), Usable(factor.Height));
+    }
+
+    /// <summary>
     /// Where the line through points[0] and points[1] crosses the line through points[2] and
     /// points[3], both taken as endless. False, with intersection untouched, when they run parallel.
     /// </summary>
