@@ -10,4 +10,13 @@ namespace Zaldaren.Globalization
         Document,
         Captions,
     }
+
+    public static class TranslationUnitFormatExtensions
+    {
+        /// <summary>
+        /// True for the formats whose text carries markup (RTF or a text document).
+        /// </summary>
+        public static bool IsRtfOrDocument(this TranslationUnitFormat format) =>
+            format == TranslationUnitFormat.Rtf || format == TranslationUnitFormat.Document;
+    }
 }
