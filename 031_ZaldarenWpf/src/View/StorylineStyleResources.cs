@@ -5,7 +5,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Wpf.Properties;
 using Color = System.Windows.Media.Color;
-using Colors = Zaldaren.Windows.Forms.Colors;
+using Colors = Zaldaren.Wpf.Colors;
 
 namespace Zaldaren.Wpf.View;
 
