@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren;
 
@@ -17,4 +19,15 @@ public static partial class CommonUtils
     /// A Unix time in seconds as a UTC date and time.
     /// </summary>
     public static DateTime EpochToDateTime(long seconds) => DateTimeOffset.FromUnixTimeSeconds(seconds).UtcDateTime;
+
+    /// <summary>
+    /// Whether both sequences are null, or hold equal items in the same order.
+    /// </summary>
+    public static bool AreEqual<T>(IEnumerable<T> left, IEnumerable<T> right)
+    {
+        if (left == null || right == null)
+            return ReferenceEquals(left, right);
+
+        return left.SequenceEqual(right);
+    }
 }

@@ -42,7 +42,7 @@ namespace Zaldaren.Windows.Forms.Spelling
         }
 
         /// <summary>The stored size of a font that shows at fontSize on a slide of that size.</summary>
-        public static float GetUnscaledFontSize(float fontSize, SizeF slideSize, bool useNewFontScaling)
+        public static float GetUnscaledFontSize(this float fontSize, SizeF slideSize, bool useNewFontScaling)
         {
             return fontSize / DocumentScale(slideSize, useNewFontScaling);
         }

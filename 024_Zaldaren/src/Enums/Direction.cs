@@ -157,5 +157,9 @@ public enum Direction
     CycleClockwise,
 
     [XmlEnum("cycleCounterClock")] 
-    CycleCounterclockwise
+    CycleCounterclockwise,
+
+    /// <summary>The direction is chosen from where the shape stands on the slide.</summary>
+    [XmlEnum("auto")]
+    Auto
 }

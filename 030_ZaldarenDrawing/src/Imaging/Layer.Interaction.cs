@@ -42,7 +42,12 @@ namespace Zaldaren.Drawing.Imaging
 
         public float Bottom => Location.Bottom;
 
-        public float Top => Location.Top;
+        /// <summary>The top edge; setting it moves the layer and keeps its height.</summary>
+        public float Top
+        {
+            get => Location.Top;
+            set => Location = new RectangleF(Location.Left, value, Location.Width, Location.Height);
+        }
 
         /// <summary>The left edge; setting it moves the layer and keeps its width.</summary>
         public float Left

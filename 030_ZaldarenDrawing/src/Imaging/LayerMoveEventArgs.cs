@@ -42,6 +42,9 @@ public enum MoveReason
     /// <summary>The layer moved because its size changed.</summary>
     Resize,
 
+    /// <summary>The layer moved because its position or size was typed in (ribbon, size and position).</summary>
+    PropertyEdit,
+
     // Other names the callers give the reasons.
     Resized = Resize,
     MouseMove = Mouse,

@@ -11,5 +11,8 @@ namespace Zaldaren.Drawing.Imaging
         public static readonly ulong MouseDown = 0x00000002;
 
         public static readonly ulong SelectAll = 0x00000004;
+
+        /// <summary>The layer is added to (or taken from) a selection that others stay in.</summary>
+        public static readonly ulong MultiSelect = 0x00000008;
     }
 }

@@ -7,6 +7,8 @@ using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.UI;
 
+using Common = Zaldaren.Windows.Forms.Common;
+
 public class Symbols : BaseDialogForm
 {
     private readonly System.ComponentModel.IContainer? components;

@@ -56,4 +56,61 @@ public static class EnumerableExtensions
 
         return -1;
     }
+
+    /// <summary>
+    /// The value that every item holds, or the default of <typeparamref name="T" /> when the
+    /// sequence is empty or its items differ.
+    /// </summary>
+    public static T GetConsistentValue<T>(this IEnumerable<T> source) => source.GetConsistentValue(default(T));
+
+    /// <summary>
+    /// The value that every item holds, or <paramref name="defaultValue" /> when the sequence is
+    /// empty or its items differ.
+    /// </summary>
+    public static T GetConsistentValue<T>(this IEnumerable<T> source, T defaultValue) =>
+        GetConsistentValue(source, defaultValue, defaultValue, EqualityComparer<T>.Default.Equals);
+
+    /// <summary>
+    /// The value that every item holds; <paramref name="emptyValue" /> when the sequence is empty,
+    /// <paramref name="mixedValue" /> when its items differ.
+    /// </summary>
+    public static T GetConsistentValue<T>(this IEnumerable<T> source, T emptyValue, T mixedValue) =>
+        GetConsistentValue(source, emptyValue, mixedValue, EqualityComparer<T>.Default.Equals);
+
+    /// <summary>
+    /// The value that every item holds, as <paramref name="equals" /> compares them, or
+    /// <paramref name="defaultValue" /> when the sequence is empty or its items differ.
+    /// </summary>
+    public static T GetConsistentValue<T>(this IEnumerable<T> source, T defaultValue, Func<T, T, bool> equals) =>
+        GetConsistentValue(source, defaultValue, defaultValue, equals);
+
+    /// <summary>
+    /// The one item of the sequence, or the default of <typeparamref name="T" /> when it holds
+    /// none or more than one.
+    /// </summary>
+    public static T GetOnlyOrDefault<T>(this IEnumerable<T> source)
+    {
+        using var enumerator = source.GetEnumerator();
+        if (!enumerator.MoveNext())
+            return default;
+
+        var only = enumerator.Current;
+        return enumerator.MoveNext() ? default : only;
+    }
+
+    private static T GetConsistentValue<T>(IEnumerable<T> source, T emptyValue, T mixedValue, Func<T, T, bool> equals)
+    {
+        using var enumerator = source.GetEnumerator();
+        if (!enumerator.MoveNext())
+            return emptyValue;
+
+        var first = enumerator.Current;
+        while (enumerator.MoveNext())
+        {
+            if (!equals(first, enumerator.Current))
+                return mixedValue;
+        }
+
+        return first;
+    }
 }

@@ -15,6 +15,8 @@ using Autofac;
 
 namespace Zaldaren.Design.UI.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public static class AnimationContext
 {
     private static IUndoManagerProvider? _undoManagerProvider;
@@ -1116,7 +1118,7 @@ public static class AnimationContext
         {
             data.OnStringEvent = "OnClick";
             data.Action = Triggers.Action.Emphasize;
-            data.EmphasisAnimationData = new Triggers.EmphasisAnimation.EmphasisAnimationData
+            data.EmphasisAnimationData = new Triggers.EmphasisAnimationData
             {
                 ShapeGuid = shape.Guid,
                 EmphasisAnimationGuid = emphasisAnimation.Guid

@@ -8,10 +8,11 @@ using Zaldaren.Enums;
 using Zaldaren.Undo;
 using Autofac;
 using Color = System.Drawing.Color;
-using Resources = Zaldaren.Design.Properties.Resources;
 
 namespace Zaldaren.Design.UI.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     /// <summary>
     /// Emphasis animation settings of the selected animations.
     /// </summary>

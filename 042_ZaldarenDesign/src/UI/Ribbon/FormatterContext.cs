@@ -7,11 +7,9 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.Design.Shapes.IS;
 using Zaldaren.Design.Shapes.MotionPaths;
 using Zaldaren.Design.Shapes.Simple.Callouts;
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Text;
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Diagnostics;
@@ -41,6 +39,16 @@ using System.Linq;
 
 namespace Zaldaren.Design.UI.Ribbon
 {
+	using EnumerableExtensions = Zaldaren.Collections.Generic.EnumerableExtensions;
+	using HorizontalAlign = Zaldaren.Enums.HorizontalAlign;
+	using IClipboard = Zaldaren.Model.IClipboard;
+	using Numbering = Zaldaren.Text.Numbering;
+	using NumberingFormat = Zaldaren.Text.NumberingFormat;
+	using NumberingStyle = Zaldaren.Text.NumberingStyle;
+	using Resources = Zaldaren.Design.Properties.Resources;
+	using TextDirection = Zaldaren.Enums.TextDirection;
+	using VerticalAlign = Zaldaren.Enums.VerticalAlign;
+
 	/// <summary>
 	/// This is the static formatting hub. Every getter reads the current editor or selection, and
 	/// every setter writes through to all applicable shapes.
@@ -513,7 +521,7 @@ namespace Zaldaren.Design.UI.Ribbon
 		/// </summary>
 		public static event EventHandler LastThreeSixtyDegreeMediaMarkerMediaAccentColorChanged;
 
-		static ThemeColor lastThreeSixtyDegreeImageHotspotColor = ThemeColor.FromTheme(ThemeColorType.Norm5);
+		static ThemeColor lastThreeSixtyDegreeImageHotspotColor = ThemeColor.FromTheme(ThemeColorType.Accent2);
 		/// <summary>
 		/// Gets or sets the last three sixty image hotspot color.
 		/// </summary>
@@ -992,7 +1000,7 @@ namespace Zaldaren.Design.UI.Ribbon
 				{
 					if (shape is IWebObjectShape webObject)
 					{
-						webObject.BrowserWindowSize = value ? BrowserWindowSize.FullScreen : BrowserWindowSize.Normal;
+						webObject.BrowserWindowSize = value ? BrowserWindowSize.FullScreen : BrowserWindowSize.Default;
 					}
 				}
 			}
@@ -1014,7 +1022,7 @@ namespace Zaldaren.Design.UI.Ribbon
 				{
 					if (shape is IWebObjectShape webObject)
 					{
-						webObject.LoadMode = value ? PlayMovie.Automatically : PlayMovie.OnClick;
+						webObject.LoadMode = value ? PlayMovie.Automatically : PlayMovie.WhenClicked;
 					}
 				}
 			}
@@ -1029,7 +1037,7 @@ namespace Zaldaren.Design.UI.Ribbon
 			get
 			{
 				return EnumerableExtensions.GetConsistentValue(Shapes
-					.OfType<IVideoShape>().Select(v => v.VideoDisplayMode), VideoDisplayMode.Publish, GetInvalidEnumValue<VideoDisplayMode>());
+					.OfType<IVideoShape>().Select(v => v.VideoDisplayMode), VideoDisplayMode.InSlide, GetInvalidEnumValue<VideoDisplayMode>());
 			}
 			set
 			{
@@ -1110,7 +1118,7 @@ namespace Zaldaren.Design.UI.Ribbon
 			get
 			{
 				return EnumerableExtensions.GetConsistentValue(Shapes.OfType<IWebObjectShape>()
-					.Select(wo => wo.VideoDisplayMode), VideoDisplayMode.Publish, GetInvalidEnumValue<VideoDisplayMode>());
+					.Select(wo => wo.VideoDisplayMode), VideoDisplayMode.InSlide, GetInvalidEnumValue<VideoDisplayMode>());
 			}
 			set
 			{
@@ -1133,7 +1141,7 @@ namespace Zaldaren.Design.UI.Ribbon
 			get
 			{
 				return EnumerableExtensions.GetConsistentValue(Shapes.OfType<IWebObjectShape>()
-					.Select(wo => wo.BrowserControls), BrowserControls.None, GetInvalidEnumValue<BrowserControls>());
+					.Select(wo => wo.BrowserControls), BrowserControls.Default, GetInvalidEnumValue<BrowserControls>());
 			}
 			set
 			{
@@ -1156,7 +1164,7 @@ namespace Zaldaren.Design.UI.Ribbon
 			get
 			{
 				return EnumerableExtensions.GetConsistentValue(Shapes.OfType<IWebObjectShape>()
-					.Select(ws => ws.BrowserWindowSize), BrowserWindowSize.Normal, GetInvalidEnumValue<BrowserWindowSize>());
+					.Select(ws => ws.BrowserWindowSize), BrowserWindowSize.Default, GetInvalidEnumValue<BrowserWindowSize>());
 			}
 			set
 			{
@@ -1297,13 +1305,13 @@ namespace Zaldaren.Design.UI.Ribbon
 		#endregion
 
 		#region Shape
-		static IReadOnlyList<IShape> shapesToFormat;
+		static System.Collections.Generic.IReadOnlyList<IShape> shapesToFormat;
 
 		/// <summary>
 		/// Gets a list of shapes that should be formatted when a formatting output is requested (such as fill makes use this list).
 		/// </summary>
 		/// <value>The shapes to format.</value>
-		public static IReadOnlyList<IShape> ShapesToFormat
+		public static System.Collections.Generic.IReadOnlyList<IShape> ShapesToFormat
 		{
 			get
 			{
@@ -1311,11 +1319,11 @@ namespace Zaldaren.Design.UI.Ribbon
 			}
 		}
 
-		static IReadOnlyList<IShape> shapesToFormatWithDummyParents;
+		static System.Collections.Generic.IReadOnlyList<IShape> shapesToFormatWithDummyParents;
 		/// <summary>
 		/// Gets a list of shapes that should be formatted including dummy parents (shapes that have a marker parent).
 		/// </summary>
-		public static IReadOnlyList<IShape> ShapesToFormatWithDummyParents
+		public static System.Collections.Generic.IReadOnlyList<IShape> ShapesToFormatWithDummyParents
 		{
 			get
 			{
@@ -1323,12 +1331,12 @@ namespace Zaldaren.Design.UI.Ribbon
 			}
 		}
 
-		static IReadOnlyList<IShape> shapesToFormatWithGroups;
+		static System.Collections.Generic.IReadOnlyList<IShape> shapesToFormatWithGroups;
 		/// <summary>
 		/// Gets a list of shapes that should be formatted when a formatting output is requested (such as fill makes use this list), this one keeps groups intact.
 		/// </summary>
 		/// <value>The shapes to format.</value>
-		public static IReadOnlyList<IShape> ShapesToFormatWithGroups
+		public static System.Collections.Generic.IReadOnlyList<IShape> ShapesToFormatWithGroups
 		{
 			get
 			{
@@ -1349,7 +1357,7 @@ namespace Zaldaren.Design.UI.Ribbon
 		/// of the shape they belong to. Shapes with dummy children are replaced by their selected
 		/// children unless keepDummyShapeParents is set. Non-visual shapes are never included.
 		/// </summary>
-		private static IReadOnlyList<IShape> GetShapesToFormat(bool keepGroups = false, bool keepDummyShapeParents = false)
+		private static System.Collections.Generic.IReadOnlyList<IShape> GetShapesToFormat(bool keepGroups = false, bool keepDummyShapeParents = false)
 		{
 			var shapesList = new List<IShape>();
 			foreach (var shape in Shapes)
@@ -1407,13 +1415,13 @@ namespace Zaldaren.Design.UI.Ribbon
 			return shapesList;
 		}
 
-		static IReadOnlyList<IShape> shapesToAnimate;
+		static System.Collections.Generic.IReadOnlyList<IShape> shapesToAnimate;
 
 		/// <summary>
 		/// Gets a list of shapes that should be animated when an animation output is requested.
 		/// </summary>
 		/// <value>The shapes to animate.</value>
-		public static IReadOnlyList<IShape> ShapesToAnimate
+		public static System.Collections.Generic.IReadOnlyList<IShape> ShapesToAnimate
 		{
 			get
 			{
@@ -1421,19 +1429,19 @@ namespace Zaldaren.Design.UI.Ribbon
 			}
 		}
 
-		private static IReadOnlyList<IShape> GetShapesToAnimate()
+		private static System.Collections.Generic.IReadOnlyList<IShape> GetShapesToAnimate()
 		{
 			// Use distinct to remove double-up shapes (i.e. Standard and Manual link points).
 			return Shapes.Select(shape => shape is IMotionPath mp ? mp.Shape : shape).Where(shape => !shape.IsNonVisual && !shape.IsStateShape).Distinct().ToList();
 		}
 
-		static IReadOnlyList<IShape> shapesToChange;
+		static System.Collections.Generic.IReadOnlyList<IShape> shapesToChange;
 
 		/// <summary>
 		/// Gets a list of shapes that should be considered when a change of shape type  is requested.
 		/// </summary>
 		/// <value>The shapes to change.</value>
-		public static IReadOnlyList<IShape> ShapesToChange
+		public static System.Collections.Generic.IReadOnlyList<IShape> ShapesToChange
 		{
 			get
 			{
@@ -1441,7 +1449,7 @@ namespace Zaldaren.Design.UI.Ribbon
 			}
 		}
 
-		private static IReadOnlyList<IShape> GetShapesToChange()
+		private static System.Collections.Generic.IReadOnlyList<IShape> GetShapesToChange()
 		{
 			// Use distinct to remove double-up shapes (i.e. Standard and Manual link points).
 			return Shapes.Select(shape => shape is IMotionPath mp ? mp.Shape : shape).Where(shape => shape.CanChangeShapeType && !shape.IsNonVisual).Distinct().ToList();
@@ -1454,7 +1462,7 @@ namespace Zaldaren.Design.UI.Ribbon
 		/// <param name="callouts">if set to <c>true</c> add callouts; otherwise false.</param>
 		/// <param name="applyPlaceholderRendererCallback">Function to call always (whether supported or not) so we can set it on a placeholder and that way if it gets changed to a supported shape it will be rendered correctly. Can be null.</param>
 		/// <param name="shapesToChangeList">The shapes to change list, null to default to all available/applicable ones.</param>
-		public static void ChangeShape(StageOperationEventHandler addCallBack, bool callouts, Action<IShape> applyPlaceholderRendererCallback = null, IReadOnlyList<IShape> shapesToChangeList = null)
+		public static void ChangeShape(StageOperationEventHandler addCallBack, bool callouts, Action<IShape> applyPlaceholderRendererCallback = null, System.Collections.Generic.IReadOnlyList<IShape> shapesToChangeList = null)
 		{
 			// A null list falls back to the cached ShapesToChange for the current selection.
 			var shapes = shapesToChangeList ?? ShapesToChange;
@@ -1534,14 +1542,14 @@ namespace Zaldaren.Design.UI.Ribbon
 		}
 		#endregion
 
-		static IReadOnlyList<IShape> shapes = new List<IShape>(0).AsReadOnly();
+		static System.Collections.Generic.IReadOnlyList<IShape> shapes = new List<IShape>(0).AsReadOnly();
 
 		/// <summary>
 		/// Gets or sets the shapes that this formatter context is formatting.
 		/// </summary>
 		/// <value>The shapes.</value>
 		/// <exception cref="System.ArgumentNullException">Value cannot be null.</exception>
-		public static IReadOnlyList<IShape> Shapes
+		public static System.Collections.Generic.IReadOnlyList<IShape> Shapes
 		{
 			get
 			{
@@ -1594,13 +1602,13 @@ namespace Zaldaren.Design.UI.Ribbon
 			appearances = null;
 		}
 
-		static IReadOnlyList<IAppearance> appearances = new List<IAppearance>(0).AsReadOnly();
+		static System.Collections.Generic.IReadOnlyList<IAppearance> appearances = new List<IAppearance>(0).AsReadOnly();
 
 		/// <summary>
 		/// Gets the appearances of all shapes selected.
 		/// </summary>
 		/// <value>The appearances.</value>
-		public static IReadOnlyList<IAppearance> Appearances
+		public static System.Collections.Generic.IReadOnlyList<IAppearance> Appearances
 		{
 			get
 			{
@@ -1615,12 +1623,12 @@ namespace Zaldaren.Design.UI.Ribbon
 			}
 		}
 
-		public static IReadOnlyList<ISlideBase> rootSlides = new System.Collections.ObjectModel.ReadOnlyCollection<ISlideBase>(new List<ISlideBase>(0));
+		public static System.Collections.Generic.IReadOnlyList<ISlideBase> rootSlides = new System.Collections.ObjectModel.ReadOnlyCollection<ISlideBase>(new List<ISlideBase>(0));
 		/// <summary>
 		/// Gets or sets the root slide(s) that this formatter context is formatting.  This is the primary selection.
 		/// </summary>
 		/// <value>The root slides.</value>
-		public static IReadOnlyList<ISlideBase> RootSlides
+		public static System.Collections.Generic.IReadOnlyList<ISlideBase> RootSlides
 		{
 			get
 			{
@@ -1635,13 +1643,13 @@ namespace Zaldaren.Design.UI.Ribbon
 			}
 		}
 
-		static IReadOnlyList<ISlideBase> slides = new System.Collections.ObjectModel.ReadOnlyCollection<ISlideBase>(new List<ISlideBase>(0));
+		static System.Collections.Generic.IReadOnlyList<ISlideBase> slides = new System.Collections.ObjectModel.ReadOnlyCollection<ISlideBase>(new List<ISlideBase>(0));
 
 		/// <summary>
 		/// Gets or sets the slides that this formatter context is formatting.
 		/// </summary>
 		/// <value>The slides.</value>
-		public static IReadOnlyList<ISlideBase> Slides
+		public static System.Collections.Generic.IReadOnlyList<ISlideBase> Slides
 		{
 			get
 			{
@@ -1658,13 +1666,13 @@ namespace Zaldaren.Design.UI.Ribbon
 			}
 		}
 
-		static IReadOnlyList<IAppearance> slideappearances = new System.Collections.ObjectModel.ReadOnlyCollection<IAppearance>(new List<IAppearance>(0));
+		static System.Collections.Generic.IReadOnlyList<IAppearance> slideappearances = new System.Collections.ObjectModel.ReadOnlyCollection<IAppearance>(new List<IAppearance>(0));
 
 		/// <summary>
 		/// Gets the appearance of all background selected.
 		/// </summary>
 		/// <value>The appearances.</value>
-		public static IReadOnlyList<IAppearance> SlideAppearances
+		public static System.Collections.Generic.IReadOnlyList<IAppearance> SlideAppearances
 		{
 			get
 			{
@@ -1917,8 +1925,8 @@ namespace Zaldaren.Design.UI.Ribbon
 					if (value)
 					{
 						// Turning numbering on always starts as decimal with a dot format.
-						editor.Control.Document.Selection.Paragraph.ListType = ListType.Decimal;
-						editor.Control.Document.Selection.Paragraph.ListTypeFormat = ListTypeFormat.DecimalDot;
+						editor.Control.Document.Selection.Paragraph.ListType = ListType.ListNumberedAsArabic;
+						editor.Control.Document.Selection.Paragraph.ListTypeFormat = ListTypeFormat.Period;
 					}
 					else
 					{
@@ -1969,16 +1977,16 @@ namespace Zaldaren.Design.UI.Ribbon
 						{
 							case ListType.Bullet:
 								return Zaldaren.Text.Numbering.Bullet;
-							case ListType.Decimal:
-								return Zaldaren.Text.Numbering.Decimal;
-							case ListType.LowerAlpha:
-								return Zaldaren.Text.Numbering.LowerAlpha;
-							case ListType.UpperAlpha:
-								return Zaldaren.Text.Numbering.UpperAlpha;
-							case ListType.LowerRoman:
-								return Zaldaren.Text.Numbering.LowerRoman;
-							case ListType.UpperRoman:
-								return Zaldaren.Text.Numbering.UpperRoman;
+							case ListType.ListNumberedAsArabic:
+								return Zaldaren.Text.Numbering.Arabic;
+							case ListType.ListNumberAsLCLetter:
+								return Zaldaren.Text.Numbering.Lowercase;
+							case ListType.ListNumberAsUCLetter:
+								return Zaldaren.Text.Numbering.Uppercase;
+							case ListType.ListNumberAsLCRoman:
+								return Zaldaren.Text.Numbering.LowercaseRoman;
+							case ListType.ListNumberAsUCRoman:
+								return Zaldaren.Text.Numbering.UppercaseRoman;
 							default:
 								return Zaldaren.Text.Numbering.None;
 						}
@@ -1996,20 +2004,20 @@ namespace Zaldaren.Design.UI.Ribbon
 						case Zaldaren.Text.Numbering.Bullet:
 							editor.Control.Document.Selection.Paragraph.ListType = ListType.Bullet;
 							break;
-						case Zaldaren.Text.Numbering.Decimal:
-							editor.Control.Document.Selection.Paragraph.ListType = ListType.Decimal;
+						case Zaldaren.Text.Numbering.Arabic:
+							editor.Control.Document.Selection.Paragraph.ListType = ListType.ListNumberedAsArabic;
 							break;
-						case Zaldaren.Text.Numbering.LowerAlpha:
-							editor.Control.Document.Selection.Paragraph.ListType = ListType.LowerAlpha;
+						case Zaldaren.Text.Numbering.Lowercase:
+							editor.Control.Document.Selection.Paragraph.ListType = ListType.ListNumberAsLCLetter;
 							break;
-						case Zaldaren.Text.Numbering.UpperAlpha:
-							editor.Control.Document.Selection.Paragraph.ListType = ListType.UpperAlpha;
+						case Zaldaren.Text.Numbering.Uppercase:
+							editor.Control.Document.Selection.Paragraph.ListType = ListType.ListNumberAsUCLetter;
 							break;
-						case Zaldaren.Text.Numbering.LowerRoman:
-							editor.Control.Document.Selection.Paragraph.ListType = ListType.LowerRoman;
+						case Zaldaren.Text.Numbering.LowercaseRoman:
+							editor.Control.Document.Selection.Paragraph.ListType = ListType.ListNumberAsLCRoman;
 							break;
-						case Zaldaren.Text.Numbering.UpperRoman:
-							editor.Control.Document.Selection.Paragraph.ListType = ListType.UpperRoman;
+						case Zaldaren.Text.Numbering.UppercaseRoman:
+							editor.Control.Document.Selection.Paragraph.ListType = ListType.ListNumberAsUCRoman;
 							break;
 						default:
 							editor.Control.Document.Selection.Paragraph.ListType = ListType.None;
@@ -2035,12 +2043,12 @@ namespace Zaldaren.Design.UI.Ribbon
 					{
 						switch (style)
 						{
-							case ListTypeFormat.None:
+							case ListTypeFormat.Plain:
 								return Zaldaren.Text.NumberingStyle.None;
-							case ListTypeFormat.DecimalDot:
-								return Zaldaren.Text.NumberingStyle.DecimalDot;
+							case ListTypeFormat.Period:
+								return Zaldaren.Text.NumberingStyle.Period;
 							default:
-								return Zaldaren.Text.NumberingStyle.DecimalPlain;
+								return Zaldaren.Text.NumberingStyle.RightParenthesis;
 						}
 					}
 					return null;
@@ -2054,13 +2062,13 @@ namespace Zaldaren.Design.UI.Ribbon
 					switch (value)
 					{
 						case Zaldaren.Text.NumberingStyle.None:
-							editor.Control.Document.Selection.Paragraph.ListTypeFormat = ListTypeFormat.None;
+							editor.Control.Document.Selection.Paragraph.ListTypeFormat = ListTypeFormat.Plain;
 							break;
-						case Zaldaren.Text.NumberingStyle.DecimalDot:
-							editor.Control.Document.Selection.Paragraph.ListTypeFormat = ListTypeFormat.DecimalDot;
+						case Zaldaren.Text.NumberingStyle.Period:
+							editor.Control.Document.Selection.Paragraph.ListTypeFormat = ListTypeFormat.Period;
 							break;
 						default:
-							editor.Control.Document.Selection.Paragraph.ListTypeFormat = ListTypeFormat.DecimalPlain;
+							editor.Control.Document.Selection.Paragraph.ListTypeFormat = ListTypeFormat.Parentheses;
 							break;
 					}
 				}
@@ -2624,17 +2632,17 @@ namespace Zaldaren.Design.UI.Ribbon
 				{
 					return editor.Control.Document.Selection.Paragraph.LineSpacingRule;
 				}
-				return Enums.LineSpacingRule.Auto;
+				return Enums.LineSpacingRule.Single;
 			}
 			set
 			{
 				if (editor != null && !Changing)
 				{
-					editor.Control.Document.Selection.Paragraph.LineSpacingRule = value ?? Enums.LineSpacingRule.Auto;
+					editor.Control.Document.Selection.Paragraph.LineSpacingRule = value ?? Enums.LineSpacingRule.Single;
 
 					if (EditorPlaceholder != null && (value != null))
 					{
-						EditorPlaceholder.DefaultLineSpacingRule = value ?? Enums.LineSpacingRule.Auto;
+						EditorPlaceholder.DefaultLineSpacingRule = value ?? Enums.LineSpacingRule.Single;
 					}
 				}
 			}
@@ -2958,7 +2966,7 @@ namespace Zaldaren.Design.UI.Ribbon
 				{
 					return editor.Control.TextDirection;
 				}
-				return TextDirection.Normal;
+				return TextDirection.Horizontal;
 			}
 			set
 			{
@@ -3012,7 +3020,7 @@ namespace Zaldaren.Design.UI.Ribbon
 			LastFillColorChanged?.Invoke(null, EventArgs.Empty);
 		}
 
-		static ThemeColor lastfillcolor = ThemeColor.FromTheme(ThemeColorType.Norm4);
+		static ThemeColor lastfillcolor = ThemeColor.FromTheme(ThemeColorType.Accent1);
 		/// <summary>
 		/// Gets or sets the last fill color.
 		/// </summary>
@@ -3142,7 +3150,7 @@ namespace Zaldaren.Design.UI.Ribbon
 					{
 						history.Add(shape.Appearance);
 
-						shape.Appearance.FillType = FillType.PictureAndTexture;
+						shape.Appearance.FillType = FillType.Picture;
 						shape.Appearance.PictureFill.Tile = tile;
 						shape.Appearance.PictureFill.Image = image;
 					}
@@ -3158,7 +3166,7 @@ namespace Zaldaren.Design.UI.Ribbon
 		/// <param name="color1">Color1.</param>
 		/// <param name="color2">Color2.</param>
 		/// <param name="color3">Color3.</param>
-		public static void SetGradientFill(GradientType type, int angle, Zaldaren.Drawing.ThemeColor color1, Zaldaren.Drawing.ThemeColor color2, Zaldaren.Drawing.ThemeColor color3)
+		public static void SetGradientFill(GradientType type, int angle, ThemeColor color1, ThemeColor color2, ThemeColor color3)
 		{
 			var shapes = ShapesToFormat;
 			using (var history = UndoManager.BeginUndoGrouping(Resources.FillEffects))
@@ -3280,7 +3288,7 @@ namespace Zaldaren.Design.UI.Ribbon
 		{
 			get
 			{
-				return ShapesToFormat.Select(s => s.Appearance.LineType).GetConsistentValue(LineType.Transparent);
+				return ShapesToFormat.Select(s => s.Appearance.LineType).GetConsistentValue(LineType.None);
 			}
 			set
 			{
@@ -3330,7 +3338,7 @@ namespace Zaldaren.Design.UI.Ribbon
 		{
 			get
 			{
-				return ShapesToFormat.Select(s => s.Appearance.LineStyle.LineCompoundType).GetConsistentValue(CompoundType.Single);
+				return ShapesToFormat.Select(s => s.Appearance.LineStyle.LineCompoundType).GetConsistentValue(CompoundType.Simple);
 			}
 			set
 			{
@@ -3425,7 +3433,7 @@ namespace Zaldaren.Design.UI.Ribbon
 		/// <param name="appearances">The appearances.</param>
 		/// <param name="effect">The effect.</param>
 		/// <returns>BoolState.True if the effect is supported; otherwise, BoolState.False.</returns>
-		public static BoolState SupportsEffect(IReadOnlyList<IAppearance> appearances, VisualEffect effect)
+		public static BoolState SupportsEffect(System.Collections.Generic.IReadOnlyList<IAppearance> appearances, VisualEffect effect)
 		{
 			return appearances.EmptyIfNull().Select(a => a.SupportsEffect(effect) ? BoolState.True : BoolState.False).GetConsistentValue(BoolState.False, BoolState.Indeterminate);
 		}
@@ -3438,7 +3446,7 @@ namespace Zaldaren.Design.UI.Ribbon
 		{
 			get
 			{
-				return ShapesToFormat.Select(s => s.Appearance.ReflectionType).GetConsistentValue(ReflectionType.None, ReflectionType.Mixed);
+				return ShapesToFormat.Select(s => s.Appearance.ReflectionType).GetConsistentValue(ReflectionType.None, GetInvalidEnumValue<ReflectionType>());
 			}
 			set
 			{
@@ -3463,7 +3471,7 @@ namespace Zaldaren.Design.UI.Ribbon
 		{
 			get
 			{
-				return ShapesToFormat.Select(s => s.Appearance.GlowType).GetConsistentValue(GlowType.None, GlowType.Mixed);
+				return ShapesToFormat.Select(s => s.Appearance.GlowType).GetConsistentValue(GlowType.None, GetInvalidEnumValue<GlowType>());
 			}
 			set
 			{
@@ -4603,7 +4611,7 @@ namespace Zaldaren.Design.UI.Ribbon
 				return;
 			}
 
-			var layers = parent.Layers.Where(layer => layer.GetParent() == parent).ToList();
+			var layers = parent.Layers.OfType<ShapeLayer>().Where(layer => layer.GetParent() == parent).ToList();
 			// This takes the bounds of the group's direct children only, rotates their centre
 			// about the group's centre from before the resize, and moves the group by the
 			// difference from its current computed centre. Example: if the rotated children's
@@ -4686,7 +4694,7 @@ namespace Zaldaren.Design.UI.Ribbon
 
 						// MaxValue on an axis means "mixed, leave as is". That shape keeps its
 						// current coordinate on that axis.
-						shape.Layer.ApparentBoundsOrigin = new PointF(float.MaxValue.FloatingPointEquals(value.X) ? shape.Layer.ApparentBounds.X : value.X, float.MaxValue.FloatingPointEquals(value.Y) ? shape.Layer.ApparentBounds.Y : value.Y);
+						shape.Layer.ApparentBoundsOrigin = new PointF(FloatingPointHelper.Equal(float.MaxValue, value.X) ? shape.Layer.ApparentBounds.X : value.X, FloatingPointHelper.Equal(float.MaxValue, value.Y) ? shape.Layer.ApparentBounds.Y : value.Y);
 
 						shape.Layer.NotifyMoved(MoveReason.PropertyEdit, null);
 					}
@@ -5106,7 +5114,7 @@ namespace Zaldaren.Design.UI.Ribbon
 						{
 							history.Add(radio.ButtonAppearance);
 
-							radio.ButtonAppearance.FillType = FillType.PictureAndTexture;
+							radio.ButtonAppearance.FillType = FillType.Picture;
 							radio.ButtonAppearance.PictureFill.Tile = tile;
 							radio.ButtonAppearance.PictureFill.Image = image;
 						}
@@ -5333,7 +5341,7 @@ namespace Zaldaren.Design.UI.Ribbon
 		/// Setting a colour can change the appearance's colour-scheme override. The override is
 		/// saved before the change and put back after it.
 		/// </summary>
-		private static void MaintainColorSchemeOverride(IAppearance appearance, Action setAction)
+		private static void MaintainColorSchemeOverride(IAppearance appearance, System.Action setAction)
 		{
 			// Encapsulates the operation and restores the colorscheme in case its set to the slide colors...
 			var currentColorScheme = appearance.ColorSchemeOverride;
@@ -5439,7 +5447,7 @@ namespace Zaldaren.Design.UI.Ribbon
 						{
 							history.Add(check.ButtonAppearance);
 
-							check.ButtonAppearance.FillType = FillType.PictureAndTexture;
+							check.ButtonAppearance.FillType = FillType.Picture;
 							check.ButtonAppearance.PictureFill.Tile = tile;
 							check.ButtonAppearance.PictureFill.Image = image;
 						}
@@ -5498,7 +5506,7 @@ namespace Zaldaren.Design.UI.Ribbon
 						}
 					}
 				}
-				BaseCommand.SlideView.CommitAsync(true);
+				BaseCommand.SlideView.Commit(true, false);
 			}
 		}
 
@@ -5508,7 +5516,7 @@ namespace Zaldaren.Design.UI.Ribbon
 			{
 				// The WithText flag is masked out so that only the alignment part is compared and
 				// shown.
-				return EnumerableExtensions.GetConsistentValue(Shapes.OfType<IButtonShape>().Select(b => b.PictogramAlign & ~PictogramAlign.WithText), PictogramAlign.Normal);
+				return EnumerableExtensions.GetConsistentValue(Shapes.OfType<IButtonShape>().Select(b => b.PictogramAlign & ~PictogramAlign.Text), PictogramAlign.Default);
 			}
 			set
 			{
@@ -5523,11 +5531,11 @@ namespace Zaldaren.Design.UI.Ribbon
 
 							// & binds tighter than |, so this keeps each button's own WithText
 							// flag and replaces only the alignment.
-							button.PictogramAlign = value | button.PictogramAlign & PictogramAlign.WithText;
+							button.PictogramAlign = value | button.PictogramAlign & PictogramAlign.Text;
 						}
 					}
 				}
-				BaseCommand.SlideView.CommitAsync(true);
+				BaseCommand.SlideView.Commit(true, false);
 			}
 		}
 
@@ -5535,7 +5543,7 @@ namespace Zaldaren.Design.UI.Ribbon
 		{
 			get
 			{
-				return EnumerableExtensions.GetConsistentValue(Shapes.OfType<IButtonShape>().Select(b => (b.PictogramAlign & PictogramAlign.WithText) > 0), false);
+				return EnumerableExtensions.GetConsistentValue(Shapes.OfType<IButtonShape>().Select(b => (b.PictogramAlign & PictogramAlign.Text) > 0), false);
 			}
 			set
 			{
@@ -5550,16 +5558,16 @@ namespace Zaldaren.Design.UI.Ribbon
 
 							if (value)
 							{
-								button.PictogramAlign |= PictogramAlign.WithText;
+								button.PictogramAlign |= PictogramAlign.Text;
 							}
 							else
 							{
-								button.PictogramAlign &= ~PictogramAlign.WithText;
+								button.PictogramAlign &= ~PictogramAlign.Text;
 							}
 						}
 					}
 				}
-				BaseCommand.SlideView.CommitAsync(true);
+				BaseCommand.SlideView.Commit(true, false);
 			}
 		}
 
@@ -5622,7 +5630,7 @@ namespace Zaldaren.Design.UI.Ribbon
 						}
 					}
 				}
-				BaseCommand.SlideView.CommitAsync(true);
+				BaseCommand.SlideView.Commit(true, false);
 			}
 		}
 
@@ -5667,7 +5675,7 @@ namespace Zaldaren.Design.UI.Ribbon
 						}
 					}
 				}
-				BaseCommand.SlideView.CommitAsync(true);
+				BaseCommand.SlideView.Commit(true, false);
 			}
 		}
 		#endregion
