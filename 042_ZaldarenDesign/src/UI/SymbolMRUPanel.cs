@@ -166,7 +166,7 @@ public sealed class SymbolMRUPanel : SymbolPanel
                                 buttonBounds.Width -= 1;
                                 buttonBounds.Height -= 1;
 
-                                ToolButtonPainter.DrawToolButton(graphics, Point.Empty, buttonBounds, null, Color.White, itemState, ToolButtonGroup.None, ToolButtonDropDownType.None);
+                                Painter.DrawToolButton(graphics, buttonBounds, null, Color.White, itemState, ToolButtonGroup.None, false);
                             }
                         }
                     }

@@ -388,15 +388,7 @@ public class SymbolPanel : UserControl
 
         if (DrawThemed)
         {
-            var details = Theme.GetElementDetails(ThemedEdit.TextEdit);
-            if (Enabled)
-            {
-                details.State = (int)ThemedEditTextBoxTextState.Normal;
-            }
-            else
-            {
-                details.State = (int)ThemedEditTextBoxTextState.Disabled;
-            }
+            var details = Theme.GetElementDetails(Enabled ? ThemedEdit.EditTextNormal : ThemedEdit.EditTextDisabled);
 
             var borderRect = (RECT)Bounds;
 
@@ -442,9 +434,9 @@ public class SymbolPanel : UserControl
         {
             var cp = base.CreateParams;
             // The standard client edge is removed, as this control draws its own 2-px frame.
-            if ((cp.ExStyle & NativeConstants.WS_EX_CLIENTEDGE) > 0)
+            if ((cp.ExStyle & (int)ExtendedWindowStyles.WS_EX_CLIENTEDGE) > 0)
             {
-                cp.ExStyle ^= NativeConstants.WS_EX_CLIENTEDGE;
+                cp.ExStyle ^= (int)ExtendedWindowStyles.WS_EX_CLIENTEDGE;
             }
 
             return cp;
@@ -458,17 +450,17 @@ public class SymbolPanel : UserControl
         base.WndProc(ref m);
         switch (m.Msg)
         {
-            case WM.NCPAINT:
+            case (int)Messages.WM_NCPAINT:
                 WMNCPaint(ref m);
                 break;
-            case WM.NCCALCSIZE:
+            case (int)Messages.WM_NCCALCSIZE:
                 WMNCCalcSize(ref m);
                 break;
-            case WM.THEMECHANGED:
+            case (int)Messages.WM_THEMECHANGED:
                 UpdateStyles();
                 break;
             // Repaints on scroll because only the visible rows are drawn.
-            case WM.VSCROLL:
+            case (int)Messages.WM_VSCROLL:
                 Invalidate();
                 break;
         }
@@ -520,7 +512,7 @@ public class SymbolPanel : UserControl
                             buttonBounds.Width -= 1;
                             buttonBounds.Height -= 1;
 
-                            ToolButtonPainter.DrawToolButton(graphics, Point.Empty, buttonBounds, null, Color.White, itemState, ToolButtonGroup.None, ToolButtonDropDownType.None);
+                            Painter.DrawToolButton(graphics, buttonBounds, null, Color.White, itemState, ToolButtonGroup.None, false);
                         }
                     }
 

@@ -116,6 +116,17 @@ internal static class gdi32
     [DllImport("gdi32.dll")]
     public static extern IntPtr CreatePen(int iStyle, int cWidth, int color);
 
+    /// <summary>Fills the rectangle with the fill colour and frames it inside its bounds with the pen.</summary>
+    public static void DrawRectangle(IntPtr hdc, Rectangle rectangle, Pen pen, Color fill)
+    {
+        using var graphics = Graphics.FromHdc(hdc);
+        using (var brush = new SolidBrush(fill))
+        {
+            graphics.FillRectangle(brush, rectangle);
+        }
+        graphics.DrawRectangle(pen, rectangle.X, rectangle.Y, rectangle.Width - 1, rectangle.Height - 1);
+    }
+
     [DllImport("gdi32.dll", CharSet = CharSet.Unicode)]
     public static extern IntPtr CreateFont(int cHeight, int cWidth, int cEscapement, int cOrientation, FontWeight cWeight,
         uint bItalic, uint bUnderline, uint bStrikeOut, uint iCharSet, uint iOutPrecision, uint iClipPrecision,
@@ -471,6 +482,35 @@ internal static class gdi32
             SelectObject(hdc, old);
             DeleteDC(hdc);
         }
+    }
+
+    /// <summary>
+    /// The Unicode subsets that the font has characters in, in the subsets' order, and in
+    /// charSet every character the font covers, in code order.
+    /// </summary>
+    public static UnicodeSubset[] GetUnicodeSubsets(IntPtr hFont, out string charSet)
+    {
+        var ranges = GetFontUnicodeRanges(hFont);
+        var chars = new StringBuilder();
+        foreach (var range in ranges)
+        {
+            for (int code = range.Low; code <= range.High; code++)
+            {
+                chars.Append((char)code);
+            }
+        }
+        charSet = chars.ToString();
+
+        var subsets = new System.Collections.Generic.List<UnicodeSubset>();
+        foreach (UnicodeSubset subset in Enum.GetValues(typeof(UnicodeSubset)))
+        {
+            var attribute = UnicodeSubsetAttribute.GetUnicodeSubset(subset);
+            if (attribute != null && Array.Exists(ranges, range => range.Low <= attribute.subRangeHi && range.High >= attribute.subRangeLow))
+            {
+                subsets.Add(subset);
+            }
+        }
+        return subsets.ToArray();
     }
 
     #endregion
