@@ -159,7 +159,6 @@ public enum Direction
     [XmlEnum("cycleCounterClock")] 
     CycleCounterclockwise,
 
-    /// <summary>The direction is chosen from where the shape stands on the slide.</summary>
-    [XmlEnum("auto")]
+    [XmlEnum("auto")] 
     Auto
 }
