@@ -444,7 +444,7 @@ public class Symbols : BaseDialogForm
                 foreach (var subset in Zaldaren.Runtime.InteropServices.gdi32.GetUnicodeSubsets(panelSymbols.SymbolFont.Handle, out charSet))
                 {
                     UnicodeSubsetAttribute subsetAttr = UnicodeSubsetAttribute.GetUnicodeSubset(subset);
-                    comboBoxSubset.Items.Add(subsetAttr.Name);
+                    comboBoxSubset.Items.Add(subsetAttr.Description);
                 }
                 comboBoxSubset.SelectedIndex = comboBoxSubset.Items.Contains(originalSubset) ? comboBoxSubset.Items.IndexOf(originalSubset) : 0;
             }

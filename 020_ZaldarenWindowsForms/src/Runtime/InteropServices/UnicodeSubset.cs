@@ -9,7 +9,8 @@ namespace Zaldaren.Runtime.InteropServices
     /// </summary>
     public enum UnicodeSubset
     {
-        None,
+        /// <summary>No subset: an empty range (the low end above the high one) with no name.</summary>
+        [UnicodeSubset(1, 0, "")] None,
         [UnicodeSubset(0x0000, 0x007F, "Basic Latin")] BasicLatin,
         [UnicodeSubset(0x0080, 0x00FF, "Latin-1 Supplement")] Latin1Supplement,
         [UnicodeSubset(0x0100, 0x017F, "Latin Extended-A")] LatinExtendedA,
@@ -44,12 +45,12 @@ namespace Zaldaren.Runtime.InteropServices
 
     /// <summary>The code point range (inclusive) and name of a Unicode subset.</summary>
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class UnicodeSubsetAttribute : Attribute
+    public sealed class UnicodeSubsetAttribute : System.ComponentModel.DescriptionAttribute
     {
         public readonly int subRangeLow;
         public readonly int subRangeHi;
 
-        public UnicodeSubsetAttribute(int low, int high, string name)
+        public UnicodeSubsetAttribute(int low, int high, string name) : base(name)
         {
             subRangeLow = low;
             subRangeHi = high;
@@ -60,7 +61,7 @@ namespace Zaldaren.Runtime.InteropServices
 
         public bool Contains(int codePoint) => codePoint >= subRangeLow && codePoint <= subRangeHi;
 
-        /// <summary>The range of the subset; null for None.</summary>
+        /// <summary>The range and name of the subset.</summary>
         public static UnicodeSubsetAttribute GetUnicodeSubset(UnicodeSubset subset)
         {
             return typeof(UnicodeSubset).GetField(subset.ToString())?.GetCustomAttribute<UnicodeSubsetAttribute>();
