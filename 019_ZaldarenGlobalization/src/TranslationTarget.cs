@@ -10,10 +10,15 @@ namespace Zaldaren.Globalization
         Ai,
         Html,
         Review,
+        /// <summary>The units the mobile app reads.</summary>
+        MobileApp,
+        /// <summary>The units of the published output.</summary>
+        Output,
         Standard,
         Proofing,
         GenerateCaptions,
-        LocalizationPlatform
+        LocalizationPlatform,
+        Overlay
     }
 
     public static class TranslationTargetExtensions

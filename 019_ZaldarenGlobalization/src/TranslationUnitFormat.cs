@@ -11,8 +11,16 @@ namespace Zaldaren.Globalization
         Captions,
     }
 
-    public static class TranslationUnitFormatExtensions
+    public static class TranslationUnitFormatHelper
     {
+        /// <summary>
+        /// The format a unit's text is in: a text document, RTF, or plain text (None).
+        /// </summary>
+        public static TranslationUnitFormat FormatFromText(string? text) =>
+            Zaldaren.Text.DocumentStateHelper.IsDocument(text) ? TranslationUnitFormat.Document
+            : Zaldaren.Text.DocumentStateHelper.IsRtf(text) ? TranslationUnitFormat.Rtf
+            : TranslationUnitFormat.None;
+
         /// <summary>
         /// True for the formats whose text carries markup (RTF or a text document).
         /// </summary>

@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Zaldaren.Windows.Forms;
@@ -9,14 +10,45 @@ namespace Zaldaren.Windows.Forms;
 public class ToolTipEx : ToolTip, IToolTipProvider
 {
     private Control control;
+    private bool showingAtOffset;
 
     public ToolTipEx()
     {
+        Popup += OnPopupAtOffset;
     }
 
     /// <summary>A tool tip disposed with the container (a form's components).</summary>
     public ToolTipEx(System.ComponentModel.IContainer container) : base(container)
     {
+        Popup += OnPopupAtOffset;
+    }
+
+    /// <summary>
+    /// Where the tip shows, measured from the pointer; the default (empty) leaves it where Windows
+    /// puts it.
+    /// </summary>
+    public Point Offset { get; set; }
+
+    /// <summary>
+    /// With an offset set, the automatic popup is cancelled and the tip is shown again at the
+    /// pointer plus the offset (that second popup passes).
+    /// </summary>
+    private void OnPopupAtOffset(object sender, PopupEventArgs e)
+    {
+        if (showingAtOffset)
+        {
+            showingAtOffset = false;
+            return;
+        }
+
+        if (Offset.IsEmpty || e.AssociatedControl == null)
+            return;
+
+        e.Cancel = true;
+        var position = e.AssociatedControl.PointToClient(Cursor.Position);
+        position.Offset(Offset);
+        showingAtOffset = true;
+        Show(GetToolTip(e.AssociatedControl), e.AssociatedControl, position, AutoPopDelay);
     }
 
     /// <summary>

@@ -39,4 +39,27 @@ public static class GraphicsPathExtensions
         using var matrix = new Matrix(srcRect, destPoints);
         path.Transform(matrix);
     }
+
+    /// <summary>
+    /// Whether the two paths have the same points, in the same order, with the same point types.
+    /// </summary>
+    public static bool IsEqual(this GraphicsPath path, GraphicsPath other)
+    {
+        if (path.PointCount != other.PointCount)
+            return false;
+        if (path.PointCount == 0)
+            return true;
+
+        var points = path.PathPoints;
+        var otherPoints = other.PathPoints;
+        var types = path.PathTypes;
+        var otherTypes = other.PathTypes;
+        for (var i = 0; i < points.Length; i++)
+        {
+            if (points[i] != otherPoints[i] || types[i] != otherTypes[i])
+                return false;
+        }
+
+        return true;
+    }
 }

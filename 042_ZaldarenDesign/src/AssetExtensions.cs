@@ -6,6 +6,14 @@ namespace Zaldaren.Design;
 
 public static class AssetExtensions
 {
+    /// <summary>
+    /// Tells the user that the file an image asset was to be made from (its source path) holds no
+    /// image the program can read.
+    /// </summary>
+    public static void WarnUnsupportedImage(this IAssets assets, string source) =>
+        Zaldaren.Windows.Forms.MessageBoxEx.ShowWarning(string.Format(System.Globalization.CultureInfo.CurrentCulture,
+            Zaldaren.Resources.Properties.Resources.UnsupportedImageX, System.IO.Path.GetFileName(source)));
+
     public static void CopyPropertiesFrom(this IMutableAsset targetAsset, IAsset sourceAsset)
     {
         targetAsset.DateAdded = sourceAsset.DateAdded;

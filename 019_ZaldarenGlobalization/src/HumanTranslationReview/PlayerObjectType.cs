@@ -47,6 +47,8 @@ public enum PlayerObjectType
     ///     long-description.json
     /// </summary>
     LongDescription,
+
+    MathExpression,
     
     /// <summary>
     ///     mediaDescription.json

@@ -14,6 +14,8 @@ namespace Zaldaren.Windows.Forms.Spelling
         Subscript,
         Superscript,
         Highlight,
-        TextShadow
+        TextShadow,
+        AllCaps,
+        InitialCaps
     }
 }

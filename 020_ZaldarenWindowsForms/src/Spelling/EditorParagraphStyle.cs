@@ -4,6 +4,9 @@ namespace Zaldaren.Windows.Forms.Spelling
     {
         LineSpacing,
         TextDirection,
-        TextAlignment
+        TextAlignment,
+        BulletedList,
+        OrdinalList,
+        PullQuote
     }
 }

@@ -3,7 +3,7 @@ namespace Zaldaren.Caching
     /// <summary>
     /// The resource cache of one open project, as its factory creates it.
     /// </summary>
-    public interface IProjectResourceCache
+    public interface IProjectResourceCache : IResourceCache
     {
     }
 }

@@ -30,5 +30,7 @@ public enum BlendOperation
     [XmlEnum("hue")] Hue,
     [XmlEnum("sat")] Saturation,
     [XmlEnum("clr")] Color,
-    [XmlEnum("lum")] Luminosity
+    [XmlEnum("lum")] Luminosity,
+    /// <summary>The picture dissolved into the slide's background behind it.</summary>
+    [XmlEnum("dslv")] Dissolve
 }

@@ -34,6 +34,18 @@ namespace Zaldaren.Enums
         /// Pulse
         /// </summary>
         [XmlEnum("plse")]
-        Pulse = 3
+        Pulse = 3,
+
+        /// <summary>
+        /// Fade (the marker fades in; the animation that suits reduced motion)
+        /// </summary>
+        [XmlEnum("fade")]
+        Fade = 4,
+
+        /// <summary>
+        /// Splash screen (the marker's ellipse is exported without its own fill and line setup)
+        /// </summary>
+        [XmlEnum("splsh")]
+        SplashScreen = 5
     }
 }

@@ -31,6 +31,24 @@ public class Layers : List<Layer>
     public IImageContext Owner => StageContext;
 
     private int selectionDepth;
+    private int updateDepth;
+
+    /// <summary>
+    /// Starts a batch of changes to the layers; the image is repainted when the outermost batch
+    /// ends (EndUpdate).
+    /// </summary>
+    public void BeginUpdate() => updateDepth++;
+
+    /// <summary>
+    /// Ends a batch begun by BeginUpdate; ending the outermost one repaints the image.
+    /// </summary>
+    public void EndUpdate()
+    {
+        if (updateDepth == 0)
+            throw new InvalidOperationException("Unpaired BeginUpdate - EndUpdate");
+        if (--updateDepth == 0)
+            StageContext?.Invalidate();
+    }
 
     /// <summary>
     /// The layer that took the last mouse press; it gets the moves and the release.

@@ -41,4 +41,10 @@ public class ResizingEventArgs : EventArgs
     public bool Locked { get; set; }
 
     public Size Delta { get; set; }
+
+    /// <summary>The layer's bounds before this step of the resize.</summary>
+    public RectangleF OldLocation { get; init; }
+
+    /// <summary>The layer's bounds after this step of the resize.</summary>
+    public RectangleF NewLocation { get; init; }
 }

@@ -1,4 +1,6 @@
+using System.Xml.Linq;
 using Zaldaren.Collections.Generic;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Shapes;
 
@@ -7,4 +9,8 @@ namespace Zaldaren.Design.Shapes;
 /// </summary>
 public interface IAnswers : IThreadSafeList<IAnswerItem>
 {
+    /// <summary>
+    /// The items as an element of the given name, one child a item.
+    /// </summary>
+    XElement CreateXElement(IXWriter writer, XName name);
 }

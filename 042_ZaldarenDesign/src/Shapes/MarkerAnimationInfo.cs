@@ -18,11 +18,12 @@ public static class MarkerAnimationInfo
             MarkerAnimation.None => CommonResources.None,
             MarkerAnimation.Swirl => DesignResources.MarkerAnimationSwirl,
             MarkerAnimation.Pulse => DesignResources.MarkerAnimationPulse,
+            MarkerAnimation.Fade => DesignResources.MarkerAnimationFade,
             _ => throw new ArgumentOutOfRangeException(nameof(markerAnimation))
         };
 
     /// <summary>
-    /// Maps one to one onto the player marker type; any value outside the four known members throws
+    /// Maps one to one onto the player marker type; any value outside the five known members throws
     /// rather than falling back.
     /// </summary>
     public static eMarkerType ConvertToPublishMarkerType(this MarkerAnimation markerAnimation) =>
@@ -32,6 +33,7 @@ public static class MarkerAnimationInfo
             MarkerAnimation.None => eMarkerType.None,
             MarkerAnimation.Swirl => eMarkerType.Swirl,
             MarkerAnimation.Pulse => eMarkerType.Pulse,
+            MarkerAnimation.Fade => eMarkerType.Fade,
             _ => throw new ArgumentOutOfRangeException(nameof(markerAnimation))
         };
 }

@@ -3465,7 +3465,7 @@ namespace Zaldaren.Design.Shapes
 				yield return item;
 			}
 
-            if (target != TranslationTarget.MobileApp)
+            if (target != Zaldaren.Globalization.TranslationTarget.MobileApp)
             {
                 var cc = ((IClosedCaptionedMedia<IClosedCaptionedAudio>)this).ClosedCaptionsAsset;
                 var captionItems = ClosedCaptionsAssetHelper.GetTranslationTextItems(AssetReference.PrimaryAsset, this, UniqueKey, DisplayName, cc, cc != ((IClosedCaptionedMedia<IClosedCaptionedAudio>)this).ClosedCaptionsAsset, ClosedCaptionsAssetHelper.AudioCaptionsPropertyName);

@@ -65,9 +65,9 @@ public sealed class MarkerTextBox : TextBox, IMarkerTextBox, ISupportsSearching,
 
     public override VerticalAlign VerticalAlign
     {
-        // The alignment is fixed by box type: the title is middle-top, the description is top.
+        // The alignment is fixed by box type: the title is top-centered, the description is top.
         // Values assigned through the setter are stored but never returned here.
-        get => TextBoxType is MarkerTextBoxType.Title ? VerticalAlign.MiddleTop : VerticalAlign.Top;
+        get => TextBoxType is MarkerTextBoxType.Title ? VerticalAlign.TopCentered : VerticalAlign.Top;
         set => base.VerticalAlign = value;
     }
 
@@ -114,7 +114,7 @@ public sealed class MarkerTextBox : TextBox, IMarkerTextBox, ISupportsSearching,
             return false;            
         }
 
-        return fstyle is not (EditorFontStyle.AllCaps or EditorFontStyle.Subscript or EditorFontStyle.Supscript or EditorFontStyle.InitialCaps);
+        return fstyle is not (EditorFontStyle.AllCaps or EditorFontStyle.Subscript or EditorFontStyle.Superscript or EditorFontStyle.InitialCaps);
     }
 
     public override bool SupportsParagraphStyle(EditorParagraphStyle pstyle)

@@ -159,7 +159,7 @@ public sealed class MarkerVideo : Controls.Video, IMarkerVideo, IAssetReferenceD
         
         
         VideoDisplayMode = VideoDisplayMode.InSlide;
-        VideoSourceType = VideoSourceType.FlashCoreBuiltIn;
+        VideoSourceType = VideoSourceType.Local;
     }
 
     /// <summary>

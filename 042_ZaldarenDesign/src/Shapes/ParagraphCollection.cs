@@ -191,7 +191,7 @@ namespace Zaldaren.Design.Shapes
 
             string text = textbox.Text;
 
-            using (var textEditor = new Zaldaren.Text.TextEditor(textbox as ITextBaseFormat))
+            using (var textEditor = new Zaldaren.Design.TextEditor(textbox as ITextBaseFormat))
             {
                 // Unlike the link pass, this also passes the theme style factory and uses
                 // DrawAutofit, so paragraph areas follow the drawn rendering.

@@ -780,7 +780,7 @@ namespace  Zaldaren.Design.Shapes
             IParagraphs paragraphs = Paragraphs;
 
             ILanguage language = null;
-            if (service.LanguageOutputType == LanguageOutputType.Alternate)
+            if (service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
             {
                 language = service.PublishSettings.Language;
                 paragraphs = TextBox.GetParagraphsForLanguage(language);

@@ -177,7 +177,7 @@ namespace Zaldaren.Design.Shapes
                                 {
                                     imageIsSet = true;
 
-                                    var layers = (ThreadSafeList<Zaldaren.Drawing.Imaging.Layer>)Layer.Layers;
+                                    var layers = Layer.Layers;
                                     // Batches the layer list changes so that repositioning and the
                                     // ColorKey reset are seen as one update. The finally block
                                     // keeps the list from being left in update mode if an
@@ -1415,7 +1415,7 @@ namespace Zaldaren.Design.Shapes
                                             originalSize = mediaAsset.Size;
                                         }
 
-                                        swfOut = ImagePublisher.SaveImageToFolder(cache, assetType, originalSize, imageToSave, assetName, Appearance.PictureFill, stageObject.DrawingTheme, service.ContentFolder, cropBounds.Size.ToSize(), itemBounds, GetJpegQuality(service), ColorKey, Cropped, crop, out newSize, ref dataType, swf, iOS, html5, html5support: true, originalSize: cropBounds.Size, html5Out: ref html5Out, html5Out2: ref mobileOut, maskOffset: ref maskOffset, size: null, mediaAsset);
+                                        swfOut = ImagePublisher.SaveImageToFolder(cache, assetType, originalSize, imageToSave, assetName, Appearance.PictureFill, stageObject.DrawingTheme, service.ContentFolder, cropBounds.Size.ToSize(), itemBounds, GetJpegQuality(service), ColorKey, Cropped, crop, out newSize, ref dataType, iOS, html5, zoom: true, targetSize: cropBounds.Size, html5Path: ref html5Out, iosPath: ref mobileOut, mobileOffset: ref maskOffset, mobileSize: null, asset: mediaAsset);
                                     }
                                     finally
                                     {
@@ -1639,7 +1639,7 @@ namespace Zaldaren.Design.Shapes
 
             var paintState = PaintState.ExportPictureSource | exportState;
 
-            if (Appearance.SoftEdgeType == Enums.SoftEdgeType.SoftEdges)
+            if (Appearance.SoftEdgeType != Enums.SoftEdgeType.None)
             {
                 // This is the picture with the border in the given size
                 eighthFile = ExportEnhMetafile(shapeState, adornment, null, linkId, PaintState.ExportVectorNoMask | exportState, e.DrawingTheme);
@@ -1713,7 +1713,7 @@ namespace Zaldaren.Design.Shapes
 
                 // Alpha is forced when opacity is not 100, a color key is set, or there are no
                 // soft edges. Otherwise the compression settings decide.
-                if (FloatingPointHelper.NotEqual(opacity, 100, 1e-05) || !ColorKey.IsEmpty || Appearance.SoftEdgeType != Enums.SoftEdgeType.SoftEdges)
+                if (FloatingPointHelper.NotEqual(opacity, 100, 1e-05) || !ColorKey.IsEmpty || Appearance.SoftEdgeType == Enums.SoftEdgeType.None)
                 {
                     sources[pictureSource].Alpha = true;
                 }
@@ -1730,7 +1730,7 @@ namespace Zaldaren.Design.Shapes
                     Image image = container?.Image;
 
                     // We need to do something special for animated gifs in SWFs
-                    if (image != null && image.RawFormat.Equals(ImageFormat.Gif) && image.GetImageInfo().IsAnimated)
+                    if (image != null && image.RawFormat.Equals(ImageFormat.Gif) && Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen.ImageConverter.GetImageInfo(image).IsAnimated)
                     {
                         string temp = "Papyrus.jpeg";
                         var outFile = Path.Combine(Project.TempDirectory, temp);
@@ -1752,7 +1752,7 @@ namespace Zaldaren.Design.Shapes
                             Size maxSize = GetMaxImageSize(image, Size);
                             Size visibleSize = new Size((int)Math.Round(Math.Min(image.Width, VisibleWidth)), (int)Math.Round(Math.Min(image.Height, VisibleHeight)));
 
-                            outFile = ImagePublisher.SaveImageToFolder(cache, mediaAsset.AssetType, mediaAsset.Size, image, mediaAsset.UniqueKey, Appearance.PictureFill, e.DrawingTheme, Project.TempDirectory, maxSize, Location, GetJpegQuality(e.Service), ColorKey, Cropped, crop, out size, ref sourceDataType, swf, iOS, html5, html5support: false, originalSize: Size, html5Out: ref mobileOut, html5Out2: ref html5Out, maskOffset: ref maskOffset, size: visibleSize, mediaAsset);
+                            outFile = ImagePublisher.SaveImageToFolder(cache, mediaAsset.AssetType, mediaAsset.Size, image, mediaAsset.UniqueKey, Appearance.PictureFill, e.DrawingTheme, Project.TempDirectory, maxSize, Location, GetJpegQuality(e.Service), ColorKey, Cropped, crop, out size, ref sourceDataType, iOS, html5, zoom: false, targetSize: Size, html5Path: ref mobileOut, iosPath: ref html5Out, mobileOffset: ref maskOffset, mobileSize: visibleSize, asset: mediaAsset);
                             if (sourceDataType == eImageDataType.normal)
                             {
                                 sources[pictureSource].Swf = true;
@@ -2015,7 +2015,7 @@ namespace Zaldaren.Design.Shapes
                     return null;
                 }
 
-                return ImagePublisher.AddImageToVectorShape(e.StageObject as bwVectorShape, e.Service, metadata, out imageSize);
+                return ImagePublisher.AddImageToVectorShape(e.StageObject as bwVectorShape, e.Service, metadata.Value, out imageSize);
             }
         }
 
@@ -2147,7 +2147,7 @@ namespace Zaldaren.Design.Shapes
         protected EnhMetafile ExportEnhMetafile(IShapeStateInfo shapeState, ShapeStateAdornment adornment, string text, string linkId, PaintState state, DrawingTheme drawingTheme)
         {
             var args = new MetafileEventArgs(Slide, string.Empty, drawingTheme);
-            args.Tag = new MetafileState(shapeState, adornment);
+            args.Tag = new MetafileState(shapeState, adornment, null);
             args.State = state;
             ApplyOriginOffset(args);
             return GetEnhMetafile(args);
@@ -2179,7 +2179,7 @@ namespace Zaldaren.Design.Shapes
 
                 var oldBounds = bounds;
 
-                vectorData.MetafileState = new MetafileState(shapeState, adornment);
+                vectorData.MetafileState = new MetafileState(shapeState, adornment, null);
 
                 var mEventArgs = new MetafileEventArgs(Slide, string.Empty, stageObj.DrawingTheme);
                 mEventArgs.Tag = vectorData.MetafileState;

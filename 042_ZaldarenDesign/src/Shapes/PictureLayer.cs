@@ -1372,7 +1372,7 @@ public class PictureLayer : ShapeLayer
         base.OnResizing(e);
         // Any size change makes the cached drag image stale.
         if (e.OldLocation.Size != e.NewLocation.Size)
-            this.ClearDragCache();
+            this.ClearCache();
     }
 
     protected override void OnPaintAppearance(PaintLayerEventArgs e)
@@ -1644,10 +1644,10 @@ public class PictureLayer : ShapeLayer
         if (appearance.ReflectionType != ReflectionType.Tight)
             if (appearance.HasFormat3D || (appearance.LineType != LineType.Solid) || shape.HasRotatedParent)
                 return false;
-        if (appearance.SoftEdgeType != SoftEdgeType.Tight)
+        if (appearance.SoftEdgeType != SoftEdgeType.None)
             if (appearance.HasFormat3D || (appearance.LineType != LineType.Solid))
                 return false;
-        if (appearance.GlowType != GlowType.Tight)
+        if (appearance.GlowType != GlowType.None)
             if (appearance.HasFormat3D || (appearance.LineType != LineType.Solid))
                 return false;
         // Only top-level pictures and pictures inside groups qualify.
@@ -1662,7 +1662,7 @@ public class PictureLayer : ShapeLayer
         // Brightening, lowering contrast, or a tint-and-shade recolor is not combined with
         // transparency on this path.
         if (shape2.BrightnessLevel > 0 || shape2.ContrastLevel < 0 ||
-            shape2.Recolor != PictureRecolor.None && PictureRecolorAttribute.GetPictureRecolor(shape2.Recolor)?.Type == PictureRecolorType.TintAndShade)
+            shape2.Recolor != PictureRecolor.None && PictureRecolorAttribute.GetPictureRecolor(shape2.Recolor)?.Type is PictureRecolorType.Dark or PictureRecolorType.Light)
         {
             if (shape2.HasTransparency)
                 return false;

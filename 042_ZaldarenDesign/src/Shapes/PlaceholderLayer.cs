@@ -420,7 +420,7 @@ namespace Zaldaren.Design.Shapes
                 graphics.SmoothingMode = SmoothingMode.AntiAlias;
                 graphics.InterpolationMode = InterpolationMode.HighQualityBilinear;
 
-                using var attributes = imageAttributes.ToImageAttributes();
+                var attributes = imageAttributes.Attributes;
 
                 graphics.DrawImage(stockImage,
                                    drawRectangle,

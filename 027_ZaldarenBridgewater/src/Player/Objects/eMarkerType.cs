@@ -17,6 +17,8 @@ namespace Zaldaren.Bridgewater.Player.Objects
         [XmlEnum(Name = "swirl")]
         Swirl,
         [XmlEnum(Name = "pulse")]
-        Pulse
+        Pulse,
+        [XmlEnum(Name = "fade")]
+        Fade
     }
 }

@@ -347,7 +347,7 @@ public abstract class Control : SWFBase
                     .Variables
                     .GetVisibleVariableInfo(this.Slide.RootSlide, true);
 
-                textData.VarTextRef = service.CreateLanguageHtml5TextReference(slide.Slide, language =>
+                textData.VarTextRef = Zaldaren.Design.Publish.LanguageReferenceHelper.CreateLanguageHtml5TextReference(service, slide.Slide, language =>
                 {
                     string wrappedForLanguageText = this.GetDisplayTextForLanguage(language);
 

@@ -5,6 +5,7 @@ using Zaldaren.Bridgewater;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;

@@ -3251,12 +3251,12 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         if (SupportsShapeSpecificCaptions && this.AssetReference.PrimaryAsset is IMediaAsset mediaAsset)
             asset = mediaAsset.ClosedCaptionsAsset;
         else
-            asset = target == TranslationTarget.Overlay ? GetClosedCaptionsAssetForLanguage(language) : ClosedCaptionsAsset;
+            asset = target == Zaldaren.Globalization.TranslationTarget.Overlay ? GetClosedCaptionsAssetForLanguage(language) : ClosedCaptionsAsset;
 
         IEnumerable<ITranslationTextUnit> captionItems = Array.Empty<ITranslationTextUnit>();
         // Overlay targets add no caption units. With shape captions only the primary exporting
         // video emits them, so they are not duplicated.
-        if (target != TranslationTarget.Overlay && asset is not null &&
+        if (target != Zaldaren.Globalization.TranslationTarget.Overlay && asset is not null &&
             // Only the video that exports the primary captions emits them.
             !(SupportsShapeSpecificCaptions &&
               this.AssetReference.PrimaryAsset is IMediaAsset primaryVideoAsset &&

@@ -248,7 +248,7 @@ public class MathEquation : VectorGraphic, IMathEquation
             Slide.DisplayName,
             string.Format(Zaldaren.Design.Properties.Resources.LongDescriptionForFormatString, DisplayName),
             target, LongDescriptionWrapper.LocalizedString, false,
-            TranslationsPathFactory.Create(HumanTranslationReview.PlayerObjectType.MathExpression, Slide, UniqueKey))
+            TranslationsPathFactory.Create(Zaldaren.Globalization.HumanTranslationReview.PlayerObjectType.MathExpression, Slide, UniqueKey))
         ;
     }
 

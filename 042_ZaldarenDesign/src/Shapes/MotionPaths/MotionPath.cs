@@ -664,7 +664,7 @@ public abstract class MotionPath : LineShape, IMotionPath
     {
         var trigger = TriggerBaseCreator.Create(data =>
         {
-            data.OnStringEvent = OnStringEvent.OnStart.ToString();
+            data.OnStringEvent = TriggerEvents.OnStart;
             data.Action = Action.Move;
             data.MoveShapeGuid = ShapeGuid;
             data.MotionPathGuid = Guid;

@@ -14,6 +14,8 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
         public const string XML_NODE_NAME = "videodata";
 
         private bwAsset asset;
+        private bwAssetBase posterFrameAsset;
+        private bwAssetBase transcriptAsset;
 
         public bool ShouldSerializeAsset()
         {
@@ -52,6 +54,75 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
         [XmlAttribute("assetId")]
         [JsonProperty(PropertyName = "assetId")]
         public int AssetId { get; set; }
+
+        /// <summary>
+        /// The poster frame shown before the video plays (an image asset, or a language reference
+        /// to one); null when the video has none. Only its id is written.
+        /// </summary>
+        [XmlIgnore]
+        [JsonIgnore]
+        public bwAssetBase PosterFrameAsset
+        {
+            get { return posterFrameAsset; }
+            set { posterFrameAsset = value; }
+        }
+
+        /// <summary>
+        /// The poster frame's own asset: a language reference gives the asset it points at.
+        /// </summary>
+        [XmlIgnore]
+        [JsonIgnore]
+        public bwAsset FullPosterFrameAsset => PosterFrameAsset switch
+        {
+            bwAsset bwAsset => bwAsset,
+            bwLanguageAssetReference assetReference => assetReference.Asset,
+            _ => null
+        };
+
+        /// <summary>
+        /// The transcript of the video (or a language reference to one); null when it has none.
+        /// Only its id is written.
+        /// </summary>
+        [XmlIgnore]
+        [JsonIgnore]
+        public bwAssetBase TranscriptAsset
+        {
+            get { return transcriptAsset; }
+            set { transcriptAsset = value; }
+        }
+
+        /// <summary>
+        /// The poster frame's id in the asset library (registered there when written); not written
+        /// when there is no poster frame.
+        /// </summary>
+        [XmlIgnore]
+        [JsonProperty(PropertyName = "posterAssetId", NullValueHandling = NullValueHandling.Ignore)]
+        public int? PosterFrameAssetId => RegisterAsset(ref posterFrameAsset);
+
+        /// <summary>
+        /// The transcript's id in the asset library (registered there when written); not written
+        /// when there is no transcript.
+        /// </summary>
+        [XmlIgnore]
+        [JsonProperty(PropertyName = "transcriptAssetId", NullValueHandling = NullValueHandling.Ignore)]
+        public int? TranscriptAssetId => RegisterAsset(ref transcriptAsset);
+
+        private static int? RegisterAsset(ref bwAssetBase asset)
+        {
+            if (asset == null)
+            {
+                return null;
+            }
+
+            // AssetLib will be null when comparing files.
+            var assetLib = bwContent.AssetLib;
+            if (assetLib != null)
+            {
+                asset = assetLib.AddAsset(asset);
+            }
+
+            return asset.Index;
+        }
 
         [XmlAttribute("progindex")]
         [JsonProperty(PropertyName = "progindex", NullValueHandling = NullValueHandling.Ignore)]

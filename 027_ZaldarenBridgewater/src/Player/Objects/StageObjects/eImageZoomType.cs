@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 namespace Zaldaren.Bridgewater.Player.Objects.StageObjects
 {
     /// <summary>
-    /// Zoom window kinds; none is the last member, not the default.
+    /// Zoom window kinds and image fits; none is not the default.
     /// </summary>
     [JsonConverter(typeof(XmlEnumAttributeJsonConverter))]
     public enum eImageZoomType
@@ -15,6 +15,15 @@ namespace Zaldaren.Bridgewater.Player.Objects.StageObjects
         [XmlEnum(Name = "flashwindow")]
         flashwindow,
         [XmlEnum(Name = "none")]
-        none
+        none,
+        /// <summary>The image opens enlarged in a zoom window over the slide.</summary>
+        [XmlEnum(Name = "zoom")]
+        Zoom,
+        /// <summary>The image is scaled uniformly to fit, keeping its aspect ratio.</summary>
+        [XmlEnum(Name = "uniform")]
+        Uniform,
+        /// <summary>The image is stretched to fill its bounds.</summary>
+        [XmlEnum(Name = "stretch")]
+        Stretch
     }
 }

@@ -14,6 +14,12 @@ namespace Zaldaren.Design.Shapes.MotionPaths.Layers;
 /// </summary>
 public abstract class MotionPathLayer : ShapeLayer
 {
+    /// <summary>
+    /// The graphics' device context with the matrix as its world transform (see HdcParams);
+    /// dispose it to hand the context back.
+    /// </summary>
+    private protected static HdcParams GetHdc(Graphics graphics, Matrix matrix) => new(graphics, matrix);
+
     protected const float StopEndpointOpacity = 0.6f;
     private const float EndpointHandleSize = 9f;
     private const float SnapAngle = 15f;

@@ -305,7 +305,7 @@ internal sealed class ShapeMotionPathLayer : MotionPathLayer
     protected override float GetHorizontalSnapDistanceMultiplier(DragEdge draggedEdge, DragEdge actualSnappedEdge, bool aspectRatioLocked)
     {
         //Only horizontal when resizing horizontally sizing and actually resizing horizontaly
-        if (!actualSnappedEdge.IsSizingHorizontally() || Layer.IsResizingIsometrically(draggedEdge) ||
+        if (!actualSnappedEdge.IsSizingHorizontally() || IsResizingIsometrically(draggedEdge) ||
             draggedEdge == DragEdge.Move) //For moving do not ignore existing horizontal distance
         {
             return 1;

@@ -16,6 +16,8 @@ namespace Zaldaren.Runtime.InteropServices;
 internal static class gdi32
 {
     private const int R2_NOT = 6;
+    private const int R2_XORPEN = 7;
+    public const int GM_ADVANCED = 2;
     private const int PS_SOLID = 0;
     private const int NULL_BRUSH = 5;
 
@@ -325,6 +327,21 @@ internal static class gdi32
         SetROP2(hdc, oldRop);
     }
 
+    /// <summary>
+    /// Draws a line of the given width XOR-ed with the color (drawing it again removes it).
+    /// </summary>
+    public static void DrawXORLine(IntPtr hdc, PointF start, PointF end, int width, int color)
+    {
+        IntPtr pen = CreatePen(PS_SOLID, width, color);
+        IntPtr oldPen = SelectObject(hdc, pen);
+        int oldRop = SetROP2(hdc, R2_XORPEN);
+        MoveToEx(hdc, (int)Math.Round(start.X), (int)Math.Round(start.Y), IntPtr.Zero);
+        LineTo(hdc, (int)Math.Round(end.X), (int)Math.Round(end.Y));
+        SetROP2(hdc, oldRop);
+        SelectObject(hdc, oldPen);
+        DeleteObject(pen);
+    }
+
     /// <summary>Inverts the pixels of a rectangle's outline (drawing it again removes it).</summary>
     public static void DrawXORRectangle(IntPtr hdc, Rectangle rectangle)
     {
@@ -359,6 +376,15 @@ internal static class gdi32
     #region Other GDI calls
 
     public const byte DEFAULT_CHARSET = 1;
+
+    [DllImport("gdi32.dll")]
+    public static extern int SetGraphicsMode(IntPtr hdc, int iMode);
+
+    [DllImport("gdi32.dll")]
+    public static extern bool SetWorldTransform(IntPtr hdc, ref XFORM lpxf);
+
+    [DllImport("gdi32.dll")]
+    public static extern bool GetWorldTransform(IntPtr hdc, out XFORM lpxf);
 
     [DllImport("gdi32.dll")]
     public static extern int SaveDC(IntPtr hdc);
