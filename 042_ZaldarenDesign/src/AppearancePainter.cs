@@ -723,6 +723,16 @@ namespace Zaldaren.Design
                             new float[] {0, 0, 0, 1, 0},
                             new float[] {-1f, -1f, -1f, 0, 1}
                         });
+                case PictureRecolor.Darken:
+                    // Red, green and blue at half strength; alpha is kept.
+                    return new ColorMatrix(new float[][]
+                        {
+                            new float[] {0.5f, 0, 0, 0, 0},
+                            new float[] {0, 0.5f, 0, 0, 0},
+                            new float[] {0, 0, 0.5f, 0, 0},
+                            new float[] {0, 0, 0, 1, 0},
+                            new float[] {0, 0, 0, 0, 1}
+                        });
                 case PictureRecolor.Washout:
                     float scale = 1.803f;
                     float alpha = 0.3f;

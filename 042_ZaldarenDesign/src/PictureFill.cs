@@ -315,4 +315,113 @@ public sealed class PictureFill : AppearanceExtenderProvider, IPictureFill
         blendMode = info.GetValue("blendmode", blendMode);
         blendColor = info.GetValue("blendcolor", blendColor);
     }
+
+    /// <summary>
+    /// The colour matrix of a picture format's corrections, applied in this order: brightness (the
+    /// level over 255 added to red, green and blue), contrast (1 + level/100 about mid-grey) and
+    /// recolor (see AppearancePainter.GetColorMatrix, the variation colour for a custom recolor,
+    /// the recolor's theme colour otherwise). Null when the format changes no colour.
+    /// </summary>
+    internal static System.Drawing.Imaging.ColorMatrix? GetCorrectionMatrix(IPictureFormat? format, Zaldaren.Drawing.Theme.DrawingTheme? drawingTheme)
+    {
+        if (format is null)
+            return null;
+
+        System.Drawing.Imaging.ColorMatrix? result = null;
+        if (format.BrightnessLevel != 0)
+        {
+            var offset = format.BrightnessLevel / 255f;
+            result = new System.Drawing.Imaging.ColorMatrix(new[]
+            {
+                new float[] { 1, 0, 0, 0, 0 },
+                new float[] { 0, 1, 0, 0, 0 },
+                new float[] { 0, 0, 1, 0, 0 },
+                new float[] { 0, 0, 0, 1, 0 },
+                new float[] { offset, offset, offset, 0, 1 }
+            });
+        }
+
+        if (format.ContrastLevel != 0)
+        {
+            var multiplier = 1f + (format.ContrastLevel / 100f);
+            var offset = (1f - multiplier) / 2f;
+            var contrastMatrix = new System.Drawing.Imaging.ColorMatrix(new[]
+            {
+                new float[] { multiplier, 0, 0, 0, 0 },
+                new float[] { 0, multiplier, 0, 0, 0 },
+                new float[] { 0, 0, multiplier, 0, 0 },
+                new float[] { 0, 0, 0, 1, 0 },
+                new float[] { offset, offset, offset, 0, 1 }
+            });
+            // Row vectors: the matrix applied first stands on the left of the product.
+            result = result is null ? contrastMatrix : AppearancePainter.Multiply(result, contrastMatrix);
+        }
+
+        if (format.Recolor is not (PictureRecolor.Default or PictureRecolor.None))
+        {
+            var attribute = PictureRecolorAttribute.GetPictureRecolor(format.Recolor);
+            var themeColor = format.Recolor == PictureRecolor.Custom || attribute is null ? format.RecolorVariation : attribute.GetColor();
+            var color = drawingTheme is null ? Color.Empty : themeColor.ToColor(drawingTheme);
+            var recolorMatrix = AppearancePainter.GetColorMatrix(format.Recolor, color, attribute?.Type ?? format.RecolorType);
+            if (recolorMatrix is not null)
+                result = result is null ? recolorMatrix : AppearancePainter.Multiply(result, recolorMatrix);
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// Applies the picture format's corrections to the pixels (see GetCorrectionMatrix), then its
+    /// opacity (a percentage) times the alpha given (0 to 1), where that is below full.
+    /// </summary>
+    public static void ApplyCorrections(Zaldaren.Drawing.Imaging.PaintState paintState, Zaldaren.Drawing.Theme.DrawingTheme? drawingTheme,
+        Zaldaren.Drawing.Imaging.BitmapPrimitive buffer, IPictureFormat? format, float? alpha = null)
+    {
+        var matrix = GetCorrectionMatrix(format, drawingTheme);
+        if (matrix is not null)
+            buffer.ColorTwist(matrix);
+
+        var opacity = (format?.Opacity ?? 100f) / 100f * (alpha ?? 1f);
+        if (opacity < 1f)
+            buffer.AlphaPremul((byte)(255 * Math.Max(0f, opacity)));
+    }
+
+    /// <summary>
+    /// Draws the source rectangle of the image into the destination rectangle with the picture
+    /// format's corrections and opacity, times alpha (a percentage); pixels within 10 of the colour
+    /// key on every channel are left out. A negative destination width or height flips the image.
+    /// clampNonTile keeps the edge pixels from blending with the wrapped-around opposite edge.
+    /// noCache and processBounds (the size the image is shown at) leave the drawing as it is.
+    /// </summary>
+    public static void Paint(Graphics graphics, IPictureFormat? format, Image image, RectangleF destRect, RectangleF srcRect,
+        RectangleF processBounds, Zaldaren.Drawing.Theme.DrawingTheme? drawingTheme, Color colorKey, bool noCache, bool clampNonTile,
+        Zaldaren.Drawing.Imaging.PaintLayerEventArgs? e, int alpha = 100)
+    {
+        if (image is null)
+            return;
+
+        using var attributes = new System.Drawing.Imaging.ImageAttributes();
+        var matrix = GetCorrectionMatrix(format, drawingTheme ?? e?.DrawingTheme)
+                     ?? new System.Drawing.Imaging.ColorMatrix();
+        matrix.Matrix33 *= (format?.Opacity ?? 100f) / 100f * alpha / 100f;
+        attributes.SetColorMatrix(matrix);
+
+        if (!colorKey.IsEmpty)
+        {
+            var lower = Color.FromArgb(Math.Max(0, colorKey.A - 10), Math.Max(0, colorKey.R - 10), Math.Max(0, colorKey.G - 10), Math.Max(0, colorKey.B - 10));
+            var upper = Color.FromArgb(Math.Min(255, colorKey.A + 10), Math.Min(255, colorKey.R + 10), Math.Min(255, colorKey.G + 10), Math.Min(255, colorKey.B + 10));
+            attributes.SetColorKey(lower, upper);
+        }
+
+        if (clampNonTile)
+            attributes.SetWrapMode(WrapMode.TileFlipXY);
+
+        var destination = new[]
+        {
+            destRect.Location,
+            new PointF(destRect.Right, destRect.Top),
+            new PointF(destRect.Left, destRect.Bottom)
+        };
+        graphics.DrawImage(image, destination, srcRect, GraphicsUnit.Pixel, attributes);
+    }
 }

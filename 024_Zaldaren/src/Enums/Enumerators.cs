@@ -59,6 +59,8 @@ namespace Zaldaren.Enums
         [PictureRecolor(PictureRecolorType.Light, ThemeColorType.Accent4)] Accent4Light,
         [PictureRecolor(PictureRecolorType.Light, ThemeColorType.Accent5)] Accent5Light,
         [PictureRecolor(PictureRecolorType.Light, ThemeColorType.Accent6)] Accent6Light,
+        /// <summary>Darkened to half brightness (how a hidden picture is painted); no gallery offers it.</summary>
+        Darken,
     }
 
     [LocalizableDescription(typeof(PictureInfo))]

@@ -542,7 +542,18 @@ namespace Zaldaren.Enums
         [Pictogram(PictogramGroup.Numbers, 0)]
         Number19 = 196,
         [Pictogram(PictogramGroup.Numbers, 0)]
-        Number20 = 197
+        Number20 = 197,
+        /// <summary>
+        /// No icon on a see-through background; like Default, in no group.
+        /// </summary>
+        NoneTransparent = 221,
+        /// <summary>
+        /// The icons of the quiz review markers (Icon1, Icon2) and of markers from files that
+        /// still name a marker type (Icon5); in no group, so no gallery shows them.
+        /// </summary>
+        Icon1 = 222,
+        Icon2 = 223,
+        Icon5 = 224
     }
 
     /// <summary>

@@ -916,7 +916,7 @@ namespace Zaldaren.Design.Shapes
 
             if (e.MetafileState != null)
             {
-                if (m.IsStateShape && e.Adornment != Adornment.None)
+                if (m.IsStateShape && e.Adornment != ShapeStateAdornment.None)
                 {
                     // In metafile export with an adornment, the marker is swapped for the one the
                     // owning state uses for that adornment.

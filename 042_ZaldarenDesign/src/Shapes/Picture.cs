@@ -964,21 +964,30 @@ namespace Zaldaren.Design.Shapes
 
         public void Initialize(ISlideBase slide, IAsset asset)
         {
-            if (asset is null)
-            {
-                throw new ArgumentNullException(nameof(asset));
-            }
-
-            // Raster images only. Vector assets are handled by a different shape type.
-            if (!AssetTypeCalculator.IsImage(asset.AssetType) || AssetTypeCalculator.IsVector(asset.AssetType))
-            {
-                throw new ArgumentException("Attempting to initialize a Picture with an invalid Asset type", nameof(asset));
-            }
+            CheckAsset(asset);
 
             Initialize(slide);
             Asset = asset;
             Center();
             SelectOnly(ShapeSelectionReason.Added);
+        }
+
+        /// <summary>
+        /// The asset a picture is made from: never null, and a raster image (vector assets are
+        /// handled by a different shape type). Shapes built on Picture that take other assets
+        /// relax it.
+        /// </summary>
+        protected virtual void CheckAsset(IAsset asset)
+        {
+            if (asset is null)
+            {
+                throw new ArgumentNullException(nameof(asset));
+            }
+
+            if (!AssetTypeCalculator.IsImage(asset.AssetType) || AssetTypeCalculator.IsVector(asset.AssetType))
+            {
+                throw new ArgumentException("Attempting to initialize a Picture with an invalid Asset type", nameof(asset));
+            }
         }
 
         public void Initialize(IPlaceholder placeHolder, string fileName, string customName = null)

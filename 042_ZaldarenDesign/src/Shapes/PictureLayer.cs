@@ -1462,6 +1462,25 @@ public class PictureLayer : ShapeLayer
     }
 
     /// <summary>
+    /// Whether the picture is painted darkened, as hidden: it is hidden from view on the slide and
+    /// painted anyway (not for export).
+    /// </summary>
+    internal bool PaintAsHidden(PaintLayerEventArgs e) => Shape is { Hidden: true } && !e.Contains(PaintState.Export);
+
+    /// <summary>
+    /// How far, in item units, the frame's bottom-left corner lies below the frame's bottom edge
+    /// once the frame is turned by the angle (degrees) about its centre; negative when it lies
+    /// above. At 0 it is 0; at 180 the corner is at the top, a frame's height above.
+    /// </summary>
+    internal int GetReflectionOffset(float angle)
+    {
+        var frame = Location.NormalizeRectangle();
+        var radians = angle * Math.PI / 180;
+        var cornerY = (-frame.Width / 2 * Math.Sin(radians)) + (frame.Height / 2 * Math.Cos(radians));
+        return (int)Math.Round(cornerY - (frame.Height / 2));
+    }
+
+    /// <summary>
     /// Frees the dissolve cache, so the next paint rebuilds it from the current background.
     /// </summary>
     internal void ClearBlendImage()

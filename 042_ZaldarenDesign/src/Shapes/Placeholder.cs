@@ -1,6 +1,7 @@
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Localization.Analytics;
 using Zaldaren.Design.Properties;
+using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using Zaldaren.History;
 using Zaldaren.Model;

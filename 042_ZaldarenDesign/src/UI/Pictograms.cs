@@ -5,6 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Linq;
 using Zaldaren.Attributes;
+using Zaldaren.Drawing;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
 using Fonts = Zaldaren.Drawing.Text.Fonts;

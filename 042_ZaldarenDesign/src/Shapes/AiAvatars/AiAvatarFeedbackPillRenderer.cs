@@ -23,9 +23,9 @@ public static class AiAvatarFeedbackPillRenderer
     /// transforms its path in place.
     /// </summary>
     private static readonly Lazy<GraphicsPath> ThumbUpTemplate =
-        new(() => ToGraphicsPath(IconData.GetPathData(IconType.ThumbsUpOutline)));
+        new(() => ToGraphicsPath(IconData.GetPathData(IconType.ThumbUp)));
     private static readonly Lazy<GraphicsPath> ThumbDownTemplate =
-        new(() => ToGraphicsPath(IconData.GetPathData(IconType.ThumbsDownOutline)));
+        new(() => ToGraphicsPath(IconData.GetPathData(IconType.ThumbDown)));
 
     internal const float PillWidth = 56;
     internal const float PillHeight = 26;

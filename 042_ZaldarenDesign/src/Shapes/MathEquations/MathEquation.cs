@@ -215,7 +215,7 @@ public class MathEquation : VectorGraphic, IMathEquation
     public override IEnumerable<IProjectNode> GetNodes()
     {
         // The long description appears as a project node so it shows up for Output translation.
-        return base.GetNodes().Append(GetLongDescriptionTranslationItem(TranslationTarget.Output));
+        return base.GetNodes().Append((IProjectNode)GetLongDescriptionTranslationItem(TranslationTarget.Output));
     }
 
     public override void OnShapeButtonClicked(ShapeButtonClickEventArgs e)
