@@ -13,7 +13,7 @@ namespace Zaldaren.Design;
 /// its insert and animation-display modes, and the web object previews laid over it. Written from its
 /// callers (the shapes' layers and renderers, the video and web object previews, the slide view).
 /// </summary>
-public class Stage : LayeredImage, IImageContext
+public partial class Stage : LayeredImage, IImageContext
 {
     /// <summary>
     /// Raised after the stage has scrolled.

@@ -1,0 +1,42 @@
+using System.Linq;
+using System.Windows.Forms;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Windows.Forms.Ribbon;
+
+namespace Zaldaren.Design;
+
+/// <summary>
+/// The stage's members that reach into the model: the slide being edited, the layers' ribbon
+/// context popups and the release of a press that a dialog took.
+/// </summary>
+public partial class Stage
+{
+    /// <summary>
+    /// The slide (or slide layer, or state) being edited on the stage.
+    /// </summary>
+    public ISlideBase ActiveSlideBase => ProjectProvider.CurrentSlideBase;
+
+    /// <summary>
+    /// The ribbon context popup of the layer that has the mouse, else of the first selected layer
+    /// that offers one; null when none does.
+    /// </summary>
+    public RibbonContextPopup GetRibbonContextPopup() =>
+        (Layers.FocusedLayer as ShapeLayer)?.GetRibbonContextPopup()
+        ?? SelectedLayers.OfType<ShapeLayer>().Select(layer => layer.GetRibbonContextPopup()).FirstOrDefault(popup => popup != null);
+
+    /// <summary>
+    /// Hands the stage a mouse release that it did not get (a dialog opened during a press took
+    /// it): with a layer still holding the press and no button down, that layer is released where
+    /// the pointer is now.
+    /// </summary>
+    public void PeekMouseUp()
+    {
+        if (Layers.FocusedLayer == null || MouseButtons != MouseButtons.None)
+        {
+            return;
+        }
+
+        var position = PointToClient(Cursor.Position);
+        OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, position.X, position.Y, 0));
+    }
+}
