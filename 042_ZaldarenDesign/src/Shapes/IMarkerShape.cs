@@ -80,8 +80,8 @@ namespace Zaldaren.Design.Shapes
         /// sourceCheckSum records the source text translated, so that later source edits can be
         /// found.
         /// </summary>
-        void SetTitleForLanguage(Zaldaren.Translation.ILanguage language, string value, string sourceCheckSum);
-        void SetDescriptionForLanguage(Zaldaren.Translation.ILanguage language, string value, string sourceCheckSum);
+        void SetTitleForLanguage(Zaldaren.Translation.ILanguage language, string value, string sourceCheckSum = null);
+        void SetDescriptionForLanguage(Zaldaren.Translation.ILanguage language, string value, string sourceCheckSum = null);
         /// <summary>
         /// True when the source checksum differs from the one stored for the translation.
         /// </summary>

@@ -1588,7 +1588,7 @@ namespace Zaldaren.Design.Shapes
         /// The primary language writes the raw field directly, with no undo history and no dirty
         /// mark.
         /// </summary>
-        public void SetTitleForLanguage(ILanguage language, string value, string sourceCheckSum)
+        public void SetTitleForLanguage(ILanguage language, string value, string sourceCheckSum = null)
         {
             if (Equals(language, Project.Languages.PrimaryLanguage))
             {
@@ -1664,7 +1664,7 @@ namespace Zaldaren.Design.Shapes
             return !string.IsNullOrEmpty(description);
         }
 
-        public void SetDescriptionForLanguage(ILanguage language, string value, string sourceCheckSum)
+        public void SetDescriptionForLanguage(ILanguage language, string value, string sourceCheckSum = null)
         {
             if (Equals(language, Project.Languages.PrimaryLanguage))
             {
