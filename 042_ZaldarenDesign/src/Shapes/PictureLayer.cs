@@ -1372,7 +1372,7 @@ public class PictureLayer : ShapeLayer
         base.OnResizing(e);
         // Any size change makes the cached drag image stale.
         if (e.OldLocation.Size != e.NewLocation.Size)
-            this.ClearDragCache();
+            this.ClearCache();
     }
 
     protected override void OnPaintAppearance(PaintLayerEventArgs e)
@@ -1459,6 +1459,25 @@ public class PictureLayer : ShapeLayer
                 this.sourcecroprect = new IppPictureLayerPainter(this).Paint(e, itemBounds, maskPath, appearance, shape, bitmap, context);
             }
         }
+    }
+
+    /// <summary>
+    /// Whether the picture is painted darkened, as hidden: it is hidden from view on the slide and
+    /// painted anyway (not for export).
+    /// </summary>
+    internal bool PaintAsHidden(PaintLayerEventArgs e) => Shape is { Hidden: true } && !e.Contains(PaintState.Export);
+
+    /// <summary>
+    /// How far, in item units, the frame's bottom-left corner lies below the frame's bottom edge
+    /// once the frame is turned by the angle (degrees) about its centre; negative when it lies
+    /// above. At 0 it is 0; at 180 the corner is at the top, a frame's height above.
+    /// </summary>
+    internal int GetReflectionOffset(float angle)
+    {
+        var frame = Location.NormalizeRectangle();
+        var radians = angle * Math.PI / 180;
+        var cornerY = (-frame.Width / 2 * Math.Sin(radians)) + (frame.Height / 2 * Math.Cos(radians));
+        return (int)Math.Round(cornerY - (frame.Height / 2));
     }
 
     /// <summary>
@@ -1644,10 +1663,10 @@ public class PictureLayer : ShapeLayer
         if (appearance.ReflectionType != ReflectionType.Tight)
             if (appearance.HasFormat3D || (appearance.LineType != LineType.Solid) || shape.HasRotatedParent)
                 return false;
-        if (appearance.SoftEdgeType != SoftEdgeType.Tight)
+        if (appearance.SoftEdgeType != SoftEdgeType.None)
             if (appearance.HasFormat3D || (appearance.LineType != LineType.Solid))
                 return false;
-        if (appearance.GlowType != GlowType.Tight)
+        if (appearance.GlowType != GlowType.None)
             if (appearance.HasFormat3D || (appearance.LineType != LineType.Solid))
                 return false;
         // Only top-level pictures and pictures inside groups qualify.
@@ -1662,7 +1681,7 @@ public class PictureLayer : ShapeLayer
         // Brightening, lowering contrast, or a tint-and-shade recolor is not combined with
         // transparency on this path.
         if (shape2.BrightnessLevel > 0 || shape2.ContrastLevel < 0 ||
-            shape2.Recolor != PictureRecolor.None && PictureRecolorAttribute.GetPictureRecolor(shape2.Recolor)?.Type == PictureRecolorType.TintAndShade)
+            shape2.Recolor != PictureRecolor.None && PictureRecolorAttribute.GetPictureRecolor(shape2.Recolor)?.Type is PictureRecolorType.Dark or PictureRecolorType.Light)
         {
             if (shape2.HasTransparency)
                 return false;
