@@ -144,6 +144,20 @@ public sealed class HttpUtility
         return GetAudioDataUri(base64);
     }
 
+    public static string Get3dObjectDataUri(string fileName)
+    {
+        return Get3dObjectDataUri(File.ReadAllBytes(fileName));
+    }
+
+    /// <summary>
+    /// A binary glTF model starts with the magic "glTF"; any other model is taken as glTF JSON.
+    /// </summary>
+    public static string Get3dObjectDataUri(byte[] bytes)
+    {
+        bool binary = bytes.Length >= 4 && bytes[0] == (byte)'g' && bytes[1] == (byte)'l' && bytes[2] == (byte)'T' && bytes[3] == (byte)'F';
+        return "data:" + (binary ? "model/gltf-binary" : "model/gltf+json") + ";base64," + Convert.ToBase64String(bytes);
+    }
+
     /// <summary>
     /// Downloads the image from an HTML img src tag, e.g. it will see if its an HTTP URL, file or base64.
     /// </summary>

@@ -13,7 +13,8 @@ namespace Zaldaren.Globalization
         Standard,
         Proofing,
         GenerateCaptions,
-        LocalizationPlatform
+        LocalizationPlatform,
+        Overlay
     }
 
     public static class TranslationTargetExtensions

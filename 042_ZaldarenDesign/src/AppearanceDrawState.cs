@@ -66,5 +66,17 @@ public enum AppearanceDrawState
         /// The luminance overlay is applied.
         /// </summary>
         Luminance = 1 << 12,
+        /// <summary>
+        /// The overlay's picture fill is drawn.
+        /// </summary>
+        Image = 1 << 13,
+        /// <summary>
+        /// The shape erases what lies beneath it.
+        /// </summary>
+        EraseShape = 1 << 14,
+        /// <summary>
+        /// The shape replaces what lies beneath it.
+        /// </summary>
+        ReplaceShape = 1 << 15,
         All = Line | Fill | Shadow | Glow | Reflection | SoftEdges | Overlay | InnerStroke
 }

@@ -21,6 +21,9 @@ namespace Zaldaren.Design
     [Serializable]
 	public sealed class HyperlinkTable : Zaldaren.Collections.SerializedHashtable, IHyperlinkList, IEnumerable<ITextHyperlink>, IXElementCreator
     {
+        /// <summary>The element (and serialization key) the table is saved under.</summary>
+        public const string LocalName = "hyperlinks";
+
         private IHyperlinkSource source;
         private int version;
         /// <summary>

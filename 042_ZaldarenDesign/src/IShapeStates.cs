@@ -21,6 +21,11 @@ public interface IShapeStates : ISlideCollection<IShapeState>
 
     IShapeState Default { get; }
 
+	/// <summary>
+	/// The name of the "Selected" state, as the shape's state of that name spells it.
+	/// </summary>
+	string Selected { get; }
+
 	bool Contains(string name);
 
 	/// <summary>

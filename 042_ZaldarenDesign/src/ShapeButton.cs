@@ -10,5 +10,6 @@ public enum ShapeButton
     Autofit,
     Edit,
     Zoom,
-    Pan
+    Pan,
+    Remove
 }

@@ -99,6 +99,9 @@ public sealed class ShapeStates : SlideCollection<IShapeState>, IShapeStates
         }
     }
 
+    /// <summary>The name of the "Selected" state, in the letter case the shape's state has.</summary>
+    public string Selected => this[SelectedName]?.Name ?? SelectedName;
+
     public bool Contains(string name) => this[name] != null;
 
     public bool IsUniqueName(string name) => !Contains(name);

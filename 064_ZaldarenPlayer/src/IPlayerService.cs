@@ -128,6 +128,8 @@ public interface IPlayerService : IPlayerServiceState
 
     bool HasThreeSixtyDegreeMedia { get; set; }
 
+    bool HasThreeDObjectMedia { get; set; }
+
     bool HasHlsVideo { get; set; }
 
     bool DidHlsFallbackUnexpectedly { get; set; }

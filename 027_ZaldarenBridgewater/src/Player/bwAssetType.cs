@@ -11,6 +11,7 @@ namespace Zaldaren.Bridgewater.Player
         Audio,
         Swf,
         JavaScript,
-        SVG
+        SVG,
+        Object3d
     }
 }

@@ -142,6 +142,11 @@ public class Layers : List<Layer>
 
     public bool InSelection => selectionDepth > 0;
 
+    public void ClearSelection()
+    {
+        ClearSelection(SelectionReason.Unknown);
+    }
+
     public virtual void ClearSelection(ulong reason)
     {
         ClearSelection(null, reason);

@@ -11,6 +11,12 @@ public partial class GdiFont
     /// </summary>
     public uint? CodePages { get; set; }
 
+    /// <summary>
+    /// True for a symbol font: one whose character set is the symbol set (SYMBOL_CHARSET, 2),
+    /// whose glyphs stand for pictures rather than letters.
+    /// </summary>
+    public bool SymbolFont => GdiCharSet == 2;
+
     public int GetEmHeight(FontStyle style) => FontFamily.GetEmHeight(style);
 
     public int GetCellAscent(FontStyle style) => FontFamily.GetCellAscent(style);

@@ -75,7 +75,7 @@ public interface ITextBoxBase : IShape, ITranslationItemsProvider
     /// <summary>
     /// sourceChecksum is stored along with the localized text.
     /// </summary>
-    void SetLocalizedTextForLanguage(ILanguage language, string text, string sourceChecksum);
+    void SetLocalizedTextForLanguage(ILanguage language, string text, string sourceChecksum = null);
 
     /// <summary>
     /// True when the shape, not the text itself, is making the text smaller.

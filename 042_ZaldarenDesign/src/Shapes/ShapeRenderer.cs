@@ -27,7 +27,7 @@ namespace Zaldaren.Design.Shapes
     /// </summary>
     [XmlRoot("renderer")]
     [Serializable]
-    public abstract class ShapeRenderer : UndoableObject, IShapeRenderer, ISerializable
+    public abstract class ShapeRenderer : UndoableObject, IShapeRenderer, IHistoryData, ISerializable
     {
         #region ##  Declarations ##
 

@@ -834,7 +834,7 @@ namespace Zaldaren.Design.Shapes
             {
                 TimeLayerContexts.Remove(TimeLayerContexts[i]);
             }
-            var ctx = (ISoundTimeLayerContext)this.CreateTimeLayerContext(0, 0);
+            var ctx = (ISoundTimeLayerContext)this.CreateTimeLayerContext(TimeLayerContexts, 0, 0);
             TimeLayerContexts.Add(ctx);
             ctx.StartTime = time;
             if (asset is IAudioAsset ssa)
@@ -862,7 +862,7 @@ namespace Zaldaren.Design.Shapes
         /// </summary>
         protected override void SetUserDefinedSizeCore(bool value)
         {
-            this.SetState(ShapeStateFlags.UserDefinedLocation, false);
+            this.SetState((int)ShapeStateFlags.UserDefinedLocation, false);
         }
 
         public override Size DefaultSize => new Size(30, 29);
@@ -930,7 +930,7 @@ namespace Zaldaren.Design.Shapes
                 if (audioApi.NeedsToSaveMp3)
                     DirtyForPublish();
 
-                var bwAudio = AudioPublisher.CreateBwAudio(service, slide, audioApi,
+                var bwAudio = AudioPublisher.CreateBwAudio(service, slide,
                                                            new AudioPublisher.Args()
                                                                    { 
                                                                        Asset = this.Asset,
@@ -950,8 +950,8 @@ namespace Zaldaren.Design.Shapes
         }
 
         /// <summary>
-        /// Click-started sounds on normal slides get seek to 0, play and set-volume actions at the
-        /// shape's start time; other modes are driven by triggers instead.
+        /// Sounds that play by themselves (no trigger starts them) on normal slides get seek to 0,
+        /// play and set-volume actions at the shape's start time; the others are driven by triggers.
         /// </summary>
         protected override void AddPlayerEventsCore(Zaldaren.Player.IPlayerService service, IPlayerTimeline timeLine, Zaldaren.Bridgewater.Player.Objects.StageObjects.bwStageObject stageObj)
         {
@@ -961,7 +961,7 @@ namespace Zaldaren.Design.Shapes
             }
             var uniqueKey = this.UniqueKey;
 
-            if(!(Slide is IShapeState) && !string.IsNullOrEmpty(uniqueKey) && AdvanceMode == AdvanceMode.OnPointerClick)
+            if(!(Slide is IShapeState) && !string.IsNullOrEmpty(uniqueKey) && AdvanceMode == AdvanceMode.Automatically)
             {
                 var start = this.StartTime;
                 timeLine.AddAction(start, new Zaldaren.Bridgewater.Player.Actions.Media.bwActMediaSeek(uniqueKey, 0));

@@ -174,7 +174,7 @@ namespace Zaldaren.Design.Shapes
             object context = args.Context;
             // The states are copied into a list before iterating, so later changes to States do
             // not affect this pass.
-            var states = new List<IShapeStateInfo>(States.AsReadOnly());
+            var states = new List<IShapeStateInfo>(States.AsReadOnly().Cast<IShapeStateInfo>());
 
             if (states.Count > 0)
             {
@@ -280,9 +280,9 @@ namespace Zaldaren.Design.Shapes
                 {
                     // to avoid overlapping hyperlinks, ensure they are validated before use
                     Hyperlinks.Validate();
-                    // Trigger link ids are set only when the text holds variables or spoken
-                    // language output is on; otherwise no link ids are assigned here.
-                    if (HasVariableText || service.LanguageOutputType == LanguageOutputType.Spoken)
+                    // Trigger link ids are set only when the text holds variables or all languages
+                    // are published into one folder; otherwise no link ids are assigned here.
+                    if (HasVariableText || service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
                     {
                         foreach (ITextHyperlink hyperlink in Hyperlinks)
                         {
@@ -458,7 +458,7 @@ namespace Zaldaren.Design.Shapes
 			textEditor.Control.Document.Selection.Text = replacement;
 			textEditor.Control.Select(start, replacement.Length);
 
-			if (TextRenderingEngine.EngineType == RenderingEngineType.Embedded)
+			if (TextRenderingEngine.EngineType == RenderingEngineType.DirectWrite)
 				((IMutableBoxedStyle) textEditor.Control.Document.Selection).VariableName = variableInfo.Name;
 
 			var ranges = new List<CharacterRange>(FontGenerator.GetCharacterRanges(textEditor.Control.Document.Selection.Text));
@@ -475,7 +475,7 @@ namespace Zaldaren.Design.Shapes
 			// updated.
 			if (font != null)
 			{
-				service.AddTextToEmbed(font.Name, font.Style, PlayerTextType.Label, characterRanges: rargs);
+				service.AddTextToEmbed(font.Name, font.Style, PlayerTextType.Label, rargs);
 			}
 
 			rtf = textEditor.Control.Document.State;
@@ -497,7 +497,7 @@ namespace Zaldaren.Design.Shapes
 				int? decorationColor = null;
 				var decoration= hyperlinkStyle.GetDecorationOrDefault(hoverDecoration, normalUnderlined);
 
-				if (decoration == TextStyleHyperlinkDecoration.UnderlineAndForeColor)
+				if (decoration is TextStyleHyperlinkDecoration.Underline or TextStyleHyperlinkDecoration.Highlight)
 				{
 					var actualDecorationColor = hyperlinkStyle.GetDecorationColorOrDefault(hoverDecorationColor, DrawingTheme);
 					decorationColor = actualDecorationColor.ToColor(DrawingTheme).ToRgb();
@@ -559,7 +559,7 @@ namespace Zaldaren.Design.Shapes
 
 								var normalForeColor =
 									hyperlinkStyle?.BlockStyle.BaseSpanStyle.ForegroundColor ??
-									ThemeColor.FromTheme(Bridgewater.Common.Components.Color.Hyperlink);
+									ThemeColor.FromTheme(Zaldaren.Enums.ThemeColorType.Hyperlink);
 								var hoverDecorationColor =
 									hyperlinkStyle?.HyperlinkStyles.Hover.DecorationColor ??
 									ThemeColor.Empty;
@@ -728,7 +728,7 @@ namespace Zaldaren.Design.Shapes
                     // still runs.
                     try
                     {
-                        HyperlinkTable.UpdateHyperlinks(this, updateTriggers: false);
+                        HyperlinkTable.UpdateHyperlinks(this, removeOldLinks: false);
                     }
                     catch (Exception)
                     {

@@ -39,7 +39,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase, IWordTranslatio
         }
     }
 
-    public void SetLocalizedTextForLanguage(ILanguage language, string text, string sourceChecksum)
+    public void SetLocalizedTextForLanguage(ILanguage language, string text, string sourceChecksum = null)
     {
         // The cached plain text is reset before any branch, so it is rebuilt even when the
         // language is neither primary nor displayed.

@@ -232,7 +232,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
             }
 
             var newCapitalizationType = control.Document.Selection.Font.GetCapitalizationType();
-            if (newCapitalizationType.IsNotDefaultOrEqualTo(CapitalizationType.Default))
+            if (newCapitalizationType != CapitalizationType.NotSet)
             {
                 DefaultCapitalizationType = newCapitalizationType;
             }
@@ -323,7 +323,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
                 return;
             }
 
-            if (Slide.ResizeCalculator.Mode == ResizeMode.ScaleContent)
+            if (Slide.ResizeCalculator.Mode == ResizeMode.Scale)
             {
                 // Margin scaling is a side effect of the resize and is kept out of the undo
                 // history.
@@ -416,7 +416,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
 
             // The cache key covers bounds, both margin sets, display text, wrap, direction and
             // rendering engine; if all of them match, the layout work is skipped.
-            if (_cacheResizeToFitText.Equals(rect, marginRect1, marginRect2, editText, wordwrap, layoutTextDirection, Text.Forms.Instances.TextRenderingEngine.EngineType))
+            if (_cacheResizeToFitText.Equals(rect, marginRect1, marginRect2, editText, wordwrap, layoutTextDirection, Zaldaren.Text.Forms.Instances.TextRenderingEngine.EngineType))
             {
                 return;
             }

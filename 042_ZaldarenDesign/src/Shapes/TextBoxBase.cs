@@ -928,7 +928,7 @@ namespace Zaldaren.Design.Shapes
                     }
                 }
 
-                if (font.GetCapitalizationType() != appearance.DefaultCapitalizationType && appearance.DefaultCapitalizationType != (TextCaps)(-1))
+                if (font.GetCapitalizationType() != appearance.DefaultCapitalizationType && appearance.DefaultCapitalizationType != CapitalizationType.NotSet)
                 {
                     font.SetCapitalizationType(appearance.DefaultCapitalizationType);
                 }

@@ -38,6 +38,9 @@ public sealed class ThreeDObjectEditorApi
     public Task SetTransformsAsync(IThreeDObjectModelData modelData) =>
         browser.EvaluateFunctionAsync("setTransforms", ToScriptObject(modelData));
 
+    /// <summary>Tells the page what a drag does: "rotate", "pan" or "zoom".</summary>
+    public Task SetInputModeAsync(string inputMode) => browser.EvaluateFunctionAsync("setInputMode", inputMode);
+
     /// <summary>Reads the transforms the user made on the page back into the model data.</summary>
     public async Task UpdateTransformsAsync(IThreeDObjectModelData modelData)
     {

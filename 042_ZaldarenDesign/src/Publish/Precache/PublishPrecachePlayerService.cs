@@ -85,6 +85,8 @@ internal sealed class PublishPrecachePlayerService(
     public bool SupportRightToLeft { get; set; }
     public bool HasThreeSixtyDegreeMedia { get; set; }
 
+    public bool HasThreeDObjectMedia { get; set; }
+
     /// <summary>
     /// Read live from PublishSettings on every access, so the value is never snapshotted at
     /// construction.

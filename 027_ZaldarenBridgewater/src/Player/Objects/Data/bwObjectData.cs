@@ -215,6 +215,14 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
     }
 
     [XmlIgnore()]
+    [JsonProperty(PropertyName = bwThreeDObjectData.XML_NODE_NAME)]
+    public bwThreeDObjectData ThreeDObjectData
+    {
+      get { return m_oThreeDObjectData; }
+      set { m_oThreeDObjectData = value; }
+    }
+
+    [XmlIgnore()]
     [JsonProperty( PropertyName = "markerdata" )]
     public bwThreeSixtyMediaMarker[] ThreeSixtyMediaMarkers
     {
@@ -388,6 +396,7 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
     private bwTextData m_oTextData;
     private bwImageData m_oImageData;
     private bwThreeSixtyImageData m_oThreeSixtyImageData;
+    private bwThreeDObjectData m_oThreeDObjectData;
     private bwThreeSixtyMediaMarker[] m_arrThreeSixtyMediaMarkerData;
     private bwSwfData m_oSwfData;
     private bwVideoData m_oVideoData;
