@@ -361,6 +361,11 @@ namespace Zaldaren.Drawing
             return ret;
         }
 
+        public static Rectangle ShrinkImageToFit(this Rectangle destRect, Rectangle srcRect)
+        {
+            return ShrinkImageToFit(destRect, srcRect, null);
+        }
+
         public static Rectangle ShrinkImageToFit(this Rectangle destRect, Rectangle srcRect, Image image)
         {
             var ret = ShrinkImageToFit((RectangleF)destRect, (RectangleF)srcRect, image);

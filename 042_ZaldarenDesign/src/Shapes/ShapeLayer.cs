@@ -405,6 +405,93 @@ public class ShapeLayer : Layer, IShapeLayer
     public ShapeLayer GetParent() => (Shape?.Parent as IShape)?.Layer;
 
     /// <summary>
+    /// The variables the layer's text showed when last painted, each list with the matrix from
+    /// the screen to the text's layout.
+    /// </summary>
+    protected Dictionary<IEnumerable<(string varName, IEnumerable<Rectangle> coords)>, Matrix> VariablesAndOffsets { get; } = new();
+
+    /// <summary>
+    /// Whether a typed character goes to the layer's text: printable characters do, control
+    /// characters (Enter, Escape, Backspace ...) do not.
+    /// </summary>
+    protected bool CanHandleKeyPress(char keyChar) => !char.IsControl(keyChar);
+
+    /// <summary>
+    /// Spelling marks are drawn on the editing view only, not in published, printed, previewed or
+    /// thumbnail images.
+    /// </summary>
+    protected bool CanDrawSpellingMarkups(PaintState paintState) =>
+        !paintState.Contains(PaintState.Publish) && !paintState.Contains(PaintState.Print) &&
+        !paintState.Contains(PaintState.Preview) && !paintState.Contains(PaintState.Thumbnail);
+
+    /// <summary>
+    /// Turns m by angle about the centre of bounds and by the draw rotations of the shape's
+    /// groups about theirs, every centre moved by offset. Forward, the groups' turns come first
+    /// (nearest group first) and the angle last; with back, the angle comes first and the groups'
+    /// turns are taken off from the outermost group in, which undoes a forward turn by -angle.
+    /// </summary>
+    protected void RotateTransform(Matrix m, float angle, RectangleF bounds, PointF offset, bool back)
+    {
+        var parents = new List<IShape>();
+        for (var parent = Shape?.Parent; parent != null; parent = parent.Parent)
+        {
+            parents.Add(parent);
+        }
+
+        PointF center(RectangleF r) => new PointF(r.X + r.Width / 2f + offset.X, r.Y + r.Height / 2f + offset.Y);
+
+        if (back)
+        {
+            if (angle != 0f)
+            {
+                m.RotateAt(angle, center(bounds));
+            }
+
+            for (var i = parents.Count - 1; i >= 0; i--)
+            {
+                m.RotateAt(-parents[i].Layer.DrawRotation, center(parents[i].Layer.DrawLocation));
+            }
+        }
+        else
+        {
+            foreach (var parent in parents)
+            {
+                m.RotateAt(parent.Layer.DrawRotation, center(parent.Layer.DrawLocation));
+            }
+
+            m.RotateAt(angle, center(bounds));
+        }
+    }
+
+    /// <summary>
+    /// Paints the pivot crosshair of a dial shape (when the dial shows it: a selected rotation
+    /// dial, not on a state), turned with the shape about the centre of bounds.
+    /// </summary>
+    protected void PaintDialRotationPointHandle(PaintLayerEventArgs e, RectangleF bounds, Matrix m)
+    {
+        if (Shape is null)
+        {
+            return;
+        }
+
+        var dialShape = new Zaldaren.Design.Shapes.Controls.Dials.DialConvertibleShapeWrapper(Shape);
+        var dialData = dialShape.GetDefaultShapeDialData();
+        if (dialData is null || dialData.DialType == Zaldaren.Enums.DialType.None)
+        {
+            return;
+        }
+
+        var painter = new DialRotationHandlesPainter(dialShape);
+        if (!painter.ShouldPaintRotationPointHandle(Shape.Slide as IShapeContainer))
+        {
+            return;
+        }
+
+        var rotationPoint = DialDataCalculator.CalculateRotationPoint(dialData, bounds);
+        painter.PaintRotationPointHandle(e.Graphics, rotationPoint, bounds, new Zaldaren.Drawing.ScaleAndRotation(Rotation));
+    }
+
+    /// <summary>
     /// Whether a dial handle (rotation point, initial value, start or end) is being dragged.
     /// </summary>
     public bool IsDraggingDialHandle() => IsDragging && DragEdge is DragEdge.DialRotationPoint or DragEdge.DialInitialValue

@@ -7,6 +7,7 @@ using System.Drawing.Design;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms.Design;
+using Zaldaren.Bridgewater.Player.Accessibility;
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.Data;
@@ -53,7 +54,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         // Uses capture group 1 as the variable name when groups exist; otherwise strips every '%'
         // from the whole match, so "%Score%" looks up "Score". Names that match no project
         // variable are dropped.
-        refs.AddRange(matches
+        refs.AddRange(matches.Cast<Match>()
             .Select(m => Project.Variables.GetVariableByName(m.Groups.Count > 0
                 ? m.Groups[1].Value
                 : m.Groups[0].Value.Replace("%", string.Empty, StringComparison.Ordinal)))

@@ -353,7 +353,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
             return EmbedTextData(service, textPane, isTextVariable, linkId, TextDirection);
         }
 
-        var htmlText = editor.Control.ToFormattedText(width, TextConvertType.Paragraph);
+        var htmlText = editor.Control.ToFormattedText(width, TextConvertType.Html5);
         // The ampersand entity is decoded before the text is embedded, which leaves a plain & in
         // the HTML text.
         htmlText = htmlText.Replace("&amp;", "&", StringComparison.Ordinal);

@@ -147,7 +147,7 @@ public abstract partial class TextBoxBase
 
                if (IsVectored)
                {
-                   GetVectorData(slide, (PaintVectorDataEventArgs) args);
+                   GetVectorData(slide, args);
                }
                else
                {
@@ -204,7 +204,7 @@ public abstract partial class TextBoxBase
                    if (box.ShouldApplyTransparentFill(args))
                    {
                        args.PaintState |= PaintState.TransparentFill;
-                       GetVectorData(slide, (PaintVectorDataEventArgs) args);
+                       GetVectorData(slide, args);
                    }
 
                    // We need to zero out the left/top so that the minimum bounds are right for flash
@@ -299,7 +299,7 @@ public abstract partial class TextBoxBase
                        // affects layout (text, size, alignment, direction, both margin sets, link
                        // and UniqueKey). Identical boxes share one text export; changing any of
                        // these gives a new key.
-                       string key = string.Format(CultureInfo.InvariantCulture, "{0}_{1}", UniqueKey, filterTextBuilder.ToString().ComputePathSafeHash());
+                       string key = string.Format(CultureInfo.InvariantCulture, "{0}_{1}", UniqueKey, Zaldaren.CommonUtils.ComputePathSafeHash(filterTextBuilder.ToString()));
                        textId = service.GetTextLinkId(key);
                        // Never export the same text data twice
                        if (string.IsNullOrEmpty(textId) || string.IsNullOrEmpty(vectorShape.GetTextId(textId)))
@@ -379,6 +379,21 @@ public abstract partial class TextBoxBase
            {
                ExportEmf(metaIinfo);
            }
+       }
+
+       /// <summary>
+       /// Gives the text data of an exported text what it takes from the shape itself: whether
+       /// the player draws it with a device font, and whether it wraps.
+       /// </summary>
+       protected virtual void UpdateTextData(bwTextData textData)
+       {
+           if (textData is null)
+           {
+               return;
+           }
+
+           textData.UseDeviceFont = UseDeviceFont();
+           textData.Wrap = WrapText;
        }
 
        private void PaintTextToVector(

@@ -360,8 +360,8 @@ namespace Zaldaren.Design.Shapes
                 return false;
             }
 
-            // We're writing the object
-            if (writer.Context.State == ModelWriterContextState.WritingGraph)
+            // We are writing the object for the clipboard
+            if (writer.Context.State.HasFlag(ModelWriterContextState.Clipboard))
                 return true;
 
             var variantParagraphsList = this.localizedParagraphs.Values

@@ -89,8 +89,8 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase, ITextBoxBasePri
         readOldMargins = false;
         base.SetObjectData(info, context);
 
-        // Files that lack this key fall back to percentage margins.
-        marginCalcType = Serialization.TryGetValue(info, "margCalcType", MarginCalculationType.Percentage);
+        // Files that lack this key fall back to Bounds margins, as the XML reader does.
+        marginCalcType = Serialization.TryGetValue(info, "margCalcType", MarginCalculationType.Bounds);
         wrapText = Serialization.TryGetValue(info, "_wraptext", wrapText);
 
         //WordArt 
@@ -573,7 +573,7 @@ public abstract partial class TextBoxBase : ITranslationUnitWithNotificationProv
 
     public string FlattenedSourceDocument
     {
-        get { using var textReader = new TextReader(this, TranslationSource); return textReader.Document.FlattenState(styleFactory: new TextStyleFactory(Slide)); }
+        get { using var textReader = new TextReader(this, TranslationSource); return textReader.Document.FlattenState(FlattenStateOptions.All, new TextStyleFactory(Slide)); }
     }
 
     string ITranslationTextUnit.SourceText { get { using var textReader = new TextReader(this, TranslationSource); return textReader.Document.Text; } }

@@ -879,7 +879,7 @@ public class TextBoxBaseLayer : ShapeLayer
 						// Undo the rotation matrix to get local points
 						if (!FloatingPointHelper.Equal(angle, 0))
 						{
-							transform.RotateAt(-angle, Layer.RotationPt(RotationStyle.NorthEast, bounds));
+							transform.RotateAt(-angle, RotationPt(RotationStyle.Center, bounds));
 						}
 						transform.TransformPoints(points);
 					}

@@ -204,7 +204,7 @@ namespace Zaldaren.Design.Shapes
             {
                 // The button bounds are rotated about the shape's rotation point so that they line
                 // up with a rotated box.
-                matrix.RotateAt(Rotation, RotationPt());
+                matrix.RotateAt(Rotation, RotationPt(RotationStyle.Center, DrawLocation));
                 var r = GetScaledButtonBounds(ShapeButton.Autofit, clipRect, matrix, scale);
                 OnPaintAutofit(graphics, r, true, oldAutofit, oldWrap);
             }

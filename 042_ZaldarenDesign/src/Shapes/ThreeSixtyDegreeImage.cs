@@ -134,7 +134,7 @@ namespace Zaldaren.Design.Shapes
                 {
                     // Only a change of size marks the placeholder as needing a rebuild; moving the
                     // shape keeps the old time.
-                    if (Location.Width.NotEqual(value.Width) || Location.Height.NotEqual(value.Height))
+                    if (Zaldaren.Utility.FloatingPointHelper.NotEqual(Location.Width, value.Width) || Zaldaren.Utility.FloatingPointHelper.NotEqual(Location.Height, value.Height))
                     {
                         lastSizeUpdateTime = DateTime.UtcNow;
                     }
@@ -1276,7 +1276,7 @@ namespace Zaldaren.Design.Shapes
                     PulseMarkers != ThreeSixtyDegreeImagePulse.None,
                     PulseHotspots != ThreeSixtyDegreeImagePulse.None,
                     ThreeSixtyDegreeMediaMarkerColorService.GetPlayerAccentColor(((IPlayerContentProvider)ProjectProvider.Current).PlayerFrameData).ToHtml(),
-                    HotspotColor.ToColor(ProjectProvider.CurrentThemeColors).ToHtml(),
+                    HotspotColor.ToColor(ProjectProvider.CurrentThemeColors, ProjectProvider.CurrentThemeColorScheme).ToHtml(),
                     HotspotReveal);
                 stageObject.Data.ThreeSixtyImageData.VariableBinding = new bwThreeSixtyImageVariableBinding
                 {
@@ -1436,7 +1436,7 @@ namespace Zaldaren.Design.Shapes
 
         IPlayerContent IPlayerContentProvider.PlayerContent => this;
 
-        PlayerWriterType IPlayerContentProvider.PublishType => PlayerWriterType.StandardIndex;
+        PlayerWriterType IPlayerContentProvider.PublishType => PlayerWriterType.Publish;
 
         IPlayerCache IPlayerContentProvider.Cache => ProjectProvider.Current.PlayerCache;
 

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.Reactive.Linq;
+using Zaldaren.Configuration;
 using Zaldaren.Design.Properties;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Runtime.InteropServices;

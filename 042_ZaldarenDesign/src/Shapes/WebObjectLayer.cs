@@ -20,8 +20,8 @@ namespace Zaldaren.Design.Shapes
             if (shape != null)
             {
                 // A cached thumbnail is drawn only when it is current, and either the shape is
-                // selected or the display type is Thumbnail. Otherwise the placeholder is drawn.
-                if (shape.Thumbnail is not null && !shape.IsThumbnailDirty && (e.Contains(PaintState.Selected) || shape.ThumbnailType == ThumbnailType.Thumbnail))
+                // selected or the thumbnail is a custom one. Otherwise the placeholder is drawn.
+                if (shape.Thumbnail is not null && !shape.IsThumbnailDirty && (e.Contains(PaintState.Selected) || shape.ThumbnailType == ThumbnailType.Custom))
                 {
                     shape.PaintThumbnail(e.Graphics, bounds);
                 }
@@ -29,7 +29,7 @@ namespace Zaldaren.Design.Shapes
                 {
                     // This flag is true when the shape is not selected, despite its name.
                     var isSelected = !e.Contains(PaintState.Selected);
-                    WebObjectPainter.PaintWebObjectPlaceholder(e.Graphics, bounds, shape.Url, isSelected, size: 14f, e.Alpha);
+                    WebObjectPainter.PaintWebObjectPlaceholder(e.Graphics, bounds, shape.Url, isSelected, fontSize: 14f, e.Alpha);
                 }
             }
 

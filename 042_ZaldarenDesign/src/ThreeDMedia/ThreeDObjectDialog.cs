@@ -81,7 +81,7 @@ public sealed class ThreeDObjectDialog : Window
         get
         {
             var transform = PresentationSource.FromVisual(this)?.CompositionTarget?.TransformFromDevice;
-            return transform is { } matrix ? new Vector(matrix.Value.M11, matrix.Value.M22) : new Vector(1, 1);
+            return transform is { } matrix ? new Vector(matrix.M11, matrix.M22) : new Vector(1, 1);
         }
     }
 

@@ -1,11 +1,11 @@
 using Zaldaren.Configuration;
-using Zaldaren.Design.Commands.Ui;
 using Zaldaren.Design.ThreeDMedia;
 using Zaldaren.Media;
 using Zaldaren.Undo;
 using Autofac;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.Design.UI.Ribbon;
 

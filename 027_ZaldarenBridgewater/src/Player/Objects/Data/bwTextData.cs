@@ -85,11 +85,12 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
         public string LMSText { get; set; }
 
         /// <summary>
-        /// The reference of the variable text this shows; null for plain text.
+        /// The reference of the (per-language) text this shows in the string table; null for plain
+        /// text.
         /// </summary>
-        [XmlAttribute("vartext")]
+        [XmlElement("vartext")]
         [JsonProperty(PropertyName = "vartext", NullValueHandling = NullValueHandling.Ignore)]
-        public string VarTextRef { get; set; }
+        public bwLanguageTextReference VarTextRef { get; set; }
 
         [XmlElement("vectortext")]
         [JsonProperty(PropertyName = "vectortext", NullValueHandling = NullValueHandling.Ignore)]

@@ -93,6 +93,9 @@ internal static class gdi32
     public static extern int SetTextColor(IntPtr hdc, int color);
 
     [DllImport("gdi32.dll")]
+    public static extern int SetGraphicsMode(IntPtr hdc, GraphicsMode mode);
+
+    [DllImport("gdi32.dll")]
     public static extern int SetMapMode(IntPtr hdc, MapMode mode);
 
     [DllImport("gdi32.dll")]
