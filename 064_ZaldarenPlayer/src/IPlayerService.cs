@@ -154,7 +154,7 @@ public interface IPlayerService : IPlayerServiceState
     /// <summary>
     /// Records whole character ranges instead of specific text.
     /// </summary>
-    void AddTextToEmbed(string fontName, FontStyle fontStyle, PlayerTextType textType, params SwfGen.CharacterRange[] ranges);
+    void AddTextToEmbed(string fontName, FontStyle fontStyle, PlayerTextType textType, params Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen.CharacterRange[] ranges);
 
     /// <summary>
     /// Records Latin characters for the font and style.

@@ -644,6 +644,11 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
     #endregion
 
     #region Update Object Data
+    /// <summary>
+    /// The vector data a state's text starts from on a vector shape that has none for it yet.
+    /// </summary>
+    private static bwVectorData CreateState() => new bwVectorData();
+
     private void CreateObjectDataInstance(ObjectDataEventArgs2 e, IShapeStateInfo state, ref bwObjectData defaultData)
     {
         var stateName = state.Name;

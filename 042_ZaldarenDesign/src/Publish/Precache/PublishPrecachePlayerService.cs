@@ -106,7 +106,7 @@ internal sealed class PublishPrecachePlayerService(
 
     public void AddTextToEmbed(string fontName, FontStyle fontStyle, string text, PlayerTextType textType, string assetName = null) => throw new NotSupportedException();
 
-    public void AddTextToEmbed(string fontName, FontStyle fontStyle, PlayerTextType textType, params Zaldaren.SwfGen.CharacterRange[] ranges) => throw new NotSupportedException();
+    public void AddTextToEmbed(string fontName, FontStyle fontStyle, PlayerTextType textType, params Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen.CharacterRange[] ranges) => throw new NotSupportedException();
 
     public void AddLatinTextToEmbed(string fontName, FontStyle fontStyle, PlayerTextType textType, string assetName) => throw new NotSupportedException();
 
