@@ -1168,7 +1168,7 @@ namespace Zaldaren.Design.Shapes
 
         protected virtual XName GetXNameForWriter(IXWriter writer) => XName;
 
-        IAsset IClosedCaptionedMedia<IClosedCaptionedAudio>.GetShapeSpecificClosedCaptionsAsset()
+        public IAsset GetShapeSpecificClosedCaptionsAsset()
             => Properties.ClosedCaptionsAssetGuid == Guid.Empty ? null : Assets?.FindAsset(Properties.ClosedCaptionsAssetGuid);
 
         void IClosedCaptionedMedia<IClosedCaptionedAudio>.ClearShapeSpecificClosedCaptionsStorage()
