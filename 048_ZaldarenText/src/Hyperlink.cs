@@ -16,7 +16,11 @@ namespace Zaldaren.Text
             this.range = range;
         }
 
-        public Guid Id => range.LinkId ?? Guid.Empty;
+        public Guid Id
+        {
+            get => range.LinkId ?? Guid.Empty;
+            set => range.LinkId = value;
+        }
 
         public int Start => range.Start;
 

@@ -17,7 +17,7 @@ namespace Zaldaren.Windows.Forms.Spelling
             Length = length;
         }
 
-        public Guid Id { get; }
+        public Guid Id { get; set; }
 
         public int Start { get; }
 

@@ -7,7 +7,10 @@ namespace Zaldaren.Model.Text;
 /// </summary>
 public interface IHyperlink
 {
-    Guid Id { get; }
+    /// <summary>
+    /// Setting the id links the run to another hyperlink entry.
+    /// </summary>
+    Guid Id { get; set; }
 
     int Start { get; }
 
