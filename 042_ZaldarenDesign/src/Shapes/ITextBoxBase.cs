@@ -27,6 +27,12 @@ namespace Zaldaren.Design.Shapes;
 public interface ITextBoxBase : IShape, ITranslationItemsProvider
 {
     /// <summary>
+    /// Suspends the box's dirty marking for a batch of changes, with its layout (suspendLayout)
+    /// and its undo registration (suspendUndo) too; disposing the result resumes them.
+    /// </summary>
+    IDisposable BeginUpdating(bool suspendLayout, bool suspendUndo);
+
+    /// <summary>
     /// Autofit is the setting; DrawAutofit is what is used for drawing, and the two can differ.
     /// </summary>
     Autofit Autofit { get; set; }

@@ -576,6 +576,34 @@ public class ShapeLayer : Layer, IShapeLayer
     }
 
     /// <summary>
+    /// Puts stage rectangles and a point of the stage control (client coordinates) into one space
+    /// for a hit test: each rectangle goes through the stage matrix into client space, and the
+    /// point is turned back by the layer's rotation about the centre of the layer's frame there.
+    /// </summary>
+    public void Transform(RectangleF[] rects, ref PointF point)
+    {
+        using var matrix = StageContext?.Matrix;
+        if (matrix != null)
+        {
+            for (var i = 0; i < rects.Length; i++)
+            {
+                rects[i] = TransformRect(matrix, rects[i]);
+            }
+        }
+
+        if (Rotated)
+        {
+            var frame = Location.NormalizeRectangle();
+            if (matrix != null)
+            {
+                frame = TransformRect(matrix, frame);
+            }
+
+            point = ImagingHelper.RotatePoint(point, frame.CenterPt(), -Rotation);
+        }
+    }
+
+    /// <summary>
     /// The box around the rectangle's corners after the matrix.
     /// </summary>
     protected RectangleF TransformRect(Matrix matrix, RectangleF rect)

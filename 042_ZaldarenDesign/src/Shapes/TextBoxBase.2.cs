@@ -704,6 +704,27 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         return d;
     }
 
+    IDisposable ITextBoxBase.BeginUpdating(bool suspendLayout, bool suspendUndo)
+    {
+        var updating = BeginUpdating();
+        if (suspendLayout)
+        {
+            SuspendLayout();
+        }
+
+        var undo = suspendUndo ? UndoManager?.DisableUndoRegistration() : null;
+        return System.Reactive.Disposables.Disposable.Create(() =>
+        {
+            undo?.Dispose();
+            if (suspendLayout)
+            {
+                ResumeLayout();
+            }
+
+            updating.Dispose();
+        });
+    }
+
     public void ResizeToFitTextForAllLanguages(Model.Text.TextAutofit textAutofit)
     {
         var layoutBounds = LayoutBounds;
