@@ -13,8 +13,7 @@ namespace Zaldaren.Globalization
         Standard,
         Proofing,
         GenerateCaptions,
-        LocalizationPlatform,
-        Overlay
+        LocalizationPlatform
     }
 
     public static class TranslationTargetExtensions

@@ -20,12 +20,6 @@ namespace Zaldaren.Drawing.Imaging
 
         public IImageContext StageContext { get; set; }
 
-        /// <summary>
-        /// The layers that a clear of the selection made for this layer leaves selected (see
-        /// Layers.ClearSelection): by default only the layer itself.
-        /// </summary>
-        public virtual Predicate<Layer> SelectionGroup => layer => ReferenceEquals(layer, this);
-
         public virtual RectangleF Location { get; set; }
 
         /// <summary>

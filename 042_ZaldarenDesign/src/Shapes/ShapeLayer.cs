@@ -354,29 +354,6 @@ public class ShapeLayer : Layer, IShapeLayer
     public virtual void CenterOnStage(RectangleF r) => Center(r);
 
     /// <summary>
-    /// Moves the layer, keeping its size, so that its centre is at p.
-    /// </summary>
-    public virtual void CenterAt(PointF p)
-    {
-        var loc = Location;
-        Location = new RectangleF(p.X - loc.Width / 2f, p.Y - loc.Height / 2f, loc.Width, loc.Height);
-    }
-
-    /// <summary>
-    /// Takes the rotation the shape was given and repaints.
-    /// </summary>
-    public void SetRotation(float rotation)
-    {
-        Rotation = rotation;
-        Invalidate();
-    }
-
-    /// <summary>
-    /// Whether the layer's shape is transparent; the layers repaint when it changes.
-    /// </summary>
-    public bool Transparent { get; set; }
-
-    /// <summary>
     /// Starts editing the shape in place: the layer takes the focus and the selection, and a typed
     /// character is handed on as a key press.
     /// </summary>
@@ -517,12 +494,6 @@ public class ShapeLayer : Layer, IShapeLayer
     /// <summary>
     /// Whether a dial handle (rotation point, initial value, start or end) is being dragged.
     /// </summary>
-    public bool IsDraggingDialStartPosition => IsDragging && DragEdge == DragEdge.DialStartPosition;
-
-    public bool IsDraggingDialEndPosition => IsDragging && DragEdge == DragEdge.DialEndPosition;
-
-    public bool IsDraggingDialInitialValue => IsDragging && DragEdge == DragEdge.DialInitialValue;
-
     public bool IsDraggingDialHandle() => IsDragging && DragEdge is DragEdge.DialRotationPoint or DragEdge.DialInitialValue
         or DragEdge.DialStartPosition or DragEdge.DialEndPosition;
 
