@@ -280,8 +280,8 @@ namespace Zaldaren.Design.Shapes
                 {
                     // to avoid overlapping hyperlinks, ensure they are validated before use
                     Hyperlinks.Validate();
-                    // Trigger link ids are set only when the text holds variables or all languages
-                    // are published into one folder; otherwise no link ids are assigned here.
+                    // Trigger link ids are set only when the text holds variables or all
+                    // languages are combined into one output; otherwise no link ids are assigned here.
                     if (HasVariableText || service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
                     {
                         foreach (ITextHyperlink hyperlink in Hyperlinks)
