@@ -199,6 +199,21 @@ namespace Zaldaren.Audio
         public void CancelGetWaveGraphicsPath() => workingFile?.CancelGetWaveDataPath();
 
         /// <summary>
+        /// Tells the listeners the duration of the audio now in use again (as a dirty path, so
+        /// they take it even when it did not change).
+        /// </summary>
+        public void RefreshDuration() => Raise(AudioApiEventType.Durationchange, true);
+
+        /// <summary>
+        /// Marks the waveform as out of date and tells the listeners to draw it again.
+        /// </summary>
+        public void RefreshWaveform()
+        {
+            IsWaveDirty = true;
+            Raise(AudioApiEventType.PathPathDirty, true);
+        }
+
+        /// <summary>
         /// Unloads the audio; unless silent, listeners are told (Closed) that the audio changed.
         /// </summary>
         public void Close(bool silent = true)
