@@ -128,6 +128,8 @@ public interface IPlayerService : IPlayerServiceState
 
     bool HasThreeSixtyDegreeMedia { get; set; }
 
+    bool HasThreeDObjectMedia { get; set; }
+
     bool HasHlsVideo { get; set; }
 
     bool DidHlsFallbackUnexpectedly { get; set; }
@@ -152,7 +154,7 @@ public interface IPlayerService : IPlayerServiceState
     /// <summary>
     /// Records whole character ranges instead of specific text.
     /// </summary>
-    void AddTextToEmbed(string fontName, FontStyle fontStyle, PlayerTextType textType, params SwfGen.CharacterRange[] ranges);
+    void AddTextToEmbed(string fontName, FontStyle fontStyle, PlayerTextType textType, params Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen.CharacterRange[] ranges);
 
     /// <summary>
     /// Records Latin characters for the font and style.

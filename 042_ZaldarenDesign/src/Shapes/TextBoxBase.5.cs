@@ -7,6 +7,7 @@ using System.Drawing.Design;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms.Design;
+using Zaldaren.Bridgewater.Player.Accessibility;
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.Data;
@@ -53,7 +54,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         // Uses capture group 1 as the variable name when groups exist; otherwise strips every '%'
         // from the whole match, so "%Score%" looks up "Score". Names that match no project
         // variable are dropped.
-        refs.AddRange(matches
+        refs.AddRange(matches.Cast<Match>()
             .Select(m => Project.Variables.GetVariableByName(m.Groups.Count > 0
                 ? m.Groups[1].Value
                 : m.Groups[0].Value.Replace("%", string.Empty, StringComparison.Ordinal)))
@@ -310,9 +311,9 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         {
             // Non izumi builds regenerate the paragraphs multiple times. We just need to ensure the paragraphs are initialized at least once
             var displayLanguage = Project.IsMultiLanguageProject ? Project.Languages.DisplayLanguage : null;
-            // Any output type other than Default publishes the language from the publish settings
+            // Any output type other than None publishes the language from the publish settings
             // instead of the editor's display language.
-            if (service.LanguageOutputType != LanguageOutputType.Default)
+            if (service.LanguageOutputType != LanguageOutputType.None)
             {
                 displayLanguage = service.PublishSettings.Language;
             }
@@ -643,6 +644,11 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
     #endregion
 
     #region Update Object Data
+    /// <summary>
+    /// The vector data a state's text starts from on a vector shape that has none for it yet.
+    /// </summary>
+    private static bwVectorData CreateState() => new bwVectorData();
+
     private void CreateObjectDataInstance(ObjectDataEventArgs2 e, IShapeStateInfo state, ref bwObjectData defaultData)
     {
         var stateName = state.Name;

@@ -85,6 +85,8 @@ internal sealed class PublishPrecachePlayerService(
     public bool SupportRightToLeft { get; set; }
     public bool HasThreeSixtyDegreeMedia { get; set; }
 
+    public bool HasThreeDObjectMedia { get; set; }
+
     /// <summary>
     /// Read live from PublishSettings on every access, so the value is never snapshotted at
     /// construction.
@@ -104,7 +106,7 @@ internal sealed class PublishPrecachePlayerService(
 
     public void AddTextToEmbed(string fontName, FontStyle fontStyle, string text, PlayerTextType textType, string assetName = null) => throw new NotSupportedException();
 
-    public void AddTextToEmbed(string fontName, FontStyle fontStyle, PlayerTextType textType, params Zaldaren.SwfGen.CharacterRange[] ranges) => throw new NotSupportedException();
+    public void AddTextToEmbed(string fontName, FontStyle fontStyle, PlayerTextType textType, params Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen.CharacterRange[] ranges) => throw new NotSupportedException();
 
     public void AddLatinTextToEmbed(string fontName, FontStyle fontStyle, PlayerTextType textType, string assetName) => throw new NotSupportedException();
 
