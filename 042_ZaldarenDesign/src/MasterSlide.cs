@@ -1266,7 +1266,7 @@ namespace Zaldaren.Design
 
             // Layouts are read from the element only outside theme loading. In a theme context
             // they come from the theme file through the lazy `Layouts` getter.
-            if ((context.State & ModelContextState.Theme) == 0)
+            if ((context.State & ModelWriterContextState.Theme) == 0)
                 this.Layouts = new Layouts(xelement.Element("layoutIdLst"), context);
 
             if (xelement.HasElement("textStyles"))

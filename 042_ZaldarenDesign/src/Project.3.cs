@@ -13,6 +13,7 @@ using Zaldaren.Resources;
 using Document=Zaldaren.Document;
 using System.IO;
 using Zaldaren.Document.Parts;
+using Zaldaren.Design.Document;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Spelling;
@@ -559,11 +560,11 @@ namespace Zaldaren.Design
             ReviewPlaceholdersUpgraded=true;
             // New projects start at the latest player strings version, so the string upgrade has
             // nothing to do for them.
-            PlayerStringsUpgradeVersion = StringUpgrader.PlayerStringUpgrader.LatestVersion;
+            PlayerStringsUpgradeVersion = Publish.Player.StringUpgrader.PlayerStringUpgrader.LatestVersion;
 
             UseModernNotesStyle = true;
 
-            if (Features.Localization.IsAvailable(fixUnsupportedSettings:false))
+            if (Features.Localization.IsAvailable(false))
             {
                 AreTranslationSourceCheckSumsCalculated = true;
             }

@@ -1696,13 +1696,11 @@ public abstract partial class SlideBase
     {
       if (isDrawingThemeUpgraded) return;
 
-      // When no master colors exist, this falls back to new default colors. Which type is built
-      // depends on whether the ModelChangeThemes feature is available outside the free build.
+      // When no master colors exist, this falls back to new default colors.
       IThemeColors colors = MasterSlide?.SlideBasePrivateData.Colors;
       if (colors == null)
       {
-        colors = FeatureExtensions.IsAvailable(Features.ModelChangeThemes, includeFreeBuild: false) ?
-                      new Design.DataModel.Themes.ThemeColors() : new Zaldaren.DataModel.Themes.ThemeColors();
+        colors = new ThemeColors();
       }
 
       var defaultColorScheme = (MasterSlide as ISlideBase)?.DefaultColorScheme ?? DefaultColorScheme;
@@ -1710,8 +1708,7 @@ public abstract partial class SlideBase
       IThemeFonts fonts = MasterSlide?.MasterSlidePrivateData.Fonts;
       if (fonts == null)
       {
-        fonts = FeatureExtensions.IsAvailable(Features.ModelChangeThemes, includeFreeBuild: false) ?
-                      new Design.DataModel.Themes.ThemeFonts() : new Zaldaren.DataModel.Themes.ThemeFonts();
+        fonts = new ThemeFonts();
       }
 
       var drawingTheme = new DrawingTheme(colors, defaultColorScheme, fonts, TextStyles);
