@@ -507,7 +507,7 @@ namespace Zaldaren.Design
 
         public override void WriteXDocument(IXWriter writer)
         {
-            using (var w = writer.AddNewPart<Document.Parts.SlideLayoutPart>(this.PartId))
+            using (var w = writer.AddNewPart<Zaldaren.Document.Parts.SlideLayoutPart>(this.PartId))
                 w.Add(this.CreateXElement(w));
         }
 

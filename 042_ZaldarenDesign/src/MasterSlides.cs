@@ -1,6 +1,7 @@
 using Zaldaren.Collections;
 using Zaldaren.Globalization;
 using Zaldaren.History;
+using Zaldaren.Model;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Windows.Forms;
@@ -43,8 +44,8 @@ namespace Zaldaren.Design
         protected override void OnChangeComplete(CollectionChangeReason reason, IMasterSlide value)
         {
             base.OnChangeComplete(reason, value);
-            // Changes made during a batch update or while loading do not mark the theme dirty.
-            if (!IsUpdating && reason != CollectionChangeReason.Loading)
+            // Changes made during a batch update do not mark the theme dirty.
+            if (!IsUpdating)
             {
                 Theme?.MakeDirty();
             }

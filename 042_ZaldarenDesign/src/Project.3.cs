@@ -638,7 +638,7 @@ namespace Zaldaren.Design
 
                 if (Languages.TranslatedLanguages.Any() || TranslationMemoryReportIds.Count > 0)
                 {
-                    if (SubscriptionFeatures.Localization.BillingModel == SubscriptionFeatureBillingModel.Properties)
+                    if (SubscriptionFeatures.Localization.BillingModel == SubscriptionFeatureBillingModel.Publish)
                     {
                         context.AddFeatureReference("LocalizationBillingModelPublish");
                     }

@@ -167,6 +167,22 @@ namespace Zaldaren.Design
         #endregion
 
         #region feature references
+
+        /// <summary>
+        /// The LMS/LRS reporting of the stored publish settings, read from their "lms" element as the
+        /// LMS publish target reads it; null when the settings hold none.
+        /// </summary>
+        private LmsLrsData GetLmsLrsDataFromPublishSettings()
+        {
+            var settings = PublishSettings;
+            if (string.IsNullOrEmpty(settings))
+            {
+                return null;
+            }
+            var lms = XElement.Parse(settings).Element(LmsTargetContext.LmsTargetNodeName);
+            return lms == null ? null : LmsLrsData.FromXml(QuizData, lms.ToString());
+        }
+
         private void WriteLrsFeatureReferences(global::Zaldaren.Runtime.Serialization.IXWriter writer)
         {
             var lrsSettings = GetLmsLrsDataFromPublishSettings();

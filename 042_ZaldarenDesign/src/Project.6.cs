@@ -506,12 +506,32 @@ namespace Zaldaren.Design
             try
             {
                 slideViewCurrentNode = node;
-                SetShapeContainer(node.Value, false);
+                SetShapeContainer((IShapeContainer)node.Value, false);
             }
             finally
             {
                 navigating = false;
             }
+        }
+
+        /// <summary>
+        /// Records a slide shown in the slide view, as a browser records a page: the entries after
+        /// the current one are dropped and the slide becomes the current entry. Nothing is recorded
+        /// while moving through the history, or when the slide is the current entry already.
+        /// </summary>
+        private void AddNavigationItem(ISlideBase slideBase)
+        {
+            if (navigating || slideBase == null || ReferenceEquals(slideViewCurrentNode?.Value, slideBase))
+            {
+                return;
+            }
+            while (slideViewCurrentNode != null && slideViewCurrentNode.Next != null)
+            {
+                slideViewHistory.Remove(slideViewCurrentNode.Next);
+            }
+            slideViewCurrentNode = slideViewCurrentNode == null
+                ? slideViewHistory.AddLast(slideBase)
+                : slideViewHistory.AddAfter(slideViewCurrentNode, slideBase);
         }
 
         public void NavigateBack() => NavigateTo(slideViewCurrentNode?.Previous);

@@ -108,7 +108,7 @@ public class ProjectEnumerator(IProject project) : IEnumerator
                 }
             }
 
-            if (BaseCommand.View == View.Shapes && project.ShapeContainer != null)
+            if (BaseCommand.View == Views.Slide && project.ShapeContainer != null)
             {
                 // Uses the active shape manager when it is a slide, otherwise the shape container
                 // itself.

@@ -42,11 +42,11 @@ public sealed class ProjectNavigator : IProjectNavigator
         }
         if (projectView)
         {
-            ShowScene(((IShapeContainer)slide.RootSlide ?? slide).Scene);
+            ShowScene(((IShapeContainer)(slide.RootSlide ?? slide)).Scene);
             return;
         }
         Command.View = slide is IBaseLayout ? Views.Master : Views.Slide;
-        project.ShapeContainer = slide;
+        project.ShapeContainer = (IShapeContainer)slide;
         if (focusTimelineTab)
         {
             Command.MainForm?.SlideView?.Timeline?.TabControl?.SelectDockedTab(TimelineTabIndex);

@@ -23,7 +23,7 @@ namespace Zaldaren.Design;
 /// A scene of the project: its slides, its child scenes and the slide it starts with.
 /// </summary>
 [Serializable]
-public class Scene : HistoryCollectionItem, IScene
+public class Scene : HistoryCollectionItem, IScene, ITriggerBranching, Zaldaren.Globalization.ITranslationItemsProvider, Zaldaren.Globalization.ITranslationNode
 {
     #region Member Variables
 
@@ -428,4 +428,29 @@ public class Scene : HistoryCollectionItem, IScene
     public List<ISlide> FindSlideDrawSlides() => slides.Where(slide => slide is IPlayerSlideDraw).ToList();
 
     public List<ISlide> FindNonSlideDrawSlides() => slides.Where(slide => slide is not IPlayerSlideDraw).ToList();
+
+    #region Branching, translation and project nodes
+
+    /// <summary>
+    /// A scene branches where one of its slides does.
+    /// </summary>
+    bool ITriggerBranching.HasBranching(TriggerBranchingType triggerBranchingType) =>
+        slides is ITriggerBranching branching && branching.HasBranching(triggerBranchingType);
+
+    /// <summary>
+    /// The text of the scene's slides.
+    /// </summary>
+    IEnumerable<Zaldaren.Globalization.ITranslationTextUnit> Zaldaren.Globalization.ITranslationItemsProvider.GetTranslationTextItemsForTarget(Zaldaren.Globalization.TranslationTarget target, ILanguage language) =>
+        slides is Zaldaren.Globalization.ITranslationItemsProvider provider
+            ? provider.GetTranslationTextItemsForTarget(target, language)
+            : Enumerable.Empty<Zaldaren.Globalization.ITranslationTextUnit>();
+
+    /// <summary>
+    /// The scene's slides are its nodes.
+    /// </summary>
+    public IEnumerable<Zaldaren.ProjectVisitor.IProjectNode> GetNodes() => slides.OfType<Zaldaren.ProjectVisitor.IProjectNode>();
+
+    public Guid TranslationNodeGuid => Guid;
+
+    #endregion
 }

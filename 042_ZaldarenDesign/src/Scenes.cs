@@ -282,7 +282,7 @@ namespace Zaldaren.Design
 								ProjectFile.NotifyScenesPasted(pastedScenes);
 								foreach (var scene in pastedScenes)
 								{
-									scene.Slides.NotifyOnPasted(false.Create());
+									scene.Slides.NotifyOnPasted(new Zaldaren.ThreeSixty.Model.EventArgs<bool>(false));
 								}
 
 								return true;
@@ -326,21 +326,21 @@ namespace Zaldaren.Design
 
 		public IEnumerable<IProjectNode> GetNodes()
 		{
-			return this;
+			return this.OfType<IProjectNode>();
 		}
 
 		public Guid TranslationNodeGuid => Guid.Empty;
 
 		IEnumerable<ITranslationTextUnit> ITranslationItemsProvider.GetTranslationTextItemsForTarget(TranslationTarget target, ILanguage language)
 		{
-			return this.GetNestedTranslationUnits(target, language);
+			return this.OfType<ITranslationItemsProvider>().GetNestedTranslationUnits(target, language);
 		}
 
 		bool ITriggerBranching.HasBranching(TriggerBranchingType triggerBranchingType)
 		{
 			foreach (var scene in this)
 			{
-				if (scene.HasBranching(triggerBranchingType))
+				if (scene is ITriggerBranching branching && branching.HasBranching(triggerBranchingType))
 				{
 					return true;
 				}

@@ -565,7 +565,7 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration
         if (!ShouldSerialize)
             return;
 
-        using (var w = writer.AddNewPart<Document.Parts.SlidePart>(PartId))
+        using (var w = writer.AddNewPart<Zaldaren.Document.Parts.SlidePart>(PartId))
             w.Add(CreateXElement(w));
     }
 

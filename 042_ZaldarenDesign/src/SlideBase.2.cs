@@ -741,7 +741,7 @@ public abstract partial class SlideBase : TimeCollectionItem, ISlideBase, ISlide
         }
     }
 
-    protected bool LivePreviewing => LivePreview.LivePreviewing;
+    protected bool LivePreviewing => UI.Ribbon.LivePreview.LivePreviewing;
 
     /// <summary>
     /// Suspends the thumbnail update.

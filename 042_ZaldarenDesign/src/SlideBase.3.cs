@@ -1102,6 +1102,18 @@ public abstract partial class SlideBase
       this.BeginInvokeOnUiThread(NotifyAppearanceChanged);
     }
 
+    /// <summary>
+    /// Queues the action to run on the UI thread, after the current work there.
+    /// </summary>
+    private void BeginInvokeOnUiThread(Action action)
+    {
+      ThreadHelper.JoinableTaskFactory.RunAsync(async () =>
+      {
+        await ThreadHelper.JoinableTaskFactory.SwitchToMainThreadAsync(alwaysYield: true);
+        action();
+      });
+    }
+
 
 
     string ISupportsSearching.SearchString
@@ -1229,6 +1241,16 @@ public abstract partial class SlideBase
 
         ResizeBackground();
       }
+    }
+
+    /// <summary>
+    /// After a resize the background is drawn anew at the new size, so its cached image and the
+    /// thumbnail are stale.
+    /// </summary>
+    private void ResizeBackground()
+    {
+      MakeBackgroundDirty();
+      ClearThumbnail();
     }
 
     public void Invalidate()

@@ -10,6 +10,7 @@ using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
+using Zaldaren.Design.Internal;
 using Zaldaren.Globalization;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
@@ -279,6 +280,9 @@ public abstract partial class SlideBase
     #region Translation
 
     protected virtual bool CanLocalizeName => true;
+
+    /// <summary>Whether the slide's name is offered for translation; a layout's is not.</summary>
+    protected virtual bool TranslationIncludeName => true;
 
     /// <summary>Whether the slide's notes are offered for translation; a layout's are not.</summary>
     protected virtual bool TranslationIncludeNotes => true;

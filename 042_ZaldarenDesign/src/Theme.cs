@@ -213,7 +213,7 @@ namespace Zaldaren.Design
             {
                 if (masterslides == null)
                 {
-                    masterslides = ThemeFactory.CreateMasterSlides(Project?.ProjectFile ?? ProjectFile.Current, this) as MasterSlides
+                    masterslides = ThemeFactory.CreateMasterSlides(Project?.ProjectFile as ProjectFile ?? ProjectFile.Current, this) as MasterSlides
                         ?? new MasterSlides(this);
                     masterslides.Theme = this;
                 }

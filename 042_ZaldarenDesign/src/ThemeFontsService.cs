@@ -15,7 +15,7 @@ public sealed class ThemeFontsService(IThemes themes) : IThemeFontsService
     public string GetUniqueFileName()
     {
         var path = Path.Combine(ThemesProvider.Current.UserThemeFontsPath, $"{Properties.Resources.Custom}.xml");
-        return FileHelper.GetUniqueFileName(path, true, false);
+        return FileHelper.GetUniqueFileName(path);
     }
 
     /// <summary>

@@ -72,6 +72,12 @@ namespace Zaldaren.Bridgewater.Player.Objects
         [JsonIgnore]
         public List<Frame.bwColorGroup> ColorGroups { get; set; }
 
+        /// <summary>
+        /// With every language combined into one output, the reference by which the player finds the
+        /// slide's timeline of the shown language; null otherwise.
+        /// </summary>
+        public Data.bwLanguageTimelineReference TimelineRef { get; set; }
+
         public bool ShouldSerializeAnimations()
         {
             return m_lAnimations != null && m_lAnimations.Count > 0;
