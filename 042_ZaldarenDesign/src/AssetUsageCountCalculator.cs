@@ -6,7 +6,7 @@ namespace Zaldaren.Design
 {
     /// <summary>
     /// Keeps the consumer lists of a project's assets in step when an asset user (a slide) joins or
-    /// leaves the project: the user reports its asset references through AddAssetReference, and each
+    /// leaves the project: the user (a slide, a shape) reports its asset references through AddAssetReference, and each
     /// referenced asset of the user's asset list gains or loses the consumer that refers to it.
     /// </summary>
     internal sealed class AssetUsageCountCalculator : IAssetUsageCalculator
@@ -16,13 +16,22 @@ namespace Zaldaren.Design
 
         public ILanguage Language => null;
 
-        public void IncrementUsageCountsForAssetUser(ISlideBase user) => Count(user, true);
+        public void IncrementUsageCountsForAssetUser(IAssetUser user) => Count(user, true);
 
-        public void DecrementUsageCountsForAssetUser(ISlideBase user) => Count(user, false);
+        public void DecrementUsageCountsForAssetUser(IAssetUser user) => Count(user, false);
 
-        private void Count(ISlideBase user, bool add)
+        /// <summary>
+        /// The assets counted are those of the user's slide (a slide's own, a shape's slide's), or
+        /// the current project's.
+        /// </summary>
+        private void Count(IAssetUser user, bool add)
         {
-            assets = user.Assets;
+            assets = user switch
+            {
+                ISlideBase slide => slide.Assets,
+                IShape shape => shape.Slide?.Assets,
+                _ => ProjectProvider.Current?.Assets
+            };
             increment = add;
             if (assets != null)
             {

@@ -214,6 +214,7 @@ namespace Zaldaren.Design
         IReadOnlyList<IScene> GetAllScenes();
         IEnumerable<ITriggerBase> GetAllTriggers();
         IMasterSlide CreateMasterSlideInstance();
+        Zaldaren.Design.Triggers.UI.TriggerWizard CreateTriggerWizardInstance(bool canChangeProvider);
         /// <summary>
         /// newTab is passed alongside the container, while the property setter takes the container
         /// alone.

@@ -46,6 +46,11 @@ public interface ISlideBase : Zaldaren.Timeline.Model.ITimeCollectionItem,
     Zaldaren.Design.ISlideBasePrivateData SlideBasePrivateData { get; }
     Zaldaren.Design.IBaseLayout Layout { get; set; }
 
+    /// <summary>
+    /// The markers on the slide's timeline.
+    /// </summary>
+    Zaldaren.Timeline.Interfaces.Model.IMarkers Markers { get; }
+
     System.Drawing.RectangleF ViewPort { get; }
 
     /// <summary>

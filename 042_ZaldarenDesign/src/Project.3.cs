@@ -170,6 +170,14 @@ namespace Zaldaren.Design
             return new MasterSlide();
         }
 
+        /// <summary>
+        /// The dialog that adds or edits a trigger of this project.
+        /// </summary>
+        public virtual Triggers.UI.TriggerWizard CreateTriggerWizardInstance(bool canChangeProvider)
+        {
+            return new Triggers.UI.TriggerWizard(canChangeProvider);
+        }
+
         protected virtual IVariables CreateVariablesInstance()
         {
             return new Triggers.Variables(this);

@@ -89,6 +89,7 @@ public class Scene : HistoryCollectionItem, IScene, ITriggerBranching, Zaldaren.
             name = value ?? string.Empty;
             MakeDirty(false);
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Name)));
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.NameChanged(this));
         }
     }
 
@@ -428,6 +429,49 @@ public class Scene : HistoryCollectionItem, IScene, ITriggerBranching, Zaldaren.
     public List<ISlide> FindSlideDrawSlides() => slides.Where(slide => slide is IPlayerSlideDraw).ToList();
 
     public List<ISlide> FindNonSlideDrawSlides() => slides.Where(slide => slide is not IPlayerSlideDraw).ToList();
+
+    #region Messages
+
+    /// <summary>
+    /// The application messages a scene dispatches (through ApplicationDispatcher.Messages) when its
+    /// name or its owner (the scene list it is in) changes.
+    /// </summary>
+    public static class Messages
+    {
+        public abstract class SceneMessage
+        {
+            protected SceneMessage(IScene scene)
+            {
+                Scene = scene;
+            }
+
+            public IScene Scene { get; }
+        }
+
+        public sealed class NameChanged : SceneMessage
+        {
+            public NameChanged(IScene scene) : base(scene) { }
+        }
+
+        public sealed class OwnerChanged : SceneMessage
+        {
+            public OwnerChanged(IScene scene) : base(scene) { }
+        }
+    }
+
+    /// <summary>
+    /// A scene added to or taken from a scene list tells so, as a slide does.
+    /// </summary>
+    protected override void OnOwnerChanged(OwnerChangeEventArgs e)
+    {
+        base.OnOwnerChanged(e);
+        if (e.Reason != OwnerChangeReason.Detached && !IsDisposing)
+        {
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.OwnerChanged(this));
+        }
+    }
+
+    #endregion
 
     #region Branching, translation and project nodes
 

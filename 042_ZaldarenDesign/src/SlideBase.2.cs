@@ -964,6 +964,24 @@ public abstract partial class SlideBase : TimeCollectionItem, ISlideBase, ISlide
     public virtual IShapeCollection ActiveShapes => Shapes;
 
 
+    /// <summary>
+    /// The slide's shape list; a kind of slide with a list of its own makes that.
+    /// </summary>
+    protected virtual IShapeCollection CreateShapesInstance() => new ShapeCollection(this);
+
+    protected void EnsureShapesCollectionInitialized()
+    {
+      if (shapes == null)
+      {
+        shapes = CreateShapesInstance();
+      }
+    }
+
+    /// <summary>
+    /// The markers on the slide's timeline.
+    /// </summary>
+    public IMarkers Markers => markers ??= new Markers();
+
     public IShapeCollection Shapes
     {
         get

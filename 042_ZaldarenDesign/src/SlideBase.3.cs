@@ -1105,7 +1105,7 @@ public abstract partial class SlideBase
     /// <summary>
     /// Queues the action to run on the UI thread, after the current work there.
     /// </summary>
-    private void BeginInvokeOnUiThread(Action action)
+    private void BeginInvokeOnUiThread(System.Action action)
     {
       ThreadHelper.JoinableTaskFactory.RunAsync(async () =>
       {

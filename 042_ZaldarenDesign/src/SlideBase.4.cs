@@ -98,6 +98,7 @@ public abstract partial class SlideBase
             triggerCollection.ITrigger = this;
         }
 
+        markers = ObjectCloner.CloneMember(other.markers, copyOptions);
         shapes = ObjectCloner.CloneMember(other.shapes, copyOptions);
         if (shapes != null)
         {

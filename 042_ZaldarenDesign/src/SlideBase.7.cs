@@ -25,6 +25,9 @@ public abstract partial class SlideBase
             }
 
             public ISlideBase Slide { get; }
+
+            /// <summary>The same slide as <see cref="Slide"/>.</summary>
+            public ISlideBase SlideBase => Slide;
         }
 
         public sealed class NameChanged : SlideMessage

@@ -99,6 +99,7 @@ public abstract partial class SlideBase : TimeCollectionItem, ITriggerProvider, 
     private int suspendeventscount;
 
     private IShapeCollection shapes;
+    private IMarkers markers;
 
     private IPropertyBag propertyBag;
 
