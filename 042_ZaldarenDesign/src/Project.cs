@@ -350,7 +350,7 @@ namespace Zaldaren.Design
                                             {
                                                 selectPage.Slide = ssPage;
                                                 mainForm.SlideView.Slide = shapeContainer;
-                                                mainForm.TabControl.SelectSlidePage(ssPage);
+                                                mainForm.SelectSlidePage(ssPage);
                                             }
                                             else
                                             {

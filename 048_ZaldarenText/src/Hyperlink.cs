@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using Zaldaren.Model.Text;
 
 namespace Zaldaren.Text
@@ -27,5 +29,7 @@ namespace Zaldaren.Text
             get => range.Text;
             set => range.Text = value;
         }
+
+        public IEnumerable<Rectangle> Bounds => range.Bounds;
     }
 }

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
 using Zaldaren.Model.Text;
 
 namespace Zaldaren.Windows.Forms.Spelling
@@ -24,5 +27,10 @@ namespace Zaldaren.Windows.Forms.Spelling
         public int Length { get; }
 
         public string Text { get; set; }
+
+        /// <summary>
+        /// A link known by its place in the text only is laid out nowhere.
+        /// </summary>
+        public IEnumerable<Rectangle> Bounds => Enumerable.Empty<Rectangle>();
     }
 }

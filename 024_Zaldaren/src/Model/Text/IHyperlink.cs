@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 
 namespace Zaldaren.Model.Text;
 
@@ -14,4 +16,9 @@ public interface IHyperlink
     int Length { get; }
 
     string Text { get; set; }
+
+    /// <summary>
+    /// The rectangles the linked text covers in the laid-out document.
+    /// </summary>
+    IEnumerable<Rectangle> Bounds { get; }
 }
