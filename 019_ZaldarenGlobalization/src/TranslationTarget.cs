@@ -13,7 +13,11 @@ namespace Zaldaren.Globalization
         Standard,
         Proofing,
         GenerateCaptions,
-        LocalizationPlatform
+        LocalizationPlatform,
+        /// <summary>
+        /// The names of slides, layouts and scenes only.
+        /// </summary>
+        Names
     }
 
     public static class TranslationTargetExtensions

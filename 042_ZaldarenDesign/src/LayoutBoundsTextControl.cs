@@ -312,6 +312,36 @@ namespace Zaldaren.Design
 
         public ITextDocument Document { get; private set; }
 
+        /// <summary>
+        /// A saved state is loaded as the document's state and other text as plain text; RTF goes
+        /// through Rtf. The style factories are not needed to lay text out.
+        /// </summary>
+        public void LoadRtfOrState(string? stateOrRtf, ITextStyleFactory? textStyleFactory = null, IThemeTextStyleFactory themeTextStyleFactory = null)
+        {
+            if (DocumentStateHelper.IsRtf(stateOrRtf))
+            {
+                Rtf = stateOrRtf;
+                return;
+            }
+            try
+            {
+                Document.State = stateOrRtf;
+            }
+            catch (ArgumentException)
+            {
+                Document.Text = stateOrRtf ?? string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Loads the state, which makes the layout pick fallback fonts, and returns it unchanged.
+        /// </summary>
+        public string ProcessFontFallback(string documentState, Zaldaren.Translation.FontFallbackAnalytics? analytics = null)
+        {
+            LoadRtfOrState(documentState);
+            return documentState;
+        }
+
         public string Rtf
         {
             get { throw new NotImplementedException(); }

@@ -22,7 +22,7 @@ using TextDirection = Zaldaren.Enums.TextDirection;
 namespace Zaldaren.Design;
 
 [Serializable]
-internal sealed class PlaceholderDefaults : IPlaceholderDefaults
+internal sealed class PlaceholderDefaults : IPlaceholderDefaults, IHistoryData
 {
     internal const string SerializationName = "defaults";
 
@@ -819,7 +819,7 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults
                 this.defaultSpacingBefore != null ||
                 this.defaultSpacingAfter != null)
             {
-                features.Add(PlaceholderParagraphFormatting.FeatureName);
+                features.Add(ManifestFeatures.PlaceholderParagraphFormatting.FeatureName);
             }
 
             return features;

@@ -389,6 +389,13 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration
     public void DuplicateSubSlides(IEnumerable<ITimeManager> timeManagers) =>
         subSlides.Duplicate(timeManagers.OfType<ISubSlide>().ToArray());
 
+    /// <summary>
+    /// Appends the layers that the prepared data object holds (a duplicate of layers of this slide)
+    /// to the slide's layers, without going through the clipboard.
+    /// </summary>
+    internal void PastePreparedSubSlideLayersForDuplicate(System.Windows.Forms.IDataObject dataObject) =>
+        subSlides.Paste(dataObject, subSlides.Count, Zaldaren.Model.PasteFormatting.UseDestinationTheme, SubSlideClipboardData.XmlDataFormat);
+
     public IEnumerable<IShape> GetAllShapesAcrossStatesAndLayers() =>
         Shapes.Cast<IShape>().Concat(subSlides.Cast<ISlideBase>().SelectMany(layer => layer.Shapes.Cast<IShape>()));
 

@@ -70,6 +70,7 @@ public static class ManifestFeatures
     public static readonly ManifestFeature NewEmphasisAnimations = new("NewEmphasisAnimations");
     public static readonly ManifestFeature NotesTextStyles = new("NotesTextStyles");
     public static readonly ManifestFeature Object3d = new("Object3d");
+    public static readonly ManifestFeature PlaceholderParagraphFormatting = new("PlaceholderParagraphFormatting");
     public static readonly ManifestFeature PlayerSizeOption = new("PlayerSizeOption");
     public static readonly ManifestFeature PrintSlideTrigger = new("PrintSlideTrigger");
     public static readonly ManifestFeature QuestionCorrectVariable = new("QuestionCorrectVariable");
