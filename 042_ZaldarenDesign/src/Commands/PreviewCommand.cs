@@ -23,6 +23,8 @@ using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Publishing;
 using Zaldaren.Windows.Forms.Ribbon;
 using Microsoft.VisualStudio.Threading;
+using RibbonForm = Zaldaren.Windows.Forms.Ribbon.RibbonForm;
+using RibbonTab = Zaldaren.Ribbon.Controls.RibbonTab;
 
 namespace Zaldaren.Design.Commands
 {
@@ -107,7 +109,7 @@ namespace Zaldaren.Design.Commands
         /// </summary>
         private void Save()
         {
-            if (View != UI.ViewType.Preview)
+            if (View != Views.Preview)
             {
                 CancelPreview();
                 lastView = View;
@@ -122,7 +124,7 @@ namespace Zaldaren.Design.Commands
             if (completionSource != null && !completionSource.Task.IsCompleted)
                 throw new InvalidOperationException();
 
-            if (MainForm.View == UI.ViewType.Preview || isPreviewInProgress)
+            if (MainForm.View == Views.Preview || isPreviewInProgress)
                 return;
 
             // Set before any await so re-entrant calls return early at the check above; the
@@ -148,18 +150,18 @@ namespace Zaldaren.Design.Commands
                     // Commits pending slide edits so the preview shows them.
                     SlideView?.Commit(false, true);
 
-                    Timeline?.StopPlayback();
+                    Timeline?.Service.StopPlayback();
                     if (Timeline?.TimeManagerController != null)
                     {
                         oldTimeManager = Timeline.TimeManagerController.SelectedTimeManager;
                         // Switches playback to the controller itself for the preview; the previous
                         // manager is kept to restore later.
-                        Timeline.TimeManagerController.SetSelectedTimeManager(Timeline.TimeManagerController);
+                        Timeline.TimeManagerController.SetSelectedTimeManager(Timeline.TimeManagerController, TimeManagerChangeReason.Selected);
                     }
 
                     using (new WaitCursor())
                     {
-                        if (View != UI.ViewType.Preview)
+                        if (View != Views.Preview)
                         {
                             // save
                             Save();
@@ -171,7 +173,7 @@ namespace Zaldaren.Design.Commands
                                 MainForm.PreviewView.ContentProvider = ContentProvider;
                             }
                             // show before we go in case 360 takes awhile.
-                            View = UI.ViewType.Preview;
+                            View = Views.Preview;
                         }
 
                         // preview
@@ -213,7 +215,7 @@ namespace Zaldaren.Design.Commands
             {
                 if (oldTimeManager != null)
                 {
-                    Timeline?.TimeManagerController?.SetSelectedTimeManager(oldTimeManager, TimeManagerChangeReason.None);
+                    Timeline?.TimeManagerController?.SetSelectedTimeManager(oldTimeManager, TimeManagerChangeReason.Selected);
                     oldTimeManager = null;
                 }
 
@@ -232,7 +234,7 @@ namespace Zaldaren.Design.Commands
                     PreviewView.StartingID = StartingID;
                     // A cancelled run, or one where the user already left preview, does not open
                     // the window.
-                    if (!e.Cancelled && View == UI.ViewType.Preview)
+                    if (!e.Cancelled && View == Views.Preview)
                     {
                         // show the preview window.
                         MainForm.ShowPreview();
@@ -287,6 +289,6 @@ namespace Zaldaren.Design.Commands
             Visible = true;
         }
 
-        public static int lastView = UI.ViewType.Project;
+        public static int lastView = Views.Project;
     }
 }
