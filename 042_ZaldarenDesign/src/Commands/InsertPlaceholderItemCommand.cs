@@ -20,7 +20,7 @@ internal abstract class InsertPlaceholderItemCommand : AsyncBaseCommand
 
         // Everything the derived insert does joins one undo group, which stays open across the
         // await.
-        using (UndoManager.BeginUndoGrouping(Resources.InsertPictureCommandTransactionName))
+        using (UndoManager.BeginUndoGrouping(Properties.Resources.InsertPictureCommandTransactionName))
         {
             await OnInsertPlaceholderItemAsync(placeholder).ConfigureAwait(true);
         }

@@ -1,4 +1,8 @@
 using Zaldaren.Design.StockMedia;
+using Zaldaren.Design.Shapes;
+using Zaldaren.ThreeSixty.Model;
+using Zaldaren.Resources;
+using System.Linq;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
@@ -13,7 +17,7 @@ internal class InsertPlaceholderItemFromStockMediaCommand : InsertPlaceholderIte
     /// Every stock media type except Character is offered by default.
     /// </summary>
     private static readonly IEnumerable<StockMediaType> DefaultStockMediaTypes =
-        EnumHelper.GetValues<StockMediaType>().Except(new[] { StockMediaType.Character });
+        Zaldaren.EnumHelper.GetValues<StockMediaType>().Except(new[] { StockMediaType.Character });
 
     private readonly IEnumerable<StockMediaType> stockMediaTypes;
     private readonly IStockMediaProvider stockMediaProvider;

@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using Zaldaren.Design.Shapes;
 namespace Zaldaren.Design.Commands;
 
 /// <summary>
@@ -25,7 +26,7 @@ internal sealed class InsertPlaceholderPictureFromFileCommand : InsertPlaceholde
 
         // The insert runs synchronously, so the returned task is already complete.
         PlaceholderItemInserter.InsertPlaceholderImage(placeholder, selectedFileName,
-            Resources.InsertPictureCommandTransactionName);
+            Properties.Resources.InsertPictureCommandTransactionName);
         return Task.FromResult<object>(null);
     }
 }

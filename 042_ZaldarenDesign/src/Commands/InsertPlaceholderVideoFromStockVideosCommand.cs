@@ -1,3 +1,5 @@
+using Zaldaren.ThreeSixty.Model;
+
 namespace Zaldaren.Design.Commands;
 
 /// <summary>

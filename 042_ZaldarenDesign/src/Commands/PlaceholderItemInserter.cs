@@ -52,6 +52,8 @@ namespace Zaldaren.Design.Commands
           /// <param name="placeholder">The placeholder that receives the image.</param>
           /// <param name="transactionName">Name of the transaction.</param>
           /// <param name="imageCreationAction">Creates the image shape.</param>
+          private static IUndoManager UndoManager => ProjectFile.Current?.UndoManager;
+
           private static void InsertPlaceholderImage(IPlaceholder placeholder, string transactionName, Action imageCreationAction)
           {
                // Stage redraws are suspended during the change and always resumed, even if
