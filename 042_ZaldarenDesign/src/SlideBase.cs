@@ -1157,7 +1157,7 @@ public abstract partial class SlideBase : TimeCollectionItem, ITriggerProvider, 
             }
 
             //we don't make it dirty while we are moving a selection
-            if(Shapes.Layers.MovingSelection is false)
+            if(Shapes.Layers.IsDragging is false)
             {
                 MakeDirty();
             }
