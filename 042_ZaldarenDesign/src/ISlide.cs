@@ -72,6 +72,11 @@ public interface ISlide : IShapeContainer, IPlayerOutline, IAssetReferenceDataSo
 
     bool IsMasterOrLayoutSlide { get; }
 
+    /// <summary>
+    /// The slide's thumbnail in the project's primary language, at most maxSize on its longer side.
+    /// </summary>
+    Zaldaren.Model.IThumbnail GetPrimaryLanguageThumbnail(int maxSize);
+
     bool HasDefaultFeatures { get; }
 
     /// <summary>

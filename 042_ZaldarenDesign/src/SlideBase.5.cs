@@ -37,6 +37,12 @@ public abstract partial class SlideBase
     protected IThumbnail CloneValidDisplayThumbnail(int maxSize) => thumbnailCache.CloneValid(null, maxSize);
 
     /// <summary>
+    /// The slide's thumbnail in the primary language: the cached one when it is still valid, else one
+    /// drawn now.
+    /// </summary>
+    public IThumbnail GetPrimaryLanguageThumbnail(int maxSize) => thumbnailCache.CloneValid(null, maxSize) ?? CreateThumbnail(maxSize);
+
+    /// <summary>
     /// Stores a rendered preview unless the cache changed since generation was captured, and
     /// returns a copy for the caller; a rejected render is returned as it is.
     /// </summary>
