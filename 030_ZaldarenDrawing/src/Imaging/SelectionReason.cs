@@ -11,5 +11,7 @@ namespace Zaldaren.Drawing.Imaging
         public static readonly ulong MouseDown = 0x00000002;
 
         public static readonly ulong SelectAll = 0x00000004;
+        public static readonly ulong MultiSelect = 0x00000008;
+        public static readonly ulong MouseUp = 0x00000010;
     }
 }

@@ -8,7 +8,6 @@ using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Drawing.Theme;
-using Zaldaren.Model.Storage;
 using Zaldaren.Timeline.Model;
 using Autofac;
 using Microsoft.Extensions.Logging;
@@ -19,9 +18,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model.Text;
 using Zaldaren.Model;
-using Zaldaren.Text;
 using Zaldaren.Drawing;
-using Zaldaren.Images;
 using Zaldaren.Design.Commands.Ribbon;
 using System.Drawing;
 using System.Collections.Generic;
@@ -301,7 +298,7 @@ public sealed class LivePreview : ILivePreviewService
                         }
                         else
                         {
-                            pendingoperation.PreviewItem.NotifyMouseLostCapture();
+                            pendingoperation.PreviewItem.OnMouseLostCapture();
                         }
                     }
                 }
@@ -579,7 +576,7 @@ public sealed class LivePreviewState
             // The shape collection is restored inside a batch without an undo entry, and the
             // earlier selection is selected again because the restored shapes may not carry it.
             using var _ = new BatchOperation("LivePreviewRestore", ProjectProvider.Current, true, "Restore");
-            shapesCollectionHistory.Restore(registerUndoOperation: false);
+            shapesCollectionHistory.Restore();
             if (selectedShapes is not null)
             {
                 foreach (IShape shape in selectedShapes)
@@ -679,7 +676,7 @@ public class RibbonLivePreviewOperation : LivePreviewOperation
 
    
 
-    protected override void Revert()
+    protected internal override void Revert()
     {
     }
 }
