@@ -806,7 +806,7 @@ public sealed class NumberingFormatLivePreviewOperation : RibbonLivePreviewOpera
         this.textEditor.Control.RestartUndoRedoHistory();
     }
 
-    protected override void Revert()
+    protected internal override void Revert()
     {
         textEditor.Restore(saveState);
     }
