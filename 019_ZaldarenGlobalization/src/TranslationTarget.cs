@@ -18,7 +18,11 @@ namespace Zaldaren.Globalization
         Proofing,
         GenerateCaptions,
         LocalizationPlatform,
-        Overlay
+        Overlay,
+        /// <summary>
+        /// The names of slides, layouts and scenes only.
+        /// </summary>
+        Names
     }
 
     public static class TranslationTargetExtensions

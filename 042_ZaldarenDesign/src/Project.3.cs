@@ -13,6 +13,7 @@ using Zaldaren.Resources;
 using Document=Zaldaren.Document;
 using System.IO;
 using Zaldaren.Document.Parts;
+using Zaldaren.Design.Document;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Spelling;
@@ -167,6 +168,14 @@ namespace Zaldaren.Design
         public virtual IMasterSlide CreateMasterSlideInstance()
         {
             return new MasterSlide();
+        }
+
+        /// <summary>
+        /// The dialog that adds or edits a trigger of this project.
+        /// </summary>
+        public virtual Triggers.UI.TriggerWizard CreateTriggerWizardInstance(bool canChangeProvider)
+        {
+            return new Triggers.UI.TriggerWizard(canChangeProvider);
         }
 
         protected virtual IVariables CreateVariablesInstance()
@@ -559,11 +568,11 @@ namespace Zaldaren.Design
             ReviewPlaceholdersUpgraded=true;
             // New projects start at the latest player strings version, so the string upgrade has
             // nothing to do for them.
-            PlayerStringsUpgradeVersion = StringUpgrader.PlayerStringUpgrader.LatestVersion;
+            PlayerStringsUpgradeVersion = Publish.Player.StringUpgrader.PlayerStringUpgrader.LatestVersion;
 
             UseModernNotesStyle = true;
 
-            if (Features.Localization.IsAvailable(fixUnsupportedSettings:false))
+            if (Features.Localization.IsAvailable(false))
             {
                 AreTranslationSourceCheckSumsCalculated = true;
             }
@@ -637,7 +646,7 @@ namespace Zaldaren.Design
 
                 if (Languages.TranslatedLanguages.Any() || TranslationMemoryReportIds.Count > 0)
                 {
-                    if (SubscriptionFeatures.Localization.BillingModel == SubscriptionFeatureBillingModel.Properties)
+                    if (SubscriptionFeatures.Localization.BillingModel == SubscriptionFeatureBillingModel.Publish)
                     {
                         context.AddFeatureReference("LocalizationBillingModelPublish");
                     }

@@ -23,7 +23,7 @@ namespace Zaldaren.Design;
 /// A scene of the project: its slides, its child scenes and the slide it starts with.
 /// </summary>
 [Serializable]
-public class Scene : HistoryCollectionItem, IScene
+public class Scene : HistoryCollectionItem, IScene, ITriggerBranching, Zaldaren.Globalization.ITranslationItemsProvider, Zaldaren.Globalization.ITranslationNode
 {
     #region Member Variables
 
@@ -89,6 +89,7 @@ public class Scene : HistoryCollectionItem, IScene
             name = value ?? string.Empty;
             MakeDirty(false);
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Name)));
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.NameChanged(this));
         }
     }
 
@@ -428,4 +429,72 @@ public class Scene : HistoryCollectionItem, IScene
     public List<ISlide> FindSlideDrawSlides() => slides.Where(slide => slide is IPlayerSlideDraw).ToList();
 
     public List<ISlide> FindNonSlideDrawSlides() => slides.Where(slide => slide is not IPlayerSlideDraw).ToList();
+
+    #region Messages
+
+    /// <summary>
+    /// The application messages a scene dispatches (through ApplicationDispatcher.Messages) when its
+    /// name or its owner (the scene list it is in) changes.
+    /// </summary>
+    public static class Messages
+    {
+        public abstract class SceneMessage
+        {
+            protected SceneMessage(IScene scene)
+            {
+                Scene = scene;
+            }
+
+            public IScene Scene { get; }
+        }
+
+        public sealed class NameChanged : SceneMessage
+        {
+            public NameChanged(IScene scene) : base(scene) { }
+        }
+
+        public sealed class OwnerChanged : SceneMessage
+        {
+            public OwnerChanged(IScene scene) : base(scene) { }
+        }
+    }
+
+    /// <summary>
+    /// A scene added to or taken from a scene list tells so, as a slide does.
+    /// </summary>
+    protected override void OnOwnerChanged(OwnerChangeEventArgs e)
+    {
+        base.OnOwnerChanged(e);
+        if (e.Reason != OwnerChangeReason.Detached && !IsDisposing)
+        {
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.OwnerChanged(this));
+        }
+    }
+
+    #endregion
+
+    #region Branching, translation and project nodes
+
+    /// <summary>
+    /// A scene branches where one of its slides does.
+    /// </summary>
+    bool ITriggerBranching.HasBranching(TriggerBranchingType triggerBranchingType) =>
+        slides is ITriggerBranching branching && branching.HasBranching(triggerBranchingType);
+
+    /// <summary>
+    /// The text of the scene's slides.
+    /// </summary>
+    IEnumerable<Zaldaren.Globalization.ITranslationTextUnit> Zaldaren.Globalization.ITranslationItemsProvider.GetTranslationTextItemsForTarget(Zaldaren.Globalization.TranslationTarget target, ILanguage language) =>
+        slides is Zaldaren.Globalization.ITranslationItemsProvider provider
+            ? provider.GetTranslationTextItemsForTarget(target, language)
+            : Enumerable.Empty<Zaldaren.Globalization.ITranslationTextUnit>();
+
+    /// <summary>
+    /// The scene's slides are its nodes.
+    /// </summary>
+    public IEnumerable<Zaldaren.ProjectVisitor.IProjectNode> GetNodes() => slides.OfType<Zaldaren.ProjectVisitor.IProjectNode>();
+
+    public Guid TranslationNodeGuid => Guid;
+
+    #endregion
 }

@@ -1102,6 +1102,18 @@ public abstract partial class SlideBase
       this.BeginInvokeOnUiThread(NotifyAppearanceChanged);
     }
 
+    /// <summary>
+    /// Queues the action to run on the UI thread, after the current work there.
+    /// </summary>
+    private void BeginInvokeOnUiThread(System.Action action)
+    {
+      ThreadHelper.JoinableTaskFactory.RunAsync(async () =>
+      {
+        await ThreadHelper.JoinableTaskFactory.SwitchToMainThreadAsync(alwaysYield: true);
+        action();
+      });
+    }
+
 
 
     string ISupportsSearching.SearchString
@@ -1229,6 +1241,16 @@ public abstract partial class SlideBase
 
         ResizeBackground();
       }
+    }
+
+    /// <summary>
+    /// After a resize the background is drawn anew at the new size, so its cached image and the
+    /// thumbnail are stale.
+    /// </summary>
+    private void ResizeBackground()
+    {
+      MakeBackgroundDirty();
+      ClearThumbnail();
     }
 
     public void Invalidate()
@@ -1696,13 +1718,11 @@ public abstract partial class SlideBase
     {
       if (isDrawingThemeUpgraded) return;
 
-      // When no master colors exist, this falls back to new default colors. Which type is built
-      // depends on whether the ModelChangeThemes feature is available outside the free build.
+      // When no master colors exist, this falls back to new default colors.
       IThemeColors colors = MasterSlide?.SlideBasePrivateData.Colors;
       if (colors == null)
       {
-        colors = FeatureExtensions.IsAvailable(Features.ModelChangeThemes, includeFreeBuild: false) ?
-                      new Design.DataModel.Themes.ThemeColors() : new Zaldaren.DataModel.Themes.ThemeColors();
+        colors = new ThemeColors();
       }
 
       var defaultColorScheme = (MasterSlide as ISlideBase)?.DefaultColorScheme ?? DefaultColorScheme;
@@ -1710,8 +1730,7 @@ public abstract partial class SlideBase
       IThemeFonts fonts = MasterSlide?.MasterSlidePrivateData.Fonts;
       if (fonts == null)
       {
-        fonts = FeatureExtensions.IsAvailable(Features.ModelChangeThemes, includeFreeBuild: false) ?
-                      new Design.DataModel.Themes.ThemeFonts() : new Zaldaren.DataModel.Themes.ThemeFonts();
+        fonts = new ThemeFonts();
       }
 
       var drawingTheme = new DrawingTheme(colors, defaultColorScheme, fonts, TextStyles);

@@ -14,5 +14,6 @@ namespace Zaldaren.Drawing.Imaging
 
         /// <summary>The layer is added to (or taken from) a selection that others stay in.</summary>
         public static readonly ulong MultiSelect = 0x00000008;
+        public static readonly ulong MouseUp = 0x00000010;
     }
 }
