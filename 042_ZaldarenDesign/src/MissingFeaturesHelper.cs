@@ -63,7 +63,7 @@ public static class MissingFeaturesHelper
                 metrics.Add(missingFeature.Name, false);
             }
 
-            Analytics.Track("project-open-missing-features", metrics);
+            Instances.Analytics.Track("project-open-missing-features", metrics);
             
             var containsLocalizationDemoFeature = manifestFeatures.Any(f => f.Name == "LocalizationDemo");
 

@@ -612,7 +612,7 @@ namespace Zaldaren.Design
             {
                 foreach (var state in sharedStates)
                 {
-                    CreateObjectDataInstanceCore(e, state, ref defaultData);
+                    CreateObjectDataInstanceCore(e, (IShapeStateInfo)state, ref defaultData);
                 }
 
                 AssignObjectStates(states, e);

@@ -579,4 +579,38 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                 return new List<bwAction>();
         }
     }
+
+    /// <summary>
+    /// Shows the shape when it is off stage, and hides it otherwise.
+    /// </summary>
+    private List<bwAction> CreateToggleVisibleAction(IPlayerService service, bwStageObject stageObj, string relativeId)
+    {
+        var action = new bwActIfThen(new bwCompare(eCompareOp.eq, relativeId + ".OnStage", eValueType.property, BridgeWaterValueHelper.GetBooleanString(false), eValueType.boolean));
+        foreach (var a in GetObjectStateActions(service, stageObj, "Normal", relativeId))
+        {
+            action.AddThenAction(a);
+        }
+        foreach (var a in GetObjectStateActions(service, stageObj, "Hidden", relativeId))
+        {
+            action.AddElseAction(a);
+        }
+        return new List<bwAction> { action };
+    }
+
+    /// <summary>
+    /// Puts a disabled shape back to its normal state, and disables it otherwise.
+    /// </summary>
+    private List<bwAction> CreateToggleDisabledAction(IPlayerService service, bwStageObject stageObj, string relativeId)
+    {
+        var action = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(relativeId, PlayerUtils.DisabledVar), eValueType.var, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean));
+        foreach (var a in GetObjectStateActions(service, stageObj, "Normal", relativeId))
+        {
+            action.AddThenAction(a);
+        }
+        foreach (var a in GetObjectStateActions(service, stageObj, "Disabled", relativeId))
+        {
+            action.AddElseAction(a);
+        }
+        return new List<bwAction> { action };
+    }
 }

@@ -667,7 +667,7 @@ namespace Zaldaren.Design
         {
             base.DisposeManagedResources();
 
-            Zaldaren.Logger.Debug("Shape disposed {ShapeGuid} ({ShapeType})", Guid, GetType().Name);
+            Serilog.Log.Debug("Shape disposed {ShapeGuid} ({ShapeType})", Guid, GetType().Name);
 
             this.ClearCache();
 

@@ -13,15 +13,15 @@ public static class TranslatableStringFactory
     public static ITranslationTextUnit? Create(object? parent, string? parentId,
         string propertyName, string text, string parentDesc, string desc,
         TranslationTarget translationTarget, ILocalizedString? localizedString = null,
-        bool useEditor = false, TranslationsPath? path = null,
+        bool useEditor = false, TranslationsPath? translationsPath = null,
         TranslationMetaData? metaData = null)
     {
         if (translationTarget.IsLocalizationPlatformTarget() && localizedString != null)
             return new CultureSpecificTranslatableString(parent, parentId, propertyName, text, parentDesc,
-                desc, localizedString, useEditor, path, metaData);
+                desc, localizedString, useEditor, translationsPath, metaData);
         // Every other case, including a platform target with no localized string, falls back to
         // the plain unit.
         return new TranslatableString(parent, parentId, propertyName, text, parentDesc, desc, useEditor,
-            path, metaData);
+            translationsPath, metaData);
     }
 }

@@ -21,5 +21,15 @@ public enum DialType
     /// <summary>
     ///     A built in dial animation
     /// </summary>
-    BuiltInDial
+    BuiltInDial,
+
+    /// <summary>
+    ///     A dial that turns as a wheel; the shape's rotation is not synced to its indicator
+    /// </summary>
+    Wheel,
+
+    /// <summary>
+    ///     A dial that moves (translates) rather than turns; it has no rotation handles
+    /// </summary>
+    Translation
 }

@@ -486,6 +486,12 @@ namespace Zaldaren.Enums {
         
         [XmlEnum("internalEdit")]
         InternalEditable = 3,
+        
+        [XmlEnum("click")]
+        Click = 4,
+        
+        [XmlEnum("over")]
+        Over = 5,
     }
     
     [LocalizableDescription(typeof(TriggerWizardAreNotInfo))]

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -75,6 +76,11 @@ namespace Zaldaren.Drawing.Imaging
 
         public virtual bool CanSelect => true;
 
+        /// <summary>
+        /// The layers a new selection of this one keeps (see Layers.ClearSelection); null keeps none.
+        /// </summary>
+        public virtual Predicate<Layer> SelectionGroup => null;
+
         public virtual bool CanMove => true;
 
         public virtual string Tooltip
@@ -133,6 +139,9 @@ namespace Zaldaren.Drawing.Imaging
         }
 
         public void Invalidate() => StageContext?.Invalidate();
+
+        /// <summary>Invalidates only the given area of the stage.</summary>
+        public void Invalidate(RectangleF rect) => StageContext?.Invalidate(Rectangle.Ceiling(rect));
 
         internal void MouseDown(MouseEventArgs e) => OnMouseDown(e);
 

@@ -181,6 +181,60 @@ public class Layers : List<Layer>
         }
     }
 
+    /// <summary>
+    /// Selects every layer that match takes; exclusive first deselects the others.
+    /// </summary>
+    public void Select(Predicate<Layer> match, ulong reason, bool exclusive)
+    {
+        BeginSelection(reason);
+        try
+        {
+            foreach (var layer in FindAll(match))
+                layer.Select(exclusive, reason);
+        }
+        finally
+        {
+            EndSelection();
+        }
+    }
+
+    /// <summary>
+    /// Deselects every layer that match takes.
+    /// </summary>
+    public void Deselect(Predicate<Layer> match, ulong reason)
+    {
+        BeginSelection(reason);
+        try
+        {
+            foreach (var layer in FindAll(match))
+                layer.Deselect(reason);
+        }
+        finally
+        {
+            EndSelection();
+        }
+    }
+
+    /// <summary>
+    /// Whether the selection is being dragged to a new place (not sized or turned).
+    /// </summary>
+    public bool MovingSelection => IsDragging && FocusedLayer is { DragEdge: DragEdge.Move };
+
+    /// <summary>
+    /// The point moved to the nearest grid line of the image's grid (unchanged without a grid).
+    /// </summary>
+    public static PointF PointToGrid(float x, float y, IImageContext context)
+    {
+        var spacing = context?.GridSpacing ?? SizeF.Empty;
+        if (spacing.Width > 0f)
+            x = (float)Math.Round(x / spacing.Width) * spacing.Width;
+        if (spacing.Height > 0f)
+            y = (float)Math.Round(y / spacing.Height) * spacing.Height;
+        return new PointF(x, y);
+    }
+
+    public static PointF PointToGrid(PointF point, IImageContext context) => PointToGrid(point.X, point.Y, context);
+
     internal void InvokeSelectionChange(LayerSelectionEventArgs e) => SelectionChange(e);
 
     /// <summary>

@@ -53,9 +53,28 @@ public class ShapeLayer : Layer, IShapeLayer
     /// <summary>
     /// The shape's opacity, in percent.
     /// </summary>
-    public float Opacity => Shape?.Opacity ?? 100f;
+    public float Opacity
+    {
+        get => Shape?.Opacity ?? 100f;
+        // The value stands on the shape; the shape sets it here so the layer repaints.
+        set => Invalidate();
+    }
 
-    public Color ColorKey => Shape?.ColorKey ?? Color.Empty;
+    public Color ColorKey
+    {
+        get => Shape?.ColorKey ?? Color.Empty;
+        set => Invalidate();
+    }
+
+    /// <summary>
+    /// Whether the shape is see-through for the mouse. The value stands on the shape, whose parent
+    /// collection repaints on a change, so setting it here has nothing more to do.
+    /// </summary>
+    public bool Transparent
+    {
+        get => Shape?.Transparent ?? false;
+        set { }
+    }
 
     private Zaldaren.Caching.IResourceCache cache;
 
@@ -64,7 +83,11 @@ public class ShapeLayer : Layer, IShapeLayer
     /// </summary>
     protected Zaldaren.Caching.IResourceCache Cache => cache ??= new Zaldaren.Caching.ResourceCache();
 
-    public bool Locked => Shape?.Locked ?? false;
+    public bool Locked
+    {
+        get => Shape?.Locked ?? false;
+        set => Invalidate();
+    }
 
     public bool HasParent => Shape?.HasParent ?? false;
 
@@ -409,6 +432,25 @@ public class ShapeLayer : Layer, IShapeLayer
     /// </summary>
     public bool IsDraggingDialHandle() => IsDragging && DragEdge is DragEdge.DialRotationPoint or DragEdge.DialInitialValue
         or DragEdge.DialStartPosition or DragEdge.DialEndPosition;
+
+    public bool IsDraggingDialInitialValue => IsDragging && DragEdge == DragEdge.DialInitialValue;
+
+    public bool IsDraggingDialStartPosition => IsDragging && DragEdge == DragEdge.DialStartPosition;
+
+    public bool IsDraggingDialEndPosition => IsDragging && DragEdge == DragEdge.DialEndPosition;
+
+    public void SetRotation(float rotation)
+    {
+        Rotation = rotation;
+        Invalidate();
+    }
+
+    /// <summary>Moves the layer so that its centre is at the point.</summary>
+    public void CenterAt(PointF p)
+    {
+        var loc = Location;
+        Location = new RectangleF(p.X - loc.Width / 2f, p.Y - loc.Height / 2f, loc.Width, loc.Height);
+    }
 
     /// <summary>
     /// The point turned with the layer's rotation about the centre of where it is drawn.

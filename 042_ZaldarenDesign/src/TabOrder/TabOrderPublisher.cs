@@ -25,7 +25,9 @@ namespace Zaldaren.Design.TabOrder
             foreach (TabOrderShape tabOrderShape in orderedShapes)
             {
                 IShape shape = tabOrderShape.GetShape();
-                string shapeKey = TabOrderShapeKeyBuilder.BuildTabOrderShapeKey(tabOrderShape);
+                // The indexes are read back per published slide (Shape.GetTabIndexForPublish), so they are
+                // kept under the key of the slide being ordered.
+                string shapeKey = TabOrderShapeKeyBuilder.BuildContainerKey(tabOrderShape.TabOrderContextContainer);
                 this.SetAndIncrementTabIndexValue(shapeKey, shape, ref nextTabIndex);
 
                 this.AssignTabOrderToShapesInStates(shapeKey, tabOrderShape, shape, ref nextTabIndex);

@@ -1,3 +1,4 @@
+using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Design.Shapes;
 
 namespace Zaldaren.Design.TabOrder
@@ -17,5 +18,20 @@ namespace Zaldaren.Design.TabOrder
 
         private static string BuildTabOrderShapeKey(string shapeKey, ITabOrderedObjectContainer immediateParentContainer) =>
             $"{immediateParentContainer?.UniqueKey}/{shapeKey}";
+
+        /// <summary>
+        /// The key of the container that immediately holds the shape.
+        /// </summary>
+        public static string BuildContainerKey(TabOrderShape shape) =>
+            BuildContainerKey(shape.ImmediateParentContainer);
+
+        /// <summary>
+        /// The key of the slide, layer or layout a published slide was made from.
+        /// </summary>
+        public static string BuildContainerKey(bwSlideBase slide) =>
+            BuildContainerKey(slide?.Tag as ITabOrderedObjectContainer);
+
+        public static string BuildContainerKey(ITabOrderedObjectContainer container) =>
+            container?.UniqueKey ?? string.Empty;
     }
 }

@@ -110,7 +110,7 @@ namespace Zaldaren.Timeline.View.Layers
         /// The layers kept when this one starts a new selection: those of the same slide timing
         /// (the same root time manager).
         /// </summary>
-        public Predicate<Layer> SelectionGroup =>
+        public override Predicate<Layer> SelectionGroup =>
             layer => layer is TimeLayer other && ReferenceEquals(other.TimeLayerContext?.RootTimeParent, TimeLayerContext?.RootTimeParent);
 
         /// <summary>A locked layer (its row is locked) cannot be moved or sized.</summary>
