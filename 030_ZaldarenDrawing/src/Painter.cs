@@ -285,7 +285,7 @@ namespace Zaldaren.Drawing
 			=> BufferedPaint(sourceGraphics, rawPaintBounds, paintAction);
 
 		public static void BufferedPaintWithTempContext(
-			Graphics sourceGraphics,
+			this Graphics sourceGraphics,
 			Rectangle rawPaintBounds,
 			Action<Graphics, Rectangle> paintAction
 		)

@@ -63,7 +63,7 @@ public static class MissingFeaturesHelper
                 metrics.Add(missingFeature.Name, false);
             }
 
-            Instances.Analytics.Track("project-open-missing-features", metrics);
+            Zaldaren.Instances.Analytics.Track("project-open-missing-features", metrics);
             
             var containsLocalizationDemoFeature = manifestFeatures.Any(f => f.Name == "LocalizationDemo");
 

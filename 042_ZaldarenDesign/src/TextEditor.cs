@@ -517,7 +517,7 @@ namespace Zaldaren.Design
                     if (data != null)
                     {
                         var id = this.Hyperlinks.NextId();
-                        this.Control.Document.ReplaceText(data.Text).Hyperlink.Id = id;
+                        this.Control.Document.ReplaceText(data.Text).LinkId = id;
                         var trigger = data.Trigger;
                         // A fresh guid keeps the pasted trigger distinct from the copied one, and
                         // the new hyperlink points at it.

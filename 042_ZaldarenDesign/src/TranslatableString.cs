@@ -19,7 +19,7 @@ namespace Zaldaren.Design;
 /// One translatable property of a project object; its text is converted among plain text, RTF and
 /// document state as the export or import format requires.
 /// </summary>
-public class TranslatableString : ITranslationTextUnit
+public class TranslatableString : ITranslationTextUnit, IProjectNode
 {
     private TranslationMetaData? metaData;
     private PropertyInfo? propertyToEdit;

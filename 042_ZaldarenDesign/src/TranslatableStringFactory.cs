@@ -10,7 +10,7 @@ namespace Zaldaren.Design;
 /// </summary>
 public static class TranslatableStringFactory
 {
-    public static ITranslationTextUnit? Create(object? parent, string? parentId,
+    public static TranslatableString? Create(object? parent, string? parentId,
         string propertyName, string text, string parentDesc, string desc,
         TranslationTarget translationTarget, ILocalizedString? localizedString = null,
         bool useEditor = false, TranslationsPath? translationsPath = null,

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
+using Zaldaren.Configuration;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Triggers;
+using Zaldaren.Design.UI.FeatureRestrictions;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Windows.Forms;
@@ -82,8 +84,10 @@ namespace Zaldaren.Design
         {
             // Uses the adjusted compression settings, so project-specific adjustments decide
             // streaming rather than the raw saved XML.
-            var publishSettingsXml = PublishSetting.ExtractPublishCompressionXmlFromPublishSettings(project.PublishSettings);
-            var publishSetting = PublishSetting.FromXml(PublishSetting.GetAdjustedPublishCompressionXml(publishSettingsXml, project));
+            // The project-wide (global_) compression settings, as the publish precache reads them;
+            // the legacy per-target prefix is the base target's (empty).
+            var publishSettingsXml = PublishSetting.ExtractPublishCompressionXmlFromPublishSettings(project.PublishSettings, string.Empty);
+            var publishSetting = PublishSetting.FromXml(PublishSetting.GetAdjustedPublishCompressionXml(publishSettingsXml, project), "global_");
             return publishSetting.ShouldStreamVideo;
         }
 
@@ -146,7 +150,7 @@ namespace Zaldaren.Design
 
         private static bool ShowModernPlayerOnlyDialog(System.Windows.Forms.IWin32Window parentWindow, IEnumerable<IUnifiedPlayerOnlyFeature> features, string modernPlayerFeaturesMessage)
         {
-            ContainerFactory.Container.Resolve<FeatureRestrictionsView>().Show(
+            ContainerFactoryBase.Container.Resolve<FeatureRestrictionsView>().Show(
                 Properties.Resources.ModernPlayerFeatures,
                 modernPlayerFeaturesMessage,
                 features.Select(feature => feature.Description),

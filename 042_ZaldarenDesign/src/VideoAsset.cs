@@ -298,7 +298,7 @@ internal sealed class VideoAsset : MediaAsset, IVideoAsset, IMutableVideoAsset, 
     /// </summary>
     internal static void GetMovieSize(IVideoAsset asset, out Size movieSize, out int framesPerSecond, out int movieDuration)
     {
-        var initializationInfo = new VideoInitializationInfo.MediaContainerVideoInitializationInfo(
+        var initializationInfo = new Zaldaren.Design.Video.VideoInitializationInfo.MediaContainerVideoInitializationInfo(
             Zaldaren.Video.Encoder.MediaInfoReader.ReadMediaInfo(asset.WorkingFilename), null);
 
         movieSize = initializationInfo.Size;
@@ -470,7 +470,7 @@ internal sealed class VideoAsset : MediaAsset, IVideoAsset, IMutableVideoAsset, 
 
         // Transcript segments are offered for translation only when captions are being generated,
         // a variant for the language exists and the clip is in use.
-        if (Configuration.Features.LocalizationVideoTranslation.IsAvailable(showFeatureDialog: false) 
+        if (Configuration.Features.LocalizationVideoTranslation.IsAvailable(false) 
             && target == TranslationTarget.GenerateCaptions 
             && Variants.HasVariantForLanguage(language)
             && Consumers.Any())

@@ -15,5 +15,11 @@ public enum ModelWriterContextState
     File = 1,
     Theme = 2,
     AutoSave = 4,
-    Clipboard = 8
+    Clipboard = 8,
+
+    /// <summary>
+    /// A restore that reads only the references of its objects (their guids and links), not
+    /// their views; time layer contexts then leave their layers alone.
+    /// </summary>
+    ReferencesOnly = 16
 }

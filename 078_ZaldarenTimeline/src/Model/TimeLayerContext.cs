@@ -1587,7 +1587,7 @@ public class TimeLayerContext :
         // A references-only restore skips the layer. Reading Layer would create it, so it is not
         // touched in that case.
         if ((context == null) ||
-            !((IModelWriterContext)context).State.HasFlag(RestoreState.ReferencesOnly))
+            !((IModelWriterContext)context).State.HasFlag(ModelWriterContextState.ReferencesOnly))
         {
             Layer.UpdateFromTimeLayerContext();
             Invalidate();

@@ -9,6 +9,7 @@ using Zaldaren.Translation;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.Timeline.Model;
 

@@ -23,6 +23,15 @@ namespace Zaldaren.Runtime.Serialization
             return new XAttribute(name, ToXmlString(value));
         }
 
+        /// <summary>
+        /// The attribute, or null (which XElement.Add skips) when the value is the default value,
+        /// so a default is not written.
+        /// </summary>
+        public static XAttribute ToXAttribute<T>(XName name, T value, T defaultValue) where T : struct
+        {
+            return EqualityComparer<T>.Default.Equals(value, defaultValue) ? null : ToXAttribute(name, value);
+        }
+
         internal static string ToXmlString<T>(T value) where T : struct
         {
             var names = XmlNames(typeof(T));

@@ -14,7 +14,7 @@ namespace Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 /// Slide behind a 360-degree image, holding its markers, triggers and time layers; markers are
 /// found by their string id.
 /// </summary>
-public interface IThreeSixtyDegreeMediaBackingSlide : ISlide, ITriggerBranching, ITimeLayersProvider
+public interface IThreeSixtyDegreeMediaBackingSlide : IEmbeddedSlide, ITriggerBranching, ITimeLayersProvider
 {
     /// <summary>
     /// CollectionChanged, MarkerUpdated and SelectedMarkerChanged are raised as markers change.
