@@ -46,6 +46,24 @@ public abstract class MainForm : MainFormBase
     /// <summary>Selects the tab that shows the slide; false when no tab shows it.</summary>
     public abstract bool SelectSlidePage(ISlidePage slide);
 
+    /// <summary>Closes the tab that shows the slide.</summary>
+    public abstract void CloseSlidePage(ISlidePage slide);
+
+    /// <summary>Closes a tab through the tab control; selected says whether the selected one is meant.</summary>
+    public abstract void CloseSlidePage(bool selected);
+
+    /// <summary>Closes every slide tab.</summary>
+    public abstract void CloseSlidePages();
+
+    /// <summary>The window's title for the current project.</summary>
+    protected abstract string GetCaption();
+
+    /// <summary>Refreshes the window's title from the current project.</summary>
+    public void UpdateCaption()
+    {
+        Text = GetCaption();
+    }
+
     /// <summary>Opens the project file in the window; forceUpgrade upgrades an older file without asking.</summary>
     public abstract OpenResult OpenProject(string fileName, bool forceUpgrade = false);
 

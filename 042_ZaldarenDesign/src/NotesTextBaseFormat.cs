@@ -1,14 +1,13 @@
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Player;
-using Zaldaren.Text.Forms;
 
 namespace Zaldaren.Design;
 
 /// <summary>
-/// The base format of slide notes: the default text format, in the player's font when the
-/// project's player data is given (the notes are shown in the player).
+/// The base format of slide notes: the editor's default text format, in the player's font when
+/// the project's player data is given (the notes are shown in the player).
 /// </summary>
-public sealed class NotesTextBaseFormat : DefaultTextBaseFormat
+internal sealed class NotesTextBaseFormat : DefaultTextBaseFormat
 {
     private readonly IPlayerData? playerData;
 

@@ -1042,6 +1042,41 @@ public abstract partial class Shape
 
     #endregion
 
+    /// <summary>
+    /// Advances the shape's version, so that it is published again, without the shape's own
+    /// visual dirty handling (repaint, states, thumbnail, slide).
+    /// </summary>
+    protected virtual void InternalMakeDirty()
+    {
+        base.MakeDirty();
+    }
+
+    /// <summary>
+    /// The initial state name written when the shape is saved or copied: the one it has.
+    /// </summary>
+    protected virtual string GetInitialStateToPersist(System.Runtime.Serialization.StreamingContext context)
+    {
+        return _initialstate;
+    }
+
+    /// <summary>
+    /// The kind of interaction the shape takes part in (such as "Drag and Drop"); none for a plain
+    /// shape.
+    /// </summary>
+    protected virtual string InteractionTypeId => null;
+
+    /// <summary>The vector data a shape's export starts from.</summary>
+    protected virtual Zaldaren.Bridgewater.Player.Objects.Data.bwVectorData CreateVectorDataInstance(VectorDataArgs e)
+    {
+        return new Zaldaren.Bridgewater.Player.Objects.Data.bwVectorData();
+    }
+
+    /// <summary>Fills the args' vector data with the shape's vector data, through its layer.</summary>
+    protected virtual void GetVectorData(Zaldaren.Bridgewater.Player.Objects.bwSlideBase slide, VectorDataArgs e)
+    {
+        Layer?.GetVectorData(e, slide);
+    }
+
     #region public override void MakeDirty()
 
     public override void MakeDirty()

@@ -135,7 +135,7 @@ public class ShapeState : ShapeContainer, IShapeState, IShapeStateInfo, IShapeSt
     public bool IsThisShapeTheDefaultShape(IShape shape) => shape != null && shape.Guid == DefaultShapeGuid;
 
     /// <summary>Starts the state over from the shape on the slide: its only shape is a new copy of it.</summary>
-    public void ResetDefault()
+    public virtual void ResetDefault()
     {
         Shapes.Clear();
         DefaultShapeGuid = Guid.Empty;
@@ -156,10 +156,17 @@ public class ShapeState : ShapeContainer, IShapeState, IShapeStateInfo, IShapeSt
             Shapes.Remove(old);
         }
 
-        var copy = ObjectCloner.Clone(Shape, CopyOptions.OptimizedForCut);
-        copy.Guid = Guid.NewGuid();
+        var copy = CreateDefaultShape();
         Shapes.Insert(0, copy);
         DefaultShapeGuid = copy.Guid;
+    }
+
+    /// <summary>The state's copy of the shape on the slide, under a new guid.</summary>
+    protected virtual IShape CreateDefaultShape()
+    {
+        var copy = ObjectCloner.Clone(Shape, CopyOptions.OptimizedForCut);
+        copy.Guid = Guid.NewGuid();
+        return copy;
     }
 
     /// <summary>

@@ -8,7 +8,7 @@ namespace Zaldaren.Design;
 /// A shape state's stored name together with the name shown to the user (the translated name of a
 /// built-in state, or a character's expression name).
 /// </summary>
-public sealed class ShapeStateName
+public sealed class ShapeStateName : IShapeStateName
 {
     public ShapeStateName(string name)
         : this(name, ShapeStateNameTranslator.GetLocalName(name, CharacterFactory.IllustratedCharacterFactory))

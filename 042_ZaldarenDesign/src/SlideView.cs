@@ -28,6 +28,9 @@ public class SlideView : UserControl
     /// <summary>The stage the slide is drawn and edited on, made on first use.</summary>
     public Stage Stage => stage ??= CreateStageInstance();
 
+    /// <summary>The stage's zoom in percent (100 is actual size).</summary>
+    public float ZoomPercent => Stage.ZoomPercent;
+
     /// <summary>The timeline of the edited slide, made on first use; null when the view makes none.</summary>
     public TimelinePresenter Timeline => timeline ??= CreateTimelineInstance();
 

@@ -63,6 +63,13 @@ public class TimelinePresenterBase : DisposableBase
 
 	public void StartPlayback() => Service.StartPlayback();
 
+	/// <summary>Stops the playback (the view's play button shows paused again).</summary>
+	public void StopPlayback()
+	{
+		Service.StopPlayback();
+		View.StopPlayback();
+	}
+
 	public void PausePlayback()
 	{
 		Service.StopPlayback();

@@ -23,7 +23,17 @@ namespace Zaldaren.Timeline.Interfaces.Model
         Remove,
         Change,
         Duplicate,
-        ControllerChanged
+        ControllerChanged,
+        /// <summary>A change with no particular reason (such as restoring the previous time manager).</summary>
+        None,
+        /// <summary>Added by a drag selection.</summary>
+        DragSelection,
+        /// <summary>Added by copying an asset.</summary>
+        AssetCopied,
+        /// <summary>Its visibility changed.</summary>
+        Visible,
+        /// <summary>Selected because its object was selected on the stage.</summary>
+        SelectedOnScene
     }
 
     #endregion
