@@ -619,6 +619,13 @@ namespace CefSharp
                 LoadingStateChanged?.Invoke(this, new LoadingStateChangedEventArgs(browser, false, false, false));
             }
 
+            /// <summary>Loads the address; the (empty) page is loaded at once, and no engine reports success.</summary>
+            public Task<LoadUrlAsyncResponse> LoadUrlAsync(string url)
+            {
+                Load(url);
+                return Task.FromResult(new LoadUrlAsyncResponse(false));
+            }
+
             public Task<JavascriptResponse> EvaluateScriptAsync(string script, TimeSpan? timeout = null, bool useImmediatelyInvokedFuncExpression = false)
                 => Task.FromResult(new JavascriptResponse { Success = false, Message = "No browser engine." });
 

@@ -466,6 +466,14 @@ namespace Zaldaren.Windows.Forms
 
         public PaintState PaintState { get; set; } = PaintState.Default;
 
+        private int stateFlags;
+
+        /// <summary>Sets or clears state flags that a derived image keeps for itself.</summary>
+        protected void SetState(int flag, bool value) => stateFlags = value ? stateFlags | flag : stateFlags & ~flag;
+
+        /// <summary>Whether all the given state flags are set.</summary>
+        protected bool GetState(int flag) => (stateFlags & flag) == flag;
+
         public void SetPaintState(PaintState state, bool value) => PaintState = value ? PaintState | state : PaintState & ~state;
 
         public void GetPaintState(ref PaintState state) => state = PaintState;

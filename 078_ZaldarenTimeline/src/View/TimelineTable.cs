@@ -35,7 +35,6 @@ using System.Linq;
 using Color = System.Drawing.Color;
 using TimelineIntervalType = Zaldaren.Timeline.Model.TimelineIntervalType;
 using TimelineIntervalCalculator = Zaldaren.Timeline.Model.TimelineIntervalCalculator;
-using TimelineCuePointExtensions = Zaldaren.Timeline.Model.TimelineCuePointExtensions;
 
 namespace Zaldaren.Timeline.View
 {
