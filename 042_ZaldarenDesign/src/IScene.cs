@@ -19,7 +19,7 @@ namespace Zaldaren.Design
     /// Consists of a collection of slides and child scenes.
     /// </remarks>
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Design", "CA1010:CollectionsShouldImplementGenericInterface")]
-    public interface IScene : Zaldaren.Collections.ICollectionItem, IAssetUser, INotifyPropertyChanged, IBranchItem, IBranchList, IPlayerScene, IPlayerOutline, IPlayerOutlineItem, IPlayerLayoutProvider, IClipboardProjectDataProvider, IIssueProviders
+    public interface IScene : Zaldaren.Collections.ICollectionItem, IAssetUser, INotifyPropertyChanged, IBranchItem, IBranchList, IPlayerScene, IPlayerOutline, IPlayerOutlineItem, IPlayerLayoutProvider, IClipboardProjectDataProvider, IIssueProviders, ITriggerBranching
     {
         /// <summary>
         /// The scene's key in the published player, seen from the context (null: from the top).
