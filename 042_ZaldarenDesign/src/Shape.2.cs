@@ -193,7 +193,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
     {
         // During live preview the thumbnail is kept so previews don't throw it away; states are
         // updated too because each holds its own appearance.
-        if ( !LivePreview.LivePreviewing )
+        if ( LivePreviewContext.LivePreviewService?.LivePreviewing != true )
         {
             ClearThumbnail();
         }
@@ -212,7 +212,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
     [SuppressMessage( "AsyncUsage", "AsyncFixer04:A disposable object used in a fire & forget async call", Justification = "<Pending>" )]
     public virtual void PerformThemeFontsChanged()
     {
-        if ( !LivePreview.LivePreviewing )
+        if ( LivePreviewContext.LivePreviewService?.LivePreviewing != true )
         {
             ClearThumbnail();
         }
