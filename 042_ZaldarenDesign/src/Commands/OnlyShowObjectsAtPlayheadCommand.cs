@@ -1,8 +1,8 @@
 using Zaldaren.Diagnostics.Instrumentation;
 using Zaldaren.Drawing;
 using Zaldaren.Resources.Properties;
-using Zaldaren.Timeline.Controls.TimeTrackControl;
 using Zaldaren.Windows.Forms;
+using Shortcut = System.Windows.Forms.Shortcut;
 
 namespace Zaldaren.Design.Commands
 {
