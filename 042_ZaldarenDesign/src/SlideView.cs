@@ -56,6 +56,21 @@ public class SlideView : UserControl
     /// <summary>The in-place text editor open on the stage; null while no text is edited.</summary>
     public ITextEditor InplaceEditor { get; protected set; }
 
+    /// <summary>
+    /// Starts editing the text of the layer's shape in place (the layer takes the focus); false
+    /// when the event names no shape layer or its shape can't be edited in place.
+    /// </summary>
+    public virtual bool InlineEdit(Zaldaren.Drawing.Imaging.EditEventArgs e)
+    {
+        if (e?.Layer is not Zaldaren.Design.Shapes.ShapeLayer layer || layer.Shape is not { CanInlineEdit: true })
+        {
+            return false;
+        }
+
+        layer.InlineEdit('\0', null);
+        return true;
+    }
+
     /// <summary>The 360° media editor shown in place of the stage; null while none is.</summary>
     public ThreeSixtyDegreeMediaEditor ThreeSixtyDegreeMediaEditor { get; protected set; }
 

@@ -228,6 +228,16 @@ namespace Zaldaren.Design
                 () => SetSetting("ConfirmAoEol", value));
         }
 
+        /// <summary>
+        /// Whether the notice about converting WebM video is shown again (the user's "don't show
+        /// again" clears it).
+        /// </summary>
+        public static bool ShowWebmVideoConversionNotice
+        {
+            get => GetSetting("showwebmvideoconversionnotice", true);
+            set => SetSetting("showwebmvideoconversionnotice", value);
+        }
+
         public static bool ShowGrid
         {
             get => AuthoringSettings?.ShowGrid ?? GetSetting("showgrid", false);

@@ -383,7 +383,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase, ITextBoxBasePri
     }
 
     // Bind text box paragraphs with timeline layers 
-    public override void BindTimeLayers(ThreadSafeList<Layer> parentLayer)
+    public override void BindTimeLayers(Zaldaren.Drawing.Imaging.Layers parentLayer)
     {
         // Paragraphs are rebuilt before the base binding so the time layers gathered below belong
         // to the current paragraphs.

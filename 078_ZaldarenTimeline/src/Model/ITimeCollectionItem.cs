@@ -58,7 +58,7 @@ namespace Zaldaren.Timeline.Model
         /// <summary>
         /// Attaches this item's drawing layers to the parent's layer list.
         /// </summary>
-        void BindTimeLayers(ThreadSafeList<Layer> parentLayer);
+        void BindTimeLayers(Zaldaren.Drawing.Imaging.Layers parentLayer);
 
         /// <summary>
         /// Updates guid references after items are copied or pasted.

@@ -144,7 +144,7 @@ public abstract class TimeCollectionItem : TimeManagerCollectionItem, ITimeColle
     /// Layers are added only when missing, so calling this again does not add duplicates. Nothing
     /// is bound while TimeParent is null.
     /// </summary>
-    public virtual void BindTimeLayers( ThreadSafeList<Layer> parentLayer )
+    public virtual void BindTimeLayers( Zaldaren.Drawing.Imaging.Layers parentLayer )
     {
         if ( parentLayer == null )
             return;
