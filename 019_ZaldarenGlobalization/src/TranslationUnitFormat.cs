@@ -14,12 +14,17 @@ namespace Zaldaren.Globalization
     public static class TranslationUnitFormatHelper
     {
         /// <summary>
-        /// The format a unit's text is in: a text document, RTF, or plain text (None).
+        /// The format of a unit's text: RTF, a text document (document or content state), or plain
+        /// text (None).
         /// </summary>
-        public static TranslationUnitFormat FormatFromText(string? text) =>
-            Zaldaren.Text.DocumentStateHelper.IsDocument(text) ? TranslationUnitFormat.Document
-            : Zaldaren.Text.DocumentStateHelper.IsRtf(text) ? TranslationUnitFormat.Rtf
-            : TranslationUnitFormat.None;
+        public static TranslationUnitFormat FormatFromText(string? text)
+        {
+            if (Zaldaren.Text.DocumentStateHelper.IsRtf(text))
+                return TranslationUnitFormat.Rtf;
+            if (Zaldaren.Text.DocumentStateHelper.IsDocument(text) || Zaldaren.Text.DocumentStateHelper.IsContent(text))
+                return TranslationUnitFormat.Document;
+            return TranslationUnitFormat.None;
+        }
 
         /// <summary>
         /// True for the formats whose text carries markup (RTF or a text document).

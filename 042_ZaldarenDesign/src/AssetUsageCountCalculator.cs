@@ -1,74 +1,72 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Zaldaren.Model;
 using Zaldaren.Translation;
 
-namespace Zaldaren.Design
+namespace Zaldaren.Design;
+
+/// <summary>
+/// Walks an asset user's references and tells the asset collection, through ConsumerAdded and
+/// ConsumerRemoved messages, that the user now uses or no longer uses each asset. Weak references
+/// don't count. Language is null, so the references of every language are taken.
+/// </summary>
+internal sealed class AssetUsageCountCalculator : IAssetUsageCalculator
 {
-    /// <summary>
-    /// Keeps the consumer lists of a project's assets in step when an asset user (a slide) joins or
-    /// leaves the project: the user (a slide, a shape) reports its asset references through AddAssetReference, and each
-    /// referenced asset of the user's asset list gains or loses the consumer that refers to it.
-    /// </summary>
-    internal sealed class AssetUsageCountCalculator : IAssetUsageCalculator
+    private readonly Dictionary<Guid, List<IAssetConsumer>> references = new();
+
+    public ILanguage Language => null;
+
+    public void AddReference(IAssetConsumer consumer, params Guid[] referencedAssetGuids)
     {
-        private IAssets assets;
-        private bool increment;
-
-        public ILanguage Language => null;
-
-        public void IncrementUsageCountsForAssetUser(IAssetUser user) => Count(user, true);
-
-        public void DecrementUsageCountsForAssetUser(IAssetUser user) => Count(user, false);
-
-        /// <summary>
-        /// The assets counted are those of the user's slide (a slide's own, a shape's slide's), or
-        /// the current project's.
-        /// </summary>
-        private void Count(IAssetUser user, bool add)
+        foreach (var guid in referencedAssetGuids)
         {
-            assets = user switch
-            {
-                ISlideBase slide => slide.Assets,
-                IShape shape => shape.Slide?.Assets,
-                _ => ProjectProvider.Current?.Assets
-            };
-            increment = add;
-            if (assets != null)
-            {
-                user.AddAssetReference(this);
-            }
+            AddReference(consumer, guid);
+        }
+    }
+
+    public void AddReference(IAssetConsumer consumer, Guid assetGuid)
+    {
+        if (assetGuid == Guid.Empty)
+            return;
+
+        if (!references.TryGetValue(assetGuid, out var consumers))
+        {
+            references[assetGuid] = consumers = new List<IAssetConsumer>();
         }
 
-        public void AddReference(IAssetConsumer consumer, params Guid[] referencedAssetGuids)
+        if (consumer != null && !consumers.Contains(consumer))
         {
-            foreach (var guid in referencedAssetGuids)
-            {
-                AddReference(consumer, guid);
-            }
+            consumers.Add(consumer);
         }
+    }
 
-        public void AddReference(IAssetConsumer consumer, Guid assetGuid)
-        {
-            var asset = assetGuid == Guid.Empty ? null : assets.FindAsset(assetGuid);
-            if (asset == null)
-            {
-                return;
-            }
-            if (increment)
-            {
-                asset.AddConsumers(consumer);
-            }
-            else
-            {
-                asset.RemoveConsumers(consumer);
-            }
-        }
+    public void AddWeakReference(IAssetConsumer consumer, params Guid[] referencedAssetGuids)
+    {
+    }
 
-        /// <summary>
-        /// A weak reference does not keep an asset in use, so it is not counted.
-        /// </summary>
-        public void AddWeakReference(IAssetConsumer consumer, params Guid[] referencedAssetGuids)
+    public void IncrementUsageCountsForAssetUser(IAssetUser assetUser)
+    {
+        foreach (var (assetGuid, consumers) in Collect(assetUser))
         {
+            ApplicationDispatcher.Messages.Dispatch(new AssetMessages.ConsumerAdded(assetGuid, consumers));
         }
+    }
+
+    public void DecrementUsageCountsForAssetUser(IAssetUser assetUser)
+    {
+        foreach (var (assetGuid, consumers) in Collect(assetUser))
+        {
+            ApplicationDispatcher.Messages.Dispatch(new AssetMessages.ConsumerRemoved(assetGuid, consumers));
+        }
+    }
+
+    private IEnumerable<(Guid, IAssetConsumer[])> Collect(IAssetUser assetUser)
+    {
+        references.Clear();
+        assetUser?.AddAssetReference(this);
+        return references
+            .Select(pair => (pair.Key, pair.Value.Count > 0 ? pair.Value.ToArray() : new IAssetConsumer[] { assetUser }))
+            .ToList();
     }
 }
