@@ -13,7 +13,8 @@ namespace Zaldaren.Globalization
         Standard,
         Proofing,
         GenerateCaptions,
-        LocalizationPlatform
+        LocalizationPlatform,
+        VideoLanguages
     }
 
     public static class TranslationTargetExtensions

@@ -9,6 +9,7 @@ namespace Zaldaren.Globalization
         Rtf,
         Document,
         Captions,
+        PlainText,
     }
 
     public static class TranslationUnitFormatExtensions

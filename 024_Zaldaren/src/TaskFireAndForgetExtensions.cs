@@ -18,6 +18,14 @@ namespace Zaldaren
         }
 
         /// <summary>
+        /// The same, naming the operation: a failure is traced under that name.
+        /// </summary>
+        public static void Forget(this Task task, string operationName)
+        {
+            task.ContinueWith(t => System.Diagnostics.Trace.TraceWarning("{0} failed: {1}", operationName, t.Exception), TaskContinuationOptions.OnlyOnFaulted | TaskContinuationOptions.ExecuteSynchronously);
+        }
+
+        /// <summary>
         /// The same for a joinable task: its task is left to run and a failure is observed.
         /// </summary>
         public static void Forget(this JoinableTask joinableTask)

@@ -8,6 +8,7 @@ namespace Zaldaren.Player;
 [Flags]
 public enum PlayerWriterType
 {
+    None = 0,
     /// <summary>
     /// Publish and Preview are separate bits, so one value can combine a mode with a scope such as
     /// Slide or Scene.

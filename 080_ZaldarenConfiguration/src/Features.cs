@@ -688,6 +688,25 @@ namespace Zaldaren.Configuration
                                                                               );
 
         /// <summary>
+        /// Per-language images (and their callouts); needs the Localization feature.
+        /// </summary>
+        public static   readonly IFeature<Static, Static>
+                                                      LocalizationImage
+                                                                        = new Feature(
+                                                                                new FeatureFlag("LocalizationImage",
+                                                                                    description: "Replace images per target language"),
+                                                                                new FeaturePrerequisite<Static>(Localization)
+                                                                              );
+
+        /// <summary>
+        /// Shows the command that re-translates the captions that came back empty from review.
+        /// </summary>
+        public static   readonly IFeature<Static, Static> LocalizationFixReviewCorruptedCaptions = new Feature(new FeatureFlag(name: "LocalizationFixReviewCorruptedCaptions",
+                                                                                            description: "Show the Fix Empty Captions command for projects whose review captions came back empty"),
+                                                                                            InternalChannel
+                                                                                        );
+
+        /// <summary>
         /// Remote flag only, with no localization prerequisite.
         /// </summary>
         public static   readonly IFeature<Dynamic, IMutability> LocalizationLayoutIssuesBulkApply = new DynamicFeature(

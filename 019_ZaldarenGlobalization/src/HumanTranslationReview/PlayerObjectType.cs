@@ -2,7 +2,7 @@ namespace Zaldaren.Globalization.HumanTranslationReview;
 
 /// <summary>
 /// The kind of player object. Each value corresponds to the JSON file named in its summary. Values
-/// are numbered by declaration order from AltText at 0 to Unknown last, so inserting or reordering
+/// are numbered by declaration order from AltText at 0 to Unknown, then Asset, so inserting or reordering
 /// members changes the number of every later member. UpdateTextRequest applies a caption script
 /// list only when a unit's type is Captions.
 /// </summary>
@@ -146,6 +146,11 @@ public enum PlayerObjectType
     /// <summary>
     /// Don't know
     /// </summary>
-    Unknown
+    Unknown,
+
+    /// <summary>
+    ///     asset.json (an asset's synthesized script); after Unknown, so no earlier value moves
+    /// </summary>
+    Asset
 
 }

@@ -36,5 +36,10 @@ namespace Zaldaren.Windows.Forms.Publishing
         /// Cancels a running publish.
         /// </summary>
         void Cancel();
+
+        /// <summary>
+        /// The publish arguments as this target gives them (a target may add its own outputs).
+        /// </summary>
+        PublishArgs GetPublishArgs(PublishArgs args);
     }
 }

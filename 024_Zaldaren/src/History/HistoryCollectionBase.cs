@@ -31,6 +31,10 @@ public class HistoryCollectionBase<T> : SerializedCollectionBase<T>, IHistoryCol
     {
     }
 
+    public HistoryCollectionBase(System.Collections.Generic.IEnumerable<T> collection) : base(collection)
+    {
+    }
+
     /// <summary>
     /// Copy constructor: each item is copied through ObjectCloner with the same options, or kept
     /// as it is with PreserveCollectionValueReferences.

@@ -7,6 +7,7 @@ using Zaldaren.Package;
 using Zaldaren.Runtime.Serialization;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.Design.Ai;
 

@@ -24,7 +24,7 @@ namespace Zaldaren.Design.BackgroundAudio
             get => noBackgroundAudio;
             set
             {
-                this.RegisterUndo(Properties.Resources.BackgroundAudioUndoName, nameof(NoBackgroundAudio));
+                this.RegisterUndo(Properties.Resources.BackgroundAudioUndoName);
                 noBackgroundAudio = value;
                 // The issue report is refreshed on every set, even when the value is unchanged.
                 ApplicationDispatcher.Messages.Dispatch(new Project.Messages.ReportIssues());

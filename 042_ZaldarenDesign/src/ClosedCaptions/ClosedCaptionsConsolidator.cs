@@ -108,7 +108,7 @@ namespace Zaldaren.Design.ClosedCaptions
             IAsset canonicalCaptions)
         {
             var exporter = consumers.FirstOrDefault(c =>
-                ReferenceEquals(c.GetShapeSpecificClosedCaptionsAsset(), canonicalCaptions));
+                ReferenceEquals(((IClosedCaptionedAudio)c).GetShapeSpecificClosedCaptionsAsset(), canonicalCaptions));
             if (exporter == null) exporter = consumers.OrderBy(c => c.UniqueKey).First();
             return exporter;
         }

@@ -413,9 +413,9 @@ namespace Zaldaren.Design.Localization
             }
 
             // Find the translation units that correspond to these corrupted captions
-            var translationItems = project.GetTranslationItemsForTarget(TranslationTarget.Player).ToList();
+            var translationItems = ((ITranslationItemsProvider)project).GetTranslationTextItemsForTarget(TranslationTarget.Review, language).ToList();
             var affectedUnits = translationItems.Where(unit =>
-                unit.Path?.PlayerObjectType == PlayerObjectType.Caption &&
+                unit.Path?.PlayerObjectType == PlayerObjectType.Captions &&
                 corruptedCaptionPaths.Contains((unit.Path.JumpToContextId, unit.Path.Id))).ToList();
 
             // Each corrupted (JumpToContextId, Id) pair is expected to match exactly one caption
@@ -537,11 +537,11 @@ namespace Zaldaren.Design.Localization
                     publishSetting.PrimaryLanguage = project.Languages.PrimaryLanguage;
                     var playerPublishSettings = new PlayerPublishSettings(publishSetting, string.Empty, project.Title);
 
-                    // Dev parts with no publish type are chosen because only the translations JSON
+                    // The base parts with no publish type are chosen because only the translations JSON
                     // is wanted here, with translation files included.
                     var settings = new PlayerWriterSettings(new List<string>(), playerPublishSettings.ContentName)
                     {
-                        Parts = PlayerParts.Dev,
+                        Parts = PlayerParts.Base,
                         PublishType = PlayerWriterType.None,
                         IncludeTranslationFiles = true,
                         PublishSettingsOverride = playerPublishSettings
@@ -578,7 +578,7 @@ namespace Zaldaren.Design.Localization
             // Caption. Both produce the same (JumpToContextId, Id) key shape, and the count check
             // depends on these pairs lining up between the two sources.
             return translations.Children
-                               .Where(item => item.Path.PlayerObjectType == PlayerObjectType.ClosedCaption)
+                               .Where(item => item.Path.PlayerObjectType == PlayerObjectType.Captions)
                                .OfType<TranslationsItem<JObject>>()
                                .Where(captionItem => string.IsNullOrEmpty(GetTextFromJObject(captionItem.Target)))
                                .Select(captionItem => (captionItem.Path.JumpToContextId, captionItem.Path.Id))

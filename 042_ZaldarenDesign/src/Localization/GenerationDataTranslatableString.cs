@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Autofac;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Ai.Captions;
 using Zaldaren.Design.TextToSpeech;
@@ -91,7 +92,7 @@ public abstract class GenerationDataTranslatableString : CultureSpecificTranslat
     {
         var targetAsset = ProjectProvider.Current.Assets.CreateAudioAsset(audioFile, null, audioImportSource, mutableAudioAsset =>
         {
-            mutableAudioAsset.DisplayName = Path.ChangeExtension(AssetNameCalculator.CalculateDisplayNameFromText(translatableGenerationData.Text), mutableAudioAsset.AssetFileExtension);
+            mutableAudioAsset.DisplayName = System.IO.Path.ChangeExtension(AssetNameCalculator.CalculateDisplayNameFromText(translatableGenerationData.Text), mutableAudioAsset.AssetFileExtension);
             mutableAudioAsset.GenerationData = translatableGenerationData;
             mutableAudioAsset.WordTimings = wordTimings;
             // For video-language targets the captions come from the existing variant, even when

@@ -27,6 +27,7 @@ using EventChanged = Zaldaren.Windows.Forms.Commands.UICommandMessages.EventChan
 using System;
 using static Zaldaren.Globalization.Translation.Messages;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 
 namespace Zaldaren.Design.Localization;
@@ -83,10 +84,10 @@ public class LanguagesMenuModel : IDisposable
         var languagesUpdated = messageDispatcher.GetObservable<LanguagesChanged>()
             .Select(_ => (ReviewSource.Project, (Dictionary<string, (int, string, string)>)null!));
 
-        var stackChanged = messageDispatcher.GetObservable<GetStacksSuccess>()
+        var stackChanged = messageDispatcher.GetObservable<Zaldaren.Design.Publish.Messages.GetStacksSuccess>()
             .Select(message => (ReviewSource.Get, message.LanguageData));
 
-        var projectPublished = messageDispatcher.GetObservable<PublishedToReview>()
+        var projectPublished = messageDispatcher.GetObservable<Zaldaren.Design.Publish.Messages.PublishedToReview>()
             .Select(message => (ReviewSource.Publish, message.LanguageData));
 
         // Publish results are merged into the previous dictionary, and every other source replaces
@@ -508,7 +509,7 @@ public class LanguagesMenuModel : IDisposable
 
             var settings = new PlayerWriterSettings(new List<string>(), playerPublishSettings.ContentName)
             {
-                Parts = PlayerParts.Article | PlayerParts.LocData | PlayerParts.Core,
+                Parts = PlayerParts.Base,
                 PublishType = PlayerWriterType.Preview,
                 IncludeTranslationFiles = true,
                 PublishSettingsOverride = playerPublishSettings

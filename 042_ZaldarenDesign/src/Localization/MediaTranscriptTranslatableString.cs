@@ -33,7 +33,7 @@ public sealed class MediaTranscriptTranslatableString: TranslatableString, ITran
     public MediaTranslationTranscriptSegment Segment { get; }
     
     public override IEnumerable<string> GroupIds => TranslationUnitHelper.GetTranslationGroupIdsForAsset(primaryAsset);
-    public override TranslationUnitFormat TranslationUnitFormat => TranslationUnitFormat.Default;
+    public override TranslationUnitFormat TranslationUnitFormat => TranslationUnitFormat.PlainText;
 
     ITranslationUnitWithNotification ITranslationUnitWithNotificationProvider.TranslationUnitWithNotifications => primaryAsset;
 
@@ -55,10 +55,10 @@ public sealed class MediaTranscriptTranslatableString: TranslatableString, ITran
         segment.Text,
         variantAsset.DisplayName,
         $"Transcript for {variantAsset.DisplayName}",
-        eolMarkupOnly: false,
+        useEditor: false,
         new TranslationsPath
         {
-            PlayerObjectType = PlayerObjectType.MediaTranscript,
+            PlayerObjectType = PlayerObjectType.VideoTranscript,
             JumpToContextId = primaryAsset.UniqueKey,
             Id = segment.PathId
         }

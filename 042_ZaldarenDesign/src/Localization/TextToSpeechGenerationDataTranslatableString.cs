@@ -214,8 +214,8 @@ public sealed class TextToSpeechGenerationDataTranslatableString: GenerationData
 
     private string GetAnalyticsContext()
     {
-        // Variant targets are reported as human review, and all other targets as AI translation.
-        return target == TranslationTarget.Variant ? "HumanTranslationReview" : "AiTranslation";
+        // Review targets are reported as human review, and all other targets as AI translation.
+        return target == TranslationTarget.Review ? "HumanTranslationReview" : "AiTranslation";
     }
 
     private void TrackSynthesisRequest(ITextToSpeechGenerationData generationData, IVoice voice)

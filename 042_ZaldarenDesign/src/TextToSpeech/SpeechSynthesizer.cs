@@ -8,6 +8,7 @@ using Zaldaren.ComponentModel;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Ai.Captions;
+using Zaldaren.Design.WordTimings;
 
 namespace Zaldaren.Design.TextToSpeech;
 

@@ -35,8 +35,8 @@ internal sealed class VideoTranscriptsPublisher
         if (!playerService.Html5)
             return null;
 
-        using var scope = PublishTelemetry.Scope(PublishTelemetryPhase.VideoTranscripts);
-        PublishTelemetry.Increment(PublishTelemetryCounter.PublishedTranscripts);
+        using var scope = PublishTelemetry.Scope(PublishTelemetryPhase.TranscriptsPublish);
+        PublishTelemetry.Increment(PublishTelemetryCounter.TranscriptsPublished);
             
         var transcriptFileNameBase = publishedMediaFileName + "_transcripts.js";
         // The URL always uses a forward slash, while the disk path uses the platform separator.

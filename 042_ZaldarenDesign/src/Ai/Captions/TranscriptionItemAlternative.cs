@@ -1,4 +1,5 @@
 using System.Text.Json.Serialization;
+using Zaldaren.Configuration;
 using Zaldaren.Localization;
 
 namespace Zaldaren.Design.Ai.Captions;

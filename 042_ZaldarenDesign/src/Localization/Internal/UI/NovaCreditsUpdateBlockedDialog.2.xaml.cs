@@ -9,7 +9,7 @@ namespace Zaldaren.Design.Localization.Internal.UI {
 
         internal System.Windows.Controls.TextBlock BodyText;
 
-        internal System.Windows.FrameworkElement LearnMoreLink;
+        internal Zaldaren.Wpf.View.LearnMoreLabel LearnMoreLink;
 
         internal System.Windows.Controls.Button OkButton;
 
@@ -33,7 +33,7 @@ namespace Zaldaren.Design.Localization.Internal.UI {
             this.BodyText = ((System.Windows.Controls.TextBlock)(target));
             return;
             case 2:
-            this.LearnMoreLink = ((System.Windows.FrameworkElement)(target));
+            this.LearnMoreLink = ((Zaldaren.Wpf.View.LearnMoreLabel)(target));
             return;
             case 3:
             this.OkButton = ((System.Windows.Controls.Button)(target));
