@@ -70,6 +70,7 @@ namespace Zaldaren.Windows.Forms.Publishing
                 };
                 header.CloseRequested += (sender, e) => Close();
                 header.HideRequested += (sender, e) => headerHost.Hide();
+                header.ShowRequested += (sender, e) => headerHost.Show();
                 Controls.Add(headerHost);
             }
             AcceptButton = buttonPublish;

@@ -44,6 +44,9 @@ namespace Zaldaren.Windows.Forms.Publishing
 
         public string ViewButtonText { get; set; }
 
+        /// <summary>Whether the success page offers the View button on the output.</summary>
+        public bool ViewButtonVisible { get; set; } = true;
+
         /// <summary>
         /// A Review 360 publish of several languages: the existing review stack the item joins;
         /// null creates a new stack.

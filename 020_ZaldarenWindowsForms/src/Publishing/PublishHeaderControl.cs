@@ -7,13 +7,16 @@ namespace Zaldaren.Windows.Forms.Publishing
     /// <summary>
     /// A banner the publish dialog shows above its targets (accessibility issues, translation
     /// offers): whether and how tall it shows, its background, and the dialog's events it follows.
-    /// A header asks the dialog to close or to hide it through CloseRequested and HideRequested.
+    /// A header asks the dialog to close, hide or show it again through CloseRequested, HideRequested
+    /// and ShowRequested.
     /// </summary>
     public abstract class PublishHeaderControl : UserControl
     {
         public event EventHandler CloseRequested;
 
         public event EventHandler HideRequested;
+
+        public event EventHandler ShowRequested;
 
         public abstract bool ShouldShow { get; }
 
@@ -38,5 +41,7 @@ namespace Zaldaren.Windows.Forms.Publishing
         protected void NotifyCloseRequested() => CloseRequested?.Invoke(this, EventArgs.Empty);
 
         protected void NotifyHideRequested() => HideRequested?.Invoke(this, EventArgs.Empty);
+
+        protected void NotifyShowRequested() => ShowRequested?.Invoke(this, EventArgs.Empty);
     }
 }

@@ -3,6 +3,7 @@ using System.Xml.Linq;
 using Zaldaren.Collections;
 using Zaldaren.Runtime.Serialization;
 using System;
+using System.Linq;
 
 namespace Zaldaren.Design.Ai;
 
@@ -70,6 +71,18 @@ public sealed record AiQuestionReference : IAiReference
     public AiQuestionReference(AiQuestionReference other, CopyOptions copyOptions) : this(other)
     {
     }
+
+    /// <summary>
+    /// Reads the element CreateXElement writes; a missing or unreadable id becomes Guid.Empty,
+    /// which IsValid then rejects.
+    /// </summary>
+    public AiQuestionReference(XElement xelement, IXContext context) :
+        this(ReadGuid(xelement, SourceShapeIdAttributeName), ReadGuid(xelement, QuestionSlideIdAttributeName))
+    {
+    }
+
+    private static Guid ReadGuid(XElement xelement, XName attributeName) =>
+        Guid.TryParse(xelement?.Attribute(attributeName)?.Value, out var value) ? value : Guid.Empty;
 
 #pragma warning disable SYSLIB0051
     /// <summary>

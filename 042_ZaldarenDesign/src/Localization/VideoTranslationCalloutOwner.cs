@@ -38,7 +38,7 @@ public sealed class VideoTranslationCalloutOwner : IDisposable
 
         // When the project closes, dismiss the callout.
         projectClosedSubscription = ApplicationDispatcher.Messages
-            .ObserveOnCurrent<ProjectFileBase<IProject>.Messages.Closed>(false)
+            .ObserveOnCurrent<ProjectFileBase<IProject>.Messages.Closed>()
             .Subscribe(_ => callout.CloseForProjectChange());
 
     }

@@ -30,6 +30,9 @@ namespace Zaldaren.Configuration.Subscriptions
 
     [ApiString("legacy credits")]
     LegacyCredits,
+
+    [ApiString("subscription included units")]
+    SubscriptionIncludedUnits,
   }
 
   public enum NovaCreditStatus

@@ -3,6 +3,7 @@ using System.Xml.Linq;
 using Zaldaren.Bridgewater;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.Data;
+using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;

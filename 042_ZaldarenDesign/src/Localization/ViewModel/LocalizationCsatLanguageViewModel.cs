@@ -38,7 +38,7 @@ public sealed class LocalizationCsatLanguageViewModel : NotifyPropertyChangedSou
         }
     }
 
-    public IconType ShareIconType => IsLinkCopied ? IconType.StatusConfirmationAccept : IconType.Link;
+    public IconType ShareIconType => IsLinkCopied ? IconType.Check : IconType.Link;
 
     public string ShareTooltip =>
         IsLinkCopied

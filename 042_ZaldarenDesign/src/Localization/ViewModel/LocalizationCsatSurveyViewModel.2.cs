@@ -6,6 +6,7 @@ using Zaldaren.Windows.Forms.Publishing;
 using Zaldaren.Wpf;
 using Zaldaren.Wpf.Icons;
 using Autofac;
+using Zaldaren.Configuration;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -86,10 +87,10 @@ public sealed class LocalizationCsatSurveyViewModel : NotifyPropertyChangedSourc
     /// true.
     /// </summary>
     public IconType ShareIconType => ShowShareDropDown 
-        ? IconType.ArrowCaretDown 
+        ? IconType.CaretDown 
         : IsLinkCopied  
             ? IconType.Check
-            : IconType.AttachmentLink;
+            : IconType.Link;
 
     public bool ShowShareTooltip => IsLinkCopied;
 
@@ -362,7 +363,7 @@ public sealed class LocalizationCsatSurveyViewModel : NotifyPropertyChangedSourc
     {
         // Resolved before the try, so a resolution failure reaches the caller rather than the
         // silent error report.
-        var analytics = App.Container.Resolve<IStandardAnalytics>();
+        var analytics = ContainerFactoryBase.Container.Resolve<IStandardAnalytics>();
             
         try
         {

@@ -3,6 +3,7 @@ using Zaldaren.Translation;
 using Zaldaren.Windows.Forms.Publishing;
 using Zaldaren.Wpf;
 using Autofac;
+using Zaldaren.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
@@ -57,7 +58,7 @@ internal sealed class LocalizationPlgPublishHeaderControlViewModel : NotifyPrope
     /// </summary>
     private void TrackBannerButtonClicked(string button, string ctaText, string destination)
     {
-        App.Container.Resolve<IStandardAnalytics>().Track("CTA Clicked", new Dictionary<string, object>
+        ContainerFactoryBase.Container.Resolve<IStandardAnalytics>().Track("CTA Clicked", new Dictionary<string, object>
         {
             { "cta_instance_id", BannerInstanceId.ToString() },
             { "cta_location", "publish_dialog_banner" },
