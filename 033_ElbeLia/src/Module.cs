@@ -129,6 +129,10 @@ namespace ElbeLia
                 .AsImplementedInterfaces()
                 .SingleInstance();
 
+            builder.RegisterType<Zaldaren.Toast.ToasterService>()
+                .As<Zaldaren.Toast.IToasterService>()
+                .SingleInstance();
+
             builder.RegisterType<Deployment.StorylineAppProductInstallationArguments>()
                 .AsImplementedInterfaces()
                 .SingleInstance();

@@ -24,7 +24,7 @@ namespace Zaldaren.Design;
 /// files, pictures and buffers, read from and written to the project package.
 /// </summary>
 [Serializable]
-internal sealed class Assets : DisposableBase, IAssets
+internal sealed partial class Assets : DisposableBase, IAssets
 {
     internal const string LocalName = "assets";
 

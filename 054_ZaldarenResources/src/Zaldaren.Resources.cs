@@ -6816,6 +6816,8 @@ namespace Zaldaren.Resources
         Videoplayerstart16,
         Videoplayerpause16,
         Videoplayerstop16,
-        OptionB
+        OptionB,
+        WinMediaPlayerAdd,
+        BrightnessSaveTransparent
     }
 }

@@ -32,5 +32,15 @@ public enum ToastType
     Content,
     Warning,
     SuccessNoClose,
-    ErrorNoClose
+    ErrorNoClose,
+
+    /// <summary>
+    ///     Announces an update of the program; it stays until dismissed.
+    /// </summary>
+    AppUpdate,
+
+    /// <summary>
+    ///     Reports on work done in the cloud.
+    /// </summary>
+    Cloud
 }

@@ -8,13 +8,11 @@ using Zaldaren.Model;
 using Zaldaren.Ribbon.Controls;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Announcements;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Publishing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using Zaldaren.Design.Publish;
-using Zaldaren.Design.SlideShow;
 using Zaldaren.Design.Publish.ThreeSixty.ViewModel;
 using Zaldaren.Design.Publish.ReachThreeSixty;
 using Zaldaren.ThreeSixty.Facade;
@@ -40,6 +38,8 @@ namespace Zaldaren.Design.Commands
             ContainerFactoryBase.Container.Resolve<Zaldaren.ThreeSixty.Model.IServiceToggles>();
         private static readonly IEngagementWindowLauncher EngagementWindowLauncher =
             ContainerFactoryBase.Container.Resolve<IEngagementWindowLauncher>();
+
+        private static Serilog.ILogger Logger => ContainerFactoryBase.Container.Resolve<Serilog.ILogger>().ForContext<PublishCommand>();
 
         protected abstract IProjectMetadata ProjectMetadata { get; }
         protected abstract Size DialogClientSize { get; }
@@ -67,7 +67,7 @@ namespace Zaldaren.Design.Commands
 
         protected override void OnExecute(params object[] values)
         {
-            var project = this.Project;
+            var project = Project;
             if (project is null)
                 return;
 
@@ -75,7 +75,7 @@ namespace Zaldaren.Design.Commands
             {
                 // Multi-language projects show the engagement window before the cancel check, so
                 // it appears even if publishing is then vetoed.
-                EngagementWindowLauncher.ShowWindow(EngagementAction.Publish);
+                EngagementWindowLauncher.ShowWindow(EngagementAction.PublishDialogOpenMlp);
             }
 
             // Unlike preview, this starts with Cancel false and only a listener can veto.
@@ -168,7 +168,7 @@ namespace Zaldaren.Design.Commands
                         {
                             // Looked up inside the task, so a missing or duplicate target is
                             // reported through the error handler.
-                            var reachContext = publishTargets.Targets.OfType<TargetContext>().Single();
+                            var reachContext = publishTargets.Targets.OfType<Zaldaren.Design.Publish.ReachThreeSixty.TargetContext>().Single();
                             await reachContext.InitializeAsync(
                                 ProjectMetadata,
                                 publishTargets,
@@ -210,7 +210,7 @@ namespace Zaldaren.Design.Commands
                     if (project.IsMultiLanguageProject &&
                         publishTargets.ActiveTarget is ReviewTargetContext)
                     {
-                        EngagementWindowLauncher.ShowWindow(EngagementAction.Publish_ThreeSixty);
+                        EngagementWindowLauncher.ShowWindow(EngagementAction.MlpPublishedToReview);
                     }
                 }
 
@@ -240,7 +240,7 @@ namespace Zaldaren.Design.Commands
             // Returns the first match, or -1 when none match.
             for (int i = 0; i < publishTargets.Targets.Count; i++)
             {
-                if (string.Equals(publishTargets.Targets[i].InvariantLanguageName, invariantTargetName, StringComparison.Ordinal))
+                if (string.Equals((publishTargets.Targets[i] as Zaldaren.Design.Publish.TargetContext)?.InvariantLanguageName, invariantTargetName, StringComparison.Ordinal))
                 {
                     return i;
                 }
@@ -267,7 +267,7 @@ namespace Zaldaren.Design.Commands
                 }
             }
 
-            return new Zaldaren.Design.AccessibilityChecker.View.AccessibilityIssuesPublishHeaderControl();
+            return new Zaldaren.Design.ErrorList.View.AccessibilityIssuesPublishHeaderControl();
         }
     }
 }

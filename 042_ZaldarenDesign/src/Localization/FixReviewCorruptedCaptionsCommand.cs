@@ -646,7 +646,7 @@ namespace Zaldaren.Design.Localization
         }
 
         private async Task TranslateAffectedCaptionsAsync(
-            IList<ITranslationUnit> affectedUnits,
+            IList<ITranslationTextUnit> affectedUnits,
             ILanguage language,
             CancellationToken cancellationToken)
         {
@@ -698,7 +698,7 @@ namespace Zaldaren.Design.Localization
         }
 
         private List<(string displayName, string location, string contextId)> CreateUpdatedUnitsSummary(
-            IEnumerable<ITranslationUnit> translationUnits,
+            IEnumerable<ITranslationTextUnit> translationUnits,
             HashSet<(string jumpToContextId, string id)> originalCorruptedPaths)
         {
             // The summary lists units from the full player item list whose path is one of the
@@ -743,7 +743,7 @@ namespace Zaldaren.Design.Localization
             // The timestamp is taken to the second, so two runs within the same second would
             // produce the same file name.
             var fileName = $"FixEmptyCaptions_{safeProjectName}_{DateTime.Now:yyyyMMdd_HHmmss}.html";
-            var filePath = Path.Combine(Environment.GetKnownFolderPath(Environment.KnownFolder.Downloads), fileName);
+            var filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Downloads", fileName);
 
             var html = new StringBuilder();
             html.AppendLine("<!DOCTYPE html>");

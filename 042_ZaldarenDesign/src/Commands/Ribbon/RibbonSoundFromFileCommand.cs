@@ -16,7 +16,8 @@ using Zaldaren.Resources;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
+using Resources = Zaldaren.Design.Properties.Resources;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
@@ -242,7 +243,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                             // produced and exists on disk.
                             if (!string.IsNullOrEmpty(item.PcmWaveFileName) && File.Exists(item.PcmWaveFileName))
                             {
-                                var asset = project.Assets.CreateAudioAsset(item.Mp3FilePath, item.OriginalFileName, AudioImportSource.FileSystem, createAction, item.PcmWaveFileName);
+                                var asset = project.Assets.CreateAudioAsset(item.Mp3FilePath, item.OriginalFileName, AudioImportSource.File, createAction, item.PcmWaveFileName);
                                 if (asset != null)
                                 {
                                     assets.Add(asset);

@@ -103,6 +103,17 @@ public sealed class AudioProgress : IDisposable
         }
     }
 
+    /// <summary>
+    /// Converts files chosen for import, an item each (its original name the file's), the same way;
+    /// the items come back with their PCM WAV and MP3 files.
+    /// </summary>
+    public static List<AudioListItem> ConvertFiles(List<string> files, string temppath)
+    {
+        List<AudioListItem> items = files.Select(file => new AudioListItem(file) { OriginalFileName = file }).ToList();
+        ConvertFiles(items, temppath, true);
+        return items;
+    }
+
     /// <summary>Encodes a recorded PCM WAV file as MP3 in the folder; the one item holds both files.</summary>
     public static List<AudioListItem> ConvertPcmWavFileToMp3(string filename, string tempfolder)
     {
