@@ -86,7 +86,7 @@ public static class ClosedCaptionsAssetHelper
             return Enumerable.Empty<ITranslationTextUnit>();
         }
 
-        var path = TranslationsPathFactory.Create(PlayerObjectType.Captions, (parent as IShape)?.Slide, uniqueKey, propertyName);
+        var path = TranslationsPathFactory.Create(PlayerObjectType.Captions, (parent as IShape)?.Slide, uniqueKey);
         var sourceCheckSums = fileSource?.SourceCheckSums ?? new Dictionary<string, string>();
         return new ITranslationTextUnit[]
         {

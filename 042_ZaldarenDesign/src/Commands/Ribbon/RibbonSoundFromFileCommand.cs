@@ -17,7 +17,6 @@ using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using static Zaldaren.Windows.Forms.Instances;
-using Resources = Zaldaren.Design.Properties.Resources;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
@@ -31,7 +30,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 			Image = StockResources.GetSharedImage(StockImages.WinMediaPlayerAdd);
 		}
 
-		public override string Text => Resources.SoundFromAndFileDotDotDot;
+		public override string Text => Properties.Resources.SoundFromAndFileDotDotDot;
 
 		public override string ToolTipTitle => Zaldaren.Resources.Properties.Resources.InsertSoundFromFileToolTip;
 
@@ -54,7 +53,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 
 		public static bool Browse(ref string[] files, bool multiSelect)
 		{
-			return Browse(Resources.InsertSound, ref files, multiSelect);
+			return Browse(Properties.Resources.InsertSound, ref files, multiSelect);
 		}
 
 		public static bool Browse(string title, ref string[] files, bool multiSelect)
@@ -62,8 +61,8 @@ namespace Zaldaren.Design.Commands.Ribbon
 			using (OpenFileDialog dlg = new OpenFileDialog())
 			{
 				dlg.Title = title;
-				dlg.Filter = EnvironmentSettings.SoundOpenFilter;
-				dlg.InitialDirectory = EnvironmentSettings.SoundDirectory;
+				dlg.Filter = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.SoundOpenFilter;
+				dlg.InitialDirectory = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.SoundDirectory;
 				// The filter index is 1-based, so this preselects the second entry of the sound
 				// filter.
 				dlg.FilterIndex = 2;
@@ -83,7 +82,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 					    {
 					        case 0:
 					            // The folder is remembered only when all files were accepted.
-					            EnvironmentSettings.SoundDirectory = Path.GetDirectoryName(dlg.FileName);
+					            Zaldaren.Windows.Forms.Instances.EnvironmentSettings.SoundDirectory = Path.GetDirectoryName(dlg.FileName);
 					            return true;
 					        case 1:
 					            Assets.WarnUnsupportedAudio(faults[0]);
@@ -177,7 +176,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 
 					// All inserted shapes share one undo group, named in the plural when more than
 					// one asset was prepared.
-					using (IUndoGroup group = UndoManager.BeginUndoGrouping(assets.Count > 1 ? Resources.InsertSounds : Resources.InsertSound))
+					using (IUndoGroup group = UndoManager.BeginUndoGrouping(assets.Count > 1 ? Properties.Resources.InsertSounds : Properties.Resources.InsertSound))
 					{
 						group.Add(ProjectProvider.CurrentSlide);
 
