@@ -458,7 +458,7 @@ namespace Zaldaren.Design.Localization
                 // new target text. Applying them afterwards means reviewer edits win over the
                 // machine output for the same captions.
                 validationsResult = await review.GetChangeRequestsAsync(project.LocalizationProjectId,
-                                            language.CultureInfo.Name, new DateTime(2025, 06, 01), includeTranslations: false, cancellationToken).ConfigureAwait(false);
+                                            language.CultureInfo.Name, new DateTime(2025, 06, 01), false, cancellationToken).ConfigureAwait(false);
 
                 // Check if the operation was actually successful (no error)
                 if (validationsResult.Error != null)
@@ -654,7 +654,9 @@ namespace Zaldaren.Design.Localization
             {
                 var project = ProjectProvider.Current;
                 var courseTranslator = new CourseTranslator(
-                    new TranslationContext(translationUnitProvider.UniqueKey, project.Title, Path.GetFileName(((IProjectBase)project).ProjectFile.FileName)),
+                    new TranslationContext(translationUnitProvider.UniqueKey, project.Title, Path.GetFileName(((IProjectBase)project).ProjectFile.FileName),
+                        false, productInfo.InformationalVersion,
+                        string.Join(",", Features.AllFeatures.Where(feature => feature.AssociatedFlag != null && feature.IsAvailable()).Select(feature => feature.FeatureName))),
                 translator, productInfo);
 
                 // Build list of target languages (just this one language)
