@@ -6818,6 +6818,7 @@ namespace Zaldaren.Resources
         Videoplayerstop16,
         OptionB,
         WinMediaPlayerAdd,
-        BrightnessSaveTransparent
+        BrightnessSaveTransparent,
+        MessageBoxError
     }
 }

@@ -33,12 +33,12 @@ namespace Zaldaren.BackgroundJobs
         /// Update overloads replace status, message, action, action text and tooltip together in a
         /// single call.
         /// </summary>
-        void Update(BackgroundJobStatus status, string statusMessage, Action<IBackgroundJob> action, string actionText, string toolTip);
+        void Update(BackgroundJobStatus status, string statusMessage, Action<IBackgroundJob> action, string actionText, string toolTip = null);
         /// <summary>
         /// Same as the overload above, but with an asynchronous action instead of a synchronous
         /// one.
         /// </summary>
-        void Update(BackgroundJobStatus status, string statusMessage, Func<Task> asyncFunc, string actionText, string toolTip);
+        void Update(BackgroundJobStatus status, string statusMessage, Func<Task> asyncFunc, string actionText, string toolTip = null);
         void Update(string display, BackgroundJobStatus status, string statusMessage, Action<IBackgroundJob> action, string actionText, string toolTip);
     }
 }

@@ -2,6 +2,7 @@ using System.Drawing;
 using Zaldaren.Configuration;
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.ThreeSixty.Model;
+using System;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -26,11 +27,10 @@ namespace Zaldaren.Design.Ai.AltText
         {
             get
             {
-                // Videos need a rendered frame; other assets give their stored image, not cloned,
-                // so the caller must copy it before use.
+                // Videos need a rendered frame; other assets give their image, scaled to fit.
                 return asset is VideoAsset videoAsset
                     ? videoAsset.GenerateThumbnail(MaxAltTextImageDimension, MaxAltTextImageDimension)
-                    : asset.GetImage(MaxAltTextImageDimension, clone: false)?.Image;
+                    : asset.GetImage(MaxAltTextImageDimension)?.Image;
             }
         }
 

@@ -3,6 +3,7 @@ using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Timeline.Model;
+using System;
 using System.Threading;
 using System.Threading.Tasks;
 

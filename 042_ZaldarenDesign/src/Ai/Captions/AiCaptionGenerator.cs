@@ -12,6 +12,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Design.WordTimings;
 using Zaldaren.Doubles.IO;
 using Zaldaren.IO;
+using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Video.Encoder;
 using Microsoft.VisualStudio.Threading;
@@ -84,8 +85,8 @@ internal class AiCaptionGenerator : NotifyPropertyChangedSource, IDisposable
             }
 
             job = await aiConnect.PostTranscriptionAsync(
-                subtitleFormats: options.TranscriptionProcessingOptions.TranscribeOnly ? [] : [AiConnectTranscriptionSubtitleFormat.VTT],
-                speakerCount: 1,
+                subtitleFormats: options.TranscriptionProcessingOptions.TranscribeOnly ? [] : [AiConnectTranscriptionSubtitleFormat.Vtt],
+                outputStartIndex: 1,
                 cancellationTokenSource.Token
             ).ConfigureAwait(false);
 
@@ -136,7 +137,7 @@ internal class AiCaptionGenerator : NotifyPropertyChangedSource, IDisposable
             }
             catch (Exception exception)
             {
-                Instances.ErrorReporter.SendSilentlyAsync(exception).Forget();
+                Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(exception).Forget();
             }
         }
 
@@ -290,7 +291,7 @@ internal class AiCaptionGenerator : NotifyPropertyChangedSource, IDisposable
                         // becomes a generic, reportable error.
                         var reason = AiCaptionsHelper.GetFailureReasonFromCode(job.FailureCode);
 
-                        if (reason != AiCaptionFailureReason.None)
+                        if (reason != AiCaptionFailureReason.Unknown)
                             throw new AiCaptionsException(reason);
 
                         throw new Exception(job.FailureReason);
@@ -372,7 +373,7 @@ internal class AiCaptionGenerator : NotifyPropertyChangedSource, IDisposable
 
     private async Task DownloadAndSetVttAsync()
     {
-        List<string> subtitleUrls = job.SubtitleUrls;
+        IList<string> subtitleUrls = job.SubtitleUrls;
 
         using HttpResponseMessage downloadResponse = await HttpClient.GetAsync(new Uri(subtitleUrls.First()), cancellationTokenSource.Token).ConfigureAwait(false);
 
@@ -395,7 +396,7 @@ internal class AiCaptionGenerator : NotifyPropertyChangedSource, IDisposable
 
         var closedCaptionsService = new ClosedCaptionsFileService(ProjectFile.Current.Project, new PathWrapper(), new FileSystemWrapper());
         
-        IAsset closedCaptionsAsset = closedCaptionsService.CreateClosedCaptionsAsset(vttFileName: vttFileName, captionsText: null);
+        IAsset closedCaptionsAsset = closedCaptionsService.CreateClosedCaptionsAsset(vttFileName);
 
         if (closedCaptionsAsset is IMutableAsset mutableAsset)
         {
@@ -403,7 +404,7 @@ internal class AiCaptionGenerator : NotifyPropertyChangedSource, IDisposable
             mutableAsset.OriginalFilename = mutableAsset.DisplayName;
         }
 
-        closedCaptionsAsset.GenerationData = new AiCaptionsGenerationData(isGenerated: false, isVtt: true);
+        closedCaptionsAsset.GenerationData = new AiCaptionsGenerationData(hasBeenModified: false, needsApproval: true);
 
         SetClosedCaptionsOnConsumers(Asset, closedCaptionsAsset, ProjectFile.Current.Project.IsMultiLanguageProject);
 
@@ -438,7 +439,7 @@ internal class AiCaptionGenerator : NotifyPropertyChangedSource, IDisposable
             // Network failures and empty upload data are expected conditions and are not sent to
             // the error reporter.
             if (IsReportableException(ex))
-                Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
+                Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
         }
     }
 
@@ -455,7 +456,7 @@ internal class AiCaptionGenerator : NotifyPropertyChangedSource, IDisposable
 
     private void TrackAnalytics(double timeInSeconds)
     {
-        Instances.Analytics.Track("ai-captions-generated", new Dictionary<string, object>
+        Zaldaren.Instances.Analytics.Track("ai-captions-generated", new Dictionary<string, object>
         {
             {"ai-captions-generation-source", source.ToString() },
             {"ai-captions-generation-time", timeInSeconds },

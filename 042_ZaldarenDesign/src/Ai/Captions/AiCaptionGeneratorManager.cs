@@ -5,8 +5,7 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Zaldaren.Ai;
-using Zaldaren.Ai.Captions;
+using Zaldaren.Design.Ai;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.BackgroundJobs;
 using Zaldaren.Collections;
@@ -14,7 +13,7 @@ using Zaldaren.ClosedCaptions;
 using Zaldaren.Configuration;
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Design;
-using Zaldaren.Design.BulkOperation.BulkOperationMessages;
+using static Zaldaren.Design.BulkOperation.BulkOperationMessages;
 using Zaldaren.Design.BulkOperation.Contracts;
 using Zaldaren.Design.ClosedCaptions;
 using Zaldaren.Design.Commands.Ribbon;
@@ -28,8 +27,8 @@ using Zaldaren.Toast;
 using Zaldaren.Undo;
 using Autofac;
 using Microsoft.VisualStudio.Threading;
-using Project.Messages;
-using Timeline;
+using static Zaldaren.Design.Project.Messages;
+using Zaldaren.Timeline;
 using AiAutoGenerationType = Zaldaren.Design.Ai.AiAutoGeneration.AiAutoGenerationType;
 using IAiAutoGenSettings = Zaldaren.Design.Ai.AiAutoGeneration.IAiAutoGenSettings;
 
@@ -389,7 +388,7 @@ public class AiCaptionGeneratorManager : IAiCaptionGeneratorManager, IDisposable
                 progress?.Report(progressData with
                 {
                     WaitMessage = waitMessage,
-                    ProgressText = Resources.AiCaptionBackgroundJobBusyMessage,
+                    ProgressText = Properties.Resources.AiCaptionBackgroundJobBusyMessage,
                     IsCancelable = true
                 });
             });
@@ -634,18 +633,18 @@ public class AiCaptionGeneratorManager : IAiCaptionGeneratorManager, IDisposable
 
                 string successfulToastMessage = string.Format(resources.SuccessToastMessage, d.BackgroundJob.Display);
 
-                toasterService.Pop(ToastType.InformationMessage, successfulToastMessage, 5000,
+                toasterService.Pop(ToastType.Info, successfulToastMessage, 5000,
                     resources.CompleteActionText, () => successAction(d.BackgroundJob));
 
                 break;
             case AiCaptionGenerationStatus.Error:
 
                 AiCaptionFailureReason? failureReason = d.FailureReason;
-                // A missing reason becomes None. Only a known reason other than None marks the
+                // A missing reason becomes Unknown. Only a known reason other than Unknown marks the
                 // asset uncaptionable and removes the retry action, because such failures are
                 // treated as permanent, while an unknown error can be retried.
                 AiCaptionFailureReason localFailureReason = failureReason.GetValueOrDefault();
-                bool isValidFailureReason = localFailureReason != AiCaptionFailureReason.None;
+                bool isValidFailureReason = localFailureReason != AiCaptionFailureReason.Unknown;
 
                 bool isTranscribeOnly = statusData.Options.TranscriptionProcessingOptions.TranscribeOnly;
 
@@ -667,7 +666,7 @@ public class AiCaptionGeneratorManager : IAiCaptionGeneratorManager, IDisposable
                 }
                 else
                 {
-                    d.BackgroundJob?.Update(BackgroundJobStatus.Attention,
+                    d.BackgroundJob?.Update(BackgroundJobStatus.Failed,
                         resources.FailedMessage,
                         isValidFailureReason
                             ? null
@@ -682,14 +681,14 @@ public class AiCaptionGeneratorManager : IAiCaptionGeneratorManager, IDisposable
                 }
 
                 string failedToastMessage = string.Format(resources.FailedToastMessage, d.BackgroundJob.Display);
-                // A toast whose reason is None shows only the bold heading. Otherwise the
+                // A toast whose reason is Unknown shows only the bold heading. Otherwise the
                 // localized reason is added on a new line, for example "**<failed
                 // message>**\n<reason text>".
-                string reasonText = localFailureReason == AiCaptionFailureReason.None
+                string reasonText = localFailureReason == AiCaptionFailureReason.Unknown
                     ? string.Empty
                     : "\n" + AiCaptionsHelper.GetLocalizedFailureReasonText(localFailureReason);
 
-                toasterService.Pop(ToastType.ErrorMessage, "**" + failedToastMessage + "**" + reasonText, 5000,
+                toasterService.Pop(ToastType.Error, "**" + failedToastMessage + "**" + reasonText, 5000,
                     isValidFailureReason ? null : resources.FailedActionText,
                     isValidFailureReason ? null : () => RestartGenerationAsync().Forget());
 
@@ -730,18 +729,18 @@ public class AiCaptionGeneratorManager : IAiCaptionGeneratorManager, IDisposable
             ? MediaType.Audio
             : MediaType.Video;
 
-        ClosedCaptionsEditorReturnCode result = RibbonAddCaptionsCommand<IClosedCaptionedAudio>
+        ClosedCaptions.ClosedCaptionsEditorReturnCode result = RibbonAddCaptionsCommand<IClosedCaptionedAudio>
             .ViewClosedCaptions(new ClosedCaptionedMedia(asset.GetClosedCaptionsForAsset(),
                 new CaptionableMediaAsset(asset)), mediaType, null, out (string Language, IAsset CaptionsAsset)[] allNewLanguageAssets);
 
         switch (result)
         {
-            case ClosedCaptionsEditorReturnCode.Saved:
+            case ClosedCaptions.ClosedCaptionsEditorReturnCode.Saved:
                 // On save, the first new language asset becomes the asset's captions. If the array
                 // is empty, the default tuple gives null, which clears them.
                 SetCcAsset(asset, allNewLanguageAssets.FirstOrDefault().CaptionsAsset, mediaType);
                 break;
-            case ClosedCaptionsEditorReturnCode.Cleared:
+            case ClosedCaptions.ClosedCaptionsEditorReturnCode.Cleared:
                 SetCcAsset(asset, null, mediaType);
                 break;
         }
@@ -773,7 +772,7 @@ public class AiCaptionGeneratorManager : IAiCaptionGeneratorManager, IDisposable
         IAsset existingCaptionsAsset = mediaAsset.ClosedCaptionsAsset;
 
         using IUndoGroup undoGroup = ContainerFactoryBase.Container.Resolve<IUndoManagerProvider>().UndoManager.BeginUndoGrouping(
-            Resources.SetClosedCaptionsAssetTransactionName);
+            Properties.Resources.SetClosedCaptionsAssetTransactionName);
 
         // The asset's history data is added to the undo group before it is changed, so undo
         // restores the earlier captions asset.
@@ -858,7 +857,7 @@ public class AiCaptionGeneratorManager : IAiCaptionGeneratorManager, IDisposable
         return status switch
         {
             AiCaptionGenerationStatus.Success => true,
-            AiCaptionGenerationStatus.Error => GetFailureReasonKind(asset).GetValueOrDefault() != AiCaptionFailureReason.None,
+            AiCaptionGenerationStatus.Error => GetFailureReasonKind(asset).GetValueOrDefault() != AiCaptionFailureReason.Unknown,
             _ => false
         };
     }
@@ -892,8 +891,8 @@ public class AiCaptionGeneratorManager : IAiCaptionGeneratorManager, IDisposable
             return null;
         }
 
-        // For an Error entry, a missing reason becomes None, so callers can tell an Error without
+        // For an Error entry, a missing reason becomes Unknown, so callers can tell an Error without
         // a reason apart from "no error", which returns null.
-        return generatorData.FailureReason ?? AiCaptionFailureReason.None;
+        return generatorData.FailureReason ?? AiCaptionFailureReason.Unknown;
     }
 }

@@ -1,9 +1,12 @@
+using System;
+using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using Zaldaren.Design.BulkOperation;
 using Zaldaren.Design.BulkOperation.Contracts;
 using Zaldaren.Design.Properties;
 using Zaldaren.Video;
-using JoinableTaskExtensions = Zaldaren.Extensions.JoinableTaskExtensions;
+using JoinableTaskExtensions = Zaldaren.Threading.Tasks.JoinableTaskExtensions;
 using static Zaldaren.Instances;
 using Zaldaren.Resources;
 using Zaldaren.Video.Encoder;
@@ -63,13 +66,14 @@ public static class AiCaptionsHelper
                 if (showMessageBox)
                 {
                     MessageBoxEx.Show(MainFormBase.Current,
-                        Resources.AiCaptionsNoAudioDialogMessage,
-                        Resources.AiCaptionsNoAudioDialogHeader,
+                        Properties.Resources.AiCaptionsNoAudioDialogMessage,
+                        Properties.Resources.AiCaptionsNoAudioDialogHeader,
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Warning,
-                        contentId: InProductContentId.AiCaption,
-                        size: new Size(396, 219),
-                        image: StockResources.GetSharedImage(StockImages.MessageBoxError));
+                        buttonText: null,
+                        inProductContentId: InProductContentId.AiCaption,
+                        maximumSize: new Size(396, 219),
+                        customIcon: StockResources.GetSharedImage(StockImages.MessageBoxError));
                 }
 
                 return true;
@@ -109,7 +113,7 @@ public static class AiCaptionsHelper
     {
         try
         {
-            MediaInfo.MediaContainer mediaInfo = MediaInfoReader.ReadMediaInfo(asset.WorkingFilename);
+            Zaldaren.Video.Encoder.MediaInfo.MediaContainer mediaInfo = MediaInfoReader.ReadMediaInfo(asset.WorkingFilename);
             return mediaInfo is { Success: true, HasAudio: true } && mediaInfo.Duration.TotalSeconds < MinimumTranscriptionAudioDurationSeconds;
         }
         catch (Exception e)
@@ -124,17 +128,17 @@ public static class AiCaptionsHelper
     /// Every enum value must have a branch here; a new value without one throws
     /// ArgumentOutOfRangeException, which also makes the AiCaptionsException constructor throw.
     /// </summary>
-    public static string GetLocalizedFailureReasonText(AiCaptionFailureReason reason)
+    public static string GetLocalizedFailureReasonText(this AiCaptionFailureReason reason)
     {
         return reason switch
         {
-            AiCaptionFailureReason.UnsupportedMediaFormat => Resources.AiCaptionsFailureReasonUnsupportedMediaFormat,
-            AiCaptionFailureReason.InvalidSampleRate => Resources.AiCaptionsFailureReasonInvalidSampleRate,
-            AiCaptionFailureReason.FileSizeTooLarge => Resources.AiCaptionsFailureReasonFileSizeTooLarge,
-            AiCaptionFailureReason.TooManyAudioChannels => Resources.AiCaptionsFailureReasonTooManyAudioChannels,
-            AiCaptionFailureReason.AudioTooShort => Resources.AiCaptionsFailureReasonAudioTooShort,
-            AiCaptionFailureReason.EmptyCaptions => Resources.AiCaptionsFailureReasonEmptyCaptions,
-            AiCaptionFailureReason.Unknown => Resources.AiCaptionsError,
+            AiCaptionFailureReason.UnsupportedMediaFormat => Properties.Resources.AiCaptionsFailureReasonUnsupportedMediaFormat,
+            AiCaptionFailureReason.InvalidSampleRate => Properties.Resources.AiCaptionsFailureReasonInvalidSampleRate,
+            AiCaptionFailureReason.FileSizeTooLarge => Properties.Resources.AiCaptionsFailureReasonFileSizeTooLarge,
+            AiCaptionFailureReason.TooManyAudioChannels => Properties.Resources.AiCaptionsFailureReasonTooManyAudioChannels,
+            AiCaptionFailureReason.AudioTooShort => Properties.Resources.AiCaptionsFailureReasonAudioTooShort,
+            AiCaptionFailureReason.EmptyCaptions => Properties.Resources.AiCaptionsFailureReasonEmptyCaptions,
+            AiCaptionFailureReason.Unknown => Properties.Resources.AiCaptionsError,
             _ => throw new ArgumentOutOfRangeException(nameof(reason), reason, null)
         };
     }
@@ -160,7 +164,7 @@ public static class AiCaptionsHelper
     /// <summary>
     /// Assets that do not implement IMutableMediaAsset are left unchanged without error.
     /// </summary>
-    internal static void SetUncaptionable(IMediaAsset asset, bool isUncaptionable)
+    internal static void SetUncaptionable(this IMediaAsset asset, bool isUncaptionable)
     {
         if (asset is IMutableMediaAsset mutableAsset)
         {

@@ -1,5 +1,5 @@
 using System.Reactive.Linq;
-using Zaldaren.ApplicationDispatcher.Messages;
+using static Zaldaren.ApplicationDispatcher.Messages;
 using Zaldaren.BackgroundJobs;
 using Zaldaren.Design.BulkOperation;
 using Zaldaren.Design.BulkOperation.Contracts;
