@@ -39,8 +39,6 @@ namespace Zaldaren.Design.Commands
         private static readonly IEngagementWindowLauncher EngagementWindowLauncher =
             ContainerFactoryBase.Container.Resolve<IEngagementWindowLauncher>();
 
-        private static Serilog.ILogger Logger => ContainerFactoryBase.Container.Resolve<Serilog.ILogger>().ForContext<PublishCommand>();
-
         protected abstract IProjectMetadata ProjectMetadata { get; }
         protected abstract Size DialogClientSize { get; }
 
@@ -51,6 +49,9 @@ namespace Zaldaren.Design.Commands
         public override string ToolTipTitle => Resources.Properties.Resources.PublishToolTip;
 
         protected virtual string CancelText => Resources.Properties.Resources.CantPublish;
+
+        private static Serilog.ILogger Logger =>
+            ContainerFactoryBase.Container.Resolve<Serilog.ILogger>().ForContext<PublishCommand>();
 
         protected PublishCommand()
         {
@@ -75,7 +76,7 @@ namespace Zaldaren.Design.Commands
             {
                 // Multi-language projects show the engagement window before the cancel check, so
                 // it appears even if publishing is then vetoed.
-                EngagementWindowLauncher.ShowWindow(new[] { EngagementAction.PublishDialogOpenMlp });
+                EngagementWindowLauncher.ShowWindow(EngagementAction.PublishDialogOpenMlp);
             }
 
             // Unlike preview, this starts with Cancel false and only a listener can veto.
@@ -210,7 +211,7 @@ namespace Zaldaren.Design.Commands
                     if (project.IsMultiLanguageProject &&
                         publishTargets.ActiveTarget is ReviewTargetContext)
                     {
-                        EngagementWindowLauncher.ShowWindow(new[] { EngagementAction.MlpPublishedToReview });
+                        EngagementWindowLauncher.ShowWindow(EngagementAction.MlpPublishedToReview);
                     }
                 }
 
@@ -240,7 +241,7 @@ namespace Zaldaren.Design.Commands
             // Returns the first match, or -1 when none match.
             for (int i = 0; i < publishTargets.Targets.Count; i++)
             {
-                if (string.Equals((publishTargets.Targets[i] as Zaldaren.Design.Publish.TargetContext)?.InvariantLanguageName, invariantTargetName, StringComparison.Ordinal))
+                if (string.Equals(publishTargets.Targets[i].InvariantLanguageName, invariantTargetName, StringComparison.Ordinal))
                 {
                     return i;
                 }
