@@ -7,12 +7,13 @@ using Zaldaren.Translation;
 namespace Zaldaren.Globalization.HumanTranslationReview
 {
     /// <summary>
-    /// The change requests of a review, as the review service or an exported changes file gives
-    /// them, and their application to the project's translation units.
+    /// The change requests that a translation review returned for one language, in the order the
+    /// review gave them (a caption track's cue edits folded into one request), and their application
+    /// to the project's translation units.
     /// </summary>
     public class ChangeRequests
     {
-        public List<ChangeRequest> Items { get; set; } = [];
+        public List<ChangeRequest> Items { get; set; } = new List<ChangeRequest>();
 
         /// <summary>
         /// Runs each request's command on the units its path names (same context and id, and same
@@ -55,5 +56,33 @@ namespace Zaldaren.Globalization.HumanTranslationReview
             requestPath.JumpToContextId == unitPath.JumpToContextId &&
             requestPath.Id == unitPath.Id &&
             (string.IsNullOrEmpty(requestPath.PropertyName) || requestPath.PropertyName == unitPath.PropertyName);
+    }
+
+    /// <summary>
+    /// One change a reviewer proposed: where it applies, who proposed it and when, and the command
+    /// that makes it.
+    /// </summary>
+    public class ChangeRequest
+    {
+        /// <summary>The review's ids of the requests this one stands for.</summary>
+        public HashSet<string> Ids { get; set; } = new HashSet<string>();
+
+        public TranslationsPath Path { get; set; }
+
+        public string Source { get; set; }
+
+        public string Locale { get; set; }
+
+        public DateTime? ProposedAt { get; set; }
+
+        public string ProposedBy { get; set; }
+
+        /// <summary>The version of the exporter that wrote the text the request was made on, if known.</summary>
+        public Version ExporterVersion { get; set; }
+
+        public ReviewRequest Command { get; set; }
+
+        /// <summary>For a request folded from several (a caption track's cues), the paths of those requests.</summary>
+        public List<TranslationsPath> AggregatedPaths { get; set; }
     }
 }
