@@ -771,7 +771,7 @@ namespace  Zaldaren.Design.Shapes
         }
 
 	    /// <summary>
-	    /// The language comes from the output type. Separate folders use the publish language and that
+	    /// The language comes from the output type. Alternate uses the publish language and that
 	    /// language's paragraph list. Single uses this paragraph's Language and gates every action
 	    /// on the runtime language variable. Any other type uses no language.
 	    /// </summary>
@@ -780,7 +780,7 @@ namespace  Zaldaren.Design.Shapes
             IParagraphs paragraphs = Paragraphs;
 
             ILanguage language = null;
-            if (service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
+            if (service.LanguageOutputType == LanguageOutputType.Alternate)
             {
                 language = service.PublishSettings.Language;
                 paragraphs = TextBox.GetParagraphsForLanguage(language);

@@ -280,9 +280,9 @@ namespace Zaldaren.Design.Shapes
                 {
                     // to avoid overlapping hyperlinks, ensure they are validated before use
                     Hyperlinks.Validate();
-                    // Trigger link ids are set only when the text holds variables or all
-                    // languages are combined into one output; otherwise no link ids are assigned here.
-                    if (HasVariableText || service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
+                    // Trigger link ids are set only when the text holds variables or spoken
+                    // language output is on; otherwise no link ids are assigned here.
+                    if (HasVariableText || service.LanguageOutputType == LanguageOutputType.Spoken)
                     {
                         foreach (ITextHyperlink hyperlink in Hyperlinks)
                         {

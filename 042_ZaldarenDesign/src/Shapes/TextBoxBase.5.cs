@@ -310,9 +310,9 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         {
             // Non izumi builds regenerate the paragraphs multiple times. We just need to ensure the paragraphs are initialized at least once
             var displayLanguage = Project.IsMultiLanguageProject ? Project.Languages.DisplayLanguage : null;
-            // Any output type other than None publishes the language from the publish settings
+            // Any output type other than Default publishes the language from the publish settings
             // instead of the editor's display language.
-            if (service.LanguageOutputType != LanguageOutputType.None)
+            if (service.LanguageOutputType != LanguageOutputType.Default)
             {
                 displayLanguage = service.PublishSettings.Language;
             }

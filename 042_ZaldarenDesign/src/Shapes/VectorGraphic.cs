@@ -567,11 +567,11 @@ namespace Zaldaren.Design.Shapes
 
                 // Localized output stores a per-language reference; default-language output
                 // overwrites the alternate text with the text for the publish language.
-                if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
+                if (service.LanguageOutputType == LanguageOutputType.CreateLocalizedFiles)
                 {
                     objData.ImageData.AltTextRef = Zaldaren.Design.Publish.LanguageReferenceHelper.CreateLanguageTextReference(service, slide, lang => GetAltTextForLanguage(service, lang).EncodeVarText());
                 }
-                else if (service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
+                else if (service.LanguageOutputType == LanguageOutputType.DefaultLanguage)
                 {
                     objData.ImageData.AltText = GetAltTextForLanguage(service, service.PublishSettings.Language);
                 }

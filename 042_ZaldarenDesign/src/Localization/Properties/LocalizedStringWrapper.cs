@@ -75,7 +75,7 @@ public class LocalizedStringWrapper
                 LanguageReferenceHelper.CreateLanguageTextReference(
                     service,
                     slide,
-                    lang => GetLanguageValue(lang).EncodeVarText(),
+                    lang => JsonUtils.EncodeVarText(GetLanguageValue(lang)),
                     null),
             _ => null
         };
