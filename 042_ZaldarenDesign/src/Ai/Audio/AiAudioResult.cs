@@ -1,5 +1,6 @@
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
+using Zaldaren.Design.Ai.Captions;
 using Zaldaren.Design.WordTimings;
 using Zaldaren.Enums;
 using System;

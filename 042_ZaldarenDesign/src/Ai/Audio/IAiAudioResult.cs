@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.Design.Ai.Captions;
 using Zaldaren.Design.WordTimings;
 
 namespace Zaldaren.Design.Ai.Audio
