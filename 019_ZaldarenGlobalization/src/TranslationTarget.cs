@@ -22,7 +22,8 @@ namespace Zaldaren.Globalization
         /// <summary>
         /// The names of slides, layouts and scenes only.
         /// </summary>
-        Names
+        Names,
+        VideoLanguages
     }
 
     public static class TranslationTargetExtensions

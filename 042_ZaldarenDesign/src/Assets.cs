@@ -24,7 +24,7 @@ namespace Zaldaren.Design;
 /// files, pictures and buffers, read from and written to the project package.
 /// </summary>
 [Serializable]
-internal sealed class Assets : DisposableBase, IAssets
+internal sealed partial class Assets : DisposableBase, IAssets
 {
     /// <summary>Tells the user that the audio file can't be imported.</summary>
     internal static void WarnUnsupportedAudio(string fileName)

@@ -413,9 +413,9 @@ namespace Zaldaren.Design.Localization
             }
 
             // Find the translation units that correspond to these corrupted captions
-            var translationItems = project.GetTranslationItemsForTarget(TranslationTarget.Player).ToList();
+            var translationItems = ((ITranslationItemsProvider)project).GetTranslationTextItemsForTarget(TranslationTarget.Review, language).ToList();
             var affectedUnits = translationItems.Where(unit =>
-                unit.Path?.PlayerObjectType == PlayerObjectType.Caption &&
+                unit.Path?.PlayerObjectType == PlayerObjectType.Captions &&
                 corruptedCaptionPaths.Contains((unit.Path.JumpToContextId, unit.Path.Id))).ToList();
 
             // Each corrupted (JumpToContextId, Id) pair is expected to match exactly one caption
@@ -458,7 +458,7 @@ namespace Zaldaren.Design.Localization
                 // new target text. Applying them afterwards means reviewer edits win over the
                 // machine output for the same captions.
                 validationsResult = await review.GetChangeRequestsAsync(project.LocalizationProjectId,
-                                            language.CultureInfo.Name, new DateTime(2025, 06, 01), includeTranslations: false, cancellationToken).ConfigureAwait(false);
+                                            language.CultureInfo.Name, new DateTime(2025, 06, 01), false, cancellationToken).ConfigureAwait(false);
 
                 // Check if the operation was actually successful (no error)
                 if (validationsResult.Error != null)
@@ -537,11 +537,11 @@ namespace Zaldaren.Design.Localization
                     publishSetting.PrimaryLanguage = project.Languages.PrimaryLanguage;
                     var playerPublishSettings = new PlayerPublishSettings(publishSetting, string.Empty, project.Title);
 
-                    // Dev parts with no publish type are chosen because only the translations JSON
+                    // The base parts with no publish type are chosen because only the translations JSON
                     // is wanted here, with translation files included.
                     var settings = new PlayerWriterSettings(new List<string>(), playerPublishSettings.ContentName)
                     {
-                        Parts = PlayerParts.Dev,
+                        Parts = PlayerParts.Base,
                         PublishType = PlayerWriterType.None,
                         IncludeTranslationFiles = true,
                         PublishSettingsOverride = playerPublishSettings
@@ -578,7 +578,7 @@ namespace Zaldaren.Design.Localization
             // Caption. Both produce the same (JumpToContextId, Id) key shape, and the count check
             // depends on these pairs lining up between the two sources.
             return translations.Children
-                               .Where(item => item.Path.PlayerObjectType == PlayerObjectType.ClosedCaption)
+                               .Where(item => item.Path.PlayerObjectType == PlayerObjectType.Captions)
                                .OfType<TranslationsItem<JObject>>()
                                .Where(captionItem => string.IsNullOrEmpty(GetTextFromJObject(captionItem.Target)))
                                .Select(captionItem => (captionItem.Path.JumpToContextId, captionItem.Path.Id))
@@ -646,7 +646,7 @@ namespace Zaldaren.Design.Localization
         }
 
         private async Task TranslateAffectedCaptionsAsync(
-            IList<ITranslationUnit> affectedUnits,
+            IList<ITranslationTextUnit> affectedUnits,
             ILanguage language,
             CancellationToken cancellationToken)
         {
@@ -654,7 +654,9 @@ namespace Zaldaren.Design.Localization
             {
                 var project = ProjectProvider.Current;
                 var courseTranslator = new CourseTranslator(
-                    new TranslationContext(translationUnitProvider.UniqueKey, project.Title, Path.GetFileName(((IProjectBase)project).ProjectFile.FileName)),
+                    new TranslationContext(translationUnitProvider.UniqueKey, project.Title, Path.GetFileName(((IProjectBase)project).ProjectFile.FileName),
+                        false, productInfo.InformationalVersion,
+                        string.Join(",", Features.AllFeatures.Where(feature => feature.AssociatedFlag != null && feature.IsAvailable()).Select(feature => feature.FeatureName))),
                 translator, productInfo);
 
                 // Build list of target languages (just this one language)
@@ -698,7 +700,7 @@ namespace Zaldaren.Design.Localization
         }
 
         private List<(string displayName, string location, string contextId)> CreateUpdatedUnitsSummary(
-            IEnumerable<ITranslationUnit> translationUnits,
+            IEnumerable<ITranslationTextUnit> translationUnits,
             HashSet<(string jumpToContextId, string id)> originalCorruptedPaths)
         {
             // The summary lists units from the full player item list whose path is one of the
@@ -743,7 +745,7 @@ namespace Zaldaren.Design.Localization
             // The timestamp is taken to the second, so two runs within the same second would
             // produce the same file name.
             var fileName = $"FixEmptyCaptions_{safeProjectName}_{DateTime.Now:yyyyMMdd_HHmmss}.html";
-            var filePath = Path.Combine(Environment.GetKnownFolderPath(Environment.KnownFolder.Downloads), fileName);
+            var filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Downloads", fileName);
 
             var html = new StringBuilder();
             html.AppendLine("<!DOCTYPE html>");

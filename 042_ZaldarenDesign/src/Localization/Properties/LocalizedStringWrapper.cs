@@ -3,6 +3,7 @@ using System.Xml.Linq;
 using Zaldaren.Bridgewater;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.Data;
+using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
@@ -74,7 +75,7 @@ public class LocalizedStringWrapper
                 LanguageReferenceHelper.CreateLanguageTextReference(
                     service,
                     slide,
-                    lang => GetLanguageValue(lang).EncodeVarText(),
+                    lang => JsonUtils.EncodeVarText(GetLanguageValue(lang)),
                     null),
             _ => null
         };
