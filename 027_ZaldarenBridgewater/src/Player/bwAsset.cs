@@ -123,6 +123,26 @@ namespace Zaldaren.Bridgewater.Player
         /// <summary>
         /// True when the asset has these three urls.
         /// </summary>
+        [XmlAttribute("ccHtml5Url")]
+        [JsonProperty(PropertyName = "ccHtml5Url", NullValueHandling = NullValueHandling.Ignore)]
+        public string CaptionsHtml5Url { get; set; }
+
+        [XmlAttribute("ccUrl")]
+        [JsonProperty(PropertyName = "ccUrl", NullValueHandling = NullValueHandling.Ignore)]
+        public string CaptionsFlashUrl { get; set; }
+
+        [XmlAttribute("ccAmpUrl")]
+        [JsonProperty(PropertyName = "ccAmpUrl", NullValueHandling = NullValueHandling.Ignore)]
+        public string CaptionsAmpUrl { get; set; }
+
+        /// <summary>
+        /// The captions file as the author gave it; read by the video (MP4) publish, not written
+        /// into the player's data.
+        /// </summary>
+        [XmlIgnore]
+        [JsonIgnore]
+        public string OriginalCaptionsFile { get; set; }
+
         public bool Matches(string url, string mobileUrl, string html5Url)
         {
             return Url == url && MobileUrl == mobileUrl && Html5Url == html5Url;

@@ -1666,5 +1666,23 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("NewState", resourceCulture);
             }
         }
+        
+        public static string NoneAnimationText {
+            get {
+                return ResourceManager.GetString("NoneAnimationText", resourceCulture);
+            }
+        }
+        
+        public static string ThreeDObject {
+            get {
+                return ResourceManager.GetString("ThreeDObject", resourceCulture);
+            }
+        }
+        
+        public static string ThreeDObjectTransactionName {
+            get {
+                return ResourceManager.GetString("ThreeDObjectTransactionName", resourceCulture);
+            }
+        }
     }
 }

@@ -575,6 +575,40 @@ namespace Zaldaren.Bridgewater.Player.Objects
             }
         }
 
+        public bool ShouldSerializeLanguages()
+        {
+            return Languages != null && Languages.Count > 0;
+        }
+
+        /// <summary>
+        /// The slide's own string table, one entry a language: the strings that references with
+        /// this slide's id as their table id point at.
+        /// </summary>
+        [XmlArray("languages"), XmlArrayItem(typeof(bwLanguageContent), ElementName = bwLanguageContent.XML_NODE_NAME)]
+        [JsonProperty(PropertyName = "languages")]
+        public List<bwLanguageContent> Languages { get; set; }
+
+        public void AddLanguageString(ILanguage language, bwLanguageString languageString)
+        {
+            var name = language?.Name ?? string.Empty;
+            lock (this)
+            {
+                if (Languages == null)
+                {
+                    Languages = new List<bwLanguageContent>();
+                }
+
+                var content = Languages.FirstOrDefault(item => string.Equals(item.Language, name, StringComparison.OrdinalIgnoreCase));
+                if (content == null)
+                {
+                    content = new bwLanguageContent { Language = name };
+                    Languages.Add(content);
+                }
+
+                content.Strings.Add(languageString);
+            }
+        }
+
         public bool ShouldSerializeInteractions()
         {
             return ((this.m_lInteractions != null) && (this.m_lInteractions.Count > 0)) && (this.ConformanceLevel != ConformanceLevel.Document);

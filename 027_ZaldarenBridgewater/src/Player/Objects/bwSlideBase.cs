@@ -1,8 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using Zaldaren.Bridgewater.Common;
 using Zaldaren.Bridgewater.Player.Animations;
+using Zaldaren.Bridgewater.Player.Objects.Media;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Bridgewater.Player.SlideMap;
 using Zaldaren.Drawing.Theme;
@@ -19,6 +21,7 @@ namespace Zaldaren.Bridgewater.Player.Objects
         private bwStageObjectList m_lObjects;
         private bwTimeline m_oTimeline;
         private List<bwAnimation> m_lAnimations;
+        private List<bwAudio> m_lAudio;
 
         protected bwSlideBase()
         {
@@ -119,6 +122,111 @@ namespace Zaldaren.Bridgewater.Player.Objects
         public virtual bwStageObject FindObject(string strId)
         {
             return m_lObjects?.FindObject(strId);
+        }
+
+        /// <summary>
+        /// Every stage object on this slide, those inside groups and other object lists included.
+        /// </summary>
+        [XmlIgnore]
+        [JsonIgnore]
+        public IEnumerable<bwStageObject> AllStageObjects => GetAllStageObjects(m_lObjects);
+
+        private static IEnumerable<bwStageObject> GetAllStageObjects(bwStageObjectList list)
+        {
+            if (list?.Objects == null)
+            {
+                yield break;
+            }
+
+            foreach (bwStageObject stageObject in list.Objects)
+            {
+                yield return stageObject;
+                if (stageObject is bwIObjectList nested)
+                {
+                    foreach (bwStageObject child in GetAllStageObjects(nested.Objects))
+                    {
+                        yield return child;
+                    }
+                }
+            }
+        }
+
+        public bool ShouldSerializeAudioList()
+        {
+            return m_lAudio != null && m_lAudio.Count > 0;
+        }
+
+        /// <summary>
+        /// The audio clips this slide plays (slide audio and sound objects), each once by its id.
+        /// </summary>
+        [XmlArray("audiolist")]
+        [XmlArrayItem(typeof(bwAudio), ElementName = bwAudio.XML_NODE_NAME)]
+        [JsonProperty(PropertyName = "audiolist")]
+        public List<bwAudio> AudioList
+        {
+            get { return m_lAudio; }
+            set { m_lAudio = value; }
+        }
+
+        public bwAudio FindAudio(string strId)
+        {
+            return m_lAudio?.Find(audio => audio.Id == strId);
+        }
+
+        /// <summary>
+        /// Adds the audio unless one with its id is there already, and returns the one the slide
+        /// holds; a null audio adds nothing.
+        /// </summary>
+        public bwAudio AddAudio(bwAudio audio)
+        {
+            if (audio == null)
+            {
+                return null;
+            }
+
+            bwAudio existing = FindAudio(audio.Id);
+            if (existing != null)
+            {
+                return existing;
+            }
+
+            if (m_lAudio == null)
+            {
+                m_lAudio = new List<bwAudio>();
+            }
+
+            m_lAudio.Add(audio);
+            return audio;
+        }
+
+        /// <summary>
+        /// Adds the audio file at strUrl under the id, with its closed captions' files.
+        /// </summary>
+        public bwAudio AddAudio(string strId, string strUrl, int nDuration, long fileSize, string ccHtml5Url, string ccFlashUrl, string ccAmpUrl, string originalCaptionsFile)
+        {
+            return AddAudio(new bwAudio(strId)
+            {
+                Asset = CreateAudioAsset(strId, strUrl, nDuration, fileSize, ccHtml5Url, ccFlashUrl, ccAmpUrl, originalCaptionsFile)
+            });
+        }
+
+        /// <summary>
+        /// An audio asset for the file at strUrl; the slide holds nothing of it until an audio that
+        /// uses it is added.
+        /// </summary>
+        public bwAsset CreateAudioAsset(string referenceId, string strUrl, int nDuration, long fileSize, string ccHtml5Url, string ccFlashUrl, string ccAmpUrl, string originalCaptionsFile)
+        {
+            return new bwAsset(bwAssetType.Audio, referenceId)
+            {
+                Url = strUrl,
+                Html5Url = strUrl,
+                Duration = nDuration,
+                FileSize = fileSize,
+                CaptionsHtml5Url = ccHtml5Url,
+                CaptionsFlashUrl = ccFlashUrl,
+                CaptionsAmpUrl = ccAmpUrl,
+                OriginalCaptionsFile = originalCaptionsFile
+            };
         }
 
         bwStageObjectList bwIObjectList.Objects => Objects;

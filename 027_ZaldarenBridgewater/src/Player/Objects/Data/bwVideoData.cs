@@ -32,6 +32,14 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
         /// Registers the asset in the asset library when its index differs from AssetId; always
         /// writes the id.
         /// </summary>
+        /// <summary>
+        /// The video's own asset, for readers that need the asset's full data (url, duration,
+        /// captions): the same object as Asset.
+        /// </summary>
+        [XmlIgnore]
+        [JsonIgnore]
+        public bwAsset FullAsset => Asset;
+
         public bool ShouldSerializeAssetId()
         {
             if (asset != null && AssetId != asset.Index)
