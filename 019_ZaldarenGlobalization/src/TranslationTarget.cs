@@ -13,7 +13,12 @@ namespace Zaldaren.Globalization
         Standard,
         Proofing,
         GenerateCaptions,
-        LocalizationPlatform
+        LocalizationPlatform,
+        Overlay,
+        MachineTranslation,
+        HumanTranslations,
+        LocalizationLanguageKit,
+        LocalizationSyncVerification
     }
 
     public static class TranslationTargetExtensions

@@ -13,7 +13,8 @@ namespace Zaldaren.Windows.Forms
         English = 1,
         French = 2,
         German = 3,
-        Spanish = 4
+        Spanish = 4,
+        Portuguese = 5
     }
 
     public enum BorderEffectEdge

@@ -17,6 +17,7 @@ namespace Zaldaren.Windows.Forms
                 ZaldarenCultureCode.French => "fr",
                 ZaldarenCultureCode.German => "de",
                 ZaldarenCultureCode.Spanish => "es",
+                ZaldarenCultureCode.Portuguese => "pt",
                 _ => throw new ArgumentOutOfRangeException(nameof(zaldarenCultureCode)),
             };
             return CultureInfo.GetCultureInfo(name).DisplayName;
@@ -34,6 +35,7 @@ namespace Zaldaren.Windows.Forms
                 ZaldarenCultureCode.French => "fr-FR",
                 ZaldarenCultureCode.German => "de-DE",
                 ZaldarenCultureCode.Spanish => "es-ES",
+                ZaldarenCultureCode.Portuguese => "pt-BR",
                 _ => throw new ArgumentOutOfRangeException(nameof(zaldarenCultureCode)),
             };
         }
@@ -50,6 +52,7 @@ namespace Zaldaren.Windows.Forms
                 "fr" => ZaldarenCultureCode.French,
                 "de" => ZaldarenCultureCode.German,
                 "es" => ZaldarenCultureCode.Spanish,
+                "pt" => ZaldarenCultureCode.Portuguese,
                 _ => ZaldarenCultureCode.English,
             };
         }

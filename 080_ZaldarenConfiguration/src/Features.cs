@@ -863,6 +863,20 @@ namespace Zaldaren.Configuration
                 description: "Read a slide's theme colors and fonts through the data model's themes"));
 
         /// <summary>
+        /// A trigger's condition items and timeline seeks are handled as the data model's triggers do.
+        /// </summary>
+        public static readonly IFeature<Static, Static> ModelChangeTriggers = new Feature(
+            new FeatureFlag("ModelChangeTriggers", defaultValue: false,
+                description: "Handle trigger conditions and timeline seeks as the data model's triggers"));
+
+        /// <summary>
+        /// Slides and their layers are built through the data model's slides.
+        /// </summary>
+        public static readonly IFeature<Static, Static> ModelChangeSlides = new Feature(
+            new FeatureFlag("ModelChangeSlides", defaultValue: false,
+                description: "Build slides and their layers through the data model's slides"));
+
+        /// <summary>
         /// The start page's content is fetched from the staging site instead of the live one.
         /// </summary>
         public static readonly IFeature<Static, Static> StagingStartPage = new Feature(

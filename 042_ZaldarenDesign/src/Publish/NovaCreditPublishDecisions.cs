@@ -104,10 +104,10 @@ namespace Zaldaren.Design.Publish
 
             foreach (var language in selectedLanguages)
             {
-                // A language with no stored answer counts as not consuming, so one ConsumeCredit
+                // A language with no stored answer counts as not consuming, so one Credits
                 // answer among the selection is enough for true.
                 if (decisionsByTargetTag.TryGetValue(language.Name, out var decision) &&
-                    decision == LocalizationBillingResult.ConsumeCredit)
+                    decision == LocalizationBillingResult.Credits)
                 {
                     return true;
                 }

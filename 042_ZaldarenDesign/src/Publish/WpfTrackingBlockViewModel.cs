@@ -216,22 +216,22 @@ namespace Zaldaren.Design.Publish
         {
             LocalizedSlidesViewedTextBoxColumnWidth = Zaldaren.Design.Workspace.ZaldarenCulture switch
             {
-                ZaldarenCultureCode.fr => 220,
-                ZaldarenCultureCode.pt => 220,
+                ZaldarenCultureCode.French => 220,
+                ZaldarenCultureCode.Portuguese => 220,
                 _ => 200
             };
 
             PercentageOrSlideCountComboBoxPopupWidth = Zaldaren.Design.Workspace.ZaldarenCulture switch
             {
-                ZaldarenCultureCode.fr => 100,
-                ZaldarenCultureCode.pt => 100,
+                ZaldarenCultureCode.French => 100,
+                ZaldarenCultureCode.Portuguese => 100,
                 _ => 0
             };
 
             SlidesViewedModeComboBoxPopupWidth = Zaldaren.Design.Workspace.ZaldarenCulture switch
             {
-                ZaldarenCultureCode.fr => 260,
-                ZaldarenCultureCode.pt => 280,
+                ZaldarenCultureCode.French => 260,
+                ZaldarenCultureCode.Portuguese => 280,
                 _ => 0
             };
 

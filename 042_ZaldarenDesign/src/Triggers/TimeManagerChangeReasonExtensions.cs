@@ -19,7 +19,7 @@ public static class TimeManagerChangeReasonExtensions
 		switch ( reason )
 		{
 			// Adding, drag selection and copying an asset all count as adds for the trigger list.
-			case TimeManagerChangeReason.Added:
+			case TimeManagerChangeReason.Add:
 				return TriggerProviderChangeReason.Add;
 
 			case TimeManagerChangeReason.DragSelection:
@@ -28,7 +28,7 @@ public static class TimeManagerChangeReasonExtensions
 			case TimeManagerChangeReason.AssetCopied:
 				return TriggerProviderChangeReason.Add;
 
-			case TimeManagerChangeReason.Removed:
+			case TimeManagerChangeReason.Remove:
 				return TriggerProviderChangeReason.Remove;
 
 			// A visibility change is reported the same way as a selection change.

@@ -11,6 +11,9 @@ namespace Zaldaren.Configuration.Subscriptions
 
     [ApiString("translation")]
     Translation,
+
+    [ApiString("optional")]
+    Optional,
   }
 
   public enum SubscriptionFeaturePlan
@@ -61,6 +64,9 @@ namespace Zaldaren.Configuration.Subscriptions
 
     [ApiString("cancelled")]
     Cancelled = 512,
+
+    [ApiString("paid")]
+    Paid = 1024,
 
     /// <summary>
     /// All combines every status bit; AiAssistant is the same set without Prohibited.

@@ -420,7 +420,7 @@ namespace Zaldaren.Design.Publish.Player
         }
 
         [XmlIgnore]
-        public string FrameName => FrameFileNames.StoryFrame;
+        public string FrameName => PlayerDataConstants.StoryFrame;
 
         [XmlElement("righttoleft")]
         public bool RightToLeft

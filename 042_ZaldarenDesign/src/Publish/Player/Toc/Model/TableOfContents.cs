@@ -929,8 +929,8 @@ namespace Zaldaren.Design.Publish.Player.Toc.Model
                         nameof(entry.Name),
                         entry.Name,
                         ACM.MenuItem,
-                        comment: string.Empty,
-                        translationsPath: entry.TranslationsPath);
+                        string.Empty,
+                        path: entry.TranslationsPath);
                 }
             }
         }
