@@ -2,7 +2,7 @@
 // registry here serves. TextEditor is a plain WPF control over a TextDocument: it holds the text,
 // the selection and an undo history, and does cut, copy, paste and select-all through the
 // clipboard; it draws no text of its own and highlights nothing (a highlighting definition only
-// names its rule sets).
+// names its rule sets and holds the colours set on it by name).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -13,6 +13,7 @@ using System.Windows.Controls;
 namespace ICSharpCode.AvalonEdit
 {
     using ICSharpCode.AvalonEdit.Document;
+    using ICSharpCode.AvalonEdit.Editing;
     using ICSharpCode.AvalonEdit.Highlighting;
 
     /// <summary>The editor control: text, selection, undo and the clipboard commands.</summary>
@@ -37,7 +38,14 @@ namespace ICSharpCode.AvalonEdit
         public TextEditor()
         {
             Document = new TextDocument();
+            TextArea = new TextArea();
         }
+
+        /// <summary>The editor's settings.</summary>
+        public TextEditorOptions Options { get; } = new TextEditorOptions();
+
+        /// <summary>The part of the editor that takes the keyboard focus.</summary>
+        public TextArea TextArea { get; }
 
         /// <summary>Raised after the text changed, by typing, a command or the Text property.</summary>
         public event EventHandler TextChanged;
@@ -230,6 +238,24 @@ namespace ICSharpCode.AvalonEdit.Document
     }
 }
 
+namespace ICSharpCode.AvalonEdit
+{
+    /// <summary>The editor's settings that the program sets.</summary>
+    public class TextEditorOptions
+    {
+        /// <summary>Whether URLs in the text are shown as links (the stand-in shows none either way).</summary>
+        public bool EnableHyperlinks { get; set; } = true;
+    }
+}
+
+namespace ICSharpCode.AvalonEdit.Editing
+{
+    /// <summary>The editor's text area, the element that takes the keyboard focus; it draws nothing here.</summary>
+    public class TextArea : Control
+    {
+    }
+}
+
 namespace ICSharpCode.AvalonEdit.Highlighting
 {
     /// <summary>A syntax highlighting: its name and rule sets.</summary>
@@ -238,6 +264,37 @@ namespace ICSharpCode.AvalonEdit.Highlighting
         string Name { get; }
 
         HighlightingRuleSet MainRuleSet { get; }
+
+        /// <summary>The colour of the given name, made on first use so that it can be set.</summary>
+        HighlightingColor GetNamedColor(string name);
+    }
+
+    /// <summary>A named colour of a highlighting.</summary>
+    public class HighlightingColor
+    {
+        public string Name { get; set; }
+
+        public HighlightingBrush Foreground { get; set; }
+    }
+
+    /// <summary>A brush of a highlighting colour.</summary>
+    public abstract class HighlightingBrush
+    {
+        public abstract System.Windows.Media.Brush GetBrush();
+    }
+
+    /// <summary>A brush of one solid colour.</summary>
+    public sealed class SimpleHighlightingBrush : HighlightingBrush
+    {
+        private readonly System.Windows.Media.SolidColorBrush brush;
+
+        public SimpleHighlightingBrush(System.Windows.Media.Color color)
+        {
+            brush = new System.Windows.Media.SolidColorBrush(color);
+            brush.Freeze();
+        }
+
+        public override System.Windows.Media.Brush GetBrush() => brush;
     }
 
     public sealed class HighlightingRuleSet
@@ -273,6 +330,19 @@ namespace ICSharpCode.AvalonEdit.Highlighting
         public string Name { get; }
 
         public HighlightingRuleSet MainRuleSet { get; }
+
+        private readonly Dictionary<string, HighlightingColor> namedColors = new Dictionary<string, HighlightingColor>();
+
+        public HighlightingColor GetNamedColor(string name)
+        {
+            if (!namedColors.TryGetValue(name, out var color))
+            {
+                color = new HighlightingColor { Name = name };
+                namedColors.Add(name, color);
+            }
+
+            return color;
+        }
     }
 
     /// <summary>Turns a highlighting's name into its definition.</summary>

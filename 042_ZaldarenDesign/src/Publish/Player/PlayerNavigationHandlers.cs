@@ -42,11 +42,11 @@ namespace Zaldaren.Design.Publish.Player
                 var group = new bwAnd();
                 // Next stays disabled only while this slide's timeline has not completed, so
                 // revisiting a finished slide leaves it enabled.
-                group.AddCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", timelineCompletedVarName), eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false));
+                group.AddCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", timelineCompletedVarName), eValueType.var, BridgeWaterValueHelper.GetBooleanString(false), eValueType.boolean);
                 // With a review-mode variable, the lock also requires review mode to be off.
                 if (!string.IsNullOrEmpty(reviewModeVar)) 
                 {
-                    group.AddCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", reviewModeVar), eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false));
+                    group.AddCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", reviewModeVar), eValueType.var, BridgeWaterValueHelper.GetBooleanString(false), eValueType.boolean);
                 }
                 var disableContinuesAction = new bwActIfThen(group);
                 disableContinuesAction.AddThenAction(new bwActEnableWindowControl("next", false, false));
@@ -76,8 +76,8 @@ namespace Zaldaren.Design.Publish.Player
             // Navigation proceeds when either the framework's timeline-complete flag or this
             // slide's own completion variable is true.
             var orCondition = new bwOr();
-            orCondition.AddCompare(eCompareOp.eq, eFrameworkVars.TIMELINE_COMPLETE.Name, eValueType.var, BridgeWaterValueHelper.GetBooleanString(true));
-            orCondition.AddCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", timelineCompletedVarName), eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(true));
+            orCondition.AddCompare(eCompareOp.eq, eFrameworkVars.TIMELINE_COMPLETE.Name, eValueType.var, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean);
+            orCondition.AddCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", timelineCompletedVarName), eValueType.var, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean);
             var continuesAction = new bwActIfThen(orCondition);
             continuesAction.AddThenAction(nextAction);
 
