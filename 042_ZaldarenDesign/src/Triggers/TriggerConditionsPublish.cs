@@ -328,7 +328,7 @@ internal static class TriggerConditionsPublish
 					var key = TriggerPublish.GetRelativeKey(bwObject, trigger, context, targetShape);
 
 					//get state name
-					var stateName2 = Shape.GetShapePublishStateName(trigger.Data.StateName);
+					var stateName2 = ShapeStatesToPlayerUtilsVarConverter.Convert(trigger.Data.StateName);
 
 					if (countsAsFalse)
 					{

@@ -5134,7 +5134,7 @@ namespace Zaldaren.Design.Publish.Player
 
         public IEnumerable<IProjectNode> GetNodes()
         {
-            return ((ITranslationItemsProvider) this).GetTranslationTextItemsForTarget(TranslationTarget.HumanTranslations, null);
+            return ((ITranslationItemsProvider) this).GetTranslationTextItemsForTarget(TranslationTarget.HumanTranslations, null).OfType<IProjectNode>();
         }
 
         public Guid TranslationNodeGuid => Guid;

@@ -32,6 +32,14 @@ namespace Zaldaren.Design.Publish.Player
     // Provides helper methods for creating objects used in the player.
     public static class PlayerPromptCreator
     {
+        /// <summary>
+        /// The player windows that prompts open in, named as the player's display names them.
+        /// </summary>
+        public enum WindowId
+        {
+            MessageWnd
+        }
+
         const int ButtonFontSize = 12;
         const int ButtonHeight = 30;
         const string HistoryGroupId = "prompt";

@@ -562,7 +562,7 @@ public static class PlayerUtils
         // failure.
         if (!File.Exists(sourceAudioFilePath)) { return string.Empty; }
 
-        var frequency = AudioDefaultsSettings.Frequency;
+        var frequency = AudioDefaultsSettings.EncodingFrequency;
         var encodingRate = AudioDefaultsSettings.EncodingBitrate;
         if (canNormalize)
         {

@@ -126,6 +126,27 @@ public sealed partial class AudioConversion : IDisposable
         return conversion.InternalResampleMp3(infilename, outfilename, progress, frequency, bitrate, Properties.Resources.StatusResamplingMp3);
     }
 
+    /// <summary>
+    /// Encodes an audio file as a published MP3 at the frequency and bit rate of the publish's
+    /// audio settings (their XML; empty for the stored settings), its loudness normalized when
+    /// asked; on success duration is the MP3's length in milliseconds.
+    /// </summary>
+    public static bool PublishMp3(string sourcefilename, string mp3filename, string settings, ref int duration, bool normalize, IAudioConversionProgress progress)
+    {
+        Frequencies frequency = AudioDefaultsSettings.EncodingFrequency;
+        EncodingBitrates bitrate = AudioDefaultsSettings.EncodingBitrate;
+        AudioDefaultsSettings.GetEncodingSettings(settings ?? string.Empty, ref frequency, ref bitrate);
+        using var conversion = new AudioConversion();
+        bool done = conversion.Run(progress, Properties.Resources.StatusSavingDotDotDot, mp3filename,
+            "-y -i \"{0}\" -vn {1}-ar {2} -b:a {3}k -write_xing 0 \"{4}\"", sourcefilename, normalize ? "-af loudnorm " : string.Empty, (int)frequency, bitrate.GetHashCode(), mp3filename);
+        if (done)
+        {
+            duration = GetDurationInMs(mp3filename);
+        }
+
+        return done;
+    }
+
     public bool InternalWaveToMp3(string wavefilename, string mp3filename, IAudioConversionProgress progress, Frequencies frequency, EncodingBitrates bitrate) =>
         Run(progress, Properties.Resources.StatusSavingDotDotDot, mp3filename,
             "-y -i \"{0}\" -vn -ar {1} -b:a {2}k -write_xing 0 \"{3}\"", wavefilename, (int)frequency, bitrate.GetHashCode(), mp3filename);

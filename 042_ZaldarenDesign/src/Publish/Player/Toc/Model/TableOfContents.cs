@@ -873,7 +873,7 @@ namespace Zaldaren.Design.Publish.Player.Toc.Model
             }
         }
 
-        public IEnumerable<IProjectNode> GetNodes() => ((ITranslationItemsProvider)this).GetTranslationTextItemsForTarget(TranslationTarget.LocalizationLanguageKit, default);
+        public IEnumerable<IProjectNode> GetNodes() => ((ITranslationItemsProvider)this).GetTranslationTextItemsForTarget(TranslationTarget.LocalizationLanguageKit, default).OfType<IProjectNode>();
 
         public Guid TranslationNodeGuid => this.Guid;
 
