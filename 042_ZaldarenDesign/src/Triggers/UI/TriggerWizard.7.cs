@@ -47,7 +47,7 @@ namespace Zaldaren.Design.Triggers.UI
                     item => comboBox.Items.Add(new TriggerWizardComboItem(item)),
                     (headerDescription, item) => comboBox.Add(headerDescription, new TriggerWizardComboItem(item)),
                     shape as ICharacterShape,
-                    CharacterFactory,
+                    Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory,
                     new CharacterShapeFactory(),
                     new ComboBoxItemFactory())
                 .CreateSource();
@@ -63,7 +63,7 @@ namespace Zaldaren.Design.Triggers.UI
                     item => comboBox.Items.Add(new TriggerWizardComboItem(item)),
                     (headerDescription, item) => comboBox.Add(headerDescription, new TriggerWizardComboItem(item)),
                     shape as ICharacterShape,
-                    CharacterFactory,
+                    Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory,
                     new CharacterShapeFactory(),
                     new ComboBoxItemFactory())
                 .CreateTarget();
