@@ -36,7 +36,7 @@ public static class VariableContentTranslation
         }
 
         // Return the document back to its string representation
-        return Serializer.SaveDocument(new Text.Xml.Document(document.Content.CollapseVariables(s=>GetReplacement(s, slide))));
+        return Serializer.SaveDocument(new Text.Xml.Document(BoxedSpansHelper.CollapseVariables(document.Content, s=>GetReplacement(s, slide))));
     }
 
     public static VariableReplacement GetReplacement(string variableName, ISlideBase slide)
@@ -53,7 +53,7 @@ public static class VariableContentTranslation
     /// </summary>
     public static (string, string) FromDisplay(ITextDocument textDocument)
     {
-        return textDocument.ExpandVariables();
+        return BoxedSpansHelper.ExpandVariables(textDocument);
     }
 
 }
