@@ -4,6 +4,7 @@ using System.Linq;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Design.Transitions;
 using Zaldaren.Enums;
+using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Model;
 
 namespace Zaldaren.Design.UI.Ribbon;
