@@ -340,20 +340,20 @@ internal abstract class Animator : IAnimator
 
     public bwTweenScale CreateTweenScale(
         TimeSpan duration,
-        int startWidth,
-        int startHeight,
-        int endWidth,
-        int endHeight,
+        int startWidthPercentage,
+        int startHeightPercentage,
+        int endWidthPercentage,
+        int endHeightPercentage,
         eEasingType easingType = eEasingType.sine,
         eEasingDirection easingDirection = eEasingDirection.easeinout,
-        float rotation = 0.0f)
+        float rotationDegrees = 0.0f)
     {
         // The end of the segment is relative by default (endRelative = true), and scaling uses
         // global axes.
         return new bwTweenScale(duration, easingType, easingDirection)
         {
             UseGlobalAxes = true,
-            Segments = {CreateRelativeBwScaleSegment(startWidth, startHeight, endWidth, endHeight, false)}
+            Segments = {CreateRelativeBwScaleSegment(startWidthPercentage, startHeightPercentage, endWidthPercentage, endHeightPercentage, false)}
         };
     }
     

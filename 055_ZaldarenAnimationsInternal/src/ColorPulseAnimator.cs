@@ -1,3 +1,4 @@
+using System;
 namespace Zaldaren.Animations.Internal;
 
 using Zaldaren.Bridgewater.Player.Animations;

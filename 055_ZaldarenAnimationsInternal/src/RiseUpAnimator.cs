@@ -83,7 +83,7 @@ namespace Zaldaren.Animations.Internal
             PointF anchorB = animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X, animatable.StageGeometry.RotatedOrigin.Y - BouncePixels);
             // On entry the rise starts from the below-stage start point; on exit it starts at
             // rest.
-            PointF anchorA = Animation.Exit ? animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X, animatable.StageGeometry.RotatedOrigin.Y) : DirectionAnimator.GetStartPointF(animatable, Direction.Down);
+            PointF anchorA = Animation.Exit ? animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X, animatable.StageGeometry.RotatedOrigin.Y) : DirectionAnimator.GetStartPointF(animatable, Direction.Down, false);
 
             var bwTweenPosition = new bwTweenPosition(duration, eEasingType.cubic, eEasingDirection.easeout)
             {
@@ -99,7 +99,7 @@ namespace Zaldaren.Animations.Internal
         private bwTweenPosition CreateTweenPositionDown(TimeSpan duration, IAnimatable animatable)
         {
             PointF anchorA = animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X, animatable.StageGeometry.RotatedOrigin.Y - BouncePixels);
-            PointF anchorB = Animation.Exit ? DirectionAnimator.GetStartPointF(animatable, Direction.Down) : animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X, animatable.StageGeometry.RotatedOrigin.Y);
+            PointF anchorB = Animation.Exit ? DirectionAnimator.GetStartPointF(animatable, Direction.Down, true) : animatable.TransformStagePointToLocalPoint(animatable.StageGeometry.RotatedOrigin.X, animatable.StageGeometry.RotatedOrigin.Y);
 
             var bwTweenPosition = new bwTweenPosition(duration, Animation.Exit ? eEasingType.cubic : eEasingType.quintic, Animation.Exit ? eEasingDirection.easeout : eEasingDirection.easein)
             {

@@ -34,7 +34,7 @@ namespace Zaldaren.Animations.Internal
             };
             animation.Tweens.Add(fadeIn);
 
-            PointF anchorBLeft = DirectionAnimator.GetStartPointF(animatable, Direction.Left);
+            PointF anchorBLeft = DirectionAnimator.GetStartPointF(animatable, Direction.Left, false);
             // The right stop keeps half the bounding box on stage; an 800-wide stage and 100-wide
             // box give stage x 750.
             PointF anchorBRight = animatable.TransformStagePointToLocalPoint(animatable.StageSize.Width - animatable.StageGeometry.BoundingBox.Width / 2, animatable.StageGeometry.RotatedOrigin.Y);

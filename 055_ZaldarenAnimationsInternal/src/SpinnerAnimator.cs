@@ -52,8 +52,8 @@ internal sealed class SpinnerAnimator(IDirectionAnimation animation) : Direction
             Segments =
             {
                 Animation.Exit
-                    ? CreateRelativeBwScaleSegment(100, 100, 20, 20, useGlobalAxes: false)
-                    : CreateRelativeBwScaleSegment(20, 20, 100, 100, useGlobalAxes: false)
+                    ? CreateRelativeBwScaleSegment(100, 100, 20, 20, false)
+                    : CreateRelativeBwScaleSegment(20, 20, 100, 100, false)
             }
         };
     }

@@ -95,8 +95,8 @@ internal sealed class SpiralAnimator(IAnimation animation) : Animator(animation)
         {
             Segments = {
                 Animation.Exit
-                    ? CreateRelativeBwScaleSegment(100, 100, 0, 0, useGlobalAxes: false)
-                    : CreateRelativeBwScaleSegment(10, 10, 100, 100, useGlobalAxes: false)
+                    ? CreateRelativeBwScaleSegment(100, 100, 0, 0, false)
+                    : CreateRelativeBwScaleSegment(10, 10, 100, 100, false)
             }
         };
     }

@@ -66,7 +66,7 @@ internal sealed class ThreadAnimator(IAnimation animation) : Animator(animation)
             Animation.Exit ? eEasingDirection.easein : eEasingDirection.easeout)
         {
             UseGlobalAxes = true,
-            Segments = { CreateRelativeBwScaleSegment(ScaleX, ScaleY, 100, 100, useGlobalAxes: false) }
+            Segments = { CreateRelativeBwScaleSegment(ScaleX, ScaleY, 100, 100, false) }
         };
     }
 
@@ -76,7 +76,7 @@ internal sealed class ThreadAnimator(IAnimation animation) : Animator(animation)
             Animation.Exit ? eEasingDirection.easein : eEasingDirection.easeout)
         {
             UseGlobalAxes = true,
-            Segments = { CreateRelativeBwScaleSegment(ScaleX, ScaleY, ScaleX, ScaleY, useGlobalAxes: false) }
+            Segments = { CreateRelativeBwScaleSegment(ScaleX, ScaleY, ScaleX, ScaleY, false) }
         };
     }
 }

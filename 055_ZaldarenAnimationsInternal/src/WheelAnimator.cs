@@ -44,7 +44,7 @@ namespace Zaldaren.Animations.Internal
 			get
 			{
 				// Any direction other than CounterClockwise, including None, spins clockwise.
-				return WheelAnimation.Direction == Direction.CounterClockwise
+				return WheelAnimation.Direction == Direction.Counterclockwise
 				  ? Bridgewater.Player.Animations.eMaskSettingValue.CounterClockwise
 				  : Bridgewater.Player.Animations.eMaskSettingValue.Clockwise;
 			}

@@ -31,7 +31,7 @@ namespace Zaldaren.Animations.Internal
 				return null;
 			}
 
-			var startPointF = DirectionAnimator.GetStartPointF( animatable, this.ZoomAnimation.Direction );
+			var startPointF = DirectionAnimator.GetStartPointF( animatable, this.ZoomAnimation.Direction, Animation.Exit );
 			var endPointF = DirectionAnimator.GetEndPointF( animatable );
 
 			var easingDirection = eEasingDirection.easein;

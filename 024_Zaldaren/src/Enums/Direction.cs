@@ -157,5 +157,122 @@ public enum Direction
     CycleClockwise,
 
     [XmlEnum("cycleCounterClock")] 
-    CycleCounterclockwise
+    CycleCounterclockwise,
+
+    /// <summary>
+    /// The directions of the player's animators: where an object flies in from or out to (a
+    /// side, a corner, a little way off, the centre, its current place), the sides a wipe runs
+    /// between, the angles of a spin or a wheel, and the spinner's double turns. Stored by name.
+    /// </summary>
+    FromLeft,
+
+    FromRight,
+
+    FromTop,
+
+    FromBottom,
+
+    FromTopLeft,
+
+    FromTopRight,
+
+    FromBottomLeft,
+
+    FromBottomRight,
+
+    FromSmallLeft,
+
+    FromSmallRight,
+
+    FromSmallTop,
+
+    FromSmallBottom,
+
+    FromSmallTopLeft,
+
+    FromSmallTopRight,
+
+    FromSmallBottomLeft,
+
+    FromSmallBottomRight,
+
+    FromCenter,
+
+    FromCenterHorizontal,
+
+    FromCenterVertical,
+
+    FromCurrent,
+
+    ToLeft,
+
+    ToRight,
+
+    ToTop,
+
+    ToBottom,
+
+    ToTopLeft,
+
+    ToTopRight,
+
+    ToBottomLeft,
+
+    ToBottomRight,
+
+    ToSmallLeft,
+
+    ToSmallRight,
+
+    ToSmallTop,
+
+    ToSmallBottom,
+
+    ToSmallTopLeft,
+
+    ToSmallTopRight,
+
+    ToSmallBottomLeft,
+
+    ToSmallBottomRight,
+
+    ToCenter,
+
+    ToCenterSlide,
+
+    CenterObject,
+
+    CenterSlide,
+
+    LeftRight,
+
+    LeftTop,
+
+    LeftBottom,
+
+    RightTop,
+
+    RightBottom,
+
+    Right30,
+
+    Right45,
+
+    Right120,
+
+    Right135,
+
+    Right180,
+
+    Right225,
+
+    Right270,
+
+    Right315,
+
+    Bottom30,
+
+    SpinnerDoubleClockWise,
+
+    SpinnerDoubleCounterClockwise
 }
