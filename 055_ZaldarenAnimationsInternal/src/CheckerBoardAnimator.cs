@@ -11,7 +11,7 @@ internal sealed class CheckerBoardAnimator : DirectionAnimator
     {
     }
 
-    private eMaskType eMaskType => eMaskType.Checkerboard;
+    private eMaskType eMaskType => eMaskType.checkerboard;
 
     private eMaskSettingName eMaskSettingName => eMaskSettingName.Squares;
 
@@ -21,9 +21,9 @@ internal sealed class CheckerBoardAnimator : DirectionAnimator
     private eMaskSettingValue eMaskSettingValue =>
         this.DirectionAnimation.Direction switch
         {
-            Direction.Vertical => eMaskSettingValue.Value4,
-            Direction.Horizontal => eMaskSettingValue.Value3,
-            _ => eMaskSettingValue.Value3,
+            Direction.Vertical => eMaskSettingValue.Four,
+            Direction.Horizontal => eMaskSettingValue.Three,
+            _ => eMaskSettingValue.Three,
         };
 
     protected override bwTweenMask AddTweenMask(IAnimatable animatable)

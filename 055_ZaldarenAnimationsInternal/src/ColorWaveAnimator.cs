@@ -23,7 +23,7 @@ internal sealed class ColorWaveAnimator : EmphasisAnimator
             Text = false,
         };
 
-        tween.Segments.Add(new bwColorSegment(this.EmphasisAnimation.Color, 100, 100));
+        tween.Segments.Add(new bwColorSegment(this.EmphasisAnimation.Color, 100, 100, 0, 0, 0, 0));
         list.Add(tween);
 
         tween = new bwTweenColor(this.Duration, eEasingType.exponential, eEasingDirection.easeout, false, false, this.EmphasisAnimation.ChangeTextColor)
@@ -31,7 +31,7 @@ internal sealed class ColorWaveAnimator : EmphasisAnimator
             Text = true,
         };
 
-        tween.Segments.Add(new bwColorSegment(this.EmphasisAnimation.Color, 100, 100));
+        tween.Segments.Add(new bwColorSegment(this.EmphasisAnimation.Color, 100, 100, 0, 0, 0, 0));
         list.Add(tween);
 
         return list;

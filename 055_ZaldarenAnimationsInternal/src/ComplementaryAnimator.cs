@@ -45,16 +45,16 @@ internal sealed class ComplementaryAnimator : Animator
 
         var tween = new bwTweenColor(this.TimeSpan, eEasingType.exponential, eEasingDirection.easeout, false, true, false);
 
-        tween.Segments.Add(new bwColorSegment(this.ComplementaryFillColor, 0, 100));
+        tween.Segments.Add(new bwColorSegment(this.ComplementaryFillColor, 0, 100, 0, 0, 0, 0));
         list.Add(tween);
 
         tween = new bwTweenColor(this.TimeSpan, eEasingType.exponential, eEasingDirection.easeout, true, false, false);
 
-        tween.Segments.Add(new bwColorSegment(this.ComplementaryBorderColor, 0, 100));
+        tween.Segments.Add(new bwColorSegment(this.ComplementaryBorderColor, 0, 100, 0, 0, 0, 0));
         list.Add(tween);
 
         tween = new bwTweenColor(this.Duration, eEasingType.exponential, eEasingDirection.easeout, false, false, true);
-        tween.Segments.Add(new bwColorSegment(this.ComplementaryTextColor, 0, 100));
+        tween.Segments.Add(new bwColorSegment(this.ComplementaryTextColor, 0, 100, 0, 0, 0, 0));
         list.Add(tween);
 
         return list;

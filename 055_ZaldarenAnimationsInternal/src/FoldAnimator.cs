@@ -40,7 +40,7 @@ namespace Zaldaren.Animations.Internal
             if (!ShouldFade) return null;
             return new bwTweenAlpha(Duration, eEasingType.cubic, Animation.Exit ? eEasingDirection.easeinout : eEasingDirection.easein)
             {
-                Segments = { Animation.Exit ? new bwAlphaSegment(100, 0) : new bwAlphaSegment(0, 100) }
+                Segments = { Animation.Exit ? new bwAlphaSegment(100, 0, 0, 0) : new bwAlphaSegment(0, 100, 0, 0) }
             };
         }
         /// <summary>

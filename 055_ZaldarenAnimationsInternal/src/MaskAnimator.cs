@@ -31,9 +31,9 @@ namespace Zaldaren.Animations.Internal
                 switch (MaskAnimation.MaskType)
                 {
                     case MaskType.Circle:
-                        return eMaskType.Circle;
+                        return eMaskType.circle;
                     case MaskType.Diamond:
-                        return eMaskType.Diamond;
+                        return eMaskType.diamond;
                     case MaskType.HeartReveal:
                         return eMaskType.HeartReveal;
                     case MaskType.HorizontalPill:
@@ -120,13 +120,13 @@ namespace Zaldaren.Animations.Internal
                         return eMaskSettingValue.BottomRight;
 
                     case Zaldaren.Enums.Direction.HorizontalOut:
-                        return eMaskSettingValue.HorizontalOut;
+                        return eMaskSettingValue.Horizontalout;
                     case Zaldaren.Enums.Direction.HorizontalIn:
-                        return eMaskSettingValue.HorizontalIn;
+                        return eMaskSettingValue.Horizontalin;
                     case Zaldaren.Enums.Direction.VerticalOut:
-                        return eMaskSettingValue.VerticalOut;
+                        return eMaskSettingValue.Verticalout;
                     case Zaldaren.Enums.Direction.VerticalIn:
-                        return eMaskSettingValue.VerticalIn;
+                        return eMaskSettingValue.Verticalin;
 
                     default:
                         return eMaskSettingValue.Top;

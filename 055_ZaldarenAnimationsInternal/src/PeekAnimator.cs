@@ -169,7 +169,7 @@ namespace Zaldaren.Animations.Internal
                 {
                     Settings =
                     {
-                        new bwMaskSetting(eMaskSettingName.Direction, EMaskSettingValue)
+                        new bwMaskSetting(eMaskSettingName.direction, EMaskSettingValue)
                     }
                 };
             }

@@ -30,8 +30,7 @@ internal sealed class ThroughBlackAnimator(IThroughColorAnimation animation) : A
             var first = TimeSpan.FromMilliseconds(1);
 
             var bwAnimationTweenA = new bwAnimationTween(TimeSpan.Zero, first);
-            var tweenColorA = new bwTweenColor(first, eEasingType.cubic, eEasingDirection.easeinout, color: true,
-                normal: true, glow: true)
+            var tweenColorA = new bwTweenColor(first, eEasingType.cubic, eEasingDirection.easeinout)
             { ResetBefore = true, ResetAfter = false };
             tweenColorA.Segments.Add(new bwColorSegment(Color.Black, 0, 0, 0, -100,
                 0, 0));
@@ -43,8 +42,7 @@ internal sealed class ThroughBlackAnimator(IThroughColorAnimation animation) : A
             var fadeIn = ThroughBlackAnimation.FadeIn ? PercentageOfDuration(80) : transitionToColorDuration;
 
             var bwAnimationTweenB = new bwAnimationTween(Duration - fadeIn, fadeIn);
-            var tweenColorB = new bwTweenColor(fadeIn, eEasingType.cubic, eEasingDirection.easeinout, color: true,
-                normal: true, glow: true)
+            var tweenColorB = new bwTweenColor(fadeIn, eEasingType.cubic, eEasingDirection.easeinout)
             { ResetBefore = true, ResetAfter = true };
             tweenColorB.Segments.Add(new bwColorSegment(Color.Black, 0, 0, -100, 0,
                 0, 0));
@@ -62,9 +60,7 @@ internal sealed class ThroughBlackAnimator(IThroughColorAnimation animation) : A
         // With fade off the duration is zero, so the object jumps to black instead of darkening
         // gradually.
         var tweenColorTransitionTo = new bwTweenColor(
-            ShouldFade ? transitionToColorDuration : TimeSpan.Zero, eEasingType.cubic, eEasingDirection.easeinout,
-            color: true,
-            normal: true, glow: true)
+            ShouldFade ? transitionToColorDuration : TimeSpan.Zero, eEasingType.cubic, eEasingDirection.easeinout)
         { ResetBefore = true, ResetAfter = false };
         tweenColorTransitionTo.Segments.Add(new bwColorSegment(Color.Black, 0, 100,
             0, 0, 0, 0));

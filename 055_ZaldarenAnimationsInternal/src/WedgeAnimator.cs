@@ -7,11 +7,11 @@ namespace Zaldaren.Animations.Internal
 
 	internal sealed class WedgeAnimator : Animator
 	{
-		private eMaskType eMaskType => Bridgewater.Player.Animations.eMaskType.Wedge;
+		private eMaskType eMaskType => Bridgewater.Player.Animations.eMaskType.wedge;
 
-		private eMaskSettingName eMaskSettingName => Bridgewater.Player.Animations.eMaskSettingName.Direction;
+		private eMaskSettingName eMaskSettingName => Bridgewater.Player.Animations.eMaskSettingName.direction;
 
-		private eMaskSettingValue eMaskSettingValue => Bridgewater.Player.Animations.eMaskSettingValue.WedgeEight;
+		private eMaskSettingValue eMaskSettingValue => Bridgewater.Player.Animations.eMaskSettingValue.Eight;
 
 
 

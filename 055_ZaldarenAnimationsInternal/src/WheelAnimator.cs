@@ -8,7 +8,7 @@ namespace Zaldaren.Animations.Internal
 
 	internal sealed class WheelAnimator : Animator
 	{
-		private eMaskType eMaskType => Bridgewater.Player.Animations.eMaskType.Wheel;
+		private eMaskType eMaskType => Bridgewater.Player.Animations.eMaskType.wheel;
 
 		private eMaskSettingName eMaskSettingName => Bridgewater.Player.Animations.eMaskSettingName.Type;
 
@@ -21,15 +21,15 @@ namespace Zaldaren.Animations.Internal
 				switch(WheelAnimation.SpokeCount)
 				{
 						case 1:
-						return Bridgewater.Player.Animations.eMaskSettingValue.WheelOne;
+						return Bridgewater.Player.Animations.eMaskSettingValue.One;
 						case 2:
-						return Bridgewater.Player.Animations.eMaskSettingValue.WheelTwo;
+						return Bridgewater.Player.Animations.eMaskSettingValue.Two;
 						case 3:
-						  return Bridgewater.Player.Animations.eMaskSettingValue.WheelThree;
+						  return Bridgewater.Player.Animations.eMaskSettingValue.Three;
 						case 4:
-						  return Bridgewater.Player.Animations.eMaskSettingValue.WheelFour;
+						  return Bridgewater.Player.Animations.eMaskSettingValue.Four;
 				}
-				return Bridgewater.Player.Animations.eMaskSettingValue.WheelEight;
+				return Bridgewater.Player.Animations.eMaskSettingValue.Eight;
 			}
 		}
 
@@ -55,7 +55,7 @@ namespace Zaldaren.Animations.Internal
 			return new bwTweenMask( Duration, eEasingType.cubic, eEasingDirection.easeinout, eMaskType, Animation.Exit ? eMaskEffectType.Remove : eMaskEffectType.Add ) {
 					Settings = { 
 						new bwMaskSetting( eMaskSettingName, eMaskSettingValue ),
-						new bwMaskSetting( eMaskSettingName.Direction, MaskDirection )
+						new bwMaskSetting( eMaskSettingName.direction, MaskDirection )
 					}
 				};
 		}

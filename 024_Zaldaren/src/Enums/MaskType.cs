@@ -82,5 +82,17 @@ namespace Zaldaren.Enums
         /// Comb
         /// </summary>
         Comb = 15,
+        HeartReveal = 16,
+        HorizontalPill = 17,
+        Hexagon = 18,
+        Octagon = 19,
+        StarFivePoint = 20,
+        Rectangle = 21,
+        Pentagon = 22,
+        SpikedStar = 23,
+        Square = 24,
+        SquareDiamond = 25,
+        Triangle = 26,
+        VerticalPill = 27,
     }
 }

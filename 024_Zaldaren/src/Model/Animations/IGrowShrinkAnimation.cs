@@ -3,7 +3,7 @@ namespace Zaldaren.Model.Animations;
 /// <summary>
 /// A grow or shrink to the given scale percentages.
 /// </summary>
-public interface IGrowShrinkAnimation : IAnimation
+public interface IGrowShrinkAnimation : IDirectionAnimation
 {
     int ScaleX { get; }
 

@@ -3,7 +3,7 @@ namespace Zaldaren.Model.Animations;
 /// <summary>
 /// A peek or push that moves the object by an offset.
 /// </summary>
-public interface IOffsetAnimation : IAnimation
+public interface IOffsetAnimation : IDirectionAnimation
 {
     int Offset { get; }
 }

@@ -17,7 +17,21 @@ namespace Zaldaren.Bridgewater.Player.Animations
         entrance, 
 
         [System.Xml.Serialization.XmlEnum("exit")]
-        exit
+        exit,
+        [XmlEnum("show")]
+        Show,
+        [XmlEnum("hide")]
+        Hide,
+        [XmlEnum("add")]
+        Add,
+        [XmlEnum("remove")]
+        Remove,
+        [XmlEnum("reveal")]
+        Reveal,
+        [XmlEnum("conceal")]
+        Conceal,
+        [XmlEnum("fillBlockLeft")]
+        FillBlockLeft
     }
 
 }

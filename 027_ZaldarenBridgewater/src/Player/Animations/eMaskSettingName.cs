@@ -17,7 +17,15 @@ namespace Zaldaren.Bridgewater.Player.Animations
         direction,
 
         [System.Xml.Serialization.XmlEnum("spokes")]
-        spokes
+        spokes,
+        [XmlEnum("diamondAngle")]
+        DiamondAngle,
+        [XmlEnum("squares")]
+        Squares,
+        [XmlEnum("type")]
+        Type,
+        [XmlEnum("maskLogoTextEffectValue")]
+        MaskLogoTextEffectValue
     }
 
 

@@ -64,6 +64,48 @@ namespace Zaldaren.Bridgewater.Player.Animations
         [XmlEnum("4")]
         Four,
         [XmlEnum("8")]
-        Eight
+        Eight,
+        [XmlEnum("top")]
+        Top,
+        [XmlEnum("bottom")]
+        Bottom,
+        [XmlEnum("left")]
+        Left,
+        [XmlEnum("right")]
+        Right,
+        [XmlEnum("topleft")]
+        TopLeft,
+        [XmlEnum("topright")]
+        TopRight,
+        [XmlEnum("bottomleft")]
+        BottomLeft,
+        [XmlEnum("bottomright")]
+        BottomRight,
+        [XmlEnum("lefttop")]
+        LeftTop,
+        [XmlEnum("leftbottom")]
+        LeftBottom,
+        [XmlEnum("righttop")]
+        RightTop,
+        [XmlEnum("rightbottom")]
+        RightBottom,
+        [XmlEnum("totop")]
+        ToTop,
+        [XmlEnum("tobottom")]
+        ToBottom,
+        [XmlEnum("toleft")]
+        ToLeft,
+        [XmlEnum("toright")]
+        ToRight,
+        [XmlEnum("totopleft")]
+        ToTopLeft,
+        [XmlEnum("totopright")]
+        ToTopRight,
+        [XmlEnum("tobottomleft")]
+        ToBottomLeft,
+        [XmlEnum("tobottomright")]
+        ToBottomRight,
+        [XmlEnum("masktutorialnormaltextlength")]
+        MaskTutorialNormalTextLength
     }
 }

@@ -49,6 +49,34 @@ namespace Zaldaren.Bridgewater.Player.Animations
         /// Strips is written out as "strips".
         /// </summary>
         [XmlEnum("strips")]
-        Strips
+        Strips,
+        [XmlEnum("square")]
+        Square,
+        [XmlEnum("rectangle")]
+        Rectangle,
+        [XmlEnum("triangle")]
+        Triangle,
+        [XmlEnum("pentagon")]
+        Pentagon,
+        [XmlEnum("hex")]
+        Hex,
+        [XmlEnum("octagon")]
+        Octagon,
+        [XmlEnum("starfivepoint")]
+        StarFivePoint,
+        [XmlEnum("spike")]
+        Spike,
+        [XmlEnum("heartreveal")]
+        HeartReveal,
+        [XmlEnum("verticalpill")]
+        VerticalPill,
+        [XmlEnum("horizontalpill")]
+        HorizontalPill,
+        [XmlEnum("squarediamond")]
+        SquareDiamond,
+        [XmlEnum("directional")]
+        Directional,
+        [XmlEnum("masklogotextsingle")]
+        MaskLogoTextSingle
     }
 }

@@ -17,6 +17,8 @@ namespace Zaldaren.Bridgewater.Player.Animations
         [XmlEnum("bottomleft")]
         BottomLeft,
         [XmlEnum("bottomright")]
-        BottomRight
+        BottomRight,
+        [XmlEnum("center")]
+        Center
     }
 }
