@@ -1,5 +1,6 @@
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Shapes.MotionPaths;
+using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Triggers.UI;
 
