@@ -1684,5 +1684,23 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("ThreeDObjectTransactionName", resourceCulture);
             }
         }
+        
+        public static string Zoom {
+            get {
+                return ResourceManager.GetString("Zoom", resourceCulture);
+            }
+        }
+        
+        public static string WordBankDropSpot {
+            get {
+                return ResourceManager.GetString("WordBankDropSpot", resourceCulture);
+            }
+        }
+        
+        public static string MarkerAnimationFade {
+            get {
+                return ResourceManager.GetString("MarkerAnimationFade", resourceCulture);
+            }
+        }
     }
 }

@@ -714,7 +714,7 @@ namespace Zaldaren.Design.Triggers.UI
                 }
 
                 // Entries that create navigation controls are not offered on master slides.
-                if (slide != null && !slide.IsMasterSlide)
+                if (slide != null && !slide.IsMasterOrLayoutSlide)
                 {
                     var eventItem = comboBoxEvent.SelectedItem as TriggerWizardComboItem;
                     var eventDesign = eventItem?.Object as TriggerEvent;
