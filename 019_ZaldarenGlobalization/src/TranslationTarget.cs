@@ -23,7 +23,11 @@ namespace Zaldaren.Globalization
         /// The names of slides, layouts and scenes only.
         /// </summary>
         Names,
-        VideoLanguages
+        VideoLanguages,
+        MachineTranslation,
+        HumanTranslations,
+        LocalizationLanguageKit,
+        LocalizationSyncVerification
     }
 
     public static class TranslationTargetExtensions

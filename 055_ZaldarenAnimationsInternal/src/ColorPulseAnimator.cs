@@ -1,3 +1,4 @@
+using System;
 namespace Zaldaren.Animations.Internal;
 
 using Zaldaren.Bridgewater.Player.Animations;
@@ -25,15 +26,15 @@ internal sealed class ColorPulseAnimator : Animator
         var color = this.CreateTweenColor(
             tweenStartTime,
             this.ColorPulseAnimation.FillColor,
-            changeBorderColor: false,
-            changeFillColor: true,
-            changeTextColor: false,
-            startSaturation: 0,
-            endSaturation: 100,
-            startHue: 0,
-            endHue: 0,
-            startLuminosity: 0,
-            endLuminosity: 0,
+            false,
+            true,
+            false,
+            0,
+            100,
+            0,
+            0,
+            0,
+            0,
             eEasingType.exponential,
             eEasingDirection.easein);
 
@@ -49,15 +50,15 @@ internal sealed class ColorPulseAnimator : Animator
         color = this.CreateTweenColor(
             tweenStartTime,
             this.ColorPulseAnimation.FillColor,
-            changeBorderColor: false,
-            changeFillColor: true,
-            changeTextColor: false,
-            startSaturation: 100,
-            endSaturation: 0,
-            startHue: 0,
-            endHue: 0,
-            startLuminosity: 0,
-            endLuminosity: 0,
+            false,
+            true,
+            false,
+            100,
+            0,
+            0,
+            0,
+            0,
+            0,
             eEasingType.exponential,
             eEasingDirection.easeout);
 

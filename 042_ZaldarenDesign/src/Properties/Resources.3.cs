@@ -1666,5 +1666,41 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("NewState", resourceCulture);
             }
         }
+        
+        public static string NoneAnimationText {
+            get {
+                return ResourceManager.GetString("NoneAnimationText", resourceCulture);
+            }
+        }
+        
+        public static string ThreeDObject {
+            get {
+                return ResourceManager.GetString("ThreeDObject", resourceCulture);
+            }
+        }
+        
+        public static string ThreeDObjectTransactionName {
+            get {
+                return ResourceManager.GetString("ThreeDObjectTransactionName", resourceCulture);
+            }
+        }
+        
+        public static string Zoom {
+            get {
+                return ResourceManager.GetString("Zoom", resourceCulture);
+            }
+        }
+        
+        public static string WordBankDropSpot {
+            get {
+                return ResourceManager.GetString("WordBankDropSpot", resourceCulture);
+            }
+        }
+        
+        public static string MarkerAnimationFade {
+            get {
+                return ResourceManager.GetString("MarkerAnimationFade", resourceCulture);
+            }
+        }
     }
 }

@@ -420,7 +420,7 @@ namespace Zaldaren.Design.Publish.Player
         }
 
         [XmlIgnore]
-        public string FrameName => FrameFileNames.StoryFrame;
+        public string FrameName => PlayerDataConstants.StoryFrame;
 
         [XmlElement("righttoleft")]
         public bool RightToLeft
@@ -5134,7 +5134,7 @@ namespace Zaldaren.Design.Publish.Player
 
         public IEnumerable<IProjectNode> GetNodes()
         {
-            return ((ITranslationItemsProvider) this).GetTranslationTextItemsForTarget(TranslationTarget.HumanTranslations, null);
+            return ((ITranslationItemsProvider) this).GetTranslationTextItemsForTarget(TranslationTarget.HumanTranslations, null).OfType<IProjectNode>();
         }
 
         public Guid TranslationNodeGuid => Guid;

@@ -873,7 +873,7 @@ namespace Zaldaren.Design.Publish.Player.Toc.Model
             }
         }
 
-        public IEnumerable<IProjectNode> GetNodes() => ((ITranslationItemsProvider)this).GetTranslationTextItemsForTarget(TranslationTarget.LocalizationLanguageKit, default);
+        public IEnumerable<IProjectNode> GetNodes() => ((ITranslationItemsProvider)this).GetTranslationTextItemsForTarget(TranslationTarget.LocalizationLanguageKit, default).OfType<IProjectNode>();
 
         public Guid TranslationNodeGuid => this.Guid;
 
@@ -929,8 +929,8 @@ namespace Zaldaren.Design.Publish.Player.Toc.Model
                         nameof(entry.Name),
                         entry.Name,
                         ACM.MenuItem,
-                        comment: string.Empty,
-                        translationsPath: entry.TranslationsPath);
+                        string.Empty,
+                        path: entry.TranslationsPath);
                 }
             }
         }
