@@ -22,5 +22,13 @@ public enum CropType
     [ResourceKey("CropTypeTorso"), FileName("torso.png"), Description("b"), MaxThumbnailDimension(512)]Torso,
     [ResourceKey("CropTypeFull"), FileName("full.png"), Description("a"), MaxThumbnailDimension(1024)]Full,
     Circle,
-    Classic
+    Classic,
+    /// <summary>
+    /// Render kinds the character renderers are asked for: Resize a fresh crop of a replaced character,
+    /// HeadAndShoulders the illustrated character's slide render, Fit the photographic pose's whole
+    /// picture.
+    /// </summary>
+    Resize,
+    HeadAndShoulders,
+    Fit
 }

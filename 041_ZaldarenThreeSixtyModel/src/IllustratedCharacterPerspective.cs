@@ -9,5 +9,9 @@ public enum IllustratedCharacterPerspective
     Front,
     Left,
     Right,
-    Mirror
+    Mirror,
+    /// <summary>
+    /// A side view as old projects stored it (any perspective other than front).
+    /// </summary>
+    Side
 }

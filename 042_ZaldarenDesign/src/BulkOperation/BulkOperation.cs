@@ -542,7 +542,7 @@ public class BulkOperation : IBulkOperation
         
         if (bulkOperationItems.Any(item => item.RequiresNetwork))
         {
-            if (!await aiConnectionHelper.EnsureInternetConnectionAsync(promptErrors: false, showToaster: true).ConfigureAwait(false))
+            if (!await aiConnectionHelper.EnsureInternetConnectionAsync(checkImgGen: false, showMessageBox: true).ConfigureAwait(false))
             {
                 return false;
             }

@@ -1,6 +1,5 @@
 using System.Linq;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Props;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Undo;
 

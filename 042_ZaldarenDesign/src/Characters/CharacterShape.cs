@@ -33,7 +33,7 @@ namespace Zaldaren.Design.Characters
     /// </summary>
     [Serializable]
     [IncludeDuringShallowCopy(new[] { "configuration" })]
-    public sealed class CharacterShape : Picture, ICharacterShape
+    public sealed class CharacterShape : Picture, ICharacterShape, IShapeStateInfo, IChangePicture, ICharacterAssetConsumer
     {    
         internal const string LocalName = "char";
         const string ShapeAppearanceKey = "Character";
@@ -334,7 +334,7 @@ namespace Zaldaren.Design.Characters
 
         public void UpdateName()
         {
-            NotifyNameChanged(base.Name, TimeManagerCollectionItem.Name);
+            NotifyNameChanged(base.Name, Name);
         }
 
         void RecoverImage()
@@ -343,9 +343,9 @@ namespace Zaldaren.Design.Characters
             {
                 // Recovery errors are reported and swallowed, so loading a project never fails
                 // because of one character.
-                Analytics.Track("character-missing", new Dictionary<string, object>()
+                Instances.Analytics.Track("character-missing", new Dictionary<string, object>()
                 {
-                    {"character-name", Configuration?.Name ?? TimeManagerCollectionItem.Name}
+                    {"character-name", Configuration?.Name ?? Name}
                 });
 
                 // Scenario: may occur if the asset is missing and the load failed
@@ -366,9 +366,9 @@ namespace Zaldaren.Design.Characters
             }
             catch (Exception ex)
             {
-                Dictionary<string, object> eventData = ex.ExtractEventData();
-                eventData.Add("character-name", Configuration?.Name ?? TimeManagerCollectionItem.Name);
-                Analytics.Track("character-recovery-failed", eventData);
+                IDictionary<string, object> eventData = ex.ExtractEventData();
+                eventData.Add("character-name", Configuration?.Name ?? Name);
+                Instances.Analytics.Track("character-recovery-failed", eventData);
             }
         }
 
@@ -513,10 +513,10 @@ namespace Zaldaren.Design.Characters
             if (replacementAssetInfo.OldCharacterConfiguration is not null && Configuration.Equals(replacementAssetInfo.OldCharacterConfiguration) && !HasStates)
             {
                 var existingConfigurationResetCropped = CharacterShapeFactory.CharacterShapeConfigurationFactory.Create(null, replacementAssetInfo.NewCharacterConfiguration, CropType.Resize);
-                using (IUndoGroup undoGroup = BeginUndoGrouping(Properties.Resources.ChangeCharacter))
+                using (IUndoGroup undoGroup = UndoManager.BeginUndoGrouping(Properties.Resources.ChangeCharacter))
                 {
                     var characterConfigurationChanger = new CharacterConfigurationChanger(CharacterFactory);
-                    characterConfigurationChanger.Change(undoGroup, this, existingConfigurationResetCropped, Zaldaren.ContentLibrary.View.Factory.CharacterUsages);
+                    characterConfigurationChanger.Change(undoGroup, this, existingConfigurationResetCropped, Zaldaren.ContentLibrary.ViewModel.Instances.CharacterUsages);
                 }
             }
           

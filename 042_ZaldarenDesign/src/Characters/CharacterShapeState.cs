@@ -17,7 +17,7 @@ internal sealed class CharacterShapeState : ShapeState, ICharacterShapeState
     private ICharacterShape CharacterShape => (ICharacterShape) DefaultShape;
     ICharacterShape ICharacterShapeState.ShapeOnState => CharacterShape;
 
-    internal CharacterShapeState(ICharacterShape shape, string name) : base(shape.States, name)
+    internal CharacterShapeState(ICharacterShape shape, string name) : base(((IShape)shape).States, name)
     {
     }
 

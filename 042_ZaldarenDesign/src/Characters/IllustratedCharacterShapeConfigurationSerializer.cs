@@ -1,5 +1,4 @@
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Serialization;
 using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.Design.Characters;

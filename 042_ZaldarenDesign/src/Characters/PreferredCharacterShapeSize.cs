@@ -31,7 +31,7 @@ namespace Zaldaren.Design.Characters
                 // For example, a 1000×600 stage gives a 750×450 box that the image is shrunk to
                 // fit.
                 RectangleF scaledStageSize = new RectangleF(PointF.Empty, new SizeF(stageSize.Width * InitialScaleFactor, stageSize.Height * InitialScaleFactor));
-                RectangleF fitImageSizeToStage = scaledStageSize.ShrinkRectangleToFit(new RectangleF(PointF.Empty, imageSize));
+                RectangleF fitImageSizeToStage = DrawingHelper.ShrinkRectangleToFit(scaledStageSize, new RectangleF(PointF.Empty, imageSize));
                 return fitImageSizeToStage.Size;
             }
 

@@ -7,6 +7,8 @@ using Zaldaren.Windows.Forms.Controls;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using System;
+using System.Linq;
+using System.Threading;
 
 namespace Zaldaren.Design.Controls;
 

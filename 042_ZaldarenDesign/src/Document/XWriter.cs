@@ -23,7 +23,7 @@ public class XWriter : DisposableBase, IXWriter
 
     public XContainer XContainer => xdocument;
 
-    public IXContext Context { get; }
+    public IXStreamingContext Context { get; }
 
     public ILanguage Language { get; }
 
@@ -85,7 +85,7 @@ public class XWriter : DisposableBase, IXWriter
         }
     }
 
-    public XWriter(IPackage package, IPart part, IXContext context, IAssets assets, ILanguage? language = null)
+    public XWriter(IPackage package, IPart part, IXStreamingContext context, IAssets assets, ILanguage? language = null)
     {
         this.package = package;
         this.assets  = assets;

@@ -37,7 +37,7 @@ public static class AccessibilityCheckers
     {
         public static AccessibilityChecker<IProject> DisabledAccessibilityControls => new(
             new AccessibilityIssueMetadata(ShortNames.DisabledAccessibilityControls, IssueCode.A11yIssueDisabledAccessibilityControls),
-            project => !project.PlayerData.GetControlState("settings"));
+            project => !project.PlayerData.GetControlState("settings", null, true));
 
         public static AccessibilityChecker<IProject> DisabledSkipNav => new(
             new AccessibilityIssueMetadata(ShortNames.DisabledSkipNav, IssueCode.A11yIssueDisabledSkipNav),

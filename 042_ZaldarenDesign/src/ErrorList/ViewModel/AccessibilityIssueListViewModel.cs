@@ -372,11 +372,11 @@ namespace Zaldaren.Design.ErrorList.ViewModel
                 .ObserveOn(System.Reactive.Concurrency.DispatcherScheduler.Current)
                 .Where(message => ((ProjectEvent)message.EventCode).HasFlag(ProjectEvent.PlayerPropertiesChanged)).Subscribe(_ => InvalidateIssues());
             
-            backgroundPlaylistAddedSubscription = ApplicationDispatcher.Messages.Observe<DataModel.BackgroundAudio.BackgroundPlaylists.Messages.Added>()
+            backgroundPlaylistAddedSubscription = ApplicationDispatcher.Messages.Observe<BackgroundAudio.BackgroundPlaylists.Messages.Added>()
                 .ObserveOn(System.Reactive.Concurrency.DispatcherScheduler.Current)
                 .Subscribe(_ => InvalidateIssues());
             
-            backgroundPlaylistRemovedSubscription = ApplicationDispatcher.Messages.Observe<DataModel.BackgroundAudio.BackgroundPlaylists.Messages.Removed>()
+            backgroundPlaylistRemovedSubscription = ApplicationDispatcher.Messages.Observe<BackgroundAudio.BackgroundPlaylists.Messages.Removed>()
                 .ObserveOn(System.Reactive.Concurrency.DispatcherScheduler.Current)
                 .Subscribe(_ => InvalidateIssues());
             

@@ -1,3 +1,4 @@
+using Zaldaren.Windows.Forms;
 using Zaldaren.Design.ErrorList.ViewModel;
 using Zaldaren.Design.ErrorList.Actions;
 namespace Zaldaren.Design.ErrorList.Issues.Internal;

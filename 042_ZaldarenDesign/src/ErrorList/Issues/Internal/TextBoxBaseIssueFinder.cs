@@ -13,6 +13,7 @@ using Zaldaren.Enums;
 using Zaldaren.Model.Text;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
+using TextControl = Zaldaren.Design;
 
 /// <summary>
 /// Compares each language's current text layout with a snapshot taken before translation. Without a
