@@ -343,7 +343,7 @@ namespace Zaldaren.Design.Characters
             {
                 // Recovery errors are reported and swallowed, so loading a project never fails
                 // because of one character.
-                Instances.Analytics.Track("character-missing", new Dictionary<string, object>()
+                Zaldaren.Instances.Analytics.Track("character-missing", new Dictionary<string, object>()
                 {
                     {"character-name", Configuration?.Name ?? Name}
                 });
@@ -368,7 +368,7 @@ namespace Zaldaren.Design.Characters
             {
                 IDictionary<string, object> eventData = ex.ExtractEventData();
                 eventData.Add("character-name", Configuration?.Name ?? Name);
-                Instances.Analytics.Track("character-recovery-failed", eventData);
+                Zaldaren.Instances.Analytics.Track("character-recovery-failed", eventData);
             }
         }
 

@@ -866,7 +866,7 @@ public sealed class ErrorListViewModel : global::NotifyPropertyChangedSource, IE
 
     public List<ILayoutAction> LayoutActions { get; }
     
-    public ObservableCollection<IssueViewModel> Issues { get; } = new();
+    public SuspendableObservableCollection<IssueViewModel> Issues { get; } = new();
 
     public System.Collections.ObjectModel.ObservableCollection<string> SearchStrings { get; set; } = new();
 

@@ -260,7 +260,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
         public void ShowIssue()
         {
             // Pending edits in the slide view are committed before the display language changes.
-            BaseCommand.SlideView?.Commit();
+            BaseCommand.SlideView?.Commit(updateCurrentSlide: true, noMasterThumbsUpdate: false);
             ProjectProvider.Current.Languages.SetDisplayLanguage(issue.Language,
                 DisplayLanguageChangeReason.IssueShown);
             issue.Show(errorListViewModel);

@@ -71,7 +71,7 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
                 return Enumerable.Empty<IShape>().ToList();
             }
 
-            return new List<IShape> { FormatterContext.ThreeSixtyDegreeMediaPanelButton ?? marker };
+            return new List<IShape> { (IShape)FormatterContext.ThreeSixtyDegreeMediaPanelButton ?? marker };
         }
     }
 
