@@ -134,6 +134,16 @@ namespace Zaldaren.Windows.Forms
             }
         }
 
+        /// <summary>
+        /// The zoom one wheel or button step from <paramref name="zoomPercent"/>: the next multiple
+        /// of ten up or down (47 gives 50 in and 40 out; 50 gives 60 in and 40 out), as the ribbon's
+        /// zoom slider steps. The caller constrains it to its own limits.
+        /// </summary>
+        public static float GetNextZoomPercent(float zoomPercent, bool zoomIn) =>
+            zoomIn
+                ? (int)((zoomPercent + 10) / 10f) * 10
+                : (int)Math.Ceiling((zoomPercent - 10) / 10f) * 10;
+
         public ScrollBars ScrollBars
         {
             get => scrollBars;

@@ -10,6 +10,11 @@ namespace Zaldaren.Windows.Forms.Publishing
     public interface IPublishTarget
     {
         string Name { get; }
+        /// <summary>
+        /// The target's name in the invariant language, by which a target is looked up (the shown
+        /// Name is translated); null when it has none.
+        /// </summary>
+        string InvariantLanguageName { get; }
         Image Icon { get; }
         IPublishTargetBase UI { get; }
         IPublishTargets PublishTargets { get; }

@@ -1,4 +1,7 @@
+using System;
+using System.Linq;
 using System.Threading.Tasks;
+using Zaldaren.Model;
 namespace Zaldaren.Design.Commands;
 
 /// <summary>

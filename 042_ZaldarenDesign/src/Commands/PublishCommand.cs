@@ -8,13 +8,11 @@ using Zaldaren.Model;
 using Zaldaren.Ribbon.Controls;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Announcements;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Publishing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using Zaldaren.Design.Publish;
-using Zaldaren.Design.SlideShow;
 using Zaldaren.Design.Publish.ThreeSixty.ViewModel;
 using Zaldaren.Design.Publish.ReachThreeSixty;
 using Zaldaren.ThreeSixty.Facade;
@@ -52,6 +50,9 @@ namespace Zaldaren.Design.Commands
 
         protected virtual string CancelText => Resources.Properties.Resources.CantPublish;
 
+        private static Serilog.ILogger Logger =>
+            ContainerFactoryBase.Container.Resolve<Serilog.ILogger>().ForContext<PublishCommand>();
+
         protected PublishCommand()
         {
             Events = ProjectEvent.ViewChanged | ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged;
@@ -67,7 +68,7 @@ namespace Zaldaren.Design.Commands
 
         protected override void OnExecute(params object[] values)
         {
-            var project = this.Project;
+            var project = Project;
             if (project is null)
                 return;
 
@@ -75,7 +76,7 @@ namespace Zaldaren.Design.Commands
             {
                 // Multi-language projects show the engagement window before the cancel check, so
                 // it appears even if publishing is then vetoed.
-                EngagementWindowLauncher.ShowWindow(EngagementAction.Publish);
+                EngagementWindowLauncher.ShowWindow(EngagementAction.PublishDialogOpenMlp);
             }
 
             // Unlike preview, this starts with Cancel false and only a listener can veto.
@@ -168,7 +169,7 @@ namespace Zaldaren.Design.Commands
                         {
                             // Looked up inside the task, so a missing or duplicate target is
                             // reported through the error handler.
-                            var reachContext = publishTargets.Targets.OfType<TargetContext>().Single();
+                            var reachContext = publishTargets.Targets.OfType<Zaldaren.Design.Publish.ReachThreeSixty.TargetContext>().Single();
                             await reachContext.InitializeAsync(
                                 ProjectMetadata,
                                 publishTargets,
@@ -210,7 +211,7 @@ namespace Zaldaren.Design.Commands
                     if (project.IsMultiLanguageProject &&
                         publishTargets.ActiveTarget is ReviewTargetContext)
                     {
-                        EngagementWindowLauncher.ShowWindow(EngagementAction.Publish_ThreeSixty);
+                        EngagementWindowLauncher.ShowWindow(EngagementAction.MlpPublishedToReview);
                     }
                 }
 
@@ -267,7 +268,7 @@ namespace Zaldaren.Design.Commands
                 }
             }
 
-            return new Zaldaren.Design.AccessibilityChecker.View.AccessibilityIssuesPublishHeaderControl();
+            return new Zaldaren.Design.ErrorList.View.AccessibilityIssuesPublishHeaderControl();
         }
     }
 }

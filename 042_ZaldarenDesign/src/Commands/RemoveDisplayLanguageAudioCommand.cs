@@ -2,7 +2,7 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
-using Command = Zaldaren.Windows.Forms.Command;
+using Command = Zaldaren.Design.Commands.Command;
 
 namespace Zaldaren.Design.Commands;
 
@@ -14,8 +14,8 @@ public sealed class RemoveDisplayLanguageAudioCommand : BaseCommand
 {
     internal RemoveDisplayLanguageAudioCommand()
     {
-        Shortcut = Shortcut.None;
-        Image = StockResources.GetSharedImage(StockImages.RemoveHyperlink_16x);
+        Shortcut = System.Windows.Forms.Shortcut.None;
+        Image = StockResources.GetSharedImage(StockImages.RemoveHyperlink);
     }
 
     /// <summary>

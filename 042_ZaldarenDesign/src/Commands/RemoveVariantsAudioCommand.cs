@@ -1,7 +1,8 @@
+using System.Linq;
 using Zaldaren.Design.Localization;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
-using Command = Zaldaren.Windows.Forms.Command;
+using Command = Zaldaren.Design.Commands.Command;
 
 namespace Zaldaren.Design.Commands;
 
@@ -24,8 +25,8 @@ public class RemoveVariantsAudioCommand : BaseCommand
             // Shown only in a multi-language project, while the primary language is on display,
             // and when the selected sound has variants.
             return Project is { IsMultiLanguageProject: true } && Project.Languages.IsDisplayingPrimaryLanguage()
-                && Ribbon.FormatterContext.LocalizableSound != null
-                && Ribbon.FormatterContext.LocalizableSound.HasVariants;
+                && UI.Ribbon.FormatterContext.LocalizableSound != null
+                && UI.Ribbon.FormatterContext.LocalizableSound.HasVariants;
         }
     }
 
@@ -50,7 +51,7 @@ public class RemoveVariantsAudioCommand : BaseCommand
         {
             var menu = new RibbonMenu();
 
-            var localizableSound = Ribbon.FormatterContext.LocalizableSound;
+            var localizableSound = UI.Ribbon.FormatterContext.LocalizableSound;
             if (Project != null)
             {
                 if (Project.IsMultiLanguageProject)
@@ -74,14 +75,14 @@ public class RemoveVariantsAudioCommand : BaseCommand
                                 Command = new RemoveVariantAudioCommand(language)
                             };
 
-                            menu.Add(item);
+                            menu.Items.Add(item);
                         }
 
                         // The remove-all item is added only when two or more languages have
                         // variants; with one language, its own item already does the same job.
                         if (menu.Items.Count > 1)
                         {
-                            menu.Add(new RibbonMenuItem(Command.GetCommand<RemoveAllVariantsAudioCommand>(), groupName: RemoveGroupName)
+                            menu.Items.Add(new RibbonMenuItem(Command.GetCommand<RemoveAllVariantsAudioCommand>(), groupName: RemoveGroupName)
                             {
 
                             });

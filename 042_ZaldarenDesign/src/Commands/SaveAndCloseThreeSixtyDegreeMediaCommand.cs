@@ -7,6 +7,8 @@ using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public class SaveAndCloseThreeSixtyDegreeMediaCommand : AsyncBaseCommand
 {
     public override string Text

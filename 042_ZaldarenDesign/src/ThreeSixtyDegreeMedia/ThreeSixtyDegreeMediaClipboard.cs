@@ -213,7 +213,7 @@ internal sealed class ThreeSixtyDegreeMediaClipboard(ThreeSixtyDegreeMediaEditor
 
         // Runs after the children are attached, so the update sees the whole marker and its
         // children.
-        payload.ProjectData.Update(structure);
+        payload.ProjectData.Update((IClipboardProjectDataProvider)structure);
 
         return structure;
     }

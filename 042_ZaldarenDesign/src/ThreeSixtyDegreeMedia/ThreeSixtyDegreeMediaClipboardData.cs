@@ -54,7 +54,7 @@ internal sealed class ThreeSixtyDegreeMediaClipboardData : ClipboardDataBase, IT
         // through it and not through ChildShapes.
         var providers = new IClipboardProjectDataProvider[]
         {
-            MarkerShape
+            (IClipboardProjectDataProvider)MarkerShape
         };
 
         ProjectData.Assets.GetAssets(project, providers);

@@ -10,7 +10,7 @@ namespace Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 /// Represents a marker placed on three-sixty-degree media.
 /// Shape members come from <see cref="IShape"/>.
 /// </summary>
-public interface IThreeSixtyDegreeMediaMarker : IShape, IClosedCaptionedAudio, IClosedCaptionedVideo, IClipboardProjectDataProvider
+public interface IThreeSixtyDegreeMediaMarker : IShape, IClosedCaptionedAudio, IClosedCaptionedVideo
 {
     /// <summary>Raised when the <see cref="MarkerType"/> changes.</summary>
     event EventHandler<Zaldaren.ThreeSixty.Model.EventArgs<MarkerType>> MarkerTypeChanged;
