@@ -9,6 +9,13 @@ public static class StringExtensions
     public static bool EqualsIgnoreCase(this string value, string other) => string.Equals(value, other, StringComparison.OrdinalIgnoreCase);
 
     /// <summary>
+    /// Whether <paramref name="value"/> occurs in <paramref name="source"/> under the comparison
+    /// (the framework's own overload stands only in later runtimes); false for a null source.
+    /// </summary>
+    public static bool Contains(this string source, string value, StringComparison comparisonType) =>
+        source != null && source.IndexOf(value, comparisonType) >= 0;
+
+    /// <summary>
     /// Joins the values that are not null or empty with the separator.
     /// </summary>
     public static string JoinNonEmpty(this IEnumerable<string> values, string separator) =>

@@ -76,7 +76,7 @@ namespace Zaldaren.Design.Commands
             {
                 // Multi-language projects show the engagement window before the cancel check, so
                 // it appears even if publishing is then vetoed.
-                EngagementWindowLauncher.ShowWindow(EngagementAction.PublishDialogOpenMlp);
+                EngagementWindowLauncher.ShowWindow(new[] { EngagementAction.PublishDialogOpenMlp });
             }
 
             // Unlike preview, this starts with Cancel false and only a listener can veto.
@@ -211,7 +211,7 @@ namespace Zaldaren.Design.Commands
                     if (project.IsMultiLanguageProject &&
                         publishTargets.ActiveTarget is ReviewTargetContext)
                     {
-                        EngagementWindowLauncher.ShowWindow(EngagementAction.MlpPublishedToReview);
+                        EngagementWindowLauncher.ShowWindow(new[] { EngagementAction.MlpPublishedToReview });
                     }
                 }
 

@@ -1,3 +1,4 @@
+using Zaldaren.Translation;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;
 
@@ -21,7 +22,7 @@ public sealed class RemoveVariantAudioCommand : BaseCommand
 
     internal RemoveVariantAudioCommand()
     {
-        Shortcut = Shortcut.None;
+        Shortcut = System.Windows.Forms.Shortcut.None;
         Image = StockResources.GetSharedImage(StockImages.LocalizeableMenu_16x);
     }
 

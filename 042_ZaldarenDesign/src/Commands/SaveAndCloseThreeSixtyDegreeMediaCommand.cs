@@ -23,7 +23,7 @@ public class SaveAndCloseThreeSixtyDegreeMediaCommand : AsyncBaseCommand
 
     protected SaveAndCloseThreeSixtyDegreeMediaCommand()
     {
-        Image = StockResources.GetSharedImage(StockImages.CheckMark);
+        Image = StockResources.GetSharedImage(StockImages.CheckMarkShape);
     }
 
     /// <summary>

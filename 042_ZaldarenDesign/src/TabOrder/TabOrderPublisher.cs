@@ -91,7 +91,7 @@ namespace Zaldaren.Design.TabOrder
         private IEnumerable<TabOrderShape> SortInteractionChildrenForTabOrder(IInteraction parentInteraction, IEnumerable<IShape> children, TabOrderShape parentTabOrderShape)
         {
             // Without sorting
-            if (parentInteraction.TabOrderChildSortingMode == InteractionTabOrderChildSortingMode.None)
+            if (parentInteraction.TabOrderChildSortingMode == TabOrderSortingMode.None)
             {
                 return children.Select(s => new TabOrderShape(s, parentTabOrderShape.ImmediateParentContainer, parentTabOrderShape.TabOrderContextContainer));
             }

@@ -42,12 +42,12 @@ internal abstract class TextStylesDocumentChangeOperationBase : TextStylesOperat
                 if (markerShape.HasTitleForLanguage(translatedLanguage))
                 {
                     string text4 = ProcessText(markerShape.GetTitleForLanguage(translatedLanguage));
-                    markerShape.SetTitleForLanguage(translatedLanguage, text4);
+                    markerShape.SetTitleForLanguage(translatedLanguage, text4, sourceCheckSum: null);
                 }
                 if (markerShape.HasDescriptionForLanguage(translatedLanguage))
                 {
                     string text5 = ProcessText(markerShape.GetDescriptionForLanguage(translatedLanguage));
-                    markerShape.SetDescriptionForLanguage(translatedLanguage, text5);
+                    markerShape.SetDescriptionForLanguage(translatedLanguage, text5, sourceCheckSum: null);
                 }
             }
         }
@@ -59,7 +59,7 @@ internal abstract class TextStylesDocumentChangeOperationBase : TextStylesOperat
                 foreach (ILanguage item in ((IProjectBase)ProjectProvider.Current).Languages.TranslatedLanguages.Where(textObject.HasTextForLanguage))
                 {
                     string text6 = ProcessText(textObject.GetTextForLanguage(item));
-                    textObject.SetTextForLanguage(item, text6);
+                    textObject.SetTextForLanguage(item, text6, sourceCheckSum: null);
                 }
             }
         }
@@ -73,7 +73,7 @@ internal abstract class TextStylesDocumentChangeOperationBase : TextStylesOperat
                 foreach (ILanguage item2 in ((IProjectBase)ProjectProvider.Current).Languages.TranslatedLanguages.Where(((IShape)textBox).HasTextForLanguage))
                 {
                     string text7 = ProcessText(textBox.GetLocalizedTextForLanguage(item2));
-                    textBox.SetLocalizedTextForLanguage(item2, text7);
+                    textBox.SetLocalizedTextForLanguage(item2, text7, sourceChecksum: null);
                 }
             }
         }

@@ -45,7 +45,7 @@ public sealed class ThreeDObjectBrowser : ChromiumWebBrowser, IWebBrowserControl
         if (Cef.IsInitialized.HasValue && !Cef.IsInitialized.Value)
         {
             throw new InvalidOperationException(
-                $"You must call {nameof(Apis.CefSharpApi.InitializeCef)}() before creating a {nameof(ChromiumWebBrowser)}");
+                $"You must call InitializeCef() before creating a {nameof(ChromiumWebBrowser)}");
         }
 
         this.threeDObjectEditorApi = new ThreeDObjectEditorApi(this);

@@ -16,10 +16,12 @@ using Zaldaren.Resources;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     public class RibbonSoundFromFileCommand : BaseCommand, IShapeAddCommand
 	{
         private ClosedCaptionsFileService closedCaptionsFileService;
@@ -61,8 +63,8 @@ namespace Zaldaren.Design.Commands.Ribbon
 			using (OpenFileDialog dlg = new OpenFileDialog())
 			{
 				dlg.Title = title;
-				dlg.Filter = EnvironmentSettings.SoundOpenFilter;
-				dlg.InitialDirectory = EnvironmentSettings.SoundDirectory;
+				dlg.Filter = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.SoundOpenFilter;
+				dlg.InitialDirectory = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.SoundDirectory;
 				// The filter index is 1-based, so this preselects the second entry of the sound
 				// filter.
 				dlg.FilterIndex = 2;
@@ -82,7 +84,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 					    {
 					        case 0:
 					            // The folder is remembered only when all files were accepted.
-					            EnvironmentSettings.SoundDirectory = Path.GetDirectoryName(dlg.FileName);
+					            Zaldaren.Windows.Forms.Instances.EnvironmentSettings.SoundDirectory = Path.GetDirectoryName(dlg.FileName);
 					            return true;
 					        case 1:
 					            Assets.WarnUnsupportedAudio(faults[0]);
@@ -242,7 +244,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                             // produced and exists on disk.
                             if (!string.IsNullOrEmpty(item.PcmWaveFileName) && File.Exists(item.PcmWaveFileName))
                             {
-                                var asset = project.Assets.CreateAudioAsset(item.Mp3FilePath, item.OriginalFileName, AudioImportSource.FileSystem, createAction, item.PcmWaveFileName);
+                                var asset = project.Assets.CreateAudioAsset(item.Mp3FilePath, item.OriginalFileName, AudioImportSource.File, createAction, item.PcmWaveFileName);
                                 if (asset != null)
                                 {
                                     assets.Add(asset);

@@ -17,6 +17,7 @@ using Zaldaren;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Accessibility;
+using Zaldaren.Design.Accessibility.Utility;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.ErrorList.Commands;
 using Zaldaren.Design.ErrorList.Issues;
@@ -1471,7 +1472,7 @@ namespace Zaldaren.Design.ErrorList.ViewModel
                 {
                     try
                     {
-                        var issueList = provider.GetIssues().ToList();
+                        var issueList = provider.GetIssues(cancellationToken).ToList();
                         // ApplicationIdle keeps batches from starving input and rendering while a
                         // large project loads.
                         dispatcher.Invoke((IList<IPotentialIssue> loadedIssues) =>

@@ -64,7 +64,7 @@ public sealed class ClosedCaptionTranslatableString : TranslatableString
 
     public override TranslationUnitFormat TranslationUnitFormat
     {
-        get { return TranslationUnitFormat.ClosedCaptions; }
+        get { return TranslationUnitFormat.Captions; }
     }
 
     public override bool ShouldBeTranslatedForLanguage(ILanguage language, string sourceCheckSum)

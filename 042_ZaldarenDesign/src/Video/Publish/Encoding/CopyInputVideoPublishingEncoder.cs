@@ -20,7 +20,7 @@ namespace Zaldaren.Design.Video.Publish.Encoding
 			File.Copy(e.SourceFilePath, outPath, true);
 			e.Service.AddFile(outPath);
 
-			var output = new EncodeAndSaveResults(fileName, fileName)
+			var output = new EncodeAndSaveResults(fileName, fileName, fileName)
 			{
 				VideoType = eVideoType.External
 			};

@@ -103,6 +103,17 @@ public sealed class AudioProgress : IDisposable
         }
     }
 
+    /// <summary>
+    /// Converts the audio files <paramref name="fileNames"/> (one item each) to the editor's PCM WAV
+    /// and to MP3 in <paramref name="temppath"/>; an item whose conversion failed has no WAV file.
+    /// </summary>
+    public static List<AudioListItem> ConvertFiles(List<string> fileNames, string temppath)
+    {
+        var items = fileNames.Select(fileName => new AudioListItem(fileName)).ToList();
+        ConvertFiles(items, temppath, cancellable: true);
+        return items;
+    }
+
     /// <summary>Encodes a recorded PCM WAV file as MP3 in the folder; the one item holds both files.</summary>
     public static List<AudioListItem> ConvertPcmWavFileToMp3(string filename, string tempfolder)
     {
