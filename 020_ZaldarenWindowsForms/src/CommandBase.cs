@@ -261,6 +261,10 @@ namespace Zaldaren.Windows.Forms
         protected virtual IDictionary<string, object> CreateBeginAnalyticsProperties() =>
             new Dictionary<string, object> { { "command", GetType().Name } };
 
+        /// <summary>The properties reported when the command has run.</summary>
+        protected virtual IDictionary<string, object> CreateEndAnalyticsProperties() =>
+            new Dictionary<string, object> { { "command", GetType().Name } };
+
         private bool CanRun => Enabled && !Suspended;
 
         private object[] runValues;

@@ -186,7 +186,11 @@ namespace Zaldaren.Enums
     {
         Uniscribe,
         DirectWrite,
-        DomOnly
+        DomOnly,
+        /// <summary>
+        /// The engine a project takes when its autofit settings are upgraded to the new defaults.
+        /// </summary>
+        Dynamic
     }
 
     [LocalizableDescription("Zaldaren.Design.ResetModeInfo, Zaldaren.Design")]

@@ -21,7 +21,7 @@ public static class CommandConditions
     /// Most conditions start from this check, so every command stays disabled outside the
     /// 360-degree view even if an editor instance is still attached.
     /// </summary>
-    public static bool IsInThreeSixtyDegreeEditor => Editor is not null && BaseCommand.View == View.ThreeSixtyDegree;
+    public static bool IsInThreeSixtyDegreeEditor => Editor is not null && BaseCommand.View == 14; // the 360° media editor's view (SlideView.SetupThreeSixtyDegreeMediaEditor)
 
     public static bool IsMarkerSelected => Editor?.HasSelectedMarker ?? false;
 

@@ -3,6 +3,7 @@ namespace Zaldaren.Design.Accessibility.Checkers;
 using System.Collections.Generic;
 using System.Linq;
 using Shapes;
+using Zaldaren.Model;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Text.Xml;
 
