@@ -10,11 +10,13 @@ using Zaldaren.Video.Encoder;
 using System;
 using System.IO;
 using System.Windows.Forms;
-using Dialogs = Zaldaren.Video.Design.Dialogs;
 using Img = Zaldaren.Resources.StockResources;
 using Wrapper = Zaldaren.Video.Design.Wrapper;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Dialogs = Zaldaren.Video.Design.Dialogs;
+using VideoImportSource = Zaldaren.Design.Video.VideoImportSource;
 
 /// <summary>
 /// Ribbon command that opens the single selected slide video in the video editor and commits the
@@ -79,7 +81,7 @@ public class RibbonMovieEditorCommand : BaseCommand
 
         var result = VideoImporter.Import(
             videoFilePath,
-            encodeIntoCompressedFormat: true);
+            forVideoEditor: true);
 
         var success = result.Success;
         if (!success)
