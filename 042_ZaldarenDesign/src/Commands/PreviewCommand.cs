@@ -26,6 +26,9 @@ using Microsoft.VisualStudio.Threading;
 
 namespace Zaldaren.Design.Commands
 {
+    using RibbonForm = Zaldaren.Windows.Forms.Ribbon.RibbonForm;
+    using RibbonTab = Zaldaren.Ribbon.Controls.RibbonTab;
+
     /// <summary>
     /// Full-course preview run as an async command; only one preview may be in flight, guarded by
     /// the static flag and the pending completion source.
@@ -154,7 +157,7 @@ namespace Zaldaren.Design.Commands
                         oldTimeManager = Timeline.TimeManagerController.SelectedTimeManager;
                         // Switches playback to the controller itself for the preview; the previous
                         // manager is kept to restore later.
-                        Timeline.TimeManagerController.SetSelectedTimeManager(Timeline.TimeManagerController);
+                        Timeline.TimeManagerController.SetSelectedTimeManager(Timeline.TimeManagerController, TimeManagerChangeReason.Selected);
                     }
 
                     using (new WaitCursor())
@@ -213,7 +216,7 @@ namespace Zaldaren.Design.Commands
             {
                 if (oldTimeManager != null)
                 {
-                    Timeline?.TimeManagerController?.SetSelectedTimeManager(oldTimeManager, TimeManagerChangeReason.None);
+                    Timeline?.TimeManagerController?.SetSelectedTimeManager(oldTimeManager, TimeManagerChangeReason.Selected);
                     oldTimeManager = null;
                 }
 
