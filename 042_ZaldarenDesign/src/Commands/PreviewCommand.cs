@@ -28,6 +28,9 @@ using RibbonTab = Zaldaren.Ribbon.Controls.RibbonTab;
 
 namespace Zaldaren.Design.Commands
 {
+    using RibbonForm = Zaldaren.Windows.Forms.Ribbon.RibbonForm;
+    using RibbonTab = Zaldaren.Ribbon.Controls.RibbonTab;
+
     /// <summary>
     /// Full-course preview run as an async command; only one preview may be in flight, guarded by
     /// the static flag and the pending completion source.

@@ -7,6 +7,8 @@ using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public class SaveAndCloseThreeSixtyDegreeMediaCommand : AsyncBaseCommand
 {
     public override string Text
@@ -21,7 +23,7 @@ public class SaveAndCloseThreeSixtyDegreeMediaCommand : AsyncBaseCommand
 
     protected SaveAndCloseThreeSixtyDegreeMediaCommand()
     {
-        Image = StockResources.GetSharedImage(StockImages.CheckMark);
+        Image = StockResources.GetSharedImage(StockImages.CheckMarkShape);
     }
 
     /// <summary>

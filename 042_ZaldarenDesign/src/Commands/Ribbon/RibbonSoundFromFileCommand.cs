@@ -20,6 +20,8 @@ using static Zaldaren.Windows.Forms.Instances;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     public class RibbonSoundFromFileCommand : BaseCommand, IShapeAddCommand
 	{
         private ClosedCaptionsFileService closedCaptionsFileService;
