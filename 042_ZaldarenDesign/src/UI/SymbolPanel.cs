@@ -15,6 +15,8 @@ using Zaldaren.Windows.Forms.VisualStyles;
 
 namespace Zaldaren.Design.UI;
 
+using Theme = Zaldaren.Windows.Forms.VisualStyles.Theme;
+
 [ToolboxItem(false)]
 public class SymbolPanel : UserControl
 {
