@@ -13,7 +13,7 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
     {
         public const string XML_NODE_NAME = "videodata";
 
-        private bwAsset asset;
+        private bwAssetBase asset;
         private bwAssetBase posterFrameAsset;
         private bwAssetBase transcriptAsset;
 
@@ -22,26 +22,34 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
             return false;
         }
 
+        /// <summary>
+        /// The video's asset, or a language reference to it (combined multi-language output).
+        /// </summary>
         [XmlIgnore]
         [JsonIgnore]
-        public bwAsset Asset
+        public bwAssetBase Asset
         {
             get { return asset ?? (asset = new bwAsset(bwAssetType.Video, null)); }
             set { asset = value; }
         }
 
         /// <summary>
-        /// Registers the asset in the asset library when its index differs from AssetId; always
-        /// writes the id.
-        /// </summary>
-        /// <summary>
         /// The video's own asset, for readers that need the asset's full data (url, duration,
-        /// captions): the same object as Asset.
+        /// captions): Asset itself, or the asset a language reference points at.
         /// </summary>
         [XmlIgnore]
         [JsonIgnore]
-        public bwAsset FullAsset => Asset;
+        public bwAsset FullAsset => Asset switch
+        {
+            bwAsset bwAsset => bwAsset,
+            bwLanguageAssetReference assetReference => assetReference.Asset,
+            _ => null
+        };
 
+        /// <summary>
+        /// Registers the asset in the asset library when its index differs from AssetId; always
+        /// writes the id.
+        /// </summary>
         public bool ShouldSerializeAssetId()
         {
             if (asset != null && AssetId != asset.Index)

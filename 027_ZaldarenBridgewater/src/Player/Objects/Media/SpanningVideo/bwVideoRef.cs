@@ -60,12 +60,12 @@ namespace Zaldaren.Bridgewater.Player.Objects.Media.SpanningVideo
 
             m_oVideoData = new Zaldaren.Bridgewater.Player.Objects.Data.bwVideoData();
             m_oVideoData.Asset = new bwAsset(bwAssetType.Video, null);
-            m_oVideoData.Asset.Url = strMediaFolder;
-            m_oVideoData.Asset.Width = nWidth;
-            m_oVideoData.Asset.Height = nHeight;
-            m_oVideoData.Asset.Duration = nDuration;
-            m_oVideoData.Asset.FrameRate = 30;
-            m_oVideoData.Asset.VideoType = Data.eVideoType.hls;
+            m_oVideoData.FullAsset.Url = strMediaFolder;
+            m_oVideoData.FullAsset.Width = nWidth;
+            m_oVideoData.FullAsset.Height = nHeight;
+            m_oVideoData.FullAsset.Duration = nDuration;
+            m_oVideoData.FullAsset.FrameRate = 30;
+            m_oVideoData.FullAsset.VideoType = Data.eVideoType.hls;
             m_oVideoData.ProgIndex = strProgIndex;
         }
 
