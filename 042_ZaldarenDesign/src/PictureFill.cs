@@ -365,9 +365,10 @@ public sealed class PictureFill : AppearanceExtenderProvider, IPictureFill
 
     /// <summary>
     /// The colour matrix of a picture format's corrections, applied in this order: brightness (the
-    /// level over 255 added to red, green and blue), contrast (1 + level/100 about mid-grey) and
-    /// recolor (see AppearancePainter.GetColorMatrix, the variation colour for a custom recolor,
-    /// the recolor's theme colour otherwise). Null when the format changes no colour.
+    /// level in percent added to red, green and blue, as ApplyCorrections does), contrast
+    /// (1 + level/100 about mid-grey) and recolor (see AppearancePainter.GetColorMatrix, the
+    /// variation colour for a custom recolor, the recolor's theme colour otherwise). Null when the
+    /// format changes no colour.
     /// </summary>
     internal static System.Drawing.Imaging.ColorMatrix? GetCorrectionMatrix(IPictureFormat? format, Zaldaren.Drawing.Theme.DrawingTheme? drawingTheme)
     {
@@ -377,7 +378,7 @@ public sealed class PictureFill : AppearanceExtenderProvider, IPictureFill
         System.Drawing.Imaging.ColorMatrix? result = null;
         if (format.BrightnessLevel != 0)
         {
-            var offset = format.BrightnessLevel / 255f;
+            var offset = format.BrightnessLevel / 100f;
             result = new System.Drawing.Imaging.ColorMatrix(new[]
             {
                 new float[] { 1, 0, 0, 0, 0 },
@@ -415,22 +416,6 @@ public sealed class PictureFill : AppearanceExtenderProvider, IPictureFill
         }
 
         return result;
-    }
-
-    /// <summary>
-    /// Applies the picture format's corrections to the pixels (see GetCorrectionMatrix), then its
-    /// opacity (a percentage) times the alpha given (0 to 1), where that is below full.
-    /// </summary>
-    public static void ApplyCorrections(Zaldaren.Drawing.Imaging.PaintState paintState, Zaldaren.Drawing.Theme.DrawingTheme? drawingTheme,
-        Zaldaren.Drawing.Imaging.BitmapPrimitive buffer, IPictureFormat? format, float? alpha = null)
-    {
-        var matrix = GetCorrectionMatrix(format, drawingTheme);
-        if (matrix is not null)
-            buffer.ColorTwist(matrix);
-
-        var opacity = (format?.Opacity ?? 100f) / 100f * (alpha ?? 1f);
-        if (opacity < 1f)
-            buffer.AlphaPremul((byte)(255 * Math.Max(0f, opacity)));
     }
 
     /// <summary>
