@@ -31,6 +31,7 @@ using Microsoft.VisualStudio.Threading;
 using HttpUtility = Zaldaren.Web.HttpUtility;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.Design.Shapes
 {
