@@ -11,6 +11,7 @@ using Zaldaren.Drawing;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
+using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Text;
 using Zaldaren.Text.Forms;
 using Zaldaren.Timeline;

@@ -741,7 +741,7 @@ public abstract partial class SlideBase : TimeCollectionItem, ISlideBase, ISlide
         }
     }
 
-    protected bool LivePreviewing => UI.Ribbon.LivePreview.LivePreviewing;
+    protected bool LivePreviewing => Zaldaren.Windows.Forms.LivePreviewContext.LivePreviewService?.LivePreviewing == true;
 
     /// <summary>
     /// Suspends the thumbnail update.

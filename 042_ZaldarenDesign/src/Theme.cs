@@ -391,7 +391,7 @@ namespace Zaldaren.Design
             {
                 using var package = ThemePackageFactory.CreateThemePackage(fileName);
                 var mainPart = package.MainPart ?? package.AddMainPart();
-                using (var context = ThemePackageFactory.CreateStreamingContext(package))
+                using (var context = new XStreamingContext(package, XContextState.Theme, ProjectFile.Current?.FileVersionEnforcer))
                 using (var writer = new XWriter(package, mainPart, context, null))
                 {
                     writer.Add(new XElement(ProjectProvider.Current?.XName ?? "project",

@@ -271,4 +271,19 @@ public enum AssetType
     [XmlEnum("genericAnimationContent")]
     GenericAnimationContent,
 
+    // A file of some other kind than media, and a media file the program cannot import.
+    [XmlEnum("other")]
+    Other,
+
+    [XmlEnum("unsupported")]
+    Unsupported,
+
+    // A video that the video editor encoded: as MP4, or in the editor's own format.
+    [XmlEnum("encodedVideo")]
+    [Description(".mp4")]
+    EncodedVideo,
+
+    [XmlEnum("encodedEvolveVideo")]
+    EncodedEvolveVideo,
+
 }
