@@ -165,6 +165,8 @@ namespace ElbeLia
 
             builder.RegisterType<Zaldaren.Design.ProjectNavigator>().As<Zaldaren.Design.IProjectNavigator>().SingleInstance();
 
+            builder.RegisterType<StoryThemePackageFactory>().As<Zaldaren.Design.IThemePackageFactory>().SingleInstance();
+
             // Builds the class factory as soon as the container is built and stores it in two
             // static ClassFactory slots. Code that reads either slot before the container is built
             // sees whatever value was there before. Both slots always refer to the same instance.

@@ -7,7 +7,7 @@ sealed class StoryPart : MainPart
 {
     public override string ContentType => "application/story+xml";
 
-    protected override string TargetName => "story";
+    protected internal override string TargetName => "story";
 
-    protected override string TargetPath { get { return "story"; } }
+    protected internal override string TargetPath { get { return "story"; } }
 }

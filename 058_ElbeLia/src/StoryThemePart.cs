@@ -7,7 +7,7 @@ sealed class StoryThemePart : MainPart
 {
     public override string ContentType => "application/story+xml";
 
-    protected override string TargetName => "story";
+    protected internal override string TargetName => "story";
 
-    protected override string TargetPath { get { return "theme"; } }
+    protected internal override string TargetPath { get { return "theme"; } }
 }
