@@ -10,6 +10,7 @@ using Zaldaren.Drawing;
 using Zaldaren.Drawing.Text;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms.VisualStyles;
+using Theme = Zaldaren.Windows.Forms.VisualStyles.Theme;
 
 #pragma warning restore SA1200 // Using directives should be placed correctly
 
