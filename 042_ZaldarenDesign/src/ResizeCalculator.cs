@@ -92,8 +92,8 @@ namespace Zaldaren.Design
         public XElement CreateXElement(IXWriter writer, XName? name = null)
         {
             return new XElement(name ?? "szCalc",
-                new XAttribute("mode", Mode),
-                new XAttribute("fillA", fillAnchor),
+                EnumValue.ToXAttribute("mode", Mode),
+                EnumValue.ToXAttribute("fillA", fillAnchor),
                 new XAttribute("v", version),
                 WriteRectangle("crop", CropRectangle),
                 WriteRectangle("cur", new Rectangle(Point.Empty, CurrentSize)),

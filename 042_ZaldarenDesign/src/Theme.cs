@@ -423,7 +423,7 @@ namespace Zaldaren.Design
             element.Add(new XAttribute("name", Name),
                 new XAttribute("displayIdx", displayIndex),
                 new XAttribute("appName", AssemblyEx.GetEntryAssembly()?.FullName ?? appFullName),
-                new XAttribute("type", type),
+                EnumValue.ToXAttribute("type", type),
                 new XAttribute("UseNewAutofitDefaults", UseNewAutofitDefaults),
                 ((IXElementCreator)MasterSlides).CreateXElement(writer, MasterIdListName),
                 AssetsForSerialization.CreateXElement(writer, AssetListName));
