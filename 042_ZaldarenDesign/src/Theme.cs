@@ -391,7 +391,7 @@ namespace Zaldaren.Design
             {
                 using var package = ThemePackageFactory.CreateThemePackage(fileName);
                 var mainPart = package.MainPart ?? package.AddMainPart();
-                using (var context = ThemePackageFactory.CreateStreamingContext(package))
+                using (var context = new XStreamingContext(package, XContextState.Theme, ProjectFile.Current?.FileVersionEnforcer))
                 using (var writer = new XWriter(package, mainPart, context, null))
                 {
                     writer.Add(new XElement(ProjectProvider.Current?.XName ?? "project",
@@ -423,7 +423,7 @@ namespace Zaldaren.Design
             element.Add(new XAttribute("name", Name),
                 new XAttribute("displayIdx", displayIndex),
                 new XAttribute("appName", AssemblyEx.GetEntryAssembly()?.FullName ?? appFullName),
-                new XAttribute("type", type),
+                EnumValue.ToXAttribute("type", type),
                 new XAttribute("UseNewAutofitDefaults", UseNewAutofitDefaults),
                 ((IXElementCreator)MasterSlides).CreateXElement(writer, MasterIdListName),
                 AssetsForSerialization.CreateXElement(writer, AssetListName));
