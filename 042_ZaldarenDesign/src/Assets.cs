@@ -26,27 +26,6 @@ namespace Zaldaren.Design;
 [Serializable]
 internal sealed partial class Assets : DisposableBase, IAssets
 {
-    /// <summary>Tells the user that the audio file can't be imported.</summary>
-    internal static void WarnUnsupportedAudio(string fileName)
-    {
-        Zaldaren.Windows.Forms.MessageBoxEx.ShowWarning(string.Format(System.Globalization.CultureInfo.CurrentCulture,
-            Zaldaren.Resources.Properties.Resources.UnsupportedAudioX, Path.GetFileName(fileName)));
-    }
-
-    /// <summary>Tells the user that the audio files can't be imported, one name a line.</summary>
-    internal static void WarnUnsupportedAudio(IList<string> fileNames)
-    {
-        Zaldaren.Windows.Forms.MessageBoxEx.ShowWarning(string.Format(System.Globalization.CultureInfo.CurrentCulture,
-            Zaldaren.Resources.Properties.Resources.UnsupportedAudioFilesX,
-            string.Join(Environment.NewLine, fileNames.Select(Path.GetFileName))));
-    }
-
-    /// <summary>Tells the user that the video file can't be imported.</summary>
-    internal static void WarnUnsupportedMovie(string fileName)
-    {
-        Zaldaren.Windows.Forms.MessageBoxEx.ShowWarning(string.Format(System.Globalization.CultureInfo.CurrentCulture,
-            Zaldaren.Resources.Properties.Resources.UnsupportedMovieX, Path.GetFileName(fileName)));
-    }
 
     internal const string LocalName = "assets";
 

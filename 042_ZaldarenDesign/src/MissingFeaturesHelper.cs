@@ -7,6 +7,7 @@ using Zaldaren.Package;
 using Zaldaren.Resources.Properties;
 using Zaldaren.Windows.Forms;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.Design;
 

@@ -1,12 +1,9 @@
 using System;
-using System.Drawing.Imaging;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Drawing;
-using Zaldaren.Drawing.Theme;
-using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Runtime;
 using Zaldaren.Runtime.Serialization;
@@ -20,50 +17,6 @@ namespace Zaldaren.Design;
 [Serializable]
 public sealed class PictureFill : AppearanceExtenderProvider, IPictureFill
 {
-    /// <summary>
-    /// Applies the picture's colour corrections to the bitmap in place: recolour first, then
-    /// brightness and contrast (levels in percent, 0 leaves the picture as it is), then the alpha
-    /// (0 to 1) when one is given. A hidden state is darkened afterwards by the painter.
-    /// </summary>
-    public static void ApplyCorrections(PaintState paintState, DrawingTheme drawingTheme, BitmapPrimitive bitmap,
-        IPictureFormat pictureFormat, float? alpha = null)
-    {
-        if (bitmap == null)
-            return;
-
-        if (pictureFormat != null)
-        {
-            ColorMatrix matrix = null;
-            if (pictureFormat.Recolor is not (PictureRecolor.Default or PictureRecolor.Custom or PictureRecolor.None))
-            {
-                var recolor = drawingTheme != null ? pictureFormat.RecolorVariation.ToColor(drawingTheme) : Color.Empty;
-                matrix = AppearancePainter.GetColorMatrix(pictureFormat.Recolor, recolor, pictureFormat.RecolorType);
-            }
-
-            var brightness = pictureFormat.BrightnessLevel / 100f;
-            var contrast = 1f + pictureFormat.ContrastLevel / 100f;
-            if (brightness != 0f || contrast != 1f)
-            {
-                var offset = brightness + (1f - contrast) / 2f;
-                var levels = new ColorMatrix(new[]
-                {
-                    new[] { contrast, 0f, 0f, 0f, 0f },
-                    new[] { 0f, contrast, 0f, 0f, 0f },
-                    new[] { 0f, 0f, contrast, 0f, 0f },
-                    new[] { 0f, 0f, 0f, 1f, 0f },
-                    new[] { offset, offset, offset, 0f, 1f }
-                });
-                matrix = matrix == null ? levels : AppearancePainter.Multiply(levels, matrix);
-            }
-
-            if (matrix != null)
-                bitmap.ColorTwist(matrix);
-        }
-
-        if (alpha is { } a && a < 1f)
-            bitmap.AlphaPremul((byte)Math.Max(0, Math.Min(255, (int)Math.Round(a * 255f))));
-    }
-
     private Guid assetGuid;
     private IAsset? asset;
     private Image? image;

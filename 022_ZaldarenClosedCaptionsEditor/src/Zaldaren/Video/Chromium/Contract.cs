@@ -1,3 +1,5 @@
+using Zaldaren.Design;
+
 namespace Zaldaren.Video.Chromium;
 
 /// <summary>
