@@ -55,6 +55,9 @@ public abstract class MainForm : MainFormBase
     /// <summary>Closes every slide tab.</summary>
     public abstract void CloseSlidePages();
 
+    /// <summary>Shows the preview view that the preview command prepared.</summary>
+    public abstract void ShowPreview();
+
     /// <summary>The window's title for the current project.</summary>
     protected abstract string GetCaption();
 

@@ -296,5 +296,34 @@ namespace Zaldaren.Design
         protected abstract IClassFactory CreateClassFactoryInstance();
 
         protected abstract string GetBackupTag(Version fileVersion);
+
+        /// <summary>
+        /// Copies the current project's file beside it, its name extended by the appendage (and a
+        /// number where that name is taken); false when there is no saved file or it could not be
+        /// copied.
+        /// </summary>
+        public static bool SaveBackup(string appendage)
+        {
+            var fileName = Current?.FileName;
+            if (string.IsNullOrEmpty(fileName) || !System.IO.File.Exists(fileName))
+                return false;
+
+            var folder = System.IO.Path.GetDirectoryName(fileName) ?? string.Empty;
+            var name = System.IO.Path.GetFileNameWithoutExtension(fileName) + " " + appendage;
+            var extension = System.IO.Path.GetExtension(fileName);
+            var backup = System.IO.Path.Combine(folder, name + extension);
+            for (var i = 2; System.IO.File.Exists(backup); i++)
+                backup = System.IO.Path.Combine(folder, $"{name} ({i}){extension}");
+
+            try
+            {
+                System.IO.File.Copy(fileName, backup);
+                return true;
+            }
+            catch (Exception ex) when (ex is System.IO.IOException or UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
     }
 }
