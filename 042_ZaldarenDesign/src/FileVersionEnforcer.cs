@@ -53,7 +53,7 @@ public sealed class FileVersionEnforcer(System.Version currentFileVersion, IEnum
     /// descriptor should include the feature name, description, and activation status.</param>
     /// <returns>An enumerable collection of feature descriptors that are present in the target file edition but missing from the
     /// current edition.</returns>
-    public IEnumerable<(string featureName, string description, bool activated)> GetMissingFeatures(IEnumerable<(string featureName, string description, bool activated)> featureManifest)
+    public IEnumerable<(string Name, string Description, bool IsFixable)> GetMissingFeatures(IEnumerable<(string featureName, string description, bool activated)> featureManifest)
     {
         // Manifest names are matched to available features ignoring case, so "Quiz" and "quiz" are
         // the same feature.

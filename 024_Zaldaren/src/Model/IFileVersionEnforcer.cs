@@ -10,8 +10,8 @@ public interface IFileVersionEnforcer
     bool IsMajorVersionOlder(Version targetFileVersion);
 
     /// <summary>
-    /// The result tuple elements are unnamed; their positions follow the manifest's (string,
-    /// string, bool) shape.
+    /// The missing features, each as the manifest gives it: its name, its description and whether
+    /// the user can fix its absence (IsFixable).
     /// </summary>
-    IEnumerable<(string featureName, string description, bool activated)> GetMissingFeatures(IEnumerable<(string featureName, string description, bool activated)> featureManifest);
+    IEnumerable<(string Name, string Description, bool IsFixable)> GetMissingFeatures(IEnumerable<(string featureName, string description, bool activated)> featureManifest);
 }
