@@ -62,7 +62,7 @@ public class SlideView : UserControl
     /// </summary>
     public virtual bool InlineEdit(Zaldaren.Drawing.Imaging.EditEventArgs e)
     {
-        if (e?.Layer is not Zaldaren.Design.Shapes.ShapeLayer layer || layer.Shape is not { CanInlineEdit: true })
+        if (e?.Layer is not ShapeLayer layer || layer.Shape is not { CanInlineEdit: true })
         {
             return false;
         }
