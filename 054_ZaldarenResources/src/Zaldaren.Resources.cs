@@ -6819,6 +6819,13 @@ namespace Zaldaren.Resources
         OptionB,
         WinMediaPlayerAdd,
         BrightnessSaveTransparent,
-        MessageBoxError
+        MessageBoxError,
+        PersonFigure,
+        StatisticsRedo,
+        Undo,
+        iPod,
+        LocalizeableMenu_16x,
+        EditVideoIcon16,
+        InsertChartC
     }
 }
