@@ -6826,6 +6826,7 @@ namespace Zaldaren.Resources
         iPod,
         LocalizeableMenu_16x,
         EditVideoIcon16,
-        InsertChartC
+        InsertChartC,
+        ImageFileName
     }
 }
