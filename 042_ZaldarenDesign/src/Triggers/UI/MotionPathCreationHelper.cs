@@ -25,7 +25,7 @@ public static class MotionPathCreationHelper
             ShapeMotionAnimation.Turns => ShapeFactory.CreateShape<ITurnMotionPath>(path => path.Initialize(shape, false)),
             ShapeMotionAnimation.Circle => ShapeFactory.CreateShape<IShapeMotionPath>(path => path.Initialize(shape, ShapeMotionPathType.Circle, false)),
             ShapeMotionAnimation.Square => ShapeFactory.CreateShape<IShapeMotionPath>(path => path.Initialize(shape, ShapeMotionPathType.Square, false)),
-            ShapeMotionAnimation.EqualTriangle => ShapeFactory.CreateShape<IShapeMotionPath>(path => path.Initialize(shape, ShapeMotionPathType.TriangleEquilateral, false)),
+            ShapeMotionAnimation.EqualTriangle => ShapeFactory.CreateShape<IShapeMotionPath>(path => path.Initialize(shape, ShapeMotionPathType.EqualTriangle, false)),
             ShapeMotionAnimation.Trapezoid => ShapeFactory.CreateShape<IShapeMotionPath>(path => path.Initialize(shape, ShapeMotionPathType.Trapezoid, false)),
             _ => null
         };
