@@ -1,5 +1,9 @@
 using System;
+using System.Threading;
+using System.Threading.Tasks;
 using Zaldaren.Design.ReachThreeSixty;
+using Zaldaren.Model;
+using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.Design.Publish.ReachThreeSixty;
 
@@ -36,5 +40,33 @@ public class TargetContext : LmsLrsTargetContext
             lastVersion = value;
             Updated?.Invoke(this, EventArgs.Empty);
         }
+    }
+
+    /// <summary>
+    /// Prepares the target while the publish dialog opens: with Reach 360 on and its service
+    /// reachable, the version last published for the project is read (null when there is none),
+    /// so the target shows whether it publishes a new course or a new version.
+    /// </summary>
+    public async Task InitializeAsync(IProjectMetadata projectMetadata, PublishTargets publishTargets, ReachPublisher reachPublisher,
+        IServiceToggles serviceToggles, IConnection connection)
+    {
+        ProjectMetadata ??= projectMetadata;
+        if (!serviceToggles.IsReachEnabled || reachPublisher == null)
+        {
+            return;
+        }
+
+        if (connection != null && await connection.CheckReachStatusAsync().ConfigureAwait(false) != ConnectionStatus.Connected)
+        {
+            return;
+        }
+
+        var project = Project ?? ProjectProvider.Current;
+        if (project == null)
+        {
+            return;
+        }
+
+        LastVersion = await reachPublisher.FindLastPublishedAsync(project.Guid, CancellationToken.None).ConfigureAwait(false);
     }
 }
