@@ -20,10 +20,15 @@ internal static class RestartResumeInfo
                 value = Zaldaren.Design.Properties.Resources.RestartResumePrompt;
                 break;
             case RestartResume.Always:
+            case RestartResume.AlwaysLaunchFirstSlide:
                 value = Zaldaren.Design.Properties.Resources.RestartResumeAlways;
                 break;
             case RestartResume.Never:
+            case RestartResume.AlwaysShowResumeDialog:
                 value = Zaldaren.Design.Properties.Resources.RestartResumeNever;
+                break;
+            case RestartResume.ShowDialogUnlessAllQuizzesPassed:
+                value = Zaldaren.Design.Properties.Resources.RestartResumePrompt;
                 break;
             default:
                 throw new ArgumentOutOfRangeException(nameof(restartResume));

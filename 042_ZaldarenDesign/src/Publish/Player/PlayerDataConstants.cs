@@ -429,7 +429,18 @@ namespace Zaldaren.Design.Publish.Player
         /// </summary>
         Prompt,
         Always,
-        Never
+        Never,
+
+        /// <summary>
+        /// The names players before version 1 stored; reading such a player upgrades them to
+        /// Always, Never and Prompt (PlayerData), and nothing sets them.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        AlwaysLaunchFirstSlide,
+        [System.ComponentModel.Browsable(false)]
+        AlwaysShowResumeDialog,
+        [System.ComponentModel.Browsable(false)]
+        ShowDialogUnlessAllQuizzesPassed
     }
 
     public enum PlayerThemeKind
