@@ -6,6 +6,8 @@ using System;
 
 namespace Zaldaren.Design;
 
+using VideoImportSource = Zaldaren.Design.Video.VideoImportSource;
+
 internal interface IInsertVideoCommand : ICommand
 {
     #region methods

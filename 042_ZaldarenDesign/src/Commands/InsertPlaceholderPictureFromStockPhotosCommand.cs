@@ -11,7 +11,7 @@ internal sealed class InsertPlaceholderPictureFromStockPhotosCommand
     /// <summary>
     /// Limits placeholder stock media to images and icons.
     /// </summary>
-    public InsertPlaceholderPictureFromStockPhotosCommand() : base(new[] { StockMediaType.Image, StockMediaType.Icon })
+    public InsertPlaceholderPictureFromStockPhotosCommand() : base(new[] { StockMediaType.Photo, StockMediaType.Icon })
     {
     }
 }

@@ -10,7 +10,7 @@ namespace Zaldaren.Design.Commands
         /// Access key CI must stay distinct from the sibling keys IL, PH and CV.
         /// </summary>
         public RibbonInsertStockIconsCommand()
-            : base(ThreeSixty.Model.StockMediaType.Icons, StockImages.Resources_Images_Group) =>
+            : base(ThreeSixty.Model.StockMediaType.Icon, StockImages.Resources_Images_Group) =>
             QuickAccessKey = "CI";
     }
 }

@@ -10,7 +10,7 @@ namespace Zaldaren.Design.Commands
         /// This command passes the Symbols media type, although it is named for illustrations.
         /// </summary>
         public RibbonInsertStockIllustrationsCommand()
-            : base(ThreeSixty.Model.StockMediaType.Symbols, StockImages.Resources_Images1_Group) =>
+            : base(ThreeSixty.Model.StockMediaType.Illustration, StockImages.Resources_Images1_Group) =>
             QuickAccessKey = "IL";
     }
 }

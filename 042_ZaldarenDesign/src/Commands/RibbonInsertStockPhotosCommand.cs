@@ -9,7 +9,7 @@ namespace Zaldaren.Design.Commands
     internal sealed class RibbonInsertStockPhotosCommand : InsertStockMediaCommand
     {
         public RibbonInsertStockPhotosCommand()
-            : base(StockMediaType.Photos, StockImages.Resources_Images3_Group)
+            : base(StockMediaType.Photo, StockImages.Resources_Images3_Group)
         {
             QuickAccessKey = "PH";
             // Of the four stock media commands, only photos adds a keyboard shortcut alongside its

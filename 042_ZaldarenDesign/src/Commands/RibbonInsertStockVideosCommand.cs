@@ -10,7 +10,7 @@ namespace Zaldaren.Design.Commands
         /// Each stock command has its own media type, image group and access key.
         /// </summary>
         public RibbonInsertStockVideosCommand()
-            : base(ThreeSixty.Model.StockMediaType.Videos, StockImages.Resources_Images5_Group) =>
+            : base(ThreeSixty.Model.StockMediaType.Video, StockImages.Resources_Images5_Group) =>
             QuickAccessKey = "CV";
     }
 }

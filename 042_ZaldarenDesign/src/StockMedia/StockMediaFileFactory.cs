@@ -26,7 +26,7 @@ public sealed class StockMediaFileFactory : IStockMediaFileFactory
     {
         switch (stockMediaResult.StockMediaType)
         {
-            case ThreeSixty.Model.StockMediaType.Image:
+            case ThreeSixty.Model.StockMediaType.Photo:
             case ThreeSixty.Model.StockMediaType.Icon:
                 // The image is decoded only to read its raw format for the extension. It is
                 // disposed before the copy, which reads the stream again.

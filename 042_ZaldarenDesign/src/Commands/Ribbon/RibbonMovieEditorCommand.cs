@@ -176,7 +176,6 @@ public class RibbonMovieEditorCommand : BaseCommand
     {
         var import = VideoImporter.Import(
             sourceFilePath,
-            encodeIntoCompressedFormat: false,
             importSource: importSource);
 
         if (!import.Success)

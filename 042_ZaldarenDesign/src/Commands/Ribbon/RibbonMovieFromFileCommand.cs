@@ -20,11 +20,13 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Windows.Forms.VisualStyles;
 
-using Message = AssetMessages.NewCaptionableAssetsImported;
-using MessageSource = AssetMessages.NewCaptionableAssetsImportedSource;
+using Message = Zaldaren.Design.AssetMessages.NewCaptionableAssetsImported;
+using MessageSource = Zaldaren.Design.AssetMessages.NewCaptionableAssetsImportedSource;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using VideoImportSource = Zaldaren.Design.Video.VideoImportSource;
+
     ///<summary>
     /// RibbonMovieFromFileCommand
     ///</summary>
@@ -96,9 +98,9 @@ namespace Zaldaren.Design.Commands.Ribbon
             using (var openFileDialog = new OpenFileDialog
             {
                 Title = Properties.Resources.InsertVideo,
-                Filter = Instances.EnvironmentSettings.MovieOpenFilterWithoutFlash,
-                InitialDirectory = Instances.EnvironmentSettings.MovieDirectory,
-                FilterIndex = Instances.EnvironmentSettings.MovieOpenFilterDefaultIndex,
+                Filter = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.MovieOpenFilterWithoutFlash,
+                InitialDirectory = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.MovieDirectory,
+                FilterIndex = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.MovieOpenFilterDefaultIndex,
                 Multiselect = multiSelect
             })
             {
@@ -119,7 +121,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                         files = selectedFiles;
                         // Remembers the folder of the first selected file so the next browse opens
                         // there.
-                        Instances.EnvironmentSettings.MovieDirectory = System.IO.Path.GetDirectoryName(openFileDialog.FileName);
+                        Zaldaren.Windows.Forms.Instances.EnvironmentSettings.MovieDirectory = System.IO.Path.GetDirectoryName(openFileDialog.FileName);
                         return files.Length > 0;
                     }
                 }
@@ -183,11 +185,11 @@ namespace Zaldaren.Design.Commands.Ribbon
                     using var flvInfo = new FlvInfo(fileName);
                     switch (flvInfo.Result)
                     {
-                        case FlvInfoResult.InUse:
+                        case FlvInfoResult.FileOpenInAnotherProcess:
                             MessageBoxEx.ShowError(string.Format(Zaldaren.Resources.Properties.Resources.FileInUse, Path.GetFileName(fileName)));
                             return false;
 
-                        case FlvInfoResult.NotMovie:
+                        case FlvInfoResult.Failure:
                             Assets.WarnUnsupportedMovie(fileName);
                             return false;
                         default:
@@ -474,7 +476,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                 return;
             }
 
-            ApplicationDispatcher.Messages.Dispatch(new global::AssetMessages.AssetsRequiringAltTextAdded(assets, nameof(RibbonMovieFromFileCommand)));
+            ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.AssetMessages.AssetsRequiringAltTextAdded(assets, nameof(RibbonMovieFromFileCommand)));
         }
 
         /// <summary>
