@@ -404,7 +404,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             // Initialize runs before the individual properties are set, so those assignments take
             // effect after it.
             movieClip.Initialize(fileName, videoDisplayMode, true);
-            movieClip.Mode = VideoMode.File;
+            movieClip.Mode = VideoMode.Video;
             movieClip.ShowControls = showControls;
             movieClip.Mute = mute;
             movieClip.Volume = volume;
@@ -412,7 +412,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             movieClip.VideoDisplayMode = videoDisplayMode;
 
             // Default to 3 seconds for thumbnails
-            if (videoDisplayMode == VideoDisplayMode.Thumbnail)
+            if (videoDisplayMode == VideoDisplayMode.InNewBrowserWindow)
             {
                 // Duration is in milliseconds: 3000 is 3 seconds.
                 movieClip.Duration = 3000;
@@ -557,9 +557,9 @@ namespace Zaldaren.Design.Commands.Ribbon
                 false,
                 false,
                 50,
-                BrowserControls.None,
-                PlayMovie.OnLoad,
-                VideoDisplayMode.Standard,
+                BrowserControls.NoControls,
+                PlayMovie.Automatically,
+                VideoDisplayMode.InSlide,
                 placeHolder,
                 closedCaptionsAsset
             );
@@ -667,7 +667,7 @@ namespace Zaldaren.Design.Commands.Ribbon
         {
             // Refreshes the editing context, including zoom, only while the slide view is shown.
             if (SlideView != null && SlideView.Visible)
-                (SlideView.ParentForm as Windows.Forms.Forms.MainFormBase)?.UpdateEditingContext(includeZoomState: true);
+                (SlideView.ParentForm as Windows.Forms.Forms.MainFormBase)?.UpdateEditingContext(true);
         }
 
         #endregion
