@@ -201,7 +201,7 @@ public class RibbonMovieEditorCommand : BaseCommand
         if (!string.IsNullOrWhiteSpace(newVideoAsset.AssetFileExtension))
         {
             var videoSource = FormatterContext.Video;
-            videoSource.VideoSourceType = VideoSourceType.None;
+            videoSource.VideoSourceType = VideoSourceType.Local;
             videoSource.EmbedCode = string.Empty;
         }
 
