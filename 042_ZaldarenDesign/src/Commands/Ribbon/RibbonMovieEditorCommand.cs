@@ -176,7 +176,6 @@ public class RibbonMovieEditorCommand : BaseCommand
     {
         var import = VideoImporter.Import(
             sourceFilePath,
-            encodeIntoCompressedFormat: false,
             importSource: importSource);
 
         if (!import.Success)
@@ -202,7 +201,7 @@ public class RibbonMovieEditorCommand : BaseCommand
         if (!string.IsNullOrWhiteSpace(newVideoAsset.AssetFileExtension))
         {
             var videoSource = FormatterContext.Video;
-            videoSource.VideoSourceType = VideoSourceType.None;
+            videoSource.VideoSourceType = VideoSourceType.Local;
             videoSource.EmbedCode = string.Empty;
         }
 
