@@ -8,11 +8,9 @@ public static class AssetExtensions
 {
     /// <summary>
     /// Tells the user that the file an image asset was to be made from (its source path) holds no
-    /// image the program can read.
+    /// image the program can read (as Assets.WarnUnsupportedImage does).
     /// </summary>
-    public static void WarnUnsupportedImage(this IAssets assets, string source) =>
-        Zaldaren.Windows.Forms.MessageBoxEx.ShowWarning(string.Format(System.Globalization.CultureInfo.CurrentCulture,
-            Zaldaren.Resources.Properties.Resources.UnsupportedImageX, System.IO.Path.GetFileName(source)));
+    public static void WarnUnsupportedImage(this IAssets assets, string source) => Assets.WarnUnsupportedImage(source);
 
     public static void CopyPropertiesFrom(this IMutableAsset targetAsset, IAsset sourceAsset)
     {
