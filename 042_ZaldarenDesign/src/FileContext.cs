@@ -1,4 +1,5 @@
 using System;
+using System.IO.Packaging;
 using System.Runtime.Serialization;
 
 namespace Zaldaren.Design;
@@ -14,6 +15,12 @@ public class FileContext
     public Version SourceFileVersion { get; }
 
     public Version DestinationFileVersion { get; }
+
+    /// <summary>
+    /// The structured storage of a file of the older binary format, where lists keep their items in
+    /// streams of their own; null for a package file.
+    /// </summary>
+    public EncryptedPackageEnvelope Envelope { get; set; }
 
     public FileContext(SerializationBinder binder, Version sourceFileVersion, Version destinationFileVersion)
     {

@@ -5,6 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.IO;
 using System.IO.Packaging;
+using CompressionOption = System.IO.Packaging.CompressionOption;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters;
@@ -29,7 +30,6 @@ using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Translation;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
-using CompressionOption = Zaldaren.Package.CompressionOption;
 
 namespace Zaldaren.Design
 {
@@ -273,7 +273,7 @@ namespace Zaldaren.Design
                                 {
                                     var slideStreamName = slide.UniqueKey;
 
-                                    using (var streamInfo = slidesStorage.CreateStream(slideStreamName, CompressionOption.Fast, EncryptionOption.None))
+                                    var streamInfo = slidesStorage.CreateStream(slideStreamName, CompressionOption.Fast, EncryptionOption.None);
                                     {
                                         using (var stream = streamInfo.GetStream(FileMode.Create))
                                         {
@@ -299,7 +299,7 @@ namespace Zaldaren.Design
                             var streamName = CommonUtils.GetUniqueKey();
                             info.AddValue("streamname", streamName);
 
-                            using (var streamInfo = slidesStorage.CreateStream(streamName, CompressionOption.Fast, EncryptionOption.None))
+                            var streamInfo = slidesStorage.CreateStream(streamName, CompressionOption.Fast, EncryptionOption.None);
                             {
                                 using (var stream = streamInfo.GetStream(FileMode.Create))
                                 {
@@ -352,7 +352,7 @@ namespace Zaldaren.Design
 
                                 if (slidesStorage.StreamExists(streamName))
                                 {
-                                    using (var streamInfo = slidesStorage.GetStreamInfo(streamName))
+                                    var streamInfo = slidesStorage.GetStreamInfo(streamName);
                                     {
                                         using (var stream = streamInfo.GetStream())
                                         {
@@ -381,7 +381,7 @@ namespace Zaldaren.Design
                         var streamName = Zaldaren.Runtime.Serialization.Serialization.TryGetString(info, "streamname", string.Empty);
                         if (!string.IsNullOrEmpty(streamName) && slidesStorage.StreamExists(streamName))
                         {
-                            using (var streamInfo = slidesStorage.GetStreamInfo(streamName))
+                            var streamInfo = slidesStorage.GetStreamInfo(streamName);
                             {
                                 using (var stream = streamInfo.GetStream())
                                 {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
@@ -215,7 +216,15 @@ namespace Zaldaren.Collections
 
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            info.AddValue(SerializationConstants.List, ToArray().ToList());
+            PersistList(info, context, new ArrayList(ToArray()));
+        }
+
+        /// <summary>
+        /// Writes the items; a derived list may keep them elsewhere and write only where.
+        /// </summary>
+        protected virtual void PersistList(SerializationInfo info, StreamingContext context, ArrayList list)
+        {
+            info.AddValue(SerializationConstants.List, list.Cast<T>().ToList());
         }
 
         public virtual void SetObjectData(SerializationInfo info, StreamingContext context)
@@ -226,6 +235,22 @@ namespace Zaldaren.Collections
             {
                 SetObjectData(enumerator.Current, converter, context);
             }
+
+            // Items that a derived list kept elsewhere are read back through LoadPersistedList.
+            if (serializedList == null)
+            {
+                serializedList = LoadPersistedList(info, context)?.Cast<T>().ToList();
+            }
+        }
+
+        /// <summary>
+        /// Reads the items that PersistList wrote; null when there are none.
+        /// </summary>
+        protected virtual ArrayList LoadPersistedList(SerializationInfo info, StreamingContext context)
+        {
+            return Runtime.Serialization.Serialization.TryGetValue(info, SerializationConstants.List, typeof(List<T>)) is List<T> items
+                ? new ArrayList(items)
+                : null;
         }
 
         protected virtual bool SetObjectData(SerializationEntry entry, IFormatterConverter c, StreamingContext context)
