@@ -372,6 +372,22 @@ public sealed class PictureFill : AppearanceExtenderProvider, IPictureFill
     }
 
     /// <summary>
+    /// Applies the picture format's corrections to the pixels (see GetCorrectionMatrix), then its
+    /// opacity (a percentage) times the alpha given (0 to 1), where that is below full.
+    /// </summary>
+    public static void ApplyCorrections(Zaldaren.Drawing.Imaging.PaintState paintState, Zaldaren.Drawing.Theme.DrawingTheme? drawingTheme,
+        Zaldaren.Drawing.Imaging.BitmapPrimitive buffer, IPictureFormat? format, float? alpha = null)
+    {
+        var matrix = GetCorrectionMatrix(format, drawingTheme);
+        if (matrix is not null)
+            buffer.ColorTwist(matrix);
+
+        var opacity = (format?.Opacity ?? 100f) / 100f * (alpha ?? 1f);
+        if (opacity < 1f)
+            buffer.AlphaPremul((byte)(255 * Math.Max(0f, opacity)));
+    }
+
+    /// <summary>
     /// Draws the source rectangle of the image into the destination rectangle with the picture
     /// format's corrections and opacity, times alpha (a percentage); pixels within 10 of the colour
     /// key on every channel are left out. A negative destination width or height flips the image.
