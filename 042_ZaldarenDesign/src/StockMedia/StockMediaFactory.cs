@@ -21,7 +21,7 @@ namespace Zaldaren.Design.StockMedia
         /// </summary>
         private static readonly IImageContainerFactory ImageContainerFactory = new ImageContainerFactory();
         private static readonly IStockImageFactory StockImageFactory = new StockImageFactory(ImageContainerFactory);
-        private static readonly IStockMediaFileFactory StockMediaFileFactory = new Design.StockMedia.StockMediaFileFactory(new PathHelperWrapper(), new FileSystemWrapper());
+        private static readonly IStockMediaFileFactory StockMediaFileFactory = new Design.StockMedia.StockMediaFileFactory(new PathHelperService(), new FileSystemWrapper());
         /// <summary>
         /// The name calculators read the current slide base and project through lambdas, so they
         /// always see the project active at call time, not at type initialisation.

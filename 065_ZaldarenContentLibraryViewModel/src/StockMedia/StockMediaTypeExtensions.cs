@@ -17,13 +17,13 @@ namespace Zaldaren.ContentLibrary.ViewModel.StockMedia
         {
             switch (stockMediaType)
             {
-                case StockMediaType.Photos:
+                case StockMediaType.Photo:
                     return Properties.Resources.Photos;
-                case StockMediaType.Illustrations:
+                case StockMediaType.Illustration:
                     return Properties.Resources.Illustrations;
-                case StockMediaType.Icons:
+                case StockMediaType.Icon:
                     return Properties.Resources.Icons;
-                case StockMediaType.Videos:
+                case StockMediaType.Video:
                     return Properties.Resources.Videos;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(stockMediaType), stockMediaType, null);
@@ -34,13 +34,13 @@ namespace Zaldaren.ContentLibrary.ViewModel.StockMedia
         {
             switch (stockMediaType)
             {
-                case StockMediaType.Photos:
+                case StockMediaType.Photo:
                     return Properties.Resources.PhotoLowerCase;
-                case StockMediaType.Illustrations:
+                case StockMediaType.Illustration:
                     return Properties.Resources.IllustrationLowerCase;
-                case StockMediaType.Icons:
+                case StockMediaType.Icon:
                     return Properties.Resources.IconLowerCase;
-                case StockMediaType.Videos:
+                case StockMediaType.Video:
                     return Properties.Resources.VideoLowerCase;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(stockMediaType), stockMediaType, null);
@@ -51,13 +51,13 @@ namespace Zaldaren.ContentLibrary.ViewModel.StockMedia
         {
             switch (stockMediaType)
             {
-                case StockMediaType.Photos:
+                case StockMediaType.Photo:
                     return Properties.Resources.SearchStockPhotos;
-                case StockMediaType.Illustrations:
+                case StockMediaType.Illustration:
                     return Properties.Resources.SearchStockIllustrations;
-                case StockMediaType.Icons:
+                case StockMediaType.Icon:
                     return Properties.Resources.SearchStockIcons;
-                case StockMediaType.Videos:
+                case StockMediaType.Video:
                     return Properties.Resources.SearchStockVideos;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(stockMediaType), stockMediaType, null);
@@ -68,13 +68,13 @@ namespace Zaldaren.ContentLibrary.ViewModel.StockMedia
         {
             switch (stockMediaType)
             {
-                case StockMediaType.Photos:
+                case StockMediaType.Photo:
                     return Properties.Resources.InsertStockPhotosToolTip;
-                case StockMediaType.Illustrations:
+                case StockMediaType.Illustration:
                     return Properties.Resources.InsertStockIllustrationsToolTip;
-                case StockMediaType.Icons:
+                case StockMediaType.Icon:
                     return Properties.Resources.InsertStockIconsToolTip;
-                case StockMediaType.Videos:
+                case StockMediaType.Video:
                     return Properties.Resources.InsertStockVideosToolTip;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(stockMediaType), stockMediaType, null);
@@ -85,13 +85,13 @@ namespace Zaldaren.ContentLibrary.ViewModel.StockMedia
         {
             switch (stockMediaType)
             {
-                case StockMediaType.Photos:
+                case StockMediaType.Photo:
                     return Properties.Resources.TheSelectedPhotosWereNotDownloaded;
-                case StockMediaType.Illustrations:
+                case StockMediaType.Illustration:
                     return Properties.Resources.TheSelectedIllustrationsWereNotDownloaded;
-                case StockMediaType.Icons:
+                case StockMediaType.Icon:
                     return Properties.Resources.TheSelectedIconsWereNotDownloaded;
-                case StockMediaType.Videos:
+                case StockMediaType.Video:
                     return Properties.Resources.TheSelectedVideosWereNotDownloaded;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(stockMediaType), stockMediaType, null);
@@ -105,13 +105,13 @@ namespace Zaldaren.ContentLibrary.ViewModel.StockMedia
         {
             switch (stockMediaType)
             {
-                case StockMediaType.Photos:
+                case StockMediaType.Photo:
                     return Properties.Resources.DownloadingPhotoXofYFormat;
-                case StockMediaType.Illustrations:
+                case StockMediaType.Illustration:
                     return Properties.Resources.DownloadingIllustrationXofYFormat;
-                case StockMediaType.Icons:
+                case StockMediaType.Icon:
                     return Properties.Resources.DownloadingIconXofYFormat;
-                case StockMediaType.Videos:
+                case StockMediaType.Video:
                     return Properties.Resources.DownloadingVideoXofYFormat;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(stockMediaType), stockMediaType, null);
@@ -122,13 +122,13 @@ namespace Zaldaren.ContentLibrary.ViewModel.StockMedia
         {
             switch (stockMediaType)
             {
-                case StockMediaType.Photos:
+                case StockMediaType.Photo:
                     return Properties.Resources.DownloadingStockPhotosCaption;
-                case StockMediaType.Illustrations:
+                case StockMediaType.Illustration:
                     return Properties.Resources.DownloadingStockIllustrationsCaption;
-                case StockMediaType.Icons:
+                case StockMediaType.Icon:
                     return Properties.Resources.DownloadingStockIconsCaption;
-                case StockMediaType.Videos:
+                case StockMediaType.Video:
                     return Properties.Resources.DownloadingStockVideosCaption;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(stockMediaType), stockMediaType, null);

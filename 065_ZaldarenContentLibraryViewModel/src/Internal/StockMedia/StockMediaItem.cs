@@ -62,7 +62,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.StockMedia
         /// Attribution applies only to images, and only when author name, provider name and author
         /// URL are all non-blank.
         /// </summary>
-        public bool HasAttribution => stockMediaType == StockMediaType.Image && !string.IsNullOrWhiteSpace(stockMedia.AuthorName) &&
+        public bool HasAttribution => stockMediaType == StockMediaType.Photo && !string.IsNullOrWhiteSpace(stockMedia.AuthorName) &&
                                       !string.IsNullOrWhiteSpace(stockMedia.ProviderName) && !string.IsNullOrWhiteSpace(stockMedia.AuthorUrl);
 
         public string AttributionText
@@ -120,7 +120,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.StockMedia
         {
             switch (stockMediaType)
             {
-                case StockMediaType.Image:
+                case StockMediaType.Photo:
                 case StockMediaType.Background:
                 {
                     if (stockMedia.Width.HasValue && stockMedia.Height.HasValue)
