@@ -19,7 +19,7 @@ internal sealed class InsertPlaceholderPictureFromFileCommand : InsertPlaceholde
     {
         var dlg = new MediaBrowser { Mode = MediaBrowseMode.RasterAndVector };
         // A cancelled browse inserts nothing and still completes the task.
-        if (!dlg.Browse(out var selectedFileName))
+        if (!dlg.Browse(out string selectedFileName))
         {
             return Task.FromResult<object>(null);
         }
