@@ -330,8 +330,8 @@ namespace Zaldaren.Player
                     sc.Description = md.Description;
                     // Separate output uses the language being published, Combined uses the primary
                     // language, any other mode uses the plain title.
-                    sc.LmsText = this.PlayerService.LanguageOutputType == LanguageOutputType.Separate ? md.TitleForLanguage(this.PlayerService.PublishSettings.Language)
-                        : this.PlayerService.LanguageOutputType == LanguageOutputType.Combined ? md.TitleForLanguage(this.PlayerService.PublishSettings.PrimaryLanguage)
+                    sc.LmsText = this.PlayerService.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders ? md.TitleForLanguage(this.PlayerService.PublishSettings.Language)
+                        : this.PlayerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder ? md.TitleForLanguage(this.PlayerService.PublishSettings.PrimaryLanguage)
                         : md.Title;
                 }
 
@@ -488,13 +488,13 @@ namespace Zaldaren.Player
 
                     // Scenes are added in content order, so order-number refs follow scene order,
                     // with bank slides mapped separately by their bank order.
-                    scene.AddSlideMapRef(map, eSlideMapRefType.BasedOnOrderNumber, string.Empty);
+                    scene.AddSlideMapRef(map, eSlideMapRefType.slide, string.Empty);
                 }
             }
 
             if (content.SlideBank != null)
             {
-                content.SlideBank.AddSlideMapRef(map, eSlideMapRefType.SlideBankOrderNumber, string.Empty);
+                content.SlideBank.AddSlideMapRef(map, eSlideMapRefType.slidebank, string.Empty);
             }
             content.SlideMap = map;
 

@@ -212,6 +212,100 @@ namespace Zaldaren.Bridgewater.Player
             }
         }
 
+        /// <summary>The absolute id of the scene the player starts with.</summary>
+        [XmlAttribute("entrypoint")]
+        [JsonProperty(PropertyName = "entrypoint")]
+        public string EntryPoint { get; set; }
+
+        [XmlElement("actionlink")]
+        [JsonProperty(PropertyName = "actionlinks")]
+        public List<bwActionLink> ActionLinks { get; set; } = new List<bwActionLink>();
+
+        [XmlElement("timer")]
+        [JsonProperty(PropertyName = "timers")]
+        public List<bwTimer> Timers { get; set; } = new List<bwTimer>();
+
+        [XmlElement("quiz")]
+        [JsonProperty(PropertyName = "quizzes")]
+        public List<Quizzing.bwQuiz> Quizzes { get; set; } = new List<Quizzing.bwQuiz>();
+
+        [XmlElement("scoring")]
+        [JsonProperty(PropertyName = "scoring")]
+        public List<Quizzing.bwScoring> Scorings { get; set; } = new List<Quizzing.bwScoring>();
+
+        [XmlElement("xapidata")]
+        [JsonProperty(PropertyName = "xapidata")]
+        public Quizzing.bwXApiData XApiData { get; set; }
+
+        [XmlElement("backgroundplaylist")]
+        [JsonProperty(PropertyName = "backgroundplaylists")]
+        public List<bwBackgroundPlaylist> BackgroundPlaylists { get; set; } = new List<bwBackgroundPlaylist>();
+
+        [XmlElement("playervariable")]
+        [JsonProperty(PropertyName = "playervariables")]
+        public List<bwPlayerVariable> PlayerVariables { get; set; } = new List<bwPlayerVariable>();
+
+        [XmlElement("localization")]
+        [JsonProperty(PropertyName = "localization")]
+        public bwLocalization Localization { get; set; }
+
+        [XmlElement("preview")]
+        [JsonProperty(PropertyName = "preview")]
+        public bwPreview Preview { get; set; }
+
+        [XmlElement("slidemap")]
+        [JsonProperty(PropertyName = "slidemap")]
+        public SlideMap.bwSlideMap SlideMap { get; set; }
+
+        public void AddActionLink(bwActionLink link)
+        {
+            ActionLinks.Add(link);
+        }
+
+        public void AddTimer(bwTimer timer)
+        {
+            Timers.Add(timer);
+        }
+
+        public void AddQuiz(Quizzing.bwQuiz quiz)
+        {
+            Quizzes.Add(quiz);
+        }
+
+        /// <summary>Adds the scoring; with replace, one of the same id already there is replaced.</summary>
+        public void AddScoring(Quizzing.bwScoring scoring, bool replace)
+        {
+            var index = Scorings.FindIndex(existing => existing.Id == scoring.Id);
+            if (index < 0)
+            {
+                Scorings.Add(scoring);
+            }
+            else if (replace)
+            {
+                Scorings[index] = scoring;
+            }
+        }
+
+        public void AddBackgroundPlaylist(bwBackgroundPlaylist playlist)
+        {
+            BackgroundPlaylists.Add(playlist);
+        }
+
+        /// <summary>Adds the player variable unless one of the same name is there already.</summary>
+        public void AddPlayerVariable(bwPlayerVariable variable)
+        {
+            if (!PlayerVariables.Any(existing => existing.Name == variable.Name))
+            {
+                PlayerVariables.Add(variable);
+            }
+        }
+
+        /// <summary>The scene of the given id, or null.</summary>
+        public bwScene FindScene(string id)
+        {
+            return m_lScenes?.FirstOrDefault(scene => scene.Id == id);
+        }
+
         public void AddScene(bwScene scene)
         {
             if (m_lScenes == null)

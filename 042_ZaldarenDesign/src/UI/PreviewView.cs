@@ -11,6 +11,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
+using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Publish.TargetContext;
 using Zaldaren.Design.PreviewModel;
