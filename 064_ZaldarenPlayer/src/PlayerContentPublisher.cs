@@ -620,7 +620,7 @@ namespace Zaldaren.Player
             var objectStateItemDataWithEmfScriptText = stageobj?.States?.Where(IsDataItemWithScriptText).ToList() ?? new List<bwObjectState>();
             var objectList = stageobj as bwIObjectList;
             var childIdsWithEmfScriptText = objectList != null
-                ? bwSlideBase.GetStageObjectsWork(objectList.Objects)
+                ? bwSlideBase.GetAllStageObjects(objectList.Objects)
                     .Where(child => HasScriptTextValue(child) || (child?.States?.Any(IsDataItemWithScriptText) ?? false) || (child?.Data?.ItemList?.Any(IsDataItemWithScriptText) ?? false))
                     .Select(child => child.FriendlyName)
                     .ToList()

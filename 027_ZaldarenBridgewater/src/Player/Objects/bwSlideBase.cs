@@ -16,7 +16,7 @@ namespace Zaldaren.Bridgewater.Player.Objects
     /// Base of slides and slide layers: the stage objects on them, their timeline and their
     /// animations.
     /// </summary>
-    public abstract class bwSlideBase : bwDisplayObject, bwIObjectList
+    public abstract class bwSlideBase : bwDisplayObject, bwIObjectList, IPlayerTimeline
     {
         private bwStageObjectList m_lObjects;
         private bwTimeline m_oTimeline;
@@ -25,6 +25,12 @@ namespace Zaldaren.Bridgewater.Player.Objects
 
         protected bwSlideBase()
         {
+        }
+
+        /// <summary>Actions at a time go to the slide's timeline.</summary>
+        public Events.Object.Slide.bwEvtTimeline AddAction(int time, Actions.bwAction action, Dictionary<Zaldaren.Translation.ILanguage, int> variantTimes = null)
+        {
+            return Timeline.AddAction(time, action, variantTimes);
         }
 
         protected bwSlideBase(DrawingTheme drawingTheme)
@@ -137,7 +143,7 @@ namespace Zaldaren.Bridgewater.Player.Objects
         [JsonIgnore]
         public IEnumerable<bwStageObject> AllStageObjects => GetAllStageObjects(m_lObjects);
 
-        private static IEnumerable<bwStageObject> GetAllStageObjects(bwStageObjectList list)
+        public static IEnumerable<bwStageObject> GetAllStageObjects(bwStageObjectList list)
         {
             if (list?.Objects == null)
             {

@@ -48,6 +48,21 @@ namespace Zaldaren.Bridgewater.Player.Objects
             return tick;
         }
 
+        /// <summary>Orders the tick events by their time (ticks of equal time keep their order).</summary>
+        public void SortEvents()
+        {
+            var ticks = FindAllEvents<bwEvtTimeline>();
+            foreach (var tick in ticks)
+            {
+                RemoveEvent(tick);
+            }
+
+            foreach (var tick in ticks.OrderBy(tick => tick.Time))
+            {
+                AddEvent(tick);
+            }
+        }
+
         /// <summary>
         /// This timeline in the given language: the language's duration and tick times where it
         /// has its own, under the slide's id.

@@ -39,6 +39,10 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
         [XmlEnum(Name = "acctext")]
         Unicode = acctext,
         [XmlEnum(Name = "hiddentext")]
-        ColorFill = hiddentext
+        ColorFill = hiddentext,
+
+        /// <summary>Text drawn into images (its own value: nothing above shares it).</summary>
+        [XmlEnum(Name = "image")]
+        Image = plaintext + 1
     }
 }
