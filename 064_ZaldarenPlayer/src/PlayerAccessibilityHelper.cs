@@ -31,16 +31,16 @@ public static class PlayerAccessibilityHelper
         // index already held by a nested object. If every index is -1, numbering starts at 0; if
         // the highest is 4, it starts at 5. Constrain clamps a wrapped sum back to 0.
         var index = MathEx.Constrain(FlattenStageObjects(sortedStageObjects).Max(item => item.TabIndex) + 1, 0, int.MaxValue);
-        // The top level always uses RightToLeft ordering, whatever direction any containing group
+        // The top level always uses Horizontal (row by row) ordering, whatever direction any containing group
         // declares.
-        SetDefaultTabOrderCore(sortedStageObjects, ref index, TabDirection.RightToLeft);
+        SetDefaultTabOrderCore(sortedStageObjects, ref index, TabDirection.Horizontal);
     }
 
     private static void SetDefaultTabOrderCore(IEnumerable<bwStageObject> stageObjects, ref int index, TabDirection tabDirection)
     {
-        // RightToLeft sorts by YPos first and then XPos; any other direction sorts by XPos first
+        // Horizontal sorts by YPos first and then XPos; any other direction sorts by XPos first
         // and then YPos.
-        foreach (bwStageObject stageObject in tabDirection == TabDirection.RightToLeft
+        foreach (bwStageObject stageObject in tabDirection == TabDirection.Horizontal
                                                   ? GetObjectsRequiringTabIndex(stageObjects, item => item.YPos, item => item.XPos)
                                                   : GetObjectsRequiringTabIndex(stageObjects, item => item.XPos, item => item.YPos))
         {
@@ -50,8 +50,8 @@ public static class PlayerAccessibilityHelper
             if (stageObject is bwIObjectList objectList && objectList.Objects is not null)
             {
                 // Lists that are not groups have no direction of their own and fall back to
-                // RightToLeft.
-                var tabDir = TabDirection.RightToLeft;
+                // Horizontal.
+                var tabDir = TabDirection.Horizontal;
                 if (objectList is bwObjGroup group)
                 {
                     tabDir = group.TabDirection;

@@ -113,4 +113,24 @@ public static class EnumerableExtensions
 
         return first;
     }
+
+    /// <summary>
+    /// The items and, depth first, each item's descendants (an item before its children); an item
+    /// whose children are null is a leaf.
+    /// </summary>
+    public static IEnumerable<T> Traverse<T>(this IEnumerable<T> source, Func<T, IEnumerable<T>> children)
+    {
+        foreach (var item in source)
+        {
+            yield return item;
+            var itemChildren = children(item);
+            if (itemChildren != null)
+            {
+                foreach (var child in itemChildren.Traverse(children))
+                {
+                    yield return child;
+                }
+            }
+        }
+    }
 }

@@ -13,6 +13,8 @@ namespace Zaldaren.Bridgewater.Player.Quizzing
         [XmlEnum(Name = "failed")]
         failed,
         [XmlEnum(Name = "incomplete")]
-        incomplete
+        incomplete,
+        [XmlEnum(Name = "unknown")]
+        Unknown
     }
 }

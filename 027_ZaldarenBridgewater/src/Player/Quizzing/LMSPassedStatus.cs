@@ -13,6 +13,8 @@ namespace Zaldaren.Bridgewater.Player.Quizzing
         [XmlEnum(Name = "passed")]
         passed,
         [XmlEnum(Name = "completed")]
-        completed
+        completed,
+        [XmlEnum(Name = "unknown")]
+        Unknown
     }
 }

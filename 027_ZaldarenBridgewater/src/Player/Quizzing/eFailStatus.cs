@@ -13,6 +13,10 @@ namespace Zaldaren.Bridgewater.Player.Quizzing
         [XmlEnum(Name = "fail")]
         fail,
         [XmlEnum(Name = "incomplete")]
-        incomplete
+        incomplete,
+        [XmlEnum(Name = "unknown")]
+        UnKnown,
+        [XmlEnum(Name = "known")]
+        Known
     }
 }

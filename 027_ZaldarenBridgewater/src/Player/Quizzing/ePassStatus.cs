@@ -13,6 +13,10 @@ namespace Zaldaren.Bridgewater.Player.Quizzing
         [XmlEnum(Name = "pass")]
         pass,
         [XmlEnum(Name = "complete")]
-        complete
+        complete,
+        [XmlEnum(Name = "unknown")]
+        UnKnown,
+        [XmlEnum(Name = "known")]
+        Known
     }
 }
