@@ -6,6 +6,7 @@ using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Design.Commands;
+using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Shapes.Controls.Dials;
 using Zaldaren.Design.Triggers.EmphasisAnimation;
 using Zaldaren.Design.UI.Ribbon;

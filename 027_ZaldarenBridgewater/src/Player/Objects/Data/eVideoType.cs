@@ -21,6 +21,9 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
         [XmlEnum(Name = "hls")]
         hls,
         [XmlEnum(Name = "webm")]
-        webm
+        webm,
+        /// <summary>The source file published as it is, in whatever format it came.</summary>
+        [XmlEnum(Name = "external")]
+        External
     }
 }
