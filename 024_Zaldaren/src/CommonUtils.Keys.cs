@@ -28,6 +28,18 @@ public static partial class CommonUtils
     }
 
     /// <summary>
+    /// The key of the text: the same text always gives the same key (its MD5 taken as a GUID), so a
+    /// name built from it stays the same from one publish to the next.
+    /// </summary>
+    public static string GetUniqueKey(string text)
+    {
+        using (var md5 = MD5.Create())
+        {
+            return new Guid(md5.ComputeHash(Encoding.UTF8.GetBytes(text ?? string.Empty))).GetUniqueKey();
+        }
+    }
+
+    /// <summary>
     /// Ten hex digits of the SHA-256 of the text: the same text always gives the same hash, and
     /// the hash can stand in a file or font name.
     /// </summary>

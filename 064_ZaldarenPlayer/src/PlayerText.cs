@@ -19,7 +19,7 @@ using System.Xml.Serialization;
 
 namespace Zaldaren.Player
 {
-    public sealed class PlayerText : DisposableBase
+    public sealed partial class PlayerText : DisposableBase
     {
         /// <summary>
         /// Resolved against the HTML5 output folder, so the WOFF fonts end up in a "data\fonts"
@@ -59,45 +59,6 @@ namespace Zaldaren.Player
         internal static string GetVectorFontName(FontItem fontItem)
         {
             return GetVectorFontName(fontItem.Name, fontItem.Style, fontItem.CharSet);
-        }
-
-        /// <summary>
-        /// Always uses character set 0 and adds a "v" before the unique key, e.g. ("Arial", Bold)
-        /// gives "ArialBold Charset0_v" followed by the key.
-        /// </summary>
-        public static string GetVariableFontName(string fontName, FontStyle fontStyle)
-        {
-            var baseFontName = GetVectorFontName(fontName, fontStyle, 0) + "v";
-            return baseFontName + CommonUtils.GetUniqueKey(baseFontName);
-        }
-
-        /// <summary>
-        /// Builds the name as font name, style words, " Charset", number, "_". For example
-        /// ("Arial", Bold|Italic, 0) gives "ArialBoldItalic Charset0_". The trailing "_" ends the
-        /// number, so "Arial Charset1_" is never a prefix of "Arial Charset10_".
-        /// </summary>
-        public static string GetVectorFontName(string fontName, FontStyle fontStyle, uint charSet)
-        {
-            var vectorFontName = new StringBuilder(fontName);
-
-            if ((fontStyle & FontStyle.Bold) > 0)
-                vectorFontName.Append("Bold");
-
-            if ((fontStyle & FontStyle.Italic) > 0)
-                vectorFontName.Append("Italic");
-
-            if ((fontStyle & FontStyle.Strikeout) > 0)
-                throw new NotImplementedException();
-
-            if ((fontStyle & FontStyle.Underline) > 0)
-                throw new NotImplementedException();
-
-            vectorFontName.Append(" Charset");
-            vectorFontName.Append(charSet);
-
-            vectorFontName.Append("_");
-
-            return vectorFontName.ToString();
         }
 
         /// <summary>
