@@ -127,7 +127,7 @@ public sealed class SlideMetadataRibbonPopup : RibbonContextPopup
 
         var item = new RibbonMenuItem(Properties.Resources.PictureFromFile)
         {
-            Image = StockResources.GetSharedImage(StockImages._462_Picture_16xMD_32bit)
+            Image = StockResources.GetSharedImage(StockImages.PictureFromFile16x16)
         };
         item.Activate += browseItem_Activate;
 
@@ -153,7 +153,7 @@ public sealed class SlideMetadataRibbonPopup : RibbonContextPopup
     /// Raises the BeforePopup event and populates the gallery.
     /// </summary>
     /// <param name="e">A <see cref="BeforePopupEventArgs" /> of the event data.</param>
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         PopulateGallery();
@@ -353,7 +353,7 @@ public sealed class SlideMetadataRibbonPopup : RibbonContextPopup
                 if (thumbnailProvider is null || !thumbnailProvider.IsValid || thumbnailProvider.PreferredSize != width)
                     if (asyncResult is null)
                     {
-                        IThumbnailFactory thumbnailFactory = SlideMetadata;
+                        IThumbnailFactory thumbnailFactory = SlideMetadata as IThumbnailFactory;
                         if (thumbnailFactory is not null)
                         {
                             if (asyncResult is not null)
@@ -373,7 +373,7 @@ public sealed class SlideMetadataRibbonPopup : RibbonContextPopup
             }
 
             // Return a default thumbnail.
-            return StockResources.GetSharedImage(StockImages._833_Blank_16xMD_color);
+            return StockResources.GetSharedImage(StockImages.Document016);
         }
 
         /// <summary>
@@ -385,7 +385,7 @@ public sealed class SlideMetadataRibbonPopup : RibbonContextPopup
         {
             lock (thumbLocker)
             {
-                IThumbnailFactory thumbnailFactory = SlideMetadata;
+                IThumbnailFactory thumbnailFactory = SlideMetadata as IThumbnailFactory;
                 if (thumbnailFactory is not null)
                 {
                     thumbnailProvider = thumbnailFactory.EndGetThumbnail(newAsyncResult);
