@@ -723,6 +723,13 @@ public abstract partial class SlideBase
       Size, GetImageConverter(), e.Service.PublishSettings);
     }
 
+    // Draws the background for the published image, with the export's theme; a scrub export keeps
+    // the player background behind it.
+    public virtual void DrawPublishBackground(Graphics g, ExportBackgroundEventArgs e, RectangleF clipRect, IImageContext context, bool hideBackgroundGraphics)
+    {
+      DrawBackground(g, clipRect, context, e.DrawingTheme, hideBackgroundGraphics, e.Scrubbing);
+    }
+
     public virtual void DrawBackground(Graphics g, RectangleF clipRect, IImageContext context, DrawingTheme drawingTheme, BitmapPrimitive ippBitmap = null, ILanguage language = null)
     {
       DrawBackground(g, clipRect, context, drawingTheme, context.HideBackgroundGraphics || HideBackgroundGraphics, false, ippBitmap, language);
