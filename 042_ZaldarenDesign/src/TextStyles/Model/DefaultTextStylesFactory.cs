@@ -101,7 +101,7 @@ namespace Zaldaren.Design.TextStyles.Model
             // Notes styles get no foreground or link color.
             if (!notesStyle)
             {
-                textStyle.BlockStyle.BaseSpanStyle.ForegroundColor = new TextColor(ThemeColorType.Background);
+                textStyle.BlockStyle.BaseSpanStyle.ForegroundColor = new TextColor(ThemeColorType.Dark1);
                 textStyle.BlockStyle.BaseSpanStyle.LinkColor = new TextColor(ThemeColorType.Dark2);
             }
 
