@@ -23,6 +23,7 @@ using Zaldaren.Design.Commands.Ribbon;
 using System.Drawing;
 using System.Collections.Generic;
 using System.Linq;
+using NumberingFormat = Zaldaren.Text.NumberingFormat;
 
 namespace Zaldaren.Design.UI.Ribbon;
 
