@@ -1,7 +1,6 @@
 using System;
 using Zaldaren.Doubles;
 using Zaldaren.ErrorReporting;
-using Zaldaren.Doubles.Threading.Tasks;
 using Zaldaren.Doubles.Windows;
 
 namespace Zaldaren.Wpf
@@ -14,8 +13,7 @@ namespace Zaldaren.Wpf
     {
         private readonly IApplication wpfApplication;
 
-        public ApplicationExceptions(IAppDomain appDomain, ITaskScheduler taskScheduler, Zaldaren.Doubles.Windows.Forms.IApplication winFormsApplication, IApplication wpfApplication)
-            : base(appDomain, taskScheduler, winFormsApplication)
+        public ApplicationExceptions(IApplication wpfApplication)
         {
             this.wpfApplication = wpfApplication;
 

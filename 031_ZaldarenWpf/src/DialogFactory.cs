@@ -16,7 +16,7 @@ namespace Zaldaren.Wpf
             this.dispatcher = dispatcher;
         }
 
-        public IDialog CreateLinkMessageBox(string title, string text, LinkMessageBoxButtons buttons, MessageBoxImage image, Window owner = null)
+        public IDialog CreateLinkMessageBox(string title, string text, LinkMessageBoxButtons buttons, MessageBoxImage image, System.Windows.Window owner = null)
         {
             // With no owner given, the dialog falls back to the application's main window, which
             // the initializer sets at startup.

@@ -7,5 +7,5 @@ namespace Zaldaren.Wpf;
 /// </summary>
 public interface IInitialWindowProvider
 {
-    Window InitialWindow { get; }
+    System.Windows.Window InitialWindow { get; }
 }

@@ -3,7 +3,7 @@ using Zaldaren.Wpf.View.Internal;
 
 namespace Zaldaren.Wpf;
 
-public sealed class WinFormsInteropModule : Module
+public sealed class WinFormsInteropModule : Autofac.Module
 {
     protected override void Load(ContainerBuilder builder)
     {

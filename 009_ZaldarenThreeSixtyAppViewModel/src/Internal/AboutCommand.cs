@@ -2,7 +2,6 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
     using Zaldaren.Model;
     using Zaldaren.ThreeSixty.Design.ViewModel;
-    using Zaldaren.ThreeSixty.ViewModel;
 
     /// <summary>
     /// Opens the About page for one product family.

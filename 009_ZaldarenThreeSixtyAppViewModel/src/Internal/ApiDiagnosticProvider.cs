@@ -9,6 +9,7 @@ using Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel;
 using Zaldaren.ThreeSixty.Design.Properties;
 using ApiDiagnostic = Zaldaren.ThreeSixty.Design.ViewModel.DelegateFactories.ApiDiagnostic;
 using ApiDiagnosticGroup = Zaldaren.ThreeSixty.Design.ViewModel.DelegateFactories.ApiDiagnosticGroup;
+using IApiDiagnosticGroup = Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel.IApiDiagnosticGroup;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Threading;
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.ThreeSixty.Common.Deployment;
 using Zaldaren.ThreeSixty.Design.Deployment;
@@ -47,6 +48,62 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
             this.messageDispatcher = messageDispatcher;
             this.productReleaseFactory = productReleaseFactory;
             this.logger = logger;
+        }
+
+        /// <summary>
+        /// One product per family, channel and architecture. With 32-bit disabled, a Storyline
+        /// channel with both editions becomes one product: an upgrading product when the 32-bit
+        /// edition is installed, else the 64-bit one; a channel with only one edition gives none.
+        /// </summary>
+        public IList<INotifiableProduct> CreateProducts(IEnumerable<IProductMeta> sourceProductMetas)
+        {
+            if (!is32BitEnabledSetting.Is32BitEnabled)
+            {
+                var allProductMetas = sourceProductMetas as IProductMeta[] ?? sourceProductMetas.ToArray();
+                var architectureAwareProducts = allProductMetas
+                    .Where(meta => meta.ProductFamily != ProductFamily.Storyline)
+                    .ToArray();
+
+                var products1 = architectureAwareProducts.GroupBy(meta => new
+                    {
+                        meta.ProductFamily,
+                        meta.ProductChannel,
+                        PlatformArchitecture = (Architecture?)((meta as IArchitectureAwareProduct)?.PlatformArchitecture ?? default(Architecture))
+                    })
+                    .Select(notifiableProductFactory.Create);
+
+                var remainingProductMetas = allProductMetas.Except(architectureAwareProducts).GroupBy(meta => meta.ProductChannel);
+                var products2 = new List<INotifiableProduct>();
+                foreach (var productMetasForChannel in remainingProductMetas)
+                {
+                    var allMetasForChannel = productMetasForChannel
+                        .GroupBy(meta => (Architecture?)((meta as IArchitectureAwareProduct)?.PlatformArchitecture ?? default(Architecture)))
+                        .ToDictionary(group => group.Key, group => group.ToList());
+
+                    if (allMetasForChannel.ContainsKey(Architecture.X86) && allMetasForChannel.ContainsKey(Architecture.X64))
+                    {
+                        var state = productStateDetector.Detect(allMetasForChannel[Architecture.X86], ProductFamily.Storyline, productMetasForChannel.Key, Architecture.X86);
+                        products2.Add(state == ProductState.NotInstalled
+                            ? notifiableProductFactory.Create(allMetasForChannel[Architecture.X64])
+                            : CreateUpgradingProduct(allMetasForChannel[Architecture.X86], allMetasForChannel[Architecture.X64]));
+                    }
+                }
+
+                var result = products1.Concat(products2).ToList();
+                logger.Information("CreateProducts() Products: {res}", result);
+                return result;
+            }
+
+            var products = sourceProductMetas.GroupBy(meta => new
+                {
+                    meta.ProductFamily,
+                    meta.ProductChannel,
+                    PlatformArchitecture = (meta as IArchitectureAwareProduct)?.PlatformArchitecture
+                })
+                .Select(notifiableProductFactory.Create)
+                .ToList();
+            logger.Information("CreateProducts() Products: {products}", products);
+            return products;
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using Zaldaren.ApplicationDispatcher;
-using Zaldaren.Serilog;
 using Zaldaren.Threading;
 using Zaldaren.ThreeSixty.Common.Deployment;
 using static Zaldaren.ThreeSixty.Common.Deployment.ProductMessages;
@@ -30,6 +29,33 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
         private readonly ILogger logger;
         private Zaldaren.ThreeSixty.Common.Deployment.ProductOperation failedOperation;
         private bool isInstalling;
+
+        /// <summary>
+        /// The product stands for the installed 32-bit edition (metas32) and upgrades it in place to
+        /// the 64-bit edition, whose metas are looked up by version.
+        /// </summary>
+        public InPlaceUpgradingProduct(
+            List<IProductMeta> metas32,
+            List<IProductMeta> metas64,
+            IProductInstaller productInstaller,
+            IProductStateDetector productStateDetector,
+            IProductUpdateSettings productUpdateSettings,
+            IMessageDispatcher messageDispatcher,
+            IProductReleaseFactory productReleaseFactory,
+            ILogger logger)
+            : base(metas32, productStateDetector, productReleaseFactory, logger, false)
+        {
+            upgradeMetaDictionary = metas64.ToDictionary(meta => meta.Version);
+            this.productInstaller = productInstaller;
+            this.productUpdateSettings = productUpdateSettings;
+            this.messageDispatcher = messageDispatcher;
+            this.logger = logger;
+            progress = new SegmentedProgress(value => Progressed?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgs.Create(value)));
+            installOperation = new ExclusiveAsyncOperation<Version, Task>(UpgradeAsync);
+            uninstallOperation = new ExclusiveAsyncOperation(UninstallAllArchitecturesAsync);
+            DetectState();
+            SubscribeToInstallerEvents();
+        }
 
         public new Zaldaren.ThreeSixty.Common.Deployment.ProductOperation FailedOperation
         {

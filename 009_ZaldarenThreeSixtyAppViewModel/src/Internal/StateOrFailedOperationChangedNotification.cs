@@ -1,7 +1,7 @@
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.ThreeSixty.Common.Deployment;
 using Zaldaren.ThreeSixty.Model;
-using Product.Messages;
+using static Zaldaren.ThreeSixty.Common.Deployment.ProductMessages;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

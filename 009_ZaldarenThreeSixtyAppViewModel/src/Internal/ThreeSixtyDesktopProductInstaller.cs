@@ -5,7 +5,6 @@ using Zaldaren.ThreeSixty.Model.InstallerService;
 using System.Threading.Tasks;
 using Serilog;
 using Zaldaren.Doubles.Windows.Forms;
-using Zaldaren.ThreeSixty.Common.IO;
 using Zaldaren.Doubles.IO;
 using Zaldaren.Wpf;
 

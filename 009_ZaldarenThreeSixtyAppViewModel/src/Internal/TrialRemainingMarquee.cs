@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using Zaldaren.Desktop;
 using Zaldaren.ThreeSixty.Design.ViewModel;
-using Zaldaren.Windows.Input;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {

@@ -8,13 +8,15 @@ using Zaldaren.ThreeSixty.Design.Properties;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Wpf;
 
+using Product = Zaldaren.Model.Product;
+
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
     /// <summary>
     /// Asks the user about upgrades, conflicts and running applications before a download, install
     /// or uninstall goes ahead. It returns false when the user declines or is blocked.
     /// </summary>
-    internal sealed class DesktopAppPromptForProductInstallationConditions : IPromptForProductInstallationConditions
+    internal sealed class DesktopAppPromptForProductInstallationConditions : Design.Deployment.IPromptForProductInstallationConditions
     {
         private readonly IProductInstallationConditions productInstallationConditions;
 

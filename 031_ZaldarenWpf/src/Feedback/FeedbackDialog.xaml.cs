@@ -34,7 +34,7 @@ using WinForms = System.Windows.Forms;
 
 namespace Zaldaren.Wpf.Feedback
 {
-    public sealed partial class FeedbackDialog : Window, WinForms.IMessageFilter
+    public sealed partial class FeedbackDialog : System.Windows.Window, WinForms.IMessageFilter
     {
         /// <summary>
         /// Null until a result is recorded. It is set once and never replaced, so the callback

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Threading;
-using Zaldaren.CommandWindow;
 using Zaldaren.Threading;
 using Zaldaren.Wpf.Properties;
 

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 namespace Zaldaren.Wpf.View;
 
-internal sealed partial class ErrorReportDialog : IDisposable, IErrorReportDialog
+internal sealed partial class ErrorReportDialog : IDisposable, Zaldaren.Model.IErrorReportDialog
 {
     public ErrorReportDialog()
     {
@@ -20,7 +20,7 @@ internal sealed partial class ErrorReportDialog : IDisposable, IErrorReportDialo
     /// Queues ShowDialog on the dispatcher instead of running it inside the caller; a closed dialog
     /// with no result counts as false.
     /// </summary>
-    Task<bool> IErrorReportDialog.ShowAsync() // avoid reentrancy
+    Task<bool> Zaldaren.Model.IErrorReportDialog.ShowAsync() // avoid reentrancy
     {
         return Dispatcher.InvokeAsync(() => ShowDialog().GetValueOrDefault()).Task;
     }

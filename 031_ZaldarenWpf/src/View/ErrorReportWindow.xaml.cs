@@ -9,7 +9,7 @@ namespace Zaldaren.Wpf.View
     /// <summary>
     /// Interaction logic for ErrorReportWindow.xaml
     /// </summary>
-    internal sealed partial class ErrorReportWindow : Window, IErrorReportDialog, IDisposable
+    internal sealed partial class ErrorReportWindow : System.Windows.Window, Zaldaren.Model.IErrorReportDialog, IDisposable
     {
         public ErrorReportWindow()
         {
@@ -24,7 +24,7 @@ namespace Zaldaren.Wpf.View
         /// The dialog is marshalled onto the window's dispatcher so that it can be awaited from any
         /// thread. A result of false or null counts as false.
         /// </summary>
-        Task<bool> IErrorReportDialog.ShowAsync()
+        Task<bool> Zaldaren.Model.IErrorReportDialog.ShowAsync()
             => Dispatcher.InvokeAsync(() => ShowDialog() == true).Task;
     }
 }

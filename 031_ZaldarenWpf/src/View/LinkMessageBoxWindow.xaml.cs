@@ -9,7 +9,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Zaldaren.Wpf.View.AttachedProperties;
 using Zaldaren.Doubles.Windows.Threading;
-using WindowsStubsLib = Zaldaren.Stubs.Windows;
 using Zaldaren.Media;
 using Zaldaren.Wpf.Properties;
 

@@ -12,9 +12,7 @@ namespace Zaldaren.Wpf.View
     using System.Windows.Input;
     using System.Windows.Media;
     
-    using Zaldaren.Stubs.Windows;
     using Zaldaren.Utility;
-    using Zaldaren.Wpf.Semantics;
 
     using Binding = System.Windows.Data.Binding;
     using BindingMode = System.Windows.Data.BindingMode;

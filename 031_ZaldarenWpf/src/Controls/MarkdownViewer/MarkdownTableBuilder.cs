@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
+using Zaldaren.Wpf.Controls.Markdown;
 using Markdig.Extensions.Tables;
 using Markdig.Syntax;
 using Block = System.Windows.Documents.Block;

@@ -5,7 +5,6 @@ using Zaldaren.Doubles.IO;
 using Zaldaren.Model;
 using Zaldaren.Progress;
 using Zaldaren.ThreeSixty.Common.Deployment;
-using Zaldaren.ThreeSixty.Common.Logging;
 using Zaldaren.ThreeSixty.Design.Properties;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Model.InstallerService;
@@ -585,7 +584,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
         /// This is the override point for the version-based install. The meta-based overload calls
         /// the service directly and does not pass through here.
         /// </summary>
-        protected virtual async Task InstallCoreAsync(IProduct product, InstallerService.IInstallerService installerService, string filePath)
+        protected virtual async Task InstallCoreAsync(IProduct product, IInstallerService installerService, string filePath)
         {
             await installerService.ExecuteAsync(
                                       filePath,

@@ -19,8 +19,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
     using Serilog;
     using Serilog.Events;
     using SerilogTracing;
-    using static Common.Deployment.ProductExtensions;
-    using UpdateChannel = Model.UpdateChannel;
+    using static Zaldaren.ThreeSixty.Model.ProductExtensions;
     using ProductFamily = Zaldaren.Model.ProductFamily;
 
     /// <summary>

@@ -3,7 +3,6 @@ using Zaldaren.ThreeSixty.Design.Deployment.ViewModel;
 using Zaldaren.Wpf.View;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Common;
-using Zaldaren.ThreeSixty.Design.Deployment.IoC;
 using Autofac;
 
 namespace Zaldaren.ThreeSixty.Design.Deployment.View

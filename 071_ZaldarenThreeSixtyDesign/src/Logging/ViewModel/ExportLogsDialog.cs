@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Input;
 using Zaldaren.Diagnostics;
 using Zaldaren.Doubles;
-using Zaldaren.ThreeSixty.Design.Diagnostics.Help;
 using Zaldaren.ThreeSixty.Design.Diagnostics.View;
 using Zaldaren.ThreeSixty.Design.ViewModel;
 using Zaldaren.Wpf;
