@@ -6,5 +6,9 @@ public enum PageChangeReason
     /// Workflow or error as the cause of a page change.
     /// </summary>
     Workflow,
-    Error
+    Error,
+    /// <summary>
+    /// The user asked for the change (for example signing out from the menu).
+    /// </summary>
+    UserInitiated
 }

@@ -48,11 +48,11 @@ internal sealed class ErrorReportDialogFactory
 	/// A main window that is not yet loaded is not used as owner, so the dialog is shown without an
 	/// owner during startup.
 	/// </summary>
-	private static Window Owner
+	private static System.Windows.Window Owner
 	{
 		get
 		{
-			Window owner = null;
+			System.Windows.Window owner = null;
 			if (Application.Current.MainWindow is not null &&
 				Application.Current.MainWindow.IsLoaded)
 			{

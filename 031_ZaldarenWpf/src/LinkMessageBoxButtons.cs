@@ -12,4 +12,10 @@ public enum LinkMessageBoxButtons
     RetryCancel,
     SignInCancel,
     DeleteKeep,
+    OKCancel,
+    YesNoCancel,
+    None,
+    // Other spellings of OK and OKCancel that callers use.
+    Ok = OK,
+    OkCancel = OKCancel,
 }

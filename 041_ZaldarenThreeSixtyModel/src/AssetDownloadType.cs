@@ -13,6 +13,13 @@ namespace Zaldaren.ThreeSixty.Model
         /// <summary>
         /// File will be download from the Walt background service
         /// </summary>
-        Background
+        Background,
+
+        /// <summary>
+        /// The product's own download (the 360 app's name for it), which is a foreground one;
+        /// add-ins download in the background.
+        /// </summary>
+        Primary = Foreground,
+        Product = Foreground
     }
 }

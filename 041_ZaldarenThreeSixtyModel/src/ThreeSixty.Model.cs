@@ -74,7 +74,32 @@ namespace Zaldaren.ThreeSixty.Model
         OutOfDate,
         UninstallQueued,
         Uninstalling,
-        Updating
+        Updating,
+
+        // The 360 app's names for the states above, and the states its views and automatic
+        // updates tell apart (an update offered, pending and finished steps); Frozen is a flag
+        // that is combined with another state.
+        NotInstalled = Uninstalled,
+        UpdateAvailable = OutOfDate,
+        UpdateLatest = UpToDate,
+        Unknown = Updating + 1,
+        None,
+        Ready,
+        Installed,
+        InstallPending,
+        InstallComplete,
+        InstallCanceled,
+        DownloadingPending,
+        Downloaded,
+        WaitingToDownload,
+        WaitingToInstall,
+        WaitingToUninstall,
+        Update,
+        UpdatePending,
+        UninstallPending,
+        InstalledAndUpdated,
+        Obsolete,
+        Frozen = 0x100,
     }
 
     /// <summary>
@@ -103,7 +128,13 @@ namespace Zaldaren.ThreeSixty.Model
     {
         Interactive,
         Passive,
-        Quiet
+        Quiet,
+
+        // The 360 app's names: Silent is Quiet; an automatic update runs attended (progress shown,
+        // no questions) when the user has just opened the app, and unattended (Default) otherwise.
+        Silent = Quiet,
+        Attended = Passive,
+        Default = Quiet
     }
 
     /// <summary>

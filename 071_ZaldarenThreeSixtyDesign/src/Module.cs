@@ -15,6 +15,7 @@ using Autofac;
 
 namespace Zaldaren.ThreeSixty.Design
 {
+    using Resources = global::Zaldaren.ThreeSixty.Design.Properties.Resources;
     public sealed class Module : global::Autofac.Module
     {
         protected override void Load(ContainerBuilder builder)

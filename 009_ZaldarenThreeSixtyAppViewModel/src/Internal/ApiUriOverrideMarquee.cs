@@ -14,6 +14,7 @@ using Zaldaren.Wpf;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
+    using Resources = global::Zaldaren.ThreeSixty.App.ViewModel.Properties.Resources;
     /// <summary>
     /// Yellow banner shown only to users with internal diagnostic tools when at least one service
     /// address override is in effect.

@@ -7,6 +7,7 @@ using Zaldaren.ThreeSixty.App.ViewModel.Properties;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
+    using Resources = global::Zaldaren.ThreeSixty.App.ViewModel.Properties.Resources;
     /// <summary>
     /// Models a single 'override API' based on user input.
     /// </summary>

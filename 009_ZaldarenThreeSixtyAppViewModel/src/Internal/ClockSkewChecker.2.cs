@@ -9,7 +9,10 @@ internal enum ClockSkewResult
     /// </summary>
     Unknown,
     NotSkewed,
-    Skewed
+    Skewed,
+    // The checker's names for the results above.
+    ClockAccurate = NotSkewed,
+    ClockSkewed = Skewed
 }
 
 internal interface IClockSkewChecker

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using ProductFamily = Zaldaren.Model.ProductFamily;
 using System.Runtime.InteropServices;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.ThreeSixty.Common.Deployment;

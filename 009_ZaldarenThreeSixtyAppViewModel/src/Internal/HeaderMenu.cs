@@ -11,6 +11,7 @@ using Zaldaren.Wpf;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
+    using Resources = global::Zaldaren.ThreeSixty.App.ViewModel.Properties.Resources;
     /// <summary>
     /// Builds every header menu command once; HeaderMenuItems decides which of them appear and in
     /// what order. Dispose releases the session subscription and the environment command, so the

@@ -5,6 +5,7 @@ using Zaldaren.Doubles.Windows.Forms;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
+    using Resources = global::Zaldaren.ThreeSixty.App.ViewModel.Properties.Resources;
     internal sealed class NotificationArea : Zaldaren.Wpf.NotificationArea
     {
         public NotificationArea(IWindow window, INotifyIcon notifyIcon, IPreferencesPage preferencesPage, IApplicationExitCommand applicationExitCommand)

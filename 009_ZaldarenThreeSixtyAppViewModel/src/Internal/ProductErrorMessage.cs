@@ -7,6 +7,7 @@ using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
+    using Resources = global::Zaldaren.ThreeSixty.App.ViewModel.Properties.Resources;
 	/// <summary>
 	/// Turns the current set of failed products into one message; an empty string means there is
 	/// nothing to report.

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Zaldaren.Diagnostics;
 using Zaldaren.Model;
 using Zaldaren.Threading;
+using Zaldaren.ThreeSixty.Common.Deployment;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Remoting.Model;
 using Microsoft.Extensions.Logging;

@@ -4,6 +4,8 @@ using Zaldaren.ThreeSixty.App.ViewModel.Properties;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
 
+
+using Resources = global::Zaldaren.ThreeSixty.App.ViewModel.Properties.Resources;
 /// <summary>
 /// Maps each ProductOperation (Download, Install, Uninstall) to localized message text; any other
 /// value, including an undefined cast, throws ArgumentOutOfRangeException.

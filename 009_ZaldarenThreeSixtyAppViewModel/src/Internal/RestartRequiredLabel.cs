@@ -5,6 +5,7 @@ using Resources = Zaldaren.ThreeSixty.App.ViewModel.Properties.Resources;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
+    using Resources = global::Zaldaren.ThreeSixty.App.ViewModel.Properties.Resources;
     /// <summary>
     /// Starts with default(Visibility), which is Visible, so a new label shows until Hide is
     /// called.

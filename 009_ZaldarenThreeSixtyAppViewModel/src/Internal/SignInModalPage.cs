@@ -11,6 +11,7 @@ using Resources = Zaldaren.Wpf.Properties.Resources;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
+    using Resources = global::Zaldaren.ThreeSixty.App.ViewModel.Properties.Resources;
     /// <summary>
     /// Modal shown over the sign-in flow for connection, subscription, clock and proxy failures and
     /// for the single sign-on wait. It also listens to session changes and picks the message from

@@ -9,6 +9,7 @@ using Resources = Zaldaren.Wpf.Properties.Resources;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
+    using Resources = global::Zaldaren.ThreeSixty.App.ViewModel.Properties.Resources;
     /// <summary>
     /// Sign-in screen. It holds the shared error modal and an inner modal whose button launches
     /// browser single sign-on.

@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using Zaldaren.ThreeSixty.Common.Deployment;
 using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal

@@ -8,6 +8,7 @@ using Zaldaren.Wpf;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
+    using Resources = global::Zaldaren.ThreeSixty.Design.Properties.Resources;
     /// <summary>
     /// Builds rows for earlier releases, each with a button that installs that exact version.
     /// </summary>

@@ -8,10 +8,13 @@ using Zaldaren.ThreeSixty.Design.Properties;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Wpf;
 
+using Zaldaren.Configuration;
 using Product = Zaldaren.Model.Product;
+using ProductFamily = Zaldaren.Model.ProductFamily;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
+    using Resources = global::Zaldaren.ThreeSixty.Design.Properties.Resources;
     /// <summary>
     /// Asks the user about upgrades, conflicts and running applications before a download, install
     /// or uninstall goes ahead. It returns false when the user declines or is blocked.

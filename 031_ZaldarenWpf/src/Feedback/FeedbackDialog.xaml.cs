@@ -141,7 +141,7 @@ namespace Zaldaren.Wpf.Feedback
             System.Windows.FrameworkElement anchor,
             Action<FeedbackResult> onClosed)
         {
-            Window ownerWindow = anchor == null ? null : Window.GetWindow(anchor);
+            System.Windows.Window ownerWindow = anchor == null ? null : System.Windows.Window.GetWindow(anchor);
             if (ownerWindow == null)
             {
                 onClosed?.Invoke(FeedbackResult.Cancelled);

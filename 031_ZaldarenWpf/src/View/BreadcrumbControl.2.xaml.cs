@@ -7,6 +7,8 @@ namespace Zaldaren.Wpf.View {
     /// </summary>
     public partial class BreadcrumbControl : System.Windows.Markup.IComponentConnector {
 
+        internal System.Windows.Controls.ItemsControl ItemsControl;
+
         private bool _contentLoaded;
 
         public void InitializeComponent() {
@@ -16,6 +18,7 @@ namespace Zaldaren.Wpf.View {
             _contentLoaded = true;
             System.Uri resourceLocater = new System.Uri("/Zaldaren;component/view/breadcrumbcontrol.xaml", System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocater);
+            this.ItemsControl = (System.Windows.Controls.ItemsControl)this.FindName("ItemsControl");
         }
 
         void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {

@@ -7,6 +7,8 @@ namespace Zaldaren.Wpf.View {
     /// </summary>
     public sealed partial class DeterminateProgress : System.Windows.Markup.IComponentConnector {
 
+        internal System.Windows.Controls.TextBlock messageTextBlock;
+
         private bool _contentLoaded;
 
         public void InitializeComponent() {
@@ -16,6 +18,7 @@ namespace Zaldaren.Wpf.View {
             _contentLoaded = true;
             System.Uri resourceLocater = new System.Uri("/Zaldaren;component/view/determinateprogress.xaml", System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocater);
+            this.messageTextBlock = (System.Windows.Controls.TextBlock)this.FindName("messageTextBlock");
         }
 
         void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {

@@ -38,7 +38,7 @@ namespace Zaldaren.Wpf.View
         /// Closes the dialog with the given result: a modal dialog returns it from ShowDialog; one
         /// shown modelessly just closes.
         /// </summary>
-        protected void RequestClose(bool? dialogResult)
+        protected internal void RequestClose(bool? dialogResult = null)
         {
             try
             {

@@ -83,14 +83,14 @@ namespace Zaldaren.Wpf.View
         /// Walks the logical tree, not the visual tree, and returns null if no Window ancestor
         /// exists.
         /// </summary>
-        Window GetTopParent()
+        System.Windows.Window GetTopParent()
         {
             DependencyObject tmp = this;
             do
             {
                 tmp = LogicalTreeHelper.GetParent(tmp);
-            } while(tmp != null && tmp is not Window);
-            return tmp as Window;
+            } while(tmp != null && tmp is not System.Windows.Window);
+            return tmp as System.Windows.Window;
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace Zaldaren.Wpf.View
             }
         }
 
-        public Func<Window, bool> ConfirmCancel { get; set; }
+        public Func<System.Windows.Window, bool> ConfirmCancel { get; set; }
 
         public event EventHandler InitialActivated;
 
@@ -92,7 +92,7 @@ namespace Zaldaren.Wpf.View
             progressReporter = new QueuedProgressReporter(
                 callback => Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, callback),
                 ApplyProgress,
-                throttle: false);
+                false);
         }
 
         public void Report(ThreadedWaitDialogProgressData value)

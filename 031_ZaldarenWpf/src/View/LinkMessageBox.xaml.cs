@@ -22,7 +22,7 @@ public sealed partial class LinkMessageBox : IMessageBox
     /// Message text goes through the formatted text property, so link markup in linkText is
     /// rendered and not shown raw.
     /// </summary>
-    public LinkMessageBox(string title, string linkText, LinkMessageBoxButtons buttons, MessageBoxImage image, IDispatcher dispatcher, Window? owner)
+    public LinkMessageBox(string title, string linkText, LinkMessageBoxButtons buttons, MessageBoxImage image, IDispatcher dispatcher, System.Windows.Window? owner)
     {
         this.image = image;
         this.dispatcher = dispatcher;

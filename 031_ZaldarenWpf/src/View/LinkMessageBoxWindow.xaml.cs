@@ -33,7 +33,7 @@ namespace Zaldaren.Wpf.View
             LinkMessageBoxButtons buttons,
             MessageBoxImage image,
             IDispatcher dispatcher,
-            Window owner)
+            System.Windows.Window owner)
         {
             // Both fields are set before InitializeComponent and SetImage, because SetImage reads
             // _image.

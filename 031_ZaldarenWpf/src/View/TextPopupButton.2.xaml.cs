@@ -7,6 +7,8 @@ namespace Zaldaren.Wpf.View {
     /// </summary>
     public sealed partial class TextPopupButton : System.Windows.Markup.IComponentConnector {
 
+        internal System.Windows.Controls.Primitives.Popup TextPopup;
+
         private bool _contentLoaded;
 
         public void InitializeComponent() {
@@ -16,6 +18,7 @@ namespace Zaldaren.Wpf.View {
             _contentLoaded = true;
             System.Uri resourceLocater = new System.Uri("/Zaldaren;component/view/textpopupbutton.xaml", System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocater);
+            this.TextPopup = (System.Windows.Controls.Primitives.Popup)this.FindName("TextPopup");
         }
 
         void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {

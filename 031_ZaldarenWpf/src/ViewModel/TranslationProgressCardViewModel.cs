@@ -11,6 +11,8 @@ using Zaldaren.Wpf.Properties;
 #nullable enable
 namespace Zaldaren.Wpf.ViewModel;
 
+
+using Resources = global::Zaldaren.Wpf.Properties.Resources;
 /// <summary>
 /// The view model behind the translation progress card. It paces the display of run-based progress,
 /// hides the card after work ends, and forwards cancellation requests.

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
+using Zaldaren.Configuration;
 
 namespace Zaldaren.ThreeSixty.App.View.Internal
 {

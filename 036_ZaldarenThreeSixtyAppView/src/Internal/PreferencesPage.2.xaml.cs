@@ -7,6 +7,8 @@ namespace Zaldaren.ThreeSixty.App.View.Internal {
     /// </summary>
     internal sealed partial class PreferencesPage : System.Windows.Markup.IComponentConnector {
 
+        internal System.Windows.Controls.PasswordBox PasswordBox;
+
         private bool _contentLoaded;
 
         public void InitializeComponent() {
@@ -16,6 +18,7 @@ namespace Zaldaren.ThreeSixty.App.View.Internal {
             _contentLoaded = true;
             System.Uri resourceLocater = new System.Uri("/Zaldaren;component/internal/preferencespage.xaml", System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocater);
+            this.PasswordBox = (System.Windows.Controls.PasswordBox)this.FindName("PasswordBox");
         }
 
         void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {

@@ -8,6 +8,10 @@ namespace Zaldaren.ThreeSixty.Common.Deployment
         InvalidState,
         RequiresUpgrade,
         RequiresUninstall,
-        CanDownload
+        CanDownload,
+
+        // The 360 app's names for the conditions above.
+        CannotDownload = InvalidState,
+        RequiresInPlaceUpgrade = RequiresUpgrade
     }
 }

@@ -11,14 +11,23 @@ namespace Zaldaren.ThreeSixty.Common.Deployment
     {
         InvalidState,
         FamilialApplicationsRunning,
-        CanUninstall
+        CanUninstall,
+
+        // The 360 app's names for the conditions above.
+        CannotUninstall = InvalidState,
+        VerifyFamilyIsNotRunning = FamilialApplicationsRunning
     }
 
     public enum InstallCondition
     {
         ZaldarenApplicationsRunning,
         FamilialApplicationsRunning,
-        CanInstall
+        CanInstall,
+
+        // The 360 app's names for the conditions above.
+        VerifyApplicationsAreNotRunning = ZaldarenApplicationsRunning,
+        VerifyFamilyIsNotRunning = FamilialApplicationsRunning,
+        Clear = CanInstall
     }
 
     public enum ProductOperation
@@ -26,7 +35,11 @@ namespace Zaldaren.ThreeSixty.Common.Deployment
         None,
         Download,
         Install,
-        Uninstall
+        Uninstall,
+
+        // The 360 app's names for no operation.
+        Unspecified = None,
+        NoOperation = None
     }
 
     public interface IStorylineProductMetaService

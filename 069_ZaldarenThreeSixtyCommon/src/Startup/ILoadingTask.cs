@@ -5,7 +5,14 @@ namespace Zaldaren.ThreeSixty.Common.Startup
     public enum LoadingState
     {
         SignIn,
-        Main
+        Main,
+
+        // The names the product list and the app's state use: at sign-in the tasks start
+        // anonymously and load partially; on the main page they start signed in and load fully.
+        StartingAnonymously = SignIn,
+        PartiallyLoaded = SignIn,
+        StartingSignedIn = Main,
+        FullyLoaded = Main
     }
 
     public interface ILoadingTask

@@ -31,7 +31,7 @@ namespace Zaldaren.Wpf.Controls.MarkdownViewer {
                 return new Span();
             }
 
-            MarkdownDocument document = Markdown.Parse(markdown, MarkdownRenderer.Pipeline);
+            MarkdownDocument document = Markdig.Markdown.Parse(markdown, MarkdownRenderer.Pipeline);
 
             // The builder keeps its state in fields and resets it on each call. One instance must
             // not be used for two builds at the same time or reentrantly.
@@ -325,7 +325,7 @@ namespace Zaldaren.Wpf.Controls.MarkdownViewer {
         }
 
         private void AppendTrimmedMarkdownFragment(string trimmed) {
-            MarkdownDocument nested = Markdown.Parse(trimmed, MarkdownRenderer.Pipeline);
+            MarkdownDocument nested = Markdig.Markdown.Parse(trimmed, MarkdownRenderer.Pipeline);
             // Only a fragment that parses to a single paragraph is rendered with styling. Anything
             // that becomes a heading, list, or several blocks falls back to the trimmed text as a
             // literal.

@@ -75,7 +75,7 @@ namespace Zaldaren.Wpf.View.AttachedProperties
             if (!(sender is DependencyObject senderButton)) return;
 
             // A button that is not inside a Window does nothing and leaves the click unhandled.
-            var window = Window.GetWindow(senderButton);
+            var window = System.Windows.Window.GetWindow(senderButton);
             if (window is null) return;
 
             // Marks the click handled so that ancestors do not also react to it.
@@ -99,7 +99,7 @@ namespace Zaldaren.Wpf.View.AttachedProperties
             {
                 button.Click += (_, _) =>
                 {
-                    var parentWindow = Window.GetWindow(button);
+                    var parentWindow = System.Windows.Window.GetWindow(button);
                     if (parentWindow is null) return; // Button isn't in Window; can't set DialogResult
 
                     // The value is read at click time rather than captured, so a later change to

@@ -15,7 +15,7 @@ using System.Collections.Generic;
 public static class TextControl
 {
     public static readonly DependencyProperty PlaceholderTextProperty =
-        DependencyProperty.RegisterAttached(nameof(PlaceholderText), typeof(string), typeof(TextControl),
+        DependencyProperty.RegisterAttached("PlaceholderText", typeof(string), typeof(TextControl),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender,
                 PlaceholderTextChanged));
 
@@ -37,7 +37,7 @@ public static class TextControl
     }
 
     public static readonly DependencyProperty PlaceholderTextForegroundProperty =
-        DependencyProperty.RegisterAttached(nameof(PlaceholderTextForeground), typeof(System.Windows.Media.Brush),
+        DependencyProperty.RegisterAttached("PlaceholderTextForeground", typeof(System.Windows.Media.Brush),
             typeof(TextControl), new PropertyMetadata(default(System.Windows.Media.Brush)));
 
     public static System.Windows.Media.Brush GetPlaceholderTextForeground(DependencyObject element)
@@ -59,7 +59,7 @@ public static class TextControl
         {
             // Any other element type fails loudly instead of silently showing no placeholder.
             throw new InvalidOperationException(
-                $"{nameof(PlaceholderText)} attached property can only be attached to {nameof(TextControl)} or PasswordBox instances");
+                $"PlaceholderText attached property can only be attached to {nameof(TextControl)} or PasswordBox instances");
         }
 
         IPlaceholderTextControl textControl =
@@ -104,7 +104,7 @@ public static class TextControl
     }
 
     public static readonly DependencyProperty AutoScrollToEndProperty =
-        DependencyProperty.RegisterAttached(nameof(AutoScrollToEnd), typeof(bool), typeof(ListBox),
+        DependencyProperty.RegisterAttached("AutoScrollToEnd", typeof(bool), typeof(ListBox),
             new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.None,
                 AutoScrollToEndChanged));
 

@@ -16,6 +16,7 @@ using Resources = Zaldaren.ThreeSixty.Design.Properties.Resources;
 
 namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
 {
+    using Resources = global::Zaldaren.ThreeSixty.Design.Properties.Resources;
     internal class ProductInstaller : IProductInstaller
     {
         private readonly IPromptForProductInstallationConditions promptForProductInstallationConditions;

@@ -13,6 +13,7 @@ using Zaldaren.Wpf;
 
 namespace Zaldaren.ThreeSixty.Design.Deployment.ViewModel
 {
+    using Resources = global::Zaldaren.ThreeSixty.Design.Properties.Resources;
     /// <summary>
     /// Drives the feedback prompt; every close path raises Completed exactly once, false only for
     /// Cancel.

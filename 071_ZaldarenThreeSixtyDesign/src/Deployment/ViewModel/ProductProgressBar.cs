@@ -10,6 +10,8 @@ using Zaldaren.Wpf.ViewModel;
 
 namespace Zaldaren.ThreeSixty.Design.Deployment.ViewModel;
 
+
+using Resources = global::Zaldaren.ThreeSixty.Design.Properties.Resources;
 /// <summary>
 /// View model for one product's progress bar; visibility, tooltip and queued flag are recomputed
 /// from the product's state on every ProductUpdated message for that product.

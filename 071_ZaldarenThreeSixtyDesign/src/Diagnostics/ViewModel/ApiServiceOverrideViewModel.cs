@@ -5,6 +5,7 @@ using Zaldaren.ThreeSixty.Design.Properties;
 
 namespace Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel
 {
+    using Resources = global::Zaldaren.ThreeSixty.Design.Properties.Resources;
     internal sealed class ApiServiceOverrideViewModel : NotifyPropertyChangedSource, IApiServiceOverrideViewModel, IDataErrorInfo
     {
         private string _overrideUri;
