@@ -50,7 +50,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
             this.productUpdateSettings = productUpdateSettings;
             this.messageDispatcher = messageDispatcher;
             this.logger = logger;
-            progress = new SegmentedProgress(value => Progressed?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgs.Create(value)));
+            progress = new SegmentedProgress(value => Progressed?.Invoke(this, System.EventArgs.Create(value)));
             installOperation = new ExclusiveAsyncOperation<Version, Task>(UpgradeAsync);
             uninstallOperation = new ExclusiveAsyncOperation(UninstallAllArchitecturesAsync);
             DetectState();

@@ -19,6 +19,20 @@ namespace Zaldaren.Threading
             this.start = start;
         }
 
+        /// <summary>
+        /// For an operation with no result (T is Task): the run completes when the started task
+        /// does, and its result is that task.
+        /// </summary>
+        public ExclusiveAsyncOperation(Func<TArgument, Task> start)
+        {
+            this.start = async argument =>
+            {
+                var task = start(argument);
+                await task.ConfigureAwait(false);
+                return (T)(object)task;
+            };
+        }
+
         public Task<T> StartAsync(TArgument argument)
         {
             lock (gate)

@@ -296,7 +296,7 @@ internal sealed class NotifiableProduct
 
     private void NotifyProgressed(int value)
     {
-        OnProgressed(Zaldaren.ThreeSixty.Model.EventArgs.Create(value));
+        OnProgressed(System.EventArgs.Create(value));
     }
 
     private void OnProgressed(EventArgs<int> eventArgs)

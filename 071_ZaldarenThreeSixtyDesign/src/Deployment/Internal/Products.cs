@@ -415,6 +415,6 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
         private IList<INotifiableProduct> CreateProducts(IEnumerable<IProductMeta> sourceProductMetas) => this.applicationProductFactory.CreateProducts(sourceProductMetas);
 
         private void NotifyUpdated(IEnumerable<IProduct> addedProducts, IEnumerable<IProduct> removedProducts) =>
-            this.Updated?.Invoke(this, Model.EventArgs.Create<IProductUpdates>(new ProductUpdates(addedProducts, removedProducts)));
+            this.Updated?.Invoke(this, System.EventArgs.Create<IProductUpdates>(new ProductUpdates(addedProducts, removedProducts)));
     }
 }
