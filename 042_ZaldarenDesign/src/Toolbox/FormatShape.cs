@@ -14,7 +14,6 @@ using System.Windows.Forms;
 using Zaldaren;
 using Zaldaren.Drawing;
 using Zaldaren.Resources;
-using Zaldaren.Windows.Forms.Library;
 
 namespace Zaldaren.Design.Toolbox
 {

@@ -385,7 +385,7 @@ namespace Zaldaren.Design.Toolbox
                 labelGradientType.Enabled = enableControls;
                 comboBoxGradientType.Enabled = enableControls;
                 GradientType gradientType = this.GradientType;
-                if (gradientType == GradientType.None)
+                if (gradientType == GradientType.Default)
                 {
                     comboBoxGradientType.SelectedItem = null;
                 }
@@ -405,8 +405,8 @@ namespace Zaldaren.Design.Toolbox
                 checkBoxRotate.Enabled = enableControls;
                 checkBoxRotate.CheckState = rotateWithShape switch
                 {
-                    BoolState.No => CheckState.Unchecked,
-                    BoolState.Yes => CheckState.Checked,
+                    BoolState.False => CheckState.Unchecked,
+                    BoolState.True => CheckState.Checked,
                     _ => CheckState.Indeterminate
                 };
                 PopulateColorStopsDropDown();
@@ -473,12 +473,12 @@ namespace Zaldaren.Design.Toolbox
                 comboBoxGradientType.Items.Clear();
                 foreach (GradientType gradientType in Enum.GetValues(typeof(GradientType)).Cast<GradientType>())
                 {
-                    if (gradientType != GradientType.None)
+                    if (gradientType != GradientType.Default)
                     {
                         var visualEffect = GetVisualEffect(gradientType);
                         // Only types that every shape in the selection supports are offered; a Yes
                         // is required, so mixed support hides the type.
-                        if (FormatterContext.SupportsEffect(appearances, visualEffect) != BoolState.Yes)
+                        if (FormatterContext.SupportsEffect(appearances, visualEffect) != BoolState.True)
                         {
                             continue;
                         }
@@ -501,7 +501,7 @@ namespace Zaldaren.Design.Toolbox
             {
                 GradientType.Linear => VisualEffect.LinearGradient,
                 GradientType.Radial => VisualEffect.RadialGradient,
-                GradientType.Rectangle => VisualEffect.RectangularGradient,
+                GradientType.Rectangular => VisualEffect.RectangularGradient,
                 GradientType.Path => VisualEffect.PathGradient,
                 _ => VisualEffect.GradientFill,
             };
@@ -514,14 +514,14 @@ namespace Zaldaren.Design.Toolbox
             {
                 if (appearances == null)
                 {
-                    return GradientType.None;
+                    return GradientType.Default;
                 }
                 // Shapes with no gradient type are skipped only while they lead the list; a shared
                 // type among the rest is reported, otherwise None.
-                return appearances.Select(x => (effecttype == EffectType.GradientFill ? x.GradientFill : x.GradientLine))
+                return appearances.Select(x => (effecttype == EffectType.Fill ? x.GradientFill : x.GradientLine))
                     .Select(x => x.Type)
-                    .SkipWhile(type => type == GradientType.None)
-                    .GetConsistentValue(GradientType.None);
+                    .SkipWhile(type => type == GradientType.Default)
+                    .GetConsistentValue(GradientType.Default);
             }
             set
             {
@@ -535,7 +535,7 @@ namespace Zaldaren.Design.Toolbox
                         foreach (IAppearance appearance in appearances)
                         {
                             gradientTypeHistory.Add(appearance);
-                            var gradient = (effecttype == EffectType.GradientFill ? appearance.GradientFill : appearance.GradientLine);
+                            var gradient = (effecttype == EffectType.Fill ? appearance.GradientFill : appearance.GradientLine);
                             gradient.Type = value;
                         }
                     }
@@ -561,7 +561,7 @@ namespace Zaldaren.Design.Toolbox
             {
                 return (GradientType)comboBoxGradientType.SelectedEnum;
             }
-            return GradientType.None;
+            return GradientType.Default;
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -576,7 +576,7 @@ namespace Zaldaren.Design.Toolbox
 
                 // -1 is the mixed or unset marker; leading -1 values are skipped before the angles
                 // are compared for exact equality.
-                return appearances.Select(x => (effecttype == EffectType.GradientFill ? x.GradientFill : x.GradientLine))
+                return appearances.Select(x => (effecttype == EffectType.Fill ? x.GradientFill : x.GradientLine))
                     .Select(x => x.Angle)
                     .SkipWhile(angle => angle == -1f)
                     .GetConsistentValue(-1f, (left, right) => left == right);
@@ -590,7 +590,7 @@ namespace Zaldaren.Design.Toolbox
                         foreach (IAppearance appearance in appearances)
                         {
                             angleHistory.Add(appearance);
-                            var gradient = (effecttype == EffectType.GradientFill ? appearance.GradientFill : appearance.GradientLine);
+                            var gradient = (effecttype == EffectType.Fill ? appearance.GradientFill : appearance.GradientLine);
                             gradient.Angle = value;
                         }
                     }
@@ -613,19 +613,19 @@ namespace Zaldaren.Design.Toolbox
             {
                 if (appearances == null)
                 {
-                    return BoolState.Unknown;
+                    return BoolState.Indeterminate;
                 }
 
                 // Yields Unknown when the shapes disagree, which the check box shows as
                 // indeterminate.
-                return appearances.Select(x => (effecttype == EffectType.GradientFill ? x.GradientFill : x.GradientLine))
-                    .Select(x => x.RotateWithShape ? BoolState.Yes : BoolState.No)
-                    .GetConsistentValue(BoolState.Unknown);
+                return appearances.Select(x => (effecttype == EffectType.Fill ? x.GradientFill : x.GradientLine))
+                    .Select(x => x.RotateWithShape ? BoolState.True : BoolState.False)
+                    .GetConsistentValue(BoolState.Indeterminate);
             }
             set
             {
                 // Unknown carries no value to apply, so it leaves the shapes untouched.
-                if (appearances != null && value != BoolState.Unknown)
+                if (appearances != null && value != BoolState.Indeterminate)
                 {
                     // Each toggle opens its own undo group rather than appending, so every click
                     // undoes separately.
@@ -634,8 +634,8 @@ namespace Zaldaren.Design.Toolbox
                         foreach (IAppearance appearance in appearances)
                         {
                             undoGroup.Add(appearance);
-                            var gradient = (effecttype == EffectType.GradientFill ? appearance.GradientFill : appearance.GradientLine);
-                            gradient.RotateWithShape = (value == BoolState.Yes);
+                            var gradient = (effecttype == EffectType.Fill ? appearance.GradientFill : appearance.GradientLine);
+                            gradient.RotateWithShape = (value == BoolState.True);
                         }
                     }
                 }
@@ -646,7 +646,7 @@ namespace Zaldaren.Design.Toolbox
         {
             if (!updating)
             {
-                this.RotateWithShape = (checkBoxRotate.Checked ? BoolState.Yes : BoolState.No);
+                this.RotateWithShape = (checkBoxRotate.Checked ? BoolState.True : BoolState.False);
             }
         }
 
@@ -662,7 +662,7 @@ namespace Zaldaren.Design.Toolbox
             {
                 foreach (IAppearance appearance in appearances)
                 {
-                    var x = (effecttype == EffectType.GradientFill ? appearance.GradientFill : appearance.GradientLine);
+                    var x = (effecttype == EffectType.Fill ? appearance.GradientFill : appearance.GradientLine);
                     x.Stops.EnsureMinimumStops();
                     IReadOnlyList<IGradientStop> stopValues = x.Stops.AsReadOnly();
                     if (stops.Count == 0)
@@ -744,7 +744,7 @@ namespace Zaldaren.Design.Toolbox
                             foreach (IAppearance appearance in appearances)
                             {
                                 stopColorHistory.Add(appearance);
-                                var gradient = (effecttype == EffectType.GradientFill ? appearance.GradientFill : appearance.GradientLine);
+                                var gradient = (effecttype == EffectType.Fill ? appearance.GradientFill : appearance.GradientLine);
                                 // Writing a stop also writes the type chosen in the combo box onto
                                 // each shape, so a shape with no gradient gets the selected one.
                                 gradient.Type = this.GetGradientType();
@@ -819,7 +819,7 @@ namespace Zaldaren.Design.Toolbox
                             foreach (IAppearance appearance in appearances)
                             {
                                 stopPositionHistory.Add(appearance);
-                                var gradient = (effecttype == EffectType.GradientFill ? appearance.GradientFill : appearance.GradientLine);
+                                var gradient = (effecttype == EffectType.Fill ? appearance.GradientFill : appearance.GradientLine);
                                 gradient.Type = this.GetGradientType();
                                 int stopIndex = this.StopIndex;
                                 IReadOnlyList<IGradientStop> stops = gradient.Stops.AsReadOnly();
@@ -864,7 +864,7 @@ namespace Zaldaren.Design.Toolbox
                     foreach (IAppearance appearance in appearances)
                     {
                         undoGroup.Add(appearance);
-                        var gradient = (effecttype == EffectType.GradientFill ? appearance.GradientFill : appearance.GradientLine);
+                        var gradient = (effecttype == EffectType.Fill ? appearance.GradientFill : appearance.GradientLine);
                         gradient.Type = this.GetGradientType();
                         // Relies on every shape sharing the combo's stop order; with no selection
                         // insertAt is 0 and this index is -1.
@@ -897,7 +897,7 @@ namespace Zaldaren.Design.Toolbox
                     foreach (IAppearance appearance in appearances)
                     {
                         undoGroup.Add(appearance);
-                        var gradient = (effecttype == EffectType.GradientFill ? appearance.GradientFill : appearance.GradientLine);
+                        var gradient = (effecttype == EffectType.Fill ? appearance.GradientFill : appearance.GradientLine);
                         gradient.Type = this.GetGradientType();
                         IReadOnlyList<IGradientStop> stopValues = gradient.Stops.AsReadOnly();
                         if (removeAt >= 0 && removeAt < stopValues.Count)
@@ -1003,7 +1003,7 @@ namespace Zaldaren.Design.Toolbox
                     {
                         foreach (IAppearance appearance in appearances)
                         {
-                            IGradient gradient = (effecttype == EffectType.GradientFill ? appearance.GradientFill : appearance.GradientLine);
+                            IGradient gradient = (effecttype == EffectType.Fill ? appearance.GradientFill : appearance.GradientLine);
                             undoGroup.Add(gradient);
                             gradient.Type = GradientType.Linear;
                             gradient.SetStops(item.Stops.Select(stop => (stop.Position, stop.Color)).ToArray());
@@ -1046,7 +1046,7 @@ namespace Zaldaren.Design.Toolbox
                         }
 
                     case global::Zaldaren.Enums.GradientType.Radial:
-                    case global::Zaldaren.Enums.GradientType.Rectangle:
+                    case global::Zaldaren.Enums.GradientType.Rectangular:
                         {
                             buttonGradientDirection.PopUpHeight = 50;
                             buttonGradientDirection.PopUpWidth = 224;

@@ -69,7 +69,7 @@ namespace Zaldaren.Design.Toolbox
                 foreach (PatternType pattern in Enum.GetValues(typeof(PatternType)))
                 {
                     // there is not point in showing the none type
-                    if (pattern != PatternType.None)
+                    if (pattern != PatternType.Default)
                     {
                         listBoxPatterns.Items.Add(pattern);
                     }
@@ -386,7 +386,7 @@ namespace Zaldaren.Design.Toolbox
             {
                 IReadOnlyList<IAppearance> appearancesLocal = appearances;
                 // Mixed pattern types read back as None, which matches no list item.
-                return appearancesLocal?.Select(appearance => appearance.PatternFill.PatternType).SkipWhile(pattern => pattern == PatternType.None).GetConsistentValue(PatternType.None) ?? PatternType.None;
+                return appearancesLocal?.Select(appearance => appearance.PatternFill.PatternType).SkipWhile(pattern => pattern == PatternType.Default).GetConsistentValue(PatternType.Default) ?? PatternType.Default;
             }
 
             set
@@ -416,7 +416,7 @@ namespace Zaldaren.Design.Toolbox
             {
                 object selected = listBoxPatterns.SelectedItem;
                 // With nothing selected the pattern is set to None.
-                PatternType = selected == null ? PatternType.None : (PatternType)selected;
+                PatternType = selected == null ? PatternType.Default : (PatternType)selected;
             }
         }
 
@@ -534,7 +534,7 @@ namespace Zaldaren.Design.Toolbox
         /// </value>
         public PatternType HoverPatternType
         {
-            get { return _hoverindex == -1 ? PatternType.None : (PatternType)listBoxPatterns.Items[_hoverindex]; }
+            get { return _hoverindex == -1 ? PatternType.Default : (PatternType)listBoxPatterns.Items[_hoverindex]; }
         }
 
         /// <summary>

@@ -10,8 +10,6 @@ using Zaldaren.Collections.Generic;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using Zaldaren.Resources;
-using Zaldaren.Shapes;
-using Zaldaren.Templatization;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;

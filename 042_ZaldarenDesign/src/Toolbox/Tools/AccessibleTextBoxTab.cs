@@ -79,13 +79,13 @@ public sealed class AccessibleTextBoxTab : ToolTab
 
     public VerticalAlign TextAlign
     {
-        get { return GetCommonEnum(VerticalAlign.Unset, shape => shape.VerticalAlign); }
+        get { return GetCommonEnum(VerticalAlign.NotSet, shape => shape.VerticalAlign); }
         set { SetCommonEnum(value, (shape, vAlign) => shape.VerticalAlign = vAlign); }
     }
 
     public TextDirection TextDirection
     {
-        get { return GetCommonEnum(TextDirection.Unset, shape => shape.TextDirection); }
+        get { return GetCommonEnum(TextDirection.NotSet, shape => shape.TextDirection); }
         // The stored Unset flag is dropped before it reaches the shapes, since a vertical far-east
         // direction is shown in the combo as horizontal in SetShapes and writing it back would
         // change nothing the user picked.
@@ -106,24 +106,24 @@ public sealed class AccessibleTextBoxTab : ToolTab
     {
         // Text entry shapes are excluded here as well, so the overflow radio buttons reflect only
         // plain text boxes in the selection.
-        get { return GetCommonEnum(BoolState.Unset, shape => shape.ScrollOnOverflow ? BoolState.Yes : BoolState.No, shape => !(shape is ITextEntryBase)); }
+        get { return GetCommonEnum(BoolState.Indeterminate, shape => shape.ScrollOnOverflow ? BoolState.True : BoolState.False, shape => !(shape is ITextEntryBase)); }
         set
         {
             // Unset means the selection disagrees; writing it would force a single value onto
             // every shape, so an indeterminate state is never pushed back to the model.
-            if (value == BoolState.Unset) { return; }
-            SetCommonEnum(value, (shape, scroll) => shape.ScrollOnOverflow = scroll == BoolState.Yes);
+            if (value == BoolState.Indeterminate) { return; }
+            SetCommonEnum(value, (shape, scroll) => shape.ScrollOnOverflow = scroll == BoolState.True);
         }
     }
 
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
     public BoolState WrapText
     {
-        get { return GetCommonEnum(BoolState.Unset, shape => shape.WrapText ? BoolState.Yes : BoolState.No); }
+        get { return GetCommonEnum(BoolState.Indeterminate, shape => shape.WrapText ? BoolState.True : BoolState.False); }
         set
         {
-            if (value == BoolState.Unset) { return; }
-            SetCommonEnum(value, (shape, wrap) => shape.WrapText = wrap == BoolState.Yes);
+            if (value == BoolState.Indeterminate) { return; }
+            SetCommonEnum(value, (shape, wrap) => shape.WrapText = wrap == BoolState.True);
             // Wrapping changes how text is laid out, so the formatter is told after the shapes
             // have been updated rather than before.
             FormatterContext.NotifyChange();
@@ -601,7 +601,7 @@ public sealed class AccessibleTextBoxTab : ToolTab
         var project = ProjectFile.Current?.Project;
         // An empty selection, no open project or a formatter that rules out text disables the
         // whole tab.
-        bool enabled = this.shapes.Count > 0 && project != null && FormatterContext.SupportsText != BoolState.No;
+        bool enabled = this.shapes.Count > 0 && project != null && FormatterContext.SupportsText != BoolState.False;
         inDocument = inDocument && enabled;
 
         // The counter, not a flag, lets UpdateAutofit nest its own increment inside this refresh;
@@ -692,10 +692,10 @@ public sealed class AccessibleTextBoxTab : ToolTab
             radioButtonExpandWidth.Visible = !legacyDefaults;
             radioButtonFixedSize.Visible = !legacyDefaults;
 
-            radioButtonExpandHeight.Checked = (autofit == Autofit.ExpandShape && autofitWrap == BoolState.Yes);
-            radioButtonExpandWidth.Checked = (autofit == Autofit.ExpandShape && autofitWrap == BoolState.No);
+            radioButtonExpandHeight.Checked = (autofit == Autofit.Resize && autofitWrap == BoolState.True);
+            radioButtonExpandWidth.Checked = (autofit == Autofit.Resize && autofitWrap == BoolState.False);
             // ShrinkText has no separate option in the new layout and is shown as fixed size.
-            radioButtonFixedSize.Checked = (autofit == Autofit.FixedSize || autofit == Autofit.ShrinkText);
+            radioButtonFixedSize.Checked = (autofit == Autofit.None || autofit == Autofit.Shrink);
 
             panelOverflowHandling.Visible = !legacyDefaults;
             labelOverflowHandling.Visible = !legacyDefaults;
@@ -708,9 +708,9 @@ public sealed class AccessibleTextBoxTab : ToolTab
             radioButtonOverflow.Enabled = enableOverflowHandling;
             
             radioButtonAddScrollbars.Checked = radioButtonFixedSize.Checked 
-                && ScrollOnOverflow == BoolState.Yes;
+                && ScrollOnOverflow == BoolState.True;
             radioButtonOverflow.Checked = radioButtonFixedSize.Checked 
-                && ScrollOnOverflow == BoolState.No;
+                && ScrollOnOverflow == BoolState.False;
 
             UpdateAutofitPreview();
             imgAutofitPreview.Visible = !legacyDefaults;
@@ -722,10 +722,10 @@ public sealed class AccessibleTextBoxTab : ToolTab
             radioButtonShrinkText.Enabled = enableAutofitSection;
             radioButtonResizeShape.Enabled = enableAutofitSection;
 
-            checkBoxWrap.Checked = autofitWrap == BoolState.Yes;
-            radioButtonDoNotAutofit.Checked = autofit == Autofit.FixedSize;
-            radioButtonShrinkText.Checked = autofit == Autofit.ShrinkText;
-            radioButtonResizeShape.Checked = autofit == Autofit.ExpandShape;
+            checkBoxWrap.Checked = autofitWrap == BoolState.True;
+            radioButtonDoNotAutofit.Checked = autofit == Autofit.None;
+            radioButtonShrinkText.Checked = autofit == Autofit.Shrink;
+            radioButtonResizeShape.Checked = autofit == Autofit.Resize;
 
             // The lock state may have just changed, so a tooltip left over from the previous state
             // is cleared.
@@ -832,7 +832,7 @@ public sealed class AccessibleTextBoxTab : ToolTab
         if (showMultiLine)
         {
             // Update the multi line checkbox to wrap
-            checkBoxMultiLine.Checked = WrapText == BoolState.Yes;
+            checkBoxMultiLine.Checked = WrapText == BoolState.True;
         }
     }
 
@@ -1095,8 +1095,8 @@ public sealed class AccessibleTextBoxTab : ToolTab
             // afterwards redraws the linked radio buttons and the preview.
             using (BeginOrAppendToUndoGrouping(null, Zaldaren.Design.Properties.Resources.FormatTextBox))
             {
-                Autofit = Autofit.ExpandShape;
-                WrapText = BoolState.No;
+                Autofit = Autofit.Resize;
+                WrapText = BoolState.False;
             }
             UpdateAutofit(true);
         }
@@ -1108,8 +1108,8 @@ public sealed class AccessibleTextBoxTab : ToolTab
         {
             using (BeginOrAppendToUndoGrouping(null, Zaldaren.Design.Properties.Resources.FormatTextBox))
             {
-                Autofit = Autofit.ExpandShape;
-                WrapText = BoolState.Yes;
+                Autofit = Autofit.Resize;
+                WrapText = BoolState.True;
             }
             UpdateAutofit(true);
         }
@@ -1121,10 +1121,10 @@ public sealed class AccessibleTextBoxTab : ToolTab
         {
             using (BeginOrAppendToUndoGrouping(null, Zaldaren.Design.Properties.Resources.FormatTextBox))
             {
-                Autofit = Autofit.FixedSize;
+                Autofit = Autofit.None;
                 // Fixed size always turns wrapping on, so text that does not fit overflows
                 // vertically or scrolls instead of running out sideways.
-                WrapText = BoolState.Yes;
+                WrapText = BoolState.True;
             }
             UpdateAutofit(true);
         }
@@ -1136,7 +1136,7 @@ public sealed class AccessibleTextBoxTab : ToolTab
         {
             using (BeginOrAppendToUndoGrouping(null, Zaldaren.Design.Properties.Resources.FormatTextBox))
             {
-                Autofit = Autofit.FixedSize;
+                Autofit = Autofit.None;
             }
             UpdateAutofit(true);
         }
@@ -1148,7 +1148,7 @@ public sealed class AccessibleTextBoxTab : ToolTab
         {
             using (BeginOrAppendToUndoGrouping(null, Zaldaren.Design.Properties.Resources.FormatTextBox))
             {
-                Autofit = Autofit.ShrinkText;
+                Autofit = Autofit.Shrink;
             }
             UpdateAutofit(true);
         }
@@ -1160,7 +1160,7 @@ public sealed class AccessibleTextBoxTab : ToolTab
         {
             using (BeginOrAppendToUndoGrouping(null, Zaldaren.Design.Properties.Resources.FormatTextBox))
             {
-                Autofit = Autofit.ExpandShape;
+                Autofit = Autofit.Resize;
             }
             UpdateAutofit(true);
         }
@@ -1171,8 +1171,8 @@ public sealed class AccessibleTextBoxTab : ToolTab
         if (!Updating)
         {
             WrapText = checkBoxWrap.Checked
-                ? BoolState.Yes
-                : BoolState.No;
+                ? BoolState.True
+                : BoolState.False;
         }
     }
 
@@ -1181,8 +1181,8 @@ public sealed class AccessibleTextBoxTab : ToolTab
         if (!Updating)
         {
             WrapText = checkBoxMultiLine.Checked
-                ? BoolState.Yes
-                : BoolState.No;
+                ? BoolState.True
+                : BoolState.False;
         }
     }
 
@@ -1223,8 +1223,8 @@ public sealed class AccessibleTextBoxTab : ToolTab
         if (Updating) { return; }
 
         ScrollOnOverflow = radioButtonAddScrollbars.Checked
-            ? BoolState.Yes
-            : BoolState.No;
+            ? BoolState.True
+            : BoolState.False;
     }
 
     private void spinButtonLeft_ValueChanged(object sender, EventArgs e)
@@ -1269,7 +1269,7 @@ public sealed class AccessibleTextBoxTab : ToolTab
     {
         foreach (var shape in shapes)
         {
-            shape.VerticalAlign = VerticalAlign.Unset;
+            shape.VerticalAlign = VerticalAlign.NotSet;
         }
         SetShapes(shapes);
     }
@@ -1284,7 +1284,7 @@ public sealed class AccessibleTextBoxTab : ToolTab
     {
         foreach (var shape in shapes)
         {
-            shape.HorizontalAlign = HorizontalAlign.Unset;
+            shape.HorizontalAlign = HorizontalAlign.NotSet;
         }
         SetShapes(shapes);
     }

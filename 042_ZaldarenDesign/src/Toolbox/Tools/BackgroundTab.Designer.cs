@@ -148,12 +148,12 @@ namespace Zaldaren.Design.Toolbox.Tools
 			get
 			{
 				var slides = FormatterContext.Slides;
-				return slides == null ? BoolState.NotSet : slides.Select(slide => slide.HideBackgroundGraphics ? BoolState.True : BoolState.False).GetConsistentValue(BoolState.NotSet);
+				return slides == null ? BoolState.Indeterminate : slides.Select(slide => slide.HideBackgroundGraphics ? BoolState.True : BoolState.False).GetConsistentValue(BoolState.Indeterminate);
 			}
 			set
 			{
 				var slides = FormatterContext.Slides;
-				if (slides != null && value != BoolState.NotSet)
+				if (slides != null && value != BoolState.Indeterminate)
 				{
 					using (var group = UndoManager.BeginUndoGrouping(Resources.Background, null))
 					{

@@ -75,7 +75,7 @@ namespace Zaldaren.Design.Toolbox.Tools
             // labelDescription
             // 
             resources.ApplyResources(labelDescription, "labelDescription");
-            labelDescription.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Heading;
+            labelDescription.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Header;
             // 
             // radioButtonGradientLine
             // 
@@ -178,11 +178,11 @@ namespace Zaldaren.Design.Toolbox.Tools
             updating = true;
             try
             {
-                this.radioButtonNoLine.Checked = value == LineType.NoLine;
+                this.radioButtonNoLine.Checked = value == LineType.None;
                 this.radioButtonSolidLine.Checked = value == LineType.Solid;
                 this.radioButtonGradientLine.Checked = value == LineType.Gradient;
                 this.radioButtonNoLine.Enabled = this.radioButtonSolidLine.Enabled = this.radioButtonGradientLine.Enabled = enabled;
-                this.panelContainer.Visible = value != LineType.None;
+                this.panelContainer.Visible = value != LineType.Default;
                 this.solidBase.SetAppearances(EffectType.Line, appearances);
                 this.gradientBase.SetAppearances(EffectType.Line, appearances);
             }
@@ -201,15 +201,15 @@ namespace Zaldaren.Design.Toolbox.Tools
                 var appearances = this.appearances;
                 if (appearances == null)
                 {
-                    return LineType.None;
+                    return LineType.Default;
                 }
 
                 // Same rule as the fill tab: only leading None values are skipped, and a null list
                 // gives None.
                 return appearances
                     .Select(appearance => appearance.LineType)
-                    .SkipWhile(value => value == LineType.None)
-                    .GetConsistentValue(LineType.None);
+                    .SkipWhile(value => value == LineType.Default)
+                    .GetConsistentValue(LineType.Default);
             }
             set
             {
@@ -229,7 +229,7 @@ namespace Zaldaren.Design.Toolbox.Tools
 
                 // The getter is read again after the write. With no appearances it returns None
                 // and the panel is hidden.
-                this.panelContainer.Visible = this.LineType != LineType.None;
+                this.panelContainer.Visible = this.LineType != LineType.Default;
                 this.UpdateLineStyleTab();
             }
         }
@@ -240,7 +240,7 @@ namespace Zaldaren.Design.Toolbox.Tools
             {
                 if (!updating)
                 {
-                    this.LineType = LineType.NoLine;
+                    this.LineType = LineType.None;
                 }
                 ShowControl(this.panelNone);
             }

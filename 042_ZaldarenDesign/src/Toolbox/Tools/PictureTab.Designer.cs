@@ -45,7 +45,7 @@ namespace Zaldaren.Design.Toolbox.Tools
             // labelDescription
             // 
             resources.ApplyResources(this.labelDescription, "labelDescription");
-            this.labelDescription.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Heading;
+            this.labelDescription.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Header;
             // 
             // buttonReset
             // 
@@ -135,7 +135,7 @@ namespace Zaldaren.Design.Toolbox.Tools
             // labelBlend
             // 
             resources.ApplyResources(this.labelBlend, "labelBlend");
-            this.labelBlend.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Heading;
+            this.labelBlend.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Header;
             this.labelBlend.Name = "labelBlend";
             // 
             // PictureTab

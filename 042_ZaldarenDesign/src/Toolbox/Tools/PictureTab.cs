@@ -195,7 +195,7 @@ namespace Zaldaren.Design.Toolbox.Tools
                 BlendMode blendMode = this.BlendMode;
 
                 // blend mode
-                if (blendMode == BlendMode.None)
+                if (blendMode == BlendMode.Default)
                 {
                     // A null selection leaves the combo blank when modes are mixed. The change
                     // handler ignores null, so this never writes None to the pictures.
@@ -623,13 +623,13 @@ namespace Zaldaren.Design.Toolbox.Tools
                 IList<IPictureFormat> items = this.pictures;
                 if (items == null)
                 {
-                    return BlendMode.None;
+                    return BlendMode.Default;
                 }
 
                 // skip indeterminate state and returns consistent value
                 BlendMode value = items.Select(picture => picture.BlendMode)
-                                 .SkipWhile(value => value == BlendMode.None)
-                                 .GetConsistentValue(BlendMode.None);
+                                 .SkipWhile(value => value == BlendMode.Default)
+                                 .GetConsistentValue(BlendMode.Default);
                 return value;
             }
             set
@@ -670,7 +670,7 @@ namespace Zaldaren.Design.Toolbox.Tools
                 return (BlendMode)value;
             }
 
-            return BlendMode.None;
+            return BlendMode.Default;
         }
 
         #endregion Blend Mode

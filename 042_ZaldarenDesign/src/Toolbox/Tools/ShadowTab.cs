@@ -83,7 +83,7 @@ namespace Zaldaren.Design.Toolbox.Tools
             // labelDescription
             // 
             resources.ApplyResources(this.labelDescription, "labelDescription");
-            this.labelDescription.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Heading;
+            this.labelDescription.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Header;
             // 
             // colorPickerShadow
             // 

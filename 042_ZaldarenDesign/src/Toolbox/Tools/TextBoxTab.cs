@@ -31,8 +31,8 @@ public sealed partial class TextBoxTab : ToolTab
         get
         {
             return shapes?.Select(shape => shape.VerticalAlign)
-                .SkipWhile(value => value == VerticalAlign.Unknown)
-                .GetConsistentValue(VerticalAlign.Unknown) ?? VerticalAlign.Unknown;
+                .SkipWhile(value => value == VerticalAlign.NotSet)
+                .GetConsistentValue(VerticalAlign.NotSet) ?? VerticalAlign.NotSet;
         }
         set
         {
@@ -60,8 +60,8 @@ public sealed partial class TextBoxTab : ToolTab
         get
         {
             return shapes?.Select(shape => shape.TextDirection)
-                .SkipWhile(value => value == TextDirection.Unknown)
-                .GetConsistentValue(TextDirection.Unknown) ?? TextDirection.Unknown;
+                .SkipWhile(value => value == TextDirection.NotSet)
+                .GetConsistentValue(TextDirection.NotSet) ?? TextDirection.NotSet;
         }
         set
         {
@@ -89,8 +89,8 @@ public sealed partial class TextBoxTab : ToolTab
         get
         {
             return shapes?.Select(shape => shape.Autofit)
-                .SkipWhile(value => value == Autofit.Unknown)
-                .GetConsistentValue(Autofit.Unknown) ?? Autofit.Unknown;
+                .SkipWhile(value => value == Autofit.Default)
+                .GetConsistentValue(Autofit.Default) ?? Autofit.Default;
         }
         set
         {
@@ -119,11 +119,11 @@ public sealed partial class TextBoxTab : ToolTab
         get
         {
             return shapes?.Select(shape => shape.WrapText ? BoolState.True : BoolState.False)
-                .GetConsistentValue(BoolState.Unknown) ?? BoolState.Unknown;
+                .GetConsistentValue(BoolState.Indeterminate) ?? BoolState.Indeterminate;
         }
         set
         {
-            if (shapes is null || value == BoolState.Unknown)
+            if (shapes is null || value == BoolState.Indeterminate)
             {
                 return;
             }
@@ -358,7 +358,7 @@ public sealed partial class TextBoxTab : ToolTab
             labelAlignment.Enabled = enabled;
             comboBoxAlignment.Enabled = enabled && enableAlignment;
             VerticalAlign align = TextAlign;
-            if (align == VerticalAlign.Unknown)
+            if (align == VerticalAlign.NotSet)
             {
                 comboBoxAlignment.SelectedIndex = -1;
             }
@@ -371,7 +371,7 @@ public sealed partial class TextBoxTab : ToolTab
             labelDirection.Enabled = enabled;
             comboBoxDirection.Enabled = enabled && enableAlignment;
             TextDirection verticalTextAlign = TextDirection;
-            if (verticalTextAlign == TextDirection.Unknown)
+            if (verticalTextAlign == TextDirection.NotSet)
             {
                 comboBoxDirection.SelectedIndex = -1;
             }
@@ -382,7 +382,7 @@ public sealed partial class TextBoxTab : ToolTab
 
             // Autofit
             Autofit autofit = Autofit;
-            radioButtonDoNotAutofit.Checked = autofit == Autofit.DoNotAutofit;
+            radioButtonDoNotAutofit.Checked = autofit == Autofit.None;
             radioButtonShrinkText.Checked = autofit == Autofit.ShrinkTextOnOverflow;
             radioButtonResizeShape.Checked = autofit == Autofit.ResizeShapeToFitText;
             radioButtonDoNotAutofit.Enabled = enabled && enableAutofit;
@@ -581,7 +581,7 @@ public sealed partial class TextBoxTab : ToolTab
     {
         if (!updating && radioButtonDoNotAutofit.Checked)
         {
-            Autofit = Autofit.DoNotAutofit;
+            Autofit = Autofit.None;
         }
     }
 
@@ -661,7 +661,7 @@ public sealed partial class TextBoxTab : ToolTab
     {
         foreach (ITextBoxBase shape in this.shapes)
         {
-            shape.VerticalAlign = VerticalAlign.Unknown;
+            shape.VerticalAlign = VerticalAlign.NotSet;
         }
         SetShapes(shapes);
     }
@@ -678,7 +678,7 @@ public sealed partial class TextBoxTab : ToolTab
     {
         foreach (ITextBoxBase shape in this.shapes)
         {
-            shape.HorizontalAlign = HorizontalAlign.Unknown;
+            shape.HorizontalAlign = HorizontalAlign.NotSet;
         }
         SetShapes(shapes);
     }
@@ -695,7 +695,7 @@ public sealed partial class TextBoxTab : ToolTab
     {
         foreach (ITextBoxBase shape in this.shapes)
         {
-            shape.Autofit = Autofit.Unknown;
+            shape.Autofit = Autofit.Default;
         }
         SetShapes(shapes);
     }

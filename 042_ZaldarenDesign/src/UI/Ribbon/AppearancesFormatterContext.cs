@@ -25,7 +25,7 @@ namespace Zaldaren.Design.UI.Ribbon
         {
             // A single appearance that lacks the effect turns the whole answer to Unset; it is
             // never False. An empty list yields True.
-            return appearances.All(a => a.SupportsEffect(effect)) ? BoolState.True : BoolState.Unset;
+            return appearances.All(a => a.SupportsEffect(effect)) ? BoolState.True : BoolState.Indeterminate;
         }
 
         public ShadowPreset ShadowPreset
@@ -40,19 +40,19 @@ namespace Zaldaren.Design.UI.Ribbon
 
         public ReflectionType ReflectionType
         {
-            get => FormatterContextHelper.GetContextValue(appearances, appearance => appearance.ReflectionType, ReflectionType.Unset, ReflectionType.None);
+            get => FormatterContextHelper.GetContextValue(appearances, appearance => appearance.ReflectionType, ReflectionType.Default, ReflectionType.None);
             set => FormatterContextHelper.SetContextValue(appearances, value, Resources.Reflection, (appearance, preset) => appearance.ReflectionType = preset);
         }
 
         public GlowType GlowType
         {
-            get => FormatterContextHelper.GetContextValue(appearances, appearance => appearance.GlowType, GlowType.Unset, GlowType.None);
+            get => FormatterContextHelper.GetContextValue(appearances, appearance => appearance.GlowType, GlowType.Default, GlowType.None);
             set => FormatterContextHelper.SetContextValue(appearances, value, Resources.Glow, (appearance, preset) => appearance.GlowType = preset);
         }
 
         public SoftEdgeType SoftEdgeType
         {
-            get => FormatterContextHelper.GetContextValue(appearances, appearance => appearance.SoftEdgeType, SoftEdgeType.Unset, SoftEdgeType.None);
+            get => FormatterContextHelper.GetContextValue(appearances, appearance => appearance.SoftEdgeType, SoftEdgeType.Default, SoftEdgeType.None);
 
             set => FormatterContextHelper.SetContextValue(appearances, value, Resources.SoftEdge, (appearance, preset) => appearance.SoftEdgeType = preset);
         }
