@@ -905,7 +905,7 @@ public class Appearance : UndoableObject, IAppearance
         }
     }
 
-    private static HatchStyle HatchStyleOf(PatternType patternType)
+    internal static HatchStyle HatchStyleOf(PatternType patternType)
     {
         // The pattern types follow the hatch styles in order after Default.
         int index = (int)patternType - 1;

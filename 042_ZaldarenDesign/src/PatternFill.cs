@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Enums;
@@ -81,6 +83,23 @@ public sealed class PatternFill : AppearanceExtenderProvider, IPatternFill
                 Change();
             }
         }
+    }
+
+    /// <summary>
+    /// A swatch of <paramref name="patternType"/> in the two colours, resolved against
+    /// <paramref name="drawingTheme"/>; the caller disposes it (it tiles as a texture brush).
+    /// </summary>
+    public static Bitmap GetBitmapFromPattern(PatternType patternType, ThemeColor foreColor, ThemeColor backColor, DrawingTheme drawingTheme)
+    {
+        const int size = 8;
+        var bitmap = new Bitmap(size, size);
+        using (var g = Graphics.FromImage(bitmap))
+        using (var brush = new HatchBrush(Appearance.HatchStyleOf(patternType), foreColor.ToColor(drawingTheme), backColor.ToColor(drawingTheme)))
+        {
+            g.FillRectangle(brush, 0, 0, size, size);
+        }
+
+        return bitmap;
     }
 
     public override void Reset()

@@ -28,6 +28,38 @@ public class MetroRadioButton : RadioButton
 
     protected IMetroColorTable ColorTable => MetroTheme.ColorTable;
 
+    private ToolTip autoToolTip;
+
+    /// <summary>
+    /// Whether the full text is shown as a tooltip while it is too wide for the button and is cut
+    /// short with an ellipsis.
+    /// </summary>
+    [DefaultValue(false)]
+    public bool AutoToolTip { get; set; }
+
+    protected override void OnLayout(LayoutEventArgs levent)
+    {
+        base.OnLayout(levent);
+
+        if (AutoToolTip)
+        {
+            autoToolTip ??= new ToolTip();
+            bool fits = WordWrap || GetPreferredSize(Size.Empty).Width <= Width;
+            autoToolTip.SetToolTip(this, fits ? string.Empty : Text);
+        }
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing)
+        {
+            autoToolTip?.Dispose();
+            autoToolTip = null;
+        }
+
+        base.Dispose(disposing);
+    }
+
     /// <summary>Whether the text wraps onto more lines.</summary>
     [DefaultValue(false)]
     public bool WordWrap

@@ -213,6 +213,26 @@ namespace Zaldaren.Design.Toolbox
             return shapes.Any() && !FormatterContext.NonVisualIsSelected && shapes.All(shape => (shape.CanFormat));
         }
 
+        /// <summary>
+        /// Closing is cancelled and the form hidden instead, so the same form and tabs are reused
+        /// by the next Show.
+        /// </summary>
+        static void tabdialog_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            // The owner is activated before hiding so focus returns to it.
+            tabdialog.Owner?.Activate();
+            tabdialog.Hide();
+
+            FormatterContext.UpdateContext -= FormatterContext_UpdateContext;
+
+            if (tabdialog.Owner != null)
+            {
+                tabdialog.Owner.VisibleChanged -= owner_VisibleChanged;
+            }
+
+            e.Cancel = true;
+        }
+
         static void tabdialog_Activated(object sender, EventArgs e)
         {
             if (dialog!=null)

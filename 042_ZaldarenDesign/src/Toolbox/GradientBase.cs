@@ -17,6 +17,8 @@ using Zaldaren.Windows.Forms.Metro;
 
 namespace Zaldaren.Design.Toolbox
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     [ToolboxItem(false)]
     public sealed class GradientBase : BaseUserControl
     {
@@ -869,7 +871,7 @@ namespace Zaldaren.Design.Toolbox
                         // Relies on every shape sharing the combo's stop order; with no selection
                         // insertAt is 0 and this index is -1.
                         IGradientStop beforeStop = gradient.Stops.AsReadOnly()[insertAt - 1];
-                        var stopValue = gradient.Stops.InsertAfter(beforeStop, selectedStop.Position);
+                        var stopValue = gradient.Stops.InsertAfter(beforeStop, selectedStop.Position, selectedStop.Color);
                         stopValue.Color = selectedStop.Color;
                     }
                 }

@@ -2,6 +2,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Toolbox
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     using System;
 
     /// <summary>

@@ -1,6 +1,7 @@
 namespace Zaldaren.Design.Toolbox
 {
     using System;
+    using Zaldaren.Configuration;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Drawing;
@@ -451,13 +452,13 @@ namespace Zaldaren.Design.Toolbox
                 // a theme color when there are none.
                 if (foreColor.IsEmpty)
                 {
-                    foreColor = appearances != null && appearances.Count > 0 ? appearances[0].PatternFill.ForeColor : ThemeColor.FromTheme(ThemeColorType.Text1);
+                    foreColor = appearances != null && appearances.Count > 0 ? appearances[0].PatternFill.ForeColor : ThemeColor.FromTheme(ThemeColorType.Dark1);
                 }
 
                 ThemeColor backTransparentColor = PatternBackColor;
                 if (backTransparentColor.IsEmpty)
                 {
-                    backTransparentColor = appearances != null && appearances.Count > 0 ? appearances[0].PatternFill.BackColor : ThemeColor.FromTheme(ThemeColorType.Background1);
+                    backTransparentColor = appearances != null && appearances.Count > 0 ? appearances[0].PatternFill.BackColor : ThemeColor.FromTheme(ThemeColorType.Light1);
                 }
                 
                 // Each swatch is drawn with the current colors, so color changes must invalidate

@@ -65,7 +65,7 @@ namespace Zaldaren.Design.Toolbox
             resources.ApplyResources(this.colorPickerSolidColor, "colorPickerSolidColor");
             this.colorPickerSolidColor.Name = "colorPickerSolidColor";
             this.colorPickerSolidColor.ShowDropArrow = true;
-            this.colorPickerSolidColor.ThemeColorSelected += new Zaldaren.ThemeColorEventHandler(this.colorPickerSolidColor_ThemeColorSelected);
+            this.colorPickerSolidColor.ThemeColorSelected += new ThemeColorEventHandler(this.colorPickerSolidColor_ThemeColorSelected);
             // 
             // sliderSolidTransparency
             // 

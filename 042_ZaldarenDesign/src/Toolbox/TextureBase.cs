@@ -15,6 +15,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using AR = Zaldaren.Resources.Properties.Resources;
 using static Zaldaren.Design.Properties.Resources;
+using Color = System.Drawing.Color;
 
 namespace Zaldaren.Design.Toolbox
 {
@@ -1345,7 +1346,7 @@ namespace Zaldaren.Design.Toolbox
                     {
                         // The clipboard image is first written to a temporary bitmap file, because
                         // SetTexture and asset creation work from a file path.
-                        var fileName = Instances.FileEnvironmentSettings.GetTempFileName(".bmp");
+                        var fileName = Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.GetTempFileName(".bmp");
                         image.Save(fileName);
                         SetTexture(fileName, false);
                     }

@@ -15,7 +15,7 @@ using System.Reactive.Linq;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Configuration;
 using Zaldaren.Enums;
-using Zaldaren.Globalization.Translation.Messages;
+using static Zaldaren.Globalization.Translation.Messages;
 using Zaldaren.Undo;
 using Zaldaren.Utility;
 using Zaldaren.Design.Commands;
@@ -26,7 +26,6 @@ using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Design.UI;
-using Zaldaren.Windows.Forms.Metro.Ribbon;
 
 namespace Zaldaren.Design.Toolbox.Tools;
 
@@ -34,7 +33,7 @@ public sealed class AccessibleTextBoxTab : ToolTab
 {
     const int InvalidCharacterLimit = -1;
 
-	private readonly IContainer components;
+	private readonly System.ComponentModel.IContainer components;
 
 	private MetroRadioButton radioButtonFixedSize;
 	private MetroRadioButton radioButtonExpandHeight;
@@ -184,7 +183,7 @@ public sealed class AccessibleTextBoxTab : ToolTab
 
         // Language changes are observed on the UI dispatcher because the handler updates controls;
         // the subscription is disposed in Dispose.
-        displayLanguageChangedSubscription = ApplicationDispatcher.Messages.Observe<DisplayLanguageUpdated>(false)
+        displayLanguageChangedSubscription = ApplicationDispatcher.Messages.Observe<DisplayLanguageUpdated>()
             .ObserveOn(DispatcherScheduler.Current)
             .Subscribe(_ =>
             {
@@ -240,7 +239,7 @@ public sealed class AccessibleTextBoxTab : ToolTab
         // labelDescription
         // 
         componentResourceManager.ApplyResources(this.labelDescription, "labelDescription");
-        this.labelDescription.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.TypeLeft;
+        this.labelDescription.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Header;
         this.labelDescription.DoubleClick += new System.EventHandler(this.labelDescription_DoubleClick);
         // 
         // radioButtonFixedSize
@@ -279,14 +278,14 @@ public sealed class AccessibleTextBoxTab : ToolTab
         // 
         // labelAutofit
         // 
-        this.labelAutofit.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.TypeLeft;
+        this.labelAutofit.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Header;
         componentResourceManager.ApplyResources(this.labelAutofit, "labelAutofit");
         this.labelAutofit.Name = "labelAutofit";
         this.labelAutofit.DoubleClick += new System.EventHandler(this.labelAutofit_DoubleClick);
         // 
         // labelMargins
         // 
-        this.labelMargins.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.TypeLeft;
+        this.labelMargins.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Header;
         componentResourceManager.ApplyResources(this.labelMargins, "labelMargins");
         this.labelMargins.Name = "labelMargins";
         // 
@@ -472,7 +471,7 @@ public sealed class AccessibleTextBoxTab : ToolTab
         // labelOverflowHandling
         // 
         componentResourceManager.ApplyResources(this.labelOverflowHandling, "labelOverflowHandling");
-        this.labelOverflowHandling.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.TypeLeft;
+        this.labelOverflowHandling.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Header;
         this.labelOverflowHandling.Name = "labelOverflowHandling";
         // 
         // panelOverflowHandling
@@ -614,7 +613,7 @@ public sealed class AccessibleTextBoxTab : ToolTab
             // VerticalFarEast has no entry in the direction combo, which holds only horizontal,
             // rotate 90 and rotate 270, so it is shown as horizontal to keep the selected index
             // inside the three items.
-            UpdateCombo(labelDirection, comboBoxDirection, (int)(TextDirection == TextDirection.VerticalFarEast ? TextDirection.Horizontal : TextDirection), enabled, alignSectionEnabled);
+            UpdateCombo(labelDirection, comboBoxDirection, (int)(TextDirection == TextDirection.Stacked ? TextDirection.Horizontal : TextDirection), enabled, alignSectionEnabled);
             UpdateAutofit(enabled && autofitSectionEnabled);
             
             UpdateMarginControls(labelLeft, spinButtonLeft, MarginLeft, shape => shape.TextMarginLeft, enabled, internalMarginSectionEnabled);

@@ -12,6 +12,8 @@ using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Toolbox.Tools
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
 	public sealed class BackgroundTab : FillTab
 	{
 		private IContainer components = null;

@@ -274,7 +274,7 @@ namespace Zaldaren.Design.Toolbox.Tools
             this.PictureTab.SetAppearances(this.appearances);
         }
 
-        public override void SetAppearances(System.Collections.Generic.IReadOnlyList<Zaldaren.IAppearance> appearances)
+        public override void SetAppearances(System.Collections.Generic.IReadOnlyList<IAppearance> appearances)
         {
             base.SetAppearances(appearances);
             var selectedShapes = Zaldaren.Design.UI.Ribbon.FormatterContext.Shapes;
@@ -289,10 +289,10 @@ namespace Zaldaren.Design.Toolbox.Tools
             updating = true;
             try
             {
-                // The six assignments check at most one radio button. None and Inherit check none
-                // of them and also hide the editor panels.
-                var value = hasDrawingShape ? FillType.None : this.FillType;
-                this.radioButtonNoFill.Checked = value == FillType.NoFill;
+                // The six assignments check at most one radio button. Default and Indeterminate check
+                // none of them and also hide the editor panels.
+                var value = hasDrawingShape ? FillType.Default : this.FillType;
+                this.radioButtonNoFill.Checked = value == FillType.None;
                 this.radioButtonSolidFill.Checked = value == FillType.Solid;
                 this.radioButtonGradientFill.Checked = value == FillType.Gradient;
                 this.radioButtonPictureFill.Checked = value == FillType.Picture;
@@ -304,7 +304,7 @@ namespace Zaldaren.Design.Toolbox.Tools
                 this.radioButtonPictureFill.Enabled = enabled && Zaldaren.Design.UI.Ribbon.FormatterContext.SupportsEffect(appearances, VisualEffect.PictureFill) != BoolState.False;
                 this.radioButtonPatternFill.Enabled = enabled && Zaldaren.Design.UI.Ribbon.FormatterContext.SupportsEffect(appearances, VisualEffect.PatternFill) != BoolState.False;
                 this.radioButtonSlideFill.Enabled = enabled && Zaldaren.Design.UI.Ribbon.FormatterContext.SupportsEffect(appearances, VisualEffect.SlideFill) != BoolState.False;
-                this.panelContainer.Visible = value != FillType.None && value != FillType.Inherit;
+                this.panelContainer.Visible = value != FillType.Default && value != FillType.Indeterminate;
                 this.solidBase.SetAppearances(EffectType.Fill, appearances);
                 this.gradientBase.SetAppearances(EffectType.Fill, appearances);
                 this.textureBase.SetAppearances(appearances);
@@ -318,21 +318,21 @@ namespace Zaldaren.Design.Toolbox.Tools
 
         public FillType FillType
         {
-            // Leading None values are skipped, but later ones are not. For example, [None, Solid,
-            // Solid] yields Solid, while [Solid, None] gives GetConsistentValue a None to compare.
-            // A null list gives None.
+            // Leading Default values are skipped, but later ones are not. For example, [Default, Solid,
+            // Solid] yields Solid, while [Solid, Default] gives GetConsistentValue a Default to compare.
+            // A null list gives Default.
             get
             {
                 var appearances = this.appearances;
                 if (appearances == null)
                 {
-                    return FillType.None;
+                    return FillType.Default;
                 }
 
                 return appearances
                     .Select(appearance => appearance.FillType)
-                    .SkipWhile(value => value == FillType.None)
-                    .GetConsistentValue(FillType.None);
+                    .SkipWhile(value => value == FillType.Default)
+                    .GetConsistentValue(FillType.Default);
             }
             set
             {
@@ -353,8 +353,8 @@ namespace Zaldaren.Design.Toolbox.Tools
                 }
 
                 // The getter is read again rather than using value. With no appearances it returns
-                // None, which hides the panel.
-                this.panelContainer.Visible = this.FillType != FillType.None;
+                // Default, which hides the panel.
+                this.panelContainer.Visible = this.FillType != FillType.Default;
                 this.UpdatePictureTab();
             }
         }
@@ -367,7 +367,7 @@ namespace Zaldaren.Design.Toolbox.Tools
                 // write is skipped.
                 if (!updating)
                 {
-                    this.FillType = FillType.NoFill;
+                    this.FillType = FillType.None;
                 }
 
                 ShowControl(this.panelNone);

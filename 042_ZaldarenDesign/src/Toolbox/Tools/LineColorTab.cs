@@ -166,7 +166,7 @@ namespace Zaldaren.Design.Toolbox.Tools
             this.LineStyleTab.SetAppearances(this.appearances);
         }
 
-        public override void SetAppearances(System.Collections.Generic.IReadOnlyList<Zaldaren.IAppearance> appearances)
+        public override void SetAppearances(System.Collections.Generic.IReadOnlyList<IAppearance> appearances)
         {
             base.SetAppearances(appearances);
             // All three options share one flag. There is no per-type check and no line-shape

@@ -32,9 +32,9 @@ namespace Zaldaren.Design.Toolbox.Tools
             this.buttonReset = new Zaldaren.Windows.Forms.Metro.MetroButton();
             this.buttonRecolor = new Zaldaren.Design.Controls.PictureRecolorPickerButton();
             this.labelPreset = new Zaldaren.Windows.Forms.Metro.MetroLabel();
-            this.sliderBrightness = new Zaldaren.Design.Toolbox.Tools.Slider();
-            this.sliderContrast = new Zaldaren.Design.Toolbox.Tools.Slider();
-            this.sliderTransparency = new Zaldaren.Design.Toolbox.Tools.Slider();
+            this.sliderBrightness = new Zaldaren.Design.Toolbox.Slider();
+            this.sliderContrast = new Zaldaren.Design.Toolbox.Slider();
+            this.sliderTransparency = new Zaldaren.Design.Toolbox.Slider();
             this.buttonBlendColor = new Zaldaren.Design.Controls.MetroColorPickerButton();
             this.labelBlendColor = new Zaldaren.Windows.Forms.Metro.MetroLabel();
             this.labelBlendMode = new Zaldaren.Windows.Forms.Metro.MetroLabel();

@@ -11,6 +11,7 @@ using Zaldaren.Enums;
 using Zaldaren.Resources;
 using Zaldaren.Undo;
 using static Zaldaren.Resources.StockImages;
+using Color = System.Drawing.Color;
 using MetroButton = Zaldaren.Windows.Forms.Metro.MetroButton;
 using MetroLabel = Zaldaren.Windows.Forms.Metro.MetroLabel;
 

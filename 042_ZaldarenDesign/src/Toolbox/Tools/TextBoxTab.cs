@@ -18,6 +18,8 @@ using Zaldaren.Windows.Forms.Metro;
 
 namespace Zaldaren.Design.Toolbox.Tools;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// This tab was specifically created to appear in the PowerPoint Style designer dialog.  
 /// </summary>

@@ -5,6 +5,8 @@ using Zaldaren.Enums;
 
 namespace Zaldaren.Design.UI.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
+
     /// <summary>
     /// Formats a fixed list of appearances as one selection, so every getter reports a shared value
     /// and every setter writes to all of them.

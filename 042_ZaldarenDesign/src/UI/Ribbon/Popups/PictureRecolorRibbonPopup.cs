@@ -28,7 +28,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
 		}
 
 		/// <summary>Ensures the popup gallery is populated.</summary>
-		protected override void OnBeforePopup(BeforePopupEventArgs e)
+		protected internal override void OnBeforePopup(BeforePopupEventArgs e)
 		{
             // While the variations popup is synced to the current format, this flag makes
             // morecolors_ColorChanged ignore any ColorChanged raised by the assignment to
@@ -85,7 +85,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
 		private RecolorVariationsRibbonPopup variationspopup;
 		public void PopulateGallery()
 		{
-			// The gallery is built once, as headed groups in fixed order: None, Gray, Light, Dark.
+			// The gallery is built once, as headed groups in fixed order: None, Color, Light, Dark.
 			// Headings are not recolor buttons, so the marker loop below skips them.
 			if (this.gallery.Items.Count == 0)
 			{
@@ -93,13 +93,13 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
 				{
 					this.gallery.Items.Add(new RibbonPopupHeading(PictureInfo.GetDescription(PictureRecolorType.None)));
 					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.None));
-					this.gallery.Items.Add(new RibbonPopupHeading(PictureInfo.GetDescription(PictureRecolorType.Gray)));
-					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.GrayScale));
-					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.GrayScaleBackground));
-					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.GrayScaleGamma));
-					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.GrayScaleDark));
+					this.gallery.Items.Add(new RibbonPopupHeading(PictureInfo.GetDescription(PictureRecolorType.Color)));
+					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.Grayscale));
+					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.Sepia));
+					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.Washout));
+					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.BlackAndWhite));
 					this.gallery.Items.Add(new RibbonPopupHeading(PictureInfo.GetDescription(PictureRecolorType.Light)));
-					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.Lt2));
+					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.BackgroundLight));
 					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.Accent1Light));
 					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.Accent2Light));
 					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.Accent3Light));
@@ -107,7 +107,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
 					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.Accent5Light));
 					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.Accent6Light));
 					this.gallery.Items.Add(new RibbonPopupHeading(PictureInfo.GetDescription(PictureRecolorType.Dark)));
-					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.Dk2));
+					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.BackgroundDark));
 					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.Accent1Dark));
 					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.Accent2Dark));
 					this.gallery.Items.Add(new PictureRecolorGalleryButton(this, PictureRecolor.Accent3Dark));

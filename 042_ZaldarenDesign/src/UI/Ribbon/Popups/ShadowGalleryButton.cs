@@ -14,7 +14,7 @@ public sealed class ShadowGalleryButton : RibbonGalleryButton, ILivePreviewAppea
 {
     private readonly int imageindex = -1;
     private readonly ShadowRibbonPopup popup;
-    private readonly ShadowPreset preset = ShadowPreset.Preset1;
+    private readonly ShadowPreset preset = ShadowPreset.None;
 
     public ShadowGalleryButton(ShadowRibbonPopup popup, ShadowPreset preset)
     {

@@ -63,11 +63,11 @@ public sealed class ShadowRibbonPopup : RibbonContextPopup, ILivePreviewAppearan
             {
                 switch (shadowGalleryButton.Preset)
                 {
-                    case ShadowPreset.OuterCentered3Point:
-                    case ShadowPreset.OuterCentered7Point:
-                    case ShadowPreset.PerspectiveUpperLeft:
-                    case ShadowPreset.PerspectiveUpper:
-                    case ShadowPreset.PerspectiveUpperRight:
+                    case ShadowPreset.PerspectiveDiagonalUpperLeft:
+                    case ShadowPreset.PerspectiveDiagonalUpperRight:
+                    case ShadowPreset.Below:
+                    case ShadowPreset.PerspectiveDiagonalLowerLeft:
+                    case ShadowPreset.PerspectiveDiagonalLowerRight:
                         shadowGalleryButton.Enabled = perspectiveShadowEnabled;
                         break;
                 }
@@ -87,7 +87,7 @@ public sealed class ShadowRibbonPopup : RibbonContextPopup, ILivePreviewAppearan
         }
     }
 
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         // Populating before each open keeps the enabled state and the current mark in step with a
