@@ -191,6 +191,27 @@ namespace Zaldaren.Windows.Forms
             Updated?.Invoke(this, new CommandEventArgs(this));
         }
 
+        private bool updateQueued;
+
+        /// <summary>
+        /// Runs <see cref="Update"/> once the application is next idle; the calls made before then
+        /// are joined into that one update.
+        /// </summary>
+        public void UpdateWhenIdle()
+        {
+            if (updateQueued)
+                return;
+            updateQueued = true;
+            Application.Idle += OnIdleUpdate;
+        }
+
+        private void OnIdleUpdate(object sender, EventArgs e)
+        {
+            Application.Idle -= OnIdleUpdate;
+            updateQueued = false;
+            Update();
+        }
+
         public void SetToolTip(Control control)
         {
             ToolTipProvider?.SetToolTip(control, string.IsNullOrEmpty(Tooltip) ? ToolTipTitle : Tooltip, ShowF1);

@@ -89,7 +89,7 @@ public sealed class PatternFill : AppearanceExtenderProvider, IPatternFill
     /// A swatch of <paramref name="patternType"/> in the two colours, resolved against
     /// <paramref name="drawingTheme"/>; the caller disposes it (it tiles as a texture brush).
     /// </summary>
-    public static Bitmap GetBitmapFromPattern(PatternType patternType, ThemeColor foreColor, ThemeColor backColor, DrawingTheme drawingTheme)
+    public static Bitmap GetBitmapFromPattern(PatternType patternType, ThemeColor foreColor, ThemeColor backColor, Zaldaren.Drawing.Theme.DrawingTheme drawingTheme)
     {
         const int size = 8;
         var bitmap = new Bitmap(size, size);

@@ -1,3 +1,4 @@
+using System.Drawing;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI;
 using Zaldaren.Enums;

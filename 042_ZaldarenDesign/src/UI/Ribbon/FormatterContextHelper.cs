@@ -1,4 +1,3 @@
-using Zaldaren.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,31 +5,54 @@ using System.Linq;
 namespace Zaldaren.Design.UI.Ribbon;
 
 /// <summary>
-/// Wraps a property change on several undo participants into one named undo step.
+/// Reads and writes one value across the items of a formatter context (the appearances or shapes
+/// it formats): the shared value of all items, and a change made to all of them as one undo step.
 /// </summary>
 public static class FormatterContextHelper
 {
-    public static void SetContextValue<TCollection, TValue>(
-        IReadOnlyList<TCollection>? collection,
-        TValue value,
-        string actionName,
-        Action<TCollection, TValue> valueSetter)
-        where TCollection : IUndoGroupParticipant
+    /// <summary>
+    /// The value all <paramref name="items"/> share; <paramref name="mixedValue"/> when they differ,
+    /// <paramref name="emptyValue"/> when there are none.
+    /// </summary>
+    public static TValue GetContextValue<TItem, TValue>(IEnumerable<TItem> items, Func<TItem, TValue> selector, TValue mixedValue, TValue emptyValue)
     {
-        // Null or empty input does nothing, so no empty undo group is opened.
-        if (collection == null || !collection.Any())
+        var values = items?.Select(selector).Distinct().Take(2).ToList();
+        if (values == null || values.Count == 0)
+        {
+            return emptyValue;
+        }
+
+        return values.Count == 1 ? values[0] : mixedValue;
+    }
+
+    /// <summary>
+    /// Sets <paramref name="value"/> on every one of <paramref name="items"/> through
+    /// <paramref name="apply"/>, in one undo step named <paramref name="actionName"/>.
+    /// </summary>
+    public static void SetContextValue<TItem, TValue>(IEnumerable<TItem> items, TValue value, string actionName, Action<TItem, TValue> apply)
+    {
+        if (items == null)
         {
             return;
         }
 
-        using (FormatterContext.BeginUndoGrouping(actionName))
+        var undoManager = ProjectFile.Current?.UndoManager;
+        if (undoManager == null)
         {
-            foreach (TCollection t in collection)
+            foreach (var item in items)
             {
-                // Registration comes before the setter so the undo entry holds the value from
-                // before the change.
-                t.RegisterUndo(actionName);
-                valueSetter(t, value);
+                apply(item, value);
+            }
+
+            return;
+        }
+
+        using (var undoGroup = undoManager.BeginUndoGrouping(actionName))
+        {
+            foreach (var item in items)
+            {
+                undoGroup.Add(item);
+                apply(item, value);
             }
         }
     }
