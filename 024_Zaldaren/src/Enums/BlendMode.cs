@@ -72,5 +72,17 @@ public enum BlendMode
     Difference,
 
     [XmlEnum("excl")]
-    Exclusion
+    Exclusion,
+
+    [XmlEnum("sub")]
+    Subtract,
+
+    [XmlEnum("darkClr")]
+    DarkerColor,
+
+    [XmlEnum("add")]
+    Add,
+
+    [XmlEnum("lightClr")]
+    LighterColor
 }

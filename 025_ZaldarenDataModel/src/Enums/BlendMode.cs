@@ -70,5 +70,17 @@ namespace Zaldaren.DataModel.Enums
 
         [XmlEnum("excl")]
         Exclusion = 18,
+
+        [XmlEnum("sub")]
+        Subtract = 19,
+
+        [XmlEnum("darkClr")]
+        DarkerColor = 20,
+
+        [XmlEnum("add")]
+        Add = 21,
+
+        [XmlEnum("lightClr")]
+        LighterColor = 22,
     }
 }

@@ -35,6 +35,10 @@ namespace Zaldaren.DataModel.Enums
                 BlendMode.HardMix => Resources.BlendModeHardMix,
                 BlendMode.Difference => Resources.BlendModeDifference,
                 BlendMode.Exclusion => Resources.BlendModeExclusion,
+                BlendMode.Subtract => Resources.BlendModeSubtract,
+                BlendMode.DarkerColor => Resources.BlendModeDarkerColor,
+                BlendMode.Add => Resources.BlendModeAdd,
+                BlendMode.LighterColor => Resources.BlendModeLighterColor,
                 _ => throw new ArgumentOutOfRangeException(nameof(blendMode))
             };
         }

@@ -443,6 +443,42 @@ namespace Zaldaren.DataModel.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Blend mode subtract.
+        /// </summary>
+        internal static string BlendModeSubtract {
+            get {
+                return ResourceManager.GetString("BlendModeSubtract", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Blend mode darker color.
+        /// </summary>
+        internal static string BlendModeDarkerColor {
+            get {
+                return ResourceManager.GetString("BlendModeDarkerColor", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Blend mode add.
+        /// </summary>
+        internal static string BlendModeAdd {
+            get {
+                return ResourceManager.GetString("BlendModeAdd", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Blend mode lighter color.
+        /// </summary>
+        internal static string BlendModeLighterColor {
+            get {
+                return ResourceManager.GetString("BlendModeLighterColor", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Blend mode hard light.
         /// </summary>
         internal static string BlendModeHardLight {

@@ -27,6 +27,10 @@ namespace Zaldaren.Drawing.Imaging
             BlendMode.PinLight => new PinLight(),
             BlendMode.Difference => new Difference(),
             BlendMode.Exclusion => new Exclusion(),
+            BlendMode.Subtract => new Subtract(),
+            BlendMode.DarkerColor => new DarkerColor(),
+            BlendMode.Add => new Add(),
+            BlendMode.LighterColor => new LighterColor(),
             _ => null,
         };
     }
