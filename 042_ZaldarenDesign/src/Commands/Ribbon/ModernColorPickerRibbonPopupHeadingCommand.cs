@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Design.UI.Ribbon.Popups.ModernColorPicker;
 
 using Zaldaren.Windows.Forms;

@@ -26,6 +26,8 @@ using Zaldaren.Windows.Forms.Metro;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Popup that hosts the modern colour picker and raises ColorPicked with the picked theme colour
 /// and this popup's context.
@@ -203,12 +205,12 @@ public class ColorRibbonPopup : RibbonContextPopup
     /// <summary>
     /// Whether the popup closes on a window message is left to the picker.
     /// </summary>
-    protected override bool ShouldClosePopup (int msg)
+    protected internal override bool ShouldClosePopup (int msg)
     {
         return this.modernColorPicker.ShouldClosePopup (msg);
     }
 
-    protected override void OnBeforePopup (BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup (BeforePopupEventArgs e)
     {
         // Colours are loaded after the base call, so derived popups must set CurrentColor before
         // calling their base.

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
-using Zaldaren.Graphics;
 using Zaldaren.Ribbon.Controls;
 using Zaldaren.Windows.Forms;
 
@@ -51,7 +50,7 @@ public sealed class RecolorVariationsRibbonPopup : ColorRibbonPopup
     public ThemeColorScheme ColorScheme {
         get {
             // NotSet falls back to the project's current colour scheme.
-            if (this.colorscheme == ThemeColorScheme.NotSet)
+            if (this.colorscheme == ThemeColorScheme.Default)
                 return ProjectProvider.CurrentThemeColorScheme;
             return this.colorscheme;
         }
@@ -70,7 +69,7 @@ public sealed class RecolorVariationsRibbonPopup : ColorRibbonPopup
         this.morecolors.ColorChanged -= this.morecolors_ColorChanged;
     }
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         // This subscribes on every popup but unsubscribes only when removed from the host.
         this.morecolors.ColorChanged += new EventHandler(this.morecolors_ColorChanged);

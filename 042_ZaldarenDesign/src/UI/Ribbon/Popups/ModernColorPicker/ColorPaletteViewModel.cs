@@ -1,5 +1,5 @@
 using System.Linq;
-using Zaldaren.Collections.ObjectModel;
+using System.Collections.ObjectModel;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups.ModernColorPicker;
 

@@ -11,7 +11,6 @@ using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Windows.Forms.Ribbon;
 using Keyboard = System.Windows.Input.Keyboard;
 using Key = System.Windows.Input.Key;
-using ThemeColor = Zaldaren.Design.UI.Ribbon.Widgets.ThemeColor;
 using Point = System.Windows.Point;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups.ModernColorPicker

@@ -490,12 +490,12 @@ namespace Zaldaren.Design.UI.Ribbon.Popups.ModernColorPicker
         private void PaletteCombo_OnDropDownOpened(object sender, System.EventArgs e)
         {
             // Raised on open and close so the host can tell a palette drop-down is showing.
-            ComboBoxOpened?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgs.Create(true));
+            ComboBoxOpened?.Invoke(this, new EventArgs<bool>(true));
         }
 
         private void PaletteCombo_OnDropDownClosed(object sender, System.EventArgs e)
         {
-            ComboBoxOpened?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgs.Create(false));
+            ComboBoxOpened?.Invoke(this, new EventArgs<bool>(false));
         }
     }
 }

@@ -18,7 +18,7 @@ internal sealed class ModernColorPickerRibbonPopupHeading : RibbonMenuItem
 {
     internal ModernColorPickerContainer ColorPicker { get; }
 
-    public ModernColorPickerRibbonPopupHeading(ModernColorPickerContainer colorPicker) : base((ICommand)Command.GetCommand<ModernColorPickerRibbonPopupHeadingCommand>(), "", false)
+    public ModernColorPickerRibbonPopupHeading(ModernColorPickerContainer colorPicker) : base((ICommand)Zaldaren.Design.Commands.Command.GetCommand<Zaldaren.Design.Commands.Ribbon.ModernColorPickerRibbonPopupHeadingCommand>(), "", false)
     {
         ColorPicker = colorPicker;
         base.Font = new DeviceIndependentFont(MetroTheme.SemiBoldFontname, MetroTheme.RibbonFontSize, FontStyle.Regular, GraphicsUnit.Pixel, 1, null, true);
