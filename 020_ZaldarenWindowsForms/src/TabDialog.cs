@@ -36,7 +36,7 @@ namespace Zaldaren.Windows.Forms
         private readonly MetroButton[] tabButtons;
         private readonly string helpTitle;
 
-        private TabDialog(ITabs tabs, Icon icon, string title, string helpLinkText, string helpTitle, bool showOkButton, Size clientSize, int tabsWidth)
+        private TabDialog(ITabs tabs, Icon icon, string title, string helpLinkText, string helpTitle, bool resizable, Size clientSize, int tabsWidth)
         {
             this.tabs = tabs;
             this.helpTitle = helpTitle;
@@ -45,13 +45,13 @@ namespace Zaldaren.Windows.Forms
             Icon = icon;
             Text = title;
             ShowInTaskbar = false;
-            FormBorderStyle = FormBorderStyle.Sizable;
+            FormBorderStyle = resizable ? FormBorderStyle.Sizable : FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             KeyPreview = true;
 
             panelButtons = new Panel { Dock = DockStyle.Bottom, Height = ButtonRowHeight, Name = "panelButtons" };
             buttonClose = new MetroButton { Name = "buttonClose", Text = Properties.Resources.MessageBoxTextCancel, DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Right | AnchorStyles.Bottom, Size = new Size(87, 26) };
-            buttonOk = new MetroButton { Name = "buttonOk", Text = Properties.Resources.MessageBoxTextOk, DialogResult = DialogResult.OK, Anchor = AnchorStyles.Right | AnchorStyles.Bottom, Size = new Size(87, 26), Visible = showOkButton };
+            buttonOk = new MetroButton { Name = "buttonOk", Text = Properties.Resources.MessageBoxTextOk, DialogResult = DialogResult.OK, Anchor = AnchorStyles.Right | AnchorStyles.Bottom, Size = new Size(87, 26) };
             linkHelp = new MetroLinkLabel { Name = "linkHelp", Text = helpLinkText ?? string.Empty, AutoSize = true, Anchor = AnchorStyles.Left | AnchorStyles.Bottom, Visible = false };
             labelObjectId = new MetroLabel { Name = "labelObjectId", AutoSize = true, Anchor = AnchorStyles.Left | AnchorStyles.Bottom, Visible = false };
             panelButtons.Controls.Add(buttonClose);
@@ -108,11 +108,12 @@ namespace Zaldaren.Windows.Forms
         }
 
         /// <summary>
-        /// Creates the dialog for <paramref name="tabs"/>, owned by <paramref name="owner"/>, and shows it modeless.
+        /// Creates the dialog for <paramref name="tabs"/>, owned by <paramref name="owner"/>, and shows it modeless;
+        /// <paramref name="clientSize"/> is its size, kept unless <paramref name="resizable"/>.
         /// </summary>
-        public static TabDialog Show(Form owner, ITabs tabs, Icon icon, string title, string helpLinkText, string helpTitle, bool showOkButton, Size clientSize, int tabsWidth)
+        public static TabDialog Show(Form owner, ITabs tabs, Icon icon, string title, string helpLinkText, string helpTitle, bool resizable, Size clientSize, int tabsWidth)
         {
-            var dialog = new TabDialog(tabs, icon, title, helpLinkText, helpTitle, showOkButton, clientSize, tabsWidth);
+            var dialog = new TabDialog(tabs, icon, title, helpLinkText, helpTitle, resizable, clientSize, tabsWidth);
             dialog.Owner = owner;
             dialog.Show(owner);
             return dialog;

@@ -519,7 +519,7 @@ namespace Zaldaren.Design.Toolbox
                     return GradientType.Default;
                 }
                 // Shapes with no gradient type are skipped only while they lead the list; a shared
-                // type among the rest is reported, otherwise None.
+                // type among the rest is reported, otherwise Default.
                 return appearances.Select(x => (effecttype == EffectType.Fill ? x.GradientFill : x.GradientLine))
                     .Select(x => x.Type)
                     .SkipWhile(type => type == GradientType.Default)

@@ -172,7 +172,7 @@ namespace Zaldaren.Design.Toolbox.Tools
             // All three options share one flag. There is no per-type check and no line-shape
             // exception, unlike the fill tab.
             var enabled = appearances != null && appearances.Count > 0 && Zaldaren.Design.UI.Ribbon.FormatterContext.SupportsEffect(appearances, VisualEffect.Outline) != BoolState.False;
-            // Read before updating is set. None checks no radio button and hides the editor
+            // Read before updating is set. Default checks no radio button and hides the editor
             // panels.
             var value = this.LineType;
             updating = true;
@@ -204,8 +204,8 @@ namespace Zaldaren.Design.Toolbox.Tools
                     return LineType.Default;
                 }
 
-                // Same rule as the fill tab: only leading None values are skipped, and a null list
-                // gives None.
+                // Same rule as the fill tab: only leading Default values are skipped, and a null list
+                // gives Default.
                 return appearances
                     .Select(appearance => appearance.LineType)
                     .SkipWhile(value => value == LineType.Default)
@@ -227,7 +227,7 @@ namespace Zaldaren.Design.Toolbox.Tools
                     }
                 }
 
-                // The getter is read again after the write. With no appearances it returns None
+                // The getter is read again after the write. With no appearances it returns Default
                 // and the panel is hidden.
                 this.panelContainer.Visible = this.LineType != LineType.Default;
                 this.UpdateLineStyleTab();

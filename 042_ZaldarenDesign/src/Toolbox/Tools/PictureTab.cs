@@ -198,7 +198,7 @@ namespace Zaldaren.Design.Toolbox.Tools
                 if (blendMode == BlendMode.Default)
                 {
                     // A null selection leaves the combo blank when modes are mixed. The change
-                    // handler ignores null, so this never writes None to the pictures.
+                    // handler ignores null, so this never writes Default to the pictures.
                     this.comboBoxBlendMode.SelectedItem = null;
                 }
                 else
@@ -658,7 +658,7 @@ namespace Zaldaren.Design.Toolbox.Tools
         }
 
         /// <summary>
-        /// Maps the displayed description back to the enum. It returns None when nothing is
+        /// Maps the displayed description back to the enum. It returns Default when nothing is
         /// selected.
         /// </summary>
         private BlendMode GetBlendMode()
