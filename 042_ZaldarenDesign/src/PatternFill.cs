@@ -94,7 +94,7 @@ public sealed class PatternFill : AppearanceExtenderProvider, IPatternFill
         const int size = 8;
         var bitmap = new Bitmap(size, size);
         using (var g = Graphics.FromImage(bitmap))
-        using (var brush = new HatchBrush(Appearance.HatchStyleOf(patternType), foreColor.ToColor(drawingTheme), backColor.ToColor(drawingTheme)))
+        using (var brush = new HatchBrush(Zaldaren.Design.Appearance.HatchStyleOf(patternType), foreColor.ToColor(drawingTheme), backColor.ToColor(drawingTheme)))
         {
             g.FillRectangle(brush, 0, 0, size, size);
         }
