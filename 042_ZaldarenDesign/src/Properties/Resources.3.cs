@@ -1702,5 +1702,17 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("MarkerAnimationFade", resourceCulture);
             }
         }
+        
+        public static string NumericValueMustBePositive {
+            get {
+                return ResourceManager.GetString("NumericValueMustBePositive", resourceCulture);
+            }
+        }
+        
+        public static string OnlyNumericValues {
+            get {
+                return ResourceManager.GetString("OnlyNumericValues", resourceCulture);
+            }
+        }
     }
 }

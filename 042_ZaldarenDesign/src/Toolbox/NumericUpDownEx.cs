@@ -8,6 +8,7 @@ namespace Zaldaren.Design.Toolbox
     using Zaldaren.Design.Properties;
     using Zaldaren.Runtime.InteropServices;
     using Zaldaren.Windows.Forms;
+    using Resources = Zaldaren.Design.Properties.Resources;
 
     /// <summary>
     /// Class for a numeric up down control.
