@@ -1,3 +1,4 @@
+using Zaldaren.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -5,54 +6,51 @@ using System.Linq;
 namespace Zaldaren.Design.UI.Ribbon;
 
 /// <summary>
-/// Reads and writes one value across the items of a formatter context (the appearances or shapes
-/// it formats): the shared value of all items, and a change made to all of them as one undo step.
+/// Reads the value several undo participants share, and wraps a property change on them into one
+/// named undo step.
 /// </summary>
 public static class FormatterContextHelper
 {
     /// <summary>
-    /// The value all <paramref name="items"/> share; <paramref name="mixedValue"/> when they differ,
-    /// <paramref name="emptyValue"/> when there are none.
+    /// The value all of <paramref name="collection"/> share; <paramref name="mixedValue"/> when they
+    /// differ, <paramref name="emptyValue"/> when there are none.
     /// </summary>
-    public static TValue GetContextValue<TItem, TValue>(IEnumerable<TItem> items, Func<TItem, TValue> selector, TValue mixedValue, TValue emptyValue)
+    public static TValue GetContextValue<TCollection, TValue>(
+        IReadOnlyList<TCollection>? collection,
+        Func<TCollection, TValue> valueGetter,
+        TValue mixedValue,
+        TValue emptyValue)
     {
-        var values = items?.Select(selector).Distinct().Take(2).ToList();
-        if (values == null || values.Count == 0)
+        if (collection == null || !collection.Any())
         {
             return emptyValue;
         }
 
+        var values = collection.Select(valueGetter).Distinct().Take(2).ToList();
         return values.Count == 1 ? values[0] : mixedValue;
     }
 
-    /// <summary>
-    /// Sets <paramref name="value"/> on every one of <paramref name="items"/> through
-    /// <paramref name="apply"/>, in one undo step named <paramref name="actionName"/>.
-    /// </summary>
-    public static void SetContextValue<TItem, TValue>(IEnumerable<TItem> items, TValue value, string actionName, Action<TItem, TValue> apply)
+    public static void SetContextValue<TCollection, TValue>(
+        IReadOnlyList<TCollection>? collection,
+        TValue value,
+        string actionName,
+        Action<TCollection, TValue> valueSetter)
+        where TCollection : IUndoGroupParticipant
     {
-        if (items == null)
+        // Null or empty input does nothing, so no empty undo group is opened.
+        if (collection == null || !collection.Any())
         {
             return;
         }
 
-        var undoManager = ProjectFile.Current?.UndoManager;
-        if (undoManager == null)
+        using (FormatterContext.BeginUndoGrouping(actionName))
         {
-            foreach (var item in items)
+            foreach (TCollection t in collection)
             {
-                apply(item, value);
-            }
-
-            return;
-        }
-
-        using (var undoGroup = undoManager.BeginUndoGrouping(actionName))
-        {
-            foreach (var item in items)
-            {
-                undoGroup.Add(item);
-                apply(item, value);
+                // Registration comes before the setter so the undo entry holds the value from
+                // before the change.
+                t.RegisterUndo(actionName);
+                valueSetter(t, value);
             }
         }
     }
