@@ -15,17 +15,19 @@ public sealed class DeviceIndependentFont : IDisposable
     /// <summary>
     /// Creates the font. A family that is not installed is replaced by the fallback family when
     /// one is named, else by the system's default. With <paramref name="synthesizeBold"/> set the
-    /// text is drawn bold from the regular face.
+    /// text is drawn bold from the regular face; <paramref name="TextAntiAliasing"/> asks for the
+    /// text to be drawn anti-aliased.
     /// </summary>
     public DeviceIndependentFont(string familyName, float emSize, FontStyle style = FontStyle.Regular,
         GraphicsUnit unit = GraphicsUnit.Point, byte gdiCharSet = 1, string fallbackFamilyName = null,
-        bool synthesizeBold = false)
+        bool synthesizeBold = false, bool TextAntiAliasing = false)
     {
         string name = familyName;
         if (fallbackFamilyName != null && !IsInstalled(familyName))
             name = fallbackFamilyName;
 
         SynthesizeBold = synthesizeBold;
+        this.TextAntiAliasing = TextAntiAliasing;
         font = new Font(name, emSize, synthesizeBold ? style | FontStyle.Bold : style, unit, gdiCharSet);
     }
 
@@ -52,6 +54,9 @@ public sealed class DeviceIndependentFont : IDisposable
 
     /// <summary>Whether bold is drawn from the regular face.</summary>
     public bool SynthesizeBold { get; }
+
+    /// <summary>Whether text in this font is to be drawn anti-aliased.</summary>
+    public bool TextAntiAliasing { get; }
 
     /// <summary>The font this one stands for.</summary>
     public Font Font => font;

@@ -6827,6 +6827,30 @@ namespace Zaldaren.Resources
         LocalizeableMenu_16x,
         EditVideoIcon16,
         InsertChartC,
-        ImageFileName
+        ImageFileName,
+        Link,
+        OpenText,
+        AccountManagement,
+        ExtendMovieLength_16x,
+        _772_Text_Spell_16xLG,
+        [Resource("TextToSpeech16x16.png")]
+        TextToSpeechMenuItem,
+        LBR,
+        INPR_Silverlight,
+        INPR_WPF,
+        EMR_Program_16x,
+        INPR_AttachText,
+        ERM_Power_BI_16x,
+        EMR_Picture,
+        OSM_Tblet_16x,
+        ImageFillShapeColor28x28,
+        ImagePicture28x28,
+        PaintPalette,
+        Mask,
+        StarWFT,
+        ColorPicker,
+        ToolbarMediaPictureIcon,
+        FormatObjectBackgroundFormatIcon,
+        ImageRecolorGray
     }
 }

@@ -7,6 +7,7 @@ using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Video;
 using Zaldaren.Model;
 using Zaldaren.Undo;
+using VideoImportSource = Zaldaren.Design.Video.VideoImportSource;
 
 /// <summary>
 /// Base for commands that replace the video of the selected video shape, grouped into one undo
@@ -25,10 +26,10 @@ public abstract class ChangeVideoCommand : AsyncBaseCommand
 
     protected override async Task OnExecuteAsync(params object[] values)
     {
-        SlideView? slideView = this.SlideView;
+        SlideView? slideView = SlideView;
         // Any pending edit in the slide view is reset before the shape is read.
         slideView?.Reset();
-        IVideoShape? videoToChange = this.ChangeableVideoContext.VideoToChange;
+        IVideoShape? videoToChange = ChangeableVideoContext.VideoToChange;
         if (videoToChange is null)
         {
             return;

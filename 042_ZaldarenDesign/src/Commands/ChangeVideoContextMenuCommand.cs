@@ -21,9 +21,9 @@ public sealed class ChangeVideoContextMenuCommand : ChangeVideoFromFileCommand
         {
             // When a non-primary language is displayed, the text gets its two-letter code, for
             // example "Replace Video (DE)".
-            if (!this.Project.Languages.IsDisplayingPrimaryLanguage())
+            if (!Project.Languages.IsDisplayingPrimaryLanguage())
             {
-                return Properties.Resources.ReplaceVideoCommandText + " (" + this.Project.Languages.DisplayLanguage.TwoLetterName.ToUpperInvariant() + ")";
+                return Properties.Resources.ReplaceVideoCommandText + " (" + Project.Languages.DisplayLanguage.TwoLetterName.ToUpperInvariant() + ")";
             }
 
             return Properties.Resources.ReplaceVideoCommandText ?? string.Empty;

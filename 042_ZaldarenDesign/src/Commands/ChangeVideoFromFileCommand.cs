@@ -8,6 +8,8 @@ using Zaldaren.Design.Video;
 using Zaldaren.Model;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
+using Resources = Zaldaren.Design.Properties.Resources;
+using VideoImportSource = Zaldaren.Design.Video.VideoImportSource;
 
 [Command("ChangeVideoFromFile")]
 public class ChangeVideoFromFileCommand : ChangeVideoCommand

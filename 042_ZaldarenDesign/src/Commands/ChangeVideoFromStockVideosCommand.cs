@@ -10,6 +10,8 @@ using Zaldaren.Model;
 using Zaldaren.Resources;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
+using Resources = Zaldaren.Design.Properties.Resources;
+using VideoImportSource = Zaldaren.Design.Video.VideoImportSource;
 
 [Command("ChangeVideoFromStockVideos")]
 public class ChangeVideoFromStockVideosCommand : ChangeVideoCommand
@@ -30,7 +32,7 @@ public class ChangeVideoFromStockVideosCommand : ChangeVideoCommand
     {
         // Undo manager and slide view are passed as lambdas so they are read when the provider
         // uses them, not at construction.
-        this.stockMediaProvider = stockMediaFactory.CreateProvider(() => CommandBase.UndoManager!, () => this.SlideView!);
+        this.stockMediaProvider = stockMediaFactory.CreateProvider(() => CommandBase.UndoManager!, () => SlideView!);
     }
 
     public override string Text => Resources.ContentLibraryVideosDotDotDot;

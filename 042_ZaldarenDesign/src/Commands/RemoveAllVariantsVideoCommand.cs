@@ -1,6 +1,6 @@
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Windows.Forms;
-using Command = Zaldaren.Windows.Forms.Command;
+using Command = Zaldaren.Design.Commands.Command;
 
 namespace Zaldaren.Design.Commands;
 
@@ -12,13 +12,13 @@ public sealed class RemoveAllVariantsVideoCommand : BaseCommand
 {
     internal RemoveAllVariantsVideoCommand()
     {
-        Shortcut = Shortcut.None;
+        Shortcut = System.Windows.Forms.Shortcut.None;
         Image = Resources.StockResources.GetSharedImage(Resources.StockImages.ExtendMovieLength_16x);
     }
 
     private static bool HasVariants => Project is { IsMultiLanguageProject: true } && Project.Languages.IsDisplayingPrimaryLanguage()
-        && Ribbon.FormatterContext.LocalizableVideo != null &&
-        Ribbon.FormatterContext.LocalizableVideo.HasVideoVariants;
+        && UI.Ribbon.FormatterContext.LocalizableVideo != null &&
+        UI.Ribbon.FormatterContext.LocalizableVideo.HasVideoVariants;
 
     /// <summary>
     /// Unlike the tooltip, this text does not depend on HasVariants.
@@ -29,12 +29,12 @@ public sealed class RemoveAllVariantsVideoCommand : BaseCommand
 
     protected override void OnExecute(params object[] values)
     {
-        if (Ribbon.FormatterContext.LocalizableVideo == null)
+        if (UI.Ribbon.FormatterContext.LocalizableVideo == null)
         {
             return;
         }
 
-        ILocalizableVideo video = Ribbon.FormatterContext.LocalizableVideo;
+        ILocalizableVideo video = UI.Ribbon.FormatterContext.LocalizableVideo;
 
         using var undo = UndoManager.BeginUndoGrouping(Properties.Resources.ChangeVideoTransactionName);
         undo.Add(video);

@@ -1,5 +1,5 @@
 using Zaldaren.Windows.Forms;
-using Command = Zaldaren.Windows.Forms.Command;
+using Command = Zaldaren.Design.Commands.Command;
 
 namespace Zaldaren.Design.Commands;
 
@@ -11,16 +11,16 @@ public sealed class RemoveDisplayLanguageVideoCommand : BaseCommand
 {
     internal RemoveDisplayLanguageVideoCommand()
     {
-        Shortcut = Shortcut.None;
-        Image = Resources.StockResources.GetSharedImage(Resources.StockImages.RemoveHyperlink_16x);
+        Shortcut = System.Windows.Forms.Shortcut.None;
+        Image = Resources.StockResources.GetSharedImage(Resources.StockImages.RemoveHyperlink);
     }
 
     private static bool IsShowingVariantLanguage => Project is { IsMultiLanguageProject: true }
         && !Project.Languages.IsDisplayingPrimaryLanguage()
-        && Ribbon.FormatterContext.LocalizableVideo != null;
+        && UI.Ribbon.FormatterContext.LocalizableVideo != null;
 
     private static bool HasVariantForDisplayLanguage => IsShowingVariantLanguage &&
-            Ribbon.FormatterContext.LocalizableVideo!.HasVideoVariantForLanguage(Project.Languages.DisplayLanguage);
+            UI.Ribbon.FormatterContext.LocalizableVideo!.HasVideoVariantForLanguage(Project.Languages.DisplayLanguage);
 
     /// <summary>
     /// Returns null rather than an empty string when no translated language is on display.
@@ -39,7 +39,7 @@ public sealed class RemoveDisplayLanguageVideoCommand : BaseCommand
 
     protected override void OnExecute(params object[] values)
     {
-        Ribbon.FormatterContext.LocalizableVideo?.RemoveVideoVariantForLanguage(Project.Languages.DisplayLanguage);
+        UI.Ribbon.FormatterContext.LocalizableVideo?.RemoveVideoVariantForLanguage(Project.Languages.DisplayLanguage);
     }
 
     protected override void OnUpdate()

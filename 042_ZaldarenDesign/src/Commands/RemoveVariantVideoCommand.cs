@@ -1,4 +1,5 @@
 using Zaldaren.Design.Shapes.Controls;
+using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Commands;
 
@@ -16,7 +17,7 @@ public sealed class RemoveVariantVideoCommand : BaseCommand
 
     internal RemoveVariantVideoCommand()
     {
-        Shortcut = Shortcut.None;
+        Shortcut = System.Windows.Forms.Shortcut.None;
         Image = Resources.StockResources.GetSharedImage(Resources.StockImages.ExtendMovieLength_16x);
     }
 
@@ -25,8 +26,8 @@ public sealed class RemoveVariantVideoCommand : BaseCommand
     /// is hidden even when variants exist.
     /// </summary>
     private bool HasVariant => Language != null && Project is { IsMultiLanguageProject: true } && !Project.Languages.IsDisplayingPrimaryLanguage()
-        && Ribbon.FormatterContext.LocalizableVideo != null &&
-        Ribbon.FormatterContext.LocalizableVideo.HasVideoVariantForLanguage(Language);
+        && UI.Ribbon.FormatterContext.LocalizableVideo != null &&
+        UI.Ribbon.FormatterContext.LocalizableVideo.HasVideoVariantForLanguage(Language);
 
     /// <summary>
     /// Text and tooltip do not depend on HasVariant and assume Project is not null.
@@ -43,7 +44,7 @@ public sealed class RemoveVariantVideoCommand : BaseCommand
         {
             return;
         }
-        Ribbon.FormatterContext.LocalizableVideo?.RemoveVideoVariantForLanguage(Language);
+        UI.Ribbon.FormatterContext.LocalizableVideo?.RemoveVideoVariantForLanguage(Language);
     }
 
     protected override void OnUpdate()

@@ -1,6 +1,9 @@
+using System.Linq;
+using Zaldaren.Design.Localization;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Windows.Forms;
-using Command = Zaldaren.Windows.Forms.Command;
+using Zaldaren.Windows.Forms.Ribbon;
+using Command = Zaldaren.Design.Commands.Command;
 
 namespace Zaldaren.Design.Commands;
 
@@ -22,7 +25,7 @@ public class RemoveVariantsVideoCommand : BaseCommand
         {
             if (Project is { IsMultiLanguageProject: true } && Project.Languages.IsDisplayingPrimaryLanguage())
             {
-                var localizablePicture = Ribbon.FormatterContext.LocalizableVideo;
+                var localizablePicture = UI.Ribbon.FormatterContext.LocalizableVideo;
                 return localizablePicture is { HasVideoVariants: true };
             }
 
@@ -51,7 +54,7 @@ public class RemoveVariantsVideoCommand : BaseCommand
         {
             var menu = new RibbonMenu();
 
-            var localizableVideo = Ribbon.FormatterContext.LocalizableVideo;
+            var localizableVideo = UI.Ribbon.FormatterContext.LocalizableVideo;
             if (Project != null)
             {
                 if (Project.IsMultiLanguageProject)
@@ -69,14 +72,14 @@ public class RemoveVariantsVideoCommand : BaseCommand
                                 Command = new RemoveVariantVideoCommand(language)
                             };
 
-                            menu.Add(item);
+                            menu.Items.Add(item);
                         }
 
                         // The remove-all item appears only when two or more languages have video
                         // variants.
                         if (menu.Items.Count > 1)
                         {
-                            menu.Add(new RibbonMenuItem(Command.GetCommand<RemoveAllVariantsVideoCommand>(), groupName: RemoveGroupName)
+                            menu.Items.Add(new RibbonMenuItem(Command.GetCommand<RemoveAllVariantsVideoCommand>(), groupName: RemoveGroupName)
                             {
 
                             });

@@ -1259,6 +1259,12 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("RemoveHyperlinkCommandText", resourceCulture);
             }
         }
+
+        public static string OpenHyperlinkCommandText {
+            get {
+                return ResourceManager.GetString("OpenHyperlinkCommandText", resourceCulture);
+            }
+        }
         
         public static string RemoveIcon {
             get {

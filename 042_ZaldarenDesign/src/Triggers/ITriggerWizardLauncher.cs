@@ -15,7 +15,7 @@ public interface ITriggerWizardLauncher
     /// <summary>
     /// The Boolean result reports whether the wizard was confirmed.
     /// </summary>
-    bool LaunchHyperlink(ITriggerProvider triggerProvider, IHyperLinkTrigger hyperlinkTrigger, IHyperlink hyperLink);
+    bool LaunchHyperlink(ITriggerProvider triggerProvider, IHyperLinkTrigger hyperlinkTrigger, Zaldaren.Model.Text.IHyperlink hyperLink);
     bool LaunchCreatePlayerFrameLink(IWin32Window parentWindow, PlayerFrameLink playerFrameLink, IPlayerData playerData);
     bool LaunchEditPlayerFrameLink(IWin32Window parentWindow, PlayerFrameLink playerFrameLink, IPlayerData playerData);
 }

@@ -10,6 +10,7 @@ public enum DrawState
 {
     None = 0,
     Normal = 0,
+    Default = 0,
     Hot = 1,
     Pressed = 2,
     Pushed = 2,

@@ -32,6 +32,7 @@ public enum SpellCheckResult
     CaseError = MixedCaseWord,
     ProperCaseError = UncappedWord,
     DuplicateWordError = DoubledWord,
+    RepeatedWord = DoubledWord,
     /// <summary>A repeated misspelling; the spelling engine of this build never reports it.</summary>
     RepeatedWordError = 0x800
 }

@@ -30,7 +30,7 @@ public sealed class PasteGalleryButton : RibbonGalleryButton
     {
         // Inside a gallery, the highlight is drawn from the item's opacities. Elsewhere, the
         // default background is used.
-        if (ParentItem is RibbonGallery)
+        if (ParentItem is Zaldaren.Ribbon.Items.Containers.RibbonGallery)
         {
             GetHighlightInformation(out double outerOpacity, out double innerOpacity);
             DrawHighlight(context, Bounds, outerOpacity, innerOpacity);

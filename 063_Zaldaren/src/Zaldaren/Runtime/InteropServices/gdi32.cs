@@ -263,7 +263,7 @@ internal static class gdi32
     /// the flags add to those.
     /// </summary>
     public static int DrawText(Graphics graphics, string text, Font font, Color color, ContentAlignment alignment,
-        Rectangle bounds, bool showPrefix, bool wordWrap, bool rightToLeft, DrawTextFlags flags)
+        Rectangle bounds, bool showPrefix, bool wordWrap, bool rightToLeft, DrawTextFlags flags = 0)
     {
         switch (alignment)
         {

@@ -11,34 +11,29 @@ namespace Zaldaren.Design.UI.Ribbon.Popups.Context
 	using System.Windows.Forms;
 
 	using Zaldaren.Configuration;
-	using Zaldaren.DataAccess;
-	using Zaldaren.Design.Actions;
-	using Zaldaren.Design.Actions.ActionItems;
-	using Zaldaren.Design.Base;
 	using Zaldaren.Design.Commands;
 	using Zaldaren.Design.Commands.Ribbon;
 	using Zaldaren.Design.Commands.Ribbon.TextStyles;
-	using Zaldaren.Design.Diagnostics.Extensions;
-	using Zaldaren.Design.Elements;
-	using Zaldaren.Design.Overrides;
 	using Zaldaren.Design.Properties;
 	using Zaldaren.Design.Shapes;
 	using Zaldaren.Design.TextStyles.Model;
 	using Zaldaren.Design.Triggers;
 	using Zaldaren.Design.UI.Ribbon.Widgets;
 	using Zaldaren.Drawing;
-	using Zaldaren.Error;
 	using Zaldaren.Model;
 	using Zaldaren.Model.Text;
 	using Zaldaren.Model.Text.TextStyles;
 	using Zaldaren.Resources;
-	using Zaldaren.Serialization;
 	using Zaldaren.Timeline;
 	using Zaldaren.Undo;
 	using Zaldaren.Video;
 	using Zaldaren.Video.Encoder;
 	using Zaldaren.Windows.Forms;
 	using Zaldaren.Windows.Forms.Ribbon;
+	using Zaldaren.Ribbon;
+
+	using FontDialog = Zaldaren.Design.UI.FontDialog;
+	using Resources = Zaldaren.Design.Properties.Resources;
 
 	#endregion
 
@@ -305,7 +300,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups.Context
 			ParagraphDialog.Show(BaseCommand.SlideView.InplaceEditor);
 		}
 
-		protected override void OnBeforePopup(BeforePopupEventArgs e)
+		protected internal override void OnBeforePopup(BeforePopupEventArgs e)
 		{
 			base.OnBeforePopup(e);
 
