@@ -6851,6 +6851,7 @@ namespace Zaldaren.Resources
         ColorPicker,
         ToolbarMediaPictureIcon,
         FormatObjectBackgroundFormatIcon,
-        ImageRecolorGray
+        ImageRecolorGray,
+        RestoreToFolder
     }
 }
