@@ -32,5 +32,19 @@ namespace Zaldaren.Windows.Forms
 
         /// <summary>The dialog's help topic, kept for the dialogs that set or override it; help itself goes by InProductContentId.</summary>
         public virtual string HelpTopic { get; set; }
+
+        /// <summary>The numeric help topic the older dialogs set; it is kept as the dialog's <see cref="HelpTopic"/>.</summary>
+        public int HelpIndex
+        {
+            get { return int.TryParse(this.HelpTopic, out int index) ? index : 0; }
+            set { this.HelpTopic = value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
+        }
+
+        /// <summary>Whether the information panel at the top is shown.</summary>
+        public bool ShowInformationPanel
+        {
+            get { return this.informationPanel.Visible; }
+            set { this.informationPanel.Visible = value; }
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Media;
 using System.Text;
 using System.Windows.Forms;
 using Zaldaren.Windows.Forms;
@@ -35,7 +36,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // The system error sound plays on load so the failure is heard as well as seen.
             SystemSounds.Hand.Play();
 
-            this.labelErrorText.Text = Resources.ERROR_VIDEO_CANNOTLOAD;
+            this.labelErrorText.Text = Properties.Resources.ERROR_VIDEO_CANNOTLOAD;
 
             // Help topic index passed to the base dialog for the Learn More link.
             this.HelpIndex = 2;
@@ -107,14 +108,11 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // 
             // OpenErrorDialog
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(420, 103);
             this.Controls.Add(this.pictureBox1);
             this.Controls.Add(this.labelErrorText);
             this.Name = "OpenErrorDialog";
             this.ShowInformationPanel = false;
-            this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
             this.Text = "Zaldaren Video Encoder \'09";
             this.Controls.SetChildIndex(this.labelErrorText, 0);
             this.Controls.SetChildIndex(this.pictureBox1, 0);
