@@ -30,5 +30,10 @@ public enum CropType
     /// </summary>
     Resize,
     HeadAndShoulders,
-    Fit
+    Fit,
+    /// <summary>
+    /// The wide (16:9) crop the character browsers show when a character is inserted or replaced
+    /// on a slide.
+    /// </summary>
+    WideScreen
 }

@@ -5,5 +5,9 @@ namespace Zaldaren.Video.Encoder;
 public enum ExportVideoFormat
 {
     H264MP4,
-    VP9WEBM
+    VP9WEBM,
+    /// <summary>
+    /// Video the editor encodes for the Evolve player; imported as an encoded Evolve video asset.
+    /// </summary>
+    EVO
 }

@@ -53,6 +53,12 @@ public abstract class BaseCommand : UICommandBase
         get { return MainForm?.SlideView; }
     }
 
+    /// <summary>
+    /// Tells the commands that wait for selection changes to update, for example after an undo
+    /// step that replaced selected shapes.
+    /// </summary>
+    protected static void NotifyShapeSelectionChanged() => Command.NotifyShapeSelectionChanged();
+
     protected void CancelPreview()
     {
         SlideView?.CancelPreview();

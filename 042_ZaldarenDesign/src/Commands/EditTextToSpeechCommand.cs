@@ -14,7 +14,7 @@ using Zaldaren.Model;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 
-using Language = Zaldaren.Globalization.Language;
+using Language = Zaldaren.Translation.Language;
 
 namespace Zaldaren.Design.Commands;
 
@@ -88,7 +88,7 @@ internal class EditTextToSpeechCommand : RibbonTextToSpeechCommand
         IAudioAsset processedAudioAsset = Project.Assets.CreateAudioAsset(
              ttsViewModel.AudioFilePath,
              importSource: AudioImportSource.TextToSpeech,
-             initializeMutableAsset: mutableAudioAsset =>
+             createAction: mutableAudioAsset =>
              {
                  // An unchanged script keeps the old asset name; otherwise the name is derived
                  // from the text and given the new file's extension.

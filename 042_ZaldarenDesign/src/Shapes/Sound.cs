@@ -1171,7 +1171,7 @@ namespace Zaldaren.Design.Shapes
         public IAsset GetShapeSpecificClosedCaptionsAsset()
             => Properties.ClosedCaptionsAssetGuid == Guid.Empty ? null : Assets?.FindAsset(Properties.ClosedCaptionsAssetGuid);
 
-        void IClosedCaptionedMedia<IClosedCaptionedAudio>.ClearShapeSpecificClosedCaptionsStorage()
+        public void ClearShapeSpecificClosedCaptionsStorage()
         {
             closedCaptionsAsset = null;
             Properties.ClosedCaptionsAssetGuid = Guid.Empty;

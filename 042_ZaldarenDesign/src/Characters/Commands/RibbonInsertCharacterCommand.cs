@@ -5,6 +5,7 @@ using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Characters.Commands;

@@ -6,10 +6,8 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Model;
 using Zaldaren.Resources;
 using Zaldaren.Undo;
-using Zaldaren.Weblog.Forms;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Spelling;
-using Zaldaren.Windows.Forms.UI;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
@@ -92,7 +90,7 @@ public class RibbonSoundRecordCommand : BaseCommand, IShapeAddCommand
                         audio = BaseCommand.Project.Assets.CreateAudioAsset(
                             audioItem.Mp3FilePath,
                             audioItem.OriginalFileName,
-                            AudioImportSource.SlideRecording,
+                            AudioImportSource.Recording,
                             (IMutableAudioAsset mutableAudioAsset) =>
                             {
                                 mutableAudioAsset.CalculateDisplayName(Properties.Resources.RecordingAssetName);
