@@ -112,8 +112,8 @@ public class RibbonTextToSpeechCommand : AsyncBaseCommand
 
     /// <summary>
     /// Opens the dialog prefilled from the given shape, text and voice; once committed, hands the
-    /// view model to <paramref name="createShape"/> and returns its result. The synthesized audio
-    /// file is temporary and deleted afterwards.
+    /// view model to <paramref name="createShape"/> in one undo step and returns its result. The
+    /// synthesized audio file is temporary and deleted afterwards.
     /// </summary>
     protected async Task<ITextToSpeechSoundShape?> GetTextToSpeechAsync(
         ITextToSpeechSoundShape? shape,
@@ -139,7 +139,12 @@ public class RibbonTextToSpeechCommand : AsyncBaseCommand
         {
             ITextToSpeechSoundShape? result;
             using (new WaitCursor())
+            using (IUndoGroup undoGroup = UndoManager.BeginUndoGrouping(Design.Properties.Resources.TextToSpeech))
             {
+                // An edited shape is recorded before its asset changes, so one undo restores it.
+                if (shape != null)
+                    undoGroup.Add(shape);
+
                 result = createShape(viewModel);
             }
 
