@@ -1,4 +1,7 @@
 using System;
+using System.ComponentModel;
+using System.IO;
+using System.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Windows.Forms.Forms
@@ -13,9 +16,27 @@ namespace Zaldaren.Windows.Forms.Forms
 
         private int suspendProgressCount;
 
+        private readonly Container components = new Container();
+
+        /// <summary>Manages the window's ribbon, status bar and quick-access keys.</summary>
+        protected RibbonManager ribbonManager;
+
+        /// <summary>The panel under the ribbon that holds the window's content.</summary>
+        protected Panel panelProject;
+
         protected MainFormBase()
         {
             Current = this;
+
+            ribbonManager = new RibbonManager(components);
+            ribbonManager.OwnerForm = this;
+            ribbonManager.Renderer = ribbonManager.CreateRibbonRenderer();
+
+            Ribbon = new CustomRibbon { Manager = ribbonManager, Dock = DockStyle.Top };
+            panelProject = new Panel { Dock = DockStyle.Fill, Name = "panelProject" };
+
+            Controls.Add(panelProject);
+            Controls.Add(Ribbon);
         }
 
         /// <summary>The main window that was created last.</summary>
@@ -110,11 +131,132 @@ namespace Zaldaren.Windows.Forms.Forms
             ViewChanged?.Invoke(this, e);
         }
 
+        /// <summary>
+        /// Starts the window: the licence is checked first, and without a valid one the window
+        /// closes before it is shown; then the licence agreement, the status bar, the start page,
+        /// the caption and the ribbon definition, and after loading the check for updates.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            InitializeLicenseState();
+            if (!CheckLicensing())
+            {
+                Close();
+                return;
+            }
+
+            EnforceEulaAcceptance();
+
+            if (StatusBar == null && CreateStatusBarInstance() is { } statusBar)
+            {
+                StatusBar = statusBar;
+                Controls.Add(statusBar);
+            }
+
+            if (StartPage == null && CreateStartPageInstance() is { } startPage)
+            {
+                StartPage = startPage;
+                InitializeStartPage(startPage);
+            }
+
+            if (GetCaption() is { } caption)
+            {
+                WindowTitleText = caption;
+            }
+
+            using (Stream ribbonXml = GetRibbonXmlStream())
+            {
+                if (ribbonXml != null)
+                {
+                    using var reader = new StreamReader(ribbonXml);
+                    PopulateRibbon(reader.ReadToEnd());
+                }
+            }
+
+            base.OnLoad(e);
+
+            CheckForUpdates();
+        }
+
+        /// <summary>Closing the window closes its project first; a project that stays open keeps the window open.</summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (!e.Cancel && !CloseProject())
+            {
+                e.Cancel = true;
+            }
+
+            base.OnFormClosing(e);
+        }
+
+        /// <summary>Reads the licence the window runs under, before <see cref="CheckLicensing"/>.</summary>
+        protected virtual void InitializeLicenseState()
+        {
+        }
+
+        /// <summary>Whether the program may run under the current licence; the window closes when not.</summary>
+        protected abstract bool CheckLicensing();
+
+        /// <summary>Gives the licence of this computer back.</summary>
+        public virtual void DeactivateProduct()
+        {
+        }
+
+        /// <summary>Looks for a newer version of the program once the window has loaded.</summary>
+        protected virtual void CheckForUpdates()
+        {
+        }
+
+        /// <summary>Has the user accept the licence agreement before the window is used.</summary>
+        protected virtual void EnforceEulaAcceptance()
+        {
+        }
+
+        /// <summary>The start page of the window; null for a window without one.</summary>
+        protected virtual IStartPage CreateStartPageInstance() => null;
+
+        /// <summary>Sets up the start page that <see cref="CreateStartPageInstance"/> made.</summary>
+        protected virtual void InitializeStartPage(IStartPage startPage)
+        {
+        }
+
+        /// <summary>The status bar of the window; null for a window without one.</summary>
+        protected virtual RibbonStatusBar CreateStatusBarInstance() => null;
+
+        /// <summary>The ribbon definition (XML) of the window; null when the window builds its ribbon itself.</summary>
+        protected virtual Stream GetRibbonXmlStream() => null;
+
+        /// <summary>Builds the ribbon from the definition that <see cref="GetRibbonXmlStream"/> gave.</summary>
+        protected virtual void PopulateRibbon(string xml)
+        {
+        }
+
+        /// <summary>The caption shown in the window's title; null keeps the caption the window has.</summary>
+        protected virtual string GetCaption() => null;
+
+        /// <summary>The name the window's size and place are kept under.</summary>
+        protected virtual string StateName => GetType().FullName;
+
+        /// <summary>Closes the window's project; false when it stays open (for example when saving is cancelled).</summary>
+        protected virtual bool CloseProject(params object[] values) => true;
+
+        /// <summary>Puts the window back to its default size and place.</summary>
+        protected virtual void ResetState()
+        {
+            CenterToScreen();
+            WindowState = FormWindowState.Normal;
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && Current == this)
             {
                 Current = null;
+            }
+
+            if (disposing)
+            {
+                components.Dispose();
             }
 
             base.Dispose(disposing);
