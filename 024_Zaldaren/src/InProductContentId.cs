@@ -164,5 +164,8 @@ namespace Zaldaren
         ZaldarenDesktop,
         d8f52161d145_TheNameYouTypeHereWill,
         PublishFtp,
+
+        /// <summary>Help topic on styling a video in the video editor (brightness, contrast, watermark).</summary>
+        StylingVideo,
     }
 }

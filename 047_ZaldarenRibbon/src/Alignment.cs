@@ -8,4 +8,6 @@ public enum Alignment
     Near,
     Far,
     Left = Near,
+    /// <summary>At the near side, centred across.</summary>
+    NearCenter = 2,
 }

@@ -8,4 +8,6 @@ public enum AutoToggleType
     None,
     Single,
     Radio,
+    /// <summary>Toggles like a check box: the same as <see cref="Single"/>.</summary>
+    Check = Single,
 }

@@ -17,4 +17,8 @@ public enum TextContentRelation
     SiblingHorizontal,
     TextBelow,
     Vertical,
+    /// <summary>The text on top and the image below it.</summary>
+    ImageBelowText,
+    /// <summary>The image on top and the text underneath it: the same as <see cref="Underneath"/>.</summary>
+    ImageAboveText = Underneath,
 }

@@ -9,5 +9,7 @@ public enum ExportVideoFormat
     /// <summary>
     /// Video the editor encodes for the Evolve player; imported as an encoded Evolve video asset.
     /// </summary>
-    EVO
+    EVO,
+    /// <summary>Windows Media video: what the video editor re-encodes a video that is not H.264 to.</summary>
+    WMV
 }

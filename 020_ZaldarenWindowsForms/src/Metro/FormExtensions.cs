@@ -10,6 +10,16 @@ namespace Zaldaren.Windows.Forms.Metro
     public static class FormExtensions
     {
         /// <summary>
+        /// Shows the form as a modal dialog from the message loop, after the caller's current work
+        /// has returned to it; the task ends with the dialog's result.
+        /// </summary>
+        public static async System.Threading.Tasks.Task<DialogResult> ShowDialogAsync(this Form form, IWin32Window owner = null)
+        {
+            await System.Threading.Tasks.Task.Yield();
+            return owner == null ? form.ShowDialog() : form.ShowDialog(owner);
+        }
+
+        /// <summary>
         /// Acts only when system DPI information is unreliable and the screen is stretch-scaled.
         /// Manual start position then leaves placement to the caller, for example
         /// CenterToScreenIfHighDpi.

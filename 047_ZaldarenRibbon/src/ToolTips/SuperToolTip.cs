@@ -64,6 +64,11 @@ namespace Zaldaren.Ribbon.ToolTips
 		/// <param name="description">A description of the feature that is represented by the tooltip.</param>
 		/// <param name="image">An icon representing the tooltip.</param>
 		/// <param name="showHelp">Whether help is shown.</param>
+		public SuperToolTip(string featureName, string description) : this(featureName)
+		{
+			Description = description;
+		}
+
 		public SuperToolTip(string featureName, string description, Image image, bool showHelp) : this(featureName)
 		{
 			Description = description;

@@ -7,6 +7,7 @@ namespace Zaldaren.Video.Design
     {
         None,
         StillFrames,    // seekframe
-        Normal          // NON Seekframe - mainly for playing audio and stuff
+        Normal,         // NON Seekframe - mainly for playing audio and stuff
+        FailedMedia     // the video could not be opened
     }
 }

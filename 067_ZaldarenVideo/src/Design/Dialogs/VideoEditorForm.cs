@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using Zaldaren.Configuration;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
@@ -31,6 +35,10 @@ using System.Threading.Tasks;
 
 namespace Zaldaren.Video.Design.Dialogs
 {
+    using PublishDialog = Zaldaren.Common.Video.Encoding.UI.PublishDialog;
+    using ThreeStateButton = Zaldaren.Common.Video.Encoding.UI.ThreeStateButton;
+    using ThreeStateButtonAction = Zaldaren.Common.Video.Encoding.UI.ThreeStateButtonAction;
+    using Timeline = Zaldaren.Video.Design.UserControls.Timeline;
     /// <summary>
     /// Video editor form.
     /// </summary>
@@ -115,7 +123,7 @@ namespace Zaldaren.Video.Design.Dialogs
             {
                 // MP4 only when the opened video reports an H264 codec. With no video info yet, or
                 // any other codec, the result is WMV.
-                return (vidInfo?.VideoEncodingCodec?.H264 ?? false) ? ExportVideoFormat.MP4 : ExportVideoFormat.WMV;
+                return (vidInfo?.VideoEncodingCodec?.H264 ?? false) ? ExportVideoFormat.H264MP4 : ExportVideoFormat.WMV;
             }
         }
 
@@ -208,7 +216,7 @@ namespace Zaldaren.Video.Design.Dialogs
         /// </summary>
         public VideoEditorForm(IEncodingPackage encodingPackage, string sourceVideoFilePath, IVideoChanger videoChanger, Zaldaren.Translation.ILanguage primaryLanguage, Zaldaren.Translation.ILanguage displayLanguage)
         {
-            analytics = Instances.Analytics;
+            analytics = Zaldaren.Instances.Analytics;
             // The task factory comes from the container, so async opens join the application's
             // main thread.
             joinableTaskFactory = ContainerFactoryBase.Container.Resolve<JoinableTaskFactory>();
@@ -791,7 +799,7 @@ namespace Zaldaren.Video.Design.Dialogs
         {
             // A file counts as captured when its path contains the temp directory anywhere,
             // compared without regard to case.
-            return videoFile.Contains(Instances.FileEnvironmentSettings.TempDirectory, 
+            return videoFile.Contains(Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.TempDirectory, 
                 StringComparison.OrdinalIgnoreCase);
         }
 
@@ -810,16 +818,16 @@ namespace Zaldaren.Video.Design.Dialogs
             {
                 using (var openFileDialog = new OpenFileDialog())
                 {
-                    openFileDialog.InitialDirectory = Instances.EnvironmentSettings.MovieDirectory;
-                    openFileDialog.Filter = Instances.EnvironmentSettings.MovieOpenFilterWithoutFlash;
-                    openFileDialog.FilterIndex = Instances.EnvironmentSettings.MovieOpenFilterDefaultIndex;
+                    openFileDialog.InitialDirectory = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.MovieDirectory;
+                    openFileDialog.Filter = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.MovieOpenFilterWithoutFlash;
+                    openFileDialog.FilterIndex = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.MovieOpenFilterDefaultIndex;
                     if (Dialog.ShowDialog(openFileDialog) != DialogResult.OK)
                     {
                         return;
                     }
 
                     videoName = openFileDialog.FileName;
-                    Instances.EnvironmentSettings.MovieDirectory = Path.GetDirectoryName(videoName);
+                    Zaldaren.Windows.Forms.Instances.EnvironmentSettings.MovieDirectory = Path.GetDirectoryName(videoName);
 
                     // The video changer may replace the chosen path or veto the change. On a veto
                     // nothing is opened, though the last movie directory has already been
@@ -845,7 +853,7 @@ namespace Zaldaren.Video.Design.Dialogs
                 }
                 catch (Exception ex)
                 {
-                    await Instances.ErrorReporter.HandleForegroundExceptionAsync(ex)
+                    await Zaldaren.Instances.ErrorReporter.HandleForegroundExceptionAsync(ex)
                         .ConfigureAwait(false);
                 }
             }).Forget();
@@ -1253,13 +1261,13 @@ namespace Zaldaren.Video.Design.Dialogs
 
         private static bool IsValidWatermarkFile(string fileName)
         {
-            // The extension is lowercased before comparing. ".jpeg" is listed literally alongside
-            // the asset type extensions.
+            // The extension is lowercased before comparing. ".tif" and ".jpeg" are listed literally
+            // alongside the asset type extensions.
             string ext = Path.GetExtension(fileName).ToLowerInvariant();
-            return ext == CommonUtils.GetDescriptionAttribute(AssetType.PNG) ||
-                ext == CommonUtils.GetDescriptionAttribute(AssetType.TIF) ||
-                ext == CommonUtils.GetDescriptionAttribute(AssetType.TIFF) ||
-                ext == CommonUtils.GetDescriptionAttribute(AssetType.JPG) ||
+            return ext == CommonUtils.GetDescriptionAttribute(AssetType.Png) ||
+                ext == ".tif" ||
+                ext == CommonUtils.GetDescriptionAttribute(AssetType.Tiff) ||
+                ext == CommonUtils.GetDescriptionAttribute(AssetType.Jpeg) ||
                 ext == ".jpeg";
         }
 
@@ -1592,8 +1600,8 @@ namespace Zaldaren.Video.Design.Dialogs
         private void ribbon_HelpRequested(object sender, HelpEventArgs helpEventArgs)
         {
             // The ribbon help key opens the video styling help topic.
-            helpEventArgs.Handled = Instances.InProductContent.OpenHelpLink(
-                (InProductContentId)Links.StylingVideo, null);
+            helpEventArgs.Handled = Zaldaren.Instances.InProductContent.OpenHelpLink(
+                Zaldaren.InProductContentId.StylingVideo, null);
         }
 
         /// <summary>
