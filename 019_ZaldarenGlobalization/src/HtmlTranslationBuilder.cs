@@ -12,7 +12,6 @@ using Zaldaren.Text;
 using Zaldaren.Text.Xml;
 using Zaldaren.Threading;
 using Zaldaren.Translation;
-using Zaldaren.Xliff;
 using HtmlAgilityPack;
 using Microsoft.Extensions.Logging;
 using System.Xml.Linq;

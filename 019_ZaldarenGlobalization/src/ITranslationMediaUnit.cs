@@ -16,7 +16,7 @@ namespace Zaldaren.Globalization
         List<MediaTranslationTranscriptSegment> Transcript { get; }
 
         void SetSourceMediaTranscript(List<MediaTranslationTranscriptSegment> transcript);
-        void SetTargetMediaForLanguage(ILanguage language, MediaTranslationTranscriptResult translationResult);
+        void SetTargetMediaForLanguage(ILanguage language, MediaTranslationTranscriptResult mediaTranslationTranscript);
         /// <summary>
         /// Marks the media as not translatable instead of supplying a transcript result for a
         /// language.

@@ -27,7 +27,9 @@ namespace Zaldaren.Globalization
         MachineTranslation,
         HumanTranslations,
         LocalizationLanguageKit,
-        LocalizationSyncVerification
+        LocalizationSyncVerification,
+        /// <summary>The units of a full course translation.</summary>
+        Translation
     }
 
     public static class TranslationTargetExtensions

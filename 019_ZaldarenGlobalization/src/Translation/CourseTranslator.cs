@@ -26,6 +26,9 @@ namespace Zaldaren.Globalization.Translation
     using static Zaldaren.Globalization.Internal.TranslationFingerprint;
     using static Zaldaren.Globalization.Internal.TranslationNodeProperties;
 
+    using Instances = Zaldaren.Instances;
+    using Range = Zaldaren.Text.Range;
+
     public sealed class CourseTranslator : ITranslationLoader
     {
         public const int LanguageMapVersion = 1;
@@ -159,7 +162,7 @@ namespace Zaldaren.Globalization.Translation
             ThreadedWaitDialogProgressData progressData = null,
             IProgress<ThreadedWaitDialogProgressData> progress = null,
             CancellationToken cancellationToken = default,
-            IReadOnlyList<ILanguage> targetLanguages = null)
+            System.Collections.Generic.IReadOnlyList<ILanguage> targetLanguages = null)
         {
             var sourceHtmlFile = TempFileReference.ForLater(PathHelper.GetTempFileName(".html"));
 
@@ -206,7 +209,7 @@ namespace Zaldaren.Globalization.Translation
             Func<string, IEnumerable<Range>> doNotTranslate,
             IWorkSlicer workSlicer,
             CancellationToken cancellationToken,
-            IReadOnlyList<ILanguage> targetLanguages = null)
+            System.Collections.Generic.IReadOnlyList<ILanguage> targetLanguages = null)
         {
             var document = HtmlTranslationBuilder.CreateDocument(productInfo.InformationalVersion);
             var translationUnitLookup = new Dictionary<string, ITranslationTextUnit>();

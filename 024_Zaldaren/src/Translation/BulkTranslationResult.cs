@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using MessagePack;
 
 namespace Zaldaren.Translation;
@@ -45,6 +46,12 @@ public sealed class BulkTranslationResult
     public bool Applied { get; set; }
 
     public int AppliedCount { get; set; }
+
+    /// <summary>
+    /// The applied texts of this target whose follow-up work failed and can be started again.
+    /// </summary>
+    [IgnoreMember]
+    public List<TranslationArgs> RetriableTranslations { get; } = new List<TranslationArgs>();
 
     [IgnoreMember]
     public FontFallbackAnalytics FontFallbackAnalytics { get; set; }

@@ -16,5 +16,10 @@ public enum Formality
     [XmlEnum("m")]
     More = 1,
     [XmlEnum("l")]
-    Less = 2
+    Less = 2,
+    /// <summary>
+    /// No formality asked for, as for the player strings.
+    /// </summary>
+    [XmlEnum("u")]
+    Undefined = -1
 }

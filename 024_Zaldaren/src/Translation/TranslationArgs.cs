@@ -31,6 +31,9 @@ public sealed class TranslationArgs
 
     public ITranslationTextUnit Unit { get; }
 
+    /// <summary>The unit as the apply notifications take it.</summary>
+    public ITranslatableUnit TranslatableUnit => Unit;
+
     public ILanguage Language { get; }
 
     public string Value { get; set; }
@@ -54,6 +57,8 @@ public sealed class TranslationArgs
 
     /// <summary>Starts that work again after it failed.</summary>
     public Func<Task> RetryTask { get; set; }
+
+    public bool HasFailed => Status.HasFlag(TranslationStatus.Failed);
 
     public bool CanRetry => RetryTask != null && Status.HasFlag(TranslationStatus.Failed);
 }

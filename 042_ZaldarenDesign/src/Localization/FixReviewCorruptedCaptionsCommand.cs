@@ -660,26 +660,26 @@ namespace Zaldaren.Design.Localization
                 translator, productInfo);
 
                 // Build list of target languages (just this one language)
-                var targetLanguages = new List<(CultureInfo Culture, Formality Formality)>(1)
+                var targetLanguages = new List<(ILanguage Language, Formality Formality)>(1)
                 {
-                    (language.CultureInfo, language.Formality)
+                    (language, language.Formality)
                 };
 
                 // Call TranslateAsync with language-filtered units
                 var results = await courseTranslator.TranslateAsync(
-                    project.LocalizationProjectId,
-                    project.Languages.PrimaryLanguage.CultureInfo,
+                    project.LocalizationProjectId.ToString(),
+                    project.Languages.PrimaryLanguage,
                     targetLanguages,
                     project.GlossaryMeta?.GroupId,
                     affectedUnits,
-                    includeReview: false,
+                    updateOnly: false,
                     translationUnitProvider.DoNotTranslate,
                     null,
                     null,
                     cancellationToken).ConfigureAwait(false);
 
-                // Check results
-                var result = results.Where(r => r.Translated && r.AppliedCount > 0);
+                // Check results; a request error gives none
+                var result = (results.Ok ?? new List<BulkTranslationResult>()).Where(r => r.Translated && r.AppliedCount > 0);
                 // The translation step fails unless at least one result is both translated and
                 // applied one or more units. A run that applies nothing therefore marks the
                 // language as failed instead of being reported as fixed.
