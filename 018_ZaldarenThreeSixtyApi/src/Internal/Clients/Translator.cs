@@ -92,9 +92,16 @@ namespace Zaldaren.ThreeSixty.Api.Internal.Clients
 
         public async Task<List<MediaTranslationResult>> TranslateMediaInBulkAsync(BulkMediaTranslationParameters parameters, ThreadedWaitDialogProgressData progressData, IProgress<ThreadedWaitDialogProgressData> progress, CancellationToken cancellationToken)
         {
-            var requests = new List<string>();
+            var requests = new List<(string, BulkMediaTranslationSource)>();
             foreach (var source in parameters.SourceFiles ?? new List<BulkMediaTranslationSource>())
             {
+                // The media is uploaded as a content file first, as a document is.
+                if (source.ContentId == null && File.Exists(source.SourceFile))
+                {
+                    var upload = await client.PostAsync<JToken>(apiUris.TranslateContentFile, new ByteArrayContent(File.ReadAllBytes(source.SourceFile)), cancellationToken).ConfigureAwait(false);
+                    source.ContentId = (string)JObject.Parse(upload.RawJson)["contentFileId"];
+                }
+
                 var body = JsonConvert.SerializeObject(new
                 {
                     sourceLanguageTag = parameters.SourceLanguageCode,
@@ -107,7 +114,7 @@ namespace Zaldaren.ThreeSixty.Api.Internal.Clients
                     targets = source.TargetLanguages ?? parameters.TargetLanguages,
                     translationContext = parameters.TranslationContext,
                 });
-                requests.Add(await PostMediaAsync(apiUris.MediaTranslationRequest, body, cancellationToken).ConfigureAwait(false));
+                requests.Add((await PostMediaAsync(apiUris.MediaTranslationRequest, body, cancellationToken).ConfigureAwait(false), source));
             }
 
             return await WaitForMediaAsync(requests, progressData, progress, cancellationToken).ConfigureAwait(false);
@@ -124,7 +131,7 @@ namespace Zaldaren.ThreeSixty.Api.Internal.Clients
             });
             var requestId = await PostMediaAsync(apiUris.MediaTranslationRequest.Append(parameters.TranslationRequestId, "retranslate"), body, cancellationToken).ConfigureAwait(false);
 
-            return await WaitForMediaAsync(new List<string> { requestId }, progressData, progress, cancellationToken).ConfigureAwait(false);
+            return await WaitForMediaAsync(new List<(string, BulkMediaTranslationSource)> { (requestId, parameters.SourceFile) }, progressData, progress, cancellationToken).ConfigureAwait(false);
         }
 
         private async Task<string> PostMediaAsync(Uri uri, string body, CancellationToken cancellationToken)
@@ -135,12 +142,12 @@ namespace Zaldaren.ThreeSixty.Api.Internal.Clients
 
         /// <summary>
         /// Polls each request until it is complete or errored, stepping the progress once per
-        /// finished request.
+        /// finished request; each finished request gives the result for its source file.
         /// </summary>
-        private async Task<List<MediaTranslationResult>> WaitForMediaAsync(List<string> requestIds, ThreadedWaitDialogProgressData progressData, IProgress<ThreadedWaitDialogProgressData> progress, CancellationToken cancellationToken)
+        private async Task<List<MediaTranslationResult>> WaitForMediaAsync(List<(string RequestId, BulkMediaTranslationSource Source)> requests, ThreadedWaitDialogProgressData progressData, IProgress<ThreadedWaitDialogProgressData> progress, CancellationToken cancellationToken)
         {
             var results = new List<MediaTranslationResult>();
-            foreach (var requestId in requestIds)
+            foreach (var (requestId, source) in requests)
             {
                 while (true)
                 {
@@ -148,7 +155,7 @@ namespace Zaldaren.ThreeSixty.Api.Internal.Clients
                     var request = JsonConvert.DeserializeObject<MediaTranslationRequest>(raw);
                     if (FinishedTranslationLanguages.IsMediaRequestDone(request))
                     {
-                        results.Add(JsonConvert.DeserializeObject<MediaTranslationResult>(new JObject { ["status"] = request.Status, ["mediaTranslationRequest"] = JObject.Parse(raw) }.ToString()));
+                        results.Add(await ToMediaResultAsync(request, source?.SourceFile, cancellationToken).ConfigureAwait(false));
                         break;
                     }
 
@@ -160,6 +167,31 @@ namespace Zaldaren.ThreeSixty.Api.Internal.Clients
             }
 
             return results;
+        }
+
+        /// <summary>
+        /// Downloads each completed target's media beside the other temporary files and pairs it
+        /// with its transcript. The request carries no not-translatable mark that this version
+        /// reads, so the media and its targets count as translatable.
+        /// </summary>
+        private async Task<MediaTranslationResult> ToMediaResultAsync(MediaTranslationRequest request, string sourceFile, CancellationToken cancellationToken)
+        {
+            var targets = new List<MediaTranslationTranscriptResult>();
+            foreach (var target in request.MediaTranslationTargets ?? new List<MediaTranslationTarget>())
+            {
+                string outputPath = null;
+                if (target.Status == "complete" && target.TranslatedContentId != null)
+                {
+                    outputPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + Path.GetExtension(sourceFile));
+                    using var download = await client.DownloadAsync(apiUris.TranslateContentFile.Append(target.TranslatedContentId), cancellationToken).ConfigureAwait(false);
+                    File.WriteAllBytes(outputPath, await download.Response.Content.ReadAsByteArrayAsync().ConfigureAwait(false));
+                }
+
+                targets.Add(new MediaTranslationTranscriptResult(outputPath != null, sourceFile, target.TargetLanguageTag, outputPath, request.Id,
+                    target.TargetTranscript?.Segments, target.Status, target.ErrorCode) { IsTranslatable = true });
+            }
+
+            return new MediaTranslationResult(sourceFile, true, request.SourceTranscript?.Segments, targets);
         }
 
         private async Task<string> GetRawAsync(Uri uri, CancellationToken cancellationToken) =>
