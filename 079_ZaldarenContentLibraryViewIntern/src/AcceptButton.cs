@@ -5,6 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.Windows.Forms;
 using Zaldaren.ContentLibrary.ViewModel;
+using Zaldaren.Drawing;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using Zaldaren.ContentLibrary.Resources.Properties;
 using Zaldaren.ContentLibrary.ViewModel;
 using Zaldaren.ContentLibrary.ViewModel.Characters;

@@ -42,7 +42,7 @@ internal class NoResultsLayer : Layer
         PaintText(paintLayerEventArgs);
     }
 
-    private void PaintText(PaintLayeredEventArgs paintLayeredEventArgs)
+    private void PaintText(PaintLayerEventArgs paintLayeredEventArgs)
     {
         using (var headerFont = new DeviceIndependentFont(MetroTheme.SemiLightFontname, 18, FontStyle.Regular, GraphicsUnit.Point, 1, null, true))
         using (var subTextFont = new DeviceIndependentFont(MetroTheme.Fontname, 8, FontStyle.Regular, GraphicsUnit.Point, 1, null, true))

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System.Reactive.Linq;
 using Zaldaren.ContentLibrary.Resources;
 using Zaldaren.ContentLibrary.ViewModel;

@@ -65,7 +65,7 @@ internal class TableHeader : TableLayer
     PaintText(paintLayerEventArgs);
   }
 
-  private void PaintLines(PaintLayeredEventArgs paintLayerEventArgs)
+  private void PaintLines(PaintLayerEventArgs paintLayerEventArgs)
   {
     // The divider sits 45 pixels below the row top, within the 60-pixel header.
     var y = FloatExtensions.RoundToInt(this.Table.GetRowPosition(Row) + 45);
@@ -89,7 +89,7 @@ internal class TableHeader : TableLayer
     }
   }
 
-  private void PaintText(PaintLayeredEventArgs paintLayerEventArgs)
+  private void PaintText(PaintLayerEventArgs paintLayerEventArgs)
   {
     // The text is centred in the band from 9 pixels below the row top to 6 pixels above the
     // divider at 45. It stops 10 pixels short of the right edge and ends in an ellipsis rather

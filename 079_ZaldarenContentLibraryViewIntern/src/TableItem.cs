@@ -614,7 +614,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
     /// <param name="textRectangle">
     /// The rectangle to paint the text in.
     /// </param>
-    protected virtual void PaintText(PaintLayeredEventArgs paintLayeredEventArgs, Rectangle textRectangle)
+    protected virtual void PaintText(PaintLayerEventArgs paintLayeredEventArgs, Rectangle textRectangle)
     {
       var text = this.ToString();
       if (string.IsNullOrEmpty(text))
@@ -637,7 +637,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
     /// <param name="text">
     /// The text.
     /// </param>
-    protected virtual void PaintTextCore(PaintLayeredEventArgs paintLayeredEventArgs, Rectangle textRectangle, string text)
+    protected virtual void PaintTextCore(PaintLayerEventArgs paintLayeredEventArgs, Rectangle textRectangle, string text)
     {
       // The graphics state is saved and restored so the text rendering hint does not affect later
       // painting on the shared Graphics.
@@ -673,12 +673,12 @@ namespace Zaldaren.ContentLibrary.View.Internal
     /// Paints the item background
     /// </summary>
     /// <param name="paintLayeredEventArgs">
-    /// The <see cref="PaintLayeredEventArgs"/> that provides the context for this method.
+    /// The <see cref="PaintLayerEventArgs"/> that provides the context for this method.
     /// </param>
     /// <param name="clientRectangle">
     /// The bounds.
     /// </param>
-    private void PaintBackground(PaintLayeredEventArgs paintLayeredEventArgs, Rectangle clientRectangle)
+    private void PaintBackground(PaintLayerEventArgs paintLayeredEventArgs, Rectangle clientRectangle)
     {
       var graphicsState = paintLayeredEventArgs.Graphics.Save();
 
@@ -846,7 +846,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
     /// <param name="bitmapPrimitive">
     /// The bitmap primitive.
     /// </param>
-    private unsafe void PaintBitmapPrimitive(PaintLayeredEventArgs paintLayeredEventArgs, Rectangle imageRectangle, BitmapPrimitive bitmapPrimitive)
+    private unsafe void PaintBitmapPrimitive(PaintLayerEventArgs paintLayeredEventArgs, Rectangle imageRectangle, BitmapPrimitive bitmapPrimitive)
     {
       var layeredImage = (LayeredImage)paintLayeredEventArgs.ImageContext;
       var location = imageRectangle;
@@ -890,7 +890,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
     /// <param name="imageRectangle">
     /// The image rectangle.
     /// </param>
-    private void PaintItemBorder(PaintLayeredEventArgs paintLayeredEventArgs, Rectangle imageRectangle)
+    private void PaintItemBorder(PaintLayerEventArgs paintLayeredEventArgs, Rectangle imageRectangle)
     {
       using (var borderPen = new Pen(this.ImageBorderColor))
       {
@@ -909,7 +909,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
     /// <param name="clientRectangle">
     /// The client rectangle.
     /// </param>
-    private void PaintFocusRectangle(PaintLayeredEventArgs paintLayeredEventArgs, Rectangle clientRectangle)
+    private void PaintFocusRectangle(PaintLayerEventArgs paintLayeredEventArgs, Rectangle clientRectangle)
     {
       var state = this.DrawItemState;
       var isFocused = (state & (DrawItemState.NoFocusRect | DrawItemState.Focus)) == DrawItemState.Focus;

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;

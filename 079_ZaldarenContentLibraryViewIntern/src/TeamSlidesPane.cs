@@ -1,3 +1,5 @@
+using System.Windows.Forms;
+using System.Drawing;
 using Zaldaren.Drawing;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;

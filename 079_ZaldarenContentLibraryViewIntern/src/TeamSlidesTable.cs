@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;

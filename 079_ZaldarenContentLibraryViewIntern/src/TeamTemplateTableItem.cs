@@ -154,7 +154,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
             }
         }
 
-        protected override void PaintText(PaintLayeredEventArgs paintLayeredEventArgs, Rectangle textRectangle)
+        protected override void PaintText(PaintLayerEventArgs paintLayeredEventArgs, Rectangle textRectangle)
         {
             var font = new DeviceIndependentFont(MetroTheme.Fontname, 10f, FontStyle.Regular, GraphicsUnit.Point);
 

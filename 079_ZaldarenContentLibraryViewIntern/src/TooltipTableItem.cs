@@ -39,7 +39,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
         {
         }
 
-        protected override void PaintText(PaintLayeredEventArgs paintLayeredEventArgs, Rectangle textRectangle)
+        protected override void PaintText(PaintLayerEventArgs paintLayeredEventArgs, Rectangle textRectangle)
         {
             base.PaintText(paintLayeredEventArgs, textRectangle);
             using ( DeviceIndependentFont smallFont = new DeviceIndependentFont(MetroTheme.Fontname, 10f) )

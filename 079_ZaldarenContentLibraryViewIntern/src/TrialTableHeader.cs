@@ -51,7 +51,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
             PaintLockedIndicator(paintLayerEventArgs);
         }
 
-        private void PaintLockedIndicator(PaintLayeredEventArgs paintLayerEventArgs)
+        private void PaintLockedIndicator(PaintLayerEventArgs paintLayerEventArgs)
         {
             Size lockedTextSize = TextRenderer.MeasureText(paintLayerEventArgs.Graphics, Resources.SubscriptionRequired, lockedIndicationFont);
 

@@ -2,6 +2,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 using Zaldaren.Windows.Forms.Metro;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;

@@ -1,6 +1,7 @@
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 using Zaldaren.Windows.Forms.Metro;
 using Serilog;
 using System;
