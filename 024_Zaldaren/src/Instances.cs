@@ -25,6 +25,8 @@ namespace Zaldaren
 
         public static IInProductContent InProductContent { get; set; }
 
+        public static IUrlHandler UrlHandler { get; set; }
+
         /// <summary>The ambient streaming context of a load in progress; null when none is open.</summary>
         public static Runtime.Serialization.IXContext XContext { get; set; }
 

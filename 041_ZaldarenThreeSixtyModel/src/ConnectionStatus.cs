@@ -11,7 +11,20 @@ namespace Zaldaren.ThreeSixty.Model
         Disconnected,
         Unavailable,
         Connected,
+        /// <summary>
+        /// The service answered with an error.
+        /// </summary>
+        ConnectionError,
+        /// <summary>
+        /// Connecting was given up after its retries.
+        /// </summary>
+        ExceededRetries,
+        /// <summary>
+        /// The service asked for a captcha, which a client cannot answer.
+        /// </summary>
+        CaptchaBlocked,
         Down = Unavailable,
-        Up = Connected
+        Up = Connected,
+        Online = Connected
     }
 }

@@ -7,6 +7,8 @@ using Zaldaren.Drawing.Text;
 using Zaldaren.Model;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
+using IForm = Zaldaren.Model.IForm;
+using WM = Zaldaren.Runtime.InteropServices.Messages;
 
 namespace Zaldaren.ContentLibrary.View.Internal;
 
@@ -46,6 +48,9 @@ internal abstract class Browser<TBrowserModel> : MetroForm, IForm, IMessageFilte
         RegisterForEvents();
         LoadSettings();
     }
+
+    /// <summary>Scales a length given at 96 dpi to the form's dpi.</summary>
+    protected int Dpi(int value) => (int)Math.Round(value * DeviceDpi / 96f);
 
     public bool PreFilterMessage(ref Message m)
     {

@@ -11,7 +11,7 @@ using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.ViewModel;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
+using Zaldaren.ThreeSixty.Model;
 using System;
 using System.Collections.Generic;
 

@@ -11,7 +11,7 @@ public static class AccessibilityHelper
     /// Names the control after its text where it has no accessible name yet; a form passes this
     /// on to its child controls.
     /// </summary>
-    public static void SetAccessibleName(Control control)
+    public static void SetAccessibleName(this Control control)
     {
         if (string.IsNullOrEmpty(control.AccessibleName) && !string.IsNullOrEmpty(control.Text))
             control.AccessibleName = control.Text;

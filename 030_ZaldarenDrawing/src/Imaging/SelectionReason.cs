@@ -15,5 +15,13 @@ namespace Zaldaren.Drawing.Imaging
         /// <summary>The layer is added to (or taken from) a selection that others stay in.</summary>
         public static readonly ulong MultiSelect = 0x00000008;
         public static readonly ulong MouseUp = 0x00000010;
+
+        public static readonly ulong Keyboard = 0x00000020;
+
+        /// <summary>The layer was shown or hidden.</summary>
+        public static readonly ulong VisibleChanged = 0x00000040;
+
+        /// <summary>Every layer is taken from the selection.</summary>
+        public static readonly ulong ClearAll = 0x00000080;
     }
 }

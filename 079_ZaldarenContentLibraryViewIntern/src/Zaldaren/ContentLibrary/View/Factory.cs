@@ -31,13 +31,13 @@ public static class Factory
             new LinkMessageBoxWrapper(),
             new BuildConfigurationWrapper(),
             ThreeSixty.Facade.Factory.CharacterFactory,
-            Instances.CharacterUsages,
+            ViewModel.Instances.CharacterUsages,
             new Zaldaren.ContentLibrary.ViewModel.Characters.DependencyInjector(),
             new CharacterFormFactory(),
             Instances.UrlHandler,
             Instances.InProductContent,
             () => ThreeSixty.Facade.Factory.IsUserInThreeSixtyTrial,
-            Instances.CachedBitmapPrimitiveChecksumValidator
+            ViewModel.Instances.CachedBitmapPrimitiveChecksumValidator
         );
         var templateView = new TemplateView(
             Factories.TemplateCacheFactory,
@@ -45,13 +45,13 @@ public static class Factory
             new LinkMessageBoxWrapper(),
             new BuildConfigurationWrapper(),
             ThreeSixty.Facade.Factory.TemplateFactory,
-            Instances.SlideUsages,
+            ViewModel.Instances.SlideUsages,
             new ViewModel.Templates.DependencyInjector(),
             new TemplateFormFactory(),
             Instances.UrlHandler,
             Instances.InProductContent,
             () => ThreeSixty.Facade.Factory.IsUserInThreeSixtyTrial,
-            Instances.CachedBitmapPrimitiveChecksumValidator
+            ViewModel.Instances.CachedBitmapPrimitiveChecksumValidator
         );
         // Stock media and team slides take no cache factory, remote factory or usages.
         var stockMediaView = new StockMediaView(
@@ -80,7 +80,7 @@ public static class Factory
     /// <summary>
     /// These simply forward to the shared instances.
     /// </summary>
-    public static ICharacterUsages CharacterUsages => Instances.CharacterUsages;
-    public static IUsages<ISlideMeta> SlideUsages => Instances.SlideUsages;
-    public static IUsages<ITemplateMeta> TemplateUsages => Instances.TemplateUsages;
+    public static ICharacterUsages CharacterUsages => ViewModel.Instances.CharacterUsages;
+    public static IUsages<ISlideMeta> SlideUsages => ViewModel.Instances.SlideUsages;
+    public static IUsages<ITemplateMeta> TemplateUsages => ViewModel.Instances.TemplateUsages;
 }
