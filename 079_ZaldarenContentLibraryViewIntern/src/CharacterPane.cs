@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Zaldaren.ContentLibrary.ViewModel;
 using Zaldaren.ContentLibrary.ViewModel.Characters;
-using Zaldaren.ContentLibrary.ViewModel.Views;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Zaldaren.ContentLibrary.ViewModel;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.ViewModel;
+using SearchTextBox = Zaldaren.Windows.Forms.Metro.SearchTextBox;
 
 namespace Zaldaren.ContentLibrary.View.Internal;
 

@@ -1,7 +1,6 @@
 using Zaldaren.ContentLibrary.Resources.Properties;
 using Zaldaren.ContentLibrary.ViewModel;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Linq;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using System.Collections.Generic;
@@ -67,8 +66,8 @@ namespace Zaldaren.ContentLibrary.View.Internal
 				// During a trial, items are split into two sections: those available in the trial
 				// first, then those that need a subscription. Every item must be an IMetaItem<T>
 				// or the cast throws.
-				CreateSection( Resources.LandaraTrial, renderLockedIndication: false, items: enumerable.Cast<IMetaItem<T>>().Where( item => trialInfo.IsAvailableInTrial( item.Meta ) ).ToList(), selectedLayers: selectedLayers );
-				CreateSection( Resources.IncludedWithASubscription, renderLockedIndication: false, items: enumerable.Cast<IMetaItem<T>>().Where( item => !trialInfo.IsAvailableInTrial( item.Meta ) ).ToList(), selectedLayers: selectedLayers );
+				CreateSection( Zaldaren.ContentLibrary.Resources.Properties.Resources.LandaraTrial, renderLockedIndication: false, items: enumerable.Cast<IMetaItem<T>>().Where( item => trialInfo.IsAvailableInTrial( item.Meta ) ).ToList(), selectedLayers: selectedLayers );
+				CreateSection( Zaldaren.ContentLibrary.Resources.Properties.Resources.IncludedWithASubscription, renderLockedIndication: false, items: enumerable.Cast<IMetaItem<T>>().Where( item => !trialInfo.IsAvailableInTrial( item.Meta ) ).ToList(), selectedLayers: selectedLayers );
 			}
 		}
 

@@ -1,5 +1,4 @@
 using Zaldaren.ContentLibrary.ViewModel;
-using Zaldaren.Linq;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using System;

@@ -1,7 +1,6 @@
 using Zaldaren.ContentLibrary.ViewModel;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Linq;
 using Zaldaren.Windows.Forms.Metro;
 using System;
 using System.Drawing;

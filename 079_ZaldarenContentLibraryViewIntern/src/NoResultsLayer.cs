@@ -29,7 +29,7 @@ internal class NoResultsLayer : Layer
     /// </summary>
     protected virtual string Subtext => string.Empty;
 
-    protected virtual string Text => Properties.Resources.NoResultsFound;
+    protected virtual string Text => Zaldaren.ContentLibrary.Resources.Properties.Resources.NoResultsFound;
 
     public NoResultsLayer(Table table)
     {

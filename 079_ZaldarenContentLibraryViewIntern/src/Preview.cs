@@ -215,7 +215,7 @@ internal abstract class Preview<T> : BorderedPanel
         // 
         // labelIncludedWithSubscription
         // 
-        new LinkLabelInfo(Properties.Resources.IncludedWithASubscriptionToLandara, false, false).InitializeLink(labelIncludedWithSubscription);
+        new LinkLabelInfo(Zaldaren.ContentLibrary.Resources.Properties.Resources.IncludedWithASubscriptionToLandara, false, false).InitializeLink(labelIncludedWithSubscription);
         this.labelIncludedWithSubscription.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
         this.labelIncludedWithSubscription.LabelType = MetroLinkLabelType.Informational;
         this.labelIncludedWithSubscription.Dock = System.Windows.Forms.DockStyle.Top;

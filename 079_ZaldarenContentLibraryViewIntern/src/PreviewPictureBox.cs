@@ -116,7 +116,7 @@ internal sealed class PreviewPictureBox : System.Windows.Forms.PictureBox
                 return;
             }
 
-            paintEventArgs.Graphics.DrawImage(Properties.Resources.Unavailable320px, DrawingHelper.ShrinkImageToFit(ImageBounds, Properties.Resources.Unavailable320px));
+            paintEventArgs.Graphics.DrawImage(Zaldaren.ContentLibrary.Resources.Properties.Resources.Unavailable320px, DrawingHelper.ShrinkImageToFit(ImageBounds, Zaldaren.ContentLibrary.Resources.Properties.Resources.Unavailable320px));
             return;
         }
         using (GdiSafeLock.Enter())

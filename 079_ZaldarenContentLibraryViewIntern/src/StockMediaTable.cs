@@ -104,7 +104,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
                 Name = "pictureBoxSearchAnimation",
                 TabIndex = 2,
                 BackColor = BackColor,
-                Image = Resources.LoadingAnimation60px,
+                Image = Zaldaren.ContentLibrary.Resources.Properties.Resources.LoadingAnimation60px,
                 SizeMode = PictureBoxSizeMode.StretchImage
             };
 

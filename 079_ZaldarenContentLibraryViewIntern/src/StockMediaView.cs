@@ -83,7 +83,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
                     messageBox.Show(
                         owner,
                         string.Format(stockMediaType.GetDownloadFailedMessage(), inProductContent.GetUrl(InProductContentId.ContactOurSupportTeam, false)),
-                        Resources.DownloadFailed,
+                        Zaldaren.ContentLibrary.Resources.Properties.Resources.DownloadFailed,
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
                 }
@@ -99,9 +99,9 @@ namespace Zaldaren.ContentLibrary.View.Internal
             messageBox.Show(
                 owner,
                 connectionStatus == ConnectionStatus.ExceededRetries
-                    ? string.Format(Resources.LandaraIsTemporarilyUnavailable, inProductContent.GetUrl(InProductContentId.ContactOurSupportTeam, false))
-                    : Resources.YouAreOffline,
-                Resources.ContentLibrary,
+                    ? string.Format(Zaldaren.ContentLibrary.Resources.Properties.Resources.LandaraIsTemporarilyUnavailable, inProductContent.GetUrl(InProductContentId.ContactOurSupportTeam, false))
+                    : Zaldaren.ContentLibrary.Resources.Properties.Resources.YouAreOffline,
+                Zaldaren.ContentLibrary.Resources.Properties.Resources.ContentLibrary,
                 MessageBoxButtons.OK,
                 MessageBoxIcon.Warning);
         }

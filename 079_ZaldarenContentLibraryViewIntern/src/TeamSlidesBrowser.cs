@@ -6,7 +6,6 @@ using Zaldaren.ContentLibrary.Resources;
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.ViewModel;
-using Zaldaren.Windows.Forms.Win32;
 
 namespace Zaldaren.ContentLibrary.View.Internal;
 

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Drawing;
-using Zaldaren.Windows.Forms.Drawing;
 using Zaldaren.Windows.Forms.View;
 using Zaldaren.Windows.Forms.ViewModel;
 

@@ -167,7 +167,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
         {
             // CaptchaBlocked gets the help-forum link. Every other non-online status gets the
             // offline text.
-            messageBox.Show(owner, connectionStatus == ConnectionStatus.CaptchaBlocked ? string.Format(Resources.LandaraIsTemporarilyUnavailableWithNoDownloadedTemplates, inProductContent.GetUrl(InProductContentId.Forums360Help, false)) : Resources.YouAreOfflineWithNoDownloadedTemplates, Resources.ContentLibrary, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            messageBox.Show(owner, connectionStatus == ConnectionStatus.CaptchaBlocked ? string.Format(Zaldaren.ContentLibrary.Resources.Properties.Resources.LandaraIsTemporarilyUnavailableWithNoDownloadedTemplates, inProductContent.GetUrl(InProductContentId.Forums360Help, false)) : Zaldaren.ContentLibrary.Resources.Properties.Resources.YouAreOfflineWithNoDownloadedTemplates, Zaldaren.ContentLibrary.Resources.Properties.Resources.ContentLibrary, MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
     }
 }

@@ -53,7 +53,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
 
         private void PaintLockedIndicator(PaintLayerEventArgs paintLayerEventArgs)
         {
-            Size lockedTextSize = TextRenderer.MeasureText(paintLayerEventArgs.Graphics, Resources.SubscriptionRequired, lockedIndicationFont);
+            Size lockedTextSize = TextRenderer.MeasureText(paintLayerEventArgs.Graphics, Zaldaren.ContentLibrary.Resources.Properties.Resources.SubscriptionRequired, lockedIndicationFont);
 
             // Right-aligned with a 10-pixel margin. For example, client width 800 and text width
             // 150 give x = 640.
@@ -65,7 +65,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
             {
                 // The hint stays set on the shared Graphics after this method returns.
                 paintLayerEventArgs.Graphics.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
-                paintLayerEventArgs.Graphics.DrawString(Resources.SubscriptionRequired, lockedIndicationFont, solidBrush, x, y);
+                paintLayerEventArgs.Graphics.DrawString(Zaldaren.ContentLibrary.Resources.Properties.Resources.SubscriptionRequired, lockedIndicationFont, solidBrush, x, y);
             }
 
             // The padlock's right edge sits 2 pixels past the text start. With x = 640 and y = 100

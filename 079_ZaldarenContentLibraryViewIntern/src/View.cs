@@ -29,7 +29,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
         /// </summary>
         protected void ShowInvalidStateWarning(IWin32Window owner)
         {
-            messageBox.Show(owner, Resources.InvalidStateWarning, Resources.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            messageBox.Show(owner, Zaldaren.ContentLibrary.Resources.Properties.Resources.InvalidStateWarning, Zaldaren.ContentLibrary.Resources.Properties.Resources.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
     }
 }

@@ -8,6 +8,9 @@ namespace Zaldaren.Windows.Forms.Metro
     public enum MetroLinkLabelType : int
     {
         Normal = 0,
-        LearnMore = 1
+        LearnMore = 1,
+        Informational = 2,
+        Sidebar = 3,
+        IconWithLink = 4
     }
 }

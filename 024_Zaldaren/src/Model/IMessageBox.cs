@@ -7,5 +7,7 @@ namespace Zaldaren.Model;
 /// </summary>
 public interface IMessageBox
 {
+    DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon);
+
     DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon);
 }
