@@ -29,7 +29,7 @@ internal class NoResultsLayer : Layer
     /// </summary>
     protected virtual string Subtext => string.Empty;
 
-    protected virtual string Text => Properties.Resources.NoResultsFound;
+    protected virtual string Text => Zaldaren.ContentLibrary.Resources.Properties.Resources.NoResultsFound;
 
     public NoResultsLayer(Table table)
     {
@@ -42,7 +42,7 @@ internal class NoResultsLayer : Layer
         PaintText(paintLayerEventArgs);
     }
 
-    private void PaintText(PaintLayeredEventArgs paintLayeredEventArgs)
+    private void PaintText(PaintLayerEventArgs paintLayeredEventArgs)
     {
         using (var headerFont = new DeviceIndependentFont(MetroTheme.SemiLightFontname, 18, FontStyle.Regular, GraphicsUnit.Point, 1, null, true))
         using (var subTextFont = new DeviceIndependentFont(MetroTheme.Fontname, 8, FontStyle.Regular, GraphicsUnit.Point, 1, null, true))
