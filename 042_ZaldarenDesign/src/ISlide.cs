@@ -73,6 +73,16 @@ public interface ISlide : IShapeContainer, IPlayerOutline, IAssetReferenceDataSo
     bool IsMasterOrLayoutSlide { get; }
 
     /// <summary>
+    /// Whether the slide's theme (its master's text styles) has the accessible heading styles.
+    /// </summary>
+    bool ThemeHasAccessibility { get; }
+
+    /// <summary>
+    /// The slide's access to its text styles.
+    /// </summary>
+    Zaldaren.Design.TextStyles.Model.TextStyleManager TextStyleManager { get; }
+
+    /// <summary>
     /// The slide's thumbnail in the project's primary language, at most maxSize on its longer side.
     /// </summary>
     Zaldaren.Model.IThumbnail GetPrimaryLanguageThumbnail(int maxSize);

@@ -307,6 +307,10 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration
     /// </summary>
     public bool IsMasterOrLayoutSlide => this is IBaseLayout;
 
+    public bool ThemeHasAccessibility => Zaldaren.Design.TextStyles.Model.WhichTextStyles.HasAccessibleTextStyles(TextStyles);
+
+    public Zaldaren.Design.TextStyles.Model.TextStyleManager TextStyleManager => new(this);
+
     public virtual bool ShouldIncludeInAccessibilityChecks => true;
 
     public ITriggerBase NavigationTrigger => navigationTrigger ??= CreateNavigationTriggerInstance();

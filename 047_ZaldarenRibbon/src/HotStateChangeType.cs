@@ -10,4 +10,8 @@ public enum HotStateChangeType
     Hot,
     GotHot,
     Keyboard,
+
+    // Other names the callers give the hot change that the pointer makes (WidgetBase.OnMouseMove).
+    MouseEnter = GotHot,
+    Activates = GotHot,
 }

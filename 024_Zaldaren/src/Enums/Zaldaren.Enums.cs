@@ -81,6 +81,9 @@ namespace Zaldaren.Enums {
         Sentence = 4,
         
         Toggle = 5,
+
+        // Small capitals, which the text styles take from the editor's capitalization.
+        SmallCaps = 6,
     }
     
     /// <summary>
@@ -177,6 +180,8 @@ namespace Zaldaren.Enums {
     /// The numbers skip 5 and 6, so the values cannot be used as a dense array index.
     /// </summary>
     public enum TextStyleLevel {
+        // No level: a new style when no style is under the caret.
+        None = 0,
         H1 = 1,
         H2 = 2,
         H3 = 3,

@@ -72,6 +72,21 @@ namespace Zaldaren.Xml
         }
 
         /// <summary>
+        /// The object serialized as an XML fragment, as <see cref="CreateXmlFragment{T}(T)" />, under a root element of
+        /// the given name.
+        /// </summary>
+        public static string CreateXmlFragment<T>(this T value, string rootElementName)
+        {
+            var namespaces = new System.Xml.Serialization.XmlSerializerNamespaces();
+            namespaces.Add(string.Empty, string.Empty);
+            var settings = new XmlWriterSettings { OmitXmlDeclaration = true };
+            using var text = new StringWriter(CultureInfo.InvariantCulture);
+            using (var writer = XmlWriter.Create(text, settings))
+                new System.Xml.Serialization.XmlSerializer(value?.GetType() ?? typeof(T), new System.Xml.Serialization.XmlRootAttribute(rootElementName)).Serialize(writer, value, namespaces);
+            return text.ToString();
+        }
+
+        /// <summary>
         /// Writes the value to the file (replacing it) as indented XML with a data contract serializer.
         /// </summary>
         public static void WriteXmlUsingDataContract<T>(FileInfo file, T value)

@@ -1702,5 +1702,11 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("MarkerAnimationFade", resourceCulture);
             }
         }
+        
+        public static string NewTextStyleName {
+            get {
+                return ResourceManager.GetString("NewTextStyleName", resourceCulture);
+            }
+        }
     }
 }

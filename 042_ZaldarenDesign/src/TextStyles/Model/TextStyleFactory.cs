@@ -13,6 +13,7 @@ namespace Zaldaren.Design.TextStyles.Model;
 public sealed class TextStyleFactory : ITextStyleFactory
 {
     private readonly ITextStyles textStyles;
+    private readonly ISlideBase? slideBase;
 
     public TextStyleFactory(ITextStyles textStyles)
     {
@@ -25,7 +26,13 @@ public sealed class TextStyleFactory : ITextStyleFactory
     /// </summary>
     public TextStyleFactory(ISlideBase? slideBase = null) : this(slideBase?.TextStyles)
     {
+        this.slideBase = slideBase;
     }
+
+    /// <summary>
+    /// The slide this factory was made for; null when it was given a collection or nothing.
+    /// </summary>
+    public TextStyleCollectionRef TextStyleCollectionRef => slideBase == null ? null : new TextStyleCollectionRef(slideBase);
 
     public static void InitializeInstance()
     {

@@ -182,11 +182,11 @@ namespace Zaldaren.Design.UI.PlayerProperties
                     return false.ToString().ToLowerInvariant();
                 case "sidebarpos":
                     // With localization available, the sidebar side depends on language, so the
-                    // display language's value is used, without throwing when it is missing.
+                    // display language's value is used.
                     if (Features.Localization.IsAvailable())
                     {
                         // For preview, not editing, so just grab the current default language.
-                        return PlayerControlOptions.GetSidebarPosition(opt, ProjectProvider.Current.Languages.DisplayLanguage, throwIfNotExists: false);
+                        return PlayerControlOptions.GetSidebarPosition(opt, ProjectProvider.Current.Languages.DisplayLanguage, isCombinedIntoOneFolder: false);
                     }
                     break;
             }

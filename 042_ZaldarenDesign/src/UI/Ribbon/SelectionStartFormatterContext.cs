@@ -1,4 +1,5 @@
 using Zaldaren.Model.Text;
+using Zaldaren.Design.Shapes;
 using Zaldaren.Enums;
 using Zaldaren.Windows.Forms;
 using System;
@@ -17,13 +18,13 @@ internal static class SelectionStartFormatterContext
 
     private static ITextFont? Font => SelectionStart?.Font;
 
-    public static bool Bullet => Paragraph?.ListType == ListType.BulletList;
+    public static bool Bullet => Paragraph?.ListType == ListType.Bullet;
 
     /// <summary>
     /// Every list type above BulletList counts as numbered. A null paragraph gives false, as with
     /// Bullet.
     /// </summary>
-    public static bool Numbered => Paragraph?.ListType > ListType.BulletList;
+    public static bool Numbered => Paragraph?.ListType > ListType.Bullet;
 
     public static int? FirstLineMargin => Paragraph?.FirstLineIndent;
 

@@ -59,7 +59,7 @@ namespace Zaldaren.Design.Commands.Ribbon.TextStyles
                 // single undo removes both.
                 UpdateTextStyleCommand.ApplyTextStyle(textStyle, undoGroup, false);
 
-                Analytics.Track("text-style-added", new Dictionary<string, object> {
+                Zaldaren.Instances.Analytics.Track("text-style-added", new Dictionary<string, object> {
                     {"text-styles-style-level", textStyle.Level.ToString() },
                     {"text-styles-master-guid", ProjectProvider.CurrentSlide.MasterSlide.Guid.ToString() },
                 });

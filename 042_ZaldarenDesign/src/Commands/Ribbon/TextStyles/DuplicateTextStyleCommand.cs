@@ -6,6 +6,7 @@ using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Enums;
 using static Zaldaren.Instances;
 using Zaldaren.Model.Text.TextStyles;
+using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 
@@ -59,7 +60,7 @@ public sealed class DuplicateTextStyleCommand : BaseCommand, ITextStylesMenuComm
                 textStyles.Add(duplicate);
             }
 
-            Analytics.Track("text-style-duplicated", new Dictionary<string, object> {
+            Zaldaren.Instances.Analytics.Track("text-style-duplicated", new Dictionary<string, object> {
                 {"text-styles-style-level", textStyle.Level.ToString() },
                 {"text-styles-master-guid", ProjectProvider.CurrentSlide.MasterSlide.Guid.ToString() },
             });

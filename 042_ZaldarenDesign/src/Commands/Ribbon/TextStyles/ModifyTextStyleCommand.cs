@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Zaldaren.Design.TextStyles;
+using Zaldaren.Design.TextStyles.Model;
 using Zaldaren.Design.TextStyles.UI;
 using Zaldaren.Design.UI.Ribbon;
 using static Zaldaren.Instances;
@@ -45,7 +46,7 @@ namespace Zaldaren.Design.Commands.Ribbon.TextStyles
                     return;
                 }
 
-                Analytics.Track("text-style-modified", new Dictionary<string, object> {
+                Zaldaren.Instances.Analytics.Track("text-style-modified", new Dictionary<string, object> {
                     {"text-styles-style-level", textStyle.Level.ToString() },
                     {"text-styles-master-guid", ProjectProvider.CurrentSlide.MasterSlide.Guid.ToString() },
                 });

@@ -50,7 +50,7 @@ namespace Zaldaren.Design.Commands.Ribbon.TextStyles
             // finished reset.
             Stage.Invalidate();
             RibbonTextStylesCommand.NotifyStyleChanged();
-            Analytics.Track("text-style-reset", new Dictionary<string, object>
+            Zaldaren.Instances.Analytics.Track("text-style-reset", new Dictionary<string, object>
             {
                 ["text-styles-style-level"] = textStyleItem.Level.ToString(),
                 ["text-styles-style-type"] = textStyleItem.Type.ToString(),

@@ -57,9 +57,9 @@ internal sealed class RibbonTextStylesApplicationMenuItem : RibbonMenuItem
         // including losing hot state, hides it.
         if (Hot && livePreviewParent)
         {
-            LivePreview.ShowLivePreview(parentItem, changeType == HotStateChangeType.Activates);
+            UI.Ribbon.LivePreview.ShowLivePreview(parentItem, changeType == HotStateChangeType.Activates);
             return;
         }
-        LivePreview.HideLivePreview(parentItem);
+        UI.Ribbon.LivePreview.HideLivePreview(parentItem);
     }
 }

@@ -43,7 +43,7 @@ namespace Zaldaren.Design.Commands.Ribbon.TextStyles
             QuickAccessKey = "ST";
 
             FormatterContext.Change += (_, _) => Update();
-            Image = StockResources.GetSharedImage(StockImages.QgFontStyle);
+            Image = StockResources.GetSharedImage(StockImages.TextStyles32x32);
 
             TextStyleFactory.InitializeInstance();
         }
@@ -66,7 +66,7 @@ namespace Zaldaren.Design.Commands.Ribbon.TextStyles
         {
             // Enabled only while editing rich text on a slide whose context supports text styles.
             Enabled = FormatterContext.EditingRtf && EditingSlide && FormatterContext.SupportsTextStyles;
-            Image = FormatterContext.EditingNotes ? StockResources.GetSharedImage(StockImages.ConfigurationsCcNotes) : StockResources.GetSharedImage(StockImages.QgFontStyle);
+            Image = FormatterContext.EditingNotes ? StockResources.GetSharedImage(StockImages.TextStylesNotes32x32) : StockResources.GetSharedImage(StockImages.TextStyles32x32);
         }
 
         internal static void ApplyStyle(ITextStyle textStyle)
@@ -82,7 +82,7 @@ namespace Zaldaren.Design.Commands.Ribbon.TextStyles
             }
 
             Command.GetCommand<RibbonTextStylesCommand>().Update();
-            Analytics.Track("text-style-applied", new Dictionary<string, object>
+            Zaldaren.Instances.Analytics.Track("text-style-applied", new Dictionary<string, object>
             {
                 ["text-styles-style-level"] = textStyle.Level.ToString(),
                 ["text-styles-style-type"] = textStyle.Type.ToString(),

@@ -3,10 +3,8 @@ using System.Drawing;
 using System.Linq;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon.TextStyles;
-using Zaldaren.Design.Graphics;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.Publish.Player.Controls;
 using Zaldaren.Design.TextStyles;
 using Zaldaren.Design.TextStyles.Model;
 using Zaldaren.Design.UI.Ribbon;
@@ -102,7 +100,7 @@ namespace Zaldaren.Design.Commands.Ribbon.TextStyles
             stylesMenuItems.Clear();
         }
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             PopulateMenu();
             base.OnBeforePopup(e);
@@ -204,12 +202,41 @@ namespace Zaldaren.Design.Commands.Ribbon.TextStyles
         }
 
         /// <summary>
+        /// Compares the style with the formatting at the selection start, paragraph values and the
+        /// base character values alike. Where the style leaves a value unset, the baseline format's
+        /// value stands in for it. A value that differs from the style but equals the placeholder's
+        /// own value marks the difference as defined by the placeholder.
+        /// </summary>
+        private static bool CurrentSelectionIdenticalToBlockStyle(ITextStyle textStyle, TextPaneThemeStyle baseStyle, TextPaneThemeStyle placeholderStyle, ref bool stylesDefinedByPlaceholder)
+        {
+            var blockStyle = textStyle.BlockStyle;
+            var spanStyle = blockStyle.BaseSpanStyle;
+            var baseSpanStyle = baseStyle.BaseSpanStyle;
+            var placeholderSpanStyle = placeholderStyle?.BaseSpanStyle;
+            var fonts = ProjectProvider.CurrentThemeFonts;
+            string MapFontName(string fontFamily) => fontFamily != null && fonts != null ? fonts.MapPlaceholderToFontName(fontFamily) : fontFamily;
+
+            // Every property is compared, so the placeholder flag sees all the differences.
+            var identical = CurrentSelectionIdenticalToBlockStyleProperty(GetTextAlignment(blockStyle.Justification ?? baseStyle.Justification), GetTextAlignment(SelectionStartFormatterContext.TextAlign), GetTextAlignment(placeholderStyle?.Justification), ref stylesDefinedByPlaceholder);
+            identical &= CurrentSelectionIdenticalToBlockStyleProperty(blockStyle.LineSpacing ?? baseStyle.LineSpacing, SelectionStartFormatterContext.LineSpacing, placeholderStyle?.LineSpacing, ref stylesDefinedByPlaceholder);
+            identical &= CurrentSelectionIdenticalToBlockStyleProperty(blockStyle.SpacingBefore ?? baseStyle.SpacingBefore, SelectionStartFormatterContext.SpaceBefore, placeholderStyle?.SpacingBefore, ref stylesDefinedByPlaceholder);
+            identical &= CurrentSelectionIdenticalToBlockStyleProperty(blockStyle.SpacingAfter ?? baseStyle.SpacingAfter, SelectionStartFormatterContext.SpaceAfter, placeholderStyle?.SpacingAfter, ref stylesDefinedByPlaceholder);
+            identical &= CurrentSelectionIdenticalToBlockStyleProperty(MapFontName(spanStyle.FontFamily ?? baseSpanStyle.FontFamily), SelectionStartFormatterContext.FontName, MapFontName(placeholderSpanStyle?.FontFamily), ref stylesDefinedByPlaceholder);
+            identical &= CurrentSelectionIdenticalToBlockStyleProperty(spanStyle.FontSize ?? baseSpanStyle.FontSize, SelectionStartFormatterContext.FontSize, placeholderSpanStyle?.FontSize, ref stylesDefinedByPlaceholder);
+            identical &= CurrentSelectionIdenticalToBlockStyleProperty(spanStyle.FontIsBold ?? baseSpanStyle.FontIsBold, SelectionStartFormatterContext.Bold, placeholderSpanStyle?.FontIsBold, ref stylesDefinedByPlaceholder);
+            identical &= CurrentSelectionIdenticalToBlockStyleProperty(spanStyle.FontIsItalic ?? baseSpanStyle.FontIsItalic, SelectionStartFormatterContext.Italic, placeholderSpanStyle?.FontIsItalic, ref stylesDefinedByPlaceholder);
+            identical &= CurrentSelectionIdenticalToBlockStyleProperty(spanStyle.FontIsUnderline ?? baseSpanStyle.FontIsUnderline, SelectionStartFormatterContext.Underline, placeholderSpanStyle?.FontIsUnderline, ref stylesDefinedByPlaceholder);
+            identical &= CurrentSelectionIdenticalToBlockStyleProperty(spanStyle.FontIsStrikeout ?? baseSpanStyle.FontIsStrikeout, SelectionStartFormatterContext.StrikeOut, placeholderSpanStyle?.FontIsStrikeout, ref stylesDefinedByPlaceholder);
+            return identical;
+        }
+
+        /// <summary>
         /// Logical start and end map to left and right; other values, including null, pass through.
         /// </summary>
         internal static TextAlign? GetTextAlignment(TextAlign? textAlign) => textAlign switch
         {
-            TextAlign.Start => TextAlign.Left,
-            TextAlign.End => TextAlign.Right,
+            TextAlign.Leading => TextAlign.Left,
+            TextAlign.Trailing => TextAlign.Right,
             _ => textAlign
         };
 
@@ -238,13 +265,13 @@ namespace Zaldaren.Design.Commands.Ribbon.TextStyles
 
         /// <summary>
         /// Baseline slide text format used for comparisons: minor theme font at 12 pt in
-        /// Background1 at full strength.
+        /// Light1 (background 1) at full strength.
         /// </summary>
         private sealed class DefaultTextBaseFormat : Zaldaren.Design.DefaultTextBaseFormat
         {
             public override string DefaultFontName => "+minor";
             public override float DefaultFontSize => 12;
-            public override TextColor DefaultForeColor => ThemeColor.FromTheme(ThemeColorType.Background1, 100000);
+            public override TextColor DefaultForeColor => ThemeColor.FromTheme(ThemeColorType.Light1, 100000);
         }
     }
 }

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
 using System.Linq;
-using Zaldaren.Design.Model.Text.TextStyles;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.TextStyles.Model;
 using Zaldaren.Design.UI.Ribbon;
@@ -18,6 +17,8 @@ using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon.TextStyles;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Menu entry for one text style: its caption is drawn in the style's own font and colour, hovering
@@ -110,12 +111,12 @@ public class TextStyleRibbonMenuItem : RibbonMenuItem
     protected virtual void BuildSubMenu(RibbonMenu subMenu)
     {
         // Only the apply entry is created with true; the other five are created with false.
-        subMenu.Items.Add(new RibbonTextStylesApplicationMenuItem(Command.GetCommand<ApplyTextStyleCommand>(), this, true));
-        subMenu.Items.Add(new RibbonTextStylesApplicationMenuItem(Command.GetCommand<UpdateTextStyleCommand>(), this, false));
-        subMenu.Items.Add(new RibbonTextStylesApplicationMenuItem(Command.GetCommand<ModifyTextStyleCommand>(), this, false));
-        subMenu.Items.Add(new RibbonTextStylesApplicationMenuItem(Command.GetCommand<DuplicateTextStyleCommand>(), this, false));
-        subMenu.Items.Add(new RibbonTextStylesApplicationMenuItem(Command.GetCommand<ResetTextStyleCommand>(), this, false));
-        subMenu.Items.Add(new RibbonTextStylesApplicationMenuItem(Command.GetCommand<DeleteTextStyleCommand>(), this, false));
+        subMenu.Items.Add(new RibbonTextStylesApplicationMenuItem(Commands.Command.GetCommand<ApplyTextStyleCommand>(), this, true));
+        subMenu.Items.Add(new RibbonTextStylesApplicationMenuItem(Commands.Command.GetCommand<UpdateTextStyleCommand>(), this, false));
+        subMenu.Items.Add(new RibbonTextStylesApplicationMenuItem(Commands.Command.GetCommand<ModifyTextStyleCommand>(), this, false));
+        subMenu.Items.Add(new RibbonTextStylesApplicationMenuItem(Commands.Command.GetCommand<DuplicateTextStyleCommand>(), this, false));
+        subMenu.Items.Add(new RibbonTextStylesApplicationMenuItem(Commands.Command.GetCommand<ResetTextStyleCommand>(), this, false));
+        subMenu.Items.Add(new RibbonTextStylesApplicationMenuItem(Commands.Command.GetCommand<DeleteTextStyleCommand>(), this, false));
     }
 
     protected override void Dispose(bool disposing)
@@ -203,7 +204,7 @@ public class TextStyleRibbonMenuItem : RibbonMenuItem
         // A pending preview is cancelled before the real apply so that the preview is not left
         // layered over the applied style.
         if (SupportsLivePreview)
-            LivePreview.CancelLivePreview();
+            UI.Ribbon.LivePreview.CancelLivePreview();
 
         RibbonTextStylesCommand.ApplyStyle(TextStyle);
     }
@@ -218,9 +219,9 @@ public class TextStyleRibbonMenuItem : RibbonMenuItem
         // Previews while the mouse is over the entry; the flag tells the preview whether the hover
         // began from a mouse enter.
         if (Hot)
-            LivePreview.ShowLivePreview(this, changeType == HotStateChangeType.MouseEnter);
+            UI.Ribbon.LivePreview.ShowLivePreview(this, changeType == HotStateChangeType.MouseEnter);
         else
-            LivePreview.HideLivePreview(this);
+            UI.Ribbon.LivePreview.HideLivePreview(this);
     }
 
     protected override void DrawBackground(RenderingContext context)
@@ -228,7 +229,7 @@ public class TextStyleRibbonMenuItem : RibbonMenuItem
         base.DrawBackground(context);
 
         if (selected)
-            context.Graphics.DrawImage(StockResources.GetSharedImage(modified ? StockImages.SelectTextStyleModified : StockImages.SelectTextStyleLinked), new Point(10, DrawingBounds.Y + (DrawingBounds.Height - 16) / 2));
+            context.Graphics.DrawImage(StockResources.GetSharedImage(modified ? StockImages.TextStylesCheckModified16x16 : StockImages.TextStylesCheck16x16), new Point(10, DrawingBounds.Y + (DrawingBounds.Height - 16) / 2));
     }
 
     /// <summary>

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Core;
-using Zaldaren.Design.Commands.Ribbon.Home;
-using Zaldaren.Design.Commands.Ribbon.Home.Hyperlinks;
-using Zaldaren.Design.Model.Text.TextStyles;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.TextStyles.UI;
 using Zaldaren.Design.Timeline;
@@ -16,6 +13,8 @@ using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands.Ribbon.TextStyles;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Opens the hyperlink style dialog and, if it is confirmed, commits the slide and refreshes the
@@ -38,7 +37,7 @@ public sealed class TextStylesModifyHyperlinkCommand : BaseCommand, ITextStylesM
 
         RibbonTextStylesCommand.NotifyStyleChanged();
 
-        Analytics.Track("text-style-hyperlink-modified", new Dictionary<string, object> { { "text-styles-master-guid", ProjectProvider.CurrentSlide.MasterSlide.Guid.ToString() } });
+        Zaldaren.Instances.Analytics.Track("text-style-hyperlink-modified", new Dictionary<string, object> { { "text-styles-master-guid", ProjectProvider.CurrentSlide.MasterSlide.Guid.ToString() } });
     }
 
     protected override void OnUpdate()

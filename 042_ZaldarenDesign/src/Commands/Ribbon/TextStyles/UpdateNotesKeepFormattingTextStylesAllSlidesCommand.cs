@@ -2,6 +2,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Commands.Ribbon.TextStyles;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Same as the all-slides reset, except that direct formatting in the notes is kept.
 /// </summary>

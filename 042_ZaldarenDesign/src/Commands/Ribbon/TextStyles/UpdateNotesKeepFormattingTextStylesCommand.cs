@@ -2,6 +2,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Commands.Ribbon.TextStyles;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public sealed class UpdateNotesKeepFormattingTextStylesCommand : UpdateNotesTextStylesCommand
 {
     public override string ToolTipTitle => Resources.ApplyNormalThisSlideKeepFormattingToolTip;

@@ -5,6 +5,8 @@ using Zaldaren.Globalization;
 
 namespace Zaldaren.Design.Commands.Ribbon.TextStyles;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public class UpdateNotesTextStylesAllSlidesCommand : UpdateNotesTextStylesCommand
 {
     public override string ToolTipTitle => Resources.ApplyNormalAllSlidesToolTip;

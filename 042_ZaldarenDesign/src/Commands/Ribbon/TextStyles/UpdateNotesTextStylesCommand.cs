@@ -3,6 +3,8 @@ using Zaldaren.Undo;
 
 namespace Zaldaren.Design.Commands.Ribbon.TextStyles;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public class UpdateNotesTextStylesCommand : BaseCommand
 {
 

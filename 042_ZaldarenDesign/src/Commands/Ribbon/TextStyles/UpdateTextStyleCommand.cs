@@ -2,17 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Core;
-using Zaldaren.Design.Commands.Ribbon.Home;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.TextStyles;
 using Zaldaren.Design.TextStyles.UI;
 using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Enums;
 using static Zaldaren.Instances;
+using Zaldaren.Model;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Text.Xml;
 using Zaldaren.Undo;
 
 namespace Zaldaren.Design.Commands.Ribbon.TextStyles;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 public sealed class UpdateTextStyleCommand : BaseCommand, ITextStylesMenuCommand
 {
@@ -38,7 +41,7 @@ public sealed class UpdateTextStyleCommand : BaseCommand, ITextStylesMenuCommand
         // The style is expected at index 1 of the execute arguments; index 0 is not read here.
         var textStyle = (ITextStyle)values[1];
 
-        Analytics.Track("text-style-updated", new Dictionary<string, object>
+        Zaldaren.Instances.Analytics.Track("text-style-updated", new Dictionary<string, object>
 
         {
             { "text-styles-style-level", textStyle.Level.ToString() },
@@ -168,8 +171,14 @@ public sealed class UpdateTextStyleCommand : BaseCommand, ITextStylesMenuCommand
         color = color is { ThemeColorType: ThemeColorType.None, A: 0 } ? ThemeColor.Empty : color;
 
         spanStyle.BackgroundColor = color ??= null;
-        spanStyle.DisplayCase = SelectionStartFormatterContext.CapitalizationType;
-        spanStyle.Elevation = SelectionStartFormatterContext.Subscript == true ? Enums.Elevation.Subscript : SelectionStartFormatterContext.Superscript == true ? Enums.Elevation.Superscript : Enums.Elevation.None;
+        spanStyle.DisplayCase = SelectionStartFormatterContext.CapitalizationType switch
+        {
+            CapitalizationType.AllCaps => TextCase.Upper,
+            CapitalizationType.SmallCaps => TextCase.SmallCaps,
+            CapitalizationType.None => TextCase.AsIs,
+            _ => null
+        };
+        spanStyle.Elevation = SelectionStartFormatterContext.Subscript == true ? Enums.Elevation.Subscript : SelectionStartFormatterContext.Superscript == true ? Enums.Elevation.Superscript : Enums.Elevation.Normal;
         spanStyle.FontIsBold = SelectionStartFormatterContext.Bold;
         spanStyle.FontIsItalic = SelectionStartFormatterContext.Italic;
         spanStyle.FontIsStrikeout = SelectionStartFormatterContext.StrikeOut;

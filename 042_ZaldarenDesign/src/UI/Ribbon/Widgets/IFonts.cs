@@ -1,4 +1,3 @@
-using Zaldaren.Command.Send;
 using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.UI.Ribbon.Widgets
