@@ -51,7 +51,7 @@ internal static class DrawingMethods
     /// Draws a soft shadow inside <paramref name="bounds"/>: <paramref name="depth"/> nested
     /// rectangles whose alpha fades from the colour's alpha at the core to nothing at the edge.
     /// </summary>
-    public static void DrawDropShadow(Graphics graphics, Rectangle bounds, int depth, Color color)
+    public static void DrawDropShadow(this Graphics graphics, Rectangle bounds, int depth, Color color)
     {
         for (int i = 0; i < depth; i++)
         {

@@ -8,12 +8,13 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Zaldaren.Drawing.Imaging;
+using Zaldaren.Ribbon;
 using Zaldaren.Video.Design.CustomControls;
 using Zaldaren.Video.Design.Interfaces;
 using Zaldaren.Video.Encoder;
 using Zaldaren.Video.Encoding;
 using Zaldaren.Windows.Forms;
-using DoubleExtensions = Zaldaren.Video.Encoding.DoubleExtensions;
+using DoubleExtensions = Zaldaren.DoubleExtensions;
 
 namespace Zaldaren.Video.Design.UserControls
 {

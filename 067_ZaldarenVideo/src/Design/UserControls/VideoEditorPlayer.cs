@@ -24,7 +24,7 @@ namespace Zaldaren.Video.Design.UserControls
         /// Initializes a new instance of the <see cref="VideoEditorPlayer"/> class.
         /// </summary>
         internal VideoEditorPlayer()
-            : base(startingRoute: null, initialVolume: 0.5, recreateBrowser: true)
+            : base(controlsData: null, volume: 0.5)
         {
         }
 
