@@ -1714,5 +1714,11 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("OnlyNumericValues", resourceCulture);
             }
         }
+        
+        public static string NewTextStyleName {
+            get {
+                return ResourceManager.GetString("NewTextStyleName", resourceCulture);
+            }
+        }
     }
 }
