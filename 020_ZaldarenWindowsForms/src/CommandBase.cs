@@ -191,6 +191,12 @@ namespace Zaldaren.Windows.Forms
             Updated?.Invoke(this, new CommandEventArgs(this));
         }
 
+        /// <summary>Tells the command's controls to show its present state again, without working it out anew.</summary>
+        public void Refresh()
+        {
+            Updated?.Invoke(this, new CommandEventArgs(this));
+        }
+
         public void SetToolTip(Control control)
         {
             ToolTipProvider?.SetToolTip(control, string.IsNullOrEmpty(Tooltip) ? ToolTipTitle : Tooltip, ShowF1);

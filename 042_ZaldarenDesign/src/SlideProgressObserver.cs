@@ -8,7 +8,7 @@ namespace Zaldaren.Design
 
         public SlideProgressObserver(ApplicationDispatcher.IMessageDispatcher dispatcher)
         {
-            slideProgress = ApplicationDispatcher.Messages.Observe(dispatcher).Subscribe(_ => ProjectFile.NotifyProgress());
+            slideProgress = dispatcher.GetObservable<Zaldaren.DataModel.Design.Slides.SlideModel.Messages.SlideLoaded>().Subscribe(_ => ProjectFile.NotifyProgress());
         }
 
         public void Dispose()

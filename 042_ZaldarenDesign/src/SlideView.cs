@@ -2,19 +2,33 @@ using System;
 using System.Windows.Forms;
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Zaldaren.Design.Timeline.Presenter;
+using Zaldaren.Design.UI;
+using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design;
 
 /// <summary>
 /// The view a slide (or layout, master or shape state) is edited in: its stage, the in-place text
-/// editor open on it, and the 360° media editor when one is shown. The program's view derives from
-/// it and supplies its own stage.
+/// editor open on it, the box its notes are edited in, and the 360° media editor when one is shown.
+/// The program's view derives from it, supplies its own stage and shows the notes box in its notes tab.
 /// </summary>
 public class SlideView : UserControl
 {
     private IShapeContainer slide;
     private Stage stage;
     private TimelinePresenter timeline;
+
+    /// <summary>
+    /// The box the current slide's notes are edited in: it shows the slide's notes, and hands its
+    /// text back to the slide when it loses the focus and before another slide is shown.
+    /// </summary>
+    protected readonly NotesTextPane richTextBoxSlideNote;
+
+    public SlideView()
+    {
+        richTextBoxSlideNote = new NotesTextPane { Dock = DockStyle.Fill };
+        richTextBoxSlideNote.Leave += (_, _) => StoreNotes(slide as ISlide);
+    }
 
     /// <summary>
     /// The setup or teardown of the 360° media editor's UI that the next change of the slide view's
@@ -48,7 +62,9 @@ public class SlideView : UserControl
                 return;
             }
 
+            StoreNotes(slide as ISlide);
             slide = value;
+            richTextBoxSlideNote.LoadNotes((slide as ISlide)?.Note);
             OnSlideChanged(EventArgs.Empty);
         }
     }
@@ -69,6 +85,36 @@ public class SlideView : UserControl
 
         layer.InlineEdit('\0', null);
         return true;
+    }
+
+    /// <summary>The box the current slide's notes are edited in.</summary>
+    public NotesTextPane NotesTextBox => richTextBoxSlideNote;
+
+    /// <summary>
+    /// Brings the notes box into view. This view shows no tabs, so the box takes the focus when it
+    /// is shown; the program's view selects the notes tab it shows the box in.
+    /// </summary>
+    public virtual void SelectNotesTab()
+    {
+        if (richTextBoxSlideNote.Visible)
+        {
+            richTextBoxSlideNote.Focus();
+        }
+    }
+
+    /// <summary>
+    /// The view's own entry for the text context menu; this view has none (null), the program's
+    /// view offers its variable references.
+    /// </summary>
+    public virtual Zaldaren.Windows.Forms.Ribbon.RibbonMenuItem GetCustomContextMenuItem() => null;
+
+    /// <summary>
+    /// Cancels the text editing in progress on the slide (the in-place editor's), for the given
+    /// reason; an undo or redo that the editor can still do itself is left to it.
+    /// </summary>
+    public virtual void CancelEdit(CancelEditReason reason)
+    {
+        InplaceEditor?.CancelEdit(reason);
     }
 
     /// <summary>The 360° media editor shown in place of the stage; null while none is.</summary>
@@ -130,6 +176,27 @@ public class SlideView : UserControl
         }
     }
 
+    /// <summary>Hands the notes box's text to <paramref name="notesSlide"/> as one undo step, when it differs from the slide's notes.</summary>
+    private void StoreNotes(ISlide notesSlide)
+    {
+        if (notesSlide is null)
+        {
+            return;
+        }
+
+        var state = richTextBoxSlideNote.Document.State;
+        if (state == notesSlide.Note || (string.IsNullOrEmpty(notesSlide.Note) && richTextBoxSlideNote.Text.Length == 0))
+        {
+            return;
+        }
+
+        using (var group = FormatterContext.BeginUndoGrouping(Properties.Resources.SlideNotes))
+        {
+            group.Add(notesSlide);
+            notesSlide.Note = state;
+        }
+    }
+
     protected virtual Stage CreateStageInstance() => new Stage();
 
     /// <summary>Makes the timeline presenter; the program's slide view supplies its own.</summary>
@@ -143,6 +210,7 @@ public class SlideView : UserControl
         {
             InplaceEditor?.Dispose();
             InplaceEditor = null;
+            richTextBoxSlideNote.Dispose();
             stage?.Dispose();
             stage = null;
             timeline?.Dispose();

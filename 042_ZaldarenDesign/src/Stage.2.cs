@@ -11,10 +11,39 @@ namespace Zaldaren.Design;
 /// </summary>
 public partial class Stage
 {
+    private StageRtfEditor rtfEditor;
+
     /// <summary>
     /// The slide (or slide layer, or state) being edited on the stage.
     /// </summary>
     public ISlideBase ActiveSlideBase => ProjectProvider.CurrentSlideBase;
+
+    /// <summary>
+    /// The stage's mode: drawing, cropping, a format or animation painter ...; Normal while the
+    /// shapes are simply selected and edited.
+    /// </summary>
+    public StageMode Mode { get; set; }
+
+    /// <summary>
+    /// The formatting of the text that the stage's selection shows (the ribbon's text formatting).
+    /// </summary>
+    public StageRtfEditor RtfEditor => rtfEditor ??= new StageRtfEditor();
+
+    /// <summary>
+    /// Leaves the stage's mode and any shape insertion in progress, back to normal editing; the
+    /// commands that follow the mode are told when the mode changed.
+    /// </summary>
+    public void ResetMode()
+    {
+        IsInserting = false;
+        if (Mode == StageMode.Normal)
+        {
+            return;
+        }
+
+        Mode = StageMode.Normal;
+        Commands.Command.NotifyModeChanged();
+    }
 
     /// <summary>
     /// The ribbon context popup of the layer that has the mouse, else of the first selected layer

@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Model.Text;
+using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.FindReplace
 {

@@ -6,6 +6,18 @@ namespace Zaldaren.Design.Properties {
     /// </summary>
     public partial class Resources {
 
+        public static string ResponsivePlaybackPhoneOrientation {
+            get {
+                return ResourceManager.GetString("ResponsivePlaybackPhoneOrientation", resourceCulture);
+            }
+        }
+
+        public static string ResponsivePlaybackTabletOrientation {
+            get {
+                return ResourceManager.GetString("ResponsivePlaybackTabletOrientation", resourceCulture);
+            }
+        }
+
         public static string RibbonParagraphDecreaseIndentCommandToolTipTitle {
             get {
                 return ResourceManager.GetString("RibbonParagraphDecreaseIndentCommandToolTipTitle", resourceCulture);

@@ -638,6 +638,8 @@ namespace Zaldaren.Design.ErrorList.ViewModel
         /// <summary>Refreshes every bound property of the row.</summary>
         public void Refresh() => NotifyPropertyChanged(string.Empty);
 
+        public void ShareFeedback(UIElement button) => ShareFeedbackViewModel.ShowFor(this, button);
+
         public IDictionary<string, object> CreateAnalyticsProperties()
         {
             return new Dictionary<string, object>

@@ -28,6 +28,10 @@ namespace Zaldaren.Design.ErrorList.ViewModel
         void Show(IErrorListViewModel viewModel);
         void Refresh();
         /// <summary>
+        /// Opens the feedback callout about this issue beside the button that asked for it.
+        /// </summary>
+        void ShareFeedback(System.Windows.UIElement button);
+        /// <summary>
         /// Returns name and value pairs that describe this issue for analytics.
         /// </summary>
         IDictionary<string, object> CreateAnalyticsProperties();

@@ -184,6 +184,11 @@ namespace Zaldaren.Design.ErrorList.ViewModel
             errorListViewModel.Refresh();
         }
 
+        public void ShareFeedback(System.Windows.UIElement button)
+        {
+            ShareFeedbackViewModel.ShowFor(this, button);
+        }
+
         public string Details
         {
             get { return issue.Details; }

@@ -1,8 +1,11 @@
 using Zaldaren.Design.ErrorList.View;
 using Zaldaren.Enums;
+using Zaldaren.Model;
+using Zaldaren.Wpf;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Wpf.ViewModel;
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows;
 using System.Windows.Controls.Primitives;
@@ -74,6 +77,27 @@ public class ShareFeedbackViewModel : NewBadgeCalloutViewModel
     }
 
     protected override bool EnableModelessKeyboardInterop => true;
+
+    /// <summary>
+    /// Opens the feedback callout beside <paramref name="button"/> for <paramref name="issue"/>. The
+    /// feedback sent is tracked with the issue's analytics properties, and the callout closes.
+    /// </summary>
+    public static void ShowFor(IIssueViewModel issue, UIElement button)
+    {
+        var viewModel = new ShareFeedbackViewModel(() => MainFormBase.Current, _ => Point.Empty, () => true)
+        {
+            BaseLocationComponent = new ElementLocationComponent(button)
+        };
+        viewModel.SubmitFeedbackCommand = new Command(() =>
+        {
+            var properties = issue.CreateAnalyticsProperties() ?? new Dictionary<string, object>();
+            properties["project_id"] = ProjectFile.Current?.Guid.ToString() ?? string.Empty;
+            properties["feedbackText"] = viewModel.Feedback?.Trim() ?? string.Empty;
+            Zaldaren.Instances.Analytics.Track("Issue Feedback", properties);
+            viewModel.DismissCalloutWindow();
+        });
+        viewModel.ShowCalloutWindow(button as ToggleButton);
+    }
 
     public void ShowCalloutWindow(ToggleButton toggleButton)
     {
@@ -171,5 +195,41 @@ public class ShareFeedbackViewModel : NewBadgeCalloutViewModel
             CalloutPosition = calloutPosition;
             return;
         });
+    }
+
+    /// <summary>
+    /// Places the callout at a corner of a WPF element (screen coordinates): above it for Right,
+    /// below it for Top, below and to the right of its left edge for Left.
+    /// </summary>
+    private sealed class ElementLocationComponent : ICalloutBaseLocationComponent
+    {
+        private readonly UIElement element;
+
+        public ElementLocationComponent(UIElement element)
+        {
+            this.element = element;
+            if (element is FrameworkElement frameworkElement)
+            {
+                frameworkElement.SizeChanged += (sender, _) => UpdateCallout?.Invoke(sender, EventArgs.Empty);
+            }
+        }
+
+        public event EventHandler UpdateCallout;
+
+        public bool Visible() => element.IsVisible && PresentationSource.FromVisual(element) is not null;
+
+        public Point GetLocationFromCalloutPosition(CalloutPositions calloutPosition)
+        {
+            var size = element.RenderSize;
+            var corner = calloutPosition switch
+            {
+                CalloutPositions.Right => new System.Windows.Point(size.Width, 0),
+                CalloutPositions.Top => new System.Windows.Point(size.Width, size.Height),
+                CalloutPositions.Left => new System.Windows.Point(0, size.Height),
+                _ => new System.Windows.Point(0, 0),
+            };
+            var screen = element.PointToScreen(corner);
+            return new Point((int)screen.X, (int)screen.Y);
+        }
     }
 }
