@@ -20,9 +20,12 @@ public class SlideView : UserControl
 
     /// <summary>
     /// The box the current slide's notes are edited in: it shows the slide's notes, and hands its
-    /// text back to the slide when it loses the focus and before another slide is shown.
+    /// edited text back to the slide when it loses the focus and before another slide is shown.
     /// </summary>
     protected readonly NotesTextPane richTextBoxSlideNote;
+
+    /// <summary>The notes box's document state as loaded from the slide, to tell an edit from none.</summary>
+    private string loadedNotesState;
 
     public SlideView()
     {
@@ -65,6 +68,7 @@ public class SlideView : UserControl
             StoreNotes(slide as ISlide);
             slide = value;
             richTextBoxSlideNote.LoadNotes((slide as ISlide)?.Note);
+            loadedNotesState = richTextBoxSlideNote.Document.State;
             OnSlideChanged(EventArgs.Empty);
         }
     }
@@ -185,10 +189,12 @@ public class SlideView : UserControl
         }
 
         var state = richTextBoxSlideNote.Document.State;
-        if (state == notesSlide.Note || (string.IsNullOrEmpty(notesSlide.Note) && richTextBoxSlideNote.Text.Length == 0))
+        if (state == loadedNotesState || state == notesSlide.Note)
         {
             return;
         }
+
+        loadedNotesState = state;
 
         using (var group = FormatterContext.BeginUndoGrouping(Properties.Resources.SlideNotes))
         {
