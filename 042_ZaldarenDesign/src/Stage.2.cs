@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using Zaldaren.Design.Shapes;
@@ -28,6 +29,23 @@ public partial class Stage
     /// The formatting of the text that the stage's selection shows (the ribbon's text formatting).
     /// </summary>
     public StageRtfEditor RtfEditor => rtfEditor ??= new StageRtfEditor();
+
+    /// <summary>
+    /// Runs <paramref name="action"/> on the text box that is edited in place on the stage (the
+    /// layer that has the focus), so that a ribbon change reaches its text and its default
+    /// formatting; false when no text box is edited in place, and the formatter context's change
+    /// alone applies.
+    /// </summary>
+    public bool CheckIfNeedInlineEdit(Action<ITextBoxBase> action)
+    {
+        if ((Layers.FocusedLayer as ShapeLayer)?.Shape is not ITextBoxBase { CanInlineEdit: true } textBox)
+        {
+            return false;
+        }
+
+        action(textBox);
+        return true;
+    }
 
     /// <summary>
     /// Leaves the stage's mode and any shape insertion in progress, back to normal editing; the
