@@ -176,9 +176,10 @@ public sealed class ClipboardVariables : IDisposable, IDeserializationCallback
     #endregion
 
     /// <summary>
-    /// Shared and Rename variables always get a fresh copy; Match and Linked try to reuse a target
-    /// variable. The conflict dialog appears only when some variable would merge into an existing
-    /// one by name.
+    /// Every variable type tries to reuse a target variable (built-in, system and player variables
+    /// keep their fixed guid and name, so they map onto the target's own); a guid clash gets a fresh
+    /// copy. The conflict dialog appears only when some variable would merge into an existing one
+    /// by name.
     /// </summary>
     private Dictionary<IVariable, IVariable>? ProcessVariables(IVariables variables)
     {
@@ -190,12 +191,10 @@ public sealed class ClipboardVariables : IDisposable, IDeserializationCallback
         {
             switch (variable.VariableType)
             {
-                case VariableType.Shared:
-                case VariableType.Rename:
-                    CreateNewVariable(variables, variable, matches);
-                    break;
-                case VariableType.Match:
-                case VariableType.Linked:
+                case VariableType.BuildIn:
+                case VariableType.System:
+                case VariableType.User:
+                case VariableType.Property:
                     MergeVariable(variables, variable, updatedVariables, matches);
                     break;
                 default:

@@ -11,9 +11,16 @@ namespace Zaldaren.DataModel.Enums
         Default = 0,
         
         /// <summary>
-        /// Value 1 is unused; NoControls is 2, so never cast counts or booleans into this enum.
+        /// Custom (1) comes only from older files and is read as BrowserControlsCmi5; NoControls is
+        /// 2, so never cast counts or booleans into this enum.
         /// </summary>
+        [XmlEnum("custom")]
+        Custom = 1,
+
         [XmlEnum("none")]
         NoControls = 2,
+
+        [XmlEnum("cmi5")]
+        BrowserControlsCmi5 = 3,
     }
 }

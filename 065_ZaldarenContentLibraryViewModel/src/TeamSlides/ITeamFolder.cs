@@ -1,5 +1,3 @@
-using Zaldaren.ThreeSixty.Facade.TeamSlides.Interfaces;
-
 namespace Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 
 public interface ITeamFolder

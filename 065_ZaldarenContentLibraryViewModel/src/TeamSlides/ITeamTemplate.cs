@@ -1,4 +1,3 @@
-using Zaldaren.ThreeSixty.Facade.TeamSlides.Interfaces;
 using System.Drawing;
 using System;
 using System.Collections.Generic;
