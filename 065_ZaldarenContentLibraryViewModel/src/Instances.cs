@@ -14,5 +14,12 @@ namespace Zaldaren.ContentLibrary.ViewModel
 
         public static ICachedBitmapPrimitiveChecksumValidator
             CachedBitmapPrimitiveChecksumValidator { get; internal set; }
+
+        /// <summary>
+        /// Opens the links of the content library (authors, previews, help) in the system's browser.
+        /// </summary>
+        public static IUrlHandler UrlHandler { get; internal set; } = new UrlHandler();
+
+        public static IInProductContent InProductContent => Zaldaren.Instances.InProductContent;
     }
 }

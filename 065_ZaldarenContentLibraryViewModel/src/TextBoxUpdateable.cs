@@ -12,7 +12,7 @@ namespace Zaldaren.ContentLibrary.ViewModel
     /// <summary>
     /// Raises Updated once typing has paused, instead of once for every keystroke.
     /// </summary>
-    internal sealed class TextBoxUpdateable : IUpdateable
+    internal sealed class TextBoxUpdateable : IUpdateable, System.IDisposable
     {
         public event EventHandler Updated;
 

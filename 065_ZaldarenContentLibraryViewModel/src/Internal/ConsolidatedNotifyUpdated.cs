@@ -7,7 +7,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal
     /// Forwards any child's Updated as its own event with itself as sender; NotifyUpdated asks
     /// every child to raise.
     /// </summary>
-    internal sealed class ConsolidatedNotifyUpdated : INotifyUpdated
+    internal sealed class ConsolidatedNotifyUpdated : INotifyUpdated, System.IDisposable
     {
         private readonly IEnumerable<INotifyUpdated> updateables;
 

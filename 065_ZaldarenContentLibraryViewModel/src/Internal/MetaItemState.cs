@@ -164,13 +164,13 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal
 
             switch (eventArgs.Item2)
             {
-                case DownloadResultStatus.Successful:
+                case DownloadResultStatus.Succeeded:
                     State = State.Available;
                     break;
-                case DownloadResultStatus.Unavailable:
+                case DownloadResultStatus.Canceled:
                     State = State.Unavailable;
                     break;
-                // Every result other than Successful or Unavailable counts as an error.
+                // Every result other than Succeeded or Canceled counts as an error.
                 default:
                     State = State.Error;
                     break;
@@ -192,7 +192,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal
 
             // After removal the item is offered for download again, except that trial users see
             // packages not available in trial as Locked.
-            State = isUserInTrial && !contentLibraryPackageMeta.IsAvailableInTrial ? State.Locked : State.Download;
+            State = isUserInTrial && !contentLibraryPackageMeta.IsAvailableInTrial ? State.Locked : State.Unavailable;
         }
 
         void Unpublished(object sender, EventArgs<string> eventArgs)

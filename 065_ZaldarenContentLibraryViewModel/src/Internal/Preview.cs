@@ -111,7 +111,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal
         {
             var uri = new Uri(inProductContent.GetUrl(InProductContentId.SubscriptionPage, false));
 
-            urlHandler.Open(uri, browserInPac: true);
+            urlHandler.Open(uri, allowOpenInHostBrowser: true);
         }
 
         protected void CheckInitialized()

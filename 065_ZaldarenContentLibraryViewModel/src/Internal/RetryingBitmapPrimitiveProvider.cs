@@ -207,7 +207,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal
                         }
 
                         // Sent without awaiting, so rendering does not wait on reporting.
-                        Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
+                        Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
                     }
                 }
             }

@@ -9,7 +9,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal
     {
         public bool Visible => true;
 
-        public string Text => Resources.Properties.Resources.LandaraIsTemporarilyUnavailableCatalog;
+        public string Text => Resources.LandaraIsTemporarilyUnavailableCatalog;
 
         /// <summary>
         /// A new button is created on every read.

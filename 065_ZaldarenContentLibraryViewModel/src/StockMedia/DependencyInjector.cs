@@ -25,7 +25,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.StockMedia
         /// and write the same persisted settings.
         /// </summary>
         private static readonly Lazy<IWindowSettingsFactory> WindowSettingsFactory = new(() => new WindowSettingsFactory());
-        private static readonly ISettings SettingsWrapper = new SettingsWrapper(Properties.Settings.Default);
+        private static readonly Internal.ISettings SettingsWrapper = new SettingsWrapper(Properties.Settings.Default);
         private readonly IStockMediaQuery stockMediaQuery;
         private readonly IStockMediaSavedQueryProvider stockMediaSavedQueryProvider;
         private readonly ILegacyAnalytics analytics;

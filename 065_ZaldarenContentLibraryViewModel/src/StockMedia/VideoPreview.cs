@@ -16,7 +16,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.StockMedia
         /// <summary>
         /// Previews only apply while videos are the selected media type.
         /// </summary>
-        public bool Enabled => stockMediaQuery.Selected == ThreeSixty.Model.StockMediaType.Videos;
+        public bool Enabled => stockMediaQuery.Selected == ThreeSixty.Model.StockMediaType.Video;
         private IList<IObserver<Uri>> Observers { get; }
 
         public VideoPreview(IStockMediaQuery stockMediaQuery)

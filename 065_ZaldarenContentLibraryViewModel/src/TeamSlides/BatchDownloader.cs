@@ -51,13 +51,13 @@ internal sealed class BatchDownloader : ITeamSlidesBatchDownloader
 
         public event EventHandler<EventArgs<int>>? Progressed;
         public event EventHandler<EventArgs<DownloadResultStatus>>? Completed;
-        public string MainLabelText => string.Format(Resources.DownloadingFormat, currentTemplate?.Name ?? string.Empty);
+        public string MainLabelText => string.Format(Resources.Properties.Resources.DownloadingFormat, currentTemplate?.Name ?? string.Empty);
         /// <summary>
         /// Adds one because completedDownloads counts only finished templates, so the label shows
         /// the one in progress.
         /// </summary>
-        public string CountLabelText => string.Format(Resources.DownloadingProjectXofYFormat, completedDownloads + 1, totalDownloads);
-        public string CaptionText => totalDownloads > 1 ? Resources.DownloadingProjects : Resources.DownloadingProject;
+        public string CountLabelText => string.Format(Resources.Properties.Resources.DownloadingProjectXofYFormat, completedDownloads + 1, totalDownloads);
+        public string CaptionText => totalDownloads > 1 ? Resources.Properties.Resources.DownloadingProjects : Resources.Properties.Resources.DownloadingProject;
         public bool ShowCountLabel => totalDownloads > 1;
 
         public void Dispose()
@@ -86,7 +86,7 @@ internal sealed class BatchDownloader : ITeamSlidesBatchDownloader
                     // templates are not attempted.
                     if(! await teamSlides.DownloadTemplateAsync(currentTemplate.Id, downloadProgress, cancellationTokenSource.Token).ConfigureAwait(false))
                     {
-                        NotifyCompleted(DownloadResultStatus.CompleteError);
+                        NotifyCompleted(DownloadResultStatus.Failed);
                         return;
                     }
 
@@ -95,16 +95,16 @@ internal sealed class BatchDownloader : ITeamSlidesBatchDownloader
                     completedBytes += currentTemplate.FileSizeBytes;
                     completedDownloads++;
                 }
-                NotifyCompleted(DownloadResultStatus.CompleteOk);
+                NotifyCompleted(DownloadResultStatus.Succeeded);
             }
             catch (OperationCanceledException)
             {
-                NotifyCompleted(DownloadResultStatus.Cancelled);
+                NotifyCompleted(DownloadResultStatus.Canceled);
             }
             catch (Exception exception)
             {
                 Loggers.TeamSlides.LogCritical(exception, "BatchDownloader.DownloadTemplatesAsync exception during template download (TemplateId: {TemplateId}, CompletedDownloads: {CompletedDownloads}, TotalDownloads: {TotalDownloads}): {ExceptionMessage}", currentTemplate?.Id, completedDownloads, totalDownloads, exception.Message);
-                NotifyCompleted(DownloadResultStatus.CompleteError);
+                NotifyCompleted(DownloadResultStatus.Failed);
             }
         }
 

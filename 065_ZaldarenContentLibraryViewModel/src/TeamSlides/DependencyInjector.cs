@@ -57,7 +57,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.TeamSlides
          Selection folderSelection = new Selection();
 
          Enableable<string> enableableItemSelection = new Enableable<string>(itemSelection);
-         SettingsWrapper settingsWrapper = new SettingsWrapper(Settings.Default);
+         Internal.TeamSlides.SettingsWrapper settingsWrapper = new Internal.TeamSlides.SettingsWrapper(Settings.Default);
          FileSystemWrapper fileSystemWrapper = new FileSystemWrapper();
 
          var teamSlidesUsages = Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<IUsages<ITeamSlide>>();
@@ -200,7 +200,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.TeamSlides
          SelectionConsistencyEnforcer folderConsistencyEnforcer = new SelectionConsistencyEnforcer(foldersUnionSlidesAndItemsUpdateable, folderSelection, teamFolderRadioButtons.Select(teamFolderRadioButton => teamFolderRadioButton.FolderId), teamFolderRadioButtonsEnumerable.Select(teamFolderRadioButton => teamFolderRadioButton.FolderId));
 
          // These objects subscribe to updates, so they are disposed together with the model.
-         return new TeamSlidesBrowserModel(teamSlidesManifest, browserSettings, new ConsolidatedDisposable(new IDisposable[] { consistencyEnforcer, folderConsistencyEnforcer, searchTextBoxUpdateable, displayModeSelection, itemsAndFoldersNotifyUpdated}), Factory.WindowState, MarqueeFactory.Create(teamSlidesManifest, connectionStatus), teamSlidesItems, windowSettings, Factory.TabFocusManager, MetroTheme.ColorTable, teamFolderRadioButtonsEnumerable, addNewFolderButton, itemSelection, folderSelection, teamSlidesItemPreview, displayModeComboBox, enableableTeamTemplateSortingSelection, teamSlidesTextBox, teamSlidesViewOptions);
+         return new TeamSlidesBrowserModel(teamSlidesManifest, browserSettings, new ConsolidatedDisposable(new IDisposable[] { consistencyEnforcer, folderConsistencyEnforcer, searchTextBoxUpdateable, displayModeSelection, itemsAndFoldersNotifyUpdated}), Factory.WindowState, Internal.TeamSlides.MarqueeFactory.Create(teamSlidesManifest, connectionStatus), teamSlidesItems, windowSettings, Factory.TabFocusManager, MetroTheme.ColorTable, teamFolderRadioButtonsEnumerable, addNewFolderButton, itemSelection, folderSelection, teamSlidesItemPreview, displayModeComboBox, enableableTeamTemplateSortingSelection, teamSlidesTextBox, teamSlidesViewOptions);
       }
 
       /// <summary>

@@ -1,4 +1,3 @@
-using Zaldaren.ThreeSixty.Facade.TeamSlides.Interfaces;
 using Zaldaren.Windows.Forms.ViewModel;
 using System.Windows.Forms;
 using System;

@@ -41,7 +41,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Templates
             bool isUserInTrial,
             ICachedBitmapPrimitiveChecksumValidator checksumValidator)
         {
-            var settings = new SettingsWrapper(Zaldaren.ContentLibrary.ViewModel.Properties.Settings.Default);
+            var settings = new Internal.Templates.SettingsWrapper(Zaldaren.ContentLibrary.ViewModel.Properties.Settings.Default);
             var stateCalculator = Factory.CreatePackageMetaStateCalculator(
                 templateFactory.Library, isUserInTrial);
             // Selection, Enableable and sorting are chained so sort options follow what is
@@ -52,7 +52,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Templates
             var cacheKeyCalculator = new CacheKeyCalculator();
             return new TemplateBrowserModel(
                 templateFactory, 
-                new SearchTextBox { PlaceholderText = Resources.Properties.Resources.SearchForATemplateOrSlide },
+                new Zaldaren.Windows.Forms.ViewModel.SearchTextBox { PlaceholderText = Resources.Properties.Resources.SearchForATemplateOrSlide },
                 selection, 
                 enableable, 
                 sortingSelection, 
@@ -60,7 +60,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Templates
                 cacheKeyCalculator, 
                 Factory.WindowState,
                 Factory.WindowState,
-                WindowSettingsFactory.Value.Create(settings, new ZoomLevel(settings, enableable)), 
+                WindowSettingsFactory.Value.Create(settings, new Internal.Templates.ZoomLevel(settings, enableable)), 
                 Properties,
                 Factory.TabFocusManager,
                 Factory.CreateFilterFactory(),

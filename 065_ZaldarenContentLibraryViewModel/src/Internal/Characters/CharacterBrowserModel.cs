@@ -7,6 +7,8 @@ using Zaldaren.Windows.Forms.Metro;
 
 namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
 {
+    using Zaldaren.ContentLibrary.ViewModel.Characters;
+
 	/// <summary>
 	/// View model behind the character picker. It wires the filter and sort pipelines, selection,
 	/// preview, accept button and navigation, and saves or reverts browser settings when the window
@@ -140,6 +142,10 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
 		public ViewModel.Characters.INotifier Notifier => windowState;
 		INotifications IBrowserModel.Notifications => Notifications;
 		public ViewModel.Characters.INotifications Notifications => windowState;
+
+		ViewModel.INotifier IBrowserModel.Notifier => windowState;
+
+		ViewModel.INotifications IBrowserModel.Notifications => windowState;
 		public Page Page => windowState.Page;
 		public IMarquee Marquee => marquee;
 		public ITrialInfo<ICharacterMeta> TrialInfo => trialInfo;

@@ -55,18 +55,18 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
         }
 
         /// <summary>
-        /// Maps the requested crop to the crop actually rendered: None becomes Face, and every
-        /// other value, Face included, becomes LeftCrop. The key, the identifier and the render
-        /// call all go through this so that they agree.
+        /// Maps the requested crop to the crop actually rendered: the head shot, whatever was
+        /// asked. The key, the identifier and the render call all go through this so that they
+        /// agree.
         /// </summary>
         private static CropType GetRenderCropType(CropType cropType)
         {
             switch (cropType)
             {
-                case CropType.None:
-                    return CropType.Face;
+                case CropType.Unknown:
+                    return CropType.Headshot;
                 default:
-                    return CropType.LeftCrop;
+                    return CropType.Headshot;
             }
         }
 

@@ -4,6 +4,8 @@ using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
 {
+    using Zaldaren.ContentLibrary.ViewModel.Characters;
+
     /// <summary>
     /// Runs the primary action for a library character, depending on its current download state.
     /// </summary>

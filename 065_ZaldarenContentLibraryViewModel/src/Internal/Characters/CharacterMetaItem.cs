@@ -44,7 +44,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
                         // CanRemove is checked at build time. When removal is not allowed, the
                         // entry stays visible but disabled and has a no-op action.
                         contextMenu.Add(
-                            localizer.GetLocalization(nameof(Resources.Localization.RemoveFromLibrary)),
+                            localizer.GetLocalization(nameof(Resources.ResourceKeys.RemoveFromLibrary)),
                             Tuple.Create(characterLibrary.CanRemove(Meta.Id), characterLibrary.CanRemove(Meta.Id) ? (Action)(() =>
                             {
                                 characterLibrary.Remove(Meta.Id);
@@ -55,13 +55,13 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
                         // exactly one entry, and Locked gets an empty menu.
                         goto case State.Locked;
                     case State.Unavailable:
-                        contextMenu.Add(localizer.GetLocalization(nameof(Resources.Localization.Download)), Tuple.Create<bool, Action>(true, StartDownload));
+                        contextMenu.Add(localizer.GetLocalization(nameof(Resources.ResourceKeys.Download)), Tuple.Create<bool, Action>(true, StartDownload));
                         goto case State.Locked;
                     case State.Downloading:
-                        contextMenu.Add(localizer.GetLocalization(nameof(Resources.Localization.Cancel)), Tuple.Create<bool, Action>(true, CancelDownload));
+                        contextMenu.Add(localizer.GetLocalization(nameof(Resources.ResourceKeys.Cancel)), Tuple.Create<bool, Action>(true, CancelDownload));
                         goto case State.Locked;
                     case State.Error:
-                        contextMenu.Add(localizer.GetLocalization(nameof(Resources.Localization.Retry)), Tuple.Create<bool, Action>(true, StartDownload));
+                        contextMenu.Add(localizer.GetLocalization(nameof(Resources.ResourceKeys.Retry)), Tuple.Create<bool, Action>(true, StartDownload));
                         goto case State.Locked;
                     case State.Locked:
                         break;

@@ -7,6 +7,8 @@ using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
 {
+    using Zaldaren.ContentLibrary.ViewModel.Characters;
+
     /// <summary>
     /// Item list for the library characters of the requested types. It doubles as the filter
     /// source, because each item enumerates its filter values.
@@ -23,7 +25,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
             // and Dispose can reach every instance. When offline, only downloaded characters are
             // listed.
             items = new Lazy<IEnumerable<IItem>>(() => characterFactory.Library.Metas
-                .Where(characterMeta => characterTypes.Contains(characterMeta.CharacterType) && (connectionStatus == ConnectionStatus.Online || characterFactory.Library.IsDownloaded(characterMeta.Id))).Select(IItem (characterMeta) =>
+                .Where(characterMeta => characterTypes.Contains(characterMeta.CharacterType) && (connectionStatus == ConnectionStatus.Connected || characterFactory.Library.IsDownloaded(characterMeta.Id))).Select(IItem (characterMeta) =>
                 {
                     // The state object is shared by the executer and the item. The item disposes
                     // it.

@@ -41,12 +41,12 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
         }
 
         /// <summary>
-        /// The key always uses LeftCrop together with the HeadBitmap372 item type, so the key has
+        /// The key always uses Headshot together with the HeadBitmap372 item type, so the key has
         /// to change together with the render size.
         /// </summary>
         protected override string GetCacheKey()
         {
-            return cacheKeyCalculator.Calculate(configuration, ThreeSixty.Model.CropType.LeftCrop, CacheItemType);
+            return cacheKeyCalculator.Calculate(configuration, ThreeSixty.Model.CropType.Headshot, CacheItemType);
         }
     }
 }

@@ -3,6 +3,8 @@ using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
 {
+    using Zaldaren.ContentLibrary.ViewModel.Characters;
+
     /// <summary>
     /// Clicking an expression thumbnail moves on to the illustrated pose page.
     /// </summary>

@@ -7,6 +7,8 @@ using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
 {
+    using Zaldaren.ContentLibrary.ViewModel.Characters;
+
     /// <summary>
     /// Lists the expressions that can be rendered for the configured perspective, each as its own
     /// item.

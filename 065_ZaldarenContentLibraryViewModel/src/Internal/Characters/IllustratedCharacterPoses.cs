@@ -28,7 +28,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
             // are only created on first enumeration.
             var configurations = Enum.GetValues(typeof(IllustratedCharacterPose))
                 .Cast<IllustratedCharacterPose>()
-                .Where(pose => (cropType != CropType.Face || pose.Supports(CropType.Face)) && pose.SupportsRendered(illustratedCharacterConfiguration.Perspective))
+                .Where(pose => (cropType != CropType.Headshot || pose.Supports(CropType.Headshot)) && pose.SupportsRendered(illustratedCharacterConfiguration.Perspective))
                 .Select(pose => characterFactory.CharacterConfigurationFactory.CreateIllustrated(illustratedCharacterConfiguration.CharacterId, illustratedCharacterConfiguration.Expression, pose, illustratedCharacterConfiguration.Perspective))
                 .ToList();
 

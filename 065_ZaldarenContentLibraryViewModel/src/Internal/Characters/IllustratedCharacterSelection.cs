@@ -44,8 +44,8 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
         public IllustratedCharacterSelection(ICharacterConfigurationFactory characterConfigurationFactory)
         {
             this.characterConfigurationFactory = characterConfigurationFactory;
-            this.expression = IllustratedCharacterExpression.None;
-            this.perspective = IllustratedCharacterPerspective.None;
+            this.expression = IllustratedCharacterExpression.Neutral;
+            this.perspective = IllustratedCharacterPerspective.Front;
         }
 
         public void SetCharacter(string newCharacterId)

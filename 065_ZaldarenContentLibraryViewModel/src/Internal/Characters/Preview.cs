@@ -1,5 +1,7 @@
 namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
 {
+    using Zaldaren.ContentLibrary.ViewModel.Characters;
+
     using System;
     using ThreeSixty.Model;
     using ContentLibrary.ViewModel.Characters;
@@ -47,7 +49,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
 
         protected override void UpdateCore()
         {
-            ISelection localSelection = Selection;
+            var localSelection = (ISelection)Selection;
             // A character configuration takes precedence: its name comes from the factory matching
             // its type, and the localized name of Current is used only when no configuration
             // exists.

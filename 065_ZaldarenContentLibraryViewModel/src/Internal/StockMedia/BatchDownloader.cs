@@ -259,7 +259,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.StockMedia
 
         private void NotifyCompleted(DownloadResultStatus downloadResultStatus)
         {
-            OnCompleted(downloadResultStatus.Create());
+            OnCompleted(new EventArgs<DownloadResultStatus>(downloadResultStatus));
         }
 
         private void OnCompleted(EventArgs<DownloadResultStatus> eventArgs)
@@ -269,7 +269,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.StockMedia
 
         private void NotifyProgressed(int progress)
         {
-            OnProgressed(progress.Create());
+            OnProgressed(new EventArgs<int>(progress));
         }
 
         private void OnProgressed(EventArgs<int> eventArgs)

@@ -38,7 +38,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.StockMedia
 
         public IVideoPreview VideoPreview { get; }
 
-        public IViewOptions ViewOptions { get; }
+        public ViewModel.StockMedia.IViewOptions ViewOptions { get; }
 
         public IWindowSettings WindowSettings { get; }
 
@@ -57,7 +57,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.StockMedia
         public IExecuter QueryExecutor { get; }
 
         public StockMediaBrowserModel(IMetroColorTable metroColorTable, IWindowState windowState, IWindowSettings windowSettings, ITabFocusManager tabFocusManager, IMarquee marquee,
-            IStockMediaQuery stockMediaQuery, IStockMediaItems items, ISelection<ThreeSixty.Model.IStockMedia> selection, IVideoPreview videoPreview, IViewOptions viewOptions)
+            IStockMediaQuery stockMediaQuery, IStockMediaItems items, ISelection<ThreeSixty.Model.IStockMedia> selection, IVideoPreview videoPreview, ViewModel.StockMedia.IViewOptions viewOptions)
         {
             this.stockMediaQuery = stockMediaQuery;
 

@@ -28,7 +28,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.TeamSlides
         readonly Func<string, string, ITeamFolderRadioButton> teamFolderRadioButtonFactory;
         readonly IList<ITeamFolderRadioButton> teamFolderRadioButtons;
         readonly ITextBox searchTextBox;
-        readonly Zaldaren.Model.IMessageBox messageBox;
+        readonly Zaldaren.Windows.Forms.IMessageBox messageBox;
         readonly IWaitCursor waitCursor;
 
         public event EventHandler VisibleChanged { add { } remove { } }
@@ -45,7 +45,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.TeamSlides
         public string Text { get { return Zaldaren.ContentLibrary.Resources.Properties.Resources.NewFolder; } }
 
         public AddNewFolderButton(ITeamSlides teamSlides, ITeamSlidesManifest teamSlidesManifest, ISelection<string> folderSelection, INotifyUpdated foldersUpdated,
-            Func<string, string, ITeamFolderRadioButton> teamFolderRadioButtonFactory, IList<ITeamFolderRadioButton> teamFolderRadioButtons, ITextBox searchTextBox, Zaldaren.Model.IMessageBox messageBox, IWaitCursor waitCursor)
+            Func<string, string, ITeamFolderRadioButton> teamFolderRadioButtonFactory, IList<ITeamFolderRadioButton> teamFolderRadioButtons, ITextBox searchTextBox, Zaldaren.Windows.Forms.IMessageBox messageBox, IWaitCursor waitCursor)
         {
             this.teamSlides = teamSlides;
             this.teamSlidesManifest = teamSlidesManifest;

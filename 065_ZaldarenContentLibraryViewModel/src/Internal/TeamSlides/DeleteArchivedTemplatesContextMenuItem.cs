@@ -10,7 +10,7 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
-using IMessageBox = Zaldaren.Model.IMessageBox;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 
 namespace Zaldaren.ContentLibrary.ViewModel.Internal.TeamSlides
 {
@@ -23,7 +23,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.TeamSlides
         readonly ITeamSlides teamSlides;
         readonly ITeamSlidesManifest teamSlidesManifest;
         readonly INotifyUpdated notifyUpdated;
-        readonly IMessageBox messageBox;
+        readonly Zaldaren.Windows.Forms.IMessageBox messageBox;
         readonly IDeleteConfirmation deleteConfirmation;
         readonly IWaitCursor waitCursor;
         readonly Func<ITeamTemplate, bool> teamTemplatePredicate;
@@ -35,10 +35,10 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.TeamSlides
 
         public string Text { get { return Zaldaren.ContentLibrary.Resources.Properties.Resources.EmptyDeletedProjectsFolderText; } }
 
-        public Image Image { get { return StockResources.GetSharedImage(StockImages.TrashIconW16H16); } }
+        public Image Image { get { return StockResources.GetSharedImage(StockImages.Trash); } }
 
         public DeleteArchivedTemplatesContextMenuItem(ITeamSlides teamSlides, ITeamSlidesManifest teamSlidesManifest, INotifyUpdated notifyUpdated,
-            IMessageBox messageBox, IDeleteConfirmation deleteConfirmation, IWaitCursor waitCursor, Func<ITeamTemplate, bool> teamTemplatePredicate)
+            Zaldaren.Windows.Forms.IMessageBox messageBox, IDeleteConfirmation deleteConfirmation, IWaitCursor waitCursor, Func<ITeamTemplate, bool> teamTemplatePredicate)
         {
             this.teamSlides = teamSlides;
             this.teamSlidesManifest = teamSlidesManifest;

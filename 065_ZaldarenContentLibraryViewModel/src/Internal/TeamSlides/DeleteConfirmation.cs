@@ -16,7 +16,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.TeamSlides
             // Only an explicit OK counts as confirmation; closing the box any other way returns
             // false.
             return MessageBoxEx.Show(MessageBoxEx.Owner, text, title, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2,
-                Zaldaren.Resources.Properties.Resources.AndDelete) == DialogResult.OK;
+                new[] { Zaldaren.Resources.Properties.Resources.AndDelete }) == DialogResult.OK;
         }
     }
 }

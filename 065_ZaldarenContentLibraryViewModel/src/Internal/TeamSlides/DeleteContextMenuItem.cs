@@ -17,7 +17,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.TeamSlides
     abstract class DeleteContextMenuItem : IContextMenuItem
     {
         readonly INotifyUpdated notifyUpdated;
-        readonly IMessageBox messageBox;
+        readonly Zaldaren.Windows.Forms.IMessageBox messageBox;
         readonly string errorMessage;
         readonly string teamItemId;
 
@@ -25,9 +25,9 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.TeamSlides
 
         public virtual string Text { get { return Zaldaren.ContentLibrary.Resources.Properties.Resources.Delete; } }
 
-        public Image Image { get { return Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.TrashIconW16H16); } }
+        public Image Image { get { return Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.Trash); } }
 
-        protected DeleteContextMenuItem(INotifyUpdated notifyUpdated, IMessageBox messageBox, string errorMessage, string teamItemId)
+        protected DeleteContextMenuItem(INotifyUpdated notifyUpdated, Zaldaren.Windows.Forms.IMessageBox messageBox, string errorMessage, string teamItemId)
         {
             this.notifyUpdated = notifyUpdated;
             this.messageBox = messageBox;

@@ -7,7 +7,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.ViewModel;
 using System;
 using System.Threading.Tasks;
-using IMessageBox = Zaldaren.Model.IMessageBox;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 
 namespace Zaldaren.ContentLibrary.ViewModel.Internal.TeamSlides
 {
@@ -33,7 +33,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.TeamSlides
             get { return isTeamAdmin || teamSlidesManifest.Templates.Where(teamTemplate => !teamTemplate.Archived && teamFolderId.Equals(teamTemplate.FolderId)).All(teamTemplate => userId.Equals(teamTemplate.UserId)); }
         }
 
-        public DeleteFolderContextMenuItem(INotifyUpdated notifyUpdated, IMessageBox messageBox, IDeleteConfirmation deleteConfirmation, IWaitCursor waitCursor, ITeamSlides teamSlides, ITeamSlidesManifest teamSlidesManifest,
+        public DeleteFolderContextMenuItem(INotifyUpdated notifyUpdated, Zaldaren.Windows.Forms.IMessageBox messageBox, IDeleteConfirmation deleteConfirmation, IWaitCursor waitCursor, ITeamSlides teamSlides, ITeamSlidesManifest teamSlidesManifest,
             ISelection<string> folderSelection, IList<ITeamFolderRadioButton> teamFolderRadioButtons, string teamFolderId, string userId, bool isTeamAdmin) : base(notifyUpdated, messageBox, Zaldaren.ContentLibrary.Resources.Properties.Resources.DeleteFolderError, teamFolderId)
         {
             this.deleteConfirmation = deleteConfirmation;

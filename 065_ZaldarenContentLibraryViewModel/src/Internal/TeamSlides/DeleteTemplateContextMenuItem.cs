@@ -6,7 +6,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.ViewModel;
 using System;
 using System.Threading.Tasks;
-using IMessageBox = Zaldaren.Model.IMessageBox;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 
 namespace Zaldaren.ContentLibrary.ViewModel.Internal.TeamSlides
 {
@@ -43,7 +43,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.TeamSlides
             }
         }
 
-        public DeleteTemplateContextMenuItem(INotifyUpdated notifyUpdated, IMessageBox messageBox, IDeleteConfirmation deleteConfirmation, IWaitCursor waitCursor,
+        public DeleteTemplateContextMenuItem(INotifyUpdated notifyUpdated, Zaldaren.Windows.Forms.IMessageBox messageBox, IDeleteConfirmation deleteConfirmation, IWaitCursor waitCursor,
             ITeamSlides teamSlides, ITeamSlidesManifest teamSlidesManifest, ISelection<string> selection, string teamTemplateId, string userId, bool isTeamAdmin) :
             base(notifyUpdated, messageBox, Zaldaren.ContentLibrary.Resources.Properties.Resources.DeleteTemplateError, teamTemplateId)
         {

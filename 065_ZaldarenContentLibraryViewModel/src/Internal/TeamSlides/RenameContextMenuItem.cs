@@ -18,7 +18,7 @@ internal sealed class RenameContextMenuItem : IContextMenuItem
 	public bool Enabled => true;
 
 	public string Text => Resources.Properties.Resources.Rename;
-	public Image Image => StockResources.GetSharedImage(StockImages.Rename);
+	public Image Image => StockResources.GetSharedImage(StockImages.RenameLayout);
 
 	public RenameContextMenuItem(IRenameable renameable)
 	{

@@ -20,7 +20,7 @@ internal sealed class Renameable : IRenameable
 	private bool isRenaming;
 	private int committingCount;
 
-	private readonly IMessageBox messageBox;
+	private readonly Zaldaren.Windows.Forms.IMessageBox messageBox;
 	private readonly INotifyUpdated notifyUpdated;
 	private readonly Func<string, Task> renameOperation;
 	private readonly string errorMessage;
@@ -44,7 +44,7 @@ internal sealed class Renameable : IRenameable
 		}
 	}
 
-	public Renameable(IMessageBox messageBox, INotifyUpdated notifyUpdated, Func<string, Task> renameOperation, string errorMessage)
+	public Renameable(Zaldaren.Windows.Forms.IMessageBox messageBox, INotifyUpdated notifyUpdated, Func<string, Task> renameOperation, string errorMessage)
 	{
 		this.messageBox = messageBox;
 		this.notifyUpdated = notifyUpdated;
@@ -93,7 +93,7 @@ internal sealed class Renameable : IRenameable
 
 	private void OnRenameStateChanged()
 	{
-		RenameStateChanged?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgs.Create(isRenaming));
+		RenameStateChanged?.Invoke(this, new Zaldaren.ThreeSixty.Model.EventArgs<bool>(isRenaming));
 	}
 
 	private void CompleteRename()

@@ -21,7 +21,7 @@ internal sealed class RestoreTemplateContextMenuItem : IContextMenuItem
 {
 	private readonly ITeamFolder folder;
 	private readonly INotifyUpdated notifyUpdated;
-	private readonly IMessageBox messageBox;
+	private readonly Zaldaren.Windows.Forms.IMessageBox messageBox;
 	private readonly IWaitCursor waitCursor;
 	private readonly ITeamSlides teamSlides;
 	private readonly ITeamSlidesManifest teamSlidesManifest;
@@ -38,7 +38,7 @@ internal sealed class RestoreTemplateContextMenuItem : IContextMenuItem
 	public string Text => string.Format(Resources.Properties.Resources.RestoreToX, folder?.Name ?? Resources.Properties.Resources.AllProjects);
 	public Image Image => StockResources.GetSharedImage(StockImages.RestoreToFolder);
 
-	public RestoreTemplateContextMenuItem(INotifyUpdated notifyUpdated, IMessageBox messageBox, IWaitCursor waitCursor, ITeamSlides teamSlides, ITeamSlidesManifest teamSlidesManifest, ITeamTemplate template, ISelection<string> selection, string userId, bool isTeamAdmin)
+	public RestoreTemplateContextMenuItem(INotifyUpdated notifyUpdated, Zaldaren.Windows.Forms.IMessageBox messageBox, IWaitCursor waitCursor, ITeamSlides teamSlides, ITeamSlidesManifest teamSlidesManifest, ITeamTemplate template, ISelection<string> selection, string userId, bool isTeamAdmin)
 	{
 		this.notifyUpdated = notifyUpdated;
 		this.messageBox = messageBox;

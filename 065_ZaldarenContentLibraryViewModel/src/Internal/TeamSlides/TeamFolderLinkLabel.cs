@@ -53,6 +53,8 @@ internal sealed class TeamFolderLinkLabel : ILinkLabel
 		itemSelection.Updated += (_, __) => Update();
 	}
 
+	public void Click() => ClickAsync();
+
 	public Task ClickAsync()
 	{
 		// Clicking filters the list by the selected template's folder.

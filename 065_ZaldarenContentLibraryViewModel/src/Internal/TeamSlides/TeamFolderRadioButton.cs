@@ -34,7 +34,7 @@ internal sealed class TeamFolderRadioButton : Windows.Forms.ViewModel.RadioButto
 	private readonly ITeamSlidesManifest teamSlidesManifest;
 	private readonly IWaitCursor waitCursor;
 	private readonly INotifyUpdated foldersNotifyUpdated;
-	private readonly IMessageBox messageBox;
+	private readonly Zaldaren.Windows.Forms.IMessageBox messageBox;
 	private readonly Func<Task> deleteAsyncFunc;
 	private readonly IRenameable renameable;
 	private readonly string userId;
@@ -44,7 +44,7 @@ internal sealed class TeamFolderRadioButton : Windows.Forms.ViewModel.RadioButto
 	public TeamFolderType FolderType { get; }
 	public bool IsRenaming => renameable.IsRenaming;
 
-	public TeamFolderRadioButton(string text, string teamFolderId, TeamFolderType folderType, ISelection<string> folderSelection, ITeamSlides teamSlides, ITeamSlidesManifest teamSlidesManifest, IWaitCursor waitCursor, INotifyUpdated foldersNotifyUpdated, IMessageBox messageBox, Func<Task> deleteAsyncFunc, Func<Func<string, Task>, IRenameable> renameableFactory, string userId)
+	public TeamFolderRadioButton(string text, string teamFolderId, TeamFolderType folderType, ISelection<string> folderSelection, ITeamSlides teamSlides, ITeamSlidesManifest teamSlidesManifest, IWaitCursor waitCursor, INotifyUpdated foldersNotifyUpdated, Zaldaren.Windows.Forms.IMessageBox messageBox, Func<Task> deleteAsyncFunc, Func<Func<string, Task>, IRenameable> renameableFactory, string userId)
 		: base(true, IsSelected(folderSelection, teamFolderId), text)
 	{
 		this.folderSelection = folderSelection;
@@ -148,7 +148,7 @@ internal sealed class TeamFolderRadioButton : Windows.Forms.ViewModel.RadioButto
 
 			switch (FolderType)
 			{
-				case TeamFolderType.TeamProjects:
+				case TeamFolderType.AllProjects:
 					// Clears the folder filter so the moved template shows under all projects.
 					// Removing while enumerating Current assumes it returns a copy.
 					foreach (var folderId in folderSelection.Current)
@@ -181,7 +181,7 @@ internal sealed class TeamFolderRadioButton : Windows.Forms.ViewModel.RadioButto
 
 		// The team projects entry never adds itself to the selection; it counts as selected when
 		// the selection is empty.
-		if (FolderType == TeamFolderType.TeamProjects)
+		if (FolderType == TeamFolderType.AllProjects)
 		{
 			return;
 		}

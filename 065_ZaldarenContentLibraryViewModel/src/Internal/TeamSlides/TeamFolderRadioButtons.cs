@@ -66,7 +66,7 @@ internal sealed class TeamFolderRadioButtons : ITeamFolderRadioButtons
 		{
 			// In slide mode a project counts when any of its slides matches; in project mode the
 			// project itself must match.
-			if (this.displayModeComboBox.Selected != DisplayMode.Templates)
+			if (this.displayModeComboBox.Selected != DisplayMode.Project)
 			{
 				return teamTemplate.Slides.Any(teamSlide => this.teamSlidesSearchCriteria.Matches(teamSlide));
 			}
@@ -76,7 +76,7 @@ internal sealed class TeamFolderRadioButtons : ITeamFolderRadioButtons
 		// All and DeletedProjects stay visible whatever the search; other folders need at least
 		// one non-archived project that matches.
 		return this.folderRadioButtons
-			.Where(folderRadioButton => folderRadioButton.FolderType == TeamFolderType.All
+			.Where(folderRadioButton => folderRadioButton.FolderType == TeamFolderType.AllProjects
 			                            || folderRadioButton.FolderType == TeamFolderType.DeletedProjects
 			                            || this.teamSlidesManifest.Templates
 				                            .Where(teamTemplate => teamTemplate.FolderId == folderRadioButton.FolderId)

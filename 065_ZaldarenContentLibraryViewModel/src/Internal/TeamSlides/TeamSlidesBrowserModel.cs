@@ -142,7 +142,7 @@ internal sealed class TeamSlidesBrowserModel : ITeamSlidesBrowserModel
 			}
 			return ContentLibraryResources.EmptyFolder;
 		}
-		if (this.DisplayModeComboBox.Selected == DisplayMode.Templates)
+		if (this.DisplayModeComboBox.Selected == DisplayMode.Project)
 		{
 			return ContentLibraryResources.NoProjectsMatchSearch;
 		}

@@ -10,7 +10,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.TeamSlides
     /// <summary>
     /// List item for a team template, supporting rename, delete and a context menu.
     /// </summary>
-    internal sealed class TeamTemplateItem : TeamSlidesItem, ITeamTemplateItem
+    internal sealed class TeamTemplateItem : TeamSlidesItem, ITeamTemplateItem, IRenameable
     {
         private readonly ITeamSlides teamSlides;
         private readonly ITeamSlidesManifest teamSlidesManifest;

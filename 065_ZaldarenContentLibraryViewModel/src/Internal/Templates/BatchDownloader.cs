@@ -102,14 +102,14 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
             {
                 switch (args.Item2)
                 {
-                    case DownloadResultStatus.Success:
+                    case DownloadResultStatus.Succeeded:
                         this.individualProgressPercent[args.Item1.PackageId] = 100;
 
                         // Finishes once every package in the batch is on disk; otherwise the next
                         // one is started.
                         if (this.CompletedDownloads == this.TotalDownloads)
                         {
-                            this.CompleteWithStatus(DownloadResultStatus.Success);
+                            this.CompleteWithStatus(DownloadResultStatus.Succeeded);
                         }
                         else
                         {
@@ -123,8 +123,8 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
                         this.Cancel();
                         break;
 
-                    case DownloadResultStatus.Failure:
-                        this.CompleteWithStatus(DownloadResultStatus.Failure);
+                    case DownloadResultStatus.Failed:
+                        this.CompleteWithStatus(DownloadResultStatus.Failed);
                         break;
 
                     default:

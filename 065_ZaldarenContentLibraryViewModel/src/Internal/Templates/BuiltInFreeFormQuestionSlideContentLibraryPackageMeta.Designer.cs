@@ -9,7 +9,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
 
         public override string Name => "BuiltInFreeFormQuestions";
 
-        public override string Description => Resources.ABuiltInFreeFormQuestion;
+        public override string Description => Resources.Properties.Resources.ABuiltInFreeFormQuestion;
 
         public BuiltInFreeFormQuestionSlideContentLibraryPackageMeta(Product product) : base(product)
         {

@@ -9,7 +9,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
 
         public override string Name => "BuiltInGradedQuestions";
 
-        public override string Description => Resources.ABuiltInGradedQuestion;
+        public override string Description => Resources.Properties.Resources.ABuiltInGradedQuestion;
 
         public BuiltInGradedQuestionSlideContentLibraryPackageMeta(Product product) : base(product)
         {

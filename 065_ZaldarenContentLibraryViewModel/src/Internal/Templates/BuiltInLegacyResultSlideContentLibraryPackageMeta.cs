@@ -12,7 +12,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
 
         public override string Name => "BuiltInLegacyResultSlides";
 
-        public override string Description => Resources.ABuiltInResultSlide;
+        public override string Description => Resources.Properties.Resources.ABuiltInResultSlide;
 
         public BuiltInLegacyResultSlideContentLibraryPackageMeta(Product product) : base(product)
         {

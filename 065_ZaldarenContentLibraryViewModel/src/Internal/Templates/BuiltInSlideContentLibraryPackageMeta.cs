@@ -9,7 +9,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
     /// Base for in-memory templates that hold built-in slides; members that only make sense for
     /// downloadable packages throw NotSupportedException.
     /// </summary>
-    internal abstract class BuiltInSlideContentLibraryPackageMeta : IBuiltInTemplate
+    internal abstract class BuiltInSlideContentLibraryPackageMeta : IBuiltInTemplate, ITemplateMeta
     {
         private readonly Product product;
         private readonly List<ISlideMeta> slides;

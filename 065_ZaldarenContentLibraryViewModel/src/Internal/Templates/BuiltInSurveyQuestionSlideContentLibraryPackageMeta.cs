@@ -9,7 +9,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
 
         public override string Name => "BuiltInSurveyQuestions";
 
-        public override string Description => Resources.ABuiltInSurveyQuestion;
+        public override string Description => Resources.Properties.Resources.ABuiltInSurveyQuestion;
 
         public BuiltInSurveyQuestionSlideContentLibraryPackageMeta(Product product) : base(product)
         {

@@ -8,7 +8,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
         {
             // Training shares the "Quizzing" filter value with Quizzing, so both appear under one
             // filter entry.
-            return source == SlideCategory.Quizzing || source == SlideCategory.Training ? "Quizzing" : source.ToString();
+            return source == SlideCategory.Question || source == SlideCategory.Result ? "Quizzing" : source.ToString();
         }
     }
 }

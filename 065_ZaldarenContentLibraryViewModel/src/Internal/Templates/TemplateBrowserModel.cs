@@ -219,7 +219,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
                 var inUseTemplatesFilter = inUseTemplateIdArray;
                 var allFilter = templateFactory.Library;
 
-                var slideCategories = includeQuizzingFilter ? new[] { SlideCategory.GradedQuestion, SlideCategory.GradedResult } : Enumerable.Empty<SlideCategory>();
+                var slideCategories = includeQuizzingFilter ? new[] { SlideCategory.Question, SlideCategory.Result } : Enumerable.Empty<SlideCategory>();
 
                 var slideFilters = new CombinedSlideFilters(builtInKeyValue, builtInRawFilter, inUseTemplatesFilter, new ContentLibraryFilters(allFilter, includedSlideTypeFilters, slideCategories));
                 // Filter items count against the searched slides, before filtering, so each count
