@@ -138,14 +138,10 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
 		}
 
 		public string Caption => Localizer.GetLocalization("Characters");
-		INotifier IBrowserModel.Notifier => Notifier;
+		ViewModel.INotifier IBrowserModel.Notifier => Notifier;
 		public ViewModel.Characters.INotifier Notifier => windowState;
-		INotifications IBrowserModel.Notifications => Notifications;
+		ViewModel.INotifications IBrowserModel.Notifications => Notifications;
 		public ViewModel.Characters.INotifications Notifications => windowState;
-
-		ViewModel.INotifier IBrowserModel.Notifier => windowState;
-
-		ViewModel.INotifications IBrowserModel.Notifications => windowState;
 		public Page Page => windowState.Page;
 		public IMarquee Marquee => marquee;
 		public ITrialInfo<ICharacterMeta> TrialInfo => trialInfo;
