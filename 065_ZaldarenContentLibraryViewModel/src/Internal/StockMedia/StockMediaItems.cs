@@ -13,7 +13,8 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.StockMedia
     /// The results of the stock media search: each time the query asks for a search, the results
     /// so far are dropped and the first page is searched (as many pages as were loaded when the same
     /// search was last accepted); LoadMore adds the next page. A search still running when a new one
-    /// starts is cancelled and its results are ignored.
+    /// starts is cancelled and its results are ignored. A finished search that found nothing is in
+    /// the NoResults state.
     /// </summary>
     internal sealed class StockMediaItems : IStockMediaItems
     {
@@ -148,7 +149,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.StockMedia
                     }
                 }
 
-                SearchState = StockMediaSearchState.SearchCompleted;
+                SearchState = items.Count == 0 ? StockMediaSearchState.NoResults : StockMediaSearchState.SearchCompleted;
             }
             catch (OperationCanceledException) when (cancellation.IsCancellationRequested)
             {
