@@ -126,15 +126,18 @@ namespace Zaldaren.Design
                 return null;
             }
 
-            var stream = new MemoryStream(model.Image.Data);
-            var image = model.Image.IsMetafile ? new Metafile(stream) : Image.FromStream(stream);
             var bounds = TransformRectangle(model.Metrics.Location, transform);
-            return ShapeFactory.CreateShape<IPictureShape>(picture =>
+            // The picture copies the image into its asset, so the decoded image goes afterwards.
+            using (var stream = new MemoryStream(model.Image.Data))
+            using (var image = model.Image.IsMetafile ? new Metafile(stream) : Image.FromStream(stream))
             {
-                picture.Initialize(slide, image);
-                picture.Location = bounds;
-                picture.Rotation = model.Metrics.Rotation;
-            });
+                return ShapeFactory.CreateShape<IPictureShape>(picture =>
+                {
+                    picture.Initialize(slide, image);
+                    picture.Location = bounds;
+                    picture.Rotation = model.Metrics.Rotation;
+                });
+            }
         }
 
         /// <summary>
@@ -148,12 +151,14 @@ namespace Zaldaren.Design
                 return null;
             }
 
-            var metafile = ReplayRecords(model.Records, model.SourceBounds.Size);
-            return ShapeFactory.CreateShape<IPictureShape>(picture =>
+            using (var metafile = ReplayRecords(model.Records, model.SourceBounds.Size))
             {
-                picture.Initialize(slide, metafile);
-                picture.Location = model.SourceBounds;
-            });
+                return ShapeFactory.CreateShape<IPictureShape>(picture =>
+                {
+                    picture.Initialize(slide, metafile);
+                    picture.Location = model.SourceBounds;
+                });
+            }
         }
 
         /// <summary>
