@@ -1,3 +1,4 @@
+using System.Linq;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
@@ -5,12 +6,12 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Zaldaren.ContentLibrary.Resources;
 using Zaldaren.ContentLibrary.ViewModel;
-using Zaldaren.ContentLibrary.ViewModel.Enterprise;
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.ViewModel;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
+using RadioButton = System.Windows.Forms.RadioButton;
+using Zaldaren.ThreeSixty.Model;
 using System;
 using System.Collections.Generic;
 
