@@ -55,7 +55,10 @@ namespace Zaldaren.ThreeSixty.Model
     {
         Install,
         Uninstall,
-        Update
+        Update,
+
+        // A download queued in the installation scheduler before its install.
+        Download
     }
 
     /// <summary>
@@ -151,6 +154,9 @@ namespace Zaldaren.ThreeSixty.Model
         Warning,
 
         Error,
+
+        // A notification shown as the app's own toast (no tool tip icon).
+        ZaldarenToast
     }
 
     /// <summary>

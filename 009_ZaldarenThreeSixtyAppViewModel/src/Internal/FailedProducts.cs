@@ -28,7 +28,7 @@ sealed class FailedProducts : IFailedProducts
         this.products = products;
         // The failed list is seeded at construction. Later refreshes come from ProductUpdated and
         // ProductOperationCompleted messages.
-        failedProducts = new List<IInstallableProduct>(products.Where(product => product.FailedOperation != OperationState.NotStarted));
+        failedProducts = new List<IInstallableProduct>(products.Where(product => product.FailedOperation != ProductOperation.None));
 
         messageDispatcher.GetObservable<ProductUpdated>().Subscribe(_ => UpdateFailedProducts());
         messageDispatcher.GetObservable<ProductOperationCompleted>().Subscribe(message => ProductCompleted(message.ProductOperationResult));
@@ -83,7 +83,7 @@ sealed class FailedProducts : IFailedProducts
     void UpdateFailedProducts()
     {
         failedProducts = products
-            .Where(product => product.FailedOperation != OperationState.NotStarted)
+            .Where(product => product.FailedOperation != ProductOperation.None)
             .ToList();
         NotifyUpdated();
     }

@@ -12,6 +12,7 @@ using Zaldaren.ThreeSixty.Design.Deployment;
 using Zaldaren.ThreeSixty.Model;
 using Newtonsoft.Json;
 using Serilog;
+using SerilogTracing;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {

@@ -27,6 +27,6 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
         /// <summary>
         /// Subclasses override this to give a marquee a different colour.
         /// </summary>
-        public virtual Brush Background => Colors.PictonBlue;
+        public virtual Brush Background => Zaldaren.Wpf.Colors.PictonBlue;
     }
 }

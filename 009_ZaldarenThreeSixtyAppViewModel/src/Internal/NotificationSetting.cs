@@ -5,7 +5,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
     internal sealed class NotificationSetting : INotificationSetting
     {
         private const string IsNotificationEnabledKey = "IsNotificationEnabled";
-        private readonly ISettings settings;
+        private readonly Zaldaren.Configuration.ISettings settings;
 
         public bool IsNotificationEnabled
         {
@@ -15,7 +15,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
                 // to on.
                 var isNotificationEnabled =
                     bool.TryParse(
-                        this.settings.Read(IsNotificationEnabledKey, bool.TrueString), out var result)
+                        (string)this.settings.Read(IsNotificationEnabledKey, bool.TrueString), out var result)
                         ? result
                         : true;
 
@@ -26,7 +26,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
             set => this.settings.Write(IsNotificationEnabledKey, value);
         }
 
-        public NotificationSetting(ISettings settings)
+        public NotificationSetting(Zaldaren.Configuration.ISettings settings)
         {
             this.settings = settings;
         }

@@ -6,6 +6,7 @@ using Zaldaren.Model;
 using Zaldaren.Threading;
 using Zaldaren.ThreeSixty.Common.Deployment;
 using Zaldaren.ThreeSixty.Model;
+using Zaldaren.ThreeSixty.Model.InstallerService;
 using Zaldaren.ThreeSixty.Remoting.Model;
 using Microsoft.Extensions.Logging;
 

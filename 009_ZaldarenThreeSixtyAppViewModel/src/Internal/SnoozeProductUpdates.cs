@@ -15,14 +15,14 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
         private const string SettingsKey = "SnoozeProductUpdates";
         private const string SnoozeUntilNextUpdateValue = "UntilNextUpdate";
 
-        private readonly ISettings settings;
+        private readonly Zaldaren.Configuration.ISettings settings;
         private readonly ILegacyAnalytics analytics;
         private readonly IDateTimeOffset dateTimeOffset;
 
         public event EventHandler SettingUpdated;
 
         public SnoozeProductUpdates(
-            ISettings settings,
+            Zaldaren.Configuration.ISettings settings,
             ILegacyAnalytics analytics,
             IDateTimeOffset dateTimeOffset)
         {

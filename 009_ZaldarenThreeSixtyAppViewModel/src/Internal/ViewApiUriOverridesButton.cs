@@ -21,7 +21,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 
         protected override Task ExecuteAsync(object parameter)
         {
-            return diagnosticsPage.ShowAsync(DiagnosticsTab.Connectivity, DiagnosticsSubTab.ConnectivityConfiguration);
+            return diagnosticsPage.ShowAsync(DiagnosticsTab.InternalTools, DiagnosticsSubTab.InternalToolsApiOverrides);
         }
     }
 }
