@@ -99,9 +99,9 @@ namespace Zaldaren.ThreeSixty.App
                         if (automaticUpdatesSetting.IsAutomaticUpdatesEnabled)
                         {
                             var automaticUpdate = lifetimeScope.Resolve<IAutomaticUpdate>();
-                            // The first update runs synchronously at start and ignores the time of
-                            // the last update.
-                            lifetimeScope.Resolve<JoinableTaskFactory>().Run(() => automaticUpdate.TryUpdateAsync(ignoreLastUpdate: true));
+                            // The first update runs synchronously at start, as the start's update
+                            // (the app's own update only).
+                            lifetimeScope.Resolve<JoinableTaskFactory>().Run(() => automaticUpdate.TryUpdateAsync(onStartup: true));
 
                             Task.Run(async () =>
                             {
@@ -113,7 +113,7 @@ namespace Zaldaren.ThreeSixty.App
                                     await Task.Delay(TimeSpan.FromMinutes(15)).ConfigureAwait(false);
                                     // Re-check the user setting in case it changed during it.
                                     if (automaticUpdatesSetting.IsAutomaticUpdatesEnabled)
-                                        await automaticUpdate.TryUpdateAsync().ConfigureAwait(false);
+                                        await automaticUpdate.TryUpdateAsync(onStartup: false).ConfigureAwait(false);
                                 }
                             }).Forget();
                         }
