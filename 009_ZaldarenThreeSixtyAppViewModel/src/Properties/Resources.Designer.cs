@@ -629,6 +629,24 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Properties {
             }
         }
         
+        public static string InvalidApiVersion {
+            get {
+                return ResourceManager.GetString("InvalidApiVersion", resourceCulture);
+            }
+        }
+        
+        public static string InvalidUri {
+            get {
+                return ResourceManager.GetString("InvalidUri", resourceCulture);
+            }
+        }
+        
+        public static string SignIn {
+            get {
+                return ResourceManager.GetString("SignIn", resourceCulture);
+            }
+        }
+        
         public static string SignInError {
             get {
                 return ResourceManager.GetString("SignInError", resourceCulture);
