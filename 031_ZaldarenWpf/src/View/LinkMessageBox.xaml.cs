@@ -1,3 +1,5 @@
+using System;
+using System.Media;
 using System.Drawing;
 using System.Reflection;
 using System.Windows;

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Reflection;
 using System.Drawing;
+using System.Media;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;

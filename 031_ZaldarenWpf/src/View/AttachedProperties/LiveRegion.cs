@@ -54,14 +54,14 @@ namespace Zaldaren.Wpf.View.AttachedProperties
 
         private static void OnTargetUpdated(object sender, DataTransferEventArgs e)
         {
-            if (!ReferenceEquals(e.Property, TextBlock.TextProperty))
+            if (!ReferenceEquals(e.Property, System.Windows.Controls.TextBlock.TextProperty))
             {
                 return;
             }
 
             // The sender is the element carrying the property, so it must itself be a loaded
             // TextBlock with non-empty text.
-            if (!(sender is TextBlock { IsLoaded: true } textBlock) || string.IsNullOrEmpty(textBlock.Text))
+            if (!(sender is System.Windows.Controls.TextBlock { IsLoaded: true } textBlock) || string.IsNullOrEmpty(textBlock.Text))
             {
                 return;
             }
