@@ -39,6 +39,7 @@ namespace Zaldaren.Design.Toolbox.Tools
             SuspendLayout();
             labelDescription.Text = Resources.LineStyle;
             labelDescription.LabelType = MetroLabelType.Header;
+            labelDescription.Dock = DockStyle.Top;
 
             sliderWidth = new Slider
             {
@@ -79,6 +80,7 @@ namespace Zaldaren.Design.Toolbox.Tools
 
             Controls.Add(table);
             Controls.Add(sliderWidth);
+            // Docking goes from the last child to the first: the heading, then the width, then the table.
             Controls.SetChildIndex(labelDescription, Controls.Count - 1);
             Name = "LineStyleTab";
             ResumeLayout(false);
