@@ -1,4 +1,5 @@
-using Zaldaren.Windows.Forms.Drawing;
+using System.Windows.Forms;
+using System.Drawing;
 using Zaldaren.Windows.Forms.View;
 using Zaldaren.Windows.Forms.ViewModel;
 

@@ -1702,5 +1702,23 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("MarkerAnimationFade", resourceCulture);
             }
         }
+        
+        public static string NumericValueMustBePositive {
+            get {
+                return ResourceManager.GetString("NumericValueMustBePositive", resourceCulture);
+            }
+        }
+        
+        public static string OnlyNumericValues {
+            get {
+                return ResourceManager.GetString("OnlyNumericValues", resourceCulture);
+            }
+        }
+        
+        public static string NewTextStyleName {
+            get {
+                return ResourceManager.GetString("NewTextStyleName", resourceCulture);
+            }
+        }
     }
 }
