@@ -6852,6 +6852,11 @@ namespace Zaldaren.Resources
         ToolbarMediaPictureIcon,
         FormatObjectBackgroundFormatIcon,
         ImageRecolorGray,
-        RestoreToFolder
+        RestoreToFolder,
+        Save,
+        RotateFlipCropVid,
+        MediaVolumeFull,
+        ImagesColorChange,
+        RedEyeCorrectionLarge
     }
 }
