@@ -11,8 +11,6 @@ using Microsoft.Extensions.Logging;
 
 namespace Zaldaren.Video.Design;
 
-using PublishDialog = Zaldaren.Common.Video.Encoding.UI.PublishDialog;
-
 /// <summary>
 /// Entry points that check and edit a video for import, then ask for an output location and format
 /// for the re-encoded file.

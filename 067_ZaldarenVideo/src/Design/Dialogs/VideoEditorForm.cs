@@ -35,9 +35,8 @@ using System.Threading.Tasks;
 
 namespace Zaldaren.Video.Design.Dialogs
 {
-    using PublishDialog = Zaldaren.Common.Video.Encoding.UI.PublishDialog;
-    using ThreeStateButton = Zaldaren.Common.Video.Encoding.UI.ThreeStateButton;
-    using ThreeStateButtonAction = Zaldaren.Common.Video.Encoding.UI.ThreeStateButtonAction;
+    using ThreeStateButton = Zaldaren.Audio.ThreeStateButton;
+    using ThreeStateButtonAction = Zaldaren.Audio.ThreeStateButtonAction;
     using Timeline = Zaldaren.Video.Design.UserControls.Timeline;
     /// <summary>
     /// Video editor form.
