@@ -11,6 +11,7 @@ using Zaldaren.Enums;
 using Zaldaren.Resources;
 using Zaldaren.Undo;
 using static Zaldaren.Resources.StockImages;
+using Color = System.Drawing.Color;
 using MetroButton = Zaldaren.Windows.Forms.Metro.MetroButton;
 using MetroLabel = Zaldaren.Windows.Forms.Metro.MetroLabel;
 
@@ -83,7 +84,7 @@ namespace Zaldaren.Design.Toolbox.Tools
             // labelDescription
             // 
             resources.ApplyResources(this.labelDescription, "labelDescription");
-            this.labelDescription.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Heading;
+            this.labelDescription.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Header;
             // 
             // colorPickerShadow
             // 
