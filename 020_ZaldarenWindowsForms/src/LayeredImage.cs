@@ -418,6 +418,12 @@ namespace Zaldaren.Windows.Forms
         {
         }
 
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            layers?.FocusedLayer?.KeyDown(e);
+        }
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
             if (!IgnoreSetFocus)

@@ -172,7 +172,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
 				{
 					// Hover is shown by filling the pill in the text color and drawing the label
 					// in the background color, an inverted look.
-					if ( IsMouseOver && isMouseOverButton )
+					if ( IsHover && isMouseOverButton )
 					{
 						using ( Brush brush = new SolidBrush( TextColor ) )
 						{
@@ -193,7 +193,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
 				{
 					paintLayerEventArgs.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
 
-					using ( Brush brush = new SolidBrush( IsMouseOver && isMouseOverButton ? BackgroundColor : TextColor ) )
+					using ( Brush brush = new SolidBrush( IsHover && isMouseOverButton ? BackgroundColor : TextColor ) )
 					{
 						paintLayerEventArgs.Graphics.DrawString( marquee.Button.Text, font, brush, Rectangle.Ceiling(bounds), format );
 					}

@@ -26,7 +26,7 @@ internal sealed class MetaTableItem<T> : TableItem
         {
             // The getter has no mouse event to read, so it uses the live cursor position. A press
             // on an executable indicator must not also select the item.
-            var mousePosition = Owner.StageContext.PointToClient(Control.MousePosition);
+            var mousePosition = Layers.StageContext.PointToClient(Control.MousePosition);
             return !CanExecuteIndicatorClick(mousePosition) && base.CanSelect;
         }
     }

@@ -290,7 +290,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
 
         // The focus state needs the table to hold keyboard focus, this layer to be the focused
         // one, and the focus manager to allow cues, so a mouse-only user sees no focus styling.
-        if (this.Table.Focused && this.IsFocused && this.tabFocusManager.DrawFocusRectangle)
+        if (this.Table.Focused && this.Layers?.FocusedLayer == this && this.tabFocusManager.DrawFocusRectangle)
         {
           itemState |= DrawItemState.Focus;
         }
@@ -479,7 +479,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
         // axiom (1) Existing selection should be preserved when dragging
 
         // a selected item.
-        if (Layers.IsCtrlPressed && this.StageLayers.MultiSelect && this.Layers.SelectedVisibleLayers.Count > 1)
+        if (Layers.IsCtrlPressed && this.Layers.MultiSelect && this.Layers.SelectedVisibleLayers.Count > 1)
         {
           // Multiple selections are made on key up.                
           e.Select = false;
@@ -603,6 +603,22 @@ namespace Zaldaren.ContentLibrary.View.Internal
       // The text band covers the full cell width and the bottom TextHeight plus vertical padding,
       // so it overlaps the bottom padding of the image area.
       return new Rectangle(clientRectangle.Left, clientRectangle.Bottom - this.Table.TextHeightPixels - VerticalPaddingPixels, clientRectangle.Width, this.Table.TextHeightPixels + VerticalPaddingPixels);
+    }
+
+    /// <summary>
+    /// The content's rectangle scaled down (never up) to fit the bounds with its aspect ratio,
+    /// centred in them.
+    /// </summary>
+    private static RectangleF ShrinkToFit(RectangleF bounds, RectangleF content)
+    {
+      if (content.Width <= 0 || content.Height <= 0)
+      {
+        return bounds;
+      }
+
+      var scale = Math.Min(1f, Math.Min(bounds.Width / content.Width, bounds.Height / content.Height));
+      var size = new SizeF(content.Width * scale, content.Height * scale);
+      return new RectangleF(bounds.X + (bounds.Width - size.Width) / 2f, bounds.Y + (bounds.Height - size.Height) / 2f, size.Width, size.Height);
     }
 
     /// <summary>
@@ -872,7 +888,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
         }
 
         this.cachedBitmapPrimitive = bitmapPrimitive.Resize(layoutRectangle.Size);
-        this.cachedBitmapPrimitive.Mirror(IppiAxis.Horizontal);
+        this.cachedBitmapPrimitive.Mirror(IppiAxis.ippAxsHorizontal);
         this.cachedBitmapPrimitiveWidth = layoutRectangle.Width;
       }
 

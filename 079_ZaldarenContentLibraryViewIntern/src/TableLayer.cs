@@ -126,7 +126,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
     {
       get
       {
-        var dragSourceLocation = ((Control)this.Owner.StageContext).PointToClient(Control.MousePosition);
+        var dragSourceLocation = ((Control)this.Layers.StageContext).PointToClient(Control.MousePosition);
         // The absolute value of the display Y is added, so the position moves from control space
         // into scrolled table space.
         return new Point(dragSourceLocation.X, dragSourceLocation.Y + Math.Abs(this.Table.DisplayRectangle.Y));

@@ -198,7 +198,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
       {
         // When shift is held, the hit layer is only looked up, so the base handling does not
         // change the selection before the range is applied.
-        var layer = Layers.IsShiftPressed ? this.GetLayerForMouse(LayerMouseEvent.MouseDown, e) : base.OnMouseDown(e);
+        var layer = Layers.IsShiftPressed ? this.FindLayer(LayerMouseEvent.MouseDown, e) : base.OnMouseDown(e);
 
         if (!this.MultiSelect || !Layers.IsShiftPressed || this.LastSingleSelectedLayer == null || layer == null)
         {
@@ -250,9 +250,9 @@ namespace Zaldaren.ContentLibrary.View.Internal
       base.OnRemoveComplete(value);
       // The listener reference is cleared when its layer is removed, so events are never sent to a
       // removed layer.
-      if (this.Listener == value)
+      if (this.FocusedLayer == value)
       {
-        this.Listener = null;
+        this.FocusedLayer = null;
       }
     }
   }

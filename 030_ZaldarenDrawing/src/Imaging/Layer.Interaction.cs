@@ -39,7 +39,16 @@ namespace Zaldaren.Drawing.Imaging
         /// <summary>
         /// The position in the layers, -1 while the layer belongs to none.
         /// </summary>
-        public int Index => Layers?.IndexOf(this) ?? -1;
+        public int Index => GetIndexCore();
+
+        /// <summary>The layer's place; a derived layer may stand for a place beyond the collection.</summary>
+        protected virtual int GetIndexCore() => Layers?.IndexOf(this) ?? -1;
+
+        /// <summary>
+        /// Whether a selection adds to the others: the collection allows several and Ctrl or Shift
+        /// is held.
+        /// </summary>
+        protected bool ShouldMultiSelect => Layers is { MultiSelect: true } && (Layers.IsCtrlPressed || Layers.IsShiftPressed);
 
         public float Bottom => Location.Bottom;
 
@@ -132,6 +141,14 @@ namespace Zaldaren.Drawing.Imaging
             if (Selected == e.Select)
                 return;
 
+            SetSelectionState(e);
+        }
+
+        /// <summary>
+        /// Takes the new selection state, repaints and tells the collection and the stage.
+        /// </summary>
+        protected virtual void SetSelectionState(LayerSelectionEventArgs e)
+        {
             Selected = e.Select;
             Invalidate();
             OnSelectionChanged(e);
@@ -143,14 +160,28 @@ namespace Zaldaren.Drawing.Imaging
             StageContext?.SelectionChanged(e);
         }
 
-        public void Invalidate() => StageContext?.Invalidate();
+        public virtual void Invalidate() => StageContext?.Invalidate();
 
         /// <summary>Invalidates only the given area of the stage.</summary>
         public void Invalidate(RectangleF rect) => StageContext?.Invalidate(Rectangle.Ceiling(rect));
 
         internal void MouseDown(MouseEventArgs e) => OnMouseDown(e);
 
-        internal void MouseMove(MouseEventArgs e) => OnMouseMove(e);
+        internal void MouseMove(MouseEventArgs e)
+        {
+            OnMouseMove(e);
+            Cursor = GetDragCursor(DragEdge, e);
+        }
+
+        internal void KeyDown(KeyEventArgs e) => OnKeyDown(e);
+
+        /// <summary>The cursor over the layer for the drag edge under the pointer; by default the layer's own.</summary>
+        protected virtual Cursor GetDragCursor(DragEdge dragEdge, MouseEventArgs e) => Cursor;
+
+        /// <summary>A key pressed while the layer is the focused one.</summary>
+        protected virtual void OnKeyDown(KeyEventArgs e)
+        {
+        }
 
         internal void MouseUp(MouseEventArgs e) => OnMouseUp(e);
 

@@ -59,6 +59,15 @@ public class Layers : List<Layer>
 
     public bool HasSelectedLayers => Exists(layer => layer.Selected);
 
+    /// <summary>The selected layers that are shown.</summary>
+    public List<Layer> SelectedVisibleLayers => FindAll(layer => layer.Selected && layer.Visible);
+
+    /// <summary>Whether the selection may be empty; a derived collection may keep one layer selected.</summary>
+    public virtual bool AllowNoSelection => true;
+
+    /// <summary>Whether more than one layer may be selected at once.</summary>
+    public virtual bool MultiSelect => true;
+
     /// <summary>Raised after Add put a layer in the collection.</summary>
     public event EventHandler<ItemEventArgs<Layer>> Inserted;
 
@@ -83,6 +92,7 @@ public class Layers : List<Layer>
             FocusedLayer = null;
         if (layer.Layers == this)
             layer.Layers = null;
+        OnRemoveComplete(layer);
         Removed?.Invoke(this, new ItemEventArgs<Layer>(layer));
         return true;
     }
@@ -105,7 +115,7 @@ public class Layers : List<Layer>
     /// <summary>
     /// Passes a press to the layer under the point, which becomes the focused layer, and returns it.
     /// </summary>
-    public Layer OnMouseDown(MouseEventArgs e)
+    public virtual Layer OnMouseDown(MouseEventArgs e)
     {
         var layer = FindLayer(LayerMouseEvent.Down, e);
         FocusedLayer = layer;
@@ -130,6 +140,13 @@ public class Layers : List<Layer>
     {
         OnClear();
         base.Clear();
+    }
+
+    /// <summary>
+    /// Called after Remove took a layer out of the collection, before Removed is raised.
+    /// </summary>
+    protected virtual void OnRemoveComplete(Layer layer)
+    {
     }
 
     protected virtual void OnClear()
@@ -207,7 +224,7 @@ public class Layers : List<Layer>
     /// <summary>
     /// Selects every layer that match takes; exclusive first deselects the others.
     /// </summary>
-    public void Select(Predicate<Layer> match, ulong reason, bool exclusive)
+    public virtual void Select(Predicate<Layer> match, ulong reason, bool exclusive = true)
     {
         BeginSelection(reason);
         try
