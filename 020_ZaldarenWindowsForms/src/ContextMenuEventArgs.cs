@@ -7,4 +7,14 @@ namespace Zaldaren.Windows.Forms;
 /// </summary>
 public class ContextMenuEventArgs : EventArgs
 {
+    public ContextMenuEventArgs(int x, int y)
+    {
+        X = x;
+        Y = y;
+    }
+
+    /// <summary>Where the menu was asked for, in client coordinates.</summary>
+    public int X { get; }
+
+    public int Y { get; }
 }

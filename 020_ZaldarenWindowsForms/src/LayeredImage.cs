@@ -14,7 +14,7 @@ namespace Zaldaren.Windows.Forms
     /// presses, moves and releases to the layer under the pointer (in stage coordinates), tracks
     /// the hovered layer (its tooltip and cursor) and the selection.
     /// </summary>
-    public class LayeredImage : ScrollableControl, IImageContext
+    public class LayeredImage : ContainerControl, IImageContext
     {
         /// <summary>
         /// Where the selected layers move with the keyboard; Bottom orders layers by their place
@@ -29,7 +29,13 @@ namespace Zaldaren.Windows.Forms
             Bottom
         }
 
-        private Layers layers;
+        private Layers layersField;
+
+        /// <summary>
+        /// The layers, made by CreateLayers on first use, so that a derived image's fields are set
+        /// by then.
+        /// </summary>
+        private Layers layers => layersField ??= InitLayers();
         private int updateCount;
         private readonly ToolTipEx tooltip = new ToolTipEx();
         private IToolTipProvider toolTipProvider;
@@ -51,8 +57,6 @@ namespace Zaldaren.Windows.Forms
         {
             SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer
                      | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
-            layers = new Layers(this);
-            layers.SelectionChanged += OnLayersSelectionChanged;
         }
 
         public Layers Layers
@@ -60,9 +64,9 @@ namespace Zaldaren.Windows.Forms
             get => layers;
             set
             {
-                if (layers != null)
-                    layers.SelectionChanged -= OnLayersSelectionChanged;
-                layers = value;
+                if (layersField != null)
+                    layersField.SelectionChanged -= OnLayersSelectionChanged;
+                layersField = value;
                 if (value != null)
                 {
                     value.StageContext = this;
@@ -119,9 +123,89 @@ namespace Zaldaren.Windows.Forms
 
         public SizeF StageSize { get; set; }
 
-        public int StageWidth => (int)StageSize.Width;
+        public int StageWidth
+        {
+            get => (int)StageSize.Width;
+            set => StageSize = new SizeF(value, StageSize.Height);
+        }
 
-        public int StageHeight => (int)StageSize.Height;
+        public int StageHeight
+        {
+            get => (int)StageSize.Height;
+            set => StageSize = new SizeF(StageSize.Width, value);
+        }
+
+        /// <summary>The margin round the stage, in stage units, that the scroll size takes in.</summary>
+        public int StagePadding { get; set; }
+
+        /// <summary>The zoom in percent (Scale times 100).</summary>
+        public virtual float ZoomPercent
+        {
+            get => Scale * 100f;
+            set => Scale = value / 100f;
+        }
+
+        public int SelectedCount => SelectedLayers.Count;
+
+        /// <summary>
+        /// Whether Shift is taken off the modifiers of a click (so it acts as a plain click); an
+        /// image whose layers select ranges with Shift keeps it. This image reads no Shift itself.
+        /// </summary>
+        protected virtual bool RemoveShiftModifier => true;
+
+        /// <summary>Whether a press on the image hides its child controls (editors, previews).</summary>
+        protected virtual bool HideControlsOnMouseDown => false;
+
+        /// <summary>The layers the image shows; a derived image may make a collection of its own.</summary>
+        protected virtual Layers CreateLayers() => new Layers(this);
+
+        private Layers InitLayers()
+        {
+            var created = CreateLayers();
+            created.StageContext = this;
+            created.SelectionChanged += OnLayersSelectionChanged;
+            return created;
+        }
+
+        /// <summary>Sets the scroll extent; a derived image may leave out a direction.</summary>
+        protected virtual void SetAutoScrollMinSize(int width, int height) => AutoScrollMinSize = new Size(width, height);
+
+        /// <summary>Scrolls as little as needed for the point (in scrolled stage pixels) to be shown.</summary>
+        public void ScrollPointIntoView(Point point)
+        {
+            var scroll = new Point(-AutoScrollPosition.X, -AutoScrollPosition.Y);
+            var view = new Rectangle(scroll, ClientSize);
+            if (view.Contains(point))
+                return;
+
+            int x = point.X < view.Left ? point.X : point.X >= view.Right ? point.X - ClientSize.Width + 1 : scroll.X;
+            int y = point.Y < view.Top ? point.Y : point.Y >= view.Bottom ? point.Y - ClientSize.Height + 1 : scroll.Y;
+            AutoScrollPosition = new Point(Math.Max(0, x), Math.Max(0, y));
+        }
+
+        /// <summary>
+        /// Asked for the image's context menu (right click or the menu key), at the point in client
+        /// coordinates.
+        /// </summary>
+        protected virtual void OnContextMenu(ContextMenuEventArgs e)
+        {
+        }
+
+        private const int WmContextMenu = 0x007B;
+
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == WmContextMenu)
+            {
+                long lParam = m.LParam.ToInt64();
+                var screenPoint = new Point(unchecked((short)lParam), unchecked((short)(lParam >> 16)));
+                var clientPoint = screenPoint.X == -1 && screenPoint.Y == -1 ? Point.Empty : PointToClient(screenPoint);
+                OnContextMenu(new ContextMenuEventArgs(clientPoint.X, clientPoint.Y));
+                return;
+            }
+
+            base.WndProc(ref m);
+        }
 
         public new float Scale
         {
@@ -263,7 +347,8 @@ namespace Zaldaren.Windows.Forms
                 if (size.IsEmpty)
                     size = GetLayerRect().Size;
 
-                AutoScrollMinSize = Size.Ceiling(new SizeF(size.Width * scale, size.Height * scale));
+                var scrollSize = Size.Ceiling(new SizeF((size.Width + 2 * StagePadding) * scale, (size.Height + 2 * StagePadding) * scale));
+                SetAutoScrollMinSize(scrollSize.Width, scrollSize.Height);
                 if (scrollPos.HasValue)
                     AutoScrollPosition = scrollPos.Value;
                 else if (centerSelection && SelectedLayers.Count > 0)
@@ -430,13 +515,14 @@ namespace Zaldaren.Windows.Forms
                 Focus();
             base.OnMouseDown(e);
             var args = TransformMouseEvent(e);
-            var layer = layers.FindLayer(LayerMouseEvent.Down, args);
-            layers.FocusedLayer = layer;
-            if (layer != null)
+            if (HideControlsOnMouseDown)
             {
-                layer.MouseDown(args);
+                foreach (Control control in Controls)
+                    control.Hide();
             }
-            else if (ClearIfSelectionEmpty && CanShowBand(e))
+
+            var layer = layers.OnMouseDown(args);
+            if (layer == null) if (ClearIfSelectionEmpty && CanShowBand(e))
             {
                 foreach (var selected in SelectedLayers)
                     selected.Deselect(SelectionReason.MouseDown);
@@ -508,7 +594,10 @@ namespace Zaldaren.Windows.Forms
 
         public bool SnapToObjects => SnapObjectsToObjects;
 
-        public SizeF GridSpacing => SizeF.Empty;
+        /// <summary>The grid's spacing in stage units; 0 for no grid.</summary>
+        public int GridSpacing { get; set; }
+
+        SizeF IImageContext.GridSpacing => new SizeF(GridSpacing, GridSpacing);
 
         public IThemeColors ThemeColorsOverride => null;
 
