@@ -595,7 +595,7 @@ namespace Zaldaren.Windows.Forms
         public bool SnapToObjects => SnapObjectsToObjects;
 
         /// <summary>The grid's spacing in stage units; 0 for no grid.</summary>
-        public int GridSpacing { get; set; }
+        public long GridSpacing { get; set; }
 
         SizeF IImageContext.GridSpacing => new SizeF(GridSpacing, GridSpacing);
 

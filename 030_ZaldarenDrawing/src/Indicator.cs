@@ -194,7 +194,7 @@ namespace Zaldaren.Drawing
         /// <summary>
         /// A padlock filling the rectangle: the shackle in the upper half, the body below.
         /// </summary>
-        public static void PaintPadlock(Graphics graphics, Rectangle bounds, Color color)
+        public static void PaintPadlock(Graphics graphics, RectangleF bounds, Color color)
         {
             Paint(graphics, () =>
             {

@@ -44,4 +44,14 @@ public static class RectangleExtensions
     /// The rectangle without its bottom pixels: the bottom edge moves up, the top stays.
     /// </summary>
     public static Rectangle TrimBottom(this Rectangle rect, int pixels) => new Rectangle(rect.Left, rect.Top, rect.Width, rect.Height - pixels);
+
+    /// <summary>
+    /// The rectangle without its left pixels: the left edge moves right, the right stays.
+    /// </summary>
+    public static Rectangle TrimLeft(this Rectangle rect, int pixels) => new Rectangle(rect.Left + pixels, rect.Top, rect.Width - pixels, rect.Height);
+
+    /// <summary>
+    /// The rectangle without its right pixels: the right edge moves left, the left stays.
+    /// </summary>
+    public static Rectangle TrimRight(this Rectangle rect, int pixels) => new Rectangle(rect.Left, rect.Top, rect.Width - pixels, rect.Height);
 }

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using TabControl = Zaldaren.ContentLibrary.View.Characters.TabControl;
 using Zaldaren.ContentLibrary.ViewModel;
 using Zaldaren.ContentLibrary.ViewModel.Characters;
 using Zaldaren.ThreeSixty.Model;

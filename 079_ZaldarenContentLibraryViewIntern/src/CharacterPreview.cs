@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using TabControl = Zaldaren.ContentLibrary.View.Characters.TabControl;
 using Zaldaren.ContentLibrary.Resources.Properties;
 using Zaldaren.ContentLibrary.ViewModel;
 using Zaldaren.ContentLibrary.ViewModel.Characters;

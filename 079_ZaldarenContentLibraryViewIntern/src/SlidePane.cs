@@ -322,10 +322,10 @@ internal sealed class SlidePane : UserControl
         this.panelTables = new System.Windows.Forms.Panel();
         this.panelSlides = new Panel();
         this.tableSlides = new SlideItemsTable(templateBrowserModel.Items, templateBrowserModel.Marquee, templateBrowserModel.WindowSettings.ZoomLevel, templateBrowserModel.ColorTable, templateBrowserModel.ViewOptions, templateBrowserModel.Selection, templateBrowserModel.TabFocusManager, templateBrowserModel.TrialInfo, templateBrowserModel.Localizer, AspectRatio, HorizontalPaddingPixels, VerticalPaddingPixels);
-        this.panelTop = new Zaldaren.Windows.Forms.Metro.BorderedPanel() { BottomBorderColor = templateBrowserModel.ColorTable.PanelBorderColor };
+        this.panelTop = new BorderedPanel() { BottomBorderColor = templateBrowserModel.ColorTable.PanelBorderColor };
         this.panelSorting = new Panel();
-        this.labelSorting = new Zaldaren.Windows.Forms.Metro.SortingLabel(templateBrowserModel.SortingSelection);
-        this.comboBoxSorting = new Zaldaren.Windows.Forms.Metro.SortingComboBox(templateBrowserModel.SortingSelection, templateBrowserModel.ColorTable, templateBrowserModel.TabFocusManager);
+        this.labelSorting = new SortingLabel(templateBrowserModel.SortingSelection);
+        this.comboBoxSorting = new SortingComboBox(templateBrowserModel.SortingSelection, templateBrowserModel.ColorTable, templateBrowserModel.TabFocusManager);
         this.panelSearch = new Panel();
         this.textBoxSearch = new Zaldaren.Windows.Forms.Metro.SearchTextBox(templateBrowserModel.SearchTextBox, templateBrowserModel.TabFocusManager);
         this.labelContext = new Zaldaren.ContentLibrary.View.Internal.ContextLabel();

@@ -15,6 +15,8 @@ using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Video.Design.UserControls;
 using Zaldaren.Windows.Forms.Metro;
+using PaintLayeredEventArgs = Zaldaren.Windows.Forms.PaintLayeredEventArgs;
+using IViewOptions = Zaldaren.ContentLibrary.ViewModel.StockMedia.IViewOptions;
 
 namespace Zaldaren.ContentLibrary.View.Internal
 {

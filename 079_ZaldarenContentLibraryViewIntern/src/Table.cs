@@ -6,6 +6,7 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using System;
+using System.Linq;
 using System.Collections.Generic;
 
 namespace Zaldaren.ContentLibrary.View.Internal;

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
