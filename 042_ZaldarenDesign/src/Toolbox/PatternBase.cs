@@ -1,6 +1,7 @@
 namespace Zaldaren.Design.Toolbox
 {
     using System;
+    using Zaldaren.Configuration;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Drawing;
@@ -69,7 +70,7 @@ namespace Zaldaren.Design.Toolbox
                 foreach (PatternType pattern in Enum.GetValues(typeof(PatternType)))
                 {
                     // there is not point in showing the none type
-                    if (pattern != PatternType.None)
+                    if (pattern != PatternType.Default)
                     {
                         listBoxPatterns.Items.Add(pattern);
                     }
@@ -386,7 +387,7 @@ namespace Zaldaren.Design.Toolbox
             {
                 IReadOnlyList<IAppearance> appearancesLocal = appearances;
                 // Mixed pattern types read back as None, which matches no list item.
-                return appearancesLocal?.Select(appearance => appearance.PatternFill.PatternType).SkipWhile(pattern => pattern == PatternType.None).GetConsistentValue(PatternType.None) ?? PatternType.None;
+                return appearancesLocal?.Select(appearance => appearance.PatternFill.PatternType).SkipWhile(pattern => pattern == PatternType.Default).GetConsistentValue(PatternType.Default) ?? PatternType.Default;
             }
 
             set
@@ -416,7 +417,7 @@ namespace Zaldaren.Design.Toolbox
             {
                 object selected = listBoxPatterns.SelectedItem;
                 // With nothing selected the pattern is set to None.
-                PatternType = selected == null ? PatternType.None : (PatternType)selected;
+                PatternType = selected == null ? PatternType.Default : (PatternType)selected;
             }
         }
 
@@ -451,13 +452,13 @@ namespace Zaldaren.Design.Toolbox
                 // a theme color when there are none.
                 if (foreColor.IsEmpty)
                 {
-                    foreColor = appearances != null && appearances.Count > 0 ? appearances[0].PatternFill.ForeColor : ThemeColor.FromTheme(ThemeColorType.Text1);
+                    foreColor = appearances != null && appearances.Count > 0 ? appearances[0].PatternFill.ForeColor : ThemeColor.FromTheme(ThemeColorType.Dark1);
                 }
 
                 ThemeColor backTransparentColor = PatternBackColor;
                 if (backTransparentColor.IsEmpty)
                 {
-                    backTransparentColor = appearances != null && appearances.Count > 0 ? appearances[0].PatternFill.BackColor : ThemeColor.FromTheme(ThemeColorType.Background1);
+                    backTransparentColor = appearances != null && appearances.Count > 0 ? appearances[0].PatternFill.BackColor : ThemeColor.FromTheme(ThemeColorType.Light1);
                 }
                 
                 // Each swatch is drawn with the current colors, so color changes must invalidate
@@ -534,7 +535,7 @@ namespace Zaldaren.Design.Toolbox
         /// </value>
         public PatternType HoverPatternType
         {
-            get { return _hoverindex == -1 ? PatternType.None : (PatternType)listBoxPatterns.Items[_hoverindex]; }
+            get { return _hoverindex == -1 ? PatternType.Default : (PatternType)listBoxPatterns.Items[_hoverindex]; }
         }
 
         /// <summary>

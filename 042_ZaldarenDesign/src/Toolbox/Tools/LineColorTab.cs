@@ -75,7 +75,7 @@ namespace Zaldaren.Design.Toolbox.Tools
             // labelDescription
             // 
             resources.ApplyResources(labelDescription, "labelDescription");
-            labelDescription.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Heading;
+            labelDescription.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Header;
             // 
             // radioButtonGradientLine
             // 
@@ -166,23 +166,23 @@ namespace Zaldaren.Design.Toolbox.Tools
             this.LineStyleTab.SetAppearances(this.appearances);
         }
 
-        public override void SetAppearances(System.Collections.Generic.IReadOnlyList<Zaldaren.IAppearance> appearances)
+        public override void SetAppearances(System.Collections.Generic.IReadOnlyList<IAppearance> appearances)
         {
             base.SetAppearances(appearances);
             // All three options share one flag. There is no per-type check and no line-shape
             // exception, unlike the fill tab.
             var enabled = appearances != null && appearances.Count > 0 && Zaldaren.Design.UI.Ribbon.FormatterContext.SupportsEffect(appearances, VisualEffect.Outline) != BoolState.False;
-            // Read before updating is set. None checks no radio button and hides the editor
+            // Read before updating is set. Default checks no radio button and hides the editor
             // panels.
             var value = this.LineType;
             updating = true;
             try
             {
-                this.radioButtonNoLine.Checked = value == LineType.NoLine;
+                this.radioButtonNoLine.Checked = value == LineType.None;
                 this.radioButtonSolidLine.Checked = value == LineType.Solid;
                 this.radioButtonGradientLine.Checked = value == LineType.Gradient;
                 this.radioButtonNoLine.Enabled = this.radioButtonSolidLine.Enabled = this.radioButtonGradientLine.Enabled = enabled;
-                this.panelContainer.Visible = value != LineType.None;
+                this.panelContainer.Visible = value != LineType.Default;
                 this.solidBase.SetAppearances(EffectType.Line, appearances);
                 this.gradientBase.SetAppearances(EffectType.Line, appearances);
             }
@@ -201,15 +201,15 @@ namespace Zaldaren.Design.Toolbox.Tools
                 var appearances = this.appearances;
                 if (appearances == null)
                 {
-                    return LineType.None;
+                    return LineType.Default;
                 }
 
-                // Same rule as the fill tab: only leading None values are skipped, and a null list
-                // gives None.
+                // Same rule as the fill tab: only leading Default values are skipped, and a null list
+                // gives Default.
                 return appearances
                     .Select(appearance => appearance.LineType)
-                    .SkipWhile(value => value == LineType.None)
-                    .GetConsistentValue(LineType.None);
+                    .SkipWhile(value => value == LineType.Default)
+                    .GetConsistentValue(LineType.Default);
             }
             set
             {
@@ -227,9 +227,9 @@ namespace Zaldaren.Design.Toolbox.Tools
                     }
                 }
 
-                // The getter is read again after the write. With no appearances it returns None
+                // The getter is read again after the write. With no appearances it returns Default
                 // and the panel is hidden.
-                this.panelContainer.Visible = this.LineType != LineType.None;
+                this.panelContainer.Visible = this.LineType != LineType.Default;
                 this.UpdateLineStyleTab();
             }
         }
@@ -240,7 +240,7 @@ namespace Zaldaren.Design.Toolbox.Tools
             {
                 if (!updating)
                 {
-                    this.LineType = LineType.NoLine;
+                    this.LineType = LineType.None;
                 }
                 ShowControl(this.panelNone);
             }
