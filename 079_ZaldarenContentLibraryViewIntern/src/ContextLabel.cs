@@ -15,7 +15,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
             InitializeComponent();
 
             // Apply retina font
-            this.Font = new Drawing.DeviceIndependentFont(MetroTheme.SemiLightFontname, 27);
+            ((System.Windows.Forms.Control)this).Font = new Drawing.DeviceIndependentFont(MetroTheme.SemiLightFontname, 27);
         }
 
         protected override void Dispose(bool disposing)

@@ -146,7 +146,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
                 using (var overlayBrush = new SolidBrush(PreviewOverlayColor))
                 {
                     e.Graphics.FillRectangle(overlayBrush,
-                        new Rectangle(Location, StageSize));
+                        new Rectangle(Location, Size.Ceiling(StageSize)));
                 }
             }
         }
@@ -292,7 +292,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
 
             if (chromiumVideoPlayer is null)
             {
-                chromiumVideoPlayer = new ChromiumVideoPlayer( new VideoControlsData {ControlMode = VideoControls.Editing}, 0.5, false)
+                chromiumVideoPlayer = new ChromiumVideoPlayer( new VideoControlsData {ControlMode = VideoControls.BuiltIn}, 0.5, false)
                 {
                     Size = PreviewSize, Location = PreviewLocation
                 };

@@ -268,7 +268,7 @@ public static class MetroRenderer
     /// A row of text tabs (text, selected, enabled), laid out from <paramref name="alignment"/>;
     /// returns each tab's text and bounds.
     /// </summary>
-    public static List<Tuple<string, Rectangle>> DrawMetroTextTabs(Graphics graphics, IEnumerable<Tuple<string, bool, bool>> tabs, Rectangle bounds, HorizontalAlignment alignment,
+    public static List<Tuple<string, Rectangle>> DrawMetroTextTabs(Graphics graphics, IEnumerable<Tuple<string, bool, bool>> tabs, Rectangle bounds, ContentAlignment alignment,
         int spacing, float fontSizeInPixels, Color selectedColor, Color normalColor, Color disabledColor)
     {
         var result = new List<Tuple<string, Rectangle>>();
@@ -286,8 +286,8 @@ public static class MetroRenderer
 
             int x = alignment switch
             {
-                HorizontalAlignment.Center => bounds.Left + (bounds.Width - total) / 2,
-                HorizontalAlignment.Right => bounds.Right - total,
+                ContentAlignment.TopCenter or ContentAlignment.MiddleCenter or ContentAlignment.BottomCenter => bounds.Left + (bounds.Width - total) / 2,
+                ContentAlignment.TopRight or ContentAlignment.MiddleRight or ContentAlignment.BottomRight => bounds.Right - total,
                 _ => bounds.Left,
             };
             foreach (var tab in sizes)
