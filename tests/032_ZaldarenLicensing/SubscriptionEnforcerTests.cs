@@ -13,6 +13,7 @@ using Zaldaren.Model.Licensing;
 using Zaldaren.Tests.Foundation;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 using Zaldaren.Windows.Forms.Metro;
 
 namespace Zaldaren.Tests.Licensing

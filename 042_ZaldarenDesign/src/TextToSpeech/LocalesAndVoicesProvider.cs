@@ -10,6 +10,7 @@ using Microsoft.VisualStudio.Threading;
 using Serilog.Context;
 using System.Windows.Forms;
 using Zaldaren.Windows.Forms;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 
 namespace Zaldaren.Design.TextToSpeech;
 
