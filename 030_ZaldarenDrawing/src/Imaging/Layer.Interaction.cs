@@ -170,7 +170,9 @@ namespace Zaldaren.Drawing.Imaging
         internal void MouseMove(MouseEventArgs e)
         {
             OnMouseMove(e);
-            Cursor = GetDragCursor(DragEdge, e);
+            var cursor = GetDragCursor(DragEdge, e);
+            if (cursor != Cursor)
+                Cursor = cursor;
         }
 
         internal void KeyDown(KeyEventArgs e) => OnKeyDown(e);
