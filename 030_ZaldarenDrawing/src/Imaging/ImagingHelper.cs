@@ -58,6 +58,17 @@ public static partial class ImagingHelper {
         return Color.FromArgb(color.A, HueToRgb(p, q, h + 1f / 3f), HueToRgb(p, q, h), HueToRgb(p, q, h - 1f / 3f));
     }
 
+    /// <summary>
+    /// The colour lightened (amount above 0) or darkened (below 0) by that fraction of the way to
+    /// white or black: 0.25 moves its HSL luminance a quarter of the way to 1, -0.25 takes a
+    /// quarter of it away.
+    /// </summary>
+    public static Color AdjustLuminance(Color color, float amount)
+    {
+        float l = color.GetBrightness();
+        return SetLuminance(color, amount < 0f ? l * (1f + amount) : l + (1f - l) * amount);
+    }
+
     private static int HueToRgb(float p, float q, float t)
     {
         if (t < 0f) t += 1f;

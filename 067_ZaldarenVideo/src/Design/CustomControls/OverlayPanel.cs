@@ -6,6 +6,9 @@ using System.IO;
 using System.Globalization;
 using System.ComponentModel;
 using Zaldaren.Design;
+using Zaldaren.IO;
+using Zaldaren.Video.Design.Interfaces;
+using Zaldaren.Video.Encoding;
 
 namespace Zaldaren.Video.Design.CustomControls
 {
@@ -1000,16 +1003,16 @@ namespace Zaldaren.Video.Design.CustomControls
 				Bitmap convertedGifBitmap = null;
 				if (oldExtension == ".gif")
 				{
-					newFile = Zaldaren.Design.Workspace.GetTempFileName(".png");
+					newFile = PathHelper.GetTempFileName(".png");
 					gifImage = Image.FromFile(imageOverlayFile);
-					string convertedGifFile = Zaldaren.Design.Workspace.GetTempFileName(".png");
+					string convertedGifFile = PathHelper.GetTempFileName(".png");
 					gifImage.Save(convertedGifFile, ImageFormat.Png);
 					convertedGifBitmap = new Bitmap(convertedGifFile);
 					resizedOverlayBitmap = new Bitmap(convertedGifBitmap, newWidth, newHeight);
 				}
 				else
 				{
-					newFile = Zaldaren.Design.Workspace.GetTempFileName(oldExtension);
+					newFile = PathHelper.GetTempFileName(oldExtension);
 					resizedOverlayBitmap = new Bitmap(imageOverlay, newWidth, newHeight);
 				}
 
@@ -1057,7 +1060,7 @@ namespace Zaldaren.Video.Design.CustomControls
 		private Image videoBitmap;
 		private int videoPositionMilliseconds;
 		private bool mimicVideo;
-		private Video parentVideoPlayer;
+		private IVideoPlayer parentVideoPlayer;
 		private System.ComponentModel.IContainer components;
 		#endregion
 
@@ -1186,7 +1189,7 @@ namespace Zaldaren.Video.Design.CustomControls
 						// rectangle fits the crop box when cropping is on, because an empty
 						// container falls through to CroppingRectangle.
 						ConstrainOverlayBitmapToCell(
-							new Rectangle(0, 0, parentVideoPlayer.SourceVideoWidth, parentVideoPlayer.SourceVideoHeight),
+							new Rectangle(0, 0, parentVideoPlayer.SourceVideoSize.Width, parentVideoPlayer.SourceVideoSize.Height),
 							imageOverlayBitmap, out containerSize, out containerLocation, LogoInitialCellConstraint);
 
 						Size overlaySize;
@@ -1211,8 +1214,8 @@ namespace Zaldaren.Video.Design.CustomControls
 							containerSize.Width, containerSize.Height),
 							new Rectangle(overlayLocation.X + PanelPaddingPixels, overlayLocation.Y  + PanelPaddingPixels,
 							overlaySize.Width, overlaySize.Height), 
-							PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoWidth, PanelPaddingPixels,
-							PanelPaddingPixels + parentVideoPlayer.SourceVideoHeight, overlayMinimumSize.Width, overlayMinimumSize.Height,
+							PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoSize.Width, PanelPaddingPixels,
+							PanelPaddingPixels + parentVideoPlayer.SourceVideoSize.Height, overlayMinimumSize.Width, overlayMinimumSize.Height,
 							this, croppingSelectionRectangle);
 
 						OnImageOverlayChanged();
@@ -1384,13 +1387,13 @@ namespace Zaldaren.Video.Design.CustomControls
 
 		public void CreateInitialCropRectangle()
 		{
-			Rectangle originalBounds = new Rectangle(PanelPaddingPixels, PanelPaddingPixels, parentVideoPlayer.SourceVideoWidth,
-				parentVideoPlayer.SourceVideoHeight);
+			Rectangle originalBounds = new Rectangle(PanelPaddingPixels, PanelPaddingPixels, parentVideoPlayer.SourceVideoSize.Width,
+				parentVideoPlayer.SourceVideoSize.Height);
 
-			int initialCroppingWidth = (int)Math.Round(InitialCropRatio * parentVideoPlayer.SourceVideoWidth);
-			int initialCroppingHeight = (int)Math.Round(InitialCropRatio * parentVideoPlayer.SourceVideoHeight);
-			int centerWidthDiff = (int)Math.Round((parentVideoPlayer.SourceVideoWidth - initialCroppingWidth) / 2.0f);
-			int centerHeightDiff = (int)Math.Round((parentVideoPlayer.SourceVideoHeight - initialCroppingHeight) / 2.0f);
+			int initialCroppingWidth = (int)Math.Round(InitialCropRatio * parentVideoPlayer.SourceVideoSize.Width);
+			int initialCroppingHeight = (int)Math.Round(InitialCropRatio * parentVideoPlayer.SourceVideoSize.Height);
+			int centerWidthDiff = (int)Math.Round((parentVideoPlayer.SourceVideoSize.Width - initialCroppingWidth) / 2.0f);
+			int centerHeightDiff = (int)Math.Round((parentVideoPlayer.SourceVideoSize.Height - initialCroppingHeight) / 2.0f);
 
 			Rectangle initialCroppingBounds = new Rectangle(PanelPaddingPixels + centerWidthDiff,
 				PanelPaddingPixels + centerHeightDiff, initialCroppingWidth, initialCroppingHeight);
@@ -1398,16 +1401,16 @@ namespace Zaldaren.Video.Design.CustomControls
 			const int MinimumCroppingWidth = 32;
 			const int MinimumCroppingHeight = 24;
 			croppingSelectionRectangle = new CroppingSelectionRectangle(originalBounds, initialCroppingBounds,
-				PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoWidth,
-				PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoHeight,
+				PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoSize.Width,
+				PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoSize.Height,
 				MinimumCroppingWidth, MinimumCroppingHeight, this);
 
 			OnCroppingRectangleChanged();
 		}
 
-		private void InitializeCropRectangle(EncodingPackage encodingPackage, bool isChange)
+		private void InitializeCropRectangle(IEncodingPackage encodingPackage, bool isChange)
 		{
-			Encoder encoder = null;
+			IEncoder encoder = null;
 			if (encodingPackage != null)
 				encoder = encodingPackage.Encoder;
 
@@ -1415,8 +1418,8 @@ namespace Zaldaren.Video.Design.CustomControls
 			{
 				CreateInitialCropRectangle();
 			}
-			else if (isChange && (parentVideoPlayer.SourceVideoWidth != encodingPackage.SourceVideoWidth ||
-				parentVideoPlayer.SourceVideoHeight != encodingPackage.SourceVideoHeight))
+			else if (isChange && (parentVideoPlayer.SourceVideoSize.Width != encodingPackage.SourceVideoWidth ||
+				parentVideoPlayer.SourceVideoSize.Height != encodingPackage.SourceVideoHeight))
 			{
 				CreateInitialCropRectangle();
 			}
@@ -1426,7 +1429,7 @@ namespace Zaldaren.Video.Design.CustomControls
 					encoder.CroppingWindow.LowerRight.X, encoder.CroppingWindow.LowerRight.Y);
 
 				Rectangle originalBounds = new Rectangle(PanelPaddingPixels, PanelPaddingPixels,
-					parentVideoPlayer.SourceVideoWidth, parentVideoPlayer.SourceVideoHeight);
+					parentVideoPlayer.SourceVideoSize.Width, parentVideoPlayer.SourceVideoSize.Height);
 
 				Rectangle croppingBounds = new Rectangle(croppingWindow.X + PanelPaddingPixels, croppingWindow.Y + PanelPaddingPixels,
 					croppingWindow.Width, croppingWindow.Height);
@@ -1434,8 +1437,8 @@ namespace Zaldaren.Video.Design.CustomControls
 				const int MinimumCroppingWidth = 32;
 				const int MinimumCroppingHeight = 24;
 				croppingSelectionRectangle = new CroppingSelectionRectangle(originalBounds, croppingBounds,
-					PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoWidth,
-					PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoHeight,
+					PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoSize.Width,
+					PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoSize.Height,
 					MinimumCroppingWidth, MinimumCroppingHeight, this);
 
 				CroppingEnabled = true;
@@ -1586,13 +1589,13 @@ namespace Zaldaren.Video.Design.CustomControls
 			newOverlaySize = overlaySize;
 		}
 
-		private void InitializeImageOverlayForChange(EncodingPackage encodingPackage)
+		private void InitializeImageOverlayForChange(IEncodingPackage encodingPackage)
 		{
 			Point scaledOverlayPoint = Point.Empty;
 			Size scaledOverlaySize = Size.Empty;
 			Rectangle originalCroppingRectangle = Rectangle.Empty;
 			Rectangle newCroppingRectangle = Rectangle.Empty;
-			Encoder encoder = null;
+			IEncoder encoder = null;
 			if (encodingPackage != null)
 				encoder = encodingPackage.Encoder;
 
@@ -1617,7 +1620,7 @@ namespace Zaldaren.Video.Design.CustomControls
 			TransformOverlayForNewVideo(encodingPackage.OverlayFileLocation,
 				new Size(encodingPackage.SourceVideoWidth, encodingPackage.SourceVideoHeight), originalCroppingRectangle,
 				encodingPackage.OverlayLocation, encodingPackage.OverlaySize,
-				new Size(parentVideoPlayer.SourceVideoWidth, parentVideoPlayer.SourceVideoHeight), newCroppingRectangle,
+				new Size(parentVideoPlayer.SourceVideoSize.Width, parentVideoPlayer.SourceVideoSize.Height), newCroppingRectangle,
 				out scaledOverlayPoint, out scaledOverlaySize);
 
 			Size imageOverlaySize;
@@ -1627,7 +1630,7 @@ namespace Zaldaren.Video.Design.CustomControls
 			Point unusedMinimumImagePoint;
 			using (Bitmap imageOverlayBitmap = new Bitmap(encodingPackage.OverlayFileLocation))
 			{
-			ConstrainOverlayBitmapToCell(new Rectangle(0, 0, parentVideoPlayer.SourceVideoWidth, parentVideoPlayer.SourceVideoHeight),
+			ConstrainOverlayBitmapToCell(new Rectangle(0, 0, parentVideoPlayer.SourceVideoSize.Width, parentVideoPlayer.SourceVideoSize.Height),
 				imageOverlayBitmap, out imageOverlaySize,
 				out imageOverlayPoint, LogoInitialCellConstraint);
 
@@ -1650,15 +1653,15 @@ namespace Zaldaren.Video.Design.CustomControls
 				imageOverlaySize.Width, imageOverlaySize.Height),
 				new Rectangle(scaledOverlayPoint.X + PanelPaddingPixels, scaledOverlayPoint.Y + PanelPaddingPixels,
 				scaledOverlaySize.Width, scaledOverlaySize.Height),
-				PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoWidth,
-				PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoHeight,
+				PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoSize.Width,
+				PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoSize.Height,
 				minimumImageOverlaySize.Width, minimumImageOverlaySize.Height,
 				this, croppingSelectionRectangle);
 
 			OnImageOverlayChanged();
 		}
 
-		private void InitializeImageOverlay(EncodingPackage encodingPackage, bool isChange)
+		private void InitializeImageOverlay(IEncodingPackage encodingPackage, bool isChange)
 		{
 			if (encodingPackage != null && !string.IsNullOrEmpty(encodingPackage.OverlayFileLocation) && File.Exists(encodingPackage.OverlayFileLocation))
 			{
@@ -1673,8 +1676,8 @@ namespace Zaldaren.Video.Design.CustomControls
 						encodingPackage.OverlayOriginalSize.Width, encodingPackage.OverlayOriginalSize.Height),
 						new Rectangle(encodingPackage.OverlayLocation.X + PanelPaddingPixels, encodingPackage.OverlayLocation.Y + PanelPaddingPixels,
 						encodingPackage.OverlaySize.Width, encodingPackage.OverlaySize.Height),
-						PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoWidth,
-						PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoHeight, encodingPackage.OverlayMinimumSize.Width,
+						PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoSize.Width,
+						PanelPaddingPixels, PanelPaddingPixels + parentVideoPlayer.SourceVideoSize.Height, encodingPackage.OverlayMinimumSize.Width,
 						encodingPackage.OverlayMinimumSize.Height,
 						this, croppingSelectionRectangle);
 					OnImageOverlayChanged();
@@ -1691,7 +1694,7 @@ namespace Zaldaren.Video.Design.CustomControls
 			}
 		}
 
-		public void Initialize(Video parentVideoPlayer, EncodingPackage encodingPackage, bool isChange)
+		public void Initialize(IVideoPlayer parentVideoPlayer, IEncodingPackage encodingPackage, bool isChange)
 		{
 			this.parentVideoPlayer = parentVideoPlayer;
 			// The panel must be sized, and the parent player set, before the rectangles are built,
@@ -1715,14 +1718,14 @@ namespace Zaldaren.Video.Design.CustomControls
 			imageOverlaySelectionRectangle = null;
 		}
 
-		public void ReSize(Video parentVideoPlayer)
+		public void ReSize(IVideoPlayer parentVideoPlayer)
 		{
-			Point parentCenter = new Point(parentVideoPlayer.ControlLocation.X+parentVideoPlayer.ControlWidth/2,
-				parentVideoPlayer.ControlLocation.Y+parentVideoPlayer.ControlHeight/2);
+			Point parentCenter = new Point(parentVideoPlayer.ControlBounds.Location.X+parentVideoPlayer.ControlBounds.Width/2,
+				parentVideoPlayer.ControlBounds.Location.Y+parentVideoPlayer.ControlBounds.Height/2);
 
 			// The panel is larger than the video control by the padding on each side and stays
 			// centred on it. That border is where the edge handles are drawn.
-			Size = new Size(parentVideoPlayer.ControlWidth + 2 * PanelPaddingPixels, parentVideoPlayer.ControlHeight + 2 * PanelPaddingPixels);
+			Size = new Size(parentVideoPlayer.ControlBounds.Width + 2 * PanelPaddingPixels, parentVideoPlayer.ControlBounds.Height + 2 * PanelPaddingPixels);
 			Location = new Point(parentCenter.X - Size.Width/2, parentCenter.Y - Size.Height/2);
 			
 			if (croppingSelectionRectangle != null)
@@ -1781,9 +1784,9 @@ namespace Zaldaren.Video.Design.CustomControls
 			}
 			else
 			{
-				right = parentVideoPlayer.SourceVideoWidth - LogoPaddingPixels;
-				bottom = parentVideoPlayer.SourceVideoHeight - LogoPaddingPixels;
-				legalCellWidth = parentVideoPlayer.SourceVideoWidth - 2 * LogoPaddingPixels;
+				right = parentVideoPlayer.SourceVideoSize.Width - LogoPaddingPixels;
+				bottom = parentVideoPlayer.SourceVideoSize.Height - LogoPaddingPixels;
+				legalCellWidth = parentVideoPlayer.SourceVideoSize.Width - 2 * LogoPaddingPixels;
 				top = LogoPaddingPixels;
 			}
 

@@ -6,6 +6,9 @@ namespace Zaldaren.Video.Design.CustomControls
     using System.Drawing;
     using System.Drawing.Drawing2D;
     using System.Windows.Forms;
+    using Zaldaren.Video.Design.Interfaces;
+    using Zaldaren.Video.Encoding;
+    using Zaldaren.Windows.Forms.Metro;
 
     public class TimeLineControl : Panel
     {
@@ -54,9 +57,9 @@ namespace Zaldaren.Video.Design.CustomControls
         private int keyboardTimerTickCount;
         private int keyboardTimerTickInterval = 1;
         private Timer keyboardTimer;
-        private Timeline timeline;
-        private HScrollBar hScrollBar;
-        private TimeLineZoomControl timelineZoomControl;
+        private UserControls.Timeline timeline;
+        private MetroHScrollBar hScrollBar;
+        private MetroZoomSlider timelineZoomControl;
         private IContainer components;
 
         #region Constructor, Destructor
@@ -81,11 +84,10 @@ namespace Zaldaren.Video.Design.CustomControls
         /// Must run before OpenVideo, Reset or any key message, since those use the zoom control,
         /// the timers and the scroll bar stored here.
         /// </summary>
-        public void Initialize(HScrollBar hScrollBar,
-            TimeLineZoomControl timelineZoomControl,
-            IVideoPlayerEventProvider videoPlayerEventProvider,
+        public void Initialize(MetroHScrollBar hScrollBar,
+            MetroZoomSlider timelineZoomControl,
             IVideoPlayer videoPlayer,
-            Timeline timeline)
+            UserControls.Timeline timeline)
         {
             //Enable the OnPaint method and turn on pre-painting (double buffering) of all child controls of the TimeLineControl
             this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
@@ -110,16 +112,16 @@ namespace Zaldaren.Video.Design.CustomControls
             keyboardTimer.Enabled = false;
             keyboardTimer.Tick += new EventHandler(keyboardTimer_Tick);
 
-            videoPlayerEventProvider.CurrentPositionChange += new VideoPlayerPositionChangeEventHandler(videoPlayerEventProvider_CurrentPositionChange);
+            videoPlayer.CurrentPositionChange += new VideoPlayerPositionChangeEventHandler(videoPlayerEventProvider_CurrentPositionChange);
             // The stop handler puts the playhead back on the trim start and scrolls to the
             // beginning.
-            videoPlayerEventProvider.PlaybackStopped += new VideoPlayerPlaybackStoppedEventHandler(videoPlayerEventProvider_PlaybackStopped); //Move the playhead back to the first frame once the video stops
+            videoPlayer.PlaybackStopped += new VideoPlayerPlaybackStoppedEventHandler(videoPlayerEventProvider_PlaybackStopped); //Move the playhead back to the first frame once the video stops
         }
 
-        public void OpenVideo(Video video, EncodingPackage encodingPackage, bool isChange)
+        public void OpenVideo(IVideoPlayer video, IEncodingPackage encodingPackage, bool isChange)
         {
             this.closed = false;
-            Encoder encoder = null;
+            IEncoder encoder = null;
             if (encodingPackage != null)
             {
                 encoder = encodingPackage.Encoder;
@@ -280,7 +282,7 @@ namespace Zaldaren.Video.Design.CustomControls
         private void DrawRulerMarkings(Graphics currentGraphics, Rectangle clippingRectangle, Point location, Size size)
         {
             Pen minorRulerMarkingPen = new Pen(RulerMarkingColor);
-            Pen majorRulerMarkingPen = new Pen(ImagingHelper.AdjustLuminance(RulerMarkingColor, -0.25f, false));
+            Pen majorRulerMarkingPen = new Pen(ImagingHelper.AdjustLuminance(RulerMarkingColor, -0.25f));
 
             // FirstCell is 1 once scrolled, so the loop skips the cell that falls left of the view
             // and stops at NumVisibleCells cells.
@@ -308,7 +310,7 @@ namespace Zaldaren.Video.Design.CustomControls
                         float cellMillisecondValue = RulerOriginalStartMilliseconds + (tmpIScroll * CellWidth * RulerMillisecondsPerPixel);
 
                         String markingString =
-                            TypeToUIConverter.TimeToString(cellMillisecondValue, RulerOriginalDurationMilliseconds, false);
+                            Zaldaren.Common.Video.Encoding.TypeToUIConverter.TimeToString(cellMillisecondValue, RulerOriginalDurationMilliseconds, false);
 
                         Point stringPoint = new Point(drawingX, drawingY - RulerMajorMarkerHeight - 2);
                         SizeF stringSize = currentGraphics.MeasureString(markingString, this.Font);
