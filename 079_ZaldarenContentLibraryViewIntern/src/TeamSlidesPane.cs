@@ -1,3 +1,6 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
 using Zaldaren.Drawing;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;

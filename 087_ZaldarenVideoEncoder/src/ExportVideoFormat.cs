@@ -5,5 +5,11 @@ namespace Zaldaren.Video.Encoder;
 public enum ExportVideoFormat
 {
     H264MP4,
-    VP9WEBM
+    VP9WEBM,
+    /// <summary>
+    /// Video the editor encodes for the Evolve player; imported as an encoded Evolve video asset.
+    /// </summary>
+    EVO,
+    /// <summary>Windows Media video: what the video editor re-encodes a video that is not H.264 to.</summary>
+    WMV
 }

@@ -1703,6 +1703,18 @@ namespace Zaldaren.Design.Properties {
             }
         }
         
+        public static string NumericValueMustBePositive {
+            get {
+                return ResourceManager.GetString("NumericValueMustBePositive", resourceCulture);
+            }
+        }
+        
+        public static string OnlyNumericValues {
+            get {
+                return ResourceManager.GetString("OnlyNumericValues", resourceCulture);
+            }
+        }
+        
         public static string NewTextStyleName {
             get {
                 return ResourceManager.GetString("NewTextStyleName", resourceCulture);

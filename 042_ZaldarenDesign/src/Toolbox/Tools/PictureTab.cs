@@ -195,10 +195,10 @@ namespace Zaldaren.Design.Toolbox.Tools
                 BlendMode blendMode = this.BlendMode;
 
                 // blend mode
-                if (blendMode == BlendMode.None)
+                if (blendMode == BlendMode.Default)
                 {
                     // A null selection leaves the combo blank when modes are mixed. The change
-                    // handler ignores null, so this never writes None to the pictures.
+                    // handler ignores null, so this never writes Default to the pictures.
                     this.comboBoxBlendMode.SelectedItem = null;
                 }
                 else
@@ -623,13 +623,13 @@ namespace Zaldaren.Design.Toolbox.Tools
                 IList<IPictureFormat> items = this.pictures;
                 if (items == null)
                 {
-                    return BlendMode.None;
+                    return BlendMode.Default;
                 }
 
                 // skip indeterminate state and returns consistent value
                 BlendMode value = items.Select(picture => picture.BlendMode)
-                                 .SkipWhile(value => value == BlendMode.None)
-                                 .GetConsistentValue(BlendMode.None);
+                                 .SkipWhile(value => value == BlendMode.Default)
+                                 .GetConsistentValue(BlendMode.Default);
                 return value;
             }
             set
@@ -658,7 +658,7 @@ namespace Zaldaren.Design.Toolbox.Tools
         }
 
         /// <summary>
-        /// Maps the displayed description back to the enum. It returns None when nothing is
+        /// Maps the displayed description back to the enum. It returns Default when nothing is
         /// selected.
         /// </summary>
         private BlendMode GetBlendMode()
@@ -670,7 +670,7 @@ namespace Zaldaren.Design.Toolbox.Tools
                 return (BlendMode)value;
             }
 
-            return BlendMode.None;
+            return BlendMode.Default;
         }
 
         #endregion Blend Mode

@@ -7,6 +7,8 @@ using Zaldaren.Windows.Forms.Metro;
 
 namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
 {
+    using Zaldaren.ContentLibrary.ViewModel.Characters;
+
 	/// <summary>
 	/// View model behind the character picker. It wires the filter and sort pipelines, selection,
 	/// preview, accept button and navigation, and saves or reverts browser settings when the window
@@ -136,9 +138,9 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
 		}
 
 		public string Caption => Localizer.GetLocalization("Characters");
-		INotifier IBrowserModel.Notifier => Notifier;
+		ViewModel.INotifier IBrowserModel.Notifier => Notifier;
 		public ViewModel.Characters.INotifier Notifier => windowState;
-		INotifications IBrowserModel.Notifications => Notifications;
+		ViewModel.INotifications IBrowserModel.Notifications => Notifications;
 		public ViewModel.Characters.INotifications Notifications => windowState;
 		public Page Page => windowState.Page;
 		public IMarquee Marquee => marquee;
