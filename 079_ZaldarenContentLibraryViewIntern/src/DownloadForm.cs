@@ -11,6 +11,8 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Autofac;
 using Microsoft.VisualStudio.Threading;
+using IContainer = System.ComponentModel.IContainer;
+using IForm = Zaldaren.Model.IForm;
 
 namespace Zaldaren.ContentLibrary.View.Internal;
 
@@ -58,7 +60,7 @@ internal sealed class DownloadForm : ProgressDialog, IForm
         // missed. The bar starts at 0 of 100.
         downloader.Progressed += OnDownloadProgressed;
         downloader.Completed += OnDownloadCompleted;
-        Progress(this, new ProgressEventArgs(this, ProgressOperation.ProgressInProgress, ProgressSpecified.Header | ProgressSpecified.ProgressDone | ProgressSpecified.ProgressMaximum, downloader.CaptionText, 100, 0));
+        Progress(this, new ProgressEventArgs(this, ProgressOperation.Show, ProgressSpecified.Message | ProgressSpecified.Current | ProgressSpecified.UpperBound, downloader.CaptionText, 100, 0));
         SetLabelText();
         downloader.Start();
     }
@@ -114,7 +116,7 @@ internal sealed class DownloadForm : ProgressDialog, IForm
             try
             {
                 SetLabelText();
-                Progress(this, new ProgressEventArgs(this, ProgressOperation.ReportProgress, ProgressSpecified.ProgressDone, progressDone: args.Value));
+                Progress(this, new ProgressEventArgs(this, ProgressOperation.Progress, ProgressSpecified.Current, null, 0, args.Value));
             }
             catch (ObjectDisposedException)
             {
@@ -138,9 +140,9 @@ internal sealed class DownloadForm : ProgressDialog, IForm
                 // Any status other than these three throws before completed is set.
                 var dialogResult = args.Value switch
                 {
-                    DownloadResultStatus.Success => DialogResult.OK,
-                    DownloadResultStatus.Cancel => DialogResult.Cancel,
-                    DownloadResultStatus.Warning => DialogResult.No,
+                    DownloadResultStatus.Succeeded => DialogResult.OK,
+                    DownloadResultStatus.Canceled => DialogResult.Cancel,
+                    DownloadResultStatus.Failed => DialogResult.No,
                     _ => throw new ArgumentOutOfRangeException()
                 };
                 // completed must be set before DialogResult. Setting DialogResult starts the
