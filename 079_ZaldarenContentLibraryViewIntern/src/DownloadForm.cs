@@ -10,6 +10,8 @@ using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Autofac;
+using IForm = Zaldaren.Model.IForm;
+using IContainer = System.ComponentModel.IContainer;
 using Microsoft.VisualStudio.Threading;
 using IContainer = System.ComponentModel.IContainer;
 using IForm = Zaldaren.Model.IForm;
