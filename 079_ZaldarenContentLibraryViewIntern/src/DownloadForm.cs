@@ -13,8 +13,6 @@ using Autofac;
 using IForm = Zaldaren.Model.IForm;
 using IContainer = System.ComponentModel.IContainer;
 using Microsoft.VisualStudio.Threading;
-using IContainer = System.ComponentModel.IContainer;
-using IForm = Zaldaren.Model.IForm;
 
 namespace Zaldaren.ContentLibrary.View.Internal;
 
