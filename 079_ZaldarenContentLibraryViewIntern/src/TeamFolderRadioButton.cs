@@ -240,10 +240,10 @@ namespace Zaldaren.ContentLibrary.View.Internal
                     case TeamFolderType.AllProjects:
                         PaintAllProjectsIcon(e, checkBoxForeColor);
                         break;
-                    case TeamFolderType.Regular:
+                    case TeamFolderType.UserCreated:
                         PaintFolderIcon(e, checkBoxForeColor);
                         break;
-                    case TeamFolderType.TrashFolder:
+                    case TeamFolderType.DeletedProjects:
                         PaintTrashCanIcon(e, checkBoxForeColor);
                         break;
                     default:

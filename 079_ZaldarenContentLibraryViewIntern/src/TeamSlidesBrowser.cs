@@ -54,7 +54,7 @@ internal sealed class TeamSlidesBrowser : Browser<ITeamSlidesBrowserModel>
                 {
                     case TeamFolderRadioButton:
                         teamSlidesBrowserModel.TeamFolderRadioButtons
-                            .SingleOrDefault(radioButton => radioButton.Checked && radioButton.FolderType == TeamFolderType.User)?
+                            .SingleOrDefault(radioButton => radioButton.Checked && radioButton.FolderType == TeamFolderType.UserCreated)?
                             .StartRename();
                         break;
                     case TeamSlidesTable:
@@ -73,7 +73,7 @@ internal sealed class TeamSlidesBrowser : Browser<ITeamSlidesBrowserModel>
                     case TeamFolderRadioButton:
                         // The delete is not awaited, so the key handler returns at once.
                         teamSlidesBrowserModel.TeamFolderRadioButtons
-                            .SingleOrDefault(radioButton => radioButton.Checked && radioButton.FolderType == TeamFolderType.User)?
+                            .SingleOrDefault(radioButton => radioButton.Checked && radioButton.FolderType == TeamFolderType.UserCreated)?
                             .DeleteAsync()
                             .ForceExceptionsToForeground();
                         break;

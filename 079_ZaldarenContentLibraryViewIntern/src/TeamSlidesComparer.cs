@@ -20,7 +20,7 @@ internal sealed class TeamSlidesComparer : IComparer<ITeamFolderRadioButton>, IC
         }
 
         // Any non-User folder is ordered by its enum value. Two User folders are ordered by text.
-        return x.FolderType != TeamFolderType.User || y.FolderType != TeamFolderType.User ?
+        return x.FolderType != TeamFolderType.UserCreated || y.FolderType != TeamFolderType.UserCreated ?
             (int)x.FolderType - (int)y.FolderType :
             Compare(x.Text, y.Text);
     }

@@ -74,7 +74,7 @@ internal sealed class TeamSlidesTable : Table
     {
         // Materialized once so the items are not enumerated twice.
         var itemsArray = items as IItem[] ?? items.ToArray();
-        if (this.displayModeComboBox.Selected == DisplayMode.Slides)
+        if (this.displayModeComboBox.Selected == DisplayMode.Project)
         {
             this.AddItemsToLayers(itemsArray, selectedLayers);
         }
@@ -98,7 +98,7 @@ internal sealed class TeamSlidesTable : Table
     protected override TableItem CreateItem(IItem item)
     {
         // Only Slides mode creates draggable items.
-        if (this.displayModeComboBox.Selected == DisplayMode.Slides)
+        if (this.displayModeComboBox.Selected == DisplayMode.Project)
         {
             var teamSlidesTableItem = new TeamTemplateTableItem(this, item, this.ColorTable, this.tabFocusManager);
             teamSlidesTableItem.DragStarted += (_, _) =>

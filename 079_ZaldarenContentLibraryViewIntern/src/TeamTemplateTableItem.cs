@@ -130,7 +130,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
                 foreach (var contextMenuItem in item.ContextMenuItems)
                 {
                     contextMenu.AddItem(contextMenuItem.Text, contextMenuItem.Enabled, contextMenuItem.Image,
-                        (_, _) => contextMenuItem.Execute());
+                        (_, _) => contextMenuItem.ExecuteAsync().ForceExceptionsToForeground());
                 }
 
                 // The popup is placed in table coordinates, hence the scroll offset is added to

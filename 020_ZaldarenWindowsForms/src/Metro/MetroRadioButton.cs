@@ -77,6 +77,18 @@ public class MetroRadioButton : RadioButton
             ? !Enabled ? RadioButtonState.CheckedDisabled : mouseIsDown ? RadioButtonState.CheckedPressed : mouseIsOver ? RadioButtonState.CheckedHot : RadioButtonState.CheckedNormal
             : !Enabled ? RadioButtonState.UncheckedDisabled : mouseIsDown ? RadioButtonState.UncheckedPressed : mouseIsOver ? RadioButtonState.UncheckedHot : RadioButtonState.UncheckedNormal;
 
+    /// <summary>True while the pointer is over the button.</summary>
+    protected bool MouseIsOver => mouseIsOver;
+
+    /// <summary>True while the left button is held down on the button with the pointer over it.</summary>
+    protected bool MouseIsPressed => mouseIsOver && mouseIsDown;
+
+    /// <summary>The place of the radio mark, on the left; the text takes the rest.</summary>
+    protected virtual Rectangle RadioRectangle => new Rectangle(0, 0, DefaultTextOffset, ClientSize.Height);
+
+    /// <summary>Where the text is drawn: right of the radio mark.</summary>
+    protected Rectangle TextRectangle => new Rectangle(RadioRectangle.Right, 0, Math.Max(0, ClientSize.Width - RadioRectangle.Right), ClientSize.Height);
+
     public override Size GetPreferredSize(Size proposedSize)
     {
         Size text = TextRenderer.MeasureText(Text ?? string.Empty, Font, Size.Empty, TextFormatFlags);
@@ -102,7 +114,7 @@ public class MetroRadioButton : RadioButton
 
         MetroRenderer.DrawRadioButton(e.Graphics, RadioButtonState, ClientRectangle);
 
-        var textBounds = new Rectangle(DefaultTextOffset, 0, Math.Max(0, ClientSize.Width - DefaultTextOffset), ClientSize.Height);
+        var textBounds = TextRectangle;
         MetroRenderer.DrawText(e.Graphics, Text, Font, textBounds, Enabled ? ForeColor : ColorTable.WindowDisabledTextColor, TextFormatFlags);
 
         if (Focused && ShowFocusCues)

@@ -4,6 +4,10 @@ namespace Zaldaren.ContentLibrary.ViewModel.TeamSlides
     {
         AllProjects,
         UserCreated,
-        DeletedProjects
+        DeletedProjects,
+        /// <summary>
+        /// An entry that stands for a search that found no folder; it names no folder of its own.
+        /// </summary>
+        NoResults
     }
 }
