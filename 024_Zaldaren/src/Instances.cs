@@ -25,7 +25,8 @@ namespace Zaldaren
 
         public static IInProductContent InProductContent { get; set; }
 
-        public static IUrlHandler UrlHandler { get; set; }
+        /// <summary>Opens web addresses; the system's browser unless the program sets another.</summary>
+        public static IUrlHandler UrlHandler { get; set; } = new UrlHandler();
 
         /// <summary>The ambient streaming context of a load in progress; null when none is open.</summary>
         public static Runtime.Serialization.IXContext XContext { get; set; }

@@ -16,9 +16,9 @@ namespace Zaldaren.ContentLibrary.ViewModel
             CachedBitmapPrimitiveChecksumValidator { get; internal set; }
 
         /// <summary>
-        /// Opens the links of the content library (authors, previews, help) in the system's browser.
+        /// Opens the links of the content library (authors, previews, help): the program's handler.
         /// </summary>
-        public static IUrlHandler UrlHandler { get; internal set; } = new UrlHandler();
+        public static IUrlHandler UrlHandler => Zaldaren.Instances.UrlHandler;
 
         public static IInProductContent InProductContent => Zaldaren.Instances.InProductContent;
     }
