@@ -83,7 +83,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
         /// </summary>
         public ICharacterConfiguration ReplaceCharacter(System.Windows.Forms.IWin32Window owner, CropType cropType, ICharacterConfiguration existingCharacterConfiguration,
             ConnectionStatus connectionStatus) => ShowCharacters(owner, connectionStatus, () => dependencyInjector.Create(characterFactory, characterUsages, cacheFactory, connectionStatus,
-                metroColorTable, cropType, urlHandler, inProductContent, isUserInTrialFunc.Invoke(), isReplacingCharacter: true, initialConfiguration: existingCharacterConfiguration, desiredStartPage: Page.Character, checksumValidator));
+                metroColorTable, cropType, urlHandler, inProductContent, isUserInTrialFunc.Invoke(), replace: true, existingCharacterConfiguration: existingCharacterConfiguration, page: Page.Character, checksumValidator));
 
         /// <summary>
         /// Replace any usages of a pose that are not separately downloaded.
@@ -91,14 +91,14 @@ namespace Zaldaren.ContentLibrary.View.Internal
         public ICharacterConfiguration ReplacePhotographicPose(System.Windows.Forms.IWin32Window owner,
             ConnectionStatus connectionStatus, CropType cropType, IPhotographicCharacterConfiguration existingCharacterConfiguration)
             => ShowCharacters(owner, connectionStatus, () => dependencyInjector.Create(characterFactory, characterUsages, cacheFactory, connectionStatus, metroColorTable, cropType,
-                urlHandler, inProductContent, isUserInTrialFunc.Invoke(), isReplacingCharacter: true, existingCharacterConfiguration, Page.Avatar, checksumValidator));
+                urlHandler, inProductContent, isUserInTrialFunc.Invoke(), replace: true, existingCharacterConfiguration, Page.Avatar, checksumValidator));
 
         /// <summary>
         /// Replace any usages of a character expression that are not separately downloaded.
         /// </summary>
         public ICharacterConfiguration ReplaceIllustratedExpression(System.Windows.Forms.IWin32Window owner, ConnectionStatus connectionStatus, CropType cropType,
             IIllustratedCharacterConfiguration existingCharacterConfiguration) => ShowCharacters(owner, connectionStatus, () => dependencyInjector.Create(characterFactory, characterUsages,
-                cacheFactory, connectionStatus, metroColorTable, cropType, urlHandler, inProductContent, isUserInTrialFunc.Invoke(), isReplacingCharacter: true, existingCharacterConfiguration, Page.Expression, checksumValidator));
+                cacheFactory, connectionStatus, metroColorTable, cropType, urlHandler, inProductContent, isUserInTrialFunc.Invoke(), replace: true, existingCharacterConfiguration, Page.Expression, checksumValidator));
 
         /// <summary>
         /// Checks run in this order: factory validity, then connection with downloads, then the

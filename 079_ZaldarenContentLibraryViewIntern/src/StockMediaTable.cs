@@ -69,7 +69,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
             IMarquee marquee,
             IZoomLevel zoomLevel,
             IMetroColorTable colorTable,
-            ViewModel.StockMedia.IViewOptions viewOptions,
+            IViewOptions viewOptions,
             ISuspendable suspendableSelection,
             IVideoPreview videoPreview,
             ITabFocusManager tabFocusManager,
@@ -133,7 +133,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
             base.Dispose(disposing);
         }
 
-        protected override void OnPaintLayers(Zaldaren.Windows.Forms.PaintLayeredEventArgs e)
+        protected override void OnPaintLayers(PaintLayeredEventArgs e)
         {
             base.OnPaintLayers(e);
 
@@ -144,7 +144,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
                 using (var overlayBrush = new SolidBrush(PreviewOverlayColor))
                 {
                     e.Graphics.FillRectangle(overlayBrush,
-                        new Rectangle(Location, Size.Ceiling(StageSize)));
+                        new Rectangle(Location, StageSize));
                 }
             }
         }
@@ -290,7 +290,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
 
             if (chromiumVideoPlayer is null)
             {
-                chromiumVideoPlayer = new ChromiumVideoPlayer( new VideoControlsData {ControlMode = VideoControls.BuiltIn}, 0.5, false)
+                chromiumVideoPlayer = new ChromiumVideoPlayer( new VideoControlsData {ControlMode = VideoControls.Editing}, 0.5, false)
                 {
                     Size = PreviewSize, Location = PreviewLocation
                 };
