@@ -1,13 +1,11 @@
 namespace Zaldaren.ContentLibrary.ViewModel.TeamSlides
 {
     /// <summary>
-    /// Whether the team slides browser lists whole projects or single slides (Slides in the view).
+    /// Whether the team slides browser lists whole projects or single slides.
     /// </summary>
     public enum DisplayMode
     {
         Project,
-        Slide,
-
-        Slides = Slide
+        Slide
     }
 }
