@@ -55,7 +55,10 @@ namespace Zaldaren.ThreeSixty.Model
     {
         Install,
         Uninstall,
-        Update
+        Update,
+
+        // A download queued in the installation scheduler before its install.
+        Download
     }
 
     /// <summary>
@@ -74,7 +77,32 @@ namespace Zaldaren.ThreeSixty.Model
         OutOfDate,
         UninstallQueued,
         Uninstalling,
-        Updating
+        Updating,
+
+        // The 360 app's names for the states above, and the states its views and automatic
+        // updates tell apart (an update offered, pending and finished steps); Frozen is a flag
+        // that is combined with another state.
+        NotInstalled = Uninstalled,
+        UpdateAvailable = OutOfDate,
+        UpdateLatest = UpToDate,
+        Unknown = Updating + 1,
+        None,
+        Ready,
+        Installed,
+        InstallPending,
+        InstallComplete,
+        InstallCanceled,
+        DownloadingPending,
+        Downloaded,
+        WaitingToDownload,
+        WaitingToInstall,
+        WaitingToUninstall,
+        Update,
+        UpdatePending,
+        UninstallPending,
+        InstalledAndUpdated,
+        Obsolete,
+        Frozen = 0x100,
     }
 
     /// <summary>
@@ -103,7 +131,13 @@ namespace Zaldaren.ThreeSixty.Model
     {
         Interactive,
         Passive,
-        Quiet
+        Quiet,
+
+        // The 360 app's names: Silent is Quiet; an automatic update runs attended (progress shown,
+        // no questions) when the user has just opened the app, and unattended (Default) otherwise.
+        Silent = Quiet,
+        Attended = Passive,
+        Default = Quiet
     }
 
     /// <summary>
@@ -120,6 +154,9 @@ namespace Zaldaren.ThreeSixty.Model
         Warning,
 
         Error,
+
+        // A notification shown as the app's own toast (no tool tip icon).
+        ZaldarenToast
     }
 
     /// <summary>

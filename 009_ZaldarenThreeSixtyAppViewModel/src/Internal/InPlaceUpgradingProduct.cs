@@ -12,6 +12,7 @@ using Zaldaren.ThreeSixty.Design.Deployment;
 using Zaldaren.ThreeSixty.Model;
 using Newtonsoft.Json;
 using Serilog;
+using SerilogTracing;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
@@ -50,7 +51,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
             this.productUpdateSettings = productUpdateSettings;
             this.messageDispatcher = messageDispatcher;
             this.logger = logger;
-            progress = new SegmentedProgress(value => Progressed?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgs.Create(value)));
+            progress = new SegmentedProgress(value => Progressed?.Invoke(this, System.EventArgs.Create(value)));
             installOperation = new ExclusiveAsyncOperation<Version, Task>(UpgradeAsync);
             uninstallOperation = new ExclusiveAsyncOperation(UninstallAllArchitecturesAsync);
             DetectState();

@@ -4,7 +4,9 @@ using System.Threading.Tasks;
 using Zaldaren.Diagnostics;
 using Zaldaren.Model;
 using Zaldaren.Threading;
+using Zaldaren.ThreeSixty.Common.Deployment;
 using Zaldaren.ThreeSixty.Model;
+using Zaldaren.ThreeSixty.Model.InstallerService;
 using Zaldaren.ThreeSixty.Remoting.Model;
 using Microsoft.Extensions.Logging;
 
