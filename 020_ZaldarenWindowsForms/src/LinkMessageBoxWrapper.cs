@@ -9,7 +9,7 @@ using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 /// Exposes <see cref="LinkMessageBox"/> through <see cref="ILinkMessageBox"/>; calls without an
 /// owner take <see cref="MessageBoxEx.Owner"/> and a warning is captioned with the product name, as MessageBoxEx does.
 /// </summary>
-public sealed class LinkMessageBoxWrapper : ILinkMessageBox, Zaldaren.Model.IMessageBox
+public sealed class LinkMessageBoxWrapper : ILinkMessageBox, IMessageBox
 {
     /// <inheritdoc />
     public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons,

@@ -7,7 +7,7 @@ using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 /// Exposes the static MessageBoxEx calls through IMessageBox, so code can take that interface and
 /// be given a different implementation.
 /// </summary>
-public sealed class MessageBoxWrapper : IMessageBox, Zaldaren.Model.IMessageBox
+public sealed class MessageBoxWrapper : IMessageBox
 {
     /// <inheritdoc />
     public DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons,

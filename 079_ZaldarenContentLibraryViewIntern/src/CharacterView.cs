@@ -8,6 +8,7 @@ using Zaldaren.ContentLibrary.ViewModel.Characters;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Model;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 
 namespace Zaldaren.ContentLibrary.View.Internal
 {

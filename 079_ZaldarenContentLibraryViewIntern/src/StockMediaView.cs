@@ -5,6 +5,7 @@ using Zaldaren.Configuration;
 using Zaldaren.ContentLibrary.Resources.Properties;
 using Zaldaren.ContentLibrary.ViewModel.StockMedia;
 using Zaldaren.Model;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms.Metro;
 

@@ -7,6 +7,7 @@ using Zaldaren.Configuration;
 using Zaldaren.ContentLibrary.ViewModel;
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 using Zaldaren.Model;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms.Metro;
 using TeamTemplate = Zaldaren.ContentLibrary.ViewModel.TeamSlides.ITeamTemplate;

@@ -1,6 +1,7 @@
 using Zaldaren.Configuration;
 using Zaldaren.ContentLibrary.Resources.Properties;
 using Zaldaren.Model;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 using System.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 
