@@ -124,7 +124,7 @@ namespace Zaldaren.Design.Toolbox.Tools
         /// <summary>Sets a value on every line style shown, in one undo step.</summary>
         private void Apply(Action<ILineStyle> set)
         {
-            if (updating || UndoManager == null)
+            if (updating)
             {
                 return;
             }
@@ -132,6 +132,17 @@ namespace Zaldaren.Design.Toolbox.Tools
             var styles = LineStyles;
             if (styles.Count == 0)
             {
+                return;
+            }
+
+            // With no project open there is no undo to record the change in.
+            if (UndoManager == null)
+            {
+                foreach (var style in styles)
+                {
+                    set(style);
+                }
+
                 return;
             }
 
