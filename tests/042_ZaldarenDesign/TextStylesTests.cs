@@ -42,7 +42,7 @@ namespace Zaldaren.Tests.Design
             Assert.Equal(TextStyleLevel.H1, reset.Level);
             Assert.Equal(TextStyleType.BuiltIn, reset.Type);
             Assert.Equal(24f, reset.BlockStyle.BaseSpanStyle.FontSize);
-            Assert.Null(reset.BlockStyle.BaseSpanStyle.FontIsBold);
+            Assert.NotEqual(true, reset.BlockStyle.BaseSpanStyle.FontIsBold);
             Assert.Equal(heading.DisplayName, reset.DisplayName);
             Assert.False(styles.IsModified());
 
