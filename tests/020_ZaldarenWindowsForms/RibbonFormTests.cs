@@ -98,10 +98,18 @@ namespace Zaldaren.Tests.WindowsForms
             using var form = new TestRibbonForm(button);
             form.ShowLaidOut();
             form.Activate();
-            // The window manager's answer, which activates the form, comes through the X server.
+            // The window manager's answer, which activates the form, comes through the X server; on a busy
+            // machine a request can come before the window is mapped, so it is asked again now and then.
             var activation = System.Diagnostics.Stopwatch.StartNew();
-            while (Form.ActiveForm != form && activation.Elapsed < TimeSpan.FromSeconds(10))
+            for (var asked = TimeSpan.Zero; Form.ActiveForm != form && activation.Elapsed < TimeSpan.FromSeconds(60);)
+            {
                 Application.DoEvents();
+                if (activation.Elapsed - asked > TimeSpan.FromSeconds(2))
+                {
+                    asked = activation.Elapsed;
+                    form.Activate();
+                }
+            }
             Assert.Equal("Paste", button.Text);
             Assert.NotEqual(Rectangle.Empty, button.Bounds);
 
