@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
+using System.Reflection;
 using System.Threading;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Xunit;
@@ -167,8 +169,23 @@ namespace Zaldaren.Tests.Bootstrapper
         /// <summary>The engine's part of starting the application, without running it (its Run needs WPF).</summary>
         private void Start(params string[] commandLine)
         {
+            UseClientConfiguration();
             application = Assert.IsType<ZaldarenBootstrapperApplication>(burn.Create(commandLine));
             engine = new EngineWrapper(application.Engine);
+        }
+
+        /// <summary>
+        /// Under Mono, System.Web's HttpUtility (which the translation export calls) swaps the
+        /// process's configuration system for the web one, which does not read this assembly's
+        /// .config and its WiX host section; the client one is put back before the factory reads it.
+        /// </summary>
+        private static void UseClientConfiguration()
+        {
+            var configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+            if (configSystem?.GetValue(null)?.GetType().Name == "HttpConfigurationSystem")
+            {
+                configSystem.SetValue(null, Activator.CreateInstance(typeof(ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
+            }
         }
 
         /// <summary>Plans and applies the action; the overall percentages the application shows.</summary>
