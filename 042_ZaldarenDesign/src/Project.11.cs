@@ -41,7 +41,7 @@ namespace Zaldaren.Design
 
         public IPlayerContent PlayerContent => this;
 
-        public IPlayerOutline Outline => this;
+        public virtual IPlayerOutline Outline => this;
 
         /// <summary>
         /// The player's outline is the project's table of contents.

@@ -1,3 +1,5 @@
+using Zaldaren;
+using Zaldaren.Runtime.Serialization;
 namespace ElbeLia;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Collections;
 using Zaldaren.Windows.Forms.Ribbon;
 using System.Drawing;

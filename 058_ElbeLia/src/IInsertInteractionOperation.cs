@@ -1,3 +1,4 @@
+using ElbeLia.Slides;
 using Zaldaren.Design;
 
 namespace ElbeLia;

@@ -1,3 +1,4 @@
+using ElbeLia.Slides;
 using Zaldaren.Design;
 using Zaldaren.Model;
 using Zaldaren.Undo;

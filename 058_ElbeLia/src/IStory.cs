@@ -2,17 +2,16 @@ using Zaldaren.Capture.Recording;
 using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish;
-using Zaldaren.Design.Publish.Interfaces;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Exceptions;
+using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
 using Zaldaren.Player;
 using Zaldaren.ProjectVisitor;
 using ElbeLia.Capture.Interfaces;
 using ElbeLia.Capture.Recording;
-using ElbeLia.Models.PPTXCaptureOptions;
 using Zaldaren.Windows.Forms.Spelling;
+using IClipboard = Zaldaren.Model.IClipboard;
 
 namespace ElbeLia;
 

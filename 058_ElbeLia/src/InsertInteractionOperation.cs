@@ -1,3 +1,4 @@
+using ElbeLia.Slides;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,5 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren;
 using System;
 using System.Runtime.Serialization;
 using System.Xml.Linq;

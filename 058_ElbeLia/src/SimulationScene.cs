@@ -1,3 +1,5 @@
+using Zaldaren;
+using Zaldaren.Design.Publish;
 using System;
 using System.Xml.Linq;
 using System.Runtime.Serialization;

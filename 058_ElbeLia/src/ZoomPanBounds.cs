@@ -1,3 +1,5 @@
+using Zaldaren;
+using Zaldaren.History;
 using System;
 using System.Drawing;
 using System.Runtime.Serialization;

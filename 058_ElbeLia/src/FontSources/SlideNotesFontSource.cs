@@ -1,3 +1,5 @@
+using Diagnostics = Zaldaren.Diagnostics;
+using System;
 using Zaldaren.Design;
 using Zaldaren.Text;
 using Zaldaren.Undo;

@@ -1,3 +1,4 @@
+using Diagnostics = Zaldaren.Diagnostics;
 using Zaldaren.Design;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Undo;

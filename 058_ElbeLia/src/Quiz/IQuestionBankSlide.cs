@@ -1,3 +1,5 @@
+using Zaldaren.Design.ErrorList.Issues;
+using Zaldaren.Drawing.Imaging;
 using System;
 using System.Collections.Generic;
 using Zaldaren.Design;

@@ -1,3 +1,6 @@
+using MessagePack;
+using Zaldaren;
+using Zaldaren.History;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,7 @@
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren;
+using Zaldaren.Runtime.Serialization;
 using System;
 namespace ElbeLia.Quiz;
 

@@ -1,3 +1,8 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren;
+using Zaldaren.Runtime.Serialization;
 using System;
 namespace ElbeLia.Quiz;
 

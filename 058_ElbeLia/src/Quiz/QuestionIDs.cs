@@ -1,3 +1,8 @@
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren;
+using Zaldaren.History;
+using Zaldaren.Runtime.Serialization;
 using System;
 namespace ElbeLia.Quiz;
 

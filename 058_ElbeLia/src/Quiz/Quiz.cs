@@ -1,3 +1,5 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Linq;

@@ -1,3 +1,9 @@
+using ApplicationDispatcher = Zaldaren.ApplicationDispatcher;
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren.Bridgewater.Player;
+using Zaldaren.Bridgewater.Player.Actions;
+using Zaldaren.Collections.Generic;
+using Zaldaren.Design.Publish.Player;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.History;
 using Zaldaren.Runtime.Serialization;
 using System;

@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Design.Publish;
 using Zaldaren.Player;
 using ElbeLia.Publish;

@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Bridgewater.Frame;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Model.Player;

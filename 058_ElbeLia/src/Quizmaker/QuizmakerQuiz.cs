@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Serialization;
 using Zaldaren.Runtime.Serialization;

@@ -47,7 +47,7 @@ namespace ElbeLia.Quizmaker
                 .ToList();
         }
 
-        protected override ISlide ThumbnailSlide
+        protected internal override ISlide ThumbnailSlide
         {
             get
             {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections;
 using System.Runtime.Serialization;
 using System.Xml.Linq;

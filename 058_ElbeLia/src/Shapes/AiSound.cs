@@ -1,3 +1,5 @@
+using Zaldaren;
+using Zaldaren.Design.Ai.Captions;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

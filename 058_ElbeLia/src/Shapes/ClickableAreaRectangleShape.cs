@@ -1,3 +1,6 @@
+using Zaldaren;
+using Zaldaren.Runtime.Serialization;
+using Zaldaren.Windows.Forms;
 using Zaldaren.Drawing;
 using System;
 using System.Runtime.Serialization;

@@ -1,3 +1,6 @@
+using MessagePack;
+using Zaldaren;
+using Zaldaren.Design.Ai.Captions;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

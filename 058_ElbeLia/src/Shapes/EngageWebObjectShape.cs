@@ -1,5 +1,7 @@
 #region Namespaces
 
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Zaldaren;
 using System;
 using System.Collections.Concurrent;
 using System.Linq;

@@ -1,3 +1,6 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren;
+using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Drawing;

@@ -1,5 +1,6 @@
 namespace ElbeLia.Shapes;
 
+using Zaldaren;
 using System;
 using System.Runtime.Serialization;
 using System.Xml.Linq;

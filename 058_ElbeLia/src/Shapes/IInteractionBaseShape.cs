@@ -1,3 +1,7 @@
+using Enums = Zaldaren.Enums;
+using Undo = Zaldaren.Undo;
+using Dalretro.Audio;
+using MessagePack;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,5 +1,6 @@
 namespace ElbeLia.Shapes;
 
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
 using System;
 using System.Globalization;
 using Zaldaren.Enums;

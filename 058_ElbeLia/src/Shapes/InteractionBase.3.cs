@@ -1,3 +1,5 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren.Timeline.Interfaces.Model;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,3 +1,5 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Design;
 using Zaldaren.Design.ErrorList.Issues;

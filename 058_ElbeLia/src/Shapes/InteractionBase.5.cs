@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Design.Commands;
 using ElbeLia.Slides;
 using ElbeLia.Design;

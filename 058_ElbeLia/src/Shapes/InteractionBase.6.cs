@@ -1,3 +1,6 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren;
+using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Shapes.Simple.Buttons;

@@ -1,3 +1,5 @@
+using Enums = Zaldaren.Enums;
+using MessagePack;
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Actions.bwObjects;
 using Zaldaren.Bridgewater.Player.Actions.Navigation;

@@ -1,5 +1,6 @@
 namespace ElbeLia.Shapes;
 
+using Zaldaren.Windows.Forms;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Drawing;

@@ -1,5 +1,6 @@
 namespace ElbeLia.Shapes;
 
+using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Drawing.Imaging;

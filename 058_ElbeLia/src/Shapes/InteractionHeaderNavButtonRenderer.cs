@@ -1,5 +1,6 @@
 namespace ElbeLia.Shapes;
 
+using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;

@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;

@@ -1,5 +1,6 @@
 #region Namespaces
 
+using Zaldaren;
 using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish;

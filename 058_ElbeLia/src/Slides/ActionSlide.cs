@@ -1,5 +1,6 @@
 #region Using Directives
 
+using Zaldaren;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,3 +1,4 @@
+using Enums = Zaldaren.Enums;
 using Zaldaren.Design;
 using Zaldaren.Enums;
 using ElbeLia.Quiz;

@@ -1,3 +1,5 @@
+using Zaldaren;
+using Zaldaren.Drawing.Theme;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,3 +1,4 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

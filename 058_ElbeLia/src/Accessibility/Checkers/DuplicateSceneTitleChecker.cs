@@ -1,3 +1,4 @@
+using MessagePack;
 using Zaldaren.Design;
 using Zaldaren.Design.Accessibility;
 using Zaldaren.Design.Accessibility.Checkers;

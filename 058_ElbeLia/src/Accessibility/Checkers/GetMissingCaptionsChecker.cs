@@ -1,3 +1,4 @@
+using System;
 using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Design.Accessibility;

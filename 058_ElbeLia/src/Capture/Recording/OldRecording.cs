@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Capture.Recording;
 using Zaldaren.Collections;
 using Zaldaren.Design;

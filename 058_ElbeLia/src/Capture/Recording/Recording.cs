@@ -1,3 +1,5 @@
+using System.Windows.Forms;
+using Zaldaren.History;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

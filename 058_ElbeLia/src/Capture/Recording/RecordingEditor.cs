@@ -1,3 +1,4 @@
+using Diagnostics = Zaldaren.Diagnostics;
 using System;
 using System.Threading;
 using Zaldaren.Capture.Recording;

@@ -1,3 +1,5 @@
+using Threading = Zaldaren.Threading;
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
 using System;
 using System.Collections.Generic;
 using Zaldaren.Capture.Forms;

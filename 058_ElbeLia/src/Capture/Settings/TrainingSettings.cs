@@ -1,3 +1,4 @@
+using Enums = Zaldaren.Enums;
 using System;
 using System.Diagnostics;
 using System.Runtime.Serialization;

@@ -1,3 +1,5 @@
+using System;
+using Zaldaren.Windows.Forms.Configuration;
 using System.IO;
 using Zaldaren.Bridgewater.Player.Actions.Browser;
 using Zaldaren.Bridgewater.Player.Actions.Navigation;

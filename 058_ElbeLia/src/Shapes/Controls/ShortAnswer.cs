@@ -1,3 +1,5 @@
+using MessagePack;
+using Zaldaren;
 using System;
 using System.Collections.Generic;
 using System.Linq;

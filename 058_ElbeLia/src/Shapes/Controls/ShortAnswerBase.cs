@@ -1,3 +1,6 @@
+using MessagePack;
+using Zaldaren;
+using Zaldaren.Drawing.Imaging;
 using System;
 using System.Xml.Linq;
 using System.Windows.Forms;

@@ -1,3 +1,6 @@
+using System.Xml.Linq;
+using Zaldaren;
+using Zaldaren.Runtime.Serialization;
 namespace ElbeLia.Shapes.Controls;
 
 public partial class SliderShape // Data

@@ -1,3 +1,4 @@
+using Zaldaren.Design;
 using System.Collections.Generic;
 namespace ElbeLia.Shapes.Controls;
 

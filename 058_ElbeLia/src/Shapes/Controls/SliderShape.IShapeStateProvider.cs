@@ -1,3 +1,4 @@
+using System;
 namespace ElbeLia.Shapes.Controls;
 
 public partial class SliderShape // IShapeStateProvider

@@ -1,3 +1,17 @@
+using Enums = Zaldaren.Enums;
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using System.Drawing;
+using System.Globalization;
+using Zaldaren;
+using Zaldaren.Collections;
+using Zaldaren.Design;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Design.Shapes.Controls;
+using Zaldaren.Design.Triggers;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.History;
+using Zaldaren.Text.Platform.DirectWrite;
+using Zaldaren.Undo;
 using System;
 using System.Collections.Generic;
 namespace ElbeLia.Shapes.Controls;

@@ -1,3 +1,4 @@
+using Zaldaren.Design;
 namespace ElbeLia.Shapes.Controls;
 
 public partial class SliderShape // IStateData

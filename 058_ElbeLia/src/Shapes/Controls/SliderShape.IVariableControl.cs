@@ -1,3 +1,4 @@
+using Zaldaren.Design.Triggers;
 namespace ElbeLia.Shapes.Controls;
 
 public partial class SliderShape // IVariableControl

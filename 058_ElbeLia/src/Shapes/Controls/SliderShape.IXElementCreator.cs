@@ -1,3 +1,14 @@
+using System.Drawing;
+using Zaldaren.Bridgewater.Player.Accessibility;
+using Zaldaren.Bridgewater.Player.Animations;
+using Zaldaren.Bridgewater.Player.Objects;
+using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+using Zaldaren.Design;
+using Zaldaren.Design.Publish.Player;
+using Zaldaren.Model;
+using Zaldaren.Player;
+using Zaldaren.Resources;
+using Zaldaren.Text.Platform.DirectWrite;
 using System;
 using System.Collections.Generic;
 namespace ElbeLia.Shapes.Controls;

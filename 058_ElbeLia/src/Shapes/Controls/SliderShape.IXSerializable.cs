@@ -1,3 +1,7 @@
+using System;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren.Runtime.Serialization;
 using Zaldaren.Design;
 
 namespace ElbeLia.Shapes.Controls;

@@ -1,3 +1,7 @@
+using System.Drawing;
+using System.Xml.Linq;
+using Zaldaren.Design;
+using Zaldaren.Design.Shapes.Simple;
 using System;
 namespace ElbeLia.Shapes.Controls;
 

@@ -1,3 +1,4 @@
+using Enums = Zaldaren.Enums;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 

@@ -1,3 +1,4 @@
+using Enums = Zaldaren.Enums;
 using Zaldaren.Design;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Drawing.Theme;

@@ -1,3 +1,4 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
 namespace ElbeLia.Shapes.Controls
 {
     using Zaldaren.Enums;

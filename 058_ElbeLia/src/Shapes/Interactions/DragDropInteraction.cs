@@ -1,3 +1,6 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using MessagePack;
+using Zaldaren;
 using System;
 using System.Collections.Generic;
 using System.Linq;

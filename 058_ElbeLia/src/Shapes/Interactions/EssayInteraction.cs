@@ -1,3 +1,5 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren;
 using System;
 using System.Xml.Linq;
 using Zaldaren.Bridgewater.Player.Objects;

@@ -1,3 +1,5 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,3 +1,5 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Program;
 using System;

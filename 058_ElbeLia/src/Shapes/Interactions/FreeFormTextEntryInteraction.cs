@@ -1,5 +1,7 @@
 namespace ElbeLia.Shapes.Interactions;
 
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,3 +1,5 @@
+using Zaldaren;
+using Zaldaren.Drawing.Imaging;
 using System;
 using System.Runtime.Serialization;
 using System.Xml.Linq;

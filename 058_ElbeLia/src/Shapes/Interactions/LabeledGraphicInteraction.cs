@@ -1,3 +1,5 @@
+using Enums = Zaldaren.Enums;
+using Zaldaren;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,3 +1,5 @@
+using ProjectVisitor = Zaldaren.ProjectVisitor;
+using Zaldaren;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

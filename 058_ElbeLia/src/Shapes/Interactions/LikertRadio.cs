@@ -1,3 +1,6 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren;
+using Zaldaren.Design.Publish;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 

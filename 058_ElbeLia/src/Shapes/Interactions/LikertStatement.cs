@@ -1,3 +1,5 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Collections;
 using Zaldaren.Design.Shapes;

@@ -1,3 +1,5 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Shapes;

@@ -1,3 +1,4 @@
+using Zaldaren;
 using System;
 using System.Globalization;
 using System.Runtime.Serialization;

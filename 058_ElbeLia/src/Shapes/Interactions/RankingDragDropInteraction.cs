@@ -1,3 +1,5 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren;
 namespace ElbeLia.Shapes.Interactions {
 
     using Zaldaren.Design;

@@ -1,3 +1,4 @@
+using Zaldaren;
 namespace ElbeLia.Shapes.Interactions {
 
     using Zaldaren.Design;

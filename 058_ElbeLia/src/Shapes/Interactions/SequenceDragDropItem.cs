@@ -1,3 +1,4 @@
+using Zaldaren;
 using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes.Controls;

@@ -1,3 +1,4 @@
+using Zaldaren.Design.Publish;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

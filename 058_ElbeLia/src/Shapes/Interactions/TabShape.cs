@@ -1,3 +1,5 @@
+using Enums = Zaldaren.Enums;
+using Zaldaren;
 using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Interactions.Tabs;

@@ -1,3 +1,12 @@
+using System.Drawing;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren;
+using Zaldaren.Design;
+using Zaldaren.Player;
+using Zaldaren.Runtime.Serialization;
+using Zaldaren.Undo;
 using System;
 using System.Collections.Generic;
 namespace ElbeLia.Shapes.Interactions;

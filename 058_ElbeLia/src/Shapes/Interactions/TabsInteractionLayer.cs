@@ -1,3 +1,4 @@
+using Zaldaren.Drawing.Imaging;
 namespace ElbeLia.Shapes.Interactions;
 
 public sealed class TabsInteractionLayer : InteractionBaseLayer

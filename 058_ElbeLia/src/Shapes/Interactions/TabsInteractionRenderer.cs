@@ -1,3 +1,12 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren;
+using Zaldaren.Design.Shapes.Simple;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Runtime.Serialization;
 using System;
 namespace ElbeLia.Shapes.Interactions;
 

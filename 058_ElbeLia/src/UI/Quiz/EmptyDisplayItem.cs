@@ -1,3 +1,4 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
 using Zaldaren.Design.Commands;
 using Zaldaren.Enums;
 using Zaldaren.Windows.Forms;

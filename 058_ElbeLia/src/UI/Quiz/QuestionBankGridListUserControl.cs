@@ -1,3 +1,5 @@
+using Zaldaren.Globalization.Translation;
+using Zaldaren.Undo;
 using System;
 using System.ComponentModel;
 using System.Reactive.Linq;

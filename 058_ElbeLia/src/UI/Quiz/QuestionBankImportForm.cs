@@ -1,3 +1,4 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
 using System.ComponentModel;
 using System.Windows.Forms;
 using ElbeLia.Properties;

@@ -1,3 +1,4 @@
+using Zaldaren.Undo;
 using System;
 using System.ComponentModel;
 using System.Reactive.Linq;

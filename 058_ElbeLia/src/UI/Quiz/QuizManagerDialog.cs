@@ -1,3 +1,4 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
 namespace ElbeLia.UI.Quiz
 {
     using System;

@@ -1,3 +1,5 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using MessagePack;
 using Zaldaren.Design.Publish;
 using ElbeLia.Properties;
 using ElbeLia.UI.Interaction.FormView;

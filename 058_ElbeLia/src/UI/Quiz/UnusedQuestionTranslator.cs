@@ -1,3 +1,5 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using ElbeLia.Properties;

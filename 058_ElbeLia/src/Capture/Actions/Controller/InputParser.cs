@@ -1,3 +1,5 @@
+using Zaldaren.Player;
+using Zaldaren.Ribbon.Items;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,3 +1,4 @@
+using Zaldaren.Ribbon.Items;
 using Zaldaren.Capture.InputEvents.Interfaces;
 using Zaldaren.Capture.InputEvents.Model;
 using Zaldaren.Enums;

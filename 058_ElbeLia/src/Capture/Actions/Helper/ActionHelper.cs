@@ -20,7 +20,7 @@ public static class ActionHelper
     /// Down, Down2, Down3 and Down4 stand for Left, Middle, Right and Other, as in
     /// DeterminButtonFromInputEvent.
     /// </summary>
-    public static bool IsMouseDownEvent(InputEventType eventType)
+    public static bool IsMouseDownEvent(this InputEventType eventType)
     {
         return eventType == InputEventType.MouseDown
                || eventType == InputEventType.MouseDown2
@@ -28,7 +28,7 @@ public static class ActionHelper
                || eventType == InputEventType.MouseDown4;
     }
 
-    public static bool IsMouseUpEvent(InputEventType eventType)
+    public static bool IsMouseUpEvent(this InputEventType eventType)
     {
         return eventType == InputEventType.MouseUp
                || eventType == InputEventType.MouseUp2
@@ -36,7 +36,7 @@ public static class ActionHelper
                || eventType == InputEventType.MouseUp4;
     }
 
-    public static bool IsDragEvent(ActionType action)
+    public static bool IsDragEvent(this ActionType action)
     {
         return action == ActionType.DragLeft
                || action == ActionType.DragMiddle
@@ -103,7 +103,7 @@ public static class ActionHelper
         }
     }
 
-    public static bool IsKeyboardAction(ActionType actionType)
+    public static bool IsKeyboardAction(this ActionType actionType)
     {
         return actionType == ActionType.KeyboardShortcut || actionType == ActionType.KeyboardTyping;
     }
@@ -111,24 +111,24 @@ public static class ActionHelper
     /// <summary>
     /// Differs from IsKeyboardEvent only in also accepting CaretMoved.
     /// </summary>
-    public static bool IsKeyboardSequenceEvent(InputEventType eventType)
+    public static bool IsKeyboardSequenceEvent(this InputEventType eventType)
     {
         return eventType == InputEventType.CaretMoved
                || eventType == InputEventType.KeyDown
                || eventType == InputEventType.KeyUp;
     }
 
-    public static bool IsKeyboardEvent(InputEventType eventType)
+    public static bool IsKeyboardEvent(this InputEventType eventType)
     {
         return eventType == InputEventType.KeyDown || eventType == InputEventType.KeyUp;
     }
 
-    public static bool IsKeyUpEvent(InputEventType eventType)
+    public static bool IsKeyUpEvent(this InputEventType eventType)
     {
         return eventType == InputEventType.KeyUp;
     }
 
-    public static bool IsKeyDownEvent(InputEventType eventType)
+    public static bool IsKeyDownEvent(this InputEventType eventType)
     {
         return eventType == InputEventType.KeyDown;
     }
@@ -136,14 +136,14 @@ public static class ActionHelper
     /// <summary>
     /// The union of IsWindowToForegroundEvent and IsWindowOpenEvent. Keep these three in sync.
     /// </summary>
-    internal static bool IsWindowEvent(InputEventType inputEventType)
+    internal static bool IsWindowEvent(this InputEventType inputEventType)
     {
         return inputEventType == InputEventType.SystemForegroundEvent
                || inputEventType == InputEventType.WindowActivateEnd
                || inputEventType == InputEventType.WindowPanelOpened;
     }
 
-    internal static bool IsTooltipEvent(InputEventType inputEventType)
+    internal static bool IsTooltipEvent(this InputEventType inputEventType)
     {
         return inputEventType == InputEventType.ToolTipStart;
     }

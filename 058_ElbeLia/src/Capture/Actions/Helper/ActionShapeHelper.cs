@@ -1,3 +1,5 @@
+using Zaldaren;
+using Zaldaren.Design;
 using Zaldaren.Capture.Recording;
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;

@@ -1,3 +1,4 @@
+using Zaldaren.Ribbon.Items;
 using Zaldaren.Capture.InputEvents.Interfaces;
 
 namespace ElbeLia.Capture.Actions.Interfaces;

@@ -1,3 +1,5 @@
+using Diagnostics = Zaldaren.Diagnostics;
+using MessagePack;
 using System;
 using System.Runtime.Serialization;
 using System.Xml.Linq;

@@ -1,3 +1,4 @@
+using Enums = Zaldaren.Enums;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls.Dials;

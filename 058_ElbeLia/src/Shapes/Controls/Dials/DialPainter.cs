@@ -1,3 +1,5 @@
+using Enums = Zaldaren.Enums;
+using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;

@@ -1,3 +1,10 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Dalretro.Audio;
+using Zaldaren;
+using Zaldaren.Bridgewater.Player.Accessibility;
+using Zaldaren.Bridgewater.Player.Objects;
+using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+using Zaldaren.Player;
 namespace ElbeLia.Shapes.Controls.Dials
 {
     using System;

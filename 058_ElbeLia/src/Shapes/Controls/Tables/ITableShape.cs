@@ -1,3 +1,4 @@
+using Enums = Zaldaren.Enums;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;

@@ -1,3 +1,6 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using System;
+using Zaldaren;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Runtime.Serialization;

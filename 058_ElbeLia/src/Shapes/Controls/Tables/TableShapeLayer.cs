@@ -1,3 +1,4 @@
+using Zaldaren.Windows.Forms;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

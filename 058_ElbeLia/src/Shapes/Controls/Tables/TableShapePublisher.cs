@@ -1,3 +1,4 @@
+using Zaldaren.Design.Publish;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;

@@ -1,3 +1,5 @@
+using Zaldaren;
+using Zaldaren.Windows.Forms;
 using System;
 using System.Drawing;
 using System.Runtime.Serialization;

@@ -1,5 +1,10 @@
 namespace ElbeLia.Shapes.Controls.Tables;
 
+using Zaldaren;
+using Zaldaren.Design;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Drawing.Text;
+using Zaldaren.Undo;
 using System;
 using System.Drawing;
 using System.Linq;

@@ -1,3 +1,4 @@
+using Zaldaren;
 using System;
 using System.Runtime.Serialization;
 using System.Xml.Linq;

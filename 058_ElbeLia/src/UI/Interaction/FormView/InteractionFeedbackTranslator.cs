@@ -1,3 +1,4 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
 using System.Collections.Generic;
 using Zaldaren.Collections;
 using Zaldaren.Drawing.Text;

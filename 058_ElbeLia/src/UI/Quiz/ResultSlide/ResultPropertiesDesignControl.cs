@@ -1,3 +1,4 @@
+using MessagePack;
 using Zaldaren.Collections;
 using Zaldaren.Configuration;
 using Zaldaren.Design;

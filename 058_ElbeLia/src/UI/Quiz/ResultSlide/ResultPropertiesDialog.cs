@@ -1,3 +1,5 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Zaldaren;
 using System.Windows.Forms;
 using Zaldaren.Design;
 using ElbeLia.Properties;

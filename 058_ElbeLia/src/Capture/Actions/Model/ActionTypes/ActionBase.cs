@@ -1,3 +1,5 @@
+using Zaldaren;
+using Zaldaren.Player;
 using System;
 using System.ComponentModel;
 using System.Drawing;

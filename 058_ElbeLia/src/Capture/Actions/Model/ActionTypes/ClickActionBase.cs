@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Design;
 using ElbeLia.Capture.Actions.Helper;
 using ElbeLia.Capture.Actions.Interfaces;

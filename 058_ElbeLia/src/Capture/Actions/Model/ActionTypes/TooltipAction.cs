@@ -1,3 +1,5 @@
+using MessagePack;
+using Zaldaren;
 using System;
 using System.Drawing;
 using System.Runtime.Serialization;

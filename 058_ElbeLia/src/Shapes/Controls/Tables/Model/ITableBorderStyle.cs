@@ -1,3 +1,4 @@
+using Enums = Zaldaren.Enums;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Design;
 using System;

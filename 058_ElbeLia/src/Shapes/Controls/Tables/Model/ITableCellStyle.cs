@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Enums;
 using System;

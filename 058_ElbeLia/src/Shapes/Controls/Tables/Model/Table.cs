@@ -1,3 +1,5 @@
+using System.Drawing;
+using Zaldaren;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

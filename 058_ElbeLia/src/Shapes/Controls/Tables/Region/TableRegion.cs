@@ -1,5 +1,6 @@
 namespace ElbeLia.Shapes.Controls.Tables.Region;
 
+using Zaldaren.Drawing.Imaging;
 using System.Drawing;
 
 using Drawing.Imaging;

@@ -1,5 +1,6 @@
 namespace ElbeLia.Shapes.Controls.Tables.Region;
 
+using Zaldaren.Drawing.Imaging;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren.Bridgewater.Meta;
+using Zaldaren.Design;
+using Zaldaren.Design.Publish;
+using Zaldaren.Design.Publish.Player;
+using Zaldaren.Design.Publish.Player.Toc.Model;
+using Zaldaren.Enums;
+using Zaldaren.Globalization;
+using Zaldaren.Package;
+using Zaldaren.Player;
+using Zaldaren.Runtime.Serialization;
+using Zaldaren.Translation;
+using ElbeLia.Capture.Interfaces;
+using ElbeLia.Capture.Recording;
+using IQuizManager = ElbeLia.IQuizManager;
+using ILanguage = Zaldaren.Translation.ILanguage;
+using IRecordings = Zaldaren.Capture.Recording.IRecordings;
+using Recordings = Zaldaren.Capture.Recording.Recordings;
+
+namespace ElbeLia
+{
+    /// <summary>
+    /// The story: the project that the authoring program makes, saves and opens (a quiz is a story
+    /// too). Beside what every project holds, it holds the quizzes and question banks, the
+    /// recordings its step slides are made from, the editor that reads them and the cursors they
+    /// show.
+    /// </summary>
+    [Serializable]
+    public class Story : Project, IStory, IPlayerLastViewedVariable
+    {
+        private readonly Dictionary<RecordingMode, ITrainingSettings> trainingSettings = new Dictionary<RecordingMode, ITrainingSettings>();
+        private IQuizManager quizManager;
+        private IRecordings recordings = new Recordings();
+        private CursorContext cursorContext = new CursorContext();
+        private IScenes readScenes;
+        [NonSerialized]
+        private RecordingEditor recordingEditor;
+
+        public Story(StoryFile storyFile, Guid? projectGuid = null) : base(storyFile, projectGuid)
+        {
+        }
+
+        public Story(XElement xelement, IXContext context) : base(StoryFile.Reading, (Guid?)xelement.Attribute("id"))
+        {
+            var sceneList = xelement.Element("sceneLst");
+            if (sceneList != null)
+            {
+                readScenes = new StorylineScenes(sceneList, context) { Project = this };
+            }
+        }
+
+        protected Story(SerializationInfo info, StreamingContext context) : base(StoryFile.CurrentFile, null)
+        {
+        }
+
+        /// <summary>The story file that holds this story.</summary>
+        public StoryFile StoryFile => (StoryFile)ProjectFile;
+
+        /// <summary>The quizzes and question banks of the story.</summary>
+        public IQuizManager QuizManager => quizManager;
+
+        /// <summary>The recordings that the story's step slides were made from.</summary>
+        public IRecordings Recordings => recordings;
+
+        /// <summary>The one editor through which the story's recordings are read (made on first use).</summary>
+        public RecordingEditor RecordingEditor => recordingEditor ??= new RecordingEditor();
+
+        /// <summary>The mouse cursors that the story's recordings show.</summary>
+        public CursorContext CursorContext => cursorContext;
+
+        /// <summary>The name of a slide in the program's words, one and many (a quiz says "question").</summary>
+        protected virtual string MonikerSingular => global::Zaldaren.Resources.Properties.Resources.Slide;
+
+        protected virtual string MonikerPlural => global::Zaldaren.Resources.Properties.Resources.Slides;
+
+        /// <summary>The player variable that holds the last slide viewed, one for each story.</summary>
+        public virtual string LastViewedVariable => "LastSlideViewed_" + UniqueKey;
+
+        /// <summary>The number of slides that the published meta data counts as viewable.</summary>
+        protected virtual int MetaViewSlidesCount => Scenes.Sum(scene => scene.Slides.Count);
+
+        /// <summary>
+        /// The training settings for slides made from a recording in the given mode (view, try,
+        /// test); null when the story holds none for it.
+        /// </summary>
+        public ITrainingSettings GetTrainingSettings(RecordingMode recordingMode) =>
+            trainingSettings.TryGetValue(recordingMode, out var settings) ? settings : null;
+
+        /// <summary>The quiz whose result slide has the given guid; null when none has.</summary>
+        public IQuiz GetQuiz(Guid resultSlideGuid) =>
+            QuizManager?.GetAllQuizzes().FirstOrDefault(quiz => quiz.ResultSlideGuid == resultSlideGuid);
+
+        /// <summary>Whether a scene of the story shows the asset with changes not yet written.</summary>
+        public bool AssetIsDirty(Guid assetGuid) => Scenes.Any(scene => scene.AssetIsDirty(assetGuid));
+
+        /// <summary>Has every scene take up the asset's changes.</summary>
+        public void UpdateForAsset(Guid assetGuid)
+        {
+            foreach (var scene in Scenes)
+            {
+                scene.UpdateForAsset(assetGuid);
+            }
+        }
+
+        /// <summary>The scenes read from the story's file, else new ones.</summary>
+        protected override IScenes CreateScenesInstance() => readScenes ?? new StorylineScenes(this);
+
+        protected override IPlayersFactory CreatePlayersFactory() => Zaldaren.Design.ProjectFile.ProjectRules.CreatePlayersFactory(this);
+
+        public override bool CanPublish => Scenes.Any(scene => scene.Slides.Count > 0);
+
+        public override int MaxLMSViewCount => MetaViewSlidesCount;
+
+        public override bool HasFirstLevelAnimations => false;
+
+        public override bool HasSlidesWithNavigationButtons => false;
+
+        public override IList<IPlayerTranscript> Transcripts => new List<IPlayerTranscript>();
+
+        public override int GetPublishFlags(PlayerParts parts) => (int)parts;
+
+        public override bwMeta GetMetaObject(IPlayerService service, ILanguage language) => new bwMeta();
+
+        public override IList<string> GetReviewModeLayoutSlideTypes() => new List<string>();
+
+        public override void RestoreExtraData(Dictionary<object, Guid> extraData, Action<IClipboardProjectDataProvider> updateAssets)
+        {
+        }
+
+        public override void UpgradeReviewPlaceholders()
+        {
+        }
+
+        public override void TryUpgradeTranslationSourceCheckSums()
+        {
+        }
+
+        public override bool CheckForTranslationUpdates(IEnumerable<ILanguage> languages, TranslationItemUpdateProcessor translationItemProcessor = null) => false;
+
+        public override IReadOnlyDictionary<ILanguage, TranslationUpdateCount> CountTranslationUpdates(IEnumerable<ILanguage> languages) =>
+            languages.ToDictionary(language => language, _ => new TranslationUpdateCount(0, 0));
+
+        public override IDictionary<string, object> CreatePublishStartAnalyticsProperties() => new Dictionary<string, object>();
+
+        public override IDictionary<string, object> CreatePublishEndAnalyticsProperties() => new Dictionary<string, object>();
+
+        public override void Repair(IPackageErrors errors)
+        {
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+        }
+
+        public override void OnDeserialization(object sender)
+        {
+        }
+    }
+}

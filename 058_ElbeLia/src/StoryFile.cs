@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Linq;
+using Zaldaren.Design;
+using Zaldaren.Design.Document;
+using Zaldaren.Design.ErrorList.Analytics;
+using Zaldaren.Model;
+using Zaldaren.Package;
+using Zaldaren.Runtime.Serialization;
+using Zaldaren.Threading;
+using Zaldaren.Translation;
+
+namespace ElbeLia
+{
+    /// <summary>
+    /// The story's file: how a story is made new, saved to its package and read back.
+    /// </summary>
+    public class StoryFile : ProjectFile
+    {
+        private const int MajorFileVersion = 3;
+
+        [ThreadStatic]
+        private static StoryFile reading;
+
+        public StoryFile() : this(new EnvironmentOperations(MajorFileVersion))
+        {
+        }
+
+        protected StoryFile(IEnvironmentOperations environmentOperations) : base(environmentOperations)
+        {
+        }
+
+        /// <summary>The story file whose package is being read (the file a story read from XML belongs to).</summary>
+        internal static StoryFile Reading => reading ?? CurrentFile;
+
+        public static StoryFile CurrentFile => Current as StoryFile;
+
+        public static Story CurrentProject => CurrentFile?.Story;
+
+        /// <summary>Raised when a scene has become another kind of scene (a recording's scene a plain one).</summary>
+        public static event EventHandler<SceneEventArgs> SceneTypeChanged;
+
+        public static void NotifySceneTypeChanged(IScene scene)
+        {
+            if (CurrentFile?.CanRaiseEvents ?? true)
+            {
+                SceneTypeChanged?.Invoke(CurrentFile, new SceneEventArgs(scene));
+            }
+        }
+
+        public Story Story => Project as Story;
+
+        public override ProjectPackageProperties Properties { get; } = new ProjectPackageProperties();
+
+        public override ILayoutIssuesAnalyticsTracker LayoutIssuesAnalyticsTracker => null;
+
+        public override bool Save() => SaveToFile(FileName);
+
+        /// <summary>
+        /// Writes the story to a package beside the file and then puts it in the file's place, so
+        /// a failed save leaves the file as it was.
+        /// </summary>
+        public override bool SaveToFile(string fileName, bool addToMru = true)
+        {
+            var isNew = IsNew;
+            var folder = Path.GetDirectoryName(Path.GetFullPath(fileName)) ?? string.Empty;
+            var tempFile = Path.Combine(folder, Path.GetRandomFileName());
+            try
+            {
+                using (var package = StoryPackage.Create(tempFile))
+                {
+                    SaveDocument(package);
+                }
+
+                OnSavingTempPackage(tempFile, fileName);
+                if (File.Exists(fileName))
+                {
+                    File.Delete(fileName);
+                }
+
+                File.Move(tempFile, fileName);
+                FileName = fileName;
+                OnSaved(fileName, isNew);
+                return true;
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                if (File.Exists(tempFile))
+                {
+                    File.Delete(tempFile);
+                }
+
+                OnSaveFailed(fileName, isNew, ex);
+                return false;
+            }
+        }
+
+        public override bool SaveDocument(IPackage package, bool setAsNotNew = true, bool useWaitCursor = true)
+        {
+            Story.SaveToPackage(package, XContextState.File);
+            package.Save();
+            if (setAsNotNew)
+            {
+                IsNew = false;
+            }
+
+            IsDirty = false;
+            return true;
+        }
+
+        /// <summary>Reads the story from its file; Fail when the file is no story package.</summary>
+        public override OpenResult LoadFromFile(string fileName, bool readOnly = false, bool forceUpgrade = false)
+        {
+            var package = OpenPackage(fileName);
+            if (package?.MainPart == null)
+            {
+                package?.Dispose();
+                return OpenResult.Fail;
+            }
+
+            NotifyBeginLoading();
+            reading = this;
+            try
+            {
+                using (var context = new XStreamingContext(package, XContextState.File, FileVersionEnforcer))
+                {
+                    Load(package, context, readOnly);
+                }
+            }
+            finally
+            {
+                reading = null;
+            }
+
+            return OpenResult.Success;
+        }
+
+        /// <summary>Opens a story package to read; null when the file is missing or no package.</summary>
+        public static IPackage OpenPackage(string fileName)
+        {
+            if (!File.Exists(fileName))
+            {
+                return null;
+            }
+
+            try
+            {
+                return StoryPackage.OpenReadOnly(fileName);
+            }
+            catch (Exception ex) when (ex is IOException || ex is InvalidDataException || ex is UnauthorizedAccessException)
+            {
+                return null;
+            }
+        }
+
+        public override bool ExportLanguageToPath(ILanguage language, string exportPath, IProgress progress) => false;
+
+        public override void NotifyScenesPasted(IReadOnlyList<IScene> scenes)
+        {
+        }
+
+        public override bool CheckIfFileChanged() => false;
+
+        public override void NotifyShapeTimeChanged(IReadOnlyList<IShape> shapes)
+        {
+        }
+
+        public override bool SaveAutoRecoveryInformation(string filePath) => false;
+
+        protected override IProject CreateProjectInstance(Guid? projectGuid = null) => new Story(this, projectGuid);
+
+        protected override IProject CreateProjectInstance(XElement xelement, IXContext context) => new Story(xelement, context);
+
+        /// <summary>
+        /// The program's class factory reads the story's elements (the story's own one, exClassFactory,
+        /// is not built yet).
+        /// </summary>
+        protected override IClassFactory CreateClassFactoryInstance() => Zaldaren.Design.Instances.ClassFactory;
+
+        protected override string GetBackupTag(Version fileVersion) => fileVersion?.ToString();
+    }
+}
