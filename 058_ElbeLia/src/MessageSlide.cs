@@ -1,4 +1,4 @@
-using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 using Zaldaren;
 using System;
 using System.Runtime.Serialization;
@@ -176,7 +176,7 @@ namespace ElbeLia
 			// Title centre y; the body goes 80 below it, at 180, or at 100 when there is no title.
 			var yCenter = 100;
 			
-			using( var editor = new Design.TextEditor() )
+			using( var editor = new Zaldaren.Design.TextEditor() )
 			{
 				if( !String.IsNullOrEmpty( messageSlideType.GetName() ) )
 				{

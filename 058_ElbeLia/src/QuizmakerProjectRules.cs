@@ -1,3 +1,4 @@
+using Bridgewater = Zaldaren.Bridgewater;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;

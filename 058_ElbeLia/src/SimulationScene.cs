@@ -4,7 +4,7 @@ using System;
 using System.Xml.Linq;
 using System.Runtime.Serialization;
 using Zaldaren.Design;
-using Zaldaren.Design.Slides;
+using static Zaldaren.Design.Slides;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Player;

@@ -7,7 +7,7 @@ namespace ElbeLia;
 /// <summary>
 /// Provides all the global variables used when replacing variables on the users slides
 /// </summary>
-internal sealed class VariableProviderService : Design.Triggers.IVariableProviderService
+internal sealed class VariableProviderService : Zaldaren.Design.Triggers.IVariableProviderService
 {
     #region Privates
 
@@ -35,11 +35,11 @@ internal sealed class VariableProviderService : Design.Triggers.IVariableProvide
     /// <summary>
     /// Gets the value of the passed local variable used when replacing variables on the users slides
     /// </summary>
-    public (string replacementValue, Design.Triggers.VariableReplacementValidation variableValidation) GetReplacementValue(string variableName, Design.ISlideBase slide)
+    public (string replacementValue, Zaldaren.Design.Triggers.VariableReplacementValidation variableValidation) GetReplacementValue(string variableName, Zaldaren.Design.ISlideBase slide)
     {
         // The numbering data for the slide is fetched once here and shared by the local functions
         // below.
-        Design.ISlideBase validSlide = slide;
+        Zaldaren.Design.ISlideBase validSlide = slide;
         ISlideNumberingData numberingData = SlideNumberProvider.Get(validSlide);
 
         string GetReplacementValue(string replacementValue, string invalidContextPlaceholder = null)
@@ -58,12 +58,12 @@ internal sealed class VariableProviderService : Design.Triggers.IVariableProvide
         // "0%" on a regular slide.
         string GetInvalidContextPlaceholder(string slidePlaceholder, string invalidContextPlaceholder)
         {
-            if (validSlide is Design.IMasterSlide)
+            if (validSlide is Zaldaren.Design.IMasterSlide)
             {
                 return invalidContextPlaceholder;
             }
 
-            if (validSlide is Design.ILayout)
+            if (validSlide is Zaldaren.Design.ILayout)
             {
                 return invalidContextPlaceholder;
             }
@@ -76,7 +76,7 @@ internal sealed class VariableProviderService : Design.Triggers.IVariableProvide
             return slidePlaceholder;
         }
 
-        Design.Triggers.VariableReplacementValidation Validate(bool menuVariable = false, bool projectVariable = false)
+        Zaldaren.Design.Triggers.VariableReplacementValidation Validate(bool menuVariable = false, bool projectVariable = false)
         {
             var validation = Design.Triggers.VariableReplacementValidation.None;
             // Flags are OR-ed, so one variable can report both a menu and a project requirement.
@@ -92,7 +92,7 @@ internal sealed class VariableProviderService : Design.Triggers.IVariableProvide
             return validation;
         }
 
-        (string replacementValue, Design.Triggers.VariableReplacementValidation variableValidation) PopulateAndReturnStoryVariable(string varName)
+        (string replacementValue, Zaldaren.Design.Triggers.VariableReplacementValidation variableValidation) PopulateAndReturnStoryVariable(string varName)
         {
             string replaceWith = VariableDefaultValue(varName);
             // A null default means the name is not a project variable at all. The raw "%name%"
@@ -217,7 +217,7 @@ internal sealed class VariableProviderService : Design.Triggers.IVariableProvide
     /// <summary>
     /// Gets a customized tooltip for one of the system variables or for a project variable
     /// </summary>
-    public string GetToolTip(string variableName, Design.ISlideBase slide)
+    public string GetToolTip(string variableName, Zaldaren.Design.ISlideBase slide)
     {
         string FormatToolTip(string toolTipTitle, string toolTipDescription)
         {
@@ -366,7 +366,7 @@ internal sealed class VariableProviderService : Design.Triggers.IVariableProvide
     /// A variable cannot be edited if it is one of the slide-number variables, a quiz variable, or
     /// one the trigger variables mark as read-only by its Guid.
     /// </summary>
-    public bool IsValueReadonly(Design.Triggers.IVariable variable) => SlideNumberVariables.Contains(variable.Guid) || variable.VariableType == Zaldaren.Enums.VariableType.QuizVariable || Design.Triggers.Variables.IsVariableReadOnly(variable.Guid);
+    public bool IsValueReadonly(Zaldaren.Design.Triggers.IVariable variable) => SlideNumberVariables.Contains(variable.Guid) || variable.VariableType == Zaldaren.Enums.VariableType.QuizVariable || Design.Triggers.Variables.IsVariableReadOnly(variable.Guid);
 
     #endregion
 }

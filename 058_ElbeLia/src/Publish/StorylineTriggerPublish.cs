@@ -20,7 +20,7 @@ using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
 using Zaldaren.Player;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 
 namespace ElbeLia.Publish
 {
@@ -41,7 +41,7 @@ namespace ElbeLia.Publish
 		{
 			// The trigger's own slide is replaced when the custom action data names a different
 			// slide, so results are printed for that slide's quiz.
-			Design.ISlide slide = trigger.FindSlideFromTrigger();
+			Zaldaren.Design.ISlide slide = trigger.FindSlideFromTrigger();
 			if ( slide != null && trigger.Data.CustomActionData.Guid != slide.Guid )
 			{
 				slide = trigger.FindSlideFromGuid( trigger.Data.CustomActionData.Guid );

@@ -15,7 +15,7 @@ using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.Triggers.Conditions;
-using Zaldaren.Design.Triggers.Variables;
+using static Zaldaren.Design.Triggers.Variables;
 using Zaldaren.Enums;
 using Zaldaren.Model.Player;
 using Zaldaren.Player;

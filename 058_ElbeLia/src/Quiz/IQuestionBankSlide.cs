@@ -1,3 +1,4 @@
+using Bridgewater = Zaldaren.Bridgewater;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Drawing.Imaging;
 using System;

@@ -13,7 +13,7 @@ namespace ElbeLia.Quizmaker
     [XmlRoot("player")]
     public sealed class QuizmakerPlayerData : PlayerData
     {
-        public QuizmakerPlayerData(Design.IProject project) : base(project)
+        public QuizmakerPlayerData(Zaldaren.Design.IProject project) : base(project)
         {
         }
 
@@ -82,7 +82,7 @@ namespace ElbeLia.Quizmaker
 
                 if (products == KnownProducts.Quiz || products == KnownProducts.All)
                 {
-                    blocks.Add(new Design.GenericTextBlock(playerString, nameof(PlayerString.Value)));
+                    blocks.Add(new Zaldaren.Design.GenericTextBlock(playerString, nameof(PlayerString.Value)));
                 }
             }
         }

@@ -57,7 +57,7 @@ namespace ElbeLia.Quizmaker
             }
         }
 
-        public QuizmakerQuiz(Story story, Design.ISlideBase resultSlide) : base(story, resultSlide)
+        public QuizmakerQuiz(Story story, Zaldaren.Design.ISlideBase resultSlide) : base(story, resultSlide)
         {
         }
 

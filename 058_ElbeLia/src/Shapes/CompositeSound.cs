@@ -11,7 +11,7 @@ using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai;
-using Zaldaren.Design.Shape.Messages;
+using static Zaldaren.Design.Shape.Messages;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.TextToSpeech;
 using Zaldaren.Design.TextToSpeech.ViewModel;

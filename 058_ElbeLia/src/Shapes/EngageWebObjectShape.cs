@@ -1,6 +1,6 @@
 #region Namespaces
 
-using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 using Zaldaren;
 using System;
 using System.Collections;
@@ -30,7 +30,7 @@ using Zaldaren.Model;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Properties;
-using Zaldaren.StringExtensions;
+using static Zaldaren.StringExtensions;
 using System.Xml.Linq;
 using FolderBrowserDialog = System.Windows.Forms.FolderBrowserDialog;
 using StringExtensions = Zaldaren.StringExtensions.StringExtensions;

@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using Zaldaren.Design;
-using Zaldaren.Design.Assets;
+using static Zaldaren.Design.Assets;
 using Zaldaren.Design.IO;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;

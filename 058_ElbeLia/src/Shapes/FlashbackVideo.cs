@@ -43,7 +43,7 @@ using Zaldaren.Design.Interactivity.Types;
 using Zaldaren.Design.Interactivity.Types.Data;
 using Zaldaren.Design.Transitions;
 using Zaldaren.Drawing.Gdi;
-using Zaldaren.Design.Assets;
+using static Zaldaren.Design.Assets;
 using Zaldaren.Design.Color;
 using Zaldaren.Design.Interactivity.Types.Core;
 using Zaldaren.Drawing.Imaging;

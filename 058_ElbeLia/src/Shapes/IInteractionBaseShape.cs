@@ -1,3 +1,4 @@
+using Bridgewater = Zaldaren.Bridgewater;
 using Enums = Zaldaren.Enums;
 using Undo = Zaldaren.Undo;
 using Dalretro.Audio;
@@ -220,7 +221,7 @@ namespace ElbeLia.Shapes
 
         void PositionMediaShape(IShape mediaShape);
 
-        Zaldaren.Bridgewater.Player.Actions.bwAction GetSubmitAction(Design.Triggers.ITrigger itrigger, string relativePath);
+        Zaldaren.Bridgewater.Player.Actions.bwAction GetSubmitAction(Zaldaren.Design.Triggers.ITrigger itrigger, string relativePath);
 
         Bridgewater.Player.Actions.bwAction GetNextAction();
 
@@ -252,7 +253,7 @@ namespace ElbeLia.Shapes
 
         Zaldaren.Bridgewater.Player.Actions.bwAction GetNextViewedSlideAction();
 
-        Design.IScoringDataProvider AddChoice();
+        Zaldaren.Design.IScoringDataProvider AddChoice();
 
         string GetPlayerLayoutName();
     }

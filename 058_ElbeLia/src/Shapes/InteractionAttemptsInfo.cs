@@ -1,6 +1,6 @@
 namespace ElbeLia.Shapes;
 
-using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 using System;
 using System.Globalization;
 using Zaldaren.Enums;

@@ -1,4 +1,4 @@
-using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Design;

@@ -1,3 +1,4 @@
+using Drawing = Zaldaren.Drawing;
 using Zaldaren;
 using Zaldaren.Design.Commands;
 using ElbeLia.Slides;

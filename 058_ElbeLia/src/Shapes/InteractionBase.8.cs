@@ -51,7 +51,7 @@ using Zaldaren.Design.Publish;
 
 using ElbeLia.Quiz;
 
-using Zaldaren.Design.ProjectFile;
+using static Zaldaren.Design.ProjectFile;
 
 namespace ElbeLia.Shapes
 {
@@ -676,7 +676,7 @@ namespace ElbeLia.Shapes
             }
         }
 
-        public virtual Design.TabOrder.InteractionTabStopBehavior TabStopBehavior
+        public virtual Zaldaren.Design.TabOrder.InteractionTabStopBehavior TabStopBehavior
         {
             get
             {

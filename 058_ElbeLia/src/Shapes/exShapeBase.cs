@@ -10,7 +10,7 @@ using Zaldaren.Drawing.Svg;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Properties;
-using Zaldaren.StringExtensions;
+using static Zaldaren.StringExtensions;
 using Bridgewater.Zaldaren.Design.Publish.Player;
 
 #endregion

@@ -3,7 +3,7 @@
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Snagit;
 using ElbeLia.Properties;
-using Zaldaren.StringExtensions;
+using static Zaldaren.StringExtensions;
 using SnagProject = Zaldaren.Snagit.Project;
 using Zaldaren.Design;
 using Zaldaren.Drawing;

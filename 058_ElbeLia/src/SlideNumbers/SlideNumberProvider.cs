@@ -1,8 +1,8 @@
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish.Player.Toc.Model;
-using Zaldaren.Design.Publish.Player.Toc.Model.TableOfContents.Messages;
-using Zaldaren.Design.SlideBase.Messages;
+using static Zaldaren.Design.Publish.Player.Toc.Model.TableOfContents.Messages;
+using static Zaldaren.Design.SlideBase.Messages;
 using Zaldaren.Design.UI.PlayerProperties.PlayerPropertiesDialog.Messages;
 using Zaldaren.Player;
 using ElbeLia.Quiz;

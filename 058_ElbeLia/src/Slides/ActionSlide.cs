@@ -1,5 +1,6 @@
 #region Using Directives
 
+using ElbeLia.Capture.Recording;
 using Zaldaren;
 using System;
 using System.Collections.Generic;

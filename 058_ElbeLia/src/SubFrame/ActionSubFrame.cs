@@ -1,4 +1,4 @@
-using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -18,7 +18,7 @@ using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Shapes.Controls.Flash.Publish;
-using Zaldaren.Design.Shapes.Controls.Video;
+using static Zaldaren.Design.Shapes.Controls.Video;
 using Zaldaren.Design.Shapes.Controls.Video.SubFrames;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.Triggers.Publish.Actions;

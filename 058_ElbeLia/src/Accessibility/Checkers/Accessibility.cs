@@ -44,7 +44,7 @@ public sealed class AccessibilityModule : Module
         builder.RegisterType<MissingPlayPauseChecker>().AsImplementedInterfaces().InstancePerDependency();
         builder.RegisterType<SlideAdvancesAutomaticallyChecker>().AsImplementedInterfaces().InstancePerDependency();
 
-        builder.RegisterModule(new Design.Accessibility.AccessibilityModule());
+        builder.RegisterModule(new Zaldaren.Design.Accessibility.AccessibilityModule());
     }
 }
 

@@ -1,5 +1,5 @@
 using Threading = Zaldaren.Threading;
-using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 using System;
 using System.Collections.Generic;
 using Zaldaren.Capture.Forms;

@@ -1,4 +1,4 @@
-using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 using System;
 using System.ComponentModel;
 using Zaldaren.Capture.Forms;

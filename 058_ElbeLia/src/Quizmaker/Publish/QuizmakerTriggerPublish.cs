@@ -1,3 +1,4 @@
+using Bridgewater = Zaldaren.Bridgewater;
 using System;
 using Zaldaren.Windows.Forms.Configuration;
 using System.IO;
@@ -16,7 +17,7 @@ using ElbeLia.Quizmaker.Project;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Slides;
 using ElbeLia.Triggers;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 
 namespace ElbeLia.Quizmaker.Publish;
 

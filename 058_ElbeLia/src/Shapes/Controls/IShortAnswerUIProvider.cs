@@ -16,7 +16,7 @@ public interface IShortAnswerUIProvider
 
     Guid InCorrectSlideGuid { get; set; }
 
-    Design.IShapeCollection Shapes { get; set; }
+    Zaldaren.Design.IShapeCollection Shapes { get; set; }
 
     /// <summary>
     /// Read-only here; replace the whole list through SetCorrectAnswers rather than mutating it.

@@ -15,7 +15,7 @@ public interface ISliderShape : IDrawingShape, ITextBox, IUpdateActionControl
 {
     SliderStyle Style { get; set; }
 
-    Design.Triggers.IControlVariable Variable { get; set; }
+    Zaldaren.Design.Triggers.IControlVariable Variable { get; set; }
 
     ISliderShapeRenderer SliderShapeRenderer { get; }
 

@@ -1,3 +1,4 @@
+using Drawing = Zaldaren.Drawing;
 using Enums = Zaldaren.Enums;
 using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
 using System.Drawing;

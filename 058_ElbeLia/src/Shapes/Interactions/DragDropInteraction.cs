@@ -1,4 +1,4 @@
-using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 using MessagePack;
 using Zaldaren;
 using System;
@@ -19,7 +19,7 @@ using Zaldaren.Bridgewater.Player.Quizzing;
 using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.ProjectFile;
+using static Zaldaren.Design.ProjectFile;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
 using Zaldaren.Model;

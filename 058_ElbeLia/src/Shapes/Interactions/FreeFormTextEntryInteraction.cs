@@ -1,6 +1,6 @@
 namespace ElbeLia.Shapes.Interactions;
 
-using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 using Zaldaren;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,5 @@
-using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Drawing = Zaldaren.Drawing;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 using Zaldaren;
 using Zaldaren.Design.Publish;
 using System.Drawing;

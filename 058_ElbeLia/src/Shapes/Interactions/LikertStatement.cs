@@ -1,4 +1,4 @@
-using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Collections;
@@ -108,7 +108,7 @@ namespace ElbeLia.Shapes.Interactions
         {
         }
 
-        public Design.ThemeColor RadioColor
+        public Zaldaren.Design.ThemeColor RadioColor
         {
             get
             {

@@ -1,3 +1,4 @@
+using Bridgewater = Zaldaren.Bridgewater;
 using Enums = Zaldaren.Enums;
 using Zaldaren;
 using Zaldaren.Collections;

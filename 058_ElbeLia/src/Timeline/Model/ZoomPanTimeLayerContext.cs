@@ -1,4 +1,4 @@
-using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 using Zaldaren;
 using System;
 using System.Drawing;
@@ -7,7 +7,7 @@ using System.Xml.Linq;
 using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.Slides;
+using static Zaldaren.Design.Slides;
 using Zaldaren.Enums;
 using Zaldaren.Models.Design.Collections;
 using Zaldaren.Models.Design.Slides;

@@ -1,3 +1,4 @@
+using Drawing = Zaldaren.Drawing;
 using Zaldaren.Globalization.Translation;
 using Zaldaren.Undo;
 using System;
@@ -14,7 +15,7 @@ using Zaldaren.Undo.UndoMessages;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.ApplicationDispatcher;
-using Zaldaren.Globalization.Translation.Messages;
+using static Zaldaren.Globalization.Translation.Messages;
 using Zaldaren.Collections;
 using System.Reactive.Disposables;
 using Resources = ElbeLia.Properties.CaptureResources.Resources;

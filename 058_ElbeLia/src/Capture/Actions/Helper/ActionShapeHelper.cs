@@ -51,7 +51,7 @@ public sealed class ActionShapeHelper
 
     private const int offset = 25;
 
-    public static Design.IShape ForceCreateAnchorlessCalloutFromDelta(ITrainingSettings trainingSettings, IAction action,
+    public static Zaldaren.Design.IShape ForceCreateAnchorlessCalloutFromDelta(ITrainingSettings trainingSettings, IAction action,
         IStorylineRecordingSlide slide, IRecording recording, string text, Point start, Point end, int startTime, int duration)
     {
         var direction = CalcMouseDirection(start, end);
@@ -60,7 +60,7 @@ public sealed class ActionShapeHelper
         return shape;
     }
 
-    public static Design.IShape ForceCreateCalloutFromDelta(ITrainingSettings trainingSettings, IAction action,
+    public static Zaldaren.Design.IShape ForceCreateCalloutFromDelta(ITrainingSettings trainingSettings, IAction action,
         IStorylineRecordingSlide slide, IRecording recording, string text, Point start, Point end, int startTime, int duration)
     {
         var direction = CalcMouseDirection(start, end);
@@ -101,14 +101,14 @@ public sealed class ActionShapeHelper
         return directionFan;
     }
 
-    public static Design.IShape ForceCreateCalloutFromControlLocation(ITrainingSettings trainingSettings,
+    public static Zaldaren.Design.IShape ForceCreateCalloutFromControlLocation(ITrainingSettings trainingSettings,
         IAction action, ISlideBase slide, IRecording recording, string text,
         System.Drawing.Rectangle controlLocation, int starttime, int duration)
     {
         return CreateCallout(true, trainingSettings, action, slide, recording, text, controlLocation, Point.Empty, starttime, duration, true);
     }
 
-    public static Design.IShape CreateCalloutFromControlLocation(ITrainingSettings trainingSettings, IAction action,
+    public static Zaldaren.Design.IShape CreateCalloutFromControlLocation(ITrainingSettings trainingSettings, IAction action,
         ISlideBase slide, IRecording recording, string text,
         System.Drawing.Rectangle controlLocation, int starttime, int duration)
     {
@@ -116,7 +116,7 @@ public sealed class ActionShapeHelper
             starttime, duration, true);
     }
 
-    public static Design.IShape CreateAnchorlessCalloutFromControlLocation(ITrainingSettings trainingSettings, IAction action,
+    public static Zaldaren.Design.IShape CreateAnchorlessCalloutFromControlLocation(ITrainingSettings trainingSettings, IAction action,
         ISlideBase slide, IRecording recording, string text,
         System.Drawing.Rectangle deadZone, int starttime, int duration)
     {
@@ -124,7 +124,7 @@ public sealed class ActionShapeHelper
             duration, false);
     }
 
-    private static Design.IShape CreateCallout(bool force, ITrainingSettings trainingSettings, IAction action, ISlideBase slide, IRecording recording, string text,
+    private static Zaldaren.Design.IShape CreateCallout(bool force, ITrainingSettings trainingSettings, IAction action, ISlideBase slide, IRecording recording, string text,
         System.Drawing.Rectangle deadZone, Point vertex, int starttime, int duration, bool showAnchor,
         ObjectDirection direction = ObjectDirection.None)
     {
@@ -133,7 +133,7 @@ public sealed class ActionShapeHelper
             return null;
         }
 
-        Design.IShape shape = null;
+        Zaldaren.Design.IShape shape = null;
         // Converts the zone from recording space to slide space. If the result is Rectangle.Empty,
         // no callout is created and null is returned.
         deadZone = GetSlideAdjustedDeadZone(action, vertex, deadZone, recording, slide);
@@ -151,7 +151,7 @@ public sealed class ActionShapeHelper
         return shape;
     }
 
-    private static void SetAnchor(Design.IShape shape, Point vertex, bool showAnchor)
+    private static void SetAnchor(Zaldaren.Design.IShape shape, Point vertex, bool showAnchor)
     {
         if (shape.Renderer is ICalloutBaseShapeRenderer renderer)
         {
@@ -163,7 +163,7 @@ public sealed class ActionShapeHelper
         }
     }
 
-    private static Point PlaceCallout(ISlide slide, Design.IShape shape, System.Drawing.Rectangle deadZone, bool usingAnchor,
+    private static Point PlaceCallout(ISlide slide, Zaldaren.Design.IShape shape, System.Drawing.Rectangle deadZone, bool usingAnchor,
         ObjectDirection direction = ObjectDirection.None)
     {
         var point = Point.Empty;
@@ -231,7 +231,7 @@ public sealed class ActionShapeHelper
         bestHorizontal = dict[horizontal];
     }
 
-    private static Point PlaceRight(ISlide slide, Design.IShape shape, System.Drawing.Rectangle deadZone)
+    private static Point PlaceRight(ISlide slide, Zaldaren.Design.IShape shape, System.Drawing.Rectangle deadZone)
     {
         // Inflate grows both sides. The anchor sits anchorOffset pixels outside the zone's right
         // edge, and the callout sits a further offset (25) beyond it, 29 pixels in all.
@@ -246,7 +246,7 @@ public sealed class ActionShapeHelper
         return anchor;
     }
 
-    private static Point PlaceLeft(ISlide slide, Design.IShape shape, System.Drawing.Rectangle deadZone)
+    private static Point PlaceLeft(ISlide slide, Zaldaren.Design.IShape shape, System.Drawing.Rectangle deadZone)
     {
         // Mirrors PlaceRight. The callout's right edge ends 29 pixels left of the original zone.
         deadZone.Inflate(anchorOffset, 0);
@@ -258,7 +258,7 @@ public sealed class ActionShapeHelper
         return anchor;
     }
 
-    private static Point PlaceAbove(ISlide slide, Design.IShape shape, System.Drawing.Rectangle deadZone, DockStyle horizontalDock, bool usingAnchor)
+    private static Point PlaceAbove(ISlide slide, Zaldaren.Design.IShape shape, System.Drawing.Rectangle deadZone, DockStyle horizontalDock, bool usingAnchor)
     {
         deadZone.Inflate(0, anchorOffset);
         var anchor = GetAnchor(new Point(deadZone.Left, deadZone.Top),
@@ -284,7 +284,7 @@ public sealed class ActionShapeHelper
         return anchor;
     }
 
-    private static Point PlaceBelow(ISlide slide, Design.IShape shape, System.Drawing.Rectangle deadZone, DockStyle horizontalDock, bool usingAnchor)
+    private static Point PlaceBelow(ISlide slide, Zaldaren.Design.IShape shape, System.Drawing.Rectangle deadZone, DockStyle horizontalDock, bool usingAnchor)
     {
         deadZone.Inflate(0, anchorOffset);
         var anchor = GetAnchor(new Point(deadZone.Left, deadZone.Bottom),
@@ -335,7 +335,7 @@ public sealed class ActionShapeHelper
         return animation;
     }
 
-    private static Design.IShape CreateCalloutShape(ISlideBase slide, string text, int starttime, int duration)
+    private static Zaldaren.Design.IShape CreateCalloutShape(ISlideBase slide, string text, int starttime, int duration)
     {
         var shape = ShapeFactory.Create<RoundedRectangularCalloutShape>(slide);
         shape.AlwaysShow = false;
@@ -353,16 +353,16 @@ public sealed class ActionShapeHelper
         return shape;
     }
 
-    private static Design.ISlide GetMainSlide(ISlideBase slideBase)
+    private static Zaldaren.Design.ISlide GetMainSlide(ISlideBase slideBase)
     {
-        Design.ISlide mainSlide = null;
-        if (slideBase is Design.ISubSlide subSlide)
+        Zaldaren.Design.ISlide mainSlide = null;
+        if (slideBase is Zaldaren.Design.ISubSlide subSlide)
         {
             mainSlide = subSlide.Slide;
         }
         else
         {
-            mainSlide = (Design.ISlide)slideBase;
+            mainSlide = (Zaldaren.Design.ISlide)slideBase;
         }
 
         return mainSlide;
@@ -451,29 +451,29 @@ public sealed class ActionShapeHelper
         }
     }
 
-    public static Design.IShape CreateHoverCalloutFromControlLocation(ITrainingSettings trainingSettings, IAction action,
+    public static Zaldaren.Design.IShape CreateHoverCalloutFromControlLocation(ITrainingSettings trainingSettings, IAction action,
         System.Drawing.Rectangle controlLocation, IStorylineRecordingSlide slide,
-        IRecording recording, Design.IShape hoverShape, int startTime, int duration)
+        IRecording recording, Zaldaren.Design.IShape hoverShape, int startTime, int duration)
     {
         return CreateHoverCallout(true, trainingSettings, action, action.ActionDescriptionRTF(trainingSettings.Language.Code),
             controlLocation, Point.Empty, slide, recording,
             hoverShape, startTime, duration);
     }
 
-    public static Design.IShape CreateHoverCalloutFromControlLocation(ITrainingSettings trainingSettings,
+    public static Zaldaren.Design.IShape CreateHoverCalloutFromControlLocation(ITrainingSettings trainingSettings,
         IAction action, string text,
         System.Drawing.Rectangle controlLocation, IStorylineRecordingSlide slide,
-        IRecording recording, Design.IShape hoverShape, int startTime, int duration)
+        IRecording recording, Zaldaren.Design.IShape hoverShape, int startTime, int duration)
     {
         return CreateHoverCallout(true, trainingSettings, action, text,
             controlLocation, Point.Empty, slide, recording,
             hoverShape, startTime, duration);
     }
 
-    public static Design.IShape CreateAnchorlessHoverCalloutFromControlLocation(
+    public static Zaldaren.Design.IShape CreateAnchorlessHoverCalloutFromControlLocation(
         ITrainingSettings trainingSettings, IAction action,
         System.Drawing.Rectangle controlLocation, IStorylineRecordingSlide slide, IRecording recording,
-        Design.IShape hoverShape,
+        Zaldaren.Design.IShape hoverShape,
         int startTime, int duration)
     {
         return CreateHoverCallout(false, trainingSettings, action, action.ActionDescriptionRTF(trainingSettings.Language.Code),
@@ -481,12 +481,12 @@ public sealed class ActionShapeHelper
             recording, hoverShape, startTime, duration);
     }
 
-    private static Design.IShape CreateHoverCallout(bool showAnchor, ITrainingSettings trainingSettings,
+    private static Zaldaren.Design.IShape CreateHoverCallout(bool showAnchor, ITrainingSettings trainingSettings,
         IAction action, string text,
         System.Drawing.Rectangle deadzone, Point cursorPosition, IStorylineRecordingSlide slide,
-        IRecording recording, Design.IShape hoverShape, int startTime, int duration)
+        IRecording recording, Zaldaren.Design.IShape hoverShape, int startTime, int duration)
     {
-        Design.IShape shape = null;
+        Zaldaren.Design.IShape shape = null;
         // A hover callout is made only for a text entry or click area, and only when captions are
         // set to OnHover. Otherwise it returns null.
         if ((hoverShape is ITextEntryBase || hoverShape is IClickableArea) &&
@@ -494,7 +494,7 @@ public sealed class ActionShapeHelper
         {
             // The callout lives on its own sub-slide, which is shown when the pointer hovers the
             // shape.
-            var subslide = new Design.SubSlide(slide.SubSlides);
+            var subslide = new Zaldaren.Design.SubSlide(slide.SubSlides);
             subslide.Name = "Hint Caption";
             subslide.Duration = duration;
             shape = CreateCallout(true, trainingSettings, action, subslide, recording,
@@ -513,7 +513,7 @@ public sealed class ActionShapeHelper
     /// Keeps the shape within the slide width, clamping the right edge first. A shape wider than
     /// the slide ends up with Left=10.
     /// </summary>
-    private static void PlaceVertically(Design.ISlide slide, Design.IShape shape)
+    private static void PlaceVertically(Zaldaren.Design.ISlide slide, Zaldaren.Design.IShape shape)
     {
         var slideRect = new System.Drawing.Rectangle(0, 0, slide.Size.Width, slide.Size.Height);
         if (shape.Right > slideRect.Right)
@@ -527,7 +527,7 @@ public sealed class ActionShapeHelper
         }
     }
 
-    private static void PlaceHorizontally(Design.ISlide slide, Design.IShape shape)
+    private static void PlaceHorizontally(Zaldaren.Design.ISlide slide, Zaldaren.Design.IShape shape)
     {
         // Uses StageSize, unlike PlaceVertically, which uses Size. The bottom is clamped first,
         // then the top falls back to 10.
@@ -543,7 +543,7 @@ public sealed class ActionShapeHelper
         }
     }
 
-    public static Design.IShape CreateAlert(ITrainingSettings trainingSettings, Design.ISlide slide, string text, int starttime, int duration, bool force = false)
+    public static Zaldaren.Design.IShape CreateAlert(ITrainingSettings trainingSettings, Zaldaren.Design.ISlide slide, string text, int starttime, int duration, bool force = false)
     {
         if (!force && trainingSettings.ShowHintCaptions != HintCaptionSetting.Visible)
         {
@@ -662,14 +662,14 @@ public sealed class ActionShapeHelper
         return ks;
     }
 
-    public static Design.ISubSlide CreateFeedback(Design.ISlide slide, string text, string containerText)
+    public static Zaldaren.Design.ISubSlide CreateFeedback(Zaldaren.Design.ISlide slide, string text, string containerText)
     {
         var shape = ShapeFactory.Create<RectangleShape>(slide);
         shape.Text = text;
         shape.Left = 10;
         shape.Top = 10;
         shape.Duration = 3000;
-        var container = new Design.SubSlide(slide.SubSlides);
+        var container = new Zaldaren.Design.SubSlide(slide.SubSlides);
         container.Duration = 3000;
         container.Shapes.Add(shape);
         container.Name = containerText;
@@ -782,7 +782,7 @@ public sealed class ActionShapeHelper
         }
     }
 
-    public static Design.IShape CreateHighlightBox(ITrainingSettings trainingSettings, IAction action, Design.ISlide slide, IRecording recording,
+    public static Zaldaren.Design.IShape CreateHighlightBox(ITrainingSettings trainingSettings, IAction action, Zaldaren.Design.ISlide slide, IRecording recording,
         System.Drawing.Rectangle bounds, int startTime, int duration)
     {
         if (!trainingSettings.AddClickHighlightBoxes)
@@ -814,7 +814,7 @@ public sealed class ActionShapeHelper
         return shape;
     }
 
-    public static void ShowSubSlideOnSlideStart(Design.ISlide slide, Design.ISubSlide subslide)
+    public static void ShowSubSlideOnSlideStart(Zaldaren.Design.ISlide slide, Zaldaren.Design.ISubSlide subslide)
     {
         var trigger = TriggerBaseCreator.Create();
         trigger.Data.OnStringEvent = "OnStart";
@@ -825,7 +825,7 @@ public sealed class ActionShapeHelper
         slide.Triggers.Add(trigger);
     }
 
-    public static void ShowSubSlideOnHover(Design.IShape hoverShape, Design.ISubSlide subslide)
+    public static void ShowSubSlideOnHover(Zaldaren.Design.IShape hoverShape, Zaldaren.Design.ISubSlide subslide)
     {
         var trigger = TriggerBaseCreator.Create();
         trigger.Data.OnStringEvent = "OnMouseHover";
@@ -835,7 +835,7 @@ public sealed class ActionShapeHelper
         hoverShape.Triggers.Add(trigger);
     }
 
-    public static ITriggerBase ShowSubSlideOnEvent(Design.IShape shape, Design.ISubSlide subslide, string evt)
+    public static ITriggerBase ShowSubSlideOnEvent(Zaldaren.Design.IShape shape, Zaldaren.Design.ISubSlide subslide, string evt)
     {
         var trigger = TriggerBaseCreator.Create();
         trigger.Data.OnStringEvent = evt;
@@ -899,14 +899,14 @@ public sealed class ActionShapeHelper
         {
             // A click outside the hotspot shows the try-again sub-slide.
             var failureSubslide = InteractionBase.CreateSubSlide(slide, FeedbackSlideType.Try, false, shape);
-            var trigger = GetShowSubSlideOnClickOutsideTrigger(new List<Design.IShape>() { shape },
+            var trigger = GetShowSubSlideOnClickOutsideTrigger(new List<Zaldaren.Design.IShape>() { shape },
                 TriggerType.Correct, failureSubslide);
             slide.Triggers.Add(trigger);
         }
     }
 
     private static ITriggerBase GetShowSubSlideOnClickOutsideTrigger(
-        List<Design.IShape> excludeShapes, TriggerType triggerType, Design.ISubSlide failureSubslide)
+        List<Zaldaren.Design.IShape> excludeShapes, TriggerType triggerType, Zaldaren.Design.ISubSlide failureSubslide)
     {
         var trigger = TriggerBaseCreator.Create(String.Empty, triggerType);
         trigger.Data.OnStringEvent = "OnClicksOutSide";
@@ -938,24 +938,24 @@ public sealed class ActionShapeHelper
     }
 
     private static ITriggerBase CreateDontShowAnimationTrigger(IActionSlide slide, IClickableAreaRectangleShape shape,
-        Design.ISubSlide successSubslide, IAction action, ITrainingSettings trainingSettings)
+        Zaldaren.Design.ISubSlide successSubslide, IAction action, ITrainingSettings trainingSettings)
     {
         return CreateAnimationTrigger(slide, shape, successSubslide,
             action, trainingSettings, false);
     }
 
     private static ITriggerBase CreateShowAnimationTrigger(IActionSlide slide, IClickableAreaRectangleShape shape,
-        Design.ISubSlide successSubslide, IAction action, ITrainingSettings trainingSettings)
+        Zaldaren.Design.ISubSlide successSubslide, IAction action, ITrainingSettings trainingSettings)
     {
         return CreateAnimationTrigger(slide, shape, successSubslide,
             action, trainingSettings, true);
     }
 
     private static ITriggerBase CreateAnimationTrigger(IActionSlide slide, IClickableAreaRectangleShape shape,
-        Design.ISubSlide successSubslide, IAction action, ITrainingSettings trainingSettings, bool showAnimation)
+        Zaldaren.Design.ISubSlide successSubslide, IAction action, ITrainingSettings trainingSettings, bool showAnimation)
     {
         ITriggerBase trigger1 = null;
-        Design.IShape shapeToAttachEvent = shape;
+        Zaldaren.Design.IShape shapeToAttachEvent = shape;
         string evt = GetTriggerClickEventFromAction(action);
         // With an action animation, the click plays the animation. The follow-up trigger then goes
         // on the animation's completion, so feedback appears only after it finishes.
@@ -1124,7 +1124,7 @@ public sealed class ActionShapeHelper
         return null;
     }
 
-    public static bool CreateShortcutTrigger(ITrainingSettings trainingSettings, IStorylineRecordingSlide slide, Design.IShape shape,
+    public static bool CreateShortcutTrigger(ITrainingSettings trainingSettings, IStorylineRecordingSlide slide, Zaldaren.Design.IShape shape,
         IKeyboardShortcutAction action)
     {
         if (!trainingSettings.AddClickBoxesAndKeyboardInputs)
@@ -1163,7 +1163,7 @@ public sealed class ActionShapeHelper
         return true;
     }
 
-    internal static void CreateResultSlide(Design.IScene scene, ITrainingSettings trainingSettings)
+    internal static void CreateResultSlide(Zaldaren.Design.IScene scene, ITrainingSettings trainingSettings)
     {
         if (trainingSettings.CreateResultSlide)
         {

@@ -1,4 +1,5 @@
-using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using Bridgewater = Zaldaren.Bridgewater;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 using Dalretro.Audio;
 using Zaldaren;
 using Zaldaren.Bridgewater.Player.Accessibility;
@@ -36,7 +37,7 @@ namespace ElbeLia.Shapes.Controls.Dials
     using Bridgewater.Player.Objects;
     using Bridgewater.Player.Objects.StageObjects;
     using Bridgewater.Shapes;
-    using Player;
+    using static Player;
 
     /// <summary>
     /// Represents a dial shape.

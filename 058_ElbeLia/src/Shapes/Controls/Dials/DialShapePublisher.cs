@@ -1,3 +1,4 @@
+using Drawing = Zaldaren.Drawing;
 using System.Linq;
 using Zaldaren.Bridgewater;
 using Zaldaren.Bridgewater.Player.Actions;

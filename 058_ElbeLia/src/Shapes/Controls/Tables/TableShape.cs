@@ -1,4 +1,4 @@
-using CaptureResources = ElbeLia.Properties.CaptureResources.Resources;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 using ElbeLia.Shapes.Controls.Tables.Model;
 using ElbeLia.Shapes.Controls.Tables.Region;
 using ElbeLia.Tables;

@@ -1,5 +1,7 @@
 namespace ElbeLia.Shapes.Controls.Tables;
 
+using Collections = Zaldaren.Collections;
+using Drawing = Zaldaren.Drawing;
 using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;

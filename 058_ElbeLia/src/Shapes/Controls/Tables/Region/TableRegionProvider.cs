@@ -1,5 +1,6 @@
 namespace ElbeLia.Shapes.Controls.Tables.Region;
 
+using Drawing = Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using System;
 using System.Collections.Generic;
