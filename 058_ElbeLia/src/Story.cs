@@ -148,9 +148,19 @@ namespace ElbeLia
 
         public override IDictionary<string, object> CreatePublishEndAnalyticsProperties() => new Dictionary<string, object>();
 
+        /// <summary>
+        /// Recovers the assets whose data the package lost (from their files where these still
+        /// stand); RepairMessage lists the slides and objects that lost media for good.
+        /// </summary>
         public override void Repair(IPackageErrors errors)
         {
+            var repairer = new StoryRepairer(this, errors);
+            repairer.Repair();
+            RepairMessage = repairer.Message;
         }
+
+        /// <summary>What the last repair could not recover, one line each; empty when it recovered all.</summary>
+        public string RepairMessage { get; private set; } = string.Empty;
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {

@@ -51,6 +51,9 @@ namespace ElbeLia
 
         public Story Story => Project as Story;
 
+        /// <summary>Whether the story was repaired when it was read (its package had lost data).</summary>
+        public bool Repaired { get; private set; }
+
         public override ProjectPackageProperties Properties { get; } = new ProjectPackageProperties();
 
         public override ILayoutIssuesAnalyticsTracker LayoutIssuesAnalyticsTracker => null;
@@ -126,6 +129,12 @@ namespace ElbeLia
                 using (var context = new XStreamingContext(package, XContextState.File, FileVersionEnforcer))
                 {
                     Load(package, context, readOnly);
+                }
+
+                if (package.Errors?.HasErrors == true)
+                {
+                    Story.Repair(package.Errors);
+                    Repaired = true;
                 }
             }
             finally

@@ -12,6 +12,9 @@ using Zaldaren.ThreeSixty.Model;
 using Autofac;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using IAsset = Zaldaren.Design.IAsset;
 
 namespace ElbeLia;
 

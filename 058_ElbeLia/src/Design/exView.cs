@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Windows.Forms;
 using System.Collections.Frozen;
 using System.Collections.Generic;

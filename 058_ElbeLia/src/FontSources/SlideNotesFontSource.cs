@@ -1,3 +1,4 @@
+using System.Linq;
 using Diagnostics = Zaldaren.Diagnostics;
 using System;
 using Zaldaren.Design;

@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Design;
 using ElbeLia.Shapes.Controls.Tables;
 using ElbeLia.Shapes.Controls.Tables.Model;

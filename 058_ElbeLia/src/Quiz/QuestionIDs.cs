@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren;

@@ -7,7 +7,6 @@ using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish;
-using Zaldaren.Design.Serialization;
 using Zaldaren.History;
 using Zaldaren.Runtime.Serialization;
 

@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Collections;
 using Zaldaren.Design.Publish;
-using Zaldaren.Design.Serialization;
 
 namespace ElbeLia.Quiz
 {

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Collections;
 using Zaldaren.Design.Publish;
-using Zaldaren.Design.Serialization;
 using Zaldaren.History;
 using Zaldaren.Runtime.Serialization;
 

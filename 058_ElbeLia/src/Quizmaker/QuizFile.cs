@@ -4,7 +4,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Document;
 using Zaldaren.Design.ExampleStory;
 using Zaldaren.Design.Playback;
-using Zaldaren.Design.Serialization;
 using Zaldaren.Doubles;
 using Zaldaren.Globalization;
 using Zaldaren.Model;

@@ -1,6 +1,5 @@
 using Zaldaren;
 using Zaldaren.Design.Publish;
-using Zaldaren.Design.Serialization;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Quiz;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Design.Publish;
-using Zaldaren.Design.Serialization;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Quiz;
 

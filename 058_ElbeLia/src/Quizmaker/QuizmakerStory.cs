@@ -12,7 +12,6 @@ using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Publish.Player.Commands.Completion;
 using Zaldaren.Design.Publish.Player.Toc.Model;
-using Zaldaren.Design.Serialization;
 using Zaldaren.Model.Player;
 using Zaldaren.Player;
 using Zaldaren.Resources.Properties;

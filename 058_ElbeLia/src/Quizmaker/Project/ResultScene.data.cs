@@ -5,7 +5,6 @@ using Zaldaren.Design.Document;
 using Zaldaren.Design.Screen;
 using Zaldaren.Enums;
 using Zaldaren.Model;
-using Zaldaren.Model.Serialization;
 using Zaldaren.Runtime.Remoting;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.ThreeSixty.Model;

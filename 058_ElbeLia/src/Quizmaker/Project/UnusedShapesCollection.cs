@@ -5,7 +5,6 @@ using System.Xml.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Document;
 using Zaldaren.History;
-using Zaldaren.Model.Serialization;
 using Zaldaren.Runtime.Serialization;
 
 namespace ElbeLia.Quizmaker.Project

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Drawing;
 using System.IO;
 using System.Runtime.Serialization;

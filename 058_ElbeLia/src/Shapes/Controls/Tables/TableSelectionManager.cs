@@ -1,3 +1,4 @@
+using System.Linq;
 using CaptureResources = ElbeLia.Properties.CaptureResources;
 using System;
 using Zaldaren;

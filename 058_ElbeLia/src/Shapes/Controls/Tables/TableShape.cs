@@ -1,3 +1,4 @@
+using System.Linq;
 using CaptureResources = ElbeLia.Properties.CaptureResources;
 using ElbeLia.Shapes.Controls.Tables.Model;
 using ElbeLia.Shapes.Controls.Tables.Region;
