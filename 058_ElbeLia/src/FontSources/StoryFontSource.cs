@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish.Player;

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Zaldaren.Design;
 namespace ElbeLia.Shapes.Controls;

@@ -1,3 +1,4 @@
+using System;
 using Zaldaren;
 using System.Xml.Linq;
 using Zaldaren.Collections;
