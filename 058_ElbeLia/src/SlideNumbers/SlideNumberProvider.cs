@@ -3,7 +3,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Publish.Player.Toc.Model;
 using static Zaldaren.Design.Publish.Player.Toc.Model.TableOfContents.Messages;
 using static Zaldaren.Design.SlideBase.Messages;
-using Zaldaren.Design.UI.PlayerProperties.PlayerPropertiesDialog.Messages;
+using static Zaldaren.Design.UI.PlayerProperties.PlayerPropertiesDialog.Messages;
 using Zaldaren.Player;
 using ElbeLia.Quiz;
 using ElbeLia.Quizmaker.Project;

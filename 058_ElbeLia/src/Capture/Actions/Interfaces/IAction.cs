@@ -1,4 +1,3 @@
-using Zaldaren.Capture.Commands;
 using Zaldaren.Capture.InputEvents.Helper;
 using Zaldaren.Capture.InputEvents.Interfaces;
 using Zaldaren.Capture.Recording;
