@@ -7,10 +7,11 @@ using Zaldaren.Windows.Forms.Properties;
 
 using Autofac;
 using System;
+using System.Threading;
 
 namespace ElbeLia;
 
-public sealed class ContainerFactory(Zaldaren.Diagnostics.ILogsDirectory logsDirectory, Type mainFormType) : ProductContainerFactory(Model.Product.Landara, logsDirectory)
+public sealed class ContainerFactory(Zaldaren.Diagnostics.ILogsDirectory logsDirectory, Type mainFormType) : Zaldaren.ProductContainerFactory(Zaldaren.Model.Product.Landara, logsDirectory)
 {
     /// <summary>
     /// Holds at most one pending extra registration. Setting it again before the container is built

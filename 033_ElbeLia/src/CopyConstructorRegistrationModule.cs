@@ -7,7 +7,7 @@ namespace ElbeLia;
 /// without being resolved. SingleInstance keeps it to one instance. A helper left out of this list
 /// never runs.
 /// </summary>
-internal sealed class CopyConstructorRegistrationModule:Module
+internal sealed class CopyConstructorRegistrationModule:Autofac.Module
 {
     protected override void Load(ContainerBuilder builder)
     {

@@ -162,6 +162,19 @@ namespace ElbeLia
                 .SingleInstance();
 
             builder.RegisterType<WatchdogOrchestrator>().AsSelf().SingleInstance();
+            // The watchdog client starts 023's watchdog beside the program; disposing it tells the
+            // watchdog to shut down.
+            builder.RegisterType<Zaldaren.WatchdogClient.WatchdogClient>().As<Zaldaren.WatchdogClient.IWatchdogClient>().SingleInstance();
+
+            // The command line's operations, which Main picks with the parser.
+            builder.RegisterType<Zaldaren.Internal.CommandLineParser>().As<Zaldaren.ICommandLineParser>().SingleInstance();
+            builder.RegisterType<CommandLineImport>().AsSelf();
+            builder.RegisterType<CommandLineActivate>().AsSelf();
+            builder.RegisterType<CommandLineDeactivate>().AsSelf();
+
+            // 007's observables of the desktop service's state poll with timers and read its JSON.
+            builder.RegisterType<Zaldaren.TimerFactory>().AsImplementedInterfaces();
+            builder.RegisterType<Zaldaren.IO.RubyCaseJsonConvertSerializer>().As<Zaldaren.IO.ISerializer>().SingleInstance();
 
             builder.RegisterType<Zaldaren.Design.ProjectNavigator>().As<Zaldaren.Design.IProjectNavigator>().SingleInstance();
 

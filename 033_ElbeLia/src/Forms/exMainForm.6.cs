@@ -323,10 +323,10 @@ namespace ElbeLia.Forms
 		}
 
 		private CloudProjectFileCache FileCache =>
-			bnk ??= ContainerFactoryBase.Container.Resolve<CloudProjectFileCache>();
+			cloudProjectFileCache ??= ContainerFactoryBase.Container.Resolve<CloudProjectFileCache>();
 
 		private CloudSaveTransition SaveTransition =>
-			bnl ??= ContainerFactoryBase.Container.Resolve<CloudSaveTransition>();
+			cloudSaveTransition ??= ContainerFactoryBase.Container.Resolve<CloudSaveTransition>();
 
 		private void ProjectFile_TitleChanged(object sender, EventArgs e)
 		{
@@ -464,11 +464,11 @@ namespace ElbeLia.Forms
 
 		#region cloud
 
-		private CloudProjectSync CloudSync => bnm ?? (bnm = ContainerFactoryBase.Container.Resolve<CloudProjectSync>());
-		private ICloudProjectAvailability CloudProjectAvailability => bnn ?? (bnn = ContainerFactoryBase.Container.Resolve<ICloudProjectAvailability>());
+		private CloudProjectSync CloudSync => cloudProjectSync ?? (cloudProjectSync = ContainerFactoryBase.Container.Resolve<CloudProjectSync>());
+		private ICloudProjectAvailability CloudProjectAvailability => cloudProjectAvailability ?? (cloudProjectAvailability = ContainerFactoryBase.Container.Resolve<ICloudProjectAvailability>());
 		private CloudRecentProjects CloudRecentProjects { get; set; }
 
-		private IDesktopServiceConfiguration ServiceConfiguration => bno ??= ContainerFactoryBase.Container.Resolve<IDesktopServiceConfiguration>();
+		private IDesktopServiceConfiguration ServiceConfiguration => desktopServiceConfiguration ??= ContainerFactoryBase.Container.Resolve<IDesktopServiceConfiguration>();
 
 		#endregion cloud
 

@@ -158,6 +158,39 @@ namespace ElbeLia.Forms
         }
 
 
+        /// <summary>
+        /// The program's main window, made by the container: the preview, the template opener, the
+        /// slide layers panel's presenter, the ribbon's editing-context rules and the recording
+        /// shortcuts come from it, and the accessibility checker's list goes in the bottom panel.
+        /// </summary>
+        public exMainForm(IPreviewView previewView, ITemplateFileOpener templateFileOpener,
+            StorylineSlideLayersPanelPresenter.Factory slideLayersPanelPresenterFactory,
+            RibbonEditingContextRules editingContextRules, KeyboardShortcutSettings keyboardSettings,
+            IAccessibilityIssueListView accessibilityIssueListView)
+        {
+            this.previewView = previewView;
+            this.templateFileOpener = templateFileOpener;
+            this.slideLayersPanelPresenterFactory = slideLayersPanelPresenterFactory;
+            this.editingContextRules = editingContextRules;
+            this.keyboardSettings = keyboardSettings;
+
+            InitializeComponent();
+            SetupBottomPanel(accessibilityIssueListView);
+
+            if (previewView is Control previewControl)
+            {
+                previewControl.Dock = DockStyle.Fill;
+                previewControl.Visible = false;
+                Controls.Add(previewControl);
+                previewControl.BringToFront();
+            }
+
+            _sidepanel = CreateSidePanelInstance();
+            sidePanelComments = CreateSidePanelInstance();
+            sidePanelAi = new AiCollapsibleControl();
+            PopulateSidePanel();
+        }
+
         static exMainForm()
         {
             // The live preview service is assigned once for the type, before any instance of the

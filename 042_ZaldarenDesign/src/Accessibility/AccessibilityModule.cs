@@ -4,7 +4,7 @@ using Autofac;
 
 namespace Zaldaren.Design.Accessibility;
 
-public sealed class AccessibilityModule : Module
+public sealed class AccessibilityModule : Autofac.Module
 {
     protected override void Load(ContainerBuilder builder)
     {

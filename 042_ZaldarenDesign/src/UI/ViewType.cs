@@ -6,8 +6,19 @@ namespace Zaldaren.Design.UI;
 /// </summary>
 public static class ViewType
 {
+    public const int StartPage = Views.Start;
+    public const int Project = Views.Project;
     public const int Preview = Views.Preview;
+    public const int CloseableTab = Views.Slide;
+    public const int MasterLayout = Views.Master;
+    public const int Welcome = Views.QuickTab;
+    public const int ThreeSixtyDegreeMedia = Views.ThreeSixtyDegreeMediaEditor;
     public const int Alternate = 15;
     public const int NotesView = 16;
     public const int Accessibility = 17;
+    /// <summary>The project tab while the project panel is hidden.</summary>
+    public const int Form = 18;
+    public const int QuestionBanks = 19;
+    /// <summary>The slide view in its form mode.</summary>
+    public const int KnowledgeStackMetadata = 21;
 }

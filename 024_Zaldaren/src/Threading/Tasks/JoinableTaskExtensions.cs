@@ -9,7 +9,7 @@ namespace Zaldaren.Threading.Tasks
     {
         public static void Forget(Task task)
         {
-            TaskFireAndForgetExtensions.Forget(task);
+            Zaldaren.JoinableTaskExtensions.Forget(task);
         }
     }
 }

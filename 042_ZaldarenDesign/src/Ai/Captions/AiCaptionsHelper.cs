@@ -6,7 +6,7 @@ using Zaldaren.Design.BulkOperation;
 using Zaldaren.Design.BulkOperation.Contracts;
 using Zaldaren.Design.Properties;
 using Zaldaren.Video;
-using JoinableTaskExtensions = Zaldaren.Threading.Tasks.JoinableTaskExtensions;
+using JoinableTaskExtensions = Zaldaren.JoinableTaskExtensions;
 using static Zaldaren.Instances;
 using Zaldaren.Resources;
 using Zaldaren.Video.Encoder;

@@ -942,7 +942,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
                 return Asset as IVideoAsset;
 
             // Multiple time layer contexts are not expected; report it and publish a merged asset.
-            Zaldaren.Threading.Tasks.JoinableTaskExtensions.Forget(ErrorReporter.SendReachedUnreachableAsync("Video shape with multiple time layer contexts"));
+            Zaldaren.JoinableTaskExtensions.Forget(ErrorReporter.SendReachedUnreachableAsync("Video shape with multiple time layer contexts"));
 
             if (VideoAsset is null)
                 CreatePublishedVideoAsset(contexts);

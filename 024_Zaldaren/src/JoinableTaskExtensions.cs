@@ -6,7 +6,7 @@ namespace Zaldaren
     /// <summary>
     /// For tasks that are started and not awaited.
     /// </summary>
-    public static class TaskFireAndForgetExtensions
+    public static class JoinableTaskExtensions
     {
         /// <summary>
         /// Lets the task run on unobserved; a failure is observed so it is not rethrown later by the

@@ -1,0 +1,33 @@
+using System.Windows.Threading;
+using Autofac;
+using Zaldaren.Doubles.Windows.Threading;
+
+namespace Zaldaren.Wpf;
+
+/// <summary>
+/// The WPF views' services for a program whose windows are Windows Forms (the authoring program,
+/// the closed captions editor): the dialog factory, loading animation, clipboard and application
+/// of <see cref="MinimalModule"/>, and the link message box with the dispatcher it shows on.
+/// </summary>
+public sealed class ViewsModule : Autofac.Module
+{
+	protected override void Load(ContainerBuilder builder)
+	{
+		base.Load(builder);
+
+		builder
+			.RegisterModule<MinimalModule>();
+		builder
+			.RegisterType<WpfLinkMessageBox>()
+			.As<IWpfLinkMessageBox>()
+			.SingleInstance();
+		// Binds to the dispatcher of the thread that runs Load, so the container has to be built
+		// on the UI thread.
+		builder
+			.RegisterType<DispatcherWrapper>()
+			.AsImplementedInterfaces()
+			.WithParameter(
+				new TypedParameter(typeof(Dispatcher), Dispatcher.CurrentDispatcher))
+			.SingleInstance();
+	}
+}

@@ -1,0 +1,76 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using Autofac;
+using Zaldaren;
+using Zaldaren.Diagnostics;
+using Zaldaren.ErrorReporting;
+using Zaldaren.Windows.Forms;
+using ElbeLia.Forms;
+using ElbeLia.Runtime.Remoting;
+
+namespace ElbeLia
+{
+    internal static class Program
+    {
+        /// <summary>
+        /// The authoring program's start: the start-up error handlers, the log, the container with
+        /// the main window's type (it shows the splash), the command-line operation when one is
+        /// asked for (its exit code ends the process), crash detection and the watchdog, the host
+        /// (resources, commands, rules), then the main window, which checks the licence first.
+        /// </summary>
+        [STAThread]
+        internal static int Main(string[] args)
+        {
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+            InterimErrorReporter.AttachHandlers(Serilog.Log.Logger, out var unhandledExceptionHandler, out var threadExceptionHandler);
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            AssemblyEx.SetEntryAssembly(Assembly.GetExecutingAssembly());
+
+            ILogsDirectory logsDirectory = new LogsDirectory();
+            using (new ApplicationLog("Storyline", logsDirectory))
+            using (var container = new ContainerFactory(logsDirectory, typeof(exMainForm)).Create())
+            {
+                InterimErrorReporter.RemoveHandlers(unhandledExceptionHandler, threadExceptionHandler);
+
+                var commandLine = container.Resolve<ICommandLineParser>();
+                if (commandLine.ShouldCommandLineImport)
+                {
+                    return (int)container.Resolve<CommandLineImport>().Execute();
+                }
+
+                if (commandLine.ShouldCommandLineActivate)
+                {
+                    return (int)container.Resolve<CommandLineActivate>().Execute();
+                }
+
+                if (commandLine.ShouldCommandLineDeactivate)
+                {
+                    return (int)container.Resolve<CommandLineDeactivate>().Execute();
+                }
+
+                ZaldarenApplication.ToolTipProvider = new DefaultToolTipProvider();
+
+                using (var crashDetection = container.Resolve<CrashDetection>())
+                using (container.Resolve<WatchdogOrchestrator>())
+                {
+                    crashDetection.TryDetect();
+
+                    if (!Host.Load())
+                    {
+                        return 1;
+                    }
+
+                    using (var mainForm = container.Resolve<exMainForm>())
+                    {
+                        container.Resolve<ISplash>().Hide();
+                        Application.Run(mainForm);
+                    }
+                }
+            }
+
+            return 0;
+        }
+    }
+}

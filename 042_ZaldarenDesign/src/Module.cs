@@ -1,0 +1,26 @@
+using Autofac;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Triggers.UI;
+using Zaldaren.Design.Video.Analytics;
+using Zaldaren.Ioc;
+
+namespace Zaldaren.Design;
+
+/// <summary>
+/// The design part's services: the program's command list, the variable validator and the video
+/// analytics tracker, each put in its <see cref="Instances"/> slot when the container is built,
+/// and the Reach 360 publishing services.
+/// </summary>
+public sealed class Module : Autofac.Module
+{
+    protected override void Load(ContainerBuilder builder)
+    {
+        base.Load(builder);
+
+        builder.RegisterAutoActivatingSingleton<CommandList>(e => Instances.CommandList = e.Instance);
+        builder.RegisterAutoActivatingSingleton<VariableValidator>(e => Instances.VariableValidator = e.Instance);
+        builder.RegisterAutoActivatingSingleton<VideoAnalyticsTracker>(e => Instances.VideoAnalyticsTracker = e.Instance);
+
+        builder.RegisterModule<Publish.ReachThreeSixty.Module>();
+    }
+}
