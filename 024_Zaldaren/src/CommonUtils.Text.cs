@@ -12,6 +12,24 @@ public static partial class CommonUtils
     public static string StripLineBreaks(this string text) => text?.Replace("\r", string.Empty).Replace("\n", string.Empty);
 
     /// <summary>
+    /// A byte count for people to read, in the largest unit (bytes, KB, MB, GB, TB; 1024 each) that
+    /// keeps the number at 1 or more, with one decimal above bytes: 1536 gives "1.5 KB".
+    /// </summary>
+    public static string BytesToString(long bytes)
+    {
+        string[] units = { "bytes", "KB", "MB", "GB", "TB" };
+        double value = bytes;
+        int unit = 0;
+        while (Math.Abs(value) >= 1024 && unit < units.Length - 1)
+        {
+            value /= 1024;
+            unit++;
+        }
+
+        return unit == 0 ? $"{bytes} {units[0]}" : $"{value:0.#} {units[unit]}";
+    }
+
+    /// <summary>
     /// A name built from the base name that none of the existing names holds (compared ignoring case):
     /// the base name itself when it is free and numbering is not forced, else "base 1", "base 2", ...
     /// </summary>

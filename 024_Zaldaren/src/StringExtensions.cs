@@ -9,6 +9,13 @@ public static class StringExtensions
     public static bool EqualsIgnoreCase(this string value, string other) => string.Equals(value, other, StringComparison.OrdinalIgnoreCase);
 
     /// <summary>
+    /// The value with every <paramref name="oldValue"/> replaced; a null value, or an empty or null
+    /// <paramref name="oldValue"/>, gives the value back unchanged.
+    /// </summary>
+    public static string ReplaceIfPossible(this string value, string oldValue, string newValue) =>
+        string.IsNullOrEmpty(value) || string.IsNullOrEmpty(oldValue) ? value : value.Replace(oldValue, newValue);
+
+    /// <summary>
     /// Whether <paramref name="value"/> occurs in <paramref name="source"/> under the comparison
     /// (the framework's own overload stands only in later runtimes); false for a null source.
     /// </summary>

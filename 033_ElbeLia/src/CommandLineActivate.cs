@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Licensing;
@@ -10,7 +11,7 @@ namespace ElbeLia
     /// </summary>
     public sealed class CommandLineActivate : Zaldaren.Design.CommandLineActivate
     {
-        protected override ILicensee Licensee => new Licensee(Instances.ProductInformation);
+        protected override ILicensee Licensee => new Licensee(Zaldaren.Instances.ProductInformation);
         public CommandLineActivate(ICommandLineParser commandLineParser) : base(commandLineParser)
         {
         }

@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Licensing;
 using Zaldaren.Model.Licensing;
@@ -9,7 +10,7 @@ namespace ElbeLia
     /// </summary>
     public sealed class CommandLineDeactivate : Zaldaren.Design.CommandLineDeactivate
     {
-        protected override ILicensee Licensee => new Licensee(Instances.ProductInformation);
+        protected override ILicensee Licensee => new Licensee(Zaldaren.Instances.ProductInformation);
         public CommandLineDeactivate(ICommandLineParser commandLineParser) : base(commandLineParser)
         {
         }

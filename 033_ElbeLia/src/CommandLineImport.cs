@@ -2,7 +2,7 @@ using Zaldaren.AssetLibrary;
 using Zaldaren.ContentLibrary.Services;
 using Zaldaren.Design;
 using Zaldaren.Design.Images;
-using Zaldaren.Design.Rules;
+using static Zaldaren.Design.Rules;
 using Zaldaren.Diagnostics;
 using Zaldaren.Extensions;
 using Zaldaren.ImageLibrary.ViewModel;

@@ -14,8 +14,10 @@ using Zaldaren.Diagnostics;
 using Zaldaren.Doubles.Diagnostics;
 using Zaldaren.IO;
 using Zaldaren.Model;
-using Zaldaren.Windows.Forms.Instances;
+using Zaldaren.ThreeSixty.Model;
+using static Zaldaren.Windows.Forms.Instances;
 using Microsoft.Win32;
+using Zaldaren;
 using Serilog;
 using SerilogTracing;
 using Process = System.Diagnostics.Process;
@@ -77,7 +79,7 @@ public sealed class CrashDetection : IDisposable
         {
             logger.Fatal(exception, "Exception thrown while detecting crash!");
             exception.AddTag(ErrorReportTag.IgnoreEvent.ToHumanReadableString());
-            Instances.ErrorReporter.SendSilentlyAsync(exception).Forget();
+            Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(exception).Forget();
         }
         finally
         {
@@ -186,7 +188,7 @@ public sealed class CrashDetection : IDisposable
         File.WriteAllText(currentSessionFile, $"{identification.SessionId}{Separator}{assemblyVersion}");
         // Developer builds leave the file visible for easier inspection. This reads the static
         // build configuration rather than the injected one.
-        if (!Configuration.Instances.BuildConfiguration.IsDeveloper)
+        if (!Zaldaren.Configuration.Instances.BuildConfiguration.IsDeveloper)
         {
             FileInfo fileInfo = new FileInfo(currentSessionFile);
             fileInfo.Attributes |= FileAttributes.Hidden;
@@ -229,7 +231,7 @@ public sealed class CrashDetection : IDisposable
         if (!success && possibleDeleteException != null)
         {
             possibleDeleteException.AddTag(ErrorReportTag.IgnoreEvent.ToHumanReadableString());
-            Instances.ErrorReporter.SendSilentlyAsync(possibleDeleteException).Forget();
+            Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(possibleDeleteException).Forget();
         }
     }
 
@@ -311,7 +313,7 @@ public sealed class CrashDetection : IDisposable
         // If we relaunch Storyline in debug mode, we don’t want to track crashes otherwise the crash count gets ridiculously high
         if (sessionId != null && !buildConfiguration.IsDeveloper && !debugger.IsAttached)
         {
-            Instances.Analytics.Track("crash-detected", CreateAnalyticProperties());
+            Zaldaren.Instances.Analytics.Track("crash-detected", CreateAnalyticProperties());
         }
     }
 
@@ -325,6 +327,6 @@ public sealed class CrashDetection : IDisposable
         CleanupSessionFile(currentSessionFile);
         SystemEvents.SessionEnding -= SessionEnding;
         
-        ((IDisposable)Instances.AnalyticsSession)?.Dispose();
+        ((IDisposable)Zaldaren.Instances.AnalyticsSession)?.Dispose();
     }
 }

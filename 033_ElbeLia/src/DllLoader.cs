@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
-using System.Runtime.Loader;
+using Zaldaren;
 using Zaldaren.Runtime.InteropServices;
 
 namespace ElbeLia;

@@ -6,10 +6,8 @@ using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.UI;
-using Zaldaren.Design.Voiceover;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Theme;
-using Zaldaren.Design.UI.NavigationUI;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Localization;
 using Zaldaren.Diagnostics;
@@ -90,7 +88,7 @@ namespace ElbeLia
         private bool IsPreview => View == (int)KnownFormControl.PreviewVIew;
         private ISlide? PreviewSlide => PreviewView?.CurrentSlide;
 
-        public IThemes ThemesProvider => Design.ThemesProvider.Current;
+        public IThemes ThemesProvider => Zaldaren.Design.ThemesProvider.Current;
 
         /// <summary>
         /// Created on first use and reused afterward; not guarded for concurrent first access.
@@ -150,7 +148,7 @@ namespace ElbeLia
             return true;
         }
 
-        public bool EditTheme(IThemeColors theme) => Design.UI.NewThemeColorsWindow.NewThemeColors.EditTheme(ZaldarenApplication.MainForm.Handle, theme);
+        public bool EditTheme(IThemeColors theme) => Zaldaren.Design.UI.NewThemeColorsWindow.NewThemeColors.EditTheme(ZaldarenApplication.MainForm.Handle, theme);
 
         /// <summary>
         /// Adds the image as a single undo step and returns its asset id; returns null for empty
@@ -182,7 +180,7 @@ namespace ElbeLia
             catch (System.IO.IOException ioException) when (ioException.IsDiskFull())
             {
                 MessageBoxEx.ShowWarning(
-                    string.Format(Design.Properties.Resources.PublishResolutionNotEnoughDiskSpace,
+                    string.Format(Zaldaren.Design.Properties.Resources.PublishResolutionNotEnoughDiskSpace,
                         Path.GetPathRoot(Path.GetFullPath(Path.GetTempPath()))));
                 return null;
             }
@@ -213,13 +211,13 @@ namespace ElbeLia
         /// When an AI image replaces a picture, clears the shape's alt text and starts regenerating
         /// it from the new image bytes.
         /// </summary>
-        public void NotifyAiGeneratedPictureReplaced(IChangePicture changePicture, Design.Commands.IReplacementImageInfo replacementImageInfo, byte[]? preferredImageBytes = null)
+        public void NotifyAiGeneratedPictureReplaced(IChangePicture changePicture, Zaldaren.Design.Commands.IReplacementImageInfo replacementImageInfo, byte[]? preferredImageBytes = null)
         {
             // Does nothing without the AI assistant subscription or when the replacement was not
             // AI-generated.
             if (replacementImageInfo is null ||
                 !Features.AiAssistantSubscription.IsAvailable() ||
-                replacementImageInfo.GenerationData is not Design.Ai.AiImageGenerationData ||
+                replacementImageInfo.GenerationData is not Zaldaren.Design.Ai.AiImageGenerationData ||
                 changePicture?.Asset is not IMutableAsset)
             {
                 return;

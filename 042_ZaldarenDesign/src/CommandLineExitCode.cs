@@ -6,5 +6,6 @@ public enum CommandLineExitCode
     /// These values are returned as the process exit code.
     /// </summary>
     Success = 0,
-    Error = 1
+    Error = 1,
+    UnexpectedError = 2
 }

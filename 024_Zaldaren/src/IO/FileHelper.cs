@@ -139,6 +139,28 @@ public static partial class FileHelper
     }
 
     /// <summary>
+    /// Deletes the file. Success when it is gone (a missing file counts); a failed delete gives the
+    /// exception, and no path gives failure without one.
+    /// </summary>
+    public static (bool Success, Exception Exception) TryDeleteWithErrorHandling(string path)
+    {
+        if (string.IsNullOrEmpty(path))
+        {
+            return (false, null);
+        }
+
+        try
+        {
+            File.Delete(path);
+            return (true, null);
+        }
+        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is NotSupportedException || e is ArgumentException)
+        {
+            return (false, e);
+        }
+    }
+
+    /// <summary>
     /// The free bytes on the drive that holds the path; null when it can't be read.
     /// </summary>
     public static long? GetDiskFreeSpaceSafe(string path)

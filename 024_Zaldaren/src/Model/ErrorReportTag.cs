@@ -12,5 +12,6 @@ public enum ErrorReportTag
     UserReport,
     CrashDetection,
     ThreeSixtyWeb,
-    UserActionable
+    UserActionable,
+    IgnoreEvent
 }

@@ -1,14 +1,5 @@
 namespace ElbeLia.CloudManager
 {
-    internal enum CloudProjectCreateOutcomeKind
-    {
-        Created,
-        Offline,
-        AccountChanged,
-        NotSignedIn,
-        Failed
-    }
-
     /// <summary>
     /// Outcome of creating a Cloud project. Only Created carries a project id and file path; the
     /// shared failure instances leave both null.

@@ -1,4 +1,4 @@
-using Zaldaren.Design.Rules;
+using static Zaldaren.Design.Rules;
 
 namespace ElbeLia.Commands
 {

@@ -33,7 +33,7 @@ using ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Font;
 using Zaldaren.Design.Commands;
 using Zaldaren.Windows.Forms.EmbeddedBrowser;
 using Zaldaren.Windows.Forms.Ribbon;
-using Zaldaren.Design.Rules;
+using static Zaldaren.Design.Rules;
 using ElbeLia;
 
 namespace ElbeLia.Controls;

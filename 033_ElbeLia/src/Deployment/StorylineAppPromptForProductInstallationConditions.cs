@@ -25,7 +25,7 @@ internal sealed class StorylineAppPromptForProductInstallationConditions(
         if (product.Family is not ProductFamily.StorylineAppProduct) return false;
 
         // ReSharper disable once PossibleNullReferenceException
-        while (_storylineInstances.IsAnotherStorylineInstanceRunning(anyUser: true))
+        while (_storylineInstances.IsAnotherStorylineInstanceRunning(onFailure: true))
         {
             // The prompt has to run on the UI thread. Each retry checks all users' instances again
             // after a 100 ms pause.

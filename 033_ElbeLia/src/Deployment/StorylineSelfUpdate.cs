@@ -348,7 +348,7 @@ namespace ElbeLia.Deployment
 
 				// The current process is excluded, so only other running instances defer the
 				// update.
-				if (storylineInstances.IsAnotherStorylineInstanceRunning(ignoreCurrentProcess: true))
+				if (storylineInstances.IsAnotherStorylineInstanceRunning(onFailure: true))
 				{
 					logger.Information("Storyline update is deferred due to other instance running");
 

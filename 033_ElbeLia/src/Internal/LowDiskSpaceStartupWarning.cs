@@ -1,9 +1,11 @@
 using System;
+using Zaldaren;
 using Zaldaren.IO;
 using Zaldaren.Model;
 using Zaldaren.Windows.Forms.Configuration;
 using Serilog;
 using ElbeLia.Properties;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 
 namespace ElbeLia.Internal
 {

@@ -1,3 +1,5 @@
+using static Zaldaren.Design.Rules;
+
 namespace ElbeLia.Forms.FormView
 {
     using System;

@@ -6,6 +6,7 @@ using System.Web; // System.Web.HttpUtility
 using Zaldaren.Design.Commands;
 using Zaldaren.Model;
 using Serilog;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 
 /// <summary>
 /// The Publish action for a <c>storyline://cloud/project/publish</c> link.

@@ -5,6 +5,7 @@ using System.Linq;
 using Zaldaren.Model;
 using Serilog;
 using ElbeLia.Properties;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 
 internal sealed class StorylineCloudLinkResolver
 {

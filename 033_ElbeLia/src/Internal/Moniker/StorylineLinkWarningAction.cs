@@ -1,6 +1,7 @@
 namespace ElbeLia.Internal.Moniker;
 
 using Zaldaren.Model;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 
 internal sealed class StorylineLinkWarningAction : IStorylineLinkAction
 {

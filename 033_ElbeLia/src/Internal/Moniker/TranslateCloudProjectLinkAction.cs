@@ -4,6 +4,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Model;
 using Serilog;
 using ElbeLia.Commands;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 
 /// <summary>
 /// The Translate action for a <c>storyline://cloud/project/translate</c> link.

@@ -200,7 +200,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
                         // Single() throws unless exactly one slide comes back; SlideSource always
                         // yields one.
                         var insertedSlide = new SlideInsertion(new SceneSelection(),new SlideSelection()).Execute(new ProjectFileEvents(ProjectFile.Current),
-                            new SlideSource(Design.Rules.ApplicationRules,ProgramState.UndoManager, layout, this.Dialog.SlideCreateInfo)).Single();
+                            new SlideSource(Zaldaren.Design.Rules.ApplicationRules,ProgramState.UndoManager, layout, this.Dialog.SlideCreateInfo)).Single();
 
                         var interactionInserted = new InteractionInsertedHandler();
                         // Single() throws unless the new slide has exactly one IInteraction shape.
