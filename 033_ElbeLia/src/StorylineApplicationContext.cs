@@ -14,6 +14,7 @@ using Zaldaren.Diagnostics;
 using Zaldaren.Player;
 using ElbeLia.Forms.FormView;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.UI.Quiz;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;

@@ -9,7 +9,8 @@ namespace Zaldaren.Design;
 /// <summary>
 /// The design part's services: the program's command list, the variable validator and the video
 /// analytics tracker, each put in its <see cref="Instances"/> slot when the container is built,
-/// and the Reach 360 publishing services.
+/// the undo manager of the current project for what records undoable changes, and the Reach 360
+/// publishing services.
 /// </summary>
 public sealed class Module : Autofac.Module
 {
@@ -20,6 +21,8 @@ public sealed class Module : Autofac.Module
         builder.RegisterAutoActivatingSingleton<CommandList>(e => Instances.CommandList = e.Instance);
         builder.RegisterAutoActivatingSingleton<VariableValidator>(e => Instances.VariableValidator = e.Instance);
         builder.RegisterAutoActivatingSingleton<VideoAnalyticsTracker>(e => Instances.VideoAnalyticsTracker = e.Instance);
+
+        builder.RegisterType<Internal.UndoManagerProvider>().As<Zaldaren.Undo.IUndoManagerProvider>().SingleInstance();
 
         builder.RegisterModule<Publish.ReachThreeSixty.Module>();
     }

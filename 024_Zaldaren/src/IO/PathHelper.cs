@@ -53,6 +53,20 @@ namespace Zaldaren.IO
         /// </summary>
         public static string GetRelativePath(string relativeTo, string path) => Path.GetRelativePath(relativeTo, path);
 
+        /// <summary>
+        /// Whether two paths name the same file: their full paths compared without regard to case,
+        /// as Windows file names are.
+        /// </summary>
+        public static bool PathsEqual(string path1, string path2)
+        {
+            if (path1 == null || path2 == null)
+            {
+                return path1 == path2;
+            }
+
+            return string.Equals(Path.GetFullPath(path1), Path.GetFullPath(path2), StringComparison.OrdinalIgnoreCase);
+        }
+
         /// <summary>Throws PathTooLongException when the path has maxLength characters or more.</summary>
         public static void ThrowIfPathIsTooLong(string path, int maxLength = 260)
         {

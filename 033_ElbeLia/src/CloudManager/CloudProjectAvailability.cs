@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Configuration;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Model.SharedLabs;
@@ -235,7 +236,7 @@ internal sealed class CloudProjectAvailability : ICloudProjectAvailability, IDis
 
     private void ReadIsOverriddenLocally()
     {
-        var overriddenLocally = featureFlagService.GetSource(CloudManagerFlag) == FeatureFlagSource.LocalOverride;
+        var overriddenLocally = featureFlagService.GetSource(CloudManagerFlag) == FeatureFlagSource.FeatureFlagsRegistry;
 
         lock (gate) { isOverriddenLocally = overriddenLocally; }
     }

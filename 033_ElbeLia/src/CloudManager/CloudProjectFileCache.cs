@@ -1,3 +1,5 @@
+using System.IO;
+using System.Threading;
 using Zaldaren.IO;
 using Zaldaren.ThreeSixty.Model.CloudProjects;
 using Zaldaren.ThreeSixty.Remoting.Model;

@@ -3,7 +3,8 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using Zaldaren.IO;
-using Zaldaren.Windows.Forms.Instances;
+using Zaldaren;
+using static Zaldaren.Windows.Forms.Instances;
 
 namespace ElbeLia.CloudManager
 {

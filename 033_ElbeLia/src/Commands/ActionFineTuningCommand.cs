@@ -4,6 +4,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using ElbeLia.Forms.CaptureSettings;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Windows.Forms;
 
 #endregion

@@ -13,6 +13,7 @@ namespace ElbeLia.Commands
     using Zaldaren.Model;
     using Zaldaren.Resources;
     using ElbeLia.Properties;
+    using Resources = ElbeLia.Properties.Resources;
     using Zaldaren.Windows.Forms;
     using System.Linq;
     using Autofac;

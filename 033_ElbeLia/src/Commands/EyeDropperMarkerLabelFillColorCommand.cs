@@ -2,6 +2,7 @@ using System;
 using Zaldaren.Design.Commands.Ribbon;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Windows.Forms;
 
 namespace ElbeLia.Commands;

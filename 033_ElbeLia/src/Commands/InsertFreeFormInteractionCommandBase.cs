@@ -5,6 +5,7 @@ using Zaldaren.Design.UI.SlideLayers;
 using Zaldaren.Enums;
 using ElbeLia.Forms;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;

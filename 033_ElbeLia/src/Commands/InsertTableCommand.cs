@@ -4,6 +4,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Model;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes.Controls.Tables.Model;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;

@@ -4,6 +4,7 @@ using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Model;
 using ElbeLia.Model.Rules.Interactions;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
 using Zaldaren.Windows.Forms;

@@ -6,6 +6,7 @@ using Zaldaren.Model;
 using Zaldaren.Properties;
 using Zaldaren.Resources;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes;
 using ElbeLia.Shared;
 using Zaldaren.Undo;

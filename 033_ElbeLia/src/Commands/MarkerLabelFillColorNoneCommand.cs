@@ -6,6 +6,7 @@ using Zaldaren.Enums;
 using Zaldaren.Resources;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Windows.Forms;
 using System.Linq;
 

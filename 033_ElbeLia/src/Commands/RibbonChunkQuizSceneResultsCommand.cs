@@ -1,4 +1,5 @@
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Shapes;

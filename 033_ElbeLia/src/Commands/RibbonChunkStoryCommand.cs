@@ -1,5 +1,6 @@
 using Zaldaren.Design.Commands;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Enums;
 using Zaldaren.ThreeSixty.Model.Commands;

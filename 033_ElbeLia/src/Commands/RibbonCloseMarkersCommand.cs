@@ -7,6 +7,7 @@ using ElbeLia.Controls;
 using Zaldaren.ThreeSixty.Model.Documents;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Design;
 using Microsoft.VisualStudio.Threading;
 using ElbeLia.Shapes;

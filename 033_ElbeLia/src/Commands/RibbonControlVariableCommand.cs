@@ -8,6 +8,7 @@ using Zaldaren.Design.Triggers;
 using ElbeLia.Design.UI.Ribbon;
 using Zaldaren.Design.Commands;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Enums;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Undo;

@@ -9,6 +9,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Windows.Forms;
 using ElbeLia.Settings;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 
 namespace ElbeLia.Commands
 {

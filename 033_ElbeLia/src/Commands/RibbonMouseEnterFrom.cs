@@ -6,6 +6,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.UI.Ribbon;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Ribbon.Popups;
 using ElbeLia.Shapes;
 using ElbeLia.Shared;

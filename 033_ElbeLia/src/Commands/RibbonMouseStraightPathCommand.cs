@@ -7,6 +7,7 @@ using Zaldaren.Design.Commands;
 using ElbeLia.Design.UI;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Windows.Forms;
 
 /// <summary>

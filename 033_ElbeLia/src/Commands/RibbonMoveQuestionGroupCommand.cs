@@ -2,6 +2,7 @@ namespace ElbeLia.Commands;
 
 using Zaldaren.Design.Commands;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;

@@ -4,6 +4,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Ribbon.Popups;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms;

@@ -6,6 +6,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Resources;
 using ElbeLia.Forms;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;

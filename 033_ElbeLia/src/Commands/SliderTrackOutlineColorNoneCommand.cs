@@ -5,6 +5,7 @@ using Zaldaren.Enums;
 using Zaldaren.Resources;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes.Controls;
 using Zaldaren.Windows.Forms;
 using System.Linq;

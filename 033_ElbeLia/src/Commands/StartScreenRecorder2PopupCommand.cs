@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Zaldaren.Design.Commands;
 using Zaldaren.Model;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms;
 using static ElbeLia.Shared.SR;

@@ -1,6 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
-using Zaldaren.Annotations;
+using JetBrains.Annotations;
 using Zaldaren.Design.Commands;
 using Zaldaren.Windows.Forms;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Zaldaren.Annotations;
+using JetBrains.Annotations;
 using Zaldaren.App.Context.Undo;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;

@@ -1,5 +1,6 @@
 using Zaldaren.Design;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Windows.Forms;
 
 namespace ElbeLia.FontUsage;

@@ -1,6 +1,7 @@
 using System.Reactive.Linq;
 using System.Windows.Forms;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.TeamSlides;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;

@@ -8,6 +8,7 @@ using Zaldaren.Design.UI;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.UI.SlideLayers;

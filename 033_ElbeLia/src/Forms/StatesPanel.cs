@@ -17,6 +17,7 @@ using Zaldaren.History;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Controls;

@@ -17,7 +17,7 @@ using Zaldaren.Design.Controls;
 using Zaldaren.Design.ProjectWizard;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.Rules;
+using static Zaldaren.Design.Rules;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.View;

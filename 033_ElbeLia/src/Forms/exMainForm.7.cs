@@ -7,7 +7,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Controls;
-using Zaldaren.Design.Rules;
+using static Zaldaren.Design.Rules;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI;

@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using Zaldaren;
 using Zaldaren.Diagnostics;
 using Zaldaren.IO;
 using Zaldaren.Model;

@@ -2,6 +2,7 @@ namespace ElbeLia.Internal
 {
     using Zaldaren.Design;
     using ElbeLia.Properties;
+    using Resources = ElbeLia.Properties.Resources;
     using Zaldaren.Windows.Forms;
 
     internal sealed class StorylineFeatureRestartPrompt : IFeatureRestartPrompt

@@ -9,6 +9,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Localization.NovaCredits;
 using static Zaldaren.Instances;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Wpf.View;
 using Autofac;
 using Zaldaren.Windows.Forms;

@@ -1,6 +1,6 @@
 using System;
 using System.Reactive.Linq;
-using Zaldaren.Annotations;
+using JetBrains.Annotations;
 using Zaldaren.Design.Localization;
 
 namespace ElbeLia.Localization

@@ -7,6 +7,7 @@ using Zaldaren.Media;
 using ElbeLia.Commands;
 using ElbeLia.Commands.Localization;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;

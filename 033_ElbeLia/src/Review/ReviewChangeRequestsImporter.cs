@@ -18,6 +18,7 @@ using Zaldaren.Globalization.Translation.Messages;
 using ElbeLia.Commands;
 using ElbeLia.Localization;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Threading;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Translation;

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Zaldaren.Model;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Windows.Forms;
 using Microsoft.VisualStudio.Threading;
 

@@ -16,6 +16,7 @@ using Zaldaren.Model;
 using ElbeLia.Design.Commands;
 using ElbeLia.Design.Triggers;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.UI.Native;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;

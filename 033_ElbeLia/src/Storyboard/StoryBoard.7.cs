@@ -11,6 +11,7 @@ using Zaldaren.Model;
 using ElbeLia.Commands.Slides;
 using ElbeLia.Forms.InsertSceneSlide;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;

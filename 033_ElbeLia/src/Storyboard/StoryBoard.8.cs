@@ -14,6 +14,7 @@ using Zaldaren.Model;
 using ElbeLia.Commands;
 using ElbeLia.Forms;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Quiz;
 using ElbeLia.UI.Quiz;
 using Zaldaren.Utility;

@@ -10,6 +10,7 @@ using Zaldaren.Design.TextStyles;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Quiz;
 using ElbeLia.Shared;
 using Zaldaren.Undo;

@@ -6,6 +6,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Drawing;
 using ElbeLia.AI.Chat.UI.Data;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.CollapsibleControl;

@@ -8,6 +8,7 @@ using Zaldaren.Globalization.Translation.Messages;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms.Ribbon;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Translation;

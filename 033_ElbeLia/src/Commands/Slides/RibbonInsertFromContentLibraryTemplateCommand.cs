@@ -9,6 +9,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Enums;
 using ElbeLia.Import.Common;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Templates;
 using Zaldaren.ThreeSixty.Facade;
 using Zaldaren.ThreeSixty.Model;

@@ -9,6 +9,7 @@ using Zaldaren.Drawing;
 using Zaldaren.Ribbon;
 using Zaldaren.Resources;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;

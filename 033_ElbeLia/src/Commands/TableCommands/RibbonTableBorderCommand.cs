@@ -14,6 +14,7 @@ using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Items.Menuing;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes.Controls.Tables.Model;
 using ElbeLia.Tables;
 using Zaldaren.Windows.Forms;

@@ -4,6 +4,7 @@ using Zaldaren.Design.ThreeDMedia;
 using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Resources;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 using SerilogTracing;

@@ -12,6 +12,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Design;
 using ElbeLia;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren;

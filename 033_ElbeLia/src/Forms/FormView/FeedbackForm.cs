@@ -27,6 +27,7 @@ using Zaldaren.Ribbon.Items.Containers.Strips;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Configuration;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Enums;
 using Zaldaren.Design.UI.Text;
 

@@ -1,6 +1,7 @@
 namespace ElbeLia.Forms.FormView
 {
     using ElbeLia.Properties;
+    using Resources = ElbeLia.Properties.Resources;
     using Zaldaren.Windows.Forms;
 
     public sealed partial class FreeFormWarningLabel : BaseUserControl

@@ -8,6 +8,7 @@ using Zaldaren.Drawing;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Story;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;

@@ -11,6 +11,7 @@ using Zaldaren.Ribbon.Items;
 using ElbeLia.Commands;
 using ElbeLia.Commands.SlideNumberCommands;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.SlideNumbers;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using ElbeLia.Controls;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Slides;
 using Zaldaren.Windows.Forms;
 

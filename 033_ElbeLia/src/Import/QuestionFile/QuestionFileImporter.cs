@@ -10,6 +10,7 @@ using ElbeLia.Import.Common.Interfaces;
 using ElbeLia.Import.Common.Utilities;
 using ElbeLia.Import.QuestionFile.Model;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Slides;
 using Zaldaren.Threading;
 using Zaldaren.Windows.Forms;

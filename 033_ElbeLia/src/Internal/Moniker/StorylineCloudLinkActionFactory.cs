@@ -6,6 +6,7 @@ using Zaldaren.Model;
 using Serilog;
 using ElbeLia.CloudManager;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.ThreeSixty.Model.CloudProjects;
 

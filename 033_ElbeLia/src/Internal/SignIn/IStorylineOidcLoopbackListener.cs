@@ -22,5 +22,5 @@ public interface IStorylineOidcLoopbackListener
     /// <c>code=abc123&state=xyz&aai_platform=desktop&aai_os=Windows</c>.
     /// Parsing `code` and `state` is *the service's* job, not this interface's job.
     /// </returns>
-    (string RedirectUri, Task<string> Query) StartListening(CancellationToken cancellationToken = default);
+    (string RedirectUri, Task<string> CallbackTask) StartListening(CancellationToken cancellationToken = default);
 }

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Zaldaren;
 using Zaldaren.Design.Properties;
 using Zaldaren.Licensing;
+using IMessageBox = Zaldaren.Windows.Forms.IMessageBox;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 using Microsoft.VisualStudio.Threading;

@@ -6,6 +6,7 @@ using Zaldaren.Design.UI.Ribbon.Widgets;
 using ElbeLia.Commands;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes.Controls;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Windows.Forms;

@@ -1,5 +1,6 @@
 using Zaldaren.Design.Commands;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.CommandBase;

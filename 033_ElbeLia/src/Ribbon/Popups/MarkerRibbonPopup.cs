@@ -9,6 +9,7 @@ using Zaldaren.Ribbon;
 using ElbeLia.Commands;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;

@@ -13,6 +13,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 
 namespace ElbeLia.TeamMedia.BrowserCommands
 {

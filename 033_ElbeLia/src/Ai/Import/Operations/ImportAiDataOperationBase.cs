@@ -5,6 +5,7 @@ using Zaldaren.Drawing.Imaging;
 using static Zaldaren.Instances;
 using Zaldaren.Model.AI;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Undo;
 using Zaldaren.Undo.UndoMessages;
 using Zaldaren.Windows.Forms;

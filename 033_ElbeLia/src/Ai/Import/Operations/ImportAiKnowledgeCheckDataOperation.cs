@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Zaldaren.Design;
 using Zaldaren.Drawing.Imaging;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.AI.Utils;
 using ElbeLia.Quiz;
 using Zaldaren.ThreeSixty.Model;

@@ -15,6 +15,7 @@ using Zaldaren.Model.Text;
 using ElbeLia.AI.Analytics;
 using ElbeLia.Ai.Writer.TextConversion;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Text;
 using Zaldaren.Text.Forms;

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Commands.TabCommands;
 using Zaldaren.Utility;

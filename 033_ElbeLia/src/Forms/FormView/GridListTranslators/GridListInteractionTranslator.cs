@@ -13,6 +13,7 @@ using Zaldaren.IO;
 using Zaldaren.Model;
 using ElbeLia.Interactions.FreeFormScoring;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
 using Zaldaren.Timeline.Interfaces.Model;

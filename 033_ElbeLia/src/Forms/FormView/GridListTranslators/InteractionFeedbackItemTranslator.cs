@@ -11,6 +11,7 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Model;
 using Zaldaren.Resources;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Enums;
 using Zaldaren.Drawing.Text;
 using Zaldaren.Windows.Forms;

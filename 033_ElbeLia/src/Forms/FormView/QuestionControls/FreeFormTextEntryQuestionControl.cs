@@ -10,6 +10,7 @@ using Zaldaren.Enums;
 using Zaldaren.Model.Text;
 using ElbeLia.Forms.FormView.HotspotControls;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Controls;
 using Zaldaren.Windows.Forms;

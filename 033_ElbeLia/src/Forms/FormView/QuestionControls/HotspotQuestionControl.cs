@@ -14,6 +14,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
     using Zaldaren.Model.Text.TextStyles;
     using ElbeLia.Forms.FormView.GridListTranslators;
     using ElbeLia.Properties;
+    using Resources = ElbeLia.Properties.Resources;
     using ElbeLia.Shapes;
     using ElbeLia.Shapes.Interactions;
     using Zaldaren.Translation;

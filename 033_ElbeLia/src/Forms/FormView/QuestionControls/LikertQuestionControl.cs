@@ -4,6 +4,7 @@ using Zaldaren.Collections;
 using Zaldaren.Design;
 using ElbeLia.Forms.FormView.GridListTranslators;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
 using Zaldaren.Windows.Forms;

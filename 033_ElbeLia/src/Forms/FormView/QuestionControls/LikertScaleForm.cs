@@ -7,6 +7,7 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Model.Text;
 using ElbeLia.Forms.FormView.GridListTranslators;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
 using Zaldaren.Utility;

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Zaldaren.Collections;
 using Zaldaren.Enums;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Utilities;

@@ -7,6 +7,7 @@ using Zaldaren.Serializers.Dynamic;
 using ElbeLia.Forms.FormView.Contracts;
 using ElbeLia.Forms.FormView.GridListTranslators;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Shapes.ScoringData;
