@@ -396,9 +396,6 @@ public abstract class MainForm : MainFormBase
 
     public abstract void SaveTabs(ProjectFile projectFile);
 
-    /// <summary>Gives the keyboard focus to a text editor.</summary>
-    public abstract void FocusTextEditor(Zaldaren.Model.IClipboard copyableEditor);
-
     public abstract void SelectAll();
 
     /// <summary>What the prompt shown while nobody is signed in does (close the program); false when it was cancelled.</summary>

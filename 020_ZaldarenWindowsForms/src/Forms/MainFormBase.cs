@@ -95,6 +95,14 @@ namespace Zaldaren.Windows.Forms.Forms
             }
         }
 
+        /// <summary>
+        /// Tells the window which text editor has the keyboard focus (null when none has), so that its
+        /// clipboard commands reach that editor.
+        /// </summary>
+        public virtual void FocusTextEditor(Zaldaren.Model.IClipboard copyableEditor)
+        {
+        }
+
         public void AddToMru(string fileName)
         {
             StartPage?.AddToMRU(fileName);
