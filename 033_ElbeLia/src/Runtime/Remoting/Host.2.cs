@@ -14,12 +14,12 @@ namespace ElbeLia.Runtime.Remoting
     [System.Runtime.InteropServices.Guid("BB7CA426-839F-429F-B38C-57675C696B81")]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Runtime.InteropServices.ComSourceInterfaces(typeof(Zaldaren.Runtime.Remoting.IServerEvents))]
-    public sealed class Automation : Design.Runtime.Remoting.Automation<Host>, Zaldaren.Runtime.Remoting.IServer
+    public sealed class Automation : Zaldaren.Design.Runtime.Remoting.Automation<HostLoader>, Zaldaren.Runtime.Remoting.IServer
     {
         #region Constructor
 
         /// <summary>
-        /// The base class receives the product name "Storyline"; the Host type argument ties the
+        /// The base class receives the product name "Storyline"; the HostLoader type argument ties the
         /// generic automation logic to this application.
         /// </summary>
         public Automation()
@@ -77,7 +77,7 @@ namespace ElbeLia.Runtime.Remoting
         #endregion
     }
 
-    sealed class HostLoader : Zaldaren.Design.Remoting.IHostLoader
+    public sealed class HostLoader : Zaldaren.Design.Remoting.IHostLoader
     {
         public bool Load()
         {
