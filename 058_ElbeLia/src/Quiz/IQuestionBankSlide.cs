@@ -1,3 +1,6 @@
+using Bridgewater = Zaldaren.Bridgewater;
+using Zaldaren.Design.ErrorList.Issues;
+using Zaldaren.Drawing.Imaging;
 using System;
 using System.Collections.Generic;
 using Zaldaren.Design;

@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.History;
 using Zaldaren.Runtime.Serialization;
 using System;
@@ -5,7 +6,6 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Collections;
 using Zaldaren.Design.Publish;
-using Zaldaren.Design.Serialization;
 
 namespace ElbeLia.Quiz
 {

@@ -1,3 +1,5 @@
+using Drawing = Zaldaren.Drawing;
+using Zaldaren;
 using Zaldaren.Design.Commands;
 using ElbeLia.Slides;
 using ElbeLia.Design;

@@ -1,10 +1,10 @@
+using Zaldaren;
 using System;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Document;
 using Zaldaren.History;
-using Zaldaren.Model.Serialization;
 using Zaldaren.Runtime.Serialization;
 
 namespace ElbeLia.Quizmaker.Project
