@@ -1,4 +1,5 @@
 using System;
+using ElbeLia.Triggers.Internal.ViewModel;
 
 namespace ElbeLia.Triggers.Internal;
 

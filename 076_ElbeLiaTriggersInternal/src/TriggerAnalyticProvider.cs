@@ -5,6 +5,7 @@ using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Internal.ViewModel;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using Action = Zaldaren.Design.Triggers.Action;
+using ITrigger = ElbeLia.Triggers.Internal.ViewModel.ITrigger;
 
 namespace ElbeLia.Triggers.Internal;
 

@@ -1,3 +1,4 @@
+using Zaldaren.Triggers.Internal.ViewModel;
 namespace Zaldaren.Triggers.Internal.View
 {
     using Design.Properties;

@@ -11,8 +11,8 @@ using Zaldaren.Triggers.Internal.ViewModel;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Windows.Forms.Metro;
-using Divelements.SandRibbon;
 using System.Drawing;
+using Zaldaren.Ribbon;
 
 namespace Zaldaren.Triggers.Internal.View
 {

@@ -5,6 +5,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Design.UI;
 using Zaldaren.Triggers.Internal.ViewModel;
 using Autofac;
+using IContainer = System.ComponentModel.IContainer;
 
 namespace Zaldaren.Triggers.Internal.View
 {

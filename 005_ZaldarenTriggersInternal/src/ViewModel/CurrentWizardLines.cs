@@ -8,6 +8,7 @@ using System.Reactive.Subjects;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Triggers.Internal.ViewModel.Blocks;
 using Zaldaren.Wpf;
+using System.Collections.ObjectModel;
 
 namespace Zaldaren.Triggers.Internal.ViewModel
 {

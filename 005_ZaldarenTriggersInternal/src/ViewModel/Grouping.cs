@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using Zaldaren.Model;
+using Zaldaren.Attributes;
 
 namespace Zaldaren.Triggers.Internal.ViewModel
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Zaldaren.Triggers.Styles;
 
 namespace Zaldaren.Triggers.Internal.ViewModel
 {

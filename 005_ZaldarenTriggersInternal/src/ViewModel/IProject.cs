@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Design;
-using Zaldaren.Design.Slides;
 using Slide = Zaldaren.Design.Slide;
 
 namespace Zaldaren.Triggers.Internal.ViewModel

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
 using Zaldaren.Triggers.Internal.ViewModel.Blocks;
-using Zaldaren.Triggers.Styles;
 using Cmd = Zaldaren.Wpf.Command;
 
 namespace Zaldaren.Triggers.Internal.ViewModel

@@ -5,7 +5,6 @@ using System.Reactive;
 using System.Reactive.Linq;
 using Zaldaren.Collections;
 using Zaldaren.Design;
-using Zaldaren.Design.Model;
 using Zaldaren.Model.Player;
 using Zaldaren.Timeline.Model;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zaldaren.Design.Model;
-using Zaldaren.Design.Parsing;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Triggers.Internal.ViewModel.Blocks;
 using Zaldaren.Triggers.Internal.ViewModel.TriggerUnits;

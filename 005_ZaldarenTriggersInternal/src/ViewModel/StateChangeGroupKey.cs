@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zaldaren.Triggers.Internal.ViewModel.TriggerGroups;
 
 namespace Zaldaren.Triggers.Internal.ViewModel
 {

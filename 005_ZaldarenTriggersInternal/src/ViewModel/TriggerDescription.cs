@@ -1,4 +1,3 @@
-using Zaldaren.Triggers.Internal.ViewModel.Components;
 
 namespace Zaldaren.Triggers.Internal.ViewModel
 {

@@ -6,7 +6,6 @@ using System.Reactive.Linq;
 using System.Windows;
  using Zaldaren.Collections.Generic;
 using Zaldaren.ThreeSixty.Model;
-using Zaldaren.Tree.Generic;
 using Zaldaren.Triggers.Internal.ViewModel.Blocks;
 using Zaldaren.Triggers.Internal.ViewModel.Lines;
 using Zaldaren.Triggers.Internal.ViewModel.TriggerUnits;

@@ -1,12 +1,11 @@
 using System;
 using Zaldaren.Design;
-using Zaldaren.Design.Effects.Entrance;
-using Zaldaren.Design.Effects.Exit;
 using Zaldaren.Design.Shapes.MotionPaths;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.Triggers.UI;
 using Zaldaren.Model;
 using Zaldaren.Resources;
+using Action = System.Action;
 
 namespace Zaldaren.Triggers.Internal.ViewModel
 {

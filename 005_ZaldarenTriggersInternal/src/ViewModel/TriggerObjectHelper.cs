@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design;
-using Zaldaren.Design.AddIins;
 using Zaldaren.Design.Shapes.Controls.Dials;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.Triggers.UI;

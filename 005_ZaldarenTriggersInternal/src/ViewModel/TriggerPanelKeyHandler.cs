@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Windows.Forms;
-using Zaldaren.Commands;
 
 namespace Zaldaren.Triggers.Internal.ViewModel
 {

@@ -9,7 +9,6 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.Triggers.UI;
-using Zaldaren.Linq;
 using Zaldaren.Model.Player;
 using Zaldaren.Utility;
 

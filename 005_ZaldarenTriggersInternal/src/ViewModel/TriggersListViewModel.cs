@@ -1,5 +1,4 @@
 using System.Windows.Input;
-using Zaldaren.Commands;
 using Zaldaren.Design.Triggers;
 using JetBrains.Annotations;
 

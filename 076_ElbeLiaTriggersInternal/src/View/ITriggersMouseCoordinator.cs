@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using ElbeLia.Triggers.Internal.Dragging;
 using ElbeLia.Triggers.Internal.ViewModel;
 
 namespace ElbeLia.Triggers.Internal.View

@@ -5,6 +5,7 @@ using ElbeLia.Triggers.Internal.ViewModel;
 using Zaldaren.Windows.Forms;
 using ICSharpCode.AvalonEdit;
 using ITrigger = ElbeLia.Triggers.Internal.ViewModel.ITrigger;
+using Action = System.Action;
 
 namespace ElbeLia.Triggers.Internal.View
 {

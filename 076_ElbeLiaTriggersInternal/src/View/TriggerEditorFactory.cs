@@ -1,5 +1,4 @@
 using System;
-using ElbeLia.Triggers.Internal.View.Editors;
 using ElbeLia.Triggers.Internal.ViewModel;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

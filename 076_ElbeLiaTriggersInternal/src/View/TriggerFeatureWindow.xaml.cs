@@ -7,6 +7,7 @@ using System.Windows.Media;
 using Zaldaren.Drawing;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Wpf.View;
+using Zaldaren.Threading;
 
 namespace ElbeLia.Triggers.Internal.View {
 	public partial class TriggerFeatureWindow {

@@ -123,8 +123,8 @@ internal sealed class TriggerGroupView : TriggerItemBase, ITriggerObjectGroupChi
         UpdateSize();
     }
 
-    public (IEnumerable<TriggerItemData> ItemData, IEnumerable<BlockItemData> BlockItemData, IEnumerable<EnabledIconData>
-        EnabledIconData) GetChildData(int currentVerticalPosition)
+    public (IEnumerable<TriggerItemData> triggerItemsData, IEnumerable<BlockItemData> blockItemsData, IEnumerable<EnabledIconData>
+        enabledIconData) GetChildData(int currentVerticalPosition)
     {
         var itemData = new List<TriggerItemData>();
         var blockItemData = new List<BlockItemData>();

@@ -34,7 +34,7 @@ public partial class TriggerWizard : Window {
 			if (e.Key == Key.Tab) {
 				// Tab moves forward and Shift+Tab moves back; the key is consumed only when the
 				// view model reports a move.
-				e.Handled = ((TriggerWizardViewModel)this.DataContext).Navigate( Keyboard.Modifiers.HasFlag(ModifierKeys.Shift) ? NavigationDirection.Previous : NavigationDirection.Next);
+				e.Handled = ((TriggerWizardViewModel)this.DataContext).Navigate( Keyboard.Modifiers.HasFlag(ModifierKeys.Shift) ? NavigationDirection.Backwards : NavigationDirection.Forwards);
 			} else if (IsCharacter(e.Key)) {
 				((TriggerWizardViewModel)this.DataContext).EditCurrentBlock();
 			}

@@ -19,6 +19,7 @@ using System.Windows.Forms;
 using Zaldaren.Configuration;
 using Autofac;
 using Component = System.ComponentModel.Component;
+using IContainer = System.ComponentModel.IContainer;
 
 namespace ElbeLia.Triggers.Internal.View;
 
@@ -279,7 +280,7 @@ class TriggersManager : BaseUserControl
 	/// Enabled states are read at popup time, not cached, because selection and clipboard can
 	/// change between right-clicks.
 	/// </summary>
-	private void EditMenuBeforePopup(object sender, Ribbon.BeforePopupEventArgs e)
+	private void EditMenuBeforePopup(object sender, Zaldaren.Ribbon.BeforePopupEventArgs e)
 	{
 		editItem.Enabled = viewModel.EditButton.Enabled;
 		copyItem.Enabled = viewModel.TriggerClipboard.CanCopy;

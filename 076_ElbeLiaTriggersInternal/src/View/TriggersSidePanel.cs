@@ -8,6 +8,7 @@ using ElbeLia.Triggers.Internal.ViewModel;
 using Zaldaren.Windows.Forms;
 using Autofac;
 using Timer = System.Timers.Timer;
+using IContainer = System.ComponentModel.IContainer;
 
 namespace ElbeLia.Triggers.Internal.View;
 

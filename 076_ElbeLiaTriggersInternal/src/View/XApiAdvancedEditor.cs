@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using ICSharpCode.AvalonEdit.Highlighting;
-using ICSharpCode.AvalonEdit.Highlighting.Xshd;
 using System.Windows;
 using System.Windows.Controls;
 using ElbeLia.Triggers.Internal.ViewModel;
@@ -9,7 +8,6 @@ using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Wpf;
 using Button = System.Windows.Controls.Button;
-using ColorExtensions = Zaldaren.Windows.Forms.ColorExtensions;
 using Point = System.Windows.Point;
 
 namespace ElbeLia.Triggers.Internal.View;

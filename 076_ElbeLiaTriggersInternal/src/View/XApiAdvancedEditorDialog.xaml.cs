@@ -14,7 +14,6 @@ using System.Windows.Controls.Primitives;
 using System.Xml;
 using Zaldaren.Wpf;
 using ICSharpCode.AvalonEdit.Highlighting;
-using ICSharpCode.AvalonEdit.Highlighting.Xshd;
 
 namespace ElbeLia.Triggers.Internal.View;
 

@@ -6,6 +6,7 @@ using Zaldaren.Design.Triggers;
 using ElbeLia.Shapes.Controls;
 using ElbeLia.Triggers.Properties;
 using DesignResources = Zaldaren.Design.Properties.Resources;
+using ElbeLia.Triggers.Internal.ViewModel.TextFactories;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

@@ -1,5 +1,6 @@
 using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Properties;
+using ElbeLia.Triggers.Internal.ViewModel.TextFactories;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
+using Zaldaren;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

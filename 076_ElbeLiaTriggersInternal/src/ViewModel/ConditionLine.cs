@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
-using ElbeLia.Triggers.Internal.Parser;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using Autofac;
 

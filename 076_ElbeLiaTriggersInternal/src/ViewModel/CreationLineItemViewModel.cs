@@ -1,5 +1,5 @@
 using System;
-using Zaldaren.Collections.ObjectModel;
+using System.Collections.ObjectModel;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

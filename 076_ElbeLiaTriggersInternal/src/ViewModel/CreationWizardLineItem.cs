@@ -1,6 +1,5 @@
 using System.Windows;
-using Zaldaren.Collections.ObjectModel;
-using Zaldaren.Design.Common;
+using System.Collections.ObjectModel;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

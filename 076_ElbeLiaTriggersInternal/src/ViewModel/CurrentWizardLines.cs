@@ -1,12 +1,11 @@
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 
 using System.Collections;
-using Zaldaren.Collections.ObjectModel;
-using ElbeLia.Story;
 
 /// <summary>
 /// Holds the wizard's line items for one trigger and rebuilds them section by section as blocks are

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
-using ElbeLia.Triggers.Internal.ViewModel.Objects;
 using Zaldaren.Windows.Forms;
 using System.Collections.Generic;
 

@@ -1,8 +1,8 @@
-using Zaldaren.Design.SourceObjects;
 using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
 using System.Collections.Generic;
+using Zaldaren;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

@@ -51,7 +51,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         {
         }
 
-        public (bool Enabled, bool ContainsResponseItems) IsPasteButtonEnabled { get; } = (false, false);
+        public (bool Paste, bool PasteConditions) IsPasteButtonEnabled { get; } = (false, false);
         /// <summary>
         /// Nothing here calls OnNext or OnCompleted on this subject, so subscribers never receive a
         /// value or a completion.

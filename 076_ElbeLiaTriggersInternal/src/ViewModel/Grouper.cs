@@ -4,10 +4,8 @@ using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.Triggers.Wizards;
 using Zaldaren.Enums;
 using Zaldaren.Model;
-using ElbeLia.Triggers.Internal.ViewModel.Triggers;
 using ElbeLia.Triggers.Internal.ViewModel.TriggerItems;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
 using Zaldaren.Model;
-using ElbeLia.Triggers.Internal.ViewModel.OnKeyPressEditor;
+using Design = Zaldaren.Design;
 namespace ElbeLia.Triggers.Internal.ViewModel;
 /// <summary>
 /// Editable view of one trigger. Equality is by value through IEquatable, so two wrappers can

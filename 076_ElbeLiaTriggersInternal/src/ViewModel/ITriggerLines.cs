@@ -32,6 +32,6 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         /// Takes a factory rather than instances, so each wizard section can get its own block and
         /// line action factories.
         /// </summary>
-        List<WizardLineSection> CreateWizardSections(Func<(BlockViewModelFactory factory, LineActionFactory lineActionFactory, ITriggerLines triggerLines)> triggerLinesFactory);
+        List<WizardLineSection> CreateWizardSections(Func<(BlockViewModelFactory blockViewModelFactory, LineActionFactory lineItemFactory, ITriggerLines triggerLines)> triggerLinesFactory);
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Scenes.View;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

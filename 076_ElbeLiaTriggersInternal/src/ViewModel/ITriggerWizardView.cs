@@ -1,7 +1,6 @@
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Model.Text;
-using Zaldaren.ViewModels.Shapes.TextSegments;
 using System.Windows.Forms;
 namespace ElbeLia.Triggers.Internal.ViewModel;
 /// <summary>

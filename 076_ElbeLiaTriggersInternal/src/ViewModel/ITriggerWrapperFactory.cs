@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Zaldaren.Design.Triggers;
+using Design = Zaldaren.Design;
 namespace ElbeLia.Triggers.Internal.ViewModel;
 internal interface ITriggerWrapperFactory
 {

@@ -1,5 +1,6 @@
 using System;
 using Zaldaren.Design.Triggers;
+using Zaldaren.Enums;
 
 namespace ElbeLia.Triggers.Internal.ViewModel {
 	/// <summary>

@@ -1,6 +1,6 @@
 using System.ComponentModel;
-using Zaldaren.Collections.ObjectModel;
 using Zaldaren.Design.Triggers;
+using System.Collections.ObjectModel;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

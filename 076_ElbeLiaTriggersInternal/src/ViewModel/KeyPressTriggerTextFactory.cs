@@ -1,6 +1,7 @@
 using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Properties;
 using TriggersResources = ElbeLia.Triggers.Properties.Resources;
+using ElbeLia.Triggers.Internal.ViewModel.TextFactories;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

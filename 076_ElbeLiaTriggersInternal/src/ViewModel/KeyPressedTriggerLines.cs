@@ -2,12 +2,12 @@ using System.Collections.Generic;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Resources;
-using ElbeLia.Triggers.Internal.Tracking;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
 using Zaldaren.Windows.Forms;
 using Serilog;
 using ITrigger = Zaldaren.Design.Triggers.ITrigger;
+using Zaldaren;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

@@ -1,4 +1,3 @@
-using ElbeLia.Triggers.Internal.Tracking;
 using ElbeLia.Triggers.Internal.View;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Zaldaren.Collections.ObjectModel;
+using System.Collections.ObjectModel;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design;
-using Zaldaren.Design.Events;
-using Zaldaren.Design.Media;
-using ElbeLia.Triggers.Internal.Tracking;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using ElbeLia.Triggers.Internal.ViewModel.Lines;
 using ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
 using ITrigger = Zaldaren.Design.Triggers.ITrigger;
+using Zaldaren;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

@@ -5,6 +5,7 @@ using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Properties;
 using Action = Zaldaren.Design.Triggers.Action;
 using DesignResources = Zaldaren.Design.Properties.Resources;
+using ElbeLia.Triggers.Internal.ViewModel.TextFactories;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design;
-using Zaldaren.Design.Media;
 using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
+using Zaldaren;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

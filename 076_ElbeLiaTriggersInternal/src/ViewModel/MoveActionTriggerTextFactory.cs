@@ -2,6 +2,7 @@ using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Properties;
 using DesignResources = Zaldaren.Design.Properties.Resources;
 using SharedResources = Zaldaren.Resources.Properties.Resources;
+using ElbeLia.Triggers.Internal.ViewModel.TextFactories;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

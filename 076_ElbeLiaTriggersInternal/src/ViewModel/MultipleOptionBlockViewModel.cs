@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using Zaldaren.Design.WPF;
-using ElbeLia.Triggers.Internal.Tracking;
 using ElbeLia.Triggers.Internal.View;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using Zaldaren.Wpf;

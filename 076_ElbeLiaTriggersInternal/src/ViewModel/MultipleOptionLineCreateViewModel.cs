@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using ElbeLia.Triggers.Internal.Tracking;
 using ElbeLia.Triggers.Internal.View;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

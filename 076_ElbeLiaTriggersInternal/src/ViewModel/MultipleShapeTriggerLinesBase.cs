@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Zaldaren.Design;
-using Zaldaren.Design.Events;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Properties;
-using ElbeLia.Triggers.Internal.Tracking;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using ElbeLia.Triggers.Internal.ViewModel.Lines;
 using ElbeLia.Triggers.Properties;
 using d = Zaldaren.Design;
+using Zaldaren;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

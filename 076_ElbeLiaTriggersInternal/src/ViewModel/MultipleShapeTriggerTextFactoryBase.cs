@@ -3,6 +3,7 @@ using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Properties;
 using DesignResources = Zaldaren.Design.Properties.Resources;
 using TriggersResources = ElbeLia.Triggers.Properties.Resources;
+using ElbeLia.Triggers.Internal.ViewModel.TextFactories;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

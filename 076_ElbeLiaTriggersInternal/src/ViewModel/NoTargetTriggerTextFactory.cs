@@ -1,5 +1,6 @@
 using System.Linq;
 using Zaldaren.Design.Triggers;
+using ElbeLia.Triggers.Internal.ViewModel.TextFactories;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

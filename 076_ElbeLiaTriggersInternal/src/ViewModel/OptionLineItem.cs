@@ -1,7 +1,7 @@
 using System.Windows;
-using Zaldaren.Collections.ObjectModel;
 using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
+using System.Collections.ObjectModel;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

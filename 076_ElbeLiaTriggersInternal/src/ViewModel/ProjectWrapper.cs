@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design.BackgroundAudio;
+using Design = Zaldaren.Design;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 
@@ -21,7 +22,7 @@ internal sealed class ProjectWrapper : IProject
         project.Scenes.Select(scene => new SceneWrapper(scene, slideWrapperService)).Cast<IScene>().ToList();
 
     /// <inheritdoc />
-    public IEnumerable<Translation.ILanguage> Languages => project.Languages.ToList();
+    public IEnumerable<Zaldaren.Translation.ILanguage> Languages => project.Languages.ToList();
 
     /// <inheritdoc />
     public bool IsMultiLanguageProject => project.IsMultiLanguageProject;

@@ -3,6 +3,7 @@ using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Guid = System.Guid;
+using Design = Zaldaren.Design;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

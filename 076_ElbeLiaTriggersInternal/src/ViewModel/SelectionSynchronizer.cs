@@ -12,6 +12,7 @@ using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing.Imaging;
 using static Zaldaren.Instances;
 using Zaldaren.Windows.Forms;
+using Design = Zaldaren.Design;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Disposables;
 using Zaldaren.Design;
+using Design = Zaldaren.Design;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

@@ -7,7 +7,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Animations.Emphasis;
 using Zaldaren.Design.Characters;
-using Zaldaren.Design.Shape.Messages;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Shapes.Controls.Dials;
@@ -21,6 +20,7 @@ using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Undo;
 using System;
 using System.Collections.Generic;
+using Design = Zaldaren.Design;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

@@ -1,9 +1,7 @@
 using System.Collections.Concurrent;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Design;
-using Zaldaren.Design.Slides.Messages;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.UI.Controls;
 using Zaldaren.Model.Player;
 using ElbeLia.Triggers.Properties;
 using Zaldaren.Timeline.Interfaces.Model;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
+using Zaldaren;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

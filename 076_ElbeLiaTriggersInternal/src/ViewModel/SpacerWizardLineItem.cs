@@ -1,5 +1,5 @@
 using System.Windows;
-using Zaldaren.Collections.ObjectModel;
+using System.Collections.ObjectModel;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

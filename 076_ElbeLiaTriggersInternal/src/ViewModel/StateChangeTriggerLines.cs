@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
 using System.Linq;
+using Zaldaren;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

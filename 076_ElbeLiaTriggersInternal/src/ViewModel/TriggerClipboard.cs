@@ -1,6 +1,14 @@
 using ClipboardEx = Zaldaren.Windows.Forms.ClipboardEx;
 using System;
 using System.Collections.Generic;
+using Design = Zaldaren.Design;
+using ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
+using System.Reactive;
+using Zaldaren.Design;
+using Zaldaren.Design.Triggers;
+using Zaldaren.Model;
+using Undo = Zaldaren.Undo;
+using IDataObject = System.Windows.Forms.IDataObject;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 
@@ -50,7 +58,7 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
     /// The first value says paste is possible at all. The second says the clipboard holds the
     /// multi-trigger format, so condition-only paste is not offered.
     /// </summary>
-    public (bool Enabled, bool MultiPasteEnable) IsPasteButtonEnabled => CanPaste(triggerGroupManager.CurrentGroupResult.Slide?.LegacySlide);
+    public (bool Paste, bool PasteConditions) IsPasteButtonEnabled => CanPaste(triggerGroupManager.CurrentGroupResult.Slide?.LegacySlide);
 
     public IObservable<Unit> WhenClipboardUpdated { get; }
 

@@ -7,6 +7,8 @@ using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Model;
 using Zaldaren.Wpf;
+using Zaldaren;
+using Action = System.Action;
 
 namespace ElbeLia.Triggers.Internal.ViewModel {
 	/// <summary>

@@ -5,6 +5,7 @@ using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Internal;
 using ElbeLia.Triggers.Internal.View;
 using ElbeLia.Triggers.Properties;
+using Design = Zaldaren.Design;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

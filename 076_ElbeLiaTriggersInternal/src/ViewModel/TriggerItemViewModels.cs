@@ -1,4 +1,3 @@
-using Zaldaren.Collections.ObjectModel;
 using Zaldaren.Design.Triggers;
 using System;
 using System.Collections.Generic;
@@ -6,15 +5,15 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Input;
-using Zaldaren.Collections.ObjectModel.Extensions;
 using Zaldaren.Design;
 using Zaldaren.Enums;
-using ElbeLia.Triggers.Extensions;
 using ElbeLia.Triggers.Internal.View;
 using Zaldaren.Windows;
 using Cursor = System.Windows.Forms.Cursor;
 using FontStyle = ElbeLia.Triggers.Internal.ViewModel.FontStyle;
-using IColorProvider = Zaldaren.Windows.Forms.IColorProvider;
+using System.Collections.ObjectModel;
+using Action = System.Action;
+using NavigationDirection = ElbeLia.Triggers.Internal.View.NavigationDirection;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

@@ -12,6 +12,7 @@ using ElbeLia.Triggers.Internal.ViewModel.Lines;
 using ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
 using Action = Zaldaren.Design.Triggers.Action;
 using ComboBoxBlock = ElbeLia.Triggers.Internal.ViewModel.Blocks.ComboBoxBlock;
+using Zaldaren;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

@@ -1,6 +1,5 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.Triggers.TextBuilders;
 using Zaldaren.Enums;
 using ElbeLia.Triggers.Internal.ViewModel.TextFactories;
 using ElbeLia.Triggers.Properties;

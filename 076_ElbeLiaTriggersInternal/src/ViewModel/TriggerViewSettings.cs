@@ -2,8 +2,6 @@ using System;
 using System.Globalization;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Model;
-using Zaldaren.Model.Styles;
-using ElbeLia.Story.Studio.Unsupported;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

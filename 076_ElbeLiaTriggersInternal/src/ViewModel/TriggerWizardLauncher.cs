@@ -3,9 +3,6 @@ using System.Windows.Forms;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Model.Text;
-using ElbeLia.Triggers.Internal.Architecture;
-using Zaldaren.Windows.Forms.Wpf;
-using App = Zaldaren.Windows.Forms.Wpf.Application;
 using Forms = Zaldaren.Windows.Forms.Forms;
 using ITriggerProvider = Zaldaren.Design.Triggers.ITriggerProvider;
 

@@ -1,4 +1,3 @@
-using Zaldaren.Design.Triggers.TriggerActions.Internal.ViewModel;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
+using Zaldaren;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

@@ -8,6 +8,7 @@ using Zaldaren.Enums;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
 using Zaldaren.Undo;
+using Zaldaren;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

@@ -30,7 +30,7 @@ internal class VisibleBlockViewModel : BlockViewModel
         set 
         {
             isDragging = value;
-            OnPropertyChanged();
+            NotifyPropertyChanged();
             // Color depends on isDragging, so bindings to it must be refreshed as well.
             OnPropertyChanged(nameof(Color));
         }

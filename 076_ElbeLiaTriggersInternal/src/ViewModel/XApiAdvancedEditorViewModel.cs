@@ -1,5 +1,4 @@
 using Zaldaren.Design;
-using Zaldaren.Design.Models;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
@@ -15,6 +14,9 @@ using System.Windows.Forms;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using Command = Zaldaren.Wpf.Command;
+using Action = System.Action;
+using ICommand = System.Windows.Input.ICommand;
+using NavigationDirection = ElbeLia.Triggers.Internal.View.NavigationDirection;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Zaldaren.Drawing;
 using Zaldaren.ThreeSixty.Model;
-using Zaldaren.Triggers.Internal.EditorTemplate;
 using BitmapImage = System.Windows.Media.Imaging.BitmapImage;
 using Cursors = Zaldaren.Drawing.Cursors;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.Triggers.ViewModel;
 
 namespace Zaldaren.Triggers.Internal.ViewModel.Blocks
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.Triggers.ViewModel;
+using Action = System.Action;
 
 namespace Zaldaren.Triggers.Internal.ViewModel.Blocks
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Media;
 using Zaldaren.Drawing;
 using Zaldaren.Internal;
-using ElbeLia.Story;
 
 namespace Zaldaren.Triggers.Internal.ViewModel.Blocks
 {

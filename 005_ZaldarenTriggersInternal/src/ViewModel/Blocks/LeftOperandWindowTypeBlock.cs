@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.Triggers.ViewModel;
 
 namespace Zaldaren.Triggers.Internal.ViewModel.Blocks
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.Triggers.ViewModel;
 
 namespace Zaldaren.Triggers.Internal.ViewModel.Blocks
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.Triggers.ViewModel;
+using Action = System.Action;
 
 namespace Zaldaren.Triggers.Internal.ViewModel.Blocks
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.Triggers.ViewModel;
 using Zaldaren.Model;
 
 namespace Zaldaren.Triggers.Internal.ViewModel.Blocks

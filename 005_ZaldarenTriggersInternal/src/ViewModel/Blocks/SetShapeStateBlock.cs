@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Triggers;
+using Action = System.Action;
 
 namespace Zaldaren.Triggers.Internal.ViewModel.Blocks
 {

@@ -5,7 +5,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Properties;
 using Zaldaren.ThreeSixty;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Wpf.Presentation;
 
 namespace Zaldaren.Triggers.Internal.ViewModel.Blocks
 {

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Linq;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Triggers.UI;
-using Zaldaren.Models;
-using Zaldaren.ThreeSixty.Facade.Factory;
 
 namespace Zaldaren.Triggers.Internal.ViewModel.Blocks
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
 using Zaldaren.Resources.Properties;
-using Zaldaren.ThreeSixty.Design.Factory;
 
 namespace Zaldaren.Triggers.Internal.ViewModel.Blocks
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.Triggers.UI;
-using Zaldaren.ThreeSixty.Facade.Factory;
 
 namespace Zaldaren.Triggers.Internal.ViewModel.Blocks
 {

@@ -9,6 +9,7 @@ using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Wpf;
+using ICommand = System.Windows.Input.ICommand;
 
 namespace Zaldaren.Triggers.Internal.ViewModel.Blocks
 {

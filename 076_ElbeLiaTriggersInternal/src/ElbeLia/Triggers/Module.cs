@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Resources.Extensions;
 using ElbeLia.Triggers.Internal;
 using ElbeLia.Triggers.Internal.Publish;
 using ElbeLia.Triggers.Internal.ViewModel;
@@ -11,6 +10,7 @@ using Autofac;
 using Autofac.Core;
 using TriggerGroup = ElbeLia.Triggers.Internal.ViewModel.TriggerGroup;
 using TriggerUnits_ActionInitializer = ElbeLia.Triggers.Internal.ViewModel.TriggerUnits.ActionInitializer;
+using ITrigger = ElbeLia.Triggers.Internal.ViewModel.ITrigger;
 
 namespace ElbeLia.Triggers;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design.Properties;
-using Zaldaren.Model.Triggers;
 using Zaldaren.Resources;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.BlockWarnings

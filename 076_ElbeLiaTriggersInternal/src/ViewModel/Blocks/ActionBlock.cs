@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Collections;
-using Zaldaren.Model.Collections;
 using Zaldaren.Model.Text;
-using Zaldaren.Mapping;
-using ElbeLia.Triggers.Internal.ViewModel.Pages;
-using Zaldaren.ThreeSixty.Mapping;
-using Zaldaren.ThreeSixty.Model.Extensions;
-using Zaldaren.ThreeSixty.ViewModel;
 using Zaldaren.Triggers;
 using Zaldaren.Design.Triggers;
 using Action = Zaldaren.Design.Triggers.Action;
+using Design = Zaldaren.Design;
+using Enums = Zaldaren.Enums;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
 {

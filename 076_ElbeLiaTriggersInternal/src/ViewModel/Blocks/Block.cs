@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using Undo = Zaldaren.Undo;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
 {

@@ -9,6 +9,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.Triggers.UI;
 using Zaldaren.Enums;
+using Action = System.Action;
 using Boolean = Zaldaren.Design.Triggers.UI.Boolean;
 
 /// <summary>

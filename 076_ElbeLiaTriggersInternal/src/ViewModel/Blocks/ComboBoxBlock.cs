@@ -4,7 +4,7 @@ using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Utils;
+using Action = System.Action;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
 {

@@ -8,6 +8,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Properties;
 using Zaldaren.Undo;
+using Action = System.Action;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren.Design.Triggers;
+using Action = System.Action;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
 {

@@ -8,6 +8,7 @@ using Zaldaren.Enums;
 using Zaldaren.Configuration;
 using ElbeLia.SlideNumbers;
 using Autofac;
+using Action = System.Action;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

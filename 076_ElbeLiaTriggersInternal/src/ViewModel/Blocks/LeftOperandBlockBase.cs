@@ -9,6 +9,7 @@ using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
 using Zaldaren.Translation;
+using Action = System.Action;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Windows;
-using Zaldaren.Design.Layers;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
-using Zaldaren.Pages.Triggers;
-using ElbeLia.Panels.Triggers.Views;
 using ElbeLia.Triggers.Properties;
-using ValueType = Zaldaren.Design.Layers.ValueType;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

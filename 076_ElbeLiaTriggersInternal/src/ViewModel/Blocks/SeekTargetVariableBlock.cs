@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
-using ElbeLia.Panels.Triggers.Views;
-using ElbeLia.Triggers.Internal.Resources;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

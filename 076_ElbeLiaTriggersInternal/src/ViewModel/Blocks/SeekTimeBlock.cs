@@ -1,11 +1,7 @@
 using System;
 using System.Reactive.Linq;
-using Zaldaren.Design.Layers;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Pages.Triggers;
-using ElbeLia.Panels.Triggers.Views;
 using ElbeLia.Triggers.Properties;
-using ValueType = Zaldaren.Design.Layers.ValueType;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

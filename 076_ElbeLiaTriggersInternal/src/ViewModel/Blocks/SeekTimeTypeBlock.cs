@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Zaldaren.Design;
-using Zaldaren.Design.Layers;
 using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Properties;
-using ValueType = Zaldaren.Design.Layers.ValueType;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

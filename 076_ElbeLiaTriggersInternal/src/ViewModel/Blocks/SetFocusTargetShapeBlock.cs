@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Model;
+using Action = System.Action;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

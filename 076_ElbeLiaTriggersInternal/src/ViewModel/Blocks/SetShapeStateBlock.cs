@@ -4,6 +4,7 @@ using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Model;
+using Action = System.Action;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

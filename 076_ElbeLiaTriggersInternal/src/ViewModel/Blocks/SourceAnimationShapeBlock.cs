@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using Zaldaren.Design.Triggers;
 using ElbeLia;
-using ElbeLia.Panels.Triggers.Views;
-using ElbeLia.Quiz.Results;
 using ElbeLia.Shapes.Controls;
 using ElbeLia.Triggers.Properties;
 

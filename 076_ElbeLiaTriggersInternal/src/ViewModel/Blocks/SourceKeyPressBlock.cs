@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren.Design.Triggers;
-using ElbeLia.Triggers.Internal.Resources;
 using ElbeLia.Triggers.Properties;
 using Zaldaren.Windows.Forms.Metro;
 

@@ -1,12 +1,7 @@
 using System.Collections.Generic;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Media;
-using Zaldaren.Media.Internal;
 using Zaldaren.Model;
-using ElbeLia.Internal.Media;
-using ElbeLia.Panels.Triggers.Views;
-using ElbeLia.Shapes.Media;
-using ElbeLia.Triggers.Internal.Resources;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

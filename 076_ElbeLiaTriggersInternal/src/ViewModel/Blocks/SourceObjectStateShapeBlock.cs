@@ -1,4 +1,3 @@
-using ElbeLia.Story.Extensions;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

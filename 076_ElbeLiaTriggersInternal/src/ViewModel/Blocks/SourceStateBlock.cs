@@ -1,11 +1,9 @@
 using System.Linq;
 using Zaldaren.Design.Triggers;
-using ElbeLia.Shapes.ViewModels;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 
 using Zaldaren.Design;
-using Zaldaren.ThreeSixty.Facade.Factory;
 using System.Collections.Generic;
 using Color = System.Drawing.Color;
 using Properties = Zaldaren.Design.Properties.Resources;

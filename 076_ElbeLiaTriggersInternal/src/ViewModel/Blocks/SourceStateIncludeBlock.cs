@@ -1,4 +1,6 @@
 using Zaldaren.Design;
+using Design = Zaldaren.Design;
+using Enums = Zaldaren.Enums;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

@@ -1,5 +1,6 @@
 using System.Linq;
 using Zaldaren.Design;
+using Enums = Zaldaren.Enums;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

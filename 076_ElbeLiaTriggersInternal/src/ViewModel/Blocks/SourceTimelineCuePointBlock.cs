@@ -1,6 +1,5 @@
 using System.Linq;
 using Zaldaren.Design;
-using ElbeLia.Story.Extensions;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

@@ -1,6 +1,8 @@
 using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
+using Design = Zaldaren.Design;
+using Enums = Zaldaren.Enums;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

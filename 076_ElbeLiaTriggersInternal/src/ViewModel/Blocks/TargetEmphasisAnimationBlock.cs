@@ -1,7 +1,5 @@
-using Zaldaren.CompositionRoot;
 using Zaldaren.Design;
 using Zaldaren.Design.Animations;
-using Zaldaren.Design.Wpf;
 using Zaldaren.Windows.Forms;
 
 using System;

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
 {
-    using NaturalStringComparer = Zaldaren.NaturalStringComparer;
+    using NaturalStringComparer = Zaldaren.Design.Triggers.NaturalStringComparer;
 
     /// <summary>
     /// Picks an interaction shape on the root slide as the trigger target.

@@ -1,7 +1,6 @@
 using ElbeLia.Triggers.Internal.View;
 using Zaldaren.Windows.Forms;
 using System.Drawing;
-using Zaldaren.Design.Wpf;
 
 using Image = System.Drawing.Image;
 

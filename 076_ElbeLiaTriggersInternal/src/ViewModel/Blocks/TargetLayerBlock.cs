@@ -10,7 +10,7 @@ using LegacySlide = Zaldaren.Design.Slide;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
 {
-    using NaturalStringComparer = Zaldaren.NaturalStringComparer;
+    using NaturalStringComparer = Zaldaren.Design.Triggers.NaturalStringComparer;
     using Resources = Zaldaren.Design.Properties.Resources;
 
     /// <summary>

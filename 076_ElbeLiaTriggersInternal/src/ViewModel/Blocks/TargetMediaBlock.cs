@@ -1,7 +1,6 @@
 using Zaldaren.Design;
 using System.Collections.Generic;
 using System.Drawing;
-using Zaldaren.Design.Wpf;
 using Properties = ElbeLia.Triggers.Properties;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks

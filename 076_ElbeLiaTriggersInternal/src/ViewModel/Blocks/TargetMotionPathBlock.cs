@@ -1,4 +1,3 @@
-using Zaldaren.CompositionRoot;
 using Zaldaren.Design;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Commands;

@@ -2,7 +2,6 @@ using System;
 using Zaldaren.Design;
 using System.Collections.Generic;
 using System.Linq;
-using Zaldaren.Design.Wpf;
 using Resources = Zaldaren.Design.Properties.Resources;
 using Image = System.Drawing.Image;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design;
-using Zaldaren.Design.Wpf;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
 {

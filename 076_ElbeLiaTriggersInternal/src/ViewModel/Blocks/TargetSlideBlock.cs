@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design;
-using Zaldaren.Design.ShapeStates;
 using Zaldaren.Enums;
 using Properties_Resources=Zaldaren.Design.Properties.Resources;
 using IBlock=ElbeLia.Triggers.Internal.ViewModel.IBlock;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
 using Zaldaren.Design;
-using Zaldaren.Design.ShapeStates;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.Triggers.UI;
 using Zaldaren.Enums;

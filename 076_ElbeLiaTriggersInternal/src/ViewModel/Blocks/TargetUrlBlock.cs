@@ -32,7 +32,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
                 return Value;
             }
         }
-        public override EditorType EditorType => Storyline.Triggers.Internal.ViewModel.EditorType.Url;
+        public override EditorType EditorType => EditorType.Url;
 
         public string Value
         {

@@ -21,7 +21,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
         #endregion
 
         #region Constructors
-        public TextBlock(string text, FontStyle fontStyle = FontStyle.Regular)
+        public TextBlock(string text, FontStyle fontStyle = FontStyle.Normal)
         {
             DisplayText = text;
             FontStyle = fontStyle;

@@ -2,6 +2,7 @@ using Zaldaren.Collections;
 using Zaldaren.Design.Triggers;
 using System;
 using System.Collections.Generic;
+using Enums = Zaldaren.Enums;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows.Forms;
-using static Zaldaren.Design.Triggers.ITemplateable;
 using Action = Zaldaren.Design.Triggers.Action;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Components;

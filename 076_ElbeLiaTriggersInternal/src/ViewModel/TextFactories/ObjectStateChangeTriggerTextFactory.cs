@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Zaldaren.Enums;
-using ElbeLia.Shapes.Triggers;
 using ElbeLia.Triggers.Properties;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.TextFactories;

@@ -5,6 +5,7 @@ using Zaldaren.Windows.Forms.Forms;
 using System;
 using System.Windows;
 using System.Windows.Forms;
+using Design = Zaldaren.Design;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
 

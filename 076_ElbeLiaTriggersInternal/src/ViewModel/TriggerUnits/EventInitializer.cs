@@ -2,15 +2,12 @@ using System;
 using System.Linq;
 using Autofac;
 using Zaldaren.Configuration;
-using Zaldaren.Design.Services;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Documents;
 using Zaldaren.Enums;
 using Zaldaren.ThreeSixty.Facade;
-using AnimationTypeExtensions = Zaldaren.ThreeSixty.Facade.AnimationTypeExtensions;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
 {

@@ -9,7 +9,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => false;
 
-        public JavaScriptUnitFactory(Factory factory) : base(factory)
+        public JavaScriptUnitFactory(TriggerUnit<string>.Factory factory) : base(factory)
         {
         }
 

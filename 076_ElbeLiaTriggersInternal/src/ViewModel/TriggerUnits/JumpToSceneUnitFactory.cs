@@ -11,7 +11,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => false;
 
-        public JumpToSceneUnitFactory(Factory factory) : base(factory)
+        public JumpToSceneUnitFactory(TriggerUnit<Tuple<ActionSubType, Guid>>.Factory factory) : base(factory)
         {
         }
 

@@ -11,7 +11,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => true;
     
-        public KeyPressDataUnitFactory(Factory factory) : base(factory)
+        public KeyPressDataUnitFactory(TriggerUnit<Keys>.Factory factory) : base(factory)
         {
         }
 

@@ -9,7 +9,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => true;
 
-        public LightBoxShowNavigationUnitFactory(Factory factory) : base(factory)
+        public LightBoxShowNavigationUnitFactory(TriggerUnit<bool>.Factory factory) : base(factory)
         {
         }
 

@@ -9,7 +9,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     /// </summary>
     internal abstract class MediaTriggerUnitFactoryBase : TriggerUnitFactory<IMedia>
     {
-        protected MediaTriggerUnitFactoryBase(Factory factory) : base(factory)
+        protected MediaTriggerUnitFactoryBase(TriggerUnit<IMedia>.Factory factory) : base(factory)
         {
         }
 

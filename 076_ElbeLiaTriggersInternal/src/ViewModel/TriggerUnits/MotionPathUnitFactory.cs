@@ -12,7 +12,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => false;
 
-        public MotionPathUnitFactory(Factory factory) : base(factory)
+        public MotionPathUnitFactory(TriggerUnit<IMotionPath>.Factory factory) : base(factory)
         {
         }
 

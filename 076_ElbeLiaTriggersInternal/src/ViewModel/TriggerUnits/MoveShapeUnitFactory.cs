@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Autofac;
-using Zaldaren.Documents;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
 
@@ -16,7 +15,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
 
         protected override bool IsEventUnit => false;
 
-        public MoveShapeUnitFactory(Factory factory, MotionPathUnitFactory motionPathUnitFactory) : base(factory)
+        public MoveShapeUnitFactory(TriggerUnit<IShape>.Factory factory, MotionPathUnitFactory motionPathUnitFactory) : base(factory)
         {
             this.motionPathUnitFactory = motionPathUnitFactory;
         }

@@ -12,7 +12,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => true;
 
-        public ObjectDraggedUnitFactory(Factory factory) : base(factory)
+        public ObjectDraggedUnitFactory(TriggerUnit<IEnumerable<Guid>>.Factory factory) : base(factory)
         {
         }
 

@@ -12,7 +12,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => true;
 
-        public ObjectIntersectsUnitFactory(Factory factory) : base(factory)
+        public ObjectIntersectsUnitFactory(TriggerUnit<IEnumerable<Guid>>.Factory factory) : base(factory)
         {
         }
 

@@ -12,7 +12,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => true;
 
-        public ObjectStopsIntersectingUnitFactory(Factory factory) : base(factory)
+        public ObjectStopsIntersectingUnitFactory(TriggerUnit<IEnumerable<Guid>>.Factory factory) : base(factory)
         {
         }
 

@@ -9,7 +9,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => true;
 
-        public OnHyperlinkTextUnitFactory(Factory factory) : base(factory)
+        public OnHyperlinkTextUnitFactory(TriggerUnit<string>.Factory factory) : base(factory)
         {
         }
 

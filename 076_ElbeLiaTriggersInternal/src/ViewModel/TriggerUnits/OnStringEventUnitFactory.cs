@@ -11,7 +11,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
         
         protected override bool IsEventUnit => true;
 
-        public OnStringEventUnitFactory(Factory factory, EventInitializer eventInitializer) : base(factory)
+        public OnStringEventUnitFactory(TriggerUnit<string>.Factory factory, EventInitializer eventInitializer) : base(factory)
         {
             this.eventInitializer = eventInitializer;
         }

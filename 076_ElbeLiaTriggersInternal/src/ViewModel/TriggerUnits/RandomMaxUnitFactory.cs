@@ -9,7 +9,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => false;
 
-        public RandomMaxUnitFactory(Factory factory) : base(factory)
+        public RandomMaxUnitFactory(TriggerUnit<double>.Factory factory) : base(factory)
         {
         }
 

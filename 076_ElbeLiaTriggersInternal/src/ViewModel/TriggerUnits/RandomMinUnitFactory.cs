@@ -9,7 +9,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => false;
 
-        public RandomMinUnitFactory(Factory factory) : base(factory)
+        public RandomMinUnitFactory(TriggerUnit<double>.Factory factory) : base(factory)
         {
         }
 

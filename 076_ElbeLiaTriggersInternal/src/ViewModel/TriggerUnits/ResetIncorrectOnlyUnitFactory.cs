@@ -9,7 +9,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => false;
 
-        public ResetIncorrectOnlyUnitFactory(Factory factory) : base(factory)
+        public ResetIncorrectOnlyUnitFactory(TriggerUnit<bool>.Factory factory) : base(factory)
         {
         }
 

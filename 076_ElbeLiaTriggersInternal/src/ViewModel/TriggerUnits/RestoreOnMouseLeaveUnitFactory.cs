@@ -9,7 +9,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => true;
 
-        public RestoreOnMouseLeaveUnitFactory(Factory factory) : base(factory)
+        public RestoreOnMouseLeaveUnitFactory(TriggerUnit<bool>.Factory factory) : base(factory)
         {
         }
 

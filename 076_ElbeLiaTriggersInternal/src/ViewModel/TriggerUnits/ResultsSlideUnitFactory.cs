@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Documents;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
 {
@@ -13,7 +12,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => false;
 
-        public ResultsSlideUnitFactory(Factory factory) : base(factory)
+        public ResultsSlideUnitFactory(TriggerUnit<ISlide>.Factory factory) : base(factory)
         {
         }
 

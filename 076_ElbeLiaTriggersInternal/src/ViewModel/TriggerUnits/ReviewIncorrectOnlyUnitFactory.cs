@@ -9,7 +9,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => false;
 
-        public ReviewIncorrectOnlyUnitFactory(Factory factory) : base(factory)
+        public ReviewIncorrectOnlyUnitFactory(TriggerUnit<bool>.Factory factory) : base(factory)
         {
         }
 

@@ -10,7 +10,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => false;
 
-        public SeekCuePointUnitFactory(Factory factory) : base(factory)
+        public SeekCuePointUnitFactory(TriggerUnit<int>.Factory factory) : base(factory)
         {
         }
 

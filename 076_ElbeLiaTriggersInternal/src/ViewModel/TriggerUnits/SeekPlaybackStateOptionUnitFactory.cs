@@ -9,7 +9,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => true;
 
-        public SeekPlaybackStateOptionUnitFactory(Factory factory) : base(factory)
+        public SeekPlaybackStateOptionUnitFactory(TriggerUnit<bool>.Factory factory) : base(factory)
         {
         }
 

@@ -10,7 +10,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => true;
 
-        public SeekPlaybackStateUnitFactory(Factory factory) : base(factory)
+        public SeekPlaybackStateUnitFactory(TriggerUnit<SeekPlaybackState>.Factory factory) : base(factory)
         {
         }
 

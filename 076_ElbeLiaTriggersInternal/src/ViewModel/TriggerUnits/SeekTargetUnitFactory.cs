@@ -1,6 +1,5 @@
 using System;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Documents;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
@@ -12,7 +11,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => false;
 
-        public SeekTargetUnitFactory(Factory factory) : base(factory)
+        public SeekTargetUnitFactory(TriggerUnit<ISlide>.Factory factory) : base(factory)
         {
         }
 

@@ -12,7 +12,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => false;
 
-        public SeekTimeTypeUnitFactory(Factory factory) : base(factory)
+        public SeekTimeTypeUnitFactory(TriggerUnit<SeekTimeType>.Factory factory) : base(factory)
         {
         }
 

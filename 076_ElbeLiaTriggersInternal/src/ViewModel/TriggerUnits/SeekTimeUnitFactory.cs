@@ -13,7 +13,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
     {
         protected override bool IsEventUnit => false;
 
-        public SeekTimeUnitFactory(Factory factory) : base(factory)
+        public SeekTimeUnitFactory(TriggerUnit<ITargetTimeData>.Factory factory) : base(factory)
         {
         }
 

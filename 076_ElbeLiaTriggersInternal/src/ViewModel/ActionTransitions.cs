@@ -1,12 +1,15 @@
 using System.Diagnostics.CodeAnalysis;
+using Zaldaren;
+using Zaldaren.Design;
+using Design = Zaldaren.Design;
 
-namespace Zaldaren.Triggers.Internal.ViewModel
+namespace ElbeLia.Triggers.Internal.ViewModel
 {
     using System;
     using System.Collections.Generic;
     using System.Drawing;
     using System.Reactive.Disposables;
-    using Zaldaren.Triggers.Internal.ViewModel.TriggerUnits;
+    using ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
     using DrawingPoint = System.Windows.Point;
 
     /// <summary>
@@ -95,8 +98,8 @@ namespace Zaldaren.Triggers.Internal.ViewModel
             /// </summary>
             private IDisposable CreateActionTransition<TSourceFactory, TDestinationFactory, TUnit>(ITrigger trigger) where TSourceFactory : TriggerUnitFactory<TUnit> where TDestinationFactory : TriggerUnitFactory<TUnit>
             {
-                var startValue = this.resolver.Resolve<TSourceFactory>().Create().GetCurrent(trigger);
-                return Disposable.Create(() => { this.resolver.Resolve<TDestinationFactory>().Create().SetValue(trigger, startValue); });
+                var startValue = this.resolver.Resolve<TSourceFactory>().Ungrouped.GetCurrent(trigger);
+                return Disposable.Create(() => { this.resolver.Resolve<TDestinationFactory>().Ungrouped.SetValue(trigger, startValue); });
             }
 
             /// <summary>
@@ -107,8 +110,8 @@ namespace Zaldaren.Triggers.Internal.ViewModel
             {
                 return trigger =>
                 {
-                    var startValue = this.resolver.Resolve<TSourceFactory>().Create().GetCurrent(trigger);
-                    return Disposable.Create(() => { this.resolver.Resolve<TDestinationFactory>().Create().SetValue(trigger, conversionFunc(trigger, startValue)); });
+                    var startValue = this.resolver.Resolve<TSourceFactory>().Ungrouped.GetCurrent(trigger);
+                    return Disposable.Create(() => { this.resolver.Resolve<TDestinationFactory>().Ungrouped.SetValue(trigger, conversionFunc(trigger, startValue)); });
                 };
             }
         }
