@@ -22,5 +22,13 @@ namespace Zaldaren
         {
             return GetValues<T>().Where(value => !EqualityComparer<T>.Default.Equals(value, default));
         }
+
+        /// <summary>
+        /// The value of T whose name matches, in any case; a name T does not define throws.
+        /// </summary>
+        public static T ParseIgnoreCase<T>(string name) where T : struct, Enum
+        {
+            return (T)Enum.Parse(typeof(T), name, true);
+        }
     }
 }

@@ -31,6 +31,7 @@ using ITrigger = ElbeLia.Triggers.Internal.ViewModel.ITrigger;
 using Rectangle = System.Drawing.Rectangle;
 using RectangleF = System.Drawing.RectangleF;
 using Resources = ElbeLia.Triggers.Properties.Resources;
+using IHyperlink = Zaldaren.Model.Text.IHyperlink;
 
 namespace ElbeLia.Triggers.Internal
 {

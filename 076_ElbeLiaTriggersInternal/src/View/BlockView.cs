@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Zaldaren.Drawing;
 using ElbeLia.Triggers.Internal.ViewModel;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
+using System;
 using FontStyle = ElbeLia.Triggers.Internal.ViewModel.FontStyle;
 using System.Collections.Generic;
 

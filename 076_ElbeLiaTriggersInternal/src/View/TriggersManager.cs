@@ -16,6 +16,7 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using LayoutEventArgs = System.Windows.Forms.LayoutEventArgs;
 using Zaldaren.Configuration;
 using Autofac;
 using Component = System.ComponentModel.Component;

@@ -2,6 +2,7 @@ using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Linq;
 using System;
+using Zaldaren;
 using Zaldaren.Design.Triggers;
 
 

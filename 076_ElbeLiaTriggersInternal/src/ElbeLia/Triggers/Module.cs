@@ -11,6 +11,7 @@ using Autofac.Core;
 using TriggerGroup = ElbeLia.Triggers.Internal.ViewModel.TriggerGroup;
 using TriggerUnits_ActionInitializer = ElbeLia.Triggers.Internal.ViewModel.TriggerUnits.ActionInitializer;
 using ITrigger = ElbeLia.Triggers.Internal.ViewModel.ITrigger;
+using ISlide = ElbeLia.Triggers.Internal.ViewModel.ISlide;
 
 namespace ElbeLia.Triggers;
 

@@ -10,7 +10,7 @@ using Zaldaren.Properties;
 using ElbeLia.Triggers.Properties;
 using Zaldaren.Windows.Forms;
 using static Zaldaren.Design.Commands.Command;
-using exTriggers = Zaldaren.Design.Triggers;
+using exTriggers = ElbeLia.Triggers.Internal.ViewModel;
 
 #nullable enable
 

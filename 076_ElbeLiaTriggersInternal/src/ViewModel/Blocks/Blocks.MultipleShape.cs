@@ -4,7 +4,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 #nullable enable
 using System.Collections.Generic;
 using System.Linq;
-using exTriggers = Zaldaren.Design.Triggers;
+using exTriggers = ElbeLia.Triggers.Internal.ViewModel;
 
 /// <summary>
 /// Combo block that lets several shapes be checked at once; the unit stores their Guids.

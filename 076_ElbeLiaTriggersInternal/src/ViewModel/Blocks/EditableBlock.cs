@@ -9,6 +9,7 @@ using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Properties;
 using Zaldaren.Undo;
 using Action = System.Action;
+using Model = Zaldaren.Model;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
 {

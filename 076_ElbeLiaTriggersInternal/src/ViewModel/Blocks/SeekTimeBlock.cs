@@ -10,7 +10,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 /// seconds.
 /// </summary>
 internal sealed class SeekTimeBlock(ITrigger trigger, ITriggerUnit<ITargetTimeData> triggerUnit, bool isWizard, TimeUnit timeUnit = TimeUnit.None)
-    : TimeBlockBase(trigger, timeUnit), IValueBlock<ITargetTimeData> {
+    : TimeBlockBase(trigger, timeUnit), IValueBlock<ITargetTimeData>, INumericEditorBlock {
 
     public override string DisplayText {
         get {

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Windows;
 using JetBrains.Annotations;
 using Zaldaren.Timeline.Interfaces.Model;
-using static Zaldaren.Design.ProjectFile.TimelineService;
 
 using System.Linq;
 
