@@ -27,12 +27,12 @@ internal sealed class PopupBehavior : IDisposable, IMessageFilter
     {
         switch ((Messages)m.Msg)
         {
-            case Messages.WmNcRButtonDown:
-            case Messages.WmNcMButtonDown:
-            case Messages.WmNcLButtonDown:
-            case Messages.WmRButtonDown:
-            case Messages.WmMButtonDown:
-            case Messages.WmLButtonDown:
+            case Messages.WM_NCRBUTTONDOWN:
+            case Messages.WM_NCMBUTTONDOWN:
+            case Messages.WM_NCLBUTTONDOWN:
+            case Messages.WM_RBUTTONDOWN:
+            case Messages.WM_MBUTTONDOWN:
+            case Messages.WM_LBUTTONDOWN:
                 // The cursor is tested instead of the message target, so presses in other windows
                 // also close the popup.
                 if (!control.ClientRectangle.Contains(control.PointToClient(Cursor.Position)))

@@ -84,6 +84,14 @@ internal sealed class TriggersListComboBox : MetroComboBox
         base.OnSelectionChangeCommitted(e);
     }
 
+    /// <summary>
+    /// A committed choice becomes the selection the highlight returns to.
+    /// </summary>
+    private void DoUpdateSelectedIndex()
+    {
+        committedSelectedIndex = SelectedIndex;
+    }
+
     protected override void OnHighlightIndexChanged(HighlightIndexChangedArgs e)
     {
         base.OnHighlightIndexChanged(e);

@@ -67,7 +67,7 @@ internal sealed class TriggersListUrlControl : PanelEx
 
     internal static bool Browse(ref string fileName)
     {
-        using (var dialog = new OpenFileDialog { Multiselect = false, CheckFileExists = true, CheckPathExists = true, Filter = Resources.Properties.Resources.AllFilesFilter })
+        using (var dialog = new OpenFileDialog { Multiselect = false, CheckFileExists = true, CheckPathExists = true, Filter = Zaldaren.Resources.Properties.Resources.AllFilesFilter })
         {
             var style = (ViewMode)0x702B;
 
