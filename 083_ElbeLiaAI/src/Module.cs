@@ -1,3 +1,26 @@
+using ContentStagingTestTool = ElbeLia.AI.Chat.Tools.Utilities.ContentStagingTestTool;
+using CreateOrUpdateJavascriptTriggerTool = ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerTool;
+using CreateOrUpdateJavascriptTriggerToolExtended = ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerToolExtended;
+using EditTriggerTool = ElbeLia.AI.Chat.Tools.Triggers.EditTriggerTool;
+using FetchThemeColorsTool = ElbeLia.AI.Chat.Tools.Themes.FetchThemeColorsTool;
+using GenerateAudioSfxTool = ElbeLia.AI.Chat.Tools.AiAudio.GenerateAudioSfxTool;
+using GenerateAudioTtsTool = ElbeLia.AI.Chat.Tools.AiAudio.GenerateAudioTtsTool;
+using GenerateCCTool = ElbeLia.AI.Chat.Tools.CC.GenerateCCTool;
+using GenerateImageTool = ElbeLia.AI.Chat.Tools.Images.GenerateImageTool;
+using GetHighlightablesTool = ElbeLia.AI.Chat.Tools.DocumentationAndHelp.GetHighlightablesTool;
+using GetMasterSlidesContextTool = ElbeLia.AI.Chat.Tools.SlideContext.GetMasterSlidesContextTool;
+using GetSlideContextTool = ElbeLia.AI.Chat.Tools.SlideContext.GetSlideContextTool;
+using GetSlidesContextTool = ElbeLia.AI.Chat.Tools.SlideContext.GetSlidesContextTool;
+using GetTranscriptionTool = ElbeLia.AI.Chat.Tools.CC.GetTranscriptionTool;
+using HiddenNoteTool = ElbeLia.AI.Chat.Tools.Utilities.HiddenNoteTool;
+using JavascriptTriggerActiveBlockCoordinator = ElbeLia.AI.Chat.Tools.Triggers.JavascriptTriggerActiveBlockCoordinator;
+using ProjectVariablesTool = ElbeLia.AI.Chat.Tools.Variables.ProjectVariablesTool;
+using ShowMeTool = ElbeLia.AI.Chat.Tools.DocumentationAndHelp.ShowMeTool;
+using TriggerTargetHelper = ElbeLia.AI.Chat.ProjectModel.Triggers.TriggerTargetHelper;
+using UpdateSlideTool = ElbeLia.AI.Chat.Tools.Slides.UpdateSlideTool;
+using UpdateThemeColorsTool = ElbeLia.AI.Chat.Tools.Themes.UpdateThemeColorsTool;
+using ElbeLia.Ai;
+using ElbeLia.Ai.Audio;
 namespace ElbeLia.AI;
 
 using System.Reflection;

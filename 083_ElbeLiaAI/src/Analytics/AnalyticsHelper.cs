@@ -1,3 +1,4 @@
+using ElbeLia.Ai.AiAnalytics;
 namespace ElbeLia.AI.Analytics
 {
 	using System.Collections.Generic;

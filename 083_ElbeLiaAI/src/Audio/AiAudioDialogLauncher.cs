@@ -1,3 +1,6 @@
+using ElbeLia.Ai;
+using ElbeLia.Ai.Audio;
+using Zaldaren;
 using System.Threading.Tasks;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Ai.Audio;

@@ -1,3 +1,4 @@
+using Design = Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 
 namespace ElbeLia.AI.Audio;

@@ -1,3 +1,4 @@
+using Zaldaren;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -20,6 +21,7 @@ using Zaldaren.Undo;
 using Microsoft.VisualStudio.Threading;
 
 namespace ElbeLia.AI.Chat;
+using Agent = ElbeLia.AI.Chat.Agents.Agent;
 
 internal sealed partial class ChatManager : IChatManager
 {

@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Collections.Generic;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.Agents;
@@ -17,6 +18,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat;
+using Agent = ElbeLia.AI.Chat.Agents.Agent;
 
 internal sealed partial class ChatManager : IChatManager
 {

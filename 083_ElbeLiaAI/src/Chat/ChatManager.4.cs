@@ -1,3 +1,4 @@
+using Zaldaren.DataModel.Design.Shapes;
 using ElbeLia.AI.Chat.Agents;
 using ElbeLia.AI.Chat.Context;
 using ElbeLia.AI.Chat.Context.Args;
@@ -13,6 +14,7 @@ using ChatMessage = Zaldaren.ThreeSixty.Model.AI.ChatMessage;
 
 namespace ElbeLia.AI.Chat
 {
+using Agent = ElbeLia.AI.Chat.Agents.Agent;
     internal sealed partial class ChatManager : IChatManager
     {
         /// <summary>

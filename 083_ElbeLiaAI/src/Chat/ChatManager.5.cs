@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Diagnostics;
 using ElbeLia.AI.Agents;
 using ElbeLia.AI.Analytics;

@@ -24,6 +24,7 @@ using Microsoft.VisualStudio.Threading;
 using Newtonsoft.Json;
 
 namespace ElbeLia.AI.Chat;
+using Agent = ElbeLia.AI.Chat.Agents.Agent;
 
 internal sealed partial class ChatManager : IChatManager
 {

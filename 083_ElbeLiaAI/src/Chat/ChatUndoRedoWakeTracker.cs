@@ -1,3 +1,4 @@
+using System.Threading;
 using Zaldaren.Undo;
 using System;
 

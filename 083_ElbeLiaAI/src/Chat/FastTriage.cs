@@ -1,3 +1,6 @@
+using Environment = System.Environment;
+using System.Linq;
+using System;
 #nullable enable
 
 using ElbeLia.AI.Chat.Agents;
@@ -14,6 +17,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat;
+using Agent = ElbeLia.AI.Chat.Agents.Agent;
 
 // Fast intent triage runs before specialist routing to pick the likely next agent from recent conversation.
 // The outcome is deliberately conversational even when the user is asking for tools so domain state,

@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;

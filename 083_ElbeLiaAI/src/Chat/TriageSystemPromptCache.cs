@@ -1,8 +1,12 @@
+using Convert = System.Convert;
+using Environment = System.Environment;
+using System;
 using ElbeLia.AI.Chat.Agents;
 using System.Security.Cryptography;
 using System.Text;
 
 namespace ElbeLia.AI.Chat;
+using Agent = ElbeLia.AI.Chat.Agents.Agent;
 
 /// <summary>
 /// Caches the stable part of the fast-triage system prompt.

@@ -1,3 +1,4 @@
+using Zaldaren.DataModel.Design.Shapes;
 using ElbeLia.AI.Chat.ProjectModel;
 using System;
 using System.Text.Json;

@@ -1,3 +1,4 @@
+using ElbeLia.Ai.Audio.ViewModel;
 using Zaldaren.ThreeSixty.Model.AI;
 
 namespace ElbeLia.AI.Audio.Models;

@@ -1,3 +1,5 @@
+using ElbeLia.Ai.Audio.ViewModel;
+using System.Linq;
 using Zaldaren;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Model.AI;

@@ -1,3 +1,7 @@
+using Hyperlink = System.Windows.Documents.Hyperlink;
+using ElbeLia.Ai.Audio.ViewModel;
+using Zaldaren.Design;
+using Zaldaren.Design.TextToSpeech.View;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,3 +1,4 @@
+using ElbeLia.Ai.Audio.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
 using ElbeLia.AI.Audio.ViewModel;

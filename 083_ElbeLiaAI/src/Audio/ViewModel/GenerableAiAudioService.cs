@@ -1,3 +1,10 @@
+using AiAudioGenerationAnalyticsHelper = ElbeLia.AI.Audio.Analytics.AiAudioGenerationAnalyticsHelper;
+using AiAudioServiceType = ElbeLia.Ai.Audio.AiAudioServiceType;
+using ElbeLia.Ai;
+using ElbeLia.Ai.Audio;
+using ElbeLia.Ai.Audio.ViewModel;
+using Zaldaren;
+using System.Collections.ObjectModel;
 using Zaldaren.Collections.ObjectModel;
 using Zaldaren.Design.Ai.Audio;
 using Zaldaren.Design.Ai;

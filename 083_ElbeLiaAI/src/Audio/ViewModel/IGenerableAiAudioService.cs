@@ -1,3 +1,5 @@
+using Zaldaren;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Data;
 using Zaldaren.Collections.ObjectModel;

@@ -1,3 +1,4 @@
+using ElbeLia.AI.Audio.AudioV2.ViewModel;
 using Zaldaren.Collections.ObjectModel;
 
 namespace ElbeLia.AI.Audio.ViewModel;

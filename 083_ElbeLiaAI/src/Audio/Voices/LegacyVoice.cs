@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Images = ElbeLia.AI.Properties.Resources;
 
 namespace ElbeLia.AI.Audio.Voices;

@@ -1,3 +1,4 @@
+using ElbeLia.Ai.Audio.ViewModel;
 using System;
 using ElbeLia.AI.Audio.ViewModel;
 using Zaldaren.Wpf.Icons;

@@ -1,3 +1,6 @@
+using Zaldaren.DataModel.Design.Shapes;
+using Zaldaren.Text;
+using System.Text.Json;
 using ElbeLia.AI.Chat.ProjectModel;
 using System;
 

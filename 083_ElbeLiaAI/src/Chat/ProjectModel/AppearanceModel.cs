@@ -1,3 +1,4 @@
+using Enums = Zaldaren.Enums;
 using Zaldaren.Design;
 using Zaldaren.Design.Animations;
 using Zaldaren.Drawing.Theme;

@@ -1,3 +1,4 @@
+using Zaldaren.DataModel.Design.Appearance.Gradient;
 using Zaldaren.Design;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;

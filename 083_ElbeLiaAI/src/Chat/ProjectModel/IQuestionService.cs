@@ -1,3 +1,4 @@
+using Undo = Zaldaren.Undo;
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Questions;
 using System.Collections.Generic;
 using System.Threading;

@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Design.Layers;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Enums;

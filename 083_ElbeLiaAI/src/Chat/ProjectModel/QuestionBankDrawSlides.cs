@@ -1,3 +1,6 @@
+using ElbeLia.DataModel.Slides;
+using System.Linq;
+using System;
 using Zaldaren.Design;
 using ElbeLia.Quiz;
 using Zaldaren.Undo;

@@ -1,3 +1,5 @@
+using ElbeLia.DataModel.Shapes.Interactions;
+using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;

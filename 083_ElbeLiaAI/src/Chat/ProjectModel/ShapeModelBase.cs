@@ -1,3 +1,5 @@
+using Zaldaren.DataModel.Design.Shapes;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
 using System.Text.Json.Serialization;

@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Collections.Generic;
 using System.ComponentModel;
 using Zaldaren.Design;
 using ElbeLia.AI.Chat.Context;

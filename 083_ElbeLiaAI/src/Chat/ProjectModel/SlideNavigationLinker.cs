@@ -1,3 +1,5 @@
+using Design = Zaldaren.Design;
+using System.Linq;
 using Zaldaren.Design.Triggers;
 using ElbeLia.Slides;
 using ISlide = Zaldaren.Design.ISlide;

@@ -1,3 +1,7 @@
+using BlockStyle = Zaldaren.Text.BlockStyle;
+using ListStyle = Zaldaren.Text.ListStyle;
+using SpanStyle = Zaldaren.Text.SpanStyle;
+using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.TextStyles.Model;

@@ -1,3 +1,4 @@
+using ElbeLia.AI.Chat.Tools.Triggers;
 using System;
 using System.ComponentModel;
 using System.Linq;

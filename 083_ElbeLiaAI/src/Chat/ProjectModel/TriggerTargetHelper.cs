@@ -1,3 +1,6 @@
+using ElbeLia.AI.Chat.Tools.Triggers;
+using Zaldaren;
+using Zaldaren.Design.DataModel.Animations.Emphasis;
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design.Publish;

@@ -2,6 +2,7 @@ using ElbeLia.AI.Chat.Agents;
 
 namespace ElbeLia.AI.Chat.Routing
 {
+using Agent = ElbeLia.AI.Chat.Agents.Agent;
     /// <summary>
     /// Represents the result of evaluating the built-in agent handoff request.
     /// </summary>

@@ -7,6 +7,7 @@ using Zaldaren.ThreeSixty.Model.AI;
 
 namespace ElbeLia.AI.Chat.Routing
 {
+using Agent = ElbeLia.AI.Chat.Agents.Agent;
     /// <summary>
     /// Represents the JSON arguments submitted with the built-in agent handoff tool.
     /// </summary>

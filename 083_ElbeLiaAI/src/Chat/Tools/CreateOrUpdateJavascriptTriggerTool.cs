@@ -1,3 +1,7 @@
+using ElbeLia.AI.Chat.Tools.Triggers;
+using ElbeLia.AI.Chat.Tools.Triggers.Results;
+using Zaldaren;
+using Resources = ElbeLia.AI.Properties.Resources;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Triggers;
@@ -23,6 +27,7 @@ using System.Linq;
 using System.Reactive.Linq;
 
 namespace ElbeLia.AI.Chat.Tools;
+using Agent = ElbeLia.AI.Chat.Agents.Agent;
 
 /// <summary>
 /// Creates or updates a JavaScript hook trigger on a slide. It streams a chat block with preview,

@@ -1,3 +1,6 @@
+using ElbeLia.AI.Chat.ProjectModel;
+using ElbeLia.AI.Chat.Tools.Triggers;
+using ElbeLia.AI.Chat.Tools.Triggers.Results;
 using Zaldaren;
 using Autofac;
 using global::Zaldaren.Collections;

@@ -1,3 +1,12 @@
+using TriggerToolResult = ElbeLia.AI.Chat.Tools.Triggers.Results.TriggerToolResult;
+using TriggerUpdateModel = ElbeLia.AI.Chat.Tools.Triggers.Args.TriggerUpdateModel;
+using TriggersToolGroupedResult = ElbeLia.AI.Chat.Tools.Triggers.Results.TriggersToolGroupedResult;
+using ElbeLia.AI.Chat.Tools.Triggers;
+using ElbeLia.AI.Chat.Tools.Triggers.Args;
+using ElbeLia.AI.Chat.Tools.Triggers.Results;
+using TriggerModel = ElbeLia.AI.Chat.ProjectModel.Triggers.TriggerModel;
+using System.Linq;
+using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using ElbeLia.AI.Analytics;

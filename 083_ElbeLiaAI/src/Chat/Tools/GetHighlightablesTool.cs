@@ -1,3 +1,4 @@
+using RibbonTab = Zaldaren.Ribbon.Controls.RibbonTab;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;

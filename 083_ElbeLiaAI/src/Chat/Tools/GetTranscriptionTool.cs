@@ -1,3 +1,7 @@
+using AiSoundType = ElbeLia.Shapes.AiSoundType;
+using ElbeLia.Shapes;
+using Zaldaren.Design.Shapes;
+using Design = Zaldaren.Design;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Zaldaren.Design;

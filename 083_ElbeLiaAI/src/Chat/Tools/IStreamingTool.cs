@@ -1,6 +1,7 @@
 using ElbeLia.AI.Chat.Agents;
 
 namespace ElbeLia.AI.Chat.Tools;
+using Agent = ElbeLia.AI.Chat.Agents.Agent;
 
 internal interface IStreamingTool
 {

@@ -17,16 +17,16 @@ internal interface ITool
     string TaskType { get; set; }
     
     /// <summary>
-    /// Defaults to null, which means no override of TaskType.
+    /// Null (as <see cref="ToolBase{T}"/> gives by default) means no override of TaskType.
     /// </summary>
-    string TaskTypeOverride => null;
+    string TaskTypeOverride { get; }
 
     string TaskResourceType { get; set; }
 
     /// <summary>
     /// Telemetry-only response classification for ResponseDetail. Prefer keeping named (e.g., ScriptingResponse).
     /// </summary>
-    ResponseType ResponseType => ResponseType.Other;
+    ResponseType ResponseType { get; }
 
     /// <summary>
     /// Clears any state the tool keeps between calls.

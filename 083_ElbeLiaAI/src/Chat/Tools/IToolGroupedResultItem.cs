@@ -21,13 +21,13 @@ internal interface IToolGroupedResultItem
     /// </summary>
     string ErrorMessage { get; }
 
-    ResponseType ResponseType => ResponseType.Other;
+    ResponseType ResponseType { get; }
 
     /// <summary>
-    /// Defaults to Success. Return Warning or Failure to get the orange triangle or red X instead
+    /// Defaults to Success (in <see cref="ToolGroupedResultItem"/>). Return Warning or Failure to get the orange triangle or red X instead
     /// of the green check.
     /// </summary>
-    GroupedResultDisplayStatus DisplayStatus => GroupedResultDisplayStatus.Success;
+    GroupedResultDisplayStatus DisplayStatus { get; }
 
     /// <summary>
     /// Creates the UI row view model for this result (optional icon comes from <paramref name="context"/>).

@@ -1,3 +1,5 @@
+using ElbeLia.AI.Chat.Tools.Triggers;
+using Zaldaren.Design.DataModel.BackgroundAudio;
 using System;
 using System.Linq;
 using Zaldaren.ApplicationDispatcher;

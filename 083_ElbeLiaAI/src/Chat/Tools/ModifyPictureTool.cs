@@ -1,3 +1,5 @@
+using ElbeLia.AI.Chat.Tools.Shapes;
+using ElbeLia.AI.Chat.Tools.Shapes.Results;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,3 +1,4 @@
+using Zaldaren.DataModel.Enums;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using ElbeLia.AI.Analytics;

@@ -1,3 +1,4 @@
+using RibbonTab = Zaldaren.Ribbon.Controls.RibbonTab;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Controls;
 using ElbeLia.AI.Analytics;

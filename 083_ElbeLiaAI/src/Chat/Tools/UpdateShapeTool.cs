@@ -1,3 +1,8 @@
+using ElbeLia.AI.Chat.Tools.Shapes;
+using ElbeLia.AI.Chat.Tools.Shapes.Results;
+using Zaldaren;
+using TriggerModel = ElbeLia.AI.Chat.ProjectModel.Triggers.TriggerModel;
+using Design = Zaldaren.Design;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,3 +1,5 @@
+using ElbeLia.AI.Chat.Tools.Themes;
+using Design = Zaldaren.Design;
 using System;
 using System.ComponentModel;
 using System.Linq;

@@ -1,3 +1,4 @@
+using ElbeLia.AI.Chat.Agents;
 using Zaldaren.Design.UI;
 
 namespace ElbeLia.AI.Chat.UI;

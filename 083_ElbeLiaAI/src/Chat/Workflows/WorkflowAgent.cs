@@ -1,3 +1,4 @@
+using System.IO;
 using System.Collections.Concurrent;
 using System.Reflection;
 using YamlDotNet.Serialization;

@@ -1,3 +1,5 @@
+using Zaldaren.Design;
+using Zaldaren.Design.TextToSpeech.View;
 namespace ElbeLia.AI.Audio.AudioV2.View;
 
 using System;

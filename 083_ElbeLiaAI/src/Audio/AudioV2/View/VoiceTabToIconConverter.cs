@@ -1,3 +1,6 @@
+using Zaldaren.Wpf.Converters;
+using Zaldaren.Wpf.Icons;
+using Wpf = Zaldaren.Wpf;
 namespace ElbeLia.AI.Audio.AudioV2.View;
 
 using System;

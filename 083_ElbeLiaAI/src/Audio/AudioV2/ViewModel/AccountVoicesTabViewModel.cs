@@ -1,3 +1,4 @@
+using System.Linq;
 using System.ComponentModel;
 using System.Windows.Data;
 using ElbeLia.AI.Audio.AudioV2.Voices;

@@ -1,3 +1,8 @@
+using Convert = System.Convert;
+using Environment = System.Environment;
+using ElbeLia.Ai.Audio.ViewModel;
+using WixToolset.BootstrapperApplicationApi;
+using System;
 using System.IO;
 using System.Text;
 using System.Threading;

@@ -1,3 +1,5 @@
+using ElbeLia.Ai.Audio;
+using System.Collections.ObjectModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,8 @@
+using ElbeLia.AI.Chat.Context;
+using ElbeLia.Ai;
+using ElbeLia.Ai.AiAnalytics;
+using ElbeLia.Ai.Audio.ViewModel;
+using AnalyticsHelper = ElbeLia.AI.Analytics.AnalyticsHelper;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

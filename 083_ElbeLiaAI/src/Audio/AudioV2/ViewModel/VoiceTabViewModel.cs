@@ -1,3 +1,4 @@
+using System;
 using ElbeLia.AI.Audio.Analytics;
 using ElbeLia.AI.Audio.Voices;
 using ElbeLia.AI.Audio.AudioV2.Voices;

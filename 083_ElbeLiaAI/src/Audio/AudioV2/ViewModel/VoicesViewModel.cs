@@ -1,3 +1,9 @@
+using ElbeLia.Ai;
+using ElbeLia.Ai.AiAnalytics;
+using ElbeLia.Ai.Audio.ViewModel;
+using Zaldaren;
+using System.Linq;
+using System.Threading;
 using Zaldaren.Design.Ai.Audio;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Audio.AudioV2.Voices;

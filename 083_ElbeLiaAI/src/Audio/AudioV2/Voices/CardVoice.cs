@@ -1,3 +1,9 @@
+using Environment = System.Environment;
+using ElbeLia.AI.Audio.Voices;
+using Zaldaren.ThreeSixty.Model;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Wpf;
+using System;
 using System.Collections.Generic;
 namespace ElbeLia.AI.Audio.AudioV2.Voices;
 

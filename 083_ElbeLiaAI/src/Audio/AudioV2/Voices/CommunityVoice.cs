@@ -1,3 +1,9 @@
+using ElbeLia.AI.Audio.Voices;
+using Zaldaren;
+using Zaldaren.Configuration.Internal;
+using Zaldaren.ThreeSixty.Model;
+using System.ComponentModel;
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 namespace ElbeLia.AI.Audio.AudioV2.Voices;

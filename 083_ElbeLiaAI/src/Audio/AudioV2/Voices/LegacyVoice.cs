@@ -1,3 +1,5 @@
+using ElbeLia.AI.Audio.Voices;
+using System.ComponentModel;
 using System;
 namespace ElbeLia.AI.Audio.AudioV2.Voices;
 

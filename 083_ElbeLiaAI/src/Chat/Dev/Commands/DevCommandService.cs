@@ -1,3 +1,5 @@
+using Environment = System.Environment;
+using System;
 using Zaldaren.Configuration;
 using ElbeLia.AI.Chat.Agents;
 using ElbeLia.AI.Chat.Commands;

@@ -1,3 +1,4 @@
+using Window = System.Windows.Window;
 using Zaldaren.Dialogs;
 using ElbeLia.AI.Chat.Dev.TriageTesting.TestCaseSpecifications;
 using Zaldaren.Wpf;

@@ -1,3 +1,5 @@
+using System.IO;
+using System;
 using System.Text;
 
 namespace ElbeLia.AI.Chat.Dev.TriageTesting;

@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.Text.Json;
 using System.Collections.Generic;
 

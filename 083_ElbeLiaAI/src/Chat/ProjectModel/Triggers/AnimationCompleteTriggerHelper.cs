@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Animations;

@@ -1,3 +1,4 @@
+using Zaldaren;
 using System.ComponentModel;
 using Zaldaren.Design.Triggers.EmphasisAnimation;
 

@@ -1,3 +1,6 @@
+using Zaldaren;
+using Action = Zaldaren.Design.Triggers.Action;
+using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes.MotionPaths;
 using Zaldaren.Design.Triggers;

@@ -1,3 +1,4 @@
+using Design = Zaldaren.Design;
 using System.ComponentModel;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;

@@ -1,3 +1,5 @@
+using Action = Zaldaren.Design.Triggers.Action;
+using System;
 using Zaldaren.Design.Triggers;
 
 namespace ElbeLia.AI.Chat.ProjectModel.Triggers;

@@ -1,3 +1,6 @@
+using Action = Zaldaren.Design.Triggers.Action;
+using Enums = Zaldaren.Enums;
+using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;

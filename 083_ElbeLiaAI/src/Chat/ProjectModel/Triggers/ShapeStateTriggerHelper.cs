@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.Triggers.UI;

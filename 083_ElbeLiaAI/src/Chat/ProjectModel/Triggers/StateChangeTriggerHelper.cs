@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;

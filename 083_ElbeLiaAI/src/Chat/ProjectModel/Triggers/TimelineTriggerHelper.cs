@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using ElbeLia.Story;

@@ -1,3 +1,5 @@
+using Zaldaren;
+using System;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
 using System.ComponentModel;

@@ -1,3 +1,6 @@
+using File = System.IO.File;
+using Zaldaren.Design.Ai.Captions;
+using System.IO;
 using System.Collections.Concurrent;
 using Zaldaren.Design.Ai.Audio;
 using Zaldaren.Design.WordTimings;

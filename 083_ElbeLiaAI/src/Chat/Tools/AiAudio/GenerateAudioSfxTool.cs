@@ -1,3 +1,4 @@
+using ElbeLia.AI.Chat.Agents;
 using System;
 using System.ComponentModel;
 using System.Threading;

@@ -1,3 +1,6 @@
+using File = System.IO.File;
+using System.Collections.Generic;
+using System.IO;
 using System.ComponentModel;
 using Zaldaren;
 using Zaldaren.Design;

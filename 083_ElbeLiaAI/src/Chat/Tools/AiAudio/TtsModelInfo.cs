@@ -1,3 +1,4 @@
+using ElbeLia.Ai.Audio.ViewModel;
 using System;
 using System.ComponentModel;
 using System.Linq;

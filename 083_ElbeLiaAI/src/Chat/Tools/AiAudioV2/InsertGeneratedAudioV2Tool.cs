@@ -1,3 +1,8 @@
+using AudioIterationService = ElbeLia.AI.Chat.Tools.AiAudioV2.Services.AudioIterationService;
+using ElbeLia.AI.Chat.Tools.AiAudio;
+using Zaldaren.Capture.Resources;
+using System.Collections.Generic;
+using System;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai.Audio;

@@ -1,3 +1,9 @@
+using ElbeLia.AI.Chat.ProjectModel;
+using IShape = Zaldaren.Design.IShape;
+using ElbeLia.AI.Analytics;
+using ElbeLia.AI.Utils;
+using Zaldaren.Design;
+using Zaldaren.Design.UI;
 using ElbeLia.AI.Chat.Tools.Animations.Results;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,15 @@
+using ElbeLia.AI.Chat.ProjectModel;
+using Action = Zaldaren.Design.Triggers.Action;
+using CustomActionData = Zaldaren.Design.DataModel.Triggers.CustomActionData;
+using ElbeLia.AI.Utils;
+using Zaldaren.Design.Animations;
+using Zaldaren.Design.DataModel.Triggers;
+using Zaldaren.Design.Triggers;
+using Zaldaren.Design.UI;
+using Zaldaren.Undo;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System;
 using ElbeLia.AI.Chat.Tools.Animations.Args;
 using ElbeLia.AI.Chat.Tools.Animations.Results;
 using System.Threading;

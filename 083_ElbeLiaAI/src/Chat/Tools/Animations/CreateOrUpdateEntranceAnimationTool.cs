@@ -1,3 +1,17 @@
+using ElbeLia.AI.Chat.ProjectModel;
+using ElbeLia.AI.Chat.Tools.Shapes;
+using ElbeLia.AI.Utils;
+using Zaldaren.DataModel.Enums;
+using Zaldaren.Design.Ai;
+using Zaldaren.Design.Animations;
+using Zaldaren.Design.DataModel.Timeline;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Design.UI;
+using Zaldaren.Text;
+using Zaldaren.Undo;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System;
 using ElbeLia.AI.Chat.Tools.Animations.Args;
 using ElbeLia.AI.Chat.Tools.Animations.Results;
 using System.Threading;

@@ -1,3 +1,8 @@
+using Design = Zaldaren.Design;
+using Enums = Zaldaren.Enums;
+using System.Collections.Generic;
+using System;
+using Undo = Zaldaren.Undo;
 using System.ComponentModel;
 using System.Globalization;
 using Zaldaren.Collections;

@@ -1,3 +1,4 @@
+using Zaldaren.DataModel.Design.Shapes;
 namespace ElbeLia.AI.Chat.Tools.Args;
 
 using System.ComponentModel;

@@ -1,3 +1,5 @@
+using ElbeLia.AI.Chat.Tools.Triggers;
+using TriggerModel = ElbeLia.AI.Chat.ProjectModel.Triggers.TriggerModel;
 using System.ComponentModel;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;

@@ -1,3 +1,5 @@
+using ElbeLia.AI.Analytics;
+using Zaldaren.Undo;
 using System.ComponentModel;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai.Captions;

@@ -1,3 +1,6 @@
+using ElbeLia.AI.Analytics;
+using Zaldaren.Undo;
+using System;
 using System.ComponentModel;
 using System.Globalization;
 using Zaldaren.Design;

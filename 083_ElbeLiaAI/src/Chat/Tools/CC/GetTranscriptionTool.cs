@@ -1,3 +1,5 @@
+using Enums = Zaldaren.Enums;
+using System.Linq;
 using System.ComponentModel;
 using System.Threading;
 using Zaldaren.Design;

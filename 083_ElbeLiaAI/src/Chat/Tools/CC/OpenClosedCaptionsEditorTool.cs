@@ -1,3 +1,12 @@
+using ElbeLia.AI.Chat.ProjectModel;
+using IShape = Zaldaren.Design.IShape;
+using ElbeLia.AI.Analytics;
+using ElbeLia.TeamMedia;
+using Zaldaren.Design;
+using Zaldaren.Design.ClosedCaptions;
+using Zaldaren.Design.Commands.Ribbon;
+using Zaldaren.Undo;
+using System.ComponentModel;
 using ElbeLia.AI.Chat.Tools.CC.Args;
 using System.Threading;
 using System.Threading.Tasks;

@@ -1,3 +1,4 @@
+using AdditionalDirectionsToolResult = ElbeLia.AI.Chat.Tools.ContentGenerators.Results.AdditionalDirectionsToolResult;
 using System.ComponentModel;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.Tools.ContentGenerators.Args;

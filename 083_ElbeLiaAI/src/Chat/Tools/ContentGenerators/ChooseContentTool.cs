@@ -1,3 +1,4 @@
+using ChooseContentToolResult = ElbeLia.AI.Chat.Tools.ContentGenerators.Results.ChooseContentToolResult;
 using System.ComponentModel;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.Tools.ContentGenerators.Args;

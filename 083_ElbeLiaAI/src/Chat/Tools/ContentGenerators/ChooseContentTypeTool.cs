@@ -1,3 +1,6 @@
+using ChooseContentTypeToolResult = ElbeLia.AI.Chat.Tools.ContentGenerators.Results.ChooseContentTypeToolResult;
+using GenerateQuizChooseContentTypeToolResult = ElbeLia.AI.Chat.Tools.ContentGenerators.Results.GenerateQuizChooseContentTypeToolResult;
+using GenerateSummaryChooseContentTypeToolResult = ElbeLia.AI.Chat.Tools.ContentGenerators.Results.GenerateSummaryChooseContentTypeToolResult;
 using System.ComponentModel;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.Tools.ContentGenerators.Args;

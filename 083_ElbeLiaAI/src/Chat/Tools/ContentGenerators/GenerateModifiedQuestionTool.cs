@@ -1,3 +1,5 @@
+using GenerateQuestionToolResult = ElbeLia.AI.Chat.Tools.ContentGenerators.Results.GenerateQuestionToolResult;
+using System.Linq;
 using System.ComponentModel;
 
 using Zaldaren.Model;

@@ -1,3 +1,4 @@
+using GenerateNewQuestionToolResult = ElbeLia.AI.Chat.Tools.ContentGenerators.Results.GenerateNewQuestionToolResult;
 using System.ComponentModel;
 
 using ElbeLia.AI.Analytics;

@@ -1,3 +1,4 @@
+using GenerateQuestionToolResult = ElbeLia.AI.Chat.Tools.ContentGenerators.Results.GenerateQuestionToolResult;
 using System.ComponentModel;
 
 using ElbeLia.AI.Analytics;

@@ -1,3 +1,4 @@
+using GenerateSummaryToolResult = ElbeLia.AI.Chat.Tools.ContentGenerators.Results.GenerateSummaryToolResult;
 using System.ComponentModel;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.Tools.ContentGenerators.Args;

@@ -1,3 +1,6 @@
+using ElbeLia.AI.Analytics;
+using ElbeLia.AI.Chat.Tools.Args;
+using Zaldaren.Undo;
 using System.ComponentModel;
 using ElbeLia.AI.Chat.Tools.ContentGenerators.Results;
 using ElbeLia.AI.Chat.Tools.ToolResults;

@@ -1,3 +1,8 @@
+using Popup = Zaldaren.Ribbon.Items.Menuing.Popup;
+using RibbonForm = Zaldaren.Ribbon.Controls.RibbonForm;
+using RibbonTab = Zaldaren.Ribbon.Controls.RibbonTab;
+using System.Linq;
+using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Text.Json.Nodes;

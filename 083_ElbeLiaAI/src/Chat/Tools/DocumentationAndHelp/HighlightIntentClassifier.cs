@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System;
 using Zaldaren.Configuration;
 using ElbeLia.AI.Chat.Dev;
 using ElbeLia.AI.Chat.UI.ViewModel;

@@ -1,3 +1,5 @@
+using Resources = ElbeLia.AI.Properties.Resources;
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Text;

@@ -1,3 +1,4 @@
+using RibbonTab = Zaldaren.Ribbon.Controls.RibbonTab;
 using Zaldaren.Ribbon.Controls;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Windows.Forms;

@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.Text.RegularExpressions;
 using Zaldaren.Ribbon.Items;
 using System.Collections.Generic;

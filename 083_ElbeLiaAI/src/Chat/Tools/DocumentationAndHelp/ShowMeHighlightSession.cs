@@ -1,3 +1,4 @@
+using Zaldaren.Runtime.InteropServices;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows;

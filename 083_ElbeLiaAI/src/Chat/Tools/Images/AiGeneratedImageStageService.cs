@@ -1,3 +1,4 @@
+using Design = Zaldaren.Design;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Commands;

@@ -1,3 +1,6 @@
+using Zaldaren;
+using EditImageToolResult = ElbeLia.AI.Chat.Tools.Images.Results.EditImageToolResult;
+using System.Linq;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;

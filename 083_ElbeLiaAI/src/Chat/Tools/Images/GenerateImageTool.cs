@@ -1,3 +1,5 @@
+using Zaldaren;
+using GenerateImageToolResult = ElbeLia.AI.Chat.Tools.Images.Results.GenerateImageToolResult;
 using System.ComponentModel;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.UI;

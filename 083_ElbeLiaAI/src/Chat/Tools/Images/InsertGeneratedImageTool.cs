@@ -1,3 +1,4 @@
+using ElbeLia.Ai;
 using System.ComponentModel;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.Properties;

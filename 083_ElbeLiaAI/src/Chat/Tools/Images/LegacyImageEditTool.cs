@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai;

@@ -1,3 +1,4 @@
+using System;
 using Microsoft.VisualStudio.Threading;
 using Serilog;
 using System.IO;

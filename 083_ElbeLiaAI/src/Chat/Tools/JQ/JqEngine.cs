@@ -1,3 +1,6 @@
+using File = System.IO.File;
+using System.IO;
+using System;
 using System.Threading;
 using System.Threading.Tasks;
 namespace ElbeLia.AI.Chat.Tools.JQ;

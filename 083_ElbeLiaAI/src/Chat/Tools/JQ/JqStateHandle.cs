@@ -1,3 +1,4 @@
+using System;
 namespace ElbeLia.AI.Chat.Tools.JQ;
 
 using System.Runtime.InteropServices;
@@ -17,12 +18,12 @@ internal sealed class JqStateHandle : SafeHandle
         IsInvalid => this.handle == IntPtr.Zero;
 
     public JqStateHandle()
-        : base(nint.Zero, ownsHandle: true)
+        : base(IntPtr.Zero, ownsHandle: true)
     {
         // A null state means jq could not allocate; the exception is thrown before SetHandle, so
         // there is no handle to release.
         nint ptr = JqNativeMethods.Init();
-        if (ptr == nint.Zero)
+        if (ptr == IntPtr.Zero)
         {
             throw new InvalidOperationException("jq_init failed.");
         }

@@ -130,6 +130,15 @@ internal sealed class JvValue : IDisposable
             return string.Empty;
         }
 
-        return Marshal.PtrToStringUTF8(ptr) ?? string.Empty;
+        // The string ends at its first NUL byte (net48's Marshal has no PtrToStringUTF8).
+        var length = 0;
+        while (Marshal.ReadByte(ptr, length) != 0)
+        {
+            length++;
+        }
+
+        var bytes = new byte[length];
+        Marshal.Copy(ptr, bytes, 0, length);
+        return System.Text.Encoding.UTF8.GetString(bytes);
     }
 }

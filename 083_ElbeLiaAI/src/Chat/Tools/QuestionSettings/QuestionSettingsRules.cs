@@ -1,3 +1,4 @@
+using Zaldaren.Capture.Resources;
 using System.Collections.Generic;
 using Zaldaren.Enums;
 using ElbeLia.AI.Chat.Tools.QuestionSettings.Args;

@@ -1,3 +1,4 @@
+using Design = Zaldaren.Design;
 using Zaldaren.Design.UI;
 using Zaldaren.Enums;
 using Zaldaren.Resources.Properties;

@@ -1,3 +1,4 @@
+using Zaldaren.Capture.Resources;
 using Zaldaren.Design;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.ProjectModel;

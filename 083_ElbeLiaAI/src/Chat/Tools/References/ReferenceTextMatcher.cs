@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.Globalization;
 using System.Runtime.Versioning;
 using System.Text;

@@ -1,3 +1,8 @@
+using MessagePack;
+using Zaldaren.History;
+using Zaldaren.Model;
+using Zaldaren.Runtime.Serialization;
+using Design = Zaldaren.Design;
 namespace ElbeLia.AI.Chat.Tools.Scenes
 {
     using System;

@@ -1,3 +1,5 @@
+using Zaldaren.Design;
+using Design = Zaldaren.Design;
 #nullable enable
 
 namespace ElbeLia.AI.Chat.Tools.Scenes;

@@ -1,3 +1,8 @@
+using ElbeLia.AI.Chat.ProjectModel;
+using System.Linq;
+using Zaldaren.Design.Triggers;
+using Design = Zaldaren.Design;
+using System;
 namespace ElbeLia.AI.Chat.Tools.SchemaCustomizers;
 
 using System.Text.Json;

@@ -1,3 +1,5 @@
+using Design = Zaldaren.Design;
+using System;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.Json.Schema;

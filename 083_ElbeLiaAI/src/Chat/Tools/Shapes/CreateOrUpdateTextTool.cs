@@ -1,3 +1,6 @@
+using GenerateTextTarget = ElbeLia.AI.Chat.Tools.Shapes.Args.GenerateTextTarget;
+using ElbeLia.AI.Chat.Tools.Args;
+using Resources = ElbeLia.AI.Properties.Resources;
 using System;
 using System.ComponentModel;
 using System.Drawing;

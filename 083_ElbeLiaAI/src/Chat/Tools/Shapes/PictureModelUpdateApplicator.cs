@@ -1,3 +1,5 @@
+using Design = Zaldaren.Design;
+using Enums = Zaldaren.Enums;
 using System.Collections.Generic;
 using Zaldaren.Design.Shapes;
 using ElbeLia.AI.Chat.ProjectModel;

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using Zaldaren.Design;
 using Zaldaren.Design.UI;

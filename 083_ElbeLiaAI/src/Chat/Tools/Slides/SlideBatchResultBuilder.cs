@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.Tools.Slides.Results;
 using ElbeLia.AI.Chat.Tools.ToolResults;

@@ -1,3 +1,4 @@
+using Zaldaren.Design.Shapes;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

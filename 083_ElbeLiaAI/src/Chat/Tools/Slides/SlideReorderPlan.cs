@@ -1,3 +1,6 @@
+using ElbeLia.AI.Chat.Tools.Args;
+using System.Linq;
+using System;
 using Zaldaren.Design;
 using ElbeLia.AI.Chat.Tools.Slides.Args;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using ElbeLia.AI.Chat.Tools.Args;
 using System.Globalization;
 using ElbeLia.AI.Chat.Tools.Slides.Args;
 using System.Collections.Generic;

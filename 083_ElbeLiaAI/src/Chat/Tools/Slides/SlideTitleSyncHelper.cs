@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Enums;

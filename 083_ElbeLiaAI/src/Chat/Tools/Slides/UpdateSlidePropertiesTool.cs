@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.ComponentModel;
 using System.Text.Json;
 using Zaldaren.Design;

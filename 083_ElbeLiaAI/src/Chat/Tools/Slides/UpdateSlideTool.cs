@@ -1,3 +1,7 @@
+using ElbeLia.AI.Analytics;
+using Zaldaren.Text.Xml;
+using Zaldaren.ThreeSixty.Model.AI;
+using System.Text.Json;
 using ElbeLia.AI.Chat.Tools.Slides.Results;
 using ElbeLia.AI.Chat.Tools.Slides.Args;
 using System.Threading;

@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System;
 using System.Drawing;
 using System.Globalization;
 using Zaldaren.Design;

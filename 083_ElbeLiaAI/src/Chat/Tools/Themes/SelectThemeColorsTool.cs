@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.UI.Ribbon;

@@ -1,3 +1,5 @@
+using System.ComponentModel;
+using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.UI;

@@ -1,3 +1,4 @@
+using ElbeLia.AI.Chat.Tools.Images;
 using System.Text.Json.Serialization;
 using ElbeLia.AI.Chat.Tools.Args.Images;
 

@@ -1,3 +1,5 @@
+using ElbeLia.AI.Chat.Tools.Args;
+using ElbeLia.AI.Chat.Tools.Images;
 using System.Text.Json.Serialization;
 using ElbeLia.AI.Chat.Tools.Args.Images;
 

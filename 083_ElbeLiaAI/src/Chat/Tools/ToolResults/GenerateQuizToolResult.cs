@@ -1,3 +1,4 @@
+using ElbeLia.AI.Chat.Tools.Args;
 using System.Text.Json.Serialization;
 using ElbeLia.AI.Chat.Tools.Args.ContentGenerators;
 

@@ -1,3 +1,4 @@
+using ElbeLia.AI.Chat.Tools.Images;
 using ElbeLia.AI.Chat.Tools.Args.Images;
 
 namespace ElbeLia.AI.Chat.Tools.ToolResults;

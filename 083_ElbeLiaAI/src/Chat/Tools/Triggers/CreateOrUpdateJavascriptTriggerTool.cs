@@ -1,3 +1,6 @@
+using Zaldaren;
+using Resources = ElbeLia.AI.Properties.Resources;
+using Design = Zaldaren.Design;
 using System;
 using System.ComponentModel;
 using System.Linq;
@@ -24,6 +27,7 @@ using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Wpf;
 
 namespace ElbeLia.AI.Chat.Tools.Triggers;
+using Agent = ElbeLia.AI.Chat.Agents.Agent;
 
 [Description("Return ALL code here. Never put code in the assistant message. If the user is requesting an animation change write code and send it HERE, respond with your message about the update HERE. Be absolutely sure to use the correct triggerSourceId and other object IDs that match the user's request; if ambiguous, ask the user to confirm.")]
 internal sealed class CreateOrUpdateJavascriptTriggerTool : SyncToolBase<CreateOrUpdateJavascriptTriggerToolArgs>, ISupportUndo, IStreamingTool, IToolBeginsOnMainThread, IDisposable

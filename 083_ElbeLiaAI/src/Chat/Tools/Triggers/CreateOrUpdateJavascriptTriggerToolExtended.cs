@@ -1,3 +1,5 @@
+using Resources = ElbeLia.AI.Properties.Resources;
+using Wpf = Zaldaren.Wpf;
 using System.ComponentModel;
 using System.Globalization;
 using System.Reactive.Linq;
@@ -30,6 +32,7 @@ using System;
 using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Triggers;
+using Agent = ElbeLia.AI.Chat.Agents.Agent;
 
 [Description("Creates or updates an execute-javascript trigger. Requires SlideId. Use exact object IDs from slide JSON.")]
 internal sealed class CreateOrUpdateJavascriptTriggerToolExtended : SyncToolBase<CreateOrUpdateJavascriptTriggerToolExtendedArgs>, ISupportUndo, IStreamingTool, IToolBeginsOnMainThread, IDisposable

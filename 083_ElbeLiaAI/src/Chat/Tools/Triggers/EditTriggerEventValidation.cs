@@ -1,3 +1,4 @@
+using TriggerTargetHelper = ElbeLia.AI.Chat.ProjectModel.Triggers.TriggerTargetHelper;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,3 +1,4 @@
+using TriggerModel = ElbeLia.AI.Chat.ProjectModel.Triggers.TriggerModel;
 using System.ComponentModel;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes.Controls;

@@ -1,3 +1,6 @@
+using Design = Zaldaren.Design;
+using System.Collections.Generic;
+using Undo = Zaldaren.Undo;
 using System.Linq;
 using System;
 

@@ -1,3 +1,5 @@
+using Design = Zaldaren.Design;
+using System;
 namespace ElbeLia.AI.Chat.Tools.Triggers;
 
 /// <summary>

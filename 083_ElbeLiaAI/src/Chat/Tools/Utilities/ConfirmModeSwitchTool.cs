@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using ElbeLia.AI.Chat.Agents;
 using ElbeLia.AI.Chat.Tools.Utilities.Args;

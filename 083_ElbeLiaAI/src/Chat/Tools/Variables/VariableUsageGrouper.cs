@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.Collections.Generic;
 namespace ElbeLia.AI.Chat.Tools.Variables;
 

@@ -5,6 +5,7 @@ using ElbeLia.AI.Assistant;
 using ElbeLia.AI.Chat.Agents;
 
 namespace ElbeLia.AI.Chat.Tools.Writer {
+using Agent = ElbeLia.AI.Chat.Agents.Agent;
   internal static class WriterCapability {
     public static bool IsActive(IAgencyManager agencyManager) => IsActive(agencyManager?.CurrentAgency);
 

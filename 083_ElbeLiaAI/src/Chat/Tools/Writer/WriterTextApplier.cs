@@ -1,3 +1,4 @@
+using Design = Zaldaren.Design;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,3 +1,7 @@
+using ElbeLia.Ai.Audio;
+using ElbeLia.Ai.Audio.ViewModel;
+using Hyperlink = System.Windows.Documents.Hyperlink;
+using System;
 using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Documents;

@@ -1,3 +1,4 @@
+using ComboBox = System.Windows.Controls.ComboBox;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -1,3 +1,8 @@
+using Environment = System.Environment;
+using Zaldaren.Text;
+using System.Collections.Generic;
+using System.Linq;
+using System;
 using System.Drawing;
 using System.Globalization;
 using ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Helpers;

@@ -1,3 +1,5 @@
+using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Questions;
+using System;
 using System.ComponentModel;
 using System.Linq;
 using ElbeLia.AI.Chat.Context;

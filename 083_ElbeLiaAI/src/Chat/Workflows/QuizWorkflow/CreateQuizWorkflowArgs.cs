@@ -1,3 +1,4 @@
+using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Questions;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Collections.Generic;

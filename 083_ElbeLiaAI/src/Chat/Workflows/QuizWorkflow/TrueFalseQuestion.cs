@@ -1,3 +1,6 @@
+using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Options;
+using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Questions;
+using Zaldaren;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text.Json.Serialization;

@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.Json.Serialization;

@@ -1,3 +1,4 @@
+using Enums = Zaldaren.Enums;
 using System;
 using System.Linq;
 using Zaldaren.Collections;

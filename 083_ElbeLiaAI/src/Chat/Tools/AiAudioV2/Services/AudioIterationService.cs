@@ -1,3 +1,4 @@
+using ElbeLia.AI.Chat.Tools.AiAudio;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;

@@ -1,3 +1,5 @@
+using System.ComponentModel;
+using System.Text.Json.Serialization;
 namespace ElbeLia.AI.Chat.Tools.CC.Args;
 
 sealed class DeleteCaptionsToolArgs

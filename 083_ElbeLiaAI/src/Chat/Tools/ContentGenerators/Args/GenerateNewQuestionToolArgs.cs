@@ -1,3 +1,4 @@
+using System;
 using ElbeLia.AI.Chat.Tools.ContentGenerators.Results;
 using System.ComponentModel;
 using System.Text.Json.Serialization;

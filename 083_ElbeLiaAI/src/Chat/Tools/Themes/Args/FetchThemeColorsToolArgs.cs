@@ -1,3 +1,4 @@
+using System.ComponentModel;
 namespace ElbeLia.AI.Chat.Tools.Themes.Args;
 
 internal class FetchThemeColorsToolArgs

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Text.Json.Serialization;
 using Zaldaren.Design.UI.Ribbon;
 

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Text.Json.Serialization;
 using ElbeLia.AI.Chat.ProjectModel;
 

@@ -1,3 +1,5 @@
+using Zaldaren.Design.Triggers;
+using Design = Zaldaren.Design;
 namespace ElbeLia.AI.Chat.Tools.Triggers.Results;
 
 using System.Diagnostics.CodeAnalysis;

@@ -1,3 +1,5 @@
+using Design = Zaldaren.Design;
+using System.Linq;
 using System.Collections.Generic;
 namespace ElbeLia.AI.Chat.Tools.Triggers.Results;
 

@@ -1,3 +1,5 @@
+using IContentHost = Zaldaren.Text.IContentHost;
+using System.Linq;
 using System.Xml;
 using System.Windows;
 using System.Globalization;

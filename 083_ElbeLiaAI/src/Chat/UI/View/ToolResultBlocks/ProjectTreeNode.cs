@@ -1,3 +1,4 @@
+using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

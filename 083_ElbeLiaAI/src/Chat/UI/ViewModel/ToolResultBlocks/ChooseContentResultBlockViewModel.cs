@@ -1,3 +1,5 @@
+using ProjectTreeNode = ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.ProjectTreeNode;
+using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
 using System;
 using System.Linq;
 using System.Windows.Input;

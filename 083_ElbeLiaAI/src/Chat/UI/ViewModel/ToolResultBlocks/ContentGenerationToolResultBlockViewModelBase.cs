@@ -1,3 +1,6 @@
+using NavigateCommand = ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.NavigateCommand;
+using ElbeLia.AI.Chat.Tools.ContentGenerators.Args;
+using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;

@@ -1,3 +1,4 @@
+using ElbeLia.Ai;
 using System;
 using System.Reactive.Concurrency;
 using Zaldaren.Design.Ai;

@@ -1,3 +1,5 @@
+using ElbeLia.Ai;
+using Wpf = Zaldaren.Wpf;
 using System;
 using System.Linq;
 using System.Reactive.Concurrency;

@@ -1,3 +1,5 @@
+using ElbeLia.AI.Chat.Tools.Images;
+using ElbeLia.Ai;
 using System.Reactive.Concurrency;
 
 using Zaldaren.Design.Ai;

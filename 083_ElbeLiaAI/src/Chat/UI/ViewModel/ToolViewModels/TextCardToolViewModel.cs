@@ -1,3 +1,7 @@
+using Zaldaren.Design.DataModel.BackgroundAudio;
+using Zaldaren.Windows.Forms.Forms;
+using ICommand = System.Windows.Input.ICommand;
+using Resources = ElbeLia.AI.Properties.Resources;
 using System;
 using System.Collections.Generic;
 using System.Reactive.Linq;

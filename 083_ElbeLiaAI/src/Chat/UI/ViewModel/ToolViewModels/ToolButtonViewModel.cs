@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using Zaldaren.Wpf.Icons;

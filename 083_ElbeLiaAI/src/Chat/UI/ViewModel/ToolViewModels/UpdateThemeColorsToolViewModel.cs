@@ -1,3 +1,4 @@
+using Undo = Zaldaren.Undo;
 using System.Collections.ObjectModel;
 using System.Reactive.Linq;
 using System.Windows.Input;

@@ -1,3 +1,4 @@
+using System;
 using System.Text.RegularExpressions;
 
 namespace ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Helpers;

@@ -1,3 +1,10 @@
+using Convert = System.Convert;
+using Environment = System.Environment;
+using File = System.IO.File;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System;
 using Serilog;
 using Zaldaren.ThreeSixty.Model;
 using ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Models;

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Diagnostics;
 using ElbeLia.AI.Utils;
 using ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Helpers;

@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Models;
 using ElbeLia.AI.Utils;
 using Zaldaren.ThreeSixty.Model.AI;

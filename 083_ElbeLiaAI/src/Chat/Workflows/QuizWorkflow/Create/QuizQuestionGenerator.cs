@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.Json.Nodes;
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Create.Models;
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared;

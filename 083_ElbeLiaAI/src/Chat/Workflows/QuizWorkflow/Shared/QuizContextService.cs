@@ -1,3 +1,4 @@
+using Zaldaren.DataModel.Design.Shapes;
 using Zaldaren.Design;
 using ElbeLia.AI.Chat.Agents;
 using ElbeLia.AI.Chat.Context;

@@ -1,3 +1,5 @@
+using Zaldaren;
+using System.Linq;
 #nullable enable
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Create.Models;
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Edit.Requests;

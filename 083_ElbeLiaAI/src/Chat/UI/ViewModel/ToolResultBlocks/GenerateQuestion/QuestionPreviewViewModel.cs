@@ -1,3 +1,5 @@
+using System.Collections.ObjectModel;
+using System;
 using System.Drawing;
 using Zaldaren.Collections.ObjectModel;
 using ElbeLia.AI.Chat.ContentGeneration;

@@ -1,3 +1,4 @@
+using ElbeLia.AI.Chat.Context;
 using System.Linq;
 using System.Threading.Tasks;
 using Zaldaren.Design.Ai;

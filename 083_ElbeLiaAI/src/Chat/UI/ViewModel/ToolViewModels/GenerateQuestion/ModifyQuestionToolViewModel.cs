@@ -1,3 +1,4 @@
+using ElbeLia.AI.Chat.Context;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.UI;
 using Zaldaren.Model;

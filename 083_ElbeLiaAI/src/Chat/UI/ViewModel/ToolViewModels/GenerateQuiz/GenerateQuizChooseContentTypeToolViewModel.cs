@@ -1,3 +1,4 @@
+using ElbeLia.AI.Chat.Context;
 using System.Globalization;
 using Zaldaren.Design.UI;
 using ElbeLia.AI.Chat.Agents;

@@ -1,3 +1,4 @@
+using System.Threading;
 using Zaldaren.Model.AI;
 using Zaldaren.Design.Ai;
 using ElbeLia.AI.Chat.ProjectModel;

@@ -1,3 +1,4 @@
+using Design = Zaldaren.Design;
 using ElbeLia.AI.Chat.Tools.ContentGenerators.Results;
 using Zaldaren.Undo;
 using Resources = ElbeLia.AI.Properties.Resources;

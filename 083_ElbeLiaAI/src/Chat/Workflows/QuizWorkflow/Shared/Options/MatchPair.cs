@@ -1,3 +1,4 @@
+using Zaldaren;
 namespace ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Options;
 
 /// <summary>

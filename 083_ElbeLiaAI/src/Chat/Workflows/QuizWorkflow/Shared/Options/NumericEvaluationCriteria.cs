@@ -1,3 +1,4 @@
+using Zaldaren;
 using System.ComponentModel;
 
 namespace ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Options;

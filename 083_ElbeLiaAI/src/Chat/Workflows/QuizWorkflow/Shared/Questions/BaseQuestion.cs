@@ -1,3 +1,5 @@
+using Zaldaren;
+using Zaldaren.Runtime.Serialization;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Text.Json.Serialization;

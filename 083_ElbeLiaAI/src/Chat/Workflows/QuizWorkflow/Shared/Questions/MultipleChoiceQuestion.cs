@@ -1,3 +1,4 @@
+using Zaldaren;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Options;

@@ -1,0 +1,304 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ElbeLia.AI.Chat.Tools;
+using ElbeLia.AI.Chat.Tools.ToolResults;
+using Zaldaren;
+using Zaldaren.Design;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Design.Triggers;
+using Zaldaren.Design.UI;
+using Zaldaren.Enums;
+
+namespace ElbeLia.AI.Chat.ProjectModel;
+
+/// <summary>
+/// Finds the objects of the current project by the ids that the assistant's project model gives them
+/// (their unique keys), and applies model values to them.
+/// </summary>
+internal class ProjectModelHelper(IStorylineContext storylineContext)
+{
+    private const string FeedbackRole = "Feedback";
+
+    private IProject Project => storylineContext.Project;
+
+    /// <summary>
+    /// Sets a value that the model supplied: a null value, or one that <paramref name="canSet"/> refuses, is left alone.
+    /// </summary>
+    public static bool SetProperty<TPropertyType>(TPropertyType value, Action<TPropertyType> setter, Func<bool>? canSet = null)
+    {
+        if (value is null || (canSet != null && !canSet()))
+        {
+            return false;
+        }
+
+        setter(value);
+        return true;
+    }
+
+    public static TValue GetNullableValue<TValue>(TValue? nullableType) where TValue : struct =>
+        nullableType.GetValueOrDefault();
+
+    /// <summary>
+    /// The theme color a model color names: its theme color type when it has one, else its hex color.
+    /// </summary>
+    public ThemeColor? GetThemeColor(ThemeColorModel? model)
+    {
+        if (model == null)
+        {
+            return null;
+        }
+
+        if (model.ThemeColorType is { } themeColorType && themeColorType != ThemeColorType.None)
+        {
+            return ThemeColor.FromTheme(themeColorType);
+        }
+
+        if (string.IsNullOrWhiteSpace(model.Color))
+        {
+            return null;
+        }
+
+        var color = model.Color!.Trim();
+        return ThemeColor.FromColor(System.Drawing.ColorTranslator.FromHtml(color.StartsWith("#", StringComparison.Ordinal) ? color : "#" + color));
+    }
+
+    public static SlideKind GetSlideKind(ISlideBase slideBase) => slideBase switch
+    {
+        IMasterSlide => SlideKind.Master,
+        IBaseLayout => SlideKind.Layout,
+        ISlide => SlideKind.Slide,
+        _ => SlideKind.Layer
+    };
+
+    public static bool IsFeedbackMaster(IMasterSlide master) => master.Role == FeedbackRole;
+
+    /// <summary>
+    /// A master or layout of the content masters, the ones that feedback layers do not use.
+    /// </summary>
+    public static bool IsContentMasterOrLayout(ISlideBase slideBase) => slideBase switch
+    {
+        IMasterSlide master => !IsFeedbackMaster(master),
+        IBaseLayout layout => layout.MasterSlide is { } master && !IsFeedbackMaster(master),
+        _ => false
+    };
+
+    public static IEnumerable<IMasterSlide> GetContentMasters(IProject project) =>
+        GetMasters(project).Where(master => !IsFeedbackMaster(master));
+
+    public static IEnumerable<IMasterSlide> GetFeedbackMasters(IProject project) =>
+        GetMasters(project).Where(IsFeedbackMaster);
+
+    public IEnumerable<IMasterSlide> GetContentMasters() => GetContentMasters(Project);
+
+    private static IEnumerable<IMasterSlide> GetMasters(IProject project) =>
+        project?.DefaultTheme?.MasterSlides ?? Enumerable.Empty<IMasterSlide>();
+
+    /// <summary>
+    /// Every slide of every scene with its layers, then (with <paramref name="baseLayoutSlides"/>) every
+    /// master and its layouts.
+    /// </summary>
+    public static IEnumerable<ISlideBase> EnumerateSlideBases(IProject project, bool baseLayoutSlides = false)
+    {
+        if (project == null)
+        {
+            yield break;
+        }
+
+        foreach (var scene in project.GetAllScenes())
+        {
+            foreach (ISlide slide in scene.Slides)
+            {
+                yield return slide;
+                if (slide.HasSubSlides)
+                {
+                    foreach (ISubSlide layer in slide.SubSlides)
+                    {
+                        yield return layer;
+                    }
+                }
+            }
+        }
+
+        if (!baseLayoutSlides)
+        {
+            yield break;
+        }
+
+        foreach (var master in GetMasters(project))
+        {
+            yield return master;
+            foreach (var layout in master.GetAllLayouts())
+            {
+                yield return layout;
+            }
+        }
+    }
+
+    public static ISlideBase? GetSlideBaseFromGuid(IProject project, Guid guid) =>
+        guid == Guid.Empty ? null : EnumerateSlideBases(project, true).FirstOrDefault(slideBase => slideBase.Guid == guid);
+
+    public static Guid? GetSlideGuidFromUniqueKey(IProject? project, string? id) =>
+        string.IsNullOrEmpty(id) || project == null
+            ? null
+            : EnumerateSlideBases(project, true).FirstOrDefault(slideBase => slideBase.UniqueKey == id)?.Guid;
+
+    /// <summary>
+    /// The unique key of the shape with <paramref name="guid"/> on the slide, or null when the slide has none.
+    /// </summary>
+    public static string? GetShapeUniqueKeyOnSlide(ISlideBase slideBase, Guid guid) =>
+        GetShapes(slideBase).FirstOrDefault(shape => shape.Guid == guid)?.UniqueKey;
+
+    /// <summary>
+    /// The slide's shapes with the shapes of its groups.
+    /// </summary>
+    public static IEnumerable<IShape> GetShapes(ISlideBase? slideBase)
+    {
+        if (slideBase?.Shapes == null)
+        {
+            return Enumerable.Empty<IShape>();
+        }
+
+        return slideBase.Shapes.SelectMany(shape => shape is IGroup group
+            ? new[] { shape }.Concat(group.GetAllChildren(true))
+            : new[] { shape });
+    }
+
+    public ITriggerBase CreateTrigger(ITriggerCollection? triggers)
+    {
+        var trigger = new Trigger();
+        triggers?.Add(trigger);
+        return trigger;
+    }
+
+    public void DeleteTrigger(ITriggerBase trigger)
+    {
+        trigger.BeforeDeleteTrigger();
+        (trigger.Owner as ITriggerCollection)?.Remove(trigger);
+    }
+
+    /// <summary>
+    /// The trigger with <paramref name="id"/> among the triggers of the slide and of its shapes.
+    /// </summary>
+    public ITriggerBase? GetTriggerFromId(string? id, ISlideBase? slideBase)
+    {
+        if (string.IsNullOrEmpty(id) || slideBase == null)
+        {
+            return null;
+        }
+
+        return GetTriggerCollections(slideBase)
+            .SelectMany(triggers => triggers)
+            .FirstOrDefault(trigger => trigger.UniqueKey == id);
+    }
+
+    public bool TryGetTriggerOnSlide(string? id, ISlideBase slideBase, out ITriggerBase? trigger, out string? error)
+    {
+        trigger = GetTriggerFromId(id, slideBase);
+        error = trigger == null ? $"No trigger with ID '{id}' was found on slide '{slideBase?.UniqueKey}'." : null;
+        return trigger != null;
+    }
+
+    /// <summary>
+    /// The triggers of the slide when <paramref name="sourceId"/> is the slide's id, else those of its shape with that id.
+    /// </summary>
+    public bool TryResolveTriggerCollection(ISlideBase slideBase, string? sourceId, out ITriggerCollection? triggers, out string? error)
+    {
+        triggers = null;
+        error = null;
+        if (string.IsNullOrEmpty(sourceId) || sourceId == slideBase.UniqueKey)
+        {
+            triggers = slideBase.Triggers;
+        }
+        else if (GetShapes(slideBase).FirstOrDefault(shape => shape.UniqueKey == sourceId) is { } shape)
+        {
+            triggers = shape.Triggers;
+        }
+
+        if (triggers == null)
+        {
+            error = $"No slide or object with ID '{sourceId}' was found on slide '{slideBase.UniqueKey}'.";
+        }
+
+        return triggers != null;
+    }
+
+    private static IEnumerable<ITriggerCollection> GetTriggerCollections(ISlideBase slideBase) =>
+        new[] { slideBase.Triggers }
+            .Concat(GetShapes(slideBase).Select(shape => shape.Triggers))
+            .Where(triggers => triggers != null);
+
+    /// <summary>
+    /// The root slides' guids of the slides, layers, masters or layouts named by their ids (unknown ids are skipped).
+    /// </summary>
+    public IEnumerable<Guid> GetRootSlideGuidsFromSlideBaseIds(IEnumerable<string>? ids) =>
+        (ids ?? Enumerable.Empty<string>())
+            .Select(id => GetSlideBaseFromId(id))
+            .Where(slideBase => slideBase != null)
+            .Select(slideBase => (slideBase!.RootSlide ?? slideBase).Guid)
+            .Distinct();
+
+    /// <summary>
+    /// The slide, layer or (with <paramref name="includeSlideMaster"/>) master or layout whose id is
+    /// <paramref name="id"/>. With <paramref name="recurse"/>, an object's id gives the slide it is on;
+    /// with <paramref name="tryChildByName"/>, a slide's name is taken when no id matches.
+    /// </summary>
+    public ISlideBase? GetSlideBaseFromId(string? id, bool includeSlideMaster = true, bool recurse = false, bool tryChildByName = false)
+    {
+        if (string.IsNullOrEmpty(id))
+        {
+            return null;
+        }
+
+        var slideBases = EnumerateSlideBases(Project, includeSlideMaster).ToList();
+        var slideBase = slideBases.FirstOrDefault(candidate => candidate.UniqueKey == id);
+        if (slideBase == null && recurse)
+        {
+            slideBase = slideBases.FirstOrDefault(candidate => GetShapes(candidate).Any(shape => shape.UniqueKey == id));
+        }
+
+        if (slideBase == null && tryChildByName)
+        {
+            slideBase = slideBases.FirstOrDefault(candidate => string.Equals(candidate.DisplayName, id, StringComparison.OrdinalIgnoreCase));
+        }
+
+        return slideBase;
+    }
+
+    public ISlide? GetSlideFromId(string? id) => GetSlideBaseFromId(id, includeSlideMaster: false) as ISlide;
+
+    public IScene? GetSceneFromId(string? id) =>
+        string.IsNullOrEmpty(id) ? null : Project?.GetAllScenes().FirstOrDefault(scene => CommonUtils.GetUniqueKey(scene.Guid) == id);
+
+    public IShape? GetShapeFromId(string? id)
+    {
+        if (string.IsNullOrEmpty(id))
+        {
+            return null;
+        }
+
+        return EnumerateSlideBases(Project, true)
+            .SelectMany(GetShapes)
+            .FirstOrDefault(shape => shape.UniqueKey == id);
+    }
+
+    public string? GetShapeUniqueKeyFromGuid(Guid guid) =>
+        EnumerateSlideBases(Project, true).SelectMany(GetShapes).FirstOrDefault(shape => shape.Guid == guid)?.UniqueKey;
+
+    public string? GetSlideUniqueKeyFromGuid(Guid guid) => GetSlideBaseFromGuid(Project, guid)?.UniqueKey;
+
+    public bool TryGetShapeOnSlide(ISlideBase slideBase, string? id, out IShape? shape, out string? error)
+    {
+        shape = string.IsNullOrEmpty(id) ? null : GetShapes(slideBase).FirstOrDefault(candidate => candidate.UniqueKey == id);
+        error = shape == null ? $"No object with ID '{id}' was found on slide '{slideBase?.UniqueKey}'." : null;
+        return shape != null;
+    }
+
+    /// <summary>
+    /// The slide (or layer, master, layout) a slide tool works on, or the failure that the model is told when its id names none.
+    /// </summary>
+    public (ISlideBase? Context, IToolResult? Error) TryResolveSlideContext(string? slideId) =>
+        GetSlideBaseFromId(slideId) is { } slideBase
+            ? (slideBase, null)
+            : (null, ToolResult.Failure($"No slide with ID '{slideId}' was found."));
+}

@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using System.Linq;
+using Zaldaren.Design;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Design.Triggers;
+
+namespace ElbeLia.AI.Chat.ProjectModel;
+
+/// <summary>
+/// The slides and objects around a slide that its triggers may name: its root slide and the layers of
+/// that slide.
+/// </summary>
+internal static class SlideContextHelper
+{
+    /// <summary>
+    /// The base slide of a layer; a slide, master or layout is its own root.
+    /// </summary>
+    public static ISlideBase GetRootSlide(ISlideBase slideBase) => (ISlideBase?)slideBase.RootSlide ?? slideBase;
+
+    /// <summary>
+    /// The slide whose triggers hold <paramref name="trigger"/>: the slide itself or the slide of the object that holds it.
+    /// </summary>
+    public static ISlideBase? GetTriggerHostSlide(ITriggerBase trigger) => trigger?.ITrigger switch
+    {
+        ISlideBase slideBase => slideBase,
+        IShape shape => shape.Slide,
+        _ => null
+    };
+
+    /// <summary>
+    /// The root slide, then each of its layers (a layer's triggers may name the base slide's and the other layers' objects).
+    /// </summary>
+    public static IEnumerable<ISlideBase> EnumerateConditionScopeSlideBases(ISlideBase slideBase)
+    {
+        var root = GetRootSlide(slideBase);
+        yield return root;
+        if (root is ISlide { HasSubSlides: true } slide)
+        {
+            foreach (ISubSlide layer in slide.SubSlides)
+            {
+                yield return layer;
+            }
+        }
+    }
+
+    public static IEnumerable<IShape> EnumerateConditionScopeShapes(ISlideBase slideBase) =>
+        EnumerateConditionScopeSlideBases(slideBase).SelectMany(ProjectModelHelper.GetShapes);
+
+    /// <summary>
+    /// An interaction (a question) that a submit trigger can submit.
+    /// </summary>
+    public static bool IsSubmitInteractionTarget(IShape shape) => shape is IInteraction;
+}

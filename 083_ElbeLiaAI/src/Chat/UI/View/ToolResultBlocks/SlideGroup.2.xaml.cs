@@ -1,0 +1,30 @@
+#pragma warning disable 1591
+
+namespace ElbeLia.AI.Chat.UI.View.ToolResultBlocks {
+
+    /// <summary>
+    /// SlideGroup: the loading that the markup compiler would generate from SlideGroup.xaml.
+    /// </summary>
+    partial class SlideGroup : global::System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+
+        internal global::System.Windows.Controls.Primitives.ToggleButton ExpandToggle;
+        internal global::System.Windows.Controls.Button ShowMoreButton;
+
+        private bool _contentLoaded;
+
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/Zaldaren;component/chat/ui/view/toolresultblocks/slidegroup.xaml", System.UriKind.Relative);
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+            this.ExpandToggle = (global::System.Windows.Controls.Primitives.ToggleButton)this.FindName("ExpandToggle");
+            this.ShowMoreButton = (global::System.Windows.Controls.Button)this.FindName("ShowMoreButton");
+        }
+
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            this._contentLoaded = true;
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using ElbeLia.AI.Chat.Dev;
+using ElbeLia.AI.Chat.Tools;
+using Zaldaren.ThreeSixty.Model.AI;
+using Zaldaren.Undo;
+
+namespace ElbeLia.AI.Chat.UI.ViewModel;
+
+/// <summary>
+/// What the chat turn (<see cref="ChatManager"/>) and the chat commands see of the chat panel: the
+/// assistant's bubble being written, tool results, activity, the prompt box and the developer log.
+/// </summary>
+internal interface IChatControlViewModel
+{
+    /// <summary>
+    /// Receives the streamed chunks of the model's answer.
+    /// </summary>
+    IProgress<ChatCompletionChunk> Progress { get; }
+
+    /// <summary>
+    /// Reports what the assistant is doing (thinking, running a tool ...) to the panel.
+    /// </summary>
+    IProgress<ChatActivity> CreateActivityReporter();
+
+    void HandleDebugMessage(DebugItem debugItem);
+
+    void HandleMessageReceived(string? content);
+
+    void SetCurrentCompletionId(string? completionId);
+
+    void ReportFirstToolCall();
+
+    Task SetCurrentAssistantMessageAsync(string message, CancellationToken cancellationToken);
+
+    Task AppendCurrentAssistantMessageAsync(string delta, CancellationToken cancellationToken);
+
+    /// <summary>
+    /// Waits for the appends queued so far and returns the assistant's bubble text.
+    /// </summary>
+    Task<string> NotifyAssistantMessageAppendsCompleteAsync(CancellationToken cancellationToken);
+
+    bool CanShowToolResult(IToolResult toolResult);
+
+    Task SetToolResultAsync(IToolResult toolResult, IUndoGroup undoGroup);
+
+    Task AddToGroupedResultAsync(IToolResult toolResult, IUndoGroup undoGroup);
+
+    void AddDevBubble(string message, bool isError);
+
+    void ClearChat();
+
+    void ClearFirst(int count);
+
+    void ClearLast(int count);
+
+    void WipeMemory();
+
+    void FocusTextBox(bool selectAll);
+}
