@@ -1,3 +1,6 @@
+using ElbeLia.Ai;
+using ElbeLia.Ai.Audio;
+namespace ElbeLia.AI;
 using ContentStagingTestTool = ElbeLia.AI.Chat.Tools.Utilities.ContentStagingTestTool;
 using CreateOrUpdateJavascriptTriggerTool = ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerTool;
 using CreateOrUpdateJavascriptTriggerToolExtended = ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerToolExtended;
@@ -19,9 +22,6 @@ using ShowMeTool = ElbeLia.AI.Chat.Tools.DocumentationAndHelp.ShowMeTool;
 using TriggerTargetHelper = ElbeLia.AI.Chat.ProjectModel.Triggers.TriggerTargetHelper;
 using UpdateSlideTool = ElbeLia.AI.Chat.Tools.Slides.UpdateSlideTool;
 using UpdateThemeColorsTool = ElbeLia.AI.Chat.Tools.Themes.UpdateThemeColorsTool;
-using ElbeLia.Ai;
-using ElbeLia.Ai.Audio;
-namespace ElbeLia.AI;
 
 using System.Reflection;
 using ElbeLia.AI.Analytics;

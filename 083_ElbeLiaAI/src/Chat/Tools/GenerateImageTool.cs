@@ -1,3 +1,4 @@
+using Zaldaren.Threading.Tasks;
 using System;
 using System.ComponentModel;
 using System.Linq;

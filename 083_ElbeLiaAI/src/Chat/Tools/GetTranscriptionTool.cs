@@ -1,7 +1,5 @@
-using AiSoundType = ElbeLia.Shapes.AiSoundType;
 using ElbeLia.Shapes;
 using Zaldaren.Design.Shapes;
-using Design = Zaldaren.Design;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Zaldaren.Design;
@@ -20,6 +18,8 @@ using System.Linq;
 using Zaldaren.Design.WordTimings;
 
 namespace ElbeLia.AI.Chat.Tools;
+using AiSoundType = ElbeLia.Shapes.AiSoundType;
+using Design = Zaldaren.Design;
 
 using System;
 using System.Threading;

@@ -1,7 +1,7 @@
 using Zaldaren.Wpf.Converters;
 using Zaldaren.Wpf.Icons;
-using Wpf = Zaldaren.Wpf;
 namespace ElbeLia.AI.Audio.AudioV2.View;
+using Wpf = Zaldaren.Wpf;
 
 using System;
 using System.Globalization;

@@ -1,3 +1,5 @@
+using Zaldaren.Design;
+using Microsoft.VisualStudio.Threading;
 using ElbeLia.AI.Chat.ProjectModel;
 using Action = Zaldaren.Design.Triggers.Action;
 using CustomActionData = Zaldaren.Design.DataModel.Triggers.CustomActionData;

@@ -1,3 +1,5 @@
+using Zaldaren.Design;
+using Microsoft.VisualStudio.Threading;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools.Shapes;
 using ElbeLia.AI.Utils;

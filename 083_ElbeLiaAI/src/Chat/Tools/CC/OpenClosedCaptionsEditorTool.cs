@@ -1,3 +1,4 @@
+using Microsoft.VisualStudio.Threading;
 using ElbeLia.AI.Chat.ProjectModel;
 using IShape = Zaldaren.Design.IShape;
 using ElbeLia.AI.Analytics;

@@ -1,9 +1,9 @@
-using File = System.IO.File;
 using System.IO;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
 namespace ElbeLia.AI.Chat.Tools.JQ;
+using File = System.IO.File;
 
 using global::Serilog;
 

@@ -1,8 +1,8 @@
 using Zaldaren.Design;
-using Design = Zaldaren.Design;
 #nullable enable
 
 namespace ElbeLia.AI.Chat.Tools.Scenes;
+using Design = Zaldaren.Design;
 
 using System;
 using System.Collections.Generic;

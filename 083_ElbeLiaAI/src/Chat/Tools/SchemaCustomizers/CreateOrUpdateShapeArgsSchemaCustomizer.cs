@@ -1,9 +1,9 @@
 using ElbeLia.AI.Chat.ProjectModel;
 using System.Linq;
 using Zaldaren.Design.Triggers;
-using Design = Zaldaren.Design;
 using System;
 namespace ElbeLia.AI.Chat.Tools.SchemaCustomizers;
+using Design = Zaldaren.Design;
 
 using System.Text.Json;
 using System.Text.Json.Nodes;

@@ -1,6 +1,6 @@
 using Zaldaren.Design.Triggers;
-using Design = Zaldaren.Design;
 namespace ElbeLia.AI.Chat.Tools.Triggers.Results;
+using Design = Zaldaren.Design;
 
 using System.Diagnostics.CodeAnalysis;
 using ElbeLia.AI.Chat.Tools.ToolResults;

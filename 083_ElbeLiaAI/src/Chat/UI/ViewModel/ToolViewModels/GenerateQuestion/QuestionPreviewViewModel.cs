@@ -1,3 +1,4 @@
+using Zaldaren.Drawing;
 using Zaldaren.Wpf;
 using Zaldaren.Wpf.Icons;
 
