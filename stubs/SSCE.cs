@@ -1,13 +1,17 @@
 // Stand-in for the Sentry spelling engine (SSCE) that the authoring program's spelling checker
-// derives from; the engine's native library and its dictionaries are not available. This
-// stand-in keeps the engine's session state (options, lexicon paths and files, user lexicons
-// with their words) in memory and answers every check with "no misspelling": it has no
-// dictionary, so it finds no word wrong and suggests nothing.
+// derives from; the engine's native library and its lexicons are not available. This stand-in
+// keeps the engine's session state (options, lexicon paths and files, user lexicons with their
+// words) in memory and hands word checks and suggestions on to Hunspell (WeCantSpell.Hunspell)
+// with the system's Hunspell dictionary of the language that the main lexicon files name
+// ("ssceam..." is American English: en_US), looked up in the main lexicon path and in
+// /usr/share/hunspell. Words of the user lexicons count as correct, or as auto or conditional
+// changes by their entry's action. Without a dictionary for the language no word is reported.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
+using WeCantSpell.Hunspell;
 
 namespace Zaldaren.Windows.Cpp
 {
@@ -210,29 +214,165 @@ namespace Zaldaren.Windows.Cpp
             }
         }
 
-        /// <summary>Finds no misspelled word: the position moves to the end of the text.</summary>
+        private const short ResultMisspelled = 1;
+        private const short ResultAutoChange = 2;
+        private const short ResultConditionalChange = 4;
+        private const short ResultEndOfBlock = 64;
+
+        private static readonly Dictionary<string, string> Cultures = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["am"] = "en_US", ["br"] = "en_GB", ["fr"] = "fr_FR", ["it"] = "it_IT", ["ge"] = "de_DE", ["sp"] = "es_ES",
+            ["du"] = "nl_NL", ["po"] = "pt_PT", ["pb"] = "pt_BR", ["sw"] = "sv_SE", ["da"] = "da_DK", ["no"] = "nb_NO", ["fi"] = "fi_FI",
+        };
+
+        private static readonly Dictionary<string, WordList> WordLists = new Dictionary<string, WordList>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// The two-letter language of the main lexicon files ("ssceam.tlx" gives "am"), else of the
+        /// first lexicon created with a language (its id holds the two letters).
+        /// </summary>
+        private static string LanguageAbbr()
+        {
+            foreach (string file in mainLexFiles.Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string name = System.IO.Path.GetFileName(file.Trim());
+                if (name.Length >= 6 && name.StartsWith("ssce", StringComparison.OrdinalIgnoreCase) && !name.StartsWith("sscege", StringComparison.OrdinalIgnoreCase))
+                    return name.Substring(4, 2);
+            }
+            foreach (Lexicon lexicon in Lexicons.Values)
+            {
+                if (lexicon.Language != 0)
+                    return new string(new[] { (char)(lexicon.Language >> 8), (char)(lexicon.Language & 0xFF) });
+            }
+            return "am";
+        }
+
+        private static WordList Dictionary()
+        {
+            string abbr = LanguageAbbr();
+            if (WordLists.TryGetValue(abbr, out WordList cached))
+                return cached;
+            WordList list = null;
+            if (Cultures.TryGetValue(abbr, out string culture))
+            {
+                foreach (string folder in new[] { mainLexPath, "/usr/share/hunspell" })
+                {
+                    string dic = string.IsNullOrEmpty(folder) ? null : System.IO.Path.Combine(folder, culture + ".dic");
+                    if (dic != null && System.IO.File.Exists(dic) && System.IO.File.Exists(System.IO.Path.ChangeExtension(dic, ".aff")))
+                    {
+                        list = WordList.CreateFromFiles(dic, System.IO.Path.ChangeExtension(dic, ".aff"));
+                        break;
+                    }
+                }
+            }
+            return WordLists[abbr] = list;
+        }
+
+        /// <summary>The result for one word: a user lexicon's entry first, then the dictionary.</summary>
+        private static short Check(string word, StringBuilder otherWord)
+        {
+            otherWord.Clear();
+            foreach (Lexicon lexicon in Lexicons.Values)
+            {
+                if (lexicon.Entries.TryGetValue(word, out string entry) && entry.Length > 0)
+                {
+                    switch (entry[0])
+                    {
+                        case 'A': otherWord.Append(entry.Substring(1)); return ResultAutoChange;
+                        case 'C': otherWord.Append(entry.Substring(1)); return ResultConditionalChange;
+                        case 'X': return ResultMisspelled;
+                        default: return 0;
+                    }
+                }
+            }
+            WordList dictionary = Dictionary();
+            if (dictionary == null || word.Any(char.IsDigit) || dictionary.Check(word))
+                return 0;
+            return ResultMisspelled;
+        }
+
+        private static bool IsWordChar(char c) => char.IsLetterOrDigit(c) || c == '\'';
+
+        /// <summary>
+        /// Checks the words from the start position on: the first word that is not correct moves the
+        /// position to its start and is copied to the error word (a change's replacement to the other
+        /// word); past the last word the position is put past the text and the block's end is
+        /// reported. A start past the text has nothing to check.
+        /// </summary>
         public static short SSCE_CheckString(short sid, string text, ref int start, StringBuilder errorWord, short errorWordSize,
             StringBuilder otherWord, short otherWordSize)
         {
-            start = text?.Length ?? 0;
             errorWord.Clear();
             otherWord.Clear();
-            return 0;
+            text = text ?? string.Empty;
+            if (start > text.Length)
+                return 0;
+            lock (Gate)
+            {
+                int i = Math.Max(0, start);
+                // A start inside a word begins at that word's start.
+                while (i > 0 && i < text.Length && IsWordChar(text[i - 1]) && IsWordChar(text[i]))
+                    i--;
+                while (i < text.Length)
+                {
+                    if (!IsWordChar(text[i]))
+                    {
+                        i++;
+                        continue;
+                    }
+                    int end = i;
+                    while (end < text.Length && IsWordChar(text[end]))
+                        end++;
+                    string word = text.Substring(i, end - i).Trim('\'');
+                    int wordStart = text.IndexOf(word, i, StringComparison.Ordinal);
+                    short result = word.Length == 0 ? (short)0 : Check(word, otherWord);
+                    if (result != 0)
+                    {
+                        start = wordStart;
+                        Copy(errorWord, word, errorWordSize);
+                        return result;
+                    }
+                    i = end;
+                }
+                start = text.Length + 1;
+                return ResultEndOfBlock;
+            }
         }
 
-        /// <summary>Every word is correct.</summary>
+        /// <summary>0 for a correct word, else the word's result (a change's replacement in the other word).</summary>
         public static short SSCE_CheckWord(short sid, string word, StringBuilder otherWord, short otherWordSize)
         {
-            otherWord.Clear();
-            return 0;
+            lock (Gate)
+                return string.IsNullOrEmpty(word) ? (short)0 : Check(word, otherWord);
         }
 
-        /// <summary>Offers no suggestion: the buffer and the scores are left empty.</summary>
+        /// <summary>
+        /// The dictionary's suggestions, best first, as single-byte text, each ending in a NUL, with a
+        /// score each (100 for the first, one less for each next one).
+        /// </summary>
         public static short SSCE_Suggest(short sid, string word, short depth, IntPtr suggestions, int suggestionsSize,
             ref short scores, short scoresSize)
         {
-            if (suggestionsSize > 0)
-                Marshal.Copy(new byte[suggestionsSize], 0, suggestions, suggestionsSize);
+            var bytes = new byte[Math.Max(0, suggestionsSize)];
+            var found = new List<string>();
+            lock (Gate)
+            {
+                WordList dictionary = Dictionary();
+                if (dictionary != null && !string.IsNullOrEmpty(word))
+                    found.AddRange(dictionary.Suggest(word).Take(scoresSize));
+            }
+            int offset = 0;
+            for (int i = 0; i < found.Count; i++)
+            {
+                byte[] text = Encoding.Default.GetBytes(found[i]);
+                if (offset + text.Length + 1 > bytes.Length)
+                    break;
+                Array.Copy(text, 0, bytes, offset, text.Length);
+                offset += text.Length + 1;
+                System.Runtime.CompilerServices.Unsafe.Add(ref scores, i) = (short)(100 - i);
+            }
+            if (bytes.Length > 0)
+                Marshal.Copy(bytes, 0, suggestions, bytes.Length);
             return 0;
         }
 

@@ -2,6 +2,7 @@ using System;
 using Zaldaren.Design.Localization.Properties;
 using Zaldaren.Translation;
 using Newtonsoft.Json;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Ai;
 

@@ -1,5 +1,7 @@
-using Zaldaren.Licensing.Instances;
+using static Zaldaren.Licensing.Instances;
 using Zaldaren.Windows.Forms;
+using System.Windows.Forms;
+using Zaldaren.Licensing.Internal.Subscription;
 
 namespace Zaldaren.Design.Commands;
 
@@ -38,7 +40,7 @@ public sealed class ActivateProductCommand : BaseCommand
 
     protected override void OnExecute(params object?[]? values)
     {
-        Licensor.Activate(MainForm, MainForm.Licensee);
+        Zaldaren.Licensing.Instances.Licensor.Activate(MainForm, MainForm.Licensee);
         // The notification runs after Activate returns, so listening commands re-evaluate against
         // the new licence state.
         Command.NotifyLicenseStateChanged();

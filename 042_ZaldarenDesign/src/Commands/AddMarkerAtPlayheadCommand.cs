@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using Zaldaren.Design.ProjectFile;
+using static Zaldaren.Design.ProjectFile;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Windows.Forms;
 
@@ -52,7 +52,7 @@ public sealed class AddMarkerAtPlayheadCommand : BaseCommand
             undoGroup.Add(ProjectProvider.CurrentSlideBase.Markers);
 
             var slide = ProjectProvider.CurrentSlideBase;
-            var time = TimelineService.CurrentTime;
+            var time = Zaldaren.Design.ProjectFile.TimelineService.CurrentTime;
             // Only one marker per exact time; when one already exists the undo group is opened but
             // nothing changes and the project stays clean.
             var marker = slide.Markers.Find(item => item.PaintTime == time);
@@ -74,7 +74,7 @@ public sealed class AddMarkerAtPlayheadCommand : BaseCommand
     {
         var slide = ProjectProvider.CurrentSlideBase;
         var visible = slide != null;
-        var time = TimelineService.CurrentTime;
+        var time = Zaldaren.Design.ProjectFile.TimelineService.CurrentTime;
         if (visible)
         {
             // Hidden when a marker already sits exactly at the playhead, matching the duplicate

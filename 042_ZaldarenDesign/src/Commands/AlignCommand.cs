@@ -1,4 +1,5 @@
 using Zaldaren.Resources;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
 

@@ -1,4 +1,5 @@
 using Zaldaren.Design.UI.Ribbon;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
 

@@ -1,6 +1,7 @@
 using Zaldaren.Design.UI.Timeline;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Windows.Forms;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
 

@@ -59,6 +59,11 @@ public abstract class BaseCommand : UICommandBase
     /// </summary>
     protected static void NotifyShapeSelectionChanged() => Command.NotifyShapeSelectionChanged();
 
+    /// <summary>The program's command of the given class (see <see cref="Command"/>).</summary>
+    protected static T GetCommand<T>() => Command.GetCommand<T>();
+
+    protected static Zaldaren.Windows.Forms.ICommand GetCommand(string name) => Command.GetCommand(name);
+
     protected void CancelPreview()
     {
         SlideView?.CancelPreview();

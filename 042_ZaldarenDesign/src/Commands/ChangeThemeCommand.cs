@@ -1,5 +1,7 @@
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 using System.Windows.Forms;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI;
@@ -39,11 +41,11 @@ public sealed class ChangeThemeCommand : BaseCommand, IPopup
         // pointer.
         if (!IsNullOrEmpty(values) && values[0] is Control control)
         {
-            Popup.Show(this.Popup, this.MainForm, control);
+            Popup.Show(this.Popup, MainForm, control);
         }
         else
         {
-            Popup.Show(this.Popup, this.MainForm, Cursor.Position);
+            Popup.Show(this.Popup, MainForm, Cursor.Position);
         }
     }
 

@@ -1,8 +1,10 @@
+using Zaldaren.Licensing.Internal.Subscription;
+
 namespace Zaldaren.Design.Commands;
 
 using System.Windows.Forms;
 using Zaldaren.Design.Properties;
-using Zaldaren.Licensing.Instances;
+using static Zaldaren.Licensing.Instances;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 
@@ -24,7 +26,7 @@ public sealed class CheckForUpdatesCommand : BaseCommand
     /// </summary>
     protected override void OnExecute(params object[] values)
     {
-        bool same = Licensor.CheckForUpdates(this.MainForm!, this.MainForm!.Licensee!, true);
+        bool same = Licensor.CheckForUpdates(MainForm!, MainForm!.Licensee!, true);
         if (!same)
         {
             MessageBoxEx.Show(Zaldaren.Resources.Properties.Resources.NoUpdates, Zaldaren.Resources.Properties.Resources.NoUpdatesCaption);

@@ -1,5 +1,7 @@
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 using Zaldaren.Design.Properties;
 using Zaldaren.Windows.Forms;
 

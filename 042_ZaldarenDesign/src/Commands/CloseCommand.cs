@@ -1,5 +1,7 @@
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;
@@ -41,7 +43,7 @@ public class CloseCommand : BaseCommand
                 // reference it.
                 ShowAiAvatarGenerationInProgressIfNeeded();
 
-                this.MainForm?.CloseSlidePages();
+                MainForm?.CloseSlidePages();
                 this.ProjectView?.Unbind();
 
                 FormatterContext.Clear();

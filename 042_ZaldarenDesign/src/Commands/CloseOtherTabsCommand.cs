@@ -1,5 +1,7 @@
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 using System.Windows.Forms;
 using Zaldaren.Design.Properties;
 using Zaldaren.Windows.Forms;
@@ -21,7 +23,7 @@ public sealed class CloseOtherTabsCommand : BaseCommand
         // From a context menu the clicked tab may not be the active one, so the active tab is
         // kept.
         bool activeChanged = this.Context is not CommandContextMenuStripItem;
-        this.MainForm?.CloseOtherPages(activeChanged);
+        MainForm?.CloseOtherPages(activeChanged);
     }
 
     protected override void OnUpdate()
@@ -30,6 +32,6 @@ public sealed class CloseOtherTabsCommand : BaseCommand
 
         // Uses the same rule as OnExecute so the enabled state matches what will be closed.
         bool activeChanged = this.Context is not CommandContextMenuStripItem;
-        this.Enabled = this.MainForm is not null && this.MainForm.CanCloseTabs(activeChanged);
+        this.Enabled = MainForm is not null && MainForm.CanCloseTabs(activeChanged);
     }
 }

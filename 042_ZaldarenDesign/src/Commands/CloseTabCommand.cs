@@ -1,5 +1,7 @@
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Zaldaren.Design.Properties;
@@ -27,7 +29,7 @@ public class CloseTabCommand : AsyncBaseCommand
         else
         {
             var activeChanged = this.Context is not CommandContextMenuStripItem;
-            this.MainForm?.CloseSlidePage(activeChanged);
+            MainForm?.CloseSlidePage(activeChanged);
         }
     }
 

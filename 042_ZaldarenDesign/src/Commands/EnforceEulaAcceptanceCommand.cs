@@ -1,6 +1,7 @@
-using Zaldaren.Licensing.Instances;
+using static Zaldaren.Licensing.Instances;
 using Zaldaren.Model;
 using Zaldaren.Windows.Forms;
+using Zaldaren.Licensing.Internal.Subscription;
 
 namespace Zaldaren.Design.Commands;
 
@@ -23,6 +24,6 @@ public sealed class EnforceEulaAcceptanceCommand : BaseCommand
 
     protected override void OnExecute(params object?[]?values)
     {
-        Licensor.AcceptEula(MainForm);
+        Zaldaren.Licensing.Instances.Licensor.AcceptEula(MainForm);
     }
 }

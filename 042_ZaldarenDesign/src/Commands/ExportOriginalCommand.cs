@@ -11,7 +11,7 @@ using Zaldaren.IO;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using Zaldaren.Windows.Forms.VisualStyles;
 
 #endregion
@@ -167,14 +167,14 @@ public class ExportOriginalCommand : BaseCommand
         dlg.Title = saveAsFileDialogTitle;
 
         string extension = Path.GetExtension(fileName);
-        string filter = CreateSaveFileFilterWithExtension(fileName, extension, EnvironmentSettings.PictureSaveFilter);
+        string filter = CreateSaveFileFilterWithExtension(fileName, extension, Zaldaren.Windows.Forms.Instances.EnvironmentSettings.PictureSaveFilter);
 
         dlg.Filter = filter;
         // FilterIndex is one-based, so 2 selects the extension-specific entry after "all files".
         dlg.FilterIndex = 2;
         dlg.DefaultExt = extension;
         dlg.AddExtension = true;
-        dlg.InitialDirectory = EnvironmentSettings.ExportDirectory;
+        dlg.InitialDirectory = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.ExportDirectory;
         // Uniqueness is checked again in the export directory because the earlier check was made
         // against the original path.
         dlg.FileName = Path.GetFileName(FileHelper.GetUniqueFileName(Path.Combine(dlg.InitialDirectory, Path.GetFileName(fileName))));
@@ -183,7 +183,7 @@ public class ExportOriginalCommand : BaseCommand
         {
             fileName = dlg.FileName;
             // The chosen folder is remembered as the next default.
-            EnvironmentSettings.ExportDirectory = Path.GetDirectoryName(fileName);
+            Zaldaren.Windows.Forms.Instances.EnvironmentSettings.ExportDirectory = Path.GetDirectoryName(fileName);
             return true;
         }
 

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Zaldaren.Configuration;
-using Zaldaren.Configuration.Instances;
+using static Zaldaren.Configuration.Instances;
 using Zaldaren.Configuration.Internal;
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Resources;
@@ -43,14 +43,14 @@ public sealed partial class FeatureFlagsCommand : BaseCommand
             // get it regardless.
             bool visibleFlagsExist = featureFlags.Count > 0 && featureFlags.Any(IsVisibleFlag);
 
-            return (BuildConfiguration.IsDebug || InternalChannels.Contains(ContainerFactoryBase.Container.Resolve<ISubscriptionChannelInformation>().ChannelId)) ||
+            return (Zaldaren.Configuration.Instances.BuildConfiguration.IsDebug || InternalChannels.Contains(ContainerFactoryBase.Container.Resolve<ISubscriptionChannelInformation>().ChannelId)) ||
                    IsStaff && visibleFlagsExist;
         }
     }
 
     private static FeatureFlagSource GetFeatureFlagSource(IFeatureFlag<IMutability> featureFlag)
     {
-        return FeatureFlagService.GetSource(featureFlag);
+        return Zaldaren.Configuration.Instances.FeatureFlagService.GetSource(featureFlag);
     }
 
     /// <summary>
@@ -67,7 +67,7 @@ public sealed partial class FeatureFlagsCommand : BaseCommand
             }
 
             editor = new FeatureFlagEditor(
-                FeatureFlagService,
+                Zaldaren.Configuration.Instances.FeatureFlagService,
                 ContainerFactoryBase.Container.Resolve<IFeaturePrerequisiteCriteria>(),
                 ContainerFactoryBase.Container.Resolve<ILocalizationTestOverrideRegistry>(),
                 ContainerFactoryBase.Container.Resolve<IRemotingService>(),

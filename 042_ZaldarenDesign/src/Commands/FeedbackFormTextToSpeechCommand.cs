@@ -8,6 +8,7 @@ using Zaldaren.Design.TextToSpeech.ViewModel;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.WordTimings;
 using Zaldaren.Resources;
+using Zaldaren.Design.Ai.Captions;
 
 namespace Zaldaren.Design.Commands;
 

@@ -1,4 +1,12 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Drawing.Imaging;
+using Zaldaren.Resources;
+
 namespace Zaldaren.Design.Commands;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Flips every rotatable shape in the formatter selection vertically as one undo step, and offers a

@@ -1,6 +1,10 @@
 using Zaldaren.Design.Toolbox;
+using System.Windows.Forms;
+using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Shows the format background panel on the toolbox

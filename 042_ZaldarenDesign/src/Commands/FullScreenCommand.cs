@@ -1,4 +1,9 @@
+using Zaldaren.Resources;
+using Zaldaren.Windows.Forms;
+
 namespace Zaldaren.Design.Commands;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Looked up by the name "FullScreen"; executing does nothing here.

@@ -1,5 +1,7 @@
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Opens the Goto Command UI to change the selected slide
 /// </summary>

@@ -1,4 +1,9 @@
+using System.Windows.Forms;
+using Zaldaren.Resources;
+
 namespace Zaldaren.Design.Commands;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// The Grid Settings dialog

@@ -1,4 +1,10 @@
+using System.Windows.Forms;
+using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Resources;
+
 namespace Zaldaren.Design.Commands;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 public sealed class GrowToLargestCommand : BaseCommand
 {

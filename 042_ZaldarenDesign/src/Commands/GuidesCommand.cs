@@ -1,6 +1,9 @@
 using Zaldaren.Design.UI;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 public class GuidesCommand : BaseCommand
 {

@@ -1,5 +1,9 @@
 using System;
+using System.Windows.Forms;
+using Zaldaren.Windows.Forms.VisualStyles;
 namespace Zaldaren.Design.Commands;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 public sealed class HideBackgroundGraphicsCommand : BaseCommand
 {

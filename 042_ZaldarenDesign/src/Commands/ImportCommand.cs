@@ -1,5 +1,7 @@
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public sealed class ImportCommand : BaseCommand
 {
     /// <summary>

@@ -2,6 +2,8 @@ using Zaldaren.Design.Ai;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Zaldaren.Resources;
+using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
 

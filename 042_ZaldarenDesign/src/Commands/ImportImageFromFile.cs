@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Hidden command that lets the user pick raster or vector files and hands the chosen paths to
 /// ImportImagesFunc.

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Imports images from the <see cref="IAssetLibraryPresenter"/>
 /// </summary>

@@ -5,6 +5,8 @@ using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Imports the stock photos from the StockMedia provider
 /// </summary>

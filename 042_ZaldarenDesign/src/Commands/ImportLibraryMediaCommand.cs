@@ -1,5 +1,6 @@
 using Autofac;
 using System.Threading.Tasks;
+using Zaldaren.Configuration;
 
 namespace Zaldaren.Design.Commands;
 

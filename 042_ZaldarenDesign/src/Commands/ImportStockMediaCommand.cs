@@ -1,5 +1,6 @@
 using Zaldaren.Design.StockMedia;
 using System.Threading.Tasks;
+using Zaldaren.Model;
 
 namespace Zaldaren.Design.Commands;
 

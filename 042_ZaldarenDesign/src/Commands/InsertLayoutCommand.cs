@@ -1,4 +1,10 @@
+using System.Windows.Forms;
+using Zaldaren.Resources;
+using Zaldaren.Windows.Forms.VisualStyles;
+
 namespace Zaldaren.Design.Commands;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 public sealed class InsertLayoutCommand : BaseCommand
 {

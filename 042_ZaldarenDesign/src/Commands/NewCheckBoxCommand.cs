@@ -4,6 +4,8 @@ using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Base for the four check box gallery entries; each subclass only sets Style and its icon cell.
 /// </summary>

@@ -4,6 +4,8 @@ using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Check box entry for Style2.
 /// </summary>

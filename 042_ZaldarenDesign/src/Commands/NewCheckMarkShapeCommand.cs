@@ -5,6 +5,8 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Ribbon command that draws a check mark shape; it can also reshape pictures into that outline.
 /// </summary>

@@ -5,8 +5,11 @@ using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
 using System;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Places an invisible rectangle that stops the slide and jumps to a slide when clicked. It derives

@@ -2,8 +2,11 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Callouts;
 using Zaldaren.Resources;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Cloud callout command. The constructor is protected so the no-pointer variant can reuse the icon

@@ -3,6 +3,8 @@ using Zaldaren.Design.Shapes.Simple.Callouts;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Same cloud callout with its pointer vertex hidden after creation.
 /// </summary>

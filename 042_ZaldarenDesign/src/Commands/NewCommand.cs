@@ -1,7 +1,10 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Ribbon entry for a new project (Ctrl+N). Execution does nothing here, so the action has to be

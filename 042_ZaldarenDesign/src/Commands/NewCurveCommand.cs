@@ -1,8 +1,12 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes.Simple.Lines;
 using Zaldaren.Resources;
+using System.Windows.Forms;
+using Zaldaren.Undo;
 
 namespace Zaldaren.Design.Commands;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Freehand curve drawn as segments; the shape is built from the points the user clicked, not from

@@ -3,6 +3,8 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Regular polygon with 10 sides.
 /// </summary>

@@ -5,6 +5,8 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Ribbon command that draws a double arrow line. ShapeRendererType keeps its default, so
 /// RendererType gives null when that default is None.

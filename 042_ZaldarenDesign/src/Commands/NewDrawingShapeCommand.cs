@@ -1,8 +1,15 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;
 using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Design.UI.Ribbon.Popups;
+using Zaldaren.Undo;
 
 namespace Zaldaren.Design.Commands;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Base for commands that insert a drawn shape. Depending on the gallery button, it can instead

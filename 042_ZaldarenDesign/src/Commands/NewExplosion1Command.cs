@@ -5,6 +5,8 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Ribbon command that draws the first explosion shape; it uses the same string for label and
 /// tooltip.

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using Zaldaren.Windows.Forms.VisualStyles;
 
 namespace Zaldaren.Design.Commands
@@ -54,11 +54,11 @@ namespace Zaldaren.Design.Commands
             using (var openFileDialog = new OpenFileDialog())
             {
                 openFileDialog.Title = Properties.Resources.NewFlashCommandTransactionName;
-                openFileDialog.Filter = EnvironmentSettings.MovieOpenFilter;
+                openFileDialog.Filter = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.MovieOpenFilter;
                 // FilterIndex is 1-based, so 2 picks the second entry of MovieOpenFilter.
                 openFileDialog.FilterIndex = 2;
                 openFileDialog.DefaultExt = ".swf";
-                openFileDialog.InitialDirectory = EnvironmentSettings.MovieDirectory;
+                openFileDialog.InitialDirectory = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.MovieDirectory;
 
                 if (Dialog.ShowDialog(openFileDialog) == DialogResult.OK)
                 {
@@ -73,7 +73,7 @@ namespace Zaldaren.Design.Commands
                     fileName = openFileDialog.FileName;
 
                     // The chosen folder becomes the starting folder for the next movie browse.
-                    EnvironmentSettings.MovieDirectory = Path.GetDirectoryName(fileName);
+                    Zaldaren.Windows.Forms.Instances.EnvironmentSettings.MovieDirectory = Path.GetDirectoryName(fileName);
                     return true;
                 }
             }

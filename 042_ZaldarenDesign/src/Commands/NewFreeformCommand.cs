@@ -4,7 +4,6 @@ using Zaldaren.Design.Shapes.Simple.Lines;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Resources;
-using Zaldaren.Resources.Imaging;
 using Zaldaren.Undo;
 
 namespace Zaldaren.Design.Commands

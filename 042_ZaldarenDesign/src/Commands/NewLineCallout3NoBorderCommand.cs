@@ -3,7 +3,6 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes.Simple.Callouts;
 using Zaldaren.Drawing;
 using Zaldaren.Resources;
-using Zaldaren.Resources.Imaging;
 
 namespace Zaldaren.Design.Commands
 {

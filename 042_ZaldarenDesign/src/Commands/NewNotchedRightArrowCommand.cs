@@ -2,7 +2,6 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes.Simple.Arrows;
 using Zaldaren.Drawing;
 using Zaldaren.Resources;
-using Zaldaren.Resources.Imaging;
 
 namespace Zaldaren.Design.Commands
 {

@@ -2,6 +2,7 @@ using Zaldaren.Commands;
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
 using Zaldaren.Undo;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands;
 

@@ -2,7 +2,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Rectangles;
 using Zaldaren.Design.SlideObjects;
-using Zaldaren.Design.Undo;
+using Zaldaren.Undo;
 using Zaldaren.Drawing;
 using Zaldaren.Resources;
 using Zaldaren.ThreeSixty.Model;

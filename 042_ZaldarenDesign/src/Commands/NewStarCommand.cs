@@ -2,10 +2,11 @@ using System;
 
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.SlideObjects;
-using Zaldaren.Design.Undo;
+using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 
 using Shape = Zaldaren.Design.Shapes.Simple.StarsAndBanners.StarShape;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands
 {

@@ -3,7 +3,7 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Arrows;
 using Zaldaren.Design.Shapes.Simple.Basic;
 using Zaldaren.Design.Shapes.Simple.Shades;
-using Zaldaren.Design.Undo;
+using Zaldaren.Undo;
 using Zaldaren.Drawing;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;

@@ -12,6 +12,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 
 using Cursor = System.Windows.Forms.Cursor;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands
 {

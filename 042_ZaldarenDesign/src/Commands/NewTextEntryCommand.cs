@@ -2,6 +2,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.SlideObjects;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Windows.Forms;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands
 {

@@ -2,6 +2,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Drawing;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands
 {

@@ -2,6 +2,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Diagnostics.Instrumentation;
 using Zaldaren.Globalization;
 using Zaldaren.Windows.Forms;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands
 {

@@ -8,8 +8,9 @@ using Zaldaren.Globalization;
 using static Zaldaren.Instances;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using Zaldaren.Windows.Forms.VisualStyles;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands
 {
@@ -49,9 +50,9 @@ namespace Zaldaren.Design.Commands
             {
                 using (System.Windows.Forms.OpenFileDialog dialog = new())
                 {
-                    dialog.Filter = EnvironmentSettings.ProjectOpenFilter;
-                    dialog.DefaultExt = EnvironmentSettings.DefaultExt;
-                    dialog.InitialDirectory = EnvironmentSettings.ProjectBrowseDirectory;
+                    dialog.Filter = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.ProjectOpenFilter;
+                    dialog.DefaultExt = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.DefaultExt;
+                    dialog.InitialDirectory = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.ProjectBrowseDirectory;
                     dialog.FilterIndex = 2;
                     if (Dialog.ShowDialog(dialog) != System.Windows.Forms.DialogResult.OK)
                     {
@@ -68,7 +69,7 @@ namespace Zaldaren.Design.Commands
                 return;
             }
 
-            using (_ = EventSources.ProjectOps.Activities.OpenProject())
+            using (_ = Zaldaren.Instances.EventSources.ProjectOps.Activities.OpenProject())
             {
                 // The current project is saved or kept first; if the user cancels, nothing is
                 // opened.

@@ -6,6 +6,7 @@ using Zaldaren.Globalization;
 using Zaldaren.Model;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands
 {

@@ -9,6 +9,7 @@ using Zaldaren.Model;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Spelling;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands
 {

@@ -19,6 +19,7 @@ using Zaldaren.Windows.Forms.Forms;
 
 namespace Zaldaren.Design.Commands
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Default Ctrl+V command; subclasses reuse the static paste pipeline and change only the
     /// formatting mode or shortcut.
@@ -115,7 +116,7 @@ namespace Zaldaren.Design.Commands
                 // Tracked in finally so usage is recorded on every path, including the early
                 // return. The style count subtracts one, so a clipboard with no style list reports
                 // zero.
-                Instances.Analytics.Track("text-styles-shape-pasted", new Dictionary<string, object>
+                Zaldaren.Instances.Analytics.Track("text-styles-shape-pasted", new Dictionary<string, object>
                 {
                     { "text-styles-mixed-masters", wasPasteFormattingChanged },
                     { "text-styles-paste-formatting", pasteFormatting.ToString() },

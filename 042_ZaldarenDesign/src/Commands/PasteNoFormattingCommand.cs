@@ -6,6 +6,7 @@ using Zaldaren.Model;
 
 namespace Zaldaren.Design.Commands
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Pastes with formatting removed. It has no text, so only its icon shows.
     /// </summary>

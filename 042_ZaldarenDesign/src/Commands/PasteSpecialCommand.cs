@@ -14,6 +14,7 @@ using Zaldaren.Design.UI.PasteSpecial;
 
 namespace Zaldaren.Design.Commands
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     public sealed class PasteSpecialCommand: BaseCommand
     {
         public override string Text => Resources.PasteSpecialCommandText;

@@ -8,6 +8,7 @@ using Zaldaren.Model;
 
 namespace Zaldaren.Design.Commands
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Pastes matching the destination formatting. It has no text, so only its icon shows.
     /// </summary>

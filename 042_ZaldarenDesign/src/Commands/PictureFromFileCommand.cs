@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.Linq;
 namespace Zaldaren.Design.Commands
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Inserts one or more raster or vector pictures chosen in the media browser into the current
     /// slide.

@@ -3,6 +3,7 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Commands
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	/// <summary>
 	/// Hidden until a project is open; running it does nothing.
 	/// </summary>

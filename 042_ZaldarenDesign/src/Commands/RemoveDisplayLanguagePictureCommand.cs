@@ -1,5 +1,6 @@
 using Zaldaren.Windows.Forms;
-using Command = Zaldaren.Windows.Forms.Command;
+using Command = Zaldaren.Windows.Forms.CommandAttribute;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
 

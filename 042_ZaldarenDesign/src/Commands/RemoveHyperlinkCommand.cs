@@ -1,7 +1,7 @@
 using Zaldaren.Resources;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
-using Command = Zaldaren.Windows.Forms.Command;
+using Command = Zaldaren.Windows.Forms.CommandAttribute;
 
 namespace Zaldaren.Design.Commands;
 

@@ -2,7 +2,7 @@ using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Shapes.Pictures;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
-using Command = Zaldaren.Windows.Forms.Command;
+using Command = Zaldaren.Windows.Forms.CommandAttribute;
 using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Commands;

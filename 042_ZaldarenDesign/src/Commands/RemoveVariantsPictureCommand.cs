@@ -1,5 +1,7 @@
 using Zaldaren.Windows.Forms;
-using Command = Zaldaren.Windows.Forms.Command;
+using Command = Zaldaren.Windows.Forms.CommandAttribute;
+using Zaldaren.Design.Localization;
+using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.Commands;
 

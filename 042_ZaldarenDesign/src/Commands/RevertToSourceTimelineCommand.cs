@@ -8,6 +8,7 @@ using Zaldaren.Timeline;
 using Zaldaren.Timeline.Interfaces;
 using Zaldaren.Translation;
 using Zaldaren.Undo;
+using Zaldaren.Timeline.View;
 
 namespace Zaldaren.Design.Commands
 {

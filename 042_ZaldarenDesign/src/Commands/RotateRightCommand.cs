@@ -6,6 +6,8 @@ using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Rotates each selected shape a quarter turn to the right inside one undo group, and offers a
 /// hover live preview of the same turn.

@@ -4,6 +4,8 @@ using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Shows or hides the slide view rulers. The command is visible only when a slide is current and no
 /// shape is selected.

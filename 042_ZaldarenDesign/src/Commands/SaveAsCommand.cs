@@ -6,8 +6,9 @@ using Zaldaren.Enums;
 using Zaldaren.IO;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using Zaldaren.Windows.Forms.VisualStyles;
+using Zaldaren.Windows.Forms.Configuration;
 
 namespace Zaldaren.Design.Commands;
 
@@ -69,10 +70,10 @@ public class SaveAsCommand : BaseCommand
         {             
 
             // Description
-            dialog.Filter = EnvironmentSettings.ProjectSaveFilter;
+            dialog.Filter = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.ProjectSaveFilter;
 
             // Default extension
-            dialog.DefaultExt = EnvironmentSettings.DefaultExt;              
+            dialog.DefaultExt = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.DefaultExt;              
 
             // current file directory
             dialog.InitialDirectory = GetInitialDirectory(projectFile);
@@ -87,7 +88,7 @@ public class SaveAsCommand : BaseCommand
                 if (isTemplate) 
                 { 
                     dialog.FilterIndex = SaveAsTemplateIndex;
-                    fileName = Path.ChangeExtension(fileName, EnvironmentSettings.DefaultTemplateExt);
+                    fileName = Path.ChangeExtension(fileName, Zaldaren.Windows.Forms.Instances.EnvironmentSettings.DefaultTemplateExt);
                 }
                 else
                 {     
@@ -133,7 +134,7 @@ public class SaveAsCommand : BaseCommand
         }
         catch (Exception ex) when (ex is ArgumentException or PathTooLongException)
         {
-            return FileEnvironmentSettings.DefaultProjectDirectory;
+            return Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.DefaultProjectDirectory;
         }
     }
 
@@ -145,12 +146,12 @@ public class SaveAsCommand : BaseCommand
         // kind remembers its own folder.
         if (filterIndex == SaveAsTemplateIndex)
         {
-            fileName = Path.ChangeExtension(chosenFileName, EnvironmentSettings.DefaultTemplateExt);
-            EnvironmentSettings.TemplateDirectory = Path.GetDirectoryName(fileName);
+            fileName = Path.ChangeExtension(chosenFileName, Zaldaren.Windows.Forms.Instances.EnvironmentSettings.DefaultTemplateExt);
+            Zaldaren.Windows.Forms.Instances.EnvironmentSettings.TemplateDirectory = Path.GetDirectoryName(fileName);
         }
         else
         {
-            fileName =  Path.ChangeExtension(chosenFileName, EnvironmentSettings.DefaultExt);
+            fileName =  Path.ChangeExtension(chosenFileName, Zaldaren.Windows.Forms.Instances.EnvironmentSettings.DefaultExt);
             ProjectBrowseFolder.Remember(Path.GetDirectoryName(fileName));
         }
 
@@ -187,7 +188,7 @@ public class SaveAsCommand : BaseCommand
 
     private static string AddExtension(string filename)
     {
-        return Path.ChangeExtension(filename, EnvironmentSettings.DefaultExt);
+        return Path.ChangeExtension(filename, Zaldaren.Windows.Forms.Instances.EnvironmentSettings.DefaultExt);
     }
 
     /// <summary>

@@ -9,8 +9,9 @@ using Zaldaren.IO;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using Zaldaren.Windows.Forms.VisualStyles;
+using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands;
 
@@ -105,13 +106,13 @@ public class SaveAsPictureCommand : BaseCommand
         using (SaveFileDialog fileDialog = new SaveFileDialog())
         {
             fileDialog.Title = Text.StripMnemonic().Replace("...", "", System.StringComparison.Ordinal);
-            fileDialog.Filter = EnvironmentSettings.PictureSaveFilter;
+            fileDialog.Filter = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.PictureSaveFilter;
             fileDialog.FilterIndex = 3;
             fileDialog.DefaultExt = ".png";
             // The dialog adds no extension. The one for the chosen filter is added below only when
             // the name has none.
             fileDialog.AddExtension = false;
-            fileDialog.InitialDirectory = EnvironmentSettings.PictureDirectory;
+            fileDialog.InitialDirectory = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.PictureDirectory;
             // Suggests a name not yet used in the picture folder. Only its file-name part goes
             // into the dialog.
             fileDialog.FileName = Path.GetFileName(FileHelper.GetUniqueFileName(Path.Combine(fileDialog.InitialDirectory, Design.Properties.Resources.SaveAsPictureFileNameDefault), true));
@@ -122,7 +123,7 @@ public class SaveAsPictureCommand : BaseCommand
                 fileName = fileDialog.FileName;
                 // The folder is remembered as soon as the dialog closes with OK, before anything
                 // is written.
-                EnvironmentSettings.PictureDirectory = Path.GetDirectoryName(fileName);
+                Zaldaren.Windows.Forms.Instances.EnvironmentSettings.PictureDirectory = Path.GetDirectoryName(fileName);
                 string extension = ".png";
                 format = ImageFormat.Png;
                 // Indexes are one-based and must follow the entry order of PictureSaveFilter. Any

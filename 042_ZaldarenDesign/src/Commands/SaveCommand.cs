@@ -8,6 +8,8 @@ using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Saves the current project with Ctrl+S, or hands off to Save As when it has never been saved.
 /// </summary>

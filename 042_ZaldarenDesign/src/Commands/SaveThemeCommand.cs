@@ -5,8 +5,11 @@ using Zaldaren.IO;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.VisualStyles;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Saves a copy of the current slide's theme as a user theme, then refreshes the ChangeTheme

@@ -1,8 +1,11 @@
 using System.Windows.Forms;
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Execute does nothing. The command is only shown and enabled in scene design view while a scene

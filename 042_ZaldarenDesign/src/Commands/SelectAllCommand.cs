@@ -4,6 +4,8 @@ using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 [Command("SelectAll")]
 public class SelectAllCommand : BaseCommand
 {

@@ -6,6 +6,8 @@ using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 [Command("SendBackwardOrBack")]
 public class SendBackwardOrBackCommand : BaseCommand
 {

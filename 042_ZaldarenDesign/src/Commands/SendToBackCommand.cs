@@ -5,6 +5,8 @@ using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 [Command("SendToBack")]
 public sealed class SendToBackCommand : BaseCommand
 {

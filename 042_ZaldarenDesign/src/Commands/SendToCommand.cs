@@ -4,6 +4,8 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Always disabled and hidden. Its text and tooltip still come from resources.
 /// </summary>

@@ -4,6 +4,8 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Shows the mail-client icon and is always visible.
 /// </summary>

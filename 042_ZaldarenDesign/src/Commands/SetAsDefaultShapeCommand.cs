@@ -8,6 +8,7 @@ using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Makes the single selected shape's current look the project default for each appearance key
     /// that shape reports.

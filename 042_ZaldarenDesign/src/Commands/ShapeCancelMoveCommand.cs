@@ -2,6 +2,7 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Commands
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class ShapeCancelMoveCommand : BaseCommand
 	{
 		private ShapeCancelMoveCommand()

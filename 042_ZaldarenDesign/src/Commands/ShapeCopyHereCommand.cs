@@ -1,3 +1,9 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Resources;
+using Zaldaren.Undo;
+
 namespace Zaldaren.Design.Commands;
 
 /// <summary>

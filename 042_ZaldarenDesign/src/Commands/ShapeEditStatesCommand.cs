@@ -1,3 +1,6 @@
+using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Resources;
+
 namespace Zaldaren.Design.Commands;
 
 public sealed class ShapeEditStatesCommand : BaseCommand {

@@ -1,3 +1,6 @@
+using System.Windows.Forms;
+using Zaldaren.Resources;
+
 namespace Zaldaren.Design.Commands;
 
 public sealed class ShapeMoveHereCommand : BaseCommand {

@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.Resources;
 namespace Zaldaren.Design.Commands;
 
 public class ShowTimelinePaneCommand : BaseCommand {

@@ -1,14 +1,16 @@
 using System.Collections.Generic;
 
-using Zaldaren.Design.ProjectFile;
+using static Zaldaren.Design.ProjectFile;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 
 using Zaldaren.Design.Properties;
 using Zaldaren.Timeline.View.Layers;
+using Zaldaren.Timeline.Model;
 
 namespace Zaldaren.Design.Commands
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     public sealed class ShowUntilEndOnTimelineCommand : BaseCommand
 	{
 		private ShowUntilEndOnTimelineCommand()
@@ -27,7 +29,7 @@ namespace Zaldaren.Design.Commands
 			{
 				// The time manager is added to the undo group before the change, so undo can
 				// restore the timing.
-				undoGroup.Add(TimelineService.TimeManager);
+				undoGroup.Add(Zaldaren.Design.ProjectFile.TimelineService.TimeManager);
 
 				// The new state is the inverse of "any selected layer shows until end", so a mixed
 				// selection turns it off for all.

@@ -1,3 +1,7 @@
+using System.Windows.Forms;
+using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Resources;
+
 namespace Zaldaren.Design.Commands;
 
 public sealed class ShrinkToSmallestCommand : BaseCommand {

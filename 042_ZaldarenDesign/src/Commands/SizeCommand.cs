@@ -3,6 +3,7 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	/// <summary>
 	/// Shows the width image and a label but does nothing when executed.
 	/// </summary>

@@ -1,4 +1,6 @@
 using Zaldaren.Windows.Forms;
+using System.Windows.Forms;
+using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands;
 

@@ -5,6 +5,7 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Commands
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     public sealed class SlideBackgroundApplyToAllCommand : BaseCommand
 	{
 		internal SlideBackgroundApplyToAllCommand()

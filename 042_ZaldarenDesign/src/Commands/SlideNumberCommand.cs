@@ -3,6 +3,7 @@ using Zaldaren.Linq;
 
 namespace Zaldaren.Design.Commands
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     public class SlideNumberCommand : BaseCommand
 	{
 		public SlideNumberCommand()

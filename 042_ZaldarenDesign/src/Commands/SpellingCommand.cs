@@ -1,6 +1,9 @@
 using Zaldaren.Design.UI;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Windows.Forms.Spelling;
+using System.Windows.Forms;
+using Zaldaren.Resources;
+using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands;
 

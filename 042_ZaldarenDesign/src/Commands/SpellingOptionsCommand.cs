@@ -3,6 +3,7 @@ using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public class SpellingOptionsCommand
 		: BaseCommand
 	{

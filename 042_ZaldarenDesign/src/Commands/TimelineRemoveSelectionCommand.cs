@@ -1,7 +1,8 @@
-using Zaldaren.Design.ProjectFile;
+using static Zaldaren.Design.ProjectFile;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using System.Windows.Forms;
+using Zaldaren.Timeline.Model;
 
 namespace Zaldaren.Design.Commands
 {
@@ -46,17 +47,17 @@ namespace Zaldaren.Design.Commands
                 {
                     // The time manager is added to the group before RemoveSelection so that its
                     // state is captured ahead of the change and undo can restore it.
-                    using (var grp = TimelineService.TimeManager.UndoManager.BeginUndoGrouping(Design.Properties.Resources.TimelineRemoveSelectionCommandTransactionName, null))
+                    using (var grp = Zaldaren.Design.ProjectFile.TimelineService.TimeManager.UndoManager.BeginUndoGrouping(Design.Properties.Resources.TimelineRemoveSelectionCommandTransactionName, null))
                     {
-                        grp.Add(TimelineService.TimeManager);
+                        grp.Add(Zaldaren.Design.ProjectFile.TimelineService.TimeManager);
 
-                        TimelineService.TimeManager.RemoveSelection();
+                        Zaldaren.Design.ProjectFile.TimelineService.TimeManager.RemoveSelection();
                         // SelectionStart is read before CancelSelection runs, because cancelling
                         // the selection comes afterwards and the playhead needs the start of the
                         // removed range.
-                        TimelineService.CurrentTime = TimelineService.TimeManager.SelectionStart;
+                        Zaldaren.Design.ProjectFile.TimelineService.CurrentTime = Zaldaren.Design.ProjectFile.TimelineService.TimeManager.SelectionStart;
 
-                        TimelineService.TimeManager.CancelSelection();
+                        Zaldaren.Design.ProjectFile.TimelineService.TimeManager.CancelSelection();
                         ProjectProvider.Current.ShapeContainer.MakeDirty();
                         // Wave images are rebuilt because removing time shifts the audio that
                         // sound layers draw.
@@ -74,8 +75,8 @@ namespace Zaldaren.Design.Commands
         /// </summary>
         protected override void OnUpdate()
         {
-            Visible = TimelineService.TimeManager != null
-                 && TimelineService.TimeManager.HasSelection;
+            Visible = Zaldaren.Design.ProjectFile.TimelineService.TimeManager != null
+                 && Zaldaren.Design.ProjectFile.TimelineService.TimeManager.HasSelection;
             Enabled = Visible;
         }
 

@@ -1,6 +1,7 @@
-using Zaldaren.Design.ProjectFile;
+using static Zaldaren.Design.ProjectFile;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Properties;
+using Zaldaren.Timeline.Model;
 
 namespace Zaldaren.Design.Commands
 {
@@ -40,7 +41,7 @@ namespace Zaldaren.Design.Commands
         {
             // The count is checked again at execution time because the selection can change
             // between OnUpdate and the click.
-            if (TimelineService.TimeManager.GetSelectedChildrenAsITime(true).Count == 1)
+            if (Zaldaren.Design.ProjectFile.TimelineService.TimeManager.GetSelectedChildrenAsITime(true).Count == 1)
             {
                 using (CommandBase.UndoManager.BeginUndoGrouping(
                     Design.Properties.Resources.TimelineRenameShapeTypeCommandTransactionName, null))
@@ -73,7 +74,7 @@ namespace Zaldaren.Design.Commands
                     return null;
                 }
 
-                var sel = TimelineService.TimeManager.GetSelectedChildrenAsITime(true);
+                var sel = Zaldaren.Design.ProjectFile.TimelineService.TimeManager.GetSelectedChildrenAsITime(true);
                 if (sel.Count == 1)
                 {
                     var name = sel[0].TypeName;

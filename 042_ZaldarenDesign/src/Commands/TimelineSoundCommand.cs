@@ -1,7 +1,7 @@
 using Zaldaren.Model;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.UI;
-using Zaldaren.Design.ProjectFile;
+using static Zaldaren.Design.ProjectFile;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Drawing.Model;
 using Zaldaren.Undo;

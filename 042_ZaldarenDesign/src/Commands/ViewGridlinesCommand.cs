@@ -1,4 +1,4 @@
-using Zaldaren.Design.ProjectFile;
+using static Zaldaren.Design.ProjectFile;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Properties;
 using Zaldaren.Windows.Forms.Defaults;

@@ -1,5 +1,5 @@
 using Zaldaren.Windows.Forms;
-using Zaldaren.Design.ProjectFile;
+using static Zaldaren.Design.ProjectFile;
 using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Commands

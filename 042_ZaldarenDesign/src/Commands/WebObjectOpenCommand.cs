@@ -1,6 +1,6 @@
 using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.ProjectFile;
+using static Zaldaren.Design.ProjectFile;
 using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Commands

@@ -1,11 +1,13 @@
+using Zaldaren.Design.UI.SlideLayers;
+
 namespace Zaldaren.Design.UI
 {
     using Characters;
-    using Factory;
-    using ThreeSixty.Facade.Factory;
+    using static Factory;
+    using static ThreeSixty.Facade.Factory;
     using ThreeSixty.Model;
     using Windows.Forms;
-    using Windows.Forms.Instances;
+    using static Windows.Forms.Instances;
     using Windows.Forms.Metro;
     using System;
     using System.Collections.Generic;
@@ -192,16 +194,16 @@ namespace Zaldaren.Design.UI
                 if (renameMode &&
                     builtInAndDragDropStates.Contains(this.shapestate.Name, StringComparer.CurrentCultureIgnoreCase) &&
                     builtInAndDragDropStates.Contains(newname, StringComparer.CurrentCultureIgnoreCase) == false &&
-                    EnvironmentSettings.WarnRenameBuiltInShapeState)
+                    Zaldaren.Windows.Forms.Instances.EnvironmentSettings.WarnRenameBuiltInShapeState)
                 {
                     bool dontAskAgain = false;
                     DialogResult result = MessageBoxEx.ShowWarning(
                         Properties.Resources.RenameBuiltInStateWarning,
                         MessageBoxButtons.YesNo,
                         ref dontAskAgain,
-                        Resources.Properties.Resources.DontAskAgain);
+                        Zaldaren.Resources.Properties.Resources.DontAskAgain);
                     // The opt-out is saved whether the user answers Yes or No.
-                    EnvironmentSettings.WarnRenameBuiltInShapeState = !dontAskAgain;
+                    Zaldaren.Windows.Forms.Instances.EnvironmentSettings.WarnRenameBuiltInShapeState = !dontAskAgain;
                     if (result != DialogResult.Yes)
                     {
                         this.comboBoxName.Focus();

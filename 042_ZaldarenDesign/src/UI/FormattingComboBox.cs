@@ -1,6 +1,8 @@
 using Zaldaren.Drawing;
 using Zaldaren.Windows.Forms.Metro;
 using System;
+using System.Drawing;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.UI;
 

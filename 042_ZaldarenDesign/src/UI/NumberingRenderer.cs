@@ -6,9 +6,12 @@ using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Text;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
+using System;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.UI
 {
+    using Resources = Zaldaren.Resources.Properties.Resources;
     class NumberingRenderer
     {
         /// <summary>

@@ -1,3 +1,5 @@
+using Zaldaren.Design.UI.Ribbon.Popups;
+
 namespace Zaldaren.Design.UI;
 
 /// <summary>

@@ -13,7 +13,7 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.Publish.TargetContext;
+using static Zaldaren.Design.Publish.TargetContext;
 using Zaldaren.Design.PreviewModel;
 
 using Zaldaren.Drawing;

@@ -36,6 +36,7 @@ using System.Windows.Forms;
 
 namespace Zaldaren.Design.UI
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     [ToolboxItem(false)]
     public class SlideMasterStrip : LayeredImage, IImageContext, ISlideCommands , IClipboard
     {

@@ -9,6 +9,9 @@ using Zaldaren.Wpf;
 using static Zaldaren.Windows.Forms.Instances;
 using SR = Zaldaren.Design.Properties.Resources;
 using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.UI;
 
@@ -80,10 +83,10 @@ public partial class TabOrderDialog : BaseDialogForm
     /// </summary>
     private void LoadPosition()
     {
-        var location = new Point(EnvironmentSettings.GetSetting<int>(WindowPositionSetting + WindowPositionX, 0),
-            EnvironmentSettings.GetSetting<int>(WindowPositionSetting + WindowPositionY, 0));
-        var size = new Size(EnvironmentSettings.GetSetting<int>(WindowPositionSetting + WindowPositionWidth, 0),
-            EnvironmentSettings.GetSetting<int>(WindowPositionSetting + WindowPositionHeight, 0));
+        var location = new Point(Zaldaren.Windows.Forms.Instances.EnvironmentSettings.GetSetting<int>(WindowPositionSetting + WindowPositionX, 0),
+            Zaldaren.Windows.Forms.Instances.EnvironmentSettings.GetSetting<int>(WindowPositionSetting + WindowPositionY, 0));
+        var size = new Size(Zaldaren.Windows.Forms.Instances.EnvironmentSettings.GetSetting<int>(WindowPositionSetting + WindowPositionWidth, 0),
+            Zaldaren.Windows.Forms.Instances.EnvironmentSettings.GetSetting<int>(WindowPositionSetting + WindowPositionHeight, 0));
         // A zero location or size means nothing was saved yet, and the default start position is
         // kept.
         if (!location.IsEmpty && !size.IsEmpty)
@@ -105,10 +108,10 @@ public partial class TabOrderDialog : BaseDialogForm
     /// </summary>
     private void SavePosition()
     {
-        EnvironmentSettings.SetSetting(WindowPositionSetting + WindowPositionX, Location.X);
-        EnvironmentSettings.SetSetting(WindowPositionSetting + WindowPositionY, Location.Y);
-        EnvironmentSettings.SetSetting(WindowPositionSetting + WindowPositionWidth, Size.Width);
-        EnvironmentSettings.SetSetting(WindowPositionSetting + WindowPositionHeight, Size.Height);
+        Zaldaren.Windows.Forms.Instances.EnvironmentSettings.SetSetting(WindowPositionSetting + WindowPositionX, Location.X);
+        Zaldaren.Windows.Forms.Instances.EnvironmentSettings.SetSetting(WindowPositionSetting + WindowPositionY, Location.Y);
+        Zaldaren.Windows.Forms.Instances.EnvironmentSettings.SetSetting(WindowPositionSetting + WindowPositionWidth, Size.Width);
+        Zaldaren.Windows.Forms.Instances.EnvironmentSettings.SetSetting(WindowPositionSetting + WindowPositionHeight, Size.Height);
     }
 
     #region Grid and Data initialization
@@ -290,7 +293,7 @@ public partial class TabOrderDialog : BaseDialogForm
             { "focus-order-move-count", analyticsMoveCount },
             { "focus-order-duration-sec", (DateTime.Now-analyticsStartTime).TotalSeconds }
         };
-        Instances.Analytics.Track("focus-order-edit", analyticsVars);
+        Zaldaren.Instances.Analytics.Track("focus-order-edit", analyticsVars);
     }
 
     #endregion

@@ -1,3 +1,4 @@
+
 namespace Zaldaren.Design.UI
 {
     using System;
@@ -10,6 +11,7 @@ namespace Zaldaren.Design.UI
     using Zaldaren.IO;
     using Zaldaren.Windows.Forms;
     using Zaldaren.Xml;
+    using Resources = Zaldaren.Design.Properties.Resources;
 
     /// <summary>
     /// Presenter for the web object options dialog. It copies the web object's settings into the

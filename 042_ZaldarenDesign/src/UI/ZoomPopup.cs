@@ -1,3 +1,5 @@
+using System.Windows.Forms;
+
 #pragma warning disable
 namespace Zaldaren.Design.UI
 {

@@ -1,5 +1,6 @@
 using Zaldaren.Design.AccessibilityChecker.ViewModel;
 using System.Windows.Controls;
+using Zaldaren.Design.ErrorList.ViewModel;
 
 namespace Zaldaren.Design.AccessibilityChecker.Commands;
 

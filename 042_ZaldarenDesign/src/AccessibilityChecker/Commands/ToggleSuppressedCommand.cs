@@ -1,4 +1,5 @@
 using Zaldaren.Design.AccessibilityChecker.ViewModel;
+using Zaldaren.Design.ErrorList.ViewModel;
 
 namespace Zaldaren.Design.AccessibilityChecker.Commands;
 

@@ -4,6 +4,7 @@ using Zaldaren.Windows.Forms.Controls.CollapsiblePanel;
 using Newtonsoft.Json;
 using System.Windows;
 using System.Windows.Controls;
+using Zaldaren.Design.ErrorList.ViewModel;
 
 namespace Zaldaren.Design.AccessibilityChecker.View
 {

@@ -10,6 +10,7 @@ using Zaldaren.Design.AccessibilityChecker.ViewModel;
 using Zaldaren.Wpf;
 using Zaldaren.Wpf.View;
 using Key = System.Windows.Input.Key;
+using Zaldaren.Design.ErrorList.ViewModel;
 
 namespace Zaldaren.Design.AccessibilityChecker.View
 {

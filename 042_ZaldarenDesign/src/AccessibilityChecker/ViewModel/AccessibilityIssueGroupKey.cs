@@ -8,6 +8,7 @@ using Zaldaren.Design.BulkOperation.Contracts;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Wpf;
 using Zaldaren.Wpf.Icons;
+using Zaldaren.Design.ErrorList.ViewModel;
 
 namespace Zaldaren.Design.AccessibilityChecker.ViewModel;
 
@@ -349,6 +350,6 @@ public sealed class AccessibilityIssueGroupKey : NotifyPropertyChangedSource, IC
 				BulkOperationItems.Count
 			}
 		};
-		Instances.Analytics.Track("acc-checker-ai-bulk-gen-clicked", dictionary);
+		Zaldaren.Instances.Analytics.Track("acc-checker-ai-bulk-gen-clicked", dictionary);
 	}
 }

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using Zaldaren.Configuration;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Wpf;
+using Zaldaren.Design.ErrorList.ViewModel;
 
 namespace Zaldaren.Design.AccessibilityChecker.ViewModel;
 
@@ -180,6 +181,6 @@ public sealed class AccessibilityIssueListSummaryTileViewModel : NotifyPropertyC
 				CountString
 			}
 		};
-		Instances.Analytics.Track("acc-checker-summary-tile-clicked", properties);
+		Zaldaren.Instances.Analytics.Track("acc-checker-summary-tile-clicked", properties);
 	}
 }

@@ -1,4 +1,5 @@
 using Zaldaren.Design.ErrorList.Issues;
+using Zaldaren.Design.ErrorList.ViewModel;
 
 namespace Zaldaren.Design.AccessibilityChecker.ViewModel;
 

@@ -82,7 +82,7 @@ namespace Zaldaren.Design.AccessibilityChecker.ViewModel
         private void TrackAnalytics(bool review, bool hide)
         {
             // Both keys go with every event, and a click sets exactly one of them true.
-            Instances.Analytics.Track(
+            Zaldaren.Instances.Analytics.Track(
                 "publish-banner-interaction",
                 new System.Collections.Generic.Dictionary<string, object>
                 {

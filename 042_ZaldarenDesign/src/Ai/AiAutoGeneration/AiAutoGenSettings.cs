@@ -4,6 +4,7 @@ using Zaldaren.Design.UI.AiAutoGenSettings;
 using Zaldaren.Windows.Forms.Forms;
 using Microsoft.VisualStudio.Threading;
 using System.Threading.Tasks;
+using System;
 
 namespace Zaldaren.Design.Ai.AiAutoGeneration
 {

@@ -1,6 +1,7 @@
 using Zaldaren.Design.Ai.Pictures;
 using System;
 using System.Collections.Generic;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Design.Ai.ThreeDObjects;
 

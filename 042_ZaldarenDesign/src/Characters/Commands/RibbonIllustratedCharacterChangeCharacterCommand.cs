@@ -2,6 +2,8 @@ using System.Threading.Tasks;
 
 namespace Zaldaren.Design.Characters.Commands;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 using ContentLibrary.View;
 using ThreeSixty.Model;
 using Undo;

@@ -1,4 +1,8 @@
+using System.Drawing;
+
 namespace Zaldaren.Design.Characters.Commands;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 using ThreeSixty.Model;
 using Windows.Forms;

@@ -6,6 +6,7 @@ using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.Design.Characters.UI
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Creates gallery buttons that share one cache and key calculator. Character rendering goes
     /// through the global Factory.CharacterFactory.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 namespace Zaldaren.Design.Characters.UI;
 using ContentLibrary.ViewModel.Characters;
 using ThreeSixty.Model;

@@ -1,6 +1,7 @@
 using Zaldaren.ThreeSixty.Model;
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 
 namespace Zaldaren.Design.Characters.UI;
 using ContentLibrary.ViewModel.Characters;

@@ -1,3 +1,5 @@
+using System.Drawing;
+
 namespace Zaldaren.Design.Characters.UI;
 using Windows.Forms.Ribbon;
 

@@ -2,6 +2,7 @@ using Zaldaren.Design.UI.Ribbon.Popups.ModernColorPicker;
 
 using Zaldaren.Windows.Forms;
 using System;
+using System.Drawing;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

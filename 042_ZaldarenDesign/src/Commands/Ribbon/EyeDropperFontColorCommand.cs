@@ -1,5 +1,6 @@
 using Zaldaren.Windows.Forms.Forms;
 using System;
+using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.Design.UI.Ribbon;
 namespace Zaldaren.Design.Commands.Ribbon;
 
 /// <summary>

@@ -1,4 +1,5 @@
 using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

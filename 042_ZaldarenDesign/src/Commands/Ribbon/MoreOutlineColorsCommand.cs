@@ -1,3 +1,4 @@
+
 namespace Zaldaren.Design.Commands.Ribbon
 {
     using Zaldaren.Design;
@@ -5,6 +6,7 @@ namespace Zaldaren.Design.Commands.Ribbon
     using Zaldaren.Design.Properties;
     using Zaldaren.Windows.Forms;
     using System;
+    using Resources = Zaldaren.Design.Properties.Resources;
 
     /// <summary>
     /// A flyout menu that displays additional available shape outline colors.

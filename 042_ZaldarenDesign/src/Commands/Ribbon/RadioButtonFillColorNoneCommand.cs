@@ -6,6 +6,8 @@ using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Ribbon command that sets the fill of every selected radio button to none, as one undoable step.
 /// </summary>

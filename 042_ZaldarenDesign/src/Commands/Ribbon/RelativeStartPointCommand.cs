@@ -5,6 +5,8 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Toggles whether motion paths start relative to the shape's current position.
 /// </summary>

@@ -8,6 +8,8 @@ using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Resets the picture being formatted, as one undoable, wait-cursor step.
 /// </summary>

@@ -4,10 +4,13 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Doubles.IO;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using Zaldaren.Windows.Forms.VisualStyles;
+using System.Drawing;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Imports a closed-caption file and attaches it to the selected media; if the media already has
@@ -79,8 +82,8 @@ public abstract class RibbonAccessibilityAddCaptionsCommand<T> : RibbonClosedCap
         using (var dialog = new OpenFileDialog())
         {
             dialog.Title = Resources.AddClosedCaptions;
-            dialog.Filter = EnvironmentSettings.ClosedCaptionsOpenFilter;
-            dialog.InitialDirectory = EnvironmentSettings.ClosedCaptionsDirectory;
+            dialog.Filter = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.ClosedCaptionsOpenFilter;
+            dialog.InitialDirectory = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.ClosedCaptionsDirectory;
             // FilterIndex is one-based, so this selects the second entry of the filter list.
             dialog.FilterIndex = 2;
             dialog.Multiselect = false;
@@ -89,7 +92,7 @@ public abstract class RibbonAccessibilityAddCaptionsCommand<T> : RibbonClosedCap
             {
                 file = dialog.FileName;
                 // The chosen folder is remembered as the starting folder for the next import.
-                EnvironmentSettings.ClosedCaptionsDirectory = Path.GetDirectoryName(dialog.FileName);
+                Zaldaren.Windows.Forms.Instances.EnvironmentSettings.ClosedCaptionsDirectory = Path.GetDirectoryName(dialog.FileName);
                 return true;
             }
         }

@@ -4,6 +4,8 @@ using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Checkbox that marks the single selected shape as accessible or not.
 /// </summary>

@@ -5,6 +5,8 @@ using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Ribbon text box for editing the alternative text of the single selected shape.
 /// </summary>

@@ -2,6 +2,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Sound shapes take no alt text, so the box is disabled and shows a not-supported message.
 /// </summary>

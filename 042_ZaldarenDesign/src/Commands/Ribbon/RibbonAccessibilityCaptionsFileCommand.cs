@@ -4,6 +4,8 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Read-only display of the attached caption file's name.
 /// </summary>

@@ -1,3 +1,5 @@
+using System.Drawing;
+
 namespace Zaldaren.Design.Commands.Ribbon
 {
     /// <summary>

@@ -7,6 +7,7 @@ using System.Drawing;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Ribbon command that inserts a new button shape, drawn with the button renderer.
     /// </summary>

@@ -4,6 +4,7 @@ using System.ComponentModel.Design;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Effects menu for buttons; it only changes the caption and tooltip of the shape effects
     /// command.

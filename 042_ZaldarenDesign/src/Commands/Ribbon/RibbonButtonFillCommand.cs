@@ -6,6 +6,7 @@ using System.ComponentModel.Design;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Fill menu for buttons; the shape fill behaviour is inherited unchanged and only the caption
     /// and tooltip differ.

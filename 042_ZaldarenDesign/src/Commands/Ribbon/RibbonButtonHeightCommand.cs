@@ -3,6 +3,7 @@ using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Height box for buttons; only the tooltip title differs from the shape height command.
     /// </summary>

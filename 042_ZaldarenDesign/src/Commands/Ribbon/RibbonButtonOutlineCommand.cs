@@ -3,6 +3,7 @@ using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Border menu for buttons; only the caption and tooltip differ from the shape outline command.
     /// </summary>

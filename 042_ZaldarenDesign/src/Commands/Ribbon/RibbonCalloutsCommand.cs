@@ -11,6 +11,7 @@ using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Callout insert button; the work happens in its popup, so executing the command itself does
     /// nothing.

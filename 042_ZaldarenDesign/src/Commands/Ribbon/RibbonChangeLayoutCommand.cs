@@ -10,6 +10,7 @@ using PProperties = Zaldaren.Resources.Properties.Resources;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Slide layout picker; the layout is applied from the popup's LayoutSelected event, not from
     /// OnExecute.

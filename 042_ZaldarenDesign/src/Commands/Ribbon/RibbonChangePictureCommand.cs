@@ -14,6 +14,7 @@ using PProperties = Zaldaren.Resources.Properties.Resources;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Ribbon version of replacing a picture from a file, with a popup for the other replacement
     /// sources.

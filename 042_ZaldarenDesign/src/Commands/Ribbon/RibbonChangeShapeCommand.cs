@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Ribbon change-shape command; it adds only a tooltip title and a quick access key.
     /// </summary>

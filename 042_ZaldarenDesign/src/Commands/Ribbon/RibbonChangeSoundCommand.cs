@@ -9,6 +9,7 @@ using PProperties = Zaldaren.Resources.Properties.Resources;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Audio replacement button; the action is in its popup, and the command stays enabled and
     /// visible.

@@ -4,6 +4,7 @@ using Serilog;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Replace command for SVG pictures; it differs from the picture command only by a caption with
     /// a line break.

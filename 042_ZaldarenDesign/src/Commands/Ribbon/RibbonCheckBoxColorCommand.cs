@@ -9,9 +9,11 @@ using Zaldaren.Windows.Forms.Ribbon;
 using System;
 using System.ComponentModel.Design;
 using System.Drawing;
+using Zaldaren.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Split button for the checkbox check color: clicking reapplies the last color, and the
     /// drop-down picks a new one.

@@ -4,6 +4,7 @@ using System.ComponentModel.Design;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Effects menu for checkboxes; it reuses the button effects caption with its own tooltip
     /// resource.

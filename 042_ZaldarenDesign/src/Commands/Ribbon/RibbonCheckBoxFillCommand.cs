@@ -10,9 +10,11 @@ using Serilog;
 using System;
 using System.ComponentModel.Design;
 using System.Drawing;
+using Zaldaren.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Split button for the checkbox check fill: clicking reapplies the last color, and the popup
     /// offers color, gradient and texture.

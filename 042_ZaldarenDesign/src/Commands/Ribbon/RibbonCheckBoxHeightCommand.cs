@@ -4,6 +4,7 @@ using System.ComponentModel.Design;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Height box for checkboxes; only the tooltip title differs from the shape height command.
     /// </summary>

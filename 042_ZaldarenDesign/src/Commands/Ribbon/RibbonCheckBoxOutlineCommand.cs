@@ -15,6 +15,8 @@ using Zaldaren.Windows.Forms.Ribbon.Popups;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Represents a command to change the outline color on a selected shape.
 /// </summary>

@@ -3,6 +3,8 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Group label shared by the picture and movie arrange groups, which derive from it.
 /// </summary>

@@ -4,6 +4,8 @@ using Zaldaren.Windows.Forms.Commands;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// The group's launcher opens the Format Background dialog for the current slide.
 /// </summary>

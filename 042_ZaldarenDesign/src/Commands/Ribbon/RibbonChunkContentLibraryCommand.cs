@@ -4,6 +4,8 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Not a group command, so its shown and enabled state comes only from Initialize.
 /// </summary>

@@ -3,6 +3,8 @@ using Zaldaren.Resources.Properties;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Resources.Properties.Resources;
+
 public sealed class RibbonChunkDecisionCommand : RibbonChunkCommand
 {
     internal RibbonChunkDecisionCommand()

@@ -7,6 +7,8 @@ using Zaldaren.Windows.Forms.Forms;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public sealed class RibbonChunkFontCommand : RibbonChunkCommand
 {
     /// <summary>

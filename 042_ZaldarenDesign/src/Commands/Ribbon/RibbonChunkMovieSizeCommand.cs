@@ -3,6 +3,8 @@ using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public sealed class RibbonChunkMovieSizeCommand : RibbonChunkSizeCommand
 {
     public override string Text => Resources.SizeAndPosition;

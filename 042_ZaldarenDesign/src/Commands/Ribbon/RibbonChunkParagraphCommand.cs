@@ -8,6 +8,8 @@ using Zaldaren.Windows.Forms.Forms;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public class RibbonChunkParagraphCommand : RibbonChunkCommand
 {
     protected RibbonChunkParagraphCommand()

@@ -4,6 +4,8 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public sealed class RibbonChunkPictogramsCommand : RibbonChunkCommand
 {
     /// <summary>

@@ -3,6 +3,8 @@ using Zaldaren.Design.UI.Ribbon.Widgets;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public sealed class RibbonChunkPictureAdjustCommand : RibbonChunkCommand
 {
     /// <summary>

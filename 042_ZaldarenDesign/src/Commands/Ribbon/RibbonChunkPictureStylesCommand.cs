@@ -4,6 +4,8 @@ using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public sealed class RibbonChunkPictureStylesCommand : RibbonChunkCommand
 {
     internal RibbonChunkPictureStylesCommand()

@@ -3,6 +3,8 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public class RibbonChunkPublishCommand : RibbonChunkCommand
 {
     /// <summary>

@@ -5,6 +5,8 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Represents the shape styles chunk command.
 /// </summary>

@@ -3,6 +3,8 @@ using Zaldaren.Windows.Forms.Commands;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public sealed class RibbonChunkShowHideCommand : RibbonChunkCommand
 {
     internal RibbonChunkShowHideCommand()

@@ -3,6 +3,8 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public sealed class RibbonChunkTextCommand : RibbonChunkCommand
 {
     internal RibbonChunkTextCommand()

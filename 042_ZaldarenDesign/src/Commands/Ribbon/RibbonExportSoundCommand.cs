@@ -3,6 +3,8 @@ using Zaldaren.Audio;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 using System;
 using System.IO;
 using System.Windows.Forms;

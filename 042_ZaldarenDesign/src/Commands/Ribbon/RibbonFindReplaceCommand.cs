@@ -1,5 +1,7 @@
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;

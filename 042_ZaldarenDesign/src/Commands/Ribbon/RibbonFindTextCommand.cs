@@ -1,5 +1,7 @@
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 using System;
 using System.Windows.Forms;
 

@@ -5,6 +5,7 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     public class RibbonFontBoldCommand : RibbonFontBaseCommand
     {
         protected RibbonFontBoldCommand()

@@ -6,6 +6,7 @@ using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Opens a case-change popup; it has no execute behaviour of its own.
     /// </summary>

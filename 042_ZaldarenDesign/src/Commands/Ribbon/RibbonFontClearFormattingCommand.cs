@@ -5,6 +5,7 @@ using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     public class RibbonFontClearFormattingCommand : RibbonFontBaseCommand
     {
         protected internal RibbonFontClearFormattingCommand()

@@ -6,6 +6,7 @@ using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     public class RibbonFontGrowCommand : RibbonFontBaseCommand
     {
         protected internal RibbonFontGrowCommand()

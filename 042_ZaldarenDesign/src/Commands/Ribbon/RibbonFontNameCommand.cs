@@ -10,6 +10,7 @@ using WidgetBase = Zaldaren.Ribbon.Items.WidgetBase;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Supplies the font-name combo box; font changes go through the nested editor rather than
     /// OnExecute.

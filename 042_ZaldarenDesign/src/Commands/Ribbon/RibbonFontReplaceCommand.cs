@@ -9,6 +9,7 @@ using Autofac;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     /// <summary>
     /// Registered under CommandName; opens the font replace dialog asynchronously.
     /// </summary>

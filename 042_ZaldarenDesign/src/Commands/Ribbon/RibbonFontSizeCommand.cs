@@ -1,3 +1,8 @@
+using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Design.UI.Ribbon.Widgets;
+using Zaldaren.Ribbon.Items;
+using Zaldaren.Windows.Forms.Commands;
+
 namespace Zaldaren.Design.Commands.Ribbon;
 
 /// <summary>

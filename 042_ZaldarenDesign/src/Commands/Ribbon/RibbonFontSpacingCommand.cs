@@ -1,3 +1,8 @@
+using System.Windows.Forms;
+using Zaldaren.Design.UI.Ribbon.Popups;
+using Zaldaren.Windows.Forms.Commands;
+using Zaldaren.Windows.Forms.Ribbon;
+
 namespace Zaldaren.Design.Commands.Ribbon;
 
 /// <summary>

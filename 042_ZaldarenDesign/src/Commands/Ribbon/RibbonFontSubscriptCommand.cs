@@ -1,3 +1,8 @@
+using System.Windows.Forms;
+using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Resources;
+using Zaldaren.Windows.Forms.Spelling;
+
 namespace Zaldaren.Design.Commands.Ribbon;
 
 public class RibbonFontSubscriptCommand : RibbonFontBaseCommand

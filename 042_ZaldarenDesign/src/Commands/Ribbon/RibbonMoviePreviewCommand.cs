@@ -1,6 +1,7 @@
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;
 using Zaldaren.Resources.Properties;
+using System.Drawing;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {

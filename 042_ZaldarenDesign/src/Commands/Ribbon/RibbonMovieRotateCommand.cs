@@ -1,4 +1,5 @@
 using Zaldaren.Resources;
+using System.Drawing;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {

@@ -1,13 +1,16 @@
+using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Properties;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// A <see cref="ICommand"/> that controls the width of the selected shapes.
 /// </summary>
-[Command("27071590-4CB6-41C9-8D81-A5A17CCC6534")]
+[CommandAttribute("27071590-4CB6-41C9-8D81-A5A17CCC6534")]
 public sealed class RibbonMovieWidthCommand : RibbonShapeWidthCommand
 {
     /// <summary>

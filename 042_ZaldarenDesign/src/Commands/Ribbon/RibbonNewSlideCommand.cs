@@ -1,6 +1,6 @@
 using System.Linq;
 using Zaldaren.Resources.Properties;
-using Zaldaren.Design.Slides;
+using static Zaldaren.Design.Slides;
 using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Resources;
 using Zaldaren.Undo;
@@ -9,6 +9,8 @@ using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Resources.Properties.Resources;
 
 /// <summary>
 /// A <see cref="ICommand"/> that creates a new slide.

@@ -1,3 +1,4 @@
+using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI;
 using Zaldaren.Resources;
@@ -6,10 +7,12 @@ using Zaldaren.Windows.Forms.Commands;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// A <see cref="ICommand"/> that create new scene theme colors.
 /// </summary>
-[Command("94E2BDC7-67D2-4710-AB50-B58EDA5BEFA5", "installed")]
+[CommandAttribute("94E2BDC7-67D2-4710-AB50-B58EDA5BEFA5", "installed")]
 public class RibbonNewThemeColorsCommand : BaseCommand
 {
     /// <inheritdoc />

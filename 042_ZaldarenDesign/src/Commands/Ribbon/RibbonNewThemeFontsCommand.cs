@@ -1,3 +1,4 @@
+using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI;
 using Zaldaren.Resources;
@@ -5,10 +6,12 @@ using Zaldaren.Windows.Forms.Commands;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// A <see cref="ICommand"/> that create new scene theme fonts.
 /// </summary>
-[Command("EDD2A47C-856B-4F59-B969-2857F38A8AB1", "installed")]
+[CommandAttribute("EDD2A47C-856B-4F59-B969-2857F38A8AB1", "installed")]
 [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1812:AvoidUninstantiatedInternalClasses", Justification = "Instantiated")]
 public sealed class RibbonNewThemeFontsCommand : BaseCommand
 {

@@ -1,13 +1,16 @@
+using Zaldaren.Windows.Forms;
 using System.Linq;
 using Zaldaren.Design.Properties;
 using Zaldaren.Windows.Forms.Commands;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// A <see cref="ICommand"/> that toggles the 'No Background Audio' setting.
 /// </summary>
-[Command("bK4York6RUCKBdW5aA1YQw")]
+[CommandAttribute("bK4York6RUCKBdW5aA1YQw")]
 public sealed class RibbonNoBackgroundAudioCommand : BaseCommand
 {
     /// <inheritdoc />

@@ -1,13 +1,16 @@
+using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms.Commands;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// A <see cref="ICommand"/> that triggers the <see cref="MainViewState.NormalView"/> view state.
 /// </summary>
-[Command("0FD8CE06-FAFD-4E07-B1D0-5190B36C18EE")]
+[CommandAttribute("0FD8CE06-FAFD-4E07-B1D0-5190B36C18EE")]
 public class RibbonNormalViewCommand : BaseCommand
 {
     /// <inheritdoc />

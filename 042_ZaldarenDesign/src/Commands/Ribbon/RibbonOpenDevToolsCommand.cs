@@ -1,13 +1,16 @@
+using Zaldaren.Windows.Forms;
 using Zaldaren.Resources.Properties;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms.Commands;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Resources.Properties.Resources;
+
 /// <summary>
 /// A <see cref="ICommand"/> that opens preview dev tools.
 /// </summary>
-[Command("779927CB-706C-47A0-B787-833820BCFD8F")]
+[CommandAttribute("779927CB-706C-47A0-B787-833820BCFD8F")]
 public class RibbonOpenDevToolsCommand : BaseCommand
 {
     /// <inheritdoc />

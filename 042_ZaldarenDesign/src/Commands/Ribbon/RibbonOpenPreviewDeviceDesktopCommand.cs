@@ -1,3 +1,4 @@
+using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI;
 using Zaldaren.Windows.Forms.Commands;
@@ -37,7 +38,7 @@ public class RibbonOpenPreviewDevicePhonePortraitCommand : QuickPreviewCommand
 /// <summary>
 /// A <see cref="ICommand"/> that opens the preview for the tablet landscape target.
 /// </summary>
-[Command("8C1EE1CF-8377-4E49-93FF-D50D6EE88B05")]
+[CommandAttribute("8C1EE1CF-8377-4E49-93FF-D50D6EE88B05")]
 public class RibbonOpenPreviewDeviceTabletLandscapeCommand : QuickPreviewCommand
 {
     /// <inheritdoc />

@@ -9,6 +9,8 @@ using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// A <see cref="ICommand"/> that toggles bullets of the current paragraph.
 /// </summary>

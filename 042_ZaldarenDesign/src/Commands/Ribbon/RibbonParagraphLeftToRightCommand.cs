@@ -3,8 +3,11 @@ using Zaldaren.Resources;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
+using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// A <see cref="ICommand"/> that sets the current paragraph to Left-to-Right.

@@ -5,8 +5,11 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Windows.Forms.Spelling;
+using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// A <see cref="ICommand"/> that controls line spacing of the current paragraph.

@@ -1,15 +1,19 @@
+using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Properties;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms.Commands;
+using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// A <see cref="ICommand"/> that right-justifies content on the current slide.
 /// </summary>
-[Command("B2596C2B-2835-4B85-9596-AB072B5AF7B6")]
+[CommandAttribute("B2596C2B-2835-4B85-9596-AB072B5AF7B6")]
 public class RibbonParagraphRightJustifyCommand : RibbonFontBaseCommand
 {
     /// <inheritdoc />

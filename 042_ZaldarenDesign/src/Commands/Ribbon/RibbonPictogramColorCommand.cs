@@ -7,6 +7,7 @@ using Zaldaren.Resources;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Windows.Forms.Ribbon.Rendering;
+using Zaldaren.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

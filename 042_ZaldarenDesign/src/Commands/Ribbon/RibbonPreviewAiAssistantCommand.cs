@@ -1,5 +1,6 @@
 using Zaldaren.Resources;
 using Zaldaren.Configuration;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

@@ -10,6 +10,7 @@ using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Rendering;
+using Zaldaren.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {

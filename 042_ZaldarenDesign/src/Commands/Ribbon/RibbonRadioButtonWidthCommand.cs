@@ -3,6 +3,7 @@ using Zaldaren.Design.Shapes.Simple.Buttons;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	/// <summary>
 	/// Width command for radio buttons; only the tooltip title differs from the base.
 	/// </summary>

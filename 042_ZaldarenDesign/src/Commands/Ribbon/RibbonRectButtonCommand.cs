@@ -3,13 +3,14 @@ using Zaldaren.Design.Scripting.Providers;
 using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Design.Shapes.Text;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Design.Assets;
+using static Zaldaren.Design.Assets;
 using Zaldaren.Scripting;
 using System.Drawing;
 using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonRectButtonCommand : RibbonButtonCommand
 	{
 		internal RibbonRectButtonCommand()

@@ -4,6 +4,7 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonRenameLayoutCommand : BaseCommand
 	{
 		internal RibbonRenameLayoutCommand()

@@ -6,6 +6,7 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonResetSoundCommand : BaseCommand
 	{
 		internal RibbonResetSoundCommand()

@@ -2,11 +2,12 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
 using static Zaldaren.Instances;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonResourcesAboutCommand : BaseCommand
 	{
 		/// <summary>
@@ -26,7 +27,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 		protected override void OnExecute( params object[] values )
 		{
 			// Shown with the main form as owner.
-			AboutView.Show( MainForm );
+			Zaldaren.Windows.Forms.Instances.AboutView.Show( MainForm );
 		}
 
 		protected override void OnUpdate()

@@ -1,12 +1,14 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
 using static Zaldaren.Instances;
-using Zaldaren.Licensing.Instances;
+using static Zaldaren.Licensing.Instances;
 using Zaldaren.Model.Licensing;
 using System.Windows.Forms;
+using Zaldaren.Licensing.Internal.Subscription;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonResourcesActivateCommand : BaseCommand
 	{
 		internal RibbonResourcesActivateCommand()
@@ -24,11 +26,11 @@ namespace Zaldaren.Design.Commands.Ribbon
 		{
 			get
 			{
-				if ( Licensor.LicenseState == LicenseState.Trial )
+				if ( Zaldaren.Licensing.Instances.Licensor.LicenseState == LicenseState.Trial )
 				{
 					return Resources.Activate;
 				}
-				if ( Licensor.LicenseState == LicenseState.Activated )
+				if ( Zaldaren.Licensing.Instances.Licensor.LicenseState == LicenseState.Activated )
 				{
 					return Resources.Deactivate;
 				}
@@ -43,7 +45,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 		/// </summary>
 		protected override void OnExecute( params object[] values )
 		{
-			switch ( Licensor.LicenseState )
+			switch ( Zaldaren.Licensing.Instances.Licensor.LicenseState )
 			{
 				case LicenseState.Trial:
 					Command.GetCommand( "ActivateProduct" ).Execute();
@@ -59,7 +61,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 			Enabled = true;
 			// Hidden when the licensor cannot activate; refreshed so the text follows the licence
 			// state.
-			Visible = Licensor.CanActivate;
+			Visible = Zaldaren.Licensing.Instances.Licensor.CanActivate;
 			Refresh();
 		}
 	}

@@ -2,11 +2,13 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
 using Zaldaren.Enums;
 using static Zaldaren.Instances;
-using Zaldaren.Licensing.Instances;
+using static Zaldaren.Licensing.Instances;
 using System.Windows.Forms;
+using Zaldaren.Licensing.Internal.Subscription;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonResourcesBuyNowCommand : BaseCommand
 	{
 		internal RibbonResourcesBuyNowCommand()
@@ -31,7 +33,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 		{
 			Enabled = true;
 			// Shown only when purchasing is possible for the current licence.
-			Visible = Licensor.CanPurchase;
+			Visible = Zaldaren.Licensing.Instances.Licensor.CanPurchase;
 		}
 	}
 }

@@ -1,10 +1,12 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
-using Zaldaren.Licensing.Instances;
+using static Zaldaren.Licensing.Instances;
 using System.Windows.Forms;
+using Zaldaren.Licensing.Internal.Subscription;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonResourcesCheckForUpdatesCommand : BaseCommand
 	{
 		internal RibbonResourcesCheckForUpdatesCommand()
@@ -27,7 +29,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 
 		protected override void OnUpdate()
 		{
-			Visible = Licensor.CanCheckForUpdates;
+			Visible = Zaldaren.Licensing.Instances.Licensor.CanCheckForUpdates;
 			// Enabled exactly when visible, so a hidden entry cannot run.
 			Enabled = Visible;
 		}

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonResourcesDocumentationCommand : BaseCommand
 	{
 		internal RibbonResourcesDocumentationCommand()

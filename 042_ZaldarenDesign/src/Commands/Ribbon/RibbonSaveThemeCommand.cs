@@ -9,6 +9,7 @@ using Dialog = Zaldaren.Windows.Forms.VisualStyles.Dialog;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonSaveThemeCommand : BaseCommand
 	{
 		internal RibbonSaveThemeCommand()

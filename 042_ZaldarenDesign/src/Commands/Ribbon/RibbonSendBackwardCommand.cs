@@ -5,6 +5,7 @@ using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public class RibbonSendBackwardCommand : SendBackwardCommand, IRibbonPopupCommand
 	{
 		RibbonPopup popup;

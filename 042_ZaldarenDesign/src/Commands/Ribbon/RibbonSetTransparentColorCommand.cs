@@ -5,6 +5,7 @@ using Zaldaren.Design.Extensions;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonSetTransparentColorCommand : BaseCommand
 	{
 		internal RibbonSetTransparentColorCommand()

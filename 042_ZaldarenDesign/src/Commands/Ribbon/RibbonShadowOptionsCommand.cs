@@ -7,6 +7,7 @@ using Zaldaren.Design.Toolbox;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonShadowOptionsCommand : BaseCommand
 	{
 		internal RibbonShadowOptionsCommand()

@@ -4,6 +4,7 @@ using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
+using System;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

@@ -5,6 +5,7 @@ using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
+using System;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

@@ -5,6 +5,7 @@ using Zaldaren.Ribbon.Items.Menuing;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Design.Animations;
+using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

@@ -14,6 +14,8 @@ using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Represents a ribbon command which when clicked on will add a motion path the shape currently in the focused in the stage.
 /// </summary>

@@ -10,6 +10,8 @@ using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Represents a ribbon command which will set the duration of the motion paths currently selected in the stage.
 /// </summary>

@@ -9,8 +9,11 @@ using Zaldaren.Undo.UndoMessages;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
+using Zaldaren.Undo;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Represents a ribbon widget command whose text box renames the motion path currently selected in the stage.

@@ -8,6 +8,8 @@ using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Represents a ribbon command which when clicked on will show some custom options for the selected shape.
 /// </summary>

@@ -17,6 +17,8 @@ using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Represents a ribbon command which when clicked on will set the outline of the selected shape in the stage.
 /// </summary>

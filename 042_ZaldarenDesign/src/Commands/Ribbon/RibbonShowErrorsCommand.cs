@@ -1,4 +1,5 @@
 using Zaldaren.Design.Properties;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {

@@ -1,4 +1,5 @@
 using Zaldaren.Resources.Properties;
+using Zaldaren.Windows.Forms.VisualStyles;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {

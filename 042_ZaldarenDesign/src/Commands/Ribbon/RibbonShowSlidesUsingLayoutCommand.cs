@@ -10,6 +10,7 @@ using Zaldaren.Windows.Forms.Forms;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonShowSlidesUsingLayoutCommand : BaseCommand
 	{
 		public override string Text => Resources.ShowSlidesUsingLayout;

@@ -3,6 +3,7 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonShowTimelineCommand : BaseCommand
 	{
 	    private RibbonShowTimelineCommand()

@@ -8,6 +8,7 @@ using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonShowTitleCommand : BaseCommand
 	{
 		internal RibbonShowTitleCommand()

@@ -8,6 +8,7 @@ using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public class RibbonSoundCommand : RibbonSoundFromFileCommand, IRibbonPopupCommand
 	{
 	    private SoundRibbonPopup popup;

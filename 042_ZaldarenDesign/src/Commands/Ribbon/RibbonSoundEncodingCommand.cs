@@ -1,8 +1,10 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI.Ribbon;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonSoundEncodingCommand : RibbonMediaEncodingBase
 	{
 		public override string ToolTipTitle => Resources.RibbonAudioEncodingToolTip;

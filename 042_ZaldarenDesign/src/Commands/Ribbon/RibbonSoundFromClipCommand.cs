@@ -2,6 +2,7 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonSoundFromClipCommand : BaseCommand
 	{
 	    internal RibbonSoundFromClipCommand()

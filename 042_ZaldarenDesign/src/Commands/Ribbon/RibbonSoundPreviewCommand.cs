@@ -3,9 +3,11 @@ using Zaldaren.ContentLibrary.ViewModel;
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
+using System.Drawing;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
 	public sealed class RibbonSoundPreviewCommand : SoundPreviewCommand
 	{
 		private RibbonSoundPreviewCommand()

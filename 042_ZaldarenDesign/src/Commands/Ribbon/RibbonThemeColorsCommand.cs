@@ -10,7 +10,7 @@ using System.Reactive.Disposables;
 using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Drawing.Theme;
-using WinFormsCommand = Zaldaren.Windows.Forms.Command;
+using WinFormsCommand = Zaldaren.Windows.Forms.CommandAttribute;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

@@ -10,7 +10,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Threading;
 using Zaldaren.Drawing;
-using WinFormsCommand = Zaldaren.Windows.Forms.Command;
+using WinFormsCommand = Zaldaren.Windows.Forms.CommandAttribute;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

@@ -1,7 +1,10 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Enums;
+using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Label beside the browser settings; it follows the same enable rule as the browser controls so

@@ -7,8 +7,11 @@ using Zaldaren.Windows.Forms;
 using System.Drawing;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms.Forms;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Inserts a new web object on the current slide after the options dialog confirms the settings.

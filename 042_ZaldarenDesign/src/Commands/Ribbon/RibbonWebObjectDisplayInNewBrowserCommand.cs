@@ -1,7 +1,10 @@
 using Zaldaren.Design.Properties;
 using System;
+using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Check box that switches the selected web object between browser and embedded display.

@@ -1,7 +1,10 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Enums;
+using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Label for the display settings; enabled whenever a web object is selected, whatever its display

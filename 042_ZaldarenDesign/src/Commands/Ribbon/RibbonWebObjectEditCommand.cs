@@ -1,7 +1,10 @@
 using Zaldaren.Resources;
 using Zaldaren.Resources.Properties;
+using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Resources.Properties.Resources;
 
 /// <summary>
 /// Ribbon edit button for the selected web object; the editing itself is done by the base command.

@@ -2,6 +2,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Height box for web objects; only the tooltip title differs from the base.
 /// </summary>

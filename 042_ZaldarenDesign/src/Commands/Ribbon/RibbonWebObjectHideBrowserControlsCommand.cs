@@ -1,8 +1,11 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Enums;
 using System;
+using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Check box that hides the browser controls of the selected web object or sets them back to none.

@@ -4,8 +4,12 @@ using Zaldaren.Enums;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
+using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Ribbon.Items;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Combo box for when the selected web object loads, read and written through the formatter

@@ -1,7 +1,10 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
+using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Ribbon open button for the selected web object; the opening itself is done by the base command.

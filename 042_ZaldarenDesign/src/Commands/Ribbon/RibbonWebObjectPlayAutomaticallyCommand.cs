@@ -1,8 +1,11 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
 using System;
+using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Toggle for automatic loading; it applies only to embedded web objects.

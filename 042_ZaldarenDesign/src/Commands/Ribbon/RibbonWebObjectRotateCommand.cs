@@ -1,7 +1,10 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
+using System.Drawing;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Rotate command for web objects; only the image and caption differ from the base.

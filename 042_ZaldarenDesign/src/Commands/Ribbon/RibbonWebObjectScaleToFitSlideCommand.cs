@@ -1,8 +1,11 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Enums;
 using System;
+using Zaldaren.Design.UI.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Check box for scaling an embedded web object to fit the slide.

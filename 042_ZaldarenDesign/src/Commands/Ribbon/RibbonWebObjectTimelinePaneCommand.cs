@@ -3,6 +3,8 @@ using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Timeline pane command shown on the web object tab, with its own image and caption.
 /// </summary>

@@ -3,8 +3,12 @@ using Zaldaren.Design.UI.Ribbon.Widgets;
 using Zaldaren.Enums;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
+using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Ribbon.Items;
 
 namespace Zaldaren.Design.Commands.Ribbon;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Combo box for the size of the separate browser window; it applies only in browser mode.

@@ -5,6 +5,7 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
+using System.Drawing;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {

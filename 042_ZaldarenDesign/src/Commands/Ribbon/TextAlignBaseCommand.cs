@@ -3,6 +3,7 @@ using Zaldaren.Design.UI;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
+using System.Drawing;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

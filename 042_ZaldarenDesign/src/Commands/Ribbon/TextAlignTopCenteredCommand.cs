@@ -1,6 +1,7 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI;
 using Zaldaren.Resources;
+using System.Drawing;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {

@@ -5,6 +5,7 @@ using Zaldaren.Resources;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.View.Layers;
 using Timing = Zaldaren.Design.UI.Timing;
+using System.Collections.Generic;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

@@ -1,3 +1,4 @@
+
 namespace Zaldaren.Design.Commands.Ribbon
 {
   using System.Windows.Forms;
@@ -5,6 +6,7 @@ namespace Zaldaren.Design.Commands.Ribbon
   using Zaldaren.Design.Properties;
   using Zaldaren.Resources;
   using Zaldaren.Windows.Forms;
+  using Resources = Zaldaren.Design.Properties.Resources;
 
   /// <summary>
   /// Duplicates the current layout as a single undo step.

@@ -23,6 +23,7 @@ using Zaldaren.Design.ErrorList.Commands;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Utility;
 using Zaldaren.Wpf;
+using SelectAllCommand = Zaldaren.Design.ErrorList.Commands.SelectAllCommand;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Design.Properties;
 using Autofac;

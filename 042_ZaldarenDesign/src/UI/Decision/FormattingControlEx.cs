@@ -6,6 +6,7 @@ using Zaldaren.Resources;
 using Zaldaren.Drawing;
 using Microsoft.VisualStudio.Threading;
 using Zaldaren.Windows.Forms.Metro;
+using Zaldaren.Wpf.View.AttachedProperties;
 
 namespace Zaldaren.Design.UI.Decision
 {

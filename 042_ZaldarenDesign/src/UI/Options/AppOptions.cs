@@ -9,7 +9,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using Autofac;
 
 namespace Zaldaren.Design.UI.Options

@@ -4,7 +4,7 @@ using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Globalization;
 using static Zaldaren.Instances;
 using Zaldaren.Properties;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 using Autofac;
 using System.Collections.Generic;
 

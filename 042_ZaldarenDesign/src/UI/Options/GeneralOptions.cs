@@ -102,7 +102,7 @@ internal sealed partial class GeneralOptions : OptionBase
     public override void SaveState(XmlTextWriter writer)
     {            
         var disableGpuAcceleration = checkBoxDisableGpuAcceleration.Checked;
-        var analytics = Instances.Analytics;
+        var analytics = Zaldaren.Instances.Analytics;
         // Only a real change is written, tracked and flagged. Saving the same value again does not
         // ask for a restart.
         if (gpuAccelerationSetting.IsGpuAccelerationDisabled != disableGpuAcceleration)

@@ -10,6 +10,7 @@ using Zaldaren.Design.UI.PlayerTemplate;
 
 namespace Zaldaren.Design.UI.PlayerProperties
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     public class LayoutEditorTextLabels : BasePlayerPropertiesTab
     {
         private System.ComponentModel.IContainer components;

@@ -27,7 +27,7 @@ public class PlayerColorAndEffectsTab : PlayerColorAndEffectsTabBase
 
     protected override bool DataLoaded { get; set; }
 
-    private Publish.Player.PlayerColorSchemes ColorSchemes
+    private Design.Publish.Player.PlayerColorSchemes ColorSchemes
     {
         get { return PlayerData.ColorSchemes; }
     }
@@ -45,7 +45,7 @@ public class PlayerColorAndEffectsTab : PlayerColorAndEffectsTabBase
     /// Initializes a new instance of the <see cref="PlayerColorAndEffectsTab"/> class.
     /// </summary>
     /// <param name="factory"></param>
-    public PlayerColorAndEffectsTab(Publish.Player.IPlayersFactory factory): base(factory)
+    public PlayerColorAndEffectsTab(Design.Publish.Player.IPlayersFactory factory): base(factory)
     {
         InitializeComponent();
         // The parameterless constructor leaves colorMenu null and wires no handlers.
@@ -373,7 +373,7 @@ public class PlayerColorAndEffectsTab : PlayerColorAndEffectsTabBase
         return new DefaultFilteredNameColorMenuButton(PlayerData.FrameDefaultData.ColorGroupDefinitions);
     }
 
-    private Publish.Player.IPlayerBrowserSettings BrowserSettings
+    private Design.Publish.Player.IPlayerBrowserSettings BrowserSettings
     {
         get { return Factory.CurrentPlayer.Browsersettings; }
     }
@@ -476,7 +476,7 @@ public class PlayerColorAndEffectsTab : PlayerColorAndEffectsTabBase
         }
     }
 
-    private Publish.Player.PlayerColorScheme GetSchemeByName(string colorSchemeName)
+    private Design.Publish.Player.PlayerColorScheme GetSchemeByName(string colorSchemeName)
     {
         return PlayerData.ColorSchemes.Schemes.Find(
             scheme => scheme.Name.Equals(colorSchemeName, StringComparison.InvariantCulture));
@@ -523,7 +523,7 @@ public class PlayerColorAndEffectsTab : PlayerColorAndEffectsTabBase
         return ColorSchemes.Schemes.Exists(scheme => scheme.Name.ToUpperInvariant() == name.ToUpperInvariant());
     }
 
-    private void UpdateScheme(Publish.Player.PlayerColorScheme sourceScheme, Publish.Player.PlayerColorScheme destinationScheme)
+    private void UpdateScheme(Design.Publish.Player.PlayerColorScheme sourceScheme, Design.Publish.Player.PlayerColorScheme destinationScheme)
     {
         if (destinationScheme != null)
         {
@@ -556,7 +556,7 @@ public class PlayerColorAndEffectsTab : PlayerColorAndEffectsTabBase
         newScheme.ResetArgs();
         // The file name is the folder, then the validated name, then the collection's default
         // extension.
-        string fileName = _IO.Path.Combine(folder, name) + ((Publish.Player.IPlayerColorSchemes)PlayerData.ColorSchemes).DefaultExt;
+        string fileName = _IO.Path.Combine(folder, name) + ((Design.Publish.Player.IPlayerColorSchemes)PlayerData.ColorSchemes).DefaultExt;
         
         newScheme.AddHtmlPageBg(PageBackgroundColor());
         newScheme.SaveToFile(fileName);
@@ -642,17 +642,17 @@ public class PlayerColorAndEffectsTab : PlayerColorAndEffectsTabBase
         jtf.RunAsync(async () => await UpdateTextSizeAsync((int)textSizeBox.Value).ConfigureAwait(true)).Forget();
     }
 
-    private static bool HasCustomScheme(Publish.Player.IPlayerColorSchemes schemes)
+    private static bool HasCustomScheme(Design.Publish.Player.IPlayerColorSchemes schemes)
     {
         return schemes.Items.Any(scheme => !scheme.IsMaster);
     }
 
-    private static bool HasScheme(Publish.Player.PlayerColorScheme scheme, ColorSchemeComboBoxEx schemesComboBox)
+    private static bool HasScheme(Design.Publish.Player.PlayerColorScheme scheme, ColorSchemeComboBoxEx schemesComboBox)
     {
         // A match needs both the name and the file name to be equal, compared ordinally. This
         // stops the current scheme from being listed twice, while a same-named scheme from a
         // different file is still added.
-        return schemesComboBox.Items.OfType<Publish.Player.PlayerColorScheme>().Any(
+        return schemesComboBox.Items.OfType<Design.Publish.Player.PlayerColorScheme>().Any(
             item => String.CompareOrdinal(item.Name, scheme.Name) == 0 && (String.CompareOrdinal(item.Filename, scheme.Filename) == 0));
     }
 
@@ -757,7 +757,7 @@ public class PlayerColorAndEffectsTab : PlayerColorAndEffectsTabBase
         comboBoxSchemes.SelectedScheme = SelectedScheme;
     }
 
-    private Publish.Player.PlayerColorScheme SelectedScheme
+    private Design.Publish.Player.PlayerColorScheme SelectedScheme
     {
         get { return PlayerData.LegacyColorScheme; }
         set
@@ -800,7 +800,7 @@ public class PlayerColorAndEffectsTab : PlayerColorAndEffectsTabBase
         // find player custom scheme
         foreach (var item in comboBoxSchemes.Items)
         {
-            var playerScheme = item as Publish.Player.PlayerColorScheme;
+            var playerScheme = item as Design.Publish.Player.PlayerColorScheme;
             if (playerScheme != null && string.IsNullOrEmpty(playerScheme.Filename))
             {
                 PlayerData.LegacyColorScheme = playerScheme;
@@ -827,7 +827,7 @@ public class PlayerColorAndEffectsTab : PlayerColorAndEffectsTabBase
             var bottomText = colorPickerB.Color;
             string category = colorMenu.SelectedItem.OwnerItem.Text;
             string colorName = colorMenu.SelectedItem.Text;
-            var newScheme = (Publish.Player.PlayerColorScheme)PlayerData.LegacyColorScheme.Clone();
+            var newScheme = (Design.Publish.Player.PlayerColorScheme)PlayerData.LegacyColorScheme.Clone();
             newScheme.IsMaster = false;
             newScheme.IsPlayerScheme = true;
             newScheme.Filename = string.Empty;

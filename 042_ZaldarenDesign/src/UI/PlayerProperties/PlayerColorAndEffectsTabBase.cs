@@ -32,7 +32,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
             InitializeComponent();
         }
 
-        protected PlayerColorAndEffectsTabBase(Publish.Player.IPlayersFactory factory)
+        protected PlayerColorAndEffectsTabBase(Design.Publish.Player.IPlayersFactory factory)
             : base(factory)
         {
             jtf = Configuration.ContainerFactoryBase.Container.Resolve<Microsoft.VisualStudio.Threading.JoinableTaskFactory>();
@@ -165,9 +165,9 @@ namespace Zaldaren.Design.UI.PlayerProperties
 
     public sealed class PlayerEventArgs : EventArgs
     {
-        public Publish.Player.IPlayerData Player { get; }
+        public Design.Publish.Player.IPlayerData Player { get; }
 
-        public PlayerEventArgs(Publish.Player.IPlayerData playerData) => Player = playerData;
+        public PlayerEventArgs(Design.Publish.Player.IPlayerData playerData) => Player = playerData;
     }
 
     [global::System.ComponentModel.ToolboxItem(false)]
@@ -276,7 +276,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
 
         }
 
-        public static bool Show(Publish.Player.PlayerGlossaryTerm term, IWin32Window owner)
+        public static bool Show(Design.Publish.Player.PlayerGlossaryTerm term, IWin32Window owner)
         {
             using (var form = new PlayerGlossaryEditor())
             {
@@ -327,13 +327,13 @@ namespace Zaldaren.Design.UI.PlayerProperties
         private const int Win32ErrorNoApplicationFound = unchecked((int)0x800401F5);
 
         private string path;
-        private readonly IList<Publish.Player.PlayerGlossaryTerm> terms;
+        private readonly IList<Design.Publish.Player.PlayerGlossaryTerm> terms;
 
         #endregion
 
         #region Constructors
 
-        public PlayerGlossaryExportDialog(IList<Publish.Player.PlayerGlossaryTerm> terms)
+        public PlayerGlossaryExportDialog(IList<Design.Publish.Player.PlayerGlossaryTerm> terms)
             => this.terms = terms;
 
         #endregion
@@ -410,7 +410,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
         {
             using (new Windows.Forms.WaitCursor())
             {
-                var exporter = new Publish.Player.CsvPlayerGlossaryTermExporter(path);
+                var exporter = new Design.Publish.Player.CsvPlayerGlossaryTermExporter(path);
                 exporter.Export(terms);
             }
 
@@ -434,7 +434,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
         }
 
         private void TrackAnalytics() =>
-            Instances.Analytics.Track("glossary-export",
+            Zaldaren.Instances.Analytics.Track("glossary-export",
                 new Dictionary<string, object>()
                 {
                     { "glossary-total-exported-items", terms.Count },
@@ -452,7 +452,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
         /// import fails. Otherwise it returns the merged list. Analytics are recorded only for a
         /// completed merge.
         /// </summary>
-        internal static List<Publish.Player.PlayerGlossaryTerm> Show(IList<Publish.Player.PlayerGlossaryTerm> currentTerms)
+        internal static List<Design.Publish.Player.PlayerGlossaryTerm> Show(IList<Design.Publish.Player.PlayerGlossaryTerm> currentTerms)
         {
             var path = GetImportFilePath();
 
@@ -475,7 +475,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
 
             // The cast requires the merger to return a concrete List; any other IList
             // implementation would throw InvalidCastException here.
-            var mergedTerms = (List<Publish.Player.PlayerGlossaryTerm>)((Publish.Player.IPlayerGlossaryTermListMerger)new Publish.Player.PlayerGlossaryTermListMerger(replaceMode))
+            var mergedTerms = (List<Design.Publish.Player.PlayerGlossaryTerm>)((Design.Publish.Player.IPlayerGlossaryTermListMerger)new Design.Publish.Player.PlayerGlossaryTermListMerger(replaceMode))
                 .Merge(currentTerms, importedTerms);
 
             TrackAnalytics(importedTerms);
@@ -519,11 +519,11 @@ namespace Zaldaren.Design.UI.PlayerProperties
         /// BadData and ImportFailed each show their own error and yield null. Every other status
         /// returns ImportedTerms.
         /// </summary>
-        private static IList<Publish.Player.PlayerGlossaryTerm> LoadPlayerGlossaryTermsFromFile(string path)
+        private static IList<Design.Publish.Player.PlayerGlossaryTerm> LoadPlayerGlossaryTermsFromFile(string path)
         {
             using (new Windows.Forms.WaitCursor())
             {
-                var importer = new Publish.Player.CsvPlayerGlossaryTermImporter(path);
+                var importer = new Design.Publish.Player.CsvPlayerGlossaryTermImporter(path);
                 var importResult = importer.Import();
 
                 if (importResult.StatusCode == Publish.Player.PlayerGlossaryImportStatusCode.BadData)
@@ -549,8 +549,8 @@ namespace Zaldaren.Design.UI.PlayerProperties
         /// is called on it. Duplicate current terms are each counted.
         /// </summary>
         private static int GetMissingTermCount(
-            IList<Publish.Player.PlayerGlossaryTerm> currentTerms,
-            IList<Publish.Player.PlayerGlossaryTerm> importedTerms)
+            IList<Design.Publish.Player.PlayerGlossaryTerm> currentTerms,
+            IList<Design.Publish.Player.PlayerGlossaryTerm> importedTerms)
         {
             int numMissingTerms = 0;
 
@@ -576,7 +576,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
         private static bool GetImportReplaceMode(
             int missingTerms,
             string path,
-            out Publish.Player.PlayerGlossaryTermMergeReplaceMode replaceMode)
+            out Design.Publish.Player.PlayerGlossaryTermMergeReplaceMode replaceMode)
         {
             replaceMode = Publish.Player.PlayerGlossaryTermMergeReplaceMode.Append;
 
@@ -611,8 +611,8 @@ namespace Zaldaren.Design.UI.PlayerProperties
             return true;
         }
 
-        private static void TrackAnalytics(IList<Publish.Player.PlayerGlossaryTerm> importedTerms) =>
-            Instances.Analytics.Track("glossary-import",
+        private static void TrackAnalytics(IList<Design.Publish.Player.PlayerGlossaryTerm> importedTerms) =>
+            Zaldaren.Instances.Analytics.Track("glossary-import",
                 new Dictionary<string, object>()
                 {
                     { "glossary-total-imported-items", importedTerms.Count },

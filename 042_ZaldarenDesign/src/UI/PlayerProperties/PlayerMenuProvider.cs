@@ -9,6 +9,7 @@ using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.UI.PlayerProperties
 {
+    using Resources = Zaldaren.Resources.Properties.Resources;
     /// <summary>
     /// Fills a players menu with built-in presets, then user presets, and loads the preset an
     /// author picks.

@@ -8,6 +8,7 @@ using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.UI.PlayerProperties
 {
+    using Resources = Zaldaren.Resources.Properties.Resources;
     /// <summary>
     /// Checks a name for a saved custom preset, warning or asking the user as needed.
     /// </summary>

@@ -15,6 +15,7 @@ using System;
 using System.Drawing;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Zaldaren.Player;
 
 namespace Zaldaren.Design.UI.PlayerProperties;
 

@@ -5,6 +5,8 @@ using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.UI.ProductFeedback;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 internal sealed class ProductFeedbackViewModel : NotifyPropertyChangedSource
 {
     internal const string NoResponseAnalyticsValue = "(No Response)";

@@ -38,7 +38,7 @@ internal partial class ProductFeedbackDialog
     /// </summary>
     private static void ReportFeedback(ProductFeedbackViewModel viewModel, string analyticsEvent, bool submitted)
     {
-        Instances.Analytics.Track(analyticsEvent,
+        Zaldaren.Instances.Analytics.Track(analyticsEvent,
             new Dictionary<string, object?>
             {
                 { "project-id", ProjectFile.Current?.Guid.ToString() },

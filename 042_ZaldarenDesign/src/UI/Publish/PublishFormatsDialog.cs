@@ -10,6 +10,8 @@ using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
 
 namespace Zaldaren.Design.UI.Publish;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 public class PublishFormatsDialog : MetroDialog, IPublishFormatsView
 {
     public event EventHandler<Zaldaren.ThreeSixty.Model.EventArgs<bool>>? AllowDownloadingChanged;

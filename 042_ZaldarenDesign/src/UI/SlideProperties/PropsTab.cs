@@ -1,3 +1,5 @@
+using Zaldaren.Design.Publish;
+
 namespace Zaldaren.Design.UI.SlideProperties
 {
     using Zaldaren.Windows.Forms;

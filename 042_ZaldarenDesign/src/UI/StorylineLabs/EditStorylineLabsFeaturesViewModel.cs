@@ -410,7 +410,7 @@ namespace Zaldaren.Design.UI.StorylineLabs
 
         private static void TrackToggle(StorylineLabsFeatureListItemViewModel changedFeature)
         {
-            Instances.Analytics.Track( "storyline-labs-feature-toggled",
+            Zaldaren.Instances.Analytics.Track( "storyline-labs-feature-toggled",
                 new Dictionary<string, object>
                 {
                     { "storyline-labs-feature-name", changedFeature.FeatureName },

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Zaldaren.Design.AccessibilityChecker.ViewModel;
+using Zaldaren.Design.ErrorList.ViewModel;
 
 namespace Zaldaren.Design.AccessibilityChecker.View.AccessibilityIssueSubViews;
 

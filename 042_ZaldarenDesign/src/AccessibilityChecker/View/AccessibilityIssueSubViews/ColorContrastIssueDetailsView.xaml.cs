@@ -5,6 +5,7 @@ using System.Windows.Automation;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using Zaldaren.Design.AccessibilityChecker.ViewModel.AccessibilityIssueSubViewModels;
+using Zaldaren.Design;
 
 namespace Zaldaren.Design.AccessibilityChecker.View.AccessibilityIssueSubViews;
 

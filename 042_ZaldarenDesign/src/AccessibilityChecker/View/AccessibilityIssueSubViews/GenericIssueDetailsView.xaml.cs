@@ -2,6 +2,9 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Zaldaren.Design.AccessibilityChecker.ViewModel;
+using Zaldaren.Design.AccessibilityChecker.View.UserControls;
+using Zaldaren.Design.ErrorList.ViewModel;
+using Zaldaren.Licensing.Internal.Subscription;
 
 namespace Zaldaren.Design.AccessibilityChecker.View.AccessibilityIssueSubViews;
 

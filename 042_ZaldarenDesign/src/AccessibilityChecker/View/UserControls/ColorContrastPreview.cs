@@ -13,6 +13,8 @@ using ZaldarenCursorConverter = System.Windows.Input.CursorConverter;
 
 namespace Zaldaren.Design.AccessibilityChecker.View.UserControls;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// The template must supply a Viewbox and content element; transforms are looked up by name and
 /// zoom stays at identity when any part is missing.

@@ -8,6 +8,7 @@ using Zaldaren.Enums;
 using Zaldaren.Model.Player;
 using Zaldaren.Undo;
 using Zaldaren.Wpf;
+using Zaldaren.Design.ErrorList.ViewModel;
 
 namespace Zaldaren.Design.AccessibilityChecker.ViewModel.AccessibilityIssueSubViewModels;
 

@@ -11,6 +11,7 @@ using Zaldaren.Wpf;
 using Zaldaren.Design.BulkOperation.Contracts;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.ErrorList.Issues;
+using Zaldaren.Design.ErrorList.ViewModel;
 
 namespace Zaldaren.Design.AccessibilityChecker.ViewModel.AccessibilityIssueSubViewModels;
 

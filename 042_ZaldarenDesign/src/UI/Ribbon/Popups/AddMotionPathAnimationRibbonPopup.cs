@@ -8,6 +8,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren.Design.Animations;
 using System;
+using Zaldaren.Ribbon;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups
 {

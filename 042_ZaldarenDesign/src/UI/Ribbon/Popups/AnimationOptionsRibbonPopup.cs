@@ -135,7 +135,7 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
     /// </summary>
     private void AddNoDirectionMenuItem(RibbonMenu menu)
     {
-        AddMenuItem(menu, Resources.Properties.Resources.AnimationNone, Properties.Resources.AndNone,
+        AddMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationNone, Properties.Resources.AndNone,
             (s, e) =>
             {
                 // Direction.None is shared by entrance and exit, unlike the prefixed values below.
@@ -170,27 +170,27 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
         // sets never overlap in one popup.
         if (this.exit)
         {
-            AddDirectionMenuItem(menu, Resources.Properties.Resources.AnimationDown, Properties.Resources.AniDirectionToBottom, Direction.Exit_BottomDirection);
-            AddDirectionMenuItem(menu, Resources.Properties.Resources.AnimationDownLeft, Properties.Resources.AniDirectionToBottomLeft, Direction.Exit_BottomLeftDirection);
-            AddDirectionMenuItem(menu, Resources.Properties.Resources.AnimationLeft, Properties.Resources.AniDirectionToLeft, Direction.Exit_LeftDirection);
-            AddDirectionMenuItem(menu, Resources.Properties.Resources.AnimationUpLeft, Properties.Resources.AniDirectionToTopLeft, Direction.Exit_TopLeftDirection);
-            AddDirectionMenuItem(menu, Resources.Properties.Resources.AnimationUp, Properties.Resources.AniDirectionToTop, Direction.Exit_TopDirection);
-            AddDirectionMenuItem(menu, Resources.Properties.Resources.AnimationUpRight, Properties.Resources.AniDirectionToTopRight, Direction.Exit_TopRightDirection);
-            AddDirectionMenuItem(menu, Resources.Properties.Resources.AnimationRight, Properties.Resources.AniDirectionToRight, Direction.Exit_RightDirection);
-            AddDirectionMenuItem(menu, Resources.Properties.Resources.AnimationDownRight, Properties.Resources.AniDirectionToBottomRight, Direction.Exit_BottomRightDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDown, Properties.Resources.AniDirectionToBottom, Direction.Exit_BottomDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDownLeft, Properties.Resources.AniDirectionToBottomLeft, Direction.Exit_BottomLeftDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationLeft, Properties.Resources.AniDirectionToLeft, Direction.Exit_LeftDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUpLeft, Properties.Resources.AniDirectionToTopLeft, Direction.Exit_TopLeftDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUp, Properties.Resources.AniDirectionToTop, Direction.Exit_TopDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUpRight, Properties.Resources.AniDirectionToTopRight, Direction.Exit_TopRightDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationRight, Properties.Resources.AniDirectionToRight, Direction.Exit_RightDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDownRight, Properties.Resources.AniDirectionToBottomRight, Direction.Exit_BottomRightDirection);
         }
         else
         {
             // For an entrance the label names the side the object comes from, while the icon shows
             // its motion. Here From Bottom shows the up arrow.
-            AddDirectionMenuItem(menu, Resources.Properties.Resources.AnimationUp, Properties.Resources.AniDirectionFromBottom, Direction.Entrance_BottomDirection);
-            AddDirectionMenuItem(menu, Resources.Properties.Resources.AnimationUpRight, Properties.Resources.AniDirectionFromBottomLeft, Direction.Entrance_BottomLeftDirection);
-            AddDirectionMenuItem(menu, Resources.Properties.Resources.AnimationRight, Properties.Resources.AniDirectionFromLeft, Direction.Entrance_LeftDirection);
-            AddDirectionMenuItem(menu, Resources.Properties.Resources.AnimationDownRight, Properties.Resources.AniDirectionFromTopLeft, Direction.Entrance_TopLeftDirection);
-            AddDirectionMenuItem(menu, Resources.Properties.Resources.AnimationDown, Properties.Resources.AniDirectionFromTop, Direction.Entrance_TopDirection);
-            AddDirectionMenuItem(menu, Resources.Properties.Resources.AnimationDownLeft, Properties.Resources.AniDirectionFromTopRight, Direction.Entrance_TopRightDirection);
-            AddDirectionMenuItem(menu, Resources.Properties.Resources.AnimationLeft, Properties.Resources.AniDirectionFromRight, Direction.Entrance_RightDirection);
-            AddDirectionMenuItem(menu, Resources.Properties.Resources.AnimationUpLeft, Properties.Resources.AniDirectionFromBottomRight, Direction.Entrance_BottomRightDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUp, Properties.Resources.AniDirectionFromBottom, Direction.Entrance_BottomDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUpRight, Properties.Resources.AniDirectionFromBottomLeft, Direction.Entrance_BottomLeftDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationRight, Properties.Resources.AniDirectionFromLeft, Direction.Entrance_LeftDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDownRight, Properties.Resources.AniDirectionFromTopLeft, Direction.Entrance_TopLeftDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDown, Properties.Resources.AniDirectionFromTop, Direction.Entrance_TopDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDownLeft, Properties.Resources.AniDirectionFromTopRight, Direction.Entrance_TopRightDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationLeft, Properties.Resources.AniDirectionFromRight, Direction.Entrance_RightDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUpLeft, Properties.Resources.AniDirectionFromBottomRight, Direction.Entrance_BottomRightDirection);
         }
     }
 
@@ -223,8 +223,8 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
         if (this.SupportsSequence)
         {
             var menu = CreateMenu(Properties.Resources.Sequence);
-            AddTextMenuItem(menu, Resources.Properties.Resources.SequenceAllAtOnce, Properties.Resources.SequenceAsOneObject, AnimateByLevel.AllAtOnce);
-            AddTextMenuItem(menu, Resources.Properties.Resources.SequenceByParagraph, Properties.Resources.SequenceByParagraph, AnimateByLevel.ByParagraph);
+            AddTextMenuItem(menu, Zaldaren.Resources.Properties.Resources.SequenceAllAtOnce, Properties.Resources.SequenceAsOneObject, AnimateByLevel.AllAtOnce);
+            AddTextMenuItem(menu, Zaldaren.Resources.Properties.Resources.SequenceByParagraph, Properties.Resources.SequenceByParagraph, AnimateByLevel.ByParagraph);
         }
     }
 
@@ -278,8 +278,8 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
         var menu = CreateMenu(Properties.Resources.Direction);
         // For an entrance the item labelled Up stores FloatDirection.Down and the item labelled
         // Down stores Up. For an exit each label stores its own value.
-        AddFloatMenuItem(menu, Resources.Properties.Resources.AnimationUp, Properties.Resources.FloatDirectionUp, this.exit ? FloatDirection.Up : FloatDirection.Down);
-        AddFloatMenuItem(menu, Resources.Properties.Resources.AnimationDown, Properties.Resources.FloatDirectionDown, this.exit ? FloatDirection.Down : FloatDirection.Up);
+        AddFloatMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUp, Properties.Resources.FloatDirectionUp, this.exit ? FloatDirection.Up : FloatDirection.Down);
+        AddFloatMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDown, Properties.Resources.FloatDirectionDown, this.exit ? FloatDirection.Down : FloatDirection.Up);
     }
 
     private void AddSplitDirectionMenuItem(RibbonMenu menu, System.Drawing.Image image, string text, SplitDirection direction)
@@ -297,10 +297,10 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
     private void LoadSplitOptions()
     {
         var menu = CreateMenu(Properties.Resources.Direction);
-        AddSplitDirectionMenuItem(menu, Resources.Properties.Resources.AnimationHorizontalIn, Properties.Resources.AnimationHorizontalIn, SplitDirection.HorizontalIn);
-        AddSplitDirectionMenuItem(menu, Resources.Properties.Resources.AnimationHorizontalOut, Properties.Resources.AnimationHorizontalOut, SplitDirection.HorizontalOut);
-        AddSplitDirectionMenuItem(menu, Resources.Properties.Resources.AnimationVerticalIn, Properties.Resources.AnimationVerticalIn, SplitDirection.VerticalIn);
-        AddSplitDirectionMenuItem(menu, Resources.Properties.Resources.AnimationVerticalOut, Properties.Resources.AnimationVerticalOut, SplitDirection.VerticalOut);
+        AddSplitDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationHorizontalIn, Properties.Resources.AnimationHorizontalIn, SplitDirection.HorizontalIn);
+        AddSplitDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationHorizontalOut, Properties.Resources.AnimationHorizontalOut, SplitDirection.HorizontalOut);
+        AddSplitDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationVerticalIn, Properties.Resources.AnimationVerticalIn, SplitDirection.VerticalIn);
+        AddSplitDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationVerticalOut, Properties.Resources.AnimationVerticalOut, SplitDirection.VerticalOut);
         // Split, like Wipe, Shape, Spin, Wheel and Random Bars, also offers the Enter or Exit
         // direction as a nested submenu after its own group.
         AddDirectionSubMenu();
@@ -324,10 +324,10 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
         var menu = CreateMenu(Properties.Resources.Direction);
         // Each wipe item reuses the matching resource name for both icon and text, so TopToBottom
         // is shown with the Up pair.
-        AddWipeDirectionMenuItem(menu, Resources.Properties.Resources.AnimationUp, Properties.Resources.AnimationUp, WipeDirection.TopToBottom);
-        AddWipeDirectionMenuItem(menu, Resources.Properties.Resources.AnimationRight, Properties.Resources.AnimationRight, WipeDirection.LeftToRight);
-        AddWipeDirectionMenuItem(menu, Resources.Properties.Resources.AnimationLeft, Properties.Resources.AnimationLeft, WipeDirection.RightToLeft);
-        AddWipeDirectionMenuItem(menu, Resources.Properties.Resources.AnimationDown, Properties.Resources.AnimationDown, WipeDirection.BottomToTop);
+        AddWipeDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUp, Properties.Resources.AnimationUp, WipeDirection.TopToBottom);
+        AddWipeDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationRight, Properties.Resources.AnimationRight, WipeDirection.LeftToRight);
+        AddWipeDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationLeft, Properties.Resources.AnimationLeft, WipeDirection.RightToLeft);
+        AddWipeDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDown, Properties.Resources.AnimationDown, WipeDirection.BottomToTop);
         AddDirectionSubMenu();
     }
 
@@ -360,14 +360,14 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
         // Shape has two groups, In or Out and then the mask shape, before the nested direction
         // list.
         var menu = CreateMenu(Properties.Resources.Direction);
-        AddShapeDirectionMenuItem(menu, Resources.Properties.Resources.AnimationIn, Properties.Resources.AnimationIn, ShapeMaskDirection.In);
-        AddShapeDirectionMenuItem(menu, Resources.Properties.Resources.AnimationOut, Properties.Resources.AnimationOut, ShapeMaskDirection.Out);
+        AddShapeDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationIn, Properties.Resources.AnimationIn, ShapeMaskDirection.In);
+        AddShapeDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationOut, Properties.Resources.AnimationOut, ShapeMaskDirection.Out);
 
         menu = CreateMenu(Properties.Resources.Shapes);
-        AddShapeMaskMenuItem(menu, Resources.Properties.Resources.AnimationCircle, Properties.Resources.AnimationCircle, ShapeMask.Circle);
-        AddShapeMaskMenuItem(menu, Resources.Properties.Resources.AnimationBox, Properties.Resources.AnimationBox, ShapeMask.Box);
-        AddShapeMaskMenuItem(menu, Resources.Properties.Resources.AnimationDiamond, Properties.Resources.AnimationDiamond, ShapeMask.Diamond);
-        AddShapeMaskMenuItem(menu, Resources.Properties.Resources.AnimationPlus, Properties.Resources.AnimationPlus, ShapeMask.Plus);
+        AddShapeMaskMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationCircle, Properties.Resources.AnimationCircle, ShapeMask.Circle);
+        AddShapeMaskMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationBox, Properties.Resources.AnimationBox, ShapeMask.Box);
+        AddShapeMaskMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDiamond, Properties.Resources.AnimationDiamond, ShapeMask.Diamond);
+        AddShapeMaskMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationPlus, Properties.Resources.AnimationPlus, ShapeMask.Plus);
         AddDirectionSubMenu();
     }
 
@@ -380,7 +380,7 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
         var exitMenu = CreateMenu(heading);
         // The one item is labelled with the same Enter or Exit heading as its group. The direction
         // list hangs under it as a nested submenu.
-        PaddedMenuItem mi = new PaddedMenuItem(Resources.Properties.Resources.AnimationEnterDirection, heading, false);
+        PaddedMenuItem mi = new PaddedMenuItem(Zaldaren.Resources.Properties.Resources.AnimationEnterDirection, heading, false);
         exitMenu.Items.Add(mi);
 
         // Passing mi.Items nests the new menu inside the item instead of adding it to the popup's
@@ -404,8 +404,8 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
     private void LoadZoomOptions()
     {
         var menu = CreateMenu(Properties.Resources.AniZoomVanishingPoint);
-        AddZoomMenuItem(menu, Resources.Properties.Resources.VanishingPointObjectCenter, Properties.Resources.VanishingPointObjectCenter, VanishingPoint.ObjectCenter);
-        AddZoomMenuItem(menu, Resources.Properties.Resources.VanishingPointSlideCenter, Properties.Resources.VanishingPointSlideCenter, VanishingPoint.SlideCenter);
+        AddZoomMenuItem(menu, Zaldaren.Resources.Properties.Resources.VanishingPointObjectCenter, Properties.Resources.VanishingPointObjectCenter, VanishingPoint.ObjectCenter);
+        AddZoomMenuItem(menu, Zaldaren.Resources.Properties.Resources.VanishingPointSlideCenter, Properties.Resources.VanishingPointSlideCenter, VanishingPoint.SlideCenter);
     }
 
     private void AddSpinDirectionMenuItem(RibbonMenu menu, System.Drawing.Image image, string text, SpinDirection spinDirection)
@@ -437,14 +437,14 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
         // Spin and Spin and Grow share these groups: turning sense, then amount from a quarter
         // turn to two full turns.
         var menu = CreateMenu(Properties.Resources.Direction);
-        AddSpinDirectionMenuItem(menu, Resources.Properties.Resources.AnimationClockwise, Properties.Resources.AnimationClockwise, SpinDirection.Clockwise);
-        AddSpinDirectionMenuItem(menu, Resources.Properties.Resources.AnimationCounterClockwise, Properties.Resources.AnimationCounterClockwise, SpinDirection.CounterClockwise);
+        AddSpinDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationClockwise, Properties.Resources.AnimationClockwise, SpinDirection.Clockwise);
+        AddSpinDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationCounterClockwise, Properties.Resources.AnimationCounterClockwise, SpinDirection.CounterClockwise);
 
         menu = CreateMenu(Properties.Resources.AniSpinAmount);
-        AddSpinAmountMenuItem(menu, Resources.Properties.Resources.AnimationQuarterSpin, Properties.Resources.AnimationQuarterSpin, SpinAmount.Quarter);
-        AddSpinAmountMenuItem(menu, Resources.Properties.Resources.AnimationHalfSpin, Properties.Resources.AnimationHalfSpin, SpinAmount.Half);
-        AddSpinAmountMenuItem(menu, Resources.Properties.Resources.AnimationFullSpin, Properties.Resources.AnimationFullSpin, SpinAmount.Full);
-        AddSpinAmountMenuItem(menu, Resources.Properties.Resources.AnimationTwoSpins, Properties.Resources.AnimationTwoSpins, SpinAmount.TwoFull);
+        AddSpinAmountMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationQuarterSpin, Properties.Resources.AnimationQuarterSpin, SpinAmount.Quarter);
+        AddSpinAmountMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationHalfSpin, Properties.Resources.AnimationHalfSpin, SpinAmount.Half);
+        AddSpinAmountMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationFullSpin, Properties.Resources.AnimationFullSpin, SpinAmount.Full);
+        AddSpinAmountMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationTwoSpins, Properties.Resources.AnimationTwoSpins, SpinAmount.TwoFull);
         AddDirectionSubMenu();
     }
 
@@ -464,11 +464,11 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
     {
         // Offers 1, 2, 3, 4 or 8 spokes. No 5, 6 or 7 spoke choice is listed.
         var menu = CreateMenu(Properties.Resources.AniSpokes);
-        AddWheelSpokeMenuItem(menu, Resources.Properties.Resources.AnimationWheel1Spoke, Properties.Resources.AnimationWheel1Spoke, SpokeCount._1Spoke);
-        AddWheelSpokeMenuItem(menu, Resources.Properties.Resources.AnimationWheel2Spokes, Properties.Resources.AnimationWheel2Spokes, SpokeCount._2Spokes);
-        AddWheelSpokeMenuItem(menu, Resources.Properties.Resources.AnimationWheel3Spokes, Properties.Resources.AnimationWheel3Spokes, SpokeCount._3Spokes);
-        AddWheelSpokeMenuItem(menu, Resources.Properties.Resources.AnimationWheel4Spokes, Properties.Resources.AnimationWheel4Spokes, SpokeCount._4Spokes);
-        AddWheelSpokeMenuItem(menu, Resources.Properties.Resources.AnimationWheel8Spokes, Properties.Resources.AnimationWheel8Spokes, SpokeCount._8Spokes);
+        AddWheelSpokeMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationWheel1Spoke, Properties.Resources.AnimationWheel1Spoke, SpokeCount._1Spoke);
+        AddWheelSpokeMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationWheel2Spokes, Properties.Resources.AnimationWheel2Spokes, SpokeCount._2Spokes);
+        AddWheelSpokeMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationWheel3Spokes, Properties.Resources.AnimationWheel3Spokes, SpokeCount._3Spokes);
+        AddWheelSpokeMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationWheel4Spokes, Properties.Resources.AnimationWheel4Spokes, SpokeCount._4Spokes);
+        AddWheelSpokeMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationWheel8Spokes, Properties.Resources.AnimationWheel8Spokes, SpokeCount._8Spokes);
         AddDirectionSubMenu();
     }
 
@@ -487,9 +487,9 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
     private void LoadRandomBarsOptions()
     {
         var menu = CreateMenu(Properties.Resources.Direction);
-        AddRandomBarsMenuItem(menu, Resources.Properties.Resources.AnimationHorizontal, Properties.Resources.AnimationHorizontal,
+        AddRandomBarsMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationHorizontal, Properties.Resources.AnimationHorizontal,
             RandomBarsDirection.Horizontal);
-        AddRandomBarsMenuItem(menu, Resources.Properties.Resources.AnimationVertical, Properties.Resources.AnimationVertical,
+        AddRandomBarsMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationVertical, Properties.Resources.AnimationVertical,
             RandomBarsDirection.Vertical);
         AddDirectionSubMenu();
     }

@@ -6,6 +6,8 @@ using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 
+using Resources = Zaldaren.Design.Properties.Resources;
+
 /// <summary>
 /// Drop-down offering preset character spacing values and a link to the font dialog.
 /// </summary>

@@ -1,3 +1,14 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using Zaldaren.Enums;
+using Zaldaren.Ribbon;
+using Zaldaren.Ribbon.Items.Containers;
+using Zaldaren.Ribbon.Rendering;
+using Zaldaren.Ribbon.ToolTips;
+using Zaldaren.Windows.Forms.Ribbon;
+
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 
 /// <summary>

@@ -1,3 +1,10 @@
+using System.Drawing;
+using Zaldaren.Drawing;
+using Zaldaren.Resources;
+using Zaldaren.Ribbon.Rendering;
+using Zaldaren.Windows.Forms.Metro;
+using Zaldaren.Windows.Forms.Ribbon;
+
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 
 /// <summary>

@@ -1,6 +1,16 @@
 using Zaldaren.Design.Animations.Emphasis;
+using System;
+using System.Drawing;
+using Zaldaren.ContentLibrary.ViewModel.Internal;
+using Zaldaren.Enums;
+using Zaldaren.Resources;
+using Zaldaren.Ribbon;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Popup whose items are rebuilt from the selected emphasis animation type each time it opens.

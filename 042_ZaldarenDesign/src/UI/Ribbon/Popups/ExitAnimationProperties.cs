@@ -1,4 +1,5 @@
 using Zaldaren.Design.Animations;
+using Zaldaren.Enums;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 

@@ -1,3 +1,7 @@
+using Zaldaren.ContentLibrary.ViewModel.Internal;
+using Zaldaren.Design.Commands;
+using Zaldaren.Windows.Forms.Ribbon;
+
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 
 /// <summary>

@@ -1,3 +1,8 @@
+using Zaldaren.ContentLibrary.ViewModel.Internal;
+using Zaldaren.Design.Commands;
+using Zaldaren.Ribbon;
+using Zaldaren.Windows.Forms.Ribbon;
+
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 
 /// <summary>

@@ -1,4 +1,10 @@
+using Zaldaren.ContentLibrary.ViewModel.Internal;
+using Zaldaren.Design.Commands;
+using Zaldaren.Windows.Forms.Ribbon;
+
 namespace Zaldaren.Design.UI.Ribbon.Popups;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Represents a popup control for selecting font case formatting options in a ribbon interface.

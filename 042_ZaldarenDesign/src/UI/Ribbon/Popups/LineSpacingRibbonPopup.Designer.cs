@@ -6,6 +6,7 @@ using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups
 {
+    using Resources = Zaldaren.Design.Properties.Resources;
     public sealed class LineSpacingRibbonPopup : RibbonPopup
     {
         #region Fields (1) 

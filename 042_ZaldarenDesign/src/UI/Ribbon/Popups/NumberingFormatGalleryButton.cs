@@ -4,6 +4,7 @@ using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
+using System.Drawing;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 

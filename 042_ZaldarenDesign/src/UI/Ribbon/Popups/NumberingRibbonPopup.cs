@@ -7,6 +7,7 @@ using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Design.Properties;
 using Zaldaren.Ribbon.Items.Menuing;
 using Zaldaren.Resources;
+using Zaldaren.Ribbon;
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 
 

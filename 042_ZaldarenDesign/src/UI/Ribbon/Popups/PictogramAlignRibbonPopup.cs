@@ -1,6 +1,7 @@
 using Zaldaren.Ribbon.Items.Containers;
 using Zaldaren.Ribbon.Items.Menuing;
 using Zaldaren.Windows.Forms.Ribbon;
+using Zaldaren.Ribbon;
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 
 public sealed class PictogramAlignRibbonPopup : RibbonPopup

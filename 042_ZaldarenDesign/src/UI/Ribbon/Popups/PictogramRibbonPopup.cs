@@ -3,6 +3,7 @@ using System.Linq;
 using Zaldaren.Attributes;
 using Zaldaren.Ribbon.Items.Containers;
 using Zaldaren.Windows.Forms.Ribbon;
+using Zaldaren.Ribbon;
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 
 /// <summary>

@@ -7,6 +7,7 @@ using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Windows.Forms.Ribbon;
 using SoftEdgeTypeInfo = Zaldaren.Enums.SoftEdgeTypeInfo;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 

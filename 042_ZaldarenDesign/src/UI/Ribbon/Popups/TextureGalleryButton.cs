@@ -4,6 +4,7 @@ using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Ribbon.ToolTips;
 using Zaldaren.Windows.Forms.Ribbon;
 using System.Drawing;
+using Zaldaren.Ribbon;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 

@@ -7,6 +7,7 @@ using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms.Ribbon;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using Zaldaren.Ribbon;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 

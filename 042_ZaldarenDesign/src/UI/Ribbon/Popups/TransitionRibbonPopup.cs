@@ -8,8 +8,11 @@ using Zaldaren.Ribbon.Items.Containers;
 using Zaldaren.Ribbon.Items.Menuing;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
+using Zaldaren.Ribbon;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
+
+using Resources = Zaldaren.Design.Properties.Resources;
 
 public sealed class TransitionRibbonPopup : RibbonPopup, ITransitionGallery
 {

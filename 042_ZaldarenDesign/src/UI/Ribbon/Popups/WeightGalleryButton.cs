@@ -2,6 +2,7 @@ using System.Drawing.Drawing2D;
 
 using Zaldaren.Windows.Forms.Ribbon;
 using System;
+using System.Drawing;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 

@@ -1,4 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Zaldaren.ContentLibrary.ViewModel.Internal;
+using Zaldaren.Ribbon;
+using Zaldaren.Ribbon.Controls;
+using Zaldaren.Ribbon.Items;
+using Zaldaren.Ribbon.Items.Menuing;
+using Zaldaren.Ribbon.Rendering;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.Ribbon;
 namespace Zaldaren.Design.UI.Ribbon.Widgets;
 
 /// <summary>

@@ -1,3 +1,10 @@
+using System.Drawing;
+using Zaldaren.Drawing;
+using Zaldaren.Ribbon;
+using Zaldaren.Ribbon.Rendering;
+using Zaldaren.Ribbon.ToolTips;
+using Zaldaren.Windows.Forms.Ribbon;
+
 namespace Zaldaren.Design.UI.Ribbon.Widgets;
 
 /// <summary>

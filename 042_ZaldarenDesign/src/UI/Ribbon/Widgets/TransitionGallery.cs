@@ -1,3 +1,10 @@
+using System.ComponentModel;
+using System.Drawing;
+using Zaldaren.ContentLibrary.ViewModel.Internal;
+using Zaldaren.Design.Transitions;
+using Zaldaren.Ribbon.Items;
+using Zaldaren.Windows.Forms;
+
 namespace Zaldaren.Design.UI.Ribbon.Widgets;
 
 /// <summary>

@@ -1,3 +1,11 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Zaldaren.Design.Transitions;
+using Zaldaren.Ribbon;
+using Zaldaren.Ribbon.Rendering;
+using Zaldaren.Ribbon.ToolTips;
+using Zaldaren.Windows.Forms.Ribbon;
+
 namespace Zaldaren.Design.UI.Ribbon.Widgets;
 
 /// <summary>

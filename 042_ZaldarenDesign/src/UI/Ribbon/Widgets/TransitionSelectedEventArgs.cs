@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.Design.Transitions;
 namespace Zaldaren.Design.UI.Ribbon.Widgets;
 
 /// <summary>

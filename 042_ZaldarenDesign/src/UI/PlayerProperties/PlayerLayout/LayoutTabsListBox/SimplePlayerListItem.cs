@@ -1,6 +1,7 @@
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.UI.PlayerProperties.PlayerLayout.LayoutTabsListBox.ItemRendering;
 using System;
+using System.Drawing;
 
 namespace Zaldaren.Design.UI.PlayerProperties.PlayerLayout.LayoutTabsListBox;
 

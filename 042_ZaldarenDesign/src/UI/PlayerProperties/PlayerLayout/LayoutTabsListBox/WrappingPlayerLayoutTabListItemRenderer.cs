@@ -1,4 +1,6 @@
 using Zaldaren.Design.UI.PlayerProperties.PlayerLayout.LayoutTabsListBox.ItemRendering;
+using System.Drawing;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.UI.PlayerProperties.PlayerLayout.LayoutTabsListBox;
 

@@ -2,6 +2,8 @@ using System.Drawing.Text;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms.Metro;
 using System;
+using System.Drawing;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.UI.PlayerProperties.PlayerLayout.LayoutTabsListBox.ItemRendering;
 

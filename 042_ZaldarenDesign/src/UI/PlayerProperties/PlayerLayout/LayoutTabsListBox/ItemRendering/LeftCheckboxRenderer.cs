@@ -1,5 +1,7 @@
 using System.Windows.Forms.VisualStyles;
 using Zaldaren.Windows.Forms.Metro;
+using System.Drawing;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.UI.PlayerProperties.PlayerLayout.LayoutTabsListBox.ItemRendering;
 

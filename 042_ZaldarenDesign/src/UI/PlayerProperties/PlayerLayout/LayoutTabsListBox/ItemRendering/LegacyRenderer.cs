@@ -3,6 +3,8 @@ using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Design.Triggers.UI;
 using System;
+using System.Drawing;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.UI.PlayerProperties.PlayerLayout.LayoutTabsListBox.ItemRendering;
 

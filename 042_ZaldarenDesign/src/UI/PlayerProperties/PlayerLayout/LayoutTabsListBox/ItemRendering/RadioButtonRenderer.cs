@@ -1,5 +1,8 @@
 using System.Windows.Forms.VisualStyles;
 using Zaldaren.Windows.Forms.Metro;
+using System;
+using System.Drawing;
+using System.Windows.Forms;
 
 namespace Zaldaren.Design.UI.PlayerProperties.PlayerLayout.LayoutTabsListBox.ItemRendering;
 
