@@ -145,6 +145,36 @@ namespace Dalretro.Audio
 			Read(data,0,dataSize);
 			return data;
 		}
+		/// <summary>
+		/// Returns up to readBytes bytes of the data (all that is left when readBytes is
+		/// negative), from skipBytes bytes after its start; empty once skipBytes is past its end.
+		/// </summary>
+		public byte [] ReadDataInBytes(int skipBytes,int readBytes)
+		{
+			ReadFormat();
+			int totalDataSize=ReadDataSize();
+			if(totalDataSize==-1)
+			{
+				throw new WaveReaderException("Can not find data");
+			}
+			int dataSize=Math.Max(0,totalDataSize-skipBytes);
+			if(readBytes>=0 && dataSize>readBytes)
+			{
+				dataSize=readBytes;
+			}
+			if(dataSize==0)
+			{
+				return new byte[0];
+			}
+			BaseStream.Seek(skipBytes,SeekOrigin.Current);
+			byte [] data=new byte[dataSize];
+			int read=Read(data,0,dataSize);
+			if(read<dataSize)
+			{
+				Array.Resize(ref data,read);
+			}
+			return data;
+		}
 		public byte [] ReadData(int skipSeconds,int readSeconds)
 		{
 			IntPtr ptrFormat=ReadFormat();

@@ -114,15 +114,15 @@ namespace Dalretro.Audio {
 					waveFormat.wFormatTag = (short) Helper.Format.WAVE_FORMAT_ALAW;
 					waveFormat.nChannels = chanelMode;
 					waveFormat.nSamplesPerSec = sampleRate;
-					IntPtr[] alaw = AudioCompressionManager.GetFormatList(waveFormat);
-					format = alaw[0];
+					FormatDetails[] alaw = AudioCompressionManager.GetFormatList(waveFormat);
+					format = alaw[0].FormatHandle;
 					break;
 				case 7:
 					waveFormat.wFormatTag = (short) Helper.Format.WAVE_FORMAT_MULAW;
 					waveFormat.nChannels = chanelMode;
 					waveFormat.nSamplesPerSec = sampleRate;
-					IntPtr[] ulaw = AudioCompressionManager.GetFormatList(waveFormat);
-					format = ulaw[0];
+					FormatDetails[] ulaw = AudioCompressionManager.GetFormatList(waveFormat);
+					format = ulaw[0].FormatHandle;
 					break;
 				case 0:
 					break;
