@@ -110,7 +110,7 @@ namespace Zaldaren.Drawing
             return (Bitmap)bitmapWrapper.WrappedImage;
         }
 
-        public static explicit operator Image(ImageWrapper imageWrapper)
+        public static implicit operator Image(ImageWrapper imageWrapper)
         {
             imageWrapper.ThrowIfDisposed();
             return imageWrapper.WrappedImage;

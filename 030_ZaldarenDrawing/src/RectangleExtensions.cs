@@ -19,6 +19,15 @@ public static class RectangleExtensions
         return new Rectangle(x, y, r.Width, r.Height);
     }
 
+    /// <summary>
+    /// Keeps r's X and size and sets its Y so it is centred in rect; each half is rounded on its own.
+    /// </summary>
+    public static Rectangle RelativeCenterVertically(this Rectangle rect, Rectangle r)
+    {
+        int y = rect.Y + ((int)Math.Round(rect.Height / 2f) - (int)Math.Round(r.Height / 2f));
+        return new Rectangle(r.X, y, r.Width, r.Height);
+    }
+
     public static Point TopLeft(this Rectangle rect) => new Point(rect.Left, rect.Top);
 
     public static Point BottomLeft(this Rectangle rect) => new Point(rect.Left, rect.Bottom);

@@ -1718,6 +1718,12 @@ namespace Zaldaren.Resources
         Speaker,
 
         /// <summary>
+        /// The large speaker icon of the screen recording controls' sound source.
+        /// </summary>
+        [Resource("Speaker_Large.png")]
+        speaker_large,
+
+        /// <summary>
         /// This image is a speacker with cc icon.
         /// </summary>
         [Resource("SpeakerWithCc.png")]

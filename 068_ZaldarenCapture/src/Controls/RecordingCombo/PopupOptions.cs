@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Zaldaren.Capture.Resources;
+using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Drawing;
 using Zaldaren.Diagnostics;

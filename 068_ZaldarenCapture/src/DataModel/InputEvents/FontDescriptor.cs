@@ -7,6 +7,7 @@ using Zaldaren.DataModel.Storyline.Recording;
 using Zaldaren.Drawing;
 using Zaldaren.Capture.InputEvents.Interfaces;
 using Zaldaren.Runtime.Serialization;
+using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.Capture.DataModel.InputEvents
 {

@@ -1,6 +1,7 @@
 using Zaldaren.Capture.Controls.RecordingCombo;
 using Zaldaren.Capture.Model;
 using Zaldaren.Capture.Recording;
+using IVolumeProvider = Zaldaren.Capture.Recording.IVolumeProvider;
 
 namespace Zaldaren.Capture.Forms.ScreenRegion;
 
