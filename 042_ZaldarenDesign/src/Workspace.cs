@@ -70,6 +70,19 @@ namespace Zaldaren.Design
 
         private static IFileEnvironmentSettings FileEnvironmentSettings => Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings;
 
+        // The video editor's (044) names for the environment's temporary folder, window state and title.
+        public static string TempDirectory => FileEnvironmentSettings.TempDirectory;
+
+        public static string GetTempFileName(string ext) => FileEnvironmentSettings.GetTempFileName(ext);
+
+        public static string ApplicationData => Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+
+        public static string ApplicationFullName => EnvironmentSettings.ApplicationTitle;
+
+        public static FormWindowState DefaultWindowState => EnvironmentSettings.DefaultWindowState;
+
+        public static Rectangle GetFormBounds(Form form) => EnvironmentSettings.GetFormBounds(form.GetType());
+
         public static string ErrorListState
         {
             // The null-forgiving operator relies on the legacy store returning the supplied

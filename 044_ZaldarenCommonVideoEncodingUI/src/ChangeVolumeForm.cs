@@ -113,7 +113,6 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // 
             // trackbarchange
             // 
-            this.trackbarchange.DoVistaDrawing = true;
             this.trackbarchange.LargeChange = 10;
             this.trackbarchange.Location = new System.Drawing.Point(21, 94);
             this.trackbarchange.Maximum = 300;
@@ -202,8 +201,6 @@ namespace Zaldaren.Common.Video.Encoding.UI
             this.Controls.Add(this.labelNone);
             this.Controls.Add(this.trackbarchange);
             this.Name = "ChangeVolumeForm";
-            this.ShowIcon = false;
-            this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
             this.Text = "Change Volume";
             this.Controls.SetChildIndex(this.trackbarchange, 0);
             this.Controls.SetChildIndex(this.labelNone, 0);

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using Zaldaren;
 using Zaldaren.Runtime.InteropServices;
+using Zaldaren.Configuration;
 
 namespace Zaldaren.Common.Video.Encoding.UI
 {

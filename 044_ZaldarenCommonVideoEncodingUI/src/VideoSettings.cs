@@ -9,6 +9,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
 
     using Zaldaren;
     using Zaldaren.Design;
+    using AssemblySettings = Zaldaren.Video.AssemblySettings;
 
     using Microsoft.Win32;
 
