@@ -207,6 +207,44 @@ namespace Dalretro.Audio
             return true;
         };
 
+        /// <summary>
+        /// Converts the whole of data from one format to the other through an ACM stream
+        /// (AcmConverter); realTime asks for a driver that converts in real time.
+        /// </summary>
+        public static byte[] Convert(IntPtr fromFormat, IntPtr toFormat, byte[] data, bool realTime)
+        {
+            var converter = new AcmConverter(fromFormat, toFormat, realTime);
+            try
+            {
+                return converter.Convert(data);
+            }
+            finally
+            {
+                converter.Close();
+            }
+        }
+
+        /// <summary>
+        /// Runs SoX (the executable at sox) on its input and output arguments; with toWriter the
+        /// converted sound, which SoX writes to its standard output, goes to writer.
+        /// </summary>
+        public static void Conv(string sox, string input, string output, bool toWriter, BinaryWriter writer)
+        {
+            var startInfo = new System.Diagnostics.ProcessStartInfo(sox, input + " " + output)
+            {
+                UseShellExecute = false,
+                CreateNoWindow = true,
+                RedirectStandardOutput = toWriter,
+            };
+            using var process = System.Diagnostics.Process.Start(startInfo);
+            if (toWriter)
+            {
+                writer.Flush();
+                process.StandardOutput.BaseStream.CopyTo(writer.BaseStream);
+            }
+            process.WaitForExit();
+        }
+
         /// <summary>Mixes buffers of PCM samples (8-bit unsigned or 16-bit signed) into one, clipped.</summary>
         public static byte[] Mix(bool eightBit, byte[][] data)
         {
