@@ -17,6 +17,9 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using HotKey = Zaldaren.Capture.Controls.HotKey;
+using IContainer = System.ComponentModel.IContainer;
+using IVolumeProvider = Zaldaren.Capture.Recording.IVolumeProvider;
 
 namespace Zaldaren.Capture.Forms.CaptureSettings
 {
@@ -45,7 +48,7 @@ namespace Zaldaren.Capture.Forms.CaptureSettings
             }
         }
 
-        protected override InProductContentId? InProductContentId => Model.InProductContentId.ScreenRecordingOptionsDialog_207;
+        protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.ScreenRecordingOptionsDialog_207;
 
         public CaptureSettingsCache Settings { get; set; } = null!;
         public ICaptureSettings ProjectSettings { get; set; } = null!;
@@ -556,7 +559,7 @@ namespace Zaldaren.Capture.Forms.CaptureSettings
             if (KeysEqual(hotKeyStop.Hotkey, hotKeyStop.Modifiers, hotKeyPauseResume.Hotkey, hotKeyPauseResume.Modifiers)
                 || KeysEqual(hotKeyStop.Hotkey, hotKeyStop.Modifiers, hotKeyScreenshot.Hotkey, hotKeyScreenshot.Modifiers))
             {
-                errorProvider.SetError(hotKeyStop, Resources.HotKeyMessage);
+                errorProvider.SetError(hotKeyStop, Properties.Resources.HotKeyMessage);
                 // Cancelling keeps focus in the box until the conflict is resolved. Because of the
                 // CausesValidation chain, Cancel can still be clicked.
                 e.Cancel = true;
@@ -573,7 +576,7 @@ namespace Zaldaren.Capture.Forms.CaptureSettings
             if (KeysEqual(hotKeyPauseResume.Hotkey, hotKeyPauseResume.Modifiers, hotKeyStop.Hotkey, hotKeyStop.Modifiers)
                 || KeysEqual(hotKeyPauseResume.Hotkey, hotKeyPauseResume.Modifiers, hotKeyScreenshot.Hotkey, hotKeyScreenshot.Modifiers))
             {
-                errorProvider.SetError(hotKeyPauseResume, Resources.HotKeyMessage);
+                errorProvider.SetError(hotKeyPauseResume, Properties.Resources.HotKeyMessage);
                 e.Cancel = true;
             }
             else
@@ -588,7 +591,7 @@ namespace Zaldaren.Capture.Forms.CaptureSettings
             if (KeysEqual(hotKeyScreenshot.Hotkey, hotKeyScreenshot.Modifiers, hotKeyStop.Hotkey, hotKeyStop.Modifiers)
                 || KeysEqual(hotKeyScreenshot.Hotkey, hotKeyScreenshot.Modifiers, hotKeyPauseResume.Hotkey, hotKeyPauseResume.Modifiers))
             {
-                errorProvider.SetError(hotKeyScreenshot, Resources.HotKeyMessage);
+                errorProvider.SetError(hotKeyScreenshot, Properties.Resources.HotKeyMessage);
                 e.Cancel = true;
             }
             else
@@ -794,7 +797,7 @@ namespace Zaldaren.Capture.Forms.CaptureSettings
             errorProvider.SetError(shortcutsLabel, resources.GetString("shortcutsLabel.Error"));
             errorProvider.SetIconAlignment(shortcutsLabel, ((ErrorIconAlignment)(resources.GetObject("shortcutsLabel.IconAlignment"))));
             errorProvider.SetIconPadding(shortcutsLabel, ((int)(resources.GetObject("shortcutsLabel.IconPadding"))));
-            shortcutsLabel.LabelType = MetroLabelType.Heading;
+            shortcutsLabel.LabelType = MetroLabelType.Header;
             shortcutsLabel.Name = "shortcutsLabel";
             // 
             // soundRecordingLabel
@@ -803,7 +806,7 @@ namespace Zaldaren.Capture.Forms.CaptureSettings
             errorProvider.SetError(soundRecordingLabel, resources.GetString("soundRecordingLabel.Error"));
             errorProvider.SetIconAlignment(soundRecordingLabel, ((ErrorIconAlignment)(resources.GetObject("soundRecordingLabel.IconAlignment"))));
             errorProvider.SetIconPadding(soundRecordingLabel, ((int)(resources.GetObject("soundRecordingLabel.IconPadding"))));
-            soundRecordingLabel.LabelType = MetroLabelType.Heading;
+            soundRecordingLabel.LabelType = MetroLabelType.Header;
             soundRecordingLabel.Name = "soundRecordingLabel";
             // 
             // optionsLabel
@@ -812,7 +815,7 @@ namespace Zaldaren.Capture.Forms.CaptureSettings
             errorProvider.SetError(optionsLabel, resources.GetString("optionsLabel.Error"));
             errorProvider.SetIconAlignment(optionsLabel, ((ErrorIconAlignment)(resources.GetObject("optionsLabel.IconAlignment"))));
             errorProvider.SetIconPadding(optionsLabel, ((int)(resources.GetObject("optionsLabel.IconPadding"))));
-            optionsLabel.LabelType = MetroLabelType.Heading;
+            optionsLabel.LabelType = MetroLabelType.Header;
             optionsLabel.Name = "optionsLabel";
             // 
             // hotKeyScreenshot
