@@ -49,7 +49,7 @@ namespace Zaldaren.Globalization
                 var y = 25;
                 // The warning icon is scaled to 26x26, while the check mark is drawn at its own
                 // size. Either image is disposed after drawing.
-                var image = !HasErrors ? Windows.Forms.Resources.GetImage("CheckMark.png") : StockResources.GetImage(StockImages.Item_State_Warning).Resize(26, 26, InterpolationMode.HighQualityBicubic);
+                var image = !HasErrors ? Windows.Forms.Resources.GetImage("CheckMark.png") : StockResources.GetImage(StockImages.Warning).Resize(26, 26, InterpolationMode.HighQualityBicubic);
                 Rectangle boundingbox;
                 int imageHeight;
                 using (image)

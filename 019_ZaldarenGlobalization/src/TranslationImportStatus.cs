@@ -5,6 +5,7 @@ namespace Zaldaren.Globalization
     /// </summary>
     public enum TranslationImportStatus
     {
+        None,
         SaveProgress,
         LoadProgress,
         Report,

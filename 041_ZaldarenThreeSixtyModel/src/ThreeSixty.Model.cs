@@ -172,7 +172,8 @@ namespace Zaldaren.ThreeSixty.Model
         Stable,
         Perpetual,
         Rolling,
-        Master
+        Master,
+        PrivateBeta
     }
 
     /// <summary>

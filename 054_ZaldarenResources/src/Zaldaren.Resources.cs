@@ -6857,6 +6857,10 @@ namespace Zaldaren.Resources
         RotateFlipCropVid,
         MediaVolumeFull,
         ImagesColorChange,
-        RedEyeCorrectionLarge
+        RedEyeCorrectionLarge,
+        Status,
+        Logs,
+        InternalTools,
+        DeleteSmall
     }
 }

@@ -44,7 +44,7 @@ namespace Zaldaren.ThreeSixty.Design
             builder.RegisterType<ApiGroupDefinitionProvider>().As<IApiGroupDefinitionProvider>().SingleInstance();
             builder.RegisterType<ApiDiagnostic>().As<IApiDiagnostic>();
             builder.RegisterType<ApiDiagnosticGroup>().As<IApiDiagnosticGroup>();
-            builder.RegisterType<ApiDiagnosticProvider>().As<IApiDiagnosticProvider>().SingleInstance();
+            builder.RegisterType<Zaldaren.ThreeSixty.App.ViewModel.Internal.ApiDiagnosticProvider>().As<IApiDiagnosticProvider>().SingleInstance();
             builder.Register(_ =>
             {
                 // Redirects are not followed, so route discovery sees each response as the first

@@ -25,14 +25,14 @@ internal sealed partial class ApiDiagnosticProvider : NotifyPropertyChangedSourc
 
     private readonly IConnection connection;
     private readonly IDiagnostics diagnostics;
-    private readonly IApiGroupDefinitionProvider groupDefinitionProvider;
+    private readonly Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel.IApiGroupDefinitionProvider groupDefinitionProvider;
     private readonly ApiDiagnosticGroup apiDiagnosticGroupFactory;
     private readonly ApiDiagnostic apiDiagnosticFactory;
 
     public ApiDiagnosticProvider(
         IConnection connection,
         IDiagnostics diagnostics,
-        IApiGroupDefinitionProvider groupDefinitionProvider,
+        Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel.IApiGroupDefinitionProvider groupDefinitionProvider,
         ApiDiagnosticGroup apiDiagnosticGroupFactory,
         ApiDiagnostic apiDiagnosticFactory,
         int refreshDelaySeconds = RefreshDelaySeconds)
@@ -106,15 +106,15 @@ internal sealed partial class ApiDiagnosticProvider : NotifyPropertyChangedSourc
 
     private void UpdateTestProgress()
     {
-        var valueIfGroupTestEnded = 1 * this.ApiDiagnosticGroups.Count(apiDiagnosticGroup => apiDiagnosticGroup.DiagnosticStatus != Status.NotStarted);
+        var valueIfGroupTestEnded = 1 * this.ApiDiagnosticGroups.Count(apiDiagnosticGroup => apiDiagnosticGroup.DiagnosticStatus != ApiDiagnosticStatus.Loading);
 
         var testedApiDiagnostics = this.ApiDiagnosticGroups.SelectMany(apiDiagnosticGroup => apiDiagnosticGroup.ApiDiagnostics)
                                                            .ToArray();
 
-        var testedApiDiagnosticCount = testedApiDiagnostics.Count(apiDiagnostic => apiDiagnostic.DiagnosticStatus != Status.NotStarted);
+        var testedApiDiagnosticCount = testedApiDiagnostics.Count(apiDiagnostic => apiDiagnostic.DiagnosticStatus != ApiDiagnosticStatus.Loading);
 
         // Counts groups and diagnostics alike as units of work, each counted done once its status
-        // leaves NotStarted. With 2 groups of 3 and 4 diagnostics, one group started and 5
+        // leaves Loading. With 2 groups of 3 and 4 diagnostics, one group started and 5
         // diagnostics started gives (1 + 5) / (2 + 7) * 100 = 66, truncated by the int cast. With
         // no diagnostics at all the result is 100.
         var value = !testedApiDiagnostics.Any() ? MaxProgressValue

@@ -330,7 +330,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
         private static Page CalculateNewPage(SignInResult newSignInResult)
         {
             Page? page = null;
-            Switch<SignInResult>.On(newSignInResult, @switch =>
+            global::Zaldaren.ContentLibrary.ViewModel.Internal.Switch<SignInResult>.On(newSignInResult, @switch =>
             {
                 @switch
                     .Case(SignInResult.SignedIn, () => page = Page.Main)

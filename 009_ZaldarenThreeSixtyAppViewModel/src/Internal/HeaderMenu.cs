@@ -97,7 +97,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
             // when the menu is built.
             ProfileAndAccount = menuItemFactory.Create(Resources.ProfileAndAccount, new Command(() => urlHandler.Open(() => ProductsAndAccountUri, true)));
             Preferences = menuItemFactory.Create(Resources.PreferencesDotDotDot, new Command(preferencesPage.Show));
-            SignOut = menuItemFactory.Create(Resources.SignOut, new AsyncCommand(() => applicationState.SignOutAsync()));
+            SignOut = menuItemFactory.Create(Resources.SignOut, new AsyncCommand(() => applicationState.SignOutAsync(isUserInitiated: true)));
             Separator = menuItemFactory.CreateSeparator();
             // The command does nothing when run; the item is only added to the menu in debug
             // builds.
@@ -145,22 +145,22 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
                         ProblemSimulatorThrowExceptionOnSignIn,
                         new AsyncCommand(
                             () => applicationState.ClientProblemSimulator
-                                .RunServiceScenarioAsync(ServiceProblemSimulatorScenario.ThrowExceptionOnSignIn))),
+                                .RunServiceScenarioAsync(ServiceProblemSimulatorScenario.ExceptionWhileSigningIn))),
                     ThrowExceptionOnSignOut = menuItemFactory.Create(
                         ProblemSimulatorThrowExceptionOnSignOut,
                         new AsyncCommand(
                             () => applicationState.ClientProblemSimulator
-                                .RunServiceScenarioAsync(ServiceProblemSimulatorScenario.ThrowExceptionOnSignOut))),
+                                .RunServiceScenarioAsync(ServiceProblemSimulatorScenario.ExceptionWhileSigningOut))),
                     DropDesktopAppConnections = menuItemFactory.Create(
                         ProblemSimulatorDropDesktopAppConnections,
                         new AsyncCommand(
                             () => applicationState.ClientProblemSimulator
                                 .RunServiceScenarioAsync(ServiceProblemSimulatorScenario
-                                    .DropAllDesktopAppConnections))),
+                                    .DropDesktopAppConnections))),
                     DropStorylineConnections = menuItemFactory.Create(
                         ProblemSimulatorDropStorylineConnections,
                         new AsyncCommand(() => applicationState.ClientProblemSimulator
-                            .RunServiceScenarioAsync(ServiceProblemSimulatorScenario.DropAllStorylineConnections))),
+                            .RunServiceScenarioAsync(ServiceProblemSimulatorScenario.DropStorylineConnections))),
                     TerminateIpcChannel = menuItemFactory.Create(
                         ProblemSimulatorTerminateIpcChannel,
                         new AsyncCommand(

@@ -22,11 +22,10 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
         {
             get
             {
-                // Resource names differ from the enum members: Alpha maps to the Canary string and
-                // Beta to the Dev string.
+                // Resource names differ from the enum members: Beta maps to the Dev string.
                 switch (this.productChannel)
                 {
-                    case ProductChannel.Alpha:
+                    case ProductChannel.Canary:
                         return Properties.Resources.Canary;
                     case ProductChannel.Beta:
                         return Properties.Resources.Dev;
@@ -46,12 +45,12 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
                 // would show an empty label or hide a named one.
                 switch (this.productChannel)
                 {
-                    case ProductChannel.Alpha:
+                    case ProductChannel.Canary:
                     case ProductChannel.Beta:
                     case ProductChannel.PrivateBeta:
                         return Visibility.Visible;
 
-                    case ProductChannel.Production:
+                    case ProductChannel.Stable:
                         return Visibility.Collapsed;
                     default:
                         return Visibility.Collapsed;

@@ -129,7 +129,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
                         // parameters added. Anything else, including null, opens preferences
                         // instead.
                         if (Uri.TryCreate((string) param, UriKind.Absolute, out var uri))
-                            urlHandler.Open(uri, addQueryParameters: true);
+                            urlHandler.Open(uri);
                         else
                             preferencesPage.Show();
                     });

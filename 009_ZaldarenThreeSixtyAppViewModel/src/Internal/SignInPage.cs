@@ -118,7 +118,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
             
             signInModalImpl = new SignInModalImpl(ssoCommand);
 
-            CreateZaldarenId = new Command(() => urlHandler.Open(urls.CreateZaldarenId, addQueryParameters: true));
+            CreateZaldarenId = new Command(() => urlHandler.Open(urls.CreateZaldarenId));
         }
 
         public async Task UpdateAsync(ISession newSession)

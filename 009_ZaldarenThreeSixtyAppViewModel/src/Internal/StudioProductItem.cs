@@ -1,11 +1,11 @@
+namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
+
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.ThreeSixty.Common.Deployment;
 using Zaldaren.ThreeSixty.Design.Deployment.ViewModel;
 using Zaldaren.ThreeSixty.Design.ViewModel;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Wpf.ViewModel;
-
-namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
 
 /// <summary>
 /// Product item whose button menu is exposed only in the NotInstalled and InstallComplete states.
@@ -29,7 +29,7 @@ internal sealed class StudioProductItem : DesktopProductItem
         }
     }
 
-    public StudioProductItem(IProduct product, ILatestDesktopProduct latestDesktopProduct, ILabel channelLabel, IProductItemButton productItemButton, IProgressBar progressBar, IProductMenuItems productMenuItems, IMenuItems buttonMenuItems, IProductItemLogo productItemLogo, IMessageDispatcher messageDispatcher, IProductStatusLabel productStatusLabel, IIs32BitEnabledSetting is32BitEnabledSetting)
+    public StudioProductItem(IProduct product, ILatestDesktopProduct latestDesktopProduct, ILabel channelLabel, IProductItemButton productItemButton, IProgressBar progressBar, IProductMenuItems productMenuItems, IMenuItems buttonMenuItems, IProductItemLogo productItemLogo, IMessageDispatcher messageDispatcher, IProductStatusLabel productStatusLabel, Common.Deployment.IIs32BitEnabledSetting is32BitEnabledSetting)
         : base(product, latestDesktopProduct, channelLabel, productItemButton, progressBar, productMenuItems, productItemLogo, messageDispatcher, productStatusLabel, is32BitEnabledSetting)
     {
         this.buttonMenuItems = buttonMenuItems;

@@ -277,5 +277,294 @@ namespace Zaldaren.Wpf.Properties {
                 return ResourceManager.GetString("YouMustBeSignedInToAccessThisApi", resourceCulture);
             }
         }
+
+        public static string TranslationProgressCollapse {
+            get {
+                return ResourceManager.GetString("TranslationProgressCollapse", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressExpand {
+            get {
+                return ResourceManager.GetString("TranslationProgressExpand", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressCancellingUpdates {
+            get {
+                return ResourceManager.GetString("TranslationProgressCancellingUpdates", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressCancellingImports {
+            get {
+                return ResourceManager.GetString("TranslationProgressCancellingImports", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressCancellingTranslations {
+            get {
+                return ResourceManager.GetString("TranslationProgressCancellingTranslations", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressUpdatingHeaderOneLanguage {
+            get {
+                return ResourceManager.GetString("TranslationProgressUpdatingHeaderOneLanguage", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressUpdatingHeader {
+            get {
+                return ResourceManager.GetString("TranslationProgressUpdatingHeader", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressImportingHeaderOneLanguage {
+            get {
+                return ResourceManager.GetString("TranslationProgressImportingHeaderOneLanguage", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressImportingHeader {
+            get {
+                return ResourceManager.GetString("TranslationProgressImportingHeader", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressTranslatingHeaderOneLanguage {
+            get {
+                return ResourceManager.GetString("TranslationProgressTranslatingHeaderOneLanguage", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressTranslatingHeader {
+            get {
+                return ResourceManager.GetString("TranslationProgressTranslatingHeader", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressCancelUpdates {
+            get {
+                return ResourceManager.GetString("TranslationProgressCancelUpdates", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressCancelImports {
+            get {
+                return ResourceManager.GetString("TranslationProgressCancelImports", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressCancelTranslation {
+            get {
+                return ResourceManager.GetString("TranslationProgressCancelTranslation", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressLanguagesComplete {
+            get {
+                return ResourceManager.GetString("TranslationProgressLanguagesComplete", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressCourseTextUpdates {
+            get {
+                return ResourceManager.GetString("TranslationProgressCourseTextUpdates", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressCourseTextTranslation {
+            get {
+                return ResourceManager.GetString("TranslationProgressCourseTextTranslation", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressMediaUpdates {
+            get {
+                return ResourceManager.GetString("TranslationProgressMediaUpdates", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressMediaTranslation {
+            get {
+                return ResourceManager.GetString("TranslationProgressMediaTranslation", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressFinalizing {
+            get {
+                return ResourceManager.GetString("TranslationProgressFinalizing", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressCourseTextImports {
+            get {
+                return ResourceManager.GetString("TranslationProgressCourseTextImports", resourceCulture);
+            }
+        }
+
+        public static string TranslationProgressMediaImports {
+            get {
+                return ResourceManager.GetString("TranslationProgressMediaImports", resourceCulture);
+            }
+        }
+
+        public static string AllLogsDeletedSuccessfully {
+            get {
+                return ResourceManager.GetString("AllLogsDeletedSuccessfully", resourceCulture);
+            }
+        }
+
+        public static string ApiOverrides {
+            get {
+                return ResourceManager.GetString("ApiOverrides", resourceCulture);
+            }
+        }
+
+        public static string Cache {
+            get {
+                return ResourceManager.GetString("Cache", resourceCulture);
+            }
+        }
+
+        public static string ClearCache {
+            get {
+                return ResourceManager.GetString("ClearCache", resourceCulture);
+            }
+        }
+
+        public static string ClearCachePrompt {
+            get {
+                return ResourceManager.GetString("ClearCachePrompt", resourceCulture);
+            }
+        }
+
+        public static string DeleteLogs {
+            get {
+                return ResourceManager.GetString("DeleteLogs", resourceCulture);
+            }
+        }
+
+        public static string DeleteLogsPrompt {
+            get {
+                return ResourceManager.GetString("DeleteLogsPrompt", resourceCulture);
+            }
+        }
+
+        public static string DiagnosticInformationCopiedToClipboard {
+            get {
+                return ResourceManager.GetString("DiagnosticInformationCopiedToClipboard", resourceCulture);
+            }
+        }
+
+        public static string DiagnosticMessagesCopiedToClipboard {
+            get {
+                return ResourceManager.GetString("DiagnosticMessagesCopiedToClipboard", resourceCulture);
+            }
+        }
+
+        public static string InternalTools {
+            get {
+                return ResourceManager.GetString("InternalTools", resourceCulture);
+            }
+        }
+
+        public static string InvalidApiUriOverrides {
+            get {
+                return ResourceManager.GetString("InvalidApiUriOverrides", resourceCulture);
+            }
+        }
+
+        public static string LatestMessages {
+            get {
+                return ResourceManager.GetString("LatestMessages", resourceCulture);
+            }
+        }
+
+        public static string LocalData {
+            get {
+                return ResourceManager.GetString("LocalData", resourceCulture);
+            }
+        }
+
+        public static string LocalDataDeletedSuccessfully {
+            get {
+                return ResourceManager.GetString("LocalDataDeletedSuccessfully", resourceCulture);
+            }
+        }
+
+        public static string Logs {
+            get {
+                return ResourceManager.GetString("Logs", resourceCulture);
+            }
+        }
+
+        public static string NetworkRequestFailed {
+            get {
+                return ResourceManager.GetString("NetworkRequestFailed", resourceCulture);
+            }
+        }
+
+        public static string Options {
+            get {
+                return ResourceManager.GetString("Options", resourceCulture);
+            }
+        }
+
+        public static string RestartDesktopServicePrompt {
+            get {
+                return ResourceManager.GetString("RestartDesktopServicePrompt", resourceCulture);
+            }
+        }
+
+        public static string RestartRequired {
+            get {
+                return ResourceManager.GetString("RestartRequired", resourceCulture);
+            }
+        }
+
+        public static string Save {
+            get {
+                return ResourceManager.GetString("Save", resourceCulture);
+            }
+        }
+
+        public static string SaveApiUriOverrides {
+            get {
+                return ResourceManager.GetString("SaveApiUriOverrides", resourceCulture);
+            }
+        }
+
+        public static string SomeLogsFailedToDelete {
+            get {
+                return ResourceManager.GetString("SomeLogsFailedToDelete", resourceCulture);
+            }
+        }
+
+        public static string Status {
+            get {
+                return ResourceManager.GetString("Status", resourceCulture);
+            }
+        }
+
+        public static string StorylineIsRunning {
+            get {
+                return ResourceManager.GetString("StorylineIsRunning", resourceCulture);
+            }
+        }
+
+        public static string StorylineIsRunningTryAgain {
+            get {
+                return ResourceManager.GetString("StorylineIsRunningTryAgain", resourceCulture);
+            }
+        }
+
+        public static string SyncFailed {
+            get {
+                return ResourceManager.GetString("SyncFailed", resourceCulture);
+            }
+        }
     }
 }
+

@@ -140,16 +140,16 @@ public sealed class TranslationProgressCardViewModel : NotifyPropertyChangedSour
         this.IsHeaderAnimating = true;
         this.HeaderText = progressSnapshot.IsCancelling ? progressSnapshot.Operation switch
         {
-            TranslationOperation.Updating => Resources.TranslationProgressCancellingUpdates,
-            TranslationOperation.Importing => Resources.TranslationProgressCancellingImports,
+            TranslationOperation.Update => Resources.TranslationProgressCancellingUpdates,
+            TranslationOperation.Import => Resources.TranslationProgressCancellingImports,
             _ => Resources.TranslationProgressCancellingTranslations,
         } :
             progressSnapshot.Operation switch
             {
-                TranslationOperation.Updating => LanguageCountHeader(progressSnapshot.TotalLanguages,
+                TranslationOperation.Update => LanguageCountHeader(progressSnapshot.TotalLanguages,
                     Resources.TranslationProgressUpdatingHeaderOneLanguage,
                     Resources.TranslationProgressUpdatingHeader),
-                TranslationOperation.Importing => LanguageCountHeader(progressSnapshot.TotalLanguages,
+                TranslationOperation.Import => LanguageCountHeader(progressSnapshot.TotalLanguages,
                     Resources.TranslationProgressImportingHeaderOneLanguage,
                     Resources.TranslationProgressImportingHeader),
                 _ => LanguageCountHeader(progressSnapshot.TotalLanguages,
@@ -175,8 +175,8 @@ public sealed class TranslationProgressCardViewModel : NotifyPropertyChangedSour
 
         this.CancelText = progressSnapshot.Operation switch
         {
-            TranslationOperation.Updating => Resources.TranslationProgressCancelUpdates,
-            TranslationOperation.Importing => Resources.TranslationProgressCancelImports,
+            TranslationOperation.Update => Resources.TranslationProgressCancelUpdates,
+            TranslationOperation.Import => Resources.TranslationProgressCancelImports,
             _ => Resources.TranslationProgressCancelTranslation,
         };
         this.CanCancel = progressSnapshot.CanCancel;
@@ -335,12 +335,12 @@ public sealed class TranslationProgressCardViewModel : NotifyPropertyChangedSour
 
         // Imports have no finalizing row, so a null snapshot after an import hides the card at
         // once, because FinalizingState is not Complete.
-        if (progressSnapshot.Operation == TranslationOperation.Importing)
+        if (progressSnapshot.Operation == TranslationOperation.Import)
         {
             return CreateImportSteps(progressSnapshot);
         }
 
-        var updatesCourse = progressSnapshot.Operation == TranslationOperation.Updating;
+        var updatesCourse = progressSnapshot.Operation == TranslationOperation.Update;
         var steps = new List<RunStep>
         {
             new(updatesCourse ?

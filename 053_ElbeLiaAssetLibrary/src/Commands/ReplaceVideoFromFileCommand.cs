@@ -6,6 +6,8 @@ using System.Threading.Tasks;
 
 namespace ElbeLia.AssetLibrary.Commands
 {
+    using VideoImportSource = Zaldaren.Design.Video.VideoImportSource;
+
     /// <summary>
     /// Command specific for Replacing an video from a file
     /// </summary>
@@ -27,7 +29,7 @@ namespace ElbeLia.AssetLibrary.Commands
                 this.replacementVideoFunc(replacementVideo.Value, VideoImportSource.File);
                 // The event name is fixed for this command, unlike the stock-content commands,
                 // which take it from their caller.
-                Instances.Analytics.Track("media-library-replace", new Dictionary<string, object>
+                Zaldaren.Instances.Analytics.Track("media-library-replace", new Dictionary<string, object>
                 {
                         { "media-library-type", "video" },
                         { "media-library-import-source", "file" }

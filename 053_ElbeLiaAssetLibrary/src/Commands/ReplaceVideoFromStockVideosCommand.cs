@@ -7,6 +7,8 @@ using System.Threading.Tasks;
 
 namespace ElbeLia.AssetLibrary.Commands
 {
+    using VideoImportSource = Zaldaren.Design.Video.VideoImportSource;
+
 
 
     /// <summary>
@@ -37,7 +39,7 @@ namespace ElbeLia.AssetLibrary.Commands
             {
                 // Tagged as content library so the receiver can tell it from a file import.
                 this.replacementVideoFunc(replacementVideo.Value, VideoImportSource.ContentLibrary);
-                Instances.Analytics.Track(analyticsEventName, new Dictionary<string, object>
+                Zaldaren.Instances.Analytics.Track(analyticsEventName, new Dictionary<string, object>
                 {
                         { "media-library-type", "video" },
                         { "media-library-import-source", "content library" }

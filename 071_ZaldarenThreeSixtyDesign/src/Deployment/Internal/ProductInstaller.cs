@@ -95,7 +95,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
                         var downloadResult = await productDownloader.DownloadAsync(product, version).ConfigureAwait(false);
                         switch (downloadResult)
                         {
-                            case DownloadResultStatus.Cancelled:
+                            case DownloadResultStatus.Canceled:
                                 {
                                     logger.Information("InstallAsync({Product}, {ProductVersion}) download {DownloadStatus}", product, version, downloadResult);
 
@@ -109,7 +109,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
                                     result = ProductOperationResult.DownloadFailed(product, version);
                                     break;
                                 }
-                            case DownloadResultStatus.Successful:
+                            case DownloadResultStatus.Succeeded:
                                 {
                                     logger.Information("InstallAsync({Product}, {ProductVersion}) download {DownloadStatus}", product, version, downloadResult);
                                     var filePath = productService.GetInstallerPath(product, version);
@@ -182,7 +182,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
 
                                         break;
                                     }
-                                    catch (InstallerService.InstallServiceException ex)
+                                    catch (InstallServiceException ex)
                                     {
                                         messageBox.Show(Resources.InstallFailure, string.Format(Resources.InstallFailureFormat, product.Name, inProductContent.GetUrl(InProductContentId.DebugProductInstallerFails)));
                                         result = ProductOperationResult.InstallFailed(product, version, ex);
@@ -255,7 +255,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
                         var downloadResult = await productDownloader.DownloadAsync(meta).ConfigureAwait(false);
                         switch (downloadResult)
                         {
-                            case DownloadResultStatus.Cancelled:
+                            case DownloadResultStatus.Canceled:
                                 {
                                     logger.Information("InstallAsync({Product}, {Meta}) download {DownloadStatus}", product, meta, downloadResult);
 
@@ -269,7 +269,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
                                     result = ProductOperationResult.DownloadFailed(meta, product);
                                     break;
                                 }
-                            case DownloadResultStatus.Successful:
+                            case DownloadResultStatus.Succeeded:
                                 {
                                     logger.Information("InstallAsync({Product}, {Meta}) download {DownloadStatus}", product, meta, downloadResult);
                                     var filePath = productService.GetInstallerPath(meta);
@@ -336,7 +336,8 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
                                                                                                                             ((IArchitectureAwareProduct)meta).PlatformArchitecture :
                                                                                                                             Architecture.X86,
                                                                                                                         ProductInstallOperation.Install,
-                                                                                                                        ProductInstallationArguments.GetInstallArguments(product))
+                                                                                                                        ProductInstallationArguments.GetInstallArguments(product),
+                                                                                                                        true)
                                                                                                           .ConfigureAwait(false);
                                                                                 },
                                                                        ProductInstallOperation.Install,
@@ -346,7 +347,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
 
                                         break;
                                     }
-                                    catch (InstallerService.InstallServiceException ex)
+                                    catch (InstallServiceException ex)
                                     {
                                         messageBox.Show(Resources.InstallFailure, string.Format(Resources.InstallFailureFormat, meta.Name, inProductContent.GetUrl(InProductContentId.DebugProductInstallerFails)));
                                         result = ProductOperationResult.InstallFailed(meta, product, ex);
@@ -457,14 +458,15 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
                                                                                                                 product.Channel,
                                                                                                                 architecture,
                                                                                                                 ProductInstallOperation.Uninstall,
-                                                                                                                ProductInstallationArguments.GetUninstallArguments(product))
+                                                                                                                ProductInstallationArguments.GetUninstallArguments(product),
+                                                                                                                true)
                                                                                                   .ConfigureAwait(false);
                                                                         },
                                                                ProductInstallOperation.Uninstall,
                                                                delegateProgress)
                                                           .ConfigureAwait(false);
                     }
-                    catch (InstallerService.InstallServiceException ex)
+                    catch (InstallServiceException ex)
                     {
                         messageBox.Show(Resources.UninstallFailure, string.Format(Resources.UninstallFailureFormat, product.Name, inProductContent.GetUrl(InProductContentId.DebugProductUninstallerFails)));
                         productOperationResult = ProductOperationResult.UninstallFailed(product, version, ex);
@@ -545,14 +547,15 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
                                                                             await installerService.ExecuteAsync(filePath,
                                                                                                                 product,
                                                                                                                 ProductInstallOperation.Uninstall,
-                                                                                                                ProductInstallationArguments.GetUninstallArguments(product))
+                                                                                                                ProductInstallationArguments.GetUninstallArguments(product),
+                                                                                                                true)
                                                                                                   .ConfigureAwait(false);
                                                                         },
                                                                ProductInstallOperation.Uninstall,
                                                                delegateProgress)
                                                           .ConfigureAwait(false);
                     }
-                    catch (InstallerService.InstallServiceException ex)
+                    catch (InstallServiceException ex)
                     {
                         messageBox.Show(Resources.UninstallFailure, string.Format(Resources.UninstallFailureFormat, product.Name, inProductContent.GetUrl(InProductContentId.DebugProductUninstallerFails)));
                         productOperationResult = ProductOperationResult.UninstallFailed(product, version, ex);
@@ -591,7 +594,8 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
                                       filePath,
                                       product,
                                       ProductInstallOperation.Install,
-                                      ProductInstallationArguments.GetInstallArguments(product))
+                                      ProductInstallationArguments.GetInstallArguments(product),
+                                                                                                                        true)
                                   .ConfigureAwait(false);
         }
 
@@ -618,7 +622,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
             // This is invoked on the calling thread. Because of the ConfigureAwait(false) calls
             // before it, that may not be the UI thread, so WPF handlers must marshal any UI work
             // themselves.
-            Completed?.Invoke(this, Model.EventArgs.Create(productOperationResult));
+            Completed?.Invoke(this, EventArgs.Create(productOperationResult));
         }
     }
 }

@@ -1111,10 +1111,10 @@ namespace Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel
         {
             return messageType switch
             {
-                DiagnosticLogMessageType.Default => string.Empty,
-                DiagnosticLogMessageType.NetworkRequest => Strings.NetworkRequestFailed,
-                DiagnosticLogMessageType.Download => Strings.DownloadFailed,
-                DiagnosticLogMessageType.Sync => Strings.SyncFailed,
+                DiagnosticLogMessageType.Unknown => string.Empty,
+                DiagnosticLogMessageType.NetworkRequestFailed => Strings.NetworkRequestFailed,
+                DiagnosticLogMessageType.DownloadFailed => Strings.DownloadFailed,
+                DiagnosticLogMessageType.SyncFailed => Strings.SyncFailed,
                 _ => throw new ArgumentOutOfRangeException(nameof(messageType), messageType, null)
             };
         }

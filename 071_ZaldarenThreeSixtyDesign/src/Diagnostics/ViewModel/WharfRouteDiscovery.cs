@@ -191,5 +191,73 @@ namespace Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel
             var index = resourceName.LastIndexOf('@');
             return index < 0 ? string.Empty : resourceName.Substring(index + 1);
         }
+    
+
+        /// <summary>
+        /// Decodes the body of a Go interpreted string literal (the rule syntax of the router):
+        /// the one-letter escapes, octal \NNN, \xNN, \uNNNN and \UNNNNNNNN. An unknown or short
+        /// escape gives null.
+        /// </summary>
+        private static string? DecodeGoString(string quoted)
+        {
+            var bytes = new List<byte>();
+            for (var i = 0; i < quoted.Length; i++)
+            {
+                var c = quoted[i];
+                if (c != '\\')
+                {
+                    bytes.AddRange(System.Text.Encoding.UTF8.GetBytes(c.ToString()));
+                    continue;
+                }
+
+                if (++i >= quoted.Length) return null;
+                switch (quoted[i])
+                {
+                    case 'a': bytes.Add(7); break;
+                    case 'b': bytes.Add(8); break;
+                    case 'f': bytes.Add(12); break;
+                    case 'n': bytes.Add(10); break;
+                    case 'r': bytes.Add(13); break;
+                    case 't': bytes.Add(9); break;
+                    case 'v': bytes.Add(11); break;
+                    case '\\': bytes.Add((byte)'\\'); break;
+                    case '"': bytes.Add((byte)'"'); break;
+                    case 'x':
+                        if (!TryReadNumber(quoted, i + 1, 2, 16, out var hexByte)) return null;
+                        bytes.Add((byte)hexByte);
+                        i += 2;
+                        break;
+                    case 'u':
+                    case 'U':
+                        var digits = quoted[i] == 'u' ? 4 : 8;
+                        if (!TryReadNumber(quoted, i + 1, digits, 16, out var codePoint)
+                            || codePoint > 0x10FFFF || (codePoint >= 0xD800 && codePoint <= 0xDFFF)) return null;
+                        bytes.AddRange(System.Text.Encoding.UTF8.GetBytes(char.ConvertFromUtf32(codePoint)));
+                        i += digits;
+                        break;
+                    default:
+                        if (!TryReadNumber(quoted, i, 3, 8, out var octalByte) || octalByte > 255) return null;
+                        bytes.Add((byte)octalByte);
+                        i += 2;
+                        break;
+                }
+            }
+
+            return System.Text.Encoding.UTF8.GetString(bytes.ToArray());
+        }
+
+        private static bool TryReadNumber(string text, int start, int length, int radix, out int value)
+        {
+            value = 0;
+            if (start + length > text.Length) return false;
+            for (var i = start; i < start + length; i++)
+            {
+                var digit = radix == 8 ? text[i] - '0' : Uri.IsHexDigit(text[i]) ? Uri.FromHex(text[i]) : -1;
+                if (digit < 0 || digit >= radix) return false;
+                value = value * radix + digit;
+            }
+
+            return true;
+        }
     }
 }
