@@ -1,11 +1,11 @@
 using System.Collections.Generic;
-using Zaldaren.ThreeSixty.Model;
+using Zaldaren.ThreeSixty.Common.Deployment;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
 
 /// <summary>
 /// The installed products that have an update.
 /// </summary>
-internal interface IOutOfDateProducts : IEnumerable<IProduct>
+internal interface IOutOfDateProducts : IEnumerable<IInstallableProduct>
 {
 }
