@@ -77,6 +77,14 @@ namespace ICSharpCode.AvalonEdit
             set => document.Text = value ?? string.Empty;
         }
 
+        /// <summary>The number of lines of the text (an empty text has one).</summary>
+        public int LineCount => document.Text.Split('\n').Length;
+
+        /// <summary>Scrolls to the end of the text; the stand-in shows no text, so there is nothing to move.</summary>
+        public void ScrollToEnd()
+        {
+        }
+
         public bool WordWrap
         {
             get => (bool)GetValue(WordWrapProperty);
@@ -253,6 +261,29 @@ namespace ICSharpCode.AvalonEdit.Editing
     /// <summary>The editor's text area, the element that takes the keyboard focus; it draws nothing here.</summary>
     public class TextArea : Control
     {
+        public TextArea()
+        {
+            TextView = new ICSharpCode.AvalonEdit.Rendering.TextView(this);
+        }
+
+        /// <summary>The view that would lay the text out.</summary>
+        public ICSharpCode.AvalonEdit.Rendering.TextView TextView { get; }
+    }
+}
+
+namespace ICSharpCode.AvalonEdit.Rendering
+{
+    /// <summary>The text area's layout: the height of a line in the area's font.</summary>
+    public sealed class TextView
+    {
+        private readonly System.Windows.Controls.Control textArea;
+
+        public TextView(System.Windows.Controls.Control textArea)
+        {
+            this.textArea = textArea;
+        }
+
+        public double DefaultLineHeight => textArea.FontSize * textArea.FontFamily.LineSpacing;
     }
 }
 
@@ -343,6 +374,21 @@ namespace ICSharpCode.AvalonEdit.Highlighting
 
             return color;
         }
+    }
+
+    /// <summary>The highlightings the editor knows, by name (their rule sets are empty here).</summary>
+    public sealed class HighlightingManager
+    {
+        private static readonly string[] Names = { "XmlDoc", "C#", "JavaScript", "HTML", "ASP/XHTML", "Boo", "Coco", "CSS", "C++", "Java", "Patch", "PowerShell", "PHP", "Python", "TeX", "TSQL", "VB", "XML", "MarkDown", "Json" };
+
+        private HighlightingManager()
+        {
+            HighlightingDefinitions = Array.AsReadOnly(Array.ConvertAll(Names, name => (IHighlightingDefinition)new NamedHighlightingDefinition(name)));
+        }
+
+        public static HighlightingManager Instance { get; } = new HighlightingManager();
+
+        public System.Collections.ObjectModel.ReadOnlyCollection<IHighlightingDefinition> HighlightingDefinitions { get; }
     }
 
     /// <summary>Turns a highlighting's name into its definition.</summary>
