@@ -7344,5 +7344,9 @@ namespace Zaldaren.Resources
         icon16x16_size,
         mouseCursor16x16,
         return16
+        Status,
+        Logs,
+        InternalTools,
+        DeleteSmall
     }
 }
