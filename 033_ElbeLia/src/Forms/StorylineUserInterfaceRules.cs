@@ -2,7 +2,7 @@ namespace ElbeLia.Forms;
 
 using Zaldaren.Design;
 
-using Windows.Forms;
+using Zaldaren.Windows.Forms;
 
 public sealed class StorylineUserInterfaceRules : IUserInterfaceRules
 {

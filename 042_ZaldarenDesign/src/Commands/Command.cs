@@ -28,6 +28,12 @@ public static class Command
 
     public static T GetCommand<T>() => Commands == null ? default : Commands.GetCommand<T>();
 
+    /// <summary>Loads the command classes of the design part's own assembly into the program's command set.</summary>
+    public static void LoadExecutingAssemblyCommands() => LoadFromAssembly(typeof(Command).Assembly);
+
+    /// <summary>Loads the command classes of the assembly into the program's command set.</summary>
+    public static void LoadFromAssembly(System.Reflection.Assembly assembly) => Commands?.LoadFromAssembly(assembly);
+
     /// <summary>True when the project was opened (or the open goes on); false when it failed or was cancelled.</summary>
     public static bool CheckOpenResult(OpenResult result, string fileName) =>
         result == OpenResult.Success || result == OpenResult.Continue;

@@ -48,7 +48,7 @@ public static class Host
             SR.AddStockResources(SharedDesignResources.ResourceManager);
             SR.AddStockResources(StorylineCaptureResources.ResourceManager);
 
-            if (!Factory.Initialize(Instances.ErrorReporter))
+            if (!Factory.Initialize(Zaldaren.Instances.ErrorReporter))
             {
                 return false;
             }
