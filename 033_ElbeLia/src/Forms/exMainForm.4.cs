@@ -9,6 +9,7 @@ using Zaldaren.Design.Commands.Ribbon;
 using ElbeLia;
 using ElbeLia.Commands;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Capture.Recording;
 using System.Xml;
 using System.Drawing;
@@ -21,7 +22,7 @@ using Zaldaren.Design.UI;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Drawing;
 using Zaldaren.Ribbon;
-using Zaldaren.Design.Rules;
+using static Zaldaren.Design.Rules;
 using Zaldaren.Windows.Forms.Instances;
 using Zaldaren.Windows.Forms.Controls;
 using Zaldaren.ThreeSixty.Model;
@@ -407,7 +408,7 @@ namespace ElbeLia.Forms
             Command.GetCommand<RibbonSaveAndReturnCommand>().Update(null);
         }
 
-        protected override void RestoreUndoGroupContext(Undo.IUndoGroupContext context)
+        protected internal override void RestoreUndoGroupContext(Undo.IUndoGroupContext context)
         {
             ExSlideView.SceneView.RestoreUndoGroupContext(context);
         }

@@ -1,3 +1,4 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 namespace ElbeLia.Shapes.Controls
 {
     using Zaldaren.Enums;

@@ -1,5 +1,7 @@
 namespace ElbeLia.Shapes.Interactions;
 
+using CaptureResources = ElbeLia.Properties.CaptureResources;
+using Zaldaren;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

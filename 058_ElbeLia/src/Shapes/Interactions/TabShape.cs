@@ -1,3 +1,6 @@
+using Bridgewater = Zaldaren.Bridgewater;
+using Enums = Zaldaren.Enums;
+using Zaldaren;
 using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Interactions.Tabs;
