@@ -9,7 +9,8 @@ namespace Zaldaren.Design;
 /// <summary>
 /// The design part's services: the program's command list, the variable validator and the video
 /// analytics tracker, each put in its <see cref="Instances"/> slot when the container is built,
-/// the undo manager of the current project for what records undoable changes, and the Reach 360
+/// the undo manager of the current project for what records undoable changes, the registry of the
+/// program's commands, and the Reach 360
 /// publishing services.
 /// </summary>
 public sealed class Module : Autofac.Module
@@ -23,6 +24,7 @@ public sealed class Module : Autofac.Module
         builder.RegisterAutoActivatingSingleton<VideoAnalyticsTracker>(e => Instances.VideoAnalyticsTracker = e.Instance);
 
         builder.RegisterType<Internal.UndoManagerProvider>().As<Zaldaren.Undo.IUndoManagerProvider>().SingleInstance();
+        builder.RegisterType<CommandRegistry>().As<ICommandRegistry>().SingleInstance();
 
         builder.RegisterModule<Publish.ReachThreeSixty.Module>();
     }
