@@ -441,7 +441,7 @@ public interface ISlideBase : Zaldaren.Timeline.Model.ITimeCollectionItem,
     /// </summary>
     void SelectAll(ulong reason);
     void SuspendThumbnailUpdate();
-    void ResumeThumbnailUpdate(bool update);
+    void ResumeThumbnailUpdate(bool update = false);
     void SetName(string name);
     void ResetAppearance();
     /// <summary>

@@ -760,7 +760,7 @@ public abstract partial class SlideBase : TimeCollectionItem, ISlideBase, ISlide
     /// <summary>
     /// Resumes the thumbnail update.
     /// </summary>
-    public virtual void ResumeThumbnailUpdate(bool update)
+    public virtual void ResumeThumbnailUpdate(bool update = false)
     {
         // Counts pair with SuspendThumbnailUpdate. An extra resume resets the count to 0 and does
         // nothing else. The thumbnail is cleared only when the outermost resume arrives and either

@@ -128,7 +128,7 @@ public class SlideView : UserControl
     /// Ends the in-place editing, and lets the edited slide's thumbnail update unless it is a
     /// master or layout whose thumbnails are to stay as they are.
     /// </summary>
-    public virtual void Commit(bool updateCurrentSlide, bool noMasterThumbsUpdate)
+    public virtual void Commit(bool updateCurrentSlide = true, bool noMasterThumbsUpdate = false)
     {
         var editor = InplaceEditor;
         InplaceEditor = null;

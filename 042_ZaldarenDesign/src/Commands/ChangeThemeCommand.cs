@@ -51,7 +51,7 @@ public sealed class ChangeThemeCommand : BaseCommand, IPopup
 
     protected override void OnUpdate()
     {
-        this.Enabled = this.Stage is not null;
+        this.Enabled = Stage is not null;
         this.Visible = true;
     }
 

@@ -23,7 +23,7 @@ public class CloseCommand : BaseCommand
     protected override void OnExecute(params object[] values)
     {
         // Pending slide edits are committed first so Save sees them.
-        this.SlideView?.Commit(false, true);
+        SlideView?.Commit(false, true);
 
         if (ProjectFile.Current != null)
         {
@@ -44,7 +44,7 @@ public class CloseCommand : BaseCommand
                 ShowAiAvatarGenerationInProgressIfNeeded();
 
                 MainForm?.CloseSlidePages();
-                this.ProjectView?.Unbind();
+                ProjectView?.Unbind();
 
                 FormatterContext.Clear();
 
@@ -60,7 +60,7 @@ public class CloseCommand : BaseCommand
             }
 
             // Reached only after a successful save, even when no project was open.
-            this.View = ProjectViewType.Start;
+            View = ProjectViewType.Start;
         }
     }
 

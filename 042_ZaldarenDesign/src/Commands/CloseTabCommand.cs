@@ -22,9 +22,9 @@ public class CloseTabCommand : AsyncBaseCommand
     protected override async Task OnExecuteAsync(params object[] values)
     {
         // In the 360 view Ctrl+W closes the 360 media editor instead of a tab.
-        if (this.View == ProjectViewType.Slide360)
+        if (View == ProjectViewType.Slide360)
         {
-            await this.SlideView!.ThreeSixtyDegreeMediaEditor.CloseAsync().ConfigureAwait(true);
+            await SlideView!.ThreeSixtyDegreeMediaEditor.CloseAsync().ConfigureAwait(true);
         }
         else
         {
@@ -38,6 +38,6 @@ public class CloseTabCommand : AsyncBaseCommand
         this.Visible = true;
         // Enabled only in the slide view, so the 360 branch runs only when the command is executed
         // directly.
-        this.Enabled = this.View == ProjectViewType.Slide;
+        this.Enabled = View == ProjectViewType.Slide;
     }
 }

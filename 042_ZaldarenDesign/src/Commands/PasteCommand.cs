@@ -16,6 +16,7 @@ using Zaldaren.Resources;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
+using TextBoxBase = System.Windows.Forms.TextBoxBase;
 
 namespace Zaldaren.Design.Commands
 {

@@ -5,6 +5,7 @@ namespace Zaldaren.Design.UI.AiAutoGenSettings
     using Zaldaren.Wpf;
     using System;
     using System.Windows.Input;
+    using ICommand = System.Windows.Input.ICommand;
     using System.Windows.Media;
     using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs<bool>;
 

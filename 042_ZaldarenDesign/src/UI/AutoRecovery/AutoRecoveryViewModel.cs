@@ -8,6 +8,7 @@ using static Zaldaren.Instances;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Wpf;
+using ICommand = System.Windows.Input.ICommand;
 
 namespace Zaldaren.Design.UI.AutoRecovery
 {

@@ -38,7 +38,7 @@ namespace Zaldaren.Design.UI.Ribbon
                         // Fit takes precedence, and ZoomPercent is not written in that case.
                         if (dialog.radioButtonFit.Checked)
                         {
-                            stage.ImageSize = ImageSize.Fit;
+                            stage.ImageSize = ImageSize.FitInWindow;
                         }
                         else
                         {
@@ -162,7 +162,7 @@ namespace Zaldaren.Design.UI.Ribbon
                 this.numericUpDownZoom.Value = value;
                 // Fit mode overrides the percent selection, but the spin box still holds the
                 // value.
-                this.radioButtonFit.Checked = stage != null && stage.ImageSize == ImageSize.Fit;
+                this.radioButtonFit.Checked = stage != null && stage.ImageSize == ImageSize.FitInWindow;
             }
         }
 
