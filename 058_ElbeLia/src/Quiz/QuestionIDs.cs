@@ -1,3 +1,9 @@
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Xml.Linq;
+using Zaldaren;
+using Zaldaren.History;
+using Zaldaren.Runtime.Serialization;
 using System;
 namespace ElbeLia.Quiz;
 

@@ -1,3 +1,5 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources;
+using Zaldaren;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -8,6 +8,8 @@ using Zaldaren.Configuration;
 using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Properties;
 using Zaldaren.Undo;
+using Action = System.Action;
+using Model = Zaldaren.Model;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
 {

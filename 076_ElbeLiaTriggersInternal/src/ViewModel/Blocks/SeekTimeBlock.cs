@@ -1,11 +1,7 @@
 using System;
 using System.Reactive.Linq;
-using Zaldaren.Design.Layers;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Pages.Triggers;
-using ElbeLia.Panels.Triggers.Views;
 using ElbeLia.Triggers.Properties;
-using ValueType = Zaldaren.Design.Layers.ValueType;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 
@@ -14,7 +10,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 /// seconds.
 /// </summary>
 internal sealed class SeekTimeBlock(ITrigger trigger, ITriggerUnit<ITargetTimeData> triggerUnit, bool isWizard, TimeUnit timeUnit = TimeUnit.None)
-    : TimeBlockBase(trigger, timeUnit), IValueBlock<ITargetTimeData> {
+    : TimeBlockBase(trigger, timeUnit), IValueBlock<ITargetTimeData>, INumericEditorBlock {
 
     public override string DisplayText {
         get {

@@ -1,4 +1,3 @@
-using Zaldaren.CompositionRoot;
 using Zaldaren.Design;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Commands;
@@ -8,7 +7,6 @@ using System.Collections.Generic;
 using System.Windows;
 using JetBrains.Annotations;
 using Zaldaren.Timeline.Interfaces.Model;
-using static Zaldaren.Design.ProjectFile.TimelineService;
 
 using System.Linq;
 

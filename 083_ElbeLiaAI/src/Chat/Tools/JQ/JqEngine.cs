@@ -1,6 +1,9 @@
+using System.IO;
+using System;
 using System.Threading;
 using System.Threading.Tasks;
 namespace ElbeLia.AI.Chat.Tools.JQ;
+using File = System.IO.File;
 
 using global::Serilog;
 
