@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Shapes;

@@ -16,9 +16,11 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using LayoutEventArgs = System.Windows.Forms.LayoutEventArgs;
 using Zaldaren.Configuration;
 using Autofac;
 using Component = System.ComponentModel.Component;
+using IContainer = System.ComponentModel.IContainer;
 
 namespace ElbeLia.Triggers.Internal.View;
 
@@ -279,7 +281,7 @@ class TriggersManager : BaseUserControl
 	/// Enabled states are read at popup time, not cached, because selection and clipboard can
 	/// change between right-clicks.
 	/// </summary>
-	private void EditMenuBeforePopup(object sender, Ribbon.BeforePopupEventArgs e)
+	private void EditMenuBeforePopup(object sender, Zaldaren.Ribbon.BeforePopupEventArgs e)
 	{
 		editItem.Enabled = viewModel.EditButton.Enabled;
 		copyItem.Enabled = viewModel.TriggerClipboard.CanCopy;

@@ -1,3 +1,11 @@
+using Bridgewater = Zaldaren.Bridgewater;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
+using Dalretro.Audio;
+using Zaldaren;
+using Zaldaren.Bridgewater.Player.Accessibility;
+using Zaldaren.Bridgewater.Player.Objects;
+using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+using Zaldaren.Player;
 namespace ElbeLia.Shapes.Controls.Dials
 {
     using System;
@@ -29,7 +37,7 @@ namespace ElbeLia.Shapes.Controls.Dials
     using Bridgewater.Player.Objects;
     using Bridgewater.Player.Objects.StageObjects;
     using Bridgewater.Shapes;
-    using Player;
+    using static Player;
 
     /// <summary>
     /// Represents a dial shape.

@@ -1,3 +1,7 @@
+using System.Linq;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
+using System;
+using Zaldaren;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Runtime.Serialization;
