@@ -14,7 +14,7 @@ internal interface ITrigger : IEquatable<ITrigger>
     string TriggerName { get; set; }
 
     // Trigger Data
-    Design.Triggers.Action Action { get; set; }
+    Zaldaren.Design.Triggers.Action Action { get; set; }
     /// <summary>
     /// Read-only flag derived from the trigger's data. Set the action and variable fields rather
     /// than this.
@@ -156,7 +156,7 @@ internal interface ITrigger : IEquatable<ITrigger>
 
     ITriggerBase LegacyTrigger { get; }
     ISlideWrapperService SlideWrapperService { get; }
-    Design.Triggers.ITrigger WrapperOwner { get; }
+    Zaldaren.Design.Triggers.ITrigger WrapperOwner { get; }
     /// <summary>
     /// RandomMin and RandomMax form the range used when UseRandom is true.
     /// </summary>
@@ -181,7 +181,7 @@ internal interface ITrigger : IEquatable<ITrigger>
     /// <summary>
     /// Takes both the action and an enum name, so one action can be set with a named variant.
     /// </summary>
-    void SetAction(Design.Triggers.Action valueAction, string valueEnumName);
+    void SetAction(Zaldaren.Design.Triggers.Action valueAction, string valueEnumName);
 
 
     /// <summary>
@@ -206,7 +206,7 @@ internal interface ITrigger : IEquatable<ITrigger>
     /// <summary>
     /// Two overloads: the new owner is either another trigger or a shape.
     /// </summary>
-    void TransferOwnership(Design.Triggers.ITrigger newOwner);
+    void TransferOwnership(Zaldaren.Design.Triggers.ITrigger newOwner);
     void TransferOwnership(IShape newOwner);
     bool IsSourceObjectValid();
 }

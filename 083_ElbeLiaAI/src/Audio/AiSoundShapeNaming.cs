@@ -20,7 +20,7 @@ internal static class AiSoundShapeNaming
         shape.AutoTypeName = normalizedBaseName;
     }
 
-    public static bool TryRenameReplaced(Design.IShape shape, string baseName)
+    public static bool TryRenameReplaced(Zaldaren.Design.IShape shape, string baseName)
     {
         // Only shapes whose current name still equals their automatic name are renamed, so a name
         // the user typed is kept.

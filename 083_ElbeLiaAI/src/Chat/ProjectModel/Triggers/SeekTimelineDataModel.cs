@@ -39,25 +39,25 @@ internal sealed class SeekTimelineDataModel
 
         if (data.UseRelativeTime)
         {
-            SeekTimeType = Design.Triggers.SeekTimeType.Relative;
+            SeekTimeType = Zaldaren.Design.Triggers.SeekTimeType.Relative;
             SeekRelativeTimeSeconds = data.RelativeTime;
         }
         else if (double.IsPositiveInfinity(data.RelativeTime))
         {
-            SeekTimeType = Design.Triggers.SeekTimeType.EndOfTimeline;
+            SeekTimeType = Zaldaren.Design.Triggers.SeekTimeType.EndOfTimeline;
         }
         else if (double.IsNegativeInfinity(data.RelativeTime))
         {
-            SeekTimeType = Design.Triggers.SeekTimeType.StartOfTimeline;
+            SeekTimeType = Zaldaren.Design.Triggers.SeekTimeType.StartOfTimeline;
         }
         else if (data.CuePoint != int.MinValue + 1)
         {
-            SeekTimeType = Design.Triggers.SeekTimeType.Cuepoint;
+            SeekTimeType = Zaldaren.Design.Triggers.SeekTimeType.Cuepoint;
             SeekCuePointId = data.CuePoint;
         }
         else
         {
-            SeekTimeType = Design.Triggers.SeekTimeType.Time;
+            SeekTimeType = Zaldaren.Design.Triggers.SeekTimeType.Time;
             SeekTimeSeconds = data.TimeSeconds;
         }
 

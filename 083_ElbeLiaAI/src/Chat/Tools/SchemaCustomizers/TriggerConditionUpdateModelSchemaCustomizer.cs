@@ -70,7 +70,7 @@ internal sealed class TriggerConditionUpdateModelSchemaCustomizer : IToolArgsSch
     /// </summary>
     private static readonly JsonArray ConditionalOperatorNodes = new(Enum.GetValues(typeof(Operators))
         .Cast<Operators>()
-        .Where(Design.Triggers.OperatorDataValues.IsConditional)
+        .Where(Zaldaren.Design.Triggers.OperatorDataValues.IsConditional)
         .Select(op => (JsonNode)JsonValue.Create(op.ToString())!)
         .ToArray());
 }
