@@ -1,3 +1,6 @@
+using System.Linq;
+using Diagnostics = Zaldaren.Diagnostics;
+using System;
 using Zaldaren.Design;
 using Zaldaren.Text;
 using Zaldaren.Undo;

@@ -1,5 +1,5 @@
+using Zaldaren;
 using Zaldaren.Design.Publish;
-using Zaldaren.Design.Serialization;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Quiz;
 using System;
@@ -56,7 +56,7 @@ namespace ElbeLia.Quizmaker
             }
         }
 
-        public QuizmakerQuiz(Story story, Design.ISlideBase resultSlide) : base(story, resultSlide)
+        public QuizmakerQuiz(Story story, Zaldaren.Design.ISlideBase resultSlide) : base(story, resultSlide)
         {
         }
 

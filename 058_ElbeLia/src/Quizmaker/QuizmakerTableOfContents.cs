@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Collections.Generic;
 using System.Collections;
 using System.Runtime.Serialization;
 using System.Xml.Linq;

@@ -1,5 +1,7 @@
 #region Using Directives
 
+using ElbeLia.Capture.Recording;
+using Zaldaren;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

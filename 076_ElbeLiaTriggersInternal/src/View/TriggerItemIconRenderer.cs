@@ -80,9 +80,9 @@ internal static class TriggerItemIconRenderer
     {
         if (selected)
         {
-            return dim ? Design.Properties.Resources.Trigger16x16SelectedFade : Design.Properties.Resources.Trigger16x16Selected;
+            return dim ? Zaldaren.Design.Properties.Resources.Trigger16x16SelectedFade : Zaldaren.Design.Properties.Resources.Trigger16x16Selected;
         }
 
-        return dim ? Design.Properties.Resources.Trigger16x16Fade : Design.Properties.Resources.Trigger16x16;
+        return dim ? Zaldaren.Design.Properties.Resources.Trigger16x16Fade : Zaldaren.Design.Properties.Resources.Trigger16x16;
     }
 }

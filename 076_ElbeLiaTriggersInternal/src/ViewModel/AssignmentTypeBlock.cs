@@ -24,17 +24,17 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         /// </summary>
         protected override IEnumerable<ITriggerOption> GetOptions()
         {
-            yield return new TriggerOption(Design.Properties.Resources.Value, string.Empty,
+            yield return new TriggerOption(Zaldaren.Design.Properties.Resources.Value, string.Empty,
                 triggerUnit.GetCurrent(Trigger) == AssignmentType.Value, 
                 CreateSetAction(AssignmentType.Value), true);
-            yield return new TriggerOption(Design.Properties.Resources.Variable, string.Empty,
+            yield return new TriggerOption(Zaldaren.Design.Properties.Resources.Variable, string.Empty,
                 triggerUnit.GetCurrent(Trigger) == AssignmentType.Variable,
                 CreateSetAction(AssignmentType.Variable), true);
             // Random is offered only for number variables; text or true/false variables get just
             // value and variable.
             if (ShowRandomNumberOption())
             {
-                yield return new TriggerOption(Design.Properties.Resources.Random, string.Empty,
+                yield return new TriggerOption(Zaldaren.Design.Properties.Resources.Random, string.Empty,
                     triggerUnit.GetCurrent(Trigger) == AssignmentType.Random,
                     CreateSetAction(AssignmentType.Random), true);
             }

@@ -28,14 +28,14 @@ internal class ComparisonTypeBlock : Blocks.ComboBoxBlock
     protected override IEnumerable<ITriggerOption> GetOptions()
     {
         yield return new TriggerOption(
-            Design.Properties.Resources.Value,
+            Zaldaren.Design.Properties.Resources.Value,
             string.Empty,
             conditionItem.TriggerConditionDataType == TriggerConditionDataType.Value,
             CreateTriggerChangeAction(conditionItem.HistoryData, () => conditionItem.TriggerConditionDataType = TriggerConditionDataType.Value),
             true);
 
         yield return new TriggerOption(
-            Design.Properties.Resources.Variable,
+            Zaldaren.Design.Properties.Resources.Variable,
             string.Empty,
             conditionItem.TriggerConditionDataType == TriggerConditionDataType.Variable,
             CreateTriggerChangeAction(conditionItem.HistoryData, () => conditionItem.TriggerConditionDataType = TriggerConditionDataType.Variable),

@@ -9,7 +9,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel;
 internal class EventTriggerWizardLineText : TriggerWizardLineText
 {
     public EventTriggerWizardLineText(string line)
-        : base(line, Design.Properties.Resources.TriggerWhen, ExampleText.Event)
+        : base(line, Zaldaren.Design.Properties.Resources.TriggerWhen, ExampleText.Event)
     {
     }
 }

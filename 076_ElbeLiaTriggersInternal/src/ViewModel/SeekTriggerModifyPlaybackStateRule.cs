@@ -7,7 +7,7 @@ internal sealed class SeekTriggerModifyPlaybackStateRule : ITriggerChangedRule {
 	public RuleGroup Group { get; } = RuleGroup.StateCleanup;
 
 	public void Apply(ITrigger trigger) {
-		if (trigger.Action != Design.Triggers.Action.SeekTimeline) {
+		if (trigger.Action != Zaldaren.Design.Triggers.Action.SeekTimeline) {
 			return;
 		}
 

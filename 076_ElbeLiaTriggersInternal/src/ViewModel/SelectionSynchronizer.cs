@@ -12,7 +12,6 @@ using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing.Imaging;
 using static Zaldaren.Instances;
 using Zaldaren.Windows.Forms;
-using Design = Zaldaren.Design;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 
@@ -103,7 +102,7 @@ internal sealed class SelectionSynchronizer : ISelectionSynchronizer, IDisposabl
 		scrollBoundsIntoViewSubject.OnNext(bounds);
 	}
 
-	private IEnumerable<ITrigger> GetTriggersForShape(Design.IShape shape) {
+	private IEnumerable<ITrigger> GetTriggersForShape(Zaldaren.Design.IShape shape) {
 		if (shape is null) {
 			return [];
 		}
@@ -130,7 +129,7 @@ internal sealed class SelectionSynchronizer : ISelectionSynchronizer, IDisposabl
 			return;
 		}
 
-		var shapes = triggerProviders.OfType<Design.IShape>().ToArray();
+		var shapes = triggerProviders.OfType<Zaldaren.Design.IShape>().ToArray();
 
 		using var _ = BeginUpdate();
 		// One SelectShape activity per selected shape stays open while the triggers are looked up

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Disposables;
 using Zaldaren.Design;
-using Design = Zaldaren.Design;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 
@@ -13,23 +12,23 @@ internal sealed class ShapeLookup : IShapeLookup {
 
 	private int cacheDepth;
 	private readonly ISlideBase slideBase;
-	private readonly ConcurrentDictionary<Guid, Design.IShape> shapeCache = new();
+	private readonly ConcurrentDictionary<Guid, Zaldaren.Design.IShape> shapeCache = new();
 
 	public ShapeLookup(ISlideBase slideBase) {
 		this.slideBase = slideBase;
 	}
 
-	public Design.IShape FindShape(Guid shapeGuid) {
+	public Zaldaren.Design.IShape FindShape(Guid shapeGuid) {
 		// Searches the slide itself, plus its root slide when it is a sub-slide, or the root
 		// slide's sub-slides when it is a slide; the first match wins.
-		Design.IShape FindShape(Guid guid) {
+		Zaldaren.Design.IShape FindShape(Guid guid) {
 			var slideBases = new List<ISlideBase> { slideBase };
 
 			if (slideBase is ISubSlide subSlide) {
 				slideBases.Add(subSlide.RootSlide);
 			}
 
-			if (slideBase is Design.ISlide slide) {
+			if (slideBase is Zaldaren.Design.ISlide slide) {
 				slideBases.AddRange(slide.RootSlide.SubSlides);
 			}
 

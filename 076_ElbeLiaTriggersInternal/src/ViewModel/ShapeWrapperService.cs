@@ -20,7 +20,6 @@ using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Undo;
 using System;
 using System.Collections.Generic;
-using Design = Zaldaren.Design;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {
@@ -51,7 +50,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 			shapeRemovedSubscription.Dispose();
 		}
 
-		public IShape Get(Design.IShape shape)
+		public IShape Get(Zaldaren.Design.IShape shape)
 		{
 			// GetOrAdd may run the factory more than once under contention, but only one wrapper
 			// is stored and returned to every caller.
@@ -75,10 +74,10 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 			/// </summary>
 			private static readonly Regex NormalizationRegex = new Regex("\\r\\n|\\r|\\n", RegexOptions.Compiled);
 			private readonly Lazy<SlideWrapperService> slideWrapperService;
-			private readonly Design.IShape shape;
+			private readonly Zaldaren.Design.IShape shape;
 			private readonly ShapeWrapperService shapeWrapperService;
 
-			public ShapeWrapper(Design.IShape shape, ShapeWrapperService shapeWrapperService,
+			public ShapeWrapper(Zaldaren.Design.IShape shape, ShapeWrapperService shapeWrapperService,
 				Lazy<SlideWrapperService> slideWrapperService)
 			{
 				this.shape = shape;
@@ -124,7 +123,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 			/// <summary>
 			///     Gets a value indicating whether this instance is a motion path.
 			/// </summary>
-			public bool IsMotionPath => shape is Design.Shapes.MotionPaths.IMotionPath;
+			public bool IsMotionPath => shape is Zaldaren.Design.Shapes.MotionPaths.IMotionPath;
 
 			/// <summary>
 			///     Gets a value indicating whether this instance is a non-visual shape.
@@ -141,7 +140,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 			/// </summary>
 			public bool CanHaveTriggers => (shape as ITriggerProvider)?.CanHaveTriggers ?? false;
 
-			public Design.IShape LegacyShape => shape;
+			public Zaldaren.Design.IShape LegacyShape => shape;
 
 			public int ZOrder => shape.ZOrder;
 
@@ -151,7 +150,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 			/// </summary>
 			public IEnumerable<IMotionPath> MotionPaths =>
 				shape.Animations.MotionPaths
-					.Select<Design.Shapes.MotionPaths.IMotionPath, MotionPathWrapper>(motionPath =>
+					.Select<Zaldaren.Design.Shapes.MotionPaths.IMotionPath, MotionPathWrapper>(motionPath =>
 						new MotionPathWrapper(motionPath, this)).Cast<IMotionPath>().ToList();
 
 			/// <summary>
@@ -181,7 +180,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 				shape.Animations.EmphasisAnimations.Select(emphasisAnimation => new EmphasisAnimationWrapper(
 					emphasisAnimation.Guid, emphasisAnimation.EmphasisType, shape.DisplayName));
 
-			public Design.ShapeGroup ShapeGroup => shape.ShapeGroup;
+			public Zaldaren.Design.ShapeGroup ShapeGroup => shape.ShapeGroup;
 
 			public ISlide Slide => slideWrapperService.Value.Get(shape.Slide);
 
@@ -259,7 +258,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 			/// </summary>
 			public IEmphasisAnimation AddEmphasisAnimation(ShapeEmphasisAnimation emphasisType)
 			{
-				using (IUndoGroup undoGroup = UndoExtensions.UndoManager.BeginUndoGrouping(Design.Properties.Resources.NewEmphasisAnimation))
+				using (IUndoGroup undoGroup = UndoExtensions.UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.NewEmphasisAnimation))
 				{
 					undoGroup.Add(shape.Animations.EmphasisAnimations);
 					IShapeEmphasisAnimation emphasisAnimation =

@@ -109,7 +109,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 				{
 					List<ISlide> slides = new List<ISlide>();
 
-					if (LegacySlide is Design.ISlide rootSlide)
+					if (LegacySlide is Zaldaren.Design.ISlide rootSlide)
 					{
 						slides.AddRange(
 							rootSlide.SubSlides.Select(subSlide => new SlideWrapper(subSlide, shapeWrapperService,
@@ -125,7 +125,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 
 			public ISlideBase LegacySlide { get; }
 
-			public string SelfReferenceOptionText => IsLayer ? Design.Properties.Resources.ThisLayer : Design.Properties.Resources.ThisSlide;
+			public string SelfReferenceOptionText => IsLayer ? Zaldaren.Design.Properties.Resources.ThisLayer : Zaldaren.Design.Properties.Resources.ThisSlide;
 
 			public TimeSpan Duration => TimeSpan.FromMilliseconds(LegacySlide.Duration);
 
@@ -155,7 +155,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 
 			public IShape FindShape(Guid shapeGuid)
 			{
-				Design.IShape shape = shapeLookup.FindShape(shapeGuid);
+				Zaldaren.Design.IShape shape = shapeLookup.FindShape(shapeGuid);
 				return shape != null ? shapeWrapperService.Get(shape) : null;
 			}
 

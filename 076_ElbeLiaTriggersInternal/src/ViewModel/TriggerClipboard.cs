@@ -1,7 +1,6 @@
 using ClipboardEx = Zaldaren.Windows.Forms.ClipboardEx;
 using System;
 using System.Collections.Generic;
-using Design = Zaldaren.Design;
 using ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
 using System.Reactive;
 using Zaldaren.Design;
@@ -112,7 +111,7 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
         }
     }
 
-    private static (bool Enabled, bool MultiPasteEnable) CanPaste(Design.ISlideBase destinationSlide, IDataObject? dataObject = null)
+    private static (bool Enabled, bool MultiPasteEnable) CanPaste(Zaldaren.Design.ISlideBase destinationSlide, IDataObject? dataObject = null)
     {
         if (destinationSlide is null)
         {
@@ -143,7 +142,7 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
     /// Returns false only when the single-trigger path finds nothing to paste. The multi-trigger
     /// path assumes the list is non-null, so it relies on a non-null destination slide.
     /// </summary>
-    public bool Paste(IDataObject dataObject, Design.ISlideBase destinationSlide, bool pasteInPlace)
+    public bool Paste(IDataObject dataObject, Zaldaren.Design.ISlideBase destinationSlide, bool pasteInPlace)
     {
         var triggers = new List<ITrigger>();
         if (TriggerClipboardData.MultipleTriggersPresent(dataObject))
@@ -172,7 +171,7 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
 
         using (triggerOperations.BeginUpdate())
         {
-            var description = triggers.Count > 1 ? Properties.Resources.PasteTriggers : Design.Properties.Resources.PasteTrigger;
+            var description = triggers.Count > 1 ? Properties.Resources.PasteTriggers : Zaldaren.Design.Properties.Resources.PasteTrigger;
             // All pasted triggers share one undo group, so a multi-paste is undone in a single
             // step.
             using var undoGroup = triggersUndoManager.Value.BeginUndoGrouping(description);
@@ -199,7 +198,7 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
         }
 
         using var batch = triggerOperations.BeginUpdate();
-        using var undoGroup = triggersUndoManager.Value.BeginUndoGrouping(Design.Properties.Resources.PasteTrigger);
+        using var undoGroup = triggersUndoManager.Value.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.PasteTrigger);
         // Every selected trigger receives the same condition items from the one clipboard trigger.
         // Analytics are tracked once per receiving trigger.
         foreach (var currentTrigger in selection.CurrentTriggers)
@@ -219,7 +218,7 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
 
         // Each trigger is prepared in place on its legacy object before serialization, so copying
         // changes the selected triggers themselves.
-        Design.Triggers.ITriggerBase PrepareTriggerForCopy(ITrigger trigger)
+        Zaldaren.Design.Triggers.ITriggerBase PrepareTriggerForCopy(ITrigger trigger)
         {
             trigger.LegacyTrigger.PrepareForCopy();
             return trigger.LegacyTrigger;
@@ -230,11 +229,11 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
         ClipboardEx.SetDataObject(data.GetDataObject(), true);
     }
 
-    private IEnumerable<ITrigger> PasteTrigger(ITrigger trigger, IReadOnlyList<Design.IShape> selectedShapes, Design.ISlideBase destinationSlide, Undo.IUndoGroup undoGroup)
+    private IEnumerable<ITrigger> PasteTrigger(ITrigger trigger, IReadOnlyList<Zaldaren.Design.IShape> selectedShapes, Zaldaren.Design.ISlideBase destinationSlide, Undo.IUndoGroup undoGroup)
     {
         // A Show action on a state-change event is checked before the slide-only fallback. This
         // lets it target shapes even when nothing is selected.
-        if (trigger.OnStringEvent.Equals("OnStateChange") && trigger.Action == Design.Triggers.Action.Show)
+        if (trigger.OnStringEvent.Equals("OnStateChange") && trigger.Action == Zaldaren.Design.Triggers.Action.Show)
         {
             return PasteWhenStateChangeState(trigger, selectedShapes, destinationSlide, undoGroup);
         }
@@ -251,8 +250,8 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
 
     private ITrigger[] PasteToShapes(
         ITrigger copiedTrigger,
-        IReadOnlyList<Design.IShape> selectedShapes,
-        Design.ISlideBase destinationSlide,
+        IReadOnlyList<Zaldaren.Design.IShape> selectedShapes,
+        Zaldaren.Design.ISlideBase destinationSlide,
         Undo.IUndoGroup undoGroup)
     {
         var createdTriggers = new List<ITrigger>();
@@ -282,9 +281,9 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
                 UpdateTrigger(sourceObjectGuidUnitFactory, selectedShape.Guid, clonedTrigger, copiedTrigger.LegacyTrigger.CopiedITriggerGuid, selectedShape.Guid);
                 createdTriggers.Add(clonedTrigger);
 
-                if (copiedTrigger.Action == Design.Triggers.Action.EmphasisAnimation)
+                if (copiedTrigger.Action == Zaldaren.Design.Triggers.Action.EmphasisAnimation)
                 {
-                    Design.Triggers.EmphasisAnimation.EmphasisAnimationPublisher.GetEmphasisAnimationAndShapeFromTrigger(
+                    Zaldaren.Design.Triggers.EmphasisAnimation.EmphasisAnimationPublisher.GetEmphasisAnimationAndShapeFromTrigger(
                         clonedTrigger.LegacyTrigger,
                         out _,
                         out var animation,
@@ -307,8 +306,8 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
 
     private ITrigger[] PasteWhenStateChangeState(
         ITrigger copiedTrigger,
-        IReadOnlyList<Design.IShape> selectedShapes,
-        Design.ISlideBase destinationSlide,
+        IReadOnlyList<Zaldaren.Design.IShape> selectedShapes,
+        Zaldaren.Design.ISlideBase destinationSlide,
         Undo.IUndoGroup undoGroup)
     {
         // Selected shapes already named in the trigger's state-object list are excluded. Each
@@ -326,7 +325,7 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
         var targetShape = destinationSlide.Shapes.SingleOrDefault(shape => shape.Guid.Equals(setShapeStateUnitFactory.Ungrouped.GetCurrent(copiedTrigger)));
         return targetShape is null ? [PasteToSlide(copiedTrigger, destinationSlide, undoGroup)] : [ProcessShape(targetShape)];
 
-        ITrigger ProcessShape(Design.IShape targetShape)
+        ITrigger ProcessShape(Zaldaren.Design.IShape targetShape)
         {
             var clonedTrigger = CreateWrappedClone(copiedTrigger.LegacyTrigger, destinationSlide);
             undoGroup.Add(targetShape.Triggers);
@@ -335,7 +334,7 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
         }
     }
 
-    private ITrigger PasteToSlide(ITrigger trigger, Design.ISlideBase slideBase, Undo.IUndoGroup undoGroup)
+    private ITrigger PasteToSlide(ITrigger trigger, Zaldaren.Design.ISlideBase slideBase, Undo.IUndoGroup undoGroup)
     {
         // The collection is registered with the undo group before the change, so undo can restore
         // its prior contents.
@@ -346,8 +345,8 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
 
     private void PasteMultipleSource(
         ITrigger trigger,
-        IEnumerable<Design.IShape> selectedShapes,
-        Design.ISlideBase destinationSlide,
+        IEnumerable<Zaldaren.Design.IShape> selectedShapes,
+        Zaldaren.Design.ISlideBase destinationSlide,
         Undo.IUndoGroup undoGroup,
         ITriggerUnitFactory<IEnumerable<Guid>> factory)
     {
@@ -370,7 +369,7 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
         trigger.LegacyTrigger.ITrigger.Triggers.ReplaceGuid(originalGuid, newGuid, trigger.Guid);
     }
 
-    private List<ITrigger>? GetTriggers(IDataObject dataObject, Design.ISlideBase? destinationSlide)
+    private List<ITrigger>? GetTriggers(IDataObject dataObject, Zaldaren.Design.ISlideBase? destinationSlide)
     {
         if (destinationSlide is null)
         {
@@ -380,7 +379,7 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
         return GetXmlTriggers(TriggerClipboardData.XmlDataListFormat.Name, dataObject, destinationSlide);
     }
 
-    private ITrigger? GetTrigger(IDataObject dataObject, Design.ISlideBase? destinationSlide)
+    private ITrigger? GetTrigger(IDataObject dataObject, Zaldaren.Design.ISlideBase? destinationSlide)
     {
         if (destinationSlide is null)
         {
@@ -395,7 +394,7 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
         }
     }
 
-    private List<ITrigger>? GetXmlTriggers(string formatName, IDataObject dataObject, Design.ISlideBase destinationSlide)
+    private List<ITrigger>? GetXmlTriggers(string formatName, IDataObject dataObject, Zaldaren.Design.ISlideBase destinationSlide)
     {
         if (destinationSlide is null)
         {
@@ -406,21 +405,21 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
         return clipboardData?.Triggers.Select(trigger => CreateWrappedClone(trigger, destinationSlide)).ToList();
     }
 
-    private static bool CanShapeBeSource(ITrigger trigger, Design.IShape selectedShape)
+    private static bool CanShapeBeSource(ITrigger trigger, Zaldaren.Design.IShape selectedShape)
     {
         return TriggerObjectHelper.GetEventSourceShapes(trigger).Any(shape => shape.Guid.Equals(selectedShape.Guid));
     }
 
-    private ITrigger CreateWrappedClone(Design.Triggers.ITriggerBase trigger, Design.ISlideBase? destinationSlide)
+    private ITrigger CreateWrappedClone(Zaldaren.Design.Triggers.ITriggerBase trigger, Zaldaren.Design.ISlideBase? destinationSlide)
     {
-        var clonedTrigger = (Design.Triggers.ITriggerBase)trigger.Clone();
+        var clonedTrigger = (Zaldaren.Design.Triggers.ITriggerBase)trigger.Clone();
         clonedTrigger.CopiedITriggerGuid = trigger.CopiedITriggerGuid;
         // The clone keeps the copied guid, which the clone itself may not carry over, so later
         // guid remapping can still find the original references.
-        return triggerWrapperFactory.Create(clonedTrigger, _ => null, null, destinationSlide as Design.Triggers.ITrigger);
+        return triggerWrapperFactory.Create(clonedTrigger, _ => null, null, destinationSlide as Zaldaren.Design.Triggers.ITrigger);
     }
 
-    private static IReadOnlyList<Design.IShape> GetSelectedShapes(Design.ISlideBase destinationSlide)
+    private static IReadOnlyList<Zaldaren.Design.IShape> GetSelectedShapes(Zaldaren.Design.ISlideBase destinationSlide)
     {
         return destinationSlide.SelectedShapes;
     }
@@ -432,7 +431,7 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
         _ => false
     };
 
-    bool IPasteHandler.CanPaste(IDataObject dataObject, Design.ISlideBase? destinationSlide)
+    bool IPasteHandler.CanPaste(IDataObject dataObject, Zaldaren.Design.ISlideBase? destinationSlide)
     {
         return CanPaste(destinationSlide, dataObject).Enabled;
     }

@@ -78,7 +78,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             // time jump action.
             if (selectedShape?.ShapeGroup == ShapeGroup.Video)
             {
-                trigger.Action = Design.Triggers.Action.GoToTimeInCurrentObject;
+                trigger.Action = Zaldaren.Design.Triggers.Action.GoToTimeInCurrentObject;
 
                 this.actionInitializer.Initialize(trigger, null);
             }
@@ -89,7 +89,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 
                 // A toggle play action with no subtype on a slide that is not a layer gets
                 // JumpToTime, so the restored action has a target.
-                if ((trigger.Data.Action == Design.Triggers.Action.TogglePlayGoToAndPlay || trigger.Data.Action == Design.Triggers.Action.TogglePlayGoToAndPause) && this.lastTriggerData.ActionSubType == ActionSubType.None && !trigger.Slide.IsLayer)
+                if ((trigger.Data.Action == Zaldaren.Design.Triggers.Action.TogglePlayGoToAndPlay || trigger.Data.Action == Zaldaren.Design.Triggers.Action.TogglePlayGoToAndPause) && this.lastTriggerData.ActionSubType == ActionSubType.None && !trigger.Slide.IsLayer)
                 {
                     trigger.Data.ActionSubType = ActionSubType.JumpToTime;
                 }
@@ -98,7 +98,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                     trigger.Data.ActionSubType = this.lastTriggerData.ActionSubType;
                 }
 
-                if (trigger.Data.Action == Design.Triggers.Action.SeekTimeline)
+                if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.SeekTimeline)
                 {
                     // Seeking targets the trigger's own slide and never the slide the remembered
                     // settings came from.

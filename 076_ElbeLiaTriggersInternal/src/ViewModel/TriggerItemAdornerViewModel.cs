@@ -5,7 +5,6 @@ using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Internal;
 using ElbeLia.Triggers.Internal.View;
 using ElbeLia.Triggers.Properties;
-using Design = Zaldaren.Design;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {
@@ -13,10 +12,10 @@ namespace ElbeLia.Triggers.Internal.ViewModel
     {
         private readonly ITriggersMultiSelect triggersMultiSelect;
         private readonly ISelection selection;
-        private readonly Design.Triggers.ITriggerOperations triggerOperations;
+        private readonly Zaldaren.Design.Triggers.ITriggerOperations triggerOperations;
         private readonly ITriggersUndoManager triggersUndoManager;
 
-        public TriggerItemAdornerViewModel(ITriggersMultiSelect triggersMultiSelect, ISelection selection, Design.Triggers.ITriggerOperations triggerOperations, ITriggersUndoManager triggersUndoManager)
+        public TriggerItemAdornerViewModel(ITriggersMultiSelect triggersMultiSelect, ISelection selection, Zaldaren.Design.Triggers.ITriggerOperations triggerOperations, ITriggersUndoManager triggersUndoManager)
         {
             this.triggersMultiSelect = triggersMultiSelect;
             this.selection = selection;

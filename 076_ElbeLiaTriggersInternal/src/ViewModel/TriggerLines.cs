@@ -373,7 +373,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                     list.Add(
                         (
                             new LineItem(indentationLevel,
-                                CreateActionOptionLineBlocks(Design.Properties.Resources.TriggerOptionReviewIncorrectOnly,
+                                CreateActionOptionLineBlocks(Zaldaren.Design.Properties.Resources.TriggerOptionReviewIncorrectOnly,
                                     isWizard)),
                             ResolveUnit<ReviewIncorrectOnlyUnitFactory, bool>()
                         ));
@@ -385,7 +385,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                     list.Add(
                         (
                             new LineItem(indentationLevel,
-                                CreateActionOptionLineBlocks(Design.Properties.Resources.TriggerOptionResetIncorrectOnly,
+                                CreateActionOptionLineBlocks(Zaldaren.Design.Properties.Resources.TriggerOptionResetIncorrectOnly,
                                     isWizard)),
                             ResolveUnit<ResetIncorrectOnlyUnitFactory, bool>()
                         ));
@@ -1015,7 +1015,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                         new TargetSlideBlock(trigger, trigger.GetDescription().TargetObjects.Single(),
                             ResolveUnit<TargetSlideUnitFactory, Tuple<ActionSubType, Guid>>(), false,
                             IsPlayerFrameTrigger,
-                            trigger.Slide?.LegacySlide.RootSlide is Design.IBaseLayout ||
+                            trigger.Slide?.LegacySlide.RootSlide is Zaldaren.Design.IBaseLayout ||
                             trigger.Slide?.LegacySlide.RootSlide.Scene is IQuestionBankScene)
                     };
                 case Action.SubmitInteraction:
@@ -1111,7 +1111,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             {
                 if (showSeparator)
                 {
-                    block!.Add(new TextBlock(Design.Properties.Resources.Comma));
+                    block!.Add(new TextBlock(Zaldaren.Design.Properties.Resources.Comma));
                 }
 
                 block = new List<IBlock>();

@@ -1,3 +1,4 @@
+using Design = Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 
 namespace ElbeLia.AI.Audio;
@@ -19,7 +20,7 @@ internal static class AiSoundShapeNaming
         shape.AutoTypeName = normalizedBaseName;
     }
 
-    public static bool TryRenameReplaced(Design.IShape shape, string baseName)
+    public static bool TryRenameReplaced(Zaldaren.Design.IShape shape, string baseName)
     {
         // Only shapes whose current name still equals their automatic name are renamed, so a name
         // the user typed is kept.

@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using Zaldaren.Design;
 namespace ElbeLia.Shapes.Controls;
 
 public partial class SliderShape // IStateData

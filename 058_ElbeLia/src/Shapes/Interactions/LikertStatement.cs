@@ -1,3 +1,5 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources;
+using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Collections;
 using Zaldaren.Design.Shapes;
@@ -106,7 +108,7 @@ namespace ElbeLia.Shapes.Interactions
         {
         }
 
-        public Design.ThemeColor RadioColor
+        public Zaldaren.Design.ThemeColor RadioColor
         {
             get
             {

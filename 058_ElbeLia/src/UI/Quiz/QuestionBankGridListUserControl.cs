@@ -1,3 +1,6 @@
+using Drawing = Zaldaren.Drawing;
+using Zaldaren.Globalization.Translation;
+using Zaldaren.Undo;
 using System;
 using System.ComponentModel;
 using System.Reactive.Linq;
@@ -12,7 +15,7 @@ using Zaldaren.Undo.UndoMessages;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.ApplicationDispatcher;
-using Zaldaren.Globalization.Translation.Messages;
+using static Zaldaren.Globalization.Translation.Messages;
 using Zaldaren.Collections;
 using System.Reactive.Disposables;
 using Resources = ElbeLia.Properties.CaptureResources.Resources;

@@ -6,7 +6,6 @@ using Zaldaren.Model.Text;
 using Zaldaren.Triggers;
 using Zaldaren.Design.Triggers;
 using Action = Zaldaren.Design.Triggers.Action;
-using Design = Zaldaren.Design;
 using Enums = Zaldaren.Enums;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
@@ -58,7 +57,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             // With no trigger every action except None is offered; otherwise the trigger decides
             // what it supports.
             var options = trigger == null
-                              ? Design.Triggers.TriggerActions.Items.Where(value => value.Action != Action.None)
+                              ? Zaldaren.Design.Triggers.TriggerActions.Items.Where(value => value.Action != Action.None)
                               : trigger.SupportedActions();
 
             var filteredOptions = options.Where(value => IncludeAction(value.Action));
@@ -301,7 +300,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
         /// <summary>
         /// Shows the trigger's BoolValue directly rather than reading through triggerUnit.
         /// </summary>
-        public override string DisplayText => Design.Triggers.UI.BooleanInfo.ToLocalizedString(Trigger.BoolValue);
+        public override string DisplayText => Zaldaren.Design.Triggers.UI.BooleanInfo.ToLocalizedString(Trigger.BoolValue);
 
         public override bool IsAssigned => true;
 
@@ -319,12 +318,12 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             return new List<ITriggerOption>
                    {
                        new TriggerOption(
-                           Design.Triggers.UI.BooleanInfo.ToLocalizedString(true),
+                           Zaldaren.Design.Triggers.UI.BooleanInfo.ToLocalizedString(true),
                            string.Empty,
                            triggerUnit.GetCurrent(Trigger),
                            CreateUnitChangeAction(triggerUnit, true)),
                        new TriggerOption(
-                           Design.Triggers.UI.BooleanInfo.ToLocalizedString(false),
+                           Zaldaren.Design.Triggers.UI.BooleanInfo.ToLocalizedString(false),
                            string.Empty,
                            !triggerUnit.GetCurrent(Trigger),
                            CreateUnitChangeAction(triggerUnit, false))
@@ -429,7 +428,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
 
         protected override System.Drawing.Color AssignedSelectedColor => TriggersListStyles.SelectedValueFontColor;
 
-        private Design.Triggers.IVariable SelectedVariable { get; }
+        private Zaldaren.Design.Triggers.IVariable SelectedVariable { get; }
 
         protected override Enums.VariableDataType? VariableCreationDataTypeFilter => GetLeftHandVariable()?.VariableDataType;
 
@@ -443,14 +442,14 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
 
         protected override IEnumerable<IVariableWrapper> GetVariablesForOptions()
         {
-            Design.Triggers.IVariable triggerVariable = GetLeftHandVariable();
+            Zaldaren.Design.Triggers.IVariable triggerVariable = GetLeftHandVariable();
 
             // Assumes a left-hand variable exists; with none this throws, which IsEditable is
             // meant to keep the user from reaching.
             return Trigger.Variables.Where(variable => variable.VariableDataType == triggerVariable.VariableDataType);
         }
 
-        private Design.Triggers.IVariable GetLeftHandVariable()
+        private Zaldaren.Design.Triggers.IVariable GetLeftHandVariable()
         {
             return Trigger.GetVariable(Trigger.VariableGuid);
         }

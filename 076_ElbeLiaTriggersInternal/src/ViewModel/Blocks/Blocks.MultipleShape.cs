@@ -31,13 +31,13 @@ internal abstract class MultipleShapeBlock : ComboBoxBlock
     protected override IEnumerable<ITriggerOption> GetOptions()
     {
         List<ITriggerOption> options = [];
-        options.AddRange(this.IncludedShapes.Select(shape => new MultipleShapeTriggerOption(shape.DisplayName, string.Format(Design.Properties.Resources.ObjectsOnX, shape.Slide.DisplayName), () => this.AddShapeGuid(shape.Guid), shape.Guid, () => this.ContainsShapeGuid(shape.Guid), () => this.RemoveShapeGuid(shape.Guid))).OrderBy(option => option.DisplayName, new NaturalStringComparer()));
+        options.AddRange(this.IncludedShapes.Select(shape => new MultipleShapeTriggerOption(shape.DisplayName, string.Format(Zaldaren.Design.Properties.Resources.ObjectsOnX, shape.Slide.DisplayName), () => this.AddShapeGuid(shape.Guid), shape.Guid, () => this.ContainsShapeGuid(shape.Guid), () => this.RemoveShapeGuid(shape.Guid))).OrderBy(option => option.DisplayName, new NaturalStringComparer()));
 
         // With no shapes to offer, a placeholder marked as selected shows "unassigned"; its action
         // does nothing.
         if (options.Count is 0)
         {
-            options.Add(new TriggerOption(Design.Properties.Resources.CapsUnassigned, string.Empty, true, () => { }, true));
+            options.Add(new TriggerOption(Zaldaren.Design.Properties.Resources.CapsUnassigned, string.Empty, true, () => { }, true));
         }
 
         return options;

@@ -73,16 +73,16 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
                 {
                     displayName = Trigger.Slide.NavigationConfiguration.HasNextButton switch
                     {
-                        true => Design.Properties.Resources.UserClicksOrSwipes,
-                        _ => Design.Properties.Resources.OnGestureComboName
+                        true => Zaldaren.Design.Properties.Resources.UserClicksOrSwipes,
+                        _ => Zaldaren.Design.Properties.Resources.OnGestureComboName
                     };
                 }
                 else if (Trigger.IsPreviousTrigger && Trigger.Slide.NavigationConfiguration.HasPreviousGesture)
                 {
                     displayName = Trigger.Slide.NavigationConfiguration.HasPreviousButton switch
                     {
-                        true => Design.Properties.Resources.UserClicksOrSwipes,
-                        _ => Design.Properties.Resources.OnGestureComboName
+                        true => Zaldaren.Design.Properties.Resources.UserClicksOrSwipes,
+                        _ => Zaldaren.Design.Properties.Resources.OnGestureComboName
                     };
                 }
             }

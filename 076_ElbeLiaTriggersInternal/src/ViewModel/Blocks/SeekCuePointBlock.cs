@@ -18,7 +18,7 @@ internal sealed class SeekCuePointBlock(ITrigger trigger, ITriggerUnit<int> trig
     public override string DisplayText {
         get {
             if (!IsAssigned) {
-                return Design.Properties.Resources.Unassigned;
+                return Zaldaren.Design.Properties.Resources.Unassigned;
             }
 
             // A marker id with no matching cue point shows as time 0 rather than failing;

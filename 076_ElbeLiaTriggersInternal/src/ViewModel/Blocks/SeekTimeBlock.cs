@@ -15,7 +15,7 @@ internal sealed class SeekTimeBlock(ITrigger trigger, ITriggerUnit<ITargetTimeDa
     public override string DisplayText {
         get {
             if (!IsAssigned) {
-                return Design.Properties.Resources.Unassigned;
+                return Zaldaren.Design.Properties.Resources.Unassigned;
             }
 
             // In relative mode this is the signed offset; otherwise it is the absolute time

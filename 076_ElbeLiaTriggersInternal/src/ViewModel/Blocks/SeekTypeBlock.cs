@@ -23,11 +23,11 @@ internal sealed class SeekTypeBlock(ITrigger trigger, ITriggerUnit<bool> trigger
 
     protected override IEnumerable<ITriggerOption> GetOptions() {
         bool useRelativeTime = triggerUnit.GetCurrent(Trigger);
-        yield return new TriggerOption(Design.Properties.Resources.Value,
+        yield return new TriggerOption(Zaldaren.Design.Properties.Resources.Value,
             selected: !useRelativeTime,
             onSelectAction: CreateUnitChangeAction(triggerUnit, false));
 
-        yield return new TriggerOption(Design.Properties.Resources.Variable,
+        yield return new TriggerOption(Zaldaren.Design.Properties.Resources.Variable,
             selected: useRelativeTime,
             onSelectAction: CreateUnitChangeAction(triggerUnit, true));
     }

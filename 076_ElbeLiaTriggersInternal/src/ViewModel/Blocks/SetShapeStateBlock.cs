@@ -20,15 +20,15 @@ internal sealed class SetShapeStateBlock : TargetShapeBlockBase {
             // Player buttons have fixed guids and no shape, so their names come from resources
             // rather than the base lookup.
             if (triggerUnit.GetCurrent(Trigger).Equals(TriggerCollection.nextbuttonTriggerGuid)) {
-                return Design.Properties.Resources.NextButton;
+                return Zaldaren.Design.Properties.Resources.NextButton;
             }
 
             if (triggerUnit.GetCurrent(Trigger).Equals(TriggerCollection.PrevButtonTriggerGuid)) {
-                return Design.Properties.Resources.PreviousButton;
+                return Zaldaren.Design.Properties.Resources.PreviousButton;
             }
 
             if (triggerUnit.GetCurrent(Trigger).Equals(TriggerCollection.submitbuttonTriggerGuid)) {
-                return Design.Properties.Resources.SubmitButton;
+                return Zaldaren.Design.Properties.Resources.SubmitButton;
             }
 
             return base.DisplayText;
@@ -60,20 +60,20 @@ internal sealed class SetShapeStateBlock : TargetShapeBlockBase {
     protected override IEnumerable<ITriggerOption> GetOptions() {
         List<ITriggerOption> additionalOptions = new();
         if (Trigger.Slide.NavigationConfiguration.HasNextButton) {
-            additionalOptions.Add(new TriggerOption(Design.Properties.Resources.NextButton,
-                Design.Properties.Resources.ButtonsOnThePlayerGroup, triggerUnit.GetCurrent(Trigger).Equals(TriggerCollection.nextbuttonTriggerGuid),
+            additionalOptions.Add(new TriggerOption(Zaldaren.Design.Properties.Resources.NextButton,
+                Zaldaren.Design.Properties.Resources.ButtonsOnThePlayerGroup, triggerUnit.GetCurrent(Trigger).Equals(TriggerCollection.nextbuttonTriggerGuid),
                 CreateUnitChangeAction(triggerUnit, TriggerCollection.nextbuttonTriggerGuid)));
         }
 
         if (Trigger.Slide.NavigationConfiguration.HasPreviousButton) {
-            additionalOptions.Add(new TriggerOption(Design.Properties.Resources.PreviousButton,
-                Design.Properties.Resources.ButtonsOnThePlayerGroup, triggerUnit.GetCurrent(Trigger).Equals(TriggerCollection.PrevButtonTriggerGuid),
+            additionalOptions.Add(new TriggerOption(Zaldaren.Design.Properties.Resources.PreviousButton,
+                Zaldaren.Design.Properties.Resources.ButtonsOnThePlayerGroup, triggerUnit.GetCurrent(Trigger).Equals(TriggerCollection.PrevButtonTriggerGuid),
                 CreateUnitChangeAction(triggerUnit, TriggerCollection.PrevButtonTriggerGuid)));
         }
 
         if (Trigger.Slide.NavigationConfiguration.HasSubmitButton) {
-            additionalOptions.Add(new TriggerOption(Design.Properties.Resources.SubmitButton,
-                Design.Properties.Resources.ButtonsOnThePlayerGroup, triggerUnit.GetCurrent(Trigger).Equals(TriggerCollection.submitbuttonTriggerGuid),
+            additionalOptions.Add(new TriggerOption(Zaldaren.Design.Properties.Resources.SubmitButton,
+                Zaldaren.Design.Properties.Resources.ButtonsOnThePlayerGroup, triggerUnit.GetCurrent(Trigger).Equals(TriggerCollection.submitbuttonTriggerGuid),
                 CreateUnitChangeAction(triggerUnit, TriggerCollection.submitbuttonTriggerGuid)));
         }
 

@@ -14,7 +14,7 @@ internal sealed class SourceMediaBlock : MediaBlockBase {
     public override string DisplayText {
         get {
             if (!IsAssigned) {
-                return Design.Properties.Resources.Unassigned;
+                return Zaldaren.Design.Properties.Resources.Unassigned;
             }
 
             return sourceObjectComponent.BlockText;

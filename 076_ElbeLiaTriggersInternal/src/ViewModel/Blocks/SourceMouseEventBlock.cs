@@ -36,7 +36,7 @@ internal sealed class SourceMouseEventBlock : SourceObjectBlockBase {
             }
 
             if (Trigger.Slide.NavigationConfiguration?.HasSubmitButton is true) {
-                options = options.Append(new TriggerOption(Design.Properties.Resources.SubmitButton, string.Empty,
+                options = options.Append(new TriggerOption(Zaldaren.Design.Properties.Resources.SubmitButton, string.Empty,
                     IsSelected(TriggerCollection.submitbuttonTriggerGuid), CreateUnitChangeAction(triggerUnit, TriggerCollection.submitbuttonTriggerGuid)));
             }
         }
@@ -44,7 +44,7 @@ internal sealed class SourceMouseEventBlock : SourceObjectBlockBase {
         // Shapes sort naturally by name and come after the player buttons, each tagged with the
         // slide it sits on.
         options = options.Concat(Trigger.EventSourceShapes.Select(shape => new HighlightShapeTriggerOption(shape.DisplayName,
-                string.Format(Design.Properties.Resources.ObjectsOnX, shape.Slide.DisplayName), IsSelected(shape.Guid),
+                string.Format(Zaldaren.Design.Properties.Resources.ObjectsOnX, shape.Slide.DisplayName), IsSelected(shape.Guid),
                 CreateUnitChangeAction(triggerUnit, shape.Guid),
                 shape.Guid))
             .OrderBy(option => option.DisplayName, new NaturalStringComparer()));

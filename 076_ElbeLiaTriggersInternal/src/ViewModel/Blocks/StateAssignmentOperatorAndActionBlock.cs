@@ -1,13 +1,12 @@
 using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
-using Design = Zaldaren.Design;
 using Enums = Zaldaren.Enums;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 
 using System.Collections.Generic;
-using Design.Triggers;
+using Zaldaren.Design.Triggers;
 using Enums;
 
 /// <summary>

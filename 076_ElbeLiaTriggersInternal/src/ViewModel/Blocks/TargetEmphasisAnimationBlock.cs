@@ -19,7 +19,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
     {
         private readonly ITriggerUnit<IEmphasisAnimation> triggerUnit;
 
-        public override string DisplayText => triggerUnit.GetCurrent(Trigger)?.EmphasisType.GetLocalizedDescription() ?? Design.Properties.Resources.Unassigned;
+        public override string DisplayText => triggerUnit.GetCurrent(Trigger)?.EmphasisType.GetLocalizedDescription() ?? Zaldaren.Design.Properties.Resources.Unassigned;
         public override bool IsAssigned => triggerUnit.GetCurrent(Trigger) != null;
 
         private IShape TargetShape
@@ -71,7 +71,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
                 .Select(emphasisType =>
                     new TriggerOption(
                         text: emphasisType.GetLocalizedDescription(),
-                        groupText: Design.Properties.Resources.NewEmphasisAnimation, isSelected: false, changeAction: () => {
+                        groupText: Zaldaren.Design.Properties.Resources.NewEmphasisAnimation, isSelected: false, changeAction: () => {
                             // The new animation is added to the shape first, because its Guid only
                             // exists once it has been created.
                             IEmphasisAnimation model = shape.AddEmphasisAnimation(emphasisType);

@@ -38,7 +38,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
         }
 
 
-        private HighlightShapeTriggerOption CreateHighlightShapeTriggerOption(IShape shape) => new HighlightShapeTriggerOption(shape.DisplayName, string.Format(Design.Properties.Resources.ObjectsOnX, shape.Slide.DisplayName), IsSelected(shape), CreateSetAction(shape), shape.Guid);
+        private HighlightShapeTriggerOption CreateHighlightShapeTriggerOption(IShape shape) => new HighlightShapeTriggerOption(shape.DisplayName, string.Format(Zaldaren.Design.Properties.Resources.ObjectsOnX, shape.Slide.DisplayName), IsSelected(shape), CreateSetAction(shape), shape.Guid);
         private bool GetIsAssigned(Guid selectedGuid) { 
             // An empty Guid always means unassigned; any other Guid must still match one of the
             // action target shapes.

@@ -8,7 +8,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 /// </summary>
 internal sealed class UnassignedTextBlock : Block
 {
-    public override string DisplayText => Design.Properties.Resources.Unassigned;
+    public override string DisplayText => Zaldaren.Design.Properties.Resources.Unassigned;
     public override System.Drawing.Color Color => TriggersListStyles.UnassignedColor;
     public override System.Drawing.Color ColorSelected => TriggersListStyles.SelectedUnassignedColor;
     public override System.Drawing.Color BackColor => TriggersListStyles.UnassignedBackColor;

@@ -69,7 +69,7 @@ internal sealed class AdjustVariableTriggerTextFactory : ITriggerTextFactory
 		return new TriggerText(
 			GetPanelText(trigger),
 			new ActionTriggerWizardLineText(WizardResources.AdjustVariableAction, trigger.IsElseActionTrigger),
-			new ITriggerWizardLineText[] { new TriggerWizardLineText(GetWizardText(trigger), Design.Properties.Resources.Variable, ExampleText.Variable) });
+			new ITriggerWizardLineText[] { new TriggerWizardLineText(GetWizardText(trigger), Zaldaren.Design.Properties.Resources.Variable, ExampleText.Variable) });
 	}
 
 	private static string GetPanelText(ITrigger trigger)

@@ -12,6 +12,6 @@ internal sealed class AnimationCompletesTriggerTextFactory : ITriggerTextFactory
 		return new TriggerText(
 			PanelResources.ObjectAnimationCompletes,
 			new EventTriggerWizardLineText(WizardResources.AnimationCompletesEvent),
-			new ITriggerWizardLineText[] { new ObjectTriggerWizardLineText(WizardResources.Source, ExampleText.Shape), new TriggerWizardLineText(WizardResources.Animation, Design.Properties.Resources.Animation, ExampleText.Animation) });
+			new ITriggerWizardLineText[] { new ObjectTriggerWizardLineText(WizardResources.Source, ExampleText.Shape), new TriggerWizardLineText(WizardResources.Animation, Zaldaren.Design.Properties.Resources.Animation, ExampleText.Animation) });
 	}
 }

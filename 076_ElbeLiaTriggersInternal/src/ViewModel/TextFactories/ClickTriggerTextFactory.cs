@@ -28,7 +28,7 @@ internal sealed class ClickTriggerTextFactory : ITriggerTextFactory
 		// object.
 		return new ITriggerWizardLineText[] { new TriggerWizardLineText(
 			WizardResources.Source,
-			trigger.IsHyperlinkTrigger ? Properties.Resources.Text : Design.Properties.Resources.Object,
+			trigger.IsHyperlinkTrigger ? Properties.Resources.Text : Zaldaren.Design.Properties.Resources.Object,
 			trigger.IsHyperlinkTrigger ? ExampleText.Hyperlink : ExampleText.Shape) };
 	}
 

@@ -21,7 +21,7 @@ internal abstract class MultipleShapeTriggerTextFactoryBase : ITriggerTextFactor
 		return new TriggerText(
 			GetFullText(trigger),
 			new EventTriggerWizardLineText(GetEventText(trigger)),
-			new ITriggerWizardLineText[] { new ObjectTriggerWizardLineText(WizardResources.Source, ExampleText.Shape), new TriggerWizardLineText(WizardResources.WizardMultipleSource, GetTargetGuids(trigger).Count > 1 ? Properties.Resources.Targets : Design.Properties.Resources.Target, ExampleText.Shape) });
+			new ITriggerWizardLineText[] { new ObjectTriggerWizardLineText(WizardResources.Source, ExampleText.Shape), new TriggerWizardLineText(WizardResources.WizardMultipleSource, GetTargetGuids(trigger).Count > 1 ? Properties.Resources.Targets : Zaldaren.Design.Properties.Resources.Target, ExampleText.Shape) });
 	}
 
 	private string GetFullText(ITrigger trigger)

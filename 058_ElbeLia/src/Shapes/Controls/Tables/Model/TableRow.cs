@@ -1,3 +1,5 @@
+using System;
+using Zaldaren;
 using System.Xml.Linq;
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
