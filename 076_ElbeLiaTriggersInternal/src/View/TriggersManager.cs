@@ -63,40 +63,40 @@ class TriggersManager : BaseUserControl
 		panelLine.BackColor = MetroTheme.ColorTable.StageSplitterColor;
 
 		buttonNew.Image = StockResources.GetImage(StockImages.NewTrigger);
-		buttonNew.Tooltip = Design.Properties.Resources.TriggersManagerNewButtonTooltip;
-		buttonNew.AccessibleName = Design.Properties.Resources.TriggersManagerNewButtonTooltip;
+		buttonNew.Tooltip = Zaldaren.Design.Properties.Resources.TriggersManagerNewButtonTooltip;
+		buttonNew.AccessibleName = Zaldaren.Design.Properties.Resources.TriggersManagerNewButtonTooltip;
 		buttonNew.Click += (sender, args) => viewModel.NewButton.Click();
 
 		buttonEdit.Image = StockResources.GetImage(StockImages.EditShort);
-		buttonEdit.Tooltip = Design.Properties.Resources.TriggersManagerEditButtonTooltip;
-		buttonEdit.AccessibleName = Design.Properties.Resources.TriggersManagerEditButtonTooltip;
+		buttonEdit.Tooltip = Zaldaren.Design.Properties.Resources.TriggersManagerEditButtonTooltip;
+		buttonEdit.AccessibleName = Zaldaren.Design.Properties.Resources.TriggersManagerEditButtonTooltip;
 		buttonEdit.Click += (sender, args) => viewModel.EditButton.Click();
 
 		buttonDelete.Image = StockResources.GetImage(StockImages.DeleteShort);
-		buttonDelete.AccessibleName = Design.Properties.Resources.TriggersManagerDeleteButtonTooltip;
+		buttonDelete.AccessibleName = Zaldaren.Design.Properties.Resources.TriggersManagerDeleteButtonTooltip;
 		buttonDelete.Click += ButtonDelete_Click;
 
 		buttonUp.Image = StockResources.GetImage(StockImages.Up);
-		buttonUp.AccessibleName = Design.Properties.Resources.TriggersManagerUpButtonTooltip;
+		buttonUp.AccessibleName = Zaldaren.Design.Properties.Resources.TriggersManagerUpButtonTooltip;
 		buttonUp.Click += ButtonUp_Click;
 		buttonUp.MouseEnter += ButtonUpDown_MouseEnter;
 
 		buttonDown.Image = StockResources.GetImage(StockImages.Down);
-		buttonDown.AccessibleName = Design.Properties.Resources.TriggersManagerDownButtonTooltip;
+		buttonDown.AccessibleName = Zaldaren.Design.Properties.Resources.TriggersManagerDownButtonTooltip;
 		buttonDown.Click += ButtonDown_Click;
 		buttonDown.MouseEnter += ButtonUpDown_MouseEnter;
 
 		buttonVariables.Image = StockResources.GetImage(StockImages.VariableGearsAdd);
-		buttonVariables.Tooltip = Design.Properties.Resources.TriggersManagerButtonVariablesTooltip;
-		buttonVariables.AccessibleName = Design.Properties.Resources.TriggersManagerButtonVariablesTooltip;
+		buttonVariables.Tooltip = Zaldaren.Design.Properties.Resources.TriggersManagerButtonVariablesTooltip;
+		buttonVariables.AccessibleName = Zaldaren.Design.Properties.Resources.TriggersManagerButtonVariablesTooltip;
 		buttonVariables.Click += ButtonVariables_Click;
 
 		buttonCopy.Image = StockResources.GetImage(StockImages.Copy16);
-		buttonCopy.AccessibleName = Design.Properties.Resources.TriggersManagerCopyButtonTooltip;
+		buttonCopy.AccessibleName = Zaldaren.Design.Properties.Resources.TriggersManagerCopyButtonTooltip;
 		buttonCopy.Click += (_, __) => viewModel.TriggerClipboard.CopySelected();
 
 		buttonPaste.Image = StockResources.GetImage(StockImages.Paste16);
-		buttonPaste.AccessibleName = Design.Properties.Resources.TriggersManagerPasteButtonTooltip;
+		buttonPaste.AccessibleName = Zaldaren.Design.Properties.Resources.TriggersManagerPasteButtonTooltip;
 		buttonPaste.Click += (_, __) => viewModel.TriggerClipboard.Paste();
 
 		// The checkbox shows the grouped state, the opposite of classic view. It is set before the
@@ -104,7 +104,7 @@ class TriggersManager : BaseUserControl
 		isClassicView = viewModel.TriggerGroupManager.IsClassicView;
 		checkBoxClassic.Checked = !isClassicView;
 		checkBoxClassic.CheckedChanged += CheckBoxClassicOnCheckedChanged;
-		checkBoxClassic.Text = Design.Properties.Resources.GroupMenuCommandText;
+		checkBoxClassic.Text = Zaldaren.Design.Properties.Resources.GroupMenuCommandText;
 		this.triggersList.TriggerRightClicked += TriggersListTriggersRightClicked;
 		var selectionChanged = Observable.FromEventPattern<EventHandler, EventArgs>(
 			handler => viewModel.Selection.Updated += handler, // Subscribe (add)
@@ -205,13 +205,13 @@ class TriggersManager : BaseUserControl
 		// tooltips.
 		var hasSingleTrigger = viewModel.Selection.CurrentTriggers.Length == 1;
 		
-		buttonDelete.Tooltip = hasSingleTrigger ? Design.Properties.Resources.TriggersManagerDeleteButtonTooltip : Design.Properties.Resources.TriggersManagerMultipleDeleteButtonTooltip;
+		buttonDelete.Tooltip = hasSingleTrigger ? Zaldaren.Design.Properties.Resources.TriggersManagerDeleteButtonTooltip : Zaldaren.Design.Properties.Resources.TriggersManagerMultipleDeleteButtonTooltip;
 		buttonDelete.AccessibleName = buttonDelete.Tooltip;
-		buttonUp.Tooltip = hasSingleTrigger ? Design.Properties.Resources.TriggersManagerUpButtonTooltip : Design.Properties.Resources.TriggersManagerMultipleUpButtonTooltip;
+		buttonUp.Tooltip = hasSingleTrigger ? Zaldaren.Design.Properties.Resources.TriggersManagerUpButtonTooltip : Zaldaren.Design.Properties.Resources.TriggersManagerMultipleUpButtonTooltip;
 		buttonUp.AccessibleName = buttonUp.Tooltip;
-		buttonDown.Tooltip = hasSingleTrigger ? Design.Properties.Resources.TriggersManagerDownButtonTooltip : Design.Properties.Resources.TriggersManagerMultipleDownButtonTooltip;
+		buttonDown.Tooltip = hasSingleTrigger ? Zaldaren.Design.Properties.Resources.TriggersManagerDownButtonTooltip : Zaldaren.Design.Properties.Resources.TriggersManagerMultipleDownButtonTooltip;
 		buttonDown.AccessibleName = buttonDown.Tooltip;
-		buttonCopy.Tooltip = hasSingleTrigger ? Design.Properties.Resources.TriggersManagerCopyButtonTooltip : Properties.Resources.TriggersManagerMultipleCopyButtonTooltip;
+		buttonCopy.Tooltip = hasSingleTrigger ? Zaldaren.Design.Properties.Resources.TriggersManagerCopyButtonTooltip : Properties.Resources.TriggersManagerMultipleCopyButtonTooltip;
 		buttonCopy.AccessibleName = buttonCopy.Tooltip;
 
 		buttonUp.Enabled = viewModel.MoveTriggerUpCommand.CanExecute(null);
@@ -230,7 +230,7 @@ class TriggersManager : BaseUserControl
 		// tooltip text changes to match.
 		if (currentSlide == null || currentSlide.SelectedShapes.Count <= 1)
 		{
-			buttonPaste.Tooltip = result.Item2 ? Properties.Resources.TriggersManagerMultiplePasteButtonTooltip : Design.Properties.Resources.TriggersManagerPasteButtonTooltip;
+			buttonPaste.Tooltip = result.Item2 ? Properties.Resources.TriggersManagerMultiplePasteButtonTooltip : Zaldaren.Design.Properties.Resources.TriggersManagerPasteButtonTooltip;
 		}
 		else
 		{

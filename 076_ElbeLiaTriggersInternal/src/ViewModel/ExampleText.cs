@@ -37,7 +37,7 @@ internal static class ExampleText
 
     public static readonly string Shape = string.Format(ExampleFormat, Properties.Resources.Rectangle1);
 
-    public static readonly string ThisLayer = string.Format(ExampleFormat, Design.Properties.Resources.ThisLayer);
+    public static readonly string ThisLayer = string.Format(ExampleFormat, Zaldaren.Design.Properties.Resources.ThisLayer);
 
     public static readonly string Key = string.Format(ExampleFormat, Properties.Resources.EnterKey);
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Zaldaren.Design.Triggers;
-using Design = Zaldaren.Design;
 namespace ElbeLia.Triggers.Internal.ViewModel;
 internal interface ITriggerWrapperFactory
 {
@@ -11,7 +10,7 @@ internal interface ITriggerWrapperFactory
     /// </summary>
     ITrigger Create(ITriggerBase trigger,
                     Func<ITrigger, ITriggerContext> triggerContextLookup,
-                    Design.Triggers.ITrigger hyperlinkOwner = null,
-                    Design.Triggers.ITrigger fallBackOwner = null,
+                    Zaldaren.Design.Triggers.ITrigger hyperlinkOwner = null,
+                    Zaldaren.Design.Triggers.ITrigger fallBackOwner = null,
                     IEnumerable<TriggerAction> supportedActions = null);
 }

@@ -70,8 +70,8 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         /// </summary>
         public static ILineAction CreateBrowserOptions(ITrigger trigger) =>
             new LineAction(
-                new Command(() => Design.UI.HyperlinkBrowserOptions.Show(trigger.Data.OpenOptions, null)),
-                Design.Properties.Resources.TriggerWizButtonWindowTooltip,
+                new Command(() => Zaldaren.Design.UI.HyperlinkBrowserOptions.Show(trigger.Data.OpenOptions, null)),
+                Zaldaren.Design.Properties.Resources.TriggerWizButtonWindowTooltip,
                 "BrowserOptions");
 
         private const string RemoveElseResourceKey = "Trash";
@@ -169,7 +169,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                     }
 
                 }),
-                Design.Properties.Resources.TriggerWizButtonTestURLTooltip,
+                Zaldaren.Design.Properties.Resources.TriggerWizButtonTestURLTooltip,
                 "VerifyLink");
 
 

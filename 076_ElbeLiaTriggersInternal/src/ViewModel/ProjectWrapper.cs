@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design.BackgroundAudio;
-using Design = Zaldaren.Design;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 
@@ -12,7 +11,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel;
 internal sealed class ProjectWrapper : IProject
 {
     private readonly ISlideWrapperService slideWrapperService;
-    private readonly Design.IProject project;
+    private readonly Zaldaren.Design.IProject project;
 
     public IEnumerable<IMedia> BackgroundPlaylists => project.BackgroundAudio.Playlists
                                                              .Select(playlist => new BackgroundPlaylistWrapper(playlist)).ToList();
@@ -27,7 +26,7 @@ internal sealed class ProjectWrapper : IProject
     /// <inheritdoc />
     public bool IsMultiLanguageProject => project.IsMultiLanguageProject;
 
-    public ProjectWrapper(Design.IProject project, ISlideWrapperService slideWrapperService)
+    public ProjectWrapper(Zaldaren.Design.IProject project, ISlideWrapperService slideWrapperService)
     {
         this.project = project;
         this.slideWrapperService = slideWrapperService;

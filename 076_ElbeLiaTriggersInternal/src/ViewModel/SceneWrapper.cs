@@ -3,12 +3,11 @@ using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Guid = System.Guid;
-using Design = Zaldaren.Design;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 
 internal sealed class SceneWrapper : IScene {
-	private readonly Design.IScene scene;
+	private readonly Zaldaren.Design.IScene scene;
 	private readonly ISlideWrapperService slideWrapperService;
 
 	public IEnumerable<ISlide> Slides {
@@ -25,7 +24,7 @@ internal sealed class SceneWrapper : IScene {
 
 	public Guid Guid => scene.Guid;
 
-	public SceneWrapper(Design.IScene scene, ISlideWrapperService slideWrapperService) {
+	public SceneWrapper(Zaldaren.Design.IScene scene, ISlideWrapperService slideWrapperService) {
 		this.scene = scene;
 		this.slideWrapperService = slideWrapperService;
 	}

@@ -86,7 +86,7 @@ internal abstract class MediaBlockBase(
         TriggerOption[] options =
         [
             new(Zaldaren.Resources.Properties.Resources.VideoFromFileDotDotDot, Zaldaren.Design.Properties.Resources.VideoGroup, false, this.VideoFromFile, true),
-            new(Design.Properties.Resources.SoundFromAndFileDotDotDot.StripMnemonic(), Zaldaren.Resources.Properties.Resources.Audio, false, this.SoundFromFile, true),
+            new(Zaldaren.Design.Properties.Resources.SoundFromAndFileDotDotDot.StripMnemonic(), Zaldaren.Resources.Properties.Resources.Audio, false, this.SoundFromFile, true),
             new(Zaldaren.Resources.Properties.Resources.RecordMicDotDotDot, Zaldaren.Resources.Properties.Resources.Audio, false, this.RecordSound, true)
         ];
 

@@ -14,21 +14,21 @@ internal static class OperatorsExtensions
     /// </summary>
     public static string GetDisplayName(this Operators operators) => operators switch
     {
-        Operators.Unassigned => Design.Properties.Resources.Unassigned,
+        Operators.Unassigned => Zaldaren.Design.Properties.Resources.Unassigned,
         Operators.Addition => Resources.OperatorsAdditionDesc,
         Operators.Subtraction => Resources.OperatorsSubtractionDesc,
         Operators.Multiplication => Resources.OperatorsMultiplicationDesc,
         Operators.Division => Resources.OperatorsDivisionDesc,
         Operators.Set => Resources.OperatorsSetDesc,
-        Operators.LessThan => Design.Properties.Resources.OperatorLessThan,
-        Operators.GreaterThan => Design.Properties.Resources.OperatorGreaterThan,
-        Operators.LessThanOrEqual => Design.Properties.Resources.OperatorLessThanOrEqual,
-        Operators.GreaterThanOrEqual => Design.Properties.Resources.OperatorGreaterThanOrEqual,
-        Operators.EqualTo => Design.Properties.Resources.OperatorEqualTo,
-        Operators.EqualToIgnoreCase => Design.Properties.Resources.OperatorEqualToIgnoreCase,
-        Operators.NotEqual => Design.Properties.Resources.OperatorNotEqual,
-        Operators.NotEqualIgnoreCase => Design.Properties.Resources.OperatorNotEqualIgnoreCase,
-        Operators.BetweenTwoValues => Design.Properties.Resources.BetweenTwoValues,
+        Operators.LessThan => Zaldaren.Design.Properties.Resources.OperatorLessThan,
+        Operators.GreaterThan => Zaldaren.Design.Properties.Resources.OperatorGreaterThan,
+        Operators.LessThanOrEqual => Zaldaren.Design.Properties.Resources.OperatorLessThanOrEqual,
+        Operators.GreaterThanOrEqual => Zaldaren.Design.Properties.Resources.OperatorGreaterThanOrEqual,
+        Operators.EqualTo => Zaldaren.Design.Properties.Resources.OperatorEqualTo,
+        Operators.EqualToIgnoreCase => Zaldaren.Design.Properties.Resources.OperatorEqualToIgnoreCase,
+        Operators.NotEqual => Zaldaren.Design.Properties.Resources.OperatorNotEqual,
+        Operators.NotEqualIgnoreCase => Zaldaren.Design.Properties.Resources.OperatorNotEqualIgnoreCase,
+        Operators.BetweenTwoValues => Zaldaren.Design.Properties.Resources.BetweenTwoValues,
         Operators.Toggle => Storyline.Triggers.Properties.Resources.Toggle,
         _ => throw new ArgumentOutOfRangeException()
     };

@@ -57,7 +57,7 @@ internal sealed class RightOperandComboBlock : ComboBoxBlock
                 {
                     return shape.GetAllStateNames()
                                 .Select(stateName => new TriggerOption(
-                                        new Design.ShapeStateName(stateName.Name).LocalName,
+                                        new Zaldaren.Design.ShapeStateName(stateName.Name).LocalName,
                                         stateName.Category,
                                         this.IsSelected(stateName),
                                         this.CreateTriggerChangeAction(this.condition.HistoryData, () => this.condition.ShapeStateName = stateName.Name),
@@ -187,7 +187,7 @@ internal sealed class RightOperandComboBlock : ComboBoxBlock
 
     private bool IsSelected(IStateName stateName) => this.condition.ShapeStateName == stateName.Name;
 
-    private TriggerOption CreateStatesOptions(IStateName stateName) => new(new Design.ShapeStateName(stateName.Name).LocalName,
+    private TriggerOption CreateStatesOptions(IStateName stateName) => new(new Zaldaren.Design.ShapeStateName(stateName.Name).LocalName,
                                                                            stateName.Category,
                                                                            this.IsSelected(stateName),
                                                                            this.CreateTriggerChangeAction(this.condition.HistoryData, () => this.condition.ShapeStateName = stateName.Name),

@@ -14,7 +14,7 @@ internal sealed class SeekTargetVariableBlock(ITrigger trigger, ITriggerUnit<IVa
         get {
             IVariableWrapper current = triggerUnit.GetCurrent(Trigger);
             if (current == null) {
-                return Design.Properties.Resources.Unassigned;
+                return Zaldaren.Design.Properties.Resources.Unassigned;
             }
 
             return current.Name;

@@ -13,7 +13,7 @@ internal sealed class SourceKeyPressBlock (ITrigger trigger, ITriggerUnit<Keys> 
     public override string DisplayText {
         get {
             if (!IsAssigned) {
-                return Design.Properties.Resources.Unassigned;
+                return Zaldaren.Design.Properties.Resources.Unassigned;
             }
 
             return MetroHotKey.KeysToString(triggerUnit.GetCurrent(Trigger));

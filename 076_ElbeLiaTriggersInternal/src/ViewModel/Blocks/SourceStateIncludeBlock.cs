@@ -1,5 +1,4 @@
 using Zaldaren.Design;
-using Design = Zaldaren.Design;
 using Enums = Zaldaren.Enums;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
@@ -8,7 +7,7 @@ using System.Linq;
 using System;
 using System.Collections.Generic;
 using Enums;
-using Properties = Design.Properties.Resources;
+using Properties = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Chooses whether all, at least one or none of the objects must match; the block always counts as

@@ -15,7 +15,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
     internal class TargetJavaScriptBlock : EditableBlock, IJavaScriptBlock
     {
         private readonly ITriggerUnit<string> triggerUnit;
-        public override string DisplayText => Design.Properties.Resources.JavaScript;
+        public override string DisplayText => Zaldaren.Design.Properties.Resources.JavaScript;
 
         public override ElbeLia.Triggers.Internal.ViewModel.EditorType EditorType => ElbeLia.Triggers.Internal.ViewModel.EditorType.JavaScript;
         protected override Color AssignedColor => TriggersListStyles.ObjectFontColor;

@@ -11,7 +11,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
     internal sealed class TargetMediaBlock : MediaBlockBase
     {
         private readonly ITriggerObject targetObjectComponent;
-        public override string DisplayText => IsAssigned ? targetObjectComponent.BlockText : Design.Properties.Resources.Unassigned;
+        public override string DisplayText => IsAssigned ? targetObjectComponent.BlockText : Zaldaren.Design.Properties.Resources.Unassigned;
 
         protected override Color AssignedColor => TriggersListStyles.ObjectFontColor;
 

@@ -18,7 +18,7 @@ internal sealed class TimeTypeBlock : ComboBoxBlock
     /// </summary>
     public override string DisplayText => displayText
                                           ?? (triggerUnit.GetCurrent(Trigger)
-                                              ? Design.Properties.Resources.TriggerCuePoint
+                                              ? Zaldaren.Design.Properties.Resources.TriggerCuePoint
                                               : WizardResources.TriggerWizardTime);
 
     public override bool IsAssigned => true;
@@ -36,7 +36,7 @@ internal sealed class TimeTypeBlock : ComboBoxBlock
         yield return new TriggerOption(WizardResources.TriggerWizardTime, string.Empty,
             triggerUnit.GetCurrent(Trigger) == false, CreateSetAction(false), allowSelectionAlways: true);
 
-        yield return new TriggerOption(Design.Properties.Resources.TriggerCuePoint, string.Empty,
+        yield return new TriggerOption(Zaldaren.Design.Properties.Resources.TriggerCuePoint, string.Empty,
             triggerUnit.GetCurrent(Trigger) == true, CreateSetAction(true), allowSelectionAlways: true);
     }
 

@@ -32,7 +32,7 @@ internal abstract class WizardMultipleSourceBlockBase : ComboBoxBlock, IWizardMu
     /// current set every time, so it follows changes made elsewhere.
     /// </summary>
     protected HighlightShapeTriggerOption CreateShapeOption(IShape shape) =>
-        new MultipleShapeTriggerOption(shape.DisplayName, string.Format(Design.Properties.Resources.ObjectsOnX, shape.Slide.DisplayName),
+        new MultipleShapeTriggerOption(shape.DisplayName, string.Format(Zaldaren.Design.Properties.Resources.ObjectsOnX, shape.Slide.DisplayName),
             () => TriggerUnit.SetValue(Trigger,
                 TriggerUnit.GetCurrent(Trigger)
                            .Concat(new[]

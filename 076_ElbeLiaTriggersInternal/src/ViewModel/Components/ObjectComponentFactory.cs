@@ -55,7 +55,7 @@ internal static class ObjectComponentFactory
                 eventKey,
                 true,
                 null,
-                Design.Properties.Resources.KeyPress,
+                Zaldaren.Design.Properties.Resources.KeyPress,
                 PanelSection.SlideKeyPress,
                 () => trigger.OnKeyPressData);
             return keyPress;
@@ -109,7 +109,7 @@ internal static class ObjectComponentFactory
 
         if (trigger.IsSubmitTrigger)
         {
-            var submitButton = Design.Properties.Resources.SubmitButton;
+            var submitButton = Zaldaren.Design.Properties.Resources.SubmitButton;
             var component = new ObjectComponent(
                 trigger.SourceObjectGuid,
                 submitButton,
@@ -255,7 +255,7 @@ internal static class ObjectComponentFactory
                         // A scene is assigned only when it is found and has a non-empty display
                         // name.
                         var targetScene =
-                            Design.ProjectProvider.Current.Scenes.FirstOrDefault(scene =>
+                            Zaldaren.Design.ProjectProvider.Current.Scenes.FirstOrDefault(scene =>
                                 scene.Guid.Equals(trigger.JumpToSceneGuid));
 
                         var targetSceneName = targetScene?.DisplayName;
@@ -539,12 +539,12 @@ internal static class ObjectComponentFactory
             return string.Empty;
         }
 
-        if (slideGuid == Guid.Empty || Design.ProjectProvider.Current?.Scenes == null)
+        if (slideGuid == Guid.Empty || Zaldaren.Design.ProjectProvider.Current?.Scenes == null)
         {
             return string.Empty;
         }
 
-        foreach (var scene in Design.ProjectProvider.Current.GetAllScenes())
+        foreach (var scene in Zaldaren.Design.ProjectProvider.Current.GetAllScenes())
         {
             foreach (var slide in scene.Slides)
             {

@@ -43,7 +43,7 @@ internal sealed class MediaActionTriggerTextFactory : ITriggerTextFactory
 		return new TriggerText(
 			GetFullText(trigger),
 			new ActionTriggerWizardLineText(MediaEventStrings[trigger.Action], trigger.IsElseActionTrigger),
-			new ITriggerWizardLineText[] { new TriggerWizardLineText(WizardResources.Target, Design.Properties.Resources.Media, ExampleText.Media) });
+			new ITriggerWizardLineText[] { new TriggerWizardLineText(WizardResources.Target, Zaldaren.Design.Properties.Resources.Media, ExampleText.Media) });
 	}
 
 	private static string GetFullText(ITrigger trigger)
