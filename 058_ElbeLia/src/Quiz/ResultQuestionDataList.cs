@@ -1,10 +1,10 @@
+using Zaldaren;
 using System;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Collections;
 using Zaldaren.Design.Publish;
-using Zaldaren.Design.Serialization;
 using Zaldaren.History;
 using Zaldaren.Runtime.Serialization;
 

@@ -1,3 +1,7 @@
+using Drawing = Zaldaren.Drawing;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
+using Zaldaren;
+using Zaldaren.Design.Publish;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 

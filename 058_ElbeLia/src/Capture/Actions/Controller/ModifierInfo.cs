@@ -1,3 +1,4 @@
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 using System;
 
 using ElbeLia.Properties;
