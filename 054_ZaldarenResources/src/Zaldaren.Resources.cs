@@ -7343,7 +7343,7 @@ namespace Zaldaren.Resources
         icon16x16_position,
         icon16x16_size,
         mouseCursor16x16,
-        return16
+        return16,
         Status,
         Logs,
         InternalTools,
