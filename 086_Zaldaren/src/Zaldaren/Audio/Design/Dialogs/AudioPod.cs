@@ -828,12 +828,21 @@ public partial class AudioPod : BaseUserControl, IAudioConversionProgress, IAudi
 		switch (Status)
 		{
 		case AudioStatus.Recording:
-			// The short sleep, after pumping messages, gives the recorder time to raise
-			// OnRecordingDone. That handler finishes the file and opens it.
+		{
+			// Messages are pumped until the recorder has raised OnRecordingDone, whose handler
+			// finishes the file and opens it.
+			var recordingEnded = false;
+			AudioNotifyEvent ended = () => recordingEnded = true;
+			EndRecording += ended;
 			recorder.Stop();
-			Application.DoEvents();
-			System.Threading.Thread.Sleep(200);
+			while (!recordingEnded)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(10);
+			}
+			EndRecording -= ended;
 			break;
+		}
 		case AudioStatus.Playing:
 		case AudioStatus.Paused:
 		{
