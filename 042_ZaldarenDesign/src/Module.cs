@@ -10,8 +10,7 @@ namespace Zaldaren.Design;
 /// The design part's services: the program's command list, the variable validator and the video
 /// analytics tracker, each put in its <see cref="Instances"/> slot when the container is built,
 /// the undo manager of the current project for what records undoable changes, the registry of the
-/// program's commands, and the Reach 360
-/// publishing services.
+/// program's commands, and the Reach 360 publishing services.
 /// </summary>
 public sealed class Module : Autofac.Module
 {

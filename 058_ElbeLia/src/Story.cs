@@ -150,17 +150,12 @@ namespace ElbeLia
 
         /// <summary>
         /// Recovers the assets whose data the package lost (from their files where these still
-        /// stand); RepairMessage lists the slides and objects that lost media for good.
+        /// stand).
         /// </summary>
         public override void Repair(IPackageErrors errors)
         {
-            var repairer = new StoryRepairer(this, errors);
-            repairer.Repair();
-            RepairMessage = repairer.Message;
+            new StoryRepairer(this, errors).Repair();
         }
-
-        /// <summary>What the last repair could not recover, one line each; empty when it recovered all.</summary>
-        public string RepairMessage { get; private set; } = string.Empty;
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
