@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design.Properties;
 using ElbeLia.Triggers.Internal.ViewModel;
+using Zaldaren.Design.Triggers;
 
 namespace ElbeLia.Triggers.Internal;
 

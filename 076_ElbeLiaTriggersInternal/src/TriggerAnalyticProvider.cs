@@ -56,7 +56,7 @@ internal static class TriggerAnalyticProvider
 
                 break;
             }
-            case Action.ChangeState:
+            case Action.changeShapeState:
             {
                 // Recorded through ToString, unlike the other enums, which use cached name
                 // dictionaries.

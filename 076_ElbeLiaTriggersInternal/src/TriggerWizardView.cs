@@ -597,20 +597,16 @@ namespace ElbeLia.Triggers.Internal
         {
             var actions = new List<Action>
             {
-                Action.Target,
-                Action.Hyperlink,
-                Action.JumpToScene,
-                Action.SendEmail,
-                Action.PreviousSlide,
-                Action.NextSlide,
-                Action.PreviousScene,
-                Action.NextScene,
-                Action.PauseOrPlay
+                Action.jumpToSlide,
+                Action.jumpToFileUrl,
+                Action.jumpToScene,
+                Action.sendEmail,
+                Action.PauseTimeline
             };
             // CustomHyperlink is offered only when the player type is "unified".
             if (((IPlayerFrameData)((IPlayerDataProvider)ProjectProvider.Current).PlayerData).PlayerType == "unified")
             {
-                actions.Add(Action.CustomHyperlink);
+                actions.Add(Action.executeJavaScript);
             }
             // The action list limits which actions the wizard offers for player-frame links.
             var actionList = actions.Select(TriggerActions.FindByAction);

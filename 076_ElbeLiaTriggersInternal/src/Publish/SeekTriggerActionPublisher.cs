@@ -9,6 +9,7 @@ using Zaldaren.Enums;
 using Zaldaren.Player;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using Serilog;
+using Zaldaren;
 using ITrigger = ElbeLia.Triggers.Internal.ViewModel.ITrigger;
 
 namespace ElbeLia.Triggers.Internal.Publish
@@ -58,10 +59,10 @@ namespace ElbeLia.Triggers.Internal.Publish
             bwActSeekTimeline seekAction = seekTimeType switch
             {
                 SeekTimeType.Time => CreateTimeAction(triggerWrapper, service, targetPlayerKey),
-                SeekTimeType.Variable => CreateTimeAction(triggerWrapper, service, targetPlayerKey),
-                SeekTimeType.CuePoint => CreateCuePointAction(triggerWrapper, targetPlayerKey),
-                SeekTimeType.Beginning => new bwActSeekTimeline(eValueType.Literal, targetPlayerKey, 0, false),
-                SeekTimeType.End => new bwActSeekTimeline(eValueType.Literal, targetPlayerKey, int.MaxValue, false),
+                SeekTimeType.Relative => CreateTimeAction(triggerWrapper, service, targetPlayerKey),
+                SeekTimeType.Cuepoint => CreateCuePointAction(triggerWrapper, targetPlayerKey),
+                SeekTimeType.StartOfTimeline => new bwActSeekTimeline(eValueType.str, targetPlayerKey, 0, false),
+                SeekTimeType.EndOfTimeline => new bwActSeekTimeline(eValueType.str, targetPlayerKey, int.MaxValue, false),
                 var _ => throw new ArgumentOutOfRangeException(),
             };
             
@@ -84,8 +85,8 @@ namespace ElbeLia.Triggers.Internal.Publish
                 // it because it is added later to the list.
                 bwAction playerStateAction = trigger.Data.SeekTimelineData.PlaybackState switch
                 {
-                    SeekPlaybackState.Play => new bwActPlayTimeline(targetPlayerKey, eValueType.Literal),
-                    SeekPlaybackState.Pause => new bwActPauseAnimations(targetPlayerKey, eValueType.Literal),
+                    SeekPlaybackState.Play => new bwActPlayTimeline(targetPlayerKey, eValueType.str),
+                    SeekPlaybackState.Pause => new bwActPauseAnimations(targetPlayerKey, eValueType.str),
                     var _ => throw new ArgumentOutOfRangeException(),
                 };
                 actions.Add(playerStateAction);
@@ -124,7 +125,7 @@ namespace ElbeLia.Triggers.Internal.Publish
             }
 
             int timelinePosition = cuePoint.Time.RoundToInt();
-            return new bwActSeekTimeline(eValueType.Literal, id, timelinePosition, false);
+            return new bwActSeekTimeline(eValueType.str, id, timelinePosition, false);
         }
 
         /// <summary>
@@ -164,7 +165,7 @@ namespace ElbeLia.Triggers.Internal.Publish
                 ? TriggerPublish.FindVariablePath(variable.Name, service, null)
                 : variable.PropertyPath;
 
-            return new bwActSeekTimeline(eValueType.Literal, id, variablePath, triggerWrapper.SeekTimelineData.UseRelativeTime);
+            return new bwActSeekTimeline(eValueType.str, id, variablePath, triggerWrapper.SeekTimelineData.UseRelativeTime);
         }
 
         private static bwActSeekTimeline CreateAbsoluteTimeAction(ITriggerBase trigger, string id)
@@ -177,7 +178,7 @@ namespace ElbeLia.Triggers.Internal.Publish
 
             // Seconds are converted to milliseconds, so 2.5 seconds becomes 2500.
             int value = TimeSpan.FromSeconds(trigger.Data.SeekTimelineData.TimeSeconds).TotalMilliseconds.RoundToInt();
-            return new bwActSeekTimeline(eValueType.Literal, id, value, false);
+            return new bwActSeekTimeline(eValueType.str, id, value, false);
         }
 
         private static bwActSeekTimeline CreateRelativeTimeAction(ITriggerBase trigger, string id)
@@ -185,7 +186,7 @@ namespace ElbeLia.Triggers.Internal.Publish
             // Relative offsets are converted to milliseconds the same way, so -1.25 becomes -1250,
             // and the action is flagged relative.
             int value = TimeSpan.FromSeconds(trigger.Data.SeekTimelineData.RelativeTime).TotalMilliseconds.RoundToInt();
-            return new bwActSeekTimeline(eValueType.Literal, id, value, true);
+            return new bwActSeekTimeline(eValueType.str, id, value, true);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using ElbeLia.Triggers.Internal.ViewModel;
+using System;
 
 namespace ElbeLia.Triggers.Internal.View;
 

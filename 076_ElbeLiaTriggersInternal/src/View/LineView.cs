@@ -2,6 +2,7 @@ using System.Drawing;
 using ElbeLia.Triggers.Internal.ViewModel;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ElbeLia.Triggers.Internal.View;
 

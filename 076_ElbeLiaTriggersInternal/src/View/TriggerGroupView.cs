@@ -2,6 +2,8 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using ElbeLia.Triggers.Internal.ViewModel;
 using System.Collections.Generic;
+using System;
+using System.Linq;
 namespace ElbeLia.Triggers.Internal.View;
 
 /// <summary>

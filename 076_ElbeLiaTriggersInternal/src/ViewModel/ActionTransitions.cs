@@ -52,23 +52,23 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             {
                 this.resolver = resolver;
                 // Most pairs use the same factory on both sides, so the value is copied unchanged.
-                this.AddTransition(Zaldaren.Design.Triggers.Action.ControlMediaTarget, Zaldaren.Design.Triggers.Action.Play, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.ControlMediaTarget, Zaldaren.Design.Triggers.Action.Pause, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.Play, Zaldaren.Design.Triggers.Action.ControlMediaTarget, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.Play, Zaldaren.Design.Triggers.Action.Pause, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.Pause, Zaldaren.Design.Triggers.Action.ControlMediaTarget, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.Pause, Zaldaren.Design.Triggers.Action.Play, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.stopMedia, Zaldaren.Design.Triggers.Action.playMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.stopMedia, Zaldaren.Design.Triggers.Action.pauseMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.playMedia, Zaldaren.Design.Triggers.Action.stopMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.playMedia, Zaldaren.Design.Triggers.Action.pauseMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.pauseMedia, Zaldaren.Design.Triggers.Action.stopMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.pauseMedia, Zaldaren.Design.Triggers.Action.playMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
                 // React stores a shape and SetState stores a Guid; a missing shape becomes
                 // Guid.Empty.
-                this.AddTransition(Zaldaren.Design.Triggers.Action.React, Zaldaren.Design.Triggers.Action.SetState, this.CreateActionTransitionWithConversion<MoveShapeUnitFactory, SetShapeStateUnitFactory, IShape, Guid>((trigger, shape) => shape?.Guid ?? Guid.Empty));
+                this.AddTransition(Zaldaren.Design.Triggers.Action.Move, Zaldaren.Design.Triggers.Action.changeShapeState, this.CreateActionTransitionWithConversion<MoveShapeUnitFactory, SetShapeStateUnitFactory, IShape, Guid>((trigger, shape) => shape?.Guid ?? Guid.Empty));
                 // The reverse pair looks the shape up by Guid on the trigger.
-                this.AddTransition(Zaldaren.Design.Triggers.Action.SetState, Zaldaren.Design.Triggers.Action.React, this.CreateActionTransitionWithConversion<SetShapeStateUnitFactory, MoveShapeUnitFactory, Guid, IShape>((trigger, guid) => trigger.FindShape(guid)));
-                this.AddTransition(Zaldaren.Design.Triggers.Action.ControlTimeline, Zaldaren.Design.Triggers.Action.ControlTimelineTarget, this.CreateActionTransition<TimelineTargetUnitFactory, TimelineTargetUnitFactory, ISlide>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.ControlTimelineTarget, Zaldaren.Design.Triggers.Action.ControlTimeline, this.CreateActionTransition<TimelineTargetUnitFactory, TimelineTargetUnitFactory, ISlide>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.Hide, Zaldaren.Design.Triggers.Action.Show, this.CreateActionTransition<ShowHideUnitFactory, ShowHideUnitFactory, ISlide>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.Show, Zaldaren.Design.Triggers.Action.Hide, this.CreateActionTransition<ShowHideUnitFactory, ShowHideUnitFactory, ISlide>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.ControlSlide, Zaldaren.Design.Triggers.Action.ControlSlideTarget, this.CreateActionTransition<TargetSlideUnitFactory, TargetSlideUnitFactory, Tuple<Zaldaren.Design.Triggers.ActionSubType, Guid>>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.ControlSlideTarget, Zaldaren.Design.Triggers.Action.ControlSlide, this.CreateActionTransition<TargetSlideUnitFactory, TargetSlideUnitFactory, Tuple<Zaldaren.Design.Triggers.ActionSubType, Guid>>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.changeShapeState, Zaldaren.Design.Triggers.Action.Move, this.CreateActionTransitionWithConversion<SetShapeStateUnitFactory, MoveShapeUnitFactory, Guid, IShape>((trigger, guid) => trigger.FindShape(guid)));
+                this.AddTransition(Zaldaren.Design.Triggers.Action.PauseTimeline, Zaldaren.Design.Triggers.Action.ResumeTimeline, this.CreateActionTransition<TimelineTargetUnitFactory, TimelineTargetUnitFactory, ISlide>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.ResumeTimeline, Zaldaren.Design.Triggers.Action.PauseTimeline, this.CreateActionTransition<TimelineTargetUnitFactory, TimelineTargetUnitFactory, ISlide>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.hideSubSlide, Zaldaren.Design.Triggers.Action.showSubSlide, this.CreateActionTransition<ShowHideUnitFactory, ShowHideUnitFactory, ISlide>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.showSubSlide, Zaldaren.Design.Triggers.Action.hideSubSlide, this.CreateActionTransition<ShowHideUnitFactory, ShowHideUnitFactory, ISlide>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.jumpToSlide, Zaldaren.Design.Triggers.Action.LightboxSlide, this.CreateActionTransition<TargetSlideUnitFactory, TargetSlideUnitFactory, Tuple<Zaldaren.Design.Triggers.ActionSubType, Guid>>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.LightboxSlide, Zaldaren.Design.Triggers.Action.jumpToSlide, this.CreateActionTransition<TargetSlideUnitFactory, TargetSlideUnitFactory, Tuple<Zaldaren.Design.Triggers.ActionSubType, Guid>>);
             }
 
             public bool HasTransition(Zaldaren.Design.Triggers.Action from, Zaldaren.Design.Triggers.Action to)

@@ -63,14 +63,14 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 				                                                                                                                                }
 			                                                                                                       },
 			                                                                                                       {
-				                                                                                                       VariableDataType.Text, new Dictionary<AssignmentType, string>
+				                                                                                                       VariableDataType.String, new Dictionary<AssignmentType, string>
 				                                                                                                                              {
 					                                                                                                                              { AssignmentType.Value, PanelResources.SetTargetToValue },
 					                                                                                                                              { AssignmentType.Variable, PanelResources.SetTargetToVariable }
 				                                                                                                                              }
 			                                                                                                       },
 			                                                                                                       {
-				                                                                                                       VariableDataType.TrueFalse, new Dictionary<AssignmentType, string>
+				                                                                                                       VariableDataType.Boolean, new Dictionary<AssignmentType, string>
 				                                                                                                                                   {
 					                                                                                                                                   { AssignmentType.Value, PanelResources.SetTargetToValue },
 					                                                                                                                                   { AssignmentType.Variable, PanelResources.SetTargetToVariable },
@@ -130,18 +130,18 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 		{
 			switch (trigger.VariableOperator)
 			{
-				case Operators.AddAssignment:
+				case Operators.Addition:
 					return AdditionMap[trigger.AssignmentType];
-				case Operators.SubtractAssignment:
+				case Operators.Subtraction:
 					return SubtractionMap[trigger.AssignmentType];
-				case Operators.MultiplyAssignment:
+				case Operators.Multiplication:
 					return MultiplyMap[trigger.AssignmentType];
-				case Operators.DivideAssignment:
+				case Operators.Division:
 					return DivideMap[trigger.AssignmentType];
 				case Operators.Assignment:
 					// The variable must resolve here, because its data type selects the inner map.
 					return AssignMap[trigger.GetVariable(trigger.VariableGuid).VariableDataType][trigger.AssignmentType];
-				case Operators.Toggle:
+				case Operators.NOTAssignment:
 					// Toggle takes no operand, so the operand kind is ignored.
 					return PanelResources.ToggleVariable;
 				default:

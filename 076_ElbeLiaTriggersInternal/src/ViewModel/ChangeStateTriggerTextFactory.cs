@@ -15,12 +15,12 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 		public ITriggerText Create(ITrigger trigger)
 		{
 			// Any operator other than ChangeTo gets the toggle wording.
-			return new TriggerText(TriggerTextProvider.AddElseToFullActionText(trigger.SetStateOperator == StateOperators.ChangeTo ? PanelResources.ChangeStateofTargetToState : PanelResources.ChangeStateofTargetToggleState, trigger.IsElseActionTrigger),
+			return new TriggerText(TriggerTextProvider.AddElseToFullActionText(trigger.SetStateOperator == StateOperators.Assignment ? PanelResources.ChangeStateofTargetToState : PanelResources.ChangeStateofTargetToggleState, trigger.IsElseActionTrigger),
 			                       new ActionTriggerWizardLineText(WizardResources.ChangeStateAction, trigger.IsElseActionTrigger),
 			                       new[]
 			                       {
 				                       new ObjectTriggerWizardLineText(WizardResources.Target, ExampleText.Shape),
-				                       new TriggerWizardLineText(trigger.SetStateOperator == StateOperators.ChangeTo ? WizardResources.OperatorSetState : WizardResources.OperatorToggleState, DesignResources.State, ExampleText.State)
+				                       new TriggerWizardLineText(trigger.SetStateOperator == StateOperators.Assignment ? WizardResources.OperatorSetState : WizardResources.OperatorToggleState, DesignResources.State, ExampleText.State)
 			                       }
 			                       );
 		}

@@ -41,7 +41,7 @@ internal sealed class CheckConditionDataTypeRuleBase
     {
         foreach (var condition in trigger.ConditionsList.Where(condition => condition.Operator == Enums.Operators.Changed))
         {
-            condition.TriggerConditionDataType = Enums.TriggerConditionDataType.Value;
+            condition.TriggerConditionDataType = Enums.TriggerConditionDataType.VariableValue;
         }
     }
 }

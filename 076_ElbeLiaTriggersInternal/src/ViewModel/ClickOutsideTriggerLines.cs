@@ -22,7 +22,7 @@ internal sealed class ClickOutsideTriggerLines : TriggerLines
     {
         return new IBlock[]
         {
-            new SourceMultipleShapeBlock(trigger, ResolveUnit<Storyline.Triggers.Internal.ViewModel.TriggerUnits.ClickOutsideObjectUnitFactory, IEnumerable<Guid>>())
+            new SourceMultipleShapeBlock(trigger, ResolveUnit<ElbeLia.Triggers.Internal.ViewModel.TriggerUnits.ClickOutsideObjectUnitFactory, IEnumerable<Guid>>())
         };
     }
 
@@ -33,7 +33,7 @@ internal sealed class ClickOutsideTriggerLines : TriggerLines
     protected override IEnumerable<IBlock> CreateWizardMultipleSource(ITrigger trigger)
     {
         return CreateWizardMultipleSource(
-            new UnassignedWizardMultipleSourceBlock(trigger, ResolveUnit<Storyline.Triggers.Internal.ViewModel.TriggerUnits.ClickOutsideObjectUnitFactory, IEnumerable<Guid>>()),
-            trigger.GetDescription().SourceObjects.Select(source => new WizardMultipleSourceBlock(trigger, source, ResolveUnit<Storyline.Triggers.Internal.ViewModel.TriggerUnits.ClickOutsideObjectUnitFactory, IEnumerable<Guid>>())));
+            new UnassignedWizardMultipleSourceBlock(trigger, ResolveUnit<ElbeLia.Triggers.Internal.ViewModel.TriggerUnits.ClickOutsideObjectUnitFactory, IEnumerable<Guid>>()),
+            trigger.GetDescription().SourceObjects.Select(source => new WizardMultipleSourceBlock(trigger, source, ResolveUnit<ElbeLia.Triggers.Internal.ViewModel.TriggerUnits.ClickOutsideObjectUnitFactory, IEnumerable<Guid>>())));
     }
 }

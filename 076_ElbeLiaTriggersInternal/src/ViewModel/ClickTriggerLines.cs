@@ -24,7 +24,7 @@ internal class ClickTriggerLines : TriggerLines
     {
         return new IBlock[]
         {
-            new SourceMouseEventBlock(trigger, trigger.GetDescription().SourceObjects.Single(), ResolveUnit<Storyline.Triggers.Internal.ViewModel.TriggerUnits.SourceObjectGuidUnitFactory, Guid>(), canSourceBeNavigationButtons, text)
+            new SourceMouseEventBlock(trigger, trigger.GetDescription().SourceObjects.Single(), ResolveUnit<ElbeLia.Triggers.Internal.ViewModel.TriggerUnits.SourceObjectGuidUnitFactory, Guid>(), canSourceBeNavigationButtons, text)
         };
     }
 }

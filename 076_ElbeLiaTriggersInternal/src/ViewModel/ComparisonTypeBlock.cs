@@ -30,15 +30,15 @@ internal class ComparisonTypeBlock : Blocks.ComboBoxBlock
         yield return new TriggerOption(
             Zaldaren.Design.Properties.Resources.Value,
             string.Empty,
-            conditionItem.TriggerConditionDataType == TriggerConditionDataType.Value,
-            CreateTriggerChangeAction(conditionItem.HistoryData, () => conditionItem.TriggerConditionDataType = TriggerConditionDataType.Value),
+            conditionItem.TriggerConditionDataType == TriggerConditionDataType.VariableValue,
+            CreateTriggerChangeAction(conditionItem.HistoryData, () => conditionItem.TriggerConditionDataType = TriggerConditionDataType.VariableValue),
             true);
 
         yield return new TriggerOption(
             Zaldaren.Design.Properties.Resources.Variable,
             string.Empty,
-            conditionItem.TriggerConditionDataType == TriggerConditionDataType.Variable,
-            CreateTriggerChangeAction(conditionItem.HistoryData, () => conditionItem.TriggerConditionDataType = TriggerConditionDataType.Variable),
+            conditionItem.TriggerConditionDataType == TriggerConditionDataType.VariableValue,
+            CreateTriggerChangeAction(conditionItem.HistoryData, () => conditionItem.TriggerConditionDataType = TriggerConditionDataType.VariableValue),
             true);
     }
 }

@@ -87,8 +87,8 @@ internal class ConditionLine : IConditionLineItem
                 {
                     case TriggerConditionDataType.ShapeState:
                         return new LeftOperandShapeStateBlock(trigger, Condition);
-                    case TriggerConditionDataType.Variable:
-                    case TriggerConditionDataType.Number:
+                    case TriggerConditionDataType.VariableValue:
+                    case TriggerConditionDataType.VariableValue:
                         return new LeftOperandVariableBlock(trigger, Condition);
                     case TriggerConditionDataType.WindowType:
                         return new LeftOperandWindowTypeBlock(trigger, Condition, parsedBlock.Item2);
@@ -126,11 +126,11 @@ internal class ConditionLine : IConditionLineItem
     {
         switch (Condition.TriggerConditionDataType)
         {
-            case TriggerConditionDataType.Shape:
-            case TriggerConditionDataType.Number:
+            case TriggerConditionDataType.ShapeState:
+            case TriggerConditionDataType.VariableValue:
             case TriggerConditionDataType.ShapeState:
                 return new RightOperandComboBlock(trigger, Condition);
-            case TriggerConditionDataType.Variable:
+            case TriggerConditionDataType.VariableValue:
 
                 // Special variables are looked up only when no ordinary variable matches the GUID.
                 var variable = trigger.GetVariable(Condition.VariableGuid) ?? trigger.GetSpecialVariable(Condition.VariableGuid);
@@ -146,7 +146,7 @@ internal class ConditionLine : IConditionLineItem
                     case VariableDataType.String:
                         return new RightOperandTextBlock(trigger, Condition);
 
-                    case VariableDataType.Numeric:
+                    case VariableDataType.Number:
                         return new RightOperandNumericBlock(trigger, Condition, isUpperBound);
 
                     default:

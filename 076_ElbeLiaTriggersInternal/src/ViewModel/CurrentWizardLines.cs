@@ -2,6 +2,7 @@ using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

@@ -3,6 +3,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Windows.Forms;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

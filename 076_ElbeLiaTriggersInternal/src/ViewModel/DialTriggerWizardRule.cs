@@ -1,4 +1,5 @@
 using Zaldaren.Design.Triggers;
+using System.Linq;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

@@ -3,6 +3,8 @@ using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
 using System.Collections.Generic;
 using Zaldaren;
+using System;
+using System.Linq;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System;
+using System.Linq;
 namespace ElbeLia.Triggers.Internal.ViewModel;
 
 using System.Windows.Threading;

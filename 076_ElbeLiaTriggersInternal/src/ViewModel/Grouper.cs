@@ -7,6 +7,8 @@ using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using ElbeLia.Triggers.Internal.ViewModel.TriggerItems;
+using Zaldaren;
+using Zaldaren.ThreeSixty.Model;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 
@@ -152,7 +154,7 @@ internal sealed class Grouper : IGrouper
                 }).Forget();
                 return false;
             })
-            .Where(trigger => trigger.TriggerType != TriggerType.SlideOrPlayer)
+            .Where(trigger => trigger.TriggerType != TriggerType.System)
             .Select(trigger => triggerWrapperFactory.Create(trigger, triggerContextLookup))
             .ToList() ?? Enumerable.Empty<ITrigger>().ToList();
     }

@@ -19,7 +19,7 @@ internal sealed class JumpToFileChangedRule : ITriggerChangedRule
 
     public void Apply(ITrigger trigger)
     {
-        if (trigger.Action != Action.JumpToFile) return;
+        if (trigger.Action != Action.jumpToFileUrl) return;
 
         // Adds nothing when the file is missing or an asset with that file name already exists, so
         // repeated applies do not duplicate it.

@@ -17,30 +17,30 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 	{
 		private static readonly Dictionary<Action, string> AudioStrings = new Dictionary<Action, string>
 		                                                                  {
-			                                                                  { Action.PlayMedia, PanelResources.PlayAudio },
-			                                                                  { Action.PauseMedia, PanelResources.PauseAudio },
-			                                                                  { Action.StopMedia, PanelResources.StopAudio }
+			                                                                  { Action.playMedia, PanelResources.PlayAudio },
+			                                                                  { Action.pauseMedia, PanelResources.PauseAudio },
+			                                                                  { Action.stopMedia, PanelResources.StopAudio }
 		                                                                  };
 
 		private static readonly Dictionary<Action, string> MediaStrings = new Dictionary<Action, string>
 		                                                                  {
-			                                                                  { Action.PlayMedia, PanelResources.PlayMedia },
-			                                                                  { Action.PauseMedia, PanelResources.PauseMedia },
-			                                                                  { Action.StopMedia, PanelResources.StopMedia }
+			                                                                  { Action.playMedia, PanelResources.PlayMedia },
+			                                                                  { Action.pauseMedia, PanelResources.PauseMedia },
+			                                                                  { Action.stopMedia, PanelResources.StopMedia }
 		                                                                  };
 
 		private static readonly Dictionary<Action, string> VideoStrings = new Dictionary<Action, string>
 		                                                                  {
-			                                                                  { Action.PlayMedia, PanelResources.PlayVideo },
-			                                                                  { Action.PauseMedia, PanelResources.PauseVideo },
-			                                                                  { Action.StopMedia, PanelResources.StopVideo }
+			                                                                  { Action.playMedia, PanelResources.PlayVideo },
+			                                                                  { Action.pauseMedia, PanelResources.PauseVideo },
+			                                                                  { Action.stopMedia, PanelResources.StopVideo }
 		                                                                  };
 
 		private static readonly Dictionary<Action, string> MediaEventStrings = new Dictionary<Action, string>
 		                                                                       {
-			                                                                       { Action.PlayMedia, WizardResources.PlayMediaAction },
-			                                                                       { Action.PauseMedia, WizardResources.PauseMediaAction },
-			                                                                       { Action.StopMedia, WizardResources.StopMediaAction }
+			                                                                       { Action.playMedia, WizardResources.PlayMediaAction },
+			                                                                       { Action.pauseMedia, WizardResources.PauseMediaAction },
+			                                                                       { Action.stopMedia, WizardResources.StopMediaAction }
 		                                                                       };
 
 		/// <summary>
@@ -56,7 +56,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 		{
 			// Resolved media names its kind. Any subtype other than Audio is worded as video,
 			// while unresolved media falls back to the generic "media" wording.
-			return TriggerTextProvider.AddElseToFullActionText(IsAssigned(trigger) ? trigger.ActionSubType == ActionSubType.Audio ? AudioStrings[trigger.Action] : VideoStrings[trigger.Action] : MediaStrings[trigger.Action], trigger.IsElseActionTrigger);
+			return TriggerTextProvider.AddElseToFullActionText(IsAssigned(trigger) ? trigger.ActionSubType == ActionSubType.MediaSound ? AudioStrings[trigger.Action] : VideoStrings[trigger.Action] : MediaStrings[trigger.Action], trigger.IsElseActionTrigger);
 		}
 
 		/// <summary>
@@ -67,12 +67,12 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 		{
 			switch (trigger.Action)
 			{
-				case Action.PlayMedia:
-					return MediaExists(trigger, trigger.ActionSubType == ActionSubType.Video ? trigger.PlayVideoGuid : trigger.PlaySoundGuid);
-				case Action.PauseMedia:
-					return MediaExists(trigger, trigger.ActionSubType == ActionSubType.Video ? trigger.PauseVideoGuid : trigger.PauseSoundGuid);
-				case Action.StopMedia:
-					return MediaExists(trigger, trigger.ActionSubType == ActionSubType.Video ? trigger.StopVideoGuid : trigger.StopSoundGuid);
+				case Action.playMedia:
+					return MediaExists(trigger, trigger.ActionSubType == ActionSubType.MediaVideo ? trigger.PlayVideoGuid : trigger.PlaySoundGuid);
+				case Action.pauseMedia:
+					return MediaExists(trigger, trigger.ActionSubType == ActionSubType.MediaVideo ? trigger.PauseVideoGuid : trigger.PauseSoundGuid);
+				case Action.stopMedia:
+					return MediaExists(trigger, trigger.ActionSubType == ActionSubType.MediaVideo ? trigger.StopVideoGuid : trigger.StopSoundGuid);
 				default:
 					throw new ArgumentOutOfRangeException();
 			}

@@ -61,19 +61,19 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 				// then reads "is not".
 				if (StateChangeTriggerHelper.IsNotLogicFlipped(trigger))
 				{
-					return trigger.StatesAreNot == TriggerWizardAreNot.Is ? PanelResources.ObjectStateChangesSingleIsNot : PanelResources.ObjectStateChangesSingleIs;
+					return trigger.StatesAreNot == TriggerWizardAreNot.IsAre ? PanelResources.ObjectStateChangesSingleIsNot : PanelResources.ObjectStateChangesSingleIs;
 				}
-				return trigger.StatesAreNot == TriggerWizardAreNot.Is ? PanelResources.ObjectStateChangesSingleIs : PanelResources.ObjectStateChangesSingleIsNot;
+				return trigger.StatesAreNot == TriggerWizardAreNot.IsAre ? PanelResources.ObjectStateChangesSingleIs : PanelResources.ObjectStateChangesSingleIsNot;
 			}
 			// Values of StateInclude other than all, any and none throw.
 			switch (trigger.StateInclude)
 			{
-				case TriggerWizardInclude.IncludeAll:
-					return trigger.StatesAreNot == TriggerWizardAreNot.Is ? PanelResources.ObjectStateChangesManyAllAre : PanelResources.ObjectStateChangesManyAllAreNot;
-				case TriggerWizardInclude.IncludeAny:
-					return trigger.StatesAreNot == TriggerWizardAreNot.Is ? PanelResources.ObjectStateChangesManyAnyAre : PanelResources.ObjectStateChangesManyAnyAreNot;
-				case TriggerWizardInclude.IncludedNone:
-					return trigger.StatesAreNot == TriggerWizardAreNot.Is ? PanelResources.ObjectStateChangesManyNoneAre : PanelResources.ObjectStateChangesManyNoneAreNot;
+				case TriggerWizardInclude.includeAll:
+					return trigger.StatesAreNot == TriggerWizardAreNot.IsAre ? PanelResources.ObjectStateChangesManyAllAre : PanelResources.ObjectStateChangesManyAllAreNot;
+				case TriggerWizardInclude.includeAnyOf:
+					return trigger.StatesAreNot == TriggerWizardAreNot.IsAre ? PanelResources.ObjectStateChangesManyAnyAre : PanelResources.ObjectStateChangesManyAnyAreNot;
+				case TriggerWizardInclude.includeNoneOf:
+					return trigger.StatesAreNot == TriggerWizardAreNot.IsAre ? PanelResources.ObjectStateChangesManyNoneAre : PanelResources.ObjectStateChangesManyNoneAreNot;
 				default:
 					throw new ArgumentOutOfRangeException();
 			}
@@ -83,11 +83,11 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 		{
 			switch (trigger.StateInclude)
 			{
-				case TriggerWizardInclude.IncludeAll:
+				case TriggerWizardInclude.includeAll:
 					return WizardResources.StateAllOfEvent;
-				case TriggerWizardInclude.IncludeAny:
+				case TriggerWizardInclude.includeAnyOf:
 					return WizardResources.StateAtLeastOneOfEvent;
-				case TriggerWizardInclude.IncludedNone:
+				case TriggerWizardInclude.includeNoneOf:
 					return WizardResources.StateNoneOfEvent;
 				default:
 					throw new ArgumentOutOfRangeException();
@@ -102,7 +102,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 		{
 			if (StateChangeTriggerHelper.IsNotLogicFlipped(trigger))
 			{
-				return trigger.StatesAreNot == TriggerWizardAreNot.Is ? TriggerWizardAreNot.IsNot : TriggerWizardAreNot.Is;
+				return trigger.StatesAreNot == TriggerWizardAreNot.IsAre ? TriggerWizardAreNot.IsAreNot : TriggerWizardAreNot.IsAre;
 			}
 			return trigger.StatesAreNot;
 		}
@@ -115,7 +115,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 			{
 				return WizardResources.State;
 			}
-			if (GetTriggerWizardAreNot(trigger) != TriggerWizardAreNot.Is)
+			if (GetTriggerWizardAreNot(trigger) != TriggerWizardAreNot.IsAre)
 			{
 				return WizardResources.IsNotState;
 			}

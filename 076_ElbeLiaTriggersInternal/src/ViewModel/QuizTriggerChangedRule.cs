@@ -19,15 +19,15 @@ internal sealed class QuizTriggerChangedRule : ITriggerChangedRule
 
         ITriggerBase baseTrigger = null;
         if (trigger.LegacyTrigger is ISubmitQuizTrigger
-            && trigger.Data.Action != Zaldaren.Design.Triggers.Action.SubmitQuiz
+            && trigger.Data.Action != Zaldaren.Design.Triggers.Action.SubmitQuizSL
             || (trigger.LegacyTrigger is IReviewQuizTrigger
-                && trigger.Data.Action != Zaldaren.Design.Triggers.Action.ReviewQuiz
+                && trigger.Data.Action != Zaldaren.Design.Triggers.Action.ReviewQuizSL
                 || (trigger.LegacyTrigger is IResetQuizTrigger
-                    && trigger.Data.Action != Zaldaren.Design.Triggers.Action.ResetQuiz
+                    && trigger.Data.Action != Zaldaren.Design.Triggers.Action.ResetQuizSL
                     || trigger.LegacyTrigger is IPrintQuizResultsTrigger
-                    && trigger.Data.Action != Zaldaren.Design.Triggers.Action.PrintQuiz)))
+                    && trigger.Data.Action != Zaldaren.Design.Triggers.Action.PrintQuizResultsSL)))
         {
-            baseTrigger = TriggerBaseCreator.Create(trigger.LegacyTrigger.Name, Zaldaren.Enums.TriggerType.OnVariableChange);
+            baseTrigger = TriggerBaseCreator.Create(trigger.LegacyTrigger.Name, Zaldaren.Enums.TriggerType.User);
         }
 
         if (baseTrigger is null) return;

@@ -13,7 +13,7 @@ internal sealed class SeekTriggerModifyPlaybackStateRule : ITriggerChangedRule {
 
 		// Percentage seeks never modify the playback state, so the flag is forced off whenever the
 		// time type is a percentage.
-		if (SeekTimelineHelper.GetTimeType(trigger) == SeekTimeType.Percentage) {
+		if (SeekTimelineHelper.GetTimeType(trigger) == SeekTimeType.Relative) {
 			trigger.Data.SeekTimelineData.ModifyPlaybackState = false;
 		}
 	}

@@ -7,6 +7,7 @@ using ElbeLia.Triggers.Properties;
 using Zaldaren.Timeline.Interfaces.Model;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
 using Zaldaren;
+using System;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

@@ -44,7 +44,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 				hasFired = true;
 				trigger.LegacyTrigger.Conditions.AddCondition(item =>
 				{
-					item._Operator = Operators.DoesNotEqual;
+					item._Operator = Operators.Inequality;
 					item.VariableGuid = sourceShape.Variable.Guid;
 					item.FloatValue1 = sourceShape.Minimum;
 					item.FloatValue2 = sourceShape.Maximum;

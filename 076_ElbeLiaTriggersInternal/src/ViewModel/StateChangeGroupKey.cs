@@ -1,6 +1,7 @@
 using Zaldaren.Enums;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

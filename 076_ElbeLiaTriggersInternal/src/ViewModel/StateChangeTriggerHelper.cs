@@ -9,7 +9,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 		/// </summary>
 		public static bool IsNotLogicFlipped(ITrigger trigger)
 		{
-			return trigger.StatesObjectsGuids.Count <= 1 && trigger.StateInclude == TriggerWizardInclude.Any;
+			return trigger.StatesObjectsGuids.Count <= 1 && trigger.StateInclude == TriggerWizardInclude.includeAnyOf;
 		}
 
 		/// <summary>
@@ -17,7 +17,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 		/// </summary>
 		public static TriggerWizardAreNot FlipValue(TriggerWizardAreNot value)
 		{
-			return value == TriggerWizardAreNot.Any ? TriggerWizardAreNot.DoesNot : TriggerWizardAreNot.Any;
+			return value == TriggerWizardAreNot.IsAre ? TriggerWizardAreNot.IsAreNot : TriggerWizardAreNot.IsAre;
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         public void Apply(ITrigger trigger)
         {
             // Only add-state actions with a named state can need a new state on the target shape.
-            if (trigger.Action != Action.AddStateToShape || string.IsNullOrEmpty(trigger.SetShapeStateName))
+            if (trigger.Action != Action.changeShapeState || string.IsNullOrEmpty(trigger.SetShapeStateName))
             {
                 return;
             }

@@ -2,6 +2,7 @@ using System;
 using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Internal.View;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
+using Zaldaren;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

@@ -6,6 +6,7 @@ using System.Reactive;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Model;
+using System.Linq;
 using Undo = Zaldaren.Undo;
 using IDataObject = System.Windows.Forms.IDataObject;
 
@@ -233,7 +234,7 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
     {
         // A Show action on a state-change event is checked before the slide-only fallback. This
         // lets it target shapes even when nothing is selected.
-        if (trigger.OnStringEvent.Equals("OnStateChange") && trigger.Action == Zaldaren.Design.Triggers.Action.Show)
+        if (trigger.OnStringEvent.Equals("OnStateChange") && trigger.Action == Zaldaren.Design.Triggers.Action.showSubSlide)
         {
             return PasteWhenStateChangeState(trigger, selectedShapes, destinationSlide, undoGroup);
         }
@@ -281,7 +282,7 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
                 UpdateTrigger(sourceObjectGuidUnitFactory, selectedShape.Guid, clonedTrigger, copiedTrigger.LegacyTrigger.CopiedITriggerGuid, selectedShape.Guid);
                 createdTriggers.Add(clonedTrigger);
 
-                if (copiedTrigger.Action == Zaldaren.Design.Triggers.Action.EmphasisAnimation)
+                if (copiedTrigger.Action == Zaldaren.Design.Triggers.Action.Emphasize)
                 {
                     Zaldaren.Design.Triggers.EmphasisAnimation.EmphasisAnimationPublisher.GetEmphasisAnimationAndShapeFromTrigger(
                         clonedTrigger.LegacyTrigger,

@@ -78,7 +78,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             // time jump action.
             if (selectedShape?.ShapeGroup == ShapeGroup.Video)
             {
-                trigger.Action = Zaldaren.Design.Triggers.Action.GoToTimeInCurrentObject;
+                trigger.Action = Zaldaren.Design.Triggers.Action.SeekTimeline;
 
                 this.actionInitializer.Initialize(trigger, null);
             }
@@ -89,9 +89,9 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 
                 // A toggle play action with no subtype on a slide that is not a layer gets
                 // JumpToTime, so the restored action has a target.
-                if ((trigger.Data.Action == Zaldaren.Design.Triggers.Action.TogglePlayGoToAndPlay || trigger.Data.Action == Zaldaren.Design.Triggers.Action.TogglePlayGoToAndPause) && this.lastTriggerData.ActionSubType == ActionSubType.None && !trigger.Slide.IsLayer)
+                if ((trigger.Data.Action == Zaldaren.Design.Triggers.Action.SeekTimeline || trigger.Data.Action == Zaldaren.Design.Triggers.Action.SeekTimeline) && this.lastTriggerData.ActionSubType == ActionSubType.Me && !trigger.Slide.IsLayer)
                 {
-                    trigger.Data.ActionSubType = ActionSubType.JumpToTime;
+                    trigger.Data.ActionSubType = ActionSubType.Specific;
                 }
                 else
                 {

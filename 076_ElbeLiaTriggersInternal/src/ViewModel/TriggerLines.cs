@@ -208,7 +208,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                 }));
             // The new condition starts with the Equals operator.
             list.Add(new ConditionCreationWizardLineItem(Trigger,
-                new ConditionItemWrapper(new TriggerConditionItem { _Operator = Operators.Equals }),
+                new ConditionItemWrapper(new TriggerConditionItem { _Operator = Operators.Equality }),
                 conditionCount == 0, conditionCount > 0, blockViewModelFactory));
             FinishBlock(list);
 
@@ -309,7 +309,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         {
             int index = Trigger.LegacyTrigger!.ConditionsList.IndexOf(condition.LegacyConditionItem);
             return new ConditionLine(triggerParser, Trigger, condition,
-                index > 0 && condition.AndOr == TriggerANDOR.AND ? 1 : 0, index > 0);
+                index > 0 && condition.AndOr == TriggerANDOR.And ? 1 : 0, index > 0);
         }
 
         /// <summary>
@@ -335,7 +335,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                         ));
             }
 
-            if (Trigger.Action == Action.ShowLightbox && (Trigger.LightBoxShowNavigation || isWizard))
+            if (Trigger.Action == Action.LightboxSlide && (Trigger.LightBoxShowNavigation || isWizard))
             {
                 list.Add(
                     (
@@ -346,7 +346,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                     ));
             }
 
-            if (Trigger.Action == Action.PrintResults && (Trigger.CustomActionBoolData || isWizard))
+            if (Trigger.Action == Action.PrintQuizResultsSL && (Trigger.CustomActionBoolData || isWizard))
             {
                 list.Add(
                     (
@@ -356,7 +356,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                     ));
             }
 
-            if (Trigger.Action == Action.SubmitQuiz)
+            if (Trigger.Action == Action.SubmitQuizSL)
             {
                 // In the wizard both review options are offered only for a reviewable trigger.
                 // Outside it, each one shows only when it is set.
@@ -379,7 +379,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                         ));
             }
 
-            if (Trigger.Action == Action.ResetQuiz)
+            if (Trigger.Action == Action.ResetQuizSL)
             {
                 if (isWizard || Trigger.ResetIncorrectQuestionsOnly)
                     list.Add(
@@ -397,7 +397,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             {
                 switch (Trigger.Action)
                 {
-                    case Action.SetShapeState:
+                    case Action.changeShapeState:
                         list.Add(
                             (
                                 new LineItem(indentationLevel,
@@ -406,7 +406,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                                 ResolveUnit<RestoreOnMouseLeaveUnitFactory, bool>()
                             ));
                         break;
-                    case Action.ShowLayer:
+                    case Action.showSubSlide:
                         list.Add(
                             (
                                 new LineItem(indentationLevel,
@@ -415,7 +415,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                                 ResolveUnit<RestoreOnMouseLeaveUnitFactory, bool>()
                             ));
                         break;
-                    case Action.HideLayer:
+                    case Action.hideSubSlide:
                         list.Add(
                             (
                                 new LineItem(indentationLevel,
@@ -442,7 +442,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                                 ResolveUnit<RestoreOnMouseLeaveUnitFactory, bool>()
                             ));
                         break;
-                    case Action.PlayMedia:
+                    case Action.playMedia:
                         list.Add(
                             (
                                 new LineItem(indentationLevel,
@@ -452,7 +452,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                             ));
                         break;
 
-                    case Action.PauseAudio:
+                    case Action.pauseMedia:
                         list.Add(
                             (
                                 new LineItem(indentationLevel,
@@ -462,7 +462,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                             ));
                         break;
 
-                    case Action.ResumeAudio:
+                    case Action.stopMedia:
                         list.Add(
                             (
                                 new LineItem(indentationLevel,
@@ -472,7 +472,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                             ));
                         break;
 
-                    case Action.EmphasizeShape:
+                    case Action.Emphasize:
                         // A hover emphasis shows the option only when that emphasis animation
                         // supports reversing.
                         if (EmphasisAnimationPublisher.EmphasizeSupportsReverseOption(Trigger.LegacyTrigger!))
@@ -491,7 +491,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             // This reverse option stores its value in CustomActionBoolData, the same field the
             // PrintResults option uses. The two cannot both apply, because the action differs. The
             // label depends on which event fires the trigger.
-            if (Trigger.Action == Action.EmphasizeShape &&
+            if (Trigger.Action == Action.Emphasize &&
                 ((Trigger.OnStringEvent == "OnIntersect") || (Trigger.OnStringEvent == "OnHover")) &&
                 EmphasisAnimationPublisher.EmphasizeSupportsReverseOption(Trigger.LegacyTrigger!) &&
                 (Trigger.CustomActionBoolData || isWizard))
@@ -661,15 +661,15 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                 BlockType.SeekType => [
                     new SeekTypeBlock(trigger, ResolveUnit<SeekUseVariableUnitFactory, bool>())
                 ],
-                BlockType.SeekTime => SeekTimelineHelper.GetTimeType(trigger) == SeekTimeType.CuePointPlayhead
+                BlockType.SeekTime => SeekTimelineHelper.GetTimeType(trigger) == SeekTimeType.Cuepoint
                     ? [new SeekCuePointBlock(trigger, ResolveUnit<SeekCuePointUnitFactory, int>())]
                     : trigger.SeekTimelineData.UseVariableReference
                         ? [
                             new SeekTargetVariableBlock(trigger,
                                 ResolveUnit<SeekVariableUnitFactory, IVariableWrapper>())
                         ]
-                        : SeekTimelineHelper.GetTimeType(trigger) == SeekTimeType.PlayLength ||
-                          SeekTimelineHelper.GetTimeType(trigger) == SeekTimeType.PointInTime
+                        : SeekTimelineHelper.GetTimeType(trigger) == SeekTimeType.Relative ||
+                          SeekTimelineHelper.GetTimeType(trigger) == SeekTimeType.Time
                             ? new IBlock[]
                             {
                             }
@@ -888,32 +888,29 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         {
             switch (trigger.Action)
             {
-                case Action.ShowResultsSlide:
-                case Action.TryAgainQuiz:
-                case Action.SubmitQuiz:
-                case Action.ResetQuiz:
-                case Action.PrintResults:
-                case Action.ClearSavedAnswers:
-                case Action.RemoveContentExclusions:
+                case Action.ReviewQuizSL:
+                case Action.SubmitQuizSL:
+                case Action.ResetQuizSL:
+                case Action.PrintQuizResultsSL:
                     return new TargetResultsSlideBlock[]
                     {
                         new(trigger, trigger.GetDescription().TargetObjects.Single(),
                             ResolveUnit<ResultsSlideUnitFactory, ISlide>())
                     };
-                case Action.SetShapeState:
+                case Action.changeShapeState:
                     return new SetShapeStateBlock[]
                     {
                         new(trigger, trigger.GetDescription().TargetObjects.Single(),
                             ResolveUnit<SetShapeStateUnitFactory, Guid>())
                     };
-                case Action.ShowLayer:
-                case Action.HideLayer:
+                case Action.showSubSlide:
+                case Action.hideSubSlide:
                     return new[]
                     {
                         new TargetLayerBlock(trigger, trigger.GetDescription().TargetObjects.Single(),
                             ResolveUnit<ShowHideUnitFactory, ISlide>())
                     };
-                case Action.JumpToSlide:
+                case Action.jumpToSlide:
 
                     // With the feature on, jump-to-slide also shows the navigate block after the
                     // slide picker.
@@ -932,7 +929,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                         new TargetSlideBlock(trigger, trigger.GetDescription().TargetObjects.Single(),
                             ResolveUnit<TargetSlideUnitFactory, Tuple<ActionSubType, Guid>>(), true)
                     };
-                case Action.JumpToScene:
+                case Action.jumpToScene:
                     return new[]
                     {
                         new TargetSceneBlock(trigger, trigger.GetDescription().TargetObjects.Single(),
@@ -943,7 +940,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                     {
                         new TargetTimelineBlock(trigger, ResolveUnit<SeekTargetUnitFactory, ISlide>())
                     };
-                case Action.ShowLightbox:
+                case Action.LightboxSlide:
                     return new[]
                     {
                         new TargetSlideBlock(trigger, trigger.GetDescription().TargetObjects.Single(),
@@ -951,31 +948,23 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                     };
                 case Action.CloseWindow:
                     throw new NotSupportedException("CloseWindow actions do not have a target block");
-                case Action.MoveShape:
+                case Action.Move:
                     return new[]
                     {
                         new MoveShapeBlock(trigger, trigger.GetDescription().TargetObjects.Single(),
                             ResolveUnit<MoveShapeUnitFactory, IShape>())
                     };
-                case Action.EmphasizeShape:
+                case Action.Emphasize:
                     break;
-                case Action.CheckpointPrevious:
-                    break;
-                case Action.ResumeAudio:
-                case Action.PauseAudio:
-                case Action.PlayMedia:
+                case Action.stopMedia:
+                case Action.pauseMedia:
+                case Action.playMedia:
                     return new IBlock[]
                     {
                         new TargetMediaBlock(trigger, trigger.GetDescription().TargetObjects.Single(),
                             ResolveUnit<TargetMediaTriggerUnitFactory, IMedia>())
                     };
-                case Action.CheckpointHide:
-                    break;
-                case Action.UnhideRevealedSlides:
-                    break;
-                case Action.HideRevealedSlides:
-                    break;
-                case Action.SetVariable:
+                case Action.adjustVar:
                     return new[]
                     {
                         new TargetVariableBlock(trigger, ResolveUnit<TargetVariableUnitFactory, IVariableWrapper>())
@@ -986,22 +975,22 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                     {
                         new TargetTimelineBlock(trigger, ResolveUnit<TimelineTargetUnitFactory, ISlide>())
                     };
-                case Action.OpenLink:
+                case Action.jumpToFileUrl:
                     return new IBlock[]
                     {
                         new TargetUrlBlock(trigger, ResolveUnit<TargetUrlUnitFactory, string>())
                     };
-                case Action.Email:
+                case Action.sendEmail:
                     return new IBlock[]
                     {
                         new TargetEmailBlock(trigger, ResolveUnit<EmailUnitFactory, string>())
                     };
-                case Action.JavaScript:
+                case Action.executeJavaScript:
                     return new IBlock[]
                     {
                         new TargetJavaScriptBlock(trigger, ResolveUnit<JavaScriptUnitFactory, string>())
                     };
-                case Action.CustomStatement:
+                case Action.SendXApiStatement:
                     return new IBlock[]
                     {
                         new TargetXApiStatementBlock(trigger,
@@ -1009,7 +998,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                     };
                 // The last argument tells the picker whether the trigger's slide belongs to a base
                 // layout or a question bank scene.
-                case Action.CustomWidget:
+                case Action.PrintSlide:
                     return new IBlock[]
                     {
                         new TargetSlideBlock(trigger, trigger.GetDescription().TargetObjects.Single(),
@@ -1018,7 +1007,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                             trigger.Slide?.LegacySlide.RootSlide is Zaldaren.Design.IBaseLayout ||
                             trigger.Slide?.LegacySlide.RootSlide.Scene is IQuestionBankScene)
                     };
-                case Action.SubmitInteraction:
+                case Action.submitInteraction:
                     return new[]
                     {
                         new TargetInteractionBlock(trigger, trigger.GetDescription().TargetObjects.Single(),
@@ -1060,7 +1049,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                         new AssignmentValueBooleanBlock(trigger,
                             ResolveUnit<BoolValueUnitFactory, bool>())
                     };
-                case VariableDataType.Text:
+                case VariableDataType.String:
                     return new[]
                     {
                         new AssignmentValueTextBlock(trigger, ResolveUnit<StringValueUnitFactory, string>())

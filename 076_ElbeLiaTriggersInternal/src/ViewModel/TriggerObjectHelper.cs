@@ -61,7 +61,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                 case "OnStateChange":
                     // When the action changes a state, the shape whose state is being set is left
                     // out of the candidates.
-                    return GetShapesIncludingRoot(trigger).Where(shape => shape.SupportsStates && (trigger.Action != ProjectAction.Change_State || !trigger.SetShapeStateGuid.Equals(shape.Guid)));
+                    return GetShapesIncludingRoot(trigger).Where(shape => shape.SupportsStates && (trigger.Action != ProjectAction.changeShapeState || !trigger.SetShapeStateGuid.Equals(shape.Guid)));
                 case "OnMediaComplete":
                     return GetShapesIncludingRoot(trigger).Where(shape => shape.IsSound || shape.IsVideo);
 
@@ -127,23 +127,23 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 
             switch (trigger.Action)
             {
-                case ProjectAction.Change_State:
+                case ProjectAction.changeShapeState:
                     // A layer offers its root slide and its own shapes. A base slide offers its
                     // own shapes and those of every sub-slide.
                     return trigger.Slide.IsLayer
                         ? trigger.Slide.RootSlide.Shapes.Concat(trigger.Slide.Shapes).Where(SupportsStates)
                         : trigger.Slide.RootSlide.Shapes.Concat(trigger.Slide.RootSlide.SubSlides.SelectMany(subSlide => subSlide.Shapes)).Where(SupportsStates);
-                case ProjectAction.Play_Animation:
+                case ProjectAction.Move:
                     return trigger.Slide.RootSlide.Shapes.Concat(trigger.Slide.RootSlide.SubSlides.SelectMany(subSlide => subSlide.Shapes)).Where(SupportsMotionPathAnimation);
-                case ProjectAction.Pause:
-                case ProjectAction.Start:
-                case ProjectAction.Stop:
+                case ProjectAction.pauseMedia:
+                case ProjectAction.playMedia:
+                case ProjectAction.stopMedia:
                     return trigger.Slide.RootSlide.Shapes.Concat(trigger.Slide.RootSlide.SubSlides.SelectMany(subSlide => subSlide.Shapes)).Where(shape => shape.IsVideo || shape.IsSound);
                 case ProjectAction.Emphasize:
                     return trigger.Slide.RootSlide.Shapes.Concat(trigger.Slide.RootSlide.SubSlides.SelectMany(subSlide => subSlide.Shapes)).Where(shape => shape.SupportsEmphasisAnimation);
-                case ProjectAction.Resume_3D_Model_Animation:
+                case ProjectAction.SetFocus:
                     return trigger.Slide.RootSlide.Shapes.Concat(trigger.Slide.RootSlide.SubSlides.SelectMany(subSlide => subSlide.Shapes)).Where(shape => !(shape.LegacyShape is IWebObjectShape));
-                case ProjectAction.Searchable_Interaction_List:
+                case ProjectAction.submitInteraction:
                     // Interaction lists come only from the root slide, never from its sub-slides.
                     return trigger.Slide.RootSlide.Shapes.Where(shape => shape.IsInteraction);
                 default:

@@ -56,7 +56,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 
         /// <summary>
         /// Resource key pattern: operator name, then "NoIf" or nothing, then "Value" or "Variable".
-        /// For example Operators.Is with useIf false on a text condition gives
+        /// For example Operators.Equality with useIf false on a text condition gives
         /// "VariableIsNoIfValue".
         /// </summary>
         private const string VariableResourceFormat = "Variable{0}{1}{2}";
@@ -73,7 +73,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             if (conditionItem.UsingVariable)
             {
                 //Exception to the rule:
-                if (conditionItem.Operator == Operators.Is_Between)
+                if (conditionItem.Operator == Operators.Between)
                 {
                     if (!useIf)
                     {
@@ -88,7 +88,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                 // ResourceManager.GetString returns null rather than throwing.
                 var key = string.Format(VariableResourceFormat, GetOperatorStringForCondition(conditionItem.Operator),
                     useIf ? string.Empty : NoIf,
-                    conditionItem.TriggerConditionDataType == TriggerConditionDataType.Text ? Value : Variable);
+                    conditionItem.TriggerConditionDataType == TriggerConditionDataType.VariableValue ? Value : Variable);
                 // Between has its own resource above because it does not fit this key pattern.
                 return PanelResources.ResourceManager.GetString(key);
             }
@@ -97,11 +97,11 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                 // Conditions that do not use a variable are grouped by data type. Only State,
                 // Slide and Language are handled, and any other type falls through to the throw.
                 var conditionDataTypeText = conditionItem.TriggerConditionDataType;
-                if (conditionDataTypeText == TriggerConditionDataType.State)
+                if (conditionDataTypeText == TriggerConditionDataType.ShapeState)
                 {
                     // State conditions check ShapeStateOperator rather than Operator. Any operator
                     // other than Is is shown as the not-equals text.
-                    if (conditionItem.ShapeStateOperator == Operators.Is)
+                    if (conditionItem.ShapeStateOperator == Operators.Equality)
                     {
                         if (!useIf)
                         {
@@ -118,7 +118,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                 }
 
                 // The Slide condition only distinguishes lightboxed from in the player frame.
-                if (conditionDataTypeText == TriggerConditionDataType.Slide)
+                if (conditionDataTypeText == TriggerConditionDataType.ShapeState)
                 {
                     if (conditionItem.LightBoxed)
                     {
@@ -139,7 +139,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                 if (conditionDataTypeText == TriggerConditionDataType.Language)
                 {
                     // Any language operator other than Is is shown as the not-equals text.
-                    if (conditionItem.Operator == Operators.Is)
+                    if (conditionItem.Operator == Operators.Equality)
                     {
                         if (!useIf)
                         {
@@ -164,9 +164,9 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         /// </summary>
         private static string GetOperatorStringForCondition(Operators @operator)
         {
-            if (@operator == Operators.Is_Not)
+            if (@operator == Operators.Inequality)
             {
-                return Operators.Is.ToString();
+                return Operators.Equality.ToString();
             }
 
             return @operator.ToString();
@@ -219,38 +219,38 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         /// </summary>
         private static readonly Dictionary<Action, ITriggerTextFactory> ActionIdTextMap = new()
         {
-            { Action.JumpToSlide, new SingleTargetTriggerTextFactory(PanelResources.JumpToSlide, WizardResources.JumpToSlideAction, Zaldaren.Resources.Properties.Resources.Slide, ExampleText.Slide) },
-            { Action.ShowLayer, new SingleTargetTriggerTextFactory(PanelResources.ShowLayer, WizardResources.ShowLayerAction, Zaldaren.Resources.Properties.Resources.Layer, ExampleText.Layer) },
-            { Action.HideLayer, new SingleTargetTriggerTextFactory(PanelResources.HideLayer, WizardResources.HideLayerAction, Zaldaren.Resources.Properties.Resources.Layer, ExampleText.Layer) },
-            { Action.ToggleLayer, new NoActionTriggerTextFactory() },
-            { Action.SubmitInteraction, new SingleTargetTriggerTextFactory(PanelResources.SubmitInteraction, WizardResources.SubmitInteractionAction, Zaldaren.Design.Properties.Resources.Interaction, ExampleText.Interaction) },
-            { Action.JumpToScene, new SingleTargetTriggerTextFactory(PanelResources.JumpToScene, WizardResources.JumpToSceneAction, Zaldaren.Design.Properties.Resources.Scene, ExampleText.Scene) },
-            { Action.PlayMedia, new MediaActionTriggerTextFactory() },
-            { Action.PauseMedia, new MediaActionTriggerTextFactory() },
-            { Action.StopMedia, new MediaActionTriggerTextFactory() },
+            { Action.jumpToSlide, new SingleTargetTriggerTextFactory(PanelResources.JumpToSlide, WizardResources.JumpToSlideAction, Zaldaren.Resources.Properties.Resources.Slide, ExampleText.Slide) },
+            { Action.showSubSlide, new SingleTargetTriggerTextFactory(PanelResources.ShowLayer, WizardResources.ShowLayerAction, Zaldaren.Resources.Properties.Resources.Layer, ExampleText.Layer) },
+            { Action.hideSubSlide, new SingleTargetTriggerTextFactory(PanelResources.HideLayer, WizardResources.HideLayerAction, Zaldaren.Resources.Properties.Resources.Layer, ExampleText.Layer) },
+            { Action.noAction, new NoActionTriggerTextFactory() },
+            { Action.submitInteraction, new SingleTargetTriggerTextFactory(PanelResources.SubmitInteraction, WizardResources.SubmitInteractionAction, Zaldaren.Design.Properties.Resources.Interaction, ExampleText.Interaction) },
+            { Action.jumpToScene, new SingleTargetTriggerTextFactory(PanelResources.JumpToScene, WizardResources.JumpToSceneAction, Zaldaren.Design.Properties.Resources.Scene, ExampleText.Scene) },
+            { Action.playMedia, new MediaActionTriggerTextFactory() },
+            { Action.pauseMedia, new MediaActionTriggerTextFactory() },
+            { Action.stopMedia, new MediaActionTriggerTextFactory() },
             { Action.LightboxSlide, new SingleTargetTriggerTextFactory(PanelResources.LightboxSlide, WizardResources.LightboxAction, Zaldaren.Resources.Properties.Resources.Slide, ExampleText.Slide) },
-            { Action.CloseLightbox, new NoTargetTriggerTextFactory(PanelResources.CloseLightbox) },
-            { Action.MoveTo, new MoveActionTriggerTextFactory() },
-            { Action.AdjustVariable, new AdjustVariableTriggerTextFactory()},
-            { Action.ChangeState, new ChangeStateTriggerTextFactory() },
-            { Action.ExitCourse, new NoTargetTriggerTextFactory(PanelResources.ExitCourse) },
-            { Action.RestartCourse, new NoTargetTriggerTextFactory(PanelResources.RestartCourse)},
-            { Action.ExecuteJavaScript, new SingleTargetTriggerTextFactory(PanelResources.ExecuteJavaScript, WizardResources.ExecuteJavaScriptAction, Zaldaren.Design.Properties.Resources.JavaScript, string.Empty) },
+            { Action.CloseWindow, new NoTargetTriggerTextFactory(PanelResources.CloseLightbox) },
+            { Action.Move, new MoveActionTriggerTextFactory() },
+            { Action.adjustVar, new AdjustVariableTriggerTextFactory()},
+            { Action.changeShapeState, new ChangeStateTriggerTextFactory() },
+            { Action.exitProject, new NoTargetTriggerTextFactory(PanelResources.ExitCourse) },
+            { Action.restartProject, new NoTargetTriggerTextFactory(PanelResources.RestartCourse)},
+            { Action.executeJavaScript, new SingleTargetTriggerTextFactory(PanelResources.ExecuteJavaScript, WizardResources.ExecuteJavaScriptAction, Zaldaren.Design.Properties.Resources.JavaScript, string.Empty) },
             { Action.SendXApiStatement, new SendXApiStatementTriggerTextFactory() },
             { Action.PrintSlide, new SingleTargetTriggerTextFactory(PanelResources.PrintSlide, WizardResources.PrintSlideAction, Zaldaren.Resources.Properties.Resources.Slide, ExampleText.ThisSlide) },
-            { Action.SendEmail, new SingleTargetTriggerTextFactory(PanelResources.SendEmail, WizardResources.SendEmailAction, Zaldaren.Design.Properties.Resources.Email, ExampleText.Email) },
-            { Action.GoToLink, new SingleTargetTriggerTextFactory(PanelResources.JumpToFileUrl, WizardResources.OpenUrlFileAction, Zaldaren.Design.Properties.Resources.FileOrUrl, ExampleText.Url) },
+            { Action.sendEmail, new SingleTargetTriggerTextFactory(PanelResources.SendEmail, WizardResources.SendEmailAction, Zaldaren.Design.Properties.Resources.Email, ExampleText.Email) },
+            { Action.jumpToFileUrl, new SingleTargetTriggerTextFactory(PanelResources.JumpToFileUrl, WizardResources.OpenUrlFileAction, Zaldaren.Design.Properties.Resources.FileOrUrl, ExampleText.Url) },
             { Action.PauseTimeline, new SingleTargetTriggerTextFactory(PanelResources.PauseTimeline, WizardResources.PauseTimelineAction, Zaldaren.Design.Properties.Resources.Timeline, ExampleText.Slide) },
             { Action.ResumeTimeline, new SingleTargetTriggerTextFactory(PanelResources.ResumeTimeline, WizardResources.ResumeTimelineAction, Zaldaren.Design.Properties.Resources.Timeline, ExampleText.Slide) },
             { Action.SeekTimeline, new SeekTimelineTriggerTextFactory() },
             { Action.CompleteCourse, new CompleteCourseTriggerTextFactory() },
-            { Action.ReviewResults, new SingleTargetTriggerTextFactory(PanelResources.ReviewResultsByEvent, WizardResources.ReviewResultsAction, ElbeLia.Triggers.Properties.Resources.Results, ExampleText.Result) },
-            { Action.SubmitResults, new SingleTargetTriggerTextFactory(PanelResources.SubmitResultsByEvent, WizardResources.SubmitResultsAction, ElbeLia.Triggers.Properties.Resources.Results, ExampleText.Result) },
-            { Action.ResetResults, new SingleTargetTriggerTextFactory(PanelResources.ResetResultsByEvent, WizardResources.ResetResultsAction, ElbeLia.Triggers.Properties.Resources.Results, ExampleText.Result) },
-            { Action.PrintResults, new SingleTargetTriggerTextFactory(PanelResources.PrintResultsByEvent, WizardResources.PrintResultsAction, ElbeLia.Triggers.Properties.Resources.Results, ExampleText.Result) },
-            { Action.FinishQuiz, new NoTargetTriggerTextFactory(WizardResources.FinishQuiz) },
-            { Action.ShowFeedback, new NoTargetTriggerTextFactory(WizardResources.ShowFeedbackAction) },
-            { Action.EmphasizeAction, new EmphasizeActionTriggerTextFactory()},
+            { Action.ReviewQuizSL, new SingleTargetTriggerTextFactory(PanelResources.ReviewResultsByEvent, WizardResources.ReviewResultsAction, ElbeLia.Triggers.Properties.Resources.Results, ExampleText.Result) },
+            { Action.SubmitQuizSL, new SingleTargetTriggerTextFactory(PanelResources.SubmitResultsByEvent, WizardResources.SubmitResultsAction, ElbeLia.Triggers.Properties.Resources.Results, ExampleText.Result) },
+            { Action.ResetQuizSL, new SingleTargetTriggerTextFactory(PanelResources.ResetResultsByEvent, WizardResources.ResetResultsAction, ElbeLia.Triggers.Properties.Resources.Results, ExampleText.Result) },
+            { Action.PrintQuizResultsSL, new SingleTargetTriggerTextFactory(PanelResources.PrintResultsByEvent, WizardResources.PrintResultsAction, ElbeLia.Triggers.Properties.Resources.Results, ExampleText.Result) },
+            { Action.FinishQuizSL, new NoTargetTriggerTextFactory(WizardResources.FinishQuiz) },
+            { Action.BlankSlideFeedbackQM, new NoTargetTriggerTextFactory(WizardResources.ShowFeedbackAction) },
+            { Action.Emphasize, new EmphasizeActionTriggerTextFactory()},
             { Action.SetFocus, new SetFocusActionTriggerTextFactory()}
         };
 

@@ -239,15 +239,15 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         /// Frame-action and hyperlink triggers, the placeholder trigger, and disabled triggers
         /// cannot be edited.
         /// </summary>
-        public bool CanEdit => LegacyTrigger.TriggerType != TriggerType.FrameAction &&
-                               LegacyTrigger.TriggerType != TriggerType.Hiperlink && 
+        public bool CanEdit => LegacyTrigger.TriggerType != TriggerType.Internal &&
+                               LegacyTrigger.TriggerType != TriggerType.System && 
                                LegacyTrigger.Guid != TriggerCollection.fakeTriggerGuid && 
                                Enabled;
         
         /// <summary>
         /// Only Frame triggers can be deleted.
         /// </summary>
-        public bool CanDelete => LegacyTrigger.TriggerType == TriggerType.Frame;
+        public bool CanDelete => LegacyTrigger.TriggerType == TriggerType.User;
         
         public Guid VariableGuid
         {
@@ -418,7 +418,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         /// Special variables are left out here; SpecialVariables provides them.
         /// </summary>
         public IEnumerable<IVariableWrapper> Variables => LegacyTrigger.Variables
-            .Where(variable => variable.VariableType != VariableType.SpecialVariable)
+            .Where(variable => variable.VariableType != VariableType.Property)
             .Select(variable => new VariableWrapper(variable));
         
         public IEnumerable<IVariableWrapper> SpecialVariables
@@ -434,7 +434,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                         continue;
                     }
 
-                    yield return new VariableWrapper(new Variable(name, variableDataType, defaultValue, guid, VariableType.SpecialVariable)
+                    yield return new VariableWrapper(new Variable(name, variableDataType, defaultValue, guid, VariableType.Property)
                     {
                         PropertyPath = propertyPath
                     });
@@ -1491,7 +1491,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                     continue;
                 }
 
-                return new VariableWrapper(new Variable(name, variableDataType, defaultValue, guid, VariableType.SpecialVariable)
+                return new VariableWrapper(new Variable(name, variableDataType, defaultValue, guid, VariableType.Property)
                 {
                     PropertyPath = propertyPath
                 });
@@ -1517,11 +1517,11 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 
         public void SetAction(Action valueAction, string valueEnumName)
         {
-            // Setting the same action again does nothing. For Action.None, the custom name is also
+            // Setting the same action again does nothing. For Action.noAction, the custom name is also
             // compared, because the name tells None entries apart.
             if (Action == valueAction)
             {
-                if (Action == Action.None)
+                if (Action == Action.noAction)
                 {
                     if (valueEnumName == CustomActionName)
                     {
@@ -1544,7 +1544,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                     Action = valueAction;
 
                     // Only custom actions and None store a name.
-                    if (new TriggerAction(Action).IsCustomAction || Action == Action.None)
+                    if (new TriggerAction(Action).IsCustomAction || Action == Action.noAction)
                     {
                         CustomActionName = valueEnumName;
                     }
@@ -1763,22 +1763,22 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             {
                 switch (conditionItem.Operator)
                 {
-                    case Operators.Equals:
-                    case Operators.NotEquals:
+                    case Operators.Equality:
+                    case Operators.Inequality:
                     case Operators.GreaterThan:
-                    case Operators.GreaterThanOrEqual:
+                    case Operators.GreaterThanOrEqualTo:
                     case Operators.LessThan:
-                    case Operators.LessThanOrEqual:
-                    case Operators.Contains:
-                    case Operators.NotContains:
-                    case Operators.BeginsWith:
+                    case Operators.LessThanOrEqualTo:
+                    case Operators.EqualityIgnoreCase:
+                    case Operators.InequalityIgnoreCase:
+                    case Operators.Between:
                     case Operators.OnlyContains:
                         return true;
                 }
             }
 
             return conditionItem.TriggerConditionDataType != TriggerConditionDataType.ShapeState ||
-                   conditionItem.ShapeStateOperator == Operators.InState || conditionItem.ShapeStateOperator == Operators.NotInState;
+                   conditionItem.ShapeStateOperator == Operators.Equality || conditionItem.ShapeStateOperator == Operators.Inequality;
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ internal sealed class UpdateOwnerChangedRule : ITriggerChangedRule
         // SetState, otherwise the slide itself.
         if (trigger.OnStringEvent == "OnStateChange")
         {
-            trigger.SourceObjectGuid = trigger.Action == Action.SetState ? trigger.SetShapeStateGuid : trigger.Slide.Guid;
+            trigger.SourceObjectGuid = trigger.Action == Action.changeShapeState ? trigger.SetShapeStateGuid : trigger.Slide.Guid;
             return;
         } 
             

@@ -27,7 +27,7 @@ public sealed class Module : Autofac.Module
 
         // Publishers are looked up by action value. Only the seek-time action gets a publisher in
         // this module.
-        builder.RegisterType<SeekTriggerActionPublisher>().Keyed<IActionPublisher>(Action.SeekTime);
+        builder.RegisterType<SeekTriggerActionPublisher>().Keyed<IActionPublisher>(Action.SeekTimeline);
 
         RegisterTriggerLines(builder);
         RegisterFactories(builder);

@@ -4,6 +4,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using ElbeLia.Triggers.Internal.ViewModel;
 using Zaldaren.Wpf;
+using System;
 
 namespace ElbeLia.Triggers.Internal.View.WpfEditors;
 

@@ -476,8 +476,8 @@ internal sealed class TriggerAutomationService : ITriggerAutomationService, ITri
         // state operator defaults to IsChecked, when blank.
         if (!TryParseEnum(update.DataTypeName, "condition_data_type_unknown", out TriggerConditionDataType dataType, out failureCode)
             || !TryParseEnum(update.OperatorName, "condition_operator_unknown", out Operators conditionOperator, out failureCode)
-            || !TryParseOptionalEnum(update.AndOrName, TriggerANDOR.AND, "condition_andor_unknown", out TriggerANDOR andOr, out failureCode)
-            || !TryParseOptionalEnum(update.ShapeStateOperatorName, Operators.IsChecked, "condition_shape_state_operator_unknown", out Operators shapeStateOperator, out failureCode))
+            || !TryParseOptionalEnum(update.AndOrName, TriggerANDOR.And, "condition_andor_unknown", out TriggerANDOR andOr, out failureCode)
+            || !TryParseOptionalEnum(update.ShapeStateOperatorName, Operators.Equality, "condition_shape_state_operator_unknown", out Operators shapeStateOperator, out failureCode))
         {
             return false;
         }
@@ -681,7 +681,7 @@ internal sealed class TriggerAutomationService : ITriggerAutomationService, ITri
 
         // Only normal triggers may be deleted here. Every other type is refused before any undo
         // scope is opened.
-        if (trigger.TriggerType != TriggerType.Normal)
+        if (trigger.TriggerType != TriggerType.User)
         {
             failureCode = "trigger_delete_unsupported";
             return false;

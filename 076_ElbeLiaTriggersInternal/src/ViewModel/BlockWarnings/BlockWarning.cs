@@ -52,7 +52,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.BlockWarnings
     {
         public BlockWarning GetBlockWarning(BlockType blockType, ITrigger trigger)
         {
-            if (trigger.Action != Zaldaren.Design.Triggers.Action.AdjustVariable)
+            if (trigger.Action != Zaldaren.Design.Triggers.Action.adjustVar)
             {
                 return BlockWarning.ProblemFreeBlock;
             }

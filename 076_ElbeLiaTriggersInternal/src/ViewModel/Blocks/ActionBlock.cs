@@ -5,6 +5,7 @@ using Zaldaren.Collections;
 using Zaldaren.Model.Text;
 using Zaldaren.Triggers;
 using Zaldaren.Design.Triggers;
+using Zaldaren;
 using Action = Zaldaren.Design.Triggers.Action;
 using Enums = Zaldaren.Enums;
 
@@ -41,7 +42,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
         {
             // When the action is None the stored name identifies the choice, so the options are
             // compared by enum name instead.
-            return triggerUnit.GetCurrent(trigger).action == Action.None
+            return triggerUnit.GetCurrent(trigger).action == Action.noAction
                        ? triggerUnit.GetCurrent(trigger).name == value.EnumName
                        : triggerUnit.GetCurrent(trigger).action == value.Action;
         }
@@ -57,7 +58,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             // With no trigger every action except None is offered; otherwise the trigger decides
             // what it supports.
             var options = trigger == null
-                              ? Zaldaren.Design.Triggers.TriggerActions.Items.Where(value => value.Action != Action.None)
+                              ? Zaldaren.Design.Triggers.TriggerActions.Items.Where(value => value.Action != Action.noAction)
                               : trigger.SupportedActions();
 
             var filteredOptions = options.Where(value => IncludeAction(value.Action));
@@ -88,9 +89,6 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             // actions marked false are hidden.
             return action switch
             {
-                Action.PlayThreeSixtyImage => true,
-                Action.EnableAssetDebug
-                    or Action.ResetAllVariables => false,
                 _ => true
             };
         }

@@ -1,3 +1,4 @@
+using System;
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 
 #nullable enable

@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.Design.Triggers;
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 
 #nullable enable

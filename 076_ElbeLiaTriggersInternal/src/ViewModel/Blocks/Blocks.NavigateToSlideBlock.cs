@@ -34,14 +34,14 @@ internal class NavigateToSlideBlock(ITrigger trigger) : EditableBlock(trigger), 
     {
         switch (this.Trigger.ActionSubType)
         {
-            case ActionSubType.Previous:
+            case ActionSubType.JumpToPrevious:
                 if (ProjectProvider.Current.GetSlide(this.Trigger.Slide.Guid) is exZoomPanSlideBase slideBase)
                 {
                     ProjectNavigator.ShowSlide(slideBase.GetPreviousSlide());
                 }
 
                 break;
-            case ActionSubType.Next:
+            case ActionSubType.JumpToNext:
                 if (ProjectProvider.Current.GetSlide(this.Trigger.Slide.Guid) is exZoomPanSlideBase exZoomPanSlideBase)
                 {
                     ProjectNavigator.ShowSlide(exZoomPanSlideBase.GetNextSlide());

@@ -14,22 +14,22 @@ internal static class OperatorsExtensions
     /// </summary>
     public static string GetDisplayName(this Operators operators) => operators switch
     {
-        Operators.Unassigned => Zaldaren.Design.Properties.Resources.Unassigned,
+        Operators.None => Zaldaren.Design.Properties.Resources.Unassigned,
         Operators.Addition => Resources.OperatorsAdditionDesc,
         Operators.Subtraction => Resources.OperatorsSubtractionDesc,
         Operators.Multiplication => Resources.OperatorsMultiplicationDesc,
         Operators.Division => Resources.OperatorsDivisionDesc,
-        Operators.Set => Resources.OperatorsSetDesc,
+        Operators.Assignment => Resources.OperatorsSetDesc,
         Operators.LessThan => Zaldaren.Design.Properties.Resources.OperatorLessThan,
         Operators.GreaterThan => Zaldaren.Design.Properties.Resources.OperatorGreaterThan,
-        Operators.LessThanOrEqual => Zaldaren.Design.Properties.Resources.OperatorLessThanOrEqual,
-        Operators.GreaterThanOrEqual => Zaldaren.Design.Properties.Resources.OperatorGreaterThanOrEqual,
-        Operators.EqualTo => Zaldaren.Design.Properties.Resources.OperatorEqualTo,
-        Operators.EqualToIgnoreCase => Zaldaren.Design.Properties.Resources.OperatorEqualToIgnoreCase,
-        Operators.NotEqual => Zaldaren.Design.Properties.Resources.OperatorNotEqual,
-        Operators.NotEqualIgnoreCase => Zaldaren.Design.Properties.Resources.OperatorNotEqualIgnoreCase,
-        Operators.BetweenTwoValues => Zaldaren.Design.Properties.Resources.BetweenTwoValues,
-        Operators.Toggle => Storyline.Triggers.Properties.Resources.Toggle,
+        Operators.LessThanOrEqualTo => Zaldaren.Design.Properties.Resources.OperatorLessThanOrEqual,
+        Operators.GreaterThanOrEqualTo => Zaldaren.Design.Properties.Resources.OperatorGreaterThanOrEqual,
+        Operators.Equality => Zaldaren.Design.Properties.Resources.OperatorEqualTo,
+        Operators.EqualityIgnoreCase => Zaldaren.Design.Properties.Resources.OperatorEqualToIgnoreCase,
+        Operators.Inequality => Zaldaren.Design.Properties.Resources.OperatorNotEqual,
+        Operators.InequalityIgnoreCase => Zaldaren.Design.Properties.Resources.OperatorNotEqualIgnoreCase,
+        Operators.Between => Zaldaren.Design.Properties.Resources.BetweenTwoValues,
+        Operators.NOTAssignment => ElbeLia.Triggers.Properties.Resources.Toggle,
         _ => throw new ArgumentOutOfRangeException()
     };
 
@@ -38,8 +38,8 @@ internal static class OperatorsExtensions
     /// </summary>
     public static string GetDisplayName(this StateOperators operators) => operators switch
     {
-        StateOperators.Set => Storyline.Triggers.Properties.Resources.SetState,
-        StateOperators.Toggle => Storyline.Triggers.Properties.Resources.Toggle,
+        StateOperators.Assignment => ElbeLia.Triggers.Properties.Resources.SetState,
+        StateOperators.NOTAssignment => ElbeLia.Triggers.Properties.Resources.Toggle,
         _ => throw new ArgumentOutOfRangeException()
     };
 }

@@ -66,7 +66,7 @@ internal sealed class RightOperandComboBlock : ComboBoxBlock
                 }
 
                 break;
-            case TriggerConditionDataType.Variable:
+            case TriggerConditionDataType.VariableValue:
 
                 // The left operand may be an ordinary or a special variable; both are searched.
                 var leftVariable = this.Trigger.GetVariable(this.condition.VariableGuid) ?? this.Trigger.GetSpecialVariable(this.condition.VariableGuid);
@@ -89,7 +89,7 @@ internal sealed class RightOperandComboBlock : ComboBoxBlock
                 break;
             // Booleans are only offered when the left variable really is boolean; otherwise the
             // empty list is returned.
-            case TriggerConditionDataType.Boolean when this.Trigger.GetVariable(this.condition.VariableGuid) is { VariableDataType: VariableDataType.Boolean }:
+            case TriggerConditionDataType.VariableValue when this.Trigger.GetVariable(this.condition.VariableGuid) is { VariableDataType: VariableDataType.Boolean }:
                 List<ITriggerOption> boolOptions = [];
 
                 // Values are stored as their save-as strings, and selection compares against
@@ -165,12 +165,12 @@ internal sealed class RightOperandComboBlock : ComboBoxBlock
             case TriggerConditionDataType.Language:
                 displayName = this.Trigger.Project.Languages.FirstOrDefault(language => language.Name == this.condition.Value1)?.DisplayNativeName;
                 break;
-            case TriggerConditionDataType.Boolean:
+            case TriggerConditionDataType.VariableValue:
                 // Any stored value other than the true save-as string shows as false, so this type
                 // never reads as unassigned.
                 displayName = BooleanInfo.ToLocalizedString(this.condition.BoolValue == BooleanInfo.GetSaveAsString(Boolean.True));
                 break;
-            case TriggerConditionDataType.Variable:
+            case TriggerConditionDataType.VariableValue:
                 displayName = ((IVariable?)this.Trigger.GetVariable(this.condition.Variable2Guid) ?? this.Trigger.GetSpecialVariable(this.condition.Variable2Guid))?.Name;
                 break;
 

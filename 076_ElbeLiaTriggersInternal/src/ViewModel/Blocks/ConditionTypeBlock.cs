@@ -34,8 +34,8 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
                 {
                     case TriggerConditionDataType.ShapeState:
                         return ShapeStateDisplayText;
-                    case TriggerConditionDataType.Variables:
-                    case TriggerConditionDataType.SpecialVariables:
+                    case TriggerConditionDataType.VariableValue:
+                    case TriggerConditionDataType.VariableVariable:
                         return VariableDisplayText;
                     // Window-type conditions have no default label, so callers must supply display
                     // text for them or this getter throws.
@@ -82,6 +82,6 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
         /// <summary>
         /// Special variables are coloured like ordinary variables.
         /// </summary>
-        private bool IsVariableCondition => Condition.TriggerConditionDataType == TriggerConditionDataType.Variables || Condition.TriggerConditionDataType == TriggerConditionDataType.SpecialVariables;
+        private bool IsVariableCondition => Condition.TriggerConditionDataType == TriggerConditionDataType.VariableValue || Condition.TriggerConditionDataType == TriggerConditionDataType.VariableVariable;
     }
 }

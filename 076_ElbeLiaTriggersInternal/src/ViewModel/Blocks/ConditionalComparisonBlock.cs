@@ -22,13 +22,13 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             {
                 new TriggerOption(displayName: Resources.TriggerAnd,
                                   description: string.Empty,
-                                  isSelected: conditionItem.AndOr == TriggerANDOR.AND,
-                                  action: CreateTriggerChangeAction(conditionItem.HistoryData, () => { conditionItem.AndOr = TriggerANDOR.AND; }),
+                                  isSelected: conditionItem.AndOr == TriggerANDOR.And,
+                                  action: CreateTriggerChangeAction(conditionItem.HistoryData, () => { conditionItem.AndOr = TriggerANDOR.And; }),
                                   isHistorized: true),
                 new TriggerOption(displayName: Resources.TriggerOr,
                                   description: string.Empty,
-                                  isSelected: conditionItem.AndOr == TriggerANDOR.OR,
-                                  action: CreateTriggerChangeAction(conditionItem.HistoryData, () => { conditionItem.AndOr = TriggerANDOR.OR; }),
+                                  isSelected: conditionItem.AndOr == TriggerANDOR.Or,
+                                  action: CreateTriggerChangeAction(conditionItem.HistoryData, () => { conditionItem.AndOr = TriggerANDOR.Or; }),
                                   isHistorized: true)
             };
         }
@@ -41,9 +41,9 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
                 // showing an empty label.
                 switch (conditionItem.AndOr)
                 {
-                    case (TriggerANDOR.AND):
+                    case (TriggerANDOR.And):
                         return Resources.TriggerAnd;
-                    case (TriggerANDOR.OR):
+                    case (TriggerANDOR.Or):
                         return Resources.TriggerOr;
                     default:
                         throw new ArgumentOutOfRangeException();

@@ -59,16 +59,16 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             }
             else
             {
-                options.Add(new TriggerOption(displayName: Operators.IsEqual.GetDisplayName(),
+                options.Add(new TriggerOption(displayName: Operators.Equality.GetDisplayName(),
                                               description: string.Empty,
-                                              isSelected: IsSelected(Operators.IsEqual),
-                                              action: () => SetSelected(Operators.IsEqual),
+                                              isSelected: IsSelected(Operators.Equality),
+                                              action: () => SetSelected(Operators.Equality),
                                               isHistorized: true));
 
-                options.Add(new TriggerOption(displayName: Operators.IsNotEqual.GetDisplayName(),
+                options.Add(new TriggerOption(displayName: Operators.Inequality.GetDisplayName(),
                                               description: string.Empty,
-                                              isSelected: IsSelected(Operators.IsNotEqual),
-                                              action: () => SetSelected(Operators.IsNotEqual),
+                                              isSelected: IsSelected(Operators.Inequality),
+                                              action: () => SetSelected(Operators.Inequality),
                                               isHistorized: true));
             }
 

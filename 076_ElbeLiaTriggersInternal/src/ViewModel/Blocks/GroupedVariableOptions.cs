@@ -54,7 +54,7 @@ internal sealed class GroupedVariableOptions
     /// ones, each part in natural name order ("Var2" before "Var10").
     /// </summary>
     private IList<ITriggerOption> GetVariableOptions() => newVariableOption.Concat(variables
-        .OrderBy(variable => variable.VariableType == VariableType.SlideNumber)
+        .OrderBy(variable => variable.VariableType == VariableType.BuildIn)
         .ThenBy(variable => variable.Name, new NaturalStringComparer())
         .Select(Create)
     ).ToList<ITriggerOption>();
@@ -88,7 +88,7 @@ internal sealed class GroupedVariableOptions
         return newVariableOption.Concat(
             variables
                 .Where(variable => !SlideNumberVariables.Contains(variable.Guid))
-                .OrderBy(variable => variable.VariableType == VariableType.SlideNumber)
+                .OrderBy(variable => variable.VariableType == VariableType.BuildIn)
                 .ThenBy(variable => variable.Name, new NaturalStringComparer())
                 .Select(Create)
             ).Append(new ExpandableTriggerOption(Zaldaren.Design.Properties.Resources.Slide_Numbers, Zaldaren.Design.Properties.Resources.BuiltIn, groupedVariables))
@@ -98,7 +98,7 @@ internal sealed class GroupedVariableOptions
 
     private Dictionary<SlideNumbersMode, List<ITriggerOption>> GetGroupedSlideNumberVariableOptions() => variables
         .Where(variable => SlideNumberVariables.Contains(variable.Guid))
-        .OrderBy(variable => variable.VariableType == VariableType.SlideNumber)
+        .OrderBy(variable => variable.VariableType == VariableType.BuildIn)
         .ThenBy(variable => variable.Name, new NaturalStringComparer())
         .GroupBy(variable => SlideNumberVariables.GetVariableMode(variable.Guid))
         .ToDictionary(groupBy => groupBy.Key, grouping => grouping.Select(Create).ToList());
@@ -122,8 +122,8 @@ internal sealed class GroupedVariableOptions
         {
             return variable.VariableType switch
             {
-                VariableType.User or VariableType.SlideNumber => Zaldaren.Design.Properties.Resources.BuiltIn,
-                VariableType.Project => Zaldaren.Design.Properties.Resources.Project,
+                VariableType.System or VariableType.BuildIn => Zaldaren.Design.Properties.Resources.BuiltIn,
+                VariableType.User => Zaldaren.Design.Properties.Resources.Project,
                 _ => Zaldaren.Design.Properties.Resources.BuiltIn
             };
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Collections;
 using Zaldaren.Design.Properties;
+using Zaldaren.Design.Triggers;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

@@ -143,11 +143,11 @@ internal abstract class LeftOperandBlockBase : ComboBoxBlock, ICategorizedOption
         var result = new List<ITriggerOption>();
         // Each window option is marked selected only while the condition is a player type
         // condition, so a stale LightBoxed flag from another condition type selects neither.
-        var playerSelected = !Condition.LightBoxed && Condition.TriggerConditionDataType == TriggerConditionDataType.PlayerType;
+        var playerSelected = !Condition.LightBoxed && Condition.TriggerConditionDataType == TriggerConditionDataType.WindowType;
         // Unlike the other options, this one applies the change when it is picked instead of
         // handing back an action to run later.
         result.Add(new TriggerOption(Zaldaren.Design.Properties.Resources.TriggerSlideIsInsidePlayerFrame, Zaldaren.Design.Properties.Resources.Window, playerSelected, () => SetSelected(false)));
-        var lightboxed = Condition.LightBoxed && Condition.TriggerConditionDataType == TriggerConditionDataType.PlayerType;
+        var lightboxed = Condition.LightBoxed && Condition.TriggerConditionDataType == TriggerConditionDataType.WindowType;
         result.Add(new TriggerOption(Zaldaren.Design.Properties.Resources.TriggerThisSlideIsLightBoxed, Zaldaren.Design.Properties.Resources.Window, lightboxed, () => SetSelected(true)));
         return result;
     }
@@ -169,28 +169,28 @@ internal abstract class LeftOperandBlockBase : ComboBoxBlock, ICategorizedOption
         }
     });
 
-    private bool IsSelected(IShape shape) => Condition.ShapeGuid.Equals(shape.Guid) && Condition.TriggerConditionDataType == TriggerConditionDataType.Object;
+    private bool IsSelected(IShape shape) => Condition.ShapeGuid.Equals(shape.Guid) && Condition.TriggerConditionDataType == TriggerConditionDataType.ShapeState;
 
-    protected bool IsSelected(IVariable variable) => Condition.VariableGuid.Equals(variable.Guid) && (Condition.TriggerConditionDataType == TriggerConditionDataType.Variable || Condition.TriggerConditionDataType == TriggerConditionDataType.VariableOrTypedValue);
+    protected bool IsSelected(IVariable variable) => Condition.VariableGuid.Equals(variable.Guid) && (Condition.TriggerConditionDataType == TriggerConditionDataType.VariableValue || Condition.TriggerConditionDataType == TriggerConditionDataType.VariableValue);
 
     private void SetSelected(bool lightBoxed) => CreateTriggerChangeAction(Condition.HistoryData, () =>
     {
         Condition.LightBoxed = lightBoxed;
-        Condition.TriggerConditionDataType = TriggerConditionDataType.PlayerType;
+        Condition.TriggerConditionDataType = TriggerConditionDataType.WindowType;
         AddConditionIfNeeded();
     }).Invoke();
 
     private Action CreateSelectShapeAction(IShape shape) => CreateTriggerChangeAction(Condition.HistoryData, () =>
     {
         Condition.ShapeGuid = shape.Guid;
-        Condition.TriggerConditionDataType = TriggerConditionDataType.Object;
+        Condition.TriggerConditionDataType = TriggerConditionDataType.ShapeState;
         AddConditionIfNeeded();
     });
 
     private Action CreateSelectLanguageAction(ILanguage language) => CreateTriggerChangeAction(Condition.HistoryData, () =>
     {
         Condition.TriggerConditionDataType = TriggerConditionDataType.Language;
-        Condition.Operator = Operators.Equals;
+        Condition.Operator = Operators.Equality;
         Condition.Value1 = language.Name;
         AddConditionIfNeeded();
     });
@@ -200,9 +200,9 @@ internal abstract class LeftOperandBlockBase : ComboBoxBlock, ICategorizedOption
         Condition.VariableGuid = variable.Guid;
         // VariableOrTypedValue is kept so an existing right-hand operand survives a change of the
         // left variable.
-        if (Condition.TriggerConditionDataType is not TriggerConditionDataType.Variable and not TriggerConditionDataType.VariableOrTypedValue)
+        if (Condition.TriggerConditionDataType is not TriggerConditionDataType.VariableValue and not TriggerConditionDataType.VariableValue)
         {
-            Condition.TriggerConditionDataType = TriggerConditionDataType.Variable;
+            Condition.TriggerConditionDataType = TriggerConditionDataType.VariableValue;
         }
 
         if (variable.VariableDataType == VariableDataType.Boolean)
@@ -210,11 +210,11 @@ internal abstract class LeftOperandBlockBase : ComboBoxBlock, ICategorizedOption
             // Change to only 1 of the boolean operators: Equals, NotEquals
             switch (Condition.Operator)
             {
-                case Operators.Contains:
-                    Condition.Operator = Operators.Equals;
+                case Operators.EqualityIgnoreCase:
+                    Condition.Operator = Operators.Equality;
                     break;
-                case Operators.NotContains:
-                    Condition.Operator = Operators.NotEquals;
+                case Operators.InequalityIgnoreCase:
+                    Condition.Operator = Operators.Inequality;
                     break;
             }
         }
@@ -244,7 +244,7 @@ internal abstract class LeftOperandBlockBase : ComboBoxBlock, ICategorizedOption
 
     private void ClearRightOperandIfNeeded(IVariable variable)
     {
-        if (Condition.TriggerConditionDataType != TriggerConditionDataType.VariableOrTypedValue || Condition.Variable2Guid == Guid.Empty)
+        if (Condition.TriggerConditionDataType != TriggerConditionDataType.VariableValue || Condition.Variable2Guid == Guid.Empty)
         {
             return;
         }

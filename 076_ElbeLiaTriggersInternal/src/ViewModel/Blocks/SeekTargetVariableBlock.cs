@@ -27,13 +27,13 @@ internal sealed class SeekTargetVariableBlock(ITrigger trigger, ITriggerUnit<IVa
     /// <summary>
     /// Variables created from this block are TimeSpan, so they show up in its own list.
     /// </summary>
-    protected override VariableDataType? VariableCreationDataTypeFilter => VariableDataType.TimeSpan;
+    protected override VariableDataType? VariableCreationDataTypeFilter => VariableDataType.Number;
 
     protected override IEnumerable<IVariableWrapper> GetVariablesForOptions() {
         // Results variables are left out, and names sort naturally so "Var2" comes before "Var10".
         return trigger.Variables.Where(variable => 
             !variable.IsResults && 
-            variable.VariableDataType == VariableDataType.TimeSpan)
+            variable.VariableDataType == VariableDataType.Number)
             .OrderBy(variable => variable.Name, new NaturalStringComparer());
     }
 }

@@ -15,7 +15,7 @@ internal sealed class SeekTimeTypeBlock(ITrigger trigger, ITriggerUnit<SeekTimeT
     public override string DisplayText {
         get {
             switch (SeekTimelineHelper.GetTimeType(Trigger)) {
-                case SeekTimeType.CuePoint:
+                case SeekTimeType.Cuepoint:
                     return ElbeLia.Triggers.Properties.PanelResources.cue_point;
                 // The wizard uses one combined label; the panel shows the direction from the sign,
                 // with zero counting as forward.
@@ -58,8 +58,8 @@ internal sealed class SeekTimeTypeBlock(ITrigger trigger, ITriggerUnit<SeekTimeT
             onSelectAction: CreateUnitChangeAction(triggerUnit, SeekTimeType.Time));
 
         yield return new TriggerOption(Zaldaren.Design.Properties.Resources.TriggerCuePoint,
-            selected: timeType == SeekTimeType.CuePoint,
-            onSelectAction: CreateUnitChangeAction(triggerUnit, SeekTimeType.CuePoint));
+            selected: timeType == SeekTimeType.Cuepoint,
+            onSelectAction: CreateUnitChangeAction(triggerUnit, SeekTimeType.Cuepoint));
 
         // Selected from the relative flag directly, in line with GetTimeType, where that flag
         // takes precedence.

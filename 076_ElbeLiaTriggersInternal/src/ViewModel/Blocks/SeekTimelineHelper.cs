@@ -69,12 +69,12 @@ internal static class SeekTimelineHelper {
         }
 
         bool hasCuePoint = TryGetCuePoint(trigger, out _);
-        return hasCuePoint ? SeekTimeType.CuePoint : SeekTimeType.Time;
+        return hasCuePoint ? SeekTimeType.Cuepoint : SeekTimeType.Time;
     }
 
     public static IVariableWrapper GetTargetVariable(ITrigger trigger) {
         return trigger.Variables.FirstOrDefault(variable =>
-            variable.VariableDataType == Zaldaren.Enums.VariableDataType.TimeSpan &&
+            variable.VariableDataType == Zaldaren.Enums.VariableDataType.Number &&
             variable.Guid.Equals(trigger.VariableGuid));
     }
 

@@ -1,5 +1,6 @@
 using System.Linq;
 using Zaldaren.Design;
+using Zaldaren.Design.Triggers;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

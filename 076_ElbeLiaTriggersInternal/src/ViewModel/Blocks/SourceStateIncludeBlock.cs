@@ -38,9 +38,9 @@ internal sealed class SourceStateIncludeBlock : ComboBoxBlock
         // throw.
         return include switch
         {
-            TriggerWizardInclude.All => Properties.All,
-            TriggerWizardInclude.AtLeastOne => Properties.AtLeastOne,
-            TriggerWizardInclude.None => Properties.None,
+            TriggerWizardInclude.includeAll => Properties.All,
+            TriggerWizardInclude.includeAnyOf => Properties.AtLeastOne,
+            TriggerWizardInclude.includeNoneOf => Properties.None,
             _ => throw new ArgumentOutOfRangeException()
         };
     }

@@ -32,7 +32,7 @@ internal sealed class SourceStatesAreNotBlock : ComboBoxBlock
     private TriggerOption CreateTriggerOption(TriggerWizardAreNot areNot)
     {
         return new TriggerOption(
-            areNot == TriggerWizardAreNot.Is ? Properties.CapitalIs : Properties.CapitalIsNot,
+            areNot == TriggerWizardAreNot.IsAre ? Properties.CapitalIs : Properties.CapitalIsNot,
             string.Empty, IsSelected(areNot),
             CreateUnitChangeAction(
                 triggerUnit,

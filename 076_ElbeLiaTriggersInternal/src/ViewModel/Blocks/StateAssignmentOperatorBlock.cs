@@ -1,4 +1,5 @@
 using Zaldaren.Design;
+using Zaldaren.Design.Triggers;
 using Enums = Zaldaren.Enums;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;

@@ -8,6 +8,8 @@ using System.Collections.Generic;
 using JetBrains.Annotations;
 
 using System.Linq;
+using Zaldaren.Design.Triggers;
+using Zaldaren;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
 {

@@ -59,10 +59,10 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             {
                 options = options.Append(InsertNewLayerOption(triggerUnit));
             }
-            else if (Trigger.Action == Action.JumpToLayer) {
+            else if (Trigger.Action == Action.showSubSlide) {
                 options = options.Append(new TriggerOption(text: Resources.ThisLayer,
                     groupText: global::ElbeLia.Triggers.Properties.Resources.SlideLayers,
-                    isSelected: Trigger.Data.ActionSubType == Enums.ActionSubType.ThisLayer, changeAction: this.CreateUnitChangeAction(triggerUnit, Trigger.Slide), true));
+                    isSelected: Trigger.Data.ActionSubType == Enums.ActionSubType.Me, changeAction: this.CreateUnitChangeAction(triggerUnit, Trigger.Slide), true));
             }
 
             return this.PrependUnassignedOption(triggerUnit,null,options);

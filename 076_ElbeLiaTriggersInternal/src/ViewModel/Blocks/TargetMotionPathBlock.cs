@@ -9,6 +9,7 @@ using JetBrains.Annotations;
 using Zaldaren.Timeline.Interfaces.Model;
 
 using System.Linq;
+using Zaldaren.Design.Triggers;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
 {

@@ -23,9 +23,9 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             this.triggerUnit = triggerUnit;
             // Previous and next are always valid; a specific scene counts only if its Guid still
             // matches a scene in the project. The result is computed once at construction.
-            IsAssigned = triggerUnit.GetCurrent(Trigger).Item1 == Enums.ActionSubType.PreviousScene ||
-                         triggerUnit.GetCurrent(Trigger).Item1 == Enums.ActionSubType.NextScene ||
-                         (triggerUnit.GetCurrent(Trigger).Item1 == Enums.ActionSubType.SpecificScene &&
+            IsAssigned = triggerUnit.GetCurrent(Trigger).Item1 == Enums.ActionSubType.JumpToPrevious ||
+                         triggerUnit.GetCurrent(Trigger).Item1 == Enums.ActionSubType.JumpToNext ||
+                         (triggerUnit.GetCurrent(Trigger).Item1 == Enums.ActionSubType.Specific &&
                          Trigger.Project.Scenes.Any(scene => scene.Guid.Equals(triggerUnit.GetCurrent(Trigger).Item2)));
         }
 
@@ -34,14 +34,14 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             var options = new List<ITriggerOption>();
             options.Add(new TriggerOption(text: Resources.PreviousScene,
                 groupText: string.Empty,
-                isSelected: IsSelected(Enums.ActionSubType.PreviousScene),
-                changeAction: this.CreateUnitChangeAction(triggerUnit, Tuple.Create<Enums.ActionSubType, Guid>(Enums.ActionSubType.PreviousScene, Guid.Empty)), true));
+                isSelected: IsSelected(Enums.ActionSubType.JumpToPrevious),
+                changeAction: this.CreateUnitChangeAction(triggerUnit, Tuple.Create<Enums.ActionSubType, Guid>(Enums.ActionSubType.JumpToPrevious, Guid.Empty)), true));
             options.Add(new TriggerOption(text: Resources.NextScene, groupText: string.Empty,
-                isSelected: IsSelected(Enums.ActionSubType.NextScene), changeAction: this.CreateUnitChangeAction(triggerUnit, Tuple.Create<Enums.ActionSubType, Guid>(Enums.ActionSubType.NextScene, Guid.Empty)), true));
+                isSelected: IsSelected(Enums.ActionSubType.JumpToNext), changeAction: this.CreateUnitChangeAction(triggerUnit, Tuple.Create<Enums.ActionSubType, Guid>(Enums.ActionSubType.JumpToNext, Guid.Empty)), true));
             options.AddRange(Trigger.Project.Scenes.Select(scene => new TriggerOption(text: scene.DisplayName, groupText: string.Empty, isSelected: IsSelected(scene),
-                changeAction: this.CreateUnitChangeAction(triggerUnit,Tuple.Create<Enums.ActionSubType, Guid>(Enums.ActionSubType.SpecificScene,scene.Guid)), true)));
+                changeAction: this.CreateUnitChangeAction(triggerUnit,Tuple.Create<Enums.ActionSubType, Guid>(Enums.ActionSubType.Specific,scene.Guid)), true)));
             // The unassigned value is a specific scene with an empty Guid, which matches no scene.
-            return this.PrependUnassignedOption(triggerUnit, Tuple.Create<Enums.ActionSubType, Guid>(Enums.ActionSubType.SpecificScene, Guid.Empty), options);
+            return this.PrependUnassignedOption(triggerUnit, Tuple.Create<Enums.ActionSubType, Guid>(Enums.ActionSubType.Specific, Guid.Empty), options);
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
         /// as selected.
         /// </summary>
         private bool IsSelected(IScene scene) {
-            if (triggerUnit.GetCurrent(Trigger).Item1 == Enums.ActionSubType.SpecificScene) {
+            if (triggerUnit.GetCurrent(Trigger).Item1 == Enums.ActionSubType.Specific) {
                 return triggerUnit.GetCurrent(Trigger).Item2.Equals(scene.Guid);
             }
             return false;

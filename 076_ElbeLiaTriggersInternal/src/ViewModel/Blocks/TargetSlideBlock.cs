@@ -72,11 +72,11 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             if(supportsPreviousNext)
             {
                 options.Add(new TriggerOption(Zaldaren.Resources.Properties.Resources.PreviousSlide, string.Empty,
-                    triggerUnit.GetCurrent(Trigger).Item1 == ActionSubType.PreviousSlide,
-                    CreateUnitChangeAction(triggerUnit, Tuple.Create(ActionSubType.PreviousSlide, Guid.Empty)), true));
+                    triggerUnit.GetCurrent(Trigger).Item1 == ActionSubType.JumpToPrevious,
+                    CreateUnitChangeAction(triggerUnit, Tuple.Create(ActionSubType.JumpToPrevious, Guid.Empty)), true));
                 options.Add(new TriggerOption(Zaldaren.Resources.Properties.Resources.NextSlide, string.Empty,
-                    triggerUnit.GetCurrent(Trigger).Item1 == ActionSubType.NextSlide,
-                    CreateUnitChangeAction(triggerUnit, Tuple.Create(ActionSubType.NextSlide, Guid.Empty)), true));
+                    triggerUnit.GetCurrent(Trigger).Item1 == ActionSubType.JumpToNext,
+                    CreateUnitChangeAction(triggerUnit, Tuple.Create(ActionSubType.JumpToNext, Guid.Empty)), true));
             }
 
             if(supportsCurrent)
@@ -89,19 +89,19 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             if(supportsMe)
             {
                 options.Add(new TriggerOption(Properties_Resources.this_slide, string.Empty,
-                    triggerUnit.GetCurrent(Trigger).Item1 == ActionSubType.ThisSlide,
-                    CreateUnitChangeAction(triggerUnit, Tuple.Create(ActionSubType.ThisSlide, Guid.Empty)), true));
+                    triggerUnit.GetCurrent(Trigger).Item1 == ActionSubType.Me,
+                    CreateUnitChangeAction(triggerUnit, Tuple.Create(ActionSubType.Me, Guid.Empty)), true));
             }
 
             // Each slide option is grouped under its scene name. A slide without a root slide or
             // scene gets a null category rather than failing.
             options.AddRange(Slides.Select(slide =>
                 new TriggerOption(GetOptionDisplayName(slide), slide.RootSlide?.Scene?.DisplayName, IsSelected(slide),
-                    CreateUnitChangeAction(triggerUnit, Tuple.Create(ActionSubType.AnotherSlide, slide.Guid)), true)));
+                    CreateUnitChangeAction(triggerUnit, Tuple.Create(ActionSubType.Specific, slide.Guid)), true)));
 
             // The unassigned entry writes AnotherSlide with Guid.Empty, and GetIsAssigned then
             // reports false because no slide has that Guid.
-            return PrependUnassignedOption(triggerUnit, Tuple.Create(ActionSubType.AnotherSlide, Guid.Empty), options);
+            return PrependUnassignedOption(triggerUnit, Tuple.Create(ActionSubType.Specific, Guid.Empty), options);
         }
 
         private string GetOptionDisplayName(ISlide slide)
@@ -128,10 +128,10 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
         {
             // The relative kinds count as assigned without any Guid. Only AnotherSlide needs its
             // Guid to match a slide that still exists.
-            if(triggerUnit.GetCurrent(Trigger).Item1 == ActionSubType.NextSlide ||
-               triggerUnit.GetCurrent(Trigger).Item1 == ActionSubType.PreviousSlide ||
+            if(triggerUnit.GetCurrent(Trigger).Item1 == ActionSubType.JumpToNext ||
+               triggerUnit.GetCurrent(Trigger).Item1 == ActionSubType.JumpToPrevious ||
                triggerUnit.GetCurrent(Trigger).Item1 == ActionSubType.CurrentSlide ||
-               triggerUnit.GetCurrent(Trigger).Item1 == ActionSubType.ThisSlide)
+               triggerUnit.GetCurrent(Trigger).Item1 == ActionSubType.Me)
             {
                 return true;
             }
@@ -143,7 +143,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
         {
             // For a SetState trigger targeting ThisSlide, the slide sharing the trigger's root
             // slide is marked selected even though the unit kind is not AnotherSlide.
-            if(Trigger.Action == Action.SetState && Trigger.ActionSubType == ActionSubType.ThisSlide)
+            if(Trigger.Action == Action.changeShapeState && Trigger.ActionSubType == ActionSubType.Me)
             {
                 if(Trigger.Slide?.RootSlide.Guid == slide.RootSlide.Guid)
                 {
@@ -151,7 +151,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
                 }
             }
 
-            if(triggerUnit.GetCurrent(Trigger).Item1 != ActionSubType.AnotherSlide)
+            if(triggerUnit.GetCurrent(Trigger).Item1 != ActionSubType.Specific)
             {
                 return false;
             }

@@ -68,7 +68,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
                 // With the Toggle operator, only states that can be toggled are offered. Otherwise
                 // every state of the shape is offered, sorted.
                 return
-                    (Trigger.SetStateOperator == StateOperators.Toggle
+                    (Trigger.SetStateOperator == StateOperators.NOTAssignment
                             ? shape.GetAllStateNames().Where(name => ShapeStatesHelpers.IsToggleState(name.Name))
                             : shape.GetAllStateNames())
                     .Select(stateName => new TriggerOption(new ShapeStateName(stateName.Name).LocalName,
@@ -79,7 +79,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             // Nav buttons
             if(TriggerObjectHelper.IsNavigationButtonGuid(Trigger.FrameStateGuid))
             {
-                return (Trigger.SetStateOperator == StateOperators.Toggle
+                return (Trigger.SetStateOperator == StateOperators.NOTAssignment
                             ? TriggerPlayerControls.StatesForPlayerControls.Where(state =>
                                 ShapeStatesHelpers.IsToggleState(state.Key))
                             : TriggerPlayerControls.StatesForPlayerControls).Select(state

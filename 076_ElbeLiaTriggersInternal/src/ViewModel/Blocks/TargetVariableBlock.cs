@@ -51,7 +51,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
         {
             // For DoCommand actions, results variables are left out. The natural sort puts "Var2"
             // before "Var10".
-            return Trigger.Variables.Where(variable => Trigger.Action != Action.DoCommand || !variable.IsResults)
+            return Trigger.Variables.Where(variable => Trigger.Action != Action.adjustVar || !variable.IsResults)
                 .OrderBy(variable => variable.Name, new NaturalStringComparer());
         }
         #endregion

@@ -6,7 +6,9 @@ using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Enums;
+using Zaldaren.Design.Triggers;
 using Properties_Resources=Zaldaren.Design.Properties.Resources;
+using Action = System.Action;
 
 #endregion
 

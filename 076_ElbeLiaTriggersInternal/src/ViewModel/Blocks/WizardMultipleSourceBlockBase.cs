@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Zaldaren.Design.Triggers;
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 
 /// <summary>

@@ -1,6 +1,7 @@
 using Drawing = System.Drawing;
 using Enums = Zaldaren.Enums;
 using System.Collections.Generic;
+using System;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

@@ -149,26 +149,26 @@ internal static class ObjectComponentFactory
         // action needs a case here.
         switch (trigger.Action)
         {
-            case Action.MoveShape:
+            case Action.Move:
                 return createShape(trigger.MoveShapeGuid);
-            case Action.PlaySound:
+            case Action.playMedia:
                 {
                     // The Video subtype reads the video guid, and every other subtype reads the
                     // sound guid. Both then resolve through the same playlist-or-shape lookup.
-                    var playSoundGuid = trigger.ActionSubType == ActionSubType.Video ? trigger.PlayVideoGuid : trigger.PlaySoundGuid;
+                    var playSoundGuid = trigger.ActionSubType == ActionSubType.MediaVideo ? trigger.PlayVideoGuid : trigger.PlaySoundGuid;
                     return createBackgroundOrAudioPlaylist(playSoundGuid);
                 }
-            case Action.PauseSound:
+            case Action.pauseMedia:
                 {
-                    var soundGuid = trigger.ActionSubType == ActionSubType.Video ? trigger.PauseVideoGuid : trigger.PauseSoundGuid;
+                    var soundGuid = trigger.ActionSubType == ActionSubType.MediaVideo ? trigger.PauseVideoGuid : trigger.PauseSoundGuid;
                     return createBackgroundOrAudioPlaylist(soundGuid);
                 }
-            case Action.StopSound:
+            case Action.stopMedia:
                 {
-                    var soundGuid = trigger.ActionSubType == ActionSubType.Video ? trigger.StopVideoGuid : trigger.StopSoundGuid;
+                    var soundGuid = trigger.ActionSubType == ActionSubType.MediaVideo ? trigger.StopVideoGuid : trigger.StopSoundGuid;
                     return createBackgroundOrAudioPlaylist(soundGuid);
                 }
-            case Action.SetShapeState:
+            case Action.changeShapeState:
                 {
                     // The next and previous button guids are not shapes, so they get fixed Player
                     // items sorted 0 and 1 before the shape lookup is tried.
@@ -200,7 +200,7 @@ internal static class ObjectComponentFactory
                 return createSlide(trigger.ResumeTimelineGuid);
             case Action.SeekTimeline:
                 return createSlide(trigger.SeekTimelineData.Target);
-            case Action.SetVariable:
+            case Action.adjustVar:
                 {
                     var variableGuid = trigger.VariableGuid;
                     var variable = trigger.GetVariable(variableGuid);
@@ -214,22 +214,22 @@ internal static class ObjectComponentFactory
                         () => title);
                 }
 
-            case Action.ShowSubSlide:
+            case Action.showSubSlide:
                 // ThisSlide targets the trigger's own slide. Any other subtype uses the stored
                 // show or hide guid.
-                return createSlide(trigger.ActionSubType == ActionSubType.ThisSlide
+                return createSlide(trigger.ActionSubType == ActionSubType.Me
                     ? trigger.Slide.Guid
                     : trigger.ShowSubSlideGuid);
 
-            case Action.HideSubSlide:
-                return createSlide(trigger.ActionSubType == ActionSubType.ThisSlide
+            case Action.hideSubSlide:
+                return createSlide(trigger.ActionSubType == ActionSubType.Me
                     ? trigger.Slide.Guid
                     : trigger.HideSubSlideGuid);
 
-            case Action.JumpToSlide:
+            case Action.jumpToSlide:
                 return createJumpToSlide(getJumpToGuidValue());
 
-            case Action.GotoScene:
+            case Action.jumpToScene:
                 {
                     var guid = getJumpToSceneGuid();
                     var actionSubType = trigger.ActionSubType;
@@ -238,13 +238,13 @@ internal static class ObjectComponentFactory
                     string title;
                     // For next and previous scene the guid comes from the fixed scene guids, and
                     // the item counts as assigned without any lookup.
-                    if (actionSubType == ActionSubType.NextSlide)
+                    if (actionSubType == ActionSubType.JumpToNext)
                     {
                         isAssigned = true;
                         blockText = Zaldaren.Resources.Properties.Resources.NextScene;
                         title = Zaldaren.Design.Properties.Resources.Scene + " - " + Zaldaren.Design.Properties.Resources.NextSpaceScene;
                     }
-                    else if (actionSubType == ActionSubType.PreviousSlide)
+                    else if (actionSubType == ActionSubType.JumpToPrevious)
                     {
                         isAssigned = true;
                         blockText = Zaldaren.Resources.Properties.Resources.PreviousScene;
@@ -273,27 +273,27 @@ internal static class ObjectComponentFactory
             case Action.LightboxSlide:
                 return createJumpToSlide(trigger.LightBoxSlideGuid);
 
-            case Action.SubmitInteraction:
+            case Action.submitInteraction:
                 return createShape(trigger.SubmitInteractionGuid);
 
-            case Action.ExecuteJavascript:
+            case Action.executeJavaScript:
                 var blockTextJavaScript = Zaldaren.Design.Properties.Resources.JavaScript;
                 return new ObjectComponent(TriggerGuids.ExecuteJavaScriptGuid,
                     blockTextJavaScript, true, null,
                     blockTextJavaScript, PanelSection.Player,
                     () => blockTextJavaScript);
 
-            case Action.XApiStatement:
+            case Action.SendXApiStatement:
                 return createJumpToSlide(trigger.XApiStatementTargetGuid);
             case Action.PrintSlide:
                 return createJumpToSlide(trigger.PrintSlideGuid);
-            case Action.SubmitResults:
-            case Action.ReviewResults:
-            case Action.ResetResults:
-            case Action.PrintResults:
+            case Action.SubmitQuizSL:
+            case Action.ReviewQuizSL:
+            case Action.ResetQuizSL:
+            case Action.PrintQuizResultsSL:
                 {
                     // All four result actions share the Results guid. This makes them compare
-                    // equal to one another and to the unassigned item built for Action.None.
+                    // equal to one another and to the unassigned item built for Action.noAction.
                     var currentPageGuid = TriggerGuids.Results;
                     var slide = trigger.Project.FindSlideFromGuid(trigger.CustomActionGuid);
                     var isAssignedSlidePage = slide != null;
@@ -307,7 +307,7 @@ internal static class ObjectComponentFactory
                     return new ObjectComponent(currentPageGuid, blockText, isAssignedSlidePage, null, title,
                         panelSection, () => title);
                 }
-            case Action.JumpToResultsPage:
+            case Action.FinishQuizSL:
                 {
                     var currentPageGuid = TriggerGuids.Results;
                     // This action is always assigned yet shows empty block text; only the title
@@ -318,25 +318,25 @@ internal static class ObjectComponentFactory
                     return new ObjectComponent(currentPageGuid, currentPageDisplayName, true, null, displayTitle, panelSectionQuiz, () => displayTitle);
                 }
             // The Results guid passed here is replaced anyway, because the item is unassigned.
-            case Action.None:
+            case Action.noAction:
                 var blockText1 = Zaldaren.Design.Properties.Resources.Unassigned;
                 var title1 = Zaldaren.Design.Properties.Resources.CapsUnassigned;
                 var panelSection1 = PanelSection.Unassigned;
                 return new ObjectComponent(TriggerGuids.Results, blockText1, false, null, title1, panelSection1,
                     () => title1);
-            case Action.CloseLightbox:
+            case Action.CloseWindow:
                 var triggerActionLightboxSlideInline = Zaldaren.Design.Properties.Resources.TriggerActionLightboxSlideInline;
                 return new ObjectComponent(TriggerGuids.CloseWindow, string.Empty, true, null,
                     triggerActionLightboxSlideInline,
                     PanelSection.Player,
                     () => triggerActionLightboxSlideInline);
-            case Action.NextCourse or Action.PreviousCourse or Action.ResetCourse:
+            case Action.exitProject or Action.restartProject or Action.restartProject:
                 var title2 = Zaldaren.Design.Properties.Resources.Course;
                 return new ObjectComponent(TriggerGuids.Course, string.Empty, true, null,
                     title2,
                     PanelSection.Player,
                     () => title2);
-            case Action.JumpToFile:
+            case Action.jumpToFileUrl:
                 // The item counts as assigned only when the file or URL text is non-empty, and
                 // that text is shown as the block text.
                 var isValid = string.IsNullOrEmpty(trigger.Open) == false;
@@ -345,16 +345,16 @@ internal static class ObjectComponentFactory
                     title3,
                     PanelSection.Player,
                     () => title3);
-            case Action.SendEmail:
+            case Action.sendEmail:
                 var isEmailValid = string.IsNullOrEmpty(trigger.Email) == false;
                 var title4 = Zaldaren.Design.Properties.Resources.Email;
                 return new ObjectComponent(TriggerGuids.SendEmailGuid, trigger.Email, isEmailValid, null,
                     title4,
                     PanelSection.Player,
                     () => title4);
-            case Action.EmphasizeShape:
+            case Action.Emphasize:
                 return createShape(trigger.EmphasizeShapeGuid);
-            case Action.SetFocusToShape:
+            case Action.SetFocus:
                 return createShape(trigger.SetFocusShapeGuid);
             default:
                 throw new ArgumentOutOfRangeException();
@@ -421,22 +421,22 @@ internal static class ObjectComponentFactory
                 blockText = Zaldaren.Design.Properties.Resources.Unassigned;
                 title = Zaldaren.Design.Properties.Resources.CapsUnassigned;
             }
-            else if (trigger.ActionSubType == ActionSubType.NextSlide)
+            else if (trigger.ActionSubType == ActionSubType.JumpToNext)
             {
                 blockText = Zaldaren.Resources.Properties.Resources.NextSlide;
                 title = Zaldaren.Resources.Properties.Resources.Slide + " - " + Zaldaren.Design.Properties.Resources.NextSlide;
             }
-            else if (trigger.ActionSubType == ActionSubType.PreviousSlide)
+            else if (trigger.ActionSubType == ActionSubType.JumpToPrevious)
             {
                 blockText = Zaldaren.Resources.Properties.Resources.PreviousSlide;
                 title = Zaldaren.Resources.Properties.Resources.Slide + " - " + Zaldaren.Design.Properties.Resources.PreviousSlide;
             }
-            else if (trigger.ActionSubType == ActionSubType.SelectedSlide)
+            else if (trigger.ActionSubType == ActionSubType.Specific)
             {
                 blockText = Zaldaren.Design.Properties.Resources.CurrentSlide;
                 title = Zaldaren.Resources.Properties.Resources.Slide + " - " + Zaldaren.Design.Properties.Resources.CapsCurrentSlide;
             }
-            else if (trigger.Action == Action.PrintSlide && trigger.ActionSubType == ActionSubType.ThisSlide)
+            else if (trigger.Action == Action.PrintSlide && trigger.ActionSubType == ActionSubType.Me)
             {
                 blockText = Zaldaren.Design.Properties.Resources.this_slide;
                 title = Zaldaren.Resources.Properties.Resources.Slide + " - " + Zaldaren.Design.Properties.Resources.ThisSlide;
@@ -464,24 +464,24 @@ internal static class ObjectComponentFactory
                 return true;
             }
 
-            if (trigger.Action == Action.JumpToSlide &&
-                (trigger.ActionSubType is ActionSubType.NextSlide or ActionSubType.PreviousSlide))
+            if (trigger.Action == Action.jumpToSlide &&
+                (trigger.ActionSubType is ActionSubType.JumpToNext or ActionSubType.JumpToPrevious))
             {
                 return true;
             }
 
             if (trigger.Action == Action.LightboxSlide &&
-                (trigger.ActionSubType is ActionSubType.NextSlide or ActionSubType.PreviousSlide))
+                (trigger.ActionSubType is ActionSubType.JumpToNext or ActionSubType.JumpToPrevious))
             {
                 return true;
             }
 
-            if (trigger.Action == Action.PrintSlide && trigger.ActionSubType == ActionSubType.SelectedSlide)
+            if (trigger.Action == Action.PrintSlide && trigger.ActionSubType == ActionSubType.Specific)
             {
                 return true;
             }
 
-            if (trigger.Action == Action.PrintSlide && trigger.ActionSubType == ActionSubType.ThisSlide)
+            if (trigger.Action == Action.PrintSlide && trigger.ActionSubType == ActionSubType.Me)
             {
                 return true;
             }
@@ -500,8 +500,8 @@ internal static class ObjectComponentFactory
             // any lookup.
             return trigger.ActionSubType switch
             {
-                ActionSubType.NextSlide => TriggerGuids.JumpToNextSlide,
-                ActionSubType.PreviousSlide => TriggerGuids.JumpToPreviousSlide,
+                ActionSubType.JumpToNext => TriggerGuids.JumpToNextSlide,
+                ActionSubType.JumpToPrevious => TriggerGuids.JumpToPreviousSlide,
                 _ => trigger.JumpToSlideGuid
             };
         }
@@ -510,8 +510,8 @@ internal static class ObjectComponentFactory
         {
             return trigger.ActionSubType switch
             {
-                ActionSubType.NextSlide => TriggerGuids.JumpToNextScene,
-                ActionSubType.PreviousSlide => TriggerGuids.JumpToPreviousScene,
+                ActionSubType.JumpToNext => TriggerGuids.JumpToNextScene,
+                ActionSubType.JumpToPrevious => TriggerGuids.JumpToPreviousScene,
                 _ => trigger.JumpToSceneGuid
             };
         }

@@ -3,6 +3,7 @@ using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
 using ElbeLia.Triggers.Properties;
 using System.Collections.Generic;
+using System;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.TextFactories;
 
@@ -49,13 +50,13 @@ internal sealed class AdjustVariableTriggerTextFactory : ITriggerTextFactory
 				{ AssignmentType.Variable, PanelResources.SetTargetToVariable }
 			}
 		},
-		{ VariableDataType.Text, new Dictionary<AssignmentType, string>
+		{ VariableDataType.String, new Dictionary<AssignmentType, string>
 			{
 				{ AssignmentType.Value, PanelResources.SetTargetToValue },
 				{ AssignmentType.Variable, PanelResources.SetTargetToVariable }
 			}
 		},
-		{ VariableDataType.TrueFalse, new Dictionary<AssignmentType, string>
+		{ VariableDataType.Boolean, new Dictionary<AssignmentType, string>
 			{
 				{ AssignmentType.Value, PanelResources.SetTargetToValue },
 				{ AssignmentType.Variable, PanelResources.SetTargetToVariable },
@@ -105,13 +106,13 @@ internal sealed class AdjustVariableTriggerTextFactory : ITriggerTextFactory
 				return AdditionMap[trigger.AssignmentType];
 			case Operators.Subtraction:
 				return SubtractionMap[trigger.AssignmentType];
-			case Operators.Multiply:
+			case Operators.Multiplication:
 				return MultiplyMap[trigger.AssignmentType];
-			case Operators.Divide:
+			case Operators.Division:
 				return DivideMap[trigger.AssignmentType];
-			case Operators.Assign:
+			case Operators.Assignment:
 				return AssignMap[trigger.GetVariable(trigger.VariableGuid).VariableDataType][trigger.AssignmentType];
-			case Operators.Toggle:
+			case Operators.NOTAssignment:
 				return PanelResources.ToggleVariable;
 		}
 

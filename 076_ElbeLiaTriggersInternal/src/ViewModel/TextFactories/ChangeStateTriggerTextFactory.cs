@@ -12,8 +12,8 @@ internal sealed class ChangeStateTriggerTextFactory : ITriggerTextFactory
 	public ITriggerText Create(ITrigger trigger)
 	{
 		return new TriggerText(
-			TriggerTextProvider.AddElseToFullActionText(trigger.SetStateOperator == StateOperators.Set ? PanelResources.ChangeStateofTargetToState : PanelResources.ChangeStateofTargetToggleState, trigger.IsElseActionTrigger),
+			TriggerTextProvider.AddElseToFullActionText(trigger.SetStateOperator == StateOperators.Assignment ? PanelResources.ChangeStateofTargetToState : PanelResources.ChangeStateofTargetToggleState, trigger.IsElseActionTrigger),
 			new ActionTriggerWizardLineText(WizardResources.ChangeStateAction, trigger.IsElseActionTrigger),
-			new ITriggerWizardLineText[] { new ObjectTriggerWizardLineText(WizardResources.Target, ExampleText.Shape), new TriggerWizardLineText(trigger.SetStateOperator == StateOperators.Set ? WizardResources.OperatorSetState : WizardResources.OperatorToggleState, Zaldaren.Design.Properties.Resources.State, ExampleText.State) });
+			new ITriggerWizardLineText[] { new ObjectTriggerWizardLineText(WizardResources.Target, ExampleText.Shape), new TriggerWizardLineText(trigger.SetStateOperator == StateOperators.Assignment ? WizardResources.OperatorSetState : WizardResources.OperatorToggleState, Zaldaren.Design.Properties.Resources.State, ExampleText.State) });
 	}
 }

@@ -15,27 +15,27 @@ internal sealed class MediaActionTriggerTextFactory : ITriggerTextFactory
 {
 	private static readonly Dictionary<Action, string> AudioStrings = new()
 	{
-		{ Action.PlaySound, PanelResources.PlayAudio },
-		{ Action.PauseSound, PanelResources.PauseAudio },
-		{ Action.StopSound, PanelResources.StopAudio },
+		{ Action.playMedia, PanelResources.PlayAudio },
+		{ Action.pauseMedia, PanelResources.PauseAudio },
+		{ Action.stopMedia, PanelResources.StopAudio },
 	};
 	private static readonly Dictionary<Action, string> MediaStrings = new()
 	{
-		{ Action.PlaySound, PanelResources.PlayMedia },
-		{ Action.PauseSound, PanelResources.PauseMedia },
-		{ Action.StopSound, PanelResources.StopMedia },
+		{ Action.playMedia, PanelResources.PlayMedia },
+		{ Action.pauseMedia, PanelResources.PauseMedia },
+		{ Action.stopMedia, PanelResources.StopMedia },
 	};
 	private static readonly Dictionary<Action, string> VideoStrings = new()
 	{
-		{ Action.PlaySound, PanelResources.PlayVideo },
-		{ Action.PauseSound, PanelResources.PauseVideo },
-		{ Action.StopSound, PanelResources.StopVideo },
+		{ Action.playMedia, PanelResources.PlayVideo },
+		{ Action.pauseMedia, PanelResources.PauseVideo },
+		{ Action.stopMedia, PanelResources.StopVideo },
 	};
 	private static readonly Dictionary<Action, string> MediaEventStrings = new()
 	{
-		{ Action.PlaySound, WizardResources.PlayMediaAction },
-		{ Action.PauseSound, WizardResources.PauseMediaAction },
-		{ Action.StopSound, WizardResources.StopMediaAction },
+		{ Action.playMedia, WizardResources.PlayMediaAction },
+		{ Action.pauseMedia, WizardResources.PauseMediaAction },
+		{ Action.stopMedia, WizardResources.StopMediaAction },
 	};
 
 	public ITriggerText Create(ITrigger trigger)
@@ -51,7 +51,7 @@ internal sealed class MediaActionTriggerTextFactory : ITriggerTextFactory
 		// When the media resolves, the sound subtype reads as audio and every other subtype as
 		// video; unresolved media falls back to the generic media phrase.
 		return TriggerTextProvider.AddElseToFullActionText(
-			IsAssigned(trigger) ? trigger.ActionSubType == ActionSubType.PlaySound ? AudioStrings[trigger.Action] : VideoStrings[trigger.Action] : MediaStrings[trigger.Action],
+			IsAssigned(trigger) ? trigger.ActionSubType == ActionSubType.MediaSound ? AudioStrings[trigger.Action] : VideoStrings[trigger.Action] : MediaStrings[trigger.Action],
 			trigger.IsElseActionTrigger);
 	}
 
@@ -59,14 +59,14 @@ internal sealed class MediaActionTriggerTextFactory : ITriggerTextFactory
 	{
 		switch (trigger.Action)
 		{
-			case Action.PlaySound:
+			case Action.playMedia:
 				// Only the video subtype reads the video guid; every other subtype reads the sound
 				// guid.
-				return MediaExists(trigger, trigger.ActionSubType == ActionSubType.PlayVideo ? trigger.PlayVideoGuid : trigger.PlaySoundGuid);
-			case Action.PauseSound:
-				return MediaExists(trigger, trigger.ActionSubType == ActionSubType.PlayVideo ? trigger.PauseVideoGuid : trigger.PauseSoundGuid);
-			case Action.StopSound:
-				return MediaExists(trigger, trigger.ActionSubType == ActionSubType.PlayVideo ? trigger.StopVideoGuid : trigger.StopSoundGuid);
+				return MediaExists(trigger, trigger.ActionSubType == ActionSubType.MediaVideo ? trigger.PlayVideoGuid : trigger.PlaySoundGuid);
+			case Action.pauseMedia:
+				return MediaExists(trigger, trigger.ActionSubType == ActionSubType.MediaVideo ? trigger.PauseVideoGuid : trigger.PauseSoundGuid);
+			case Action.stopMedia:
+				return MediaExists(trigger, trigger.ActionSubType == ActionSubType.MediaVideo ? trigger.StopVideoGuid : trigger.StopSoundGuid);
 		}
 
 		// Unreachable for the three media actions; anything else is rejected here before the map

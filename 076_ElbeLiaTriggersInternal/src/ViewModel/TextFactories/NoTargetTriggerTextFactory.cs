@@ -1,3 +1,4 @@
+using System.Linq;
 namespace ElbeLia.Triggers.Internal.ViewModel.TextFactories;
 
 /// <summary>

@@ -49,12 +49,12 @@ internal sealed class ObjectStateChangeTriggerTextFactory : ITriggerTextFactory
             // the panel text matches the effective condition rather than the stored flag.
             if (StateChangeTriggerHelper.IsNotLogicFlipped(trigger))
             {
-                return trigger.StatesAreNot != TriggerWizardAreNot.Is
+                return trigger.StatesAreNot != TriggerWizardAreNot.IsAre
                     ? PanelResources.ObjectStateChangesSingleIs
                     : PanelResources.ObjectStateChangesSingleIsNot;
             }
 
-            return trigger.StatesAreNot != TriggerWizardAreNot.Is
+            return trigger.StatesAreNot != TriggerWizardAreNot.IsAre
                 ? PanelResources.ObjectStateChangesSingleIsNot
                 : PanelResources.ObjectStateChangesSingleIs;
         }
@@ -63,18 +63,18 @@ internal sealed class ObjectStateChangeTriggerTextFactory : ITriggerTextFactory
         // giving six combinations.
         switch (trigger.StateInclude)
         {
-            case TriggerWizardInclude.All:
-                return trigger.StatesAreNot != TriggerWizardAreNot.Is
+            case TriggerWizardInclude.includeAll:
+                return trigger.StatesAreNot != TriggerWizardAreNot.IsAre
                     ? PanelResources.ObjectStateChangesManyAllAreNot
                     : PanelResources.ObjectStateChangesManyAllAre;
 
-            case TriggerWizardInclude.Any:
-                return trigger.StatesAreNot != TriggerWizardAreNot.Is
+            case TriggerWizardInclude.includeAnyOf:
+                return trigger.StatesAreNot != TriggerWizardAreNot.IsAre
                     ? PanelResources.ObjectStateChangesManyAnyAreNot
                     : PanelResources.ObjectStateChangesManyAnyAre;
 
-            case TriggerWizardInclude.None:
-                return trigger.StatesAreNot != TriggerWizardAreNot.Is
+            case TriggerWizardInclude.includeNoneOf:
+                return trigger.StatesAreNot != TriggerWizardAreNot.IsAre
                     ? PanelResources.ObjectStateChangesManyNoneAreNot
                     : PanelResources.ObjectStateChangesManyNoneAre;
 
@@ -89,11 +89,11 @@ internal sealed class ObjectStateChangeTriggerTextFactory : ITriggerTextFactory
     {
         switch (trigger.StateInclude)
         {
-            case TriggerWizardInclude.All:
+            case TriggerWizardInclude.includeAll:
                 return WizardResources.StateAllOfEvent;
-            case TriggerWizardInclude.Any:
+            case TriggerWizardInclude.includeAnyOf:
                 return WizardResources.StateAtLeastOneOfEvent;
-            case TriggerWizardInclude.None:
+            case TriggerWizardInclude.includeNoneOf:
                 return WizardResources.StateNoneOfEvent;
             default:
                 throw new ArgumentOutOfRangeException();
@@ -109,7 +109,7 @@ internal sealed class ObjectStateChangeTriggerTextFactory : ITriggerTextFactory
         if (StateChangeTriggerHelper.IsNotLogicFlipped(trigger))
         {
             // Only IsNot maps to Is; every other stored value maps to IsNot under the flip.
-            return trigger.StatesAreNot == TriggerWizardAreNot.IsNot ? TriggerWizardAreNot.Is : TriggerWizardAreNot.IsNot;
+            return trigger.StatesAreNot == TriggerWizardAreNot.IsAreNot ? TriggerWizardAreNot.IsAre : TriggerWizardAreNot.IsAreNot;
         }
 
         return trigger.StatesAreNot;
@@ -124,7 +124,7 @@ internal sealed class ObjectStateChangeTriggerTextFactory : ITriggerTextFactory
             return WizardResources.State;
         }
 
-        return GetTriggerWizardAreNot(trigger) == TriggerWizardAreNot.IsNot
+        return GetTriggerWizardAreNot(trigger) == TriggerWizardAreNot.IsAreNot
             ? WizardResources.IsNotState
             : WizardResources.IsState;
     }

@@ -11,7 +11,7 @@ internal sealed class SeekTimelineTriggerTextFactory : ITriggerTextFactory
         var timeType = trigger.GetTimeType();
         // Only Beginning and End need no time value; every other seek type shows a time field in
         // the wizard and panel.
-        var timeTypeHasParameter = (timeType != SeekTimeType.Beginning && timeType != SeekTimeType.End);
+        var timeTypeHasParameter = (timeType != SeekTimeType.StartOfTimeline && timeType != SeekTimeType.EndOfTimeline);
 
         string GetWizardActionLine()
         {
@@ -19,7 +19,7 @@ internal sealed class SeekTimelineTriggerTextFactory : ITriggerTextFactory
             switch (timeType)
             {
                 // Specific and Relative share one wizard line but get different panel sentences.
-                case SeekTimeType.Specific:
+                case SeekTimeType.Time:
                     return WizardResources.SeekTimelineToTime;
                 case SeekTimeType.Relative:
                     return WizardResources.SeekTimelineToTime;
@@ -35,7 +35,7 @@ internal sealed class SeekTimelineTriggerTextFactory : ITriggerTextFactory
             if (!timeTypeHasParameter) return PanelResources.SeekTimelineToTimeSingleAction;
             switch (timeType)
             {
-                case SeekTimeType.Specific:
+                case SeekTimeType.Time:
                     return PanelResources.SeekTimelineToTime;
                 case SeekTimeType.Relative:
                     return PanelResources.SeekTimelineRelativeToTime;

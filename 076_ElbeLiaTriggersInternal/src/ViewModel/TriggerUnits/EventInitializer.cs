@@ -148,7 +148,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
                     // Prefers the variable bound to a selected dial or slider, then quiz
                     // variables; with no variables the value set is null.
                     var variable = trigger.Variables.OrderByDescending(variable => variableControl != null && variableControl.Variable.Guid.Equals(variable.Guid))
-                        .ThenByDescending(variable => variable.VariableType == VariableType.QuizVariable)
+                        .ThenByDescending(variable => variable.VariableType == VariableType.System)
                         .FirstOrDefault();
 
                     variableChangedUnitFactory.Ungrouped.SetValue(trigger, variable);
@@ -158,7 +158,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
                 case "OnHover":
                 case "OnIntersect":
                     // Only script actions get the custom bool flag turned on for these events.
-                    if (trigger.Action == Zaldaren.Design.Triggers.Action.RunScriptCustomCode)
+                    if (trigger.Action == Zaldaren.Design.Triggers.Action.executeJavaScript)
                     {
                         customActionBoolDataUnitFactory.Ungrouped.SetValue(trigger, true);
                     }

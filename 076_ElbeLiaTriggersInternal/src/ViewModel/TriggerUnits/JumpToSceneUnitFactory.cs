@@ -23,7 +23,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
             trigger.ActionSubType = value.Item1;
 
             // A scene guid is kept only for the JumpToScene subtype, so switching away clears it.
-            if (trigger.ActionSubType != ActionSubType.JumpToScene)
+            if (trigger.ActionSubType != ActionSubType.Specific)
             {
                 trigger.JumpToSceneGuid = Guid.Empty;
                 return;

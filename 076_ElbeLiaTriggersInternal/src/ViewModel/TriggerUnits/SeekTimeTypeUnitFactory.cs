@@ -66,7 +66,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.TriggerUnits
 
             switch (value)
             {
-                case SeekTimeType.CuePoint:
+                case SeekTimeType.Cuepoint:
                     SetCuepoint();
                     break;
                 case SeekTimeType.Time:

@@ -34,7 +34,7 @@ internal sealed class SetStateOperatorUnitFactory(
         trigger.SetStateOperator = value;
         // Toggle needs a toggle state, so any other state name is replaced with the default toggle
         // one.
-        if (trigger.SetStateOperator == StateOperators.Toggle && !ShapeStatesHelpers.IsToggleState(trigger.SetShapeStateName))
+        if (trigger.SetStateOperator == StateOperators.NOTAssignment && !ShapeStatesHelpers.IsToggleState(trigger.SetShapeStateName))
         {
             trigger.SetShapeStateName = ShapeStatesHelpers.DefaultToggleShape;
         }

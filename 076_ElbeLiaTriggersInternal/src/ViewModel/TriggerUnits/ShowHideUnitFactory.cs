@@ -38,8 +38,8 @@ internal sealed class ShowHideUnitFactory(
     protected override ISlide? Getter(ITrigger trigger) =>
         trigger.Action switch
         {
-            Action.ShowObject => trigger.Slide.RootSlide.SubSlides.SingleOrDefault(subSlide => subSlide.Guid.Equals(trigger.ShowSubSlideGuid)),
-            Action.HideObject => trigger.ActionSubType == ActionSubType.SameSlide
+            Action.showSubSlide => trigger.Slide.RootSlide.SubSlides.SingleOrDefault(subSlide => subSlide.Guid.Equals(trigger.ShowSubSlideGuid)),
+            Action.hideSubSlide => trigger.ActionSubType == ActionSubType.Me
                 ? trigger.Slide
                 : trigger.Slide.RootSlide.SubSlides.SingleOrDefault(subSlide => subSlide.Guid.Equals(trigger.HideSubSlideGuid)),
             _ => null
@@ -51,10 +51,10 @@ internal sealed class ShowHideUnitFactory(
         var guid = value?.Guid ?? Guid.Empty;
         switch (trigger.Action)
         {
-            case Action.ShowObject:
+            case Action.showSubSlide:
                 trigger.ShowSubSlideGuid = guid;
                 break;
-            case Action.HideObject:
+            case Action.hideSubSlide:
                 trigger.HideSubSlideGuid = guid;
                 break;
         }
@@ -62,7 +62,7 @@ internal sealed class ShowHideUnitFactory(
         // Subtype follows the chosen slide: its own slide gives SameSlide, anything else including
         // Guid.Empty gives OtherSlide.
         trigger.ActionSubType = trigger.Slide.Guid.Equals(guid)
-            ? ActionSubType.SameSlide
-            : ActionSubType.OtherSlide;
+            ? ActionSubType.Me
+            : ActionSubType.Specific;
     }
 }

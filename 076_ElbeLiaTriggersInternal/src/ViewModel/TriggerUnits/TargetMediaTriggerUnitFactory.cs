@@ -35,24 +35,24 @@ internal sealed class TargetMediaTriggerUnitFactory(
     /// </summary>
     public static Guid GetMediaShapeGuid(ITrigger trigger)
     {
-        if (trigger.ActionSubType == ActionSubType.SoundShapeType)
+        if (trigger.ActionSubType == ActionSubType.MediaSound)
         {
             return trigger.Action switch
             {
-                Action.PlaySound => trigger.PlaySoundGuid,
-                Action.PauseSound => trigger.PauseSoundGuid,
-                Action.StopSound => trigger.StopSoundGuid,
+                Action.playMedia => trigger.PlaySoundGuid,
+                Action.pauseMedia => trigger.PauseSoundGuid,
+                Action.stopMedia => trigger.StopSoundGuid,
                 _ => throw new ArgumentOutOfRangeException()
             };
         }
 
-        if (trigger.ActionSubType == ActionSubType.ACTION_VideoShapeType)
+        if (trigger.ActionSubType == ActionSubType.MediaVideo)
         {
             return trigger.Action switch
             {
-                Action.PlaySound => trigger.PlayVideoGuid,
-                Action.PauseSound => trigger.PauseVideoGuid,
-                Action.StopSound => trigger.StopVideoGuid,
+                Action.playMedia => trigger.PlayVideoGuid,
+                Action.pauseMedia => trigger.PauseVideoGuid,
+                Action.stopMedia => trigger.StopVideoGuid,
                 _ => throw new ArgumentOutOfRangeException()
             };
         }
@@ -69,48 +69,48 @@ internal sealed class TargetMediaTriggerUnitFactory(
         {
             if (value.IsSound)
             {
-                trigger.ActionSubType = ActionSubType.SoundShapeType;
+                trigger.ActionSubType = ActionSubType.MediaSound;
             }
             else if (value.IsVideo)
             {
-                trigger.ActionSubType = ActionSubType.ACTION_VideoShapeType;
+                trigger.ActionSubType = ActionSubType.MediaVideo;
             }
             else if (value.IsBackgroundAudio)
             {
-                trigger.ActionSubType = ActionSubType.SoundShapeType;
+                trigger.ActionSubType = ActionSubType.MediaSound;
             }
         }
 
         // A null media keeps the current subtype and clears that field to Guid.Empty.
         var guid = value?.Guid ?? Guid.Empty;
-        if (trigger.ActionSubType == ActionSubType.SoundShapeType)
+        if (trigger.ActionSubType == ActionSubType.MediaSound)
         {
             switch (trigger.Action)
             {
-                case Action.PlaySound:
+                case Action.playMedia:
                     trigger.PlaySoundGuid = guid;
                     break;
-                case Action.PauseSound:
+                case Action.pauseMedia:
                     trigger.PauseSoundGuid = guid;
                     break;
-                case Action.StopSound:
+                case Action.stopMedia:
                     trigger.StopSoundGuid = guid;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
             }
         }
-        else if (trigger.ActionSubType == ActionSubType.ACTION_VideoShapeType)
+        else if (trigger.ActionSubType == ActionSubType.MediaVideo)
         {
             switch (trigger.Action)
             {
-                case Action.PlaySound:
+                case Action.playMedia:
                     trigger.PlayVideoGuid = guid;
                     break;
-                case Action.PauseSound:
+                case Action.pauseMedia:
                     trigger.PauseVideoGuid = guid;
                     break;
-                case Action.StopSound:
+                case Action.stopMedia:
                     trigger.StopVideoGuid = guid;
                     break;
                 default:

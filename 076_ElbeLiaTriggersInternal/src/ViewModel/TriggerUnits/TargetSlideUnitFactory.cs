@@ -33,7 +33,7 @@ internal sealed class TargetSlideUnitFactory(
     protected override Tuple<ActionSubType, Guid> Getter(ITrigger trigger) =>
         trigger.Action switch
         {
-            Action.JumpToSlide => Tuple.Create(trigger.ActionSubType, trigger.JumpToSlideGuid),
+            Action.jumpToSlide => Tuple.Create(trigger.ActionSubType, trigger.JumpToSlideGuid),
             Action.LightboxSlide => Tuple.Create(trigger.ActionSubType, trigger.LightBoxSlideGuid),
             Action.PrintSlide => Tuple.Create(trigger.ActionSubType, trigger.PrintSlideGuid),
             _ => throw new ArgumentException()
@@ -46,11 +46,11 @@ internal sealed class TargetSlideUnitFactory(
         var issubSlideInSlide = trigger.Action == Action.PrintSlide && trigger.Project.FindSlideFromGuid(trigger.Slide.RootSlide.Guid) != null &&
                                 value.Item2 == trigger.Slide?.Guid;
             
-        trigger.ActionSubType = issubSlideInSlide ? ActionSubType.SameSlide : value.Item1;
+        trigger.ActionSubType = issubSlideInSlide ? ActionSubType.Me : value.Item1;
         // Only the field of the current action gets a guid; the others are cleared, and jump and
         // lightbox keep one only for OtherSlide.
-        trigger.JumpToSlideGuid = value.Item1 == ActionSubType.OtherSlide && trigger.Action == Action.JumpToSlide ? value.Item2 : Guid.Empty;
-        trigger.LightBoxSlideGuid = value.Item1 == ActionSubType.OtherSlide && trigger.Action == Action.LightboxSlide ? value.Item2 : Guid.Empty;
+        trigger.JumpToSlideGuid = value.Item1 == ActionSubType.Specific && trigger.Action == Action.jumpToSlide ? value.Item2 : Guid.Empty;
+        trigger.LightBoxSlideGuid = value.Item1 == ActionSubType.Specific && trigger.Action == Action.LightboxSlide ? value.Item2 : Guid.Empty;
         trigger.PrintSlideGuid = trigger.Action != Action.PrintSlide || issubSlideInSlide ? Guid.Empty : value.Item2;
     }
 }

@@ -40,7 +40,7 @@ internal sealed class TimelineTargetUnitFactory(
                 : trigger.Slide.RootSlide;
 
         // SameSlide wins over the stored guids.
-        if (trigger.ActionSubType == ActionSubType.SameSlide)
+        if (trigger.ActionSubType == ActionSubType.Me)
         {
             return trigger.Slide;
         }
@@ -73,7 +73,7 @@ internal sealed class TimelineTargetUnitFactory(
         // The subtype follows the chosen slide; a null slide stores Guid.Empty and gives
         // OtherSlide.
         trigger.ActionSubType = guid.Equals(trigger.Slide.Guid)
-            ? ActionSubType.SameSlide
-            : ActionSubType.OtherSlide;
+            ? ActionSubType.Me
+            : ActionSubType.Specific;
     }
 }

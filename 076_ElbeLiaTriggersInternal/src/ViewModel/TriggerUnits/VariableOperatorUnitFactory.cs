@@ -33,7 +33,7 @@ internal sealed class VariableOperatorUnitFactory(
     protected override void Setter(Operators value, ITrigger trigger)
     {
         trigger.VariableOperator = value;
-        if (trigger.Action != Action.SetVariableToVariable || value != Operators.SetTo)
+        if (trigger.Action != Action.adjustVar || value != Operators.Assignment)
         {
             return;
         }
