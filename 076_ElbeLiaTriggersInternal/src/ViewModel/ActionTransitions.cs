@@ -52,12 +52,12 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             {
                 this.resolver = resolver;
                 // Most pairs use the same factory on both sides, so the value is copied unchanged.
-                this.AddTransition(Zaldaren.Design.Triggers.Action.stopMedia, Zaldaren.Design.Triggers.Action.playMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.stopMedia, Zaldaren.Design.Triggers.Action.pauseMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.playMedia, Zaldaren.Design.Triggers.Action.stopMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.playMedia, Zaldaren.Design.Triggers.Action.pauseMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.pauseMedia, Zaldaren.Design.Triggers.Action.stopMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.pauseMedia, Zaldaren.Design.Triggers.Action.playMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IShape>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.stopMedia, Zaldaren.Design.Triggers.Action.playMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IMedia>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.stopMedia, Zaldaren.Design.Triggers.Action.pauseMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IMedia>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.playMedia, Zaldaren.Design.Triggers.Action.stopMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IMedia>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.playMedia, Zaldaren.Design.Triggers.Action.pauseMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IMedia>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.pauseMedia, Zaldaren.Design.Triggers.Action.stopMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IMedia>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.pauseMedia, Zaldaren.Design.Triggers.Action.playMedia, this.CreateActionTransition<TargetMediaTriggerUnitFactory, TargetMediaTriggerUnitFactory, IMedia>);
                 // React stores a shape and SetState stores a Guid; a missing shape becomes
                 // Guid.Empty.
                 this.AddTransition(Zaldaren.Design.Triggers.Action.Move, Zaldaren.Design.Triggers.Action.changeShapeState, this.CreateActionTransitionWithConversion<MoveShapeUnitFactory, SetShapeStateUnitFactory, IShape, Guid>((trigger, shape) => shape?.Guid ?? Guid.Empty));
@@ -67,8 +67,8 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                 this.AddTransition(Zaldaren.Design.Triggers.Action.ResumeTimeline, Zaldaren.Design.Triggers.Action.PauseTimeline, this.CreateActionTransition<TimelineTargetUnitFactory, TimelineTargetUnitFactory, ISlide>);
                 this.AddTransition(Zaldaren.Design.Triggers.Action.hideSubSlide, Zaldaren.Design.Triggers.Action.showSubSlide, this.CreateActionTransition<ShowHideUnitFactory, ShowHideUnitFactory, ISlide>);
                 this.AddTransition(Zaldaren.Design.Triggers.Action.showSubSlide, Zaldaren.Design.Triggers.Action.hideSubSlide, this.CreateActionTransition<ShowHideUnitFactory, ShowHideUnitFactory, ISlide>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.jumpToSlide, Zaldaren.Design.Triggers.Action.LightboxSlide, this.CreateActionTransition<TargetSlideUnitFactory, TargetSlideUnitFactory, Tuple<Zaldaren.Design.Triggers.ActionSubType, Guid>>);
-                this.AddTransition(Zaldaren.Design.Triggers.Action.LightboxSlide, Zaldaren.Design.Triggers.Action.jumpToSlide, this.CreateActionTransition<TargetSlideUnitFactory, TargetSlideUnitFactory, Tuple<Zaldaren.Design.Triggers.ActionSubType, Guid>>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.jumpToSlide, Zaldaren.Design.Triggers.Action.LightboxSlide, this.CreateActionTransition<TargetSlideUnitFactory, TargetSlideUnitFactory, Tuple<Zaldaren.Enums.ActionSubType, Guid>>);
+                this.AddTransition(Zaldaren.Design.Triggers.Action.LightboxSlide, Zaldaren.Design.Triggers.Action.jumpToSlide, this.CreateActionTransition<TargetSlideUnitFactory, TargetSlideUnitFactory, Tuple<Zaldaren.Enums.ActionSubType, Guid>>);
             }
 
             public bool HasTransition(Zaldaren.Design.Triggers.Action from, Zaldaren.Design.Triggers.Action to)

@@ -40,9 +40,10 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             Trigger = trigger;
             // Every block that shows a value passes through this detector in WrapBlockWithWarning.
             // More detectors can be chained here.
-            blockWarningDetector = new ChainedBlockWarningDetector(
+            blockWarningDetector = new ChainedBlockWarningDetector(new IBlockWarningDetector[]
+            {
                 new FullscreenVariableBlockWarningDetector()
-            );
+            });
             ObjectGroupKey = new ObjectGroupKey(TriggerDescription.SourceObjects);
         }
 
@@ -227,7 +228,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             BlockViewModelFactory blockViewModelFactory, LineActionFactory lineActionFactory, ITrigger trigger)
         {
             return new ConditionLineItemViewModel(
-                () => trigger.LegacyTrigger!.ConditionsList.IndexOf(lineItem.Condition.LegacyConditionItem),
+                () => Array.IndexOf(trigger.LegacyTrigger!.ConditionsList, lineItem.Condition.LegacyConditionItem),
                 lineItem,
                 blockViewModelFactory,
                 new[]
@@ -307,7 +308,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         /// </summary>
         protected ConditionLine CreateConditionLine(IConditionItem condition)
         {
-            int index = Trigger.LegacyTrigger!.ConditionsList.IndexOf(condition.LegacyConditionItem);
+            int index = Array.IndexOf(Trigger.LegacyTrigger!.ConditionsList, condition.LegacyConditionItem);
             return new ConditionLine(triggerParser, Trigger, condition,
                 index > 0 && condition.AndOr == TriggerANDOR.And ? 1 : 0, index > 0);
         }
@@ -475,7 +476,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                     case Action.Emphasize:
                         // A hover emphasis shows the option only when that emphasis animation
                         // supports reversing.
-                        if (EmphasisAnimationPublisher.EmphasizeSupportsReverseOption(Trigger.LegacyTrigger!))
+                        if (Zaldaren.Design.Triggers.EmphasisAnimationPublisher.EmphasizeSupportsReverseOption(Trigger.LegacyTrigger!))
                             list.Add(
                                 (
                                     new LineItem(indentationLevel,
@@ -493,7 +494,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             // label depends on which event fires the trigger.
             if (Trigger.Action == Action.Emphasize &&
                 ((Trigger.OnStringEvent == "OnIntersect") || (Trigger.OnStringEvent == "OnHover")) &&
-                EmphasisAnimationPublisher.EmphasizeSupportsReverseOption(Trigger.LegacyTrigger!) &&
+                Zaldaren.Design.Triggers.EmphasisAnimationPublisher.EmphasizeSupportsReverseOption(Trigger.LegacyTrigger!) &&
                 (Trigger.CustomActionBoolData || isWizard))
             {
                 string? reverseEmphasisText = Trigger.OnStringEvent == "OnIntersect"

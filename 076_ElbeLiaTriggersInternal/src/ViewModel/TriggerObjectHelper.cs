@@ -16,7 +16,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         /// True when the guid belongs to the shape itself or, for marker shapes, to its description
         /// or title box.
         /// </summary>
-        public static bool ShapeHasGuid(Guid guid, IShape shape)
+        public static bool ShapeHasGuid(Guid guid, Zaldaren.Design.IShape shape)
         {
             if (guid.Equals(shape.Guid))
             {

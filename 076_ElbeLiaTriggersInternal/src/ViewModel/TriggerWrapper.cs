@@ -658,7 +658,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 
         public XApiVerb XApiStatementVerb
         {
-            get => Data.XApiStatementData?.Verb ?? XApiVerb.WebRequest;
+            get => Data.XApiStatementData?.Verb ?? XApiVerb.Completed;
             set
             {
                 // Each xAPI setter creates the statement data on first write. The getters return
@@ -675,7 +675,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 
         public XApiStatementType XApiStatementType
         {
-            get => Data.XApiStatementData?.StatementType ?? XApiStatementType.Preset;
+            get => Data.XApiStatementData?.StatementType ?? XApiStatementType.Basic;
             set
             {
                 Data.XApiStatementData ??= XApiStatementDataCreator.Create();
@@ -781,7 +781,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             get => Data.EmphasisAnimationData?.ShapeGuid ?? Guid.Empty;
             set
             {
-                Data.EmphasisAnimationData ??= new Zaldaren.Design.Triggers.EmphasisAnimation.EmphasisAnimationData();
+                Data.EmphasisAnimationData ??= new Zaldaren.Design.Triggers.EmphasisAnimationData();
 
                 if (Data.EmphasisAnimationData.ShapeGuid != value)
                 {
@@ -796,7 +796,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             get => Data.EmphasisAnimationData?.EmphasisAnimationGuid ?? Guid.Empty;
             set
             {
-                Data.EmphasisAnimationData ??= new Zaldaren.Design.Triggers.EmphasisAnimation.EmphasisAnimationData();
+                Data.EmphasisAnimationData ??= new Zaldaren.Design.Triggers.EmphasisAnimationData();
 
                 if (Data.EmphasisAnimationData.EmphasisAnimationGuid != value)
                 {
@@ -1469,7 +1469,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                 e.Data["LegacyTrigger.Variables is null?"] = (LegacyTrigger?.Variables == null).ToString();
                 // A null reference is reported in the background and the method returns null
                 // instead of throwing.
-                Instances.ErrorReporter.SendSilentlyAsync(e).Forget();
+                Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(e).Forget();
             }
 
             return null;
@@ -1772,7 +1772,6 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                     case Operators.EqualityIgnoreCase:
                     case Operators.InequalityIgnoreCase:
                     case Operators.Between:
-                    case Operators.OnlyContains:
                         return true;
                 }
             }

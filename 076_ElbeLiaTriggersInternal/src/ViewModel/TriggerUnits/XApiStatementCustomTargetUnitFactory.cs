@@ -33,6 +33,6 @@ internal sealed class XApiStatementCustomTargetUnitFactory(
     {
         trigger.XApiStatementCustomTarget = value;
         // Entering a custom target also switches the target type to a custom URL, so it is used.
-        trigger.XApiTargetType = XApiTargetType.CustomUrl;
+        trigger.XApiTargetType = XApiTargetType.Custom;
     }
 }
