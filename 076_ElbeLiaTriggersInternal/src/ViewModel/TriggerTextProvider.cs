@@ -206,8 +206,8 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             { TriggerEvents.OnVariableValueChange.ToString(), new VariableChangesTriggerTextFactory() },
             { TriggerEvents.OnDialTurns.ToString(), new SingleNamedSourceTriggerTextFactory(PanelResources.DialTurns, WizardResources.DialTurnsEvent, ElbeLia.Triggers.Properties.Resources.Dial, ExampleText.Dial) },
             { TriggerEvents.OnSliderMoves.ToString(), new SingleNamedSourceTriggerTextFactory(PanelResources.SliderMoves, WizardResources.SliderMovesEvent, ElbeLia.Triggers.Properties.Resources.Slider, ExampleText.Slider) },
-            { TriggerEvents.ContentOpen.ToString(), new MarkerContentTriggerTextFactory() },
-            { TriggerEvents.ContentClosing.ToString(), new MarkerContentTriggerTextFactory() }
+            { TriggerEvents.OnContentOpen, new MarkerContentTriggerTextFactory() },
+            { TriggerEvents.OnContentClosing, new MarkerContentTriggerTextFactory() }
         };
 
         #endregion

@@ -1469,7 +1469,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                 e.Data["LegacyTrigger.Variables is null?"] = (LegacyTrigger?.Variables == null).ToString();
                 // A null reference is reported in the background and the method returns null
                 // instead of throwing.
-                Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(e).Forget();
+                Zaldaren.JoinableTaskExtensions.Forget(Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(e));
             }
 
             return null;
