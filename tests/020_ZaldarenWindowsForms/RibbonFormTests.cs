@@ -97,19 +97,7 @@ namespace Zaldaren.Tests.WindowsForms
             using var windowManager = new WindowManager();
             using var form = new TestRibbonForm(button);
             form.ShowLaidOut();
-            form.Activate();
-            // The window manager's answer, which activates the form, comes through the X server; on a busy
-            // machine a request can come before the window is mapped, so it is asked again now and then.
-            var activation = System.Diagnostics.Stopwatch.StartNew();
-            for (var asked = TimeSpan.Zero; Form.ActiveForm != form && activation.Elapsed < TimeSpan.FromSeconds(60);)
-            {
-                Application.DoEvents();
-                if (activation.Elapsed - asked > TimeSpan.FromSeconds(2))
-                {
-                    asked = activation.Elapsed;
-                    form.Activate();
-                }
-            }
+            WaitUntilActive(form);
             Assert.Equal("Paste", button.Text);
             Assert.NotEqual(Rectangle.Empty, button.Bounds);
 
@@ -118,7 +106,9 @@ namespace Zaldaren.Tests.WindowsForms
 
             using var shortcuts = new CommandShortcutListener(new ICommand[] { command }, form);
             Message key = Message.Create(form.Tab.Handle, 0x0100 /* WM_KEYDOWN */, (IntPtr)Keys.F6, IntPtr.Zero);
-            Assert.True(shortcuts.PreFilterMessage(ref key));
+            // Another window of the display may have been activated meanwhile: the shortcut is pressed in the form.
+            WaitUntilActive(form);
+            Assert.True(shortcuts.PreFilterMessage(ref key), $"active form: {Form.ActiveForm?.Name ?? "none"}; modifier keys: {Control.ModifierKeys}");
             Assert.Equal(2, command.Runs);
 
             command.Enabled = false;
@@ -166,6 +156,24 @@ namespace Zaldaren.Tests.WindowsForms
             Assert.True(shortcuts.ShortcutActivated(Keys.F7));
             Assert.Equal(1, later.Runs);
             Assert.False(shortcuts.ShortcutActivated(Keys.F8));
+        }
+
+        /// <summary>
+        /// Activates the form and waits for the window manager's answer, which comes through the X server; on a
+        /// busy machine a request can come before the window is mapped, so it is asked again now and then.
+        /// </summary>
+        private static void WaitUntilActive(Form form)
+        {
+            var activation = System.Diagnostics.Stopwatch.StartNew();
+            for (var asked = TimeSpan.FromSeconds(-2); Form.ActiveForm != form && activation.Elapsed < TimeSpan.FromSeconds(60);)
+            {
+                if (activation.Elapsed - asked >= TimeSpan.FromSeconds(2))
+                {
+                    asked = activation.Elapsed;
+                    form.Activate();
+                }
+                Application.DoEvents();
+            }
         }
 
         /// <summary>Runs the form on a thread of its own; a fault while it handles its messages fails the test.</summary>
