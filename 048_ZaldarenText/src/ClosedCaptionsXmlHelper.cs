@@ -147,7 +147,7 @@ namespace Zaldaren.Text
         /// one without spans, still adds an entry, and that entry is null, so the output index
         /// matches the input index.
         /// </summary>
-        public static List<string> TextsFromXml(string xml)
+        public static List<string> TextsFromXml(this string xml)
         {
             var captionTexts = new List<string>();
 

@@ -9,11 +9,12 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Zaldaren.Wpf.ViewModel;
-using Drawing = System.Drawing;
 using WindowsForms = System.Windows.Forms;
 
 namespace Zaldaren.Wpf.View
 {
+    using Drawing = System.Drawing;
+
     public partial class RibbonLanguageSwitcher
     {
         /// <summary>

@@ -1,6 +1,7 @@
 using System.Linq;
 using System;
 using Zaldaren.Resources;
+using Zaldaren.Services;
 using System.Windows.Forms;
 using Zaldaren.Threading;
 

@@ -10,12 +10,12 @@ namespace Zaldaren.Globalization.Internal.Xliff
         CultureInfo SelectedSourceCultureInfo { get; }
 
         /// <summary>
-        /// cultureInfoTuples lists the cultures offered, each with a flag saying whether it starts
-        /// selected.
+        /// cultureInfoTuples lists the cultures offered, each with a flag saying whether it is
+        /// supported.
         /// </summary>
         void Set(
             string fileName,
-            (CultureInfo Culture, bool IsSelected)[] cultureInfoTuples,
+            (CultureInfo cultureInfo, bool isSupported)[] cultureInfoTuples,
             CultureInfo currentPlayerLanguage,
             XliffVersion defaultConformanceLevel,
             bool projectContainsCaptions,

@@ -7,6 +7,8 @@ using Localization.Xliff.OM.Core;
 
 namespace Zaldaren.Globalization.Internal.Xliff.V2
 {
+    using Segment = global::Localization.Xliff.OM.Core.Segment;
+
     /// <summary>
     /// Builds a <see cref="Localization.Xliff.OM.Core.Unit"/> from captions content (parallel source/target).
     /// </summary>
