@@ -33,7 +33,7 @@ internal partial class XliffTranslationExportOptionsDialog
     {
         Set(fileName);
         var cultureInfos = cultureInfoTuples.Select(tuple => comboBoxItemFactory.Create(tuple.cultureInfo,
-            tuple.cultureInfo.Name + " " + tuple.cultureInfo.EnglishName, string.Empty, enabled: true)).ToArray();
+            tuple.cultureInfo.Name + " " + tuple.cultureInfo.EnglishName, string.Empty, canSelect: true, isHeader: false, isEnabled: true)).ToArray();
         sourceCultureComboBox.Items.Clear();
         sourceCultureComboBox.Items.AddRange(cultureInfos.Cast<object>().ToArray());
         // Prefers an exact culture match and falls back to the neutral parent by name, for example

@@ -22,7 +22,7 @@ internal sealed class XliffTranslationExporter(
         // The 360-degree image warning is the only warning passed to the dialog; null hides the
         // warning label.
         var warningMessage = projectContainsThreeSixtyDegreeImage
-            ? Resources.ThreeSixtyDegreeImagesExcludedFromTranslationExport
+            ? Properties.Resources.ThreeSixtyDegreeImagesExcludedFromTranslationExport
             : null;
         if (!xliffExportOptionsViewModel.ShowDialog(parentWindow, projectFileName, projectContainsCaptions, warningMessage))
         {
