@@ -68,8 +68,10 @@ public class Shape : ImportBase
 
         Guid = GetProperty<Guid>(shape, "Guid");
         Name = GetProperty<string>(shape, "Name");
-        TypeName = shape.GetType().Name;
-        ShapeType = HasProperty(shape, "ShapeType") ? Convert.ToString(GetProperty<object>(shape, "ShapeType")) : TypeName;
+        // The kind of shape is the tool's class name (ArrowShape, TextBoxControl ...); its type
+        // name is the tool's own where it has one.
+        ShapeType = shape.GetType().Name;
+        TypeName = HasProperty(shape, "TypeName") ? GetProperty<string>(shape, "TypeName") : ShapeType;
         Location = GetProperty<RectangleF>(shape, "Location");
         Rotation = GetProperty<float>(shape, "Rotation");
         Opacity = GetProperty<float>(shape, "Opacity");
