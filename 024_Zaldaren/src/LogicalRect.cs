@@ -52,6 +52,14 @@ public readonly record struct LogicalRect
         return new(moved);
     }
 
+    /// <summary>The rectangle grown by amount on every side (shrunk when amount is negative).</summary>
+    public LogicalRect Inflate(int amount)
+    {
+        Rectangle inflated = rect;
+        inflated.Inflate(amount, amount);
+        return new(inflated);
+    }
+
     public LogicalRect BringWithinVirtualScreenBounds() => ScreenDpi.BringWithinVirtualScreenBounds(this);
 
     public static explicit operator PhysicalRect(LogicalRect logical) => ScreenDpi.TransformLogicalToPhysical(logical.rect);

@@ -20,6 +20,12 @@ public static class RectangleExtensions
     }
 
     /// <summary>
+    /// tofit moved inside bounds as RectangleFExtensions.BringWithinBounds moves a RectangleF.
+    /// </summary>
+    public static Rectangle BringWithinBounds(this Rectangle bounds, Rectangle tofit)
+        => Rectangle.Truncate(((RectangleF)bounds).BringWithinBounds(tofit));
+
+    /// <summary>
     /// Keeps r's X and size and sets its Y so it is centred in rect; each half is rounded on its own.
     /// </summary>
     public static Rectangle RelativeCenterVertically(this Rectangle rect, Rectangle r)

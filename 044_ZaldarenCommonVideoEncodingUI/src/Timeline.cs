@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Zaldaren.Video.Design.CustomControls;
 using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Common.Video.Encoding.UI

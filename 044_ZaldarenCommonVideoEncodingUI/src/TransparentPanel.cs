@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using Zaldaren.Video.Design.CustomControls;
 using System.Drawing;
 using Zaldaren.Runtime.InteropServices;
 

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Threading;
 using System.Windows.Forms;
+using Zaldaren.Video.Design.CustomControls;
 using Zaldaren.Design;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Windows.Forms;

@@ -1724,6 +1724,12 @@ namespace Zaldaren.Resources
         speaker_large,
 
         /// <summary>
+        /// The light gray (5 percent) backdrop the screen recording combos paint while they are busy.
+        /// </summary>
+        [Resource("CaptureWindow5PercentLightGray.png")]
+        CaptureWindow5PercentLightGray,
+
+        /// <summary>
         /// This image is a speacker with cc icon.
         /// </summary>
         [Resource("SpeakerWithCc.png")]

@@ -1,15 +1,13 @@
-using Zaldaren.Node;
 using Zaldaren.Windows.Forms.Metro;
 using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using Zaldaren.Capture.Properties;
-using Zaldaren.Capture.Recorder;
 using Zaldaren.Resources;
-using Zaldaren.Windows.Forms.Metro.Controls.Dialogs;
 using Zaldaren.Capture.Resources;
 using Zaldaren.Diagnostics;
+using Zaldaren.Runtime.InteropServices;
 using System.Threading;
 using Zaldaren.Drawing;
 using System.Drawing;
@@ -426,12 +424,12 @@ namespace Zaldaren.Capture.Controls.RecordingCombo
         protected override void WndProc(ref Message m)
         {
             // KLUDGE: Lock window handle capture if form is locked! This is horrible since there is no way to detect this is necessary and trap it down the line!
-            if (m.Msg == Interop.Constants.WM_NCHITTEST)
+            if (m.Msg == WMessages.WM_NCHITTEST)
             {
                 if (Locked)
                 {
                     // While locked, mouse hit tests go through to the window behind.
-                    m.Result = new IntPtr(Interop.Constants.HTTRANSPARENT);
+                    m.Result = new IntPtr((int)HitTestCode.HTTRANSPARENT);
                 }
                 else
                 {

@@ -13,7 +13,6 @@ using Zaldaren.Capture.Controls.RecordingCombo;
 using Zaldaren.Capture.Model;
 using Zaldaren.Capture.Recording;
 using Zaldaren.Capture.Resources;
-using Zaldaren.Capture.Telemetry;
 using Zaldaren.Configuration;
 using Zaldaren.Desktop;
 using Zaldaren.Dialogs;
@@ -26,6 +25,8 @@ using Zaldaren.Windows.Forms.Metro;
 using Autofac;
 using Microsoft.VisualStudio.Threading;
 using StreamJsonRpc;
+using IContainer = System.ComponentModel.IContainer;
+using IVolumeProvider = Zaldaren.Capture.Recording.IVolumeProvider;
 
 namespace Zaldaren.Capture.Forms.ScreenRegion
 {

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using Zaldaren.Capture.Controls.RecordingCombo;
 using Zaldaren.Capture.Properties;
@@ -22,7 +23,7 @@ public class RecordingDimension(RecordingRegionPicker form, string text, int wid
     /// The full-screen entry keeps its label; every other entry shows its current size, which can
     /// differ from the text after ResizeBounds or a window pick.
     /// </summary>
-    public override string ToString() => Text == Resources.FullScreen ? Resources.FullScreen : $"{Bounds.UnwrapLogical().Width} x {Bounds.UnwrapLogical().Height}";
+    public override string ToString() => Text == Properties.Resources.FullScreen ? Properties.Resources.FullScreen : $"{Bounds.UnwrapLogical().Width} x {Bounds.UnwrapLogical().Height}";
 
     public void PaintSelectedItem(Graphics graphics, Rectangle contentRect)
     {

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Zaldaren.Capture.Forms.ScreenRegion;
 
-internal sealed class RecordingDimensionFromApplication(RecordingControls controls, RecordingRegionPicker form) : RecordingDimension(form, Resources.SelectAWindow, 0, 0)
+internal sealed class RecordingDimensionFromApplication(RecordingControls controls, RecordingRegionPicker form) : RecordingDimension(form, Properties.Resources.SelectAWindow, 0, 0)
 {
     private readonly RecordingControls controls = controls;
     private readonly RecordingRegionPicker form = form;

@@ -18,8 +18,12 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.Runtime;
 using Zaldaren.Windows.Forms.Spelling;
+using Zaldaren.ThreeSixty.Model;
 using Microsoft.Extensions.Logging;
 using Brushes = System.Drawing.Brushes;
+using HitTest = Zaldaren.Runtime.InteropServices.HitTestCode;
+using ExWindowStyles = Zaldaren.Runtime.InteropServices.ExtendedWindowStyles;
+using WindowStyleFlags = Zaldaren.Runtime.InteropServices.WindowStyles;
 
 #pragma warning disable IDE1006 // Naming Styles
 namespace Zaldaren.Capture.Forms.ScreenRegion
@@ -2093,7 +2097,7 @@ namespace Zaldaren.Capture.Forms.ScreenRegion
 
                 using (var textBox = new TransparentRichTextBoxEx())
                 {
-                    textBox.RtfText = @"{\rtf1\ansi\ansicpg1252\deff0\deflang1033{\fonttbl{\f0\fnil\fcharset0 " + MetroTheme.Fontname + @";}}"
+                    textBox.Rtf = @"{\rtf1\ansi\ansicpg1252\deff0\deflang1033{\fonttbl{\f0\fnil\fcharset0 " + MetroTheme.Fontname + @";}}"
                         + @"{\colortbl ;\red165\green165\blue165;\red255\green255\blue255;}"
                         + @"{\*\generator Msftedit 5.41.21.2509;}\viewkind4\uc1\pard\sl240\slmult1\qc\cf1\lang9\b\fs44 " + text + @"\b0\par}";
 

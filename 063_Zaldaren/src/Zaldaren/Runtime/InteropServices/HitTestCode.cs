@@ -7,7 +7,7 @@ namespace Zaldaren.Runtime.InteropServices;
 /// </summary>
 public enum HitTestCode
 {
-    HTTRANSPARENT = -1, Nowhere = 0, NoWhere = Nowhere, HTCLIENT = 1, Client = HTCLIENT, HTCAPTION = 2, Caption = HTCAPTION,
+    HTTRANSPARENT = -1, Nowhere = 0, NoWhere = Nowhere, HTNOWHERE = Nowhere, HTCLIENT = 1, Client = HTCLIENT, HTCAPTION = 2, Caption = HTCAPTION,
     HTSYSMENU = 3, SysMenu = HTSYSMENU, HTMINBUTTON = 8, MinButton = HTMINBUTTON, Minimize = HTMINBUTTON,
     HTMAXBUTTON = 9, MaxButton = HTMAXBUTTON, Maximize = HTMAXBUTTON, HTZOOM = 21, HTLEFT = 10, HTRIGHT = 11, HTTOP = 12,
     HTTOPLEFT = 13, HTTOPRIGHT = 14, HTBOTTOM = 15, HTBOTTOMLEFT = 16, HTBOTTOMRIGHT = 17, HTBORDER = 18, VerticalScroll = 7,
