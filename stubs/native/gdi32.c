@@ -35,3 +35,11 @@ unsigned int SetTextColor(void *hdc, unsigned int color)
 {
     return 0;
 }
+
+/* Regions are only handed on to SetWindowRgn here, which takes none: a rectangle's region is a
+   handle that stands for it (one shared handle, as GetDC's device context), and deleting it
+   succeeds. */
+void *CreateRectRgn(int left, int top, int right, int bottom)
+{
+    return (void *)1;
+}

@@ -142,3 +142,27 @@ void *WindowFromPoint(int64_t point)
 {
     return 0;
 }
+
+/* Visibility, regions, redrawing and the foreground of native windows: Mono keeps its own windows,
+   out of reach here. No window is known to be visible, a region is not taken (0, so the caller
+   keeps it), a redraw is not done, and no window is brought to the foreground (0, as for a window
+   Windows does not know). */
+int IsWindowVisible(void *hwnd)
+{
+    return 0;
+}
+
+int SetWindowRgn(void *hwnd, void *hrgn, int redraw)
+{
+    return 0;
+}
+
+int RedrawWindow(void *hwnd, const int32_t *update, void *hrgnUpdate, uint32_t flags)
+{
+    return 0;
+}
+
+int SetForegroundWindow(void *hwnd)
+{
+    return 0;
+}
