@@ -78,6 +78,15 @@ public sealed class MruManager
         }
     }
 
+    /// <summary>
+    /// Empties the list.
+    /// </summary>
+    public void ClearList()
+    {
+        files.Clear();
+        Save();
+    }
+
     private bool Remove(string fileName) =>
         files.RemoveAll(file => string.Equals(file, fileName, StringComparison.OrdinalIgnoreCase)) > 0;
 

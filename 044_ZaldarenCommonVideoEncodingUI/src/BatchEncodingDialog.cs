@@ -431,8 +431,8 @@ namespace Zaldaren.Common.Video.Encoding.UI {
                 }
             }
 
-            public GridListItemLinkType Link {
-                get { return GridListItemLinkType.None; }
+            public Zaldaren.Enums.GridListItemLinkType Link {
+                get { return Zaldaren.Enums.GridListItemLinkType.none; }
                 set { throw new NotSupportedException(); }
             }
 
@@ -543,9 +543,16 @@ namespace Zaldaren.Common.Video.Encoding.UI {
                 throw new NotSupportedException();
             }
 
-            public Font DefaultRTFFont {
+            /// <summary>The dialog's one group of source files.</summary>
+            public string ID {
                 get {
-                    return new Font("Tahoma", 8.25f, FontStyle.Regular);
+                    return "SourceFiles";
+                }
+            }
+
+            public Zaldaren.Drawing.Text.GdiFont DefaultRTFFont {
+                get {
+                    return new Zaldaren.Drawing.Text.GdiFont("Tahoma", 8.25f, FontStyle.Regular);
                 }
             }
 
@@ -555,9 +562,9 @@ namespace Zaldaren.Common.Video.Encoding.UI {
                 }
             }
 
-            public Font AlternateRTFFont {
+            public Zaldaren.Drawing.Text.GdiFont AlternateRTFFont {
                 get {
-                    return new Font("Tahoma", 8.25f, FontStyle.Regular);
+                    return new Zaldaren.Drawing.Text.GdiFont("Tahoma", 8.25f, FontStyle.Regular);
                 }
             }
 

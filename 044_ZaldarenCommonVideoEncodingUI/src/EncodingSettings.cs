@@ -94,7 +94,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
                 FileInfo[] files = dirInfo.GetFiles("*.xml");
                 foreach (FileInfo file in files)
                 {
-                    Encoder currentEncoder = Encoder.LoadFromXml(Path.Combine(userSettingsPath, file.Name));
+                    Encoder currentEncoder = (Encoder)Encoder.LoadFromXml(Path.Combine(userSettingsPath, file.Name));
 
                     EncodingSettingSummary item = new EncodingSettingSummary();
                     item.Name = Path.GetFileNameWithoutExtension(file.Name);
@@ -162,7 +162,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
             Encoder encoder = null;
 
             // Throws if the setting file is missing; settingName is the file name without ".xml".
-            encoder = Encoder.LoadFromXml(Path.Combine(userSettingsPath, settingName + ".xml"));
+            encoder = (Encoder)Encoder.LoadFromXml(Path.Combine(userSettingsPath, settingName + ".xml"));
             encoder.OutputFileLocation = Workspace.GetTempFileName(".flv");//temp file name
 
             //so all we need to take care of crop, scaling, overlays - 
@@ -265,7 +265,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
         {
             Encoder encoder = null;
 
-            encoder = Encoder.LoadFromXml(Path.Combine(userSettingsPath, settingName + ".xml"));
+            encoder = (Encoder)Encoder.LoadFromXml(Path.Combine(userSettingsPath, settingName + ".xml"));
             encoder.OutputFileLocation = Workspace.GetTempFileName(".flv");//temp file name
 
             encoder.LoadInputVideo(video.SourceVideoInfo.FileName);

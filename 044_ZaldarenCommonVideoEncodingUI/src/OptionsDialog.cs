@@ -171,8 +171,6 @@ namespace Zaldaren.Common.Video.Encoding.UI
             // 
             // OptionsDialog
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(299, 218);
             this.Controls.Add(this.checkBoxExEnablePlayback);
             this.Controls.Add(this.zaldarenButtonClearMru);

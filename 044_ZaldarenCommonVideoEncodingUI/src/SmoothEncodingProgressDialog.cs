@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 using Zaldaren.Windows.Forms;
 using Zaldaren.ComponentModel;
+using ProgressItem = Zaldaren.ComponentModel.ProgressSpecified;
 
 namespace Zaldaren.Common.Video.Encoding.UI
 {

@@ -1730,6 +1730,18 @@ namespace Zaldaren.Resources
         CaptureWindow5PercentLightGray,
 
         /// <summary>
+        /// The ribbon's application button.
+        /// </summary>
+        [Resource("Ribbon_ApplicationButton.png")]
+        Ribbon_ApplicationButton,
+
+        /// <summary>
+        /// The application's name as the licence client's dialogs show it.
+        /// </summary>
+        [Resource("FireballApplication.png")]
+        FireballApplication,
+
+        /// <summary>
         /// This image is a speacker with cc icon.
         /// </summary>
         [Resource("SpeakerWithCc.png")]

@@ -14,8 +14,9 @@ namespace Zaldaren.Common.Video.Encoding.UI.Commands
             :
             base()
         {
-            Text = "Close";
         }
+
+        public override string Text => "Close";
     }
 
     /// <summary>
@@ -27,8 +28,9 @@ namespace Zaldaren.Common.Video.Encoding.UI.Commands
             :
             base()
         {
-            Text = "Adjust";
         }
+
+        public override string Text => "Adjust";
     }
 
     /// <summary>
@@ -40,8 +42,9 @@ namespace Zaldaren.Common.Video.Encoding.UI.Commands
             :
             base()
         {
-            Text = "Video Tools";
         }
+
+        public override string Text => "Video Tools";
     }
 
     /// <summary>
@@ -53,8 +56,9 @@ namespace Zaldaren.Common.Video.Encoding.UI.Commands
             :
             base()
         {
-            Text = "Size";
         }
+
+        public override string Text => "Size";
     }
 
     /// <summary>
@@ -66,7 +70,8 @@ namespace Zaldaren.Common.Video.Encoding.UI.Commands
             :
             base()
         {
-            Text = "Sound";
         }
+
+        public override string Text => "Sound";
     }
 }

@@ -6,7 +6,7 @@ using System.Diagnostics;
 using System.IO;
 
 using Zaldaren.Collections;
-using Zaldaren.Windows.Forms.Drawing;
+using Zaldaren.Windows.Forms.Publishing;
 using Zaldaren.Media;
 using Zaldaren.ComponentModel;
 
