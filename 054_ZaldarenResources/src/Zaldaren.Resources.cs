@@ -1724,6 +1724,24 @@ namespace Zaldaren.Resources
         speaker_large,
 
         /// <summary>
+        /// The light gray (5 percent) backdrop the screen recording combos paint while they are busy.
+        /// </summary>
+        [Resource("CaptureWindow5PercentLightGray.png")]
+        CaptureWindow5PercentLightGray,
+
+        /// <summary>
+        /// The ribbon's application button.
+        /// </summary>
+        [Resource("Ribbon_ApplicationButton.png")]
+        Ribbon_ApplicationButton,
+
+        /// <summary>
+        /// The application's name as the licence client's dialogs show it.
+        /// </summary>
+        [Resource("FireballApplication.png")]
+        FireballApplication,
+
+        /// <summary>
         /// This image is a speacker with cc icon.
         /// </summary>
         [Resource("SpeakerWithCc.png")]
