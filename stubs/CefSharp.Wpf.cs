@@ -75,7 +75,8 @@ namespace CefSharp.Wpf
             => Task.FromResult(new JavascriptResponse { Success = false, Message = "No browser engine." });
 
         /// <summary>Docks developer tools into the form; there are none, so no control is returned.</summary>
-        public System.Windows.Forms.Control ShowDevToolsDocked(System.Windows.Forms.Control parentControl, string controlName = null) => null;
+        public System.Windows.Forms.Control ShowDevToolsDocked(System.Windows.Forms.Control parentControl, string controlName = null,
+            System.Windows.Forms.DockStyle dockStyle = System.Windows.Forms.DockStyle.Fill) => null;
 
         public void Dispose()
         {

@@ -363,6 +363,26 @@ namespace CefSharp
             {
             }
         }
+
+        /// <summary>A keyboard handler that leaves every key to the browser.</summary>
+        public class KeyboardHandler : IKeyboardHandler
+        {
+            bool IKeyboardHandler.OnPreKeyEvent(IWebBrowser chromiumWebBrowser, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode,
+                CefEventFlags modifiers, bool isSystemKey, ref bool isKeyboardShortcut)
+                => OnPreKeyEvent(chromiumWebBrowser, browser, type, windowsKeyCode, nativeKeyCode, modifiers, isSystemKey, ref isKeyboardShortcut);
+
+            bool IKeyboardHandler.OnKeyEvent(IWebBrowser chromiumWebBrowser, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode,
+                CefEventFlags modifiers, bool isSystemKey)
+                => OnKeyEvent(chromiumWebBrowser, browser, type, windowsKeyCode, nativeKeyCode, modifiers, isSystemKey);
+
+            protected virtual bool OnPreKeyEvent(IWebBrowser chromiumWebBrowser, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode,
+                CefEventFlags modifiers, bool isSystemKey, ref bool isKeyboardShortcut)
+                => false;
+
+            protected virtual bool OnKeyEvent(IWebBrowser chromiumWebBrowser, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode,
+                CefEventFlags modifiers, bool isSystemKey)
+                => false;
+        }
     }
 
     namespace WinForms.Internals
@@ -423,7 +443,7 @@ namespace CefSharp
             /// <summary>Raised when a page's script binds an object; no page runs script here.</summary>
             public event EventHandler<JavascriptBindingEventArgs> ObjectBoundInJavascript;
 
-            public void Register(string name, object objectToBind, bool isAsync)
+            public void Register(string name, object objectToBind, bool isAsync = false)
             {
                 objects[name] = objectToBind;
             }

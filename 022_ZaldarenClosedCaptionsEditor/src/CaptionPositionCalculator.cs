@@ -1,5 +1,6 @@
 using Zaldaren.ClosedCaptions;
 using Zaldaren.ClosedCaptionsEditor.ViewModel;
+using System;
 
 namespace Zaldaren.ClosedCaptionsEditor;
 

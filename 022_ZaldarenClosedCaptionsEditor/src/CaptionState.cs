@@ -8,5 +8,6 @@ public enum CaptionState
     Editing,
     Selected,
     Empty,
-    Edited
+    Edited,
+    NowPlaying
 }

@@ -5,6 +5,11 @@ using Zaldaren.Design.ClosedCaptions;
 using Zaldaren.Runtime.InteropServices;
 using Autofac;
 using Serilog;
+using ClosedCaptionsEditorArguments = Zaldaren.Design.ClosedCaptions.ClosedCaptionsEditorArguments;
+using ClosedCaptionsEditorFile = Zaldaren.Design.ClosedCaptions.ClosedCaptionsEditorFile;
+using ClosedCaptionsEditorReturnCode = Zaldaren.Design.ClosedCaptions.ClosedCaptionsEditorReturnCode;
+using System;
+using System.Linq;
 
 namespace Zaldaren.ClosedCaptionsEditor;
 

@@ -7,6 +7,7 @@ using Zaldaren.ClosedCaptionsEditor.Waveform;
 using Zaldaren.Design.ClosedCaptions;
 using System;
 using System.Collections.Generic;
+using ClosedCaptionsEditorFile = Zaldaren.Design.ClosedCaptions.ClosedCaptionsEditorFile;
 
 namespace Zaldaren.ClosedCaptionsEditor;
 

@@ -1,7 +1,7 @@
 using Zaldaren.ClosedCaptions;
 using Zaldaren.Design.ClosedCaptions;
 using Zaldaren.Translation;
-using ClosedCaptionsEditorFile = Zaldaren.ClosedCaptions.ClosedCaptionsEditorFile;
+using ClosedCaptionsEditorFile = Zaldaren.Design.ClosedCaptions.ClosedCaptionsEditorFile;
 
 namespace Zaldaren.ClosedCaptionsEditor;
 

@@ -8,6 +8,7 @@ using Zaldaren.ThreeSixty.Facade;
 using Zaldaren.Wpf;
 using Autofac;
 using System.Diagnostics.CodeAnalysis;
+using System.IO;
 
 namespace Zaldaren.ClosedCaptionsEditor;
 

@@ -24,11 +24,11 @@ namespace Zaldaren.ClosedCaptionsEditor.Commands
             remove { CommandManager.RequerySuggested -= value; }
         }
 
-        public ActionCommand(string commandName, Action executeAction, Func<bool> canExecuteAction)
+        public ActionCommand(string name, Action execute, Func<bool> canExecute)
         {
-            this.commandName = commandName;
-            this.executeAction = executeAction;
-            this.canExecuteAction = canExecuteAction;
+            this.commandName = name;
+            this.executeAction = execute;
+            this.canExecuteAction = canExecute;
         }
 
         /// <summary>

@@ -1,5 +1,7 @@
 using Zaldaren.ClosedCaptionsEditor.View;
 using Zaldaren.Design.ClosedCaptions;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.ClosedCaptionsEditor.Commands;
 
@@ -39,7 +41,7 @@ public sealed class SaveAndCloseCommand : BaseCommand
 
     /// <summary>
     /// Static so the save logic can be called without closing the window; it returns Error,
-    /// NothingToSave or Success for the whole set of packages.
+    /// NoChanges or Saved for the whole set of packages.
     /// </summary>
     public static ClosedCaptionsEditorReturnCode Save(IEditor editor, ICaptionFileCreator fileCreator, ICaptionFileCreator variantFileCreator)
     {
@@ -47,7 +49,7 @@ public sealed class SaveAndCloseCommand : BaseCommand
         // package whose captions are not loaded counts as something that may still hold content.
         if (editor.Packages.Any(package => !package.CaptionsLoaded || package.TimelineData.Captions.Any()))
         {
-            // When no package reports a change, nothing is written and NothingToSave is returned.
+            // When no package reports a change, nothing is written and NoChanges is returned.
             if (editor.Packages.Any(package => package.TimelineData.CaptionsChanged))
             {
                 foreach (ClosedCaptionsPackage package in editor.Packages.Where(package => package.TimelineData.CaptionsChanged))
@@ -75,11 +77,11 @@ public sealed class SaveAndCloseCommand : BaseCommand
                                 caption.GetTextForLanguage(language)
                             );
                         })
-                        .ToList();
+                        .ToList<Zaldaren.ClosedCaptions.ICaptionCue>();
                     }
 
                     // A changed package with no cues gets no file; instead its own return code is
-                    // set to Error, while the overall result can still be Success.
+                    // set to Error, while the overall result can still be Saved.
                     if (captions.Any())
                     {
                         captionFileCreator.SaveCaptionsToFile(package.File.MediaType, editor.MediaPlayback.Duration, captions, package.SourceCheckSums, 
@@ -91,12 +93,12 @@ public sealed class SaveAndCloseCommand : BaseCommand
                     }
                 }
 
-                // Success covers all changed packages, including any that were marked Error one by
+                // Saved covers all changed packages, including any that were marked Error one by
                 // one above.
-                return ClosedCaptionsEditorReturnCode.Success;
+                return ClosedCaptionsEditorReturnCode.Saved;
             }
 
-            return ClosedCaptionsEditorReturnCode.NothingToSave;
+            return ClosedCaptionsEditorReturnCode.NoChanges;
         }
 
         return ClosedCaptionsEditorReturnCode.Error;

@@ -284,7 +284,7 @@ namespace Zaldaren.ClosedCaptionsEditor.View
                 return;
             }
 
-            var window = this.FindVisualParent<Window>();
+            var window = this.FindVisualParent<System.Windows.Window>();
             var x = window.Left;
             // The tools window fills the lower half of the owner window: with Top 100 and Height
             // 800 it starts at 500 and is 400 high.
@@ -302,7 +302,7 @@ namespace Zaldaren.ClosedCaptionsEditor.View
                 Location = new System.Drawing.Point(rectangle.X, rectangle.Y),
                 ShowInTaskbar = true,
                 Text = "DevTools",
-                Icon = Resources.ApplicationSubscriptionIcon
+                Icon = Properties.Resources.ApplicationSubscriptionIcon
             };
 
             // Replaces the main request handler for good, so the page cannot navigate after the

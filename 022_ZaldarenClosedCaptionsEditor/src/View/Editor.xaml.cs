@@ -15,8 +15,6 @@ using Zaldaren.ClosedCaptions;
 using Zaldaren.ClosedCaptions.Parsers;
 using Zaldaren.ClosedCaptionsEditor.Commands;
 using Zaldaren.ClosedCaptionsEditor.EventArgs;
-using Zaldaren.ClosedCaptionsEditor.Extensions;
-using Zaldaren.ClosedCaptionsEditor.IO;
 using Zaldaren.ClosedCaptionsEditor.Tools;
 using Zaldaren.ClosedCaptionsEditor.TimelineDragging;
 using Zaldaren.ClosedCaptionsEditor.TimelineScroll;
@@ -27,13 +25,13 @@ using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai.Captions;
 using Zaldaren.Design.ClosedCaptions;
-using Zaldaren.Design.ProgressReporting;
 using Autofac;
 using Microsoft.VisualStudio.Threading;
 using Zaldaren.Diagnostics;
 using Zaldaren.Doubles.Diagnostics;
 using Zaldaren.Translation;
-using Direction = Zaldaren.ClosedCaptionsEditor.ViewModel.Direction;
+using Direction = Zaldaren.ClosedCaptionsEditor.Direction;
+using ClosedCaptionsEditorFile = Zaldaren.Design.ClosedCaptions.ClosedCaptionsEditorFile;
 
 namespace Zaldaren.ClosedCaptionsEditor.View
 {
@@ -779,7 +777,7 @@ namespace Zaldaren.ClosedCaptionsEditor.View
         private CaptionCollection GenerateDefaultCaptions(ClosedCaptionsPackage package)
         {
             var generator = new DefaultCaptionsGenerator(new SpeechRegionDetector(package.AudioTrack, Loggers.ClosedCaptionsEditor));
-            return new CaptionCollection(new ClosedCaptionsFileSource(ClosedCaptionsAuthoringTool.InternalEditor, ClosedCaptionsLanguageSupport.SingleLanguage, null), generator.GenerateDefaultCaptions());
+            return new CaptionCollection(new ClosedCaptionsFileSource(ClosedCaptionsAuthoringTool.ClosedCaptionsEditor, ClosedCaptionsLanguageSupport.SingleLanguage, null), generator.GenerateDefaultCaptions());
         }
 
         private void OnScrollChanged(double change)

@@ -1,4 +1,3 @@
-using Zaldaren.ClosedCaptionsEditor.Services;
 using Zaldaren.ClosedCaptionsEditor.ViewModel;
 using Zaldaren.Translation;
 using Microsoft.VisualStudio.Threading;

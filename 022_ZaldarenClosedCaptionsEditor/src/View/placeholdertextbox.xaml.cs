@@ -149,7 +149,7 @@ namespace Zaldaren.ClosedCaptionsEditor.View
         /// </summary>
         private void PlaceholderTextBox_OnLoaded(object sender, RoutedEventArgs e)
         {
-            var window = this.FindVisualParent<Window>();
+            var window = this.FindVisualParent<System.Windows.Window>();
             window.LocationChanged += (_, _) =>
             {
                 Dispatcher.Invoke(HideFormattingPopUp);

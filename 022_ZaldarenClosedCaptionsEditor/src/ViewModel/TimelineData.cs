@@ -182,14 +182,14 @@ namespace Zaldaren.ClosedCaptionsEditor.ViewModel
                         {
                             // if we're here, we have an error in our logic , i.e. simultaneous execution
                             // Bug fix: Closed Captions Editor crashes when loading caption file
-                            Instances.ErrorReporter.SendSilentlyAsync(CreateCollisionReport("Timestamp collision - two captions occupy the same time", caption, previousCaption, captionIndex)).Forget();
+                            Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(CreateCollisionReport("Timestamp collision - two captions occupy the same time", caption, previousCaption, captionIndex)).Forget();
                             caption.StartTime = caption.StartTime.Add(AdjacentCaptionEpsilon);
                         }
                         if (caption.StartTime < previousCaption.EndTime)
                         {
                             // if we're here, we have an error in our logic , i.e. simultaneous execution
                             // Bug fix: Closed Captions Editor crashes when loading caption file
-                            Instances.ErrorReporter.SendSilentlyAsync(CreateCollisionReport("Timestamp collision - two captions overlap", caption, previousCaption, captionIndex)).Forget();
+                            Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(CreateCollisionReport("Timestamp collision - two captions overlap", caption, previousCaption, captionIndex)).Forget();
                             caption.StartTime = caption.StartTime.Add(AdjacentCaptionEpsilon);
                         }
                     }

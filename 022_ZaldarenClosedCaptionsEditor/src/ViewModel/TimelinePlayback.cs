@@ -1,6 +1,5 @@
 using Zaldaren.Collections.Generic;
 using Zaldaren.ClosedCaptionsEditor.ViewModel;
-using Zaldaren.ClosedCaptionsEditor.ViewModel.Commands;
 using System;
 using System.Linq;
 using System.Reactive.Subjects;

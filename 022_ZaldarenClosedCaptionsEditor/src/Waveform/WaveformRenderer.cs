@@ -4,6 +4,7 @@ using System.Drawing.Drawing2D;
 using System.Runtime.InteropServices;
 using System.Windows.Controls;
 using Pen = System.Drawing.Pen;
+using System;
 
 namespace Zaldaren.ClosedCaptionsEditor.Waveform
 {

@@ -1,0 +1,42 @@
+#pragma warning disable 1591
+namespace Zaldaren.ClosedCaptionsEditor.View {
+    
+    
+    /// <summary>
+    /// Ruler: the handler of its XAML.
+    /// </summary>
+    public partial class Ruler : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+        
+        private bool _contentLoaded;
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.4.0")]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/Zaldaren.ClosedCaptionsEditor;component/view/ruler.xaml", System.UriKind.Relative);
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+        }
+        
+        /// <summary>
+        /// Connects the ruler's size handler (1).
+        /// </summary>
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.4.0")]
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            switch (connectionId)
+            {
+            case 1:
+            ((Zaldaren.ClosedCaptionsEditor.View.Ruler)(target)).SizeChanged += new System.Windows.SizeChangedEventHandler(this.Ruler_OnSizeChanged);
+            return;
+            }
+            this._contentLoaded = true;
+        }
+    }
+}
