@@ -71,5 +71,17 @@ namespace ElbeLia.AssetLibrary.Properties {
                 return ResourceManager.GetString("ImportCaptionCommandText", resourceCulture);
             }
         }
+        
+        internal static string CurrentSceneScopeItemText {
+            get {
+                return ResourceManager.GetString("CurrentSceneScopeItemText", resourceCulture);
+            }
+        }
+        
+        internal static string CurrentSlideScopeItemText {
+            get {
+                return ResourceManager.GetString("CurrentSlideScopeItemText", resourceCulture);
+            }
+        }
     }
 }

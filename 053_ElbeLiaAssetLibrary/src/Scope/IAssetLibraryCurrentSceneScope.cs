@@ -1,0 +1,9 @@
+namespace ElbeLia.AssetLibrary.Scope
+{
+    /// <summary>
+    /// The scope of the scene that holds the slide being edited.
+    /// </summary>
+    internal interface IAssetLibraryCurrentSceneScope : IAssetLibraryScope
+    {
+    }
+}
