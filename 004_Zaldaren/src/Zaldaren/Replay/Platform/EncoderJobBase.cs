@@ -1,3 +1,4 @@
+using FFmpeg.AutoGen;
 using System;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;

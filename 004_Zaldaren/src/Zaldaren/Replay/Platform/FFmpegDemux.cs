@@ -1,3 +1,4 @@
+using FFmpeg.AutoGen;
 using System;
 using System.Collections.Generic;
 using Zaldaren.Replay.Model.Media;

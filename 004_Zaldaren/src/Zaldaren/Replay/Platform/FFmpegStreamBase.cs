@@ -1,3 +1,4 @@
+using FFmpeg.AutoGen;
 using Zaldaren.Drawing;
 using System;
 

@@ -1,3 +1,5 @@
+using FFmpeg.AutoGen;
+
 namespace Zaldaren.Replay.Platform {
     /// <summary>
     /// Returns nothing, so a write failure can only surface as an exception.

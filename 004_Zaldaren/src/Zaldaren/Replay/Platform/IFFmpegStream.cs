@@ -1,3 +1,4 @@
+using FFmpeg.AutoGen;
 using System;
 using System.Runtime.InteropServices;
 using Zaldaren.Replay.Model.Media;

@@ -1,3 +1,4 @@
+using FFmpeg.AutoGen;
 using System.Drawing;
 using Zaldaren.Replay.Model.Media;
 

@@ -1,3 +1,4 @@
+using FFmpeg.AutoGen;
 using System;
 using System.Collections.Concurrent;
 using Zaldaren;

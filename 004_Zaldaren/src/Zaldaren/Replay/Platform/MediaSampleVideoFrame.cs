@@ -1,5 +1,6 @@
 namespace Zaldaren.Replay.Platform
 {
+    using FFmpeg.AutoGen;
     using System;
     using System.Drawing;
     using System.Runtime.InteropServices;
