@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 
 internal partial class AudioLevelSinkHandle : IDisposable {
     [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "Optimization false positive")]
-    private unsafe void dtor() {
+    private unsafe void FinalizeCore() {
         long bytesAllocated = this.memoryPressure;
 
         // For example, 2048 removes 2048, -2048 adds 2048, and zero leaves the GC alone.
@@ -17,6 +17,6 @@ internal partial class AudioLevelSinkHandle : IDisposable {
         // The field is cleared so a second call does nothing.
         this.memoryPressure = 0;
 
-        ((AudioRendererHandle)this).resetPtr(0);
+        ((AudioRendererHandle)this).resetPtr(null);
     }
 }

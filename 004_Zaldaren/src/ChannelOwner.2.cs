@@ -18,6 +18,6 @@ internal partial class ChannelOwner : IDisposable {
         // The balance is zeroed so it is never applied to the GC twice.
         this.memoryPressure = 0;
 
-        ((ChannelBase)this).resetPtr(0);
+        ((ChannelBase)this).resetPtr(null);
     }
 }

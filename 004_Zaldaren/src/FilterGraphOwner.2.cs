@@ -17,6 +17,6 @@ internal partial class FilterGraphOwner : IDisposable {
         // The field is cleared first, so calling again adjusts no memory pressure.
         this.memoryPressure = 0;
 
-        ((ComposerFilterHandle)this).resetPtr(0);
+        ((ComposerFilterHandle)this).resetPtr(null);
     }
 }

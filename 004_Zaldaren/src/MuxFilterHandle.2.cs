@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 
 internal partial class MuxFilterHandle : IDisposable {
     [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "Optimization false positive")]
-    private unsafe void dtor() {
+    private unsafe void FinalizeCore() {
         long bytesAllocated = this.memoryPressure;
 
         // Both GC calls reject zero or negative values, so the sign is checked and the value
@@ -18,6 +18,6 @@ internal partial class MuxFilterHandle : IDisposable {
         // The field is zeroed so that a repeated call is harmless.
         this.memoryPressure = 0;
 
-        ((ClipBase)this).resetPtr(0);
+        ((ClipBase)this).resetPtr(null);
     }
 }

@@ -18,6 +18,6 @@ internal partial class NativeVideoRendererHandle : IDisposable {
         // The field is zeroed before the pointer reset so pressure is never settled twice.
         this.memoryPressure = 0;
 
-        ((TextureBase)this).resetPtr(0);
+        ((TextureBase)this).resetPtr(null);
     }
 }

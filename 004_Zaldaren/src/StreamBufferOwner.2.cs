@@ -17,6 +17,6 @@ internal partial class StreamBufferOwner : IDisposable {
         // The field is cleared before resetPtr, so a repeated call leaves the GC count unchanged.
         this.memoryPressure = 0;
 
-        ((MetronomePointerBase)this).resetPtr(0);
+        ((MetronomePointerBase)this).resetPtr(null);
     }
 }

@@ -18,6 +18,6 @@ internal partial class WaveformSummaryReference : IDisposable {
         // The field is cleared so that repeated calls adjust nothing.
         this.memoryPressure = 0;
 
-        ((WaveformSummaryHandle)this).resetPtr(0);
+        ((WaveformSummaryHandle)this).resetPtr(null);
     }
 }

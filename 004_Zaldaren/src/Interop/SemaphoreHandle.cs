@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using msclr;
 
 namespace Interop {
     internal class SemaphoreHandle : IDisposable {

@@ -3,7 +3,6 @@ namespace Zaldaren.Replay.Platform
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Runtime.InteropServices;
-    using Zaldaren.Sdk.IO;
     using Zaldaren.Drawing;
 
     /// <summary>

@@ -69,15 +69,6 @@ namespace Zaldaren.Replay.Platform
             return reference._demux;
         }
 
-        /// <summary>
-        /// Returns the demux without adding a reference, so it must not be used after this wrapper
-        /// releases it.
-        /// </summary>
-        public static implicit operator IDemux(DemuxRef reference)
-        {
-            return reference._demux;
-        }
-
         protected virtual void Dispose(bool disposing)
         {
             if (disposing)

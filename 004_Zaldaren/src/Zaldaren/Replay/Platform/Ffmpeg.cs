@@ -1,4 +1,5 @@
 using FFmpeg.AutoGen;
+using Zaldaren.Replay.Model.Media;
 
 namespace Zaldaren.Replay.Platform
 {
@@ -38,6 +39,35 @@ namespace Zaldaren.Replay.Platform
         public static void avformat_close_input(AVFormatContext** s)
         {
             ffmpeg.avformat_close_input(s);
+        }
+
+        public static int av_get_bytes_per_sample(AudioSampleFormat sampleFormat)
+        {
+            return ffmpeg.av_get_bytes_per_sample((AVSampleFormat)sampleFormat);
+        }
+
+        /// <summary>
+        /// The number of channels in a channel mask: its set bits (FFmpeg has dropped the function of
+        /// this name with the masks).
+        /// </summary>
+        public static int av_get_channel_layout_nb_channels(ulong channelLayout)
+        {
+            int count = 0;
+            for (; channelLayout != 0; channelLayout &= channelLayout - 1)
+            {
+                count++;
+            }
+            return count;
+        }
+
+        public static void DestroyCritSec(CCritSec* section)
+        {
+            Module1.DestroyCritSec(section);
+        }
+
+        public static void delete(void* p)
+        {
+            Module1.delete(p);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System.Drawing;
 
 using Zaldaren.Drawing;
-using Zaldaren.Utilities;
 
 namespace Zaldaren.Replay.Platform
 {

@@ -5,7 +5,6 @@ namespace Zaldaren.Replay.Platform
 
     using Zaldaren.Replay.Model;
     using Zaldaren.Replay.Model.Media;
-    using Zaldaren.Sdk.Media.IO.Pooling;
 
     /// <summary>
     /// Pooled audio frame over a native buffer. Samples, count, format, layout and frequency are

@@ -1,6 +1,5 @@
 namespace Zaldaren.Replay.Platform
 {
-    using Zaldaren.Sdk.Media.IO.Pooling;
 
     /// <summary>
     /// Pool of audio frames capped by limit. Each frame is built with this pool's collector.

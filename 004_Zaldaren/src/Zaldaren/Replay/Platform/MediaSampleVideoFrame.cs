@@ -5,7 +5,6 @@ namespace Zaldaren.Replay.Platform
     using System.Drawing;
     using System.Runtime.InteropServices;
 
-    using Zaldaren.Sdk.Media.IO.Pooling;
 
     /// <summary>
     /// Pooled video frame over a native buffer. AlphaFrame is always null, so consumers never get a

@@ -1,4 +1,5 @@
 using System;
+using msclr;
 
 namespace Zaldaren.Replay.Platform
 {
