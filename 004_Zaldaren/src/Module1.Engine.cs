@@ -1,7 +1,7 @@
 // The entry points of the media engine's native half (004) that its managed classes call: the C++
-// allocation operators, which are done here with the process heap, and the engine's own functions,
-// declared as the imports they are; that native half is not available, so a call to one of them
-// fails with DllNotFoundException.
+// allocation operators, which are done here with the process heap, FFmpeg's allocator, handed on
+// to FFmpeg.AutoGen, and the engine's own functions, declared as the imports they are; that native
+// half is not available, so a call to one of them fails with DllNotFoundException.
 using System;
 using System.Runtime.InteropServices;
 using Zaldaren.Replay.Platform;
@@ -24,6 +24,18 @@ internal unsafe partial class Module1
         {
             Marshal.FreeHGlobal((IntPtr)p);
         }
+    }
+
+    /// <summary>FFmpeg's allocator, as the engine's buffers use it.</summary>
+    internal static void* av_malloc(uint size)
+    {
+        return Ffmpeg.av_malloc(size);
+    }
+
+    /// <summary>Frees what <see cref="av_malloc"/> returned; null is ignored.</summary>
+    internal static void av_free(void* ptr)
+    {
+        Ffmpeg.av_free(ptr);
     }
 
     /// <summary>Destroys the sample blocks of a waveform summary (at its offset 12).</summary>

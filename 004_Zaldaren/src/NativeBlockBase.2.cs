@@ -18,6 +18,6 @@ internal partial class NativeBlockBase : IDisposable {
         // The balance is zeroed before resetPtr so it is never settled twice.
         this.memoryPressure = 0;
 
-        ((NativeArrayBuffer)this).resetPtr(0);
+        ((NativeArrayBuffer)this).resetPtr(null);
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using msclr;
 using Zaldaren.Replay.Platform;
 
 namespace Interop

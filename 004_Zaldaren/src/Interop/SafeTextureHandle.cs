@@ -1,4 +1,5 @@
 using System;
+using msclr;
 using System.Runtime.InteropServices;
 
 #pragma warning disable 1591

@@ -1,4 +1,5 @@
 using System;
+using msclr;
 using System.Runtime.InteropServices;
 
 using Zaldaren.Replay.Platform;

@@ -46,6 +46,12 @@ namespace Zaldaren.Replay
             get { return denominator; }
         }
 
+        /// <summary>The whole part, rounded toward zero (0 for the infinities and Null).</summary>
+        public long WholePart
+        {
+            get { return denominator == 0 ? 0 : numerator / denominator; }
+        }
+
         public bool IsNull
         {
             get { return numerator == 0 && denominator == 0; }
@@ -107,7 +113,7 @@ namespace Zaldaren.Replay
 
         public static explicit operator long(Rational value)
         {
-            return value.denominator == 0 ? 0 : value.numerator / value.denominator;
+            return value.WholePart;
         }
 
         public static explicit operator int(Rational value)

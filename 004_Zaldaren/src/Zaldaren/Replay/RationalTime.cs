@@ -22,14 +22,9 @@ namespace Zaldaren.Replay
             this.seconds = seconds;
         }
 
-        public Rational Seconds
+        public Rational TotalSeconds
         {
             get { return seconds; }
-        }
-
-        public double TotalSeconds
-        {
-            get { return (double)seconds; }
         }
 
         public long Ticks
@@ -106,6 +101,6 @@ namespace Zaldaren.Replay
         public bool Equals(RationalTime other) { return seconds.Equals(other.seconds); }
         public override bool Equals(object obj) { return obj is RationalTime other && Equals(other); }
         public override int GetHashCode() { return seconds.GetHashCode(); }
-        public override string ToString() { return TotalSeconds + " s"; }
+        public override string ToString() { return (double)seconds + " s"; }
     }
 }

@@ -16,6 +16,23 @@ namespace Zaldaren.Replay.Platform {
 
         /// <summary> Sets a capacity. </summary>
         /// <param name="capacity"> The capacity. </param>
+        public AudioFrame(IPoolCountedCollector<AudioFrame> collector, AudioSampleFormat sampleFormat,
+                          AudioChannelLayout channelLayout, int rate)
+            : base(collector) {
+            this.sampleFormat = sampleFormat;
+            this.channelLayout = channelLayout;
+            this.rate = rate;
+            this.wrapper = new AutoByteBuffer();
+        }
+
+        /// <summary> Fills the frame's samples with silence. </summary>
+        public unsafe void Clear() {
+            int channels = av_get_channel_layout_nb_channels((ulong) this.channelLayout);
+            byte* samples = this.wrapper.GetBuffer();
+            FFmpeg.AutoGen.ffmpeg.av_samples_set_silence(&samples, 0, this.sampleCount, channels,
+                (FFmpeg.AutoGen.AVSampleFormat) this.sampleFormat);
+        }
+
         public void SetCapacity(int capacity) {
             // Reserves room without changing SampleCount. For example, 1024 stereo 16-bit samples
             // need 2 * 2 * 1024 = 4096 bytes.

@@ -86,6 +86,17 @@ namespace Zaldaren.Replay.Platform
         }
 
         /// <summary>
+        /// FFmpeg's text for an error code.
+        /// </summary>
+        private static string ErrorString(int errorNumber)
+        {
+            const int size = 256;
+            byte* buffer = stackalloc byte[size];
+            FFmpeg.AutoGen.ffmpeg.av_strerror(errorNumber, buffer, size);
+            return System.Runtime.InteropServices.Marshal.PtrToStringAnsi((IntPtr)buffer);
+        }
+
+        /// <summary>
         /// AV times count microseconds; 2,500,000 becomes 5/2 seconds.
         /// </summary>
         public static RationalTime AvTimeToRationalTime(long avTime)

@@ -75,12 +75,8 @@ namespace Zaldaren.Replay.Platform
 
       private IMediaFile foreign;
       /// <summary>
-      /// Both conversions return null when no file is held.
+      /// Returns null when no file is held.
       /// </summary>
-      public static implicit operator IMediaFile(MediaFileReference reference)
-      {
-         return reference.foreign;
-      }
       public static IMediaFile op_MemberSelection(MediaFileReference reference)
       {
          return reference.foreign;

@@ -2,7 +2,7 @@ using System;
 
 namespace Zaldaren.Replay.Platform
 {
-    internal class NativeArrayBuffer : NativeBlockBase
+    internal partial class NativeArrayBuffer : NativeBlockBase
     {
         private int capacity;
 

@@ -14,6 +14,12 @@ namespace Zaldaren.Replay.Platform {
 
         /// <summary> Gets or sets the video frame. </summary>
         /// <value> The video frame. </value>
+        public PlaneAsGrayVideoFrame(IPoolCountedCollector<PlaneAsGrayVideoFrame> collector, int planeIndex)
+            : base(collector) {
+            this.sourceFrameWrapper = new FrameView();
+            this.planeIndex = planeIndex;
+        }
+
         public IVideoFrame Original {
             get { return sourceFrameWrapper.Get(); }
             set { sourceFrameWrapper.Reset(value); }

@@ -75,11 +75,6 @@ namespace Zaldaren.Replay.Platform
 			Reset(other.frame);
 		}
 
-		public static implicit operator IAudioFrame(AudioFrameReference2 reference)
-		{
-			return reference.frame;
-		}
-
 		[global::System.Runtime.CompilerServices.SpecialName]
 		public static IAudioFrame op_MemberSelection(AudioFrameReference2 reference)
 		{
