@@ -16,7 +16,6 @@ using Zaldaren.Runtime.Serialization;
 using ElbeLia.Slides;
 using ElbeLia.Properties;
 using Zaldaren.Timeline.Model;
-using Zaldaren.Timeline.Model.Timings;
 using System.Drawing;
 
 namespace ElbeLia

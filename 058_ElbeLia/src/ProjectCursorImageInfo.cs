@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Design;
-using Zaldaren.ImageContainer;
 using Zaldaren.Model;
 using Zaldaren.Package;
 using Zaldaren.Runtime.Serialization;

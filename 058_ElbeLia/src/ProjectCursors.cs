@@ -1,6 +1,5 @@
 using Zaldaren;
 using Zaldaren.Collections;
-using Zaldaren.CustomItems;
 using Zaldaren.Design;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.History;

@@ -6,7 +6,6 @@ using Zaldaren.Design.Publish.Player.Toc.Model;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Package;
 using Zaldaren.Player;
-using ElbeLia.Publish.Triggers;
 using ElbeLia.Quiz;
 using ElbeLia.Quizmaker;
 using ElbeLia.Quizmaker.Project;

@@ -12,7 +12,6 @@ using Zaldaren.Bridgewater.Player;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Slides;
 using Zaldaren.ProjectVisitor;
-using Zaldaren.Design.ProjectVisitor;
 using Zaldaren.Collections;
 
 namespace ElbeLia

@@ -185,9 +185,9 @@ internal sealed class VariableProviderService : Zaldaren.Design.Triggers.IVariab
             case "Player.LanguageCode":
                 // When localization is not available this returns null directly, bypassing the
                 // placeholder fallback used by the other cases.
-                return (Features.Localization.IsAvailable() ? Design.ProjectProvider.Current.Languages.DisplayLanguage.Name : null, Design.Triggers.VariableReplacementValidation.None);
+                return (Features.Localization.IsAvailable() ? Zaldaren.Design.ProjectProvider.Current.Languages.DisplayLanguage.Name : null, Design.Triggers.VariableReplacementValidation.None);
             case "Player.LanguageIsRightToLeft":
-                return (Features.Localization.IsAvailable() ? Design.ProjectProvider.Current.Languages.DisplayLanguage.IsRightToLeft.ToString() : null, Design.Triggers.VariableReplacementValidation.None);
+                return (Features.Localization.IsAvailable() ? Zaldaren.Design.ProjectProvider.Current.Languages.DisplayLanguage.IsRightToLeft.ToString() : null, Design.Triggers.VariableReplacementValidation.None);
 
             // Names not listed above, including a non-matching name turned into an empty match,
             // are treated as project variables. The original spelling is used for that lookup.

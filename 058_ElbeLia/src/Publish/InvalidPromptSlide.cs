@@ -34,11 +34,11 @@ namespace ElbeLia.Publish
 
 			// A multi-language project that publishes one language takes the strings for the
 			// publish settings language. Otherwise the project's default known strings are used.
-			string title = Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PrintPromptResumeDiscardSimple ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PrintPromptResumeDiscardSimple );
+			string title = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PrintPromptResumeDiscardSimple ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PrintPromptResumeDiscardSimple );
 
-			string message = Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.InvalidPromptMessage ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.InvalidPromptMessage );
+			string message = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.InvalidPromptMessage ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.InvalidPromptMessage );
 
-			string okButtonText = Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PlayerLightboxButtontextClose ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PlayerLightboxButtontextClose );
+			string okButtonText = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PlayerLightboxButtontextClose ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PlayerLightboxButtontextClose );
 
 			return PlayerPromptCreator.CreateMessageBox( playerService, SlideId, title, message, new[] { new MessageBoxButton( okButtonText, new bwActCloseWindow( "MessageWnd" ) ) } );
 		}

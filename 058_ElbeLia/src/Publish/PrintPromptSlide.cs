@@ -79,11 +79,11 @@ namespace ElbeLia.Publish
 			}
 			else
 			{
-				string message = Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PrintPromptResumeDiscardPrompt ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PrintPromptResumeDiscardPrompt );
+				string message = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PrintPromptResumeDiscardPrompt ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PrintPromptResumeDiscardPrompt );
 
-				string title = Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PrintPromptResumeDiscardPlayerName ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PrintPromptResumeDiscardPlayerName );
+				string title = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PrintPromptResumeDiscardPlayerName ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PrintPromptResumeDiscardPlayerName );
 
-				string okButtonText = Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PlayerLightboxButtontextClose ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PlayerLightboxButtontextClose );
+				string okButtonText = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PlayerLightboxButtontextClose ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PlayerLightboxButtontextClose );
 
 				messageSlide = PlayerPromptCreator.CreateMessageBox( playerService, Id, title, message, new[] { new MessageBoxButton( okButtonText, okButtonAction ) } );
 			}

@@ -47,7 +47,7 @@ namespace ElbeLia.Publish
 				slide = trigger.FindSlideFromGuid( trigger.Data.CustomActionData.Guid );
 			}
 			// Without a quiz, nothing is published, not even the report file.
-			Design.Publish.IQuiz quiz = slide.FindQuiz();
+			Zaldaren.Design.Publish.IQuiz quiz = slide.FindQuiz();
 			if ( quiz == null )
 			{
 				return;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Model;
-using Zaldaren.Picture;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Slides;
@@ -58,7 +57,7 @@ namespace ElbeLia.Quiz
 
         void RemoveExcludeFromQuizID(Guid id);
 
-        IList<Design.Publish.IQuiz> GetAssociatedQuizzes();
+        IList<Zaldaren.Design.Publish.IQuiz> GetAssociatedQuizzes();
 
         IList<Bridgewater.Player.Objects.bwSlideRef> GetSlideRefs();
 

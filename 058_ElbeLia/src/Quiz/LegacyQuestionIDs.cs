@@ -6,7 +6,6 @@ using Zaldaren.Design;
 using Zaldaren.History;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
-using ElbeLia.Serialization;
 
 namespace ElbeLia.Quiz
 {

@@ -23,7 +23,6 @@ using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
 using Zaldaren.Player;
-using Zaldaren.ProjectMigration;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Slides;

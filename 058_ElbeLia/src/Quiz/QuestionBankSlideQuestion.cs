@@ -3,6 +3,9 @@ using System.Xml.Linq;
 using Zaldaren;
 using Zaldaren.Runtime.Serialization;
 using System;
+using Zaldaren.History;
+using Zaldaren.Enums;
+using Zaldaren.Design;
 namespace ElbeLia.Quiz;
 
 /// <summary>

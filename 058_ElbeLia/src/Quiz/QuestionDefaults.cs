@@ -4,6 +4,8 @@ using System.Xml.Linq;
 using Zaldaren;
 using Zaldaren.Runtime.Serialization;
 using System;
+using Zaldaren.History;
+using Zaldaren.Enums;
 namespace ElbeLia.Quiz;
 
 [Serializable]

@@ -2,8 +2,6 @@ using System.Xml.Linq;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Design;
 using Zaldaren.Design.Document;
-using Zaldaren.Design.ExampleStory;
-using Zaldaren.Design.Playback;
 using Zaldaren.Doubles;
 using Zaldaren.Globalization;
 using Zaldaren.Model;

@@ -10,14 +10,12 @@ using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.Publish.Player.Commands.Completion;
 using Zaldaren.Design.Publish.Player.Toc.Model;
 using Zaldaren.Model.Player;
 using Zaldaren.Player;
 using Zaldaren.Resources.Properties;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Quiz;
-using ElbeLia.Quiz.Questions;
 using ElbeLia.Quizmaker.Project;
 using ElbeLia.Quizmaker.Toc;
 
@@ -154,7 +152,7 @@ namespace ElbeLia.Quizmaker
             return new QuizmakerTableOfContents(this);
         }
 
-        protected override void OnLoaded(Windows.Forms.FileEventArgs e)
+        protected override void OnLoaded(System.Windows.Forms.FileEventArgs e)
         {
             base.OnLoaded(e);
 

@@ -7,7 +7,6 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Design;
 using Zaldaren.Collections;
-using Zaldaren.Design.ErrorList.ErrorProviders;
 using Zaldaren.Globalization;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Shapes.Simple.Lines;

@@ -8,7 +8,6 @@ using Zaldaren.Design.Ai.Audio;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Enums;
 using Zaldaren.Package;
-using Zaldaren.Reporting;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
 using Microsoft.VisualStudio.Threading;

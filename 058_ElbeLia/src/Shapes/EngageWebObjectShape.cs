@@ -21,7 +21,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.Resources;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;

@@ -111,7 +111,7 @@ namespace ElbeLia.Shapes
 
         string InteractionName { get; }
 
-        Storyline.Shapes.Interactions.InteractionType InteractionType { get; }
+        ElbeLia.Shapes.Interactions.InteractionType InteractionType { get; }
 
         bool IsSurvey { get; }
 
@@ -228,17 +228,17 @@ namespace ElbeLia.Shapes
         /// <summary>
         /// With quizzes null, the default, the quizzes to use come from this interaction.
         /// </summary>
-        Bridgewater.Player.Actions.bwAction GetNextUnansweredSlideAction(IList<Design.Publish.IQuiz> quizzes = null);
+        Bridgewater.Player.Actions.bwAction GetNextUnansweredSlideAction(IList<Zaldaren.Design.Publish.IQuiz> quizzes = null);
 
-        List<Design.Publish.IQuiz> GetQuizzesForPublish();
+        List<Zaldaren.Design.Publish.IQuiz> GetQuizzesForPublish();
 
         /// <summary>
         /// Both Ensure methods add the navigation action only when it is not already on the written
         /// slide.
         /// </summary>
-        void EnsureNextSlideActionExists(Player.IPlayerService service, Bridgewater.Player.Objects.bwSlideBase slideBase);
+        void EnsureNextSlideActionExists(Zaldaren.Player.IPlayerService service, Bridgewater.Player.Objects.bwSlideBase slideBase);
 
-        void EnsurePrevSlideActionExists(Player.IPlayerService service, Bridgewater.Player.Objects.bwSlideBase slideBase);
+        void EnsurePrevSlideActionExists(Zaldaren.Player.IPlayerService service, Bridgewater.Player.Objects.bwSlideBase slideBase);
 
         void CreateInteractionSubSlides();
 

@@ -35,7 +35,7 @@ using System.Linq;
 
 namespace ElbeLia.Shapes;
 
-public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropPanel, IInteractionBaseShape
+public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.DragDropPanel, IInteractionBaseShape
 {
     /// <summary>
     /// Builds the player interaction for this question and adds the review, answered, disable,
@@ -88,7 +88,7 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
             // surveys.
             if (!IsSurvey && (Project as Story).QuizManager.QuizType == QuizType.Quiz)
             {
-                var review = new bwActIfThen(new bwCompare(eCompareOp.eq, Design.Publish.Player.PlayerUtils.BuildPath(InteractionID, "Status"), eValueType.property,
+                var review = new bwActIfThen(new bwCompare(eCompareOp.eq, Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath(InteractionID, "Status"), eValueType.property,
                     "correct", eValueType.Path));
                 review.AddThenAction(
                     new bwActShow(CorrectReviewId, eValueType.Path)); // Show/Hide correct and incorrect responses based on the state the choice was answered in
@@ -136,7 +136,7 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
                                          item.States.Count <= 0 ||
                                          item.States.Contains("Disabled") == false
                     ? new bwActSetEnabled(path, false)
-                    : new bwActExeActionGroup(Design.Publish.Player.PlayerUtils.BuildPath(path, "ActGrpSetDisabledState"));
+                    : new bwActExeActionGroup(Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath(path, "ActGrpSetDisabledState"));
 
                 disableact.AddAction(setObjActions);
             }
@@ -147,7 +147,7 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
         answeredAct.AddAction(new bwActExeActionGroup(DisableChoicesActGroup));
 
         //Make sure the submit bar always shows in answered mode.
-        answeredAct.AddAction(Design.Publish.Player.PlayerUtils.GetPlayerFrameAction(GetPlayerLayoutName()));
+        answeredAct.AddAction(Zaldaren.Design.Publish.Player.PlayerUtils.GetPlayerFrameAction(GetPlayerLayoutName()));
 
 
         // Passing true creates the transition-in event when the slide has none, so the timer and
@@ -172,13 +172,13 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
                             // other timer modes get no actions here.
                             if (quiz.Timed && quiz.TimerMode == TimerMode.Continuous)
                             {
-                                var timerName = Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerName);
+                                var timerName = Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerName);
                                 var startTimer = new bwActPlayTimer(timerName);
 
                                 var startActions = new bwActIfThen();
                                 // The timer restarts on entry only while its stopped variable is
                                 // "false".
-                                startActions.Condition.Statement= new bwCompare(eCompareOp.eq, Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable), eValueType.var, "false", eValueType.Value);
+                                startActions.Condition.Statement= new bwCompare(eCompareOp.eq, Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable), eValueType.var, "false", eValueType.Value);
                                 startActions.AddThenAction(startTimer);
                                 eventTransitionIn.AddAction(startActions);
 
@@ -187,7 +187,7 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
                                 // question straight into answered mode so it can no longer be
                                 // answered.
                                 stopActions.Condition.Statement = new bwCompare(eCompareOp.eq,
-                                    Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerExpiredVariable), eValueType.var, "true",
+                                    Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerExpiredVariable), eValueType.var, "true",
                                     eValueType.Value);
                                 stopActions.AddThenAction(new bwActExeActionGroup(AnsweredModeActGroup));
                                 eventTransitionIn.AddAction(stopActions);
@@ -203,14 +203,14 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
                             // Pool questions can be reached from more than one pool, so review
                             // handling runs only when the parent is the pool slide found above.
                             reviewmodeaction.Condition.Statement = new bwCompare(eCompareOp.eq,
-                                Design.Publish.Player.PlayerUtils.BuildPath("_parent",
+                                Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_parent",
                                     "Id"), eValueType.property,
                                 slideinscene.UniqueKey, eValueType.Path);
 
                             //In review mode? Then execute review mode action group on choices. 
                             var reviewmodeaction2 = new bwActIfThen();
                             reviewmodeaction2.Condition.Statement = new bwCompare(eCompareOp.eq,
-                                Design.Publish.Player.PlayerUtils.BuildPath("_player", ((Design.Shapes.IReviewRetryModeVars)qbslide).ReviewModeVar), eValueType.var, "true",
+                                Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", ((Zaldaren.Design.Shapes.IReviewRetryModeVars)qbslide).ReviewModeVar), eValueType.var, "true",
                                 eValueType.Value);
                             reviewmodeaction2.AddThenAction(
                                 new bwActExeActionGroup(ReviewModeActGroup));
@@ -264,17 +264,17 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
             {
                 if (quiz.Timed && quiz.TimerMode == TimerMode.Continuous)
                 {
-                    var timerName = Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerName);
+                    var timerName = Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerName);
 
                     var startTimer = new bwActPlayTimer(timerName);
 
                     var startActions = new bwActIfThen();
-                    startActions.Condition.Statement = new bwCompare(eCompareOp.eq, Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable), eValueType.var, "false", eValueType.Value);
+                    startActions.Condition.Statement = new bwCompare(eCompareOp.eq, Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable), eValueType.var, "false", eValueType.Value);
                     startActions.AddThenAction(startTimer);
                     eventTransitionIn.AddAction(startActions);
 
                     var stopActions = new bwActIfThen();
-                    stopActions.Condition.Statement = new bwCompare(eCompareOp.eq, Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerExpiredVariable), eValueType.var, "true", eValueType.Value);
+                    stopActions.Condition.Statement = new bwCompare(eCompareOp.eq, Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerExpiredVariable), eValueType.var, "true", eValueType.Value);
                     stopActions.AddThenAction(new bwActExeActionGroup(AnsweredModeActGroup));
                     eventTransitionIn.AddAction(stopActions);
 
@@ -375,8 +375,8 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
         // True only when neither the ExportSCORMExport nor the SaveAsExport flag is set in
         // PublishType; either flag alone makes this false, so those publishes get no
         // close-feedback group.
-        return (service.PublishType & Design.Publish.PublishType.ExportSCORMExport) == 0 &&
-               (service.PublishType & Design.Publish.PublishType.SaveAsExport) == 0;
+        return (service.PublishType & Zaldaren.Design.Publish.PublishType.ExportSCORMExport) == 0 &&
+               (service.PublishType & Zaldaren.Design.Publish.PublishType.SaveAsExport) == 0;
     }
 
     /// <summary>
@@ -394,7 +394,7 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
             // The condition reads the quiz's QuizComplete property under the player path, so the
             // layers close only after that quiz is complete and stay open while it is in progress.
             var nestedIfThen = new bwActIfThen(new bwCompare(eCompareOp.eq,
-                Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.UniqueKey, "QuizComplete"),
+                Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.UniqueKey, "QuizComplete"),
                 eValueType.property, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Value));
 
             group.AddAction(nestedIfThen);
@@ -478,7 +478,7 @@ public abstract partial class InteractionBase : Design.Shapes.Controls.DragDropP
         var newPlayerFrameActGroupWriteAnswer = new bwActionGroup(playerFrameActGroupWriteAnswer);
         // The group only switches the player frame to this question's layout; callers run it by
         // name through bwActExeActionGroup.
-        newPlayerFrameActGroupWriteAnswer.AddAction(Design.Publish.Player.PlayerUtils.GetPlayerFrameAction(layoutName));
+        newPlayerFrameActGroupWriteAnswer.AddAction(Zaldaren.Design.Publish.Player.PlayerUtils.GetPlayerFrameAction(layoutName));
 
         //adding to the slide so it gets included in the bwSlide
         slide.AddActionGroup(newPlayerFrameActGroupWriteAnswer);

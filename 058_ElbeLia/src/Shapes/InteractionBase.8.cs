@@ -1,40 +1,26 @@
 using Enums = Zaldaren.Enums;
 using MessagePack;
 using Zaldaren.Bridgewater.Player.Actions;
-using Zaldaren.Bridgewater.Player.Actions.bwObjects;
 using Zaldaren.Bridgewater.Player.Actions.Navigation;
 using Zaldaren.Bridgewater.Player.Actions.Quizzing;
 using Zaldaren.Bridgewater.Player.Conditions;
-using Zaldaren.Bridgewater.Player.Expressions;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Bridgewater.Player.Quizzing;
-using Zaldaren.Bridgewater.Player.SCORM.Adl;
-using Zaldaren.Bridgewater.Player.Objects.Reference;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.TabOrder;
-using Zaldaren.Design.Utilities;
 using Zaldaren.Enums;
-using Zaldaren.HtmlConverter;
-using Zaldaren.HtmlConverter.Zaldaren.Player;
-using Zaldaren.MacroProcessor.MacroTypes;
 using Zaldaren.Player;
-using Zaldaren.Player.StageObjects;
-using Zaldaren.Player.Utilities;
-using Zaldaren.Serialisers.Lms.Scorm2004.Outcomes;
-using Zaldaren.StageObjects.Shapes;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.View;
 using Zaldaren.Windows.Forms.Publishing;
-using Zaldaren.Windows.Forms.Interop;
 
 using HtmlAgilityPack;
 
-using Storyline.Shared;
 
 using System;
 using System.Collections.Generic;

@@ -1,10 +1,7 @@
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
-using Zaldaren.Math;
-using Zaldaren.Shapes;
 using ElbeLia.Capture.Interfaces;
-using ElbeLia.Capture.Lowlevel;
 using ElbeLia.Slides;
 using Zaldaren.Timeline.Model;
 
@@ -14,7 +11,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
-using Zaldaren.Base;
 using Zaldaren.Design;
 
 namespace ElbeLia.Shapes;

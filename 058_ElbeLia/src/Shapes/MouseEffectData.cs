@@ -1,14 +1,9 @@
 using Zaldaren.Design;
-using Zaldaren.Design.Music;
-using Zaldaren.Design.PropertiesGallery;
 using Zaldaren.Enums;
-using Zaldaren.Math;
 using Zaldaren.Model;
-using Zaldaren.Studio.Properties;
 using Zaldaren.Windows.Forms.Ribbon;
 using System;
 using System.Drawing.Imaging;
-using Zaldaren.Mercury.Globalization;
 
 namespace ElbeLia.Shapes;
 

@@ -5,13 +5,10 @@ using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.Resources;
-using Zaldaren.Drawing.Svg;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Properties;
 using static Zaldaren.StringExtensions;
-using Bridgewater.Zaldaren.Design.Publish.Player;
 
 #endregion
 

@@ -1,14 +1,11 @@
 #region Namespaces
 
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Snagit;
 using ElbeLia.Properties;
 using static Zaldaren.StringExtensions;
 using SnagProject = Zaldaren.Snagit.Project;
 using Zaldaren.Design;
 using Zaldaren.Drawing;
-using Zaldaren.Capture.Shapes;
-using Zaldaren.Design.Resources;
 using Zaldaren.Design.Shapes;
 
 #endregion

@@ -21,7 +21,6 @@ using Zaldaren.Enums;
 using Zaldaren.Player;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
-using ElbeLia.Canvas.Editor;
 using ElbeLia.Capture.Actions.Helper;
 using ElbeLia.Capture.Actions.Interfaces;
 using ElbeLia.Capture.Interfaces;

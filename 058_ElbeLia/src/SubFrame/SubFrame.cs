@@ -2,19 +2,15 @@ using Zaldaren;
 using System;
 using System.Drawing;
 using System.Runtime.Serialization;
-using Zaldaren.Analytics.Publish;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
-using Zaldaren.Bridgewater.Quizzing;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish;
-using Zaldaren.Design.Shapes.Controls.Flash.Publish;
 using Zaldaren.Design.Shapes.Controls.Video.Publish;
 using Zaldaren.Model;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.ThreeSixty.Timeline;
 
 namespace ElbeLia.SubFrame;
 

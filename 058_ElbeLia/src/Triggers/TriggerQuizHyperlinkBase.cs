@@ -30,7 +30,7 @@ namespace ElbeLia.Triggers
             var item = control.SelectedItem;
             if (item != null)
             {
-                StartTransaction(string.Format(Design.Properties.Resources.ChangeTriggerX, Trigger.ActionDescription()));
+                StartTransaction(string.Format(Zaldaren.Design.Properties.Resources.ChangeTriggerX, Trigger.ActionDescription()));
                 try
                 {
                     Trigger.Data.CustomActionData.Guid = GetObjectProperty(item.Object, "Guid");

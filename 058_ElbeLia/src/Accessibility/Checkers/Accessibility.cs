@@ -3,7 +3,6 @@ using Zaldaren.Design.Accessibility;
 using Zaldaren.Design.Accessibility.Checkers;
 using Zaldaren.Design.Properties;
 using Zaldaren.ProjectVisitor;
-using Zaldaren.Model.Media;
 using Zaldaren.Design.ErrorList.Issues;
 using ElbeLia.Quiz;
 using Zaldaren.ThreeSixty.Model;
@@ -11,6 +10,7 @@ using Zaldaren.ThreeSixty.Model;
 using System.Windows.Forms;
 using Autofac;
 using Serilog;
+using Module = Autofac.Module;
 
 namespace ElbeLia.Accessibility.Checkers;
 

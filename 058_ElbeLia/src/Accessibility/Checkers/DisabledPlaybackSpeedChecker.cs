@@ -30,8 +30,8 @@ internal sealed class DisabledPlaybackSpeedChecker : IAccessibilityChecker
         return new AccessibilityIssue(
             shortName: ShortName,
             severity: IssueSeverity.Warning,
-            description: Design.Properties.Resources.A11yIssueDisabledPlaybackSpeedDescription,
-            detail: Design.Properties.Resources.A11yIssueDisabledPlaybackSpeedExplanation,
+            description: Zaldaren.Design.Properties.Resources.A11yIssueDisabledPlaybackSpeedDescription,
+            detail: Zaldaren.Design.Properties.Resources.A11yIssueDisabledPlaybackSpeedExplanation,
             code: IssueCode.DisabledPlaybackSpeedControl,
             conditionMet: project.PlayerData.ShowPlaybackSpeedControl,
             item);

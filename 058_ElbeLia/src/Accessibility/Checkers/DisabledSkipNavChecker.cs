@@ -28,8 +28,8 @@ internal sealed class DisabledSkipNavChecker : IAccessibilityChecker
         return new AccessibilityIssue(
             shortName: ShortName,
             severity: IssueSeverity.Suggestion,
-            description: Design.Properties.Resources.A11yIssueDisabledSkipNavDescription,
-            detail: Design.Properties.Resources.A11yIssueDisabledSkipNavExplanation,
+            description: Zaldaren.Design.Properties.Resources.A11yIssueDisabledSkipNavDescription,
+            detail: Zaldaren.Design.Properties.Resources.A11yIssueDisabledSkipNavExplanation,
             code: IssueCode.DisabledSkipNavigation,
             conditionMet: project.PlayerData.AccessibilitySettings.SkipNavigation,
             item);

@@ -43,8 +43,8 @@ internal sealed class DisabledVideoControlBarChecker(ILogger logger) : IAccessib
         return new AccessibilityIssue(
             shortName: ShortName,
             severity: IssueSeverity.Suggestion,
-            description: Design.Properties.Resources.A11yIssueDisabledVideoControlBarDescription,
-            detail: Design.Properties.Resources.A11yIssueDisabledVideoControlBarExplanation,
+            description: Zaldaren.Design.Properties.Resources.A11yIssueDisabledVideoControlBarDescription,
+            detail: Zaldaren.Design.Properties.Resources.A11yIssueDisabledVideoControlBarExplanation,
             code: IssueCode.VideoWithNoControlBar,
             conditionMet: video.IsWebObject || video.ShowControls,
             item);

@@ -30,7 +30,7 @@ internal sealed class DuplicateSceneTitleChecker : ICachingAccessibilityChecker
     public IPotentialIssue? CreateIssue(IProjectNode item)
     {
         if (item is not IScene scene
-            || scene is Storyline.Quiz.IQuestionBankScene)
+            || scene is ElbeLia.Quiz.IQuestionBankScene)
         {
             return null;
         }
@@ -66,8 +66,8 @@ internal sealed class DuplicateSceneTitleChecker : ICachingAccessibilityChecker
         return new AccessibilityIssue(
             shortName: ShortName,
             severity: IssueSeverity.Suggestion,
-            description: Design.Properties.Resources.A11yIssueDuplicateSceneTitleDescription,
-            detail: Design.Properties.Resources.A11yIssueDuplicateSceneTitleExplanation,
+            description: Zaldaren.Design.Properties.Resources.A11yIssueDuplicateSceneTitleDescription,
+            detail: Zaldaren.Design.Properties.Resources.A11yIssueDuplicateSceneTitleExplanation,
             code: IssueCode.EmbeddedTableOfContentsNotAccessible,
             conditionMet: !duplicateSceneTitle,
             item);

@@ -47,8 +47,8 @@ internal sealed class GetCaptionsNeedApprovalChecker(ILogger logger) : IAccessib
             return new AccessibilityIssue(
                 shortName: ShortName,
                 severity: IssueSeverity.Warning,
-                description: Design.Properties.Resources.A11yIssueCaptionsNeedApprovalDescription,
-                detail: Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
+                description: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalDescription,
+                detail: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
                 code: IssueCode.CaptionsAi_NeedsApproval,
                 conditionMet: generationData is null || !generationData.NeedsApproval,
                 item);
@@ -62,8 +62,8 @@ internal sealed class GetCaptionsNeedApprovalChecker(ILogger logger) : IAccessib
             return new AccessibilityIssue(
                 shortName: ShortName,
                 severity: IssueSeverity.Warning,
-                description: Design.Properties.Resources.A11yIssueCaptionsNeedApprovalDescription,
-                detail: Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
+                description: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalDescription,
+                detail: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
                 code: IssueCode.CaptionsAi_NeedsApproval,
                 conditionMet: generationData is null || !generationData.NeedsApproval,
                 item);
@@ -88,8 +88,8 @@ internal sealed class GetCaptionsNeedApprovalChecker(ILogger logger) : IAccessib
                 return new AccessibilityIssue(
                     shortName: ShortName,
                     severity: IssueSeverity.Warning,
-                    description: Design.Properties.Resources.A11yIssueCaptionsNeedApprovalDescription,
-                    detail: Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
+                    description: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalDescription,
+                    detail: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
                     code: IssueCode.CaptionsAi_NeedsApproval,
                     conditionMet: generationData is null || !generationData.NeedsApproval,
                     item);

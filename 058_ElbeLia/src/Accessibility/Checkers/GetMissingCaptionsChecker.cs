@@ -34,8 +34,8 @@ internal sealed class GetMissingCaptionsChecker(ILogger logger) : IAccessibility
             return new AccessibilityIssue(
                 shortName: ShortName,
                 severity: IssueSeverity.Suggestion,
-                description: Design.Properties.Resources.A11yIssueMissingCaptionsDescription,
-                detail: Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
+                description: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsDescription,
+                detail: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
                 code: IssueCode.ClosedCaptionsNotPresent,
                 conditionMet: video.GetClosedCaptionsAssetForDisplayLanguage().Item2,
                 item);
@@ -47,8 +47,8 @@ internal sealed class GetMissingCaptionsChecker(ILogger logger) : IAccessibility
             return new AccessibilityIssue(
                 shortName: ShortName,
                 severity: IssueSeverity.Suggestion,
-                description: Design.Properties.Resources.A11yIssueMissingCaptionsDescription,
-                detail: Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
+                description: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsDescription,
+                detail: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
                 code: IssueCode.ClosedCaptionsNotPresent,
                 conditionMet: sound.GetClosedCaptionsAssetForDisplayLanguage().Item2,
                 item);
@@ -61,8 +61,8 @@ internal sealed class GetMissingCaptionsChecker(ILogger logger) : IAccessibility
                 return new AccessibilityIssue(
                     shortName: ShortName,
                     severity: IssueSeverity.Suggestion,
-                    description: Design.Properties.Resources.A11yIssueMissingCaptionsDescription,
-                    detail: Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
+                    description: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsDescription,
+                    detail: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
                     code: IssueCode.ClosedCaptionsNotPresent,
                     conditionMet:
                         (!marker.HasAudio || marker.AudioClosedCaptionsGuid != Guid.Empty)

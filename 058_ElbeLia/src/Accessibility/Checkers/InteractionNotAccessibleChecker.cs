@@ -34,8 +34,8 @@ internal sealed class InteractionNotAccessibleChecker : IAccessibilityChecker
         return new AccessibilityIssue(
             shortName: ShortName,
             severity: IssueSeverity.Suggestion,
-            description: Design.Properties.Resources.A11yIssueInteractionNotAccessibleDescription,
-            detail: Design.Properties.Resources.A11yIssueInteractionNotAccessibleExplanation,
+            description: Zaldaren.Design.Properties.Resources.A11yIssueInteractionNotAccessibleDescription,
+            detail: Zaldaren.Design.Properties.Resources.A11yIssueInteractionNotAccessibleExplanation,
             code: IssueCode.InteractionNotAccessible,
             false,
             item);

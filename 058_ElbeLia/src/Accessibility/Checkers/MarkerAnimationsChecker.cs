@@ -34,8 +34,8 @@ internal sealed class MarkerAnimationsChecker(ILogger logger) : IAccessibilityCh
         return new AccessibilityIssue(
             shortName: ShortName,
             severity: IssueSeverity.Suggestion,
-            description: Design.Properties.Resources.A11yIssueMarkerAnimationsDescription,
-            detail: Design.Properties.Resources.A11yIssueMarkerAnimationsExplanation,
+            description: Zaldaren.Design.Properties.Resources.A11yIssueMarkerAnimationsDescription,
+            detail: Zaldaren.Design.Properties.Resources.A11yIssueMarkerAnimationsExplanation,
             code: IssueCode.MarkerAnimationsNotAligned,
             marker.MarkerAnimation is not (MarkerAnimation.None or MarkerAnimation.Fade),
             item);

@@ -16,7 +16,6 @@ using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Capture.Actions.Interfaces;
 using ElbeLia.Capture.Interfaces;
-using ElbeLia.DataModel.Design.Interfaces;
 using Zaldaren.Threading;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms.Forms;

@@ -9,7 +9,6 @@ using Zaldaren.Design;
 using Zaldaren.Player;
 using ElbeLia.Capture.Interfaces;
 using ElbeLia.Properties.CaptureResources;
-using ElbeLia.Shared.Capture.Publishing;
 using ElbeLia.Slides;
 using Microsoft.Extensions.Logging;
 

@@ -1,12 +1,9 @@
 using Zaldaren.Capture.Recording;
 using Zaldaren.Design;
-using Zaldaren.Engines.ZipMedia;
 using Zaldaren.Enums;
-using Zaldaren.Exceptions;
 using ElbeLia.Capture.Actions.Interfaces;
 using ElbeLia.Capture.Actions.Model.ActionTypes;
 using ElbeLia.Capture.Interfaces;
-using ElbeLia.Models;
 using ElbeLia.Slides;
 using Zaldaren.Threading;
 

@@ -117,13 +117,13 @@ public sealed class TrainingSettings : ITrainingSettings, IXElementCreator
 	{
 		switch (Workspace.ZaldarenCulture)
 		{
-			case Windows.Forms.ZaldarenCultureCode.French:
+			case System.Windows.Forms.ZaldarenCultureCode.French:
 				return new Language("fr", "French");
-			case Windows.Forms.ZaldarenCultureCode.German:
+			case System.Windows.Forms.ZaldarenCultureCode.German:
 				// These codes are written to XML as they stand, so files saved earlier hold them
 				// too.
 				return new Language("ge", "German");
-			case Windows.Forms.ZaldarenCultureCode.Spanish:
+			case System.Windows.Forms.ZaldarenCultureCode.Spanish:
 				return new Language("sp", "Spanish");
 			default:
 				return new Language("en-us", "English");

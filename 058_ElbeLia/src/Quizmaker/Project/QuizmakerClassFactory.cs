@@ -2,7 +2,6 @@ using System.Xml.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish.Player.Toc.Model;
 using Zaldaren.Runtime.Serialization;
-using ElbeLia.Question;
 
 namespace ElbeLia.Quizmaker.Project;
 

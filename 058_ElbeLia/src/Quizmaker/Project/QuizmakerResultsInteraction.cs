@@ -10,7 +10,6 @@ using Zaldaren.Design.Shapes.Simple.Lines;
 using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers;
 using ElbeLia.Shapes.Interactions;
-using ElbeLia.Shapes.Objects;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Undo;
 using Resx = ElbeLia.Properties.CaptureResources.Resources;
@@ -2424,7 +2423,7 @@ namespace ElbeLia.Quizmaker.Project
                 // the success and failure triggers test the pass and score variables.
                 if (myquiz.HasBranching)
                 {
-                    bwActExeActionGroup actExeAction = new bwActExeActionGroup(Design.Publish.Player.PlayerUtils.BuildPath(
+                    bwActExeActionGroup actExeAction = new bwActExeActionGroup(Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath(
                             "_player", myquiz.UniqueKey,
                             "EvaluateQuiz"));
                     transEvent.AddAction(actExeAction);
@@ -2434,12 +2433,12 @@ namespace ElbeLia.Quizmaker.Project
                 {
                     // For a timed quiz, the timer-stopped flag is set and the timer is paused when
                     // the results appear. The time spent on this slide is therefore not counted.
-                    string timerstoppedvarpath = Design.Publish.Player.PlayerUtils.BuildPath("_player", myquiz.TimerStoppedVariable);
+                    string timerstoppedvarpath = Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", myquiz.TimerStoppedVariable);
                     // Stop the timer
                     bwActAdjustVar adjuststatAction = new bwActAdjustVar(timerstoppedvarpath, eVarOperator.assign, eValueType.boolean, "true");
                     transEvent.AddAction(adjuststatAction);
 
-                    string timerPath = Design.Publish.Player.PlayerUtils.BuildPath("_player", myquiz.TimerName);
+                    string timerPath = Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", myquiz.TimerName);
 
                     bwActPauseTimer timerAct = new bwActPauseTimer(timerPath);
 

@@ -5,7 +5,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Document;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Publish;
-using Zaldaren.Design.Screen;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Model.Player;

@@ -2,7 +2,6 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Document;
-using Zaldaren.Design.Screen;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Remoting;

@@ -17,7 +17,6 @@ using Zaldaren.Globalization;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Forms.ShortAnswer;
 using ElbeLia.Properties;
-using ElbeLia.Shapes.Effects;
 
 namespace ElbeLia.Shapes.Controls
 {

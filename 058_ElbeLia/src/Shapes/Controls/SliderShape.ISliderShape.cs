@@ -15,6 +15,8 @@ using Zaldaren.Text.Platform.DirectWrite;
 using Zaldaren.Undo;
 using System;
 using System.Collections.Generic;
+using Zaldaren.Enums;
+using System.Drawing.Drawing2D;
 namespace ElbeLia.Shapes.Controls;
 
 public partial class SliderShape // ISliderShape

@@ -3,6 +3,7 @@ using System.Xml.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes.Simple;
 using System;
+using Zaldaren.Enums;
 namespace ElbeLia.Shapes.Controls;
 
 [Serializable]

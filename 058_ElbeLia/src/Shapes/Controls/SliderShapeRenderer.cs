@@ -12,11 +12,9 @@ using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Drawing;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Windows.Forms.Design;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Undo;
 
-using Zaldaren.Default;
 using Zaldaren.Design.Shapes.Simple;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.Data;

@@ -15,7 +15,6 @@ using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Timeline.Model;
-using Zaldaren.Wpf.Commands;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Runtime.Serialization;

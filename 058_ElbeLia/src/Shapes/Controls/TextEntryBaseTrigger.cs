@@ -11,7 +11,6 @@ using Zaldaren.ProjectVisitor;
 using Zaldaren.Video;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
-using ElbeLia.Color;
 using ElbeLia.Properties;
 
 namespace ElbeLia.Shapes.Controls;

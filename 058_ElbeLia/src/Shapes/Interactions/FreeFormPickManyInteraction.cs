@@ -9,7 +9,6 @@ using Zaldaren.Design;
 using Zaldaren.Enums;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Serialization.Xml;
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Actions.Object;
 using Zaldaren.Bridgewater.Player.Objects;

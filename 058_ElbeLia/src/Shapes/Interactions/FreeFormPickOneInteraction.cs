@@ -1,7 +1,6 @@
 using CaptureResources = ElbeLia.Properties.CaptureResources;
 using Zaldaren;
 using Zaldaren.Runtime.Serialization;
-using ElbeLia.Program;
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;

@@ -8,7 +8,6 @@ using Zaldaren.Globalization;
 using Zaldaren.Model;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;
-using ElbeLia.Project;
 using ElbeLia.Shapes.Simple.Buttons;
 using Zaldaren.Design.ErrorList;
 using Zaldaren.Design.Ai;

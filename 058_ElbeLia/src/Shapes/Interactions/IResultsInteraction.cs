@@ -2,7 +2,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Enums;
-using ElbeLia.Project;
 using ElbeLia.Quiz;
 using ElbeLia.Triggers;
 using System.Collections.Generic;
@@ -13,7 +12,7 @@ namespace ElbeLia.Shapes.Interactions;
 /// <summary>
 /// Result slide interaction with separate success and failure sub slides.
 /// </summary>
-public interface IResultsInteraction : Design.Shapes.IResultsInteraction
+public interface IResultsInteraction : Zaldaren.Design.Shapes.IResultsInteraction
 {
     ISubSlide SubSlideSuccess { get; }
     ISubSlide SubSlideFailure { get; }

@@ -10,7 +10,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.Design.Shapes.Scoring;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Globalization;
 using Zaldaren.Model;

@@ -14,12 +14,9 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Player;
-using Zaldaren.Bridgewater.Player.Quizzing.Layouts;
 using Zaldaren.Runtime.Serialization;
-using ElbeLia.Shapes.Quizzing;
 using Zaldaren.Design.Shapes.Controls;
 using ElbeLia.Quiz;
-using Zaldaren.Design.Shapes.Interactions.Animations;
 
 namespace ElbeLia.Shapes.Interactions
 {

@@ -7,22 +7,14 @@ using Zaldaren.Bridgewater.Player.Actions.Object;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Collections;
 using Zaldaren.Design;
-using Zaldaren.Design.Images;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.Statistics;
-using Zaldaren.Design.UI.Dialogs;
 using Zaldaren.Drawing;
 using Zaldaren.Globalization;
-using Zaldaren.Model.Extensions;
-using Zaldaren.PageObjects.Flash;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Properties;
 using ElbeLia.Slides;
-using Zaldaren.Text.Extensions;
 using Zaldaren.Timeline.Model;
-using Zaldaren.Timeline.Requests;
-using Zaldaren.Windows.Forms.ExceptionReports;
 
 namespace ElbeLia.Shapes.Interactions
 {

@@ -36,9 +36,7 @@ using Zaldaren.Model.Text;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Quiz;
-using ElbeLia.Shapes.Interactions.ShapeHelpers;
 using ElbeLia.Triggers;
-using Zaldaren.Shared;
 
 namespace ElbeLia.Shapes.Interactions
 {

@@ -10,6 +10,8 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;
 using System;
 using System.Collections.Generic;
+using Zaldaren.Enums;
+using Zaldaren.Drawing.Imaging;
 namespace ElbeLia.Shapes.Interactions;
 
 [Serializable]

@@ -1,4 +1,5 @@
 using Zaldaren.Drawing.Imaging;
+using Zaldaren.Design;
 namespace ElbeLia.Shapes.Interactions;
 
 public sealed class TabsInteractionLayer : InteractionBaseLayer

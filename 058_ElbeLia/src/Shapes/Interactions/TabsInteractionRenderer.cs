@@ -8,6 +8,7 @@ using Zaldaren.Design.Shapes.Simple;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Runtime.Serialization;
 using System;
+using Zaldaren.Design;
 namespace ElbeLia.Shapes.Interactions;
 
 [Serializable]

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 
 using Zaldaren.Design;
 using Zaldaren.Design.Timeline.Presenter;
-using Zaldaren.Design.Timeline.View;
 using ElbeLia.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Timeline.View;

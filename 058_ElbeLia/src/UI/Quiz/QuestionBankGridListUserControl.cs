@@ -11,7 +11,6 @@ using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Model;
 using ElbeLia.Quiz;
 using ElbeLia.UI.Interaction.FormView;
-using Zaldaren.Undo.UndoMessages;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.ApplicationDispatcher;
@@ -129,7 +128,7 @@ public sealed class QuestionBankGridListUserControl : UserControl, IClipboard
     }
 
     /// <summary>
-    /// Selects the question bank list item that matches <see cref="Design.ProjectProvider.CurrentSlide"/>.
+    /// Selects the question bank list item that matches <see cref="Zaldaren.Design.ProjectProvider.CurrentSlide"/>.
     /// </summary>
     private void SyncGridSelectionFromCurrentSlide()
     {
@@ -141,7 +140,7 @@ public sealed class QuestionBankGridListUserControl : UserControl, IClipboard
         this.currentslidechanging = true;
         try
         {
-            if (Design.ProjectProvider.CurrentSlide is null)
+            if (Zaldaren.Design.ProjectProvider.CurrentSlide is null)
             {
                 gridList.SelectedItem = null;
                 return;
@@ -149,7 +148,7 @@ public sealed class QuestionBankGridListUserControl : UserControl, IClipboard
 
             foreach (IGridListItem item in gridList.Group.GridListItems)
             {
-                if (item is GridListSlideTranslator glst && glst.Slide == Design.ProjectProvider.CurrentSlide)
+                if (item is GridListSlideTranslator glst && glst.Slide == Zaldaren.Design.ProjectProvider.CurrentSlide)
                 {
                     gridList.SelectedItem = glst;
                     return;

@@ -8,7 +8,6 @@ using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Drawing.Painters;
 using Zaldaren.Drawing.Text;
 using Zaldaren.Model;
 using ElbeLia.Properties;

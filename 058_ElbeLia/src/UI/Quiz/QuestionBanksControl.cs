@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Drawing;
 using ElbeLia.Quiz;
-using Zaldaren.Undo.UndoMessages;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using AF = ElbeLia.Properties.CaptureResources;

@@ -12,7 +12,6 @@ using Zaldaren.Capture.Recording;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Diagnostics;
 using Zaldaren.Drawing;
-using Zaldaren.Drawing.Helper;
 using Zaldaren.Enums;
 using ElbeLia.Capture.Actions.Helper;
 using ElbeLia.Capture.Actions.Interfaces;

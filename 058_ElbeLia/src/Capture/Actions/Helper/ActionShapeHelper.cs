@@ -5,7 +5,6 @@ using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using ElbeLia.Capture.Actions.Interfaces;
 using ElbeLia.Capture.Interfaces;
-using ElbeLia.Model;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
 using Zaldaren.Design.Animations;
@@ -344,7 +343,7 @@ public sealed class ActionShapeHelper
         shape.Appearance.QuickStyle = styles[QuickStyles.CalloutColoredFillAccent1];
         shape.StartTime = starttime;
         shape.Duration = duration;
-        Design.Shapes.ITextBox textbox = shape;
+        Zaldaren.Design.Shapes.ITextBox textbox = shape;
 
         SetTextboxProperties(text, textbox);
 
@@ -420,7 +419,7 @@ public sealed class ActionShapeHelper
         return list;
     }
 
-    private static void SetTextboxProperties(string text, Design.Shapes.ITextBox tb)
+    private static void SetTextboxProperties(string text, Zaldaren.Design.Shapes.ITextBox tb)
     {
         if (tb != null)
         {

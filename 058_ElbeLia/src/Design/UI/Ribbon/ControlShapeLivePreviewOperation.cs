@@ -7,7 +7,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
-using ElbeLia.Design.UndoManagement;
 
 namespace ElbeLia.Design.UI.Ribbon
 {

@@ -3,7 +3,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Utilities;
 
 namespace ElbeLia.Shapes.Controls.Dials
 {

@@ -17,26 +17,20 @@ namespace ElbeLia.Shapes.Controls.Dials
     using System.Runtime.Serialization;
     using System.Xml.Linq;
     using Zaldaren.Design;
-    using Zaldaren.Design.Animations.BaseLayer;
     using Zaldaren.Design.Shapes;
     using Zaldaren.Design.Shapes.Controls.Dials;
-    using Zaldaren.Design.Shapes.Drawing;
     using Zaldaren.Design.Shapes.Simple;
-    using Zaldaren.Documents.Drawing;
     using Zaldaren.Drawing.Imaging;
     using Zaldaren.Drawing.Theme;
     using Zaldaren.Enums;
     using Zaldaren.Model;
-    using Zaldaren.Model.Serialization.Xml;
     using Zaldaren.Resources;
     using Zaldaren.Runtime.Serialization;
     using ElbeLia.Properties;
     using Zaldaren.Timeline.Model;
-    using Capture.Services.AudioPublishing;
     using Bridgewater.Player.Accessibility;
     using Bridgewater.Player.Objects;
     using Bridgewater.Player.Objects.StageObjects;
-    using Bridgewater.Shapes;
     using static Player;
 
     /// <summary>

@@ -19,10 +19,8 @@ using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
-using ElbeLia.Serialization;
 using ElbeLia.Shapes.Controls.Dials;
 using ElbeLia.Shapes.Simple;
-using ElbeLia.Shapes.Simple.Effects;
 
 namespace ElbeLia.Shapes.Controls.Dials
 {

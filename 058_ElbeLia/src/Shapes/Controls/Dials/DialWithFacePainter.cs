@@ -3,14 +3,12 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using Zaldaren.Bridgewater.Player.Objects.Data;
-using Zaldaren.Bridgewater.Player.Objects.Simple.Path;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes.Controls.Dials;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Player;
-using ElbeLia.Shapes.Simple.Effects;
 
 namespace ElbeLia.Shapes.Controls.Dials
 {

@@ -12,6 +12,7 @@ using ElbeLia.Shapes.Controls.Tables.Model;
 using Zaldaren.ThreeSixty;
 using FontWeight = AngleSharp.Css.Dom.FontWeight;
 using TextAlign = AngleSharp.Css.Dom.TextAlign;
+using LineStyle = AngleSharp.Css.Dom.LineStyle;
 
 namespace ElbeLia.Shapes.Controls.Tables
 {

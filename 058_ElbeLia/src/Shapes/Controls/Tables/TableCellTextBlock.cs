@@ -1,8 +1,9 @@
 using Zaldaren.Design;
-using Zaldaren.Model.Text.Converters;
 using Zaldaren.Text;
 using Zaldaren.Windows.Forms.Spelling;
 using System;
+using IBlock = Zaldaren.Windows.Forms.Spelling.IBlock;
+using Range = Zaldaren.Text.Range;
 
 namespace ElbeLia.Shapes.Controls.Tables
 {

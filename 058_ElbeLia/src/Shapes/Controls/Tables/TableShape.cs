@@ -37,6 +37,10 @@ using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Spelling;
 using System;
 using System.Collections.Generic;
+using System.Reactive.Subjects;
+using Zaldaren.Enums;
+using Zaldaren.Translation;
+using TextBoxBase = Zaldaren.Design.Shapes.TextBoxBase;
 namespace ElbeLia.Shapes.Controls.Tables;
 
 /// <summary>
@@ -50,7 +54,10 @@ public sealed class TableShape :
     IDialConversionMetaData,
     ITableObjectsProvider,
     ICopyPaste,
-    ITableShape
+    ITableShape,
+    IShapeWithDummyChildren,
+    ISupportsSearching,
+    INotifyLivePreview
 {
     /// <summary>
     /// The three subjects below collapse bursts of per-cell edits into a single table refresh. See
@@ -225,7 +232,7 @@ public sealed class TableShape :
         set
         {
             // Grouping all cell changes under this shape makes the change undo as a single step.
-            using (var group = UndoManager.BeginUndoGrouping(Design.Properties.Resources.TextDirectionTransactionName))
+            using (var group = UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.TextDirectionTransactionName))
             {
                 group.Add(this);
                 foreach (var cell in GetUnmergedCellsForSelection())
@@ -324,7 +331,7 @@ public sealed class TableShape :
 
         set
         {
-            using (var group = UndoManager.BeginUndoGrouping(Design.Properties.Resources.TextShadowTransactionName))
+            using (var group = UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.TextShadowTransactionName))
             {
                 group.Add(this);
                 foreach (var cell in GetUnmergedCellsForSelection())
@@ -347,7 +354,7 @@ public sealed class TableShape :
 
         set
         {
-            using (var group = UndoManager.BeginUndoGrouping(Design.Properties.Resources.AlignObjectsTransactionName))
+            using (var group = UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.AlignObjectsTransactionName))
             {
                 group.Add(this);
                 foreach (var cell in GetUnmergedCellsForSelection())
@@ -1254,7 +1261,7 @@ public sealed class TableShape :
         // shape is removed.
         if (Table.SelectedCells.Any())
         {
-            using (var undoGroup = UndoManager.BeginUndoGrouping(Design.Properties.Resources.Cut))
+            using (var undoGroup = UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.Cut))
             {
                 undoGroup.Add(this);
                 TableOperationsManager.ClearCells(Table.SelectedCells);
@@ -1390,7 +1397,7 @@ public sealed class TableShape :
       if (cell.Text == value)
         return false;
       
-      using (var group = UndoManager.BeginUndoGrouping(Design.Properties.Resources.TypingTransationName))
+      using (var group = UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.TypingTransationName))
       {
         group.Add(this);
         // The text change is recorded in the undo group at once, while the table refresh arrives
@@ -1424,7 +1431,7 @@ public sealed class TableShape :
         if (cell.Style.TextDirection == value)
             return false;
 
-        using (var group = UndoManager.BeginUndoGrouping(Design.Properties.Resources.TextDirectionTransactionName))
+        using (var group = UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.TextDirectionTransactionName))
         {
             group.Add(this);
             cell.Style.TextDirection = value;
@@ -1441,7 +1448,7 @@ public sealed class TableShape :
         if (cell.TextShadow == value)
             return false;
 
-        using (var group = UndoManager.BeginUndoGrouping(Design.Properties.Resources.TextShadowTransactionName))
+        using (var group = UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.TextShadowTransactionName))
         {
             group.Add(this);
             cell.TextShadow = value;
@@ -1457,7 +1464,7 @@ public sealed class TableShape :
         if (cell.Style.VerticalAlign == value)
             return false;
 
-        using (var group = UndoManager.BeginUndoGrouping(Design.Properties.Resources.AlignObjectsTransactionName))
+        using (var group = UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.AlignObjectsTransactionName))
         {
             group.Add(this);
             cell.Style.VerticalAlign = value;
@@ -1487,7 +1494,7 @@ public sealed class TableShape :
     {
         // The table's own alt text node comes first, followed by the project node of each cell's
         // shape.
-        yield return TranslatableStringFactory.Create(this, Id, nameof(AltText), AltText, Slide.DisplayName, string.Format(Design.Properties.Resources.AltTextForFormatString, DisplayName),
+        yield return TranslatableStringFactory.Create(this, Id, nameof(AltText), AltText, Slide.DisplayName, string.Format(Zaldaren.Design.Properties.Resources.AltTextForFormatString, DisplayName),
             TranslationTarget.AltText, Table.LocalizedAltTextString!);
         
         foreach (IProjectNode node in Table.AllCells.Select(IShape (cell) => TableCellShapeManager.ShapeAt(cell, true)).OfType<IProjectNode>())
@@ -1506,7 +1513,7 @@ public sealed class TableShape :
             if (!string.IsNullOrWhiteSpace(altText))
             {
                 yield return TranslatableStringFactory.Create(this, Id, nameof(AltText), altText, Slide.DisplayName,
-                    string.Format(Design.Properties.Resources.AltTextForFormatString, DisplayName),
+                    string.Format(Zaldaren.Design.Properties.Resources.AltTextForFormatString, DisplayName),
                     target, Table.LocalizedAltTextString, false,
                     TranslationsPathFactory.Create(PlayerObjectType.Shape, Slide, UniqueKey, nameof(AltText)),
                     new TranslationMetaData(this){Type = "altText"});
@@ -1515,7 +1522,7 @@ public sealed class TableShape :
         else
         {
             yield return (ITranslationTextUnit)new TranslatableString(this, Id, nameof(AltText), AltText,
-                Slide.DisplayName, string.Format(Design.Properties.Resources.AltTextForFormatString, DisplayName));
+                Slide.DisplayName, string.Format(Zaldaren.Design.Properties.Resources.AltTextForFormatString, DisplayName));
         }
         foreach (ITranslationTextUnit triggerUnit in GetTranslatableTriggerUnits(target, language))
             yield return triggerUnit;

@@ -13,18 +13,13 @@ using System.Drawing.Imaging;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.Text;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Drawing.Internal;
-using Zaldaren.Drawing.TextRendering.Formats;
-using Zaldaren.Drawing.TextRendering.Services;
 using Zaldaren.Enums;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
-using Zaldaren.Motion;
 using Zaldaren.Resources;
 using Zaldaren.Runtime.InteropServices;
 using ElbeLia.Shapes.Controls.Tables.Model;
@@ -32,10 +27,8 @@ using ElbeLia.Shapes.Controls.Tables.Region;
 using ElbeLia.Shared.Properties;
 using Zaldaren.Text.Forms;
 using Zaldaren.Undo;
-using Zaldaren.Windows.Forms.Contracts;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Metro;
-using Zaldaren.Windows.Forms.Metro.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
 using DragEdge = Zaldaren.Drawing.Imaging.DragEdge;
 using SharedResources = ElbeLia.Shared.Properties.Resources;
@@ -813,7 +806,7 @@ namespace ElbeLia.Shapes.Controls.Tables
         /// <summary>
         /// Draws a highlight over the bounds of the layer while dragging.
         /// </summary>
-        protected override void PaintDrag(PaintLayeredEventArgs e)
+        protected internal override void PaintDrag(PaintLayeredEventArgs e)
         {
             using var brush = new SolidBrush(Color.FromArgb(150, MetroTheme.ColorTable.TableCellSelectionColor));
             e.Graphics.FillRectangle(brush, Rectangle.Round(Location));

@@ -22,6 +22,7 @@ using Zaldaren.Player;
 using ElbeLia.Shapes.Controls.Tables.Model;
 using Zaldaren.Text.Forms;
 using Zaldaren.Windows.Forms.Publishing;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 
 namespace ElbeLia.Shapes.Controls.Tables;
 

@@ -14,13 +14,9 @@ using System.Linq;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using Zaldaren.Model.Text.TextStyles;
-using Design;
-using Design.Shapes;
-using Drawing.Text;
-using Enums;
-using Model;
-using Translation;
-using Undo;
+using Zaldaren.Enums;
+using ElbeLia.Shapes.Controls.Tables.Model;
+using Zaldaren.Translation;
 
 /// <summary>
 /// Wraps the table's own text formatter so one cell at a time can be edited; calls pass through

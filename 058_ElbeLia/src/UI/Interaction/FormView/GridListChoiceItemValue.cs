@@ -1,6 +1,7 @@
 using Zaldaren.Windows.Forms;
 using System.Drawing;
 using Zaldaren.Timeline.Model;
+using ElbeLia.Forms.FormView.GridListTranslators;
 
 namespace ElbeLia.UI.Interaction.FormView
 {

@@ -5,6 +5,7 @@ using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Slides;
 using Zaldaren.Windows.Forms;
+using ElbeLia.Forms.FormView.GridListTranslators;
 
 namespace ElbeLia.UI.Interaction.FormView
 {

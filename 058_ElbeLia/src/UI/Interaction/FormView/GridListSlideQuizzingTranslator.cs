@@ -12,8 +12,6 @@ using ElbeLia.Shared;
 using ElbeLia.Shapes;
 using Zaldaren.Design.Publish;
 using Zaldaren.Windows.Forms.Internal;
-using ElbeLia.Theme;
-using ElbeLia.Player.Views;
 using ElbeLia.Properties;
 using ElbeLia.Slides;
 using ElbeLia.Shapes.Interactions;

@@ -6,6 +6,7 @@ using Zaldaren.Enums;
 using ElbeLia.Properties;
 using ElbeLia.Shapes;
 using Zaldaren.Windows.Forms;
+using ElbeLia.Forms.FormView.GridListTranslators;
 
 namespace ElbeLia.UI.Interaction.FormView;
 

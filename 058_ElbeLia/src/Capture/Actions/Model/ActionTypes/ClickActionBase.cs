@@ -14,8 +14,6 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Globalization.Languages;
-using Zaldaren.Collections.ObjectModel;
 using System.Linq;
 using Zaldaren.Capture.Recording;
 using Zaldaren.Runtime.Serialization;
@@ -26,7 +24,6 @@ using Zaldaren.Enums;
 using System.Xml;
 using System.Runtime.Serialization;
 using System.Web;
-using Zaldaren.Polyfills;
 using System.Runtime.InteropServices;
 
 // ReSharper disable once CheckNamespace

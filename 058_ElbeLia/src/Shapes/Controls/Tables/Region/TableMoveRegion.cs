@@ -3,7 +3,7 @@ namespace ElbeLia.Shapes.Controls.Tables.Region;
 using Drawing = Zaldaren.Drawing;
 using System.Drawing;
 
-using Drawing.Imaging;
+using Zaldaren.Drawing.Imaging;
 
 /// <summary>
 /// Frame around the table used to drag the whole table: the rectangle minus an inner area.

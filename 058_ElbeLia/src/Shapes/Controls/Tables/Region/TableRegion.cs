@@ -4,7 +4,6 @@ using Drawing = Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using System.Drawing;
 
-using Drawing.Imaging;
 
 /// <summary>
 /// A rectangle tagged with the drag action it starts; a hit test is a plain containment check

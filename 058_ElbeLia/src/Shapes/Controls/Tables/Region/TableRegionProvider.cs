@@ -8,7 +8,6 @@ using System.Drawing;
 using System.Linq;
 
 using Zaldaren.Collections.Generic;
-using Drawing.Imaging;
 using Model;
 
 internal sealed class TableRegionProvider : ITableRegionProvider
