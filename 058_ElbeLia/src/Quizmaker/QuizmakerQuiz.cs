@@ -34,9 +34,9 @@ namespace ElbeLia.Quizmaker
                 var changed = showCorrectIncorrectInReviewPassed != value;
                 showCorrectIncorrectInReviewPassed = value;
 
-                if (changed && (Design.ProjectFile.Current != null))
+                if (changed && (Zaldaren.Design.ProjectFile.Current != null))
                 {
-                    Design.ProjectFile.Current.MakeDirty(false);
+                    Zaldaren.Design.ProjectFile.Current.MakeDirty(false);
                 }
             }
         }
@@ -49,9 +49,9 @@ namespace ElbeLia.Quizmaker
                 var changed = showCorrectIncorrectInReviewFailed != value;
                 showCorrectIncorrectInReviewFailed = value;
 
-                if (changed && (Design.ProjectFile.Current != null))
+                if (changed && (Zaldaren.Design.ProjectFile.Current != null))
                 {
-                    Design.ProjectFile.Current.MakeDirty(false);
+                    Zaldaren.Design.ProjectFile.Current.MakeDirty(false);
                 }
             }
         }

@@ -55,7 +55,7 @@ public sealed class AiSound : ClosedCaptionsSound, IAiSound, ISound, IShape, ISh
     /// <summary>
     /// Extends the base feature set so a project using this sound declares the AI audio feature.
     /// </summary>
-    public override ISet<string> ManifestFeatureNames
+    public override System.Collections.Generic.ISet<string> ManifestFeatureNames
     {
         get
         {

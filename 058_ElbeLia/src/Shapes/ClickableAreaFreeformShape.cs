@@ -106,7 +106,7 @@ namespace ElbeLia.Shapes
     /// </summary>
     public sealed class ClickableAreaFreeformShapeLayer : FreeformShapeLayer
     {
-        protected override void GetVectorData(VectorDataArgs e, Zaldaren.Bridgewater.Player.Objects.bwSlideBase slide)
+        public override void GetVectorData(VectorDataArgs e, Zaldaren.Bridgewater.Player.Objects.bwSlideBase slide)
         {
             VectorDataList vectorDataList = e.VectorData;
             System.Drawing.RectangleF rect = ImagingHelper.NormalizeRectangle(e.Bounds);

@@ -105,7 +105,7 @@ namespace ElbeLia.Shapes
     /// </summary>
     public sealed class ClickableAreaOvalShapeLayer : OvalShapeLayer
     {
-        protected override void GetVectorData(VectorDataArgs e, Zaldaren.Bridgewater.Player.Objects.bwSlideBase slide)
+        public override void GetVectorData(VectorDataArgs e, Zaldaren.Bridgewater.Player.Objects.bwSlideBase slide)
         {
             VectorDataList vectorDataList = e.VectorData;
             System.Drawing.RectangleF rect = ImagingHelper.NormalizeRectangle(e.Bounds);

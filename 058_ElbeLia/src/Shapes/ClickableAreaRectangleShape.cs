@@ -114,7 +114,7 @@ namespace ElbeLia.Shapes
     /// </summary>
     public sealed class ClickableAreaRectangleShapeLayer : RectangleShapeLayer
     {
-        protected override void GetVectorData(VectorDataArgs e, Zaldaren.Bridgewater.Player.Objects.bwSlideBase slide)
+        public override void GetVectorData(VectorDataArgs e, Zaldaren.Bridgewater.Player.Objects.bwSlideBase slide)
         {
             VectorDataList vectorDataList = e.VectorData;
             System.Drawing.RectangleF rect = ImagingHelper.NormalizeRectangle(e.Bounds);

@@ -43,11 +43,6 @@ using ColorArgs = Zaldaren.Design.Color.ColorArgs;
 
 namespace ElbeLia.Shapes
 {
-    public interface IFlashbackVideoShape
-    {
-        
-    }
-
     [Serializable]
     public class FlashbackVideo : Zaldaren.Design.Shapes.Controls.Video, IFlashbackVideoShape
     {

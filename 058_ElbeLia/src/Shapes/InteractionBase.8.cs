@@ -666,7 +666,7 @@ namespace ElbeLia.Shapes
         {
             get
             {
-                return Design.TabOrder.InteractionTabStopBehavior.Tabstops_Children;
+                return Zaldaren.Design.TabOrder.InteractionTabStopBehavior.Tabstops_Children;
             }
         }
 

@@ -179,7 +179,7 @@ public class InteractionBaseLayer : DragDropPanelLayer {
 			Layers.Cursor = Cursors.Hand;
 	}
 
-	protected override void PaintDrag(PaintLayeredEventArgs e) {
+	protected internal override void PaintDrag(PaintLayeredEventArgs e) {
 		DrawDrag = true;
 		try {
 			InvokePaint(e);

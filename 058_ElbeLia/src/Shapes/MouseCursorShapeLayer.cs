@@ -535,7 +535,7 @@ public sealed class MouseCursorShapeLayer : exShapeLayerBase
 
         // The ribbon command for the enter-from option depends on selection, so it is refreshed on
         // every selection change.
-        var command = Design.Commands.Command.GetCommand("RibbonMouseEnterFrom");
+        var command = Zaldaren.Design.Commands.Command.GetCommand("RibbonMouseEnterFrom");
 
         command?.Update(null);
     }

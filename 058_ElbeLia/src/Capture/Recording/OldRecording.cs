@@ -584,14 +584,14 @@ namespace ElbeLia.Capture.Recording
                                     if (firstKeyframe)
                                     {
                                         //First visual slide, slide transition
-                                        iSlide.Transition = TransitionCreator.CreateTransition(Design.Transitions.SlideTransition.Wipe);
+                                        iSlide.Transition = TransitionCreator.CreateTransition(Zaldaren.Design.Transitions.SlideTransition.Wipe);
                                         iSlide.TransitionDuration = TimeSpan.FromMilliseconds(750);
                                         firstKeyframe = false;
                                     }
                                     else
                                     {
                                         //No transitions
-                                        iSlide.Transition = TransitionCreator.CreateTransition(Design.Transitions.SlideTransition.None);
+                                        iSlide.Transition = TransitionCreator.CreateTransition(Zaldaren.Design.Transitions.SlideTransition.None);
                                         iSlide.ResetTransitionDuration();
                                     }
                                     iSlide.UpdateForAsset(AssetGuid);

@@ -2170,7 +2170,7 @@ namespace ElbeLia.Quizmaker.Project
                     textBox.Location = location;
                     textBox.UserDefinedLocation = false;
                     ITriggerBase trigger = TriggerBaseCreator.Create(Resx.ResultSlideResetTriggerName, TriggerType.Mouse, null);
-                    trigger.Data.Action = Design.Triggers.Action.ResetQuiz;
+                    trigger.Data.Action = Zaldaren.Design.Triggers.Action.ResetQuiz;
 
                     if (trigger.Data.CustomActionData.IsEmpty)
                     {
@@ -2193,7 +2193,7 @@ namespace ElbeLia.Quizmaker.Project
                         trigger = TriggerBaseCreator.Create(Resx.ResultSlideGotoFirstTriggerName, TriggerType.Mouse,
                             (data) =>
                             {
-                                data.Action = Design.Triggers.Action.JumpToScene;
+                                data.Action = Zaldaren.Design.Triggers.Action.JumpToScene;
                                 data.ActionSubType = ActionSubType.Relative;
                                 data.OnStringEvent = "OnClick";
                             });
@@ -3057,7 +3057,7 @@ namespace ElbeLia.Quizmaker.Project
                 // jump is pointed at the primary scene.
                 ITriggerBase gotoslide = resultButton.Triggers.LastOrDefault(
                     trigger => trigger.Data.Action ==
-                               Design.Triggers.Action.JumpToSlide
+                               Zaldaren.Design.Triggers.Action.JumpToSlide
                     && trigger.Data.ActionSubType ==
                     ActionSubType.Relative);
                 if (gotoslide != null)
@@ -3066,7 +3066,7 @@ namespace ElbeLia.Quizmaker.Project
                 }
                 var gotoscene = resultButton.Triggers.LastOrDefault(
                     trigger => trigger.Data.Action ==
-                               Design.Triggers.Action.JumpToScene
+                               Zaldaren.Design.Triggers.Action.JumpToScene
                     && trigger.Data.ActionSubType ==
                     ActionSubType.Relative);
                 if (

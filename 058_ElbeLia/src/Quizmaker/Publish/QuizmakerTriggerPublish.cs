@@ -59,7 +59,7 @@ public static class QuizmakerTriggerPublish
 
                 {
                     // The MessageWnd needs to know which Message slide to use (the one with the DoNotShowAgain button)
-                    Design.Triggers.TriggerPublish.PublishConditions(service.PlayerFrameData.PlayerType == "unified" ? StorylineTriggerPublish.BuildPrintPrompt(service, quiz.UniqueKey) : new bwActGotoAndPlay(PlayerUtils.BuildPath("_player", resultSlide.Project.MessageSceneName, printPromptSlide.Id), Bridgewater.Player.SlideMap.eSlideMapLinkType.Current, "MessageWnd"), service, bwObject, actions, trigger, context);
+                    Zaldaren.Design.Triggers.TriggerPublish.PublishConditions(service.PlayerFrameData.PlayerType == "unified" ? StorylineTriggerPublish.BuildPrintPrompt(service, quiz.UniqueKey) : new bwActGotoAndPlay(PlayerUtils.BuildPath("_player", resultSlide.Project.MessageSceneName, printPromptSlide.Id), Bridgewater.Player.SlideMap.eSlideMapLinkType.Current, "MessageWnd"), service, bwObject, actions, trigger, context);
                 }
             }
         }
@@ -79,7 +79,7 @@ public static class QuizmakerTriggerPublish
                 action.ShowQuizReview = resultsInfo.Item2.GetAllowQuizReview(resultsInfo.Item1);
             }
 
-            Design.Triggers.TriggerPublish.PublishConditions(action, service, bwObject, actions, trigger, context);
+            Zaldaren.Design.Triggers.TriggerPublish.PublishConditions(action, service, bwObject, actions, trigger, context);
         }
 
         // Copy report.html to the exported folder

@@ -187,7 +187,7 @@ namespace ElbeLia.Shapes.Interactions {
 
         #region Paste
 
-        public override bool CanPaste(IReadOnlyList<IShape> shapes) {
+        public override bool CanPaste(System.Collections.Generic.IReadOnlyList<IShape> shapes) {
             return true;
         }
 

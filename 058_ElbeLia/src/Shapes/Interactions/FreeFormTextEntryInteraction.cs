@@ -417,7 +417,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
                var ifThenLang = new bwActIfThen(
                   new bwCompare(
                      eCompareOp.eq,
-                     Design.Triggers.Variables.LanguageVariablePropertyPath,
+                     Zaldaren.Design.Triggers.Variables.LanguageVariablePropertyPath,
                      eValueType.Literal,
                      lang.Name.ToLower(),
                      eValueType.str));

@@ -5,13 +5,6 @@ using ElbeLia.Shared;
 
 namespace ElbeLia.Shapes.Interactions;
 
-// Represents the subtype of a particular interactiontype.
-public enum InteractionSubType
-{
-    Interaction,
-    Survey
-}
-
 /// <summary>
 /// Placed on InteractionType enum fields to give each type a subtype, tab image name and command
 /// name.

@@ -391,7 +391,7 @@ public sealed class LikertInteraction : InteractionBase, ILikertInteractionShape
               ? ShapeAnimations.AddExitAnimation(
                 theObj: theObj,
                 name: "Exit",
-                preset: Design.Animations.ShapeAnimation.Fade,
+                preset: Zaldaren.Design.Animations.ShapeAnimation.Fade,
                 duration: TimeSpan.FromMilliseconds(200),
                 slideSize: new Size(slide.Width, slide.Height))
               : "Exit";

@@ -122,7 +122,7 @@ namespace ElbeLia.Shapes.Interactions
             return margins;
         }
 
-        protected override Type GetGroupType()
+        protected internal override Type GetGroupType()
         {
             // Grouping uses the runtime type, so tabs group only with other tabs.
             return GetType();

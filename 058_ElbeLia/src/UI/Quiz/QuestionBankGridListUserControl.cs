@@ -449,7 +449,7 @@ public sealed class QuestionBankGridListUserControl : UserControl, IClipboard
                     if (slide is not null)
                     {
                         ProjectProvider.CurrentSlide = slide;
-                        BaseCommand.View = Design.Project.View.QuestionEditor;
+                        BaseCommand.View = Zaldaren.Design.Project.View.QuestionEditor;
                     }
                 }
             }

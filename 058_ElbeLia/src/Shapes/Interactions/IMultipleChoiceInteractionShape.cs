@@ -1,0 +1,8 @@
+namespace ElbeLia.Shapes.Interactions;
+
+/// <summary>
+/// A multiple choice question: one choice is picked.
+/// </summary>
+public interface IMultipleChoiceInteractionShape : IInteractionBaseShape
+{
+}

@@ -1,0 +1,8 @@
+namespace ElbeLia.Shapes.Interactions;
+
+/// <summary>
+/// A short answer survey question.
+/// </summary>
+public interface IShortAnswerInteractionShape : ITextEntryInteractionShape
+{
+}
