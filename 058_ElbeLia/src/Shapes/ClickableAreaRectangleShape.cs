@@ -7,7 +7,6 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Design;
 using Zaldaren.Collections;
-using Zaldaren.Design.ErrorList.ErrorProviders;
 using Zaldaren.Globalization;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Drawing.Imaging;
@@ -115,7 +114,7 @@ namespace ElbeLia.Shapes
     /// </summary>
     public sealed class ClickableAreaRectangleShapeLayer : RectangleShapeLayer
     {
-        protected override void GetVectorData(VectorDataArgs e, Zaldaren.Bridgewater.Player.Objects.bwSlideBase slide)
+        public override void GetVectorData(VectorDataArgs e, Zaldaren.Bridgewater.Player.Objects.bwSlideBase slide)
         {
             VectorDataList vectorDataList = e.VectorData;
             System.Drawing.RectangleF rect = ImagingHelper.NormalizeRectangle(e.Bounds);
