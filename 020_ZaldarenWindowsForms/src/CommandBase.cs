@@ -55,7 +55,18 @@ namespace Zaldaren.Windows.Forms
         public virtual bool Checked
         {
             get => isChecked;
-            set => SetAndNotify(ref isChecked, value);
+            set
+            {
+                if (isChecked == value)
+                    return;
+                SetAndNotify(ref isChecked, value);
+                OnCheckChanged(EventArgs.Empty);
+            }
+        }
+
+        /// <summary>Called after <see cref="Checked"/> has changed.</summary>
+        protected virtual void OnCheckChanged(EventArgs e)
+        {
         }
 
         public virtual bool Enabled

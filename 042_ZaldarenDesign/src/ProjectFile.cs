@@ -231,6 +231,11 @@ namespace Zaldaren.Design
             if (suspendDirtyCount > 0) suspendDirtyCount--;
         }
 
+        /// <summary>
+        /// Whether the file may be closed now: not while it is being saved.
+        /// </summary>
+        public virtual bool CanClose() => !Saving;
+
         public virtual void Close()
         {
             if (ReferenceEquals(Current, this))

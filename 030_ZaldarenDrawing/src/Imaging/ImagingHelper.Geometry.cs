@@ -91,4 +91,27 @@ public static partial class ImagingHelper {
         var unit = GraphicsUnit.Pixel;
         return image.GetBounds(ref unit);
     }
+
+    /// <summary>
+    /// Where the line through (x1, y1) and (x2, y2) crosses the circle of the given centre and
+    /// radius: two points, one where it touches, none where it passes by (or the two points are one).
+    /// </summary>
+    public static PointF[] LineIntersectCircle(PointF center, float radius, float x1, float y1, float x2, float y2)
+    {
+        float dx = x2 - x1, dy = y2 - y1;
+        float a = dx * dx + dy * dy;
+        float b = 2 * (dx * (x1 - center.X) + dy * (y1 - center.Y));
+        float c = (x1 - center.X) * (x1 - center.X) + (y1 - center.Y) * (y1 - center.Y) - radius * radius;
+        float det = b * b - 4 * a * c;
+        if (a <= 0 || det < 0)
+            return new PointF[0];
+        if (det == 0)
+        {
+            float t = -b / (2 * a);
+            return new[] { new PointF(x1 + t * dx, y1 + t * dy) };
+        }
+        float root = (float)System.Math.Sqrt(det);
+        float t1 = (-b + root) / (2 * a), t2 = (-b - root) / (2 * a);
+        return new[] { new PointF(x1 + t1 * dx, y1 + t1 * dy), new PointF(x1 + t2 * dx, y1 + t2 * dy) };
+    }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;
 using System.Windows.Forms;

@@ -6,6 +6,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
+using Zaldaren.Enums;
 
 public class CloseCommand : BaseCommand
 {

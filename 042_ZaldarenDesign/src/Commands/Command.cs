@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Design.UI;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Forms;
@@ -94,4 +95,19 @@ public static class Command
     public static void NotifyCurrentLanguageChanged() => Notify(ProjectEvent.CurrentLanguageChanged);
 
     public static void NotifyPreviewReadyChanged() => Notify(ProjectEvent.PreviewReadyChanged);
+
+    /// <summary>
+    /// Tells the author, before the current project is closed, that AI avatars of it are still
+    /// being generated (their videos are not in the project yet).
+    /// </summary>
+    public static void ShowAiAvatarGenerationInProgressIfNeeded()
+    {
+        var project = Zaldaren.Design.ProjectFile.Current?.Project as IProject;
+        if (project != null && project.GetAllShapes().OfType<Zaldaren.Design.Shapes.AiAvatars.AiAvatarVideo>().Any(avatar => avatar.IsGenerating))
+        {
+            Zaldaren.Windows.Forms.MessageBoxEx.Show(Properties.Resources.AiAvatarGenerationInProgressMessage,
+                Properties.Resources.AiAvatarGenerationInProgressTitle, System.Windows.Forms.MessageBoxButtons.OK,
+                System.Windows.Forms.MessageBoxIcon.Information, null);
+        }
+    }
 }

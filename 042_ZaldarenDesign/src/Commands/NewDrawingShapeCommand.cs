@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Undo;
+using Zaldaren.Enums;
 
 namespace Zaldaren.Design.Commands;
 
@@ -169,7 +170,7 @@ public abstract class NewDrawingShapeCommand : BaseCommand
             }
             else if (values[0] is CalloutGalleryButton calloutButton && calloutButton.Action == ShapeButtonAction.Change)
             {
-                FormatterContext.ChangeShape(AddShape);
+                FormatterContext.ChangeShape(AddShape, true);
 
                 return;
             }

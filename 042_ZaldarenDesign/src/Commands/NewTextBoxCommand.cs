@@ -123,7 +123,7 @@ namespace Zaldaren.Design.Commands
         {
             base.OnCheckChanged(e);
             Update();
-            Command command = GetCommand("RibbonTextbox");
+            var command = GetCommand("RibbonTextbox");
             // Keeps the ribbon's text box button in step with this command's checked state.
             command.Checked = Checked;
         }

@@ -9,5 +9,7 @@ public enum BlurType
     /// Both is 0, so an unset BlurType blurs in both directions.
     /// </summary>
     HorizontalOnly,
-    VerticalOnly
+    VerticalOnly,
+    /// <summary>Blur in both directions, the picture's edges spread out into the transparent margin.</summary>
+    Diffuse
 }

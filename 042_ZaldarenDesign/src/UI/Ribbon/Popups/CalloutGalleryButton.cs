@@ -3,18 +3,14 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Shapes.Collections;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Drawing.Imaging.Effects;
 using Zaldaren.Drawing.Imaging.Filters;
-using Zaldaren.Drawing.Imaging.Extensions;
 using Zaldaren.Drawing.Text;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
-using Image = Zaldaren.Drawing.Imaging.Image;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups
 {
@@ -368,7 +364,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
                 using (GraphicsPath path = new GraphicsPath())
                 {
                     // Winding fill so the overlapping pointer bubbles and lobes fill as one shape.
-                    path.FillMode = FillMode.Winding;
+                    path.FillMode = System.Drawing.Drawing2D.FillMode.Winding;
                     if (_showvertex)
 					{
 						// Pointer bubbles are placed from b.Bottom, not from r.
