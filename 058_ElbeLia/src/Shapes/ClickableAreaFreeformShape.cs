@@ -7,7 +7,6 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Design;
 using Zaldaren.Collections;
-using Zaldaren.Design.ErrorList.ErrorProviders;
 using Zaldaren.Globalization;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Shapes.Simple.Lines;
@@ -107,7 +106,7 @@ namespace ElbeLia.Shapes
     /// </summary>
     public sealed class ClickableAreaFreeformShapeLayer : FreeformShapeLayer
     {
-        protected override void GetVectorData(VectorDataArgs e, Zaldaren.Bridgewater.Player.Objects.bwSlideBase slide)
+        public override void GetVectorData(VectorDataArgs e, Zaldaren.Bridgewater.Player.Objects.bwSlideBase slide)
         {
             VectorDataList vectorDataList = e.VectorData;
             System.Drawing.RectangleF rect = ImagingHelper.NormalizeRectangle(e.Bounds);

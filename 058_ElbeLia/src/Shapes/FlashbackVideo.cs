@@ -17,10 +17,8 @@ using Zaldaren.Windows;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai;
-using Zaldaren.Design.Rebranding;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.Drawing.Rendering;
 using Zaldaren.Enums;
 using ElbeLia.Slides;
 using Zaldaren.Model;
@@ -37,29 +35,14 @@ using XElement = System.Xml.Linq.XElement;
 using XName = System.Xml.Linq.XName;
 using XAttribute = System.Xml.Linq.XAttribute;
 using Zaldaren.Design.ErrorList.Issues;
-using Zaldaren.Design.Interactivity;
-using Zaldaren.Design.Interactivity.Events;
-using Zaldaren.Design.Interactivity.Types;
-using Zaldaren.Design.Interactivity.Types.Data;
 using Zaldaren.Design.Transitions;
-using Zaldaren.Drawing.Gdi;
 using static Zaldaren.Design.Assets;
-using Zaldaren.Design.Color;
-using Zaldaren.Design.Interactivity.Types.Core;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Player.Objects.Media;
-using ElbeLia.Design.Color;
-using ElbeLia.Model;
 using ElbeLia.Properties.CaptureResources;
 using ColorArgs = Zaldaren.Design.Color.ColorArgs;
 
 namespace ElbeLia.Shapes
 {
-    public interface IFlashbackVideoShape
-    {
-        
-    }
-
     [Serializable]
     public class FlashbackVideo : Zaldaren.Design.Shapes.Controls.Video, IFlashbackVideoShape
     {

@@ -10,7 +10,6 @@ using Zaldaren.Design.Shapes.Simple.Lines;
 using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers;
 using ElbeLia.Shapes.Interactions;
-using ElbeLia.Shapes.Objects;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Undo;
 using Resx = ElbeLia.Properties.CaptureResources.Resources;
@@ -2171,7 +2170,7 @@ namespace ElbeLia.Quizmaker.Project
                     textBox.Location = location;
                     textBox.UserDefinedLocation = false;
                     ITriggerBase trigger = TriggerBaseCreator.Create(Resx.ResultSlideResetTriggerName, TriggerType.Mouse, null);
-                    trigger.Data.Action = Design.Triggers.Action.ResetQuiz;
+                    trigger.Data.Action = Zaldaren.Design.Triggers.Action.ResetQuiz;
 
                     if (trigger.Data.CustomActionData.IsEmpty)
                     {
@@ -2194,7 +2193,7 @@ namespace ElbeLia.Quizmaker.Project
                         trigger = TriggerBaseCreator.Create(Resx.ResultSlideGotoFirstTriggerName, TriggerType.Mouse,
                             (data) =>
                             {
-                                data.Action = Design.Triggers.Action.JumpToScene;
+                                data.Action = Zaldaren.Design.Triggers.Action.JumpToScene;
                                 data.ActionSubType = ActionSubType.Relative;
                                 data.OnStringEvent = "OnClick";
                             });
@@ -2424,7 +2423,7 @@ namespace ElbeLia.Quizmaker.Project
                 // the success and failure triggers test the pass and score variables.
                 if (myquiz.HasBranching)
                 {
-                    bwActExeActionGroup actExeAction = new bwActExeActionGroup(Design.Publish.Player.PlayerUtils.BuildPath(
+                    bwActExeActionGroup actExeAction = new bwActExeActionGroup(Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath(
                             "_player", myquiz.UniqueKey,
                             "EvaluateQuiz"));
                     transEvent.AddAction(actExeAction);
@@ -2434,12 +2433,12 @@ namespace ElbeLia.Quizmaker.Project
                 {
                     // For a timed quiz, the timer-stopped flag is set and the timer is paused when
                     // the results appear. The time spent on this slide is therefore not counted.
-                    string timerstoppedvarpath = Design.Publish.Player.PlayerUtils.BuildPath("_player", myquiz.TimerStoppedVariable);
+                    string timerstoppedvarpath = Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", myquiz.TimerStoppedVariable);
                     // Stop the timer
                     bwActAdjustVar adjuststatAction = new bwActAdjustVar(timerstoppedvarpath, eVarOperator.assign, eValueType.boolean, "true");
                     transEvent.AddAction(adjuststatAction);
 
-                    string timerPath = Design.Publish.Player.PlayerUtils.BuildPath("_player", myquiz.TimerName);
+                    string timerPath = Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", myquiz.TimerName);
 
                     bwActPauseTimer timerAct = new bwActPauseTimer(timerPath);
 
@@ -3058,7 +3057,7 @@ namespace ElbeLia.Quizmaker.Project
                 // jump is pointed at the primary scene.
                 ITriggerBase gotoslide = resultButton.Triggers.LastOrDefault(
                     trigger => trigger.Data.Action ==
-                               Design.Triggers.Action.JumpToSlide
+                               Zaldaren.Design.Triggers.Action.JumpToSlide
                     && trigger.Data.ActionSubType ==
                     ActionSubType.Relative);
                 if (gotoslide != null)
@@ -3067,7 +3066,7 @@ namespace ElbeLia.Quizmaker.Project
                 }
                 var gotoscene = resultButton.Triggers.LastOrDefault(
                     trigger => trigger.Data.Action ==
-                               Design.Triggers.Action.JumpToScene
+                               Zaldaren.Design.Triggers.Action.JumpToScene
                     && trigger.Data.ActionSubType ==
                     ActionSubType.Relative);
                 if (

@@ -13,7 +13,6 @@ using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Actions.Object;
 using Zaldaren.Bridgewater.Player.Actions.Quizzing;
 using Zaldaren.Bridgewater.Player.Conditions;
-using Zaldaren.Bridgewater.Player.Drawing;
 using Zaldaren.Bridgewater.Player.Events.Object.Slide;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.Data;
@@ -24,9 +23,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Localization;
 using Zaldaren.Design.Publish.Player;
-using Zaldaren.Design.ReviewMode;
-using Zaldaren.Design.Scoring;
-using Zaldaren.Design.Scoring.Scorable;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Design.Triggers;
@@ -40,7 +36,6 @@ using Zaldaren.ProjectVisitor;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Properties;
 using ElbeLia.Shapes.Controls;
-using ElbeLia.Shapes.Interactions.FreeForm;
 using Zaldaren.Translation;
 using Zaldaren.Windows.Forms.Publishing;
 using Action = Zaldaren.Design.Triggers.Action;
@@ -422,7 +417,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
                var ifThenLang = new bwActIfThen(
                   new bwCompare(
                      eCompareOp.eq,
-                     Design.Triggers.Variables.LanguageVariablePropertyPath,
+                     Zaldaren.Design.Triggers.Variables.LanguageVariablePropertyPath,
                      eValueType.Literal,
                      lang.Name.ToLower(),
                      eValueType.str));

@@ -9,7 +9,6 @@ using System.Xml.Linq;
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Actions.Quizzing;
 using Zaldaren.Bridgewater.Player.Conditions;
-using Zaldaren.Bridgewater.Player.Conditions.Extensibility.Operators;
 using Zaldaren.Bridgewater.Player.Events;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
@@ -18,14 +17,11 @@ using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.ErrorList.Issues;
-using Zaldaren.Design.PerformanceMonitor;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.TabOrder;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.Undo;
-using Zaldaren.Design.ViewModels;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
@@ -395,7 +391,7 @@ public sealed class LikertInteraction : InteractionBase, ILikertInteractionShape
               ? ShapeAnimations.AddExitAnimation(
                 theObj: theObj,
                 name: "Exit",
-                preset: Design.Animations.ShapeAnimation.Fade,
+                preset: Zaldaren.Design.Animations.ShapeAnimation.Fade,
                 duration: TimeSpan.FromMilliseconds(200),
                 slideSize: new Size(slide.Width, slide.Height))
               : "Exit";

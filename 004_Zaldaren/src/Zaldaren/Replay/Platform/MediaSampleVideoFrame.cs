@@ -1,10 +1,10 @@
 namespace Zaldaren.Replay.Platform
 {
+    using FFmpeg.AutoGen;
     using System;
     using System.Drawing;
     using System.Runtime.InteropServices;
 
-    using Zaldaren.Sdk.Media.IO.Pooling;
 
     /// <summary>
     /// Pooled video frame over a native buffer. AlphaFrame is always null, so consumers never get a
