@@ -6,10 +6,8 @@ using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
-using Zaldaren.Timeline.Interfaces.ChangeTrackable;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
-using Zaldaren.Timeline.ViewModel;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms.Metro;
 using System;
@@ -181,7 +179,7 @@ public class InteractionBaseLayer : DragDropPanelLayer {
 			Layers.Cursor = Cursors.Hand;
 	}
 
-	protected override void PaintDrag(PaintLayeredEventArgs e) {
+	protected internal override void PaintDrag(PaintLayeredEventArgs e) {
 		DrawDrag = true;
 		try {
 			InvokePaint(e);

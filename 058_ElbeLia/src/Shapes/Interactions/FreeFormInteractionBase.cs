@@ -9,11 +9,9 @@ using Zaldaren.Bridgewater.Player.Actions.Object;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Bridgewater.Player.Quizzing;
-using Zaldaren.Bridgewater.Player.Variables;
 using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Design;
-using Zaldaren.Design.Conditions;
 using Zaldaren.Design.Document;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
@@ -22,15 +20,9 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
-using Zaldaren.Model.Globalization;
-using Zaldaren.Model.Layers;
-using Zaldaren.Model.Timeline;
-using Zaldaren.Modeling;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Serialization.Xml;
 using Zaldaren.Text;
-using Zaldaren.Timeline.Layers;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Undo;
 using Resources = ElbeLia.Properties.CaptureResources.Resources;
@@ -195,7 +187,7 @@ namespace ElbeLia.Shapes.Interactions {
 
         #region Paste
 
-        public override bool CanPaste(IReadOnlyList<IShape> shapes) {
+        public override bool CanPaste(System.Collections.Generic.IReadOnlyList<IShape> shapes) {
             return true;
         }
 

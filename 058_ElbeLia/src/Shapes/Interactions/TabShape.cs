@@ -3,11 +3,9 @@ using Enums = Zaldaren.Enums;
 using Zaldaren;
 using Zaldaren.Collections;
 using Zaldaren.Design;
-using Zaldaren.Design.Interactions.Tabs;
 using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Runtime.Serialization;
-using Zaldaren.Sequencing;
 using ElbeLia.Properties.CaptureResources;
 using ElbeLia.Shapes.Interactions;
 using Zaldaren.Timeline.Interfaces.Model;
@@ -124,7 +122,7 @@ namespace ElbeLia.Shapes.Interactions
             return margins;
         }
 
-        protected override Type GetGroupType()
+        protected internal override Type GetGroupType()
         {
             // Grouping uses the runtime type, so tabs group only with other tabs.
             return GetType();
