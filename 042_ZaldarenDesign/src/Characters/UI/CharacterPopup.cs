@@ -45,7 +45,7 @@ namespace Zaldaren.Design.Characters.UI
             this.galleryProvider.Dispose();
         }
 
-        protected override void OnBeforePopup(BeforePopupEventArgs beforePopupEventArgs)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs beforePopupEventArgs)
         {
             base.OnBeforePopup(beforePopupEventArgs);
             // Filled just before display so the buttons reflect the current configuration and

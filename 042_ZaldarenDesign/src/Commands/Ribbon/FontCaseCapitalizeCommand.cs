@@ -36,7 +36,7 @@ public class FontCaseCapitalizeCommand : BaseCommand
         {
             // The characters are rewritten first. Capitalization is then reset to None, so an
             // AllCaps display setting cannot hide the new case.
-            FormatterContext.SetTextCase(TextCase.Capitalize);
+            FormatterContext.SetTextCase(TextCase.Title);
             FormatterContext.CapitalizationType = CapitalizationType.None;
         }
     }

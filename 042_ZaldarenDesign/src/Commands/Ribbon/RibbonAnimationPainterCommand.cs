@@ -34,7 +34,7 @@ namespace Zaldaren.Design.Commands.Ribbon
         /// </summary>
         class RibbonAnimationPainterButton : RibbonCustomButton
         {
-            protected override void OnMouseDown(MouseEventArgs e)
+            protected internal override void OnMouseDown(MouseEventArgs e)
             {
                 base.OnMouseDown(e);
                 if (e.Button == MouseButtons.Left && Stage != null)
@@ -50,7 +50,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             /// Left empty so the base mouse-up handling does not run a second toggle after
             /// OnMouseDown has already acted.
             /// </summary>
-            protected override void OnMouseUp(MouseEventArgs e)
+            protected internal override void OnMouseUp(MouseEventArgs e)
             {
                 
             }

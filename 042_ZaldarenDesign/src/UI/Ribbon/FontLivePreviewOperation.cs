@@ -79,7 +79,7 @@ namespace Zaldaren.Design.UI.Ribbon
             this.textEditor.Control.RestartUndoRedoHistory();
         }
 
-        protected override void Revert()
+        protected internal override void Revert()
         {
             // Reverting restores the whole saved state, which also undoes any other change made
             // since construction.

@@ -274,7 +274,7 @@ public sealed class ShapeLivePreviewOperation : RibbonLivePreviewOperation
     /// <summary>
     /// Undo stays off while restoring. Each shape is redrawn afterwards.
     /// </summary>
-    protected override void Revert()
+    protected internal override void Revert()
     {
         ForEach((shape) =>
         {

@@ -21,7 +21,7 @@ public sealed class ThemeColorsLivePreviewOperation : RibbonLivePreviewOperation
         this.stage.SlideView.Commit(true, true);
     }
 
-    protected override void Revert()
+    protected internal override void Revert()
     {
         // Restores through InternalColors rather than Colors, the setter the preview used.
         slide.InternalColors = themecolors;

@@ -21,7 +21,7 @@ public sealed class ThemeFontsLivePreviewOperation : RibbonLivePreviewOperation
         this.stage.SlideView.Commit(true, true);
     }
 
-    protected override void Revert()
+    protected internal override void Revert()
     {
         slide.Fonts = themefonts;
         stage.Invalidate();

@@ -64,7 +64,7 @@ internal sealed class AddEmphasisAnimationRibbonPopup : RibbonPopup
     ///     When implemented in a derived type, raises the <see cref="RibbonListItem.BeforePopup" /> event.
     /// </summary>
     /// <param name="e">The event data.</param>
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
 

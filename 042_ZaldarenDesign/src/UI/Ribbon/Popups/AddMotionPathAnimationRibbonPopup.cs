@@ -75,7 +75,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
         /// When implemented in a derived type, raises the <see cref="RibbonListItem.BeforePopup"/> event.
         /// </summary>
         /// <param name="e">The event data.</param>
-        protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
         {
             base.OnBeforePopup(e);
             // The gallery is rebuilt every time the popup opens, so new button instances replace

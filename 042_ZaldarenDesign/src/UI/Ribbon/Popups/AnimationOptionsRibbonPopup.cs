@@ -39,7 +39,7 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
     /// <summary>
     /// Builds the items before the base class shows the popup.
     /// </summary>
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         // The items are rebuilt on each opening because the effect options depend on the animation

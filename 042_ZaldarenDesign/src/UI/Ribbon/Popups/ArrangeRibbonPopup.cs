@@ -50,7 +50,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
             get { return sizemenu; }
         }
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             PopulateMenu();
 

@@ -50,7 +50,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
 
         public RibbonPopupGallery Gallery => this.gallery;
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             base.OnBeforePopup(e);
             // Runs each time the popup opens; the buttons themselves are already added once in

@@ -83,7 +83,7 @@ public sealed class CharacterSpacingRibbonPopup : RibbonPopup
 
     #region Object Overrides
 
-    protected override void OnBeforePopup (BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup (BeforePopupEventArgs e)
     {
         // A null spacing, as with mixed values, leaves every preset unchecked.
         float? spacing = FormatterContext.CharacterSpacing;

@@ -12,7 +12,7 @@ public sealed class CheckBoxColorRibbonPopup : ColorRibbonPopup
 
     #region Object Overrides
 
-    protected override void OnBeforePopup (BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup (BeforePopupEventArgs e)
     {
         // The current colour must be set before the base call, because the base populates the
         // picker from it.

@@ -22,7 +22,7 @@ internal sealed class EmphasisAnimationsOptionsPopup : RibbonPopup
     /// </summary>
     private static EmphasisAnimationInfo AnimationInfo => AnimationContext.SelectedEmphasisAnimationType?.GetInfo(); 
 
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         // Items are rebuilt on every open so headings, labels and check marks follow the current

@@ -31,7 +31,7 @@ public sealed class FlashRibbonPopup : RibbonPopup
     /// <summary>
     /// Runs on every opening, but the population step currently leaves the menu untouched.
     /// </summary>
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         PopulateMenu();

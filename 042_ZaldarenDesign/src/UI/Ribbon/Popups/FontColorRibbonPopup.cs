@@ -33,7 +33,7 @@ public class FontColorRibbonPopup : ColorRibbonPopup
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
     private ThemeColorScheme ColorScheme { get => this.colorscheme != default(ThemeColorScheme) ? this.colorscheme : ProjectProvider.CurrentThemeColorScheme; set => this.colorscheme = value; }
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         if (this.Context == FormatterContext.ColorContextFontColor)
         {

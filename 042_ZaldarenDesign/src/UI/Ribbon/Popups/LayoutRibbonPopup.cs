@@ -74,7 +74,7 @@ public class LayoutRibbonPopup : RibbonPopup
         this.OnLayoutSelected(new LayoutEventArgs(layout));
     }
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         // The gallery is filled after base handling, on every opening, so the current marker
         // follows the selected slide.

@@ -31,7 +31,7 @@ public sealed class MotionPathOptionsRibbonPopup : RibbonPopup
 
     #region Methods
 
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
 

@@ -87,7 +87,7 @@ public sealed class NumberingRibbonPopup : RibbonPopup
         OnNumberingFormatSelected(new(numberingFormat));
     }
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         // Check marks are recomputed on every open so they follow the current text selection.

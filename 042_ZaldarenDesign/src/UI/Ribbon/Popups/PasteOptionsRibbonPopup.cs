@@ -50,7 +50,7 @@ public sealed class PasteOptionsRibbonPopup : RibbonPopup
         return viewPortSize;
     }
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         // Rebuilt before the base call so the base opens the fresh items. Each paste command is
         // then updated to reflect the current state.

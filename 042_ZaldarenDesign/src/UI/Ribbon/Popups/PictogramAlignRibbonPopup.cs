@@ -24,7 +24,7 @@ public sealed class PictogramAlignRibbonPopup : RibbonPopup
 
     public RibbonMenu Menu => menu;
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         PopulateMenu();

@@ -18,7 +18,7 @@ public sealed class PictogramColorRibbonPopup : ColorRibbonPopup
 
     private ThemeColor GetCurrentColor() => FormatterContext.PictogramColor;
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         // The current colour is set before the base call so the base popup opens with it already
         // set.

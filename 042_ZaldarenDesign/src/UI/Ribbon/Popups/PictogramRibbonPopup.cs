@@ -40,7 +40,7 @@ public sealed class PictogramRibbonPopup : RibbonPopup
         gallery.ViewportSize = new(398, 596);
     }
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         EnsurePopulated();

@@ -27,7 +27,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
 		}
 
 		/// <summary>Ensures the popup gallery is populated.</summary>
-		protected override void OnBeforePopup(BeforePopupEventArgs e)
+		protected internal override void OnBeforePopup(BeforePopupEventArgs e)
 		{
 			base.OnBeforePopup(e);
 			// This runs on every opening, so the current marker follows the formatter's present

@@ -18,7 +18,7 @@ public sealed class PictureRibbonPopup : RibbonPopup
 
     public RibbonMenu Menu => menu;
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         // Runs after the base handler each time the popup opens.

@@ -114,7 +114,7 @@ public sealed class PlaceholderRibbonPopup : RibbonPopup
         OnPlaceholderSelected(new PlaceholderEventArgs(type));
     }
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         PopulateMenu();

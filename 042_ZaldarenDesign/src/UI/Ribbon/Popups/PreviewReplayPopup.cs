@@ -17,7 +17,7 @@ public sealed class PreviewReplayPopup : RibbonPopup
 
     public RibbonMenu Menu => menu;
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         // Runs after the base handler each time the popup opens.

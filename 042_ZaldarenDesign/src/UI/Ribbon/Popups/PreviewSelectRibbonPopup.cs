@@ -42,7 +42,7 @@ public class PreviewSelectRibbonPopup : RibbonPopup
         OnPreviewSlideSelected(new PreviewSlideSelectedEventArgs(slide));
     }
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         // Rebuilds or refreshes the gallery on every opening, so the current-slide mark stays up

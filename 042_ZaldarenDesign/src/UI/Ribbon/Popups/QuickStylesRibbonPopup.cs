@@ -114,7 +114,7 @@ public sealed class QuickStylesRibbonPopup : RibbonPopup, IQuickStylesGallery
         this.OnQuickStyleSelected(new QuickStyleEventArgs(quickStyle));
     }
      
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         this.PopulateGallery(); 
         base.OnBeforePopup(e);

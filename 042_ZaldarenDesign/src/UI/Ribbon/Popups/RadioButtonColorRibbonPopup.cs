@@ -19,7 +19,7 @@ public sealed class RadioButtonColorRibbonPopup : ColorRibbonPopup
 
     }
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         // Loads the current radio button colour before the base popup builds its state.
         this.CurrentColor = FormatterContext.RadioButtonColor;

@@ -27,7 +27,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
             Items.Insert(0, languagePopupHeading);
         }
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             base.OnBeforePopup(e);
 

@@ -31,7 +31,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
             }
         }
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             base.OnBeforePopup(e);
 

@@ -76,7 +76,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
 
         public RibbonPopupGallery Gallery => gallery;
 
-        protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
         {
             base.OnBeforePopup(e);
 

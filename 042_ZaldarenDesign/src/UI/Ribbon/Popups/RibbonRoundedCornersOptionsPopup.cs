@@ -30,7 +30,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
             }
         }
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             base.OnBeforePopup(e);
             // Options are refreshed on each opening. The container is non-null from construction
@@ -38,7 +38,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
             container.RefreshOptions();
         }
 
-        protected override bool ShouldClosePopup(int msg)
+        protected internal override bool ShouldClosePopup(int msg)
         {
             // Returning false keeps the popup open for that message. Every other message lets it
             // close as usual.

@@ -46,7 +46,7 @@ public sealed class ShapeAnimationRibbonPopup : RibbonPopup
         this.OnAnimationSelected(new AnimationSelectedEventArgs(animation));
     }
 
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         // Repopulating on every open refreshes the current mark from AnimationContext.

@@ -150,7 +150,7 @@ public sealed class ShapeEffectsRibbonPopup : RibbonPopup, IShapeEffectsRibbonPo
         OnShadowSelected(new ShadowEventArgs(shadowPreset));
     }
 
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         

@@ -148,7 +148,7 @@ public class                ShapeFillRibbonPopup : ColorRibbonPopup
         /// The current fill colour is read again on every open, before the base popup draws its
         /// colours, so the highlighted swatch matches the selection as it is now.
         /// </summary>
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             CurrentColor = GetCurrentColor();
 

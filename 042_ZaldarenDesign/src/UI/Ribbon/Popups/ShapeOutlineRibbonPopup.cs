@@ -94,7 +94,7 @@ public class                ShapeOutlineRibbonPopup : ColorRibbonPopup
         /// <summary>
         /// The outline colour is read again on every open, before the base popup draws its colours.
         /// </summary>
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             CurrentColor = GetCurrentColor();
 

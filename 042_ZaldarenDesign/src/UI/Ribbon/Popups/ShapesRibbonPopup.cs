@@ -157,7 +157,7 @@ public sealed class ShapesRibbonPopup : RibbonPopup, IRibbonGalleryPopup
 
     public RibbonPopupGallery Gallery => gallery;
 
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         PopulateGallery();

@@ -42,7 +42,7 @@ public sealed class SoundVolumeRibbonPopup : RibbonPopup
 
     public RibbonMenu Menu => menu;
 
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
     }

@@ -32,7 +32,7 @@ public sealed class TextAlignRibbonPopup : RibbonPopup
 
     public RibbonMenu Menu => menu;
 
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         PopulateMenu();

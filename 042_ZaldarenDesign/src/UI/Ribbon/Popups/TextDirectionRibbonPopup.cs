@@ -31,7 +31,7 @@ public sealed class TextDirectionRibbonPopup : RibbonPopup
     /// <summary>
     /// The base handler runs first, then the menu is refreshed each time the popup opens.
     /// </summary>
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         PopulateMenu();

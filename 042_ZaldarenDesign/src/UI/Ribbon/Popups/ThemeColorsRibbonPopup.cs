@@ -155,7 +155,7 @@ public sealed class ThemeColorsRibbonPopup : RibbonPopup
         });
     }
     #endregion
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         PopulateGallery();

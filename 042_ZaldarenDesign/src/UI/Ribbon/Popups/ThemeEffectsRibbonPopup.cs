@@ -31,7 +31,7 @@ public sealed class ThemeEffectsRibbonPopup : RibbonPopup
     /// <summary>
     /// Occurs before this popup is poped up.
     /// </summary>
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
 

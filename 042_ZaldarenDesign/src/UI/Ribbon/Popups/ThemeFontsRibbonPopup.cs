@@ -117,7 +117,7 @@ public sealed class ThemeFontsRibbonPopup : RibbonPopup
     /// <summary>
     /// Occurs before this popup is poped up.
     /// </summary>
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
 

@@ -17,7 +17,7 @@ public class TransitionOptionsRibbonPopup : RibbonPopup
     /// </summary>
     private readonly TransitionProperties transitionProperties = new();
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         // Rebuilding here rather than once at construction is what makes the list change when the

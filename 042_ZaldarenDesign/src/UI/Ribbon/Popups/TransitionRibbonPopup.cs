@@ -69,7 +69,7 @@ public sealed class TransitionRibbonPopup : RibbonPopup, ITransitionGallery
 
     private bool _supportswipes = true;
 
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
 

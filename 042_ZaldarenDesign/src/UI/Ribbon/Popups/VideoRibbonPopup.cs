@@ -17,7 +17,7 @@ public sealed class VideoRibbonPopup : RibbonPopup
 
     public RibbonMenu? Menu => menu;
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         // PopulateMenu is called on each opening, so anything it adds must not pile up across

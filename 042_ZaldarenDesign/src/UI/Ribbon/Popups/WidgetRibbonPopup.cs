@@ -21,7 +21,7 @@ public sealed class WidgetRibbonPopup : RibbonPopup
 
     public RibbonMenu? Menu => menu;
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         PopulateMenu();
