@@ -1,4 +1,5 @@
 using System;
+using msclr;
 
 namespace Zaldaren.Replay.Platform
 {
@@ -72,11 +73,6 @@ namespace Zaldaren.Replay.Platform
 		public AudioFrameReference2(AudioFrameReference2 other)
 		{
 			Reset(other.frame);
-		}
-
-		public static implicit operator IAudioFrame(AudioFrameReference2 reference)
-		{
-			return reference.frame;
 		}
 
 		[global::System.Runtime.CompilerServices.SpecialName]
