@@ -13,7 +13,7 @@ using Zaldaren.ThreeSixty.Model;
 
 namespace ElbeLia.Commands;
 
-internal class ChangePictureFromMediaLibraryCommand : Design.Commands.ChangePictureFromMediaLibraryCommand
+internal class ChangePictureFromMediaLibraryCommand : Zaldaren.Design.Commands.ChangePictureFromMediaLibraryCommand
 {
     private IAssetLibraryPresenter assetLibraryPresenter;
 

@@ -58,9 +58,9 @@ namespace ElbeLia.Commands
                 showMessageBox = (bool)values[0];
             }
 
-            if (!showMessageBox || Zaldaren.Windows.Forms.MessageBoxEx.ShowWarning(Storyline.Properties.Resources.DeleteSceneConfirmation, System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
+            if (!showMessageBox || Zaldaren.Windows.Forms.MessageBoxEx.ShowWarning(ElbeLia.Properties.Resources.DeleteSceneConfirmation, System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
             {
-                using (UndoManager.BeginUndoGrouping(Storyline.Properties.Resources.DeleteSpaceScene))
+                using (UndoManager.BeginUndoGrouping(ElbeLia.Properties.Resources.DeleteSpaceScene))
                 {
                     // Removal and clearing of the current scene and slide happen in one undo step,
                     // so nothing stays pointed at the removed scene.

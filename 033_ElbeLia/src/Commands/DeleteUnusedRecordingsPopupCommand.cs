@@ -47,7 +47,7 @@ namespace ElbeLia.Commands
             // Pending slide edits are committed first so the used state reflects them.
             Stage?.SlideView.Commit(commitTimelines: false, force: true);
 
-            if (Zaldaren.Windows.Forms.MessageBoxEx.ShowWarning(Storyline.Properties.Resources.DeleteUnusedRecordingsConfirm, System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
+            if (Zaldaren.Windows.Forms.MessageBoxEx.ShowWarning(ElbeLia.Properties.Resources.DeleteUnusedRecordingsConfirm, System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
             {
                 foreach (var recording in prj.Recordings.AsReadOnly())
                 {

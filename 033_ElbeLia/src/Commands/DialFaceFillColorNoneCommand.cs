@@ -3,9 +3,9 @@ namespace ElbeLia.Commands
     using Zaldaren.Design.Commands.Ribbon;
     using Zaldaren.Design;
     using Zaldaren.Enums;
-    using Storyline.Design.UI.Ribbon;
+    using ElbeLia.Design.UI.Ribbon;
     using ElbeLia.Shapes.Controls;
-    using Storyline.Shapes.Controls.Dials;
+    using ElbeLia.Shapes.Controls.Dials;
     using System.Linq;
 
 

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using ElbeLia.Commands.API;
 using ElbeLia.Properties;
 using ElbeLia.Shared;
 using static ElbeLia.Shared.SR;

@@ -1,5 +1,4 @@
 using Zaldaren.Design;
-using Zaldaren.Design.Commands.FreeForm;
 using ElbeLia.Properties;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;

@@ -1,3 +1,7 @@
+using ElbeLia.Ribbon.Popups;
+using Zaldaren.Windows.Forms.Commands;
+using Zaldaren.Windows.Forms.Ribbon;
+using Zaldaren.Design.Commands;
 namespace ElbeLia.Commands;
 
 /// <summary>

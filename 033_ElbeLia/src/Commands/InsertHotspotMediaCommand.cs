@@ -1,3 +1,4 @@
+using Zaldaren.Design.Commands;
 namespace ElbeLia.Commands;
 
 public sealed class InsertHotspotMediaCommand : BaseCommand

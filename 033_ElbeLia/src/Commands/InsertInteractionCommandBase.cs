@@ -1,3 +1,6 @@
+using ElbeLia.Shapes;
+using Zaldaren.Design;
+using Zaldaren.Design.Commands;
 namespace ElbeLia.Commands;
 
 /// <summary>

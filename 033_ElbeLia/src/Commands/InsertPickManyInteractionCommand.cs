@@ -1,3 +1,5 @@
+using ElbeLia.Shapes;
+using Zaldaren.Design;
 namespace ElbeLia.Commands;
 
 /// <summary>

@@ -1,3 +1,7 @@
+using ElbeLia.Capture.Import;
+using ElbeLia.Capture.Interfaces;
+using Zaldaren.Threading;
+using Zaldaren.Design.Commands;
 namespace ElbeLia.Commands;
 
 public sealed class InsertRecordingCommand : BaseCommand

@@ -1,3 +1,5 @@
+using Zaldaren.Design.Commands;
+using Zaldaren.Enums;
 namespace ElbeLia.Commands;
 
 public class InsertResultSlideCommand : BaseCommand

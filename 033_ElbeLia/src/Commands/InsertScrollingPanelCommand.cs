@@ -1,3 +1,5 @@
+using Zaldaren.Design;
+using Zaldaren.Design.Commands;
 namespace ElbeLia.Commands;
 
 public sealed class InsertScrollingPanelCommand : BaseCommand

@@ -1,3 +1,4 @@
+using Zaldaren.Enums;
 namespace ElbeLia.Commands;
 
 /// <summary>

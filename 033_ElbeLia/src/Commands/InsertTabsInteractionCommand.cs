@@ -2,12 +2,10 @@ using System;
 using Zaldaren.Design;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
-using ElbeLia.Shapes.Simple.ProgressView;
 using ElbeLia.Slides;
 using Zaldaren.Design.Commands;
 using Zaldaren.Collections;
 using Zaldaren.Model;
-using Zaldaren.Model.Shapes.Rules;
 using ElbeLia.Properties;
 
 namespace ElbeLia.Commands

@@ -1,7 +1,5 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Model.Shapes.Rules;
-using ElbeLia.Model.Rules.Interactions;
 using ElbeLia.Properties;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;

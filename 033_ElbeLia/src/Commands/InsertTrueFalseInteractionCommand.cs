@@ -2,7 +2,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Model;
-using ElbeLia.Model.Rules.Interactions;
 using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes;

@@ -4,7 +4,6 @@ using Zaldaren.Design.Commands;
 using ElbeLia.Shapes;
 using ElbeLia.Properties;
 using Zaldaren.Design;
-using ElbeLia.Shapes.ScrollingShapes.Slides;
 
 namespace ElbeLia.Commands
 {

@@ -6,7 +6,6 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Resources;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
-using Zaldaren.Windows.Forms.Ribbon.Galleries.Colors;
 
 namespace ElbeLia.Commands
 {

@@ -5,7 +5,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Resources;
 using ElbeLia.Design.UI.Ribbon;
-using Zaldaren.Windows.Forms.Ribbon.Galleries.Colors;
 
 namespace ElbeLia.Commands
 {

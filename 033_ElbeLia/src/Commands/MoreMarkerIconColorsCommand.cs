@@ -4,7 +4,6 @@ using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Resources;
 using ElbeLia.Design.UI.Ribbon;
 using System;
-using Zaldaren.Windows.Forms.Ribbon.Galleries.Colors;
 
 namespace ElbeLia.Commands
 {

@@ -1,7 +1,6 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
-using Zaldaren.Windows.Forms.Ribbon.Galleries.Colors;
 using System;
 using Zaldaren.Resources;
 using ElbeLia.Design.UI.Ribbon;

@@ -1,7 +1,6 @@
 using Zaldaren.Design.Commands;
 using Zaldaren.Ribbon;
 
-using Zaldaren.Windows.Forms.Config;
 using Zaldaren.Windows.Forms.Ribbon;
 
 namespace ElbeLia.Commands

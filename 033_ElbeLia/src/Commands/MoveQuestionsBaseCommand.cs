@@ -9,9 +9,8 @@ using Zaldaren.Drawing;
 using ElbeLia.Quiz;
 using ElbeLia.UI.Interaction.FormView;
 using ElbeLia.UI.Quiz;
-using Zaldaren.Windows.Accessibility;
-using Zaldaren.Windows.Accessibility.ObjectModel;
 using Zaldaren.Windows.Forms;
+using ElbeLia.Forms.FormView.GridListTranslators;
 
 
 namespace ElbeLia.Commands

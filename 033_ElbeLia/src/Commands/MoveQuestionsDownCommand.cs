@@ -8,8 +8,6 @@ using ElbeLia.Quiz;
 
 using ElbeLia.Shared;
 
-using Zaldaren.Windows.Accessibility;
-using Zaldaren.Windows.Accessibility.ObjectModel;
 using Zaldaren.Windows.Forms;
 using Point = System.Drawing.Point;
 

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Zaldaren.Design.Commands;
 
 using ElbeLia.Shared;
-using Zaldaren.Windows.Accessibility;
-using Zaldaren.Windows.Accessibility.ObjectModel;
 using Zaldaren.Windows.Forms;
 using Point = System.Drawing.Point;
 

@@ -1,8 +1,6 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Text;
 using ElbeLia.Design;
-using ElbeLia.Documents;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
 using Zaldaren.Undo;

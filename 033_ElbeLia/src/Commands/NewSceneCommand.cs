@@ -1,15 +1,11 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.SceneMatching;
 using Zaldaren.Design.UI;
-using Zaldaren.Documents;
 using static Zaldaren.Instances;
 using Zaldaren.Properties;
 using Zaldaren.Resources;
 using ElbeLia.Ribbon.Popups;
-using ElbeLia.SceneMatching;
 using ElbeLia.Design;
-using ElbeLia.Scenes;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;

@@ -42,7 +42,7 @@ namespace ElbeLia.Commands
         {
             get
             {
-                return Storyline.Properties.Resources.InsertFromMediaLibraryCommandText;
+                return ElbeLia.Properties.Resources.InsertFromMediaLibraryCommandText;
             }
         }
 

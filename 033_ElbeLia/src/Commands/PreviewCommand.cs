@@ -14,7 +14,7 @@ namespace ElbeLia.Commands
         {
             get
             {
-                return Storyline.Properties.Resources.PreviewEntireProject;
+                return ElbeLia.Properties.Resources.PreviewEntireProject;
             }
         }
         #endregion

@@ -9,7 +9,6 @@ using Zaldaren.Runtime.Serialization;
 using ElbeLia.Properties;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Instances;
 using Resources = ElbeLia.Properties.Resources;
 
 

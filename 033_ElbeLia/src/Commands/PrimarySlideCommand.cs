@@ -3,7 +3,6 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Resources;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Instances;
 using Resources = ElbeLia.Properties.Resources;
 
 namespace ElbeLia.Commands;

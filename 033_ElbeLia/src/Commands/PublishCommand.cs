@@ -2,7 +2,6 @@ using System.Drawing;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
 using ElbeLia.Publish;
-using Zaldaren.Windows.Forms.Instances;
 using Autofac;
 
 namespace ElbeLia.Commands;
@@ -10,13 +9,13 @@ namespace ElbeLia.Commands;
 /// <summary>
 /// Publishes the story, committing pending edits in the visible view before the dialog opens.
 /// </summary>
-public class PublishCommand : Design.Commands.PublishCommand
+public class PublishCommand : Zaldaren.Design.Commands.PublishCommand
 {
-    protected override Model.IProjectMetadata ProjectMetadata => ProgramState.Story;
+    protected override Zaldaren.Model.IProjectMetadata ProjectMetadata => ProgramState.Story;
 
     protected override Size DialogClientSize => new(700, 725);
 
-    public override Design.Publish.PublishTargets CreatePublishTargets() => ContainerFactoryBase.Container.Resolve<ExPublishTargetsFactory>().Create(ProgramState.Story);
+    public override Zaldaren.Design.Publish.PublishTargets CreatePublishTargets() => ContainerFactoryBase.Container.Resolve<ExPublishTargetsFactory>().Create(ProgramState.Story);
 
     protected override void Commit()
     {

@@ -6,7 +6,6 @@ using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;
-using Zaldaren.Windows.Forms.Instances;
 using Resources = ElbeLia.Properties.Resources;
 
 namespace ElbeLia.Commands;

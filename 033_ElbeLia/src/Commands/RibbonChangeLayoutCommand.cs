@@ -9,7 +9,7 @@ namespace ElbeLia.Commands;
 /// In grid view the layout is applied to the slides chosen in the project view instead of the base
 /// selection.
 /// </summary>
-public sealed class RibbonChangeLayoutCommand : Design.Commands.Ribbon.RibbonChangeLayoutCommand
+public sealed class RibbonChangeLayoutCommand : Zaldaren.Design.Commands.Ribbon.RibbonChangeLayoutCommand
 {
     RibbonChangeLayoutCommand()
     {

@@ -1,33 +1,19 @@
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
-using Zaldaren.Documents;
-using Zaldaren.Extensions;
 using Zaldaren.Resources;
 using ElbeLia.Controls;
-using Zaldaren.ThreeSixty.Model.Documents;
 using Zaldaren.Design;
 using Zaldaren.Resources.Properties;
 using Microsoft.VisualStudio.Threading;
 using ElbeLia.Shapes;
 using Zaldaren.Enums;
-using Zaldaren.ThreeSixty.Model.Wpf;
-using Zaldaren.Repository;
 using Zaldaren.Drawing;
 using Zaldaren.Windows;
 using ElbeLia.Design.UI.Ribbon;
 using Zaldaren.Windows.Forms;
-using ElbeLia.Design.Dialogs;
 using Zaldaren.Wpf;
 using Zaldaren.Collections;
-using Zaldaren.ThreeSixty.Model.Commands;
-using Zaldaren.ThreeSixty.Model.Shapes;
-using Zaldaren.ThreeSixty.Model.Configuration;
-using Zaldaren.ThreeSixty.Model.Remoting;
-using ElbeLia.Documents;
 using System.Drawing.Drawing2D;
-using Zaldaren.Design.Documents;
-using Zaldaren.Design.Extensions;
-using ElbeLia.Shapes.UI;
 
 namespace ElbeLia.Commands
 {

@@ -1,6 +1,5 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands.Ribbon;
-using Zaldaren.Documents;
 using Zaldaren.Resources;
 using ElbeLia.Controls;
 using ElbeLia.Design.UI.Ribbon;

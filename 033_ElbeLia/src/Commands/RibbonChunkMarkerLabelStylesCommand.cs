@@ -1,10 +1,6 @@
-using Zaldaren.ThreeSixty.Model.Questions.Design;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands.Ribbon;
-using ElbeLia.Modules;
-using Zaldaren.ThreeSixty.Model.Modules;
 using Zaldaren.Enums;
-using Zaldaren.ThreeSixty.Model.Commands;
 
 namespace ElbeLia.Commands
 {

@@ -2,19 +2,11 @@ using ElbeLia.Properties;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Controls;
-using Zaldaren.ThreeSixty.Model.Questions.Design;
 using Zaldaren.Design;
-using Zaldaren.Design.Extensions;
 using Zaldaren.Resources;
-using Zaldaren.Design.Documents;
-using Zaldaren.Documents;
-using ElbeLia.Documents;
 using ElbeLia.Controls;
 using ElbeLia.Design.UI.Ribbon;
 using Zaldaren.Design.Commands;
-using ElbeLia.Design.Commands;
-using ElbeLia.Modules;
 
 namespace ElbeLia.Commands
 {

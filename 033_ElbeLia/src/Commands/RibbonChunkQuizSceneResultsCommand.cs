@@ -3,33 +3,17 @@ using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Controls;
-using Zaldaren.ThreeSixty.Model.Questions.Design;
 using Zaldaren.Design;
-using Zaldaren.Design.Extensions;
 using Zaldaren.Resources;
-using Zaldaren.Design.Documents;
-using Zaldaren.Documents;
-using ElbeLia.Documents;
 using ElbeLia.Controls;
 using ElbeLia.Design.UI.Ribbon;
 using Zaldaren.Design.Commands;
-using ElbeLia.Design.Commands;
-using ElbeLia.Modules;
-using Zaldaren.ThreeSixty.Model.Modules;
 using Zaldaren.Enums;
 using Zaldaren.Drawing;
 using Zaldaren.Windows.Forms;
-using Zaldaren.ThreeSixty.Model.ZaldarenDirectory;
-using Zaldaren.ThreeSixty.Model.Commands;
-using Zaldaren.Question;
-using Zaldaren.ThreeSixty.Model.Bookmarks;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Zaldaren.Windows;
-using ElbeLia.Design.Dialogs;
-using Zaldaren.Design.Documents.Design;
-using Zaldaren.Extensions;
 
 namespace ElbeLia.Commands
 {

@@ -1,13 +1,9 @@
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Documents;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Resources;
 using Zaldaren.Design;
-using Zaldaren.Design.Documents.Design;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Extensions;
 using System.Windows.Forms;
-using Zaldaren.Design.Resources;
 using Zaldaren.Design.Properties;
 
 namespace ElbeLia.Commands

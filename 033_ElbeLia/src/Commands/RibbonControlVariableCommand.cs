@@ -1,7 +1,6 @@
 using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.ThreeSixty.Model.Triggers;
 using ElbeLia.Ribbon.Widgets;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Design.Triggers;

@@ -2,7 +2,6 @@ using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.ThreeSixty.Model.Triggers;
 using ElbeLia.Ribbon.Widgets;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Design.Triggers;
@@ -10,7 +9,6 @@ using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
 using Zaldaren.Enums;
 using System.Drawing;
-using Zaldaren.Shapes;
 
 namespace ElbeLia.Commands
 {

@@ -1,7 +1,6 @@
 using ElbeLia.Properties;
 using System;
 using System.Threading.Tasks;
-using Zaldaren.ThreeSixty.Model.Commands;
 using Autofac;
 using Zaldaren.Configuration;
 using Zaldaren.ThreeSixty.Model.InstallerService;

@@ -1,13 +1,10 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
-using Zaldaren.Design.Dialogs;
 using Zaldaren.Enums;
-using Zaldaren.ThreeSixty.Model.Ribbon;
 using Zaldaren.Resources;
 using Zaldaren.Configuration;
 using Zaldaren.Windows.Forms;
-using ElbeLia.Settings;
 using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
 

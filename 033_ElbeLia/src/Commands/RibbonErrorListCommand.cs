@@ -7,7 +7,6 @@ using Zaldaren.Resources;
 using ElbeLia.Properties;
 using Zaldaren.Windows.Forms;
 using System;
-using Zaldaren.Globalization.Translation.Messages;
 using Zaldaren.Model;
 
 namespace ElbeLia.Commands

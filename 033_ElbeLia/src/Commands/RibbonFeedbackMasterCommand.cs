@@ -5,7 +5,6 @@ using ElbeLia.Shared;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
-using Zaldaren.Design.Slides;
 
 namespace ElbeLia.Commands
 {

@@ -1,6 +1,5 @@
 using System;
 using Zaldaren.Design.Commands;
-using ElbeLia.Design.SlideStrip;
 using ElbeLia.Properties;
 using ElbeLia.Ribbon.Widgets;
 using Zaldaren.Windows.Forms;

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands.Ribbon;
-using Zaldaren.Design.Text;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI;
 using static Zaldaren.Instances;
@@ -18,7 +17,7 @@ namespace ElbeLia.Commands
 	/// Hyperlink command that uses the trigger wizard when the project supports triggers and falls
 	/// back to the simple hyperlink options dialog otherwise.
 	/// </summary>
-	public class RibbonHyperlinkCommand : Design.Commands.Ribbon.RibbonHyperlinkCommand
+	public class RibbonHyperlinkCommand : Zaldaren.Design.Commands.Ribbon.RibbonHyperlinkCommand
 	{
 		protected RibbonHyperlinkCommand()
 		{

@@ -1,6 +1,5 @@
 using Zaldaren.Design.Commands;
 using Zaldaren.Ribbon.Items;
-using Zaldaren.Ribbon.QuickAccess;
 using Zaldaren.Windows.Forms.Commands;
 
 namespace ElbeLia.Commands

@@ -1,7 +1,6 @@
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI;
-using ElbeLia.Constants;
 using ElbeLia.Ribbon.Popups;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms.Commands;

@@ -1,6 +1,5 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using ElbeLia.Constants;
 using ElbeLia.Ribbon.Popups;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms.Commands;

@@ -1,12 +1,9 @@
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Export;
-using Zaldaren.Design.Quiz;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Resources;
 using ElbeLia.Ribbon.Popups;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
-using Zaldaren.Workflow;
 using ElbeLia.UI.Quiz;
 using ElbeLia.Forms.QuestionBanks;
 

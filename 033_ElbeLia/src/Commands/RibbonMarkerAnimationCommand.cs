@@ -1,6 +1,5 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Formatting;
 using Zaldaren.Enums;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Resources;

@@ -1,14 +1,12 @@
 using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Formatting;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Enums;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms.Commands;
 using ElbeLia.Design.UI.Ribbon;
-using Zaldaren.ThreeSixty.Design.UI.Ribbon;
 
 namespace ElbeLia.Commands;
 

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Formatting;
-using Zaldaren.Design.Punch;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Ribbon.Items;

@@ -2,14 +2,12 @@ using System;
 using System.Windows.Forms;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Punch;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
-using Zaldaren.Workflow;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Ribbon.Popups;
 

@@ -1,6 +1,5 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Playback;
 using Zaldaren.Resources;
 using Zaldaren.Ribbon.Items;
 using ElbeLia.Design.UI.Ribbon;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Punch;
 using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
@@ -12,7 +11,6 @@ using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
-using Zaldaren.Workflow;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Ribbon.Popups;
 

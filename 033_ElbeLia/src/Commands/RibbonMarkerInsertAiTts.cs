@@ -1,17 +1,11 @@
 using Zaldaren.Design;
-using Zaldaren.Design.Audio;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Configuration.Design.Audio.TextToSpeech;
-using Zaldaren.Design.Export;
-using Zaldaren.Design.Formatting;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Extensions;
 using ElbeLia.Ribbon.Popups;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Windows.Forms.Commands;
-using Zaldaren.Workflow;
 using ElbeLia.Commands.Ai;
 
 namespace ElbeLia.Commands;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Forms;
-using Zaldaren.Design.Punch;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;

@@ -118,7 +118,7 @@ namespace ElbeLia.Commands
             {
                 if (popup == null)
                 {
-                    popup = new Storyline.Ribbon.Popups.MarkerLabelOutlineRibbonPopup("MarkerOutlineColor");
+                    popup = new ElbeLia.Ribbon.Popups.MarkerLabelOutlineRibbonPopup("MarkerOutlineColor");
                     popup.ColorPicked += popup_ColorPicked;
                     popup.WeightSelected += popup_WeightSelected;
                 }

@@ -3,7 +3,6 @@ using Autofac;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
 using Zaldaren.Model;
-using Zaldaren.Model.Extensions;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;

@@ -24,7 +24,7 @@ public sealed class RibbonMouseEnterFrom : BaseCommand, IRibbonPopupCommand
 
     internal RibbonMouseEnterFrom()
     {
-        this.Image = SR.GetSharedImage(Storyline.Shared.SharedImages.MouseEntryAnimation);
+        this.Image = SR.GetSharedImage(ElbeLia.Shared.SharedImages.MouseEntryAnimation);
         this.Events = ProjectEvent.SlideChanged;
         this.QuickAccessKey = "ME";
     }

@@ -1,7 +1,6 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
-using Zaldaren.Design.Serialization;
 using Zaldaren.Resources;
 using ElbeLia.Controls;
 using ElbeLia.Forms;

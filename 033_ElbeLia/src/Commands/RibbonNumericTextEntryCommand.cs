@@ -8,7 +8,6 @@ using ElbeLia.Shapes.Controls;
 using Zaldaren.Windows.Forms;
 using System;
 using System.Windows.Forms;
-using Zaldaren.Design.Shapes.FormatPainter;
 
 namespace ElbeLia.Commands;
 

@@ -1,13 +1,9 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.UI.Ribbon;
-using Zaldaren.Design.UI.Ribbon.Formatter;
 using Zaldaren.Resources;
-using Zaldaren.Runtime.Remoting.ObjectModel;
-using ElbeLia.Editor.Shapes.Player.Zoom;
 using ElbeLia.Forms.ZoomPan;
 using ElbeLia.Properties;
-using ElbeLia.Shapes.ClickToReveal;
 using ElbeLia.Shapes.Controls;
 using Zaldaren.Windows.Forms;
 using RibbonClasses = Zaldaren.Design.Commands.Ribbon;

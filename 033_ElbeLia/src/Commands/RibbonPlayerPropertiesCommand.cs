@@ -1,6 +1,5 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Serialization;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.UI.PlayerProperties;
 using Zaldaren.Resources;

@@ -2,6 +2,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Autofac;
 using System.Linq;
+using Dalretro.Audio;
 
 namespace ElbeLia.Commands
 {
@@ -10,7 +11,7 @@ namespace ElbeLia.Commands
     /// the single selected slide.
     /// </summary>
     public sealed class RibbonPreviewSlideCommand :
-        Design.Commands.Ribbon.RibbonPreviewSlideCommand
+        Zaldaren.Design.Commands.Ribbon.RibbonPreviewSlideCommand
     {
         private bool useCurrentSlide;
 
@@ -29,8 +30,8 @@ namespace ElbeLia.Commands
         private static ISelectedSlidesProvider SelectedSlidesProvider =>
             ContainerFactoryBase.Container.Resolve<ISelectedSlidesProvider>();
 
-        private static Storyline.SelectedItems.SelectedSlidesPlayerContentProvider SelectedSlidesPlayerContentProvider =>
-            ContainerFactoryBase.Container.Resolve<Storyline.SelectedItems.SelectedSlidesPlayerContentProvider>();
+        private static ElbeLia.SelectedItems.SelectedSlidesPlayerContentProvider SelectedSlidesPlayerContentProvider =>
+            ContainerFactoryBase.Container.Resolve<ElbeLia.SelectedItems.SelectedSlidesPlayerContentProvider>();
 
         protected override void OnUpdate()
         {

@@ -18,9 +18,9 @@ namespace ElbeLia.Commands
 
 		#region Properties
 
-		public override string Text => Storyline.Properties.Resources.SlideNewLineSize;
+		public override string Text => ElbeLia.Properties.Resources.SlideNewLineSize;
 
-		public override string ToolTipTitle => Storyline.Properties.Resources.SlideSizeToolTip;
+		public override string ToolTipTitle => ElbeLia.Properties.Resources.SlideSizeToolTip;
 
 		#endregion
 
@@ -31,7 +31,7 @@ namespace ElbeLia.Commands
 			// With no story open, executing does nothing.
 			if (project != null)
 			{
-				SimpleProjectSizeForm.Show(project, Storyline.Properties.Resources.Presentation);
+				SimpleProjectSizeForm.Show(project, ElbeLia.Properties.Resources.Presentation);
 			}
 		}
 

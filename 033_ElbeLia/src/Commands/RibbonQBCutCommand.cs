@@ -22,7 +22,7 @@ namespace ElbeLia.Commands
 
 		#region Properties & Methods
 
-		public override string Text => Storyline.Properties.Resources.Cut;
+		public override string Text => ElbeLia.Properties.Resources.Cut;
 
 		protected override void OnExecute(params object[] values)
 		{

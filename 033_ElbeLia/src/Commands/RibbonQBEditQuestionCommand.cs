@@ -23,9 +23,9 @@ namespace ElbeLia.Commands
 
 		#region Properties
 
-		public override string Text => Storyline.Properties.Resources.AndEditNewLineQuestion;
+		public override string Text => ElbeLia.Properties.Resources.AndEditNewLineQuestion;
 
-		public override string ToolTipTitle => Storyline.Properties.Resources.EditQuestionToolTip;
+		public override string ToolTipTitle => ElbeLia.Properties.Resources.EditQuestionToolTip;
 
 		#endregion
 

@@ -27,9 +27,9 @@ namespace ElbeLia.Commands
 
 		#region Properties
 
-		public override string Text => Storyline.Properties.Resources.QuestionNewLineBanks;
+		public override string Text => ElbeLia.Properties.Resources.QuestionNewLineBanks;
 
-		public override string ToolTipTitle => Storyline.Properties.Resources.QuestionBanksToolTip;
+		public override string ToolTipTitle => ElbeLia.Properties.Resources.QuestionBanksToolTip;
 
 		#endregion
 

@@ -14,7 +14,7 @@ namespace ElbeLia.Commands
 
 		#region Properties
 
-		public override string Text => Storyline.Properties.Resources.QuestionBanks;
+		public override string Text => ElbeLia.Properties.Resources.QuestionBanks;
 
 		#endregion
 	}

@@ -1,6 +1,5 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Rules;
 using Zaldaren.Resources;
 
 namespace ElbeLia.Commands
@@ -21,9 +20,9 @@ namespace ElbeLia.Commands
 
 		#region Properties
 
-		public override string Text => Storyline.Properties.Resources.RandomizeNewlineGroup;
+		public override string Text => ElbeLia.Properties.Resources.RandomizeNewlineGroup;
 
-		public override string ToolTipTitle => Storyline.Properties.Resources.RandomizeGroupToolTip;
+		public override string ToolTipTitle => ElbeLia.Properties.Resources.RandomizeGroupToolTip;
 
 		#endregion
 

@@ -22,7 +22,7 @@ namespace ElbeLia.Commands
 
         #region Properties
 
-        public override string Text => Storyline.Properties.Resources.RedockAllNewLineWindows;
+        public override string Text => ElbeLia.Properties.Resources.RedockAllNewLineWindows;
 
         public override string ToolTipTitle => ZaldarenResources.RedockAllWindowsToolTip;
 

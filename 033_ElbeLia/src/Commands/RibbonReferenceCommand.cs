@@ -33,9 +33,9 @@ namespace ElbeLia.Commands
 
         #region Properties
 
-        public override string Text => Storyline.Properties.Resources.Reference;
+        public override string Text => ElbeLia.Properties.Resources.Reference;
 
-        public override string ToolTipTitle => Storyline.Properties.Resources.ReferenceToolTip;
+        public override string ToolTipTitle => ElbeLia.Properties.Resources.ReferenceToolTip;
 
         #endregion
 
@@ -141,9 +141,9 @@ namespace ElbeLia.Commands
                         {
                             // Slide number variables use their own insert path and skip normal
                             // reference text.
-                            if (Storyline.SlideNumbers.SlideNumberVariables.Contains(initialSelectedVariableGuid))
+                            if (ElbeLia.SlideNumbers.SlideNumberVariables.Contains(initialSelectedVariableGuid))
                             {
-                                Commands.SlideNumberCommands.RibbonInsertSlideNumberCommand.InsertReference(initialSelectedVariableGuid, Storyline.Properties.Resources.Reference, false);
+                                Commands.SlideNumberCommands.RibbonInsertSlideNumberCommand.InsertReference(initialSelectedVariableGuid, ElbeLia.Properties.Resources.Reference, false);
                                 return;
                             }
 
@@ -234,7 +234,7 @@ namespace ElbeLia.Commands
             using (var view = ContainerFactoryBase.Container.Resolve<IVariablesView>())
             {
                 var item = Design.ProjectProvider.Current.Variables.FirstOrDefault(variable => variable.Guid == initialSelectedVariableGuid);
-                var result = view.ShowAddReferenceDialog(MainForm, item == null ? Storyline.Properties.Resources.References : Storyline.Properties.Resources.ReplaceReference, item, out selectedGuid);
+                var result = view.ShowAddReferenceDialog(MainForm, item == null ? ElbeLia.Properties.Resources.References : ElbeLia.Properties.Resources.ReplaceReference, item, out selectedGuid);
                 if (result != System.Windows.Forms.DialogResult.OK)
                     return false;
 

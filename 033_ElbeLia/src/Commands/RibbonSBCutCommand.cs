@@ -11,7 +11,7 @@ namespace ElbeLia.Commands
             QuickAccessKey = "X";
         }
 
-        public override string Text => Storyline.Properties.Resources.Cut;
+        public override string Text => ElbeLia.Properties.Resources.Cut;
 
         /// <summary>
         /// The values are not passed on, so the base gets an empty array.

@@ -1,11 +1,9 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Scraps;
 using ElbeLia.Forms;
 using ElbeLia.Properties;
 using ElbeLia.Shared;
 using ElbeLia.Storyboard;
-using Zaldaren.Windows.Forms.ClassicMenus;
 
 namespace ElbeLia.Commands;
 

@@ -2,7 +2,6 @@ using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Resources;
-using Zaldaren.Scraps;
 using ElbeLia.Properties;
 using ElbeLia.Storyboard;
 

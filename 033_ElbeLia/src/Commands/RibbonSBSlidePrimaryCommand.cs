@@ -1,7 +1,6 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Resources;
-using Zaldaren.Scraps;
 using ElbeLia.Properties;
 using ElbeLia.Shared;
 

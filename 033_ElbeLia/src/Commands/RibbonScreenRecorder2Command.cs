@@ -9,7 +9,6 @@ using ElbeLia.Properties;
 using ElbeLia.Ribbon.Popups;
 using ElbeLia.ScreenRecorder2;
 using ElbeLia.Shared;
-using ElbeLia.UserControls;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 using Serilog;

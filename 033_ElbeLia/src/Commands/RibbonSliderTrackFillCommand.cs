@@ -7,17 +7,14 @@ using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Drawing;
 using ElbeLia.Design.UI.Ribbon;
 using Zaldaren.Windows.Forms.Commands;
-using Zaldaren.Windows.Forms.CommandBase;
 using Zaldaren.Windows.Forms.Ribbon;
 using System;
 using System.Drawing;
-using Zaldaren.Ribbon.Formatters;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Design.UI.Ribbon;
 using ElbeLia.Ribbon.Popups;
-using ElbeLia.Design.UI.Dock.Windows;
 
 public sealed class RibbonSliderTrackFillCommand : RibbonShapeBaseCommand, IRibbonPopupCommand
 {

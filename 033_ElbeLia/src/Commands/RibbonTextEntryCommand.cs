@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using ElbeLia.Shapes.Controls;
-using ElbeLia.Stages;
 
 namespace ElbeLia.Commands;
 
@@ -11,7 +10,7 @@ namespace ElbeLia.Commands;
 /// Ribbon toggle that arms the stage for placing a text-entry field on the current slide; it stays
 /// checked only while the stage waits for the placement.
 /// </summary>
-public sealed class RibbonTextEntryCommand : Design.Commands.Ribbon.RibbonTextEntryCommand
+public sealed class RibbonTextEntryCommand : Zaldaren.Design.Commands.Ribbon.RibbonTextEntryCommand
 {
     private RibbonTextEntryCommand()
     {

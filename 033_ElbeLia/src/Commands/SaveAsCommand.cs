@@ -18,6 +18,7 @@ namespace ElbeLia.Commands
     using CloudManager;
     using Overrides;
     using ThreeSixty.Model.CloudManager;
+    using MessagePack;
 
     /// <summary>
     /// Initiates the File menu, Save As command in ElbeLia.

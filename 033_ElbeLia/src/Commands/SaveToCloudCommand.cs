@@ -27,6 +27,7 @@ namespace ElbeLia.Commands
     using Overrides;
     using Properties;
     using Serilog;
+    using ElbeLia.CloudManager;
 
     /// <summary>
     /// Saves the open project to an Zaldaren 360 cloud project, so it is stored there

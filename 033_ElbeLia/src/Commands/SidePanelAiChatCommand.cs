@@ -1,6 +1,5 @@
 using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.UI.Views;
 using Zaldaren.Enums;
 using ElbeLia.AI.Chat.UI.ViewModel;
 using ElbeLia.Forms;

@@ -4,7 +4,6 @@ using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using ElbeLia.Engagement;
-using ElbeLia.Extensions;
 using static Zaldaren.Design.Properties.Resources;
 
 namespace ElbeLia.Commands;

@@ -1,7 +1,6 @@
 using Zaldaren.Enums;
 using Zaldaren.Threading;
 
-using ElbeLia.Story;
 using ElbeLia.Capture.Import;
 using ElbeLia.Capture.Interfaces;
 using Zaldaren.Design;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using JetBrains.Annotations;
-using Zaldaren.App.Context.Undo;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.UI.SlideLayers;

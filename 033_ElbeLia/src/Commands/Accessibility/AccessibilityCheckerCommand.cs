@@ -2,20 +2,14 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Zaldaren.Api;
 using Zaldaren.Design.AccessibilityChecker;
 using Zaldaren.Design.AccessibilityChecker.ViewModel;
-using Zaldaren.Design.AppStates;
 using Zaldaren.Design.BulkOperation.Contracts;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.ErrorList.Issues;
-using Zaldaren.Design.Forms;
-using Zaldaren.Logging;
-using Zaldaren.PlatformServices;
 using Zaldaren.Configuration;
 using Zaldaren.Configuration.Subscriptions;
 using ElbeLia;
-using ElbeLia.Api;
 using ElbeLia.Engagement;
 using ElbeLia.Forms;
 using ElbeLia.Shared;
@@ -23,6 +17,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Design;
 using Microsoft.VisualStudio.Threading;
 using SerilogTracing;
+using Zaldaren.Design.ErrorList.ViewModel;
 
 namespace ElbeLia.Commands.Accessibility;
 

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
-using ElbeLia.Ai.ThreeDObjects.View;
 using ElbeLia.Properties;
 
 namespace ElbeLia.Commands.Ai;

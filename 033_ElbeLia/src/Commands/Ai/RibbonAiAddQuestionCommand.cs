@@ -1,9 +1,6 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.UI.Commands;
 using ElbeLia.AI;
-using ElbeLia.AI.Commands;
-using ElbeLia.AI.Commands.View.QuestionAnswers;
 using ElbeLia.AI.Chat.Agents;
 using ElbeLia.Properties;
 using ElbeLia.Shared;

@@ -3,7 +3,6 @@ using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using ElbeLia.AI.Chat.UI.ViewModel;
-using ElbeLia.Ai.QuizMagicImport.Service;
 using ElbeLia.Ai.QuizMagicImport.View;
 using ElbeLia.Engagement;
 using ElbeLia.Forms;

@@ -23,7 +23,7 @@ namespace ElbeLia.Commands.AiAvatars
             && Features.AiAssistantSubscription.IsAvailable()
             && Features.DiagnosticCommands.IsAvailable();
 
-        public static Design.Shapes.AiAvatars.IAiAvatarShape? SelectedAvatar
+        public static Zaldaren.Design.Shapes.AiAvatars.IAiAvatarShape? SelectedAvatar
         {
             get
             {
@@ -109,7 +109,7 @@ namespace ElbeLia.Commands.AiAvatars
 
         private static RibbonMenuItem CreateFailureItem(
             string text,
-            Design.Shapes.AiAvatars.AiAvatarFailureKind failureKind)
+            Zaldaren.Design.Shapes.AiAvatars.AiAvatarFailureKind failureKind)
         {
             return new RibbonMenuItem(new RibbonSimulateAiAvatarCommand(
                 text,

@@ -63,7 +63,7 @@ namespace ElbeLia.Commands.AiAvatars
         /// Plain videos are always eligible. An avatar video is eligible only once it has a video
         /// asset, so one still generating is excluded.
         /// </summary>
-        private static Design.Shapes.Controls.Video? VideoToReplace
+        private static Zaldaren.Design.Shapes.Controls.Video? VideoToReplace
         {
             get
             {

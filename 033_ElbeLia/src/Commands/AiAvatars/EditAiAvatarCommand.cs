@@ -71,7 +71,7 @@ namespace ElbeLia.Commands.AiAvatars
         /// Returns null when there is no media, so the dialog opens without seed data.
         /// </summary>
         private static string? BuildInitialAvatarDataJson(
-            Design.Ai.Avatars.IAiAvatarMedia? avatarMedia,
+            Zaldaren.Design.Ai.Avatars.IAiAvatarMedia? avatarMedia,
             Translation.ILanguage? displayLanguage,
             Translation.ILanguages? languages)
         {

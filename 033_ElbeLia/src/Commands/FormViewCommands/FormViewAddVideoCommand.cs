@@ -3,10 +3,8 @@ using System.Windows.Forms;
 
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Design;
-using Zaldaren.Design.AssetMessages;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
-using Zaldaren.Design.UI.Helpers;
 using Zaldaren.Resources;
 using ElbeLia.AssetLibrary.Commands;
 using ElbeLia.Commands.TabCommands;
@@ -94,7 +92,7 @@ namespace ElbeLia.Commands.FormViewCommands
 		/// <summary>
 		/// Sends the new asset off for alt-text suggestions; a video with no asset sends nothing.
 		/// </summary>
-		private static void DispatchAiAltTextSuggestions(Design.Shapes.Controls.IVideoShape video)
+		private static void DispatchAiAltTextSuggestions(Zaldaren.Design.Shapes.Controls.IVideoShape video)
 		{
 			var asset = video.Asset;
 			if (asset == null)

@@ -1,4 +1,3 @@
-using Zaldaren.Design.UI.Helpers;
 using Zaldaren.Resources;
 using ElbeLia.Properties;
 using Zaldaren.Windows.Forms;

@@ -1,8 +1,6 @@
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
-using Zaldaren.Design.Images;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.UI.Helpers;
 using Zaldaren.Model;
 using Zaldaren.Resources;
 using ElbeLia.Commands.TabCommands;

@@ -2,7 +2,6 @@ namespace ElbeLia.Commands.FormViewCommands;
 
 using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
-using ElbeLia.Commands.ImageCommands;
 using Zaldaren.Windows.Forms.Ribbon;
 
 /// <summary>
@@ -37,7 +36,7 @@ internal sealed class FormViewMediaRibbonPopup : RibbonPopup
         Items.Add(menu);
     }
 
-    protected override void OnBeforePopup(Ribbon.BeforePopupEventArgs e)
+    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         PopulateMenu();

@@ -5,7 +5,6 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Resources;
 using ElbeLia.Commands.TabCommands;
 using ElbeLia.Properties;
-using Zaldaren.Windows.Forms.CommandBase;
 using System.Diagnostics.CodeAnalysis;
 
 /// <summary>

@@ -6,7 +6,6 @@ using Zaldaren.Design.Commands.Ribbon;
 using ElbeLia.Commands.TabCommands;
 using ElbeLia.Properties;
 using ElbeLia.Shapes.Interactions;
-using Zaldaren.Windows.Forms.CommandBase;
 using static Zaldaren.Design.Commands.Ribbon.RibbonChunk;
 
 /// <summary>

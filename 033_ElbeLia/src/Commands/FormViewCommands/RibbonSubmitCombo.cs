@@ -1,6 +1,5 @@
 using System;
 using Zaldaren.Enums;
-using Zaldaren.ObjectModel;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Items;
 using ElbeLia.Commands.TabCommands;

@@ -1,7 +1,6 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Localization;
-using Zaldaren.Design.Models;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
 

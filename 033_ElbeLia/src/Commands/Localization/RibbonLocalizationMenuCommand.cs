@@ -4,7 +4,6 @@ using System.Linq;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Localization;
-using Zaldaren.Globalization.Translation.Messages;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms.Ribbon;
 using ElbeLia.Properties;
@@ -66,7 +65,7 @@ namespace ElbeLia.Commands.Localization
 
         private readonly RibbonStripLayout localizationStripLayout = new()
         { LayoutDirection = Ribbon.LayoutDirection.RightToLeft };
-        private readonly Ribbon.Items.Menuing.Menu actionsMenu = new() { DrawMargin = false };
+        private readonly Zaldaren.Ribbon.Items.Menuing.Menu actionsMenu = new() { DrawMargin = false };
         private readonly RibbonLocalizationHelpMenu helpMenu = new() { DrawMargin = false };
         private readonly RibbonMenuSeparator helpMenuSeparator = new(47, 1);
         private readonly RibbonLanguagesMenu languagesMenu = new()
@@ -321,25 +320,25 @@ namespace ElbeLia.Commands.Localization
             translationDetailsLabel.Visible = true;
         }
 
-        private readonly Ribbon.Items.Menuing.Menu sourceLanguagesMenu = new() { DrawMargin = false };
-        private readonly Ribbon.Items.Menuing.Menu translationLanguagesMenu = new() { DrawMargin = false };
-        private readonly Ribbon.Items.Menuing.Menu publishedToReviewLanguagesMenu = new() { DrawMargin = false };
-        private readonly Ribbon.Items.Menuing.Menu inReviewLanguagesMenu = new() { DrawMargin = false };
-        private readonly Ribbon.Items.Menuing.Menu reviewCompleteLanguagesMenu = new() { DrawMargin = false };
+        private readonly Zaldaren.Ribbon.Items.Menuing.Menu sourceLanguagesMenu = new() { DrawMargin = false };
+        private readonly Zaldaren.Ribbon.Items.Menuing.Menu translationLanguagesMenu = new() { DrawMargin = false };
+        private readonly Zaldaren.Ribbon.Items.Menuing.Menu publishedToReviewLanguagesMenu = new() { DrawMargin = false };
+        private readonly Zaldaren.Ribbon.Items.Menuing.Menu inReviewLanguagesMenu = new() { DrawMargin = false };
+        private readonly Zaldaren.Ribbon.Items.Menuing.Menu reviewCompleteLanguagesMenu = new() { DrawMargin = false };
         private readonly RibbonMenuSeparator projectLanguagesSeparator = new(47, 1);
-        private readonly Ribbon.Items.Label sourceLanguageLabel = new()
+        private readonly Zaldaren.Ribbon.Items.Label sourceLanguageLabel = new()
         { Text = BoldRibbonText(Wpf.Properties.Resources.SourceLanguage), Padding = new WidgetEdges(7, 5, 0, 5) };
-        private readonly Ribbon.Items.Label translationsLanguagesLabel = new()
+        private readonly Zaldaren.Ribbon.Items.Label translationsLanguagesLabel = new()
         { Text = BoldRibbonText(Wpf.Properties.Resources.Translations), Padding = new WidgetEdges(7, 5, 0, 5) };
-        private readonly Ribbon.Items.Label translationDetailsLabel = new()
+        private readonly Zaldaren.Ribbon.Items.Label translationDetailsLabel = new()
         {
             Text = Wpf.Properties.Resources.Details,
             Padding = new WidgetEdges(160, 5, 0, 5),
             Visible = false
         };
-        private readonly Ribbon.Items.Label publishedToReviewLabel = new() { Text = BoldRibbonText(Wpf.Properties.Resources.PublishedToReview), Padding = new WidgetEdges(7, 5, 0, 5) };
-        private readonly Ribbon.Items.Label inReviewLabel = new() { Text = BoldRibbonText(Wpf.Properties.Resources.InReview), Padding = new WidgetEdges(7, 5, 0, 5) };
-        private readonly Ribbon.Items.Label completedLabel = new() { Text = BoldRibbonText(Wpf.Properties.Resources.ReviewComplete), Padding = new WidgetEdges(7, 5, 0, 5) };
+        private readonly Zaldaren.Ribbon.Items.Label publishedToReviewLabel = new() { Text = BoldRibbonText(Wpf.Properties.Resources.PublishedToReview), Padding = new WidgetEdges(7, 5, 0, 5) };
+        private readonly Zaldaren.Ribbon.Items.Label inReviewLabel = new() { Text = BoldRibbonText(Wpf.Properties.Resources.InReview), Padding = new WidgetEdges(7, 5, 0, 5) };
+        private readonly Zaldaren.Ribbon.Items.Label completedLabel = new() { Text = BoldRibbonText(Wpf.Properties.Resources.ReviewComplete), Padding = new WidgetEdges(7, 5, 0, 5) };
 
         /// <summary>
         /// Text wrapped in '#' characters is used by these labels as the bold marker.

@@ -49,7 +49,7 @@ public class EditMathEquationCommand : MathEquationCommand
         Enabled = visible;
     }
 
-    protected override void UpdateWithEquationData(Storyline.MathEquations.ViewModel.EquationData equationData, String svg)
+    protected override void UpdateWithEquationData(ElbeLia.MathEquations.ViewModel.EquationData equationData, String svg)
     {
         var equation = DesiredEquation;
         // Size is read before the replacement so the new shape can be scaled to fit the old

@@ -16,9 +16,9 @@ namespace ElbeLia.Commands.MathEquations;
 /// </summary>
 public class RibbonAddMathEquationCommand : MathEquationCommand
 {
-    public override String Text => Storyline.Properties.Resources.AddMathEquationCommandText;
+    public override String Text => ElbeLia.Properties.Resources.AddMathEquationCommandText;
 
-    public override String ToolTipTitle => Storyline.Properties.Resources.AddMathEquationCommandToolTip;
+    public override String ToolTipTitle => ElbeLia.Properties.Resources.AddMathEquationCommandToolTip;
 
     protected override Boolean IsReplacing => false;
 
@@ -30,7 +30,7 @@ public class RibbonAddMathEquationCommand : MathEquationCommand
         Image = StockResources.GetSharedImage(StockImages.BigAddMath);
     }
 
-    protected override void UpdateWithEquationData(Storyline.MathEquations.ViewModel.EquationData equationData, String svg)
+    protected override void UpdateWithEquationData(ElbeLia.MathEquations.ViewModel.EquationData equationData, String svg)
     {
         using (var undo = UndoManager.BeginUndoGrouping(Properties.Resources.MathExpressionInsertExpressionTransactionName))
         {

@@ -17,7 +17,7 @@ public sealed class OpenItemCommand : FileMenuSubmenuCommand
 {
     public OpenItemCommand()
         : base(
-            Storyline.Properties.Resources.FileMenuOpenHeading,
+            ElbeLia.Properties.Resources.FileMenuOpenHeading,
             () =>
             [
                 Command.GetCommand<OpenLocalProjectCommand>(),

@@ -16,7 +16,7 @@ public sealed class SaveAsItemCommand : FileMenuSubmenuCommand
 {
     public SaveAsItemCommand()
         : base(
-            Storyline.Properties.Resources.FileMenuSaveAsHeading,
+            ElbeLia.Properties.Resources.FileMenuSaveAsHeading,
             () =>
             [
                 Command.GetCommand<SaveAsLocalProjectCommand>(),

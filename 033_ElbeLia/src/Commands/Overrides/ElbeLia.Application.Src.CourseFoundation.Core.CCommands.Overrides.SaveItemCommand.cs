@@ -10,7 +10,7 @@ namespace ElbeLia.Commands.Overrides;
 /// File-menu Save item. It always stays visible and passes the save to SaveCommand, so the cloud
 /// routing is shared.
 /// </summary>
-public sealed class SaveItemCommand : Design.Commands.BaseCommand
+public sealed class SaveItemCommand : Zaldaren.Design.Commands.BaseCommand
 {
     private static readonly Image CloudImage = StockResources.GetSharedImage(StockImages.SaveToCloud16x16);
 

@@ -6,7 +6,7 @@ namespace ElbeLia.Commands.Overrides
     /// Adds no behaviour of its own; it places the inherited command under this application's
     /// command namespace.
     /// </summary>
-    public sealed class RibbonSoundFromFileCommand : Design.Commands.Ribbon.RibbonSoundFromFileCommand
+    public sealed class RibbonSoundFromFileCommand : Zaldaren.Design.Commands.Ribbon.RibbonSoundFromFileCommand
     {
     }
 }

@@ -15,9 +15,9 @@ internal sealed class RibbonIncludeInSlideCountsCommand : RibbonInsertSlideNumbe
 {
     public static readonly RibbonIncludeInSlideCountsCommand Instance = new();
 
-    public override string Text => Storyline.Properties.Resources.ExcludeSlides;
+    public override string Text => ElbeLia.Properties.Resources.ExcludeSlides;
 
-    public override string ToolTipTitle => Storyline.Properties.Resources.RibbonExcludeSlidesToolTip;
+    public override string ToolTipTitle => ElbeLia.Properties.Resources.RibbonExcludeSlidesToolTip;
 
     private RibbonIncludeInSlideCountsCommand()
     {

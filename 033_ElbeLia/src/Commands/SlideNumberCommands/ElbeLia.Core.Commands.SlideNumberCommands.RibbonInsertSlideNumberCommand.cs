@@ -21,14 +21,14 @@ internal class RibbonInsertSlideNumberCommand : BaseCommand, IRibbonPopupCommand
 {
     private RibbonPopup popup;
 
-    public override string Text => Storyline.Properties.Resources.SlideNumber;
+    public override string Text => ElbeLia.Properties.Resources.SlideNumber;
 
     public override string ToolTipTitle =>
-        SlideNumbersMode == Storyline.SlideNumbers.SlideNumbersMode.Project
-            ? Storyline.Properties.Resources.RibbonInsertSlideNumberInProjectToolTip
-            : Storyline.Properties.Resources.RibbonInsertSlideNumberInMenuToolTip;
+        SlideNumbersMode == ElbeLia.SlideNumbers.SlideNumbersMode.Project
+            ? ElbeLia.Properties.Resources.RibbonInsertSlideNumberInProjectToolTip
+            : ElbeLia.Properties.Resources.RibbonInsertSlideNumberInMenuToolTip;
 
-    protected virtual string TransactionName => Storyline.Properties.Resources.SlideNumberTransactionName;
+    protected virtual string TransactionName => ElbeLia.Properties.Resources.SlideNumberTransactionName;
 
     protected virtual SlideNumbers.SlideNumbersMode SlideNumbersMode
     {
@@ -50,7 +50,7 @@ internal class RibbonInsertSlideNumberCommand : BaseCommand, IRibbonPopupCommand
     }
 
     protected virtual Guid VariableGuid =>
-        SlideNumbersMode == Storyline.SlideNumbers.SlideNumbersMode.Project
+        SlideNumbersMode == ElbeLia.SlideNumbers.SlideNumbersMode.Project
             ? SlideNumbers.SlideNumberVariables.ProjectSlideNumberVariableGuid
             : SlideNumbers.SlideNumberVariables.MenuSlideNumberVariableGuid;
 

@@ -17,7 +17,7 @@ internal sealed class RibbonInsertSlideNumberDialogCommand : RibbonInsertSlideNu
 
     public override string Text => Resources.Properties.Resources.MoreDotDotDot;
 
-    public override string ToolTipTitle => Storyline.Properties.Resources.SlideNumberDialogToolTip;
+    public override string ToolTipTitle => ElbeLia.Properties.Resources.SlideNumberDialogToolTip;
 
     protected override Guid VariableGuid => variableGuid;
 

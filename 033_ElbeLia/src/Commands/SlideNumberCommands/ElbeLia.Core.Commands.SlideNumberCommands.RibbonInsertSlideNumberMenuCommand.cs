@@ -11,18 +11,18 @@ namespace ElbeLia.Commands.SlideNumberCommands;
 internal class RibbonInsertSlideNumberMenuCommand : RibbonInsertSlideNumberCommand
 {
     public override string Text =>
-        SlideNumbersMode == Storyline.SlideNumbers.SlideNumbersMode.Project
-            ? Storyline.Properties.Resources.SlideNumberInProject
-            : Storyline.Properties.Resources.SlideNumberInMenu;
+        SlideNumbersMode == ElbeLia.SlideNumbers.SlideNumbersMode.Project
+            ? ElbeLia.Properties.Resources.SlideNumberInProject
+            : ElbeLia.Properties.Resources.SlideNumberInMenu;
 
     public override string ToolTipTitle =>
-        SlideNumbersMode == Storyline.SlideNumbers.SlideNumbersMode.Project
-            ? Storyline.Properties.Resources.RibbonSlideNumberInProjectToolTip
-            : Storyline.Properties.Resources.RibbonSlideNumberInMenuToolTip;
+        SlideNumbersMode == ElbeLia.SlideNumbers.SlideNumbersMode.Project
+            ? ElbeLia.Properties.Resources.RibbonSlideNumberInProjectToolTip
+            : ElbeLia.Properties.Resources.RibbonSlideNumberInMenuToolTip;
 
     public RibbonInsertSlideNumberMenuCommand()
     {
         // Its subclasses replace this image with their own.
-        Image = Storyline.Properties.Resources.SlideNumber16x16;
+        Image = ElbeLia.Properties.Resources.SlideNumber16x16;
     }
 }

@@ -11,27 +11,27 @@ namespace ElbeLia.Commands.SlideNumberCommands;
 internal sealed class RibbonInsertSlidesViewedCommand : RibbonInsertSlideNumberMenuCommand
 {
     public override string Text =>
-        SlideNumbersMode == Storyline.SlideNumbers.SlideNumbersMode.Project
-            ? Storyline.Properties.Resources.SlidesViewedInCourse
-            : Storyline.Properties.Resources.SlidesViewedInMenu;
+        SlideNumbersMode == ElbeLia.SlideNumbers.SlideNumbersMode.Project
+            ? ElbeLia.Properties.Resources.SlidesViewedInCourse
+            : ElbeLia.Properties.Resources.SlidesViewedInMenu;
 
     public override string ToolTipTitle =>
-        SlideNumbersMode == Storyline.SlideNumbers.SlideNumbersMode.Project
-            ? Storyline.Properties.Resources.SlidesViewedInCourseToolTip
-            : Storyline.Properties.Resources.SlidesViewedInMenuToolTip;
+        SlideNumbersMode == ElbeLia.SlideNumbers.SlideNumbersMode.Project
+            ? ElbeLia.Properties.Resources.SlidesViewedInCourseToolTip
+            : ElbeLia.Properties.Resources.SlidesViewedInMenuToolTip;
 
     /// <summary>
     /// One transaction name is used in both modes.
     /// </summary>
-    protected override string TransactionName => Storyline.Properties.Resources.SlidesViewedInCourseTransactionName;
+    protected override string TransactionName => ElbeLia.Properties.Resources.SlidesViewedInCourseTransactionName;
 
     protected override Guid VariableGuid =>
-        SlideNumbersMode == Storyline.SlideNumbers.SlideNumbersMode.Project
+        SlideNumbersMode == ElbeLia.SlideNumbers.SlideNumbersMode.Project
             ? SlideNumbers.SlideNumberVariables.ProjectSlidesViewedVariableGuid
             : SlideNumbers.SlideNumberVariables.MenuSlidesViewedVariableGuid;
 
     public RibbonInsertSlidesViewedCommand()
     {
-        Image = Storyline.Properties.Resources.ViewedSlides16x16;
+        Image = ElbeLia.Properties.Resources.ViewedSlides16x16;
     }
 }

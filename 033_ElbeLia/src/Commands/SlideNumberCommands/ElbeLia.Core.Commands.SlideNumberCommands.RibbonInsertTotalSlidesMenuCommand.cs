@@ -11,27 +11,27 @@ namespace ElbeLia.Commands.SlideNumberCommands;
 internal sealed class RibbonInsertTotalSlidesMenuCommand : RibbonInsertSlideNumberMenuCommand
 {
     public override string Text =>
-        SlideNumbersMode == Storyline.SlideNumbers.SlideNumbersMode.Project
-            ? Storyline.Properties.Resources.TotalSlidesInCourse
-            : Storyline.Properties.Resources.TotalSlidesInMenu;
+        SlideNumbersMode == ElbeLia.SlideNumbers.SlideNumbersMode.Project
+            ? ElbeLia.Properties.Resources.TotalSlidesInCourse
+            : ElbeLia.Properties.Resources.TotalSlidesInMenu;
 
     public override string ToolTipTitle =>
-        SlideNumbersMode == Storyline.SlideNumbers.SlideNumbersMode.Project
-            ? Storyline.Properties.Resources.TotalSlidesInCourseToolTip
-            : Storyline.Properties.Resources.TotalSlidesInMenuToolTip;
+        SlideNumbersMode == ElbeLia.SlideNumbers.SlideNumbersMode.Project
+            ? ElbeLia.Properties.Resources.TotalSlidesInCourseToolTip
+            : ElbeLia.Properties.Resources.TotalSlidesInMenuToolTip;
 
     /// <summary>
     /// One transaction name is used in both modes.
     /// </summary>
-    protected override string TransactionName => Storyline.Properties.Resources.TotalSlidesInCourseTransactionName;
+    protected override string TransactionName => ElbeLia.Properties.Resources.TotalSlidesInCourseTransactionName;
 
     protected override Guid VariableGuid =>
-        SlideNumbersMode == Storyline.SlideNumbers.SlideNumbersMode.Project
+        SlideNumbersMode == ElbeLia.SlideNumbers.SlideNumbersMode.Project
             ? SlideNumbers.SlideNumberVariables.ProjectTotalSlidesVariableGuid
             : SlideNumbers.SlideNumberVariables.MenuTotalSlidesVariableGuid;
 
     public RibbonInsertTotalSlidesMenuCommand()
     {
-        Image = Storyline.Properties.Resources.TotalSlideCount16x16;
+        Image = ElbeLia.Properties.Resources.TotalSlideCount16x16;
     }
 }

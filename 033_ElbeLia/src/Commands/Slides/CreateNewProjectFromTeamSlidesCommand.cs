@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using Autofac;
 using Configuration;
 using ContentLibrary.View;
-using Design.Commands;
+using Zaldaren.Design.Commands;
 using Properties;
 using TeamSlides;
 

@@ -3,7 +3,7 @@ namespace ElbeLia.Commands.Slides;
 using Autofac;
 using Configuration;
 using Design;
-using Design.Commands;
+using Zaldaren.Design.Commands;
 using TeamSlides;
 
 /// <summary>

@@ -5,8 +5,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
 using Configuration;
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 using Properties;
 using TeamSlides;
 

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
 using Configuration;
-using Design.Commands;
+using Zaldaren.Design.Commands;
 using Properties;
 using TeamSlides;
 

@@ -6,7 +6,7 @@ namespace ElbeLia.Commands.Slides;
 
 internal sealed class RibbonChunkQuizzingCommand : RibbonChunkCommand
 {
-    public override string Text => Storyline.Properties.Resources.Quizzing;
+    public override string Text => ElbeLia.Properties.Resources.Quizzing;
 
     private RibbonChunkQuizzingCommand()
     {

@@ -7,7 +7,7 @@ namespace ElbeLia.Commands.Slides;
 internal sealed class RibbonChunkScreenRecordingCommand
     : RibbonChunkCommand
 {
-    public override string Text => Storyline.Properties.Resources.Record;
+    public override string Text => ElbeLia.Properties.Resources.Record;
 
     private RibbonChunkScreenRecordingCommand()
     {

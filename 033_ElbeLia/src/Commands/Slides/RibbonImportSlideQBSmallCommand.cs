@@ -8,7 +8,7 @@ namespace ElbeLia.Commands.Slides;
 /// </summary>
 internal sealed class RibbonImportSlideQBSmallCommand : RibbonImportSlideQBCommand
 {
-    public override string Text => Storyline.Properties.Resources.ImportQuestions;
+    public override string Text => ElbeLia.Properties.Resources.ImportQuestions;
 
     private RibbonImportSlideQBSmallCommand()
     {

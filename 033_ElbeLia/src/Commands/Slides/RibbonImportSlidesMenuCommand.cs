@@ -12,7 +12,7 @@ internal sealed class RibbonImportSlidesMenuCommand
     : RibbonImportSlidesCommand
 {
     #region Properties
-    public override string Text => Storyline.Properties.Resources.ImportEllipsis;
+    public override string Text => ElbeLia.Properties.Resources.ImportEllipsis;
 
     private RibbonImportSlidesMenuCommand()
     {

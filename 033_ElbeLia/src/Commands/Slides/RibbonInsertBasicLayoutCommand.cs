@@ -11,9 +11,9 @@ internal class RibbonInsertBasicLayoutCommand
 {
     #region Properties
 
-    public override string Text => Storyline.Properties.Resources.BasicNewLineLayouts;
+    public override string Text => ElbeLia.Properties.Resources.BasicNewLineLayouts;
 
-    public override string ToolTipTitle => Storyline.Properties.Resources.InsertBasicLayoutToolTip;
+    public override string ToolTipTitle => ElbeLia.Properties.Resources.InsertBasicLayoutToolTip;
 
     protected override string TransactionName => Design.Properties.Resources.NewSlideCommandTransactionName;
     #endregion

@@ -11,7 +11,7 @@ internal sealed class RibbonInsertBasicLayoutMenuCommand
 {
     #region Properties
 
-    public override string Text => Storyline.Properties.Resources.BasicLayoutsEllipsis;
+    public override string Text => ElbeLia.Properties.Resources.BasicLayoutsEllipsis;
 
     /// <summary>
     /// Differs from the base command only in its menu text and image.

@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
-using Zaldaren.Design.Events;
 using Zaldaren.Resources.Properties;
-using ElbeLia.Data;
-using ElbeLia.Model;
 using ElbeLia.Properties;
 using ElbeLia.Shared;
-using ElbeLia.Support;
 using Zaldaren.ThreeSixty.Model;
 
 namespace ElbeLia.Commands.Slides;
@@ -19,13 +15,13 @@ internal class RibbonInsertFreeformQuestionsFromContentLibraryTemplateCommand
 {
     #region Properties
 
-    public override string Text => Storyline.Properties.Resources.RibbonInsertFreeformSlideCommandText;
+    public override string Text => ElbeLia.Properties.Resources.RibbonInsertFreeformSlideCommandText;
 
-    protected sealed override string TransactionName => Storyline.Properties.Resources.RibbonInsertFreeformSlideCommandTransactionName;
+    protected sealed override string TransactionName => ElbeLia.Properties.Resources.RibbonInsertFreeformSlideCommandTransactionName;
 
-    public sealed override string ToolTipTitle => Storyline.Properties.Resources.RibbonInsertFreeformQuestionsCommandToolTip;
+    public sealed override string ToolTipTitle => ElbeLia.Properties.Resources.RibbonInsertFreeformQuestionsCommandToolTip;
 
-    public sealed override string Heading => Storyline.Properties.Resources.FreeformQuestions;
+    public sealed override string Heading => ElbeLia.Properties.Resources.FreeformQuestions;
 
     /// <summary>
     /// No slide type filter is applied; the result is narrowed by IncludedSlideTypes and the
@@ -67,7 +63,7 @@ internal sealed class RibbonInsertFreeformQuestionsFromContentLibraryTemplateMen
     : RibbonInsertFreeformQuestionsFromContentLibraryTemplateCommand
 {
     #region Properties
-    public override string Text => Storyline.Properties.Resources.FreeformQuestionEllipses;
+    public override string Text => ElbeLia.Properties.Resources.FreeformQuestionEllipses;
 
     /// <summary>
     /// Differs from the ribbon command only in its ellipsis label and menu image. Behavior is

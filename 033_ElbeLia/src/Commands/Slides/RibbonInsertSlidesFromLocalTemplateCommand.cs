@@ -15,10 +15,10 @@ namespace ElbeLia.Commands.Slides;
 [KeyShortcut(Keys.None)]
 internal class RibbonInsertSlidesFromLocalTemplateCommand : RibbonNewSlideSBCommand
 {
-    [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.MyNewLineTemplates))]
-    public override string Text => Storyline.Properties.Resources.MyNewLineTemplates;
-    [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.InsertSlidesFromLocalTemplateToolTip))]
-    public override string ToolTipTitle => Storyline.Properties.Resources.InsertSlidesFromLocalTemplateToolTip;
+    [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.MyNewLineTemplates))]
+    public override string Text => ElbeLia.Properties.Resources.MyNewLineTemplates;
+    [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.InsertSlidesFromLocalTemplateToolTip))]
+    public override string ToolTipTitle => ElbeLia.Properties.Resources.InsertSlidesFromLocalTemplateToolTip;
     
     /// <summary>
     /// Picks which group of insert-slide sources the base command opens with.

@@ -11,8 +11,8 @@ namespace ElbeLia.Commands.Slides;
 /// </summary>
 internal sealed class RibbonInsertSlidesFromLocalTemplateMenuCommand : RibbonInsertSlidesFromLocalTemplateCommand
 {
-    [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.MyTemplatesEllipsis))]
-    public override string Text => Storyline.Properties.Resources.MyTemplatesEllipsis;
+    [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.MyTemplatesEllipsis))]
+    public override string Text => ElbeLia.Properties.Resources.MyTemplatesEllipsis;
 
     private RibbonInsertSlidesFromLocalTemplateMenuCommand()
     {

@@ -43,10 +43,10 @@ internal class RibbonInsertSlidesFromTeamSlidesCommand : TeamSlidesCommand, Wind
         popup = new TeamSlidesRibbonPopup();
     }
 
-    [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.RibbonTeamSlidesCommandText))]
-    public override string Text => Storyline.Properties.Resources.RibbonTeamSlidesCommandText;
-    [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.RibbonTeamSlidesCommandToolTip))]
-    public override string ToolTipTitle => Storyline.Properties.Resources.RibbonTeamSlidesCommandToolTip;
+    [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.RibbonTeamSlidesCommandText))]
+    public override string Text => ElbeLia.Properties.Resources.RibbonTeamSlidesCommandText;
+    [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.RibbonTeamSlidesCommandToolTip))]
+    public override string ToolTipTitle => ElbeLia.Properties.Resources.RibbonTeamSlidesCommandToolTip;
 
     public IRibbonPopup Popup => popup;
     

@@ -9,8 +9,8 @@ namespace ElbeLia.Commands.Slides;
 /// </summary>
 internal sealed class RibbonInsertSlidesFromTeamSlidesMenuCommand : RibbonInsertSlidesFromTeamSlidesCommand
 {
-    [Resource(typeof(Properties.Resources), nameof(Storyline.Properties.Resources.RibbonTeamSlidesMenuCommandText))]
-    public override string Text => Storyline.Properties.Resources.RibbonTeamSlidesMenuCommandText;
+    [Resource(typeof(Properties.Resources), nameof(ElbeLia.Properties.Resources.RibbonTeamSlidesMenuCommandText))]
+    public override string Text => ElbeLia.Properties.Resources.RibbonTeamSlidesMenuCommandText;
 
     [Resource(typeof(SharedImages), nameof(Shared.Properties.Resources.TeamSlidesColor16x16))]
     public RibbonInsertSlidesFromTeamSlidesMenuCommand() : base(Shared.Properties.Resources.TeamSlidesColor16x16)

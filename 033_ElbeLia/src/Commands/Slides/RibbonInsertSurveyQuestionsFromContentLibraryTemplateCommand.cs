@@ -22,17 +22,17 @@ namespace ElbeLia.Commands.Slides
     internal class RibbonInsertSurveyQuestionsFromContentLibraryTemplateCommand
         : RibbonInsertQuestionsFromContentLibraryTemplateCommand
     {
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.RibbonInsertSurveyCommandText))]
-        public override string Text => Storyline.Properties.Resources.RibbonInsertSurveyCommandText;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.RibbonInsertSurveyCommandText))]
+        public override string Text => ElbeLia.Properties.Resources.RibbonInsertSurveyCommandText;
 
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.RibbonInsertSurveyCommandTransactionName))]
-        protected sealed override string TransactionName => Storyline.Properties.Resources.RibbonInsertSurveyCommandTransactionName;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.RibbonInsertSurveyCommandTransactionName))]
+        protected sealed override string TransactionName => ElbeLia.Properties.Resources.RibbonInsertSurveyCommandTransactionName;
 
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.RibbonInsertSurveyQuestionsCommandToolTip))]
-        public sealed override string ToolTipTitle => Storyline.Properties.Resources.RibbonInsertSurveyQuestionsCommandToolTip;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.RibbonInsertSurveyQuestionsCommandToolTip))]
+        public sealed override string ToolTipTitle => ElbeLia.Properties.Resources.RibbonInsertSurveyQuestionsCommandToolTip;
 
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.SurveyQuestions))]
-        public sealed override string Heading => Storyline.Properties.Resources.SurveyQuestions;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.SurveyQuestions))]
+        public sealed override string Heading => ElbeLia.Properties.Resources.SurveyQuestions;
 
         /// <summary>
         /// No slide-type filter is applied. The set is limited instead by the layouts and the
@@ -66,8 +66,8 @@ namespace ElbeLia.Commands.Slides
     internal class RibbonInsertSurveyQuestionsFromContentLibraryTemplateMenuCommand :
         RibbonInsertSurveyQuestionsFromContentLibraryTemplateCommand
     {
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.SurveyQuestionEllipses))]
-        public override string Text => Storyline.Properties.Resources.SurveyQuestionEllipses;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.SurveyQuestionEllipses))]
+        public override string Text => ElbeLia.Properties.Resources.SurveyQuestionEllipses;
 
         private RibbonInsertSurveyQuestionsFromContentLibraryTemplateMenuCommand()
         {

@@ -12,8 +12,8 @@ namespace ElbeLia.Commands.Slides;
 internal sealed class RibbonScreenRecorder2MenuCommand :
     RibbonScreenRecorder2Command
 {
-    [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.RecordScreenEllipses))]
-    public override string Text => Storyline.Properties.Resources.RecordScreenEllipses;
+    [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.RecordScreenEllipses))]
+    public override string Text => ElbeLia.Properties.Resources.RecordScreenEllipses;
 
     internal RibbonScreenRecorder2MenuCommand()
     {

@@ -11,11 +11,11 @@ namespace ElbeLia.Commands.Slides;
 /// </summary>
 internal sealed class RibbonScreenRecordingsMenuCommand : StartRecordingCommand
 {
-    [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.RecordScreenEllipses))]
-    public override string Text => Storyline.Properties.Resources.RecordScreenEllipses;
+    [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.RecordScreenEllipses))]
+    public override string Text => ElbeLia.Properties.Resources.RecordScreenEllipses;
 
-    [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.RecordScreenToolTip))]
-    public override string ToolTipTitle => Storyline.Properties.Resources.RecordScreenToolTip;
+    [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.RecordScreenToolTip))]
+    public override string ToolTipTitle => ElbeLia.Properties.Resources.RecordScreenToolTip;
 
     private RibbonScreenRecordingsMenuCommand()
     {

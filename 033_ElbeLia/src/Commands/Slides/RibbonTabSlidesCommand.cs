@@ -4,6 +4,7 @@ using Zaldaren.Localization;
 using Zaldaren.Model;
 using Zaldaren.Resources.Properties;
 using ElbeLia;
+using ElbeLia.Shared;
 
 namespace ElbeLia.Commands.Slides
 {

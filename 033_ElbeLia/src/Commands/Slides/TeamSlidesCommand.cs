@@ -1,9 +1,7 @@
 using Zaldaren.ContentLibrary.ViewModel;
-using Zaldaren.ContentLibrary.ViewModel.Controllers;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Localization;
-using ElbeLia.Models;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
 using Autofac;

@@ -1,12 +1,12 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 
 /// <summary>
 /// Hides the Animations tab in the question bank view, on top of the base visibility rule.
 /// </summary>
-public sealed class RibbonTabAnimationsCommand : Design.Commands.Ribbon.RibbonTabAnimationsCommand
+public sealed class RibbonTabAnimationsCommand : Zaldaren.Design.Commands.Ribbon.RibbonTabAnimationsCommand
 {
     public RibbonTabAnimationsCommand()
     {

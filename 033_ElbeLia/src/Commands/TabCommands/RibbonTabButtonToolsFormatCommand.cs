@@ -1,12 +1,12 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 
 /// <summary>
 /// Hides the button Format tab in the question bank view, otherwise keeping the base visibility.
 /// </summary>
-public sealed class RibbonTabButtonToolsFormatCommand : Design.Commands.Ribbon.RibbonTabButtonToolsFormatCommand
+public sealed class RibbonTabButtonToolsFormatCommand : Zaldaren.Design.Commands.Ribbon.RibbonTabButtonToolsFormatCommand
 {
     public RibbonTabButtonToolsFormatCommand()
     {

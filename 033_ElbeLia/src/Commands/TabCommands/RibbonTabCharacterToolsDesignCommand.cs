@@ -1,12 +1,12 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Characters.Commands;
-using Design.Commands;
+using Zaldaren.Design.Characters.Commands;
+using Zaldaren.Design.Commands;
 
 /// <summary>
 /// Hides the character Design tab in the question bank view, otherwise keeping the base visibility.
 /// </summary>
-public sealed class RibbonTabCharacterToolsDesignCommand : Design.Characters.Commands.RibbonTabCharacterToolsDesignCommand
+public sealed class RibbonTabCharacterToolsDesignCommand : Zaldaren.Design.Characters.Commands.RibbonTabCharacterToolsDesignCommand
 {
     public RibbonTabCharacterToolsDesignCommand()
     {

@@ -1,12 +1,12 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Characters.Commands;
-using Design.Commands;
+using Zaldaren.Design.Characters.Commands;
+using Zaldaren.Design.Commands;
 
 /// <summary>
 /// Hides the character Format tab in the question bank view, otherwise keeping the base visibility.
 /// </summary>
-public sealed class RibbonTabCharacterToolsFormatCommand : Design.Characters.Commands.RibbonTabCharacterToolsFormatCommand
+public sealed class RibbonTabCharacterToolsFormatCommand : Zaldaren.Design.Characters.Commands.RibbonTabCharacterToolsFormatCommand
 {
     public RibbonTabCharacterToolsFormatCommand()
     {

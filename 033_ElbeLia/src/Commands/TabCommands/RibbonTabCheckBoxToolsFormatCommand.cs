@@ -1,12 +1,12 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 
 /// <summary>
 /// Hides the check box Format tab in the question bank view, otherwise keeping the base visibility.
 /// </summary>
-public sealed class RibbonTabCheckBoxToolsFormatCommand : Design.Commands.Ribbon.RibbonTabCheckBoxToolsFormatCommand
+public sealed class RibbonTabCheckBoxToolsFormatCommand : Zaldaren.Design.Commands.Ribbon.RibbonTabCheckBoxToolsFormatCommand
 {
     public RibbonTabCheckBoxToolsFormatCommand()
     {

@@ -1,12 +1,12 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 
 /// <summary>
 /// Hides the Design tab in the question bank view, otherwise keeping the base visibility.
 /// </summary>
-public sealed class RibbonTabDesignCommand : Design.Commands.Ribbon.RibbonTabDesignCommand
+public sealed class RibbonTabDesignCommand : Zaldaren.Design.Commands.Ribbon.RibbonTabDesignCommand
 {
     public RibbonTabDesignCommand()
     {

@@ -1,12 +1,12 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 
 /// <summary>
 /// Hides the drawing Format tab in the question bank view, otherwise keeping the base visibility.
 /// </summary>
-public sealed class RibbonTabDrawingToolsFormatCommand : Design.Commands.Ribbon.RibbonTabDrawingToolsFormatCommand
+public sealed class RibbonTabDrawingToolsFormatCommand : Zaldaren.Design.Commands.Ribbon.RibbonTabDrawingToolsFormatCommand
 {
     public RibbonTabDrawingToolsFormatCommand()
     {

@@ -1,9 +1,9 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 
-public sealed class RibbonTabInsertCommand : Design.Commands.Ribbon.RibbonTabInsertCommand
+public sealed class RibbonTabInsertCommand : Zaldaren.Design.Commands.Ribbon.RibbonTabInsertCommand
 {
     public RibbonTabInsertCommand()
     {

@@ -1,12 +1,12 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 
 /// <summary>
 /// Hides the movie Options tab in the question bank view, otherwise keeping the base visibility.
 /// </summary>
-public sealed class RibbonTabMovieToolsOptionsCommand : Design.Commands.Ribbon.RibbonTabMovieToolsOptionsCommand
+public sealed class RibbonTabMovieToolsOptionsCommand : Zaldaren.Design.Commands.Ribbon.RibbonTabMovieToolsOptionsCommand
 {
     public RibbonTabMovieToolsOptionsCommand()
     {

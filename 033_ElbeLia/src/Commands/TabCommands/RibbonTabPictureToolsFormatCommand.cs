@@ -1,12 +1,12 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 
 /// <summary>
 /// Hides the picture Format tab in the question bank view, otherwise keeping the base visibility.
 /// </summary>
-public sealed class RibbonTabPictureToolsFormatCommand : Design.Commands.Ribbon.RibbonTabPictureToolsFormatCommand
+public sealed class RibbonTabPictureToolsFormatCommand : Zaldaren.Design.Commands.Ribbon.RibbonTabPictureToolsFormatCommand
 {
     public RibbonTabPictureToolsFormatCommand()
     {

@@ -1,13 +1,13 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 
 /// <summary>
 /// Hides the radio button Format tab in the question bank view, otherwise keeping the base
 /// visibility.
 /// </summary>
-public sealed class RibbonTabRadioButtonToolsFormatCommand : Design.Commands.Ribbon.RibbonTabRadioButtonToolsFormatCommand
+public sealed class RibbonTabRadioButtonToolsFormatCommand : Zaldaren.Design.Commands.Ribbon.RibbonTabRadioButtonToolsFormatCommand
 {
     public RibbonTabRadioButtonToolsFormatCommand()
     {

@@ -2,8 +2,8 @@ namespace ElbeLia.Commands.TabCommands;
 
 using Zaldaren.Design.Publish;
 using Zaldaren.Windows.Forms.Commands;
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 using Forms;
 using Properties;
 using Shapes.Interactions;

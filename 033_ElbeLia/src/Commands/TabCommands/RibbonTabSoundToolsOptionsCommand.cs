@@ -1,12 +1,12 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 
 /// <summary>
 /// Hides the sound Options tab in the question bank view, otherwise keeping the base visibility.
 /// </summary>
-public sealed class RibbonTabSoundToolsOptionsCommand : Design.Commands.Ribbon.RibbonTabSoundToolsOptionsCommand
+public sealed class RibbonTabSoundToolsOptionsCommand : Zaldaren.Design.Commands.Ribbon.RibbonTabSoundToolsOptionsCommand
 {
     public RibbonTabSoundToolsOptionsCommand()
     {

@@ -1,12 +1,12 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 
 /// <summary>
 /// Hides the Transitions tab in the question bank view, otherwise keeping the base visibility.
 /// </summary>
-public sealed class RibbonTabTransitionsCommand : Design.Commands.Ribbon.RibbonTabTransitionsCommand
+public sealed class RibbonTabTransitionsCommand : Zaldaren.Design.Commands.Ribbon.RibbonTabTransitionsCommand
 {
     public RibbonTabTransitionsCommand()
     {

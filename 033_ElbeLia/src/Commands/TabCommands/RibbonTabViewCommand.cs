@@ -1,12 +1,12 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 
 /// <summary>
 /// Hides the View tab in the question bank view, otherwise keeping the base visibility.
 /// </summary>
-public sealed class RibbonTabViewCommand : Design.Commands.Ribbon.RibbonTabViewCommand
+public sealed class RibbonTabViewCommand : Zaldaren.Design.Commands.Ribbon.RibbonTabViewCommand
 {
     public RibbonTabViewCommand()
     {

@@ -1,13 +1,13 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 
 /// <summary>
 /// Hides the web object Options tab in the question bank view, otherwise keeping the base
 /// visibility.
 /// </summary>
-public sealed class RibbonTabWebObjectToolsOptionsCommand : Design.Commands.Ribbon.RibbonTabWebObjectToolsOptionsCommand
+public sealed class RibbonTabWebObjectToolsOptionsCommand : Zaldaren.Design.Commands.Ribbon.RibbonTabWebObjectToolsOptionsCommand
 {
     public RibbonTabWebObjectToolsOptionsCommand()
     {

@@ -1,7 +1,8 @@
 namespace ElbeLia.Commands.TableCommands;
 
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands.Ribbon;
 using Storyline;
+using MessagePack;
 
 /// <summary>
 /// Ribbon group label for the rows and columns controls.

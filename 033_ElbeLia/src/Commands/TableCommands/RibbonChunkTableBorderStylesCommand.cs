@@ -1,6 +1,6 @@
 namespace ElbeLia.Commands.TableCommands;
 
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands.Ribbon;
 using Properties;
 
 /// <summary>

@@ -1,8 +1,9 @@
 namespace ElbeLia.Commands.TableCommands
 {
-    using Design.Commands.Ribbon;
+    using Zaldaren.Design.Commands.Ribbon;
     using Properties;
     using Storyline;
+    using MessagePack;
 
     /// <summary>
     /// Class RibbonChunkTableStylesCommand.

@@ -1,5 +1,4 @@
 using Zaldaren.Windows.Forms.Commands;
-using Zaldaren.Windows.Forms.PropertyEditing;
 using ElbeLia.Shared;
 using SharedProperties = ElbeLia.Shared.Properties;
 namespace ElbeLia.Commands.TableCommands

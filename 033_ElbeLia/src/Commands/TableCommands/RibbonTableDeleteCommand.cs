@@ -1,6 +1,5 @@
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms.Commands;
-using Zaldaren.Windows.Forms.PropertyEditing;
 using Zaldaren.Windows.Forms.Ribbon;
 using ElbeLiaProperties = ElbeLia.Properties;
 namespace ElbeLia.Commands.TableCommands
@@ -9,7 +8,7 @@ namespace ElbeLia.Commands.TableCommands
     /// Delete button that only opens a popup menu; executing and updating it do nothing, and the
     /// menu items perform the deletion.
     /// </summary>
-    public sealed class RibbonTableDeleteCommand : Design.Commands.BaseCommand, IRibbonPopupCommand
+    public sealed class RibbonTableDeleteCommand : Zaldaren.Design.Commands.BaseCommand, IRibbonPopupCommand
     {
         private RibbonPopup ribbonPopup;
 

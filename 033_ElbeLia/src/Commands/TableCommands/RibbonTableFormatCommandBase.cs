@@ -8,7 +8,7 @@ namespace ElbeLia.Commands.TableCommands
     /// Base for table ribbon commands: every execution becomes one undo step named after the
     /// command, refreshed when the slide changes.
     /// </summary>
-    public abstract class RibbonTableFormatCommandBase : Design.Commands.BaseCommand
+    public abstract class RibbonTableFormatCommandBase : Zaldaren.Design.Commands.BaseCommand
     {
         public ITableShape TableShape
         {

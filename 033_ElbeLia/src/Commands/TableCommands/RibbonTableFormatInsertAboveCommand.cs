@@ -1,5 +1,4 @@
 using Zaldaren.Windows.Forms.Commands;
-using Zaldaren.Windows.Forms.PropertyEditing;
 using ElbeLia.Shared;
 using ElbeLiaProperties = ElbeLia.Properties;
 namespace ElbeLia.Commands.TableCommands

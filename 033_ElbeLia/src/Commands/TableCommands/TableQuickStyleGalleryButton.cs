@@ -4,9 +4,10 @@ using System;
 using System.Drawing;
 using Zaldaren.Drawing;
 using Design;
-using Design.UI.Ribbon.Popups;
-using Design.UI.Ribbon.Widgets;
+using Zaldaren.Design.UI.Ribbon.Popups;
+using Zaldaren.Design.UI.Ribbon.Widgets;
 using Properties;
+using Zaldaren.Design;
 
 /// <summary>
 /// Draws a 3-column, 4-row table thumbnail (one header row plus three body rows) from the quick

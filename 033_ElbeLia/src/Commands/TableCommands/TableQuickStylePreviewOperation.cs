@@ -2,6 +2,8 @@ namespace ElbeLia.Commands.TableCommands;
 
 using Design;
 using Design.UI.Ribbon;
+using Zaldaren.Design;
+using Zaldaren.Design.UI.Ribbon;
 
 /// <summary>
 /// Applies the hovered style to the current table shape as soon as the preview starts; restoring it

@@ -1,7 +1,8 @@
 namespace ElbeLia.Commands.TableCommands;
 
 using Design;
-using Design.UI.Ribbon.Widgets;
+using Zaldaren.Design.UI.Ribbon.Widgets;
+using Zaldaren.Design;
 
 public sealed class TableStylesGallery : QuickStylesGallery
 {

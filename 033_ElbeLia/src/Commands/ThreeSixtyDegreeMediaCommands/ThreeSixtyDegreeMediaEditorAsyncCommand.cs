@@ -4,7 +4,6 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
-using Zaldaren.Design.AssetMessages;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;

@@ -12,7 +12,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands
         protected RibbonPopupGallery gallery;
         private bool _galleryPopulated;
         
-        protected Design.ThreeSixtyDegreeMedia.ThreeSixtyDegreeMediaEditor Editor =>
+        protected Zaldaren.Design.ThreeSixtyDegreeMedia.ThreeSixtyDegreeMediaEditor Editor =>
             Design.Commands.BaseCommand.SlideView?.ThreeSixtyDegreeMediaEditor;
 
         internal ThreeSixtyDegreeMediaRibbonGalleryPopup()

@@ -2,9 +2,9 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using ElbeLia.Commands;
 using Zaldaren.Ribbon.Items;
-using ElbeLia.Design.XmlObjectModel;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
+using Zaldaren.Ribbon;
 
 namespace ElbeLia.Ribbon.Popups
 {

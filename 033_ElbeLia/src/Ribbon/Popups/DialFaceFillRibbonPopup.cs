@@ -7,6 +7,7 @@ using ElbeLia.Properties;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
+using Zaldaren.Ribbon;
 
 namespace ElbeLia.Ribbon.Popups
 {

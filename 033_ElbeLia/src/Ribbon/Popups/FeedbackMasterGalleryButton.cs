@@ -12,6 +12,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.Ribbon;
 using SD = System.Drawing;
+using Zaldaren.Ribbon;
 
 namespace ElbeLia.Ribbon.Popups
 {

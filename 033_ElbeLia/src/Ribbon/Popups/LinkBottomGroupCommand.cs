@@ -3,7 +3,6 @@ using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.CommandBase;
 
 namespace ElbeLia.Ribbon.Popups
 {
@@ -37,7 +36,7 @@ namespace ElbeLia.Ribbon.Popups
             // Only one real question may be selected; placeholder rows of type EmptyDisplayItem
             // are excluded.
             Enabled = GridList?.SelectedItem != null &&
-                      !(GridList.SelectedItem is Storyline.UI.Quiz.EmptyDisplayItem)
+                      !(GridList.SelectedItem is ElbeLia.UI.Quiz.EmptyDisplayItem)
                       && GridList.SelectedItems.Count == 1;
 
             Visible = true;

@@ -3,7 +3,6 @@ using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.CommandBase;
 
 namespace ElbeLia.Ribbon.Popups
 {

@@ -4,6 +4,7 @@ using ElbeLia.Slides;
 using ElbeLia.UI.Interaction.FormView;
 using ElbeLia.UI.Quiz;
 using Zaldaren.Windows.Forms;
+using ElbeLia.Forms.FormView.GridListTranslators;
 
 namespace ElbeLia.Ribbon.Popups
 {

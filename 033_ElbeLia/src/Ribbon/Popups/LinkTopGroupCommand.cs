@@ -3,7 +3,6 @@ using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.CommandBase;
 
 namespace ElbeLia.Ribbon.Popups
 {
@@ -34,7 +33,7 @@ namespace ElbeLia.Ribbon.Popups
         protected override void OnUpdate()
         {
             Enabled = GridList?.SelectedItem != null &&
-                      !(GridList.SelectedItem is Storyline.UI.Quiz.EmptyDisplayItem)
+                      !(GridList.SelectedItem is ElbeLia.UI.Quiz.EmptyDisplayItem)
                       && GridList.SelectedItems.Count == 1;
 
             Visible = true;

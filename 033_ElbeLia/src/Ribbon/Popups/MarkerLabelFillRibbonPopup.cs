@@ -4,7 +4,6 @@ using Zaldaren.Enums;
 using Zaldaren.Ribbon;
 using ElbeLia.Design.UI.Ribbon;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Helpers;
 using System.Drawing;
 
 namespace ElbeLia.Ribbon.Popups;

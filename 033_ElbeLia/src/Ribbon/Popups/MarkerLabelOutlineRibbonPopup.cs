@@ -3,7 +3,6 @@ using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Ribbon;
 using ElbeLia.Design.UI.Ribbon;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Helpers;
 
 namespace ElbeLia.Ribbon.Popups;
 

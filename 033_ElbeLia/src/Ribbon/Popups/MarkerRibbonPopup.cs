@@ -4,7 +4,6 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.UI;
 using Zaldaren.Enums;
-using Zaldaren.Reflection;
 using Zaldaren.Ribbon;
 using ElbeLia.Commands;
 using ElbeLia.Design.UI.Ribbon;

@@ -16,12 +16,12 @@ namespace ElbeLia.Ribbon.Widgets
     {
         private const int DefaultWidth = 140;
 
-        private readonly Func<Enums.DraggableControlUpdateAction?> currentUpdateActionLookup;
-        private readonly Func<Enums.DraggableControlUpdateAction, string> updateActionDescriptionLookup;
+        private readonly Func<Zaldaren.Enums.DraggableControlUpdateAction?> currentUpdateActionLookup;
+        private readonly Func<Zaldaren.Enums.DraggableControlUpdateAction, string> updateActionDescriptionLookup;
 
         public event DraggableControlUpdateActionSelectedEventHandler ControlUpdateActionSelected;
 
-        public DraggableControlUpdateActionComboBox(Func<Enums.DraggableControlUpdateAction?> currentUpdateActionLookup, Func<Enums.DraggableControlUpdateAction, string> updateActionDescriptionLookup)
+        public DraggableControlUpdateActionComboBox(Func<Zaldaren.Enums.DraggableControlUpdateAction?> currentUpdateActionLookup, Func<Zaldaren.Enums.DraggableControlUpdateAction, string> updateActionDescriptionLookup)
         {
             DisplaySize = new Size(DefaultWidth, 22);
 
@@ -58,7 +58,7 @@ namespace ElbeLia.Ribbon.Widgets
             ControlUpdateActionSelected?.Invoke(null, e);
         }
 
-        private void NotifyControlUpdateActionSelected(Enums.DraggableControlUpdateAction updateAction)
+        private void NotifyControlUpdateActionSelected(Zaldaren.Enums.DraggableControlUpdateAction updateAction)
         {
             OnControlUpdateActionSelected(new DraggableControlUpdateActionSelectedEventArgs(updateAction));
         }

@@ -1,7 +1,6 @@
 using System.Drawing;
 
 using Zaldaren.Ribbon;
-using Zaldaren.Ribbon.Drawing;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Rendering;
 
@@ -16,10 +15,10 @@ namespace ElbeLia.Ribbon.Widgets
     /// </summary>
     public sealed class DraggableControlUpdateActionComboBoxItem : GalleryButton
     {
-        private Enums.DraggableControlUpdateAction updateAction;
+        private Zaldaren.Enums.DraggableControlUpdateAction updateAction;
         private readonly DraggableControlUpdateActionComboBox combobox;
 
-        public Enums.DraggableControlUpdateAction UpdateAction
+        public Zaldaren.Enums.DraggableControlUpdateAction UpdateAction
         {
             get => updateAction;
             set => updateAction = value;
@@ -53,7 +52,7 @@ namespace ElbeLia.Ribbon.Widgets
         /// box.
         /// </summary>
         public DraggableControlUpdateActionComboBoxItem(DraggableControlUpdateActionComboBox comboBox,
-            Enums.DraggableControlUpdateAction updateAction, string updateActionDescription) : this(comboBox)
+            Zaldaren.Enums.DraggableControlUpdateAction updateAction, string updateActionDescription) : this(comboBox)
         {
 
             this.updateAction = updateAction;

@@ -7,9 +7,9 @@ namespace ElbeLia.Ribbon.Widgets
 	/// </summary>
 	public sealed class DraggableControlUpdateActionSelectedEventArgs : EventArgs
 	{
-		public Enums.DraggableControlUpdateAction UpdateAction { get; }
+		public Zaldaren.Enums.DraggableControlUpdateAction UpdateAction { get; }
 
-		public DraggableControlUpdateActionSelectedEventArgs(Enums.DraggableControlUpdateAction updateAction)
+		public DraggableControlUpdateActionSelectedEventArgs(Zaldaren.Enums.DraggableControlUpdateAction updateAction)
 		{
 			this.UpdateAction = updateAction;
 		}

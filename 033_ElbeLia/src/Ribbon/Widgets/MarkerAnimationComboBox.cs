@@ -23,7 +23,7 @@ namespace ElbeLia.Ribbon.Widgets
             MarkerAnimationSelected?.Invoke(null, e);
         }
 
-        private void NotifyMarkerAnimationSelected(Enums.MarkerAnimation animation)
+        private void NotifyMarkerAnimationSelected(Zaldaren.Enums.MarkerAnimation animation)
         {
             OnMarkerAnimationSelected(new MarkerAnimationSelectedEventArgs(animation));
         }

@@ -2,7 +2,6 @@ using System.Drawing;
 
 using Zaldaren.Design.Shapes;
 using Zaldaren.Ribbon;
-using Zaldaren.Ribbon.Drawing;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Rendering;
 
@@ -16,10 +15,10 @@ namespace ElbeLia.Ribbon.Widgets
         /// <summary>
         /// Push is kept when the single-argument constructor is used.
         /// </summary>
-        private Enums.MarkerAnimation animation = Enums.MarkerAnimation.Push;
+        private Zaldaren.Enums.MarkerAnimation animation = Zaldaren.Enums.MarkerAnimation.Push;
         private readonly MarkerAnimationComboBox combobox;
 
-        public Enums.MarkerAnimation Animation
+        public Zaldaren.Enums.MarkerAnimation Animation
         {
             get => animation;
             set => animation = value;
@@ -48,7 +47,7 @@ namespace ElbeLia.Ribbon.Widgets
             InitializeComponent();
         }
 
-        public MarkerAnimationComboBoxItem(MarkerAnimationComboBox comboBox, Enums.MarkerAnimation animation) : this(comboBox)
+        public MarkerAnimationComboBoxItem(MarkerAnimationComboBox comboBox, Zaldaren.Enums.MarkerAnimation animation) : this(comboBox)
         {
             this.animation = animation;
             this.Text = MarkerAnimationInfo.GetDescription(animation);

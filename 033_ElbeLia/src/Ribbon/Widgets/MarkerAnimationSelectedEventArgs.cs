@@ -7,9 +7,9 @@ namespace ElbeLia.Ribbon.Widgets
     /// </summary>
     public sealed class MarkerAnimationSelectedEventArgs : EventArgs
     {
-        public Enums.MarkerAnimation Animation { get; }
+        public Zaldaren.Enums.MarkerAnimation Animation { get; }
 
-        public MarkerAnimationSelectedEventArgs(Enums.MarkerAnimation animation)
+        public MarkerAnimationSelectedEventArgs(Zaldaren.Enums.MarkerAnimation animation)
         {
             this.Animation = animation;
         }

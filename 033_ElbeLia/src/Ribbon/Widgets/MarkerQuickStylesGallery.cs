@@ -10,7 +10,7 @@ namespace ElbeLia.Ribbon.Widgets
     /// </summary>
     public sealed class MarkerQuickStylesGallery : QuickStylesGallery 
     {
-        private Enums.Pictogram markerpictogram;
+        private Zaldaren.Enums.Pictogram markerpictogram;
 
         protected override void InitializeComponent()
         {

@@ -4,7 +4,6 @@ using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Design.UI.Ribbon.Widgets;
 using ElbeLia.Commands;
 using ElbeLia.Design.UI.Ribbon;
-using Zaldaren.Design.UI.Ribbon.Widgets.Galleries;
 
 namespace ElbeLia.Ribbon.Widgets
 {

@@ -3,6 +3,7 @@ using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Properties;
 using Zaldaren.Localization;
 using Zaldaren.Model;
+using ElbeLia.Shared;
 
 namespace ElbeLia.Commands.Slides.ResultSlides;
 

@@ -3,6 +3,7 @@ using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Properties;
 using Zaldaren.Localization;
 using Zaldaren.Model;
+using ElbeLia.Shared;
 
 namespace ElbeLia.Commands.Slides.ResultSlides;
 
@@ -11,7 +12,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides;
 /// </summary>
 internal sealed class RibbonChunkResultSlidesTrackingCommand : RibbonChunkCommand, IInitializable
 {
-    [Resource(typeof(Design.Properties.Resources), nameof(Design.Properties.Resources.Tracking))]
+    [Resource(typeof(Zaldaren.Design.Properties.Resources), nameof(Zaldaren.Design.Properties.Resources.Tracking))]
     public override string Text => Design.Properties.Resources.Tracking;
 
     public void Initialize()

@@ -1,5 +1,4 @@
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.IoC;
 using Zaldaren.Design.Publish;
 using Zaldaren.Localization;
 

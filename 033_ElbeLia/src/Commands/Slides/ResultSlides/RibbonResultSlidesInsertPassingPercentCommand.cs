@@ -2,7 +2,6 @@ using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Localization;
-using ElbeLia.Commands.Shapes;
 using ElbeLia.Properties;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Shared;
@@ -23,18 +22,18 @@ internal sealed class RibbonResultSlidesInsertPassingPercentCommand : RibbonResu
         ShapeType = typeof(ResultVarTextBox);
     }
 
-    [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.PassingScorePercent))]
-    public override string Text => Storyline.Properties.Resources.PassingScorePercent;
+    [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.PassingScorePercent))]
+    public override string Text => ElbeLia.Properties.Resources.PassingScorePercent;
 
     protected override string TransactionName => Text;
 
-    [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.PassingScorePercentToolTip))]
-    public override string ToolTipTitle => Storyline.Properties.Resources.PassingScorePercentToolTip;
+    [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.PassingScorePercentToolTip))]
+    public override string ToolTipTitle => ElbeLia.Properties.Resources.PassingScorePercentToolTip;
 
     /// <summary>
     /// Picks the project variable that holds the quiz's passing percentage.
     /// </summary>
-    protected override Guid GetQuizVariable(Design.Publish.IQuiz quiz)
+    protected override Guid GetQuizVariable(Zaldaren.Design.Publish.IQuiz quiz)
     {
         return quiz.PassPctGuid;
     }

@@ -2,7 +2,6 @@ using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Localization;
-using ElbeLia.Commands.Shapes;
 using ElbeLia.Properties;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Shared;
@@ -24,18 +23,18 @@ namespace ElbeLia.Commands.Slides.ResultSlides
             ShapeType = typeof(ResultVarTextBox);
         }
 
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.PassingPoints))]
-        public override string Text => Storyline.Properties.Resources.PassingPoints;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.PassingPoints))]
+        public override string Text => ElbeLia.Properties.Resources.PassingPoints;
 
         protected override string TransactionName => Text;
 
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.PassingPointsToolTip))]
-        public override string ToolTipTitle => Storyline.Properties.Resources.PassingPointsToolTip;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.PassingPointsToolTip))]
+        public override string ToolTipTitle => ElbeLia.Properties.Resources.PassingPointsToolTip;
 
         /// <summary>
         /// Picks the project variable that holds the quiz's passing points.
         /// </summary>
-        protected override Guid GetQuizVariable(Design.Publish.IQuiz quiz)
+        protected override Guid GetQuizVariable(Zaldaren.Design.Publish.IQuiz quiz)
         {
             return quiz.PassPointsGuid;
         }

@@ -6,6 +6,7 @@ using Zaldaren.Enums;
 using Zaldaren.Localization;
 using ElbeLia.Properties;
 using ElbeLia.Triggers;
+using ElbeLia.Shared;
 
 namespace ElbeLia.Commands.Slides.ResultSlides
 {
@@ -20,11 +21,11 @@ namespace ElbeLia.Commands.Slides.ResultSlides
             QuickAccessKey = "R";
         }
 
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.PrintButton))]
-        public override string Text => Storyline.Properties.Resources.PrintButton;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.PrintButton))]
+        public override string Text => ElbeLia.Properties.Resources.PrintButton;
 
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.PrintButtonToolTip))]
-        public override string ToolTipTitle => Storyline.Properties.Resources.PrintButtonToolTip;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.PrintButtonToolTip))]
+        public override string ToolTipTitle => ElbeLia.Properties.Resources.PrintButtonToolTip;
 
         protected override ResultButtons ResultType => ResultButtons.PrintButton;
 

@@ -3,13 +3,13 @@ using System.Windows.Forms;
 using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.IoC;
 using Zaldaren.Enums;
 using Zaldaren.Localization;
 using ElbeLia.Commands.TabCommands;
 using ElbeLia.Properties;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Triggers;
+using ElbeLia.Shared;
 
 namespace ElbeLia.Commands.Slides.ResultSlides
 {
@@ -28,11 +28,11 @@ namespace ElbeLia.Commands.Slides.ResultSlides
                      ProjectEvent.SelectedSlidesChanged;
         }
 
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.RetryButton))]
-        public override string Text => Storyline.Properties.Resources.RetryButton;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.RetryButton))]
+        public override string Text => ElbeLia.Properties.Resources.RetryButton;
 
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.RetryButtonToolTip))]
-        public override string ToolTipTitle => Storyline.Properties.Resources.RetryButtonToolTip;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.RetryButtonToolTip))]
+        public override string ToolTipTitle => ElbeLia.Properties.Resources.RetryButtonToolTip;
 
         /// <summary>
         /// Enabled when no results interaction or quiz is found. It is disabled only when the

@@ -9,6 +9,7 @@ using ElbeLia.Commands.TabCommands;
 using ElbeLia.Properties;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Triggers;
+using ElbeLia.Shared;
 
 namespace ElbeLia.Commands.Slides.ResultSlides
 {
@@ -25,11 +26,11 @@ namespace ElbeLia.Commands.Slides.ResultSlides
                      ProjectEvent.SelectedSlidesChanged;
         }
 
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.ReviewButton))]
-        public override string Text => Storyline.Properties.Resources.ReviewButton;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.ReviewButton))]
+        public override string Text => ElbeLia.Properties.Resources.ReviewButton;
 
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.ReviewButtonToolTip))]
-        public override string ToolTipTitle => Storyline.Properties.Resources.ReviewButtonToolTip;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.ReviewButtonToolTip))]
+        public override string ToolTipTitle => ElbeLia.Properties.Resources.ReviewButtonToolTip;
 
         /// <summary>
         /// Enabled unless the selected quiz has results mode NoResults. With no quiz it stays

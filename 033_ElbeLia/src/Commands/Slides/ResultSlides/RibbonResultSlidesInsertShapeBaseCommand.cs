@@ -1,5 +1,6 @@
 using System;
 using Zaldaren.Design.Commands;
+using Zaldaren.Design;
 
 namespace ElbeLia.Commands.Slides.ResultSlides;
 

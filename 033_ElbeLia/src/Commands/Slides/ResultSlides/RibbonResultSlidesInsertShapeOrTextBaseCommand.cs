@@ -4,7 +4,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.Transactions;
 using Zaldaren.Design.Triggers;
 using ElbeLia.Commands.TabCommands;
 using Zaldaren.Text;

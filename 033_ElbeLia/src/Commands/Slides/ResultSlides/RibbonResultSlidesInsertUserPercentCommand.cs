@@ -2,7 +2,6 @@ using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Localization;
-using ElbeLia.Commands.Shapes;
 using ElbeLia.Properties;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Shared;
@@ -22,18 +21,18 @@ namespace ElbeLia.Commands.Slides.ResultSlides
             ShapeType = typeof(ResultVarTextBox);
         }
 
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.UserScorePercent))]
-        public override string Text => Storyline.Properties.Resources.UserScorePercent;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.UserScorePercent))]
+        public override string Text => ElbeLia.Properties.Resources.UserScorePercent;
 
         protected override string TransactionName => Text;
 
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.UserScorePercentToolTip))]
-        public override string ToolTipTitle => Storyline.Properties.Resources.UserScorePercentToolTip;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.UserScorePercentToolTip))]
+        public override string ToolTipTitle => ElbeLia.Properties.Resources.UserScorePercentToolTip;
 
         /// <summary>
         /// Picks the project variable that holds the user's score percentage.
         /// </summary>
-        protected override Guid GetQuizVariable(Design.Publish.IQuiz quiz)
+        protected override Guid GetQuizVariable(Zaldaren.Design.Publish.IQuiz quiz)
         {
             return quiz.ScorePctGuid;
         }

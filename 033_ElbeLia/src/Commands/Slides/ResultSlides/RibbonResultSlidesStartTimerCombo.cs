@@ -73,7 +73,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 
 				// The quiz joins the undo group before its mode changes, so undoing "Start Timer"
 				// restores the previous mode.
-				using (var group = quiz.UndoManager.BeginUndoGrouping(Storyline.Shared.Properties.Resources.StartTimer))
+				using (var group = quiz.UndoManager.BeginUndoGrouping(ElbeLia.Shared.Properties.Resources.StartTimer))
 				{
 					group.Add(quiz);
 					quiz.TimerMode = selectedItem.TimerMode;
@@ -109,9 +109,9 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 				switch (timerMode)
 				{
 					case TimerMode.WithFirstQuestion:
-						return Storyline.Shared.Properties.Resources.WithFirstQuestion;
+						return ElbeLia.Shared.Properties.Resources.WithFirstQuestion;
 					default:
-						return Storyline.Shared.Properties.Resources.WithFirstSlide;
+						return ElbeLia.Shared.Properties.Resources.WithFirstSlide;
 				} 
 			}
 			// The getter ignores base.Text, so a value set here never changes the displayed label.

@@ -4,7 +4,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.ClosedCaptions;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
-using Zaldaren.Design.Shape.Messages;
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Resources;

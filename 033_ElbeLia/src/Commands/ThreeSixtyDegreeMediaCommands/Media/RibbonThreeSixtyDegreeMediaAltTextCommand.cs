@@ -7,7 +7,6 @@ using Zaldaren.Translation;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes.Controls;
-using ElbeLia.Commands.Media;
 using Zaldaren.Windows.Forms;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media

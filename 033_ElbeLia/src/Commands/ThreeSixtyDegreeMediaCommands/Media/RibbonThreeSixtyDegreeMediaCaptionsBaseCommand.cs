@@ -1,8 +1,6 @@
 using Zaldaren.Configuration;
 using Zaldaren.Design.Ai.Captions;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.AssetMessages;
-using Zaldaren.Design.Shape;
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Microsoft.Extensions.Logging;
 using System.Reactive.Linq;

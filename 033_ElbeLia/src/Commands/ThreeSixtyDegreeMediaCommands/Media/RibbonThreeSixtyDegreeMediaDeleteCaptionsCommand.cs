@@ -1,7 +1,6 @@
 using Autofac;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
-using Zaldaren.Design.AssetMessages;
 using Zaldaren.Design.Ai.Captions;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.ThreeSixtyDegreeMedia;

@@ -1,5 +1,4 @@
 using Zaldaren.Configuration;
-using Zaldaren.Design.AssetMessages;
 using Zaldaren.Design.Ai.Captions;
 using Zaldaren.Resources;
 using Autofac;

@@ -96,15 +96,15 @@ public class RibbonThreeSixtyDegreeMediaMarkerAudioCommand : ThreeSixtyDegreeMed
                     if (project is { IsMultiLanguageProject: true } && 
                         !project.Languages.IsDisplayingPrimaryLanguage())
                     {
-                        return string.Format(Storyline.Properties.Resources.ReplaceLanguageAudio,
+                        return string.Format(ElbeLia.Properties.Resources.ReplaceLanguageAudio,
                             BaseCommand.Project.Languages.DisplayLanguage.Name.ToUpper());
                     }
                 
-                    return Storyline.Properties.Resources.ReplaceAudio;
+                    return ElbeLia.Properties.Resources.ReplaceAudio;
                 }
             }
 
-            return Storyline.Properties.Resources.SoundNewLine;
+            return ElbeLia.Properties.Resources.SoundNewLine;
         }
     }
 

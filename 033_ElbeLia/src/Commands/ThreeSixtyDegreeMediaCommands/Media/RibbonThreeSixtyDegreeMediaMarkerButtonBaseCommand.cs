@@ -9,7 +9,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
     using Zaldaren.Drawing;
     using Zaldaren.Windows.Forms.Metro;
     using Properties;
-    using Design.Properties;
+    using Zaldaren.Design.Properties;
 
     /// <summary>
     /// Base for the marker button shape commands; each shape has a corner radius and a 64 by 48

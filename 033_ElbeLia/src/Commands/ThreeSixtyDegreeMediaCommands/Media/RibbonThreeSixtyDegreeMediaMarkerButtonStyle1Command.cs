@@ -3,7 +3,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
     using System.Drawing.Drawing2D;
     using Zaldaren.Design.ThreeSixtyDegreeMedia;
     using Properties;
-    using Design.Properties;
+    using Zaldaren.Design.Properties;
 
     public sealed class RibbonThreeSixtyDegreeMediaMarkerButtonStyle1Command : RibbonThreeSixtyDegreeMediaMarkerButtonBaseCommand
     {
@@ -11,7 +11,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
 
         public override string ToolTipTitle
         {
-            get { return Storyline.Properties.Resources.ThreeSixtyDegreeMediaButtonStyle1; }
+            get { return ElbeLia.Properties.Resources.ThreeSixtyDegreeMediaButtonStyle1; }
         }
 
         #endregion

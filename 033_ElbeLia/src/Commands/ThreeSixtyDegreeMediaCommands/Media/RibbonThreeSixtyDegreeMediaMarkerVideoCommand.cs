@@ -1,7 +1,5 @@
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
-using Zaldaren.Design.ThreeSixtyDegreeMedia.Localization.Settings.Definitions.Mediums;
-using Zaldaren.Design.ThreeSixtyDegreeMedia.Model.Localization;
 using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Items;
@@ -11,7 +9,6 @@ using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Zaldaren.Design.Commands.ThreeSixtyDegreeMediaCommands.Media;
 using Zaldaren.Drawing;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
