@@ -22,6 +22,11 @@ namespace ElbeLia.Shared
             AssemblyName = assemblyName;
         }
 
+        public ResourceAttribute(Type resourceType, string name)
+            : this(name, resourceType.Assembly.GetName().Name)
+        {
+        }
+
         public string AssemblyName { get; private set; }
 
         public string Name { get; private set; }

@@ -551,11 +551,290 @@ namespace ElbeLia.Shared
         [Resource("UserPoints32x32.png")]
         UserPoints32x32,
 
+        [Resource("StorylineLabsIconDark16x16.png")]
+        StorylineLabsIconDark16x16,
+
+        [Resource("Accessibility.png")]
+        Accessibility,
+
+        [Resource("AccessibilityCheckerRibbonTabItemIcon.png")]
+        AccessibilityCheckerRibbonTabItemIcon,
+
+        [Resource("Account.png")]
+        Account,
+
+        [Resource("AddUserVariable_16.png")]
+        AddUserVariable_16,
+
+        [Resource("AddVariable_16.png")]
+        AddVariable_16,
+
+        [Resource("AiAudio.png")]
+        AiAudio,
+
+        [Resource("AiGenerateQuestion.png")]
+        AiGenerateQuestion,
+
+        [Resource("AiGenerateQuiz.png")]
+        AiGenerateQuiz,
+
+        [Resource("AiGenerateSummary.png")]
+        AiGenerateSummary,
+
+        [Resource("AiGenerateSummaryStoryboard.png")]
+        AiGenerateSummaryStoryboard,
+
+        [Resource("AiModifyQuestion.png")]
+        AiModifyQuestion,
+
+        [Resource("AiQuestion.png")]
+        AiQuestion,
+
+        [Resource("AiSfx_16x16.png")]
+        AiSfx_16x16,
+
+        [Resource("AiSoundEffects.png")]
+        AiSoundEffects,
+
+        [Resource("AiSpeech128.png")]
+        AiSpeech128,
+
+        [Resource("AiTextToSpeech.png")]
+        AiTextToSpeech,
+
+        [Resource("AiTts_16x16.png")]
+        AiTts_16x16,
+
+        [Resource("AiVoices_16x16.png")]
+        AiVoices_16x16,
+
+        [Resource("AnimationMouseDouble.png")]
+        AnimationMouseDouble,
+
+        [Resource("AnimationMouseNone.png")]
+        AnimationMouseNone,
+
+        [Resource("AnimationMouseSingle.png")]
+        AnimationMouseSingle,
+
+        [Resource("Base130.png")]
+        Base130,
+
+        [Resource("Base144.png")]
+        Base144,
+
+        [Resource("Base6.png")]
+        Base6,
+
+        [Resource("Base68.png")]
+        Base68,
+
+        [Resource("Base72.png")]
+        Base72,
+
+        [Resource("Base74.png")]
+        Base74,
+
+        [Resource("Base76.png")]
+        Base76,
+
+        [Resource("Base82.png")]
+        Base82,
+
+        [Resource("Base87.png")]
+        Base87,
+
+        [Resource("BasicLayouts.png")]
+        BasicLayouts,
+
+        [Resource("BasicLayouts_Menu.png")]
+        BasicLayouts_Menu,
+
+        [Resource("CONTENT_16x16.png")]
+        CONTENT_16x16,
+
+        [Resource("CONTENT_16x9.png")]
+        CONTENT_16x9,
+
+        [Resource("Clapperboard.png")]
+        Clapperboard,
+
+        [Resource("CursorArrow24x24.png")]
+        CursorArrow24x24,
+
+        [Resource("DeleteColumns.png")]
+        DeleteColumns,
+
+        [Resource("DeleteRows.png")]
+        DeleteRows,
+
+        [Resource("DeleteTable.png")]
+        DeleteTable,
+
+        [Resource("DistributeColumns.png")]
+        DistributeColumns,
+
+        [Resource("DistributeRows.png")]
+        DistributeRows,
+
+        [Resource("EditPictureWithAi.png")]
+        EditPictureWithAi,
+
+        [Resource("FeedbackMaster16.png")]
+        FeedbackMaster16,
+
+        [Resource("GRADED_CONTENT_16x16.png")]
+        GRADED_CONTENT_16x16,
+
+        [Resource("INTERACTION_GRADED_16x16.png")]
+        INTERACTION_GRADED_16x16,
+
+        [Resource("Icon_DialTools_Convert.png")]
+        Icon_DialTools_Convert,
+
+        [Resource("ImportFile.png")]
+        ImportFile,
+
+        [Resource("ImportFile_Menu.png")]
+        ImportFile_Menu,
+
+        [Resource("InsertRowBelow.png")]
+        InsertRowBelow,
+
+        [Resource("InsertSlideNumber16x16.png")]
+        InsertSlideNumber16x16,
+
+        [Resource("InsertTableColumnLeft.png")]
+        InsertTableColumnLeft,
+
+        [Resource("InsertTableRowAbove.png")]
+        InsertTableRowAbove,
+
+        [Resource("InsertZoomRegion.png")]
+        InsertZoomRegion,
+
+        [Resource("ManageClonedVoices128.png")]
+        ManageClonedVoices128,
+
+        [Resource("MicrophoneWithSparkles.png")]
+        MicrophoneWithSparkles,
+
+        [Resource("MouseEntryAnimation.png")]
+        MouseEntryAnimation,
+
+        [Resource("My_Account.png")]
+        My_Account,
+
+        [Resource("NewFreeformQuestionSlidesFromLocalFiles.png")]
+        NewFreeformQuestionSlidesFromLocalFiles,
+
+        [Resource("NewFreeformQuestionSlidesFromLocalFilesMenu.png")]
+        NewFreeformQuestionSlidesFromLocalFilesMenu,
+
+        [Resource("NewQuiz.png")]
+        NewQuiz,
+
+        [Resource("NewScreenRecording16Color.png")]
+        NewScreenRecording16Color,
+
+        [Resource("NewSurveyQuestion16x16.png")]
+        NewSurveyQuestion16x16,
+
+        [Resource("OpenFileColor32x32.png")]
+        OpenFileColor32x32,
+
+        [Resource("OpenFileColorBeyond16x16.png")]
+        OpenFileColorBeyond16x16,
+
+        [Resource("PassingScorePercent16Color.png")]
+        PassingScorePercent16Color,
+
+        [Resource("PassingScorePoints16Color.png")]
+        PassingScorePoints16Color,
+
+        [Resource("Play.png")]
+        Play,
+
+        [Resource("Print32Color_0.png")]
+        Print32Color_0,
+
+        [Resource("Question24x24.png")]
+        Question24x24,
+
+        [Resource("QuestionBanksQuizTabIcon16Png.png")]
+        QuestionBanksQuizTabIcon16Png,
+
+        [Resource("QuestionBanksTabIcon16Png.png")]
+        QuestionBanksTabIcon16Png,
+
+        [Resource("QuestionListView32Color_3.png")]
+        QuestionListView32Color_3,
+
+        [Resource("RESULTS_16x16.png")]
+        RESULTS_16x16,
+
+        [Resource("RESULTS_CONTENT_16x16.png")]
+        RESULTS_CONTENT_16x16,
+
+        [Resource("Recording.png")]
+        Recording,
+
+        [Resource("Redo16Color_0.png")]
+        Redo16Color_0,
+
+        [Resource("RemoveWatermark.png")]
+        RemoveWatermark,
+
+        [Resource("ReplaceAiSfx.png")]
+        ReplaceAiSfx,
+
+        [Resource("RibbonRewriteWithAI16x16.png")]
+        RibbonRewriteWithAI16x16,
+
+        [Resource("RightTableCell.png")]
+        RightTableCell,
+
+        [Resource("SignOut.png")]
+        SignOut,
+
+        [Resource("SparkleProfile.png")]
+        SparkleProfile,
+
+        [Resource("SpeakerWithSparkles.png")]
+        SpeakerWithSparkles,
+
+        [Resource("SplitTableCell.png")]
+        SplitTableCell,
+
+        [Resource("StartScene.png")]
+        StartScene,
+
+        [Resource("StoryboardInsertObject16Color.png")]
+        StoryboardInsertObject16Color,
+
+        [Resource("StorylineLabs.png")]
+        StorylineLabs,
+
+        [Resource("TableMergeCells.png")]
+        TableMergeCells,
+
+        [Resource("TriggerReference16Png.png")]
+        TriggerReference16Png,
+
+        [Resource("UpdateAiTts.png")]
+        UpdateAiTts,
+
+        [Resource("UserScorePercent16Color.png")]
+        UserScorePercent16Color,
+
+        [Resource("iTimer16.png")]
+        iTimer16,
+
         /// <summary>
         /// This is the last member and has no trailing comma. A member added after it needs a comma
         /// here.
         /// </summary>
-        [Resource("StorylineLabsIconDark16x16.png")]
-        StorylineLabsIconDark16x16
+        [Resource("iUserPointsSmall16.png")]
+        iUserPointsSmall16
     }
 }

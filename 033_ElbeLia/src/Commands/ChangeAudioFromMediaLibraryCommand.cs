@@ -11,6 +11,7 @@ using Zaldaren.Resources;
 using ElbeLia.Properties;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Undo;
+using IAsset = Zaldaren.Design.IAsset;
 
 namespace ElbeLia.Commands;
 

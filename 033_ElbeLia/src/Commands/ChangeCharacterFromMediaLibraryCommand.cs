@@ -9,6 +9,7 @@ using Zaldaren.Design.Characters.Commands;
 using Zaldaren.Resources;
 using ElbeLia.Properties;
 using Zaldaren.ThreeSixty.Model;
+using IAsset = Zaldaren.Design.IAsset;
 
 namespace ElbeLia.Commands;
 
@@ -24,7 +25,7 @@ internal sealed class ChangeCharacterFromMediaLibraryCommand : ChangeCharacterCo
         Image = StockResources.GetSharedImage(StockImages.MediaLibraryOperation);
     }
 
-    protected override Task<ICharacterConfiguration> GetReplacementCharacterConfigurationAsync()
+    protected internal override Task<ICharacterConfiguration> GetReplacementCharacterConfigurationAsync()
     {
         // The presenter is resolved lazily once per command instance.
         assetLibraryPresenter ??= ContainerFactoryBase.Container.Resolve<IAssetLibraryPresenter>();

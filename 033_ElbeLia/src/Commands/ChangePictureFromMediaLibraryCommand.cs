@@ -10,6 +10,7 @@ using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Resources;
 using ElbeLia.Properties;
 using Zaldaren.ThreeSixty.Model;
+using IAsset = Zaldaren.Design.IAsset;
 
 namespace ElbeLia.Commands;
 

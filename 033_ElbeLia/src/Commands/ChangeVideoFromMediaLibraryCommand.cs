@@ -17,6 +17,7 @@ namespace ElbeLia.Commands
     using Zaldaren.Windows.Forms;
     using System.Linq;
     using Autofac;
+    using VideoImportSource = Zaldaren.Design.Video.VideoImportSource;
 
     /// <summary>
     /// Replaces the video behind the selected video shapes with one the user picks from the media

@@ -5,7 +5,6 @@ namespace ElbeLia.Commands
     using Zaldaren.Resources;
     using Zaldaren.Resources.Properties;
     using Zaldaren.Windows.Forms;
-    using Zaldaren.Design.Selection;
 
     /// <summary>
     /// Deletes the current scene, asking first unless told not to.
@@ -18,7 +17,7 @@ namespace ElbeLia.Commands
         {
             Shortcut = System.Windows.Forms.Shortcut.None;
             Image = StockResources.GetSharedImage(StockImages.Delete32);
-            Events = ProjectEvent.SelectedSceneIndexChanged | ProjectEvent.SceneCreated;
+            Events = ProjectEvent.CurrentSceneChanged | ProjectEvent.CurrentSceneChanged;
             Enabled = false;
             QuickAccessKey = "D";
         }

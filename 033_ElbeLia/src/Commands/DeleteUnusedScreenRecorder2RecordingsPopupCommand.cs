@@ -10,7 +10,7 @@ namespace ElbeLia.Commands
         internal DeleteUnusedScreenRecorder2RecordingsPopupCommand()
         {
             Image = Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.Delete24);
-            Events = Zaldaren.Design.Commands.ProjectEvent.PageChanged;
+            Events = Zaldaren.Design.Commands.ProjectEvent.CurrentSlideChanged;
         }
 
         public override string Text

@@ -17,7 +17,7 @@ namespace ElbeLia.Commands
 
         public DesignNameCommand()
         {
-            Events = ProjectEvent.SlideChanged | ProjectEvent.SlideMasterViewSelectionChanged | ProjectEvent.ProjectOpened;
+            Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentProjectChanged;
             Visible = false;
         }
 

@@ -5,7 +5,6 @@ namespace ElbeLia.Commands
     using Zaldaren.Design;
     using Zaldaren.Design.Commands;
     using Zaldaren.Resources.Properties;
-    using ElbeLia.Shapes.Controls.Variable;
     using Zaldaren.Windows.Forms;
 
     #endregion

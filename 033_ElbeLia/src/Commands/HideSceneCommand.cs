@@ -22,7 +22,7 @@ public sealed class HideSceneCommand : BaseCommand
 		base.Image = GetSharedImage(SharedImages.RemoveWatermark);
 		// Scene and selection events trigger OnUpdate, so the checked state follows the selected
 		// scene.
-		base.Events = ProjectEvent.Scene | ProjectEvent.Selection;
+		base.Events = ProjectEvent.CurrentSceneChanged | ProjectEvent.ShapeSelectionChanged;
 		base.Enabled = false;
 		base.QuickAccessKey = "HS";
 	}

@@ -22,7 +22,7 @@ public sealed class HideSlideCommand : BaseCommand
 		base.Image = GetSharedImage(SharedImages.RemoveWatermark);
 		// Slide and selection events trigger OnUpdate, so the checked state follows the selected
 		// slide.
-		base.Events = ProjectEvent.Slides | ProjectEvent.Selection;
+		base.Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.ShapeSelectionChanged;
 		base.Enabled = false;
 		base.QuickAccessKey = "H";
 	}

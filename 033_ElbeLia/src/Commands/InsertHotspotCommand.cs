@@ -18,7 +18,7 @@ public sealed class InsertHotspotCommand : BaseCommand, IRibbonPopupCommand
         Image = StockResources.GetSharedImage(StockImages.HotSpotInteractionInsert);
         // Update is re-run after project initialisation and whenever a shape state changes,
         // because the enabled rule depends on whether a shape state is open.
-        Events = ProjectEvent.EndInit | ProjectEvent.ShapeStateChanged;
+        Events = ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged;
     }
 
     public override string Text => Properties.Resources.AndHotspotNewLine;

@@ -8,7 +8,7 @@ public sealed class InsertRecordingCommand : BaseCommand
 {
     internal InsertRecordingCommand()
     {
-        Events = ProjectEvent.EndInit;
+        Events = ProjectEvent.HistoryChanged;
     }
 
     public override string Text => Properties.Resources.InsertRecording;

@@ -8,7 +8,7 @@ public sealed class InsertScrollingPanelCommand : BaseCommand
     {
         Image = StockResources.GetSharedImage(StockImages.ScrollingPanelInsert);
         QuickAccessKey = "SP";
-        Events = ProjectEvent.EndInit | ProjectEvent.ShapeStateChanged;
+        Events = ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged;
     }
     public override string Text => Properties.Resources.ScrollingPanel;
 

@@ -11,7 +11,7 @@ public sealed class InsertSubSlideCommand : BaseCommand
         Image = StockResources.GetSharedImage(StockImages.SubSlideInsert);
         Events = ProjectEvent.None;
         QuickAccessKey = "SL";
-        Events = ProjectEvent.EndInit | ProjectEvent.ShapeStateChanged;
+        Events = ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged;
 
     }
 

@@ -26,8 +26,8 @@ namespace ElbeLia.Commands
         {
             Image = SR.GetSharedImage(SharedImages.InsertZoomRegion);
             QuickAccessKey = "SZ";
-            Events = ProjectEvent.TimelineZoomPanChanged | ProjectEvent.SlideViewChanged |
-                     ProjectEvent.SlideChanged | ProjectEvent.ShapeSelectionChanged | ProjectEvent.TimelineChanged;
+            Events = ProjectEvent.TimeManagerChanged | ProjectEvent.ViewChanged |
+                     ProjectEvent.CurrentSlideChanged | ProjectEvent.ShapeSelectionChanged | ProjectEvent.TimeManagerChanged;
         }
 
         #endregion

@@ -29,7 +29,7 @@ namespace ElbeLia.Commands
 
         #region Protected Methods
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             base.OnBeforePopup(e);
             PopulateMenu();

@@ -24,7 +24,7 @@ namespace ElbeLia.Commands
          // Starts disabled and is enabled in OnUpdate only while a slide is being edited.
          Enabled = false;
 
-         Events = ProjectEvent.ProjectChanged;
+         Events = ProjectEvent.CurrentProjectChanged;
 
          QuickAccessKey = "MI";
       }

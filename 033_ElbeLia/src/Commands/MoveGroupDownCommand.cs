@@ -16,7 +16,7 @@ namespace ElbeLia.Commands
       internal MoveGroupDownCommand()
       {
          // Re-evaluated on question bank changes, since a move changes which groups can move.
-         Events = ProjectEvent.ProjectChanged | ProjectEvent.SceneChanged | ProjectEvent.SlideSelectionChanged | ProjectEvent.QuestionBankChanged;
+         Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSceneChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSceneChanged;
          
          Image = SR.GetSharedImage( "Quiz.down16.png" );
       }

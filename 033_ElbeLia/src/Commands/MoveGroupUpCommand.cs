@@ -15,7 +15,7 @@ namespace ElbeLia.Commands
    {
       internal MoveGroupUpCommand()
       {
-         Events = ProjectEvent.ProjectChanged | ProjectEvent.SceneChanged | ProjectEvent.SlideSelectionChanged | ProjectEvent.QuestionBankChanged;
+         Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSceneChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSceneChanged;
          
          Image = SR.GetSharedImage( "Quiz.up16.png" );
       }

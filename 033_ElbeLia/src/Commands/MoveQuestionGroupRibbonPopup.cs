@@ -26,7 +26,7 @@ namespace ElbeLia.Commands
 
         public RibbonMenu Menu => this.menu;
 
-        protected override void OnBeforePopup( BeforePopupEventArgs e )
+        protected internal override void OnBeforePopup( BeforePopupEventArgs e )
         {
             base.OnBeforePopup( e );
 

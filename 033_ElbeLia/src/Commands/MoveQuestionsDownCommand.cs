@@ -21,7 +21,7 @@ namespace ElbeLia.Commands
       internal MoveQuestionsDownCommand()
       {
          // Re-evaluated when the project or the slide selection changes.
-         Events = ProjectEvent.ProjectChanged | ProjectEvent.SlideSelectionChanged;
+         Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged;
          
          Image = SR.GetSharedImage( "Quiz.down16.png" );
       }

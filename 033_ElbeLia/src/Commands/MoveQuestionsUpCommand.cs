@@ -18,7 +18,7 @@ namespace ElbeLia.Commands
       internal MoveQuestionsUpCommand()
       {
          // Re-evaluated when the project or the slide selection changes.
-         Events = ProjectEvent.ProjectChanged | ProjectEvent.SlideSelectionChanged;
+         Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged;
          
          Image = SR.GetSharedImage( "Quiz.up16.png" );
       }

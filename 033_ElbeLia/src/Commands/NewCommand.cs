@@ -24,7 +24,7 @@ namespace ElbeLia.Commands
       {
          Shortcut = Shortcut.CtrlN;
 
-         Events = ProjectEvent.ProjectChanged;
+         Events = ProjectEvent.CurrentProjectChanged;
 
          Image = StockResources.GetSharedImage( StockImages.NewFile_16 );
       }

@@ -20,7 +20,7 @@ namespace ElbeLia.Commands
 
          Image = StockResources.GetSharedImage( StockImages.SceneWithSimType_QuizScene_24 );
 
-         Events = ProjectEvent.ProjectChanged | ProjectEvent.SceneSelectionChanged;
+         Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSceneChanged;
 
          Enabled = false;
       }

@@ -25,7 +25,7 @@ namespace ElbeLia.Commands
       {
          Shortcut = System.Windows.Forms.Shortcut.None;
          Image = StockResources.GetSharedImage( StockImages.Scene_24 );
-         Events = ProjectEvent.ProjectChanged | ProjectEvent.SceneChanged;
+         Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSceneChanged;
          Enabled = false;
          Visible = true;
          QuickAccessKey = "Sc";

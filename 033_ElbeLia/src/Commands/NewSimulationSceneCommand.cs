@@ -18,7 +18,7 @@ namespace ElbeLia.Commands
         {
             Shortcut = System.Windows.Forms.Shortcut.None;           
             Image = Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.NewFolder);
-            Events = ProjectEvent.SceneChanging | ProjectEvent.NoProject;
+            Events = ProjectEvent.CurrentSceneChanged | ProjectEvent.CurrentProjectChanged;
             Enabled = false;
         }
 

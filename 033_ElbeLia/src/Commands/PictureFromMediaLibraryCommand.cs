@@ -29,7 +29,7 @@ namespace ElbeLia.Commands
                 StockResources.GetSharedImage(
                 StockImages.PictureInsert);
 
-            Events = ProjectEvent.SelectionChanged | ProjectEvent.SlideChanging;
+            Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentSlideChanged;
         }
 
         #region Overrides

@@ -21,7 +21,7 @@ namespace ElbeLia.Commands
             Image = StockResources.GetSharedImage(StockImages.Save);
             Shortcut = Shortcut.None;
             
-            Events = ProjectEvent.SlideChanging;
+            Events = ProjectEvent.CurrentSlideChanged;
         }
         #endregion
 

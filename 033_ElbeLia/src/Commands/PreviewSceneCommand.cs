@@ -21,7 +21,7 @@ namespace ElbeLia.Commands
             Image = SR.GetSharedImage(SharedImages.Play);
 
             // The enabled state is refreshed on scene changes.
-            Events = ProjectEvent.SceneChanging;
+            Events = ProjectEvent.CurrentSceneChanged;
             QuickAccessKey = "V";
         }
         #endregion

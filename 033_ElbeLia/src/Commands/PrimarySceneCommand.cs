@@ -27,7 +27,7 @@ public sealed class PrimarySceneCommand : BaseCommand, IHistoryData, ISerializab
         Enabled = false;
         Visible = true;
         Image = StockResources.GetSharedImage(StockImages.Empty);
-        Events = ProjectEvent.SceneSelected | ProjectEvent.ViewChanged;
+        Events = ProjectEvent.CurrentSceneChanged | ProjectEvent.ViewChanged;
         QuickAccessKey = "PC";
     }
 

@@ -17,7 +17,7 @@ public sealed class PrimarySlideCommand : BaseCommand
         Enabled = false;
         Visible = true;
         Image = StockResources.GetSharedImage(StockImages.Empty);
-        Events = ProjectEvent.SlideSelected | ProjectEvent.ViewChanged;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.ViewChanged;
         QuickAccessKey = "PS";
     }
 

@@ -11,7 +11,7 @@ internal sealed class QuestionSidePanelViewUpdatedCommand : BaseCommand
 {
     public QuestionSidePanelViewUpdatedCommand()
     {
-        Events = ProjectEvent.SlideSelected | ProjectEvent.ViewChanged;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.ViewChanged;
     }
 
     public override string ToolTipTitle => string.Empty;

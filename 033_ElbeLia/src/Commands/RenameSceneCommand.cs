@@ -16,7 +16,7 @@ public sealed class RenameSceneCommand : BaseCommand
         Enabled = false;
         Visible = true;
         Image = StockResources.GetSharedImage(StockImages.Rename);
-        Events = ProjectEvent.SceneSelected;
+        Events = ProjectEvent.CurrentSceneChanged;
         QuickAccessKey = "R";
     }
 

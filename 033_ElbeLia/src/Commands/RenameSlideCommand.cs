@@ -16,7 +16,7 @@ public sealed class RenameSlideCommand : BaseCommand
         Enabled = false;
         Visible = true;
         Image = StockResources.GetSharedImage(StockImages.Rename);
-        Events = ProjectEvent.SlideSelected;
+        Events = ProjectEvent.CurrentSlideChanged;
         QuickAccessKey = "RS";
     }
 

@@ -1,6 +1,7 @@
 using System;
 using Zaldaren.Design;
 using Zaldaren.ThreeSixty.Model;
+using IAsset = Zaldaren.Design.IAsset;
 
 namespace ElbeLia.Commands;
 

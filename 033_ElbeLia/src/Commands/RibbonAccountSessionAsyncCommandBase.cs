@@ -15,7 +15,7 @@ internal abstract class RibbonAccountSessionAsyncCommandBase : AsyncBaseCommand
 
     protected RibbonAccountSessionAsyncCommandBase()
     {
-        Events = ProjectEvent.AssetLibrarySessionChanged | ProjectEvent.ProjectUpdated;
+        Events = ProjectEvent.HistoryChanged | ProjectEvent.CurrentProjectChanged;
 
         // The tracker calls Update whenever the session changes, so subclasses do not need to
         // subscribe themselves.

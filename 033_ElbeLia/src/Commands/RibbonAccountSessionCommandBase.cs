@@ -15,7 +15,7 @@ internal abstract class RibbonAccountSessionCommandBase : BaseCommand
 
     protected RibbonAccountSessionCommandBase()
     {
-        Events = ProjectEvent.AssetLibrarySessionChanged | ProjectEvent.ProjectUpdated;
+        Events = ProjectEvent.HistoryChanged | ProjectEvent.CurrentProjectChanged;
 
         // The tracker calls Update whenever the session changes.
         accountSession = new AccountSessionTracker(ContainerFactoryBase.Container.Resolve<IObservable<ISession?>>(),

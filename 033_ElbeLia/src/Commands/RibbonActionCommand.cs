@@ -44,7 +44,7 @@ public sealed class RibbonActionCommand : Zaldaren.Design.Commands.Ribbon.Ribbon
 
     private RibbonActionCommand()
     {
-        Events = ProjectEvent.SlideSelected | ProjectEvent.SuspendUpdateChanged | ProjectEvent.SelectionChange | ProjectEvent.TriggersChanged;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.None | ProjectEvent.ShapeSelectionChanged | ProjectEvent.TriggerChanged;
     }
 
     protected override void OnExecute(params object[] values)

@@ -14,7 +14,7 @@ internal sealed class RibbonAddSlideQBCommand : RibbonAddSlideCommand
     public RibbonAddSlideQBCommand()
     {
         Image = StockResources.GetSharedImage(StockImages.QuestionMarkMedium16);
-        Events |= ProjectEvent.SuspendUpdateChanged | ProjectEvent.ViewChanged;
+        Events |= ProjectEvent.None | ProjectEvent.ViewChanged;
     }
 
     public override string Text => Resources.NewSlide;

@@ -23,7 +23,7 @@ internal class RibbonAssetLibraryCommand : BaseCommand, IInitializable
         Shortcut = Shortcut.None;
         QuickAccessKey = "E";
         Image = StockResources.GetSharedImage(StockImages.AssetLibrary16);
-        Events |= ProjectEvent.SlideSelected | ProjectEvent.ProjectChanged;
+        Events |= ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentProjectChanged;
 
         // Switching projects closes any open library.
         ProjectFile.CurrentProjectChanged += (_, _) =>

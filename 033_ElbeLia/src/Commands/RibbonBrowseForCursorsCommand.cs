@@ -18,7 +18,7 @@ public sealed class RibbonBrowseForCursorsCommand : BaseCommand
     {
         ShowF1 = false;
         Image = StockResources.GetSharedImage(StockImages.Cursor32);
-        Events = ProjectEvent.SlideSelected | ProjectEvent.ProjectChanged | ProjectEvent.ViewChanged;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentProjectChanged | ProjectEvent.ViewChanged;
     }
 
     public override string Text => Resources.BrowseForCursorsDotDotDot;

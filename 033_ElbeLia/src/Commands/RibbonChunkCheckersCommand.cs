@@ -12,7 +12,7 @@ public sealed class RibbonChunkCheckersCommand : RibbonChunkCommand
 
     public RibbonChunkCheckersCommand()
     {
-        Events |= ProjectEvent.ProjectUpdated;
+        Events |= ProjectEvent.CurrentProjectChanged;
     }
 
     protected override void OnUpdate()

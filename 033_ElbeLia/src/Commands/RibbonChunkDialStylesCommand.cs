@@ -22,7 +22,7 @@ namespace ElbeLia.Commands
         {
             // Refreshes on scene, state and current shape state changes, since any of these can
             // change which dials are selected.
-            Events = ProjectEvent.SceneChanged | ProjectEvent.StateChanged | ProjectEvent.CurrentShapeState;
+            Events = ProjectEvent.CurrentSceneChanged | ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged;
             Image = StockResources.GetSharedImage(StockImages.DialStyles32);
         }
 

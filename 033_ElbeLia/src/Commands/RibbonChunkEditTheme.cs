@@ -26,7 +26,7 @@ namespace ElbeLia.Commands
         {
             // Only a slide selection triggers a refresh, because the visibility depends on the
             // mode of the slide view.
-            Events = ProjectEvent.SlideSelected;
+            Events = ProjectEvent.CurrentSlideChanged;
         }
 
         public override string Text => Resources.EditTheme;

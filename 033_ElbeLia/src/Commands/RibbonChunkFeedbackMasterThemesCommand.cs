@@ -43,7 +43,7 @@ namespace ElbeLia.Commands
 
         internal RibbonChunkFeedbackMasterThemesCommand()
         {
-            Events = ProjectEvent.SlideSelected;
+            Events = ProjectEvent.CurrentSlideChanged;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace ElbeLia.Commands
         private RibbonChunkInteractionCommand()
         {
             // Adds to the base events with |= rather than replacing them.
-            Events |= ProjectEvent.SlideSelected;
+            Events |= ProjectEvent.CurrentSlideChanged;
         }
         public override string Text => Resources.Interaction;
 

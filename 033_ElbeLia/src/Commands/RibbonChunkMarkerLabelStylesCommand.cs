@@ -11,7 +11,7 @@ namespace ElbeLia.Commands
     {
         internal RibbonChunkMarkerLabelStylesCommand()
         {
-            Events |= ProjectEvent.StateChanged;
+            Events |= ProjectEvent.HistoryChanged;
         }
 
         public override string Text => Properties.Resources.LabelStyles;

@@ -12,7 +12,7 @@ namespace ElbeLia.Commands
     {
         internal RibbonChunkSliderTrackStylesCommand()
         {
-            Events |= ProjectEvent.StateChanged;
+            Events |= ProjectEvent.HistoryChanged;
         }
         
         public override string Text => Resources.TrackStyles;

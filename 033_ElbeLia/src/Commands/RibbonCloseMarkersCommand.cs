@@ -27,7 +27,7 @@ namespace ElbeLia.Commands
             Checked = false;
             // Refreshes on slide selection and on shape state changes, since both affect whether a
             // slide and stage are available.
-            Events = ProjectEvent.SlideSelected | ProjectEvent.CurrentShapeState;
+            Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.HistoryChanged;
             QuickAccessKey = "C";
         }
 

@@ -33,14 +33,14 @@ namespace ElbeLia.Commands
         {
             Image = null;
 
-            Events = ProjectEvent.ProjectOpened |
-                        ProjectEvent.ProjectCreated |
-                        ProjectEvent.ProjectClosed |
-                        ProjectEvent.StageSelectionChanging |
-                        ProjectEvent.SceneChanged |
-                        ProjectEvent.TimelineChanged |
-                        ProjectEvent.SelectedSlidesChanged |
-                        ProjectEvent.CurrentShapeState;
+            Events = ProjectEvent.CurrentProjectChanged |
+                        ProjectEvent.CurrentProjectChanged |
+                        ProjectEvent.CurrentProjectChanged |
+                        ProjectEvent.ShapeSelectionChanged |
+                        ProjectEvent.CurrentSceneChanged |
+                        ProjectEvent.TimeManagerChanged |
+                        ProjectEvent.CurrentSlideChanged |
+                        ProjectEvent.HistoryChanged;
 
             Enabled = false;
             Visible = true;

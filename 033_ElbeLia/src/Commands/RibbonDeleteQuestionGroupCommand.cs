@@ -19,7 +19,7 @@ namespace ElbeLia.Commands
         {
             // Refreshes on scene, slide and state changes, though the update sets the same values
             // each time.
-            Events = ProjectEvent.SceneChanged | ProjectEvent.SlideSelected | ProjectEvent.StateChanged;
+            Events = ProjectEvent.CurrentSceneChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.HistoryChanged;
 
             Image = StockResources.GetSharedImage(StockImages.Delete32);
         }

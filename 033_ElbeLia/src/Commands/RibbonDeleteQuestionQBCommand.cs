@@ -15,7 +15,7 @@ namespace ElbeLia.Commands
     {
         internal RibbonDeleteQuestionQBCommand()
         {
-            Events = ProjectEvent.All;
+            Events = ~ProjectEvent.None;
             Image = Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.Delete16);
         }
 

@@ -23,7 +23,7 @@ namespace ElbeLia.Commands
         {
             Image = null;
             // Refreshes only when the selection changes or a project opens or closes.
-            Events = ProjectEvent.SelectedShapeChanged | ProjectEvent.ProjectOpened | ProjectEvent.ProjectClosed;
+            Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentProjectChanged;
             Enabled = false;
             Visible = true;
         }

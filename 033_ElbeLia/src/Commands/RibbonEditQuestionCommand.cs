@@ -8,7 +8,7 @@ namespace ElbeLia.Commands
     {
         internal RibbonEditQuestionCommand()
         {
-            Events = ProjectEvent.All;
+            Events = ~ProjectEvent.None;
             Image = SR.GetSharedImage("Quiz.EditQuestion32x32.png");
         }
 

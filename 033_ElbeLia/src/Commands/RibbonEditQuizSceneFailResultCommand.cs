@@ -11,7 +11,7 @@ namespace ElbeLia.Commands
     {
         internal RibbonEditQuizSceneFailResultCommand()
         {
-            Events = ProjectEvent.All;
+            Events = ~ProjectEvent.None;
             Image = SR.GetSharedImage("Quiz.resultFail16.png");
             QuickAccessKey = "FF";
         }

@@ -18,7 +18,7 @@ namespace ElbeLia.Commands
 	{
 		internal RibbonEditQuizScenePassResultCommand()
 		{
-			Events = ProjectEvent.SlideView | ProjectEvent.SlideSelected | ProjectEvent.ShapesSelected;
+			Events = ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.ShapeSelectionChanged;
 			Image = SR.GetSharedImage("Quiz.resultPass16.png");
 			QuickAccessKey = "SF";
 		}

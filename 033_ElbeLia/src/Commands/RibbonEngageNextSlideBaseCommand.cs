@@ -12,7 +12,7 @@ namespace ElbeLia.Commands
 	{
 		public RibbonEngageNextSlideBaseCommand()
 		{
-			Events = ProjectEvent.SlideSelected | ProjectEvent.ShapesSelected | ProjectEvent.AssetLoaded;
+			Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.ShapeSelectionChanged | ProjectEvent.HistoryChanged;
 		}
 
 		/// <summary>

@@ -21,7 +21,7 @@ namespace ElbeLia.Commands
 			Image = StockResources.GetSharedImage(StockImages.CdDevice_16xLG);
 			// Also refreshes when an asset loads, so the enabled state follows the project's
 			// loading flag.
-			Events |= ProjectEvent.AssetLoaded;
+			Events |= ProjectEvent.HistoryChanged;
 		}
 
 		protected override void OnExecute(params object[] values)

@@ -23,7 +23,7 @@ namespace ElbeLia.Commands
 		{
 			Shortcut = Shortcut.None;
 			Image = StockResources.GetSharedImage(StockImages.MultiLanguage32x32);
-			Events |= ProjectEvent.ProjectOpened;
+			Events |= ProjectEvent.CurrentProjectChanged;
 			// Closes the window when the project is switched, so it never lists another project's
 			// errors.
 			ProjectFile.CurrentProjectChanged += (_, _) => errorListViewWindow?.Close();

@@ -18,7 +18,7 @@ namespace ElbeLia.Commands
 
 		internal RibbonFeedbackMasterCommand()
 		{
-			Events = ProjectEvent.SlideView | ProjectEvent.SlideSelected | ProjectEvent.ShapesSelected;
+			Events = ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.ShapeSelectionChanged;
 			Image = SR.GetSharedImage(SharedImages.FeedbackMaster16);
 
 			Enabled = true;

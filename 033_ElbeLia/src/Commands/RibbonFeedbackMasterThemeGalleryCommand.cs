@@ -47,7 +47,7 @@ namespace ElbeLia.Commands
 
 		internal RibbonFeedbackMasterThemeGalleryCommand()
 		{
-			Events = ProjectEvent.ViewLoaded | ProjectEvent.ProjectOpened;
+			Events = ProjectEvent.ViewChanged | ProjectEvent.CurrentProjectChanged;
 			QuickAccessKey = "H";
 		}
 

@@ -33,7 +33,7 @@ namespace ElbeLia.Commands
 		protected RibbonFreeFormInteractionCommand()
 		{
 			Image = SR.GetSharedImage(SharedImages.Base72);
-			Events = ProjectEvent.ViewChanged | ProjectEvent.SlideChanged | ProjectEvent.SelectedShapesChanged | ProjectEvent.ProjectLoaded | ProjectEvent.SelectedSubSlideChanged;
+			Events = ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged;
             QuickAccessKey = "F";
 		}
 

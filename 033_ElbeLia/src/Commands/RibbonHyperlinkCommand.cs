@@ -10,6 +10,7 @@ using Zaldaren.Model.Text;
 using Zaldaren.Resources;
 using ElbeLia.Shapes.Interactions;
 using Autofac;
+using IHyperlink = Zaldaren.Model.Text.IHyperlink;
 
 namespace ElbeLia.Commands
 {

@@ -19,7 +19,7 @@ namespace ElbeLia.Commands
 		{
 			Shortcut = Shortcut.CtrlI;
 			Image = StockResources.GetSharedImage(StockImages.Base332);
-			Events = ProjectEvent.ViewChanged | ProjectEvent.PropertiesChanged | ProjectEvent.SelectedShapesChanged;
+			Events = ProjectEvent.ViewChanged | ProjectEvent.HistoryChanged | ProjectEvent.ShapeSelectionChanged;
             QuickAccessKey = "P";
 		}
 

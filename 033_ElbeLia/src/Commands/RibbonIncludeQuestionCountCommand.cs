@@ -13,7 +13,7 @@ namespace ElbeLia.Commands
 		{
 			// Starts disabled, and OnUpdate never changes that.
 			Enabled = false;
-			Events = ProjectEvent.ProjectLoaded | ProjectEvent.PropertiesChanged | ProjectEvent.SelectedShapesChanged;
+			Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.HistoryChanged | ProjectEvent.ShapeSelectionChanged;
             QuickAccessKey = "IN";
 		}
 

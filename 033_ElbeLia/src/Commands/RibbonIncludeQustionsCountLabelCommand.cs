@@ -13,7 +13,7 @@ namespace ElbeLia.Commands
 			Enabled = false;
 			// It subscribes to the same events as the count command, but OnUpdate does nothing, so
 			// its state never changes.
-			Events = ProjectEvent.ProjectLoaded | ProjectEvent.PropertiesChanged | ProjectEvent.SelectedShapesChanged;
+			Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.HistoryChanged | ProjectEvent.ShapeSelectionChanged;
 		}
 		public override string Text
 		{

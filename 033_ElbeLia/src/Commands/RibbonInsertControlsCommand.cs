@@ -21,7 +21,7 @@ namespace ElbeLia.Commands
 			Events = ProjectEvent.ViewChanged;
             // This assignment replaces the one above, so both view changes and project loads
             // trigger an update.
-            Events = ProjectEvent.ViewChanged | ProjectEvent.ProjectLoaded;
+            Events = ProjectEvent.ViewChanged | ProjectEvent.CurrentProjectChanged;
 		}
 
 

@@ -19,7 +19,7 @@ namespace ElbeLia.Commands
             Image = SR.GetSharedImage(SharedImages.Base6);
             // No keyboard shortcut is assigned.
             Shortcut = System.Windows.Forms.Shortcut.None;
-            Events = ProjectEvent.ProjectLoaded | ProjectEvent.ViewChanged | ProjectEvent.SlideChanged | ProjectEvent.SelectedSubSlideChanged;
+            Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSlideChanged;
             QuickAccessKey = "MO";
         }
 

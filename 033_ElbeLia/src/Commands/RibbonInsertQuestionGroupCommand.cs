@@ -12,7 +12,7 @@ namespace ElbeLia.Commands
 	{
 		internal RibbonInsertQuestionGroupCommand()
 		{
-			Events = ProjectEvent.ViewChanged | ProjectEvent.ProjectLoaded | ProjectEvent.SlideChanged;
+			Events = ProjectEvent.ViewChanged | ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged;
             Image = SR.GetSharedImage("Quiz.questionGroup16.png");
 		}
 

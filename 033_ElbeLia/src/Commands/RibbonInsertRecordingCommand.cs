@@ -16,7 +16,7 @@ namespace ElbeLia.Commands
 	{
 		internal RibbonInsertRecordingCommand()
 		{
-			Events = ProjectEvent.SlideChanged;
+			Events = ProjectEvent.CurrentSlideChanged;
 			Enabled = true;
 		}
 

@@ -23,7 +23,7 @@ internal sealed class RibbonInsertScreenRecorder2RecordingCommand : AsyncBaseCom
 {
     internal RibbonInsertScreenRecorder2RecordingCommand()
     {
-        Events = ProjectEvent.SlideChanged;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     public override string Text => Properties.Resources.InsertRecording;

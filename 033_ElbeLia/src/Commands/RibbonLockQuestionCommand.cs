@@ -32,8 +32,8 @@ public sealed class RibbonLockQuestionCommand : LinkQuestionBaseCommand, IRibbon
 	{
 		// Refreshes on project and stack changes plus the raw flag value 64, which has no named
 		// member here.
-		Events = Zaldaren.Design.Commands.ProjectEvent.ProjectChanged |
-				 Zaldaren.Design.Commands.ProjectEvent.StackChanged |
+		Events = Zaldaren.Design.Commands.ProjectEvent.CurrentProjectChanged |
+				 Zaldaren.Design.Commands.ProjectEvent.HistoryChanged |
 				 (Zaldaren.Design.Commands.ProjectEvent)64;
 
 		Image = StockResources.GetSharedImage("linked.png");

@@ -39,8 +39,8 @@ public sealed class RibbonLockQuestionQBCommand : LinkQuestionBaseCommand, IRibb
 
 	private RibbonLockQuestionQBCommand()
 	{
-		Events = Zaldaren.Design.Commands.ProjectEvent.ProjectChanged |
-				 Zaldaren.Design.Commands.ProjectEvent.StackChanged |
+		Events = Zaldaren.Design.Commands.ProjectEvent.CurrentProjectChanged |
+				 Zaldaren.Design.Commands.ProjectEvent.HistoryChanged |
 				 (Zaldaren.Design.Commands.ProjectEvent)64;
 
 		Image = StockResources.GetSharedImage("linked.png");

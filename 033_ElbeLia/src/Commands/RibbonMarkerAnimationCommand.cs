@@ -67,7 +67,7 @@ public sealed class RibbonMarkerAnimationCommand :
 	internal RibbonMarkerAnimationCommand()
 	{
 		Image = StockResources.GetSharedImage(StockImages.Finish16);
-		Events = ProjectEvent.StackChanged | ProjectEvent.ShapeSelectionChanged | (ProjectEvent)64;
+		Events = ProjectEvent.HistoryChanged | ProjectEvent.ShapeSelectionChanged | (ProjectEvent)64;
 		Visible = true;
 		Enabled = false;
 		QuickAccessKey = "S";

@@ -59,7 +59,7 @@ public sealed class RibbonMarkerAudioOnlyCommand : Zaldaren.Design.Commands.Base
 		Visible = true;
 		Checked = false;
 
-		Events = ProjectEvent.StackChanged | ProjectEvent.ShapeSelectionChanged;
+		Events = ProjectEvent.HistoryChanged | ProjectEvent.ShapeSelectionChanged;
 		QuickAccessKey = "S";
 	}
 }

@@ -67,7 +67,7 @@ public sealed class RibbonMarkerCommand :
 	{
 		Image = StockResources.GetSharedImage(StockImages.ChangeType16);
 		Shortcut = System.Windows.Forms.Shortcut.None;
-		Events = ProjectEvent.ProjectChanged | ProjectEvent.StackChanged;
+		Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.HistoryChanged;
 		QuickAccessKey = "A";
 	}
 

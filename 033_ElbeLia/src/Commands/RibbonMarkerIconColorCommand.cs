@@ -129,7 +129,7 @@ public sealed class RibbonMarkerIconColorCommand :
 	{
 		Image = StockResources.GetSharedImage(StockImages.IconColor16);
 		QuickAccessKey = "SO";
-		Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.ProjectChanged;
+		Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentProjectChanged;
 	}
 	protected override void Dispose(bool disposing)
 	{

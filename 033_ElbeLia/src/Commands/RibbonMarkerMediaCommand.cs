@@ -17,7 +17,7 @@ namespace ElbeLia.Commands
         private RibbonMarkerMediaCommand()
         {
             Image = StockResources.GetSharedImage(StockImages.Media);
-            Events = ProjectEvent.ProjectChange;
+            Events = ProjectEvent.CurrentProjectChanged;
 
             QuickAccessKey = "M";
             Enabled = true;

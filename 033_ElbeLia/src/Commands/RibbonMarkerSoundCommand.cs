@@ -20,7 +20,7 @@ namespace ElbeLia.Commands
             Image = StockResources.GetSharedImage(StockImages.Sound);
             // Selection changes are also listened for, so the enabled state follows the selected
             // object.
-            Events = ProjectEvent.ProjectChange | ProjectEvent.ObjectSelectionChange;
+            Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.ShapeSelectionChanged;
             QuickAccessKey = "O";
         }
 

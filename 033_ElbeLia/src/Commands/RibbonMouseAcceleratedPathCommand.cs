@@ -23,7 +23,7 @@ public sealed class RibbonMouseAcceleratedPathCommand : BaseCommand
         // Starts checked; OnUpdate overwrites this from the context once a project and slide
         // exist.
         this.Checked = true;
-        this.Events = ProjectEvent.SelectedAnimationsChanged | ProjectEvent.ProjectLoaded;
+        this.Events = ProjectEvent.ShapeAnimationChanged | ProjectEvent.CurrentProjectChanged;
         this.QuickAccessKey = "MA";
     }
 

@@ -18,7 +18,7 @@ public sealed class RibbonMouseClickDoubleCommand : BaseCommand
     internal RibbonMouseClickDoubleCommand()
     {
         this.Image = SR.GetSharedImage(SharedImages.AnimationMouseDouble);
-        this.Events |= ProjectEvent.SelectedShapesChanged | ProjectEvent.ProjectLoaded;
+        this.Events |= ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentProjectChanged;
         this.Enabled = false;
         this.Visible = true;
         this.QuickAccessKey = "MD";

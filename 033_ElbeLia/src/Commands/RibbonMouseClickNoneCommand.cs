@@ -17,7 +17,7 @@ public sealed class RibbonMouseClickNoneCommand : BaseCommand
     internal RibbonMouseClickNoneCommand()
     {
         this.Image = SR.GetSharedImage(SharedImages.AnimationMouseNone);
-        this.Events |= ProjectEvent.SelectedShapesChanged | ProjectEvent.ProjectLoaded;
+        this.Events |= ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentProjectChanged;
         this.Enabled = false;
         this.Visible = true;
         this.QuickAccessKey = "MN";

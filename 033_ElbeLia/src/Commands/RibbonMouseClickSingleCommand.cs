@@ -18,7 +18,7 @@ public sealed class RibbonMouseClickSingleCommand : BaseCommand
     internal RibbonMouseClickSingleCommand()
     {
         this.Image = SR.GetSharedImage(SharedImages.AnimationMouseSingle);
-        this.Events |= ProjectEvent.SelectedShapesChanged | ProjectEvent.ProjectLoaded;
+        this.Events |= ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentProjectChanged;
         this.Enabled = false;
         this.Visible = true;
         this.QuickAccessKey = "MS";

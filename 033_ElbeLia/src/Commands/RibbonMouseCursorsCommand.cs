@@ -18,7 +18,7 @@ public sealed class RibbonMouseCursorsCommand : BaseCommand, IRibbonWidgetComman
 
     private RibbonMouseCursorsCommand()
     {
-        this.Events = ProjectEvent.SelectedShapesChanged | ProjectEvent.ProjectLoaded;
+        this.Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentProjectChanged;
         this.QuickAccessKey = "MC";
     }
 

@@ -21,7 +21,7 @@ public sealed class RibbonMouseEffects : BaseCommand
         this.Enabled = true;
         this.Visible = true;
         this.Checked = true;
-        this.Events = ProjectEvent.SelectedAnimationsChanged | ProjectEvent.ProjectLoaded;
+        this.Events = ProjectEvent.ShapeAnimationChanged | ProjectEvent.CurrentProjectChanged;
         this.QuickAccessKey = "CE";
     }
 

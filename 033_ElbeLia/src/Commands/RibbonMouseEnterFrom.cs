@@ -25,7 +25,7 @@ public sealed class RibbonMouseEnterFrom : BaseCommand, IRibbonPopupCommand
     internal RibbonMouseEnterFrom()
     {
         this.Image = SR.GetSharedImage(ElbeLia.Shared.SharedImages.MouseEntryAnimation);
-        this.Events = ProjectEvent.SlideChanged;
+        this.Events = ProjectEvent.CurrentSlideChanged;
         this.QuickAccessKey = "ME";
     }
 

@@ -21,7 +21,7 @@ public sealed class RibbonMouseStraightPathCommand : BaseCommand
         this.Enabled = true;
         this.Visible = true;
         this.Checked = false;
-        this.Events = ProjectEvent.SelectedAnimationsChanged | ProjectEvent.ProjectLoaded;
+        this.Events = ProjectEvent.ShapeAnimationChanged | ProjectEvent.CurrentProjectChanged;
         this.QuickAccessKey = "MP";
     }
 

@@ -20,7 +20,7 @@ public sealed class RibbonMoveQuestionGroupCommand : BaseCommand, IRibbonPopupCo
     internal RibbonMoveQuestionGroupCommand()
     {
         this.Image = SR.GetSharedImage("Quiz.move16.png");
-        this.Events = ProjectEvent.SlideChanged | ProjectEvent.QuizQuestionChanged;
+        this.Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.HistoryChanged;
     }
 
     public override string Text => Resources.AndMoveGroup;

@@ -25,7 +25,7 @@ public sealed class RibbonMoveQuestionQBCommand : MoveQuestionsBaseCommand, IRib
     {
         this.Image = SR.GetSharedImage("Quiz.move16.png");
         // ActiveTabChanged is included because the valid move targets depend on the active tab.
-        this.Events = ProjectEvent.SlideChanged | ProjectEvent.QuizQuestionChanged | ProjectEvent.ActiveTabChanged;
+        this.Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.HistoryChanged | ProjectEvent.ViewChanged;
     }
 
     public override string Text => Resources.AndMoveQuestion;

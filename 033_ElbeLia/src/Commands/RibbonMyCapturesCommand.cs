@@ -32,7 +32,7 @@ public class RibbonMyCapturesCommand : AsyncBaseCommand, IRibbonPopupCommand
     {
         Image = SR.GetSharedImage(SharedImages.MyCaptures);
         Shortcut = Shortcut.None;
-        Events = ProjectEvent.OnCurrentSlideChanged | ProjectEvent.OnProjectCreated | ProjectEvent.OnIdle | ProjectEvent.OnRecordingStarted;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentProjectChanged | ProjectEvent.None | ProjectEvent.None;
         QuickAccessKey = "R";
     }
 

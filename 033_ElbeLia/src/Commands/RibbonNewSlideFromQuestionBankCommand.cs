@@ -17,7 +17,7 @@ public sealed class RibbonNewSlideFromQuestionBankCommand :
     private RibbonNewSlideFromQuestionBankCommand()
     {
         Image = null;
-        Events = ProjectEvent.OnCurrentSlideChanged ;
+        Events = ProjectEvent.CurrentSlideChanged ;
     }
 
     public override string Text => ElbeLia.Properties.Resources.NewSlideFromQuestionBank;

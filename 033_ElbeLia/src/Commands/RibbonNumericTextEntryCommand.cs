@@ -20,7 +20,7 @@ public sealed class RibbonNumericTextEntryCommand : Zaldaren.Design.Commands.Rib
     private RibbonNumericTextEntryCommand()
     {
         Shortcut = Shortcut.None;
-        Events = ProjectEvent.OnCurrentSlideChanged | ProjectEvent.OnProjectCreated | ProjectEvent.OnIdle;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentProjectChanged | ProjectEvent.None;
         Image = Zaldaren.Resources.Properties.Resources.NumericTextEntry;
     }
 

@@ -28,7 +28,7 @@ public sealed class RibbonPictureFromFileOrScreenshotCommand : PictureFromFileCo
     private RibbonPictureFromFileOrScreenshotCommand()
     {
         Image = StockResources.GetSharedImage(StockImages.PictureAndScreenshotRibbon);
-        Events |= ProjectEvent.OnCurrentSlideChanged;
+        Events |= ProjectEvent.CurrentSlideChanged;
         QuickAccessKey = "PC";
         Shortcut = Shortcut.CtrlJ;
     }

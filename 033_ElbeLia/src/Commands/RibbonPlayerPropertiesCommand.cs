@@ -18,7 +18,7 @@ public class RibbonPlayerPropertiesCommand : BaseCommand
 
     public RibbonPlayerPropertiesCommand()
     {
-        Events = ProjectEvent.OnProjectCreated;
+        Events = ProjectEvent.CurrentProjectChanged;
         Image = StockResources.GetSharedImage(StockImages.Player);
         QuickAccessKey = "PP";
     }

@@ -14,7 +14,7 @@ public sealed class RibbonPlayerTemplateManagerCommand : PlayerTemplateManagerCo
     internal RibbonPlayerTemplateManagerCommand()
     {
         Image = StockResources.GetSharedImage(StockImages.Player);
-        Events = ProjectEvent.OnProjectCreated;
+        Events = ProjectEvent.CurrentProjectChanged;
         QuickAccessKey = "PT";
     }
 

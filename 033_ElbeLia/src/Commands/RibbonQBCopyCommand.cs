@@ -15,7 +15,7 @@ namespace ElbeLia.Commands
 		{
 			// Also refreshes on focus changes, because the grid selection can change while it has
 			// focus.
-			Events |= ProjectEvent.GotFocus;
+			Events |= ProjectEvent.None;
 			Enabled = false;
 			QuickAccessKey = "C";
 		}

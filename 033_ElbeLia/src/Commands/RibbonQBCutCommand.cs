@@ -13,7 +13,7 @@ namespace ElbeLia.Commands
 
 		protected RibbonQBCutCommand()
 		{
-			Events |= ProjectEvent.GotFocus;
+			Events |= ProjectEvent.None;
 			Enabled = false;
 			QuickAccessKey = "X";
 		}

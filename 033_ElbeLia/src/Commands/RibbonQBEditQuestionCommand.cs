@@ -15,7 +15,7 @@ namespace ElbeLia.Commands
 
 		internal RibbonQBEditQuestionCommand()
 		{
-			Events = ProjectEvent.StoryOpened | ProjectEvent.EndUpdate;
+			Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.HistoryChanged;
 			Image = SR.GetSharedImage("Quiz.EditQuestion32x32.png");
 		}
 

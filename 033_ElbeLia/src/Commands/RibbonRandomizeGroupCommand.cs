@@ -13,7 +13,7 @@ namespace ElbeLia.Commands
 		internal RibbonRandomizeGroupCommand()
 		{
 			// These events trigger OnUpdate, which currently changes nothing.
-			Events = ProjectEvent.StoryOpened | ProjectEvent.EndUpdate | ProjectEvent.GotFocus | ProjectEvent.IdleThenImmediate;
+			Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.HistoryChanged | ProjectEvent.None | ProjectEvent.None;
 			Image = StockResources.GetSharedImage(StockImages.ShufflePng);
 			QuickAccessKey = "RG";
 		}

@@ -13,7 +13,7 @@ namespace ElbeLia.Commands
         internal RibbonRedockWindowsCommand()
         {
             Image = ZaldarenResources.Redock;
-            Events |= ProjectEvent.StoryOpened;
+            Events |= ProjectEvent.CurrentProjectChanged;
             Enabled = true;
             Visible = true;
 

@@ -24,7 +24,7 @@ namespace ElbeLia.Commands
             Shortcut = System.Windows.Forms.Shortcut.None;
             Image = SR.GetSharedImage(SharedImages.TriggerReference16Png);
             QuickAccessKey = "R";
-            Events |= ProjectEvent.GotFocus | ProjectEvent.IdleThenImmediate;
+            Events |= ProjectEvent.None | ProjectEvent.None;
             ShowF1 = false;
             Enabled = true;
             // Lets formatter changes re-run OnUpdate. The handler is detached in Dispose.

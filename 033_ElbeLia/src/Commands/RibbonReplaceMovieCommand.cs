@@ -45,7 +45,7 @@ namespace ElbeLia.Commands
 
 		internal RibbonReplaceMovieCommand()
 		{
-			Events = ProjectEvent.Update | ProjectEvent.GotFocus | ProjectEvent.IdleThenImmediate;
+			Events = ProjectEvent.None | ProjectEvent.None | ProjectEvent.None;
 			Image = StockResources.GetSharedImage(StockImages.VideoScreen32Png);
 			Enabled = true;
 			Visible = true;

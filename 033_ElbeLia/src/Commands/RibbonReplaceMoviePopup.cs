@@ -40,7 +40,7 @@ namespace ElbeLia.Commands
             Items.Insert(0, languagePopupHeading);
         }
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             PopulateMenu();
             // The menu is rebuilt before the base runs, so the base sees the fresh items.

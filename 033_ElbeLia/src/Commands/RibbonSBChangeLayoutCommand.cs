@@ -20,7 +20,7 @@ BaseCommand, IRibbonPopupCommand
 		internal RibbonSBChangeLayoutCommand()
 		{
 			Image = StockResources.GetSharedImage(StockImages.SlideLayoutChangePng);
-			Events = ProjectEvent.IdleThenImmediate;
+			Events = ProjectEvent.None;
 			Enabled = false;
 			QuickAccessKey = "L";
 		}

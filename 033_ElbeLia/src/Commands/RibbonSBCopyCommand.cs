@@ -10,7 +10,7 @@ namespace ElbeLia.Commands
     {
         private RibbonSBCopyCommand()
         {
-            Events |= ProjectEvent.GotFocus;
+            Events |= ProjectEvent.None;
             Enabled = false;
             QuickAccessKey = "C";
         }

@@ -14,7 +14,7 @@ namespace ElbeLia.Commands
         {
             Shortcut = System.Windows.Forms.Shortcut.None;
             Image = StockResources.GetSharedImage(StockImages.DeleteSmallPng);
-            Events = ProjectEvent.EndUpdate;
+            Events = ProjectEvent.HistoryChanged;
             Enabled = false;
             QuickAccessKey = "D";
         }

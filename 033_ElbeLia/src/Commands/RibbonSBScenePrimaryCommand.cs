@@ -16,7 +16,7 @@ public sealed class RibbonSBScenePrimaryCommand : BaseCommand
         this.QuickAccessKey = "SS";
         // Slide and scene moves can change which scene is current, so the checked state is
         // refreshed on those events as well as on project open.
-        this.Events = ProjectEvent.ProjectOpen | ProjectEvent.SlideMoved | ProjectEvent.SceneMoved;
+        this.Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSceneChanged;
         this.Image = SR.GetSharedImage(SharedImages.StartScene);
     }
 

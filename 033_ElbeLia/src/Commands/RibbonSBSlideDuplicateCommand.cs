@@ -13,7 +13,7 @@ public sealed class RibbonSBSlideDuplicateCommand : BaseCommand
     /// <summary>The ribbon sb slide duplicate command.</summary>
     internal RibbonSBSlideDuplicateCommand()
     {
-        this.Events = ProjectEvent.ProjectOpen | ProjectEvent.ProjectClose;
+        this.Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentProjectChanged;
 
         this.Image = StockResources.GetSharedImage(StockImages.Duplicate);
     }

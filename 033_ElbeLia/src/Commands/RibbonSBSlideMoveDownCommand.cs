@@ -11,7 +11,7 @@ public sealed class RibbonSBSlideMoveDownCommand : BaseCommand
     /// <summary>The ribbon sb slide move down command.</summary>
     internal RibbonSBSlideMoveDownCommand()
     {
-        this.Events = ProjectEvent.ProjectOpen | ProjectEvent.ProjectClose;
+        this.Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentProjectChanged;
 
         this.Image = StockResources.GetSharedImage(StockImages.MoveDown);
     }

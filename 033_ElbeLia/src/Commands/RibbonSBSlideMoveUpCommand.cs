@@ -11,7 +11,7 @@ public sealed class RibbonSBSlideMoveUpCommand : BaseCommand
     /// <summary>The ribbon sb slide move up command.</summary>
     internal RibbonSBSlideMoveUpCommand()
     {
-        this.Events = ProjectEvent.ProjectOpen | ProjectEvent.ProjectClose;
+        this.Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentProjectChanged;
         this.Image = StockResources.GetSharedImage(StockImages.MoveUp);
     }
 

@@ -12,7 +12,7 @@ public sealed class RibbonSBSlidePrimaryCommand : BaseCommand
     /// <summary>The ribbon sb slide primary command.</summary>
     internal RibbonSBSlidePrimaryCommand()
     {
-        this.Events = ProjectEvent.ProjectOpen | ProjectEvent.ProjectClose;
+        this.Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentProjectChanged;
 
         this.Image = SR.GetSharedImage(SharedImages.StartScene);
     }

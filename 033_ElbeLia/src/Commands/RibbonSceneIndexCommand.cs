@@ -56,7 +56,7 @@ public sealed class RibbonSceneIndexCommand : BaseCommand, IRibbonPopupCommand
             }
         }
 
-        protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
         {
             PopulateMenu();
 
@@ -113,7 +113,7 @@ public sealed class RibbonSceneIndexCommand : BaseCommand, IRibbonPopupCommand
     {
         Image = StockResources.GetSharedImage(StockImages.ChangeIndex);
 
-        Events = ProjectEvent.SlideMoved | ProjectEvent.SceneMoved;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSceneChanged;
     }
 
     public static void SetSceneIndex(int sceneIndex)

@@ -71,7 +71,7 @@ public class RibbonScreenRecorder2Command : AsyncFeatureCommand, IRibbonPopupCom
         Shortcut = System.Windows.Forms.Shortcut.None;
         // The project events are OR-ed into whatever the base constructor set, instead of
         // replacing it.
-        Events |= ProjectEvent.ProjectOpen | ProjectEvent.ProjectClose;
+        Events |= ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentProjectChanged;
         QuickAccessKey = "SR";
     }
 

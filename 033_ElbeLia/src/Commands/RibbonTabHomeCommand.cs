@@ -11,7 +11,7 @@ public sealed class RibbonTabHomeCommand : RibbonTabBaseCommand
     {
         QuickAccessKey = "H";
         // Recomputed on view and project changes, since visibility depends on both.
-        Events = ProjectEvent.View | ProjectEvent.Project;
+        Events = ProjectEvent.ViewChanged | ProjectEvent.CurrentProjectChanged;
     }
 
     public override string Text => StorylineResources.Home;

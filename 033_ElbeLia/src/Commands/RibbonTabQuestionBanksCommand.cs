@@ -10,7 +10,7 @@ public sealed class RibbonTabQuestionBanksCommand : RibbonTabBaseCommand
     internal RibbonTabQuestionBanksCommand()
     {
         QuickAccessKey = "H";
-        Events = ProjectEvent.View | ProjectEvent.Project;
+        Events = ProjectEvent.ViewChanged | ProjectEvent.CurrentProjectChanged;
     }
 
     public override string Text => StorylineResources.Home;

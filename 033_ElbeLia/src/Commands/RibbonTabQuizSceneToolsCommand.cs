@@ -10,7 +10,7 @@ public sealed class RibbonTabQuizSceneToolsCommand : RibbonTabBaseCommand
     {
         QuickAccessKey = "QS";
         // Refreshed on template changes as well as view changes.
-        Events = ProjectEvent.View | ProjectEvent.Template;
+        Events = ProjectEvent.ViewChanged | ProjectEvent.CurrentProjectChanged;
     }
 
     public override string Text

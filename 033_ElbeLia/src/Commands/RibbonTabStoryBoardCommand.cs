@@ -11,7 +11,7 @@ public sealed class RibbonTabStoryBoardCommand : RibbonTabBaseCommand
     {
         QuickAccessKey = "H";
         // Only view changes trigger a refresh here.
-        Events = ProjectEvent.View;
+        Events = ProjectEvent.ViewChanged;
     }
 
     public override string Text => StorylineResources.Home;

@@ -15,7 +15,7 @@ public sealed class RibbonTextEntryCommand : Zaldaren.Design.Commands.Ribbon.Rib
     private RibbonTextEntryCommand()
     {
         Shortcut = Shortcut.None;
-        Events = ProjectEvent.SlidesModified | ProjectEvent.ProjectModified | ProjectEvent.ProjectChanged;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentProjectChanged;
         Image = Zaldaren.Resources.Properties.Resources.TextDataEntry;
     }
 

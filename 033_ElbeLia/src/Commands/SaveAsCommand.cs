@@ -7,13 +7,13 @@ namespace ElbeLia.Commands
 {
     using System.IO;
 
-    using ZaldarenLIB.Configuration;
-    using ZaldarenLIB.Design;
-    using ZaldarenLIB.Design.Commands;
-    using ZaldarenLIB.Diagnostics;
-    using ZaldarenLIB.IO;
-    using ZaldarenLIB.ThreeSixty.Remoting.Model;
-    using ZaldarenLIB.Windows.Forms;
+    using Zaldaren.Configuration;
+    using Zaldaren.Design;
+    using Zaldaren.Design.Commands;
+    using Zaldaren.Diagnostics;
+    using Zaldaren.IO;
+    using Zaldaren.ThreeSixty.Remoting.Model;
+    using Zaldaren.Windows.Forms;
     using Autofac;
     using CloudManager;
     using Overrides;
@@ -25,7 +25,7 @@ namespace ElbeLia.Commands
     /// </summary>
     [ZaldarenDisplayName("&Save As...")]
     [ZaldarenShortcut("Ctrl+Shift+S")]
-    public sealed class SaveAsCommand : ZaldarenLIB.Design.Commands.SaveAsCommand
+    public sealed class SaveAsCommand : Zaldaren.Design.Commands.SaveAsCommand
     {
         private CloudProjectSync _cloudProjectSync;
 
@@ -126,7 +126,7 @@ namespace ElbeLia.Commands
         /// <param name="projectFile">The project being saved.</param>
         /// <param name="fileName">The completed file path of a local save.</param>
         /// <param name="filterIndex">The selected file type for a local save.</param>
-        private BrowseOutcome BrowseWithLibraryOption(ZaldarenLIB.Design.ProjectFile projectFile, out string fileName, out int filterIndex)
+        private BrowseOutcome BrowseWithLibraryOption(Zaldaren.Design.ProjectFile projectFile, out string fileName, out int filterIndex)
         {
             // Defaults for the cancel and library outcomes; filterIndex 1 is the dialog's first
             // file type.

@@ -2,8 +2,7 @@ using ZaldarenLIB = Zaldaren;
 
 namespace ElbeLia.Commands
 {
-    using ZaldarenLIB.Design.Commands;
-    using ZaldarenLIB.Design.Interactions;
+    using Zaldaren.Design.Commands;
     using Properties;
 
     [ZaldarenDisplayName("Save FBR &File")]

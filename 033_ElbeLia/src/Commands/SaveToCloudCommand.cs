@@ -6,19 +6,18 @@ namespace ElbeLia.Commands
     using System.IO;
     using System.Linq;
     using System.Windows.Forms;
-    using ZaldarenLIB.Configuration;
-    using ZaldarenLIB.Design;
-    using ZaldarenLIB.Design.Commands;
-    using ZaldarenLIB.Diagnostics;
-    using ZaldarenLIB.IO;
-    using ZaldarenLIB.Model;
-    using ZaldarenLIB.Storyline.Forms.FormView;
-    using ZaldarenLIB.Storyline.Story.Model.Title;
-    using ZaldarenLIB.ThreeSixty.Model.CloudManager;
-    using ZaldarenLIB.ThreeSixty.Remoting.Model;
-    using ZaldarenLIB.Threading;
-    using ZaldarenLIB.Wpf;
-    using ZaldarenLIB.Windows.Forms;
+    using Zaldaren.Configuration;
+    using Zaldaren.Design;
+    using Zaldaren.Design.Commands;
+    using Zaldaren.Diagnostics;
+    using Zaldaren.IO;
+    using Zaldaren.Model;
+    using ElbeLia.Forms.FormView;
+    using Zaldaren.ThreeSixty.Model.CloudManager;
+    using Zaldaren.ThreeSixty.Remoting.Model;
+    using Zaldaren.Threading;
+    using Zaldaren.Wpf;
+    using Zaldaren.Windows.Forms;
     using Autofac;
     using CloudManager;
     using CloudManager.View;
@@ -86,7 +85,7 @@ namespace ElbeLia.Commands
         public SaveToCloudCommand()
         {
             // Both events re-run OnUpdate, so Enabled follows whether a project is open.
-            this.Events = ZaldarenLIB.Design.Commands.ProjectEvent.Saved | ZaldarenLIB.Design.Commands.ProjectEvent.ProjectChanged;
+            this.Events = Zaldaren.Design.Commands.ProjectEvent.HistoryChanged | Zaldaren.Design.Commands.ProjectEvent.CurrentProjectChanged;
         }
 
         /// <summary>
@@ -493,7 +492,7 @@ namespace ElbeLia.Commands
         /// project's working file) or released. UI thread.
         /// </summary>
         private bool PerformLocalSave(
-            ZaldarenLIB.Design.ProjectFile projectFile,
+            Zaldaren.Design.ProjectFile projectFile,
             bool needsRelocation,
             string cloudFilePath,
             string previousFilePath,
@@ -539,7 +538,7 @@ namespace ElbeLia.Commands
         /// before any project is opened from the cloud.
         /// </summary>
         private (string startingFilePath, string projectTitle) ResolveStartingState(
-            ZaldarenLIB.Design.ProjectFile projectFile,
+            Zaldaren.Design.ProjectFile projectFile,
             string pendingFileName)
         {
             if (projectFile.IsNew)
@@ -569,7 +568,7 @@ namespace ElbeLia.Commands
         /// Restores a project that has never been saved to its new state, after its save to
         /// the cloud was abandoned part way through.
         /// </summary>
-        private static void RevertToNewProject(ZaldarenLIB.Design.ProjectFile projectFile)
+        private static void RevertToNewProject(Zaldaren.Design.ProjectFile projectFile)
         {
             // The empty name and the IsNew flag together make the next save behave as for a
             // never-saved project.

@@ -17,7 +17,7 @@ namespace ElbeLia.Commands
         {
             // Update runs on load, view change and view close so visibility follows the active
             // view.
-            this.Events = ProjectEvent.Loaded | ProjectEvent.ViewChanged | ProjectEvent.ClosingView;
+            this.Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.ViewChanged | ProjectEvent.ViewChanged;
         }
 
         /// <summary>

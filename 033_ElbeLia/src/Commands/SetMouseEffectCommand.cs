@@ -12,7 +12,7 @@ namespace ElbeLia.Commands
     {
         internal SetMouseEffectCommand()
         {
-            Events = ProjectEvent.SlideChanged | ProjectEvent.ProjectReady;
+            Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentProjectChanged;
         }
 
         /// <inheritdoc />

@@ -18,8 +18,8 @@ public sealed class SidePanelAiChatCommand : BaseCommand
         Shortcut = (System.Windows.Forms.Shortcut)(System.Windows.Forms.Keys.Alt | System.Windows.Forms.Keys.C);
 
         // Update when project events are raised or when view changes
-        Events |= ProjectEvent.ShapeModified | ProjectEvent.Deactivate |
-                  ProjectEvent.ViewChanged | ProjectEvent.EditorViewChanged | ProjectEvent.SlideChanged;
+        Events |= ProjectEvent.HistoryChanged | ProjectEvent.None |
+                  ProjectEvent.ViewChanged | ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged;
     }
 
     /// <inheritdoc />

@@ -23,7 +23,7 @@ public sealed class SidePanelAiCommand : BaseCommand
     /// Subscribing to ActiveSlideChanged makes OnUpdate rerun when the slide changes, so visibility
     /// follows the current view.
     /// </summary>
-    private SidePanelAiCommand() => Events |= ProjectEvent.ActiveSlideChanged;
+    private SidePanelAiCommand() => Events |= ProjectEvent.CurrentSlideChanged;
 
     protected override void OnExecute(params object[] values)
     {

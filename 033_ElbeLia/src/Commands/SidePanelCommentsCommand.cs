@@ -32,7 +32,7 @@ public sealed class SidePanelCommentsCommand : BaseCommand
 
     private SidePanelCommentsCommand()
     {
-        Events |= ProjectEvent.ViewChanged | ProjectEvent.EditorViewChanged | ProjectEvent.SlideChanged | ProjectEvent.Deactivate;
+        Events |= ProjectEvent.ViewChanged | ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.None;
 
         // Subscribed for the command's lifetime; released in Dispose.
         subscription = ContainerFactoryBase.Container

@@ -8,7 +8,7 @@ public sealed class SidePanelFilmStripCommand : BaseCommand
 {
     private SidePanelFilmStripCommand()
     {
-        Events = ProjectEvent.ProjectReady | ProjectEvent.SlideChanged;
+        Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged;
     }
 
     /// <inheritdoc />

@@ -11,10 +11,10 @@ public sealed class SidePanelInteractionCommand : BaseCommand
 {
     private SidePanelInteractionCommand()
     {
-        Events |= ProjectEvent.PropertyChanged
-                  | ProjectEvent.SlideChanged
+        Events |= ProjectEvent.HistoryChanged
+                  | ProjectEvent.CurrentSlideChanged
                   | ProjectEvent.ViewChanged
-                  | ProjectEvent.Deactivate;
+                  | ProjectEvent.None;
 
         Visible = false;
     }

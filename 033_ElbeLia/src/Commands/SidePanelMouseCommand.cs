@@ -10,7 +10,7 @@ public sealed class SidePanelMouseCommand : BaseCommand
 {
     private SidePanelMouseCommand()
     {
-        Events |= ProjectEvent.SlideChanged | ProjectEvent.ProjectReady;
+        Events |= ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentProjectChanged;
         Visible = false;
     }
 

@@ -7,7 +7,7 @@ public sealed class SidePanelPropertiesCommand : BaseCommand
 {
     private SidePanelPropertiesCommand()
     {
-        Events |= ProjectEvent.ViewChanged | ProjectEvent.SlideChanged | ProjectEvent.ProjectReady | ProjectEvent.PropertyChanged | ProjectEvent.Deactivate;
+        Events |= ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentProjectChanged | ProjectEvent.HistoryChanged | ProjectEvent.None;
         Visible = false;
     }
 

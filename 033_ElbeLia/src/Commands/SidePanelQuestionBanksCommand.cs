@@ -8,7 +8,7 @@ public sealed class SidePanelQuestionBanksCommand : BaseCommand
 {
     private SidePanelQuestionBanksCommand()
     {
-        Events |= ProjectEvent.PropertyChanged | ProjectEvent.Deactivate | ProjectEvent.SlideChanged | ProjectEvent.ViewChanged;
+        Events |= ProjectEvent.HistoryChanged | ProjectEvent.None | ProjectEvent.CurrentSlideChanged | ProjectEvent.ViewChanged;
         Visible = false;
     }
 

@@ -8,7 +8,7 @@ public sealed class SidePanelShapeCommand : BaseCommand
 {
     private SidePanelShapeCommand()
     {
-        Events |= ProjectEvent.SlideChanged | ProjectEvent.ProjectReady;
+        Events |= ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentProjectChanged;
         Visible = false;
     }
 

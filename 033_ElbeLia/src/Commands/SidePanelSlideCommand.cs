@@ -7,7 +7,7 @@ public sealed class SidePanelSlideCommand : BaseCommand
 {
     private SidePanelSlideCommand()
     {
-        Events = ProjectEvent.ViewChanged | ProjectEvent.SlideChanged | ProjectEvent.PropertyChanged;
+        Events = ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.HistoryChanged;
     }
 
     /// <inheritdoc />

@@ -11,7 +11,7 @@ public sealed class SidePanelSlideLayersCommand : BaseCommand
 {
     private SidePanelSlideLayersCommand()
     {
-        Events |= ProjectEvent.ViewChanged | ProjectEvent.SlideChanged | ProjectEvent.Deactivate | ProjectEvent.EditorViewChanged;
+        Events |= ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.None | ProjectEvent.ViewChanged;
         Visible = false;
     }
 

@@ -11,7 +11,7 @@ public sealed class SidePanelStatesCommand : BaseCommand
 {
     private SidePanelStatesCommand()
     {
-        Events |= ProjectEvent.SlideChanged;
+        Events |= ProjectEvent.CurrentSlideChanged;
         Visible = false;
     }
 

@@ -8,7 +8,7 @@ public sealed class SidePanelSubSlideCommand : BaseCommand
 {
     private SidePanelSubSlideCommand()
     {
-        Events = ProjectEvent.Deactivate;
+        Events = ProjectEvent.None;
     }
 
     /// <inheritdoc />

@@ -12,7 +12,7 @@ public class SidePanelTriggersCommand : BaseCommand
     /// <inheritdoc />
     protected SidePanelTriggersCommand()
     {
-        Events |= ProjectEvent.ViewChanged | ProjectEvent.SlideChanged | ProjectEvent.Deactivate;
+        Events |= ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.None;
         Visible = true;
     }
 

@@ -9,8 +9,8 @@ public sealed class SidePanelZoomPanCommand : BaseCommand
 {
     private SidePanelZoomPanCommand()
     {
-        Events |= ProjectEvent.SlideChanged | ProjectEvent.PropertyChanged |
-                  ProjectEvent.ProjectReady | ProjectEvent.ZoomChanged | ProjectEvent.ViewChanged;
+        Events |= ProjectEvent.CurrentSlideChanged | ProjectEvent.HistoryChanged |
+                  ProjectEvent.CurrentProjectChanged | ProjectEvent.ZoomChanged | ProjectEvent.ViewChanged;
     }
 
     /// <inheritdoc />

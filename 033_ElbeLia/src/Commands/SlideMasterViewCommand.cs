@@ -16,7 +16,7 @@ internal abstract class SlideMasterViewCommand : BaseCommand
 
     internal SlideMasterViewCommand()
     {
-        Events |= ProjectEvent.ViewChanged | ProjectEvent.SlideChanged;
+        Events |= ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged;
         Enabled = false;
         Visible = true;
     }

@@ -8,7 +8,7 @@ namespace ElbeLia.Commands
         {
             // Adds to the inherited events rather than replacing them, so slide deletion and
             // selection changes also trigger an update.
-            Events |= ProjectEvent.SlideDelete | ProjectEvent.SelectionChange;
+            Events |= ProjectEvent.CurrentSlideChanged | ProjectEvent.ShapeSelectionChanged;
             Visible = true;
         }
 

@@ -14,7 +14,7 @@ namespace ElbeLia.Commands
             Image = null;
             // Assigns rather than adds, so only story reordering and slide insertion or deletion
             // trigger an update.
-            Events = ProjectEvent.StoryReorder | ProjectEvent.SlideInsert | ProjectEvent.SlideDelete;
+            Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSlideChanged;
         }
 
         public override string Text => Properties.Resources.Story;

@@ -13,7 +13,7 @@ namespace ElbeLia.Commands
             Shortcut = Shortcut.None;
             Image = null;
             // Slide selection and story reordering are the only events that trigger an update.
-            Events = ProjectEvent.SlideSelect | ProjectEvent.StoryReorder;
+            Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSlideChanged;
         }
 
         public override string Text => Properties.Resources.Story;

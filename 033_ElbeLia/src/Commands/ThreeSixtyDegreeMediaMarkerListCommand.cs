@@ -8,7 +8,7 @@ namespace ElbeLia.Commands
         private ThreeSixtyDegreeMediaMarkerListCommand()
         {
             // Only slide selection triggers an update of this list.
-            Events = ProjectEvent.SlideSelect;
+            Events = ProjectEvent.CurrentSlideChanged;
         }
 
         public override string Text => Properties.Resources.ThreeSixtyDegreeMarkersAndHotspots;

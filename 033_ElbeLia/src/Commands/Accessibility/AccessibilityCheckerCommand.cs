@@ -71,7 +71,7 @@ public class AccessibilityCheckerCommand : BaseCommand, IAccessibilityCheckerCou
         accessibilityIssueListViewModel = Container.Container.Resolve<AccessibilityIssueListViewModel>();
         bulkOperationManager = Container.Container.Resolve<IBulkOperationManager>();
 
-        Events = ProjectEvent.Accessibility;
+        Events = ProjectEvent.None;
 
         updateIssueCountTimer = new Timer(_ => CalculateAndUpdateAccessibilityIssueCountCore());
         projectFileDisposingSubscription = ApplicationDispatcher.Messages.Observe(typeof(Design.ProjectFileBase<IProject>.Messages.Closed), typeof(Design.ProjectFileBase<IProject>.Messages.Disposing)).Subscribe(_ =>

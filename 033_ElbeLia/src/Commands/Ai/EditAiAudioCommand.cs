@@ -22,7 +22,7 @@ public abstract class EditAiAudioCommand : AsyncBaseCommand
     {
         aiAudioManager = Container.Resolve<IAiAudioManager>();
         // Visibility depends on the current sound and selection, so both events trigger OnUpdate.
-        Events = ProjectEvent.SoundChanged | ProjectEvent.SelectionChanged;
+        Events = ProjectEvent.HistoryChanged | ProjectEvent.ShapeSelectionChanged;
     }
 
     public abstract Zaldaren.Enums.AiSoundType SoundType { get; }

@@ -31,7 +31,7 @@ internal sealed class EditPictureWithAiCommand : BaseCommand
     {
         Image = SR.GetSharedImage(SharedImages.EditPictureWithAi);
         // Vector changes are included because vector graphics count as editable pictures.
-        Events = ProjectEvent.SelectionChanged | ProjectEvent.VectorChanged;
+        Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.HistoryChanged;
     }
 
     /// <summary>

@@ -28,7 +28,7 @@ internal abstract class InsertAiAudioCommand : AsyncBaseCommand
     protected InsertAiAudioCommand()
     {
         aiAudioManager = Container.Resolve<IAiAudioManager>();
-        Events = ProjectEvent.SelectionChanged | ProjectEvent.ProjectChanged;
+        Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentProjectChanged;
     }
 
     protected override async Task OnExecuteAsync(params object[] values)

@@ -65,7 +65,7 @@ internal class InsertAiImageCommand : AsyncBaseCommand, IAiImageProvider
   /// </summary>
   public InsertAiImageCommand()
   {
-    Events = ProjectEvent.Selected;
+    Events = ProjectEvent.ShapeSelectionChanged;
     Image = StockResources.GetSharedImage(StockImages.Picture);
   }
 

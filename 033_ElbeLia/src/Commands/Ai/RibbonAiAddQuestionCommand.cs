@@ -60,7 +60,7 @@ internal sealed class RibbonAiAddQuestionCommand : RibbonAiAssistantBaseCommand
     QuickAccessKey = "MK";
     Image = SR.GetSharedImage(SharedImages.NewQuiz);
     // Added to the base events so the enabled state is rechecked when the slide changes.
-    Events |= ProjectEvent.SelectedSlideChanged;
+    Events |= ProjectEvent.CurrentSlideChanged;
   }
 
   /// <inheritdoc />

@@ -16,7 +16,7 @@ namespace ElbeLia.Commands.Ai
         {
             // Added to the base class's slide and tab events so that enablement is re-evaluated
             // when the current slide changes.
-            Events |= ProjectEvent.SlideSelectionChanged;
+            Events |= ProjectEvent.CurrentSlideChanged;
         }
 
         /// <summary>

@@ -26,10 +26,10 @@ namespace ElbeLia.Commands.Ai
         {
             // These events make OnUpdate run again, so Enabled follows the project language and
             // slide set.
-            Events |= ProjectEvent.SlideAdded
-                    | ProjectEvent.SlideRemoved
-                    | ProjectEvent.SlideCopied
-                    | ProjectEvent.RibbonTabChanged;
+            Events |= ProjectEvent.CurrentSlideChanged
+                    | ProjectEvent.CurrentSlideChanged
+                    | ProjectEvent.CurrentSlideChanged
+                    | ProjectEvent.ViewChanged;
         }
 
         /// <summary>

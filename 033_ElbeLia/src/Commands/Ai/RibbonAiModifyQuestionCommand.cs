@@ -21,7 +21,7 @@ namespace ElbeLia.Commands.Ai
         {
             QuickAccessKey = "MQ";
             Image = SR.GetSharedImage(SharedImages.AiModifyQuestion);
-            Events |= ProjectEvent.SlideSelectionChanged;
+            Events |= ProjectEvent.CurrentSlideChanged;
         }
 
         /// <summary>

@@ -28,8 +28,8 @@ namespace ElbeLia.Commands.Ai
         {
             // Assigned rather than OR-ed, so it fires only on slide and shape selection changes
             // and slide removal.
-            Events = ProjectEvent.SlideSelectionChanged
-                   | ProjectEvent.SlideRemoved
+            Events = ProjectEvent.CurrentSlideChanged
+                   | ProjectEvent.CurrentSlideChanged
                    | ProjectEvent.ShapeSelectionChanged;
         }
 

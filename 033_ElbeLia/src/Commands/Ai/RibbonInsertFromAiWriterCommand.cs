@@ -25,7 +25,7 @@ namespace ElbeLia.Commands.Ai
             QuickAccessKey = "MI";
             // Assigned rather than OR-ed, replacing any events set by the base class. Formatter
             // changes are handled separately below.
-            Events = ProjectEvent.SlideSelectionChanged | ProjectEvent.SlideAdded | ProjectEvent.SlideCopied | ProjectEvent.RibbonTabChanged;
+            Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.ViewChanged;
             Image = StockResources.GetSharedImage(StockImages.RibbonAiWriter16x16);
             // Re-evaluates enablement whenever the formatter context changes, such as switching
             // between the notes pane and the slide.

@@ -65,7 +65,7 @@ namespace ElbeLia.Commands.Ai
         /// </summary>
         public RibbonQuizMagicImportCommand()
         {
-            Events |= ProjectEvent.SlideAdded | ProjectEvent.SlideRemoved | ProjectEvent.SlideCopied | ProjectEvent.RibbonTabChanged;
+            Events |= ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.ViewChanged;
             QuickAccessKey = "MU";
             Image = SR.GetSharedImage(SharedImages.AiGenerateQuiz);
         }

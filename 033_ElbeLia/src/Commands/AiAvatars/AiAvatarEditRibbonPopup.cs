@@ -15,7 +15,7 @@ public sealed class AiAvatarEditRibbonPopup : RibbonPopup
 		base.Items.Add(menu);
 	}
 
-	protected override void OnBeforePopup(BeforePopupEventArgs e)
+	protected internal override void OnBeforePopup(BeforePopupEventArgs e)
 	{
 		// Items are refreshed on every open so they reflect the current selection.
 		menu.RefreshItems();

@@ -21,7 +21,7 @@ namespace ElbeLia.Commands.AiAvatars
             this.Items.Add(this.menu);
         }
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             // Refreshes item state just before the popup opens, so visibility reflects the current
             // selection and feature flags.

@@ -21,7 +21,7 @@ namespace ElbeLia.Commands.AiAvatars
 
         public ChangeVideoFromAiAvatarCommand()
         {
-            Events = Design.Commands.ProjectEvent.Default;
+            Events = Design.Commands.ProjectEvent.None;
             Image = StockResources.GetSharedImage(StockImages.ChangeLearningResource);
         }
 

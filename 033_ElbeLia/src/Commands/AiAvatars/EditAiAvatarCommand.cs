@@ -32,7 +32,7 @@ namespace ElbeLia.Commands.AiAvatars
         {
             // Refreshes on selection change, because visibility depends only on the selected
             // shape.
-            Events = Design.Commands.ProjectEvent.SelectionChanged;
+            Events = Design.Commands.ProjectEvent.ShapeSelectionChanged;
             Image  = StockResources.GetSharedImage(StockImages.ChangeLearningResource);
         }
 

@@ -45,7 +45,7 @@ namespace ElbeLia.Commands.AiAvatars
 
         public RibbonInsertAiAvatarsCommand()
         {
-            Events = Design.Commands.ProjectEvent.Default;
+            Events = Design.Commands.ProjectEvent.None;
             Image = StockResources.GetSharedImage(StockImages.AddLearningResource);
         }
 

@@ -37,7 +37,7 @@ sealed class RibbonSimulateAiAvatarCommand : BaseCommand
         this.forcedFailure = forcedFailure;
         // Refreshes state when slides, the selection or the open file change, since the selected
         // shape and insertion policy depend on them.
-        Events = ProjectEvent.SlideCountChanged | ProjectEvent.FormatterContextChanged | ProjectEvent.FileChanged;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentProjectChanged;
     }
 
     protected override void OnUpdate()

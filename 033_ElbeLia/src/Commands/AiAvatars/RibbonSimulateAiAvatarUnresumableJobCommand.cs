@@ -20,7 +20,7 @@ namespace ElbeLia.Commands.AiAvatars
         {
             // These project events trigger OnUpdate, so Enabled follows whether a slide is being
             // edited.
-            Events = ProjectEvent.PrimarySlideOrderChanged | ProjectEvent.NewSlide;
+            Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSlideChanged;
         }
 
         protected override void OnUpdate()

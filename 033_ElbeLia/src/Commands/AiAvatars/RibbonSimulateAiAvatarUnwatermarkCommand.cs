@@ -26,7 +26,7 @@ sealed class RibbonSimulateAiAvatarUnwatermarkCommand : AsyncBaseCommand
         this.commandText = commandText;
         this.simulatedOutcome = simulatedOutcome;
 
-        Events = ProjectEvent.FormatterContextChanged | ProjectEvent.FileChanged;
+        Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentProjectChanged;
     }
 
     protected override void OnUpdate()

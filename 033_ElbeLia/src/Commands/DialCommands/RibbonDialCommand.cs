@@ -18,7 +18,7 @@ namespace ElbeLia.Commands.DialCommands
 			Visible = true;
 			// Refreshes on shape, modification and image events so the spinners follow the
 			// selected dial's values.
-			Events = ProjectEvent.Shape | ProjectEvent.ModifyShapes | ProjectEvent.GifModified | ProjectEvent.GifDeleted | ProjectEvent.ModifyNotVariableControlShapes;
+			Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged;
 		}
 
 		/// <inheritdoc />

@@ -26,7 +26,7 @@ namespace ElbeLia.Commands.DialCommands
 			Image = null;
 			// Unlike the spinner commands, this list does not include
 			// ModifyNotVariableControlShapes.
-			Events = ProjectEvent.Shape | ProjectEvent.ModifyShapes | ProjectEvent.GifModified | ProjectEvent.GifDeleted;
+			Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged;
 			Enabled = false;
 			Visible = true;
 		}

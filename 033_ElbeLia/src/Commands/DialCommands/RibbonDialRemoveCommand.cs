@@ -18,7 +18,7 @@ namespace ElbeLia.Commands.DialCommands
 		protected internal RibbonDialRemoveCommand()
 		{
 			// enabled if a project is loaded
-			Events = ProjectEvent.Shape | ProjectEvent.Gif | ProjectEvent.ModifyShapes | ProjectEvent.ModifyNotVariableControlShapes;
+			Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged;
 			Enabled = false;
 			Visible = true;
 			Image = StockResources.GetSharedImage(StockImages.Toolbar24_Delete24New);

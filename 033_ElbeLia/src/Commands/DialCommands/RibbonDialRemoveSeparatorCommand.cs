@@ -16,7 +16,7 @@ namespace ElbeLia.Commands.DialCommands
 		protected internal RibbonDialRemoveSeparatorCommand()
 		{
 			// enabled if a project is loaded
-			Events = ProjectEvent.Shape | ProjectEvent.Gif | ProjectEvent.ModifyShapes | ProjectEvent.ModifyNotVariableControlShapes;
+			Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged;
 			Enabled = false;
 			Visible = true;
 		}

@@ -20,7 +20,7 @@ namespace ElbeLia.Commands.DialCommands
 		internal RibbonTabDialToolsDesignCommand()
 		{
 			QuickAccessKey = "JD";
-			Events = ProjectEvent.Shape | ProjectEvent.Gif | ProjectEvent.GifModified | ProjectEvent.GifDeleted | ProjectEvent.ModifyNotVariableControlShapes;
+			Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged;
 		}
 
 		/// <inheritdoc />

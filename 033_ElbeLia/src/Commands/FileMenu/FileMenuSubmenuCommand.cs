@@ -39,7 +39,7 @@ namespace ElbeLia.Commands.FileMenu
 
             base.Visible = true;
             base.Enabled = true;
-            base.Events = Design.Commands.ProjectEvent.Project;
+            base.Events = Design.Commands.ProjectEvent.CurrentProjectChanged;
         }
 
         private IDesktopServiceConfiguration ServiceConfiguration =>
@@ -245,7 +245,7 @@ namespace ElbeLia.Commands.FileMenu
         {
             Image = Resources.StockResources
                 .GetSharedImage(Resources.StockImages.OpenLibrary16);
-            Events = Design.Commands.ProjectEvent.Data;
+            Events = Design.Commands.ProjectEvent.None;
         }
         
         public override string Text

@@ -30,7 +30,7 @@ namespace ElbeLia.Commands.FormViewCommands
             Image = StockResources.GetSharedImage(Zaldaren.Resources.StockImages.EditSoundFile); 
             // Re-evaluated when the selection or active slide changes, so visibility follows the
             // current question.
-            Events = ProjectEvent.SelectionChanged | ProjectEvent.ActiveSlideChanged;
+            Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentSlideChanged;
         }
 
         protected override void OnUpdate()

@@ -36,7 +36,7 @@ internal sealed class FormViewMediaRibbonPopup : RibbonPopup
         Items.Add(menu);
     }
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         PopulateMenu();

@@ -32,8 +32,8 @@ internal sealed class FormViewPlaySoundCommand : SoundPreviewCommand
     {
         ShowF1 = true;
         Image = StockResources.GetSharedImage(StockImages.DataSpeaker_SpeakerOnly_24);
-        Events = Zaldaren.Design.Commands.ProjectEvent.SceneOpened |
-                 Zaldaren.Design.Commands.ProjectEvent.Opened |
+        Events = Zaldaren.Design.Commands.ProjectEvent.CurrentSceneChanged |
+                 Zaldaren.Design.Commands.ProjectEvent.CurrentProjectChanged |
                  Zaldaren.Design.Commands.ProjectEvent.ShapeSelectionChanged;
     }
 

@@ -11,7 +11,7 @@ using Zaldaren.Design.Shapes;
 internal sealed class FormViewRecordMicCommand : RibbonSoundRecordCommand
 {
     public FormViewRecordMicCommand() => 
-        Events |= ProjectEvent.SceneOpened |
+        Events |= ProjectEvent.CurrentSceneChanged |
                   ProjectEvent.ShapeSelectionChanged;
 
     protected override void OnExecute(params object?[]? values)

@@ -19,7 +19,7 @@ internal sealed class FormViewRemoveSoundCommand : BaseCommand
     public FormViewRemoveSoundCommand()
     {
         Image = StockResources.GetSharedImage(StockImages.Delete2_Alt2_16);
-        Events = ProjectEvent.Opened |
+        Events = ProjectEvent.CurrentProjectChanged |
                   ProjectEvent.ShapeSelectionChanged;
     }
 

@@ -60,7 +60,7 @@ internal sealed class FormViewSoundRibbonPopup : RibbonPopup
     /// Visibility is refreshed each time the popup opens because the sound can change between
     /// opens.
     /// </summary>
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         PopulateMenu();

@@ -6,7 +6,7 @@ using Zaldaren.Design.Commands.Ribbon;
 using ElbeLia.Commands.TabCommands;
 using ElbeLia.Properties;
 using ElbeLia.Shapes.Interactions;
-using Ribbon = Zaldaren.Ribbon.Ribbon;
+using Ribbon = Zaldaren.Ribbon.Controls.Ribbon;
 using static Zaldaren.Design.Commands.Ribbon.RibbonChunk;
 
 /// <summary>
@@ -17,9 +17,9 @@ internal class RibbonChunkFormViewAttemptsCommand : RibbonChunkCommand
     public override string Text => Resources.Scoring;
 
     public RibbonChunkFormViewAttemptsCommand() => Events = 
-        ProjectEvent.FormProjectChanged | 
-        ProjectEvent.SceneOpened |
-        ProjectEvent.Opened |
+        ProjectEvent.CurrentProjectChanged | 
+        ProjectEvent.CurrentSceneChanged |
+        ProjectEvent.CurrentProjectChanged |
         ProjectEvent.ShapeSelectionChanged;
 
     protected override void OnExecute(params object?[]? values)

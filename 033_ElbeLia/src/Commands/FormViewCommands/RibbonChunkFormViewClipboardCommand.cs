@@ -5,7 +5,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Properties;
 using Zaldaren.Windows.Forms.Forms;
-using Ribbon = Zaldaren.Ribbon.Ribbon;
+using Ribbon = Zaldaren.Ribbon.Controls.Ribbon;
 
 /// <summary>
 /// Clipboard group, shown only in the question form view.
@@ -15,7 +15,7 @@ internal sealed class RibbonChunkFormViewClipboardCommand : RibbonChunkCommand
     public RibbonChunkFormViewClipboardCommand()
     {
         Visible = true;
-        Events = ProjectEvent.SceneOpened;
+        Events = ProjectEvent.CurrentSceneChanged;
     }
 
     public override string Text => Resources.Clipboard;

@@ -21,9 +21,9 @@ internal class RibbonChunkFormViewDisplaySurveyCommand : RibbonChunkCommand
     public override string Text => Resources.Display;
 
     public RibbonChunkFormViewDisplaySurveyCommand() => Events = 
-        ProjectEvent.FormProjectChanged | 
-        ProjectEvent.SceneOpened |
-        ProjectEvent.Opened |
+        ProjectEvent.CurrentProjectChanged | 
+        ProjectEvent.CurrentSceneChanged |
+        ProjectEvent.CurrentProjectChanged |
         ProjectEvent.ShapeSelectionChanged;
 
     protected override void OnExecute(params object?[]? values)

@@ -5,7 +5,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
 using ElbeLia.Properties;
 using Zaldaren.Windows.Forms.Forms;
-using Ribbon = Zaldaren.Ribbon.Ribbon;
+using Ribbon = Zaldaren.Ribbon.Controls.Ribbon;
 
 /// <summary>
 /// Insert group shown only in the question form view.
@@ -14,7 +14,7 @@ internal class RibbonChunkFormViewInsertCommand : RibbonChunkCommand
 {
     public RibbonChunkFormViewInsertCommand()
     {
-        Events = ProjectEvent.SceneOpened;
+        Events = ProjectEvent.CurrentSceneChanged;
     }
 
     public override string Text => Resources.Insert;

@@ -18,7 +18,7 @@ internal sealed class RibbonChunkFormViewMediaCommand : RibbonChunkCommand
 
     public RibbonChunkFormViewMediaCommand()
     {
-        Events = ProjectEvent.SceneOpened | ProjectEvent.Opened;
+        Events = ProjectEvent.CurrentSceneChanged | ProjectEvent.CurrentProjectChanged;
     }
 
     protected override void OnUpdate()

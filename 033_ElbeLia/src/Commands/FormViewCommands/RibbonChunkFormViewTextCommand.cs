@@ -6,7 +6,7 @@ using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.UI.Ribbon;
 using ElbeLia.Properties;
 using Zaldaren.Windows.Forms.Forms;
-using Ribbon = Zaldaren.Ribbon.Ribbon;
+using Ribbon = Zaldaren.Ribbon.Controls.Ribbon;
 
 using RichTextBox=System.Windows.Forms.RichTextBox;
 
@@ -18,7 +18,7 @@ internal sealed class RibbonChunkFormViewTextCommand : RibbonChunkCommand
 {
     public RibbonChunkFormViewTextCommand()
     {
-        Events = ProjectEvent.SceneOpened;
+        Events = ProjectEvent.CurrentSceneChanged;
     }
 
     public override string Text => Resources.Text;

@@ -6,7 +6,6 @@ namespace ElbeLia.Commands.FormViewCommands {
     using ElbeLia.Commands.TabCommands;
     using ElbeLia.Forms;
     using ElbeLia.Forms.FormView;
-    using ElbeLia.Gamification.Shapes;
     using ElbeLia.Shapes;
     using Zaldaren.Windows.Forms;
     using Zaldaren.Windows.Forms.Forms;

@@ -3,7 +3,6 @@ namespace ElbeLia.Commands.FormViewCommands {
     using Zaldaren.Design.Commands;
     using Zaldaren.Ribbon.Items;
     using ElbeLia.Commands.TabCommands;
-    using ElbeLia.Gamification.Shapes;
     using ElbeLia.Properties;
     using Zaldaren.Windows.Forms.Commands;
 
@@ -29,7 +28,7 @@ namespace ElbeLia.Commands.FormViewCommands {
 
 
         public RibbonFormViewAttemptsCommand() {
-            this.Events = ProjectEvent.Saved;
+            this.Events = ProjectEvent.HistoryChanged;
             this.QuickAccessKey = "AM";
         }
 

@@ -2,7 +2,6 @@ namespace ElbeLia.Commands.FormViewCommands {
     using Zaldaren.Design.Commands;
     using Zaldaren.Resources;
     using ElbeLia.Commands.TabCommands;
-    using ElbeLia.Gamification.Shapes;
 
     /// <summary>
     /// Label - Form View - Attempts Label
@@ -15,7 +14,7 @@ namespace ElbeLia.Commands.FormViewCommands {
 
         public RibbonFormViewAttemptsLabelCommand() {
             this.Image = StockResources.GetSharedImage(StockImages.Label16x16);
-            this.Events = ProjectEvent.SlideAdded;
+            this.Events = ProjectEvent.CurrentSlideChanged;
         }
 
         protected override void OnExecute(params object[] values) {

@@ -26,7 +26,7 @@ namespace ElbeLia.Commands.FormViewCommands {
 
 
         public RibbonFormViewFeedbackTypeCommand() {
-            this.Events = ProjectEvent.Saved;
+            this.Events = ProjectEvent.HistoryChanged;
             this.QuickAccessKey = "FT";
         }
 

@@ -28,7 +28,7 @@ namespace ElbeLia.Commands.FormViewCommands {
         public RibbonFormViewResultsGradedCommand() {
             // Refreshes on slide additions, so the list of result slides is rebuilt when a slide
             // is added.
-            this.Events = ProjectEvent.SlideAdded;
+            this.Events = ProjectEvent.CurrentSlideChanged;
         }
 
         public override string ToolTipTitle => string.Empty;

@@ -18,7 +18,7 @@ namespace ElbeLia.Commands.FormViewCommands {
         public RibbonFormViewScoreLabelCommand() {
             this.Image = StockResources.GetSharedImage(StockImages.Trophy16x16);
             // Listens for slide additions even though OnUpdate does nothing.
-            this.Events = ProjectEvent.SlideAdded;
+            this.Events = ProjectEvent.CurrentSlideChanged;
         }
 
         protected override void OnExecute(params object[] values) {

@@ -27,7 +27,7 @@ namespace ElbeLia.Commands.FormViewCommands {
 
 
         public RibbonFormViewScoreTypeCommand() {
-            this.Events = ProjectEvent.Saved;
+            this.Events = ProjectEvent.HistoryChanged;
             this.QuickAccessKey = "SC";
         }
 

@@ -2,7 +2,6 @@ namespace ElbeLia.Commands.FormViewCommands {
     using Zaldaren.Design;
     using Zaldaren.Design.Commands;
     using Zaldaren.Ribbon.Items;
-    using ElbeLia.Gamification.Shapes;
     using ElbeLia.Properties;
     using ElbeLia.Slides;
     using Zaldaren.Windows.Forms.Commands;
@@ -31,7 +30,7 @@ namespace ElbeLia.Commands.FormViewCommands {
         public RibbonFormViewShuffleTypeCommand() {
             // Unlike its sibling commands it also refreshes on slide selection and interaction
             // changes, because whether shuffling is supported depends on the selected question.
-            this.Events = ProjectEvent.Saved | ProjectEvent.SlideSelected | ProjectEvent.InteractionChanged;
+            this.Events = ProjectEvent.HistoryChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.HistoryChanged;
             this.QuickAccessKey = "SH";
         }
 

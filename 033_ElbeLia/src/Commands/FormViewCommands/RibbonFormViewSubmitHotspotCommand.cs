@@ -2,7 +2,6 @@ namespace ElbeLia.Commands.FormViewCommands {
     using System.Drawing;
     using Zaldaren.Design.Commands;
     using Zaldaren.Ribbon.Items;
-    using ElbeLia.Gamification.Shapes;
     using ElbeLia.Properties;
     using Zaldaren.Windows.Forms.Commands;
 
@@ -25,7 +24,7 @@ namespace ElbeLia.Commands.FormViewCommands {
 
         internal RibbonFormViewSubmitHotspotCommand() {
             
-            this.Events = ProjectEvent.Saved;
+            this.Events = ProjectEvent.HistoryChanged;
             this.QuickAccessKey = "SM";
 
             // Display width is set before the items, which are sized from the drop-down width.

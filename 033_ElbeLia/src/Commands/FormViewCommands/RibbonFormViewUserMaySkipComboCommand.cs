@@ -26,7 +26,7 @@ namespace ElbeLia.Commands.FormViewCommands {
 
 
         public RibbonFormViewUserMaySkipComboCommand() {
-            this.Events = ProjectEvent.Saved;
+            this.Events = ProjectEvent.HistoryChanged;
             this.QuickAccessKey = "S";
         }
 

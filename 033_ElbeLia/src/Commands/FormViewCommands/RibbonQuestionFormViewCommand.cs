@@ -16,7 +16,7 @@ namespace ElbeLia.Commands.FormViewCommands {
             this.Image = SR.GetSharedImage(SharedImages.Question24x24);
             // Updates when a slide is selected, so the toggle matches the view after a slide
             // change.
-            this.Events = ProjectEvent.SlideSelected;
+            this.Events = ProjectEvent.CurrentSlideChanged;
         }
 
         /// <summary>

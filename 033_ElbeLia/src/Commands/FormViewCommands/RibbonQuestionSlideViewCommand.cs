@@ -1,7 +1,6 @@
 namespace ElbeLia.Commands.FormViewCommands {
     using Zaldaren.Design.Commands;
     using ElbeLia.Forms;
-    using ElbeLia.Gamification.Shapes;
     using ElbeLia.Properties;
     using ElbeLia.Shared;
 
@@ -16,7 +15,7 @@ namespace ElbeLia.Commands.FormViewCommands {
 
         public RibbonQuestionSlideViewCommand() {
             this.Image = SR.GetSharedImage(SharedImages.CursorArrow24x24);
-            this.Events = ProjectEvent.SlideSelected;
+            this.Events = ProjectEvent.CurrentSlideChanged;
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace ElbeLia.Commands.Localization
         {
             Image = StockResources.GetSharedImage(StockImages.Globe);
 
-            Events = ProjectEvent.AfterSave;
+            Events = ProjectEvent.HistoryChanged;
 
             updateTranslationMenuItem = new RibbonUpdateTranslationMenuItem(UpdateGroupName);
             actionsMenu.Items.Add(updateTranslationMenuItem);

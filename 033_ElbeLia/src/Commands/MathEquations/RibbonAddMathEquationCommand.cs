@@ -26,7 +26,7 @@ public class RibbonAddMathEquationCommand : MathEquationCommand
 
     public RibbonAddMathEquationCommand()
     {
-        Events = ProjectEvent.SlideShapesModified | ProjectEvent.SlidePropertiesModified | ProjectEvent.ProjectLoaded;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentProjectChanged;
         Image = StockResources.GetSharedImage(StockImages.BigAddMath);
     }
 

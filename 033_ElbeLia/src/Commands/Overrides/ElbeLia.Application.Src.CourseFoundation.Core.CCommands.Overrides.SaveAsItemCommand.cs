@@ -27,7 +27,7 @@ public sealed class SaveAsItemCommand : FileMenuSubmenuCommand
         Image = StockResources.GetSharedImage(StockImages.SaveAs16x16);
 
         // Re-evaluated when command options change.
-        Events |= ProjectEvent.CommandOptionsChanged;
+        Events |= ProjectEvent.FeaturesChanged;
     }
 
     public override string Text => Design.Properties.Resources.SaveAsItemCommandText;

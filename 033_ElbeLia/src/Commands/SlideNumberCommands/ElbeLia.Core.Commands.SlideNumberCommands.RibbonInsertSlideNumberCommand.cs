@@ -64,7 +64,7 @@ internal class RibbonInsertSlideNumberCommand : BaseCommand, IRibbonPopupCommand
         Image = SR.GetSharedImage(SharedImages.InsertSlideNumber16x16);
         // Listens for timeline changes and commits so that Enabled and the mode-dependent text
         // stay current.
-        Events |= ProjectEvent.ActiveTimelineChanged | ProjectEvent.BeforeCommit;
+        Events |= ProjectEvent.TimeManagerChanged | ProjectEvent.HistoryChanged;
     }
 
     protected override void OnExecute(params object[] values)

@@ -44,7 +44,7 @@ sealed class RibbonAddSelectedSceneToTeamSlidesCommand : RibbonAddPartialProject
     {
         // Selection and slide-activation events are added so the label and enabled state follow
         // the selected scene.
-        Events |= ProjectEvent.CurrentSlideChanged | ProjectEvent.SceneSelectionChanged | ProjectEvent.SlideActivated;
+        Events |= ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSceneChanged | ProjectEvent.CurrentSlideChanged;
     }
 
     protected override IDictionary<string, object> CreateBeginAnalyticsProperties()

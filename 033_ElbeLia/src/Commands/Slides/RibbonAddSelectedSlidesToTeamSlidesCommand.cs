@@ -46,7 +46,7 @@ sealed class RibbonAddSelectedSlidesToTeamSlidesCommand : RibbonAddPartialProjec
 
     public RibbonAddSelectedSlidesToTeamSlidesCommand()
     {
-        Events |= ProjectEvent.CurrentSlideChanged | ProjectEvent.SceneSelectionChanged | ProjectEvent.SlideActivated;
+        Events |= ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSceneChanged | ProjectEvent.CurrentSlideChanged;
     }
 
     protected override IDictionary<string, object> CreateBeginAnalyticsProperties()

@@ -94,7 +94,7 @@ internal sealed class RibbonAddSlidePopup : RibbonPopup
     /// The layout gallery is refilled each time before the popup opens, so it shows the current
     /// layouts.
     /// </summary>
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         PopulateGallery();

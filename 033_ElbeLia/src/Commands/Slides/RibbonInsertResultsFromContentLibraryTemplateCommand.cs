@@ -29,7 +29,7 @@ namespace ElbeLia.Commands.Slides
         {
             QuickAccessKey = "NQ";
             Image = SR.GetSharedImage(SharedImages.RESULTS_16x16);
-            Events |= ProjectEvent.SlideChanged;
+            Events |= ProjectEvent.CurrentSlideChanged;
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ public sealed class RibbonTabAnimationsCommand : Zaldaren.Design.Commands.Ribbon
     public RibbonTabAnimationsCommand()
     {
         // Replaces the base event mask so visibility is rechecked only on slide activation.
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

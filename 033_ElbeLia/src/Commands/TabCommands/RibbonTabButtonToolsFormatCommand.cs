@@ -10,7 +10,7 @@ public sealed class RibbonTabButtonToolsFormatCommand : Zaldaren.Design.Commands
 {
     public RibbonTabButtonToolsFormatCommand()
     {
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

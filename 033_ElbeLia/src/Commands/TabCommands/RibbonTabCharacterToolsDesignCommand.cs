@@ -10,7 +10,7 @@ public sealed class RibbonTabCharacterToolsDesignCommand : Zaldaren.Design.Chara
 {
     public RibbonTabCharacterToolsDesignCommand()
     {
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

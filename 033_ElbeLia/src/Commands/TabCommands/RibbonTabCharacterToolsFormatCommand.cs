@@ -10,7 +10,7 @@ public sealed class RibbonTabCharacterToolsFormatCommand : Zaldaren.Design.Chara
 {
     public RibbonTabCharacterToolsFormatCommand()
     {
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

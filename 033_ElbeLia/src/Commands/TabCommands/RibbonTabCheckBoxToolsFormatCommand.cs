@@ -10,7 +10,7 @@ public sealed class RibbonTabCheckBoxToolsFormatCommand : Zaldaren.Design.Comman
 {
     public RibbonTabCheckBoxToolsFormatCommand()
     {
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

@@ -10,7 +10,7 @@ public sealed class RibbonTabDesignCommand : Zaldaren.Design.Commands.Ribbon.Rib
 {
     public RibbonTabDesignCommand()
     {
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

@@ -10,7 +10,7 @@ public sealed class RibbonTabDrawingToolsFormatCommand : Zaldaren.Design.Command
 {
     public RibbonTabDrawingToolsFormatCommand()
     {
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

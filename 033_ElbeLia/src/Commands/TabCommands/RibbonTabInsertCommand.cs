@@ -7,7 +7,7 @@ public sealed class RibbonTabInsertCommand : Zaldaren.Design.Commands.Ribbon.Rib
 {
     public RibbonTabInsertCommand()
     {
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

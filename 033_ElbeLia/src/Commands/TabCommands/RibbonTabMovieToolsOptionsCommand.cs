@@ -10,7 +10,7 @@ public sealed class RibbonTabMovieToolsOptionsCommand : Zaldaren.Design.Commands
 {
     public RibbonTabMovieToolsOptionsCommand()
     {
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

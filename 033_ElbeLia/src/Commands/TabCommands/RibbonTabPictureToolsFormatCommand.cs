@@ -10,7 +10,7 @@ public sealed class RibbonTabPictureToolsFormatCommand : Zaldaren.Design.Command
 {
     public RibbonTabPictureToolsFormatCommand()
     {
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

@@ -23,7 +23,7 @@ sealed class RibbonTabQuestionCommand : RibbonTabBaseCommand, ISecondaryEditingC
         // Shares the access key with the Result tab; their visibility rules never both hold, so
         // only one shows at a time.
         QuickAccessKey = "Q";
-        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.QuizCategorySlideCollectionChanged | ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSceneChanged | ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnExecute(params object[] values)

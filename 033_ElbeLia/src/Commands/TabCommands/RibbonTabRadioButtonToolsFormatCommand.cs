@@ -11,7 +11,7 @@ public sealed class RibbonTabRadioButtonToolsFormatCommand : Zaldaren.Design.Com
 {
     public RibbonTabRadioButtonToolsFormatCommand()
     {
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

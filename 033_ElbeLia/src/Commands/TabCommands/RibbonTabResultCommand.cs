@@ -18,7 +18,7 @@ class RibbonTabResultCommand : RibbonTabBaseCommand, ISecondaryEditingContextCom
     {
         Visible = true;
         QuickAccessKey = "Q";
-        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.QuizCategorySlideCollectionChanged | ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSceneChanged | ProjectEvent.CurrentSlideChanged;
     }
 
     public override string Text => Resources.StarDesignStarLargeResult;

@@ -10,7 +10,7 @@ public sealed class RibbonTabSoundToolsOptionsCommand : Zaldaren.Design.Commands
 {
     public RibbonTabSoundToolsOptionsCommand()
     {
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

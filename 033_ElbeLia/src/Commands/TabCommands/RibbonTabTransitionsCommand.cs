@@ -10,7 +10,7 @@ public sealed class RibbonTabTransitionsCommand : Zaldaren.Design.Commands.Ribbo
 {
     public RibbonTabTransitionsCommand()
     {
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

@@ -10,7 +10,7 @@ public sealed class RibbonTabViewCommand : Zaldaren.Design.Commands.Ribbon.Ribbo
 {
     public RibbonTabViewCommand()
     {
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

@@ -11,7 +11,7 @@ public sealed class RibbonTabWebObjectToolsOptionsCommand : Zaldaren.Design.Comm
 {
     public RibbonTabWebObjectToolsOptionsCommand()
     {
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

@@ -1,7 +1,7 @@
 namespace ElbeLia.Commands.TableCommands;
 
 using Zaldaren.Design.Commands.Ribbon;
-using Storyline;
+using ElbeLia;
 using MessagePack;
 
 /// <summary>

@@ -2,7 +2,7 @@ namespace ElbeLia.Commands.TableCommands
 {
     using Zaldaren.Design.Commands.Ribbon;
     using Properties;
-    using Storyline;
+    using ElbeLia;
     using MessagePack;
 
     /// <summary>

@@ -87,7 +87,7 @@ namespace ElbeLia.Commands.TableCommands
 
         protected RibbonTableCellSizeSpinnerCommandBase()
         {
-            Events |= ProjectEvent.SlideChanged;
+            Events |= ProjectEvent.CurrentSlideChanged;
             Spinner.Suffix = Design.Properties.Resources.PixelsShort;
             // Whole pixels from 0 to 9999, in steps of 1.
             Spinner.Minimum = 0;

@@ -17,7 +17,7 @@ namespace ElbeLia.Commands.TableCommands
 
         protected RibbonTableFormatCommandBase()
         {
-            Events |= ProjectEvent.SlideChanged;
+            Events |= ProjectEvent.CurrentSlideChanged;
         }
 
         protected override sealed void OnExecute(params object[] values)

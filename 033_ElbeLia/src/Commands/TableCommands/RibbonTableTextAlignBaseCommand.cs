@@ -5,6 +5,7 @@ using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
 using ElbeLia.Shared;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 
 namespace ElbeLia.Commands.TableCommands;
 

@@ -31,7 +31,7 @@ public sealed class RibbonThreeDObjectCommand : BaseCommand, IRibbonPopupCommand
 
     public RibbonThreeDObjectCommand()
     {
-        Events = ProjectEvent.NewSlide | ProjectEvent.PrimarySlideOrderChanged | ProjectEvent.TimelineChanged;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.TimeManagerChanged;
         Image = StockResources.GetSharedImage(StockImages.ThreeDObject);
     }
 

@@ -57,7 +57,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaMarkerIconCommand : ThreeSixtyD
         // The second callback supplies no value, so the stock media provider gets only the main
         // form as context.
         stockMediaProvider = stockMediaFactory.CreateProvider(() => MainFormBase.Current, () => null);
-        Events |= ProjectEvent.Saved | ProjectEvent.Loaded;
+        Events |= ProjectEvent.HistoryChanged | ProjectEvent.CurrentProjectChanged;
 
         Image = StockResources.GetSharedImage(StockImages.Icon16);
         QuickAccessKey = "I";

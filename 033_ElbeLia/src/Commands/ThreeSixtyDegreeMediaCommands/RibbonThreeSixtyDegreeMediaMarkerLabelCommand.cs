@@ -13,7 +13,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaMarkerLabelCommand : ThreeSixty
 
     public RibbonThreeSixtyDegreeMediaMarkerLabelCommand()
     {
-        Events |= ProjectEvent.Saved | ProjectEvent.Loaded;
+        Events |= ProjectEvent.HistoryChanged | ProjectEvent.CurrentProjectChanged;
 
         Image = StockResources.GetSharedImage(StockImages.Icon56);
         QuickAccessKey = "L";

@@ -11,7 +11,7 @@ internal abstract class RibbonThreeSixtyDegreeMediaMarkerThemeButtonCommand : Th
     protected RibbonThreeSixtyDegreeMediaMarkerThemeButtonCommand()
     {
         // Refreshes on project load so the checked state follows the loaded theme.
-        Events |= ProjectEvent.Loaded;
+        Events |= ProjectEvent.CurrentProjectChanged;
     }
 
     protected override async Task OnExecuteAsync(params object[] values)

@@ -30,7 +30,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaMarkerTriggerCommand : BaseComm
 
     public RibbonThreeSixtyDegreeMediaMarkerTriggerCommand()
     {
-        Events = ProjectEvent.ChangesMade | ProjectEvent.ViewChanged | ProjectEvent.ShapeDeleted | ProjectEvent.TriggerChanged;
+        Events = ProjectEvent.HistoryChanged | ProjectEvent.ViewChanged | ProjectEvent.HistoryChanged | ProjectEvent.TriggerChanged;
         Image = StockResources.GetSharedImage(StockImages._16x16_Triggers);
         QuickAccessKey = "T";
     }

@@ -11,7 +11,6 @@ using global::Zaldaren.Ribbon;
 using global::Zaldaren.Ribbon.Items;
 using global::Zaldaren.Ribbon.Items.Containers;
 using global::Zaldaren.Ribbon.Rendering;
-using global::Zaldaren.Ribbon.Shared;
 using global::Zaldaren.Windows.Forms;
 using global::Zaldaren.Windows.Forms.Commands;
 using global::Zaldaren.Windows.Forms.Ribbon;
@@ -28,7 +27,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaThemeCommand : ThreeSixtyDegree
 
     public RibbonThreeSixtyDegreeMediaThemeCommand()
     {
-        Events |= ProjectEvent.ViewChanged | ProjectEvent.SlideChanged;
+        Events |= ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged;
         Image = StockResources.GetSharedImage(StockImages._16x16_Design);
         QuickAccessKey = "T";
 

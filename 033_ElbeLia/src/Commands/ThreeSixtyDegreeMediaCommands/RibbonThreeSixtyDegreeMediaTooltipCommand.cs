@@ -15,7 +15,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaTooltipCommand : ThreeSixtyDegr
 {
     public RibbonThreeSixtyDegreeMediaTooltipCommand()
     {
-        Events |= ProjectEvent.ViewChanged | ProjectEvent.SlideChanged;
+        Events |= ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged;
         Image = StockResources.GetSharedImage(StockImages._16x16_ShapeTooltip);
         QuickAccessKey = "T";
     }

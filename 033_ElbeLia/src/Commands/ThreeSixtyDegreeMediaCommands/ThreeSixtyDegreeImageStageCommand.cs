@@ -12,7 +12,7 @@ using global::Zaldaren.Design.UI.Ribbon;
 public abstract class ThreeSixtyDegreeImageStageCommand : BaseCommand
 {
     protected ThreeSixtyDegreeImageStageCommand() =>
-        Events = ProjectEvent.ChangesSaved | ProjectEvent.ChangesMade | ProjectEvent.ViewChanged;
+        Events = ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged | ProjectEvent.ViewChanged;
 
     protected override void OnUpdate()
     {

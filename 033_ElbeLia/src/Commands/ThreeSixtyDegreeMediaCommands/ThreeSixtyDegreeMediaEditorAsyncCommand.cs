@@ -55,7 +55,7 @@ public abstract class ThreeSixtyDegreeMediaEditorAsyncCommand : AsyncBaseCommand
     }
 
     protected ThreeSixtyDegreeMediaEditorAsyncCommand() =>
-        Events |= ProjectEvent.ChangesMade | ProjectEvent.ShapeDeleted;
+        Events |= ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged;
 
     protected override void OnUpdate()
     {

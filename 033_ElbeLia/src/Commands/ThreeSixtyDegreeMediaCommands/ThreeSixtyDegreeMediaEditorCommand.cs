@@ -51,7 +51,7 @@ public abstract class ThreeSixtyDegreeMediaEditorCommand : BaseCommand
     }
 
     protected ThreeSixtyDegreeMediaEditorCommand() =>
-        Events |= ProjectEvent.ChangesMade | ProjectEvent.ShapeDeleted;
+        Events |= ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged;
 
     /// <summary>
     /// Always visible; enabled whenever the default editor commands are.

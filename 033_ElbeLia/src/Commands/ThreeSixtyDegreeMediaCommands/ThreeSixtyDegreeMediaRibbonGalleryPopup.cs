@@ -25,7 +25,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands
             ResizeType = PopupResizeType.Horizontal;
         }
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             base.OnBeforePopup(e);
             // Population runs before the popup shows, so items are present on first display.

@@ -28,7 +28,7 @@ namespace ElbeLia.Ribbon.Popups
 
       public RibbonMenu Menu => menu;
 
-      protected override void OnBeforePopup(BeforePopupEventArgs e)
+      protected internal override void OnBeforePopup(BeforePopupEventArgs e)
       {
          base.OnBeforePopup(e);
          PopulateMenu();

@@ -43,7 +43,7 @@ namespace ElbeLia.Ribbon.Popups
             ResizeType = PopupResizeType;
         }
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             base.OnBeforePopup(e);
             // Refilled on every open so each item is rebuilt from the current state of its

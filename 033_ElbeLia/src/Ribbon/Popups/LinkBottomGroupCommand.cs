@@ -11,8 +11,8 @@ namespace ElbeLia.Ribbon.Popups
         public LinkBottomGroupCommand()
         {
             // Re-evaluated when the selected interaction, its group or its lock state changes.
-            Events = ProjectEvent.InteractionSelected | ProjectEvent.SelectedIntGroupChanged | 
-                     ProjectEvent.Unlocked;
+            Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.ShapeSelectionChanged | 
+                     ProjectEvent.HistoryChanged;
 
             Image = SR.GetSharedImage("Quiz.linkdown16.png");
         }

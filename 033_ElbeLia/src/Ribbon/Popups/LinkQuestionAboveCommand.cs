@@ -10,7 +10,7 @@ namespace ElbeLia.Ribbon.Popups
     {
         public LinkQuestionAboveCommand()
         {
-            Events = ProjectEvent.InteractionSelected | ProjectEvent.SelectedIntGroupChanged | ProjectEvent.Unlocked;
+            Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.ShapeSelectionChanged | ProjectEvent.HistoryChanged;
 
             Image = SR.GetSharedImage("Quiz.linkup16.png");
         }

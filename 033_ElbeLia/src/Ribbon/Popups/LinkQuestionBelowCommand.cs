@@ -10,8 +10,8 @@ namespace ElbeLia.Ribbon.Popups
     {
         public LinkQuestionBelowCommand()
         {
-            Events = ProjectEvent.InteractionSelected | ProjectEvent.SelectedIntGroupChanged |
-                     ProjectEvent.Unlocked;
+            Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.ShapeSelectionChanged |
+                     ProjectEvent.HistoryChanged;
 
             Image = SR.GetSharedImage("Quiz.linkdown16.png");
         }

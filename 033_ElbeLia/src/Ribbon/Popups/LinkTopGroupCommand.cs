@@ -11,8 +11,8 @@ namespace ElbeLia.Ribbon.Popups
         public LinkTopGroupCommand()
         {
             // Unlike the bottom-of-group command, this one also listens for Locked.
-            Events = ProjectEvent.InteractionSelected | ProjectEvent.SelectedIntGroupChanged |
-                     ProjectEvent.Unlocked | ProjectEvent.Locked;
+            Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.ShapeSelectionChanged |
+                     ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged;
 
             Image = SR.GetSharedImage("Quiz.linkup16.png");
         }

@@ -19,7 +19,7 @@ namespace ElbeLia.Ribbon.Popups
 
         protected override bool SupportOpacity => true;
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             // Set before the base runs so the popup opens on the current marker icon colour.
             CurrentColor = exFormatterContext.MarkerIconColor;

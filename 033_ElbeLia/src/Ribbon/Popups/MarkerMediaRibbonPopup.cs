@@ -43,7 +43,7 @@ public sealed class MarkerMediaRibbonPopup : RibbonPopup
         }
     }
 
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         // The base handler runs first, then the menu is refreshed.

@@ -85,7 +85,7 @@ internal sealed class MarkerRibbonPopup : RibbonPopup
         }
     }
 
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         this.PopulateGallery();

@@ -30,7 +30,7 @@ public sealed class MarkerSoundRibbonPopup : RibbonPopup
   /// Rebuilding here rather than once at construction means items always match the marker's state
   /// at the moment of opening.
   /// </summary>
-  protected override void OnBeforePopup(BeforePopupEventArgs e)
+  protected internal override void OnBeforePopup(BeforePopupEventArgs e)
   {
     base.OnBeforePopup(e);
     PopulateMenu();

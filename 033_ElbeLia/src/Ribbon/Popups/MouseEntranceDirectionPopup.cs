@@ -38,7 +38,7 @@ namespace ElbeLia.Ribbon.Popups
 
         public RibbonPopupGallery Gallery => gallery;
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             base.OnBeforePopup(e);
             // Populate comes before SetCurrent so the mark is set on buttons that already exist on

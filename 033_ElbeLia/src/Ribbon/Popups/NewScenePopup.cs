@@ -27,7 +27,7 @@ namespace ElbeLia.Ribbon.Popups
         /// PopulateMenu runs on every opening but adds nothing; the items come from
         /// InitializeComponent.
         /// </summary>
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             base.OnBeforePopup(e);
             PopulateMenu();

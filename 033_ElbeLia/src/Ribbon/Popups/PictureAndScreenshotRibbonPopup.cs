@@ -54,7 +54,7 @@ namespace ElbeLia.Ribbon.Popups
 
         public RibbonMenu Menu => menu;
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             base.OnBeforePopup(e);
             // The screenshot gallery is refilled on each opening because its items come from the

@@ -12,7 +12,7 @@ public class RemoveLinkCommand : LinkQuestionBaseCommand
     {
         // Re-evaluated whenever the selection changes, because enabling depends on the selected
         // grid item.
-        Events = ProjectEvent.SelectionChanged;
+        Events = ProjectEvent.ShapeSelectionChanged;
         this.Image = StockResources.GetSharedImage(StockImages.Eraser);
     }
 

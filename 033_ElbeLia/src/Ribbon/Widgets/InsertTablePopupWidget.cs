@@ -91,13 +91,13 @@ namespace ElbeLia.Ribbon.Widgets
             return size.ToSize();
         }
 
-        protected override void OnMouseMove(MouseEventArgs e)
+        protected internal override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
             MouseLocation = e.Location;
         }
 
-        protected override void OnMouseDown(MouseEventArgs e)
+        protected internal override void OnMouseDown(MouseEventArgs e)
         {
 
             base.OnMouseDown(e);

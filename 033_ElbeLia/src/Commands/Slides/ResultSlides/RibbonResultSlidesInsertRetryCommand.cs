@@ -24,8 +24,8 @@ namespace ElbeLia.Commands.Slides.ResultSlides
             QuickAccessKey = "E";
             // Re-evaluated on selection changes because enablement depends on the selected results
             // interaction.
-            Events = ProjectEvent.SelectedChanged |
-                     ProjectEvent.SelectedSlidesChanged;
+            Events = ProjectEvent.ShapeSelectionChanged |
+                     ProjectEvent.CurrentSlideChanged;
         }
 
         [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.RetryButton))]

@@ -22,8 +22,8 @@ namespace ElbeLia.Commands.Slides.ResultSlides
         {
             Image = Shared.SR.GetSharedImage(Shared.SharedImages.QuestionListView32Color_3);
             QuickAccessKey = "V";
-            Events = ProjectEvent.SelectedChanged |
-                     ProjectEvent.SelectedSlidesChanged;
+            Events = ProjectEvent.ShapeSelectionChanged |
+                     ProjectEvent.CurrentSlideChanged;
         }
 
         [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.ReviewButton))]

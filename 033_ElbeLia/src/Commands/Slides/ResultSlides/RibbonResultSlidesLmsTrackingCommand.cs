@@ -28,7 +28,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 
         internal RibbonResultSlidesLmsTrackingCommand()
         {
-            Events = ProjectEvent.Project | ProjectEvent.Slide;
+            Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged;
             Image = StockResources.GetSharedImage( StockImages.iLightningSmall16 );
             QuickAccessKey = "L";
         }

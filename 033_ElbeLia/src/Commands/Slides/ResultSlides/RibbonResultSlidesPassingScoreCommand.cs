@@ -23,7 +23,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 
         internal RibbonResultSlidesPassingScoreCommand()
         {
-            Events = ProjectEvent.Project | ProjectEvent.Slide;
+            Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged;
             QuickAccessKey = "D";
         }
 

@@ -33,7 +33,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 
         internal RibbonResultSlidesQuizSubmissionTypeCommandBase()
         {
-            Events = ProjectEvent.Project | ProjectEvent.Slide | ProjectEvent.Trigger;
+            Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.TriggerChanged;
             // This calls an abstract property from the constructor. It works only because derived
             // auto-property initializers run before this body.
             Image = QuizSubmissionType.ToIcon();

@@ -18,7 +18,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
     {
         internal RibbonResultSlidesTimedQuizCommand()
         {
-            Events = ProjectEvent.Project | ProjectEvent.Slide;
+            Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged;
             Image = Shared.SR.GetSharedImage( SharedImages.iTimer16 );
             QuickAccessKey = "T";
         }

@@ -18,7 +18,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 
         public RibbonResultSlidesTimerFormatCommand()
         {
-            Events = ProjectEvent.Project | ProjectEvent.Slide;
+            Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged;
             QuickAccessKey = "F";
         }
 

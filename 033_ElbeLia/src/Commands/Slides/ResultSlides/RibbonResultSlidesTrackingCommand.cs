@@ -53,7 +53,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
             // The icon follows the quiz's submission type and falls back to a stock icon when
             // there is no quiz. OnUpdate recomputes it.
             Image = RibbonTabResultCommand.GetQuiz()?.QuizSubmissionType.ToLargeIcon() ?? StockResources.GetSharedImage(StockImages.iWebAudioCheckboxLarge32 );
-            Events = ProjectEvent.Project | ProjectEvent.Slide;
+            Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged;
             QuickAccessKey = "A";
         }
 

@@ -25,7 +25,7 @@ public class RibbonThreeSixtyDegreeMediaDeleteCaptionsCommand : RibbonThreeSixty
         QuickAccessKey = "R";
         // Also refreshes on asset and object changes, since deleting captions changes which
         // caption commands apply.
-        Events |= Design.Commands.ProjectEvent.AssetChanged | Design.Commands.ProjectEvent.Object;
+        Events |= Design.Commands.ProjectEvent.HistoryChanged | Design.Commands.ProjectEvent.ShapeSelectionChanged;
     }
 
     /// <summary>

@@ -19,7 +19,7 @@ public class RibbonThreeSixtyDegreeMediaEditCaptionsCommand : RibbonThreeSixtyDe
     {
         Image = StockResources.GetSharedImage(StockImages.EditCaptions);
         // Refreshes on asset changes so visibility tracks whether captions exist.
-        Events |= Design.Commands.ProjectEvent.AssetChanged;
+        Events |= Design.Commands.ProjectEvent.HistoryChanged;
     }
 
     protected override void OnUpdate()

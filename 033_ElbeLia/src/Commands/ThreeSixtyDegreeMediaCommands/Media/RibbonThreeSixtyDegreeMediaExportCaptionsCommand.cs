@@ -17,7 +17,7 @@ public class RibbonThreeSixtyDegreeMediaExportCaptionsCommand : RibbonThreeSixty
     protected RibbonThreeSixtyDegreeMediaExportCaptionsCommand()
     {
         Image = ZaldarenResources.ClosedCaptionExport;
-        Events |= Design.Commands.ProjectEvent.AssetChanged | Design.Commands.ProjectEvent.Object;
+        Events |= Design.Commands.ProjectEvent.HistoryChanged | Design.Commands.ProjectEvent.ShapeSelectionChanged;
     }
 
     protected override void OnExecute(params object[] values)

@@ -20,7 +20,7 @@ public class RibbonThreeSixtyDegreeMediaImportCaptionsCommand : RibbonThreeSixty
     {
         Image = ZaldarenResources.ClosedCaptionImport;
         QuickAccessKey = "D";
-        Events |= Design.Commands.ProjectEvent.AssetChanged;
+        Events |= Design.Commands.ProjectEvent.HistoryChanged;
     }
 
     protected override void OnExecute(params object[] values)

@@ -236,7 +236,7 @@ public class RibbonThreeSixtyDegreeMediaMarkerAudioCommand : ThreeSixtyDegreeMed
             Items.Add(editMenu);
         }
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             base.OnBeforePopup(e);
             

@@ -8,7 +8,7 @@ public sealed class RibbonThreeSixtyDegreeMediaMarkerMediaVolumeSeparatorCommand
     public RibbonThreeSixtyDegreeMediaMarkerMediaVolumeSeparatorCommand()
     {
         // It subscribes only to update requests so OnUpdate can keep it shown.
-        Events = ProjectEvent.UpdateRequested;
+        Events = ProjectEvent.None;
     }
 
     public override string Text

@@ -127,7 +127,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
                 PopulateMenu();
             }
 
-            protected override void OnBeforePopup(BeforePopupEventArgs e)
+            protected internal override void OnBeforePopup(BeforePopupEventArgs e)
             {
                 // Rebuilt on every open because the display language and project can change
                 // between openings; clearing first avoids duplicate items.

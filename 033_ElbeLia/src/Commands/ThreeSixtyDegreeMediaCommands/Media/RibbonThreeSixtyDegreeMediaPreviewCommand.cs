@@ -16,7 +16,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
         public RibbonThreeSixtyDegreeMediaPreviewCommand()
         {
             Image = StockResources.GetSharedImage(StockImages.Play);
-            Events |= Design.Commands.ProjectEvent.MediaSelected;
+            Events |= Design.Commands.ProjectEvent.ShapeSelectionChanged;
         }
 
         /// <inheritdoc />

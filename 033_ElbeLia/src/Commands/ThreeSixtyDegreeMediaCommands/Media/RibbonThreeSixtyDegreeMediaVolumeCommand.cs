@@ -27,7 +27,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
             QuickAccessKey = "V";
             // Also refreshes on audio selection, because the tooltip and enabled state depend on
             // which kind of media was selected last.
-            Events |= ProjectEvent.MediaSelected | ProjectEvent.AudioSelected;
+            Events |= ProjectEvent.ShapeSelectionChanged | ProjectEvent.ShapeSelectionChanged;
         }
 
         /// <inheritdoc />

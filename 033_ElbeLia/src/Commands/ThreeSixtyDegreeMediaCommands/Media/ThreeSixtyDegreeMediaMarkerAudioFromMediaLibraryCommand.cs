@@ -41,7 +41,7 @@ public sealed class ThreeSixtyDegreeMediaMarkerAudioFromMediaLibraryCommand : Th
         this.Image = StockResources.GetSharedImage(StockImages.Speaker);
         // Removing audio assets raises a project event this command listens for, so its state is
         // refreshed.
-        Events |= ProjectEvent.AudioAssetsRemoved;
+        Events |= ProjectEvent.HistoryChanged;
     }
 
     protected override async Task OnExecuteAsync(params object[] values)

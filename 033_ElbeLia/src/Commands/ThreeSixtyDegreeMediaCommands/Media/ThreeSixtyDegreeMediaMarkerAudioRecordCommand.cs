@@ -18,7 +18,7 @@ public class ThreeSixtyDegreeMediaMarkerAudioRecordCommand : ThreeSixtyDegreeMed
     protected ThreeSixtyDegreeMediaMarkerAudioRecordCommand()
     {
         Image = StockResources.GetSharedImage(StockImages.Record);
-        Events |= ProjectEvent.AudioAssetsRecorded | ProjectEvent.CaptionableAssetsAdded;
+        Events |= ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged;
     }
 
     public override string Text => DesignProperties.AndRecordMicDotDotDot;

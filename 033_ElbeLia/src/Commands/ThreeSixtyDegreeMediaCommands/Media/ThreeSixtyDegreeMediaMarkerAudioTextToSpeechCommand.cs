@@ -50,7 +50,7 @@ public class ThreeSixtyDegreeMediaMarkerAudioTextToSpeechCommand : ThreeSixtyDeg
             });
 
         Image = StockResources.GetSharedImage(StockImages.AiSpeech);
-        Events |= ProjectEvent.AudioAssetsRecorded | ProjectEvent.CaptionableAssetsAdded;
+        Events |= ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged;
     }
 
     protected override void Dispose(bool disposing)

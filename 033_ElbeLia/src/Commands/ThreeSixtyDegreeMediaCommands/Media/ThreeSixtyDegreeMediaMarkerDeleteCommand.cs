@@ -20,7 +20,7 @@ public class ThreeSixtyDegreeMediaMarkerDeleteCommand : ThreeSixtyDegreeMediaEdi
         Image = Resources.StockResources.GetSharedImage(Resources.StockImages.Delete);
         Shortcut = System.Windows.Forms.Shortcut.Del;
         ShortcutAlias = System.Windows.Forms.Shortcut.BkSp;
-        Events |= ProjectEvent.SlideViewActivated;
+        Events |= ProjectEvent.CurrentSlideChanged;
     }
 
     public override string Text => UX.Delete;

@@ -37,7 +37,7 @@ public sealed class ThreeSixtyDegreeMediaMarkerVideoFromContentLibraryCommand : 
         SlideView? GetSlideView() => SlideView;
         stockMediaProvider = stockMediaFactory.CreateProvider(GetUndoManager, GetSlideView);
         this.Image = StockResources.GetSharedImage(StockImages.Film);
-        Events |= ProjectEvent.SlideViewActivated;
+        Events |= ProjectEvent.CurrentSlideChanged;
     }
 
     protected override async Task OnExecuteAsync(params object[] values)

@@ -27,7 +27,7 @@ public sealed class ThreeSixtyDegreeMediaMarkerVideoFromMediaLibraryCommand : Th
     {
         this.assetLibraryPresenter = assetLibraryPresenter;
         this.Image = StockResources.GetSharedImage(StockImages.FilmXGreenBackground);
-        Events |= ProjectEvent.SlideViewActivated;
+        Events |= ProjectEvent.CurrentSlideChanged;
     }
 
     protected override async Task OnExecuteAsync(params object[] values)

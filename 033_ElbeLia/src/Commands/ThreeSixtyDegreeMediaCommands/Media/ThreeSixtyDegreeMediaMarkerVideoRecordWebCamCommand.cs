@@ -30,7 +30,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
 		{
 			Image = StockResources.GetSharedImage(StockImages.Record);
 			// VariableUpdated is added to the base events rather than replacing them.
-			Events |= ProjectEvent.VariableUpdated;
+			Events |= ProjectEvent.VariableReferenceChanged;
 		}
 
 		/// <summary>
