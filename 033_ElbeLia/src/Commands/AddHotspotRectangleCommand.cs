@@ -6,6 +6,7 @@ using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
 using Zaldaren.Windows.Forms;
+using ElbeLia.Commands;
 
 namespace ElbeLia.Commands;
 

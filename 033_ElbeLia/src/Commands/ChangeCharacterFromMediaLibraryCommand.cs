@@ -10,6 +10,7 @@ using Zaldaren.Resources;
 using ElbeLia.Properties;
 using Zaldaren.ThreeSixty.Model;
 using IAsset = Zaldaren.Design.IAsset;
+using Zaldaren.Design.Commands;
 
 namespace ElbeLia.Commands;
 
@@ -44,7 +45,7 @@ internal sealed class ChangeCharacterFromMediaLibraryCommand : ChangeCharacterCo
             var shapes = slideBase.Shapes.Selected;
             var assets = slideBase.Assets;
 
-            var characterShapesAssetId = shapes.OfType<Design.Characters.ICharacterShape>().Select(shape => shape.AssetLibraryAssetGuid).ToList();
+            var characterShapesAssetId = shapes.OfType<Zaldaren.Design.Characters.ICharacterShape>().Select(shape => shape.AssetLibraryAssetGuid).ToList();
             // If the selected characters use different assets, the empty Guid is looked up
             // instead.
             var assetGuid = characterShapesAssetId.GetConsistentValue(Guid.Empty);

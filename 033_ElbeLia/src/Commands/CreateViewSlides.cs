@@ -10,6 +10,7 @@ namespace ElbeLia.Commands
     using ElbeLia.Capture.Interfaces;
     using Zaldaren.Threading;
     using Zaldaren.Windows.Forms;
+    using ElbeLia.Commands;
 
     #endregion
 

@@ -1,6 +1,7 @@
 namespace ElbeLia.Commands
 {
     using Zaldaren.Design.Commands;
+    using MessagePack;
 
     /// <summary>
     /// Hides unused screen recordings from the project assets as one undo step.

@@ -5,6 +5,7 @@ namespace ElbeLia.Commands
     using Zaldaren.Enums;
     using Zaldaren.Resources.Properties;
     using Zaldaren.Windows.Forms;
+    using ElbeLia;
 
     /// <summary>
     /// Opens a scene in the storyboard view.

@@ -8,6 +8,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.VisualStyles;
 using Dialog = Zaldaren.Windows.Forms.VisualStyles.Dialog;
+using Microsoft.VisualStudio.Threading;
 
 namespace ElbeLia.Commands;
 

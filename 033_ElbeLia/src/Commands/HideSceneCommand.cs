@@ -4,6 +4,7 @@ using Zaldaren.Design.Commands;
 using ElbeLia.Properties;
 using ElbeLia.Shared;
 using static ElbeLia.Shared.SR;
+using Zaldaren.Windows.Forms;
 
 namespace ElbeLia.Commands;
 

@@ -2,6 +2,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Resources;
 using ElbeLia.Properties;
+using ElbeLia.AI.Chat.Agents;
 
 namespace ElbeLia.Commands;
 

@@ -2,6 +2,8 @@ using ElbeLia.Ribbon.Popups;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Design.Commands;
+using Zaldaren.Design;
+using Zaldaren.Resources;
 namespace ElbeLia.Commands;
 
 /// <summary>

@@ -1,4 +1,6 @@
 using Zaldaren.Design.Commands;
+using ElbeLia.Shapes.Interactions;
+using Zaldaren.Design;
 namespace ElbeLia.Commands;
 
 public sealed class InsertHotspotMediaCommand : BaseCommand

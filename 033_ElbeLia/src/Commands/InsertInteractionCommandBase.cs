@@ -1,6 +1,7 @@
 using ElbeLia.Shapes;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
+using Zaldaren.Undo;
 namespace ElbeLia.Commands;
 
 /// <summary>
@@ -66,7 +67,7 @@ public class InsertInteractionCommandBase : BaseCommand
                             var shape = CreateInteraction(slide);
                             // Layout is applied and the title box checked before the final layout,
                             // so the layout pass sees the title box.
-                            shape.ApplyLayout(Enums.PlaceholderType.Content);
+                            shape.ApplyLayout(Zaldaren.Enums.PlaceholderType.Content);
                             shape.CheckTitleBox(true);
                             shape.PerformLayout(shape.Location);
                             shape.SelectOnly(ShapeSelectionReason.Added);

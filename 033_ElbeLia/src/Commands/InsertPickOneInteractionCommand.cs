@@ -1,5 +1,6 @@
 using ElbeLia.Shapes;
 using Zaldaren.Design;
+using ElbeLia.Shapes.Interactions;
 namespace ElbeLia.Commands;
 
 /// <summary>

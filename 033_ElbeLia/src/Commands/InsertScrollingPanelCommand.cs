@@ -1,5 +1,7 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
+using Zaldaren.Design.Shapes.Controls;
+using Zaldaren.Resources;
 namespace ElbeLia.Commands;
 
 public sealed class InsertScrollingPanelCommand : BaseCommand

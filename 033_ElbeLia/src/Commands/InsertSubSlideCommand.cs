@@ -1,4 +1,6 @@
 using Zaldaren.Design.Commands;
+using ElbeLia;
+using Zaldaren.Resources;
 namespace ElbeLia.Commands;
 
 /// <summary>

@@ -11,6 +11,7 @@ using ElbeLia.Shapes;
 using ElbeLia.Shared;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
+using ElbeLia;
 
 namespace ElbeLia.Commands
 {

@@ -6,6 +6,7 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Resources;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
+using Zaldaren.Windows.Forms;
 
 namespace ElbeLia.Commands
 {

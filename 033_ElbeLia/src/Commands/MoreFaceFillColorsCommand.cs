@@ -5,6 +5,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Resources;
 using ElbeLia.Design.UI.Ribbon;
+using Zaldaren.Windows.Forms;
 
 namespace ElbeLia.Commands
 {

@@ -4,6 +4,7 @@ using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Resources;
 using ElbeLia.Design.UI.Ribbon;
 using System;
+using Zaldaren.Windows.Forms;
 
 namespace ElbeLia.Commands
 {

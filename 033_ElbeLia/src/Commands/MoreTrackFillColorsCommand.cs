@@ -5,6 +5,7 @@ using Zaldaren.Resources;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
 using System;
+using Zaldaren.Windows.Forms;
 
 namespace ElbeLia.Commands
 {

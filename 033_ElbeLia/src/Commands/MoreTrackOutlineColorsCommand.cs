@@ -5,6 +5,7 @@ using System;
 using Zaldaren.Resources;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
+using Zaldaren.Windows.Forms;
 
 namespace ElbeLia.Commands
 {

@@ -12,6 +12,7 @@ using ElbeLia.Shapes;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
+using ElbeLia;
 
 namespace ElbeLia.Commands
 {

@@ -3,6 +3,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using ElbeLia.Shapes;
 using ElbeLia.Design.UI;
+using ElbeLia;
 
 namespace ElbeLia.Commands
 {

@@ -10,6 +10,7 @@ using Zaldaren.Windows.Forms;
 using static Zaldaren.Instances;
 using Zaldaren.Resources;
 using ElbeLia.Properties;
+using Microsoft.VisualStudio.Threading;
 
 namespace ElbeLia.Commands
 {

@@ -11,6 +11,7 @@ using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 
 using Import = ElbeLia.Properties.Resources;
+using ElbeLia;
 
 namespace ElbeLia.Commands
 {

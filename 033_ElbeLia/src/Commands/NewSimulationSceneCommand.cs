@@ -3,6 +3,7 @@ namespace ElbeLia.Commands
     using Zaldaren.Design;
     using Zaldaren.Design.Commands;
     using Zaldaren.Windows.Forms;
+    using ElbeLia;
 
     /// <summary>
     /// This member supports Zaldaren unit tests and is not intended to be used directly from your code.

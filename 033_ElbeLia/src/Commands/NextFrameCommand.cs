@@ -1,6 +1,7 @@
 namespace ElbeLia.Commands
 {
     using Zaldaren.Design.Commands;
+    using ElbeLia;
 
     /// <summary>
     /// Steps forward one frame.

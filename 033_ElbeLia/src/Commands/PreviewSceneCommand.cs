@@ -4,6 +4,7 @@ namespace ElbeLia.Commands
     using Zaldaren.Design.Commands;
     using Properties;
     using ElbeLia.Shared;
+    using Zaldaren.Design;
 
     /// <summary>
     /// This member supports Zaldaren unit tests and is not intended to be used directly from your code.

@@ -10,6 +10,7 @@ using ElbeLia.Properties;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Resources = ElbeLia.Properties.Resources;
+using ElbeLia;
 
 
 namespace ElbeLia.Commands;
@@ -44,7 +45,7 @@ public sealed class PrimarySceneCommand : BaseCommand, IHistoryData, ISerializab
         // recorded.
         if (primaryScene != currentScene)
         {
-            using (var undoGroup = Windows.Forms.CommandBase.UndoManager.BeginUndoGrouping(Resources.PrimaryScene))
+            using (var undoGroup = Zaldaren.Windows.Forms.CommandBase.UndoManager.BeginUndoGrouping(Resources.PrimaryScene))
             {
                 // The command registers itself before the change, so its saved state holds the old
                 // primary scene's Guid and undo restores that one.

@@ -4,6 +4,7 @@ using Zaldaren.Resources;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Resources = ElbeLia.Properties.Resources;
+using ElbeLia;
 
 namespace ElbeLia.Commands;
 
@@ -29,7 +30,7 @@ public sealed class PrimarySlideCommand : BaseCommand
     {
         // The group has no history data added here, so the assignment itself must record anything
         // that undo needs.
-        using (Windows.Forms.CommandBase.UndoManager.BeginUndoGrouping(Resources.PrimarySlide))
+        using (Zaldaren.Windows.Forms.CommandBase.UndoManager.BeginUndoGrouping(Resources.PrimarySlide))
         {
             ProgramState.CurrentScene.Primary = ProjectProvider.CurrentSlide;
         }

@@ -3,6 +3,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
 using ElbeLia.Publish;
 using Autofac;
+using ElbeLia;
 
 namespace ElbeLia.Commands;
 

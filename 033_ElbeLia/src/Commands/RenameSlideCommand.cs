@@ -2,6 +2,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Resources = ElbeLia.Properties.Resources;
+using Zaldaren.Design;
 
 namespace ElbeLia.Commands;
 

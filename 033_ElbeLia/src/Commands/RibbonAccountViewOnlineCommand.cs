@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using Zaldaren.Design.Properties;
 using ElbeLia.Shared;
+using Zaldaren;
 
 namespace ElbeLia.Commands;
 

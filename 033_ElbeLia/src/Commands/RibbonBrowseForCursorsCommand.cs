@@ -6,6 +6,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Windows.Forms.VisualStyles;
 using Resources = ElbeLia.Properties.Resources;
+using Zaldaren.Design;
 
 namespace ElbeLia.Commands;
 

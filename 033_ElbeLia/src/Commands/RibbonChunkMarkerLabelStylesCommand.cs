@@ -1,6 +1,7 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Enums;
+using Zaldaren.Design.Commands;
 
 namespace ElbeLia.Commands
 {

@@ -2,6 +2,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands.Ribbon;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
+using Zaldaren.Design.Commands;
 
 namespace ElbeLia.Commands
 {

@@ -156,7 +156,7 @@ namespace ElbeLia.Commands
                                         // one.
                                         ug.Add(ProjectProvider.Current.Variables);
                                         var defaultValue = current.DefaultValue;
-                                        var newVariable = new Zaldaren.Design.Triggers.Variable(value, Enums.VariableDataType.Number, defaultValue, Guid.Empty, Enums.VariableType.Application);
+                                        var newVariable = new Zaldaren.Design.Triggers.Variable(value, Zaldaren.Enums.VariableDataType.Number, defaultValue, Guid.Empty, Zaldaren.Enums.VariableType.Application);
                                         ProjectProvider.Current.Variables.Add(newVariable);
                                         control.Variable = newVariable;
                                     }
@@ -167,8 +167,8 @@ namespace ElbeLia.Commands
                                 // An existing name may be taken only if it is a Number Application
                                 // variable; otherwise a warning is shown and the binding does not
                                 // change.
-                                if (variable.VariableDataType != Enums.VariableDataType.Number ||
-                                    variable.VariableType != Enums.VariableType.Application)
+                                if (variable.VariableDataType != Zaldaren.Enums.VariableDataType.Number ||
+                                    variable.VariableType != Zaldaren.Enums.VariableType.Application)
                                 {
                                     // already has variable with that name
                                     MessageBoxEx.ShowWarning(Resources.AlreadyNonNumericVariableWithName);

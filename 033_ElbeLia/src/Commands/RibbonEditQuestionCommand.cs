@@ -1,6 +1,7 @@
 using Zaldaren.Design.Commands;
 using ElbeLia.Shared;
 using ElbeLia.UI.Interaction.FormView;
+using Zaldaren.Design;
 
 namespace ElbeLia.Commands
 {

@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Reactive;
 using Zaldaren.Design;
 using ElbeLia.Shapes;
+using Zaldaren;
 
 namespace ElbeLia.Commands
 {

@@ -5,6 +5,7 @@ using ElbeLia.Ribbon.Widgets;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Design;
+using ElbeLia.Commands;
 
 namespace ElbeLia.Commands
 {

@@ -42,7 +42,7 @@ namespace ElbeLia.Commands
 
             // Inserting is disabled while a shape state is being edited, and otherwise follows
             // whether a slide is being edited.
-            if (ProjectProvider.CurrentSlideBase is Design.IShapeState)
+            if (ProjectProvider.CurrentSlideBase is Zaldaren.Design.IShapeState)
             {
                 Enabled = false;
             }

@@ -47,7 +47,7 @@ namespace ElbeLia.Commands
 
         protected override void OnUpdate()
         {
-            Enabled = EditingSlide && !EditingShapeState && ProjectProvider.CurrentSlideBase is Design.ISlide &&
+            Enabled = EditingSlide && !EditingShapeState && ProjectProvider.CurrentSlideBase is Zaldaren.Design.ISlide &&
                       View == Zaldaren.Enums.ProjectViewType.Slide;
             Visible = true;
         }

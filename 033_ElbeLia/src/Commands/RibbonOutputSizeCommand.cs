@@ -7,6 +7,7 @@ using ElbeLia.Properties;
 using ElbeLia.Shapes.Controls;
 using Zaldaren.Windows.Forms;
 using RibbonClasses = Zaldaren.Design.Commands.Ribbon;
+using ElbeLia;
 
 namespace ElbeLia.Commands;
 

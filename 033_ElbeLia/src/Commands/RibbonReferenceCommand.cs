@@ -233,7 +233,7 @@ namespace ElbeLia.Commands
 
             using (var view = ContainerFactoryBase.Container.Resolve<IVariablesView>())
             {
-                var item = Design.ProjectProvider.Current.Variables.FirstOrDefault(variable => variable.Guid == initialSelectedVariableGuid);
+                var item = Zaldaren.Design.ProjectProvider.Current.Variables.FirstOrDefault(variable => variable.Guid == initialSelectedVariableGuid);
                 var result = view.ShowAddReferenceDialog(MainForm, item == null ? ElbeLia.Properties.Resources.References : ElbeLia.Properties.Resources.ReplaceReference, item, out selectedGuid);
                 if (result != System.Windows.Forms.DialogResult.OK)
                     return false;

@@ -26,21 +26,21 @@ namespace ElbeLia.Commands
 		{
 			get
 			{
-				var project = Design.ProjectProvider.Current;
+				var project = Zaldaren.Design.ProjectProvider.Current;
 				if (project != null && project.IsMultiLanguageProject)
 				{
-					if (!Design.ProjectProvider.Current.Languages.IsDisplayingPrimaryLanguage())
+					if (!Zaldaren.Design.ProjectProvider.Current.Languages.IsDisplayingPrimaryLanguage())
 					{
-						return Design.Properties.Resources.ReplaceVideoCommandText + " (" + Design.ProjectProvider.Current.Languages.DisplayLanguage.TwoLetterName.ToUpperInvariant() +")";
+						return Zaldaren.Design.Properties.Resources.ReplaceVideoCommandText + " (" + Zaldaren.Design.ProjectProvider.Current.Languages.DisplayLanguage.TwoLetterName.ToUpperInvariant() +")";
 					}
 
-					return Design.Properties.Resources.ReplaceVideoCommandText;
+					return Zaldaren.Design.Properties.Resources.ReplaceVideoCommandText;
 				}
-				return Design.Properties.Resources.ReplaceVideoCommandText;
+				return Zaldaren.Design.Properties.Resources.ReplaceVideoCommandText;
 			}
 		}
 
-		public override string ToolTipTitle => Design.Properties.Resources.ReplaceVideoTooltipText;
+		public override string ToolTipTitle => Zaldaren.Design.Properties.Resources.ReplaceVideoTooltipText;
 		#endregion
 
 		internal RibbonReplaceMovieCommand()
@@ -56,7 +56,7 @@ namespace ElbeLia.Commands
 			Visible = true;
 			// Enabled only while the formatter has a video selected. The command is always
 			// visible.
-			Enabled = Design.UI.Ribbon.FormatterContext.Video != null;
+			Enabled = Zaldaren.Design.UI.Ribbon.FormatterContext.Video != null;
 		}
 
 		/// <summary>

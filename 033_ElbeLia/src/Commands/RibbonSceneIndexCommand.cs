@@ -11,6 +11,7 @@ using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
+using ElbeLia;
 
 namespace ElbeLia.Commands;
 

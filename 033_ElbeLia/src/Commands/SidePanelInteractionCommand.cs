@@ -4,6 +4,7 @@ using Zaldaren.Enums;
 using ElbeLia.Forms.FormView;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
+using ElbeLia.Commands;
 
 namespace ElbeLia.Commands;
 

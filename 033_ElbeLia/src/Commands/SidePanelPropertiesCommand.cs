@@ -1,5 +1,6 @@
 using Zaldaren.Design.Commands;
 using Zaldaren.Resources.Properties;
+using Zaldaren.Design;
 
 namespace ElbeLia.Commands;
 
@@ -33,7 +34,7 @@ public sealed class SidePanelPropertiesCommand : BaseCommand
     protected override void OnUpdate()
     {
         // Shown while editing a project or in question view; enabled only with a current slide.
-        var visible = EditingProject || View == Enums.ValueView.QuestionView;
+        var visible = EditingProject || View == Zaldaren.Enums.ValueView.QuestionView;
         Visible = visible;
         Enabled = visible && ProjectProvider.CurrentSlide is not null;
     }

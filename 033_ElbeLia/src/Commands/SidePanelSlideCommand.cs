@@ -1,5 +1,6 @@
 using Zaldaren.Design.Commands;
 using ElbeLia.Properties;
+using Zaldaren.Design;
 
 namespace ElbeLia.Commands;
 
@@ -33,7 +34,7 @@ public sealed class SidePanelSlideCommand : BaseCommand
     {
         // Shown only in normal and question view; enabled only with a current slide, regardless of
         // view.
-        Visible = View == Enums.ValueView.NormalView || View == Enums.ValueView.QuestionView;
+        Visible = View == Zaldaren.Enums.ValueView.NormalView || View == Zaldaren.Enums.ValueView.QuestionView;
         Enabled = ProjectProvider.CurrentSlide is not null;
     }
 }

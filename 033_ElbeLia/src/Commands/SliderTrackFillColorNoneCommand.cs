@@ -9,6 +9,7 @@ using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes.Controls;
 using Zaldaren.Windows.Forms;
 using System.Linq;
+using Zaldaren.Design;
 
 namespace ElbeLia.Commands;
 

@@ -3,6 +3,8 @@ using System.Windows.Forms;
 using JetBrains.Annotations;
 using Zaldaren.Design.Commands;
 using Zaldaren.Windows.Forms;
+using ElbeLia;
+using Zaldaren.Windows.Forms.VisualStyles;
 
 namespace ElbeLia.Commands
 {

@@ -1,5 +1,6 @@
 using Zaldaren.Design.Commands;
 using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.VisualStyles;
 
 namespace ElbeLia.Commands
 {

@@ -18,6 +18,8 @@ using Zaldaren.Design;
 using Microsoft.VisualStudio.Threading;
 using SerilogTracing;
 using Zaldaren.Design.ErrorList.ViewModel;
+using ElbeLia.Commands.Accessibility;
+using Zaldaren.Design.Shapes;
 
 namespace ElbeLia.Commands.Accessibility;
 
@@ -169,7 +171,7 @@ public class AccessibilityCheckerCommand : BaseCommand, IAccessibilityCheckerCou
                 return;
             }
 
-            var bulkOperationName = Design.Properties.Resources.A11yIssueMissingCustomAltTextShortName;
+            var bulkOperationName = Zaldaren.Design.Properties.Resources.A11yIssueMissingCustomAltTextShortName;
             await bulkOperationManager
                 .StartAsync(bulkOperationName, nameof(AccessibilityCheckerCommand), items, true)
                 .ConfigureAwait(false);

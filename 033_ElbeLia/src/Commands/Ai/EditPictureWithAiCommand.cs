@@ -14,6 +14,7 @@ using ElbeLia.Properties;
 using ElbeLia.Shared;
 using Zaldaren.Wpf;
 using Autofac;
+using Zaldaren;
 
 namespace ElbeLia.Commands.Ai;
 

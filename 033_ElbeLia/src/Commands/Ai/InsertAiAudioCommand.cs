@@ -5,6 +5,7 @@ using Zaldaren.Design.Ai.Audio;
 using Zaldaren.Design.Commands;
 using ElbeLia.Engagement;
 using Autofac;
+using Zaldaren.Design.Shapes;
 
 namespace ElbeLia.Commands.Ai;
 

@@ -6,6 +6,7 @@ using Zaldaren.Configuration;
 using ElbeLia.Ai.Avatars;
 using ElbeLia.Ai.Unwatermark;
 using Zaldaren.Windows.Forms.Ribbon;
+using ElbeLia.Commands.AiAvatars;
 
 namespace ElbeLia.Commands.AiAvatars
 {
@@ -27,11 +28,11 @@ namespace ElbeLia.Commands.AiAvatars
         {
             get
             {
-                var selectedShapes = Design.UI.Ribbon.FormatterContext.Shapes;
+                var selectedShapes = Zaldaren.Design.UI.Ribbon.FormatterContext.Shapes;
                 // Yields a shape only when exactly one is selected. An empty or multiple
                 // selection, or a single shape that is not an avatar, gives null.
                 return selectedShapes is { Count: 1 }
-                    ? selectedShapes[0] as Design.Shapes.AiAvatars.IAiAvatarShape
+                    ? selectedShapes[0] as Zaldaren.Design.Shapes.AiAvatars.IAiAvatarShape
                     : null;
             }
         }
@@ -81,28 +82,28 @@ namespace ElbeLia.Commands.AiAvatars
                 "Failures",
                 CreateFailureItem(
                     "Connectivity",
-                    Design.Shapes.AiAvatars.AiAvatarFailureKind.Connectivity),
+                    Zaldaren.Design.Shapes.AiAvatars.AiAvatarFailureKind.Connectivity),
                 CreateFailureItem(
                     "Unexpected",
-                    Design.Shapes.AiAvatars.AiAvatarFailureKind.Unexpected),
+                    Zaldaren.Design.Shapes.AiAvatars.AiAvatarFailureKind.Unexpected),
                 CreateFailureItem(
                     "Validation Error",
-                    Design.Shapes.AiAvatars.AiAvatarFailureKind.ValidationError),
+                    Zaldaren.Design.Shapes.AiAvatars.AiAvatarFailureKind.ValidationError),
                 CreateFailureItem(
                     "Audio Too Long",
-                    Design.Shapes.AiAvatars.AiAvatarFailureKind.AudioTooLong),
+                    Zaldaren.Design.Shapes.AiAvatars.AiAvatarFailureKind.AudioTooLong),
                 CreateFailureItem(
                     "URL Expired",
-                    Design.Shapes.AiAvatars.AiAvatarFailureKind.UrlExpired),
+                    Zaldaren.Design.Shapes.AiAvatars.AiAvatarFailureKind.UrlExpired),
                 CreateFailureItem(
                     "Download Failed",
-                    Design.Shapes.AiAvatars.AiAvatarFailureKind.DownloadFailed),
+                    Zaldaren.Design.Shapes.AiAvatars.AiAvatarFailureKind.DownloadFailed),
                 CreateFailureItem(
                     "Video Processing Failed",
-                    Design.Shapes.AiAvatars.AiAvatarFailureKind.VideoProcessingFailed),
+                    Zaldaren.Design.Shapes.AiAvatars.AiAvatarFailureKind.VideoProcessingFailed),
                 CreateFailureItem(
                     "Inactive AI Subscription",
-                    Design.Shapes.AiAvatars.AiAvatarFailureKind.InactiveAiSubscription),
+                    Zaldaren.Design.Shapes.AiAvatars.AiAvatarFailureKind.InactiveAiSubscription),
                 new RibbonMenuItem(new RibbonSimulateAiAvatarCommand(
                     "Resume: no generation id",
                     AvatarSimulationAction.UnresumableResume)));

@@ -22,7 +22,7 @@ namespace ElbeLia.Commands.AiAvatars
         public RibbonForceUnwatermarkAiAvatarCommand()
         {
             // Re-evaluated on project change, because enabling requires an open project.
-            Events = Design.Commands.ProjectEvent.CurrentProjectChanged;
+            Events = Zaldaren.Design.Commands.ProjectEvent.CurrentProjectChanged;
         }
 
         protected override void OnUpdate()

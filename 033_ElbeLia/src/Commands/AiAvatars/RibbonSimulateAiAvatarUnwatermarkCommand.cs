@@ -6,6 +6,7 @@ using Zaldaren.Design.Commands;
 using ElbeLia;
 using ElbeLia.Ai.Unwatermark;
 using Zaldaren.Windows.Forms;
+using Zaldaren.Design.Shapes;
 
 namespace ElbeLia.Commands.AiAvatars;
 

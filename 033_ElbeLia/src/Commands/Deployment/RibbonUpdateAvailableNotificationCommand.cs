@@ -11,6 +11,9 @@ using ElbeLia.Properties;
 using Zaldaren.Toast;
 using Zaldaren.Windows.Forms.Commands;
 using Autofac;
+using Zaldaren;
+using Zaldaren.Design.Shapes;
+using Microsoft.VisualStudio.Threading;
 
 namespace ElbeLia.Commands.Deployment;
 

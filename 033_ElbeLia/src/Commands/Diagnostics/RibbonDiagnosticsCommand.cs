@@ -5,6 +5,7 @@ using Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel;
 using Autofac;
 using Zaldaren.Configuration;
 using DevProperties = Zaldaren.ThreeSixty.Design.Properties.Resources;
+using Microsoft.VisualStudio.Threading;
 
 namespace ElbeLia.Commands.Diagnostics
 {

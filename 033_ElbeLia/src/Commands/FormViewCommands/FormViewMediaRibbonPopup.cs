@@ -3,6 +3,7 @@ namespace ElbeLia.Commands.FormViewCommands;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
+using ElbeLia.Commands.FormViewCommands;
 
 /// <summary>
 /// Media drop-down for the question form: picture, video, AI image when subscribed, then remove.

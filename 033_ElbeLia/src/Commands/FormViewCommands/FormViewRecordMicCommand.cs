@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Shapes;
+using ElbeLia.Commands.FormViewCommands;
 
 /// <summary>
 /// Records from the microphone and links the recording to the current question.

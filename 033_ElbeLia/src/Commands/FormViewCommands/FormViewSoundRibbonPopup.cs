@@ -7,6 +7,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms.Ribbon;
+using ElbeLia.Commands.FormViewCommands;
 
 /// <summary>
 /// Sound drop-down for the question form; the AI audio submenu is added only with an AI

@@ -3,6 +3,7 @@ namespace ElbeLia.Commands.FormViewCommands {
     using ElbeLia.Forms;
     using ElbeLia.Properties;
     using ElbeLia.Shared;
+    using ElbeLia.Design;
 
     /// <summary>
     /// Toggle button - Form view/Slide view - Slide View Button

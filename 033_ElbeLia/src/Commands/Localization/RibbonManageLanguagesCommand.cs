@@ -2,6 +2,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Windows.Forms.Ribbon;
 using System.Linq;
+using ElbeLia.Commands.Localization;
 
 namespace ElbeLia.Commands.Localization;
 

@@ -23,12 +23,12 @@ internal class RibbonTranslateLocalizationMenuItem : RibbonLocalizationMenuItem
 
         if (Features.LocalizationPlg.IsAvailable())
         {
-            var size = Windows.Forms.FeatureBadge.SizeForFontSize(context.Graphics, 10);
+            var size = Zaldaren.Windows.Forms.FeatureBadge.SizeForFontSize(context.Graphics, 10);
             // Right-aligned with a 4 pixel inset; the vertical offset centers the badge, e.g.
             // height 24 and badge height 14 gives y = bounds.Y + 5.
             var x = bounds.X + bounds.Width - size.Width - 4;
             var y = bounds.Y + (bounds.Height - size.Height) / 2;
-            Windows.Forms.FeatureBadge.PaintAtFontSize(context.Graphics, new Point(x, y), 10);
+            Zaldaren.Windows.Forms.FeatureBadge.PaintAtFontSize(context.Graphics, new Point(x, y), 10);
         }
     }
 }

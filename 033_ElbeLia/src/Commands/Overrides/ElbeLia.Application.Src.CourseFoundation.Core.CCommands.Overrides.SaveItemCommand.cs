@@ -28,9 +28,9 @@ public sealed class SaveItemCommand : Zaldaren.Design.Commands.BaseCommand
         Image = localImage;
     }
 
-    public override string Text => Design.Properties.Resources.SaveItemCommandText;
+    public override string Text => Zaldaren.Design.Properties.Resources.SaveItemCommandText;
 
-    public override string ToolTipTitle => Design.Properties.Resources.SaveItemCommandToolTipTitle;
+    public override string ToolTipTitle => Zaldaren.Design.Properties.Resources.SaveItemCommandToolTipTitle;
 
     protected override void OnExecute(params object[] values)
     {

@@ -77,7 +77,7 @@ internal class RibbonInsertSlideNumberCommand : BaseCommand, IRibbonPopupCommand
             return;
         }
 
-        ((Design.UI.MainForm)MainForm).Ribbon.CloseAllPopups();
+        ((Zaldaren.Design.UI.MainForm)MainForm).Ribbon.CloseAllPopups();
         // Popups are closed first so that the stage can take the placement click.
         Stage.StartAdd(AddShape);
     }
@@ -150,23 +150,23 @@ internal class RibbonInsertSlideNumberCommand : BaseCommand, IRibbonPopupCommand
             {
                 Items =
                 {
-                    new RibbonMenuItem((Windows.Forms.ICommand)Command.GetCommand<RibbonInsertSlideNumberMenuCommand>(), "", false)
+                    new RibbonMenuItem((Zaldaren.Windows.Forms.ICommand)Command.GetCommand<RibbonInsertSlideNumberMenuCommand>(), "", false)
                     {
                         GroupName = "Slides",
                     },
-                    new RibbonMenuItem((Windows.Forms.ICommand)Command.GetCommand<RibbonInsertTotalSlidesMenuCommand>(), "", false)
+                    new RibbonMenuItem((Zaldaren.Windows.Forms.ICommand)Command.GetCommand<RibbonInsertTotalSlidesMenuCommand>(), "", false)
                     {
                         GroupName = "Slides",
                     },
-                    new RibbonMenuItem((Windows.Forms.ICommand)Command.GetCommand<RibbonInsertSlidesViewedCommand>(), "", false)
+                    new RibbonMenuItem((Zaldaren.Windows.Forms.ICommand)Command.GetCommand<RibbonInsertSlidesViewedCommand>(), "", false)
                     {
                         GroupName = "Slides",
                     },
-                    new RibbonMenuItem((Windows.Forms.ICommand)Command.GetCommand<RibbonInsertSlideNumberDialogCommand>(), "", false)
+                    new RibbonMenuItem((Zaldaren.Windows.Forms.ICommand)Command.GetCommand<RibbonInsertSlideNumberDialogCommand>(), "", false)
                     {
                         GroupName = "Slides",
                     },
-                    new RibbonMenuItem((Windows.Forms.ICommand)RibbonIncludeInSlideCountsCommand.Instance, "", false)
+                    new RibbonMenuItem((Zaldaren.Windows.Forms.ICommand)RibbonIncludeInSlideCountsCommand.Instance, "", false)
                     {
                         GroupName = "Exclude",
                     },

@@ -1,6 +1,7 @@
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.UI.Ribbon;
 using ElbeLia.Properties;
+using ElbeLia.Commands.Slides;
 
 namespace ElbeLia.Commands.Slides;
 

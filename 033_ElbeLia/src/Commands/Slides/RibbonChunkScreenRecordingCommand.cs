@@ -1,6 +1,7 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands.Ribbon;
 using ElbeLia.Properties;
+using ElbeLia.Commands.Slides;
 
 namespace ElbeLia.Commands.Slides;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Design.Commands.Ribbon;
 using ElbeLia.Shared;
+using ElbeLia.Commands.Slides;
 
 namespace ElbeLia.Commands.Slides;
 

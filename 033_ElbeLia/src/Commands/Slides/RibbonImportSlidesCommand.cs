@@ -5,6 +5,7 @@ using ElbeLia.Ribbon.Popups;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
+using ElbeLia.Commands.Slides;
 
 namespace ElbeLia.Commands.Slides;
 

@@ -4,6 +4,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using ElbeLia.Properties;
 using Zaldaren.Windows.Forms;
+using ElbeLia.Slides;
 
 namespace ElbeLia.Commands.Slides
 {

@@ -6,6 +6,7 @@ using Zaldaren.Ribbon.Items;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 using ElbeLiaProperties = ElbeLia.Properties;
+using ElbeLia.Commands.TableCommands;
 namespace ElbeLia.Commands.TableCommands
 {
     /// <summary>
@@ -90,7 +91,7 @@ namespace ElbeLia.Commands.TableCommands
                 // An editable combo draws its own text, so the selected item's preview is drawn
                 // only when it is not editable.
                 if (Editable) return;
-                (SelectedItem as Windows.Forms.Ribbon.RibbonGalleryButton)?.DrawContent(context, DrawState.Normal,
+                (SelectedItem as Zaldaren.Windows.Forms.Ribbon.RibbonGalleryButton)?.DrawContent(context, DrawState.Normal,
                     GetForegroundBounds());
             }
 

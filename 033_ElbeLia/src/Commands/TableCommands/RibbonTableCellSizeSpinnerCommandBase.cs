@@ -88,7 +88,7 @@ namespace ElbeLia.Commands.TableCommands
         protected RibbonTableCellSizeSpinnerCommandBase()
         {
             Events |= ProjectEvent.CurrentSlideChanged;
-            Spinner.Suffix = Design.Properties.Resources.PixelsShort;
+            Spinner.Suffix = Zaldaren.Design.Properties.Resources.PixelsShort;
             // Whole pixels from 0 to 9999, in steps of 1.
             Spinner.Minimum = 0;
             Spinner.Maximum = 9999;

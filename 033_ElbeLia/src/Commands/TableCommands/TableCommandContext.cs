@@ -5,6 +5,7 @@ using Zaldaren.Enums;
 using ElbeLia.Shapes.Controls.Tables;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms;
+using ElbeLia.Commands.TableCommands;
 
 namespace ElbeLia.Commands.TableCommands;
 

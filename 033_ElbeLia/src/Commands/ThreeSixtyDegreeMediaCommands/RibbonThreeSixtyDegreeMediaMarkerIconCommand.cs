@@ -198,7 +198,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaMarkerIconCommand : ThreeSixtyD
             // Index just past the left arrow icon, where Numbered is inserted. If the left arrow
             // is absent, TakeWhile counts every item and the index becomes count plus one.
             int lastMarkerIconBeforeCustom = gallery.Items.Cast<ThreeSixtyDegreeMediaMarkerIconGalleryButton>()
-                .TakeWhile(item => item.IconDefinition.DisplayName != Design.Properties.Resources.ThreeSixtyDegreeMediaMarkerIcon_LeftArrow)
+                .TakeWhile(item => item.IconDefinition.DisplayName != Zaldaren.Design.Properties.Resources.ThreeSixtyDegreeMediaMarkerIcon_LeftArrow)
                     .Count() + 1;
 
             ThreeSixtyDegreeMediaMarkerIconGalleryButton numberedButton = new(MarkerIcons.Numbered);

@@ -1,6 +1,7 @@
 using Zaldaren.Design;
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Zaldaren.Design.UI.Ribbon;
+using Microsoft.VisualStudio.Threading;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands
 {

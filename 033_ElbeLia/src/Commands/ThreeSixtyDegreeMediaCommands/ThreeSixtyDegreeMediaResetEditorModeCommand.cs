@@ -18,7 +18,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands
         {
             await Editor.SetFocusAsync(MarkerFocus.Editor).ConfigureAwait(false);
             
-            if (!CommandConditions.IsMode(Design.ThreeSixtyDegreeMedia.ThreeSixtyDegreeMediaEditorMode.PreviewMarker))
+            if (!CommandConditions.IsMode(Zaldaren.Design.ThreeSixtyDegreeMedia.ThreeSixtyDegreeMediaEditorMode.PreviewMarker))
             {
                 await Editor.ResetEditorModeAsync().ConfigureAwait(false);
             }

@@ -13,7 +13,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands
         private bool _galleryPopulated;
         
         protected Zaldaren.Design.ThreeSixtyDegreeMedia.ThreeSixtyDegreeMediaEditor Editor =>
-            Design.Commands.BaseCommand.SlideView?.ThreeSixtyDegreeMediaEditor;
+            Zaldaren.Design.Commands.BaseCommand.SlideView?.ThreeSixtyDegreeMediaEditor;
 
         internal ThreeSixtyDegreeMediaRibbonGalleryPopup()
         {

@@ -1,5 +1,6 @@
 using ElbeLia.Properties;
 using Zaldaren.Windows.Forms.Ribbon;
+using ElbeLia.Ribbon.Popups;
 
 namespace ElbeLia.Ribbon.Popups
 {

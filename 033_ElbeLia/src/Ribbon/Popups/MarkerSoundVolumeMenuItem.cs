@@ -2,6 +2,7 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Ribbon;
 using ElbeLia.Design.UI.Ribbon;
 using Zaldaren.Windows.Forms.Ribbon;
+using Zaldaren;
 
 namespace ElbeLia.Ribbon.Popups;
 

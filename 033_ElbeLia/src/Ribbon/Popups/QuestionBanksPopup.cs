@@ -5,6 +5,7 @@ using Zaldaren.Ribbon;
 using ElbeLia.Commands;
 using ElbeLia.Quiz;
 using Zaldaren.Windows.Forms.Ribbon;
+using ElbeLia.Ribbon.Popups;
 
 namespace ElbeLia.Ribbon.Popups
 {

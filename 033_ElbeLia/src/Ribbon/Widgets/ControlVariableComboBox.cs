@@ -71,7 +71,7 @@ public sealed class ControlVariableComboBox : RibbonComboBox
             foreach (var variable in ProjectProvider.Current.Variables)
             {
                 // Only system variables of object type are offered.
-                if (variable.VariableDataType == Enums.VariableDataType.Object && variable.VariableType == Enums.VariableType.System)
+                if (variable.VariableDataType == Zaldaren.Enums.VariableDataType.Object && variable.VariableType == Zaldaren.Enums.VariableType.System)
                 {
                     Items.Add(new ControlVariableComboBoxItem(this, variable));
                 }

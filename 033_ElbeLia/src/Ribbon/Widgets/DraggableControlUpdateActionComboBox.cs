@@ -69,7 +69,7 @@ namespace ElbeLia.Ribbon.Widgets
 
             // Every enum member gets an entry, in enum order, labelled by the caller's description
             // lookup.
-            foreach (Enums.DraggableControlUpdateAction updateAction in Enum.GetValues(typeof(Enums.DraggableControlUpdateAction)))
+            foreach (Zaldaren.Enums.DraggableControlUpdateAction updateAction in Enum.GetValues(typeof(Zaldaren.Enums.DraggableControlUpdateAction)))
             {
                 string updateActionDescription = this.updateActionDescriptionLookup(updateAction);
                 Items.Add(new DraggableControlUpdateActionComboBoxItem(this, updateAction, updateActionDescription));

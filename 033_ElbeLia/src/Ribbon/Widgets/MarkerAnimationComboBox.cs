@@ -31,7 +31,7 @@ namespace ElbeLia.Ribbon.Widgets
         public void UpdateSelection()
         {
             // Mirrors the animation currently held by the formatter context.
-            Enums.MarkerAnimation animation = Design.UI.Ribbon.exFormatterContext.MarkerAnimation;
+            Zaldaren.Enums.MarkerAnimation animation = Design.UI.Ribbon.exFormatterContext.MarkerAnimation;
             WidgetBase selectedItem = null;
 
             foreach (var itemObject in this.Items)
@@ -66,10 +66,10 @@ namespace ElbeLia.Ribbon.Widgets
         {
             this.Items.Clear();
 
-            foreach (Enums.MarkerAnimation option in Enum.GetValues(typeof(Enums.MarkerAnimation)))
+            foreach (Zaldaren.Enums.MarkerAnimation option in Enum.GetValues(typeof(Zaldaren.Enums.MarkerAnimation)))
             {
                 // None is never offered as a choice.
-                if (option == Enums.MarkerAnimation.None)
+                if (option == Zaldaren.Enums.MarkerAnimation.None)
                     continue;
 
                 this.Items.Add(new MarkerAnimationComboBoxItem(this, option));

@@ -3,6 +3,7 @@ using System.Linq;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Windows.Forms.Ribbon;
+using ElbeLia.Commands.Slides.ResultSlides;
 
 namespace ElbeLia.Commands.Slides.ResultSlides;
 
@@ -18,7 +19,7 @@ public class TrackingOptionsRibbonPopup : RibbonPopup
     public TrackingOptionsRibbonPopup()
     {
         // Every tracking item is built the same way, so all rows share one fixed height.
-        PaddedMenuItem MenuItemFactory(Windows.Forms.ICommand command)
+        PaddedMenuItem MenuItemFactory(Zaldaren.Windows.Forms.ICommand command)
         {
             return new PaddedMenuItem(command, true)
             {
@@ -30,10 +31,10 @@ public class TrackingOptionsRibbonPopup : RibbonPopup
 
         Items.Add(gallery);
 
-        gallery.Items.Add(new RibbonMenuItemHeader(Design.Properties.Resources.NotTracked));
+        gallery.Items.Add(new RibbonMenuItemHeader(Zaldaren.Design.Properties.Resources.NotTracked));
         gallery.Items.Add(MenuItemFactory(Command.GetCommand<RibbonResultSlidesKnowledgeCheckQuizCommand>()));
 
-        gallery.Items.Add(new RibbonMenuItemHeader(Design.Properties.Resources.LmsTracked));
+        gallery.Items.Add(new RibbonMenuItemHeader(Zaldaren.Design.Properties.Resources.LmsTracked));
         gallery.Items.Add(MenuItemFactory(Command.GetCommand<RibbonResultSlidesPreCheckQuizCommand>()));
         gallery.Items.Add(MenuItemFactory(Command.GetCommand<RibbonResultSlidesFinalAssessmentQuizCommand>()));
     }

@@ -10,7 +10,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 	/// </summary>
 	internal sealed class RibbonChunkResultSlidesInsertCommand : RibbonChunkCommand, IInitializable
 	{
-		public override string Text => Design.Properties.Resources.Insert;
+		public override string Text => Zaldaren.Design.Properties.Resources.Insert;
 
 		public void Initialize()
 		{
@@ -25,7 +25,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 	/// </summary>
 	internal sealed class RibbonChunkResultSlidesInsertMqtCommand : RibbonChunkCommand, IInitializable
 	{
-		public override string Text => Design.Properties.Resources.Insert;
+		public override string Text => Zaldaren.Design.Properties.Resources.Insert;
 
 		public void Initialize()
 		{

@@ -14,7 +14,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides;
 internal sealed class RibbonChunkResultSlidesInsertNewCommand : RibbonChunkCommand, IInitializable
 {
     [Resource(typeof(Zaldaren.Design.Properties.Resources), nameof(Zaldaren.Design.Properties.Resources.Insert))]
-    public override string Text => Design.Properties.Resources.Insert;
+    public override string Text => Zaldaren.Design.Properties.Resources.Insert;
 
     public void Initialize()
     {

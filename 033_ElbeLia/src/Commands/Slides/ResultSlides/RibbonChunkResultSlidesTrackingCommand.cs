@@ -13,7 +13,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides;
 internal sealed class RibbonChunkResultSlidesTrackingCommand : RibbonChunkCommand, IInitializable
 {
     [Resource(typeof(Zaldaren.Design.Properties.Resources), nameof(Zaldaren.Design.Properties.Resources.Tracking))]
-    public override string Text => Design.Properties.Resources.Tracking;
+    public override string Text => Zaldaren.Design.Properties.Resources.Tracking;
 
     public void Initialize()
     {

@@ -5,6 +5,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Undo;
+using Zaldaren.Design;
 
 namespace ElbeLia.Commands.Slides.ResultSlides
 {

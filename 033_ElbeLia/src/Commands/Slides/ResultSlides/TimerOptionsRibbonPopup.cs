@@ -5,6 +5,7 @@ using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Design.Commands;
+using ElbeLia.Commands.Slides.ResultSlides;
 
 namespace ElbeLia.Commands.Slides.ResultSlides
 {

@@ -47,9 +47,9 @@ public class RibbonThreeSixtyDegreeMediaAddCaptionsCommand : ThreeSixtyDegreeMed
         // Hidden once the selected audio or video already has a captions asset.
         Visible = !HasClosedCaptions();
         Enabled = CommandConditions.AreRequiredCommandsEnabled(
-                      CommandConditions.Requires.Audio) ||
+                      CommandConditions.Requires.IsAudioSelected) ||
                   CommandConditions.AreRequiredCommandsEnabled(
-                      CommandConditions.Requires.Video);
+                      CommandConditions.Requires.IsVideoSelected);
     }
 
     private static void AddClosedCaptions<T>(IClosedCaptionedMedia<T> media, MediaType mediaType)

@@ -8,6 +8,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Windows.Forms;
+using Zaldaren.Analytics;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
 {

@@ -6,6 +6,7 @@ using Microsoft.Extensions.Logging;
 using System.Reactive.Linq;
 using Zaldaren.Ribbon;
 using System;
+using Zaldaren.Design;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 
@@ -37,7 +38,7 @@ public abstract class RibbonThreeSixtyDegreeMediaCaptionsBaseCommand : ThreeSixt
     {
         this.Visible = true;
         this.Enabled = CommandConditions.AreRequiredCommandsEnabled(
-            CommandConditions.Requires.Media) && IsNotGenerating;
+            CommandConditions.Requires.IsMediaSelected) && IsNotGenerating;
     }
 
     protected bool IsNotGenerating

@@ -7,9 +7,9 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 
 public sealed class RibbonThreeSixtyDegreeMediaCropPictureCommand : ThreeSixtyDegreeMediaEditorAsyncCommand
 {
-    public override string Text => Design.Properties.Resources.Crop;
+    public override string Text => Zaldaren.Design.Properties.Resources.Crop;
 
-    public override string ToolTipTitle => Design.Properties.Resources.CropPictureToolTipTitle;
+    public override string ToolTipTitle => Zaldaren.Design.Properties.Resources.CropPictureToolTipTitle;
 
     public RibbonThreeSixtyDegreeMediaCropPictureCommand()
         => Image = Resources.StockResources.GetSharedImage(StockImages.Crop);
@@ -38,7 +38,7 @@ public sealed class RibbonThreeSixtyDegreeMediaCropPictureCommand : ThreeSixtyDe
         base.OnUpdate();
         Checked = CommandConditions.IsMode(ThreeSixtyDegreeMediaEditorMode.CropImage);
         // Stays enabled while checked so the user can always leave crop mode.
-        Enabled = Checked || CommandConditions.AreModeCommandsEnabled(CommandConditions.Requires.Picture);
+        Enabled = Checked || CommandConditions.AreModeCommandsEnabled(CommandConditions.Requires.IsImageSelected);
         Visible = CommandConditions.IsLastSelected(MediaSelectionType.Picture);
     }
 }

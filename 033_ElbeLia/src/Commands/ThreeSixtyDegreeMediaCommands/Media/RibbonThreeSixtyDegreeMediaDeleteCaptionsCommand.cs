@@ -12,9 +12,9 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 
 public class RibbonThreeSixtyDegreeMediaDeleteCaptionsCommand : RibbonThreeSixtyDegreeMediaCaptionsBaseCommand
 {
-    public override string Text => Design.Properties.Resources.Delete;
+    public override string Text => Zaldaren.Design.Properties.Resources.Delete;
 
-    public override string ToolTipTitle => Design.Properties.Resources.ClosedCaptionsDeleteToolTip;
+    public override string ToolTipTitle => Zaldaren.Design.Properties.Resources.ClosedCaptionsDeleteToolTip;
 
     /// <summary>
     /// Protected constructor, so instances come only from a derived type or the container.
@@ -25,7 +25,7 @@ public class RibbonThreeSixtyDegreeMediaDeleteCaptionsCommand : RibbonThreeSixty
         QuickAccessKey = "R";
         // Also refreshes on asset and object changes, since deleting captions changes which
         // caption commands apply.
-        Events |= Design.Commands.ProjectEvent.HistoryChanged | Design.Commands.ProjectEvent.ShapeSelectionChanged;
+        Events |= Zaldaren.Design.Commands.ProjectEvent.HistoryChanged | Zaldaren.Design.Commands.ProjectEvent.ShapeSelectionChanged;
     }
 
     /// <summary>
@@ -58,7 +58,7 @@ public class RibbonThreeSixtyDegreeMediaDeleteCaptionsCommand : RibbonThreeSixty
         media.ClosedCaptionsAsset = null;
         // The selection-changed notice and the issue report let dependent commands and issue
         // checks see that the captions are gone.
-        Design.Commands.Command.NotifyShapeSelectionChanged();
-        ApplicationDispatcher.Messages.Dispatch(new Design.Shape.Messages.ReportIssues());
+        Zaldaren.Design.Commands.Command.NotifyShapeSelectionChanged();
+        ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Shape.Messages.ReportIssues());
     }
 }

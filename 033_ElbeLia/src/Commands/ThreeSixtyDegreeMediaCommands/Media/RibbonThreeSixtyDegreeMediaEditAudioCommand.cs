@@ -9,6 +9,7 @@ using System.IO;
 using System.Windows.Forms;
 using StockResources = Zaldaren.Resources.StockResources;
 using System.Threading.Tasks;
+using System;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 
@@ -68,7 +69,7 @@ public sealed class RibbonThreeSixtyDegreeMediaEditAudioCommand : ThreeSixtyDegr
     protected override void OnUpdate()
     {
         base.OnUpdate();
-        Enabled = CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.Audio | CommandConditions.Requires.Media);
+        Enabled = CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.IsAudioSelected | CommandConditions.Requires.IsMediaSelected);
         Visible = CommandConditions.IsLastSelected(MediaSelectionType.Audio);
     }
 }

@@ -10,16 +10,16 @@ public class RibbonThreeSixtyDegreeMediaEditCaptionsCommand : RibbonThreeSixtyDe
     /// The label depends on whether the AI subscription is available when it is read.
     /// </summary>
     public override string Text => Features.AiAssistantSubscription.IsAvailable()
-        ? Design.Properties.Resources.ManageCaptions
-        : Design.Properties.Resources.EditCaptions;
+        ? Zaldaren.Design.Properties.Resources.ManageCaptions
+        : Zaldaren.Design.Properties.Resources.EditCaptions;
 
-    public override string ToolTipTitle => Design.Properties.Resources.ClosedCaptionsEditToolTip;
+    public override string ToolTipTitle => Zaldaren.Design.Properties.Resources.ClosedCaptionsEditToolTip;
 
     protected RibbonThreeSixtyDegreeMediaEditCaptionsCommand()
     {
         Image = StockResources.GetSharedImage(StockImages.EditCaptions);
         // Refreshes on asset changes so visibility tracks whether captions exist.
-        Events |= Design.Commands.ProjectEvent.HistoryChanged;
+        Events |= Zaldaren.Design.Commands.ProjectEvent.HistoryChanged;
     }
 
     protected override void OnUpdate()

@@ -32,7 +32,7 @@ public sealed class RibbonThreeSixtyDegreeMediaEditVideoCommand : ThreeSixtyDegr
         base.OnUpdate();
         // Besides the ribbon conditions, the movie editor must accept the selected video; a null
         // video goes to CanEditVideo too.
-        Enabled = CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.Video | CommandConditions.Requires.Media)
+        Enabled = CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.IsVideoSelected | CommandConditions.Requires.IsMediaSelected)
                   && RibbonMovieEditorCommand.CanEditVideo(GetSelectedMarkerVideo());
         Visible = CommandConditions.IsLastSelected(MediaSelectionType.Video);
     }

@@ -5,19 +5,21 @@ using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Document;
 using Zaldaren.Package;
 using ZaldarenResources = Zaldaren.Resources.Properties.Resources;
+using Zaldaren.Enums;
+using System.IO;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 
 public class RibbonThreeSixtyDegreeMediaExportCaptionsCommand : RibbonThreeSixtyDegreeMediaCaptionsBaseCommand
 {
-    public override string Text => Design.Properties.Resources.RibbonExportTranslationMenuCommandText;
+    public override string Text => Zaldaren.Design.Properties.Resources.RibbonExportTranslationMenuCommandText;
 
-    public override string ToolTipTitle => Design.Properties.Resources.ClosedCaptionsExportToolTip;
+    public override string ToolTipTitle => Zaldaren.Design.Properties.Resources.ClosedCaptionsExportToolTip;
 
     protected RibbonThreeSixtyDegreeMediaExportCaptionsCommand()
     {
         Image = ZaldarenResources.ClosedCaptionExport;
-        Events |= Design.Commands.ProjectEvent.HistoryChanged | Design.Commands.ProjectEvent.ShapeSelectionChanged;
+        Events |= Zaldaren.Design.Commands.ProjectEvent.HistoryChanged | Zaldaren.Design.Commands.ProjectEvent.ShapeSelectionChanged;
     }
 
     protected override void OnExecute(params object[] values)

@@ -4,6 +4,7 @@ using Zaldaren.Resources;
 using Autofac;
 using System;
 using System.Threading.Tasks;
+using Zaldaren.Design;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 
@@ -67,19 +68,19 @@ public class RibbonThreeSixtyDegreeMediaGenerateAiCaptions : ThreeSixtyDegreeMed
                 : StockImages.AiCaptions);
 
             // Disabled during generation, without a media asset, or while media is showing.
-            Enabled = !generating && MediaAsset != null && !Design.ThreeSixtyDegreeMedia.CommandConditions.IsMediaShowing;
+            Enabled = !generating && MediaAsset != null && !Zaldaren.Design.ThreeSixtyDegreeMedia.CommandConditions.IsMediaShowing;
             // During generation the label shows the generating text wrapped in double asterisks.
             text = generating 
-                ? $"**{Design.Properties.Resources.CaptionsGenerating}**" 
-                : Design.Properties.Resources.GenerateCaptions;
+                ? $"**{Zaldaren.Design.Properties.Resources.CaptionsGenerating}**" 
+                : Zaldaren.Design.Properties.Resources.GenerateCaptions;
 
             // On failure the tooltip shows the manager's reason, or a generic description when the
             // reason is empty.
             toolTip = failed 
                 ? string.IsNullOrEmpty(reason)
-                    ? Design.Properties.Resources.AiCaptionsErrorDescription
+                    ? Zaldaren.Design.Properties.Resources.AiCaptionsErrorDescription
                     : reason
-                : Design.Properties.Resources.GenerateCaptionsToolTip;
+                : Zaldaren.Design.Properties.Resources.GenerateCaptionsToolTip;
 
             // Notifies the selection change so the ribbon picks up the new text, image and
             // tooltip.

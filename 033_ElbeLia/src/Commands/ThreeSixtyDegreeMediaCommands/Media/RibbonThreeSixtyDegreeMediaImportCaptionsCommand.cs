@@ -11,7 +11,7 @@ public class RibbonThreeSixtyDegreeMediaImportCaptionsCommand : RibbonThreeSixty
 {
     public override string Text => ZaldarenResources.Import;
 
-    public override string ToolTipTitle => Design.Properties.Resources.ClosedCaptionsImportToolTip;
+    public override string ToolTipTitle => Zaldaren.Design.Properties.Resources.ClosedCaptionsImportToolTip;
 
     /// <summary>
     /// Protected constructor; QuickAccessKey "D" is the keyboard shortcut.
@@ -20,7 +20,7 @@ public class RibbonThreeSixtyDegreeMediaImportCaptionsCommand : RibbonThreeSixty
     {
         Image = ZaldarenResources.ClosedCaptionImport;
         QuickAccessKey = "D";
-        Events |= Design.Commands.ProjectEvent.HistoryChanged;
+        Events |= Zaldaren.Design.Commands.ProjectEvent.HistoryChanged;
     }
 
     protected override void OnExecute(params object[] values)
@@ -43,8 +43,8 @@ public class RibbonThreeSixtyDegreeMediaImportCaptionsCommand : RibbonThreeSixty
         Visible = true;
         // Enabled for audio or video that meets the media requirements, but never while captions
         // are generating.
-        Enabled = (CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.Audio | CommandConditions.Requires.Media)
-                   || CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.Video | CommandConditions.Requires.Media))
+        Enabled = (CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.IsAudioSelected | CommandConditions.Requires.IsMediaSelected)
+                   || CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.IsVideoSelected | CommandConditions.Requires.IsMediaSelected))
                   && IsNotGenerating;
     }
 
@@ -59,6 +59,6 @@ public class RibbonThreeSixtyDegreeMediaImportCaptionsCommand : RibbonThreeSixty
         // The result of the import dialog is assigned directly, replacing any existing captions.
         media.ClosedCaptionsAsset = RibbonAccessibilityAddCaptionsCommand<T>.ImportClosedCaptions();
         NotifyShapeSelectionChanged();
-        ApplicationDispatcher.Messages.Dispatch(new Design.Shape.Messages.ReportIssues());
+        ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Shape.Messages.ReportIssues());
     }
 }

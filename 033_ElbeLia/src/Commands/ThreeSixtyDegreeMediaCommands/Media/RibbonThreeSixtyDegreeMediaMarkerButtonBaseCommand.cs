@@ -112,7 +112,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
         private float GetFontSize()
         {
             // German uses a smaller font size, 8 instead of 11, for the preview label.
-            if (Workspace.ZaldarenCulture == Windows.Forms.ZaldarenCultureCode.German)
+            if (Workspace.ZaldarenCulture == Zaldaren.Windows.Forms.ZaldarenCultureCode.German)
             {
                 return GermanFontSize;
 

@@ -8,15 +8,15 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
     public sealed class RibbonThreeSixtyDegreeMediaPreviewCommand : ThreeSixtyDegreeMediaEditorAsyncCommand
     {
         /// <inheritdoc />
-        public override string Text => Design.Properties.Resources.Preview;
+        public override string Text => Zaldaren.Design.Properties.Resources.Preview;
 
         /// <inheritdoc />
-        public override string ToolTipTitle => Design.Properties.Resources.PreviewCommandToolTipTitle;
+        public override string ToolTipTitle => Zaldaren.Design.Properties.Resources.PreviewCommandToolTipTitle;
 
         public RibbonThreeSixtyDegreeMediaPreviewCommand()
         {
             Image = StockResources.GetSharedImage(StockImages.Play);
-            Events |= Design.Commands.ProjectEvent.ShapeSelectionChanged;
+            Events |= Zaldaren.Design.Commands.ProjectEvent.ShapeSelectionChanged;
         }
 
         /// <inheritdoc />

@@ -13,7 +13,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
     public sealed class RibbonThreeSixtyDegreeMediaVolumeCommand : ThreeSixtyDegreeMediaEditorCommand, IRibbonPopupCommand
     {
         /// <inheritdoc />
-        public override string Text => Design.Properties.Resources.VolumeNewLine;
+        public override string Text => Zaldaren.Design.Properties.Resources.VolumeNewLine;
 
         /// <inheritdoc />
         public override string ToolTipTitle => CommandConditions.IsLastSelected(MediaSelectionType.Audio) ? 
@@ -43,8 +43,8 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
 
             Visible = true;
             // Enabled when all required conditions hold or when media is selected.
-            Enabled = CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.All) || 
-                      CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.MediaSelected);
+            Enabled = CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.None) || 
+                      CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.IsMediaSelected);
         }
 
         /// <summary>

@@ -11,6 +11,7 @@ using Autofac;
 using ZaldarenProperties = Zaldaren.Resources.Properties.Resources;
 using DesignProperties = Zaldaren.Design.Properties.Resources;
 using StorylineProperties = ElbeLia.Properties.Resources;
+using ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 

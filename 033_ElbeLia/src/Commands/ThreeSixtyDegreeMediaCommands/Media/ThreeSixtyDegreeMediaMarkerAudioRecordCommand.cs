@@ -7,6 +7,7 @@ using Zaldaren.Resources;
 
 using ZaldarenProperties = Zaldaren.Resources.Properties.Resources;
 using DesignProperties = Zaldaren.Design.Properties.Resources;
+using ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 

@@ -19,6 +19,7 @@ using Autofac;
 using ZaldarenProperties = Zaldaren.Resources.Properties.Resources;
 using DesignProperties = Zaldaren.Design.Properties.Resources;
 using Guid = System.Guid;
+using ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 

@@ -33,7 +33,7 @@ public class ThreeSixtyDegreeMediaMarkerDeleteCommand : ThreeSixtyDegreeMediaEdi
     /// </summary>
     protected override async Task OnExecuteAsync(params object[] values)
     {
-        var requiredCommands = CommandConditions.Requires.ImageMover | CommandConditions.Requires.ImagePan | CommandConditions.Requires.ImageZoom;
+        var requiredCommands = CommandConditions.Requires.IsImageSelected | CommandConditions.Requires.IsImageSelected | CommandConditions.Requires.IsImageSelected;
         if (CommandConditions.AreRequiredCommandsEnabled(requiredCommands))
         {
             // Passing null with MediaSelectionSource.None clears the marker's image rather than
@@ -42,21 +42,21 @@ public class ThreeSixtyDegreeMediaMarkerDeleteCommand : ThreeSixtyDegreeMediaEdi
             return;
         }
 
-        requiredCommands = CommandConditions.Requires.VideoClipLength | CommandConditions.Requires.VideoPlayback;
+        requiredCommands = CommandConditions.Requires.IsVideoSelected | CommandConditions.Requires.IsVideoSelected;
         if (CommandConditions.AreRequiredCommandsEnabled(requiredCommands))
         {
             await Editor!.SetMarkerPanelVideoAsync(null!, MediaSelectionSource.None).ConfigureAwait(true);
             return;
         }
 
-        requiredCommands = CommandConditions.Requires.PlayPauseAudio;
+        requiredCommands = CommandConditions.Requires.IsAudioSelected;
         if (CommandConditions.AreRequiredCommandsEnabled(requiredCommands))
         {
             await Editor!.SetMarkerPanelAudioAsync(null!, MediaSelectionSource.None).ConfigureAwait(true);
             return;
         }
 
-        requiredCommands = CommandConditions.Requires.DragMarker;
+        requiredCommands = CommandConditions.Requires.IsMediaOrButtonSelected;
         if (CommandConditions.AreRequiredCommandsEnabled(requiredCommands))
         {
             await Editor!.DeleteMarkerPanelButtonAsync().ConfigureAwait(true);
@@ -69,6 +69,6 @@ public class ThreeSixtyDegreeMediaMarkerDeleteCommand : ThreeSixtyDegreeMediaEdi
         Visible = CommandConditions.IsInThreeSixtyDegreeEditor;
         // Requires editor focus so Delete and Backspace typed elsewhere do not remove marker
         // media.
-        Enabled = Visible && CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.ThreeSixtyDegreeMedia) && Editor!.Focused;
+        Enabled = Visible && CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.None) && Editor!.Focused;
     }
 }

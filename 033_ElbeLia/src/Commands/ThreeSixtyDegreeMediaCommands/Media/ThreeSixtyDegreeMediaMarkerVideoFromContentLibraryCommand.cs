@@ -11,6 +11,8 @@ using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using UXResources = Zaldaren.Resources.Properties.Resources;
 using Resources = Zaldaren.Design.Properties.Resources;
+using ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
+using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 

@@ -8,6 +8,7 @@ using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Resources;
 using UXResources = Zaldaren.Resources.Properties.Resources;
 using SE = ElbeLia.Properties.Resources;
+using ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 

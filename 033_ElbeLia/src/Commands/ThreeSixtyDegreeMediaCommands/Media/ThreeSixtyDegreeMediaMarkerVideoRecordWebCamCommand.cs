@@ -5,6 +5,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using ElbeLia.Properties;
+using ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
 {
@@ -15,7 +16,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
 	{
 		public override string Text
 		{
-			get { return Design.Properties.Resources.AndRecordWebcamDotDotDot; }
+			get { return Zaldaren.Design.Properties.Resources.AndRecordWebcamDotDotDot; }
 		}
 
 		public override string ToolTipTitle
