@@ -1,11 +1,6 @@
-using Zaldaren.AssetLibrary;
-using Zaldaren.ContentLibrary.Services;
 using Zaldaren.Design;
-using Zaldaren.Design.Images;
 using static Zaldaren.Design.Rules;
 using Zaldaren.Diagnostics;
-using Zaldaren.Extensions;
-using Zaldaren.ImageLibrary.ViewModel;
 using ElbeLia.Import.PowerPoint;
 using Zaldaren.Text;
 using Zaldaren.Timeline.Interfaces.Model;

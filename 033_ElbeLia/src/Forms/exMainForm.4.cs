@@ -23,7 +23,6 @@ using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Drawing;
 using Zaldaren.Ribbon;
 using static Zaldaren.Design.Rules;
-using Zaldaren.Windows.Forms.Instances;
 using Zaldaren.Windows.Forms.Controls;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Design.Controls;
