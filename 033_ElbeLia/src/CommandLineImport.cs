@@ -6,6 +6,7 @@ using Zaldaren.Text;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Windows.Forms;
+using Zaldaren;
 // ReSharper disable StringLiteralTypo
 
 namespace ElbeLia

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media.Animation;
 using Zaldaren.BackgroundJobs;
-using Zaldaren.Collections.ObjectModel;
 using Zaldaren.Configuration;
 using ElbeLia.Properties;
 using Zaldaren.Wpf;

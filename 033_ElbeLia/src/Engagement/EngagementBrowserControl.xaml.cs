@@ -9,7 +9,6 @@ using Zaldaren.Diagnostics;
 using ElbeLia.Commands;
 using ElbeLia.Forms;
 using ElbeLia.Internal;
-using ElbeLia.Internal.ViewModels;
 using Zaldaren.Windows.Forms.Forms;
 using Autofac;
 using CefSharp;

@@ -7,7 +7,6 @@ using ElbeLia.Commands;
 using ElbeLia.FontUsage;
 using ElbeLia.Forms;
 using ElbeLia.Internal;
-using ElbeLia.Internal.ViewModels;
 using Zaldaren.Windows.Forms.Forms;
 using CefSharp;
 using Microsoft.Extensions.Logging;

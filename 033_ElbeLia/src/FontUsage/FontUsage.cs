@@ -6,7 +6,6 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Model;
-using ElbeLia.Shared.Models;
 using Zaldaren.Utility;
 
 namespace ElbeLia.FontUsage;

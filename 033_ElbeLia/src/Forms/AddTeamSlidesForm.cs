@@ -5,6 +5,7 @@ using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.TeamSlides;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
+using Zaldaren;
 
 namespace ElbeLia.Forms
 {

@@ -12,7 +12,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI;
-using Zaldaren.Globalization.Translation.Messages;
 using Zaldaren.History;
 using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;

@@ -11,7 +11,6 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Drawing;
-using Zaldaren.Drawing.Extensions;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;

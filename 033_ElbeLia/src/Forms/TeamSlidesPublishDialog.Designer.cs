@@ -1,10 +1,10 @@
+using Zaldaren.Windows.Forms.Metro;
 namespace ElbeLia.Forms;
 
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Windows.Forms.Metro;
 
 partial class TeamSlidesPublishDialog
 {

@@ -1,3 +1,5 @@
+using ElbeLia.TeamSlides;
+using Zaldaren.Windows.Forms;
 namespace ElbeLia.Forms;
 
 using System;
@@ -5,9 +7,7 @@ using System.Windows.Forms;
 
 using Properties;
 
-using Storyline.TeamSlides;
 
-using Windows.Forms;
 
 internal sealed partial class TeamSlidesPublishDialog : BaseDialogForm, ITeamSlidesPublishDialog
 {

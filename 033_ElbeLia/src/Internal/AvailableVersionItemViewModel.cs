@@ -10,6 +10,7 @@ using Zaldaren.ThreeSixty.Design.ViewModel;
 using Zaldaren.Wpf;
 using Zaldaren.Wpf.ViewModel;
 using Microsoft.VisualStudio.Threading;
+using Zaldaren;
 
 namespace ElbeLia.Internal;
 

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Diagnostics;
-using ElbeLia.Story;
 using Zaldaren.ThreeSixty.Model;
 using Autofac;
 using CefSharp;

@@ -10,6 +10,7 @@ using static Zaldaren.Instances;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Model.Growth;
 using Microsoft.VisualStudio.Threading;
+using Zaldaren.Timeline.Interfaces.Model;
 
 namespace ElbeLia.Internal
 {

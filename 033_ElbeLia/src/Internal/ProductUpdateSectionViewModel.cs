@@ -11,12 +11,13 @@ using ElbeLia.Properties;
 using Zaldaren.ThreeSixty.Common.Deployment;
 using Zaldaren.ThreeSixty.Design.Deployment.ViewModel;
 using Zaldaren.ThreeSixty.Design.ViewModel;
-using Zaldaren.ThreeSixty.Design.ViewModel.DelegateFactories;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.UserSettings;
 using Zaldaren.Wpf;
 using Zaldaren.Wpf.ViewModel;
 using Microsoft.VisualStudio.Threading;
+using MessagePack;
+using Zaldaren;
 
 namespace ElbeLia.Internal
 {

@@ -1,3 +1,4 @@
+using Zaldaren.UserSettings;
 namespace ElbeLia.Internal;
 
 internal sealed partial class ProxySettingsSectionView : ISettingsSectionErrorFocusTarget

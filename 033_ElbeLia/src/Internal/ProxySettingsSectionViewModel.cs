@@ -1,5 +1,7 @@
 using System;
 using System.Threading.Tasks;
+using System.Security;
+using Zaldaren.UserSettings;
 namespace ElbeLia.Internal;
 
 /// <summary>

@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using Zaldaren.UserSettings;
 namespace ElbeLia.Internal;
 
 /// <summary>

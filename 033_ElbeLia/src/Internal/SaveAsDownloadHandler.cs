@@ -1,6 +1,9 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using CefSharp;
+using Microsoft.VisualStudio.Threading;
+using System.Windows.Forms;
 namespace ElbeLia.Internal;
 
 /// <summary>

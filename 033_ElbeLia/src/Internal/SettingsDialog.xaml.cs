@@ -1,3 +1,7 @@
+using Microsoft.VisualStudio.Threading;
+using System.ComponentModel;
+using Zaldaren.Design;
+using Zaldaren.UserSettings;
 namespace ElbeLia.Internal;
 
 using System.Linq;

@@ -10,7 +10,6 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Design.TabOrder;
 using Zaldaren.Design.UI.SlideLayers;
-using Zaldaren.Design.UI.TabOrder;
 using Zaldaren.Enums;
 using ElbeLia.Forms;
 using ElbeLia.Properties;
@@ -22,6 +21,7 @@ using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms.Forms;
 using TextBox = Zaldaren.Design.Shapes.TextBox;
+using Zaldaren;
 
 namespace ElbeLia.Presenters
 {

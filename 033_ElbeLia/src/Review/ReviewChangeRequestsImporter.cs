@@ -14,7 +14,6 @@ using Zaldaren.Design.Publish.ThreeSixty.Model;
 using Zaldaren.Diagnostics;
 using Zaldaren.Globalization;
 using Zaldaren.Globalization.HumanTranslationReview;
-using Zaldaren.Globalization.Translation.Messages;
 using ElbeLia.Commands;
 using ElbeLia.Localization;
 using ElbeLia.Properties;

@@ -1,6 +1,5 @@
 using System;
 using Zaldaren.Design.UI;
-using ElbeLia.UI.Text;
 using System.Windows.Controls;
 using Zaldaren.Design.Commands;
 using ElbeLia.Commands;

@@ -4,12 +4,9 @@ using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.UI.SlideLayers;
-using Zaldaren.Design.Project.Messages;
-using Zaldaren.Design.SlideBase.Messages;
 using Zaldaren.Diagnostics;
 using Zaldaren.Model;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Commands.UICommandMessages;
 using Zaldaren.Windows.Forms.Forms;
 using Microsoft.Extensions.Logging;
 using System;
@@ -20,6 +17,7 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using SlideMessages = Zaldaren.Design.Slides.Messages;
 using SceneMessages = Zaldaren.Design.Scenes.Messages;
+using Zaldaren.Windows.Forms.Commands;
 
 namespace ElbeLia.ReviewComments
 {

@@ -2,7 +2,6 @@ using Zaldaren.Collections;
 using Zaldaren.Design;
 using ElbeLia.Slides;
 using Zaldaren.Windows.Forms.Forms;
-using static Zaldaren.Windows.Forms.Forms.Shell.ViewEvents;
 using System.Linq;
 using System.Windows.Forms;
 

@@ -6,8 +6,6 @@ using System.Threading.Tasks;
 using Zaldaren.Animations;
 using Zaldaren.Design;
 using Zaldaren.ScreenRecorder.Model;
-using ElbeLia.Model;
-using ElbeLia.ScreenRecorder2.Media;
 using Zaldaren.Translation;
 using Microsoft.Extensions.Logging;
 

@@ -8,9 +8,6 @@ using System.Threading.Tasks;
 using Zaldaren.Design;
 using Zaldaren.ScreenRecorder;
 using Zaldaren.ScreenRecorder.Model;
-using ElbeLia.ScreenRecorder2.Config;
-using ElbeLia.ScreenRecorder2.Media;
-using ElbeLia.ScreenRecorder2.PreviousRecording;
 using Microsoft.Extensions.Logging;
 
 /// <summary>

@@ -11,7 +11,6 @@ namespace ElbeLia.ScreenRecorder2
     using Zaldaren;
     using Zaldaren.Configuration;
     using Zaldaren.Diagnostics;
-    using Zaldaren.Instances;
     using Zaldaren.Runtime.Remoting;
     using Zaldaren.ScreenRecorder.Model;
     using ElbeLia;

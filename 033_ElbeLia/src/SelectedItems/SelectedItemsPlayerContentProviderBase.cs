@@ -9,7 +9,6 @@ using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Windows;
 using Zaldaren.Collections;
 using Zaldaren.Design;
-using Zaldaren.Design.ProjectFile;
 using Zaldaren.Design.Publish;
 using Zaldaren.Enums;
 using Zaldaren.Model;

@@ -1,3 +1,4 @@
+using ElbeLia.Slides;
 namespace ElbeLia.Storyboard;
 
 using System.Windows.Forms;

@@ -1,15 +1,12 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Scene.Messages;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Enums;
-using Zaldaren.Globalization.Translation.Messages;
 using Zaldaren.Model;
 using ElbeLia.Quiz;
 using ElbeLia.Slides;
 using Zaldaren.Undo;
-using Zaldaren.Undo.UndoMessages;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Metro;

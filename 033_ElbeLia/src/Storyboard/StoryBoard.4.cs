@@ -1,12 +1,11 @@
+using Zaldaren.Design;
+using Zaldaren.Design.Triggers;
+using Zaldaren.Windows.Forms;
 namespace ElbeLia.Storyboard;
 
 using CefSharp;
 using Core;
 using Design;
-using Design.Commands;
-using Design.Publish.Player.Toc.Model.TableOfContents.Messages;
-using Design.Triggers;
-using Drawing;
 using Forms;
 using Slides;
 using System;
@@ -17,17 +16,8 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Windows.Forms;
-using Design.Layers;
-using Collections.Generic;
-using Collections;
-using Design.Layers.DisplaysOptions;
-using Resources.Languages;
 using Runtime.Remoting;
-using Runtime.Remoting.Messages;
-using Runtime.Remoting.Messages.Model.Presentation.Slides;
 using Story.Layers;
-using Windows.Forms;
-using Windows.Forms.Metro;
 using Control = System.Windows.Forms.Control;
 using Timer = System.Timers.Timer;
 

@@ -10,34 +10,22 @@ using System.Xml.Linq;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Project;
-using Zaldaren.Design.Project.Messages;
 using Zaldaren.Design.Properties;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Models.Errors;
-using Zaldaren.Rendering.AudioVisual.Theming;
-using ElbeLia.ContentLibrary;
-using ElbeLia.Model;
 using ElbeLia.Properties;
-using Storyline.Zaldaren.ApplicationDispatcher;
 using ElbeLia.Quiz;
 using Image = System.Drawing.Image;
 using ElbeLia.Shared;
 using Zaldaren.Undo;
-using Zaldaren.Utilities;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Controls;
 using Zaldaren.Windows.Forms.Metro;
-using Zaldaren.Windows.Forms.Underline;
 using Zaldaren;
-using Zaldaren.Design.Extensions;
-using Zaldaren.Design.Input;
 using Zaldaren.Design.Publish.Player.Toc.Model;
 using Zaldaren.Model;
 using Zaldaren.Windows.Forms.Forms;
-using Storyline.ApplicationDispatcher;
-using Storyline.Design.Presentation;
+using ElbeLia.Slides;
 
 namespace ElbeLia.Storyboard
 {

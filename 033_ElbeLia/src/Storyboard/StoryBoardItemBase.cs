@@ -16,6 +16,7 @@ using SerilogTracing;
 using TextBox = System.Windows.Forms.TextBox;
 using System;
 using System.Collections.Generic;
+using Zaldaren;
 
 namespace ElbeLia.Storyboard;
 

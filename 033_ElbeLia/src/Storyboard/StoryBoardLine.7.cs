@@ -4,10 +4,7 @@ using System.Linq;
 using System.Reactive.Subjects;
 using Zaldaren.Collections;
 using Zaldaren.Drawing;
-using Zaldaren.Elements;
-using Zaldaren.Extensions;
 using Zaldaren.Runtime.Serialization;
-using ElbeLia.IO;
 using ElbeLia.Properties;
 
 namespace ElbeLia.Storyboard

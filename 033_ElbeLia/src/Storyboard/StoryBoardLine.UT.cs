@@ -5,13 +5,8 @@ using System.Drawing;
 using ElbeLia.Properties;
 using ElbeLia;
 using Zaldaren.Design;
-using ElbeLia.Grouping;
-using ElbeLia.Storyboard.Design.Banner;
-using ElbeLia.Storyboard.Design.Overlay;
-using ElbeLia.Storyboard.Design.Overlay.Actions;
 using System.Reactive;
 using System.Reactive.Disposables;
-using ElbeLia.Drawing;
 using System.Drawing.Drawing2D;
 
 namespace ElbeLia.Storyboard

@@ -5,12 +5,9 @@ using System.Linq;
 using System.Windows.Forms;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
-using ElbeLia.IO;
 using ElbeLia.Properties;
 using ElbeLia.Slides;
-using Zaldaren.Windows.Forms.Extensions;
 using Zaldaren.Windows.Forms.Metro;
-using Zaldaren.Extensions;
 using Zaldaren.Reactive;
 
 namespace ElbeLia.Storyboard

@@ -1,7 +1,5 @@
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Design;
-using Zaldaren.Design.Scene.Messages;
-using Zaldaren.Globalization.Translation.Messages;
 using Zaldaren.Runtime.InteropServices;
 using ElbeLia.Properties;
 using Zaldaren.Windows.Forms;

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using Zaldaren.Model;
+using Zaldaren;
 
 namespace ElbeLia.Storyboard
 {

@@ -1,5 +1,6 @@
 using Zaldaren.Design.Triggers;
 using Zaldaren.Model;
+using Zaldaren;
 
 namespace ElbeLia.Storyboard
 {

@@ -1,4 +1,5 @@
 using Zaldaren.Configuration;
+using Zaldaren;
 
 namespace ElbeLia.StorylineLabs;
 

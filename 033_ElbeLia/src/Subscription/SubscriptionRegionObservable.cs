@@ -1,8 +1,8 @@
 using System;
+using Zaldaren.ThreeSixty.Model;
 namespace ElbeLia.Subscription;
 
 using System.Reactive.Subjects;
-using ThreeSixty.Model;
 
 /// <summary>
 /// Replays the current subscription region to new subscribers, starting at Worldwide.

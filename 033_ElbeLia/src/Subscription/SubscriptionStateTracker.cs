@@ -1,7 +1,7 @@
+using Zaldaren.ThreeSixty.Model;
 namespace ElbeLia.Subscription;
 
 using System;
-using ThreeSixty.Model;
 
 /// <summary>
 /// Holds the latest subscription state and raises StateChanged only when it differs from the

@@ -1,3 +1,5 @@
+using Zaldaren.Design;
+using Zaldaren.ThreeSixty.Model;
 namespace ElbeLia.Subscription;
 
 using System;
@@ -5,7 +7,6 @@ using System.Threading.Tasks;
 using Design;
 using Microsoft.VisualStudio.Threading;
 using Serilog;
-using ThreeSixty.Model;
 
 public class User : IUser, IProfileMeta, IDisposable
 {

@@ -1,14 +1,10 @@
 namespace ElbeLia.Templates;
 
 using System.Collections.Generic;
-using Zaldaren.Compression;
 using Zaldaren.Design;
-using Zaldaren.Shared.Commands.Design;
 using ElbeLia.Import.Common;
 using ElbeLia.Import.Common.Interfaces;
-using ElbeLia.Import.Common.Slides;
 using ElbeLia.Review;
-using ElbeLia.Shared.Commands;
 using Zaldaren.ThreeSixty.Model;
 using Microsoft.Win32.TaskScheduler;
 

@@ -6,6 +6,7 @@ using ElbeLia.Import.Common.Interfaces;
 using ElbeLia.Import.StoryLine;
 using ElbeLia.Slides;
 using Zaldaren.Windows.Forms;
+using Zaldaren.Video.Design;
 
 namespace ElbeLia.Templates
 {

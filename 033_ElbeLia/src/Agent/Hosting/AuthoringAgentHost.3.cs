@@ -10,7 +10,6 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Metro;
-using Zaldaren.Windows.Forms.Metro.Automation;
 using ElbeLia.Ai.ContentGeneration;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json.Linq;

@@ -1,6 +1,7 @@
 using Zaldaren.Capture.Forms.CaptureSettings;
 using ElbeLia.Capture.Interfaces;
 using ElbeLia.Capture.Settings;
+using Zaldaren;
 
 namespace ElbeLia.Forms.CaptureSettings
 {

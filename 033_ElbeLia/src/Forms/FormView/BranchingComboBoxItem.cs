@@ -6,6 +6,7 @@ using Zaldaren.Model;
 using Zaldaren.Resources;
 using ElbeLia.Properties;
 using Zaldaren.Windows.Forms.Metro;
+using Zaldaren;
 
 namespace ElbeLia.Forms.FormView
 {

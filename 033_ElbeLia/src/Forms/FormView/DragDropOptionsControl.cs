@@ -1,6 +1,5 @@
 using Zaldaren.Design;
 using Zaldaren.Enums;
-using Zaldaren.Extensions;
 using Zaldaren.IO;
 using ElbeLia.Properties;
 using ElbeLia.Shapes.Interactions;

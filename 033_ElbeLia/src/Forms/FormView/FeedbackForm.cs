@@ -18,7 +18,6 @@ using Zaldaren.Drawing.Text;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using ElbeLia.Commands.FormViewCommands;
-using ElbeLia.Forms.FormView.QuestionControls.QuestionTextBoxes;
 using Zaldaren.Text.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Drawing;
@@ -29,7 +28,7 @@ using Zaldaren.Configuration;
 using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Enums;
-using Zaldaren.Design.UI.Text;
+using Zaldaren;
 
 namespace ElbeLia.Forms.FormView
 {

@@ -10,15 +10,12 @@ namespace ElbeLia.Forms.FormView
 
     using Zaldaren.Design;
     using Zaldaren.Design.Questions;
-    using Zaldaren.Design.Rules;
     using Zaldaren.Diagnostics.Instrumentation;
     using Zaldaren.Drawing.Imaging;
-    using Zaldaren.Globalization.Translation.Messages;
     using ElbeLia.Slides;
     using Zaldaren.Windows.Forms;
     using Zaldaren.Windows.Forms.Metro;
 
-    using Storyline.Forms.FormView.QuestionControls;
 
     public sealed partial class FormView : BaseUserControl, IFormViewControl
     {

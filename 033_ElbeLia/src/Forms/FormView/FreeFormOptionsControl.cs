@@ -1,7 +1,6 @@
 namespace ElbeLia.Forms.FormView
 {
     using Zaldaren.Design;
-    using Zaldaren.Design.Rules;
     using Zaldaren.Design.UI;
     using ElbeLia.Shapes.Interactions;
     using ElbeLia.Slides;

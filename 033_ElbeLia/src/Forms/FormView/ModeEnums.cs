@@ -1,5 +1,4 @@
 using Zaldaren.Attributes;
-using ElbeLia.Model;
 
 namespace ElbeLia.Forms.FormView;
 

@@ -6,7 +6,6 @@ namespace ElbeLia.Forms.FormView
 
     using Zaldaren.Design;
     using Zaldaren.Design.Commands;
-    using Zaldaren.Design.Rules;
     using Zaldaren.Design.UI;
     using Zaldaren.Drawing;
     using ElbeLia.Shapes;

@@ -4,24 +4,18 @@ using System.Windows.Forms;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Capture.Recording;
 using Zaldaren.Design;
-using Zaldaren.Licensing.Instances;
-using Zaldaren.ProductConfiguration.Instances;
 using Zaldaren.Resources;
-using ElbeLia.Story;
-using ElbeLia.AssetLibrary.ReviewTemplate;
 using ElbeLia.Capture.Interfaces;
 using ElbeLia.Forms.InsertSlide.TabDialog;
 using ElbeLia.Forms.InsertSlide.TabDialog.Tabs;
 using ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Import;
 using Zaldaren.ThreeSixty.Design;
-using Zaldaren.Video.Import;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using ElbeLia.Properties;
 using ElbeLia.Shapes;
-using Zaldaren.Display.Branding;
-using Zaldaren.Design.MetaData;
-using Zaldaren.Design.Settings;
+using ElbeLia.Slides;
+using Zaldaren;
 
 namespace ElbeLia.Forms.InsertSlide
 {

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Zaldaren.Design.Commands;
-using Zaldaren.InteractiveActivities.Forms.NewFreeFormInteraction;
 using Zaldaren.Windows.Forms;
 
 namespace ElbeLia.Forms.NewFreeFormInteraction

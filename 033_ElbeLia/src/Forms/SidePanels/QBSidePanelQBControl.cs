@@ -6,7 +6,6 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Controls;
 using Zaldaren.Windows.Forms.Forms;
 using ElbeLia.Properties;
-using ElbeLia.Project.Undo;
 using ElbeLia.Quiz;
 using Zaldaren.Undo;
 using System.Linq;

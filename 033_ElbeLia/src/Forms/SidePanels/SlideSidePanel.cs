@@ -9,7 +9,6 @@ using Zaldaren.Enums;
 using Zaldaren.Resources;
 using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
-using ElbeLia.Story;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
@@ -20,18 +19,14 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Zaldaren.Collections.Generic;
-using Zaldaren.Design.Resources;
 using ElbeLia.Quiz;
 using ElbeLia.Shapes;
 using ElbeLia.UI.Quiz;
 using ElbeLia.UI.Quiz.ResultSlide;
 using ElbeLia.Shapes.Interactions;
-using ElbeLia.Shapes.Quiz;
 using ElbeLia.Slides;
 using ElbeLia.Storyboard;
 using Zaldaren.Windows;
-using Zaldaren.Design.Player;
-using Zaldaren.Windows.Resources;
 
 namespace ElbeLia.Forms.SidePanels
 {

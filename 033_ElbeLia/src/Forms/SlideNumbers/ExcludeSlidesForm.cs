@@ -5,6 +5,7 @@ using Zaldaren.Design;
 using Zaldaren.Drawing;
 using ElbeLia.Slides;
 using Zaldaren.Windows.Forms;
+using Zaldaren;
 
 namespace ElbeLia.Forms.SlideNumbers;
 

@@ -1,32 +1,26 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Documents;
-using Zaldaren.Design.Sls;
-using Zaldaren.Design.Sls.Items;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Drawing2D;
 using Zaldaren.Model;
-using Zaldaren.Model.Comparers;
-using Zaldaren.Model.Drawing;
 using Zaldaren.Model.Text;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Ribbon.ToolTips;
-using Zaldaren.ScormPlayer;
 using ElbeLia.Properties;
 using ElbeLia.Shared;
 using ElbeLia.SlideNumbers;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
-using Zaldaren.Windows.Forms.Win32;
 
 using Autofac;
 
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Zaldaren;
 
 namespace ElbeLia.Forms.SlideNumbers;
 

@@ -1,3 +1,4 @@
+using Zaldaren.Windows.Forms;
 namespace ElbeLia.Forms.ZoomPan;
 
 using System;
@@ -5,10 +6,7 @@ using System.Windows.Forms;
 
 using Design;
 
-using Storyline;
 
-using Windows.Forms;
-using Windows.Forms.Metro;
 
 public sealed partial class OutputSizeForm : BaseDialogForm
 {

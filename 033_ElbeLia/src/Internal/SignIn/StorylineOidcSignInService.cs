@@ -9,6 +9,7 @@ using Zaldaren.ThreeSixty.Model;
 using IdentityModel.Client;
 using IdentityModel.OidcClient;
 using Serilog;
+using Zaldaren;
 
 namespace ElbeLia.Internal.SignIn
 {

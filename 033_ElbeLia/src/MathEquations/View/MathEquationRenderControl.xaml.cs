@@ -7,7 +7,6 @@ using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Wpf;
-using Zaldaren.Wpf.Extensions;
 using System.Windows;
 using System.Windows.Input;
 

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Windows.Input;
 using System.Windows.Media;
 using ElbeLia.Properties;
+using Zaldaren;
 
 namespace ElbeLia.StorylineLabs.ViewModel;
 

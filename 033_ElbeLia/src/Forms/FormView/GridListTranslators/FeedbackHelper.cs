@@ -10,9 +10,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
     using Zaldaren.Enums;
     using Zaldaren.Model.Text;
     using Zaldaren.Resources;
-    using Zaldaren.Serialization;
     using ElbeLia.Shapes;
-    using ElbeLia.Shapes.RenderVisitors;
     using ElbeLia.Story.Collections;
     using ElbeLia.Story.Shapes;
     using Zaldaren.Windows.Forms;

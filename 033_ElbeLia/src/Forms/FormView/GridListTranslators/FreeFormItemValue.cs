@@ -1,3 +1,4 @@
+using Zaldaren;
 namespace ElbeLia.Forms.FormView.GridListTranslators
 {
     using System;
@@ -5,7 +6,6 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
 
     using Zaldaren.Design;
     using Zaldaren.Resources;
-    using Zaldaren.Serialization;
     using Zaldaren.Timeline.Interfaces.Model;
     using Zaldaren.Windows.Forms.Metro;
 

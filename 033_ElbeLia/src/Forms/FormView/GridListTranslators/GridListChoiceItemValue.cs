@@ -5,7 +5,6 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
     using Zaldaren.Timeline.Model;
     using Zaldaren.Windows.Forms;
 
-    using Resources;
 
     /// <summary>
     /// Grid cell for a choice; combo entries come from the translator for this row's data id.

@@ -13,7 +13,6 @@ using ElbeLia.Forms.FormView.QuestionControls;
 using ElbeLia.Properties;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
-using ElbeLia.Spelling;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Spelling;

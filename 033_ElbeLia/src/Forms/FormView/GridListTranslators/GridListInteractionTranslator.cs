@@ -11,7 +11,6 @@ using Zaldaren.Drawing.Text;
 using Zaldaren.Enums;
 using Zaldaren.IO;
 using Zaldaren.Model;
-using ElbeLia.Interactions.FreeFormScoring;
 using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes;
@@ -21,6 +20,7 @@ using Zaldaren.Undo;
 using Zaldaren.Video.Design;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Spelling;
+using Zaldaren;
 
 namespace ElbeLia.Forms.FormView.GridListTranslators;
 

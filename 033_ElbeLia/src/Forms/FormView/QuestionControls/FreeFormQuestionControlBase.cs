@@ -10,7 +10,6 @@ using ElbeLia.Forms.FormView.GridListTranslators;
 using ElbeLia.Properties;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
-using ElbeLia.Shapes.Interactions.Design;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using IShape = Zaldaren.Design.IShape;

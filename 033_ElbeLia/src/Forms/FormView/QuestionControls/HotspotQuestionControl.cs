@@ -10,7 +10,6 @@ namespace ElbeLia.Forms.FormView.QuestionControls
     using Zaldaren.Drawing.Imaging;
     using Zaldaren.Drawing.Theme;
     using Zaldaren.Enums;
-    using Zaldaren.Imaging;
     using Zaldaren.Model.Text.TextStyles;
     using ElbeLia.Forms.FormView.GridListTranslators;
     using ElbeLia.Properties;

@@ -1,6 +1,7 @@
 using Zaldaren.Design.Shapes;
 using Zaldaren.Enums;
 using Zaldaren.Windows.Forms;
+using Zaldaren;
 
 namespace ElbeLia.Forms.FormView.QuestionControls
 {

@@ -4,6 +4,7 @@ using Zaldaren.Windows.Forms;
 using System.Collections.Generic;
 using System.Collections;
 using System.Drawing;
+using Zaldaren;
 
 
 namespace ElbeLia.Forms.FormView.QuestionControls

@@ -7,8 +7,6 @@ using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
-using ElbeLia.Utilities;
-using ElbeLia.Utilities.Drawing;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;

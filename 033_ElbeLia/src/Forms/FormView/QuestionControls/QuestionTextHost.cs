@@ -1,10 +1,11 @@
+using Zaldaren.Design;
+using Zaldaren.Model.Text;
 namespace ElbeLia.Forms.FormView.QuestionControls
 {
     using System.Drawing;
 
     using Design;
 
-    using Model.Text;
 
     internal class QuestionTextHost : TextHost
     {

@@ -12,7 +12,6 @@ namespace ElbeLia.Forms.FormView.QuestionControls
 
     using Shapes;
 
-    using Shortcuts;
 
     /// <summary>
     /// Editor for questions answered by pressing a key combination; the choice grid is hidden and a

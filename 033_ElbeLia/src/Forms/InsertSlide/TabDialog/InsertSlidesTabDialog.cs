@@ -3,10 +3,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren;
-using Zaldaren.Serialization;
 using ElbeLia.Forms.InsertSlide.TabDialog.Tabs;
 using ElbeLia.Forms.InsertSlide.TabDialog.Tabs.ButtonSets;
-using ElbeLia.Forms.Publishing;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Runtime.InteropServices;
@@ -14,6 +12,7 @@ using AudioTabButtonSet = ElbeLia.Forms.InsertSlide.TabDialog.Tabs.ButtonSets.Au
 using Zaldaren.Design;
 using System.Collections.Generic;
 using Button = Zaldaren.Windows.Forms.Metro.MetroButton;
+using ElbeLia.Slides;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog
 {

@@ -16,19 +16,17 @@ using ElbeLia.Import.Engage;
 using ElbeLia.Import.PowerPoint;
 using ElbeLia.Import.PowerPoint.Studio;
 using ElbeLia.Import.QuestionFile;
-using ElbeLia.Import.QuestionFile.QuestionFileXml;
 using ElbeLia.Import.Quizmaker;
 using ElbeLia.Import.StoryLine;
-using ElbeLia.Import.StoryLine.Studio;
 using ElbeLia.Properties;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Slides;
 using Zaldaren.Threading;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Instances;
 using Zaldaren.Windows.Forms.VisualStyles;
 using Zaldaren.Configuration;
+using Zaldaren;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
 {

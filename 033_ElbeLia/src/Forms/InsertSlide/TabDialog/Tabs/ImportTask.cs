@@ -4,10 +4,10 @@ using Zaldaren.Collections.Generic;
 using static Zaldaren.Instances;
 using ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Import;
 using ElbeLia.Import.Common;
-using ElbeLia.Import.Common.Extensions;
 using ElbeLia.Import.Common.Interfaces;
 using Zaldaren.Threading;
 using Zaldaren.Windows.Forms.Forms;
+using Zaldaren;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
 {

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using ElbeLia.Forms.InsertSlide.TabDialog.Tabs.ButtonSets;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
+using Zaldaren;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
 {

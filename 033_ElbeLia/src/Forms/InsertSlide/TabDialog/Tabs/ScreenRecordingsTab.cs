@@ -14,7 +14,6 @@ using Zaldaren.Windows.Forms;
 using CaptureCommand = Zaldaren.Design.Commands.Command;
 using Workspace = Zaldaren.Design.Workspace;
 using Zaldaren.Threading;
-using ReadyForZaldaren.ProjectAssets;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
 {

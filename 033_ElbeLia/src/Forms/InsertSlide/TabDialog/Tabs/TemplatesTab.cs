@@ -15,8 +15,7 @@ using ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Templates;
 using ElbeLia.Import.Common;
 using Zaldaren.Windows.Forms;
 using ElbeLia.Import.StoryLine;
-using Zaldaren.Windows.Forms.Dialogs;
-using Zaldaren.Configuration.Preferences;
+using Zaldaren;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
 {

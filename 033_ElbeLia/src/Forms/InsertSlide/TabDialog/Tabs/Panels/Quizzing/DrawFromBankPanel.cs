@@ -4,7 +4,6 @@ using Zaldaren.Collections.Generic;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Properties.Enumeration;
 using Zaldaren.Drawing.Text;
 using ElbeLia.Forms.QuestionBanks;
 using ElbeLia.Properties;

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using ElbeLia.Slides;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
 {

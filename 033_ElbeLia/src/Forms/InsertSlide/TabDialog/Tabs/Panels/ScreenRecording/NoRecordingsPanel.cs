@@ -3,6 +3,8 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using System.ComponentModel;
 using System;
+using System.Drawing;
+using Zaldaren.Design.Shapes.Controls;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.ScreenRecording;
 

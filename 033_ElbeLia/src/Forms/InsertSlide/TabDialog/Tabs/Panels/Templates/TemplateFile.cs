@@ -7,10 +7,9 @@ using Zaldaren.Drawing;
 using Zaldaren.IO;
 using Zaldaren.IO.Packaging;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Instances;
-using Zaldaren.Windows.Native;
 using Marshal = System.Runtime.InteropServices.Marshal;
 using Zaldaren.Document;
+using Zaldaren;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Templates
 {

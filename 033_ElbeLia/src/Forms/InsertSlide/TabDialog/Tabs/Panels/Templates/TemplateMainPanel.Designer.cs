@@ -1,10 +1,8 @@
 using System.Windows.Forms;
 
 using Zaldaren.Drawing;
-using Zaldaren.Windows.Forms.Instances;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Views.ToolkitTabs;
 using ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Import;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Templates

@@ -13,6 +13,9 @@ using Zaldaren.Windows.Forms.Spelling;
 using System.ComponentModel;
 using System.Diagnostics;
 using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Zaldaren.Design.ThreeSixtyDegreeMedia;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Templates;
 
