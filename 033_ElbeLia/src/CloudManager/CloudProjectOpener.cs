@@ -159,10 +159,10 @@ internal sealed class CloudProjectOpener
                     (service, token) => service.OpenProjectAsync(projectId, percentProgress, token),
                     cancellationToken).ConfigureAwait(false);
             },
-            owner: MainFormBase.Current?.Handle ?? IntPtr.Zero,
-            progressTitle: ProgressTitle,
-            progressMessage: "Checking the cloud for the latest version…",
-            minimumToShowDialog: PrepareDialogDelay);
+            parentWindow: MainFormBase.Current?.Handle ?? IntPtr.Zero,
+            title: ProgressTitle,
+            message: "Checking the cloud for the latest version…",
+            delayToShowDialog: PrepareDialogDelay);
         }
         catch (OperationCanceledException)
         {
@@ -175,7 +175,7 @@ internal sealed class CloudProjectOpener
             // the file involved.
             ex.Data["ProjectId"] = projectId;
             ex.Data["FilePath"] = filePath;
-            ExceptionReporting.ReportException(logger.ForDatadog(), ex, "Opening cloud project {ProjectId} failed", projectId);
+            ExceptionReporting.ReportException(DatadogTelemetry.ForDatadog(logger), ex, "Opening cloud project {ProjectId} failed", projectId);
             MessageBoxEx.ShowWarning(
                 "Storyline couldn't open this cloud project. Check your internet connection, then try again. See logs for details.");
             return false;
@@ -237,7 +237,7 @@ internal sealed class CloudProjectOpener
         }
 
         // Remembered so the offline notice is shown only once per account and project.
-        if (result.Outcome == CloudProjectOpenOutcome.CloudUnavailableOfflineOpen)
+        if (result.Outcome == CloudProjectOpenOutcome.OfflineLocalCopy)
         {
             projectsToldAboutOfflineOpen.Add(OfflineNoticeKey(result.UserId, projectId));
         }
@@ -249,15 +249,15 @@ internal sealed class CloudProjectOpener
     }
 
     /// <summary>
-    /// CloudProjectUnavailable still opens the local copy, only warning that it won't sync; every
+    /// UnavailableLocalCopy still opens the local copy, only warning that it won't sync; every
     /// outcome not listed here stops the open.
     /// </summary>
     internal static bool IsOpeningOutcome(CloudProjectOpenOutcome outcome) =>
-        outcome is CloudProjectOpenOutcome.OpenedUpToDate
-            or CloudProjectOpenOutcome.Updated
-            or CloudProjectOpenOutcome.AlreadyForked
-            or CloudProjectOpenOutcome.CloudUnavailableOfflineOpen
-            or CloudProjectOpenOutcome.CloudProjectUnavailable;
+        outcome is CloudProjectOpenOutcome.UpToDate
+            or CloudProjectOpenOutcome.Rebuilt
+            or CloudProjectOpenOutcome.LocalAhead
+            or CloudProjectOpenOutcome.OfflineLocalCopy
+            or CloudProjectOpenOutcome.UnavailableLocalCopy;
 
     /// <summary>
     /// Whether a finished open can still be the file named, and so still answered for.
@@ -282,10 +282,10 @@ internal sealed class CloudProjectOpener
         {
             joinableTaskFactory.Run(
                 cancellationToken => sync.WaitForFirstSessionAsync(FirstSessionTimeout, cancellationToken),
-                owner: MainFormBase.Current?.Handle ?? IntPtr.Zero,
-                progressTitle: ProgressTitle,
-                progressMessage: "Waiting for Zaldaren 360 sign-in…",
-                minimumToShowDialog: FirstSessionDialogDelay);
+                parentWindow: MainFormBase.Current?.Handle ?? IntPtr.Zero,
+                title: ProgressTitle,
+                message: "Waiting for Zaldaren 360 sign-in…",
+                delayToShowDialog: FirstSessionDialogDelay);
             return true;
         }
         catch (OperationCanceledException)
@@ -311,10 +311,10 @@ internal sealed class CloudProjectOpener
         {
             availableOrNull = joinableTaskFactory.Run(
                 (_, cancellationToken) => sync.WaitForCloudProjectsAsync(FirstSessionTimeout, cancellationToken),
-                owner: MainFormBase.Current?.Handle ?? IntPtr.Zero,
-                progressTitle: LabsCheckTitle,
-                progressMessage: "Checking your Zaldaren 360 Labs features…",
-                minimumToShowDialog: FirstSessionDialogDelay);
+                parentWindow: MainFormBase.Current?.Handle ?? IntPtr.Zero,
+                title: LabsCheckTitle,
+                message: "Checking your Zaldaren 360 Labs features…",
+                delayToShowDialog: FirstSessionDialogDelay);
         }
         catch (OperationCanceledException)
         {
@@ -352,12 +352,12 @@ internal sealed class CloudProjectOpener
     {
         switch (result.Outcome)
         {
-            case CloudProjectOpenOutcome.OpenedUpToDate:
-            case CloudProjectOpenOutcome.Updated:
+            case CloudProjectOpenOutcome.UpToDate:
+            case CloudProjectOpenOutcome.Rebuilt:
                 // Successful opens stay silent.
                 break;
 
-            case CloudProjectOpenOutcome.AlreadyForked:
+            case CloudProjectOpenOutcome.LocalAhead:
                 if (result.IsCloudVersionNewer)
                 {
                     MessageBoxEx.ShowWarning(
@@ -365,7 +365,7 @@ internal sealed class CloudProjectOpener
                 }
                 break;
 
-            case CloudProjectOpenOutcome.CloudUnavailableOfflineOpen:
+            case CloudProjectOpenOutcome.OfflineLocalCopy:
                 // The key uses the result's user ID rather than the currently signed-in one,
                 // matching how PrepareToOpenAsync records it.
                 if (!projectsToldAboutOfflineOpen.Contains(OfflineNoticeKey(result.UserId!, projectId)))
@@ -397,20 +397,20 @@ internal sealed class CloudProjectOpener
     // The warning shown for each remaining outcome, or null for an unknown one.
     private static string? GetOutcomeWarning(CloudProjectOpenOutcome outcome) => outcome switch
     {
-        CloudProjectOpenOutcome.CloudProjectUnavailable =>
+        CloudProjectOpenOutcome.UnavailableLocalCopy =>
             "This project is no longer available in the cloud - it may have been deleted, or your account may no longer have access. Storyline is opening the copy on this computer, but changes to it won't sync.",
-        CloudProjectOpenOutcome.CloudUnavailableNoLocalCopy =>
+        CloudProjectOpenOutcome.Unreachable =>
             "Storyline couldn't reach the cloud to open this project. Check your internet connection, then try again.",
-        CloudProjectOpenOutcome.CloudProjectNotFound =>
+        CloudProjectOpenOutcome.Unavailable =>
             "This cloud project doesn't exist, or your Zaldaren 360 account doesn't have access to it.",
-        CloudProjectOpenOutcome.SignInToOpenCloudProject => "Sign in to Zaldaren 360 to open a cloud project.",
-        CloudProjectOpenOutcome.InsufficientDiskSpace =>
+        CloudProjectOpenOutcome.NotSignedIn => "Sign in to Zaldaren 360 to open a cloud project.",
+        CloudProjectOpenOutcome.NotEnoughDiskSpace =>
             "There isn't enough free disk space to open this cloud project. Free up some space, then try again.",
-        CloudProjectOpenOutcome.CloudCopyCouldNotBeRemoved =>
+        CloudProjectOpenOutcome.UpdateFailed =>
             "Storyline couldn't update the copy of this project on this computer with the latest version from the cloud. Close anything else that might be using it, then try again. See logs for details.",
-        CloudProjectOpenOutcome.IncompatibleCloudVersion =>
+        CloudProjectOpenOutcome.NeedsNewerVersion =>
             "This cloud project was saved with a newer version of Storyline. Update Storyline to open it. Any changes on this computer that haven't uploaded yet are kept.",
-        CloudProjectOpenOutcome.AlreadyOpenHere =>
+        CloudProjectOpenOutcome.AlreadyOpen =>
             "This cloud project is already open in Storyline. Switch to that window instead of opening it again.",
         _ => null
     };

@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.ThreeSixty.Model.CloudManager;
 
 namespace ElbeLia.CloudManager;

@@ -57,7 +57,7 @@ namespace ElbeLia.CloudManager
         public bool TryGetTitle(string filePath, out string title)
         {
             title = null;
-            if (!CloudProjectPaths.TryParseManagedFilePath(filePath, out var accountKey, out var projectId, projectsDirectory: null))
+            if (!CloudProjectPaths.TryParseManagedFilePath(filePath, out var accountKey, out var projectId, rootDirectory: null))
             {
                 return false;
             }
@@ -85,7 +85,7 @@ namespace ElbeLia.CloudManager
 
         public void ForgetTitle(string filePath)
         {
-            if (CloudProjectPaths.TryParseManagedFilePath(filePath, out var accountKey, out var projectId, projectsDirectory: null))
+            if (CloudProjectPaths.TryParseManagedFilePath(filePath, out var accountKey, out var projectId, rootDirectory: null))
             {
                 // Replacing with a fresh placeholder makes any read still in progress lose its
                 // TryUpdate, since it started from the old entry.
@@ -100,7 +100,7 @@ namespace ElbeLia.CloudManager
         /// </summary>
         public void ReloadRecordedTitle(string filePath)
         {
-            if (!CloudProjectPaths.TryParseManagedFilePath(filePath, out var accountKey, out var projectId, projectsDirectory: null))
+            if (!CloudProjectPaths.TryParseManagedFilePath(filePath, out var accountKey, out var projectId, rootDirectory: null))
             {
                 return;
             }
@@ -125,7 +125,7 @@ namespace ElbeLia.CloudManager
                 return;
             }
 
-            if (CloudProjectPaths.TryParseManagedFilePath(filePath, out var accountKey, out var projectId, projectsDirectory: null))
+            if (CloudProjectPaths.TryParseManagedFilePath(filePath, out var accountKey, out var projectId, rootDirectory: null))
             {
                 entriesByProjectId[TitleKey(accountKey, projectId)] = new TitleEntry(title);
             }
@@ -154,7 +154,7 @@ namespace ElbeLia.CloudManager
         /// </summary>
         public bool IsTitleRead(string filePath)
         {
-            return CloudProjectPaths.TryParseManagedFilePath(filePath, out var accountKey, out var projectId, projectsDirectory: null) &&
+            return CloudProjectPaths.TryParseManagedFilePath(filePath, out var accountKey, out var projectId, rootDirectory: null) &&
                 entriesByProjectId.TryGetValue(TitleKey(accountKey, projectId), out var entry) &&
                 entry.IsRead;
         }
@@ -214,7 +214,7 @@ namespace ElbeLia.CloudManager
 
         private static string TryReadRecordedTitle(string filePath)
         {
-            return CloudProjectPaths.TryParseManagedFilePath(filePath, out var accountKey, out var projectId, projectsDirectory: null) &&
+            return CloudProjectPaths.TryParseManagedFilePath(filePath, out var accountKey, out var projectId, rootDirectory: null) &&
                 new CloudProjectTitles(
                     CloudProjectPaths.GetTitlesDirectory(accountKey)).TryLoad(projectId, out var title)
                     ? title

@@ -104,7 +104,7 @@ namespace ElbeLia.CloudManager
 
             // Menu text treats "&" as an access-key marker, so it is doubled to show a literal
             // ampersand.
-            return title.Replace("&", "&&", StringComparison.Ordinal);
+            return title.Replace("&", "&&");
         }
 
         public string GetToolTip(string filePath)

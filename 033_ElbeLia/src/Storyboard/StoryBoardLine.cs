@@ -22,11 +22,6 @@ namespace ElbeLia.Storyboard
         private IStoryBoardItem toitem;
         private ITriggerBase trigger;
         private StoryBoard storyboard;
-        private bool SmallArrow
-        {
-            get { return arrowSmall; }
-        }
-
         private bool arrowSmall;
         private GraphicsPath graphicspath;
         public StoryBoardLine(StoryBoard storyboard, IStoryBoardItem fromitem, IStoryBoardItem toitem, StoryBoardActions actiontype, ITriggerBase trigger, int number = 0, int total = 0)
