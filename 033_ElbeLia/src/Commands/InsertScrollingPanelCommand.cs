@@ -1,3 +1,5 @@
+using Zaldaren.Design;
+using Zaldaren.Design.Commands;
 namespace ElbeLia.Commands;
 
 public sealed class InsertScrollingPanelCommand : BaseCommand
@@ -6,7 +8,7 @@ public sealed class InsertScrollingPanelCommand : BaseCommand
     {
         Image = StockResources.GetSharedImage(StockImages.ScrollingPanelInsert);
         QuickAccessKey = "SP";
-        Events = ProjectEvent.EndInit | ProjectEvent.ShapeStateChanged;
+        Events = ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged;
     }
     public override string Text => Properties.Resources.ScrollingPanel;
 

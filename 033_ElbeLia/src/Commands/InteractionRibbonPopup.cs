@@ -4,7 +4,6 @@ using Zaldaren.Design.Commands;
 using ElbeLia.Shapes;
 using ElbeLia.Properties;
 using Zaldaren.Design;
-using ElbeLia.Shapes.ScrollingShapes.Slides;
 
 namespace ElbeLia.Commands
 {
@@ -30,7 +29,7 @@ namespace ElbeLia.Commands
 
         #region Protected Methods
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             base.OnBeforePopup(e);
             PopulateMenu();

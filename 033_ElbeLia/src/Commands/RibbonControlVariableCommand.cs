@@ -1,7 +1,6 @@
 using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.ThreeSixty.Model.Triggers;
 using ElbeLia.Ribbon.Widgets;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Design.Triggers;
@@ -34,14 +33,14 @@ namespace ElbeLia.Commands
         {
             Image = null;
 
-            Events = ProjectEvent.ProjectOpened |
-                        ProjectEvent.ProjectCreated |
-                        ProjectEvent.ProjectClosed |
-                        ProjectEvent.StageSelectionChanging |
-                        ProjectEvent.SceneChanged |
-                        ProjectEvent.TimelineChanged |
-                        ProjectEvent.SelectedSlidesChanged |
-                        ProjectEvent.CurrentShapeState;
+            Events = ProjectEvent.CurrentProjectChanged |
+                        ProjectEvent.CurrentProjectChanged |
+                        ProjectEvent.CurrentProjectChanged |
+                        ProjectEvent.ShapeSelectionChanged |
+                        ProjectEvent.CurrentSceneChanged |
+                        ProjectEvent.TimeManagerChanged |
+                        ProjectEvent.CurrentSlideChanged |
+                        ProjectEvent.HistoryChanged;
 
             Enabled = false;
             Visible = true;

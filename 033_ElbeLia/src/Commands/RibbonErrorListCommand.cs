@@ -7,7 +7,6 @@ using Zaldaren.Resources;
 using ElbeLia.Properties;
 using Zaldaren.Windows.Forms;
 using System;
-using Zaldaren.Globalization.Translation.Messages;
 using Zaldaren.Model;
 
 namespace ElbeLia.Commands
@@ -24,7 +23,7 @@ namespace ElbeLia.Commands
 		{
 			Shortcut = Shortcut.None;
 			Image = StockResources.GetSharedImage(StockImages.MultiLanguage32x32);
-			Events |= ProjectEvent.ProjectOpened;
+			Events |= ProjectEvent.CurrentProjectChanged;
 			// Closes the window when the project is switched, so it never lists another project's
 			// errors.
 			ProjectFile.CurrentProjectChanged += (_, _) => errorListViewWindow?.Close();

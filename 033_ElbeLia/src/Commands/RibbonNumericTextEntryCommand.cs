@@ -8,7 +8,6 @@ using ElbeLia.Shapes.Controls;
 using Zaldaren.Windows.Forms;
 using System;
 using System.Windows.Forms;
-using Zaldaren.Design.Shapes.FormatPainter;
 
 namespace ElbeLia.Commands;
 
@@ -21,7 +20,7 @@ public sealed class RibbonNumericTextEntryCommand : Zaldaren.Design.Commands.Rib
     private RibbonNumericTextEntryCommand()
     {
         Shortcut = Shortcut.None;
-        Events = ProjectEvent.OnCurrentSlideChanged | ProjectEvent.OnProjectCreated | ProjectEvent.OnIdle;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentProjectChanged | ProjectEvent.None;
         Image = Zaldaren.Resources.Properties.Resources.NumericTextEntry;
     }
 

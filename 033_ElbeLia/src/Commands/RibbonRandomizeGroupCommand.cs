@@ -1,6 +1,5 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Rules;
 using Zaldaren.Resources;
 
 namespace ElbeLia.Commands
@@ -14,16 +13,16 @@ namespace ElbeLia.Commands
 		internal RibbonRandomizeGroupCommand()
 		{
 			// These events trigger OnUpdate, which currently changes nothing.
-			Events = ProjectEvent.StoryOpened | ProjectEvent.EndUpdate | ProjectEvent.GotFocus | ProjectEvent.IdleThenImmediate;
+			Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.HistoryChanged | ProjectEvent.None | ProjectEvent.None;
 			Image = StockResources.GetSharedImage(StockImages.ShufflePng);
 			QuickAccessKey = "RG";
 		}
 
 		#region Properties
 
-		public override string Text => Storyline.Properties.Resources.RandomizeNewlineGroup;
+		public override string Text => ElbeLia.Properties.Resources.RandomizeNewlineGroup;
 
-		public override string ToolTipTitle => Storyline.Properties.Resources.RandomizeGroupToolTip;
+		public override string ToolTipTitle => ElbeLia.Properties.Resources.RandomizeGroupToolTip;
 
 		#endregion
 

@@ -1,6 +1,5 @@
 using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.UI.Views;
 using Zaldaren.Enums;
 using ElbeLia.AI.Chat.UI.ViewModel;
 using ElbeLia.Forms;
@@ -19,8 +18,8 @@ public sealed class SidePanelAiChatCommand : BaseCommand
         Shortcut = (System.Windows.Forms.Shortcut)(System.Windows.Forms.Keys.Alt | System.Windows.Forms.Keys.C);
 
         // Update when project events are raised or when view changes
-        Events |= ProjectEvent.ShapeModified | ProjectEvent.Deactivate |
-                  ProjectEvent.ViewChanged | ProjectEvent.EditorViewChanged | ProjectEvent.SlideChanged;
+        Events |= ProjectEvent.HistoryChanged | ProjectEvent.None |
+                  ProjectEvent.ViewChanged | ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged;
     }
 
     /// <inheritdoc />

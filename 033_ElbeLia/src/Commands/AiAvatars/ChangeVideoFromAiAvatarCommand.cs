@@ -21,7 +21,7 @@ namespace ElbeLia.Commands.AiAvatars
 
         public ChangeVideoFromAiAvatarCommand()
         {
-            Events = Design.Commands.ProjectEvent.Default;
+            Events = Design.Commands.ProjectEvent.None;
             Image = StockResources.GetSharedImage(StockImages.ChangeLearningResource);
         }
 
@@ -63,7 +63,7 @@ namespace ElbeLia.Commands.AiAvatars
         /// Plain videos are always eligible. An avatar video is eligible only once it has a video
         /// asset, so one still generating is excluded.
         /// </summary>
-        private static Design.Shapes.Controls.Video? VideoToReplace
+        private static Zaldaren.Design.Shapes.Controls.Video? VideoToReplace
         {
             get
             {

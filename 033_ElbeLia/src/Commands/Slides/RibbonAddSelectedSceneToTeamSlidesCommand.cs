@@ -5,8 +5,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
 using Configuration;
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 using Properties;
 using TeamSlides;
 
@@ -44,7 +44,7 @@ sealed class RibbonAddSelectedSceneToTeamSlidesCommand : RibbonAddPartialProject
     {
         // Selection and slide-activation events are added so the label and enabled state follow
         // the selected scene.
-        Events |= ProjectEvent.CurrentSlideChanged | ProjectEvent.SceneSelectionChanged | ProjectEvent.SlideActivated;
+        Events |= ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSceneChanged | ProjectEvent.CurrentSlideChanged;
     }
 
     protected override IDictionary<string, object> CreateBeginAnalyticsProperties()

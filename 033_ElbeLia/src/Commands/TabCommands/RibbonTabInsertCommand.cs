@@ -1,13 +1,13 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 
-public sealed class RibbonTabInsertCommand : Design.Commands.Ribbon.RibbonTabInsertCommand
+public sealed class RibbonTabInsertCommand : Zaldaren.Design.Commands.Ribbon.RibbonTabInsertCommand
 {
     public RibbonTabInsertCommand()
     {
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

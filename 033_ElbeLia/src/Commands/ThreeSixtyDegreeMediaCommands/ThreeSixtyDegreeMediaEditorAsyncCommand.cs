@@ -4,7 +4,6 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
-using Zaldaren.Design.AssetMessages;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
@@ -56,7 +55,7 @@ public abstract class ThreeSixtyDegreeMediaEditorAsyncCommand : AsyncBaseCommand
     }
 
     protected ThreeSixtyDegreeMediaEditorAsyncCommand() =>
-        Events |= ProjectEvent.ChangesMade | ProjectEvent.ShapeDeleted;
+        Events |= ProjectEvent.HistoryChanged | ProjectEvent.HistoryChanged;
 
     protected override void OnUpdate()
     {

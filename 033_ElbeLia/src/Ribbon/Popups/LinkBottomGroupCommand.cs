@@ -3,7 +3,6 @@ using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.CommandBase;
 
 namespace ElbeLia.Ribbon.Popups
 {
@@ -12,8 +11,8 @@ namespace ElbeLia.Ribbon.Popups
         public LinkBottomGroupCommand()
         {
             // Re-evaluated when the selected interaction, its group or its lock state changes.
-            Events = ProjectEvent.InteractionSelected | ProjectEvent.SelectedIntGroupChanged | 
-                     ProjectEvent.Unlocked;
+            Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.ShapeSelectionChanged | 
+                     ProjectEvent.HistoryChanged;
 
             Image = SR.GetSharedImage("Quiz.linkdown16.png");
         }
@@ -37,7 +36,7 @@ namespace ElbeLia.Ribbon.Popups
             // Only one real question may be selected; placeholder rows of type EmptyDisplayItem
             // are excluded.
             Enabled = GridList?.SelectedItem != null &&
-                      !(GridList.SelectedItem is Storyline.UI.Quiz.EmptyDisplayItem)
+                      !(GridList.SelectedItem is ElbeLia.UI.Quiz.EmptyDisplayItem)
                       && GridList.SelectedItems.Count == 1;
 
             Visible = true;

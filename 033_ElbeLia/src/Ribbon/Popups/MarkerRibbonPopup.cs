@@ -4,7 +4,6 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.UI;
 using Zaldaren.Enums;
-using Zaldaren.Reflection;
 using Zaldaren.Ribbon;
 using ElbeLia.Commands;
 using ElbeLia.Design.UI.Ribbon;
@@ -86,7 +85,7 @@ internal sealed class MarkerRibbonPopup : RibbonPopup
         }
     }
 
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         this.PopulateGallery();
