@@ -27,6 +27,7 @@ namespace Zaldaren.Windows.Forms
         private bool visible = true;
         private bool isChecked;
         private int suspendCount;
+        private int ownUpdateCount;
         private IToolTipProvider toolTipProvider;
 
         /// <summary>The undo manager commands group their changes in.</summary>
@@ -38,6 +39,9 @@ namespace Zaldaren.Windows.Forms
         public static bool IsCommandRunning => activeCommandCount > 0;
 
         public static bool IsCommandUpdating => updatingCount > 0;
+
+        /// <summary>Whether this command is working out its state (in its OnUpdate).</summary>
+        public bool IsUpdating => ownUpdateCount > 0;
 
         public static IObservable<ActiveCommandCount> WhenActiveCommandCountChanged => whenActiveCommandCountChanged;
 
@@ -191,12 +195,14 @@ namespace Zaldaren.Windows.Forms
             if (Suspended)
                 return;
             updatingCount++;
+            ownUpdateCount++;
             try
             {
                 OnUpdate();
             }
             finally
             {
+                ownUpdateCount--;
                 updatingCount--;
             }
             Updated?.Invoke(this, new CommandEventArgs(this));

@@ -47,7 +47,7 @@ public class Scene : HistoryCollectionItem, IScene, ITriggerBranching, Zaldaren.
 
     public Scene()
     {
-        slides = new Slides(this);
+        slides = CreateSlidesInstance();
     }
 
     public Scene(Scene other, CopyOptions copyOptions) : base(other, copyOptions)
@@ -62,13 +62,21 @@ public class Scene : HistoryCollectionItem, IScene, ITriggerBranching, Zaldaren.
 
     public Scene(XElement xelement, IXContext context) : base(xelement, context)
     {
-        slides ??= new Slides(this);
+        slides ??= CreateSlidesInstance();
     }
 
     protected Scene(SerializationInfo info, StreamingContext context) : base(info, context)
     {
-        slides = new Slides(this);
+        slides = CreateSlidesInstance();
     }
+
+    /// <summary>
+    /// The slide collection the scene holds; a kind of scene with other slides makes its own.
+    /// </summary>
+    protected virtual ISlides CreateSlidesInstance() => new Slides(this);
+
+    protected virtual ISlides CreateSlidesInstance(XElement xelement, IXContext context) =>
+        new Slides(xelement, context) { Scene = this };
 
     #endregion
 
@@ -76,7 +84,7 @@ public class Scene : HistoryCollectionItem, IScene, ITriggerBranching, Zaldaren.
 
     #region Properties
 
-    public string Name
+    public virtual string Name
     {
         get => name;
         set
@@ -157,7 +165,7 @@ public class Scene : HistoryCollectionItem, IScene, ITriggerBranching, Zaldaren.
     /// <summary>
     /// A project keeps at least one scene.
     /// </summary>
-    public bool CanDelete => Owner is not IScenes owner || owner.Count > 1;
+    public virtual bool CanDelete => Owner is not IScenes owner || owner.Count > 1;
 
     public bool IsRandomized => false;
 
@@ -165,7 +173,22 @@ public class Scene : HistoryCollectionItem, IScene, ITriggerBranching, Zaldaren.
 
     public IProject Project => (Owner as IScenes)?.Project;
 
-    public string DisplayName => name;
+    public string DisplayName => NameIsEmpty ? DefaultName : name;
+
+    /// <summary>
+    /// The name shown while the scene has none of its own.
+    /// </summary>
+    protected virtual string DefaultName => Properties.Resources.UntitledScene;
+
+    /// <summary>
+    /// Whether the scene's name is offered in a translation export.
+    /// </summary>
+    public virtual bool ExportNameForTranslation => true;
+
+    /// <summary>
+    /// The transcripts of the scene's slides.
+    /// </summary>
+    public virtual IList<IPlayerTranscript> Transcripts => slides.OfType<IPlayerTranscript>().ToList();
 
     /// <summary>
     /// A scene shows its start slide's thumbnail.
@@ -178,7 +201,7 @@ public class Scene : HistoryCollectionItem, IScene, ITriggerBranching, Zaldaren.
 
     public IAssetConsumerSlide ConsumerSlide => null;
 
-    public IndexPath IndexPath => new(Index);
+    public virtual IndexPath IndexPath => new(Index);
 
     /// <summary>
     /// In the player's outline a scene is a group of its slides, linked through its start slide.
@@ -396,7 +419,12 @@ public class Scene : HistoryCollectionItem, IScene, ITriggerBranching, Zaldaren.
     public virtual bwScene GetSceneObject(IPlayerService service) =>
         new bwScene(Id, GetStartSlide(service)?.Id ?? string.Empty, false) { FriendlyName = name };
 
-    public IList<IPlayerSlide> GetSlides(IPlayerService service) => slides.OfType<IPlayerSlide>().ToList();
+    /// <summary>
+    /// The scenes the scene publishes: itself.
+    /// </summary>
+    public virtual IList<IPlayerScene> GetScenes(IPlayerService service) => new List<IPlayerScene> { this };
+
+    public virtual IList<IPlayerSlide> GetSlides(IPlayerService service) => slides.OfType<IPlayerSlide>().ToList();
 
     public IList<IPlayerSlideDraw> GetSlideDraws(IPlayerService service) => slides.OfType<IPlayerSlideDraw>().ToList();
 

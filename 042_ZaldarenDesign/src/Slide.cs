@@ -414,6 +414,11 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration
 
     public virtual bool IsQuestionBankSlide => false;
 
+    /// <summary>
+    /// The kind of slide the AI input names.
+    /// </summary>
+    public virtual Ai.AiSlideInputType AiSlideInputType => Ai.AiSlideInputType.Slide;
+
     public virtual bool ShouldSerialize => true;
 
     public virtual bool HasQuestionShapes => false;
@@ -488,7 +493,7 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration
 
     public bool HasPlayerResources() => GetPlayerControlCheckedState("resources");
 
-    public bool HasPlayerBottomButtons() => BottomBarButtons.Any(GetPlayerControlCheckedState);
+    public virtual bool HasPlayerBottomButtons() => BottomBarButtons.Any(GetPlayerControlCheckedState);
 
     public bool HasPlayerSideBar() => HasPlayerOutLine() || HasPlayerTranscript() || HasPlayerGlossary();
 
@@ -581,6 +586,11 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration
     }
 
     public virtual IList<string> GetAdditionalEmbedChars() => null;
+
+    /// <summary>
+    /// The outline items below the slide's own; a plain slide has none.
+    /// </summary>
+    protected virtual Player.IPlayerOutline GetOutlineSubItems() => null;
 
     /// <summary>
     /// A slide shows the layout's shapes behind its own unless it hides background graphics.

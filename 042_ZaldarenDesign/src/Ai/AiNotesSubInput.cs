@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zaldaren.Design.Ai.Inputs.AiSubInput;
 
 namespace Zaldaren.Design.Ai;
 

@@ -10,5 +10,6 @@ public enum AiSlideInputType
     MultipleChoiceQuestion,
     MultipleResponseQuestion,
     Results,
-    SlideDraw
+    SlideDraw,
+    QuestionBankSlide
 }

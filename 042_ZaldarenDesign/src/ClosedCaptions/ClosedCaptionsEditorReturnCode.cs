@@ -13,6 +13,11 @@ namespace Zaldaren.Design.ClosedCaptions
 
         Error,
 
-        NoChanges
+        NoChanges,
+
+        /// <summary>
+        /// A file handed to the editor lacks its media or its output path.
+        /// </summary>
+        InvalidArguments
     }
 }

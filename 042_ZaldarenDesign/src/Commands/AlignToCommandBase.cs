@@ -1,4 +1,3 @@
-using Zaldaren.Design.UI.Timeline;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Timeline.View.Layers;

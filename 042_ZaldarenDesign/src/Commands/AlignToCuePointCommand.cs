@@ -1,4 +1,3 @@
-using Zaldaren.Design.UI.Timeline;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Windows.Forms;
 using System.Windows.Forms;

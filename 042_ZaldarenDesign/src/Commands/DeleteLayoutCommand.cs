@@ -1,13 +1,8 @@
-using Zaldaren.Design.PropertyTable;
-using Zaldaren.Design.Search;
-using Zaldaren.Design.Timeline.View;
 using Zaldaren.Design.UI.Ribbon;
-using Zaldaren.Layout;
 using Zaldaren.Resources;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
-using Zaldaren.Windows.Forms.Forms.Panels;
 using Shortcut = System.Windows.Forms.Shortcut;
 
 namespace Zaldaren.Design.Commands

@@ -1,6 +1,5 @@
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.Text;
 using Zaldaren.Globalization;
 using Zaldaren.Model;
 using Zaldaren.Timeline.Interfaces.Model;

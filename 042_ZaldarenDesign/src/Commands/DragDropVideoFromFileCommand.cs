@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Zaldaren.Design.Scripting;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Model;
@@ -11,7 +10,6 @@ using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.IO;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
-using Zaldaren.Scripting;
 
 namespace Zaldaren.Design.Commands
 {

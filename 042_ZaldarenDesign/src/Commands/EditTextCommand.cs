@@ -1,12 +1,9 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI.Ribbon;
-using Zaldaren.Draw;
 using Zaldaren.Model;
 using Zaldaren.Globalization;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Design.Text;
 using Zaldaren.Resources;
-using Zaldaren.Project.Layout;
 using Zaldaren.Design.Shapes;
 using Shortcut = System.Windows.Forms.Shortcut;
 

@@ -1,5 +1,4 @@
 using Zaldaren.Configuration;
-using Zaldaren.Design.Extensions;
 using Zaldaren.Windows.Forms;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Zaldaren.Design.ApplicationSettings;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Basic;

@@ -1,4 +1,3 @@
-using Zaldaren.Commands;
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
 using Zaldaren.Undo;

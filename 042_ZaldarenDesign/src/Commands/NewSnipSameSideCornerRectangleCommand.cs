@@ -1,7 +1,6 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Rectangles;
-using Zaldaren.Design.SlideObjects;
 using Zaldaren.Undo;
 using Zaldaren.Drawing;
 using Zaldaren.Resources;

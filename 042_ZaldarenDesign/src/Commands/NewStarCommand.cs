@@ -1,7 +1,6 @@
 using System;
 
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.SlideObjects;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
 

@@ -2,7 +2,6 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Arrows;
 using Zaldaren.Design.Shapes.Simple.Basic;
-using Zaldaren.Design.Shapes.Simple.Shades;
 using Zaldaren.Undo;
 using Zaldaren.Drawing;
 using Zaldaren.Resources;

@@ -1,5 +1,4 @@
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.SlideObjects;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Windows.Forms;
 using System.Windows.Forms;

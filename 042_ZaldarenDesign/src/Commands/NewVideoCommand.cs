@@ -1,7 +1,6 @@
 using System.IO;
 using System.Windows.Forms;
 using Zaldaren.Configuration;
-using Zaldaren.Design.DataModel.Shapes.Controls;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Windows.Forms;

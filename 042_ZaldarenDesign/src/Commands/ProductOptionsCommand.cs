@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.UI.Options;
 using Zaldaren.Resources;
-using Zaldaren.Windows.Forms.Branding;
 
 namespace Zaldaren.Design.Commands
 {

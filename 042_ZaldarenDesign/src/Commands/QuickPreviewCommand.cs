@@ -1,4 +1,3 @@
-using Zaldaren.Design.SlideShow;
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.UI.Options;

@@ -1,5 +1,4 @@
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.Design.Shapes.Pictures;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Command = Zaldaren.Windows.Forms.CommandAttribute;

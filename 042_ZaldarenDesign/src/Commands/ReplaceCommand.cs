@@ -1,4 +1,3 @@
-using Zaldaren.Reflection;
 using Zaldaren.Model;
 using Zaldaren.Windows.Forms;
 

@@ -1,5 +1,4 @@
 using Zaldaren.Design.Properties;
-using Zaldaren.Linq;
 using Zaldaren.Resources;
 
 namespace Zaldaren.Design.Commands

@@ -1,5 +1,4 @@
 using Zaldaren.Design.Properties;
-using Zaldaren.Linq;
 
 namespace Zaldaren.Design.Commands
 {

@@ -3,7 +3,6 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Design.UI;
 using static Zaldaren.Design.ProjectFile;
 using Zaldaren.Timeline.Interfaces.Model;
-using Zaldaren.Drawing.Model;
 using Zaldaren.Undo;
 
 namespace Zaldaren.Design.Commands

@@ -1,7 +1,6 @@
 using Zaldaren.Windows.Forms;
 using static Zaldaren.Design.ProjectFile;
 using Zaldaren.Design.UI;
-using Zaldaren.Windows.Forms.Defaults;
 
 namespace Zaldaren.Design.Commands
 {

@@ -1,7 +1,6 @@
 using static Zaldaren.Design.ProjectFile;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Properties;
-using Zaldaren.Windows.Forms.Defaults;
 
 namespace Zaldaren.Design.Commands
 {

@@ -4,7 +4,6 @@ using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Ribbon.ToolTips;
 using Zaldaren.Windows.Forms.Ribbon;
-using Zaldaren.Windows.Ribbon;
 using System;
 
 namespace Zaldaren.Design.Controls;

@@ -69,7 +69,7 @@ public interface IQuiz : ICollectionItem, ISerializable, ICloneable, IXSerializa
     /// Each id carries a survey flag because survey questions are stored with the quiz but may be
     /// handled apart from scored questions, as AllQuestionsAreSurvey shows.
     /// </summary>
-    void SetQuestionIDs(IEnumerable<(Guid id, bool isSurvey)> newQuestionIds);
+    void SetQuestionIDs(IEnumerable<(Guid SlideGuid, bool Include)> newQuestionIds);
 
     void UpdateVariable(Triggers.IVariable oldVariable, Triggers.IVariable newVariable);
     void RemoveInvalidChildCombinedResultSlides(SubmitTriggerProvider submitTriggerProvider);

@@ -15,11 +15,7 @@ public interface IQuizManager
     /// GetAllQuizzes sits beside GetQuizzes, so GetQuizzes may return only part of the set.
     /// </summary>
     List<IQuiz> GetAllQuizzes();
-    (int QuizSlideNumber,
-        int CurrentSlideNumberOnClamp,
-        int NumberSlidesForProgressOnClamp,
-        int QuestionSetIndex,
-        int TotalQuestionSets) SlideNumbers { get; }
+    (int Total, int Scenarios, int Questions, int Slides, int Hyperlinks) SlideNumbers { get; }
     int SlideCount { get; }
     int SlidesViewedToComplete { get; }
     ISlidesViewedTrackingData SlidesViewedTrackingData { get; }
@@ -45,9 +41,5 @@ public interface IQuizResultSlide
 /// </summary>
 public interface ISlideNumbersProvider
 {
-    (int QuizSlideNumber,
-        int CurrentSlideNumberOnClamp,
-        int NumberSlidesForProgressOnClamp,
-        int QuestionSetIndex,
-        int TotalQuestionSets) SlideNumbers { get; }
+    (int Total, int Scenarios, int Questions, int Slides, int Hyperlinks) SlideNumbers { get; }
 }

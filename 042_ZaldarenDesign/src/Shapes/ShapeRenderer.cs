@@ -1004,7 +1004,7 @@ namespace Zaldaren.Design.Shapes
         /// <summary>
         /// Replays the entries of the info through SetObjectData(entry).
         /// </summary>
-        protected void SetObjectData(SerializationInfo info, StreamingContext context)
+        public virtual void SetObjectData(SerializationInfo info, StreamingContext context)
         {
             IFormatterConverter converter = info.GetConverter();
             SerializationInfoEnumerator items = info.GetEnumerator();

@@ -1,4 +1,3 @@
-using Zaldaren.Designers;
 using System;
 using System.Windows.Forms;
 

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using Zaldaren.Wpf.Commands;
 using Zaldaren.Wpf.View;
 
 namespace Zaldaren.Design.UI

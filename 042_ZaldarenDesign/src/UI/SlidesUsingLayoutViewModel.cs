@@ -1,6 +1,5 @@
 #pragma warning disable SA1200 // Using directives should be placed correctly
 using System.Collections.Generic;
-using Zaldaren.Wpf.Commands;
 #pragma warning restore SA1200 // Using directives should be placed correctly
 
 namespace Zaldaren.Design.UI;

@@ -3,7 +3,6 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.TabOrder;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Resources;
-using Zaldaren.Timeline.Interfaces.Extensions;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Wpf;
 using static Zaldaren.Windows.Forms.Instances;

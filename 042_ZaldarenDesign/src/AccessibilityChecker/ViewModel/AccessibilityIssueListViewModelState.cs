@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.PerClip;
 using Zaldaren.Globalization;
-using Zaldaren.Project;
 using Zaldaren.Text;
 using Zaldaren.Wpf;
 using ICommand = System.Windows.Input.ICommand;

@@ -1,4 +1,3 @@
-using Zaldaren.Design.Ai.Pictures;
 using System;
 using System.Collections.Generic;
 using Zaldaren.Runtime.Serialization;

@@ -1,4 +1,3 @@
-using Zaldaren.Design.Ai.Pictures;
 using System;
 
 namespace Zaldaren.Design.Ai.ThreeDObjects;

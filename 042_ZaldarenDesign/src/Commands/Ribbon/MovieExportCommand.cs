@@ -10,8 +10,6 @@ namespace Zaldaren.Design.Commands.Ribbon
     using System.Windows.Forms;
     using System.IO;
     using System.ComponentModel;
-    using Zaldaren.Drawing.Schemes;
-    using Zaldaren.Drawing.Schemes.GenericColorThemes;
     using Zaldaren.Design.Shapes.AiAvatars;
 
     public sealed class MovieExportCommand : BaseCommand

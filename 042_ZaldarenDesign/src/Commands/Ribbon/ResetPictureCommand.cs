@@ -1,5 +1,4 @@
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.UI.DocumentWindows.Editors;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Resources;

@@ -1,5 +1,4 @@
 using Zaldaren.Design.UI.Ribbon;
-using Zaldaren.Track;
 using System.Windows.Forms;
 
 

@@ -1,14 +1,9 @@
-using Zaldaren.Customization;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Design.UI.Ribbon.Popups;
-using Zaldaren.Design.UI.Ribbon.States;
 using Zaldaren.Resources;
 using Zaldaren.Resources.Properties;
-using Zaldaren.Riboons;
-using Zaldaren.Riboons.Actions.SelectionProcessing;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Items;
-using Zaldaren.Ribbon.Items.Widgets;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 using System.Windows.Forms;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Zaldaren.Resources.Properties;
 using Zaldaren.Design.UI;
 using Zaldaren.Resources;
-using Zaldaren.Riboons;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Windows.Forms.Commands;

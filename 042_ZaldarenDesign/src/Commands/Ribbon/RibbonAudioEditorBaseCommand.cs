@@ -4,13 +4,10 @@ using Zaldaren.Model;
 using Zaldaren.Resources;
 using Zaldaren.Resources.Properties;
 using Zaldaren.Threading;
-using Zaldaren.Timeline.Serializable.Model;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.UI.Controls.TimeLayers;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Drawing;
 using System;
 using System.IO;
 

@@ -1,22 +1,14 @@
 using System.Windows.Forms;
-using Zaldaren.Design.Serialization;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.Shapes.Audio;
-using Zaldaren.Design.Shapes.Video;
-using Zaldaren.Design.Shapes.Special;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Model;
 using Zaldaren.Resources;
 using Zaldaren.Resources.Properties;
-using Zaldaren.Riboons;
-using Zaldaren.Timeline.Adapters;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
-using Zaldaren.Timeline.Serializable.Model;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
-using Zaldaren.Windows.Forms.Drawing;
 using Zaldaren.Windows.Forms.Ribbon;
 
 

@@ -1,5 +1,4 @@
 using Zaldaren.Design.UI.Ribbon.Popups;
-using Zaldaren.Model.Serializable.Slides;
 using Zaldaren.Resources;
 using Zaldaren.Resources.Properties;
 using Zaldaren.Undo;

@@ -1,5 +1,4 @@
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.Triggers.Wizard;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;
 using Zaldaren.Resources.Properties;

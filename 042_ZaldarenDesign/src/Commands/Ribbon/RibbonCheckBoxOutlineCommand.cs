@@ -11,7 +11,6 @@ using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
-using Zaldaren.Windows.Forms.Ribbon.Popups;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

@@ -1,5 +1,4 @@
 using Zaldaren.Design.UI.Ribbon.Popups;
-using Zaldaren.Windows.Forms.Ribbon.Popups;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

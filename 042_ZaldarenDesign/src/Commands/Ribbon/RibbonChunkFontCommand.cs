@@ -1,4 +1,3 @@
-using Zaldaren.Design.Elements;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.UI.Ribbon;

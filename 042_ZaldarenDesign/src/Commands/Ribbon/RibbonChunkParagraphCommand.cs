@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Zaldaren.Design.Elements;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.UI.Ribbon;

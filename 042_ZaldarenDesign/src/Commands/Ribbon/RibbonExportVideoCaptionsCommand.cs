@@ -1,6 +1,5 @@
 using System;
 using Zaldaren.Configuration;
-using Zaldaren.DisposableEvents;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms.Ribbon;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Zaldaren.Design.Scripting;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Model;

@@ -6,7 +6,6 @@ using Zaldaren.Drawing;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
-using Zaldaren.Windows.Forms.Ribbon.Rendering;
 using Zaldaren.Ribbon;
 
 namespace Zaldaren.Design.Commands.Ribbon;

@@ -1,6 +1,5 @@
 using Zaldaren.Design.UI.Ribbon.Widgets;
 using Zaldaren.Windows.Forms.Commands;
-using Zaldaren.Windows.Forms.Ribbon.Rendering;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

@@ -1,10 +1,7 @@
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Scripting.Providers;
 using Zaldaren.Design.Shapes.Simple.Buttons;
-using Zaldaren.Design.Shapes.Text;
 using Zaldaren.Windows.Forms;
 using static Zaldaren.Design.Assets;
-using Zaldaren.Scripting;
 using System.Drawing;
 using Zaldaren.Enums;
 

@@ -1,4 +1,3 @@
-using Zaldaren.Design.Resources;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;

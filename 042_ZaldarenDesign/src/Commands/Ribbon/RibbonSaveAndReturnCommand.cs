@@ -1,5 +1,4 @@
 using Zaldaren.Design.Properties;
-using Zaldaren.Resources.Dialogs;
 using Zaldaren.Design.UI;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;

@@ -1,7 +1,6 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;
-using Zaldaren.Design.Extensions;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {

@@ -1,7 +1,5 @@
 using Zaldaren.Resources;
 using Zaldaren.Design.UI.Ribbon;
-using Zaldaren.Design.UI.Common.Controls.Toolbox;
-using Zaldaren.Design.Extensions;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Toolbox;
 

@@ -1,7 +1,6 @@
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Extensions;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 using System;

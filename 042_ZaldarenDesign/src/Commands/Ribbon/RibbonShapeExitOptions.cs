@@ -1,6 +1,5 @@
 using System.Drawing;
 using Zaldaren.Design.UI.Ribbon.Popups;
-using Zaldaren.Drawing.Design;
 using Zaldaren.Ribbon.Items.Menuing;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;

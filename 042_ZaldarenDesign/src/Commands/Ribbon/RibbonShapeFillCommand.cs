@@ -4,7 +4,6 @@ using Zaldaren.Design.Shapes.Simple;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Drawing;
-using Zaldaren.Drawing.Design;
 using Zaldaren.Enums;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Items;

@@ -5,7 +5,6 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;
 using Zaldaren.Ribbon.Items;
-using Zaldaren.Undo.UndoMessages;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;

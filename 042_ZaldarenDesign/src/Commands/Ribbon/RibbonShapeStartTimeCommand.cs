@@ -1,13 +1,10 @@
 using System;
-using Zaldaren.Design.UI.Design;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Resources;
 using Zaldaren.Resources.Properties;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
-using Zaldaren.Windows.Forms.Design;
 using Zaldaren.Windows.Forms.Ribbon;
-using Zaldaren.Windows.Forms.UndoRedo;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {

@@ -7,7 +7,6 @@ using Zaldaren.Design.Shapes.MotionPaths;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Resources.Properties;
 using Zaldaren.Windows.Forms.Commands;
-using Zaldaren.Windows.Forms.Design;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Timeline.Model;
 

@@ -1,4 +1,3 @@
-using Zaldaren.Users.UI.Commands;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;

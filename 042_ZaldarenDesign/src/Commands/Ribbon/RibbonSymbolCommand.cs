@@ -1,8 +1,6 @@
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;
-using Zaldaren.Weblog.Forms;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.UI;
 using System;
 
 namespace Zaldaren.Design.Commands.Ribbon;

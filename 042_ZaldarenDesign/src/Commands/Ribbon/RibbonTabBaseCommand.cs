@@ -1,6 +1,5 @@
 using Zaldaren.Design.Toolbox;
 using Zaldaren.Design.UI;
-using Zaldaren.UI.Options;
 using Zaldaren.Windows.Forms;
 using System.Windows.Forms;
 

@@ -1,4 +1,3 @@
-using Zaldaren.Users.UI.Commands;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

@@ -1,6 +1,5 @@
 using Zaldaren.Design.Toolbox;
 using Zaldaren.Resources;
-using Zaldaren.Weblog.Forms;
 using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands.Ribbon;

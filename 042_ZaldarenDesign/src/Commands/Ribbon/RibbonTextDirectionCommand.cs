@@ -1,6 +1,5 @@
 using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Ribbon;
-using Zaldaren.ShapeStyles;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;

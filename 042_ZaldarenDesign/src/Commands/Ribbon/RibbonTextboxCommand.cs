@@ -3,7 +3,6 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;
-using Zaldaren.Weblog.Forms;
 using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Commands.Ribbon;

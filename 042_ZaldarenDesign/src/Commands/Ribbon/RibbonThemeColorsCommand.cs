@@ -4,7 +4,6 @@ using Zaldaren.Windows.Forms.Commands;
 using System;
 using System.Reactive.Linq;
 using System.Threading;
-using Zaldaren.Continuum;
 using System.Drawing;
 using System.Reactive.Disposables;
 using Zaldaren.Design.UI.Ribbon.Popups;

@@ -1,8 +1,6 @@
-using Zaldaren.Design.Services;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Design.UI.Ribbon.Widgets;
 using Zaldaren.ThreeSixty;
-using Zaldaren.Reporting;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
@@ -10,7 +8,6 @@ using Zaldaren.Windows.Forms.Commands;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zaldaren.Continuum;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 

@@ -11,7 +11,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using Zaldaren.Windows;
 using Zaldaren.Design.UI.Ribbon.Widgets;
-using Zaldaren.Continuum;
 using WinForms = System.Windows.Forms;
 
 

@@ -3,7 +3,6 @@ using Zaldaren.Design.Transitions;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Transitions;
 using Zaldaren.Design.Properties;
 
 namespace Zaldaren.Design.Commands.Ribbon

@@ -6,7 +6,6 @@ using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
-using Zaldaren.Windows.Forms.Transitions;
 using Zaldaren.Design.Properties;
 using SpinButtonEx = Zaldaren.Windows.Forms.SpinButtonEx;
 using Zaldaren.Undo;

@@ -6,7 +6,6 @@ using Zaldaren.Model;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
-using Zaldaren.Windows.Forms.Transitions;
 using Zaldaren.Web;
 using Widgets = Zaldaren.Design.UI.Ribbon.Widgets;
 using Zaldaren.Design.Properties;

@@ -4,7 +4,6 @@ using System.Linq;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Basic;
-using Zaldaren.Design.Shapes.Template;
 using Zaldaren.Enums;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;

@@ -3,7 +3,6 @@ using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 using StockResources = Zaldaren.Resources.StockResources;
 using StockImages = Zaldaren.Resources.StockImages;
-using Zaldaren.Design.AttachedData;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {

@@ -94,8 +94,8 @@ public abstract class TextAlignBaseCommand : RibbonFontBaseCommand
     {
         return UI.Ribbon.FormatterContext.TextDirection switch
         {
-            TextDirection.Rotate90 => TextItems[1],
-            TextDirection.Rotate270 => TextItems[2],
+            TextDirection.Rotated90 => TextItems[1],
+            TextDirection.Rotated270 => TextItems[2],
             _ => TextItems[0]
         };
     }
@@ -104,8 +104,8 @@ public abstract class TextAlignBaseCommand : RibbonFontBaseCommand
     {
         return UI.Ribbon.FormatterContext.TextDirection switch
         {
-            TextDirection.Rotate90 => Rotated90Image,
-            TextDirection.Rotate270 => Rotated270Image,
+            TextDirection.Rotated90 => Rotated90Image,
+            TextDirection.Rotated270 => Rotated270Image,
             _ => Image
         };
     }

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Zaldaren.Configuration;
-using Zaldaren.Configuration.DependencyInjection;
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;

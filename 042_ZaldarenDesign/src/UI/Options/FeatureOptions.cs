@@ -1,5 +1,4 @@
 using Zaldaren.Configuration;
-using Zaldaren.Configuration.DependencyInjection;
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Globalization;
 using static Zaldaren.Instances;

@@ -1,4 +1,3 @@
-using Zaldaren.Design.PropertyModel;
 
 namespace Zaldaren.Design.UI.PlayerProperties;
 

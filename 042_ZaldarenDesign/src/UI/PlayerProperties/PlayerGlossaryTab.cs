@@ -1,4 +1,3 @@
-using Zaldaren.Base;
 using Zaldaren.Bridgewater.Frame;
 using Zaldaren.Design.Properties;
 using Zaldaren.Drawing;

@@ -7,7 +7,6 @@ using Zaldaren.Windows.Forms.Metro;
 
 namespace Zaldaren.Design.UI.PlayerProperties
 {
-    using Extensions;
     using Microsoft.VisualStudio.Threading;
 
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Forms;
-using Zaldaren.Wpf.View.DragDropZone;
 
 namespace Zaldaren.Design.UI.ProductFeedback;
 

@@ -1,7 +1,6 @@
 using Zaldaren.Design.UI.SlideLayers;
 using Zaldaren.Windows.Forms;
 using Zaldaren.ThreeSixty.Model;
-using Zaldaren.ThreeSixty.Presentation;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -2,12 +2,8 @@ using System;
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 
 using Zaldaren.Design.Animations;
-using Zaldaren.Design.Defaults;
-using Zaldaren.Design.Installation;
-using Zaldaren.Design.UI.RepoAssetManagers;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
-using Zaldaren.ThreeSixty.Model.Repository;
 using Zaldaren.Timeline;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;

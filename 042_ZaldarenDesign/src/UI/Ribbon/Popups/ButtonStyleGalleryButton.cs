@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Linq;
 using System.Drawing.Drawing2D;
 using Zaldaren.Design.UI.Ribbon.Widgets;
-using Zaldaren.Drawing.Imaging.Extensions;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Windows.Forms.Ribbon;
@@ -10,7 +9,6 @@ using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Text.Forms;
 using Zaldaren.Drawing.Text;
 using Zaldaren.Ribbon;
-using Atlas.Style.Presets;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups
 {

@@ -4,7 +4,6 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Shapes.Collections;
 using Zaldaren.Design.Shapes.Simple.Callouts;
 using Zaldaren.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;

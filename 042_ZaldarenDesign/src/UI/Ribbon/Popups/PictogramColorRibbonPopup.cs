@@ -1,4 +1,3 @@
-using Zaldaren.Bridgewater.Themes;
 using Zaldaren.Windows.Forms.Ribbon;
 namespace Zaldaren.Design.UI.Ribbon.Popups;
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using Zaldaren.Design.UI.Ribbon.Widgets;
-using Zaldaren.Extensions;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Items.Containers;
 using Zaldaren.Ribbon.Items.Menuing;

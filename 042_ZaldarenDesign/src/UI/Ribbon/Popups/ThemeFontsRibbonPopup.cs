@@ -7,12 +7,10 @@ using System.Linq;
 
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
-using Zaldaren.Design.Commands.Slides;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Ribbon.Items.Containers;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
-using Zaldaren.Windows.Forms.Themes;
 
 #endregion
 

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using Zaldaren.Design.PropertyModel;
-using Zaldaren.Design.Select;
 using Zaldaren.Enums;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Rendering;

@@ -3,7 +3,6 @@ using System.Drawing.Drawing2D;
 using Zaldaren.Enums;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Windows.Forms.Ribbon;
-using Zaldaren.Design.PropertyModel;
 
 namespace Zaldaren.Design.UI.Ribbon.Widgets
 {

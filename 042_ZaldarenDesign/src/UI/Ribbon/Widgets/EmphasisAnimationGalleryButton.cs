@@ -1,15 +1,12 @@
 using System.Drawing;
 
-using Zaldaren.Commands;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.ToolTips;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms.Ribbon;
-using Zaldaren.Linq;
 using Zaldaren.Design.Animations;
-using Zaldaren.Design.AutoComplete;
 
 namespace Zaldaren.Design.UI.Ribbon.Widgets;
 

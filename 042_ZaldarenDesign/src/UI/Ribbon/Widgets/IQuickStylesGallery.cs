@@ -1,6 +1,5 @@
 using Zaldaren.Design.UI.Ribbon.Widgets;
 using Zaldaren.Enums;
-using Zaldaren.Themes;
 
 namespace Zaldaren.Design.UI.Ribbon.Widgets
 {

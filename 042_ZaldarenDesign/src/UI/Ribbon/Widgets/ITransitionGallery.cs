@@ -1,5 +1,3 @@
-using Zaldaren.Command;
-using Zaldaren.Command.Send;
 using Zaldaren.Design.Transitions;
 using Zaldaren.Design.UI.Ribbon.Widgets;
 using Zaldaren.Ribbon.Items;

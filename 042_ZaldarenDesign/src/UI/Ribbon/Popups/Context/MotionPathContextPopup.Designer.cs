@@ -1,4 +1,3 @@
-using Zaldaren.Design.Uginator;
 using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.UI.Ribbon.Popups.Context;

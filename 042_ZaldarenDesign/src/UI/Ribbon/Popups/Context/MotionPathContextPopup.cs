@@ -1,5 +1,3 @@
-using Zaldaren.Animation;
-using Zaldaren.Design.Uginator;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using Zaldaren.Animation;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
 using System.ComponentModel;

@@ -34,7 +34,7 @@ internal sealed class ModernColorPickerControlViewModel : NotifyPropertyChangedS
     private double brightness;
     private int currentOpacity = FullOpacity;
     private System.Drawing.Size saturationBrightnessImageSize = new System.Drawing.Size(BarWidth, 120);
-    private ColorFormat colorFormat = ColorFormat.Hex;
+    private ColorFormat colorFormat = LastColorFormat;
     private ColorPaletteComboItem selectedPaletteComboItem;
     private ColorPaletteViewModel selectedPalette;
     private bool customPaletteItemContextVisible;
@@ -75,6 +75,9 @@ internal sealed class ModernColorPickerControlViewModel : NotifyPropertyChangedS
     /// <summary>The opacity of the current colour, 0 to 100000.</summary>
     public int CurrentOpacity => currentOpacity;
 
+    /// <summary>The colour format last chosen in a picker; the next picker and the eyedropper start with it.</summary>
+    public static ColorFormat LastColorFormat { get; private set; } = ColorFormat.Hex;
+
     /// <summary>How colours are written in the tooltips and the colour input.</summary>
     public ColorFormat ColorFormat
     {
@@ -87,6 +90,7 @@ internal sealed class ModernColorPickerControlViewModel : NotifyPropertyChangedS
             }
 
             colorFormat = value;
+            LastColorFormat = value;
             NotifyPropertyChanged(nameof(ColorFormat));
             selectedPalette?.NotifyColorFormatChanged();
         }
