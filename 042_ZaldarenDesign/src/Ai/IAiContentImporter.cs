@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Zaldaren.Model.AI;
 using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.Design.Ai;

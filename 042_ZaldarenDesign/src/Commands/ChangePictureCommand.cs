@@ -13,7 +13,7 @@ public abstract class ChangePictureCommand : ChangeablePictureCommand
     /// Video shapes have no picture of their own, so for them the undo entry is named after the
     /// poster frame.
     /// </summary>
-    protected override string TransactionName => this.ChangeablePictureContext.ChangeablePicture is IVideoShape ? Properties.Resources.ReplacePosterFrameTransactionName : Properties.Resources.ReplacePictureTransactionName;
+    protected override string TransactionName => ChangeablePictureContext.ChangeablePicture is IVideoShape ? Properties.Resources.ReplacePosterFrameTransactionName : Properties.Resources.ReplacePictureTransactionName;
 
     protected internal abstract Task<ReplacementImageInfo?> GetReplacementImageInfoAsync(IAsset? existingAsset = null);
 

@@ -9,6 +9,7 @@ using Zaldaren.Resources;
 using Zaldaren.Threading;
 using Zaldaren.Video;
 using Zaldaren.Windows.Forms;
+using VideoImportSource = Zaldaren.Design.Video.VideoImportSource;
 
 namespace Zaldaren.Design.Commands
 {

@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Design.Ai;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using Zaldaren.Translation;
 
 namespace Zaldaren.Design.Commands;
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Windows.Forms;
 using Command = Zaldaren.Windows.Forms.CommandAttribute;
 using Zaldaren.Design.Localization;

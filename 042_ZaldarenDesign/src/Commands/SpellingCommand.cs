@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Design.UI;
 using Zaldaren.Windows.Forms.Ribbon;
 using Zaldaren.Windows.Forms.Spelling;

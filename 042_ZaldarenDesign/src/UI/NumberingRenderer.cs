@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Globalization;
 using Zaldaren.Doubles;
 using Zaldaren.Drawing;

@@ -16,9 +16,15 @@ namespace Zaldaren.Design.Commands.Ribbon;
 /// The base of the commands that add or edit the captions of audio or video (the derived commands
 /// say which kind through MediaType); it opens the captions editor on a media's captions.
 /// </summary>
-public abstract class RibbonAddCaptionsCommand<T> : BaseCommand where T : IClosedCaptionedMedia<T>
+public abstract class RibbonAddCaptionsCommand<T> : RibbonClosedCaptionsCommandBase<T> where T : IClosedCaptionedMedia<T>
 {
     protected abstract MediaType MediaType { get; }
+
+    /// <summary>
+    /// The captions editor opens on a media whose captionable asset is a media file (as
+    /// ViewClosedCaptions needs).
+    /// </summary>
+    protected bool IsSupportedByClosedCaptionsEditor => Media is { } media && media.CaptionableMediaAsset?.Asset is IMediaAsset;
 
     /// <summary>
     /// Opens the captions editor on the media's captions (as the primary language's file) over the

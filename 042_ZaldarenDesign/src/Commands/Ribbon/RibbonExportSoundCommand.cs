@@ -4,6 +4,7 @@ using Zaldaren.Audio;
 namespace Zaldaren.Design.Commands.Ribbon;
 
 using Resources = Zaldaren.Design.Properties.Resources;
+using Instances = Zaldaren.Windows.Forms.Instances;
 
 using System;
 using System.IO;

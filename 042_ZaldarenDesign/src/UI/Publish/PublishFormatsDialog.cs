@@ -6,7 +6,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.Publishing;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
+using EventArgs = System.EventArgs;
 
 namespace Zaldaren.Design.UI.Publish;
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Items.Containers;

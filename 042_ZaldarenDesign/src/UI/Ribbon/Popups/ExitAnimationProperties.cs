@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Design.Animations;
 using Zaldaren.Enums;
 

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Zaldaren.ContentLibrary.ViewModel.Internal;
 using Zaldaren.Design.Commands;
 using Zaldaren.Ribbon;

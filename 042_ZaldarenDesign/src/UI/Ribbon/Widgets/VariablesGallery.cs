@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Design.Commands;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Ribbon;

@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Design.Properties;
 using Zaldaren.Ribbon;
 using Zaldaren.Ribbon.Items;

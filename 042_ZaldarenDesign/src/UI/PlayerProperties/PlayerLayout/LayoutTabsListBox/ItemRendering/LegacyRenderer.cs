@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms.VisualStyles;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms.Metro;
