@@ -16,8 +16,8 @@ namespace ElbeLia.Accessibility
             /// Default.
             /// </summary>
             public static AccessibilityChecker<IStorylineSlideBase> SlideAdvancesAutomatically => new AccessibilityChecker<IStorylineSlideBase>(
-                new AccessibilityIssueMetadata("slide-advances-automatically", IssueCode.Warning),
-                slide => slide.AdvanceMode == AdvanceMode.Default);
+                new AccessibilityIssueMetadata("slide-advances-automatically", IssueCode.A11yIssueSlideAdvancesAutomatically),
+                slide => slide.AdvanceMode == AdvanceMode.Automatically);
 
             /// <summary>
             /// Also rebuilt on every read; holds exactly one checker.

@@ -39,7 +39,6 @@ using Zaldaren.Design.Transitions;
 using static Zaldaren.Design.Assets;
 using Zaldaren.Drawing.Imaging;
 using ElbeLia.Properties.CaptureResources;
-using ColorArgs = Zaldaren.Design.Color.ColorArgs;
 
 namespace ElbeLia.Shapes
 {

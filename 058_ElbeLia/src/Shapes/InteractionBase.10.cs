@@ -38,6 +38,29 @@ namespace ElbeLia.Shapes;
 public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.DragDropPanel, IInteractionBaseShape
 {
     /// <summary>
+    /// The player variable that holds the selected step of a stepped interaction (its name includes
+    /// UniqueKey, so each interaction gets its own).
+    /// </summary>
+    public string SelectedStepIndexVariable => string.Format("IntSelectedStepIndex_{0}", UniqueKey);
+
+    /// <inheritdoc />
+    public void CheckedChanged(ICheckedButton button) => UpdateChoiceSubSlides();
+
+    /// <summary>
+    /// Used to publish media for an interaction option
+    /// </summary>
+    public virtual void PublishExtraChildStageObjectData(IPlayerService service, bwSlideBase slideObj, bwStageObject stageObj, string choiceId)
+    {
+    }
+
+    public override void AddChild(IPlayerService service, bwSlideBase slideObj, bwStageObject stageObj)
+    {
+        // Extra data is published with the choice id taken from the stage object's Id.
+        PublishExtraChildStageObjectData(service, slideObj, stageObj, ChoiceIdFromId(stageObj.Id));
+        base.AddChild(service, slideObj, stageObj);
+    }
+
+    /// <summary>
     /// Builds the player interaction for this question and adds the review, answered, disable,
     /// timer and feedback logic to the given slide. Returns null when there is no slide.
     /// </summary>

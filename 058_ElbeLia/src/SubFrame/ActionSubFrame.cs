@@ -16,7 +16,6 @@ using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Shapes.Controls;
 using static Zaldaren.Design.Shapes.Controls.Video;
-using Zaldaren.Design.Shapes.Controls.Video.SubFrames;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
@@ -43,7 +42,7 @@ namespace ElbeLia.SubFrame;
 /// it is never shown in the editor timeline.
 /// </summary>
 [Serializable]
-public sealed class ActionSubFrame : FlashbackVideo, IActionSubFrameShape
+public sealed class ActionSubFrame : FlashbackVideo, IActionSubFrameShape, ITime
 {
     public const string LocalName = "actSubFrm";
     private bool usesPauseFrame;
@@ -354,11 +353,10 @@ public sealed class ActionSubFrame : FlashbackVideo, IActionSubFrameShape
 
     private sealed class ActionSubFrameVideoPublishArgs : VideoPublishArgs
     {
-        public override string GetFlvToMp4EncodingString(string input, string output, ExportVideoFormat exportFormat,
-            byte targetVideoQuality, ushort targetAudioBitRate, Size size, MediaContainer mediaContainer)
+        public override string GetFlvToMp4EncodingString(string input, string output, int crf, int bitrate, Size size)
         {
-            // Encodes with the mask size; the quality, bitrate and size arguments are ignored.
-            return FLVConversion.GetEncodingString(input, output, MaskSize, exportFormat, mediaContainer);
+            // Encodes the recording to MP4 with the mask size; the quality, bitrate and size arguments are ignored.
+            return FLVConversion.GetEncodingString(input, output, MaskSize, ExportVideoFormat.H264MP4, MediaInfoReader.ReadMediaInfo(input));
         }
 
         internal ActionSubFrameVideoPublishArgs(IVideoAsset videoAsset, IActionSubFrameShape videoShape,

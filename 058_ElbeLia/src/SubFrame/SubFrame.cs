@@ -7,7 +7,6 @@ using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish;
-using Zaldaren.Design.Shapes.Controls.Video.Publish;
 using Zaldaren.Model;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;

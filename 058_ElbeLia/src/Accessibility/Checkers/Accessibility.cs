@@ -70,8 +70,8 @@ internal sealed class AltTextTooLongChecker : IAccessibilityChecker
                 IssueSeverity.Warning,
                 Resources.A11yIssueAltTextTooLongDescription, 
                 Resources.A11yIssueAltTextTooLongExplanation, 
-                IssueCode.AltTextTooLong, 
-                CanFix: !IsIssue(shape), 
+                IssueCode.A11yIssueAltTextTooLong, 
+                passed: !IsIssue(shape), 
                 item
             );
         }
@@ -105,11 +105,11 @@ internal sealed class DefaultSceneTitleChecker : IAccessibilityChecker
         {
             return new AccessibilityIssue(
                 ShortName,
-                IssueSeverity.Info, 
+                IssueSeverity.Message, 
                 Resources.A11yIssueDefaultSceneTitleDescription, 
                 Resources.A11yIssueDefaultSceneTitleExplanation, 
-                IssueCode.DefaultSceneTitle, 
-                CanFix: !IsIssue(scene), 
+                IssueCode.A11yIssueDefaultSceneTitle, 
+                passed: !IsIssue(scene), 
                 item
             );
         }
@@ -135,11 +135,11 @@ internal sealed class DisabledAccessibilityControlsChecker : IAccessibilityCheck
         {
             return new AccessibilityIssue(
                 ShortName, 
-                IssueSeverity.Info, 
+                IssueSeverity.Message, 
                 Resources.A11yIssueDisabledAccessibilityControlsDescription, 
                 Resources.A11yIssueDisabledAccessibilityControlsExplanation, 
-                IssueCode.A11yDisabledControls, 
-                CanFix: project.PlayerData.GetControlState("settings", null, true), 
+                IssueCode.A11yIssueDisabledAccessibilityControls, 
+                passed: project.PlayerData.GetControlState("settings", null, true), 
                 item
             );
         }

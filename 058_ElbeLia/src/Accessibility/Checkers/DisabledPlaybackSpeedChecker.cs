@@ -31,8 +31,8 @@ internal sealed class DisabledPlaybackSpeedChecker : IAccessibilityChecker
             shortName: ShortName,
             severity: IssueSeverity.Warning,
             description: Zaldaren.Design.Properties.Resources.A11yIssueDisabledPlaybackSpeedDescription,
-            detail: Zaldaren.Design.Properties.Resources.A11yIssueDisabledPlaybackSpeedExplanation,
-            code: IssueCode.DisabledPlaybackSpeedControl,
+            details: Zaldaren.Design.Properties.Resources.A11yIssueDisabledPlaybackSpeedExplanation,
+            code: IssueCode.A11yIssueDisabledPlaybackSpeed,
             conditionMet: project.PlayerData.ShowPlaybackSpeedControl,
             item);
     }

@@ -27,10 +27,10 @@ internal sealed class DisabledSkipNavChecker : IAccessibilityChecker
         // Reported as a suggestion, not a warning, and raised only when skip navigation is off.
         return new AccessibilityIssue(
             shortName: ShortName,
-            severity: IssueSeverity.Suggestion,
+            severity: IssueSeverity.Message,
             description: Zaldaren.Design.Properties.Resources.A11yIssueDisabledSkipNavDescription,
-            detail: Zaldaren.Design.Properties.Resources.A11yIssueDisabledSkipNavExplanation,
-            code: IssueCode.DisabledSkipNavigation,
+            details: Zaldaren.Design.Properties.Resources.A11yIssueDisabledSkipNavExplanation,
+            code: IssueCode.A11yIssueDisabledSkipNav,
             conditionMet: project.PlayerData.AccessibilitySettings.SkipNavigation,
             item);
     }

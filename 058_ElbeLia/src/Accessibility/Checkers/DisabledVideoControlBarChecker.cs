@@ -42,10 +42,10 @@ internal sealed class DisabledVideoControlBarChecker(ILogger logger) : IAccessib
         // flagged.
         return new AccessibilityIssue(
             shortName: ShortName,
-            severity: IssueSeverity.Suggestion,
+            severity: IssueSeverity.Message,
             description: Zaldaren.Design.Properties.Resources.A11yIssueDisabledVideoControlBarDescription,
-            detail: Zaldaren.Design.Properties.Resources.A11yIssueDisabledVideoControlBarExplanation,
-            code: IssueCode.VideoWithNoControlBar,
+            details: Zaldaren.Design.Properties.Resources.A11yIssueDisabledVideoControlBarExplanation,
+            code: IssueCode.A11yIssueDisabledVideoControlBar,
             conditionMet: video.IsWebObject || video.ShowControls,
             item);
     }

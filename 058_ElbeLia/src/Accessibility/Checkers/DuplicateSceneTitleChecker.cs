@@ -41,7 +41,7 @@ internal sealed class DuplicateSceneTitleChecker : ICachingAccessibilityChecker
         // the lone scene is lifted.
         if (project.Scenes.Count <= 1)
         {
-            project.Scenes.FirstOrDefault()?.IssueData.UnsuppressIssue(IssueCode.EmbeddedTableOfContentsNotAccessible);
+            project.Scenes.FirstOrDefault()?.IssueData.UnsuppressIssue(IssueCode.A11yIssueDuplicateSceneTitle);
 
             return null;
         }
@@ -65,10 +65,10 @@ internal sealed class DuplicateSceneTitleChecker : ICachingAccessibilityChecker
 
         return new AccessibilityIssue(
             shortName: ShortName,
-            severity: IssueSeverity.Suggestion,
+            severity: IssueSeverity.Message,
             description: Zaldaren.Design.Properties.Resources.A11yIssueDuplicateSceneTitleDescription,
-            detail: Zaldaren.Design.Properties.Resources.A11yIssueDuplicateSceneTitleExplanation,
-            code: IssueCode.EmbeddedTableOfContentsNotAccessible,
+            details: Zaldaren.Design.Properties.Resources.A11yIssueDuplicateSceneTitleExplanation,
+            code: IssueCode.A11yIssueDuplicateSceneTitle,
             conditionMet: !duplicateSceneTitle,
             item);
     }

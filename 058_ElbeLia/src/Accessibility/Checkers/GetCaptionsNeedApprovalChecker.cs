@@ -48,8 +48,8 @@ internal sealed class GetCaptionsNeedApprovalChecker(ILogger logger) : IAccessib
                 shortName: ShortName,
                 severity: IssueSeverity.Warning,
                 description: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalDescription,
-                detail: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
-                code: IssueCode.CaptionsAi_NeedsApproval,
+                details: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
+                code: IssueCode.A11yIssueCaptionsNeedApproval,
                 conditionMet: generationData is null || !generationData.NeedsApproval,
                 item);
         }
@@ -63,8 +63,8 @@ internal sealed class GetCaptionsNeedApprovalChecker(ILogger logger) : IAccessib
                 shortName: ShortName,
                 severity: IssueSeverity.Warning,
                 description: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalDescription,
-                detail: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
-                code: IssueCode.CaptionsAi_NeedsApproval,
+                details: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
+                code: IssueCode.A11yIssueCaptionsNeedApproval,
                 conditionMet: generationData is null || !generationData.NeedsApproval,
                 item);
         }
@@ -89,8 +89,8 @@ internal sealed class GetCaptionsNeedApprovalChecker(ILogger logger) : IAccessib
                     shortName: ShortName,
                     severity: IssueSeverity.Warning,
                     description: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalDescription,
-                    detail: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
-                    code: IssueCode.CaptionsAi_NeedsApproval,
+                    details: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
+                    code: IssueCode.A11yIssueCaptionsNeedApproval,
                     conditionMet: generationData is null || !generationData.NeedsApproval,
                     item);
             }

@@ -33,10 +33,10 @@ internal sealed class GetMissingCaptionsChecker(ILogger logger) : IAccessibility
         {
             return new AccessibilityIssue(
                 shortName: ShortName,
-                severity: IssueSeverity.Suggestion,
+                severity: IssueSeverity.Message,
                 description: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsDescription,
-                detail: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
-                code: IssueCode.ClosedCaptionsNotPresent,
+                details: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
+                code: IssueCode.A11yIssueMissingCaptions,
                 conditionMet: video.GetClosedCaptionsAssetForDisplayLanguage().Item2,
                 item);
         }
@@ -46,10 +46,10 @@ internal sealed class GetMissingCaptionsChecker(ILogger logger) : IAccessibility
         {
             return new AccessibilityIssue(
                 shortName: ShortName,
-                severity: IssueSeverity.Suggestion,
+                severity: IssueSeverity.Message,
                 description: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsDescription,
-                detail: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
-                code: IssueCode.ClosedCaptionsNotPresent,
+                details: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
+                code: IssueCode.A11yIssueMissingCaptions,
                 conditionMet: sound.GetClosedCaptionsAssetForDisplayLanguage().Item2,
                 item);
         }
@@ -60,10 +60,10 @@ internal sealed class GetMissingCaptionsChecker(ILogger logger) : IAccessibility
             {
                 return new AccessibilityIssue(
                     shortName: ShortName,
-                    severity: IssueSeverity.Suggestion,
+                    severity: IssueSeverity.Message,
                     description: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsDescription,
-                    detail: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
-                    code: IssueCode.ClosedCaptionsNotPresent,
+                    details: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
+                    code: IssueCode.A11yIssueMissingCaptions,
                     conditionMet:
                         (!marker.HasAudio || marker.AudioClosedCaptionsGuid != Guid.Empty)
                         && (!marker.HasVideo || marker.VideoClosedCaptionsGuid != Guid.Empty),
@@ -74,7 +74,7 @@ internal sealed class GetMissingCaptionsChecker(ILogger logger) : IAccessibility
             {
                 // With no media the marker cannot lack captions, so a suppression left from when
                 // it had media is lifted.
-                marker.IssueData.UnsuppressIssue(IssueCode.ClosedCaptionsNotPresent);
+                marker.IssueData.UnsuppressIssue(IssueCode.A11yIssueMissingCaptions);
             }
         }
 

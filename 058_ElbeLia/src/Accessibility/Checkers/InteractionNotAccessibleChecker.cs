@@ -33,10 +33,10 @@ internal sealed class InteractionNotAccessibleChecker : IAccessibilityChecker
         // The condition is passed as false, so every issue built here is always reported.
         return new AccessibilityIssue(
             shortName: ShortName,
-            severity: IssueSeverity.Suggestion,
+            severity: IssueSeverity.Message,
             description: Zaldaren.Design.Properties.Resources.A11yIssueInteractionNotAccessibleDescription,
-            detail: Zaldaren.Design.Properties.Resources.A11yIssueInteractionNotAccessibleExplanation,
-            code: IssueCode.InteractionNotAccessible,
+            details: Zaldaren.Design.Properties.Resources.A11yIssueInteractionNotAccessibleExplanation,
+            code: IssueCode.A11yIssueInteractionNotAccessible,
             false,
             item);
     }

@@ -33,10 +33,10 @@ internal sealed class MarkerAnimationsChecker(ILogger logger) : IAccessibilityCh
 
         return new AccessibilityIssue(
             shortName: ShortName,
-            severity: IssueSeverity.Suggestion,
+            severity: IssueSeverity.Message,
             description: Zaldaren.Design.Properties.Resources.A11yIssueMarkerAnimationsDescription,
-            detail: Zaldaren.Design.Properties.Resources.A11yIssueMarkerAnimationsExplanation,
-            code: IssueCode.MarkerAnimationsNotAligned,
+            details: Zaldaren.Design.Properties.Resources.A11yIssueMarkerAnimationsExplanation,
+            code: IssueCode.A11yIssueMarkerAnimations,
             marker.MarkerAnimation is not (MarkerAnimation.None or MarkerAnimation.Fade),
             item);
     }

@@ -36,7 +36,7 @@ internal sealed class MissingCustomAltTextChecker : IAccessibilityChecker
             IssueSeverity.Warning,
             Zaldaren.Design.Properties.Resources.A11yIssueMissingCustomAltTextDescription,
             Zaldaren.Design.Properties.Resources.A11yIssueMissingCustomAltTextExplanation,
-            IssueCode.ShapeMissingCustomAltText,
+            IssueCode.A11yIssueMissingCustomAltText,
             !IsMissingCustomAltText(shape),
             item);
     }

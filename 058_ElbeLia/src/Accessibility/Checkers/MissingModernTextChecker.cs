@@ -23,7 +23,7 @@ internal sealed class MissingModernTextChecker : IAccessibilityChecker
             IssueSeverity.Warning,
             Zaldaren.Design.Properties.Resources.A11yIssueMissingModernTextDescription,
             Zaldaren.Design.Properties.Resources.A11yIssueMissingModernTextExplanation,
-            IssueCode.ProjectMissingModernText,
+            IssueCode.A11yIssueMissingModernText,
             project.UseNewAutofitDefaults,
             item);
     }

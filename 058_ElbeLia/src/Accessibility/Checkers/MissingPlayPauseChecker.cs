@@ -23,7 +23,7 @@ internal sealed class MissingPlayPauseChecker : IAccessibilityChecker
             IssueSeverity.Warning,
             Zaldaren.Design.Properties.Resources.A11yIssueMissingPlayPauseDescription,
             Zaldaren.Design.Properties.Resources.A11yIssueMissingPlayPauseExplanation,
-            IssueCode.ProjectMissingPlayPause,
+            IssueCode.A11yIssueMissingPlayPause,
             project.PlayerData.PlayPause,
             item);
     }

@@ -24,7 +24,7 @@ internal sealed class RestrictedOrientationChecker : IAccessibilityChecker
             IssueSeverity.Warning,
             Zaldaren.Design.Properties.Resources.A11yIssueRestrictedOrientationDescription,
             Zaldaren.Design.Properties.Resources.A11yIssueRestrictedOrientationExplanation,
-            IssueCode.OrientationMustBeAll,
+            IssueCode.A11yIssueRestrictedOrientation,
             project.PlayerData.Browsersettings.ResponsivePhoneOrientation == ResponsivePlayerOrientation.All && 
             project.PlayerData.Browsersettings.ResponsiveTabletOrientation == ResponsivePlayerOrientation.All,
             item);

@@ -6,6 +6,7 @@ using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using ElbeLia.Shapes;
 using ElbeLia.SubFrame;
 using Serilog;
+using IMarkerMediaAsset = Zaldaren.Design.Shapes.IMarkerMediaAsset;
 using System.Linq;
 
 namespace ElbeLia.Accessibility.Checkers;
@@ -48,7 +49,7 @@ public static class ShapeCheckerHelpers
     /// Skips shapes with no owner (except marker media assets), shapes on slides excluded from
     /// checks or with no slide, and hidden shapes or shapes in a hidden state's shape.
     /// </summary>
-    public static bool SecondaryCheckForShouldCreateIssueForIShape(IShape shape, ILogger logger)
+    public static bool SecondaryCheckForShouldCreateIssueForIShape(this IShape shape, ILogger logger)
     {
         if (shape.Owner == null && shape is not IMarkerMediaAsset ||
             shape.Slide?.RootSlide.ShouldIncludeInAccessibilityChecks != true ||

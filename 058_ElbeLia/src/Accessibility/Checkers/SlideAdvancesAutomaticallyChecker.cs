@@ -24,7 +24,7 @@ internal sealed class SlideAdvancesAutomaticallyChecker : IAccessibilityChecker
             IssueSeverity.Warning,
             Zaldaren.Design.Properties.Resources.A11yIssueSlideAdvancesAutomaticallyDescription,
             Zaldaren.Design.Properties.Resources.A11yIssueSlideAdvancesAutomaticallyExplanation,
-            IssueCode.SlideAdvancesAutomatically,
+            IssueCode.A11yIssueSlideAdvancesAutomatically,
             (uint)baseSlide.AdvanceMode != 0,
             item);
     }

@@ -44,7 +44,7 @@ internal sealed class TargetSizeChecker : IAccessibilityChecker
             IssueSeverity.Warning,
             Zaldaren.Design.Properties.Resources.A11yIssueTargetSizeDescription,
             Zaldaren.Design.Properties.Resources.A11yIssueTargetSizeExplanation,
-            IssueCode.TargetSizeMinimum,
+            IssueCode.A11yIssueTargetSize,
             passed,
             item);
     }

@@ -33,7 +33,7 @@ internal sealed class ThreeSixtyMediaMarkerAltTextTooLongChecker : IAccessibilit
         if (!marker.HasVideo && !marker.HasImage)
         {
             logger.Verbose("Marker {marker} has no media", marker);
-            marker.IssueData.UnsuppressIssue(IssueCode.AltTextIsNoMoreThan150Chars);
+            marker.IssueData.UnsuppressIssue(IssueCode.A11yIssueAltTextTooLong);
             return null;
         }
 
@@ -49,10 +49,10 @@ internal sealed class ThreeSixtyMediaMarkerAltTextTooLongChecker : IAccessibilit
 
         return new AccessibilityIssue(
             ShortName,
-            IssueSeverity.ErrorSuppressed,
+            IssueSeverity.Error,
             Zaldaren.Design.Properties.Resources.A11yIssueAltTextTooLongDescription,
             Zaldaren.Design.Properties.Resources.A11yIssueAltTextTooLongExplanation,
-            IssueCode.AltTextIsNoMoreThan150Chars,
+            IssueCode.A11yIssueAltTextTooLong,
             passed,
             item);
     }

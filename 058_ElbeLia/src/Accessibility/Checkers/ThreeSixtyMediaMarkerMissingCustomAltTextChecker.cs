@@ -33,7 +33,7 @@ internal sealed class ThreeSixtyMediaMarkerMissingCustomAltTextChecker : IAccess
         // Markers without media yield no issue and have this code's suppression cleared.
         if (!marker.HasVideo && !marker.HasImage)
         {
-            marker.IssueData.UnsuppressIssue(IssueCode.ShapeMissingCustomAltText);
+            marker.IssueData.UnsuppressIssue(IssueCode.A11yIssueMissingCustomAltText);
             logger.Verbose("Marker {marker} has no media", marker);
             return null;
         }
@@ -62,7 +62,7 @@ internal sealed class ThreeSixtyMediaMarkerMissingCustomAltTextChecker : IAccess
             IssueSeverity.Warning,
             Zaldaren.Design.Properties.Resources.A11yIssueMissingCustomAltTextDescription,
             Zaldaren.Design.Properties.Resources.A11yIssueMissingCustomAltTextExplanation,
-            IssueCode.ShapeMissingCustomAltText,
+            IssueCode.A11yIssueMissingCustomAltText,
             hasCustomAltText,
             item);
     }

@@ -38,7 +38,7 @@ internal sealed class VideoSetToAutoplayChecker : IAccessibilityChecker
                 IssueSeverity.Warning,
                 Zaldaren.Design.Properties.Resources.A11yIssueVideoSetToAutoplayDescription,
                 Zaldaren.Design.Properties.Resources.A11yIssueVideoSetToAutoplayExplanation,
-                IssueCode.VideoStartActionSetToAutoplay,
+                IssueCode.A11yIssueVideoSetToAutoplay,
                 video.IsWebObject || video.Play != Enums.PlayMovie.Automatically,
                 item);
         }
