@@ -68,7 +68,7 @@ namespace ElbeLia.Shapes
         public override void Initialize(ISlideBase slide)
         {
             base.Initialize(slide);
-            Play = PlayMovie.WhenTriggered;            
+            Play = PlayMovie.FromTrigger;            
             ShowControls = false;
             
             
@@ -424,7 +424,7 @@ namespace ElbeLia.Shapes
 
                 if (story != null && recording == null && recordingid != Guid.Empty)
                 {
-                    recording = story.Recordings.FindByGuid(recordingid);
+                    recording = story.Recordings.FindByGuid(recordingid) as IRecording;
                 }
                 return recording;
             }
@@ -541,7 +541,7 @@ namespace ElbeLia.Shapes
 
             // Animation-layer objects mark their player video for capture animation; other uses
             // keep the base setting.
-            if (ExportUse == ExportUse.AnimationLayer)
+            if (ExportUse == ExportUse.SubFrame)
             {
                 var video = instance as bwObjVideo;
                 if (video != null)
@@ -655,7 +655,7 @@ namespace ElbeLia.Shapes
         {
             get
             {
-                return ExportUse.Asset;
+                return ExportUse.Video;
             }
         }
 
@@ -667,12 +667,12 @@ namespace ElbeLia.Shapes
 
                 switch (exportUse)
                 {
-                    case ExportUse.Asset:
-                    case ExportUse.AnimationLayer:
-                        return ExportFormat.WMV;                         
+                    case ExportUse.Video:
+                    case ExportUse.SubFrame:
+                        return ExportFormat.MP4;                         
 
                     default: // all other cases
-                        return ExportFormat.Invalid;
+                        return ExportFormat.None;
                 }
             }
         }
@@ -684,11 +684,11 @@ namespace ElbeLia.Shapes
                 ExportUse exportUse = this.ExportUse;
                 switch (exportUse)
                 {
-                    case ExportUse.Asset:
+                    case ExportUse.Video:
                         // full quality since the video asset is used to generate the other
                         // formats.
                         return 100;                   
-                    case ExportUse.AnimationLayer:
+                    case ExportUse.SubFrame:
                     default:
                         return 90;
                 }
@@ -702,16 +702,16 @@ namespace ElbeLia.Shapes
                 ExportUse exportUse = this.ExportUse;
                 switch (exportUse)
                 {
-                    case ExportUse.Asset:
-                        return KeyFrameFrequency.Low; //more key frames less quality= about ten times the file size.
+                    case ExportUse.Video:
+                        return KeyFrameFrequency.EverySecond; //more key frames less quality= about ten times the file size.
                    
-                    case ExportUse.AnimationLayer:
+                    case ExportUse.SubFrame:
                         //we need low frequency key frames otherwise we lose optimized animation layer players and fall
                         //back to large file sizes.
-                        return KeyFrameFrequency.High;
+                        return KeyFrameFrequency.None;
 
                     default:
-                        return KeyFrameFrequency.High;
+                        return KeyFrameFrequency.None;
                 }
             }
         }
@@ -741,15 +741,15 @@ namespace ElbeLia.Shapes
             get {
                 if (!ShowMouse)
                 {
-                    return MouseCursorVisibility.None;
+                    return MouseCursorVisibility.Hide;
                 }
 
-                return MouseCursorVisibility.Shown;
+                return MouseCursorVisibility.Show;
             }
         }
 
         /// <summary>
-        /// Returns null without generating anything when the format is Invalid, which happens for
+        /// Returns null without generating anything when the format is None, which happens for
         /// any ExportUse other than Asset or AnimationLayer.
         /// </summary>
         private MediaProperties GenerateMovie(string filepath, ExportFormat format, KeyFrameFrequency keyFrameFrequency, int quality)
@@ -761,7 +761,7 @@ namespace ElbeLia.Shapes
 
                 // The editor is already acquired at this point, so the finally block still
                 // releases it on this early return.
-                if (format == ExportFormat.Invalid)
+                if (format == ExportFormat.None)
                 {
                     return null;
                 }

@@ -120,7 +120,7 @@ public sealed class ActionSubFrame : FlashbackVideo, IActionSubFrameShape, ITime
         return new ActionSubFrameTimeLayerContext(timeLayerContexts);
     }
 
-    public override ExportUse ExportUse => ExportUse.Mobile;
+    public override ExportUse ExportUse => ExportUse.None;
 
     protected override Type LayerType => typeof(ActionSubFrameLayer);
 
@@ -153,7 +153,7 @@ public sealed class ActionSubFrame : FlashbackVideo, IActionSubFrameShape, ITime
 
     public override string DisplayName => shapeName;
 
-    public override MouseCursorVisibility MouseCursorVisibility => ShowMouse ? MouseCursorVisibility.Capture: MouseCursorVisibility.None;
+    public override MouseCursorVisibility MouseCursorVisibility => ShowMouse ? MouseCursorVisibility.Show: MouseCursorVisibility.Hide;
 
     /// <summary>
     /// On an action slide, publishing also needs the slide's ShowAnimation setting; on other slides
@@ -294,11 +294,11 @@ public sealed class ActionSubFrame : FlashbackVideo, IActionSubFrameShape, ITime
         if (((ITime)this).CanShow)
         {
             timeLine.AddAction(0, PlayerUtils.GetShowAction(key));
-            timeLine.AddAction(0, new bwActMediaPause(key, eValueType.Movie));
+            timeLine.AddAction(0, new bwActMediaPause(key, eValueType.str));
         }
 
-        if (Play == PlayMovie.PlayOnce)
-            timeLine.AddAction(TimeLayerContext.StartTime, new bwActMediaPlay(key, eValueType.Movie));
+        if (Play == PlayMovie.Automatically)
+            timeLine.AddAction(TimeLayerContext.StartTime, new bwActMediaPlay(key, eValueType.str));
     }
 
     #endregion
@@ -341,7 +341,7 @@ public sealed class ActionSubFrame : FlashbackVideo, IActionSubFrameShape, ITime
             }
 
             SetThumbnail(slideBackground);
-            ThumbnailType = ThumbnailType.FromAsset;
+            ThumbnailType = ThumbnailType.Internal;
         }
     }
 

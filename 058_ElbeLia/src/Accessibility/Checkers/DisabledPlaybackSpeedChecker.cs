@@ -33,7 +33,7 @@ internal sealed class DisabledPlaybackSpeedChecker : IAccessibilityChecker
             description: Zaldaren.Design.Properties.Resources.A11yIssueDisabledPlaybackSpeedDescription,
             details: Zaldaren.Design.Properties.Resources.A11yIssueDisabledPlaybackSpeedExplanation,
             code: IssueCode.A11yIssueDisabledPlaybackSpeed,
-            conditionMet: project.PlayerData.ShowPlaybackSpeedControl,
+            passed: project.PlayerData.ShowPlaybackSpeedControl,
             item);
     }
 }

@@ -31,7 +31,7 @@ internal sealed class DisabledSkipNavChecker : IAccessibilityChecker
             description: Zaldaren.Design.Properties.Resources.A11yIssueDisabledSkipNavDescription,
             details: Zaldaren.Design.Properties.Resources.A11yIssueDisabledSkipNavExplanation,
             code: IssueCode.A11yIssueDisabledSkipNav,
-            conditionMet: project.PlayerData.AccessibilitySettings.SkipNavigation,
+            passed: project.PlayerData.AccessibilitySettings.SkipNavigation,
             item);
     }
 }

@@ -46,7 +46,7 @@ internal sealed class DisabledVideoControlBarChecker(ILogger logger) : IAccessib
             description: Zaldaren.Design.Properties.Resources.A11yIssueDisabledVideoControlBarDescription,
             details: Zaldaren.Design.Properties.Resources.A11yIssueDisabledVideoControlBarExplanation,
             code: IssueCode.A11yIssueDisabledVideoControlBar,
-            conditionMet: video.IsWebObject || video.ShowControls,
+            passed: video.IsWebObject || video.ShowControls,
             item);
     }
 }

@@ -41,7 +41,7 @@ internal sealed class DuplicateSceneTitleChecker : ICachingAccessibilityChecker
         // the lone scene is lifted.
         if (project.Scenes.Count <= 1)
         {
-            project.Scenes.FirstOrDefault()?.IssueData.UnsuppressIssue(IssueCode.A11yIssueDuplicateSceneTitle);
+            (project.Scenes.FirstOrDefault() as IIssueProvider)?.IssueData.UnsuppressIssue(IssueCode.A11yIssueDuplicateSceneTitle);
 
             return null;
         }
@@ -69,7 +69,7 @@ internal sealed class DuplicateSceneTitleChecker : ICachingAccessibilityChecker
             description: Zaldaren.Design.Properties.Resources.A11yIssueDuplicateSceneTitleDescription,
             details: Zaldaren.Design.Properties.Resources.A11yIssueDuplicateSceneTitleExplanation,
             code: IssueCode.A11yIssueDuplicateSceneTitle,
-            conditionMet: !duplicateSceneTitle,
+            passed: !duplicateSceneTitle,
             item);
     }
 }

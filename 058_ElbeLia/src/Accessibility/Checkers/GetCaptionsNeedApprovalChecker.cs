@@ -50,7 +50,7 @@ internal sealed class GetCaptionsNeedApprovalChecker(ILogger logger) : IAccessib
                 description: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalDescription,
                 details: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
                 code: IssueCode.A11yIssueCaptionsNeedApproval,
-                conditionMet: generationData is null || !generationData.NeedsApproval,
+                passed: generationData is null || !generationData.NeedsApproval,
                 item);
         }
 
@@ -65,7 +65,7 @@ internal sealed class GetCaptionsNeedApprovalChecker(ILogger logger) : IAccessib
                 description: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalDescription,
                 details: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
                 code: IssueCode.A11yIssueCaptionsNeedApproval,
-                conditionMet: generationData is null || !generationData.NeedsApproval,
+                passed: generationData is null || !generationData.NeedsApproval,
                 item);
         }
 
@@ -91,7 +91,7 @@ internal sealed class GetCaptionsNeedApprovalChecker(ILogger logger) : IAccessib
                     description: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalDescription,
                     details: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
                     code: IssueCode.A11yIssueCaptionsNeedApproval,
-                    conditionMet: generationData is null || !generationData.NeedsApproval,
+                    passed: generationData is null || !generationData.NeedsApproval,
                     item);
             }
         }

@@ -37,7 +37,7 @@ internal sealed class GetMissingCaptionsChecker(ILogger logger) : IAccessibility
                 description: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsDescription,
                 details: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
                 code: IssueCode.A11yIssueMissingCaptions,
-                conditionMet: video.GetClosedCaptionsAssetForDisplayLanguage().Item2,
+                passed: video.GetClosedCaptionsAssetForDisplayLanguage().Item2,
                 item);
         }
 
@@ -50,7 +50,7 @@ internal sealed class GetMissingCaptionsChecker(ILogger logger) : IAccessibility
                 description: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsDescription,
                 details: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
                 code: IssueCode.A11yIssueMissingCaptions,
-                conditionMet: sound.GetClosedCaptionsAssetForDisplayLanguage().Item2,
+                passed: sound.GetClosedCaptionsAssetForDisplayLanguage().Item2,
                 item);
         }
 
@@ -64,7 +64,7 @@ internal sealed class GetMissingCaptionsChecker(ILogger logger) : IAccessibility
                     description: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsDescription,
                     details: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
                     code: IssueCode.A11yIssueMissingCaptions,
-                    conditionMet:
+                    passed:
                         (!marker.HasAudio || marker.AudioClosedCaptionsGuid != Guid.Empty)
                         && (!marker.HasVideo || marker.VideoClosedCaptionsGuid != Guid.Empty),
                     item);

@@ -10,13 +10,13 @@ namespace ElbeLia.Accessibility.Checkers;
 
 /// <summary>
 /// Reports text boxes whose text is set in a font smaller than the suggested minimum; the size test
-/// is the design part's (AccessibilityCheckers.ShapeCheckers.MinimumFontSize).
+/// is the design part's (Zaldaren.Design.Accessibility.Checkers.AccessibilityCheckers.ShapeCheckers.MinimumFontSize).
 /// </summary>
 internal sealed class MinimumFontSizeChecker : IAccessibilityChecker
 {
     private readonly ILogger logger;
 
-    public string ShortName => AccessibilityCheckers.ShortNames.MinimumFontSize;
+    public string ShortName => Zaldaren.Design.Accessibility.Checkers.AccessibilityCheckers.ShortNames.MinimumFontSize;
 
     public MinimumFontSizeChecker(ILogger logger)
     {
@@ -30,7 +30,7 @@ internal sealed class MinimumFontSizeChecker : IAccessibilityChecker
             return null;
         }
 
-        bool passed = AccessibilityCheckers.ShapeCheckers.MinimumFontSize.GetCheckedMetadata(textBox).Passed;
+        bool passed = Zaldaren.Design.Accessibility.Checkers.AccessibilityCheckers.ShapeCheckers.MinimumFontSize.GetCheckedMetadata(textBox).Passed;
         logger.Verbose("Minimum font size of {shape} passed? {passed}", textBox, passed);
 
         return new AccessibilityIssue(

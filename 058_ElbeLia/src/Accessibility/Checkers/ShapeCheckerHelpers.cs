@@ -29,7 +29,7 @@ public static class ShapeCheckerHelpers
     /// on a default shape state (unless enforceShapeState is false) or when they are one of the
     /// listed control and media types.
     /// </summary>
-    public static bool ShouldCreateIssueForIShape(IShape shape, ILogger logger, bool enforceShapeState = true)
+    public static bool ShouldCreateIssueForIShape(this IShape shape, ILogger logger, bool enforceShapeState = true)
     {
         if (shape is not IPlaceholder && 
             ((enforceShapeState && 

@@ -18,7 +18,7 @@ public static class FlashbackVideoAssetHelper
 	public static string GenerateFilename(string uniqueKey, Size size, int startframe, int endframe, bool showMouseCursor, bool mute, ExportFormat format, KeyFrameFrequency keyFrameFrequency)
 	{
 		string arg1 = "nokeyframes";
-		if (keyFrameFrequency == KeyFrameFrequency.every_frame)
+		if (keyFrameFrequency == KeyFrameFrequency.EverySecond)
 			arg1 = "keyframes";
 		// The file extension is the Description attribute of the format value.
 		string arg2 = CommonUtils.GetDescriptionAttribute(format);
