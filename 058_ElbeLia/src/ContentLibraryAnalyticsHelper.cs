@@ -1,3 +1,4 @@
+using Zaldaren;
 using System.Collections.Generic;
 
 using ElbeLia.Slides;

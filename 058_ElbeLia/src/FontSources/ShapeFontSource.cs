@@ -11,6 +11,7 @@ using Zaldaren.Text;
 using Zaldaren.Undo;
 using Microsoft.Extensions.Logging;
 using Zaldaren.Design.Properties;
+using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
 /// Reports the font faces a shape uses and replaces one face with another inside a single undo

@@ -3,7 +3,6 @@
 using Zaldaren.Drawing.Imaging;
 using ElbeLia.Properties;
 using static Zaldaren.StringExtensions;
-using SnagProject = Zaldaren.Snagit.Project;
 using Zaldaren.Design;
 using Zaldaren.Drawing;
 using Zaldaren.Design.Shapes;
