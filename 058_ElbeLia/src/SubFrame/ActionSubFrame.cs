@@ -16,7 +16,6 @@ using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Shapes.Controls;
 using static Zaldaren.Design.Shapes.Controls.Video;
-using Zaldaren.Design.Shapes.Controls.Video.SubFrames;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
@@ -43,7 +42,7 @@ namespace ElbeLia.SubFrame;
 /// it is never shown in the editor timeline.
 /// </summary>
 [Serializable]
-public sealed class ActionSubFrame : FlashbackVideo, IActionSubFrameShape
+public sealed class ActionSubFrame : FlashbackVideo, IActionSubFrameShape, ITime
 {
     public const string LocalName = "actSubFrm";
     private bool usesPauseFrame;
@@ -121,7 +120,7 @@ public sealed class ActionSubFrame : FlashbackVideo, IActionSubFrameShape
         return new ActionSubFrameTimeLayerContext(timeLayerContexts);
     }
 
-    public override ExportUse ExportUse => ExportUse.Mobile;
+    public override ExportUse ExportUse => ExportUse.None;
 
     protected override Type LayerType => typeof(ActionSubFrameLayer);
 
@@ -154,7 +153,7 @@ public sealed class ActionSubFrame : FlashbackVideo, IActionSubFrameShape
 
     public override string DisplayName => shapeName;
 
-    public override MouseCursorVisibility MouseCursorVisibility => ShowMouse ? MouseCursorVisibility.Capture: MouseCursorVisibility.None;
+    public override MouseCursorVisibility MouseCursorVisibility => ShowMouse ? MouseCursorVisibility.Show: MouseCursorVisibility.Hide;
 
     /// <summary>
     /// On an action slide, publishing also needs the slide's ShowAnimation setting; on other slides
@@ -295,11 +294,11 @@ public sealed class ActionSubFrame : FlashbackVideo, IActionSubFrameShape
         if (((ITime)this).CanShow)
         {
             timeLine.AddAction(0, PlayerUtils.GetShowAction(key));
-            timeLine.AddAction(0, new bwActMediaPause(key, eValueType.Movie));
+            timeLine.AddAction(0, new bwActMediaPause(key, eValueType.str));
         }
 
-        if (Play == PlayMovie.PlayOnce)
-            timeLine.AddAction(TimeLayerContext.StartTime, new bwActMediaPlay(key, eValueType.Movie));
+        if (Play == PlayMovie.Automatically)
+            timeLine.AddAction(TimeLayerContext.StartTime, new bwActMediaPlay(key, eValueType.str));
     }
 
     #endregion
@@ -342,7 +341,7 @@ public sealed class ActionSubFrame : FlashbackVideo, IActionSubFrameShape
             }
 
             SetThumbnail(slideBackground);
-            ThumbnailType = ThumbnailType.FromAsset;
+            ThumbnailType = ThumbnailType.Internal;
         }
     }
 
@@ -354,11 +353,10 @@ public sealed class ActionSubFrame : FlashbackVideo, IActionSubFrameShape
 
     private sealed class ActionSubFrameVideoPublishArgs : VideoPublishArgs
     {
-        public override string GetFlvToMp4EncodingString(string input, string output, ExportVideoFormat exportFormat,
-            byte targetVideoQuality, ushort targetAudioBitRate, Size size, MediaContainer mediaContainer)
+        public override string GetFlvToMp4EncodingString(string input, string output, int crf, int bitrate, Size size)
         {
-            // Encodes with the mask size; the quality, bitrate and size arguments are ignored.
-            return FLVConversion.GetEncodingString(input, output, MaskSize, exportFormat, mediaContainer);
+            // Encodes the recording to MP4 with the mask size; the quality, bitrate and size arguments are ignored.
+            return FLVConversion.GetEncodingString(input, output, MaskSize, ExportVideoFormat.H264MP4, MediaInfoReader.ReadMediaInfo(input));
         }
 
         internal ActionSubFrameVideoPublishArgs(IVideoAsset videoAsset, IActionSubFrameShape videoShape,

@@ -42,11 +42,11 @@ internal sealed class DisabledVideoControlBarChecker(ILogger logger) : IAccessib
         // flagged.
         return new AccessibilityIssue(
             shortName: ShortName,
-            severity: IssueSeverity.Suggestion,
+            severity: IssueSeverity.Message,
             description: Zaldaren.Design.Properties.Resources.A11yIssueDisabledVideoControlBarDescription,
-            detail: Zaldaren.Design.Properties.Resources.A11yIssueDisabledVideoControlBarExplanation,
-            code: IssueCode.VideoWithNoControlBar,
-            conditionMet: video.IsWebObject || video.ShowControls,
+            details: Zaldaren.Design.Properties.Resources.A11yIssueDisabledVideoControlBarExplanation,
+            code: IssueCode.A11yIssueDisabledVideoControlBar,
+            passed: video.IsWebObject || video.ShowControls,
             item);
     }
 }
