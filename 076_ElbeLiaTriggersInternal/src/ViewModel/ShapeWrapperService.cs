@@ -20,6 +20,8 @@ using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Undo;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using static Zaldaren.Design.Shape.Messages;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {
@@ -219,7 +221,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 				if (IsIllustratedCharacterShape)
 				{
 					ICharacterShapeStateNames stateNames =
-						new CharacterShapeFactory().CreateStateNames(CharacterType.Illustrated);
+						((ICharacterShapeFactory)new CharacterShapeFactory()).CreateStateNames(CharacterType.Illustrated);
 					characterStateCategory = stateNames.Names.Item1;
 					IEnumerable<IShapeStateName> characterStates = stateNames.Names.Item2;
 					characterStateNames.AddRange(characterStates.Select(shapeStateName => shapeStateName.Name));

@@ -8,6 +8,7 @@ using Zaldaren.Timeline.Interfaces.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using static Zaldaren.Design.Slides.Messages;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {
@@ -30,7 +31,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 		{
 			this.shapeWrapperService = shapeWrapperService;
 			this.shapeLookupFactory = shapeLookupFactory;
-			this.clearSubscription = messageDispatcher.GetObservable<ProjectFileBase<IProject>.Messages.Disposing>()
+			this.clearSubscription = messageDispatcher.GetObservable<ProjectFileBase<Zaldaren.Design.IProject>.Messages.Disposing>()
 				.Subscribe(_ => cache.Clear());
 			this.removeSlideSubscription = messageDispatcher.GetObservable<Removed>()
 				.Subscribe(message => cache.Remove(message.Slide.Guid));

@@ -13,6 +13,11 @@ using System.Reactive.Subjects;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using Zaldaren.Enums;
+using static Zaldaren.Design.Shape.Messages;
+using static Zaldaren.Design.SlideBase.Messages;
+using static Zaldaren.Design.Triggers.Variables.Messages;
+using static Zaldaren.Globalization.Translation.Messages;
+using static Zaldaren.Design.BackgroundAudio.BackgroundPlaylists.Messages;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

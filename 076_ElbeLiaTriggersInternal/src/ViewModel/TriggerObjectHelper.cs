@@ -36,7 +36,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         /// <summary>
         /// On a layer, the layer's own shapes come first, followed by the shapes of its root slide.
         /// </summary>
-        public static IEnumerable<IShape> GetShapesIncludingRoot(ITrigger trigger) =>
+        public static IEnumerable<IShape> GetShapesIncludingRoot(this ITrigger trigger) =>
         	trigger.Slide.IsLayer ? trigger.Slide.Shapes.Concat(trigger.Slide.RootSlide.Shapes) : trigger.Slide.Shapes;
 
 		/// <summary>

@@ -117,7 +117,7 @@ internal sealed partial class HotKeyEditor
     {
         // Scans every key except None, because a single key still held means the chord is not
         // finished.
-        return EnumHelper.GetValues<Input.Key>()
+        return Zaldaren.EnumHelper.GetValues<Input.Key>()
             .Except([Input.Key.None])
             .Any(Input.Keyboard.IsKeyDown);
     }

@@ -52,7 +52,7 @@ internal abstract class MediaBlockBase(
                     this.IsSelected(shape),
                     this.CreateUnitChangeAction(this.TriggerUnit, shape),
                     shape.Guid))
-                .OrderBy(option => option.DisplayName, new Zaldaren.NaturalStringComparer()));
+                .OrderBy(option => option.DisplayName, new Zaldaren.Design.Triggers.NaturalStringComparer()));
 
         options.AddRange(
             this.PotentialShapes
@@ -63,7 +63,7 @@ internal abstract class MediaBlockBase(
                     this.IsSelected(shape),
                     this.CreateUnitChangeAction(this.TriggerUnit, shape),
                     shape.Guid))
-                .OrderBy(option => option.DisplayName, new Zaldaren.NaturalStringComparer()));
+                .OrderBy(option => option.DisplayName, new Zaldaren.Design.Triggers.NaturalStringComparer()));
 
         // Creation entries go after the existing shapes so imported or recorded media does not
         // push them down the list.

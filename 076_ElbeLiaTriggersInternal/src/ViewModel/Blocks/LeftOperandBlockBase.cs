@@ -223,7 +223,7 @@ internal abstract class LeftOperandBlockBase : ComboBoxBlock, ICategorizedOption
         // order of the enum decides the fallback.
         if (!TriggerObjectHelper.OperatorValidForVariableComparison(Condition.Operator, variable))
         {
-            Condition.Operator = EnumHelper.GetValues<Operators>().First(op => TriggerObjectHelper.OperatorValidForVariableComparison(op, variable));
+            Condition.Operator = Zaldaren.EnumHelper.GetValues<Operators>().First(op => TriggerObjectHelper.OperatorValidForVariableComparison(op, variable));
         }
         // The condition must be in the list before the right operand is checked against the new
         // variable's type.

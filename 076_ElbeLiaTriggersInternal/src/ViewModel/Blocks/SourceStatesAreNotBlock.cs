@@ -26,7 +26,7 @@ internal sealed class SourceStatesAreNotBlock : ComboBoxBlock
 
     protected override IEnumerable<ITriggerOption> GetOptions()
     {
-        return EnumHelper.GetValues<TriggerWizardAreNot>().Select(CreateTriggerOption).Cast<ITriggerOption>().ToList();
+        return Zaldaren.EnumHelper.GetValues<TriggerWizardAreNot>().Select(CreateTriggerOption).Cast<ITriggerOption>().ToList();
     }
 
     private TriggerOption CreateTriggerOption(TriggerWizardAreNot areNot)

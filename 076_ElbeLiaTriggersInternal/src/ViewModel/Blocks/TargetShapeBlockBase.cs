@@ -32,7 +32,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
                 // slides can be told apart; the list is sorted by display name in natural order.
                 var result = Trigger.ActionTargetShapes
                 .Select(CreateHighlightShapeTriggerOption)
-                .OrderBy(options => options.DisplayName, new Zaldaren.NaturalStringComparer());
+                .OrderBy(options => options.DisplayName, new Zaldaren.Design.Triggers.NaturalStringComparer());
                 return result;
             }
         }

@@ -47,7 +47,7 @@ internal static class ObjectComponentFactory
 
         // Key press and variable change come before the shape lookup, so these events never
         // resolve a shape and never carry one.
-        if (trigger.OnStringEvent == nameof(trigger.OnKeyPress))
+        if (trigger.OnStringEvent == Zaldaren.Design.Triggers.TriggerEvents.OnKeyPress)
         {
             var eventKey = trigger.OnKeyPressData.ToString();
             var keyPress = new ObjectComponent(
@@ -61,7 +61,7 @@ internal static class ObjectComponentFactory
             return keyPress;
         }
 
-        if (trigger.OnStringEvent == nameof(trigger.OnVariableValueChange))
+        if (trigger.OnStringEvent == Zaldaren.Design.Triggers.TriggerEvents.OnVariableValueChange)
         {
             var variableName = trigger.GetVariableName(trigger.VariableChangeGuid);
             // The variable name is captured once here, so the sort key does not follow a later

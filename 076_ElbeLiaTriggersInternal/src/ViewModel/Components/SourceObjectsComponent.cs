@@ -19,9 +19,9 @@ internal sealed class SourceObjectsComponent : TriggerObjectsComponent
     {
         switch (trigger.OnStringEvent)
         {
-            case nameof(trigger.OnClicksOutSide):
+            case Zaldaren.Design.Triggers.TriggerEvents.OnClicksOutSide:
                 return CreateSourceObjects(trigger, trigger.ClickOutSideObjectGuids);
-            case nameof(trigger.OnStateChange):
+            case Zaldaren.Design.Triggers.TriggerEvents.OnStateChange:
                 return CreateSourceObjects(trigger, trigger.StatesObjectsGuids);
         }
 
@@ -37,7 +37,7 @@ internal sealed class SourceObjectsComponent : TriggerObjectsComponent
         // comparison of the shape name, so for example "Shape 2" sorts before "Shape 10".
         var sourceObjects = objectGuids.Where(objectGuid => trigger.FindShape(objectGuid) != null)
                                        .Select(objectGuid => ObjectComponentFactory.CreateSource(trigger, objectGuid))
-                                       .OrderBy(sourceObject => sourceObject.Shape?.DisplayName ?? string.Empty, new Zaldaren.NaturalStringComparer());
+                                       .OrderBy(sourceObject => sourceObject.Shape?.DisplayName ?? string.Empty, new Zaldaren.Design.Triggers.NaturalStringComparer());
         return sourceObjects;
     }
 }

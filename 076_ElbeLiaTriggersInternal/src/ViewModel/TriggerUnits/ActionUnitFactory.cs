@@ -17,7 +17,7 @@ internal sealed class ActionUnitFactory(TriggerUnit<(Zaldaren.Design.Triggers.Ac
     {
         // Print Slide is ignored unless the unified player feature is available, and the trigger
         // keeps its current action.
-        if (tuple.Item1 == Zaldaren.Design.Triggers.Action.PrintSlide && !MainFormBase.Current.CanUseUnifiedOnlyFeature(ProjectProvider.Current, UnifiedPlayerOnlyFeatures.PrintSlideTrigger))
+        if (tuple.Item1 == Zaldaren.Design.Triggers.Action.PrintSlide && !UnifiedPlayerOnlyFeatures.CanUseUnifiedOnlyFeature(MainFormBase.Current, ProjectProvider.Current, UnifiedPlayerOnlyFeatures.PrintSlideTrigger))
         {
             return;
         }

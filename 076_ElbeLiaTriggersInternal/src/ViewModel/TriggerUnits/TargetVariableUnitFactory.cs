@@ -44,7 +44,7 @@ internal sealed class TargetVariableUnitFactory(
         }
 
         // Based on new variables data type reset the operator to the first one that is valid.
-        trigger.VariableOperator = EnumHelper.GetValues<Operators>()
+        trigger.VariableOperator = Zaldaren.EnumHelper.GetValues<Operators>()
                                               .Where(op => TriggerObjectHelper.OperatorValidForVariableAssignment(op, value))
                                               .OrderByDescending(var => var.Equals(trigger.VariableOperator))
                                               .First();
