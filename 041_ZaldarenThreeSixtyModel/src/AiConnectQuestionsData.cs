@@ -9,13 +9,10 @@ namespace Zaldaren.ThreeSixty.Model
     /// </summary>
     [MessagePackObject]
     [Newtonsoft.Json.JsonObject]
-    public class AiConnectQuestionsData
+    public class AiConnectQuestionsData : AiConnectDataBase
     {
         [JsonProperty("supplementalPrompt"), Key("SupplementalPrompt")]
         public string SupplementalPrompt { get; set; }
-
-        [JsonProperty("inputs"), Key("Inputs")]
-        public AiConnectInput[] Inputs { get; set; }
 
         [JsonProperty("metadata"), Key("Metadata")]
         public AiConnectMetadata Metadata { get; set; }

@@ -9,7 +9,7 @@ namespace Zaldaren.ThreeSixty.Model
     /// </summary>
     [MessagePackObject]
     [Newtonsoft.Json.JsonObject]
-    public class AiConnectSummaryData
+    public class AiConnectSummaryData : AiConnectDataBase
     {
         [JsonProperty("supplementalPrompt"), Key("SupplementalPrompt")]
         public string SupplementalPrompt { get; set; }
@@ -19,9 +19,6 @@ namespace Zaldaren.ThreeSixty.Model
 
         [JsonProperty("afterSummaryText"), Key("AfterSummaryText")]
         public string AfterSummaryText { get; set; }
-
-        [JsonProperty("inputs"), Key("Inputs")]
-        public AiConnectInput[] Inputs { get; set; }
 
         [JsonProperty("metadata"), Key("Metadata")]
         public AiConnectMetadata Metadata { get; set; }

@@ -5,9 +5,9 @@ using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Collections;
-using Zaldaren.Design.Project.Messages;
+using static Zaldaren.Design.Project.Messages;
 using Zaldaren.Design.Shapes.AiAvatars;
-using Zaldaren.Design.SlideBase.Messages;
+using static Zaldaren.Design.SlideBase.Messages;
 using Zaldaren.Undo.UndoMessages;
 
 namespace ElbeLia.Ai.Avatars;

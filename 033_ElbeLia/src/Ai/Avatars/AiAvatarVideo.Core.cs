@@ -184,7 +184,7 @@ internal sealed class AiAvatarFeedbackDialogController
 
     private bool isScrollCheckPending;
     private DrawingPoint initialScrollPosition;
-    private Design.Stage subscribedStage;
+    private Zaldaren.Design.Stage subscribedStage;
     private Drawing.Imaging.Layers subscribedLayers;
 
     private readonly IAiAvatarShape anchorShape;
@@ -284,7 +284,7 @@ internal sealed class AiAvatarFeedbackDialogController
         }
     }
 
-    private void OnShapeMove(object sender, Design.ShapeMoveEventArgs e)
+    private void OnShapeMove(object sender, Zaldaren.Design.ShapeMoveEventArgs e)
     {
         if (IsAnchorShapeAffected(e))
         {
@@ -339,7 +339,7 @@ internal sealed class AiAvatarFeedbackDialogController
 
     // --- Helpers ---
 
-    private bool IsAnchorShapeAffected(Design.ShapeMoveEventArgs e)
+    private bool IsAnchorShapeAffected(Zaldaren.Design.ShapeMoveEventArgs e)
     {
         if (anchorShape is null || e.Shapes is null) return false;
 

@@ -16,7 +16,7 @@ using ElbeLia.AI.Analytics;
 using ElbeLia.Ai.Unwatermark;
 using ElbeLia.AssetLibrary.Browsing;
 using ElbeLia.Commands;
-using ElbeLia.Story;
+using static ElbeLia.Story;
 using Zaldaren.ThreeSixty.Model.AssetUnwatermark;
 using Zaldaren.ThreeSixty.Model.ModelAi;
 using Zaldaren.Timeline;

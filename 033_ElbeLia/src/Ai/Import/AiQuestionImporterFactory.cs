@@ -10,7 +10,7 @@ static class AiQuestionImporterFactory
     public static AiQuestionImporter GetQuestionImporter(
         ThreeSixty.Model.AiConnectQuestionsResponseOutputData questionData, 
         AiImportContext context, 
-        Design.ISlide editedSlide)
+        Zaldaren.Design.ISlide editedSlide)
     {
         AiQuestionImporter importer = questionData.Type switch
         {

@@ -6,7 +6,7 @@ using Zaldaren.BackgroundJobs;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Project.Messages;
+using static Zaldaren.Design.Project.Messages;
 using Zaldaren.Model;
 using ElbeLia.Ai.Avatars;
 using Zaldaren.ThreeSixty.Model;

@@ -4,7 +4,6 @@ using ElbeLia.Ai;
 using ElbeLia.Ai.Audio;
 using ElbeLia.Ai.Audio.ViewModel;
 using Zaldaren;
-using System.Collections.ObjectModel;
 using Zaldaren.Collections.ObjectModel;
 using Zaldaren.Design.Ai.Audio;
 using Zaldaren.Design.Ai;

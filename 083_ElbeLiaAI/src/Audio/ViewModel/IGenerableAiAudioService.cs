@@ -1,5 +1,4 @@
 using Zaldaren;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Data;
 using Zaldaren.Collections.ObjectModel;

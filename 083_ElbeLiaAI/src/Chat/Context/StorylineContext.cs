@@ -10,7 +10,7 @@ using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Utils;
 using Zaldaren.Design;
 using Zaldaren.Design.UI;
-using Zaldaren.Design.Views;
+using static Zaldaren.Design.Views;
 using Zaldaren.Model;
 using Zaldaren.Timeline;
 using Zaldaren.Windows.Forms;

@@ -7,6 +7,7 @@ using ElbeLia.AI.Chat.Context.Args;
 using ElbeLia.AI.Chat.ProjectModel.Triggers;
 using ElbeLia.Shapes;
 using ElbeLia.Slides;
+using Schema = ElbeLia.AI.Chat.ProjectModel;
 
 namespace ElbeLia.AI.Chat.ProjectModel;
 

@@ -140,7 +140,7 @@ internal static class SlideNavigationLinker
         return feedback.Select(trigger => trigger.Data).Where(data => IsRetargetableJump(data.Action, data.ActionSubType)).Select(Jump.From).FirstOrDefault();
     }
 
-    internal static bool IsRetargetableJump(Design.Triggers.Action action, Zaldaren.Enums.ActionSubType subType) => action switch
+    internal static bool IsRetargetableJump(Zaldaren.Design.Triggers.Action action, Zaldaren.Enums.ActionSubType subType) => action switch
     {
         Design.Triggers.Action.GoToSlide                   => subType == Zaldaren.Enums.ActionSubType.Slide,
         Design.Triggers.Action.GoToScene                   => subType is Zaldaren.Enums.ActionSubType.Slide
@@ -165,7 +165,7 @@ internal static class SlideNavigationLinker
 
     private static bool IsQuestion(ISlide slide) => slide is IStorylineSlideBase { HasInteraction: true };
 
-    private static bool IsNextSlideJump(Design.Triggers.Action action, Zaldaren.Enums.ActionSubType subType) =>
+    private static bool IsNextSlideJump(Zaldaren.Design.Triggers.Action action, Zaldaren.Enums.ActionSubType subType) =>
         action == Design.Triggers.Action.GoToSlide && subType == Zaldaren.Enums.ActionSubType.NextSlide;
 
     private static void Retarget(ITriggerBase trigger, Jump jump, IUndoGroup? undo)
@@ -186,7 +186,7 @@ internal static class SlideNavigationLinker
 
     // Where a jump is sent.  SlideGuid and SceneGuid are both kept, so retargeting writes whichever
     // the author had set.
-    private sealed record Jump(Design.Triggers.Action Action, Zaldaren.Enums.ActionSubType SubType, Guid SlideGuid, Guid SceneGuid)
+    private sealed record Jump(Zaldaren.Design.Triggers.Action Action, Zaldaren.Enums.ActionSubType SubType, Guid SlideGuid, Guid SceneGuid)
     {
         /// <summary>
         /// Empty GUIDs are written on purpose: a next-slide jump has no target, and Retarget copies

@@ -8,7 +8,7 @@ using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
 using ElbeLia.AI.Chat.Tools;
 using Zaldaren.Design;
-using ElbeLia.Story;
+using static ElbeLia.Story;
 
 namespace ElbeLia.AI.Chat.ProjectModel;
 

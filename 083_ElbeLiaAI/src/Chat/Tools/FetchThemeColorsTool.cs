@@ -12,7 +12,6 @@ using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools.Args;
 using ElbeLia.AI.Chat.Tools.ToolResults;
-using ElbeLia.AI.Chat.Tools.Transcation;
 using Zaldaren.Undo;
 using ColorConverter = Zaldaren.Drawing.ColorConverter;
 

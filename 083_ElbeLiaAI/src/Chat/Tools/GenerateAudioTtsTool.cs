@@ -9,7 +9,6 @@ using Zaldaren.Design.UI.Ribbon;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.Tools.Args;
 using ElbeLia.AI.Chat.Tools.ToolResults;
-using ElbeLia.AI.Chat.Tools.Transcation;
 using Zaldaren.Undo;
 using ElbeLia.AI.Chat.ProjectModel;
 

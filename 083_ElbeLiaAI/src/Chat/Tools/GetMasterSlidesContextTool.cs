@@ -3,7 +3,6 @@ using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.Context;
 using ElbeLia.AI.Chat.Tools.Args;
 using ElbeLia.AI.Chat.Tools.ToolResults;
-using ElbeLia.AI.Chat.Tools.Transcation;
 using Zaldaren.Undo;
 
 namespace ElbeLia.AI.Chat.Tools;

@@ -1,14 +1,13 @@
 using System.ComponentModel;
 using System.Linq;
 using Zaldaren.Design;
-using Zaldaren.Design.Theme;
+using static Zaldaren.Design.Theme;
 using Zaldaren.Enums;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.Context.OutputModels;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools.Args;
 using ElbeLia.AI.Chat.Tools.ToolResults;
-using ElbeLia.AI.Chat.Tools.Transcation;
 using Zaldaren.Undo;
 
 namespace ElbeLia.AI.Chat.Tools;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai.Captions;
-using Zaldaren.Design.Scene;
+using static Zaldaren.Design.Scene;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.UI;
 using Zaldaren.Enums;
@@ -24,7 +24,7 @@ using Design = Zaldaren.Design;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Design.Shapes;
+using Zaldaren.Design.Shapes;
 
 /// <summary>
 /// Gets the transcription of the audio or video on the current slide or layer.

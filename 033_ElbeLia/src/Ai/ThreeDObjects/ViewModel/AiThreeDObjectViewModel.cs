@@ -11,6 +11,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using ICommand = System.Windows.Input.ICommand;
 using Zaldaren.Collections.ObjectModel;
 using Zaldaren.Configuration;
 using Zaldaren.Configuration.Subscriptions;

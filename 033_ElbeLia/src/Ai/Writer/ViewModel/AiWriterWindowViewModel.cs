@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using ICommand = System.Windows.Input.ICommand;
 using Zaldaren.Configuration;
 using Zaldaren.Diagnostics;
 using Zaldaren.Design;

@@ -1,5 +1,4 @@
 using ElbeLia.Ai.Audio;
-using System.Collections.ObjectModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -21,7 +21,7 @@ internal sealed class ElseActionUpdateModel
 {
     /// <inheritdoc cref="TriggerUpdateModel.Action" />
     [Description("The Action when the else branch executes (same supported actions as the then-action). Required when creating an else action.")]
-    public Design.Triggers.Action? Action { get; init; }
+    public Zaldaren.Design.Triggers.Action? Action { get; init; }
 
     /// <inheritdoc cref="TriggerUpdateModel.TargetId" />
     [Description("The exact id of the else-action target from context, if any. Same target rules as the then-action for the chosen action.")]
@@ -187,7 +187,7 @@ internal sealed class ElseActionUpdateModel
     /// otherwise swap without a compile error.
     /// </summary>
     private readonly record struct ActionFields(
-        Design.Triggers.Action? Action,
+        Zaldaren.Design.Triggers.Action? Action,
         string? TargetId,
         string? MotionPathId,
         bool? LightBoxShowNavigation,

@@ -4,7 +4,7 @@ using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
-using ElbeLia.Story;
+using static ElbeLia.Story;
 using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.ProjectModel.Triggers;

@@ -1,7 +1,7 @@
 using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
-using ElbeLia.Story;
+using static ElbeLia.Story;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
 

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows;
 using System.Windows.Forms;
-using Zaldaren.Runtime.InteropServices.user32;
+using static Zaldaren.Runtime.InteropServices.user32;
 using ElbeLia.AI.Chat.UI.View;
 using Zaldaren.Win32;
 using System;

@@ -8,7 +8,7 @@ using Design = Zaldaren.Design;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.Json.Schema;
-using Design.Triggers;
+using Zaldaren.Design.Triggers;
 using ProjectModel;
 
 /// <summary>

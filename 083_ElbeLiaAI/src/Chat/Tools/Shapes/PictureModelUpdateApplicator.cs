@@ -229,7 +229,7 @@ internal static class PictureModelUpdateApplicator
     /// need a side or point count, so they use dedicated creators; every other type goes through
     /// the generic Create.
     /// </summary>
-    private static Design.Shapes.IShapeRenderer? MapPictureShape(KnownPictureShape knownPictureShape, Design.IShape shape)
+    private static Zaldaren.Design.Shapes.IShapeRenderer? MapPictureShape(KnownPictureShape knownPictureShape, Zaldaren.Design.IShape shape)
     {
         if (!PictureShapeRendererTypes.TryGetValue(knownPictureShape, out var rendererType))
         {
@@ -257,7 +257,7 @@ internal static class PictureModelUpdateApplicator
 
     // The supported set of picture shapes.
     // Any KnownPictureShape value not listed here is treated as not supported (caller receives null).
-    private static readonly IReadOnlyDictionary<KnownPictureShape, Design.ShapeRendererType> PictureShapeRendererTypes =
+    private static readonly IReadOnlyDictionary<KnownPictureShape, Zaldaren.Design.ShapeRendererType> PictureShapeRendererTypes =
         new Dictionary<KnownPictureShape, Design.ShapeRendererType>
         {
             [KnownPictureShape.RoundedRectangle] = Design.ShapeRendererType.RoundedRectangleShape,

@@ -119,7 +119,7 @@ internal sealed class JavascriptTriggerActiveBlockCoordinator : IDisposable
         }
     }
 
-    private void ProjectFile_TriggerAdded(object sender, Design.Triggers.ITriggerBase addedTrigger)
+    private void ProjectFile_TriggerAdded(object sender, Zaldaren.Design.Triggers.ITriggerBase addedTrigger)
     {
         // A trigger already in the history keeps its recorded block. Only untracked triggers get
         // their first matching block activated.
@@ -143,7 +143,7 @@ internal sealed class JavascriptTriggerActiveBlockCoordinator : IDisposable
         ActivateBlock(block, addedTrigger.Guid, undoGroup);
     }
 
-    private void ProjectFile_TriggerRemoved(object sender, Design.Triggers.ITriggerBase removedTrigger)
+    private void ProjectFile_TriggerRemoved(object sender, Zaldaren.Design.Triggers.ITriggerBase removedTrigger)
     {
         // Only triggers with a recorded active block are handled.
         if (removedTrigger == null || !blockViewHistory.ContainsTrigger(removedTrigger.Guid))

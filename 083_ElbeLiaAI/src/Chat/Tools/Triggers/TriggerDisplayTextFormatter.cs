@@ -21,7 +21,7 @@ internal static class TriggerDisplayTextFormatter
     /// <param name="includeLayerName">True when slide triggers should include the layer name.</param>
     /// <returns>Short title text, or <c>null</c> when no text can be resolved.</returns>
     internal static string GetShortTitle(
-        Design.Triggers.ITriggerBase trigger,
+        Zaldaren.Design.Triggers.ITriggerBase trigger,
         bool isConditionOnly = false,
         bool includeLayerName = true)
     {

@@ -4,7 +4,7 @@ using Design = Zaldaren.Design;
 
 using System.Diagnostics.CodeAnalysis;
 using ElbeLia.AI.Chat.Tools.ToolResults;
-using Design.Triggers;
+using Zaldaren.Design.Triggers;
 
 /// <summary>
 /// Plain data carrier. Callers set every property and none is validated here.

@@ -1,4 +1,3 @@
-using System.Collections.ObjectModel;
 using System;
 using Zaldaren.Collections.ObjectModel;
 using ElbeLia.AI.Chat.ContentGeneration;

@@ -1,4 +1,3 @@
-using System.Collections.ObjectModel;
 using System;
 using System.Drawing;
 using Zaldaren.Collections.ObjectModel;
