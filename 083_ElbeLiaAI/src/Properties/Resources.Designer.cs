@@ -1440,9 +1440,39 @@ namespace ElbeLia.AI.Properties {
             }
         }
         
+        internal static string JavaScriptTriggerCopyToolTip {
+            get {
+                return ResourceManager.GetString("JavaScriptTriggerCopyToolTip", resourceCulture);
+            }
+        }
+        
         internal static string JavaScriptTriggerCreatedMarkdownFormatString {
             get {
                 return ResourceManager.GetString("JavaScriptTriggerCreatedMarkdownFormatString", resourceCulture);
+            }
+        }
+        
+        internal static string JavaScriptTriggerEditButtonText {
+            get {
+                return ResourceManager.GetString("JavaScriptTriggerEditButtonText", resourceCulture);
+            }
+        }
+        
+        internal static string JavaScriptTriggerPreviewButtonText {
+            get {
+                return ResourceManager.GetString("JavaScriptTriggerPreviewButtonText", resourceCulture);
+            }
+        }
+        
+        internal static string JavaScriptTriggerRestoreButtonText {
+            get {
+                return ResourceManager.GetString("JavaScriptTriggerRestoreButtonText", resourceCulture);
+            }
+        }
+        
+        internal static string JavaScriptTriggerRestoreButtonToolTip {
+            get {
+                return ResourceManager.GetString("JavaScriptTriggerRestoreButtonToolTip", resourceCulture);
             }
         }
         

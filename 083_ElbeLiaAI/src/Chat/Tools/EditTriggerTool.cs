@@ -101,7 +101,7 @@ internal class EditTriggerTool : JqSlideToolBase<EditTriggerArgs, IReadOnlyList<
             results);
     }
 
-    protected override (IReadOnlyList<TriggerUpdateModel>? Parsed, IToolResult? ErrorResult) ParseJqQueryRoot(JsonElement? jqQueryRoot)
+    protected override (IReadOnlyList<TriggerUpdateModel>? Parsed, IToolResult? Error) ParseJqQueryRoot(JsonElement? jqQueryRoot)
     {
         // Only a top-level JSON array is accepted; any other output shape yields the error result
         // with this message instead of a parsed list.

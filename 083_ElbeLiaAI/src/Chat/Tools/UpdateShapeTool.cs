@@ -288,7 +288,7 @@ def sl_set_transparency($shape; $pct; $mode):
     /// currentSlide, groups and ungroups. Any other kind, or no result, parses to nothing and is
     /// not a failure.
     /// </summary>
-    protected override (UpdateShapeJqParsedResult? Parsed, IToolResult? Failure) ParseJqQueryRoot(
+    protected override (UpdateShapeJqParsedResult? Parsed, IToolResult? Error) ParseJqQueryRoot(
         JsonElement? jqQueryRoot)
     {
         if (jqQueryRoot is null)

@@ -1,5 +1,6 @@
 using Zaldaren.Design.Ai.Audio;
 using ElbeLia.AI.Analytics;
+using ElbeLia.Ai.AiAnalytics;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Utility;
 using Zaldaren.Wpf;

@@ -3,6 +3,7 @@ using Zaldaren.Design.Ai;
 using Zaldaren.Design.Ai.Audio;
 using Zaldaren.Design.Ai.Speech;
 using ElbeLia.AI.Analytics;
+using ElbeLia.Ai.AiAnalytics;
 using ElbeLia.AI.Properties;
 using ElbeLia.AI.Utils;
 using ElbeLia.Audio.ViewModel;

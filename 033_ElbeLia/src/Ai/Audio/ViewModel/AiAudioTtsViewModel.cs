@@ -8,6 +8,7 @@ using Zaldaren.Design.Localization.Properties;
 using static Zaldaren.Instances;
 using Zaldaren.Model;
 using ElbeLia.AI.Analytics;
+using ElbeLia.Ai.AiAnalytics;
 using ElbeLia.Ai.Audio.Voices;
 using ElbeLia.Ai.Models;
 using ElbeLia.AI.Properties;

@@ -43,7 +43,7 @@ internal class AiAudioVoicesViewModel : AiAudioService
 
     private int numberOfColumns;
 
-    public override ElbeLia.AI.Analytics.InteractionSetData InteractionSetData => new ElbeLia.AI.Analytics.InteractionSetData
+    public override ElbeLia.Ai.AiAnalytics.InteractionSetData InteractionSetData => new ElbeLia.AI.Analytics.InteractionSetData
     {
         Id = this.analyticsReporter.InteractionSetId,
         WorkflowKey = null,

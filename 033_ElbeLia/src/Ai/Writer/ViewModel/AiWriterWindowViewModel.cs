@@ -14,6 +14,7 @@ using static Zaldaren.Instances;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
 using ElbeLia.AI.Analytics;
+using ElbeLia.Ai.AiAnalytics;
 using ElbeLia.Ai.Writer.TextConversion;
 using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;

@@ -26,7 +26,7 @@ internal static class TriageTesterSettings
     ///     Returns the file names of the suites the user last checked, or null when nothing has been saved yet
     ///     (callers should default every suite to checked in that case).
     /// </summary>
-    public static IReadOnlySet<string>? ReadSelectedSuiteFileNames()
+    public static ISet<string>? ReadSelectedSuiteFileNames()
     {
         // A missing or non-string value means nothing was saved; an empty string instead yields an
         // empty set, meaning the user cleared every suite.

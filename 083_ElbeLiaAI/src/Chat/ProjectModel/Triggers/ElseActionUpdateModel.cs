@@ -6,7 +6,6 @@ using Zaldaren.Enums;
 using ElbeLia.AI.Chat.Tools;
 using ElbeLia.AI.Chat.Tools.SchemaCustomizers;
 using ElbeLia.AI.Chat.Tools.Triggers.Args;
-using ElbeLia.AI.Chat.ProjectModel.Shapes;
 
 #pragma warning disable SKEXP0001
 

@@ -6,7 +6,6 @@ using Zaldaren.Collections;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
-using ElbeLia.AI.Helpers;
 using Autofac;
 
 namespace ElbeLia.AI.Chat.ProjectModel.Triggers;

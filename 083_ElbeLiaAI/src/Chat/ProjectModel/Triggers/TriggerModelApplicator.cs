@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
-using ElbeLia.AI.Helpers;
 
 namespace ElbeLia.AI.Chat.ProjectModel.Triggers;
 

@@ -305,7 +305,7 @@ internal sealed class FindReferencesTool(
 
     internal static IReadOnlyList<FindReferencesMatch> KeepRelevantPlaces(
         IReadOnlyList<FindReferencesMatch> matches,
-        IReadOnlySet<string> relevantPlaceIds)
+        ISet<string> relevantPlaceIds)
     {
         var placesWithTopicMatches = matches
             .Where(match => !match.IsRelated && match.Reference.Location is not null)

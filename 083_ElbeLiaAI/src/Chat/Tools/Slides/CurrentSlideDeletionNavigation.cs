@@ -12,7 +12,7 @@ internal static class CurrentSlideDeletionNavigation
     /// Returns true only when a replacement slide was selected; excluded ids are slides being
     /// removed in the same operation.
     /// </summary>
-    public static bool NavigateAwayFromCurrentSlide(IStorylineContext storylineContext, ISlide slideBeingDeleted, IReadOnlySet<string> excludingSlideIds = null)
+    public static bool NavigateAwayFromCurrentSlide(IStorylineContext storylineContext, ISlide slideBeingDeleted, ISet<string> excludingSlideIds = null)
     {
         if (storylineContext.CurrentSlide != slideBeingDeleted)
         {
@@ -43,7 +43,7 @@ internal static class CurrentSlideDeletionNavigation
         }
     }
 
-    private static ISlide GetAdjacentSlideAfterDeletion(ISlide slide, IReadOnlySet<string> excludingSlideIds = null)
+    private static ISlide GetAdjacentSlideAfterDeletion(ISlide slide, ISet<string> excludingSlideIds = null)
     {
         // The following slides are tried first, nearest first; then the preceding ones, nearest
         // first.
@@ -61,7 +61,7 @@ internal static class CurrentSlideDeletionNavigation
         return otherSlidesBefore.FirstOrDefault(candidate => !IsExcluded(candidate, excludingSlideIds));
     }
 
-    private static bool IsExcluded(ISlide candidate, IReadOnlySet<string> excludingSlideIds)
+    private static bool IsExcluded(ISlide candidate, ISet<string> excludingSlideIds)
     {
         return excludingSlideIds is not null && excludingSlideIds.Contains(candidate.UniqueKey);
     }

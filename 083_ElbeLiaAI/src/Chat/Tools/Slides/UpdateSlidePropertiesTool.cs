@@ -78,7 +78,7 @@ internal sealed class UpdateSlidePropertiesTool
         this.slidePropertiesHelper = slidePropertiesHelper;
     }
 
-    protected override Task<(IProject? project, IToolResult? failure)> ResolveContextAsync(
+    protected override Task<(IProject? Context, IToolResult? Error)> ResolveContextAsync(
         UpdateSlidePropertiesToolArgs args,
         CancellationToken cancellationToken)
     {
@@ -105,7 +105,7 @@ internal sealed class UpdateSlidePropertiesTool
         return JqQueryHeader + userQuery;
     }
 
-    protected override (IReadOnlyList<SlidePropertySelection>? parsed, IToolResult? failure) ParseJqQueryRoot(
+    protected override (IReadOnlyList<SlidePropertySelection>? Parsed, IToolResult? Error) ParseJqQueryRoot(
         JsonElement? jqQueryRoot)
     {
         (List<SlidePropertySelection> selections, IToolResult failure) =

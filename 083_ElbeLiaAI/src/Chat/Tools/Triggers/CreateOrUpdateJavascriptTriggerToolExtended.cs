@@ -52,7 +52,7 @@ internal sealed class CreateOrUpdateJavascriptTriggerToolExtended : SyncToolBase
     private readonly JavaScriptTriggerToolViewModelService streamingBlockService;
     private readonly ITriggerOperations triggerOperations;
     private bool InPreview => previewHelper.InPreview;
-    private static readonly HashSet<string> SupportedTriggerEvents = new(StringComparer.Ordinal)
+    internal static readonly HashSet<string> SupportedTriggerEvents = new(StringComparer.Ordinal)
     {
         TriggerEvents.OnStart,
         TriggerEvents.OnEnd,

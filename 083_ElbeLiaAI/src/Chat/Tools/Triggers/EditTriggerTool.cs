@@ -121,7 +121,7 @@ internal class EditTriggerTool : JqSlideToolBase<EditTriggerToolArgs, IReadOnlyL
             results);
     }
 
-    protected override (IReadOnlyList<TriggerUpdateModel> value, IToolResult errorResult) ParseJqQueryRoot(JsonElement? jqQueryRoot)
+    protected override (IReadOnlyList<TriggerUpdateModel>? Parsed, IToolResult? Error) ParseJqQueryRoot(JsonElement? jqQueryRoot)
     {
         var tuple = TryDeserializeJqQueryRootAsArray<TriggerUpdateModel>(
             jqQueryRoot,

@@ -13,14 +13,14 @@ namespace ElbeLia.AI.Chat.Tools.Triggers;
 internal sealed class JavascriptTriggerActiveBlockCoordinator : IDisposable
 {
     private readonly JavaScriptTriggerToolViewModelService streamingBlockService;
-    private readonly ProjectModel.ProjectModelHelper projectModelHelper;
+    private readonly ElbeLia.AI.Chat.ProjectModel.ProjectModelHelper projectModelHelper;
     private readonly IDisposable slideRemovedSubscription;
     private readonly JavascriptTriggerToolHistoryData blockViewHistory = new JavascriptTriggerToolHistoryData();
     private bool disposed;
 
     public JavascriptTriggerActiveBlockCoordinator(
         JavaScriptTriggerToolViewModelService streamingBlockService,
-        ProjectModel.ProjectModelHelper projectModelHelper)
+        ElbeLia.AI.Chat.ProjectModel.ProjectModelHelper projectModelHelper)
     {
         this.streamingBlockService = streamingBlockService;
         this.projectModelHelper = projectModelHelper;

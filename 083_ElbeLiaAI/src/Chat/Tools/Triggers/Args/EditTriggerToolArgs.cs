@@ -1,6 +1,5 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
-using ElbeLia.AI.Chat.Diffing;
 using ElbeLia.AI.Chat.Tools.Attributes;
 using System.ComponentModel;
 using System.Text.Json.Serialization;

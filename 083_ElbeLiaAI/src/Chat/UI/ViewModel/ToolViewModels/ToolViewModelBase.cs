@@ -16,11 +16,12 @@ internal abstract class ToolViewModelBase : NotifyPropertyChangedSource, IToolVi
 {
     private bool displayToolView = true;
     private bool undone;
+    private IUndoGroup? undoGroup;
 
     protected ToolViewModelBase(IStorylineContext storylineContext, IUndoGroup? undoGroup = null)
     {
         StorylineContext = storylineContext;
-        UndoGroup = undoGroup;
+        this.undoGroup = undoGroup;
         UndoCommand = new Command(Undo, () => UndoEnabled);
         Buttons.CollectionChanged += (_, _) => NotifyPropertyChanged(nameof(AreButtonsHidden));
         RightButtons.CollectionChanged += (_, _) => NotifyPropertyChanged(nameof(AreButtonsHidden));
@@ -28,7 +29,19 @@ internal abstract class ToolViewModelBase : NotifyPropertyChangedSource, IToolVi
 
     protected IStorylineContext StorylineContext { get; }
 
-    protected IUndoGroup? UndoGroup { get; }
+    /// <summary>
+    /// A card made while its tool still streams gets the undo group later, when the tool has run.
+    /// </summary>
+    protected IUndoGroup? UndoGroup
+    {
+        get => undoGroup;
+        set
+        {
+            undoGroup = value;
+            NotifyPropertyChanged(nameof(SupportsUndo));
+            NotifyPropertyChanged(nameof(UndoEnabled));
+        }
+    }
 
     public abstract string Title { get; }
 
