@@ -2,15 +2,14 @@ using System.CodeDom.Compiler;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Zaldaren.Design.Commands.Ribbon;
-using Zaldaren.Design.Scripting;
 using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Video;
 using Zaldaren.Model;
 using Zaldaren.Resources;
-using Zaldaren.Scripting;
 using Zaldaren.Threading;
 using Zaldaren.Video;
 using Zaldaren.Windows.Forms;
+using VideoImportSource = Zaldaren.Design.Video.VideoImportSource;
 
 namespace Zaldaren.Design.Commands
 {

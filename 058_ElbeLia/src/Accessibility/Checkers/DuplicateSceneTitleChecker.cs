@@ -41,7 +41,7 @@ internal sealed class DuplicateSceneTitleChecker : ICachingAccessibilityChecker
         // the lone scene is lifted.
         if (project.Scenes.Count <= 1)
         {
-            project.Scenes.FirstOrDefault()?.IssueData.UnsuppressIssue(IssueCode.EmbeddedTableOfContentsNotAccessible);
+            (project.Scenes.FirstOrDefault() as IIssueProvider)?.IssueData.UnsuppressIssue(IssueCode.A11yIssueDuplicateSceneTitle);
 
             return null;
         }
@@ -65,11 +65,11 @@ internal sealed class DuplicateSceneTitleChecker : ICachingAccessibilityChecker
 
         return new AccessibilityIssue(
             shortName: ShortName,
-            severity: IssueSeverity.Suggestion,
+            severity: IssueSeverity.Message,
             description: Zaldaren.Design.Properties.Resources.A11yIssueDuplicateSceneTitleDescription,
-            detail: Zaldaren.Design.Properties.Resources.A11yIssueDuplicateSceneTitleExplanation,
-            code: IssueCode.EmbeddedTableOfContentsNotAccessible,
-            conditionMet: !duplicateSceneTitle,
+            details: Zaldaren.Design.Properties.Resources.A11yIssueDuplicateSceneTitleExplanation,
+            code: IssueCode.A11yIssueDuplicateSceneTitle,
+            passed: !duplicateSceneTitle,
             item);
     }
 }

@@ -33,11 +33,11 @@ internal sealed class GetMissingCaptionsChecker(ILogger logger) : IAccessibility
         {
             return new AccessibilityIssue(
                 shortName: ShortName,
-                severity: IssueSeverity.Suggestion,
+                severity: IssueSeverity.Message,
                 description: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsDescription,
-                detail: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
-                code: IssueCode.ClosedCaptionsNotPresent,
-                conditionMet: video.GetClosedCaptionsAssetForDisplayLanguage().Item2,
+                details: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
+                code: IssueCode.A11yIssueMissingCaptions,
+                passed: video.GetClosedCaptionsAssetForDisplayLanguage().Item2,
                 item);
         }
 
@@ -46,11 +46,11 @@ internal sealed class GetMissingCaptionsChecker(ILogger logger) : IAccessibility
         {
             return new AccessibilityIssue(
                 shortName: ShortName,
-                severity: IssueSeverity.Suggestion,
+                severity: IssueSeverity.Message,
                 description: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsDescription,
-                detail: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
-                code: IssueCode.ClosedCaptionsNotPresent,
-                conditionMet: sound.GetClosedCaptionsAssetForDisplayLanguage().Item2,
+                details: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
+                code: IssueCode.A11yIssueMissingCaptions,
+                passed: sound.GetClosedCaptionsAssetForDisplayLanguage().Item2,
                 item);
         }
 
@@ -60,11 +60,11 @@ internal sealed class GetMissingCaptionsChecker(ILogger logger) : IAccessibility
             {
                 return new AccessibilityIssue(
                     shortName: ShortName,
-                    severity: IssueSeverity.Suggestion,
+                    severity: IssueSeverity.Message,
                     description: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsDescription,
-                    detail: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
-                    code: IssueCode.ClosedCaptionsNotPresent,
-                    conditionMet:
+                    details: Zaldaren.Design.Properties.Resources.A11yIssueMissingCaptionsExplanation,
+                    code: IssueCode.A11yIssueMissingCaptions,
+                    passed:
                         (!marker.HasAudio || marker.AudioClosedCaptionsGuid != Guid.Empty)
                         && (!marker.HasVideo || marker.VideoClosedCaptionsGuid != Guid.Empty),
                     item);
@@ -74,7 +74,7 @@ internal sealed class GetMissingCaptionsChecker(ILogger logger) : IAccessibility
             {
                 // With no media the marker cannot lack captions, so a suppression left from when
                 // it had media is lifted.
-                marker.IssueData.UnsuppressIssue(IssueCode.ClosedCaptionsNotPresent);
+                marker.IssueData.UnsuppressIssue(IssueCode.A11yIssueMissingCaptions);
             }
         }
 
