@@ -38,4 +38,9 @@ public static class ColorExtensions
     /// The colour as an HTML/CSS hex colour, "#RRGGBB" (alpha dropped).
     /// </summary>
     public static string ToHtml(this Color color) => color.GetColorString(ColorFormat.Hex);
+
+    /// <summary>
+    /// The colour fully opaque (its alpha set to 255), as a swatch draws it.
+    /// </summary>
+    public static Color ToOpaqueColor(this Color color) => Color.FromArgb(255, color);
 }

@@ -35,7 +35,7 @@ public class ChangePictureFromFileCommand : ChangePictureCommand
             Multiselect = false
         };
 
-        if (Dialog.ShowDialog(dialog, null) != DialogResult.OK)
+        if (Dialog.ShowDialog(dialog, (IWin32Window)null) != DialogResult.OK)
         {
             return Task.FromResult<ReplacementImageInfo?>(null);
         }

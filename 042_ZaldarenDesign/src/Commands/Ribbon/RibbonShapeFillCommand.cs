@@ -65,7 +65,7 @@ public class RibbonShapeFillCommand : RibbonShapeBaseCommand, IRibbonPopupComman
             // The command is disabled when fill support is mixed across the selection or any dummy
             // shape is selected.
             Enabled = ProjectProvider.CurrentSlideBase != null && FormatterContext.ShapesToFormat.Count > 0
-                                                               && FormatterContext.SupportsEffect(VisualEffect.Fill) != BoolState.Mixed
+                                                               && FormatterContext.SupportsEffect(VisualEffect.Fill) != BoolState.Indeterminate
                                                                && !FormatterContext.ShapesToFormat.OfType<IDummyShape>().Any();
 
             if (Enabled)

@@ -42,7 +42,7 @@ public class RibbonSymbolCommand : BaseCommand
     {
         Visible = true;
         Enabled = SlideView is not null &&
-                  (ProjectProvider.View == ZaldarenView.Edit) &&
+                  (View == ZaldarenView.Edit) &&
                   FormatterContext.TextEditor == SlideView.InplaceEditor;
     }
 

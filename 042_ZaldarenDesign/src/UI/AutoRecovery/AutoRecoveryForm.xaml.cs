@@ -9,6 +9,7 @@ using System.Windows.Interop;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Design.Properties;
+using Window = System.Windows.Window;
 
 namespace Zaldaren.Design.UI.AutoRecovery
 {

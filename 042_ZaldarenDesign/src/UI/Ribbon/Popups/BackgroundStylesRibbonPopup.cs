@@ -40,7 +40,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
             this.Items.Add(gallery);
             gallery.ViewportSize = new Size(322, 188);
             this.ResizableGallery = gallery;
-            this.ResizeType = PopupResizeType.Both;
+            this.ResizeType = PopupResizeType.BothDirections;
 
             this.contextmenu = new RibbonMenu { Stretch = false };
             RibbonMenuItem menuItem = new RibbonMenuItem(Zaldaren.Resources.Properties.Resources.ApplyToAllSlides);

@@ -173,7 +173,7 @@ public sealed class GradientGalleryButton : WF.RibbonGalleryButton
     /// Reports this preset with its resolved colours to the popup before the base selection
     /// handling.
     /// </summary>
-    protected override bool OnSelected(WF.ActivateEventArgs e)
+    protected override bool OnSelected(Zaldaren.Ribbon.ActivateEventArgs e)
     {
         this.popup.NotifyGradientSelected(this.Type, this.Angle, this.Color1, this.Color2, this.Color3);
         return base.OnSelected(e);

@@ -43,7 +43,7 @@ public class LayoutRibbonPopup : RibbonPopup
         this.Items.Add(this.gallery);
         this.gallery.ViewportSize = new Size(325, 478);
         this.ResizableGallery = this.gallery;
-        this.ResizeType = PopupResizeType.Both;
+        this.ResizeType = PopupResizeType.BothDirections;
 
         if (!this.HasResetButton)
         {

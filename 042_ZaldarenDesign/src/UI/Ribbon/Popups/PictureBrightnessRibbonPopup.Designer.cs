@@ -21,7 +21,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
 			this.menu.Items.Add(new RibbonMenuItem(Command.GetCommand("RibbonPictureCorrectionOptions"), "", false));
 			this.Items.Add(this.menu);
 		    this.ResizableGallery = this.gallery;
-		    this.ResizeType = PopupResizeType.Both;
+		    this.ResizeType = PopupResizeType.BothDirections;
 		}
 	}
 }

@@ -42,7 +42,7 @@ public sealed class RadioButtonFillRibbonPopup : ShapeFillRibbonPopup
     protected override ICommand GetEyeDropperCommandInstance() {
         return Zaldaren.Design.Commands.Command.GetCommand("EyeDropperRadioButtonFillColor");
     }
-    protected override Zaldaren.Drawing.ThemeColor GetCurrentColor() {
+    protected override Zaldaren.Design.ThemeColor GetCurrentColor() {
         return FormatterContext.RadioButtonFillColor;
     }
 

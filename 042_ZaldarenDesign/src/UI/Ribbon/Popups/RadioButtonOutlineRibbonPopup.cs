@@ -43,7 +43,7 @@ public sealed class RadioButtonOutlineRibbonPopup : ShapeOutlineRibbonPopup
         return Design.Commands.Command.GetCommand("EyeDropperRadioButtonOutlineColor");
     }
 
-    protected override Zaldaren.Drawing.ThemeColor GetCurrentColor()
+    protected override Zaldaren.Design.ThemeColor GetCurrentColor()
     {
         return FormatterContext.RadioButtonOutlineColor;
     }

@@ -84,7 +84,7 @@ public class                ShapeFillRibbonPopup : ColorRibbonPopup
                 this.gradientgallery = new RibbonPopupGallery();
                 this.GradientFillMenuItem.Items.Add(this.gradientgallery);
                 this.gradientgallery.ViewportSize = new System.Drawing.Size(222, 368);
-                var popup = ((WidgetBase)this.gradientgallery).ParentItem as Popup;
+                var popup = ((WidgetBase)this.gradientgallery).ParentItem as Zaldaren.Ribbon.Items.Menuing.Popup;
                 popup.BeforePopup += new BeforePopupEventHandler(this.gradient_BeforePopup);
                 popup.PopupAnimation = PopupAnimation.None;
                 popup.HideAnimation = PopupAnimation.None;
@@ -100,7 +100,7 @@ public class                ShapeFillRibbonPopup : ColorRibbonPopup
                 this.texturegallery = new RibbonPopupGallery();
                 this.TextureFillMenuItem.Items.Add(this.texturegallery);
                 this.texturegallery.ViewportSize = new System.Drawing.Size(354, 532);
-                var popup = ((WidgetBase)this.texturegallery).ParentItem as Popup;
+                var popup = ((WidgetBase)this.texturegallery).ParentItem as Zaldaren.Ribbon.Items.Menuing.Popup;
                 popup.BeforePopup += new BeforePopupEventHandler(this.texture_BeforePopup);
                 popup.PopupAnimation = PopupAnimation.None;
                 popup.HideAnimation = PopupAnimation.None;

@@ -31,7 +31,7 @@ public sealed class ShapesRibbonPopup : RibbonPopup, IRibbonGalleryPopup
         gallery = new RibbonPopupGallery();
         Items.Add(gallery);
         ResizableGallery = gallery;
-        ResizeType = PopupResizeType.Both;
+        ResizeType = PopupResizeType.BothDirections;
 
         if (Action == ShapeButtonAction.Insert)
         {

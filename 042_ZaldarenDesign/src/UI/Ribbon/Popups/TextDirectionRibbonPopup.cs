@@ -25,7 +25,7 @@ public sealed class TextDirectionRibbonPopup : RibbonPopup
         var optionsMenu = new RibbonMenu();
         optionsMenu.Items.Add(new RibbonMenuItem(Command.GetCommand("RibbonTextDirectionOptions"), "", false));
         Items.Add(optionsMenu);
-        ResizeType = PopupResizeType.Both;
+        ResizeType = PopupResizeType.BothDirections;
     }
     public RibbonMenu Menu => menu;
     /// <summary>

@@ -124,7 +124,7 @@ public sealed class ThemeColorsRibbonPopup : RibbonPopup
         menu.Items.Add(new RibbonMenuItem(Command.GetCommand("RibbonNewThemeColors"), "", false));
         Items.Add(menu);
         ResizableGallery = gallery;
-        ResizeType = PopupResizeType.Both;
+        ResizeType = PopupResizeType.BothDirections;
     }
     public RibbonPopupGallery Gallery => gallery;
     public RibbonMenu Menu => menu;
