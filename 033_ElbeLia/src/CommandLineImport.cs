@@ -1,16 +1,12 @@
-using Zaldaren.AssetLibrary;
-using Zaldaren.ContentLibrary.Services;
 using Zaldaren.Design;
-using Zaldaren.Design.Images;
 using static Zaldaren.Design.Rules;
 using Zaldaren.Diagnostics;
-using Zaldaren.Extensions;
-using Zaldaren.ImageLibrary.ViewModel;
 using ElbeLia.Import.PowerPoint;
 using Zaldaren.Text;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Windows.Forms;
+using Zaldaren;
 // ReSharper disable StringLiteralTypo
 
 namespace ElbeLia

@@ -1,7 +1,6 @@
 using Zaldaren.Design.Commands;
 using Zaldaren.Ribbon;
 
-using Zaldaren.Windows.Forms.Config;
 using Zaldaren.Windows.Forms.Ribbon;
 
 namespace ElbeLia.Commands
@@ -27,7 +26,7 @@ namespace ElbeLia.Commands
 
         public RibbonMenu Menu => this.menu;
 
-        protected override void OnBeforePopup( BeforePopupEventArgs e )
+        protected internal override void OnBeforePopup( BeforePopupEventArgs e )
         {
             base.OnBeforePopup( e );
 

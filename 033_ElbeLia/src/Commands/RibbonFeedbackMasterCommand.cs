@@ -5,7 +5,6 @@ using ElbeLia.Shared;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
-using Zaldaren.Design.Slides;
 
 namespace ElbeLia.Commands
 {
@@ -19,7 +18,7 @@ namespace ElbeLia.Commands
 
 		internal RibbonFeedbackMasterCommand()
 		{
-			Events = ProjectEvent.SlideView | ProjectEvent.SlideSelected | ProjectEvent.ShapesSelected;
+			Events = ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.ShapeSelectionChanged;
 			Image = SR.GetSharedImage(SharedImages.FeedbackMaster16);
 
 			Enabled = true;

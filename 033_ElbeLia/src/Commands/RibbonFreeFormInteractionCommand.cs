@@ -6,10 +6,6 @@ using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
-using Zaldaren.Design.Core;
-using Zaldaren.Design.Core.Core;
-using Zaldaren.Design.Interactions;
-using Zaldaren.Design.Scene.UI;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI;
@@ -17,17 +13,12 @@ using Zaldaren.Enums;
 using Zaldaren.History;
 using Zaldaren.Model.Text;
 using Zaldaren.Resources;
-using ElbeLia.Commands.InteractionExtensions;
-using ElbeLia.Constants;
 using ElbeLia.Controls;
-using ElbeLia.Interactions;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Shared;
 using ElbeLia.Slides;
 using ElbeLia.Triggers;
-using Zaldaren.Timeline.CommonModel;
-using Zaldaren.Timeline.DataContainer;
 using Zaldaren.Windows.Forms;
 using Applicability = ElbeLia.Shapes.Interactions.Applicability;
 
@@ -42,7 +33,7 @@ namespace ElbeLia.Commands
 		protected RibbonFreeFormInteractionCommand()
 		{
 			Image = SR.GetSharedImage(SharedImages.Base72);
-			Events = ProjectEvent.ViewChanged | ProjectEvent.SlideChanged | ProjectEvent.SelectedShapesChanged | ProjectEvent.ProjectLoaded | ProjectEvent.SelectedSubSlideChanged;
+			Events = ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged;
             QuickAccessKey = "F";
 		}
 

@@ -1,6 +1,5 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Formatting;
 using Zaldaren.Enums;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Resources;
@@ -68,7 +67,7 @@ public sealed class RibbonMarkerAnimationCommand :
 	internal RibbonMarkerAnimationCommand()
 	{
 		Image = StockResources.GetSharedImage(StockImages.Finish16);
-		Events = ProjectEvent.StackChanged | ProjectEvent.ShapeSelectionChanged | (ProjectEvent)64;
+		Events = ProjectEvent.HistoryChanged | ProjectEvent.ShapeSelectionChanged | (ProjectEvent)64;
 		Visible = true;
 		Enabled = false;
 		QuickAccessKey = "S";

@@ -1,14 +1,12 @@
 using System;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Formatting;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Enums;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms.Commands;
 using ElbeLia.Design.UI.Ribbon;
-using Zaldaren.ThreeSixty.Design.UI.Ribbon;
 
 namespace ElbeLia.Commands;
 
@@ -61,7 +59,7 @@ public sealed class RibbonMarkerAudioOnlyCommand : Zaldaren.Design.Commands.Base
 		Visible = true;
 		Checked = false;
 
-		Events = ProjectEvent.StackChanged | ProjectEvent.ShapeSelectionChanged;
+		Events = ProjectEvent.HistoryChanged | ProjectEvent.ShapeSelectionChanged;
 		QuickAccessKey = "S";
 	}
 }

@@ -13,7 +13,7 @@ namespace ElbeLia.Commands
 
 		protected RibbonQBCutCommand()
 		{
-			Events |= ProjectEvent.GotFocus;
+			Events |= ProjectEvent.None;
 			Enabled = false;
 			QuickAccessKey = "X";
 		}
@@ -22,7 +22,7 @@ namespace ElbeLia.Commands
 
 		#region Properties & Methods
 
-		public override string Text => Storyline.Properties.Resources.Cut;
+		public override string Text => ElbeLia.Properties.Resources.Cut;
 
 		protected override void OnExecute(params object[] values)
 		{

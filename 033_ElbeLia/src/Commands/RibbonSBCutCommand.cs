@@ -6,12 +6,12 @@ namespace ElbeLia.Commands
     {
         private RibbonSBCutCommand()
         {
-            Events |= Design.Commands.ProjectEvent.GotFocus;
+            Events |= Design.Commands.ProjectEvent.None;
             Enabled = false;
             QuickAccessKey = "X";
         }
 
-        public override string Text => Storyline.Properties.Resources.Cut;
+        public override string Text => ElbeLia.Properties.Resources.Cut;
 
         /// <summary>
         /// The values are not passed on, so the base gets an empty array.

@@ -1,17 +1,17 @@
 namespace ElbeLia.Commands.TabCommands;
 
-using Design.Commands;
-using Design.Commands.Ribbon;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 
 /// <summary>
 /// Hides the Animations tab in the question bank view, on top of the base visibility rule.
 /// </summary>
-public sealed class RibbonTabAnimationsCommand : Design.Commands.Ribbon.RibbonTabAnimationsCommand
+public sealed class RibbonTabAnimationsCommand : Zaldaren.Design.Commands.Ribbon.RibbonTabAnimationsCommand
 {
     public RibbonTabAnimationsCommand()
     {
         // Replaces the base event mask so visibility is rechecked only on slide activation.
-        Events = ProjectEvent.SlideActivated;
+        Events = ProjectEvent.CurrentSlideChanged;
     }
 
     protected override void OnUpdate()

@@ -12,7 +12,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands
         protected RibbonPopupGallery gallery;
         private bool _galleryPopulated;
         
-        protected Design.ThreeSixtyDegreeMedia.ThreeSixtyDegreeMediaEditor Editor =>
+        protected Zaldaren.Design.ThreeSixtyDegreeMedia.ThreeSixtyDegreeMediaEditor Editor =>
             Design.Commands.BaseCommand.SlideView?.ThreeSixtyDegreeMediaEditor;
 
         internal ThreeSixtyDegreeMediaRibbonGalleryPopup()
@@ -25,7 +25,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands
             ResizeType = PopupResizeType.Horizontal;
         }
 
-        protected override void OnBeforePopup(BeforePopupEventArgs e)
+        protected internal override void OnBeforePopup(BeforePopupEventArgs e)
         {
             base.OnBeforePopup(e);
             // Population runs before the popup shows, so items are present on first display.

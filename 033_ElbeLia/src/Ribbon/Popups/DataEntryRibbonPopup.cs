@@ -2,9 +2,9 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using ElbeLia.Commands;
 using Zaldaren.Ribbon.Items;
-using ElbeLia.Design.XmlObjectModel;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
+using Zaldaren.Ribbon;
 
 namespace ElbeLia.Ribbon.Popups
 {
@@ -25,7 +25,7 @@ namespace ElbeLia.Ribbon.Popups
 
       public RibbonMenu Menu => menu;
 
-      protected override void OnBeforePopup(BeforePopupEventArgs e)
+      protected internal override void OnBeforePopup(BeforePopupEventArgs e)
       {
          base.OnBeforePopup(e);
          PopulateMenu();

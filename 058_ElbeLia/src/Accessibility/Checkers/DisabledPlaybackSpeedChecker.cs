@@ -31,9 +31,9 @@ internal sealed class DisabledPlaybackSpeedChecker : IAccessibilityChecker
             shortName: ShortName,
             severity: IssueSeverity.Warning,
             description: Zaldaren.Design.Properties.Resources.A11yIssueDisabledPlaybackSpeedDescription,
-            detail: Zaldaren.Design.Properties.Resources.A11yIssueDisabledPlaybackSpeedExplanation,
-            code: IssueCode.DisabledPlaybackSpeedControl,
-            conditionMet: project.PlayerData.ShowPlaybackSpeedControl,
+            details: Zaldaren.Design.Properties.Resources.A11yIssueDisabledPlaybackSpeedExplanation,
+            code: IssueCode.A11yIssueDisabledPlaybackSpeed,
+            passed: project.PlayerData.ShowPlaybackSpeedControl,
             item);
     }
 }
