@@ -262,7 +262,7 @@ namespace ElbeLia.Triggers.Internal
             {
                 // The saved state wraps this object, so restoring it calls back into Restore
                 // above.
-                return HistoryState.FromIHistoryData(this);
+                return HistoryState.FromISerializable(this);
             }
 
             public void Restore(IHistoryState state)

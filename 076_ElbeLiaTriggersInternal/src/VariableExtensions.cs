@@ -1,5 +1,6 @@
 using Zaldaren.Design.Triggers;
 using ElbeLia.Triggers.Internal.ViewModel;
+using Enums = Zaldaren.Enums;
 
 namespace ElbeLia.Triggers.Internal;
 
@@ -9,5 +10,5 @@ static class VariableExtensions
 	/// True only for variables whose type is BuiltIn; every other variable type counts as not built
 	/// in.
 	/// </summary>
-	public static bool IsBuiltIn(this IVariableWrapper variable) => variable.VariableType == Enums.VariableType.BuiltIn;
+	public static bool IsBuiltIn(this IVariableWrapper variable) => variable.VariableType == Enums.VariableType.BuildIn;
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Wpf;
+using Enums = Zaldaren.Enums;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

@@ -1,4 +1,5 @@
 using System.Linq;
+using Enums = Zaldaren.Enums;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 

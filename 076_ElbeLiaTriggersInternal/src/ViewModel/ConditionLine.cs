@@ -88,7 +88,7 @@ internal class ConditionLine : IConditionLineItem
                     case TriggerConditionDataType.ShapeState:
                         return new LeftOperandShapeStateBlock(trigger, Condition);
                     case TriggerConditionDataType.VariableValue:
-                    case TriggerConditionDataType.VariableValue:
+                    case TriggerConditionDataType.VariableVariable:
                         return new LeftOperandVariableBlock(trigger, Condition);
                     case TriggerConditionDataType.WindowType:
                         return new LeftOperandWindowTypeBlock(trigger, Condition, parsedBlock.Item2);
@@ -99,7 +99,7 @@ internal class ConditionLine : IConditionLineItem
                 }
                 
             case BlockType.ComparisonType:
-                return new ComparisonTypeBlock(trigger, parsedBlock.Item2, condition: Condition);
+                return new ComparisonTypeBlock(trigger, parsedBlock.Item2, conditionItem: Condition);
             case BlockType.Condition:
                 return new ConditionalOperatorBlock(trigger, Condition,  parsedBlock.Item2);
             case BlockType.RightOperand:
@@ -127,8 +127,7 @@ internal class ConditionLine : IConditionLineItem
         switch (Condition.TriggerConditionDataType)
         {
             case TriggerConditionDataType.ShapeState:
-            case TriggerConditionDataType.VariableValue:
-            case TriggerConditionDataType.ShapeState:
+            case TriggerConditionDataType.VariableVariable:
                 return new RightOperandComboBlock(trigger, Condition);
             case TriggerConditionDataType.VariableValue:
 
@@ -140,9 +139,6 @@ internal class ConditionLine : IConditionLineItem
 
                 switch (variable.VariableDataType)
                 {
-                    case VariableDataType.List:
-                        return new RightOperandComboBlock(trigger, Condition);
-
                     case VariableDataType.String:
                         return new RightOperandTextBlock(trigger, Condition);
 

@@ -48,7 +48,7 @@ internal sealed class EditingCoordinator
                 this.current = value;
                 // States are updated before PreviousBlock changes, so the old block stops editing
                 // first.
-                this.UpdateStates();
+                UpdateStates();
 
                 if (this.current is not null)
                 {
@@ -139,10 +139,10 @@ internal sealed class EditingCoordinator
         this.Update();
 
         // Navigation waits until Loaded priority so the rebuilt lines are laid out before a block
-        // is picked; Stay clears the current block first.
+        // is picked; None clears the current block first.
         Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Loaded, () =>
         {
-            if (navigationDirection == NavigationDirection.Stay)
+            if (navigationDirection == NavigationDirection.None)
             {
                 this.Current = null;
             }
@@ -159,7 +159,7 @@ internal sealed class EditingCoordinator
     private void Update()
     {
         this.currentWizardLines.UpdateSection(this.LastEditedIndex.LineIndex, this.LastEditedIndex.BlockIndex);
-        this.RecoverFocus();
+        RecoverFocus();
 
         void RecoverFocus()
         {

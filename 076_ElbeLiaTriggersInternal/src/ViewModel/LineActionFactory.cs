@@ -101,7 +101,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                     // Reset to None, then commit; the coordinator getter may return null, and then
                     // nothing is committed.
                     trigger.XApiStatementType = XApiStatementType.Basic;
-                    GetEditingCoordinator.Invoke()?.Commit(NavigationDirection.None);
+                    GetEditingCoordinator.Invoke()?.Commit(View.NavigationDirection.None);
                 }),
                 Properties.Resources.RemoveAdvancedXApiStatement,
                 RemoveElseResourceKey);

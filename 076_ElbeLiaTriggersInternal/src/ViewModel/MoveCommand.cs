@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using MD = Zaldaren.Design;
+using Zaldaren;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {

@@ -341,7 +341,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             {
                 // The update scope is the outer one, so the rebuild runs after the undo group has
                 // closed and the index change is recorded.
-                using (IUndoGroup undoGroup = this.UndoManager.BeginUndoGrouping(Resources.TriggerOrderChange, null))
+                using (IUndoGroup undoGroup = this.UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.TriggerOrderChange, null))
                 {
                     // For legacy stuff, because of the wrapper move trigger
                     undoGroup.Add(triggerItem.Trigger.LegacyTrigger.ITrigger);

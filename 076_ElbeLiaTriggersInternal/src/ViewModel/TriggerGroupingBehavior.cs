@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 namespace ElbeLia.Triggers.Internal.ViewModel;
 
 internal sealed class TriggerGroupingBehavior : ITriggerModificationBehavior

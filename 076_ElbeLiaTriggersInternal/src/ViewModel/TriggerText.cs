@@ -23,5 +23,16 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             Options = options;
             Verb = verb;
         }
+
+        /// <summary>
+        /// The wizard lines given one by one, in the order the wizard shows them.
+        /// </summary>
+        public TriggerText(
+            string full,
+            ITriggerWizardLineText verb,
+            params ITriggerWizardLineText[] options)
+            : this(full, verb, (IEnumerable<ITriggerWizardLineText>)options)
+        {
+        }
     }
 }

@@ -12,6 +12,6 @@ internal sealed class TriggerUpdatedChangedRule : ITriggerChangedRule {
         // updated state.
         trigger.LegacyTrigger.ITrigger?.Change(true);
         ProjectFile.Current.NotifyTriggerAdded(trigger.LegacyTrigger);
-        ((ProjectFileBase<IProject>)ProjectFile.Current).MakeDirty(false);
+        ((ProjectFileBase<Zaldaren.Design.IProject>)ProjectFile.Current).MakeDirty(false);
     }
 }

@@ -123,7 +123,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         /// Recomputed on every read, converting the shared WPF header colour into a System.Drawing
         /// colour.
         /// </summary>
-        public static Color HeaderBackgroundColor => Wpf.ColorExtensions.ToSystemDrawingColor(Wpf.Colors.HeaderBackgroundColor);
+        public static Color HeaderBackgroundColor => Zaldaren.Wpf.DrawingColorExtensions.ToColor(Zaldaren.Wpf.Colors.HeaderBackgroundColor);
 
         public static Color SelectedHeaderBackgroundColor => Color.FromArgb(233, 246, 252);
 

@@ -59,7 +59,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 
             public IHistoryState Save()
             {
-                return History.HistoryState.FromIHistoryData(this);
+                return Zaldaren.History.HistoryState.FromISerializable(this);
             }
 
             public void Restore(IHistoryState state)

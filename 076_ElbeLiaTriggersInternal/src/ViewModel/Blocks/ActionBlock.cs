@@ -8,6 +8,7 @@ using Zaldaren.Design.Triggers;
 using Zaldaren;
 using Action = Zaldaren.Design.Triggers.Action;
 using Enums = Zaldaren.Enums;
+using Zaldaren.Text;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
 {

@@ -5,6 +5,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 
 using System.Collections.Generic;
 using Zaldaren.Design.Triggers;
+using ITrigger = ElbeLia.Triggers.Internal.ViewModel.ITrigger;
 
 /// <summary>
 /// Target shape block whose selection is the shape stored in the unit; Guid.Empty stands in for "no

@@ -11,6 +11,7 @@ using Zaldaren.Design.Triggers.UI;
 using Zaldaren.Enums;
 using Action = System.Action;
 using Boolean = Zaldaren.Design.Triggers.UI.Boolean;
+using ITrigger = ElbeLia.Triggers.Internal.ViewModel.ITrigger;
 
 /// <summary>
 /// Combo block for a condition's right operand, whose options depend on the condition's data type:
@@ -66,7 +67,7 @@ internal sealed class RightOperandComboBlock : ComboBoxBlock
                 }
 
                 break;
-            case TriggerConditionDataType.VariableValue:
+            case TriggerConditionDataType.VariableVariable:
 
                 // The left operand may be an ordinary or a special variable; both are searched.
                 var leftVariable = this.Trigger.GetVariable(this.condition.VariableGuid) ?? this.Trigger.GetSpecialVariable(this.condition.VariableGuid);
@@ -170,7 +171,7 @@ internal sealed class RightOperandComboBlock : ComboBoxBlock
                 // never reads as unassigned.
                 displayName = BooleanInfo.ToLocalizedString(this.condition.BoolValue == BooleanInfo.GetSaveAsString(Boolean.True));
                 break;
-            case TriggerConditionDataType.VariableValue:
+            case TriggerConditionDataType.VariableVariable:
                 displayName = ((IVariable?)this.Trigger.GetVariable(this.condition.Variable2Guid) ?? this.Trigger.GetSpecialVariable(this.condition.Variable2Guid))?.Name;
                 break;
 

@@ -55,7 +55,7 @@ internal static class SeekTimelineHelper {
     /// Order matters: the relative flag wins, then infinite RelativeTime marks end (+∞) or start
     /// (−∞), and only then the cue point versus time decision.
     /// </summary>
-    public static SeekTimeType GetTimeType(ITrigger trigger) {
+    public static SeekTimeType GetTimeType(this ITrigger trigger) {
         if (trigger.SeekTimelineData.UseRelativeTime) {
             return SeekTimeType.Relative;
         }

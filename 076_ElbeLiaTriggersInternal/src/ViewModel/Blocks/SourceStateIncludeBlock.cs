@@ -40,7 +40,7 @@ internal sealed class SourceStateIncludeBlock : ComboBoxBlock
         {
             TriggerWizardInclude.includeAll => Properties.All,
             TriggerWizardInclude.includeAnyOf => Properties.AtLeastOne,
-            TriggerWizardInclude.includeNoneOf => Properties.None,
+            TriggerWizardInclude.includeNoneOf => Zaldaren.Design.Properties.Resources.None,
             _ => throw new ArgumentOutOfRangeException()
         };
     }

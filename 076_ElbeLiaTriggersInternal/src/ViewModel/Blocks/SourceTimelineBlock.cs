@@ -42,7 +42,7 @@ internal sealed class SourceTimelineBlock : SourceObjectBlockBase
         return new ITriggerOption[]
         {
             new TriggerOption(Trigger.Slide.SelfReferenceOptionText,
-                Resources.Properties.Resources.Slide + " - " + Trigger.Slide.DisplayName,
+                Zaldaren.Resources.Properties.Resources.Slide + " - " + Trigger.Slide.DisplayName,
                 IsSelected(Trigger.Slide.Guid), CreateUnitChangeAction(triggerUnit, Trigger.Slide.Guid), manualTranslate: true)
         }.Concat(Trigger.EventSourceShapes.Select(shape =>
                 new HighlightShapeTriggerOption(shape.DisplayName,

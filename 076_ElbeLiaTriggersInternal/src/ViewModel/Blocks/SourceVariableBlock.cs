@@ -11,7 +11,7 @@ internal sealed class SourceVariableBlock : VariableBlockBase
     /// <summary>
     /// An assigned block whose variable cannot be read still falls back to the unassigned text.
     /// </summary>
-    public override string DisplayText => IsAssigned ? ((Zaldaren.Design.Triggers.IVariable)triggerUnit.GetCurrent(Trigger))?.Name ?? Properties.Unassigned : Properties.Unassigned;
+    public override string DisplayText => IsAssigned ? ((Zaldaren.Design.Triggers.IVariable)triggerUnit.GetCurrent(Trigger))?.Name ?? Zaldaren.Design.Properties.Resources.Unassigned : Zaldaren.Design.Properties.Resources.Unassigned;
     public override bool IsAssigned { get; }
 
     public SourceVariableBlock(ITrigger trigger, ITriggerUnit<IVariableWrapper> triggerUnit) : base(trigger, triggerUnit)

@@ -8,6 +8,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 using System.Collections.Generic;
 using Zaldaren.Design.Triggers;
 using Enums;
+using ITrigger = ElbeLia.Triggers.Internal.ViewModel.ITrigger;
 
 /// <summary>
 /// Combines the state operators with action choices in one drop-down, with the operators listed

@@ -3,6 +3,7 @@ using ElbeLia.Triggers.Internal.View;
 using ElbeLia.Triggers.Properties;
 using Zaldaren.Windows.Forms;
 using System.Collections.Generic;
+using Enums = Zaldaren.Enums;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

@@ -2,6 +2,7 @@ using Drawing = System.Drawing;
 using Enums = Zaldaren.Enums;
 using System.Collections.Generic;
 using System;
+using System.Linq;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 

@@ -12,6 +12,6 @@ internal sealed class EmphasizeActionTriggerTextFactory : ITriggerTextFactory
 		return new TriggerText(
 			TriggerTextProvider.AddElseToFullActionText(PanelResources.Emphasize, trigger.IsElseActionTrigger),
 			new ActionTriggerWizardLineText(WizardResources.EmphasizeAction, trigger.IsElseActionTrigger),
-			new ITriggerWizardLineText[] { new TriggerWizardLineText(WizardResources.TargetUsing, Zaldaren.Design.Properties.Resources.Object, ExampleText.Shape), new TriggerWizardLineText(WizardResources.EmphasisAnimation, Resources.Properties.Resources.EmphasisAnimationWizardTitle, ExampleText.Emphasis) });
+			new ITriggerWizardLineText[] { new TriggerWizardLineText(WizardResources.TargetUsing, Zaldaren.Design.Properties.Resources.Object, ExampleText.Shape), new TriggerWizardLineText(WizardResources.EmphasisAnimation, Zaldaren.Resources.Properties.Resources.EmphasisAnimationWizardTitle, ExampleText.Emphasis) });
 	}
 }

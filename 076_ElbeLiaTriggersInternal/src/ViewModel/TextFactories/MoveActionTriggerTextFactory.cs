@@ -12,6 +12,6 @@ internal sealed class MoveActionTriggerTextFactory : ITriggerTextFactory
 		return new TriggerText(
 			TriggerTextProvider.AddElseToFullActionText(PanelResources.Move, trigger.IsElseActionTrigger),
 			new ActionTriggerWizardLineText(WizardResources.MoveAction, trigger.IsElseActionTrigger),
-			new ITriggerWizardLineText[] { new TriggerWizardLineText(WizardResources.TargetAlong, Zaldaren.Design.Properties.Resources.Object, ExampleText.Shape), new TriggerWizardLineText(WizardResources.TargetPath, Resources.Properties.Resources.Path, ExampleText.Path) });
+			new ITriggerWizardLineText[] { new TriggerWizardLineText(WizardResources.TargetAlong, Zaldaren.Design.Properties.Resources.Object, ExampleText.Shape), new TriggerWizardLineText(WizardResources.TargetPath, Zaldaren.Resources.Properties.Resources.Path, ExampleText.Path) });
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using ElbeLia.Triggers.Properties;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.TextFactories;

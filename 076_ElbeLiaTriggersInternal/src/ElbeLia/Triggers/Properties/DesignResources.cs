@@ -128,5 +128,14 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("OperatorNotEqualIgnoreCase", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string None {
+            get {
+                return ResourceManager.GetString("None", resourceCulture);
+            }
+        }
     }
 }
