@@ -10,10 +10,11 @@ using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Resources;
 using ElbeLia.Properties;
 using Zaldaren.ThreeSixty.Model;
+using IAsset = Zaldaren.Design.IAsset;
 
 namespace ElbeLia.Commands;
 
-internal class ChangePictureFromMediaLibraryCommand : Design.Commands.ChangePictureFromMediaLibraryCommand
+internal class ChangePictureFromMediaLibraryCommand : Zaldaren.Design.Commands.ChangePictureFromMediaLibraryCommand
 {
     private IAssetLibraryPresenter assetLibraryPresenter;
 

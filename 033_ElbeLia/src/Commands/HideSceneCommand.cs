@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using ElbeLia.Commands.API;
 using ElbeLia.Properties;
 using ElbeLia.Shared;
 using static ElbeLia.Shared.SR;
@@ -23,7 +22,7 @@ public sealed class HideSceneCommand : BaseCommand
 		base.Image = GetSharedImage(SharedImages.RemoveWatermark);
 		// Scene and selection events trigger OnUpdate, so the checked state follows the selected
 		// scene.
-		base.Events = ProjectEvent.Scene | ProjectEvent.Selection;
+		base.Events = ProjectEvent.CurrentSceneChanged | ProjectEvent.ShapeSelectionChanged;
 		base.Enabled = false;
 		base.QuickAccessKey = "HS";
 	}

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Zaldaren.Design.Commands;
 
 using ElbeLia.Shared;
-using Zaldaren.Windows.Accessibility;
-using Zaldaren.Windows.Accessibility.ObjectModel;
 using Zaldaren.Windows.Forms;
 using Point = System.Drawing.Point;
 
@@ -20,7 +18,7 @@ namespace ElbeLia.Commands
       internal MoveQuestionsUpCommand()
       {
          // Re-evaluated when the project or the slide selection changes.
-         Events = ProjectEvent.ProjectChanged | ProjectEvent.SlideSelectionChanged;
+         Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged;
          
          Image = SR.GetSharedImage( "Quiz.up16.png" );
       }

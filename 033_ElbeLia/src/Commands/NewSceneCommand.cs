@@ -1,15 +1,11 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.SceneMatching;
 using Zaldaren.Design.UI;
-using Zaldaren.Documents;
 using static Zaldaren.Instances;
 using Zaldaren.Properties;
 using Zaldaren.Resources;
 using ElbeLia.Ribbon.Popups;
-using ElbeLia.SceneMatching;
 using ElbeLia.Design;
-using ElbeLia.Scenes;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
@@ -29,7 +25,7 @@ namespace ElbeLia.Commands
       {
          Shortcut = System.Windows.Forms.Shortcut.None;
          Image = StockResources.GetSharedImage( StockImages.Scene_24 );
-         Events = ProjectEvent.ProjectChanged | ProjectEvent.SceneChanged;
+         Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSceneChanged;
          Enabled = false;
          Visible = true;
          QuickAccessKey = "Sc";

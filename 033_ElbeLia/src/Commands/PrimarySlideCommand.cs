@@ -3,7 +3,6 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Resources;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Instances;
 using Resources = ElbeLia.Properties.Resources;
 
 namespace ElbeLia.Commands;
@@ -18,7 +17,7 @@ public sealed class PrimarySlideCommand : BaseCommand
         Enabled = false;
         Visible = true;
         Image = StockResources.GetSharedImage(StockImages.Empty);
-        Events = ProjectEvent.SlideSelected | ProjectEvent.ViewChanged;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.ViewChanged;
         QuickAccessKey = "PS";
     }
 

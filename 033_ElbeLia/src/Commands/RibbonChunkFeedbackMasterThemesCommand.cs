@@ -6,21 +6,11 @@ using Zaldaren.Enums;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Wpf;
-using Zaldaren.Controls;
 using ElbeLia.Controls;
-using Zaldaren.ThreeSixty.Model.Themes;
-using Zaldaren.Repository;
 using Zaldaren.Drawing;
-using Zaldaren.Design.Resources;
 using Zaldaren.Design.Shapes.Controls;
-using ElbeLia.Shapes.Controls.Quiz;
-using Zaldaren.ThreeSixty.Model.Shapes;
 using Zaldaren.Design;
 using ElbeLia.Design.UI.Ribbon;
-using ElbeLia.Design.Tools;
-using Zaldaren.Design.Media;
-using Zaldaren.Documents;
-using ElbeLia.Extensions;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Box = Zaldaren.Design.Shapes.Box;
@@ -53,7 +43,7 @@ namespace ElbeLia.Commands
 
         internal RibbonChunkFeedbackMasterThemesCommand()
         {
-            Events = ProjectEvent.SlideSelected;
+            Events = ProjectEvent.CurrentSlideChanged;
         }
 
         /// <summary>

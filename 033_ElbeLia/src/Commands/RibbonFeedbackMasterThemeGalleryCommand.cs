@@ -1,6 +1,5 @@
 using System;
 using Zaldaren.Design.Commands;
-using ElbeLia.Design.SlideStrip;
 using ElbeLia.Properties;
 using ElbeLia.Ribbon.Widgets;
 using Zaldaren.Windows.Forms;
@@ -48,7 +47,7 @@ namespace ElbeLia.Commands
 
 		internal RibbonFeedbackMasterThemeGalleryCommand()
 		{
-			Events = ProjectEvent.ViewLoaded | ProjectEvent.ProjectOpened;
+			Events = ProjectEvent.ViewChanged | ProjectEvent.CurrentProjectChanged;
 			QuickAccessKey = "H";
 		}
 

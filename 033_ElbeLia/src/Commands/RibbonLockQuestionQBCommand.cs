@@ -1,12 +1,9 @@
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Export;
-using Zaldaren.Design.Quiz;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Resources;
 using ElbeLia.Ribbon.Popups;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
-using Zaldaren.Workflow;
 using ElbeLia.UI.Quiz;
 
 namespace ElbeLia.Commands;
@@ -42,8 +39,8 @@ public sealed class RibbonLockQuestionQBCommand : LinkQuestionBaseCommand, IRibb
 
 	private RibbonLockQuestionQBCommand()
 	{
-		Events = Zaldaren.Design.Commands.ProjectEvent.ProjectChanged |
-				 Zaldaren.Design.Commands.ProjectEvent.StackChanged |
+		Events = Zaldaren.Design.Commands.ProjectEvent.CurrentProjectChanged |
+				 Zaldaren.Design.Commands.ProjectEvent.HistoryChanged |
 				 (Zaldaren.Design.Commands.ProjectEvent)64;
 
 		Image = StockResources.GetSharedImage("linked.png");

@@ -1,6 +1,5 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Serialization;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.UI.PlayerProperties;
 using Zaldaren.Resources;
@@ -19,7 +18,7 @@ public class RibbonPlayerPropertiesCommand : BaseCommand
 
     public RibbonPlayerPropertiesCommand()
     {
-        Events = ProjectEvent.OnProjectCreated;
+        Events = ProjectEvent.CurrentProjectChanged;
         Image = StockResources.GetSharedImage(StockImages.Player);
         QuickAccessKey = "PP";
     }

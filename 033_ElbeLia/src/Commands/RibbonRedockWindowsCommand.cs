@@ -13,7 +13,7 @@ namespace ElbeLia.Commands
         internal RibbonRedockWindowsCommand()
         {
             Image = ZaldarenResources.Redock;
-            Events |= ProjectEvent.StoryOpened;
+            Events |= ProjectEvent.CurrentProjectChanged;
             Enabled = true;
             Visible = true;
 
@@ -22,7 +22,7 @@ namespace ElbeLia.Commands
 
         #region Properties
 
-        public override string Text => Storyline.Properties.Resources.RedockAllNewLineWindows;
+        public override string Text => ElbeLia.Properties.Resources.RedockAllNewLineWindows;
 
         public override string ToolTipTitle => ZaldarenResources.RedockAllWindowsToolTip;
 

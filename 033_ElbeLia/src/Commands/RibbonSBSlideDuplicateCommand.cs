@@ -2,7 +2,6 @@ using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Resources;
-using Zaldaren.Scraps;
 using ElbeLia.Properties;
 using ElbeLia.Storyboard;
 
@@ -14,7 +13,7 @@ public sealed class RibbonSBSlideDuplicateCommand : BaseCommand
     /// <summary>The ribbon sb slide duplicate command.</summary>
     internal RibbonSBSlideDuplicateCommand()
     {
-        this.Events = ProjectEvent.ProjectOpen | ProjectEvent.ProjectClose;
+        this.Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentProjectChanged;
 
         this.Image = StockResources.GetSharedImage(StockImages.Duplicate);
     }

@@ -1,7 +1,6 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Resources;
-using Zaldaren.Scraps;
 using ElbeLia.Properties;
 using ElbeLia.Shared;
 
@@ -13,7 +12,7 @@ public sealed class RibbonSBSlidePrimaryCommand : BaseCommand
     /// <summary>The ribbon sb slide primary command.</summary>
     internal RibbonSBSlidePrimaryCommand()
     {
-        this.Events = ProjectEvent.ProjectOpen | ProjectEvent.ProjectClose;
+        this.Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentProjectChanged;
 
         this.Image = SR.GetSharedImage(SharedImages.StartScene);
     }

@@ -1,9 +1,9 @@
+using System.Linq;
 using System.Collections;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.TabOrder;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Resources;
-using Zaldaren.Timeline.Interfaces.Extensions;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Wpf;
 using static Zaldaren.Windows.Forms.Instances;

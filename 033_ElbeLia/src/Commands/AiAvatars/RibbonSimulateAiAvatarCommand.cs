@@ -2,10 +2,8 @@ using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai.Avatars;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.IO.FileSystem;
 using Zaldaren.Design.Shapes.AiAvatars;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.Design.Translation;
 using Zaldaren.Design.UI.Ribbon;
 using ElbeLia;
 using ElbeLia.Ai.Avatars;
@@ -39,7 +37,7 @@ sealed class RibbonSimulateAiAvatarCommand : BaseCommand
         this.forcedFailure = forcedFailure;
         // Refreshes state when slides, the selection or the open file change, since the selected
         // shape and insertion policy depend on them.
-        Events = ProjectEvent.SlideCountChanged | ProjectEvent.FormatterContextChanged | ProjectEvent.FileChanged;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentProjectChanged;
     }
 
     protected override void OnUpdate()

@@ -1,8 +1,6 @@
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
-using Zaldaren.Design.Images;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.UI.Helpers;
 using Zaldaren.Model;
 using Zaldaren.Resources;
 using ElbeLia.Commands.TabCommands;
@@ -32,7 +30,7 @@ namespace ElbeLia.Commands.FormViewCommands
             Image = StockResources.GetSharedImage(Zaldaren.Resources.StockImages.EditSoundFile); 
             // Re-evaluated when the selection or active slide changes, so visibility follows the
             // current question.
-            Events = ProjectEvent.SelectionChanged | ProjectEvent.ActiveSlideChanged;
+            Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentSlideChanged;
         }
 
         protected override void OnUpdate()

@@ -5,7 +5,6 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Resources;
 using ElbeLia.Commands.TabCommands;
 using ElbeLia.Properties;
-using Zaldaren.Windows.Forms.CommandBase;
 using System.Diagnostics.CodeAnalysis;
 
 /// <summary>
@@ -20,7 +19,7 @@ internal sealed class FormViewRemoveSoundCommand : BaseCommand
     public FormViewRemoveSoundCommand()
     {
         Image = StockResources.GetSharedImage(StockImages.Delete2_Alt2_16);
-        Events = ProjectEvent.Opened |
+        Events = ProjectEvent.CurrentProjectChanged |
                   ProjectEvent.ShapeSelectionChanged;
     }
 

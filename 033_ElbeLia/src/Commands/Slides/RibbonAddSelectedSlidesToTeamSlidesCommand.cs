@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
 using Configuration;
-using Design.Commands;
+using Zaldaren.Design.Commands;
 using Properties;
 using TeamSlides;
 
@@ -46,7 +46,7 @@ sealed class RibbonAddSelectedSlidesToTeamSlidesCommand : RibbonAddPartialProjec
 
     public RibbonAddSelectedSlidesToTeamSlidesCommand()
     {
-        Events |= ProjectEvent.CurrentSlideChanged | ProjectEvent.SceneSelectionChanged | ProjectEvent.SlideActivated;
+        Events |= ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSceneChanged | ProjectEvent.CurrentSlideChanged;
     }
 
     protected override IDictionary<string, object> CreateBeginAnalyticsProperties()

@@ -3,7 +3,6 @@ using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.CommandBase;
 
 namespace ElbeLia.Ribbon.Popups
 {
@@ -11,7 +10,7 @@ namespace ElbeLia.Ribbon.Popups
     {
         public LinkQuestionAboveCommand()
         {
-            Events = ProjectEvent.InteractionSelected | ProjectEvent.SelectedIntGroupChanged | ProjectEvent.Unlocked;
+            Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.ShapeSelectionChanged | ProjectEvent.HistoryChanged;
 
             Image = SR.GetSharedImage("Quiz.linkup16.png");
         }

@@ -48,9 +48,9 @@ internal sealed class GetCaptionsNeedApprovalChecker(ILogger logger) : IAccessib
                 shortName: ShortName,
                 severity: IssueSeverity.Warning,
                 description: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalDescription,
-                detail: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
-                code: IssueCode.CaptionsAi_NeedsApproval,
-                conditionMet: generationData is null || !generationData.NeedsApproval,
+                details: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
+                code: IssueCode.A11yIssueCaptionsNeedApproval,
+                passed: generationData is null || !generationData.NeedsApproval,
                 item);
         }
 
@@ -63,9 +63,9 @@ internal sealed class GetCaptionsNeedApprovalChecker(ILogger logger) : IAccessib
                 shortName: ShortName,
                 severity: IssueSeverity.Warning,
                 description: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalDescription,
-                detail: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
-                code: IssueCode.CaptionsAi_NeedsApproval,
-                conditionMet: generationData is null || !generationData.NeedsApproval,
+                details: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
+                code: IssueCode.A11yIssueCaptionsNeedApproval,
+                passed: generationData is null || !generationData.NeedsApproval,
                 item);
         }
 
@@ -89,9 +89,9 @@ internal sealed class GetCaptionsNeedApprovalChecker(ILogger logger) : IAccessib
                     shortName: ShortName,
                     severity: IssueSeverity.Warning,
                     description: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalDescription,
-                    detail: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
-                    code: IssueCode.CaptionsAi_NeedsApproval,
-                    conditionMet: generationData is null || !generationData.NeedsApproval,
+                    details: Zaldaren.Design.Properties.Resources.A11yIssueCaptionsNeedApprovalExplanation,
+                    code: IssueCode.A11yIssueCaptionsNeedApproval,
+                    passed: generationData is null || !generationData.NeedsApproval,
                     item);
             }
         }

@@ -9,6 +9,7 @@ using ElbeLia.Commands.TabCommands;
 using ElbeLia.Properties;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Triggers;
+using ElbeLia.Shared;
 
 namespace ElbeLia.Commands.Slides.ResultSlides
 {
@@ -21,15 +22,15 @@ namespace ElbeLia.Commands.Slides.ResultSlides
         {
             Image = Shared.SR.GetSharedImage(Shared.SharedImages.QuestionListView32Color_3);
             QuickAccessKey = "V";
-            Events = ProjectEvent.SelectedChanged |
-                     ProjectEvent.SelectedSlidesChanged;
+            Events = ProjectEvent.ShapeSelectionChanged |
+                     ProjectEvent.CurrentSlideChanged;
         }
 
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.ReviewButton))]
-        public override string Text => Storyline.Properties.Resources.ReviewButton;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.ReviewButton))]
+        public override string Text => ElbeLia.Properties.Resources.ReviewButton;
 
-        [Resource(typeof(Storyline.Properties.Resources), nameof(Storyline.Properties.Resources.ReviewButtonToolTip))]
-        public override string ToolTipTitle => Storyline.Properties.Resources.ReviewButtonToolTip;
+        [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.ReviewButtonToolTip))]
+        public override string ToolTipTitle => ElbeLia.Properties.Resources.ReviewButtonToolTip;
 
         /// <summary>
         /// Enabled unless the selected quiz has results mode NoResults. With no quiz it stays

@@ -6,7 +6,6 @@ using Zaldaren.Enums;
 using ElbeLia.AI.Chat.Tools;
 using ElbeLia.AI.Chat.Tools.SchemaCustomizers;
 using ElbeLia.AI.Chat.Tools.Triggers.Args;
-using ElbeLia.AI.Chat.ProjectModel.Shapes;
 
 #pragma warning disable SKEXP0001
 
@@ -21,7 +20,7 @@ internal sealed class ElseActionUpdateModel
 {
     /// <inheritdoc cref="TriggerUpdateModel.Action" />
     [Description("The Action when the else branch executes (same supported actions as the then-action). Required when creating an else action.")]
-    public Design.Triggers.Action? Action { get; init; }
+    public Zaldaren.Design.Triggers.Action? Action { get; init; }
 
     /// <inheritdoc cref="TriggerUpdateModel.TargetId" />
     [Description("The exact id of the else-action target from context, if any. Same target rules as the then-action for the chosen action.")]
@@ -187,7 +186,7 @@ internal sealed class ElseActionUpdateModel
     /// otherwise swap without a compile error.
     /// </summary>
     private readonly record struct ActionFields(
-        Design.Triggers.Action? Action,
+        Zaldaren.Design.Triggers.Action? Action,
         string? TargetId,
         string? MotionPathId,
         bool? LightBoxShowNavigation,
