@@ -123,12 +123,15 @@ public sealed class UndoManager : IHistory
     public IDisposable DisableUndoRegistration()
     {
         disabledCount++;
+        if (disabledCount == 1) ApplicationDispatcher.Messages.Dispatch(new IsUndoRegistrationEnabledChanged(this));
         return new Enabler(this);
     }
 
     public void EnableUndoRegistration()
     {
-        if (disabledCount > 0) disabledCount--;
+        if (disabledCount == 0) return;
+        disabledCount--;
+        if (disabledCount == 0) ApplicationDispatcher.Messages.Dispatch(new IsUndoRegistrationEnabledChanged(this));
     }
 
     public void RemoveTopLevelUndoGroup()

@@ -34,4 +34,15 @@ namespace Zaldaren.Undo
 
         public object UndoManager { get; }
     }
+
+    /// <summary>
+    /// Sent when an undo manager's registration is switched off (the first disable) or back on (the
+    /// last enable).
+    /// </summary>
+    public sealed class IsUndoRegistrationEnabledChanged
+    {
+        public IsUndoRegistrationEnabledChanged(object undoManager) => UndoManager = undoManager;
+
+        public object UndoManager { get; }
+    }
 }

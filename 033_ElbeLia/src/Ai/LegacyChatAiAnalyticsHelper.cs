@@ -1,3 +1,4 @@
+using ElbeLia.Ai.Import;
 using System.Text.Json;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
@@ -89,7 +90,7 @@ internal static class LegacyChatAiAnalyticsHelper
 
     public static void NotifyCancelled(string resultType, string contextJson)
     {
-        AiExportContext? exportContext = AiExportContext.FromJson(contextJson);
+        AiImportContext? exportContext = AiImportContext.FromJson(contextJson);
         DateTime endExportTime = DateTime.Now;
         // Uses local time; ExportTime must have been recorded on the same clock for the duration
         // to be meaningful. For example, an export at 10:00:00 cancelled at 10:00:45 gives 45

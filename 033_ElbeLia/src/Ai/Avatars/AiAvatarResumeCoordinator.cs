@@ -8,7 +8,7 @@ using Zaldaren.Collections;
 using static Zaldaren.Design.Project.Messages;
 using Zaldaren.Design.Shapes.AiAvatars;
 using static Zaldaren.Design.SlideBase.Messages;
-using Zaldaren.Undo.UndoMessages;
+using Zaldaren.Undo;
 
 namespace ElbeLia.Ai.Avatars;
 

@@ -188,15 +188,15 @@ internal sealed class AiAvatarFeedbackDialogController
     private Drawing.Imaging.Layers subscribedLayers;
 
     private readonly IAiAvatarShape anchorShape;
-    private readonly Wpf.Feedback.FeedbackDialog dialog;
+    private readonly Zaldaren.Wpf.Feedback.FeedbackDialog dialog;
 
-    private AiAvatarFeedbackDialogController(IAiAvatarShape anchorShape, Wpf.Feedback.FeedbackDialog dialog)
+    private AiAvatarFeedbackDialogController(IAiAvatarShape anchorShape, Zaldaren.Wpf.Feedback.FeedbackDialog dialog)
     {
         this.anchorShape = anchorShape;
         this.dialog = dialog;
     }
 
-    public static void Show(Wpf.Feedback.FeedbackConfig config, DrawingPoint anchorScreenPoint, IAiAvatarShape anchorShape, Action<Wpf.Feedback.FeedbackResult> onClosed)
+    public static void Show(Zaldaren.Wpf.Feedback.FeedbackConfig config, DrawingPoint anchorScreenPoint, IAiAvatarShape anchorShape, Action<Zaldaren.Wpf.Feedback.FeedbackResult> onClosed)
     {
         // Only one dialog is kept at a time; cancelling the previous one fires its Closed handler,
         // which clears the static slot and unsubscribes its events before the new controller
@@ -205,7 +205,7 @@ internal sealed class AiAvatarFeedbackDialogController
 
         var mainForm = Windows.Forms.Forms.MainFormBase.Current;
         var ownerHwnd = mainForm?.Handle ?? IntPtr.Zero;
-        var dialog = Wpf.Feedback.FeedbackDialog.ShowAtPoint(config, anchorScreenPoint, ownerHwnd, onClosed);
+        var dialog = Zaldaren.Wpf.Feedback.FeedbackDialog.ShowAtPoint(config, anchorScreenPoint, ownerHwnd, onClosed);
         var controller = new AiAvatarFeedbackDialogController(anchorShape, dialog);
         current = controller;
 

@@ -1,3 +1,4 @@
+using ElbeLia.Ai.Import;
 using System;
 using System.Linq;
 using System.Runtime.Versioning;
@@ -18,7 +19,7 @@ internal sealed class AiProjectExporter
         // on screen.
         EnsureDataIsCommitted();
         var aiProjectInputs = new AiProjectData(ProjectProvider.Current);
-        var context = new AiExportContext(
+        var context = new AiImportContext(
             "Project",
             ProjectProvider.Current?.Scenes.LastOrDefault()?.Guid,
             storylineState);
@@ -30,7 +31,7 @@ internal sealed class AiProjectExporter
     {
         EnsureDataIsCommitted();
         var aiProjectInputs = new AiProjectData(ProjectProvider.CurrentScene);
-        var context = new AiExportContext(
+        var context = new AiImportContext(
             "Scene",
             ProjectProvider.CurrentScene?.Guid,
             storylineState);
@@ -42,7 +43,7 @@ internal sealed class AiProjectExporter
     {
         EnsureDataIsCommitted();
         var aiProjectInputs = new AiProjectData(selectedSlidesProvider.SelectedSlides);
-        var context = new AiExportContext(
+        var context = new AiImportContext(
             "SelectedSlides",
             selectedSlidesProvider.SelectedSlides.Select(s => s.Guid).ToArray(),
             storylineState);
@@ -54,7 +55,7 @@ internal sealed class AiProjectExporter
     {
         EnsureDataIsCommitted();
         var aiProjectInputs = new AiProjectData(selectedScenesProvider.SelectedScenes);
-        var context = new AiExportContext(
+        var context = new AiImportContext(
             "SelectedScenes",
             selectedScenesProvider.SelectedScenes.Select(s => s.Guid).ToArray(),
             storylineState);
@@ -66,7 +67,7 @@ internal sealed class AiProjectExporter
     {
         EnsureDataIsCommitted();
         var aiProjectInputs = new AiProjectData(slideGuids);
-        var context = new AiExportContext(
+        var context = new AiImportContext(
             "SpecificSlides",
             slideGuids,
             storylineState);
@@ -79,7 +80,7 @@ internal sealed class AiProjectExporter
         BaseCommand.SlideView?.Commit(false);
     }
 
-    private static string GetInputsJson(AiProjectData projectData, AiExportContext context)
+    private static string GetInputsJson(AiProjectData projectData, AiImportContext context)
     {
         // Show debug data:
         if (Features.AiSidePanelDebugData.IsAvailable())

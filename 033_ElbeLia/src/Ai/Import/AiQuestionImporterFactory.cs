@@ -8,7 +8,7 @@ static class AiQuestionImporterFactory
     /// Picks the importer subclass from the AI question type string.
     /// </summary>
     public static AiQuestionImporter GetQuestionImporter(
-        ThreeSixty.Model.AiConnectQuestionsResponseOutputData questionData, 
+        Zaldaren.ThreeSixty.Model.AiConnectQuestionsResponseOutputData questionData, 
         AiImportContext context, 
         Zaldaren.Design.ISlide editedSlide)
     {

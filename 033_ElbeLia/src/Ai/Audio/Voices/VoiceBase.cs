@@ -8,7 +8,7 @@ using Storyline.AI.Properties;
 
 using ViewModel;
 
-using Wpf.Icons;
+using Zaldaren.Wpf.Icons;
 
 internal abstract class VoiceBase : DownloadableAudio
 {

@@ -1,3 +1,4 @@
+using ElbeLia.Ai.Import;
 using System.Runtime.Versioning;
 using Zaldaren.Design.Ai;
 
@@ -10,10 +11,10 @@ namespace ElbeLia.Ai.Export.Json;
 [SupportedOSPlatform("windows")]
 internal sealed class AiInputs
 {
-    public AiExportContext Context { get; }
+    public AiImportContext Context { get; }
     public AiInputChunk[] Inputs { get; }
 
-    public AiInputs(AiExportContext context, AiInputChunk[] inputs)
+    public AiInputs(AiImportContext context, AiInputChunk[] inputs)
     {
         Context = context;
         Inputs = inputs;
@@ -26,10 +27,10 @@ internal sealed class AiInputs
 [SupportedOSPlatform("windows")]
 internal sealed class AiQuestionExportData
 {
-    public AiExportContext Context { get; }
-    public ThreeSixty.Model.AiConnectQuestionsResponseOutputData QuestionData { get; }
+    public AiImportContext Context { get; }
+    public Zaldaren.ThreeSixty.Model.AiConnectQuestionsResponseOutputData QuestionData { get; }
 
-    public AiQuestionExportData(AiExportContext context, ThreeSixty.Model.AiConnectQuestionsResponseOutputData questionData)
+    public AiQuestionExportData(AiImportContext context, Zaldaren.ThreeSixty.Model.AiConnectQuestionsResponseOutputData questionData)
     {
         Context = context;
         QuestionData = questionData;

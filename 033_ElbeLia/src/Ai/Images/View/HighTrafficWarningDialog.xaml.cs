@@ -5,7 +5,7 @@ namespace ElbeLia.Ai.Images.View;
 /// <summary>
 /// Interaction logic for HighTrafficWarningDialog.xaml
 /// </summary>
-internal partial class HighTrafficWarningDialog : Wpf.View.DialogWindow
+internal partial class HighTrafficWarningDialog : Zaldaren.Wpf.View.DialogWindow
 {
     public HighTrafficWarningDialog()
     {

@@ -40,7 +40,7 @@ namespace ElbeLia.Ai.Import.Json
         private static string GetSummaryJson(string contextJson)
         {
             // The context only decides how long the list section is.
-            var context = AiExportContext.FromJson(contextJson);
+            var context = AiImportContext.FromJson(contextJson);
 
             var response = new List<AiSummaryData>();
             // Sections are emitted in reading order: custom heading, intro, list, conclusion,

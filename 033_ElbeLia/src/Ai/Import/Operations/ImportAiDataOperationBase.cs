@@ -7,7 +7,6 @@ using Zaldaren.Model.AI;
 using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Undo;
-using Zaldaren.Undo.UndoMessages;
 using Zaldaren.Windows.Forms;
 using Autofac;
 using Microsoft.Extensions.Logging;

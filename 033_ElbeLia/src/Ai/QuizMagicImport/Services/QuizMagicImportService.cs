@@ -25,13 +25,13 @@ namespace ElbeLia.Ai.QuizMagicImport.Services
         /// </summary>
         private static IReadOnlyList<QuizMagicImportBlockItem>? prototypeBlocks;
 
-        private readonly ThreeSixty.Model.IAiConnect aiConnect;
+        private readonly Zaldaren.ThreeSixty.Model.IAiConnect aiConnect;
 
         /// <summary>
         /// The connector is kept for the service's lifetime. The import result below does not
         /// depend on it.
         /// </summary>
-        public QuizMagicImportService(ThreeSixty.Model.IAiConnect aiConnect)
+        public QuizMagicImportService(Zaldaren.ThreeSixty.Model.IAiConnect aiConnect)
         {
             this.aiConnect = aiConnect;
         }

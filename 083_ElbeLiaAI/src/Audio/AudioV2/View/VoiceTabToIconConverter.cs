@@ -6,8 +6,8 @@ using Wpf = Zaldaren.Wpf;
 using System;
 using System.Globalization;
 using System.Windows.Data;
-using Wpf.Converters;
-using Wpf.Icons;
+using Zaldaren.Wpf.Converters;
+using Zaldaren.Wpf.Icons;
 using AudioV2.ViewModel;
 
 /// <summary>

@@ -22,7 +22,6 @@ using Zaldaren.Windows.Forms;
 using static Zaldaren.Windows.Forms.Forms.MainFormBase.Messages;
 using Zaldaren.Wpf.Icons;
 using Zaldaren.Undo;
-using Zaldaren.Undo.UndoMessages;
 using Microsoft.VisualStudio.Threading;
 using Zaldaren.Wpf;
 
