@@ -5,7 +5,6 @@ namespace ElbeLia.Commands
     using Zaldaren.Resources;
     using Zaldaren.Resources.Properties;
     using Zaldaren.Windows.Forms;
-    using Zaldaren.Design.Selection;
 
     /// <summary>
     /// Deletes the current scene, asking first unless told not to.
@@ -18,7 +17,7 @@ namespace ElbeLia.Commands
         {
             Shortcut = System.Windows.Forms.Shortcut.None;
             Image = StockResources.GetSharedImage(StockImages.Delete32);
-            Events = ProjectEvent.SelectedSceneIndexChanged | ProjectEvent.SceneCreated;
+            Events = ProjectEvent.CurrentSceneChanged | ProjectEvent.CurrentSceneChanged;
             Enabled = false;
             QuickAccessKey = "D";
         }
@@ -58,9 +57,9 @@ namespace ElbeLia.Commands
                 showMessageBox = (bool)values[0];
             }
 
-            if (!showMessageBox || Zaldaren.Windows.Forms.MessageBoxEx.ShowWarning(Storyline.Properties.Resources.DeleteSceneConfirmation, System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
+            if (!showMessageBox || Zaldaren.Windows.Forms.MessageBoxEx.ShowWarning(ElbeLia.Properties.Resources.DeleteSceneConfirmation, System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
             {
-                using (UndoManager.BeginUndoGrouping(Storyline.Properties.Resources.DeleteSpaceScene))
+                using (UndoManager.BeginUndoGrouping(ElbeLia.Properties.Resources.DeleteSpaceScene))
                 {
                     // Removal and clearing of the current scene and slide happen in one undo step,
                     // so nothing stays pointed at the removed scene.

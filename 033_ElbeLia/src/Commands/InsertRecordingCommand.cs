@@ -1,10 +1,14 @@
+using ElbeLia.Capture.Import;
+using ElbeLia.Capture.Interfaces;
+using Zaldaren.Threading;
+using Zaldaren.Design.Commands;
 namespace ElbeLia.Commands;
 
 public sealed class InsertRecordingCommand : BaseCommand
 {
     internal InsertRecordingCommand()
     {
-        Events = ProjectEvent.EndInit;
+        Events = ProjectEvent.HistoryChanged;
     }
 
     public override string Text => Properties.Resources.InsertRecording;

@@ -9,7 +9,6 @@ using Zaldaren.Runtime.Serialization;
 using ElbeLia.Properties;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Windows.Forms.Instances;
 using Resources = ElbeLia.Properties.Resources;
 
 
@@ -28,7 +27,7 @@ public sealed class PrimarySceneCommand : BaseCommand, IHistoryData, ISerializab
         Enabled = false;
         Visible = true;
         Image = StockResources.GetSharedImage(StockImages.Empty);
-        Events = ProjectEvent.SceneSelected | ProjectEvent.ViewChanged;
+        Events = ProjectEvent.CurrentSceneChanged | ProjectEvent.ViewChanged;
         QuickAccessKey = "PC";
     }
 

@@ -6,7 +6,6 @@ using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Resources;
-using Zaldaren.Windows.Forms.Instances;
 using Resources = ElbeLia.Properties.Resources;
 
 namespace ElbeLia.Commands;
@@ -45,7 +44,7 @@ public sealed class RibbonActionCommand : Zaldaren.Design.Commands.Ribbon.Ribbon
 
     private RibbonActionCommand()
     {
-        Events = ProjectEvent.SlideSelected | ProjectEvent.SuspendUpdateChanged | ProjectEvent.SelectionChange | ProjectEvent.TriggersChanged;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.None | ProjectEvent.ShapeSelectionChanged | ProjectEvent.TriggerChanged;
     }
 
     protected override void OnExecute(params object[] values)

@@ -1,10 +1,7 @@
 using System;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Documents;
-using Zaldaren.Extensions;
 using Zaldaren.Resources;
 using ElbeLia.Controls;
-using Zaldaren.ThreeSixty.Model.Documents;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
@@ -12,8 +9,6 @@ using Zaldaren.Design;
 using Microsoft.VisualStudio.Threading;
 using ElbeLia.Shapes;
 using Zaldaren.Enums;
-using Zaldaren.ThreeSixty.Model.Wpf;
-using Zaldaren.Repository;
 using Zaldaren.Drawing;
 using Zaldaren.Windows;
 using Zaldaren.Windows.Forms;
@@ -32,7 +27,7 @@ namespace ElbeLia.Commands
             Checked = false;
             // Refreshes on slide selection and on shape state changes, since both affect whether a
             // slide and stage are available.
-            Events = ProjectEvent.SlideSelected | ProjectEvent.CurrentShapeState;
+            Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.HistoryChanged;
             QuickAccessKey = "C";
         }
 

@@ -1,13 +1,10 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
-using Zaldaren.Design.Dialogs;
 using Zaldaren.Enums;
-using Zaldaren.ThreeSixty.Model.Ribbon;
 using Zaldaren.Resources;
 using Zaldaren.Configuration;
 using Zaldaren.Windows.Forms;
-using ElbeLia.Settings;
 using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
 
@@ -22,7 +19,7 @@ namespace ElbeLia.Commands
         {
             // Refreshes on scene, slide and state changes, though the update sets the same values
             // each time.
-            Events = ProjectEvent.SceneChanged | ProjectEvent.SlideSelected | ProjectEvent.StateChanged;
+            Events = ProjectEvent.CurrentSceneChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.HistoryChanged;
 
             Image = StockResources.GetSharedImage(StockImages.Delete32);
         }

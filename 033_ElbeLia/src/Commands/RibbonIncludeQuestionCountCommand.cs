@@ -1,6 +1,5 @@
 using Zaldaren.Design.Commands;
 using Zaldaren.Ribbon.Items;
-using Zaldaren.Ribbon.QuickAccess;
 using Zaldaren.Windows.Forms.Commands;
 
 namespace ElbeLia.Commands
@@ -14,7 +13,7 @@ namespace ElbeLia.Commands
 		{
 			// Starts disabled, and OnUpdate never changes that.
 			Enabled = false;
-			Events = ProjectEvent.ProjectLoaded | ProjectEvent.PropertiesChanged | ProjectEvent.SelectedShapesChanged;
+			Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.HistoryChanged | ProjectEvent.ShapeSelectionChanged;
             QuickAccessKey = "IN";
 		}
 

@@ -24,8 +24,8 @@ public sealed class RibbonMouseEnterFrom : BaseCommand, IRibbonPopupCommand
 
     internal RibbonMouseEnterFrom()
     {
-        this.Image = SR.GetSharedImage(Storyline.Shared.SharedImages.MouseEntryAnimation);
-        this.Events = ProjectEvent.SlideChanged;
+        this.Image = SR.GetSharedImage(ElbeLia.Shared.SharedImages.MouseEntryAnimation);
+        this.Events = ProjectEvent.CurrentSlideChanged;
         this.QuickAccessKey = "ME";
     }
 

@@ -3,10 +3,8 @@ using System.Windows.Forms;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.Recording;
 using ElbeLia.Properties;
 using ElbeLia.Ribbon.Popups;
-using ElbeLia.Screencast;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
@@ -34,7 +32,7 @@ public class RibbonMyCapturesCommand : AsyncBaseCommand, IRibbonPopupCommand
     {
         Image = SR.GetSharedImage(SharedImages.MyCaptures);
         Shortcut = Shortcut.None;
-        Events = ProjectEvent.OnCurrentSlideChanged | ProjectEvent.OnProjectCreated | ProjectEvent.OnIdle | ProjectEvent.OnRecordingStarted;
+        Events = ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentProjectChanged | ProjectEvent.None | ProjectEvent.None;
         QuickAccessKey = "R";
     }
 

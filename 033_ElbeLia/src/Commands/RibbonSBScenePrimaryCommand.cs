@@ -1,11 +1,9 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Scraps;
 using ElbeLia.Forms;
 using ElbeLia.Properties;
 using ElbeLia.Shared;
 using ElbeLia.Storyboard;
-using Zaldaren.Windows.Forms.ClassicMenus;
 
 namespace ElbeLia.Commands;
 
@@ -18,7 +16,7 @@ public sealed class RibbonSBScenePrimaryCommand : BaseCommand
         this.QuickAccessKey = "SS";
         // Slide and scene moves can change which scene is current, so the checked state is
         // refreshed on those events as well as on project open.
-        this.Events = ProjectEvent.ProjectOpen | ProjectEvent.SlideMoved | ProjectEvent.SceneMoved;
+        this.Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSceneChanged;
         this.Image = SR.GetSharedImage(SharedImages.StartScene);
     }
 

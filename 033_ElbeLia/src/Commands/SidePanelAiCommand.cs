@@ -4,7 +4,6 @@ using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using ElbeLia.Engagement;
-using ElbeLia.Extensions;
 using static Zaldaren.Design.Properties.Resources;
 
 namespace ElbeLia.Commands;
@@ -24,7 +23,7 @@ public sealed class SidePanelAiCommand : BaseCommand
     /// Subscribing to ActiveSlideChanged makes OnUpdate rerun when the slide changes, so visibility
     /// follows the current view.
     /// </summary>
-    private SidePanelAiCommand() => Events |= ProjectEvent.ActiveSlideChanged;
+    private SidePanelAiCommand() => Events |= ProjectEvent.CurrentSlideChanged;
 
     protected override void OnExecute(params object[] values)
     {

@@ -1,9 +1,6 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
-using Zaldaren.Design.UI.Commands;
 using ElbeLia.AI;
-using ElbeLia.AI.Commands;
-using ElbeLia.AI.Commands.View.QuestionAnswers;
 using ElbeLia.AI.Chat.Agents;
 using ElbeLia.Properties;
 using ElbeLia.Shared;
@@ -63,7 +60,7 @@ internal sealed class RibbonAiAddQuestionCommand : RibbonAiAssistantBaseCommand
     QuickAccessKey = "MK";
     Image = SR.GetSharedImage(SharedImages.NewQuiz);
     // Added to the base events so the enabled state is rechecked when the slide changes.
-    Events |= ProjectEvent.SelectedSlideChanged;
+    Events |= ProjectEvent.CurrentSlideChanged;
   }
 
   /// <inheritdoc />

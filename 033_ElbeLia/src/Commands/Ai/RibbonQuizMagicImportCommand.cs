@@ -3,7 +3,6 @@ using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using ElbeLia.AI.Chat.UI.ViewModel;
-using ElbeLia.Ai.QuizMagicImport.Service;
 using ElbeLia.Ai.QuizMagicImport.View;
 using ElbeLia.Engagement;
 using ElbeLia.Forms;
@@ -66,7 +65,7 @@ namespace ElbeLia.Commands.Ai
         /// </summary>
         public RibbonQuizMagicImportCommand()
         {
-            Events |= ProjectEvent.SlideAdded | ProjectEvent.SlideRemoved | ProjectEvent.SlideCopied | ProjectEvent.RibbonTabChanged;
+            Events |= ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.CurrentSlideChanged | ProjectEvent.ViewChanged;
             QuickAccessKey = "MU";
             Image = SR.GetSharedImage(SharedImages.AiGenerateQuiz);
         }

@@ -1,8 +1,8 @@
 namespace Zaldaren.Model.AI;
 
 /// <summary>
-/// Outcome of importing generated content into the project: whether it worked, what was added
-/// and as what, the key of the slide it went to, or why nothing was added.
+/// The outcome of importing AI content into the project: whether it worked, what was added and
+/// where (the slide to navigate to), or why nothing was added.
 /// </summary>
 public interface IAiImportOperationResult
 {
