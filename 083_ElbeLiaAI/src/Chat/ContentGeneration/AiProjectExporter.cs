@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Zaldaren;
 using Zaldaren.Design.UI;
 using Zaldaren.ThreeSixty.Model;
 

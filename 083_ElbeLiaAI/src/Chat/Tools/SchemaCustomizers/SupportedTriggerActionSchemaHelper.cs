@@ -20,8 +20,8 @@ internal static class SupportedTriggerActionSchemaHelper
             return;
         }
 
-        var actionNodes = Enum.GetValues(typeof(Design.Triggers.Action))
-            .Cast<Design.Triggers.Action>()
+        var actionNodes = Enum.GetValues(typeof(Zaldaren.Design.Triggers.Action))
+            .Cast<Zaldaren.Design.Triggers.Action>()
             .Where(Tools.Triggers.EditTriggerEventValidation.IsSupportedAction)
             .Select(action => (JsonNode)JsonValue.Create(action.ToString())!)
             .ToArray();
