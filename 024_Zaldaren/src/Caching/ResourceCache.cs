@@ -8,9 +8,9 @@ namespace Zaldaren.Caching
     /// An in-memory resource cache: each entry is kept while it is read within its sliding
     /// expiration (none for entries added without one). Entries the cache drops (expired,
     /// replaced, flushed or removed immediately) are disposed where they are disposable; Add
-    /// returns true, as the cache then owns the value.
+    /// returns true, as the cache then owns the value. The container gives each project its own.
     /// </summary>
-    public sealed class ResourceCache : IResourceCache
+    public sealed class ResourceCache : IProjectResourceCache
     {
         /// <summary>
         /// The sliding expiration of the design part's image and frame entries.

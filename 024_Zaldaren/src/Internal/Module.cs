@@ -25,6 +25,10 @@ internal sealed class Module : Autofac.Module
         builder.RegisterType<Zaldaren.Net.Http.UserAgent>()
             .AsImplementedInterfaces()
             .SingleInstance();
+        // Each project resolves its own resource cache (Project.Initialize).
+        builder.RegisterType<Zaldaren.Caching.ResourceCache>()
+            .As<Zaldaren.Caching.IProjectResourceCache>()
+            .ExternallyOwned();
         builder.RegisterModule(new MinimalMemoryManagementModule());
     }
 }
