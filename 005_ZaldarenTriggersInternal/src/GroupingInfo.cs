@@ -23,9 +23,9 @@ namespace Zaldaren.Triggers.Internal
             switch (grouping)
             {
                 case Grouping.SourceObjectEvent:
-                    return Resources.ByEvent;
+                    return Design.Properties.Resources.ByEvent;
                 case Grouping.TargetObjectAction:
-                    return Resources.ByAction;
+                    return Design.Properties.Resources.ByAction;
                 default:
                     // Any other Grouping value, including an undefined cast, throws instead of
                     // giving an empty label.
