@@ -8,6 +8,7 @@ using ElbeLia.Properties;
 using Zaldaren.Wpf;
 using Autofac;
 using Microsoft.VisualStudio.Threading;
+using Window = System.Windows.Window;
 
 namespace ElbeLia.BackgroundJobs
 {

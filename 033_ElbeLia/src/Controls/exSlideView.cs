@@ -35,6 +35,7 @@ using Zaldaren.Windows.Forms.EmbeddedBrowser;
 using Zaldaren.Windows.Forms.Ribbon;
 using static Zaldaren.Design.Rules;
 using ElbeLia;
+using IContainer = System.ComponentModel.IContainer;
 
 namespace ElbeLia.Controls;
 

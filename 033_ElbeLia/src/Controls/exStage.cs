@@ -12,7 +12,6 @@ using Zaldaren.Runtime.InteropServices;
 using ElbeLia.Quiz;
 using ElbeLia.Shared;
 using ElbeLia.Slides;
-using ElbeLia.Story.Resources.Images;
 using ElbeLia.Timeline.Model;
 using ElbeLia.UI.Quiz;
 using Zaldaren.Windows.Forms;

@@ -9,6 +9,7 @@ using System;
 namespace ElbeLia.FontUsage
 {
     using Resources = ElbeLia.Properties.Resources;
+    using ICommand = System.Windows.Input.ICommand;
 
     /// <summary>
     /// Represents one usage row. The selected text becomes usable only when it matches an entry in

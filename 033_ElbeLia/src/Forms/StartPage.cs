@@ -12,7 +12,7 @@ using Zaldaren.Windows.Forms;
 
 namespace ElbeLia.Forms
 {
-    public class StartPage : Windows.Forms.StartPage
+    public class StartPage : Zaldaren.Windows.Forms.StartPage
     {
         public StartPage(IRecentProjectsPolicy recentProjectsPolicy, StartPageLibrarySection librarySection)
             : base(recentProjectsPolicy, librarySection)

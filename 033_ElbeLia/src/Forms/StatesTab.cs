@@ -22,6 +22,7 @@ using Zaldaren.Design.Characters;
 namespace ElbeLia.Forms;
 
 using Resources = ElbeLia.Properties.Resources;
+using IContainer = System.ComponentModel.IContainer;
 
 public sealed class StatesTab : UserControl, ICommandControl
 {

@@ -407,7 +407,7 @@ namespace ElbeLia.Forms
             Command.GetCommand<RibbonSaveAndReturnCommand>().Update(null);
         }
 
-        protected internal override void RestoreUndoGroupContext(Undo.IUndoGroupContext context)
+        protected internal override void RestoreUndoGroupContext(Zaldaren.Undo.IUndoGroupContext context)
         {
             ExSlideView.SceneView.RestoreUndoGroupContext(context);
         }

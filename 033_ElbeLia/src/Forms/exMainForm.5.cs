@@ -38,6 +38,7 @@ using Zaldaren.Ribbon.Controls;
 using ElbeLia.Ribbon.Widgets;
 using ElbeLia.Ribbon;
 using Zaldaren.Windows.Forms;
+using LivePreviewEventArgs = Zaldaren.Design.UI.Ribbon.LivePreviewEventArgs;
 using ElbeLia.Storyboard;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms.Metro;

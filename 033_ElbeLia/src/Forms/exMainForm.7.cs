@@ -202,7 +202,7 @@ namespace ElbeLia.Forms
 
         public delegate void ShowNotifyIconHandler(bool show);
 
-        private void TrackAccessibilityCheckerOpenedAnalytics(Windows.Forms.ICommand bottomPanelCommand, string sourceForAnalytics)
+        private void TrackAccessibilityCheckerOpenedAnalytics(Zaldaren.Windows.Forms.ICommand bottomPanelCommand, string sourceForAnalytics)
         {
             
             // FocusTab is null when there is no bottom panel or tab control, so only a true result

@@ -31,7 +31,8 @@ namespace ElbeLia.Forms
     using Zaldaren.ThreeSixty.Remoting.Model;
     using Zaldaren.Windows.Forms;
     using Zaldaren.Windows.Forms.Metro;
-    using NotifyIcon = Zaldaren.Windows.Forms.NotifyIcon;
+    using NotifyIcon = System.Windows.Forms.NotifyIcon;
+    using TextEditor = Zaldaren.Design.TextEditor;
 
     public sealed partial class exMainForm : MainForm, IRecordingMainForm, ISynchronizeInvoke, ILoadable, ILoadableProvider, ISubscriptionApplication
     {
@@ -569,7 +570,7 @@ namespace ElbeLia.Forms
 
         #region Bottom Panel Properties
 
-        public Windows.Forms.Controls.CollapsiblePanel.CollapsibleBottomTabPanel ClosablePinnableBottomPanel => closablePinnableBottomPanel;
+        public Zaldaren.Windows.Forms.Controls.CollapsiblePanel.CollapsibleBottomTabPanel ClosablePinnableBottomPanel => closablePinnableBottomPanel;
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         bool CloseSlideTabOnEmptyScene => false;

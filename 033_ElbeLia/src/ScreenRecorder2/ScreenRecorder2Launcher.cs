@@ -21,6 +21,7 @@ namespace ElbeLia.ScreenRecorder2
     using Nerdbank.Streams;
     using StreamJsonRpc;
     using StreamJsonRpc.Protocol;
+    using IAsyncDisposable = System.IAsyncDisposable;
 
     internal sealed class ScreenRecorder2Launcher : IScreenRecorder2Launcher, IAsyncDisposable, IDisposable
     {

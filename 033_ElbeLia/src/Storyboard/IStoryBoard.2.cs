@@ -9,7 +9,7 @@ using Zaldaren.Model;
 /// The storyboard view: items, selection, slide commands, clipboard and table of contents in one
 /// contract.
 /// </summary>
-public interface IStoryBoard : ElbeLia.Storyboard.ISlideListControl, Zaldaren.Design.ISlideCommands, Zaldaren.Model.IClipboard, IDisposable, ITableOfContentsProvider
+public interface IStoryBoard : ElbeLia.ISlideListControl, Zaldaren.Design.ISlideCommands, Zaldaren.Model.IClipboard, IDisposable, ITableOfContentsProvider
 {
     StoryBoardItemsCollection Items { get; }
 

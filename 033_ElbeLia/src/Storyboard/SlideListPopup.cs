@@ -64,7 +64,7 @@ public class SlideListPopup : RibbonPopup
         OnSlideSelected(new PopupButtonSelectedEventArgs(button));
     }
 
-    protected override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
         base.OnBeforePopup(e);
         // Rebuilt just before each showing, so the list reflects the current project state.

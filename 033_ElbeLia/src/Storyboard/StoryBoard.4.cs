@@ -17,7 +17,6 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Windows.Forms;
 using Runtime.Remoting;
-using Story.Layers;
 using Control = System.Windows.Forms.Control;
 using Timer = System.Timers.Timer;
 

@@ -9,7 +9,6 @@ using Zaldaren.Enums;
 using ElbeLia.Quiz;
 using ElbeLia.Shapes;
 using ElbeLia.Slides;
-using ElbeLia.Story.MessageBoxes;
 using Zaldaren.Windows.Forms;
 using Autofac;
 using Serilog;

@@ -27,7 +27,6 @@ using Microsoft.Extensions.Logging;
 namespace ElbeLia.Storyboard;
 
 /// <summary>The story board.</summary>
-[ToolboxItem(false)]
 public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISlideListControl, ISlideCommands, IClipboard, IDisposable, ITableOfContentsProvider, ISelectedSlideCountProvider
 {
     /// <summary>Does the hit test.</summary>

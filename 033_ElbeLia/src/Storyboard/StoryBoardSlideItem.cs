@@ -350,6 +350,11 @@ namespace ElbeLia.Storyboard
 
         public override bool IsScene => false;
 
+        /// <summary>
+        /// A slide is grouped under its scene.
+        /// </summary>
+        public override string GroupName => Scene?.Name;
+
         Rectangle IStoryBoardItem.TitleRectangle => Rectangle.Round(TitleRectangle);
 
         public override string Name

@@ -19,7 +19,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Properties;
 using Zaldaren.Design.Publish.Player.Toc.Model;
-using Zaldaren.Design.Shape.Model;
 using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Diagnostics;
 using Zaldaren.Drawing;
@@ -37,7 +36,9 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Presentation;
 using Serilog;
 using Serilog.Events;
-using Zaldaren_PowerPoint = ElbeLia.Publish.PowerPoint;
+using BufferedGraphics = Zaldaren.Drawing.BufferedGraphics;
+using BufferedGraphicsContext = Zaldaren.Drawing.BufferedGraphicsContext;
+using Control = System.Windows.Forms.Control;
 
 namespace ElbeLia.Storyboard
 {

@@ -22,6 +22,7 @@ using Zaldaren.Drawing.Imaging;
 using Autofac;
 using Microsoft.VisualStudio.Threading;
 using StreamJsonRpc;
+using Action = System.Action;
 
 namespace ElbeLia.Agent.Hosting
 {

@@ -142,7 +142,7 @@ public sealed class QBSidePanelQuizzesControl : BaseUserControl
     /// <summary>
     /// Read on every access, never cached, so it always gives the current project.
     /// </summary>
-    private Story.Story Story
+    private ElbeLia.Story Story
     {
         get
         {

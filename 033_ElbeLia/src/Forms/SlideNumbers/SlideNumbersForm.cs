@@ -21,6 +21,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Zaldaren;
+using LayoutEventArgs = System.Windows.Forms.LayoutEventArgs;
 
 namespace ElbeLia.Forms.SlideNumbers;
 

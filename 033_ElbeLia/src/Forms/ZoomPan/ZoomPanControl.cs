@@ -12,7 +12,7 @@ namespace ElbeLia.Forms.ZoomPan
     /// the thumbnail all edit the same region, and the reentrancy flags below stop their change
     /// events from feeding back into each other.
     /// </summary>
-    public sealed class ZoomPanControl : Windows.Forms.BaseSidePanel
+    public sealed class ZoomPanControl : Zaldaren.Windows.Forms.BaseSidePanel
     {
         private Slides.IStorylineZoomPanSlideBase slide;
         private exStage stage;
@@ -57,23 +57,23 @@ namespace ElbeLia.Forms.ZoomPan
 
         private IContainer components;
         private ZoomThumb zoomThumb;
-        private Windows.Forms.GroupBoxEx groupBoxScale;
-        private Windows.Forms.LabelEx labelZoomIn;
-        private Windows.Forms.LabelEx labelZoomOut;
-        private Windows.Forms.SpinButtonEx spinButtonZoomPct;
+        private Zaldaren.Windows.Forms.GroupBoxEx groupBoxScale;
+        private Zaldaren.Windows.Forms.LabelEx labelZoomIn;
+        private Zaldaren.Windows.Forms.LabelEx labelZoomOut;
+        private Zaldaren.Windows.Forms.SpinButtonEx spinButtonZoomPct;
         private TrackBar trackBar;
-        private Windows.Forms.ZaldarenButton buttonInsert;
-        private Windows.Forms.ComboBoxEx comboBoxView;
-        private Windows.Forms.LabelEx labelView;
-        private Windows.Forms.CheckBoxEx checkBoxNextSlideTransition;
-        private Windows.Forms.LabelEx labelExDuration;
-        private Windows.Forms.ZaldarenButton buttonDelete;
-        private Windows.Forms.ComboBoxEx comboBoxSpeed;
-        private Windows.Forms.PanelEx panelBottom;
-        private Windows.Forms.PanelEx panelTop;
-        private Windows.Forms.PanelEx panelMiddle;
-        private Windows.Forms.Spelling.TextBoxEx textBoxName;
-        private Windows.Forms.LabelEx labelName;
+        private Zaldaren.Windows.Forms.ZaldarenButton buttonInsert;
+        private Zaldaren.Windows.Forms.ComboBoxEx comboBoxView;
+        private Zaldaren.Windows.Forms.LabelEx labelView;
+        private Zaldaren.Windows.Forms.CheckBoxEx checkBoxNextSlideTransition;
+        private Zaldaren.Windows.Forms.LabelEx labelExDuration;
+        private Zaldaren.Windows.Forms.ZaldarenButton buttonDelete;
+        private Zaldaren.Windows.Forms.ComboBoxEx comboBoxSpeed;
+        private Zaldaren.Windows.Forms.PanelEx panelBottom;
+        private Zaldaren.Windows.Forms.PanelEx panelTop;
+        private Zaldaren.Windows.Forms.PanelEx panelMiddle;
+        private Zaldaren.Windows.Forms.Spelling.TextBoxEx textBoxName;
+        private Zaldaren.Windows.Forms.LabelEx labelName;
 
         public ZoomPanControl()
         {
@@ -592,7 +592,7 @@ namespace ElbeLia.Forms.ZoomPan
             Stage.ZoomPanViewMode = (ZoomPanViewModes)comboBoxView.SelectedItem;
         }
 
-        protected override void Update(Windows.Forms.ICommand command)
+        protected override void Update(Zaldaren.Windows.Forms.ICommand command)
         {
             base.Update(command);
 
@@ -757,23 +757,23 @@ namespace ElbeLia.Forms.ZoomPan
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(ZoomPanControl));
             zoomThumb = new ZoomThumb();
-            groupBoxScale = new Windows.Forms.GroupBoxEx();
-            labelZoomIn = new Windows.Forms.LabelEx();
-            labelZoomOut = new Windows.Forms.LabelEx();
+            groupBoxScale = new Zaldaren.Windows.Forms.GroupBoxEx();
+            labelZoomIn = new Zaldaren.Windows.Forms.LabelEx();
+            labelZoomOut = new Zaldaren.Windows.Forms.LabelEx();
             trackBar = new TrackBar();
-            spinButtonZoomPct = new Windows.Forms.SpinButtonEx();
-            buttonInsert = new Windows.Forms.ZaldarenButton();
-            comboBoxView = new Windows.Forms.ComboBoxEx();
-            labelView = new Windows.Forms.LabelEx();
-            checkBoxNextSlideTransition = new Windows.Forms.CheckBoxEx();
-            labelExDuration = new Windows.Forms.LabelEx();
-            buttonDelete = new Windows.Forms.ZaldarenButton();
-            comboBoxSpeed = new Windows.Forms.ComboBoxEx();
-            panelBottom = new Windows.Forms.PanelEx();
-            textBoxName = new Windows.Forms.Spelling.TextBoxEx();
-            labelName = new Windows.Forms.LabelEx();
-            panelTop = new Windows.Forms.PanelEx();
-            panelMiddle = new Windows.Forms.PanelEx();
+            spinButtonZoomPct = new Zaldaren.Windows.Forms.SpinButtonEx();
+            buttonInsert = new Zaldaren.Windows.Forms.ZaldarenButton();
+            comboBoxView = new Zaldaren.Windows.Forms.ComboBoxEx();
+            labelView = new Zaldaren.Windows.Forms.LabelEx();
+            checkBoxNextSlideTransition = new Zaldaren.Windows.Forms.CheckBoxEx();
+            labelExDuration = new Zaldaren.Windows.Forms.LabelEx();
+            buttonDelete = new Zaldaren.Windows.Forms.ZaldarenButton();
+            comboBoxSpeed = new Zaldaren.Windows.Forms.ComboBoxEx();
+            panelBottom = new Zaldaren.Windows.Forms.PanelEx();
+            textBoxName = new Zaldaren.Windows.Forms.Spelling.TextBoxEx();
+            labelName = new Zaldaren.Windows.Forms.LabelEx();
+            panelTop = new Zaldaren.Windows.Forms.PanelEx();
+            panelMiddle = new Zaldaren.Windows.Forms.PanelEx();
             groupBoxScale.SuspendLayout();
             ((ISupportInitialize)trackBar).BeginInit();
             ((ISupportInitialize)spinButtonZoomPct).BeginInit();

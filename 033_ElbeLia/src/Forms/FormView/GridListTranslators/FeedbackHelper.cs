@@ -11,8 +11,6 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
     using Zaldaren.Model.Text;
     using Zaldaren.Resources;
     using ElbeLia.Shapes;
-    using ElbeLia.Story.Collections;
-    using ElbeLia.Story.Shapes;
     using Zaldaren.Windows.Forms;
 
     internal sealed class FeedbackHelper

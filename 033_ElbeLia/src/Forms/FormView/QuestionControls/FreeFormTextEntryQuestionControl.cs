@@ -13,6 +13,7 @@ using ElbeLia.Shapes;
 using ElbeLia.Shapes.Controls;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
+using IContainer = System.ComponentModel.IContainer;
 
 namespace ElbeLia.Forms.FormView.QuestionControls
 {

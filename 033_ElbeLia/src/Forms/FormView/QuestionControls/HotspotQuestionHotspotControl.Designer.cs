@@ -12,12 +12,12 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         private IContainer components = null;
         private PanelEx panelMain;
         private HotspotInteractionPanel hotspotPanel;
-        private Windows.Forms.Metro.MetroLabel labelChoices;
+        private Zaldaren.Windows.Forms.Metro.MetroLabel labelChoices;
         private PanelEx panelTop;
         private PanelEx panelBottom;
-        private Windows.Forms.Metro.MetroToolTextButton buttonDelete;
+        private Zaldaren.Windows.Forms.Metro.MetroToolTextButton buttonDelete;
         private HotspotDropDown buttonHotspot;
-        private Windows.Forms.Metro.MetroButton buttonImage;
+        private Zaldaren.Windows.Forms.Metro.MetroButton buttonImage;
 
         #region Component Designer generated code
 
@@ -28,14 +28,14 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         private void InitializeComponent()
         {
             var resources = new System.ComponentModel.ComponentResourceManager(typeof(HotspotQuestionHotspotControl));
-            this.panelMain = new Windows.Forms.PanelEx();
-            this.panelBottom = new Windows.Forms.PanelEx();
-            this.buttonDelete = new Windows.Forms.Metro.MetroToolTextButton();
+            this.panelMain = new Zaldaren.Windows.Forms.PanelEx();
+            this.panelBottom = new Zaldaren.Windows.Forms.PanelEx();
+            this.buttonDelete = new Zaldaren.Windows.Forms.Metro.MetroToolTextButton();
             this.buttonHotspot = new ElbeLia.Forms.FormView.QuestionControls.HotspotDropDown();
-            this.buttonImage = new Windows.Forms.Metro.MetroButton();
+            this.buttonImage = new Zaldaren.Windows.Forms.Metro.MetroButton();
             this.hotspotPanel = new ElbeLia.Forms.FormView.QuestionControls.HotspotInteractionPanel();
-            this.labelChoices = new Windows.Forms.Metro.MetroLabel();
-            this.panelTop = new Windows.Forms.PanelEx();
+            this.labelChoices = new Zaldaren.Windows.Forms.Metro.MetroLabel();
+            this.panelTop = new Zaldaren.Windows.Forms.PanelEx();
             this.panelMain.SuspendLayout();
             this.panelBottom.SuspendLayout();
             this.panelTop.SuspendLayout();
@@ -83,7 +83,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             // labelChoices
             // 
             resources.ApplyResources(this.labelChoices, "labelChoices");
-            this.labelChoices.LabelType = Windows.Forms.Metro.MetroLabelType.ChooseMany;
+            this.labelChoices.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.ChooseMany;
             this.labelChoices.Name = "labelChoices";
             // 
             // panelTop

@@ -230,12 +230,12 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
         /// </summary>
         private sealed class SlideSource : ISlideSource
         {
-            private readonly Design.IApplicationRules applicationRules;
-            private readonly Undo.IUndoManager undoManager;
+            private readonly Zaldaren.Design.IApplicationRules applicationRules;
+            private readonly Zaldaren.Undo.IUndoManager undoManager;
             private readonly InsertSlideLayout insertSlideLayout;
             private readonly SlideCreateInfo slideCreateInfo;
 
-            public SlideSource(Design.IApplicationRules applicationRules, Undo.IUndoManager undoManager, InsertSlideLayout insertSlideLayout, SlideCreateInfo slideCreateInfo)
+            public SlideSource(Zaldaren.Design.IApplicationRules applicationRules, Zaldaren.Undo.IUndoManager undoManager, InsertSlideLayout insertSlideLayout, SlideCreateInfo slideCreateInfo)
             {
                 this.applicationRules = applicationRules;
                 this.undoManager = undoManager;
