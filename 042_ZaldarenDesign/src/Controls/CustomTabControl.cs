@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using TabControl = Zaldaren.Windows.Forms.Controls.TabControl;
 
@@ -10,6 +11,15 @@ public class CustomTabControl : TabControl
 {
     /// <summary>True while a tab page is being added (its control joins the tab control).</summary>
     public bool IsAddingTab { get; private set; }
+
+    /// <summary>Raised with the selected page's slide whenever another page is selected.</summary>
+    public event SlidePageEventHandler SelectedSlideChanged;
+
+    protected override void OnSelectedPageChanged(EventArgs e)
+    {
+        base.OnSelectedPageChanged(e);
+        SelectedSlideChanged?.Invoke(this, new SlidePageEventArgs((SelectedPage as CustomTabPage)?.Slide));
+    }
 
     protected override void OnControlAdded(ControlEventArgs e)
     {

@@ -2,6 +2,8 @@ using System.Text.Json;
 using ModelContextProtocol.Server;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Collections.Generic;
+using System;
 
 namespace ElbeLia.Agent.Mcp;
 

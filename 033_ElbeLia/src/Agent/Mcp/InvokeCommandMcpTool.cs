@@ -2,6 +2,7 @@ using System.Text.Json;
 using ModelContextProtocol.Server;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Collections.Generic;
 
 namespace ElbeLia.Agent.Mcp;
 

@@ -1,6 +1,7 @@
 using System.IO.Pipes;
 using System.Security.AccessControl;
 using System.Security.Principal;
+using System;
 
 namespace ElbeLia.Agent.Transport;
 
@@ -19,7 +20,7 @@ internal static class AuthoringAgentPipeFactory
 
         // Max instances lets the accept loop create a fresh server stream for each client while
         // earlier ones stay connected; zero buffer sizes use the system defaults.
-        return NamedPipeServerStreamAcl.Create(
+        return new NamedPipeServerStream(
             pipeName,
             PipeDirection.InOut,
             NamedPipeServerStream.MaxAllowedServerInstances,

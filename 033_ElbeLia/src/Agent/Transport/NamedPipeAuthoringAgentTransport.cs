@@ -8,6 +8,7 @@ using Nerdbank.Streams;
 using StreamJsonRpc;
 using System.Threading;
 using System.Threading.Tasks;
+using System;
 
 namespace ElbeLia.Agent.Transport;
 
