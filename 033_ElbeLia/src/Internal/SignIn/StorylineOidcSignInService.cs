@@ -15,6 +15,9 @@ namespace ElbeLia.Internal.SignIn
 {
     public sealed class StorylineOidcSignInService : IStorylineOidcSignInService
     {
+        // OidcConfig's response modes: 0 is form post, 1 is redirect.
+        private const int FormPostResponseMode = 0;
+
         private readonly IOidcConfig oidcConfig;
         private readonly IStorylineOidcCallbackStrategySelector callbackStrategySelector;
         private readonly IEnumerable<IStorylineOidcLoopbackListener> loopbackListeners;
@@ -121,7 +124,14 @@ namespace ElbeLia.Internal.SignIn
             using (var backchannelHandler = new HttpClientHandler())
             {
                 var oidcClient = CreateOidcClient(redirectUri, backchannelHandler);
-                authorizeState = await oidcClient.PrepareLoginAsync().ConfigureAwait(false);
+                // OidcClient 5 has no response mode option: form post is asked for in the request.
+                var frontChannelParameters = new Parameters();
+                if (oidcConfig.ResponseMode == FormPostResponseMode)
+                {
+                    frontChannelParameters.Add("response_mode", "form_post");
+                }
+
+                authorizeState = await oidcClient.PrepareLoginAsync(frontChannelParameters).ConfigureAwait(false);
             }
 
             // Persist state and code_verifier before opening the browser so that
@@ -129,7 +139,7 @@ namespace ElbeLia.Internal.SignIn
             statePersister.Save(authorizeState.State, authorizeState.CodeVerifier, redirectUri);
 
             logger.Information("Opening browser for Storyline browser sign-in");
-            urlHandler.Open(new System.Uri(authorizeState.StartUrl), collapse: false);
+            urlHandler.Open(new System.Uri(authorizeState.StartUrl));
 
             var callbackResult = await callbackTask.ConfigureAwait(false);
 
@@ -242,8 +252,6 @@ namespace ElbeLia.Internal.SignIn
                 ClientId = oidcConfig.ClientId,
                 Scope = oidcConfig.Scope,
                 RedirectUri = redirectUri,
-                ResponseMode = (OidcClientOptions.AuthorizeResponseMode)oidcConfig.ResponseMode,
-                Flow = OidcClientOptions.AuthenticationFlow.Hybrid,
                 LoadProfile = false,
                 Policy = new Policy
                 {
