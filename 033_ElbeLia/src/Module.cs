@@ -172,7 +172,7 @@ namespace ElbeLia
                 .AsImplementedInterfaces()
                 .SingleInstance();
 
-            builder.RegisterType<StorylineHttpPostListenerFactory>()
+            builder.RegisterType<Zaldaren.ThreeSixty.App.ViewModel.Internal.HttpPostListenerFactory>()
                 .AsImplementedInterfaces()
                 .SingleInstance();
 

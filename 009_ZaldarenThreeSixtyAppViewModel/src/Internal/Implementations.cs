@@ -47,7 +47,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
         }
     }
 
-    internal sealed class HttpPostListenerFactory : IHttpPostListenerFactory
+    internal sealed class HttpPostListenerFactory : IHttpPostListenerFactory, ElbeLia.Internal.SignIn.IStorylineHttpPostListenerFactory
     {
         private readonly ILegacyAnalytics analytics;
         private readonly ILogger logger;
@@ -63,11 +63,16 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
             return new HttpPostListener(analytics, logger.ForContext<HttpPostListener>());
         }
 
+        ElbeLia.Internal.SignIn.IStorylineHttpPostListener ElbeLia.Internal.SignIn.IStorylineHttpPostListenerFactory.Create()
+        {
+            return new HttpPostListener(analytics, logger.ForContext<HttpPostListener>());
+        }
+
         /// <summary>
         /// Single-use listener. WaitForCallbackAsync always stops it in finally, so a second wait
         /// on the same instance will not receive requests.
         /// </summary>
-        private sealed class HttpPostListener : IHttpPostListener
+        private sealed class HttpPostListener : IHttpPostListener, ElbeLia.Internal.SignIn.IStorylineHttpPostListener
 		{
             private const string UserAgentClientHeaderName = "sec-ch-ua";
             private readonly ILegacyAnalytics analytics;
