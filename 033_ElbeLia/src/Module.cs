@@ -622,7 +622,7 @@ namespace ElbeLia
 
             builder.RegisterType<StorylineApplicationContext>().SingleInstance().AsImplementedInterfaces();
             builder.RegisterType<AiAltTextSuggestions>().SingleInstance().AsImplementedInterfaces();
-            builder.RegisterType<Zaldaren.IO.PathHelperWrapper>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<Zaldaren.IO.PathHelperService>().AsImplementedInterfaces().SingleInstance();
 
             builder.RegisterType<AiAvatarShapeHandler>().SingleInstance().AsImplementedInterfaces();
             builder.RegisterType<AiAvatarErrorNotifier>().SingleInstance().AsImplementedInterfaces();
