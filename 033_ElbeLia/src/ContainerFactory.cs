@@ -57,6 +57,10 @@ public sealed class ContainerFactory(Zaldaren.Diagnostics.ILogsDirectory logsDir
     protected override void RegisterComponents(ContainerBuilder containerBuilder)
     {
         base.RegisterComponents(containerBuilder);
+        // Error reports and analytics as the other programs register them (the product container
+        // registers neither); 042's video analytics and the 360 facade take them.
+        containerBuilder.RegisterModule(new Zaldaren.ErrorReporting.MinimalErrorReporterModule(isDev: false));
+        containerBuilder.RegisterModule(new Zaldaren.Analytics.MinimalAnalyticsModule());
         containerBuilder.RegisterModule<Zaldaren.Text.Forms.Module>();
         containerBuilder.RegisterModule<Zaldaren.Windows.Forms.Module>();
         containerBuilder.RegisterModule<Zaldaren.Wpf.WinFormsInteropModule>();
