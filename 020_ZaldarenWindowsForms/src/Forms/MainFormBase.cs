@@ -73,7 +73,14 @@ namespace Zaldaren.Windows.Forms.Forms
         /// The WPF text box of a side panel that has the keyboard focus (set and cleared by the
         /// panels), so that select-all, clipboard and undo commands reach it; null otherwise.
         /// </summary>
-        public System.Windows.Controls.TextBox FocusedPanelTextBox { get; set; }
+        public System.Windows.Controls.TextBox FocusedPanelTextBox
+        {
+            get => (System.Windows.Controls.TextBox)focusedPanelTextBox;
+            set => focusedPanelTextBox = value;
+        }
+
+        // Held untyped, so that the window's type loads where WPF is not installed.
+        private object focusedPanelTextBox;
 
         /// <summary>Whether a side panel's text box has the keyboard focus.</summary>
         public bool PanelTextBoxHasFocus => FocusedPanelTextBox is { IsKeyboardFocused: true };
