@@ -21,6 +21,8 @@ namespace Zaldaren.Windows.Forms
         {
             base.Load(builder);
 
+            builder.RegisterType<WorkspaceStoreFactory>().As<IWorkspaceStoreFactory>().SingleInstance();
+
             // give UI access to EnvironmentSettings
             builder.RegisterAutoActivatingSingleton<EnvironmentSettings>(e => Instances.EnvironmentSettings = e.Instance);
             builder.RegisterAutoActivatingSingleton<Zaldaren.Windows.Forms.Configuration.FileEnvironmentSettings>(e => Instances.FileEnvironmentSettings = e.Instance);
