@@ -1204,6 +1204,23 @@ namespace Zaldaren.Configuration
                                                                                         );
 
         /// <summary>
+        /// Quizzes tracked one by one: results slides name the questions they track, and the project
+        /// file carries the multiple quiz tracking feature reference.
+        /// </summary>
+        public static   readonly IFeature<Static, Static> MultipleQuizTracking      = new Feature(new FeatureFlag(name: "MultipleQuizTracking", defaultValue: true));
+
+        /// <summary>
+        /// The refreshed results slides, which replace the results slide insert chunk and its score
+        /// variables.
+        /// </summary>
+        public static   readonly IFeature<Static, Static> ResultsSlideRefresh       = new Feature(new FeatureFlag(name: "ResultsSlideRefresh", defaultValue: false));
+
+        /// <summary>
+        /// 3D objects (glTF models) on slides.
+        /// </summary>
+        public static   readonly IFeature<Static, Static> Object3d                  = new Feature(new FeatureFlag(name: "Object3d", defaultValue: true));
+
+        /// <summary>
         /// The threshold in the description is 2,000,000,000 bytes, just under 2 GiB
         /// (2,147,483,648). That check is done elsewhere; this declares only the gate.
         /// </summary>

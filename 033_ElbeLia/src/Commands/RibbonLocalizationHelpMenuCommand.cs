@@ -33,7 +33,7 @@ namespace ElbeLia.Commands
             // Enabled only while a project is open, yet visibility depends only on the AI
             // translation feature.
             Enabled = HasProject;
-            Visible = Features.AiCourseTranslation.IsAvailable();
+            Visible = Features.Localization.IsAvailable();
         }
     }
 }

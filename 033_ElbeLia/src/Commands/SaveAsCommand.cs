@@ -17,7 +17,7 @@ namespace ElbeLia.Commands
     using Autofac;
     using CloudManager;
     using Overrides;
-    using ThreeSixty.Model.CloudManager;
+    using Zaldaren.ThreeSixty.Model.CloudManager;
     using MessagePack;
 
     /// <summary>

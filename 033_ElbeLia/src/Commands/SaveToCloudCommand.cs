@@ -20,8 +20,8 @@ namespace ElbeLia.Commands
     using Zaldaren.Windows.Forms;
     using Autofac;
     using CloudManager;
-    using CloudManager.View;
-    using CloudManager.ViewModel;
+    using ElbeLia.CloudManager.View;
+    using ElbeLia.CloudManager.ViewModel;
     using Microsoft.VisualStudio.Threading;
     using Overrides;
     using Properties;

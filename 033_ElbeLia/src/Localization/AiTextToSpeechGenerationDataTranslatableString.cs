@@ -9,7 +9,6 @@ using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Ai.Audio;
-using Zaldaren.Design.Archive;
 using Zaldaren.Design.Localization;
 using Zaldaren.Design.Localization.Narration;
 using Zaldaren.Design.Localization.Properties;

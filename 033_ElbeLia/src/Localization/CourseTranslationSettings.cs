@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 namespace ElbeLia.Localization;
 
-using Translation;
+using Zaldaren.Translation;
 
 public record CourseTranslationSettings
 {

@@ -1,5 +1,4 @@
 using Zaldaren.Wpf.View;
-using ElbeLia.MainViewing;
 
 namespace ElbeLia.Localization;
 

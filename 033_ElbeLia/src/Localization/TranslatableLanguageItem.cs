@@ -1,7 +1,7 @@
 namespace ElbeLia.Localization;
 using System.Globalization;
 using Zaldaren;
-using Translation;
+using Zaldaren.Translation;
 
 public sealed class TranslatableLanguageItem : ITranslatableLanguageItem
 {

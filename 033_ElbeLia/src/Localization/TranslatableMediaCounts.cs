@@ -1,3 +1,4 @@
+using Zaldaren.Design;
 namespace ElbeLia.Localization;
 
 using Design;

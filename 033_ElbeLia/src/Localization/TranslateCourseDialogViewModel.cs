@@ -22,6 +22,7 @@ using Zaldaren.ThreeSixty.Model.BillingDecision;
 using Zaldaren.Translation;
 using Zaldaren.Wpf;
 using Zaldaren.Wpf.View;
+using Zaldaren;
 
 namespace ElbeLia.Localization;
 

@@ -1,3 +1,4 @@
+using Zaldaren.ThreeSixty.Model;
 namespace ElbeLia.Localization
 {
     using System;

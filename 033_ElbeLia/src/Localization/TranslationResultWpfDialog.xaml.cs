@@ -4,7 +4,6 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Localization;
 using Zaldaren.Media;
 using Zaldaren.Model;
-using Zaldaren.Primitives;
 using ElbeLia.Commands;
 using ElbeLia.Commands.Localization;
 using ElbeLia.Properties;

@@ -1,6 +1,6 @@
 namespace ElbeLia.Localization;
 
-using Translation;
+using Zaldaren.Translation;
 
 public record TranslationTargetInfo
 {

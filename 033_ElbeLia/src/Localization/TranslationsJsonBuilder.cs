@@ -2,7 +2,6 @@ using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.ClosedCaptions;
 using Zaldaren.Design.Localization;
-using Zaldaren.Design.ProjectSettings;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Publish.Player.Toc.Model;
 using Zaldaren.Design.Shapes;
@@ -21,6 +20,7 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System;
 using System.Collections.Generic;
+using Zaldaren.Model;
 
 namespace ElbeLia.Localization
 {

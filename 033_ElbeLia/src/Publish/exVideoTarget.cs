@@ -8,14 +8,14 @@ using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.MP4;
 using Zaldaren.Configuration.Instances;
 using Zaldaren.Design.UI.Publish;
-using ContentLibrary.View;
-using Doubles.Xml;
-using Windows.Forms;
-using Windows.Forms.Metro;
-using Windows.Forms.Publishing;
-using Xml;
+using Zaldaren.ContentLibrary.View;
+using Zaldaren.Doubles.Xml;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.Metro;
+using Zaldaren.Windows.Forms.Publishing;
+using Zaldaren.Xml;
 using Design;
-using Resources;
+using Zaldaren.Resources;
 using Design.Audio;
 
 public class exVideoTarget : exWebTarget

@@ -24,6 +24,7 @@ using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
 using Zaldaren.Translation;
 using Serilog;
+using Zaldaren;
 
 namespace ElbeLia.Publish
 {

@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.Attributes;
 
 namespace ElbeLia.TeamMedia
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using Zaldaren.ContentLibrary.Model;
 using ElbeLia.Properties;
 
 namespace ElbeLia.TeamMedia

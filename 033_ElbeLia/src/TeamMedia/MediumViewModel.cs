@@ -15,13 +15,13 @@ using Zaldaren.Design.MediaBrowser;
 using Zaldaren.Diagnostics;
 using Zaldaren.IO;
 using Zaldaren.Localization;
-using ElbeLia.MessageBox;
 using ElbeLia.Properties;
 using ElbeLia.Subscription;
 using Zaldaren.Wpf;
 using Microsoft.Extensions.Logging;
 using StreamJsonRpc.Protocol;
 using System;
+using Zaldaren;
 
 namespace ElbeLia.TeamMedia;
 

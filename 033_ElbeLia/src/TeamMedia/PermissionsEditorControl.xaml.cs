@@ -1,6 +1,4 @@
 using System.Windows;
-using Zaldaren.Utilities;
-using Zaldaren.Wpf.Attached;
 
 namespace ElbeLia.TeamMedia
 {

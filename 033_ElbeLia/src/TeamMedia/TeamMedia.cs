@@ -16,6 +16,7 @@ using Zaldaren.IO;
 using ElbeLia.Properties;
 using Zaldaren.ThreeSixty.Model;
 using Microsoft.Extensions.Logging;
+using Zaldaren;
 
 namespace ElbeLia.TeamMedia
 {

@@ -14,6 +14,7 @@ using Zaldaren.Windows.Forms;
 using Microsoft.Extensions.Logging;
 
 using DialogResult = System.Windows.Forms.DialogResult;
+using Zaldaren;
 
 namespace ElbeLia.TeamSlides
 {

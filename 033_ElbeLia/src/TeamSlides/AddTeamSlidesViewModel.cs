@@ -5,13 +5,13 @@ using System.Globalization;
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.ViewModel;
-using IRadioButton = Windows.Forms.ViewModel.IRadioButton;
-using IComboBox = Windows.Forms.ViewModel.IComboBox;
+using IRadioButton = Zaldaren.Windows.Forms.ViewModel.IRadioButton;
+using IComboBox = Zaldaren.Windows.Forms.ViewModel.IComboBox;
 using IRadioButtonTextBox = Windows.Forms.ViewModel.IRadioButtonTextBox;
-using ITextBox = Windows.Forms.ViewModel.ITextBox;
-using RadioButton = Windows.Forms.ViewModel.RadioButton;
-using RadioButtonComboBox = Windows.Forms.ViewModel.RadioButtonComboBox;
-using RadioButtonTextBox = Windows.Forms.ViewModel.RadioButtonTextBox;
+using ITextBox = Zaldaren.Windows.Forms.ViewModel.ITextBox;
+using RadioButton = Zaldaren.Windows.Forms.ViewModel.RadioButton;
+using RadioButtonComboBox = Zaldaren.Windows.Forms.ViewModel.RadioButtonComboBox;
+using RadioButtonTextBox = Zaldaren.Windows.Forms.ViewModel.RadioButtonTextBox;
 
 /// <summary>
 /// View model for the share-slides dialog: either publish as a new named project in a folder, or

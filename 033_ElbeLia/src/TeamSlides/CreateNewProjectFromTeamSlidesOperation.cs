@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using Zaldaren;
 namespace ElbeLia.TeamSlides;
 
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
@@ -9,7 +10,7 @@ using ILegacyAnalytics = Zaldaren.Model.ILegacyAnalytics;
 using IMessageBox = Zaldaren.Model.IMessageBox;
 using ITeamSlides = Zaldaren.ThreeSixty.Model.ITeamSlides;
 using IView = Zaldaren.ContentLibrary.View.IView;
-using IWaitCursor = Windows.Forms.IWaitCursor;
+using IWaitCursor = Zaldaren.Windows.Forms.IWaitCursor;
 
 /// <summary>
 /// Represents an operation to create a new project from team-slides.

@@ -1,7 +1,6 @@
 namespace ElbeLia.TeamSlides;
 
 using Zaldaren.Design;
-using ElbeLia.Model;
 using Zaldaren.Windows.Forms.Metro;
 
 /// <summary>

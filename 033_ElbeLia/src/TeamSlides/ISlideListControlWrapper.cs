@@ -2,8 +2,6 @@ namespace ElbeLia.TeamSlides;
 
 using System.Collections.Generic;
 using Zaldaren.Design;
-using Zaldaren.Storyboard;
-using ElbeLia.Shared.Commands.Design;
 using ElbeLia.Storyboard;
 
 /// <summary>

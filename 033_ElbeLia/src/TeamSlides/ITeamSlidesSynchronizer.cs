@@ -1,10 +1,5 @@
-using Zaldaren.Compression;
-using Zaldaren.ContentLibrary.Client;
 using Zaldaren.ContentLibrary.ViewModel;
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
-using Zaldaren.Linq;
-using ElbeLia.Model;
-using ElbeLia.Shared.Commands;
 using Microsoft.Extensions.Logging;
 using Microsoft.Win32.TaskScheduler;
 

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Zaldaren.Compression;
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 using ElbeLia.Import.Common.Interfaces;
 

@@ -1,7 +1,5 @@
 namespace ElbeLia.TeamSlides;
 
-using ElbeLia.Model;
-using ElbeLia.Template;
 using Zaldaren.ThreeSixty.Model;
 using Microsoft.Win32.TaskScheduler;
 

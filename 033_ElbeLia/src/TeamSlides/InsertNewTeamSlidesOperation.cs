@@ -11,6 +11,7 @@ using ElbeLia.Import.Common.Interfaces;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
 using Microsoft.Extensions.Logging;
+using Zaldaren;
 
 namespace ElbeLia.TeamSlides
 {

@@ -1,16 +1,17 @@
 using System.Threading.Tasks;
+using Zaldaren.Design;
 namespace ElbeLia.TeamSlides;
 
 using System.IO;
-using ContentLibrary.ViewModel.TeamSlides;
+using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 using Design;
 using Design.AssetMessages;
-using Design.Commands;
-using Diagnostics.Instrumentation;
-using Doubles.IO;
-using IO;
-using ThreeSixty.Model;
-using Windows.Forms;
+using Zaldaren.Design.Commands;
+using Zaldaren.Diagnostics.Instrumentation;
+using Zaldaren.Doubles.IO;
+using Zaldaren.IO;
+using Zaldaren.ThreeSixty.Model;
+using Zaldaren.Windows.Forms;
 
 internal sealed class TeamTemplateOpener : ITeamTemplateOpener
 {

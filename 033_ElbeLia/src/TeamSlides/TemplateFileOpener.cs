@@ -2,7 +2,7 @@ namespace ElbeLia.TeamSlides;
 
 using Design;
 using Design.UI;
-using Windows.Forms.Forms;
+using Zaldaren.Windows.Forms.Forms;
 
 internal sealed class TemplateFileOpener : ITemplateFileOpener
 {

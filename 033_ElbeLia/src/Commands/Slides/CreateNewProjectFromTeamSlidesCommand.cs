@@ -2,8 +2,8 @@ namespace ElbeLia.Commands.Slides;
 
 using System.Threading.Tasks;
 using Autofac;
-using Configuration;
-using ContentLibrary.View;
+using Zaldaren.Configuration;
+using Zaldaren.ContentLibrary.View;
 using Zaldaren.Design.Commands;
 using Properties;
 using TeamSlides;

@@ -1,7 +1,7 @@
 namespace ElbeLia.Commands.Slides;
 
 using Autofac;
-using Configuration;
+using Zaldaren.Configuration;
 using Design;
 using Zaldaren.Design.Commands;
 using TeamSlides;

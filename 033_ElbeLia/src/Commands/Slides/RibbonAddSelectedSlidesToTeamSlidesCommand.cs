@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
-using Configuration;
+using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
 using Properties;
 using TeamSlides;

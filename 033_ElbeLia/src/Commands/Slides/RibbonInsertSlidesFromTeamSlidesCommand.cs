@@ -22,7 +22,7 @@ namespace ElbeLia.Commands.Slides;
 /// team slides.
 /// </summary>
 [KeyShortcut(Keys.None)]
-internal class RibbonInsertSlidesFromTeamSlidesCommand : TeamSlidesCommand, Windows.Forms.Commands.IRibbonPopupCommand
+internal class RibbonInsertSlidesFromTeamSlidesCommand : TeamSlidesCommand, Zaldaren.Windows.Forms.Commands.IRibbonPopupCommand
 {
     private readonly TeamSlidesRibbonPopup popup;
 

@@ -2,7 +2,7 @@ namespace ElbeLia.Commands.TableCommands
 {
     using System;
     using Properties;
-    using Windows.Forms;
+    using Zaldaren.Windows.Forms;
 
     /// <summary>
     /// Class RibbonTableBandedRowsCommand.

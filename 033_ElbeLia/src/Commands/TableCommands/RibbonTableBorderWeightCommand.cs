@@ -84,7 +84,7 @@ namespace ElbeLia.Commands.TableCommands
                 // An editable combo draws its own text, so the preview is drawn only when it is
                 // not editable.
                 if (Editable) return;
-                (SelectedItem as Windows.Forms.Ribbon.RibbonGalleryButton)?.DrawContent(context, DrawState.Normal,
+                (SelectedItem as Zaldaren.Windows.Forms.Ribbon.RibbonGalleryButton)?.DrawContent(context, DrawState.Normal,
                     GetForegroundBounds());
             }
 

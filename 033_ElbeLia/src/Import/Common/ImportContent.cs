@@ -8,6 +8,7 @@ using Zaldaren.Threading;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using Autofac;
+using Zaldaren;
 
 namespace ElbeLia.Import.Common;
 

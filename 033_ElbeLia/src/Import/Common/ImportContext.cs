@@ -10,6 +10,7 @@ using Zaldaren.Design.TextStyles;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Collections.Generic;
+using Zaldaren;
 
 
 namespace ElbeLia.Import.Common;

@@ -2,9 +2,9 @@ using System;
 using ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Import;
 using ElbeLia.Import.Common.Interfaces;
 using ElbeLia.Import.StoryLine;
-using Zaldaren.Template;
 using Zaldaren.Threading;
 using Zaldaren.Windows.Forms;
+using Zaldaren;
 
 namespace ElbeLia.Import.Common;
 

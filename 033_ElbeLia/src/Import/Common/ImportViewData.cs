@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using Zaldaren.Windows.Forms;
+using Zaldaren;
 
 namespace ElbeLia.Import.Common;
 

@@ -6,6 +6,7 @@ using Zaldaren.ComponentModel;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using EventHandler = System.EventHandler;
+using Zaldaren;
 
 namespace ElbeLia.Import.Common;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using Zaldaren.Windows.Forms;
+using Zaldaren;
 
 namespace ElbeLia.Import.Engage;
 

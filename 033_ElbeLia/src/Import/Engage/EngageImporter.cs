@@ -15,10 +15,11 @@ using Zaldaren.Windows;
 using Zaldaren.Threading;
 using Zaldaren.EngageImport;
 using Newtonsoft.Json;
-using Zaldaren.EnumDescriptions;
 using Zaldaren.Design.Instances;
 using ElbeLia.Properties;
 using Zaldaren.Timeline.Model;
+using Zaldaren;
+using Zaldaren.Windows.Forms;
 
 namespace ElbeLia.Import.Engage;
 

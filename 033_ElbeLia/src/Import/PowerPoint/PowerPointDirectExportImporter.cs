@@ -1,4 +1,5 @@
 using System.Linq;
+using Zaldaren;
 
 namespace ElbeLia.Import.PowerPoint
 {
@@ -48,7 +49,7 @@ namespace ElbeLia.Import.PowerPoint
         ///     Reads the thumbnail information of an export directory and creates the slide selection info.
         /// </summary>
         /// <param name="filename">Full path of a directory</param>
-        public Windows.Forms.IImportViewData FetchSlideSelectionInfo(string filename, IProgress progress)
+        public Zaldaren.Windows.Forms.IImportViewData FetchSlideSelectionInfo(string filename, IProgress progress)
         {
             // The thumbnail info is read from the directory as it is. Paths are only rewritten
             // later, in Import.

@@ -1,3 +1,4 @@
+using Zaldaren;
 namespace ElbeLia.Import.PowerPoint
 {
     using Zaldaren.Windows.Forms.Instances;

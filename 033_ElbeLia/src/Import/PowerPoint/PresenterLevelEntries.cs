@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Zaldaren.Design.Publish.Player.Toc.Model;
-using ElbeLia.Import.Common.Slides;
 
 namespace ElbeLia.Import.PowerPoint;
 

@@ -6,7 +6,6 @@ using Zaldaren.Drawing.Text;
 using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using ElbeLia.Import.QuestionFile.Model;
-using ElbeLia.LocalizedAutoCorrect;
 using Zaldaren.Windows.Forms;
 
 namespace ElbeLia.Import.QuestionFile

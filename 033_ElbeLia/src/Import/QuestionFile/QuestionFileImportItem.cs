@@ -43,7 +43,7 @@ namespace ElbeLia.Import.QuestionFile
         
         //  Interface not implemented, but not required either since we use a Question File Group
         //  to render the UI
-        public System.Collections.Generic.List<Windows.Forms.IImportItem> Children
+        public System.Collections.Generic.List<Zaldaren.Windows.Forms.IImportItem> Children
         {
             get { return Enumerable.Empty<IImportItem>().ToList(); }
         }

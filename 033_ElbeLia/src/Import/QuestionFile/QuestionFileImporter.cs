@@ -7,13 +7,13 @@ using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using ElbeLia.Import.Common;
 using ElbeLia.Import.Common.Interfaces;
-using ElbeLia.Import.Common.Utilities;
 using ElbeLia.Import.QuestionFile.Model;
 using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Slides;
 using Zaldaren.Threading;
 using Zaldaren.Windows.Forms;
+using Zaldaren;
 
 namespace ElbeLia.Import.QuestionFile
 {

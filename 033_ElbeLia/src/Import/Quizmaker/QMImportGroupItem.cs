@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System;
 using Zaldaren.Windows.Forms.Metro;
+using Zaldaren;
 
 namespace ElbeLia.Import.Quizmaker
 {

@@ -4,6 +4,7 @@ using Zaldaren.Windows.Forms;
 using System.Collections.Generic;
 using System.Drawing;
 using System;
+using Zaldaren;
 
 namespace ElbeLia.Import.Quizmaker
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Zaldaren.Design;
 using Zaldaren.Windows.Forms;
+using Zaldaren;
 
 namespace ElbeLia.Import.Quizmaker
 {

@@ -4,7 +4,6 @@ using System.ComponentModel.Design;
 using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
-using Zaldaren.General;
 using ElbeLia.Import.StoryLine;
 using ElbeLia.Quiz;
 using ElbeLia.Quizmaker;

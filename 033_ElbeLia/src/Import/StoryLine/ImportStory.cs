@@ -6,6 +6,7 @@ using Zaldaren.Threading;
 using Zaldaren.Windows.Forms;
 
 using System.Collections.Generic;
+using Zaldaren;
 
 namespace ElbeLia.Import.StoryLine;
 

@@ -1,5 +1,6 @@
 using Zaldaren.Threading;
 using Zaldaren.Windows.Forms;
+using Zaldaren;
 
 namespace ElbeLia.Import.Common.Interfaces;
 

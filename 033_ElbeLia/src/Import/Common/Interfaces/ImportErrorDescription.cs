@@ -1,3 +1,4 @@
+using Zaldaren;
 namespace ElbeLia.Import.Common.Interfaces;
 
 public sealed class ImportErrorDescription

@@ -10,6 +10,7 @@ using ElbeLia.Import.PowerPoint.Text;
 using DocumentFormat.OpenXml.Presentation;
 using System;
 using System.Collections.Generic;
+using Zaldaren.Design;
 
 namespace ElbeLia.Import.PowerPoint.Animations;
 

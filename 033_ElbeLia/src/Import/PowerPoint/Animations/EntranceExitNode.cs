@@ -2,7 +2,6 @@ using Zaldaren.Collections.Generic;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.Triggers.ShapeState;
 using Zaldaren.Enums;
 using ElbeLia.Import.Common;
 using ElbeLia.Import.PowerPoint.OpenXml;
@@ -12,6 +11,7 @@ using DocumentFormat.OpenXml.Presentation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zaldaren.Design;
 
 namespace ElbeLia.Import.PowerPoint.Animations;
 

@@ -1,9 +1,7 @@
 using Zaldaren.Design;
-using Zaldaren.Design.Utility;
 using Zaldaren.Enums;
 using ElbeLia.Import.PowerPoint.Colors;
 using ElbeLia.Import.PowerPoint.OpenXml;
-using ElbeLia.Import.PowerPoint.Render;
 using DocumentFormat.OpenXml.Drawing;
 using System;
 using System.Collections.Generic;

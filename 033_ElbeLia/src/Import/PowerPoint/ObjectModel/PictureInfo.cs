@@ -1,7 +1,6 @@
 using System;
 using System.Drawing.Imaging;
 using System.Xml;
-using Zaldaren.Renderers;
 
 namespace ElbeLia.Import.PowerPoint.ObjectModel
 {

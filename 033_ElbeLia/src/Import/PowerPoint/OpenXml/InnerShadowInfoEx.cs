@@ -1,3 +1,4 @@
+using ElbeLia.Import.PowerPoint.Shapes;
 namespace ElbeLia.Import.PowerPoint.OpenXml {
     using System;
     using System.Xml;

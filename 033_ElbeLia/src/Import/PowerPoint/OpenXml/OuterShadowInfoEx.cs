@@ -1,6 +1,7 @@
 using System.Xml;
 using Zaldaren.Enums;
 using Zaldaren.Windows.Forms;
+using ElbeLia.Import.PowerPoint.Shapes;
 
 namespace ElbeLia.Import.PowerPoint.OpenXml
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using Zaldaren.Base;
 using Zaldaren.Design;
 using Zaldaren.Design.Drawing;
 using Zaldaren.Drawing.Text;

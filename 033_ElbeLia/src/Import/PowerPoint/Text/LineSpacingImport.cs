@@ -1,5 +1,4 @@
 using Zaldaren.Enums;
-using Zaldaren.Extensions;
 
 using DocumentFormat.OpenXml.Drawing;
 

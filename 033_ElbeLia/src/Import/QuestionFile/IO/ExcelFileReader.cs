@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using Zaldaren.Translation;
+using Zaldaren;
 
 namespace ElbeLia.Import.QuestionFile.IO
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using ElbeLia.Import.QuestionFile.Model;
+using Zaldaren;
 
 namespace ElbeLia.Import.QuestionFile.IO
 {

@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 using ElbeLia.Import.QuestionFile.Model;
 using ElbeLia.Properties;
+using Zaldaren;
 
 namespace ElbeLia.Import.QuestionFile.IO
 {

@@ -6,7 +6,7 @@ using Zaldaren.Wpf.View;
 using System;
 using System.Windows;
 using System.Windows.Forms;
-using Window = Wpf.View.DialogWindow;
+using Window = Zaldaren.Wpf.View.DialogWindow;
 
 /// <summary>
 /// Interaction logic for CharacterPackagingDialog.xaml

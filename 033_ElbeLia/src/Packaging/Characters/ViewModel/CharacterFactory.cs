@@ -4,7 +4,7 @@ namespace ElbeLia.Packaging.Characters.ViewModel;
 
 using Zaldaren.Characters.Rendering;
 using ElbeLia.Packaging.Characters.Model;
-using ThreeSixty.Model;
+using Zaldaren.ThreeSixty.Model;
 
 /// <summary>
 /// Factory that wraps exactly one character, illustrated or photographic, in a one-item library so

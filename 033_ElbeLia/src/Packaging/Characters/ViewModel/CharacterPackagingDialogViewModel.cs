@@ -18,6 +18,7 @@ using Microsoft.Extensions.Logging;
 using Zaldaren.Doubles.IO;
 using Zaldaren.Windows.Forms;
 using IView = System.Windows.Forms.IWin32Window;
+using ElbeLia.Packaging.Templates;
 
 namespace ElbeLia.Packaging.Characters.ViewModel
 {
