@@ -5,6 +5,7 @@ using ElbeLia.Properties;
 using ElbeLia.Shared;
 using static ElbeLia.Shared.SR;
 using Zaldaren.Windows.Forms;
+using Resources = ElbeLia.Properties.Resources;
 
 namespace ElbeLia.Commands;
 

@@ -1,6 +1,7 @@
 using Zaldaren.Design.Commands;
 using ElbeLia;
 using Zaldaren.Resources;
+using Zaldaren.Design;
 namespace ElbeLia.Commands;
 
 /// <summary>

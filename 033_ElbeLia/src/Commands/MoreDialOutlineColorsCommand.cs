@@ -7,6 +7,7 @@ using Zaldaren.Resources;
 using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
 using Zaldaren.Windows.Forms;
+using Resources = ElbeLia.Properties.Resources;
 
 namespace ElbeLia.Commands
 {

@@ -6,6 +6,7 @@ using Zaldaren.Design.Commands;
 using Zaldaren.Resources;
 using ElbeLia.Design.UI.Ribbon;
 using Zaldaren.Windows.Forms;
+using Resources = ElbeLia.Properties.Resources;
 
 namespace ElbeLia.Commands
 {

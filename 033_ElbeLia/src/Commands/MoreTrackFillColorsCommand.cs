@@ -6,6 +6,7 @@ using ElbeLia.Design.UI.Ribbon;
 using ElbeLia.Properties;
 using System;
 using Zaldaren.Windows.Forms;
+using Resources = ElbeLia.Properties.Resources;
 
 namespace ElbeLia.Commands
 {

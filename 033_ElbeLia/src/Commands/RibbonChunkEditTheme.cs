@@ -14,6 +14,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Wpf;
 using Zaldaren.Collections;
 using System.Drawing.Drawing2D;
+using Resources = Zaldaren.Resources.Properties.Resources;
 
 namespace ElbeLia.Commands
 {

@@ -13,6 +13,7 @@ using Zaldaren.Resources.Properties;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Zaldaren.Windows;
+using Resources = Zaldaren.Resources.Properties.Resources;
 
 namespace ElbeLia.Commands
 {

@@ -61,7 +61,7 @@ namespace ElbeLia.Commands
 
         protected override bool ShouldEnableCommand => IsSingleControlInstanceSelected;
 
-        protected override void EnlistInTransaction(Undo.IUndoGroup currentTransaction)
+        protected override void EnlistInTransaction(Zaldaren.Undo.IUndoGroup currentTransaction)
         {
             // The variable is enlisted, not the control, because the spinner edits the variable's
             // value.

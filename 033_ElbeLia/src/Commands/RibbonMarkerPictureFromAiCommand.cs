@@ -25,7 +25,7 @@ namespace ElbeLia.Commands
         private IAiGeneratedImageAltTextHelper AiGeneratedImageAltTextHelper
         {
             // The helper is resolved from the Autofac container on first use and cached.
-            get => aiGeneratedImageAltTextHelper ??= Configuration.ContainerFactoryBase.Container.Resolve<IAiGeneratedImageAltTextHelper>();
+            get => aiGeneratedImageAltTextHelper ??= Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<IAiGeneratedImageAltTextHelper>();
         }
 
         public RibbonMarkerPictureFromAiCommand()

@@ -6,7 +6,7 @@ namespace ElbeLia.Commands
     {
         private RibbonSBCutCommand()
         {
-            Events |= Design.Commands.ProjectEvent.None;
+            Events |= Zaldaren.Design.Commands.ProjectEvent.None;
             Enabled = false;
             QuickAccessKey = "X";
         }

@@ -2,6 +2,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
 using StorylineResources = ElbeLia.Properties.Resources;
+using Zaldaren.Design.UI;
 
 namespace ElbeLia.Commands;
 

@@ -20,7 +20,7 @@ namespace ElbeLia.Localization
             // The item is taken from DataContext; if that is not an ImportedTranslationFileItem,
             // the event carries null.
             ImportedFileRemoved?.Invoke(this,
-                new Utility.TypedEventArgs<ImportedTranslationFileItem>(DataContext as ImportedTranslationFileItem));
+                new Zaldaren.Utility.TypedEventArgs<ImportedTranslationFileItem>(DataContext as ImportedTranslationFileItem));
         }
 
         private void TargetLanguage_SelectionChanged(object sender, SelectionChangedEventArgs e)

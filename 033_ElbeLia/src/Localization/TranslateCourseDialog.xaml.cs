@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,6 +15,7 @@ using Zaldaren.Wpf.View;
 using Autofac;
 using Zaldaren.Windows.Forms;
 using Microsoft.VisualStudio.Threading;
+using Zaldaren.Analytics;
 
 namespace ElbeLia.Localization
 {

@@ -33,7 +33,7 @@ public sealed class TranslateCourseDialogViewModel : TranslationSettingsBaseView
     private readonly ILanguages languages;
     private readonly IProjectCaptionCountProvider captionCountProvider;
     private readonly List<ILanguage> existingTranslations;
-    private readonly InProductContentId addNovaCreditsContentId = ThreeSixty.Facade.Factory.IsUserInThreeSixtyTrial
+    private readonly InProductContentId addNovaCreditsContentId = Zaldaren.ThreeSixty.Facade.Factory.IsUserInThreeSixtyTrial
         ? InProductContentId.NinjaAddCreditsFromBelowToContinueLocalizingWithNovaCreditsNewMsspAuthorTrial
         : InProductContentId.NinjaAddCreditsFromBelowToContinueLocalizingWithNovaCreditsNewMsspAuthorNonTrial;
     private readonly string addNovaCreditsTextInvariant = Zaldaren.Design.Properties.Resources.ResourceManager.GetString("LocalizationNovaCreditsAddToContinue", CultureInfo.InvariantCulture);

@@ -111,7 +111,7 @@ namespace ElbeLia.Localization
 
             if (this.IsCancelEnabled)
             {
-                this.viewModel.Text = Wpf.Properties.Resources.CancellingDotDotDot;
+                this.viewModel.Text = Zaldaren.Wpf.Properties.Resources.CancellingDotDotDot;
                 // Disabling cancel first means repeated close attempts raise DialogCanceled only
                 // once.
                 this.viewModel.IsCancelEnabled = false;

@@ -28,12 +28,12 @@ namespace ElbeLia.Localization
     {
         public static readonly Version ExporterVersion = new Version(1, 0);
 
-        public Globalization.HumanTranslationReview.Translations? Build(IPlayerWriter writer, IPlayerContentProvider contentProvider)
+        public Zaldaren.Globalization.HumanTranslationReview.Translations? Build(IPlayerWriter writer, IPlayerContentProvider contentProvider)
         {
             return Build(writer, contentProvider, writer.PublishSettings.Language);
         }
 
-        public Globalization.HumanTranslationReview.Translations? Build(IPlayerWriter writer, IPlayerContentProvider contentProvider, Translation.ILanguage targetLanguage)
+        public Zaldaren.Globalization.HumanTranslationReview.Translations? Build(IPlayerWriter writer, IPlayerContentProvider contentProvider, Zaldaren.Translation.ILanguage targetLanguage)
         {
             var sourceLanguage = writer.PublishSettings.PrimaryLanguage;
 
@@ -259,7 +259,7 @@ namespace ElbeLia.Localization
         /// <summary>
         /// Builds the project-level UI group containing menu, glossary, resources, and link groups.
         /// </summary>
-        private static TranslationsUiGroup? BuildProjectUiGroup(List<ITranslationTextUnit> translationUnits, Translation.ILanguage target)
+        private static TranslationsUiGroup? BuildProjectUiGroup(List<ITranslationTextUnit> translationUnits, Zaldaren.Translation.ILanguage target)
         {
             // The project title uses the localized project name unit when one exists, and falls
             // back to "project" otherwise. The "course" child is always present.
@@ -378,7 +378,7 @@ namespace ElbeLia.Localization
         /// <summary>
         /// Builds UI groups for slide-specific content (layers, templates, assets).
         /// </summary>
-        private static List<TranslationsUiGroup> BuildSlideUiGroups(ISlide slide, Translation.ILanguage language)
+        private static List<TranslationsUiGroup> BuildSlideUiGroups(ISlide slide, Zaldaren.Translation.ILanguage language)
         {
             var groups = BuildUiGroupsForMasterAndLayers(slide, language);
             groups.AddRange(BuildAudioUiGroupsForSlideBase(slide, language));
@@ -388,7 +388,7 @@ namespace ElbeLia.Localization
         /// <summary>
         /// Builds UI groups for audio assets (audio and video content).
         /// </summary>
-        private static List<TranslationsUiGroup> BuildAudioUiGroupsForSlideBase(ISlideBase slideBase, Translation.ILanguage language)
+        private static List<TranslationsUiGroup> BuildAudioUiGroupsForSlideBase(ISlideBase slideBase, Zaldaren.Translation.ILanguage language)
         {
             var shapes = slideBase.GetShapes();
 
@@ -480,7 +480,7 @@ namespace ElbeLia.Localization
 
         #region UI Group Mapping
 
-        private static List<TranslationsUiGroup> BuildUiGroupsForMasterAndLayers(ISlide slide, Translation.ILanguage language)
+        private static List<TranslationsUiGroup> BuildUiGroupsForMasterAndLayers(ISlide slide, Zaldaren.Translation.ILanguage language)
         {
             var layersWithMaster = slide.SubSlides.Select(subSlide => subSlide);
 
@@ -534,7 +534,7 @@ namespace ElbeLia.Localization
             };
         }
 
-        private static TranslationsUiGroup MapLayerToUiGroupWithAudio(ISubSlide layer, Translation.ILanguage language)
+        private static TranslationsUiGroup MapLayerToUiGroupWithAudio(ISubSlide layer, Zaldaren.Translation.ILanguage language)
         {
             var audioUiGroups = BuildAudioUiGroupsForSlideBase(layer, language);
             return new TranslationsUiGroup
@@ -613,7 +613,7 @@ namespace ElbeLia.Localization
 
         private static TranslationsItem<JObject> BuildJsonItem(
             ITranslationTextUnit unit,
-            Translation.ILanguage target,
+            Zaldaren.Translation.ILanguage target,
             List<string> uiGroupIds)
         {
             var translationsItem = new TranslationsItem<JObject>(unit.Path)
@@ -630,7 +630,7 @@ namespace ElbeLia.Localization
         private static TranslationsItem<string> BuildPlainTextTranslationsItem(
             IProject project,
             ITranslationTextUnit unit,
-            Translation.ILanguage target,
+            Zaldaren.Translation.ILanguage target,
             List<string> uiGroupIds)
         {
             // Secondary paths let the preview show the same text at other places. Their jump ids
@@ -657,7 +657,7 @@ namespace ElbeLia.Localization
         }
 
         private static TranslationsItem<JObject> BuildJsonItem(IProject project, IPlayerWriter writer,
-            ITranslationTextUnit unit, TextBoxBase textBoxBase, Translation.ILanguage target, List<string> uiGroupIds)
+            ITranslationTextUnit unit, TextBoxBase textBoxBase, Zaldaren.Translation.ILanguage target, List<string> uiGroupIds)
         {
             var localizedXmlText = unit.GetLocalizedDocumentForLanguage(target);
             var targetJson = localizedXmlText.GetJsonText(textBoxBase, writer);
@@ -684,7 +684,7 @@ namespace ElbeLia.Localization
         }
 
         private static List<TranslationsItemBase> BuildCaptionsItems(IProject project, ITranslationTextUnit unit,
-            Translation.ILanguage target, List<string> uiGroups)
+            Zaldaren.Translation.ILanguage target, List<string> uiGroups)
         {
             List<TranslationsItemBase> items = [];
 
@@ -784,8 +784,8 @@ namespace ElbeLia.Localization
         }
 
         private static TranslationsItem<JObject> BuildNotesItem(IProject project, ITranslationTextUnit unit,
-            TranscriptPublisher transcriptionPublisher, IPlayerWriter writer, string slideId, Translation.ILanguage source,
-            Translation.ILanguage target, List<string> uiGroupIds)
+            TranscriptPublisher transcriptionPublisher, IPlayerWriter writer, string slideId, Zaldaren.Translation.ILanguage source,
+            Zaldaren.Translation.ILanguage target, List<string> uiGroupIds)
         {
             // A notes id may point to a question-bank slide that is not among the project's
             // slides, so the question banks are searched as a fallback.

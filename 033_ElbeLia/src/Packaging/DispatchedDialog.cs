@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using Zaldaren.Doubles.Windows.Threading;
 using Zaldaren.Wpf;
+using Window = System.Windows.Window;
 
 namespace ElbeLia.Packaging
 {

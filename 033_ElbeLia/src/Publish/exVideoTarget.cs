@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.Runtime.Versioning;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Publish.MP4;
-using Zaldaren.Configuration.Instances;
+using static Zaldaren.Configuration.Instances;
 using Zaldaren.Design.UI.Publish;
 using Zaldaren.ContentLibrary.View;
 using Zaldaren.Doubles.Xml;

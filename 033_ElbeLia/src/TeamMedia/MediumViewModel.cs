@@ -11,7 +11,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Data;
-using Zaldaren.Design.MediaBrowser;
+using static Zaldaren.Design.MediaBrowser;
 using Zaldaren.Diagnostics;
 using Zaldaren.IO;
 using Zaldaren.Localization;

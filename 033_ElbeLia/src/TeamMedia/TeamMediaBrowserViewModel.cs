@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.Threading;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;

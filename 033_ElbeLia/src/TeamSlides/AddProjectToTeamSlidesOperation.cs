@@ -127,11 +127,11 @@ namespace ElbeLia.TeamSlides
 
             switch (connectionStatus)
             {
-                case ConnectionStatus.Failure:
+                case ConnectionStatus.ConnectionError:
                     ShowError(Resources.WeCouldNotConnect, InProductContentId.Missing_Link);
                     Loggers.TeamSlides.LogExit(nameof(AddProjectToTeamSlidesOperation), nameof(ExecuteAsync));
                     return;
-                case ConnectionStatus.Offline:
+                case ConnectionStatus.Unavailable:
                     ShowError(Resources.LandaraIsTemporarilyUnavailable, InProductContentId.Offline_Mode);
                     Loggers.TeamSlides.LogExit(nameof(AddProjectToTeamSlidesOperation), nameof(ExecuteAsync));
                     return;

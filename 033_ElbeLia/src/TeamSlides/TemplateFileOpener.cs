@@ -6,9 +6,9 @@ using Zaldaren.Windows.Forms.Forms;
 
 internal sealed class TemplateFileOpener : ITemplateFileOpener
 {
-    private readonly Design.TemplateFileOpener designTemplateFileOpener;
+    private readonly Zaldaren.Design.TemplateFileOpener designTemplateFileOpener;
 
-    public TemplateFileOpener(Design.TemplateFileOpener designTemplateFileOpener)
+    public TemplateFileOpener(Zaldaren.Design.TemplateFileOpener designTemplateFileOpener)
     {
         this.designTemplateFileOpener = designTemplateFileOpener;
     }

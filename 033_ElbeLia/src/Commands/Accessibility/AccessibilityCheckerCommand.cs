@@ -76,7 +76,7 @@ public class AccessibilityCheckerCommand : BaseCommand, IAccessibilityCheckerCou
         Events = ProjectEvent.None;
 
         updateIssueCountTimer = new Timer(_ => CalculateAndUpdateAccessibilityIssueCountCore());
-        projectFileDisposingSubscription = ApplicationDispatcher.Messages.Observe(typeof(Design.ProjectFileBase<IProject>.Messages.Closed), typeof(Design.ProjectFileBase<IProject>.Messages.Disposing)).Subscribe(_ =>
+        projectFileDisposingSubscription = Zaldaren.ApplicationDispatcher.Messages.Observe(typeof(Zaldaren.Design.ProjectFileBase<IProject>.Messages.Closed), typeof(Zaldaren.Design.ProjectFileBase<IProject>.Messages.Disposing)).Subscribe(_ =>
         {
             // Cancels a running count and waits for it so it does not keep reading a project that
             // is closing or being disposed.
@@ -85,8 +85,8 @@ public class AccessibilityCheckerCommand : BaseCommand, IAccessibilityCheckerCou
         });
         // Clearing the flag on load and close lets each newly opened project trigger alt-text
         // generation once.
-        projectFileLoadedSubscription = ApplicationDispatcher.Messages.Observe<Design.ProjectFileBase<IProject>.Messages.Loaded>().Subscribe(_ => altTextGenerated = false);
-        projectFileClosedSubscription = ApplicationDispatcher.Messages.Observe<Design.ProjectFileBase<IProject>.Messages.Closed>().Subscribe(_ => altTextGenerated = false);
+        projectFileLoadedSubscription = Zaldaren.ApplicationDispatcher.Messages.Observe<Zaldaren.Design.ProjectFileBase<IProject>.Messages.Loaded>().Subscribe(_ => altTextGenerated = false);
+        projectFileClosedSubscription = Zaldaren.ApplicationDispatcher.Messages.Observe<Zaldaren.Design.ProjectFileBase<IProject>.Messages.Closed>().Subscribe(_ => altTextGenerated = false);
     }
 
     protected override void Dispose(bool disposing)

@@ -15,6 +15,7 @@ using ElbeLia.Shared;
 using Zaldaren.Wpf;
 using Autofac;
 using Zaldaren;
+using Command = Zaldaren.Design.Commands.Command;
 
 namespace ElbeLia.Commands.Ai;
 

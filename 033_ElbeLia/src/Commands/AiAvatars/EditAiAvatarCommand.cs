@@ -72,8 +72,8 @@ namespace ElbeLia.Commands.AiAvatars
         /// </summary>
         private static string? BuildInitialAvatarDataJson(
             Zaldaren.Design.Ai.Avatars.IAiAvatarMedia? avatarMedia,
-            Translation.ILanguage? displayLanguage,
-            Translation.ILanguages? languages)
+            Zaldaren.Translation.ILanguage? displayLanguage,
+            Zaldaren.Translation.ILanguages? languages)
         {
             if (avatarMedia is null)
             {

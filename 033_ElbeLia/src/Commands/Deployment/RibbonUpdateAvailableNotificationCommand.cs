@@ -53,7 +53,7 @@ public class RibbonUpdateAvailableNotificationCommand : RibbonChunkCommand, IRib
         Events  = ProjectEvent.None;
         // Re-evaluates visibility each time an update check completes, since project events are
         // turned off above.
-        _messagesSubscription = ApplicationDispatcher.Messages.
+        _messagesSubscription = Zaldaren.ApplicationDispatcher.Messages.
                                                       Observe<StorylineDeploymentMessages.UpdateCheckComplete>(false).
                                                       Subscribe(_ => Update());
     }

@@ -64,7 +64,7 @@ namespace ElbeLia.Commands.DialCommands
 				return false;
 
 			// Only primary dials bring up the tab. Other dial types do not.
-			return FormatterContext.Shapes.Any(s => s.DialData.DialType == Enums.DialType.Primary);
+			return FormatterContext.Shapes.Any(s => s.DialData.DialType == Zaldaren.Enums.DialType.Primary);
 		}
 	}
 }

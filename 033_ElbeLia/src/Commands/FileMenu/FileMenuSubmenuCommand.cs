@@ -39,11 +39,11 @@ namespace ElbeLia.Commands.FileMenu
 
             base.Visible = true;
             base.Enabled = true;
-            base.Events = Design.Commands.ProjectEvent.CurrentProjectChanged;
+            base.Events = Zaldaren.Design.Commands.ProjectEvent.CurrentProjectChanged;
         }
 
         private IDesktopServiceConfiguration ServiceConfiguration =>
-            this.bts ??= Configuration.ContainerFactoryBase.Container
+            this.bts ??= Zaldaren.Configuration.ContainerFactoryBase.Container
                 .Resolve<IDesktopServiceConfiguration>();
 
         protected override void OnExecute(params object[] values)
@@ -136,7 +136,7 @@ namespace ElbeLia.Commands.FileMenu
                 menu.Items.Add(new RibbonLocalizationMenuItem(choice));
             }
 
-            var title = new Ribbon.Items.Label
+            var title = new Zaldaren.Ribbon.Items.Label
             {
                 Text = "#" + heading + "#",
                 AccessibleName = heading,
@@ -180,7 +180,7 @@ namespace ElbeLia.Commands.FileMenu
         }
 
         private CloudManager.LandaraLibraryLink LibraryLink =>
-            this.linkService ??= Configuration.ContainerFactoryBase.Container
+            this.linkService ??= Zaldaren.Configuration.ContainerFactoryBase.Container
                 .Resolve<CloudManager.LandaraLibraryLink>();
         
 
@@ -235,7 +235,7 @@ namespace ElbeLia.Commands.FileMenu
         {
             return View != Design.MainViewMode.Mastering && 
                    View != Design.MainViewMode.Trash &&
-                   !Design.ProjectFileBase<Design.IProject>.Loading;
+                   !Zaldaren.Design.ProjectFileBase<Zaldaren.Design.IProject>.Loading;
         }
     }
     
@@ -245,7 +245,7 @@ namespace ElbeLia.Commands.FileMenu
         {
             Image = Resources.StockResources
                 .GetSharedImage(Resources.StockImages.OpenLibrary16);
-            Events = Design.Commands.ProjectEvent.None;
+            Events = Zaldaren.Design.Commands.ProjectEvent.None;
         }
         
         public override string Text

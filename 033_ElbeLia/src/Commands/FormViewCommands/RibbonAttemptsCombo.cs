@@ -113,7 +113,7 @@ internal sealed class RibbonAttemptsComboItem : GalleryButton
     public RibbonAttemptsComboItem(InteractionAttempts attempt)
     {
         MinimumSize = new Size(66, 22);
-        Padding = new Ribbon.WidgetEdges(2, 2, 2, 2);
+        Padding = new Zaldaren.Ribbon.WidgetEdges(2, 2, 2, 2);
         Attempt = attempt;
     }
 }

@@ -1,3 +1,4 @@
+using ElbeLia.Design;
 namespace ElbeLia.Commands.FormViewCommands {
     using System;
     using System.Drawing;

@@ -54,7 +54,7 @@ namespace ElbeLia.Commands.FormViewCommands {
             this.AttemptsCombo.Update();
 
             var interaction = TabCommands.RibbonTabQuestionCommand.GetInteraction();
-            this.Enabled = interaction != null && interaction.FeedbackType != Enums.InteractionFeedbackType.Immediate && !interaction.IsSurvey;
+            this.Enabled = interaction != null && interaction.FeedbackType != Zaldaren.Enums.InteractionFeedbackType.Immediate && !interaction.IsSurvey;
 
             this.Refresh();
         }

@@ -28,9 +28,9 @@ public sealed class OpenItemCommand : FileMenuSubmenuCommand
         Image = StockResources.GetSharedImage(StockImages.Open16x16);
     }
 
-    public override string Text => Design.Properties.Resources.OpenItemCommandText;
+    public override string Text => Zaldaren.Design.Properties.Resources.OpenItemCommandText;
 
-    public override string ToolTipTitle => Design.Properties.Resources.OpenItemCommandToolTipTitle;
+    public override string ToolTipTitle => Zaldaren.Design.Properties.Resources.OpenItemCommandToolTipTitle;
 
     /// <summary>
     /// Availability comes from OpenLocalProjectCommand.

@@ -30,7 +30,7 @@ public sealed class SaveAsItemCommand : FileMenuSubmenuCommand
         Events |= ProjectEvent.FeaturesChanged;
     }
 
-    public override string Text => Design.Properties.Resources.SaveAsItemCommandText;
+    public override string Text => Zaldaren.Design.Properties.Resources.SaveAsItemCommandText;
 
     public override string ToolTipTitle => string.Empty;
 

@@ -19,7 +19,7 @@ public sealed class SaveItemCommand : Zaldaren.Design.Commands.BaseCommand
     private CloudProjectFileCache? fileCache;
 
     private CloudProjectFileCache FileCache =>
-        fileCache ??= Configuration.ContainerFactoryBase.Container.Resolve<CloudProjectFileCache>();
+        fileCache ??= Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<CloudProjectFileCache>();
 
     public SaveItemCommand()
     {

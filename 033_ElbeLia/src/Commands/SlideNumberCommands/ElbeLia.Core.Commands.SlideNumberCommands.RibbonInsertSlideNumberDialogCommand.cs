@@ -15,7 +15,7 @@ internal sealed class RibbonInsertSlideNumberDialogCommand : RibbonInsertSlideNu
 {
     private Guid variableGuid = Guid.Empty;
 
-    public override string Text => Resources.Properties.Resources.MoreDotDotDot;
+    public override string Text => Zaldaren.Resources.Properties.Resources.MoreDotDotDot;
 
     public override string ToolTipTitle => ElbeLia.Properties.Resources.SlideNumberDialogToolTip;
 

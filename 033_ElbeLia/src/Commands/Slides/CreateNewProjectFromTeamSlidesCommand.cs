@@ -1,3 +1,4 @@
+using ElbeLia.TeamSlides;
 namespace ElbeLia.Commands.Slides;
 
 using System.Threading.Tasks;

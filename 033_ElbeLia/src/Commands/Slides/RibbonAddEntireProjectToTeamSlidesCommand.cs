@@ -1,3 +1,4 @@
+using ElbeLia.TeamSlides;
 namespace ElbeLia.Commands.Slides;
 
 using System.Collections.Generic;
@@ -42,6 +43,6 @@ sealed class RibbonAddEntireProjectToTeamSlidesCommand : TeamSlidesCommand
         base.OnUpdate();
         // Enabled only when some scene holds at least one slide outside the question bank; scenes
         // with null Slides count as empty.
-        Enabled = Enabled && Project != null && Project.GetAllScenes().SelectMany(scene => scene.Slides?.Where(slide => !slide.IsQuestionBankSlide) ?? Enumerable.Empty<Design.ISlide>()).Any();
+        Enabled = Enabled && Project != null && Project.GetAllScenes().SelectMany(scene => scene.Slides?.Where(slide => !slide.IsQuestionBankSlide) ?? Enumerable.Empty<Zaldaren.Design.ISlide>()).Any();
     }
 }

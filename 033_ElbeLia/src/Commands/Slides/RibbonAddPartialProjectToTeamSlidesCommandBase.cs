@@ -1,3 +1,4 @@
+using Zaldaren.Design;
 namespace ElbeLia.Commands.Slides;
 
 using Autofac;
@@ -28,7 +29,7 @@ abstract class RibbonAddPartialProjectToTeamSlidesCommandBase : TeamSlidesComman
             {
                 return true;
             }
-            if (view != ViewContext.Task && view != ViewContext.QuestionBank)
+            if (view != ViewContext.Task && view != Zaldaren.Design.UI.ViewType.QuestionBanks)
             {
                 return false;
             }

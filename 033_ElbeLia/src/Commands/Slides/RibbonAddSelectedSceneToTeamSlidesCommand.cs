@@ -1,3 +1,4 @@
+using ElbeLia.TeamSlides;
 namespace ElbeLia.Commands.Slides;
 
 using System.Collections.Generic;
@@ -23,7 +24,7 @@ sealed class RibbonAddSelectedSceneToTeamSlidesCommand : RibbonAddPartialProject
             }
 
             // Slide sorter acts on the selected scene; other views act on the current one.
-            return View == ViewContext.SlideSorter ? Resources.AddSelectedScene : Resources.AddThisScene;
+            return View == Zaldaren.Design.UI.ViewType.Project ? Resources.AddSelectedScene : Resources.AddThisScene;
         }
     }
 
@@ -36,7 +37,7 @@ sealed class RibbonAddSelectedSceneToTeamSlidesCommand : RibbonAddPartialProject
                 return Resources.AddThisQuestionBankTooltip;
             }
 
-            return View == ViewContext.SlideSorter ? Resources.AddSelectedSceneTooltip : Resources.AddThisSceneTooltip;
+            return View == Zaldaren.Design.UI.ViewType.Project ? Resources.AddSelectedSceneTooltip : Resources.AddThisSceneTooltip;
         }
     }
 

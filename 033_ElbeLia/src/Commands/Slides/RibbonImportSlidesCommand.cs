@@ -24,7 +24,7 @@ internal class RibbonImportSlidesCommand
 
     public override string Text => Zaldaren.Resources.Properties.Resources.ImportNewLine;
 
-    public override string ToolTipTitle => string.Format(ElbeLia.Properties.Resources.ImportSlidesToolTip, Configuration.AssemblyEx.GetEntryAssemblyProductName());
+    public override string ToolTipTitle => string.Format(ElbeLia.Properties.Resources.ImportSlidesToolTip, Zaldaren.Configuration.AssemblyEx.GetEntryAssemblyProductName());
 
     /// <summary>
     /// The popup is built on first access and kept until Dispose.

@@ -26,7 +26,7 @@ namespace ElbeLia.Commands.Slides
     public abstract class RibbonInsertFromContentLibraryTemplateCommand : AsyncBaseCommand, IBrowserContext
     {
         private IEnumerable<IBuiltInSlide> builtInSlides;
-        private readonly Func<ContentLibrary.View.IView> view;
+        private readonly Func<Zaldaren.ContentLibrary.View.IView> view;
         private readonly ITemplateImporterFactory templateImporterFactory;
         private readonly IUsages<ISlideMeta> slideUsages;
         private readonly IBuiltInSlideFactory builtInSlideFactory;
@@ -106,7 +106,7 @@ namespace ElbeLia.Commands.Slides
         {
         }
 
-        private RibbonInsertFromContentLibraryTemplateCommand(Func<ContentLibrary.View.IView> view, ITemplateImporterFactory templateImporterFactory, IUsages<ISlideMeta> slideUsages, IBuiltInSlideFactory builtInSlideFactory, IInsertInteractionOperationFactory insertInteractionOperationFactory, IInteractionInsertedHandlerFactory interactionInsertedHandlerFactory, Zaldaren.Model.ISelection<ISlide> slideSelection, ISlideInsertion slideInsertion, IAspectRatioProvider aspectRatioProvider, ISlideInserter slideInserter)
+        private RibbonInsertFromContentLibraryTemplateCommand(Func<Zaldaren.ContentLibrary.View.IView> view, ITemplateImporterFactory templateImporterFactory, IUsages<ISlideMeta> slideUsages, IBuiltInSlideFactory builtInSlideFactory, IInsertInteractionOperationFactory insertInteractionOperationFactory, IInteractionInsertedHandlerFactory interactionInsertedHandlerFactory, Zaldaren.Model.ISelection<ISlide> slideSelection, ISlideInsertion slideInsertion, IAspectRatioProvider aspectRatioProvider, ISlideInserter slideInserter)
         {
             this.view = view;
             this.slideUsages = slideUsages;

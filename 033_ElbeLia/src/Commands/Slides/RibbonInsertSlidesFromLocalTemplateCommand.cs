@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System.Drawing;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Properties;

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System.Drawing;
 using System.Reactive.Linq;
 using Zaldaren.Design.Commands;

@@ -23,7 +23,7 @@ internal abstract class TeamSlidesCommand : AsyncBaseCommand
     {
         // Subscribes in the constructor, so OnUpdate can run during construction if the observable
         // emits at once. The latest toggles are stored before updating.
-        serviceTogglesSubscription = Configuration.ContainerFactoryBase
+        serviceTogglesSubscription = Zaldaren.Configuration.ContainerFactoryBase
             .Container
             .Resolve<IObservable<IServiceToggles>>()
             .Subscribe(serviceToggles =>

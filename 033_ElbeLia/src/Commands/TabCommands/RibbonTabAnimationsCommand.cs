@@ -18,6 +18,6 @@ public sealed class RibbonTabAnimationsCommand : Zaldaren.Design.Commands.Ribbon
     {
         base.OnUpdate();
         // Can only narrow the base result; it never shows a tab the base hid.
-        Visible = Visible && View != ViewContext.QuestionBank;
+        Visible = Visible && View != Zaldaren.Design.UI.ViewType.QuestionBanks;
     }
 }

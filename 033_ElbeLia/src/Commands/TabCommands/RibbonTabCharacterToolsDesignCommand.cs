@@ -16,6 +16,6 @@ public sealed class RibbonTabCharacterToolsDesignCommand : Zaldaren.Design.Chara
     protected override void OnUpdate()
     {
         base.OnUpdate();
-        Visible = Visible && View != ViewContext.QuestionBank;
+        Visible = Visible && View != Zaldaren.Design.UI.ViewType.QuestionBanks;
     }
 }

@@ -16,6 +16,6 @@ public sealed class RibbonTabDesignCommand : Zaldaren.Design.Commands.Ribbon.Rib
     protected override void OnUpdate()
     {
         base.OnUpdate();
-        Visible = Visible && View != ViewContext.QuestionBank;
+        Visible = Visible && View != Zaldaren.Design.UI.ViewType.QuestionBanks;
     }
 }

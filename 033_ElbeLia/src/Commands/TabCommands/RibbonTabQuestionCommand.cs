@@ -1,3 +1,5 @@
+using ElbeLia.Forms;
+using Zaldaren.Design;
 namespace ElbeLia.Commands.TabCommands;
 
 using ElbeLia.Slides;
@@ -15,7 +17,7 @@ using Shapes.Interactions;
 /// </summary>
 sealed class RibbonTabQuestionCommand : RibbonTabBaseCommand, ISecondaryEditingContextCommand
 {
-    public override string Text => View == ViewContext.QuestionBank ? Resources.QuestionTab : Resources.StarDesignStarLarge;
+    public override string Text => View == Zaldaren.Design.UI.ViewType.QuestionBanks ? Resources.QuestionTab : Resources.StarDesignStarLarge;
 
     public RibbonTabQuestionCommand()
     {
@@ -34,7 +36,7 @@ sealed class RibbonTabQuestionCommand : RibbonTabBaseCommand, ISecondaryEditingC
     {
         var interaction = GetInteraction();
         // Hidden in story view and when the slide has no interaction at all.
-        var visible = interaction != null && !(interaction is IResultsInteraction) && View != ViewContext.StoryView;
+        var visible = interaction != null && !(interaction is IResultsInteraction) && View != Zaldaren.Design.UI.ViewType.Project;
         // The form is notified only on a real change, which avoids relayouts on every event.
         if (visible != Visible) {
             Visible = visible;
@@ -47,10 +49,10 @@ sealed class RibbonTabQuestionCommand : RibbonTabBaseCommand, ISecondaryEditingC
         return (ProjectProvider.CurrentSlide as IStorylineSlideBase)?.GetInteraction();
     }
 
-    public bool TabIsContextual => View != ViewContext.QuestionBank;
+    public bool TabIsContextual => View != Zaldaren.Design.UI.ViewType.QuestionBanks;
     /// <summary>
     /// In the question bank the tab is not contextual and takes index -1; otherwise it sits at
     /// 1001, just before the Result tab at 1002.
     /// </summary>
-    public int Index => View == ViewContext.QuestionBank ? -1 : 1001;
+    public int Index => View == Zaldaren.Design.UI.ViewType.QuestionBanks ? -1 : 1001;
 }

@@ -17,6 +17,6 @@ public sealed class RibbonTabRadioButtonToolsFormatCommand : Zaldaren.Design.Com
     protected override void OnUpdate()
     {
         base.OnUpdate();
-        Visible = Visible && View != ViewContext.QuestionBank;
+        Visible = Visible && View != Zaldaren.Design.UI.ViewType.QuestionBanks;
     }
 }

@@ -1,3 +1,4 @@
+using ElbeLia.Forms;
 namespace ElbeLia.Commands.TabCommands;
 
 using Zaldaren.Design.Publish;
@@ -35,7 +36,7 @@ class RibbonTabResultCommand : RibbonTabBaseCommand, ISecondaryEditingContextCom
     protected override void OnUpdate()
     {
         var interaction = RibbonTabQuestionCommand.GetInteraction();
-        var visible = interaction is IResultsInteraction && View != ViewContext.StoryView;
+        var visible = interaction is IResultsInteraction && View != Zaldaren.Design.UI.ViewType.Project;
         // The form is told about the change only when visibility actually flips.
         if (visible != Visible)
         {

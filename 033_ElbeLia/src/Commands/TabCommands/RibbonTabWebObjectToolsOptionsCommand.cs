@@ -17,6 +17,6 @@ public sealed class RibbonTabWebObjectToolsOptionsCommand : Zaldaren.Design.Comm
     protected override void OnUpdate()
     {
         base.OnUpdate();
-        Visible = Visible && View != ViewContext.QuestionBank;
+        Visible = Visible && View != Zaldaren.Design.UI.ViewType.QuestionBanks;
     }
 }

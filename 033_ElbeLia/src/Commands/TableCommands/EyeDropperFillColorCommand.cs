@@ -3,6 +3,7 @@ using System.Drawing;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Properties;
+using Resources = Zaldaren.Design.Properties.Resources;
 
 namespace ElbeLia.Commands.TableCommands;
 

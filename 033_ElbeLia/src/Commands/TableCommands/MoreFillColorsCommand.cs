@@ -3,6 +3,7 @@ using System.Drawing;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Properties;
 using Zaldaren.Windows.Forms;
+using Resources = Zaldaren.Design.Properties.Resources;
 
 namespace ElbeLia.Commands.TableCommands;
 

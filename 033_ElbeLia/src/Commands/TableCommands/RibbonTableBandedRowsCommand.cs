@@ -3,6 +3,7 @@ namespace ElbeLia.Commands.TableCommands
     using System;
     using Properties;
     using Zaldaren.Windows.Forms;
+    using Resources = ElbeLia.Properties.Resources;
 
     /// <summary>
     /// Class RibbonTableBandedRowsCommand.

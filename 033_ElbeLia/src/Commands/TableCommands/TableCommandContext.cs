@@ -6,6 +6,7 @@ using ElbeLia.Shapes.Controls.Tables;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms;
 using ElbeLia.Commands.TableCommands;
+using Instances = Zaldaren.Windows.Forms.Instances;
 
 namespace ElbeLia.Commands.TableCommands;
 

@@ -23,6 +23,7 @@ using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
 using Svg;
+using Instances = Zaldaren.Design.Instances;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands;
 

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 
 using Zaldaren.Design.Commands;
+using Resources = ElbeLia.Properties.Resources;
 
 using global::Zaldaren.Ribbon;
 using global::Zaldaren.Ribbon.Items;

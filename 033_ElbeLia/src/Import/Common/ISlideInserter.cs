@@ -16,6 +16,6 @@ public interface ISlideInserter
     /// when no built-in slides are needed.
     /// </summary>
     Task<bool> InsertSlidesAsync(Func<IImportTransaction, Task<IEnumerable<IImporter>>> createImportersFunc,
-        Func<IEnumerable<Design.ISlide>>? createBuiltInSlidesFunc, ResultsInteractionSource resultsInteractionSource,
+        Func<IEnumerable<Zaldaren.Design.ISlide>>? createBuiltInSlidesFunc, ResultsInteractionSource resultsInteractionSource,
         int currentView);
 }

@@ -44,7 +44,7 @@ public abstract class Importer : IImporter
 					case _ImportResult.missingfeatures:
 						// The message names the running application, taken from the entry
 						// assembly.
-						var entryAssembly = Configuration.AssemblyEx.GetEntryAssembly();
+						var entryAssembly = Zaldaren.Configuration.AssemblyEx.GetEntryAssembly();
 						string message = string.Format(
 							Properties.Resources.MissingFeatures,
 							entryAssembly.GetName().Name

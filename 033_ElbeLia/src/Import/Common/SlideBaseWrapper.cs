@@ -6,7 +6,7 @@ namespace ElbeLia.Import.Common;
 /// <summary>
 /// Exposes a design slide through the import interface's own slide type.
 /// </summary>
-internal sealed class SlideBaseWrapper(Design.ISlideBase slideBase) : Interfaces.ISlideBase
+internal sealed class SlideBaseWrapper(Zaldaren.Design.ISlideBase slideBase) : Interfaces.ISlideBase
 {
-	public Design.ISlideBase SlideBase { get; } = slideBase;
+	public Zaldaren.Design.ISlideBase SlideBase { get; } = slideBase;
 }

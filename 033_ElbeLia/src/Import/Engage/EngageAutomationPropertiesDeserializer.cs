@@ -1,4 +1,4 @@
-using Zaldaren.Design.Instances;
+using static Zaldaren.Design.Instances;
 using Zaldaren.EngageImport;
 using Zaldaren.Text;
 using System;
@@ -68,7 +68,7 @@ internal sealed class EngageAutomationPropertiesDeserializer
 	/// Exposes the fonts to the missing-font check as a font source. ReplaceFont has no data of its
 	/// own to change.
 	/// </summary>
-	private sealed class EngageAutomationResultProperties : IEngageAutomationResultProperties, Design.IFontSource
+	private sealed class EngageAutomationResultProperties : IEngageAutomationResultProperties, Zaldaren.Design.IFontSource
 	{
 		public string ThumbPath { get; private set; }
 
@@ -83,7 +83,7 @@ internal sealed class EngageAutomationPropertiesDeserializer
 			IsPresentationModeNone = isPresentationModeNone;
 		}
 
-		IEnumerable<string> Design.IFontSource.GetFontFaces() => FontsInUse;
+		IEnumerable<string> Zaldaren.Design.IFontSource.GetFontFaces() => FontsInUse;
 
 		public void ReplaceFont(string oldFontName, string newFontName)
 		{ /* We do not need to replace the font from the passed instance */ }

@@ -15,7 +15,7 @@ using Zaldaren.Windows;
 using Zaldaren.Threading;
 using Zaldaren.EngageImport;
 using Newtonsoft.Json;
-using Zaldaren.Design.Instances;
+using static Zaldaren.Design.Instances;
 using ElbeLia.Properties;
 using Zaldaren.Timeline.Model;
 using Zaldaren;

@@ -1,5 +1,6 @@
 using System;
 using Zaldaren.Threading;
+using Zaldaren;
 
 namespace ElbeLia.Import.PowerPoint
 {

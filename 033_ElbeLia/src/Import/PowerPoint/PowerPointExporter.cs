@@ -1,7 +1,7 @@
 using Zaldaren;
 namespace ElbeLia.Import.PowerPoint
 {
-    using Zaldaren.Windows.Forms.Instances;
+    using static Zaldaren.Windows.Forms.Instances;
     using System;
     using System.Collections.Generic;
     using System.Globalization;

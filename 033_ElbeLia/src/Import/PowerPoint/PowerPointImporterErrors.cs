@@ -2,6 +2,7 @@ using static Zaldaren.Instances;
 using ElbeLia.Import.Common;
 using ElbeLia.Import.Common.Interfaces;
 using ElbeLia.Properties;
+using Zaldaren;
 
 namespace ElbeLia.Import.PowerPoint;
 

@@ -11,6 +11,7 @@ using ElbeLia.Shapes.Controls.Tables.Model;
 using ElbeLia.Tables;
 using Zaldaren.Xml;
 using System.Collections.Generic;
+using ISlideBase = ElbeLia.Import.Common.Interfaces.ISlideBase;
 
 namespace ElbeLia.Import.PowerPoint;
 

@@ -16,7 +16,7 @@ internal class QMAssetImporter
     /// </summary>
     /// <param name="asset">The asset to convert and hook up</param>
     /// <param name="story">The story to hook this asset up to</param>
-    public static IAsset GetAsset(QuizmakerImport.Model.Asset asset, Story story)
+    public static IAsset GetAsset(Zaldaren.QuizmakerImport.Model.Asset asset, Story story)
     {
         // Stays null when the legacy asset has no content, and when CreateAsset throws, so callers
         // must handle a null return.
@@ -145,7 +145,7 @@ internal class QMAssetImporter
     /// Copies every encoding setting onto the new video asset; with no encoding package the asset
     /// keeps none.
     /// </summary>
-    private static void HookUpEncodingPackage(IMutableVideoAsset videoAsset, QuizmakerImport.Model.VideoAsset qmAsset)
+    private static void HookUpEncodingPackage(IMutableVideoAsset videoAsset, Zaldaren.QuizmakerImport.Model.VideoAsset qmAsset)
     {
         QuizmakerImport.Model.EncodingPackage qmPackage = qmAsset.EncodingPackage;
         if (qmPackage != null)
@@ -184,7 +184,7 @@ internal class QMAssetImporter
     /// Carries the legacy identity fields over, which AssetsMatch later compares when looking for
     /// duplicates.
     /// </summary>
-    public static void HookUpAssetProperties(IAsset asset, QuizmakerImport.Model.Asset qmAsset)
+    public static void HookUpAssetProperties(IAsset asset, Zaldaren.QuizmakerImport.Model.Asset qmAsset)
     {
         if (asset is IMutableAsset slAsset)
         {
@@ -200,7 +200,7 @@ internal class QMAssetImporter
     /// Looks first by temporary file name, then by comparing identity fields with every asset
     /// already in the story.
     /// </summary>
-    private static IAsset FindAssetByQMAsset(Story story, QuizmakerImport.Model.Asset qmAsset)
+    private static IAsset FindAssetByQMAsset(Story story, Zaldaren.QuizmakerImport.Model.Asset qmAsset)
     {
         IAsset existingSlAsset = story.Assets.FindAssetByFileName(qmAsset.TempFileName);
 
@@ -222,7 +222,7 @@ internal class QMAssetImporter
     /// All three must agree; an empty original filename or a size of zero never matches, so assets
     /// without that data are never merged.
     /// </summary>
-    private static bool AssetsMatch(IAsset slAsset, QuizmakerImport.Model.Asset qmAsset)
+    private static bool AssetsMatch(IAsset slAsset, Zaldaren.QuizmakerImport.Model.Asset qmAsset)
     {
         bool origFilenameMatches = !string.IsNullOrEmpty(qmAsset.OriginalFilename) &&
                                    qmAsset.OriginalFilename == slAsset.OriginalFilename;

@@ -119,7 +119,7 @@ public class QMResultSlideImporter
     private static void ApplyQuizProperties(Shape qmResultsInteraction, Shapes.Interactions.IResultsInteraction resultsInteraction, IQMProjectImporter importer)
     {
         Quiz qmQuiz = qmResultsInteraction.ResultsQuiz;
-        Design.Publish.IQuiz slQuiz = resultsInteraction.GetQuiz();
+        Zaldaren.Design.Publish.IQuiz slQuiz = resultsInteraction.GetQuiz();
 
         if (qmQuiz != null && slQuiz != null)
         {
@@ -128,10 +128,10 @@ public class QMResultSlideImporter
             switch (qmQuiz.TimerMode)
             {
                 case 0:
-                    slQuiz.TimerMode = Enums.TimerMode.CountDown;
+                    slQuiz.TimerMode = Zaldaren.Enums.TimerMode.CountDown;
                     break;
                 case 1:
-                    slQuiz.TimerMode = Enums.TimerMode.CountUp;
+                    slQuiz.TimerMode = Zaldaren.Enums.TimerMode.CountUp;
                     break;
             }
 

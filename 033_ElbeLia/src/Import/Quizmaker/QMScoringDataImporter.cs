@@ -1,5 +1,6 @@
 using Zaldaren.Design;
 using Zaldaren.QuizmakerImport.Model;
+using Shape = Zaldaren.QuizmakerImport.Model.Shape;
 using QMBranchingType = Zaldaren.QuizmakerImport.Model.BranchingType;
 
 namespace ElbeLia.Import.Quizmaker;

@@ -33,6 +33,7 @@ using Zaldaren.ThreeSixty.Design;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using SlideBase = Zaldaren.QuizmakerImport.Model.SlideBase;
 
 namespace ElbeLia.Import.Quizmaker
 {
@@ -2858,7 +2859,7 @@ namespace ElbeLia.Import.Quizmaker
         {
         }
 
-        private static void ApplyAnimations(Zaldaren.QuizmakerImport.Model.Animations qmAnimations, Design.Animations.IShapeAnimations animations)
+        private static void ApplyAnimations(Zaldaren.QuizmakerImport.Model.Animations qmAnimations, Zaldaren.Design.Animations.IShapeAnimations animations)
         {
             // None, Custom and Typewriter entrances all give no animation. Codes 2 to 6 map to
             // fade, float, fly, zoom and wipe, and codes outside 0 to 7 leave the current entrance

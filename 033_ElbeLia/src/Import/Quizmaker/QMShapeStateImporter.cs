@@ -1,5 +1,6 @@
 using Zaldaren.Design;
 using Zaldaren.QuizmakerImport.Model;
+using Shape = Zaldaren.QuizmakerImport.Model.Shape;
 
 namespace ElbeLia.Import.Quizmaker
 {

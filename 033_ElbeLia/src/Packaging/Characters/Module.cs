@@ -5,7 +5,7 @@ using ElbeLia.Packaging.Characters.Model;
 using ElbeLia.Packaging.Characters.ViewModel;
 using ElbeLia.Packaging.Characters.View;
 using Zaldaren.ThreeSixty.Model;
-using Zaldaren.ThreeSixty.Facade.Factory;
+using static Zaldaren.ThreeSixty.Facade.Factory;
 
 namespace ElbeLia.Packaging.Characters;
 

@@ -9,6 +9,7 @@ using Zaldaren.Resources.Properties;
 using ElbeLia.Commands;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
+using Resources = Zaldaren.Resources.Properties.Resources;
 
 namespace ElbeLia.Ribbon.Popups
 {

@@ -111,7 +111,7 @@ namespace ElbeLia.Ribbon.Popups
                 shape.AddEllipse(bounds);
                 var shapeStyle = GetShapeAppearance(ChangeType);
                 DrawingTheme drawingTheme = ProjectProvider.DrawingTheme;
-                shapeStyle.Paint(new Drawing.Imaging.PaintLayerEventArgs(drawingTheme), context.Graphics, bounds, shape, 0f, AppearanceDrawState.Default |
+                shapeStyle.Paint(new Zaldaren.Drawing.Imaging.PaintLayerEventArgs(drawingTheme), context.Graphics, bounds, shape, 0f, AppearanceDrawState.Default |
                                                                  AppearanceDrawState.FillStateFlat);
                 // The foreground colour is taken from the appearance only while a slide is open.
                 if(ProjectProvider.CurrentSlideBase != null)

@@ -3,6 +3,7 @@ using ElbeLia.Properties;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Shared;
 using Zaldaren.Design.Publish;
+using Zaldaren.Capture.Resources;
 
 namespace ElbeLia.Commands.Slides.ResultSlides
 {

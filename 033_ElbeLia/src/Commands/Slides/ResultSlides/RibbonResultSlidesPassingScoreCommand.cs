@@ -96,7 +96,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 
             IQuiz quiz = RibbonTabResultCommand.GetQuiz();
 
-            Enabled = HasProject && ( quiz?.ResultsMode == Enums.QuizResultsMode.PassFail || quiz?.MustPass == true );
+            Enabled = HasProject && ( quiz?.ResultsMode == Zaldaren.Enums.QuizResultsMode.PassFail || quiz?.MustPass == true );
 
             if ( quiz != null )
             {

@@ -22,7 +22,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 		public RibbonResultSlidesStartTimerCommand() : base()
 		{
 			// Refresh on selection change and project open, when the active quiz can differ.
-			Events = Design.Commands.ProjectEvent.ShapeSelectionChanged | Design.Commands.ProjectEvent.CurrentProjectChanged;
+			Events = Zaldaren.Design.Commands.ProjectEvent.ShapeSelectionChanged | Zaldaren.Design.Commands.ProjectEvent.CurrentProjectChanged;
 			QuickAccessKey = "S";
 		}
 

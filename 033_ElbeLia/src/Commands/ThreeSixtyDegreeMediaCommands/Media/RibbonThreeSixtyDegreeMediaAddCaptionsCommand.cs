@@ -124,7 +124,7 @@ public class RibbonThreeSixtyDegreeMediaAddCaptionsCommand : ThreeSixtyDegreeMed
             case ClosedCaptionsEditorReturnCode.PassRibbonRequestProcessingToDialog:
                 // Forwards the request by raising a selection change and dispatching ReportIssues.
                 Command.NotifyShapeSelectionChanged();
-                ApplicationDispatcher.Messages.Dispatch(new ReportIssues());
+                Zaldaren.ApplicationDispatcher.Messages.Dispatch(new ReportIssues());
                 break;
         }
     }

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using Zaldaren.Design;
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;

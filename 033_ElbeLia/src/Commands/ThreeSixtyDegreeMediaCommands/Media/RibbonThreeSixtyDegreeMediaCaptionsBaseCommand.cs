@@ -18,7 +18,7 @@ public abstract class RibbonThreeSixtyDegreeMediaCaptionsBaseCommand : ThreeSixt
     {
         // Re-evaluates enabled state whenever captions change anywhere; the subscription is
         // released in Dispose.
-        aiGeneratorSubscription = ApplicationDispatcher.Messages
+        aiGeneratorSubscription = Zaldaren.ApplicationDispatcher.Messages
             .Observe<ClosedCaptionsChanged>(true)
             .Subscribe(_ => Update());
     }

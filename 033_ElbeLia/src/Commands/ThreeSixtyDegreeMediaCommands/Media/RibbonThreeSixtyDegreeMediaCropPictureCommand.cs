@@ -12,7 +12,7 @@ public sealed class RibbonThreeSixtyDegreeMediaCropPictureCommand : ThreeSixtyDe
     public override string ToolTipTitle => Zaldaren.Design.Properties.Resources.CropPictureToolTipTitle;
 
     public RibbonThreeSixtyDegreeMediaCropPictureCommand()
-        => Image = Resources.StockResources.GetSharedImage(StockImages.Crop);
+        => Image = Zaldaren.Resources.StockResources.GetSharedImage(StockImages.Crop);
 
     protected override async Task OnExecuteAsync(params object[] values)
     {

@@ -29,7 +29,7 @@ public class RibbonThreeSixtyDegreeMediaGenerateAiCaptions : ThreeSixtyDegreeMed
 
     public RibbonThreeSixtyDegreeMediaGenerateAiCaptions()
     {
-        aiGeneratorSubscription = ApplicationDispatcher.Messages.Observe<ClosedCaptionsChanged>(true).Subscribe(_ => Update());
+        aiGeneratorSubscription = Zaldaren.ApplicationDispatcher.Messages.Observe<ClosedCaptionsChanged>(true).Subscribe(_ => Update());
     }
 
     /// <summary>
@@ -63,7 +63,7 @@ public class RibbonThreeSixtyDegreeMediaGenerateAiCaptions : ThreeSixtyDegreeMed
             var generating = status == AiCaptionGenerationStatus.Generating;
             var reason = AiCaptionGeneratorManager?.GetFailureReason(MediaAsset!);
 
-            Image = Resources.StockResources.GetSharedImage(failed
+            Image = Zaldaren.Resources.StockResources.GetSharedImage(failed
                 ? StockImages.AiCaptionFailed
                 : StockImages.AiCaptions);
 

@@ -17,11 +17,11 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
 
         /// <inheritdoc />
         public override string ToolTipTitle => CommandConditions.IsLastSelected(MediaSelectionType.Audio) ? 
-            Resources.Properties.Resources.SoundVolumeToolTip : Resources.Properties.Resources.MovieVolumeToolTip;
+            Zaldaren.Resources.Properties.Resources.SoundVolumeToolTip : Zaldaren.Resources.Properties.Resources.MovieVolumeToolTip;
 
         public RibbonThreeSixtyDegreeMediaVolumeCommand()
         {
-            Image = Resources.StockResources.GetSharedImage(Resources.StockImages.Speaker);
+            Image = Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.Speaker);
             Enabled = true;
             Visible = true;
             QuickAccessKey = "V";

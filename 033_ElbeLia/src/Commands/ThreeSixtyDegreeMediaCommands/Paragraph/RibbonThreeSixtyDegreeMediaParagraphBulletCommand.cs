@@ -8,7 +8,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Paragraph
     {
         internal RibbonThreeSixtyDegreeMediaParagraphBulletCommand()
         {
-            Image = GetSharedImage(Resources.StockImages.ShapeBulletsInList);
+            Image = GetSharedImage(Zaldaren.Resources.StockImages.ShapeBulletsInList);
             // QuickAccessKey "U" selects this command from the keyboard.
             QuickAccessKey = "U";
         }
@@ -27,7 +27,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Paragraph
             Checked = IsSelectionListType(SpanStyleListType.Bullet);
             // The image is chosen again on each update so it follows the selection's text
             // direction.
-            Image = GetSharedImage(Resources.StockImages.ShapeBulletsInList, Resources.StockImages.ShapeBulletsOrNumberingInListRtl);
+            Image = GetSharedImage(Zaldaren.Resources.StockImages.ShapeBulletsInList, Zaldaren.Resources.StockImages.ShapeBulletsOrNumberingInListRtl);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Paragraph
     {
         internal RibbonThreeSixtyDegreeMediaParagraphNumberingCommand()
         {
-            Image = GetSharedImage(Resources.StockImages.ParagraphNumbering);
+            Image = GetSharedImage(Zaldaren.Resources.StockImages.ParagraphNumbering);
             // QuickAccessKey "N" selects this command from the keyboard.
             QuickAccessKey = "N";
         }
@@ -25,7 +25,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Paragraph
         {
             base.OnUpdate();
             Checked = IsSelectionListType(SpanStyleListType.Numbered);
-            Image = GetSharedImage(Resources.StockImages.ParagraphNumbering, Resources.StockImages.ParagraphNumberingRtl);
+            Image = GetSharedImage(Zaldaren.Resources.StockImages.ParagraphNumbering, Zaldaren.Resources.StockImages.ParagraphNumberingRtl);
         }
     }
 }

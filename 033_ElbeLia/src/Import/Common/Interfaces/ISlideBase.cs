@@ -5,5 +5,5 @@ namespace ElbeLia.Import.Common.Interfaces;
 /// </summary>
 internal interface ISlideBase
 {
-    Design.ISlideBase SlideBase { get; }
+    Zaldaren.Design.ISlideBase SlideBase { get; }
 }

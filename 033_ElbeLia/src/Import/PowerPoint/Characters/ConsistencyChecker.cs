@@ -96,9 +96,9 @@ namespace ElbeLia.Import.PowerPoint.Characters
 
                 try
                 {
-                    characterNodeParser.ParseChildNodeAsEnum<ThreeSixty.Model.IllustratedCharacterExpression>("CharacterExpression");
-                    characterNodeParser.ParseChildNodeAsEnum<ThreeSixty.Model.IllustratedCharacterPose>("CharacterPose");
-                    characterNodeParser.ParseChildNodeAsEnum<ThreeSixty.Model.IllustratedCharacterPerspective>("CharacterPerspective");
+                    characterNodeParser.ParseChildNodeAsEnum<Zaldaren.ThreeSixty.Model.IllustratedCharacterExpression>("CharacterExpression");
+                    characterNodeParser.ParseChildNodeAsEnum<Zaldaren.ThreeSixty.Model.IllustratedCharacterPose>("CharacterPose");
+                    characterNodeParser.ParseChildNodeAsEnum<Zaldaren.ThreeSixty.Model.IllustratedCharacterPerspective>("CharacterPerspective");
                 }
                 catch (System.ArgumentException)
                 {

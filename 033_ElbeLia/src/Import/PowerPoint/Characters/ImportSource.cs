@@ -2,7 +2,7 @@ using System;
 using ElbeLia.Import.Common.Characters;
 using ElbeLia.Import.PowerPoint.OpenXml;
 using ElbeLia.Import.PowerPoint.Shapes;
-using Zaldaren.ThreeSixty.Facade.Factory;
+using static Zaldaren.ThreeSixty.Facade.Factory;
 using Zaldaren.ThreeSixty.Model;
 
 namespace ElbeLia.Import.PowerPoint.Characters;

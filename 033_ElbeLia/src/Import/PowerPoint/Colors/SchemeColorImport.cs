@@ -6,6 +6,7 @@ using Zaldaren.Design.Drawing;
 using Zaldaren.Enums;
 using ElbeLia.Import.PowerPoint.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
+using SchemeColorValues = ElbeLia.Import.PowerPoint.OpenXml.SchemeColorValues;
 
 namespace ElbeLia.Import.PowerPoint.Colors;
 

@@ -1,5 +1,5 @@
 using ElbeLia.Properties;
-using Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.Windows.Forms.Instances;
 
 namespace ElbeLia.Import.PowerPoint.Common
 {

@@ -53,7 +53,7 @@ internal abstract class PictureRecolorImport
     #region Public Methods
 
     public abstract void Apply(ColorMapImport colorMapImport, IPictureShape storylinePicture);
-    public abstract void Apply(ColorMapImport colorMapImport, Design.IPictureFormat pictureFormat);
+    public abstract void Apply(ColorMapImport colorMapImport, Zaldaren.Design.IPictureFormat pictureFormat);
 
     public virtual bool HasColorPlaceholder => false;
 

@@ -34,7 +34,7 @@ internal class VideoConverter
 
         var defaultEncodingPackage = EncodingPackage.CreateDefaultEncodingPackage(inputPath);
         defaultEncodingPackage.OutputFileLocation = outputPath;
-        importer = new Importer(Video.Encoder.ExportVideoFormat.Html5, defaultEncodingPackage);
+        importer = new Importer(Zaldaren.Video.Encoder.ExportVideoFormat.Html5, defaultEncodingPackage);
         importer.ImportInProgress += this.HandleImportInProgress;
         importer.ImportComplete += this.HandleImportComplete;
     }
@@ -60,7 +60,7 @@ internal class VideoConverter
     private void HandleImportComplete(object sender, ImportCompleteEventArgs e)
     {
         // Success needs both a reason of None and an output file that exists on disk.
-        Success = e.ExceptionReason == Video.Encoding.EncodingExceptionReason.None
+        Success = e.ExceptionReason == Zaldaren.Video.Encoding.EncodingExceptionReason.None
                     && File.Exists(OutputPath);
         // The empty message clears the status once conversion is over.
         ReportProgress("");

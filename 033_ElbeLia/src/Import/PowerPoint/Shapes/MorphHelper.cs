@@ -46,7 +46,7 @@ namespace ElbeLia.Import.PowerPoint.Shapes
                 var distances = CalculateDistances(prevShapes, curShapes);
 
                 // Step 2: Apply conditions in priority order
-                if (curGroup.Key == Design.Properties.Resources.SvgDefaultTypeName)
+                if (curGroup.Key == Zaldaren.Design.Properties.Resources.SvgDefaultTypeName)
                 {
                     // SVG shapes are paired only by equal name. There is no distance fallback, so
                     // differently named SVGs stay unpaired.
@@ -67,7 +67,7 @@ namespace ElbeLia.Import.PowerPoint.Shapes
                         prevShapes,
                         curShapes,
                         matchedPairs,
-                        (prevShape, curShape) => prevShape is Design.Shapes.Picture && curShape is Design.Shapes.Picture && prevShape.Asset.OriginalFilename == curShape.Asset.OriginalFilename);
+                        (prevShape, curShape) => prevShape is Zaldaren.Design.Shapes.Picture && curShape is Zaldaren.Design.Shapes.Picture && prevShape.Asset.OriginalFilename == curShape.Asset.OriginalFilename);
 
                     // Match by InternalPlainText if shapes have non-empty values
                     MatchByCondition(
@@ -107,7 +107,7 @@ namespace ElbeLia.Import.PowerPoint.Shapes
         {
             // A non-textbox shape that carries text gets its own "+Text" group. For example, a
             // rectangle with text never pairs with an empty rectangle.
-            return shapes.GroupBy(shape => shape.TypeNameWithoutId != Design.Properties.Resources.TextBox && !string.IsNullOrEmpty(shape.InternalPlainText)
+            return shapes.GroupBy(shape => shape.TypeNameWithoutId != Zaldaren.Design.Properties.Resources.TextBox && !string.IsNullOrEmpty(shape.InternalPlainText)
                        ? shape.TypeNameWithoutId + "+Text"
                        : shape.TypeNameWithoutId)
                    .ToDictionary(g => g.Key, g => g.ToList());

@@ -6,6 +6,7 @@ using Zaldaren.Enums;
 using ElbeLia.Import.PowerPoint.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
 using Serilog;
+using RectangleAlignmentValues = ElbeLia.Import.PowerPoint.OpenXml.RectangleAlignmentValues;
 
 namespace ElbeLia.Import.PowerPoint.Shapes
 {

@@ -21,7 +21,7 @@ namespace ElbeLia.Import.PowerPoint.Shapes
         /// Returns null when there is no geometry or the geometry is a rectangle, meaning no custom
         /// renderer is needed.
         /// </summary>
-        public IShapeRenderer? ShapeRenderer(Design.IShape rendererShape)
+        public IShapeRenderer? ShapeRenderer(Zaldaren.Design.IShape rendererShape)
         {
             if (this.RendererType == null)
             {

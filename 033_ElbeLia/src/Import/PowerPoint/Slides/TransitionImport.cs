@@ -5,6 +5,7 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Presentation;
 using Office2010 = DocumentFormat.OpenXml.Office2010;
 using System;
+using Transition = DocumentFormat.OpenXml.Presentation.Transition;
 
 namespace ElbeLia.Import.PowerPoint.Slides
 {

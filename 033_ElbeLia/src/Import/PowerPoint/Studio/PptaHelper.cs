@@ -19,7 +19,7 @@ internal static class PptaHelper
         return pptaContentPath;
     }
 
-    private static void ExtractCompoundFileFolder(IO.Storage.Folder parentFolder, string outputPath)
+    private static void ExtractCompoundFileFolder(Zaldaren.IO.Storage.Folder parentFolder, string outputPath)
     {
         Directory.CreateDirectory(outputPath);
 

@@ -3,6 +3,7 @@ using Zaldaren.Design;
 using Zaldaren.Drawing.Text;
 using ElbeLia.Import.PowerPoint.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
+using Fonts = Zaldaren.Drawing.Text.Fonts;
 
 namespace ElbeLia.Import.PowerPoint.Text;
 

@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Enums;
 using ElbeLia.Import.PowerPoint.OpenXml;
 using DocumentFormat.OpenXml.Drawing;

@@ -9,7 +9,7 @@ using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Slides;
-using ElbeLia.Story;
+using static ElbeLia.Story;
 using Zaldaren.Windows.Forms;
 using System;
 using System.Collections.Generic;

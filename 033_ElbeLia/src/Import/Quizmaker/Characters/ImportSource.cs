@@ -111,7 +111,7 @@ internal sealed class ImportSource : IImportSource
     /// Initializes a new instance of the <see cref="ImportSource"/> class.
     /// </summary>
     /// <param name="properties">The properties.</param>
-    public ImportSource(QuizmakerImport.Model.ICharacterProperties properties)
+    public ImportSource(Zaldaren.QuizmakerImport.Model.ICharacterProperties properties)
     {
         // Only the quiz Illustrated type maps to Illustrated; every other quiz character type
         // becomes Authored.

@@ -9,5 +9,5 @@ internal interface ICharacterThumbnails
     /// </summary>
     event EventHandler Progressed;
 
-    void Save(IO.IWriteableStreamContainer destinationStreamContainer);
+    void Save(Zaldaren.IO.IWriteableStreamContainer destinationStreamContainer);
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using Zaldaren.Doubles.IO;
 using Zaldaren.ThreeSixty.Model;
 using System.Collections.Generic;

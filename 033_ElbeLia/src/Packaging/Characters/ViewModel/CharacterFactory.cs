@@ -1,4 +1,4 @@
-using Zaldaren.ThreeSixty.Facade.Factory;
+using static Zaldaren.ThreeSixty.Facade.Factory;
 
 namespace ElbeLia.Packaging.Characters.ViewModel;
 

@@ -10,7 +10,7 @@ using Zaldaren.Diagnostics;
 using Zaldaren.IO;
 using Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory;
 using ElbeLia.Packaging.Characters.Model;
-using ElbeLia.Packaging.Templates.DelegateFactories;
+using static ElbeLia.Packaging.Templates.DelegateFactories;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Wpf;
 using Autofac.Features.Indexed;

@@ -14,11 +14,11 @@ namespace ElbeLia.Packaging.Templates.Model
     /// </summary>
     internal abstract class MultipleAspectRatioTemplateProjectBase : IMultipleAspectRatioTemplateProject
     {
-        private readonly Design.IProjectRules originalProjectRules;
+        private readonly Zaldaren.Design.IProjectRules originalProjectRules;
         private readonly StoryFile fourThreeStoryFile;
         private readonly StoryFile sixteenNineStoryFile;
 
-        protected MultipleAspectRatioTemplateProjectBase(string fourThreeStoryFilePath, string sixteenNineStoryFilePath, Design.IProjectRules projectRules)
+        protected MultipleAspectRatioTemplateProjectBase(string fourThreeStoryFilePath, string sixteenNineStoryFilePath, Zaldaren.Design.IProjectRules projectRules)
         {
             // The previous rules are kept so Dispose can restore them. CreateProjectFile in
             // OpenStoryFileFromPath uses the rules set here.
