@@ -73,7 +73,7 @@ namespace ElbeLia.Shapes.Controls
             appearance.LineStyle.LineWidth = 1;
 
             appearance.OverlayFillType = FillType.Gradient;
-            appearance.GradientOverlayFill.BlendMode = BlendMode.Dodge;
+            appearance.GradientOverlayFill.BlendMode = BlendMode.ColorDodge;
             appearance.GradientOverlayFill.Type = GradientType.Linear;
             appearance.GradientOverlayFill.Scale = 1.5F;
             appearance.GradientOverlayFill.Alpha = 0.25F;
@@ -106,7 +106,7 @@ namespace ElbeLia.Shapes.Controls
             appearance.LineStyle.LineWidth = 1;
 
             appearance.OverlayFillType = FillType.Gradient;
-            appearance.GradientOverlayFill.BlendMode = BlendMode.Dodge;
+            appearance.GradientOverlayFill.BlendMode = BlendMode.ColorDodge;
             appearance.GradientOverlayFill.Type = GradientType.Linear;
             appearance.GradientOverlayFill.Scale = 1.5F;
             appearance.GradientOverlayFill.Alpha = 0.15F;
@@ -275,7 +275,7 @@ namespace ElbeLia.Shapes.Controls
             // Dot gradient mimicking Storyline 360.
             using (GraphicsPath dotPath = CreateThumbDotPath(dotBounds))
             {
-                GradientOverlay.PaintLinearOverlayFill(graphics, dotPath, dotBounds, dotColor, 0.25F, 1.5F, true, BlendMode.Dodge, GradientStyle.Center);
+                GradientOverlay.PaintLinearOverlayFill(graphics, dotPath, dotBounds, dotColor, 0.25F, 1.5F, true, BlendMode.ColorDodge, GradientStyle.Reflected);
             }
 
             // Draw dot drop shadow.
@@ -324,7 +324,7 @@ namespace ElbeLia.Shapes.Controls
             {
                 RectangleF innerBounds = new RectangleF(dotBounds.Left, dotBounds.Top, dotBounds.Width, dotBounds.Height);
                 dotPath.AddRectangle(innerBounds);
-                GradientOverlay.PaintLinearOverlayFill(graphics, dotPath, innerBounds, dotColor, 0.2F, 1.5F, true, BlendMode.Dodge, GradientStyle.Center);
+                GradientOverlay.PaintLinearOverlayFill(graphics, dotPath, innerBounds, dotColor, 0.2F, 1.5F, true, BlendMode.ColorDodge, GradientStyle.Reflected);
 
                 using (Pen pen = new Pen(Color.FromArgb(127, Color.Black)))
                 {
@@ -367,7 +367,7 @@ namespace ElbeLia.Shapes.Controls
                 // inflation on each side, not 5.25. Height goes to the horizontal amount and width
                 // to the vertical one, which only agree for a square dot.
                 gradientBounds.Inflate((dotBounds.Height / 2) * 1.5f, (dotBounds.Width / 2) * 1.5f);
-                vectorData.SetLinearOverlayFill(gradientBounds, GetDotColor(thumbAppearance, drawingTheme), 0.25F, true, BlendMode.Dodge, GradientStyle.Center);
+                GradientOverlay.SetLinearOverlayFill(vectorData, gradientBounds, GetDotColor(thumbAppearance, drawingTheme), 0.25F, true, BlendMode.ColorDodge, GradientStyle.Reflected);
                 vectorData.DrawPath(dotPath.GetBounds(), dotPath.PathData.Points, dotPath.PathData.Types);
                 vectorData.EndPath();
                 vectorData.EndFill();
@@ -417,7 +417,7 @@ namespace ElbeLia.Shapes.Controls
             // Unlike the round dot this divides as float, so a 7x7 dot inflates by 5.25 per side
             // and the whole gradient band spans 17.5 pixels.
             gradientBounds.Inflate((dotBounds.Height / 2f) * 1.5f, (dotBounds.Width / 2f) * 1.5f);
-            vectorData.SetLinearOverlayFill(gradientBounds, GetDotColor(thumbAppearance, drawingTheme), 0.2F, true, BlendMode.Dodge, GradientStyle.Center);
+            GradientOverlay.SetLinearOverlayFill(vectorData, gradientBounds, GetDotColor(thumbAppearance, drawingTheme), 0.2F, true, BlendMode.ColorDodge, GradientStyle.Reflected);
             vectorData.DrawRectangle(dotBounds);
             vectorData.EndPath();
 

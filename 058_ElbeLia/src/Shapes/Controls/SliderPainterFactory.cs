@@ -23,29 +23,29 @@ public static class SliderPainterFactory
         return sliderStyle switch
         {
             // Round track styles (1-7)
-            SliderStyle.Style1Neon => new SliderStyle1(),
-            SliderStyle.Style1Corporate => new SliderStyle1(),
-            SliderStyle.Style3Retro => new SliderStyle3(),
-            SliderStyle.Style4Neat => new SliderStyle4(),
-            SliderStyle.Style5Sweet => new SliderStyle5(),
-            SliderStyle.Style6Wavy => new SliderStyle6(),
-            SliderStyle.Style7Ameba => new SliderStyle7(),
+            SliderStyle.Style1 => new SliderStyle1(),
+            SliderStyle.Style2 => new SliderStyle1(),
+            SliderStyle.Style3 => new SliderStyle3(),
+            SliderStyle.Style4 => new SliderStyle4(),
+            SliderStyle.Style5 => new SliderStyle5(),
+            SliderStyle.Style6 => new SliderStyle6(),
+            SliderStyle.Style7 => new SliderStyle7(),
 
             // Square track styles (8-13)
-            SliderStyle.Style1Square => new SliderStyleSquare1(),
-            SliderStyle.Style3Square => new SliderStyleSquare3(),
-            SliderStyle.Style4Square => new SliderStyleSquare4(),
-            SliderStyle.Style5Square => new SliderStyleSquare5(),
-            SliderStyle.Style6Square => new SliderStyleSquare6(),
-            SliderStyle.Style7Square => new SliderStyleSquare7(),
+            SliderStyle.Square1 => new SliderStyleSquare1(),
+            SliderStyle.Square3 => new SliderStyleSquare3(),
+            SliderStyle.Square4 => new SliderStyleSquare4(),
+            SliderStyle.Square5 => new SliderStyleSquare5(),
+            SliderStyle.Square6 => new SliderStyleSquare6(),
+            SliderStyle.Square7 => new SliderStyleSquare7(),
 
             // Mini track styles (14-19)
-            SliderStyle.Style1Mini => new SliderStyleMini1(),
-            SliderStyle.Style3Mini => new SliderStyleMini3(),
-            SliderStyle.Style4Mini => new SliderStyleMini4(),
-            SliderStyle.Style5Mini => new SliderStyleMini5(),
-            SliderStyle.Style6Mini => new SliderStyleMini6(),
-            SliderStyle.Style7Mini => new SliderStyleMini7(),
+            SliderStyle.Mini1 => new SliderStyleMini1(),
+            SliderStyle.Mini3 => new SliderStyleMini3(),
+            SliderStyle.Mini4 => new SliderStyleMini4(),
+            SliderStyle.Mini5 => new SliderStyleMini5(),
+            SliderStyle.Mini6 => new SliderStyleMini6(),
+            SliderStyle.Mini7 => new SliderStyleMini7(),
 
             _ => throw new ArgumentOutOfRangeException(nameof(sliderStyle))
         };
@@ -61,31 +61,31 @@ public static class SliderPainterFactory
         return sliderStyle switch
         {
             // Round styles
-            SliderStyle.Style1Neon or
-            SliderStyle.Style1Corporate or
-            SliderStyle.Style3Retro or
-            SliderStyle.Style4Neat or
-            SliderStyle.Style5Sweet or
-            SliderStyle.Style6Wavy or
-            SliderStyle.Style7Ameba
+            SliderStyle.Style1 or
+            SliderStyle.Style2 or
+            SliderStyle.Style3 or
+            SliderStyle.Style4 or
+            SliderStyle.Style5 or
+            SliderStyle.Style6 or
+            SliderStyle.Style7
                 => SliderTrackType.Round,
 
             // Square styles
-            SliderStyle.Style1Square or
-            SliderStyle.Style3Square or
-            SliderStyle.Style4Square or
-            SliderStyle.Style5Square or
-            SliderStyle.Style6Square or
-            SliderStyle.Style7Square
+            SliderStyle.Square1 or
+            SliderStyle.Square3 or
+            SliderStyle.Square4 or
+            SliderStyle.Square5 or
+            SliderStyle.Square6 or
+            SliderStyle.Square7
                 => SliderTrackType.Square,
 
             // Mini styles
-            SliderStyle.Style1Mini or
-            SliderStyle.Style3Mini or
-            SliderStyle.Style4Mini or
-            SliderStyle.Style5Mini or
-            SliderStyle.Style6Mini or
-            SliderStyle.Style7Mini
+            SliderStyle.Mini1 or
+            SliderStyle.Mini3 or
+            SliderStyle.Mini4 or
+            SliderStyle.Mini5 or
+            SliderStyle.Mini6 or
+            SliderStyle.Mini7
                 => SliderTrackType.Mini,
 
             _ => SliderTrackType.Round
@@ -159,9 +159,9 @@ public static class SliderPainterFactory
             // outside Round, Square and Mini throws.
             return trackType switch
             {
-                SliderTrackType.Round => SliderStyle.Style1Neon,
-                SliderTrackType.Square => SliderStyle.Style1Square,
-                SliderTrackType.Mini => SliderStyle.Style1Mini,
+                SliderTrackType.Round => SliderStyle.Style1,
+                SliderTrackType.Square => SliderStyle.Square1,
+                SliderTrackType.Mini => SliderStyle.Mini1,
                 _ => throw new ArgumentOutOfRangeException(nameof(trackType))
             };
         }
@@ -181,9 +181,9 @@ public static class SliderPainterFactory
             // Style3Retro.
             return trackType switch
             {
-                SliderTrackType.Round => SliderStyle.Style3Retro,
-                SliderTrackType.Square => SliderStyle.Style3Square,
-                SliderTrackType.Mini => SliderStyle.Style3Mini,
+                SliderTrackType.Round => SliderStyle.Style3,
+                SliderTrackType.Square => SliderStyle.Square3,
+                SliderTrackType.Mini => SliderStyle.Mini3,
                 _ => throw new ArgumentOutOfRangeException(nameof(trackType))
             };
         }
@@ -202,9 +202,9 @@ public static class SliderPainterFactory
             // Same mapping for Style 4. The round variant is Style4Neat.
             return trackType switch
             {
-                SliderTrackType.Round => SliderStyle.Style4Neat,
-                SliderTrackType.Square => SliderStyle.Style4Square,
-                SliderTrackType.Mini => SliderStyle.Style4Mini,
+                SliderTrackType.Round => SliderStyle.Style4,
+                SliderTrackType.Square => SliderStyle.Square4,
+                SliderTrackType.Mini => SliderStyle.Mini4,
                 _ => throw new ArgumentOutOfRangeException(nameof(trackType))
             };
         }
@@ -223,9 +223,9 @@ public static class SliderPainterFactory
             // Same mapping for Style 5. The round variant is Style5Sweet.
             return trackType switch
             {
-                SliderTrackType.Round => SliderStyle.Style5Sweet,
-                SliderTrackType.Square => SliderStyle.Style5Square,
-                SliderTrackType.Mini => SliderStyle.Style5Mini,
+                SliderTrackType.Round => SliderStyle.Style5,
+                SliderTrackType.Square => SliderStyle.Square5,
+                SliderTrackType.Mini => SliderStyle.Mini5,
                 _ => throw new ArgumentOutOfRangeException(nameof(trackType))
             };
         }
@@ -244,9 +244,9 @@ public static class SliderPainterFactory
             // Same mapping for Style 6. The round variant is Style6Wavy.
             return trackType switch
             {
-                SliderTrackType.Round => SliderStyle.Style6Wavy,
-                SliderTrackType.Square => SliderStyle.Style6Square,
-                SliderTrackType.Mini => SliderStyle.Style6Mini,
+                SliderTrackType.Round => SliderStyle.Style6,
+                SliderTrackType.Square => SliderStyle.Square6,
+                SliderTrackType.Mini => SliderStyle.Mini6,
                 _ => throw new ArgumentOutOfRangeException(nameof(trackType))
             };
         }
@@ -268,15 +268,15 @@ public static class SliderPainterFactory
             // trackType is Square or Mini.
             return trackType switch
             {
-                SliderTrackType.Round => SliderStyle.Style7Ameba,
-                SliderTrackType.Square => SliderStyle.Style7Square,
-                SliderTrackType.Mini => SliderStyle.Style7Mini,
+                SliderTrackType.Round => SliderStyle.Style7,
+                SliderTrackType.Square => SliderStyle.Square7,
+                SliderTrackType.Mini => SliderStyle.Mini7,
                 _ => throw new ArgumentOutOfRangeException(nameof(trackType))
             };
         }
 
         // Default to Neon (Round) if not recognized
-        return SliderStyle.Style1Neon;
+        return SliderStyle.Style1;
     }
 
     /// <summary>
@@ -297,52 +297,52 @@ public static class SliderPainterFactory
             SliderTrackType.Round => currentStyle switch
             {
                 // Convert to Round
-                SliderStyle.Style1Neon or SliderStyle.Style1Square or SliderStyle.Style1Mini
-                    => SliderStyle.Style1Neon,
-                SliderStyle.Style3Retro or SliderStyle.Style3Square or SliderStyle.Style3Mini
-                    => SliderStyle.Style3Retro,
-                SliderStyle.Style4Neat or SliderStyle.Style4Square or SliderStyle.Style4Mini
-                    => SliderStyle.Style4Neat,
-                SliderStyle.Style5Sweet or SliderStyle.Style5Square or SliderStyle.Style5Mini
-                    => SliderStyle.Style5Sweet,
-                SliderStyle.Style6Wavy or SliderStyle.Style6Square or SliderStyle.Style6Mini
-                    => SliderStyle.Style6Wavy,
-                SliderStyle.Style7Ameba or SliderStyle.Style7Square or SliderStyle.Style7Mini
-                    => SliderStyle.Style7Ameba,
+                SliderStyle.Style1 or SliderStyle.Square1 or SliderStyle.Mini1
+                    => SliderStyle.Style1,
+                SliderStyle.Style3 or SliderStyle.Square3 or SliderStyle.Mini3
+                    => SliderStyle.Style3,
+                SliderStyle.Style4 or SliderStyle.Square4 or SliderStyle.Mini4
+                    => SliderStyle.Style4,
+                SliderStyle.Style5 or SliderStyle.Square5 or SliderStyle.Mini5
+                    => SliderStyle.Style5,
+                SliderStyle.Style6 or SliderStyle.Square6 or SliderStyle.Mini6
+                    => SliderStyle.Style6,
+                SliderStyle.Style7 or SliderStyle.Square7 or SliderStyle.Mini7
+                    => SliderStyle.Style7,
                 _ => currentStyle
             },
             SliderTrackType.Square => currentStyle switch
             {
                 // Convert to Square
-                SliderStyle.Style1Neon or SliderStyle.Style1Square or SliderStyle.Style1Mini
-                    => SliderStyle.Style1Square,
-                SliderStyle.Style3Retro or SliderStyle.Style3Square or SliderStyle.Style3Mini
-                    => SliderStyle.Style3Square,
-                SliderStyle.Style4Neat or SliderStyle.Style4Square or SliderStyle.Style4Mini
-                    => SliderStyle.Style4Square,
-                SliderStyle.Style5Sweet or SliderStyle.Style5Square or SliderStyle.Style5Mini
-                    => SliderStyle.Style5Square,
-                SliderStyle.Style6Wavy or SliderStyle.Style6Square or SliderStyle.Style6Mini
-                    => SliderStyle.Style6Square,
-                SliderStyle.Style7Ameba or SliderStyle.Style7Square or SliderStyle.Style7Mini
-                    => SliderStyle.Style7Square,
+                SliderStyle.Style1 or SliderStyle.Square1 or SliderStyle.Mini1
+                    => SliderStyle.Square1,
+                SliderStyle.Style3 or SliderStyle.Square3 or SliderStyle.Mini3
+                    => SliderStyle.Square3,
+                SliderStyle.Style4 or SliderStyle.Square4 or SliderStyle.Mini4
+                    => SliderStyle.Square4,
+                SliderStyle.Style5 or SliderStyle.Square5 or SliderStyle.Mini5
+                    => SliderStyle.Square5,
+                SliderStyle.Style6 or SliderStyle.Square6 or SliderStyle.Mini6
+                    => SliderStyle.Square6,
+                SliderStyle.Style7 or SliderStyle.Square7 or SliderStyle.Mini7
+                    => SliderStyle.Square7,
                 _ => currentStyle
             },
             SliderTrackType.Mini => currentStyle switch
             {
                 // Convert to Mini
-                SliderStyle.Style1Neon or SliderStyle.Style1Square or SliderStyle.Style1Mini
-                    => SliderStyle.Style1Mini,
-                SliderStyle.Style3Retro or SliderStyle.Style3Square or SliderStyle.Style3Mini
-                    => SliderStyle.Style3Mini,
-                SliderStyle.Style4Neat or SliderStyle.Style4Square or SliderStyle.Style4Mini
-                    => SliderStyle.Style4Mini,
-                SliderStyle.Style5Sweet or SliderStyle.Style5Square or SliderStyle.Style5Mini
-                    => SliderStyle.Style5Mini,
-                SliderStyle.Style6Wavy or SliderStyle.Style6Square or SliderStyle.Style6Mini
-                    => SliderStyle.Style6Mini,
-                SliderStyle.Style7Ameba or SliderStyle.Style7Square or SliderStyle.Style7Mini
-                    => SliderStyle.Style7Mini,
+                SliderStyle.Style1 or SliderStyle.Square1 or SliderStyle.Mini1
+                    => SliderStyle.Mini1,
+                SliderStyle.Style3 or SliderStyle.Square3 or SliderStyle.Mini3
+                    => SliderStyle.Mini3,
+                SliderStyle.Style4 or SliderStyle.Square4 or SliderStyle.Mini4
+                    => SliderStyle.Mini4,
+                SliderStyle.Style5 or SliderStyle.Square5 or SliderStyle.Mini5
+                    => SliderStyle.Mini5,
+                SliderStyle.Style6 or SliderStyle.Square6 or SliderStyle.Mini6
+                    => SliderStyle.Mini6,
+                SliderStyle.Style7 or SliderStyle.Square7 or SliderStyle.Mini7
+                    => SliderStyle.Mini7,
                 _ => currentStyle
             },
             _ => currentStyle

@@ -2,7 +2,7 @@ using Zaldaren.Design;
 using System.Collections.Generic;
 namespace ElbeLia.Shapes.Controls;
 
-public partial class SliderShape // Multi Appearance Shape
+public partial class SliderShape : IMultiAppearanceShape // Multi Appearance Shape
 {
     IEnumerable<IAppearance> IMultiAppearanceShape.AdditionalAppearances
     {

@@ -1,7 +1,8 @@
 using Zaldaren.Design.Triggers;
+using Zaldaren.Design.Shapes.Controls;
 namespace ElbeLia.Shapes.Controls;
 
-public partial class SliderShape // IVariableControl
+public partial class SliderShape : IVariableControl, IVariableUser // IVariableControl
 {
     bool IVariableUser.CanDelete(IVariable var, out string deleteMessage)
     {

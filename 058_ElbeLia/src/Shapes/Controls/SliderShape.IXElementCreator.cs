@@ -116,7 +116,7 @@ public partial class SliderShape // IXElementCreator
         base.CreateStageObjectDataInstance(service, stageObjWrapper, slide);
     }
 
-    public override bwIAccessibility.eAccType DefaultAccType => bwIAccessibility.eAccType.slider;
+    public override eAccType DefaultAccType => eAccType.slider;
 
     public override void AssignAccessibility(bwIAccessibility accObj)
     {

@@ -23,7 +23,7 @@ public sealed partial class SliderShape : DrawingShape, ISliderShape
     /// </summary>
     private const float DefaultTickFrequencyMinValue = 0.01f;
     private const TickStyle DefaultTickStyle = TickStyle.None;
-    private const DraggableControlUpdateAction DefaultUpdateAction = DraggableControlUpdateAction.LiveUpdating;
+    private const DraggableControlUpdateAction DefaultUpdateAction = DraggableControlUpdateAction.Drag;
     public const string LocalName = "slider";
     
     private IAppearance trackAppearance;

@@ -440,12 +440,12 @@ namespace ElbeLia.Shapes.Controls
 
 		private Rectangle PositionRectangle
 		{
-			get { return Rectangle.Round(this.GetThumbBounds(((Layer)this.Layer).DrawLocation)); }
+			get { return Rectangle.Round(this.GetThumbBounds(((ShapeLayer)this.Layer).DrawLocation)); }
 		}
 
 		private PointF TrackHeightCore
 		{
-			get { return this.GetTrackHeightCore(((Layer)this.Layer).DrawLocation); }
+			get { return this.GetTrackHeightCore(((ShapeLayer)this.Layer).DrawLocation); }
 		}
 
 		private PointF GetTrackHeightCore(RectangleF bounds)
@@ -468,7 +468,7 @@ namespace ElbeLia.Shapes.Controls
 
 		private PointF ThumbHeightCore
 		{
-			get { return this.GetThumbHeightCore(((Layer)this.Layer).DrawLocation); }
+			get { return this.GetThumbHeightCore(((ShapeLayer)this.Layer).DrawLocation); }
 		}
 
 		private PointF GetThumbHeightCore(RectangleF bounds)

@@ -17,7 +17,7 @@ namespace ElbeLia.Shapes.Controls
             // Base defaults are applied first so only the shadow settings are replaced here.
             base.AddDefaultThumbAppearance(appearance);
 
-            appearance.Shadow.Preset = ShadowPreset.SoffsetBottom;
+            appearance.Shadow.Preset = ShadowPreset.OffsetBottom;
             appearance.Shadow.Distance = 1f;
             appearance.Shadow.Blur = 3f;
         }

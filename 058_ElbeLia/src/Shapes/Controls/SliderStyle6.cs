@@ -30,7 +30,7 @@ namespace ElbeLia.Shapes.Controls
         {
             base.AddDefaultThumbAppearance(appearance);
 
-            appearance.Shadow.Preset = ShadowPreset.SoffsetBottom;
+            appearance.Shadow.Preset = ShadowPreset.OffsetBottom;
             appearance.Shadow.Distance = 1f;
             appearance.Shadow.Blur = 2;
         }

@@ -122,7 +122,7 @@ namespace ElbeLia.Shapes.Controls
                     // integer halving, an 8x4 dot grows by 3 horizontally and 6 vertically.
                     gradientBounds.Inflate((dotBounds.Height / 2) * 1.5f, (dotBounds.Width / 2) * 1.5f);
 
-                    GradientOverlay.SetLinearOverlayFill(vectorData, gradientBounds, this.GetDotColor(thumbAppearance, drawingTheme), 0.25f, true, BlendMode.Hue, GradientStyle.LeftToRight, false);
+                    GradientOverlay.SetLinearOverlayFill(vectorData, gradientBounds, this.GetDotColor(thumbAppearance, drawingTheme), 0.25f, true, BlendMode.Normal, GradientStyle.Linear, false);
                     vectorData.DrawPath(backgroundPath.GetBounds(), backgroundPath.PathData.Points, backgroundPath.PathData.Types);
                     vectorData.EndPath();
                     vectorData.EndFill();

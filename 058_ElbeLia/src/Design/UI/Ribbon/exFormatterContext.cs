@@ -85,11 +85,11 @@ namespace ElbeLia.Design.UI.Ribbon
                         {
                             // A history entry is added for every cursor, even when its effect
                             // already matches the requested value. Turning the effect on always
-                            // selects Circle, whatever effect was set before.
+                            // selects Effect1, whatever effect was set before.
                             cursorShape.AddHistory(Resources.ShowClickEffects);
                             if (value)
                             {
-                                cursorShape.MouseEffect = Enums.MouseEffect.Circle;
+                                cursorShape.MouseEffect = Enums.MouseEffect.Effect1;
                             }
                             else
                             {
@@ -162,7 +162,7 @@ namespace ElbeLia.Design.UI.Ribbon
                 // For example, cursor A has true, so the state is True. Cursor B has false, which
                 // differs from True, so the state becomes None and the loop stops. The result is
                 // false. If no shape is a cursor, the state also stays None, which gives false.
-                var reduceClickSpeedIsSelected = BoolState.None;
+                var reduceClickSpeedIsSelected = BoolState.Indeterminate;
                 var selectedShapes = Shapes;
                 if (selectedShapes.Count > 0)
                 {
@@ -171,7 +171,7 @@ namespace ElbeLia.Design.UI.Ribbon
                         var cursorShape = shape as IMouseCursorShape;
                         if (cursorShape != null)
                         {
-                            if (reduceClickSpeedIsSelected == BoolState.None)
+                            if (reduceClickSpeedIsSelected == BoolState.Indeterminate)
                             {
                                 // A null CursorAccelerated counts as False here.
                                 reduceClickSpeedIsSelected = cursorShape.CursorAccelerated == true
@@ -180,7 +180,7 @@ namespace ElbeLia.Design.UI.Ribbon
                             }
                             else if ((cursorShape.CursorAccelerated == true ? BoolState.True : BoolState.False) != reduceClickSpeedIsSelected)
                             {
-                                reduceClickSpeedIsSelected = BoolState.None;
+                                reduceClickSpeedIsSelected = BoolState.Indeterminate;
                                 break;
                             }
                         }
@@ -277,7 +277,7 @@ namespace ElbeLia.Design.UI.Ribbon
                 return selectedShapes
                     .OfType<IMarkerShape>()
                     .Select(marker => marker.AudioOnly ? BoolState.True : BoolState.False)
-                    .GetConsistentValue(selectedShapes.Count == 0 ? BoolState.False : BoolState.None, BoolState.None);
+                    .GetConsistentValue(selectedShapes.Count == 0 ? BoolState.False : BoolState.Indeterminate, BoolState.Indeterminate);
             }
             set
             {
@@ -393,8 +393,8 @@ namespace ElbeLia.Design.UI.Ribbon
                     }
                 }
                 // Any level that no member matches, including the -1 used for "mixed" or "none",
-                // is reported as Full.
-                return Zaldaren.Design.Shapes.SoundVolume.Full;
+                // is reported as Custom.
+                return Zaldaren.Design.Shapes.SoundVolume.Custom;
             }
             set
             {
@@ -1531,7 +1531,7 @@ namespace ElbeLia.Design.UI.Ribbon
                 DialShapeFaceAppearances,
                 appearance => appearance.GlowType,
                 GlowType.None,
-                GlowType.Small
+                GlowType.Accent1_7px
             );
             set => FormatterContextHelper.SetContextValue(
                 DialShapeFaceAppearances,
@@ -1579,7 +1579,7 @@ namespace ElbeLia.Design.UI.Ribbon
                 DialShapeFaceAppearances,
                 appearance => appearance.SoftEdgeType,
                 SoftEdgeType.None,
-                SoftEdgeType.Small
+                SoftEdgeType.Soft1Px
             );
             set => FormatterContextHelper.SetContextValue(
                 DialShapeFaceAppearances,
@@ -2292,7 +2292,7 @@ namespace ElbeLia.Design.UI.Ribbon
                 return Shapes.OfType<ISliderShape>()
                     .Select(slider => (GlowType?)slider.TrackAppearance.GlowType)
                     .SkipWhile(value => value == GlowType.None)
-                    .GetConsistentValue(GlowType.None) ?? GlowType.Small;
+                    .GetConsistentValue(GlowType.None) ?? GlowType.Accent1_7px;
             }
             set
             {
@@ -2313,8 +2313,8 @@ namespace ElbeLia.Design.UI.Ribbon
             {
                 return Shapes.OfType<ISliderShape>()
                     .Select(slider => slider.TrackAppearance.SoftEdgeType)
-                    .SkipWhile(value => value == SoftEdgeType.Small)
-                    .GetConsistentValue(SoftEdgeType.Small);
+                    .SkipWhile(value => value == SoftEdgeType.Soft1Px)
+                    .GetConsistentValue(SoftEdgeType.Soft1Px);
             }
             set
             {
