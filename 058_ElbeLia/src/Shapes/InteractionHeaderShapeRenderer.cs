@@ -9,7 +9,7 @@ using Zaldaren.Design.Shapes.Simple;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Runtime.Serialization;
-using CopyOptions = Zaldaren.Design.Shapes.CopyOptions;
+using CopyOptions = Zaldaren.CopyOptions;
 
 namespace ElbeLia.Shapes;
 

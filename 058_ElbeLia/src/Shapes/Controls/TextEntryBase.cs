@@ -20,8 +20,6 @@ using Zaldaren.Drawing.Imaging;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Properties;
 using Zaldaren.Text.Model;
-using AssetProvider = Zaldaren.Model.AssetProvider;
-using ParagraphBullet = Zaldaren.Design.Shapes.ParagraphBullet;
 
 namespace ElbeLia.Shapes.Controls;
 
