@@ -21,6 +21,22 @@ namespace Zaldaren.Xml
         }
 
         /// <summary>
+        /// The first child element of the node named <paramref name="childNodeName" />, or null when it has none.
+        /// </summary>
+        public static XmlNode GetChildNode(XmlNode parentNode, string childNodeName)
+        {
+            foreach (XmlNode child in parentNode.ChildNodes)
+            {
+                if (child.NodeType == XmlNodeType.Element && child.Name == childNodeName)
+                {
+                    return child;
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
         /// The value of the node's attribute <paramref name="name" />, or an empty string when the node has none.
         /// </summary>
         public static string GetAttribute(this XmlNode node, string name) => GetAttribute(node, name, null);

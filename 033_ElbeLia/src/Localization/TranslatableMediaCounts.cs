@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Design;
 namespace ElbeLia.Localization;
 

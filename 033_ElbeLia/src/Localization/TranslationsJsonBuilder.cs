@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.ClosedCaptions;
@@ -45,8 +46,8 @@ namespace ElbeLia.Localization
             }
 
             Slide? slideToPublish = contentProvider as Slide;
-            Design.IScene? scene = contentProvider as Design.Scene ?? slideToPublish?.Scene;
-            Design.IProject project = contentProvider as IProject ?? scene?.Project ?? slideToPublish?.Project;
+            Zaldaren.Design.IScene? scene = contentProvider as Zaldaren.Design.Scene ?? slideToPublish?.Scene;
+            Zaldaren.Design.IProject project = contentProvider as IProject ?? scene?.Project ?? slideToPublish?.Project;
 
             // Only a Story carries the quiz manager and question banks used below, so any other
             // project type yields no package.
@@ -243,7 +244,7 @@ namespace ElbeLia.Localization
                 references = [];
             }
 
-            return new Globalization.HumanTranslationReview.Translations(
+            return new Zaldaren.Globalization.HumanTranslationReview.Translations(
                 sourceLanguage,
                 targetLanguage,
                 translationsItems,

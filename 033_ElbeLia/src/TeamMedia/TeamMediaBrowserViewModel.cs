@@ -17,6 +17,7 @@ using ElbeLia.Subscription;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
 using ConnectionStatus = Zaldaren.ThreeSixty.Model.ConnectionStatus;
+using ITeam = ElbeLia.Subscription.ITeam;
 
 namespace ElbeLia.TeamMedia
 {

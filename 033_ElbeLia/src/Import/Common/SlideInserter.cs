@@ -10,6 +10,7 @@ using ElbeLia.Import.Common.Interfaces;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Slides;
 using Zaldaren.Windows.Forms;
+using IResultsInteraction = ElbeLia.Shapes.Interactions.IResultsInteraction;
 
 namespace ElbeLia.Import.Common;
 

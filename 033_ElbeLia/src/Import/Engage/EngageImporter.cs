@@ -53,13 +53,13 @@ public sealed class EngageImporter : IImportProvider, IImportErrorProcessor
 	}
 
 	/// <summary>
-	/// A title and message are filled in only for ImportFailed. Other results return an empty
+	/// A title and message are filled in only for Failure. Other results return an empty
 	/// description.
 	/// </summary>
 	public ImportErrorDescription ProcessContinuationError(object errorState, bool allowContinue)
 	{
 		var ied = new ImportErrorDescription();
-		if (automationresult == EngageImportResult.ImportFailed)
+		if (automationresult == EngageImportResult.Failure)
 		{
 			ied.Title = Resources.EngageImport_ErrorCouldNotImport;
 			ied.ErrorMessage = Resources.EngageImport_ErrorCouldNotImportMessage;
@@ -76,22 +76,22 @@ public sealed class EngageImporter : IImportProvider, IImportErrorProcessor
 		// here also give an empty description.
 		if (errorState != null)
 		{
-			if (automationresult == EngageImportResult.EngageVersionNotSupported)
+			if (automationresult == EngageImportResult.NotCompatible)
 			{
 				ied.Title = Resources.EngageImport_ErrorNotCompatible;
 				ied.ErrorMessage = Resources.EngageImport_IncompatibleVersionOfEngage;
 			}
-			else if (automationresult == EngageImportResult.EngageNotInstalled)
+			else if (automationresult == EngageImportResult.NotInstalled)
 			{
 				ied.Title = Resources.EngageImport_ErrorEngageNotInstalled;
 				ied.ErrorMessage = Resources.EngageImport_ErrorEngageNotInstalledMessage;
 			}
-			else if (automationresult == EngageImportResult.ImportFailed)
+			else if (automationresult == EngageImportResult.Failure)
 			{
 				ied.Title = Resources.EngageImport_ErrorImportingFromEngage;
 				ied.ErrorMessage = Resources.EngageImport_ErrorImportingMessage;
 			}
-			else if (automationresult == EngageImportResult.MissingEngageOutput)
+			else if (automationresult == EngageImportResult.InvalidProject)
 			{
 				ied.Title = Resources.EngageImport_InvalidProject;
 				ied.ErrorMessage = Resources.EngageImport_InvalidProjectMessage;
@@ -342,7 +342,7 @@ public sealed class EngageImporter : IImportProvider, IImportErrorProcessor
 					resultProperties = new EngageAutomationPropertiesDeserializer().Read(encodedPropertiesXml);
 				}
 
-				if (automationresult == EngageImportResult.ImportFailed)
+				if (automationresult == EngageImportResult.Failure)
 				{
 					var res = NotifyContinuationError(automationresult);
 

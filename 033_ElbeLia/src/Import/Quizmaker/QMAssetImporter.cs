@@ -27,53 +27,53 @@ internal class QMAssetImporter
             AssetType assetType = AssetType.Generic;
             switch (asset.AssetType)
             {
-                case QuizmakerImport.Model.AssetType.Generic:
+                case Zaldaren.QuizmakerImport.Model.AssetType.Generic:
                     assetType = AssetType.Generic;
                     break;
-                case QuizmakerImport.Model.AssetType.Image:
+                case Zaldaren.QuizmakerImport.Model.AssetType.Image:
                     assetType = AssetType.Image;
                     break;
-                case QuizmakerImport.Model.AssetType.Flash:
+                case Zaldaren.QuizmakerImport.Model.AssetType.Flash:
                     assetType = AssetType.Flash; 
                     break;
-                case QuizmakerImport.Model.AssetType.AdobeReader:
+                case Zaldaren.QuizmakerImport.Model.AssetType.AdobeReader:
                     assetType = AssetType.PdfReader;
                     break;
-                case QuizmakerImport.Model.AssetType.AdobeConnect:
+                case Zaldaren.QuizmakerImport.Model.AssetType.AdobeConnect:
                     assetType = AssetType.AdobeConnect;
                     break;
-                case QuizmakerImport.Model.AssetType.WebObject:
+                case Zaldaren.QuizmakerImport.Model.AssetType.WebObject:
                     assetType = AssetType.WebObject;
                     break;
-                case QuizmakerImport.Model.AssetType.Wmv:
+                case Zaldaren.QuizmakerImport.Model.AssetType.Wmv:
                     assetType = AssetType.Wmv;
                     break;
-                case QuizmakerImport.Model.AssetType.PowerpointAudio:
+                case Zaldaren.QuizmakerImport.Model.AssetType.PowerpointAudio:
                     assetType = AssetType.PowerpointAudio;
                     break;
-                case QuizmakerImport.Model.AssetType.Atl:
+                case Zaldaren.QuizmakerImport.Model.AssetType.Atl:
                     assetType = AssetType.Atl;
                     break;
-                case QuizmakerImport.Model.AssetType.AudioPlayer:
+                case Zaldaren.QuizmakerImport.Model.AssetType.AudioPlayer:
                     assetType = AssetType.AudioPlayer;
                     break;
-                case QuizmakerImport.Model.AssetType.Mp3:
+                case Zaldaren.QuizmakerImport.Model.AssetType.Mp3:
                     assetType = AssetType.Mp3;
                     break;
-                case QuizmakerImport.Model.AssetType.ZaldarenAudio:
+                case Zaldaren.QuizmakerImport.Model.AssetType.ZaldarenAudio:
                     assetType = AssetType.ZaldarenAudio;
                     break;
-                case QuizmakerImport.Model.AssetType.Mp4:
+                case Zaldaren.QuizmakerImport.Model.AssetType.Mp4:
                     assetType = AssetType.Mp4;
                     break;
-                case QuizmakerImport.Model.AssetType.Video:
+                case Zaldaren.QuizmakerImport.Model.AssetType.Video:
                     assetType = AssetType.Video;
                     break;
             }
 
             // A VideoAsset subclass takes this path before the mapped type is looked at, whatever
             // its AssetType is.
-            if (asset is QuizmakerImport.Model.VideoAsset videoAsset)
+            if (asset is Zaldaren.QuizmakerImport.Model.VideoAsset videoAsset)
             {
                 // need to convert this to a video asset regardless if an encoding package exists or not
                 VideoImportAsset videoImportAsset = new VideoImportAsset
@@ -147,10 +147,10 @@ internal class QMAssetImporter
     /// </summary>
     private static void HookUpEncodingPackage(IMutableVideoAsset videoAsset, Zaldaren.QuizmakerImport.Model.VideoAsset qmAsset)
     {
-        QuizmakerImport.Model.EncodingPackage qmPackage = qmAsset.EncodingPackage;
+        Zaldaren.QuizmakerImport.Model.EncodingPackage qmPackage = qmAsset.EncodingPackage;
         if (qmPackage != null)
         {
-            Video.Design.EncodingPackage slPackage = new Video.Design.EncodingPackage
+            Zaldaren.Video.Design.EncodingPackage slPackage = new Zaldaren.Video.Design.EncodingPackage
             {
                 Encoder = Zaldaren.Video.Encoding.Encoder.LoadFromXml(qmPackage.EncoderXml) as Zaldaren.Video.Encoding.Encoder,
                 EncodingSetting = qmPackage.EncodingSetting,
@@ -164,9 +164,9 @@ internal class QMAssetImporter
                 OverlayMinimumSize = qmPackage.OverlayMinimumSize,
                 OverlayAlpha = qmPackage.OverlayAlpha,
                 TrimEnabled = qmPackage.TrimEnabled,
-                TimeSlice = new Video.Encoding.VideoTimeSlice(qmPackage.TimeSliceStart, qmPackage.TimeSliceEnd),
+                TimeSlice = new Zaldaren.Video.Encoding.VideoTimeSlice(qmPackage.TimeSliceStart, qmPackage.TimeSliceEnd),
                 CropEnabled = qmPackage.CropEnabled,
-                CroppingWindow = new Video.Encoding.VideoCroppingWindow(qmPackage.CroppingWindowUpperLeft, qmPackage.CroppingWindowLowerRight),
+                CroppingWindow = new Zaldaren.Video.Encoding.VideoCroppingWindow(qmPackage.CroppingWindowUpperLeft, qmPackage.CroppingWindowLowerRight),
                 Brightness = qmPackage.Brightness,
                 Contrast = qmPackage.Contrast,
                 Volume = qmPackage.Volume,

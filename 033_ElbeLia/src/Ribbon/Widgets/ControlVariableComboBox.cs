@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Ribbon.Rendering;

@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Enums;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Design.Shapes.Controls.Dials;

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using Zaldaren.ContentLibrary.Core.Internal;
