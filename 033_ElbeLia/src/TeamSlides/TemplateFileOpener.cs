@@ -2,13 +2,13 @@ namespace ElbeLia.TeamSlides;
 
 using Design;
 using Design.UI;
-using Windows.Forms.Forms;
+using Zaldaren.Windows.Forms.Forms;
 
 internal sealed class TemplateFileOpener : ITemplateFileOpener
 {
-    private readonly Design.TemplateFileOpener designTemplateFileOpener;
+    private readonly Zaldaren.Design.TemplateFileOpener designTemplateFileOpener;
 
-    public TemplateFileOpener(Design.TemplateFileOpener designTemplateFileOpener)
+    public TemplateFileOpener(Zaldaren.Design.TemplateFileOpener designTemplateFileOpener)
     {
         this.designTemplateFileOpener = designTemplateFileOpener;
     }

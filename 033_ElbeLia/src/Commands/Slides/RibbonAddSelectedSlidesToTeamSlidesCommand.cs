@@ -1,10 +1,11 @@
+using ElbeLia.TeamSlides;
 namespace ElbeLia.Commands.Slides;
 
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
-using Configuration;
+using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
 using Properties;
 using TeamSlides;
