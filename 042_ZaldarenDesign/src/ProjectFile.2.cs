@@ -26,6 +26,7 @@ namespace Zaldaren.Design
         public static event EventHandler<ShapeEventArgs> ShapeRemoving;
         public static event EventHandler<ShapeEventArgs> ShapeRemoved;
         public static event EventHandler<ShapeEventArgs> ShapeAnimationChanged;
+        public static event EventHandler<ShapeEventArgs> ShapeTimeChanged;
         public static event EventHandler<ShapeMoveEventArgs> ShapeMoving;
         public static event EventHandler<ShapeMoveEventArgs> ShapeMoved;
         public static event EventHandler<SlideShapeSelectedEventArgs> ShapeSelected;
@@ -89,6 +90,8 @@ namespace Zaldaren.Design
         public void OnShapeAdding(ShapeEventArgs e) => Raise(ShapeAdding, e);
 
         public void OnShapeAdded(ShapeEventArgs e) => Raise(ShapeAdded, e);
+
+        public void OnShapeTimeChanged(ShapeEventArgs e) => Raise(ShapeTimeChanged, e);
 
         public void OnShapeRemoving(ShapeEventArgs e) => Raise(ShapeRemoving, e);
 

@@ -57,7 +57,7 @@ namespace Zaldaren.Design.Commands
                 e.UndoGroup = UndoManager.BeginUndoGrouping(TransactionName);
                 e.UndoGroup.Add(slide.Shapes);
 
-                e.Shape = ShapeFactory.Create<Shape>(
+                e.Shape = ShapeFactory.Create<Shapes.Simple.StarsAndBanners.StarShape>(
                     shape => shape.Initialize(slide, Points)
                     );
             }

@@ -27,7 +27,7 @@ namespace Zaldaren.Design.Commands
                 var slide = ProjectProvider.CurrentSlide;
                 if (slide is not null)
                 {
-                    return slide.GetAbsoluteKey();
+                    return slide.GetAbsoluteKey(null);
                 }
 
                 var scene = ProjectProvider.CurrentScene;
@@ -53,8 +53,7 @@ namespace Zaldaren.Design.Commands
                     return slide as IPlayerContentProvider;
                 }
 
-                var scene = ProjectProvider.CurrentScene;
-                if (scene is not null)
+                if (ProjectProvider.CurrentScene is IPlayerContentProvider scene)
                 {
                     return scene;
                 }

@@ -26,7 +26,7 @@ public sealed class RemoveAllVariantsPictureCommand : BaseCommand
         {
             if (Project is { IsMultiLanguageProject: true } && Project.Languages.IsDisplayingPrimaryLanguage())
             {
-                var texture = Ribbon.FormatterContext.LocalizablePicture;
+                var texture = UI.Ribbon.FormatterContext.LocalizablePicture;
                 return texture is { HasPictureVariants: true };
             }
 
@@ -44,7 +44,7 @@ public sealed class RemoveAllVariantsPictureCommand : BaseCommand
 
     protected override void OnExecute(params object[] values)
     {
-        var picture = Ribbon.FormatterContext.LocalizablePicture;
+        var picture = UI.Ribbon.FormatterContext.LocalizablePicture;
         if (picture == null)
         {
             return;

@@ -18,14 +18,14 @@ public sealed class RemoveDisplayLanguagePictureCommand : BaseCommand
 
     private static bool IsShowingVariantLanguage => Project is { IsMultiLanguageProject: true }
         && !Project.Languages.IsDisplayingPrimaryLanguage()
-        && Ribbon.FormatterContext.LocalizablePicture != null;
+        && UI.Ribbon.FormatterContext.LocalizablePicture != null;
 
     /// <summary>
     /// The null-forgiving operator relies on IsShowingVariantLanguage having already checked
     /// LocalizablePicture for null.
     /// </summary>
     private static bool HasVariantForDisplayLanguage => IsShowingVariantLanguage &&
-            Ribbon.FormatterContext.LocalizablePicture!.HasPictureVariantForLanguage(Project.Languages.DisplayLanguage);
+            UI.Ribbon.FormatterContext.LocalizablePicture!.HasPictureVariantForLanguage(Project.Languages.DisplayLanguage);
 
     public override string Text =>
         IsShowingVariantLanguage ? string.Format(Properties.Resources.RemovePictureFromLanguageMenuItemTitle,
@@ -42,7 +42,7 @@ public sealed class RemoveDisplayLanguagePictureCommand : BaseCommand
     /// </summary>
     protected override void OnExecute(params object[] values)
     {
-        Ribbon.FormatterContext.LocalizablePicture?.RemovePictureVariantForLanguage(Project.Languages.DisplayLanguage);
+        UI.Ribbon.FormatterContext.LocalizablePicture?.RemovePictureVariantForLanguage(Project.Languages.DisplayLanguage);
     }
 
     protected override void OnUpdate()

@@ -21,7 +21,7 @@ public sealed class RemoveHyperlinkCommand : BaseCommand
 
     protected override void OnExecute(params object[] values)
     {
-        var shapes = Ribbon.FormatterContext.Shapes;
+        var shapes = UI.Ribbon.FormatterContext.Shapes;
         // Runs only when exactly one shape is selected; with zero or several shapes, execution
         // does nothing.
         if (shapes.Count == 1)
@@ -36,7 +36,7 @@ public sealed class RemoveHyperlinkCommand : BaseCommand
 
     protected override void OnUpdate()
     {
-        var shapes = Ribbon.FormatterContext.Shapes;
+        var shapes = UI.Ribbon.FormatterContext.Shapes;
 
         // Shown only when a project is open, a slide is being edited and the single selected shape
         // has an enabled hyperlink.

@@ -26,8 +26,8 @@ public sealed class RemoveVariantPictureCommand : BaseCommand
     /// hidden; a null Language gives false.
     /// </summary>
     private bool HasVariant => Language != null && Project is { IsMultiLanguageProject: true }
-        && Ribbon.FormatterContext.LocalizablePicture != null &&
-        Ribbon.FormatterContext.LocalizablePicture.HasPictureVariantForLanguage(Language);
+        && UI.Ribbon.FormatterContext.LocalizablePicture != null &&
+        UI.Ribbon.FormatterContext.LocalizablePicture.HasPictureVariantForLanguage(Language);
 
     public override string Text => HasVariant ? string.Format(Properties.Resources.RemovePictureFromLanguageMenuItemTitle, Project.Languages.PrimaryLanguage.DisplayName) : string.Empty;
 
@@ -41,7 +41,7 @@ public sealed class RemoveVariantPictureCommand : BaseCommand
         {
             return;
         }
-        Ribbon.FormatterContext.LocalizablePicture?.RemovePictureVariantForLanguage(Language);
+        UI.Ribbon.FormatterContext.LocalizablePicture?.RemovePictureVariantForLanguage(Language);
     }
 
     protected override void OnUpdate()

@@ -24,7 +24,7 @@ public class RemoveVariantsPictureCommand : BaseCommand
         {
             if (Project is { IsMultiLanguageProject: true } && Project.Languages.IsDisplayingPrimaryLanguage())
             {
-                var localizablePicture = Ribbon.FormatterContext.LocalizablePicture;
+                var localizablePicture = UI.Ribbon.FormatterContext.LocalizablePicture;
                 return localizablePicture is { HasPictureVariants: true };
             }
 
@@ -53,7 +53,7 @@ public class RemoveVariantsPictureCommand : BaseCommand
         {
             var menu = new RibbonMenu();
 
-            var localizablePicture = Ribbon.FormatterContext.LocalizablePicture;
+            var localizablePicture = UI.Ribbon.FormatterContext.LocalizablePicture;
             if (Project != null)
             {
                 if (Project.IsMultiLanguageProject)

@@ -2443,5 +2443,14 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("ZoomToolTipTitle", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string NewRadioButtonCommand {
+            get {
+                return ResourceManager.GetString("NewRadioButtonCommand", resourceCulture);
+            }
+        }
     }
 }

@@ -52,7 +52,7 @@ internal sealed class TabOrderShapeGridListItem : IGridListItem
     {
         get
         {
-            return GridListItemLinkType.Default;
+            return GridListItemLinkType.none;
         }
         set
         {
@@ -74,7 +74,7 @@ internal sealed class TabOrderShapeGridListItem : IGridListItem
     public void OnItemEvent(GridListItemValue val, GridListItemEvent eventType, params object[] values)
     {
         // Only a Click on the alt text cell writes back; other events and columns are ignored.
-        if (eventType == GridListItemEvent.Click && val.DataID == "altTextId")
+        if (eventType == GridListItemEvent.ValueChanged && val.DataID == "altTextId")
         {
             this.tabOrderShape.AltText = val.Value.ToString();
         }

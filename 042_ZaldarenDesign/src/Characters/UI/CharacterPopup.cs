@@ -28,7 +28,7 @@ namespace Zaldaren.Design.Characters.UI
             this.galleryProvider = galleryProvider;
             Items.Add(galleryProvider.Gallery);
             ResizableGallery = galleryProvider.Gallery;
-            ResizeType = PopupResizeType.Grip;
+            ResizeType = PopupResizeType.BothDirections;
         }
 
         #endregion

@@ -65,7 +65,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             base.OnUpdate();
             // Keeps the base result and also needs centred paragraph support from the formatter
             // context.
-            Enabled = Enabled && UI.Ribbon.FormatterContext.SupportsParagraphStyle(EditorParagraphStyle.Center);
+            Enabled = Enabled && UI.Ribbon.FormatterContext.SupportsParagraphStyle(EditorParagraphStyle.TextAlignment);
         }
 
         #endregion Methods

@@ -101,7 +101,7 @@ public sealed class RibbonCheckBoxOutlineCommand : RibbonShapeBaseCommand, IRibb
                 button = new RibbonCustomButton
                        {
                            Command = this,
-                           DropDownStyle = DropDownStyle.Normal,
+                           DropDownStyle = DropDownStyle.Separate,
                            Popup = Popup
                        };
 

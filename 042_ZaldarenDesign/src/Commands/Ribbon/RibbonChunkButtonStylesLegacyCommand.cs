@@ -8,7 +8,7 @@ namespace Zaldaren.Design.Commands.Ribbon
         {
             // Shown only while RoundedCorners is unavailable; the text replaces the base caption
             // with the button styles label.
-            Visible = !Features.RoundedCorners.IsAvailable();
+            Visible = !Zaldaren.Model.ManifestFeatures.RoundedCorners.IsAvailable;
         }
 
         public override string Text => Properties.Resources.ButtonStyles;

@@ -104,7 +104,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                 {
                     // The button reads Popup, so creating it also creates the popup and its
                     // ColorPicked subscription.
-                    button = new RibbonCustomButton { Command = this, DropDownStyle = Zaldaren.Ribbon.DropDownStyle.ConfigureButtonAndHaveSeparateDropDown, Popup = Popup };
+                    button = new RibbonCustomButton { Command = this, DropDownStyle = Zaldaren.Ribbon.DropDownStyle.Separate, Popup = Popup };
                     button.Draw += button_Draw;
                 }
                 return button;

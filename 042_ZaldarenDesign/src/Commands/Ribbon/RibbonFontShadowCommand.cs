@@ -40,7 +40,7 @@ namespace Zaldaren.Design.Commands.Ribbon
         {
             base.OnUpdate();
             Checked = FormatterContext.TextShadow;
-            Enabled = Enabled && FormatterContext.SupportsFontStyle(Windows.Forms.Spelling.EditorFontStyle.Shadow);
+            Enabled = Enabled && FormatterContext.SupportsFontStyle(Windows.Forms.Spelling.EditorFontStyle.TextShadow);
         }
     }
 }

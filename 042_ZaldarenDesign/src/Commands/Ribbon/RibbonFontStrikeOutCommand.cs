@@ -45,6 +45,6 @@ public class RibbonFontStrikeOutCommand : RibbonFontBaseCommand
         Checked = FormatterContext.StrikeOut ?? false;
         // Stays disabled when the current target cannot show strikethrough, even if the base
         // enabled it.
-        Enabled = Enabled && FormatterContext.SupportsFontStyle( EditorFontStyle.StrikeOut );
+        Enabled = Enabled && FormatterContext.SupportsFontStyle( EditorFontStyle.Strikethrough );
     }
 }

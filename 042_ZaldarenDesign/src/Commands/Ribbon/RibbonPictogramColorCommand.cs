@@ -66,7 +66,7 @@ public sealed class RibbonPictogramColorCommand : RibbonShapeBaseCommand, IRibbo
 		{
 			if (button == null)
 			{
-				button = new RibbonCustomButton { Command = this, DropDownStyle = Zaldaren.Ribbon.DropDownStyle.Split, Popup = Popup };
+				button = new RibbonCustomButton { Command = this, DropDownStyle = Zaldaren.Ribbon.DropDownStyle.Separate, Popup = Popup };
 				button.Draw += button_Draw;
                 // Subscribed once, with the button, so the stripe repaints when the last colour
                 // changes; removed in Dispose.

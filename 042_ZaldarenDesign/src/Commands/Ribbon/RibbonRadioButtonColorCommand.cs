@@ -72,7 +72,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 				// changes once.
 				if (button == null)
 				{
-					button = new RibbonCustomButton { Command = this, DropDownStyle = DropDownStyle.ButtonPopup, Popup = Popup };
+					button = new RibbonCustomButton { Command = this, DropDownStyle = DropDownStyle.Integral, Popup = Popup };
 					button.Draw += button_Draw;
 					FormatterContext.LastRadioButtonColorChanged += FormatterContext_LastRadioButtonColorChanged;
 				}

@@ -52,7 +52,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 			{
 				if (button == null)
 				{
-					button = new RibbonCustomButton { Command = this, DropDownStyle = DropDownStyle.ButtonPopup, Popup = Popup };
+					button = new RibbonCustomButton { Command = this, DropDownStyle = DropDownStyle.Integral, Popup = Popup };
 					button.Draw += button_Draw;
 					FormatterContext.RadioButtonLastFillColorChanged += FormatterContext_RadioButtonLastFillColorChanged;
 				}

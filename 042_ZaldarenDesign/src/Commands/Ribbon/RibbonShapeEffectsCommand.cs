@@ -12,7 +12,7 @@ namespace Zaldaren.Design.Commands.Ribbon;
 /// properties and GetAppearance are virtual so a subclass can send reads and writes somewhere other
 /// than FormatterContext.
 /// </summary>
-public class RibbonShapeEffectsCommand : RibbonShapeBaseCommand, IRibbonPopupCommand, ILivePreviewAppearanceProvider
+public class RibbonShapeEffectsCommand : RibbonShapeBaseCommand, IRibbonPopupCommand, IFormatterContext
 {
     protected RibbonShapeEffectsCommand()
     {

@@ -120,7 +120,7 @@ public class RibbonShapeFillCommand : RibbonShapeBaseCommand, IRibbonPopupComman
         using (UndoManager.BeginUndoGrouping(Properties.Resources.RibbonShapeFillCommandTransactionName))
         {
             // A gradient of type None is treated as a plain fill with the first colour.
-            if (e.Type == GradientType.None)
+            if (e.Type == GradientType.Default)
                 FormatterContext.FillColor = e.Color1;
             else
                 FormatterContext.SetGradientFill(e.Type, e.Angle, e.Color1, e.Color2, e.Color3);
@@ -142,7 +142,7 @@ public class RibbonShapeFillCommand : RibbonShapeBaseCommand, IRibbonPopupComman
         var buttonInstance = new RibbonCustomButton
         {
             Command = this,
-            DropDownStyle = DropDownStyle.Full,
+            DropDownStyle = DropDownStyle.Integral,
             Popup = Popup
         };
         buttonInstance.Draw += button_Draw;

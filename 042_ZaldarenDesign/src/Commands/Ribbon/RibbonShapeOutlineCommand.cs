@@ -143,7 +143,7 @@ public class RibbonShapeOutlineCommand : RibbonShapeBaseCommand, IRibbonPopupCom
         get
         {
             if (this.popup is not null) return this.popup;
-            this.popup = new ShapeOutlineRibbonPopup(FormatterContext.ColorContextOutlineColor, nullFill: true);
+            this.popup = new ShapeOutlineRibbonPopup(FormatterContext.ColorContextOutlineColor);
             this.popup.ColorPicked += this.popup_ColorPicked;
             this.popup.WeightSelected += this.popup_WeightSelected;
             this.popup.DashSelected += this.popup_DashSelected;

@@ -24,7 +24,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 
         public override string ToolTipTitle => Zaldaren.Resources.Properties.Resources.PauseVideoUntilClickToolTip;
 
-        private void ProjectFile_ShapeTimeChanged(object sender, Model.ShapeEventArgs e)
+        private void ProjectFile_ShapeTimeChanged(object sender, ShapeEventArgs e)
         {
             Update();
         }

@@ -7,7 +7,7 @@ namespace Zaldaren.Design.Commands.Ribbon
         internal RibbonShapeQuickStylesLegacyCommand()
         {
             // Shown only while the RoundedCorners feature is unavailable.
-            Visible = !Features.RoundedCorners.IsAvailable();
+            Visible = !Zaldaren.Model.ManifestFeatures.RoundedCorners.IsAvailable;
         }
     }
 }

@@ -44,7 +44,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             
         }
 
-        private void ProjectFile_ShapeTimeChanged(object sender, Model.ShapeEventArgs e)
+        private void ProjectFile_ShapeTimeChanged(object sender, ShapeEventArgs e)
         {
             Update();
         }

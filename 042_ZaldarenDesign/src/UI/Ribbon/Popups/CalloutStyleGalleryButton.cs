@@ -82,7 +82,7 @@ public sealed class CalloutStyleGalleryButton : QuickStyleGalleryButton
                     }
                 }
 
-                GaussianBlur gaussianBlur = new (shadowMargin) { BlurType = BlurType.Vertical };
+                GaussianBlur gaussianBlur = new (shadowMargin) { BlurType = BlurType.VerticalOnly };
 
                 using var preProcessBitmap = gaussianBlur.ProcessImage (bitmap);
                 g.InterpolationMode = InterpolationMode.HighQualityBicubic;

@@ -31,7 +31,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
             this.gallery = new RibbonPopupGallery();
             base.Items.Add(this.gallery);
             this.ResizableGallery = this.gallery;
-            this.ResizeType = PopupResizeType.Corner;
+            this.ResizeType = PopupResizeType.BothDirections;
             this.gallery.ViewportSize = new Size(362, 644);
 
 			AddButton("NewRectangularCallout", 0, true);

@@ -66,7 +66,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
 
                         var gb = new GaussianBlur(blur)
                         {
-                            BlurType = BlurType.Normal
+                            BlurType = BlurType.Both
                         };
                         using (Bitmap output = gb.ProcessImage(blackBmp))
                         {

@@ -18,11 +18,11 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
             // as the item stops being hot.
             if (base.Hot)
             {
-                LivePreview.ShowLivePreview(this, changeType == HotStateChangeType.MouseHovered);
+                Zaldaren.Design.UI.Ribbon.LivePreview.ShowLivePreview(this, changeType == HotStateChangeType.MouseEnter);
             }
             else
             {
-                LivePreview.HideLivePreview(this);
+                Zaldaren.Design.UI.Ribbon.LivePreview.HideLivePreview(this);
             }
         }
     }

@@ -27,7 +27,7 @@ public sealed class NumberingRibbonPopup : RibbonPopup
         Items.Add(gallery);
         gallery.ViewportSize = new(253, 253);
         ResizableGallery = gallery;
-        ResizeType = PopupResizeType.Widths;
+        ResizeType = PopupResizeType.Width;
         gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.None, NumberingStyle.ParenBoth)));
         if (showBullets)
         {

@@ -36,7 +36,7 @@ public sealed class PictogramRibbonPopup : RibbonPopup
         gallery = new RibbonPopupGallery();
         Items.Add(gallery);
         ResizableGallery = gallery;
-        ResizeType = PopupResizeType.Widths;
+        ResizeType = PopupResizeType.Width;
         gallery.ViewportSize = new(398, 596);
     }
 

@@ -18,7 +18,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
         private void InitializeComponent()
         {
             this.ShowText = true;
-            this.TextContentRelation = TextContentRelation.Bottom;
+            this.TextContentRelation = TextContentRelation.Underneath;
         }
     }
 }

@@ -108,7 +108,7 @@ public class QuickStyleGalleryButton : RibbonGalleryButton
                             }
                         
                         GaussianBlur gb = new GaussianBlur(offset);
-                        gb.BlurType = BlurType.Linear;
+                        gb.BlurType = BlurType.Both;
                         using (Bitmap imgProcessed = gb.ProcessImage(bmp)) {
                             g.InterpolationMode = InterpolationMode.HighQualityBicubic; 
 

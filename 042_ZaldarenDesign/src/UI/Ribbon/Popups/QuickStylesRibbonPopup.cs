@@ -181,7 +181,7 @@ public sealed class QuickStylesRibbonPopup : RibbonPopup, IQuickStylesGallery
 
 
         Pictogram p = FormatterContext.MarkerPictogram;
-        if (p != this.markerpictogram && p != Pictogram.NotSet) {
+        if (p != this.markerpictogram && p != Pictogram.Default) {
             foreach (QuickStyleGalleryButton button in this.gallery.Items) {
                 if (button is MarkerStyleGalleryButton mbutton) {
                     mbutton.Pictogram = p;
@@ -195,7 +195,7 @@ public sealed class QuickStylesRibbonPopup : RibbonPopup, IQuickStylesGallery
 
         IQuickStyle currentQuickStyle = QuickStyle;
         // None falls back to Shape, so a gallery type is always chosen.
-        QuickStyleType qtype = quickStyleType ?? FormatterContext.QuickStyleType; if (qtype == QuickStyleType.None) qtype = QuickStyleType.Shape; 
+        QuickStyleType qtype = quickStyleType ?? FormatterContext.QuickStyleType; if (qtype == QuickStyleType.Default) qtype = QuickStyleType.Shape; 
         int gallryRowCount = GetGalleryRowCount(qtype);  
         // 56 is the cell height from MeasureCore; the extra 2 pixels allow for the border. Six
         // rows gives 338, the same height set at construction.

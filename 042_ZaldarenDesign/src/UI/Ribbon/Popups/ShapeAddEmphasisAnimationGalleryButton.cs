@@ -57,6 +57,6 @@ internal sealed class ShapeAddEmphasisAnimationGalleryButton : RibbonGalleryButt
     private void InitializeComponent()
     {
         this.ShowText = true;
-        this.TextContentRelation =TextContentRelation.TextUnderContent;
+        this.TextContentRelation =TextContentRelation.Underneath;
     }
 }

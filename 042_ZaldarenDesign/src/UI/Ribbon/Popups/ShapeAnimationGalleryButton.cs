@@ -18,7 +18,7 @@ internal sealed class ShapeAnimationGalleryButton :  RibbonGalleryButton
     private void InitializeComponent()
     {
         this.ShowText = true;
-        this.TextContentRelation = TextContentRelation.TextUnderContent;
+        this.TextContentRelation = TextContentRelation.Underneath;
     }
 
     protected override Size MeasureContent()

@@ -34,7 +34,7 @@ public sealed class ShapeEffectsRibbonPopup : RibbonPopup, IShapeEffectsRibbonPo
         //menu
         Items.Add(menu);
         menu.DrawMargin = false;
-        this.ResizeType = PopupResizeType.ToFit;
+        this.ResizeType = PopupResizeType.None;
 
         PopulateMenu();
     }
@@ -231,7 +231,7 @@ public sealed class ShapeEffectsRibbonPopup : RibbonPopup, IShapeEffectsRibbonPo
 
             softedgesPopup.PopupAnimation = Zaldaren.Ribbon.PopupAnimation.None;
             softedgesPopup.HideAnimation = Zaldaren.Ribbon.PopupAnimation.None;
-            softedgesPopup.ResizeType = PopupResizeType.ToFit;
+            softedgesPopup.ResizeType = PopupResizeType.None;
             
             menu.Items.Add(softedges);
         }

@@ -23,7 +23,7 @@ public sealed class ThemeColorsGalleryButton : RibbonGalleryButton
     private void InitializeComponent()
     {
         ShowText = true;
-        TextContentRelation = TextContentRelation.SameRow;
+        TextContentRelation = TextContentRelation.Beside;
     }
     protected override bool SupportsLivePreview => true;
     public bool Custom => custom;

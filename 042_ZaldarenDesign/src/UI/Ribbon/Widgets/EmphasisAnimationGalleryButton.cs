@@ -54,7 +54,7 @@ internal sealed class EmphasisAnimationGalleryButton : RibbonGalleryButton
     private void InitializeComponent()
     {
         ShowText = true;
-        TextContentRelation = TextContentRelation.SmartImageToTheTop;
+        TextContentRelation = TextContentRelation.ImageAboveText;
         MinimumSize = new Size(54 - Padding.Horizontal, 58 - Padding.Vertical);
     }
 }

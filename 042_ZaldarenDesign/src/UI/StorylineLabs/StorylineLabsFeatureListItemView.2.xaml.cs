@@ -1,0 +1,26 @@
+#pragma warning disable 1591
+
+namespace Zaldaren.Design.UI.StorylineLabs {
+
+    /// <summary>
+    /// StorylineLabsFeatureListItemView: the generated half of StorylineLabsFeatureListItemView.xaml (its named elements).
+    /// </summary>
+    public partial class StorylineLabsFeatureListItemView {
+
+        internal System.Windows.Controls.TextBlock FeatureNameLabel;
+
+        private bool _contentLoaded;
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/Zaldaren;component/ui/storylinelabs/storylinelabsfeaturelistitemview.xaml", System.UriKind.Relative);
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+        }
+    }
+}
+
+#pragma warning restore 1591
