@@ -16,4 +16,7 @@ public static class Constants
     public const string StateDropCorrect = "Drop Correct";
     public const string StateDropIncorrect = "Drop Incorrect";
     public const string StateReview = "Review";
+
+    /// <summary>The text of the [Obsolete] attribute on the binary serialization constructors.</summary>
+    public const string BinarySerializationHandlerText = "This relies on binary serialization, which is obsoleted in .NET 5+ and removed entirely in .NET 8+";
 }

@@ -280,6 +280,23 @@ namespace Zaldaren.Design
 
         public abstract bool SaveToFile(string fileName, bool addToMru = true);
 
+        /// <summary>
+        /// Saves a copy of the project as a template file, not added to the recent files; the
+        /// project stays at its own file name.
+        /// </summary>
+        public virtual bool SaveToTemplate(string fileName)
+        {
+            var projectFileName = FileName;
+            try
+            {
+                return SaveToFile(fileName, false);
+            }
+            finally
+            {
+                FileName = projectFileName;
+            }
+        }
+
         public abstract bool SaveDocument(IPackage package, bool setAsNotNew = true, bool useWaitCursor = true);
 
         public abstract OpenResult LoadFromFile(string fileName, bool readOnly = false, bool forceUpgrade = false);

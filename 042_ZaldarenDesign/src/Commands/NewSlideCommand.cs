@@ -1,5 +1,6 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
+using System.Linq;
 using Zaldaren.Undo;
 using Zaldaren.Design.UI;
 

@@ -34,7 +34,7 @@ namespace Zaldaren.Design.Commands
                     if (features.Contains(SubscriptionFeature))
                     {
                         UpdateSubscriptionFeatureStatus();
-                        NotifyUpdated();
+                        Update();
                     }
                 });
             }

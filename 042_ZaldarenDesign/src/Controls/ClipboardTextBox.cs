@@ -55,6 +55,16 @@ public class ClipboardTextBox : TextBox, IClipboard, IUndoRedo, IUndoManagerActi
         Redo();
     }
 
+    void IUndoRedo.Undo()
+    {
+        Undo();
+    }
+
+    void IUndoRedo.Redo()
+    {
+        Redo();
+    }
+
     public void NotifyTextChanged()
     {
         UndoRedoChanged?.Invoke(this, EventArgs.Empty);

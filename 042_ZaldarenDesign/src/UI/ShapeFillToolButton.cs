@@ -45,7 +45,7 @@ public sealed class ShapeFillToolButton : MetroToolButton
     private void popup_GradientSelected(object? sender, GradientEventArgs e)
     {
         // A gradient of type None is applied as a plain solid fill using the first colour.
-        if (e.Type == GradientType.None)
+        if (e.Type == GradientType.Default)
         {
             FormatterContext.FillColor = e.Color1;
         }

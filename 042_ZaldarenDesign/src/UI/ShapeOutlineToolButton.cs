@@ -340,7 +340,7 @@ namespace Zaldaren.Design.UI
                 }
                 // Undefined means no explicit scheme was set, so the project's current scheme is
                 // used.
-                if (this.colorscheme == Enums.ThemeColorScheme.Undefined)
+                if (this.colorscheme == Enums.ThemeColorScheme.None)
                 {
                     return ProjectProvider.CurrentThemeColorScheme;
 

@@ -21,4 +21,13 @@ public static class ViewType
     public const int QuestionBanks = 19;
     /// <summary>The slide view in its form mode.</summary>
     public const int KnowledgeStackMetadata = 21;
+
+    // Other names the commands give the views that Views holds: the story (scenes) view, the slide
+    // (design) view, the slide master (layout editing) view and the start page.
+    public const int Scenes = Views.Project;
+    public const int Design = Views.Slide;
+    public const int Slide = Views.Slide;
+    public const int LayoutEdit = Views.Master;
+    public const int SlideMaster = Views.Master;
+    public const int Start = Views.Start;
 }

@@ -57,7 +57,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 		{
 			// Builds a new popup on each call, separate from the cached popups this command
 			// disposes.
-			if (CalloutsState != BoolState.No)
+			if (CalloutsState != BoolState.False)
 			{
 				// The active Shapes are not all Callouts, show the non-callout shapes popup.
 				return CreateShapesPopup();
@@ -67,13 +67,13 @@ namespace Zaldaren.Design.Commands.Ribbon
 		}
 
 		/// <summary>
-		/// Callouts map to No and other shapes to Yes, so No means all callouts. Both stands for a
+		/// Callouts map to False and other shapes to True, so False means all callouts. Indeterminate stands for a
 		/// mixed selection.
 		/// </summary>
 		static BoolState CalloutsState =>
 			FormatterContext.ShapesToChange
-				.Select(shape => shape is ICalloutSpecialBaseShape ? BoolState.No : BoolState.Yes)
-				.GetConsistentValue(BoolState.Both);
+				.Select(shape => shape is ICalloutSpecialBaseShape ? BoolState.False : BoolState.True)
+				.GetConsistentValue(BoolState.Indeterminate);
 
 		/// <summary>
 		/// Needs slide editing, at least one shape to change, and a selection that is not mixed.
@@ -82,7 +82,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 			EditingSlide &&
 			FormatterContext.ShapesToChange.Count > 0 &&
 			// All shapes to change should, in theory, be one or another.
-			CalloutsState != BoolState.Both;
+			CalloutsState != BoolState.Indeterminate;
 
 		public override string Text => Slides.Resources.ChangeShape;
 		public override string ToolTipTitle => Slides.Resources.ChangeShapeToolTipTitle;
@@ -110,7 +110,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 		{
 			get
 			{
-				if (CalloutsState != BoolState.No) // If are not callouts, will change to Shape
+				if (CalloutsState != BoolState.False) // If are not callouts, will change to Shape
 				{
 					return ShapesPopup;
 				}

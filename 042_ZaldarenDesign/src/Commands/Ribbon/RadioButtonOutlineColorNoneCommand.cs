@@ -44,8 +44,8 @@ public sealed class RadioButtonOutlineColorNoneCommand : RibbonShapeBaseCommand
         base.OnUpdate();
         // Checked when every selected radio button already has no border; non-radio shapes don't
         // affect the result.
-        Checked = CurrentSlide is not null && (CurrentSlideBase is null ||
-                                               CurrentSlideBase.SelectedShapes.All(shape =>
+        Checked = CurrentSlide is not null && (ProjectProvider.CurrentSlideBase is null ||
+                                               ProjectProvider.CurrentSlideBase.SelectedShapes.All(shape =>
                                                    shape is not IRadioButtonShape radioButtonShape ||
                                                    radioButtonShape.ButtonAppearance.LineType == LineType.None));
     }

@@ -80,7 +80,7 @@ namespace Zaldaren.Design.Commands.Ribbon
         private void button_Draw(object sender, DrawEventArgs e)
         {
             // Draw the color on the button 
-            if (e.State != Zaldaren.Ribbon.Rendering.DrawState.Unavailable)
+            if (e.State != Zaldaren.Ribbon.Rendering.DrawState.Disabled)
             {
                 Color color;
                 if (ProjectProvider.CurrentSlide != null)

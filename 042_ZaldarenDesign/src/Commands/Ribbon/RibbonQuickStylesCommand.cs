@@ -33,11 +33,11 @@ namespace Zaldaren.Design.Commands.Ribbon
 				// Needs a slide and at least one shape, no non-visual item selected, fill or
 				// outline support, and no dummy shapes among those to format.
 				Enabled = ProjectProvider.CurrentSlide != null
-					&& PopupShapes.ShapeCount > 0
-					&& !PopupShapes.NonVisualIsSelected
-					&& (PopupShapes.SupportsEffect(PresentationEffect.Fill) != Enums.BoolState.Disabled
-						|| PopupShapes.SupportsEffect(PresentationEffect.Outline) != Enums.BoolState.Disabled)
-					&& !PopupShapes.ShapesToFormat.OfType<IDummyShape>().Any();
+					&& UI.Ribbon.FormatterContext.Shapes.Count > 0
+					&& !UI.Ribbon.FormatterContext.NonVisualIsSelected
+					&& (UI.Ribbon.FormatterContext.SupportsEffect(VisualEffect.Fill) != Enums.BoolState.False
+						|| UI.Ribbon.FormatterContext.SupportsEffect(VisualEffect.Outline) != Enums.BoolState.False)
+					&& !UI.Ribbon.FormatterContext.ShapesToFormat.OfType<IDummyShape>().Any();
 			}
 		}
 

@@ -114,7 +114,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 
                 foreach (var shape in shapes)
                 {
-                    shape.Appearance.ColorSchemeOverride = ThemeColorScheme.Dark1;
+                    shape.Appearance.ColorSchemeOverride = ThemeColorScheme.Dark;
                 }
             }
         }

@@ -38,7 +38,7 @@ public class RibbonWebObjectBrowserControlsCommand : RibbonAnimationBase, IRibbo
 
         // Browser controls only matter when the page opens in a new browser, so the combo box is
         // disabled for embedded objects.
-        Enabled = HasProject && FormatterContext.WebObject is not null && FormatterContext.WebObject.VideoDisplayMode == VideoDisplayMode.Browser;
+        Enabled = HasProject && FormatterContext.WebObject is not null && FormatterContext.WebObject.VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow;
 
         // The combo box is created lazily and may not exist yet on the first update.
         if (combobox is not null)

@@ -34,6 +34,6 @@ public sealed class RibbonWebObjectBrowserLabelCommand : BaseCommand
     {
         Visible = true;
         // Enabled only when a project is open and a web object in browser mode is selected.
-        Enabled = HasProject && FormatterContext.WebObject is not null && FormatterContext.WebObject.VideoDisplayMode == VideoDisplayMode.Browser;
+        Enabled = HasProject && FormatterContext.WebObject is not null && FormatterContext.WebObject.VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow;
     }
 }

@@ -45,9 +45,9 @@ public sealed class RibbonWebObjectCommand : BaseCommand
         WebObjectData webObjectData = new()
         {
             Url = string.Empty,
-            VideoDisplayMode = VideoDisplayMode.Embed,
+            VideoDisplayMode = VideoDisplayMode.InSlide,
             LoadMode = PlayMovie.Automatically,
-            BrowserControls = BrowserControls.None,
+            BrowserControls = BrowserControls.Default,
             BrowserWindowSize = BrowserWindowSize.Maximized,
             CustomWindowSize = new Size(320, 240),
             ScaleToFitSlide = true

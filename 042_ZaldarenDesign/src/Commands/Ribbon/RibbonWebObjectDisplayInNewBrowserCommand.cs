@@ -24,7 +24,7 @@ public sealed class RibbonWebObjectDisplayInNewBrowserCommand : BaseCommand
     {
     }
 
-    protected override void OnUpdate() => Checked = FormatterContext.WebObject?.VideoDisplayMode == Zaldaren.Enums.VideoDisplayMode.Browser;
+    protected override void OnUpdate() => Checked = FormatterContext.WebObject?.VideoDisplayMode == Zaldaren.Enums.VideoDisplayMode.InNewBrowserWindow;
 
     protected override void OnCheckChanged(EventArgs e)
     {
@@ -34,6 +34,6 @@ public sealed class RibbonWebObjectDisplayInNewBrowserCommand : BaseCommand
         if (FormatterContext.WebObject is not { } formatter)
             return;
 
-        formatter.VideoDisplayMode = Checked ? Zaldaren.Enums.VideoDisplayMode.Browser : Zaldaren.Enums.VideoDisplayMode.Embed;
+        formatter.VideoDisplayMode = Checked ? Zaldaren.Enums.VideoDisplayMode.InNewBrowserWindow : Zaldaren.Enums.VideoDisplayMode.InSlide;
     }
 }

@@ -26,8 +26,8 @@ public sealed class RibbonWebObjectHideBrowserControlsCommand : BaseCommand
     {
         // Controls apply only to a separate browser window, so embedded objects leave this
         // disabled.
-        Enabled = FormatterContext.WebObject?.VideoDisplayMode == VideoDisplayMode.Browser;
-        Checked = FormatterContext.WebObject?.BrowserControls == BrowserControls.Hidden;
+        Enabled = FormatterContext.WebObject?.VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow;
+        Checked = FormatterContext.WebObject?.BrowserControls == BrowserControls.NoControls;
     }
 
     protected override void OnCheckChanged(EventArgs e)
@@ -38,6 +38,6 @@ public sealed class RibbonWebObjectHideBrowserControlsCommand : BaseCommand
             return;
 
         // Unchecking sets None, not any other earlier controls value.
-        webObject.BrowserControls = Checked ? BrowserControls.Hidden : BrowserControls.None;
+        webObject.BrowserControls = Checked ? BrowserControls.NoControls : BrowserControls.Default;
     }
 }

@@ -35,6 +35,6 @@ public sealed class RibbonWebObjectLoadAutomaticallyCommand : BaseCommand
             return;
 
         // Unchecking always sets OnClick; there is no other fallback mode.
-        formatter.LoadMode = Checked ? PlayMovie.Automatically : Zaldaren.Enums.PlayMovie.OnClick;
+        formatter.LoadMode = Checked ? PlayMovie.Automatically : Zaldaren.Enums.PlayMovie.WhenClicked;
     }
 }

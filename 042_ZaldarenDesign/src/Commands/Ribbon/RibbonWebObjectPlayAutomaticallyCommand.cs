@@ -39,7 +39,7 @@ public sealed class RibbonWebObjectPlayAutomaticallyCommand : BaseCommand
     protected override void OnUpdate()
     {
         Visible = true;
-        Enabled = HasProject && FormatterContext.WebObject is not null && FormatterContext.WebObject.VideoDisplayMode == Enums.VideoDisplayMode.Embed;
+        Enabled = HasProject && FormatterContext.WebObject is not null && FormatterContext.WebObject.VideoDisplayMode == Enums.VideoDisplayMode.InSlide;
         // Unlike the full-screen toggle, this shows the stored value even when the command is
         // disabled.
         Checked = FormatterContext.PlayWebObjectAutomatically;

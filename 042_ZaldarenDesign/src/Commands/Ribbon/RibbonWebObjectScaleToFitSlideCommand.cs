@@ -24,7 +24,7 @@ public sealed class RibbonWebObjectScaleToFitSlideCommand : BaseCommand
 
     protected override void OnUpdate()
     {
-        Enabled = FormatterContext.WebObject?.VideoDisplayMode == VideoDisplayMode.Embed;
+        Enabled = FormatterContext.WebObject?.VideoDisplayMode == VideoDisplayMode.InSlide;
         // Unchecked when nothing is selected.
         Checked = FormatterContext.WebObject?.ScaleToFitSlide ?? false;
     }

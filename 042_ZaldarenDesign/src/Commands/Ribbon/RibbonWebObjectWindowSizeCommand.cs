@@ -34,7 +34,7 @@ public class RibbonWebObjectWindowSizeCommand : RibbonAnimationBase, IRibbonWidg
 
         // Replaces the base class's enabled state, because window size only matters when the page
         // opens in a new browser.
-        Enabled = HasProject && FormatterContext.WebObject is not null && FormatterContext.WebObject.VideoDisplayMode == VideoDisplayMode.Browser;
+        Enabled = HasProject && FormatterContext.WebObject is not null && FormatterContext.WebObject.VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow;
 
         combobox?.Update();
     }

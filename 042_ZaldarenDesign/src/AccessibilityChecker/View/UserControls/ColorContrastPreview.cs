@@ -254,8 +254,8 @@ public sealed class ColorContrastPreview : ToggleButton
         && IsHighlightVisible
         && IsPositiveFinite(HighlightBounds.Width)
         && IsPositiveFinite(HighlightBounds.Height)
-        && double.IsFinite(HighlightBounds.X)
-        && double.IsFinite(HighlightBounds.Y);
+        && (!double.IsNaN(HighlightBounds.X) && !double.IsInfinity(HighlightBounds.X))
+        && (!double.IsNaN(HighlightBounds.Y) && !double.IsInfinity(HighlightBounds.Y));
 
     private static Cursor CreateAssetLibraryCursor(string fileName)
     {
@@ -279,7 +279,7 @@ public sealed class ColorContrastPreview : ToggleButton
 
     private static bool IsPositiveFinite(double value)
     {
-        return value > 0 && double.IsFinite(value);
+        return value > 0 && (!double.IsNaN(value) && !double.IsInfinity(value));
     }
 }
 
@@ -366,8 +366,8 @@ internal static class ColorContrastPreviewTransformCalculator
                                                                                                                                                                                    || !IsPositiveFinite(contentSize.Height)
                                                                                                                                                                                    || !IsPositiveFinite(viewportSize.Width)
                                                                                                                                                                                    || !IsPositiveFinite(viewportSize.Height)
-                                                                                                                                                                                   || !double.IsFinite(highlightBounds.X)
-                                                                                                                                                                                   || !double.IsFinite(highlightBounds.Y)
+                                                                                                                                                                                   || !(!double.IsNaN(highlightBounds.X) && !double.IsInfinity(highlightBounds.X))
+                                                                                                                                                                                   || !(!double.IsNaN(highlightBounds.Y) && !double.IsInfinity(highlightBounds.Y))
                                                                                                                                                                                    || !IsPositiveFinite(highlightBounds.Width)
                                                                                                                                                                                    || !IsPositiveFinite(highlightBounds.Height))
         {
@@ -420,6 +420,6 @@ internal static class ColorContrastPreviewTransformCalculator
 
     private static bool IsPositiveFinite(double value)
     {
-        return value > 0 && double.IsFinite(value);
+        return value > 0 && (!double.IsNaN(value) && !double.IsInfinity(value));
     }
 }

@@ -47,7 +47,7 @@ public class DashGalleryButton : RibbonGalleryButton
     /// </summary>
     public DashGalleryButton(ShapeOutlineRibbonPopup popup, DashType dashType)
     {
-        DashPattern = dashType.GetDashTypePattern();
+        DashPattern = DashTypeAttribute.GetDashTypePattern(dashType);
         DashType = dashType;
         Popup = popup;
         ShowText = false;

@@ -78,8 +78,8 @@ public sealed class GradientGalleryButton : WF.RibbonGalleryButton
             Color color1 = this.Color1.ToColor(ProjectProvider.DrawingTheme);
             Color color2 = this.Color2.ToColor(ProjectProvider.DrawingTheme);
             Color color3 = this.Color3.ToColor(ProjectProvider.DrawingTheme);
-            // Plain variation ignores type and angle and fills with the first colour only.
-            if (this.Variation == GradientVariation.Plain)
+            // No variation ignores type and angle and fills with the first colour only.
+            if (this.Variation == GradientVariation.None)
             {
                 using (Brush brush = new SolidBrush(color1))
                 {
@@ -101,7 +101,7 @@ public sealed class GradientGalleryButton : WF.RibbonGalleryButton
                         break;
 
                     case AM.GradientType.Path:
-                    case AM.GradientType.Rectangle:
+                    case AM.GradientType.Rectangular:
                         using (GraphicsPath pathgradient = new GraphicsPath())
                         {
                             if (this.Type == AM.GradientType.Path)
@@ -112,7 +112,7 @@ public sealed class GradientGalleryButton : WF.RibbonGalleryButton
                                 float size = (float)Math.Sqrt((bounds.Width * bounds.Width) + (bounds.Height * bounds.Height)) + 1;
                                 pathgradient.AddEllipse(bounds.Left - ((size - bounds.Width) / 2), bounds.Top - ((size - bounds.Height) / 2), size, size);
                             }
-                            else if (this.Type == AM.GradientType.Rectangle)
+                            else if (this.Type == AM.GradientType.Rectangular)
                             {
                                 pathgradient.AddRectangle(bounds);
                             }

@@ -26,7 +26,7 @@ public sealed class LayoutGalleryButton : RibbonGalleryButton
 
     private void InitializeComponent()
     {
-        this.LabelAlignment = Alignment.Center;
+        this.LabelAlignment = Alignment.NearCenter;
     }
 
     protected override Size MeasureCore(RenderingContext context)

@@ -70,9 +70,10 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
             g.FillRectangle(Brushes.White, bounds);
             g.SmoothingMode = SmoothingMode.HighQuality;
 
-            // NotSet falls back to a medium filled circle for the cached image path. The Custom
-            // branch below still draws with the raw Pictogram value.
-            var p = Pictogram == Pictogram.NotSet ? Pictogram.CircleMediumFill : Pictogram;
+            // Default (not set) falls back to the plain marker (None) for the cached image path. The
+            // branch below for a pictogram outside the built-in groups still draws with the raw
+            // Pictogram value.
+            var p = Pictogram == Pictogram.Default ? Pictogram.None : Pictogram;
             var x = new RectangleF(bounds.Left + (bounds.Width - 28) / 2.0f, bounds.Top + (bounds.Height - 28) / 2f, 28, 28);
 
             if (QuickStyle.Shadow.Visible)
@@ -133,7 +134,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
 
             var attr = PictogramAttribute.GetPictogram(Pictogram);
 
-            if (attr != null && attr.Group == PictogramGroup.Custom)
+            if (attr != null && !System.Enum.IsDefined(typeof(PictogramGroup), attr.Group))
             {
 
                 // A dark drop copy, offset 2 pixels, is drawn first only for light foreground

@@ -41,13 +41,13 @@ public sealed class NumberingRibbonPopup : RibbonPopup
         }
         else
         {
-            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.Number, NumberingStyle.ParenRight)));
-            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.Number)));
-            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.LowerLetter, NumberingStyle.ParenRight)));
-            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.UpperLetter, NumberingStyle.ParenRight)));
-            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.RomanNumeral)));
-            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.RomanNumeral, NumberingStyle.ParenRight)));
-            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.LowerRomanNumeral, NumberingStyle.ParenRight)));
+            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.Arabic, NumberingStyle.RightParenthesis)));
+            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.Arabic)));
+            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.Lowercase, NumberingStyle.RightParenthesis)));
+            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.Uppercase, NumberingStyle.RightParenthesis)));
+            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.UppercaseRoman)));
+            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.UppercaseRoman, NumberingStyle.RightParenthesis)));
+            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.LowercaseRoman, NumberingStyle.RightParenthesis)));
         }
         var header = new RibbonMenu();
         var dialogLauncher = new RibbonMenuItem(Properties.Resources.BulletsAndNumberingDotDotDot)

@@ -84,13 +84,13 @@ public sealed class PaddedMenuItem : RibbonMenuItem
         // Checked wins over hot. An item that is neither gets no background.
         if (Checked is true)
         {
-            context.Renderer.DrawStandaloneHighlight(context, availableRect, 0, 1, Enabled ? DrawState.Clear : DrawState.Disabled);
+            context.Renderer.DrawStandaloneHighlight(context, availableRect, 0, 1, Enabled ? DrawState.Normal : DrawState.Disabled);
             return;
         }
 
         if (Hot)
         {
-            context.Renderer.DrawStandaloneHighlight(context, availableRect, 1, 0, Enabled ? DrawState.Clear : DrawState.Disabled);
+            context.Renderer.DrawStandaloneHighlight(context, availableRect, 1, 0, Enabled ? DrawState.Normal : DrawState.Disabled);
             return;
         }
     }
@@ -103,7 +103,7 @@ public sealed class PaddedMenuItem : RibbonMenuItem
             return;
         }
 
-        var state = DrawState.Clear;
+        var state = DrawState.Normal;
         var textColor = UseForeColor ? ForeColor : context.Renderer.ColorTable.PopupText;
 
         // Text is drawn before the Disabled flag is added, so only the image takes the disabled

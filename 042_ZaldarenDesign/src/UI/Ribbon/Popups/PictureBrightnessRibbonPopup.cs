@@ -52,7 +52,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
 						// None and any value without a PictureBrightnessAttribute get no button.
 						// Enum.GetValues yields values in ascending numeric order, and that sets
 						// the gallery order.
-						if (brightness != PictureBrightness.None)
+						if (brightness != PictureBrightness.Default)
 						{
 							var attr = PictureBrightnessAttribute.GetPictureBrightness(brightness);
 							if (attr != null)

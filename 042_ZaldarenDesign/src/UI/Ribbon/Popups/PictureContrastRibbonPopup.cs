@@ -51,7 +51,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
 					{
 						// None and any value without a PictureContrastAttribute get no button. The
 						// ascending numeric order from Enum.GetValues sets the gallery order.
-						if (contrast != PictureContrast.None)
+						if (contrast != PictureContrast.Default)
 						{
 							var attr = PictureContrastAttribute.GetPictureContrast(contrast);
 							if (attr != null)

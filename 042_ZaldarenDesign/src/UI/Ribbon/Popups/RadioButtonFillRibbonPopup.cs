@@ -49,6 +49,6 @@ public sealed class RadioButtonFillRibbonPopup : ShapeFillRibbonPopup
     /// <summary>
     /// Of the gradient types, only linear and radial-from-centre are offered.
     /// </summary>
-    protected override bool IsGradientSupported(GradientType gradientType) { return gradientType == GradientType.Linear || gradientType == GradientType.RadialFromCenter; }
+    protected override bool IsGradientSupported(GradientType gradientType) { return gradientType == GradientType.Linear || gradientType == GradientType.Radial; }
          
 }

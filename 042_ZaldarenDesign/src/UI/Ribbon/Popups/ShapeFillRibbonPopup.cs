@@ -391,7 +391,7 @@ public class                ShapeFillRibbonPopup : ColorRibbonPopup
                     {
                         this.gradientgallery.Items.Add(new RibbonPopupHeading(Properties.Resources.NoGradient));
 
-                        AddGradient(GradientVariation.None, GradientType.None, 0, Properties.Resources.NoGradient);
+                        AddGradient(GradientVariation.None, GradientType.Default, 0, Properties.Resources.NoGradient);
 
                         this.gradientgallery.Items.Add(new RibbonPopupHeading(Properties.Resources.GradientVariationLight));
 

@@ -82,7 +82,7 @@ public class WeightGalleryButton : RibbonGalleryButton
         {
             format.Alignment = StringAlignment.Far;
             format.LineAlignment = StringAlignment.Center;
-            Runtime.InteropServices.gdi32.DrawText(context.Graphics, Text, Font, context.DefaultTextColor, rect, format);
+            Zaldaren.Runtime.InteropServices.gdi32.DrawText(context.Graphics, Text, Font, context.DefaultTextColor, rect, format);
         }
 
         // Rounding the width up keeps fractional weights visible: 0.25 draws 1 pixel wide, 2.25

@@ -43,6 +43,11 @@ public class QuickStylesGallery : Zaldaren.Windows.Forms.Ribbon.RibbonGallery, I
     /// </summary>
     protected virtual IQuickStyle QuickStyle => FormatterContext.QuickStyle;
 
+    /// <summary>
+    /// The gallery's width in the ribbon.
+    /// </summary>
+    public int Width => Bounds.Width;
+
     protected virtual void InitializeComponent()
     {
         Stretch = false;

@@ -54,7 +54,7 @@ public sealed class ThemeGalleryButton : RibbonGalleryButton
             Graphics g = context.Graphics;
             Rectangle r = ContentBounds;
             var pen = Pens.Black;
-            if (state == DrawState.Selected) {
+            if (state == DrawState.Checked) {
                 pen = Pens.Gray;
             }
             g.DrawRectangle(pen, r.Left, r.Top, r.Width - 1, r.Height - 1);
