@@ -28,10 +28,10 @@ namespace ElbeLia.Triggers
         public const string LocalName = "gotoFirstInQuizTrig";
 
         public GotoFirstSlideInQuizTrigger(Guid slideGuid)
-            : base("GotoFirst", TriggerType.AlwaysOnSpecificObject)
+            : base("GotoFirst", TriggerType.InternalEditable)
         {
-            Data.Action = Action.GoToSlide;
-            Data.ActionSubType = ActionSubType.None;
+            Data.Action = Action.jumpToSlide;
+            Data.ActionSubType = ActionSubType.Specific;
             Data.OnStringEvent = "OnClick";
             // The target is fixed here at creation. Clicking runs a plain GoToSlide to this slide.
             Data.JumpToSlideGuid = slideGuid;

@@ -40,9 +40,9 @@ namespace ElbeLia.Triggers
         }
 
         public PrintQuizResultsTrigger(Guid quizGuid)
-            : base(string.Empty, TriggerType.AlwaysOnClick)
+            : base(string.Empty, TriggerType.Click)
         {
-            Data.Action = Action.PrintQuizResults;
+            Data.Action = Action.PrintQuizResultsSL;
             Data.OnStringEvent = "OnClick";
             // This guid is the one the quiz hyperlink later replaces when the user picks a results
             // slide.

@@ -33,9 +33,9 @@ namespace ElbeLia.Triggers
         }
 
         public ResetQuizTrigger(Guid slideGuid)
-            : base("ResetQuiz", TriggerType.AlwaysOnSpecificObject)
+            : base("ResetQuiz", TriggerType.InternalEditable)
         {
-            Data.Action = Action.ResetQuiz;
+            Data.Action = Action.ResetQuizSL;
             Data.OnStringEvent = "OnClick";
             // The guid can be replaced later through TriggerQuizResetHyperlink, which lets the
             // user choose a results slide.

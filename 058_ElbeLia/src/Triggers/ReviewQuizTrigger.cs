@@ -27,9 +27,9 @@ namespace ElbeLia.Triggers
         public const string LocalName = "reviewQuizTrig";
 
         public ReviewQuizTrigger(string name, Guid slideGuid)
-            : base(name, TriggerType.AlwaysOnSpecificObject)
+            : base(name, TriggerType.InternalEditable)
         {
-            Data.Action = Action.ReviewQuiz;
+            Data.Action = Action.ReviewQuizSL;
             Data.OnStringEvent = "OnClick";
             // The target guid is kept in CustomActionData so TriggerQuizReviewHyperlink can change
             // it.

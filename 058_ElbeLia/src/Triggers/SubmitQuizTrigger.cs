@@ -30,9 +30,9 @@ namespace ElbeLia.Triggers
         }
 
         public SubmitQuizTrigger(Guid slideGuid)
-            : base("Submit", TriggerType.AlwaysOnSpecificObject)
+            : base("Submit", TriggerType.InternalEditable)
         {
-            Data.Action = Action.SubmitQuiz;
+            Data.Action = Action.SubmitQuizSL;
             // The event string differs from the other quiz triggers, which use "OnClick".
             Data.OnStringEvent = "OnStart";
 
