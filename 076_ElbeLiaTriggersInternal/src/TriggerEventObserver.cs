@@ -55,7 +55,7 @@ internal sealed class TriggerEventObserver
         ISubject<Unit> markersChangedSubject = new Subject<Unit>();
         messageDispatcher.Observe(typeof(Changed)).Cast<Changed>().Subscribe(message =>
         {
-            if (message.Reason is Collections.CollectionChangeReason.Added or Collections.CollectionChangeReason.Removed)
+            if (message.Reason is Zaldaren.Collections.CollectionChangeReason.Added or Zaldaren.Collections.CollectionChangeReason.Removed)
             {
                 markersChangedSubject.OnNext(Unit.Default);
             }
@@ -142,13 +142,12 @@ internal sealed class TriggerEventObserver
     {
         get
         {
-            // With no main form the cast of -1 reaches the default branch, so the current slide
-            // base is used.
-            switch ((View)(MainFormBase.Current?.View ?? -1))
+            // With no main form -1 reaches the default branch, so the current slide base is used.
+            switch (MainFormBase.Current?.View ?? -1)
             {
-                case View.Content:
+                case Views.Slide:
                     return projectProvider.CurrentSlide;
-                case View.Embedded:
+                case Views.ThreeSixtyDegreeMediaEditor:
                     return projectProvider.CurrentEmbeddedSlide;
                 default:
                     return projectProvider.CurrentSlideBase;
@@ -165,13 +164,13 @@ internal sealed class TriggerEventObserver
     private static bool FilterWhenEventChangedEvent(EventChanged message)
     {
         var eventCode = (ProjectEvent)message.EventCode;
-        return eventCode.HasFlag(ProjectEvent.Undone) || eventCode.HasFlag(ProjectEvent.Redone);
+        return eventCode.HasFlag(ProjectEvent.HistoryChanged);
     }
 
     /// <summary>
     /// Passes only when the reason has the Ungrouped flag set, whatever other flags come with it.
     /// </summary>
-    private static bool FilterWhenShapeSelectionChangedMessage(SelectionChanged message) => (message.LayerSelectionEventArgs.Reason & ShapeSelectionReason.Ungrouped) == ShapeSelectionReason.Ungrouped;
+    private static bool FilterWhenShapeSelectionChangedMessage(SelectionChanged message) => (message.Selection.Reason & ShapeSelectionReason.Ungrouped) == ShapeSelectionReason.Ungrouped;
 
     /// <summary>
     /// Matches by batch name: any name containing "Add" or "Delet", plus three exact names. "Delet"

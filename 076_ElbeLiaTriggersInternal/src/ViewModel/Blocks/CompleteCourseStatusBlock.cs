@@ -23,16 +23,14 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             // The two options are mutually exclusive: exactly one is selected, driven by the
             // unit's current boolean value.
             yield return new TriggerOption(displayName: Resources.CompletedPassed,
-                                           description: string.Empty,
+                                           editorGroup: string.Empty,
                                            isSelected: triggerUnit.GetCurrent(Trigger),
-                                           action: CreateUnitChangeAction(triggerUnit, true),
-                                           isHistorized: true);
+                                           selectedAction: CreateUnitChangeAction(triggerUnit, true));
 
             yield return new TriggerOption(displayName: Resources.IncompleteFailed,
-                                           description: string.Empty,
+                                           editorGroup: string.Empty,
                                            isSelected: !triggerUnit.GetCurrent(Trigger),
-                                           action: CreateUnitChangeAction(triggerUnit, false),
-                                           isHistorized: true);
+                                           selectedAction: CreateUnitChangeAction(triggerUnit, false));
         }
 
         /// <summary>

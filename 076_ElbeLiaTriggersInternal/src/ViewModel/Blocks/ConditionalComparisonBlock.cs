@@ -21,15 +21,13 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             return new List<ITriggerOption>
             {
                 new TriggerOption(displayName: Resources.TriggerAnd,
-                                  description: string.Empty,
+                                  editorGroup: string.Empty,
                                   isSelected: conditionItem.AndOr == TriggerANDOR.And,
-                                  action: CreateTriggerChangeAction(conditionItem.HistoryData, () => { conditionItem.AndOr = TriggerANDOR.And; }),
-                                  isHistorized: true),
+                                  selectedAction: CreateTriggerChangeAction(conditionItem.HistoryData, () => { conditionItem.AndOr = TriggerANDOR.And; })),
                 new TriggerOption(displayName: Resources.TriggerOr,
-                                  description: string.Empty,
+                                  editorGroup: string.Empty,
                                   isSelected: conditionItem.AndOr == TriggerANDOR.Or,
-                                  action: CreateTriggerChangeAction(conditionItem.HistoryData, () => { conditionItem.AndOr = TriggerANDOR.Or; }),
-                                  isHistorized: true)
+                                  selectedAction: CreateTriggerChangeAction(conditionItem.HistoryData, () => { conditionItem.AndOr = TriggerANDOR.Or; }))
             };
         }
 

@@ -48,10 +48,9 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
                             if (TriggerObjectHelper.OperatorValidForVariableComparison(operators, variable))
                             {
                                 options.Add(new TriggerOption(displayName: operators.GetDisplayName(),
-                                                              description: string.Empty,
+                                                              editorGroup: string.Empty,
                                                               isSelected: IsSelected(operators),
-                                                              action: () => SetSelected(operators),
-                                                              isHistorized: true));
+                                                              selectedAction: () => SetSelected(operators)));
                             }
                             break;
                     }
@@ -60,16 +59,14 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             else
             {
                 options.Add(new TriggerOption(displayName: Operators.Equality.GetDisplayName(),
-                                              description: string.Empty,
+                                              editorGroup: string.Empty,
                                               isSelected: IsSelected(Operators.Equality),
-                                              action: () => SetSelected(Operators.Equality),
-                                              isHistorized: true));
+                                              selectedAction: () => SetSelected(Operators.Equality)));
 
                 options.Add(new TriggerOption(displayName: Operators.Inequality.GetDisplayName(),
-                                              description: string.Empty,
+                                              editorGroup: string.Empty,
                                               isSelected: IsSelected(Operators.Inequality),
-                                              action: () => SetSelected(Operators.Inequality),
-                                              isHistorized: true));
+                                              selectedAction: () => SetSelected(Operators.Inequality)));
             }
 
             return options;

@@ -26,10 +26,9 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             return TriggerEvents.Events.Concat(GetOwnersCustomEvents()).Where(IsValidEvent).Select(triggerEvent =>
             {
                 return new TriggerOption(displayName: GetDisplayName(triggerEvent),
-                                         description: triggerEvent.Group.GetDescription(),
+                                         editorGroup: triggerEvent.Group.GetDescription(),
                                          isSelected: IsSelected(triggerEvent),
-                                         action: CreateUnitChangeAction(triggerUnit, triggerEvent.Id),
-                                         isHistorized: true);
+                                         selectedAction: CreateUnitChangeAction(triggerUnit, triggerEvent.Id));
             });
         }
 

@@ -31,12 +31,12 @@ internal sealed class SeekPlaybackBlock(ITrigger trigger, ITriggerUnit<SeekPlayb
     protected override IEnumerable<ITriggerOption> GetOptions() {
         SeekPlaybackState seekPlaybackState = triggerUnit.GetCurrent(Trigger);
 
-        yield return new TriggerOption(WizardResources.Play_timeline,
-            selected: seekPlaybackState == SeekPlaybackState.Play,
-            onSelectAction: CreateUnitChangeAction(triggerUnit, SeekPlaybackState.Play));
+        yield return new TriggerOption(WizardResources.Play_timeline, string.Empty,
+            isSelected: seekPlaybackState == SeekPlaybackState.Play,
+            selectedAction: CreateUnitChangeAction(triggerUnit, SeekPlaybackState.Play));
 
-        yield return new TriggerOption(WizardResources.Pause_timeline,
-            selected: seekPlaybackState == SeekPlaybackState.Pause,
-            onSelectAction: CreateUnitChangeAction(triggerUnit, SeekPlaybackState.Pause));
+        yield return new TriggerOption(WizardResources.Pause_timeline, string.Empty,
+            isSelected: seekPlaybackState == SeekPlaybackState.Pause,
+            selectedAction: CreateUnitChangeAction(triggerUnit, SeekPlaybackState.Pause));
     }
 }

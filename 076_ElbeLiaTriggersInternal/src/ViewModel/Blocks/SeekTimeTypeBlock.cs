@@ -53,26 +53,26 @@ internal sealed class SeekTimeTypeBlock(ITrigger trigger, ITriggerUnit<SeekTimeT
         // Start and end share this empty category.
         string relativeTargetCategory = string.Empty;
         yield return new TriggerOption(
-            WizardResources.TriggerWizardTime,
-            selected: timeType == SeekTimeType.Time,
-            onSelectAction: CreateUnitChangeAction(triggerUnit, SeekTimeType.Time));
+            WizardResources.TriggerWizardTime, string.Empty,
+            isSelected: timeType == SeekTimeType.Time,
+            selectedAction: CreateUnitChangeAction(triggerUnit, SeekTimeType.Time));
 
-        yield return new TriggerOption(Zaldaren.Design.Properties.Resources.TriggerCuePoint,
-            selected: timeType == SeekTimeType.Cuepoint,
-            onSelectAction: CreateUnitChangeAction(triggerUnit, SeekTimeType.Cuepoint));
+        yield return new TriggerOption(Zaldaren.Design.Properties.Resources.TriggerCuePoint, string.Empty,
+            isSelected: timeType == SeekTimeType.Cuepoint,
+            selectedAction: CreateUnitChangeAction(triggerUnit, SeekTimeType.Cuepoint));
 
         // Selected from the relative flag directly, in line with GetTimeType, where that flag
         // takes precedence.
-        yield return new TriggerOption(ElbeLia.Triggers.Properties.Resources.ForwardSlashBackward,
-            selected: Trigger.SeekTimelineData.UseRelativeTime,
-            onSelectAction: CreateUnitChangeAction(triggerUnit, SeekTimeType.Relative));
+        yield return new TriggerOption(ElbeLia.Triggers.Properties.Resources.ForwardSlashBackward, string.Empty,
+            isSelected: Trigger.SeekTimelineData.UseRelativeTime,
+            selectedAction: CreateUnitChangeAction(triggerUnit, SeekTimeType.Relative));
 
         yield return new TriggerOption(WizardResources.Start_of_timeline, relativeTargetCategory,
-            selected: timeType == SeekTimeType.StartOfTimeline,
-            onSelectAction: CreateUnitChangeAction(triggerUnit, SeekTimeType.StartOfTimeline));
+            isSelected: timeType == SeekTimeType.StartOfTimeline,
+            selectedAction: CreateUnitChangeAction(triggerUnit, SeekTimeType.StartOfTimeline));
         
         yield return new TriggerOption(WizardResources.End_of_timeline, relativeTargetCategory,
-            selected: timeType == SeekTimeType.EndOfTimeline,
-            onSelectAction: CreateUnitChangeAction(triggerUnit, SeekTimeType.EndOfTimeline));
+            isSelected: timeType == SeekTimeType.EndOfTimeline,
+            selectedAction: CreateUnitChangeAction(triggerUnit, SeekTimeType.EndOfTimeline));
     }
 }

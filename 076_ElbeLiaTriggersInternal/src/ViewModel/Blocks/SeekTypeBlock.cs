@@ -23,12 +23,12 @@ internal sealed class SeekTypeBlock(ITrigger trigger, ITriggerUnit<bool> trigger
 
     protected override IEnumerable<ITriggerOption> GetOptions() {
         bool useRelativeTime = triggerUnit.GetCurrent(Trigger);
-        yield return new TriggerOption(Zaldaren.Design.Properties.Resources.Value,
-            selected: !useRelativeTime,
-            onSelectAction: CreateUnitChangeAction(triggerUnit, false));
+        yield return new TriggerOption(Zaldaren.Design.Properties.Resources.Value, string.Empty,
+            isSelected: !useRelativeTime,
+            selectedAction: CreateUnitChangeAction(triggerUnit, false));
 
-        yield return new TriggerOption(Zaldaren.Design.Properties.Resources.Variable,
-            selected: useRelativeTime,
-            onSelectAction: CreateUnitChangeAction(triggerUnit, true));
+        yield return new TriggerOption(Zaldaren.Design.Properties.Resources.Variable, string.Empty,
+            isSelected: useRelativeTime,
+            selectedAction: CreateUnitChangeAction(triggerUnit, true));
     }
 }

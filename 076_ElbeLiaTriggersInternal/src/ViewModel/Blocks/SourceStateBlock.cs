@@ -71,7 +71,7 @@ internal sealed class SourceStateBlock : ComboBoxBlock
         var stateNames = Trigger.StatesObjectsGuids.Select(guid => Trigger.FindShape(guid)).Where(shape => shape != null).SelectMany(shape => shape.GetAllStateNames()).Distinct();
         
         var options = stateNames
-            .Select(stateName => new TriggerOption(new ShapeStateName(stateName.Name).LocalName, stateName.Category, IsSelected(stateName), CreateUnitChangeAction(triggerUnit, stateName.Name), manualTranslate: true))
+            .Select(stateName => new TriggerOption(new ShapeStateName(stateName.Name).LocalName, stateName.Category, IsSelected(stateName), CreateUnitChangeAction(triggerUnit, stateName.Name)))
             .SortShapeStates();
 
         // Null is the state value written when the unassigned option is picked.

@@ -27,7 +27,7 @@ internal sealed class SourceStateIncludeBlock : ComboBoxBlock
 
     protected override IEnumerable<ITriggerOption> GetOptions()
     {
-        return Zaldaren.EnumHelper.GetValues<TriggerWizardInclude>().Select(include => new TriggerOption(GetDisplayName(include), string.Empty, IsSelected(include), CreateUnitChangeAction(triggerUnit, include), manualTranslate: true));
+        return Zaldaren.EnumHelper.GetValues<TriggerWizardInclude>().Select(include => new TriggerOption(GetDisplayName(include), string.Empty, IsSelected(include), CreateUnitChangeAction(triggerUnit, include)));
     }
 
     private bool IsSelected(TriggerWizardInclude include) => triggerUnit.GetCurrent(Trigger).Equals(include);

@@ -36,8 +36,7 @@ internal sealed class SourceStatesAreNotBlock : ComboBoxBlock
             string.Empty, IsSelected(areNot),
             CreateUnitChangeAction(
                 triggerUnit,
-                StateChangeTriggerHelper.IsNotLogicFlipped(Trigger) ? StateChangeTriggerHelper.FlipValue(areNot) : areNot),
-            manualTranslate: true);
+                StateChangeTriggerHelper.IsNotLogicFlipped(Trigger) ? StateChangeTriggerHelper.FlipValue(areNot) : areNot));
     }
 
     /// <summary>

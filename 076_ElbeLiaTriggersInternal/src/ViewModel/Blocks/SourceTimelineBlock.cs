@@ -43,7 +43,7 @@ internal sealed class SourceTimelineBlock : SourceObjectBlockBase
         {
             new TriggerOption(Trigger.Slide.SelfReferenceOptionText,
                 Zaldaren.Resources.Properties.Resources.Slide + " - " + Trigger.Slide.DisplayName,
-                IsSelected(Trigger.Slide.Guid), CreateUnitChangeAction(triggerUnit, Trigger.Slide.Guid), manualTranslate: true)
+                IsSelected(Trigger.Slide.Guid), CreateUnitChangeAction(triggerUnit, Trigger.Slide.Guid))
         }.Concat(Trigger.EventSourceShapes.Select(shape =>
                 new HighlightShapeTriggerOption(shape.DisplayName,
                     string.Format(Properties.ObjectsOnX, Trigger.Slide.DisplayName),

@@ -51,7 +51,7 @@ internal sealed class SourceTimelineCuePointBlock : ComboBoxBlock
                 timelineCuePoint.ToString(),
                 string.Empty,
                 triggerTime.Equals(triggerUnit.GetCurrent(Trigger)),
-                CreateUnitChangeAction(triggerUnit, triggerTime), manualTranslate: true);
+                CreateUnitChangeAction(triggerUnit, triggerTime));
         });
             
         // CuePointTriggerTime.Unassigned is written when the unassigned option is picked.

@@ -31,7 +31,7 @@ internal class StateAssignmentOperatorBlock : ComboBoxBlock
     {
         return Enum.GetValues(typeof(StateOperators))
                 .Cast<StateOperators>()
-                .Select(value => new TriggerOption(OperatorsExtensions.GetDisplayName(value), string.Empty, IsSelected(value), CreateUnitChangeAction(triggerOperatorUnit, value), manualTranslate: true))
+                .Select(value => new TriggerOption(OperatorsExtensions.GetDisplayName(value), string.Empty, IsSelected(value), CreateUnitChangeAction(triggerOperatorUnit, value)))
                 .OrderBy(option => option.DisplayName, new NaturalStringComparer());
     }
 

@@ -52,10 +52,10 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
                 // before a "10".
                 options.AddRange(targetShape?.EmphasisAnimations
                     .Select(emphasisAnimation => new TriggerOption(
-                        text: emphasisAnimation.EmphasisType.GetLocalizedDescription(),
+                        displayName: emphasisAnimation.EmphasisType.GetLocalizedDescription(),
                         editorGroup: emphasisAnimation.EditorGroup,
                         isSelected: IsSelected(emphasisAnimation),
-                        changeAction: this.CreateUnitChangeAction(triggerUnit, emphasisAnimation), true))
+                        selectedAction: this.CreateUnitChangeAction(triggerUnit, emphasisAnimation), true))
                     .OrderBy(option => option.DisplayName, new NaturalStringComparer() ));
                 options.AddRange(GenerateAuthoringOptions(targetShape));
             }
@@ -72,8 +72,8 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
                 .Where(emphasisType => shape.EmphasisAnimations.All(a => a.EmphasisType != emphasisType))
                 .Select(emphasisType =>
                     new TriggerOption(
-                        text: emphasisType.GetLocalizedDescription(),
-                        groupText: Zaldaren.Design.Properties.Resources.NewEmphasisAnimation, isSelected: false, changeAction: () => {
+                        displayName: emphasisType.GetLocalizedDescription(),
+                        editorGroup: Zaldaren.Design.Properties.Resources.NewEmphasisAnimation, isSelected: false, selectedAction: () => {
                             // The new animation is added to the shape first, because its Guid only
                             // exists once it has been created.
                             IEmphasisAnimation model = shape.AddEmphasisAnimation(emphasisType);

@@ -46,9 +46,9 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             IEnumerable<ITriggerOption> options =
                     (Trigger.Slide.RootSlide
             ?.SubSlides
-            ?.Select(subSlide => new TriggerOption(text: subSlide.Guid.Equals(Trigger.Slide.Guid) ? Resources.ThisLayer : subSlide.DisplayName,
-                    groupText: global::ElbeLia.Triggers.Properties.Resources.SlideLayers,
-                    isSelected: IsSelected(subSlide), changeAction: this.CreateUnitChangeAction(triggerUnit, subSlide), true))
+            ?.Select(subSlide => new TriggerOption(displayName: subSlide.Guid.Equals(Trigger.Slide.Guid) ? Resources.ThisLayer : subSlide.DisplayName,
+                    editorGroup: global::ElbeLia.Triggers.Properties.Resources.SlideLayers,
+                    isSelected: IsSelected(subSlide), selectedAction: this.CreateUnitChangeAction(triggerUnit, subSlide), true))
             .OrderBy(option => option.DisplayName, new NaturalStringComparer()))
             ?? Enumerable.Empty<ITriggerOption>();
 
@@ -60,9 +60,9 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
                 options = options.Append(InsertNewLayerOption(triggerUnit));
             }
             else if (Trigger.Action == Action.showSubSlide) {
-                options = options.Append(new TriggerOption(text: Resources.ThisLayer,
-                    groupText: global::ElbeLia.Triggers.Properties.Resources.SlideLayers,
-                    isSelected: Trigger.Data.ActionSubType == Enums.ActionSubType.Me, changeAction: this.CreateUnitChangeAction(triggerUnit, Trigger.Slide), true));
+                options = options.Append(new TriggerOption(displayName: Resources.ThisLayer,
+                    editorGroup: global::ElbeLia.Triggers.Properties.Resources.SlideLayers,
+                    isSelected: Trigger.Data.ActionSubType == Enums.ActionSubType.Me, selectedAction: this.CreateUnitChangeAction(triggerUnit, Trigger.Slide), true));
             }
 
             return this.PrependUnassignedOption(triggerUnit,null,options);

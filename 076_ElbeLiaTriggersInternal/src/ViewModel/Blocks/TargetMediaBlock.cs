@@ -32,10 +32,10 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             foreach (var playlist in Trigger.Project.BackgroundPlaylists)
             {
                 options.Add(
-                    new TriggerOption(text: playlist.DisplayName,
-                        groupText: Properties.Resources.BackgroundAudio,
+                    new TriggerOption(displayName: playlist.DisplayName,
+                        editorGroup: Properties.Resources.BackgroundAudio,
                         isSelected: IsSelected(playlist),
-                        changeAction: this.CreateUnitChangeAction(TriggerUnit, playlist), true ));
+                        selectedAction: this.CreateUnitChangeAction(TriggerUnit, playlist), true ));
             }
             return options;
         }

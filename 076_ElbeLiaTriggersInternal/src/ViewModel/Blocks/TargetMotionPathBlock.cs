@@ -50,7 +50,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
                 options.AddRange(shape?.MotionPaths
                     .Select(
                         motionPath => new TriggerOption(
-                            text: motionPath.DisplayName,
+                            displayName: motionPath.DisplayName,
                             editorGroup: motionPath.EditorGroup,
                             isSelected: IsSelected(motionPath),
                             this.CreateUnitChangeAction(triggerUnit, motionPath), true))

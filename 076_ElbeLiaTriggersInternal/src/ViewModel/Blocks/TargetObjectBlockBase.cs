@@ -30,9 +30,9 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
         protected TriggerOption InsertNewLayerOption(ITriggerUnit<ISlide> triggerUnit)
         {
             return new TriggerOption(
-                text: global::Zaldaren.Design.Properties.Resources.InsertANewLayer,
-                groupText: string.Empty, isSelected: false,
-                changeAction: () => {
+                displayName: global::Zaldaren.Design.Properties.Resources.InsertANewLayer,
+                editorGroup: string.Empty, isSelected: false,
+                selectedAction: () => {
                     // When an embedded slide is open the layer goes under that slide's root;
                     // otherwise it goes under the current slide.
                     SubSlide model = new SubSlide(

@@ -32,9 +32,9 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
                 .SelectMany(slide
                     => slide.Shapes.Where(shape => shape.IsResult)
                         .Select(
-                            shape => new TriggerOption(text: shape.Slide.DisplayName,
-                                groupText: string.Empty, isSelected: IsSelected(shape),
-                            changeAction: this.CreateUnitChangeAction(triggerUnit,shape.Slide), true))));
+                            shape => new TriggerOption(displayName: shape.Slide.DisplayName,
+                                editorGroup: string.Empty, isSelected: IsSelected(shape),
+                            selectedAction: this.CreateUnitChangeAction(triggerUnit,shape.Slide), true))));
         }
 
         private bool IsSelected(IShape shape) { 

@@ -32,14 +32,14 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
         protected override IEnumerable<ITriggerOption> GetOptions()
         {
             var options = new List<ITriggerOption>();
-            options.Add(new TriggerOption(text: Resources.PreviousScene,
-                groupText: string.Empty,
+            options.Add(new TriggerOption(displayName: Resources.PreviousScene,
+                editorGroup: string.Empty,
                 isSelected: IsSelected(Enums.ActionSubType.JumpToPrevious),
-                changeAction: this.CreateUnitChangeAction(triggerUnit, Tuple.Create<Enums.ActionSubType, Guid>(Enums.ActionSubType.JumpToPrevious, Guid.Empty)), true));
-            options.Add(new TriggerOption(text: Resources.NextScene, groupText: string.Empty,
-                isSelected: IsSelected(Enums.ActionSubType.JumpToNext), changeAction: this.CreateUnitChangeAction(triggerUnit, Tuple.Create<Enums.ActionSubType, Guid>(Enums.ActionSubType.JumpToNext, Guid.Empty)), true));
-            options.AddRange(Trigger.Project.Scenes.Select(scene => new TriggerOption(text: scene.DisplayName, groupText: string.Empty, isSelected: IsSelected(scene),
-                changeAction: this.CreateUnitChangeAction(triggerUnit,Tuple.Create<Enums.ActionSubType, Guid>(Enums.ActionSubType.Specific,scene.Guid)), true)));
+                selectedAction: this.CreateUnitChangeAction(triggerUnit, Tuple.Create<Enums.ActionSubType, Guid>(Enums.ActionSubType.JumpToPrevious, Guid.Empty)), true));
+            options.Add(new TriggerOption(displayName: Resources.NextScene, editorGroup: string.Empty,
+                isSelected: IsSelected(Enums.ActionSubType.JumpToNext), selectedAction: this.CreateUnitChangeAction(triggerUnit, Tuple.Create<Enums.ActionSubType, Guid>(Enums.ActionSubType.JumpToNext, Guid.Empty)), true));
+            options.AddRange(Trigger.Project.Scenes.Select(scene => new TriggerOption(displayName: scene.DisplayName, editorGroup: string.Empty, isSelected: IsSelected(scene),
+                selectedAction: this.CreateUnitChangeAction(triggerUnit,Tuple.Create<Enums.ActionSubType, Guid>(Enums.ActionSubType.Specific,scene.Guid)), true)));
             // The unassigned value is a specific scene with an empty Guid, which matches no scene.
             return this.PrependUnassignedOption(triggerUnit, Tuple.Create<Enums.ActionSubType, Guid>(Enums.ActionSubType.Specific, Guid.Empty), options);
         }

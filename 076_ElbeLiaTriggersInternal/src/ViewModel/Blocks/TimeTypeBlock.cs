@@ -34,10 +34,10 @@ internal sealed class TimeTypeBlock : ComboBoxBlock
         // Both options stay selectable even when already checked, so reselecting the current type
         // is allowed.
         yield return new TriggerOption(WizardResources.TriggerWizardTime, string.Empty,
-            triggerUnit.GetCurrent(Trigger) == false, CreateSetAction(false), allowSelectionAlways: true);
+            triggerUnit.GetCurrent(Trigger) == false, CreateSetAction(false));
 
         yield return new TriggerOption(Zaldaren.Design.Properties.Resources.TriggerCuePoint, string.Empty,
-            triggerUnit.GetCurrent(Trigger) == true, CreateSetAction(true), allowSelectionAlways: true);
+            triggerUnit.GetCurrent(Trigger) == true, CreateSetAction(true));
     }
 
     private System.Action CreateSetAction(bool value) =>

@@ -3,6 +3,7 @@ using ElbeLia.Triggers.Internal.View;
 using ElbeLia.Triggers.Properties;
 using Zaldaren.Windows.Forms;
 using System.Collections.Generic;
+using System.Linq;
 using Enums = Zaldaren.Enums;
 
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
@@ -21,6 +22,14 @@ internal sealed class XApiAdvancedBlock : EditableBlock, IXApiAdvancedBlock
     public override EditorType EditorType => EditorType.XApi;
 
     public override bool IsAssigned => true;
+
+    public XApiAdvancedBlock(ITrigger trigger, ITriggerUnit<(string AdvancedJson, string AdvancedDisplayName)> triggerUnit) : base(trigger)
+    {
+        this.triggerUnit = triggerUnit;
+        DisplayText = triggerUnit.GetCurrent(trigger).AdvancedDisplayName;
+        Color = TriggersListStyles.ValueFontColor;
+        Actions = Enumerable.Empty<ILineAction>();
+    }
 
     private EditingCoordinator? GetEditingCoordinator() => editingCoordinator;
     public void SetEditingCoordinator(EditingCoordinator? editingCoordinator) => this.editingCoordinator = editingCoordinator;
@@ -47,7 +56,7 @@ internal sealed class XApiAdvancedBlock : EditableBlock, IXApiAdvancedBlock
         {
             int advancedTriggerCount = Trigger.WrapperOwner.Triggers.Count(trigger =>
                                                                                trigger.Data.XApiStatementData?.StatementType == Enums.XApiStatementType.Advanced);
-            AdvancedDisplayName = string.Format(Resources.DefaultAdvancedDisplayName, ++advancedTriggerCount);
+            AdvancedDisplayName = string.Format(ElbeLia.Triggers.Properties.Resources.DefaultAdvancedDisplayName, ++advancedTriggerCount);
         }
 
         // Changes are applied only if the dialog confirms; on cancel the edited locals are

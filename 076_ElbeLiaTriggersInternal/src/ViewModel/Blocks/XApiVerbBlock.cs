@@ -73,7 +73,7 @@ internal sealed class XApiVerbBlock : ComboBoxBlock
             // The checked state compares against the trigger's statement verb, and reselecting the
             // current verb is still allowed.
             options.Add(new TriggerOption(xApiVerb.GetDisplayName(true), null, xApiVerb == Trigger.XApiStatementVerb,
-                CreateUnitChangeAction(triggerUnit, xApiVerb), allowSelectionAlways: true));
+                CreateUnitChangeAction(triggerUnit, xApiVerb)));
         }
 
         return options;

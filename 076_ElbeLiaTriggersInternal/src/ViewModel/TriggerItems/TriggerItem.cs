@@ -22,11 +22,11 @@ internal sealed class TriggerItem : ITriggerItem
 	public bool CanMoveDown { get; }
 
 	public IReadOnlyList<ILineItem> TriggerName => triggerLines.CreateTriggerName();
-	public IReadOnlyList<ILineItem> Action => triggerLines.CreateFullAction();
-	public IReadOnlyList<ILineItem> Event => triggerLines.CreateFullEvent();
+	public IReadOnlyList<ILineItem> Action => triggerLines.CreateFullAction(0);
+	public IReadOnlyList<ILineItem> Event => triggerLines.CreateFullEvent(0);
 	public IReadOnlyList<IConditionLineItem> Conditions => triggerLines.CreateConditions();
-	public IReadOnlyList<ILineItem> Options => triggerLines.CreateOptions();
-	public IReadOnlyList<ILineItem> ElseLines => triggerLines.CreateElseLines();
+	public IReadOnlyList<ILineItem> Options => triggerLines.CreateOptions(0);
+	public IReadOnlyList<ILineItem> ElseLines => triggerLines.CreateElseLines(0);
 	public bool IsSelected => selection.Contains(Trigger);
 	public bool Enabled => Trigger.Enabled;
 	public ITrigger Trigger => triggerLines.Trigger;
