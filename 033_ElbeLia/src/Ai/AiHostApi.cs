@@ -4,7 +4,6 @@ using System.Reactive.Linq;
 using System.Text.Json;
 using System.Windows.Forms;
 using Zaldaren.Configuration;
-using Zaldaren.Configuration.Entitlements;
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;

@@ -1,10 +1,8 @@
 using Zaldaren.Design.Commands;
 using static Zaldaren.Instances;
-using Zaldaren.Portable;
 using ElbeLia.Properties;
 using ElbeLia.Internal;
 using Zaldaren.Windows.Forms.Forms;
-using Zaldaren.Windows.Timelines.ViewModels;
 using static Zaldaren.Design.Properties.Resources;
 
 namespace ElbeLia.Ai;

@@ -39,7 +39,7 @@ namespace ElbeLia.Ai
         private static void ShowInternetDisconnectedWarning()
         {
             new MessageBoxWrapper().ShowWarning(
-                Resources.InternetDisconnectedWarning,
+                Zaldaren.Design.Properties.Resources.InternetDisconnectedWarning,
                 MessageBoxButtons.OK
             );
         }

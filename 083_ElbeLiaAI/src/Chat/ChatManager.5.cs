@@ -1,8 +1,6 @@
 using System;
 using Zaldaren.Diagnostics;
-using ElbeLia.AI.Agents;
 using ElbeLia.AI.Analytics;
-using ElbeLia.AI.Chat.Context.Blocks;
 using ElbeLia.AI.Chat.Dev;
 using ElbeLia.AI.Chat.Tools;
 using ElbeLia.AI.Chat.Tools.DocumentationAndHelp;

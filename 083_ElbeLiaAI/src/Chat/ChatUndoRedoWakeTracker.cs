@@ -19,7 +19,7 @@ internal sealed class ChatUndoRedoWakeTracker : IChatUndoRedoWakeTracker, IDispo
 
     public ChatUndoRedoWakeTracker()
     {
-        undoRedoSubscription = ApplicationDispatcher.Messages.Observe(typeof(AfterUndo), typeof(AfterRedo))
+        undoRedoSubscription = Zaldaren.ApplicationDispatcher.Messages.Observe(typeof(AfterUndo), typeof(AfterRedo))
             .Subscribe(_ => Interlocked.Exchange(ref pendingWake, 1));
     }
 

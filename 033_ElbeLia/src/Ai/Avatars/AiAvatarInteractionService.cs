@@ -3,7 +3,6 @@ using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai.Avatars;
 using Zaldaren.Design.Shapes.AiAvatars;
-using Zaldaren.InProductContent;
 using ElbeLia.AI.Avatars;
 using ElbeLia.Configuration;
 using Zaldaren.Toast;

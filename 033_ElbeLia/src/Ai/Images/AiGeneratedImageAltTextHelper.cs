@@ -11,7 +11,6 @@ using Zaldaren.Design.Ai;
 using Zaldaren.Design.Ai.AltText.Services;
 using Zaldaren.Drawing;
 using Zaldaren.Model;
-using ElbeLia.AI.Gateway;
 using JetBrains.Annotations;
 using Microsoft.VisualStudio.Threading;
 using AppTask = System.Threading.Tasks.Task;

@@ -8,7 +8,6 @@ using Zaldaren.Design;
 using Zaldaren.Drawing;
 using Zaldaren.Model;
 using Zaldaren.Model.Player;
-using ElbeLia.Utils;
 
 namespace ElbeLia.Ai.Metadata;
 

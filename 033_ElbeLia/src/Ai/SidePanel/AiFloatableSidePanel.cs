@@ -5,7 +5,6 @@ using ElbeLia.Commands;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.UI;
-using Zaldaren.Design.UI.Wpf.AI;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Wpf.AI;
 

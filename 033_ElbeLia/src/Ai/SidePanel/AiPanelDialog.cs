@@ -18,7 +18,7 @@ internal class AiPanelDialog : MetroDialog
 {
     private static AiPanelDialog instance;
     private AiHostApi api;
-    private IContainer components;
+    private System.ComponentModel.IContainer components;
     private PanelEx panelHost;
 
     public AiPanelDialog(AiHostApi api)

@@ -18,7 +18,7 @@ namespace ElbeLia.Ai.SidePanel;
 /// <summary>
 /// Side panel host for AI views with an experimental features toggle and a learn more link.
 /// </summary>
-internal class AiSidePanelHost : SidePanelHost
+internal class AiSidePanelHost : CollapsibleControl.SidePanelHost
 {
     /// <summary>
     /// Floating window is never shorter than this; applied as the minimum height in

@@ -10,7 +10,6 @@ using Zaldaren.Design.Ai;
 using Zaldaren.Design.WordTimings;
 using Zaldaren.Enums;
 using ElbeLia.AI.Analytics;
-using ElbeLia.AI.Analytics.VolumeReporters;
 using ElbeLia.AI.Audio.Analytics;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Utility;

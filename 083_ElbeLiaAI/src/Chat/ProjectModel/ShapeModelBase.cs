@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text.Json.Serialization;
 using Zaldaren.Drawing.Imaging;
-using ElbeLia.AI.Chat.KernelFunctions;
 using ElbeLia.AI.Chat.ProjectModel.Triggers;
 using Zaldaren.Collections;
 using Zaldaren.Timeline.Model;

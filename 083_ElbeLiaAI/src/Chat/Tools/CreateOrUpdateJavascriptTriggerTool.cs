@@ -14,7 +14,6 @@ using ElbeLia.AI.Chat.Tools.Args;
 using ElbeLia.AI.Chat.Tools.ToolResults;
 using ElbeLia.AI.Chat.UI.ViewModel;
 using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
-using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.ButtonCommands;
 using ElbeLia.AI.Properties;
 using ElbeLia.AI.Utils;
 using Zaldaren.Undo;

@@ -4,7 +4,6 @@ using Zaldaren.Design;
 using static Zaldaren.Design.Theme;
 using Zaldaren.Enums;
 using ElbeLia.AI.Analytics;
-using ElbeLia.AI.Chat.Context.OutputModels;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools.Args;
 using ElbeLia.AI.Chat.Tools.ToolResults;

@@ -185,7 +185,7 @@ public class AiAltTextOnImportService : IDisposable
             return;
         }
 
-        var assetsAlreadyWithSuggestion = new List<IAsset>();
+        var assetsAlreadyWithSuggestion = new List<Zaldaren.Design.IAsset>();
         // Must run before the count check: assets with an existing suggestion are removed from the
         // list but still pushed to their consumers.
         FilterAssets(message.Assets, assetsAlreadyWithSuggestion);
@@ -293,7 +293,7 @@ public class AiAltTextOnImportService : IDisposable
         }
     }
 
-    private async Task ProcessNewAltTextAssetsAsync(List<IAsset> assets, string jobId, bool applyToConsumers = false)
+    private async Task ProcessNewAltTextAssetsAsync(List<Zaldaren.Design.IAsset> assets, string jobId, bool applyToConsumers = false)
     {
         if (!activeJobs.TryGetValue(jobId, out var jobData))
         {
@@ -357,7 +357,7 @@ public class AiAltTextOnImportService : IDisposable
         });
     }
 
-    private void FilterAssets(List<IAsset> assets, List<IAsset> assetsAlreadyWithSuggestion)
+    private void FilterAssets(List<Zaldaren.Design.IAsset> assets, List<Zaldaren.Design.IAsset> assetsAlreadyWithSuggestion)
     {
         HashSet<Guid> activeAssetIds = AssetIdSetFromActiveJobs;
 
@@ -406,7 +406,7 @@ public class AiAltTextOnImportService : IDisposable
         return true;
     }
 
-    private void ApplyExistingAssetSuggestionToConsumers(List<IAsset> assetsAlreadyWithSuggestion)
+    private void ApplyExistingAssetSuggestionToConsumers(List<Zaldaren.Design.IAsset> assetsAlreadyWithSuggestion)
     {
         foreach (var asset in assetsAlreadyWithSuggestion)
         {

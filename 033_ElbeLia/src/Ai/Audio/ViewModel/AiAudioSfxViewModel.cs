@@ -1,12 +1,10 @@
 using Zaldaren.Configuration;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Ai.Audio;
-using Zaldaren.Design.Ai.Speech;
 using ElbeLia.AI.Analytics;
 using ElbeLia.Ai.AiAnalytics;
 using ElbeLia.AI.Properties;
 using ElbeLia.AI.Utils;
-using ElbeLia.Audio.ViewModel;
 using Zaldaren.Utility;
 using Zaldaren.Wpf;
 using Zaldaren.Wpf.Icons;

@@ -10,7 +10,6 @@ using Zaldaren.Model;
 using ElbeLia.AI.Analytics;
 using ElbeLia.Ai.AiAnalytics;
 using ElbeLia.Ai.Audio.Voices;
-using ElbeLia.Ai.Models;
 using ElbeLia.AI.Properties;
 using Zaldaren.Translation;
 using Zaldaren.Utility;

@@ -7,7 +7,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Ai.Audio;
 using Zaldaren.Design.WordTimings;
 using Zaldaren.IO;
-using ElbeLia.Ai.Models;
 using Properties = ElbeLia.AI.Properties;
 
 namespace ElbeLia.Ai.Audio.ViewModel;

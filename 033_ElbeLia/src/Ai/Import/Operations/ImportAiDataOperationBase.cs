@@ -48,7 +48,7 @@ internal abstract class ImportAiDataOperationBase : IAiImportOperation
 
         // Completes a pending wait once undo registration is enabled and no group is open; the
         // check covers both message types because either may be the last to change.
-        ApplicationDispatcher.Messages.Observe(new[] { typeof(IsUndoRegistrationEnabledChanged), typeof(AfterCloseUndoGroup) }).Subscribe(_ =>
+        Zaldaren.ApplicationDispatcher.Messages.Observe(new[] { typeof(IsUndoRegistrationEnabledChanged), typeof(AfterCloseUndoGroup) }).Subscribe(_ =>
         {
             if (undoReadyTcs is not null && ProjectProvider.Current.UndoManager is { IsGrouping: false } undoManager && undoManager.IsUndoRegistrationEnabled)
             {

@@ -20,7 +20,6 @@ using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Design.Localization.Properties;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Audio.Analytics;
-using ElbeLia.AI.Audio.AudioV2.Tts;
 using ElbeLia.AI.Audio.AudioV2.Voices;
 using ElbeLia.AI.Audio.Models;
 using ElbeLia.AI.Audio.ViewModel;

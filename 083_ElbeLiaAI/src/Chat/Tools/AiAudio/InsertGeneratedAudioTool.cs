@@ -71,7 +71,7 @@ internal sealed class InsertGeneratedAudioTool : AsyncToolBase<InsertGeneratedAu
 
     protected override async Task<IToolResult> ExecuteAsync(string toolCallId, InsertGeneratedAudioToolArgs args, IUndoGroup undoGroup, CancellationToken cancellationToken)
     {
-        ReportChatActivity(Resources.AiChatActivityInsertingAudio);
+        ReportChatActivity(ElbeLia.AI.Properties.Resources.AiChatActivityInsertingAudio);
         // A null args object is treated like one with every field unset, so an empty call falls
         // through to the current slide.
         args ??= new InsertGeneratedAudioToolArgs();

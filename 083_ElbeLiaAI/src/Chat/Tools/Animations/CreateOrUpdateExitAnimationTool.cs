@@ -10,7 +10,6 @@ using Zaldaren.Collections.Generic;
 using Zaldaren.Design;
 using Zaldaren.Design.Animations;
 using Zaldaren.Design.Shapes;
-using Zaldaren.PropertyReferences;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools.Animations.Args;

@@ -8,7 +8,7 @@ namespace ElbeLia.AI.Chat.Tools.Args;
 /// The schema customizer changes the generated tool schema, so the descriptions here may not be all
 /// the model sees.
 /// </summary>
-[SchemaCustomizer(typeof(CreateOrUpdateJavascriptTriggerArgsSchemaCustomizer))]
+[SchemaCustomizer(typeof(CreateOrUpdateJavascriptTriggerToolArgsSchemaCustomizer))]
 internal sealed class CreateOrUpdateJavascriptTriggerArgs
 {
     /// <summary>

@@ -8,7 +8,7 @@ namespace ElbeLia.AI.Chat.Tools.Args;
 /// Unlike the basic trigger args, SlideId is JsonRequired here, and the source, key and state
 /// fields add support for more events.
 /// </summary>
-[SchemaCustomizer(typeof(CreateOrUpdateJavascriptTriggerArgsExtendedSchemaCustomizer))]
+[SchemaCustomizer(typeof(CreateOrUpdateJavascriptTriggerToolExtendedArgsSchemaCustomizer))]
 internal sealed class CreateOrUpdateJavascriptTriggerArgsExtended
 {
     [JsonRequired]

@@ -4,8 +4,6 @@ using System.Globalization;
 using System.Text;
 using Zaldaren.Configuration;
 using ElbeLia.AI.Chat.Context;
-using ElbeLia.AI.Chat.Contracts;
-using ElbeLia.AI.Chat.Contracts.Tools;
 using ElbeLia.AI.Chat.Tools.DocumentationAndHelp.Args;
 using ElbeLia.AI.Chat.Tools.ToolResults;
 using ElbeLia.AI.Chat.UI.ViewModel;

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Text;
 
 using ElbeLia.AI;
-using ElbeLia.AI.Instruct;
 using ElbeLia.AI.Properties;
 using Zaldaren.Ribbon.Controls;
 using Zaldaren.Ribbon.Items;

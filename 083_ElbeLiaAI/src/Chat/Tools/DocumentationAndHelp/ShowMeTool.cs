@@ -7,7 +7,6 @@ using ElbeLia.AI.Chat.Tools.ToolResults;
 using Zaldaren.Undo;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Windows.Forms.Forms;
-using Zaldaren.Windows.Forms.Ribbon.Interop;
 using Microsoft.VisualStudio.Threading;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -3,8 +3,6 @@ using System.Linq;
 using ElbeLia.AI;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.Tools;
-using ElbeLia.AI.Chat.Tools.Base;
-using ElbeLia.AI.Chat.Tools.MasterLayouts.Results;
 using ElbeLia.AI.Chat.Tools.ToolResults;
 using ElbeLia.AI.Properties;
 

@@ -105,7 +105,7 @@ internal sealed class MasterLayoutOperationsHelper
         return items;
     }
 
-    public IBaseLayout? GetAdjacentAfterDelete(IBaseLayout deleting, ISet<string>? excludingIds = null)
+    public IBaseLayout? GetAdjacentAfterDelete(IBaseLayout deleting, System.Collections.Generic.ISet<string>? excludingIds = null)
     {
         var items = GetStripOrder().ToList();
         // Items are matched by reference or by UniqueKey ignoring case, so an item that compares
@@ -566,7 +566,7 @@ internal sealed class MasterLayoutOperationsHelper
         strip.Invalidate();
     }
 
-    private static bool IsExcluded(IBaseLayout item, ISet<string>? excludingIds)
+    private static bool IsExcluded(IBaseLayout item, System.Collections.Generic.ISet<string>? excludingIds)
     {
         return excludingIds != null && item != null && excludingIds.Contains(item.UniqueKey);
     }

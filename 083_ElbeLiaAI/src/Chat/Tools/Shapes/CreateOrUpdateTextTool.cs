@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.Tools.Commands;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.UI.Ribbon;

@@ -1,7 +1,6 @@
 using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
-using Zaldaren.Design.Undo;
 using Zaldaren.Design.UI;
 using Zaldaren.Model;
 using ElbeLia.AI.Analytics;

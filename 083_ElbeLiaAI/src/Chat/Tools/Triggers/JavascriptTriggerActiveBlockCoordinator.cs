@@ -34,7 +34,7 @@ internal sealed class JavascriptTriggerActiveBlockCoordinator : IDisposable
 
         // Adding or removing a slide, or a scene owner change, can change which blocks resolve to
         // a slide, so any of these messages recomputes activation.
-        slideRemovedSubscription = ApplicationDispatcher.Messages
+        slideRemovedSubscription = Zaldaren.ApplicationDispatcher.Messages
             .Observe(
                 typeof(Design.Slides.Messages.Added),
                 typeof(Design.Slides.Messages.Removed),

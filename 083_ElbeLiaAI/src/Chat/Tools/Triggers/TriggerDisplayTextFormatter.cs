@@ -12,7 +12,7 @@ internal static class TriggerDisplayTextFormatter
     /// <summary>
     /// Resolves the short (sidebar / history / toolbox) title for a trigger. Prefers the
     /// panel-applied <c>TriggerName</c> when the firing host exposes
-    /// <see cref="Design.Triggers.TriggerData.SupportsTriggerName"/>; otherwise falls back
+    /// <see cref="Zaldaren.Design.Triggers.TriggerData.SupportsTriggerName"/>; otherwise falls back
     /// to the per-host generic text. Caption preview uses
     /// <c>TriggerControl.CreateCaptionTitle</c> instead.
     /// </summary>
@@ -26,7 +26,7 @@ internal static class TriggerDisplayTextFormatter
         bool includeLayerName = true)
     {
         // A null trigger, or one without a core, has no title.
-        Design.Triggers.ITrigger? triggerCore = trigger?.ITrigger;
+        Zaldaren.Design.Triggers.ITrigger? triggerCore = trigger?.ITrigger;
 
         if (triggerCore is null)
         {

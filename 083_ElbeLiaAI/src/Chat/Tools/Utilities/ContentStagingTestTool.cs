@@ -12,7 +12,6 @@ using ElbeLia.AI.Chat.Tools;
 using ElbeLia.AI.Chat.Tools.ToolResults;
 using ElbeLia.AI.Chat.Tools.Utilities.Args;
 using ElbeLia.AI.Analytics;
-using ElbeLia.AI.Chat.Models;
 using ElbeLia.AI.Chat.ProjectModel;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Undo;

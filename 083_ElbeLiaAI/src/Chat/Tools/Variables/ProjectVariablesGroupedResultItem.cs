@@ -6,7 +6,6 @@ using System.Text;
 using Zaldaren.Design.UI.Variables;
 using Zaldaren.Enums;
 using ElbeLia.AI.Analytics;
-using ElbeLia.AI.Chat.Tools.Variables.UI;
 using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
 using ElbeLia.AI.Properties;
 

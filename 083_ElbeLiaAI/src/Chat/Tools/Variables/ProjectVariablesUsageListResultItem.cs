@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Zaldaren.Design.UI.Variables;
 using ElbeLia.AI.Analytics;
-using ElbeLia.AI.Chat.Tools.Variables.UI;
 using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
 
 namespace ElbeLia.AI.Chat.Tools.Variables;

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 
 using ElbeLia.AI.Analytics;
-using ElbeLia.AI.Assistant;
 using ElbeLia.AI.Chat.Agents;
 using ElbeLia.AI.Chat.Context;
 using ElbeLia.AI.Chat.Tools.ToolResults;

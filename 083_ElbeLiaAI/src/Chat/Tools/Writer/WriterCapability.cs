@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 
-using ElbeLia.AI.Assistant;
 using ElbeLia.AI.Chat.Agents;
 
 namespace ElbeLia.AI.Chat.Tools.Writer {

@@ -248,7 +248,7 @@ internal sealed class ImageLiveEditWorkflow(
         var promptText = string.Join("\n", promptLines);
 
         // Only mask edits carry the request words as a change.
-        IReadOnlyList<ImageEditPromptChange> changes = marker == ImageAreaMarker.Mask
+        System.Collections.Generic.IReadOnlyList<ImageEditPromptChange> changes = marker == ImageAreaMarker.Mask
             ? [new ImageEditPromptChange(request.Words)]
             : [];
 

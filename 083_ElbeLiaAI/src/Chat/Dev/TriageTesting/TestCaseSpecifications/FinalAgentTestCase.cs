@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using ElbeLia.AI.Chat.Routing;
-using ElbeLia.AI.MessageHandlers;
 using Zaldaren.ThreeSixty.Model.AI;
 using YamlDotNet.Serialization;
 

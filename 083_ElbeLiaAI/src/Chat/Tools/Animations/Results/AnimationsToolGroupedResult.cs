@@ -1,4 +1,3 @@
-using ElbeLia.AI.Chat.Tools.Interfaces;
 using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Animations.Results;

@@ -1,4 +1,3 @@
-using ElbeLia.AI.Anthropic;
 using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
 using ElbeLia.AI.Properties;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
-using ElbeLia.AI.Chat.Workers;
 using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.References.Results;

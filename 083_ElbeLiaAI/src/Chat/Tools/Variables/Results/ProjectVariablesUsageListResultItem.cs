@@ -1,5 +1,4 @@
 using ElbeLia.AI.Analytics;
-using ElbeLia.AI.Chat.Results;
 using ElbeLia.AI.Chat.Tools.References;
 using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
 using System.Collections.Generic;

@@ -54,7 +54,7 @@ internal static class WriterBlockNormalizer
     /// Appends "\n" to every block but the last unless it already ends with one, so joined blocks
     /// stay separate paragraphs.
     /// </summary>
-    internal static void EndBlocksWithSeparators(IReadOnlyList<Zaldaren.Text.Xml.Block> blocks)
+    internal static void EndBlocksWithSeparators(System.Collections.Generic.IReadOnlyList<Zaldaren.Text.Xml.Block> blocks)
     {
         for (int i = 0; i < blocks.Count - 1; i++)
         {
@@ -75,7 +75,7 @@ internal static class WriterBlockNormalizer
     /// Removes one trailing "\n" from the last non-empty span; "end\n" becomes "end". If no span is
     /// left, its style is kept as the end-of-block style.
     /// </summary>
-    internal static void TrimFinalSeparator(IReadOnlyList<Zaldaren.Text.Xml.Block> blocks)
+    internal static void TrimFinalSeparator(System.Collections.Generic.IReadOnlyList<Zaldaren.Text.Xml.Block> blocks)
     {
         var finalSpan = blocks.Count == 0
             ? null

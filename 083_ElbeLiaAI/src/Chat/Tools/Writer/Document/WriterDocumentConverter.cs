@@ -9,7 +9,6 @@ using Zaldaren.Globalization;
 using Zaldaren.Text.Forms;
 using Zaldaren.Model.Text;
 using Zaldaren.Text.Xml;
-using Zaldaren.Text.CharFormats;
 using Zaldaren.Text;
 using Zaldaren.Design;
 using static Zaldaren.Text.BlockStyleExtensions;
@@ -223,7 +222,7 @@ namespace ElbeLia.AI.Chat.Tools.Writer.Document
             IContent sourceContent,
             IBlockStyle sourceThemeStyle,
             IColorFactory sourceColorFactory,
-            IReadOnlyList<IBlock> sourceEditorBlocks)
+            System.Collections.Generic.IReadOnlyList<IBlock> sourceEditorBlocks)
         {
             var sourceBlocks = sourceContent?.Blocks?.ToArray() ?? Array.Empty<IBlock>();
             // Variables may only be written back when the source content already uses them. Names

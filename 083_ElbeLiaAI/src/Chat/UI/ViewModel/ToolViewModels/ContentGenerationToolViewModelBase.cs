@@ -8,7 +8,6 @@ using Zaldaren.Model.AI;
 using ElbeLia.AI.Chat.ContentGeneration;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools.ContentGenerators.Args;
-using ElbeLia.AI.Utils.Chat.Serialization;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Undo;
 using Microsoft.VisualStudio.Threading;

@@ -8,7 +8,6 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Zaldaren.ApplicationDispatcher;
-using Zaldaren.Default;
 using Zaldaren.Design;
 using static Zaldaren.Design.Project.Messages;
 using static Zaldaren.Design.Shape.Messages;

@@ -1,7 +1,4 @@
-using ElbeLia.AI.Chat.Http;
-using ElbeLia.AI.Chat.TTS;
 using ElbeLia.AI.Chat.UI.ViewModel;
-using ElbeLia.AI.Manager;
 using ElbeLia.AI.Media;
 using ElbeLia.AI.Utils;
 using ElbeLia.AI.Views;
