@@ -185,7 +185,7 @@ internal sealed class AiAvatarFeedbackDialogController
     private bool isScrollCheckPending;
     private DrawingPoint initialScrollPosition;
     private Zaldaren.Design.Stage subscribedStage;
-    private Drawing.Imaging.Layers subscribedLayers;
+    private Zaldaren.Drawing.Imaging.Layers subscribedLayers;
 
     private readonly IAiAvatarShape anchorShape;
     private readonly Zaldaren.Wpf.Feedback.FeedbackDialog dialog;
@@ -292,7 +292,7 @@ internal sealed class AiAvatarFeedbackDialogController
         }
     }
 
-    private void OnSelectionChanged(object sender, Drawing.Imaging.LayerSelectionEventArgs e)
+    private void OnSelectionChanged(object sender, Zaldaren.Drawing.Imaging.LayerSelectionEventArgs e)
     {
         // Both a changed and a cleared selection close the dialog when the anchor shape is no
         // longer selected.

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Concurrent;
 
 using Zaldaren.Analytics;

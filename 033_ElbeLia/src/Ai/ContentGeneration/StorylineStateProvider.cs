@@ -1,3 +1,4 @@
+using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Shapes;

@@ -1,8 +1,6 @@
 using System;
-using Zaldaren.Design.Layers;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Enums;
-using StoryProject;
 using Direction = Zaldaren.Enums.Direction;
 
 namespace ElbeLia.AI.Chat.ProjectModel;

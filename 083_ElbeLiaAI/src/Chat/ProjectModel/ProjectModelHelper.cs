@@ -2,6 +2,8 @@ using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Diagnostics.CodeAnalysis;
 using ElbeLia.AI.Chat.Tools;
 using ElbeLia.AI.Chat.Tools.ToolResults;
 using Zaldaren;
@@ -294,6 +296,26 @@ internal class ProjectModelHelper(IStorylineContext storylineContext)
         error = shape == null ? $"No object with ID '{id}' was found on slide '{slideBase?.UniqueKey}'." : null;
         return shape != null;
     }
+
+    /// <summary>
+    /// A variable of the slide's project by the id the project model gives it (its Guid), or the failure the model is told.
+    /// </summary>
+    public bool TryGetVariable(ISlideBase? slideBase, string? id, [NotNullWhen(true)] out IVariable? variable, out string? error) =>
+        VariableContextIdHelper.TryResolveVariable((slideBase?.Project ?? Project)?.Variables, id, out variable, out error);
+
+    /// <summary>
+    /// The drawn shapes the assistant can create by class name: every concrete drawing shape that
+    /// <see cref="ShapeFactory.Create(Type)"/> can make (it needs a parameterless constructor).
+    /// </summary>
+    public static IReadOnlyList<Type> ShapeTypes => shapeTypes ??= typeof(Zaldaren.Design.Shapes.Simple.DrawingShape).Assembly.GetTypes()
+        .Where(type => !type.IsAbstract && !type.IsGenericTypeDefinition && typeof(Zaldaren.Design.Shapes.Simple.DrawingShape).IsAssignableFrom(type)
+            && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+        .OrderBy(type => type.Name, StringComparer.Ordinal)
+        .ToArray();
+
+    private static IReadOnlyList<Type>? shapeTypes;
+
+    public static Type[] GetShapeTypes() => ShapeTypes.ToArray();
 
     /// <summary>
     /// The slide (or layer, master, layout) a slide tool works on, or the failure that the model is told when its id names none.

@@ -52,22 +52,22 @@ internal sealed class ThemeColorsModel
         FileName = themeColors.Filename;
         // Each slot is read as a color string in its given order, and the names match the
         // IThemeColors members, apart from Control.
-        Dark1 = themeColors.Dark1.GetColorString();
-        Light1 = themeColors.Light1.GetColorString();
-        Dark2 = themeColors.Dark2.GetColorString();
-        Light2 = themeColors.Light2.GetColorString();
-        Accent1 = themeColors.Accent1.GetColorString();
-        Accent2 = themeColors.Accent2.GetColorString();
-        Accent3 = themeColors.Accent3.GetColorString();
-        Accent4 = themeColors.Accent4.GetColorString();
-        Accent5 = themeColors.Accent5.GetColorString();
-        Accent6 = themeColors.Accent6.GetColorString();
-        Hyperlink = themeColors.Hyperlink.GetColorString();
-        FollowedHyperlink = themeColors.FollowedHyperlink.GetColorString();
-        Control = themeColors.Control1.GetColorString();
-        Custom1 = themeColors.Custom1.GetColorString();
-        Custom2 = themeColors.Custom2.GetColorString();
-        Correct = themeColors.Correct.GetColorString();
-        Incorrect = themeColors.Incorrect.GetColorString();
+        Dark1 = themeColors.Dark1.GetColorString(ColorFormat.Hex);
+        Light1 = themeColors.Light1.GetColorString(ColorFormat.Hex);
+        Dark2 = themeColors.Dark2.GetColorString(ColorFormat.Hex);
+        Light2 = themeColors.Light2.GetColorString(ColorFormat.Hex);
+        Accent1 = themeColors.Accent1.GetColorString(ColorFormat.Hex);
+        Accent2 = themeColors.Accent2.GetColorString(ColorFormat.Hex);
+        Accent3 = themeColors.Accent3.GetColorString(ColorFormat.Hex);
+        Accent4 = themeColors.Accent4.GetColorString(ColorFormat.Hex);
+        Accent5 = themeColors.Accent5.GetColorString(ColorFormat.Hex);
+        Accent6 = themeColors.Accent6.GetColorString(ColorFormat.Hex);
+        Hyperlink = themeColors.Hyperlink.GetColorString(ColorFormat.Hex);
+        FollowedHyperlink = themeColors.FollowedHyperlink.GetColorString(ColorFormat.Hex);
+        Control = themeColors.Control1.GetColorString(ColorFormat.Hex);
+        Custom1 = themeColors.Custom1.GetColorString(ColorFormat.Hex);
+        Custom2 = themeColors.Custom2.GetColorString(ColorFormat.Hex);
+        Correct = themeColors.Correct.GetColorString(ColorFormat.Hex);
+        Incorrect = themeColors.Incorrect.GetColorString(ColorFormat.Hex);
     }
 }

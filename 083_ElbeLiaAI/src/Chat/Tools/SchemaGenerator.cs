@@ -10,7 +10,6 @@ using System.Text.Json.Schema;
 using System.Text.Json.Serialization;
 using Zaldaren.Attributes;
 using Zaldaren.Configuration;
-using Zaldaren.Extensions;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools.SchemaCustomizers;
 using ElbeLia.AI.Utils;

@@ -7,7 +7,7 @@ namespace ElbeLia.AI.Chat.Tools;
 /// A tool result that also carries the live streaming view model, so the chat can keep showing the
 /// tool's output as it arrives.
 /// </summary>
-internal class StreamingToolResult : ToolResult
+internal class StreamingToolResult : ToolResults.ToolResult
 {
     public IStreamingToolViewModel StreamingToolViewModel { get; }
 

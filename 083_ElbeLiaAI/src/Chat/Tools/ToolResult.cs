@@ -6,9 +6,15 @@ namespace ElbeLia.AI.Chat.Tools;
 /// </summary>
 class ToolResult(bool isSuccessful, object toolResponse) : IToolResult
 {
-    public bool IsSuccessful { get; } = isSuccessful;
+    public bool IsSuccessful { get; set; } = isSuccessful;
 
-    public object ToolResponse { get; } = toolResponse;
+    public object ToolResponse { get; set; } = toolResponse;
+
+    public string Message { get; set; }
+
+    public bool SendReturnValue { get; set; }
+
+    public bool AwaitsUserReply { get; set; }
 
     public static ToolResult Success(object toolResponse)
         => new(true, toolResponse);

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Drawing;
 using System.Net.Http;
 using Zaldaren.Wpf;

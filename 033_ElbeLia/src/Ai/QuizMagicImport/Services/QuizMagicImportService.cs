@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using ElbeLia.Ai.QuizMagicImport.Models;
 using Newtonsoft.Json;
 using System.Collections.Generic;

@@ -1,3 +1,6 @@
+using System.Windows;
+using System.Windows.Controls;
+
 namespace ElbeLia.AI.Audio.AudioV2.View;
 
 // ReSharper disable once RedundantExtendsListEntry

@@ -55,10 +55,10 @@ internal static class TriggerDisplayTextFormatter
         // layer or shape give null.
         return triggerCore switch
         {
-            Design.ISlide =>
+            Zaldaren.Design.ISlide =>
                 FormatSlideTriggerTitle(),
 
-            Design.ISubSlide subSlide when includeLayerName =>
+            Zaldaren.Design.ISubSlide subSlide when includeLayerName =>
                 FormatShortTitle(
                     panelName,
                     isConditionOnly,
@@ -68,10 +68,10 @@ internal static class TriggerDisplayTextFormatter
                     Properties.Resources.VariableUsageNamedLayerSlideTriggerShortTitle,
                     Properties.Resources.VariableUsageNamedLayerTriggerConditionShortTitle),
 
-            Design.ISubSlide =>
+            Zaldaren.Design.ISubSlide =>
                 FormatSlideTriggerTitle(),
 
-            Design.IShape shape =>
+            Zaldaren.Design.IShape shape =>
                 FormatShortTitle(
                     panelName,
                     isConditionOnly,
@@ -214,7 +214,7 @@ internal static class TriggerDisplayTextFormatter
 
     private static string GetElseLinePrefix()
     {
-        string format = Design.Properties.Resources.LegacyPanelElseTriggerFormatString;
+        string format = Zaldaren.Design.Properties.Resources.LegacyPanelElseTriggerFormatString;
         int placeholderIndex = format.IndexOf("{0}", StringComparison.Ordinal);
 
         // With no placeholder, the whole format string is the prefix.
@@ -233,7 +233,7 @@ internal static class TriggerDisplayTextFormatter
             return text;
         }
 
-        string ifKeyword = Design.Properties.Resources.TriggerIf;
+        string ifKeyword = Zaldaren.Design.Properties.Resources.TriggerIf;
 
         if (string.IsNullOrEmpty(ifKeyword))
         {
@@ -285,6 +285,6 @@ internal static class TriggerDisplayTextFormatter
 
     private static string ReplaceOrdinal(string text, string oldValue, string newValue)
     {
-        return text.Replace(oldValue, newValue, StringComparison.Ordinal);
+        return text.Replace(oldValue, newValue);
     }
 }

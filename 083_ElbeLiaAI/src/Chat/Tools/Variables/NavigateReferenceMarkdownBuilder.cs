@@ -42,21 +42,18 @@ internal static class NavigateReferenceMarkdownBuilder
         if (description.NavigationKind == VariableUsageNavigationTargetKind.Trigger &&
             description.NavigationContextId != Guid.Empty)
         {
-            return string.Create(
-                CultureInfo.InvariantCulture,
+            return FormattableString.Invariant(
                 $"<link command=\"navigate\" id=\"{description.NavigationTargetId:D}\" context=\"{description.NavigationContextId:D}\">{safeTitle}</link>");
         }
 
-        return string.Create(
-            CultureInfo.InvariantCulture,
+        return FormattableString.Invariant(
             $"<link command=\"navigate\" id=\"{description.NavigationTargetId:D}\">{safeTitle}</link>");
     }
 
     public static string BuildShapeLinkMarkdown(string label, Guid shapeGuid)
     {
         var safeLabel = VariableMarkdownSanitizer.SanitizeForMarkdownInline(label);
-        return string.Create(
-            CultureInfo.InvariantCulture,
+        return FormattableString.Invariant(
             $"<link command=\"navigate\" id=\"{shapeGuid:D}\">{safeLabel}</link>");
     }
 }

@@ -58,4 +58,9 @@ internal interface IChatControlViewModel
     void WipeMemory();
 
     void FocusTextBox(bool selectAll);
+
+    /// <summary>
+    /// Whether the panel takes a new prompt now (a link's prompt or reply is sent only then).
+    /// </summary>
+    bool CanAcceptPrompt { get; }
 }

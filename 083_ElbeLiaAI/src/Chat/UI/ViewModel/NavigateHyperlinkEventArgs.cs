@@ -13,7 +13,6 @@ using ElbeLia.Shared;
 using Zaldaren.ThreeSixty.Model.AI;
 using ICSharpCode.AvalonEdit.Rendering;
 using Serilog;
-using Clipboard = Zaldaren.Windows.Forms.Clipboard;
 
 namespace ElbeLia.AI.Chat.UI.ViewModel
 {

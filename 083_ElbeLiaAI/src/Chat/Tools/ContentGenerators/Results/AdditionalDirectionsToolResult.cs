@@ -3,6 +3,8 @@ using ElbeLia.AI.Chat.Tools.ToolResults;
 
 namespace ElbeLia.AI.Chat.Tools.ContentGenerators.Results;
 
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
+
 /// <summary>
 /// Result that carries only which kind of content is being generated.
 /// </summary>

@@ -3,6 +3,8 @@ using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.GenerateQuestion;
 
 namespace ElbeLia.AI.Chat.Tools.ContentGenerators.Results;
 
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
+
 internal sealed class ModifyQuestionToolResult : ToolResult
 {
     /// <summary>
