@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Concurrent;
 
 using Zaldaren.Analytics;
@@ -14,11 +15,9 @@ using Zaldaren.Model;
 using Zaldaren.Net.Http;
 using ElbeLia.AI.Analytics;
 using ElbeLia.Ai.Unwatermark;
-using ElbeLia.AssetLibrary.Browsing;
 using ElbeLia.Commands;
 using static ElbeLia.Story;
 using Zaldaren.ThreeSixty.Model.AssetUnwatermark;
-using Zaldaren.ThreeSixty.Model.ModelAi;
 using Zaldaren.Timeline;
 using Zaldaren.Translation;
 using Zaldaren.Utility;
