@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.Text;
 using Zaldaren.Translation;
 
@@ -11,6 +12,11 @@ namespace Zaldaren.Globalization
         IXliffTranslationUnit // Xliff export support
     {
         string SourceDocument { get; }
+
+        /// <summary>
+        /// The Guid of the unit's translation node, which the Word export writes as the unit's id.
+        /// </summary>
+        Guid TranslationNodeGuid { get; }
 
         TranslationUnitFormat TranslationUnitFormat { get; }
 

@@ -29,6 +29,7 @@ using Microsoft.Extensions.Logging;
 using Microsoft.VisualStudio.Threading;
 
 using HttpUtility = Zaldaren.Web.HttpUtility;
+using MainForm = Zaldaren.Design.UI.MainForm;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,6 +7,7 @@ using System.Linq;
 using Zaldaren.Model.Text;
 using Zaldaren.Text;
 
+using TextDirection = DocumentFormat.OpenXml.Wordprocessing.TextDirection;
 namespace Zaldaren.Globalization.Internal.Word;
 
 internal sealed class BlockToTableCellConverter

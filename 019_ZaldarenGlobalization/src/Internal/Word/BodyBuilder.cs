@@ -28,6 +28,8 @@ using Drawing = DocumentFormat.OpenXml.Wordprocessing.Drawing;
 using ParagraphProperties = DocumentFormat.OpenXml.Wordprocessing.ParagraphProperties;
 using Paragraph = DocumentFormat.OpenXml.Wordprocessing.Paragraph;
 using Hyperlink = DocumentFormat.OpenXml.Wordprocessing.Hyperlink;
+using Numbering = DocumentFormat.OpenXml.Wordprocessing.Numbering;
+using NumberingFormat = DocumentFormat.OpenXml.Wordprocessing.NumberingFormat;
 using Text = DocumentFormat.OpenXml.Wordprocessing.Text;
 using Picture = DocumentFormat.OpenXml.Drawing.Pictures.Picture;
 
@@ -413,7 +415,7 @@ internal sealed class BodyBuilder : IProjectNodeVisitor<ITranslationNode>
                 ),
             };
 
-            if (listStyle.ListType == ListType.Bulleted)
+            if (listStyle.ListType == ListType.Bullet)
             {
                 lvlToAdd.NumberingFormat = new NumberingFormat { Val = NumberFormatValues.Bullet };
                 lvlToAdd.LevelText = new LevelText { Val = (listStyle.BulletChar?.ToString() ?? '\x2022'.ToString()) };
@@ -433,12 +435,12 @@ internal sealed class BodyBuilder : IProjectNodeVisitor<ITranslationNode>
                 lvlToAdd.NumberingFormat = new NumberingFormat { Val = listStyle.ListType switch
                 {
                     ListType.None => NumberFormatValues.None,
-                    ListType.Bulleted => NumberFormatValues.Bullet,
-                    ListType.Digit => NumberFormatValues.Decimal,
-                    ListType.LowercaseLetter => NumberFormatValues.LowerLetter,
-                    ListType.UppercaseLetter => NumberFormatValues.UpperLetter,
-                    ListType.LowercaseRoman => NumberFormatValues.LowerRoman,
-                    ListType.UppercaseRoman => NumberFormatValues.UpperRoman,
+                    ListType.Bullet => NumberFormatValues.Bullet,
+                    ListType.ListNumberedAsArabic => NumberFormatValues.Decimal,
+                    ListType.ListNumberAsLCLetter => NumberFormatValues.LowerLetter,
+                    ListType.ListNumberAsUCLetter => NumberFormatValues.UpperLetter,
+                    ListType.ListNumberAsLCRoman => NumberFormatValues.LowerRoman,
+                    ListType.ListNumberAsUCRoman => NumberFormatValues.UpperRoman,
                     _ => NumberFormatValues.Custom
                 } };
 
@@ -446,7 +448,7 @@ internal sealed class BodyBuilder : IProjectNodeVisitor<ITranslationNode>
                 {
                     Val = listStyle.ListTypeFormat switch
                     {
-                        ListTypeFormat.Parenthesis => $"%{level + 1})",
+                        ListTypeFormat.Parentheses => $"%{level + 1})",
                         ListTypeFormat.Period => $"%{level + 1}.",
                         _ => $"%{level + 1}"
                     }
@@ -549,7 +551,7 @@ internal sealed class BodyBuilder : IProjectNodeVisitor<ITranslationNode>
             {
                 Val = style.Elevation switch
                 {
-                    Elevation.Inline => VerticalPositionValues.Baseline,
+                    Elevation.Normal => VerticalPositionValues.Baseline,
                     Elevation.Superscript => VerticalPositionValues.Superscript,
                     Elevation.Subscript => VerticalPositionValues.Subscript,
                     _ => throw new ArgumentOutOfRangeException()

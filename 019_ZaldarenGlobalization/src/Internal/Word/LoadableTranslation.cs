@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Zaldaren.Enums;
 using DocumentFormat.OpenXml.Wordprocessing;
+using TextDirection = DocumentFormat.OpenXml.Wordprocessing.TextDirection;
 
 namespace Zaldaren.Globalization.Internal.Word;
 
@@ -29,16 +30,16 @@ internal sealed class LoadableTranslation
                     switch (textDirection.Val.Value)
                     {
                         case TextDirectionValues.LefToRightTopToBottom:
-                            flowDirection = FlowDirection.LeftToRight;
+                            flowDirection = Enums.FlowDirection.LeftToRight;
                             break;
                         case TextDirectionValues.TopToBottomRightToLeft:
-                            flowDirection = FlowDirection.LeftToRight;
+                            flowDirection = Enums.FlowDirection.LeftToRight;
                             break;
                         case TextDirectionValues.BottomToTopLeftToRight:
-                            flowDirection = FlowDirection.RightToLeft;
+                            flowDirection = Enums.FlowDirection.RightToLeft;
                             break;
                         case TextDirectionValues.LefttoRightTopToBottomRotated:
-                            flowDirection = FlowDirection.RightToLeft;
+                            flowDirection = Enums.FlowDirection.RightToLeft;
                             break;
                         case TextDirectionValues.TopToBottomRightToLeftRotated:
                             break;

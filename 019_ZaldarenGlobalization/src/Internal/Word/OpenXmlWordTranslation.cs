@@ -18,6 +18,7 @@ namespace Zaldaren.Globalization.Internal.Word;
 
 using Ar=Zaldaren.Resources;
 using Resources=Zaldaren.Globalization.Properties.Resources;
+using Text=DocumentFormat.OpenXml.Wordprocessing.Text;
 
 internal static class OpenXmlWordTranslation
 {
@@ -483,7 +484,7 @@ internal static class OpenXmlWordTranslation
         return (loader.ErroredLoads,TranslationLoadResult.Ok);
     }
 
-    internal static string CreateId(Guid id,int bytes)
+    internal static string CreateId(this Guid id,int bytes)
     {
         // Keeps the first 'bytes' bytes of the GUID and drops the '=' padding. For example, 6
         // bytes become exactly 8 characters with no padding, and 8 bytes become 11 characters

@@ -5,6 +5,8 @@ using Zaldaren.Text;
 
 namespace Zaldaren.Globalization.Internal.Word
 {
+    using Resources = Zaldaren.Globalization.Properties.Resources;
+
     /// <summary>
     /// Exports translatable text to a Word document, but only after the options dialog is
     /// confirmed.

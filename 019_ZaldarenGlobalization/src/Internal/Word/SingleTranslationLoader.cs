@@ -7,9 +7,12 @@ using Zaldaren.ProjectVisitor;
 using Zaldaren.Text;
 using Zaldaren.Text.Xml;
 using Microsoft.Extensions.Logging;
+using BlockStyle = Zaldaren.Text.Xml.BlockStyle;
 
 namespace Zaldaren.Globalization.Internal.Word
 {
+    using Document = Zaldaren.Text.Xml.Document;
+
     /// <summary>
     /// Visits project nodes and writes translated text into each text unit. Each instance holds
     /// either a segment dictionary or a converter dictionary, whichever constructor was used.

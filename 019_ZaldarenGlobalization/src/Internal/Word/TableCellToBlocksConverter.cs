@@ -297,10 +297,10 @@ internal sealed class TableCellToBlocksConverter
             // Baseline and any unlisted position both mean no elevation.
             spanStyle.Elevation = runProperties.VerticalTextAlignment.Val.Value switch
             {
-                VerticalPositionValues.Baseline => Elevation.None,
+                VerticalPositionValues.Baseline => Elevation.Normal,
                 VerticalPositionValues.Superscript => Elevation.Superscript,
                 VerticalPositionValues.Subscript => Elevation.Subscript,
-                _ => Elevation.None
+                _ => Elevation.Normal
             };
         }
 

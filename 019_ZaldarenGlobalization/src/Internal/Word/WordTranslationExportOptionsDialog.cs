@@ -40,8 +40,6 @@ internal class WordTranslationExportOptionsDialog : TranslationExportOptionsDial
         // that longer translated labels fit.
         Width = code switch
         {
-            ZaldarenCultureCode.vi_vn => 435,
-            ZaldarenCultureCode.th_th => 465,
             _ => 425
         };
 
