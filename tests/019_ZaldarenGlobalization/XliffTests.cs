@@ -130,6 +130,7 @@ namespace Zaldaren.Tests.Globalization
             public string Id { get; set; }
             public string SourceText { get; set; } = "";
             public string SourceDocument { get; set; }
+            public Guid TranslationNodeGuid { get; } = Guid.NewGuid();
             public TranslationUnitFormat TranslationUnitFormat { get; set; }
             public string TargetText { get; set; }
             public string TargetDocument { get; set; }
