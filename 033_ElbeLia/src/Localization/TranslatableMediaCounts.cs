@@ -1,3 +1,5 @@
+using System.Linq;
+using Zaldaren.Design;
 namespace ElbeLia.Localization;
 
 using Design;

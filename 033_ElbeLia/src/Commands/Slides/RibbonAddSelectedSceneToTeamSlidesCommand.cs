@@ -1,10 +1,11 @@
+using ElbeLia.TeamSlides;
 namespace ElbeLia.Commands.Slides;
 
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
-using Configuration;
+using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
 using Properties;
@@ -23,7 +24,7 @@ sealed class RibbonAddSelectedSceneToTeamSlidesCommand : RibbonAddPartialProject
             }
 
             // Slide sorter acts on the selected scene; other views act on the current one.
-            return View == ViewContext.SlideSorter ? Resources.AddSelectedScene : Resources.AddThisScene;
+            return View == Zaldaren.Design.UI.ViewType.Project ? Resources.AddSelectedScene : Resources.AddThisScene;
         }
     }
 
@@ -36,7 +37,7 @@ sealed class RibbonAddSelectedSceneToTeamSlidesCommand : RibbonAddPartialProject
                 return Resources.AddThisQuestionBankTooltip;
             }
 
-            return View == ViewContext.SlideSorter ? Resources.AddSelectedSceneTooltip : Resources.AddThisSceneTooltip;
+            return View == Zaldaren.Design.UI.ViewType.Project ? Resources.AddSelectedSceneTooltip : Resources.AddThisSceneTooltip;
         }
     }
 
