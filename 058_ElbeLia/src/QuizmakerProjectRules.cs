@@ -14,7 +14,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using IPlayerQuizManager = ElbeLia.Quizmaker.IQuizManager;
+using IPlayerQuizManager = ElbeLia.IQuizManager;
 
 namespace ElbeLia
 {

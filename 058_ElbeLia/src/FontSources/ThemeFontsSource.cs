@@ -2,6 +2,7 @@ using Diagnostics = Zaldaren.Diagnostics;
 using Zaldaren.Design;
 using Zaldaren.Drawing.Theme;
 using Zaldaren.Undo;
+using System.Linq;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;

@@ -493,7 +493,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
     /// recursion with null when a quiz is reached a second time, so A → B → A ends instead of
     /// looping.
     /// </summary>
-    private ISlide GetFirstSlideInQuiz(ISet<Guid> visitedQuizIds)
+    private ISlide GetFirstSlideInQuiz(System.Collections.Generic.ISet<Guid> visitedQuizIds)
     {
         if (!visitedQuizIds.Add(Guid))
             return null;

@@ -32,7 +32,7 @@ using ElbeLia.Properties;
 using static Zaldaren.StringExtensions;
 using System.Xml.Linq;
 using FolderBrowserDialog = System.Windows.Forms.FolderBrowserDialog;
-using StringExtensions = Zaldaren.StringExtensions.StringExtensions;
+using StringExtensions = Zaldaren.StringExtensions;
 
 #endregion
 
