@@ -11,17 +11,17 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Data;
-using Zaldaren.Design.MediaBrowser;
+using static Zaldaren.Design.MediaBrowser;
 using Zaldaren.Diagnostics;
 using Zaldaren.IO;
 using Zaldaren.Localization;
-using ElbeLia.MessageBox;
 using ElbeLia.Properties;
 using ElbeLia.Subscription;
 using Zaldaren.Wpf;
 using Microsoft.Extensions.Logging;
 using StreamJsonRpc.Protocol;
 using System;
+using Zaldaren;
 
 namespace ElbeLia.TeamMedia;
 

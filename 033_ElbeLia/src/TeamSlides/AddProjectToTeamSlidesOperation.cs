@@ -14,6 +14,7 @@ using Zaldaren.Windows.Forms;
 using Microsoft.Extensions.Logging;
 
 using DialogResult = System.Windows.Forms.DialogResult;
+using Zaldaren;
 
 namespace ElbeLia.TeamSlides
 {
@@ -126,11 +127,11 @@ namespace ElbeLia.TeamSlides
 
             switch (connectionStatus)
             {
-                case ConnectionStatus.Failure:
+                case ConnectionStatus.ConnectionError:
                     ShowError(Resources.WeCouldNotConnect, InProductContentId.Missing_Link);
                     Loggers.TeamSlides.LogExit(nameof(AddProjectToTeamSlidesOperation), nameof(ExecuteAsync));
                     return;
-                case ConnectionStatus.Offline:
+                case ConnectionStatus.Unavailable:
                     ShowError(Resources.LandaraIsTemporarilyUnavailable, InProductContentId.Offline_Mode);
                     Loggers.TeamSlides.LogExit(nameof(AddProjectToTeamSlidesOperation), nameof(ExecuteAsync));
                     return;

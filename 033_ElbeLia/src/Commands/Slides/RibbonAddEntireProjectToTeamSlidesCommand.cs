@@ -1,10 +1,11 @@
+using ElbeLia.TeamSlides;
 namespace ElbeLia.Commands.Slides;
 
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
-using Configuration;
+using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
 using Properties;
@@ -42,6 +43,6 @@ sealed class RibbonAddEntireProjectToTeamSlidesCommand : TeamSlidesCommand
         base.OnUpdate();
         // Enabled only when some scene holds at least one slide outside the question bank; scenes
         // with null Slides count as empty.
-        Enabled = Enabled && Project != null && Project.GetAllScenes().SelectMany(scene => scene.Slides?.Where(slide => !slide.IsQuestionBankSlide) ?? Enumerable.Empty<Design.ISlide>()).Any();
+        Enabled = Enabled && Project != null && Project.GetAllScenes().SelectMany(scene => scene.Slides?.Where(slide => !slide.IsQuestionBankSlide) ?? Enumerable.Empty<Zaldaren.Design.ISlide>()).Any();
     }
 }

@@ -1,42 +1,25 @@
 using Zaldaren.Collections.Generic;
 using Zaldaren.Design;
-using Zaldaren.Design.Dragging;
 using Zaldaren.Design.Animations;
-using Zaldaren.Design.ApplicationData;
-using Zaldaren.Design.IO;
 using Zaldaren.Design.Publish;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
-using Zaldaren.Design.Shapes.FlashVideoController;
-using Zaldaren.Design.SVG;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Design.WindowsLive;
-using Zaldaren.Design.WindowsLive.Graphics;
 using Zaldaren.Design.WordTimings;
 using Zaldaren.Drawing.Imaging;
-using Zaldaren.Drawing.Imaging.Operations;
 using Zaldaren.Enums;
 using Zaldaren.Model.Text;
 
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Controls;
-using ElbeLia.Shapes.Designer.Controls;
 using ElbeLia.Shapes.Interactions;
 using ElbeLia.Timeline;
 using Zaldaren.QuizmakerImport.Model;
-using Zaldaren.Model.Folders;
-using Zaldaren.Model.Layers;
 using Zaldaren.Timeline.Model;
-using Zaldaren.Timeline.SourceControl.Controls;
 using Zaldaren.Model.Text.TextStyles;
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Shapes.IO;
 using Zaldaren.Properties;
-using Zaldaren.Model.Text.TextStyles.ComplexText;
-using Zaldaren.Design.Shapes.IO.Import;
-using Zaldaren.Design.Shapes.IO.Import.Characters;
 using Zaldaren.Design.Shapes.Simple;
-using Zaldaren.Design.Shapes.Simple.ComplexShapes;
 using Zaldaren.Design.Shapes.Simple.Equation;
 using Zaldaren.Design.Shapes.Simple.StarsAndBanners;
 using Zaldaren.Design.Shapes.Simple.Callouts;
@@ -46,33 +29,11 @@ using Zaldaren.Design.Shapes.Simple.Rectangles;
 using Zaldaren.Design.Shapes.Simple.Basic;
 using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Design.Shapes.Simple.Lines;
-using ElbeLia.Shapes.Simple.Basic.ScrollBars;
-using Zaldaren.TranslationAsset;
-using Zaldaren.Design.Triggers.Actions;
-using Zaldaren.Design.Triggers.Rules;
-using Zaldaren.Design.Triggers.Wpf.View;
-using Zaldaren.Design.Shapes.IO.Import.Triggers;
-using Zaldaren.Design.Shapes.IO.Import.Scoring;
 using Zaldaren.ThreeSixty.Design;
-using Zaldaren.Design.Shapes.Aspects.Warnings;
-using Zaldaren.Design.Animations.Fade;
-using Zaldaren.Design.Animations.Float;
-using Zaldaren.Design.Analytics.Analytics;
-using Zaldaren.Design.Analytics.Analytics.AnalyticsTrackingOn;
-using ElbeLia.Analytics.Analytics.Factory;
-using ElbeLia.Analytics.Analytics.QuestionDesign;
-using Zaldaren.Design.WordTimings.Extractors.Analytics;
-using Zaldaren.Design.WordTimings.Extractors.Analytics.WordTimingsService;
-using Zaldaren.Design.Shapes.Simple.Complex;
-using Zaldaren.Design.Shapes.Simple.Complex.StarsAndBanners;
-using Zaldaren.Design.Shapes.Simple.Complex.Arrows;
-using Zaldaren.Design.Shapes.Simple.Complex.Rectangles;
-using Zaldaren.Design.Shapes.Simple.Complex.Basic;
-using Zaldaren.Design.Shapes.Simple.Complex.Callouts;
-using Zaldaren.Design.Shapes.Simple.Complex.Equation;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using SlideBase = Zaldaren.QuizmakerImport.Model.SlideBase;
 
 namespace ElbeLia.Import.Quizmaker
 {
@@ -2898,7 +2859,7 @@ namespace ElbeLia.Import.Quizmaker
         {
         }
 
-        private static void ApplyAnimations(Zaldaren.QuizmakerImport.Model.Animations qmAnimations, Design.Animations.IShapeAnimations animations)
+        private static void ApplyAnimations(Zaldaren.QuizmakerImport.Model.Animations qmAnimations, Zaldaren.Design.Animations.IShapeAnimations animations)
         {
             // None, Custom and Typewriter entrances all give no animation. Codes 2 to 6 map to
             // fade, float, fly, zoom and wipe, and codes outside 0 to 7 leave the current entrance
