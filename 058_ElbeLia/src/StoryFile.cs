@@ -173,6 +173,7 @@ namespace ElbeLia
 
         public override void NotifyShapeTimeChanged(IReadOnlyList<IShape> shapes)
         {
+            OnShapeTimeChanged(new ShapeEventArgs(shapes));
         }
 
         public override bool SaveAutoRecoveryInformation(string filePath) => false;

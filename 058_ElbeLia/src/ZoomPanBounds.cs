@@ -147,7 +147,7 @@ public sealed class ZoomPanBounds : IZoomPanBounds, IResizeable, IXElementCreato
     {
         // This captures the same fields that GetObjectData writes, so Restore reads them back
         // through SetObjectData.
-        return History.HistoryState.FromISerializable(this, true, false);
+        return HistoryState.FromISerializable(this, true, false);
     }
 
     public void Restore(IHistoryState state)

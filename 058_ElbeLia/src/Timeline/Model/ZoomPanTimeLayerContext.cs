@@ -36,7 +36,7 @@ public sealed class ZoomPanTimeLayerContext : ShapeTimeLayerContext, IZoomPanTim
         }
     }
 
-    private ZoomPanZoomSpeed zoomSpeed = ZoomPanZoomSpeed.Normal;
+    private ZoomPanZoomSpeed zoomSpeed = ZoomPanZoomSpeed.Medium;
 
     public ZoomPanTimeLayerContext(ITimeLayerContextCollection contexts, IStorylineZoomPanSlideBase slide) : base(contexts)
     {
@@ -175,7 +175,7 @@ public sealed class ZoomPanTimeLayerContext : ShapeTimeLayerContext, IZoomPanTim
             {
                 ZoomPanZoomSpeed.VerySlow => 1500,
                 ZoomPanZoomSpeed.Slow => 1000,
-                ZoomPanZoomSpeed.Normal => 750,
+                ZoomPanZoomSpeed.Medium => 750,
                 ZoomPanZoomSpeed.Fast => 500,
                 ZoomPanZoomSpeed.VeryFast => 250,
                 ZoomPanZoomSpeed.Instantaneous => 0,
