@@ -16,6 +16,7 @@ using Zaldaren.Runtime.Serialization;
 using Zaldaren.Translation;
 using ElbeLia.Capture.Interfaces;
 using ElbeLia.Capture.Recording;
+using ElbeLia.SlideNumbers;
 using IQuizManager = ElbeLia.IQuizManager;
 using ILanguage = Zaldaren.Translation.ILanguage;
 using IRecordings = Zaldaren.Capture.Recording.IRecordings;
@@ -39,6 +40,7 @@ namespace ElbeLia
         private IScenes readScenes;
         [NonSerialized]
         private RecordingEditor recordingEditor;
+        private SlideNumberProvider slideNumberProvider;
 
         public Story(StoryFile storyFile, Guid? projectGuid = null) : base(storyFile, projectGuid)
         {
@@ -68,6 +70,9 @@ namespace ElbeLia
 
         /// <summary>The one editor through which the story's recordings are read (made on first use).</summary>
         public RecordingEditor RecordingEditor => recordingEditor ??= new RecordingEditor();
+
+        /// <summary>The numbers of the story's slides and scenes (made on first use).</summary>
+        public SlideNumberProvider SlideNumberProvider => slideNumberProvider ??= new SlideNumberProvider(this);
 
         /// <summary>The mouse cursors that the story's recordings show.</summary>
         public CursorContext CursorContext => cursorContext;

@@ -512,7 +512,7 @@ public static class SlideNumberVariables
             me(MenuSlideNumberVariableName, MenuSlideNumberVariableGuid, MenuSlideNumberVariablePropertyPath, VariableDataType.Number, "0");
             // Title variables are text and start empty, while every other variable is numeric and
             // starts at zero.
-            me(MenuSlideTitleVariableName, MenuSlideTitleVariableGuid, MenuSlideTitleVariablePropertyPath, VariableDataType.Text, string.Empty);
+            me(MenuSlideTitleVariableName, MenuSlideTitleVariableGuid, MenuSlideTitleVariablePropertyPath, VariableDataType.String, string.Empty);
             me(MenuSlideReferenceVariableName, MenuSlideReferenceVariableGuid, MenuSlideReferenceVariablePropertyPath, VariableDataType.Number, "0");
             me(MenuSlidesViewedVariableName, MenuSlidesViewedVariableGuid, MenuSlidesViewedVariablePropertyPath, VariableDataType.Number, "0");
             me(MenuTotalSlidesVariableName, MenuTotalSlidesVariableGuid, MenuTotalSlidesVariablePropertyPath, VariableDataType.Number, "0");
@@ -526,7 +526,7 @@ public static class SlideNumberVariables
             me(MenuTotalSectionsVariableName, MenuTotalSectionsVariableGuid, MenuTotalSectionsVariablePropertyPath, VariableDataType.Number, "0");
             me(ProjectSlideNumberVariableName, ProjectSlideNumberVariableGuid, ProjectSlideNumberVariablePropertyPath, VariableDataType.Number, "0");
             me(ProjectSceneNumberVariableName, ProjectSceneNumberVariableGuid, ProjectSceneNumberVariablePropertyPath, VariableDataType.Number, "0");
-            me(ProjectSlideTitleVariableName, ProjectSlideTitleVariableGuid, ProjectSlideTitleVariablePropertyPath, VariableDataType.Text, string.Empty);
+            me(ProjectSlideTitleVariableName, ProjectSlideTitleVariableGuid, ProjectSlideTitleVariablePropertyPath, VariableDataType.String, string.Empty);
             me(ProjectSlideReferenceVariableName, ProjectSlideReferenceVariableGuid, ProjectSlideReferenceVariablePropertyPath, VariableDataType.Number, "0");
             me(ProjectSlidesViewedVariableName, ProjectSlidesViewedVariableGuid, ProjectSlidesViewedVariablePropertyPath, VariableDataType.Number, "0");
             me(ProjectScenesViewedVariableName, ProjectScenesViewedVariableGuid, ProjectScenesViewedVariablePropertyPath, VariableDataType.Number, "0");
