@@ -20,7 +20,7 @@ public sealed class QuestionDefaults :
     /// and feedback shown for graded questions but not survey questions.
     /// </summary>
     int pointsAwarded = 10;
-    InteractionAttempts attempts = InteractionAttempts.UnlimitedAttempts;
+    InteractionAttempts attempts = InteractionAttempts.Unlimited;
     bool shuffle = true;
     bool allowSkip = false;
     bool showFeedbackGraded = true;
