@@ -20,7 +20,7 @@ namespace ElbeLia.Quiz
             {
                 case QuizResultsMode.Questions:
                     return Resources.Questions;
-                case QuizResultsMode.InsertSlideGroupsResultSlides:
+                case QuizResultsMode.ResultsSlides:
                     return Resources.InsertSlideGroupsResultSlides;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(mode), mode, null);
