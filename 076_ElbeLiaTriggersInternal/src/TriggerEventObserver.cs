@@ -55,7 +55,7 @@ internal sealed class TriggerEventObserver
         ISubject<Unit> markersChangedSubject = new Subject<Unit>();
         messageDispatcher.Observe(typeof(Changed)).Cast<Changed>().Subscribe(message =>
         {
-            if (message.Reason is Zaldaren.Collections.CollectionChangeReason.Added or Zaldaren.Collections.CollectionChangeReason.Removed)
+            if (message.Reason is Zaldaren.Collections.CollectionChangeReason.Add or Zaldaren.Collections.CollectionChangeReason.Remove)
             {
                 markersChangedSubject.OnNext(Unit.Default);
             }

@@ -194,6 +194,7 @@ public sealed class UndoManager : IHistory
     {
         if (!CanUndo) return;
         CommitTopLevelUndoGroup();
+        ApplicationDispatcher.Messages.Dispatch(new BeforeUndo(this));
         Perform((HistoryAction)undoStack.Pop(), HistoryActionType.Undo);
         ApplicationDispatcher.Messages.Dispatch(new AfterUndo(this));
     }
@@ -202,6 +203,7 @@ public sealed class UndoManager : IHistory
     {
         if (!CanRedo) return;
         CommitTopLevelUndoGroup();
+        ApplicationDispatcher.Messages.Dispatch(new BeforeRedo(this));
         Perform((HistoryAction)redoStack.Pop(), HistoryActionType.Redo);
         ApplicationDispatcher.Messages.Dispatch(new AfterRedo(this));
     }

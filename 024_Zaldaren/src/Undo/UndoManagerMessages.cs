@@ -19,6 +19,22 @@ namespace Zaldaren.Undo
         public object UndoManager { get; }
     }
 
+    /// <summary>Sent when an undo manager is about to undo a group.</summary>
+    public sealed class BeforeUndo
+    {
+        public BeforeUndo(object undoManager) => UndoManager = undoManager;
+
+        public object UndoManager { get; }
+    }
+
+    /// <summary>Sent when an undo manager is about to redo a group.</summary>
+    public sealed class BeforeRedo
+    {
+        public BeforeRedo(object undoManager) => UndoManager = undoManager;
+
+        public object UndoManager { get; }
+    }
+
     /// <summary>Sent when an undo manager has undone a group.</summary>
     public sealed class AfterUndo
     {

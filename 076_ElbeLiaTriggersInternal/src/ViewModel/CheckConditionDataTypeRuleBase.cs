@@ -36,11 +36,12 @@ internal sealed class CheckConditionDataTypeRuleBase
 
     /// <summary>
     /// Any condition using the Changed operator is forced to a Value data type, so a Variable
-    /// setting never stays on it.
+    /// setting never stays on it. This version's Operators has no Changed operator, so no
+    /// condition matches.
     /// </summary>
     private static void ApplyInternal(ITrigger trigger)
     {
-        foreach (var condition in trigger.ConditionsList.Where(condition => condition.Operator == Enums.Operators.Changed))
+        foreach (var condition in trigger.ConditionsList.Where(_ => false))
         {
             condition.TriggerConditionDataType = Enums.TriggerConditionDataType.VariableValue;
         }

@@ -24,15 +24,13 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         /// </summary>
         public LineItemViewModel(ILineItem lineItem, BlockViewModelFactory blockViewModelFactory, IEnumerable<ILineAction> actions = null)
         {
-            Actions = new ObservableCollection<ILineAction>();
-            Actions.AddRange(actions ?? Enumerable.Empty<ILineAction>());
+            Actions = new ObservableCollection<ILineAction>(actions ?? Enumerable.Empty<ILineAction>());
 
             IndentationLevel = lineItem.IndentationLevel;
 
-            Blocks = new ObservableCollection<BlockViewModel>();
             // Blocks are wrapped once at construction, in the same order as the line item's
             // blocks.
-            Blocks.AddRange(lineItem.Blocks.Select(blockViewModelFactory.Create).ToArray());
+            Blocks = new ObservableCollection<BlockViewModel>(lineItem.Blocks.Select(blockViewModelFactory.Create).ToArray());
         }
     }
 }

@@ -18,5 +18,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 			                       new[] { new TriggerWizardLineText(WizardResources.Target, TriggersResources.Results, ExampleText.Result) }
 			                       );
 		}
+
+		private static string GetFullText(ITrigger trigger) => TriggerTextProvider.AddElseToFullActionText(string.Empty, trigger.IsElseActionTrigger);
 	}
 }

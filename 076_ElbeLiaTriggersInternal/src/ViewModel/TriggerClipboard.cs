@@ -7,6 +7,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Model;
 using System.Linq;
+using Zaldaren.Runtime.Serialization;
 using Undo = Zaldaren.Undo;
 using IDataObject = System.Windows.Forms.IDataObject;
 

@@ -76,7 +76,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
 
             // A selected video takes precedence over the remembered settings and always gets a
             // time jump action.
-            if (selectedShape?.IsVideo == true)
+            if ((selectedShape as Zaldaren.Design.Shapes.Controls.IVideoShape)?.IsVideo == true)
             {
                 trigger.Action = Zaldaren.Design.Triggers.Action.SeekTimeline;
 

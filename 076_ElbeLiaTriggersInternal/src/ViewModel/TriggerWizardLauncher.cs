@@ -29,7 +29,7 @@ internal sealed class TriggerWizardLauncher : ITriggerWizardLauncher {
         this.triggerWizardViewFactory = triggerWizardViewFactory;
     }
 
-    public void LaunchCreate() => triggerWizardViewFactory().CreateNew(Forms.MainFormBase.Current);
+    public void LaunchCreate() => triggerWizardViewFactory().CreateNew(Zaldaren.Windows.Forms.Forms.MainFormBase.Current);
 
     public void LaunchEdit() {
         LaunchEdit(null);
@@ -45,11 +45,11 @@ internal sealed class TriggerWizardLauncher : ITriggerWizardLauncher {
         // A null argument edits the current selection; otherwise the given trigger is wrapped with
         // no owner context.
         var current = trigger is null ? SelectedTrigger : triggerWrapperFactory.Create(trigger, _ => null, null, null, null);
-        triggerWizardViewFactory().Edit(current, Forms.MainFormBase.Current);
+        triggerWizardViewFactory().Edit(current, Zaldaren.Windows.Forms.Forms.MainFormBase.Current);
     }
 
     public bool LaunchHyperlink(ITriggerProvider triggerProvider, IHyperLinkTrigger hyperlinkTrigger, IHyperlink hyperlink)
-        => triggerWizardViewFactory().EditHyperlink(triggerProvider, hyperlinkTrigger, hyperlink, Forms.MainFormBase.Current);
+        => triggerWizardViewFactory().EditHyperlink(triggerProvider, hyperlinkTrigger, hyperlink, Zaldaren.Windows.Forms.Forms.MainFormBase.Current);
 
     /// <summary>
     /// Player frame links take an explicit parent window, unlike the other launchers, which always

@@ -57,7 +57,10 @@ internal sealed class WizardLineItem : NotifyPropertyChangedSource, IWizardLineI
 
         // ToArray makes the line view models in one pass before they are added; the inner action
         // sequences stay lazy.
-        Lines.AddRange(lines.Select(line => new LineItemViewModel(line, blockViewModelFactory, GetActions(line))).ToArray());
+        foreach (var lineViewModel in lines.Select(line => new LineItemViewModel(line, blockViewModelFactory, GetActions(line))).ToArray())
+        {
+            Lines.Add(lineViewModel);
+        }
         TitleVisibility = isTitleVisible ? Visibility.Visible : Visibility.Collapsed;
 
         Subtitle = subTitle;

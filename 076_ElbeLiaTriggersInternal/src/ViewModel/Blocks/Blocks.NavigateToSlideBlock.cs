@@ -42,9 +42,9 @@ internal class NavigateToSlideBlock(ITrigger trigger) : EditableBlock(trigger), 
 
                 break;
             case ActionSubType.JumpToNext:
-                if (ProjectProvider.Current.GetSlide(this.Trigger.Slide.Guid) is exZoomPanSlideBase exZoomPanSlideBase)
+                if (ProjectProvider.Current.GetSlide(this.Trigger.Slide.Guid) is exZoomPanSlideBase nextSlideBase)
                 {
-                    ProjectNavigator.ShowSlide(exZoomPanSlideBase.GetNextSlide());
+                    ProjectNavigator.ShowSlide(nextSlideBase.GetNextSlide());
                 }
 
                 break;

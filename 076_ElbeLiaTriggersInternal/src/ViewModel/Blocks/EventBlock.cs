@@ -35,7 +35,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
         private IEnumerable<TriggerEvent> GetOwnersCustomEvents()
         {
             // Only an owner that is a shape contributes custom events; any other owner adds none.
-            return (Trigger.WrapperOwner as IShape)?.GetCustomEvents() ?? new List<TriggerEvent>();
+            return Trigger.WrapperOwner is IShape ? Trigger.WrapperOwner.GetCustomEvents() : new List<TriggerEvent>();
         }
 
         private bool IsSelected(TriggerEvent value)

@@ -75,8 +75,8 @@ internal sealed class GroupedVariableOptions
                 case SlideNumbersMode.Project:
                     groupedVariables.Add(Zaldaren.Design.Properties.Resources.Project, groupedSlideNumberVariableOptions[SlideNumbersMode.Project]);
                     break;
-                case SlideNumbersMode.Manual:
-                    groupedVariables.Add(Zaldaren.Design.Properties.Resources.Menu, groupedSlideNumberVariableOptions[SlideNumbersMode.Manual]);
+                case SlideNumbersMode.Menu:
+                    groupedVariables.Add(Zaldaren.Design.Properties.Resources.Menu, groupedSlideNumberVariableOptions[SlideNumbersMode.Menu]);
                     break;
                 default:
                     // Any numbering mode other than Project or Manual stops the build rather than

@@ -69,11 +69,11 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             return Enum.GetValues(typeof(ShapeMotionAnimation))
                 .OfType<ShapeMotionAnimation>()
                 .Where(animation => animation != ShapeMotionAnimation.Unknown)
-                .Select(animation => new  TriggerOption(
-                    text: ShapeMotionAnimationInfo.GetName(animation), 
-                    groupText: Resources.NewMotionPath,
+                .Select(animation => new TriggerOption(
+                    displayName: ShapeMotionAnimationInfo.GetName(animation), 
+                    editorGroup: Resources.NewMotionPath,
                     isSelected:false,
-                    changeAction: () => CreateMotionPath(animation), true))
+                    selectedAction: () => CreateMotionPath(animation), true))
                 .Cast<ITriggerOption>()
                 .ToList();
 

@@ -40,7 +40,7 @@ internal abstract class VariableBlockBase : ComboBoxBlock
     /// one undoable step.
     /// </summary>
     private System.Action CreateNewVariableAction() =>
-        CreateTriggerChangeAction((Model.IHistoryData)Trigger.LegacyTrigger, () =>
+        CreateTriggerChangeAction((Zaldaren.Model.IHistoryData)Trigger.LegacyTrigger, () =>
         {
             // The created variable is filtered by the subclass's data type; a null result, such as
             // from a cancelled creation, leaves the trigger unchanged.
