@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Concurrent;
 using System.Drawing;
 using System.Reactive;
@@ -11,7 +12,6 @@ using Zaldaren.Design.Ai;
 using Zaldaren.Design.Ai.AltText.Services;
 using Zaldaren.Drawing;
 using Zaldaren.Model;
-using ElbeLia.AI.Gateway;
 using JetBrains.Annotations;
 using Microsoft.VisualStudio.Threading;
 using AppTask = System.Threading.Tasks.Task;

@@ -1,7 +1,8 @@
+using Zaldaren.Design;
 namespace ElbeLia.Commands.Slides;
 
 using Autofac;
-using Configuration;
+using Zaldaren.Configuration;
 using Design;
 using Zaldaren.Design.Commands;
 using TeamSlides;
@@ -28,7 +29,7 @@ abstract class RibbonAddPartialProjectToTeamSlidesCommandBase : TeamSlidesComman
             {
                 return true;
             }
-            if (view != ViewContext.Task && view != ViewContext.QuestionBank)
+            if (view != ViewContext.Task && view != Zaldaren.Design.UI.ViewType.QuestionBanks)
             {
                 return false;
             }

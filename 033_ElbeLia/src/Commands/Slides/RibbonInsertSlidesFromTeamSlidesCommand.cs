@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System.Drawing;
 using System.Reactive.Linq;
 using Zaldaren.Design.Commands;
@@ -22,7 +23,7 @@ namespace ElbeLia.Commands.Slides;
 /// team slides.
 /// </summary>
 [KeyShortcut(Keys.None)]
-internal class RibbonInsertSlidesFromTeamSlidesCommand : TeamSlidesCommand, Windows.Forms.Commands.IRibbonPopupCommand
+internal class RibbonInsertSlidesFromTeamSlidesCommand : TeamSlidesCommand, Zaldaren.Windows.Forms.Commands.IRibbonPopupCommand
 {
     private readonly TeamSlidesRibbonPopup popup;
 

@@ -2,7 +2,8 @@ namespace ElbeLia.Commands.TableCommands
 {
     using System;
     using Properties;
-    using Windows.Forms;
+    using Zaldaren.Windows.Forms;
+    using Resources = ElbeLia.Properties.Resources;
 
     /// <summary>
     /// Class RibbonTableBandedRowsCommand.
