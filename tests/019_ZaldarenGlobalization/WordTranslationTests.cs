@@ -54,7 +54,7 @@ namespace Zaldaren.Tests.Globalization
                             .Where(row => row.Elements<TableCell>().Count() == 4 && row.TableRowProperties?.Elements<TableHeader>().Any() != true)
                             .ToList();
                         Assert.Equal(2, rows.Count);
-                        foreach (var text in rows.Select(row => row.Elements<TableCell>().Last()).SelectMany(cell => cell.Descendants<Text>()))
+                        foreach (var text in rows.Select(row => row.Elements<TableCell>().Last()).SelectMany(cell => cell.Descendants<DocumentFormat.OpenXml.Wordprocessing.Text>()))
                         {
                             text.Text = text.Text.Replace("Welcome", "Willkommen").Replace("Goodbye", "Auf Wiedersehen");
                         }
