@@ -101,7 +101,7 @@ internal class AiSidePanelHost : CollapsibleControl.SidePanelHost
         EnabledState.EnabledStateChanged += ExperimentalFeaturesEnabledState_Changed;
         // On every view change the location message is re-sent so listeners get the current
         // IsPreview value.
-        viewChanged = ApplicationDispatcher.Messages.ObserveOnCurrent<MainFormBase.Messages.ViewChanged>()
+        viewChanged = Zaldaren.ApplicationDispatcher.Messages.ObserveOnCurrent<MainFormBase.Messages.ViewChanged>()
                          .Subscribe(_ =>
                          {
                              DispatchLocationChangedMessage();
@@ -239,7 +239,7 @@ internal class AiSidePanelHost : CollapsibleControl.SidePanelHost
 
     protected override void DispatchLocationChangedMessage()
     {
-        ApplicationDispatcher.Messages.Dispatch(new Windows.Forms.SidePanelHostMessages.LocationChanged()
+        Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Windows.Forms.SidePanelHostMessages.LocationChanged()
         {
             IsDocked = !isFloating,
             IsPreview = IsPreview

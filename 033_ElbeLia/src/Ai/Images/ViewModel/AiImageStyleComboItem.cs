@@ -92,7 +92,7 @@ namespace ElbeLia.Ai.Images.ViewModel
 
                 // Reads the whole body into memory first so the image is decoded from a seekable
                 // stream.
-                await using var stream = new MemoryStream(await response.Content.ReadAsByteArrayAsync()
+                using var stream = new MemoryStream(await response.Content.ReadAsByteArrayAsync()
                     .ConfigureAwait(true));
                 using var bitmap = Image.FromStream(stream);
 

@@ -719,7 +719,7 @@ internal sealed class AiWriterWindowViewModel : NotifyPropertyChangedSource, IPr
     private (string StateText, bool HasLeadingList, bool HasTrailingList) GetContentData(string html, ITextFont baseFont = null)
     {
         IBlockGenerator blockGenerator = NewlineAdjustingBlockGenerator.BuildWithNewlineBlockTermination(new AiWriterBlockGenerator());
-        BlockStyle baseBlockStyle = GetBaseBlockStyle(baseFont);
+        Zaldaren.Text.Xml.BlockStyle baseBlockStyle = GetBaseBlockStyle(baseFont);
         IEnumerable<IBlock> generatedBlocks = blockGenerator.CreateBlocks(HtmlHelper.GetHtmlDocument(html).DocumentNode, baseBlockStyle);
         Document document = new Document(new Content
         {
@@ -738,9 +738,9 @@ internal sealed class AiWriterWindowViewModel : NotifyPropertyChangedSource, IPr
         return (StateText: selectionState, HasLeadingList: hasLeadingList, HasTrailingList: hasTrailingList);
     }
 
-    private BlockStyle GetBaseBlockStyle(ITextFont baseFont)
+    private Zaldaren.Text.Xml.BlockStyle GetBaseBlockStyle(ITextFont baseFont)
     {
-        BlockStyle blockStyle = new BlockStyle();
+        Zaldaren.Text.Xml.BlockStyle blockStyle = new Zaldaren.Text.Xml.BlockStyle();
         if (baseFont != null)
         {
             ((SpanStyleBase)blockStyle.baseSpanStyle).FontSize = baseFont.Size;

@@ -7,10 +7,10 @@ namespace ElbeLia.AI.Chat.Tools.Scenes
 {
     using System;
     using System.Runtime.Serialization;
-    using Design;
-    using History;
-    using Model;
-    using Runtime.Serialization;
+    using Zaldaren.Design;
+    using Zaldaren.History;
+    using Zaldaren.Model;
+    using Zaldaren.Runtime.Serialization;
 
     /// <summary>
     /// Represents the history data for the primary scene in a project.

@@ -61,14 +61,14 @@ internal sealed class GenerateQuizChooseContentTypeToolViewModel : ChooseContent
         FullMessage = CreateFullMessage();
     }
 
-    protected override (string displayMessage, string hiddenMessage) Option1Submitted()
+    protected override (string message, string messageShort) Option1Submitted()
     {
         // The display text is the button caption, while the hidden prompt carries a fixed delivery
         // keyword that must stay in step with the agent's expected values.
         return SubmitDelivery(Option1ButtonText, "QuestionSlides");
     }
 
-    protected override (string displayMessage, string hiddenMessage) Option2Submitted()
+    protected override (string message, string messageShort) Option2Submitted()
     {
         return SubmitDelivery(Option2ButtonText, "QuestionBank");
     }

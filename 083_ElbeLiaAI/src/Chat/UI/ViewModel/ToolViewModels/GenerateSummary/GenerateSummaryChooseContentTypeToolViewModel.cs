@@ -33,10 +33,10 @@ internal class GenerateSummaryChooseContentTypeToolViewModel : ChooseContentType
     {
     }
 
-    protected override (string TextToDisplay, string TextToSend) Option1Submitted() =>
+    protected override (string message, string messageShort) Option1Submitted() =>
         this.SubmitLayout(Tools.ContentGenerators.Args.SummaryContentType.PrebuiltLayout);
 
-    protected override (string TextToDisplay, string TextToSend) Option2Submitted() =>
+    protected override (string message, string messageShort) Option2Submitted() =>
         this.SubmitLayout(Tools.ContentGenerators.Args.SummaryContentType.BlankSlide);
 
     /// <summary>
