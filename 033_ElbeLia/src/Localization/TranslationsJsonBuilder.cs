@@ -1,8 +1,8 @@
+using System.Linq;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.ClosedCaptions;
 using Zaldaren.Design.Localization;
-using Zaldaren.Design.ProjectSettings;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Publish.Player.Toc.Model;
 using Zaldaren.Design.Shapes;
@@ -21,6 +21,7 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System;
 using System.Collections.Generic;
+using Zaldaren.Model;
 
 namespace ElbeLia.Localization
 {
@@ -28,12 +29,12 @@ namespace ElbeLia.Localization
     {
         public static readonly Version ExporterVersion = new Version(1, 0);
 
-        public Globalization.HumanTranslationReview.Translations? Build(IPlayerWriter writer, IPlayerContentProvider contentProvider)
+        public Zaldaren.Globalization.HumanTranslationReview.Translations? Build(IPlayerWriter writer, IPlayerContentProvider contentProvider)
         {
             return Build(writer, contentProvider, writer.PublishSettings.Language);
         }
 
-        public Globalization.HumanTranslationReview.Translations? Build(IPlayerWriter writer, IPlayerContentProvider contentProvider, Translation.ILanguage targetLanguage)
+        public Zaldaren.Globalization.HumanTranslationReview.Translations? Build(IPlayerWriter writer, IPlayerContentProvider contentProvider, Zaldaren.Translation.ILanguage targetLanguage)
         {
             var sourceLanguage = writer.PublishSettings.PrimaryLanguage;
 
@@ -45,8 +46,8 @@ namespace ElbeLia.Localization
             }
 
             Slide? slideToPublish = contentProvider as Slide;
-            Design.IScene? scene = contentProvider as Design.Scene ?? slideToPublish?.Scene;
-            Design.IProject project = contentProvider as IProject ?? scene?.Project ?? slideToPublish?.Project;
+            Zaldaren.Design.IScene? scene = contentProvider as Zaldaren.Design.Scene ?? slideToPublish?.Scene;
+            Zaldaren.Design.IProject project = contentProvider as IProject ?? scene?.Project ?? slideToPublish?.Project;
 
             // Only a Story carries the quiz manager and question banks used below, so any other
             // project type yields no package.
@@ -243,7 +244,7 @@ namespace ElbeLia.Localization
                 references = [];
             }
 
-            return new Globalization.HumanTranslationReview.Translations(
+            return new Zaldaren.Globalization.HumanTranslationReview.Translations(
                 sourceLanguage,
                 targetLanguage,
                 translationsItems,
@@ -259,7 +260,7 @@ namespace ElbeLia.Localization
         /// <summary>
         /// Builds the project-level UI group containing menu, glossary, resources, and link groups.
         /// </summary>
-        private static TranslationsUiGroup? BuildProjectUiGroup(List<ITranslationTextUnit> translationUnits, Translation.ILanguage target)
+        private static TranslationsUiGroup? BuildProjectUiGroup(List<ITranslationTextUnit> translationUnits, Zaldaren.Translation.ILanguage target)
         {
             // The project title uses the localized project name unit when one exists, and falls
             // back to "project" otherwise. The "course" child is always present.
@@ -378,7 +379,7 @@ namespace ElbeLia.Localization
         /// <summary>
         /// Builds UI groups for slide-specific content (layers, templates, assets).
         /// </summary>
-        private static List<TranslationsUiGroup> BuildSlideUiGroups(ISlide slide, Translation.ILanguage language)
+        private static List<TranslationsUiGroup> BuildSlideUiGroups(ISlide slide, Zaldaren.Translation.ILanguage language)
         {
             var groups = BuildUiGroupsForMasterAndLayers(slide, language);
             groups.AddRange(BuildAudioUiGroupsForSlideBase(slide, language));
@@ -388,7 +389,7 @@ namespace ElbeLia.Localization
         /// <summary>
         /// Builds UI groups for audio assets (audio and video content).
         /// </summary>
-        private static List<TranslationsUiGroup> BuildAudioUiGroupsForSlideBase(ISlideBase slideBase, Translation.ILanguage language)
+        private static List<TranslationsUiGroup> BuildAudioUiGroupsForSlideBase(ISlideBase slideBase, Zaldaren.Translation.ILanguage language)
         {
             var shapes = slideBase.GetShapes();
 
@@ -480,7 +481,7 @@ namespace ElbeLia.Localization
 
         #region UI Group Mapping
 
-        private static List<TranslationsUiGroup> BuildUiGroupsForMasterAndLayers(ISlide slide, Translation.ILanguage language)
+        private static List<TranslationsUiGroup> BuildUiGroupsForMasterAndLayers(ISlide slide, Zaldaren.Translation.ILanguage language)
         {
             var layersWithMaster = slide.SubSlides.Select(subSlide => subSlide);
 
@@ -534,7 +535,7 @@ namespace ElbeLia.Localization
             };
         }
 
-        private static TranslationsUiGroup MapLayerToUiGroupWithAudio(ISubSlide layer, Translation.ILanguage language)
+        private static TranslationsUiGroup MapLayerToUiGroupWithAudio(ISubSlide layer, Zaldaren.Translation.ILanguage language)
         {
             var audioUiGroups = BuildAudioUiGroupsForSlideBase(layer, language);
             return new TranslationsUiGroup
@@ -613,7 +614,7 @@ namespace ElbeLia.Localization
 
         private static TranslationsItem<JObject> BuildJsonItem(
             ITranslationTextUnit unit,
-            Translation.ILanguage target,
+            Zaldaren.Translation.ILanguage target,
             List<string> uiGroupIds)
         {
             var translationsItem = new TranslationsItem<JObject>(unit.Path)
@@ -630,7 +631,7 @@ namespace ElbeLia.Localization
         private static TranslationsItem<string> BuildPlainTextTranslationsItem(
             IProject project,
             ITranslationTextUnit unit,
-            Translation.ILanguage target,
+            Zaldaren.Translation.ILanguage target,
             List<string> uiGroupIds)
         {
             // Secondary paths let the preview show the same text at other places. Their jump ids
@@ -657,7 +658,7 @@ namespace ElbeLia.Localization
         }
 
         private static TranslationsItem<JObject> BuildJsonItem(IProject project, IPlayerWriter writer,
-            ITranslationTextUnit unit, TextBoxBase textBoxBase, Translation.ILanguage target, List<string> uiGroupIds)
+            ITranslationTextUnit unit, TextBoxBase textBoxBase, Zaldaren.Translation.ILanguage target, List<string> uiGroupIds)
         {
             var localizedXmlText = unit.GetLocalizedDocumentForLanguage(target);
             var targetJson = localizedXmlText.GetJsonText(textBoxBase, writer);
@@ -684,7 +685,7 @@ namespace ElbeLia.Localization
         }
 
         private static List<TranslationsItemBase> BuildCaptionsItems(IProject project, ITranslationTextUnit unit,
-            Translation.ILanguage target, List<string> uiGroups)
+            Zaldaren.Translation.ILanguage target, List<string> uiGroups)
         {
             List<TranslationsItemBase> items = [];
 
@@ -784,8 +785,8 @@ namespace ElbeLia.Localization
         }
 
         private static TranslationsItem<JObject> BuildNotesItem(IProject project, ITranslationTextUnit unit,
-            TranscriptPublisher transcriptionPublisher, IPlayerWriter writer, string slideId, Translation.ILanguage source,
-            Translation.ILanguage target, List<string> uiGroupIds)
+            TranscriptPublisher transcriptionPublisher, IPlayerWriter writer, string slideId, Zaldaren.Translation.ILanguage source,
+            Zaldaren.Translation.ILanguage target, List<string> uiGroupIds)
         {
             // A notes id may point to a question-bank slide that is not among the project's
             // slides, so the question banks are searched as a fallback.
