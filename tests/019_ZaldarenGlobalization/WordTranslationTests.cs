@@ -11,6 +11,8 @@ using Zaldaren.Globalization.Internal;
 using Zaldaren.Globalization.Internal.Word;
 using Zaldaren.Globalization.Internal.Xliff;
 using Zaldaren.Configuration;
+using Zaldaren.Model;
+using Zaldaren.Tests.Foundation;
 using Zaldaren.Globalization.HumanTranslationReview;
 using Zaldaren.ProjectVisitor;
 using Zaldaren.Threading;
@@ -18,9 +20,16 @@ using Zaldaren.Translation;
 
 namespace Zaldaren.Tests.Globalization
 {
+    [Collection(ProductContainerCollection.Name)]
     public class WordTranslationTests : IDisposable
     {
+        private readonly ProductContainerFixture fixture;
         private readonly string fileName = Path.Combine(Path.GetTempPath(), "word-translation-test-" + Guid.NewGuid().ToString("N") + ".docx");
+
+        public WordTranslationTests(ProductContainerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
 
         public void Dispose()
         {
@@ -35,10 +44,17 @@ namespace Zaldaren.Tests.Globalization
             var root = new Node(welcome, goodbye);
             var settings = new ExportSettings { WordExportSingleTable = true };
 
+            // The export stamps the product's version (as the program's container sets it). The
+            // translation properties helper is 042's, which the program's container does not
+            // register yet, and IInProductContent (the help link the document carries) has no
+            // implementation in the program: the test hands in its link.
+            fixture.Container.Resolve<IProductInformation>();
             var saved = ContainerFactoryBase.Container;
-            var builder = new ContainerBuilder();
-            builder.RegisterType<Zaldaren.Design.Internal.TranslationPropertiesHelper>().As<ITranslationPropertiesHelper>();
-            using (var container = builder.Build())
+            using (var container = fixture.Container.BeginLifetimeScope(builder =>
+                   {
+                       builder.RegisterType<Zaldaren.Design.Internal.TranslationPropertiesHelper>().As<ITranslationPropertiesHelper>();
+                       builder.RegisterInstance(new HelpLinks()).As<IInProductContent>();
+                   }))
             {
                 ContainerFactoryBase.UpdateContainerForTests(container);
                 try
@@ -54,7 +70,7 @@ namespace Zaldaren.Tests.Globalization
                             .Where(row => row.Elements<TableCell>().Count() == 4 && row.TableRowProperties?.Elements<TableHeader>().Any() != true)
                             .ToList();
                         Assert.Equal(2, rows.Count);
-                        foreach (var text in rows.Select(row => row.Elements<TableCell>().Last()).SelectMany(cell => cell.Descendants<Text>()))
+                        foreach (var text in rows.Select(row => row.Elements<TableCell>().Last()).SelectMany(cell => cell.Descendants<DocumentFormat.OpenXml.Wordprocessing.Text>()))
                         {
                             text.Text = text.Text.Replace("Welcome", "Willkommen").Replace("Goodbye", "Auf Wiedersehen");
                         }
@@ -71,6 +87,17 @@ namespace Zaldaren.Tests.Globalization
                     ContainerFactoryBase.UpdateContainerForTests(saved);
                 }
             }
+        }
+
+        private sealed class HelpLinks : IInProductContent
+        {
+            public string ProductCode => "test";
+            public string GetUrl(InProductContentId contentId, bool checkForEuVariant = false) => "https://help.invalid/" + contentId;
+            public string GetUrl(InProductContentId contentId, Dictionary<string, string> parameters) => GetUrl(contentId);
+            public bool OpenHelpLink(string helpId) => false;
+            public bool OpenHelpLink(InProductContentId? contentId, Dictionary<string, string> parameters = null) => false;
+            public string GetMinorVersionedUrl(InProductContentId contentId) => GetUrl(contentId);
+            public string GetMinorVersionedUrl(InProductContentId contentId, string tld) => GetUrl(contentId);
         }
 
         private sealed class Progress : ITickableProgress
