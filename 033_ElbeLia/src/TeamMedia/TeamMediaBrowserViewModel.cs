@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.Threading;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
@@ -16,6 +17,7 @@ using ElbeLia.Subscription;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
 using ConnectionStatus = Zaldaren.ThreeSixty.Model.ConnectionStatus;
+using ITeam = ElbeLia.Subscription.ITeam;
 
 namespace ElbeLia.TeamMedia
 {
