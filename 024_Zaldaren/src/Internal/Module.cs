@@ -29,6 +29,9 @@ internal sealed class Module : Autofac.Module
         builder.RegisterType<Zaldaren.Caching.ResourceCache>()
             .As<Zaldaren.Caching.IProjectResourceCache>()
             .ExternallyOwned();
+        // The one process-wide notification, which 020's out-of-memory handler takes.
+        builder.RegisterInstance(OutOfMemoryExceptionNotificationProvider.Instance)
+            .As<IOutOfMemoryExceptionNotificationProvider>();
         builder.RegisterModule(new MinimalMemoryManagementModule());
     }
 }
