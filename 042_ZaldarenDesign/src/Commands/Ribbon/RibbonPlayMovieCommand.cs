@@ -108,7 +108,7 @@ public sealed class RibbonPlayMovieCommand : RibbonAnimationBase, IRibbonWidgetC
 		if (base.Enabled)
 		{
 			IVideoShape video = FormatterContext.Video;
-			base.Enabled = video != null && video.VideoDisplayMode == VideoDisplayMode.Fill && !video.IsWebObject;
+			base.Enabled = video != null && video.VideoDisplayMode == VideoDisplayMode.InSlide && !video.IsWebObject;
 		}
 		Refresh();
 	}

@@ -46,7 +46,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             // earlier fill.
             using(var ug = UndoManager.BeginUndoGrouping(Properties.Resources.ShapeFillColorNoneCommandTransactionName))
             {
-                foreach (Shapes.IShape shape in ProjectProvider.CurrentSlideBase.SelectedShapes)
+                foreach (IShape shape in ProjectProvider.CurrentSlideBase.SelectedShapes)
                 {
                     ug.Add(shape);
 

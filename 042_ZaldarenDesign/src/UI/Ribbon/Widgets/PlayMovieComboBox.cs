@@ -11,7 +11,7 @@ namespace Zaldaren.Design.UI.Ribbon.Widgets;
 /// <summary>
 /// The ribbon's combo box of how a video starts (or a web object loads): one row for each mode
 /// that its <see cref="IPlayMovie"/> supports, the current mode checked; picking a row writes the
-/// mode back. Built on the pattern of <see cref="RibbonBrowserControlsComboBox"/>.
+/// mode back and raises PlayMovieSelected. Built on the pattern of <see cref="RibbonBrowserControlsComboBox"/>.
 /// </summary>
 public sealed class PlayMovieComboBox : RibbonComboBox
 {
@@ -36,6 +36,11 @@ public sealed class PlayMovieComboBox : RibbonComboBox
     }
 
     protected override Size MeasureCore(RenderingContext context) => new(145, 22);
+
+    /// <summary>
+    /// Raised when a mode is picked and written back.
+    /// </summary>
+    public event PlayMovieSelectedEventHandler PlayMovieSelected;
 
     /// <summary>
     /// Shows the modes the selection supports and checks the current one.
@@ -73,6 +78,7 @@ public sealed class PlayMovieComboBox : RibbonComboBox
         if (SelectedItem is PlayMovieComboBoxItem item && playMovie.SupportsPlayMovieMode(item.PlayMovie))
         {
             playMovie.PlayMovie = item.PlayMovie;
+            PlayMovieSelected?.Invoke(this, new PlayMovieSelectedEventArgs(item.PlayMovie));
         }
 
         UpdateSelection();

@@ -4,6 +4,7 @@ using Zaldaren.ContentLibrary.ViewModel.Internal;
 using Zaldaren.Design.Transitions;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.Ribbon;
 
 namespace Zaldaren.Design.UI.Ribbon.Widgets;
 
