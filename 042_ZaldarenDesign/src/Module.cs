@@ -10,7 +10,8 @@ namespace Zaldaren.Design;
 /// The design part's services: the program's command list, the variable validator and the video
 /// analytics tracker, each put in its <see cref="Instances"/> slot when the container is built,
 /// the undo manager of the current project for what records undoable changes, the registry of the
-/// program's commands, and the Reach 360 publishing services.
+/// program's commands, the translation export's outline levels and ids, and the Reach 360
+/// publishing services.
 /// </summary>
 public sealed class Module : Autofac.Module
 {
@@ -24,6 +25,7 @@ public sealed class Module : Autofac.Module
 
         builder.RegisterType<Internal.UndoManagerProvider>().As<Zaldaren.Undo.IUndoManagerProvider>().SingleInstance();
         builder.RegisterType<CommandRegistry>().As<ICommandRegistry>().SingleInstance();
+        builder.RegisterType<Internal.TranslationPropertiesHelper>().As<Zaldaren.Globalization.ITranslationPropertiesHelper>().SingleInstance();
 
         builder.RegisterModule<Publish.ReachThreeSixty.Module>();
     }
