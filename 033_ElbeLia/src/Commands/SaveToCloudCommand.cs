@@ -1,4 +1,5 @@
 using ZaldarenLIB = Zaldaren;
+using Zaldaren.Design.UI;
 
 namespace ElbeLia.Commands
 {

@@ -22,6 +22,7 @@ using System.Text;
 using System;
 using System.Collections.Generic;
 using Zaldaren.Model;
+using Zaldaren.Collections;
 
 namespace ElbeLia.Localization
 {

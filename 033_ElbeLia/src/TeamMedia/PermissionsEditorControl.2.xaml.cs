@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Zaldaren.Design;
 
 namespace ElbeLia.TeamMedia
 {

@@ -12,6 +12,7 @@ using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
 using Microsoft.Extensions.Logging;
 using Zaldaren;
+using Zaldaren.Design;
 
 namespace ElbeLia.TeamSlides
 {

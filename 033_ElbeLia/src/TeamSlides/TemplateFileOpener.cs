@@ -1,3 +1,4 @@
+using Zaldaren.Design;
 namespace ElbeLia.TeamSlides;
 
 using Design;

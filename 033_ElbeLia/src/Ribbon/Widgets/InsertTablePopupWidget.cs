@@ -9,6 +9,7 @@ using Zaldaren.Ribbon.Items.Menuing;
 using Zaldaren.Ribbon.Rendering;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
+using Popup = Zaldaren.Ribbon.Items.Menuing.Popup;
 
 namespace ElbeLia.Ribbon.Widgets
 {
