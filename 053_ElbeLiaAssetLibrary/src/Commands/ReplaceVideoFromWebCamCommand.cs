@@ -8,6 +8,8 @@ using Zaldaren.Model;
 
 namespace ElbeLia.AssetLibrary.Commands
 {
+    using VideoImportSource = Zaldaren.Design.Video.VideoImportSource;
+
     /// <summary>
     /// Hands a webcam recording to a caller-supplied replacement action.
     /// </summary>

@@ -1,0 +1,23 @@
+using Autofac;
+using ElbeLia.AssetLibrary.Internal.Scope;
+using ElbeLia.AssetLibrary.Scope;
+
+namespace ElbeLia.AssetLibrary
+{
+    /// <summary>
+    /// The media library's registrations (033's container registers this module). Written from its
+    /// callers: the current slide and current scene scopes take the <c>IProjectProvider</c> that the
+    /// container holds.
+    /// </summary>
+    public sealed class Module : global::Autofac.Module
+    {
+        protected override void Load(ContainerBuilder builder)
+        {
+            builder.RegisterType<AssetLibraryCurrentSlideScope>()
+                   .As<IAssetLibraryCurrentSlideScope>();
+
+            builder.RegisterType<AssetLibraryCurrentSceneScope>()
+                   .As<IAssetLibraryCurrentSceneScope>();
+        }
+    }
+}
