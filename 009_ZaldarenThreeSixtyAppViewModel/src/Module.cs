@@ -10,6 +10,7 @@ using Zaldaren.ThreeSixty.Design.ViewModel;
 using Zaldaren.ThreeSixty.Model;
 using Autofac;
 using Window = Zaldaren.ThreeSixty.App.ViewModel.Internal.Window;
+using IAsyncButton = Zaldaren.ThreeSixty.App.ViewModel.Internal.IAsyncButton;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel
 {
