@@ -100,6 +100,44 @@ public partial class GdiFont
 
     public bool TryGetCharFromGlyphIndex(char glyphIndex, out char c) => TryGetCharFromGlyphIndex((int)glyphIndex, out c);
 
+    /// <summary>
+    /// The index of the glyph the font draws the character with. False when the font has no glyph
+    /// for it, or when GDI cannot be asked.
+    /// </summary>
+    public bool TryGetGlyphIndexFromCharCode(char charCode, out ushort glyphIndex)
+    {
+        glyphIndex = 0;
+        try
+        {
+            IntPtr hdc = CreateCompatibleDC(IntPtr.Zero);
+            IntPtr old = SelectObject(hdc, Handle);
+            try
+            {
+                var indices = new ushort[1];
+                // GGI_MARK_NONEXISTING_GLYPHS: a character the font lacks comes back as 0xFFFF.
+                if (GetGlyphIndicesW(hdc, charCode.ToString(), 1, indices, 1) == uint.MaxValue || indices[0] == 0xFFFF)
+                {
+                    return false;
+                }
+                glyphIndex = indices[0];
+                return true;
+            }
+            finally
+            {
+                SelectObject(hdc, old);
+                DeleteDC(hdc);
+            }
+        }
+        catch (DllNotFoundException)
+        {
+            return false;
+        }
+        catch (EntryPointNotFoundException)
+        {
+            return false;
+        }
+    }
+
     [DllImport("gdi32.dll")]
     private static extern IntPtr CreateCompatibleDC(IntPtr hdc);
 

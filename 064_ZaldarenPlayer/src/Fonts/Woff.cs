@@ -194,9 +194,9 @@ internal sealed class Woff
     {
         var glyphMap = new System.Collections.Generic.Dictionary<ushort, ushort>();
         using var fontHandle = new GdiFont(fontName, 12f, fontStyle,
-            characterSet: charSet,
+            gdiCharSet: charSet,
             quality: FontQuality.ClearTypeNatural,
-            paddingMapMode: MapMode.Text);
+            mapMode: MapMode.Text);
 
         foreach (char charCode in charCodes.Distinct())
         {
