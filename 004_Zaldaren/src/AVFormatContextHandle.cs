@@ -20,6 +20,6 @@ internal partial class AVFormatContextHandle : IDisposable {
         // The field is reset before the pointer so that the accounting is never applied twice.
         this.memoryPressure = 0;
 
-        ((AutoTargetAVFormatContext)this).resetPtr(0);
+        ((AutoTargetAVFormatContext)this).resetPtr(null);
     }
 }

@@ -20,6 +20,6 @@ internal partial class AVFrameHandle : IDisposable {
         // The field is zeroed so a repeated call makes no GC adjustment.
         this.memoryPressure = 0;
 
-        ((AutoAVFrame)this).resetPtr(0);
+        ((AutoAVFrame)this).resetPtr(null);
     }
 }

@@ -38,6 +38,12 @@ internal unsafe partial class Module1
         Ffmpeg.av_free(ptr);
     }
 
+    /// <summary>A new FFmpeg frame, or null when out of memory.</summary>
+    internal static FFmpeg.AutoGen.AVFrame* avcodec_alloc_frame()
+    {
+        return Ffmpeg.avcodec_alloc_frame();
+    }
+
     /// <summary>Destroys the sample blocks of a waveform summary (at its offset 12).</summary>
     [DllImport(NativeEngine)]
     internal static extern void DestroyWaveformSamples(byte* samples);

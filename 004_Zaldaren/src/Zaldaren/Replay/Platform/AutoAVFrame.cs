@@ -2,6 +2,7 @@
 
 using System.Diagnostics.CodeAnalysis;
 using System;
+using FFmpeg.AutoGen;
 
 #endregion
 
@@ -10,7 +11,7 @@ namespace Zaldaren.Replay.Platform
     /// <summary>
     /// Wraps a frame that must be non-null from construction onward.
     /// </summary>
-    internal unsafe class AutoAVFrame : ff
+    internal unsafe class AutoAVFrame : AVFrameHandle
     {
         [SuppressMessage("Microsoft.Usage", "CA2201:DoNotRaiseReservedExceptionTypes", Justification = "Translating C semantics")]
         public AutoAVFrame()
@@ -21,7 +22,7 @@ namespace Zaldaren.Replay.Platform
             {
                 // A null allocation means out of memory; the base is disposed in finally so a
                 // half-built wrapper releases what it holds.
-                if (p == null)
+                if (framePointer == null)
                 {
                     throw new OutOfMemoryException();
                 }
@@ -34,6 +35,17 @@ namespace Zaldaren.Replay.Platform
                     base.Dispose(true);
                 }
             }
+        }
+
+        /// <summary>Frees the frame held (null is ignored) and takes ownership of p.</summary>
+        public void resetPtr(AVFrame* p)
+        {
+            AVFrame* old = framePointer;
+            if (old != null)
+            {
+                Ffmpeg.av_frame_free(&old);
+            }
+            framePointer = p;
         }
     }
 }

@@ -41,6 +41,22 @@ namespace Zaldaren.Replay.Platform
             ffmpeg.avformat_close_input(s);
         }
 
+        public static void avformat_free_context(AVFormatContext* s)
+        {
+            ffmpeg.avformat_free_context(s);
+        }
+
+        /// <summary>A new frame with its fields at their defaults (FFmpeg's av_frame_alloc).</summary>
+        public static AVFrame* avcodec_alloc_frame()
+        {
+            return ffmpeg.av_frame_alloc();
+        }
+
+        public static void av_frame_free(AVFrame** frame)
+        {
+            ffmpeg.av_frame_free(frame);
+        }
+
         public static int av_get_bytes_per_sample(AudioSampleFormat sampleFormat)
         {
             return ffmpeg.av_get_bytes_per_sample((AVSampleFormat)sampleFormat);
