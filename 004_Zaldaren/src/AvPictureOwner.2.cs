@@ -20,6 +20,6 @@ internal partial class AvPictureOwner : IDisposable {
         // The field is cleared before resetPtr, so calling again is harmless to the accounting.
         this.memoryPressure = 0;
 
-        ((AutoAVPicture)this).resetPtr(0);
+        ((AutoAVPicture)this).resetPtr(null);
     }
 }

@@ -41,6 +41,12 @@ namespace Zaldaren.Replay.Platform
             ffmpeg.avformat_close_input(s);
         }
 
+        /// <summary>Allocates one block for all planes of a width x height picture; the size, or a negative error.</summary>
+        public static int av_image_alloc(byte** pointers, int* linesizes, int w, int h, AVPixelFormat pix_fmt, int align)
+        {
+            return ffmpeg.av_image_alloc(ref *(byte_ptrArray4*)pointers, ref *(int_array4*)linesizes, w, h, pix_fmt, align);
+        }
+
         public static void avformat_free_context(AVFormatContext* s)
         {
             ffmpeg.avformat_free_context(s);
