@@ -13,7 +13,13 @@ namespace Zaldaren.Replay.Platform
     internal sealed unsafe class MediaSampleAudioFrame : PoolCounted<MediaSampleAudioFrame>, IAudioFrame
     {
         private RationalTimeRange range;
-        private readonly NativeBuffer af;
+        private readonly NativeArrayBuffer af;
+
+        public MediaSampleAudioFrame(IPoolCountedCollector<MediaSampleAudioFrame> collector)
+            : base(collector)
+        {
+            this.af = new NativeArrayBuffer();
+        }
         private byte* samples;
         private int sampleCount;
         private AudioSampleFormat sampleFormat;

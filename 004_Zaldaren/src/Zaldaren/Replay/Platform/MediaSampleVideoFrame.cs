@@ -14,7 +14,13 @@ namespace Zaldaren.Replay.Platform
     {
         private RationalTimeRange range;
 
-        private readonly NativeBuffer frame;
+        private readonly NativeArrayBuffer frame;
+
+        public MediaSampleVideoFrame(IPoolCountedCollector<MediaSampleVideoFrame> collector)
+            : base(collector)
+        {
+            this.frame = new NativeArrayBuffer();
+        }
 
         private AVPixelFormat format;
         private Size size;
