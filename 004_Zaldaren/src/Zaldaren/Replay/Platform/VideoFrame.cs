@@ -11,6 +11,16 @@ namespace Zaldaren.Replay.Platform {
         readonly AutoAVPicture picture;
         readonly FrameView alphaFrameWr;
 
+        /// <summary> A frame with its own picture of the given format and size. </summary>
+        public VideoFrame(IPoolCountedCollector<VideoFrame> collector, AVPixelFormat pixelFormat, Size size)
+            : base(collector) {
+            this.pixelFormat = pixelFormat;
+            this.size = size;
+            this.alphaFrameWr = new FrameView();
+            this.picture = new AutoAVPicture();
+            this.picture.Reset(pixelFormat, size.Width, size.Height);
+        }
+
         /// <summary> Gets the format. </summary>
         /// <value> The format. </value>
         public AVPixelFormat Format {
