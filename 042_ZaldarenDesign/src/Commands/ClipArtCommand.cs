@@ -27,7 +27,7 @@ public sealed class ClipArtCommand : BaseCommand
     protected override void OnUpdate()
     {
         // Enabled only in the slide view; visible in every view.
-        this.Enabled = View == ProjectViewType.Slide;
+        this.Enabled = View == Views.Slide;
         this.Visible = true;
     }
 }

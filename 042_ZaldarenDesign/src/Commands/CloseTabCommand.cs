@@ -22,7 +22,7 @@ public class CloseTabCommand : AsyncBaseCommand
     protected override async Task OnExecuteAsync(params object[] values)
     {
         // In the 360 view Ctrl+W closes the 360 media editor instead of a tab.
-        if (View == ProjectViewType.Slide360)
+        if (View == Views.ThreeSixtyDegreeMediaEditor)
         {
             await SlideView!.ThreeSixtyDegreeMediaEditor.CloseAsync().ConfigureAwait(true);
         }
@@ -38,6 +38,6 @@ public class CloseTabCommand : AsyncBaseCommand
         this.Visible = true;
         // Enabled only in the slide view, so the 360 branch runs only when the command is executed
         // directly.
-        this.Enabled = View == ProjectViewType.Slide;
+        this.Enabled = View == Views.Slide;
     }
 }

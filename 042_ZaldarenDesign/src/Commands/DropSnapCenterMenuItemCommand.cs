@@ -23,7 +23,7 @@ namespace Zaldaren.Design.Commands
         /// </summary>
         protected override DragDropSnapLocation SnapLocation
         {
-            get { return DragDropSnapLocation.Center; }
+            get { return DragDropSnapLocation.SnapToCenter; }
         }
     }
 }

@@ -40,7 +40,7 @@ namespace Zaldaren.Design.Commands
                 else
                 {
                     // Shapes with no drag-drop properties are treated as snapping to center.
-                    if(SnapLocation == DragDropSnapLocation.Center)
+                    if(SnapLocation == DragDropSnapLocation.SnapToCenter)
                     {
                         count++;
                     }

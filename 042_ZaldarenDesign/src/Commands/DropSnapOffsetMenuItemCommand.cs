@@ -23,7 +23,7 @@ namespace Zaldaren.Design.Commands
         /// </summary>
         protected override DragDropSnapLocation SnapLocation
         {
-            get { return DragDropSnapLocation.Offset; }
+            get { return DragDropSnapLocation.StackOffset; }
         }
     }
 }

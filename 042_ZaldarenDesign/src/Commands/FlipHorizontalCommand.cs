@@ -49,7 +49,7 @@ public sealed class FlipHorizontalCommand : BaseCommand, ILivePreview
         }
 
         // Sent after the update scope closes, so listeners see the final positions.
-        Project.NotifyShapeMoved(shapes);
+        Project.NotifyShapeMoved(shapes, Zaldaren.Drawing.Imaging.MoveReason.PropertyEdit);
     }
 
     protected override void OnUpdate()

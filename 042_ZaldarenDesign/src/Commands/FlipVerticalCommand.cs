@@ -46,7 +46,7 @@ public sealed class FlipVerticalCommand : BaseCommand, ILivePreview
         }
 
         // Runs after both scopes close, so listeners see the final flipped state.
-        Project.NotifyShapeMoved(shapes, MoveReason.ChangeFlipVertical);
+        Project.NotifyShapeMoved(shapes, MoveReason.PropertyEdit);
     }
 
     protected override void OnUpdate()

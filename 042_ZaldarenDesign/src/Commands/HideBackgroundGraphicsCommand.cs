@@ -28,7 +28,7 @@ public sealed class HideBackgroundGraphicsCommand : BaseCommand
         ISlide? slide = ProjectProvider.CurrentSlide;
         // Needs slide view, a current slide with a layout, and a stage; the check box state
         // follows the slide's flag.
-        Enabled = View is ViewMode.Slide && HasProject && slide is not null &&
+        Enabled = View is Views.Slide && HasProject && slide is not null &&
                   slide.Layout is not null && Stage is not null;
 
         Visible = true;
@@ -40,7 +40,7 @@ public sealed class HideBackgroundGraphicsCommand : BaseCommand
         ISlide? slide = ProjectProvider.CurrentSlide;
         // Written only in slide view with a current slide, then the stage is redrawn to show or
         // hide the layout graphics.
-        if (View is ViewMode.Slide && slide is not null)
+        if (View is Views.Slide && slide is not null)
         {
             slide.HideBackgroundGraphics = Checked;
             Stage.Invalidate();

@@ -27,7 +27,7 @@ public sealed class InsertLayoutCommand : BaseCommand
     protected override void OnUpdate()
     {
         // Needs slide view, a project and a current slide; executing does nothing here.
-        Enabled = View is ViewMode.Slide && HasProject && ProjectProvider.CurrentSlide is not null;
+        Enabled = View is Views.Slide && HasProject && ProjectProvider.CurrentSlide is not null;
         Visible = true;
     }
 }

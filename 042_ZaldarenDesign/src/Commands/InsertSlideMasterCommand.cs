@@ -36,7 +36,7 @@ public sealed class InsertSlideMasterCommand : BaseCommand
 	/// </summary>
 	protected override void OnUpdate()
 	{
-		Enabled = View == ApplicationView.Edit && HasProject && ProjectProvider.CurrentSlide != null;
+		Enabled = View == Views.Slide && HasProject && ProjectProvider.CurrentSlide != null;
 		Visible = true;
 	}
 }

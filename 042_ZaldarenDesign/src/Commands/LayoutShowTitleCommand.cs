@@ -29,7 +29,7 @@ public sealed class LayoutShowTitleCommand : BaseCommand
 		ISlide? currentSlide = ProjectProvider.CurrentSlide;
 
 		// Stage must be present because OnCheckChanged invalidates it after changing the layout.
-		Enabled = View == ApplicationView.Edit && HasProject && currentSlide is { Layout: not null, } && Stage is not null;
+		Enabled = View == Views.Slide && HasProject && currentSlide is { Layout: not null, } && Stage is not null;
 		Visible = true;
 
 		if (currentSlide is not null)
@@ -50,7 +50,7 @@ public sealed class LayoutShowTitleCommand : BaseCommand
 	/// </summary>
 	protected override void OnCheckChanged(EventArgs e)
 	{
-		if (View == ApplicationView.Edit && ProjectProvider.CurrentSlide is not null)
+		if (View == Views.Slide && ProjectProvider.CurrentSlide is not null)
 		{
 			if (ProjectProvider.CurrentSlide.Layout is ILayout layout)
 			{

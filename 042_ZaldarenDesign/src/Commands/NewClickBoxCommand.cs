@@ -42,7 +42,7 @@ public class NewClickBoxCommand : BaseCommand
             e.Shape = ShapeFactory.Create<RectangleShape>(ProjectProvider.CurrentSlideBase);
 
             // No fill and no outline make the area invisible while it still takes clicks.
-            e.Shape.Appearance.FillType = FillType.Transparent;
+            e.Shape.Appearance.FillType = FillType.None;
             e.Shape.Appearance.LineType = LineType.None;
 
             // The slide pauses on this shape so the learner can click it.

@@ -11,6 +11,7 @@ using Zaldaren.Windows.Forms;
 using static Zaldaren.Windows.Forms.Instances;
 using Zaldaren.Windows.Forms.VisualStyles;
 using System.Windows.Forms;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands
 {
@@ -78,7 +79,7 @@ namespace Zaldaren.Design.Commands
                     return;
                 }
 
-                if (View == ViewMode.Touch)
+                if (View == ViewType.Touch)
                 {
                     MainForm.GoBack();
                 }
@@ -100,7 +101,7 @@ namespace Zaldaren.Design.Commands
         protected override void OnUpdate()
         {
             // Disabled while loading and in template edit view.
-            Enabled = !ProjectFileBase<IProject>.Loading && !(View == ViewMode.EditTemplate);
+            Enabled = !ProjectFileBase<IProject>.Loading && !(View == Views.Master);
             Visible = true;
         }
     }

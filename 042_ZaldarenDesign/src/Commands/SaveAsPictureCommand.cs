@@ -115,7 +115,7 @@ public class SaveAsPictureCommand : BaseCommand
             fileDialog.InitialDirectory = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.PictureDirectory;
             // Suggests a name not yet used in the picture folder. Only its file-name part goes
             // into the dialog.
-            fileDialog.FileName = Path.GetFileName(FileHelper.GetUniqueFileName(Path.Combine(fileDialog.InitialDirectory, Design.Properties.Resources.SaveAsPictureFileNameDefault), true));
+            fileDialog.FileName = Path.GetFileName(FileHelper.GetUniqueFileName(Path.Combine(fileDialog.InitialDirectory, Design.Properties.Resources.SaveAsPictureFileNameDefault)));
            
 
             if (Dialog.ShowDialog(fileDialog) == DialogResult.OK)

@@ -74,7 +74,7 @@ public class SaveCommand : BaseCommand
                     // project is retargeted to it, so the changed file is not overwritten.
                     string fileName = project.FileName;
                     string copyFileName = Path.Combine(Path.GetDirectoryName(fileName), string.Format(Resources.SaveAsCopyFileNameFormat, Path.GetFileNameWithoutExtension(fileName)) + Path.GetExtension(fileName));
-                    copyFileName = FileHelper.GetUniqueFileName(copyFileName, false, true);
+                    copyFileName = FileHelper.GetUniqueFileName(copyFileName);
                     project.FileName = copyFileName;
                 }
             }

@@ -48,7 +48,7 @@ public sealed class SaveThemeCommand : BaseCommand
         string path = ThemesProvider.Current.UserThemesPath;
 
         // Get default project file name
-        string fileName = FileHelper.GetUniqueFileName(System.IO.Path.Combine(path, ThemeFolderName + ThemesProvider.Current.ThemeExtension), true);
+        string fileName = FileHelper.GetUniqueFileName(System.IO.Path.Combine(path, ThemeFolderName + ThemesProvider.Current.ThemeExtension));
         
         if (fileName != null)
         {

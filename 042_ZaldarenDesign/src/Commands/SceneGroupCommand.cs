@@ -40,7 +40,7 @@ public sealed class SceneGroupCommand : BaseCommand
 
     protected override void OnUpdate()
     {
-        Enabled = HasProject && View == ViewType.SceneDesign && ProjectProvider.CurrentScene != null;
+        Enabled = HasProject && View == Views.Project && ProjectProvider.CurrentScene != null;
         Visible = Enabled;
     }
     #endregion

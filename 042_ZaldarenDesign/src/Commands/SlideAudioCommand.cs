@@ -1,6 +1,7 @@
 using Zaldaren.Windows.Forms;
 using System.Windows.Forms;
 using Zaldaren.Resources;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands;
 
@@ -27,7 +28,7 @@ public sealed class SlideAudioCommand : BaseCommand, IPopup {
     protected override void OnUpdate() {
         Enabled = HasProject && ProjectProvider.CurrentSlide is not null;
         // Shown only in the DesignFrame and DesignSlide views.
-        Visible = View is ProjectView.DesignFrame or ProjectView.DesignSlide;
+        Visible = View is ViewType.DesignFrame or Views.Slide;
     }
 
     protected override void Dispose(bool disposing) {

@@ -24,7 +24,7 @@ public sealed class SlideLinkCommand : BaseCommand {
     }
 
     protected override void OnUpdate() {
-        Enabled = HasProject && View == ProjectView.Design && ProjectProvider.CurrentSlide is not null;
+        Enabled = HasProject && View == Views.Slide && ProjectProvider.CurrentSlide is not null;
         // Hidden whenever it is disabled, so it only shows in the Design view with a current
         // slide.
         Visible = Enabled;

@@ -22,15 +22,15 @@ public sealed class SlideShortcutCommand : BaseCommand {
     protected override void OnExecute(params object[] values) {
         // Without a project the view does not change.
         if (HasProject) {
-            View = ProjectView.DesignSlide;
+            View = Views.Slide;
         }
     }
 
     protected override void OnUpdate() {
         Enabled = HasProject && ProjectProvider.CurrentSlide is not null;
         // Shown while editing or in the slide or theme view.
-        Visible = EditingProject || View is ProjectView.DesignSlide or ProjectView.DesignTheme;
+        Visible = EditingProject || View is Views.Slide or Views.Master;
         // Checked only in the slide view, even though it is also shown in the theme view.
-        Checked = View == ProjectView.DesignSlide;
+        Checked = View == Views.Slide;
     }
 }

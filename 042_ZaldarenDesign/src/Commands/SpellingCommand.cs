@@ -58,7 +58,7 @@ public class SpellingCommand : BaseCommand {
 
     protected override void OnUpdate() {
         // Disabled in the frame and theme views and when there is no project.
-        Enabled = HasProject && View is not ProjectView.DesignFrame and not ProjectView.DesignTheme;
+        Enabled = HasProject && View is not ViewType.DesignFrame and not Views.Master;
         Visible = true;
     }
 }

@@ -33,7 +33,7 @@ namespace Zaldaren.Design.Commands
         {
             if (HasProject)
             {
-                BaseCommand.View = View.Slide;
+                BaseCommand.View = Views.Slide;
             }
         }
 
@@ -44,7 +44,7 @@ namespace Zaldaren.Design.Commands
             Enabled = HasProject && ProjectProvider.CurrentSlide != null;
             // Shown while editing either a project or a slide.
             Visible = EditingProject || EditingSlide;
-            Checked = BaseCommand.View == View.Slide;
+            Checked = BaseCommand.View == Views.Slide;
         }
     }
 }

@@ -30,4 +30,29 @@ public static class ViewType
     public const int LayoutEdit = Views.Master;
     public const int SlideMaster = Views.Master;
     public const int Start = Views.Start;
+
+    // Views another version's commands test for that this window never shows (its outline, touch,
+    // asset, player, audio, quiz, resource, print and source views, the frame and skin designers,
+    // the image and in-context previews ...): values of their own that no view uses, so a test
+    // for one of them reads false.
+    public const int Touch = 30;
+    public const int Assets = 31;
+    public const int Players = 32;
+    public const int Background = 33;
+    public const int Panels = 34;
+    public const int Results = 35;
+    public const int Outline = 36;
+    public const int Campfire = 37;
+    public const int Navigation = 38;
+    public const int PreviewContext = 39;
+    public const int SlidePreview = 40;
+    public const int SourceView = 41;
+    public const int DesignFrame = 42;
+    public const int PreviewImage = 43;
+    public const int ScreenSkinDesigner = 44;
+    public const int Print = 45;
+    public const int Themes = 46;
+    public const int Audio = 47;
+    public const int Quiz = 48;
+    public const int Resources = 49;
 }

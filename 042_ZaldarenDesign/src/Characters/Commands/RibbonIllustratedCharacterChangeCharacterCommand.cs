@@ -35,7 +35,7 @@ internal sealed class RibbonIllustratedCharacterChangeCharacterCommand : RibbonI
 
         var illustratedCharacterToChange = GetIllustratedCharacterConfiguration();
         // The editor receives the connection status and shows body crops; null means cancelled.
-        var characterToChange = ContentLibrary.View.Factory.View.EditCharacter(MainFormBase, CropType.Body, illustratedCharacterToChange, status);
+        var characterToChange = ContentLibrary.View.Factory.View.EditCharacter(MainFormBase, CropType.Full, illustratedCharacterToChange, status);
 
         if (characterToChange == null)
             return;

@@ -13,14 +13,14 @@ internal sealed class IllustratedCharacterPoseGalleryButton : IllustratedCharact
     /// <summary>
     /// Poses need the whole figure, so the body crop and its own cache type are used.
     /// </summary>
-    protected override CropType CropType => CropType.Body;
+    protected override CropType CropType => CropType.Full;
 
     protected override CacheItemType CacheItemType => CacheItemType.Pose;
 
     /// <summary>
     /// The caption is the pose name for a body crop.
     /// </summary>
-    internal IllustratedCharacterPoseGalleryButton(ICharacterSelectionNotifier notifier, IIllustratedCharacterConfiguration illustratedCharacterConfiguration, ICharacterFactory characterFactory, ICacheFactory cacheFactory, ICacheKeyCalculator cacheKeyCalculator, int contentDimension) : base(notifier, illustratedCharacterConfiguration, characterFactory, cacheFactory, cacheKeyCalculator, characterFactory.IllustratedCharacterFactory.GetName(illustratedCharacterConfiguration.Pose, CropType.Body), contentDimension)
+    internal IllustratedCharacterPoseGalleryButton(ICharacterSelectionNotifier notifier, IIllustratedCharacterConfiguration illustratedCharacterConfiguration, ICharacterFactory characterFactory, ICacheFactory cacheFactory, ICacheKeyCalculator cacheKeyCalculator, int contentDimension) : base(notifier, illustratedCharacterConfiguration, characterFactory, cacheFactory, cacheKeyCalculator, characterFactory.IllustratedCharacterFactory.GetName(illustratedCharacterConfiguration.Pose, CropType.Full), contentDimension)
     {
     }
 

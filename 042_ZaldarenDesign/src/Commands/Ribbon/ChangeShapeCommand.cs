@@ -133,7 +133,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 			{
 				this.changeShapeCommand = changeShapeCommand;
 				Command = changeShapeCommand;
-				DropDownStyle = DropDownStyle.Arrow;
+				DropDownStyle = DropDownStyle.Integral;
 				Popup = changeShapeCommand.ActivePopup;
 			}
 

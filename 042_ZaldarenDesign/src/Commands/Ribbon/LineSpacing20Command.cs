@@ -23,7 +23,7 @@ public class LineSpacing20Command : LineSpacingCommand
     /// <summary>
     /// Gets spacing rule value to set
     /// </summary>
-    protected override LineSpacingRule SpacingRuleValue => LineSpacingRule.ProportionalBelow;
+    protected override LineSpacingRule SpacingRuleValue => LineSpacingRule.Multiple;
 
     /// <summary>
     /// Gets spacing amout

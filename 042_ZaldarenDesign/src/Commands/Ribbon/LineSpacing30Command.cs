@@ -23,7 +23,7 @@ public class LineSpacing30Command : LineSpacingCommand
     /// <summary>
     /// Gets spacing rule value to set
     /// </summary>
-    protected override LineSpacingRule SpacingRuleValue => LineSpacingRule.ProportionalBold;
+    protected override LineSpacingRule SpacingRuleValue => LineSpacingRule.Multiple;
 
     /// <summary>
     /// Gets spacing amout

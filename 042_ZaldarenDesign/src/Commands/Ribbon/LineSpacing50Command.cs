@@ -23,7 +23,7 @@ public class LineSpacing50Command : LineSpacingCommand
     /// <summary>
     /// Gets spacing rule value to set
     /// </summary>
-    protected override LineSpacingRule SpacingRuleValue => LineSpacingRule.Proportional;
+    protected override LineSpacingRule SpacingRuleValue => LineSpacingRule.Multiple;
 
     /// <summary>
     /// Gets spacing amout
@@ -38,7 +38,7 @@ public class LineSpacing50Command : LineSpacingCommand
         // The button shows as checked at a value of 50 under either the Proportional or the
         // ProportionalLine rule. The base check would only match Proportional.
         Checked = FormatterContext.LineSpacing == 50
-               && (FormatterContext.LineSpacingRule == LineSpacingRule.Proportional ||
-                    FormatterContext.LineSpacingRule == LineSpacingRule.ProportionalLine);
+               && (FormatterContext.LineSpacingRule == LineSpacingRule.Multiple ||
+                    FormatterContext.LineSpacingRule == LineSpacingRule.MultipleTopAligned);
     }
 }

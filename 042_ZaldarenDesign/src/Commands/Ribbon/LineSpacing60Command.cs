@@ -23,7 +23,7 @@ public class LineSpacing60Command : LineSpacingCommand
     /// <summary>
     /// Gets spacing rule value to set
     /// </summary>
-    protected override LineSpacingRule SpacingRuleValue => LineSpacingRule.Proportional;
+    protected override LineSpacingRule SpacingRuleValue => LineSpacingRule.Multiple;
 
     /// <summary>
     /// Gets spacing amout
@@ -38,7 +38,7 @@ public class LineSpacing60Command : LineSpacingCommand
         // As with the 50 command, the button is checked at 60 under Proportional or
         // ProportionalLine, not only under the rule this command sets.
         Checked = FormatterContext.LineSpacing == 60
-               && (FormatterContext.LineSpacingRule == LineSpacingRule.Proportional ||
-                   FormatterContext.LineSpacingRule == LineSpacingRule.ProportionalLine);
+               && (FormatterContext.LineSpacingRule == LineSpacingRule.Multiple ||
+                   FormatterContext.LineSpacingRule == LineSpacingRule.MultipleTopAligned);
     }
 }

@@ -4,6 +4,7 @@ namespace Zaldaren.Design.Commands.Ribbon
     using Zaldaren.Design.UI.Ribbon;
     using Zaldaren.Design.Properties;
     using Zaldaren.Resources;
+    using Zaldaren.Design.UI;
 
     public sealed class OpenItemCommand : BaseCommand
     {
@@ -40,8 +41,8 @@ namespace Zaldaren.Design.Commands.Ribbon
         {
             Visible = true;
             // Disabled in the Assets and Players views and while a project is loading.
-            Enabled = (MainForm.View != ContentView.Assets)
-                   && (MainForm.View != ContentView.Players)
+            Enabled = (MainForm.View != ViewType.Assets)
+                   && (MainForm.View != ViewType.Players)
                    && !ProjectFileBase<IProject>.Loading;
         }
     }

@@ -135,7 +135,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                 return false;
 
 
-            var newSoundAsset = BaseCommand.Project.Assets.CreateAudioAsset(newMp3FileName, newMp3FileName, AudioImportSource.OfflineAudioEditor,
+            var newSoundAsset = BaseCommand.Project.Assets.CreateAudioAsset(newMp3FileName, newMp3FileName, AudioImportSource.Editor,
                 mutableAudioAsset =>
                 {
                     mutableAudioAsset.CopyPropertiesFrom(soundShape.Asset);

@@ -72,7 +72,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 
         protected override void OnUpdate()
         {
-            Visible = View == TimelineViewMode.Background;
+            Visible = View == ViewType.Background;
             Enabled = Visible;
         }
     }

@@ -55,7 +55,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                         var masters = RibbonThemeGalleryCommand.AddTheme(new UI.Ribbon.Widgets.ThemeSelectedEventArgs(theme, ThemeSelectionReason.ApplyToMatching));
                         // In normal view the strip switches to each new master it can select. When
                         // several qualify, the last one wins.
-                        if (View == TimelineViewMode.Normal)
+                        if (View == Views.Slide)
                         {
                             foreach (var master in masters)
                             {

@@ -76,7 +76,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                 // insert removes the shape in one step instead of first reverting its style.
                 using (UndoManager.DisableUndoRegistration())
                 {
-                    shape.Style = ButtonStyle.Lcars;
+                    shape.Style = ButtonStyle.Default;
                     shape.SetDefaultShapeAppearance();
                 }
             }

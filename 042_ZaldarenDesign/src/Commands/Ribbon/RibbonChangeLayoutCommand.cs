@@ -11,6 +11,7 @@ using PProperties = Zaldaren.Resources.Properties.Resources;
 namespace Zaldaren.Design.Commands.Ribbon
 {
     using Resources = Zaldaren.Design.Properties.Resources;
+    using Zaldaren.Design.UI;
     /// <summary>
     /// Slide layout picker; the layout is applied from the popup's LayoutSelected event, not from
     /// OnExecute.
@@ -54,7 +55,7 @@ namespace Zaldaren.Design.Commands.Ribbon
         {
             // Disabled in the results view and while shapes or slide drawing are being edited,
             // because a layout change then has no valid target.
-            Enabled = HasProject && ProjectProvider.CurrentSlideBase != null && Stage != null && View != StageView.Results && !EditingShapeState && !EditingSlideDraw;
+            Enabled = HasProject && ProjectProvider.CurrentSlideBase != null && Stage != null && View != ViewType.Results && !EditingShapeState && !EditingSlideDraw;
             Visible = true;
         }
 
@@ -70,7 +71,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                 if (ProjectProvider.CurrentSlideBase != null)
                     list.Add(ProjectProvider.CurrentSlideBase);
 
-                if (View == StageView.Panels)
+                if (View == ViewType.Panels)
                 {
                     if (SlideView is ISlideCommandsProvider provider)
                     {

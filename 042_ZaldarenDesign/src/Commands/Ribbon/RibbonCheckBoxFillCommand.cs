@@ -67,7 +67,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                     button = new RibbonCustomButton
                     {
                         Command = this,
-                        DropDownStyle = Zaldaren.Ribbon.DropDownStyle.SplitShowDropDown,
+                        DropDownStyle = Zaldaren.Ribbon.DropDownStyle.SplitButton,
                         Popup = Popup
                     };
                     button.Draw += new DrawEventHandler(button_Draw);

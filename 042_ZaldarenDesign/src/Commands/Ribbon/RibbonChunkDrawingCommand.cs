@@ -7,6 +7,7 @@ using Zaldaren.Resources;
 namespace Zaldaren.Design.Commands.Ribbon;
 
 using Resources = Zaldaren.Design.Properties.Resources;
+using Zaldaren.Design.UI;
 
 /// <summary>
 /// Represents the drawing chunk command.
@@ -45,6 +46,6 @@ public sealed class RibbonChunkDrawingCommand : RibbonChunkCommand
 
         // The base update's Enabled value is overwritten here: the command is enabled only for
         // shapes the dialog accepts, and never in source view.
-        Enabled = FormatShape.CanEnableFormatShapes(FormatterContext.Shapes) && View != View.SourceView;
+        Enabled = FormatShape.CanEnableFormatShapes(FormatterContext.Shapes) && View != ViewType.SourceView;
     }
 }

@@ -4,6 +4,7 @@ using Zaldaren.Resources;
 namespace Zaldaren.Design.Commands.Ribbon;
 
 using Resources = Zaldaren.Design.Properties.Resources;
+using Zaldaren.Design.UI;
 
 public class RibbonChunkPublishCommand : RibbonChunkCommand
 {
@@ -31,6 +32,6 @@ public class RibbonChunkPublishCommand : RibbonChunkCommand
         base.OnUpdate();
 
         // Hidden in the Campfire and preview views.
-        Visible = View != View.Campfire && View != View.PreviewContext;
+        Visible = View != ViewType.Campfire && View != ViewType.PreviewContext;
     }
 }

@@ -40,6 +40,6 @@ public class RibbonChunkSizeCommand : RibbonChunkCommand
 
         // Combined with the base's result, so a subclass update can narrow it further; always
         // disabled in source view.
-        Enabled = Enabled && View != View.SourceView;
+        Enabled = Enabled && View != ViewType.SourceView;
     }
 }

@@ -35,7 +35,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 		protected override void OnUpdate()
 		{
 			// Usable only while a project is open and the preview view is showing.
-			Enabled = HasProject && View == ApplicationView.Preview;
+			Enabled = HasProject && View == Views.Preview;
 		    Visible = true;
 		}
 	}

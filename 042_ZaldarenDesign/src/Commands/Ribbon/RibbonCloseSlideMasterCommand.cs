@@ -37,7 +37,7 @@ namespace Zaldaren.Design.Commands.Ribbon
         protected override void OnUpdate()
         {
             // Usable only with an open project while slide master view is showing.
-            Enabled = HasProject && View == ApplicationView.SlideMaster;
+            Enabled = HasProject && View == Views.Master;
             Visible = true;
         }
     }

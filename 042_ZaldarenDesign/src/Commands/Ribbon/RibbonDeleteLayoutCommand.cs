@@ -38,7 +38,7 @@ namespace Zaldaren.Design.Commands.Ribbon
         protected override void OnUpdate()
         {
             // Deletion requires slide master view and a current layout whose use count is zero.
-            var isAvailable = View == ApplicationView.SlideMaster && ProjectProvider.CurrentSlide is IBaseLayout && (ProjectProvider.CurrentSlide as IBaseLayout).UseCount == 0;
+            var isAvailable = View == Views.Master && ProjectProvider.CurrentSlide is IBaseLayout && (ProjectProvider.CurrentSlide as IBaseLayout).UseCount == 0;
 
             // Asked only after the other checks pass, so the strip is consulted only in slide
             // master view.

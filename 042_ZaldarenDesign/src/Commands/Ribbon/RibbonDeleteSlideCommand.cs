@@ -37,7 +37,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 
                 // In stage view, a slide view that supplies slide commands performs the delete
                 // itself and the fallback below is skipped.
-                if (View == ApplicationView.Stage)
+                if (View == Views.Slide)
                 {
                     var provider = SlideView as ISlideCommandsProvider;
                     if (provider != null)
@@ -89,7 +89,7 @@ namespace Zaldaren.Design.Commands.Ribbon
         {
             // Disabled in slide master view, while a shape is being edited, or when the current
             // slide cannot be deleted.
-            Enabled = HasProject && ProjectProvider.CurrentSlide != null && ProjectProvider.CurrentSlide.CanDelete() && Stage != null && View != ApplicationView.SlideMaster && !EditingShapeState;
+            Enabled = HasProject && ProjectProvider.CurrentSlide != null && ProjectProvider.CurrentSlide.CanDelete() && Stage != null && View != Views.Master && !EditingShapeState;
             Visible = true;
         }
     }

@@ -37,7 +37,7 @@ public sealed class RibbonDirectWriteCommand : BaseCommand
         // The new engine is the opposite of the one currently active, so each run flips between
         // DirectWrite and GDI.
         var toggle = (Zaldaren.Text.Forms.Instances.TextRenderingEngine.EngineType == RenderingEngineType.DirectWrite)
-                     ? RenderingEngineType.Gdi
+                     ? RenderingEngineType.Uniscribe
                      : RenderingEngineType.DirectWrite;
 
         using (new WaitCursor())

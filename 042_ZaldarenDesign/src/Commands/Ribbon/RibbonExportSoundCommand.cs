@@ -81,7 +81,7 @@ public class RibbonExportSoundCommand : BaseCommand
 
             // Default suggestion when no name is given: a unique file name based on the stock
             // sound file name in the last sound folder.
-            string fileName2 = FileHelper.GetUniqueFileName(Path.Combine(saveFileDialog.InitialDirectory, Zaldaren.Design.Properties.Resources.SoundFileName), false);
+            string fileName2 = FileHelper.GetUniqueFileName(Path.Combine(saveFileDialog.InitialDirectory, Zaldaren.Design.Properties.Resources.SoundFileName));
 
             if (!string.IsNullOrEmpty(fileName))
             {
@@ -90,14 +90,13 @@ public class RibbonExportSoundCommand : BaseCommand
 
                 try
                 {
-                    fileName2 = FileHelper.GetUniqueFileName(Path.Combine(saveFileDialog.InitialDirectory, fileName2),
-                        false);
+                    fileName2 = FileHelper.GetUniqueFileName(Path.Combine(saveFileDialog.InitialDirectory, fileName2));
                 }
                 catch
                 {
                     // If the stored folder fails, the user's Music folder is used instead.
                     saveFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
-                    fileName2 = FileHelper.GetUniqueFileName(Path.Combine(saveFileDialog.InitialDirectory, fileName2), false);
+                    fileName2 = FileHelper.GetUniqueFileName(Path.Combine(saveFileDialog.InitialDirectory, fileName2));
                 }
             }
             else

@@ -115,7 +115,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                     movieClip.ShowUntilEnd = true;
                 }
 
-                movieClip.Play = PlayMovie.OnLoad;
+                movieClip.Play = PlayMovie.Automatically;
 
                 // Tracked inside the undo group, after the shape is configured.
                 VideoImportAnalytics.TrackImport(onlineVideo);

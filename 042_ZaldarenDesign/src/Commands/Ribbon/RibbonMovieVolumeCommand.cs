@@ -106,7 +106,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             Visible = true;
             var video = FormatterContext.Video;
             // Only file-based videos can be set; embedded web videos keep the button disabled.
-            Enabled = video != null && video.VideoSourceType == VideoSourceType.File;
+            Enabled = video != null && video.VideoSourceType == VideoSourceType.Local;
         }
 
         #endregion

@@ -8,7 +8,7 @@ namespace Zaldaren.Design.Commands.Ribbon;
 using Resources = Zaldaren.Design.Properties.Resources;
 
 /// <summary>
-/// A <see cref="ICommand"/> that triggers the <see cref="MainViewState.NormalView"/> view state.
+/// A <see cref="ICommand"/> that triggers the <see cref="Views.Slide"/> view state.
 /// </summary>
 [CommandAttribute("0FD8CE06-FAFD-4E07-B1D0-5190B36C18EE")]
 public class RibbonNormalViewCommand : BaseCommand
@@ -35,7 +35,7 @@ public class RibbonNormalViewCommand : BaseCommand
     /// <inheritdoc />
     protected override void OnExecute(params object[] values)
     {
-        View = MainViewState.NormalView;
+        View = Views.Slide;
     }
 
     /// <inheritdoc />
@@ -43,8 +43,8 @@ public class RibbonNormalViewCommand : BaseCommand
     {
         Visible = true;
         // Needs an open project and a current slide, and stays unavailable in the Setup view.
-        Enabled = HasProject && ProjectProvider.CurrentSlide is not null && View != MainViewState.Setup;
+        Enabled = HasProject && ProjectProvider.CurrentSlide is not null && View != Views.Start;
         // Shown as checked in every enabled view except None and SlideSorter.
-        Checked = Enabled && View != MainViewState.None && View != MainViewState.SlideSorter;
+        Checked = Enabled && View != Views.None && View != Views.Project;
     }
 }

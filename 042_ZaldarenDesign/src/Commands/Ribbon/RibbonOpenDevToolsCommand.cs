@@ -41,7 +41,7 @@ public class RibbonOpenDevToolsCommand : BaseCommand
     {
         // Null-safe checks on PreviewView: a missing preview gives false, so the button stays
         // disabled until the preview is ready and its default commands are available.
-        Enabled = HasProject && View == MainViewState.Preview && PreviewView?.Ready is true && PreviewView?.AreDefaultCommandsAvailable is true;
+        Enabled = HasProject && View == Views.Preview && PreviewView?.Ready is true && PreviewView?.AreDefaultCommandsAvailable is true;
         Visible = true;
     }
 

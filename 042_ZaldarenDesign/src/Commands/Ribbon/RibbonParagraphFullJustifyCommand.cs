@@ -33,11 +33,11 @@ public class RibbonParagraphFullJustifyCommand : RibbonFontBaseCommand
         {
             // Full justify is applied through the formatter and, when inline editing is active, to
             // the selected paragraph, within one undo step.
-            FormatterContext.TextAlign = TextAlign.FullJustify;
+            FormatterContext.TextAlign = TextAlign.Justify;
 
             CheckIfNeedInlineEdit(editor =>
                 {
-                    editor.Selection.Paragraph.Alignment = TextAlign.FullJustify;
+                    editor.Selection.Paragraph.Alignment = TextAlign.Justify;
                 });
         }
     }
@@ -47,6 +47,6 @@ public class RibbonParagraphFullJustifyCommand : RibbonFontBaseCommand
     {
         base.OnUpdate();
         // Mixed or other alignments leave the button unchecked.
-        Checked = FormatterContext.TextAlign == TextAlign.FullJustify;
+        Checked = FormatterContext.TextAlign == TextAlign.Justify;
     }
 }

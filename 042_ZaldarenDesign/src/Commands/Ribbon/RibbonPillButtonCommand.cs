@@ -36,7 +36,7 @@ public sealed class RibbonPillButtonCommand : RibbonButtonCommand
 			// removes the shape in one step instead of first going back to the default style.
 			using (UndoManager.DisableUndoRegistration())
 			{
-				buttonShape.Style = ButtonStyle.Pill;
+				buttonShape.Style = ButtonStyle.PillFlat;
 				buttonShape.SetDefaultShapeAppearance();
 			}
 		}

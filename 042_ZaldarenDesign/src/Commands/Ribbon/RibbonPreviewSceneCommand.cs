@@ -5,6 +5,7 @@ using Zaldaren.Player;
 using Zaldaren.Resources;
 using Autofac;
 using Zaldaren.Configuration;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
@@ -43,9 +44,9 @@ namespace Zaldaren.Design.Commands.Ribbon
 			// In the storyboard exactly one slide or one scene must be selected; in other views a
 			// current scene is enough.
 			Enabled = HasProject
-				&& View != ProjectView.PreviewImage
-				&& View != ProjectView.ScreenSkinDesigner
-				&& (View == ProjectView.StoryBoard 
+				&& View != ViewType.PreviewImage
+				&& View != ViewType.ScreenSkinDesigner
+				&& (View == Views.Project 
 					? SelectedSlidesProvider.SelectedSlides.Count() == 1
 					  || SelectedScenesProvider.SelectedScenes.Count() == 1 
 					: ProjectProvider.CurrentScene != null);

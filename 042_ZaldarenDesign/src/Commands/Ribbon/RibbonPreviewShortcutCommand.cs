@@ -1,5 +1,6 @@
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
@@ -27,7 +28,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 		{
 			// Clicking while already previewing restarts playback rather than opening a new
 			// preview.
-			if (View == ProjectView.Preview)
+			if (View == Views.Preview)
 			{
 				PreviewView.ReplayAll();
 			}
@@ -39,8 +40,8 @@ namespace Zaldaren.Design.Commands.Ribbon
 		{
 			Enabled = HasProject;
 			// Shown in the editing, skin designer, image preview and preview views.
-			Visible = EditingProject || View == ProjectView.ScreenSkinDesigner || View == ProjectView.PreviewImage || PreviewingProject;
-			Checked = View == ProjectView.Preview;
+			Visible = EditingProject || View == ViewType.ScreenSkinDesigner || View == ViewType.PreviewImage || PreviewingProject;
+			Checked = View == Views.Preview;
 		}
 	}
 }

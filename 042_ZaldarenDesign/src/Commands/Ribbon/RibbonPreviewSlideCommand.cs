@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using Zaldaren.Player;
 using Zaldaren.Resources;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
@@ -36,8 +37,8 @@ namespace Zaldaren.Design.Commands.Ribbon
 			Visible = true;
 			Enabled = HasProject 
 				      && ProjectProvider.CurrentSlide != null
-				      && View != ProjectView.PreviewImage
-					  && View != ProjectView.ScreenSkinDesigner;
+				      && View != ViewType.PreviewImage
+					  && View != ViewType.ScreenSkinDesigner;
 
 			Refresh();
 		}

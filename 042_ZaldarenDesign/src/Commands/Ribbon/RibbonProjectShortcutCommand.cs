@@ -1,4 +1,5 @@
 using Zaldaren.Resources;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
@@ -27,18 +28,18 @@ namespace Zaldaren.Design.Commands.Ribbon
 			{
 				// A running preview is stopped before leaving it, so playback does not continue in
 				// the background.
-				if (View == ProjectView.Preview)
+				if (View == Views.Preview)
 					PreviewView.Stop();
 
-				View = ProjectView.StoryBoard;
+				View = Views.Project;
 			}
 		}
 
 		protected override void OnUpdate()
 		{
 			Enabled = HasProject;
-			Visible = EditingProject || View == ProjectView.ScreenSkinDesigner || View == ProjectView.PreviewImage || PreviewingProject;
-			Checked = View == ProjectView.StoryBoard;
+			Visible = EditingProject || View == ViewType.ScreenSkinDesigner || View == ViewType.PreviewImage || PreviewingProject;
+			Checked = View == Views.Project;
 		}
 	}
 }

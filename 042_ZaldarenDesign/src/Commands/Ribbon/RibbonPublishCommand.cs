@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using Zaldaren.Design.Properties;
 using Zaldaren.Resources;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
@@ -29,8 +30,8 @@ namespace Zaldaren.Design.Commands.Ribbon
 			// Publishing is blocked in the image preview and skin designer views even when the
 			// project can publish.
 			Enabled = HasProject && Project.CanPublish
-				&& View != ProjectView.PreviewImage
-				&& View != ProjectView.ScreenSkinDesigner;
+				&& View != ViewType.PreviewImage
+				&& View != ViewType.ScreenSkinDesigner;
 
 			Visible = true;
 		}

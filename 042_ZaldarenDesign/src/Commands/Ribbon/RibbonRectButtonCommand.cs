@@ -39,7 +39,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 				// undo step.
 				using ( UndoManager.DisableUndoRegistration() )
 				{
-					shape.Style = ButtonStyle.CallToAction;
+					shape.Style = ButtonStyle.RectFlat;
 					shape.SetDefaultShapeAppearance();
 				}
 			}

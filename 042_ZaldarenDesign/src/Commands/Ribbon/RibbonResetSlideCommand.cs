@@ -5,6 +5,7 @@ using Zaldaren.Design.Properties;
 namespace Zaldaren.Design.Commands.Ribbon
 {
     using Resources = Zaldaren.Design.Properties.Resources;
+    using Zaldaren.Design.UI;
 	public sealed class RibbonResetSlideCommand : ResetBackgroundCommand
 	{
 		internal RibbonResetSlideCommand()
@@ -25,7 +26,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 		{
 			// In slide preview, a view that supplies its own slide commands resets through them
 			// instead of the base background reset.
-			if ( View == View.SlidePreview && SlideView is ISlideCommandsProvider slideCommandsProvider )
+			if ( View == ViewType.SlidePreview && SlideView is ISlideCommandsProvider slideCommandsProvider )
 			{
 				var provider = slideCommandsProvider.SlideCommands;
 				if ( provider != null )
@@ -49,7 +50,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 			Enabled = HasProject
 			          && ( ProjectProvider.CurrentSlide != null )
 			          && ( Stage != null )
-			          && ( View != View.Navigation )
+			          && ( View != ViewType.Navigation )
 			          && !EditingShapeState
 			          && !EditingSlideDraw;
 			Visible = true;

@@ -46,7 +46,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 		{
 			// Needs a project and a ready preview; hidden altogether while a 360-degree image is
 			// previewed.
-			Enabled = HasProject && View == View.Preview && PreviewView.Ready && !PreviewView.IsPreviewingThreeSixtyDegreeImage;
+			Enabled = HasProject && View == Views.Preview && PreviewView.Ready && !PreviewView.IsPreviewingThreeSixtyDegreeImage;
 			Visible = !PreviewView.IsPreviewingThreeSixtyDegreeImage;
 		}
 	}

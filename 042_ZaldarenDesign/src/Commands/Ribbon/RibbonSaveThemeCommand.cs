@@ -29,7 +29,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 			var path = ThemesProvider.Current.UserThemesPath;
 
 			// The default name is a unique "Theme" file in the user themes folder.
-			var fileName = FileHelper.GetUniqueFileName( Path.Combine( path, "Theme" + ThemesProvider.Current.ThemeExtension ), true, false );
+			var fileName = FileHelper.GetUniqueFileName( Path.Combine( path, "Theme" + ThemesProvider.Current.ThemeExtension ));
 			if ( fileName != null )	//	Happens when too many ...
 			{
 				// The extension is stripped here; the save dialog adds it back through its default

@@ -108,7 +108,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                 this.Padding = new WidgetEdges(2, 0, 0, 0);
                 // The button holds its own popup instance, separate from the command's Popup.
                 this.Popup = new RibbonRoundedCornersOptionsPopup();
-                this.DropDownStyle = DropDownStyle.Right;
+                this.DropDownStyle = DropDownStyle.Separate;
             }
 
             protected override void DrawText(RenderingContext context, Rectangle bounds, string text, Font font,

@@ -1,5 +1,6 @@
 using Zaldaren.Resources.Properties;
 using Zaldaren.Windows.Forms.VisualStyles;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
@@ -25,7 +26,7 @@ namespace Zaldaren.Design.Commands.Ribbon
         protected override void OnUpdate()
         {
             // Visible only in the Outline, Notes and NormalVertical views.
-            Visible = View == ViewMode.Outline || View == ViewMode.Notes || View == ViewMode.NormalVertical;
+            Visible = View == ViewType.Outline || View == ViewType.NotesView || View == Views.Slide;
             // Needs a slide view that currently shows a slide. Running the command does nothing.
             Enabled = SlideView != null && SlideView.Slide != null;
         }

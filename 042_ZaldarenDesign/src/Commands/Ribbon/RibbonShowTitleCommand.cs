@@ -49,7 +49,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 
             // A refresh is needed only when a default title placeholder was added or removed,
             // since that can change whether the title toggle applies.
-            bool isTitle = shapes.Any(shape => shape.PlaceholderType == PlaceholderType.DefaultTitle);
+            bool isTitle = shapes.Any(shape => shape.PlaceholderType == PlaceholderType.Title);
 
             if (isTitle)
             {
@@ -65,7 +65,7 @@ namespace Zaldaren.Design.Commands.Ribbon
         {
             // The check state is written back to the layout only in the slide properties view;
             // elsewhere a check change is ignored.
-            if (View == (int)ApplicationView.SlideProperties && ProjectProvider.CurrentSlide is ILayout)
+            if (View == (int)Views.Master && ProjectProvider.CurrentSlide is ILayout)
             {
                 (ProjectProvider.CurrentSlide as ILayout).ShowTitle = this.Checked;
             }
@@ -73,7 +73,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 
         protected override void OnUpdate()
         {
-            Enabled = View == (int)ApplicationView.SlideProperties && ProjectProvider.CurrentSlide is ILayout;
+            Enabled = View == (int)Views.Master && ProjectProvider.CurrentSlide is ILayout;
             Visible = true;
 
             ILayout layout = ProjectProvider.CurrentSlide as ILayout;

@@ -35,7 +35,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 		    {
 		        if (HasProject && ProjectProvider.CurrentSlide != null)
 		        {
-		            View = (int)ApplicationView.Normal;
+		            View = (int)Views.Slide;
 		        }
 		    }
 		}
@@ -45,8 +45,8 @@ namespace Zaldaren.Design.Commands.Ribbon
 			Enabled = HasProject && ProjectProvider.CurrentSlide != null;
             // Shown in editing, normal, slide properties and preview views, but checked only in
             // normal view.
-            Visible = EditingProject || View == (int)ApplicationView.Normal || View == (int)ApplicationView.SlideProperties || PreviewingProject;
-            Checked = View == (int) ApplicationView.Normal;
+            Visible = EditingProject || View == (int)Views.Slide || View == (int)Views.Master || PreviewingProject;
+            Checked = View == (int) Views.Slide;
 		}
 	}
 }

@@ -9,6 +9,7 @@ using Zaldaren.Windows.Forms.Ribbon;
 namespace Zaldaren.Design.Commands.Ribbon
 {
     using Resources = Zaldaren.Design.Properties.Resources;
+    using Zaldaren.Design.UI;
 	public class RibbonSoundCommand : RibbonSoundFromFileCommand, IRibbonPopupCommand
 	{
 	    private SoundRibbonPopup popup;
@@ -47,7 +48,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 		protected override void OnUpdate()
 		{
 			// In print view the command is hidden and disabled without running the base update.
-			if (View == (int) ApplicationView.Print)
+			if (View == (int) ViewType.Print)
 			{
 				Visible = false;
 				Enabled = false;

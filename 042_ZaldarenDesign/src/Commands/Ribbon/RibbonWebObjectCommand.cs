@@ -48,7 +48,7 @@ public sealed class RibbonWebObjectCommand : BaseCommand
             VideoDisplayMode = VideoDisplayMode.InSlide,
             LoadMode = PlayMovie.Automatically,
             BrowserControls = BrowserControls.Default,
-            BrowserWindowSize = BrowserWindowSize.Maximized,
+            BrowserWindowSize = BrowserWindowSize.FullScreen,
             CustomWindowSize = new Size(320, 240),
             ScaleToFitSlide = true
         };

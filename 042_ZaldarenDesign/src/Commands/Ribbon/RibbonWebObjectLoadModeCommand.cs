@@ -83,6 +83,6 @@ public class RibbonWebObjectLoadModeCommand : RibbonAnimationBase, IRibbonWidget
     /// <returns>
     ///     <c>true</c> if the specified play mode is supported; otherwise, <c>false</c>.
     /// </returns>
-    bool IPlayMovie.SupportsPlayMovieMode(PlayMovie mode) => mode != PlayMovie.Never;
+    bool IPlayMovie.SupportsPlayMovieMode(PlayMovie mode) => mode != PlayMovie.Custom;
     #endregion
 }

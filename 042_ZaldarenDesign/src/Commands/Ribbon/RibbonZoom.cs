@@ -10,6 +10,7 @@ using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {
@@ -86,7 +87,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             Visible = ZoomStage != null;
 
             Enabled = Visible && HasProject
-                ? View == View.ThreeSixty ? SlideView?.ThreeSixtyDegreeMediaEditor?.CanZoom ?? false : true
+                ? View == Views.ThreeSixtyDegreeMediaEditor ? SlideView?.ThreeSixtyDegreeMediaEditor?.CanZoom ?? false : true
                 : false;
         }
 
@@ -324,7 +325,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             base.OnUpdate();
             // Fit is offered only for the slide, outline and project views; in the 360° view it
             // stays disabled even when the editor can zoom.
-            Enabled &= View == View.Slide || View == View.Outline || View == View.Project;
+            Enabled &= View == Views.Slide || View == ViewType.Outline || View == Views.Project;
             Visible = true;
             // Checked while the stage is in Fit mode, so the button works as a toggle indicator.
             Checked = ZoomStage != null && ZoomStage.ImageSize == ImageSize.Fit;
@@ -376,7 +377,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             {
                 // The tooltip wording depends on the view: one text for the project view, another
                 // for all slide-type views.
-                return Resources.StockResources.GetString(View == View.Project 
+                return Resources.StockResources.GetString(View == Views.Project 
                     ? "ZoomFitProjectShortcutToolTip" 
                     : "ZoomFitSlideShortcutToolTip");
             }
@@ -403,11 +404,11 @@ namespace Zaldaren.Design.Commands.Ribbon
 
             // In the 360° view the shortcut is allowed only when the editor can zoom; a missing
             // editor gives false.
-            bool? hasThreeSixtyEditor = View == View.ThreeSixty 
+            bool? hasThreeSixtyEditor = View == Views.ThreeSixtyDegreeMediaEditor 
                 ? SlideView?.ThreeSixtyDegreeMediaEditor?.CanZoom ?? (bool?)false
                 : (bool?)false;
 
-            Enabled &= View == View.Slide || View == View.Outline || View == View.Project || hasThreeSixtyEditor.GetValueOrDefault(false);
+            Enabled &= View == Views.Slide || View == ViewType.Outline || View == Views.Project || hasThreeSixtyEditor.GetValueOrDefault(false);
             // Repaints the widget so changes to enablement and the view-dependent tooltip become
             // visible.
             Refresh();
@@ -678,11 +679,11 @@ namespace Zaldaren.Design.Commands.Ribbon
         {
             // Slide and outline share the slide stage; 360° uses its media editor; the project
             // view zooms itself; any other view has no stage.
-            if (View == View.Slide || View == View.Outline)
+            if (View == Views.Slide || View == ViewType.Outline)
             {
                 ZoomStage = SlideView.Stage;
             }
-            else if (View == View.ThreeSixty)
+            else if (View == Views.ThreeSixtyDegreeMediaEditor)
             {
                 ZoomStage = SlideView.ThreeSixtyDegreeMediaEditor;
             }
@@ -707,7 +708,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             {
                 // Unlike the base commands, a missing 360° editor here counts as enabled; only an
                 // explicit false from CanZoom disables it.
-                Enabled = View == View.ThreeSixty 
+                Enabled = View == Views.ThreeSixtyDegreeMediaEditor 
                     ? SlideView?.ThreeSixtyDegreeMediaEditor?.CanZoom ?? true
                     : true;
             }

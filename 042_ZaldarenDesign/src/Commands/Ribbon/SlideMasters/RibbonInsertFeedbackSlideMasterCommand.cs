@@ -15,7 +15,7 @@ namespace Zaldaren.Design.Commands.Ribbon.SlideMasters
 
         protected override void OnUpdate()
         {
-            base.Enabled = View == ProjectView.TemplateEditor;
+            base.Enabled = View == Views.Master;
             // Shown only while the current slide's master has the feedback role; the base command
             // covers content masters.
             base.Visible =  ProjectProvider.CurrentSlide?.MasterSlide?.Role == "Feedback";

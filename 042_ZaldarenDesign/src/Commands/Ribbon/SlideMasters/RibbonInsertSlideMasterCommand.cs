@@ -61,7 +61,7 @@ namespace Zaldaren.Design.Commands.Ribbon.SlideMasters
 
         protected override void OnUpdate()
         {
-            base.Enabled = View == ProjectView.TemplateEditor;
+            base.Enabled = View == Views.Master;
             // Only content masters show this command; feedback masters use the feedback variant.
             base.Visible = ProjectProvider.CurrentSlide?.MasterSlide.Role == "Content";
         }

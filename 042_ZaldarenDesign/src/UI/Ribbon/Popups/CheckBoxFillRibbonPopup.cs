@@ -44,7 +44,7 @@ public sealed class CheckBoxFillRibbonPopup : ShapeFillRibbonPopup
     protected override bool IsGradientSupported (GradientType gradientType)
     {
         // Only linear variants and four-corner gradients are offered.
-        return gradientType == GradientType.LinearVariants || gradientType == GradientType.FourcornersGradient;
+        return gradientType == GradientType.Linear || gradientType == GradientType.Rectangular;
     }
 
     #region Creation and Cleanup

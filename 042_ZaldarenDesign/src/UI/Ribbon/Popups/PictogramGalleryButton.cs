@@ -31,7 +31,7 @@ public sealed class PictogramGalleryButton : RibbonGalleryButton
 
     protected override void DrawBackground(RenderingContext context)
     {
-        if (ParentItem is RibbonGallery)
+        if (ParentItem is Zaldaren.Ribbon.Items.Containers.RibbonGallery)
         {
             GetHighlightInformation(out double outerOpacity, out double innerOpacity);
             DrawHighlight(context, Bounds, outerOpacity, innerOpacity);

@@ -81,7 +81,7 @@ public sealed class TransitionRibbonPopup : RibbonPopup, ITransitionGallery
 
         if (popupHost != null)
         {
-            if (popupHost.ParentItem is RibbonGallery gallery)
+            if (popupHost.ParentItem is Zaldaren.Ribbon.Items.Containers.RibbonGallery gallery)
             {
                 // The minimum width is the parent gallery's width minus the host's width. For
                 // example, 400 - 120 gives 280.

@@ -32,7 +32,7 @@ public class CustomVariablesGallery : VariablesGallery
 
     protected virtual void BuildMenuItems()
     {
-        AddVariables(ProjectFile.Current.Variables.Where(variable => variable.VariableType == VariableType.CustomVariable));
+        AddVariables(ProjectFile.Current.Variables.Where(variable => variable.VariableType == VariableType.User));
 
         SizeGalleryToContent();
     }       

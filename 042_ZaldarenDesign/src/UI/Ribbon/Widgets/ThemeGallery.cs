@@ -263,7 +263,7 @@ public sealed class ThemeGallery : RibbonGallery, IThemeGallery
         }
         if (ProjectFile.Current is not null && ProjectFile.Current.UndoManager is not null && ProjectFile.Current.UndoManager.IsUndoingOrRedoing) return;
         if (LivePreview.LivePreviewing) return;
-        if (Zaldaren.Design.Commands.BaseCommand.View == MainViewTab.Themes) {
+        if (Zaldaren.Design.Commands.BaseCommand.View == ViewType.Themes) {
             LoadThemes();
         } else {
             Items.Clear();
