@@ -119,9 +119,9 @@ internal sealed class AiConnectionHelper : IAiConnectionHelper
     private async Task ShowConnectionStatusWarningAsync(ConnectionStatus connectionStatus)
     {
         var link = inProductContent.GetUrl(InProductContentId.LandaraOffline);
-        // ServiceUnavailable gets the message with the offline help link; every other failure gets
+        // Unavailable gets the message with the offline help link; every other failure gets
         // the plain offline text.
-        var warningMessage = connectionStatus == ConnectionStatus.ServiceUnavailable
+        var warningMessage = connectionStatus == ConnectionStatus.Unavailable
             ? string.Format(Zaldaren.ContentLibrary.Resources.Properties.Resources.LandaraIsTemporarilyUnavailable, link)
             : Zaldaren.ContentLibrary.Resources.Properties.Resources.YouAreOffline;
 
@@ -133,14 +133,14 @@ internal sealed class AiConnectionHelper : IAiConnectionHelper
 
     /// <returns>
     /// A <see cref="Task" /> returning a <see cref="ConnectionStatus" />
-    /// or a <see cref="ConnectionStatus.ServiceUnavailable" /> for connection errors, eg. when 360 API is unavailable.
+    /// or a <see cref="ConnectionStatus.Unavailable" /> for connection errors, eg. when 360 API is unavailable.
     ///  </returns>
     private async Task<ConnectionStatus> GetAiConnectStatusAsync()
         => await connection.CheckAiConnectStatusAsync().ConfigureAwait(true);
 
     /// <returns>
     /// A <see cref="Task" /> returning a <see cref="ConnectionStatus" />
-    /// or a <see cref="ConnectionStatus.ServiceUnavailable" /> for connection errors, eg. when 360 API is unavailable.
+    /// or a <see cref="ConnectionStatus.Unavailable" /> for connection errors, eg. when 360 API is unavailable.
     ///  </returns>
     private async Task<ConnectionStatus> GetImageGenerationStatusAsync()
         => await connection.CheckImageGenerationStatusAsync().ConfigureAwait(true);

@@ -40,7 +40,7 @@ public abstract class AlignToCommandBase : BaseCommand
                 var restore = slide.BeginTimingUpdate(TransactionName, true);
                 try
                 {
-                    foreach (var layer in slide.Shapes.TimeLayers.SelectedLayers)
+                    foreach (TimeLayer layer in slide.Shapes.TimeLayers.SelectedLayers)
                         AlignLayer(layer, slide.TotalDuration, time);
                 }
                 finally

@@ -51,7 +51,7 @@ public class NewClickBoxCommand : BaseCommand
             ITriggerBase trigger = TriggerBaseCreator.Create(data =>
                                                              {
                                                                  data.OnStringEvent = "OnClick";
-                                                                 data.Action = Action.jumpToSlide;
+                                                                 data.Action = Zaldaren.Design.Triggers.Action.jumpToSlide;
                                                              });
 
             e.Shape.Triggers.Add(trigger);

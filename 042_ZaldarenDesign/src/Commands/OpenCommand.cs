@@ -83,14 +83,14 @@ namespace Zaldaren.Design.Commands
                 {
                     MainForm.GoBack();
                 }
-                if (!CheckOpenResult(Open(filename, false, EditTemplate), filename))
+                if (!Command.CheckOpenResult(MainForm.OpenProject(filename, false), filename))
                 {
                     return;
                 }
             }
 
             // Not awaited, so any failure in it is not raised here.
-            Project?.DispatchReadyForInteraction().Forget();
+            Project?.DispatchReadyForInteraction(false).Forget();
         }
 
         protected virtual bool EditTemplate

@@ -76,8 +76,8 @@ namespace Zaldaren.Design.Commands
             }
 
             // Check whether start/end time is different than source language or whether the context is resizable, and as such could have different durations.
-            return timeLayerContexts.Where(context => context.GetStartTimeForLanguage() != context.GetStartTimeForLanguage(Project.Languages.DisplayLanguage) ||
-                                                      (context.CanResize && context.GetDurationForLanguage() != context.GetDurationForLanguage(Project.Languages.DisplayLanguage)));
+            return timeLayerContexts.Where(context => context.GetStartTimeForLanguage(null) != context.GetStartTimeForLanguage(Project.Languages.DisplayLanguage) ||
+                                                      (context.CanResize && context.GetDurationForLanguage(null) != context.GetDurationForLanguage(Project.Languages.DisplayLanguage)));
         }
 
         /// <inheritdoc />
@@ -92,7 +92,7 @@ namespace Zaldaren.Design.Commands
                 ILanguage currentLanguage = Project.Languages.DisplayLanguage;
                 // The source length is at least the furthest layer end, so a 10s slide with a
                 // layer ending at 12s counts as 12s.
-                int slideLength = Math.Max(currentSlide.GetTotalDurationForLanguage(), GetSlideMinDurationForLanguage(null, currentSlide));
+                int slideLength = Math.Max(currentSlide.GetTotalDurationForLanguage(null), GetSlideMinDurationForLanguage(null, currentSlide));
                 isEnabled = currentSlide.GetTotalDurationForLanguage(currentLanguage) != slideLength;
                 // Only checked when no layer differs, since a differing layer already enables the
                 // command.
@@ -100,7 +100,7 @@ namespace Zaldaren.Design.Commands
                 {
                     // Cue point timelines are children of the timeline manager, therefore also check there.
                     isEnabled = timeManagerController.GetAllTimelineCuePoints()
-                                                     .Any(cuePoint => cuePoint.GetTimeForLanguage() != cuePoint.GetTimeForLanguage(currentLanguage));
+                                                     .Any(cuePoint => cuePoint.GetTimeForLanguage(null) != cuePoint.GetTimeForLanguage(currentLanguage));
                 }
             }
             Enabled = isEnabled;

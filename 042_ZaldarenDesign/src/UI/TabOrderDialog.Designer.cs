@@ -131,7 +131,7 @@ partial class TabOrderDialog
         gridList.CausesValidation = false;
         gridList.CheckCheckBoxOnClick = false;
         gridList.Columns = null;
-        gridList.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.Items;
+        gridList.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.Fixed;
         resources.ApplyResources(gridList, "gridList");
         gridList.EditableGroupHeaders = true;
         gridList.FixedRowCount = 0;

@@ -312,7 +312,7 @@ namespace Zaldaren.Design.UI
 
                     // check whether the stage is set to fit
                     this.radioButtonFit.Checked = RibbonZoomBaseCommand.ZoomStage != null &&
-                        RibbonZoomBaseCommand.ZoomStage.ImageSize == ImageSize.Fit;
+                        RibbonZoomBaseCommand.ZoomStage.ImageSize == ImageSize.FitInWindow;
                 }
                 finally
                 {

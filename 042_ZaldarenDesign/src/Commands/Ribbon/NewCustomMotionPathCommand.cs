@@ -81,7 +81,7 @@ namespace Zaldaren.Design.Commands.Ribbon
         protected override void OnExecute(params object[] values)
         {
             // Null or empty values, or no stage, start no drawing.
-            if (Stage != null && !values.IsNullOrEmpty())
+            if (Stage != null && values is { Length: > 0 })
             {
                 // A first value that is not an IList<IShape> becomes null and is still passed on.
                 var shapesForPath = values[0] as IList<IShape>;

@@ -44,7 +44,7 @@ public sealed class RadioButtonFillColorNoneCommand : RibbonShapeBaseCommand
         base.OnUpdate();
         // The button shows as checked only when no selected radio button has a fill; shapes of
         // other kinds are ignored, so a selection with no radio buttons counts as checked.
-        Checked = CurrentSlide is not null && (ProjectProvider.CurrentSlideBase is null ||
+        Checked = ProjectProvider.CurrentSlide is not null && (ProjectProvider.CurrentSlideBase is null ||
                                                ProjectProvider.CurrentSlideBase.SelectedShapes.All(shape =>
                                                    shape is not IRadioButtonShape radioButtonShape ||
                                                    radioButtonShape.ButtonAppearance.FillType == FillType.None));

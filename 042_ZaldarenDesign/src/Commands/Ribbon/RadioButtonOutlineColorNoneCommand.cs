@@ -44,7 +44,7 @@ public sealed class RadioButtonOutlineColorNoneCommand : RibbonShapeBaseCommand
         base.OnUpdate();
         // Checked when every selected radio button already has no border; non-radio shapes don't
         // affect the result.
-        Checked = CurrentSlide is not null && (ProjectProvider.CurrentSlideBase is null ||
+        Checked = ProjectProvider.CurrentSlide is not null && (ProjectProvider.CurrentSlideBase is null ||
                                                ProjectProvider.CurrentSlideBase.SelectedShapes.All(shape =>
                                                    shape is not IRadioButtonShape radioButtonShape ||
                                                    radioButtonShape.ButtonAppearance.LineType == LineType.None));

@@ -24,7 +24,7 @@ public abstract class RibbonAccessibilityCommandBase : BaseCommand
 
         // Caption changes may come without any project event, so the command refreshes when the
         // message concerns the selected shape's asset.
-        closedCaptionsSubscription = Messages.Observe<AssetMessages.ClosedCaptionsChanged>(true).Subscribe(message =>
+        closedCaptionsSubscription = Messages.ObserveOnCurrent<AssetMessages.ClosedCaptionsChanged>().Subscribe(message =>
         {
             if (AccessibleShape?.Asset == message.Asset)
             {

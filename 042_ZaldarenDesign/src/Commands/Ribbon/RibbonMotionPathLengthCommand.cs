@@ -31,7 +31,7 @@ public sealed class RibbonMotionPathLengthCommand : RibbonSpinnerCommand
         // Shown only when every shape is a line or an end point on a line path, and at least one
         // shape exists.
         base.Visible = FormatterContext.Shapes.Any() && FormatterContext.Shapes.All(shape => shape is ILine || (shape as IEndPoint)?.MotionPath is ILine);
-        base.Enabled = (base.Visible && CurrentProject != null) && FormatterContext.CanSize;
+        base.Enabled = (base.Visible && Project != null) && FormatterContext.CanSize;
         // A single shape on a new layer skips the refresh, so the spinner keeps the value being
         // typed.
         if (FormatterContext.Shapes.Count == 1 && FormatterContext.Shapes[0].Layer.New)

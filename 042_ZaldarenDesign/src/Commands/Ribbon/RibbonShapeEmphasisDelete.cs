@@ -20,11 +20,11 @@ public sealed class RibbonShapeEmphasisDelete : RibbonAnimationBase
     {
         base.OnUpdate();
         // Overrides the base Enabled entirely.
-        this.Enabled = AnimationContext.CanRemoveSelectedEmphasisAnimationType;
+        this.Enabled = Zaldaren.Design.UI.Ribbon.AnimationContext.CanRemoveSelectedEmphasisAnimationType;
     }
 
     protected override void OnExecute(params object[] values)
     {
-        AnimationContext.RemoveSelectedEmphasisAnimationType();
+        Zaldaren.Design.UI.Ribbon.AnimationContext.RemoveSelectedEmphasisAnimationType();
     }
 }

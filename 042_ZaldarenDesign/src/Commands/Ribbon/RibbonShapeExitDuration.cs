@@ -52,8 +52,8 @@ public sealed class RibbonShapeExitDuration : RibbonAnimationBase, IRibbonWidget
         base.OnUpdate();
         // Exit duration only applies when the shape can have an exit animation, so a command
         // enabled by the base is still turned off otherwise.
-        Enabled = Enabled && AnimationContext.ShapeSupportsExitAnimation;
-        var exitDuration = AnimationContext.ShapeExitDuration;
+        Enabled = Enabled && Zaldaren.Design.UI.Ribbon.AnimationContext.ShapeSupportsExitAnimation;
+        var exitDuration = Zaldaren.Design.UI.Ribbon.AnimationContext.ShapeExitDuration;
         // A null duration means the selection has no single value; the spinner shows 0 and is
         // marked indeterminate instead of showing a misleading number.
         Spinner.Value = exitDuration.HasValue ? exitDuration.Value.TotalSeconds : 0;
@@ -71,7 +71,7 @@ public sealed class RibbonShapeExitDuration : RibbonAnimationBase, IRibbonWidget
         // undo entry, so holding an arrow key undoes as a single change.
         using (UndoManager.BeginUndoGrouping(ref undoGroup, Properties.Resources.AnimationDurationTransactionName, () => undoGroup = null))
         {
-            AnimationContext.ShapeExitDuration = TimeSpan.FromSeconds(Spinner.ValueAsFloat);
+            Zaldaren.Design.UI.Ribbon.AnimationContext.ShapeExitDuration = TimeSpan.FromSeconds(Spinner.ValueAsFloat);
         }
     }
 

@@ -313,7 +313,7 @@ namespace Zaldaren.Design.Commands.Ribbon
         {
             if (ZoomStage != null)
             {
-                ZoomStage.ImageSize = ImageSize.Fit;
+                ZoomStage.ImageSize = ImageSize.FitInWindow;
                 // Updated right away so the Checked state reflects the new Fit size without
                 // waiting for the zoom-changed event.
                 Update();
@@ -328,7 +328,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             Enabled &= View == Views.Slide || View == ViewType.Outline || View == Views.Project;
             Visible = true;
             // Checked while the stage is in Fit mode, so the button works as a toggle indicator.
-            Checked = ZoomStage != null && ZoomStage.ImageSize == ImageSize.Fit;
+            Checked = ZoomStage != null && ZoomStage.ImageSize == ImageSize.FitInWindow;
         }
 
         #endregion
@@ -394,7 +394,7 @@ namespace Zaldaren.Design.Commands.Ribbon
         {
             if (ZoomStage != null)
             {
-                ZoomStage.ImageSize = ImageSize.Fit;
+                ZoomStage.ImageSize = ImageSize.FitInWindow;
             }
         }
 
@@ -425,7 +425,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                 // the fit button.
                 if (ZoomStage == null)
                 {
-                    return ImageSize.Fit;
+                    return ImageSize.FitInWindow;
                 }
 
                 return ZoomStage.ImageSize;

@@ -69,8 +69,8 @@ public sealed class PublishFormatsViewModel
 
     private void UpdateView()
     {
-        // Any format other than HTML5Only throws; for HTML5Only both options are always disabled.
-        if (publishFormat != PublishFormat.HTML5Only)
+        // Any format other than HTML5 throws; for HTML5 both options are always disabled.
+        if (publishFormat != PublishFormat.HTML5)
         {
             throw new ArgumentOutOfRangeException();
         }

@@ -1130,6 +1130,14 @@ public static class AnimationContext
     }
 
     /// <summary>
+    /// True when an emphasis type is selected and one of the shapes to animate has an emphasis
+    /// animation of that type, so that RemoveSelectedEmphasisAnimationType has one to remove.
+    /// </summary>
+    internal static bool CanRemoveSelectedEmphasisAnimationType =>
+        SelectedEmphasisAnimationType.HasValue &&
+        ShapesToAnimate.Any(shape => shape.Animations.EmphasisAnimations.Any(animation => animation.EmphasisType == SelectedEmphasisAnimationType));
+
+    /// <summary>
     /// Does nothing, not even opening an undo group, when no emphasis type is selected.
     /// </summary>
     internal static void RemoveSelectedEmphasisAnimationType()

@@ -166,27 +166,27 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
         // sets never overlap in one popup.
         if (this.exit)
         {
-            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDown, Properties.Resources.AniDirectionToBottom, Direction.Exit_BottomDirection);
-            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDownLeft, Properties.Resources.AniDirectionToBottomLeft, Direction.Exit_BottomLeftDirection);
-            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationLeft, Properties.Resources.AniDirectionToLeft, Direction.Exit_LeftDirection);
-            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUpLeft, Properties.Resources.AniDirectionToTopLeft, Direction.Exit_TopLeftDirection);
-            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUp, Properties.Resources.AniDirectionToTop, Direction.Exit_TopDirection);
-            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUpRight, Properties.Resources.AniDirectionToTopRight, Direction.Exit_TopRightDirection);
-            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationRight, Properties.Resources.AniDirectionToRight, Direction.Exit_RightDirection);
-            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDownRight, Properties.Resources.AniDirectionToBottomRight, Direction.Exit_BottomRightDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDown, Properties.Resources.AniDirectionToBottom, Direction.ToBottom);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDownLeft, Properties.Resources.AniDirectionToBottomLeft, Direction.ToBottomLeft);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationLeft, Properties.Resources.AniDirectionToLeft, Direction.ToLeft);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUpLeft, Properties.Resources.AniDirectionToTopLeft, Direction.ToTopLeft);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUp, Properties.Resources.AniDirectionToTop, Direction.ToTop);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUpRight, Properties.Resources.AniDirectionToTopRight, Direction.ToTopRight);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationRight, Properties.Resources.AniDirectionToRight, Direction.ToRight);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDownRight, Properties.Resources.AniDirectionToBottomRight, Direction.ToBottomRight);
         }
         else
         {
             // For an entrance the label names the side the object comes from, while the icon shows
             // its motion. Here From Bottom shows the up arrow.
-            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUp, Properties.Resources.AniDirectionFromBottom, Direction.Entrance_BottomDirection);
-            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUpRight, Properties.Resources.AniDirectionFromBottomLeft, Direction.Entrance_BottomLeftDirection);
-            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationRight, Properties.Resources.AniDirectionFromLeft, Direction.Entrance_LeftDirection);
-            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDownRight, Properties.Resources.AniDirectionFromTopLeft, Direction.Entrance_TopLeftDirection);
-            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDown, Properties.Resources.AniDirectionFromTop, Direction.Entrance_TopDirection);
-            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDownLeft, Properties.Resources.AniDirectionFromTopRight, Direction.Entrance_TopRightDirection);
-            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationLeft, Properties.Resources.AniDirectionFromRight, Direction.Entrance_RightDirection);
-            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUpLeft, Properties.Resources.AniDirectionFromBottomRight, Direction.Entrance_BottomRightDirection);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUp, Properties.Resources.AniDirectionFromBottom, Direction.FromBottom);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUpRight, Properties.Resources.AniDirectionFromBottomLeft, Direction.FromBottomLeft);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationRight, Properties.Resources.AniDirectionFromLeft, Direction.FromLeft);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDownRight, Properties.Resources.AniDirectionFromTopLeft, Direction.FromTopLeft);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDown, Properties.Resources.AniDirectionFromTop, Direction.FromTop);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDownLeft, Properties.Resources.AniDirectionFromTopRight, Direction.FromTopRight);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationLeft, Properties.Resources.AniDirectionFromRight, Direction.FromRight);
+            AddDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUpLeft, Properties.Resources.AniDirectionFromBottomRight, Direction.FromBottomRight);
         }
     }
 
@@ -219,8 +219,8 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
         if (this.SupportsSequence)
         {
             var menu = CreateMenu(Properties.Resources.Sequence);
-            AddTextMenuItem(menu, Zaldaren.Resources.Properties.Resources.SequenceAllAtOnce, Properties.Resources.SequenceAsOneObject, AnimateByLevel.AllAtOnce);
-            AddTextMenuItem(menu, Zaldaren.Resources.Properties.Resources.SequenceByParagraph, Properties.Resources.SequenceByParagraph, AnimateByLevel.ByParagraph);
+            AddTextMenuItem(menu, Zaldaren.Resources.Properties.Resources.SequenceAllAtOnce, Properties.Resources.SequenceAsOneObject, AnimateByLevel.AnimateLevelNone);
+            AddTextMenuItem(menu, Zaldaren.Resources.Properties.Resources.SequenceByParagraph, Properties.Resources.SequenceByParagraph, AnimateByLevel.AnimateTextByFirstLevel);
         }
     }
 
@@ -272,10 +272,10 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
     private void LoadFloatOptions()
     {
         var menu = CreateMenu(Properties.Resources.Direction);
-        // For an entrance the item labelled Up stores FloatDirection.Down and the item labelled
+        // For an entrance the item labelled Up stores FloatDirection.Descend and the item labelled
         // Down stores Up. For an exit each label stores its own value.
-        AddFloatMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUp, Properties.Resources.FloatDirectionUp, this.exit ? FloatDirection.Up : FloatDirection.Down);
-        AddFloatMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDown, Properties.Resources.FloatDirectionDown, this.exit ? FloatDirection.Down : FloatDirection.Up);
+        AddFloatMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUp, Properties.Resources.FloatDirectionUp, this.exit ? FloatDirection.Ascend : FloatDirection.Descend);
+        AddFloatMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDown, Properties.Resources.FloatDirectionDown, this.exit ? FloatDirection.Descend : FloatDirection.Ascend);
     }
 
     private void AddSplitDirectionMenuItem(RibbonMenu menu, System.Drawing.Image image, string text, SplitDirection direction)
@@ -320,10 +320,10 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
         var menu = CreateMenu(Properties.Resources.Direction);
         // Each wipe item reuses the matching resource name for both icon and text, so TopToBottom
         // is shown with the Up pair.
-        AddWipeDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUp, Properties.Resources.AnimationUp, WipeDirection.TopToBottom);
-        AddWipeDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationRight, Properties.Resources.AnimationRight, WipeDirection.LeftToRight);
-        AddWipeDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationLeft, Properties.Resources.AnimationLeft, WipeDirection.RightToLeft);
-        AddWipeDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDown, Properties.Resources.AnimationDown, WipeDirection.BottomToTop);
+        AddWipeDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationUp, Properties.Resources.AnimationUp, WipeDirection.Top);
+        AddWipeDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationRight, Properties.Resources.AnimationRight, WipeDirection.Left);
+        AddWipeDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationLeft, Properties.Resources.AnimationLeft, WipeDirection.Right);
+        AddWipeDirectionMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationDown, Properties.Resources.AnimationDown, WipeDirection.Bottom);
         AddDirectionSubMenu();
     }
 
@@ -400,8 +400,8 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
     private void LoadZoomOptions()
     {
         var menu = CreateMenu(Properties.Resources.AniZoomVanishingPoint);
-        AddZoomMenuItem(menu, Zaldaren.Resources.Properties.Resources.VanishingPointObjectCenter, Properties.Resources.VanishingPointObjectCenter, VanishingPoint.ObjectCenter);
-        AddZoomMenuItem(menu, Zaldaren.Resources.Properties.Resources.VanishingPointSlideCenter, Properties.Resources.VanishingPointSlideCenter, VanishingPoint.SlideCenter);
+        AddZoomMenuItem(menu, Zaldaren.Resources.Properties.Resources.VanishingPointObjectCenter, Properties.Resources.VanishingPointObjectCenter, VanishingPoint.Shape);
+        AddZoomMenuItem(menu, Zaldaren.Resources.Properties.Resources.VanishingPointSlideCenter, Properties.Resources.VanishingPointSlideCenter, VanishingPoint.Slide);
     }
 
     private void AddSpinDirectionMenuItem(RibbonMenu menu, System.Drawing.Image image, string text, SpinDirection spinDirection)
@@ -440,7 +440,7 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
         AddSpinAmountMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationQuarterSpin, Properties.Resources.AnimationQuarterSpin, SpinAmount.Quarter);
         AddSpinAmountMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationHalfSpin, Properties.Resources.AnimationHalfSpin, SpinAmount.Half);
         AddSpinAmountMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationFullSpin, Properties.Resources.AnimationFullSpin, SpinAmount.Full);
-        AddSpinAmountMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationTwoSpins, Properties.Resources.AnimationTwoSpins, SpinAmount.TwoFull);
+        AddSpinAmountMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationTwoSpins, Properties.Resources.AnimationTwoSpins, SpinAmount.Twice);
         AddDirectionSubMenu();
     }
 
@@ -460,11 +460,11 @@ public sealed class AnimationOptionsRibbonPopup : RibbonPopup
     {
         // Offers 1, 2, 3, 4 or 8 spokes. No 5, 6 or 7 spoke choice is listed.
         var menu = CreateMenu(Properties.Resources.AniSpokes);
-        AddWheelSpokeMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationWheel1Spoke, Properties.Resources.AnimationWheel1Spoke, SpokeCount._1Spoke);
-        AddWheelSpokeMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationWheel2Spokes, Properties.Resources.AnimationWheel2Spokes, SpokeCount._2Spokes);
-        AddWheelSpokeMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationWheel3Spokes, Properties.Resources.AnimationWheel3Spokes, SpokeCount._3Spokes);
-        AddWheelSpokeMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationWheel4Spokes, Properties.Resources.AnimationWheel4Spokes, SpokeCount._4Spokes);
-        AddWheelSpokeMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationWheel8Spokes, Properties.Resources.AnimationWheel8Spokes, SpokeCount._8Spokes);
+        AddWheelSpokeMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationWheel1Spoke, Properties.Resources.AnimationWheel1Spoke, SpokeCount.One);
+        AddWheelSpokeMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationWheel2Spokes, Properties.Resources.AnimationWheel2Spokes, SpokeCount.Two);
+        AddWheelSpokeMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationWheel3Spokes, Properties.Resources.AnimationWheel3Spokes, SpokeCount.Three);
+        AddWheelSpokeMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationWheel4Spokes, Properties.Resources.AnimationWheel4Spokes, SpokeCount.Four);
+        AddWheelSpokeMenuItem(menu, Zaldaren.Resources.Properties.Resources.AnimationWheel8Spokes, Properties.Resources.AnimationWheel8Spokes, SpokeCount.Eight);
         AddDirectionSubMenu();
     }
 

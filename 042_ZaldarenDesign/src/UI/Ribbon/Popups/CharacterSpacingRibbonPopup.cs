@@ -75,7 +75,7 @@ public sealed class CharacterSpacingRibbonPopup : RibbonPopup
     private void ApplySpacingValue (float spacingValue)
     {
         // The notes pane gets focus back, when needed, before the spacing is applied.
-        Stage.ReFocusNotesPaneIfNeeded(null);
+        Zaldaren.Design.Commands.BaseCommand.Stage?.ReFocusNotesPaneIfNeeded(null);
         FormatterContext.CharacterSpacing = spacingValue;
     }
 

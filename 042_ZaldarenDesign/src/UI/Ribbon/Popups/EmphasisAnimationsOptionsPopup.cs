@@ -20,7 +20,7 @@ internal sealed class EmphasisAnimationsOptionsPopup : RibbonPopup
     /// <summary>
     /// Null when no emphasis animation type is selected; every section below is then skipped.
     /// </summary>
-    private static EmphasisAnimationInfo AnimationInfo => AnimationContext.SelectedEmphasisAnimationType?.GetInfo(); 
+    private static EmphasisAnimationInfo AnimationInfo => Zaldaren.Design.UI.Ribbon.AnimationContext.SelectedEmphasisAnimationType?.GetInfo(); 
 
     protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
@@ -145,7 +145,7 @@ internal sealed class EmphasisAnimationsOptionsPopup : RibbonPopup
             // are crossed.
             switch (easing)
             {
-                case EmphasisEasing.None:
+                case EmphasisEasing.Linear:
                     Image = StockResources.GetSharedImage(StockImages.LinearEasingImage);
                     Text = Resources.EasingDirectionNone;
                     break;
@@ -167,12 +167,12 @@ internal sealed class EmphasisAnimationsOptionsPopup : RibbonPopup
 
             // Checked is computed once at construction. Because items are rebuilt on each open,
             // the mark reflects the state at opening time.
-            Checked = AnimationContext.SelectedEmphasisAnimationContext.Easing == easing;
+            Checked = Zaldaren.Design.UI.Ribbon.AnimationContext.SelectedEmphasisAnimationContext.Easing == easing;
         }
 
         protected override void OnExecute(params object[] values)
         {
-            AnimationContext.SelectedEmphasisAnimationContext.Easing = easing;
+            Zaldaren.Design.UI.Ribbon.AnimationContext.SelectedEmphasisAnimationContext.Easing = easing;
         }
 
         protected override void OnUpdate()
@@ -190,7 +190,7 @@ internal sealed class EmphasisAnimationsOptionsPopup : RibbonPopup
         {
             get
             {
-                var types = AnimationContext.SelectedEmphasisAnimationType;
+                var types = Zaldaren.Design.UI.Ribbon.AnimationContext.SelectedEmphasisAnimationType;
                 // Read each time the tooltip is requested, so it depends on the animation type
                 // selected at that moment rather than at construction.
                 return types.GetInfo().AmountTextMap[amount].ToolTipText;
@@ -200,16 +200,16 @@ internal sealed class EmphasisAnimationsOptionsPopup : RibbonPopup
         public EmphasisAmountCommand(EmphasisAmount amount)
         {
             this.amount = amount;
-            var types = AnimationContext.SelectedEmphasisAnimationType;
+            var types = Zaldaren.Design.UI.Ribbon.AnimationContext.SelectedEmphasisAnimationType;
             var info = types.GetInfo();
             // Throws if the selected type's amount text map has no entry for this amount.
             Text = info.AmountTextMap[amount].Text;
-            Checked = AnimationContext.SelectedEmphasisAnimationContext.EmphasisAmount == amount;
+            Checked = Zaldaren.Design.UI.Ribbon.AnimationContext.SelectedEmphasisAnimationContext.EmphasisAmount == amount;
         }
 
         protected override void OnExecute(params object[] values)
         {
-            AnimationContext.SelectedEmphasisAnimationContext.EmphasisAmount = amount;
+            Zaldaren.Design.UI.Ribbon.AnimationContext.SelectedEmphasisAnimationContext.EmphasisAmount = amount;
         }
 
         protected override void OnUpdate()
@@ -231,12 +231,12 @@ internal sealed class EmphasisAnimationsOptionsPopup : RibbonPopup
         public EmphasisTeeterDirectionCommand(EmphasisDirection direction)
         {
             this.direction = direction;
-            Checked = AnimationContext.SelectedEmphasisAnimationContext.Direction == direction;
+            Checked = Zaldaren.Design.UI.Ribbon.AnimationContext.SelectedEmphasisAnimationContext.Direction == direction;
         }
 
         protected override void OnExecute(params object[] values)
         {
-            AnimationContext.SelectedEmphasisAnimationContext.Direction = direction;
+            Zaldaren.Design.UI.Ribbon.AnimationContext.SelectedEmphasisAnimationContext.Direction = direction;
         }
 
         protected override void OnUpdate()

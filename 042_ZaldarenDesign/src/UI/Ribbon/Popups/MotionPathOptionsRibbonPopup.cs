@@ -69,7 +69,7 @@ public sealed class MotionPathOptionsRibbonPopup : RibbonPopup
 
     public void LoadItems()
     {
-        var motionPathType = AnimationContext.MotionPathType;
+        var motionPathType = Zaldaren.Design.UI.Ribbon.AnimationContext.MotionPathType;
         if (motionPathType is not null)
         {
             LoadItems(motionPathType);
@@ -142,10 +142,10 @@ public sealed class MotionPathOptionsRibbonPopup : RibbonPopup
         {
             LoadTurnMotionPathOptions();
         }
-        else if (typeof(ICustomMotionPath).IsAssignableFrom(motionPathType) && AnimationContext.MotionPaths.Count > 0)
+        else if (typeof(ICustomMotionPath).IsAssignableFrom(motionPathType) && Zaldaren.Design.UI.Ribbon.AnimationContext.MotionPaths.Count > 0)
         {
             // The first custom motion path in the collection decides which redraw option appears.
-            if (AnimationContext.MotionPaths.First(motionPath => motionPath is ICustomMotionPath) is ICustomMotionPath customMotionPath)
+            if (Zaldaren.Design.UI.Ribbon.AnimationContext.MotionPaths.First(motionPath => motionPath is ICustomMotionPath) is ICustomMotionPath customMotionPath)
             {
                 switch (customMotionPath.PathType)
                 {
@@ -183,12 +183,12 @@ public sealed class MotionPathOptionsRibbonPopup : RibbonPopup
             text,
             (s, e) =>
             {
-                AnimationContext.MotionPathDirection = direction;
+                Zaldaren.Design.UI.Ribbon.AnimationContext.MotionPathDirection = direction;
 
                 // Raise the update.
                 Command.GetCommand(nameof(RibbonShapeMotionPathDuration)).Update();
             },
-            (s, e) => ((s as RibbonMenuItem)!).Checked = AnimationContext.MotionPathDirection == direction);
+            (s, e) => ((s as RibbonMenuItem)!).Checked = Zaldaren.Design.UI.Ribbon.AnimationContext.MotionPathDirection == direction);
 
     #region Line MotionPath Options
 
@@ -242,7 +242,7 @@ public sealed class MotionPathOptionsRibbonPopup : RibbonPopup
 
         AddMenuItem(menu, StockResources.GetSharedImage(StockImages.MotionPathCustom), Properties.Resources.AndChangeFreeform,
             (s, e) => BaseCommand.Stage.StartAdd(StageDrawStyle.Freeform, AddShape, null, false,
-                new MotionPathState(CustomMotionPathType.Freeform, AnimationContext.MotionPaths, FormatterContext.Shapes)),
+                new MotionPathState(CustomMotionPathType.Freeform, Zaldaren.Design.UI.Ribbon.AnimationContext.MotionPaths, FormatterContext.Shapes)),
             (s, e) => ((s as RibbonMenuItem)!).Checked = false);
     }
 
@@ -256,7 +256,7 @@ public sealed class MotionPathOptionsRibbonPopup : RibbonPopup
 
         AddMenuItem(menu, StockResources.GetSharedImage(StockImages.MotionPathCustomScribble), Properties.Resources.AndChangeScribble,
             (s, e) => BaseCommand.Stage.StartAdd(StageDrawStyle.Scribble, AddShape, null, false,
-                new MotionPathState(CustomMotionPathType.Scribble, AnimationContext.MotionPaths, FormatterContext.Shapes)),
+                new MotionPathState(CustomMotionPathType.Scribble, Zaldaren.Design.UI.Ribbon.AnimationContext.MotionPaths, FormatterContext.Shapes)),
             (s, e) => ((s as RibbonMenuItem)!).Checked = false);
     }
 
@@ -270,7 +270,7 @@ public sealed class MotionPathOptionsRibbonPopup : RibbonPopup
 
         AddMenuItem(menu, StockResources.GetSharedImage(StockImages.MotionPathCustomScribble), Properties.Resources.AndChangeCurve,
             (s, e) => BaseCommand.Stage.StartAdd(StageDrawStyle.Segments, AddShape, null, false,
-                new MotionPathState(CustomMotionPathType.Curve, AnimationContext.MotionPaths, FormatterContext.Shapes)),
+                new MotionPathState(CustomMotionPathType.Curve, Zaldaren.Design.UI.Ribbon.AnimationContext.MotionPaths, FormatterContext.Shapes)),
             (s, e) => ((s as RibbonMenuItem)!).Checked = false);
     }
 
@@ -326,8 +326,8 @@ public sealed class MotionPathOptionsRibbonPopup : RibbonPopup
             menu,
             image,
             text,
-            (s, e) => AnimationContext.MotionPathOriginLocked = originLocked,
-            (s, e) => ((s as RibbonMenuItem)!).Checked = AnimationContext.MotionPathOriginLocked == originLocked);
+            (s, e) => Zaldaren.Design.UI.Ribbon.AnimationContext.MotionPathOriginLocked = originLocked,
+            (s, e) => ((s as RibbonMenuItem)!).Checked = Zaldaren.Design.UI.Ribbon.AnimationContext.MotionPathOriginLocked == originLocked);
 
     #region Load Options
 
@@ -372,8 +372,8 @@ public sealed class MotionPathOptionsRibbonPopup : RibbonPopup
             menu,
             image,
             text,
-            (s, e) => AnimationContext.MotionPathEasingDirection = easingDirection,
-            (s, e) => ((s as RibbonMenuItem)!).Checked = AnimationContext.MotionPathEasingDirection == easingDirection);
+            (s, e) => Zaldaren.Design.UI.Ribbon.AnimationContext.MotionPathEasingDirection = easingDirection,
+            (s, e) => ((s as RibbonMenuItem)!).Checked = Zaldaren.Design.UI.Ribbon.AnimationContext.MotionPathEasingDirection == easingDirection);
 
     private RibbonMenu LoadEasingDirectionOptions()
     {
@@ -400,20 +400,19 @@ public sealed class MotionPathOptionsRibbonPopup : RibbonPopup
             menu,
             image,
             text,
-            (s, e) => AnimationContext.MotionPathEasingType = easingType,
-            (s, e) => ((s as RibbonMenuItem)!).Checked = AnimationContext.MotionPathEasingType == easingType);
+            (s, e) => Zaldaren.Design.UI.Ribbon.AnimationContext.MotionPathEasingType = easingType,
+            (s, e) => ((s as RibbonMenuItem)!).Checked = Zaldaren.Design.UI.Ribbon.AnimationContext.MotionPathEasingType == easingType);
 
     private RibbonMenu LoadEasingSpeedOptions()
     {
         var menu = new RibbonMenu { DrawMargin = false };
 
-        AddEasingTypeMenuItem(menu, StockResources.GetSharedImage(StockImages.MotionEasingSpeedSlow), Properties.Resources.EasingTypeSlow, EasingType.LinearSlow);
-        // The labels do not match the enum names. Medium maps to Linear and Bounce maps to
-        // LinearElastic.
+        AddEasingTypeMenuItem(menu, StockResources.GetSharedImage(StockImages.MotionEasingSpeedSlow), Properties.Resources.EasingTypeSlow, EasingType.Sine);
+        // The labels do not match the enum names. Medium maps to Linear.
         AddEasingTypeMenuItem(menu, StockResources.GetSharedImage(StockImages.MotionEasingSpeedMedium), Properties.Resources.EasingTypeMedium, EasingType.Linear);
-        AddEasingTypeMenuItem(menu, StockResources.GetSharedImage(StockImages.MotionEasingSpeedFast), Properties.Resources.EasingTypeFast, EasingType.LinearFast);
-        AddEasingTypeMenuItem(menu, StockResources.GetSharedImage(StockImages.MotionEasingSpeedFaster), Properties.Resources.EasingTypeVeryFast, EasingType.LinearVeryFast);
-        AddEasingTypeMenuItem(menu, StockResources.GetSharedImage(StockImages.MotionEasingSpeedElastic), Properties.Resources.EasingTypeBounce, EasingType.LinearElastic);
+        AddEasingTypeMenuItem(menu, StockResources.GetSharedImage(StockImages.MotionEasingSpeedFast), Properties.Resources.EasingTypeFast, EasingType.Quadratic);
+        AddEasingTypeMenuItem(menu, StockResources.GetSharedImage(StockImages.MotionEasingSpeedFaster), Properties.Resources.EasingTypeVeryFast, EasingType.Quartic);
+        AddEasingTypeMenuItem(menu, StockResources.GetSharedImage(StockImages.MotionEasingSpeedElastic), Properties.Resources.EasingTypeBounce, EasingType.Bounce);
 
         return menu;
     }
@@ -436,22 +435,22 @@ public sealed class MotionPathOptionsRibbonPopup : RibbonPopup
             menu,
             StockResources.GetSharedImage(StockImages.ReverseDirectionPathDirection),
             Properties.Resources.ReversePathDirection,
-            (s, e) => AnimationContext.MotionReversePath = AnimationContext.MotionReversePath == null ? null : !AnimationContext.MotionReversePath.Value,
-            (s, e) => ((s as RibbonMenuItem)!).Checked = AnimationContext.MotionReversePath.GetValueOrDefault());
+            (s, e) => Zaldaren.Design.UI.Ribbon.AnimationContext.MotionReversePath = Zaldaren.Design.UI.Ribbon.AnimationContext.MotionReversePath == null ? null : !Zaldaren.Design.UI.Ribbon.AnimationContext.MotionReversePath.Value,
+            (s, e) => ((s as RibbonMenuItem)!).Checked = Zaldaren.Design.UI.Ribbon.AnimationContext.MotionReversePath.GetValueOrDefault());
 
         AddMenuItem(
             menu,
             Zaldaren.Resources.Properties.Resources.RelativeStartPoint,
             Properties.Resources.RelativeStartPoint,
-            (s, e) => AnimationContext.MotionRelativeStartPoint = AnimationContext.MotionRelativeStartPoint == null ? null : !AnimationContext.MotionRelativeStartPoint.Value,
-            (s, e) => ((s as RibbonMenuItem)!).Checked = AnimationContext.MotionRelativeStartPoint.GetValueOrDefault());
+            (s, e) => Zaldaren.Design.UI.Ribbon.AnimationContext.MotionRelativeStartPoint = Zaldaren.Design.UI.Ribbon.AnimationContext.MotionRelativeStartPoint == null ? null : !Zaldaren.Design.UI.Ribbon.AnimationContext.MotionRelativeStartPoint.Value,
+            (s, e) => ((s as RibbonMenuItem)!).Checked = Zaldaren.Design.UI.Ribbon.AnimationContext.MotionRelativeStartPoint.GetValueOrDefault());
 
         AddMenuItem(
             menu,
             StockResources.GetSharedImage(StockImages.OrientShapeToPath),
             Properties.Resources.OrientShapeToPath,
-            (s, e) => AnimationContext.MotionOrientShapeToPath = AnimationContext.MotionOrientShapeToPath == null ? null : !AnimationContext.MotionOrientShapeToPath.Value,
-            (s, e) => ((s as RibbonMenuItem)!).Checked = AnimationContext.MotionOrientShapeToPath.GetValueOrDefault());
+            (s, e) => Zaldaren.Design.UI.Ribbon.AnimationContext.MotionOrientShapeToPath = Zaldaren.Design.UI.Ribbon.AnimationContext.MotionOrientShapeToPath == null ? null : !Zaldaren.Design.UI.Ribbon.AnimationContext.MotionOrientShapeToPath.Value,
+            (s, e) => ((s as RibbonMenuItem)!).Checked = Zaldaren.Design.UI.Ribbon.AnimationContext.MotionOrientShapeToPath.GetValueOrDefault());
     }
 
     #endregion

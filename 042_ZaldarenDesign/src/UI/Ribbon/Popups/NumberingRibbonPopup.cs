@@ -61,7 +61,7 @@ public sealed class NumberingRibbonPopup : RibbonPopup
             {
                 MainFormBase.Current.SetRibbonPopUpOpen(true);
                 NumberingDialog.Show(FormatterContext.TextEditor);
-                Stage.ReFocusNotesPaneIfNeeded();
+                Zaldaren.Design.Commands.BaseCommand.Stage?.ReFocusNotesPaneIfNeeded();
             }
             finally
             {

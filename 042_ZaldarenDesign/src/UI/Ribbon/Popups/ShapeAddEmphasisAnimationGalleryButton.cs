@@ -29,7 +29,7 @@ internal sealed class ShapeAddEmphasisAnimationGalleryButton : RibbonGalleryButt
 
         // Disabled when any selected emphasis type equals this one; an empty selection leaves it
         // enabled.
-        this.Enabled = AnimationContext.GetCommonSelectedEmphasisAnimationTypes().All(selectedType => selectedType != emphasisType);
+        this.Enabled = Zaldaren.Design.UI.Ribbon.AnimationContext.GetCommonSelectedEmphasisAnimationTypes().All(selectedType => selectedType != emphasisType);
 
         this.InitializeComponent();
     }

@@ -27,7 +27,7 @@ public sealed class ShapeAnimationRibbonPopup : RibbonPopup
         this.Items.Add(this.gallery);
            
         this.ResizableGallery = this.gallery;
-        this.ResizeType = PopupResizeType.SizeAll;
+        this.ResizeType = PopupResizeType.All;
     }
 
     public RibbonPopupGallery Gallery => this.gallery;
@@ -64,7 +64,7 @@ public sealed class ShapeAnimationRibbonPopup : RibbonPopup
 
         // The nullable comparison below means a null current animation matches no button,
         // including None, so nothing is marked current.
-        ShapeAnimation? currentAnimation = this.exit ? AnimationContext.ShapeExitAnimation : AnimationContext.ShapeEntranceAnimation;
+        ShapeAnimation? currentAnimation = this.exit ? Zaldaren.Design.UI.Ribbon.AnimationContext.ShapeExitAnimation : Zaldaren.Design.UI.Ribbon.AnimationContext.ShapeEntranceAnimation;
 
         bool currentSelected = false;
 

@@ -250,7 +250,7 @@ public sealed class ShapeEffectsRibbonPopup : RibbonPopup, IShapeEffectsRibbonPo
     /// </summary>
     private int GetShoftEdgesMenuWidth()
     {
-        if (Workspace.ZaldarenCulture == Zaldaren.Windows.Forms.ZaldarenCultureCode.Cy_GB)
+        if (System.Globalization.CultureInfo.CurrentUICulture.Name == "cy-GB")
         {
             return 100;
         }
@@ -341,13 +341,13 @@ public sealed class ShapeEffectsRibbonPopup : RibbonPopup, IShapeEffectsRibbonPo
             // reflection variations
             reflectiongallery.Items.Add(new ReflectionGalleryButton(this, ReflectionType.Full));
             reflectiongallery.Items.Add(new ReflectionGalleryButton(this, ReflectionType.Half));
-            reflectiongallery.Items.Add(new ReflectionGalleryButton(this, ReflectionType.Quarter));
-            reflectiongallery.Items.Add(new ReflectionGalleryButton(this, ReflectionType.Custom1));
-            reflectiongallery.Items.Add(new ReflectionGalleryButton(this, ReflectionType.Custom2));
-            reflectiongallery.Items.Add(new ReflectionGalleryButton(this, ReflectionType.Custom3));
-            reflectiongallery.Items.Add(new ReflectionGalleryButton(this, ReflectionType.Custom4));
-            reflectiongallery.Items.Add(new ReflectionGalleryButton(this, ReflectionType.Custom5));
-            reflectiongallery.Items.Add(new ReflectionGalleryButton(this, ReflectionType.Custom6));
+            reflectiongallery.Items.Add(new ReflectionGalleryButton(this, ReflectionType.Tight));
+            reflectiongallery.Items.Add(new ReflectionGalleryButton(this, ReflectionType.Tight5));
+            reflectiongallery.Items.Add(new ReflectionGalleryButton(this, ReflectionType.Half5));
+            reflectiongallery.Items.Add(new ReflectionGalleryButton(this, ReflectionType.Full5));
+            reflectiongallery.Items.Add(new ReflectionGalleryButton(this, ReflectionType.Tight10));
+            reflectiongallery.Items.Add(new ReflectionGalleryButton(this, ReflectionType.Half10));
+            reflectiongallery.Items.Add(new ReflectionGalleryButton(this, ReflectionType.Full10));
         }
     }
 
@@ -395,30 +395,30 @@ public sealed class ShapeEffectsRibbonPopup : RibbonPopup, IShapeEffectsRibbonPo
             glowgallery.Items.Add(new Zaldaren.Windows.Forms.Ribbon.RibbonPopupHeading(Zaldaren.Resources.Properties.Resources.PopupHeadingGlowVariations));
 
             // glow 
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.OrangeGlow8Point));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.GoldGlow8Point));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.TealGlow18Point));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.RedGlow));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.GoldGlow));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.PinkGlow));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.OrangeGlow));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.AccentColor1Shine));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.AccentColor2Shine));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.AccentColor3Shine));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.AccentColor4Shine));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.AccentColor5Shine));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.AccentColor6Shine));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.TranslucentBlue8Point));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.TranslucentBlue18Point));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Green5Point));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Green8Point));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Red8Point));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Gold8Point));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Teal8Point));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Orange));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Gold));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Pink));
-            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.TranslucentGold));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent1_7px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent2_7px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent3_7px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent4_7px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent5_7px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent6_7px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent1_11px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent2_11px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent3_11px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent4_11px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent5_11px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent6_11px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent1_15px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent2_15px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent3_15px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent4_15px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent5_15px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent6_15px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent1_24px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent2_24px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent3_24px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent4_24px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent5_24px));
+            glowgallery.Items.Add(new GlowGalleryButton(this, GlowType.Accent6_24px));
         }
     }
 
@@ -473,12 +473,12 @@ public sealed class ShapeEffectsRibbonPopup : RibbonPopup, IShapeEffectsRibbonPo
             using (new Zaldaren.Windows.Forms.WaitCursor())
             {
                 this.softedgesmenu.Items.Add(new SoftEdgeMenuItem(this, SoftEdgeType.None));
-                this.softedgesmenu.Items.Add(new SoftEdgeMenuItem(this, SoftEdgeType.Point25));
-                this.softedgesmenu.Items.Add(new SoftEdgeMenuItem(this, SoftEdgeType.Point5));
-                this.softedgesmenu.Items.Add(new SoftEdgeMenuItem(this, SoftEdgeType.Point75));
-                this.softedgesmenu.Items.Add(new SoftEdgeMenuItem(this, SoftEdgeType.One));
-                this.softedgesmenu.Items.Add(new SoftEdgeMenuItem(this, SoftEdgeType.Two));
-                this.softedgesmenu.Items.Add(new SoftEdgeMenuItem(this, SoftEdgeType.Two5));
+                this.softedgesmenu.Items.Add(new SoftEdgeMenuItem(this, SoftEdgeType.Soft1Px));
+                this.softedgesmenu.Items.Add(new SoftEdgeMenuItem(this, SoftEdgeType.Soft3Px));
+                this.softedgesmenu.Items.Add(new SoftEdgeMenuItem(this, SoftEdgeType.Soft7Px));
+                this.softedgesmenu.Items.Add(new SoftEdgeMenuItem(this, SoftEdgeType.Soft13Px));
+                this.softedgesmenu.Items.Add(new SoftEdgeMenuItem(this, SoftEdgeType.Soft33Px));
+                this.softedgesmenu.Items.Add(new SoftEdgeMenuItem(this, SoftEdgeType.Soft67Px));
             }
         }
     }

@@ -52,7 +52,7 @@ public sealed class SoftEdgeMenuItem : RibbonMenuItem
     {
         // Live preview is cancelled before the selection is raised, so the preview state is not
         // still applied when the real effect is set.
-        LivePreview.CancelLivePreview();
+        Zaldaren.Design.UI.Ribbon.LivePreview.CancelLivePreview();
         popup.NotifySoftEdgeSelected(type);
         return base.OnActivate(e);
     }
@@ -103,22 +103,22 @@ public sealed class SoftEdgeMenuItem : RibbonMenuItem
         float softEdgeRadius = SoftEdgeAttribute.GetSoftEdge(type).Spread;
         switch (type)
         {
-            case SoftEdgeType.Soft5Pt:
+            case SoftEdgeType.Soft1Px:
                 softEdgeRadius = 3;
                 break;
-            case SoftEdgeType.Soft10Pt:
+            case SoftEdgeType.Soft3Px:
                 softEdgeRadius = 5;
                 break;
-            case SoftEdgeType.Soft25Pt:
+            case SoftEdgeType.Soft7Px:
                 softEdgeRadius = 7;
                 break;
-            case SoftEdgeType.Soft50Pt:
+            case SoftEdgeType.Soft13Px:
                 softEdgeRadius = 10;
                 break;
-            case SoftEdgeType.Soft34Pt:
+            case SoftEdgeType.Soft33Px:
                 softEdgeRadius = 15;
                 break;
-            case SoftEdgeType.Soft38Pt:
+            case SoftEdgeType.Soft67Px:
                 softEdgeRadius = 20;
                 break;
         }
@@ -153,22 +153,22 @@ public sealed class SoftEdgeMenuItem : RibbonMenuItem
         {
             // A checked item shows no preview unless a preview is already running, since it would
             // only repeat the current effect.
-            if (!Checked || LivePreview.LivePreviewing)
+            if (!Checked || Zaldaren.Design.UI.Ribbon.LivePreview.LivePreviewing)
             {
-                changeType = HotStateChangeType.RelativeEnter;
+                changeType = HotStateChangeType.MouseEnter;
                 // Hot can change while the cursor is outside the bounds, for example through
                 // keyboard navigation. In that case the preview is shown as a relative exit, not
                 // an enter.
                 if (!Bounds.Contains(HostControl.PointToClient(Cursor.Position)))
                 {
-                    changeType = HotStateChangeType.RelativeExit;
+                    changeType = HotStateChangeType.Keyboard;
                 }
-                LivePreview.ShowLivePreview(this, changeType == HotStateChangeType.RelativeEnter);
+                Zaldaren.Design.UI.Ribbon.LivePreview.ShowLivePreview(this, changeType == HotStateChangeType.MouseEnter);
             }
         }
         else
         {
-            LivePreview.HideLivePreview(this);
+            Zaldaren.Design.UI.Ribbon.LivePreview.HideLivePreview(this);
         }
     }
 }

@@ -29,7 +29,7 @@ internal sealed class EmphasisAnimationsGallery : RibbonGallery
     {
         Items.Clear();
 
-        var animations = AnimationContext.GetCommonSelectedEmphasisAnimationTypes();
+        var animations = Zaldaren.Design.UI.Ribbon.AnimationContext.GetCommonSelectedEmphasisAnimationTypes();
 
         foreach (var categoryType in animations)
         {
@@ -38,7 +38,7 @@ internal sealed class EmphasisAnimationsGallery : RibbonGallery
 
         ShapeEmphasisAnimation? typeToNotify;
 
-        if (!AnimationContext.SelectedEmphasisAnimationType.HasValue || !animations.Contains(AnimationContext.SelectedEmphasisAnimationType.Value))
+        if (!Zaldaren.Design.UI.Ribbon.AnimationContext.SelectedEmphasisAnimationType.HasValue || !animations.Contains(Zaldaren.Design.UI.Ribbon.AnimationContext.SelectedEmphasisAnimationType.Value))
         {
             // With no common types, FirstOrDefault returns null and the event reports no
             // selection.
@@ -46,7 +46,7 @@ internal sealed class EmphasisAnimationsGallery : RibbonGallery
         }
         else
         {
-            typeToNotify = AnimationContext.SelectedEmphasisAnimationType;
+            typeToNotify = Zaldaren.Design.UI.Ribbon.AnimationContext.SelectedEmphasisAnimationType;
         }
         
         NotifyAnimationSelected(typeToNotify);
