@@ -26,7 +26,7 @@ namespace Zaldaren.Design.Commands
         protected DeleteCommand()
         {
             Shortcut = Shortcut.Del;
-            ShortcutAlias = Shortcut.BackSpace;
+            ShortcutAlias = (Shortcut)Keys.Back;
             Events =
                 ProjectEvent.ViewChanged |
                 ProjectEvent.CurrentProjectChanged |

@@ -137,7 +137,7 @@ public class SaveAsPictureCommand : BaseCommand
 
                     case 2 :
                         format = ImageFormat.Jpeg;
-                        extension = Common.DescriptionOfEnum(AssetType.Jpeg);
+                        extension = Zaldaren.Windows.Forms.Common.DescriptionOfEnum(AssetType.Jpeg);
                         break ;
 
                     case 3 :

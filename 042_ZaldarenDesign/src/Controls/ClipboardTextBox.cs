@@ -27,10 +27,10 @@ public class ClipboardTextBox : TextBox, IClipboard, IUndoRedo, IUndoManagerActi
 
     bool IUndoManagerActivity.CanRedo => CanRedo;
 
-    public string UndoActionName => Resources.TypingTransationName;
+    public string UndoActionName => Zaldaren.Design.Properties.Resources.TypingTransationName;
 
 
-    public string RedoActionName => Resources.TypingTransationName;
+    public string RedoActionName => Zaldaren.Design.Properties.Resources.TypingTransationName;
 
     public bool CanDuplicate => false;
 

@@ -14,7 +14,7 @@ public sealed class RenameLayout : BaseDialogForm
 	private MetroLabel labelName;
 	private MetroTextBox textBoxName;
 
-	protected override InProductContentId? InProductContentId => Windows.Forms.InProductContentId.d8f52161d145_TheNameYouTypeHereWill;
+	protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.d8f52161d145_TheNameYouTypeHereWill;
 
 	public RenameLayout()
 	{
@@ -44,7 +44,7 @@ public sealed class RenameLayout : BaseDialogForm
 			renameLayout.labelName.Text = Properties.Resources.AndMasterNameColon;
 		}
 
-		renameLayout.textBoxName.Text = Layout.GetLayoutDisplayName(layout.Name);
+		renameLayout.textBoxName.Text = Zaldaren.Design.Layout.GetLayoutDisplayName(layout.Name);
 
 		if (renameLayout.ShowDialog() == DialogResult.OK)
 		{

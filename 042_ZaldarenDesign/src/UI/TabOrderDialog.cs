@@ -34,14 +34,14 @@ public partial class TabOrderDialog : BaseDialogForm
     const string WindowPositionWidth = "W";
     const string WindowPositionHeight = "H";
 
-    protected override InProductContentId ? InProductContentId => InProductContentId.TabOrder;
+    protected override InProductContentId ? InProductContentId => Zaldaren.InProductContentId.TabOrder;
 
     public TabOrderDialog()
     {
         InitializeComponent();
 
-        var shapeColumn = new GridListColumn(SR.Shape, "shapeId", GridListItemDisplayType.PanelEx, 210, GridListColumnWidthType.Resizable);
-        var altTextColumn = new GridListColumn(SR.AlternateText, "altTextId", GridListItemDisplayType.SinglelineText, 210, GridListColumnWidthType.Resizable);
+        var shapeColumn = new GridListColumn(SR.Shape, "shapeId", GridListItemDisplayType.Custom, 210, GridListColumnWidthType.Fixed);
+        var altTextColumn = new GridListColumn(SR.AlternateText, "altTextId", GridListItemDisplayType.Text, 210, GridListColumnWidthType.Fixed);
         gridList.Columns = [shapeColumn, altTextColumn];
         // These settings override the designer values, which disallow multi-select and allow an
         // empty selection.

@@ -21,7 +21,7 @@ namespace Zaldaren.Design.UI
     {
         protected override InProductContentId? InProductContentId
         {
-            get { return Design.InProductContentId.EmbedVideoHelp; }
+            get { return Zaldaren.InProductContentId.EmbedVideoHelp; }
         }
 
         IOnlineVideo video;
@@ -195,7 +195,7 @@ namespace Zaldaren.Design.UI
                     }
                     catch (Exception ex)
                     {
-                        Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
+                        Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
                         MessageBoxEx.ShowInformation(
                             VideoEmbedCodeErrorText);
                         ReadyTextBoxForUserCorrection();
@@ -223,7 +223,7 @@ namespace Zaldaren.Design.UI
         /// </summary>
         void FixEmbedCode()
         {
-            if (video.SourceType == VideoSourceType.Embed)
+            if (video.SourceType == VideoSourceType.Online)
             {
                 // it's already correct!
                 return;

@@ -105,11 +105,11 @@ namespace Zaldaren.Design.Commands.Ribbon
                 // Assumes the factory always returns a shape; a null would throw here.
                 movieClip!.ShowControls = false;
                 movieClip.Mute = false;
-                movieClip.BrowserControls = BrowserControls.None;
-                movieClip.VideoDisplayMode = VideoDisplayMode.Standard;
+                movieClip.BrowserControls = BrowserControls.NoControls;
+                movieClip.VideoDisplayMode = VideoDisplayMode.InSlide;
 
                 // Default to 3 seconds for thumbnails
-                if (movieClip.VideoDisplayMode == VideoDisplayMode.Thumbnail)
+                if (movieClip.VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow)
                 {
                     movieClip.Duration = 3000;
                     movieClip.ShowUntilEnd = true;

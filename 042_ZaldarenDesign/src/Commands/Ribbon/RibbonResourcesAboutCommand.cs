@@ -13,7 +13,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 		/// <summary>
 		/// The title is built from the product name each time it is read.
 		/// </summary>
-		public override string Text => string.Format( Resources.AboutX, ProductInformation.AboutCommandProductName );
+		public override string Text => string.Format( Resources.AboutX, Zaldaren.Instances.ProductInformation.AboutCommandProductName );
 
 		public override string ToolTipTitle => Text;
 

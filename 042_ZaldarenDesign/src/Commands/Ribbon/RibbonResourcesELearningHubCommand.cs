@@ -12,9 +12,9 @@ namespace Zaldaren.Design.Commands.Ribbon
 		/// <summary>
 		/// Title and tooltip are built from the product name each time they are read.
 		/// </summary>
-		public override string Text => string.Format( Resources.ProductHubTitleFormat, ProductInformation.Product );
+		public override string Text => string.Format( Resources.ProductHubTitleFormat, Zaldaren.Instances.ProductInformation.Product );
 
-		public override string ToolTipTitle => string.Format( Resources.ProductHubTooltipFormat, ProductInformation.Product );
+		public override string ToolTipTitle => string.Format( Resources.ProductHubTooltipFormat, Zaldaren.Instances.ProductInformation.Product );
 
 		internal RibbonResourcesELearningHubCommand()
 		{

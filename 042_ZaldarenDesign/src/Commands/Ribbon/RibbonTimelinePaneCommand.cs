@@ -25,7 +25,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             // Both this command and the show-timeline command are refreshed after the pane changes
             // so their checked and enabled states stay in step.
             this.Update();
-            var r = Command.GetCommand(nameof(RibbonShowTimeline));
+            var r = Command.GetCommand("RibbonShowTimeline");
             r.Update();
         }
     }

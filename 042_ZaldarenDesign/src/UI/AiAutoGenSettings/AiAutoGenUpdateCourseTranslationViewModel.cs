@@ -27,7 +27,7 @@ namespace Zaldaren.Design.UI.AiAutoGenSettings
         /// <summary>
         /// Gets the 'sparke' icon shown next to the various settings labels
         /// </summary>
-        public ImageSource SparkleIcon => Resources.StockResources.GetSharedImage(Resources.StockImages.SparkleUpdateTranslations).ToBitmapImage();
+        public ImageSource SparkleIcon => Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.SparkleUpdateTranslations).ToBitmapImage();
 
         /// <summary>
         /// Gets/Sets whether to generate AI captions.

@@ -125,13 +125,13 @@ partial class GeneralOptions
         // labelOptions
         // 
         resources.ApplyResources(labelOptions, "labelOptions");
-        labelOptions.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Heading;
+        labelOptions.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Header;
         labelOptions.Name = "labelOptions";
         // 
         // labelSpelling
         // 
         resources.ApplyResources(labelSpelling, "labelSpelling");
-        labelSpelling.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Heading;
+        labelSpelling.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Header;
         labelSpelling.Name = "labelSpelling";
         // 
         // buttonSpellingOptions
@@ -176,7 +176,7 @@ partial class GeneralOptions
         // metroLabelLanguage
         // 
         resources.ApplyResources(metroLabelLanguage, "metroLabelLanguage");
-        metroLabelLanguage.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Heading;
+        metroLabelLanguage.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Header;
         metroLabelLanguage.Name = "metroLabelLanguage";
         // 
         // comboBoxLanguages
@@ -191,7 +191,7 @@ partial class GeneralOptions
         // labelPrivacy
         // 
         resources.ApplyResources(labelPrivacy, "labelPrivacy");
-        labelPrivacy.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Heading;
+        labelPrivacy.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Header;
         labelPrivacy.Name = "labelPrivacy";
         // 
         // checkBoxPrivacy

@@ -22,7 +22,7 @@ public sealed class OptionTab : ITab, IDisposable
     UserControl ITab.UI => UserControl;
     Image ITab.Icon => Icon;
     string ITab.Name => Name;
-    public InProductContentId? InProductContentId => Zaldaren.Windows.Forms.InProductContentId.Options;
+    public InProductContentId? InProductContentId => Zaldaren.InProductContentId.Options;
     public OptionTab(string name, string description, string title, Image icon, OptionBase userControl)
     {
         Name = name;

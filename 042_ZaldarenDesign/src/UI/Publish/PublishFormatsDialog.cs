@@ -33,7 +33,7 @@ public class PublishFormatsDialog : MetroDialog, IPublishFormatsView
     /// The trackbar position is used directly as an index into this list, so with one entry only
     /// position 0 maps to a format; any other trackbar value makes the lookup throw.
     /// </summary>
-    private static readonly List<PublishFormat> FormatIndicies = [PublishFormat.HTML5Only];
+    private static readonly List<PublishFormat> FormatIndicies = [PublishFormat.HTML5];
 
     public PublishFormatsDialog()
     {
@@ -78,16 +78,16 @@ public class PublishFormatsDialog : MetroDialog, IPublishFormatsView
     }
 
     /// <summary>
-    /// Only HTML5Only has a description; any other format throws, which also stops the ValueChanged
+    /// Only HTML5 has a description; any other format throws, which also stops the ValueChanged
     /// handler from raising the format event.
     /// </summary>
     private void UpdateDescription(PublishFormat publishFormat)
     {
-        if (publishFormat != PublishFormat.HTML5Only)
+        if (publishFormat != PublishFormat.HTML5)
         {
             throw new ArgumentOutOfRangeException(nameof(publishFormat), publishFormat, null);
         }
-        labelPublishFormatDescription.Text = Resources.PublishToHTML5Only;
+        labelPublishFormatDescription.Text = Resources.PublishToHTML5;
     }
 
     private void OnPublishFormatChanged(PublishFormat publishFormat)

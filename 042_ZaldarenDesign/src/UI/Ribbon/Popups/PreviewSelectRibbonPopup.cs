@@ -56,7 +56,7 @@ public class PreviewSelectRibbonPopup : RibbonPopup
         Items.Add(gallery);
         gallery.ViewportSize = new System.Drawing.Size(280, 325);
         ResizableGallery = gallery;
-        ResizeType = Zaldaren.Ribbon.Items.Menuing.PopupResizeType.Horizontal;
+        ResizeType = Zaldaren.Ribbon.PopupResizeType.Horizontal;
     }
 
     protected virtual Zaldaren.Windows.Forms.Ribbon.RibbonGalleryButton CreateGalleryButton(ISlide slide)

@@ -87,7 +87,7 @@ public sealed class ThemeFontsRibbonPopup : RibbonPopup
         Items.Add(this.menu);
 
         base.ResizableGallery = this.gallery;
-        base.ResizeType = Zaldaren.Ribbon.Items.Menuing.PopupResizeType.Default;
+        base.ResizeType = Zaldaren.Ribbon.PopupResizeType.Default;
     }
 
     public event ThemeFontsEventHandler ThemeFontsSelected;
