@@ -97,7 +97,7 @@ namespace Zaldaren.Design.UI
                     return;
                 }
 
-                if (e.Operation == ProgressOperation.Start && ubounds == 0)
+                if (e.Operation == ProgressOperation.Show && ubounds == 0)
                 {
                     ubounds = 100; // 0 to 100%
                     ProgressValue = 0;
@@ -218,7 +218,7 @@ namespace Zaldaren.Design.UI
             // labelUpgradingProject
             // 
             resources.ApplyResources(this.labelUpgradingProject, "labelUpgradingProject");
-            this.labelUpgradingProject.LabelType = MetroLabelType.BlackMedium;
+            this.labelUpgradingProject.LabelType = MetroLabelType.Primary;
             this.labelUpgradingProject.Name = "labelUpgradingProject";
             // 
             // progressBar

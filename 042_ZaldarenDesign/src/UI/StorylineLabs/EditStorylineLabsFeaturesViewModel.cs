@@ -189,7 +189,7 @@ namespace Zaldaren.Design.UI.StorylineLabs
                 if ( errorMessage != value )
                 {
                     errorMessage = value;
-                    OnPropertyChanged();
+                    NotifyPropertyChanged();
                     OnPropertyChanged( nameof(HasError) );
                 }
             }
@@ -211,7 +211,7 @@ namespace Zaldaren.Design.UI.StorylineLabs
                 if ( isSaving != value )
                 {
                     isSaving = value;
-                    OnPropertyChanged();
+                    NotifyPropertyChanged();
                     OnPropertyChanged( nameof(CanEditFeatures) );
                     OnPropertyChanged( nameof(SaveButtonEnabled) );
                 }
@@ -249,7 +249,7 @@ namespace Zaldaren.Design.UI.StorylineLabs
                         item.PropertyChanged += EditStorylineLabsFeaturesViewModel_PropertyChanged;
                     }
                 }
-                OnPropertyChanged();
+                NotifyPropertyChanged();
                 OnPropertyChanged( nameof(AnyFeaturesAvailable) );
             }
         }

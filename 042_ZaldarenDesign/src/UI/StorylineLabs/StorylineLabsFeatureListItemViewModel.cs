@@ -59,7 +59,7 @@ namespace Zaldaren.Design.UI.StorylineLabs
                 if (isFeatureEnabled != value)
                 {
                     isFeatureEnabled = value;
-                    OnPropertyChanged();
+                    NotifyPropertyChanged();
                 }
             }
         }
