@@ -38,7 +38,7 @@ namespace ICSharpCode.AvalonEdit
         public TextEditor()
         {
             Document = new TextDocument();
-            TextArea = new TextArea();
+            TextArea = new TextArea(this);
         }
 
         /// <summary>The editor's settings.</summary>
@@ -138,6 +138,19 @@ namespace ICSharpCode.AvalonEdit
             ClampSelection();
         }
 
+        /// <summary>Selects the given part of the text; the caret goes to the selection's end.</summary>
+        public void Select(int start, int length)
+        {
+            SelectionStart = start;
+            SelectionLength = length;
+            ClampSelection();
+        }
+
+        /// <summary>Scrolls the given line into view; the stand-in shows no text, so there is nothing to move.</summary>
+        public void ScrollToLine(int line)
+        {
+        }
+
         public void SelectAll()
         {
             SelectionStart = 0;
@@ -222,6 +235,40 @@ namespace ICSharpCode.AvalonEdit.Document
 
         public int TextLength => text.Length;
 
+        /// <summary>The line of the given number (the first is 1), its line break not counted.</summary>
+        public DocumentLine GetLineByNumber(int number)
+        {
+            var lines = text.Split('\n');
+            if (number < 1 || number > lines.Length)
+            {
+                throw new ArgumentOutOfRangeException(nameof(number));
+            }
+
+            int offset = 0;
+            for (int i = 0; i < number - 1; i++)
+            {
+                offset += lines[i].Length + 1;
+            }
+
+            return new DocumentLine(number, offset, lines[number - 1].TrimEnd('\r').Length);
+        }
+
+        /// <summary>The number of the line holding the given offset (the first is 1).</summary>
+        public int GetLineNumberByOffset(int offset)
+        {
+            offset = Math.Max(0, Math.Min(offset, text.Length));
+            int line = 1;
+            for (int i = 0; i < offset; i++)
+            {
+                if (text[i] == '\n')
+                {
+                    line++;
+                }
+            }
+
+            return line;
+        }
+
         public void Insert(int offset, string value) => Replace(offset, 0, value);
 
         public void Remove(int offset, int length) => Replace(offset, length, string.Empty);
@@ -246,6 +293,28 @@ namespace ICSharpCode.AvalonEdit.Document
     }
 }
 
+namespace ICSharpCode.AvalonEdit.Document
+{
+    /// <summary>A line of a document: its number, where it starts and ends (its line break not counted).</summary>
+    public sealed class DocumentLine
+    {
+        public DocumentLine(int lineNumber, int offset, int length)
+        {
+            LineNumber = lineNumber;
+            Offset = offset;
+            Length = length;
+        }
+
+        public int LineNumber { get; }
+
+        public int Offset { get; }
+
+        public int Length { get; }
+
+        public int EndOffset => Offset + Length;
+    }
+}
+
 namespace ICSharpCode.AvalonEdit
 {
     /// <summary>The editor's settings that the program sets.</summary>
@@ -266,8 +335,36 @@ namespace ICSharpCode.AvalonEdit.Editing
             TextView = new ICSharpCode.AvalonEdit.Rendering.TextView(this);
         }
 
+        internal TextArea(TextEditor editor)
+            : this()
+        {
+            Caret = new Caret(editor);
+        }
+
+        /// <summary>The caret: at the end of the editor's selection.</summary>
+        public Caret Caret { get; }
+
         /// <summary>The view that would lay the text out.</summary>
         public ICSharpCode.AvalonEdit.Rendering.TextView TextView { get; }
+    }
+}
+
+namespace ICSharpCode.AvalonEdit.Editing
+{
+    /// <summary>The editor's caret, at the end of its selection.</summary>
+    public sealed class Caret
+    {
+        private readonly TextEditor editor;
+
+        internal Caret(TextEditor editor)
+        {
+            this.editor = editor;
+        }
+
+        public int Offset => editor.SelectionStart + editor.SelectionLength;
+
+        /// <summary>The number of the caret's line (the first is 1).</summary>
+        public int Line => editor.Document.GetLineNumberByOffset(Offset);
     }
 }
 
@@ -399,5 +496,38 @@ namespace ICSharpCode.AvalonEdit.Highlighting
 
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value) =>
             value is string name ? new NamedHighlightingDefinition(name) : base.ConvertFrom(context, culture, value);
+    }
+}
+
+namespace ICSharpCode.AvalonEdit.Highlighting
+{
+    /// <summary>
+    /// Reads a highlighting definition (.xshd): its name and the names of its colours, which can
+    /// then be set; its rules are not read, since nothing is highlighted here.
+    /// </summary>
+    public static class HighlightingLoader
+    {
+        public static IHighlightingDefinition Load(System.Xml.XmlReader reader, HighlightingManager resolver)
+        {
+            NamedHighlightingDefinition definition = null;
+            while (reader.Read())
+            {
+                if (reader.NodeType != System.Xml.XmlNodeType.Element)
+                {
+                    continue;
+                }
+
+                if (definition == null)
+                {
+                    definition = new NamedHighlightingDefinition(reader.GetAttribute("name") ?? string.Empty);
+                }
+                else if (reader.LocalName == "Color" && reader.GetAttribute("name") is string colorName)
+                {
+                    definition.GetNamedColor(colorName);
+                }
+            }
+
+            return definition ?? throw new System.Xml.XmlException("The highlighting definition is empty.");
+        }
     }
 }

@@ -23,6 +23,13 @@ public static class StringExtensions
         source != null && source.IndexOf(value, comparisonType) >= 0;
 
     /// <summary>
+    /// The value with its first letter lower-cased: "MyShape" gives "myShape"; a null or empty value
+    /// comes back as it is.
+    /// </summary>
+    public static string ToCamelCase(this string value) =>
+        string.IsNullOrEmpty(value) ? value : char.ToLowerInvariant(value[0]) + value.Substring(1);
+
+    /// <summary>
     /// Joins the values that are not null or empty with the separator.
     /// </summary>
     public static string JoinNonEmpty(this IEnumerable<string> values, string separator) =>

@@ -424,8 +424,8 @@ namespace ElbeLia.Triggers.Internal
                         // The first constructor argument of the view model is the player tab text.
                         c.RegisterType<TriggerWizardViewModel>()
                             .WithParameter(new PositionalParameter(0, Resources.Player_Tab));
-                        c.RegisterType<Resolver>()
-                            .As<IResolver>()
+                        c.RegisterType<Zaldaren.Resolver>()
+                            .As<Zaldaren.IResolver>()
                             .SingleInstance();
                     }, editingMode);
         }
@@ -610,7 +610,7 @@ namespace ElbeLia.Triggers.Internal
             }
             // The action list limits which actions the wizard offers for player-frame links.
             var actionList = actions.Select(TriggerActions.FindByAction);
-            return this.triggerWrapperFactory.Create(inputTrigger, _ => null, null, actions: actionList);
+            return this.triggerWrapperFactory.Create(inputTrigger, _ => null, null, supportedActions: actionList);
         }
     }
 }

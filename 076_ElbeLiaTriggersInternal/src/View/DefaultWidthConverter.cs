@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Windows.Data;
 using System.Threading;
 using Zaldaren;
+using Zaldaren.Configuration;
 using System;
 
 namespace ElbeLia.Triggers.Internal.View;

@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Data;
 using ElbeLia.Triggers.Internal.ViewModel;

@@ -16,7 +16,7 @@ internal partial class JavaScriptEditorDialog
     public JavaScriptEditorDialog()
     {
         this.InitializeComponent();
-        TextEditor.InitializeForJavaScript();
+        AvalonEditHelper.InitializeForJavaScript(TextEditor);
         // Gives the inner text area the same automation name as the editor, so screen readers
         // announce the part that actually takes focus.
         AutomationProperties.SetName(TextEditor.TextArea, AutomationProperties.GetName(TextEditor));
@@ -62,7 +62,7 @@ internal partial class JavaScriptEditorDialog
     private void ComboBox_DropDownClosed(object sender, EventArgs e)
     {
         // Clears any shape highlight left by hovering items while the drop-down was open.
-        if (ProjectProvider.CurrentSlideBase is ITrigger trigger)
+        if (ProjectProvider.CurrentSlideBase is Zaldaren.Design.Triggers.ITrigger trigger)
         {
             trigger.HighlightShape(null);
         }

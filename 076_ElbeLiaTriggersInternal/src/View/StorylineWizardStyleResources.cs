@@ -41,8 +41,8 @@ namespace ElbeLia.Triggers.Internal.View
 
             // OK and Cancel are upper-cased with the current culture so the casing follows the
             // user's language rules; Back is shown as stored.
-            OkText = Wpf.Properties.Resources.OK.ToUpper(CultureInfo.CurrentCulture);
-            CancelText = Wpf.Properties.Resources.Cancel.ToUpper(CultureInfo.CurrentCulture);
+            OkText = Zaldaren.Wpf.Properties.Resources.OK.ToUpper(CultureInfo.CurrentCulture);
+            CancelText = Zaldaren.Wpf.Properties.Resources.Cancel.ToUpper(CultureInfo.CurrentCulture);
             BackText = Properties.Resources.Back;
         }
 

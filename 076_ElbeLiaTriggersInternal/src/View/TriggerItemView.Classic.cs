@@ -16,13 +16,13 @@ namespace ElbeLia.Triggers.Internal.View
             : base(item, width, triggerGroup, selection, triggerItemAdornerViewModel)
         {
             var triggerTextLines = item.Trigger.SupportsTriggerName
-                ? item.TriggerName.Select(lineItem => new LineView(lineItem, width, triggerNumber: 0))
+                ? item.TriggerName.Select(lineItem => new LineView(lineItem, width, indentationLevel: 0))
                 : Array.Empty<LineView>();
 
             // Keyed by line, so two views for the same line object would make ToDictionary throw;
             // enumeration order follows insertion, which the paint and hit-test loops depend on.
             lineViews = triggerTextLines
-                .Concat(item.Action.Select(lineItem => new LineView(lineItem, width, triggerNumber: 0)))
+                .Concat(item.Action.Select(lineItem => new LineView(lineItem, width, indentationLevel: 0)))
                 .Concat(CreateLineViews(item, true))
                 .ToDictionary(view => view.Line);
             Size = CalculateSize();
@@ -77,7 +77,7 @@ namespace ElbeLia.Triggers.Internal.View
             // hit areas line up with what is drawn.
             var childVerticalPosition = currentVerticalPosition + 5;
 
-            enabledIconData.Add(new EnabledIconData(TriggerItemIconRenderer.GetEnabledIconBoundsAtPosition(childVerticalPosition, Size, consumeIconSpace: true), () => TriggerItem.IsSelected, TriggerItem.Trigger));
+            enabledIconData.Add(new EnabledIconData(TriggerItemIconRenderer.GetEnabledIconBoundsAtPosition(childVerticalPosition, Size, stretchToHeight: true), () => TriggerItem.IsSelected, TriggerItem.Trigger));
 
             int i = 0;
             foreach (var lineTextView in lineViews.Values)

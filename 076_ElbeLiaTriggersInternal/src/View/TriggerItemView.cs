@@ -123,7 +123,7 @@ namespace ElbeLia.Triggers.Internal.View
             // In classic view, or when the trigger does not support a name, no name line is shown.
             var triggerName = isClassicView || !triggerItem.Trigger.SupportsTriggerName
                 ? Array.Empty<LineView>()
-                : triggerItem.TriggerName.Select(triggerName => new LineView(triggerName, width, indentation: 1));
+                : triggerItem.TriggerName.Select(triggerName => new LineView(triggerName, width, indentationLevel: 1));
 
             var eventOrActions = (isClassicView ? triggerItem.Event : triggerItem.Action).Select(item => of(item, 1));
             var actions = conditions.Select(condition => of(condition, 2));

@@ -22,12 +22,12 @@ internal sealed class CurrentViewProvider : ICurrentViewProvider
             }
 
             // In that view, commands are enabled only when no media is showing and the 360-degree
-            // media editor modes allow close.
+            // media editor is in its default or text-editing mode.
             return !CommandConditions.IsMediaShowing
                 && CommandConditions.AreModeCommandsEnabled(
-                    CommandConditions.Requires.CloseSupported,
-                    ThreeSixtyDegreeMediaEditorMode.DecisionShapes,
-                    ThreeSixtyDegreeMediaEditorMode.HotSpots);
+                    CommandConditions.Requires.None,
+                    ThreeSixtyDegreeMediaEditorMode.Default,
+                    ThreeSixtyDegreeMediaEditorMode.EditingText);
         }
     }
 }

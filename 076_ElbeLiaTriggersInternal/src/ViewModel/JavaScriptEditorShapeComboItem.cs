@@ -6,13 +6,13 @@ namespace ElbeLia.Triggers.Internal.ViewModel;
 
 internal sealed class JavaScriptEditorShapeComboItem : NotifyPropertyChangedSource, IComparable
 {
-    private readonly IShape shape;
+    private readonly Zaldaren.Design.IShape shape;
 
     public string UniqueKey => shape.UniqueKey;
 
     public string DisplayName => shape.DisplayName;
 
-    public JavaScriptEditorShapeComboItem(IShape shape)
+    public JavaScriptEditorShapeComboItem(Zaldaren.Design.IShape shape)
     {
         this.shape = shape;
     }
@@ -32,6 +32,6 @@ internal sealed class JavaScriptEditorShapeComboItem : NotifyPropertyChangedSour
     /// </summary>
     public void NotifyHovered()
     {
-        (shape as ITrigger)?.HighlightShape(this.shape);
+        (shape as Zaldaren.Design.Triggers.ITrigger)?.HighlightShape(this.shape);
     }
 }

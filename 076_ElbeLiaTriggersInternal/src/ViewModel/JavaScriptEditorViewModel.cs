@@ -5,6 +5,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.Triggers.UI;
 using Zaldaren.Wpf;
+using Zaldaren;
 
 namespace ElbeLia.Triggers.Internal.ViewModel;
 
@@ -60,7 +61,7 @@ internal sealed class JavaScriptEditorViewModel : NotifyPropertyChangedSource
         var slideBase = ProjectProvider.CurrentSlideBase;
         if (slideBase == null) {return;}
 
-        foreach (IShape shape in slideBase.Shapes)
+        foreach (Zaldaren.Design.IShape shape in slideBase.Shapes)
         {
             ShapeItems.Add(new JavaScriptEditorShapeComboItem(shape));
         }
@@ -115,6 +116,6 @@ internal sealed class JavaScriptEditorViewModel : NotifyPropertyChangedSource
         {
             { "project-id", ProjectFile.Current.Guid.ToString() }
         };
-        Instances.Analytics.Track("jsapi-add-ref", attributes);
+        Zaldaren.Instances.Analytics.Track("jsapi-add-ref", attributes);
     }
 }

@@ -10,6 +10,9 @@ using ElbeLia.Triggers.Internal.ViewModel.Lines;
 using ElbeLia.Triggers.Properties;
 using d = Zaldaren.Design;
 using Zaldaren;
+using Zaldaren.Configuration;
+using ElbeLia.Triggers.Internal.ViewModel.TriggerUnits;
+using TextBlock = ElbeLia.Triggers.Internal.ViewModel.Blocks.TextBlock;
 
 namespace ElbeLia.Triggers.Internal.ViewModel
 {
@@ -108,7 +111,8 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                 new SourceMouseEventBlock(
                     trigger,
                     trigger.GetDescription().SourceObjects.Single(),
-                    ResolveUnit<SourceObjectGuidUnitFactory, Guid>()),
+                    ResolveUnit<SourceObjectGuidUnitFactory, Guid>(),
+                    false),
             };
 
         /// <inheritdoc />

@@ -103,7 +103,7 @@ internal sealed class PlayerFrameClickTriggerLines : ClickTriggerLines
         list.Add(new WizardLineItem(
                                         Properties.Resources.Name,
                                         true,
-                                        new[] { new LineItem(0, new PlayerFrameLinkNameBlock(playerFrameLink)) },
+                                        new[] { new LineItem(0, new IBlock[] { new PlayerFrameLinkNameBlock(playerFrameLink) }) },
                                         blockViewModelFactory));
 
         // No alignment line for the unified player type.
@@ -112,7 +112,7 @@ internal sealed class PlayerFrameClickTriggerLines : ClickTriggerLines
             list.Add(new WizardLineItem(
                                         Properties.Resources.Alignment,
                                         false,
-                                        new[] { new LineItem(0,new LinkAlignmentBlock(Trigger, alignmentUnit, playerData)) },
+                                        new[] { new LineItem(0, new IBlock[] { new LinkAlignmentBlock(Trigger, alignmentUnit, playerData) }) },
                                         blockViewModelFactory));
         }
 

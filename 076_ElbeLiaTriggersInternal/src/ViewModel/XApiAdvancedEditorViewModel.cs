@@ -109,8 +109,8 @@ internal sealed class XApiAdvancedEditorViewModel : AutoCompleteBoxViewModelBase
         this.setSelectedText = setSelectedText;
         this.setSelectedLineRange = setSelectedLineRange;
 
-        VariablesButtonImage = StockResources.GetSharedImage(StockImages.EvaluateQuery).ToBitmapImage();
-        XApiButtonImage = StockResources.GetSharedImage(StockImages.Function).ToBitmapImage();
+        VariablesButtonImage = StockResources.GetSharedImage(StockImages.Variables).ToBitmapImage();
+        XApiButtonImage = StockResources.GetSharedImage(StockImages.XApiButtonImage).ToBitmapImage();
 
         // The grouped options are kept in a field because GetAvailableOptions returns this same
         // sequence to the base class.
@@ -188,7 +188,7 @@ internal sealed class XApiAdvancedEditorViewModel : AutoCompleteBoxViewModelBase
         {
             // Selecting the existing property's lines makes the following ReplaceText overwrite it
             // instead of adding a duplicate.
-            setSelectedLineRange(range.StartLine, range.EndLine);
+            setSelectedLineRange(range.Start, range.End);
         }
         else
         {
@@ -206,7 +206,7 @@ internal sealed class XApiAdvancedEditorViewModel : AutoCompleteBoxViewModelBase
         // Each snippet ends with a comma because it is inserted ahead of further properties inside
         // the statement object.
         SetProperty("verb", $@"  ""verb"": {{
-    ""id"": ""{((XApiVerb)verb).GetUri()}"",
+    ""id"": ""{XApiHelper.GetUri((XApiVerb)verb)}"",
     ""display"": {{
       ""en-US"": ""{verb}""
     }}
@@ -236,12 +236,12 @@ internal sealed class XApiAdvancedEditorViewModel : AutoCompleteBoxViewModelBase
     private void OnReset()
     {
         //reset to default
-        var result = MessageBoxEx.Show(Resources.ResetToDefaultXApi, Resources.xApiStatementEditor, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, Resources.Reset, Resources.Cancel);
+        var result = MessageBoxEx.Show(Resources.ResetToDefaultXApi, Resources.xApiStatementEditor, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, new[] { Resources.Reset, Resources.Cancel });
         if (result == DialogResult.OK)
         {
             // Rebuilds the default statement from the trigger's stored data; the editor is
             // overwritten only after the author confirms with OK.
-            var newEditorText = this.trigger.Data.XApiStatementData.GetJsonFromXApiStatementData(this.trigger.Slide?.LegacySlide, this.trigger.LegacyTrigger, false, true);
+            var newEditorText = XApiHelper.GetJsonFromXApiStatementData(this.trigger.Data.XApiStatementData, this.trigger.Slide?.LegacySlide, this.trigger.LegacyTrigger, false, true);
             setEditorText(new XApiJsonTemplate(newEditorText).TryPrettify());
         }
     }
@@ -263,22 +263,21 @@ internal sealed class XApiAdvancedEditorViewModel : AutoCompleteBoxViewModelBase
 
         XApiJsonTemplate jsonTemplate = new(text);
 
-        // A statement that fails without prettifying is rejected outright and the error text is
-        // shown.
-        if (!jsonTemplate.IsValidStatementJson(prettify: false, trigger.Variables, out var ex))
+        // A statement that does not parse is rejected outright and the error text is shown.
+        if (!jsonTemplate.IsValidStatementJson(validateObject: false, trigger.Variables, out var ex))
         {
             MessageBoxEx.Show(ex, Resources.InvalidXApiStatement, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             return false;
         }
 
-        // The second check passes prettify: true; if that also fails, the author may still keep
-        // the text with Use or go back with Edit.
-        if (jsonTemplate.IsValidStatementJson(prettify: true, trigger.Variables, out var notPrettify))
+        // The second check also asks for the verb and object; if that fails, the author may still
+        // keep the text with Use or go back with Edit.
+        if (jsonTemplate.IsValidStatementJson(validateObject: true, trigger.Variables, out var notPrettify))
         {
             return true;
         }
 
-        var result = MessageBoxEx.Show(notPrettify, Resources.InvalidXApiStatement, MessageBoxButtons.OKCancel, MessageBoxIcon.Information, Resources.Use, Resources.Edit);
+        var result = MessageBoxEx.Show(notPrettify, Resources.InvalidXApiStatement, MessageBoxButtons.OKCancel, MessageBoxIcon.Information, new[] { Resources.Use, Resources.Edit });
 
         return result == DialogResult.OK; // Only return false if edit
     }

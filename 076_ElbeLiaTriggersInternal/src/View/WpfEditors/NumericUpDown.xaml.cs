@@ -5,6 +5,7 @@ using System.Windows.Input;
 using ElbeLia.Triggers.Internal.ViewModel;
 using Zaldaren.Wpf;
 using System;
+using System.Threading;
 
 namespace ElbeLia.Triggers.Internal.View.WpfEditors;
 

@@ -7,6 +7,8 @@ using Zaldaren.Design;
 using System.Collections.Generic;
 using Color = System.Drawing.Color;
 using Properties = Zaldaren.Design.Properties.Resources;
+using IShape = ElbeLia.Triggers.Internal.ViewModel.IShape;
+using static Zaldaren.ThreeSixty.Facade.Factory;
 
 /// <summary>
 /// Chooses the state the source objects must be in, and flags the block when any source shape lacks

@@ -65,10 +65,10 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
 
         private List<ITriggerOption> GenerateAuthoringOptions()
         {
-            // Unknown is not a real path kind, so it is never offered for creation.
+            // Default is not a real path kind, so it is never offered for creation.
             return Enum.GetValues(typeof(ShapeMotionAnimation))
                 .OfType<ShapeMotionAnimation>()
-                .Where(animation => animation != ShapeMotionAnimation.Unknown)
+                .Where(animation => animation != ShapeMotionAnimation.Default)
                 .Select(animation => new TriggerOption(
                     displayName: ShapeMotionAnimationInfo.GetName(animation), 
                     editorGroup: Resources.NewMotionPath,
@@ -100,9 +100,9 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
                 {
                     // Runs only when creation returns false; the slide's time manager is selected
                     // first, then the service time manager is restored as the active one.
-                    TimeManagerController.SetSelectedTimeManager(shape.Slide as ITimeManager, TimeManagerChangeReason.User);
-                    TimeManagerController.SetSelectedTimeManager(ProjectFile.TimelineService.TimeManager,
-                        TimeManagerChangeReason.RequestedOption);
+                    shape.Slide.RootSlide.SetSelectedTimeManager(shape.Slide as ITimeManager, TimeManagerChangeReason.Selected);
+                    shape.Slide.RootSlide.SetSelectedTimeManager(ProjectFile.TimelineService.TimeManager,
+                        TimeManagerChangeReason.None);
 
                 }
                 // The new path's Guid is read from the legacy trigger data, which the creation

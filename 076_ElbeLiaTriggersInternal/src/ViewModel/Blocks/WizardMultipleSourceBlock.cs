@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 namespace ElbeLia.Triggers.Internal.ViewModel.Blocks;
 
 /// <summary>
