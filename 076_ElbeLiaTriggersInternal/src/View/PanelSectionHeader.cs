@@ -42,7 +42,7 @@ internal class PanelSectionHeader : ITriggerListItem
             graphics.DrawLine(pen, 0, -1, Width, -1);
         using (SolidBrush solidBrush = new(MetroTheme.ColorTable.SidePanelBackColor))
             graphics.FillRectangle(solidBrush, new Rectangle(new(0, 0), new(Width, Height)));
-        TextRenderer.DrawText(graphics, this.PanelSection.DisplayText, TriggersListStyles.SectionFont, new(new(8, 0), new(Width, Height)), TriggersListStyles.ItemFontColor, Color.Transparent, HeaderFormatFlags);
+        TextRenderer.DrawText(graphics, this.PanelSection.DisplayText, TriggersListStyles.SectionFont, new Rectangle(new(8, 0), new(Width, Height)), TriggersListStyles.ItemFontColor, Color.Transparent, HeaderFormatFlags);
         using (Pen pen = new(TriggersListStyles.HeaderLineColor))
             graphics.DrawLine(pen, 0, Height - 1, Width, Height - 1);
         // Paints a stacked pair of arrows around a short bar; canCollapse flips both arrows and

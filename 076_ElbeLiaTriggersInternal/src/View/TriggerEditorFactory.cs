@@ -1,6 +1,7 @@
 using System;
 using ElbeLia.Triggers.Internal.ViewModel;
 using ElbeLia.Triggers.Internal.ViewModel.Blocks;
+using ElbeLia.Triggers.Internal.View.Editors;
 
 namespace ElbeLia.Triggers.Internal.View
 {

@@ -8,6 +8,7 @@ using ElbeLia.Triggers.Internal.ViewModel;
 using Zaldaren.Windows.Forms.Metro;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ElbeLia.Triggers.Internal.View;
 

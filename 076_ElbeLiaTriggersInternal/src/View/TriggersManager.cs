@@ -62,31 +62,31 @@ class TriggersManager : BaseUserControl
 		panelTop.BackColor = MetroTheme.ColorTable.WindowTitleColor;
 		panelLine.BackColor = MetroTheme.ColorTable.StageSplitterColor;
 
-		buttonNew.Image = StockResources.GetImage(StockImages.NewTrigger);
+		buttonNew.Image = StockResources.GetImage(StockImages.New);
 		buttonNew.Tooltip = Zaldaren.Design.Properties.Resources.TriggersManagerNewButtonTooltip;
 		buttonNew.AccessibleName = Zaldaren.Design.Properties.Resources.TriggersManagerNewButtonTooltip;
 		buttonNew.Click += (sender, args) => viewModel.NewButton.Click();
 
-		buttonEdit.Image = StockResources.GetImage(StockImages.EditShort);
+		buttonEdit.Image = StockResources.GetImage(StockImages.Edit);
 		buttonEdit.Tooltip = Zaldaren.Design.Properties.Resources.TriggersManagerEditButtonTooltip;
 		buttonEdit.AccessibleName = Zaldaren.Design.Properties.Resources.TriggersManagerEditButtonTooltip;
 		buttonEdit.Click += (sender, args) => viewModel.EditButton.Click();
 
-		buttonDelete.Image = StockResources.GetImage(StockImages.DeleteShort);
+		buttonDelete.Image = StockResources.GetImage(StockImages.Delete);
 		buttonDelete.AccessibleName = Zaldaren.Design.Properties.Resources.TriggersManagerDeleteButtonTooltip;
 		buttonDelete.Click += ButtonDelete_Click;
 
-		buttonUp.Image = StockResources.GetImage(StockImages.Up);
+		buttonUp.Image = StockResources.GetImage(StockImages.MoveUp);
 		buttonUp.AccessibleName = Zaldaren.Design.Properties.Resources.TriggersManagerUpButtonTooltip;
 		buttonUp.Click += ButtonUp_Click;
 		buttonUp.MouseEnter += ButtonUpDown_MouseEnter;
 
-		buttonDown.Image = StockResources.GetImage(StockImages.Down);
+		buttonDown.Image = StockResources.GetImage(StockImages.MoveDown);
 		buttonDown.AccessibleName = Zaldaren.Design.Properties.Resources.TriggersManagerDownButtonTooltip;
 		buttonDown.Click += ButtonDown_Click;
 		buttonDown.MouseEnter += ButtonUpDown_MouseEnter;
 
-		buttonVariables.Image = StockResources.GetImage(StockImages.VariableGearsAdd);
+		buttonVariables.Image = StockResources.GetImage(StockImages.Variables);
 		buttonVariables.Tooltip = Zaldaren.Design.Properties.Resources.TriggersManagerButtonVariablesTooltip;
 		buttonVariables.AccessibleName = Zaldaren.Design.Properties.Resources.TriggersManagerButtonVariablesTooltip;
 		buttonVariables.Click += ButtonVariables_Click;
@@ -132,7 +132,7 @@ class TriggersManager : BaseUserControl
 		// The event is tracked before the time is added and the timestamp reset, so the duration
 		// sent is the time spent in the view being left. Reordering these calls would report zero
 		// seconds.
-		Instances.Analytics.Track("trigger-panel-view-changed", 
+		Zaldaren.Instances.Analytics.Track("trigger-panel-view-changed", 
 			new Dictionary<string, object>
 			{
 				{ "trigger-panel-view", viewModel.TriggerGroupManager.GetViewModeAnalyticsString() },
@@ -299,15 +299,15 @@ class TriggersManager : BaseUserControl
 
 		EditMenu.Menu.Items.Clear();
 
-		editItem = new RibbonMenuItem(Resources.Properties.Resources.AndEdit)
+		editItem = new RibbonMenuItem(Zaldaren.Resources.Properties.Resources.AndEdit)
 		{
-			GroupName = Resources.Properties.Resources.Edit,
-			Image = StockResources.GetSharedImage(StockImages.EditShort),
+			GroupName = Zaldaren.Resources.Properties.Resources.Edit,
+			Image = StockResources.GetSharedImage(StockImages.Edit),
 		};
 		editItem.Activate += EditItemActivate;
 		EditMenu.Menu.Items.Add(editItem);
 
-		copyItem = new RibbonMenuItem(Resources.Properties.Resources.AndCopy)
+		copyItem = new RibbonMenuItem(Zaldaren.Resources.Properties.Resources.AndCopy)
 		{
 			GroupName = "groupclipboard",
 			Image = StockResources.GetSharedImage(StockImages.Copy16),
@@ -315,7 +315,7 @@ class TriggersManager : BaseUserControl
 		copyItem.Activate += CopyItemActivate;
 		EditMenu.Menu.Items.Add(copyItem);
 
-		pasteItem = new RibbonMenuItem(Resources.Properties.Resources.AndPaste)
+		pasteItem = new RibbonMenuItem(Zaldaren.Resources.Properties.Resources.AndPaste)
 		{
 			GroupName = "groupclipboard",
 			Image = StockResources.GetSharedImage(StockImages.Paste16),
@@ -326,7 +326,7 @@ class TriggersManager : BaseUserControl
 		// Paste opens a submenu. pasteParent repeats plain paste as the first submenu entry, next
 		// to "paste conditions", and EnableParentActivation lets the top-level item paste directly
 		// as well.
-		var pasteParent = new RibbonMenuItem(Resources.Properties.Resources.AndPaste)
+		var pasteParent = new RibbonMenuItem(Zaldaren.Resources.Properties.Resources.AndPaste)
 		{
 			Image = StockResources.GetSharedImage(StockImages.Paste16),
 		};
@@ -334,17 +334,17 @@ class TriggersManager : BaseUserControl
 
 		EditMenu.Menu.Items.Add(pasteItem);
 
-		pasteConditionsItem = new RibbonMenuItem(Resources.Properties.Resources.PasteConditions);
+		pasteConditionsItem = new RibbonMenuItem(Zaldaren.Resources.Properties.Resources.PasteConditions);
 		var pasteMenu = new RibbonMenu();
 		pasteMenu.Items.AddRange([pasteParent, pasteConditionsItem]);
 		pasteItem.Items.Add(pasteMenu);
 		
 		pasteConditionsItem.Activate += (sender, e) => viewModel.TriggerClipboard.PasteConditions();
 
-		deleteItem = new RibbonMenuItem(Resources.Properties.Resources.AndDelete)
+		deleteItem = new RibbonMenuItem(Zaldaren.Resources.Properties.Resources.AndDelete)
 		{
 			GroupName = "groupclipboard",
-			Image = StockResources.GetSharedImage(StockImages.DeleteShort),
+			Image = StockResources.GetSharedImage(StockImages.Delete),
 
 		};
 		deleteItem.Activate += DeleteItemActivate;
@@ -444,7 +444,7 @@ class TriggersManager : BaseUserControl
 			// Credits the time since the last switch to the current view before the totals are
 			// sent. Otherwise the final stretch in the panel would be missing from the report.
 			UpdateTimeInCurrentView();
-			Instances.Analytics.Track("trigger-panel-total-time", 
+			Zaldaren.Instances.Analytics.Track("trigger-panel-total-time", 
 				new Dictionary<string, object>
 				{
 					{ "trigger-panel-classic-view-duration-seconds", classicViewTime.TotalSeconds },

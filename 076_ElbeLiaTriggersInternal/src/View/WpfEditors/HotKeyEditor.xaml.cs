@@ -1,10 +1,12 @@
+using System.Linq;
 using System.Windows;
 using Input = System.Windows.Input;
-using Forms = System.Windows.Forms;
 using ElbeLia.Triggers.Internal.ViewModel;
 using Zaldaren.Windows.Forms.Metro;
 
 namespace ElbeLia.Triggers.Internal.View.WpfEditors;
+
+using Forms = System.Windows.Forms;
 
 internal sealed partial class HotKeyEditor
 {
@@ -118,7 +120,7 @@ internal sealed partial class HotKeyEditor
         // Scans every key except None, because a single key still held means the chord is not
         // finished.
         return Zaldaren.EnumHelper.GetValues<Input.Key>()
-            .Except([Input.Key.None])
+            .Except(new[] { Input.Key.None })
             .Any(Input.Keyboard.IsKeyDown);
     }
 

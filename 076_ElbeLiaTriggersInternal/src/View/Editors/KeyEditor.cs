@@ -1,9 +1,9 @@
-namespace Zaldaren.Triggers.Internal.View.Editors
+namespace ElbeLia.Triggers.Internal.View.Editors
 {
     using System;
     using System.Drawing;
     using System.Windows.Forms;
-    using Zaldaren.Triggers.Internal.ViewModel;
+    using ElbeLia.Triggers.Internal.ViewModel;
 
     /// <summary>
     /// Edits a hot-key value in the shared hot-key control and writes it back when the control is
@@ -13,6 +13,7 @@ namespace Zaldaren.Triggers.Internal.View.Editors
     {
         private readonly IValueBlock<Keys> keyBlock;
         private Action hideCallback;
+        private Action commitCallback;
 
         public KeyEditor(ITriggersControlsProvider controlsProvider, IValueBlock<Keys> keyBlock)
         {
@@ -22,12 +23,13 @@ namespace Zaldaren.Triggers.Internal.View.Editors
 
         private TriggersListHotKey HotKey { get; }
 
-        public void Show(Rectangle bounds, Action hideCallback)
+        public void Show(Rectangle bounds, Action hideCallback, Action commitCallback)
         {
             this.hideCallback = hideCallback;
+            this.commitCallback = commitCallback;
             this.HotKey.Bounds = bounds;
             // The minimum size keeps the control from shrinking below the cell.
-            this.HotKey.MinimumSize = bounds.Size;
+            ((Control)this.HotKey).MinimumSize = bounds.Size;
             // Centres the control vertically on the cell when it is taller than the cell.
             this.HotKey.Top -= (this.HotKey.Height - bounds.Height) / 2;
             this.HotKey.Keys = this.keyBlock.Value;
@@ -48,6 +50,8 @@ namespace Zaldaren.Triggers.Internal.View.Editors
                 return;
             }
             this.keyBlock.Value = this.HotKey.Keys;
+            this.commitCallback?.Invoke();
+            this.commitCallback = null;
             this.HotKey.VisibleChanged -= this.HotKey_VisibleChanged;
             if (this.hideCallback == null)
             {

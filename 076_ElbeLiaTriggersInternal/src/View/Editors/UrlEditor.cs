@@ -1,8 +1,8 @@
-namespace Zaldaren.Triggers.Internal.View.Editors
+namespace ElbeLia.Triggers.Internal.View.Editors
 {
     using System;
     using System.Drawing;
-    using Zaldaren.Triggers.Internal.ViewModel;
+    using ElbeLia.Triggers.Internal.ViewModel;
 
     /// <summary>
     /// Edits a web address in the shared URL control and stores it when the control is hidden.
@@ -10,6 +10,7 @@ namespace Zaldaren.Triggers.Internal.View.Editors
     internal sealed class UrlEditor : ITriggerEditor
     {
         private Action hideCallback;
+        private Action commitCallback;
         private readonly IValueBlock<string> textBlock;
 
         public UrlEditor(ITriggersControlsProvider controlsProvider, IValueBlock<string> textBlock)
@@ -20,9 +21,10 @@ namespace Zaldaren.Triggers.Internal.View.Editors
 
         private TriggersListUrlControl UrlControl { get; }
 
-        public void Show(Rectangle bounds, Action hideCallback)
+        public void Show(Rectangle bounds, Action hideCallback, Action commitCallback)
         {
             this.hideCallback = hideCallback;
+            this.commitCallback = commitCallback;
 
             // The height is fixed at 30 and then centred on the cell. Focus is not set here,
             // unlike the other editors.
@@ -46,6 +48,8 @@ namespace Zaldaren.Triggers.Internal.View.Editors
                 return;
             }
             this.textBlock.Value = this.UrlControl.Url;
+            this.commitCallback?.Invoke();
+            this.commitCallback = null;
             this.UrlControl.VisibleChanged -= this.UrlControl_VisibleChanged;
             if (this.hideCallback == null)
             {

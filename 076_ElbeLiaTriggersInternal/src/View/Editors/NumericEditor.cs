@@ -1,8 +1,8 @@
-namespace Zaldaren.Triggers.Internal.View.Editors
+namespace ElbeLia.Triggers.Internal.View.Editors
 {
     using System;
     using System.Drawing;
-    using Zaldaren.Triggers.Internal.ViewModel;
+    using ElbeLia.Triggers.Internal.ViewModel;
 
     /// <summary>
     /// Edits a numeric value in the shared up-down control and stores it when the control is
@@ -11,6 +11,7 @@ namespace Zaldaren.Triggers.Internal.View.Editors
     internal sealed class NumericEditor : ITriggerEditor
     {
         private Action hideCallback;
+        private Action commitCallback;
         private readonly INumericEditorBlock numericBlock;
 
         public NumericEditor(ITriggersControlsProvider controlsProvider, INumericEditorBlock numericBlock)
@@ -21,9 +22,10 @@ namespace Zaldaren.Triggers.Internal.View.Editors
 
         private TriggersListNumericUpDown UpDown { get; }
 
-        public void Show(Rectangle bounds, Action hideCallback)
+        public void Show(Rectangle bounds, Action hideCallback, Action commitCallback)
         {
             this.hideCallback = hideCallback;
+            this.commitCallback = commitCallback;
 
             // The height is fixed at 30 and the top is then shifted so the control sits centred on
             // the cell.
@@ -55,6 +57,8 @@ namespace Zaldaren.Triggers.Internal.View.Editors
                 return;
             }
             this.numericBlock.Value = this.UpDown.Value;
+            this.commitCallback?.Invoke();
+            this.commitCallback = null;
             this.UpDown.VisibleChanged -= this.UpDown_VisibleChanged;
             if (this.hideCallback == null)
             {

@@ -1,8 +1,8 @@
-namespace Zaldaren.Triggers.Internal.View.Editors
+namespace ElbeLia.Triggers.Internal.View.Editors
 {
     using System;
     using System.Drawing;
-    using Zaldaren.Triggers.Internal.ViewModel;
+    using ElbeLia.Triggers.Internal.ViewModel;
 
     /// <summary>
     /// Edits a string value in the shared text box and stores it when the box is hidden.
@@ -10,6 +10,7 @@ namespace Zaldaren.Triggers.Internal.View.Editors
     internal sealed class TextEditor : ITriggerEditor
     {
         private Action hideCallback;
+        private Action commitCallback;
         private readonly IValueBlock<string> textBlock;
 
         public TextEditor(ITriggersControlsProvider controlsProvider, IValueBlock<string> textBlock)
@@ -20,9 +21,10 @@ namespace Zaldaren.Triggers.Internal.View.Editors
 
         private TriggersListTextBox TextBox { get; }
 
-        public void Show(Rectangle bounds, Action hideCallback)
+        public void Show(Rectangle bounds, Action hideCallback, Action commitCallback)
         {
             this.hideCallback = hideCallback;
+            this.commitCallback = commitCallback;
             this.TextBox.Bounds = bounds;
             // Centres the box vertically on the cell when its height differs from the cell's.
             this.TextBox.Top -= (this.TextBox.Height - bounds.Height) / 2;
@@ -44,6 +46,8 @@ namespace Zaldaren.Triggers.Internal.View.Editors
                 return;
             }
             this.textBlock.Value = this.TextBox.Text;
+            this.commitCallback?.Invoke();
+            this.commitCallback = null;
             this.TextBox.VisibleChanged -= this.TextBox_VisibleChanged;
             if (this.hideCallback == null)
             {

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
-using Zaldaren.Triggers.Internal.ViewModel;
+using ElbeLia.Triggers.Internal.ViewModel;
 
-namespace Zaldaren.Triggers.Internal.View.Editors
+namespace ElbeLia.Triggers.Internal.View.Editors
 {
     using System;
     using System.Drawing;
@@ -15,6 +15,7 @@ namespace Zaldaren.Triggers.Internal.View.Editors
     internal sealed class ComboBoxEditor : ITriggerEditor
     {
         private Action hideCallback;
+        private Action commitCallback;
         private readonly IComboBoxBlock comboBlock;
 
         public ComboBoxEditor(ITriggersControlsProvider controlsProvider, IComboBoxBlock editableBlock)
@@ -30,9 +31,10 @@ namespace Zaldaren.Triggers.Internal.View.Editors
         /// The combo box comes from the controls provider and may be shared, so its items are
         /// cleared and its handlers are attached on every show.
         /// </summary>
-        public void Show(Rectangle bounds, Action hideCallback)
+        public void Show(Rectangle bounds, Action hideCallback, Action commitCallback)
         {
             this.hideCallback = hideCallback;
+            this.commitCallback = commitCallback;
             this.ComboBox.ClearItems();
             this.ComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
             string previousEditorGroup = string.Empty;
@@ -127,6 +129,7 @@ namespace Zaldaren.Triggers.Internal.View.Editors
                 return;
             }
             selectedValue.Select();
+            this.commitCallback?.Invoke();
         }
     }
 }
