@@ -9,7 +9,7 @@ namespace ElbeLia.AssetLibrary.Internal
 {
     /// <summary>
     /// Stands in for a missing character configuration. It has an empty name and id and reports
-    /// itself as a ThreeSixty character.
+    /// its character type as unknown.
     /// </summary>
     internal sealed class EmptyCharacterShapeConfiguration : ICharacterShapeConfiguration
     {
@@ -24,7 +24,7 @@ namespace ElbeLia.AssetLibrary.Internal
             get => throw new NotImplementedException();
         }
 
-        public CharacterType CharacterType => CharacterType.ThreeSixty;
+        public CharacterType CharacterType => CharacterType.Unknown;
 
         public string CharacterId => string.Empty;
 
