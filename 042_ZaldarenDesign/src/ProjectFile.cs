@@ -105,6 +105,12 @@ namespace Zaldaren.Design
 
         public bool IsNew { get; set; }
 
+        /// <summary>
+        /// True while content from another project is being brought in; a text entry then keeps
+        /// the variable its trigger names even when that variable is in use.
+        /// </summary>
+        public bool Importing { get; set; }
+
         public bool Saving { get; private set; }
 
         public bool LegacyProject { get; set; }

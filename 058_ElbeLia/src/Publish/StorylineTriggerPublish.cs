@@ -54,7 +54,7 @@ namespace ElbeLia.Publish
 			}
 			// The quiz key is stored in the variable shared with PrintPromptSlide, so the prompt
 			// knows which quiz to print.
-			bwAction addQuizIdToPrintPrompt = new bwActAdjustVar( PlayerUtils.BuildPath( "_player", PrintPromptSlide.PrintPromptWindowQuizVar ) , eVarOperator.assign , eValueType.Literal , PlayerUtils.BuildPath( "_player", quiz.UniqueKey ) );
+			bwAction addQuizIdToPrintPrompt = new bwActAdjustVar( PlayerUtils.BuildPath( "_player", PrintPromptSlide.PrintPromptWindowQuizVar ) , eVarOperator.assign , eValueType.str , PlayerUtils.BuildPath( "_player", quiz.UniqueKey ) );
 
 			TriggerPublish.PublishConditions( addQuizIdToPrintPrompt, service, bwObject, actions, trigger, context );
 
@@ -79,7 +79,7 @@ namespace ElbeLia.Publish
 				// no user name.
 				bwActPrintResults printResultsAction = new bwActPrintResults
 				{
-						QuizIdType = eValueType.Literal ,
+						QuizIdType = eValueType.str ,
 						QuizId = PlayerUtils.BuildPath( "_player" , quiz.UniqueKey ) ,
 						DisplayUserName = false
 				};
@@ -120,7 +120,7 @@ namespace ElbeLia.Publish
 			actionGroup.AddAction( new bwActAdjustVar( printPromptAction.PrintPromptUserNamePath , eVarOperator.assign , eValueType.var , "_ActPrintPromptUsername" ) );
 			actionGroup.AddAction( new bwActPrintResults()
 			{
-					QuizIdType = eValueType.Literal,
+					QuizIdType = eValueType.str,
 					QuizId = PlayerUtils.BuildPath( "_player", quizId ),
 					UserNameVariable = printPromptAction.PrintPromptUserNamePath,
 					DisplayUserName = true,

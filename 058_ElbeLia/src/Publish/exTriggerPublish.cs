@@ -107,7 +107,7 @@ namespace ElbeLia.Publish
             ISlide resultSlide = StoryFile.CurrentProject.QuizManager.GetQMResultSlide();
             if (resultSlide != null)
             {
-                TriggerPublish.PublishConditions(new bwActGotoAndPlay(resultSlide.GetAbsoluteKey(context), eValueType.Literal, "_current", eWndType.Default), service, bwObject, actions, trigger, context);
+                TriggerPublish.PublishConditions(new bwActGotoAndPlay(resultSlide.GetAbsoluteKey(context), eValueType.str, "_current", eWndType.Default), service, bwObject, actions, trigger, context);
             }
         }
 
@@ -134,7 +134,7 @@ namespace ElbeLia.Publish
             List<bwAction> list = new List<bwAction>();
             // The quiz reset goes first, so the timer and review actions that follow work on fresh
             // results.
-            list.Add(new bwActResetQuiz(PlayerUtils.BuildPath("_player", quiz.UniqueKey), eValueType.Literal)); //reset the quiz so we get all the new results
+            list.Add(new bwActResetQuiz(PlayerUtils.BuildPath("_player", quiz.UniqueKey), eValueType.str)); //reset the quiz so we get all the new results
 
             //reset timers
             if (quiz.Timed)
@@ -179,7 +179,7 @@ namespace ElbeLia.Publish
 
                             // Assigning an empty literal clears the typed answer so the retried
                             // question starts blank.
-                            bwevent.AddAction(new bwActAdjustVar(name, eVarOperator.assign, eValueType.Literal, "")); //set to empty
+                            bwevent.AddAction(new bwActAdjustVar(name, eVarOperator.assign, eValueType.str, "")); //set to empty
                         }
                     }
                 }
@@ -315,7 +315,7 @@ namespace ElbeLia.Publish
             bwAnd andConditions = new bwAnd();
             // The guard fires only while this quiz is the one being retried and the first-jump
             // flag is still true, which is set when the retry starts.
-            andConditions.AddCompare(eCompareOp.eq, BuildPlayerPath("_currentRetryQuiz"), eValueType.var, quiz.UniqueKey, eValueType.Literal);
+            andConditions.AddCompare(eCompareOp.eq, BuildPlayerPath("_currentRetryQuiz"), eValueType.var, quiz.UniqueKey, eValueType.str);
             andConditions.AddCompare(eCompareOp.eq, condition, eValueType.var, BridgeWaterValueHelper.GetBooleanString(true), eValueType.boolean);
 
             //if first entry into the quiz is the target slide to reset then it won't need to be reset so just exit the event execution
@@ -323,22 +323,22 @@ namespace ElbeLia.Publish
             string tempTarget = BuildPlayerPath("_tempCurrentSlideQuiz");
             // Builds the runtime variable name from a literal prefix plus the jump target's short
             // id, evaluated as an expression. For a target id "abc", this gives "CurrentQuiz_abc".
-            then1.AddThenAction(new bwActAdjustVar(tempTarget, eVarOperator.assign, eValueType.Literal, "CurrentQuiz_"));
-            then1.AddThenAction(new bwActAdjustVar(tempTarget, eVarOperator.Concatenate, eValueType.Expression, "_ActTargetSlideShortId"));
+            then1.AddThenAction(new bwActAdjustVar(tempTarget, eVarOperator.assign, eValueType.str, "CurrentQuiz_"));
+            then1.AddThenAction(new bwActAdjustVar(tempTarget, eVarOperator.Concatenate, eValueType.str, "_ActTargetSlideShortId"));
 
             //if the target slide belongs to the quiz being retried, check whether it was already complete
             bwAnd andConditions2 = new bwAnd();
             // The variable must exist before it is compared, because target slides outside any
             // quiz have no such variable.
             andConditions2.Statements.Add(new bwVarExists(tempTarget, eValueType.var));
-            andConditions2.AddCompare(eCompareOp.eq, tempTarget, eValueType.str, quiz.UniqueKey, eValueType.Literal);
+            andConditions2.AddCompare(eCompareOp.eq, tempTarget, eValueType.str, quiz.UniqueKey, eValueType.str);
             bwActIfThen then2 = new bwActIfThen(andConditions2);
             then1.AddThenAction(then2);
             string wasCompleteVar = BuildPlayerPath("_tempWasComplete");
             // Builds "<target short id>_wasComplete", the same naming pattern as the flag stored
             // by PublishStoreInteractionStatus.
-            then2.AddThenAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.assign, eValueType.Expression, "_ActTargetSlideShortId"));
-            then2.AddThenAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.Concatenate, eValueType.Literal, "_wasComplete"));
+            then2.AddThenAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.assign, eValueType.str, "_ActTargetSlideShortId"));
+            then2.AddThenAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.Concatenate, eValueType.str, "_wasComplete"));
 
             //if the slide was already viewed no need in resetting so cancel the event action execution
             bwAnd andConditions3 = new bwAnd();
@@ -354,7 +354,7 @@ namespace ElbeLia.Publish
             //disable before slide event for the sub-slide so the slide doesn't remain viewed for navigation restrictions
             then3.AddThenAction(new bwActAdjustVar(condition, eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false)));
             //jump back to the slide so slide variables will get reset and then we will jump back to this current slide
-            then3.AddThenAction(new bwActNextViewedSlide(BuildPlayerPath(quiz.UniqueKey), PlayerUtils.BuildPath("_player", resultSlide.Scene.UniqueKey, resultSlide.UniqueKey), quiz.RetryModeStatusFilter, quiz.RetryModeFlashStatusFilter, eValueType.Literal, eValueType.Literal));
+            then3.AddThenAction(new bwActNextViewedSlide(BuildPlayerPath(quiz.UniqueKey), PlayerUtils.BuildPath("_player", resultSlide.Scene.UniqueKey, resultSlide.UniqueKey), quiz.RetryModeStatusFilter, quiz.RetryModeFlashStatusFilter, eValueType.str, eValueType.str));
             // Both branches clear the first-jump flag, so after the first jump the guard never
             // re-enters its inner checks through the outer condition.
             then3.AddElseAction(new bwActAdjustVar(condition, eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false)));
@@ -385,7 +385,7 @@ namespace ElbeLia.Publish
                 // before-jump guard compares against.
                 service.Content.AddVariable("_currentRetryQuiz", eVarType.str, string.Empty, true);
                 //set the current quiz being retried, so the quiz can be used for the slide accessibility so checks such as visited etc. can check the actual quiz instead of the variable which will have been reset 
-                TriggerPublish.PublishConditions(new bwActAdjustVar(BuildPlayerPath("_currentRetryQuiz"), eVarOperator.assign, eValueType.Literal, quiz.UniqueKey), service, bwObject, bwevent, trigger, context);
+                TriggerPublish.PublishConditions(new bwActAdjustVar(BuildPlayerPath("_currentRetryQuiz"), eVarOperator.assign, eValueType.str, quiz.UniqueKey), service, bwObject, bwevent, trigger, context);
                 service.Content.AddVariable("_tempCurrentSlideQuiz", eVarType.str, string.Empty, false);
                 service.Content.AddVariable("_tempWasComplete", eVarType.str, string.Empty, false);
             }
@@ -412,7 +412,7 @@ namespace ElbeLia.Publish
                         }
 
                         //set the current quiz var for the slides inner workings
-                        TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", interaction.CurrentQuizVar), eVarOperator.assign, eValueType.Literal, quiz.UniqueKey), service, bwObject, bwevent, trigger, context);
+                        TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", interaction.CurrentQuizVar), eVarOperator.assign, eValueType.str, quiz.UniqueKey), service, bwObject, bwevent, trigger, context);
                     }
                     else
                     {
@@ -429,7 +429,7 @@ namespace ElbeLia.Publish
                                 PublishReviewRetryModeActions(bwObject, service, trigger, bwevent, context, quiz, questionBankSlide.ReviewModeVar, questionBankSlide.RetryModeVar, review);
 
                                 //set the current quiz var for the slides inner workings
-                                TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", questionBankSlide.CurrentQuizVar), eVarOperator.assign, eValueType.Literal, quiz.UniqueKey), service, bwObject, bwevent, trigger, context);
+                                TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", questionBankSlide.CurrentQuizVar), eVarOperator.assign, eValueType.str, quiz.UniqueKey), service, bwObject, bwevent, trigger, context);
 
                                 if (!review && quiz.ResetIncorrectQuestionsOnly)
                                 {
@@ -460,7 +460,7 @@ namespace ElbeLia.Publish
                 if (!service.Previewing || (service.PublishType & PublishType.CustomS) == 0)
                 {
                     // The same review status filter is passed for both filter arguments.
-                    TriggerPublish.PublishConditions(new bwActNextViewedSlide(PlayerUtils.BuildPath("_player", quiz.UniqueKey), PlayerUtils.BuildPath("_player", resultSlide.Scene.UniqueKey, resultSlide.UniqueKey), quiz.ReviewModeStatusFilter, quiz.ReviewModeStatusFilter, eValueType.Literal, eValueType.Literal), service, bwObject, bwevent, trigger, context);
+                    TriggerPublish.PublishConditions(new bwActNextViewedSlide(PlayerUtils.BuildPath("_player", quiz.UniqueKey), PlayerUtils.BuildPath("_player", resultSlide.Scene.UniqueKey, resultSlide.UniqueKey), quiz.ReviewModeStatusFilter, quiz.ReviewModeStatusFilter, eValueType.str, eValueType.str), service, bwObject, bwevent, trigger, context);
                 }
             }
         }
@@ -515,8 +515,8 @@ namespace ElbeLia.Publish
             bwOr orStatement = new bwOr();
             // A status that is "incomplete" or empty counts as not complete. Any other status,
             // such as correct or incorrect, sets wasComplete to true.
-            orStatement.Statements.Add(new bwCompare(eCompareOp.eq, interactionStatus, eValueType.property, "incomplete", eValueType.Literal));
-            orStatement.Statements.Add(new bwCompare(eCompareOp.eq, interactionStatus, eValueType.property, string.Empty, eValueType.Literal));
+            orStatement.Statements.Add(new bwCompare(eCompareOp.eq, interactionStatus, eValueType.property, "incomplete", eValueType.str));
+            orStatement.Statements.Add(new bwCompare(eCompareOp.eq, interactionStatus, eValueType.property, string.Empty, eValueType.str));
 
             //if the incomplete status is set keep the status var default to false otherwise set to true
             bwActIfThen then1 = new bwActIfThen(orStatement);
@@ -535,7 +535,7 @@ namespace ElbeLia.Publish
                 IInteractionBaseShape inter = slide.GetInteraction();
                 if (inter != null)
                 {
-                    TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", inter.CurrentQuizVar), eVarOperator.assign, eValueType.Literal, quiz.UniqueKey), service, bwObject, bwEvent, trigger, context);
+                    TriggerPublish.PublishConditions(new bwActAdjustVar(PlayerUtils.BuildPath("_player", inter.CurrentQuizVar), eVarOperator.assign, eValueType.str, quiz.UniqueKey), service, bwObject, bwEvent, trigger, context);
                 }
             }
         }
@@ -570,14 +570,14 @@ namespace ElbeLia.Publish
                                 // the child's ID, so conditions come from that child rather than
                                 // the original trigger.
                                 SubmitQuizTrigger adjustQuiz = new SubmitQuizTrigger(sub.ID);
-                                TriggerPublish.PublishConditions(new bwActSetQuizComplete(PlayerUtils.BuildPath("_player", subQuiz.UniqueKey), eValueType.Literal), service, bwObject, actions, adjustQuiz, context);
+                                TriggerPublish.PublishConditions(new bwActSetQuizComplete(PlayerUtils.BuildPath("_player", subQuiz.UniqueKey), eValueType.str), service, bwObject, actions, adjustQuiz, context);
                             }
                         }
                     }
                 }
 
                 // The parent quiz is always submitted, whether or not it has combined children.
-                TriggerPublish.PublishConditions(new bwActSetQuizComplete(PlayerUtils.BuildPath("_player", quiz.UniqueKey), eValueType.Literal), service, bwObject, actions, trigger, context);
+                TriggerPublish.PublishConditions(new bwActSetQuizComplete(PlayerUtils.BuildPath("_player", quiz.UniqueKey), eValueType.str), service, bwObject, actions, trigger, context);
             }
         }
 

@@ -686,7 +686,7 @@ namespace ElbeLia.Quiz
             ISlide qmResultSlide = GetQMResultSlide();
             // Assumes GetQMResultSlide found a slide; a null result throws here.
             string playerId = PlayerUtils.BuildPath("_player", qmResultSlide.Scene.UniqueKey, qmResultSlide.UniqueKey);
-            outputActions.Add(new bwActCloseWindowGotoAndPlay(playerId, eValueType.Literal, "_current", eWndType.Main));
+            outputActions.Add(new bwActCloseWindowGotoAndPlay(playerId, eValueType.str, "_current", eWndType.Main));
             return outputActions.ToArray();
         }
         #region Helper Methods

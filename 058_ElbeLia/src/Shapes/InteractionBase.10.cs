@@ -92,11 +92,11 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
                 // Surveys have no correct answer, so Show Mode is never set for them.
                 if (!IsSurvey)
                 {
-                    reviewshowcorrectanswersact.AddAction(new bwActSetReviewMode(eValueType.Path, path,
-                        eValueType.Value, "true")); // Show Mode on the review slide needed for MCQ and GRID to show feedback click events
+                    reviewshowcorrectanswersact.AddAction(new bwActSetReviewMode(eValueType.var, path,
+                        eValueType.str, "true")); // Show Mode on the review slide needed for MCQ and GRID to show feedback click events
                 }
 
-                reviewact.AddAction(new bwActSetEnabled(eValueType.Path, path, eValueType.Value,
+                reviewact.AddAction(new bwActSetEnabled(eValueType.var, path, eValueType.str,
                     "false")); // We need to set click events to disabled when in Review Mode - Choice Review state handles the rest of the state changes needed
             }
             else
@@ -112,10 +112,10 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
             if (!IsSurvey && (Project as Story).QuizManager.QuizType == QuizType.Quiz)
             {
                 var review = new bwActIfThen(new bwCompare(eCompareOp.eq, Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath(InteractionID, "Status"), eValueType.property,
-                    "correct", eValueType.Path));
+                    "correct", eValueType.var));
                 review.AddThenAction(
-                    new bwActShow(CorrectReviewId, eValueType.Path)); // Show/Hide correct and incorrect responses based on the state the choice was answered in
-                review.AddElseAction(new bwActShow(IncorrectReviewId, eValueType.Path));
+                    new bwActShow(CorrectReviewId, eValueType.var)); // Show/Hide correct and incorrect responses based on the state the choice was answered in
+                review.AddElseAction(new bwActShow(IncorrectReviewId, eValueType.var));
                 reviewact.AddAction(review);
             }
         }
@@ -125,7 +125,7 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
         {
             var actionSubFrame = actionSlide.ActionSubFrame;
             if (actionSubFrame != null)
-                reviewact.AddAction(new bwActHide(actionSubFrame.UniqueKey, eValueType.Path));
+                reviewact.AddAction(new bwActHide(actionSubFrame.UniqueKey, eValueType.var));
         }
 
         // Show the review feedback subslide.
@@ -201,7 +201,7 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
                                 var startActions = new bwActIfThen();
                                 // The timer restarts on entry only while its stopped variable is
                                 // "false".
-                                startActions.Condition.Statement= new bwCompare(eCompareOp.eq, Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable), eValueType.var, "false", eValueType.Value);
+                                startActions.Condition.Statement= new bwCompare(eCompareOp.eq, Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable), eValueType.var, "false", eValueType.str);
                                 startActions.AddThenAction(startTimer);
                                 eventTransitionIn.AddAction(startActions);
 
@@ -211,7 +211,7 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
                                 // answered.
                                 stopActions.Condition.Statement = new bwCompare(eCompareOp.eq,
                                     Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerExpiredVariable), eValueType.var, "true",
-                                    eValueType.Value);
+                                    eValueType.str);
                                 stopActions.AddThenAction(new bwActExeActionGroup(AnsweredModeActGroup));
                                 eventTransitionIn.AddAction(stopActions);
 
@@ -228,13 +228,13 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
                             reviewmodeaction.Condition.Statement = new bwCompare(eCompareOp.eq,
                                 Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_parent",
                                     "Id"), eValueType.property,
-                                slideinscene.UniqueKey, eValueType.Path);
+                                slideinscene.UniqueKey, eValueType.var);
 
                             //In review mode? Then execute review mode action group on choices. 
                             var reviewmodeaction2 = new bwActIfThen();
                             reviewmodeaction2.Condition.Statement = new bwCompare(eCompareOp.eq,
                                 Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", ((Zaldaren.Design.Shapes.IReviewRetryModeVars)qbslide).ReviewModeVar), eValueType.var, "true",
-                                eValueType.Value);
+                                eValueType.str);
                             reviewmodeaction2.AddThenAction(
                                 new bwActExeActionGroup(ReviewModeActGroup));
                             // Outside review mode the answered check runs instead, passing the
@@ -252,7 +252,7 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
                                 // responses.
                                 reviewanswersaction.Condition.Statement = new bwCompare(eCompareOp.eq,
                                     Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", qbslide.CurrentQuizVar), eValueType.var, q.UniqueKey,
-                                    eValueType.Path);
+                                    eValueType.var);
                                 reviewanswersaction.AddThenAction(
                                     new bwActExeActionGroup(GetSetLayoutActionGroup(slide)));
 
@@ -292,12 +292,12 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
                     var startTimer = new bwActPlayTimer(timerName);
 
                     var startActions = new bwActIfThen();
-                    startActions.Condition.Statement = new bwCompare(eCompareOp.eq, Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable), eValueType.var, "false", eValueType.Value);
+                    startActions.Condition.Statement = new bwCompare(eCompareOp.eq, Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerStoppedVariable), eValueType.var, "false", eValueType.str);
                     startActions.AddThenAction(startTimer);
                     eventTransitionIn.AddAction(startActions);
 
                     var stopActions = new bwActIfThen();
-                    stopActions.Condition.Statement = new bwCompare(eCompareOp.eq, Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerExpiredVariable), eValueType.var, "true", eValueType.Value);
+                    stopActions.Condition.Statement = new bwCompare(eCompareOp.eq, Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerExpiredVariable), eValueType.var, "true", eValueType.str);
                     stopActions.AddThenAction(new bwActExeActionGroup(AnsweredModeActGroup));
                     eventTransitionIn.AddAction(stopActions);
 
@@ -313,7 +313,7 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
                 // For a question outside a bank the review flag is this shape's own ReviewModeVar.
                 reviewmodeaction.Condition.Statement = new bwCompare(eCompareOp.eq,
                     Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", ReviewModeVar), eValueType.var, "true",
-                    eValueType.Value);
+                    eValueType.str);
                 reviewmodeaction.AddThenAction(new bwActExeActionGroup(ReviewModeActGroup));
                 // Outside review mode the answered check runs with no pool slide.
                 reviewmodeaction.AddElseAction(GetCheckAnsweredAction(service, slide, null));
@@ -327,7 +327,7 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
                     // correct/incorrect responses.
                     reviewanswersaction.Condition.Statement = new bwCompare(eCompareOp.eq,
                         Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", CurrentQuizVar), eValueType.var, q.UniqueKey,
-                        eValueType.Path);
+                        eValueType.var);
                     reviewanswersaction.AddThenAction(
                         new bwActExeActionGroup(
                             GetSetLayoutActionGroup(
@@ -418,14 +418,14 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
             // layers close only after that quiz is complete and stay open while it is in progress.
             var nestedIfThen = new bwActIfThen(new bwCompare(eCompareOp.eq,
                 Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.UniqueKey, "QuizComplete"),
-                eValueType.property, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Value));
+                eValueType.property, BridgeWaterValueHelper.GetBooleanString(true), eValueType.str));
 
             group.AddAction(nestedIfThen);
 
             foreach (var feedback in feedbacks)
             {
                 bwActHideSlideLayer closeact =
-                    new bwActHideSlideLayer(0, 0, feedback.UniqueKey, eValueType.Path);
+                    new bwActHideSlideLayer(0, 0, feedback.UniqueKey, eValueType.var);
                 nestedIfThen.AddThenAction(closeact);
             }
 

@@ -265,7 +265,7 @@ namespace ElbeLia.Shapes
                         {
                             Statement = new bwCompare(eCompareOp.eq,
                                 PlayerUtils.BuildPath("_player", CurrentQuizVar),
-                                eValueType.Constant, quiz.UniqueKey, eValueType.str)
+                                eValueType.var, quiz.UniqueKey, eValueType.str)
                         }
                     };
 

@@ -217,7 +217,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
                 path + "._checked",
                 eValueType.boolean,
                 "true",
-                eValueType.enumerationValue);
+                eValueType.str);
         }
 
         return new bwCondition(groupOrStatement);

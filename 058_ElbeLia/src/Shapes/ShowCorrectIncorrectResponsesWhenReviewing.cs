@@ -22,14 +22,14 @@ internal sealed class ShowCorrectIncorrectResponsesWhenReviewing
 		{
 			// The player variable is compared as text, so the constant is "true" in lower case and
 			// invariant culture regardless of the UI locale.
-			bwActIfThen bwActIfThen2 = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", quizId, "Passed"), eValueType.Constant, true.ToString(CultureInfo.InvariantCulture).ToLowerInvariant(), eValueType.str));
+			bwActIfThen bwActIfThen2 = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", quizId, "Passed"), eValueType.var, true.ToString(CultureInfo.InvariantCulture).ToLowerInvariant(), eValueType.str));
 			bwActIfThen2.AddThenAction(new bwActExeActionGroup(actionGroupName));
 			bwActIfThen.AddThenAction(bwActIfThen2);
 		}
 		// Both options may be set, in which case the same action group runs under either outcome.
 		if (options.ShowCorrectIncorrectInReviewFailed)
 		{
-			bwActIfThen bwActIfThen3 = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", quizId, "Passed"), eValueType.Constant, false.ToString(CultureInfo.InvariantCulture).ToLowerInvariant(), eValueType.str));
+			bwActIfThen bwActIfThen3 = new bwActIfThen(new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath("_player", quizId, "Passed"), eValueType.var, false.ToString(CultureInfo.InvariantCulture).ToLowerInvariant(), eValueType.str));
 			bwActIfThen3.AddThenAction(new bwActExeActionGroup(actionGroupName));
 			bwActIfThen.AddThenAction(bwActIfThen3);
 		}

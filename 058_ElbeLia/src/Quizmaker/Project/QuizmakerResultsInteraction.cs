@@ -2556,7 +2556,7 @@ namespace ElbeLia.Quizmaker.Project
                             if (mouserelease != null)
                             {
                                 bwActAdjustVar ov = new bwActAdjustVar(Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath(
-                                "_player", RetryAttemptsVar), eVarOperator.add, eValueType.Static, "1");
+                                "_player", RetryAttemptsVar), eVarOperator.add, eValueType.str, "1");
                                 // The increment is inserted at position 0 of the button's release
                                 // event. The attempt counter is therefore bumped before the
                                 // button's other actions, such as reset and jump, run.
@@ -2584,7 +2584,7 @@ namespace ElbeLia.Quizmaker.Project
                                 // limit.
                                 bwActIfThen ifthen = new bwActIfThen(new bwCompare(
                                     eCompareOp.lte, varPath, eValueType.num,
-                                    valStr, eValueType.Static));
+                                    valStr, eValueType.str));
                                 ifthen.AddThenAction(showAct);
                                 // The original show action is taken off the timeline event and
                                 // moved inside the if-then. If it stayed in both places, the

@@ -15,6 +15,7 @@ using Zaldaren.Text.Platform.DirectWrite;
 using Zaldaren.Undo;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Zaldaren.Enums;
 using System.Drawing.Drawing2D;
 namespace ElbeLia.Shapes.Controls;
@@ -39,7 +40,7 @@ public partial class SliderShape // ISliderShape
     {
         // While the track is selected in the editor, drawing uses the track appearance instead of
         // the thumb appearance.
-        return reason == AppearanceReason.Draw && IsTrackSelected ? TrackAppearance : base.GetAppearance(reason);
+        return reason == AppearanceReason.Formatting && IsTrackSelected ? TrackAppearance : base.GetAppearance(reason);
     }
 
     public override IAppearance GetAppearanceFromPaintState(PaintState pstate)
@@ -156,8 +157,8 @@ public partial class SliderShape // ISliderShape
             // The default thumb for both round and square styles uses the same quick style.
             switch (Style)
             {
-                case Enums.SliderStyle.Round:
-                case Enums.SliderStyle.Square:
+                case Enums.SliderStyle.Style1:
+                case Enums.SliderStyle.Square1:
                     appearance.QuickStyle = quickStyles[QuickStyles.SliderStyle1Custom1];
                     break;
             }
@@ -168,10 +169,10 @@ public partial class SliderShape // ISliderShape
                 
             switch (Style)
             {
-                case Enums.SliderStyle.Round: 
+                case Enums.SliderStyle.Style1: 
                     appearance.QuickStyle = quickStyles[QuickStyles.SliderTrackStyleRoundCustom1];
                     break;
-                case Enums.SliderStyle.Square: 
+                case Enums.SliderStyle.Square1: 
                     appearance.QuickStyle = quickStyles[QuickStyles.SliderTrackStyleSquareCustom1];
                     break;
             }
@@ -298,7 +299,7 @@ public partial class SliderShape // ISliderShape
 
     public void ResetSliderPainter() => sliderPainter = null;
     
-    internal SliderStyle DefaultStyle => SliderStyle.Round;
+    internal SliderStyle DefaultStyle => SliderStyle.Style1;
 
     /// <summary>
     /// This guard stops recursion if the default context shape asks for its own inherited style
@@ -338,7 +339,7 @@ public partial class SliderShape // ISliderShape
 
             // An Inherited style takes the default context slider's style, or Round when that
             // slider is this one or missing.
-            if (style == SliderStyle.Inherited)
+            if (style == SliderStyle.Default)
             {
                 style = InheritedStyle;
             }
@@ -360,7 +361,7 @@ public partial class SliderShape // ISliderShape
         set
         {
             // If we are setting to same value or both values are inherited early return.
-            if (Style == value || (value, this.style) is (SliderStyle.Inherited, SliderStyle.Inherited))
+            if (Style == value || (value, this.style) is (SliderStyle.Default, SliderStyle.Default))
                 return;
 
             var sliderShape = EditingContextShape<ISliderShape>();
@@ -369,13 +370,13 @@ public partial class SliderShape // ISliderShape
             {
                 // A value equal to the inherited style is stored as Inherited, so it keeps
                 // following the default.
-                this.style = value == InheritedStyle ? SliderStyle.Inherited : value;
+                this.style = value == InheritedStyle ? SliderStyle.Default : value;
             }
             else
             {
                 // When another shape is the editing context, the value goes to that shape and this
                 // one inherits from it.
-                this.style = SliderStyle.Inherited;
+                this.style = SliderStyle.Default;
                 sliderShape.Style = value;
             }
             
@@ -385,7 +386,7 @@ public partial class SliderShape // ISliderShape
 
     public void ResetStyle(ISliderShape sliderShape, SliderStyle sliderStyle)
     {
-        AddHistory(Resources.Style);
+        AddHistory(CaptureResources.Style);
         sliderShape.ResetSliderPainter();
         sliderShape.Style = sliderStyle;
     }
@@ -435,7 +436,7 @@ public partial class SliderShape // ISliderShape
     {
         get
         {
-            return QuickStyleType.SliderShape;
+            return QuickStyleType.SliderThumb;
         }
     }
 

@@ -4,6 +4,7 @@ using Zaldaren.Bridgewater.Player.Animations;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Design;
+using Zaldaren.Design.Triggers;
 using Zaldaren.Design.Publish.Player;
 using Zaldaren.Model;
 using Zaldaren.Player;
@@ -15,7 +16,7 @@ namespace ElbeLia.Shapes.Controls;
 
 public partial class SliderShape // IXElementCreator
 {
-    protected override StockImages TimeLayerIconType => StockImages.IconShapeSlider;
+    protected override StockImages TimeLayerIconType => StockImages.SliderShape16x16;
 
     protected override Type LayerType => typeof(SliderShapeLayer);
 
@@ -32,7 +33,7 @@ public partial class SliderShape // IXElementCreator
             Increment = TickFrequency,
             InitialValue = Variable.ParseToFloat(),
             Snap = true,
-            LiveUpdating = UpdateAction == DraggableControlUpdateAction.LiveUpdating,
+            LiveUpdating = UpdateAction == Zaldaren.Enums.DraggableControlUpdateAction.Drag,
             BindToVar = PlayerUtils.BuildPath("_player", Variable.Name),
             Segments = CreatePathSegments()
         };
@@ -51,7 +52,7 @@ public partial class SliderShape // IXElementCreator
             
             List<bwPositionSegment> arrSegments =
             [
-                new bwPositionSegment(new bwVarPoint(0,0, 0,0,1,1), new bwVarPoint(dragBounds.Width, 0, 0,0,1,1), eSegmentType.STRAIGHT)
+                new bwPositionSegment(new bwVarPoint(0,0, 0,0,1,1), new bwVarPoint(dragBounds.Width, 0, 0,0,1,1), eSegmentType.line)
             ];
             return arrSegments;
         }

@@ -3,6 +3,7 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Design;
+using Zaldaren.Enums;
 
 namespace ElbeLia.Shapes.Controls;
 

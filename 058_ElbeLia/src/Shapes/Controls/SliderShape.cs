@@ -46,8 +46,6 @@ public sealed partial class SliderShape : DrawingShape, ISliderShape
     /// </summary>
     public override bool SupportsEffect(VisualEffect effect)
     {
-        if (effect is VisualEffect.CursorEffectOn or VisualEffect.VisualEffectOn or VisualEffect.PointerPatternOn)
-            return false;
         return base.SupportsEffect(effect);
     }
     protected override bool ShouldExportText() => false;

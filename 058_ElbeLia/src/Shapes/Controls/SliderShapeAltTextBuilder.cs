@@ -19,7 +19,7 @@ public sealed class SliderShapeAltTextBuilder(
 
     protected override float RangeEndValue => slider.Maximum;
 
-    protected override KnownPlayerString RangeDescription => KnownPlayerString.ShapeAccessibilityDesc_SliderRange;
+    protected override KnownPlayerString RangeDescription => KnownPlayerString.SliderRangeDescription;
 
-    protected override KnownPlayerString RangeSeparator => KnownPlayerString.ShapeAccessibilityDesc_SliderRangeSeparator;
+    protected override KnownPlayerString RangeSeparator => KnownPlayerString.SliderRangeSeparator;
 }

@@ -81,7 +81,7 @@ public class SliderShapeLayer : DrawingShapeLayer
 
         // The track is only tested when the base layer found no edge, so resize handles always
         // take priority over track dragging.
-        if (Shape.Renderer is ISliderShapeRenderer renderer && supportedEdge == DragEdge.NONE)
+        if (Shape.Renderer is ISliderShapeRenderer renderer && supportedEdge == DragEdge.None)
         {
             if (StageContext is not Control stageControl)
             {
@@ -98,11 +98,13 @@ public class SliderShapeLayer : DrawingShapeLayer
 
             // The track rectangle and the test point go through the same transform, so the hit
             // test stays correct for a rotated or scaled shape.
-            trackBounds = Transform(trackBounds, [trackBounds], ref testPoint);
+            RectangleF[] trackRects = [trackBounds];
+            Transform(trackRects, ref testPoint);
+            trackBounds = trackRects[0];
 
             if (trackBounds.Contains(testPoint))
             {
-                supportedEdge = DragEdge.MOVE;
+                supportedEdge = DragEdge.Move;
             }
         }
 

@@ -65,7 +65,7 @@ internal sealed class SliderShapePublisher(
 
         // The track show action is put at index 0 so the track appears before the thumb's own show
         // actions run.
-        showActionGroup?.InsertAction(0, new bwActShow(sliderShapeStageObjectTrack.Id, eValueType.STAGEOBJECT));
+        showActionGroup?.InsertAction(0, new bwActShow(sliderShapeStageObjectTrack.Id, eValueType.str));
 
         // Show and hide the thumb and track as a modifier
 
@@ -77,16 +77,16 @@ internal sealed class SliderShapePublisher(
             // This trigger is to hide and show sliders when a reset slider - proper setting of slider related variables must be maintained 
 
             var sliderOnStageModifier = new bwActIfThen(new bwCompare(
-                eCompareOp.Is,
+                eCompareOp.eq,
                 "OnStage",
                 eValueType.boolean,
                 BridgeWaterValueHelper.GetBooleanString(true),
                 eValueType.str));
 
-            sliderOnStageModifier.AddThenAction(new bwActShow(sliderShapeStageObject.Id, eValueType.STAGEOBJECT));
-            sliderOnStageModifier.AddThenAction(new bwActShow(sliderShapeStageObjectTrack.Id, eValueType.STAGEOBJECT));
-            sliderOnStageModifier.AddElseAction(new bwActHide(sliderShapeStageObject.Id, eValueType.STAGEOBJECT));
-            sliderOnStageModifier.AddElseAction(new bwActHide(sliderShapeStageObjectTrack.Id, eValueType.STAGEOBJECT));
+            sliderOnStageModifier.AddThenAction(new bwActShow(sliderShapeStageObject.Id, eValueType.str));
+            sliderOnStageModifier.AddThenAction(new bwActShow(sliderShapeStageObjectTrack.Id, eValueType.str));
+            sliderOnStageModifier.AddElseAction(new bwActHide(sliderShapeStageObject.Id, eValueType.str));
+            sliderOnStageModifier.AddElseAction(new bwActHide(sliderShapeStageObjectTrack.Id, eValueType.str));
 
             // Added to the end of _setstates so the OnStage check runs after the group's existing
             // state actions.
@@ -173,7 +173,7 @@ internal sealed class SliderShapePublisher(
 
             // Create the default object data
 
-            sliderStageObjectTrack.Data = CreateSliderTrackObjectData(service, sliderShape.GetDefaultState(), ShapeStateAdornment.NONE, sliderStageObjectTrack, localTrackBounds);
+            sliderStageObjectTrack.Data = CreateSliderTrackObjectData(service, sliderShape.GetDefaultState(), ShapeStateAdornment.None, sliderStageObjectTrack, localTrackBounds);
 
             // For each shape state add a slider track state
 
@@ -221,7 +221,7 @@ internal sealed class SliderShapePublisher(
                 }
                 else
                 {
-                    this.CreateSliderTrackState(service, sliderTrack, state as IShapeStateInfo, ShapeStateAdornment.NONE, stateName, trackBounds);
+                    this.CreateSliderTrackState(service, sliderTrack, state as IShapeStateInfo, ShapeStateAdornment.None, stateName, trackBounds);
                 }
 
                 foreach (var adornment in adornments)
@@ -243,7 +243,7 @@ internal sealed class SliderShapePublisher(
 
         // A vector shape is created in the data before the style painter adds the track geometry
         // to it.
-        objectData.VectorData.CreateShape(synced: true, highQuality: 1);
+        objectData.VectorData.CreateShape(true, 1);
 
         var appearance = trackStateAppearanceBuilder.BuildAppearance(shapeState, adornment);
 

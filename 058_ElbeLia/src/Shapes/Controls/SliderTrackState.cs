@@ -25,7 +25,7 @@ namespace ElbeLia.Shapes.Controls
             {
                 // The normal state has no separate appearance and returns the slider's live track
                 // appearance.
-                if (this.Adornment == ShapeStateAdornment.NormalState)
+                if (this.Adornment == ShapeStateAdornment.None)
                 {
                     // return slider shape track appearance
                     return this.ShapeState.ShapeOnState is ISliderShape shape
@@ -56,7 +56,7 @@ namespace ElbeLia.Shapes.Controls
             this.Adornment = adornment;
 
             // The normal state builds nothing, so the appearance field stays null for it.
-            if (this.Adornment == ShapeStateAdornment.NormalState)
+            if (this.Adornment == ShapeStateAdornment.None)
             {
                 return;
             }

@@ -14,9 +14,9 @@ namespace ElbeLia.Shapes.Controls
         {
             switch (updateAction)
             {
-                case DraggableControlUpdateAction.ReleaseMouse:
+                case DraggableControlUpdateAction.Release:
                     return CaptureResources.Resources.SliderUpdateActionRelease;
-                case DraggableControlUpdateAction.MouseOperation:
+                case DraggableControlUpdateAction.Drag:
                     return CaptureResources.Resources.SliderUpdateActionDrag;
                 default:
                     throw new NotImplementedException();

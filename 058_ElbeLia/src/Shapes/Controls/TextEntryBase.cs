@@ -169,10 +169,10 @@ public abstract class TextEntryBase : TextBox, ITextEntryBase
                 return;
 
             if(!Numeric)
-                variable = new Variable(Project.Variables.GetNextVariableName(TypeName), VariableDataType.Text, string.Empty, Guid.Empty, Enums.VariableType.Static);
+                variable = new Variable(Project.Variables.GetNextVariableName(TypeName), VariableDataType.String, string.Empty, Guid.Empty, Enums.VariableType.User);
             else
             {
-                variable = new Variable(Project.Variables.GetNextVariableName(TypeName), VariableDataType.Number, string.Empty, Guid.Empty, Enums.VariableType.Static);
+                variable = new Variable(Project.Variables.GetNextVariableName(TypeName), VariableDataType.Number, string.Empty, Guid.Empty, Enums.VariableType.User);
                 ((Variable) variable).DefaultEmptyIfZero = true;
             }
             createdvarguid = variable.Guid;
@@ -219,9 +219,7 @@ public abstract class TextEntryBase : TextBox, ITextEntryBase
         {
             get
             {
-                return Zaldaren.Enums.TriggerAllowEditOfData.Sequence
-                     | Zaldaren.Enums.TriggerAllowEditOfData.Variable
-                     | Zaldaren.Enums.TriggerAllowEditOfData.Provider;
+                return Zaldaren.Enums.TriggerAllowEditOfData.variablename;
             }
         }
        
@@ -248,13 +246,13 @@ public abstract class TextEntryBase : TextBox, ITextEntryBase
             if (variableTrigger != null)
                 return;
 
-            variableTrigger = new TextEntryBaseTrigger(Guid.ToString(), Zaldaren.Enums.TriggerType.TextEntry, HasCustomTriggerEditor);
+            variableTrigger = new TextEntryBaseTrigger(Guid.ToString(), Zaldaren.Enums.TriggerType.InternalEditable, HasCustomTriggerEditor);
             variableTrigger.AllowEditOfData = TriggerAllowEditOfData;
-            variableTrigger.Data.Action = Zaldaren.Design.Triggers.Action.Set;
+            variableTrigger.Data.Action = Zaldaren.Design.Triggers.Action.adjustVar;
             // The event, action and operator are fixed here. TextEntryBaseTrigger makes them
             // read-only, so the editor cannot change them.
             variableTrigger.Data.OnStringEvent = "OnLostFocus";
-            variableTrigger.Data.VariableOperator = Zaldaren.Enums.Operators.SetValue;
+            variableTrigger.Data.VariableOperator = Zaldaren.Enums.Operators.Assignment;
             variableTrigger.Data.ChicoValueType = "id";
             variableTrigger.Data.VariableGuid = createdvarguid;
 

@@ -117,7 +117,7 @@ public sealed class TextEntryBaseTrigger : Trigger, ITextEntryBaseTrigger
 		/// Initializes a new instance of the <see cref="TextEntryBaseTrigger" /> class.
 		/// </summary>
 		public TextEntryBaseTrigger()
-            : this(string.Empty, TriggerType.OnUserInputEvent, true)
+            : this(string.Empty, TriggerType.InternalEditable, true)
 		{
 		}
         /// <summary>

@@ -27,7 +27,7 @@ public class TextEntryLayer : TextBoxLayer
     {
         get
         {
-            return (Handles.Left | Handles.Right);
+            return Handles.SideLR;
         }
     }
     protected override bool SupportsAutofit
@@ -48,7 +48,7 @@ public class TextEntryLayer : TextBoxLayer
        if (metafileState != null && ((int)metafileState.Adornment & 256) > 0)
        {
             //using image is needed for gdiplus
-           using (var img = StockResources.GetImage(StockImages.badge_required_outline))
+           using (var img = StockResources.GetImage(StockImages.Warning))
            {
                e.Graphics.DrawImage(img, new Rectangle(2, (int)((bounds.Height - img.Height)/2), img.Width, img.Height));
            }

@@ -109,7 +109,7 @@ namespace ElbeLia.Shapes.Interactions
 
                     // After the swap, the correct answer's only action is to play the subframe.
                     // Its former actions fire when that playback completes.
-                    item.AddAction(new bwActMediaPlay(Slide.ActionSubFrame.UniqueKey, eValueType.Object));
+                    item.AddAction(new bwActMediaPlay(Slide.ActionSubFrame.UniqueKey, eValueType.str));
                 }
             }
         }
@@ -156,7 +156,7 @@ namespace ElbeLia.Shapes.Interactions
                     var xpr = (bwValueRef)propertyInfo.GetValue(item, null);
                     // Only object references are re-pointed. Other value types in the ref are left
                     // as they are.
-                    if (xpr.Type == eValueType.Object)
+                    if (xpr.Type == eValueType.str)
                     {
                         xpr.Value = newRelativePath + xpr.Value;
                         propertyInfo.SetValue(item, xpr, null);

@@ -456,7 +456,7 @@ public sealed class
           if (shape1 != null && shape2 != null)
           {
             string path1 = PlayerUtils.BuildPath(relativePath, this.Slide.GetRelativeKey((ICollectionItem) shape1, (object) this.Slide));
-            bwActIfThen elseActions = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.eq, shape2.UniqueKey, eValueType.Literal, PlayerUtils.BuildPath(path1, "DropTargetId"), eValueType.property)));
+            bwActIfThen elseActions = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.eq, shape2.UniqueKey, eValueType.str, PlayerUtils.BuildPath(path1, "DropTargetId"), eValueType.property)));
             string path2 = PlayerUtils.BuildPath(relativePath, this.Slide.GetRelativeKey((ICollectionItem) shape1, (object) this.Slide));
             if (flag1)
               elseActions.AddThenAction((bwAction) new bwActExeActionGroup(PlayerUtils.BuildPath(path2, "ActGrpSetDropCorrectState")));
@@ -527,7 +527,7 @@ public sealed class
                 {
                   bwEvent evt = ((bwObject) bwSlideBase).FindEvent(typeof (bwEvtSubmitSlide), true);
                   string relativeKey = this.Slide.GetRelativeKey((ICollectionItem) shape1, (object) this.Slide);
-                  bwActIfThen bwActIfThen = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.eq, shape2.UniqueKey, eValueType.Literal, PlayerUtils.BuildPath(relativeKey, "DropTargetId"), eValueType.property)));
+                  bwActIfThen bwActIfThen = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.eq, shape2.UniqueKey, eValueType.str, PlayerUtils.BuildPath(relativeKey, "DropTargetId"), eValueType.property)));
                   if (flag1)
                     bwActIfThen.AddThenAction((bwAction) new bwActExeActionGroup(PlayerUtils.BuildPath(shape1.UniqueKey, "ActGrpSetDropCorrectState")));
                   if (flag2)
@@ -557,7 +557,7 @@ public sealed class
                     // may have no Drop Incorrect state.
                     bwActIfThen bwActIfThen = new bwActIfThen()
                     {
-                      Condition = new bwCondition((bwConditionStatement) new bwVarExists(str1 + "_dropincorrect", eValueType.Literal))
+                      Condition = new bwCondition((bwConditionStatement) new bwVarExists(str1 + "_dropincorrect", eValueType.str))
                     };
                     bwActAdjustVar bwActAdjustVar2 = new bwActAdjustVar(str1 + "_dropincorrect", eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false));
                     bwActIfThen.AddThenAction((bwAction) bwActAdjustVar2);
@@ -565,7 +565,7 @@ public sealed class
                   }
                   string stateName = PlayerUtils.BuildPath("_player", "_setstates");
                   string player = str1 == string.Empty ? "_this" : "_children";
-                  bwEvtDragDisconnect.AddAction((bwAction) new bwActExeActionGroup(stateName, eValueType.Literal, player));
+                  bwEvtDragDisconnect.AddAction((bwAction) new bwActExeActionGroup(stateName, eValueType.str, player));
                   ((bwObject) bwStageObject).AddEvent((bwEvent) bwEvtDragDisconnect);
                 }
               }
@@ -635,7 +635,7 @@ public sealed class
                   // Otherwise the removed action is reused and only its object reference is
                   // changed to be relative to the previous item.
                   if (show == null)
-                    bwEvent.AddAction((bwAction) new bwActShow(shape.GetRelativeKey((ICollectionItem) shape3, (object) this.Slide), eValueType.Literal));
+                    bwEvent.AddAction((bwAction) new bwActShow(shape.GetRelativeKey((ICollectionItem) shape3, (object) this.Slide), eValueType.str));
                   else
                   {
                     show.ObjectRef.Value = shape.GetRelativeKey((ICollectionItem) shape3, (object) this.Slide);
@@ -678,7 +678,7 @@ public sealed class
       bool hasCorrectState,
       bool hasIncorrectState)
     {
-      bwActIfThen bwActIfThen = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.eq, this.Slide.GetRelativeKey((ICollectionItem) dropTargetShape, (object) this.Slide), eValueType.Literal, "DropTargetId", eValueType.property)));
+      bwActIfThen bwActIfThen = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.eq, this.Slide.GetRelativeKey((ICollectionItem) dropTargetShape, (object) this.Slide), eValueType.str, "DropTargetId", eValueType.property)));
       if (hasCorrectState)
         bwActIfThen.AddThenAction((bwAction) new bwActExeActionGroup("ActGrpSetDropCorrectState"));
       if (hasIncorrectState)
@@ -773,10 +773,10 @@ public sealed class
     {
       string relativeKey = this.Slide.GetRelativeKey((ICollectionItem) dragShape, (object) this.Slide);
       string uniqueKey = dropShape.UniqueKey;
-      bwActIfThen bwActIfThen = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.eq, uniqueKey, eValueType.Literal, PlayerUtils.BuildPath(relativeKey, "DropTargetId"), eValueType.property)));
+      bwActIfThen bwActIfThen = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.eq, uniqueKey, eValueType.str, PlayerUtils.BuildPath(relativeKey, "DropTargetId"), eValueType.property)));
       statementId = "statements." + statementId;
       choiceId = "choices." + choiceId;
-      bwActIfThen.AddThenAction((bwAction) new bwActAddPairResponse(interactionobj.Id, statementId, choiceId, eValueType.Literal, eValueType.Literal));
+      bwActIfThen.AddThenAction((bwAction) new bwActAddPairResponse(interactionobj.Id, statementId, choiceId, eValueType.str, eValueType.str));
       if (interactionobj.ResponseDefinition.Actions != null)
       {
         foreach (bwActIfThen bwActIfThen1 in interactionobj.ResponseDefinition.Actions.Actions.FindAll((Predicate<bwAction>) (action => action is bwActIfThen)))

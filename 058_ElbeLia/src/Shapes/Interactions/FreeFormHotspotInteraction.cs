@@ -489,7 +489,7 @@ namespace ElbeLia.Shapes.Interactions
             if (!string.IsNullOrEmpty(pathToRoot))
                 xvar = PlayerUtils.BuildPath(pathToRoot,xvar);
 
-            var compare = new bwCompare(eCompareOp.gt, xvar, eValueType.num, "-1", eValueType.Constant);
+            var compare = new bwCompare(eCompareOp.gt, xvar, eValueType.num, "-1", eValueType.num);
 
             condition.Statement = compare;
 
@@ -598,7 +598,7 @@ namespace ElbeLia.Shapes.Interactions
                 var ifthen = new bwActIfThen(
                     new bwCompare(eCompareOp.gt,
                                   XVar,
-                                  eValueType.num, "-1", eValueType.Constant)
+                                  eValueType.num, "-1", eValueType.num)
                     );
 
                 ifthen.AddThenAction(new bwActAddResponse(interactionobj.Id, "choices.choice_incorrect"));
@@ -610,7 +610,7 @@ namespace ElbeLia.Shapes.Interactions
         private bwActIfThen GetIfThen(string relativeShapeId, string choiceId, bwInteraction interaction)
         {
 
-            var ifthen = new bwActIfThen(new bwHitTestPoint(new bwValueRef(eValueType.Literal, relativeShapeId), 
+            var ifthen = new bwActIfThen(new bwHitTestPoint(new bwValueRef(eValueType.str, relativeShapeId), 
                                                             new bwValueRef(eValueType.num, XVar),
                                                             new bwValueRef(eValueType.num, YVar)));
 
@@ -788,7 +788,7 @@ namespace ElbeLia.Shapes.Interactions
                                                            PlayerUtils.BuildPath("_parent", InteractionID, "AttemptCount"),
                                                            eValueType.property,
                                                            AttemptsCount.ToString(),
-                                                           eValueType.Constant));
+                                                           eValueType.num));
 
                 ifthen.AddThenAction(evalObject);
 
@@ -809,7 +809,7 @@ namespace ElbeLia.Shapes.Interactions
             if (showMarker)
             {
                 releaseEvent.InsertAction(1, new bwActShow(PlayerUtils.BuildPath("_parent", MarkerId)));
-                releaseEvent.InsertAction(2, new bwActMoveTo { ObjectRef = new bwValueRef(eValueType.Literal, PlayerUtils.BuildPath("_parent", MarkerId)), 
+                releaseEvent.InsertAction(2, new bwActMoveTo { ObjectRef = new bwValueRef(eValueType.str, PlayerUtils.BuildPath("_parent", MarkerId)), 
                                                                XPos = new bwValueRef(eValueType.num, xvar),
                                                                YPos = new bwValueRef(eValueType.num, yvar)});                
             }
@@ -926,7 +926,7 @@ namespace ElbeLia.Shapes.Interactions
             // In review mode the hotspot is put into review state so it does not take new answers.
             var reviewBehaviors = TriggerPublish.FindActionGroup(slide, ReviewModeActGroup, true);
 
-            var revMode = new bwActSetReviewMode(eValueType.Literal, hotspot.Id, eValueType.boolean, "true");
+            var revMode = new bwActSetReviewMode(eValueType.str, hotspot.Id, eValueType.boolean, "true");
             reviewBehaviors.AddAction(revMode);
 
             slide.AddObject(hotspot);
@@ -962,11 +962,11 @@ namespace ElbeLia.Shapes.Interactions
                 actions.Add(new bwActShow(MarkerId));
                 actions.Add(new bwActMoveTo
                 {
-                    ObjectRef = new bwValueRef(eValueType.Literal, MarkerId),
+                    ObjectRef = new bwValueRef(eValueType.str, MarkerId),
                     XPos = new bwValueRef(eValueType.num, XVar),
                     YPos = new bwValueRef(eValueType.num, YVar),
-                    XOffset = new bwValueRef(eValueType.Constant, "-5"),
-                    YOffset = new bwValueRef(eValueType.Constant, "-5")
+                    XOffset = new bwValueRef(eValueType.num, "-5"),
+                    YOffset = new bwValueRef(eValueType.num, "-5")
                 });
             }
 

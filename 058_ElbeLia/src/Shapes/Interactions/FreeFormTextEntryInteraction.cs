@@ -391,7 +391,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
          statement.Statement = new bwCompare(
             eCompareOp.noteq,
             PlayerUtils.BuildPath(path, "Text"),
-            eValueType.Expression,
+            eValueType.str,
             "",
             eValueType.str);
       }
@@ -418,7 +418,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
                   new bwCompare(
                      eCompareOp.eq,
                      Zaldaren.Design.Triggers.Variables.LanguageVariablePropertyPath,
-                     eValueType.Literal,
+                     eValueType.str,
                      lang.Name.ToLower(),
                      eValueType.str));
                ifThenLang.AddThenAction(
@@ -757,7 +757,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
             PlayerUtils.BuildPath(
                ((ICollectionItem)this.Slide).GetRelativeKey(textbox, this.Slide),
                "Text"),
-            eValueType.Expression));
+            eValueType.str));
       }
 
       if (this.IsSurvey)

@@ -170,14 +170,14 @@ internal sealed class LikertRadio : IPlayerShape
                             ValueA = radioIdPath2,
                             TypeA = eValueType.var,
                             ValueB = @"true",
-                            TypeB = eValueType.Literal,
+                            TypeB = eValueType.str,
                             Operator = eCompareOp.eq
                         })
                     );
                     // Clear the other radio's checked variable, then make the player refresh that
                     // radio's visual states.
-                    otherRadioGroup.AddThenAction(new bwActAdjustVar(radioIdPath2, eVarOperator.assign, eValueType.Literal, @"false"));
-                    otherRadioGroup.AddThenAction(new bwActExeActionGroup(PlayerUtils.BuildPath(@"_player", @"_setstates"), eValueType.Object, radioIdPath));
+                    otherRadioGroup.AddThenAction(new bwActAdjustVar(radioIdPath2, eVarOperator.assign, eValueType.str, @"false"));
+                    otherRadioGroup.AddThenAction(new bwActExeActionGroup(PlayerUtils.BuildPath(@"_player", @"_setstates"), eValueType.str, radioIdPath));
                     uncheckGroup.AddAction(otherRadioGroup);
                 }
             }
@@ -424,7 +424,7 @@ internal sealed class LikertRadio : IPlayerShape
         bwActMoveTo tooltipMoveTo = new bwActMoveTo()
         {
             //What are we moving.
-            ObjectRef = new bwValueRef(eValueType.Object, path1),
+            ObjectRef = new bwValueRef(eValueType.str, path1),
             //Absolute position of final target.
             XPos = new bwValueRef(eValueType.num, tip.XPos.ToString()),
             YPos = new bwValueRef(eValueType.num, (tip.YPos + yscrollposition).ToString()),

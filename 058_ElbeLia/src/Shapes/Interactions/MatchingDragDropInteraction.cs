@@ -190,7 +190,7 @@ namespace ElbeLia.Shapes.Interactions
 					// passes; a choice without a drop area adds no term, so with no such choices
 					// the And has no terms at all.
 					string keyPath = PlayerUtils.BuildPath(itrigger.GetRelativeKey(this, ichoice), matchingChoice.DropArea.UniqueKey, "DragConnectData");
-					andCondition.AddCompare(eCompareOp.noteq, keyPath, eValueType.var, string.Empty, eValueType.Static);
+					andCondition.AddCompare(eCompareOp.noteq, keyPath, eValueType.var, string.Empty, eValueType.str);
 				}
 			}
 
@@ -282,7 +282,7 @@ namespace ElbeLia.Shapes.Interactions
 				var addPairResponse = new bwActAddPairResponse(interactionobj.Id,
 												 $"statements.{StatementIdFromShape(matchingDDChoice.DropArea)}",
 												 PlayerUtils.BuildPath(UniqueKey, matchingDDChoice.DropArea.UniqueKey, "DragConnectData"), 
-												 eValueType.Static, eValueType.var);
+												 eValueType.str, eValueType.var);
 				interactionobj.ResponseDefinition.AddAction(addPairResponse);
 			}
 		}

@@ -295,7 +295,7 @@ namespace ElbeLia.Shapes.Interactions
                 var shape = l.DropDown as IComboBoxMatchingShape;
 
                 // show the index of the choice on the droplist
-                var showact = new bwActShow(PlayerUtils.BuildPath(UniqueKey, SequenceDropDownInteraction.GetReviewShapeID(shape)), eValueType.Static);
+                var showact = new bwActShow(PlayerUtils.BuildPath(UniqueKey, SequenceDropDownInteraction.GetReviewShapeID(shape)), eValueType.str);
 
                 var choiceid = ChoiceIdFromShape(shape);
                 var guid = shape.UniqueKey;
@@ -303,7 +303,7 @@ namespace ElbeLia.Shapes.Interactions
                 var selindex = new bwActIfThen(
                     new bwCondition(new bwCompare(
                         eCompareOp.noteq,
-                        PlayerUtils.BuildPath("choices", choiceid), eValueType.Static,
+                        PlayerUtils.BuildPath("choices", choiceid), eValueType.str,
                         PlayerUtils.BuildPath(UniqueKey, guid, "SelectedItemData"), eValueType.var)));
                 selindex.AddThenAction(showact);
                 rcactiongroup.AddAction(selindex);
@@ -379,7 +379,7 @@ namespace ElbeLia.Shapes.Interactions
                 // item data at runtime.
                 interactionobj.ResponseDefinition.AddAction(new bwActAddPairResponse(interactionobj.Id,
                     PlayerUtils.BuildPath("statements", statementid), 
-                    PlayerUtils.BuildPath(UniqueKey, dropareashape.DropDown.UniqueKey, "SelectedItemData"), eValueType.Static, eValueType.var));
+                    PlayerUtils.BuildPath(UniqueKey, dropareashape.DropDown.UniqueKey, "SelectedItemData"), eValueType.str, eValueType.var));
             }
         }
 

@@ -101,7 +101,7 @@ namespace ElbeLia.Shapes.Interactions
                 if (labeledDropDown != null)
                 {
                     var guid = PlayerUtils.BuildPath(itrigger.GetRelativeKey(this, choice), labeledDropDown.DropDown.UniqueKey, "SelectedItemData");
-                    and.AddCompare(eCompareOp.noteq, guid, eValueType.var, "", eValueType.Static);
+                    and.AddCompare(eCompareOp.noteq, guid, eValueType.var, "", eValueType.str);
                 }
             }
             return new bwCondition(and);

@@ -159,7 +159,7 @@ public class NumericInteraction
         {
             // Records the text box's Text as the learner's response, when a text box exists.
             interactionobj.ResponseDefinition.AddAction(new bwActAddResponse(interactionobj.Id,
-                PlayerUtils.BuildPath(Slide.GetRelativeKey(TextBox, Slide), "Text"), eValueType.text));
+                PlayerUtils.BuildPath(Slide.GetRelativeKey(TextBox, Slide), "Text"), eValueType.str));
         }
 
         bwAnswer mainanswer = null;
@@ -224,7 +224,7 @@ public class NumericInteraction
         switch (choice.NumericCompareType)
         {
             case InteractionNumericCompareType.equals:
-                condition.AddCompare(eCompareOp.equals, pathStr, eValueType.text, text);
+                condition.AddCompare(eCompareOp.equals, pathStr, eValueType.str, text);
                 break;
             case InteractionNumericCompareType.between:
                 // Bounds are accepted in either order. For example, A=10 and B=5 is tested as 5 <=
@@ -236,24 +236,24 @@ public class NumericInteraction
                 }
                 // Nested AND, so the range counts as a single statement inside an OR group.
                 bwAnd andStatements = new();
-                andStatements.AddCompare(eCompareOp.greaterThanOrEqual, pathStr, eValueType.text, text);
-                andStatements.AddCompare(eCompareOp.lessThanOrEqual, pathStr, eValueType.text, text2);
+                andStatements.AddCompare(eCompareOp.greaterThanOrEqual, pathStr, eValueType.str, text);
+                andStatements.AddCompare(eCompareOp.lessThanOrEqual, pathStr, eValueType.str, text2);
                 condition.Statements.Add(andStatements);
                 break;
             case InteractionNumericCompareType.doesNotEqual:
-                condition.AddCompare(eCompareOp.notEquals, pathStr, eValueType.text, text);
+                condition.AddCompare(eCompareOp.notEquals, pathStr, eValueType.str, text);
                 break;
             case InteractionNumericCompareType.lessThan:
-                condition.AddCompare(eCompareOp.lessThan, pathStr, eValueType.text, text);
+                condition.AddCompare(eCompareOp.lessThan, pathStr, eValueType.str, text);
                 break;
             case InteractionNumericCompareType.lessThanOrEqual:
-                condition.AddCompare(eCompareOp.lessThanOrEqual, pathStr, eValueType.text, text);
+                condition.AddCompare(eCompareOp.lessThanOrEqual, pathStr, eValueType.str, text);
                 break;
             case InteractionNumericCompareType.greaterThan:
-                condition.AddCompare(eCompareOp.greaterThan, pathStr, eValueType.text, text);
+                condition.AddCompare(eCompareOp.greaterThan, pathStr, eValueType.str, text);
                 break;
             case InteractionNumericCompareType.greaterThanOrEqual:
-                condition.AddCompare(eCompareOp.greaterThanOrEqual, pathStr, eValueType.text, text);
+                condition.AddCompare(eCompareOp.greaterThanOrEqual, pathStr, eValueType.str, text);
                 break;
             case InteractionNumericCompareType.doesNotBetween:
                 // Same swap as between. For example, A=10 and B=5 passes when Value < 5 or Value >
@@ -265,8 +265,8 @@ public class NumericInteraction
                 }
 
                 bwOr orStatement = new();
-                orStatement.AddCompare(eCompareOp.lessThan, pathStr, eValueType.text, text);
-                orStatement.AddCompare(eCompareOp.greaterThan, pathStr, eValueType.text, text2);
+                orStatement.AddCompare(eCompareOp.lessThan, pathStr, eValueType.str, text);
+                orStatement.AddCompare(eCompareOp.greaterThan, pathStr, eValueType.str, text2);
                 condition.Statements.Add(orStatement);
                 break;
         }

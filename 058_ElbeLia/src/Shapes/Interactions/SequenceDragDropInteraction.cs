@@ -214,7 +214,7 @@ public class SequenceDragDropInteraction : SequenceInteractionBase, ISequenceDra
     /// </summary>
     public override void PublishAddResponseDefinition(String relativeShapeId, String choiceId, bwInteraction interaction)
     {
-        interaction.ResponseDefinition.AddAction(new bwActAddPairResponse(interaction.Id, "statements." + choiceId, $"{ListId}._pos{pos}", eValueType.Literal, eValueType.Reference));
+        interaction.ResponseDefinition.AddAction(new bwActAddPairResponse(interaction.Id, "statements." + choiceId, $"{ListId}._pos{pos}", eValueType.str, eValueType.Reference));
         pos++;
     }
 
@@ -355,17 +355,17 @@ public class SequenceDragDropInteraction : SequenceInteractionBase, ISequenceDra
         // We still show the reference answer, but just don't draggable in this mode
         if (!IsSurvey)
         {
-            bwActSetReviewMode show = new(eValueType.Literal, listId, eValueType.boolean, "true");
+            bwActSetReviewMode show = new(eValueType.str, listId, eValueType.boolean, "true");
             showCorrectIncorrectMode.AddAction(show);
         }
 
-        bwActSetEnabled disableOn = new(eValueType.Literal, listId, eValueType.boolean, "false");
+        bwActSetEnabled disableOn = new(eValueType.str, listId, eValueType.boolean, "false");
         showReviewMode.AddAction(disableOn);
 
-        bwActSetEnabled disableOnShowMode = new(eValueType.Literal, listId, eValueType.boolean, "false");
+        bwActSetEnabled disableOnShowMode = new(eValueType.str, listId, eValueType.boolean, "false");
         showAnsweredMode.AddAction(disableOnShowMode);
 
-        bwActSetEnabled disableChoices = new(eValueType.Literal, listId, eValueType.boolean, "false");
+        bwActSetEnabled disableChoices = new(eValueType.str, listId, eValueType.boolean, "false");
         showDisabledChoicesMode.AddAction(disableChoices);
 
         list.XPos = (Int32)Location.Left;

@@ -175,7 +175,7 @@ namespace ElbeLia.Shapes.Interactions
             interactionobj.AddChoice(choiceId, shortcutText);
 
             // Add a response definition to the response condition when a statement matches a choice
-            interactionobj.ResponseDefinition.AddAction(new bwActAddResponse(interactionobj.Id, resultid, eValueType.Literal));
+            interactionobj.ResponseDefinition.AddAction(new bwActAddResponse(interactionobj.Id, resultid, eValueType.str));
 
             // evaluate right if it is lax evnet property of fill in
             bwAnswer correctResult = new bwAnswer($"{this.UniqueKey}_correct", CorrectPoints, eStatusType.Completed);

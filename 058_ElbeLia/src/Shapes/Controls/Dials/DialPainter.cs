@@ -68,7 +68,7 @@ namespace ElbeLia.Shapes.Controls.Dials
 				// the only non-default settings of the hover state.
 				hoverState.Appearance.Reset();
 				hoverState.Appearance.GradientOverlayFill.Alpha = 0.55f;
-				hoverState.Appearance.ColorSchemeOverride = ThemeColorScheme.Normal;
+				hoverState.Appearance.ColorSchemeOverride = Enums.ThemeColorScheme.Default;
 			}
 		}
 
@@ -105,7 +105,7 @@ namespace ElbeLia.Shapes.Controls.Dials
 			overlay.SolidFill.Color = ThemeColor.FromColor(Color.White);
 			overlay.LineType = Enums.LineType.None;
 
-			overlay.SetAppearance(service, vectorShape, vectorData, faceBounds, AppearanceDrawState.DefaultForPublish ,
+			overlay.SetAppearance(service, vectorShape, vectorData, faceBounds, AppearanceDrawState.All ,
 				faceBounds, 0, false);
 
 			using (GraphicsPath path = CreateFacePath(faceBounds)) vectorData.DrawPath(path.GetBounds(), path.PathPoints, path.PathTypes);
@@ -117,7 +117,7 @@ namespace ElbeLia.Shapes.Controls.Dials
 			// Only an outer shadow is split off; an inner shadow stays part of the face drawing.
 			bool renderSeparateShadow = faceAppearance.Shadow.Visible && !faceAppearance.Shadow.Inner;
 
-			AppearanceDrawState drawState = AppearanceDrawState.DefaultForPublish;
+			AppearanceDrawState drawState = AppearanceDrawState.All;
 
 			// Clears the shadow flag so the shadow is not drawn twice; it is added once after the
 			// face data.
@@ -155,7 +155,7 @@ namespace ElbeLia.Shapes.Controls.Dials
 	            // untransformed.
 	            if (transform != null) path.Transform(transform);
 
-	            pointerAppearance.Paint(e, e.Graphics, pointerBounds, path, e.Angle, AppearanceDrawState.DefaultForPublish,
+	            pointerAppearance.Paint(e, e.Graphics, pointerBounds, path, e.Angle, AppearanceDrawState.All,
 		            true, e.Bounds, e.Transform);
             }
         }

@@ -19,9 +19,9 @@ public static class DialPainterFactory
     public static IDialPainter Create(DialStyle dialStyle) =>
         dialStyle switch
         {
-            DialStyle.Dial1 => new DialStyle1(BevelBuilder, new DialStyle1PointerBoundsCalculator()),
-            DialStyle.Dial2 => new DialStyle2(BevelBuilder, new DialStyle2PointerBoundsCalculator()),
-            DialStyle.Dial3 => new DialStyle3(new DialStyle3PointerBoundsCalculator()),
+            DialStyle.Style1 => new DialStyle1(BevelBuilder, new DialStyle1PointerBoundsCalculator()),
+            DialStyle.Style2 => new DialStyle2(BevelBuilder, new DialStyle2PointerBoundsCalculator()),
+            DialStyle.Style3 => new DialStyle3(new DialStyle3PointerBoundsCalculator()),
             _               => throw new NotImplementedException()
         };
 
@@ -34,24 +34,24 @@ public static class DialPainterFactory
     public static IDialPainter CreateForDialFaceQuickStyle(IQuickStyle quickStyle) =>
         quickStyle.Guid switch
         {
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundDark1    => Create(DialStyle.Dial1),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundLight1   => Create(DialStyle.Dial1),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundAccent1  => Create(DialStyle.Dial1),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundAccent2  => Create(DialStyle.Dial1),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundAccent3  => Create(DialStyle.Dial1),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundAccent4  => Create(DialStyle.Dial1),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundAccent5  => Create(DialStyle.Dial1),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundAccent6  => Create(DialStyle.Dial1),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundCustom1  => Create(DialStyle.Dial1),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundDark1    => Create(DialStyle.Dial3),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundLight1   => Create(DialStyle.Dial3),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundAccent1  => Create(DialStyle.Dial3),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundAccent2  => Create(DialStyle.Dial3),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundAccent3  => Create(DialStyle.Dial3),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundAccent4  => Create(DialStyle.Dial3),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundAccent5  => Create(DialStyle.Dial3),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundAccent6  => Create(DialStyle.Dial3),
-            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundCustom1  => Create(DialStyle.Dial3),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundDark1    => Create(DialStyle.Style1),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundLight1   => Create(DialStyle.Style1),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundAccent1  => Create(DialStyle.Style1),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundAccent2  => Create(DialStyle.Style1),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundAccent3  => Create(DialStyle.Style1),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundAccent4  => Create(DialStyle.Style1),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundAccent5  => Create(DialStyle.Style1),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundAccent6  => Create(DialStyle.Style1),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleBackgroundCustom1  => Create(DialStyle.Style1),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundDark1    => Create(DialStyle.Style3),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundLight1   => Create(DialStyle.Style3),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundAccent1  => Create(DialStyle.Style3),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundAccent2  => Create(DialStyle.Style3),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundAccent3  => Create(DialStyle.Style3),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundAccent4  => Create(DialStyle.Style3),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundAccent5  => Create(DialStyle.Style3),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundAccent6  => Create(DialStyle.Style3),
+            _ when quickStyle.Guid == DialFaceQuickStyleBuilder.DialFaceStyleForegroundCustom1  => Create(DialStyle.Style3),
             _                                                                                   => throw new NotImplementedException()
         };
 
@@ -62,9 +62,9 @@ public static class DialPainterFactory
     public static DialFaceType GetDialFaceTypeFromDialStyle(DialStyle dialStyle) =>
         dialStyle switch
         {
-            DialStyle.Dial1 => DialFaceType.Background,
-            DialStyle.Dial2 => DialFaceType.Background,
-            DialStyle.Dial3 => DialFaceType.Foreground,
+            DialStyle.Style1 => DialFaceType.Background,
+            DialStyle.Style2 => DialFaceType.Background,
+            DialStyle.Style3 => DialFaceType.Foreground,
             _               => throw new NotImplementedException()
         };
 
@@ -132,33 +132,33 @@ public static class DialPainterFactory
     public static DialStyle GetDialStyleFromQuickStyle(IQuickStyle quickStyle) =>
         quickStyle.Guid switch
         {
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Dark1  => DialStyle.Dial1,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Light1 => DialStyle.Dial1,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Accent1 => DialStyle.Dial1,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Accent2 => DialStyle.Dial1,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Accent3 => DialStyle.Dial1,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Accent4 => DialStyle.Dial1,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Accent5 => DialStyle.Dial1,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Accent6 => DialStyle.Dial1,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Custom1 => DialStyle.Dial1,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Dark1  => DialStyle.Dial2,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Light1 => DialStyle.Dial2,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Accent1 => DialStyle.Dial2,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Accent2 => DialStyle.Dial2,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Accent3 => DialStyle.Dial2,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Accent4 => DialStyle.Dial2,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Accent5 => DialStyle.Dial2,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Accent6 => DialStyle.Dial2,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Custom1 => DialStyle.Dial2,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Dark1  => DialStyle.Dial3,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Light1 => DialStyle.Dial3,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Accent1 => DialStyle.Dial3,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Accent2 => DialStyle.Dial3,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Accent3 => DialStyle.Dial3,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Accent4 => DialStyle.Dial3,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Accent5 => DialStyle.Dial3,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Accent6 => DialStyle.Dial3,
-            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Custom1 => DialStyle.Dial3,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Dark1  => DialStyle.Style1,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Light1 => DialStyle.Style1,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Accent1 => DialStyle.Style1,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Accent2 => DialStyle.Style1,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Accent3 => DialStyle.Style1,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Accent4 => DialStyle.Style1,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Accent5 => DialStyle.Style1,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Accent6 => DialStyle.Style1,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Custom1 => DialStyle.Style1,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Dark1  => DialStyle.Style2,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Light1 => DialStyle.Style2,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Accent1 => DialStyle.Style2,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Accent2 => DialStyle.Style2,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Accent3 => DialStyle.Style2,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Accent4 => DialStyle.Style2,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Accent5 => DialStyle.Style2,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Accent6 => DialStyle.Style2,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Custom1 => DialStyle.Style2,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Dark1  => DialStyle.Style3,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Light1 => DialStyle.Style3,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Accent1 => DialStyle.Style3,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Accent2 => DialStyle.Style3,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Accent3 => DialStyle.Style3,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Accent4 => DialStyle.Style3,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Accent5 => DialStyle.Style3,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Accent6 => DialStyle.Style3,
+            _ when quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle3Custom1 => DialStyle.Style3,
             _                                                                       => throw new NotImplementedException()
         };
 
@@ -173,13 +173,13 @@ public static class DialPainterFactory
         {
             DialFaceType.Background => currentStyle switch
             {
-                DialStyle.Dial1 => DialStyle.Dial1,
-                DialStyle.Dial2 => DialStyle.Dial2,
+                DialStyle.Style1 => DialStyle.Style1,
+                DialStyle.Style2 => DialStyle.Style2,
                 _               => currentStyle
             },
             DialFaceType.Foreground => currentStyle switch
             {
-                DialStyle.Dial3 => DialStyle.Dial3,
+                DialStyle.Style3 => DialStyle.Style3,
                 _               => currentStyle
             },
             _ => currentStyle
@@ -193,8 +193,8 @@ public static class DialPainterFactory
     public static QuickStyleType GetPointerQuickStyleTypeForStyle(DialStyle style) =>
         style switch
         {
-            0 or DialStyle.Dial1 or DialStyle.Dial2 => QuickStyleType.CustomDialPointer2Dark1,
-            DialStyle.Dial3 => QuickStyleType.CustomDialPointer5Dark1,
+            0 or DialStyle.Style1 or DialStyle.Style2 => QuickStyleType.DialPointerWithFace,
+            DialStyle.Style3 => QuickStyleType.DialPointerWithPin,
             _ => throw new ArgumentOutOfRangeException(nameof(style))
         };
 
@@ -206,8 +206,8 @@ public static class DialPainterFactory
     public static QuickStyleType GetFaceQuickStyleTypeForStyle(DialStyle style) =>
         style switch
         {
-            0 or DialStyle.Dial1 or DialStyle.Dial2 => QuickStyleType.CustomDialFace1Dark1,
-            DialStyle.Dial3 => QuickStyleType.CustomDialFace2Dark1,
+            0 or DialStyle.Style1 or DialStyle.Style2 => QuickStyleType.DialFace,
+            DialStyle.Style3 => QuickStyleType.DialPin,
             _ => throw new ArgumentOutOfRangeException(nameof(style))
         };
 

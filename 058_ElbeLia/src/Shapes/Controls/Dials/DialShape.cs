@@ -225,9 +225,9 @@ namespace ElbeLia.Shapes.Controls.Dials
 
         public override string DefaultText => DefaultName;
 
-        protected override Autofit LegacyDefaultAutofit => Autofit.OnOutOfStage;
+        protected override Autofit LegacyDefaultAutofit => Autofit.None;
 
-        protected override Autofit DefaultAutofit => Autofit.OnHeightChange;
+        protected override Autofit DefaultAutofit => Autofit.Resize;
 
         public override bool IsAutofitUpgradable => true;
 
@@ -242,7 +242,7 @@ namespace ElbeLia.Shapes.Controls.Dials
 
         protected override string DefaultTypeName => DefaultName;
 
-        protected override StockImages TimeLayerIconType => StockImages.StoryView_TreeCategory_Dial;
+        protected override StockImages TimeLayerIconType => StockImages.DialShape16x16;
 
         protected override Type LayerType => typeof(DialShapeLayer);
 
@@ -480,9 +480,7 @@ namespace ElbeLia.Shapes.Controls.Dials
         {
             switch (effect)
             {
-                case VisualEffect.Chain:
-                case VisualEffect.Perspective:
-                case VisualEffect.TextFormatting:
+                case VisualEffect.PerspectiveShadow:
                     return false;
             }
             return base.SupportsEffect(effect);
@@ -573,7 +571,7 @@ namespace ElbeLia.Shapes.Controls.Dials
             var state = states.FirstOrDefault(s => s.Name.Equals("Hover", StringComparison.OrdinalIgnoreCase)) ?? states.Add("Hover");
             state.Appearance.Reset();
             state.Appearance.GradientOverlayFill.Alpha = 0.05f;
-            state.Appearance.ColorSchemeOverride = ThemeColorScheme.LockToParent;
+            state.Appearance.ColorSchemeOverride = ThemeColorScheme.Default;
 
             var stateShape = state.ShapeOnState as DialShape;
             if (stateShape != null)
@@ -618,7 +616,7 @@ namespace ElbeLia.Shapes.Controls.Dials
 
         public override IAppearance GetAppearance(AppearanceReason reason)
         {
-            if (reason == AppearanceReason.LayerAppearance && IsFaceSelected)
+            if (reason == AppearanceReason.Formatting && IsFaceSelected)
                 return FaceAppearance;
             return base.GetAppearance(reason);
         }
@@ -746,7 +744,7 @@ namespace ElbeLia.Shapes.Controls.Dials
 
         private void InitializeDefaultDialData()
         {
-            DialData.DialType = DialType.Counterclockwise;
+            DialData.DialType = DialType.BuiltInDial;
         }
     }
 }

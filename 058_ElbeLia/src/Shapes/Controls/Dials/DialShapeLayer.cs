@@ -45,7 +45,7 @@ namespace ElbeLia.Shapes.Controls.Dials
             {
                 // The handle set is fixed and ignores anything assigned through the setter, which
                 // only stores the value in the base class.
-                return Handles.ConstrainProportions | Handles.IndicatorX | Handles.IndicatorY | Handles.Adjustment1;
+                return Handles.FixAspectRatio | Handles.Corners | Handles.Adorners;
             }
             set
             {
@@ -124,7 +124,7 @@ namespace ElbeLia.Shapes.Controls.Dials
                     {
                         // A click anywhere on the face counts as a drag of the body, not only a
                         // click on the outline.
-                        edge = DragEdge.Middle;
+                        edge = DragEdge.Move;
                     }
                 }
             }
@@ -143,7 +143,7 @@ namespace ElbeLia.Shapes.Controls.Dials
 
             // We want the small mode to paint with this same bounding box area 
             // to keep things simple in the canvas layer update
-            standardBoundingBox = RectangleFExtensions.Union(standardBoundingBox, ImagingHelper.NormalizeRectangle(AreaRectangle(standardBoundingBox)));
+            standardBoundingBox = RectangleFExtensions.Union(standardBoundingBox, ImagingHelper.NormalizeRectangle(AreaRectangle(standardBoundingBox, 0f)));
 
             return standardBoundingBox;
         }

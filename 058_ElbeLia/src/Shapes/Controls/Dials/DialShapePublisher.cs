@@ -510,11 +510,11 @@ namespace ElbeLia.Shapes.Controls.Dials
                 // One if/then block shows all extra parts while OnStage is true and hides them
                 // otherwise. Nothing is added when the group has no _setstates action.
                 bwActIfThen showHideShapeIfThen = new bwActIfThen(
-                    new bwCompare(eCompareOp.eq, "OnStage", eValueType.var, BridgeWaterValueHelper.GetBooleanString(true), eValueType.Literal));
+                    new bwCompare(eCompareOp.eq, "OnStage", eValueType.var, BridgeWaterValueHelper.GetBooleanString(true), eValueType.str));
                 foreach (string shapeId in additionalShapeIds)
                 {
-                    showHideShapeIfThen.AddThenAction(new bwActShow(shapeId, eValueType.Literal));
-                    showHideShapeIfThen.AddElseAction(new bwActHide(shapeId, eValueType.Literal));
+                    showHideShapeIfThen.AddThenAction(new bwActShow(shapeId, eValueType.str));
+                    showHideShapeIfThen.AddElseAction(new bwActHide(shapeId, eValueType.str));
                 }
 
                 setStatesActionGroup.AddAction(showHideShapeIfThen);
@@ -535,7 +535,7 @@ namespace ElbeLia.Shapes.Controls.Dials
                 {
                     // Show actions are only added, never hide actions. Nothing is added when the
                     // group has no _show action.
-                    showActionGroup.AddAction(new bwActShow(shapeId, eValueType.Literal));
+                    showActionGroup.AddAction(new bwActShow(shapeId, eValueType.str));
                 }
             }
         }

@@ -247,7 +247,7 @@ namespace ElbeLia.Shapes.Controls.Dials
                 quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Accent6 ||
                 quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle1Custom1
                 )
-                return DialStyle.DialStyle1;
+                return DialStyle.Style1;
 
             if (quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Dark1 ||
                 quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Light1 ||
@@ -259,9 +259,9 @@ namespace ElbeLia.Shapes.Controls.Dials
                 quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Accent6 ||
                 quickStyle.Guid == DialPointerQuickStyleBuilder.DialStyle2Custom1
                 )
-                return DialStyle.DialStyle2;
+                return DialStyle.Style2;
 
-            return DialStyle.DialStyle1;
+            return DialStyle.Style1;
         }
     }
 }
