@@ -88,7 +88,7 @@ public sealed class QuestionBankSlideQuestion :
         // base writes.
         XElement xelement = base.CreateXElement(writer);
         xelement.Add(
-             link.ToXAttribute("link"),
+             EnumValue.ToXAttribute("link", link),
              new XAttribute("exc", exclude),
              new XAttribute("sldG", slideguid),
               new XAttribute("inc", include)

@@ -20,9 +20,9 @@ public static class InteractionAttemptsInfo
 	public static string GetDescription(this InteractionAttempts interactionAttempts)
 		=> interactionAttempts switch
 		{
-			InteractionAttempts.Once or
-			InteractionAttempts.Twice or
-			InteractionAttempts.Thrice or
+			InteractionAttempts.One or
+			InteractionAttempts.Two or
+			InteractionAttempts.Three or
 			InteractionAttempts.Four or
 			InteractionAttempts.Five or
 			InteractionAttempts.Six or

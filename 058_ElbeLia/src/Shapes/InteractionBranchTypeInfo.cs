@@ -12,7 +12,7 @@ internal static class InteractionBranchTypeInfo {
 	public static string GetDescription(this InteractionBranchType interactionBranchType) {
 		return interactionBranchType switch {
 			InteractionBranchType.None => CommonResources.None,
-			InteractionBranchType.ByQuestion => Resources.InteractionFeedbackTypeByQuestion,
+			InteractionBranchType.ByInteraction => Resources.InteractionFeedbackTypeByQuestion,
 			InteractionBranchType.ByChoice => Resources.InteractionFeedbackTypeByChoice,
 			_ => throw new ArgumentOutOfRangeException(nameof(interactionBranchType))
 		};

@@ -13,7 +13,7 @@ public static class InteractionFeedbackTypeInfo {
 	public static string GetDescription(this InteractionFeedbackType interactionFeedbackType) {
 		return interactionFeedbackType switch {
 			InteractionFeedbackType.None => CommonResources.None,
-			InteractionFeedbackType.ByQuestion => Resources.InteractionFeedbackTypeByQuestion,
+			InteractionFeedbackType.ByInteraction => Resources.InteractionFeedbackTypeByQuestion,
 			InteractionFeedbackType.ByChoice => Resources.InteractionFeedbackTypeByChoice,
 			_ => throw new ArgumentOutOfRangeException(nameof(interactionFeedbackType))
 		};

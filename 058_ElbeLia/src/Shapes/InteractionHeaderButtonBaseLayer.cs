@@ -11,7 +11,7 @@ public sealed class InteractionHeaderButtonBaseLayer : ButtonShapeLayer {
 
 	public override Handles SizeHandles {
 		// Removes the local size handles, so header buttons cannot be resized one by one.
-		get => base.SizeHandles & ~Handles.Local;
+		get => base.SizeHandles & ~Handles.Resize;
 		set => base.SizeHandles = value;
 	}
 

@@ -1,6 +1,6 @@
 using System;
 using Zaldaren.Enums;
-using Properties = ElbeLia.Properties.CaptureResources.Resources;
+using CaptureStrings = ElbeLia.Properties.CaptureResources.Resources;
 
 namespace ElbeLia.Shapes;
 
@@ -15,11 +15,11 @@ internal static class InteractionPlaybackTypeInfo
         switch (interactionPlaybackType)
         {
             case InteractionPlaybackType.Interactive:
-                return Properties.InteractionPlaybackTypeInteractive;
+                return CaptureStrings.InteractionPlaybackTypeInteractive;
             case InteractionPlaybackType.Linear:
-                return Properties.InteractionPlaybackTypeLinear;
+                return CaptureStrings.InteractionPlaybackTypeLinear;
             case InteractionPlaybackType.Presentation:
-                return Properties.InteractionPlaybackTypePresentation;
+                return CaptureStrings.InteractionPlaybackTypePresentation;
             default:
                 throw new ArgumentOutOfRangeException("interactionPlaybackType");
         }

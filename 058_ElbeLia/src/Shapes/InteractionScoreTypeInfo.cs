@@ -1,6 +1,6 @@
 using System;
 using Zaldaren.Enums;
-using Properties = ElbeLia.Properties.CaptureResources.Resources;
+using CaptureStrings = ElbeLia.Properties.CaptureResources.Resources;
 
 namespace ElbeLia.Shapes;
 
@@ -15,11 +15,11 @@ public static class InteractionScoreTypeInfo
         switch (interactionScoreType)
         {
             case InteractionScoreType.None:
-                return Zaldaren.Resources.Properties.Resources.None;
-            case InteractionScoreType.ByQuestion:
-                return Properties.InteractionFeedbackTypeByQuestion;
+                return Zaldaren.Resources.CaptureStrings.Resources.None;
+            case InteractionScoreType.ByInteraction:
+                return CaptureStrings.InteractionFeedbackTypeByQuestion;
             case InteractionScoreType.ByChoice:
-                return Properties.InteractionFeedbackTypeByChoice;
+                return CaptureStrings.InteractionFeedbackTypeByChoice;
             default:
                 throw new ArgumentOutOfRangeException("interactionScoreType");
         }

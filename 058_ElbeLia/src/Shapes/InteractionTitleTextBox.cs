@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Runtime.Serialization;
-using Properties = ElbeLia.Properties.CaptureResources.Resources;
+using CaptureStrings = ElbeLia.Properties.CaptureResources.Resources;
 
 namespace ElbeLia.Shapes;
 
@@ -21,7 +21,7 @@ public sealed class InteractionTitleTextBox : TextBox
     /// <summary>
     /// Placeholder shown while the question title is empty.
     /// </summary>
-    public override string DefaultText => Properties.ClickToAddQuestionText;
+    public override string DefaultText => CaptureStrings.ClickToAddQuestionText;
 
     /// <summary>
     /// An empty title is kept, so the slide keeps its title box for the placeholder prompt.

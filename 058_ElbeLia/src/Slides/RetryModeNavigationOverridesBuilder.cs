@@ -36,7 +36,7 @@ namespace ElbeLia.Slides
         {
             // The variable is added even when the slide has no interaction, so the name is always
             // declared. It starts as false.
-            playerService.Content.AddVariable(RetryModeInteractionIncompleteOnLoadVariableName, eVarType.Global, GetBooleanString(false), true);
+            playerService.Content.AddVariable(RetryModeInteractionIncompleteOnLoadVariableName, eVarType.boolean, Zaldaren.Bridgewater.BridgeWaterValueHelper.GetBooleanString(false), true);
 
             IInteractionBaseShape interaction = slideBase.GetInteraction();
 

@@ -95,7 +95,7 @@ public sealed class CaptureSettings : ICaptureSettings, ICaptureSettingPropertie
 	public SoundFormat SoundFormat
 	{
 		// Falls back to 16 kHz, 16-bit mono PCM when no format has been saved.
-		get => Workspace.GetSetting("CaptureSoundFormat", SoundFormat.pcm_16kHz16bitMono);
+		get => Workspace.GetSetting("CaptureSoundFormat", SoundFormat.WAVE_FORMAT_2M16);
 		set => Workspace.SetSetting("CaptureSoundFormat", value);
 	}
 

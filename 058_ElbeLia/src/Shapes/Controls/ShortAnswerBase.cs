@@ -22,7 +22,7 @@ namespace ElbeLia.Shapes.Controls
         {
             base.Initialize(slide);
 
-            name = Storyline.Properties.CaptureResources.Resources.ShortAnswer;
+            name = ElbeLia.Properties.CaptureResources.Resources.ShortAnswer;
         }
 
         protected ShortAnswerBase()
@@ -90,7 +90,7 @@ namespace ElbeLia.Shapes.Controls
             : base(layers, shape)
         {
             // Scale handles are added on top of the text entry handles instead of replacing them.
-            SizeHandles |= Handles.Scale;
+            SizeHandles |= Handles.Corners;
         }
     }
 }

@@ -12,7 +12,7 @@ public sealed class EmptyDisplayItem : IGridListItem
     { 
         get
         {
-            return GridListItemLinkType.None;
+            return GridListItemLinkType.none;
         }
         // Assignments are ignored. This placeholder row never links and never hides.
         set
@@ -55,7 +55,7 @@ public sealed class EmptyDisplayItem : IGridListItem
 
     public void OnItemEvent(GridListItemValue val, GridListItemEvent eventType, params object[] values)
     {
-        if (eventType == GridListItemEvent.Hyperlink)
+        if (eventType == GridListItemEvent.LinkClicked)
         {
             // The first argument is taken as the clicked link ID. A non-string or unknown ID
             // matches no branch, and the event is ignored.

@@ -83,7 +83,7 @@ namespace ElbeLia.UI.Quiz
                             else
                             {
                                 translator.IncludeQuestionMode = questionBankSlideQuestion.IncludeInShuffle
-                                    ? IncludeQuestionMode.valueProgram
+                                    ? IncludeQuestionMode.yes
                                     : IncludeQuestionMode.no;
                             }
 

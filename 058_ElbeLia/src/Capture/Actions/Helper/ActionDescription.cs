@@ -97,7 +97,7 @@ public sealed class ActionDescriptions : Dictionary<string, ActionDescription>
         if (ContainsKey(role))
             description1 = this[role];
         else
-            description1 = this[AccessibilityHelper.Role.Default.ToString()];
+            description1 = this["Default"];
 
         if (description1 != null)
         {

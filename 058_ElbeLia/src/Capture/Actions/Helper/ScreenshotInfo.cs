@@ -217,8 +217,8 @@ internal sealed class ScreenshotInfo : DisposableBase
     {
         get
         {
-            return trainingSettings.RecordingMode == RecordingMode.Assessment ||
-                   trainingSettings.RecordingMode == RecordingMode.AssessmentExample;
+            return trainingSettings.RecordingMode == RecordingMode.Test ||
+                   trainingSettings.RecordingMode == RecordingMode.Try;
         }
     }
 

@@ -358,7 +358,7 @@ namespace ElbeLia.UI.Interaction.FormView
         /// </summary>
         public virtual void OnItemEvent(GridListItemValue val, GridListItemEvent eventType, params object[] values)
         {
-            if (eventType == GridListItemEvent.ClickCheck)
+            if (eventType == GridListItemEvent.CheckedChanged)
             {
                 if (val.DataID == dataIDQuestionPoints)
                 {
