@@ -95,7 +95,7 @@ namespace ElbeLia
 			{
 				// A typed slide always shows its type's name, so a name stored on the base is
 				// ignored.
-				if( messageslidetype != MessageSlideType.None )
+				if( messageslidetype != MessageSlideType.none )
 					return MessageSlideTypeInfo.GetName( messageslidetype );
 
 				// Untyped slides with no name of their own fall back to the generic resource name.
@@ -110,7 +110,7 @@ namespace ElbeLia
 		{
 			get
 			{
-				if( messageslidetype != MessageSlideType.None )
+				if( messageslidetype != MessageSlideType.none )
 					return MessageSlideTypeInfo.GetName( messageslidetype );
 
 				return base.DefaultName;

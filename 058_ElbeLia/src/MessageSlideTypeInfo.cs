@@ -14,22 +14,22 @@ namespace ElbeLia
 		{
 		    switch ( messageSlideType )
 		    {
-		        case MessageSlideType.None:
+		        case MessageSlideType.none:
 		            return String.Empty;
 
-		        case MessageSlideType.Correct:
+		        case MessageSlideType.correct:
 		            return Properties.CaptureResources.Resources.MessageSlideCorrectName;
 
-		        case MessageSlideType.InCorrect:
+		        case MessageSlideType.incorrect:
 		            return Properties.CaptureResources.Resources.MessageSlideIncorrectName;
 
-		        case MessageSlideType.MaxAttempts:
+		        case MessageSlideType.maxattempts:
 		            return Properties.CaptureResources.Resources.MessageSlideMaxAttempts;
 
-		        case MessageSlideType.Invalid:
+		        case MessageSlideType.invalid:
 		            return Properties.CaptureResources.Resources.MessageSlideInvalidAnswer;
 
-		        case MessageSlideType.Results:
+		        case MessageSlideType.results:
 		            return Properties.CaptureResources.Resources.MessageSlideResultsName;
 
                 default:
@@ -43,22 +43,22 @@ namespace ElbeLia
 		{
 		    switch ( messageSlideType )
 		    {
-		        case MessageSlideType.None:
+		        case MessageSlideType.none:
 		            return String.Empty;
 
-		        case MessageSlideType.Correct:
+		        case MessageSlideType.correct:
 		            return Properties.CaptureResources.Resources.MessageSlideCorrectResponseText;
 
-		        case MessageSlideType.InCorrect:
+		        case MessageSlideType.incorrect:
 		            return Properties.CaptureResources.Resources.MessageSlideIncorrectResponseText;
 		            
-		        case MessageSlideType.MaxAttempts:
+		        case MessageSlideType.maxattempts:
  		            return Properties.CaptureResources.Resources.MessageSlideMaxAttemptsResponseText;
 
-		        case MessageSlideType.Invalid:
+		        case MessageSlideType.invalid:
 		            return Properties.CaptureResources.Resources.MessageSlideInvalidResponseText;
 
-		        case MessageSlideType.Results:
+		        case MessageSlideType.results:
 		            return Properties.CaptureResources.Resources.MessageSlideResultsResponseText;
 
 		        default:
@@ -70,22 +70,22 @@ namespace ElbeLia
 		{
 		    switch ( messageSlideType )
 		    {
-		        case MessageSlideType.None:
+		        case MessageSlideType.none:
 		            return String.Empty;
 
-		        case MessageSlideType.Correct:
+		        case MessageSlideType.correct:
 		            return Properties.CaptureResources.Resources.MessageSlideViewResults;
 
-		        case MessageSlideType.InCorrect:
+		        case MessageSlideType.incorrect:
 		            return Properties.CaptureResources.Resources.MessageSlideTryAgain;
 
-		        case MessageSlideType.MaxAttempts:
+		        case MessageSlideType.maxattempts:
 		            return Properties.CaptureResources.Resources.MessageSlideContinue;
 
-		        case MessageSlideType.Invalid:
+		        case MessageSlideType.invalid:
 		            return Properties.CaptureResources.Resources.MessageSlideContinue;
 		        
-		        case MessageSlideType.Results:
+		        case MessageSlideType.results:
 		            return Properties.CaptureResources.Resources.MessageSlideReview;
 		            
 		        default:
@@ -100,22 +100,22 @@ namespace ElbeLia
 		{
 		    switch ( messageSlideType )
 		    {
-		        case MessageSlideType.None:
+		        case MessageSlideType.none:
 		            return String.Empty;
 
-		        case MessageSlideType.Correct:
+		        case MessageSlideType.correct:
 		            return String.Empty;
 
-		        case MessageSlideType.InCorrect:
+		        case MessageSlideType.incorrect:
 		            return Properties.CaptureResources.Resources.MessageSlideViewResults;
 
-		        case MessageSlideType.MaxAttempts:
+		        case MessageSlideType.maxattempts:
 		            return Properties.CaptureResources.Resources.MessageSlideReview;
 
-		        case MessageSlideType.Invalid:
+		        case MessageSlideType.invalid:
 		            return String.Empty;
 
-		        case MessageSlideType.Results:
+		        case MessageSlideType.results:
 		            return Properties.CaptureResources.Resources.MessageSlideContinue;
 
 		        default:

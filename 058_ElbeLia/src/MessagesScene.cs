@@ -67,11 +67,11 @@ namespace ElbeLia
 				return new MessageSlide( Slides, messageSlideType );
 			}
 			
-			defaultcorrectguid = CreateMessageSlide( MessageSlideType.Correct ).Guid;
-			defaultincorrectguid = CreateMessageSlide( MessageSlideType.InCorrect ).Guid;
-			defaultmaxattemptsguid = CreateMessageSlide( MessageSlideType.MaxAttempts ).Guid;
-			defaultinvalidguid = CreateMessageSlide( MessageSlideType.Invalid ).Guid;
-			defaultresultsguid = CreateMessageSlide( MessageSlideType.Results ).Guid;
+			defaultcorrectguid = CreateMessageSlide( MessageSlideType.correct ).Guid;
+			defaultincorrectguid = CreateMessageSlide( MessageSlideType.incorrect ).Guid;
+			defaultmaxattemptsguid = CreateMessageSlide( MessageSlideType.maxattempts ).Guid;
+			defaultinvalidguid = CreateMessageSlide( MessageSlideType.invalid ).Guid;
+			defaultresultsguid = CreateMessageSlide( MessageSlideType.results ).Guid;
 		}
 
 		public Guid DefaultCorrectGuid

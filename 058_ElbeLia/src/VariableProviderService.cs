@@ -78,16 +78,16 @@ internal sealed class VariableProviderService : Zaldaren.Design.Triggers.IVariab
 
         Zaldaren.Design.Triggers.VariableReplacementValidation Validate(bool menuVariable = false, bool projectVariable = false)
         {
-            var validation = Zaldaren.Design.Triggers.VariableReplacementValidation.None;
+            var validation = Zaldaren.Design.Triggers.VariableReplacementValidation.Valid;
             // Flags are OR-ed, so one variable can report both a menu and a project requirement.
             // Menu.SlideNumber and MenuSection.SlideNumber ask for both.
             if (menuVariable && !numberingData.SlideIsInMenu)
             {
-                validation |= Zaldaren.Design.Triggers.VariableReplacementValidation.MenuSlideRequired;
+                validation |= Zaldaren.Design.Triggers.VariableReplacementValidation.NotInMenu;
             }
             if (projectVariable && !numberingData.SlideIsIncluded)
             {
-                validation |= Zaldaren.Design.Triggers.VariableReplacementValidation.ProjectSlideRequired;
+                validation |= Zaldaren.Design.Triggers.VariableReplacementValidation.NotIncluded;
             }
             return validation;
         }
@@ -99,8 +99,8 @@ internal sealed class VariableProviderService : Zaldaren.Design.Triggers.IVariab
             // token is returned unchanged and flagged as needing a project slide, so the caller
             // can tell it was never resolved.
             return replaceWith != null
-                ? (replaceWith, Zaldaren.Design.Triggers.VariableReplacementValidation.None)
-                : ($"%{varName}%", Zaldaren.Design.Triggers.VariableReplacementValidation.ProjectSlideRequired);
+                ? (replaceWith, Zaldaren.Design.Triggers.VariableReplacementValidation.Valid)
+                : ($"%{varName}%", Zaldaren.Design.Triggers.VariableReplacementValidation.NotIncluded);
         }
 
         var match = GetValidVariableName(variableName);
@@ -169,25 +169,25 @@ internal sealed class VariableProviderService : Zaldaren.Design.Triggers.IVariab
             // Elapsed times carry no validation flag, so their tooltips keep the plain description
             // on any slide.
             case "Slide.ElapsedTime":
-                return (GetInvalidContextPlaceholder(UnknownCountPlaceholder, InvalidContextCountPlaceholder), Zaldaren.Design.Triggers.VariableReplacementValidation.None);
+                return (GetInvalidContextPlaceholder(UnknownCountPlaceholder, InvalidContextCountPlaceholder), Zaldaren.Design.Triggers.VariableReplacementValidation.Valid);
             case "Scene.ElapsedTime":
-                return (GetInvalidContextPlaceholder(UnknownCountPlaceholder, InvalidContextCountPlaceholder), Zaldaren.Design.Triggers.VariableReplacementValidation.None);
+                return (GetInvalidContextPlaceholder(UnknownCountPlaceholder, InvalidContextCountPlaceholder), Zaldaren.Design.Triggers.VariableReplacementValidation.Valid);
             case "Project.ElapsedTime":
-                return (GetInvalidContextPlaceholder(UnknownCountPlaceholder, InvalidContextCountPlaceholder), Zaldaren.Design.Triggers.VariableReplacementValidation.None);
+                return (GetInvalidContextPlaceholder(UnknownCountPlaceholder, InvalidContextCountPlaceholder), Zaldaren.Design.Triggers.VariableReplacementValidation.Valid);
 
             case "Project.ActivityId":
                 // The fallback here is the variable's own stored value. If the project has no such
                 // variable it is null, and the ?? in GetReplacementValue then drops to the count
                 // placeholder, so an unknown ID on a layout still shows " # ".
-                return (GetReplacementValue(numberingData.ProjectActivityId, invalidContextPlaceholder: VariableDefaultValue(variableName)), Zaldaren.Design.Triggers.VariableReplacementValidation.None);
+                return (GetReplacementValue(numberingData.ProjectActivityId, invalidContextPlaceholder: VariableDefaultValue(variableName)), Zaldaren.Design.Triggers.VariableReplacementValidation.Valid);
             case "Slide.Id":
-                return (GetReplacementValue(numberingData.SlideId, invalidContextPlaceholder: VariableDefaultValue(variableName)), Zaldaren.Design.Triggers.VariableReplacementValidation.None);
+                return (GetReplacementValue(numberingData.SlideId, invalidContextPlaceholder: VariableDefaultValue(variableName)), Zaldaren.Design.Triggers.VariableReplacementValidation.Valid);
             case "Player.LanguageCode":
                 // When localization is not available this returns null directly, bypassing the
                 // placeholder fallback used by the other cases.
-                return (Features.Localization.IsAvailable() ? Zaldaren.Design.ProjectProvider.Current.Languages.DisplayLanguage.Name : null, Zaldaren.Design.Triggers.VariableReplacementValidation.None);
+                return (Features.Localization.IsAvailable() ? Zaldaren.Design.ProjectProvider.Current.Languages.DisplayLanguage.Name : null, Zaldaren.Design.Triggers.VariableReplacementValidation.Valid);
             case "Player.LanguageIsRightToLeft":
-                return (Features.Localization.IsAvailable() ? Zaldaren.Design.ProjectProvider.Current.Languages.DisplayLanguage.IsRightToLeft.ToString() : null, Zaldaren.Design.Triggers.VariableReplacementValidation.None);
+                return (Features.Localization.IsAvailable() ? Zaldaren.Design.ProjectProvider.Current.Languages.DisplayLanguage.IsRightToLeft.ToString() : null, Zaldaren.Design.Triggers.VariableReplacementValidation.Valid);
 
             // Names not listed above, including a non-matching name turned into an empty match,
             // are treated as project variables. The original spelling is used for that lookup.
@@ -228,16 +228,16 @@ internal sealed class VariableProviderService : Zaldaren.Design.Triggers.IVariab
             var validation = GetReplacementValue(variableName, slide).validation;
             // The combined case must be tested before the single-flag cases. Otherwise the else-if
             // chain would stop at the menu-only message when both flags are set.
-            if (validation.HasFlag(Zaldaren.Design.Triggers.VariableReplacementValidation.MenuSlideRequired)
-                && validation.HasFlag(Zaldaren.Design.Triggers.VariableReplacementValidation.ProjectSlideRequired))
+            if (validation.HasFlag(Zaldaren.Design.Triggers.VariableReplacementValidation.NotInMenu)
+                && validation.HasFlag(Zaldaren.Design.Triggers.VariableReplacementValidation.NotIncluded))
             {
                 toolTipDescriptionResult = Properties.CaptureResources.Resources.SlideNotIncludedOrInMenuToolTipDescription;
             }
-            else if (validation.HasFlag(Zaldaren.Design.Triggers.VariableReplacementValidation.MenuSlideRequired))
+            else if (validation.HasFlag(Zaldaren.Design.Triggers.VariableReplacementValidation.NotInMenu))
             {
                 toolTipDescriptionResult = Properties.CaptureResources.Resources.SlideNotInMenuToolTipDescription;
             }
-            else if (validation.HasFlag(Zaldaren.Design.Triggers.VariableReplacementValidation.ProjectSlideRequired))
+            else if (validation.HasFlag(Zaldaren.Design.Triggers.VariableReplacementValidation.NotIncluded))
             {
                 toolTipDescriptionResult = Properties.CaptureResources.Resources.SlideNotIncludeInCountsToolTipDescription;
             }
@@ -335,7 +335,7 @@ internal sealed class VariableProviderService : Zaldaren.Design.Triggers.IVariab
 
                 // Quiz variables get their own description, and all other project variables share
                 // the generic one.
-                var defaultToolTipDescription = variable.VariableType == Zaldaren.Enums.VariableType.QuizVariable
+                var defaultToolTipDescription = variable.VariableType == Zaldaren.Enums.VariableType.Property
                     ? Properties.CaptureResources.Resources.QuizVariableToolTipDescription
                     : Properties.CaptureResources.Resources.ProjectVariableTooltipDescription;
 
@@ -354,7 +354,7 @@ internal sealed class VariableProviderService : Zaldaren.Design.Triggers.IVariab
         // "project.slidenumber" comes back as "Project.SlideNumber" and can match the case labels
         // below. When no variable matches, an empty string is returned, which always falls through
         // to the default branch of both switches.
-        if (!StoryFile.CurrentProject.Variables.FindByName(variableNameAnyCase, out variableNameAnyCase))
+        if (!StoryFile.CurrentProject.Variables.FindByName(variableNameAnyCase, ref variableNameAnyCase))
         {
             return string.Empty;
         }
@@ -366,7 +366,7 @@ internal sealed class VariableProviderService : Zaldaren.Design.Triggers.IVariab
     /// A variable cannot be edited if it is one of the slide-number variables, a quiz variable, or
     /// one the trigger variables mark as read-only by its Guid.
     /// </summary>
-    public bool IsValueReadonly(Zaldaren.Design.Triggers.IVariable variable) => SlideNumberVariables.Contains(variable.Guid) || variable.VariableType == Zaldaren.Enums.VariableType.QuizVariable || Zaldaren.Design.Triggers.Variables.IsVariableReadOnly(variable.Guid);
+    public bool IsValueReadonly(Zaldaren.Design.Triggers.IVariable variable) => SlideNumberVariables.Contains(variable.Guid) || variable.VariableType == Zaldaren.Enums.VariableType.Property || Zaldaren.Design.Triggers.Variables.IsVariableReadOnly(variable.Guid);
 
     #endregion
 }

@@ -80,6 +80,13 @@ namespace Zaldaren.Bridgewater.Player
         [JsonProperty(PropertyName = bwSlideBank.XML_NODE_NAME)]
         public bwSlideBank SlideBank { get; set; }
 
+        /// <summary>
+        /// The number of slides the project counts (its slide numbering total).
+        /// </summary>
+        [XmlAttribute("slidecount")]
+        [JsonProperty]
+        public int SlideCount { get; set; }
+
         [XmlAttribute("version")]
         [JsonProperty(PropertyName = "version")]
         public string Version { get; set; }

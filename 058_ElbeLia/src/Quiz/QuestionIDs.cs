@@ -56,7 +56,7 @@ public sealed class QuestionIDs : HistoryCollectionBase<Guid>
     /// Output is delegated to LegacyQuestionIDs, so the XML layout is whatever that type writes for
     /// this list.
     /// </summary>
-    public override XElement CreateXElement(IXWriter writer, XName name) => new LegacyQuestionIDs(this).CreateXElement(writer, name);
+    public override XElement CreateXElement(IXWriter writer, XName name) => new LegacyQuestionIDs(this.ToList()).CreateXElement(writer, name);
 
     #endregion
 }

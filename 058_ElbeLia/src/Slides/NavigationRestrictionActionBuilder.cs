@@ -185,7 +185,7 @@ namespace ElbeLia.Slides
                 foreach (var associatedQuiz in qbSlide.GetAssociatedQuizzes())
                 {
                     bwAction result;
-                    ISlide resultSlide = qbSlide.Project.GetSlide(associatedQuiz.ResultSlideGuid);
+                    Zaldaren.Design.ISlide resultSlide = qbSlide.Project.GetSlide(associatedQuiz.ResultSlideGuid);
                     // Used as the fallback when the quiz has no result slide, or when the current
                     // quiz variable does not match this quiz.
                     bwAction nextAction = interaction.GetNextAction();
@@ -244,10 +244,9 @@ namespace ElbeLia.Slides
         {
             if (slideBase.Scene is IQuestionBankScene)
             {
-                // Under Flash or HTML publish types, question bank slides get no review or retry
+                // Under the HTML publish type, question bank slides get no review or retry
                 // override.
-                if ((playerService.PublishType & ePublishType.Flash) != 0 ||
-                    (playerService.PublishType & ePublishType.Html) != 0)
+                if ((playerService.PublishType & PlayerWriterType.HTML) != 0)
                 {
                     return null;
                 }
@@ -265,7 +264,7 @@ namespace ElbeLia.Slides
                     }
                 }
             }
-            else if (interaction != null && !(interaction is IResultsInteraction))
+            else if (interaction != null && !(interaction is ElbeLia.Shapes.Interactions.IResultsInteraction))
             {
                 return interaction;
             }
