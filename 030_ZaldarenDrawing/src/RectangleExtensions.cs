@@ -50,6 +50,10 @@ public static class RectangleExtensions
 
     public static Point LeftMiddle(this Rectangle rect) => new Point(rect.Left, rect.Top + rect.Height / 2);
 
+    public static Point RightMiddle(this Rectangle rect) => new Point(rect.Right, rect.Top + rect.Height / 2);
+
+    public static Point BottomMiddle(this Rectangle rect) => new Point(rect.Left + rect.Width / 2, rect.Bottom);
+
     /// <summary>
     /// The rectangle without its top pixels: the top edge moves down, the bottom stays.
     /// </summary>

@@ -42,5 +42,9 @@ public enum DashType
     /// </summary>
     [XmlEnum("longDashDotDot")]
     [DashType("Long Dash Dot Dot", 8f, 2.25f, 2f, 2.25f, 2f, 2.25f)]
-    LongDashDotDot // Long Dash Dot Dot
+    LongDashDotDot, // Long Dash Dot Dot
+    /// <summary>
+    /// No line: a table border that is not drawn.
+    /// </summary>
+    None
 }

@@ -4,6 +4,7 @@ using System.Drawing;
 using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands.Ribbon;
+using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Drawing;
 using Zaldaren.Ribbon;

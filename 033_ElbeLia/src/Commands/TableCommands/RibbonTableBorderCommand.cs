@@ -306,7 +306,7 @@ internal sealed class RibbonTableBorderCommand : RibbonTableFormatCommandBase, I
                             item.Enabled = hasMultipleColumns();
                             break;
 
-                        case TableBorders.InsideBorders:
+                        case TableBorders.Inside:
                             item.Enabled = hasMultipleRows() || hasMultipleColumns();
                             break;
                     }
@@ -329,7 +329,7 @@ internal sealed class RibbonTableBorderCommand : RibbonTableFormatCommandBase, I
                     new BorderMenuItem(TableBorders.None),
                     new BorderMenuItem(TableBorders.All),
                     new BorderMenuItem(TableBorders.Outside),
-                    new BorderMenuItem(TableBorders.InsideBorders),
+                    new BorderMenuItem(TableBorders.Inside),
                     new BorderMenuItem(TableBorders.Top),
                     new BorderMenuItem(TableBorders.Bottom),
                     new BorderMenuItem(TableBorders.Left),
@@ -375,7 +375,7 @@ internal sealed class RibbonTableBorderCommand : RibbonTableFormatCommandBase, I
                     // edges, and inside lines.
                     return this.Borders switch
                     {
-                        TableBorders.None or TableBorders.Outside or TableBorders.InsideBorders or TableBorders.All => 1.ToString(),
+                        TableBorders.None or TableBorders.Outside or TableBorders.Inside or TableBorders.All => 1.ToString(),
                         TableBorders.Top or TableBorders.Bottom or TableBorders.Left or TableBorders.Right => 2.ToString(),
                         TableBorders.InsideHorizontal or TableBorders.InsideVertical => 3.ToString(),
                         _ => throw new ArgumentOutOfRangeException()
@@ -401,7 +401,7 @@ internal sealed class RibbonTableBorderCommand : RibbonTableFormatCommandBase, I
                 TableBorders.Right => Resources.TablesRightBorder,
                 TableBorders.InsideHorizontal => Resources.TablesInsideHorizontalBorder,
                 TableBorders.InsideVertical => Resources.TablesInsideVerticalBorder,
-                TableBorders.InsideBorders => Resources.TablesInsideBorders,
+                TableBorders.Inside => Resources.TablesInsideBorders,
                 TableBorders.Outside => Resources.TablesOutsideBorders,
                 TableBorders.All => Resources.TablesAllBorders,
                 _ => throw new ArgumentOutOfRangeException(),

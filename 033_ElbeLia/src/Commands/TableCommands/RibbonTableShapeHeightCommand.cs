@@ -32,7 +32,7 @@ public sealed class RibbonTableShapeHeightCommand : RibbonShapeHeightCommand
             using var undoGroup = UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.ResizeObject, null);
             undoGroup.Add(tableShape);
 
-            ((Layer)tableShape.Layer).NotifyMoving(MoveReason.ShapeLocationChanged, null);
+            ((ShapeLayer)tableShape.Layer).NotifyMoving(MoveReason.ShapeLocationChanged, null);
 
             var location = tableShape.Location;
             // The ratio is taken before the height changes; for example, a 300 x 150 table gives a
@@ -46,9 +46,9 @@ public sealed class RibbonTableShapeHeightCommand : RibbonShapeHeightCommand
             if (tableShape.LockAspectRatio && location.Size != SizeF.Empty && !float.IsInfinity(aspectRatio))
                 location.Width = location.Height * aspectRatio;
 
-            ((Layer)tableShape.Layer).SaveLocation();
+            ((ShapeLayer)tableShape.Layer).SaveLocation();
             tableShape.Location = location;
-            ((Layer)tableShape.Layer).NotifyMoved(MoveReason.ShapeLocationChanged, null);
+            ((ShapeLayer)tableShape.Layer).NotifyMoved(MoveReason.ShapeLocationChanged, null);
         }
     }
 

@@ -30,7 +30,7 @@ public sealed class RibbonTableShapeWidthCommand : RibbonShapeWidthCommand
             using var undoGroup = UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.ResizeObject, null);
             undoGroup.Add(tableShape);
 
-            ((Layer)tableShape.Layer).NotifyMoving(MoveReason.ShapeLocationChanged, null);
+            ((ShapeLayer)tableShape.Layer).NotifyMoving(MoveReason.ShapeLocationChanged, null);
 
             var location      = tableShape.Location;
             // The ratio is height over width; for example, a 300 x 150 table gives 0.5, so a new
@@ -43,9 +43,9 @@ public sealed class RibbonTableShapeWidthCommand : RibbonShapeWidthCommand
             if (tableShape.LockAspectRatio && location.Size != SizeF.Empty && !float.IsInfinity(aspectRatio))
                 location.Height = location.Width * aspectRatio;
 
-            ((Layer)tableShape.Layer).SaveLocation();
+            ((ShapeLayer)tableShape.Layer).SaveLocation();
             tableShape.Location = location;
-            ((Layer)tableShape.Layer).NotifyMoved(MoveReason.ShapeLocationChanged, null);
+            ((ShapeLayer)tableShape.Layer).NotifyMoved(MoveReason.ShapeLocationChanged, null);
         }
     }
 

@@ -6,6 +6,7 @@ using Zaldaren.Drawing;
 using Zaldaren.Enums;
 using ElbeLia.Shared;
 using VerticalAlign = Zaldaren.Enums.VerticalAlign;
+using TextDirection = Zaldaren.Enums.TextDirection;
 
 namespace ElbeLia.Commands.TableCommands;
 
@@ -29,7 +30,7 @@ public abstract class RibbonTableTextAlignBaseCommand : TextAlignBaseCommand
     private Image HorizontalImage { get; set; }
 
     /// <inheritdoc />
-    public override string ToolTipTitle => GetText();
+    public override string ToolTipTitle => GetText(null);
 
     #endregion
     #region Constructors
@@ -84,11 +85,11 @@ public abstract class RibbonTableTextAlignBaseCommand : TextAlignBaseCommand
         // alignment icon.
         switch (FormatterContext.TextDirection)
         {
-            case TextDirection.Rotate90:
+            case TextDirection.Rotated90:
                 Image = Rotated90Image;
                 break;
 
-            case TextDirection.Rotate270:
+            case TextDirection.Rotated270:
                 Image = Rotated270Image;
                 break;
 

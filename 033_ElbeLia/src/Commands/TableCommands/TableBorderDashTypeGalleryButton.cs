@@ -115,7 +115,7 @@ internal sealed class TableBorderDashTypeGalleryButton : DashGalleryButton
 
         // Choosing a dash type refreshes the border weight command, whose state depends on the
         // selected dash.
-        Windows.Forms.Instances.UICommands
+        Zaldaren.Windows.Forms.Instances.UICommands
             .GetCommand<RibbonTableBorderWeightCommand>()
             .Update();
 

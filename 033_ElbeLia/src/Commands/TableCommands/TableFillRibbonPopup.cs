@@ -74,7 +74,7 @@ internal sealed class TableFillRibbonPopup : ShapeFillRibbonPopup
     }
 
     /// <inheritdoc />
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         // OnBeforePopup relies on the getter having run first; otherwise the field is null and
         // this call throws.
