@@ -169,7 +169,7 @@ namespace ElbeLia.Commands
                                             // The range is taken after assignment, so range.Length
                                             // is the length of the inserted value.
                                             var r = editorEx.Document.GetRange(start, start + range.Length);
-                                            r.SetBoxedStyle(variableName, validation == VariableReplacementValidation.IsValid, true);
+                                            r.SetBoxedStyle(variableName, validation == VariableReplacementValidation.Valid, true);
                                             // Collapses the caret to just after the inserted
                                             // reference.
                                             editor.Control.Select(start + range.Length, 0);

@@ -30,4 +30,6 @@ public static class ViewType
     public const int LayoutEdit = Views.Master;
     public const int SlideMaster = Views.Master;
     public const int Start = Views.Start;
+    public const int StoryBoard = Views.Project;
+    public const int QuestionBank = QuestionBanks;
 }

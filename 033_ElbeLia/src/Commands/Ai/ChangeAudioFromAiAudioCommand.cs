@@ -29,7 +29,7 @@ internal sealed class ChangeAudioFromAiAudioCommand : ChangeAudioCommand
     {
         // An AI sound effect reopens in the sound-effects service; every other sound, including
         // non-AI audio or none, opens text to speech.
-        AiAudioServiceType serviceType = (ChangeableAudioContext.ChangeableAudio ?? FormatterContext.Sound) is IAiSound { SoundType: Zaldaren.Enums.AiSoundType.SoundEffect }
+        AiAudioServiceType serviceType = (ChangeableAudioContext.ChangeableAudio ?? FormatterContext.Sound) is IAiSound { SoundType: Zaldaren.Enums.AiSoundType.SoundEffects }
             ? AiAudioServiceType.SoundEffects
             : AiAudioServiceType.TextToSpeech;
 

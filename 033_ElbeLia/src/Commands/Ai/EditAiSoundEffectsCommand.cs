@@ -16,7 +16,7 @@ public class EditAiSoundEffectsCommand : EditAiAudioCommand
 
     public override string ToolTipTitle => Resources.EditAiSoundEffectsCommandToolTip;
 
-    public override Zaldaren.Enums.AiSoundType SoundType => Zaldaren.Enums.AiSoundType.SoundEffect;
+    public override Zaldaren.Enums.AiSoundType SoundType => Zaldaren.Enums.AiSoundType.SoundEffects;
 
     public EditAiSoundEffectsCommand()
     {
@@ -27,7 +27,7 @@ public class EditAiSoundEffectsCommand : EditAiAudioCommand
     {
         // Requires the subscription, an AI sound whose type is sound effect, and a single selected
         // shape.
-        Visible = Features.AiAssistantSubscription.IsAvailable() && FormatterContext.Sound is IAiSound { SoundType: Zaldaren.Enums.AiSoundType.SoundEffect }  && FormatterContext.Shapes.Count == 1;
+        Visible = Features.AiAssistantSubscription.IsAvailable() && FormatterContext.Sound is IAiSound { SoundType: Zaldaren.Enums.AiSoundType.SoundEffects }  && FormatterContext.Shapes.Count == 1;
         // Hidden and disabled go together, so the command never shows greyed out.
         Enabled = Visible;
     }

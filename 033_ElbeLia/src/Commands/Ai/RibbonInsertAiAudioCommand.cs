@@ -37,7 +37,7 @@ namespace ElbeLia.Commands.Ai
         /// <summary>
         /// Gets the enum selection type used by this command to track what content is being added.
         /// </summary>
-        protected override AiAudioServiceType ServiceType => AiAudioServiceType.Voice;
+        protected override AiAudioServiceType ServiceType => AiAudioServiceType.Voices;
 
         /// <summary>
         /// Gets the source identifier included with AI asset search analytics.

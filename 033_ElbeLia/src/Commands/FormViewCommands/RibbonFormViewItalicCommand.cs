@@ -13,7 +13,7 @@ namespace ElbeLia.Commands.FormViewCommands {
         protected override void OnUpdate() {
             this.Checked = FormatterContext.Italic.GetValueOrDefault();
             this.Enabled = FormatterContext.EditingRtf
-                && FormatterContext.SupportsFontStyle(Zaldaren.Windows.Forms.Spelling.EditorFontStyle.Italics)
+                && FormatterContext.SupportsFontStyle(Zaldaren.Windows.Forms.Spelling.EditorFontStyle.Italic)
                 && RibbonChunkFormViewTextCommand.EditorSupportsFormatting;
         }
     }

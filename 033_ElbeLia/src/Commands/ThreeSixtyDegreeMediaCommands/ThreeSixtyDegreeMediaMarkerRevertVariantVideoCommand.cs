@@ -43,7 +43,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands
 
         private ThreeSixtyDegreeMediaMarkerRevertVariantVideoCommand()
         {
-            Shortcut = Shortcut.None;
+            Shortcut = System.Windows.Forms.Shortcut.None;
             Image = StockResources.GetSharedImage(StockImages.Delete);
         }
 
