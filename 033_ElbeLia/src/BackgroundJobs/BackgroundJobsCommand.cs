@@ -63,7 +63,7 @@ class BackgroundJobsCommand : BaseCommand
         {
             display = null;
         }
-        else if(jobs.Any(j => j.Status is BackgroundJobStatus.InProgress))
+        else if(jobs.Any(j => j.Status is BackgroundJobStatus.Busy))
         {
             display = Resources.BackgroundJobsProcessing;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media.Animation;
@@ -12,6 +13,8 @@ using Window = System.Windows.Window;
 
 namespace ElbeLia.BackgroundJobs
 {
+    using Storyboard = System.Windows.Media.Animation.Storyboard;
+
     public partial class BackgroundJobsPopup : Window
     {
         /// <summary>

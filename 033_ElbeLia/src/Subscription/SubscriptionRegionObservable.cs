@@ -5,13 +5,13 @@ namespace ElbeLia.Subscription;
 using System.Reactive.Subjects;
 
 /// <summary>
-/// Replays the current subscription region to new subscribers, starting at Worldwide.
+/// Replays the current subscription region to new subscribers, starting at Global.
 /// </summary>
 internal sealed class SubscriptionRegionObservable : IObservable<SubscriptionRegion>, IDisposable
 {
     private readonly IDisposable sessionSubscription;
     private readonly BehaviorSubject<SubscriptionRegion> subscriptionRegionSubject;
-    private SubscriptionRegion subscriptionRegion = SubscriptionRegion.Worldwide;
+    private SubscriptionRegion subscriptionRegion = SubscriptionRegion.Global;
 
     public SubscriptionRegionObservable(IObservable<ISession> sessionObservable)
     {
@@ -40,8 +40,8 @@ internal sealed class SubscriptionRegionObservable : IObservable<SubscriptionReg
             return;
         }
 
-        // Unknown is reported as Worldwide, so subscribers never receive Unknown.
-        this.subscriptionRegion = session.SubscriptionRegion == SubscriptionRegion.Unknown ? SubscriptionRegion.Worldwide : session.SubscriptionRegion;
+        // Unknown is reported as Global, so subscribers never receive Unknown.
+        this.subscriptionRegion = session.SubscriptionRegion == SubscriptionRegion.Unknown ? SubscriptionRegion.Global : session.SubscriptionRegion;
         this.subscriptionRegionSubject.OnNext(this.subscriptionRegion);
     }
 }

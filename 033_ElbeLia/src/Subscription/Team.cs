@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Reactive.Disposables;
 using System.Threading;
 using System.Threading.Tasks;
-using ITeam = ElbeLia.Subscription.Model.ITeam;
+using ITeam = ElbeLia.Subscription.ITeam;
 
 namespace ElbeLia.Subscription
 {

@@ -3,6 +3,7 @@ using Zaldaren.ThreeSixty.Model;
 namespace ElbeLia.Subscription;
 
 using System;
+using System.IO;
 using System.Threading.Tasks;
 using Design;
 using Microsoft.VisualStudio.Threading;

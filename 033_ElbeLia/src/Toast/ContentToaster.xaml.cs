@@ -8,6 +8,8 @@ using System.Windows.Media.Animation;
 
 namespace ElbeLia.Toast
 {
+    using Storyboard = System.Windows.Media.Animation.Storyboard;
+
     /// <summary>
     /// An on-slide toast that accepts any user control as content.
     /// </summary>

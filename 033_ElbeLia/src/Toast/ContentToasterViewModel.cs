@@ -1,3 +1,4 @@
+using Zaldaren;
 using System;
 using System.Threading.Tasks;
 using System.Timers;

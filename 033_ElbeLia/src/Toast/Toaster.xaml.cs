@@ -6,6 +6,8 @@ using System.Windows.Media.Animation;
 
 namespace ElbeLia.Toast
 {
+    using Storyboard = System.Windows.Media.Animation.Storyboard;
+
     /// <summary>
     /// Interaction logic for Toaster.xaml
     /// </summary>

@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Toast;
 using Autofac;
 using Microsoft.VisualStudio.Threading;

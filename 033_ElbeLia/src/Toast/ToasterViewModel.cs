@@ -1,3 +1,4 @@
+using Zaldaren;
 using System;
 using System.Threading.Tasks;
 using System.Timers;
@@ -19,9 +20,9 @@ namespace ElbeLia.Toast
         /// </summary>
         public IconType IconType => this.Toast?.Type switch
         {
-            ToastType.Info => IconType.InfoCircle,
+            ToastType.Info => IconType.Info,
             ToastType.Success => IconType.CheckCircle,
-            ToastType.Error => IconType.ExclamationTriangle,
+            ToastType.Error => IconType.TriangleExclamation,
             ToastType.Cloud => IconType.Cloud,
             _ => IconType.None,
         };
