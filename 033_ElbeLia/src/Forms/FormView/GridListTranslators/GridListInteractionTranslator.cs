@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Controls;
@@ -50,7 +51,7 @@ public sealed class GridListInteractionTranslator : CollectionItem, IGridListGro
     private readonly PlayMovie videoplaymovie = PlayMovie.None;
 
     private Image videocache;
-    private const VideoDisplayMode Videodisplaymode = VideoDisplayMode.Freeform;
+    private const VideoDisplayMode Videodisplaymode = VideoDisplayMode.InSlide;
     public IEncodingPackage videoencodingpackage;
     private const bool Videomute = false;
     private bool videoshowcontrols;

@@ -1,6 +1,7 @@
 using Zaldaren.Resources;
 using ElbeLia.Import.Common.Characters;
 using Zaldaren.ThreeSixty.Model;
+using static Zaldaren.ThreeSixty.Facade.Factory;
 
 namespace ElbeLia.Import.Quizmaker.Characters;
 
@@ -86,6 +87,24 @@ internal sealed class ImportSource : IImportSource
     /// The full pathname of the image file.
     /// </value>
     public string ImageFilePath => imageFilePath;
+
+    /// <inheritdoc cref="IImportSource.IsDownloaded" />
+    public bool IsDownloaded => CharacterFactory.Library.IsDownloaded(CharacterId);
+
+    /// <summary>
+    /// A quiz names one image file only, so the formatted image is that same file.
+    /// </summary>
+    public string FormattedImageFilePath => imageFilePath;
+
+    /// <summary>
+    /// Quiz characters are all legacy ones (see IsLegacyIllustrated), so the three illustrated
+    /// settings below stay unset, as for a legacy character from a presentation.
+    /// </summary>
+    public IllustratedCharacterExpression IllustratedCharacterExpression { get; }
+
+    public IllustratedCharacterPose IllustratedCharacterPose { get; }
+
+    public IllustratedCharacterPerspective IllustratedCharacterPerspective { get; }
 
     /// <summary>
     /// Always true: the constructor runs no checks on the supplied properties.

@@ -1,4 +1,23 @@
+using System;
+
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Import;
+
+/// <summary>
+/// FilePath and UserData are optional context. userData defaults to null.
+/// </summary>
+public sealed class ImportTypeSelectedEventArgs : EventArgs
+{
+    public ImportFileType ImportType { get; }
+    public string FilePath { get; }
+    public object UserData { get; }
+
+    public ImportTypeSelectedEventArgs(ImportFileType importType, string filePath, object userData = null)
+    {
+        ImportType = importType;
+        FilePath = filePath;
+        UserData = userData;
+    }
+}
 
 /// <summary>
 /// Represents the types of content that can be imported.

@@ -11,23 +11,6 @@ using Zaldaren.Windows.Forms.Metro;
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Import
 {
     /// <summary>
-    /// FilePath and UserData are optional context. userData defaults to null.
-    /// </summary>
-    public sealed class ImportTypeSelectedEventArgs : EventArgs
-    {
-        public ImportFileType ImportType { get; }
-        public string FilePath { get; }
-        public object UserData { get; }
-
-        public ImportTypeSelectedEventArgs(ImportFileType importType, string filePath, object userData = null)
-        {
-            ImportType = importType;
-            FilePath = filePath;
-            UserData = userData;
-        }
-    }
-
-    /// <summary>
     /// Shows one tile per available import kind. Clicking a tile, or pressing Space or Enter, asks
     /// the parent ImportMainPanel to load a file of that kind.
     /// </summary>
