@@ -25,4 +25,18 @@ public static partial class MathEx
         }
         return exponent;
     }
+
+    /// <summary>
+    /// The greatest common divisor of the two values (Euclid); 0 when both are 0.
+    /// </summary>
+    public static long GreatestCommonDivisor(long a, long b)
+    {
+        a = System.Math.Abs(a);
+        b = System.Math.Abs(b);
+        while (b != 0)
+        {
+            (a, b) = (b, a % b);
+        }
+        return a;
+    }
 }

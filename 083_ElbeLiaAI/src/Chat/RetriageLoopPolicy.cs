@@ -43,7 +43,7 @@ internal static class RetriageLoopPolicy
             FastTriageRoutingOutcome.Same => RetriageLoopAction.ContinueWithSameAgentHint,
             FastTriageRoutingOutcome.Switch => retriageCount + 1 > maxRetriagesPerTurn
                 ? RetriageLoopAction.StopWithRoutingFailure
-                : RetriageLoopAction.SwitchAgent,
+                : RetriageLoopAction.ContinueWithSwitch,
             _ => RetriageLoopAction.StopWithRoutingFailure,
         };
     }

@@ -2861,5 +2861,23 @@ namespace ElbeLia.AI.Properties {
                 return ResourceManager.GetString("WritingJavaScript", resourceCulture);
             }
         }
+        internal static string LayerManagementGroupedResultTitle {
+            get {
+                return ResourceManager.GetString("LayerManagementGroupedResultTitle", resourceCulture);
+            }
+        }
+        
+        internal static string SlideLayerResultLocationNamedLayerFormat {
+            get {
+                return ResourceManager.GetString("SlideLayerResultLocationNamedLayerFormat", resourceCulture);
+            }
+        }
+        
+        internal static string SlideLayerResultLocationRootBaseFormat {
+            get {
+                return ResourceManager.GetString("SlideLayerResultLocationRootBaseFormat", resourceCulture);
+            }
+        }
+        
     }
 }

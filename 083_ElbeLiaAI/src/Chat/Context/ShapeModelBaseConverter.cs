@@ -1,6 +1,7 @@
 using Zaldaren.DataModel.Design.Shapes;
 using Zaldaren.Text;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using ElbeLia.AI.Chat.ProjectModel;
 using System;
 

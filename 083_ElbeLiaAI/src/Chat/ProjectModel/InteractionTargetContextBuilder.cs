@@ -15,7 +15,7 @@ namespace ElbeLia.AI.Chat.ProjectModel
         {
             // Targets always come from the root slide, so a layer or other slide base reports its
             // owning slide's interactions.
-            ISlide? slide = SlideContextHelper.GetRootSlide(slideBase);
+            ISlide? slide = SlideContextHelper.GetRootSlide(slideBase) as ISlide;
             if (slide == null)
             {
                 // No root slide means no targets, given as an empty array, not null.

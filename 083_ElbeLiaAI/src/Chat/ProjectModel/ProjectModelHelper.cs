@@ -234,12 +234,13 @@ internal class ProjectModelHelper(IStorylineContext storylineContext)
     /// <summary>
     /// The root slides' guids of the slides, layers, masters or layouts named by their ids (unknown ids are skipped).
     /// </summary>
-    public IEnumerable<Guid> GetRootSlideGuidsFromSlideBaseIds(IEnumerable<string>? ids) =>
+    public IList<Guid> GetRootSlideGuidsFromSlideBaseIds(IEnumerable<string>? ids) =>
         (ids ?? Enumerable.Empty<string>())
             .Select(id => GetSlideBaseFromId(id))
             .Where(slideBase => slideBase != null)
             .Select(slideBase => (slideBase!.RootSlide ?? slideBase).Guid)
-            .Distinct();
+            .Distinct()
+            .ToList();
 
     /// <summary>
     /// The slide, layer or (with <paramref name="includeSlideMaster"/>) master or layout whose id is
@@ -269,6 +270,12 @@ internal class ProjectModelHelper(IStorylineContext storylineContext)
     }
 
     public ISlide? GetSlideFromId(string? id) => GetSlideBaseFromId(id, includeSlideMaster: false) as ISlide;
+
+    /// <summary>
+    /// The name a grouped result's header shows for its group: the display name of the slide, layer,
+    /// master or layout whose id is the group key (null when none has that id).
+    /// </summary>
+    public string? GetGroupDisplayName(string? groupKey) => GetSlideBaseFromId(groupKey)?.DisplayName;
 
     public IScene? GetSceneFromId(string? id) =>
         string.IsNullOrEmpty(id) ? null : Project?.GetAllScenes().FirstOrDefault(scene => CommonUtils.GetUniqueKey(scene.Guid) == id);

@@ -86,7 +86,7 @@ internal sealed class MoveShapesToSlideLayerTool : SyncToolBase<MoveShapesToSlid
 
         if (rootShapes.Count == 0)
         {
-            return ToolResult.FailureWithResponse(new
+            return ToolResults.ToolResult.FailureWithResponse(new
             {
                 error = "No shapes could be moved.",
                 diagnostics

@@ -362,14 +362,14 @@ internal static class ToolFailureMessages
     /// any change to the supported names is picked up without recompiling callers. A const would
     /// instead be copied into each calling assembly at compile time.
     /// </summary>
-    public static readonly string EditTriggerConditionRequiresDataType = "Trigger conditions require triggerConditionDataType (" + ProjectModel.Triggers.TriggerConditionTypes.SupportedNamesDescription + ").";
+    public static readonly string EditTriggerConditionRequiresDataType = "Trigger conditions require triggerConditionDataType (" + global::ElbeLia.AI.Chat.ProjectModel.Triggers.TriggerConditionTypes.SupportedNamesDescription + ").";
     /// <summary>
     /// string.Join cannot appear in a constant expression, so this message must be static readonly.
     /// The list is joined with ", " once, at type initialisation. For example, names A and B give
     /// "Supported types: A, B.". The single {0} is left for the caller to fill with the rejected
     /// type name.
     /// </summary>
-    public static readonly string EditTriggerConditionUnsupportedDataTypeFormat = "Unsupported trigger condition data type '{0}'. Supported types: " + string.Join(", ", ProjectModel.Triggers.TriggerConditionTypes.SupportedNames) + ".";
+    public static readonly string EditTriggerConditionUnsupportedDataTypeFormat = "Unsupported trigger condition data type '{0}'. Supported types: " + string.Join(", ", global::ElbeLia.AI.Chat.ProjectModel.Triggers.TriggerConditionTypes.SupportedNames) + ".";
     public const string EditTriggerConditionInvalidVariable2IdFormat = "Variable id '{0}' was not found for variable2Id. Use variables[].id from EditTriggerTool jq input or injected context.";
     public const string EditTriggerConditionRequiresOperator = "Variable and Language conditions require operator.";
     public const string EditTriggerConditionInvalidOperatorFormat = "Invalid operator '{0}'.";

@@ -26,7 +26,7 @@ namespace ElbeLia.AI.Chat.Tools {
 
     public virtual bool UsesAnchoredShapeTitleFormatting => true;
 
-    protected ToolGroupedResultItem(bool isSuccess, string shapeId, string title, string description, ResponseType responseType, string errorMessage) {
+    protected ToolGroupedResultItem(bool isSuccess, string shapeId, string title, string description, ResponseType responseType, string errorMessage = null) {
       IsSuccess = isSuccess;
       ShapeId = shapeId;
       Title = title;
@@ -89,7 +89,7 @@ namespace ElbeLia.AI.Chat.Tools {
 
       if (matchedShape == null) {
         shapeName = String.Empty;
-      } else if (matchedShape.Slide is Design.ISubSlide subSlide) {
+      } else if (matchedShape.Slide is global::Zaldaren.Design.ISubSlide subSlide) {
         titleSuffix = String.Format(Resources.OnLayerFormatString, subSlide.DisplayName);
       }
 

@@ -98,7 +98,7 @@ namespace ElbeLia.AI.Chat.Tools {
     /// </summary>
     private static ITool ResolveToolName(string toolName) {
       try {
-        var tool = Configuration.ContainerFactoryBase.Container.ResolveNamed<ITool>(toolName);
+        var tool = Zaldaren.Configuration.ContainerFactoryBase.Container.ResolveNamed<ITool>(toolName);
 
         return tool;
       }

@@ -83,7 +83,7 @@ internal sealed class UpdateThemeColorsTool : SyncToolBase<UpdateThemeColorsArgs
         }
 
         // Add to undo group
-        _ = undoGroup.Add(themeColors);
+        undoGroup.Add(themeColors);
 
         // Update the theme with new colors
         projectModelHelper.PopulateThemeColors(args.ThemeColors, themeColors);
@@ -103,7 +103,7 @@ internal sealed class UpdateThemeColorsTool : SyncToolBase<UpdateThemeColorsArgs
 
     private static UpdateThemeColorsToolResult Success(ThemeColorsModel themeColors, bool edit)
     {
-        var result = ToolResult.Success<UpdateThemeColorsToolResult>(themeColors);
+        var result = ToolResults.ToolResult.Success<UpdateThemeColorsToolResult>(themeColors);
         result.IsEdit = edit;
         return result;
     }

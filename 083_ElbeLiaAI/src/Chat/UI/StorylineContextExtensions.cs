@@ -10,5 +10,5 @@ internal static class StorylineContextExtensions
 	/// not generating.
 	/// </summary>
 	public static bool IsPreviewGenerating(this IStorylineContext storylineContext)
-		=> storylineContext.View == StorylineView.PreviewView && storylineContext.PreviewView?.Ready == false;
+		=> (StorylineView)storylineContext.View == StorylineView.Preview && storylineContext.PreviewView?.Ready == false;
 }

@@ -36,7 +36,9 @@ internal static class TriageTesterSettings
         }
 
         return stored
-            .Split(SuiteSeparator, StringSplitOptions.TrimEntries | StringSplitOptions.RemoveEmptyEntries)
+            .Split(SuiteSeparator)
+            .Select(name => name.Trim())
+            .Where(name => name.Length > 0)
             .ToHashSet(StringComparer.OrdinalIgnoreCase);
     }
 

@@ -58,7 +58,7 @@ internal sealed class GenerateAudioSfxTool(
         message = string.Empty;
 
         // Both Slide and Master view pass; every other view is refused.
-        if (storylineContext.View is not (StorylineView.Slide or StorylineView.Master))
+        if ((StorylineView)storylineContext.View is not (StorylineView.Slide or StorylineView.Master))
         {
             message = "This tool can only be used in Slide or Master view.";
             return false;

@@ -61,7 +61,7 @@ internal sealed class GenerateAudioTtsTool(
     {
         message = string.Empty;
 
-        if (storylineContext.View is not (StorylineView.Slide or StorylineView.Master))
+        if ((StorylineView)storylineContext.View is not (StorylineView.Slide or StorylineView.Master))
         {
             message = "This tool can only be used in Slide or Master view.";
             return false;

@@ -45,7 +45,7 @@ abstract class AnimationToolBase<T>(
 	{
 		// The same result list is passed in both list positions of the grouped result.
 		AnimationsToolGroupedResult successResult = new(
-			isSuccess: true,
+			isSuccessful: true,
 			animationToolResults,
 			slideId,
 			animationToolResults);

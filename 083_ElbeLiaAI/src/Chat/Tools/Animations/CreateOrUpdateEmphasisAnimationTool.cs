@@ -18,6 +18,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.Animations;
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 
 
 /// <summary>

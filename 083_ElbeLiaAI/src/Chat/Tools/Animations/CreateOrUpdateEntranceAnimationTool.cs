@@ -20,6 +20,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.Animations;
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 
 /// <summary>
 /// Creates or modifies entrance animations on shapes, and can also adjust shape start times. Report everything in the args for this tool and DO NOT add any assistant message.

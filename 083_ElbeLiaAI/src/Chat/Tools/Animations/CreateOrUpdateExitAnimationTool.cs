@@ -24,6 +24,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.Animations;
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 
 /// <summary>
 /// Tool for applying exit animations to shapes on the active slide.

@@ -14,6 +14,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.Animations;
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 
 [Description("Remove an emphasis animation from a shape, along with all its triggers.  IMPORTANT: Before you use this tool, ask the user if they are sure they want to remove the animation!")]
 internal sealed class RemoveEmphasisAnimationTool : AnimationToolBase<RemoveEmphasisAnimationToolArgs>

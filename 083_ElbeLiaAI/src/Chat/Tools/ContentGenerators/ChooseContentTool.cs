@@ -7,6 +7,7 @@ using ElbeLia.AI.Chat.Tools.ToolResults;
 using Zaldaren.Undo;
 
 namespace ElbeLia.AI.Chat.Tools.ContentGenerators;
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 /// <summary>
 /// The null, empty and populated meanings of the default selection are enforced by the UI that
 /// consumes Args, not here.

@@ -10,6 +10,7 @@ using ElbeLia.AI.Chat.UI.View;
 using Zaldaren.Undo;
 
 namespace ElbeLia.AI.Chat.Tools.ContentGenerators;
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 
 [Description("Call this tool to get the output delivery or layout the user wants. For quizzes, call it when preview reports missing delivery, before requesting source slides. For summaries, call it after the user has specified source slides.")]
 internal sealed class ChooseContentTypeTool : SyncToolBase<ContentTypeToolArgs> {

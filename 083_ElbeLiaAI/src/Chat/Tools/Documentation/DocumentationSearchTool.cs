@@ -17,6 +17,7 @@ using Zaldaren.Undo;
 
 namespace ElbeLia.AI.Chat.Tools.Documentation
 {
+    using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
     /// <summary>
     /// The description text is sent to the model as tool guidance, so its wording controls when the
     /// model calls this tool; edit it as prompt text, not as documentation.

@@ -16,6 +16,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 namespace ElbeLia.AI.Chat.Tools.DocumentationAndHelp;
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 
 [Description(
     "Web search for Zaldaren documentation (zaldaren.com / zaldarensupport.com). "

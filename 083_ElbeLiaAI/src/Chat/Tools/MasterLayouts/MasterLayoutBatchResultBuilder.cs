@@ -7,6 +7,7 @@ using ElbeLia.AI.Chat.Tools.ToolResults;
 using ElbeLia.AI.Properties;
 
 namespace ElbeLia.AI.Chat.Tools.MasterLayouts;
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 
 /// <summary>
 /// Folds per-layout outcomes of one batch into a single tool result with a kind-specific title and

@@ -20,6 +20,7 @@ using System.ComponentModel;
 using System.Linq;
 
 namespace ElbeLia.AI.Chat.Tools.QuestionSettings;
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 
 [Description("Modify question settings: Feedback type, shuffle, score type, attempt count, Require, Submit (hotspot)")]
 internal sealed class QuestionSettingsTool(

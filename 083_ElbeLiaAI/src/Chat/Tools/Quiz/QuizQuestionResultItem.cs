@@ -30,7 +30,7 @@ namespace ElbeLia.AI.Chat.Tools.Quiz
             Func<EditRequest, string> registerDeferredEdit = null)
             : base(
                   isSuccess,
-                  slideId: null,
+                  shapeId: null,
                   title,
                   AppendDeferredEditAction(description, deferredEdit, registerDeferredEdit),
                   type: ResponseType.Generation,

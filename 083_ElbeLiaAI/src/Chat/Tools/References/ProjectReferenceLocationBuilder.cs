@@ -95,8 +95,8 @@ internal static class ProjectReferenceLocationBuilder
         return new ProjectReferenceLocation
         {
             GroupKind = masterSlide.Role == "Feedback"
-                ? ProjectReferenceGroupKind.Feedback
-                : ProjectReferenceGroupKind.MasterSlide,
+                ? ProjectReferenceGroupKind.FeedbackMaster
+                : ProjectReferenceGroupKind.ContentMaster,
             SceneId = masterSlide.Guid,
             SceneName = MasterSlideDisplayNames.GetMasterPath(masterSlide),
             SceneSortIndex = masterSlide.Index,

@@ -1,5 +1,6 @@
 namespace ElbeLia.AI.Chat.Tools.Scenes
 {
+    using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
     using System.Collections.Generic;
     using System.Linq;
     using Analytics;
@@ -22,14 +23,14 @@ namespace ElbeLia.AI.Chat.Tools.Scenes
         /// <returns>
         /// The result items.
         /// </returns>
-        public static IList<Results.SceneModificationResultItem> ToModificationItems(
+        public static IList<SceneModificationResultItem> ToModificationItems(
             IEnumerable<SceneOperationOutcome> outcomes,
             ResponseType responseType)
         {
             // The scene id stands in as the title when the outcome has none, so every item carries
             // a readable label.
             return outcomes
-                .Select(o => new Results.SceneModificationResultItem(
+                .Select(o => new SceneModificationResultItem(
                     o.IsSuccess,
                     o.SceneId,
                     o.Title ?? o.SceneId,
@@ -76,7 +77,7 @@ namespace ElbeLia.AI.Chat.Tools.Scenes
         /// The grouped result.
         /// </returns>
         public static IToolResult BuildGroupedResult(
-            IList<Results.SceneModificationResultItem> items,
+            IList<SceneModificationResultItem> items,
             ActionType actionType,
             int createCount,
             int deleteCount,
@@ -120,7 +121,7 @@ namespace ElbeLia.AI.Chat.Tools.Scenes
         /// The grouped result.
         /// </returns>
         public static IToolResult BuildGroupedResult(
-            IList<Results.SceneModificationResultItem> items,
+            IList<SceneModificationResultItem> items,
             ActionType actionType,
             string customTitle,
             string summaryMessage)
@@ -143,7 +144,7 @@ namespace ElbeLia.AI.Chat.Tools.Scenes
                 });
             }
 
-            return new Results.SceneManagementGroupedResult(
+            return new SceneManagementGroupedResult(
                 IsSuccess: true,
                 Response: new
                 {
@@ -164,7 +165,7 @@ namespace ElbeLia.AI.Chat.Tools.Scenes
         /// <returns>
         /// The projected payload.
         /// </returns>
-        private static object ToModificationPayload(Results.SceneModificationResultItem item)
+        private static object ToModificationPayload(SceneModificationResultItem item)
         {
             // Success items report their description and failed items their error text, both under
             // the single "message" field.

@@ -24,6 +24,7 @@ using System.Windows.Forms;
 
 namespace ElbeLia.AI.Chat.Tools.SlideLayers
 {
+    using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
     /// <summary>
     /// Moves or copies multiple shapes from one slide layer to another on the same root slide (batched).
     /// When <see cref="MoveShapesToSlideLayerToolArgs.CopyInsteadOfMove"/> is true, shapes are duplicated onto the target layer and the source is unchanged.

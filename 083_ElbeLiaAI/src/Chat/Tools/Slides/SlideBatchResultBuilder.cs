@@ -6,6 +6,7 @@ using ElbeLia.AI.Chat.Tools.ToolResults;
 using System.Collections.Generic;
 
 namespace ElbeLia.AI.Chat.Tools.Slides;
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 
 internal static class SlideBatchResultBuilder
 {

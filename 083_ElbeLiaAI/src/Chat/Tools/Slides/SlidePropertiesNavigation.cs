@@ -1,3 +1,4 @@
+using Zaldaren;
 using System.Windows.Threading;
 using Autofac;
 using Zaldaren.Configuration;

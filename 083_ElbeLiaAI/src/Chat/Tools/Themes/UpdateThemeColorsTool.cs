@@ -12,6 +12,7 @@ using ElbeLia.AI.Properties;
 using Zaldaren.Undo;
 
 namespace ElbeLia.AI.Chat.Tools.Themes;
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 
 [Description("Updates the theme colors of the project.")]
 internal sealed class UpdateThemeColorsTool(ProjectModelHelper projectModelHelper, IStorylineContext storylineContext) : SyncToolBase<UpdateThemeColorsToolArgs>, ISupportUndo

@@ -61,7 +61,7 @@ internal class ToolResult: IToolResult
     /// Generic forms build a derived result type, such as ArgumentToolResult, with the same fields
     /// as the non-generic ones.
     /// </summary>
-    public static T Success<T>(object toolResponse, string message = null) where T : ToolResult, new()
+    public static T Success<T>(object toolResponse = null, string message = null) where T : ToolResult, new()
     {
         var toolResult = new T();
         toolResult.ToolResponse = toolResponse;

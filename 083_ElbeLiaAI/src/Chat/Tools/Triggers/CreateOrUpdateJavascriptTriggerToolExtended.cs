@@ -468,7 +468,7 @@ internal sealed class CreateOrUpdateJavascriptTriggerToolExtended : SyncToolBase
 
     private void ViewChanged()
     {
-        var active = storylineContext.View == StorylineView.Slide;
+        var active = (StorylineView)storylineContext.View == StorylineView.Slide;
         foreach (var block in streamingBlockService.GetAllBlocks())
         {
             block.IsPreviewActive = active;

@@ -67,12 +67,12 @@ internal sealed class ContentStagingTestTool(
             if (!populateResult.IsSuccessful)
             {
                 // Cleanup and import run on the main thread.
-                _ = await joinableTaskFactory.SwitchToMainThreadAsync(cancellationToken);
+                await joinableTaskFactory.SwitchToMainThreadAsync(cancellationToken);
                 TryDiscardStagingProject(stagingId);
                 return populateResult;
             }
 
-            _ = await joinableTaskFactory.SwitchToMainThreadAsync(cancellationToken);
+            await joinableTaskFactory.SwitchToMainThreadAsync(cancellationToken);
             var importResult = ImportStagingContentIntoCourse(stagingId, undoGroup);
             if (!importResult.IsSuccessful)
             {
@@ -88,7 +88,7 @@ internal sealed class ContentStagingTestTool(
             // a failure.
             if (stagingId != Guid.Empty)
             {
-                _ = await joinableTaskFactory.SwitchToMainThreadAsync(cancellationToken);
+                await joinableTaskFactory.SwitchToMainThreadAsync(cancellationToken);
                 TryDiscardStagingProject(stagingId);
             }
 

@@ -39,7 +39,7 @@ internal sealed class UndoRedoTool(IProjectProvider projectProvider, ITranslatio
         // undo.
         undoGroup.Commit();
 
-        _ = await joinableTaskFactory.SwitchToMainThreadAsync(cancellationToken);
+        await joinableTaskFactory.SwitchToMainThreadAsync(cancellationToken);
 
         // The gate is queried on the main thread right before the step, against the project's undo
         // manager.

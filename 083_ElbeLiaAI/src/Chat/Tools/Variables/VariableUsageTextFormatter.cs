@@ -251,7 +251,7 @@ internal static class VariableUsageTextFormatter
         }
 
         // Only CRLF pairs are removed; a lone LF or CR stays.
-        var textOnly = triggerDescription.Replace("\r\n", string.Empty, StringComparison.Ordinal);
+        var textOnly = triggerDescription.Replace("\r\n", string.Empty);
         return string.Format(DesignResources.TriggerTextX, textOnly);
     }
 

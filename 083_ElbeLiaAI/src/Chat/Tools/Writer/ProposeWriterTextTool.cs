@@ -11,6 +11,7 @@ using ElbeLia.AI.Properties;
 using Zaldaren.Undo;
 
 namespace ElbeLia.AI.Chat.Tools.Writer {
+  using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
   [Description("Previews generated, rewritten, or reformatted text in a card without changing the slide. The author then chooses Insert or Replace on the card. Use it for exactly one Create or ReplaceShape change per call; call it once per target when several shapes change. Express formatting through the document.")]
   internal sealed class ProposeWriterTextTool : TurnContextSyncToolBase<ProposeWriterTextToolArgs>, IToolBeginsOnMainThread {
 

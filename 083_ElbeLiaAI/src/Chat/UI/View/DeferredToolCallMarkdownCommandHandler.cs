@@ -1,3 +1,4 @@
+using Zaldaren;
 using ElbeLia.AI.Chat.UI.ViewModel;
 using Zaldaren.Wpf.Controls.MarkdownViewer;
 using System;

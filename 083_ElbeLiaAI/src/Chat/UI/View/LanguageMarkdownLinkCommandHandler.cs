@@ -71,7 +71,7 @@ internal sealed class LanguageMarkdownLinkCommandHandler : IMarkdownLinkTargetCo
 
         // Only a running preview is restarted so it picks up the new language; other views are
         // left as they are.
-        if (storylineContext.View == StorylineView.Preview)
+        if ((StorylineView)storylineContext.View == StorylineView.Preview)
         {
             storylineContext.PreviewView?.RestartPreview();
         }

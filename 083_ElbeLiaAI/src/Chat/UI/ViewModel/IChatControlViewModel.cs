@@ -63,4 +63,24 @@ internal interface IChatControlViewModel
     /// Whether the panel takes a new prompt now (a link's prompt or reply is sent only then).
     /// </summary>
     bool CanAcceptPrompt { get; }
+
+    /// <summary>
+    /// Runs a tool call held back from an earlier turn (a link in the chat applies it).
+    /// </summary>
+    Task ApplyDeferredToolCallAsync(DeferredToolCall call);
+
+    /// <summary>
+    /// Puts a link's prompt into the prompt box, sending it when submit is set.
+    /// </summary>
+    void SetUserPromptText(string text, bool submit);
+
+    /// <summary>
+    /// Adds a link's canned exchange to the chat without asking the model.
+    /// </summary>
+    Task AddLocalReplyAsync(string userMessage, string reply);
+
+    /// <summary>
+    /// Gives the prompt box the focus back after a language link switched the display language.
+    /// </summary>
+    void FocusAfterLanguageSwitch();
 }

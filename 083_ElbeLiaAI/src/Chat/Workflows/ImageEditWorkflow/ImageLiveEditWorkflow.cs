@@ -162,7 +162,7 @@ internal sealed class ImageLiveEditWorkflow(
         };
 
         // Only plain requests can reach past the area; fills always stay inside it.
-        var reaches = request.Kind == ImageAreaEditKind.Request && plan.ReachesPastArea;
+        var reaches = request.Kind == ImageAreaEditKind.Change && plan.ReachesPastArea;
 
         var preamble = marker switch
         {
@@ -181,7 +181,7 @@ internal sealed class ImageLiveEditWorkflow(
 
         // The size rule is for adding things inside a mask. A color-only edit draws nothing new,
         // and a reaching edit treats the mask as only rough.
-        if (marker == ImageAreaMarker.Mask && request.Kind == ImageAreaEditKind.Request &&
+        if (marker == ImageAreaMarker.Mask && request.Kind == ImageAreaEditKind.Change &&
             !plan.ColorOnly && !reaches)
         {
             promptLines.Add(SizeRule);

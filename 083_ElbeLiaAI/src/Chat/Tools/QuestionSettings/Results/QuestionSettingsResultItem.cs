@@ -14,7 +14,7 @@ internal class QuestionSettingsResultItem(
     string? errorMessage = null,
     bool hasIncompatibilities = false,
     bool hadActualChanges = false)
-    : ToolGroupedResultItem(isSuccess, slideId: null, title, description, responseType, errorMessage)
+    : ToolGroupedResultItem(isSuccess, shapeId: null, title, description, responseType, errorMessage)
 {
     public bool HasIncompatibilities { get; } = hasIncompatibilities;
 

@@ -1,3 +1,4 @@
+using Zaldaren;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;

@@ -1,3 +1,4 @@
+using Zaldaren;
 using ElbeLia.AI.Chat.Context;
 using System;
 using System.Threading.Tasks;

@@ -34,7 +34,7 @@ internal sealed class ImageEditRequestSaving : IImageEditRequestSaving
     public bool IsOn
     {
         // Reads as off whenever the feature is unavailable, whatever is stored.
-        get => IsAvailable && Volatile.Read(in isOn);
+        get => IsAvailable && Volatile.Read(ref isOn);
         set
         {
             // While unavailable, setting it changes neither the value in memory nor the stored

@@ -200,7 +200,7 @@ internal sealed class ImageLiveEditPromptWriter : IImageLiveEditPromptWriter
         foreach (var (label, dataUri) in images)
         {
             parts.Add(new ChatMessageContentPart { Type = ChatMessageContentPartType.Text, TextOrImageUri = label });
-            parts.Add(new ChatMessageContentPart { Type = ChatMessageContentPartType.ImageUri, TextOrImageUri = dataUri });
+            parts.Add(new ChatMessageContentPart { Type = ChatMessageContentPartType.Image, TextOrImageUri = dataUri });
         }
 
         parts.Add(new ChatMessageContentPart { Type = ChatMessageContentPartType.Text, TextOrImageUri = text });

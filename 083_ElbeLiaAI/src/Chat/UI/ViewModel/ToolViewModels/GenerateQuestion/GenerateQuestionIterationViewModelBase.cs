@@ -229,7 +229,8 @@ internal abstract class GenerateQuestionIterationViewModelBase : ToolViewModelBa
 
         var questionsResponse = await aiConnect.BlockGenerationWorkflowAsync(
             blockGenerationWorkflowData,
-            this).ConfigureAwait(false);
+            this,
+            System.Threading.CancellationToken.None).ConfigureAwait(false);
 
         // These two properties are set before switching to the main thread, while the preview
         // update and visibility changes happen on it.

@@ -54,7 +54,7 @@ internal sealed class GenerateSummaryToolViewModel : ContentGenerationToolViewMo
             return result;
         }
 
-        var summaryResponse = await aiConnect.GetSummaryAsync(request).ConfigureAwait(false);
+        var summaryResponse = await aiConnect.GetSummaryAsync(request, System.Threading.CancellationToken.None).ConfigureAwait(false);
         // The summary is placed on a new blank slide only for the BlankSlide summary type; every
         // other type is imported against the given slides.
         return await contentImporter.ImportSummaryAsync(

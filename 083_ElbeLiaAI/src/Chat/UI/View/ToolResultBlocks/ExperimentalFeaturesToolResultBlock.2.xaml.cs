@@ -1,0 +1,26 @@
+#pragma warning disable 1591
+
+namespace ElbeLia.AI.Chat.UI.View.ToolResultBlocks {
+
+    /// <summary>
+    /// ExperimentalFeaturesToolResultBlock: the loading that the markup compiler would generate from ExperimentalFeaturesToolResultBlock.xaml.
+    /// </summary>
+    partial class ExperimentalFeaturesToolResultBlock : global::System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+
+
+        private bool _contentLoaded;
+
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/Zaldaren;component/chat/ui/view/toolresultblocks/experimentalfeaturestoolresultblock.xaml", System.UriKind.Relative);
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+        }
+
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            this._contentLoaded = true;
+        }
+    }
+}
