@@ -55,4 +55,6 @@ public static class ViewType
     public const int Audio = 47;
     public const int Quiz = 48;
     public const int Resources = 49;
+    public const int StoryBoard = Views.Project;
+    public const int QuestionBank = QuestionBanks;
 }
