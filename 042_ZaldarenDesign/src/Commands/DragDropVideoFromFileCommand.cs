@@ -31,7 +31,7 @@ namespace Zaldaren.Design.Commands
 
         public IVideoShape? AddVideoShape(string file)
         {
-            var shape = AddVideo(null, file, null, null, VideoImportSource.BrowseFile);
+            var shape = AddVideo(null, file, null, null, Zaldaren.Design.Video.VideoImportSource.BrowseFile);
             if (shape != null)
             {
                 // The editing context is refreshed only when a shape was actually added.

@@ -29,7 +29,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             for (int i = 0; i < ChunkSize; i++)
             {
                 // A 1 by 1 monochrome bitmap is the cheapest way to use one GDI handle.
-                var handle = gdi32.CreateBitmap(1, 1, 1, 1);
+                var handle = gdi32.CreateBitmap(1, 1, 1, 1, null);
                 // A zero handle means the quota ran out; the count shown excludes this failed
                 // attempt.
                 if (handle == System.IntPtr.Zero)

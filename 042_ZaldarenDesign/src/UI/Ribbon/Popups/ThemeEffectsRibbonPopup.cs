@@ -25,7 +25,7 @@ public sealed class ThemeEffectsRibbonPopup : RibbonPopup
         Items.Add(this.gallery);
 
         base.ResizableGallery = this.gallery;
-        base.ResizeType = Zaldaren.Ribbon.PopupResizeType.Gallery;
+        base.ResizeType = Zaldaren.Ribbon.PopupResizeType.BothDirections;
     }
 
     /// <summary>
