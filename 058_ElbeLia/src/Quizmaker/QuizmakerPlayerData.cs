@@ -30,7 +30,7 @@ namespace ElbeLia.Quizmaker
         {
         }
 
-        public override eProductCode OutputType => eProductCode.Quiz;
+        public override eProductCode OutputType => eProductCode.Quizmaker;
 
         /// <summary>
         /// Only the listed navigation and outline controls defer to the base; "features" keeps the
@@ -80,7 +80,7 @@ namespace ElbeLia.Quizmaker
             {
                 var products = playerString.Products;
 
-                if (products == KnownProducts.Quiz || products == KnownProducts.All)
+                if (products == KnownProducts.Quizmaker.GetDescriptionAttribute() || products == KnownProducts.All.GetDescriptionAttribute())
                 {
                     blocks.Add(new Zaldaren.Design.GenericTextBlock(playerString, nameof(PlayerString.Value)));
                 }

@@ -49,7 +49,7 @@ namespace ElbeLia.Quizmaker.Project
 				// Sanity check
 				if (slides.Count == 2)
 				{
-					if (story.QuizManager.QuizType == QuizType.Result)
+					if (story.QuizManager.QuizType == QuizType.Graded)
 					{
 						playerSlides.Add(slides[0]);
 					}
@@ -79,7 +79,7 @@ namespace ElbeLia.Quizmaker.Project
 					// Sanity check
 					if (aTranscripts.Count == 2)
 					{
-						if (story.QuizManager.QuizType == QuizType.Result)
+						if (story.QuizManager.QuizType == QuizType.Graded)
 						{
 							transcripts.Add(aTranscripts[0]);
 						}
