@@ -77,7 +77,7 @@ public sealed class EngageWebObjectShape : WebObjectShape, IEngageWebObjectShape
     private int engageVersionMinor;
     private IAsset engageasset;
     private string nextslidestart = CaptureResources.Resources.NextStorylineSlide;
-    private ShowNextSlideButtonOptions nextslidebuttonoption = ShowNextSlideButtonOptions.Complete;
+    private ShowNextSlideButtonOptions nextslidebuttonoption = ShowNextSlideButtonOptions.WhenComplete;
     private Guid engageassetguid = Guid.Empty;
 
     #endregion
@@ -406,11 +406,11 @@ public sealed class EngageWebObjectShape : WebObjectShape, IEngageWebObjectShape
             switch (EngageVersionMajor)
             {
                 case Engage09VersionMajor:
-                    webObj.ObjectType = eWebObjectType.Engage09;
+                    webObj.ObjectType = eWebObjectType.engage09;
                     break;
                 case Engage13VersionMajor:
                 case Engage360VersionMajor:
-                    webObj.ObjectType = eWebObjectType.Engage13;
+                    webObj.ObjectType = eWebObjectType.engage13;
                     break;
             }
         }
@@ -422,7 +422,7 @@ public sealed class EngageWebObjectShape : WebObjectShape, IEngageWebObjectShape
 
         //NOTE: If video display mode is NOT normal...skip as next/prev is hidden..
 
-        if (EngageVersionMajor > SupportedEngageVersionMajor && VideoDisplayMode == VideoDisplayMode.Normal)
+        if (EngageVersionMajor > SupportedEngageVersionMajor && VideoDisplayMode == VideoDisplayMode.InSlide)
         {
             // Next slide from Storyline/Engage13
             if (stageObj is bwWebObject webObj)
@@ -597,7 +597,7 @@ public sealed class EngageWebObjectShape : WebObjectShape, IEngageWebObjectShape
             case ShowNextSlideButtonOptions.Never:
                 attr_show.Value = "never";
                 break;
-            case ShowNextSlideButtonOptions.Complete:
+            case ShowNextSlideButtonOptions.WhenComplete:
                 attr_show.Value = "complete";
                 break;
         }
@@ -619,7 +619,7 @@ public sealed class EngageWebObjectShape : WebObjectShape, IEngageWebObjectShape
         // engage.html or by appending the comm file name to a folder URL.
         string path = baseUrl.Replace("engage.html", HtmlCommName);
 
-        if (path.EndsWithIgnoreCase(HtmlCommName) == false)
+        if (path.EndsWith(HtmlCommName, StringComparison.OrdinalIgnoreCase) == false)
         {
             //if there is a rooted path make sure the end of base url has a slash at the end before combining
             if (Path.IsPathRooted(baseUrl))
@@ -680,7 +680,7 @@ public sealed class EngageWebObjectShape : WebObjectShape, IEngageWebObjectShape
         xel.Add(new XElement("engage",
             new XAttribute("assetG", engageassetguid),
             new XAttribute("nextSldStart", nextslidestart),
-            nextslidebuttonoption.ToXAttribute("btnOpt"),
+            EnumValue.ToXAttribute("btnOpt", nextslidebuttonoption),
             new XAttribute("enVerMajor", engageVersionMajor),
             new XAttribute("enVerMinor", engageVersionMinor)
         ));
