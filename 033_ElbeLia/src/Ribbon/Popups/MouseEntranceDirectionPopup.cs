@@ -61,8 +61,8 @@ namespace ElbeLia.Ribbon.Popups
         {
             // With no direction set, this reads as the enum default, which then decides which
             // button is marked.
-            get => AnimationContext.ShapeEntranceDirection != null ? AnimationContext.ShapeEntranceDirection.Value : default;
-            set => AnimationContext.ShapeEntranceDirection = value;
+            get => Zaldaren.Design.UI.Ribbon.AnimationContext.ShapeEntranceDirection != null ? Zaldaren.Design.UI.Ribbon.AnimationContext.ShapeEntranceDirection.Value : default;
+            set => Zaldaren.Design.UI.Ribbon.AnimationContext.ShapeEntranceDirection = value;
         }
 
         public void PopulateGallery()
