@@ -18,11 +18,4 @@ public enum BoolState
 
     [XmlEnum("none")]
     Indeterminate,
-
-    // Other names the callers give the states.
-    [XmlEnum("true")]
-    On = True,
-
-    [XmlEnum("false")]
-    Off = False,
 }

@@ -46,5 +46,6 @@ public enum DashType
     /// <summary>
     /// No line: a table border that is not drawn.
     /// </summary>
+    [XmlEnum("none")]
     None
 }

@@ -17,15 +17,5 @@ public enum DialStyle
     Style2,
 
     [XmlEnum("style3")] 
-    Style3,
-
-    // Other names the callers give the styles, after the new-dial commands of styles 1 to 3.
-    [XmlEnum("style1")]
-    SpinnerClockwise = Style1,
-
-    [XmlEnum("style2")]
-    PointerCounterClockwise = Style2,
-
-    [XmlEnum("style3")]
-    SpinnerCounterClockwise = Style3
+    Style3
 }

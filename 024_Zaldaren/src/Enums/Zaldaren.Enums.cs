@@ -365,20 +365,6 @@ namespace Zaldaren.Enums {
         
         [XmlEnum("course")]
         StartOnCourseStart = 1,
-
-        // Other names the callers give the modes: the timer starts with the first question, or
-        // with the first slide (the start of the course).
-        [XmlEnum("intr")]
-        Question = StartOnFirstInteraction,
-
-        [XmlEnum("intr")]
-        WithFirstQuestion = StartOnFirstInteraction,
-
-        [XmlEnum("course")]
-        Slide = StartOnCourseStart,
-
-        [XmlEnum("course")]
-        WithFirstSlide = StartOnCourseStart,
     }
     
     /// <summary>

@@ -47,7 +47,6 @@ public enum MoveReason
 
     // Other names the callers give the reasons.
     Resized = Resize,
-    ShapeLocationChanged = PropertyEdit,
     MouseMove = Mouse,
     Drag = Mouse,
     DraggingItem = Mouse,

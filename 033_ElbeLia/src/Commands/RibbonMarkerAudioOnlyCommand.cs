@@ -33,7 +33,7 @@ public sealed class RibbonMarkerAudioOnlyCommand : Zaldaren.Design.Commands.Base
 		{
 			// The mapping is inverted: checked stores Off and unchecked stores On, matching
 			// OnUpdate, which reads Off as checked.
-			exFormatterContext.MarkerAudioOnly = Checked ? BoolState.Off : BoolState.On;
+			exFormatterContext.MarkerAudioOnly = Checked ? BoolState.False : BoolState.True;
 		}
 
 		// The show-content-on-hover command depends on audio-only mode, so it is refreshed after
@@ -47,7 +47,7 @@ public sealed class RibbonMarkerAudioOnlyCommand : Zaldaren.Design.Commands.Base
 		Visible = true;
 
 		// A disabled command always shows unchecked, whatever the stored mode.
-		Checked = Enabled && exFormatterContext.MarkerAudioOnly == BoolState.Off;
+		Checked = Enabled && exFormatterContext.MarkerAudioOnly == BoolState.False;
 		Command.GetCommand("RibbonShowContentOnHover").Update(null);
 	}
 

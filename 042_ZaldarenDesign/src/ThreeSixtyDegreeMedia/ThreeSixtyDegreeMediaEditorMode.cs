@@ -38,10 +38,5 @@ public enum ThreeSixtyDegreeMediaEditorMode
     /// <summary>
     /// The editor is in <see cref="SettingCropImageMedia"/> state. Calling <see cref="SetCropImageMedia"/> will switch the editor back to <see cref="Default"/> state.
     /// </summary>
-    SettingCropImageMedia = 5,
-
-    /// <summary>
-    /// Another name the paragraph commands give <see cref="EditingText"/>: text edited in place.
-    /// </summary>
-    InlineText = EditingText
+    SettingCropImageMedia = 5
 }

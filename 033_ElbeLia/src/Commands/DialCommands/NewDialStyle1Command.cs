@@ -15,6 +15,6 @@ namespace ElbeLia.Commands.DialCommands
 		internal NewDialStyle1Command() {}
 
 		/// <inheritdoc />
-		protected override DialStyle Style => DialStyle.SpinnerClockwise;
+		protected override DialStyle Style => DialStyle.Style1;
 	}
 }

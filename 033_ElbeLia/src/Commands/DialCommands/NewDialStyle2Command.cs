@@ -8,6 +8,6 @@ namespace ElbeLia.Commands.DialCommands
 	public class NewDialStyle2Command : NewDialControlCommand
 	{
 		/// <inheritdoc />
-		protected override DialStyle Style => DialStyle.PointerCounterClockwise;
+		protected override DialStyle Style => DialStyle.Style2;
 	}
 }

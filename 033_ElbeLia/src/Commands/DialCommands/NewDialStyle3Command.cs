@@ -8,6 +8,6 @@ namespace ElbeLia.Commands.DialCommands
 	public class NewDialStyle3Command : NewDialControlCommand
 	{
 		/// <inheritdoc />
-		protected override DialStyle Style => DialStyle.SpinnerCounterClockwise;
+		protected override DialStyle Style => DialStyle.Style3;
 	}
 }

@@ -32,7 +32,7 @@ public sealed class RibbonTableShapeHeightCommand : RibbonShapeHeightCommand
             using var undoGroup = UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.ResizeObject, null);
             undoGroup.Add(tableShape);
 
-            ((ShapeLayer)tableShape.Layer).NotifyMoving(MoveReason.ShapeLocationChanged, null);
+            ((ShapeLayer)tableShape.Layer).NotifyMoving(MoveReason.PropertyEdit, null);
 
             var location = tableShape.Location;
             // The ratio is taken before the height changes; for example, a 300 x 150 table gives a
@@ -48,7 +48,7 @@ public sealed class RibbonTableShapeHeightCommand : RibbonShapeHeightCommand
 
             ((ShapeLayer)tableShape.Layer).SaveLocation();
             tableShape.Location = location;
-            ((ShapeLayer)tableShape.Layer).NotifyMoved(MoveReason.ShapeLocationChanged, null);
+            ((ShapeLayer)tableShape.Layer).NotifyMoved(MoveReason.PropertyEdit, null);
         }
     }
 

@@ -30,7 +30,7 @@ public sealed class RibbonTableShapeWidthCommand : RibbonShapeWidthCommand
             using var undoGroup = UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.ResizeObject, null);
             undoGroup.Add(tableShape);
 
-            ((ShapeLayer)tableShape.Layer).NotifyMoving(MoveReason.ShapeLocationChanged, null);
+            ((ShapeLayer)tableShape.Layer).NotifyMoving(MoveReason.PropertyEdit, null);
 
             var location      = tableShape.Location;
             // The ratio is height over width; for example, a 300 x 150 table gives 0.5, so a new
@@ -45,7 +45,7 @@ public sealed class RibbonTableShapeWidthCommand : RibbonShapeWidthCommand
 
             ((ShapeLayer)tableShape.Layer).SaveLocation();
             tableShape.Location = location;
-            ((ShapeLayer)tableShape.Layer).NotifyMoved(MoveReason.ShapeLocationChanged, null);
+            ((ShapeLayer)tableShape.Layer).NotifyMoved(MoveReason.PropertyEdit, null);
         }
     }
 

@@ -25,8 +25,8 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 		{
 			DisplaySize = new Size(100, 18);
 			ShowScrollBar = false;
-			Items.Add(new RibbonResultSlidesStartTimerComboItem(TimerMode.WithFirstQuestion));
-			Items.Add(new RibbonResultSlidesStartTimerComboItem(TimerMode.WithFirstSlide));
+			Items.Add(new RibbonResultSlidesStartTimerComboItem(TimerMode.StartOnFirstInteraction));
+			Items.Add(new RibbonResultSlidesStartTimerComboItem(TimerMode.StartOnCourseStart));
 			// A height of 54 holds the two items, each at least 22 high.
 			DropDownSize = new Size(CalculatedDropDownWidth, 54);
 		}
@@ -108,7 +108,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 				// Any mode other than WithFirstQuestion shows the WithFirstSlide text.
 				switch (timerMode)
 				{
-					case TimerMode.WithFirstQuestion:
+					case TimerMode.StartOnFirstInteraction:
 						return ElbeLia.Shared.Properties.Resources.WithFirstQuestion;
 					default:
 						return ElbeLia.Shared.Properties.Resources.WithFirstSlide;

@@ -42,7 +42,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 
             // The method returns early when the mode is already Question, so no empty undo step is
             // recorded.
-            if ( quiz == null || quiz.TimerMode == TimerMode.Question )
+            if ( quiz == null || quiz.TimerMode == TimerMode.StartOnFirstInteraction )
             {
                 return;
             }
@@ -51,7 +51,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
             {
                 group.Add( quiz );
 
-                quiz.TimerMode =  TimerMode.Question;
+                quiz.TimerMode =  TimerMode.StartOnFirstInteraction;
             }
         }
 
@@ -61,7 +61,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 
             // This is checked only while TimerMode is Question. Together with the first-slide
             // command it acts as a pair of radio options.
-            Checked = ( quiz != null ) && ( quiz.TimerMode == TimerMode.Question );
+            Checked = ( quiz != null ) && ( quiz.TimerMode == TimerMode.StartOnFirstInteraction );
         }
     }
 }

@@ -42,7 +42,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 
             // The method returns early when the mode is already Slide, so clicking again records
             // no undo step.
-            if ( quiz == null || quiz.TimerMode == TimerMode.Slide )
+            if ( quiz == null || quiz.TimerMode == TimerMode.StartOnCourseStart )
             {
                 return;
             }
@@ -51,7 +51,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
             {
                 group.Add( quiz );
 
-                quiz.TimerMode =  TimerMode.Slide;
+                quiz.TimerMode =  TimerMode.StartOnCourseStart;
             }
         }
 
@@ -61,7 +61,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 
             // This is checked only while TimerMode is Slide. With no quiz neither timer option is
             // checked.
-            Checked = ( quiz != null ) && ( quiz.TimerMode == TimerMode.Slide );
+            Checked = ( quiz != null ) && ( quiz.TimerMode == TimerMode.StartOnCourseStart );
         }
     }
 }

@@ -24,7 +24,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Paragraph
         protected override void OnUpdate()
         {
             base.OnUpdate();
-            Checked = IsSelectionListType(SpanStyleListType.Bullet);
+            Checked = IsSelectionListType(SpanStyleListType.Unordered);
             // The image is chosen again on each update so it follows the selection's text
             // direction.
             Image = GetSharedImage(Zaldaren.Resources.StockImages.ShapeBulletsInList, Zaldaren.Resources.StockImages.ShapeBulletsOrNumberingInListRtl);

@@ -17,7 +17,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Paragraph
         {
             base.OnUpdate();
             // Keeps the Enabled value from the base update and narrows it further.
-            Enabled = Enabled && CommandConditions.IsMode(ThreeSixtyDegreeMediaEditorMode.InlineText) &&
+            Enabled = Enabled && CommandConditions.IsMode(ThreeSixtyDegreeMediaEditorMode.EditingText) &&
                       Editor.Selection?.SupportsParagraphs == true;
         }
 

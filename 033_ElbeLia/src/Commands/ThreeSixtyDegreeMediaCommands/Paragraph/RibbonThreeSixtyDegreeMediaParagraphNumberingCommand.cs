@@ -24,7 +24,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Paragraph
         protected override void OnUpdate()
         {
             base.OnUpdate();
-            Checked = IsSelectionListType(SpanStyleListType.Numbered);
+            Checked = IsSelectionListType(SpanStyleListType.Ordered);
             Image = GetSharedImage(Zaldaren.Resources.StockImages.ParagraphNumbering, Zaldaren.Resources.StockImages.ParagraphNumberingRtl);
         }
     }

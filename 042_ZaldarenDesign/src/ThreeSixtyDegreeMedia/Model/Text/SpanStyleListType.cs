@@ -13,10 +13,4 @@ public enum SpanStyleListType
 
     /// <summary>The styled run is inside an unordered list.</summary>
     Unordered,
-
-    /// <summary>A bulleted list: another name for <see cref="Unordered"/>.</summary>
-    Bullet = Unordered,
-
-    /// <summary>A numbered list: another name for <see cref="Ordered"/>.</summary>
-    Numbered = Ordered,
 }
