@@ -146,6 +146,9 @@ namespace ElbeLia
             builder.RegisterType<Zaldaren.TimerFactory>().AsImplementedInterfaces();
             builder.RegisterType<Zaldaren.IO.RubyCaseJsonConvertSerializer>().As<Zaldaren.IO.ISerializer>().SingleInstance();
 
+            // The program's help and web content, also for the parts that read it statically.
+            builder.RegisterAutoActivatingSingleton<InProductContent>(args => Zaldaren.Instances.InProductContent = args.Instance);
+
             builder.RegisterType<Zaldaren.Design.ProjectNavigator>().As<Zaldaren.Design.IProjectNavigator>().SingleInstance();
 
             builder.RegisterType<StoryThemePackageFactory>().As<Zaldaren.Design.IThemePackageFactory>().SingleInstance();

@@ -180,6 +180,12 @@ namespace ElbeLia
 
         protected override IProject CreateProjectInstance(Guid? projectGuid = null) => new Story(this, projectGuid);
 
+        protected override void InitializeNewProjectFile(IProject newProject)
+        {
+            // The new story's first scene, current as the main window's NewProject expects.
+            ProjectProvider.CurrentScene = newProject.Scenes.New();
+        }
+
         protected override IProject CreateProjectInstance(XElement xelement, IXContext context) => new Story(xelement, context);
 
         /// <summary>
