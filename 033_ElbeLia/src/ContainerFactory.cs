@@ -61,6 +61,13 @@ public sealed class ContainerFactory(Zaldaren.Diagnostics.ILogsDirectory logsDir
         // registers neither); 042's video analytics and the 360 facade take them.
         containerBuilder.RegisterModule(new Zaldaren.ErrorReporting.MinimalErrorReporterModule(isDev: false));
         containerBuilder.RegisterModule(new Zaldaren.Analytics.MinimalAnalyticsModule());
+        // The error reports' client, as 024's minimal start-up module makes it: kept in the logs
+        // folder and sent in the background. (The 360 facade's connection handler takes it.)
+        containerBuilder.RegisterType<Zaldaren.ErrorReporting.ErrorReportSerializer>().As<Zaldaren.ErrorReporting.IErrorReportSerializer>().SingleInstance();
+        containerBuilder.Register(context => new Zaldaren.ErrorReporting.ErrorReportingClientTaskTrackingDecorator(
+                new Zaldaren.ErrorReporting.LocalErrorReportingClient(logsDirectory, context.Resolve<Zaldaren.ErrorReporting.IErrorReportSerializer>(), false)))
+            .As<Zaldaren.Model.IErrorReportingClient>()
+            .SingleInstance();
         containerBuilder.RegisterModule<Zaldaren.Text.Forms.Module>();
         containerBuilder.RegisterModule<Zaldaren.Windows.Forms.Module>();
         containerBuilder.RegisterModule<Zaldaren.Wpf.WinFormsInteropModule>();

@@ -84,8 +84,8 @@ namespace ElbeLia
             builder.RegisterModule(new Zaldaren.ThreeSixty.Common.StorylineModule());
             builder.RegisterModule(new Zaldaren.ThreeSixty.Design.Module());
 
-            // Static lambda, so nothing is captured. Console mode is off for this desktop host.
-            builder.Register(static _ => new Zaldaren.ThreeSixty.Model.InstallerService.InstallerServiceConfiguration(isConsoleMode: false)).As<Zaldaren.ThreeSixty.Model.InstallerService.IInstallerServiceConfiguration>().SingleInstance();
+            // Static lambda, so nothing is captured. This desktop host is not bundled with the 360 app.
+            builder.Register(static _ => new Zaldaren.ThreeSixty.Model.InstallerService.InstallerServiceConfiguration(isBundledWithThreeSixtyApp: false)).As<Zaldaren.ThreeSixty.Model.InstallerService.IInstallerServiceConfiguration>().SingleInstance();
 
             builder.RegisterType<Internal.StorylineDesktopServiceConfiguration>()
                 .AsImplementedInterfaces()
