@@ -83,7 +83,7 @@ internal sealed class AvailableVersionItemViewModel : global::NotifyPropertyChan
     {
         if (_productService.ShouldGetLegacyFeedback(_product, _productRelease))
         {
-            var result = LegacyFeedbackDialog.ShowDialog(_legacyFeedbackViewModel, parameter as Window);
+            var result = LegacyFeedbackDialog.ShowDialog(_legacyFeedbackViewModel, parameter as System.Windows.Window);
             // Cancelling or closing the feedback dialog aborts the install.
             if (result != true) return;
         }

@@ -22,7 +22,7 @@ internal sealed class ExternalLinkLifeSpanHandler : ILifeSpanHandler
             && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps))
         {
             // Only absolute http and https targets are opened; other schemes are dropped silently.
-            targetUrl.OpenLink();   
+            Zaldaren.CommonUtils.OpenLink(targetUrl);
         }
 
         // Returning true cancels the popup in every case.

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using System.Security;
+using Zaldaren.Configuration;
 using Zaldaren.UserSettings;
 namespace ElbeLia.Internal;
 

@@ -22,7 +22,7 @@ namespace ElbeLia.SelectedItems
 	/// Base for player content limited to an author's selection; derived classes must fill slides
 	/// before any member that reads it is used.
 	/// </summary>
-	public abstract class SelectedItemsPlayerContentProviderBase : IPlayerContentProvider, ISlideNumbering
+	public abstract class SelectedItemsPlayerContentProviderBase : IPlayerContentProvider, IPlayerContent, ISlideNumbering
 	{
 		protected IList<ISlide> slides;
 
