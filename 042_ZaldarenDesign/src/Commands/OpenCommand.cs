@@ -11,6 +11,7 @@ using Zaldaren.Windows.Forms;
 using static Zaldaren.Windows.Forms.Instances;
 using Zaldaren.Windows.Forms.VisualStyles;
 using System.Windows.Forms;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands
 {
@@ -78,18 +79,18 @@ namespace Zaldaren.Design.Commands
                     return;
                 }
 
-                if (View == ViewMode.Touch)
+                if (View == ViewType.Touch)
                 {
                     MainForm.GoBack();
                 }
-                if (!CheckOpenResult(Open(filename, false, EditTemplate), filename))
+                if (!Command.CheckOpenResult(MainForm.OpenProject(filename, false), filename))
                 {
                     return;
                 }
             }
 
             // Not awaited, so any failure in it is not raised here.
-            Project?.DispatchReadyForInteraction().Forget();
+            Project?.DispatchReadyForInteraction(false).Forget();
         }
 
         protected virtual bool EditTemplate
@@ -100,7 +101,7 @@ namespace Zaldaren.Design.Commands
         protected override void OnUpdate()
         {
             // Disabled while loading and in template edit view.
-            Enabled = !ProjectFileBase<IProject>.Loading && !(View == ViewMode.EditTemplate);
+            Enabled = !ProjectFileBase<IProject>.Loading && !(View == Views.Master);
             Visible = true;
         }
     }
