@@ -84,8 +84,8 @@ namespace ElbeLia
             builder.RegisterModule(new Zaldaren.ThreeSixty.Common.StorylineModule());
             builder.RegisterModule(new Zaldaren.ThreeSixty.Design.Module());
 
-            // Static lambda, so nothing is captured. Console mode is off for this desktop host.
-            builder.Register(static _ => new Zaldaren.ThreeSixty.Model.InstallerService.InstallerServiceConfiguration(isConsoleMode: false)).As<Zaldaren.ThreeSixty.Model.InstallerService.IInstallerServiceConfiguration>().SingleInstance();
+            // Static lambda, so nothing is captured. This desktop host is not bundled with the 360 app.
+            builder.Register(static _ => new Zaldaren.ThreeSixty.Model.InstallerService.InstallerServiceConfiguration(isBundledWithThreeSixtyApp: false)).As<Zaldaren.ThreeSixty.Model.InstallerService.IInstallerServiceConfiguration>().SingleInstance();
 
             builder.RegisterType<Internal.StorylineDesktopServiceConfiguration>()
                 .AsImplementedInterfaces()
@@ -145,6 +145,9 @@ namespace ElbeLia
             // 007's observables of the desktop service's state poll with timers and read its JSON.
             builder.RegisterType<Zaldaren.TimerFactory>().AsImplementedInterfaces();
             builder.RegisterType<Zaldaren.IO.RubyCaseJsonConvertSerializer>().As<Zaldaren.IO.ISerializer>().SingleInstance();
+
+            // The program's help and web content, also for the parts that read it statically.
+            builder.RegisterAutoActivatingSingleton<InProductContent>(args => Zaldaren.Instances.InProductContent = args.Instance);
 
             builder.RegisterType<Zaldaren.Design.ProjectNavigator>().As<Zaldaren.Design.IProjectNavigator>().SingleInstance();
 
