@@ -10,19 +10,20 @@ using Zaldaren.Undo;
 using ElbeLia.AI.Chat.ProjectModel;
 
 namespace ElbeLia.AI.Chat.Tools.Shapes;
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 
 /// <summary>
 /// Deletes the shape with the given id. The model is told to confirm with the user first because
 /// the tool itself asks for no confirmation.
 /// </summary>
 [Description("Deletes a trigger from a slide. IMPORTANT: Before you use this tool, ask the user if they are sure they want to delete the shape!")]
-sealed class DeleteShapeTool(ProjectModelHelper projectModelHelper) : SyncToolBase<DeleteShapeToolArgs>, ISupportUndo
+sealed class DeleteShapeTool(ProjectModelHelper projectModelHelper) : SyncToolBase<Tools.Args.DeleteShapeArgs>, ISupportUndo
 {
     public string UndoActionName => Resources.DeleteShapeToolUndoAction;
 
     public override ResponseType ResponseType => ResponseType.Update;
 
-    protected override IToolResult Execute(string toolCallId, DeleteShapeToolArgs args, IUndoGroup undoGroup)
+    protected override IToolResult Execute(string toolCallId, Tools.Args.DeleteShapeArgs args, IUndoGroup undoGroup)
     {
         var shape = projectModelHelper.GetShapeFromId(args.ShapeId);
         if (shape == null)

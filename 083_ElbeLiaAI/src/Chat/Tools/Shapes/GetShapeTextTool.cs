@@ -12,13 +12,14 @@ using Zaldaren.Undo;
 using ElbeLia.AI.Chat.ProjectModel;
 
 namespace ElbeLia.AI.Chat.Tools.Shapes;
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 
 /// <summary>
 /// Reads a shape's text as non-empty trimmed lines, or the alternative text for non-text objects;
 /// each entry may be shortened by the current agent's limit.
 /// </summary>
 [Description("Gets the full text content from a shape or object on a slide. Use the object's Id from the slide context. For text shapes returns the text as an array of lines of text; for images and other non-text objects returns alt text as an array of length 1.")]
-sealed class GetShapeTextTool : SyncToolBase<GetShapeTextToolArgs>
+sealed class GetShapeTextTool : SyncToolBase<Tools.Args.GetShapeTextArgs>
 {
     private IAgencyManager agencyManager;
     /// <summary>
@@ -35,7 +36,7 @@ sealed class GetShapeTextTool : SyncToolBase<GetShapeTextToolArgs>
     {
         this.projectModelHelper = projectModelHelper;
     }
-    protected override IToolResult Execute(string toolCallId, GetShapeTextToolArgs args, IUndoGroup undoGroup)
+    protected override IToolResult Execute(string toolCallId, Tools.Args.GetShapeTextArgs args, IUndoGroup undoGroup)
     {
         var shape = projectModelHelper.GetShapeFromId(args.ObjectId);
         if (shape == null)
