@@ -1,7 +1,6 @@
 using Zaldaren.Enums;
 using System.Collections.Generic;
 using System.ComponentModel;
-using WriterTextStyle=Zaldaren.Model.Text.TextStyle;
 using WriterListType=Zaldaren.Model.Text.ListType;
 using WriterFlowDirection=Zaldaren.Enums.FlowDirection;
 

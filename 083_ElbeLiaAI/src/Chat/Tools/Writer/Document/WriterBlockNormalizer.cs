@@ -5,7 +5,6 @@ using Zaldaren.Enums;
 using Zaldaren.Model.Text;
 using Zaldaren.Text;
 using Zaldaren.Text.Xml;
-using WriterTextStyle=Zaldaren.Model.Text.TextStyle;
 using WriterListType=Zaldaren.Model.Text.ListType;
 using WriterFlowDirection=Zaldaren.Enums.FlowDirection;
 

@@ -37,7 +37,7 @@ internal sealed class WriterImportContext(
     /// block.
     /// </summary>
     public Dictionary<string, IBlock> NewParagraphSources { get; } = new(StringComparer.Ordinal);
-    public List<Model.Text.TextColor> SourceThemeColors { get; } = [];
+    public List<Zaldaren.Model.Text.TextColor> SourceThemeColors { get; } = [];
     public List<string> DroppedTokens { get; } = [];
     public HashSet<string> SourceTextStyleKeys { get; } = new(StringComparer.Ordinal);
 }
