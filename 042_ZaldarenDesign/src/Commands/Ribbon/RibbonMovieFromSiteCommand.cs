@@ -105,17 +105,17 @@ namespace Zaldaren.Design.Commands.Ribbon
                 // Assumes the factory always returns a shape; a null would throw here.
                 movieClip!.ShowControls = false;
                 movieClip.Mute = false;
-                movieClip.BrowserControls = BrowserControls.None;
-                movieClip.VideoDisplayMode = VideoDisplayMode.Standard;
+                movieClip.BrowserControls = BrowserControls.NoControls;
+                movieClip.VideoDisplayMode = VideoDisplayMode.InSlide;
 
                 // Default to 3 seconds for thumbnails
-                if (movieClip.VideoDisplayMode == VideoDisplayMode.Thumbnail)
+                if (movieClip.VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow)
                 {
                     movieClip.Duration = 3000;
                     movieClip.ShowUntilEnd = true;
                 }
 
-                movieClip.Play = PlayMovie.OnLoad;
+                movieClip.Play = PlayMovie.Automatically;
 
                 // Tracked inside the undo group, after the shape is configured.
                 VideoImportAnalytics.TrackImport(onlineVideo);
