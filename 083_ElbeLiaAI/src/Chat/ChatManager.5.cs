@@ -30,15 +30,15 @@ namespace ElbeLia.AI.Chat
         /// <returns>A task that represents the asynchronous chat completion operation. The task result contains the outcome
         /// of the turn, or null when no agent was available.</returns>
         public async Task<CompleteChatResult?> CompleteChatAsync(
-            IChatControlViewModel chatControlViewModel,
             string chatId,
             string userPrompt,
-            IList<ImageAttachmentBlock>? imageAttachments = null,
-            string? customPromptAnalytics = null,
-            bool skipTriageForKnownAgent = false,
+            IChatControlViewModel chatControlViewModel,
+            IReadOnlyList<byte[]>? imageAttachments = null,
             bool skipInitialTaskLaunchAnalytics = false,
+            IDictionary<string, object>? customPromptAnalytics = null,
+            bool skipTriageForKnownAgent = false,
             bool isModeSwitchRetry = false,
-            AgentTurnContext? turnContext = null,
+            ElbeLia.AI.Chat.Context.ChatTurnContext? turnContext = null,
             CancellationToken cancellationToken = default)
         {
             // Everything after this point runs on a thread-pool thread, and the UI is reached only

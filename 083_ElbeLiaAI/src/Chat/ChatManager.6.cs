@@ -30,7 +30,7 @@ namespace ElbeLia.AI.Chat
         /// error is shown on the debug channel and then rethrown, so callers still see the
         /// exception.
         /// </summary>
-        public async Task<ChatInitialMessage> GetChatInitialMessageAsync(
+        public async Task<ChatInitialMessage> GetInitialMessageAsync(
             ElbeLia.AI.Chat.UI.ViewModel.IChatControlViewModel chatControlViewModel,
             CancellationToken cancellationToken)
         {
