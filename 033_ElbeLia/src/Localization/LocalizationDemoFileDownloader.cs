@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 using Zaldaren.Design.Localization;
 using Zaldaren.Threading;

@@ -8,7 +8,7 @@ namespace ElbeLia.Localization
     /// Wraps matched <see cref="ITranslatableLanguage"/> from the translation provider
     /// into a view-model entry that can be selected.
     /// </summary>
-    public sealed class SelectableTranslatableLanguageItem : NotifyPropertyChangedSource, ITranslatableLanguageItem
+    public sealed class SelectableTranslatableLanguageItem : NotifyPropertyChangedSource, Zaldaren.Translation.ITranslatableLanguageItem
     {
         public string Code { get; init; }
         public bool SupportsFormality { get; init; }
@@ -73,14 +73,14 @@ namespace ElbeLia.Localization
         {
             // Ordering is by code ignoring case; comparing with anything that is not a language
             // item throws.
-            return obj is ITranslatableLanguageItem language
+            return obj is Zaldaren.Translation.ITranslatableLanguageItem language
                 ? string.Compare(Code, language.Code, StringComparison.OrdinalIgnoreCase)
                 : throw new ArgumentException();
         }
 
         public override bool Equals(object obj)
         {
-            return obj is ITranslatableLanguageItem other && Equals(other);
+            return obj is Zaldaren.Translation.ITranslatableLanguageItem other && Equals(other);
         }
 
         public override int GetHashCode()
@@ -89,7 +89,7 @@ namespace ElbeLia.Localization
             return Code.GetHashCode();
         }
 
-        public bool Equals(ITranslatableLanguageItem other)
+        public bool Equals(Zaldaren.Translation.ITranslatableLanguageItem other)
         {
             return other is not null && Code.EqualsIgnoreCase(other.Code);
         }

@@ -3,7 +3,7 @@ using System.Globalization;
 using Zaldaren;
 using Zaldaren.Translation;
 
-public sealed class TranslatableLanguageItem : ITranslatableLanguageItem
+public sealed class TranslatableLanguageItem : Zaldaren.Translation.ITranslatableLanguageItem
 {
     public string Code { get; }
     public string Name { get; }
@@ -13,6 +13,14 @@ public sealed class TranslatableLanguageItem : ITranslatableLanguageItem
     public bool RecentlyUsed => RecentlyUsedLanguages.CheckLanguageCode(Code);
     public bool IsRightToLeft { get; }
     public string? Provider { get; }
+
+    /// <summary>
+    /// A source language offers neither: formality and glossaries are chosen for the target
+    /// languages (see SelectableTranslatableLanguageItem).
+    /// </summary>
+    public bool SupportsFormality => false;
+
+    public bool SupportsGlossary => false;
 
     public TranslatableLanguageItem(CultureInfo culture, bool isRightToLeft, string? provider = null)
     {
@@ -29,7 +37,7 @@ public sealed class TranslatableLanguageItem : ITranslatableLanguageItem
     /// </summary>
     public int CompareTo(object? obj)
     {
-        if (obj is ITranslatableLanguageItem l)
+        if (obj is Zaldaren.Translation.ITranslatableLanguageItem l)
         {
             return string.Compare(Code, l.Code, StringComparison.OrdinalIgnoreCase);
         }
@@ -39,7 +47,7 @@ public sealed class TranslatableLanguageItem : ITranslatableLanguageItem
 
     public override bool Equals(object? obj)
     {
-        if (obj is ITranslatableLanguageItem l)
+        if (obj is Zaldaren.Translation.ITranslatableLanguageItem l)
         {
             return Equals(l);
         }
@@ -55,7 +63,7 @@ public sealed class TranslatableLanguageItem : ITranslatableLanguageItem
     /// <summary>
     /// Equal when codes match ignoring case, whatever the other item's name, direction or provider.
     /// </summary>
-    public bool Equals(ITranslatableLanguageItem? other)
+    public bool Equals(Zaldaren.Translation.ITranslatableLanguageItem? other)
     {
         if (other is not null)
         {

@@ -47,7 +47,7 @@ public sealed class TranslateCourseDialogViewModel : TranslationSettingsBaseView
     private bool? anyUncaptionedMedia;
     private bool aiCaptionBannerDismissed;
     private IEnumerable<SelectableTranslatableLanguageItem> recentTargetLanguageItems;
-    private ObservableCollection<ITranslatableLanguageItem> targetLanguageItemSelections;
+    private ObservableCollection<Zaldaren.Translation.ITranslatableLanguageItem> targetLanguageItemSelections;
 
     private string targetLanguagesSearchText = string.Empty;
 
@@ -185,7 +185,7 @@ public sealed class TranslateCourseDialogViewModel : TranslationSettingsBaseView
     public bool NeedsSourceLanguage =>
         !ProjectProvider.Current.IsMultiLanguageProject || SourceLanguageItemSelection == null;
 
-    public ITranslatableLanguageItem SourceLanguageItemSelection
+    public Zaldaren.Translation.ITranslatableLanguageItem SourceLanguageItemSelection
     {
         get => sourceLanguageItemSelection;
         set
@@ -427,7 +427,7 @@ public sealed class TranslateCourseDialogViewModel : TranslationSettingsBaseView
         // A new CollectionViewSource is built on every source-language change, so TargetLanguages
         // is replaced rather than refreshed. Callers notify TargetLanguages after calling this so
         // bindings pick up the new view.
-        var allItems = new ObservableCollection<ITranslatableLanguageItem>(recentTargetLanguageItems.Concat(targets));
+        var allItems = new ObservableCollection<Zaldaren.Translation.ITranslatableLanguageItem>(recentTargetLanguageItems.Concat(targets));
 
         CollectionViewSource source = new CollectionViewSource
         {
@@ -564,7 +564,7 @@ public sealed class TranslateCourseDialogViewModel : TranslationSettingsBaseView
         }
     }
 
-    public ObservableCollection<ITranslatableLanguageItem> TargetLanguageItemSelections
+    public ObservableCollection<Zaldaren.Translation.ITranslatableLanguageItem> TargetLanguageItemSelections
     {
         get => targetLanguageItemSelections;
         init
@@ -602,7 +602,7 @@ public sealed class TranslateCourseDialogViewModel : TranslationSettingsBaseView
         return TargetLanguageItemSelections != null && TargetLanguageItemSelections.Any(selectionItem => selectionItem.Code.Equals(languageCode, StringComparison.InvariantCultureIgnoreCase));
     }
 
-    private bool IsTargetLanguageSelected(ITranslatableLanguageItem item)
+    private bool IsTargetLanguageSelected(Zaldaren.Translation.ITranslatableLanguageItem item)
     {
         return IsTargetLanguageSelected(item.Code);
     }
@@ -626,7 +626,7 @@ public sealed class TranslateCourseDialogViewModel : TranslationSettingsBaseView
             nameof(TranslationGlossariesEnabled));
     }
 
-    public void AddTargetLanguageSelection(ITranslatableLanguageItem newItem)
+    public void AddTargetLanguageSelection(Zaldaren.Translation.ITranslatableLanguageItem newItem)
     {
         if (IsTargetLanguageSelected(newItem))
         {
@@ -681,7 +681,7 @@ public sealed class TranslateCourseDialogViewModel : TranslationSettingsBaseView
     public ObservableCollection<FormalityItem> Formalities { get; set; }
 
     private FormalityItem formalityItemSelection;
-    private ITranslatableLanguageItem sourceLanguageItemSelection;
+    private Zaldaren.Translation.ITranslatableLanguageItem sourceLanguageItemSelection;
     private bool isFormalityEnabled;
 
     public FormalityItem FormalityItemSelection
@@ -806,7 +806,7 @@ public sealed class TranslateCourseDialogViewModel : TranslationSettingsBaseView
         // This setter runs before TargetLanguageItemSelections is assigned, so the ?. clear in the
         // setter finds it null.
         SourceLanguageItemSelection = sourceLanguageTranslatable || languages.Count < 2 ? sourceItem : null;
-        TargetLanguageItemSelections = new ObservableCollection<ITranslatableLanguageItem>();
+        TargetLanguageItemSelections = new ObservableCollection<Zaldaren.Translation.ITranslatableLanguageItem>();
 
         var sourceLanguageItems = translationLanguageMap.SourceLanguages;
         // For an untranslatable source in a multi-language project, the choices are limited to
@@ -822,7 +822,7 @@ public sealed class TranslateCourseDialogViewModel : TranslationSettingsBaseView
 
         CollectionViewSource sourceLanguagesSource = new CollectionViewSource
         {
-            Source = new ObservableCollection<ITranslatableLanguageItem>(sourceLanguageItems)
+            Source = new ObservableCollection<Zaldaren.Translation.ITranslatableLanguageItem>(sourceLanguageItems)
         };
         sourceLanguagesSource.View.SortDescriptions.Add(new SortDescription("Name", ListSortDirection.Ascending));
         SourceLanguages = (ListCollectionView)sourceLanguagesSource.View;
@@ -835,7 +835,7 @@ public sealed class TranslateCourseDialogViewModel : TranslationSettingsBaseView
 
     internal bool TargetFilter(object languageItem)
     {
-        var code = (languageItem as ITranslatableLanguageItem)?.Code;
+        var code = (languageItem as Zaldaren.Translation.ITranslatableLanguageItem)?.Code;
         var sourceCode = sourceLanguageItemSelection?.Code;
         // Both a null item and a null source are passed on to the comparer as they are.
         return !LanguageCodeComparer.Equals(code, sourceCode, true);
@@ -872,7 +872,7 @@ public sealed class TranslateCourseDialogViewModel : TranslationSettingsBaseView
     {
         if (string.IsNullOrWhiteSpace(targetLanguagesSearchText)) return true;
 
-        if (obj is ITranslatableLanguageItem item)
+        if (obj is Zaldaren.Translation.ITranslatableLanguageItem item)
         {
             // The recent copies are hidden only while searching, so a match like "Fren" lists
             // French once.

@@ -38,12 +38,12 @@ namespace ElbeLia.Localization
         /// <summary>
         /// The source languages.
         /// </summary>
-        public List<ITranslatableLanguageItem> SourceLanguages { get; private set; } = new List<ITranslatableLanguageItem>();
+        public List<Zaldaren.Translation.ITranslatableLanguageItem> SourceLanguages { get; private set; } = new List<Zaldaren.Translation.ITranslatableLanguageItem>();
 
         /// <summary>
         /// The map of target languages indexed by the source language code.
         /// </summary>
-        public Dictionary<string, List<ITranslatableLanguageItem>> TargetLanguagesMap { get; } = new Dictionary<string, List<ITranslatableLanguageItem>>();
+        public Dictionary<string, List<Zaldaren.Translation.ITranslatableLanguageItem>> TargetLanguagesMap { get; } = new Dictionary<string, List<Zaldaren.Translation.ITranslatableLanguageItem>>();
 
         public TranslationLanguageMap(
             IHttpClientFactory httpClientFactory,
@@ -56,13 +56,13 @@ namespace ElbeLia.Localization
         }
 
         // The source and target languages combined, without duplicates
-        private List<ITranslatableLanguageItem> translatableLanguages;
+        private List<Zaldaren.Translation.ITranslatableLanguageItem> translatableLanguages;
 
         /// <summary>
         /// Built once on first use and never rebuilt, so a later populate does not change the
         /// right-to-left lookups.
         /// </summary>
-        private List<ITranslatableLanguageItem> TranslatableLanguages =>
+        private List<Zaldaren.Translation.ITranslatableLanguageItem> TranslatableLanguages =>
             translatableLanguages ?? (translatableLanguages = 
                 SourceLanguages.Concat(TargetLanguagesMap.Values.SelectMany(targetLang => targetLang)).Distinct().ToList());
 
@@ -76,7 +76,7 @@ namespace ElbeLia.Localization
         /// Gets the default source language based on current installed version of storyline. If the current
         /// culture is not supported for translation the English (United States) language is returned as the default.
         /// </summary>
-        public ITranslatableLanguageItem DefaultSourceLanguage
+        public Zaldaren.Translation.ITranslatableLanguageItem DefaultSourceLanguage
         {
             get
             {
@@ -224,7 +224,7 @@ namespace ElbeLia.Localization
                 // Strict culture lookup; an unknown code throws, and the whole populate then
                 // returns false.
                 SourceLanguages = sourceLangs?.Select(lang =>
-                    (ITranslatableLanguageItem) new TranslatableLanguageItem(
+                    (Zaldaren.Translation.ITranslatableLanguageItem) new TranslatableLanguageItem(
                         CultureInfoFactory.GetCultureInfo(lang, strict: true),
                         rawSourceRtlLanguages?.Contains(lang) ?? false,
                         null
@@ -254,7 +254,7 @@ namespace ElbeLia.Localization
                 var playerStringTables = new FrameDefaultData().StringTables;
                 // Removals are collected and applied after the loop because the list cannot change
                 // while it is enumerated.
-                var removeSourceLanguages = new List<ITranslatableLanguageItem>();
+                var removeSourceLanguages = new List<Zaldaren.Translation.ITranslatableLanguageItem>();
                 foreach (var sourceLang in SourceLanguages)
                 {
                     // A copy is taken so the filters below never alter the parsed lists.
@@ -278,7 +278,7 @@ namespace ElbeLia.Localization
                     // remain.
                     if (targetLangs != null && targetLangs.Any())
                         TargetLanguagesMap[sourceLang.Code] = targetLangs.Select(lang => 
-                            (ITranslatableLanguageItem) new SelectableTranslatableLanguageItem(lang)).ToList();
+                            (Zaldaren.Translation.ITranslatableLanguageItem) new SelectableTranslatableLanguageItem(lang)).ToList();
                     else
                         removeSourceLanguages.Add(sourceLang);
                 }

@@ -13,6 +13,8 @@ using Zaldaren.Wpf.View.AttachedProperties;
 using Microsoft.VisualStudio.Threading;
 using Windows.Win32;
 using System;
+using System.ComponentModel;
+using System.Windows;
 using System.Threading;
 
 namespace ElbeLia.Localization;
