@@ -11,9 +11,9 @@ public class FormalityItem(Formality formality)
 {
     private static readonly Dictionary<Formality, string> DisplayNames = new()
     {
-        { Formality.Informal, Zaldaren.Resources.Properties.Resources.Informal },
+        { Formality.Less, Zaldaren.Resources.Properties.Resources.Informal },
         { Formality.Default, Zaldaren.Resources.Properties.Resources.Automatic },
-        { Formality.Formal, Zaldaren.Resources.Properties.Resources.Formal }
+        { Formality.More, Zaldaren.Resources.Properties.Resources.Formal }
     };
 
     public Formality Formality { get; } = formality;

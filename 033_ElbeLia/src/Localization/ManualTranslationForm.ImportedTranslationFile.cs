@@ -33,9 +33,9 @@ namespace ElbeLia.Localization
         }
 
         /// <summary>
-        /// Any value other than Success shows the error icon.
+        /// Any value other than None shows the error icon.
         /// </summary>
-        public Visibility ShowError => Error == ImportedTranslationFileError.Success ? Visibility.Collapsed : Visibility.Visible;
+        public Visibility ShowError => Error == ImportedTranslationFileError.None ? Visibility.Collapsed : Visibility.Visible;
 
         public string ErrorMessage
         {

@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Configuration;
 using Zaldaren.Translation;
 using System;

@@ -1,4 +1,5 @@
 namespace ElbeLia.Localization;
+using System;
 using System.Globalization;
 using Zaldaren;
 using Zaldaren.Translation;

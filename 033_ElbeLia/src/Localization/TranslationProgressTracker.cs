@@ -174,7 +174,7 @@ namespace ElbeLia.Localization
                     this,
                     snapshot => snapshot with
                     {
-                        TextState = TranslationStepState.Completed,
+                        TextState = TranslationStepState.Complete,
                         TextCompletedLanguages = snapshot.TotalLanguages,
                     });
             }
@@ -185,7 +185,7 @@ namespace ElbeLia.Localization
                     this,
                     snapshot => snapshot with
                     {
-                        MediaState = TranslationStepState.Active,
+                        MediaState = TranslationStepState.Running,
                     });
             }
 
@@ -195,7 +195,7 @@ namespace ElbeLia.Localization
                     this,
                     snapshot => snapshot with
                     {
-                        MediaState = TranslationStepState.Completed,
+                        MediaState = TranslationStepState.Complete,
                         MediaCompletedLanguages = snapshot.TotalLanguages,
                     });
             }
@@ -206,7 +206,7 @@ namespace ElbeLia.Localization
                     this,
                     snapshot => snapshot with
                     {
-                        FinalizingState = TranslationStepState.Active,
+                        FinalizingState = TranslationStepState.Running,
                     });
             }
 
