@@ -30,5 +30,10 @@ public enum DisplayLanguageChangeReason
     /// <summary>
     ///     Represents an undo or redo event.
     /// </summary>
-    UndoRedo
+    UndoRedo,
+
+    /// <summary>
+    ///     The display language went back to the source before a translation was launched.
+    /// </summary>
+    TranslationLaunch
 }
