@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using Zaldaren.Design.Localization;
 using Zaldaren.Threading;
 using Zaldaren.ThreeSixty.Model;
@@ -34,7 +35,7 @@ internal sealed class LocalizationDemoFileDownloader : ILocalizationDemoFileDown
       {
         CurrentStep = 1,
         TotalSteps = 100,
-        ProgressText = Storyline.Properties.Resources.LocalizationDemoDownloadFetchingList,
+        ProgressText = ElbeLia.Properties.Resources.LocalizationDemoDownloadFetchingList,
         IsCancelable = true,
       });
 
@@ -74,7 +75,7 @@ internal sealed class LocalizationDemoFileDownloader : ILocalizationDemoFileDown
           TotalSteps = 100,
           ProgressText = string.Format(
             CultureInfo.CurrentCulture,
-            Storyline.Properties.Resources.LocalizationDemoDownloadProgressFormat,
+            ElbeLia.Properties.Resources.LocalizationDemoDownloadProgressFormat,
             pct),
           IsCancelable = true,
         });
