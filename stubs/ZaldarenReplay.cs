@@ -12,6 +12,10 @@ public struct IDirect3DTexture9
 {
 }
 
+public struct IDirect3DDevice9
+{
+}
+
 public struct IPin
 {
 }
@@ -92,6 +96,17 @@ namespace Zaldaren.Replay.Platform
     }
 
     public struct WaveformSummaryData
+    {
+    }
+
+    public struct RenderToTextureSession
+    {
+    }
+}
+
+namespace ATL
+{
+    public struct NativeResource
     {
     }
 }

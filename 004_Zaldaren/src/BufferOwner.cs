@@ -17,6 +17,6 @@ internal partial class BufferOwner : IDisposable {
         // The field is cleared so a later call makes no further adjustment.
         this.memoryPressure = 0;
 
-        ((BufferBase)this).resetPtr(0);
+        ((BufferBase)this).resetPtr(null);
     }
 }

@@ -48,6 +48,10 @@ internal unsafe partial class Module1
     [DllImport(NativeEngine)]
     internal static extern void DestroyWaveformSamples(byte* samples);
 
+    /// <summary>Destroys a render-to-texture session (its native destructor and delete).</summary>
+    [DllImport(NativeEngine)]
+    internal static extern void DestroyRenderToTextureSession(RenderToTextureSession* session);
+
     /// <summary>Constructs a critical section in the storage given and returns it.</summary>
     [DllImport(NativeEngine)]
     internal static extern CCritSec* eis(CCritSec* storage);

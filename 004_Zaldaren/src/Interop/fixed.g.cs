@@ -154,7 +154,7 @@ internal partial class BufferOwner : IDisposable
 			GC.AddMemoryPressure(-num);
 		}
 		memoryPressure = 0L;
-		resetPtr(null);
+		((BufferBase)this).resetPtr(null);
 	}
 
 	public unsafe void reset()
@@ -169,7 +169,7 @@ internal partial class BufferOwner : IDisposable
 			GC.AddMemoryPressure(-num);
 		}
 		memoryPressure = 0L;
-		resetPtr(null);
+		((BufferBase)this).resetPtr(null);
 	}
 
 	public unsafe void reset(Zaldaren.Replay.Platform.RenderToTextureSession* newSession)
@@ -194,7 +194,7 @@ internal partial class BufferOwner : IDisposable
 			GC.AddMemoryPressure(num - num3);
 		}
 		memoryPressure = num;
-		resetPtr(newSession);
+		((BufferBase)this).resetPtr(newSession);
 	}
 
 	public unsafe void reset(Zaldaren.Replay.Platform.RenderToTextureSession* newSession, long memoryPressure)
@@ -209,7 +209,7 @@ internal partial class BufferOwner : IDisposable
 			GC.AddMemoryPressure(memoryPressure - num);
 		}
 		this.memoryPressure = memoryPressure;
-		resetPtr(newSession);
+		((BufferBase)this).resetPtr(newSession);
 	}
 
 	public long MemoryPressure
