@@ -8,7 +8,7 @@ namespace Zaldaren.Replay.Platform
     /// Holds a D3D texture and a bookkeeping structure so that the device allocator can release the texture
     /// Texture gets released when this instance gets disposed
     /// </summary>
-    abstract class DeviceClientTexture : Texture, IDeviceClient
+    abstract partial class DeviceClientTexture : Texture, IDeviceClient
     {
         IDeviceClientSet deviceClientSet;
 

@@ -6,7 +6,7 @@ using ic = System.Runtime.InteropServices;
 abstract partial class Texture : ITexture
 {
     protected readonly IDeviceAllocator allocator;
-    protected readonly NativePointerHolder texture;
+    protected readonly TexturePointer texture;
     protected readonly msclr.TextureHandle alphaTexture;
 
     public unsafe IDirect3DTexture9* Ptr { get { return ((TexturePointer)this.texture).GetPointer(); } }
