@@ -120,4 +120,6 @@ public enum IconType
     Warning,
     X,
     Zip,
+    Globe,
+    CircleEmpty,
 }

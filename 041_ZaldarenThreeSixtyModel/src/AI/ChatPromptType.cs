@@ -8,5 +8,10 @@ namespace Zaldaren.ThreeSixty.Model.AI
         Retry,
         StructuredCompletion,
         StreamingCompletion,
+        SimpleMessage,
+        Ultra,
+        Text,
+        Mode,
+        Phase,
     }
 }

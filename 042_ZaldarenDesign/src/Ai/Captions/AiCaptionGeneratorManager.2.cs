@@ -52,7 +52,8 @@ namespace Zaldaren.Design.Ai.Captions
         ProjectOpenAutoGeneration,
         Chat,
         CourseTranslation,
-        UpdateTranslation
+        UpdateTranslation,
+        Other
     }
 
     /// <summary>

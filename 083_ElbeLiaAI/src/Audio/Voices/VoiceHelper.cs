@@ -61,7 +61,7 @@ namespace ElbeLia.AI.Audio.Voices
         {
             if (aiConnectVoice.Sharing is not null)
             {
-                return IconType.Community;
+                return IconType.UserGroup;
             }
 
             return null;

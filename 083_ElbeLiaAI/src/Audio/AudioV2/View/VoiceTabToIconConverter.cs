@@ -28,7 +28,7 @@ internal sealed class VoiceTabToIconConverter : MarkupExtensionConverter, IValue
         {
             VoiceTab.Favorites => IconType.Heart,
             VoiceTab.Zaldaren => IconType.User,
-            VoiceTab.Legacy => IconType.Community,
+            VoiceTab.Legacy => IconType.UserGroup,
             VoiceTab.Community => IconType.Globe,
             _ => Binding.DoNothing
         };

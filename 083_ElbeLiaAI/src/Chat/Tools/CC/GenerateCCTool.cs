@@ -67,7 +67,7 @@ internal class GenerateCCTool(IAiCaptionGeneratorManager aiCaptionGeneratorManag
 				// are finished.
 				await aiCaptionGeneratorManager.StartGeneratingAsync(
 					media!,
-					AiCaptionGenerationSource.StorylineAiAssistant).ConfigureAwait(false);
+					AiCaptionGenerationSource.Chat).ConfigureAwait(false);
 
 				return ToolResult.Success("Caption generation process started successfully.");
 			}

@@ -46,7 +46,7 @@ internal sealed class QuestionPreviewViewModel : NotifyPropertyChangedSource
             var indexLetter = AiProjectExporter.GetIndexLetter(i) + ")";
             var answerItem = new QuestionPreviewLineItemViewModel
             {
-                IconType = answer.Correct ? IconType.UIIconCheck : IconType.UIIconClose,
+                IconType = answer.Correct ? IconType.Check : IconType.X,
                 IconBrush = answer.Correct ? SuccessIconBrush : FailureIconBrush,
                 Number = indexLetter,
                 Body = string.IsNullOrEmpty(answer.Title) ? answer.Value : answer.Title
