@@ -35,5 +35,8 @@ public enum CropType
     /// The wide (16:9) crop the character browsers show when a character is inserted or replaced
     /// on a slide.
     /// </summary>
-    WideScreen
+    WideScreen,
+    Square,
+    Center,
+    ChestShot
 }

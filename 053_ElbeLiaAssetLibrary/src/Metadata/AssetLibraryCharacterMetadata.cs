@@ -5,6 +5,7 @@ using Zaldaren.Design.Properties;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
 using Zaldaren.Model.Text;
+using static Zaldaren.Text.StringExtensions;
 using ElbeLia.AssetLibrary.Internal;
 using ElbeLia.AssetLibrary.Properties;
 using Zaldaren.ThreeSixty.Model;
@@ -22,6 +23,9 @@ using System.Windows;
 using System.Windows.Media;
 using Factory = Zaldaren.ThreeSixty.Facade.Factory;
 using FContentLibraryFactory = Zaldaren.ContentLibrary.View.Factory;
+using IAsset = Zaldaren.Design.IAsset;
+using Resources = ElbeLia.AssetLibrary.Properties.Resources;
+using Command = Zaldaren.Design.Commands.Command;
 
 namespace ElbeLia.AssetLibrary.Metadata;
 
@@ -90,7 +94,7 @@ internal sealed class AssetLibraryCharacterMetadata : AssetLibraryImageMetadata
     {
         using Stream stream = configuration.CharacterType switch
         {
-            CharacterType.Illustrated => Factory.CharacterFactory.IllustratedCharacterRenderer.RenderBitmap(configuration.CharacterId, IllustratedCharacterExpression.Happy, IllustratedCharacterPose.Straight, IllustratedCharacterPerspective.Center, cropType, maxDimensions),
+            CharacterType.Illustrated => Factory.CharacterFactory.IllustratedCharacterRenderer.RenderBitmap(configuration.CharacterId, IllustratedCharacterExpression.Happy, IllustratedCharacterPose.Neutral, IllustratedCharacterPerspective.Front, cropType, maxDimensions),
             CharacterType.Photographic => Factory.CharacterFactory.PhotographicCharacterRenderer.Render(configuration.CharacterId, Factory.CharacterFactory.PhotographicCharacterFactory.GetDefaultPose(configuration.CharacterId), cropType),
             _ => null
         };
@@ -310,7 +314,7 @@ internal sealed class AssetLibraryCharacterMetadata : AssetLibraryImageMetadata
                 if (Configuration is IPhotographicCharacterShapeConfiguration photographicCharacterShapeConfiguration)
                 {
                     photographicCharacterFilters = Factory.CharacterFactory.PhotographicCharacterFactory.GetFilters(photographicCharacterShapeConfiguration.CharacterId, photographicCharacterShapeConfiguration.PoseId).
-                        Select(filter => Tuple.Create(filter.Item1, filter.Item2.ChangeCase(TextCase.TitleCase))).
+                        Select(filter => Tuple.Create(filter.Item1, filter.Item2.ChangeCase(TextCase.Title))).
                         ToList();
                 }
             }

@@ -83,5 +83,35 @@ namespace ElbeLia.AssetLibrary.Properties {
                 return ResourceManager.GetString("CurrentSlideScopeItemText", resourceCulture);
             }
         }
+        
+        internal static string ChangeCharacter {
+            get {
+                return ResourceManager.GetString("ChangeCharacter", resourceCulture);
+            }
+        }
+        
+        internal static string CharacterTypeIllustrated {
+            get {
+                return ResourceManager.GetString("CharacterTypeIllustrated", resourceCulture);
+            }
+        }
+        
+        internal static string CharacterTypeModern {
+            get {
+                return ResourceManager.GetString("CharacterTypeModern", resourceCulture);
+            }
+        }
+        
+        internal static string CharacterTypePhotographic {
+            get {
+                return ResourceManager.GetString("CharacterTypePhotographic", resourceCulture);
+            }
+        }
+        
+        internal static string ExportSelectedItemTitle {
+            get {
+                return ResourceManager.GetString("ExportSelectedItemTitle", resourceCulture);
+            }
+        }
     }
 }
