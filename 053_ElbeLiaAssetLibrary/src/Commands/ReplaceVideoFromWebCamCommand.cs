@@ -5,6 +5,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Video;
 using Zaldaren.Model;
+using Instances = Zaldaren.Instances;
 
 namespace ElbeLia.AssetLibrary.Commands
 {
