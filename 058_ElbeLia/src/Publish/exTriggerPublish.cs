@@ -324,7 +324,7 @@ namespace ElbeLia.Publish
             // Builds the runtime variable name from a literal prefix plus the jump target's short
             // id, evaluated as an expression. For a target id "abc", this gives "CurrentQuiz_abc".
             then1.AddThenAction(new bwActAdjustVar(tempTarget, eVarOperator.assign, eValueType.str, "CurrentQuiz_"));
-            then1.AddThenAction(new bwActAdjustVar(tempTarget, eVarOperator.Concatenate, eValueType.str, "_ActTargetSlideShortId"));
+            then1.AddThenAction(new bwActAdjustVar(tempTarget, eVarOperator.Concatenate, eValueType.var, "_ActTargetSlideShortId"));
 
             //if the target slide belongs to the quiz being retried, check whether it was already complete
             bwAnd andConditions2 = new bwAnd();
@@ -337,7 +337,7 @@ namespace ElbeLia.Publish
             string wasCompleteVar = BuildPlayerPath("_tempWasComplete");
             // Builds "<target short id>_wasComplete", the same naming pattern as the flag stored
             // by PublishStoreInteractionStatus.
-            then2.AddThenAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.assign, eValueType.str, "_ActTargetSlideShortId"));
+            then2.AddThenAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.assign, eValueType.var, "_ActTargetSlideShortId"));
             then2.AddThenAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.Concatenate, eValueType.str, "_wasComplete"));
 
             //if the slide was already viewed no need in resetting so cancel the event action execution

@@ -245,7 +245,7 @@ namespace ElbeLia.Shapes
             // its own response.
             bwActIfThen actThen;
             actThen = new bwActIfThen();
-            actThen.Condition.Statement = new bwCompare(eCompareOp.eq, relativeShapeId + "._checked", eValueType.str, "true", eValueType.boolean);
+            actThen.Condition.Statement = new bwCompare(eCompareOp.eq, relativeShapeId + "._checked", eValueType.var, "true", eValueType.boolean);
             actThen.AddThenAction(new bwActAddResponse(interaction.Id, "choices." + choiceId, eValueType.str));
             interaction.ResponseDefinition.AddAction(actThen);
         }

@@ -391,7 +391,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
          statement.Statement = new bwCompare(
             eCompareOp.noteq,
             PlayerUtils.BuildPath(path, "Text"),
-            eValueType.str,
+            eValueType.var,
             "",
             eValueType.str);
       }
