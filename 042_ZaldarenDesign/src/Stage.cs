@@ -54,6 +54,7 @@ public partial class Stage : LayeredImage, IImageContext
         set
         {
             var scale = value / 100f;
+            imageSize = ImageSize.Percentage;
             if (scale > 0 && scale != Scale)
             {
                 Scale = scale;
