@@ -17,4 +17,7 @@ public class ContextMenuEventArgs : EventArgs
     public int X { get; }
 
     public int Y { get; }
+
+    /// <summary>Set by the image that showed its menu, so no other menu is shown.</summary>
+    public bool Handled { get; set; }
 }

@@ -285,6 +285,9 @@ namespace Zaldaren.Windows.Forms
         /// </summary>
         public virtual void BeginUpdate() => updateCount++;
 
+        /// <summary>Whether an update is open (painting waits).</summary>
+        protected bool Updating => updateCount > 0;
+
         public virtual void EndUpdate()
         {
             if (updateCount > 0 && --updateCount == 0)
@@ -429,6 +432,12 @@ namespace Zaldaren.Windows.Forms
 
         protected virtual bool CanShowBand(MouseEventArgs e) => true;
 
+        /// <summary>Called when the selection of the image's layers changes; repaints the image.</summary>
+        protected virtual void OnSelectionChanged(LayerSelectionEventArgs e) => Invalidate();
+
+        /// <summary>Selects the layer as the keyboard does, keeping the rest of the selection.</summary>
+        protected virtual void SelectLayer(Layer layer) => layer.Select(false, SelectionReason.Keyboard);
+
         protected override void OnLayout(LayoutEventArgs levent)
         {
             base.OnLayout(levent);
@@ -441,8 +450,7 @@ namespace Zaldaren.Windows.Forms
                 return;
 
             var g = e.Graphics;
-            using (var back = new SolidBrush(BackColor))
-                g.FillRectangle(back, e.ClipRectangle);
+            OnPaintBackground(new PaintLayeredEventArgs(null, g, e.ClipRectangle, e.ClipRectangle, PaintState));
 
             var state = g.Save();
             g.Transform = GetMatrix();
@@ -455,6 +463,15 @@ namespace Zaldaren.Windows.Forms
             OnPaintRubberBand(args);
             g.Restore(state);
             base.OnPaint(e);
+        }
+
+        /// <summary>
+        /// Paints the control's background under the stage, in control coordinates.
+        /// </summary>
+        protected virtual void OnPaintBackground(PaintLayeredEventArgs e)
+        {
+            using (var back = new SolidBrush(BackColor))
+                e.Graphics.FillRectangle(back, e.ClipRectangle);
         }
 
         /// <summary>
@@ -609,7 +626,7 @@ namespace Zaldaren.Windows.Forms
 
         void IImageContext.Changed(LayerEventArgs e) => Invalidate();
 
-        void IImageContext.SelectionChanged(LayerSelectionEventArgs e) => Invalidate();
+        void IImageContext.SelectionChanged(LayerSelectionEventArgs e) => OnSelectionChanged(e);
 
         void IImageContext.HoverChanged(LayerEventArgs e)
         {

@@ -25,6 +25,9 @@ public static class ZaldarenColors
 
     public static Color ControlFrameColor => SystemColors.ControlDark;
 
+    /// <summary>The frame the ribbon draws round its items (the master strip round its tiles).</summary>
+    public static Color RibbonFrameColor => SystemColors.ControlDark;
+
     public static Color StatusBarText => SystemColors.ControlText;
 
     /// <summary>The colour of a hyperlink.</summary>

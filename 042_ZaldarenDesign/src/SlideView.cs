@@ -17,6 +17,8 @@ public class SlideView : UserControl
     private IShapeContainer slide;
     private Stage stage;
     private TimelinePresenter timeline;
+    private SlideMasterStrip strip;
+    private Panel stripPanel;
 
     /// <summary>
     /// The box the current slide's notes are edited in: it shows the slide's notes, and hands its
@@ -47,6 +49,41 @@ public class SlideView : UserControl
 
     /// <summary>The stage's zoom in percent (100 is actual size).</summary>
     public float ZoomPercent => Stage.ZoomPercent;
+
+    /// <summary>
+    /// The strip of masters and layouts shown beside the stage in the master view, made on first use.
+    /// </summary>
+    public SlideMasterStrip Strip => strip ??= CreateMasterStripInstance();
+
+    /// <summary>
+    /// Shows the master strip at the left of the view with the masters and layouts of the theme of
+    /// <paramref name="slideBase"/> (the master or layout being edited), and selects it there.
+    /// </summary>
+    public void ShowStrip(ISlideBase slideBase)
+    {
+        if (stripPanel == null)
+        {
+            // The strip's width is its panel's (SlideMasterStrip.Width), so it fills a panel of its own.
+            stripPanel = new Panel { Dock = DockStyle.Left, Width = 200 };
+            Strip.Dock = DockStyle.Fill;
+            stripPanel.Controls.Add(Strip);
+            Controls.Add(stripPanel);
+        }
+
+        if (slideBase?.Theme != null)
+        {
+            Strip.Theme = slideBase.Theme;
+        }
+
+        stripPanel.Show();
+        if (Strip.Project?.ShapeContainer is ISlide)
+        {
+            Strip.SelectCurrentSlide();
+        }
+    }
+
+    /// <summary>Hides the master strip (when the view leaves the master view).</summary>
+    public void HideStrip() => stripPanel?.Hide();
 
     /// <summary>The timeline of the edited slide, made on first use; null when the view makes none.</summary>
     public TimelinePresenter Timeline => timeline ??= CreateTimelineInstance();
@@ -205,6 +242,9 @@ public class SlideView : UserControl
 
     protected virtual Stage CreateStageInstance() => new Stage();
 
+    /// <summary>Makes the master strip; the program's slide view supplies its own.</summary>
+    protected virtual SlideMasterStrip CreateMasterStripInstance() => new SlideMasterStrip(this);
+
     /// <summary>Makes the timeline presenter; the program's slide view supplies its own.</summary>
     protected virtual TimelinePresenter CreateTimelineInstance() => null;
 
@@ -221,6 +261,8 @@ public class SlideView : UserControl
             stage = null;
             timeline?.Dispose();
             timeline = null;
+            strip?.Dispose();
+            strip = null;
         }
 
         base.Dispose(disposing);

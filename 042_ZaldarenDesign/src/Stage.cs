@@ -107,7 +107,7 @@ public partial class Stage : LayeredImage, IImageContext
         }
     }
 
-    protected virtual void OnSelectionChanged(LayerSelectionEventArgs e)
+    protected override void OnSelectionChanged(LayerSelectionEventArgs e)
     {
         Invalidate();
         SelectionChanged?.Invoke(this, e);

@@ -194,18 +194,20 @@ public sealed class UndoManager : IHistory
     {
         if (!CanUndo) return;
         CommitTopLevelUndoGroup();
-        ApplicationDispatcher.Messages.Dispatch(new BeforeUndo(this));
+        var group = (HistoryAction)undoStack.Peek();
+        ApplicationDispatcher.Messages.Dispatch(new BeforeUndo(this, group));
         Perform((HistoryAction)undoStack.Pop(), HistoryActionType.Undo);
-        ApplicationDispatcher.Messages.Dispatch(new AfterUndo(this));
+        ApplicationDispatcher.Messages.Dispatch(new AfterUndo(this, group));
     }
 
     public void Redo()
     {
         if (!CanRedo) return;
         CommitTopLevelUndoGroup();
-        ApplicationDispatcher.Messages.Dispatch(new BeforeRedo(this));
+        var group = (HistoryAction)redoStack.Peek();
+        ApplicationDispatcher.Messages.Dispatch(new BeforeRedo(this, group));
         Perform((HistoryAction)redoStack.Pop(), HistoryActionType.Redo);
-        ApplicationDispatcher.Messages.Dispatch(new AfterRedo(this));
+        ApplicationDispatcher.Messages.Dispatch(new AfterRedo(this, group));
     }
 
     public void Dispose() => Clear();

@@ -20,35 +20,35 @@ namespace Zaldaren.Undo
     }
 
     /// <summary>Sent when an undo manager is about to undo a group.</summary>
-    public sealed class BeforeUndo
+    public sealed class BeforeUndo : UndoManagerMessage
     {
-        public BeforeUndo(object undoManager) => UndoManager = undoManager;
-
-        public object UndoManager { get; }
+        public BeforeUndo(object undoManager, IUndoGroup undoGroup = null) : base(undoManager, undoGroup)
+        {
+        }
     }
 
     /// <summary>Sent when an undo manager is about to redo a group.</summary>
-    public sealed class BeforeRedo
+    public sealed class BeforeRedo : UndoManagerMessage
     {
-        public BeforeRedo(object undoManager) => UndoManager = undoManager;
-
-        public object UndoManager { get; }
+        public BeforeRedo(object undoManager, IUndoGroup undoGroup = null) : base(undoManager, undoGroup)
+        {
+        }
     }
 
     /// <summary>Sent when an undo manager has undone a group.</summary>
-    public sealed class AfterUndo
+    public sealed class AfterUndo : UndoManagerMessage
     {
-        public AfterUndo(object undoManager) => UndoManager = undoManager;
-
-        public object UndoManager { get; }
+        public AfterUndo(object undoManager, IUndoGroup undoGroup = null) : base(undoManager, undoGroup)
+        {
+        }
     }
 
     /// <summary>Sent when an undo manager has redone a group.</summary>
-    public sealed class AfterRedo
+    public sealed class AfterRedo : UndoManagerMessage
     {
-        public AfterRedo(object undoManager) => UndoManager = undoManager;
-
-        public object UndoManager { get; }
+        public AfterRedo(object undoManager, IUndoGroup undoGroup = null) : base(undoManager, undoGroup)
+        {
+        }
     }
 
     /// <summary>

@@ -28,6 +28,20 @@ namespace Zaldaren.Drawing.Imaging
         public RectangleF OldLocation { get; protected set; }
 
         /// <summary>
+        /// The rotation from before the current drag.
+        /// </summary>
+        public float OldRotation { get; protected set; }
+
+        /// <summary>Keeps the location and rotation as they are now, as those from before a change.</summary>
+        public void SaveLocation() => SaveLocation(Location, Rotation);
+
+        public void SaveLocation(RectangleF location, float rotation)
+        {
+            OldLocation = location;
+            OldRotation = rotation;
+        }
+
+        /// <summary>
         /// The turn of the layer about its centre, in degrees.
         /// </summary>
         public virtual float Rotation { get; set; }

@@ -83,6 +83,15 @@ namespace Zaldaren.Drawing.Imaging
 
         public bool IsMouseDown { get; private set; }
 
+        /// <summary>Whether the layer was selected when the mouse was last pressed on it.</summary>
+        protected bool WasSelected { get; private set; }
+
+        /// <summary>Whether the layer is being dragged by its body (moved) in a drag of its image.</summary>
+        public bool IsMoving => Layers is { IsDragging: true } && DragEdge == DragEdge.Move;
+
+        /// <summary>Whether the layer is being sized by an edge or handle in a drag of its image.</summary>
+        public bool IsResizing => Layers is { IsDragging: true } && DragEdge.IsSizing();
+
         /// <summary>
         /// The edge or handle the layer is being dragged by (None when no drag is on).
         /// </summary>
@@ -106,6 +115,23 @@ namespace Zaldaren.Drawing.Imaging
         protected virtual Handles DefaultSizeHandles => Handles.Corners | Handles.Sides;
 
         public virtual bool HitTest(PointF point) => Location.NormalizeRectangle().Contains(point);
+
+        /// <summary>The part of the layer at the point: its content where HitTest finds it, else none.</summary>
+        public virtual DragEdge GetHitTest(int x, int y) => HitTest(new PointF(x, y)) ? DragEdge.Content : DragEdge.None;
+
+        /// <summary>Called by Layers after Add put the layer in the collection.</summary>
+        internal void NotifyAdded() => OnAdded(EventArgs.Empty);
+
+        /// <summary>Called by Layers after Remove took the layer out of the collection.</summary>
+        internal void NotifyRemoved() => OnRemoved(EventArgs.Empty);
+
+        protected virtual void OnAdded(EventArgs e)
+        {
+        }
+
+        protected virtual void OnRemoved(EventArgs e)
+        {
+        }
 
         public void Select(ulong reason) => Select(false, reason);
 
@@ -165,7 +191,11 @@ namespace Zaldaren.Drawing.Imaging
         /// <summary>Invalidates only the given area of the stage.</summary>
         public void Invalidate(RectangleF rect) => StageContext?.Invalidate(Rectangle.Ceiling(rect));
 
-        internal void MouseDown(MouseEventArgs e) => OnMouseDown(e);
+        internal void MouseDown(MouseEventArgs e)
+        {
+            WasSelected = Selected;
+            OnMouseDown(e);
+        }
 
         internal void MouseMove(MouseEventArgs e)
         {

@@ -80,6 +80,18 @@ public class Layers : List<Layer>
         if (Owner != null)
             layer.StageContext = Owner;
         base.Add(layer);
+        layer.NotifyAdded();
+        Inserted?.Invoke(this, new ItemEventArgs<Layer>(layer));
+    }
+
+    /// <summary>Puts the layer in the collection just before <paramref name="before"/>, as Add does at the end.</summary>
+    public void InsertBefore(Layer before, Layer layer)
+    {
+        layer.Layers = this;
+        if (Owner != null)
+            layer.StageContext = Owner;
+        Insert(IndexOf(before), layer);
+        layer.NotifyAdded();
         Inserted?.Invoke(this, new ItemEventArgs<Layer>(layer));
     }
 
@@ -93,6 +105,7 @@ public class Layers : List<Layer>
         if (layer.Layers == this)
             layer.Layers = null;
         OnRemoveComplete(layer);
+        layer.NotifyRemoved();
         Removed?.Invoke(this, new ItemEventArgs<Layer>(layer));
         return true;
     }

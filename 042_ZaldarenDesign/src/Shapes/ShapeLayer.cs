@@ -312,7 +312,7 @@ public class ShapeLayer : Layer, IShapeLayer
         return path;
     }
 
-    public virtual DragEdge GetHitTest(int x, int y) => GetDragEdge(x, y);
+    public override DragEdge GetHitTest(int x, int y) => GetDragEdge(x, y);
 
     protected virtual RectangleF AdjustUnscaledFrame(RectangleF bounds) => bounds;
 
@@ -347,11 +347,11 @@ public class ShapeLayer : Layer, IShapeLayer
 
     public virtual void Delete() => Layers?.Remove(this);
 
-    protected virtual void OnAdded(EventArgs e)
+    protected override void OnAdded(EventArgs e)
     {
     }
 
-    protected virtual void OnRemoved(EventArgs e)
+    protected override void OnRemoved(EventArgs e)
     {
     }
 

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
+using System.Media;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
@@ -31,6 +32,9 @@ public sealed class SlideLayoutLayer : Layer
     private float lastWidth = -1f;
     private float lastindex = -1f;
     private bool isCalculatingLocation;
+
+    /// <summary>The tile's place as last laid out (see Location), empty until then.</summary>
+    private RectangleF location;
 
     private readonly ISubject<Unit> invalidateThumbNailSubject;
     private readonly IDisposable invalidateThumbNailSubscription;
@@ -105,7 +109,7 @@ public sealed class SlideLayoutLayer : Layer
         this.selecting = true;
         try
         {
-            Select(!Layers.IsCtrlPressed);
+            Select(!Layers.IsCtrlPressed, SelectionReason.Unknown);
             this.Strip?.ScrollLayerIntoView(this);
             this.SetProjectSlide();
         }
@@ -124,9 +128,9 @@ public sealed class SlideLayoutLayer : Layer
             // shown.
             if (!ReferenceEquals(this.Layout, ProjectProvider.CurrentSlide))
             {
-                if (MainFormBase.CurrentView == Views.Slides)
+                if (MainFormBase.CurrentView == Views.Master)
                 {
-                    Zaldaren.Design.ProjectProvider.Current.SetShapeContainer(this.Layout);
+                    Zaldaren.Design.ProjectProvider.Current.SetShapeContainer(this.Layout, false);
                 }
             }
         }

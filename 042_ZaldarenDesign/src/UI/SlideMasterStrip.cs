@@ -28,6 +28,7 @@ using System.Windows.Forms;
 namespace Zaldaren.Design.UI
 {
     using Resources = Zaldaren.Design.Properties.Resources;
+    using IClipboard = Zaldaren.Model.IClipboard;
     [ToolboxItem(false)]
     public class SlideMasterStrip : LayeredImage, IImageContext, ISlideCommands , IClipboard
     {
@@ -556,7 +557,7 @@ namespace Zaldaren.Design.UI
 
         void ProjectFile_LayoutRemoved(object sender, SlideEventArgs e)
         {
-            if (MainForm.CurrentView != DesignViews.Layout)
+            if (MainForm.CurrentView != Views.Master)
                 return;
             BeginStageUpdate();
             try
@@ -571,7 +572,7 @@ namespace Zaldaren.Design.UI
 
         void ProjectFile_LayoutAdded(object sender, SlideEventArgs e)
         {
-            if (MainForm.CurrentView != DesignViews.Layout)
+            if (MainForm.CurrentView != Views.Master)
                 return;
             BeginStageUpdate();
             try
@@ -861,7 +862,7 @@ namespace Zaldaren.Design.UI
                 {
                     if (update)
                     {
-                        Project.SetShapeContainer(s1.Layout);
+                        Project.SetShapeContainer(s1.Layout, false);
                     }
                     else
                     {
@@ -1284,7 +1285,7 @@ namespace Zaldaren.Design.UI
             base.OnPaint(e);
         }
 
-        protected override void OnLayout(LayoutEventArgs levent)
+        protected override void OnLayout(System.Windows.Forms.LayoutEventArgs levent)
         {
             base.OnLayout(levent);
             Invalidate();
@@ -1437,7 +1438,7 @@ namespace Zaldaren.Design.UI
             if (slideLayoutLayer != null)
             {
                 Layers.Remove(slideLayoutLayer);
-                UpdateStage();
+                UpdateStage(true, true);
             }
             var master = slide as IMasterSlide;
             if (master != null)
