@@ -85,6 +85,18 @@ public class SlideView : UserControl
     /// <summary>Hides the master strip (when the view leaves the master view).</summary>
     public void HideStrip() => stripPanel?.Hide();
 
+    /// <summary>True while a video shape is previewed on the stage.</summary>
+    public bool VideoPreviewing => stage?.VideoPreviewing == true;
+
+    /// <summary>Stops the video preview on the stage, if one runs.</summary>
+    public void HideVideoPreview()
+    {
+        if (VideoPreviewing)
+        {
+            Stage.VideoPreview.HidePreview();
+        }
+    }
+
     /// <summary>The timeline of the edited slide, made on first use; null when the view makes none.</summary>
     public TimelinePresenter Timeline => timeline ??= CreateTimelineInstance();
 

@@ -25,6 +25,17 @@ public partial class Stage
     /// </summary>
     public StageMode Mode { get; set; }
 
+    /// <summary>True while a selected shape is being edited (its text in place).</summary>
+    public bool Editing => SelectedLayers.OfType<ShapeLayer>().Any(layer => layer.Shape is { IsEditing: true });
+
+    private ChromiumVideoPreview videoPreview;
+
+    /// <summary>The player laid over the stage to preview a video shape, made on first use.</summary>
+    internal ChromiumVideoPreview VideoPreview => videoPreview ??= new ChromiumVideoPreview(this);
+
+    /// <summary>True while a video shape is previewed on the stage.</summary>
+    public bool VideoPreviewing => videoPreview?.IsPreviewing == true;
+
     /// <summary>
     /// The formatting of the text that the stage's selection shows (the ribbon's text formatting).
     /// </summary>

@@ -40,7 +40,7 @@ namespace Zaldaren.Design.Commands
             };
 
             // A cancelled browse or no current slide inserts nothing.
-            if (dlg.Browse(out var paths) && ProjectProvider.CurrentSlide != null)
+            if (dlg.Browse(out string[] paths) && ProjectProvider.CurrentSlide != null)
             {
                 var parent = ProjectProvider.CurrentSlideBase.HighestSelectedShape;
                 IList<IShape> pictures;
@@ -90,7 +90,7 @@ namespace Zaldaren.Design.Commands
                         IShape newShape;
                         // SVG files become vector shapes and their import is tracked; every other
                         // file becomes a picture shape.
-                        if (AssetTypeCalculator.ExtractAssetType(file) == AssetType.ScalableVectorGraphic)
+                        if (AssetTypeCalculator.ExtractAssetType(file) == AssetType.Svg)
                         {
                             newShape = ShapeFactory.CreateShape<IVectorGraphicShape>(shape => shape.Initialize(ProjectProvider.CurrentSlideBase, file));
                             ImageImportAnalytics.TrackImport(ImageImportSource.Unknown, newShape.Asset as VectorAsset);

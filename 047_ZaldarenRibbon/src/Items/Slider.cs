@@ -154,6 +154,9 @@ namespace Zaldaren.Ribbon.Items
 			return minimum + (int)Math.Round((double)(x - track.X) * (maximum - minimum) / track.Width);
 		}
 
+		/// <summary>Whether a tick marks the middle of the track (the zoom slider's actual size).</summary>
+		public bool ShowMarker { get; set; }
+
 		protected override void DrawContent(RenderingContext context, DrawState state)
 		{
 			if (ContentBounds == Rectangle.Empty)
@@ -162,7 +165,14 @@ namespace Zaldaren.Ribbon.Items
 			DrawPlusGlyph(context, PlusBounds);
 			Rectangle track = TrackBounds;
 			using (Pen pen = new Pen(context.Renderer.ColorTable.SeparatorDark))
+			{
 				context.Graphics.DrawLine(pen, track.Left, track.Y + track.Height / 2, track.Right, track.Y + track.Height / 2);
+				if (ShowMarker)
+				{
+					int middle = track.X + track.Width / 2;
+					context.Graphics.DrawLine(pen, middle, track.Y + track.Height / 2 - 4, middle, track.Y + track.Height / 2 + 4);
+				}
+			}
 			DrawSliderGlyph(context, ThumbBounds);
 		}
 

@@ -21,7 +21,7 @@ public sealed class FormatTextIncreaseLineSpacingCommand : RibbonFontBaseCommand
         // The undo group is named with the promote text and raises the indent level by one, the
         // same change the promote command makes.
         using (UndoManager.BeginUndoGrouping(Properties.Resources.Promote))
-            UI.Ribbon.FormatterContext.IndenLevel = UI.Ribbon.FormatterContext.IndenLevel + 1;
+            UI.Ribbon.FormatterContext.IndentLevel = UI.Ribbon.FormatterContext.IndentLevel + 1;
     }
 
     protected override void OnUpdate()

@@ -19,7 +19,7 @@ public sealed class FormatTextPromoteCommand : RibbonFontBaseCommand
     protected override void OnExecute(params object[] values)
     {
         using (UndoManager.BeginUndoGrouping(Properties.Resources.Promote))
-            UI.Ribbon.FormatterContext.IndenLevel = UI.Ribbon.FormatterContext.IndenLevel + 1;
+            UI.Ribbon.FormatterContext.IndentLevel = UI.Ribbon.FormatterContext.IndentLevel + 1;
     }
 
     protected override void OnUpdate()

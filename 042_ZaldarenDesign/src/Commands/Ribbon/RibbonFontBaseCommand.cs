@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Model.Text;
@@ -69,6 +70,13 @@ namespace Zaldaren.Design.Commands.Ribbon
         protected override void OnExecute(params object[] values)
         {
         }
+
+        /// <summary>
+        /// How many of the selected shapes hold text whose paragraphs can be indented (promoted or
+        /// demoted).
+        /// </summary>
+        protected static int IndentableSelectedPanelCount =>
+            ProjectProvider.CurrentSlideBase?.SelectedShapes.OfType<ITextBoxBase>().Count() ?? 0;
 
         protected override void OnUpdate()
         {

@@ -33,7 +33,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 		                                     ?? ProjectProvider.CurrentScene?.GetAbsoluteKey(null)
 		                                     ?? base.StartingID;
 	
-		protected override IPlayerContentProvider ContentProvider => ProjectProvider.CurrentScene ?? base.ContentProvider;
+		protected override IPlayerContentProvider ContentProvider => ProjectProvider.CurrentScene as IPlayerContentProvider ?? base.ContentProvider;
 
 		private static ISelectedScenesProvider SelectedScenesProvider => ContainerFactoryBase.Container.Resolve<ISelectedScenesProvider>();
 		private static ISelectedSlidesProvider SelectedSlidesProvider => ContainerFactoryBase.Container.Resolve<ISelectedSlidesProvider>();

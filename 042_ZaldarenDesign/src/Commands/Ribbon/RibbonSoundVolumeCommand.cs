@@ -35,7 +35,7 @@ public sealed class RibbonSoundVolumeCommand : BaseCommand, IRibbonPopupCommand
     /// </summary>
     private void popup_SoundVolumeSelected(object? sender, SoundVolumeEventArgs e)
     {
-        ISoundShape? sound = FormatterContext.Sound;
+        ISound? sound = FormatterContext.Sound;
         if (sound != null)
         {
             FormatterContext.SoundVolume = e.Volume;

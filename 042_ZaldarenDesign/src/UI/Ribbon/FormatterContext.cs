@@ -2924,6 +2924,13 @@ namespace Zaldaren.Design.UI.Ribbon
 				}
 				return 0;
 			}
+			set
+			{
+				if (editor != null && !Changing)
+				{
+					editor.Control.Document.Selection.Paragraph.IndentLevel = value;
+				}
+			}
 		}
 
 		/// <summary>
