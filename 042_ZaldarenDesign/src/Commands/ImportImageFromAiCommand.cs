@@ -1,4 +1,5 @@
 using System.Linq;
+using Zaldaren.Drawing;
 using Zaldaren.Design.Ai;
 using System;
 using System.Collections.Generic;

@@ -5,6 +5,7 @@ using Zaldaren.Windows.Forms.Spelling;
 using System.Windows.Forms;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.Forms;
 
 namespace Zaldaren.Design.Commands;
 
@@ -27,7 +28,7 @@ public class SpellingCommand : BaseCommand {
             // so the checker works on committed content.
             if (SlideView is not null) {
                 SlideView.Stage.CancelAdd();
-                SlideView.Commit(deselectShapes: false, raiseEvents: true);
+                SlideView.Commit();
             }
 
             // All corrections from one run go into a single undo step.
@@ -37,7 +38,7 @@ public class SpellingCommand : BaseCommand {
                 bool fromRibbon = values is not null && values.Any(value => value is RibbonButton);
                 try {
                     if (fromRibbon) {
-                        MainFormBase.Current.SetRibbonPopUpOpen( true );
+                        Zaldaren.Windows.Forms.Forms.MainFormBase.Current.SetRibbonPopUpOpen( true );
                     }
                     ZaldarenApplication.SpellChecker.CheckDocument(ProjectProvider.Current);
                     // this is required because focus may be moved back to notes pane,
@@ -49,7 +50,7 @@ public class SpellingCommand : BaseCommand {
                     if (fromRibbon) {
                         // This runs in finally, so the popup flag is cleared even when the check
                         // throws.
-                        MainFormBase.Current.SetRibbonPopUpOpen(false);
+                        Zaldaren.Windows.Forms.Forms.MainFormBase.Current.SetRibbonPopUpOpen(false);
                     }
                 }
             }

@@ -44,9 +44,9 @@ public sealed class CompoundGalleryButton: RibbonGalleryButton
 
         context.Graphics.FillRectangle(Brushes.White, boundsWithoutPadding);
 
-        // Pen width per style: 6 for ThickThin, 12 for Quad, 8 for the rest. With a 20 pixel
+        // Pen width per style: 6 for ThickThin, 12 for Triple, 8 for the rest. With a 20 pixel
         // content height and width 8, top = (20 - 8) / 2 = 6.
-        float size = CompoundType == CompoundType.ThickThin ? 6 : CompoundType == CompoundType.Quad ? 12f : 8f;
+        float size = CompoundType == CompoundType.ThickThin ? 6 : CompoundType == CompoundType.Triple ? 12f : 8f;
         int top = bounds.Top + (bounds.Height - (int) Math.Ceiling(size))/2;
         using (Pen pen = new Pen(Color.Black, size))
         {

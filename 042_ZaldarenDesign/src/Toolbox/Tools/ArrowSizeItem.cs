@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 using Zaldaren.Enums;
+using Zaldaren.Localization.Resources;
 using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Toolbox.Tools

@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 using Zaldaren.Enums;
+using Zaldaren.Localization.Resources;
 using Zaldaren.Windows.Forms;
 
 namespace Zaldaren.Design.Toolbox.Tools
@@ -53,7 +54,7 @@ namespace Zaldaren.Design.Toolbox.Tools
 							// becomes about 13 pixels.
 							cap = new AdjustableArrowCap(4.3333335f, 4.3333335f, true);
 							break;
-						case ArrowType.FilledArrow:
+						case ArrowType.OpenArrow:
 							path = new GraphicsPath();
 							// Stroke-only open chevron; square stroke caps keep its two ends from
 							// looking clipped.
@@ -62,7 +63,7 @@ namespace Zaldaren.Design.Toolbox.Tools
 							cap = new CustomLineCap(null, path);
 							cap.SetStrokeCaps(LineCap.Square, LineCap.Square);
 							break;
-						case ArrowType.Diamond:
+						case ArrowType.StealthArrow:
 							path = new GraphicsPath();
 							// Fill path that extends 2.5 units past the line end, so 5 units are
 							// cut from the line.
@@ -70,13 +71,13 @@ namespace Zaldaren.Design.Toolbox.Tools
 							width -= 5;
 							cap = new CustomLineCap(path, null);
 							break;
-						case ArrowType.FilledDiamond:
+						case ArrowType.DiamondArrow:
 							path = new GraphicsPath();
 							path.AddLines(new[] { new PointF(0f, -2.5f), new PointF(2.5f, 0f), new PointF(0f, 2.5f), new PointF(-2.5f, 0f) });
 							width -= 5;
 							cap = new CustomLineCap(path, null);
 							break;
-						case ArrowType.Circle:
+						case ArrowType.OvalArrow:
 							path = new GraphicsPath();
 							path.AddEllipse(-2.25f, -2.25f, 4.5f, 4.5f);
 							width -= 4.5f;
