@@ -2,6 +2,7 @@ using Zaldaren.ContentLibrary.ViewModel.Templates;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Model;
 
+using System;
 using System.IO;
 
 namespace ElbeLia;

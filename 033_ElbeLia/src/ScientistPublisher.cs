@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Threading.Tasks;
 using GitHub;
+using Zaldaren;
 using Zaldaren.Diagnostics;
 using Zaldaren.ErrorReporting;
 using Microsoft.Extensions.Logging;

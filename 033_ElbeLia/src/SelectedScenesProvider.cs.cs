@@ -5,6 +5,7 @@ using System.Reactive;
 using System.Reactive.Linq;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Design;
+using Zaldaren.Design.Commands;
 using Zaldaren.Design.PreviewModel;
 using Zaldaren.Design.UI;
 using MainFormBase = Zaldaren.Windows.Forms.Forms.MainFormBase;
@@ -39,9 +40,9 @@ public sealed class SelectedScenesProvider : ISelectedScenesProvider
         // previous value in place.
         var viewChanged = messageDispatcher.GetObservable<ViewChanged>()
             .Where(_ => MainForm?.View is
-                (int)Design.Commands.KnownFormControl.StoryBoard or
-                (int)Design.Commands.KnownFormControl.SlideSort or
-                (int)Design.Commands.KnownFormControl.QuestionsView
+                (int)KnownFormControl.StoryBoard or
+                (int)KnownFormControl.SlideSort or
+                (int)KnownFormControl.QuestionsView
             )
             .Select(_ => Unit.Default);
 
@@ -77,13 +78,13 @@ public sealed class SelectedScenesProvider : ISelectedScenesProvider
     {
         get
         {
-            if (currentView == (int)Design.Commands.KnownFormControl.PreviewVIew)
+            if (currentView == (int)KnownFormControl.PreviewVIew)
             {
                 var scene = MainForm?.PreviewView?.CurrentSlide?.Scene;
                 return scene != null ? [scene] : Enumerable.Empty<IScene>();
             }
 
-            if (currentView == (int)Design.Commands.KnownFormControl.StoryBoard)
+            if (currentView == (int)KnownFormControl.StoryBoard)
             {
                 var toc = (ISlideListControl)MainForm!.ProjectView;
                 return toc.SelectedScenes();

@@ -16,6 +16,10 @@ public enum PlayerWriterType
     Publish = 1,
     Preview = 2,
     Scrubbing = 4,
+    /// <summary>
+    /// The whole project's scope (the publish scope dialog's and the selected items' players).
+    /// </summary>
+    Project = 8,
     Slide = 16,
     Scene = 32,
     FrameOnly = 64,
@@ -31,5 +35,10 @@ public enum PlayerWriterType
     /// <summary>
     /// A SCORM package published as an MSIX app (its player always scales to the window).
     /// </summary>
-    MSIXScorm = 2048
+    MSIXScorm = 2048,
+
+    /// <summary>
+    /// The slides of a slide-bank scene are written as well (a preview of question bank slides).
+    /// </summary>
+    SceneSlides = 4096
 }

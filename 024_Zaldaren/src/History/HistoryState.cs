@@ -34,6 +34,11 @@ public sealed class HistoryState : IHistoryState
         return state;
     }
 
+    /// <summary>
+    /// A state whose data is read on first use of Info, so the caller can add its own values to it.
+    /// </summary>
+    public static HistoryState FromIHistoryData(IHistoryData data) => new HistoryState(data);
+
     private static SerializationInfo Capture(IHistoryData data)
     {
         var result = new SerializationInfo(data.GetType(), new FormatterConverter());

@@ -9,7 +9,7 @@ using Zaldaren.Enums;
 using static Zaldaren.Instances;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms.Metro;
-using EventArgs = Zaldaren.ThreeSixty.Model.EventArgs;
+using EventArgs = System.EventArgs;
 
 namespace ElbeLia.Controls
 {

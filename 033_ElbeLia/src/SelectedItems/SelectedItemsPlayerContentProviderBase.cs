@@ -164,7 +164,7 @@ namespace ElbeLia.SelectedItems
 				return new IPlayerScene[]
 				{
 					new PromptScene(Project.PlayerData),
-					ProjectRules.CreateMessageScene(Project.MessageSceneName, story.QuizManager)
+					ProjectFile.ProjectRules.CreateMessageScene(Project.MessageSceneName, story.QuizManager)
 				};
 			}
 
