@@ -102,7 +102,7 @@ public sealed class exTimeline : SlideTimeline
             handler(this, e);
     }
 
-    protected override void NotifyShowOnlyAtPlayheadChanged() => 
+    protected internal override void NotifyShowOnlyAtPlayheadChanged() => 
         this.OnShowOnlyAtPlayheadChanged(EventArgs.Empty);
 
     public void SetShowOnlyAtPlayhead(bool on) => 
