@@ -18,14 +18,13 @@ public sealed class StorylineUserInterfaceRules : IUserInterfaceRules
             // cached.
             switch (ZaldarenCultureCodeInfo.CodeToEnum(Workspace.CurrentUiCulture.ToString()))
             {
-                // French, German and Italian get wider panels than the 350 default, and the left
-                // minimum goes from 180 to 200.
-                case ZaldarenCultureCode.fr:
+                // French and German get wider panels than the 350 default, and the left minimum
+                // goes from 180 to 200. (Italian, 415 and 200 in another version, is not among this
+                // version's interface languages.)
+                case ZaldarenCultureCode.French:
                     return 444;
-                case ZaldarenCultureCode.de:
+                case ZaldarenCultureCode.German:
                     return 394;
-                case ZaldarenCultureCode.it:
-                    return 415;
                 default:
                     return 350;
             }
@@ -38,11 +37,9 @@ public sealed class StorylineUserInterfaceRules : IUserInterfaceRules
         {
             switch (ZaldarenCultureCodeInfo.CodeToEnum(Workspace.CurrentUiCulture.ToString()))
             {
-                case ZaldarenCultureCode.fr:
+                case ZaldarenCultureCode.French:
                     return 200;
-                case ZaldarenCultureCode.de:
-                    return 200;
-                case ZaldarenCultureCode.it:
+                case ZaldarenCultureCode.German:
                     return 200;
                 default:
                     return 180;
