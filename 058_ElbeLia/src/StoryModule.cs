@@ -1,0 +1,17 @@
+using Autofac;
+
+namespace ElbeLia;
+
+/// <summary>
+/// The story model's registrations (033's container registers this module): the save filter that
+/// the story's scene lists and slides ask the container for whenever a story is saved.
+/// </summary>
+public sealed class StoryModule : Autofac.Module
+{
+    protected override void Load(ContainerBuilder builder)
+    {
+        base.Load(builder);
+
+        builder.RegisterType<SaveFilter>().As<ISaveFilter>().SingleInstance();
+    }
+}
