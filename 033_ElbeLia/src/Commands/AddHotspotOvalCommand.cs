@@ -24,7 +24,7 @@ public sealed class AddHotspotOvalCommand : BaseCommand
 
     protected override void OnExecute(params object[] values)
     {
-        Stage?.StartAdd(AddShape);
+        Stage?.StartAdd(AddShape, null);
     }
 
     private void AddShape(object sender, StageOperationEventArgs e)

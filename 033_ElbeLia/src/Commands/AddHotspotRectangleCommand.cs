@@ -23,7 +23,7 @@ public sealed class AddHotspotRectangleCommand : BaseCommand
 
     protected override void OnExecute(params object[] values)
     {
-        Stage?.StartAdd(AddShape);
+        Stage?.StartAdd(AddShape, null);
     }
 
     private void AddShape(object sender, StageOperationEventArgs e)

@@ -31,10 +31,10 @@ namespace ElbeLia.Commands
             }
             else
             {
-                Enabled = (View == ViewState.Storyboard) ||
-                            (View == ViewState.ObjectMasterView) ||
-                            (View == ViewState.SlideMasterView) ||
-                            (View == ViewState.EnrichmentView);
+                Enabled = (View == Zaldaren.Design.UI.ViewType.StoryBoard) ||
+                            (View == Zaldaren.Design.UI.ViewType.MasterLayout) ||
+                            (View == Zaldaren.Design.UI.ViewType.SlideMaster) ||
+                            (View == Zaldaren.Design.UI.ViewType.Slide);
             }
         }
 

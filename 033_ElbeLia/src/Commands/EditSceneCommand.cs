@@ -53,7 +53,7 @@ namespace ElbeLia.Commands
                     ProgramState.CurrentScene = values[0] as IScene;
             }
 
-            View = ViewState.Storyboard;
+            View = Zaldaren.Design.UI.ViewType.StoryBoard;
         }
 
         protected override void OnUpdate()

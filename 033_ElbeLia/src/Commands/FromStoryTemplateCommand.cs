@@ -42,7 +42,7 @@ public class FromStoryTemplateCommand : BaseCommand
 		{
 			return;
 		}
-		using (Instances.EventSources.ProjectOps.Activities.NewProject())
+		using (Zaldaren.Instances.EventSources.ProjectOps.Activities.NewProject())
 		{
 			OpenResult openResult = Command.Open(openFileDialog.FileName, loadExisting: true, addToRecentList: false);
 			bool opened = Command.CheckOpenResult(openResult, openFileDialog.FileName);

@@ -67,7 +67,7 @@ namespace ElbeLia.Commands
             // show the libabry opener
             else if (!ProjectFileBase<IProject>.Loading && this.ServiceConfiguration.IsCloudManagerAvailable)
             {
-                IEnvironmentSettings settings = Instances.EnvironmentSettings;
+                IEnvironmentSettings settings = Zaldaren.Windows.Forms.Instances.EnvironmentSettings;
 
                 OpenFileDialogWithButton dialog = new OpenFileDialogWithButton
                 {
@@ -82,7 +82,7 @@ namespace ElbeLia.Commands
                 // show the open dialog
                 switch (dialog.ShowDialog(MainForm))
                 {
-                    case FileDialogWithButtonResult.FileSelected:
+                    case FileDialogWithButtonResult.FileChosen:
                         // The chosen file name is passed to the base command, which opens it.
                         base.OnExecute(dialog.FileName);
                         break;

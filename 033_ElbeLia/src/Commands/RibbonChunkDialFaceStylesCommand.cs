@@ -15,7 +15,7 @@ namespace ElbeLia.Commands
         }
 
         public override string Text => Resources.FaceStyles;
-        protected override QuickStyleType QuickStyleType => QuickStyleType.DialFaceStyles;
+        protected override QuickStyleType QuickStyleType => QuickStyleType.DialFace;
         
         /// <summary>
         /// Groups the selected dials by face style type, so this gallery shows only when every dial

@@ -15,7 +15,7 @@ namespace ElbeLia.Commands
         }
 
         public override string Text => Resources.PointerStyles;
-        protected override QuickStyleType QuickStyleType => QuickStyleType.DialNeedleStyles;
+        protected override QuickStyleType QuickStyleType => QuickStyleType.DialPointerWithPin;
         
         /// <summary>
         /// Groups the selected dials by pointer style type; the gallery shows only when every dial

@@ -15,7 +15,7 @@ namespace ElbeLia.Commands
         }
 
         public override string Text => Resources.PinStyles;
-        protected override QuickStyleType QuickStyleType => QuickStyleType.DialPinStyles;
+        protected override QuickStyleType QuickStyleType => QuickStyleType.DialPin;
 
         /// <summary>
         /// Uses the face lookup, so the gallery is visible only when that lookup yields

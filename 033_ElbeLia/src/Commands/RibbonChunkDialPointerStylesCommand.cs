@@ -12,7 +12,7 @@ namespace ElbeLia.Commands
     public sealed class RibbonChunkDialPointerStylesCommand : RibbonChunkDialStylesCommand
     {        
         public override string Text => Resources.PointerStyles;
-        protected override QuickStyleType QuickStyleType => QuickStyleType.DialPointerStyles;
+        protected override QuickStyleType QuickStyleType => QuickStyleType.DialPointerWithFace;
 
         /// <summary>
         /// Shares the pointer lookup with the needle command; which of the two shows depends on the

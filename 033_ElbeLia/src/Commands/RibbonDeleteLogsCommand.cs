@@ -53,7 +53,7 @@ namespace ElbeLia.Commands
 
             // The deletion is skipped when the start does not return Started.
             if (!shouldExitInstallerService
-                || await InstallerProcess.StartAsync().ConfigureAwait(false) == InstallerProcessStartResult.Started)
+                || await InstallerProcess.StartAsync().ConfigureAwait(false) == InstallerProcessStartResult.Success)
             {
                 try
                 {

@@ -7,6 +7,6 @@ namespace ElbeLia.Commands
     /// </summary>
     internal sealed class RibbonMarkerReplaceWithAiTts : RibbonMarkerInsertAiTts
     {
-        protected override AiAudioDialogLaunchMode DialogLaunchMode => AiAudioDialogLaunchMode.ReplaceItem;
+        protected override AiAudioDialogLaunchMode DialogLaunchMode => AiAudioDialogLaunchMode.Edit;
     }
 }

@@ -134,7 +134,7 @@ namespace ElbeLia.Commands
             filterIndex = 1;
 
             var currentFilePath = projectFile.FileName;
-            var environmentSettings = Instances.EnvironmentSettings;
+            var environmentSettings = Zaldaren.Windows.Forms.Instances.EnvironmentSettings;
 
             // A cloud-tracked project's file name means nothing to the author, so the dialog
             // starts from the default projects folder and suggests the project's title instead.
@@ -143,7 +143,7 @@ namespace ElbeLia.Commands
             // Falls back to the default projects folder when there is no usable folder, including
             // every cloud-tracked project.
             initialDirectory = string.IsNullOrEmpty(initialDirectory)
-                ? Instances.FileEnvironmentSettings.DefaultProjectDirectory
+                ? Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.DefaultProjectDirectory
                 : initialDirectory;
 
             string suggestedName;
@@ -181,7 +181,7 @@ namespace ElbeLia.Commands
 
             // Save to Zaldaren 360 Library... was clicked: the author gets the cloud save
             // dialog, with the name they typed carried over as the default project name.
-            if (result == FileDialogWithButtonResult.OtherDialog)
+            if (result == FileDialogWithButtonResult.ButtonClicked)
             {
                 // Unlike the local path, this is a bare name with extension, taken from the typed
                 // name or the suggestion.
@@ -191,7 +191,7 @@ namespace ElbeLia.Commands
             }
 
             // A click on OK still cancels when the workspace refuses the chosen file.
-            if (result != FileDialogWithButtonResult.Ok ||
+            if (result != FileDialogWithButtonResult.FileChosen ||
                 !Workspace.CanSaveToFile(dialog.FileName))
             {
                 return BrowseOutcome.Cancelled;

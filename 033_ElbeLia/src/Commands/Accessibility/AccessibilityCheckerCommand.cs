@@ -68,10 +68,10 @@ public class AccessibilityCheckerCommand : BaseCommand, IAccessibilityCheckerCou
     {
         Shortcut = Shortcut.None;
         Image = SR.GetSharedImage(SharedImages.AccessibilityCheckerRibbonTabItemIcon);
-        joinableTaskFactory = Container.Container.Resolve<JoinableTaskFactory>();
-        getPotentialIssues = Container.Container.Resolve<IGetPotentialIssues>();
-        accessibilityIssueListViewModel = Container.Container.Resolve<AccessibilityIssueListViewModel>();
-        bulkOperationManager = Container.Container.Resolve<IBulkOperationManager>();
+        joinableTaskFactory = ContainerFactoryBase.Container.Resolve<JoinableTaskFactory>();
+        getPotentialIssues = ContainerFactoryBase.Container.Resolve<IGetPotentialIssues>();
+        accessibilityIssueListViewModel = ContainerFactoryBase.Container.Resolve<AccessibilityIssueListViewModel>();
+        bulkOperationManager = ContainerFactoryBase.Container.Resolve<IBulkOperationManager>();
 
         Events = ProjectEvent.None;
 
@@ -126,7 +126,7 @@ public class AccessibilityCheckerCommand : BaseCommand, IAccessibilityCheckerCou
         if (Features.DisableAccessibilityCheckerStatusBarCount.IsAvailable())
             return;
 
-        Instances.EventSources.AccessibilityChecker.CalculateAndUpdateAccessibilityIssueCount();
+        Zaldaren.Instances.EventSources.AccessibilityChecker.CalculateAndUpdateAccessibilityIssueCount();
 
         // Debounces requests: each call resets a single 500 ms timer, so a burst of calls leads to
         // one calculation.
@@ -194,7 +194,7 @@ public class AccessibilityCheckerCommand : BaseCommand, IAccessibilityCheckerCou
 
     void CalculateAndUpdateAccessibilityIssueCountCore()
     {
-        using var activity = Instances.EventSources.AccessibilityChecker.Activities.UpdateIssueCountCore(isUpdatingIssueCount);
+        using var activity = Zaldaren.Instances.EventSources.AccessibilityChecker.Activities.UpdateIssueCountCore(isUpdatingIssueCount);
         // A calculation is already running, so this one is pushed back another 500 ms instead of
         // overlapping it.
         if (isUpdatingIssueCount)

@@ -15,9 +15,9 @@ namespace ElbeLia.Commands.Accessibility
         {
         }
 
-        protected override void OnUpdated(CommandEventArgs e)
+        protected override void OnUpdate()
         {
-            base.OnUpdated(e);
+            base.OnUpdate();
 
             //make sure the ribbon accessibility command
             //is also updated

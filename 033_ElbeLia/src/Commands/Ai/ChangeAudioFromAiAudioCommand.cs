@@ -33,8 +33,8 @@ internal sealed class ChangeAudioFromAiAudioCommand : ChangeAudioCommand
             ? AiAudioServiceType.SoundEffects
             : AiAudioServiceType.TextToSpeech;
 
-        await Container.Resolve<IAiAudioManager>()
-                       .LaunchDialogAsync(MainForm.Handle, new AiAudioDialogLaunchOptions(serviceType, AiAudioDialogLaunchMode.Change, analyticsTriggeredFrom: "change_audio_to_ai"))
+        await ContainerFactoryBase.Container.Resolve<IAiAudioManager>()
+                       .LaunchDialogAsync(MainForm.Handle, new AiAudioDialogLaunchOptions(serviceType, AiAudioDialogLaunchMode.Edit, TriggeredFrom: "change_audio_to_ai"))
                        .ConfigureAwait(false);
     }
 

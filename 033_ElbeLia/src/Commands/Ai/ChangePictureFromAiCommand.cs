@@ -38,7 +38,7 @@ public sealed class ChangePictureFromAiCommand : ChangePictureCommand, IAiImageR
         Image = StockResources.GetSharedImage(StockImages.Ai16);
     }
 
-    protected override Task<ReplacementImageInfo?> GetReplacementImageInfoAsync(IAsset? existingAsset = null)
+    protected internal override Task<ReplacementImageInfo?> GetReplacementImageInfoAsync(IAsset? existingAsset = null)
     {
         // Forwards to the explicit interface implementation, so the base class and outside callers
         // of the interface share one path.

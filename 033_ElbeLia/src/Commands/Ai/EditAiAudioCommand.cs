@@ -1,3 +1,4 @@
+using Zaldaren.Configuration;
 using System.Threading.Tasks;
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Design;
@@ -20,7 +21,7 @@ public abstract class EditAiAudioCommand : AsyncBaseCommand
 
     protected EditAiAudioCommand()
     {
-        aiAudioManager = Container.Resolve<IAiAudioManager>();
+        aiAudioManager = ContainerFactoryBase.Container.Resolve<IAiAudioManager>();
         // Visibility depends on the current sound and selection, so both events trigger OnUpdate.
         Events = ProjectEvent.HistoryChanged | ProjectEvent.ShapeSelectionChanged;
     }
@@ -42,9 +43,9 @@ public abstract class EditAiAudioCommand : AsyncBaseCommand
         }
 
         await aiAudioManager.LaunchDialogAsync(MainForm.Handle, new AiAudioDialogLaunchOptions(
-            serviceType: SoundType == Zaldaren.Enums.AiSoundType.TextToSpeech ? AiAudioServiceType.TextToSpeech : AiAudioServiceType.SoundEffects,
-            launchMode: AiAudioDialogLaunchMode.Change,
-            analyticsTriggeredFrom: "edit_ai_audio"
+            InitialServiceType: SoundType == Zaldaren.Enums.AiSoundType.TextToSpeech ? AiAudioServiceType.TextToSpeech : AiAudioServiceType.SoundEffects,
+            DialogLaunchMode: AiAudioDialogLaunchMode.Edit,
+            TriggeredFrom: "edit_ai_audio"
         )).ConfigureAwait(true);
     }
 }

@@ -70,7 +70,7 @@ internal sealed class EditPictureWithAiCommand : BaseCommand
             return;
         }
 
-        IAiImageEditorLauncher aiImageEditorLauncher = Container.Resolve<IAiImageEditorLauncher>();
+        IAiImageEditorLauncher aiImageEditorLauncher = ContainerFactoryBase.Container.Resolve<IAiImageEditorLauncher>();
         // The image editor is preferred; the chat attachment is the fallback.
         if (aiImageEditorLauncher.IsAvailable)
         {
@@ -78,7 +78,7 @@ internal sealed class EditPictureWithAiCommand : BaseCommand
         }
         else
         {
-            IChatMessageService chatMessageService = Container.Resolve<IChatMessageService>();
+            IChatMessageService chatMessageService = ContainerFactoryBase.Container.Resolve<IChatMessageService>();
             // The shape's unique key links the attachment to the shape; non-shape pictures pass
             // null.
             chatMessageService.AddAttachmentFromImage(imageContainer.Image, changeablePicture is IShape shape ? shape.UniqueKey : null);

@@ -22,13 +22,13 @@ internal abstract class InsertAiAudioCommand : AsyncBaseCommand
     /// <summary>
     /// Insert by default; subclasses may override it to open the dialog in another mode.
     /// </summary>
-    protected virtual AiAudioDialogLaunchMode DialogLaunchMode => AiAudioDialogLaunchMode.Insert;
+    protected virtual AiAudioDialogLaunchMode DialogLaunchMode => AiAudioDialogLaunchMode.New;
 
     protected abstract string AnalyticsTriggeredFrom { get; }
 
     protected InsertAiAudioCommand()
     {
-        aiAudioManager = Container.Resolve<IAiAudioManager>();
+        aiAudioManager = ContainerFactoryBase.Container.Resolve<IAiAudioManager>();
         Events = ProjectEvent.ShapeSelectionChanged | ProjectEvent.CurrentProjectChanged;
     }
 
@@ -42,9 +42,9 @@ internal abstract class InsertAiAudioCommand : AsyncBaseCommand
         }
 
         await aiAudioManager.LaunchDialogAsync(MainForm.Handle, new AiAudioDialogLaunchOptions(
-            serviceType: ServiceType,
-            launchMode: DialogLaunchMode,
-            analyticsTriggeredFrom: AnalyticsTriggeredFrom
+            InitialServiceType: ServiceType,
+            DialogLaunchMode: DialogLaunchMode,
+            TriggeredFrom: AnalyticsTriggeredFrom
         )).ConfigureAwait(false);
     }
 

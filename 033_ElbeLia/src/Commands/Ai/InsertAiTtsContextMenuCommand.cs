@@ -17,7 +17,7 @@ namespace ElbeLia.Commands.Ai
     public override string ToolTipTitle => string.Empty;
 
     /// <inheritdoc />
-    protected override AiAudioDialogLaunchMode DialogLaunchMode => AiAudioDialogLaunchMode.TextToSpeechContextMenu;
+    protected override AiAudioDialogLaunchMode DialogLaunchMode => AiAudioDialogLaunchMode.New;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="InsertAiTtsContextMenuCommand"/> class.

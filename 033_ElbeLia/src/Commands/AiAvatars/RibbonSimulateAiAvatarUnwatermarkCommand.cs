@@ -38,5 +38,5 @@ sealed class RibbonSimulateAiAvatarUnwatermarkCommand : AsyncBaseCommand
     }
 
     protected override Task OnExecuteAsync(params object?[] values) =>
-        Container.Container.Resolve<UnwatermarkingService>().RunVisualSimulationAsync(simulatedOutcome, true);
+        ContainerFactoryBase.Container.Resolve<UnwatermarkingService>().RunVisualSimulationAsync(simulatedOutcome, true);
 }

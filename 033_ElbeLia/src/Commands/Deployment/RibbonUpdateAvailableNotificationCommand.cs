@@ -44,8 +44,8 @@ public class RibbonUpdateAvailableNotificationCommand : RibbonChunkCommand, IRib
 
     internal RibbonUpdateAvailableNotificationCommand()
     {
-        _storylineSelfUpdate = Container.Resolve<IStorylineSelfUpdate>();
-        _toasterService      = Container.Resolve<IToasterService>();
+        _storylineSelfUpdate = ContainerFactoryBase.Container.Resolve<IStorylineSelfUpdate>();
+        _toasterService      = ContainerFactoryBase.Container.Resolve<IToasterService>();
 
         Visible = false;
         Enabled = true;

@@ -1,5 +1,6 @@
 namespace ElbeLia.Commands.FormViewCommands;
 
+using Zaldaren.Design;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
@@ -80,7 +81,7 @@ internal sealed class RibbonAttemptsCombo : RibbonComboBox
 
         // Pending edits are committed before Attempts changes so the UpdateControls call below
         // does not drop them.
-        if (MainFormBase.CurrentView == Zaldaren.Windows.Forms.Forms.CurrentView.QuestionForm)
+        if (MainFormBase.CurrentView == Zaldaren.Design.CurrentView.QuestionForm)
         {
             FormView.Instance.CommitControls();
         }

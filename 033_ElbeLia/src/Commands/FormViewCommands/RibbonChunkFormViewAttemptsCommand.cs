@@ -7,7 +7,7 @@ using ElbeLia.Commands.TabCommands;
 using ElbeLia.Properties;
 using ElbeLia.Shapes.Interactions;
 using Ribbon = Zaldaren.Ribbon.Controls.Ribbon;
-using static Zaldaren.Design.Commands.Ribbon.RibbonChunk;
+using static Zaldaren.Windows.Forms.Ribbon.RibbonChunk;
 
 /// <summary>
 /// Scoring group, shown for graded questions and freeform ones.

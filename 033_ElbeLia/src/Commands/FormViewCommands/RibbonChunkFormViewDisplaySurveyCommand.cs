@@ -8,7 +8,7 @@ using ElbeLia.Commands.TabCommands;
 using ElbeLia.Shared.Properties;
 using ElbeLia.Quiz;
 using ElbeLia.Shapes.Interactions;
-using static Zaldaren.Design.Commands.Ribbon.RibbonChunk;
+using static Zaldaren.Windows.Forms.Ribbon.RibbonChunk;
 
 /// <summary>
 /// Display group for survey, non-results questions outside question banks; with no question the old

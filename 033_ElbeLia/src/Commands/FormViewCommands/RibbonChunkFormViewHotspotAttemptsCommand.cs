@@ -6,7 +6,7 @@ using Zaldaren.Design.Commands.Ribbon;
 using ElbeLia.Commands.TabCommands;
 using ElbeLia.Properties;
 using ElbeLia.Shapes.Interactions;
-using static Zaldaren.Design.Commands.Ribbon.RibbonChunk;
+using static Zaldaren.Windows.Forms.Ribbon.RibbonChunk;
 
 /// <summary>
 /// Attempts group shown only for freeform hotspot questions.

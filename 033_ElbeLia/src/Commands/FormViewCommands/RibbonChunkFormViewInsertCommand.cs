@@ -1,5 +1,6 @@
 namespace ElbeLia.Commands.FormViewCommands;
 
+using Zaldaren.Design;
 using System.Diagnostics.CodeAnalysis;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;

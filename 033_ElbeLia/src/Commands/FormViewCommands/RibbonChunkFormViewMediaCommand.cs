@@ -1,5 +1,6 @@
 namespace ElbeLia.Commands.FormViewCommands;
 
+using Zaldaren.Design;
 using System.Diagnostics.CodeAnalysis;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
@@ -7,7 +8,7 @@ using ElbeLia.Commands.TabCommands;
 using ElbeLia.Properties;
 using ElbeLia.Shapes.Interactions;
 using Zaldaren.Windows.Forms.Forms;
-using static Zaldaren.Design.Commands.Ribbon.RibbonChunk;
+using static Zaldaren.Windows.Forms.Ribbon.RibbonChunk;
 
 /// <summary>
 /// Media insert group; hidden for freeform questions except text entry.

@@ -23,11 +23,11 @@ namespace ElbeLia.Commands.FormViewCommands {
         /// Switches the shared view to form view; the checked state follows the shared view.
         /// </summary>
         protected override void OnExecute(params object[] values) {
-            BaseCommand.View = (int)ElbeLia.Forms.exView.FormView;
+            BaseCommand.View = (int)ElbeLia.Design.exView.FormView;
         }
 
         protected override void OnUpdate() {
-            this.Checked = BaseCommand.View == (int)ElbeLia.Forms.exView.FormView;
+            this.Checked = BaseCommand.View == (int)ElbeLia.Design.exView.FormView;
         }
     }
 }

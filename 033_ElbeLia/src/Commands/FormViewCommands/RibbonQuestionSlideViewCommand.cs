@@ -23,7 +23,7 @@ namespace ElbeLia.Commands.FormViewCommands {
         /// Switches the shared view to slide view, the counterpart of the form view toggle.
         /// </summary>
         protected override void OnExecute(params object[] values) {
-            BaseCommand.View = (int)exView.SlideView;
+            BaseCommand.View = (int)exView.Slide;
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace ElbeLia.Commands.FormViewCommands {
         /// shows as pressed.
         /// </summary>
         protected override void OnUpdate() {
-            this.Checked = BaseCommand.View == (int)exView.SlideView;
+            this.Checked = BaseCommand.View == (int)exView.Slide;
         }
     }
 }

@@ -27,6 +27,6 @@ public class RibbonChunkUserResearchCommand : SubscriptionFeatureCommand
     {
         // Both checks must pass; localization must be available and the subscription status must
         // not be Unavailable.
-        Visible = Features.Localization.IsAvailable() && SubscriptionFeatures.Localization.Status != SubscriptionFeatureStatus.Unavailable;
+        Visible = Features.Localization.IsAvailable() && SubscriptionFeatures.Localization.Status != SubscriptionFeatureStatus.NoAccess;
     }
 }

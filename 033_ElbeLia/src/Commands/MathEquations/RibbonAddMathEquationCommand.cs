@@ -60,7 +60,7 @@ public class RibbonAddMathEquationCommand : MathEquationCommand
                                            (IShape)equation
                                        }, shape);
 
-            Instances.Analytics.Track("math-equation-added", equation.BuildMathEquationAnalytics());
+            Zaldaren.Instances.Analytics.Track("math-equation-added", equation.BuildMathEquationAnalytics());
         }
     }
 

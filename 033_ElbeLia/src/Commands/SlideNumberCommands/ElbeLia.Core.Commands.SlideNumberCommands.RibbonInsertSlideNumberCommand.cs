@@ -79,7 +79,7 @@ internal class RibbonInsertSlideNumberCommand : BaseCommand, IRibbonPopupCommand
 
         ((Zaldaren.Design.UI.MainForm)MainForm).Ribbon.CloseAllPopups();
         // Popups are closed first so that the stage can take the placement click.
-        Stage.StartAdd(AddShape);
+        Stage.StartAdd(AddShape, null);
     }
 
     protected override void Dispose(bool disposing)

@@ -244,7 +244,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaMarkerIconCommand : ThreeSixtyD
                 UpdateCustomIcons();
 
                 // Library picks are reported with the search query in place of a display name.
-                Instances.Analytics.Track("360media-icon-selection", new Dictionary<string, object>()
+                Zaldaren.Instances.Analytics.Track("360media-icon-selection", new Dictionary<string, object>()
                 {
                     ["360media-build-in-icon"] = false,
                     ["360media-icon-string"] = selection.SearchQuery,
@@ -261,7 +261,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaMarkerIconCommand : ThreeSixtyD
 
             await ChangeMarkerIconAsync(marker, button.IconDefinition);
 
-            Instances.Analytics.Track("360media-icon-selection", new Dictionary<string, object>()
+            Zaldaren.Instances.Analytics.Track("360media-icon-selection", new Dictionary<string, object>()
             {
                 ["360media-build-in-icon"] = true,
                 ["360media-icon-string"] = button.IconDefinition.DisplayName!,
@@ -280,7 +280,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaMarkerIconCommand : ThreeSixtyD
             {
                 await Editor.UpdateMarkerNumberedIconsAsync(true);
 
-                Instances.Analytics.Track("360media-icon-selection", new Dictionary<string, object>()
+                Zaldaren.Instances.Analytics.Track("360media-icon-selection", new Dictionary<string, object>()
                 {
                     ["360media-build-in-icon"] = true,
                     ["360media-icon-string"] = NumberedIconsName,

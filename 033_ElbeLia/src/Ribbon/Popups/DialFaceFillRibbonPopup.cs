@@ -44,7 +44,7 @@ namespace ElbeLia.Ribbon.Popups
       /// The dial face is selected before the base prepares the popup, so the base reads and
       /// applies colours against the face.
       /// </summary>
-      protected override void OnBeforePopup(BeforePopupEventArgs e)
+      protected internal override void OnBeforePopup(BeforePopupEventArgs e)
       {
          exFormatterContext.SelectDialFace();
          base.OnBeforePopup(e);

@@ -41,7 +41,7 @@ namespace ElbeLia.Ribbon.Popups
       /// The dial face is selected before the base prepares the popup, so the base's colour and
       /// weight apply to the face.
       /// </summary>
-      protected override void OnBeforePopup(BeforePopupEventArgs e)
+      protected internal override void OnBeforePopup(BeforePopupEventArgs e)
       {
          exFormatterContext.SelectDialFace();
          base.OnBeforePopup(e);

@@ -37,7 +37,7 @@ public sealed class MarkerLabelFillRibbonPopup : ShapeFillRibbonPopup
         return Command.GetCommand("EyeDropperMarkerLabelFillColor");
     }
 
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         // The label is selected before the base popup runs so the colours it reads come from the
         // marker label rather than the marker itself.

@@ -34,7 +34,7 @@ public sealed class MarkerLabelOutlineRibbonPopup : ShapeOutlineRibbonPopup
         return Command.GetCommand("EyeDropperMarkerLabelOutlineColor");
     }
 
-    protected override void OnBeforePopup(BeforePopupEventArgs e)
+    protected internal override void OnBeforePopup(BeforePopupEventArgs e)
     {
         // Selecting the label first makes the base popup read the label's outline colour and
         // weight.

@@ -39,6 +39,6 @@ namespace ElbeLia.Ribbon.Widgets
         /// <summary>
         /// Six buttons per row.
         /// </summary>
-        public SliderQuickStylesGallery() : base(typeof (SliderThumbStyleGalleryButton), 6, (QuickStyleType.Slider)) {}
+        public SliderQuickStylesGallery() : base(typeof (SliderThumbStyleGalleryButton), 6, (QuickStyleType.SliderThumb)) {}
     }
 }

@@ -8,5 +8,6 @@ public enum AiAudioServiceType
     TextToSpeech,
     Voices,
     SoundEffects,
-    VoiceLibrary
+    VoiceLibrary,
+    VoiceCloning
 }

@@ -27,7 +27,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
         [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.PrintButtonToolTip))]
         public override string ToolTipTitle => ElbeLia.Properties.Resources.PrintButtonToolTip;
 
-        protected override ResultButtons ResultType => ResultButtons.PrintButton;
+        protected override ResultButtons ResultType => ResultButtons.PrintResults;
 
         /// <summary>
         /// The trigger is added with undo registration off, so undoing the insertion does not leave
