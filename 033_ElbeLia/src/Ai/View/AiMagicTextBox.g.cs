@@ -1,0 +1,45 @@
+#pragma warning disable 1591
+namespace ElbeLia.Ai.View {
+    
+    
+    /// <summary>
+    /// AiMagicTextBox: the named elements and handlers of its XAML.
+    /// </summary>
+    partial class AiMagicTextBox : System.Windows.Markup.IComponentConnector {
+        
+        internal System.Windows.Controls.TextBox TextBox;
+        
+        private bool _contentLoaded;
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.4.0")]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/ElbeLia;component/ai/view/aimagictextbox.xaml", System.UriKind.Relative);
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.4.0")]
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            switch (connectionId)
+            {
+            case 1:
+            this.Loaded += this.AiMagicTextBox_OnLoaded;
+            return;
+            case 2:
+            this.TextBox = ((System.Windows.Controls.TextBox)(target));
+            this.TextBox.PreviewKeyDown += this.OnPreviewKeyDown;
+            return;
+            }
+            this._contentLoaded = true;
+        }
+    }
+}
