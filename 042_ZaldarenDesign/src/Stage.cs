@@ -54,6 +54,7 @@ public partial class Stage : LayeredImage, IImageContext
         set
         {
             var scale = value / 100f;
+            imageSize = ImageSize.Percentage;
             if (scale > 0 && scale != Scale)
             {
                 Scale = scale;
@@ -106,7 +107,7 @@ public partial class Stage : LayeredImage, IImageContext
         }
     }
 
-    protected virtual void OnSelectionChanged(LayerSelectionEventArgs e)
+    protected override void OnSelectionChanged(LayerSelectionEventArgs e)
     {
         Invalidate();
         SelectionChanged?.Invoke(this, e);
