@@ -22,6 +22,10 @@ namespace Zaldaren.Enums
         [XmlEnum("video")]
         MediaVideo,
         [XmlEnum("current")]
-        CurrentSlide
+        CurrentSlide,
+        NextSlideHidden,
+        Complete,
+        ExitModule,
+        JumpToScene
     }
 }

@@ -141,7 +141,8 @@ namespace Zaldaren.Enums
         /// to be unique within one enum.
         /// </summary>
         [XmlEnum("graded")] Graded,
-        [XmlEnum("survey")] Survey
+        [XmlEnum("survey")] Survey,
+        StandAlone
     }
 
     public enum RadioButtonStyle
@@ -368,7 +369,16 @@ namespace Zaldaren.Enums
         [XmlEnum("scn")] Scene,
         [XmlEnum("repScn")] RepeatScene,
         [XmlEnum("unassgnd")] Unassigned,
-        [XmlEnum("fin")] Finish
+        [XmlEnum("fin")] Finish,
+        HideNextSlide,
+        UseVarForNextSlide,
+        UseVarForHideNextSlide,
+        UseVarForSlide,
+        JumpToPoints,
+        GoToResults,
+        Hide,
+        SubmitAndCompleteScene,
+        SubmitAndExitCourse
     }
 
     /// <summary>

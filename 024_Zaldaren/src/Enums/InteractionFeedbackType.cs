@@ -30,6 +30,7 @@ namespace Zaldaren.Enums
         /// By choice
         /// </summary>
         [XmlEnum("choice")]
-        ByChoice = 0x4
+        ByChoice = 0x4,
+        PerChoiceFeedback_ExceptCorrect = 0x8
     }
 }

@@ -30,6 +30,7 @@ namespace Zaldaren.Enums
         /// By choice
         /// </summary>
         [XmlEnum("choice")]
-        ByChoice = 0x4
+        ByChoice = 0x4,
+        Fractional = 0x8
     }
 }

@@ -476,6 +476,7 @@ namespace Zaldaren.Enums {
         
         [XmlEnum("fail")]
         Failure = 3,
+        SubmitTriggers = 4
     }
     
     public enum TriggerType {

@@ -109,7 +109,7 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
         {
             // Correct/incorrect review layers are shown only for graded quizzes and never for
             // surveys.
-            if (!IsSurvey && (Project as Story).QuizManager.QuizType == QuizType.Quiz)
+            if (!IsSurvey && (Project as Story).QuizManager.QuizType == QuizType.Graded)
             {
                 var review = new bwActIfThen(new bwCompare(eCompareOp.eq, Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath(InteractionID, "Status"), eValueType.property,
                     "correct", eValueType.var));
@@ -193,7 +193,7 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
                         {
                             // Only continuous timers are restarted and shown on each question;
                             // other timer modes get no actions here.
-                            if (quiz.Timed && quiz.TimerMode == TimerMode.Continuous)
+                            if (quiz.Timed && quiz.TimerMode == TimerMode.StartOnCourseStart)
                             {
                                 var timerName = Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerName);
                                 var startTimer = new bwActPlayTimer(timerName);
@@ -285,7 +285,7 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
             var quizzes = GetQuizzesForPublish();
             foreach (var quiz in quizzes)
             {
-                if (quiz.Timed && quiz.TimerMode == TimerMode.Continuous)
+                if (quiz.Timed && quiz.TimerMode == TimerMode.StartOnCourseStart)
                 {
                     var timerName = Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath("_player", quiz.TimerName);
 

@@ -270,13 +270,13 @@ namespace ElbeLia.Shapes {
 			}
 
 			var feedbackGuids = new HashSet<Guid>();
-			if(FeedbackType == InteractionFeedbackType.Layer)
+			if(FeedbackType == InteractionFeedbackType.ByInteraction)
 			{
 				// Only the four Layer-mode slots are archived here. Review and results layers stay
 				// on the slide.
 				feedbackGuids.UnionWith(new[]{ CorrectFeedbackSubslide?.Guid ?? Guid.Empty, IncorrectFeedbackSubslide?.Guid  ?? Guid.Empty, ThankYouFeedbackSubslide?.Guid  ?? Guid.Empty, TryAgainFeedbackSubslide?.Guid ?? Guid.Empty});
 			}
-			else if(FeedbackType == InteractionFeedbackType.Choice)
+			else if(FeedbackType == InteractionFeedbackType.ByChoice)
 			{
 				// The null-forgiving operator relies on HasScoringData meaning that
 				// GetScoringDataInstance returns an instance.
@@ -309,7 +309,7 @@ namespace ElbeLia.Shapes {
 
 			if (IsSurvey)
 			{
-				if(ShowInteractionThankYouFeedback && FeedbackType == InteractionFeedbackType.Layer)
+				if(ShowInteractionThankYouFeedback && FeedbackType == InteractionFeedbackType.ByInteraction)
 				{
 					feedbackGuids.Add(thankyoufeedbackguid);
 				}
@@ -317,12 +317,12 @@ namespace ElbeLia.Shapes {
 			}
 			else
 			{
-				if(ShowInteractionCorrectFeedback && FeedbackType == InteractionFeedbackType.Layer)
+				if(ShowInteractionCorrectFeedback && FeedbackType == InteractionFeedbackType.ByInteraction)
 				{
 					feedbackGuids.Add(correctfeedbackguid);
 				}
 
-				if(ShowInteractionIncorrectFeedback && FeedbackType == InteractionFeedbackType.Layer)
+				if(ShowInteractionIncorrectFeedback && FeedbackType == InteractionFeedbackType.ByInteraction)
 				{
 					feedbackGuids.Add(incorrectfeedbackguid);
 				}
@@ -447,7 +447,7 @@ namespace ElbeLia.Shapes {
 		public void SetStoredFeedbackText(FeedbackSlideType feedbackSlideType, string feedback, IUndoGroup undo = null)
 		{
 			// Null feedback is ignored, but an empty string is still written to the layer.
-			if (feedback == null || !SupportedFeedbackTypes.HasFlag(InteractionFeedbackType.Layer))
+			if (feedback == null || !SupportedFeedbackTypes.HasFlag(InteractionFeedbackType.ByInteraction))
 			{
 				return;
 			}
@@ -467,7 +467,7 @@ namespace ElbeLia.Shapes {
 				// A new layer goes on the slide only if it would be visible now, meaning Layer
 				// feedback is in use and its flag is on. Otherwise it is created straight into the
 				// archive.
-				var isActive = FeedbackType == InteractionFeedbackType.Layer &&
+				var isActive = FeedbackType == InteractionFeedbackType.ByInteraction &&
 				               (feedbackSlideType == FeedbackSlideType.Correct ? ShowInteractionCorrectFeedback : ShowInteractionIncorrectFeedback);
 				// The new guid is stored only after the layer exists. If no layer is created, the
 				// slot keeps its old guid and no text is set.
@@ -498,7 +498,7 @@ namespace ElbeLia.Shapes {
 			}
 
 			var scoringData = choice?.GetScoringDataInstance();
-			if (scoringData == null || !SupportedFeedbackTypes.HasFlag(InteractionFeedbackType.Choice))
+			if (scoringData == null || !SupportedFeedbackTypes.HasFlag(InteractionFeedbackType.ByChoice))
 			{
 				return;
 			}
@@ -522,7 +522,7 @@ namespace ElbeLia.Shapes {
 			if (subSlide == null)
 			{
 				subSlide = CreateStoredFeedbackSubSlide(correct ? FeedbackSlideType.Correct : FeedbackSlideType.Incorrect, choice,
-					FeedbackType == InteractionFeedbackType.Choice, undo);
+					FeedbackType == InteractionFeedbackType.ByChoice, undo);
 				if (subSlide == null)
 				{
 					return;
@@ -648,7 +648,7 @@ namespace ElbeLia.Shapes {
 				return true;
 			}
 
-			if (FeedbackType == InteractionFeedbackType.Choice)
+			if (FeedbackType == InteractionFeedbackType.ByChoice)
 			{
 				// Looping over a snapshot of Choices keeps the loop independent of changes to the
 				// live collection.

@@ -34,16 +34,16 @@ public abstract partial class InteractionBase : DragDropPanel,
 
         foreach (var triggerBase in slide.Triggers)
         {
-            if (triggerBase.Data.OnStringEvent == nameof(TriggerEvent.OnEnd))
+            if (triggerBase.Data.OnStringEvent == nameof(TriggerEvents.OnEnd))
             {
-                if (triggerBase.Data.Action is Action.HidePrimarySlide or Action.ExitPrimarySlide
-                    or Action.ExitSlideshow)
+                if (triggerBase.Data.Action is Action.jumpToSlide or Action.jumpToScene
+                    or Action.exitProject)
                 {
                     hide = triggerBase;
                     break;
                 }
 
-                if (triggerBase.Data.Action == Action.HideThisSubSlide)
+                if (triggerBase.Data.Action == Action.hideSubSlide)
                 {
                     jump = triggerBase;
                     break;
@@ -51,7 +51,7 @@ public abstract partial class InteractionBase : DragDropPanel,
             }
         }
 
-        FixCloseTriggers(slide.Triggers, jump, hide, slide, nameof(TriggerEvent.OnEnd));
+        FixCloseTriggers(slide.Triggers, jump, hide, slide, nameof(TriggerEvents.OnEnd));
 
         ITriggerBase buttonHide = null;
         ITriggerBase buttonJump = null;
@@ -64,12 +64,12 @@ public abstract partial class InteractionBase : DragDropPanel,
             // carries into the next iteration.
             foreach (var triggerBase in shape.Triggers)
             {
-                if (triggerBase.Data.Action is Action.HidePrimarySlide or Action.ExitPrimarySlide or Action.ExitSlideshow)
+                if (triggerBase.Data.Action is Action.jumpToSlide or Action.jumpToScene or Action.exitProject)
                 {
                     buttonHide = triggerBase;
                 }
-                else if (triggerBase.Data.OnStringEvent == nameof(TriggerEvent.OnClick)
-                         && triggerBase.Data.Action == Action.HideThisSubSlide)
+                else if (triggerBase.Data.OnStringEvent == nameof(TriggerEvents.OnClick)
+                         && triggerBase.Data.Action == Action.hideSubSlide)
                 {
                     buttonJump = triggerBase;
                 }
@@ -84,7 +84,7 @@ public abstract partial class InteractionBase : DragDropPanel,
                 jump = null;
             }
 
-            FixCloseTriggers(shape.Triggers, buttonJump, buttonHide, slide, nameof(TriggerEvent.OnClick));
+            FixCloseTriggers(shape.Triggers, buttonJump, buttonHide, slide, nameof(TriggerEvents.OnClick));
         }
     }
 
@@ -107,13 +107,13 @@ public abstract partial class InteractionBase : DragDropPanel,
             }
             else
             {
-                hideTrigger = TriggerBaseCreator.Create(string.Empty, TriggerType.ObjectTrigger,
+                hideTrigger = TriggerBaseCreator.Create(string.Empty, TriggerType.Internal,
                                                         data =>
                                                         {
                                                             data.OnStringEvent = triggerEvent;
 
-                                                            data.Action = Action.HideThisSubSlide;
-                                                            data.ActionSubType = ActionSubType.OnComplete;
+                                                            data.Action = Action.hideSubSlide;
+                                                            data.ActionSubType = ActionSubType.Me;
 
                                                             data.HideSubSlideGuid = slideToHide.Guid;
                                                         });
@@ -136,21 +136,21 @@ public abstract partial class InteractionBase : DragDropPanel,
         // try-again layers.
         if (this.IsSurvey)
         {
-            if (this.ShowInteractionThankYouFeedback && this.FeedbackType == InteractionFeedbackType.Standard &&
+            if (this.ShowInteractionThankYouFeedback && this.FeedbackType == InteractionFeedbackType.ByInteraction &&
                 this.ThankYouFeedbackSubslide is null)
             {
-                this.ThankYouFeedbackSubslide = this.CreateSubSlide(FeedbackSlideType.Thanks);
+                this.ThankYouFeedbackSubslide = this.CreateSubSlide(FeedbackSlideType.ThankYou);
             }
         }
         else
         {
-            if (this.ShowInteractionCorrectFeedback && this.FeedbackType == InteractionFeedbackType.Standard &&
+            if (this.ShowInteractionCorrectFeedback && this.FeedbackType == InteractionFeedbackType.ByInteraction &&
                 this.CorrectFeedbackSubslide is null)
             {
                 this.CorrectFeedbackSubslide = this.CreateSubSlide(FeedbackSlideType.Correct);
             }
 
-            if (this.ShowInteractionIncorrectFeedback && this.FeedbackType == InteractionFeedbackType.Standard &&
+            if (this.ShowInteractionIncorrectFeedback && this.FeedbackType == InteractionFeedbackType.ByInteraction &&
                 this.IncorrectFeedbackSubslide is null)
             {
                 this.IncorrectFeedbackSubslide = this.CreateSubSlide(FeedbackSlideType.Incorrect);
@@ -179,7 +179,7 @@ public abstract partial class InteractionBase : DragDropPanel,
     /// </summary>
     private bool ShouldHaveTryAgainSubSlide()
     {
-        if (this.FeedbackType == InteractionFeedbackType.Simple && this.Attempts != InteractionAttempts.One)
+        if (this.FeedbackType == InteractionFeedbackType.ByInteraction && this.Attempts != InteractionAttempts.One)
         {
             return false;
         }
@@ -217,7 +217,7 @@ public abstract partial class InteractionBase : DragDropPanel,
                         // Guid is stored, so the next call finds it and does not create a
                         // duplicate.
                         feedback = IsSurvey
-                                       ? this.CreateSubSlide(FeedbackSlideType.Thanks, choice: choice)
+                                       ? this.CreateSubSlide(FeedbackSlideType.ThankYou, choice: choice)
                                        : this.CreateSubSlide(
                                                              correct
                                                                  ? FeedbackSlideType.Correct
@@ -280,28 +280,28 @@ public abstract partial class InteractionBase : DragDropPanel,
             switch (feedbacktype)
             {
                 case FeedbackSlideType.Correct:
-                    return playerData.GetKnownString(KnownPlayerString.Correct);
+                    return playerData.GetKnownString(KnownPlayerString.CorrectFeedbackTitle);
 
                 case FeedbackSlideType.Incorrect:
-                    return playerData.GetKnownString(KnownPlayerString.InCorrect);
+                    return playerData.GetKnownString(KnownPlayerString.IncorrectFeedbackTitle);
 
-                case FeedbackSlideType.Thanks:
-                    return playerData.GetKnownString(KnownPlayerString.FeedbackSubmittedLayer);
+                case FeedbackSlideType.ThankYou:
+                    return playerData.GetKnownString(KnownPlayerString.ThankYouFeedbackTitle);
 
-                case FeedbackSlideType.Feedback:
-                    return playerData.GetKnownString(KnownPlayerString.GrantPoints);
+                case FeedbackSlideType.Results:
+                    return playerData.GetKnownString(KnownPlayerString.ResultsFeedBackTitle);
 
-                case FeedbackSlideType.Hotspot:
-                    return playerData.GetKnownString(KnownPlayerString.HotspotFeedbackLayer);
+                case FeedbackSlideType.Invalid:
+                    return playerData.GetKnownString(KnownPlayerString.InvalidFeedbackTitle);
 
-                case FeedbackSlideType.Whatif:
-                    return playerData.GetKnownString(KnownPlayerString.WhatIfProofCorrect);
+                case FeedbackSlideType.MaxAttempts:
+                    return playerData.GetKnownString(KnownPlayerString.MaximumAttemptsFeedBackTitle);
 
                 case FeedbackSlideType.TryAgain:
-                    return playerData.GetKnownString(KnownPlayerString.TryAgainLayer);
+                    return playerData.GetKnownString(KnownPlayerString.TryAgain);
 
                 case FeedbackSlideType.Review:
-                    return playerData.GetKnownString(KnownPlayerString.ReviewLayer);
+                    return playerData.GetKnownString(KnownPlayerString.PostQuizReviewFeedBackTitle);
             }
         }
 
@@ -317,30 +317,30 @@ public abstract partial class InteractionBase : DragDropPanel,
             switch (feedbacktype)
             {
                 case FeedbackSlideType.Correct:
-                    return playerData.GetKnownString(KnownPlayerString.Correct);
+                    return playerData.GetKnownString(KnownPlayerString.CorrectFeedbackTitle);
 
                 case FeedbackSlideType.Incorrect:
-                    return playerData.GetKnownString(KnownPlayerString.InCorrect);
+                    return playerData.GetKnownString(KnownPlayerString.IncorrectFeedbackTitle);
 
-                case FeedbackSlideType.Thanks:
-                    return playerData.GetKnownString(KnownPlayerString.FeedbackSubmittedLayer);
+                case FeedbackSlideType.ThankYou:
+                    return playerData.GetKnownString(KnownPlayerString.ThankYouFeedbackTitle);
 
-                case FeedbackSlideType.Feedback:
-                    return playerData.GetKnownString(KnownPlayerString.GrantPoints);
+                case FeedbackSlideType.Results:
+                    return playerData.GetKnownString(KnownPlayerString.ResultsFeedBackTitle);
 
-                case FeedbackSlideType.Hotspot:
-                    return playerData.GetKnownString(KnownPlayerString.HotspotFeedbackLayer);
+                case FeedbackSlideType.Invalid:
+                    return playerData.GetKnownString(KnownPlayerString.InvalidFeedbackTitle);
 
-                case FeedbackSlideType.Whatif:
-                    return playerData.GetKnownString(KnownPlayerString.WhatIfProofCorrect);
+                case FeedbackSlideType.MaxAttempts:
+                    return playerData.GetKnownString(KnownPlayerString.MaximumAttemptsFeedBackTitle);
 
                 case FeedbackSlideType.TryAgain:
                     // The try-again title reuses the incorrect string; only its body text and
                     // button differ.
-                    return playerData.GetKnownString(KnownPlayerString.InCorrect);
+                    return playerData.GetKnownString(KnownPlayerString.IncorrectFeedbackTitle);
 
                 case FeedbackSlideType.Review:
-                    return playerData.GetKnownString(KnownPlayerString.ReviewLayer);
+                    return playerData.GetKnownString(KnownPlayerString.PostQuizReviewFeedBackTitle);
             }
         }
 
@@ -360,22 +360,22 @@ public abstract partial class InteractionBase : DragDropPanel,
             switch (feedbacktype)
             {
                 case FeedbackSlideType.Correct:
-                    return playerData.GetKnownString(KnownPlayerString.RespondCorrect);
+                    return playerData.GetKnownString(KnownPlayerString.YouAreCorrectText);
 
                 case FeedbackSlideType.Incorrect:
-                    return playerData.GetKnownString(KnownPlayerString.RespondInCorrect);
+                    return playerData.GetKnownString(KnownPlayerString.ThatsInCorrectText);
 
-                case FeedbackSlideType.Thanks:
-                    return playerData.GetKnownString(KnownPlayerString.FeedbackSubmittedMultiLine);
+                case FeedbackSlideType.ThankYou:
+                    return playerData.GetKnownString(KnownPlayerString.ThankYouText);
 
-                case FeedbackSlideType.Feedback:
-                    return playerData.GetKnownString(KnownPlayerString.ShowFeedback);
+                case FeedbackSlideType.Results:
+                    return playerData.GetKnownString(KnownPlayerString.YourResultsText);
 
-                case FeedbackSlideType.Hotspot:
-                    return playerData.GetKnownString(KnownPlayerString.RespondHotspotOnClick);
+                case FeedbackSlideType.Invalid:
+                    return playerData.GetKnownString(KnownPlayerString.InvalidAnswerText);
 
-                case FeedbackSlideType.Whatif:
-                    return playerData.GetKnownString(KnownPlayerString.ProofCorrect);
+                case FeedbackSlideType.MaxAttempts:
+                    return playerData.GetKnownString(KnownPlayerString.MaximumAttemptsText);
 
                 case FeedbackSlideType.TryAgain:
                     return playerData.GetKnownString(KnownPlayerString.TryAgain);
@@ -394,24 +394,24 @@ public abstract partial class InteractionBase : DragDropPanel,
             switch (feedbacktype)
             {
                 case FeedbackSlideType.Correct:
-                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.RespondCorrect);
+                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.YouAreCorrectText);
 
                 case FeedbackSlideType.Incorrect:
-                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.RespondInCorrect);
+                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.ThatsInCorrectText);
 
-                case FeedbackSlideType.Thanks:
+                case FeedbackSlideType.ThankYou:
                     return playerData.GetKnownStringForLanguage(language,
-                                                                KnownPlayerString.FeedbackSubmittedMultiLine);
+                                                                KnownPlayerString.ThankYouText);
 
-                case FeedbackSlideType.Feedback:
-                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.ShowFeedback);
+                case FeedbackSlideType.Results:
+                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.YourResultsText);
 
-                case FeedbackSlideType.Hotspot:
+                case FeedbackSlideType.Invalid:
                     return playerData.GetKnownStringForLanguage(language,
-                                                                KnownPlayerString.RespondHotspotOnClick);
+                                                                KnownPlayerString.InvalidAnswerText);
 
-                case FeedbackSlideType.Whatif:
-                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.ProofCorrect);
+                case FeedbackSlideType.MaxAttempts:
+                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.MaximumAttemptsText);
 
                 case FeedbackSlideType.TryAgain:
                     return playerData.GetKnownStringForLanguage(language, KnownPlayerString.TryAgain);
@@ -430,31 +430,31 @@ public abstract partial class InteractionBase : DragDropPanel,
             switch (feedbacktype)
             {
                 case FeedbackSlideType.Correct:
-                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.Correct);
+                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.CorrectFeedbackTitle);
 
                 case FeedbackSlideType.Incorrect:
-                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.InCorrect);
+                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.IncorrectFeedbackTitle);
 
-                case FeedbackSlideType.Thanks:
+                case FeedbackSlideType.ThankYou:
                     return playerData.GetKnownStringForLanguage(language,
-                                                                KnownPlayerString.FeedbackSubmittedLayer);
+                                                                KnownPlayerString.ThankYouFeedbackTitle);
 
-                case FeedbackSlideType.Feedback:
-                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.GrantPoints);
+                case FeedbackSlideType.Results:
+                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.ResultsFeedBackTitle);
 
-                case FeedbackSlideType.Hotspot:
+                case FeedbackSlideType.Invalid:
                     return playerData.GetKnownStringForLanguage(language,
-                                                                KnownPlayerString.HotspotFeedbackLayer);
+                                                                KnownPlayerString.InvalidFeedbackTitle);
 
-                case FeedbackSlideType.Whatif:
+                case FeedbackSlideType.MaxAttempts:
                     return playerData.GetKnownStringForLanguage(language,
-                                                                KnownPlayerString.WhatIfProofCorrect);
+                                                                KnownPlayerString.MaximumAttemptsFeedBackTitle);
 
                 case FeedbackSlideType.TryAgain:
-                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.InCorrect);
+                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.IncorrectFeedbackTitle);
 
                 case FeedbackSlideType.Review:
-                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.ReviewLayer);
+                    return playerData.GetKnownStringForLanguage(language, KnownPlayerString.PostQuizReviewFeedBackTitle);
             }
         }
 
@@ -498,13 +498,13 @@ public abstract partial class InteractionBase : DragDropPanel,
         {
             case FeedbackSlideType.Correct:
             case FeedbackSlideType.Incorrect:
-            case FeedbackSlideType.Thanks:
-            case FeedbackSlideType.Feedback:
-            case FeedbackSlideType.Whatif:
+            case FeedbackSlideType.ThankYou:
+            case FeedbackSlideType.Results:
+            case FeedbackSlideType.MaxAttempts:
                 return FeedBackButtons.Continue;
 
-            case FeedbackSlideType.Hotspot:
-                return FeedBackButtons.ClosePlayer;
+            case FeedbackSlideType.Invalid:
+                return FeedBackButtons.Ok;
 
             case FeedbackSlideType.TryAgain:
                 return FeedBackButtons.TryAgain;

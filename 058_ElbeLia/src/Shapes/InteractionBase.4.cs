@@ -235,7 +235,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
     public virtual void UpdateChoiceSubSlides()
     {
         // Choice subslides exist only in per-choice feedback mode; other modes do nothing here.
-        if (FeedbackType == InteractionFeedbackType.SelectedChoicesFeedback)
+        if (FeedbackType == InteractionFeedbackType.ByChoice)
         {
             using IUndoGroup _ = UndoManager.BeginUndoGrouping(CaptureResources.Resources.UpdateFeedback);
             foreach (IScoringDataProvider feedbackProvider in Choices)
@@ -260,15 +260,15 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
     {
         using IUndoGroup _ = UndoManager.BeginUndoGrouping(CaptureResources.Resources.UpdateFeedback);
 
-        FeedbackSlideType feedbackType = FeedbackSlideType.Custom; //Put this here to shut up that use of unassigned variable crap
+        FeedbackSlideType feedbackType = FeedbackSlideType.Blank; //Put this here to shut up that use of unassigned variable crap
         // Survey questions always use survey feedback, whatever the correctness of the choice.
         if (IsSurvey)
         {
-            feedbackType = FeedbackSlideType.SurveyFeedback;
+            feedbackType = FeedbackSlideType.ThankYou;
         }
         else
         {
-            feedbackType = correct ? FeedbackSlideType.CorrectFeedback : FeedbackSlideType.IncorrectFeedback;
+            feedbackType = correct ? FeedbackSlideType.Correct : FeedbackSlideType.Incorrect;
         }
 
         // The layout is reset only when its feedback text box is still tied to a placeholder and
@@ -302,10 +302,10 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
             Guid guid = Guid.Empty;
             switch (trigger.Data.Action)
             {
-                case Action.PlayAudio:
+                case Action.playMedia:
                     switch (trigger.Data.ActionSubType)
                     {
-                        case ActionSubType.NextSlide:
+                        case ActionSubType.JumpToNext:
                             nt = ShapeBranchingType.NextSlide;
                             break;
 
@@ -313,17 +313,17 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
                             nt = ShapeBranchingType.HideNextSlide;
                             break;
 
-                        case ActionSubType.Slide:
-                            nt = ShapeBranchingType.JumpToSlide;
+                        case ActionSubType.Specific:
+                            nt = ShapeBranchingType.Slide;
                             guid = trigger.Data.JumpToSlideGuid;
                             break;
                     }
                     break;
 
-                case Action.PlayAnimation:
+                case Action.Emphasize:
                     switch (trigger.Data.ActionSubType)
                     {
-                        case ActionSubType.NextSlide:
+                        case ActionSubType.JumpToNext:
                             nt = ShapeBranchingType.UseVarForNextSlide;
                             break;
 
@@ -331,7 +331,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
                             nt = ShapeBranchingType.UseVarForHideNextSlide;
                             break;
 
-                        case ActionSubType.Slide:
+                        case ActionSubType.Specific:
                             nt = ShapeBranchingType.UseVarForSlide;
                             // For PlayAnimation the target comes from the scene guid, not the
                             // slide guid.
@@ -340,7 +340,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
                     }
                     break;
 
-                case Action.JumpPoints:
+                case Action.adjustVar:
                     nt = ShapeBranchingType.JumpToPoints;
                     break;
             }
@@ -356,9 +356,9 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
         {
             // Subslide triggers take priority over button triggers. Only the first OnEnd trigger
             // with a navigation-type action is used, and any later ones are ignored.
-            if (t.Data.OnStringEvent == "OnEnd" && (t.Data.Action == Action.PlayAudio ||
-                t.Data.Action == Action.PlayAnimation || t.Data.Action == Action.ExitCourse ||
-                t.Data.Action == Action.JumpPoints))
+            if (t.Data.OnStringEvent == "OnEnd" && (t.Data.Action == Action.playMedia ||
+                t.Data.Action == Action.Emphasize || t.Data.Action == Action.exitProject ||
+                t.Data.Action == Action.adjustVar))
             {
                 trigger = t;
                 break;
@@ -378,9 +378,9 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
                     // The first qualifying OnClick trigger on any button wins, because which
                     // button continues cannot be known. The break exits only the inner loop, so
                     // later buttons are still scanned but a found trigger is never replaced.
-                    if (t.Data.OnStringEvent == "OnClick" && (t.Data.Action == Action.PlayAudio ||
-                        t.Data.Action == Action.PlayAnimation || t.Data.Action == Action.ExitCourse ||
-                        t.Data.Action == Action.JumpPoints))
+                    if (t.Data.OnStringEvent == "OnClick" && (t.Data.Action == Action.playMedia ||
+                        t.Data.Action == Action.Emphasize || t.Data.Action == Action.exitProject ||
+                        t.Data.Action == Action.adjustVar))
                     {
                         trigger = t;
                         break;
@@ -396,7 +396,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
                     foreach (ITriggerBase t in shape.Triggers)
                     {
                         // Any HideObjects trigger matches, whatever its target or event.
-                        if (t.Data.Action == Action.HideObjects)
+                        if (t.Data.Action == Action.changeShapeState)
                         {
                             trigger = t;
                             break;
@@ -417,13 +417,13 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
 
         if (trigger != null)
         {
-            if (trigger.Data.Action == Action.PlayAudio)
+            if (trigger.Data.Action == Action.playMedia)
             {
                 if (trigger.Data.ActionSubType == ActionSubType.NextSlideHidden)
                 {
                     hasBranching = true;
                 }
-                else if (trigger.Data.ActionSubType == ActionSubType.Slide)
+                else if (trigger.Data.ActionSubType == ActionSubType.Specific)
                 {
                     // A Slide subtype with an empty slide guid has no target, so it is not
                     // reported as branching.
@@ -435,19 +435,19 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
 
                 // For LMS review feedback a plain next-slide PlayAudio still counts as branching;
                 // for other types it is the default and does not.
-                if (slideType == FeedbackSlideType.LMSReviewFeedback)
+                if (slideType == FeedbackSlideType.Review)
                 {
-                    if (trigger.Data.ActionSubType == ActionSubType.NextSlide)
+                    if (trigger.Data.ActionSubType == ActionSubType.JumpToNext)
                         hasBranching = true;
                 }
             }
-            else if (trigger.Data.Action == Action.PlayAnimation)
+            else if (trigger.Data.Action == Action.Emphasize)
             {
                 if (trigger.Data.ActionSubType == ActionSubType.NextSlideHidden)
                 {
                     hasBranching = true;
                 }
-                else if (trigger.Data.ActionSubType == ActionSubType.Slide)
+                else if (trigger.Data.ActionSubType == ActionSubType.Specific)
                 {
                     if ((trigger.Data.JumpToSceneGuid != Guid.Empty))
                     {
@@ -455,11 +455,11 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
                     }
                 }
             }
-            else if (trigger.Data.Action == Action.ExitCourse)
+            else if (trigger.Data.Action == Action.exitProject)
             {
                 hasBranching = true;
             }
-            else if (trigger.Data.Action == Action.JumpPoints)
+            else if (trigger.Data.Action == Action.adjustVar)
             {
                 hasBranching = true;
             }
@@ -474,9 +474,9 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
         // With no trigger found, or an unmatched subtype, sd is left exactly as passed in.
         if (trigger != null)
         {
-            if (trigger.Data.Action == Action.PlayAudio)
+            if (trigger.Data.Action == Action.playMedia)
             {
-                if (trigger.Data.ActionSubType == ActionSubType.NextSlide)
+                if (trigger.Data.ActionSubType == ActionSubType.JumpToNext)
                 {
                     sd.BranchingType = ShapeBranchingType.NextSlide;
                     return;
@@ -486,11 +486,11 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
                     sd.BranchingType = ShapeBranchingType.HideNextSlide;
                     return;
                 }
-                else if (trigger.Data.ActionSubType == ActionSubType.Slide)
+                else if (trigger.Data.ActionSubType == ActionSubType.Specific)
                 {
-                    if (feedbackSlideType == FeedbackSlideType.LMSReviewFeedback)
+                    if (feedbackSlideType == FeedbackSlideType.Review)
                     {
-                        sd.BranchingType = ShapeBranchingType.JumpToSlide;
+                        sd.BranchingType = ShapeBranchingType.Slide;
                         sd.BranchGuid = trigger.Data.JumpToSlideGuid;
                         return;
                     }
@@ -500,21 +500,21 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
                         // review it stays JumpToSlide with the empty guid.
                         if ((trigger.Data.JumpToSlideGuid == Guid.Empty))
                         {
-                            sd.BranchingType = ShapeBranchingType.JumpExit;
+                            sd.BranchingType = ShapeBranchingType.Finish;
                             return;
                         }
                         else
                         {
-                            sd.BranchingType = ShapeBranchingType.JumpToSlide;
+                            sd.BranchingType = ShapeBranchingType.Slide;
                             sd.BranchGuid = trigger.Data.JumpToSlideGuid;
                             return;
                         }
                     }
                 }
             }
-            else if (trigger.Data.Action == Action.PlayAnimation)
+            else if (trigger.Data.Action == Action.Emphasize)
             {
-                if (trigger.Data.ActionSubType == ActionSubType.NextSlide)
+                if (trigger.Data.ActionSubType == ActionSubType.JumpToNext)
                 {
                     sd.BranchingType = ShapeBranchingType.UseVarForNextSlide;
                     return;
@@ -524,28 +524,28 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
                     sd.BranchingType = ShapeBranchingType.UseVarForHideNextSlide;
                     return;
                 }
-                else if (trigger.Data.ActionSubType == ActionSubType.Slide)
+                else if (trigger.Data.ActionSubType == ActionSubType.Specific)
                 {
                     sd.BranchingType = ShapeBranchingType.UseVarForSlide;
                     sd.BranchGuid = trigger.Data.JumpToSceneGuid;
                     return;
                 }
             }
-            else if (trigger.Data.Action == Action.HideObjects)
+            else if (trigger.Data.Action == Action.changeShapeState)
             {
                 // A hide trigger maps to JumpToSlide with an empty guid, meaning close the layer
                 // with no slide target.
-                sd.BranchingType = ShapeBranchingType.JumpToSlide;
+                sd.BranchingType = ShapeBranchingType.Slide;
                 sd.BranchGuid = Guid.Empty;
                 return;
             }
-            else if (trigger.Data.Action == Action.ExitCourse)
+            else if (trigger.Data.Action == Action.exitProject)
             {
                 // ExitCourse and JumpPoints both map to JumpToPoints.
                 sd.BranchingType = ShapeBranchingType.JumpToPoints;
                 return;
             }
-            else if (trigger.Data.Action == Action.JumpPoints)
+            else if (trigger.Data.Action == Action.adjustVar)
             {
                 sd.BranchingType = ShapeBranchingType.JumpToPoints;
                 return;
@@ -741,7 +741,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
                 #region convert blank to feedback
                 // Only an empty subslide still on the blank layout is given the layout for this
                 // feedback type; the null first avoids duplicate shape names.
-                if (fbText == null && fbTitle == null && ss.Layout == exTheme.GetDefaultFeedbackLayout(interaction.Slide.Theme, FeedbackSlideType.BlankFeedback, ss.RootSlide.DefaultFeedbackMaster))
+                if (fbText == null && fbTitle == null && ss.Layout == exTheme.GetDefaultFeedbackLayout(interaction.Slide.Theme, FeedbackSlideType.Blank, ss.RootSlide.DefaultFeedbackMaster))
                 {
                     //Create a layout that is better suited to the text that is supposed to be here
                     ss.Layout = null;

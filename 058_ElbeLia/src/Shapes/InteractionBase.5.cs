@@ -55,58 +55,58 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
 
         if (bt == ShapeBranchingType.NextSlide)
         {
-            trigger.Data.Action = TriggerAction.Navigation;
-            trigger.Data.ActionSubType = ActionSubType.NextSlide;
+            trigger.Data.Action = TriggerAction.jumpToSlide;
+            trigger.Data.ActionSubType = ActionSubType.JumpToNext;
         }
         else if (bt == ShapeBranchingType.PreviousSlide)
         {
-            trigger.Data.Action = TriggerAction.Navigation;
-            trigger.Data.ActionSubType = ActionSubType.PreviousSlide;
+            trigger.Data.Action = TriggerAction.jumpToSlide;
+            trigger.Data.ActionSubType = ActionSubType.JumpToPrevious;
         }
         else if (bt == ShapeBranchingType.Hide)
         {
             // An empty guid means hide this layer; any other guid jumps straight to that slide.
             if (branchGuid == Guid.Empty)
             {
-                trigger.Data.Action = TriggerAction.Hide;
-                trigger.Data.ActionSubType = ActionSubType.ThisSubSlide;
+                trigger.Data.Action = TriggerAction.hideSubSlide;
+                trigger.Data.ActionSubType = ActionSubType.Me;
                 trigger.Data.HideSubSlideGuid = ss.Guid;
             }
             else
             {
-                trigger.Data.Action = TriggerAction.Navigation;
-                trigger.Data.ActionSubType = ActionSubType.JumpToSlideId;
+                trigger.Data.Action = TriggerAction.jumpToSlide;
+                trigger.Data.ActionSubType = ActionSubType.Specific;
                 trigger.Data.JumpToSlideGuid = branchGuid;
             }
         }
         else if (bt == ShapeBranchingType.SubmitAndCompleteScene)
         {
-            trigger.Data.Action = TriggerAction.State;
+            trigger.Data.Action = TriggerAction.changeShapeState;
             trigger.Data.ActionSubType = ActionSubType.Complete;
         }
         else if (bt == ShapeBranchingType.SubmitAndExitCourse)
         {
-            trigger.Data.Action = TriggerAction.State;
+            trigger.Data.Action = TriggerAction.changeShapeState;
             trigger.Data.ActionSubType = ActionSubType.ExitModule;
         }
-        else if (bt == ShapeBranchingType.JumpToScene)
+        else if (bt == ShapeBranchingType.Scene)
         {
-            trigger.Data.Action = TriggerAction.State;
+            trigger.Data.Action = TriggerAction.changeShapeState;
             trigger.Data.ActionSubType = ActionSubType.JumpToScene;
             trigger.Data.JumpToSceneGuid = branchGuid;
         }
-        else if (bt == ShapeBranchingType.UsePreviousBranchingInfo)
+        else if (bt == ShapeBranchingType.Unassigned)
         {
-            trigger.Data.Action = TriggerAction.Navigation;
-            trigger.Data.ActionSubType = ActionSubType.JumpToSlideId;
+            trigger.Data.Action = TriggerAction.jumpToSlide;
+            trigger.Data.ActionSubType = ActionSubType.Specific;
             // An empty slide guid stands for the branch already stored elsewhere rather than a
             // real slide.
             trigger.Data.JumpToSlideGuid = Guid.Empty;
         }
         else if (bt == ShapeBranchingType.GoToResults)
         {
-            trigger.Data.Action = TriggerAction.GoToResults;
-            trigger.Data.ActionSubType = ActionSubType.JumpToSlideId;
+            trigger.Data.Action = TriggerAction.jumpToSlide;
+            trigger.Data.ActionSubType = ActionSubType.Specific;
         }
 
         var slide = ss.RootSlide as IStorylineSlideBase;
@@ -130,14 +130,14 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
                 // The attempt count condition applies only to the Incorrect layer when try again
                 // is shown and more than one attempt is allowed. In every other case an existing
                 // condition is removed, so a stale limit never stays on the trigger.
-                if (fst == FeedbackSlideType.Incorrect && interaction.FeedbackType == InteractionFeedbackType.ShowTryAgainOnIncorrect && interaction.Attempts != InteractionAttempts._1)
+                if (fst == FeedbackSlideType.Incorrect && interaction.FeedbackType == InteractionFeedbackType.ByInteraction && interaction.Attempts != InteractionAttempts.One)
                 {
                     // Ensure the condition exists
                     if (condition == null)
                     {
                         condition = trigger.Conditions.AddCondition(item =>
                         {
-                            item.TriggerConditionDataType = TriggerConditionDataType.Float;
+                            item.TriggerConditionDataType = TriggerConditionDataType.VariableValue;
                             item._Operator = Operators.GreaterThan;
                             item.VariableGuid = Variables.AttemptCountGuid;
                         });
@@ -237,7 +237,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
             if (soundFile is { HasAudio: true })
             {
                 var audioasset = ss.Project.Assets.CreateAudioAsset(soundFile.FileName,
-                    soundFile.OriginalFileName, AudioImportSource.Audio, workingWaveFileNameXml: soundFile.FileName);
+                    soundFile.OriginalFileName, AudioImportSource.File, workingWaveFileNameXml: soundFile.FileName);
 
                 // If the asset cannot be created the layer keeps its current sound unchanged.
                 if (audioasset == null) return;
@@ -294,7 +294,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
     }
 
     public virtual InteractionScoreType SupportedScoreTypes =>
-        InteractionScoreType.Survey | InteractionScoreType.Quiz | InteractionScoreType.AiQuiz;
+        InteractionScoreType.None | InteractionScoreType.ByInteraction | InteractionScoreType.ByChoice;
 
     public InteractionScoreType ScoreType
     {
@@ -310,7 +310,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
                     // A change into or out of Survey swaps the kind of feedback layers needed, so
                     // the old layers are removed and rebuilt; a change between Quiz and AiQuiz
                     // keeps them. The flag must be read before scoretype is overwritten.
-                    var supportsquiz = scoretype == InteractionScoreType.Survey || value == InteractionScoreType.Survey;
+                    var supportsquiz = scoretype == InteractionScoreType.None || value == InteractionScoreType.None;
                     scoretype = value;
 
                     if (supportsquiz)
@@ -337,7 +337,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
     {
         // Only choices worth zero points are changed, so points an author already entered are kept
         // when switching back to Quiz.
-        if (ScoreType == InteractionScoreType.Quiz && !IsSurvey)
+        if (ScoreType == InteractionScoreType.ByInteraction && !IsSurvey)
         {
             // handle the check button interactions differently
             foreach (var scoringDataProvider in Choices)
@@ -411,9 +411,9 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
                     // Leaving a single attempt creates the layers, including try again; going back
                     // to a single attempt removes the TryAgain layer. The choice layers are
                     // updated in both cases so they agree with the new count.
-                    if (oldvalue == InteractionAttempts._1)
+                    if (oldvalue == InteractionAttempts.One)
                         CreateInteractionSubSlides();
-                    else if (value == InteractionAttempts._1 && TryAgainFeedbackSubslide != null)
+                    else if (value == InteractionAttempts.One && TryAgainFeedbackSubslide != null)
                         RemoveSubSlide(TryAgainFeedbackSubslide, true);
 
                     UpdateChoiceSubSlides();
@@ -469,7 +469,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
     }
 
     public virtual InteractionBranchType SupportedBranchTypes =>
-        InteractionBranchType.NextSlide | InteractionBranchType.PreviousSlide | InteractionBranchType.HidesFeedback;
+        InteractionBranchType.None | InteractionBranchType.ByInteraction | InteractionBranchType.ByChoice;
 
     public InteractionBranchType BranchType
     {

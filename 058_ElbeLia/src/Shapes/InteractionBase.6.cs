@@ -661,11 +661,11 @@ namespace ElbeLia.Shapes
                     playbacktype = value;
                     // Button navigation turns the previous/next buttons off and single-screen mode
                     // asks for them on; other modes leave them as they are.
-                    if (playbacktype == InteractionPlaybackType.ButtonNavigation)
+                    if (playbacktype == InteractionPlaybackType.Interactive)
                     {
                         ShowPrevNextButtons = false;
                     }
-                    else if (playbacktype == InteractionPlaybackType.SingleScreen)
+                    else if (playbacktype == InteractionPlaybackType.Presentation)
                     {
                         ShowPrevNextButtons = true;
                     }
@@ -907,16 +907,16 @@ namespace ElbeLia.Shapes
         #endregion
         public void NotifyHeaderRemoved()
         {
-            if (PlaybackType == InteractionPlaybackType.SingleScreen)
+            if (PlaybackType == InteractionPlaybackType.Presentation)
             {
                 // SingleScreen is not allowed without headers.
-                PlaybackType = InteractionPlaybackType.Slides; //SingleScreen is not allowed without headers
+                PlaybackType = InteractionPlaybackType.Linear; //SingleScreen is not allowed without headers
             }
             NotifyChange();
         }
         public void NotifyChoiceCorrectChanged()
         {
-            if (FeedbackType == InteractionFeedbackType.ContextualFeedback)
+            if (FeedbackType == InteractionFeedbackType.ByChoice)
             {
                 CreateChoiceSubSlides();
             }

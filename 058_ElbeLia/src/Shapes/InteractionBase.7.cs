@@ -127,7 +127,7 @@ namespace ElbeLia.Shapes
                     {
                         // A jump is only published when the subclass allows it and the target
                         // slide is part of this publish. Otherwise no action is added.
-                        nextQuestionAction = new bwActGotoAndPlay(Slide.GetRelativeKey(nextSlide, Slide), eValueType.str, "_current", eWndType.Self);
+                        nextQuestionAction = new bwActGotoAndPlay(Slide.GetRelativeKey(nextSlide, Slide), eValueType.str, "_current", eWndType.normal);
                     }
                 }
                 else
@@ -317,7 +317,7 @@ namespace ElbeLia.Shapes
             if (Slide.Index + 1 < slides.Count)
             {
                 var nextSlide = slides[Slide.Index + 1];
-                return new bwActGotoAndPlay(Slide.GetRelativeKey(nextSlide, Slide), eValueType.str, "_current", eWndType.Self);
+                return new bwActGotoAndPlay(Slide.GetRelativeKey(nextSlide, Slide), eValueType.str, "_current", eWndType.normal);
             }
             else
             {
@@ -332,12 +332,12 @@ namespace ElbeLia.Shapes
         /// </summary>
         protected virtual void OnSlideBaseWrite(bwSlideBase slideBase)
         {
-            if (FeedbackType != InteractionFeedbackType.SingleSlide)
+            if (FeedbackType != InteractionFeedbackType.ByInteraction)
             {
                 ITriggerBranching branching = Slide.RootSlide;
                 if (branching != null)
                 {
-                    if (branching.HasBranching(TriggerBranchingType.Submission))
+                    if (branching.HasBranching(TriggerBranchingType.Internal))
                     {
                         foreach (bwEvent evt in slideBase.Events)
                         {
@@ -365,7 +365,7 @@ namespace ElbeLia.Shapes
 
 
 
-                                if (FeedbackType == InteractionFeedbackType.SingleFeedback)
+                                if (FeedbackType == InteractionFeedbackType.ByInteraction)
                                 {
                                     // Interaction is either correct of incorrect. Just use one overlay
                                     PublishReviewModeBranchingByInteraction(ifReview, oldActions);
@@ -568,26 +568,26 @@ namespace ElbeLia.Shapes
         bwAction GetActionFromTrigger(ITriggerBase trigger)
         {
             bwAction action = GetNextAction();
-            if (trigger.Data.Action == Action.GoTo)
+            if (trigger.Data.Action == Action.jumpToSlide)
             {
-                if (trigger.Data.ActionSubType == ActionSubType.Continue)
+                if (trigger.Data.ActionSubType == ActionSubType.JumpToNext)
                 {
                     action = GetNextAction();
                 }
-                else if (trigger.Data.ActionSubType == ActionSubType.Back)
+                else if (trigger.Data.ActionSubType == ActionSubType.JumpToPrevious)
                 {
                     action = new bwActHistoryPrev();
                 }
-                else if (trigger.Data.ActionSubType == ActionSubType.Slide)
+                else if (trigger.Data.ActionSubType == ActionSubType.Specific)
                 {
                     var jumpTo = Project.FindSlideFromGuid(trigger.Data.JumpToSlideGuid);
                     if (jumpTo != null)
                     {
-                        action = new bwActGotoAndPlay(jumpTo.GetAbsoluteKey(Slide), eValueType.str, "_current", eWndType.Self);
+                        action = new bwActGotoAndPlay(jumpTo.GetAbsoluteKey(Slide), eValueType.str, "_current", eWndType.normal);
                     }
                 }
             }
-            else if (trigger.Data.Action == Action.Quit)
+            else if (trigger.Data.Action == Action.exitProject)
             {
                 // Quit goes to the result slide when results are shown. Otherwise it closes the
                 // player or opens the configured URL.
@@ -597,7 +597,7 @@ namespace ElbeLia.Shapes
                     var resultSlide = manager.GetQMResultSlide();
                     if (resultSlide != null)
                     {
-                        action = new bwActGotoAndPlay(resultSlide.GetAbsoluteKey(Slide), eValueType.str, "_current", eWndType.Self);
+                        action = new bwActGotoAndPlay(resultSlide.GetAbsoluteKey(Slide), eValueType.str, "_current", eWndType.normal);
                     }
                 }
                 else
@@ -682,7 +682,7 @@ namespace ElbeLia.Shapes
                 var subType = InteractionType.GetInteractionSubType();
                 return subType == InteractionSubType.Survey ||
                        subType == InteractionSubType.Interaction ||
-                       ScoreType == InteractionScoreType.SurveyOnly;
+                       ScoreType == InteractionScoreType.None;
             }
         }
 

@@ -52,7 +52,7 @@ namespace ElbeLia.Shapes
         {
             var publishAnswer = new bwAnswer
             {
-                Status = IsSurvey ? eStatusType.Completed : eStatusType.incorrect,
+                Status = IsSurvey ? eStatusType.neutral : eStatusType.incorrect,
                 Id = CommonUtils.GetUniqueKey(Guid.NewGuid()),
                 Points = IsSurvey ? 0 : IncorrectPoints,
                 Evaluate = new bwEvaluate(),
@@ -60,7 +60,7 @@ namespace ElbeLia.Shapes
 
             publishAnswer.Evaluate.AddStatement(new bwEvalStatementOther());
             interactionobj.AddAnswer(publishAnswer);
-            AdjustVars(publishAnswer, slide, IsSurvey ? 0 : IncorrectPoints, IsSurvey ? eStatusType.Completed : eStatusType.incorrect);
+            AdjustVars(publishAnswer, slide, IsSurvey ? 0 : IncorrectPoints, IsSurvey ? eStatusType.neutral : eStatusType.incorrect);
             // With no subslide (feedback type None, or no incorrect or thank-you layer), the
             // answer resumes and branches directly. With a subslide, it shows the feedback layer
             // instead.
@@ -73,11 +73,11 @@ namespace ElbeLia.Shapes
                 {
                     publishAnswer.Actions = new bwActionList();
                 }
-                ResumeAndBranchOnEvalAnswer(publishAnswer.Actions, slide, publishAnswer, IsSurvey ? eStatusType.Completed : eStatusType.incorrect);
+                ResumeAndBranchOnEvalAnswer(publishAnswer.Actions, slide, publishAnswer, IsSurvey ? eStatusType.neutral : eStatusType.incorrect);
             }
             else
             {
-                AddFeedBack(publishAnswer, subslide, slide, IsSurvey ? eStatusType.Completed : eStatusType.incorrect);
+                AddFeedBack(publishAnswer, subslide, slide, IsSurvey ? eStatusType.neutral : eStatusType.incorrect);
             }
         }
 
@@ -125,11 +125,11 @@ namespace ElbeLia.Shapes
             var itextboxbase = choice as ITextBoxBase;
             if (itextboxbase != null)
             {
-                if (service.LanguageOutputType == LanguageOutputType.Selected)
+                if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder)
                 {
                     choiceText = itextboxbase.GetPlainTextForLanguage(service.PublishSettings.Language);
                 }
-                else if (service.LanguageOutputType == LanguageOutputType.PrimaryLanguage)
+                else if (service.LanguageOutputType == LanguageOutputType.NonLocalized)
                 {
                     choiceText = itextboxbase.GetPlainTextForLanguage(ProjectProvider.Current.Languages.PrimaryLanguage);
                 }
@@ -205,12 +205,12 @@ namespace ElbeLia.Shapes
                     // correct choice's answer carries 10 points.
                     switch (ScoreType)
                     {
-                        case Enums.InteractionScoreType.CorrectPoints_IncorrectPoints:
+                        case Enums.InteractionScoreType.ByInteraction:
                         case Enums.InteractionScoreType.Fractional:
                             // We are not using the IScoringData points.  
                             points = iscoredata.Correct == true ? MaxPoints : IncorrectPoints;
                             break;
-                        case Enums.InteractionScoreType.ChoicePoints:
+                        case Enums.InteractionScoreType.ByChoice:
                             points = iscoredata.Points;
                             break;
                         default:
@@ -227,7 +227,7 @@ namespace ElbeLia.Shapes
                     key = iscoredata.Shape.UniqueKey;
                 }
                 // Survey answers are always Completed, regardless of the Correct flag.
-                var publishAnswer = PublishAddAnswer(interactionobj, points, IsSurvey ? eStatusType.Completed : iscoredata.Correct ? eStatusType.correct : eStatusType.incorrect, key);
+                var publishAnswer = PublishAddAnswer(interactionobj, points, IsSurvey ? eStatusType.neutral : iscoredata.Correct ? eStatusType.correct : eStatusType.incorrect, key);
                 return publishAnswer;
             }
             return null;
@@ -348,14 +348,14 @@ namespace ElbeLia.Shapes
                     }
                     if (IsSurvey)
                     {
-                        ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, eStatusType.Completed);
+                        ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, eStatusType.neutral);
                     }
                     else
                     {
                         ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, scoredata.Correct);
                     }
                     return;
-                case InteractionFeedbackType.SpecificFeedback:
+                case InteractionFeedbackType.ByChoice:
                     if (IsSurvey)
                     {
                         if (scoredata.ShowFeedback && feedbackSubslide != null)
@@ -368,7 +368,7 @@ namespace ElbeLia.Shapes
                             {
                                 answer.Actions = new bwActionList();
                             }
-                            ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, eStatusType.Completed);
+                            ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, eStatusType.neutral);
                         }
                     }
                     else
@@ -392,7 +392,7 @@ namespace ElbeLia.Shapes
                     {
                         if (ThankYouFeedbackSubslideForPublish != null)
                         {
-                            AddFeedBack(answer, ThankYouFeedbackSubslideForPublish, slide, eStatusType.Completed);
+                            AddFeedBack(answer, ThankYouFeedbackSubslideForPublish, slide, eStatusType.neutral);
                         }
                         else
                         {
@@ -400,7 +400,7 @@ namespace ElbeLia.Shapes
                             {
                                 answer.Actions = new bwActionList();
                             }
-                            ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, eStatusType.Completed);
+                            ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, eStatusType.neutral);
                         }
                     }
                     else
@@ -437,10 +437,10 @@ namespace ElbeLia.Shapes
                 {
                     switch (ScoreType)
                     {
-                        case Enums.InteractionScoreType.CorrectPoints_IncorrectPoints:
+                        case Enums.InteractionScoreType.ByInteraction:
                             points = iscoringdata.Correct == true ? CorrectPoints : IncorrectPoints;
                             break;
-                        case Enums.InteractionScoreType.ChoicePoints:
+                        case Enums.InteractionScoreType.ByChoice:
                             points = iscoringdata.Points;
                             break;
                         default:
@@ -448,7 +448,7 @@ namespace ElbeLia.Shapes
                     }
                 }
             }
-            AdjustVars(answer, slide, points, IsSurvey ? eStatusType.Completed : iscoringdata.Correct ? eStatusType.correct : eStatusType.incorrect);
+            AdjustVars(answer, slide, points, IsSurvey ? eStatusType.neutral : iscoringdata.Correct ? eStatusType.correct : eStatusType.incorrect);
         }
 
         public void AdjustVars(bwAnswer answer, bwSlide slide, int score, eStatusType status)
@@ -506,7 +506,7 @@ namespace ElbeLia.Shapes
                     case InteractionFeedbackType.PerChoiceFeedback_ExceptCorrect:
                         feedbackSubSlide = iscoringdata.Correct ? CorrectFeedbackSubslideForPublish : IncorrectFeedbackSubslideForPublish;
                         break;
-                    case InteractionFeedbackType.SpecificFeedback:
+                    case InteractionFeedbackType.ByChoice:
                         feedbackSubSlide = iscoringdata.ShowFeedback ? GetSubSlide(iscoringdata.FeedbackGuid) : null;
                         break;
                 }
@@ -553,7 +553,7 @@ namespace ElbeLia.Shapes
                 // Completed and Correct keep the rule that shows the layer once the attempt count
                 // reaches AttemptsCount. Incorrect replaces that rule with "attempt count below
                 // AttemptsCount" and also adds try-again feedback.
-                if (status == eStatusType.Completed)
+                if (status == eStatusType.neutral)
                 {
                     //Do nothing, always add feedback
                 }
@@ -585,7 +585,7 @@ namespace ElbeLia.Shapes
             {
                 ISubSlide tryAgainSubSlide = TryAgainFeedbackSubslideForPublish;
 
-                if (FeedbackType == InteractionFeedbackType.SpecificFeedback)
+                if (FeedbackType == InteractionFeedbackType.ByChoice)
                     tryAgainSubSlide = choiceSubSlide;
 
                 if (tryAgainSubSlide != null)
@@ -627,7 +627,7 @@ namespace ElbeLia.Shapes
         {
             if (ThankYouFeedbackSubslideForPublish != null)
             {
-                AddFeedBack(answer, ThankYouFeedbackSubslideForPublish, slide, eStatusType.Completed);
+                AddFeedBack(answer, ThankYouFeedbackSubslideForPublish, slide, eStatusType.neutral);
             }
             else
             {
@@ -635,7 +635,7 @@ namespace ElbeLia.Shapes
                 {
                     answer.Actions = new bwActionList();
                 }
-                ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, eStatusType.Completed);
+                ResumeAndBranchOnEvalAnswer(answer.Actions, slide, answer, eStatusType.neutral);
             }
         }
 
@@ -658,7 +658,7 @@ namespace ElbeLia.Shapes
         {
             get
             {
-                return TabOrderSortingMode.GroupByParent;
+                return TabOrderSortingMode.DefaultSort;
             }
         }
 
@@ -666,7 +666,7 @@ namespace ElbeLia.Shapes
         {
             get
             {
-                return Zaldaren.Design.TabOrder.InteractionTabStopBehavior.Tabstops_Children;
+                return Zaldaren.Design.TabOrder.InteractionTabStopBehavior.Default;
             }
         }
 

@@ -154,7 +154,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
             {
                 // In score mode the question is included only if one of its quizzes is the quiz
                 // the LMS result slide reports.
-                if (resultQuiz.ResultsMode == QuizResultsMode.Score)
+                if (resultQuiz.ResultsMode == QuizResultsMode.Questions)
                 {
                     // Check if there is a quiz with the same result as this.
                     foreach (var q in quizzes)
@@ -250,11 +250,11 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
             // Unified players show an information prompt in place; other players open the message
             // scene's invalid-prompt slide as a modal window, with ActionOverrides.
             var invalidPromptAction = ((IPlayerContentProvider)itrigger.Project).PlayerFrameData.PlayerType == "unified"
-                ? new bwPrompt(bwPromptType.Information, null)
+                ? new bwPrompt(bwPromptType.InvalidPrompt, null)
                 : (bwAction)new bwActGotoAndPlay(
                     PlayerUtils.BuildPath("_player",
                         Project.MessageSceneName, "InvalidPromptSlide"),
-                    eSlideMapLinkType.ActionOverrides, "MessageWnd", eWndType.Modal);
+                    eSlideMapLinkType.action, "MessageWnd", eWndType.slideframe);
             
             ifThen.AddElseAction(invalidPromptAction);
         }
@@ -299,7 +299,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
     {
         // For HighestOption the maximum is the best single choice, e.g. choices worth 2, 5 and 3
         // give 5; with no choices, or only negative points, it is 0.
-        if (ScoreType == InteractionScoreType.HighestOption)
+        if (ScoreType == InteractionScoreType.ByChoice)
         {
             int points = 0;
             foreach (IScoringDataProvider dataProvider in Choices)
@@ -326,9 +326,9 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
             IsTracked = IsTracked, AOInclude = ShouldAOInclude,
             SkipEnabled = UserMaySkip && IsSurvey,
             LMSId = LmsID,
-            LMSText = service.LanguageOutputType == Zaldaren.Windows.Forms.Publishing.LanguageOutputType.AllLanguagesLocalized
+            LMSText = service.LanguageOutputType == Zaldaren.Windows.Forms.Publishing.LanguageOutputType.CombinedIntoOneFolder
                 ? LmsTextForLanguage(service.PublishSettings.Language)
-                : service.LanguageOutputType == Zaldaren.Windows.Forms.Publishing.LanguageOutputType.PrimaryLanguageOnly
+                : service.LanguageOutputType == Zaldaren.Windows.Forms.Publishing.LanguageOutputType.NonLocalizedNoMultilingualFolder
                     ? LmsTextForLanguage(Project.Languages.PrimaryLanguage)
                     : this.LmsText
         };

@@ -264,7 +264,7 @@ namespace ElbeLia.Shapes
             {
                 mediaShape.Placeholder = mediaPlaceholder.Placeholder;
                 mediaShape.Center(mediaPlaceholder.Location, false);
-                mediaShape.Top = mediaShape.Appearance.SupportsEffect(VisualEffect.Stroke)
+                mediaShape.Top = mediaShape.Appearance.SupportsEffect(VisualEffect.Outline)
                     ? mediaPlaceholder.Location.Top + mediaShape.Appearance.StrokeWidthInPixels
                     : mediaPlaceholder.Location.Top;
                 mediaPlaceholder.Owner = null;
@@ -361,16 +361,16 @@ namespace ElbeLia.Shapes
             {
                 usermayskip = story.QuizManager.QuestionDefaults.AllowSkip;
                 feedbacktype = story.QuizManager.QuestionDefaults.ShowFeedbackSurvey
-                    ? InteractionFeedbackType.Reviewable
-                    : InteractionFeedbackType.HidePerChoice;
+                    ? InteractionFeedbackType.ByInteraction
+                    : InteractionFeedbackType.None;
             }
             else
             {
                 correctPoints = story.QuizManager.QuestionDefaults.PointsAwarded;
                 attempts = story.QuizManager.QuestionDefaults.Attempts;
                 feedbacktype = story.QuizManager.QuestionDefaults.ShowFeedbackGraded
-                    ? InteractionFeedbackType.Reviewable
-                    : InteractionFeedbackType.HidePerChoice;
+                    ? InteractionFeedbackType.ByInteraction
+                    : InteractionFeedbackType.None;
             }
 
             defaultfeedback = false;
@@ -384,8 +384,8 @@ namespace ElbeLia.Shapes
         private Guid mediaguid = Guid.Empty;
         private Guid soundguid = Guid.Empty;
         private bool defaultfeedback = true;
-        private InteractionFeedbackType feedbacktype = InteractionFeedbackType.Reviewable;
-        private InteractionScoreType scoretype = InteractionScoreType.ExcludeIncompleteChoicesFromScore;
+        private InteractionFeedbackType feedbacktype = InteractionFeedbackType.ByInteraction;
+        private InteractionScoreType scoretype = InteractionScoreType.ByInteraction;
         private int correctPoints = DefaultCorrectPoints;
         private bool showinteractioncorrectfeedback = true;
         private bool showinteractionincorrectfeedback = true;
@@ -399,7 +399,7 @@ namespace ElbeLia.Shapes
         private Guid reviewfeedbackguid = Guid.Empty;
         private InteractionAttempts attempts = InteractionAttempts.One;
         private bool enableRevisitNavigation = true;
-        private InteractionBranchType branchtype = InteractionBranchType.JumpToSlideOrSubSlide;
+        private InteractionBranchType branchtype = InteractionBranchType.None;
         private readonly Size minimumsize = new Size(30, 30);
         private int maxchoices = 10;
         private Guid prevbuttonguid = Guid.Empty;
@@ -423,11 +423,11 @@ namespace ElbeLia.Shapes
 
                 //We need to check whether the submit button is taken by any interaction.
                 //First we check to see if there already exists a trigger for this interaction.
-                var trigger = Slide.Triggers.FindTriggerByAction(Action.SubmitInteraction, Guid);
+                var trigger = Slide.Triggers.FindTriggerByAction(Action.submitInteraction, Guid);
                 if (trigger != null) return;                
 
                 //if the guid is not found, we check to see if there is a trigger that does not belong to any interactions.
-                trigger = Slide.Triggers.FindTriggerByAction(Action.SubmitInteraction, Guid.Empty);
+                trigger = Slide.Triggers.FindTriggerByAction(Action.submitInteraction, Guid.Empty);
                 if (trigger != null)
                 {
                     //There exists a trigger not attached to any interaction
@@ -437,10 +437,10 @@ namespace ElbeLia.Shapes
                 }
 
                 //we reach here only when there is no suitable trigger found for this interaction, thus we will create and setup new trigger here.
-                trigger = TriggerBaseCreator.Create("SubmitInteraction", TriggerType.SlideShowInteraction, data =>
+                trigger = TriggerBaseCreator.Create("SubmitInteraction", TriggerType.Internal, data =>
                 {
                     data.OnStringEvent = "OnClick";
-                    data.Action = Action.SubmitInteraction;
+                    data.Action = Action.submitInteraction;
                     data.SubmitInteractionGuid = this.Guid;
                 });
 
@@ -711,14 +711,14 @@ namespace ElbeLia.Shapes
         /// <summary>
         /// Gets the <see cref="InteractionFeedbackType"/>s supported option by the interaction.
         /// </summary>
-        public virtual InteractionFeedbackType SupportedFeedbackTypes => InteractionFeedbackType.HidePerChoice | InteractionFeedbackType.Reviewable | InteractionFeedbackType.ReviewPerChoice;
+        public virtual InteractionFeedbackType SupportedFeedbackTypes => InteractionFeedbackType.None | InteractionFeedbackType.ByInteraction | InteractionFeedbackType.ByChoice;
 
         // invalidate all layers
         private void InvalidateChildren()
         {
             foreach (var item in Children.AsReadOnly())
             {
-                item.Invalidate(DirtyReason.None);
+                item.Invalidate(DirtyReason.Unknown);
             }
         }
         #endregion
@@ -736,15 +736,15 @@ namespace ElbeLia.Shapes
                     {
                         if (this.IsSurvey)
                         {
-                            if (story.QuizManager.QuestionDefaults.ShowFeedbackSurvey) return InteractionFeedbackType.Reviewable;
+                            if (story.QuizManager.QuestionDefaults.ShowFeedbackSurvey) return InteractionFeedbackType.ByInteraction;
                         }
                         else
                         {
-                            if (story.QuizManager.QuestionDefaults.ShowFeedbackGraded) return InteractionFeedbackType.Reviewable;
+                            if (story.QuizManager.QuestionDefaults.ShowFeedbackGraded) return InteractionFeedbackType.ByInteraction;
                         }
                     }
 
-                    return InteractionFeedbackType.HidePerChoice;
+                    return InteractionFeedbackType.None;
                 }
 
                 return feedbacktype;
@@ -768,15 +768,15 @@ namespace ElbeLia.Shapes
 
         private void UpdateSubSlides()
         {
-            if (feedbacktype == InteractionFeedbackType.Reviewable)
+            if (feedbacktype == InteractionFeedbackType.ByInteraction)
             {
                 this.CreateInteractionSubSlides();
             }                
-            else if (feedbacktype == InteractionFeedbackType.HidePerChoice)
+            else if (feedbacktype == InteractionFeedbackType.None)
             {
                 this.Attempts = InteractionAttempts.One;
             }
-            else if (feedbacktype == InteractionFeedbackType.ReviewPerChoice)
+            else if (feedbacktype == InteractionFeedbackType.ByChoice)
             {
                 CreateChoiceSubSlides();
             }

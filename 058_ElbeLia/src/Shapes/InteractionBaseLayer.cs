@@ -38,7 +38,7 @@ public class InteractionBaseLayer : DragDropPanelLayer {
 			PointF point = interactionShape.AddButtonPoint;
 			RectangleF rect = new RectangleF(point.X, point.Y, 14F, 14f);
 			PaintPlusSign(g, Rectangle.Round(rect));
-			Color color = ThemeColors.GetColor(ThemeColorType.ContentForeground, ((IShape)interactionShape).ColorScheme);
+			Color color = ThemeColors.GetColor(ThemeColorType.Dark1, ((IShape)interactionShape).ColorScheme);
 			using DeviceIndependentFont deviceFont = new(MetroTheme.Fontname, 10f, FontStyle.Regular, GraphicsUnit.Point, 1, null, true);
 			laststringsize = g.MeasureString(clickaddchoicestring, deviceFont);
 			// Centres the text on the 14-pixel button, then shifts it down 2 pixels.

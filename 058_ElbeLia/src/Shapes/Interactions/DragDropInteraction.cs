@@ -52,7 +52,7 @@ public sealed class
   /// </summary>
   bool snaptotargets = true;
     private bool allowonlyonedropitem;
-    private DragDropSnapLocation snaplocation = DragDropSnapLocation.CenterOfShape;
+    private DragDropSnapLocation snaplocation = DragDropSnapLocation.SnapToCenter;
     private bool returntostartpoint;
     private bool revealdragoneattime;
     const string Draggedvar = "ItemWasDragged";
@@ -118,12 +118,12 @@ public sealed class
     public override InteractionFeedbackType SupportedFeedbackTypes
     {
       // Only correct/incorrect feedback is offered, with no per-choice feedback.
-      get => InteractionFeedbackType.None | InteractionFeedbackType.Correct;
+      get => InteractionFeedbackType.None | InteractionFeedbackType.ByInteraction;
     }
 
     public override InteractionScoreType SupportedScoreTypes
     {
-      get => InteractionScoreType.None | InteractionScoreType.Points;
+      get => InteractionScoreType.None | InteractionScoreType.ByInteraction;
     }
 
     protected override bool AllowNullShapeChoices => true;
@@ -387,7 +387,7 @@ public sealed class
 
     public override eInteractionType PublishInteractionType
     {
-      get => eInteractionType.ChoiceMatch;
+      get => eInteractionType.matching;
     }
 
     /// <summary>
@@ -486,7 +486,7 @@ public sealed class
         // With return-to-start in Snap mode, each choice gets its own id. An item then only
         // accepts its own target, and the id stays with the last choice for the targets written
         // after the loop.
-        if (this.ReturnToStartPoint && this.ReturnMode == DragDropReturnMode.Snap)
+        if (this.ReturnToStartPoint && this.ReturnMode == DragDropReturnMode.OutsideDropTarget)
           str = "_drop_" + choice.UniqueKey;
         IShape shape1 = this.Slide.GetShape(choice.ShapeGuid);
         IShape shape2 = this.Slide.GetShape(choice.MatchShapeGuid);
@@ -504,7 +504,7 @@ public sealed class
             TriggerPublish.SetDragDropProperties((bwObject) bwStageObject, dragDropProperties, shape1, dragDropProperties1);
             dragDropProperties.AddDragDropId(str);
             dragDropProperties.AddDragOverId(str);
-            ((bwObject) bwStageObject).AddVariable("ItemWasDragged", eVarType.LiteralBool, BridgeWaterValueHelper.GetBooleanString(false), true);
+            ((bwObject) bwStageObject).AddVariable("ItemWasDragged", eVarType.boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
             bwEvtDragStart bwEvtDragStart = new bwEvtDragStart();
             bwActAdjustVar bwActAdjustVar = new bwActAdjustVar("ItemWasDragged", eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(true));
             ((bwEvent) bwEvtDragStart).AddAction((bwAction) bwActAdjustVar);
@@ -831,9 +831,9 @@ public sealed class
         // MaxPoints, or 0 when scoring is off, and is a survey answer for surveys.
         if (answer == null)
         {
-          eStatusType statusType = eStatusType.Committed;
+          eStatusType statusType = eStatusType.neutral;
           if (this.IsSurvey)
-            statusType = eStatusType.Survey;
+            statusType = eStatusType.neutral;
           answer = this.PublishAddAnswer(interactionobj, this.ScoreType == InteractionScoreType.None ? 0 : this.MaxPoints, statusType, this.UniqueKey);
         }
         // Only pairs where both shapes exist are scored; an empty id from a missing shape skips
@@ -844,7 +844,7 @@ public sealed class
         // correct-feedback subslide, the answer resumes and branches on evaluation instead.
         if (index == 0)
         {
-          this.AdjustVars(answer, slide, this.MaxPoints, eStatusType.Committed);
+          this.AdjustVars(answer, slide, this.MaxPoints, eStatusType.neutral);
           if (this.IsSurvey)
           {
             this.AddSurveyFeedback(answer, slide);

@@ -71,7 +71,7 @@ public class TextEntryInteraction : FreeFormTextEntryInteraction, ITextEntryInte
 
 	public override InteractionType InteractionType => InteractionType.FillInTheBlank;
 
-	public override InteractionTabStopBehavior TabStopBehavior => InteractionTabStopBehavior.TabStopSelfOnly;
+	public override InteractionTabStopBehavior TabStopBehavior => InteractionTabStopBehavior.NeverStop;
 
 	protected override string DefaultName => CaptureResources.Resources.FillInTheBlank;
 

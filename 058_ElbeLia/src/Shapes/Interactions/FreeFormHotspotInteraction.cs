@@ -56,9 +56,9 @@ namespace ElbeLia.Shapes.Interactions
         {
             base.Initialize(slide);
 
-            FeedbackType = InteractionFeedbackType.Immediate;
-            ScoreType = InteractionScoreType.AllScenes;
-            BranchType = InteractionBranchType.AllSlides;
+            FeedbackType = InteractionFeedbackType.ByInteraction;
+            ScoreType = InteractionScoreType.ByInteraction;
+            BranchType = InteractionBranchType.ByInteraction;
             ((TimeManagerCollectionItem)this).Name = "Hotspot Interaction";
         }
 
@@ -105,7 +105,7 @@ namespace ElbeLia.Shapes.Interactions
         protected override string DefaultName { get { return CaptureResources.Resources.DefaultNameHotspot; } }
         protected override string InteractionTypeId { get { return "Hotspot"; } }
         public override InteractionType InteractionType { get { return InteractionType.FreeFormHotspot; } }
-        protected override eAccType DefaultChoiceAccType { get { return eAccType.Unmarked; } }
+        protected override eAccType DefaultChoiceAccType { get { return eAccType.none; } }
         public override bool EditableOnInsert { get { return true; } }
         public override bool SlideSupportsInteraction { get { return true; } }
 
@@ -396,9 +396,9 @@ namespace ElbeLia.Shapes.Interactions
         public override InteractionBranchType SupportedBranchTypes
         {
             get { return
-                InteractionBranchType.OnEachSlide |
-                InteractionBranchType.AllSlides |
-                InteractionBranchType.WrongChoiceSlide;
+                InteractionBranchType.None |
+                InteractionBranchType.ByInteraction |
+                InteractionBranchType.ByChoice;
             }
         }
 
@@ -406,15 +406,15 @@ namespace ElbeLia.Shapes.Interactions
         {
             get
             {
-                return InteractionFeedbackType.Immediate |
-                       InteractionFeedbackType.Delayed |
-                       InteractionFeedbackType.DelayedSingleSlide;
+                return InteractionFeedbackType.ByInteraction |
+                       InteractionFeedbackType.ByChoice |
+                       InteractionFeedbackType.None;
             }
         }
 
         public override InteractionScoreType SupportedScoreTypes
         {
-            get { return InteractionScoreType.OnPass | InteractionScoreType.OnCompletion | InteractionScoreType.AllScenes; }
+            get { return InteractionScoreType.None | InteractionScoreType.ByChoice | InteractionScoreType.ByInteraction; }
         }
 
         public override bool SupportsShuffle
@@ -537,7 +537,7 @@ namespace ElbeLia.Shapes.Interactions
         public override ISubSlide GetSingleWrongChoiceSubslide()
         {
             // Hotspot interaction has a different wrong choice feedback property.
-            if (FeedbackType == InteractionFeedbackType.SingleSlide)
+            if (FeedbackType == InteractionFeedbackType.ByInteraction)
                 return GetSubSlide(this.GetScoringDataInstance().FeedbackGuid);
             else
                 return base.GetSingleWrongChoiceSubslide();
@@ -704,17 +704,17 @@ namespace ElbeLia.Shapes.Interactions
                     bwEvent customSubmitEvent = null;
 
                     // Add submit event that this shape will trigger if it corresponds to a correct answer
-                    if (SubmissionType == InteractionSubmissionType.MouseRelease)
+                    if (SubmissionType == InteractionSubmissionType.OnClick)
                     {
                         customSubmitEvent = AddBwMouseEvent(typeof(bwEvtRelease), obj);
                     }
                     // This is a separate if, not an else if; for MouseRelease the later branches
                     // are false, so the release event chosen above is kept.
-                    if (SubmissionType == InteractionSubmissionType.DoubleClick)
+                    if (SubmissionType == InteractionSubmissionType.OnDoubleClick)
                     {
                         customSubmitEvent = AddBwMouseEvent(typeof(bwEvtDoubleClick), obj);
                     }
-                    else if (SubmissionType == InteractionSubmissionType.MouseRightRelease)
+                    else if (SubmissionType == InteractionSubmissionType.OnRightClick)
                     {
                         customSubmitEvent = AddBwMouseEvent(typeof(bwEvtRightRelease), obj);
                     }
@@ -744,9 +744,9 @@ namespace ElbeLia.Shapes.Interactions
                 .Any(trigger =>
                 {
                     var action = trigger.Data.Action;
-                    return action == TriggerAction.ShowLayer ||
-                           action == TriggerAction.HideLayer ||
-                           action == TriggerAction.AdvanceToNextSlideAndPlay;
+                    return action == TriggerAction.showSubSlide ||
+                           action == TriggerAction.hideSubSlide ||
+                           action == TriggerAction.jumpToSlide;
                 });
         }
 
@@ -841,16 +841,16 @@ namespace ElbeLia.Shapes.Interactions
             // slide in the message scene.
             if (((IPlayerContentProvider)Project).PlayerFrameData.PlayerType == "unified")
             {
-                action = new bwPrompt(bwPromptType.Alert, null);
+                action = new bwPrompt(bwPromptType.InvalidPrompt, null);
             }
             else
             {
                 action = new bwActGotoAndPlay(PlayerUtils.BuildPath("_player", 
                                                             base.Project.MessageSceneName,
                                                             "InvalidPromptSlide"),
-                                              eSlideMapLinkType.Name, 
+                                              eSlideMapLinkType.slide, 
                                               "MessageWnd", 
-                                              eWndType.Player);
+                                              eWndType.normal);
             }
 
             ifthen.AddElseAction(action);
@@ -894,15 +894,15 @@ namespace ElbeLia.Shapes.Interactions
             
             bwEvent evt = null;
 
-            if (SubmissionType == InteractionSubmissionType.MouseRelease)
+            if (SubmissionType == InteractionSubmissionType.OnClick)
             {
                 evt = new bwEvtRelease();
             }
-            else if (SubmissionType == InteractionSubmissionType.DoubleClick)
+            else if (SubmissionType == InteractionSubmissionType.OnDoubleClick)
             {
                 evt = new bwEvtDoubleClick();
             }
-            else if (SubmissionType == InteractionSubmissionType.MouseRightRelease)
+            else if (SubmissionType == InteractionSubmissionType.OnRightClick)
             {
                 evt = new bwEvtRightRelease();
                 // Right-release submission requires the player to enable right-click handling.

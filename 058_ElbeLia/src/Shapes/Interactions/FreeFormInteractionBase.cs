@@ -41,7 +41,7 @@ namespace ElbeLia.Shapes.Interactions {
         /// that must see every entry should use this field.
         /// </summary>
         protected List<IScoringDataProvider> choices;
-        private GlowType selectedglowtype = GlowType.ColourCycle;
+        private GlowType selectedglowtype = GlowType.Default;
         private bool isnew = true;
 
         #region Constructors

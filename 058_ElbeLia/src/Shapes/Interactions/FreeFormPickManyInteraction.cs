@@ -96,11 +96,11 @@ namespace ElbeLia.Shapes.Interactions {
         }
 
         public override InteractionFeedbackType SupportedFeedbackTypes {
-            get { return InteractionFeedbackType.Overall | InteractionFeedbackType.AfterChoice; }
+            get { return InteractionFeedbackType.ByInteraction | InteractionFeedbackType.ByChoice; }
         }
 
         public override InteractionScoreType SupportedScoreTypes {
-            get { return InteractionScoreType.Correctness | InteractionScoreType.Manual; }
+            get { return InteractionScoreType.ByInteraction | InteractionScoreType.ByChoice; }
         }
 
         #endregion
@@ -152,8 +152,8 @@ namespace ElbeLia.Shapes.Interactions {
                         interactionobj,
                         CorrectPoints,
                         IsSurvey ?
-                        eStatusType.Answered :
-                    eStatusType.Default,
+                        eStatusType.correct :
+                    eStatusType.incorrect,
                         ffc.UniqueKey);
 
                 var shapeRelKey = Slide.GetRelativeKey(shape, Slide);

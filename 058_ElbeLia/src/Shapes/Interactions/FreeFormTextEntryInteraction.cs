@@ -75,10 +75,10 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
 
    public override bool SupportsShuffle => false;
 
-   public override InteractionScoreType SupportedScoreTypes => InteractionScoreType.PracticeAndBranching;
+   public override InteractionScoreType SupportedScoreTypes => InteractionScoreType.None;
 
    public override InteractionFeedbackType SupportedFeedbackTypes =>
-      InteractionFeedbackType.PracticeFeedback | InteractionFeedbackType.QuizFeedback;
+      InteractionFeedbackType.ByInteraction | InteractionFeedbackType.None;
 
    public Guid TextEntryGuid
    {
@@ -214,7 +214,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
 
       IShape button;
 
-      if (buttonType == TextEntrySubmitButtonType.ClickableArea)
+      if (buttonType == TextEntrySubmitButtonType.Hotspot)
       {
          button = ShapeFactory.Create<ClickableAreaRectangleShape>(shape =>
          {
@@ -247,7 +247,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
    ITriggerBase GetSubmitTrigger(IShape shape)
    {
       return shape.Triggers.FirstOrDefault(trig =>
-         trig.Data.Action == Action.Submit &&
+         trig.Data.Action == Action.submitInteraction &&
          trig.Data.SubmitInteractionGuid == this.Guid);
    }
 
@@ -260,9 +260,9 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
          return;
       }
 
-      var trigger = TriggerBaseCreator.Create(string.Empty, TriggerType.Normal, data =>
+      var trigger = TriggerBaseCreator.Create(string.Empty, TriggerType.User, data =>
       {
-         data.Action = Action.Submit;
+         data.Action = Action.submitInteraction;
          data.SubmitInteractionGuid = this.Guid;
          data.OnStringEvent = "OnClick";
       });
@@ -410,7 +410,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
          // In all-languages output, each language's review shape is shown only when the language
          // variable equals that language's lower-cased name. This has to match the per-language
          // ids built in CreateReviewShape.
-         if (service.LanguageOutputType == LanguageOutputType.AllLanguages)
+         if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
          {
             foreach (var lang in service.PublishSettings.Languages)
             {
@@ -431,7 +431,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
             // In single-language output the review shape id carries the publish language as a
             // suffix. In any other mode the id has no suffix. This must stay in step with
             // CreateReviewShape so that the show action targets an existing shape.
-            var currentLanguage = service.LanguageOutputType == LanguageOutputType.SingleLanguage
+            var currentLanguage = service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder
                ? service.PublishSettings.Language
                : null;
             var actReviewShow = new bwActShow(this.ReviewShapeIdForLanguage(currentLanguage));
@@ -441,7 +441,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
 
       var path = this.GetPathForReviewMode(s);
       // In review mode the text box is disabled so the learner cannot change the submitted answer.
-      var actSetEnabled = new bwActSetEnabled(eValueType.str, path, eValueType.LiteralEnum, "false");
+      var actSetEnabled = new bwActSetEnabled(eValueType.str, path, eValueType.boolean, "false");
       actReviewMode.AddAction(actSetEnabled);
    }
 
@@ -493,7 +493,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
 
    void CreateReviewShape(IPlayerService playerService, bwSlideBase slideBase, ITextBoxBase textEntryShape)
    {
-      if (playerService.LanguageOutputType == LanguageOutputType.AllLanguages)
+      if (playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
       {
          foreach (var lang in playerService.PublishSettings.Languages)
          {
@@ -502,7 +502,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
       }
       else
       {
-         var currentLanguage = playerService.LanguageOutputType == LanguageOutputType.SingleLanguage
+         var currentLanguage = playerService.LanguageOutputType == LanguageOutputType.SingleLanguageFolder
             ? playerService.PublishSettings.Language
             : null;
          this.CreateReviewShapeForLanguage(currentLanguage, playerService, slideBase, textEntryShape);
@@ -546,10 +546,10 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
       var textEditor = new TextEditor(textEntryShape as ITextBaseFormat);
       try
       {
-         var html = playerService.PlayerFrameData.GetKnownString(KnownPlayerString.YourAnswer);
+         var html = playerService.PlayerFrameData.GetKnownString(KnownPlayerString.TextEntryDefaultText);
          if (language != null)
          {
-            html = playerService.PlayerFrameData.GetKnownStringForLanguage(language, KnownPlayerString.YourAnswer);
+            html = playerService.PlayerFrameData.GetKnownStringForLanguage(language, KnownPlayerString.TextEntryDefaultText);
          }
 
          textEditor.LoadRtfOrState(html);
@@ -622,7 +622,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
       // In all-languages output each language's review shape gets its own new time-0 event.
       // Otherwise the existing time-0 event is reused if there is one. Either way the review shape
       // starts hidden until review mode shows it.
-      var evt = playerService.PublishSettings.LanguageOutputType != LanguageOutputType.AllLanguages
+      var evt = playerService.PublishSettings.LanguageOutputType != LanguageOutputType.CombinedIntoOneFolder
          ? slideBase.Timeline.FindEvent(0)
          : null;
       if (evt == null)
@@ -766,13 +766,13 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
          {
             Id = Guid.NewGuid().GetUniqueKey(),
             Points = 0,
-            Status = eStatusType.Survey,
+            Status = eStatusType.neutral,
             Evaluate = new bwEvaluate()
          };
 
          answer1.Evaluate.AddStatement(new bwEvalStatementOther());
          interactionobj.AddAnswer(answer1);
-         this.AdjustVars(answer1, slide, 0, eStatusType.Survey);
+         this.AdjustVars(answer1, slide, 0, eStatusType.neutral);
          this.AddSurveyFeedback(answer1, slide);
       }
       else

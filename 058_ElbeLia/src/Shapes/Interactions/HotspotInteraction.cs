@@ -41,6 +41,6 @@ namespace ElbeLia.Shapes.Interactions
 		/// <summary>
 		/// Tab stops for this interaction span all slides rather than only the current one.
 		/// </summary>
-		public override InteractionTabStopBehavior TabStopBehavior => InteractionTabStopBehavior.AllSlides;
+		public override InteractionTabStopBehavior TabStopBehavior => InteractionTabStopBehavior.Default;
 	}
 }

@@ -52,14 +52,14 @@ namespace ElbeLia.Shapes.Interactions
 		{
 			// The response is read from the Text property of the linked text box, addressed by its
 			// key relative to the slide.
-			var addResponse = new bwActAddResponse(interactionobj.Id, PlayerUtils.BuildPath(Slide.GetRelativeKey(TextBox, Slide), "Text"), Zaldaren.Bridgewater.Player.Objects.eValueType.PATH);
+			var addResponse = new bwActAddResponse(interactionobj.Id, PlayerUtils.BuildPath(Slide.GetRelativeKey(TextBox, Slide), "Text"), Zaldaren.Bridgewater.Player.Objects.eValueType.var);
 			interactionobj.ResponseDefinition.AddAction(addResponse);
 
 			var answer = new bwAnswer
 			{
 				Id = CommonUtils.GetUniqueKey(Guid.NewGuid()),
 				Points = 0,
-				Status = eStatusType.STATUS_NOT_ANSWERED,
+				Status = eStatusType.neutral,
 				Evaluate = new bwEvaluate()
 			};
 			// An "other" statement matches any entry, so this single answer covers every response.
@@ -68,7 +68,7 @@ namespace ElbeLia.Shapes.Interactions
 			
 			// Variables are set with zero points and not-answered status, which matches the answer
 			// built above.
-			AdjustVars(answer, slide, 0, eStatusType.STATUS_NOT_ANSWERED);
+			AdjustVars(answer, slide, 0, eStatusType.neutral);
 			AddSurveyFeedback(answer, slide);
 		}
 	}

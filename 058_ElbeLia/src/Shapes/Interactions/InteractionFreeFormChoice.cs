@@ -458,7 +458,7 @@ namespace ElbeLia.Shapes.Interactions
 		#endregion
 
 		#region Implementation of ITranslationUnit
-		TranslationsPath ITranslationUnitIdentity.Path => TranslationsPathFactory.Create(PlayerObjectType.slidefreeformchoice, this.Slide, this.UniqueKey);
+		TranslationsPath ITranslationUnitIdentity.Path => TranslationsPathFactory.Create(PlayerObjectType.Slide, this.Slide, this.UniqueKey);
 		string ITranslationUnitIdentity.ParentId => TranslationUnitHelper.GetParentId(this.Slide);
 		string ITranslationUnitIdentity.Id => this.UniqueKey;
 		string IWordTranslationUnit.SourceRtf => this.text;

@@ -16,14 +16,14 @@ internal static class InteractionNumericCompareTypeInfo
         return interactionNumericCompareType switch
         {
             InteractionNumericCompareType.EqualTo => DesignResources.NumericAnswerValueTypeEqualTo,
-            InteractionNumericCompareType.WithinRange => DesignResources.NumericAnswerValueTypeBetween,
+            InteractionNumericCompareType.Between => DesignResources.NumericAnswerValueTypeBetween,
             InteractionNumericCompareType.GreaterThan => DesignResources.NumericAnswerValueTypeGreaterThan,
             InteractionNumericCompareType.GreaterThanOrEqualTo => DesignResources.NumericAnswerValueTypeGreaterThanOrEqualTo,
             InteractionNumericCompareType.LessThan => DesignResources.NumericAnswerValueTypeLessThan,
             InteractionNumericCompareType.LessThanOrEqualTo => DesignResources.NumericAnswerValueTypeLessThanOrEqualTo,
             InteractionNumericCompareType.NotEqualTo => DesignResources.NumericAnswerValueTypeNotEqualTo,
-            InteractionNumericCompareType.NotWithinRange => DesignResources.NumericAnswerValueTypeNotBetween,
-            InteractionNumericCompareType.NotEntered => string.Empty,
+            InteractionNumericCompareType.NotBetween => DesignResources.NumericAnswerValueTypeNotBetween,
+            InteractionNumericCompareType.none => string.Empty,
             _ => throw new ArgumentOutOfRangeException("interactionNumericCompareType")
         };
     }

@@ -120,7 +120,7 @@ public sealed class InteractionPictureLayer(Layers layers, IShape shape) : Pictu
     public override Handles SizeHandles
     {
         // The rotation handle is always hidden, whatever was set.
-        get => base.SizeHandles & ~Handles.RotationTrackBar;
+        get => base.SizeHandles & ~Handles.Rotation;
         set => base.SizeHandles = value;
     }
 }

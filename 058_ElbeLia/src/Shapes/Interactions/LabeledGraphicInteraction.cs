@@ -46,7 +46,7 @@ namespace ElbeLia.Shapes.Interactions
 
         #region Fields
 
-        private Enums.LabeledGraphicInteractionImageType imagetype = Enums.LabeledGraphicInteractionImageType.ClickPointPin;
+        private Enums.LabeledGraphicInteractionImageType imagetype = Enums.LabeledGraphicInteractionImageType.Picture;
 
         #endregion
 
@@ -95,9 +95,9 @@ namespace ElbeLia.Shapes.Interactions
         /// </summary>
         public override void Initialize(ISlideBase slide)
         {
-            FeedbackType = InteractionFeedbackType.AllFirstAttemptFeedback;
-            ScoreType = InteractionScoreType.AllOrNothing;
-            BranchType = InteractionBranchType.InstructionalOnly;
+            FeedbackType = InteractionFeedbackType.ByInteraction;
+            ScoreType = InteractionScoreType.ByInteraction;
+            BranchType = InteractionBranchType.None;
             AutoScrollMargin = new SizeF(0f, 0f);
             base.Initialize(slide);
         }
@@ -241,11 +241,11 @@ namespace ElbeLia.Shapes.Interactions
             }
         }
 
-        public override InteractionBranchType SupportedBranchTypes => InteractionBranchType.InstructionalOnly;
+        public override InteractionBranchType SupportedBranchTypes => InteractionBranchType.None;
 
-        public override InteractionFeedbackType SupportedFeedbackTypes => InteractionFeedbackType.AllFirstAttemptFeedback;
+        public override InteractionFeedbackType SupportedFeedbackTypes => InteractionFeedbackType.ByInteraction;
 
-        public override InteractionScoreType SupportedScoreTypes => InteractionScoreType.AllOrNothing;
+        public override InteractionScoreType SupportedScoreTypes => InteractionScoreType.ByInteraction;
 
         public override PointF AddButtonPoint => BottomOfInteractionAddButtonPoint;
 

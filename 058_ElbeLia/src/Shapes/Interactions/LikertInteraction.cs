@@ -87,7 +87,7 @@ public sealed class LikertInteraction : InteractionBase, ILikertInteractionShape
 
   public override InteractionType InteractionType => InteractionType.LikertScale;
 
-  public override TabOrderSortingMode TabOrderChildSortingMode => TabOrderSortingMode.Manual;
+  public override TabOrderSortingMode TabOrderChildSortingMode => TabOrderSortingMode.None;
 
   public ILikertRadioButtonShape Radio
   {
@@ -229,15 +229,15 @@ public sealed class LikertInteraction : InteractionBase, ILikertInteractionShape
     });
   }
 
-  public override InteractionBranchType SupportedBranchTypes => InteractionBranchType.All;
+  public override InteractionBranchType SupportedBranchTypes => (InteractionBranchType.None | InteractionBranchType.ByInteraction | InteractionBranchType.ByChoice);
 
   protected override string DefaultName => ElbeLia.Properties.CaptureResources.Resources.DefaultNameLikert;
 
   protected override string InteractionTypeId => "Likert";
 
-  public override InteractionFeedbackType SupportedFeedbackTypes => InteractionFeedbackType.Correct | InteractionFeedbackType.Try;
+  public override InteractionFeedbackType SupportedFeedbackTypes => InteractionFeedbackType.ByInteraction | InteractionFeedbackType.None;
 
-  public override InteractionScoreType SupportedScoreTypes => InteractionScoreType.Interaction;
+  public override InteractionScoreType SupportedScoreTypes => InteractionScoreType.None;
 
   protected override void OnOwnerChanged(OwnerChangeEventArgs e)
   {
@@ -293,7 +293,7 @@ public sealed class LikertInteraction : InteractionBase, ILikertInteractionShape
           var relativeKey = itrigger != null
             ? itrigger.GetRelativeKey(this, Slide)
             : Slide.GetRelativeKey(this, Slide);
-          orStatement.AddCompare(eCompareOp.eq, PlayerUtils.BuildPath(relativeKey, path) + "._checked", eValueType.variable, Boolean.TrueString.ToLower(), eValueType.literal);
+          orStatement.AddCompare(eCompareOp.eq, PlayerUtils.BuildPath(relativeKey, path) + "._checked", eValueType.var, Boolean.TrueString.ToLower(), eValueType.str);
         }
         statement.Statements.Add(orStatement);
       }
@@ -359,12 +359,12 @@ public sealed class LikertInteraction : InteractionBase, ILikertInteractionShape
           var ifthenAction = new bwActIfThen();
           // The response is recorded only when this radio's "_checked" variable is "true";
           // lower-casing TrueString gives the player's literal form.
-          ifthenAction.Condition.Statement = new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(UniqueKey, path) + "._checked", eValueType.variable, Boolean.TrueString.ToLower(), eValueType.literal);
+          ifthenAction.Condition.Statement = new bwCompare(eCompareOp.eq, PlayerUtils.BuildPath(UniqueKey, path) + "._checked", eValueType.var, Boolean.TrueString.ToLower(), eValueType.str);
           // Each pick is stored as a statement/choice pair, e.g. "statements.Statement_<key>" with
           // "choices.<scale item key>".
           ifthenAction.AddThenAction(new bwActAddPairResponse(interactionobj.Id,
             "statements." + statementid,
-            "choices." + choiceId, eValueType.@string, eValueType.@string));
+            "choices." + choiceId, eValueType.str, eValueType.str));
           interactionobj.ResponseDefinition.AddAction(ifthenAction);
 
         }
@@ -422,7 +422,7 @@ public sealed class LikertInteraction : InteractionBase, ILikertInteractionShape
     bwAnswer defaultAnswer = new bwAnswer()
     {
       Points = 0,
-      Status = eStatusType.completed,
+      Status = eStatusType.neutral,
       Id = CommonUtils.GetUniqueKey(Guid.NewGuid()),
       Evaluate = new bwEvaluate()
     };

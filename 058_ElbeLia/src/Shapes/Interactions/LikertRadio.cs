@@ -108,7 +108,7 @@ internal sealed class LikertRadio : IPlayerShape
                 {
                     inState.Appearance.FillType = FillType.Solid;
                     inState.ButtonAppearance.GlowColor = buttonAppearance.ForeColor;
-                    inState.ButtonAppearance.GlowType = GlowType.Outer;
+                    inState.ButtonAppearance.GlowType = GlowType.Custom;
                     inState.ButtonAppearance.GlowSpread = 5;
                 }
             }
@@ -195,14 +195,14 @@ internal sealed class LikertRadio : IPlayerShape
         }
 
         //Language data.
-        if (service.LanguageOutputType == LanguageOutputType.UtfReference)
+        if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
         {
             // With language references, the displayed text comes from the primary language. The
             // per-language text goes out through AltTextRef.
             tooltip = this.getTooltipForLanguageFunc.Invoke(service.PublishSettings.PrimaryLanguage);
             radioObject.Data.VectorData.AltTextRef = LanguageReferenceHelper.CreateLanguageTextReference(service, slide.Slide, this.getTooltipForLanguageFunc);
         }
-        else if (service.LanguageOutputType == LanguageOutputType.Utf)
+        else if (service.LanguageOutputType == LanguageOutputType.NonLocalized)
         {
             tooltip = this.getTooltipForLanguageFunc.Invoke(service.PublishSettings.Language);
         }
@@ -218,7 +218,7 @@ internal sealed class LikertRadio : IPlayerShape
             // Copy the alt text onto every state, so screen readers read the same text whatever
             // state the radio is in.
             objectState.Data.VectorData.AltText = radioObject.Data.VectorData.AltText;
-            if (service.LanguageOutputType == LanguageOutputType.UtfReference)
+            if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
             {
                 objectState.Data.VectorData.AltTextRef = radioObject.Data.VectorData.AltTextRef;
             }
@@ -264,7 +264,7 @@ internal sealed class LikertRadio : IPlayerShape
         //Shape to get the width to measure.
         int maxWidth = 0;
 
-        if (playerService.LanguageOutputType == LanguageOutputType.UtfReference)
+        if (playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
         {
             foreach (ILanguage language in playerService.PublishSettings.Languages)
             {
@@ -288,7 +288,7 @@ internal sealed class LikertRadio : IPlayerShape
 
         // The extra room holds text whose size depends on the language at run time. It is also
         // needed by the HTML5 text layout below.
-        if (playerService.PublishSettings.LanguageOutputType == LanguageOutputType.UtfReference)
+        if (playerService.PublishSettings.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
         {
             width += 18;
             height += 12;
@@ -380,7 +380,7 @@ internal sealed class LikertRadio : IPlayerShape
         using TextPane editor2 = TextPane.CreateTextProvider(textrect, tooltip, textBaseFormat.DefaultFontName, textBaseFormat.DefaultFontSize, textBaseFormat.DefaultForeColor.Color, textBaseFormat.DefaultFontStyle, textBaseFormat.DefaultTextAlign, VerticalAlign.Middle, false);
         playerService.AddText(editor2, id, id, textData);
 
-        if (playerService.LanguageOutputType == LanguageOutputType.UtfReference)
+        if (playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
         {
             //Done after text so it knows the friendly name.
             using Drawing.Text.GdiFont font = new Drawing.Text.GdiFont(textBaseFormat.DefaultFontName, textBaseFormat.DefaultFontSize, FontStyle.Regular);
@@ -395,7 +395,7 @@ internal sealed class LikertRadio : IPlayerShape
             textData.Height = textrect.Height;
             textData.XAccOffset = textData.XPos;
             textData.YAccOffset = textData.YPos;
-            textData.Type = TextType.Question;
+            textData.Type = TextType.plaintext;
             textData.VAlign = eVAlign.center;
 
             // Need to set the language refs
@@ -524,7 +524,7 @@ internal sealed class LikertRadio : IPlayerShape
 
         public float DefaultLineSpacing => 0;
 
-        public LineSpacingRule DefaultLineSpacingRule => LineSpacingRule.proportional;
+        public LineSpacingRule DefaultLineSpacingRule => LineSpacingRule.Multiple;
 
         public float DefaultFirstLineMargin => 0;
 

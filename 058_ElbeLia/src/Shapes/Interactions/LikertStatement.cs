@@ -29,7 +29,7 @@ namespace ElbeLia.Shapes.Interactions
     {
         public const string LocalName = "likertStatement";
 
-        private RadioButtonStyle _style = RadioButtonStyle.Modern;
+        private RadioButtonStyle _style = RadioButtonStyle.Style1;
         private IAppearance buttonappearance;
         private SerializedHashtable radioguids = new SerializedHashtable();
         private bool layingout = false;
@@ -202,7 +202,7 @@ namespace ElbeLia.Shapes.Interactions
         public override void GetSizeHandles(ref Handles handles)
         {
             base.GetSizeHandles(ref handles);
-            handles &=~Handles.AspectRatio;
+            handles &=~Handles.FixAspectRatio;
         }
 
         protected override StockImages TimeLayerIconType

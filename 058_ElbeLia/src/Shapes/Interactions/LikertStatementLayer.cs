@@ -58,8 +58,8 @@ namespace ElbeLia.Shapes.Interactions
         {
             // A shape with no fill and no line would be invisible while dragged, so a
             // half-transparent white box with a black outline is drawn in its place.
-            if (Shape.Appearance.FillType == FillType.NoFill &&
-                Shape.Appearance.LineType == LineType.NoLine)
+            if (Shape.Appearance.FillType == FillType.None &&
+                Shape.Appearance.LineType == LineType.None)
             {
                 using (Brush brush = new SolidBrush(Color.FromArgb(127, Color.White)))
                 {

@@ -78,7 +78,7 @@ namespace ElbeLia.Shapes.Interactions
 			}
 		}
 		public override InteractionType InteractionType => InteractionType.MatchingDragDrop;
-		public override TabOrderSortingMode TabOrderChildSortingMode => TabOrderSortingMode.List;
+		public override TabOrderSortingMode TabOrderChildSortingMode => TabOrderSortingMode.DefaultSort;
 		public override void Initialize(ISlideBase slide)
 		{
 			base.Initialize(slide);

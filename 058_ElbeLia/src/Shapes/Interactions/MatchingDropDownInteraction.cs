@@ -157,7 +157,7 @@ namespace ElbeLia.Shapes.Interactions
 
         public override TabOrderSortingMode TabOrderChildSortingMode
         {
-            get { return TabOrderSortingMode.Vertical; } // force combos to layout vertically     
+            get { return TabOrderSortingMode.DefaultSort; } // force combos to layout vertically     
         }
 
         public override void PerformLayout(RectangleF layoutRectangle)

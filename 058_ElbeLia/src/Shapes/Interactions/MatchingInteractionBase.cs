@@ -49,17 +49,17 @@ namespace ElbeLia.Shapes.Interactions
 
         public override InteractionBranchType SupportedBranchTypes
         {
-            get { return InteractionBranchType.Answer; }
+            get { return InteractionBranchType.ByInteraction; }
         }
 
         public override InteractionFeedbackType SupportedFeedbackTypes
         {
-            get { return InteractionFeedbackType.Answer; }
+            get { return InteractionFeedbackType.ByInteraction; }
         }
 
         public override InteractionScoreType SupportedScoreTypes
         {
-            get { return InteractionScoreType.Answer; }
+            get { return InteractionScoreType.ByInteraction; }
         }
 
         public override bool SupportsShuffle
@@ -135,14 +135,14 @@ namespace ElbeLia.Shapes.Interactions
                 choices[i].GetScoringDataInstance();
                 // Only one answer is created; every choice's pair is added to it, so it is correct
                 // only when all pairs match. Its points are 0 when scoring by responses.
-                answer ??= PublishAddAnswer(interactionobj, this.ScoreType == InteractionScoreType.Responses ? 0 : MaxPoints, eStatusType.Unknown, choices[i].UniqueKey);
+                answer ??= PublishAddAnswer(interactionobj, this.ScoreType == InteractionScoreType.None ? 0 : MaxPoints, eStatusType.neutral, choices[i].UniqueKey);
                 PublishAddEvaluationPairs(dropAreaId, statementId, answer);
 
 
                 // the correct answer will control the feedback and scoring
                 if (i == 0)
                 {
-                    AdjustVars(answer, slide, MaxPoints, eStatusType.Unknown);
+                    AdjustVars(answer, slide, MaxPoints, eStatusType.neutral);
                     // With no correct-feedback layer, the answer resumes and branches on
                     // evaluation instead of showing feedback.
                     if (CorrectFeedbackSubslideForPublish == null)

@@ -97,7 +97,7 @@ public class MultipleChoiceInteraction
 
     public override InteractionType InteractionType => InteractionType.MultiChoice;
 
-    public override TabOrderSortingMode TabOrderChildSortingMode => TabOrderSortingMode.Forward;
+    public override TabOrderSortingMode TabOrderChildSortingMode => TabOrderSortingMode.DefaultSort;
 
     protected override eAccType DefaultChoiceAccType => eAccType.radio;
 

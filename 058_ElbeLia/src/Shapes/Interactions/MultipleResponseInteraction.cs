@@ -56,11 +56,11 @@ public class MultipleResponseInteraction
 
     public override InteractionType InteractionType => InteractionType.MultiResponse;
 
-    public override InteractionBranchType SupportedBranchTypes => InteractionBranchType.Tree;
+    public override InteractionBranchType SupportedBranchTypes => InteractionBranchType.ByChoice;
 
-    public override InteractionFeedbackType SupportedFeedbackTypes => InteractionFeedbackType.Custom;
+    public override InteractionFeedbackType SupportedFeedbackTypes => InteractionFeedbackType.ByChoice;
     
-    public override InteractionScoreType SupportedScoreTypes => InteractionScoreType.Score;
+    public override InteractionScoreType SupportedScoreTypes => InteractionScoreType.ByChoice;
     
 
     protected override string DefaultName => Properties.CaptureResources.Resources.DefaultNameMultipleResponse;

@@ -182,7 +182,7 @@ public class NumericInteraction
                 };
                 interactionobj.AddAnswer(mainanswer);
                 mainanswer.Evaluate = new bwEvaluate();
-                if (EvalType == InteractionNumericEvalType.matchOne)
+                if (EvalType == InteractionNumericEvalType.Any)
                 {
                     // The swap has to happen before AddStatement, because the group is attached to
                     // the answer at that point.
@@ -196,7 +196,7 @@ public class NumericInteraction
 
         if (mainanswer != null)
         {
-            if (FeedbackType != InteractionFeedbackType.BranchScene)
+            if (FeedbackType != InteractionFeedbackType.ByChoice)
             {
                 AddFeedBack(mainanswer, CorrectFeedbackSubslideForPublish, slide, true);
             }
@@ -223,10 +223,10 @@ public class NumericInteraction
         string text2 = num2.ToString(CultureInfo.InvariantCulture);
         switch (choice.NumericCompareType)
         {
-            case InteractionNumericCompareType.equals:
-                condition.AddCompare(eCompareOp.equals, pathStr, eValueType.str, text);
+            case InteractionNumericCompareType.EqualTo:
+                condition.AddCompare(eCompareOp.eq, pathStr, eValueType.str, text);
                 break;
-            case InteractionNumericCompareType.between:
+            case InteractionNumericCompareType.Between:
                 // Bounds are accepted in either order. For example, A=10 and B=5 is tested as 5 <=
                 // Value <= 10.
                 if (num > num2)
@@ -236,26 +236,26 @@ public class NumericInteraction
                 }
                 // Nested AND, so the range counts as a single statement inside an OR group.
                 bwAnd andStatements = new();
-                andStatements.AddCompare(eCompareOp.greaterThanOrEqual, pathStr, eValueType.str, text);
-                andStatements.AddCompare(eCompareOp.lessThanOrEqual, pathStr, eValueType.str, text2);
+                andStatements.AddCompare(eCompareOp.gte, pathStr, eValueType.str, text);
+                andStatements.AddCompare(eCompareOp.lte, pathStr, eValueType.str, text2);
                 condition.Statements.Add(andStatements);
                 break;
-            case InteractionNumericCompareType.doesNotEqual:
-                condition.AddCompare(eCompareOp.notEquals, pathStr, eValueType.str, text);
+            case InteractionNumericCompareType.NotEqualTo:
+                condition.AddCompare(eCompareOp.noteq, pathStr, eValueType.str, text);
                 break;
-            case InteractionNumericCompareType.lessThan:
-                condition.AddCompare(eCompareOp.lessThan, pathStr, eValueType.str, text);
+            case InteractionNumericCompareType.LessThan:
+                condition.AddCompare(eCompareOp.lt, pathStr, eValueType.str, text);
                 break;
-            case InteractionNumericCompareType.lessThanOrEqual:
-                condition.AddCompare(eCompareOp.lessThanOrEqual, pathStr, eValueType.str, text);
+            case InteractionNumericCompareType.LessThanOrEqualTo:
+                condition.AddCompare(eCompareOp.lte, pathStr, eValueType.str, text);
                 break;
-            case InteractionNumericCompareType.greaterThan:
-                condition.AddCompare(eCompareOp.greaterThan, pathStr, eValueType.str, text);
+            case InteractionNumericCompareType.GreaterThan:
+                condition.AddCompare(eCompareOp.gt, pathStr, eValueType.str, text);
                 break;
-            case InteractionNumericCompareType.greaterThanOrEqual:
-                condition.AddCompare(eCompareOp.greaterThanOrEqual, pathStr, eValueType.str, text);
+            case InteractionNumericCompareType.GreaterThanOrEqualTo:
+                condition.AddCompare(eCompareOp.gte, pathStr, eValueType.str, text);
                 break;
-            case InteractionNumericCompareType.doesNotBetween:
+            case InteractionNumericCompareType.NotBetween:
                 // Same swap as between. For example, A=10 and B=5 passes when Value < 5 or Value >
                 // 10.
                 if (num > num2)
@@ -265,8 +265,8 @@ public class NumericInteraction
                 }
 
                 bwOr orStatement = new();
-                orStatement.AddCompare(eCompareOp.lessThan, pathStr, eValueType.str, text);
-                orStatement.AddCompare(eCompareOp.greaterThan, pathStr, eValueType.str, text2);
+                orStatement.AddCompare(eCompareOp.lt, pathStr, eValueType.str, text);
+                orStatement.AddCompare(eCompareOp.gt, pathStr, eValueType.str, text2);
                 condition.Statements.Add(orStatement);
                 break;
         }
@@ -280,38 +280,38 @@ public class NumericInteraction
         string text;
         switch (choice.NumericCompareType)
         {
-            case InteractionNumericCompareType.between:
-            case InteractionNumericCompareType.doesNotBetween:
+            case InteractionNumericCompareType.Between:
+            case InteractionNumericCompareType.NotBetween:
             {
                 string text2 = projectdata.GetKnownStringForLanguage(language,
-                    choice.NumericCompareType == InteractionNumericCompareType.between
-                        ? KnownPlayerString.InteractionReviewNumericIsBetween
-                        : KnownPlayerString.InteractionReviewNumericIsNotBetween);
+                    choice.NumericCompareType == InteractionNumericCompareType.Between
+                        ? KnownPlayerString.Between
+                        : KnownPlayerString.NotBetween);
                 string knownStringForLanguage = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.And);
                 // Shows the lower bound first, whatever order the author entered. For example,
                 // A=10 and B=5 reads as "between 5 and 10".
                 text = $"{text2} {((double)((number > number2) ? number2 : number))} {knownStringForLanguage} {((double)((number > number2) ? number : number2))}";
                 break;
             }
-            case InteractionNumericCompareType.equals:
+            case InteractionNumericCompareType.EqualTo:
                 // Unlike the published comparison value, this number is formatted with the current
                 // culture.
-                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.InteractionReviewNumericEquals) + " " + number;
+                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsEqualTo) + " " + number;
                 break;
-            case InteractionNumericCompareType.doesNotEqual:
-                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.InteractionReviewNumericDoesNotEqual) + " " + number;
+            case InteractionNumericCompareType.NotEqualTo:
+                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsNotEqualTo) + " " + number;
                 break;
-            case InteractionNumericCompareType.lessThan:
-                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.InteractionReviewNumericIsLessThan) + " " + number;
+            case InteractionNumericCompareType.LessThan:
+                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsLessThan) + " " + number;
                 break;
-            case InteractionNumericCompareType.lessThanOrEqual:
-                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.InteractionReviewNumericIsLessThanOrEqualTo) + " " + number;
+            case InteractionNumericCompareType.LessThanOrEqualTo:
+                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsLessThanOrEqualTo) + " " + number;
                 break;
-            case InteractionNumericCompareType.greaterThan:
-                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.InteractionReviewNumericIsGreaterThan) + " " + number;
+            case InteractionNumericCompareType.GreaterThan:
+                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsGreaterThan) + " " + number;
                 break;
-            case InteractionNumericCompareType.greaterThanOrEqual:
-                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.InteractionReviewNumericIsGreaterThanOrEqualTo) + " " + number;
+            case InteractionNumericCompareType.GreaterThanOrEqualTo:
+                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsGreaterThanOrEqualTo) + " " + number;
                 break;
             default:
                 // An unknown compare type produces empty review text.
@@ -325,7 +325,7 @@ public class NumericInteraction
     {
         // The joining word in the review text matches the evaluation: "and" for matchAll, "or"
         // otherwise.
-        return playerService.PlayerFrameData.GetKnownStringForLanguage(language, EvalType == InteractionNumericEvalType.matchAll ? KnownPlayerString.And : KnownPlayerString.Or);
+        return playerService.PlayerFrameData.GetKnownStringForLanguage(language, EvalType == InteractionNumericEvalType.All ? KnownPlayerString.And : KnownPlayerString.Or);
     }
 
     #endregion

@@ -77,7 +77,7 @@ namespace ElbeLia.Shapes.Interactions
         /// Unlimited means no retry counter is emitted. Any other value is cast to int and used as
         /// the maximum number of retries.
         /// </summary>
-        private InteractionAttempts quizAttempts = InteractionAttempts.Enums_InteractionAttempts_Unlimited;
+        private InteractionAttempts quizAttempts = InteractionAttempts.Unlimited;
         private Zaldaren.Enums.ResultSlideType type;
         private ResultsInteractionSource source;
         /// <summary>
@@ -273,7 +273,7 @@ namespace ElbeLia.Shapes.Interactions
             set
             {
                 this.source = value;
-                if (this.source == ResultsInteractionSource.Liquid)
+                if (this.source == ResultsInteractionSource.ContentLibrary)
                 {
                     IQuiz quiz = this.GetQuiz();
                     quiz?.EnsureUniqueName(this.Project, true);
@@ -285,9 +285,9 @@ namespace ElbeLia.Shapes.Interactions
         /// These report true if any shape on any state or layer of the slide has a review or a
         /// reset trigger. This includes buttons the user added by hand.
         /// </summary>
-        public bool HasReviewTrigger => this.GetButtonsWithAction(Zaldaren.Design.Triggers.Action.ReviewQuiz).Any();
+        public bool HasReviewTrigger => this.GetButtonsWithAction(Zaldaren.Design.Triggers.Action.ReviewQuizSL).Any();
 
-        public bool HasRetryTrigger => this.GetButtonsWithAction(Zaldaren.Design.Triggers.Action.ResetQuiz).Any();
+        public bool HasRetryTrigger => this.GetButtonsWithAction(Zaldaren.Design.Triggers.Action.ResetQuizSL).Any();
 
         /// <summary>
         /// Every slide type chosen through these entry points counts as user-created. The type must
@@ -295,7 +295,7 @@ namespace ElbeLia.Shapes.Interactions
         /// </summary>
         private void SetSlideType(Zaldaren.Enums.ResultSlideType resultSlideType)
         {
-            this.Source = ResultsInteractionSource.User;
+            this.Source = ResultsInteractionSource.BuiltIn;
             type = resultSlideType;
         }
 
@@ -323,7 +323,7 @@ namespace ElbeLia.Shapes.Interactions
 
             ITextBox titleTextBox = ShapeFactory.CreateShape<ITextBox>(slide);
             titleTextBox.PlaceholderType = PlaceholderType.Body;
-            titleTextBox.Text = (type == Zaldaren.Enums.ResultSlideType.Quiz ? Properties.CaptureResources
+            titleTextBox.Text = (type == Zaldaren.Enums.ResultSlideType.Graded ? Properties.CaptureResources
                 .Resources.ResultSlideResultsText : Properties.CaptureResources.Resources.ResultSlideThankYouText);
             titleTextBox.ResizeToFitText();
             titleTextBox.Location = new RectangleF(this.CenterX - (titleTextBox.Width / 2), TextSpacing,
@@ -331,7 +331,7 @@ namespace ElbeLia.Shapes.Interactions
 
             // Only the Quiz type builds layers here. A survey built through this path has no
             // success or failure layer, so UpdateShowLayerTriggers finds none to wire.
-            if (type == Zaldaren.Enums.ResultSlideType.Quiz)
+            if (type == Zaldaren.Enums.ResultSlideType.Graded)
             {
                 this.CreateUserScoreLabelShape();
                 this.CreateUserScoreShape();
@@ -483,13 +483,13 @@ namespace ElbeLia.Shapes.Interactions
             // Quiz and Survey fall through to the blank slide.
             switch (type)
             {
-                case Zaldaren.Enums.ResultSlideType.Quiz:
+                case Zaldaren.Enums.ResultSlideType.Graded:
                     IQuiz quiz = this.GetQuiz();
                     // Combined mode counts as combined only when passing is required. Otherwise
                     // the graded layout with score boxes is used.
                     // IsIconAndMessageVerticallyCentered and UpdateShowLayerTriggers apply the
                     // same test.
-                    if (quiz.ResultsMode == QuizResultsMode.Combined && quiz.MustPass)
+                    if (quiz.ResultsMode == QuizResultsMode.ResultsSlides && quiz.MustPass)
                     {
                         this.CreateCombinedResultsSlide();
                     }
@@ -523,7 +523,7 @@ namespace ElbeLia.Shapes.Interactions
             this.successLayerGuid =
                 this.CreateCombinedResultLayer(Properties.CaptureResources.Resources.ResultSlideSuccessSubSlideName,
                     Properties.CaptureResources.Resources.CombinedSucceesMessage,
-                    ThemeColor.FromTheme(ThemeColorType.Variation3, 100000),
+                    ThemeColor.FromTheme(ThemeColorType.Accent3, 100000),
                     Properties.CaptureResources.Resources.PassSvg);
 
             // failure layer
@@ -535,7 +535,7 @@ namespace ElbeLia.Shapes.Interactions
             this.failureLayerGuid =
                 this.CreateCombinedResultLayer(Properties.CaptureResources.Resources.ResultSlideFailureSubSlideName,
                     failMessage,
-                    ThemeColor.FromTheme(ThemeColorType.Variation4, 100000),
+                    ThemeColor.FromTheme(ThemeColorType.Accent4, 100000),
                     Properties.CaptureResources.Resources.FailSvg);
 
             // triggers
@@ -588,7 +588,7 @@ namespace ElbeLia.Shapes.Interactions
             this.successLayerGuid =
                 this.CreateResultLayer(Properties.CaptureResources.Resources.ResultSlideSuccessSubSlideName,
                     Properties.CaptureResources.Resources.NiceJobYouPassed,
-                    ThemeColor.FromTheme(ThemeColorType.Variation3, 100000),
+                    ThemeColor.FromTheme(ThemeColorType.Accent3, 100000),
                     quiz,
                     Properties.CaptureResources.Resources.PassSvg);
 
@@ -596,27 +596,27 @@ namespace ElbeLia.Shapes.Interactions
             this.failureLayerGuid =
                 this.CreateResultLayer(Properties.CaptureResources.Resources.ResultSlideFailureSubSlideName,
                     Properties.CaptureResources.Resources.SorryYouDidNotPass,
-                    ThemeColor.FromTheme(ThemeColorType.Variation4, 100000),
+                    ThemeColor.FromTheme(ThemeColorType.Accent4, 100000),
                     quiz,
                     Properties.CaptureResources.Resources.FailSvg);
 
             // review button
             this.CreateReviewButton(
                 this.SubSlideSuccess,
-                ResultButtons.Review,
+                ResultButtons.ReviewQuiz,
                 this.ResultsBoxTop + this.ResultsBoxHeight);
 
             // review and retry buttons
             var reviewButton = this.CreateReviewButton(
                 this.SubSlideFailure,
-                ResultButtons.Review,
+                ResultButtons.ReviewQuiz,
                 this.ResultsBoxTop + this.ResultsBoxHeight);
 
             // The failure layer gets Review and Retry side by side. The success layer gets only
             // Review, centred.
             var retryButton = this.CreateReviewButton(
                 this.SubSlideFailure,
-                ResultButtons.Retry,
+                ResultButtons.RetryQuiz,
                 this.ResultsBoxTop + this.ResultsBoxHeight);
 
             // center aligned
@@ -669,7 +669,7 @@ namespace ElbeLia.Shapes.Interactions
             IList<TabOrderShape> orderedShapes =
                 TabOrderShapeSorter.GetOrderedShapes(
                     TabOrderShapeGatherer.GetTabOrderShapesInContainer(this.Slide as ITabOrderedObjectContainer),
-                    TabOrderMode.Automatic);
+                    TabOrderMode.Default);
 
             // The index is captured before sorting, so keys refer to the automatic order. Only
             // accessible shapes are counted, so adding or removing an accessible shape in the
@@ -735,7 +735,7 @@ namespace ElbeLia.Shapes.Interactions
 
         private void CreateScoreBackground(float left)
         {
-            ThemeColor background = ThemeColor.FromTheme(ThemeColorType.Variation1, 100000);
+            ThemeColor background = ThemeColor.FromTheme(ThemeColorType.Accent1, 100000);
             // The background and the line use the same theme colour with different graduation
             // steps, so they contrast on any theme.
             background.AddGraduation(1);
@@ -754,7 +754,7 @@ namespace ElbeLia.Shapes.Interactions
             {
                 selection.Font.Size = 11 / this.FontScaling;
                 selection.Font.Bold = true;
-                selection.Paragraph.LineSpacingRule = LineSpacingRule.Exact;
+                selection.Paragraph.LineSpacingRule = LineSpacingRule.Exactly;
                 selection.Paragraph.Alignment = TextAlign.Center;
             });
             titleTextBox.Width = this.ResultsBoxWidth;
@@ -768,7 +768,7 @@ namespace ElbeLia.Shapes.Interactions
 
         private void CreateScoreLine(float topOffset, float left)
         {
-            ThemeColor lineColor = ThemeColor.FromTheme(ThemeColorType.Variation1, 100000);
+            ThemeColor lineColor = ThemeColor.FromTheme(ThemeColorType.Accent1, 100000);
             lineColor.AddGraduation(3);
 
             Shape verticalLine = (Shape) ShapeFactory.Create<LineShape>(this.Slide);
@@ -794,7 +794,7 @@ namespace ElbeLia.Shapes.Interactions
                 selection =>
                 {
                     selection.Font.Size = 8 / this.FontScaling;
-                    selection.Paragraph.LineSpacingRule = LineSpacingRule.Exact;
+                    selection.Paragraph.LineSpacingRule = LineSpacingRule.Exactly;
                     selection.Paragraph.Alignment = TextAlign.Center;
                 });
             referenceTextBox.Width = this.ResultsBoxWidth;
@@ -935,7 +935,7 @@ namespace ElbeLia.Shapes.Interactions
                 }
 
                 IQuiz quiz = this.GetQuiz();
-                return quiz.ResultsMode == QuizResultsMode.Combined && quiz.MustPass;
+                return quiz.ResultsMode == QuizResultsMode.ResultsSlides && quiz.MustPass;
             }
         }
 
@@ -994,7 +994,7 @@ namespace ElbeLia.Shapes.Interactions
                 new RectangleF((this.CenterX - (width / 2)), ((centeredBelowY + this.CenterY + Dimension / 2) / 2) - (reviewButton.Height / 2), width,
                     reviewButton.Height);
             reviewButton.UserDefinedLocation = false;
-            if (resultButtonType == ResultButtons.Retry)
+            if (resultButtonType == ResultButtons.RetryQuiz)
             {
                 // Retry resets the quiz and then jumps. The jump target starts empty and is filled
                 // in later by UpdateResetTrigger.
@@ -1027,7 +1027,7 @@ namespace ElbeLia.Shapes.Interactions
 
         private void CreateSurveyResultsSlide()
         {
-            ThemeColor tent = ThemeColor.FromTheme(ThemeColorType.Variation1, 100000);
+            ThemeColor tent = ThemeColor.FromTheme(ThemeColorType.Accent1, 100000);
             tent.AddGraduation(3);
 
             this.CreateResultIconAndMessage(Properties.CaptureResources.Resources.SurveyResultsSlideThankYou,
@@ -1037,7 +1037,7 @@ namespace ElbeLia.Shapes.Interactions
 
         private void CreateBlankResultsSlide()
         {
-            ThemeColor tent = ThemeColor.FromTheme(ThemeColorType.Variation1, 100000);
+            ThemeColor tent = ThemeColor.FromTheme(ThemeColorType.Accent1, 100000);
             tent.AddGraduation(3);
 
             float messageBottom =
@@ -1049,7 +1049,7 @@ namespace ElbeLia.Shapes.Interactions
             this.successLayerGuid = this.CreateBlankResultLayer(Properties.CaptureResources.Resources.ResultSlideSuccessSubSlideName);
             this.failureLayerGuid = this.CreateBlankResultLayer(Properties.CaptureResources.Resources.ResultSlideFailureSubSlideName);
 
-            this.CreateReviewButton(this.Slide, ResultButtons.Review, messageBottom);
+            this.CreateReviewButton(this.Slide, ResultButtons.ReviewQuiz, messageBottom);
 
             this.CreateSubmitQuizTrigger();
         }
@@ -1085,19 +1085,19 @@ namespace ElbeLia.Shapes.Interactions
                 ISubSlide successSubSlide = this.SubSlideSuccess;
                 ISubSlide failureSubSlide = this.SubSlideFailure;
 
-                if (type == Zaldaren.Enums.ResultSlideType.Quiz || type == Zaldaren.Enums.ResultSlideType.LegacyQuiz)
+                if (type == Zaldaren.Enums.ResultSlideType.Graded || type == Zaldaren.Enums.ResultSlideType.Graded)
                 {
                     quiz.EnsureVariables(this.Project);
-                    bool isCombined = quiz.ResultsMode == QuizResultsMode.Combined && quiz.MustPass;
+                    bool isCombined = quiz.ResultsMode == QuizResultsMode.ResultsSlides && quiz.MustPass;
                     if (successSubSlide != null)
                     {
                         ITriggerBase successTrigger = this.SuccessTrigger;
                         if (successTrigger == null)
                         {
                             successTrigger = TriggerBaseCreator.Create(Properties.CaptureResources.Resources
-                                .ResultSlideSuccessTriggerName, TriggerType.GotoTime, null);
+                                .ResultSlideSuccessTriggerName, TriggerType.Internal, null);
                             this.successtriggerguid = successTrigger.Guid;
-                            successTrigger.Data.Action = Zaldaren.Design.Triggers.Action.Show;
+                            successTrigger.Data.Action = Zaldaren.Design.Triggers.Action.showSubSlide;
                             successTrigger.Data.OnStringEvent = "OnStart";
                             successTrigger.Data.ShowSubSlideGuid = successSubSlide.Guid;
                             slide.Triggers.Add(successTrigger);
@@ -1114,7 +1114,7 @@ namespace ElbeLia.Shapes.Interactions
                         {
                             condition.VariableGuid = quiz.PassedGuid;
                             condition.BoolValue = "True";
-                            condition.TriggerConditionDataType = TriggerConditionDataType.Boolean;
+                            condition.TriggerConditionDataType = TriggerConditionDataType.VariableValue;
                             condition._Operator = Operators.Equals;
                         }
                         else
@@ -1124,7 +1124,7 @@ namespace ElbeLia.Shapes.Interactions
                             // The two tests are complementary, so exactly one layer shows.
                             condition.VariableGuid = quiz.ScorePointsGuid;
                             condition.Variable2Guid = quiz.PassPointsGuid;
-                            condition.TriggerConditionDataType = TriggerConditionDataType.Number;
+                            condition.TriggerConditionDataType = TriggerConditionDataType.VariableValue;
                             condition._Operator = Operators.GreaterThanOrEqualTo;
                         }
 
@@ -1137,9 +1137,9 @@ namespace ElbeLia.Shapes.Interactions
                         if (failureTrigger == null)
                         {
                             failureTrigger = TriggerBaseCreator.Create(Properties.CaptureResources.Resources
-                                .ResultSlideFailureTriggerName, TriggerType.GotoTime, null);
+                                .ResultSlideFailureTriggerName, TriggerType.Internal, null);
                             this.failuretriggerguid = failureTrigger.Guid;
-                            failureTrigger.Data.Action = Zaldaren.Design.Triggers.Action.Show;
+                            failureTrigger.Data.Action = Zaldaren.Design.Triggers.Action.showSubSlide;
                             failureTrigger.Data.OnStringEvent = "OnStart";
                             failureTrigger.Data.ShowSubSlideGuid = failureSubSlide.Guid;
                             slide.Triggers.Add(failureTrigger);
@@ -1154,14 +1154,14 @@ namespace ElbeLia.Shapes.Interactions
                         {
                             condition.VariableGuid = quiz.PassedGuid;
                             condition.BoolValue = "False";
-                            condition.TriggerConditionDataType = TriggerConditionDataType.Boolean;
+                            condition.TriggerConditionDataType = TriggerConditionDataType.VariableValue;
                             condition._Operator = Operators.Equals;
                         }
                         else
                         {
                             condition.VariableGuid = quiz.ScorePointsGuid;
                             condition.Variable2Guid = quiz.PassPointsGuid;
-                            condition.TriggerConditionDataType = TriggerConditionDataType.Number;
+                            condition.TriggerConditionDataType = TriggerConditionDataType.VariableValue;
                             condition._Operator = Operators.LessThan;
                         }
 
@@ -1171,7 +1171,7 @@ namespace ElbeLia.Shapes.Interactions
                     // Reselecting the slide as the time manager refreshes the timeline after the
                     // triggers changed.
                     slide.SetSelectedTimeManager(slide as Zaldaren.Timeline.Interfaces.Model.ITimeManager,
-                        Zaldaren.Timeline.Interfaces.Model.TimeManagerChangeReason.TimeManagerModified);
+                        Zaldaren.Timeline.Interfaces.Model.TimeManagerChangeReason.Change);
                 }
             }
         }
@@ -1184,7 +1184,7 @@ namespace ElbeLia.Shapes.Interactions
         private void UpdateSubmitTriggers()
         {
             IQuiz quiz = this.GetQuiz();
-            if (quiz is null || quiz.ResultsMode == QuizResultsMode.Regular)
+            if (quiz is null || quiz.ResultsMode == QuizResultsMode.Questions)
             {
                 return;
             }
@@ -1221,7 +1221,7 @@ namespace ElbeLia.Shapes.Interactions
         private ITriggerBase GetSubmitResultsTrigger(Guid resultSlideGuid)
         {
             return this.Slide.Triggers.FirstOrDefault(trigger =>
-                trigger.Data.Action == Zaldaren.Design.Triggers.Action.SubmitResults &&
+                trigger.Data.Action == Zaldaren.Design.Triggers.Action.SubmitQuizSL &&
                 trigger.Data.CustomActionData.Guid == resultSlideGuid);
         }
 
@@ -1447,10 +1447,10 @@ namespace ElbeLia.Shapes.Interactions
         private void CreateReviewShape()
         {
             // A survey gets a Print button, but it still carries a ReviewQuizTrigger.
-            ResultButtons rbtype = ResultButtons.Review;
+            ResultButtons rbtype = ResultButtons.ReviewQuiz;
             if (this.ResultSlideType == Zaldaren.Enums.ResultSlideType.Survey)
             {
-                rbtype = ResultButtons.Print;
+                rbtype = ResultButtons.PrintResults;
             }
 
             ResultButtonShape button = ShapeFactory.Create<ResultButtonShape>(shape =>
@@ -1567,7 +1567,7 @@ namespace ElbeLia.Shapes.Interactions
                 }
 
                 // The retry counter starts at 0 and is only declared when attempts are limited.
-                if (this.QuizAttempts != InteractionAttempts.Enums_InteractionAttempts_Unlimited)
+                if (this.QuizAttempts != InteractionAttempts.Unlimited)
                 {
                     service.Content.AddVariable(this.RetryAttemptsVar, eVarType.num, "0", true);
                 }
@@ -1590,9 +1590,9 @@ namespace ElbeLia.Shapes.Interactions
             // position 0), and the timeline show action for the button is wrapped so that it runs
             // only while counter < max. Example: with max 2, the button shows at 0 and 1 and stays
             // hidden after the second retry.
-            if (this.QuizAttempts != InteractionAttempts.Enums_InteractionAttempts_Unlimited)
+            if (this.QuizAttempts != InteractionAttempts.Unlimited)
             {
-                foreach (IShape retryButton in this.GetButtonsWithAction(Zaldaren.Design.Triggers.Action.ResetQuiz))
+                foreach (IShape retryButton in this.GetButtonsWithAction(Zaldaren.Design.Triggers.Action.ResetQuizSL))
                 {
                     // if the retry trigger should be disabled when the max number attempts is reached,
                     // increment the retryAttempts trigger when it gets clicked
@@ -1725,7 +1725,7 @@ namespace ElbeLia.Shapes.Interactions
                     this.serializedquiz.Guid = Guid.NewGuid();
                     this.quizguid = this.serializedquiz.Guid;
                     this.Story.QuizManager.AddQuiz(this.serializedquiz);
-                    this.Source = ResultsInteractionSource.ClipboardProject;
+                    this.Source = ResultsInteractionSource.Pasted;
 
                     // The quiz's old variable guids are captured before EnsureVariables may
                     // replace them. They are needed to remap the triggers.
@@ -1919,12 +1919,12 @@ namespace ElbeLia.Shapes.Interactions
         /// </summary>
         public void UpdateResetTrigger(Guid? newFirstSlide, Guid? oldFirstSlide)
         {
-            foreach (IShape retryButton in this.GetButtonsWithAction(Zaldaren.Design.Triggers.Action.ResetQuiz))
+            foreach (IShape retryButton in this.GetButtonsWithAction(Zaldaren.Design.Triggers.Action.ResetQuizSL))
             {
                 ITriggerBase startQuizTrigger = null;
                 foreach (ITriggerBase item in retryButton.Triggers)
                 {
-                    if (item.Data.Action == Zaldaren.Design.Triggers.Action.JumpToSlide && item.Data.ActionSubType == ActionSubType.Trigger_Action_Wrapper_Jump_To_Slide_Specific_Slide)
+                    if (item.Data.Action == Zaldaren.Design.Triggers.Action.jumpToSlide && item.Data.ActionSubType == ActionSubType.Specific)
                     {
                         startQuizTrigger = item;
                     }

@@ -203,7 +203,7 @@ public class SequenceDragDropInteraction : SequenceInteractionBase, ISequenceDra
     /// <summary>
     /// Gets the color used for drawing select questions number text
     /// </summary>
-    public Color NumberTextColor => ThemeColors.GetColor(ThemeColorType.InteractionNumberText, ColorScheme);
+    public Color NumberTextColor => ThemeColors.GetColor(ThemeColorType.Light1, ColorScheme);
 
     #region Handle Review and Retry Modes
 
@@ -214,7 +214,7 @@ public class SequenceDragDropInteraction : SequenceInteractionBase, ISequenceDra
     /// </summary>
     public override void PublishAddResponseDefinition(String relativeShapeId, String choiceId, bwInteraction interaction)
     {
-        interaction.ResponseDefinition.AddAction(new bwActAddPairResponse(interaction.Id, "statements." + choiceId, $"{ListId}._pos{pos}", eValueType.str, eValueType.Reference));
+        interaction.ResponseDefinition.AddAction(new bwActAddPairResponse(interaction.Id, "statements." + choiceId, $"{ListId}._pos{pos}", eValueType.str, eValueType.var));
         pos++;
     }
 
@@ -301,7 +301,7 @@ public class SequenceDragDropInteraction : SequenceInteractionBase, ISequenceDra
             {
                 // Add vector shape
                 bwVectorShape shape = new(OverrideDrawingTheme(slide.DrawingTheme));
-                ExportMetafile(slide, service, this, ShapeStateAdornment.Normal, string.Empty, UniqueKey, null, shape,
+                ExportMetafile(slide, service, this, ShapeStateAdornment.None, string.Empty, UniqueKey, null, shape,
                     PaintState.StaticScale, null, null);
                 list.Background = new(shape.GetVectorData(() => new(), UniqueKey));
             }
@@ -451,11 +451,11 @@ public class SequenceDragDropInteraction : SequenceInteractionBase, ISequenceDra
             String text = item.PlainText;
             // Single-language output uses the publish language and multi-language output uses the
             // primary language; any other output keeps the plain text.
-            if (service.LanguageOutputType == LanguageOutputType.SingleLanguage)
+            if (service.LanguageOutputType == LanguageOutputType.SingleLanguageFolder)
             {
                 text = item.GetPlainTextForLanguage(service.PublishSettings.Language);
             }
-            else if (service.LanguageOutputType == LanguageOutputType.MultiLanguages)
+            else if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
             {
                 text = item.GetPlainTextForLanguage(Project.Languages.PrimaryLanguage);
             }
@@ -504,11 +504,11 @@ public class SequenceDragDropInteraction : SequenceInteractionBase, ISequenceDra
 
             // In multi-language output each language's text is wrapped for variables and published
             // separately under the same link id.
-            if (service?.LanguageOutputType == LanguageOutputType.MultiLanguages)
+            if (service?.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
             {
                 data.TextData.XAccOffset = data.TextData.XPos;
                 data.TextData.YAccOffset = data.TextData.YPos;
-                data.TextData.Type = TextType.GenericUTF;
+                data.TextData.Type = TextType.acctext;
 
                 var path = Slide.RootSlide.GetAbsoluteKey(Slide);
                 var infos = Project.Variables.GetVisibleVariableInfo(Slide.RootSlide, true);

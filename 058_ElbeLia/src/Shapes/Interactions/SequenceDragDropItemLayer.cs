@@ -30,7 +30,7 @@ namespace ElbeLia.Shapes.Interactions;
     /// </summary>
     public override Handles SizeHandles
     {
-      get { return Handles.North | Handles.South; }
+      get { return Handles.SideT | Handles.SideB; }
       set { base.SizeHandles = value; }
     }
 

@@ -83,5 +83,5 @@ namespace ElbeLia.Shapes.Interactions;
     /// <summary>
     /// Number text uses the scheme's Background1 colour.
     /// </summary>
-    public Color NumberTextColor => ThemeColors.GetColor(ThemeColorType.Background1, ColorScheme);
+    public Color NumberTextColor => ThemeColors.GetColor(ThemeColorType.Light1, ColorScheme);
   }

@@ -51,7 +51,7 @@ public class SequenceDropDownInteraction : SequenceInteractionBase, ISequenceDro
 
   public override InteractionType InteractionType => InteractionType.SequenceDropDown;
 
-  public override TabOrderSortingMode TabOrderChildSortingMode => TabOrderSortingMode.Unsorted;
+  public override TabOrderSortingMode TabOrderChildSortingMode => TabOrderSortingMode.None;
 
   public override void Initialize(ISlideBase slide)
   {

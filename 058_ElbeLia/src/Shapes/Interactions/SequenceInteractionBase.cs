@@ -70,13 +70,13 @@ namespace ElbeLia.Shapes.Interactions
 
         #region Supported branches
 
-        protected override eAccType DefaultChoiceAccType => eAccType.List;
+        protected override eAccType DefaultChoiceAccType => eAccType.radiogroup;
 
-        public override InteractionBranchType SupportedBranchTypes => InteractionBranchType.Both;
+        public override InteractionBranchType SupportedBranchTypes => (InteractionBranchType.ByInteraction | InteractionBranchType.ByChoice);
 
-        public override InteractionFeedbackType SupportedFeedbackTypes => InteractionFeedbackType.Both;
+        public override InteractionFeedbackType SupportedFeedbackTypes => (InteractionFeedbackType.None | InteractionFeedbackType.ByInteraction);
 
-        public override InteractionScoreType SupportedScoreTypes => InteractionScoreType.Both;
+        public override InteractionScoreType SupportedScoreTypes => (InteractionScoreType.ByInteraction | InteractionScoreType.ByChoice);
 
         public override bool SupportsShuffle => false;
 
@@ -92,7 +92,7 @@ namespace ElbeLia.Shapes.Interactions
 
         #region Publishing
 
-        public override Zaldaren.Bridgewater.Player.Quizzing.eInteractionType PublishInteractionType => eInteractionType.Sequence;
+        public override Zaldaren.Bridgewater.Player.Quizzing.eInteractionType PublishInteractionType => eInteractionType.sequence;
 
         public override bool IsTracked => true;
 
@@ -150,7 +150,7 @@ namespace ElbeLia.Shapes.Interactions
                 {
                     // Only one correct answer is created, on the first shape. With by-interaction
                     // scoring it is worth 0 here, and the points come from AdjustVars below.
-                    correctAnswer = this.PublishAddAnswer(interactionobj, this.ScoreType == InteractionScoreType.ByInteraction ? 0 : this.MaxPoints, eStatusType.Completed, shapes[i].UniqueKey);
+                    correctAnswer = this.PublishAddAnswer(interactionobj, this.ScoreType == InteractionScoreType.ByInteraction ? 0 : this.MaxPoints, eStatusType.neutral, shapes[i].UniqueKey);
                     correctAnswer.Evaluate = new bwEvaluate();
                     correctAnswer.AddAction(new bwActDebugTrace("You have answered correctly"));
                 }
@@ -167,7 +167,7 @@ namespace ElbeLia.Shapes.Interactions
                 // the sequence control.
                 if (0 == i)
                 {
-                    this.AdjustVars(correctAnswer, slide, this.MaxPoints, eStatusType.Completed);
+                    this.AdjustVars(correctAnswer, slide, this.MaxPoints, eStatusType.neutral);
 
                     if (null == this.CorrectFeedbackSubslideForPublish)
                     {
@@ -251,7 +251,7 @@ namespace ElbeLia.Shapes.Interactions
 
             bwVectorData vecData = new bwVectorData()
             {
-                AltText = playerService.PublishSettings.LanguageOutputType == LanguageOutputType.DynamicMultipleSlides ? shape.GetPlainTextForLanguage(playerService.PublishSettings.Language) : shape.PlainText,
+                AltText = playerService.PublishSettings.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder ? shape.GetPlainTextForLanguage(playerService.PublishSettings.Language) : shape.PlainText,
             };
 
             vecData.AddText(textData.Id, 0, 0, 0, false, false);
@@ -260,7 +260,7 @@ namespace ElbeLia.Shapes.Interactions
 
             // In static language output the alt text also gets a language reference, so it can be
             // translated.
-            if (playerService.PublishSettings.LanguageOutputType == LanguageOutputType.Static)
+            if (playerService.PublishSettings.LanguageOutputType == LanguageOutputType.NonLocalized)
             {
                 // use the shape text for the actual feedback
                 vecData.AltTextRef = LanguageReferenceHelper.CreateLanguageTextReference(playerService, slide, shape.GetPlainTextForLanguage);
@@ -273,7 +273,7 @@ namespace ElbeLia.Shapes.Interactions
                 // matches how the shape is drawn.
                 textPane.Document.Scale = shape.DocumentScaleFactor;
                 textPane.SelectAll();
-                textPane.Autofit = TextAutofit.AutofitToShape;
+                textPane.Autofit = TextAutofit.ShrinkText;
                 textPane.Document.Selection.Font.SetGdiFont(font);
                 playerService.AddText(textPane, id, id, textData);
             }

@@ -80,9 +80,9 @@ namespace ElbeLia.Shapes.Interactions
 
         public override bool SupportsShuffle => false;
 
-        public override InteractionScoreType SupportedScoreTypes => InteractionScoreType.Both;
+        public override InteractionScoreType SupportedScoreTypes => (InteractionScoreType.ByInteraction | InteractionScoreType.ByChoice);
 
-        public override InteractionFeedbackType SupportedFeedbackTypes => InteractionFeedbackType.Both;
+        public override InteractionFeedbackType SupportedFeedbackTypes => (InteractionFeedbackType.None | InteractionFeedbackType.ByInteraction);
 
         #endregion
 
@@ -178,7 +178,7 @@ namespace ElbeLia.Shapes.Interactions
             interactionobj.ResponseDefinition.AddAction(new bwActAddResponse(interactionobj.Id, resultid, eValueType.str));
 
             // evaluate right if it is lax evnet property of fill in
-            bwAnswer correctResult = new bwAnswer($"{this.UniqueKey}_correct", CorrectPoints, eStatusType.Completed);
+            bwAnswer correctResult = new bwAnswer($"{this.UniqueKey}_correct", CorrectPoints, eStatusType.neutral);
             correctResult.Evaluate = new bwEvaluate();
             // The whole response must equal the choice; the false flag is passed on to the player
             // as given.

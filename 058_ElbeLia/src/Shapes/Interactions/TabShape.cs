@@ -384,7 +384,7 @@ namespace ElbeLia.Shapes.Interactions
                 var tabsinteraction = TabsInteraction;
                 if (tabsinteraction != null)
                 {
-                    if (tabsinteraction.PlaybackType == Enums.InteractionPlaybackType.Choice)
+                    if (tabsinteraction.PlaybackType == Enums.InteractionPlaybackType.Interactive)
                     {
                         var cnt = tabsinteraction.ChoiceShapes.Count;
                         var mouse = new Bridgewater.Player.Events.Object.Mouse.bwEvtRelease();
@@ -393,8 +393,8 @@ namespace ElbeLia.Shapes.Interactions
                             Bridgewater.Player.Actions.Object.eVarOperator.add, Bridgewater.Player.Objects.eValueType.num,
                             (cnt - Index - 1).ToString(System.Globalization.CultureInfo.InvariantCulture)));
                     }
-                    else if (tabsinteraction.PlaybackType == Enums.InteractionPlaybackType.Guided ||
-                        tabsinteraction.PlaybackType == Enums.InteractionPlaybackType.Slider)
+                    else if (tabsinteraction.PlaybackType == Enums.InteractionPlaybackType.Linear ||
+                        tabsinteraction.PlaybackType == Enums.InteractionPlaybackType.Presentation)
                     {
                         var trans = TriggerPublish.FindEventOfType(slide.Events, typeof(Bridgewater.Player.Events.Object.bwEvtTransitionInComplete));
                     }

@@ -83,7 +83,7 @@ namespace ElbeLia.Shapes.Interactions
             var cursor = base.GetDragCursor(dragEdge, e);
             // Only the move point shows the default cursor; all other edges show a text cursor,
             // since the text can be edited directly.
-            if (dragEdge == Zaldaren.Drawing.Imaging.DragEdge.MovePoint)
+            if (dragEdge == Zaldaren.Drawing.Imaging.DragEdge.Move)
                 cursor = Cursors.Default;
             else
                 cursor = Cursors.IBeam;
@@ -108,7 +108,7 @@ namespace ElbeLia.Shapes.Interactions
         public override Zaldaren.Drawing.Imaging.Handles SizeHandles
         {
             // The getter always returns a fixed set of handles, whatever was assigned.
-            get{ return Handles.InnerVertMiddle | Handles.TopSideSize | Handles.BottomSideSize;}
+            get{ return Handles.Center | Handles.SideT | Handles.SideB;}
             set{ base.SizeHandles = value;}
         }
     }

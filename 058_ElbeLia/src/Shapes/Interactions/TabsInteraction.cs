@@ -105,7 +105,7 @@ public sealed class TabsInteraction : InteractionBase
 
 	public override void Initialize(ISlideBase slide)
 	{
-		FeedbackType = InteractionFeedbackType.Immediate;
+		FeedbackType = InteractionFeedbackType.ByInteraction;
 		base.Initialize(slide);
 		// The margin is zero because the tabs interaction draws no border.
 		AutoScrollMargin = new SizeF(0f, 0f); //Tabs interaction doesn't have a border
@@ -496,9 +496,9 @@ public sealed class TabsInteraction : InteractionBase
 			top += itemHeight;
 		}
 	}
-	public override InteractionBranchType SupportedBranchTypes => InteractionBranchType.Simple;
-	public override InteractionFeedbackType SupportedFeedbackTypes => InteractionFeedbackType.Distributed;
-	public override InteractionScoreType SupportedScoreTypes => InteractionScoreType.Weighted;
+	public override InteractionBranchType SupportedBranchTypes => InteractionBranchType.ByInteraction;
+	public override InteractionFeedbackType SupportedFeedbackTypes => InteractionFeedbackType.ByChoice;
+	public override InteractionScoreType SupportedScoreTypes => InteractionScoreType.ByChoice;
 
 	public override PointF AddButtonPoint => BottomOfInteractionAddButtonPoint;
 
