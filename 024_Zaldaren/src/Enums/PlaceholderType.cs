@@ -222,6 +222,9 @@ namespace Zaldaren.Enums
         Media = MediaLibrary,
 
         [XmlEnum("aiAvatar")]
-        Avatar = AiAvatar
+        Avatar = AiAvatar,
+
+        // A question layout with a media placeholder beside the question.
+        InteractionWithMedia = 26
     }
 }

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Xml.Linq;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Collections;
+using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai;
 using static Zaldaren.Design.Shape.Messages;
@@ -44,7 +45,7 @@ namespace ElbeLia.Shapes
 		/// counts as text-to-speech.
 		/// </summary>
 		public AiSoundType SoundType => Asset?.GenerationData is Zaldaren.Design.Ai.Audio.AiAudioSfxGenerationData
-			? AiSoundType.SoundEffect
+			? AiSoundType.SoundEffects
 			: AiSoundType.TextToSpeech;
 
 		public string AutoTypeName
@@ -86,7 +87,7 @@ namespace ElbeLia.Shapes
 		}
 
 		public override Image TimeLayerImage =>
-			SoundSourceType == SoundSourceType.AiGeneratedSoundEffects
+			SoundSourceType == SoundSourceType.Ai
 				? AiTimeLayerImage
 				: base.TimeLayerImage;
 
@@ -113,7 +114,7 @@ namespace ElbeLia.Shapes
 			{
 				if (Assets is null) return null;
 				var asset = base.ClosedCaptionsAsset;
-				if (asset is null || (!SupportsShapeSpecificCaptions && Configuration.Features.Localization.IsAvailable(external: false)))
+				if (asset is null || (!SupportsShapeSpecificCaptions && Zaldaren.Configuration.Features.Localization.IsAvailable(false)))
 					return GetAssetLevelClosedCaptionsAsset();
 				return asset;
 			}
@@ -185,7 +186,7 @@ namespace ElbeLia.Shapes
 				if (lastDefaultTypeName != defaultTypeName)
 				{
 					lastDefaultTypeName = defaultTypeName;
-					Messages.Dispatch(new NameChanged(this));
+					Zaldaren.ApplicationDispatcher.Messages.Dispatch(new NameChanged(this));
 				}
 
 				return defaultTypeName;
@@ -198,7 +199,18 @@ namespace ElbeLia.Shapes
 			: ElbeLia.Properties.CaptureResources.Resources.AiSoundEffectsTypeName;
 
 		private CompositeSoundProperties CompositeSoundProperties => Properties as CompositeSoundProperties;
-		private bool HasCaptions => ClosedCaptionsAsset is not null;
+		internal bool HasCaptions => ClosedCaptionsAsset is not null;
+
+		/// <summary>
+		/// A single-language project keeps captions on the shape; a multi-language one takes them
+		/// from the asset (as Video does).
+		/// </summary>
+		private bool SupportsShapeSpecificCaptions => Project is { IsMultiLanguageProject: false };
+
+		private IAsset GetAssetLevelClosedCaptionsAsset() =>
+			AssetReference.PrimaryAsset is IMediaAsset primaryAudioAsset
+				? Zaldaren.Design.ClosedCaptions.ClosedCaptionsConsolidator.ResolvePromotedCaptions<IClosedCaptionedAudio>(primaryAudioAsset)
+				: null;
 
 		private Image AiTimeLayerImage
 		{
@@ -206,8 +218,8 @@ namespace ElbeLia.Shapes
 			{
 				bool isTextToSpeech = SoundType == AiSoundType.TextToSpeech;
 				if (HasCaptions)
-					return SR.GetSharedImage(isTextToSpeech ? SharedImages.AITTSSoundWithCaptions : SharedImages.AISFXSoundWithCaptions);
-				return SR.GetSharedImage(isTextToSpeech ? SharedImages.AITTSSound : SharedImages.AISFXSound);
+					return SR.GetSharedImage(isTextToSpeech ? SharedImages.AiAudioTTSCcTimeline16x16 : SharedImages.AiAudioSFXCcTimeline16x16);
+				return SR.GetSharedImage(isTextToSpeech ? SharedImages.AiAudioTTSTimeline16x16 : SharedImages.AiAudioSFXTimeline16x16);
 			}
 		}
 
@@ -255,7 +267,7 @@ namespace ElbeLia.Shapes
 		/// </summary>
 		public void Initialize(ISlideBase slide, string soundFilePath, string displayName, IAiGenerationData generationData, WordTiming[] wordTimings)
 		{
-			base.Initialize(slide, soundFilePath, displayName, AudioImportSource.ExternalFile, generationData, wordTimings);
+			base.Initialize(slide, soundFilePath, displayName, AudioImportSource.File, generationData, wordTimings);
 		}
 
 		public SoundSourceType GetSoundSourceTypeForLanguage(ILanguage language)
@@ -302,7 +314,7 @@ namespace ElbeLia.Shapes
 			}
 
 			NotifyNameChanged(string.Empty, string.Empty);
-			MakeDirty(markWholeProjectDirty: false);
+			MakeDirty(false);
 		}
 
 		public override void OnAssetChanged(string oldName)
@@ -349,7 +361,7 @@ namespace ElbeLia.Shapes
 					case SoundSourceType.TextToSpeech:
 						((IModelWriter)writer).AddFeatureReference(ManifestFeatures.TextToSpeech.FeatureName);
 						break;
-					case SoundSourceType.AiGeneratedSoundEffects:
+					case SoundSourceType.Ai:
 						((IModelWriter)writer).AddFeatureReference(ManifestFeatures.AiAudio.FeatureName);
 						break;
 				}
@@ -427,8 +439,8 @@ namespace ElbeLia.Shapes
 				slide,
 				soundFilePath,
 				Path.ChangeExtension(AssetNameCalculator.CalculateDisplayNameFromText(ttsText),
-					AssetType.Sound.DescriptionOfEnum()),
-				AudioImportSource.TTS_NarrationInspector,
+					Common.DescriptionOfEnum(AssetType.Audio)),
+				AudioImportSource.TextToSpeech,
 				null,
 				wordTimings);
 
@@ -487,7 +499,7 @@ namespace ElbeLia.Shapes
 			return soundSourceType switch
 			{
 				SoundSourceType.TextToSpeech => (XName)"tts",
-				SoundSourceType.AiGeneratedSoundEffects => (XName)"aisound",
+				SoundSourceType.Ai => (XName)"aisound",
 				_ => (XName)"sound",
 			};
 		}
@@ -502,9 +514,9 @@ namespace ElbeLia.Shapes
 			var generationData = asset?.GenerationData;
 			return generationData switch
 			{
-				Zaldaren.Design.Ai.IAiGenerationData => SoundSourceType.AiGeneratedSoundEffects,
+				Zaldaren.Design.Ai.IAiGenerationData => SoundSourceType.Ai,
 				ITextToSpeechGenerationData => SoundSourceType.TextToSpeech,
-				_ => SoundSourceType.FileImport,
+				_ => SoundSourceType.Sound,
 			};
 		}
 
@@ -519,7 +531,7 @@ namespace ElbeLia.Shapes
 			return AssetReference is CultureSpecificAssetReference reference
 				? reference.GetAssets().All(asset => SoundSourceTypeForAsset(asset) == soundSourceType)
 					? soundSourceType
-					: SoundSourceType.FileImport
+					: SoundSourceType.Sound
 				: soundSourceType;
 		}
 
@@ -528,7 +540,7 @@ namespace ElbeLia.Shapes
 			return soundSourceType switch
 			{
 				SoundSourceType.TextToSpeech => TextToSpeechDefaultTypeName,
-				SoundSourceType.AiGeneratedSoundEffects => AiSoundDefaultTypeName,
+				SoundSourceType.Ai => AiSoundDefaultTypeName,
 				_ => base.DefaultTypeName,
 			};
 		}

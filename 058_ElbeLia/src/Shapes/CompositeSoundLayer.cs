@@ -17,12 +17,12 @@ namespace ElbeLia.Shapes
 		{
 			// Custom clip images are used only for AI sound effects. All other sounds use the base
 			// image.
-			if (Shape is ICompositeSound { SoundSourceType: SoundSourceType.AiGeneratedSoundEffects } compSound)
+			if (Shape is CompositeSound { SoundSourceType: SoundSourceType.Ai } compSound)
 			{
 				return SR.GetSharedImage(
 					compSound.SoundType == AiSoundType.TextToSpeech
-						? compSound.HasCaptions ? SharedImages.TimelineTTSCaptionClip : SharedImages.TimelineTTSClip
-						: compSound.HasCaptions ? SharedImages.TimelineSFXCaptionClip : SharedImages.TimelineSFXClip);
+						? compSound.HasCaptions ? SharedImages.AiSoundLayerTtsWithCcStageIcon32x32 : SharedImages.AiSoundLayerTtsStageIcon32x32
+						: compSound.HasCaptions ? SharedImages.AiSoundLayerSfxWithCcStageIcon32x32 : SharedImages.AiSoundLayerSfxStageIcon32x32);
 			}
 
 			return base.GetSharedImage();

@@ -38,7 +38,7 @@ namespace ElbeLia.Shapes
 		/// A null or primary language uses the shape's own caption GUID. Other languages use their
 		/// variant's captions when present and otherwise fall back to the primary captions.
 		/// </summary>
-		public override Guid GetClosedCaptionsAssetGuidForLanguage(ILanguage language)
+		public Guid GetClosedCaptionsAssetGuidForLanguage(ILanguage language)
 		{
 			if (language is null || object.Equals(Sound.Project.Languages.PrimaryLanguage, language))
 				return ClosedCaptionsAssetGuid;
@@ -90,7 +90,7 @@ namespace ElbeLia.Shapes
 			if (!string.IsNullOrEmpty(AutoTypeName))
 				propsElement.Add(new XAttribute("autoTypeName", AutoTypeName));
 
-			if (Sound is not ICompositeSound compSound)
+			if (Sound is not CompositeSound compSound)
 				return;
 
 			// Generation data is written only for a single-asset sound or a language-specific
@@ -109,12 +109,12 @@ namespace ElbeLia.Shapes
 
 						AiSoundProperties.AddProperties(writer, propsElement,
 							generationData is Zaldaren.Design.Ai.Audio.AiAudioSfxGenerationData
-								? AiSoundType.SoundEffect
+								? AiSoundType.SoundEffects
 								: AiSoundType.TextToSpeech);
 					}
 					else if (generationData is ITextToSpeechGenerationData)
 					{
-						if (compSound.GetSoundSourceTypeForLanguage(writer.Language) == SoundSourceType.AiGeneratedSoundEffects)
+						if (compSound.GetSoundSourceTypeForLanguage(writer.Language) == SoundSourceType.Ai)
 							throw new Exception("Writing TextToSpeech sound properties on an AI sound!");
 						TextToSpeechSoundProperties.AddProperties(writer, propsElement, (ITextToSpeechGenerationData)generationData);
 					}
@@ -123,7 +123,7 @@ namespace ElbeLia.Shapes
 				{
 					e.Data.Add("Language", writer.Language?.Name);
 					e.Data.Add("GenDataType", generationData?.GetType().Name);
-					Instances.ErrorReporter.SendSilentlyAsync(e).Forget();
+					Zaldaren.JoinableTaskExtensions.Forget(Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(e));
 				}
 			}
 		}

@@ -126,7 +126,7 @@ namespace ElbeLia.Shapes
             base.OnWrite(service, slideBase);
             var firstobj = GetFirstTabObject(slideBase);
             if (firstobj != null)
-                slideBase.FindEvent(typeof(Eo.bwEvtTransitionInComplete), true).AddAction(new En.Object.bwActSetFocus(firstobj.Id, eValueType.Direct));
+                slideBase.FindEvent(typeof(Eo.bwEvtTransitionInComplete), true).AddAction(new En.Object.bwActSetFocus(firstobj.Id, eValueType.str));
         }
 
         /// <summary>
@@ -174,8 +174,8 @@ namespace ElbeLia.Shapes
             // that claims the entry.
             return base.SetObjectData(entry, c, context) ||
             
-            GetGuid(entry, c, "choiceshapeguid", ref choiceshapeguid) ||
-            GetString(entry, c, "defaultname", ref defaultname);
+            entry.GetGuid(c, "choiceshapeguid", ref choiceshapeguid) ||
+            entry.GetString(c, "defaultname", ref defaultname);
         }
      }
 }

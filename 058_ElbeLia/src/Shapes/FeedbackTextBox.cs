@@ -61,7 +61,7 @@ namespace ElbeLia.Shapes
             get { return LocalName; }
         }
 
-        private FeedbackSlideType slidetype = FeedbackSlideType.FeedbackC;
+        private FeedbackSlideType slidetype = FeedbackSlideType.Correct;
         private LocalizedBool localizedIsTextSet = new LocalizedBool();
 
         public FeedbackTextBox() { }
@@ -129,10 +129,10 @@ namespace ElbeLia.Shapes
                 HorizontalAlignment align;
                 switch (HorizontalAlign)
                 {
-                    case HorizontalAlign.Center:
+                    case Zaldaren.Enums.HorizontalAlign.Center:
                         align = HorizontalAlignment.Center;
                         break;
-                    case HorizontalAlign.Right:
+                    case Zaldaren.Enums.HorizontalAlign.Right:
                         align = HorizontalAlignment.Right;
                         break;
                     default:
@@ -183,10 +183,10 @@ namespace ElbeLia.Shapes
                 HorizontalAlignment align = HorizontalAlignment.Left;
                 switch (HorizontalAlign)
                 {
-                    case HorizontalAlign.Center:
+                    case Zaldaren.Enums.HorizontalAlign.Center:
                         align = HorizontalAlignment.Center;
                         break;
-                    case HorizontalAlign.Right:
+                    case Zaldaren.Enums.HorizontalAlign.Right:
                         align = HorizontalAlignment.Right;
                         break;
 
@@ -349,19 +349,19 @@ namespace ElbeLia.Shapes
                 return true;
 
             // Entry names must match those written in GetObjectData; textset is lowercase here.
-            if (GetBoolean(entry, c, "textset", ref isTextSet))
+            if (entry.GetBoolean(c, "textset", ref isTextSet))
                 return true;
-            if (GetBoolean(entry, c, "istitle", ref istitle))
+            if (entry.GetBoolean(c, "istitle", ref istitle))
                 return true;
 
             object value;
-            if ((value = GetValue(entry, "slidetype")) != null)
+            if ((value = entry.GetValue("slidetype")) != null)
             {
                 slidetype = (FeedbackSlideType)value;
                 return true;
             }
            
-            if ((value = GetValue(entry, "localizedIsTextSet")) != null)
+            if ((value = entry.GetValue("localizedIsTextSet")) != null)
             {
                 localizedIsTextSet = (LocalizedBool)value;
                 return true;

@@ -114,8 +114,8 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
                 var review = new bwActIfThen(new bwCompare(eCompareOp.eq, Zaldaren.Design.Publish.Player.PlayerUtils.BuildPath(InteractionID, "Status"), eValueType.property,
                     "correct", eValueType.var));
                 review.AddThenAction(
-                    new bwActShow(CorrectReviewId, eValueType.var)); // Show/Hide correct and incorrect responses based on the state the choice was answered in
-                review.AddElseAction(new bwActShow(IncorrectReviewId, eValueType.var));
+                    new bwActShow(CorrectReviewId, eValueType.str)); // Show/Hide correct and incorrect responses based on the state the choice was answered in
+                review.AddElseAction(new bwActShow(IncorrectReviewId, eValueType.str));
                 reviewact.AddAction(review);
             }
         }
@@ -125,7 +125,7 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
         {
             var actionSubFrame = actionSlide.ActionSubFrame;
             if (actionSubFrame != null)
-                reviewact.AddAction(new bwActHide(actionSubFrame.UniqueKey, eValueType.var));
+                reviewact.AddAction(new bwActHide(actionSubFrame.UniqueKey, eValueType.str));
         }
 
         // Show the review feedback subslide.
@@ -395,11 +395,10 @@ public abstract partial class InteractionBase : Zaldaren.Design.Shapes.Controls.
 
     private bool IsPublishingQuiz(IPlayerService service)
     {
-        // True only when neither the ExportSCORMExport nor the SaveAsExport flag is set in
-        // PublishType; either flag alone makes this false, so those publishes get no
-        // close-feedback group.
-        return (service.PublishType & Zaldaren.Design.Publish.PublishType.ExportSCORMExport) == 0 &&
-               (service.PublishType & Zaldaren.Design.Publish.PublishType.SaveAsExport) == 0;
+        // True only when neither the Preview nor the Scrubbing flag is set in PublishType;
+        // either flag alone makes this false, so those writes get no close-feedback group.
+        return (service.PublishType & PlayerWriterType.Preview) == 0 &&
+               (service.PublishType & PlayerWriterType.Scrubbing) == 0;
     }
 
     /// <summary>

@@ -623,7 +623,7 @@ public abstract partial class InteractionBase : DragDropPanel,
 
             feedback.VerticalAlign = VerticalAlign.Middle;
 
-            feedback.Autofit = Autofit.SafeAutofit;
+            feedback.Autofit = Autofit.None;
 
             feedback.HorizontalAlign = HorizontalAlign.Center;
 
@@ -754,7 +754,7 @@ public abstract partial class InteractionBase : DragDropPanel,
                 }
 
                 // Puts the time-manager selection back on the slide the layer was created from.
-                slide.RootSlide.SetSelectedTimeManager(slide as ITimeManager);
+                slide.RootSlide.SetSelectedTimeManager(slide as ITimeManager, TimeManagerChangeReason.Selected);
 
                 return feedback;
             }

@@ -41,7 +41,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
         subslide.Layout = exTheme.GetDefaultFeedbackLayout(subslide.Theme, FeedbackSlideType.Review, subslide.RootSlide.DefaultFeedbackMaster);
 
         //Get the placeholder that was supposed to be here if its there
-        IPlaceholder currentPlaceHolder = subslide.GetPlaceholder(PlaceholderType.Feedback);
+        IPlaceholder currentPlaceHolder = subslide.GetPlaceholder(PlaceholderType.Body);
 
         //Create and position the TextBox
         ITextBox tb = ShapeFactory.Create<RoundedRectangularCalloutShape>(subslide, null);
@@ -559,7 +559,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
         {
             foreach (IShape shape in subSlide.Shapes)
             {
-                if (shape.PlaceholderType == PlaceholderType.Feedback)
+                if (shape.PlaceholderType == PlaceholderType.Body)
                 {
                     feedbackTextBox = shape as ITextBox;
                     if (feedbackTextBox != null)
@@ -598,7 +598,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
         ITextBox tb = null;
         foreach (IShape shape in ss.Shapes)
         {
-            if (shape.PlaceholderType == PlaceholderType.Feedback)
+            if (shape.PlaceholderType == PlaceholderType.Body)
             {
                 tb = shape as ITextBox;
                 break;
@@ -630,7 +630,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
         {
             // Placeholder objects are excluded so only a real shape standing in for the Feedback
             // placeholder is found.
-            return subSlide.Shapes.FirstOrDefault(sh => sh is not IPlaceholder && sh.PlaceholderType == PlaceholderType.Feedback);
+            return subSlide.Shapes.FirstOrDefault(sh => sh is not IPlaceholder && sh.PlaceholderType == PlaceholderType.Body);
         }
 
         void RemoveReviewFeedbackShape(ISubSlide subSlide, IShape feedbackShape)
@@ -652,7 +652,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
         {
             if (!string.IsNullOrEmpty(plain))
             {
-                ReplacePlaceHolder(FeedbackSlideType.Review, ss.GetPlaceholder(PlaceholderType.Feedback), ss, false);
+                ReplacePlaceHolder(FeedbackSlideType.Review, ss.GetPlaceholder(PlaceholderType.Body), ss, false);
             }
         }
     }
@@ -674,7 +674,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
             nt.PerformLayout(placeHolder.Location);
         }
 
-        InstantiatePlaceholder(subslide.Layout.GetPlaceholder(PlaceholderType.Feedback));
+        InstantiatePlaceholder(subslide.Layout.GetPlaceholder(PlaceholderType.Body));
     }
 
     public static void FixUpSubslide(ISubSlide ss, string text, FeedbackSlideType fst, ShapeBranchingType bt, Guid branchGuid, IHyperlinkList hyperlinks, List<ITriggerBase> triggers, IInteractionBaseShape interaction)
@@ -798,7 +798,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
                             CreateButton(ss, feedbackButtons, resultsSubSlideGuid, fst);
                         }
                     }
-                    ReplacePlaceHolder(fst, ss.GetPlaceholder(PlaceholderType.Feedback), ss, false);
+                    ReplacePlaceHolder(fst, ss.GetPlaceholder(PlaceholderType.Body), ss, false);
                     fbText = GetSubSlideFeedbackTextBox(ss);
 
                     // The title is recreated only if it was also missing, so an existing title is

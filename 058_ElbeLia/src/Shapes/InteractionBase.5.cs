@@ -237,7 +237,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
             if (soundFile is { HasAudio: true })
             {
                 var audioasset = ss.Project.Assets.CreateAudioAsset(soundFile.FileName,
-                    soundFile.OriginalFileName, AudioImportSource.File, workingWaveFileNameXml: soundFile.FileName);
+                    soundFile.OriginalFileName, AudioImportSource.File, waveFileName: soundFile.FileName);
 
                 // If the asset cannot be created the layer keeps its current sound unchanged.
                 if (audioasset == null) return;
@@ -697,7 +697,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
             // IMPORTANT: We cannot call directly, we have to call via Invoke because when the quiz is added to a completely new or existing slide
             // the handle for the Stage is created on the thread that created the slide and we are unable
             // to call Suspend without an exception
-            stage.Invoke(new StageHandler(stage.SuspendPaint));
+            stage.Invoke(new StageHandler(stage.SuspendLayout));
         }
     }
 
@@ -712,7 +712,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
             // IMPORTANT: We cannot call directly, we have to call via Invoke because when the quiz is added to a completely new or existing slide
             // the handle for the Stage is created on the thread that created the slide and we are unable
             // to call Resume without an exception
-            stage.Invoke(new StageHandler(stage.ResumePaint));
+            stage.Invoke(new StageHandler(stage.ResumeLayout));
         }
     }
 

@@ -152,7 +152,7 @@ namespace ElbeLia.Shapes
                 textbox.SuspendLayout();
                 try
                 {
-                    if (textbox.Autofit == Autofit.AutofitHeight)
+                    if (textbox.Autofit == Autofit.Resize)
                     {
                         var useruserdefinedsize = textbox.UserDefinedSize;
                         // UserDefinedSize is forced on only while the text is measured, then put
@@ -534,7 +534,7 @@ namespace ElbeLia.Shapes
             // turned off so the height set here stays.
             foreach (ITextBoxBase child in children)
             {
-                child.Autofit = Autofit.AutofitHeight;
+                child.Autofit = Autofit.Resize;
                 child.Width = newsize.Width;
                 child.ResizeToFitText();
                 child.Autofit = Autofit.NoAutofit;
@@ -543,7 +543,7 @@ namespace ElbeLia.Shapes
                 // to it.
                 if (child.Height >= MaxUniformItemHeight)
                 {
-                    child.Autofit = this.Project.UseNewAutofitDefaults ? Autofit.ShrinkTextOnOverflow : Autofit.ScrollText;
+                    child.Autofit = this.Project.UseNewAutofitDefaults ? Autofit.ShrinkTextOnOverflow : Autofit.None;
                     child.Height = MaxUniformItemHeight;
                 }
                 else if (child.Height < MinUniformItemHeight)
@@ -1181,7 +1181,7 @@ namespace ElbeLia.Shapes
                 var stage = ((Zaldaren.Drawing.Imaging.Layer)tb.Layer).StageContext as Stage;
                 if (stage != null)
                 {
-                    var editor = stage.SlideView?.InplaceEditor;
+                    var editor = (stage.FindForm() as Zaldaren.Design.UI.MainForm)?.SlideView?.InplaceEditor;
                     if (editor != null && editor.Control.Control.Visible)
                     {
                         if (editor.Shape == tb)

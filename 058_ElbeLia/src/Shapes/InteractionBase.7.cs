@@ -107,7 +107,7 @@ namespace ElbeLia.Shapes
             if (!Slide.RootSlide.HasNextButtonTrigger)
             {
                 bwEvtNextSlide nextEvent = (bwEvtNextSlide)TriggerPublish.FindEventOfType(slideBase.Events, typeof(bwEvtNextSlide), true);
-                Guid nextSlideGuid = TriggerPublish.FindNextSlideGuid(Slide, service);
+                Guid nextSlideGuid = TriggerPublish.FindNextSlideGuid(Slide.RootSlide, service);
                 ISlide nextSlide = Project.GetSlide(nextSlideGuid);
                 // Despite the variable's name, this checks whether the current scene is a slide
                 // bank, not the next slide. Draw-slide scenes always advance with
@@ -311,7 +311,7 @@ namespace ElbeLia.Shapes
             {
                 return new bwActPlayNextDrawSlide();
             }
-            var slides = Slide.Slides.AsReadOnly();
+            var slides = Slide.Slides.Cast<ISlideBase>().ToList();
             // Example: with Index 2 in a scene of 4 slides, this goes to slides[3]. With Index 3,
             // the count check fails and the next-button action group runs.
             if (Slide.Index + 1 < slides.Count)
@@ -679,7 +679,7 @@ namespace ElbeLia.Shapes
         {
             get
             {
-                var subType = InteractionType.GetInteractionSubType();
+                var subType = InteractionTypeDataValues.GetInteractionSubType(InteractionType);
                 return subType == InteractionSubType.Survey ||
                        subType == InteractionSubType.Interaction ||
                        ScoreType == InteractionScoreType.None;
@@ -687,7 +687,7 @@ namespace ElbeLia.Shapes
         }
 
        
-        public bool IsInteraction => InteractionType.GetInteractionSubType() == InteractionSubType.Interaction;
+        public bool IsInteraction => InteractionTypeDataValues.GetInteractionSubType(InteractionType) == InteractionSubType.Interaction;
 
         public virtual bool IsTracked => true;
 

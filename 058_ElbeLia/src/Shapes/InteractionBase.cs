@@ -207,7 +207,7 @@ namespace ElbeLia.Shapes
 
         protected virtual void OnFeedbackTextChanged(ISubSlide subSlide, string text)
         {
-            this.UpdateReviewSubSlide(subSlide, text);
+            UpdateReviewSubSlide(subSlide, text);
         }
 
         public void NotifyLayoutChanged()
@@ -254,7 +254,7 @@ namespace ElbeLia.Shapes
             var mediaPlaceholder = this.Slide.GetPlaceholder(PlaceholderType.InteractionWithMedia);
             if (mediaPlaceholder == null)
             {
-                this.ApplyLayout(PlaceholderType.Interaction);
+                this.ApplyLayout(PlaceholderType.Decision);
                 this.ApplyLayout(PlaceholderType.InteractionWithMedia);
 
                 mediaPlaceholder = this.Slide.GetPlaceholder(PlaceholderType.InteractionWithMedia);
@@ -336,7 +336,7 @@ namespace ElbeLia.Shapes
             this.AllowDrop = false;
 
             this.PlaceHolderSubType = InteractionPlaceholderSubType;
-            this.PlaceholderType = PlaceholderType.Interaction;
+            this.PlaceholderType = PlaceholderType.Decision;
             this.name = string.Empty;
             this.Size = DefaultSize;
             this.Center();
@@ -419,7 +419,7 @@ namespace ElbeLia.Shapes
             {
                 //If only submit results interaction is added to the slide, we don't call CreateSubmitTrigger at all becuase it doesn't require any submit action.
                 //For all other scenarios, the interaction has to call this method in order to attach submit action properly.
-                if (this is IResultsInteraction) return;
+                if (this is Zaldaren.Design.Shapes.IResultsInteraction) return;
 
                 //We need to check whether the submit button is taken by any interaction.
                 //First we check to see if there already exists a trigger for this interaction.
@@ -516,7 +516,7 @@ namespace ElbeLia.Shapes
                     using (var textBuilder = new TextEditor())
                     {
                         textBuilder.LoadRtfOrState(placeholder.Text, null, null);
-                        textBuilder.ApplyPlaceholderDefaults(placeholder);
+                        TextStylesHelper.ApplyPlaceholderDefaults(textBuilder, placeholder);
                         return textBuilder.Control.Document.State;
                     }
                 }
@@ -570,7 +570,7 @@ namespace ElbeLia.Shapes
                 titleBox.UserDefinedLocation = true;
                 titleBox.UserDefinedSize = true;
 
-                titleBox.Autofit = Autofit.HeightOnly;
+                titleBox.Autofit = Autofit.Resize;
                 titleBox.WrapText = true;
             }
             else if (titleBox is IPlaceholder)

@@ -38,7 +38,7 @@ public class InteractionBaseLayer : DragDropPanelLayer {
 			PointF point = interactionShape.AddButtonPoint;
 			RectangleF rect = new RectangleF(point.X, point.Y, 14F, 14f);
 			PaintPlusSign(g, Rectangle.Round(rect));
-			Color color = ThemeColors.GetColor(ThemeColorType.Dark1, ((IShape)interactionShape).ColorScheme);
+			Color color = Shape.ThemeColors.GetColor(ThemeColorType.Dark1, ((IShape)interactionShape).ColorScheme);
 			using DeviceIndependentFont deviceFont = new(MetroTheme.Fontname, 10f, FontStyle.Regular, GraphicsUnit.Point, 1, null, true);
 			laststringsize = g.MeasureString(clickaddchoicestring, deviceFont);
 			// Centres the text on the 14-pixel button, then shifts it down 2 pixels.
@@ -176,24 +176,25 @@ public class InteractionBaseLayer : DragDropPanelLayer {
 	protected override void OnMouseMove(MouseEventArgs e) {
 		base.OnMouseMove(e);
 		if (GetAddButtonHover(e.X, e.Y))
-			Layers.Cursor = Cursors.Hand;
+			Cursor = Cursors.Hand;
 	}
 
 	protected internal override void PaintDrag(PaintLayeredEventArgs e) {
-		DrawDrag = true;
+		bool wasDragging = IsDragging;
+		IsDragging = true;
 		try {
 			InvokePaint(e);
 		} finally {
-			DrawDrag = false;
+			IsDragging = wasDragging;
 		}
 	}
 
 	protected override DragEdge GetDragEdge(int x, int y) {
 		DragEdge edge = base.GetDragEdge(x, y);
-		// Returning All over the add button makes it answer as a drag edge where the base finds
+		// Returning Button over the add button makes it answer as a drag edge where the base finds
 		// none.
 		if (edge == DragEdge.None && GetAddButtonHover(x, y))
-			edge = DragEdge.All;
+			edge = DragEdge.Button;
 		return edge;
 	}
 

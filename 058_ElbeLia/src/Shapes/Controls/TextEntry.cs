@@ -10,11 +10,15 @@ namespace ElbeLia.Shapes.Controls;
 /// A text or number entry field on a slide; Numeric says which, and is saved with the field.
 /// </summary>
 [Serializable]
-public class TextEntry : TextEntryBase
+public class TextEntry : TextEntryBase, ITextEntryShape
 {
     public const string LocalName = "textEntry";
 
     private bool numeric;
+    // The most characters a learner can enter; 0 sets no limit.
+    private int maxLength;
+    private bool multiLine;
+    private bool setFocusOnShow;
 
     protected override XName XName => LocalName;
 
@@ -22,6 +26,31 @@ public class TextEntry : TextEntryBase
     {
         get { return numeric; }
         set { numeric = value; }
+    }
+
+    /// <summary>
+    /// The most characters a learner can enter (a survey answer 256, an essay 5000); 0 sets no
+    /// limit.
+    /// </summary>
+    public int MaxLength
+    {
+        get { return maxLength; }
+        set { maxLength = value; }
+    }
+
+    /// <summary>
+    /// Whether the field takes several lines of text.
+    /// </summary>
+    public bool MultiLine
+    {
+        get { return multiLine; }
+        set { multiLine = value; }
+    }
+
+    public bool SetFocusOnShow
+    {
+        get { return setFocusOnShow; }
+        set { setFocusOnShow = value; }
     }
 
     public TextEntry()
@@ -32,6 +61,9 @@ public class TextEntry : TextEntryBase
         : base(other, copyOptions)
     {
         numeric = other.numeric;
+        maxLength = other.maxLength;
+        multiLine = other.multiLine;
+        setFocusOnShow = other.setFocusOnShow;
     }
 
     public TextEntry(XElement xelement, IXContext context)
@@ -51,6 +83,18 @@ public class TextEntry : TextEntryBase
         {
             xelement.Add(new XAttribute("numeric", true));
         }
+        if (maxLength > 0)
+        {
+            xelement.Add(new XAttribute("maxLength", maxLength));
+        }
+        if (multiLine)
+        {
+            xelement.Add(new XAttribute("multiLine", true));
+        }
+        if (setFocusOnShow)
+        {
+            xelement.Add(new XAttribute("focusOnShow", true));
+        }
         return xelement;
     }
 
@@ -58,12 +102,18 @@ public class TextEntry : TextEntryBase
     {
         base.ReadXElement(xelement, context);
         numeric = xelement.Attribute("numeric") is { } attribute && (bool)attribute;
+        maxLength = (int?)xelement.Attribute("maxLength") ?? 0;
+        multiLine = xelement.Attribute("multiLine") is { } multiLineAttribute && (bool)multiLineAttribute;
+        setFocusOnShow = xelement.Attribute("focusOnShow") is { } focusAttribute && (bool)focusAttribute;
     }
 
     public override void GetObjectData(SerializationInfo info, StreamingContext context)
     {
         base.GetObjectData(info, context);
         info.AddValue("numeric", numeric);
+        info.AddValue("maxLength", maxLength);
+        info.AddValue("multiLine", multiLine);
+        info.AddValue("focusOnShow", setFocusOnShow);
     }
 
     protected override bool SetObjectData(SerializationEntry entry, IFormatterConverter c, StreamingContext context)
@@ -76,6 +126,21 @@ public class TextEntry : TextEntryBase
         if ((value = Serialization.GetValue(entry, "numeric")) != null)
         {
             numeric = (bool)value;
+            return true;
+        }
+        if ((value = Serialization.GetValue(entry, "maxLength")) != null)
+        {
+            maxLength = (int)value;
+            return true;
+        }
+        if ((value = Serialization.GetValue(entry, "multiLine")) != null)
+        {
+            multiLine = (bool)value;
+            return true;
+        }
+        if ((value = Serialization.GetValue(entry, "focusOnShow")) != null)
+        {
+            setFocusOnShow = (bool)value;
             return true;
         }
         return false;

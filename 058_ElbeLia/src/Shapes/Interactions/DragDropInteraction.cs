@@ -914,22 +914,22 @@ public sealed class
       System.Runtime.Serialization.StreamingContext context)
     {
       // Each entry is matched by name; the first reader that takes it ends the search.
-      if (base.SetObjectData(entry, c, context) || Runtime.Serialization.Serialization.GetBoolean(entry, c, nameof (snaptotargets), ref this.snaptotargets) || Runtime.Serialization.Serialization.GetBoolean(entry, c, "returntostartpoint", ref this.returntostartpoint) || Runtime.Serialization.Serialization.GetBoolean(entry, c, "revealdragoneattime", ref this.revealdragoneattime) || Runtime.Serialization.Serialization.GetBoolean(entry, c, "allowonlyonedropitem", ref this.allowonlyonedropitem) || Runtime.Serialization.Serialization.GetBoolean(entry, c, "delayFeedback", ref this.delayFeedback))
+      if (base.SetObjectData(entry, c, context) || Zaldaren.Runtime.Serialization.Serialization.GetBoolean(entry, c, nameof (snaptotargets), ref this.snaptotargets) || Zaldaren.Runtime.Serialization.Serialization.GetBoolean(entry, c, "returntostartpoint", ref this.returntostartpoint) || Zaldaren.Runtime.Serialization.Serialization.GetBoolean(entry, c, "revealdragoneattime", ref this.revealdragoneattime) || Zaldaren.Runtime.Serialization.Serialization.GetBoolean(entry, c, "allowonlyonedropitem", ref this.allowonlyonedropitem) || Zaldaren.Runtime.Serialization.Serialization.GetBoolean(entry, c, "delayFeedback", ref this.delayFeedback))
         return true;
       object obj1;
-      if ((obj1 = Runtime.Serialization.Serialization.GetValue(entry, "revealorder")) != null)
+      if ((obj1 = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "revealorder")) != null)
       {
         this.revealorder = (List<Guid>) obj1;
         return true;
       }
       object obj2;
-      if ((obj2 = Runtime.Serialization.Serialization.GetValue(entry, "snaplocation")) != null)
+      if ((obj2 = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "snaplocation")) != null)
       {
         this.snaplocation = (DragDropSnapLocation) obj2;
         return true;
       }
       object obj3;
-      if ((obj3 = Runtime.Serialization.Serialization.GetValue(entry, "returnmode")) != null)
+      if ((obj3 = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "returnmode")) != null)
       {
         this.returnmode = (DragDropReturnMode) obj3;
         return true;

@@ -120,7 +120,7 @@ public class TextEntryInteraction : FreeFormTextEntryInteraction, ITextEntryInte
 			}
 			((Shape)this).OnMoving((MoveReason)0);
 			textEntry.Location = new RectangleF(textEntry.Left, top, textEntry.Width, height);
-			PositionTextBoxAndButton(moveWithStartOrEndTime: false);
+			PositionTextBoxAndButton(false);
 			((Shape)this).OnMoved((MoveReason)0);
 			((IShapeItem)textEntry).UserDefinedLocation = userDefinedLocation;
 			((IShapeItem)textEntry).UserDefinedSize = userDefinedSize;

@@ -681,7 +681,9 @@ namespace ElbeLia.Shapes.Interactions {
             if (xelement.Name.LocalName == "intrFreeChoice")
                 return new InteractionFreeFormChoice(xelement,context);
             else
-                return context.CreateShape(xelement);
+                return (context is Zaldaren.Design.Document.IXStreamingContext streamingContext
+                    ? streamingContext.CreateShape(xelement)
+                    : Zaldaren.Design.Instances.ClassFactory?.CreateShape(xelement, context)) as IScoringDataProvider;
         }
         public virtual IList<IScoringDataProvider> ChoicesToPersist {
             get { return this.Choices; }

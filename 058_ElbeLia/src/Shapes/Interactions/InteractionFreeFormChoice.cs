@@ -31,7 +31,7 @@ namespace ElbeLia.Shapes.Interactions
 	/// bounds and scoring, and supports undo, translation and XML and binary saving.
 	/// </summary>
 	[Serializable]
-	public sealed class InteractionFreeFormChoice : CollectionItem, IInteractionFreeFormChoice
+	public sealed class InteractionFreeFormChoice : CollectionItem, IInteractionFreeFormChoice, IHistoryData
 	{
 		public const string LocalName = "intrFreeChoice";
 		protected override XName XName => LocalName;
@@ -542,7 +542,7 @@ namespace ElbeLia.Shapes.Interactions
 		{
 			return null;
 		}
-		public TranslationUnitFormat TranslationUnitFormat => TranslationUnitFormat.Text;
+		public TranslationUnitFormat TranslationUnitFormat => TranslationUnitFormat.PlainText;
 		bool ITranslationUnitIdentity.ShouldBeTranslated => !string.IsNullOrEmpty(((ITranslationTextUnit)this).SourceText);
 
 		/// <summary>

@@ -224,7 +224,7 @@ public class NumericInteraction
         switch (choice.NumericCompareType)
         {
             case InteractionNumericCompareType.EqualTo:
-                condition.AddCompare(eCompareOp.eq, pathStr, eValueType.str, text);
+                condition.AddCompare(eCompareOp.eq, pathStr, eValueType.var, text, eValueType.num);
                 break;
             case InteractionNumericCompareType.Between:
                 // Bounds are accepted in either order. For example, A=10 and B=5 is tested as 5 <=
@@ -236,24 +236,24 @@ public class NumericInteraction
                 }
                 // Nested AND, so the range counts as a single statement inside an OR group.
                 bwAnd andStatements = new();
-                andStatements.AddCompare(eCompareOp.gte, pathStr, eValueType.str, text);
-                andStatements.AddCompare(eCompareOp.lte, pathStr, eValueType.str, text2);
+                andStatements.AddCompare(eCompareOp.gte, pathStr, eValueType.var, text, eValueType.num);
+                andStatements.AddCompare(eCompareOp.lte, pathStr, eValueType.var, text2, eValueType.num);
                 condition.Statements.Add(andStatements);
                 break;
             case InteractionNumericCompareType.NotEqualTo:
-                condition.AddCompare(eCompareOp.noteq, pathStr, eValueType.str, text);
+                condition.AddCompare(eCompareOp.noteq, pathStr, eValueType.var, text, eValueType.num);
                 break;
             case InteractionNumericCompareType.LessThan:
-                condition.AddCompare(eCompareOp.lt, pathStr, eValueType.str, text);
+                condition.AddCompare(eCompareOp.lt, pathStr, eValueType.var, text, eValueType.num);
                 break;
             case InteractionNumericCompareType.LessThanOrEqualTo:
-                condition.AddCompare(eCompareOp.lte, pathStr, eValueType.str, text);
+                condition.AddCompare(eCompareOp.lte, pathStr, eValueType.var, text, eValueType.num);
                 break;
             case InteractionNumericCompareType.GreaterThan:
-                condition.AddCompare(eCompareOp.gt, pathStr, eValueType.str, text);
+                condition.AddCompare(eCompareOp.gt, pathStr, eValueType.var, text, eValueType.num);
                 break;
             case InteractionNumericCompareType.GreaterThanOrEqualTo:
-                condition.AddCompare(eCompareOp.gte, pathStr, eValueType.str, text);
+                condition.AddCompare(eCompareOp.gte, pathStr, eValueType.var, text, eValueType.num);
                 break;
             case InteractionNumericCompareType.NotBetween:
                 // Same swap as between. For example, A=10 and B=5 passes when Value < 5 or Value >
@@ -265,8 +265,8 @@ public class NumericInteraction
                 }
 
                 bwOr orStatement = new();
-                orStatement.AddCompare(eCompareOp.lt, pathStr, eValueType.str, text);
-                orStatement.AddCompare(eCompareOp.gt, pathStr, eValueType.str, text2);
+                orStatement.AddCompare(eCompareOp.lt, pathStr, eValueType.var, text, eValueType.num);
+                orStatement.AddCompare(eCompareOp.gt, pathStr, eValueType.var, text2, eValueType.num);
                 condition.Statements.Add(orStatement);
                 break;
         }

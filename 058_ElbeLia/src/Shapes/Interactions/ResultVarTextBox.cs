@@ -42,7 +42,7 @@ public sealed class ResultVarTextBox : TextBox
     public ResultVarTextBox()
     {
         PlaceholderType = PlaceholderType.Other;
-        Autofit = Autofit.ShrinkAndWrapTextToFit;
+        Autofit = Autofit.Shrink;
         VerticalAlign = VerticalAlign.Top;
     }
 

@@ -47,7 +47,7 @@ namespace ElbeLia.Shapes.Interactions;
 
       Name = "Sequence Drag and Drop";
       // The shape sizes itself to its text, so the size is marked as not user-defined.
-      Autofit = Autofit.ShapeToText;
+      Autofit = Autofit.Resize;
 
       UserDefinedSize = false;
     }

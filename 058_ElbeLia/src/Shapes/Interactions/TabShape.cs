@@ -16,6 +16,7 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ElbeLia.Shapes.Interactions
 {

@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren;
 using Zaldaren.Design;
+using Zaldaren.Design.Shapes;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Undo;
