@@ -883,7 +883,7 @@ namespace ElbeLia.Shapes.Interactions
             vectorData.SetDefaultShapeHot();
             vectorData.StartSolidFill(Color.Transparent);
 
-            vectorData.DrawRectangle(0, 0, slide.Width, slide.Height);
+            vectorData.DrawRectangle(new RectangleF(0, 0, slide.Width, slide.Height));
 
             hotspot.Data = new bwObjectData { VectorData = vectorData };
 

@@ -97,7 +97,7 @@ public sealed class InteractionLabeledDropDown : LabeledDropDown, IInteractionLa
                     list.Data.TextData = newTextData;
                     list.AccLabel = UniqueKey;
                     InteractionBase.SetSelectTextEmf(service, DropDown, slideObj, DropDown as ITextBaseFormat, DropDown.Slide.Size, list,
-                        DropDown.Text, DropDown.RightToLeft);
+                        DropDown.Text, ((Zaldaren.Design.Shapes.ITextBoxBase)DropDown).RightToLeft);
                 }
 
                 // Non-list stage objects still join the group unchanged.

@@ -389,11 +389,11 @@ public sealed class LikertInteraction : InteractionBase, ILikertInteractionShape
             // the hide action.
             var transition = theObj != null
               ? ShapeAnimations.AddExitAnimation(
-                theObj: theObj,
-                name: "Exit",
-                preset: Zaldaren.Design.Animations.ShapeAnimation.Fade,
-                duration: TimeSpan.FromMilliseconds(200),
-                slideSize: new Size(slide.Width, slide.Height))
+                theObj,
+                "Exit",
+                Zaldaren.Design.Animations.ShapeAnimation.Fade,
+                TimeSpan.FromMilliseconds(200),
+                new Size(slide.Width, slide.Height))
               : "Exit";
             escape.AddAction(PlayerUtils.GetHideAction(path, transition));
           }

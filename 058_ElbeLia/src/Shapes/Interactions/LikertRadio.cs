@@ -98,7 +98,7 @@ internal sealed class LikertRadio : IPlayerShape
         radioShape.Height = bounds.Height;
         foreach (IShapeState shapeState in radioShape.States)
         {
-            IShapeStateInfo info = shapeState;
+            IShapeStateInfo info = (IShapeStateInfo)shapeState;
             if (info.ShapeOnState is ILikertRadioButtonShape inState)
             {
                 inState.ButtonAppearance.CopyFrom(buttonAppearance);
@@ -372,12 +372,12 @@ internal sealed class LikertRadio : IPlayerShape
         Rectangle textrect = new Rectangle(0, 0, tipBounds.Width, tipBounds.Height);
 
         //Insert the text into the player shape.
-        bwTextData textData = tip.AddTextData(id, string.Empty, (textId, linkId, translationUnitId) => new bwTextData(textId, linkId, translationUnitId, null));
+        bwTextData textData = tip.AddTextData(id, string.Empty, (textId, linkId, translationUnitId) => new bwTextData(textId, linkId, translationUnitId));
         textData.VectorText = new bwVectorData();
         // The text is registered on the vector data so the player knows this shape carries text.
-        vectorData.AddText(textData.Id); //We add to indicate text is supported.
+        vectorData.AddText(textData.Id, 0, 0); //We add to indicate text is supported.
         int textVerticalOffset = vectorBounds.Height;
-        using TextPane editor2 = TextPane.CreateTextProvider(textrect, tooltip, textBaseFormat.DefaultFontName, textBaseFormat.DefaultFontSize, textBaseFormat.DefaultForeColor.Color, textBaseFormat.DefaultFontStyle, textBaseFormat.DefaultTextAlign, VerticalAlign.Middle, false);
+        using TextPane editor2 = TextPane.CreateTextProvider(textrect, tooltip, textBaseFormat.DefaultFontName, textBaseFormat.DefaultFontSize, textBaseFormat.DefaultForeColor.Color, textBaseFormat.DefaultFontStyle, textBaseFormat.DefaultTextAlign, Zaldaren.Enums.VerticalAlign.Middle, false);
         playerService.AddText(editor2, id, id, textData);
 
         if (playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)

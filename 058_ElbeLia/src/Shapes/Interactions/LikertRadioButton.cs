@@ -43,7 +43,7 @@ namespace ElbeLia.Shapes.Interactions
 
         protected override IMargins GetDefaultMargins()
         {
-            return Margins.Empty;
+            return Zaldaren.Margins.Empty;
         }
 
         public override DrawItemState GetDrawItemState(DrawItemState drawState)

@@ -29,6 +29,10 @@ namespace ElbeLia.Shapes.Interactions
     {
         public const string LocalName = "likertStatement";
 
+        // Set while the text is being reset, so the text change is not taken as an edit (a bit
+        // above the ones Shape uses).
+        private const int STATE_RESETTING = 0x20000;
+
         private RadioButtonStyle _style = RadioButtonStyle.Style1;
         private IAppearance buttonappearance;
         private SerializedHashtable radioguids = new SerializedHashtable();
@@ -209,7 +213,7 @@ namespace ElbeLia.Shapes.Interactions
         {
             get
             {
-                return StockImages.RadioButton;
+                return StockImages.ResourceRadio;
             }
         }
 
@@ -439,15 +443,15 @@ namespace ElbeLia.Shapes.Interactions
         {
             // Marks the shape as resetting for the base text change and then restores the earlier
             // flag, including after an exception.
-            bool resetting = GetState(ShapeState.Resetting);
-            SetState(ShapeState.Resetting, true);
+            bool resetting = GetState(STATE_RESETTING);
+            SetState(STATE_RESETTING, true);
             try
             {
                 base.SetTextCore(value);
             }
             finally
             {
-                SetState(ShapeState.Resetting, resetting);
+                SetState(STATE_RESETTING, resetting);
             }
             // The parent question lays itself out again, because a change in text height moves the
             // statements below.

@@ -311,7 +311,7 @@ namespace ElbeLia.Shapes.Interactions
                 // The review shape is offset by half the drop-down width, the same value written
                 // to ReviewWidth.
                 var yoffset = (int)(shape.Width / 2);
-                SequenceInteractionBase.CreateDropDownReviewShape(service, slidebase.Slide, shape, index++, interactionObject as bwObjScrollArea, shape.Text, SequenceDropDownInteraction.GetReviewShapeID(shape), yoffset);
+                SequenceInteractionBase.CreateDropDownReviewShape(service, slidebase.Slide, (ITextBoxBase)shape, index++, interactionObject as bwObjScrollArea, shape.Text, SequenceDropDownInteraction.GetReviewShapeID(shape), yoffset);
             }
 
             return interactionObject;
@@ -392,7 +392,7 @@ namespace ElbeLia.Shapes.Interactions
             choiceid = ChoiceIdFromShape(dropareashape);
 
             // add text for the choice
-            interactionobj.AddChoice(choiceid, dropareashape.DropDown.PlainText);
+            interactionobj.AddChoice(choiceid, ((ITextBoxBase)dropareashape.DropDown).PlainText);
         }
 
         protected override List<IShape> GetAdditionalShapesForReviewMode()

@@ -41,9 +41,9 @@ public sealed class ResultVarTextBox : TextBox
     /// </summary>
     public ResultVarTextBox()
     {
-        PlaceholderType = PlaceholderType.Other;
+        PlaceholderType = PlaceholderType.Custom;
         Autofit = Autofit.Shrink;
-        VerticalAlign = VerticalAlign.Top;
+        VerticalAlign = Zaldaren.Enums.VerticalAlign.Top;
     }
 
     public ResultVarTextBox(ResultVarTextBox other, CopyOptions copyOptions)

@@ -397,7 +397,7 @@ public class SequenceDragDropInteraction : SequenceInteractionBase, ISequenceDra
         {
             bwListItemData data = new()
             {
-                TextData = new(((ITranslationTextUnit)item).Path?.Id ?? ((ITranslationTextUnit)item).Id),
+                TextData = new(((ITranslationTextUnit)item).Path?.Id ?? ((ITranslationTextUnit)item).Id, null, null),
                 ItemData = $"choices.{ChoiceIdFromShape(item)}"
             };
 
@@ -442,10 +442,10 @@ public class SequenceDragDropInteraction : SequenceInteractionBase, ISequenceDra
 
             String altText = item.GetAltText(service, out Boolean altTextOverridesText);
             data.TextData.AltText = altText;
+            data.TextData.AltTextOverridesText = altTextOverridesText;
             data.TextData.VectorText = new()
             {
-                AltText = altText,
-                AltTextOverridesText = altTextOverridesText
+                AltText = altText
             };
 
             String text = item.PlainText;

@@ -208,7 +208,7 @@ public class SequenceDropDownInteraction : SequenceInteractionBase, ISequenceDro
       {
         // Width is the widest text plus the margins plus 20, then capped to the width inside the
         // outer margins, for example 300 - 0 - 20 = 280.
-        allowedwidth = maxwidth + last.Margins.Left + last.Margins.Right + 20;  // 20 for the arrow
+        allowedwidth = maxwidth + ((ITextBoxBase)last).Margins.Left + ((ITextBoxBase)last).Margins.Right + 20;  // 20 for the arrow
 
         var outer = GetChoiceOuterMargins(last);
 
@@ -371,7 +371,7 @@ public class SequenceDropDownInteraction : SequenceInteractionBase, ISequenceDro
       drop.Data = dropDownData;
       drop.Data.TextData = textdata;
 
-      InteractionBase.SetSelectTextEmf(service, DropDown, slideObj, DropDown as ITextBaseFormat, DropDown.Slide.Size, drop, DropDown.Text, DropDown.RightToLeft);
+      InteractionBase.SetSelectTextEmf(service, DropDown, slideObj, DropDown as ITextBaseFormat, DropDown.Slide.Size, drop, DropDown.Text, ((ITextBoxBase)DropDown).RightToLeft);
     }
   }
 }

@@ -245,7 +245,7 @@ namespace ElbeLia.Shapes.Interactions
             // add normal text data
             bwTextData textData = feedback.AddTextData(id,
                 string.Empty,
-                (textId, linkId, translationUnitId) => new bwTextData(textId, linkId, translationUnitId, null));
+                (textId, linkId, translationUnitId) => new bwTextData(textId, linkId, translationUnitId));
 
             textData.VectorText = new bwVectorData();
 
