@@ -31,7 +31,7 @@ namespace ElbeLia.Shapes.Interactions
 	/// bounds and scoring, and supports undo, translation and XML and binary saving.
 	/// </summary>
 	[Serializable]
-	public sealed class InteractionFreeFormChoice : CollectionItem, IInteractionFreeFormChoice
+	public sealed class InteractionFreeFormChoice : CollectionItem, IInteractionFreeFormChoice, IHistoryData
 	{
 		public const string LocalName = "intrFreeChoice";
 		protected override XName XName => LocalName;
@@ -458,7 +458,7 @@ namespace ElbeLia.Shapes.Interactions
 		#endregion
 
 		#region Implementation of ITranslationUnit
-		TranslationsPath ITranslationUnitIdentity.Path => TranslationsPathFactory.Create(PlayerObjectType.slidefreeformchoice, this.Slide, this.UniqueKey);
+		TranslationsPath ITranslationUnitIdentity.Path => TranslationsPathFactory.Create(PlayerObjectType.Slide, this.Slide, this.UniqueKey);
 		string ITranslationUnitIdentity.ParentId => TranslationUnitHelper.GetParentId(this.Slide);
 		string ITranslationUnitIdentity.Id => this.UniqueKey;
 		string IWordTranslationUnit.SourceRtf => this.text;
@@ -542,7 +542,7 @@ namespace ElbeLia.Shapes.Interactions
 		{
 			return null;
 		}
-		public TranslationUnitFormat TranslationUnitFormat => TranslationUnitFormat.Text;
+		public TranslationUnitFormat TranslationUnitFormat => TranslationUnitFormat.PlainText;
 		bool ITranslationUnitIdentity.ShouldBeTranslated => !string.IsNullOrEmpty(((ITranslationTextUnit)this).SourceText);
 
 		/// <summary>
