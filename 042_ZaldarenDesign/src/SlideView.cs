@@ -82,6 +82,17 @@ public class SlideView : UserControl
         }
     }
 
+    /// <summary>
+    /// Leaves the master view for the slide view: the edits in progress are committed, the master
+    /// strip is hidden and the main window shows the slide view (view 11).
+    /// </summary>
+    public virtual void ExitMasterSlideView()
+    {
+        Commit(updateCurrentSlide: true, noMasterThumbsUpdate: false);
+        HideStrip();
+        SetMainFormView(Views.Slide);
+    }
+
     /// <summary>Hides the master strip (when the view leaves the master view).</summary>
     public void HideStrip() => stripPanel?.Hide();
 

@@ -42,7 +42,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                 FontSource = fontSourceProvider.FontSource,
                 Project = Project,
                 Stage = Stage,
-            });
+            }, System.Threading.CancellationToken.None);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using Zaldaren.Collections.Generic;
 using Zaldaren.Design.Transitions;
 using Zaldaren.Enums;
+using Zaldaren.Runtime.Serialization;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Design.Properties;
