@@ -118,5 +118,15 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
             gallery.Items.Add(item);
         }
 
+        /// <summary>
+        /// Fills the popup's gallery from its context (made on first use); the context is told
+        /// whether the gallery is empty, so it can tell a first fill from a refill.
+        /// </summary>
+        private void PopulateGallery()
+        {
+            galleryContext ??= new C();
+            galleryContext.CreateItems(this, GalleryLoadReason.Popup, gallery.Items.Count == 0);
+        }
+
     }
 }

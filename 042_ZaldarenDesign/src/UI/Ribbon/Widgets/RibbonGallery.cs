@@ -239,6 +239,27 @@ namespace Zaldaren.Design.UI.Ribbon.Widgets
         }
 
         /// <summary>
+        /// Fills the gallery from its context (made on first use); the context is told whether the
+        /// gallery is empty, so it can tell a first fill from a refill.
+        /// </summary>
+        private void LoadItems()
+        {
+            galleryContext ??= new C();
+            galleryContext.CreateItems(this, GalleryLoadReason.Gallery, Items.Count == 0);
+        }
+
+        /// <summary>
+        /// The context menu's Apply: selects the item the pointer is on, as a click on it does.
+        /// </summary>
+        private void applymenuitem_Activate(object sender, EventArgs e)
+        {
+            if (HotItem is T item)
+            {
+                NotifyItemSelected(item);
+            }
+        }
+
+        /// <summary>
         /// Opening the context menu cancels any live preview the hover started.
         /// </summary>
         private void contextpopup_BeforePopup(object sender, BeforePopupEventArgs e)
