@@ -13,7 +13,7 @@ namespace Zaldaren.Design.UI.Options
         /// </summary>
         public CheckboxOffsetItalicsMetroLabel()
         {
-            Font = new DeviceIndependentFont(Font.Name, 12, FontStyle.Italic, GraphicsUnit.Pixel);
+            ((Control)this).Font = new DeviceIndependentFont(Font.Name, 12, FontStyle.Italic, GraphicsUnit.Pixel);
             Padding = new Padding(25, 0, 0, 0);
         }
     }
