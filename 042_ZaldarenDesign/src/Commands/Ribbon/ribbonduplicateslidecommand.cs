@@ -44,7 +44,7 @@ namespace Zaldaren.Design.Commands.Ribbon
       // Returns early only when the view supplies slide commands; otherwise it falls back to the
       // base duplicate.
       if ((View == Zaldaren.Design.CurrentView.Composition) &&
-          (SlideView is Zaldaren.Design.UI.ISlideCommandsProvider provider))
+          (SlideView is Zaldaren.Design.ISlideCommandsProvider provider))
       {
         ISlideCommands commands = provider.SlideCommands;
         if (commands != null)
