@@ -29,16 +29,16 @@ namespace ElbeLia.Controls
 
 				// After Reset, masters are reloaded only in the master slides view and when a
 				// theme is set.
-				if (BaseCommand.View == ContentView.MasterSlides && Theme is { } theme)
+				if (BaseCommand.View == ViewType.SlideMaster && Theme is { } theme)
 					LoadTheme(theme);
 			}
 		}
 
 		public override bool CanSelectMaster(IMasterSlide master)
 		{
-			// A null master or Default mode defers to the base rules. Any other unlisted mode
+			// A null master or the Master (unrestricted) mode defers to the base rules. Any other unlisted mode
 			// makes every master unselectable.
-			if (master == null || Mode == SlideMasterStripMode.Default)
+			if (master == null || Mode == SlideMasterStripMode.Master)
 				return base.CanSelectMaster(master);
 
 			switch (Mode)
@@ -62,7 +62,7 @@ namespace ElbeLia.Controls
 
 		protected override void LoadMaster(IMasterSlide master)
 		{
-			if (master == null || Mode == SlideMasterStripMode.Default)
+			if (master == null || Mode == SlideMasterStripMode.Master)
 			{
 				base.LoadMaster(master);
 				return;
