@@ -95,7 +95,7 @@ namespace ElbeLia.Shapes
         #endregion ISerializable Members
 
         public override bool CanChangeShapeType => false;
-        public override ShapeGroup ShapeGroup => ShapeGroup.Interactions;
+        public override ShapeGroup ShapeGroup => ShapeGroup.Hotspot;
         protected override Type LayerType => typeof(ClickableAreaRectangleShapeLayer);
 
         /// <summary>
@@ -116,7 +116,7 @@ namespace ElbeLia.Shapes
     {
         public override void GetVectorData(VectorDataArgs e, Zaldaren.Bridgewater.Player.Objects.bwSlideBase slide)
         {
-            VectorDataList vectorDataList = e.VectorData;
+            var vectorDataList = e.VectorData;
             System.Drawing.RectangleF rect = ImagingHelper.NormalizeRectangle(e.Bounds);
 
             // With zero width or height, no vector data is emitted.
@@ -125,7 +125,7 @@ namespace ElbeLia.Shapes
                 MetafileState state = e.MetafileState;
 
                 // Preview keeps the normal visible appearance through the base implementation.
-                if ((state != null) && (state.Adornment & ShapeAdornment.Preview) > 0)
+                if ((state != null) && (state.Adornment & ShapeStateAdornment.Review) > 0)
                 {
                     base.GetVectorData(e, slide);
                     return;
@@ -144,7 +144,7 @@ namespace ElbeLia.Shapes
         {
             bool onClickOnly = e.Contains(PaintState.InteractionsAlways) || e.Contains(PaintState.ClickOnly);
             MetafileState state = ((PaintLayeredEventArgs)e).Tag as MetafileState;
-            bool preview = (state != null) && ((state.Adornment & ShapeAdornment.Preview) > 0);
+            bool preview = (state != null) && ((state.Adornment & ShapeStateAdornment.Review) > 0);
             bool anyEvent = e.Contains(PaintState.AnyEvent);
 
             // Nothing is painted while PlusClickable is set. Otherwise the shape paints for

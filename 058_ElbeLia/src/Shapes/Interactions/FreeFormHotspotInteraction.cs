@@ -195,8 +195,8 @@ namespace ElbeLia.Shapes.Interactions
 
             var scoring = choice.GetScoringDataInstance();
             scoring.Correct = NewChoiceIsCorrect;
-            // Correct choices get the score increment and incorrect ones get zero points.
-            scoring.Points = scoring.Correct ? ScoreIncrement : 0;
+            // Correct choices get the interaction's correct points and incorrect ones get zero points.
+            scoring.Points = scoring.Correct ? CorrectPoints : 0;
             scoring.ShowFeedback = false;
 
             // Since the FreeformChoices collection is read-only we need needed to find another way to tell the freeform inter from the choices.
