@@ -520,14 +520,14 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
       var id = this.ReviewShapeIdForLanguage(language);
       var txtId = "txt_" + id;
 
-      var graphic = new bwVectorShape(id, 0, 0, (int)txtLoc.Width, (int)txtLoc.Height) { FriendlyName = "ReviewShape" };
+      var graphic = new bwVectorShape(id, 0, 0, (int)txtLoc.Width, (int)txtLoc.Height, 0) { FriendlyName = "ReviewShape" };
 
       graphic.Data = new bwObjectData();
-      var text = graphic.AddTextData(txtId, this.PublishVisible, TranslationUnitHelper.GetId(this),
+      var text = graphic.AddTextData(txtId, TranslationUnitHelper.GetId(this),
          (textId, linkId, translationUnitId) => new bwTextData(textId, linkId, translationUnitId));
       text.AltText = string.Empty;
       var vectorData = new bwVectorData();
-      vectorData.AddText(text.Id);
+      vectorData.AddText(text.Id, 0, 0);
       vectorData.AltText = string.Empty;
       graphic.Data.VectorData = vectorData;
 
@@ -557,7 +557,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
 
          if (language == null)
          {
-            textEditor.SetFont(textEntryShape.Font);
+            SetEntryFont(textEditor, textEntryShape);
          }
          else
          {
@@ -567,19 +567,19 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
             var choicetextentry = textEntryShape as ITextEntryShape;
             if (choicetextentry != null)
             {
-               var state = shape.GetStateForSelectedLanguage(language);
+               var state = shape.GetTextForLanguage(language);
                if (state != null)
                {
-                  textEditor.SetState(state, true);
+                  textEditor.LoadRtfOrState(state);
                }
                else
                {
-                  textEditor.SetFont(textEntryShape.Font);
+                  SetEntryFont(textEditor, textEntryShape);
                }
             }
             else
             {
-               textEditor.SetFont(textEntryShape.Font);
+               SetEntryFont(textEditor, textEntryShape);
             }
          }
 
@@ -610,7 +610,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
          // The transparent backing rectangle spans from the "your answer" heading down past the
          // choices. Its height is taken from the unscaled content height, so it can be taller than
          // the scaled choices.
-         vectorData.DrawRectangle(x, top, width, y - top + fullContentHeight, null);
+         vectorData.DrawRectangle(new RectangleF(x, top, width, y - top + fullContentHeight), null);
          vectorData.EndFill();
       }
       finally
@@ -623,7 +623,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
       // Otherwise the existing time-0 event is reused if there is one. Either way the review shape
       // starts hidden until review mode shows it.
       var evt = playerService.PublishSettings.LanguageOutputType != LanguageOutputType.CombinedIntoOneFolder
-         ? slideBase.Timeline.FindEvent(0)
+         ? slideBase.Timeline.FindAllEvents<bwEvtTimeline>().FirstOrDefault(e => e.Time == 0)
          : null;
       if (evt == null)
       {
@@ -633,6 +633,21 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
 
       var actHide = new bwActHide(id);
       evt.AddAction(actHide);
+   }
+
+   /// <summary>
+   /// Gives the whole text the entry field's font (its default name, size and style).
+   /// </summary>
+   static void SetEntryFont(TextEditor textEditor, ITextBoxBase textEntryShape)
+   {
+      if (textEntryShape is not ITextBaseFormat format) return;
+
+      textEditor.Control.SelectAll();
+      var font = textEditor.Control.Document.Selection.Font;
+      font.Name = format.DefaultFontName;
+      font.Size = format.DefaultFontSize;
+      font.Bold = (format.DefaultFontStyle & FontStyle.Bold) != 0;
+      font.Italic = (format.DefaultFontStyle & FontStyle.Italic) != 0;
    }
 
    static void SetReviewChoiceFontInformation(TextEditor textEditor, ITextBoxBase textEntryShape)
@@ -821,7 +836,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
                   }
                   else
                   {
-                     this.AddFeedBack(answer1, this.CorrectFeedbackSubslideForPublish, slide);
+                     this.AddFeedBack(answer1, this.CorrectFeedbackSubslideForPublish, slide, true);
                   }
                }
             }
@@ -838,7 +853,7 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
                   }
                   else
                   {
-                     this.AddFeedBack(answer1, this.CorrectFeedbackSubslideForPublish, slide);
+                     this.AddFeedBack(answer1, this.CorrectFeedbackSubslideForPublish, slide, true);
                   }
                }
             }
