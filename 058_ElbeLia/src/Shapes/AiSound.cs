@@ -42,7 +42,7 @@ public sealed class AiSound : ClosedCaptionsSound, IAiSound, ISound, IShape, ISh
         get
         {
             object? obj = Asset?.GenerationData;
-            if (!(obj is AiAudioTtsGenerationData))
+            if (!(obj is Zaldaren.Design.Ai.Audio.AiAudioTtsGenerationData))
             {
                 return AiSoundType.SoundEffects;
             }
@@ -50,7 +50,7 @@ public sealed class AiSound : ClosedCaptionsSound, IAiSound, ISound, IShape, ISh
         }
     }
 
-    public override SoundSourceType SoundSourceType => SoundSourceType.AI;
+    public override SoundSourceType SoundSourceType => SoundSourceType.Ai;
 
     /// <summary>
     /// Extends the base feature set so a project using this sound declares the AI audio feature.
@@ -59,7 +59,7 @@ public sealed class AiSound : ClosedCaptionsSound, IAiSound, ISound, IShape, ISh
     {
         get
         {
-            ISet<string> manifestFeatureNames = base.ManifestFeatureNames;
+            System.Collections.Generic.ISet<string> manifestFeatureNames = base.ManifestFeatureNames;
             manifestFeatureNames.Add(ManifestFeatures.AiAudio.FeatureName);
             return manifestFeatureNames;
         }
@@ -95,15 +95,15 @@ public sealed class AiSound : ClosedCaptionsSound, IAiSound, ISound, IShape, ISh
             {
                 if (!isTts)
                 {
-                    return SR.GetSharedImage(SharedImages.ai_sound_effects);
+                    return SR.GetSharedImage(SharedImages.AiAudioSFXTimeline16x16);
                 }
-                return SR.GetSharedImage(SharedImages.ai_tts);
+                return SR.GetSharedImage(SharedImages.AiAudioTTSTimeline16x16);
             }
             if (!isTts)
             {
-                return SR.GetSharedImage(SharedImages.ai_sound_effects_closed_captions);
+                return SR.GetSharedImage(SharedImages.AiAudioSFXCcTimeline16x16);
             }
-            return SR.GetSharedImage(SharedImages.ai_tts_closed_captions);
+            return SR.GetSharedImage(SharedImages.AiAudioTTSCcTimeline16x16);
         }
     }
 
@@ -154,8 +154,8 @@ public sealed class AiSound : ClosedCaptionsSound, IAiSound, ISound, IShape, ISh
 
     public void Initialize(ISlideBase slide, string soundFilePath, string? displayName, IAiGenerationData generationData, WordTiming[]? wordTimings)
     {
-        // Always records GenerateAudioFile as the import source for sounds made here.
-        Initialize(slide, soundFilePath, displayName, AudioImportSource.GenerateAudioFile, generationData, wordTimings);
+        // Always records Ai as the import source for sounds made here.
+        Initialize(slide, soundFilePath, displayName, AudioImportSource.Ai, generationData, wordTimings);
     }
 
     public override void OnAssetChanged(string oldName)

@@ -15,7 +15,7 @@ public static class InteractionScoreTypeInfo
         switch (interactionScoreType)
         {
             case InteractionScoreType.None:
-                return Zaldaren.Resources.CaptureStrings.Resources.None;
+                return Zaldaren.Resources.Properties.Resources.None;
             case InteractionScoreType.ByInteraction:
                 return CaptureStrings.InteractionFeedbackTypeByQuestion;
             case InteractionScoreType.ByChoice:
