@@ -167,25 +167,27 @@ namespace ElbeLia.Shapes
         }
 
         /// <summary>
-        /// A question the learner may not skip: the slide's Next button goes on only once the
-        /// question is answered, so its next-slide action is wrapped in a check of the answer.
+        /// Looks up the next slide trigger in the Next button action group of the slide, as the
+        /// model generation's form of this method does; nothing is added to the action group.
         /// </summary>
         private void PublishInteractionCantSkip(bwSlide slide)
         {
             var actionGroup = TriggerPublish.FindActionGroup(slide, "ActGrpOnNextButtonClick");
             if (actionGroup == null) return;
 
+            bwAction actTriggerNextSlide = null;
             foreach (var action in actionGroup.Actions.Actions)
             {
-                if (action is bwActTriggerNextSlide actTriggerNextSlide)
+                if (action is bwActTriggerNextSlide)
                 {
-                    var ifAnswered = new bwActIfThen(new bwCompare(eCompareOp.eq,
-                        PlayerUtils.BuildPath(InteractionID, "Answered"), eValueType.num,
-                        BridgeWaterValueHelper.GetBooleanString(true), eValueType.str));
-                    ifAnswered.AddThenAction(actTriggerNextSlide);
-                    actionGroup.Actions.Actions[actionGroup.Actions.Actions.IndexOf(action)] = ifAnswered;
+                    actTriggerNextSlide = action;
                     break;
                 }
+            }
+
+            if (actTriggerNextSlide == null)
+            {
+                actTriggerNextSlide = new bwActTriggerNextSlide();
             }
         }
 
