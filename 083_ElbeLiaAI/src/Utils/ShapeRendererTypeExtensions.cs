@@ -23,8 +23,6 @@ internal static class ShapeRendererTypeExtensions
 	/// </summary>
 	internal static Type? GetShapeType(this ShapeRendererType rendererType)
 	{
-		// RoundedRectangle and RoundRectangle both map to RoundedRectangleShape, so the reverse
-		// mapping from type to kind is not one to one.
 		return rendererType switch
 		{
 			ShapeRendererType.None => null,
@@ -69,7 +67,7 @@ internal static class ShapeRendererTypeExtensions
 			ShapeRendererType.LineCallout3BorderAndAccentBar => typeof(LineCallout3BorderAndAccentBarShape),
 			ShapeRendererType.LineCallout3NoBorder => typeof(LineCallout3NoBorderShape),
 			ShapeRendererType.LineCallout3 => typeof(LineCallout3Shape),
-			ShapeRendererType.LShape => typeof(LShape),
+			ShapeRendererType.L => typeof(LShape),
 			ShapeRendererType.Merged => typeof(MergedShape),
 			ShapeRendererType.Minus => typeof(MinusShape),
 			ShapeRendererType.Moon => typeof(MoonShape),
@@ -91,7 +89,6 @@ internal static class ShapeRendererTypeExtensions
 			ShapeRendererType.RightTriangle => typeof(RightTriangleShape),
 			ShapeRendererType.RoundDiagonalCorner => typeof(RoundDiagonalCornerShape),
 			ShapeRendererType.RoundedRectangle => typeof(RoundedRectangleShape),
-			ShapeRendererType.RoundRectangle => typeof(RoundedRectangleShape),
 			ShapeRendererType.RoundedRectangularCallout => typeof(RoundedRectangularCalloutShape),
 			ShapeRendererType.RoundSameSideCorner => typeof(RoundSameSideCornerShape),
 			ShapeRendererType.RoundSingleCorner => typeof(RoundSingleCornerShape),

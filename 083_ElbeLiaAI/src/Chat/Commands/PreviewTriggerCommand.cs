@@ -38,7 +38,7 @@ internal class PreviewTriggerCommand : PreviewCommand
 
             var currentSlide = this.CurrentSlide;
             if (!this.UseProjectPreview && currentSlide is not null)
-                return currentSlide.GetAbsoluteKey();
+                return currentSlide.GetAbsoluteKey(null);
 
             return base.StartingID;
         }

@@ -240,13 +240,13 @@ internal sealed class AiProjectExporter(IStorylineContext storylineContext)
         return text.Split([' ', '\r', '\n'], StringSplitOptions.RemoveEmptyEntries).Length;
     }
 
-    private AiProjectData GetProjectData(Guid[]? slideGuids)
+    private ElbeLia.Ai.Export.AiProjectData GetProjectData(Guid[]? slideGuids)
     {
         // Commits pending edits in the slide view first, so the gathered text matches what the
         // user sees.
         EnsureDataIsCommitted();
 
-        return new AiProjectData(slideGuids);
+        return new ElbeLia.Ai.Export.AiProjectData(slideGuids);
     }
 
     private AiConnectMetadata GetMetadata()

@@ -1,5 +1,6 @@
 using Zaldaren.ThreeSixty.Model.AI;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ElbeLia.AI.Chat.Context;
 

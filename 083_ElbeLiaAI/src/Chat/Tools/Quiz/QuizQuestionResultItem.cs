@@ -33,7 +33,7 @@ namespace ElbeLia.AI.Chat.Tools.Quiz
                   shapeId: null,
                   title,
                   AppendDeferredEditAction(description, deferredEdit, registerDeferredEdit),
-                  type: ResponseType.Generation,
+                  responseType: ResponseType.Generation,
                   errorMessage: errorMessage)
         {
             this.navTargetShapeId = navTargetShapeId;

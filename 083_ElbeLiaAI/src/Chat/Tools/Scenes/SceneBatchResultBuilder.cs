@@ -145,8 +145,8 @@ namespace ElbeLia.AI.Chat.Tools.Scenes
             }
 
             return new SceneManagementGroupedResult(
-                IsSuccess: true,
-                Response: new
+                isSuccessful: true,
+                toolResponse: new
                 {
                     summary = summaryMessage,
                     results = items.Select(ToModificationPayload).ToList(),

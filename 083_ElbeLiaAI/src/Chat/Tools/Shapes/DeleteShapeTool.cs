@@ -33,7 +33,7 @@ sealed class DeleteShapeTool(ProjectModelHelper projectModelHelper) : SyncToolBa
 
         // The name is read before deletion so it can still be reported afterwards.
         var displayName = shape.DisplayName;
-        shape.Delete(DeleteReason.User);
+        shape.Delete(DeleteReason.UserRequested);
 
         // Invariant culture keeps the message the same whatever the user's locale.
         return ToolResult.Success(string.Format(CultureInfo.InvariantCulture, "The shape `{0}` was deleted and is no longer on the slide.", displayName), null);

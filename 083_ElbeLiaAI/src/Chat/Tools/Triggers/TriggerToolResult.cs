@@ -62,7 +62,7 @@ namespace ElbeLia.AI.Chat.Tools.Triggers
                 ShapeName = string.Empty,
                 TitleSuffix = string.Empty,
                 Description = IsSuccess ? Description : ErrorMessage!,
-                IsFailure = DisplayAsFailureInGroupedUi
+                IsFailure = DisplayStatus == GroupedResultDisplayStatus.Failure
             };
         }
     }

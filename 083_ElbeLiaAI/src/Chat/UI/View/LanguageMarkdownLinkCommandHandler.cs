@@ -67,7 +67,7 @@ internal sealed class LanguageMarkdownLinkCommandHandler : IMarkdownLinkTargetCo
         // Commits pending slide edits before the display language changes, so they are not lost in
         // the switch.
         storylineContext.SlideView?.Commit(false, true);
-        project.Languages.SetDisplayLanguage(language, DisplayLanguageChangeReason.User);
+        project.Languages.SetDisplayLanguage(language, DisplayLanguageChangeReason.AuthorSelected);
 
         // Only a running preview is restarted so it picks up the new language; other views are
         // left as they are.

@@ -92,8 +92,8 @@ internal static class WriterBlockNormalizer
         var finalBlock = blocks[^1];
 
         finalBlock.spans = trimmedText.Length == 0
-            ? [.. finalSpan[..^1]]
-            : [.. finalSpan[..^1], new Zaldaren.Text.Xml.Span(trimmedText, finalSpanValue.Style)];
+            ? [.. finalSpan.Take(finalSpan.Length - 1)]
+            : [.. finalSpan.Take(finalSpan.Length - 1), new Zaldaren.Text.Xml.Span(trimmedText, finalSpanValue.Style)];
 
         if (finalBlock.spans.Length is 0)
             finalBlock.endBlockSpanStyle ??= new Zaldaren.Text.Xml.SpanStyle(finalSpanValue.Style);
@@ -151,7 +151,7 @@ internal static class WriterBlockNormalizer
 
     private static string NormalizeParagraphBreaks(string? text, bool readsWindowsLineEndings) =>
         readsWindowsLineEndings
-            ? (text ?? string.Empty).Replace(CarriageReturnLineFeed, "\n", StringComparison.Ordinal)
+            ? (text ?? string.Empty).Replace(CarriageReturnLineFeed, "\n")
             : text ?? string.Empty;
 
     /// <summary>

@@ -36,7 +36,7 @@ internal sealed class QuestionPreviewViewModel : NotifyPropertyChangedSource
             QuestionPreviewLineItemViewModel answerItem = new()
             {
                 IconType = answer.Correct ? IconType.Circle : IconType.CircleEmpty,
-                IconBrush = answer.Correct ? ColorExtensions.MakeFrozenBrush(System.Drawing.ColorTranslator.FromHtml("#358201")) : ColorExtensions.MakeFrozenBrush(System.Drawing.ColorTranslator.FromHtml("#EB0000")),
+                IconBrush = answer.Correct ? DrawingColorExtensions.MakeFrozenBrush(System.Drawing.ColorTranslator.FromHtml("#358201")) : DrawingColorExtensions.MakeFrozenBrush(System.Drawing.ColorTranslator.FromHtml("#EB0000")),
 
                 Number = indexLetter,
                 Body = System.String.IsNullOrEmpty(answer.Title) ? answer.Value : answer.Title,
