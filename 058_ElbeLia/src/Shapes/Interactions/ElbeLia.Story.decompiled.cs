@@ -71,7 +71,7 @@ public class TextEntryInteraction : FreeFormTextEntryInteraction, ITextEntryInte
 
 	public override InteractionType InteractionType => InteractionType.FillInTheBlank;
 
-	public override InteractionTabStopBehavior TabStopBehavior => InteractionTabStopBehavior.TabStopSelfOnly;
+	public override InteractionTabStopBehavior TabStopBehavior => InteractionTabStopBehavior.NeverStop;
 
 	protected override string DefaultName => CaptureResources.Resources.FillInTheBlank;
 
@@ -120,7 +120,7 @@ public class TextEntryInteraction : FreeFormTextEntryInteraction, ITextEntryInte
 			}
 			((Shape)this).OnMoving((MoveReason)0);
 			textEntry.Location = new RectangleF(textEntry.Left, top, textEntry.Width, height);
-			PositionTextBoxAndButton(moveWithStartOrEndTime: false);
+			PositionTextBoxAndButton(false);
 			((Shape)this).OnMoved((MoveReason)0);
 			((IShapeItem)textEntry).UserDefinedLocation = userDefinedLocation;
 			((IShapeItem)textEntry).UserDefinedSize = userDefinedSize;

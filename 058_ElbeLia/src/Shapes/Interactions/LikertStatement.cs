@@ -29,7 +29,11 @@ namespace ElbeLia.Shapes.Interactions
     {
         public const string LocalName = "likertStatement";
 
-        private RadioButtonStyle _style = RadioButtonStyle.Modern;
+        // Set while the text is being reset, so the text change is not taken as an edit (a bit
+        // above the ones Shape uses).
+        private const int STATE_RESETTING = 0x20000;
+
+        private RadioButtonStyle _style = RadioButtonStyle.Style1;
         private IAppearance buttonappearance;
         private SerializedHashtable radioguids = new SerializedHashtable();
         private bool layingout = false;
@@ -202,14 +206,14 @@ namespace ElbeLia.Shapes.Interactions
         public override void GetSizeHandles(ref Handles handles)
         {
             base.GetSizeHandles(ref handles);
-            handles &=~Handles.AspectRatio;
+            handles &=~Handles.FixAspectRatio;
         }
 
         protected override StockImages TimeLayerIconType
         {
             get
             {
-                return StockImages.RadioButton;
+                return StockImages.ResourceRadio;
             }
         }
 
@@ -439,15 +443,15 @@ namespace ElbeLia.Shapes.Interactions
         {
             // Marks the shape as resetting for the base text change and then restores the earlier
             // flag, including after an exception.
-            bool resetting = GetState(ShapeState.Resetting);
-            SetState(ShapeState.Resetting, true);
+            bool resetting = GetState(STATE_RESETTING);
+            SetState(STATE_RESETTING, true);
             try
             {
                 base.SetTextCore(value);
             }
             finally
             {
-                SetState(ShapeState.Resetting, resetting);
+                SetState(STATE_RESETTING, resetting);
             }
             // The parent question lays itself out again, because a change in text height moves the
             // statements below.

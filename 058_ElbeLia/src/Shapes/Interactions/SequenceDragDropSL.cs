@@ -47,7 +47,7 @@ namespace ElbeLia.Shapes.Interactions;
 
       Name = "Sequence Drag and Drop";
       // The shape sizes itself to its text, so the size is marked as not user-defined.
-      Autofit = Autofit.ShapeToText;
+      Autofit = Autofit.Resize;
 
       UserDefinedSize = false;
     }
@@ -83,5 +83,5 @@ namespace ElbeLia.Shapes.Interactions;
     /// <summary>
     /// Number text uses the scheme's Background1 colour.
     /// </summary>
-    public Color NumberTextColor => ThemeColors.GetColor(ThemeColorType.Background1, ColorScheme);
+    public Color NumberTextColor => ThemeColors.GetColor(ThemeColorType.Light1, ColorScheme);
   }
