@@ -292,6 +292,11 @@ internal class ProjectModelHelper(IStorylineContext storylineContext)
             .FirstOrDefault(shape => shape.UniqueKey == id);
     }
 
+    /// <summary>
+    /// The GUID of the asset a picture shape shows; null when the id names no picture.
+    /// </summary>
+    public Guid? TryGetPictureAssetGuid(string? shapeId) => (GetShapeFromId(shapeId) as IChangePicture)?.Asset?.Guid;
+
     public string? GetShapeUniqueKeyFromGuid(Guid guid) =>
         EnumerateSlideBases(Project, true).SelectMany(GetShapes).FirstOrDefault(shape => shape.Guid == guid)?.UniqueKey;
 
@@ -303,6 +308,12 @@ internal class ProjectModelHelper(IStorylineContext storylineContext)
         error = shape == null ? $"No object with ID '{id}' was found on slide '{slideBase?.UniqueKey}'." : null;
         return shape != null;
     }
+
+    /// <summary>
+    /// The shape a condition tests: an object on the trigger's slide, or the failure the model is told.
+    /// </summary>
+    public bool TryGetShapeForCondition(ISlideBase slideBase, string? id, out IShape? shape, out string? error) =>
+        TryGetShapeOnSlide(slideBase, id, out shape, out error);
 
     /// <summary>
     /// A variable of the slide's project by the id the project model gives it (its Guid), or the failure the model is told.

@@ -9,6 +9,7 @@ using ElbeLia.AI.Chat.Tools.Triggers.Args;
 using Zaldaren.Translation;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ElbeLia.AI.Chat.Tools.Triggers;
 

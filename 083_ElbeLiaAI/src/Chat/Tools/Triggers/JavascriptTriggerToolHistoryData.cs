@@ -6,6 +6,7 @@ using Zaldaren.Model;
 using Zaldaren.Runtime.Serialization;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ElbeLia.AI.Chat.Tools.Triggers;
 

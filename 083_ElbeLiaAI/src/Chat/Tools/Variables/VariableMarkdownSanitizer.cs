@@ -34,4 +34,10 @@ internal static class VariableMarkdownSanitizer
 
         return sb.ToString();
     }
+
+    /// <summary>
+    /// The inline form with the label's brackets escaped, since a bracket inside a link label would end or nest the link.
+    /// </summary>
+    internal static string SanitizeForMarkdownLinkLabel(string text) =>
+        SanitizeForMarkdownInline(text).Replace("[", "\\[").Replace("]", "\\]");
 }

@@ -178,7 +178,7 @@ namespace ElbeLia.AI.Chat.UI.View.AttachedProperties
 
         private static UIElement CreateColorBlock(D.Color color)
         {
-            var brush = new SolidColorBrush(Zaldaren.Wpf.ColorExtensions.ToWpfColor(color));
+            var brush = new SolidColorBrush(Zaldaren.Wpf.DrawingColorExtensions.ToWpfColor(color));
             // Freezing makes the brush unmodifiable, so later code cannot alter the swatch fill.
             brush.Freeze();
 
