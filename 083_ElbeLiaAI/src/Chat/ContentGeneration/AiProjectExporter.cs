@@ -26,6 +26,20 @@ internal sealed class AiProjectExporter(IStorylineContext storylineContext)
         return data;
     }
 
+    /// <summary>
+    /// The text of the given slides, chunked as for a summary, with the author's directions, for
+    /// generating quiz questions.
+    /// </summary>
+    public AiConnectQuestionsData GetQuestionsData(Guid[]? slideGuids, string? directions)
+    {
+        return new AiConnectQuestionsData
+        {
+            Inputs = ChunkInputs(GetInputStrings(slideGuids!)),
+            SupplementalPrompt = directions,
+            Metadata = GetMetadata()
+        };
+    }
+
     public GetBlockGenerationWorkflowDataResult GetBlockGenerationWorkflowData(Guid[]? slideGuids, string? topicPrompt, string? topicUserInput)
     {
         var rawData = GetProjectData(slideGuids);

@@ -269,6 +269,12 @@ internal class ProjectModelHelper(IStorylineContext storylineContext)
         return slideBase;
     }
 
+    /// <summary>
+    /// A slide, master or layout of the given project (not the current one) by its id.
+    /// </summary>
+    public ISlideBase? GetSlideBaseFromId(IProject? project, string? id) =>
+        string.IsNullOrEmpty(id) ? null : EnumerateSlideBases(project, true).FirstOrDefault(candidate => candidate.UniqueKey == id);
+
     public ISlide? GetSlideFromId(string? id) => GetSlideBaseFromId(id, includeSlideMaster: false) as ISlide;
 
     /// <summary>

@@ -83,4 +83,14 @@ internal interface IChatControlViewModel
     /// Gives the prompt box the focus back after a language link switched the display language.
     /// </summary>
     void FocusAfterLanguageSwitch();
+
+    /// <summary>
+    /// How many images one prompt can carry.
+    /// </summary>
+    int MaxSupportedAttachments { get; }
+
+    /// <summary>
+    /// Attaches a pasted or dropped image to the next prompt; the file path is null for an image from the clipboard.
+    /// </summary>
+    void AddAttachment(System.Drawing.Image image, string? filePath);
 }

@@ -267,7 +267,7 @@ namespace ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Services
                     // The wait grows with each attempt: 1 second before attempt 2 and 2 seconds
                     // before attempt 3, 3 seconds of waiting at most. Cancelling during the wait
                     // throws instead of returning null.
-                    await Task.Delay(DownloadRetryDelay * (attempt - 1), cancellationToken).ConfigureAwait(false);
+                    await Task.Delay(TimeSpan.FromTicks(DownloadRetryDelay.Ticks * (attempt - 1)), cancellationToken).ConfigureAwait(false);
                 }
 
                 (_, image) = await imagesHelper.DownloadImageAsync(downloadUrl, cancellationToken).ConfigureAwait(false);
