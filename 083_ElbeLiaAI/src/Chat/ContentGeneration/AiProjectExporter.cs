@@ -26,6 +26,20 @@ internal sealed class AiProjectExporter(IStorylineContext storylineContext)
         return data;
     }
 
+    /// <summary>
+    /// The text of the given slides, chunked as for a summary, with the author's directions, for
+    /// generating quiz questions.
+    /// </summary>
+    public AiConnectQuestionsData GetQuestionsData(Guid[]? slideGuids, string? directions)
+    {
+        return new AiConnectQuestionsData
+        {
+            Inputs = ChunkInputs(GetInputStrings(slideGuids!)),
+            SupplementalPrompt = directions,
+            Metadata = GetMetadata()
+        };
+    }
+
     public GetBlockGenerationWorkflowDataResult GetBlockGenerationWorkflowData(Guid[]? slideGuids, string? topicPrompt, string? topicUserInput)
     {
         var rawData = GetProjectData(slideGuids);
@@ -240,13 +254,13 @@ internal sealed class AiProjectExporter(IStorylineContext storylineContext)
         return text.Split([' ', '\r', '\n'], StringSplitOptions.RemoveEmptyEntries).Length;
     }
 
-    private AiProjectData GetProjectData(Guid[]? slideGuids)
+    private ElbeLia.Ai.Export.AiProjectData GetProjectData(Guid[]? slideGuids)
     {
         // Commits pending edits in the slide view first, so the gathered text matches what the
         // user sees.
         EnsureDataIsCommitted();
 
-        return new AiProjectData(slideGuids);
+        return new ElbeLia.Ai.Export.AiProjectData(slideGuids);
     }
 
     private AiConnectMetadata GetMetadata()
