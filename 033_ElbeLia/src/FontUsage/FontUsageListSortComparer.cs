@@ -1,6 +1,7 @@
 using Zaldaren.Design;
 using ElbeLia.FontUsage;
 using System.Collections.Generic;
+using System;
 
 namespace ElbeLia.FontUsage;
 

@@ -23,6 +23,7 @@ using System;
 using System.Collections.Generic;
 using Zaldaren.Model;
 using Zaldaren.Collections;
+using Zaldaren;
 
 namespace ElbeLia.Localization
 {

@@ -1,5 +1,6 @@
 using ElbeLia.Internal;
 using System.Runtime.CompilerServices;
+using Zaldaren;
 
 namespace ElbeLia.ReviewComments
 {

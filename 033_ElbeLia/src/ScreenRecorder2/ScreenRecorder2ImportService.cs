@@ -18,6 +18,8 @@ using Zaldaren.Wpf;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using System.Linq;
+using System.IO;
 
 namespace ElbeLia.ScreenRecorder2;
 

@@ -2,6 +2,7 @@ using Zaldaren.Design;
 using Zaldaren.Model;
 using Zaldaren.Undo;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ElbeLia.ScreenRecorder2;
 

@@ -5,7 +5,7 @@ namespace ElbeLia.TeamMedia {
     /// <summary>
     /// PermissionsViewerControl: the named elements and handlers of its XAML.
     /// </summary>
-    partial class PermissionsViewerControl : System.Windows.Markup.IComponentConnector {
+    partial class PermissionsViewerControl : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
         
         internal System.Windows.Controls.ListBox Sharees;
         

@@ -8,6 +8,7 @@ using Zaldaren.ThreeSixty.Model;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using System.Linq;
 
 namespace ElbeLia.Ai.ContentGeneration;
 

@@ -16,6 +16,7 @@ using JetBrains.Annotations;
 using Microsoft.VisualStudio.Threading;
 using AppTask = System.Threading.Tasks.Task;
 using System;
+using System.Collections.Generic;
 
 namespace ElbeLia.Ai.Images;
 

@@ -7,6 +7,7 @@ using Zaldaren.Diagnostics;
 using ElbeLia.AI.Utils;
 
 using Microsoft.Extensions.Logging;
+using Zaldaren;
 
 namespace ElbeLia.Ai.Import;
 

@@ -1,6 +1,7 @@
 using System.Xml;
 using ElbeLia.Import.PowerPoint.ObjectModel;
 using Zaldaren.Xml;
+using System;
 
 namespace ElbeLia.Import.PowerPoint;
 

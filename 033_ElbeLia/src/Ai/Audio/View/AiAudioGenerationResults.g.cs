@@ -5,7 +5,7 @@ namespace ElbeLia.Ai.Audio.View {
     /// <summary>
     /// AiAudioGenerationResults: the named elements and handlers of its XAML.
     /// </summary>
-    partial class AiAudioGenerationResults : System.Windows.Markup.IComponentConnector {
+    partial class AiAudioGenerationResults : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
         
         internal System.Windows.Controls.Slider TimelineSlider;
         

@@ -5,7 +5,7 @@ namespace ElbeLia.Ai.Audio.View {
     /// <summary>
     /// HighQualityIcon: the named elements and handlers of its XAML.
     /// </summary>
-    partial class HighQualityIcon : System.Windows.Markup.IComponentConnector {
+    partial class HighQualityIcon : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
         
         private bool _contentLoaded;
 

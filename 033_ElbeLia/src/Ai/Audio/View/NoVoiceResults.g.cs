@@ -5,7 +5,7 @@ namespace ElbeLia.Ai.Audio.View {
     /// <summary>
     /// NoVoiceResults: the named elements and handlers of its XAML.
     /// </summary>
-    partial class NoVoiceResults : System.Windows.Markup.IComponentConnector {
+    partial class NoVoiceResults : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
         
         private bool _contentLoaded;
 

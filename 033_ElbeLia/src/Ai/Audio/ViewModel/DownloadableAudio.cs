@@ -3,6 +3,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Zaldaren.Internal;
 using Zaldaren.IO;
+using Zaldaren;
 
 namespace ElbeLia.Ai.Audio.ViewModel;
 

@@ -5,6 +5,7 @@ using System.Net.Http;
 using Zaldaren.Wpf;
 using Serilog;
 using System.Threading.Tasks;
+using Zaldaren;
 
 namespace ElbeLia.Ai.Images.ViewModel
 {

@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using Zaldaren.Text;
 
 using HtmlAgilityPack;
+using System;
 
 namespace ElbeLia.Ai.Writer.TextConversion
 {

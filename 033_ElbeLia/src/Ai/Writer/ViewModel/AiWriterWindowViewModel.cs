@@ -31,6 +31,7 @@ using Autofac;
 using HtmlAgilityPack;
 using Microsoft.Extensions.Logging;
 using StreamJsonRpc;
+using Zaldaren;
 
 namespace ElbeLia.Ai.Writer.ViewModel;
 

@@ -1,0 +1,41 @@
+#pragma warning disable 1591
+namespace ElbeLia.Ai.Audio.View {
+    
+    
+    /// <summary>
+    /// AiAudioSfxControl: the named elements and handlers of its XAML.
+    /// </summary>
+    partial class AiAudioSfxControl : Zaldaren.Wpf.View.AnimatedUserControl, System.Windows.Markup.IComponentConnector {
+        
+        internal ElbeLia.AI.View.AiMagicTextBox MagicTextBox;
+        
+        private bool _contentLoaded;
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.4.0")]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/ElbeLia;component/ai/audio/view/aiaudiosfxcontrol.xaml", System.UriKind.Relative);
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.4.0")]
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            switch (connectionId)
+            {
+            case 1:
+            this.MagicTextBox = ((ElbeLia.AI.View.AiMagicTextBox)(target));
+            return;
+            }
+            this._contentLoaded = true;
+        }
+    }
+}

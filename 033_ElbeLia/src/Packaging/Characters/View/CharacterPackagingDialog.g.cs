@@ -1,0 +1,46 @@
+#pragma warning disable 1591
+namespace ElbeLia.Packaging.Characters.View {
+    
+    
+    /// <summary>
+    /// CharacterPackagingDialog: the named elements and handlers of its XAML.
+    /// </summary>
+    partial class CharacterPackagingDialog : Zaldaren.Wpf.View.DialogWindow, System.Windows.Markup.IComponentConnector {
+        
+        internal System.Windows.Controls.RadioButton PackageTab;
+        
+        internal System.Windows.Controls.RadioButton DecryptTab;
+        
+        private bool _contentLoaded;
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.4.0")]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/ElbeLia;component/packaging/characters/view/characterpackagingdialog.xaml", System.UriKind.Relative);
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.4.0")]
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            switch (connectionId)
+            {
+            case 1:
+            this.PackageTab = ((System.Windows.Controls.RadioButton)(target));
+            return;
+            case 2:
+            this.DecryptTab = ((System.Windows.Controls.RadioButton)(target));
+            return;
+            }
+            this._contentLoaded = true;
+        }
+    }
+}
