@@ -18,7 +18,7 @@ internal static class FontUsageFailureHandler
         // Tags the exception with the operation name so reports show which font-usage step failed.
         exception.Data["FontUsageOperation"] = operation;
         // Fire-and-forget: the caller does not wait for the report to be sent.
-        Instances.ErrorReporter.SendSilentlyAsync(exception).Forget();
+        Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(exception).Forget();
     }
 
     public static void ShowError(string message)

@@ -1,3 +1,4 @@
+using Zaldaren.ContentLibrary.ViewModel.Internal.StockMedia;
 namespace ElbeLia.Publish
 {
     using System;

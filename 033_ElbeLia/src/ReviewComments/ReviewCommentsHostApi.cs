@@ -125,7 +125,7 @@ namespace ElbeLia.ReviewComments
 
         protected override void IncrementBrowserPageLoadCount()
         {
-            Instances.AnalyticsSession.IncrementCommentsBrowserPageLoadCount();
+            Zaldaren.Instances.AnalyticsSession.IncrementCommentsBrowserPageLoadCount();
         }
 
         protected override string GetDebugUrl()

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Input;
 using Zaldaren.Wpf;
+using Window = System.Windows.Window;
 
 namespace ElbeLia.CloudManager.ViewModel
 {

@@ -80,7 +80,7 @@ public partial class StorylineLabsListView
         Height = ItemsToShow * ItemHeight + StorylineLabsMainBorder.Padding.Bottom + buttonHeightAndMarging + textHeights;
 
         // French strings run longer, so the popup widens from 420 to 520.
-        if (Configuration.Instances.CultureSetting.Culture.TwoLetterISOLanguageName == "fr")
+        if (Zaldaren.Configuration.Instances.CultureSetting.Culture.TwoLetterISOLanguageName == "fr")
         {
             Width = 520;
         }
