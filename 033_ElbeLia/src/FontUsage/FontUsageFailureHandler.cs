@@ -1,5 +1,6 @@
 using System;
 using Zaldaren.Windows.Forms;
+using Zaldaren;
 
 namespace ElbeLia.FontUsage;
 
