@@ -1,3 +1,4 @@
+using static Zaldaren.Design.AssetMessages;
 using System.Collections.Generic;
 using System.Windows.Forms;
 

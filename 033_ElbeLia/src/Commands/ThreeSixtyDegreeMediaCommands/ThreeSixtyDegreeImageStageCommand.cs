@@ -17,7 +17,7 @@ public abstract class ThreeSixtyDegreeImageStageCommand : BaseCommand
     protected override void OnUpdate()
     {
         var isEnabled = Project != null &&
-            View != Zaldaren.Packages.Views.ThreeSixtyDegreeMediaDesigner &&
+            View != Zaldaren.Design.Views.ThreeSixtyDegreeMediaEditor &&
             View != Zaldaren.Packages.Views.FormatterPreview &&
             ProjectProvider.CurrentSlide != null &&
             FormatterContext.ThreeSixtyDegreeImage != null;

@@ -1,6 +1,7 @@
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands;
 
 
+using static Zaldaren.Design.AssetMessages;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
@@ -29,7 +30,7 @@ public abstract class ThreeSixtyDegreeMediaEditorAsyncCommand : AsyncBaseCommand
     /// <summary>
     /// True only in the 360° designer view with a marker selected.
     /// </summary>
-    protected static bool IsMarkerSelected => View == Zaldaren.Packages.Views.ThreeSixtyDegreeMediaDesigner && FormatterContext.ThreeSixtyDegreeMediaMarker != null;
+    protected static bool IsMarkerSelected => View == Zaldaren.Design.Views.ThreeSixtyDegreeMediaEditor && FormatterContext.ThreeSixtyDegreeMediaMarker != null;
 
     protected static bool IsSelectedMarkerHotspot => Editor?.IsSelectedMarkerHotspot ?? false;
 
@@ -41,11 +42,11 @@ public abstract class ThreeSixtyDegreeMediaEditorAsyncCommand : AsyncBaseCommand
 
             // Audio-or-video selection is tested first, so the video branch is reached only when
             // that test fails.
-            if (IsSelected(MediaSelectionType.AudioOrVideo))
+            if (IsSelected(Zaldaren.Design.ThreeSixtyDegreeMedia.Model.MediaSelectionType.Audio))
             {
                 mediaAsset = Editor?.GetEditableAudio<IClosedCaptionedAudio>(Editor?.SelectedMarker)?.CaptionableMediaAsset?.Asset as IMediaAsset;
             }
-            else if (IsSelected(MediaSelectionType.Video))
+            else if (IsSelected(Zaldaren.Design.ThreeSixtyDegreeMedia.Model.MediaSelectionType.Video))
             {
                 mediaAsset = Editor?.GetEditableVideo<IClosedCaptionedVideo>(Editor?.SelectedMarker)?.CaptionableMediaAsset?.Asset as IMediaAsset;
             }

@@ -25,7 +25,7 @@ public abstract class ThreeSixtyDegreeMediaEditorCommand : BaseCommand
     /// <summary>
     /// True only in the 360° designer view with a marker selected.
     /// </summary>
-    protected static bool IsMarkerSelected => View == Zaldaren.Packages.Views.ThreeSixtyDegreeMediaDesigner && FormatterContext.ThreeSixtyDegreeMediaMarker != null;
+    protected static bool IsMarkerSelected => View == Zaldaren.Design.Views.ThreeSixtyDegreeMediaEditor && FormatterContext.ThreeSixtyDegreeMediaMarker != null;
 
     protected static bool IsSelectedMarkerHotspot => Editor?.IsSelectedMarkerHotspot ?? false;
 
@@ -35,13 +35,13 @@ public abstract class ThreeSixtyDegreeMediaEditorCommand : BaseCommand
         {
             IMediaAsset mediaAsset = null;
 
-            // Audio-or-video selection wins over video, so the video lookup runs only when that
-            // test fails.
-            if (IsSelected(MediaSelectionType.AudioOrVideo))
+            // An audio selection is looked up first; the video lookup runs only when that test
+            // fails.
+            if (IsSelected(Zaldaren.Design.ThreeSixtyDegreeMedia.Model.MediaSelectionType.Audio))
             {
                 mediaAsset = Editor?.GetEditableAudio<IClosedCaptionedAudio>(Editor?.SelectedMarker)?.CaptionableMediaAsset?.Asset as IMediaAsset;
             }
-            else if (IsSelected(MediaSelectionType.Video))
+            else if (IsSelected(Zaldaren.Design.ThreeSixtyDegreeMedia.Model.MediaSelectionType.Video))
             {
                 mediaAsset = Editor?.GetEditableVideo<IClosedCaptionedVideo>(Editor?.SelectedMarker)?.CaptionableMediaAsset?.Asset as IMediaAsset;
             }

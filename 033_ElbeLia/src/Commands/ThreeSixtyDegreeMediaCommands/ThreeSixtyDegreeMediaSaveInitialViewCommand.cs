@@ -19,7 +19,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands
         {
             base.OnUpdate();
             // Saving the initial camera angle is allowed only in EditMarker mode.
-            Enabled = CommandConditions.IsMode(ThreeSixtyDegreeMediaEditorMode.EditMarker);
+            Enabled = CommandConditions.IsMode(ThreeSixtyDegreeMediaEditorMode.SettingInitialCameraAngle);
         }
     }
 }

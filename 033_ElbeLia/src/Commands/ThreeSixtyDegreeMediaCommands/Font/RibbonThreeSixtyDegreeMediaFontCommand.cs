@@ -15,7 +15,7 @@ public abstract class RibbonThreeSixtyDegreeMediaFontCommand:ThreeSixtyDegreeMed
         // The base result is ANDed in, so these commands are enabled only in Content mode and only
         // while the marker side panel lacks focus.
         Enabled=Enabled&&
-                CommandConditions.IsMode(ThreeSixtyDegreeMediaEditorMode.Content)&&
+                CommandConditions.IsMode(ThreeSixtyDegreeMediaEditorMode.EditingText)&&
                 !MarkerSidePanel.Focused;
     }
 }

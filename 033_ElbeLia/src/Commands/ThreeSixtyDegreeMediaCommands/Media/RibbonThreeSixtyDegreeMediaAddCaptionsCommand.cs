@@ -124,7 +124,7 @@ public class RibbonThreeSixtyDegreeMediaAddCaptionsCommand : ThreeSixtyDegreeMed
             case ClosedCaptionsEditorReturnCode.PassRibbonRequestProcessingToDialog:
                 // Forwards the request by raising a selection change and dispatching ReportIssues.
                 Command.NotifyShapeSelectionChanged();
-                Zaldaren.ApplicationDispatcher.Messages.Dispatch(new ReportIssues());
+                Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.ReportIssues());
                 break;
         }
     }

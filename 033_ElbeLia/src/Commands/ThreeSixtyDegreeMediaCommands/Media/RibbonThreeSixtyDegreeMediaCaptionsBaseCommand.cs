@@ -1,3 +1,4 @@
+using static Zaldaren.Design.AssetMessages;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Ai.Captions;
 using Zaldaren.Design.Commands;
@@ -19,7 +20,7 @@ public abstract class RibbonThreeSixtyDegreeMediaCaptionsBaseCommand : ThreeSixt
         // Re-evaluates enabled state whenever captions change anywhere; the subscription is
         // released in Dispose.
         aiGeneratorSubscription = Zaldaren.ApplicationDispatcher.Messages
-            .Observe<ClosedCaptionsChanged>(true)
+            .ObserveOnCurrent<ClosedCaptionsChanged>()
             .Subscribe(_ => Update());
     }
 

@@ -17,7 +17,7 @@ public sealed class RibbonThreeSixtyDegreeMediaCropPictureCommand : ThreeSixtyDe
     protected override async Task OnExecuteAsync(params object[] values)
     {
         // A second click while already in crop mode leaves it, so the button works as a toggle.
-        if (CommandConditions.IsMode(ThreeSixtyDegreeMediaEditorMode.CropImage))
+        if (CommandConditions.IsMode(ThreeSixtyDegreeMediaEditorMode.SettingCropImageMedia))
         {
             await Editor.ResetEditorModeAsync().ConfigureAwait(true);
         }
@@ -36,7 +36,7 @@ public sealed class RibbonThreeSixtyDegreeMediaCropPictureCommand : ThreeSixtyDe
     protected override void OnUpdate()
     {
         base.OnUpdate();
-        Checked = CommandConditions.IsMode(ThreeSixtyDegreeMediaEditorMode.CropImage);
+        Checked = CommandConditions.IsMode(ThreeSixtyDegreeMediaEditorMode.SettingCropImageMedia);
         // Stays enabled while checked so the user can always leave crop mode.
         Enabled = Checked || CommandConditions.AreModeCommandsEnabled(CommandConditions.Requires.IsImageSelected);
         Visible = CommandConditions.IsLastSelected(MediaSelectionType.Picture);

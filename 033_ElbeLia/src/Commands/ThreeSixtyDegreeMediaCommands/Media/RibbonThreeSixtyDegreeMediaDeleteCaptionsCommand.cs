@@ -59,6 +59,6 @@ public class RibbonThreeSixtyDegreeMediaDeleteCaptionsCommand : RibbonThreeSixty
         // The selection-changed notice and the issue report let dependent commands and issue
         // checks see that the captions are gone.
         Zaldaren.Design.Commands.Command.NotifyShapeSelectionChanged();
-        Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Shape.Messages.ReportIssues());
+        Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.ReportIssues());
     }
 }

@@ -1,3 +1,4 @@
+using static Zaldaren.Design.AssetMessages;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Ai.Captions;
 using Zaldaren.Resources;
@@ -29,7 +30,7 @@ public class RibbonThreeSixtyDegreeMediaGenerateAiCaptions : ThreeSixtyDegreeMed
 
     public RibbonThreeSixtyDegreeMediaGenerateAiCaptions()
     {
-        aiGeneratorSubscription = Zaldaren.ApplicationDispatcher.Messages.Observe<ClosedCaptionsChanged>(true).Subscribe(_ => Update());
+        aiGeneratorSubscription = Zaldaren.ApplicationDispatcher.Messages.ObserveOnCurrent<ClosedCaptionsChanged>().Subscribe(_ => Update());
     }
 
     /// <summary>

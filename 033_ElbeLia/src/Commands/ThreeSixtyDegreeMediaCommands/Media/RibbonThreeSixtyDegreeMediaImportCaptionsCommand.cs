@@ -59,6 +59,6 @@ public class RibbonThreeSixtyDegreeMediaImportCaptionsCommand : RibbonThreeSixty
         // The result of the import dialog is assigned directly, replacing any existing captions.
         media.ClosedCaptionsAsset = RibbonAccessibilityAddCaptionsCommand<T>.ImportClosedCaptions();
         NotifyShapeSelectionChanged();
-        Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Shape.Messages.ReportIssues());
+        Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.ReportIssues());
     }
 }

@@ -29,8 +29,8 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
         /// </summary>
         internal static bool AreRibbonCommandsEnabled => IsReplaceCommandEnabled || (CommandConditions.AreModeCommandsEnabled(
             CommandConditions.Requires.None, 
-            ThreeSixtyDegreeMediaEditorMode.Add, 
-            ThreeSixtyDegreeMediaEditorMode.Edit) && !(Editor.SelectedMarker?.HasMediaAsset() ?? false) && (Editor.SelectedMarker?.HasPanel ?? false));
+            ThreeSixtyDegreeMediaEditorMode.Default, 
+            ThreeSixtyDegreeMediaEditorMode.InsertingMarker) && !(Editor.SelectedMarker?.HasMediaAsset() ?? false) && (Editor.SelectedMarker?.HasPanel ?? false));
 
         internal static bool ConfirmReplace()
         {

@@ -42,7 +42,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
             Checked = CommandConditions.IsMediaShowing;
             // While media is showing the command stays enabled so playback can be stopped even if
             // nothing is selected.
-            Enabled = CommandConditions.AreModeCommandsEnabled(CommandConditions.Requires.None, ThreeSixtyDegreeMediaEditorMode.Add, ThreeSixtyDegreeMediaEditorMode.Edit) && (Checked || CommandConditions.IsMediaSelected);
+            Enabled = CommandConditions.AreModeCommandsEnabled(CommandConditions.Requires.None, ThreeSixtyDegreeMediaEditorMode.Default, ThreeSixtyDegreeMediaEditorMode.InsertingMarker) && (Checked || CommandConditions.IsMediaSelected);
 
             // Audio gets a pause or sound image that follows the play state; any other media
             // always shows the play image.

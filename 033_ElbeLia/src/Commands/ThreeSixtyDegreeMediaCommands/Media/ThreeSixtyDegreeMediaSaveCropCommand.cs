@@ -21,6 +21,6 @@ internal sealed class ThreeSixtyDegreeMediaSaveCropCommand : ThreeSixtyDegreeMed
     {
         base.OnUpdate();
         // Enabled only while the editor is in image crop capture mode; Visible is not set here.
-        Enabled = CommandConditions.IsMode(ThreeSixtyDegreeMediaEditorMode.CaptureImageCrop);
+        Enabled = CommandConditions.IsMode(ThreeSixtyDegreeMediaEditorMode.SettingCropImageMedia);
     }
 }
