@@ -1,3 +1,4 @@
+using Zaldaren;
 using System;
 using Zaldaren.Enums;
 using Zaldaren.Ribbon;

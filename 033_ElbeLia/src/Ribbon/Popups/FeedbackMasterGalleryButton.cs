@@ -150,7 +150,7 @@ namespace ElbeLia.Ribbon.Popups
             var imageRect =
                DrawingHelper.ShrinkImageToFit(borderRect, new Rectangle(0, 0, image.Width, image.Height), image);
 
-            using var path = RoundedRectanglePath.GetRoundedRectanglePath(imageRect, 3);
+            using var path = RoundedRectanglePath.GetRoundedRectanglePath(imageRect, 3, Zaldaren.Drawing.Drawing2D.RoundedCorner.All);
 
             g.PerformActionAndRestoreState(() =>
             {

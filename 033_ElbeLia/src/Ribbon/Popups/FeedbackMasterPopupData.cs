@@ -20,7 +20,7 @@ namespace ElbeLia.Ribbon.Popups
          {
             // returns a thumbnail for the correct layout to show the master in its current usage
             var currentSlideRole = ProjectProvider.CurrentSlideBase?.Layout?.Role;
-            var thumbnailRole = SlideCommonRoleConstants.FeedbackLayoutRoles.Contains(currentSlideRole)
+            var thumbnailRole = Zaldaren.DataModel.Design.Slides.CommonRole.FeedbackLayoutRoles.Contains(currentSlideRole)
                ? currentSlideRole
                : "Correct";
 

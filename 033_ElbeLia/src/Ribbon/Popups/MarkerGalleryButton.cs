@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Attributes;
 using Zaldaren.Design;
 using Zaldaren.Design.UI;

@@ -1,3 +1,4 @@
+using Zaldaren;
 using System.Drawing;
 using ElbeLia.Properties;
 using ElbeLia.Shared;
