@@ -1,3 +1,4 @@
+using Zaldaren.Windows.Forms;
 using ElbeLia.Shapes;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
@@ -52,7 +53,7 @@ public class InsertInteractionCommandBase : BaseCommand
         {
             // Painting stays suspended for the whole insert. The finally block resumes it even if
             // creation throws.
-            Stage.SuspendPaint();
+            Stage.BeginUpdate();
             try
             {
                 using (new WaitCursor())
@@ -78,7 +79,7 @@ public class InsertInteractionCommandBase : BaseCommand
             }
             finally
             {
-                Stage.ResumePaint();
+                Stage.EndUpdate();
             }
         }
     }

@@ -156,7 +156,7 @@ namespace ElbeLia.Commands
                                         // one.
                                         ug.Add(ProjectProvider.Current.Variables);
                                         var defaultValue = current.DefaultValue;
-                                        var newVariable = new Zaldaren.Design.Triggers.Variable(value, Zaldaren.Enums.VariableDataType.Number, defaultValue, Guid.Empty, Zaldaren.Enums.VariableType.User);
+                                        var newVariable = new Zaldaren.Design.Triggers.Variable(value, Zaldaren.Enums.VariableDataType.Number, defaultValue, Guid.Empty, Zaldaren.Enums.VariableType.System);
                                         ProjectProvider.Current.Variables.Add(newVariable);
                                         control.Variable = newVariable;
                                     }
@@ -168,7 +168,7 @@ namespace ElbeLia.Commands
                                 // variable; otherwise a warning is shown and the binding does not
                                 // change.
                                 if (variable.VariableDataType != Zaldaren.Enums.VariableDataType.Number ||
-                                    variable.VariableType != Zaldaren.Enums.VariableType.User)
+                                    variable.VariableType != Zaldaren.Enums.VariableType.System)
                                 {
                                     // already has variable with that name
                                     MessageBoxEx.ShowWarning(Resources.AlreadyNonNumericVariableWithName);

@@ -16,7 +16,7 @@ namespace ElbeLia.Commands
         internal RibbonDeleteQuestionQBCommand()
         {
             Events = ~ProjectEvent.None;
-            Image = Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.Delete16);
+            Image = Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.Delete16);
         }
 
         /// <summary>

@@ -45,14 +45,14 @@ internal class InsertAiImageCommand : AsyncBaseCommand, IAiImageProvider
   /// not need the container ready.
   /// </summary>
   private IAiGeneratedImageAltTextHelper AiGeneratedImageAltTextHelper =>
-    _aiGeneratedImageAltTextHelper ??= Configuration.ContainerFactoryBase.Container.Resolve<IAiGeneratedImageAltTextHelper>();
+    _aiGeneratedImageAltTextHelper ??= Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<IAiGeneratedImageAltTextHelper>();
 
   private JoinableTaskFactory JoinableTaskFactory =>
-    _joinableTaskFactory ??= Configuration.ContainerFactoryBase.Container.Resolve<JoinableTaskFactory>();
+    _joinableTaskFactory ??= Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<JoinableTaskFactory>();
 
   private IGetPotentialIssues PotentialIssuesProvider =>
     _potentialIssuesProvider ??=
-      Configuration.ContainerFactoryBase.Container.Resolve<IGetPotentialIssues>();
+      Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<IGetPotentialIssues>();
 
   /// <inheritdoc />
   public override string Text => Properties.Resources.InsertAiImageCommandText;

@@ -162,8 +162,8 @@ namespace ElbeLia.Commands.FileMenu
         
         internal OpenLibraryProjectCommand()
         {
-            base.Image = Resources.StockResources
-                .GetSharedImage(Resources.StockImages.OpenLibrary16);
+            base.Image = Zaldaren.Resources.StockResources
+                .GetSharedImage(Zaldaren.Resources.StockImages.OpenLibrary16);
         }
         
         public override string Text
@@ -200,8 +200,8 @@ namespace ElbeLia.Commands.FileMenu
     {
         internal OpenLocalProjectCommand()
         {
-            base.Image = Resources.StockResources
-                .GetSharedImage(Resources.StockImages.OpenFile16);
+            base.Image = Zaldaren.Resources.StockResources
+                .GetSharedImage(Zaldaren.Resources.StockImages.OpenFile16);
         }
         
         public override string Text
@@ -243,8 +243,8 @@ namespace ElbeLia.Commands.FileMenu
     {
         internal SaveAsLibraryProjectCommand()
         {
-            Image = Resources.StockResources
-                .GetSharedImage(Resources.StockImages.OpenLibrary16);
+            Image = Zaldaren.Resources.StockResources
+                .GetSharedImage(Zaldaren.Resources.StockImages.OpenLibrary16);
             Events = Zaldaren.Design.Commands.ProjectEvent.None;
         }
         
@@ -281,8 +281,8 @@ namespace ElbeLia.Commands.FileMenu
     {
         internal SaveAsLocalProjectCommand()
         {
-            base.Image = Resources.StockResources
-                .GetSharedImage(Resources.StockImages.SaveAsN16);
+            base.Image = Zaldaren.Resources.StockResources
+                .GetSharedImage(Zaldaren.Resources.StockImages.SaveAsN16);
         }
         
         public override string Text

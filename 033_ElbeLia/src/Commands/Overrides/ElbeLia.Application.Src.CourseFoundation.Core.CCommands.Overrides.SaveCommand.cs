@@ -47,19 +47,19 @@ public sealed class SaveCommand : Zaldaren.Design.Commands.SaveCommand, IHasChan
     /// Services are resolved from the container on first use and then kept.
     /// </summary>
     private CloudProjectFileCache FileCache =>
-        fileCache ??= Configuration.ContainerFactoryBase.Container
+        fileCache ??= Zaldaren.Configuration.ContainerFactoryBase.Container
             .Resolve<CloudProjectFileCache>();
 
     private CloudProjectSync Sync =>
-        sync ??= Configuration.ContainerFactoryBase.Container
+        sync ??= Zaldaren.Configuration.ContainerFactoryBase.Container
             .Resolve<CloudProjectSync>();
 
     private IDesktopServiceConfiguration ServiceConfiguration =>
-        serviceConfiguration ??= Configuration.ContainerFactoryBase.Container
+        serviceConfiguration ??= Zaldaren.Configuration.ContainerFactoryBase.Container
             .Resolve<IDesktopServiceConfiguration>();
 
     private JoinableTaskFactory JoinableTaskFactory =>
-        joinableTaskFactory ??= Configuration.ContainerFactoryBase.Container
+        joinableTaskFactory ??= Zaldaren.Configuration.ContainerFactoryBase.Container
             .Resolve<JoinableTaskFactory>();
 
     public SaveCommand()

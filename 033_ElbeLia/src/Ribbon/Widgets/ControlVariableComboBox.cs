@@ -71,8 +71,8 @@ public sealed class ControlVariableComboBox : RibbonComboBox
         {
             foreach (var variable in ProjectProvider.Current.Variables)
             {
-                // Only system variables of object type are offered.
-                if (variable.VariableDataType == Zaldaren.Enums.VariableDataType.Object && variable.VariableType == Zaldaren.Enums.VariableType.System)
+                // Only system variables of number type are offered (the kind the control variable command makes).
+                if (variable.VariableDataType == Zaldaren.Enums.VariableDataType.Number && variable.VariableType == Zaldaren.Enums.VariableType.System)
                 {
                     Items.Add(new ControlVariableComboBoxItem(this, variable));
                 }

@@ -17,7 +17,7 @@ public class ThreeSixtyDegreeMediaMarkerDeleteCommand : ThreeSixtyDegreeMediaEdi
 {
     protected ThreeSixtyDegreeMediaMarkerDeleteCommand()
     {
-        Image = Resources.StockResources.GetSharedImage(Resources.StockImages.Delete);
+        Image = Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.Delete);
         Shortcut = System.Windows.Forms.Shortcut.Del;
         ShortcutAlias = System.Windows.Forms.Shortcut.BkSp;
         Events |= ProjectEvent.CurrentSlideChanged;
