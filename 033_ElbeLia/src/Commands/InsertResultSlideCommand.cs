@@ -1,3 +1,8 @@
+using System;
+using Zaldaren.Design;
+using Zaldaren.Undo;
+using Zaldaren.Windows.Forms;
+using ElbeLia.Shapes.Interactions;
 using Zaldaren.Design.Commands;
 using Zaldaren.Enums;
 namespace ElbeLia.Commands;
@@ -16,7 +21,7 @@ public class InsertResultSlideCommand : BaseCommand
     /// <summary>
     /// Quiz by default. Survey subclasses override this to switch the result type.
     /// </summary>
-    protected virtual ResultSlideType ResultType => ResultSlideType.Quiz;
+    protected virtual ResultSlideType ResultType => ResultSlideType.Graded;
 
     protected virtual void CreateResultSlideShapes(IResultsInteraction resultsInteraction)
     {

@@ -11,7 +11,7 @@ using System.Windows.Forms;
 /// <summary>
 /// Plays or stops the question's sound; the icon and text switch with the playing state.
 /// </summary>
-internal sealed class FormViewPlaySoundCommand : SoundPreviewCommand
+internal sealed class FormViewPlaySoundCommand : SoundPreviewCommand, IMessageFilter
 {
     public override string ToolTipTitle => Resources.PlaySoundToolTip;
 
@@ -73,6 +73,7 @@ internal sealed class FormViewPlaySoundCommand : SoundPreviewCommand
         }
     }
 
-    // Message is not preprocessed
-    public override bool PreFilterMessage(ref Message m) => false;
+    // Message is not preprocessed (the filter is implemented again here, so Escape does not stop the
+    // question's sound as it stops other previews)
+    public new bool PreFilterMessage(ref Message m) => false;
 }
