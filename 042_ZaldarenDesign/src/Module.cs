@@ -9,6 +9,7 @@ namespace Zaldaren.Design;
 /// <summary>
 /// The design part's services: the program's command list, the variable validator and the video
 /// analytics tracker, each put in its <see cref="Instances"/> slot when the container is built,
+/// the theme library as <see cref="ThemesProvider.Current"/>,
 /// the undo manager of the current project for what records undoable changes, the registry of the
 /// program's commands, the translation export's outline levels and ids, and the Reach 360
 /// publishing services.
@@ -22,6 +23,7 @@ public sealed class Module : Autofac.Module
         builder.RegisterAutoActivatingSingleton<CommandList>(e => Instances.CommandList = e.Instance);
         builder.RegisterAutoActivatingSingleton<VariableValidator>(e => Instances.VariableValidator = e.Instance);
         builder.RegisterAutoActivatingSingleton<VideoAnalyticsTracker>(e => Instances.VideoAnalyticsTracker = e.Instance);
+        builder.RegisterAutoActivatingSingleton<Themes>(e => ThemesProvider.Current = e.Instance);
 
         builder.RegisterType<Internal.UndoManagerProvider>().As<Zaldaren.Undo.IUndoManagerProvider>().SingleInstance();
         builder.RegisterType<CommandRegistry>().As<ICommandRegistry>().SingleInstance();

@@ -110,6 +110,23 @@ namespace Zaldaren.Design
         {
         }
 
+        /// <summary>
+        /// A built-in theme made from its masters, which are its own (it has no file and reads
+        /// nothing from a project's package); they join the list before it is the theme's, so no
+        /// project hears of them.
+        /// </summary>
+        internal Theme(string name, IEnumerable<IMasterSlide> masters)
+        {
+            this.name = name;
+            var list = new MasterSlides();
+            foreach (var master in masters)
+            {
+                list.Add(master);
+            }
+            list.Theme = this;
+            masterslides = list;
+        }
+
         [Obsolete("This relies on binary serialization, which is obsoleted in .NET 5+ and removed entirely in .NET 8+", true)]
         private Theme(SerializationInfo info, StreamingContext context)
             : base(info, context)

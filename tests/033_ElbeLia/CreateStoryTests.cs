@@ -21,7 +21,7 @@ namespace Zaldaren.Tests.AuthoringStart
         // A new story made through the modules that the program's container factory and module
         // register (those in the build; none that need WPF at run time), over the product container.
         [Fact]
-        public void ANewStoryStartsWithAnInsertedSlideInItsCurrentScene()
+        public void ANewStoryWithAnInsertedSlideIsSavedAndOpenedAgain()
         {
             var saved = ContainerFactoryBase.Container;
             // The design module's services take the WPF dispatcher of the thread that builds them.
@@ -60,7 +60,17 @@ namespace Zaldaren.Tests.AuthoringStart
                     command.Execute(System.Array.Empty<object>());
                     var slide = Assert.Single(file.Story.Scenes.SelectMany(s => s.Slides));
                     Assert.Same(ProjectProvider.CurrentScene, slide.Scene);
+                    var slideGuid = slide.Guid;
+
+                    // Saved to a story file and opened again: the slide is back.
+                    var path = System.IO.Path.Combine(fixture.LogsDirectory, "New story.story");
+                    Assert.True(file.SaveToFile(path, false));
                     file.Close();
+                    var reopened = new StoryFile();
+                    ProjectFile.Current = reopened;
+                    Assert.Equal(OpenResult.Success, reopened.LoadFromFile(path));
+                    Assert.Equal(slideGuid, Assert.Single(reopened.Story.Scenes.SelectMany(s => s.Slides)).Guid);
+                    reopened.Close();
                 }
                 finally
                 {

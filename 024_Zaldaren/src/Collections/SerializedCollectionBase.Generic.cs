@@ -285,6 +285,21 @@ namespace Zaldaren.Collections
             NotifyChildItemsDeserialized(sender);
         }
 
+        /// <summary>
+        /// A copy's items, added without the change hooks (as the items read from XML are): a
+        /// copy constructor runs before the derived list's fields are set. The list owns the
+        /// items that have no owner (the copies, not the items kept by reference).
+        /// </summary>
+        protected void AddCopiedItems(IEnumerable<T> items)
+        {
+            var copies = items.ToList();
+            using (WriteLock)
+            {
+                AddLazyListFromWriteLock(copies);
+                TakeOwnership(copies.Where(item => item is ICollectionItem { Owner: null }), OwnerChangeReason.Copy);
+            }
+        }
+
         private void TakeOwnership(IEnumerable<T> items, OwnerChangeReason reason)
         {
             foreach (var item in items.OfType<ICollectionItem>())

@@ -41,9 +41,9 @@ public class HistoryCollectionBase<T> : SerializedCollectionBase<T>, IHistoryCol
     /// </summary>
     public HistoryCollectionBase(HistoryCollectionBase<T> other, CopyOptions copyOptions)
     {
-        AddRange(other.Select(item => copyOptions.HasFlag(CopyOptions.PreserveCollectionValueReferences)
+        AddCopiedItems(other.Select(item => copyOptions.HasFlag(CopyOptions.PreserveCollectionValueReferences)
             ? item
-            : ObjectCloner.CloneMember(item, copyOptions)).ToList());
+            : ObjectCloner.CloneMember(item, copyOptions)));
     }
 
     protected virtual bool IsUndoManagerAvailable => false;
