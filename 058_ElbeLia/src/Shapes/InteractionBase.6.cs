@@ -152,7 +152,7 @@ namespace ElbeLia.Shapes
                 textbox.SuspendLayout();
                 try
                 {
-                    if (textbox.Autofit == Autofit.AutofitHeight)
+                    if (textbox.Autofit == Autofit.Resize)
                     {
                         var useruserdefinedsize = textbox.UserDefinedSize;
                         // UserDefinedSize is forced on only while the text is measured, then put
@@ -534,7 +534,7 @@ namespace ElbeLia.Shapes
             // turned off so the height set here stays.
             foreach (ITextBoxBase child in children)
             {
-                child.Autofit = Autofit.AutofitHeight;
+                child.Autofit = Autofit.Resize;
                 child.Width = newsize.Width;
                 child.ResizeToFitText();
                 child.Autofit = Autofit.NoAutofit;
@@ -543,7 +543,7 @@ namespace ElbeLia.Shapes
                 // to it.
                 if (child.Height >= MaxUniformItemHeight)
                 {
-                    child.Autofit = this.Project.UseNewAutofitDefaults ? Autofit.ShrinkTextOnOverflow : Autofit.ScrollText;
+                    child.Autofit = this.Project.UseNewAutofitDefaults ? Autofit.ShrinkTextOnOverflow : Autofit.None;
                     child.Height = MaxUniformItemHeight;
                 }
                 else if (child.Height < MinUniformItemHeight)
@@ -661,11 +661,11 @@ namespace ElbeLia.Shapes
                     playbacktype = value;
                     // Button navigation turns the previous/next buttons off and single-screen mode
                     // asks for them on; other modes leave them as they are.
-                    if (playbacktype == InteractionPlaybackType.ButtonNavigation)
+                    if (playbacktype == InteractionPlaybackType.Interactive)
                     {
                         ShowPrevNextButtons = false;
                     }
-                    else if (playbacktype == InteractionPlaybackType.SingleScreen)
+                    else if (playbacktype == InteractionPlaybackType.Presentation)
                     {
                         ShowPrevNextButtons = true;
                     }
@@ -907,16 +907,16 @@ namespace ElbeLia.Shapes
         #endregion
         public void NotifyHeaderRemoved()
         {
-            if (PlaybackType == InteractionPlaybackType.SingleScreen)
+            if (PlaybackType == InteractionPlaybackType.Presentation)
             {
                 // SingleScreen is not allowed without headers.
-                PlaybackType = InteractionPlaybackType.Slides; //SingleScreen is not allowed without headers
+                PlaybackType = InteractionPlaybackType.Linear; //SingleScreen is not allowed without headers
             }
             NotifyChange();
         }
         public void NotifyChoiceCorrectChanged()
         {
-            if (FeedbackType == InteractionFeedbackType.ContextualFeedback)
+            if (FeedbackType == InteractionFeedbackType.ByChoice)
             {
                 CreateChoiceSubSlides();
             }
@@ -1181,7 +1181,7 @@ namespace ElbeLia.Shapes
                 var stage = ((Zaldaren.Drawing.Imaging.Layer)tb.Layer).StageContext as Stage;
                 if (stage != null)
                 {
-                    var editor = stage.SlideView?.InplaceEditor;
+                    var editor = (stage.FindForm() as Zaldaren.Design.UI.MainForm)?.SlideView?.InplaceEditor;
                     if (editor != null && editor.Control.Control.Visible)
                     {
                         if (editor.Shape == tb)
