@@ -501,7 +501,8 @@ namespace Zaldaren.Design
                 new XAttribute("internalG", internalguid),
                 new XAttribute("copyG", copyguid),
                 new XAttribute("copyVersionG", copyversionguid),
-                new XAttribute("useCnt", usecount)
+                new XAttribute("useCnt", usecount),
+                Role != null ? new XAttribute("role", Role) : null
             );
 
             // Feedback settings are written only for feedback masters and layouts, and only the
@@ -533,6 +534,7 @@ namespace Zaldaren.Design
             copyguid = (Guid)xelement.Attribute("copyG");
             copyversionguid = xelement.HasAttribute("copyVersionG") ? (Guid)xelement.Attribute("copyVersionG") : Guid.NewGuid();
             usecount = (int)xelement.Attribute("useCnt");
+            Role = (string)xelement.Attribute("role");
             // Each feedback setting stays null when its attribute is absent, so a load keeps "not
             // set" apart from an explicit default value.
             modal = xelement.HasAttribute("modal") ? (Nullable<bool>)xelement.Attribute("modal") : (Nullable<bool>)null;

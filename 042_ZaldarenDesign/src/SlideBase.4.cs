@@ -83,6 +83,7 @@ public abstract partial class SlideBase
         propertyBag = ObjectCloner.CloneMember(other.propertyBag, copyOptions);
         id = other.id;
         name = other.name;
+        Role = other.Role;
         size = other.size;
         localizedNameString = ObjectCloner.CloneMember(other.localizedNameString, copyOptions);
         onlyShowObjectsAtPlayhead = other.onlyShowObjectsAtPlayhead;

@@ -72,11 +72,11 @@ public sealed class Themes : IThemes
     public ThemesList CustomThemes => customThemes ??= LoadCustomThemes();
 
     /// <summary>
-    /// The colour and font schemes of the built-in themes' masters.
+    /// The colour and font schemes of the built-in themes' Content masters.
     /// </summary>
-    public ThemeColorsList BuiltInColors => builtInColors ??= ToColorsList(List.SelectMany(theme => theme.MasterSlides).Select(master => master.Colors));
+    public ThemeColorsList BuiltInColors => builtInColors ??= ToColorsList(BuiltInContentMasters().Select(master => master.Colors));
 
-    public ThemeFontsList BuiltInFonts => builtInFonts ??= ToFontsList(List.SelectMany(theme => theme.MasterSlides).Select(master => master.Fonts));
+    public ThemeFontsList BuiltInFonts => builtInFonts ??= ToFontsList(BuiltInContentMasters().Select(master => master.Fonts));
 
     public ThemeColorsList CustomColors => customColors ??= ToColorsList(ReadSchemes(UserThemeColorsPath, file =>
         new ThemeColors(XElement.Load(file), null) { Filename = file }));
@@ -252,6 +252,8 @@ public sealed class Themes : IThemes
     }
 
     private IEnumerable<ITheme> AllThemes() => List.Concat(CustomThemes.Cast<ITheme>());
+
+    private IEnumerable<IMasterSlide> BuiltInContentMasters() => List.SelectMany(theme => theme.GetMastersForRole(Roles.Content));
 
     private static IEnumerable<IMasterSlide> ProjectMasters() =>
         ProjectProvider.Current?.DefaultTheme?.MasterSlides.AsReadOnly() ?? Enumerable.Empty<IMasterSlide>();
