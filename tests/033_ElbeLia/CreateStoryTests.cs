@@ -18,48 +18,10 @@ namespace Zaldaren.Tests.AuthoringStart
             this.fixture = fixture;
         }
 
-        [Fact]
-        public void ANewStoryStartsWithAnInsertedSlideInItsCurrentScene() => InStoryScope(() =>
-        {
-            var file = NewStoryWithASlide();
-            var slide = Assert.Single(file.Story.Scenes.SelectMany(s => s.Slides));
-            Assert.Same(ProjectProvider.CurrentScene, slide.Scene);
-            // Its theme is a copy of the theme library's built-in "Clean", with a Content master.
-            Assert.Equal("Clean", file.Story.DefaultTheme.Name);
-            Assert.NotNull(file.Story.DefaultTheme.GetMasterForRole(Roles.Content));
-            file.Close();
-        });
-
-        [Fact(Skip = "A new story has no player data (058 StoryFile.InitializeNewProjectFile sets none, and no built-in player ships): Project.CreateXElement stops at it")]
-        public void ANewStoryWithASlideIsSavedAndOpenedAgain() => InStoryScope(() =>
-        {
-            var file = NewStoryWithASlide();
-            var slideGuid = file.Story.Scenes.SelectMany(s => s.Slides).Single().Guid;
-            var path = System.IO.Path.Combine(fixture.LogsDirectory, "New story.story");
-            Assert.True(file.SaveToFile(path, false));
-            file.Close();
-            var reopened = new StoryFile();
-            ProjectFile.Current = reopened;
-            Assert.Equal(OpenResult.Success, reopened.LoadFromFile(path));
-            Assert.Equal(slideGuid, Assert.Single(reopened.Story.Scenes.SelectMany(s => s.Slides)).Guid);
-            reopened.Close();
-        });
-
-        // As the main window's NewProject: a new story with no slides gets one.
-        private static StoryFile NewStoryWithASlide()
-        {
-            var file = new StoryFile();
-            ProjectFile.Current = file;
-            Assert.True(file.Create(null));
-            var command = new ElbeLia.Commands.NewSlideCommand();
-            command.Update();
-            command.Execute(System.Array.Empty<object>());
-            return file;
-        }
-
-        // A story made through the modules that the program's container factory and module
+        // A new story made through the modules that the program's container factory and module
         // register (those in the build; none that need WPF at run time), over the product container.
-        private void InStoryScope(System.Action job)
+        [Fact]
+        public void ANewStoryStartsWithAnInsertedSlideInItsCurrentScene()
         {
             var saved = ContainerFactoryBase.Container;
             // The design module's services take the WPF dispatcher of the thread that builds them.
@@ -89,7 +51,19 @@ namespace Zaldaren.Tests.AuthoringStart
                 ContainerFactoryBase.UpdateContainerForTests(scope);
                 try
                 {
-                    job();
+                    var file = new StoryFile();
+                    ProjectFile.Current = file;
+                    // As the main window's NewProject: a new story with no slides gets one.
+                    Assert.True(file.Create(null));
+                    var command = new ElbeLia.Commands.NewSlideCommand();
+                    command.Update();
+                    command.Execute(System.Array.Empty<object>());
+                    var slide = Assert.Single(file.Story.Scenes.SelectMany(s => s.Slides));
+                    Assert.Same(ProjectProvider.CurrentScene, slide.Scene);
+                    // Its theme is a copy of the theme library's built-in "Clean", with a Content master.
+                    Assert.Equal("Clean", file.Story.DefaultTheme.Name);
+                    Assert.NotNull(file.Story.DefaultTheme.GetMasterForRole(Roles.Content));
+                    file.Close();
                 }
                 finally
                 {
