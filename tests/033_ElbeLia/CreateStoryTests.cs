@@ -60,6 +60,9 @@ namespace Zaldaren.Tests.AuthoringStart
                     command.Execute(System.Array.Empty<object>());
                     var slide = Assert.Single(file.Story.Scenes.SelectMany(s => s.Slides));
                     Assert.Same(ProjectProvider.CurrentScene, slide.Scene);
+                    // Its theme is a copy of the theme library's built-in "Clean", with a Content master.
+                    Assert.Equal("Clean", file.Story.DefaultTheme.Name);
+                    Assert.NotNull(file.Story.DefaultTheme.GetMasterForRole(Roles.Content));
                     file.Close();
                 }
                 finally
