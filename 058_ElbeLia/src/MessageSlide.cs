@@ -184,7 +184,7 @@ namespace ElbeLia
 					editor.LoadRtfOrState( messageSlideType.GetName(), null, null);
 					editor.Control.SelectAll();
 					var textRange = editor.Control.Document.Selection;
-					textRange.Font.Name = Fonts.DefaultFont;
+					textRange.Font.Name = Zaldaren.Drawing.Text.Fonts.DefaultFont;
 					textRange.Font.Size = 22;
 					textRange.Paragraph.Alignment = TextAlign.Center;
 					
@@ -203,7 +203,7 @@ namespace ElbeLia
 					editor.LoadRtfOrState( messageSlideType.GetResponseText(),null,null);
 					editor.Control.SelectAll();
 					var textRange = editor.Control.Document.Selection;
-					textRange.Font.Name = Fonts.DefaultFont;
+					textRange.Font.Name = Zaldaren.Drawing.Text.Fonts.DefaultFont;
 					textRange.Font.Size = 18;
 					textRange.Paragraph.Alignment = TextAlign.Center;
 
@@ -231,7 +231,7 @@ namespace ElbeLia
 					editor.LoadRtfOrState( messageSlideType.GetButton1Text(), null, null);
 					editor.Control.SelectAll();
 					var textRange = editor.Control.Document.Selection;
-					textRange.Font.Name = Fonts.DefaultFont;
+					textRange.Font.Name = Zaldaren.Drawing.Text.Fonts.DefaultFont;
 					textRange.Font.Size = 12;
 					textRange.Font.ForeColor = System.Drawing.Color.Black;
 					textRange.Paragraph.Alignment = TextAlign.Center;
@@ -262,7 +262,7 @@ namespace ElbeLia
 					editor.LoadRtfOrState( messageSlideType.GetButton2Text(),null,null);
 					editor.Control.SelectAll();
 					var textRange = editor.Control.Document.Selection;
-					textRange.Font.Name = Fonts.DefaultFont;
+					textRange.Font.Name = Zaldaren.Drawing.Text.Fonts.DefaultFont;
 					textRange.Font.Size = 12;
 					textRange.Font.ForeColor = System.Drawing.Color.Black;
 					textRange.Paragraph.Alignment = TextAlign.Center;
