@@ -1,4 +1,5 @@
 using static Zaldaren.Instances;
+using ElbeLia.AssetLibrary.Internal;
 using ElbeLia.AssetLibrary.Metadata;
 using ElbeLia.AssetLibrary.ViewModels;
 using Zaldaren.Wpf.View;
