@@ -16,6 +16,8 @@ using Zaldaren.Timeline.Events;
 using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.Model;
 using Zaldaren.Translation;
+using Zaldaren.Utility;
+using Zaldaren.Windows.Forms;
 using EventArgs = System.EventArgs;
 
 namespace Zaldaren.Design;
@@ -25,7 +27,7 @@ namespace Zaldaren.Design;
 /// flags and the time manager that is selected for editing.
 /// </summary>
 [Serializable]
-public class Slide : SlideBase, ISlide, INavigationConfiguration
+public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerController
 {
     #region Member Variables
 
@@ -52,6 +54,8 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration
     private string layoutSlideType;
 
     private ITimeManager? selectedTimeManager;
+
+    private ITimeManager[]? selectedTimeManagers;
 
     private ITriggerBase? navigationTrigger;
 
@@ -130,6 +134,16 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration
     public event TimeManagerCancelEventHandler TimeManagerDeleting;
 
     public event TimeManagerVisibilityChanged TimeManagerVisibilityChanged;
+
+    public event TimeManagerChangeHandler SelectedTimeManagerChanged;
+
+    public event TimeManagerHandler TimeManagerAdded;
+
+    public event TimeManagerHandler TimeManagerRemoved;
+
+    public event TimeManagerHandler TimeManagerNameChanged;
+
+    public event EventHandler<TypedEventArgs<IEnumerable<ITimeManager>>> TimeManagerPasted;
 
     #endregion
 
@@ -210,6 +224,8 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration
     public bool HasSubSlides => subSlides != null && subSlides.Count > 0;
 
     public ITimeManager SelectedTimeManager => selectedTimeManager ?? this;
+
+    public IEnumerable<ITimeManager> SelectedTimeManagers => selectedTimeManagers ?? new[] { SelectedTimeManager };
 
     public string Note
     {
@@ -350,7 +366,30 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration
         }
 
         selectedTimeManager = value;
+        selectedTimeManagers = null;
+        SelectedTimeManagerChanged?.Invoke(this, SelectedTimeManager, reason);
     }
+
+    /// <summary>
+    /// The first becomes the selected time manager; an empty selection is ignored.
+    /// </summary>
+    public void SetSelectedTimeManagers(IEnumerable<ITimeManager> timeManagers, TimeManagerChangeReason reason)
+    {
+        var managers = timeManagers.ToArray();
+        if (managers.Length == 0)
+        {
+            return;
+        }
+
+        selectedTimeManager = managers[0];
+        selectedTimeManagers = managers;
+        SelectedTimeManagerChanged?.Invoke(this, managers[0], reason);
+    }
+
+    /// <summary>
+    /// The slide's layers, then the slide itself (its base layer).
+    /// </summary>
+    public List<ITimeManager> GetTimeManagers() => subSlides.Cast<ITimeManager>().Append(this).ToList();
 
     /// <summary>
     /// The slide itself or one of its layers; null when none has that guid.
@@ -365,7 +404,11 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration
         return subSlides?.Cast<ITimeManager>().FirstOrDefault(timeManager => timeManager.Guid == g);
     }
 
-    public void NotifyTimeManagerAdded(ITimeManager timeManager) => MakeDirty(true);
+    public void NotifyTimeManagerAdded(ITimeManager timeManager)
+    {
+        MakeDirty(true);
+        TimeManagerAdded?.Invoke(this, timeManager);
+    }
 
     public void NotifyTimeManagerRemoved(ITimeManager timeManager)
     {
@@ -375,9 +418,14 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration
         }
 
         MakeDirty(true);
+        TimeManagerRemoved?.Invoke(this, timeManager);
     }
 
-    public void NotifyTimeManagerNameChanged(ITimeManager timeManager) => MakeDirty(false);
+    public void NotifyTimeManagerNameChanged(ITimeManager timeManager)
+    {
+        MakeDirty(false);
+        TimeManagerNameChanged?.Invoke(this, timeManager);
+    }
 
     public bool HasAtLeastOneNavigationButton() => HasNextButton || HasPreviousButton || HasSubmitButton;
 
@@ -392,6 +440,113 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration
 
     public void DuplicateSubSlides(IEnumerable<ITimeManager> timeManagers) =>
         subSlides.Duplicate(timeManagers.OfType<ISubSlide>().ToArray());
+
+    /// <summary>
+    /// Adds an empty layer and selects it, in one undo step.
+    /// </summary>
+    public ITimeManager NewTimeManager()
+    {
+        using var undoGroup = UndoManager.BeginUndoGrouping(Properties.Resources.InsertANewLayer);
+        undoGroup.Add(subSlides);
+        var layer = (ITimeManager)subSlides.New();
+        SetSelectedTimeManager(layer, TimeManagerChangeReason.Add);
+        return layer;
+    }
+
+    /// <summary>
+    /// A layer's duplicate is added after the layers and selected; the slide's own base layer is
+    /// not duplicated here (null).
+    /// </summary>
+    public ITimeManager DuplicateTimeManager(ITimeManager timeManager) =>
+        timeManager is ISubSlide ? DuplicateLayers(new[] { timeManager }).FirstOrDefault() : null;
+
+    public void DuplicateTimeManagers(IEnumerable<ITimeManager> timeManagers) => DuplicateLayers(timeManagers);
+
+    private ITimeManager[] DuplicateLayers(IEnumerable<ITimeManager> timeManagers)
+    {
+        using var undoGroup = UndoManager.BeginUndoGrouping(Properties.Resources.DuplicateSlideLayer);
+        DuplicateSubSlides(timeManagers);
+        return PasteLayers();
+    }
+
+    /// <summary>
+    /// A layer goes to the layer clipboard; the slide itself to the slide clipboard.
+    /// </summary>
+    public void CopyTimeManager(ITimeManager timeManager)
+    {
+        if (timeManager is ISubSlide)
+        {
+            CopySubSlides(new[] { timeManager });
+        }
+        else if (timeManager is ISlide slide)
+        {
+            (Owner as ISlides)?.Copy(slide);
+        }
+    }
+
+    /// <summary>
+    /// Layers on the clipboard can be pasted.
+    /// </summary>
+    public bool CanPasteTimeManager => ClipboardEx.GetDataObject() is { } data && data.ContainsSubSlides();
+
+    public void PasteTimeManager()
+    {
+        using var undoGroup = UndoManager.BeginUndoGrouping(Properties.Resources.PasteSlideLayer);
+        var pasted = PasteLayers();
+        TimeManagerPasted?.Invoke(this, new TypedEventArgs<IEnumerable<ITimeManager>>(pasted));
+    }
+
+    /// <summary>
+    /// Appends the layers on the clipboard to this slide's layers and selects them; returns those
+    /// that are new.
+    /// </summary>
+    private ITimeManager[] PasteLayers()
+    {
+        var data = ClipboardEx.GetDataObject();
+        if (data is null)
+        {
+            return [];
+        }
+
+        var existing = new HashSet<Guid>(subSlides.Select(layer => layer.Guid));
+        subSlides.Paste(data, subSlides.Count, Zaldaren.Model.PasteFormatting.UseDestinationTheme, SubSlideClipboardData.XmlDataFormat);
+        var pasted = subSlides.Where(layer => !existing.Contains(layer.Guid)).Cast<ITimeManager>().ToArray();
+        SetSelectedTimeManagers(pasted, TimeManagerChangeReason.Add);
+        return pasted;
+    }
+
+    public void DeleteTimeManager(ITimeManager timeManager) => DeleteTimeManagers(new[] { timeManager });
+
+    /// <summary>
+    /// Deletes the layers among them in one undo step, unless a TimeManagerDeleting handler
+    /// cancels; the slide itself is never deleted. The layer now at the first one's place (or the
+    /// last, or the base layer) is selected.
+    /// </summary>
+    public void DeleteTimeManagers(IEnumerable<ITimeManager> timeManagersToDelete)
+    {
+        var layers = timeManagersToDelete.OfType<ISubSlide>().ToArray();
+        if (layers.Length == 0)
+        {
+            return;
+        }
+
+        var e = new TimeManagerCancelEventArgs(layers.Length > 1);
+        TimeManagerDeleting?.Invoke(this, e);
+        if (e.Cancel)
+        {
+            return;
+        }
+
+        using var undoGroup = UndoManager.BeginUndoGrouping(Properties.Resources.DeleteSlideLayer);
+        undoGroup.Add(subSlides);
+        int first = layers[0].Index;
+        foreach (var layer in layers)
+        {
+            layer.DeleteTimeManager();
+        }
+
+        SetSelectedTimeManager(subSlides.Count == 0 ? null : subSlides[Math.Min(first, subSlides.Count - 1)] as ITimeManager, TimeManagerChangeReason.Remove);
+    }
 
     /// <summary>
     /// Appends the layers that the prepared data object holds (a duplicate of layers of this slide)
