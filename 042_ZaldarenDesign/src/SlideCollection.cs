@@ -246,7 +246,8 @@ namespace Zaldaren.Design
         protected override void PersistList(System.Runtime.Serialization.SerializationInfo info, StreamingContext context, ArrayList list)
         {
             // For efficiency we store the ArrayList in a seperate stream so we do not update all index slides.
-            if (list.Count > 0)
+            // An undo snapshot (no file context) keeps an empty list too, so undo can empty the collection again.
+            if (list.Count > 0 || context.Context is not FileContext)
             {
                 var serializationContext = context.Context as FileContext;
 

@@ -86,5 +86,62 @@ namespace Zaldaren.Tests.AuthoringStart
 
             public string WindowsEventLogsPath => Path;
         }
+
+        // Undo takes back a layer inserted on the current slide and selects again the layer that was
+        // selected before (UndoGroupContext, through the slide's time manager controller).
+        [Fact]
+        public void UndoTakesBackALayerInsertedOnTheCurrentSlide()
+        {
+            var saved = ContainerFactoryBase.Container;
+            _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            using (var scope = fixture.Container.BeginLifetimeScope(RegisterProgramModules))
+            {
+                ContainerFactoryBase.UpdateContainerForTests(scope);
+                try
+                {
+                    var file = new StoryFile();
+                    ProjectFile.Current = file;
+                    Assert.True(file.Create(null));
+                    var command = new ElbeLia.Commands.NewSlideCommand();
+                    command.Update();
+                    command.Execute(System.Array.Empty<object>());
+                    var slide = Assert.Single(file.Story.Scenes.SelectMany(s => s.Slides));
+                    ProjectProvider.CurrentSlide = slide;
+                    // As the layers panel's new layer: one undo step (a shape would need the text engine).
+                    var layer = slide.TimeManagerController.NewTimeManager();
+                    Assert.Same(layer, Assert.Single(slide.SubSlides));
+                    file.Story.Undo();
+                    Assert.Empty(slide.SubSlides);
+                    Assert.Same(slide, slide.SelectedTimeManager);
+                    file.Close();
+                }
+                finally
+                {
+                    ContainerFactoryBase.UpdateContainerForTests(saved);
+                }
+            }
+        }
+
+        // The modules of the first test's scope.
+        private void RegisterProgramModules(ContainerBuilder b)
+        {
+            b.RegisterModule(new Zaldaren.Windows.Forms.IntermediateModule(null, null));
+            b.RegisterModule(new Zaldaren.ErrorReporting.MinimalErrorReporterStartupModule(Zaldaren.Model.Product.Storyline, true, new FixedLogs(fixture.LogsDirectory), "Storyline", "Storyline"));
+            b.RegisterModule(new Zaldaren.ErrorReporting.MinimalErrorReporterModule(isDev: false));
+            b.RegisterModule(new Zaldaren.Analytics.MinimalAnalyticsModule());
+            b.RegisterType<Zaldaren.TimerFactory>().AsImplementedInterfaces();
+            b.RegisterType<Zaldaren.IO.RubyCaseJsonConvertSerializer>().As<Zaldaren.IO.ISerializer>().SingleInstance();
+            b.RegisterModule<Zaldaren.ThreeSixty.Facade.Module>();
+            b.RegisterType<Zaldaren.Windows.Forms.DesktopServiceConnectionMessageHandler>().AsImplementedInterfaces().SingleInstance();
+            b.RegisterType<Zaldaren.Windows.Forms.LinkMessageBoxWrapper>().AsImplementedInterfaces().SingleInstance();
+            b.RegisterModule<Zaldaren.Design.Module>();
+            b.RegisterModule(new Zaldaren.ThreeSixty.Model.Module());
+            b.RegisterModule(new Zaldaren.ThreeSixty.Common.Module());
+            b.RegisterModule(new Zaldaren.ThreeSixty.Common.StorylineModule());
+            b.RegisterType<ElbeLia.CloudManager.CloudProjectAvailability>().As<ElbeLia.CloudManager.ICloudProjectAvailability>().SingleInstance();
+            b.RegisterType<ElbeLia.Internal.StorylineDesktopServiceConfiguration>().AsImplementedInterfaces().SingleInstance();
+            b.RegisterType<Zaldaren.ThreeSixty.Common.Service.StorylineJsonRpcConfigurationFactory>().AsImplementedInterfaces().SingleInstance();
+            b.RegisterType<ElbeLia.Internal.InProductContent>().As<IInProductContent>().SingleInstance();
+        }
     }
 }

@@ -236,6 +236,8 @@ public sealed class UndoManager : IHistory
             performing = HistoryActionType.None;
         }
         (type == HistoryActionType.Undo ? redoStack : undoStack).Push(opposite);
+        // The editor goes back to where it stood: before the change on undo, after it on redo.
+        (type == HistoryActionType.Undo ? action.UndoContext : action.RedoContext)?.Restore();
     }
 
     /// <summary>
