@@ -18,35 +18,14 @@ namespace Zaldaren.Tests.AuthoringStart
             this.fixture = fixture;
         }
 
-        // A new story made through the modules that the program's container factory and module
-        // register (those in the build; none that need WPF at run time), over the product container.
+        // A new story made through the program's modules.
         [Fact]
         public void ANewStoryStartsWithAnInsertedSlideInItsCurrentScene()
         {
             var saved = ContainerFactoryBase.Container;
             // The design module's services take the WPF dispatcher of the thread that builds them.
             _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
-            using (var scope = fixture.Container.BeginLifetimeScope(b =>
-            {
-                b.RegisterModule(new Zaldaren.Windows.Forms.IntermediateModule(null, null));
-                b.RegisterModule(new Zaldaren.ErrorReporting.MinimalErrorReporterStartupModule(Zaldaren.Model.Product.Storyline, true, new FixedLogs(fixture.LogsDirectory), "Storyline", "Storyline"));
-                b.RegisterModule(new Zaldaren.ErrorReporting.MinimalErrorReporterModule(isDev: false));
-                b.RegisterModule(new Zaldaren.Analytics.MinimalAnalyticsModule());
-                b.RegisterType<Zaldaren.TimerFactory>().AsImplementedInterfaces();
-                b.RegisterType<Zaldaren.IO.RubyCaseJsonConvertSerializer>().As<Zaldaren.IO.ISerializer>().SingleInstance();
-                b.RegisterModule<Zaldaren.ThreeSixty.Facade.Module>();
-                // 020's module registers these two with WPF dialog hooks, which Mono can't load.
-                b.RegisterType<Zaldaren.Windows.Forms.DesktopServiceConnectionMessageHandler>().AsImplementedInterfaces().SingleInstance();
-                b.RegisterType<Zaldaren.Windows.Forms.LinkMessageBoxWrapper>().AsImplementedInterfaces().SingleInstance();
-                b.RegisterModule<Zaldaren.Design.Module>();
-                b.RegisterModule(new Zaldaren.ThreeSixty.Model.Module());
-                b.RegisterModule(new Zaldaren.ThreeSixty.Common.Module());
-                b.RegisterModule(new Zaldaren.ThreeSixty.Common.StorylineModule());
-                b.RegisterType<ElbeLia.CloudManager.CloudProjectAvailability>().As<ElbeLia.CloudManager.ICloudProjectAvailability>().SingleInstance();
-                b.RegisterType<ElbeLia.Internal.StorylineDesktopServiceConfiguration>().AsImplementedInterfaces().SingleInstance();
-                b.RegisterType<Zaldaren.ThreeSixty.Common.Service.StorylineJsonRpcConfigurationFactory>().AsImplementedInterfaces().SingleInstance();
-                b.RegisterType<ElbeLia.Internal.InProductContent>().As<IInProductContent>().SingleInstance();
-            }))
+            using (var scope = fixture.Container.BeginLifetimeScope(RegisterProgramModules))
             {
                 ContainerFactoryBase.UpdateContainerForTests(scope);
                 try
@@ -122,7 +101,8 @@ namespace Zaldaren.Tests.AuthoringStart
             }
         }
 
-        // The modules of the first test's scope.
+        // The modules that the program's container factory and module register (those in the build; none
+        // that need WPF at run time), over the product container.
         private void RegisterProgramModules(ContainerBuilder b)
         {
             b.RegisterModule(new Zaldaren.Windows.Forms.IntermediateModule(null, null));
@@ -132,6 +112,7 @@ namespace Zaldaren.Tests.AuthoringStart
             b.RegisterType<Zaldaren.TimerFactory>().AsImplementedInterfaces();
             b.RegisterType<Zaldaren.IO.RubyCaseJsonConvertSerializer>().As<Zaldaren.IO.ISerializer>().SingleInstance();
             b.RegisterModule<Zaldaren.ThreeSixty.Facade.Module>();
+            // 020's module registers these two with WPF dialog hooks, which Mono can't load.
             b.RegisterType<Zaldaren.Windows.Forms.DesktopServiceConnectionMessageHandler>().AsImplementedInterfaces().SingleInstance();
             b.RegisterType<Zaldaren.Windows.Forms.LinkMessageBoxWrapper>().AsImplementedInterfaces().SingleInstance();
             b.RegisterModule<Zaldaren.Design.Module>();
