@@ -7,66 +7,48 @@ public static class InsertSlideLayoutExtensions
 {
     public static SlideCategory GetSlideCategory(this InsertSlideLayout insertSlideLayout)
     {
-        // The category comes from the layout's subgroup, so every unlisted subgroup falls back to
-        // Messages. LegacyAbc layouts count as Survey.
+        // The category comes from the layout's subgroup: the question subgroups are Question, the
+        // result subgroups Result, every other subgroup falls back to Content.
         return InsertSlideLayoutData.GetSubGroup(insertSlideLayout) switch
         {
-            InsertSlideSubGroups.Multiple or InsertSlideSubGroups.TrueFalse or InsertSlideSubGroups.FillInTheBlank => SlideCategory.Graded,
-            InsertSlideSubGroups.Scale or InsertSlideSubGroups.YesNo or InsertSlideSubGroups.LegacyAbc => SlideCategory.Survey,
-            _ => SlideCategory.Messages
+            InsertSlideSubGroups.GradedQuestions or InsertSlideSubGroups.SurveyQuestions or InsertSlideSubGroups.FreeformQuestions => SlideCategory.Question,
+            InsertSlideSubGroups.ResultSlidesSubGroup or InsertSlideSubGroups.ResultSlidesRefreshedSubGroup or InsertSlideSubGroups.ResultSlidesLegacySubGroup => SlideCategory.Result,
+            _ => SlideCategory.Content
         };
     }
 
     public static bool GetIsLegacy(this InsertSlideLayout insertSlideLayout)
     {
-        return InsertSlideLayoutData.GetSubGroup(insertSlideLayout) == InsertSlideSubGroups.LegacyAbc;
+        return InsertSlideLayoutData.GetSubGroup(insertSlideLayout) == InsertSlideSubGroups.ResultSlidesLegacySubGroup;
     }
 
     public static SlideType GetSlideType(this InsertSlideLayout insertSlideLayout)
     {
-        // Each layout must be listed here. A newly added enum value throws until it is mapped.
+        // Questions take their subgroup's type; each result layout is listed here. Any other
+        // layout (capture, import) throws.
+        switch (InsertSlideLayoutData.GetSubGroup(insertSlideLayout))
+        {
+            case InsertSlideSubGroups.GradedQuestions:
+                return SlideType.GradedQuestion;
+            case InsertSlideSubGroups.SurveyQuestions:
+                return SlideType.SurveyQuestion;
+            case InsertSlideSubGroups.FreeformQuestions:
+                return SlideType.FreeFormQuestion;
+        }
+
         switch (insertSlideLayout)
         {
-            case InsertSlideLayout.MultipleResponseA:
-            case InsertSlideLayout.MultipleResponseB:
-            case InsertSlideLayout.MultipleResponseC:
-            case InsertSlideLayout.MultipleResponseD:
-            case InsertSlideLayout.MultipleResponseE:
-            case InsertSlideLayout.FillInTheBlank:
-            case InsertSlideLayout.TrueFalse:
-            case InsertSlideLayout.LegacyTrueOrFalse:
-            case InsertSlideLayout.MultipleChoiceA:
-            case InsertSlideLayout.MultipleChoiceB:
-            case InsertSlideLayout.MultipleChoiceC:
-                return SlideType.GradedQuestion;
-            case InsertSlideLayout.MultipleCheckA:
-            case InsertSlideLayout.MultipleCheckB:
-            case InsertSlideLayout.MultipleCheckC:
-            case InsertSlideLayout.MultipleCheckD:
-            case InsertSlideLayout.MultipleCheckE:
-            case InsertSlideLayout.Scale:
-            case InsertSlideLayout.YesNo:
-            case InsertSlideLayout.StaffSatisfaction:
-            case InsertSlideLayout.LegacySurveyQuestionOnly:
-                return SlideType.SurveyQuestion;
-            case InsertSlideLayout.FreeResponseA:
-            case InsertSlideLayout.FreeResponseB:
-            case InsertSlideLayout.FreeResponseC:
-            case InsertSlideLayout.FreeResponseD:
-            case InsertSlideLayout.FreeResponseE:
-            case InsertSlideLayout.FreeResponseF:
-                return SlideType.FreeFormQuestion;
-            case InsertSlideLayout.ResultPass:
-            case InsertSlideLayout.LegacyResultComplete:
-            case InsertSlideLayout.LegacyABC_2:
-            case InsertSlideLayout.ResultFail:
+            case InsertSlideLayout.ResultSlideGraded:
+            case InsertSlideLayout.ResultSlideRefreshedGraded:
+            case InsertSlideLayout.ResultSlideGradedLegacy:
                 return SlideType.GradedResult;
-            case InsertSlideLayout.ResultNoGrade:
-            case InsertSlideLayout.LegacySurveyResult:
-            case InsertSlideLayout.LegacyABC_3:
+            case InsertSlideLayout.ResultSlideSurvey:
+            case InsertSlideLayout.ResultSlideRefreshedSurvey:
+            case InsertSlideLayout.ResultSlideSurveyLegacy:
                 return SlideType.SurveyResult;
-            case InsertSlideLayout.LegacyABC_4:
-            case InsertSlideLayout.LegacyComplete:
+            case InsertSlideLayout.ResultSlideBlank:
+            case InsertSlideLayout.ResultSlideRefreshedBlank:
+            case InsertSlideLayout.ResultSlideRefreshedCombined:
                 return SlideType.BlankResult;
             default:
                 throw new ArgumentOutOfRangeException(nameof(insertSlideLayout), insertSlideLayout, null);

@@ -12,7 +12,7 @@ namespace Zaldaren.Design;
 /// editor open on it, the box its notes are edited in, and the 360° media editor when one is shown.
 /// The program's view derives from it, supplies its own stage and shows the notes box in its notes tab.
 /// </summary>
-public class SlideView : UserControl
+public partial class SlideView : UserControl
 {
     private IShapeContainer slide;
     private Stage stage;
@@ -33,6 +33,7 @@ public class SlideView : UserControl
     {
         richTextBoxSlideNote = new NotesTextPane { Dock = DockStyle.Fill };
         richTextBoxSlideNote.Leave += (_, _) => StoreNotes(slide as ISlide);
+        InitializeLayout();
     }
 
     /// <summary>
@@ -109,7 +110,7 @@ public class SlideView : UserControl
     }
 
     /// <summary>The timeline of the edited slide, made on first use; null when the view makes none.</summary>
-    public TimelinePresenter Timeline => timeline ??= CreateTimelineInstance();
+    public TimelinePresenter Timeline => timeline ??= DockTimeline(CreateTimelineInstance());
 
     /// <summary>True while the slide view or one of its controls has the input focus.</summary>
     public bool IsFocused => ContainsFocus;
