@@ -8,6 +8,7 @@ namespace Zaldaren.Design.Controls
         All,
         Selected,
         Other,
-        Empty
+        Empty,
+        Previous
     }
 }
