@@ -250,6 +250,16 @@ public partial class SlideView
     {
     }
 
+    /// <summary>
+    /// Lays the view out again after the selected shapes were turned or flipped: the in-place
+    /// editor follows its shape's new transform and the stage is drawn afresh.
+    /// </summary>
+    public void SetTransform()
+    {
+        InplaceEditor?.ForceUpdate();
+        Stage.Invalidate();
+    }
+
     /// <summary>Shows the timeline of <paramref name="slide"/> when it is the slide being edited.</summary>
     public void UpdateTimeline(IShapeContainer slide)
     {

@@ -100,6 +100,9 @@ public partial class SlideView : UserControl
     /// <summary>True while a video shape is previewed on the stage.</summary>
     public bool VideoPreviewing => stage?.VideoPreviewing == true;
 
+    /// <summary>True while a web object is previewed on the stage.</summary>
+    public bool WebObjectPreviewing => stage?.WebObjectPreviewing == true;
+
     /// <summary>Stops the video preview on the stage, if one runs.</summary>
     public void HideVideoPreview()
     {

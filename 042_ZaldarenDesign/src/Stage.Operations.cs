@@ -331,6 +331,13 @@ public partial class Stage
 
     protected override void OnMouseDown(MouseEventArgs e)
     {
+        if (addCallback == null && Mode == StageMode.SetTransparentColor && e.Button == MouseButtons.Left)
+        {
+            // The click picks a colour (on its release); it selects nothing.
+            Focus();
+            return;
+        }
+
         if (addCallback == null || e.Button != MouseButtons.Left)
         {
             base.OnMouseDown(e);
@@ -367,7 +374,13 @@ public partial class Stage
     {
         if (addCallback == null || addPoints == null)
         {
+            if (Mode == StageMode.SetTransparentColor && HandlePickingClick(e))
+            {
+                return;
+            }
+
             base.OnMouseUp(e);
+            HandlePickingClick(e);
             return;
         }
 
@@ -396,6 +409,14 @@ public partial class Stage
         if (addCallback != null && e.KeyCode == Keys.Escape)
         {
             CancelAdd(true);
+            e.Handled = true;
+            return;
+        }
+
+        if (e.KeyCode == Keys.Escape && (croppedPicture != null || modeCancelled != null))
+        {
+            CancelCrop();
+            EndPickingModes(true);
             e.Handled = true;
             return;
         }
