@@ -25,6 +25,8 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Controls;
 using Zaldaren.Windows.Forms.Controls.CollapsiblePanel;
 using ICSharpCode.AvalonEdit;
+using TextEditor = ICSharpCode.AvalonEdit.TextEditor;
+using Action = System.Action;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -336,7 +338,7 @@ namespace ElbeLia.Forms
                         {
                             using (UndoManager?.DisableUndoRegistration())
                             {
-                                Command.GetCommand<NewSlideCommand>().Execute(Array.Empty<object>());
+                                Command.GetCommand<ElbeLia.Commands.NewSlideCommand>().Execute(Array.Empty<object>());
                                 StoryFile.CurrentProject.QuizManager.CreateDefaultQuestionBank();
 
                                 ProjectProvider.CurrentScene.Name = ElbeLia.Properties.Resources.IntroSceneName;
@@ -379,7 +381,7 @@ namespace ElbeLia.Forms
                 CloudProjectFileCache.TryGetManagedProjectId(fileName, out string projectId))
             {
                 CloudProjectOpener projectOpener =
-                    Autofac.ResolutionExtensions.Resolve<CloudProjectOpener>(Configuration.ContainerFactoryBase.Container);
+                    Autofac.ResolutionExtensions.Resolve<CloudProjectOpener>(Zaldaren.Configuration.ContainerFactoryBase.Container);
                 if (!projectOpener.PrepareToOpen(projectId, fileName))
                 {
                     return OpenResult.Cancel;

@@ -14,6 +14,7 @@ using Zaldaren.Design.UI;
 using Zaldaren.Design.UI.Options;
 using Zaldaren.Design.UI.Ribbon;
 using static Zaldaren.Instances;
+using static Zaldaren.Licensing.Instances;
 using Zaldaren.IO;
 using Zaldaren.Licensing;
 using Zaldaren.Model;

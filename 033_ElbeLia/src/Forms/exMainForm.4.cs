@@ -303,7 +303,7 @@ namespace ElbeLia.Forms
         protected override OpenResult InternalOpenProject(StartPageEventArgs e)
         {
             OpenResult result;
-            using (Instances.EventSources.ProjectOps.Activities.OpenProject())
+            using (Zaldaren.Instances.EventSources.ProjectOps.Activities.OpenProject())
             {
                 // Reopening the file that is already current is treated as success without
                 // reloading; the file names are compared ordinal and case-insensitive.

@@ -44,6 +44,7 @@ using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Toast;
 using Zaldaren.Wpf;
+using Command = Zaldaren.Design.Commands.Command;
 using Zaldaren.Text;
 using ElbeLia.Ribbon.Popups;
 using ElbeLia.Design.UI;
@@ -143,11 +144,11 @@ namespace ElbeLia.Forms
 				// and every other context are left to BaseOnLivePreview.
 				if (texture.Popup.Context == "SliderFillColor")
 				{
-					e.Operation = new SliderLivePreviewOperation(e, FormatterContext.ShapesToFormat, FillType.Image, texture.Filename);
+					e.Operation = new SliderLivePreviewOperation(e, FormatterContext.ShapesToFormat, FillType.Picture, texture.Filename);
 				}
 				else if (texture.Popup.Context == "DialFaceFillColor")
 				{
-					e.Operation = new DialFaceLivePreviewOperation(e, FormatterContext.ShapesToFormat, FillType.Image,
+					e.Operation = new DialFaceLivePreviewOperation(e, FormatterContext.ShapesToFormat, FillType.Picture,
 																   texture.Filename);
 				}
 				else
@@ -163,7 +164,7 @@ namespace ElbeLia.Forms
 				{
 					// A solid variation is previewed as a solid fill with Color1 alone. Any other
 					// variation passes the type, the angle and all three colours.
-					if (gradient.Variation == GradientVariation.Solid)
+					if (gradient.Variation == GradientVariation.None)
 					{
 						e.Operation = new MarkerLivePreviewOperation(e, FormatterContext.ShapesToFormat, FillType.Solid, gradient.Color1);
 					}
@@ -174,7 +175,7 @@ namespace ElbeLia.Forms
 				}
 				else if (gradient.Popup.Context == "SliderFillColor")
 				{
-					if (gradient.Variation == GradientVariation.Solid)
+					if (gradient.Variation == GradientVariation.None)
 					{
 						e.Operation = new SliderLivePreviewOperation(e, FormatterContext.ShapesToFormat, FillType.Solid, gradient.Color1);
 					}
@@ -185,7 +186,7 @@ namespace ElbeLia.Forms
 				}
 				else if (gradient.Popup.Context == "DialFaceFillColor")
 				{
-					if (gradient.Variation == GradientVariation.Solid)
+					if (gradient.Variation == GradientVariation.None)
 					{
 						e.Operation = new DialFaceLivePreviewOperation(e, FormatterContext.ShapesToFormat, FillType.Solid, gradient.Color1);
 					}

@@ -44,6 +44,7 @@ using Zaldaren.Windows.Forms;
 using Autofac;
 using ElbeLia.Triggers;
 using Zaldaren.Design.Triggers;
+using Action = System.Action;
 using Zaldaren.ThreeSixty.Design;
 
 namespace ElbeLia.Forms
@@ -99,8 +100,8 @@ namespace ElbeLia.Forms
 		private void ConfigureMasterLayout(int view)
 		{
 			// Compute master slide 
-			// when RibbonItemView.Master is hit
-			if (view == RibbonItemView.Master)
+			// when Views.Master is hit
+			if (view == Views.Master)
 			{
 				// Entering master view twice would overwrite the remembered slide with a master
 				// layout, so a repeat request is ignored.
@@ -144,7 +145,7 @@ namespace ElbeLia.Forms
 				TabControl.ShowTabs = false;
 				ShowSlidePage(saveslide as ISlidePage);
 			}
-			else if (masterlayout && view != RibbonItemView.SmartArt && view != RibbonItemView.Preview)
+			else if (masterlayout && view != RibbonItemView.SmartArt && view != Views.Preview)
 			{
 				TabControl.ShowTabs = showtabs;
 
@@ -236,7 +237,7 @@ namespace ElbeLia.Forms
 			// told of the change; a disposed form is skipped.
 			if (!IsViewChangeNeeded(lastview, view))
 			{
-				if (view == RibbonItemView.Master)
+				if (view == Views.Master)
 				{
 					if (IsDisposed)
 						return;
@@ -410,9 +411,9 @@ namespace ElbeLia.Forms
 			{
 				// Progress goes to the preview only for player tasks; the home view uses the start
 				// page, and any other case uses the general progress display.
-				if (View == RibbonItemView.Preview && e.Context is IPlayerTaskState)
+				if (View == Views.Preview && e.Context is IPlayerTaskState)
 					PreviewView.ShowProgress(projfile.Project, e);
-				else if (View == RibbonItemView.Home)
+				else if (View == Views.Start)
 					StartPage.ShowProgress(projfile.Project, e);
 				else
 					ProjectProgress(projfile.Project, e);
@@ -481,14 +482,14 @@ namespace ElbeLia.Forms
 
 			UpdateCaption();
 
-			Instances.Analytics.Track(
+			Zaldaren.Instances.Analytics.Track(
 				"project-save", 
 				CreateAnalyticsProperties("project-save"));
 		}
 
 		private void ProjectFile_SaveFailed(object sender, FileEventArgs e)
 		{
-			Instances.Analytics.Track(
+			Zaldaren.Instances.Analytics.Track(
 				"project-save", 
 				CreateAnalyticsProperties("project-save", e.LastException));
 		}
@@ -559,7 +560,7 @@ namespace ElbeLia.Forms
 			if (!ProgramState.StoryFile.IsNew)
 			{
 				// Only track a project-open analytics event if we are not adding a new file.
-				Instances.Analytics.Track(
+				Zaldaren.Instances.Analytics.Track(
 					"project-open",
 					CreateAnalyticsProperties("project-open"));
 			}
@@ -723,7 +724,7 @@ namespace ElbeLia.Forms
 			{
 				// The report is fired without awaiting; the caller still gets a usable, empty
 				// dictionary to pass to Track.
-				Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
+				Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
 				return new Dictionary<string, object>();
 			}
 		}

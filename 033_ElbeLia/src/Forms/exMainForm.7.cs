@@ -220,7 +220,7 @@ namespace ElbeLia.Forms
                         { "accessibility-issue-count", Command.GetCommand<AccessibilityCheckerCommand>().IssueCount},
                         { "acc-checker-opened-source", sourceForAnalytics}
                     };
-                    Instances.Analytics.Track("acc-checker-opened", args);
+                    Zaldaren.Instances.Analytics.Track("acc-checker-opened", args);
                 }
             }
         }

@@ -32,7 +32,7 @@ namespace ElbeLia.Forms
     using Zaldaren.Windows.Forms;
     using Zaldaren.Windows.Forms.Metro;
     using NotifyIcon = System.Windows.Forms.NotifyIcon;
-    using TextEditor = Zaldaren.Design.TextEditor;
+    using TextEditor = ICSharpCode.AvalonEdit.TextEditor;
 
     public sealed partial class exMainForm : MainForm, IRecordingMainForm, ISynchronizeInvoke, ILoadable, ILoadableProvider, ISubscriptionApplication
     {
@@ -105,7 +105,7 @@ namespace ElbeLia.Forms
         public override ILicensee Licensee
         {
             // The licensee is created lazily on first access and then cached in the field.
-            get { return licensee = licensee ?? new Licensee(Instances.ProductInformation); }
+            get { return licensee = licensee ?? new Licensee(Zaldaren.Instances.ProductInformation); }
         }
 
 
@@ -113,6 +113,16 @@ namespace ElbeLia.Forms
         /// Gets the text editor that has the focus.
         /// </summary>
         public TextEditor FocusedTextEditor { get; private set; }
+
+        // The program's settings and UI commands, as 031's and 042's classes reach them.
+        private static IEnvironmentSettings EnvironmentSettings => Zaldaren.Windows.Forms.Instances.EnvironmentSettings;
+
+        private static Zaldaren.Windows.Forms.Configuration.IFileEnvironmentSettings FileEnvironmentSettings => Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings;
+
+        private static Zaldaren.Windows.Forms.Commands.IUICommands UICommands => Zaldaren.Windows.Forms.Instances.UICommands;
+
+        /// <summary>The user interface's undo manager (the commands' one), beside the project file's.</summary>
+        private static Zaldaren.Undo.IUndoManager UndoManager => Zaldaren.Windows.Forms.CommandBase.UndoManager;
 
         /// <summary>
         /// Gets whether the focused text editor has the keyboard focus or not.
@@ -284,7 +294,7 @@ namespace ElbeLia.Forms
             }
             set
             {
-                if (Configuration.IDE.DesignMode)
+                if (Zaldaren.Configuration.IDE.DesignMode)
                 {
                     return;
                 }
@@ -630,7 +640,7 @@ namespace ElbeLia.Forms
             this.contextMenuTabs = new CommandContextMenuStrip();
             this.contextMenuTabs.Items.AddRange(new ToolStripItem[]
             {
-                new CommandContextMenuStripItem(Command.GetCommand<CloseTabCommand>())
+                new CommandContextMenuStripItem(Command.GetCommand<ElbeLia.Commands.CloseTabCommand>())
                 {
                     Text = Zaldaren.Resources.Properties.Resources.CloseButtonText
                 },
@@ -664,7 +674,7 @@ namespace ElbeLia.Forms
             this.TabControl.QuickTabs = true;
             this.TabControl.ShowTabs = true;
             this.TabControl.TabContextMenuStrip = contextMenuTabs;
-            this.TabControl.BorderStyle = Zaldaren.Windows.Forms.Controls.TabBorderStyle.Rectangle;
+            this.TabControl.BorderStyle = Zaldaren.Windows.Forms.Controls.TabBorderStyle.Flat;
             this.TabControl.TabIndex = 39;
             this.TabControl.Resize += new System.EventHandler(this.tabControl_Resize);
             this.TabControl.SelectedPageChanged += new System.EventHandler(this.tabControl_SelectedPageChanged);
