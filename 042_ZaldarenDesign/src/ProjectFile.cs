@@ -78,7 +78,35 @@ namespace Zaldaren.Design
         /// <summary>
         /// The timeline of the slide being edited.
         /// </summary>
-        public static ITimelineService TimelineService { get; set; }
+        public static ITimelineService TimelineService
+        {
+            get => timelineService;
+            set
+            {
+                if (ReferenceEquals(timelineService, value))
+                {
+                    return;
+                }
+
+                if (timelineService != null)
+                {
+                    timelineService.TimeManagerChanged -= OnTimelineServiceTimeManagerChanged;
+                }
+
+                timelineService = value;
+                if (timelineService != null)
+                {
+                    timelineService.TimeManagerChanged += OnTimelineServiceTimeManagerChanged;
+                }
+            }
+        }
+
+        private static ITimelineService timelineService;
+
+        /// <summary>Raised when the timeline's time manager (the slide or layer it shows) has changed.</summary>
+        public static event Zaldaren.Timeline.Events.TimeManagerChangedHandler TimeManagerChanged;
+
+        private static void OnTimelineServiceTimeManagerChanged(object sender, Zaldaren.Timeline.Events.TimeManagerChangedEventArgs e) => TimeManagerChanged?.Invoke(sender, e);
 
         public static void NotifyCurrentSlideChanged()
         {

@@ -261,7 +261,7 @@ public partial class SlideView
     }
 
     /// <summary>Shows the timeline of <paramref name="slide"/> when it is the slide being edited.</summary>
-    public void UpdateTimeline(IShapeContainer slide)
+    public void UpdateTimeline(ISlideBase slide)
     {
         if (ReferenceEquals(slide, Slide))
         {

@@ -1,4 +1,5 @@
 using System;
+using Zaldaren;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -45,6 +46,7 @@ using Autofac;
 using ElbeLia.Triggers;
 using Zaldaren.Design.Triggers;
 using Action = System.Action;
+using ProgressEventArgs = Zaldaren.ComponentModel.ProgressEventArgs;
 using Zaldaren.ThreeSixty.Design;
 
 namespace ElbeLia.Forms
