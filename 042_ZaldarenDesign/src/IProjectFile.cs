@@ -23,6 +23,9 @@ namespace Zaldaren.Design
         /// FileName, Package and the dirty and saving state of one project on disk.
         /// </summary>
         string FileName { get; set; }
+
+        /// <summary>A hash of the file's name, to tell projects apart in analytics without their names.</summary>
+        string FileNameHash { get; }
         IProjectBase Project { get; }
         IPackage Package { get; }
         bool IsNew { get; }

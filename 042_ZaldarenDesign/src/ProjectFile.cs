@@ -127,6 +127,34 @@ namespace Zaldaren.Design
 
         public string FileName { get; set; }
 
+        /// <summary>
+        /// The SHA-256 of the file's name (without its folder), lower-case hex; empty while the
+        /// project has no file.
+        /// </summary>
+        public string FileNameHash
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(FileName))
+                {
+                    return string.Empty;
+                }
+
+                using var sha = System.Security.Cryptography.SHA256.Create();
+                var hash = sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(System.IO.Path.GetFileName(FileName)));
+                return BitConverter.ToString(hash).Replace("-", string.Empty).ToLowerInvariant();
+            }
+        }
+
+        /// <summary>The size of the project's file on disk in bytes; 0 while it has none.</summary>
+        public long FileSizeInBytes => !string.IsNullOrEmpty(FileName) && System.IO.File.Exists(FileName) ? new System.IO.FileInfo(FileName).Length : 0;
+
+        /// <summary>True when the project was opened from an auto-recovery copy.</summary>
+        public bool AutoRecovered { get; set; }
+
+        /// <summary>True when the project was repaired while it was read (its package had lost data).</summary>
+        public bool Repaired { get; protected set; }
+
         IProjectBase IProjectFile.Project => Project;
 
         public IPackage Package { get; private set; }
@@ -233,6 +261,13 @@ namespace Zaldaren.Design
             }
             Package = package;
             FileName = package.FilePath;
+            if (Properties is { } properties)
+            {
+                // The package's own properties as the file had them when it was opened.
+                properties.Created = package.PackageProperties?.Created;
+                properties.OpenedVersion = package.PackageProperties?.Version ?? string.Empty;
+            }
+
             ReadOnly = readOnly;
             IsNew = false;
             isDirty = false;

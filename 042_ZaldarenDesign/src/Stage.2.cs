@@ -97,4 +97,30 @@ public partial class Stage
         var position = PointToClient(Cursor.Position);
         OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, position.X, position.Y, 0));
     }
+
+    /// <summary>
+    /// Lets go of the mouse before a ribbon popup opens over the stage: a drag in progress is
+    /// undone and the stage stops capturing the mouse, so the popup's clicks don't reach it.
+    /// </summary>
+    public void SuspendMouse()
+    {
+        if (Layers?.IsDragging == true)
+        {
+            CancelDrag();
+        }
+
+        Capture = false;
+    }
+
+    /// <summary>
+    /// Draws the stage afresh after the background of <paramref name="slide"/> changed, when it is
+    /// the slide shown or a master or layout that the shown slide may take its background from.
+    /// </summary>
+    public void SlideBackgroundChanged(ISlideBase slide)
+    {
+        if (slide is null || ReferenceEquals(slide, ActiveSlideBase) || slide is IBaseLayout)
+        {
+            Invalidate();
+        }
+    }
 }

@@ -51,9 +51,6 @@ namespace ElbeLia
 
         public Story Story => Project as Story;
 
-        /// <summary>Whether the story was repaired when it was read (its package had lost data).</summary>
-        public bool Repaired { get; private set; }
-
         public override ProjectPackageProperties Properties { get; } = new ProjectPackageProperties();
 
         public override ILayoutIssuesAnalyticsTracker LayoutIssuesAnalyticsTracker => null;
