@@ -21,7 +21,7 @@ internal sealed class ContentStagingService(IStorylineContext storylineContext) 
 
         try
         {
-            if (!projectFile.Create())
+            if (!projectFile.Create(null))
             {
                 throw new InvalidOperationException("Failed to create staging project file.");
             }
