@@ -54,5 +54,14 @@ namespace Zaldaren.Windows.Forms
         /// </summary>
         /// <value>The obj.</value>
         public object Obj { get; set; }
+
+        /// <summary>Gets or sets the item that was edited in place.</summary>
+        public object Item { get; set; }
+
+        /// <summary>Gets or sets the text the item was given in place.</summary>
+        public string Text { get; set; }
+
+        /// <summary>Gets or sets whether the new text is rejected; the item keeps its old text.</summary>
+        public bool Cancel { get; set; }
     }
 }

@@ -66,6 +66,20 @@ public class MetroLabel : Label
                 base.Font = TextRendererHelper.GetTextRendererDpiSafeFont(MetroTheme.SemiBoldFontname, 18, FontStyle.Regular);
                 break;
 
+            case MetroLabelType.SectionHeader:
+                base.Font = TextRendererHelper.GetTextRendererDpiSafeFont(MetroTheme.SemiBoldFontname, 13, FontStyle.Regular);
+                break;
+
+            case MetroLabelType.Subtitle:
+                base.Font = TextRendererHelper.GetTextRendererDpiSafeFont(MetroTheme.Fontname, 14, FontStyle.Regular);
+                break;
+
+            // The sub header font in black, whatever the theme's label colour.
+            case MetroLabelType.SubHeaderBlack:
+                base.Font = TextRendererHelper.GetTextRendererDpiSafeFont(MetroTheme.SemiBoldFontname, 14, FontStyle.Regular);
+                base.ForeColor = Color.Black;
+                break;
+
             case MetroLabelType.Normal:
             default:
                 base.Font = TextRendererHelper.GetTextRendererDpiSafeFont(MetroTheme.Fontname, 13, FontStyle.Regular);

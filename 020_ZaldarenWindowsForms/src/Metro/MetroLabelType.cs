@@ -11,6 +11,9 @@ namespace Zaldaren.Windows.Forms.Metro
         Header = 1,
         SubHeader = 2,
         Primary = 3,
-        Secondary = 4
+        Secondary = 4,
+        SectionHeader = 5,
+        Subtitle = 6,
+        SubHeaderBlack = 7
     }
 }

@@ -9,8 +9,11 @@ namespace Zaldaren.Windows.Forms.Metro;
 /// ListBox drawn in the Metro colours of the current theme: a flat border, the text box
 /// background, and the selected item filled with the item hover colour of the combo boxes.
 /// </summary>
-public class MetroListBox : ListBox
+public class MetroListBox : ListBoxEx
 {
+    /// <summary>Raised when an item's text is edited in place; setting Cancel keeps the old text.</summary>
+    public new event EventHandler<MetroListBoxEventArgs> ItemTextChanged;
+
     private const int ItemPadding = 4;
 
     public MetroListBox()
@@ -27,6 +30,14 @@ public class MetroListBox : ListBox
     {
         base.OnEnabledChanged(e);
         UpdateColors();
+    }
+
+    protected override void OnItemTextChanged(ListBoxExEventArgs e)
+    {
+        var args = new MetroListBoxEventArgs(e.ItemIndex) { Item = e.Item, Text = e.Text };
+        ItemTextChanged?.Invoke(this, args);
+        e.Cancel = args.Cancel;
+        base.OnItemTextChanged(e);
     }
 
     private void UpdateColors()

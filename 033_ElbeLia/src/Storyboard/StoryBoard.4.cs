@@ -16,7 +16,6 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Windows.Forms;
-using Runtime.Remoting;
 using Control = System.Windows.Forms.Control;
 using Timer = System.Timers.Timer;
 

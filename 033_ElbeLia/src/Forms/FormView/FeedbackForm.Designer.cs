@@ -36,7 +36,7 @@ namespace ElbeLia.Forms.FormView
 
         #region Windows Form Designer generated code
 
-        internal static void bpe<T>(StripLayout menu, string group="") where T:Design.Commands.FeedbackFormAudioCommand
+        internal static void bpe<T>(StripLayout menu, string group="") where T:Zaldaren.Design.Commands.FeedbackFormAudioCommand
         {
             var command = new RibbonMenuItem( Design.Commands.Command.GetCommand<T>(), group, false);
             menu.Items.Add(command);

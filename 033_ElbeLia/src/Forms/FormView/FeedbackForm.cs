@@ -178,7 +178,7 @@ namespace ElbeLia.Forms.FormView
             get { return hyperlinks; }
         }
 
-        public List<Design.Triggers.ITriggerBase> Triggers
+        public List<Zaldaren.Design.Triggers.ITriggerBase> Triggers
         {
             get { return triggers; }
         }

@@ -223,13 +223,13 @@ namespace ElbeLia.Forms.InsertSceneSlide
             using (IUndoGroup undoGroup = this.Project.UndoManager.BeginUndoGrouping(Properties.Resources.EditLinkToSlideTrigger, null))
             {
                 undoGroup.Add(this.Trigger.Data);
-                this.Trigger.Data.Action = TriggerAction.JumpToSlide;
+                this.Trigger.Data.Action = TriggerAction.jumpToSlide;
                 ISlide slide = this.listView.SelectedItem as ISlide;
                 // A selection that is not an ISlide keeps the old JumpToSlideGuid even though the
                 // action is still set to JumpToSlide.
                 if (slide != null)
                     this.Trigger.Data.JumpToSlideGuid = slide.Guid;
-                this.Trigger.Data.ActionSubType = ActionSubType.Slide;
+                this.Trigger.Data.ActionSubType = ActionSubType.Specific;
             }
         }
 

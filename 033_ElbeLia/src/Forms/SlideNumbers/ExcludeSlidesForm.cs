@@ -28,7 +28,7 @@ public partial class ExcludeSlidesForm : BaseDialogForm
         // dialog.
         var allSceneSlides =
             StoryFile.CurrentFile.Story.GetAllScenes()
-                     .Where(Storyline.SlideNumbers.SlideNumberProvider.IsValidScene)
+                     .Where(ElbeLia.SlideNumbers.SlideNumberProvider.IsValidScene)
                      .SelectMany((IScene scene) => scene.GetSlides())
                      .Cast<IStorylineSlideBase>()
                      .ToArray();
@@ -49,7 +49,7 @@ public partial class ExcludeSlidesForm : BaseDialogForm
         // notifies no listeners.
         if (this.slideCountListbox.Save())
         {
-            ApplicationDispatcher.Messages.Dispatch(Storyline.SlideNumbers.Messages.IncludeInSlideCountsUpdated.Instance);
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(ElbeLia.SlideNumbers.Messages.IncludeInSlideCountsUpdated.Instance);
         }
     }
 

@@ -29,7 +29,7 @@ internal class SlideNumbersRibbonMenuItem : GalleryMenuItem
     /// Left empty so the base class does not draw the text a second time; DrawForeground draws it
     /// through base.DrawText.
     /// </summary>
-    protected override void DrawText(RenderingContext context, System.Drawing.Rectangle bounds, string text, System.Drawing.Font font, Ribbon.Rendering.TextFormattingInformation textFormat, DrawState state, System.Drawing.Color color)
+    protected override void DrawText(RenderingContext context, System.Drawing.Rectangle bounds, string text, System.Drawing.Font font, Zaldaren.Ribbon.Rendering.TextFormattingInformation textFormat, DrawState state, System.Drawing.Color color)
     {
     }
 

@@ -71,7 +71,7 @@ namespace ElbeLia.Forms.Import.PowerPoint
         {
             base.OnLoad(e);
 
-            Zaldaren.Media.SystemSounds.Asterisk.Play();
+            System.Media.SystemSounds.Asterisk.Play();
 
             // Opens on the internal errors view whenever any exist. Setting SelectedIndex raises
             // SelectedIndexChanged, and that fills the text box.
