@@ -18,14 +18,21 @@ namespace Zaldaren.Windows.Forms
         /// <summary>Raised when an inline edit is committed, before the list shows the new text.</summary>
         public event ListBoxExEventHandler ItemTextChanged;
 
+        /// <summary>Gets or sets whether EditItem may edit items in place; off by default.</summary>
+        [System.ComponentModel.DefaultValue(false)]
+        public bool InlineEditable { get; set; }
+
         /// <summary>Gets whether an item is being edited in place.</summary>
         public bool InlineEditing => editBox != null;
 
-        /// <summary>Starts editing the given item in place. Does nothing for an item not in the list.</summary>
+        /// <summary>
+        /// Starts editing the given item in place. Does nothing for an item not in the list or
+        /// when InlineEditable is off.
+        /// </summary>
         public void EditItem(object item)
         {
             int index = item == null ? -1 : Items.IndexOf(item);
-            if (index < 0)
+            if (index < 0 || !InlineEditable)
                 return;
 
             EndEdit(false);

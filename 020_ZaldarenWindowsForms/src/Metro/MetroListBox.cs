@@ -24,6 +24,14 @@ public class MetroListBox : ListBoxEx
         UpdateColors();
     }
 
+    /// <summary>Gets or sets whether the items can not be edited in place (the inverse of InlineEditable).</summary>
+    [System.ComponentModel.DefaultValue(true)]
+    public bool ReadOnly
+    {
+        get => !InlineEditable;
+        set => InlineEditable = !value;
+    }
+
     protected IMetroColorTable ColorTable => MetroTheme.ColorTable;
 
     protected override void OnEnabledChanged(EventArgs e)

@@ -8,7 +8,7 @@ namespace ElbeLia.Forms.CaptureSettings
     public sealed partial class TestOptionsForm : CaptureSettingsBase
     {
 
-        protected override InProductContentId? InProductContentId => InProductContentId.TestOptionsForm;
+        protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.TestOptionsForm;
 
 
         public TestOptionsForm(ITrainingSettings settings)
@@ -26,7 +26,7 @@ namespace ElbeLia.Forms.CaptureSettings
         /// </summary>
         private void PopulateLimitAttempts()
         {
-            comboBoxAttempts.Items.Add(Resources.Properties.Resources.Unlimited);
+            comboBoxAttempts.Items.Add(Zaldaren.Resources.Properties.Resources.Unlimited);
             for (int i = 1; i <= 10; i++)
             {
                 comboBoxAttempts.Items.Add(i);

@@ -18,7 +18,7 @@ public sealed class QuestionBankManagerDialog : BaseDialogForm
     {
         InitializeComponent();
 
-        okButton.Text = Resources.Properties.Resources.CloseButtonText;
+        okButton.Text = Zaldaren.Resources.Properties.Resources.CloseButtonText;
         cancelButton.Hide();
 
         // move okbutton where cancel was

@@ -103,11 +103,11 @@ namespace ElbeLia.Forms.SidePanels
                 {
                     Zaldaren.Design.ProjectProvider.CurrentScene = slide.Scene;
                     Zaldaren.Design.ProjectProvider.CurrentSlide = slide;
-                    slide.Slides.Copy();
+                    slide.Scene.Slides.Copy();
 
                     Zaldaren.Design.ProjectProvider.CurrentScene = newScene;
 
-                    Zaldaren.Design.ProjectProvider.CurrentScene.Slides.Paste();
+                    Zaldaren.Design.ProjectProvider.CurrentScene.Slides.Paste(Zaldaren.Model.PasteFormatting.None);
                 }
 
                 LoadList();

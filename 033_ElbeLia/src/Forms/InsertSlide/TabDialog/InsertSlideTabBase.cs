@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren.Windows.Forms;
-using AudioTabButtonSet = ElbeLia.Forms.InsertSlide.TabDialog.Tabs.ButtonSets.AudioTabButtonSet;
 using Zaldaren;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog

@@ -8,7 +8,6 @@ using ElbeLia.Forms.InsertSlide.TabDialog.Tabs.ButtonSets;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Runtime.InteropServices;
-using AudioTabButtonSet = ElbeLia.Forms.InsertSlide.TabDialog.Tabs.ButtonSets.AudioTabButtonSet;
 using Zaldaren.Design;
 using System.Collections.Generic;
 using Button = Zaldaren.Windows.Forms.Metro.MetroButton;
@@ -606,7 +605,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog
             user32.SetProp(this.Handle, "Storyline.FindProject", this.Handle);
 
             // Allow the message that finds the form's handle to be received for a form that is not elevated.
-            user32.ChangeWindowMessageFilter(this.Handle, 74u, MessageFilterFlags.MSGFLT_ADD);
+            user32.ChangeWindowMessageFilter(this.Handle, 74u, MessageFilterFlags.Allow);
         }
         #endregion
 

@@ -21,7 +21,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
 
 
         public DrawFromBankTab()
-            : base(new DrawFromBankPanel(), new InsertButtons(), null, ElbeLia.Properties.Resources.DrawFromBankTab, InProductContentId.DrawFromBankTab)
+            : base(new DrawFromBankPanel(), new InsertButtons(), null, ElbeLia.Properties.Resources.DrawFromBankTab, Zaldaren.InProductContentId.DrawFromBankTab)
         {
             this.AttachUiEvents();
         }
