@@ -7386,6 +7386,7 @@ namespace Zaldaren.Resources
         Refresh,
         InsertSequence,
         Add,
+        HTMLCaptioningSettings16,
         AddLearningResource,
         Add_16,
         Addin,

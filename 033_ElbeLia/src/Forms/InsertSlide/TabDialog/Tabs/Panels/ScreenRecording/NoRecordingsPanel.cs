@@ -5,6 +5,8 @@ using System.ComponentModel;
 using System;
 using System.Drawing;
 using Zaldaren.Design.Shapes.Controls;
+using System.Windows.Forms;
+using Control = System.Windows.Forms.Control;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.ScreenRecording;
 
