@@ -26,6 +26,13 @@ public static class RectangleExtensions
         => Rectangle.Truncate(((RectangleF)bounds).BringWithinBounds(tofit));
 
     /// <summary>
+    /// source scaled to fit target and centred in it, as RectangleFExtensions.ScaleToFit does for
+    /// a RectangleF, then truncated to whole pixels.
+    /// </summary>
+    public static Rectangle ScaleToFit(this Rectangle source, Rectangle target)
+        => Rectangle.Truncate(((RectangleF)source).ScaleToFit(target));
+
+    /// <summary>
     /// Keeps r's X and size and sets its Y so it is centred in rect; each half is rounded on its own.
     /// </summary>
     public static Rectangle RelativeCenterVertically(this Rectangle rect, Rectangle r)

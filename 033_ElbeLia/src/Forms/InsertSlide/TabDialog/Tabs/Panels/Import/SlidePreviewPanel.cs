@@ -41,7 +41,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Import
                 imageBounds.Height -= 15;
                 imageBounds.Offset(5, 5);
 
-                e.Graphics.DrawDropShadow(imageBounds);
+                ImagingHelper.DrawDropShadow(e.Graphics, imageBounds);
                 e.Graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
                 e.Graphics.DrawImage(img, imageBounds);
 
