@@ -219,6 +219,8 @@ namespace Zaldaren.Windows.Forms.Metro
         public Color StatesPanelSelectedColor =>     ColorTranslator.FromHtml("#AFD6F1");
         public Color TabTextColor => ColorTranslator.FromHtml("#55676E");
         public Color TabTextSelectedColor => ColorTranslator.FromHtml("#1486D6");
+        // The quiz selector tabs' text takes the colour of the other tabs' text.
+        public Color QuizTabTextColor => TabTextColor;
         public Color TimelineTabStripBorderColor => ColorTranslator.FromHtml("#DDE3E7");
         public Color TimelineTabStripBackColor => ColorTranslator.FromHtml("#FFFFFF");
         public Color TimelineSplitterColor => ColorTranslator.FromHtml("#AEB2C2");

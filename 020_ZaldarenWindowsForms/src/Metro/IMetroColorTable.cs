@@ -135,6 +135,7 @@ namespace Zaldaren.Windows.Forms.Metro
         Color StatesPanelSelectedColor { get; }
         Color TabTextColor { get; }
         Color TabTextSelectedColor { get; }
+        Color QuizTabTextColor { get; }
 
         /// <summary>
         /// Timeline colours come as plain and selected pairs for layers, labels, icons and divider

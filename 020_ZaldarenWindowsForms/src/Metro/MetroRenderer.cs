@@ -249,12 +249,22 @@ public static class MetroRenderer
     /// bar under it. Returns with <paramref name="bounds"/> narrowed to the tab's width.
     /// </summary>
     public static void DrawMetroTextTab(Graphics graphics, string text, ref Rectangle bounds, int padding, bool enabled, bool selected, float fontSizeInPixels, bool drawSelectionBar)
+        => DrawMetroTextTab(graphics, text, ref bounds, padding, enabled, selected, fontSizeInPixels, ColorTable.TabTextColor, drawSelectionBar);
+
+    /// <summary>
+    /// A text tab as above in the theme's default font size, its unselected enabled text in
+    /// <paramref name="textColor"/>.
+    /// </summary>
+    public static void DrawMetroTextTab(Graphics graphics, string text, ref Rectangle bounds, int padding, bool enabled, bool selected, Color textColor, bool drawSelectionBar)
+        => DrawMetroTextTab(graphics, text, ref bounds, padding, enabled, selected, MetroTheme.DefaultFontSize, textColor, drawSelectionBar);
+
+    private static void DrawMetroTextTab(Graphics graphics, string text, ref Rectangle bounds, int padding, bool enabled, bool selected, float fontSizeInPixels, Color textColor, bool drawSelectionBar)
     {
         using (Font font = CreateDrawMetroTextTabFont(fontSizeInPixels))
         {
             Size size = TextRenderer.MeasureText(graphics, text ?? string.Empty, font, Size.Empty, TextFormatFlags.NoPadding | TextFormatFlags.SingleLine);
             bounds.Width = size.Width + 2 * padding;
-            Color color = selected ? ColorTable.TabTextSelectedColor : enabled ? ColorTable.TabTextColor : ColorTable.WindowDisabledTextColor;
+            Color color = selected ? ColorTable.TabTextSelectedColor : enabled ? textColor : ColorTable.WindowDisabledTextColor;
             DrawText(graphics, text, font, bounds, color, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.NoPrefix);
             if (selected && drawSelectionBar)
             {
