@@ -119,7 +119,7 @@ public sealed class exSlideView : SlideView, ISlideCommandsProvider
     /// rules support states), then Notes. The returned presenter owns the view, the model and the
     /// tabs.
     /// </summary>
-    protected override Design.Timeline.Presenter.TimelinePresenter CreateTimelineInstance()
+    protected override Zaldaren.Design.Timeline.Presenter.TimelinePresenter CreateTimelineInstance()
     {
         var model = ProjectFile.TimelineService;
         var view = new exTimeline(this) {TimelineService = model};
@@ -265,7 +265,7 @@ public sealed class exSlideView : SlideView, ISlideCommandsProvider
         return new exStage();
     }
 
-    protected override Design.UI.SlideMasterStrip CreateMasterStripInstance()
+    protected override Zaldaren.Design.UI.SlideMasterStrip CreateMasterStripInstance()
     {
         return new exSlideMasterStrip(this);
     }
@@ -297,8 +297,8 @@ public sealed class exSlideView : SlideView, ISlideCommandsProvider
 	        {
 		        Toolbox.FormatShape.Close();
 		        Toolbox.FormatBackground.Close();
-		        Design.UI.SizeAndPosition.Close();
-		        Design.UI.Timing.CloseDialog();
+		        Zaldaren.Design.UI.SizeAndPosition.Close();
+		        Zaldaren.Design.UI.Timing.CloseDialog();
 		        CancelPreview();
 	        }
 	        else
