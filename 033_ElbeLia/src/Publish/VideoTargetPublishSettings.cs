@@ -20,8 +20,8 @@ namespace ElbeLia.Publish
         /// </summary>
         private const int FullJpegQuality = 100;
         private const int FullVideoQuality = 9;
-        private const Frequencies FullAudioFrequency = Frequencies.F22k;
-        private const EncodingBitrates FullAudioBitrate = EncodingBitrates.S160;
+        private const Frequencies FullAudioFrequency = Frequencies.Fq22KHz;
+        private const EncodingBitrates FullAudioBitrate = EncodingBitrates.Br160Kbps;
 
         private readonly IPlayerContentProvider contentProvider;
 

@@ -17,7 +17,6 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Publishing;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Wordprocessing;
-using exDataModel;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -36,6 +36,7 @@ using IMobileTargetProperties = Zaldaren.Windows.Forms.IMobileTargetProperties;
 namespace ElbeLia.Publish;
 
 using Resources = ElbeLia.Properties.Resources;
+using ReachThreeSixty = Zaldaren.Design.Publish.ReachThreeSixty;
 
 public partial class exPublishProperties : PublishPropertiesBase
 {

@@ -16,7 +16,7 @@ using Zaldaren.Windows.Forms.Publishing;
 using Zaldaren.Xml;
 using Design;
 using Zaldaren.Resources;
-using Design.Audio;
+using Zaldaren.Audio.Design;
 
 public class exVideoTarget : exWebTarget
 {

@@ -167,7 +167,7 @@ namespace ElbeLia.Publish
             return args;
         }
 
-        protected override void UpdateActions(IList<IPublishAction> actions, string title, string defaultFolder) =>
+        protected override void UpdateActions(IList<Zaldaren.Windows.Forms.Publishing.IPublishAction> actions, string title, string defaultFolder) =>
             base.UpdateActions(actions, title, this.GetFolderName(UserSelectedOutputFolder));
 
         protected override IPlayerPublishSettings CreatePublishSettingsOverride() =>

@@ -26,7 +26,7 @@ namespace ElbeLia.Review
         /// Returns a map from item path to target text, and non-string targets become empty
         /// strings.
         /// </summary>
-        public Dictionary<string, object> CaptureCurrentTargetValues(IProject project, Translation.ILanguage targetLanguage)
+        public Dictionary<string, object> CaptureCurrentTargetValues(IProject project, Zaldaren.Translation.ILanguage targetLanguage)
         {
             var values = new Dictionary<string, object>();
             var tempOutputPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());

@@ -7,7 +7,7 @@ using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.ViewModel;
 using IRadioButton = Zaldaren.Windows.Forms.ViewModel.IRadioButton;
 using IComboBox = Zaldaren.Windows.Forms.ViewModel.IComboBox;
-using IRadioButtonTextBox = Windows.Forms.ViewModel.IRadioButtonTextBox;
+using IRadioButtonTextBox = Zaldaren.Windows.Forms.ViewModel.RadioButtonTextBox;
 using ITextBox = Zaldaren.Windows.Forms.ViewModel.ITextBox;
 using RadioButton = Zaldaren.Windows.Forms.ViewModel.RadioButton;
 using RadioButtonComboBox = Zaldaren.Windows.Forms.ViewModel.RadioButtonComboBox;

@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using Zaldaren;
 namespace ElbeLia.TeamSlides;
 

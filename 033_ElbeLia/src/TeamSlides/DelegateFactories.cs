@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using System.Windows.Forms;
 namespace ElbeLia.TeamSlides;
 
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;

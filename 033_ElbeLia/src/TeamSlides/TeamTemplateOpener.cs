@@ -5,7 +5,7 @@ namespace ElbeLia.TeamSlides;
 using System.IO;
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 using Design;
-using Design.AssetMessages;
+using static Zaldaren.Design.AssetMessages;
 using Zaldaren.Design.Commands;
 using Zaldaren.Diagnostics.Instrumentation;
 using Zaldaren.Doubles.IO;

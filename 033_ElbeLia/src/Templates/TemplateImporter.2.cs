@@ -7,6 +7,7 @@ using ElbeLia.Import.StoryLine;
 using ElbeLia.Slides;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Video.Design;
+using Importer = ElbeLia.Import.Common.Importer;
 
 namespace ElbeLia.Templates
 {

@@ -11,7 +11,7 @@ namespace ElbeLia.Import.PowerPoint
     /// Builds Engage import properties from a slide's XML; missing EngageObject leaves project
     /// fields at defaults.
     /// </summary>
-    public static class EngageImportPropertiesFactory
+    internal static class EngageImportPropertiesFactory
     {
         /// <summary>
         /// Tab variant reads only the EngageObject fields plus the tab name, with no slide title,

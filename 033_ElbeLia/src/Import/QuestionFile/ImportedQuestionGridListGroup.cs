@@ -119,6 +119,20 @@ namespace ElbeLia.Import.QuestionFile
 
         public int IncludeCount { get; set; }
 
+        public bool Randomize { get; set; }
+
+        /// <summary>
+        /// Unhooks the item as RemoveAllItems does, then drops it from the group.
+        /// </summary>
+        public void RemoveItem(IGridListItem item)
+        {
+            if (item is ImportedQuestion question)
+            {
+                question.ItemIncludeChanged -= items_ItemIncludeChanged;
+            }
+            gridListItems.Remove(item);
+        }
+
         #endregion
 
         public string Title { get; set; }

@@ -17,8 +17,8 @@ namespace ElbeLia.Import.QuestionFile
         private Guid _guid = Guid.NewGuid();
         private bool _visible = true;
         private GridListItemValues itemValues;
-        private readonly QuestionGridListItemValue glivDescription = new QuestionGridListItemValue(DataIdErrorDescription);
-        private readonly QuestionGridListItemValue glivLocation = new QuestionGridListItemValue(DataIdErrorLocation);
+        private readonly QuestionGridListItemValue glivDescription = new QuestionGridListItemValue(DataIdErrorDescription, null);
+        private readonly QuestionGridListItemValue glivLocation = new QuestionGridListItemValue(DataIdErrorLocation, null);
 
         public QuestionImportError(
             [System.ComponentModel.Localizable(true)] string errorText,

@@ -5,6 +5,10 @@ using Zaldaren.Enums;
 using Zaldaren.QuizmakerImport.Model;
 using BackgroundStyle = Zaldaren.QuizmakerImport.Model.BackgroundStyle;
 using Appearance = Zaldaren.QuizmakerImport.Model.Appearance;
+using Gradient = Zaldaren.QuizmakerImport.Model.Gradient;
+using Solid = Zaldaren.QuizmakerImport.Model.Solid;
+using PatternFill = Zaldaren.QuizmakerImport.Model.PatternFill;
+using LineStyle = Zaldaren.QuizmakerImport.Model.LineStyle;
 
 namespace ElbeLia.Import.Quizmaker
 {

@@ -196,7 +196,7 @@ namespace ElbeLia.Import.StoryLine
                     // as well as generate the thumbnails
                     // if we ever need to keep this in context, we should move it out to the second parameter of LoadFromMetaData as ref store
                     // and dispose from the calling context
-                    this.newstoryfile = (Storyline.Import.StoryLine.StoryFile)ProjectFile.ProjectRules.CreateProjectFile();
+                    this.newstoryfile = (StoryFile)ProjectFile.ProjectRules.CreateProjectFile();
                     // Events stay suspended while this throwaway source project is loaded and
                     // mutated.
                     newstoryfile.SuspendEvents();

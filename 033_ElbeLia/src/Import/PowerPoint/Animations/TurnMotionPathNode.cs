@@ -4,7 +4,7 @@ using Zaldaren.Enums;
 using ElbeLia.Import.PowerPoint.OpenXml;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Presentation;
-using CommonPath = DocumentFormat.OpenXml.Presentation.Path;
+using CommonPath = DocumentFormat.OpenXml.Drawing.Path;
 
 namespace ElbeLia.Import.PowerPoint.Animations
 {

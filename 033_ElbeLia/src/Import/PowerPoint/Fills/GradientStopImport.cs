@@ -1,6 +1,7 @@
 using Zaldaren.Design;
 using Zaldaren.Enums;
 using ElbeLia.Import.PowerPoint.Colors;
+using GradientStop = DocumentFormat.OpenXml.Drawing.GradientStop;
 using ElbeLia.Import.PowerPoint.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
 using System;

@@ -12,7 +12,7 @@ namespace ElbeLia.Import.PowerPoint.Media;
 /// </summary>
 internal sealed class BiLevelPictureRecolorImport : PictureRecolorImport
 {
-    private const PictureRecolor Recolor = PictureRecolor.Black_and_white;
+    private const PictureRecolor Recolor = PictureRecolor.BlackAndWhite;
 
     private float Threshold { get; }
 

@@ -2,6 +2,7 @@ using Zaldaren.Enums;
 using System;
 using System.Globalization;
 using System.Xml;
+using SystemColorValues = DocumentFormat.OpenXml.Drawing.SystemColorValues;
 
 namespace ElbeLia.Import.PowerPoint.OpenXml
 {

@@ -13,14 +13,14 @@ internal class LineImport
 {
     private const bool DefaultVisible = false;
     public const float DefaultWeight = 1.5f;
-    private const CompoundType DefaultCompoundType = Zaldaren.Enums.CompoundType.Single;
+    private const CompoundType DefaultCompoundType = Zaldaren.Enums.CompoundType.Simple;
     private const DashType DefaultDashType = Zaldaren.Enums.DashType.Solid;
     private const CapType DefaultCapType = Zaldaren.Enums.CapType.Flat;
-    private const JoinType DefaultJoinType = Zaldaren.Enums.JoinType.None;
-    private const ArrowSize DefaultArrowBeginSize = ArrowSize.None;
-    private const ArrowType DefaultArrowBeginType = ArrowType.NoArrow;
-    private const ArrowSize DefaultArrowEndSize = ArrowSize.None;
-    private const ArrowType DefaultArrowEndType = ArrowType.NoArrow;
+    private const JoinType DefaultJoinType = Zaldaren.Enums.JoinType.Default;
+    private const ArrowSize DefaultArrowBeginSize = ArrowSize.Default;
+    private const ArrowType DefaultArrowBeginType = ArrowType.None;
+    private const ArrowSize DefaultArrowEndSize = ArrowSize.Default;
+    private const ArrowType DefaultArrowEndType = ArrowType.None;
 
     // Used when there is no outline (e.g., line style is set to none/<a:noFill />).
     public static LineImport None() => new(
@@ -414,7 +414,7 @@ internal class LineImport
         }
 
         // Reached only for a length value outside Small, Medium and Large.
-        return ArrowSize.None;
+        return ArrowSize.Default;
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ using Zaldaren.Drawing.Theme;
 using Zaldaren.Enums;
 using Zaldaren.Model.Text;
 using ElbeLia.Import.PowerPoint.OpenXml;
-using ElbeLia.Story.Controls;
+using ElbeLia.Controls;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Spelling;
 using DocumentFormat.OpenXml;
@@ -52,7 +52,7 @@ internal class ShapeImporter
     private PresentationDocument PresentationDocument { get; }
     private OpenXml.PresentationImport PresentationImport { get; }
     private string? PptaContentPath { get; }
-    private Common.ImportResizeOptions ImportResizeOptions { get; }
+    private ElbeLia.Import.Common.ImportResizeOptions ImportResizeOptions { get; }
     private IScene ImportedScene { get; }
 
     public IReadOnlyList<ImportedShape> ImportedShapes => importedShapes;
@@ -69,7 +69,7 @@ internal class ShapeImporter
     Dictionary<Guid, int> slidePlaceholderUseByGuid = [];
     readonly Dictionary<Placeholders.PlaceholderContext, IPlaceholder> nonSlideStorylinePlaceholdersByContext = [];
 
-    public ShapeImporter(PowerPointImporter powerPointImporter, PresentationDocument presentationDocument, OpenXml.PresentationImport presentationImport, string? pptaContentPath, Common.ImportResizeOptions importResizeOptions, IScene importedScene)
+    public ShapeImporter(PowerPointImporter powerPointImporter, PresentationDocument presentationDocument, OpenXml.PresentationImport presentationImport, string? pptaContentPath, ElbeLia.Import.Common.ImportResizeOptions importResizeOptions, IScene importedScene)
     {
         PowerPointImporter = powerPointImporter;
         PresentationDocument = presentationDocument;
@@ -530,7 +530,7 @@ internal class ShapeImporter
         var rowCount = table.Elements<TableRow>().Count();
 
         var dimensions = new TableDimensions((uint)columnCount, (uint)rowCount);
-        var storylineTable = ShapeFactory.Create<Storyline.Shapes.Controls.Tables.TableShape>(shape => shape.Initialize(storylineSlide, dimensions));
+        var storylineTable = ShapeFactory.Create<ElbeLia.Shapes.Controls.Tables.TableShape>(shape => shape.Initialize(storylineSlide, dimensions));
             
         return (true, storylineTable);
     }
@@ -1526,7 +1526,7 @@ internal class ShapeImporter
         
         // The table content is imported before bounds are applied. OnMoved runs afterwards so the
         // table re-lays itself out at its final position.
-        if (storylineShape is Storyline.Shapes.Controls.Tables.ITableShape tableShape)
+        if (storylineShape is ElbeLia.Shapes.Controls.Tables.ITableShape tableShape)
         {
             new Tables.TableImporter(this, PresentationImport).ImportTable(context, tableShape);
         }
@@ -1535,7 +1535,7 @@ internal class ShapeImporter
         
         ApplyBoundsAndAdjustments(context, storylineShape, storylineShapeFallback);
 
-        if (storylineShape is Storyline.Shapes.Controls.Tables.ITableShape movedTableShape)
+        if (storylineShape is ElbeLia.Shapes.Controls.Tables.ITableShape movedTableShape)
         {
             movedTableShape.OnMoved(MoveReason.User);
         }
@@ -1936,7 +1936,7 @@ internal class ShapeImporter
         if (blipFill != null)
         {
             // Transparency is a percentage, so 30 gives an opacity of 70.
-            var blipFilllike = new Storyline.Import.PowerPoint.Fills.BlipFilllike(blipFill);
+            var blipFilllike = new ElbeLia.Import.PowerPoint.Fills.BlipFilllike(blipFill);
             var pictureFillImport = Fills.PictureFillImport.CreateWithPicture(blipFilllike, shapelike.ParentPart, mediaStore);
             
             // set Transparency 

@@ -451,13 +451,3 @@ internal class TablePropertiesImport
     public CellStyleImport? CellStyle(ColorMapImport? colorMapImport, ISlideBase slideBase, TableDimensions tableDimensions, int cellX, int cellY) =>
         TableCellStylesImport?.CellStyle(colorMapImport, slideBase, tableDimensions, cellX, cellY, TableStyleFlags, true);
 }
-
-internal readonly struct TableStyleFlags
-{
-    public bool BandedColumns { get; }
-    public bool BandedRows    { get; }
-    public bool FirstColumn   { get; }
-    public bool LastColumn    { get; }
-    public bool FirstRow      { get; }
-    public bool LastRow       { get; }
-}

@@ -45,8 +45,8 @@ namespace ElbeLia.Import.QuestionFile.Model
         private GridListItemValues itemValues;
 
         readonly GridListItemValue glivInclude = new GridListItemValue(DataIDQuestionIncludeCheck);
-        readonly QuestionGridListItemValue glivType = new QuestionGridListItemValue(DataIDQuestionType);
-        readonly QuestionGridListItemValue glivText = new QuestionGridListItemValue(DataIDQuestionText);
+        readonly QuestionGridListItemValue glivType = new QuestionGridListItemValue(DataIDQuestionType, null);
+        readonly QuestionGridListItemValue glivText = new QuestionGridListItemValue(DataIDQuestionText, null);
         readonly GridListItemValue glivAttempts = new GridListItemValue(DataIDQuestionAttempts);
         readonly GridListItemValue glivPoints = new GridListItemValue(DataIDQuestionPoints);
 
