@@ -9,6 +9,16 @@ public static class StringExtensions
     public static bool EqualsIgnoreCase(this string value, string other) => string.Equals(value, other, StringComparison.OrdinalIgnoreCase);
 
     /// <summary>
+    /// The MD5 of the string's UTF-8 bytes as 32 lowercase hex characters, as StreamExtensions.CalculateMd5 gives for a stream.
+    /// </summary>
+    public static string GetMd5(this string value)
+    {
+        using var md5 = System.Security.Cryptography.MD5.Create();
+        byte[] hash = md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(value));
+        return BitConverter.ToString(hash).Replace("-", string.Empty).ToLowerInvariant();
+    }
+
+    /// <summary>
     /// The value with every <paramref name="oldValue"/> replaced; a null value, or an empty or null
     /// <paramref name="oldValue"/>, gives the value back unchanged.
     /// </summary>

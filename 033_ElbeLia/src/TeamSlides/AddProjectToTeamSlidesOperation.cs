@@ -14,6 +14,7 @@ using Zaldaren.Windows.Forms;
 using Microsoft.Extensions.Logging;
 
 using DialogResult = System.Windows.Forms.DialogResult;
+using Resources = ElbeLia.Properties.Resources;
 using Zaldaren;
 
 namespace ElbeLia.TeamSlides
@@ -101,7 +102,7 @@ namespace ElbeLia.TeamSlides
         {
             return ExecuteAsync(
                 CalculatePartialProjectSourceId([projectMetadata.Id.Id, ..includedSlideMetadataProvider.GetSelectedSlides().Select(static slideMetadata => slideMetadata.Id)]),
-                projectMetadata.Title + " - " + (includedSlideMetadataProvider.GetSelectedSlides().Count() > 1 ? Resources.Slides : includedSlideMetadataProvider.GetSelectedSlides().Single().Name),
+                projectMetadata.Title + " - " + (includedSlideMetadataProvider.GetSelectedSlides().Count() > 1 ? Zaldaren.Resources.Properties.Resources.Slides : includedSlideMetadataProvider.GetSelectedSlides().Single().Name),
                 (addTeamSlidesResult, templateSourceId) =>
                 {
                     return publishTeamSlidesOperationFactory(owner, addTeamSlidesResult, templateSourceId)
@@ -142,8 +143,8 @@ namespace ElbeLia.TeamSlides
                     {
                         // Restores the saved folder by value, then by description for a folder the
                         // user typed, else the first item.
-                        addTeamSlidesViewModel.ExistingTeamSlidesFoldersComboBox.SelectedItem = addTeamSlidesViewModel.ExistingTeamSlidesFoldersComboBox.Items.FirstOrDefault(item => (string)item.Value == workspace.GetFileSetting(LastSelectedFolderSettingName)) ??
-                                                                                                addTeamSlidesViewModel.ExistingTeamSlidesFoldersComboBox.Items.FirstOrDefault(item => item.Description == workspace.GetFileSetting(LastSelectedFolderSettingName)) ?? 
+                        addTeamSlidesViewModel.ExistingTeamSlidesFoldersComboBox.SelectedItem = addTeamSlidesViewModel.ExistingTeamSlidesFoldersComboBox.Items.FirstOrDefault(item => (string)item.Value == workspace.GetFileSetting(LastSelectedFolderSettingName, null)) ??
+                                                                                                addTeamSlidesViewModel.ExistingTeamSlidesFoldersComboBox.Items.FirstOrDefault(item => item.Description == workspace.GetFileSetting(LastSelectedFolderSettingName, null)) ?? 
                                                                                                 addTeamSlidesViewModel.ExistingTeamSlidesFoldersComboBox.Items.FirstOrDefault();
                         
                         // Preselects the most recently published template made from this same

@@ -2,6 +2,8 @@ using System;
 namespace ElbeLia.TeamSlides;
 
 using System.Globalization;
+using System.Drawing;
+using System.Linq;
 using Zaldaren.ContentLibrary.ViewModel.TeamSlides;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.ViewModel;
@@ -60,9 +62,8 @@ internal sealed class AddTeamSlidesViewModel : IAddTeamSlidesViewModel, IDisposa
 
         // Culture-aware StringSort so folder and project names order the way the user reads them
         // rather than by ordinal code points.
-        var nameComparer = StringComparer.Create(
-            CultureInfo.CurrentCulture,
-            CompareOptions.StringSort);
+        var nameComparer = System.Collections.Generic.Comparer<string>.Create(
+            (left, right) => CultureInfo.CurrentCulture.CompareInfo.Compare(left, right, CompareOptions.StringSort));
 
         // The "none" folder carries a null value and stays first; only the real folders after it
         // are sorted.
@@ -145,13 +146,13 @@ internal sealed class AddTeamSlidesViewModel : IAddTeamSlidesViewModel, IDisposa
         comboBoxItemFactory.Create(
             value: null,
             description: description,
-            shortcut: null,
-            selectable: false,
-            header: true,
-            includeInTextSearch: true,
-            image: null,
-            contentAlignment: ContentAlignment.MiddleLeft,
-            imageHeight: 24);
+            warning: null,
+            canSelect: false,
+            isHeader: true,
+            isEnabled: true,
+            imageContainer: null,
+            imageAlignment: ContentAlignment.MiddleLeft,
+            itemHeight: 24);
 
     private static IMetroComboBoxItem CreateStandardComboBoxItem(
         IComboBoxItemFactory comboBoxItemFactory,
@@ -160,11 +161,11 @@ internal sealed class AddTeamSlidesViewModel : IAddTeamSlidesViewModel, IDisposa
         comboBoxItemFactory.Create(
             value: value,
             description: description,
-            shortcut: null,
-            selectable: true,
-            header: false,
-            includeInTextSearch: true,
-            image: null,
-            contentAlignment: ContentAlignment.MiddleLeft,
-            imageHeight: 24);
+            warning: null,
+            canSelect: true,
+            isHeader: false,
+            isEnabled: true,
+            imageContainer: null,
+            imageAlignment: ContentAlignment.MiddleLeft,
+            itemHeight: 24);
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Zaldaren;
 using Zaldaren.Diagnostics;
 using Zaldaren.IO;
 using Zaldaren.Model;
