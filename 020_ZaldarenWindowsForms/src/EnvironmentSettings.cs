@@ -408,6 +408,14 @@ public sealed class EnvironmentSettings : IEnvironmentSettings, ISettingPersiste
         }
     }
 
+    public string MovieOpenFilter
+    {
+        get
+        {
+            return StockResources.GetString("movieopenfilter");
+        }
+    }
+
     public int MovieOpenFilterDefaultIndex
     {
         get

@@ -31,6 +31,7 @@ public interface IEnvironmentSettings
     string PictureSaveFilter { get; }
     string ClosedCaptionsOpenFilter { get; }
     string ClosedCaptionsExportFilter { get; }
+    string MovieOpenFilter { get; }
     int MovieOpenFilterDefaultIndex { get; }
     string MovieOpenFilterWithoutFlash { get; }
     string SoundOpenFilter { get; }

@@ -7532,6 +7532,7 @@ namespace Zaldaren.Resources
         iLightningSmall16,
         iTimerAll16,
         iTimerRun16,
-        iWebAudioCheckboxLarge32
+        iWebAudioCheckboxLarge32,
+        Tts
     }
 }

@@ -175,6 +175,12 @@ namespace Zaldaren.Configuration
         /// </summary>
         public static   readonly IFeature<Static, Static> DiagnosticCommands        = new Feature("DiagnosticCommands", InternalChannel);
 
+        /// <summary>The command that checks the old model types against the data model's (internal builds).</summary>
+        public static   readonly IFeature<Static, Static> ModelChangeDebug          = new Feature("ModelChangeDebug", InternalChannel);
+
+        /// <summary>The ribbon's diagnostics command inside the authoring program (internal builds).</summary>
+        public static   readonly IFeature<Static, Static> InStorylineDiagnostics    = new Feature("InStorylineDiagnostics", InternalChannel);
+
         public static   readonly IFeature<Static, Static> PublishDebugXml           = new Feature("PublishDebugXml", InternalChannel);
 
         public static   readonly IFeature<Static, Static> PublishDebugJson          = new Feature("PublishDebugJson", InternalChannel);

@@ -18,7 +18,13 @@ public class MetroComboBox : ComboBox, IMetroComboBox
     private const int ArrowWidth = 20;
 
     /// <summary>The width of the arrow part at the right of the box.</summary>
-    protected const int ArrowContainerWidth = ArrowWidth;
+    protected int ArrowContainerWidth { get; set; } = ArrowWidth;
+
+    /// <summary>Where a derived box places its arrow glyph: the distance from the right edge.</summary>
+    protected int ArrowRightOffset { get; set; }
+
+    /// <summary>Where a derived box places its arrow glyph: the distance from the top edge.</summary>
+    protected int ArrowTopOffset { get; set; }
     private const int ItemPadding = 6;
 
     private bool mouseIsOver;
@@ -93,14 +99,18 @@ public class MetroComboBox : ComboBox, IMetroComboBox
     }
 
     /// <summary>Fills the list with the values of <paramref name="enumType"/> (their descriptions as text).</summary>
-    public void LoadEnum(Type enumType)
+    public void LoadEnum(Type enumType) => LoadEnum(enumType, Array.Empty<object>());
+
+    /// <summary>Fills the list with the values of <paramref name="enumType"/> but the excluded ones.</summary>
+    public void LoadEnum(Type enumType, System.Collections.Generic.ICollection<object> excluded)
     {
         BeginUpdate();
         try
         {
             ClearItems();
             foreach (object value in Enum.GetValues(enumType))
-                AddItem(new EnumItem(value));
+                if (!excluded.Contains(value))
+                    AddItem(new EnumItem(value));
         }
         finally
         {
@@ -216,11 +226,15 @@ public class MetroComboBox : ComboBox, IMetroComboBox
     }
 
     /// <summary>The room kept around a text when it is measured into a rectangle.</summary>
-    protected const int TextBorder = 2;
+    protected int TextBorder { get; set; } = 2;
+
+    /// <summary>Whether the mouse is over the arrow part of the box.</summary>
+    protected bool MouseIsOverArrow =>
+        mouseIsOver && PointToClient(Cursor.Position).X >= ClientSize.Width - ArrowContainerWidth;
 
     /// <summary>The closed box's text area: the client area left of the arrow, past the text offset.</summary>
     protected Rectangle TextRectangle =>
-        new Rectangle(TextOffset, 0, Math.Max(0, ClientSize.Width - ArrowWidth - TextOffset), ClientSize.Height);
+        new Rectangle(TextOffset, 0, Math.Max(0, ClientSize.Width - ArrowContainerWidth - TextOffset), ClientSize.Height);
 
     /// <summary>The item at the index as a combo box item; null when out of range or of another kind.</summary>
     protected IMetroComboBoxItem MetroItemAt(int index) =>
@@ -230,7 +244,7 @@ public class MetroComboBox : ComboBox, IMetroComboBox
     protected bool DrawItemAsHeader(DrawItemEventArgs e) => MetroItemAt(e.Index) is { IsHeader: true };
 
     protected virtual void PaintText(Graphics graphics) =>
-        PaintDefaultItemCore(graphics, new Rectangle(0, 0, Math.Max(0, ClientSize.Width - ArrowWidth), ClientSize.Height));
+        PaintDefaultItemCore(graphics, new Rectangle(0, 0, Math.Max(0, ClientSize.Width - ArrowContainerWidth), ClientSize.Height));
 
     protected void PaintText(Graphics graphics, string text, Rectangle bounds, Color color, TextFormatFlags flags) =>
         MetroRenderer.DrawText(graphics, text, Font, bounds, color, flags);
@@ -254,7 +268,7 @@ public class MetroComboBox : ComboBox, IMetroComboBox
         using (var brush = new SolidBrush(Enabled ? ComboBoxColors.ComboBoxBackgroundColor : ComboBoxColors.ComboBoxDisabledBackColor))
             g.FillRectangle(brush, bounds);
         PaintText(g);
-        PaintArrow(g, new Rectangle(bounds.Right - ArrowWidth, bounds.Top + 1, ArrowWidth - 1, bounds.Height - 2));
+        PaintArrow(g, new Rectangle(bounds.Right - ArrowContainerWidth, bounds.Top + 1, ArrowContainerWidth - 1, bounds.Height - 2));
         MetroRenderer.DrawControlBorder(g, bounds, mouseIsOver, Focused || DroppedDown);
     }
 

@@ -29,6 +29,7 @@ namespace Zaldaren.Windows.Forms.Metro
             set
             {
                 labelType = value;
+                LinkBehavior = value == MetroLinkLabelType.Underline ? LinkBehavior.AlwaysUnderline : LinkBehavior.HoverUnderline;
                 ApplyColors();
             }
         }

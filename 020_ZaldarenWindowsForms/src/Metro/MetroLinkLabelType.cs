@@ -11,6 +11,8 @@ namespace Zaldaren.Windows.Forms.Metro
         LearnMore = 1,
         Informational = 2,
         Sidebar = 3,
-        IconWithLink = 4
+        IconWithLink = 4,
+        /// <summary>A plain link, underlined at rest too.</summary>
+        Underline = 5
     }
 }

@@ -54,6 +54,14 @@ public sealed partial class FeatureFlagsCommand : BaseCommand
     }
 
     /// <summary>
+    /// A flag shows for staff when something set it: its value does not come from its default.
+    /// </summary>
+    private static bool IsVisibleFlag(IFeatureFlag<IMutability> featureFlag)
+    {
+        return GetFeatureFlagSource(featureFlag) != FeatureFlagSource.DefaultValue;
+    }
+
+    /// <summary>
     /// Created lazily as a single instance; closing it disposes it and clears the field, so the
     /// next access builds a new one.
     /// </summary>

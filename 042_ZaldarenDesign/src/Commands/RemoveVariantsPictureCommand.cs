@@ -71,14 +71,14 @@ public class RemoveVariantsPictureCommand : BaseCommand
                                 Command = new RemoveVariantPictureCommand(language)
                             };
 
-                            menu.Add(item);
+                            menu.Items.Add(item);
                         }
 
                         // With two or more language items, a remove-all item is added in its own
                         // group; a single language gets no remove-all item.
                         if (menu.Items.Count > 1)
                         {
-                            menu.Add(new RibbonMenuItem(Command.GetCommand<RemoveAllVariantsPictureCommand>(), groupName: RemoveGroupName)
+                            menu.Items.Add(new RibbonMenuItem(Command.GetCommand<RemoveAllVariantsPictureCommand>(), groupName: RemoveGroupName)
                             {
 
                             });

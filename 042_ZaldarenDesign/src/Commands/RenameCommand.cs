@@ -3,6 +3,7 @@ using Zaldaren.Model;
 using System;
 using Zaldaren.Resources;
 using System.Windows.Forms;
+using Zaldaren.Design.UI;
 
 namespace Zaldaren.Design.Commands
 {

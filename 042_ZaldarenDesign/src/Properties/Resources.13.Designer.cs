@@ -588,6 +588,18 @@ namespace Zaldaren.Design.Properties {
             }
         }
         
+        public static string Diagnostics {
+            get {
+                return ResourceManager.GetString("Diagnostics", resourceCulture);
+            }
+        }
+        
+        public static string PublishToHTML5 {
+            get {
+                return ResourceManager.GetString("PublishToHTML5", resourceCulture);
+            }
+        }
+        
         public static string PublishToHTML5Only {
             get {
                 return ResourceManager.GetString("PublishToHTML5Only", resourceCulture);

@@ -20,6 +20,9 @@ public class BaseSizeTab : Design.Toolbox.ToolTab
         this.tab = tab;
     }
 
+    /// <summary>The dialog's tab entry this page belongs to (its shapes come from there).</summary>
+    private readonly ITab tab;
+
     protected bool enabled = true;
 
     protected float slidewidth;

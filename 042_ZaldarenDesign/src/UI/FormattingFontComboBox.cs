@@ -74,7 +74,7 @@ public sealed class FormattingFontComboBox : FormattingComboBox
         if (!isInitialized)
         {
             isInitialized = true;
-            SetItemsCore(Fonts.Definitions);
+            SetItemsCore(Fonts.Definitions.ToArray());
             EnableAutoComplete();
         }
     }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Drawing;
 using System.Globalization;
 using Zaldaren.Doubles;
@@ -65,8 +66,8 @@ namespace Zaldaren.Design.UI
 
         private static string[] GetNumbers(NumberingStyle numberingStyle, int start, bool rightToLeft, System.Func<int, string> format)
         {
-            // Only wenlin gets "."; every other style gets ")".
-            var delimiter = numberingStyle == NumberingStyle.wenlin ? "." : ")";
+            // Only Period gets "."; every other style gets ")".
+            var delimiter = numberingStyle == NumberingStyle.Period ? "." : ")";
 
             // For right-to-left the delimiter goes before the number, giving ".1", ".2", ".3" in
             // place of "1.", "2.", "3.".
@@ -101,30 +102,30 @@ namespace Zaldaren.Design.UI
 
             switch (numberingFormat.Numbering)
             {
-                case Numbering.numeric:
+                case Numbering.Arabic:
                     numbers = GetNumbers(numberingFormat.NumberingStyle, start, rightToLeft, i => i.ToString(CultureInfo.InvariantCulture));
                     break;
 
-                // The roman and uppercase alpha cases always pass wenlin, so they always get "."
+                // The roman and uppercase alpha cases always pass Period, so they always get "."
                 // whatever NumberingStyle the format holds.
-                case Numbering.roman_uc:
-                    numbers = GetNumbers(NumberingStyle.wenlin, start, rightToLeft, IntFormatter.FormatRoman);
+                case Numbering.UppercaseRoman:
+                    numbers = GetNumbers(NumberingStyle.Period, start, rightToLeft, IntFormatter.FormatRoman);
                     break;
 
-                case Numbering.alpha_uc:
-                    numbers = GetNumbers(NumberingStyle.wenlin, start, rightToLeft, IntFormatter.FormatAlpha);
+                case Numbering.Uppercase:
+                    numbers = GetNumbers(NumberingStyle.Period, start, rightToLeft, IntFormatter.FormatAlpha);
                     break;
 
-                case Numbering.alpha_lc:
+                case Numbering.Lowercase:
                     numbers = GetNumbers(numberingFormat.NumberingStyle, start, rightToLeft, i => IntFormatter.FormatAlpha(i).ToLower());
                     break;
 
-                case Numbering.roman_lc:
-                    numbers = GetNumbers(NumberingStyle.wenlin, start, rightToLeft, i => IntFormatter.FormatRoman(i).ToLower());
+                case Numbering.LowercaseRoman:
+                    numbers = GetNumbers(NumberingStyle.Period, start, rightToLeft, i => IntFormatter.FormatRoman(i).ToLower());
                     break;
 
                 default:
-                    // Numbering values other than the five handled here throw. none and bullet
+                    // Numbering values other than the five handled here throw. None and Bullet
                     // never reach this method.
                     throw new NotImplementedException();
             }
@@ -136,11 +137,11 @@ namespace Zaldaren.Design.UI
         {
             switch (numberingFormat.Numbering)
             {
-                case Numbering.none:
+                case Numbering.None:
                     DrawNone(graphics, bounds);
                     break;
 
-                case Numbering.bullet:
+                case Numbering.Bullet:
                     // Without a colour, bullets and numbers are drawn in black.
                     DrawBullet(graphics, numberingFormat, numberingColor ?? (ThemeColor)System.Drawing.Color.Black, bounds,rightToLeft);
                     break;

@@ -31,8 +31,7 @@ namespace Zaldaren.Design.UI
                             new GdiFont(fontName, 12, FontStyle.Regular, 1,
                             FontQuality.CLEARTYPE_NATURAL_QUALITY,
                             Zaldaren.Runtime.InteropServices.MapMode.MM_TEXT,
-                            FontPrecision.OUT_TT_PRECIS,
-                            null),
+                            FontPrecision.OUT_TT_PRECIS),
                         Fonts.IsInstalled(fontName)))
                     .ToList());
 

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 
 using Zaldaren.Model;
 using Zaldaren.Design.Properties;
+using Zaldaren.Design.FindReplace;
 using Zaldaren.Resources;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;

@@ -12,6 +12,7 @@ using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.IO;
 using System.Globalization;
 using Zaldaren.Design.Document;
+using VideoImportSource = Zaldaren.Design.Video.VideoImportSource;
 
 namespace Zaldaren.Design.Commands.Ribbon
 {

@@ -446,7 +446,7 @@ public class PlayerColorAndEffectsTab : PlayerColorAndEffectsTabBase
     private void SaveAs(string prefix)
     {
         string folder = ColorSchemes.GetNewSchemeFolder();
-        var name = prefix + Publish.Player.PlayerColorScheme.LocalizedName(SelectedScheme.Name);
+        var name = prefix + Design.Publish.Player.PlayerColorScheme.LocalizedName(SelectedScheme.Name);
         if (ColorSchemes.CustomSchemeExist(name) && CanReset())
         {
             var scheme = GetSchemeByName(name);

@@ -89,7 +89,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
             string currentFontName,
             string selectedFontName,
             Action<string> updateFontAction,
-            Func<string, System.Threading.Tasks.Task> updateFontPreviewAction)
+            Func<string, System.Threading.Tasks.Task> updateFontPreviewAction = null)
         {
             // A null or empty selection is ignored, and so is a font equal to the current one. The
             // preview is refreshed only when a preview tab exists.
@@ -526,13 +526,13 @@ namespace Zaldaren.Design.UI.PlayerProperties
                 var importer = new Design.Publish.Player.CsvPlayerGlossaryTermImporter(path);
                 var importResult = importer.Import();
 
-                if (importResult.StatusCode == Publish.Player.PlayerGlossaryImportStatusCode.BadData)
+                if (importResult.StatusCode == Design.Publish.Player.PlayerGlossaryImportStatusCode.BadData)
                 {
                     MessageBoxEx.ShowError(Properties.Resources.ImportPlayerGlossaryInvalidData);
                     return null;
                 }
 
-                if (importResult.StatusCode == Publish.Player.PlayerGlossaryImportStatusCode.ImportFailed)
+                if (importResult.StatusCode == Design.Publish.Player.PlayerGlossaryImportStatusCode.ImportFailed)
                 {
                     MessageBoxEx.ShowError(Properties.Resources.ImportPlayerGlossaryFailed);
                     return null;
@@ -578,7 +578,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
             string path,
             out Design.Publish.Player.PlayerGlossaryTermMergeReplaceMode replaceMode)
         {
-            replaceMode = Publish.Player.PlayerGlossaryTermMergeReplaceMode.Append;
+            replaceMode = Design.Publish.Player.PlayerGlossaryTermMergeReplaceMode.Append;
 
             if (missingTerms > 0)
             {
@@ -598,12 +598,12 @@ namespace Zaldaren.Design.UI.PlayerProperties
                     caption: Properties.Resources.ImportPlayerGlossary,
                     buttons: MessageBoxButtons.YesNoCancel,
                     icon: MessageBoxIcon.None,
-                    buttonLabels: [Properties.Resources.Keep, Properties.Resources.Delete]))
+                    buttonText: [Properties.Resources.Keep, Properties.Resources.Delete]))
                 {
                     case DialogResult.Cancel:
                         return false;
                     case DialogResult.No:
-                        replaceMode = Publish.Player.PlayerGlossaryTermMergeReplaceMode.ReplaceAll;
+                        replaceMode = Design.Publish.Player.PlayerGlossaryTermMergeReplaceMode.ReplaceAll;
                         break;
                 }
             }

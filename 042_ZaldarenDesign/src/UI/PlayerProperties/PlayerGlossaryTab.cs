@@ -332,7 +332,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
             {
                 if (listBoxTerms.SelectedItems.Count > 1)
                 {
-                    var dResult = MessageBoxEx.Show(Resources.GlossaryMultiDeletePrompt, MessageBoxButtons.YesNo);
+                    var dResult = MessageBoxEx.Show(Resources.GlossaryMultiDeletePrompt, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                     if (dResult != DialogResult.Yes)
                     {
                         return;

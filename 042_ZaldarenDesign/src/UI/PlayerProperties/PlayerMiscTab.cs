@@ -81,7 +81,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
                 if (ProjectProvider.Current.IsMultiLanguageProject)
                 {
                     comboBoxLTR.SelectedEnum = PlayerData.LanguageControlsTextDirection
-                        ? PlayerTextDirection.LanguageFirst
+                        ? PlayerTextDirection.ByLanguage
                         : PlayerData.GetRightToLeft() ? PlayerTextDirection.RightToLeft : PlayerTextDirection.LeftToRight;
                 }
                 else
@@ -247,7 +247,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
             if (isMultiLanguageProject)
             {
                 comboBoxLTR.SelectedEnum = PlayerData.LanguageControlsTextDirection
-                    ? PlayerTextDirection.LanguageFirst
+                    ? PlayerTextDirection.ByLanguage
                     : PlayerData.GetRightToLeft() ? PlayerTextDirection.RightToLeft : PlayerTextDirection.LeftToRight;
             }
             else
@@ -311,7 +311,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
         {
             var connectivityCheckingMode = PlayerData.InternetConnectivityCheckingMode;
 
-            connectivityCheckCheckBox.Checked = connectivityCheckingMode == InternetConnectivityCheckingMode.UntilInternetFound;
+            connectivityCheckCheckBox.Checked = connectivityCheckingMode == InternetConnectivityCheckingMode.Normal;
         }
 
         private bool ShouldForceDisableSkipNav(bool chromeless)
@@ -385,11 +385,11 @@ namespace Zaldaren.Design.UI.PlayerProperties
             }
 
             var enabled = connectivityCheckCheckBox.Checked;
-            // Unchecked maps to AskOnClick; any other stored mode shows as unchecked and is
+            // Unchecked maps to Disabled; any other stored mode shows as unchecked and is
             // replaced on the next toggle.
             PlayerData.InternetConnectivityCheckingMode = enabled
-                ? InternetConnectivityCheckingMode.UntilInternetFound
-                : InternetConnectivityCheckingMode.AskOnClick;
+                ? InternetConnectivityCheckingMode.Normal
+                : InternetConnectivityCheckingMode.Disabled;
         }
 
         private void Othertab_SizeChanged(object? sender, System.EventArgs e)

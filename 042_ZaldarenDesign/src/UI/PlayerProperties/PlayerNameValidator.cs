@@ -67,7 +67,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
 
             // The legality check comes after the duplicate checks, so an illegal name that matches
             // a user preset is accepted earlier.
-            if (!PathHelper.IsLegalName(playerName) || playerName.Contains("/", StringComparison.Ordinal))
+            if (!FileHelper.IsLegalName(playerName) || playerName.Contains("/", StringComparison.Ordinal))
             {
                 MessageBoxEx.ShowWarning(string.Format(Resources.PlayerPropertiesInvalidNameWarningText, playerName));
                 return false;

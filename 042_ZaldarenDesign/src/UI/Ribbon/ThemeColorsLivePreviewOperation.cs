@@ -18,7 +18,7 @@ public sealed class ThemeColorsLivePreviewOperation : RibbonLivePreviewOperation
             
         this.stage.Invalidate();
         // Commits the slide view at once so the new colors show during preview.
-        this.stage.SlideView.Commit(true, true);
+        (this.stage.FindForm() as MainForm)?.SlideView?.Commit(true, true);
     }
 
     protected internal override void Revert()

@@ -18,7 +18,7 @@ public sealed class ThemeFontsLivePreviewOperation : RibbonLivePreviewOperation
         themefonts = this.slide.Fonts;
         this.slide.Fonts = themeFonts;
         this.stage.Invalidate();
-        this.stage.SlideView.Commit(true, true);
+        (this.stage.FindForm() as MainForm)?.SlideView?.Commit(true, true);
     }
 
     protected internal override void Revert()

@@ -17,7 +17,7 @@ namespace Zaldaren.Design.UI.SlideLayers
                 // The previous manager is disposed before it is replaced, so only one manager is
                 // alive at a time.
                 currentSlideLayerManager?.Dispose();
-                currentSlideLayerManager = slideLayerManagerFactory( slideSelectionService.Selected );
+                currentSlideLayerManager = slideLayerManagerFactory( slideSelectionService.Selected as ITimeManagerController );
                 OnSelectionChanged();
             };
         }

@@ -398,7 +398,7 @@ namespace Zaldaren.Design.UI.StorylineLabs
             if ( changedFeatures.Length == 0 )
                 return;
 
-            var flagUpdates = changedFeatures.Select( changedFeature => (changedFeature.Feature.AssociatedFlag,
+            var flagUpdates = changedFeatures.Select( changedFeature => ((IFeatureFlag<IMutability>)changedFeature.Feature.AssociatedFlag,
                 changedFeature.IsFeatureEnabled ) );
             featureFlagService.SetEnabled( flagUpdates );
 
@@ -424,8 +424,8 @@ namespace Zaldaren.Design.UI.StorylineLabs
             // results.
             var format = result switch
             {
-                SharedLabsUpdateResult.ServiceUnreachable => Properties.Resources.StorylineLabsSharedFeatureOffline,
-                SharedLabsUpdateResult.Forbidden or SharedLabsUpdateResult.NotModified or SharedLabsUpdateResult.BadRequest => Properties.Resources.StorylineLabsSharedFeatureNotChanged,
+                SharedLabsUpdateResult.Offline => Properties.Resources.StorylineLabsSharedFeatureOffline,
+                SharedLabsUpdateResult.NotAllowed or SharedLabsUpdateResult.NotOffered or SharedLabsUpdateResult.AccountChanged => Properties.Resources.StorylineLabsSharedFeatureNotChanged,
                 _ => throw new ArgumentOutOfRangeException(nameof(result), result, null)
             };
             return string.Format( format, featureName );

@@ -14,7 +14,7 @@ public sealed class NumberingFormatGalleryButton : RibbonGalleryButton
     /// The bullet default is always replaced by the constructor argument, even when that argument
     /// is null.
     /// </summary>
-    private readonly NumberingFormat numberingformat = new(Numbering.Bullet, NumberingStyle.None, bulletCharacter: '•');
+    private readonly NumberingFormat numberingformat = new(Numbering.Bullet, NumberingStyle.None, bulletChar: '•');
     private readonly NumberingRibbonPopup popup;
 
     public NumberingFormatGalleryButton(NumberingRibbonPopup popup, NumberingFormat numberingFormat)

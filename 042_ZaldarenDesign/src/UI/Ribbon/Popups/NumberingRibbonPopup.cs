@@ -28,7 +28,7 @@ public sealed class NumberingRibbonPopup : RibbonPopup
         gallery.ViewportSize = new(253, 253);
         ResizableGallery = gallery;
         ResizeType = PopupResizeType.Width;
-        gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.None, NumberingStyle.ParenBoth)));
+        gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.None, NumberingStyle.EncloseInParenthesis)));
         if (showBullets)
         {
             gallery.Items.Add(new NumberingFormatGalleryButton(this, new('•', MetroTheme.Fontname)));

@@ -14,7 +14,7 @@ public sealed class RadioButtonColorRibbonPopup : ColorRibbonPopup
     }
 
     public RadioButtonColorRibbonPopup(string context, bool supportLivePreview = true, bool full = false)
-        : base(context, includeNoColorMenu: true, full, plsupport: supportLivePreview, paeltteTabAddSeparatedColorGroup: true)
+        : base(context, true, full, supportLivePreview)
     {
 
     }

@@ -65,7 +65,7 @@ public sealed class PictureStyleGallery : RibbonGallery
         {
             using (new WaitCursor())
             {
-                foreach (var pictureStyle in PictureStyles.Styles)
+                foreach (IPictureStyle pictureStyle in PictureStyles.Styles)
                 {
                     Items.Add(new PictureStyleGalleryButton(this, pictureStyle));
                 }

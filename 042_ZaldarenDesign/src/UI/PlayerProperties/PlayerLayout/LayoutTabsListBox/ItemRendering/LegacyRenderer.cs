@@ -1,4 +1,5 @@
 using System.Linq;
+using Zaldaren.Drawing;
 using System.Windows.Forms.VisualStyles;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms.Metro;
