@@ -1,0 +1,44 @@
+using System.Linq;
+using Zaldaren.Design.Shapes.Controls;
+
+namespace Zaldaren.Design.Commands;
+
+/// <summary>
+/// Plays the selected video on the stage, and stops it when it plays. It is enabled while one
+/// video is selected in the slide view or a preview runs; the main window keeps the stage preview
+/// running when this command's button is pressed.
+/// </summary>
+public abstract class MoviePreviewCommand : BaseCommand
+{
+    protected MoviePreviewCommand()
+    {
+    }
+
+    /// <summary>The one selected shape when it is a video; null otherwise.</summary>
+    protected static IVideoShape? SelectedVideo =>
+        ProjectProvider.CurrentSlideBase?.SelectedShapes is { Count: 1 } shapes ? shapes[0] as IVideoShape : null;
+
+    protected override void OnExecute(params object[] values)
+    {
+        if (SlideView == null)
+        {
+            return;
+        }
+
+        if (SlideView.VideoPreviewing)
+        {
+            SlideView.HideVideoPreview();
+        }
+        else if (SelectedVideo is { } video)
+        {
+            Stage.VideoPreview.BeginPreview(video);
+        }
+
+        Update();
+    }
+
+    protected override void OnUpdate()
+    {
+        Enabled = SlideView != null && (SlideView.VideoPreviewing || SelectedVideo is { HasAsset: true });
+    }
+}
