@@ -69,7 +69,7 @@ namespace Zaldaren.Design.UI.Ribbon.Widgets
         /// Outside high contrast, the hover animation is stopped as soon as it starts. In high
         /// contrast it runs, so the hot state stays visible.
         /// </summary>
-        protected override void OnAnimationStarted(AnimationContext context)
+        protected override void OnAnimationStarted(Zaldaren.Ribbon.AnimationContext context)
         {
             base.OnAnimationStarted(context);
             // Don't pulse.
