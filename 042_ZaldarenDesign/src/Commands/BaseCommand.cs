@@ -66,43 +66,8 @@ public abstract class BaseCommand : UICommandBase
 
     protected static void ShowAiAvatarGenerationInProgressIfNeeded() => Command.ShowAiAvatarGenerationInProgressIfNeeded();
 
-    /// <summary>
-    /// Saves the current project before it is closed or replaced. True when it may go: it has no
-    /// unsaved changes, it was saved, or the author chose not to save it; false when the author
-    /// cancelled or the save failed. With <paramref name="prompt"/> the author is asked first.
-    /// A project never saved is saved through Save As.
-    /// </summary>
-    protected static bool Save(bool prompt)
-    {
-        var file = Zaldaren.Design.ProjectFile.Current;
-        if (file == null || !file.IsDirty)
-            return true;
-
-        if (prompt)
-        {
-            var result = MessageBoxEx.Show(Zaldaren.Resources.Properties.Resources.ConfirmSaveChanges,
-                                           MessageBoxButtons.YesNoCancel,
-                                           MessageBoxIcon.Warning,
-                                           new[]
-                                           {
-                                               Zaldaren.Design.Properties.Resources.MessageBoxSaveButton,
-                                               Zaldaren.Design.Properties.Resources.MessageBoxDontSaveButton,
-                                               Zaldaren.Design.Properties.Resources.MessageBoxCancelButton
-                                           });
-            if (result == DialogResult.Cancel)
-                return false;
-            if (result == DialogResult.No)
-                return true;
-        }
-
-        if (file.IsNew || string.IsNullOrEmpty(file.FileName))
-        {
-            GetCommand("SaveAs")?.Execute();
-            return !file.IsDirty;
-        }
-
-        return file.Save();
-    }
+    /// <summary>Saves the current project before it is closed or replaced (see <see cref="Command.Save"/>).</summary>
+    protected static bool Save(bool prompt) => Command.Save(prompt);
 
     protected void CancelPreview()
     {

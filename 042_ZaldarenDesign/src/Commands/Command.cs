@@ -52,7 +52,14 @@ public static class Command
 
     public static void NotifyCurrentSceneChanged() => Notify(ProjectEvent.CurrentSceneChanged);
 
-    public static void NotifyCurrentSlideChanged() => Notify(ProjectEvent.CurrentSlideChanged);
+    /// <summary>Raised after the commands were told that the current slide changed.</summary>
+    public static event System.EventHandler CurrentSlideChanged;
+
+    public static void NotifyCurrentSlideChanged()
+    {
+        Notify(ProjectEvent.CurrentSlideChanged);
+        CurrentSlideChanged?.Invoke(null, System.EventArgs.Empty);
+    }
 
     public static void NotifyZoomChanged() => Notify(ProjectEvent.ZoomChanged);
 
@@ -95,6 +102,44 @@ public static class Command
     public static void NotifyCurrentLanguageChanged() => Notify(ProjectEvent.CurrentLanguageChanged);
 
     public static void NotifyPreviewReadyChanged() => Notify(ProjectEvent.PreviewReadyChanged);
+
+    /// <summary>
+    /// Saves the current project before it is closed or replaced. True when it may go: it has no
+    /// unsaved changes, it was saved, or the author chose not to save it; false when the author
+    /// cancelled or the save failed. With <paramref name="prompt"/> the author is asked first.
+    /// A project never saved is saved through Save As.
+    /// </summary>
+    public static bool Save(bool prompt)
+    {
+        var file = Zaldaren.Design.ProjectFile.Current;
+        if (file == null || !file.IsDirty)
+            return true;
+
+        if (prompt)
+        {
+            var result = Zaldaren.Windows.Forms.MessageBoxEx.Show(Zaldaren.Resources.Properties.Resources.ConfirmSaveChanges,
+                                           System.Windows.Forms.MessageBoxButtons.YesNoCancel,
+                                           System.Windows.Forms.MessageBoxIcon.Warning,
+                                           new[]
+                                           {
+                                               Zaldaren.Design.Properties.Resources.MessageBoxSaveButton,
+                                               Zaldaren.Design.Properties.Resources.MessageBoxDontSaveButton,
+                                               Zaldaren.Design.Properties.Resources.MessageBoxCancelButton
+                                           });
+            if (result == System.Windows.Forms.DialogResult.Cancel)
+                return false;
+            if (result == System.Windows.Forms.DialogResult.No)
+                return true;
+        }
+
+        if (file.IsNew || string.IsNullOrEmpty(file.FileName))
+        {
+            GetCommand("SaveAs")?.Execute();
+            return !file.IsDirty;
+        }
+
+        return file.Save();
+    }
 
     /// <summary>
     /// Tells the author, before the current project is closed, that AI avatars of it are still
