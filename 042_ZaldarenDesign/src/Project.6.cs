@@ -350,7 +350,10 @@ namespace Zaldaren.Design
             playersfactory = null;
         }
 
-        public ITableOfContents TableOfContents => toc;
+        public ITableOfContents TableOfContents => toc ?? (toc = CreateTableOfContentsInstance());
+
+        /// <summary>The player's table of contents of a project of this kind.</summary>
+        protected virtual ITableOfContents CreateTableOfContentsInstance() => new Publish.Player.Toc.Model.TableOfContents(this);
 
         public BackgroundAudio.BackgroundAudio BackgroundAudio => backgroundAudio ?? (backgroundAudio = new BackgroundAudio.BackgroundAudio());
 

@@ -199,7 +199,7 @@ public abstract partial class SlideBase
     ISlideBase IHasRole.SlideBase => this;
 
     public bool NameIsEmpty => string.IsNullOrEmpty(name) || name == DefaultName;
-    public bool NameIsDefault { get; }
+    public virtual bool NameIsDefault { get; }
 
     public void SetName(string name)
     {

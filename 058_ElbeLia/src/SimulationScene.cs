@@ -47,11 +47,11 @@ namespace ElbeLia
         #region IProjectScene Members
 
         /// <summary>
-        /// A scene counts as a quiz only when its type is SceneQuiz.
+        /// A scene counts as a quiz only when its type is Quiz.
         /// </summary>
         public bool IsQuiz
         {
-            get { return SceneType == SceneType.SceneQuiz; }
+            get { return SceneType == SceneType.Quiz; }
         }
 
         public SceneType SceneType
@@ -132,7 +132,7 @@ namespace ElbeLia
             scenes.AddRange(base.GetScenes(service));
 
             scenes.Add(new PromptScene(Project.PlayerData));
-            scenes.Add(ProjectFile.ProjectRules.CreateMessageScene(Project.MessageSceneName, Story.QuizManager));
+            scenes.Add(Zaldaren.Design.ProjectFile.ProjectRules.CreateMessageScene(Project.MessageSceneName, Story.QuizManager));
 
             return scenes;
         }

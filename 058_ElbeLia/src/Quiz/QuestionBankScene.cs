@@ -76,7 +76,7 @@ namespace ElbeLia.Quiz
                     // same value leaves the undo stack untouched.
                     if (includecount != value)
                     {
-                        AddHistory(Storyline.Properties.CaptureResources.Resources.IncludeCount);
+                        AddHistory(ElbeLia.Properties.CaptureResources.Resources.IncludeCount);
                         includecount = value;
                         MakeDirty();
 
@@ -99,7 +99,7 @@ namespace ElbeLia.Quiz
                 {
                     if (randomize != value)
                     {
-                        AddHistory(Storyline.Properties.CaptureResources.Resources.Randomize);
+                        AddHistory(ElbeLia.Properties.CaptureResources.Resources.Randomize);
                         randomize = value;
                         MakeDirty();
 
@@ -242,19 +242,19 @@ namespace ElbeLia.Quiz
 
             foreach (IStorylineSlideBase slide in Slides)
             {
-                if ((slide.LinkType & GridListItemLinkType.Next) == 0)
+                if ((slide.LinkType & GridListItemLinkType.above) == 0)
                 {
-                    if (previous != null && (previous.LinkType & GridListItemLinkType.Previous) > 0)
+                    if (previous != null && (previous.LinkType & GridListItemLinkType.below) > 0)
                     {
-                        previous.LinkType &= ~GridListItemLinkType.Previous;
+                        previous.LinkType &= ~GridListItemLinkType.below;
 
                     }
                 }
                 else
                 {
-                    if (previous != null && (previous.LinkType & GridListItemLinkType.Previous) == 0)
+                    if (previous != null && (previous.LinkType & GridListItemLinkType.below) == 0)
                     {
-                        slide.LinkType &= ~GridListItemLinkType.Next;
+                        slide.LinkType &= ~GridListItemLinkType.above;
                     }
                 }
 

@@ -26,14 +26,12 @@ using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Quizzing;
 using Zaldaren.Bridgewater.Player.Windows;
 using static Zaldaren.Design.Project;
-using Zaldaren.Design.Slides.Slide;
 using static Zaldaren.Design.Triggers.Trigger.Messages;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Package;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Properties;
-using AssetInfo = Zaldaren.Design.Slides.Slide.AssetInfo;
 using Action = Zaldaren.Design.Triggers.Action;
 
 namespace ElbeLia.Quiz
@@ -972,9 +970,9 @@ namespace ElbeLia.Quiz
             }
         }
 
-		protected override void InternalMakeDirty()
+		public override void MakeDirty()
 		{
-			base.InternalMakeDirty();
+			base.MakeDirty();
 			// Dirtiness is propagated to the owning story.
 			Story.MakeDirty(false);
 		}

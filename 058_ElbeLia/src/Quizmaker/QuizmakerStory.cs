@@ -152,7 +152,7 @@ namespace ElbeLia.Quizmaker
             return new QuizmakerTableOfContents(this);
         }
 
-        protected override void OnLoaded(System.Windows.Forms.FileEventArgs e)
+        protected override void OnLoaded(Zaldaren.Windows.Forms.FileEventArgs e)
         {
             base.OnLoaded(e);
 

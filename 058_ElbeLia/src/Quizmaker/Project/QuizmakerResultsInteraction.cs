@@ -2655,7 +2655,7 @@ namespace ElbeLia.Quizmaker.Project
             return null;
         }
 
-        private ElbeLia.Quizmaker.Project.Story Story => Project as ElbeLia.Quizmaker.Project.Story;
+        private ElbeLia.Story Story => Project as ElbeLia.Story;
 
         public override void UpdateVariable(IVariable oldVariable, IVariable newVariable)
         {
