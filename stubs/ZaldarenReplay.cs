@@ -40,6 +40,30 @@ public struct CCritSec
 {
 }
 
+public struct IDirect3D9
+{
+}
+
+public struct _D3DCAPS9
+{
+}
+
+public struct _D3DPRESENT_PARAMETERS_
+{
+}
+
+public struct CMediaType
+{
+}
+
+public struct HWND__
+{
+}
+
+public struct D3DXMATRIX
+{
+}
+
 public enum _D3DFORMAT
 {
     D3DFMT_UNKNOWN = 0,
@@ -100,6 +124,35 @@ namespace Zaldaren.Replay.Platform
     }
 
     public struct RenderToTextureSession
+    {
+    }
+
+    public struct ImageBits
+    {
+    }
+
+    public struct NativeBufferElement
+    {
+    }
+}
+
+namespace std
+{
+    /// <summary>The engine's native target that NativeEgHandle owns.</summary>
+    public struct NativeEgTarget
+    {
+    }
+}
+
+namespace ObjIdl
+{
+    // The COM moniker and bind context, by pointer (a namespace of their own, so that they do not
+    // hide System.Runtime.InteropServices.ComTypes' interfaces of the same names elsewhere).
+    public struct IMoniker
+    {
+    }
+
+    public struct IBindCtx
     {
     }
 }

@@ -9,7 +9,7 @@ internal partial class NativeEgHandle : IDisposable {
     /// Settles this handle's memory pressure with the GC, then resets its pointer to zero.
     /// </summary>
     [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "Optimization false positive")]
-    private unsafe void dtor() {
+    private unsafe void _finalizer() {
         long bytesAllocated = this.memoryPressure;
 
         if (0 < bytesAllocated) {
@@ -21,6 +21,6 @@ internal partial class NativeEgHandle : IDisposable {
         // The field is cleared before the pointer reset, so a repeated call adjusts no pressure.
         this.memoryPressure = 0;
 
-        ((OwnedEgHandle)this).resetPtr(0);
+        ((OwnedEgHandle)this).resetPtr(null);
     }
 }

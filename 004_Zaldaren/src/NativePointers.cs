@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
+using ObjIdl;
 
 /// <summary>
 /// Holds a filter pointer together with an amount of memory pressure reported to the garbage
@@ -429,8 +430,8 @@ internal unsafe class MediaTypeOwner : MediaTypePointer
         {
             // The contents are destroyed before the object is deleted, because deleting first
             // would lose access to them.
-            NativeModule.DestroyMediaType(current);
-            NativeModule.Delete(current);
+            Module1.DestroyMediaType(current);
+            Module1.@delete(current);
         }
         Pointer = p;
     }
@@ -447,32 +448,32 @@ internal unsafe class FilterGraphPointer : IDisposable
     private void OnDispose()
     {
         MemoryPressure = 0L;
-        ((FilterGraphOwner)this).resetPtr(null);
+        ((FilterGraph2Owner)this).resetPtr(null);
     }
 
     [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "Optimization false positive")]
     private void OnFinalize()
     {
         MemoryPressure = 0L;
-        ((FilterGraphOwner)this).resetPtr(null);
+        ((FilterGraph2Owner)this).resetPtr(null);
     }
 
     public void reset()
     {
         MemoryPressure = 0L;
-        ((FilterGraphOwner)this).resetPtr(null);
+        ((FilterGraph2Owner)this).resetPtr(null);
     }
 
     public void reset(IFilterGraph2* p)
     {
         MemoryPressure = 0L;
-        ((FilterGraphOwner)this).resetPtr(p);
+        ((FilterGraph2Owner)this).resetPtr(p);
     }
 
     public void reset(IFilterGraph2* p, long memoryPressure)
     {
         MemoryPressure = memoryPressure;
-        ((FilterGraphOwner)this).resetPtr(p);
+        ((FilterGraph2Owner)this).resetPtr(p);
     }
 
     public IFilterGraph2* GetPointer()

@@ -68,6 +68,6 @@ class Background : IDisposable
     uint color;
     System.Drawing.Image image;
     readonly msclr.TextureHandle staticTexture;
-    readonly msclr.ScreenHandle screen;
+    readonly Interop.ScreenHandle screen;
 }
 }

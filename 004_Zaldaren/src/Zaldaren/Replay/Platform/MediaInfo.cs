@@ -28,7 +28,7 @@ namespace Zaldaren.Replay.Platform
         /// </summary>
         private static SmartThreadPool waveformThreadPool;
 
-        private readonly MediaFileHandle file = new MediaFileHandle();
+        private readonly MediaFileReference file = new MediaFileReference();
         private RationalTime duration;
         private bool seekWorksCorrectly;
 
@@ -299,7 +299,7 @@ namespace Zaldaren.Replay.Platform
             // duplicate slots.
             if (this.videoStreams == null || this.audioStreams == null)
             {
-                using (DemuxHandle demux = new DemuxHandle())
+                using (DemuxRef demux = new DemuxRef())
                 {
                     this.file.Get().GetDemux(demux);
 

@@ -284,8 +284,8 @@ abstract partial class RenderablePump : RenderableBase
     }
     TimeRange textureRange;
     protected float audioRms;
-    readonly msclr.VideoSourceHandle videoPump;
-    readonly msclr.AudioSourceHandle audioPump;
+    readonly Interop.TexturePumpHandle videoPump;
+    readonly Interop.AudioPumpHandle audioPump;
     TimeMap toMediaTime;
     readonly IEnumerable<ILoadableSeekable> videoLoadables;
     readonly IEnumerable<ILoadableSeekable> audioLoadables;
@@ -294,7 +294,7 @@ abstract partial class RenderablePump : RenderableBase
     /// Zero stands for no device.
     /// </summary>
     nint deviceIdentifier;
-    readonly msclr.ScreenHandle screen;
+    readonly Interop.ScreenHandle screen;
     ITexture staticTexture;
 }
 }

@@ -1,6 +1,5 @@
 using System;
 
-using Zaldaren.Replay.Model.Collections;
 using Zaldaren.Replay.Model.Project;
 
 namespace Zaldaren.Replay.Platform

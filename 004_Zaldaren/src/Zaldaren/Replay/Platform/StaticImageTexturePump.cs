@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Zaldaren.Drawing;
-using Zaldaren.Replay.Model.Drawing.Image;
 using Zaldaren.Replay.Model.Media;
 using Zaldaren.Replay.Model.Project;
 using Interop;

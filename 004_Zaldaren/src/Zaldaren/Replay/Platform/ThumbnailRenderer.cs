@@ -7,7 +7,7 @@ namespace Zaldaren.Replay.Platform
     internal sealed class ThumbnailRenderer : IDisposable
     {
         private readonly int videoIndex;
-        private readonly DemuxHandle videoContent;
+        private readonly DemuxRef videoContent;
         private readonly VideoFrameAlphaJoiner joiner;
         private readonly Scaler scaler;
 

@@ -1,0 +1,9 @@
+namespace Zaldaren.Replay.Model.Assets
+{
+    /// <summary>
+    /// Hands out the file assets of a project.
+    /// </summary>
+    public interface IFileAssetProvider
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zaldaren.Replay.Model.Drawing
+{
+    /// <summary>
+    /// Lays out the components of a blend.
+    /// </summary>
+    public interface IBlender
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zaldaren.Replay.Model.Project
+{
+    /// <summary>
+    /// The base of a project's named, identified parts.
+    /// </summary>
+    public abstract class NamedIdentifiable
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zaldaren.Replay.Model.Theme
+{
+    /// <summary>
+    /// A theme's overlay look.
+    /// </summary>
+    public interface IOverlayStyle
+    {
+    }
+}
