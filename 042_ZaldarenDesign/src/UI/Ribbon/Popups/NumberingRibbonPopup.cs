@@ -42,10 +42,10 @@ public sealed class NumberingRibbonPopup : RibbonPopup
         else
         {
             gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.Arabic, NumberingStyle.RightParenthesis)));
-            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.Arabic)));
+            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.Arabic, NumberingStyle.Period)));
             gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.Lowercase, NumberingStyle.RightParenthesis)));
             gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.Uppercase, NumberingStyle.RightParenthesis)));
-            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.UppercaseRoman)));
+            gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.UppercaseRoman, NumberingStyle.Period)));
             gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.UppercaseRoman, NumberingStyle.RightParenthesis)));
             gallery.Items.Add(new NumberingFormatGalleryButton(this, new(Numbering.LowercaseRoman, NumberingStyle.RightParenthesis)));
         }
