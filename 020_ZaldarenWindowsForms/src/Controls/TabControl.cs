@@ -32,6 +32,9 @@ public class TabControl : Control
 
     public event EventHandler SelectedPageChanged;
 
+    /// <summary>Raised before another page is selected, while the old page is still the selected one.</summary>
+    public event EventHandler SelectedPageChanging;
+
     public TabControl()
     {
         SetStyle(
@@ -99,6 +102,7 @@ public class TabControl : Control
             }
 
             EndTitleEdit(false);
+            SelectedPageChanging?.Invoke(this, EventArgs.Empty);
 
             if (this.selectedPage != null && !this.selectedPage.IsDisposed)
             {

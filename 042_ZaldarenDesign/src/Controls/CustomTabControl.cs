@@ -42,6 +42,23 @@ public class CustomTabControl : TabControl
         }
     }
 
+    /// <summary>Whether the tab strip shows the quick-tab button (the thumbnails of the open pages).</summary>
+    public bool QuickTabs { get; set; }
+
+    protected override bool QuickTabVisible => QuickTabs;
+
+    /// <summary>The menu shown when a tab is right-clicked (its page is <c>ContextTabPage</c>).</summary>
+    public ContextMenuStrip TabContextMenuStrip { get; set; }
+
+    protected override void OnMouseUp(MouseEventArgs e)
+    {
+        base.OnMouseUp(e);
+        if (e.Button == MouseButtons.Right && ContextTabPage != null && TabContextMenuStrip != null)
+        {
+            TabContextMenuStrip.Show(this, e.Location);
+        }
+    }
+
     /// <summary>
     /// The slide view that the selected slide page shows: it moves into the page when the page is
     /// selected.
