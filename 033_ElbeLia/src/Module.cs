@@ -16,6 +16,7 @@ using Zaldaren.Design.UI.SlideLayers;
 using Zaldaren.ThreeSixty.Design.ViewModel;
 using Zaldaren.ThreeSixty.Remoting.Client.Internal;
 using Zaldaren.Wpf;
+using Command = Zaldaren.Design.Commands.Command;
 using Zaldaren.Windows.Forms.Controls;
 using Zaldaren.Windows.Forms.Publishing;
 using ElbeLia.Ai;
