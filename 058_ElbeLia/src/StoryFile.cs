@@ -53,6 +53,44 @@ namespace ElbeLia
 
         public override ProjectPackageProperties Properties { get; } = new ProjectPackageProperties();
 
+        /// <summary>The folder the user's templates are kept in (the one a template was last saved to).</summary>
+        public static string DefaultTemplateFolder => Zaldaren.Windows.Forms.Instances.EnvironmentSettings.TemplateDirectory;
+
+        /// <summary>
+        /// Copies the template into the template folder when there is no copy there or the copy is
+        /// older, and returns the copy's path; the template's own path when it is already in that
+        /// folder, there is no folder, or the copy can't be made.
+        /// </summary>
+        public static string CopyTemplateIfNewer(string templateFileName)
+        {
+            var folder = DefaultTemplateFolder;
+            if (string.IsNullOrEmpty(folder) || string.IsNullOrEmpty(templateFileName) || !System.IO.File.Exists(templateFileName))
+            {
+                return templateFileName;
+            }
+
+            var target = System.IO.Path.Combine(folder, System.IO.Path.GetFileName(templateFileName));
+            if (string.Equals(System.IO.Path.GetFullPath(target), System.IO.Path.GetFullPath(templateFileName), System.StringComparison.OrdinalIgnoreCase))
+            {
+                return templateFileName;
+            }
+
+            try
+            {
+                if (!System.IO.File.Exists(target) || System.IO.File.GetLastWriteTimeUtc(templateFileName) > System.IO.File.GetLastWriteTimeUtc(target))
+                {
+                    System.IO.Directory.CreateDirectory(folder);
+                    System.IO.File.Copy(templateFileName, target, true);
+                }
+
+                return target;
+            }
+            catch (System.Exception exception) when (exception is System.IO.IOException or System.UnauthorizedAccessException)
+            {
+                return templateFileName;
+            }
+        }
+
         public override ILayoutIssuesAnalyticsTracker LayoutIssuesAnalyticsTracker => null;
 
         public override bool Save() => SaveToFile(FileName);
