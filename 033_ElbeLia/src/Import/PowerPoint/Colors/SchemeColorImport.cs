@@ -27,7 +27,7 @@ internal sealed class SchemeColorImport : ColorImport
         }
 
         // A missing val attribute falls back to the enum's default value and does not throw.
-        SchemeColorValue = schemeColor.Val.Nullable() ?? default;
+        SchemeColorValue = (SchemeColorValues?)schemeColor.Val.Nullable() ?? default;
     }
 
     /// <summary>

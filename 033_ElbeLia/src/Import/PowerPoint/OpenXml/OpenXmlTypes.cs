@@ -625,60 +625,60 @@ internal static class OpenXmlTypes
             case Drawing.PresetColorValues.DarkBlue:
             // The second preset name in the SDK maps to the same desktop color. The same holds for
             // every stacked case label below.
-            case Drawing.PresetColorValues.DarkBlue2:
+            case Drawing.PresetColorValues.DarkBlue2010:
                 return Color.DarkBlue;
             case Drawing.PresetColorValues.DarkCyan:
-            case Drawing.PresetColorValues.DarkCyan2:
+            case Drawing.PresetColorValues.DarkCyan2010:
                 return Color.DarkCyan;
             case Drawing.PresetColorValues.DarkGoldenrod:
-            case Drawing.PresetColorValues.DarkGoldenrod2:
+            case Drawing.PresetColorValues.DarkGoldenrod2010:
                 return Color.DarkGoldenrod;
             case Drawing.PresetColorValues.DarkGray:
             // The Gray and Grey spellings, including both second variants, map to one color.
             case Drawing.PresetColorValues.DarkGrey:
-            case Drawing.PresetColorValues.DarkGray2:
-            case Drawing.PresetColorValues.DarkGrey2:
+            case Drawing.PresetColorValues.DarkGray2010:
+            case Drawing.PresetColorValues.DarkGrey2010:
                 return Color.DarkGray;
             case Drawing.PresetColorValues.DarkGreen:
-            case Drawing.PresetColorValues.DarkGreen2:
+            case Drawing.PresetColorValues.DarkGreen2010:
                 return Color.DarkGreen;
             case Drawing.PresetColorValues.DarkKhaki:
-            case Drawing.PresetColorValues.DarkKhaki2:
+            case Drawing.PresetColorValues.DarkKhaki2010:
                 return Color.DarkKhaki;
             case Drawing.PresetColorValues.DarkMagenta:
-            case Drawing.PresetColorValues.DarkMagenta2:
+            case Drawing.PresetColorValues.DarkMagenta2010:
                 return Color.DarkMagenta;
             case Drawing.PresetColorValues.DarkOliveGreen:
-            case Drawing.PresetColorValues.DarkOliveGreen2:
+            case Drawing.PresetColorValues.DarkOliveGreen2010:
                 return Color.DarkOliveGreen;
             case Drawing.PresetColorValues.DarkOrange:
-            case Drawing.PresetColorValues.DarkOrange2:
+            case Drawing.PresetColorValues.DarkOrange2010:
                 return Color.DarkOrange;
             case Drawing.PresetColorValues.DarkOrchid:
-            case Drawing.PresetColorValues.DarkOrchid2:
+            case Drawing.PresetColorValues.DarkOrchid2010:
                 return Color.DarkOrchid;
             case Drawing.PresetColorValues.DarkRed:
-            case Drawing.PresetColorValues.DarkRed2:
+            case Drawing.PresetColorValues.DarkRed2010:
                 return Color.DarkRed;
             case Drawing.PresetColorValues.DarkSalmon:
-            case Drawing.PresetColorValues.DarkSalmon2:
+            case Drawing.PresetColorValues.DarkSalmon2010:
                 return Color.DarkSalmon;
             case Drawing.PresetColorValues.DarkSeaGreen:
-            case Drawing.PresetColorValues.DarkSeaGreen2:
+            case Drawing.PresetColorValues.DarkSeaGreen2010:
                 return Color.DarkSeaGreen;
             case Drawing.PresetColorValues.DarkSlateBlue:
-            case Drawing.PresetColorValues.DarkSlateBlue2:
+            case Drawing.PresetColorValues.DarkSlateBlue2010:
                 return Color.DarkSlateBlue;
             case Drawing.PresetColorValues.DarkSlateGray:
             case Drawing.PresetColorValues.DarkSlateGrey:
-            case Drawing.PresetColorValues.DarkSlateGray2:
-            case Drawing.PresetColorValues.DarkSlateGrey2:
+            case Drawing.PresetColorValues.DarkSlateGray2010:
+            case Drawing.PresetColorValues.DarkSlateGrey2010:
                 return Color.DarkSlateGray;
             case Drawing.PresetColorValues.DarkTurquoise:
-            case Drawing.PresetColorValues.DarkTurquoise2:
+            case Drawing.PresetColorValues.DarkTurquoise2010:
                 return Color.DarkTurquoise;
             case Drawing.PresetColorValues.DarkViolet:
-            case Drawing.PresetColorValues.DarkViolet2:
+            case Drawing.PresetColorValues.DarkViolet2010:
                 return Color.DarkViolet;
             case Drawing.PresetColorValues.DeepPink:
                 return Color.DeepPink;
@@ -734,47 +734,47 @@ internal static class OpenXmlTypes
             case Drawing.PresetColorValues.LemonChiffon:
                 return Color.LemonChiffon;
             case Drawing.PresetColorValues.LightBlue:
-            case Drawing.PresetColorValues.LightBlue2:
+            case Drawing.PresetColorValues.LightBlue2010:
                 return Color.LightBlue;
             case Drawing.PresetColorValues.LightCoral:
-            case Drawing.PresetColorValues.LightCoral2:
+            case Drawing.PresetColorValues.LightCoral2010:
                 return Color.LightCoral;
             case Drawing.PresetColorValues.LightCyan:
-            case Drawing.PresetColorValues.LightCyan2:
+            case Drawing.PresetColorValues.LightCyan2010:
                 return Color.LightCyan;
             case Drawing.PresetColorValues.LightGoldenrodYellow:
-            case Drawing.PresetColorValues.LightGoldenrodYellow2:
+            case Drawing.PresetColorValues.LightGoldenrodYellow2010:
                 return Color.LightGoldenrodYellow;
             case Drawing.PresetColorValues.LightGray:
             case Drawing.PresetColorValues.LightGrey:
-            case Drawing.PresetColorValues.LightGray2:
-            case Drawing.PresetColorValues.LightGrey2:
+            case Drawing.PresetColorValues.LightGray2010:
+            case Drawing.PresetColorValues.LightGrey2010:
                 return Color.LightGray;
             case Drawing.PresetColorValues.LightGreen:
-            case Drawing.PresetColorValues.LightGreen2:
+            case Drawing.PresetColorValues.LightGreen2010:
                 return Color.LightGreen;
             case Drawing.PresetColorValues.LightPink:
-            case Drawing.PresetColorValues.LightPink2:
+            case Drawing.PresetColorValues.LightPink2010:
                 return Color.LightPink;
             case Drawing.PresetColorValues.LightSalmon:
-            case Drawing.PresetColorValues.LightSalmon2:
+            case Drawing.PresetColorValues.LightSalmon2010:
                 return Color.LightSalmon;
             case Drawing.PresetColorValues.LightSeaGreen:
-            case Drawing.PresetColorValues.LightSeaGreen2:
+            case Drawing.PresetColorValues.LightSeaGreen2010:
                 return Color.LightSeaGreen;
             case Drawing.PresetColorValues.LightSkyBlue:
-            case Drawing.PresetColorValues.LightSkyBlue2:
+            case Drawing.PresetColorValues.LightSkyBlue2010:
                 return Color.LightSkyBlue;
             case Drawing.PresetColorValues.LightSlateGray:
             case Drawing.PresetColorValues.LightSlateGrey:
-            case Drawing.PresetColorValues.LightSlateGray2:
-            case Drawing.PresetColorValues.LightSlateGrey2:
+            case Drawing.PresetColorValues.LightSlateGray2010:
+            case Drawing.PresetColorValues.LightSlateGrey2010:
                 return Color.LightSlateGray;
             case Drawing.PresetColorValues.LightSteelBlue:
-            case Drawing.PresetColorValues.LightSteelBlue2:
+            case Drawing.PresetColorValues.LightSteelBlue2010:
                 return Color.LightSteelBlue;
             case Drawing.PresetColorValues.LightYellow:
-            case Drawing.PresetColorValues.LightYellow2:
+            case Drawing.PresetColorValues.LightYellow2010:
                 return Color.LightYellow;
             case Drawing.PresetColorValues.Lime:
                 return Color.Lime;
@@ -787,31 +787,31 @@ internal static class OpenXmlTypes
             case Drawing.PresetColorValues.Maroon:
                 return Color.Maroon;
             case Drawing.PresetColorValues.MediumAquamarine:
-            case Drawing.PresetColorValues.MediumAquamarine2:
+            case Drawing.PresetColorValues.MediumAquamarine2010:
                 return Color.MediumAquamarine;
             case Drawing.PresetColorValues.MediumBlue:
-            case Drawing.PresetColorValues.MediumBlue2:
+            case Drawing.PresetColorValues.MediumBlue2010:
                 return Color.MediumBlue;
             case Drawing.PresetColorValues.MediumOrchid:
-            case Drawing.PresetColorValues.MediumOrchid2:
+            case Drawing.PresetColorValues.MediumOrchid2010:
                 return Color.MediumOrchid;
             case Drawing.PresetColorValues.MediumPurple:
-            case Drawing.PresetColorValues.MediumPurple2:
+            case Drawing.PresetColorValues.MediumPurple2010:
                 return Color.MediumPurple;
             case Drawing.PresetColorValues.MediumSeaGreen:
-            case Drawing.PresetColorValues.MediumSeaGreen2:
+            case Drawing.PresetColorValues.MediumSeaGreen2010:
                 return Color.MediumSeaGreen;
             case Drawing.PresetColorValues.MediumSlateBlue:
-            case Drawing.PresetColorValues.MediumSlateBlue2:
+            case Drawing.PresetColorValues.MediumSlateBlue2010:
                 return Color.MediumSlateBlue;
             case Drawing.PresetColorValues.MediumSpringGreen:
-            case Drawing.PresetColorValues.MediumSpringGreen2:
+            case Drawing.PresetColorValues.MediumSpringGreen2010:
                 return Color.MediumSpringGreen;
             case Drawing.PresetColorValues.MediumTurquoise:
-            case Drawing.PresetColorValues.MediumTurquoise2:
+            case Drawing.PresetColorValues.MediumTurquoise2010:
                 return Color.MediumTurquoise;
             case Drawing.PresetColorValues.MediumVioletRed:
-            case Drawing.PresetColorValues.MediumVioletRed2:
+            case Drawing.PresetColorValues.MediumVioletRed2010:
                 return Color.MediumVioletRed;
             case Drawing.PresetColorValues.MidnightBlue:
                 return Color.MidnightBlue;
@@ -1092,18 +1092,18 @@ internal static class OpenXmlTypes
                 case Drawing.TextVerticalValues.Horizontal:
                     return Zaldaren.Enums.TextDirection.Horizontal;
                 case Drawing.TextVerticalValues.Vertical:
-                    return Zaldaren.Enums.TextDirection.VerticalTopToBottom;
+                    return Zaldaren.Enums.TextDirection.TopDown;
                 // East Asian vertical and Mongolian vertical both map to top-to-bottom. There is
                 // no separate direction for them.
                 case Drawing.TextVerticalValues.EastAsianVetical:
-                    return Zaldaren.Enums.TextDirection.VerticalTopToBottom;
+                    return Zaldaren.Enums.TextDirection.TopDown;
                 case Drawing.TextVerticalValues.Vertical270:
                     // Vertical270 is the only value that gives bottom-to-top text.
-                    return Zaldaren.Enums.TextDirection.VerticalBottomToTop;
+                    return Zaldaren.Enums.TextDirection.BottomUp;
                 case Drawing.TextVerticalValues.WordArtVertical:
                     return Zaldaren.Enums.TextDirection.Horizontal;
                 case Drawing.TextVerticalValues.MongolianVertical:
-                    return Zaldaren.Enums.TextDirection.VerticalTopToBottom;
+                    return Zaldaren.Enums.TextDirection.TopDown;
                 case Drawing.TextVerticalValues.WordArtLeftToRight:
                     return Zaldaren.Enums.TextDirection.Horizontal;
             }

@@ -451,3 +451,27 @@ internal class TablePropertiesImport
     public CellStyleImport? CellStyle(ColorMapImport? colorMapImport, ISlideBase slideBase, TableDimensions tableDimensions, int cellX, int cellY) =>
         TableCellStylesImport?.CellStyle(colorMapImport, slideBase, tableDimensions, cellX, cellY, TableStyleFlags, true);
 }
+
+internal readonly struct TableStyleFlags
+{
+    /// <summary>
+    /// Which parts of the table style the table turns on (a:tblPr bandRow, firstRow ...); without
+    /// table properties, or with an attribute left out, that part is off.
+    /// </summary>
+    public TableStyleFlags(TableProperties? tableProperties)
+    {
+        BandedColumns = tableProperties?.BandColumn.Nullable() ?? false;
+        BandedRows = tableProperties?.BandRow.Nullable() ?? false;
+        FirstColumn = tableProperties?.FirstColumn.Nullable() ?? false;
+        LastColumn = tableProperties?.LastColumn.Nullable() ?? false;
+        FirstRow = tableProperties?.FirstRow.Nullable() ?? false;
+        LastRow = tableProperties?.LastRow.Nullable() ?? false;
+    }
+
+    public bool BandedColumns { get; }
+    public bool BandedRows    { get; }
+    public bool FirstColumn   { get; }
+    public bool LastColumn    { get; }
+    public bool FirstRow      { get; }
+    public bool LastRow       { get; }
+}
