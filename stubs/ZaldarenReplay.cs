@@ -56,13 +56,6 @@ public struct CMediaType
 {
 }
 
-public struct HWND__
-{
-}
-
-public struct D3DXMATRIX
-{
-}
 
 public enum _D3DFORMAT
 {
@@ -127,13 +120,6 @@ namespace Zaldaren.Replay.Platform
     {
     }
 
-    public struct ImageBits
-    {
-    }
-
-    public struct NativeBufferElement
-    {
-    }
 }
 
 namespace std

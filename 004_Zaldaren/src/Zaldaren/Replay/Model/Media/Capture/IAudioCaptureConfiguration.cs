@@ -1,9 +1,0 @@
-namespace Zaldaren.Replay.Model.Media.Capture
-{
-    /// <summary>
-    /// The sound format an audio device records in.
-    /// </summary>
-    public interface IAudioCaptureConfiguration
-    {
-    }
-}

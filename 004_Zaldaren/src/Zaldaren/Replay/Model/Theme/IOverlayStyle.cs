@@ -1,9 +1,0 @@
-namespace Zaldaren.Replay.Model.Theme
-{
-    /// <summary>
-    /// A theme's overlay look.
-    /// </summary>
-    public interface IOverlayStyle
-    {
-    }
-}
