@@ -76,13 +76,6 @@ internal unsafe partial class Module1
     [DllImport(NativeEngine)]
     internal static extern void eic(void* array);
 
-    /// <summary>
-    /// IDirect3DDevice9::CreateTexture: a texture of the size, levels, usage, format and pool
-    /// given; returns its HRESULT.
-    /// </summary>
-    [DllImport(NativeEngine)]
-    internal static extern int CreateTexture(IDirect3DDevice9* device, uint width, uint height, uint levels, uint usage, _D3DFORMAT format, int pool, IDirect3DTexture9** texture);
-
     /// <summary>Destructs the engine's native target that NativeEgHandle owns; its storage stays for <see cref="delete"/>.</summary>
     [DllImport(NativeEngine)]
     internal static extern void DestroyNativeEgTarget(std.NativeEgTarget* target);

@@ -191,44 +191,6 @@ namespace Zaldaren.Replay.Platform
             /// reference, which keeps them alive until EmptyTrash. Both steps happen under the
             /// trash lock.
             /// </summary>
-            // Direct3D 9's usages and pools for the four kinds of texture.
-            const uint D3DUSAGE_RENDERTARGET = 0x1;
-            const uint D3DUSAGE_DYNAMIC = 0x200;
-            const int D3DPOOL_DEFAULT = 0;
-            const int D3DPOOL_MANAGED = 1;
-            const int D3DPOOL_SYSTEMMEM = 2;
-
-            /// <summary>
-            /// Creates a one-level texture of the size the device allows for the target and
-            /// returns its format; a failing HRESULT is thrown.
-            /// </summary>
-            _D3DFORMAT AllocateTexture(Size targetSize, _D3DFORMAT format, uint usage, int pool, IDirect3DTexture9** texture)
-            {
-                var size = GetTextureSize(targetSize);
-                Marshal.ThrowExceptionForHR(Module1.CreateTexture(parent.Ptr, (uint)size.Width, (uint)size.Height, 1, usage, format, pool, texture));
-                return format;
-            }
-
-            public virtual _D3DFORMAT AllocateStaticTexture(Size targetSize, _D3DFORMAT format, IDirect3DTexture9** texture)
-            {
-                return AllocateTexture(targetSize, format, 0, D3DPOOL_MANAGED, texture);
-            }
-
-            public virtual _D3DFORMAT AllocateDynamicTexture(Size targetSize, _D3DFORMAT format, IDirect3DTexture9** texture)
-            {
-                return AllocateTexture(targetSize, format, D3DUSAGE_DYNAMIC, D3DPOOL_DEFAULT, texture);
-            }
-
-            public virtual _D3DFORMAT AllocateRenderTexture(Size targetSize, _D3DFORMAT format, IDirect3DTexture9** texture)
-            {
-                return AllocateTexture(targetSize, format, D3DUSAGE_RENDERTARGET, D3DPOOL_DEFAULT, texture);
-            }
-
-            public virtual _D3DFORMAT AllocateMemoryTexture(Size targetSize, _D3DFORMAT format, IDirect3DTexture9** texture)
-            {
-                return AllocateTexture(targetSize, format, 0, D3DPOOL_SYSTEMMEM, texture);
-            }
-
             public virtual void Trash(ATL.NativeResource* resource)
             {
                 if (!NativeMethods.IsManaged(resource))
@@ -278,7 +240,7 @@ namespace Zaldaren.Replay.Platform
 
         DeviceOptions options;
 
-        readonly OwnedDirect3D9Handle direct3D;
+        readonly OwnedDirect3DHandle direct3D;
         readonly OwnedPresentParametersHandle presentParameters;
         readonly OwnedDirect3DDeviceHandle device;
         readonly OwnedDirect3DCapsHandle caps;

@@ -78,13 +78,6 @@ namespace Zaldaren.Replay.Platform
                                                     void* abortHandle)
         {
         }
-        /// <summary>
-        /// Holds nothing to take over, so only another null renderable can stand in its place.
-        /// </summary>
-        public virtual bool CanSetInline(IRenderable other)
-        {
-            return other is NullRenderable;
-        }
         public virtual void SetInline(IRenderable other)
         {
         }

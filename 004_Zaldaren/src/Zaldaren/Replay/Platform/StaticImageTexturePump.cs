@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using Zaldaren.Drawing;
+using Zaldaren.Replay.Model.Drawing.Image;
 using Zaldaren.Replay.Model.Media;
 using Zaldaren.Replay.Model.Project;
 using Interop;
