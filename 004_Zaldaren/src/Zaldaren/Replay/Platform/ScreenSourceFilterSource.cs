@@ -23,7 +23,7 @@ namespace Zaldaren.Replay.Platform {
 		public unsafe void ReleaseCachedFilter() {
 			BaseFilterPointer tmpfilter = filter;
 			tmpfilter.MemoryPressure = 0;
-			filter.resetPtr(0);
+			filter.resetPtr(null);
 		}
 
 		#region IDisposable Members
