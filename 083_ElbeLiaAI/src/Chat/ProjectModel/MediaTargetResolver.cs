@@ -15,7 +15,7 @@ namespace ElbeLia.AI.Chat.ProjectModel
         {
             // Defaults are assigned first because out parameters must be set on every return path.
             guid = Guid.Empty;
-            subType = ActionSubType.AudioPlay;
+            subType = ActionSubType.MediaSound;
             kind = MediaTargetKind.Audio;
 
             if (string.IsNullOrEmpty(targetId) || slideBase == null)

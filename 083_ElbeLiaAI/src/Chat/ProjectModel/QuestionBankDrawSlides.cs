@@ -1,4 +1,3 @@
-using ElbeLia.DataModel.Slides;
 using System.Linq;
 using System;
 using Zaldaren.Design;

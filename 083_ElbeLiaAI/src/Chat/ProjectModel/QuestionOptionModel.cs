@@ -1,4 +1,3 @@
-using ElbeLia.DataModel.Shapes.Interactions;
 using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;

@@ -114,7 +114,7 @@ internal static class SlideNavigationLinker
             }
 
             // Only a submitting navigation trigger leaves the route to the feedback layers.
-            if (jump.Action != Zaldaren.Design.Triggers.Action.SubmitInteraction)
+            if (jump.Action != Zaldaren.Design.Triggers.Action.submitInteraction)
             {
                 return null;
             }
@@ -142,10 +142,10 @@ internal static class SlideNavigationLinker
 
     internal static bool IsRetargetableJump(Zaldaren.Design.Triggers.Action action, Zaldaren.Enums.ActionSubType subType) => action switch
     {
-        Zaldaren.Design.Triggers.Action.GoToSlide                   => subType == Zaldaren.Enums.ActionSubType.Slide,
-        Zaldaren.Design.Triggers.Action.GoToScene                   => subType is Zaldaren.Enums.ActionSubType.Slide
-                                                                      or Zaldaren.Enums.ActionSubType.NextSlide
-                                                                      or Zaldaren.Enums.ActionSubType.PreviousSlide,
+        Zaldaren.Design.Triggers.Action.jumpToSlide                   => subType == Zaldaren.Enums.ActionSubType.Specific,
+        Zaldaren.Design.Triggers.Action.jumpToScene                   => subType is Zaldaren.Enums.ActionSubType.Specific
+                                                                      or Zaldaren.Enums.ActionSubType.JumpToNext
+                                                                      or Zaldaren.Enums.ActionSubType.JumpToPrevious,
         _                                                  => false
     };
 
@@ -166,7 +166,7 @@ internal static class SlideNavigationLinker
     private static bool IsQuestion(ISlide slide) => slide is IStorylineSlideBase { HasInteraction: true };
 
     private static bool IsNextSlideJump(Zaldaren.Design.Triggers.Action action, Zaldaren.Enums.ActionSubType subType) =>
-        action == Zaldaren.Design.Triggers.Action.GoToSlide && subType == Zaldaren.Enums.ActionSubType.NextSlide;
+        action == Zaldaren.Design.Triggers.Action.jumpToSlide && subType == Zaldaren.Enums.ActionSubType.JumpToNext;
 
     private static void Retarget(ITriggerBase trigger, Jump jump, IUndoGroup? undo)
     {
@@ -192,7 +192,7 @@ internal static class SlideNavigationLinker
         /// Empty GUIDs are written on purpose: a next-slide jump has no target, and Retarget copies
         /// both GUIDs onto the trigger.
         /// </summary>
-        public static readonly Jump NextSlide = new(Zaldaren.Design.Triggers.Action.GoToSlide, Zaldaren.Enums.ActionSubType.NextSlide, Guid.Empty, Guid.Empty);
+        public static readonly Jump NextSlide = new(Zaldaren.Design.Triggers.Action.jumpToSlide, Zaldaren.Enums.ActionSubType.JumpToNext, Guid.Empty, Guid.Empty);
 
         public static Jump From(ITriggerData data) => new(data.Action, data.ActionSubType, data.JumpToSlideGuid, data.JumpToSceneGuid);
 
@@ -200,7 +200,7 @@ internal static class SlideNavigationLinker
         public bool Matches(ITriggerData data) =>
             data.Action == Action
             && data.ActionSubType == SubType
-            && (Action != Zaldaren.Design.Triggers.Action.GoToSlide || SubType != Zaldaren.Enums.ActionSubType.Slide || data.JumpToSlideGuid == SlideGuid)
-            && (Action != Zaldaren.Design.Triggers.Action.GoToScene || SubType != Zaldaren.Enums.ActionSubType.Slide || data.JumpToSceneGuid == SceneGuid);
+            && (Action != Zaldaren.Design.Triggers.Action.jumpToSlide || SubType != Zaldaren.Enums.ActionSubType.Specific || data.JumpToSlideGuid == SlideGuid)
+            && (Action != Zaldaren.Design.Triggers.Action.jumpToScene || SubType != Zaldaren.Enums.ActionSubType.Specific || data.JumpToSceneGuid == SceneGuid);
     }
 }

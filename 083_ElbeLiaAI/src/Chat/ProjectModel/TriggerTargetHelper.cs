@@ -1,6 +1,5 @@
 using ElbeLia.AI.Chat.Tools.Triggers;
 using Zaldaren;
-using Zaldaren.Design.DataModel.Animations.Emphasis;
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design.Publish;
@@ -25,10 +24,10 @@ internal class TriggerTargetHelper
     internal static bool IsResultsSlideTargetAction(Action action) => ResultsSlideTargetActions.Contains(action);
     internal static bool ActionUsesTarget(Action action) => action switch
     {
-        Action.None or Action.CloseLightBox
-            or Action.JumpToUrl or Action.SendEmail or Action.ExecuteJavaScript
-            or Action.ExitCourse or Action.SubmitResults or Action.ReviewResults or Action.ResetResults
-            or Action.RestartCourse or Action.CloseWindow
+        Action.noAction or Action.CloseWindow
+            or Action.jumpToFileUrl or Action.sendEmail or Action.executeJavaScript
+            or Action.exitProject or Action.SubmitQuizSL or Action.ReviewQuizSL or Action.ResetQuizSL
+            or Action.restartProject or Action.CloseWindow
                 => false,
 
         _ => true,
@@ -107,21 +106,21 @@ internal class TriggerTargetHelper
                 return TimelineTarget(data.ResumeTimelineGuid, v => data.ResumeTimelineGuid = v);
             case Action.SeekTimeline:
                 return TimelineTarget(data.SeekTimelineData.Target, v => data.SeekTimelineData.Target = v);
-            case Action.ChangeState:
+            case Action.changeShapeState:
                 return StateTarget(data);
-            case Action.ShowSubSlide:
+            case Action.showSubSlide:
                 return SubSlideTarget(data.ShowSubSlideGuid, v => data.ShowSubSlideGuid = v);
-            case Action.HideSubSlide:
+            case Action.hideSubSlide:
                 return SubSlideTarget(data.HideSubSlideGuid, v => data.HideSubSlideGuid = v);
-            case Action.JumpToSlide:
+            case Action.jumpToSlide:
                 return SlideTarget(data.JumpToSlideGuid, v => data.JumpToSlideGuid = v);
-            case Action.JumpToScene:
+            case Action.jumpToScene:
                 return SceneTarget(data.JumpToSceneGuid, v => data.JumpToSceneGuid = v);
-            case Action.OpenLightBox:
+            case Action.LightboxSlide:
                 return SlideTarget(data.LightBoxSlideGuid, v => data.LightBoxSlideGuid = v);
-            case Action.MoveShape:
+            case Action.Move:
                 return ShapeTarget(data.MoveShapeGuid, v => data.MoveShapeGuid = v);
-            case Action.Emphasis:
+            case Action.Emphasize:
                 return ShapeTarget(data.EmphasisAnimationData?.ShapeGuid ?? System.Guid.Empty, v =>
                 {
                     if (data.EmphasisAnimationData == null)
@@ -130,43 +129,43 @@ internal class TriggerTargetHelper
                 });
             case Action.SetFocus:
                 return ShapeTarget(data.SetFocusShapeGuid, v => data.SetFocusShapeGuid = v);
-            case Action.PlayMedia:
-                return MediaTarget(() => data.ActionSubType == ActionSubType.Video ? data.PlayVideoGuid : data.PlaySoundGuid, (guid, subType) =>
+            case Action.playMedia:
+                return MediaTarget(() => data.ActionSubType == ActionSubType.MediaVideo ? data.PlayVideoGuid : data.PlaySoundGuid, (guid, subType) =>
                 {
                     data.ActionSubType = subType;
-                    if (subType == ActionSubType.Video) data.PlayVideoGuid = guid; else data.PlaySoundGuid = guid;
+                    if (subType == ActionSubType.MediaVideo) data.PlayVideoGuid = guid; else data.PlaySoundGuid = guid;
                 });
 
-            case Action.PauseMedia:
-                return MediaTarget(() => data.ActionSubType == ActionSubType.Video ? data.PauseVideoGuid : data.PauseSoundGuid, (guid, subType) =>
+            case Action.pauseMedia:
+                return MediaTarget(() => data.ActionSubType == ActionSubType.MediaVideo ? data.PauseVideoGuid : data.PauseSoundGuid, (guid, subType) =>
                 {
                     data.ActionSubType = subType;
-                    if (subType == ActionSubType.Video) data.PauseVideoGuid = guid; else data.PauseSoundGuid = guid;
+                    if (subType == ActionSubType.MediaVideo) data.PauseVideoGuid = guid; else data.PauseSoundGuid = guid;
                 });
 
-            case Action.StopMedia:
-                return MediaTarget(() => data.ActionSubType == ActionSubType.Video ? data.StopVideoGuid : data.StopSoundGuid, (guid, subType) =>
+            case Action.stopMedia:
+                return MediaTarget(() => data.ActionSubType == ActionSubType.MediaVideo ? data.StopVideoGuid : data.StopSoundGuid, (guid, subType) =>
                 {
                     data.ActionSubType = subType;
-                    if (subType == ActionSubType.Video) data.StopVideoGuid = guid; else data.StopSoundGuid = guid;
+                    if (subType == ActionSubType.MediaVideo) data.StopVideoGuid = guid; else data.StopSoundGuid = guid;
                 });
             case Action.VariableControl:
                 return VariableReference(data.VariableGuid, v => data.VariableGuid = v);
             case Action.PrintSlide:
                 return PrintSlideTarget(data.PrintSlideGuid, v => data.PrintSlideGuid = v);
-            case Action.SubmitInteraction:
+            case Action.submitInteraction:
                 return ShapeTarget(data.SubmitInteractionGuid, v => data.SubmitInteractionGuid = v);
 
-            case Action.None:
-            case Action.CloseLightBox:
-            case Action.JumpToUrl:
-            case Action.SendEmail:
-            case Action.ExecuteJavaScript:
-            case Action.ExitCourse:
-            case Action.SubmitResults:
-            case Action.ReviewResults:
-            case Action.ResetResults:
-            case Action.RestartCourse:
+            case Action.noAction:
+            case Action.CloseWindow:
+            case Action.jumpToFileUrl:
+            case Action.sendEmail:
+            case Action.executeJavaScript:
+            case Action.exitProject:
+            case Action.SubmitQuizSL:
+            case Action.ReviewQuizSL:
+            case Action.ResetQuizSL:
+            case Action.restartProject:
             case Action.CloseWindow:
                 return null;
 
@@ -203,8 +202,8 @@ internal class TriggerTargetHelper
             {
                 return data.ActionSubType switch
                 {
-                    ActionSubType.Next => "NextSlide",
-                    ActionSubType.Previous => "PreviousSlide",
+                    ActionSubType.JumpToNext => "NextSlide",
+                    ActionSubType.JumpToPrevious => "PreviousSlide",
                     _ => CommonUtils.GetUniqueKey(existingGuid),
                 };
             }
@@ -230,8 +229,8 @@ internal class TriggerTargetHelper
             {
                 return data.ActionSubType switch
                 {
-                    ActionSubType.Next => "NextScene",
-                    ActionSubType.Previous => "PreviousScene",
+                    ActionSubType.JumpToNext => "NextScene",
+                    ActionSubType.JumpToPrevious => "PreviousScene",
                     _ => CommonUtils.GetUniqueKey(existingGuid),
                 };
             }
@@ -278,7 +277,7 @@ internal class TriggerTargetHelper
             {
                 return data.ActionSubType switch
                 {
-                    ActionSubType.ThisSlide => "ThisSlide",
+                    ActionSubType.CurrentSlide => "ThisSlide",
                     ActionSubType.CurrentSlide => "CurrentSlide",
                     _ => CommonUtils.GetUniqueKey(existingGuid),
                 };
@@ -314,7 +313,7 @@ internal class TriggerTargetHelper
             {
                 // ThisSlide reports the owning slide's id rather than the stored GUID, matching
                 // how the write path marks a target equal to the current slide.
-                if (data.ActionSubType == ActionSubType.ThisSlide)
+                if (data.ActionSubType == ActionSubType.CurrentSlide)
                     return TargetSlide()?.UniqueKey;
                 return CommonUtils.GetUniqueKey(existingGuid);
             }
@@ -324,7 +323,7 @@ internal class TriggerTargetHelper
             var currentGuid = TargetSlide()?.Guid ?? System.Guid.Empty;
             // ThisSlide is set only when the resolved GUID is the owning slide; an unresolved id
             // gives Guid.Empty, which also counts as ThisSlide when no owning slide is found.
-            data.ActionSubType = targetGuid.Equals(currentGuid) ? ActionSubType.ThisSlide : ActionSubType.None;
+            data.ActionSubType = targetGuid.Equals(currentGuid) ? ActionSubType.CurrentSlide : ActionSubType.None;
             return newId;
         }
 

@@ -11,7 +11,7 @@ internal static class JumpToFileUrlTriggerHelper
     /// </summary>
     internal static void Apply(ITriggerBase trigger, TriggerModel triggerModel)
     {
-        if (trigger.Data.Action != Action.JumpToFileURL)
+        if (trigger.Data.Action != Action.jumpToFileUrl)
         {
             trigger.Data.Open = TriggerDefaults.Other.Open;
             return;

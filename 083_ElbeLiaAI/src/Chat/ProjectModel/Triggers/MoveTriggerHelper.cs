@@ -67,7 +67,7 @@ internal static class MoveTriggerHelper
     /// </summary>
     internal static void Apply(ITriggerBase trigger, TriggerModel triggerModel, ISlideBase slideBase, ProjectModelHelper projectModelHelper, string inheritedTargetIdWhenOmitted = null)
     {
-        if (trigger.Data.Action != Action.MoveObject)
+        if (trigger.Data.Action != Action.Move)
             return;
 
         if (string.IsNullOrEmpty(triggerModel.MotionPathId))

@@ -17,12 +17,12 @@ internal static class QuizTriggerHelper
             trigger.Data.CustomActionData.BoolData = triggerModel.PromptForUserName.Value;
         }
 
-        if (action is not Action.QuizResults and not Action.QuizReset)
+        if (action is not Action.ReviewQuizSL and not Action.ResetQuizSL)
             return;
 
         // The quiz is looked up only when a setting for this action was given, so unrelated calls
         // skip the search.
-        var hasQuizChanges = action == Action.QuizResults
+        var hasQuizChanges = action == Action.ReviewQuizSL
             ? triggerModel.ShowCorrectIncorrectInReview.HasValue || triggerModel.ReviewIncorrectQuestionsOnly.HasValue
             : triggerModel.ResetIncorrectQuestionsOnly.HasValue;
 
@@ -35,7 +35,7 @@ internal static class QuizTriggerHelper
         if (quiz == null)
             return;
 
-        if (action == Action.QuizResults)
+        if (action == Action.ReviewQuizSL)
         {
             if (triggerModel.ShowCorrectIncorrectInReview.HasValue)
                 quiz.ShowCorrectIncorrectInReview = triggerModel.ShowCorrectIncorrectInReview.Value;
@@ -44,7 +44,7 @@ internal static class QuizTriggerHelper
                 quiz.ReviewIncorrectQuestionsOnly = triggerModel.ReviewIncorrectQuestionsOnly.Value;
         }
 
-        if (action == Action.QuizReset && triggerModel.ResetIncorrectQuestionsOnly.HasValue)
+        if (action == Action.ResetQuizSL && triggerModel.ResetIncorrectQuestionsOnly.HasValue)
             quiz.ResetIncorrectQuestionsOnly = triggerModel.ResetIncorrectQuestionsOnly.Value;
     }
 
@@ -59,7 +59,7 @@ internal static class QuizTriggerHelper
 
     internal static bool? GetShowCorrectIncorrectInReview(ITriggerBase trigger, ProjectModelHelper projectModelHelper)
     {
-        if (trigger.Data.Action != Action.QuizResults)
+        if (trigger.Data.Action != Action.ReviewQuizSL)
             return null;
 
         return TryGetQuizForTrigger(trigger, null, projectModelHelper)?.ShowCorrectIncorrectInReview;
@@ -67,7 +67,7 @@ internal static class QuizTriggerHelper
 
     internal static bool? GetReviewIncorrectQuestionsOnly(ITriggerBase trigger, ProjectModelHelper projectModelHelper)
     {
-        if (trigger.Data.Action != Action.QuizResults)
+        if (trigger.Data.Action != Action.ReviewQuizSL)
             return null;
 
         return TryGetQuizForTrigger(trigger, null, projectModelHelper)?.ReviewIncorrectQuestionsOnly;
@@ -75,7 +75,7 @@ internal static class QuizTriggerHelper
 
     internal static bool? GetResetIncorrectQuestionsOnly(ITriggerBase trigger, ProjectModelHelper projectModelHelper)
     {
-        if (trigger.Data.Action != Action.QuizReset)
+        if (trigger.Data.Action != Action.ResetQuizSL)
             return null;
 
         return TryGetQuizForTrigger(trigger, null, projectModelHelper)?.ResetIncorrectQuestionsOnly;

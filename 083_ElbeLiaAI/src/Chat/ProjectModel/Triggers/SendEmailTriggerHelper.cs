@@ -11,7 +11,7 @@ internal static class SendEmailTriggerHelper
     internal static void Apply(ITriggerBase trigger, TriggerModel triggerModel)
     {
         // Any other action resets the address to the default so an old address does not linger.
-        if (trigger.Data.Action != Action.SendEmail)
+        if (trigger.Data.Action != Action.sendEmail)
         {
             trigger.Data.Email = TriggerDefaults.Other.Email;
             return;

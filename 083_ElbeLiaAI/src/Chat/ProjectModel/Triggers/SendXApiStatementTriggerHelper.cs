@@ -12,7 +12,7 @@ internal static class SendXApiStatementTriggerHelper
     internal static void Apply(ITriggerBase trigger, TriggerModel triggerModel, ProjectModelHelper projectModelHelper)
     {
         // Any other action drops the statement data entirely.
-        if (trigger.Data.Action != Action.SendXAPIStatement)
+        if (trigger.Data.Action != Action.SendXApiStatement)
         {
             trigger.Data.XApiStatementData = null;
             return;
@@ -56,13 +56,13 @@ internal static class SendXApiStatementTriggerHelper
                 }
                 break;
 
-            case XApiTargetType.Shape:
+            case XApiTargetType.Object:
                 if (!string.IsNullOrEmpty(triggerModel.XApiStatementTargetId))
                 {
                     var targetShape = projectModelHelper.GetShapeFromId(triggerModel.XApiStatementTargetId);
                     if (targetShape != null)
                     {
-                        statementData.TargetType = XApiTargetType.Shape;
+                        statementData.TargetType = XApiTargetType.Object;
                         statementData.TargetGuid = targetShape.Guid;
                         statementData.CustomTarget = TriggerDefaults.XApiStatementData.CustomTarget;
                     }

@@ -84,11 +84,11 @@ internal static class StateChangeTriggerHelper
     private static readonly Dictionary<string, TriggerWizardAreNot> StatesAreNotAliases =
         new(StringComparer.OrdinalIgnoreCase)
         {
-            ["are"] = TriggerWizardAreNot.Are,
-            ["not"] = TriggerWizardAreNot.AreNot,
-            ["is"] = TriggerWizardAreNot.Are,
-            ["is not"] = TriggerWizardAreNot.AreNot,
-            ["isnot"] = TriggerWizardAreNot.AreNot,
+            ["are"] = TriggerWizardAreNot.IsAre,
+            ["not"] = TriggerWizardAreNot.IsAreNot,
+            ["is"] = TriggerWizardAreNot.IsAre,
+            ["is not"] = TriggerWizardAreNot.IsAreNot,
+            ["isnot"] = TriggerWizardAreNot.IsAreNot,
         };
 
     internal static string FormatStateInclude(TriggerWizardInclude value) => value.ToString();

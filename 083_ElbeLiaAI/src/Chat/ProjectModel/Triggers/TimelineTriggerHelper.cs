@@ -170,11 +170,11 @@ internal static class TimelineTriggerHelper
         }
         if (model?.SeekTimeSeconds is not null)
         {
-            return SeekTimeType.Absolute;
+            return SeekTimeType.Time;
         }
         if (model?.SeekCuePointId is not null)
         {
-            return SeekTimeType.CuePoint;
+            return SeekTimeType.Cuepoint;
         }
         if (model?.SeekRelativeTimeSeconds is not null)
         {
@@ -183,7 +183,7 @@ internal static class TimelineTriggerHelper
 
         if (existingData is null)
         {
-            return SeekTimeType.Absolute;
+            return SeekTimeType.Time;
         }
         if (existingData.UseRelativeTime)
         {
@@ -201,10 +201,10 @@ internal static class TimelineTriggerHelper
         }
         if (existingData.CuePoint != NoCuePointSelected)
         {
-            return SeekTimeType.CuePoint;
+            return SeekTimeType.Cuepoint;
         }
 
-        return SeekTimeType.Absolute;
+        return SeekTimeType.Time;
     }
 
     private static void ApplyOnTimelineEventAbsoluteTime(ITriggerBase trigger, double timeSeconds)
@@ -237,13 +237,13 @@ internal static class TimelineTriggerHelper
 
         switch (model.SeekTimeType)
         {
-            case SeekTimeType.CuePoint:
+            case SeekTimeType.Cuepoint:
                 ApplySeekTimelineCuePoint(
                     trigger,
                     timelineTarget,
                     model.SeekCuePointId ?? seekData.CuePoint);
                 break;
-            case SeekTimeType.Absolute:
+            case SeekTimeType.Time:
                 seekData.CuePoint = NoCuePointSelected;
                 seekData.TimeSeconds = model.SeekTimeSeconds
                     ?? (Math.Abs(seekData.TimeSeconds - NoTimeSelected) < 0.00001

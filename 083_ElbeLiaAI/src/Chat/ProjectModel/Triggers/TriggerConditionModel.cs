@@ -153,7 +153,7 @@ internal sealed class TriggerConditionModel
                 NumberValue = conditionItem.FloatValue1;
                 // The second number is kept only for Between and is left null for every other
                 // operator.
-                if (conditionItem._Operator == Operators.IntBetween)
+                if (conditionItem._Operator == Operators.Between)
                 {
                     NumberValue2 = conditionItem.FloatValue2;
                 }
@@ -200,7 +200,7 @@ internal sealed class TriggerConditionModel
         }
 
         Operators opTag = conditionItem._Operator;
-        if (opTag == Operators.IntBetween ||
+        if (opTag == Operators.Between ||
             (OperatorDataValues.UsedForInt(opTag) &&
              !OperatorDataValues.UsedForString(opTag) &&
              !OperatorDataValues.UsedForBool(opTag)))

@@ -302,7 +302,7 @@ internal sealed class TriggerModel()
             MotionPathId = MoveTriggerHelper.GetMotionPathId(trigger.Data.MotionPathGuid);
         }
 
-        if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.completeCourse)
+        if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.CompleteCourse)
         {
             PositiveCompletionStatus = trigger.Data.PositiveCompletionStatus;
         }
@@ -362,7 +362,7 @@ internal sealed class TriggerModel()
             Email = trigger.Data.Email;
         }
 
-        if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.SendXAPIStatement)
+        if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.SendXApiStatement)
         {
             // Target fields are filled only for data of the Statement type. Any other statement
             // type, or data that is not XApiStatementData, leaves verb, target type and target

@@ -60,7 +60,7 @@ internal static class TriggerModelApplicator
             ShapeStateTriggerHelper.ApplyChangeShapeState(trigger, triggerModel);
         }
 
-        if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.completeCourse)
+        if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.CompleteCourse)
         {
             // A null completion status leaves the stored value unchanged rather than resetting it.
             if (triggerModel.PositiveCompletionStatus.HasValue)

@@ -38,8 +38,8 @@ internal class TriggerTargetHelper
     /// still reaches that switch and throws if it has no case there.
     /// </summary>
     internal static bool ActionUsesTarget(Action action) =>
-        action is not (Action.OpenURL or Action.DoNothing or Action.StartMultiscreenSignIn or Action.Restart
-            or Action.Navigate or Action.StopAllAudio or Action.StopAllVideo or Action.None or Action.Notice
+        action is not (Action.jumpToFileUrl or Action.noAction or Action.StartMultiscreenSignIn or Action.restartProject
+            or Action.Navigate or Action.StopAllAudio or Action.StopAllVideo or Action.noAction or Action.Notice
             or Action.HideAndPauseAllPlayerMedia or Action.PlayAllPausedMedia);
 
     /// <summary>
@@ -122,35 +122,35 @@ internal class TriggerTargetHelper
                 return HandleActionGuid(data.PauseTimelineGuid, v => data.PauseTimelineGuid = v);
             case Action.ResumeTimeline:
                 return HandleActionGuid(data.ResumeTimelineGuid, v => data.ResumeTimelineGuid = v);
-            case Action.Seek:
+            case Action.SeekTimeline:
                 return HandleActionGuid(data.SeekTimelineData.Target, v => data.SeekTimelineData.Target = v);
-            case Action.SetShapeState:
+            case Action.changeShapeState:
                 return HandleShapeStateTarget(data);
-            case Action.ShowSubSlide:
+            case Action.showSubSlide:
                 return HandleSubSlideTarget(data.ShowSubSlideGuid, v => data.ShowSubSlideGuid = v);
-            case Action.HideSubSlide:
+            case Action.hideSubSlide:
                 return HandleSubSlideTarget(data.HideSubSlideGuid, v => data.HideSubSlideGuid = v);
-            case Action.JumpToSlide:
+            case Action.jumpToSlide:
                 return HandleSkipToItemTarget(data.JumpToSlideGuid, v => data.JumpToSlideGuid = v);
-            case Action.JumpToScene:
+            case Action.jumpToScene:
                 return HandleSkipToSceneTarget(data.JumpToSceneGuid, v => data.JumpToSceneGuid = v);
-            case Action.LightBox:
+            case Action.LightboxSlide:
                 return HandleSkipToItemTarget(data.LightBoxSlideGuid, v => data.LightBoxSlideGuid = v);
-            case Action.MoveShape:
+            case Action.Move:
                 return MoveShape(data.MoveShapeGuid, v => data.MoveShapeGuid = v);
-            case Action.EmphasisAnimation:
+            case Action.Emphasize:
                 // A read with no emphasis data yields Guid.Empty; a write creates the data first.
                 return MoveShape(data.EmphasisAnimationData?.ShapeGuid ?? Guid.Empty, v =>
                     {
                         data.EmphasisAnimationData ??= new EmphasisAnimationData();
                         data.EmphasisAnimationData.ShapeGuid = v;
                     });
-            case Action.SetFocusShape:
+            case Action.SetFocus:
                 return MoveShape(data.SetFocusShapeGuid, v => data.SetFocusShapeGuid = v);
-            case Action.PlayAudioOrVideo:
+            case Action.playMedia:
                 // The sub type picks the video or the sound field, so a read before any write
                 // reports the sound guid.
-                return HandleMediaTarget(() => data.ActionSubType == ActionSubType.PlayVideo
+                return HandleMediaTarget(() => data.ActionSubType == ActionSubType.MediaVideo
                         ? data.PlayVideoGuid
                         : data.PlaySoundGuid,
                     (guid, subType) =>
@@ -158,7 +158,7 @@ internal class TriggerTargetHelper
                         // The sub type is written along with the guid, so later reads pick the
                         // matching video or sound field.
                         data.ActionSubType = subType;
-                        if (subType == ActionSubType.PlayVideo)
+                        if (subType == ActionSubType.MediaVideo)
                         {
                             data.PlayVideoGuid = guid;
                         }
@@ -167,14 +167,14 @@ internal class TriggerTargetHelper
                             data.PlaySoundGuid = guid;
                         }
                     });
-            case Action.PauseAudioOrVideo:
-                return HandleMediaTarget(() => data.ActionSubType == ActionSubType.PlayVideo
+            case Action.pauseMedia:
+                return HandleMediaTarget(() => data.ActionSubType == ActionSubType.MediaVideo
                         ? data.PauseVideoGuid
                         : data.PauseSoundGuid,
                     (guid, subType) =>
                     {
                         data.ActionSubType = subType;
-                        if (subType == ActionSubType.PlayVideo)
+                        if (subType == ActionSubType.MediaVideo)
                         {
                             data.PauseVideoGuid = guid;
                         }
@@ -183,14 +183,14 @@ internal class TriggerTargetHelper
                             data.PauseSoundGuid = guid;
                         }
                     });
-            case Action.StopAudioOrVideo:
-                return HandleMediaTarget(() => data.ActionSubType == ActionSubType.PlayVideo
+            case Action.stopMedia:
+                return HandleMediaTarget(() => data.ActionSubType == ActionSubType.MediaVideo
                         ? data.StopVideoGuid
                         : data.StopSoundGuid,
                     (guid, subType) =>
                     {
                         data.ActionSubType = subType;
-                        if (subType == ActionSubType.PlayVideo)
+                        if (subType == ActionSubType.MediaVideo)
                         {
                             data.StopVideoGuid = guid;
                         }
@@ -203,17 +203,17 @@ internal class TriggerTargetHelper
                 return HandleVariableTarget(data.VariableGuid, v => data.VariableGuid = v);
             case Action.PrintSlide:
                 return PrintSlide(data.PrintSlideGuid, v => data.PrintSlideGuid = v);
-            case Action.SubmitInteractionTrigger:
+            case Action.submitInteraction:
                 return MoveShape(data.SubmitInteractionGuid, v => data.SubmitInteractionGuid = v);
-            case Action.Restart:
+            case Action.restartProject:
             case Action.Navigate:
             case Action.StopAllAudio:
             case Action.StopAllVideo:
             case Action.StartMultiscreenSignIn:
-            case Action.OpenURL:
-            case Action.None:
+            case Action.jumpToFileUrl:
+            case Action.noAction:
             case Action.Notice:
-            case Action.DoNothing:
+            case Action.noAction:
             case Action.HideAndPauseAllPlayerMedia:
             case Action.PlayAllPausedMedia:
                 return null;
@@ -227,7 +227,7 @@ internal class TriggerTargetHelper
             // from the slide rather than from the stored guid.
             if (string.IsNullOrEmpty(newId))
             {
-                return data.ActionSubType == ActionSubType.ThisSlide
+                return data.ActionSubType == ActionSubType.CurrentSlide
                     ? GetOwningSlide()?.UniqueKey
                     : existingGuid.GetUniqueKey();
             }
@@ -240,7 +240,7 @@ internal class TriggerTargetHelper
             Guid currentSlideGuid = GetOwningSlide()?.Guid ?? Guid.Empty;
             // A target equal to the owning slide is flagged ThisSlide, which makes the read path
             // report the slide's own key.
-            data.ActionSubType = guid.Equals(currentSlideGuid) ? ActionSubType.ThisSlide : ActionSubType.None;
+            data.ActionSubType = guid.Equals(currentSlideGuid) ? ActionSubType.CurrentSlide : ActionSubType.None;
 
             return newId;
         }
@@ -329,12 +329,12 @@ internal class TriggerTargetHelper
             if (string.IsNullOrEmpty(newId))
             {
                 // Next/previous navigation is reported by its symbolic target id.
-                if (data.ActionSubType == ActionSubType.Next)
+                if (data.ActionSubType == ActionSubType.JumpToNext)
                 {
                     return "NextSlide";
                 }
 
-                if (data.ActionSubType == ActionSubType.Previous)
+                if (data.ActionSubType == ActionSubType.JumpToPrevious)
                 {
                     return "PreviousSlide";
                 }
@@ -362,12 +362,12 @@ internal class TriggerTargetHelper
             if (string.IsNullOrEmpty(newId))
             {
                 // Next/previous navigation is reported by its symbolic target id.
-                if (data.ActionSubType == ActionSubType.Next)
+                if (data.ActionSubType == ActionSubType.JumpToNext)
                 {
                     return "NextScene";
                 }
 
-                if (data.ActionSubType == ActionSubType.Previous)
+                if (data.ActionSubType == ActionSubType.JumpToPrevious)
                 {
                     return "PreviousScene";
                 }
@@ -410,7 +410,7 @@ internal class TriggerTargetHelper
         {
             if (string.IsNullOrEmpty(newId))
             {
-                return data.ActionSubType == ActionSubType.ThisSlide
+                return data.ActionSubType == ActionSubType.CurrentSlide
                     ? GetOwningSlide()?.UniqueKey
                     : existingGuid.GetUniqueKey();
             }
@@ -421,7 +421,7 @@ internal class TriggerTargetHelper
             setter(guid);
 
             Guid currentSlideGuid = GetOwningSlide()?.Guid ?? Guid.Empty;
-            data.ActionSubType = guid.Equals(currentSlideGuid) ? ActionSubType.ThisSlide : ActionSubType.None;
+            data.ActionSubType = guid.Equals(currentSlideGuid) ? ActionSubType.CurrentSlide : ActionSubType.None;
 
             return newId;
         }
@@ -531,7 +531,7 @@ internal class TriggerTargetHelper
                 // back to IncludeQuestions.
                 return data.ActionSubType switch
                 {
-                    ActionSubType.ThisSlide => "ThisSlide",
+                    ActionSubType.CurrentSlide => "ThisSlide",
                     ActionSubType.IncludeQuestions => "CurrentSlide",
                     _ => existingGuid.GetUniqueKey()
                 };

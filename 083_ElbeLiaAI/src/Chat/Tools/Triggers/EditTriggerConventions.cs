@@ -85,13 +85,13 @@ internal static class EditTriggerConventions
         {
             if (string.Equals(targetId, Next, StringComparison.OrdinalIgnoreCase))
             {
-                actionSubType = ActionSubType.Next;
+                actionSubType = ActionSubType.JumpToNext;
                 return true;
             }
 
             if (string.Equals(targetId, Previous, StringComparison.OrdinalIgnoreCase))
             {
-                actionSubType = ActionSubType.Previous;
+                actionSubType = ActionSubType.JumpToPrevious;
                 return true;
             }
 
@@ -157,13 +157,13 @@ internal static class EditTriggerConventions
         {
             if (string.Equals(targetId, Next, StringComparison.OrdinalIgnoreCase))
             {
-                actionSubType = ActionSubType.Next;
+                actionSubType = ActionSubType.JumpToNext;
                 return true;
             }
 
             if (string.Equals(targetId, Previous, StringComparison.OrdinalIgnoreCase))
             {
-                actionSubType = ActionSubType.Previous;
+                actionSubType = ActionSubType.JumpToPrevious;
                 return true;
             }
 
@@ -210,6 +210,6 @@ internal static class EditTriggerConventions
         /// lightbox actions, returns false.
         /// </summary>
         internal static bool ShouldExpose(Action action) =>
-            action == Action.ShowLightBox;
+            action == Action.LightboxSlide;
     }
 }

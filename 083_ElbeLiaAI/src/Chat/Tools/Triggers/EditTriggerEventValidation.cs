@@ -89,8 +89,8 @@ internal static class EditTriggerEventValidation
 
     private static readonly HashSet<Action> LayerTargetActions = new()
     {
-        Action.ShowLayer,
-        Action.HideLayer
+        Action.showSubSlide,
+        Action.hideSubSlide
     };
 
     private static readonly HashSet<Action> TimelineTargetActions = new()
@@ -102,17 +102,17 @@ internal static class EditTriggerEventValidation
 
     private static readonly HashSet<Action> MediaTargetActions = new()
     {
-        Action.PlayMedia,
-        Action.PauseMedia,
-        Action.StopMedia
+        Action.playMedia,
+        Action.pauseMedia,
+        Action.stopMedia
     };
 
     private static readonly HashSet<Action> ShapeTargetActions = new()
     {
-        Action.ChangeShapeState,
+        Action.changeShapeState,
         Action.Move,
         Action.GotoSlideTime,
-        Action.SubmitInteractionSL
+        Action.submitInteraction
     };
 
     /// <summary>
@@ -122,7 +122,7 @@ internal static class EditTriggerEventValidation
 
     private static readonly HashSet<Action> VariableTargetActions = new()
     {
-        Action.AdjustVariable
+        Action.adjustVar
     };
 
     /// <summary>
@@ -136,7 +136,7 @@ internal static class EditTriggerEventValidation
     /// supported.
     /// </summary>
     internal static bool IsSupportedAction(Action action) =>
-        action != Action.None && action != Action.LoadFlow;
+        action != Action.noAction && action != Action.LoadFlow;
 
     internal static bool IsClickFamilyEvent(string eventId) =>
         string.Equals(eventId, "OnClick", StringComparison.OrdinalIgnoreCase) ||
@@ -473,7 +473,7 @@ internal static class EditTriggerEventValidation
     }
 
     private static bool IsNavigationAction(Action action) =>
-        action is Action.JumpToSlide or Action.LightboxSlide or Action.JumpToScene;
+        action is Action.jumpToSlide or Action.LightboxSlide or Action.jumpToScene;
 
     /// <summary>
     /// Navigation and PrintSlide are validated elsewhere and are not part of this union.
@@ -532,7 +532,7 @@ internal static class EditTriggerEventValidation
 
         // Scene targets are resolved against scenes, while JumpToSlide and LightboxSlide share the
         // slide lookup below.
-        if (action == Action.JumpToScene)
+        if (action == Action.jumpToScene)
         {
             if (EditTriggerConventions.SceneNavigation.IsRelativeTargetId(effectiveTargetId))
                 return true;
@@ -625,7 +625,7 @@ internal static class EditTriggerEventValidation
             if (isCreate || switchingToTargetedAction)
             {
                 string requiredMessage;
-                if (action == Action.SubmitInteractionSL)
+                if (action == Action.submitInteraction)
                     requiredMessage = "submitInteraction triggers require targetId (interaction shape id from interactionTargets[]).";
                 else if (ResultsSlideTargetActions.Contains(action))
                     requiredMessage = "SubmitQuizSL, ReviewQuizSL, ResetQuizSL, and PrintQuizResultsSL triggers require targetId (results slide id from resultsSlides[]).";
@@ -670,7 +670,7 @@ internal static class EditTriggerEventValidation
 
             // Only ReadWrite variables may be adjusted. Every other access level is rejected,
             // whatever its name.
-            if (variable!.VariableAccess != VariableAccess.ReadWrite)
+            if (variable!.VariableAccess != VariableAccess.readwrite)
             {
                 error = string.Format(CultureInfo.InvariantCulture,
                     "Variable '{0}' cannot be adjusted (read-only).",
@@ -685,10 +685,10 @@ internal static class EditTriggerEventValidation
         {
             // Player buttons are not slide shapes, so ChangeShapeState on them is checked against
             // the player controls instead of the shape list.
-            if (action == Action.ChangeShapeState && EditTriggerConventions.PlayerButtons.IsTargetId(effectiveTargetId))
+            if (action == Action.changeShapeState && EditTriggerConventions.PlayerButtons.IsTargetId(effectiveTargetId))
                 return TryValidatePlayerButton(slideBase, effectiveTargetId, out error);
 
-            if (action == Action.SubmitInteractionSL)
+            if (action == Action.submitInteraction)
                 return projectModelHelper.TryGetInteractionTarget(slideBase, effectiveTargetId, out _, out error);
 
             return projectModelHelper.TryGetShapeOnSlide(slideBase, effectiveTargetId, out _, out error);
@@ -973,7 +973,7 @@ internal static class EditTriggerEventValidation
 
         // On a fresh create with SpecificTimeInSeconds and no seconds, validation passes early and
         // skips the cue point and range checks below. An existing trigger never takes this exit.
-        if (seekData.SeekTimeType == SeekTimeType.SpecificTimeInSeconds && seekData.SeekTimeSeconds == null &&
+        if (seekData.SeekTimeType == SeekTimeType.Time && seekData.SeekTimeSeconds == null &&
             isCreate && existingTrigger == null)
             return true;
 
@@ -988,7 +988,7 @@ internal static class EditTriggerEventValidation
 
         switch (effectiveSeekType)
         {
-            case SeekTimeType.SpecificTimeInSeconds:
+            case SeekTimeType.Time:
                 if (seekData.SeekTimeSeconds.HasValue)
                 {
                     // Without a resolved timeline the seconds value is accepted unchecked, because
@@ -1009,33 +1009,33 @@ internal static class EditTriggerEventValidation
                         }
                     }
                 }
-                else if (seekData.SeekTimeType == SeekTimeType.SpecificTimeInSeconds)
+                else if (seekData.SeekTimeType == SeekTimeType.Time)
                 {
                     error = string.Format(CultureInfo.InvariantCulture,
                         "SeekTimeline requires seekTimeType '{0}' to include {1}.",
-                        SeekTimeType.SpecificTimeInSeconds, "seekTimeSeconds");
+                        SeekTimeType.Time, "seekTimeSeconds");
                     return false;
                 }
 
                 break;
-            case SeekTimeType.AdjustTimelineByAmountOfSeconds:
+            case SeekTimeType.Relative:
                 // As with seconds, the relative amount is required only when this update
                 // explicitly sets the seek type.
-                if (seekData.SeekRelativeTimeSeconds == null && seekData.SeekTimeType == SeekTimeType.AdjustTimelineByAmountOfSeconds)
+                if (seekData.SeekRelativeTimeSeconds == null && seekData.SeekTimeType == SeekTimeType.Relative)
                 {
                     error = string.Format(CultureInfo.InvariantCulture,
                         "SeekTimeline requires seekTimeType '{0}' to include {1}.",
-                        SeekTimeType.AdjustTimelineByAmountOfSeconds, "seekRelativeTimeSeconds");
+                        SeekTimeType.Relative, "seekRelativeTimeSeconds");
                     return false;
                 }
 
                 break;
-            case SeekTimeType.StartOfCuePoint:
-                if (seekData.SeekCuePointId == null && seekData.SeekTimeType == SeekTimeType.StartOfCuePoint)
+            case SeekTimeType.Cuepoint:
+                if (seekData.SeekCuePointId == null && seekData.SeekTimeType == SeekTimeType.Cuepoint)
                 {
                     error = string.Format(CultureInfo.InvariantCulture,
                         "SeekTimeline requires seekTimeType '{0}' to include {1}.",
-                        SeekTimeType.StartOfCuePoint, "seekCuePointId");
+                        SeekTimeType.Cuepoint, "seekCuePointId");
                     return false;
                 }
 
@@ -1054,18 +1054,18 @@ internal static class EditTriggerEventValidation
         var action = update.Action ?? existingTrigger?.Data.Action ?? default(Action);
         if (!string.IsNullOrEmpty(update.ShapeStateName) || update.SetStateOperator != null)
         {
-            if (action != Action.ChangeShapeState)
+            if (action != Action.changeShapeState)
             {
                 error = "shapeStateName and setStateOperator are only valid when action is changeShapeState.";
                 return false;
             }
         }
 
-        if (action != Action.ChangeShapeState)
+        if (action != Action.changeShapeState)
             return true;
 
         var existingAction = existingTrigger?.Data.Action ?? default(Action);
-        var switchingToChangeShapeState = update.Action == Action.ChangeShapeState && existingAction != Action.ChangeShapeState;
+        var switchingToChangeShapeState = update.Action == Action.changeShapeState && existingAction != Action.changeShapeState;
 
         var shapeStateName = !string.IsNullOrEmpty(update.ShapeStateName)
             ? update.ShapeStateName
@@ -1209,7 +1209,7 @@ internal static class EditTriggerEventValidation
         error = null;
 
         var action = update.Action ?? existingTrigger?.Data.Action ?? default(Action);
-        if (!string.IsNullOrEmpty(update.Open) && action != Action.JumpToFileUrl)
+        if (!string.IsNullOrEmpty(update.Open) && action != Action.jumpToFileUrl)
         {
             error = "open is only valid when action is jumpToFileUrl.";
             return false;
@@ -1217,23 +1217,23 @@ internal static class EditTriggerEventValidation
 
         // These actions carry their address in their own field, so a targetId sent with them is
         // rejected.
-        if (!string.IsNullOrEmpty(update.TargetId) && action == Action.JumpToFileUrl)
+        if (!string.IsNullOrEmpty(update.TargetId) && action == Action.jumpToFileUrl)
         {
             error = "jumpToFileUrl triggers use open for the URL or file path; omit targetId.";
             return false;
         }
 
-        if (action != Action.JumpToFileUrl)
+        if (action != Action.jumpToFileUrl)
             return true;
 
         var existingAction = existingTrigger?.Data.Action ?? default(Action);
-        var switchingToJumpToFileUrl = update.Action == Action.JumpToFileUrl && existingAction != Action.JumpToFileUrl;
+        var switchingToJumpToFileUrl = update.Action == Action.jumpToFileUrl && existingAction != Action.jumpToFileUrl;
 
         // A stored open value is reused only when the stored action was already JumpToFileUrl,
         // because data left over from another action does not count.
         var effectiveOpen = !string.IsNullOrWhiteSpace(update.Open)
             ? update.Open
-            : existingTrigger is { Data.Action: Action.JumpToFileUrl } && !string.IsNullOrWhiteSpace(existingTrigger.Data.Open)
+            : existingTrigger is { Data.Action: Action.jumpToFileUrl } && !string.IsNullOrWhiteSpace(existingTrigger.Data.Open)
                 ? existingTrigger.Data.Open
                 : null;
 
@@ -1252,29 +1252,29 @@ internal static class EditTriggerEventValidation
         error = null;
 
         var action = update.Action ?? existingTrigger?.Data.Action ?? default(Action);
-        if (!string.IsNullOrEmpty(update.Email) && action != Action.SendEmail)
+        if (!string.IsNullOrEmpty(update.Email) && action != Action.sendEmail)
         {
             error = "email is only valid when action is sendEmail.";
             return false;
         }
 
-        if (!string.IsNullOrEmpty(update.TargetId) && action == Action.SendEmail)
+        if (!string.IsNullOrEmpty(update.TargetId) && action == Action.sendEmail)
         {
             error = "sendEmail triggers use email for the recipient address; omit targetId.";
             return false;
         }
 
-        if (action != Action.SendEmail)
+        if (action != Action.sendEmail)
             return true;
 
         var existingAction = existingTrigger?.Data.Action ?? default(Action);
-        var switchingToSendEmail = update.Action == Action.SendEmail && existingAction != Action.SendEmail;
+        var switchingToSendEmail = update.Action == Action.sendEmail && existingAction != Action.sendEmail;
 
         // As with open, a stored email is reused only when the stored action was already
         // SendEmail.
         var effectiveEmail = !string.IsNullOrWhiteSpace(update.Email)
             ? update.Email
-            : existingTrigger is { Data.Action: Action.SendEmail } && !string.IsNullOrWhiteSpace(existingTrigger.Data.Email)
+            : existingTrigger is { Data.Action: Action.sendEmail } && !string.IsNullOrWhiteSpace(existingTrigger.Data.Email)
                 ? existingTrigger.Data.Email
                 : null;
 
@@ -1439,7 +1439,7 @@ internal static class EditTriggerEventValidation
 
         // Quiz actions that need no extra checks, and any other action without review options,
         // exit here.
-        if (action != Action.FinishQuizSL && action != Action.SubmitInteractionSL &&
+        if (action != Action.FinishQuizSL && action != Action.submitInteraction &&
             !ResultsSlideTargetActions.Contains(action) && !hasReviewOptions)
             return true;
 
@@ -2079,17 +2079,17 @@ internal static class EditTriggerEventValidation
         var action = update.Action ?? existingTrigger?.Data.Action ?? default(Action);
         // Adjust data with nothing applicable is ignored for other actions, so an empty object
         // does not cause an error.
-        if (update.AdjustVariableData?.HasApplicableChanges() == true && action != Action.AdjustVariable)
+        if (update.AdjustVariableData?.HasApplicableChanges() == true && action != Action.adjustVar)
         {
             error = "adjustVariableData is only valid when action is adjustVar.";
             return false;
         }
 
-        if (action != Action.AdjustVariable)
+        if (action != Action.adjustVar)
             return true;
 
         var existingAction = existingTrigger?.Data.Action ?? default(Action);
-        var switchingToAdjustVariable = update.Action == Action.AdjustVariable && existingAction != Action.AdjustVariable;
+        var switchingToAdjustVariable = update.Action == Action.adjustVar && existingAction != Action.adjustVar;
 
         var effectiveTargetId = GetEffectiveTargetId(update, projectModelHelper, existingTrigger);
         if ((isCreate || switchingToAdjustVariable) && string.IsNullOrEmpty(effectiveTargetId))
@@ -2104,7 +2104,7 @@ internal static class EditTriggerEventValidation
         if (!projectModelHelper.TryGetVariable(slideBase, effectiveTargetId, out var variable, out error))
             return false;
 
-        if (variable!.VariableAccess != VariableAccess.ReadWrite)
+        if (variable!.VariableAccess != VariableAccess.readwrite)
         {
             error = string.Format(CultureInfo.InvariantCulture,
                 "Variable '{0}' cannot be adjusted (read-only).",
@@ -2182,7 +2182,7 @@ internal static class EditTriggerEventValidation
             return true;
 
         if (HasExplicitAdjustVariableValue(adjustData, existingData, effectiveOperator,
-                variable.VariableDataType, existingTrigger?.Data.Action == Action.AdjustVariable))
+                variable.VariableDataType, existingTrigger?.Data.Action == Action.adjustVar))
             return true;
 
         // An Assignment with no value is allowed when the source shape itself assigns to the
