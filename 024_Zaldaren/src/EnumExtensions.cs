@@ -31,6 +31,12 @@ public static class EnumExtensions
     }
 
     /// <summary>
+    /// The value's [Id] attribute text; null for a member without one.
+    /// </summary>
+    public static string GetIdAttribute(this Enum value) =>
+        value.GetType().GetField(value.ToString(), BindingFlags.Public | BindingFlags.Static)?.GetCustomAttribute<Zaldaren.Enums.IdAttribute>()?.Id;
+
+    /// <summary>
     /// The value's text from the shared resources, keyed by the enum's type name and the value
     /// ("TextAlign_Left"); null when the resources hold none.
     /// </summary>
