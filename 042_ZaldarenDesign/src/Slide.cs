@@ -731,6 +731,46 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
         TriggerPublish.PublishTriggers(service, slide.Events, slide, triggers, slide);
     }
 
+    public virtual Bridgewater.Player.Objects.bwSlide GetSlideObject(Player.IPlayerService service) => GetSlideObject(service, null);
+
+    /// <summary>
+    /// The player object for this slide: its id, title, timeline length, size and resume setting,
+    /// then its background and its (and its layout's) triggers. Kinds of slide add their own.
+    /// </summary>
+    public virtual Bridgewater.Player.Objects.bwSlide GetSlideObject(Player.IPlayerService service, Bridgewater.Player.Objects.bwISlideContainer slideContainer)
+    {
+        var slide = new Bridgewater.Player.Objects.bwSlide(UniqueKey, Name, TotalDuration, Size.Width, Size.Height, ShouldResume());
+        PublishSlideBackground(service, slide);
+        PublishTriggers(service, slide, false);
+        return slide;
+    }
+
+    /// <summary>
+    /// The slide that the next-slide setting names: a slide of this scene, the first slide of a
+    /// scene, or (after slides were copied between scenes) a slide of another scene; null for none.
+    /// </summary>
+    public ISlide GetNextSlide()
+    {
+        if (NextGuid == Guid.Empty)
+        {
+            return null;
+        }
+
+        var slide = Scene.GetSlide(NextGuid);
+        if (slide != null)
+        {
+            return slide;
+        }
+
+        var scene = Project.GetScene(NextGuid);
+        if (scene != null)
+        {
+            return scene.Primary;
+        }
+
+        return Project.Scenes.Where(other => other != Scene).Select(other => other.GetSlide(NextGuid)).FirstOrDefault(other => other != null);
+    }
+
     public virtual void WriteXDocument(IXWriter writer)
     {
         if (!ShouldSerialize)

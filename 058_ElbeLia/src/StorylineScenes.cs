@@ -25,6 +25,11 @@ namespace ElbeLia
         {
         }
 
+        /// <summary>A story's new scene is a simulation scene.</summary>
+        protected override IScene CreateSceneInstance() => exSceneFactory.CreateScene();
+
+        protected override IScene CreateChildItem(XElement xelement, IXContext context) => exSceneFactory.CreateScene(xelement, context);
+
         /// <summary>The story that holds the scenes.</summary>
         public Story Story => Project as Story;
     }

@@ -182,7 +182,8 @@ namespace ElbeLia.Slides
         private ZoomPanBounds zoomPanBounds;
         public void InsertZoomPan(RectangleF r)
         {
-            using (BeginTimingUpdate("Insert Zoom Pan", true))
+            var timingUpdate = BeginTimingUpdate("Insert Zoom Pan", true);
+            try
             {
                 zoomPan.TimeLayerContexts.SortTimeLayerContexts();
                 zoomPan.AddHistory(Properties.CaptureResources.Resources.InsertZoomPan);
@@ -231,13 +232,22 @@ namespace ElbeLia.Slides
                 }
                 FixOverlappingLayers(newZoom);
                 Shapes.TimeLayers.ClearSelection();
-                newZoom.Layer.Select();
+                newZoom.Layer.Select(Zaldaren.Drawing.Imaging.SelectionReason.Unknown);
+            }
+            finally
+            {
+                // A nested call gets no state and leaves the update to the outer one.
+                if (timingUpdate != null)
+                {
+                    EndTimingUpdate(timingUpdate);
+                }
             }
         }
 
         public void CopyZoomPan(IZoomPanTimeLayerContext context, PasteFormatting pasteFormatting = PasteFormatting.SourceFormatting)
         {
-            using (BeginTimingUpdate("Copy Zoom Pan", true))
+            var timingUpdate = BeginTimingUpdate("Copy Zoom Pan", true);
+            try
             {
                 zoomPan.TimeLayerContexts.SortTimeLayerContexts();
                 zoomPan.AddHistory(Properties.CaptureResources.Resources.CopyZoomPan);
@@ -275,7 +285,15 @@ namespace ElbeLia.Slides
                 FixOverlappingLayers(newContext);
                 zoomPan.TimeLayerContexts.SortTimeLayerContexts();
                 Shapes.TimeLayers.ClearSelection();
-                newContext.Layer.Select();
+                newContext.Layer.Select(Zaldaren.Drawing.Imaging.SelectionReason.Unknown);
+            }
+            finally
+            {
+                // A nested call gets no state and leaves the update to the outer one.
+                if (timingUpdate != null)
+                {
+                    EndTimingUpdate(timingUpdate);
+                }
             }
         }
 
@@ -500,10 +518,10 @@ namespace ElbeLia.Slides
 
         private Bitmap GetZoomedBitmap(IPlayerService service, RectangleF bounds)
         {
-            bool isPrint = (service.PublishType & PublishType.Thumbnails) > PublishType.None;
-            bool isHtml5 = (service.PublishType & PublishType.Html5) > PublishType.None;
+            // The background export takes the service's scrubbing and preview states (as the slide's
+            // own background export does).
             //use 6k to avoid the common out of memory exception
-            var args = new ExportBackgroundEventArgs(service, service.ContentFolder, service.ImageContext, isPrint, isHtml5, HideBackgroundGraphics, LosslessBackground, DrawingTheme);
+            var args = new ExportBackgroundEventArgs(service, service.ContentFolder, service.ImageContext, service.Scrubbing, service.Previewing, HideBackgroundGraphics, LosslessBackground, DrawingTheme);
             // The ratio is the slide width over the region width, so a narrower region renders the
             // background larger. For a 720-wide slide and a 240-wide region the ratio is 3, so the
             // full slide would be 2160 wide. For a 60-wide region the ratio is 12, giving 8640
@@ -676,7 +694,7 @@ namespace ElbeLia.Slides
                 {
                     //add a zoom from the previous slide, this way we do not flash because of a delay in the negative timeline value
                     var initialZoom = GetZoomPanEvent(0, prevZoomBounds, prevZoomBounds, initialZoomUrl);
-                    result.AddTimelineEvent(eventCount++).AddAction(initialZoom);
+                    result.AddAction(eventCount++, initialZoom);
                 }
 
                 var endingZoom = StaticZoomPanBounds;
@@ -686,7 +704,7 @@ namespace ElbeLia.Slides
                 if (endingZoom != prevZoomBounds && zoomPan.GetZoomPanAtTime(0) == null)
                 {
                     var staticZoom = GetZoomPanEvent(StaticZoomPanBoundsTransitionDuration, prevZoomBounds, endingZoom, initialZoomUrl);
-                    result.AddTimelineEvent(eventCount++).AddAction(staticZoom);
+                    result.AddAction(eventCount++, staticZoom);
                     prevZoomBounds = endingZoom;
                 }
 
@@ -704,7 +722,7 @@ namespace ElbeLia.Slides
                         using (Bitmap staticImage = GetZoomedBitmap(service, zoom.Bounds))
                         {
                             string staticPath = System.IO.Path.Combine(service.ContentFolder, staticUrl);
-                            staticPath = System.IO.Path.ChangeExtension(staticPath, AssetType.Image.DescriptionOfEnum());
+                            staticPath = System.IO.Path.ChangeExtension(staticPath, AssetType.Png.GetDescriptionAttribute());
                             staticImage.Save(staticPath, System.Drawing.Imaging.ImageFormat.Png);
                             staticSize = Zaldaren.IO.FileHelper.GetFileSizeSafe(staticPath) ?? 0;
                             service.AddFile(staticPath);
@@ -729,7 +747,7 @@ namespace ElbeLia.Slides
                     {
                         zoomEvent.ZoomBgImage.FileSize = staticSize;
                     }
-                    result.AddTimelineEvent(zoomTimeStart).AddAction(zoomEvent);
+                    result.AddAction(zoomTimeStart, zoomEvent);
                     prevZoomBounds = zoom.Bounds;
 
                     // If nothing covers the moment just after this region ends, and the slide runs
@@ -740,7 +758,7 @@ namespace ElbeLia.Slides
                     if (ZoomPan.GetZoomPanAtTime(zoomToTime + 1) == null && zoomToTime < this.Duration)
                     {
                         zoomEvent = GetZoomPanEvent(zoom.ZoomDuration, prevZoomBounds, endingZoom, initialZoomUrl);
-                        result.AddTimelineEvent(zoomToTime - zoom.ZoomDuration).AddAction(zoomEvent);
+                        result.AddAction(zoomToTime - zoom.ZoomDuration, zoomEvent);
                         prevZoomBounds = endingZoom;
                     }
                 }
