@@ -37,7 +37,7 @@ using Action = Zaldaren.Design.Triggers.Action;
 namespace ElbeLia.Quiz
 {
 	[Serializable]
-	public sealed class QuizManager : HistoryCollectionItem, IQuizManager
+	public sealed class QuizManager : HistoryCollectionItem, IQuizManager, IAssetConsumer, IPlayerSlideBank
     {
         protected override XName XName => "quizMgr";
 
