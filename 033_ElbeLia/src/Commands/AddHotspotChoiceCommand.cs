@@ -21,11 +21,11 @@ public sealed class AddHotspotChoiceCommand : BaseCommand
     /// Returns the first hotspot interaction on the current slide, or null if there is none; the
     /// current slide must not be null.
     /// </summary>
-    public static IHotspotInteractionShape GetCurrentHotspotInteraction()
+    public static IFreeFormHotspotInteractionShape GetCurrentHotspotInteraction()
     {
         foreach (IShape shape in ProjectProvider.CurrentSlide.Shapes)
         {
-            if (shape is IHotspotInteractionShape hotspotInteraction)
+            if (shape is IFreeFormHotspotInteractionShape hotspotInteraction)
             {
                 return hotspotInteraction;
             }
@@ -62,7 +62,7 @@ public sealed class AddHotspotChoiceCommand : BaseCommand
         }
 
         // Copies the last inserted choice Guid onto the hotspot passed as the first argument.
-        if (values[0] is IHotspotInteractionShape hotspot)
+        if (values[0] is IFreeFormHotspotInteractionShape hotspot)
         {
             hotspot.LastInsertedChoiceGuid = LastInsertedChoiceGuid;
         }

@@ -121,7 +121,7 @@ namespace ElbeLia.Commands.DialCommands
 						{
 							// Paint order differs by face type. Spinners draw the face before the
 							// pointer, and other styles draw the pointer first, then the face.
-							if (faceType == DialFaceType.Spinner)
+							if (faceType == DialFaceType.Background)
 							{
 								painter.AddDefaultFaceAppearance(faceAppearance);
 								painter.PaintFace(args, faceAppearance, centered, DialRotation);
