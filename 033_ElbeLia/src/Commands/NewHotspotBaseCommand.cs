@@ -17,7 +17,7 @@ namespace ElbeLia.Commands
         {
             bool choiceIsCorrect = true;
 
-            Slides.IStorylineSlideBase storylineSlideBase = slide as Slides.IStorylineSlideBase;
+            ElbeLia.Slides.IStorylineSlideBase storylineSlideBase = slide as ElbeLia.Slides.IStorylineSlideBase;
 
             if( storylineSlideBase != null )
             {
