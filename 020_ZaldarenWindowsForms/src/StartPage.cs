@@ -891,6 +891,13 @@ public abstract class StartPage : BaseUserControl, IStartPage, INonClientControl
     }
 
     /// <summary>
+    /// A new-project link that opens the library of <see cref="LibrarySection"/>; callers add it
+    /// only when there is a library section.
+    /// </summary>
+    protected StartPageLinkLabelPanel AddLibraryLink(Image image, string text) =>
+        AddNewProjectLink(image, text, () => LibrarySection?.OpenLibrary());
+
+    /// <summary>
     /// <para>
     /// CreateNewProjectLink
     /// </para>
