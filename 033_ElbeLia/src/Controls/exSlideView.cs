@@ -29,7 +29,6 @@ using Zaldaren.Configuration;
 using ElbeLia.Commands;
 using ElbeLia.Commands.ThreeSixtyDegreeMediaCommands;
 using ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
-using ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Font;
 using Zaldaren.Design.Commands;
 using Zaldaren.Windows.Forms.EmbeddedBrowser;
 using Zaldaren.Windows.Forms.Ribbon;
@@ -127,13 +126,13 @@ public sealed class exSlideView : SlideView, ISlideCommandsProvider
         view.ShowOnlyAtPlayheadChanged += new EventHandler(timeline_ShowOnlyAtPlayheadChanged);
         var onlyShowAtPlayheadCommand = Command.GetCommand<OnlyShowObjectsAtPlayheadCommand>();
         var tabs = new TimelineTabControl(onlyShowAtPlayheadCommand);
-        tabs.AddTab(Properties.Resources.TabTimeline, view, Command.GetCommand<Design.Commands.Ribbon.RibbonShowTimelineCommand>(), "TimelineTabState", onlyShowAtPlayheadCommand);
+        tabs.AddTab(Properties.Resources.TabTimeline, view, Command.GetCommand<Zaldaren.Design.Commands.Ribbon.RibbonShowTimelineCommand>(), "TimelineTabState", onlyShowAtPlayheadCommand);
         panelTimeline.TabControl = tabs;
 
         if (ProjectFile.ProjectRules.SupportsStates)
         {
             _statestab = CreateStatesTabInstance();
-            tabs.AddTab(Properties.Resources.TabStates, _statestab, Command.GetCommand<Design.Commands.Ribbon.RibbonShowStatesCommand>(), "StatesTabState");
+            tabs.AddTab(Properties.Resources.TabStates, _statestab, Command.GetCommand<Zaldaren.Design.Commands.Ribbon.RibbonShowStatesCommand>(), "StatesTabState");
         }
 
         var rtbPanel = new Panel
@@ -885,7 +884,7 @@ public sealed class exSlideView : SlideView, ISlideCommandsProvider
 
     private void Timeline_AnimationSelected(object sender, EventArgs e)
     {
-        MainFormBase.Current.Ribbon.SelectTab(Command.GetCommand<Design.Commands.Ribbon.RibbonTabAnimationsCommand>());
+        MainFormBase.Current.Ribbon.SelectTab(Command.GetCommand<Zaldaren.Design.Commands.Ribbon.RibbonTabAnimationsCommand>());
     }
 
     /// <summary>

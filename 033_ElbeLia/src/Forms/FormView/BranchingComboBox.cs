@@ -93,7 +93,7 @@ namespace ElbeLia.Forms.FormView
             {
                 finalItems.Add((object)new BranchingComboBoxItem()
                 {
-                    Type = ShapeBranchingType.FinishQuuiz
+                    Type = ShapeBranchingType.Finish
                 });
             }
             ArrayList arrayList1 = new ArrayList((ICollection)this.ExcludeSlides);

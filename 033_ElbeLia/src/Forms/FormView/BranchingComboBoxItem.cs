@@ -108,7 +108,7 @@ namespace ElbeLia.Forms.FormView
             }
             else if (this.type == ShapeBranchingType.Unassigned)
                 str = Properties.Resources.Unassigned;
-            else if (this.type == ShapeBranchingType.FinishQuuiz)
+            else if (this.type == ShapeBranchingType.Finish)
                 str = Properties.Resources.FinishQuiz;
             else
                 str = Properties.Resources.Other;
@@ -221,7 +221,7 @@ namespace ElbeLia.Forms.FormView
                     }
                     return this.image;
                 }
-                if (this.type == ShapeBranchingType.FinishQuuiz)
+                if (this.type == ShapeBranchingType.Finish)
                     return (System.Drawing.Image)StockResources.GetSharedImage(StockImages.Finish);
                 if (this.Type == ShapeBranchingType.Slide)
                     return this.GetThumbnail();
