@@ -109,7 +109,7 @@ public sealed partial class NumericControl : BaseUserControl
             var type = (InteractionNumericCompareType)combos[i].SelectedEnum!;
             spinBs[i].Enabled = type == InteractionNumericCompareType.Between ||
                                 type == InteractionNumericCompareType.NotBetween;
-            spinAs[i].Enabled = type != InteractionNumericCompareType.None;
+            spinAs[i].Enabled = type != InteractionNumericCompareType.none;
         }
 
         UpdateVisibleControls();
@@ -121,7 +121,7 @@ public sealed partial class NumericControl : BaseUserControl
         var lastused = lastControl;
         for (int i = combos.Length - 1; i > -1; i--)
         {
-            if (combos[i].SelectedEnum == null || (InteractionNumericCompareType)combos[i].SelectedEnum! == InteractionNumericCompareType.None)
+            if (combos[i].SelectedEnum == null || (InteractionNumericCompareType)combos[i].SelectedEnum! == InteractionNumericCompareType.none)
             {
                 lastControl = i;
             }
@@ -155,7 +155,7 @@ public sealed partial class NumericControl : BaseUserControl
         // Add needs the last visible row to have a type and a free row after it, at most index 7.
         buttonAddChoice.Enabled = combos[lastVisibleIndex].SelectedEnum != null &&
                                   (InteractionNumericCompareType)combos[lastVisibleIndex].SelectedEnum! !=
-                                  InteractionNumericCompareType.None
+                                  InteractionNumericCompareType.none
                                   && lastVisibleIndex != combos.Length - 1;
         buttonDelete.Enabled = lastVisibleIndex != 0;
         combos[lastVisibleIndex].Focus();
@@ -205,7 +205,7 @@ public sealed partial class NumericControl : BaseUserControl
                     }
                     else
                     {
-                        combos[i].SelectedEnum = InteractionNumericCompareType.None;
+                        combos[i].SelectedEnum = InteractionNumericCompareType.none;
                         spinAs[i].Value = 0d;
                         spinBs[i].Value = 0d;
                     }
@@ -239,7 +239,7 @@ public sealed partial class NumericControl : BaseUserControl
             // used rows is dropped and later rows move up on the next load.
             Interaction.ClearChoices();
             for (int i = 0; i < combos.Length; i++)
-                if ((InteractionNumericCompareType)combos[i].SelectedEnum! != InteractionNumericCompareType.None)
+                if ((InteractionNumericCompareType)combos[i].SelectedEnum! != InteractionNumericCompareType.none)
                 {
                     var choice = (IInteractionFreeFormChoice)Interaction.AddChoice();
                     choice.NumericCompareType = (InteractionNumericCompareType)combos[i].SelectedEnum!;
