@@ -45,7 +45,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
 
         public GridListItemLinkType Link
         {
-            get { return GridListItemLinkType.None; }
+            get { return GridListItemLinkType.none; }
             set { }
         }
 
