@@ -4,7 +4,10 @@ using System.Linq;
 using Xunit;
 using Zaldaren.Animations;
 using Zaldaren.Animations.Internal;
+using Zaldaren.Bridgewater.Player.Actions;
+using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
+using Zaldaren.Design.Transitions;
 using Zaldaren.Enums;
 using Zaldaren.Model.Animations;
 
@@ -13,7 +16,7 @@ namespace Zaldaren.Tests.ZaldarenAnimationsInternal
     public class AnimatorTests
     {
         // The model's animation, as the editor hands it to the player's animators.
-        private sealed class ModelAnimation : ISpinAnimation, IMotionPathAnimation
+        private sealed class ModelAnimation : ISpinAnimation, IMotionPathAnimation, IFlyAnimation
         {
             public string Id { get; set; } = "Entrance";
             public AnimationType AnimationType { get; set; }
@@ -36,6 +39,7 @@ namespace Zaldaren.Tests.ZaldarenAnimationsInternal
             public string VmlPath { get; set; }
             public bool AutoReverse { get; set; }
             public bool OrientShapeToPath { get; set; }
+            public Direction Direction { get; set; }
         }
 
         private static bwVectorShape Shape() => new bwVectorShape("shape1", 100, 50, 200, 100, 1);
@@ -63,6 +67,39 @@ namespace Zaldaren.Tests.ZaldarenAnimationsInternal
             var tween = Assert.Single(shape.Animations).Tweens.Single(t => t.TweenPosition != null);
             var segment = Assert.Single(tween.TweenPosition.Segments);
             Assert.NotEqual((segment.AnchorA.x, segment.AnchorA.y), (segment.AnchorB.x, segment.AnchorB.y));
+        }
+    
+
+        [Fact]
+        public void FlyInFromTheLeftStartsTheShapeOffStageAndEndsWhereItRests()
+        {
+            var shape = Shape();
+            var animation = new ModelAnimation { AnimationType = AnimationType.Fly, Direction = Direction.Left };
+            AnimatorFactory.CreateAnimator(animation).Animate(new AnimatableStageObject(shape, new Size(720, 540)));
+
+            var tween = Assert.Single(shape.Animations).Tweens.Single(t => t.TweenPosition != null);
+            var segment = Assert.Single(tween.TweenPosition.Segments);
+            // Relative to the shape's own place (100, 50): it starts a whole width left of the stage.
+            Assert.True(100 + float.Parse(segment.AnchorA.dx, System.Globalization.CultureInfo.InvariantCulture) <= -200);
+            Assert.Equal(("0", "0", "0"), (segment.AnchorA.dy, segment.AnchorB.dx, segment.AnchorB.dy));
+        }
+
+        [Fact]
+        public void PushTransitionSlidesTheNewSlideInFromItsSide()
+        {
+            var slide = new bwSlide { Width = 720, Height = 540 };
+            var push = new PushTransition { Direction = Direction.Right };
+            var transition = push.CreateTransition("enterTransition", TimeSpan.FromMilliseconds(500), null);
+            AnimatorFactory.CreateAnimator(transition).Animate(new AnimatableSlide(slide, transition));
+
+            Assert.Equal((int)eTransType.tween, slide.TransitionType);
+            var animation = Assert.Single(slide.Animations);
+            Assert.Equal(slide.ShowAnimationId, animation.Id);
+            var tween = animation.Tweens.Single(t => t.TweenPosition != null);
+            var segment = Assert.Single(tween.TweenPosition.Segments);
+            Assert.Equal(("720", "0"), (segment.AnchorA.x, segment.AnchorA.y));
+            Assert.Equal(("0", "0"), (segment.AnchorB.x, segment.AnchorB.y));
+            Assert.Equal(500, tween.Duration);
         }
     }
 }
