@@ -14,7 +14,7 @@ using Module = Autofac.Module;
 
 namespace ElbeLia.Accessibility.Checkers;
 
-public sealed class AccessibilityModule : Module
+public sealed class AccessibilityModule : Autofac.Module
 {
     protected override void Load(ContainerBuilder builder)
     {
