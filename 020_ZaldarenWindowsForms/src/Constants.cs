@@ -14,7 +14,14 @@ namespace Zaldaren.Windows.Forms
         French = 2,
         German = 3,
         Spanish = 4,
-        Portuguese = 5
+        Portuguese = 5,
+
+        // Cultures that some panels size their captions for (Czech, Hebrew, Japanese);
+        // ZaldarenCultureCodeInfo.CodeToEnum gives none of them, as the program's UI comes in the
+        // five languages above.
+        cs = 6,
+        he = 7,
+        ja = 8
     }
 
     public enum BorderEffectEdge

@@ -8,6 +8,8 @@ public static class StringExtensions
 {
     public static bool EqualsIgnoreCase(this string value, string other) => string.Equals(value, other, StringComparison.OrdinalIgnoreCase);
 
+    public static bool EndsWithIgnoreCase(this string value, string suffix) => value.EndsWith(suffix, StringComparison.OrdinalIgnoreCase);
+
     /// <summary>
     /// The MD5 of the string's UTF-8 bytes as 32 lowercase hex characters, as StreamExtensions.CalculateMd5 gives for a stream.
     /// </summary>

@@ -28,6 +28,9 @@ public static class ZaldarenColors
     /// <summary>The frame the ribbon draws round its items (the master strip round its tiles).</summary>
     public static Color RibbonFrameColor => SystemColors.ControlDark;
 
+    /// <summary>The colour of a highlighted (hovered) item, as the story view draws a hovered link.</summary>
+    public static Color RibbonHighlightColor => SystemColors.Highlight;
+
     public static Color StatusBarText => SystemColors.ControlText;
 
     /// <summary>The colour of a hyperlink.</summary>

@@ -830,11 +830,29 @@ namespace ElbeLia.Shared
         [Resource("iTimer16.png")]
         iTimer16,
 
-        /// <summary>
-        /// This is the last member and has no trailing comma. A member added after it needs a comma
-        /// here.
-        /// </summary>
         [Resource("iUserPointsSmall16.png")]
-        iUserPointsSmall16
+        iUserPointsSmall16,
+
+        // The pictures the main window, the story view and the stage ask for.
+        [Resource("AillustrateChart.png")]
+        AillustrateChart,
+
+        [Resource("Comments16.png")]
+        Comments16,
+
+        [Resource("ExpandState16.png")]
+        ExpandState16,
+
+        [Resource("Insertarrow.png")]
+        Insertarrow,
+
+        [Resource("PrimaryIcon.png")]
+        PrimaryIcon,
+
+        [Resource("Skill.png")]
+        Skill,
+
+        [Resource("_8pxsquare_handle.png")]
+        _8pxsquare_handle
     }
 }

@@ -168,9 +168,13 @@ public abstract class MainForm : MainFormBase
     }
 
     /// <summary>The window is about to show another page or view.</summary>
+    public event EventHandler ViewChanging;
+
+    /// <summary>The window is about to show another page or view.</summary>
     protected virtual void OnViewChanging(EventArgs e)
     {
         StopLivePreview();
+        ViewChanging?.Invoke(this, e);
     }
 
     /// <summary>Whether a view change needs the ribbon's tabs set up again.</summary>

@@ -7557,6 +7557,10 @@ namespace Zaldaren.Resources
         iTimerAll16,
         iTimerRun16,
         iWebAudioCheckboxLarge32,
-        Tts
+        Tts,
+        [Resource("Bookmark.png")]
+        Bookmark,
+        [Resource("Storyboard_BrokenLink.png")]
+        Storyboard_BrokenLink
     }
 }

@@ -25,7 +25,7 @@ public static partial class ImagingHelper {
     /// A copy of the bitmap in one colour: every pixel takes the colour, keeping its own alpha
     /// (scaled by the colour's), so a monochrome glyph can be shown in any state's colour.
     /// </summary>
-    public static Bitmap TintBitmap(Bitmap bitmap, Color color)
+    public static Bitmap TintBitmap(this Bitmap bitmap, Color color)
     {
         var result = new Bitmap(bitmap.Width, bitmap.Height, PixelFormat.Format32bppArgb);
         for (int y = 0; y < bitmap.Height; y++)

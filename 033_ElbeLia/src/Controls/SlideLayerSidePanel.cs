@@ -69,7 +69,7 @@ namespace ElbeLia.Controls
         /// </summary>
         private void AlignControls()
         {
-            picBoxBehavior.Image = Resources.Properties.Resources.Accessibility14x14;
+            picBoxBehavior.Image = Zaldaren.Resources.Properties.Resources.Accessibility14x14;
             // Places the help icon directly after the header text, whose width depends on the
             // localized string.
             picBoxBehavior.Location = new System.Drawing.Point(labelBehavior.Right, picBoxBehavior.Location.Y);
@@ -479,7 +479,7 @@ namespace ElbeLia.Controls
 
         private void picBoxBehavior_Click(object sender, System.EventArgs e)
         {
-            InProductContent.OpenHelpLink(InProductContentId.UnifiedBehaviorSettings, null);
+            InProductContent.OpenHelpLink(Zaldaren.InProductContentId.UnifiedBehaviorSettings, null);
         }
     }
 }

@@ -50,6 +50,9 @@ public sealed class exSlideView : SlideView, ISlideCommandsProvider
 
     private readonly IContainer components = null;
 
+    /// <summary>The main form's view that ConfigureSlideView last set the slide view up for.</summary>
+    private int lastview;
+
     #region Constructor
 
     public exSlideView()
@@ -319,7 +322,7 @@ public sealed class exSlideView : SlideView, ISlideCommandsProvider
             case 22:
                 // Loading the form data runs inside the question control activity scope, after the
                 // mode switch has made the form view visible.
-                using (EventSources.QuestionControl.Activities.Show())
+                using (Zaldaren.Instances.EventSources.QuestionControl.Activities.Show())
                 {
                     SlideViewMode = SlideViewMode.Form;
                     FormView.LoadData();
@@ -555,13 +558,13 @@ public sealed class exSlideView : SlideView, ISlideCommandsProvider
     private void CreateThreeSixtyDegreeMediaEditor()
     {
         var image = FormatterContext.ThreeSixtyDegreeImage;
-        threeSixtyDegreeMediaEditor = new ThreeSixtyDegreeMediaEditor(
+        ThreeSixtyDegreeMediaEditor = new ThreeSixtyDegreeMediaEditor(
             image,
             CreateThreeSixtyDegreeMediaEditorKeyBindings(),
             Stage,
             PanelSlide.Size,
             ProjectProvider.Instance,
-            Configuration.ContainerFactoryBase.Container.ResolveNamed<IPasteHandler>("Trigger"),
+            ContainerFactoryBase.Container.ResolveNamed<IPasteHandler>("Trigger"),
             () => MainFormBase.Current.ActiveControl as ICopyHandler);
 
         ThreeSixtyDegreeMediaEditor.ModeChanged += OnThreeSixtyDegreeMediaEditorModeChanged;
@@ -592,7 +595,7 @@ public sealed class exSlideView : SlideView, ISlideCommandsProvider
             (new BrowserKeyBinding(Keys.B, BrowserModifierKeys.Control), Command.GetCommand<RibbonThreeSixtyDegreeMediaFontBoldCommand>()),
             (new BrowserKeyBinding(Keys.I, BrowserModifierKeys.Control), Command.GetCommand<RibbonThreeSixtyDegreeMediaFontItalicCommand>()),
             (new BrowserKeyBinding(Keys.U, BrowserModifierKeys.Control), Command.GetCommand<RibbonThreeSixtyDegreeMediaFontUnderlineCommand>()),
-            (new BrowserKeyBinding(Keys.W, BrowserModifierKeys.Control), Command.GetCommand<CloseTabCommand>()),
+            (new BrowserKeyBinding(Keys.W, BrowserModifierKeys.Control), Command.GetCommand<ElbeLia.Commands.CloseTabCommand>()),
             (new BrowserKeyBinding(Keys.S, BrowserModifierKeys.Control | BrowserModifierKeys.Alt), Command.GetCommand<SaveAndCloseThreeSixtyDegreeMediaCommand>()),
             (new BrowserKeyBinding(Keys.F12, BrowserModifierKeys.Shift), Command.GetCommand<RibbonPreviewThreeSixtyDegreeMediaInteractionCommand>()),
             (new BrowserKeyBinding(Keys.F12, BrowserModifierKeys.Control), Command.GetCommand<PreviewThreeSixtyDegreeMediaSlideCommand>())
@@ -670,7 +673,7 @@ public sealed class exSlideView : SlideView, ISlideCommandsProvider
 	            var marker = args.Marker;
 	            var layer = marker?.Layer;
 	            var layerEventArgs = new LayerSelectionEventArgs(layer, SelectionReason.MouseDown);
-	            ApplicationDispatcher.Messages.Dispatch(new Design.SlideBase.Messages.SelectionChanged(backingSlide, layerEventArgs));
+	            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.SlideBase.Messages.SelectionChanged(backingSlide, layerEventArgs));
             }
         }
 
@@ -815,12 +818,12 @@ public sealed class exSlideView : SlideView, ISlideCommandsProvider
         PanelSlide.Controls.Remove(ThreeSixtyDegreeMediaEditor);
         PanelSlide.Controls.Add(Stage);
 
-        threeSixtyDegreeMediaEditor.ModeChanged -= OnThreeSixtyDegreeMediaEditorModeChanged;
-        threeSixtyDegreeMediaEditor.SelectedMarkerChanged -= OnThreeSixtyDegreeMediaEditorSelectedMarkerChanged;
-        threeSixtyDegreeMediaEditor.EditorClicked -= OnThreeSixtyDegreeMediaEditorClicked;
+        ThreeSixtyDegreeMediaEditor.ModeChanged -= OnThreeSixtyDegreeMediaEditorModeChanged;
+        ThreeSixtyDegreeMediaEditor.SelectedMarkerChanged -= OnThreeSixtyDegreeMediaEditorSelectedMarkerChanged;
+        ThreeSixtyDegreeMediaEditor.EditorClicked -= OnThreeSixtyDegreeMediaEditorClicked;
         
-        threeSixtyDegreeMediaEditor.Dispose();
-        threeSixtyDegreeMediaEditor = null;
+        ThreeSixtyDegreeMediaEditor.Dispose();
+        ThreeSixtyDegreeMediaEditor = null;
         OnThreeSixtyDegreeMediaEditorChanged?.Invoke(this, null);
     }
 

@@ -34,7 +34,7 @@ namespace ElbeLia.Forms
         /// Extended style that gives the window a tool-window frame.
         /// </summary>
         private const int WS_EX_TOOLWINDOW = 0x80;
-        protected override InProductContentId? InProductContentId => InProductContentId.SlideLayerPropertiesWindow;
+        protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.SlideLayerPropertiesWindow;
 
         // Events
         public event EventHandler<Zaldaren.ThreeSixty.Model.EventArgs<SeekMode>> RequestSeekModeChange
@@ -104,7 +104,7 @@ namespace ElbeLia.Forms
 
             // The dialog is close-only: OK becomes Close and Cancel is hidden.
             Text = Properties.Resources.SlideLayerProperties;
-            okButton.Text = Resources.Properties.Resources.CloseButtonText;
+            okButton.Text = Zaldaren.Resources.Properties.Resources.CloseButtonText;
             cancelButton.Visible = false;
 
             okButton.Click += (sender, args) => HandleCloseButton();

@@ -89,13 +89,13 @@ namespace ElbeLia.Forms
                     {
                         // While the layer is being dragged, no thumbnail is requested. A throttled
                         // repaint is scheduled so the request is retried later.
-                        if (factory is IShapeState shapeState && ((Layer)shapeState.Shape.Layer).IsDragging)
+                        if (factory is IShapeState shapeState && shapeState.Shape.Layer.IsDragging)
                         {
                             InvalidateThumbnail();
                             return null;
                         }
 
-                        if (factory is IShape shape && ((Layer)shape.Layer).IsDragging)
+                        if (factory is IShape shape && shape.Layer.IsDragging)
                         {
                             InvalidateThumbnail();
                             return null;

@@ -22,6 +22,8 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Controls;
 using Zaldaren.Windows.Forms.Metro;
 using ApiNameChanged = Zaldaren.Design.SlideBase.Messages.NameChanged;
+using ApplicationDispatcher = Zaldaren.ApplicationDispatcher;
+using static Zaldaren.Globalization.Translation.Messages;
 
 namespace ElbeLia.Forms
 {
@@ -378,7 +380,7 @@ namespace ElbeLia.Forms
                     undoGroup.Add(trigger.Data);
                     trigger.Data.SetShapeStateName = renamedState.Name;
                     // Reset to make sure they are in sync if toggled state
-                    if (trigger.Data.SetStateOperator == Enums.StateOperators.Toggle &&
+                    if (trigger.Data.SetStateOperator == Zaldaren.Enums.StateOperators.Toggle &&
                         ShapeStatesHelpers.IsToggleState(previousName))
                     {
                         trigger.Data.SetShapeStateName = string.Empty;

@@ -19,6 +19,7 @@ using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Design.Characters;
 
+using ViewType = Zaldaren.Design.UI.ViewType;
 namespace ElbeLia.Forms;
 
 using Resources = ElbeLia.Properties.Resources;
@@ -333,12 +334,12 @@ public sealed class StatesTab : UserControl, ICommandControl
     }
 
     /// <summary>
-    /// Switching to Normal or TimelineOnly view commits any open state edit first, so the controls
+    /// Switching to the slide (normal) or TimelineOnly view commits any open state edit first, so the controls
     /// then show non-edit mode.
     /// </summary>
     void MainForm_ViewChanging(object sender, EventArgs e)
     {
-        if ((BaseCommand.View == View.Normal) || (BaseCommand.View == View.TimelineOnly))
+        if ((BaseCommand.View == ViewType.Slide) || (BaseCommand.View == ViewType.TimelineOnly))
         {
             Commit();
             RefreshControls();
@@ -382,7 +383,7 @@ public sealed class StatesTab : UserControl, ICommandControl
 
     void ProjectFile_CurrentSlideChanged(object sender, SlideEventArgs e)
     {
-        if ((BaseCommand.View == View.Normal) || (BaseCommand.View == View.TimelineOnly))
+        if ((BaseCommand.View == ViewType.Slide) || (BaseCommand.View == ViewType.TimelineOnly))
         {
             RefreshControls();
 
@@ -731,7 +732,7 @@ public sealed class StatesTab : UserControl, ICommandControl
             }
 
             if (_shape.Slide is ISlide slide)
-                checkBoxDim.Checked = slide.BackgroundTimeManagerVisibility == BackgroundTimeManagerVisibilityState.Dim;
+                checkBoxDim.Checked = slide.BackgroundTimeManagerVisibility == BackgroundTimeManagerVisibilityState.Transparent;
         }
         finally
         {
@@ -818,7 +819,7 @@ public sealed class StatesTab : UserControl, ICommandControl
 
             Workspace.ConfirmShapeStateDelete = !prompt;
 
-            result = dr.IsPositiveResult();
+            result = MessageBoxEx.IsPositiveResult(dr);
         }
 
         return result;
@@ -905,7 +906,7 @@ public sealed class StatesTab : UserControl, ICommandControl
             {
                 var slide = _shape.Slide.RootSlide;
                 if (slide != null)
-                    slide.BackgroundTimeManagerVisibility = checkBoxDim.Checked ? BackgroundTimeManagerVisibilityState.Dim : BackgroundTimeManagerVisibilityState.SeeThrough;
+                    slide.BackgroundTimeManagerVisibility = checkBoxDim.Checked ? BackgroundTimeManagerVisibilityState.Transparent : BackgroundTimeManagerVisibilityState.Show;
             }
         }
     }
@@ -970,7 +971,7 @@ public sealed class StatesTab : UserControl, ICommandControl
 
     void InitializeComponent()
     {
-        components = new Container();
+        components = new System.ComponentModel.Container();
         var resources = new ComponentResourceManager(typeof(StatesTab));
         buttonEditStates = new MetroButton();
         panelTab = new Panel();

@@ -87,9 +87,9 @@ namespace ElbeLia.Presenters
                 if (tabOrdered == null || baseSlideTabOrdered == null)
                     return null;
 
-                // Only layer shapes are gathered; the base-slide and layout lists stay empty. On a
-                // master or layout only locked slide shapes are taken, elsewhere locked parent
-                // shapes are ignored.
+                // Only layer shapes are gathered; the base-slide and layout lists stay empty. (The
+                // gatherer here takes no flags for locked shapes: a master's or layout's layer
+                // offers all its slide shapes.)
                 var collection = new TabOrderShapeCollection
                 {
                     ShapesOnBaseSlide = new List<TabOrderShape>(),
@@ -97,9 +97,7 @@ namespace ElbeLia.Presenters
                     ShapesOnLayers = TabOrderShapeGatherer.GetShapesOnLayers(
                         new List<ITabOrderedObjectContainer> { tabOrdered },
                         baseSlideTabOrdered,
-                        ignoreLockedParentShapesDuringTabOrder: !isMasterOrLayout,
-                        onlySlideShapes: true,
-                        onlyLockedSlideShapes: isMasterOrLayout),
+                        includeLayout: false),
                     ShapesOnLayoutLayers = new IList<TabOrderShape>[0],
                 };
             
@@ -150,8 +148,8 @@ namespace ElbeLia.Presenters
             // and the refresh after undo, redo or shape changes never happens.
             if (MainFormBase.Current != null)
                 slideChangedSub = messageDispatcher.Observe(
-                    typeof(UndoMessages.AfterUndo), 
-                    typeof(UndoMessages.AfterRedo),
+                    typeof(AfterUndo), 
+                    typeof(AfterRedo),
                     typeof(SubSlidePropertiesMessages.PresentAsChanged),
                     typeof(SubSlidePropertiesMessages.LayerPropertiesChanged),
                     typeof(Shape.Messages.Removed),
@@ -254,7 +252,7 @@ namespace ElbeLia.Presenters
         private void ViewOnRequestPresentAsChange(object sender, EventArgs<SlideLayerPresentAs> eventArgs)
         {
             SetValue(
-                Design.Properties.Resources.PresentAsChangeTransactionName,
+                Zaldaren.Design.Properties.Resources.PresentAsChangeTransactionName,
                 slide => slide.PresentAs = eventArgs.Value);
             UpdateData();
         }
@@ -264,14 +262,14 @@ namespace ElbeLia.Presenters
             // Label and description edits use the present-as transaction name, so undo lists them
             // under that name.
             SetValue(
-                Design.Properties.Resources.PresentAsChangeTransactionName,
+                Zaldaren.Design.Properties.Resources.PresentAsChangeTransactionName,
                 slide => slide.LabeledBy = eventArgs.Value);
         }
 
         private void ViewOnRequestDescribedByChange(object sender, EventArgs<IShape> eventArgs)
         {
             SetValue(
-                Design.Properties.Resources.PresentAsChangeTransactionName,
+                Zaldaren.Design.Properties.Resources.PresentAsChangeTransactionName,
                 slide => slide.DescribedBy = eventArgs.Value);
         }
         

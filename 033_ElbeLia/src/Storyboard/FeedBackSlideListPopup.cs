@@ -30,7 +30,7 @@ public sealed class FeedBackSlideListPopup : SlideListPopup
         if(ProjectProvider.Current == null)
             return;
 
-        string heading = MessageSlideType == MessageSlideType.None ? Properties.Resources.MessagesAndFeedback : MessageSlideTypeInfo.GetName(MessageSlideType);
+        string heading = MessageSlideType == MessageSlideType.none ? Properties.Resources.MessagesAndFeedback : MessageSlideTypeInfo.GetName(MessageSlideType);
         Gallery.Items.Add(new RibbonPopupHeading(heading));
 
         int buttons = 0;
@@ -40,7 +40,7 @@ public sealed class FeedBackSlideListPopup : SlideListPopup
             foreach(IMessageSlide slide in messageScene.Slides)
             {
                 // None acts as a wildcard and lists every message slide.
-                if(slide.MessageSlideType == this.MessageSlideType || MessageSlideType == MessageSlideType.None)
+                if(slide.MessageSlideType == this.MessageSlideType || MessageSlideType == MessageSlideType.none)
                 {
                     var button = new SlideListGalleryButton(this, slide);
                     Gallery.Items.Add(button);
@@ -50,7 +50,7 @@ public sealed class FeedBackSlideListPopup : SlideListPopup
 
             // A "new slide" entry is offered only for a specific type, because the new slide needs
             // a concrete type.
-            if(MessageSlideType != MessageSlideType.None)
+            if(MessageSlideType != MessageSlideType.none)
             {
                 var blank = new BlankFeedBackSlideGalleryButton(this, MessageSlideType);
                 Gallery.Items.Add(blank);

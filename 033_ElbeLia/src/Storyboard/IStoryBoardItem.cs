@@ -90,6 +90,7 @@ public enum StoryBoardLinkType
 /// </summary>
 public enum StoryBoardQuadrant
 {
+    None,
     BetweenScenes,
     BetweenSlides,
     LeftAbove,

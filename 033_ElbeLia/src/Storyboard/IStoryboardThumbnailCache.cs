@@ -13,4 +13,9 @@ public interface IStoryboardThumbnailCache : IDisposable
     /// Returns the default of T where the key is not cached (or has expired).
     /// </summary>
     T Get<T>(string key);
+
+    /// <summary>
+    /// Drops every cached thumbnail.
+    /// </summary>
+    void Flush();
 }

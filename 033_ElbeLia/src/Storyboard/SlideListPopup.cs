@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Xml;
+using Zaldaren;
 using Zaldaren.Capture.Recording;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Design;
@@ -41,7 +42,7 @@ public class SlideListPopup : RibbonPopup
 
         gallery.ViewportSize = ViewPortSize;
         ResizableGallery = gallery;
-        ResizeType = PopupResizeType.Vertical;
+        ResizeType = Zaldaren.Ribbon.PopupResizeType.Vertical;
     }
 
     public RibbonPopupGallery Gallery
@@ -125,16 +126,16 @@ public class SlideListPopup : RibbonPopup
                 // Labels are numbered from 1. Each recording gives four buttons, one per mode.
                 var num = i + 1;
                  
-                var videoButton = new RecordingSlideGalleryButton(recording, RecordingMode.VideoRecording, this, string.Format(Properties.Resources.RecordingXColonVideo, num));
+                var videoButton = new RecordingSlideGalleryButton(recording, RecordingMode.Video, this, string.Format(Properties.Resources.RecordingXColonVideo, num));
                 Gallery.Items.Add(videoButton);
                 
-                var viewVideoButton = new RecordingSlideGalleryButton(recording, RecordingMode.StudentViewVideoRecording, this, string.Format(Properties.Resources.RecordingXColonView, num));
+                var viewVideoButton = new RecordingSlideGalleryButton(recording, RecordingMode.View, this, string.Format(Properties.Resources.RecordingXColonView, num));
                 Gallery.Items.Add(viewVideoButton);
                 
-                var tryVideoButton = new RecordingSlideGalleryButton(recording, RecordingMode.TryVideoRecording, this,string.Format(Properties.Resources.RecordingXColonTry, num));
+                var tryVideoButton = new RecordingSlideGalleryButton(recording, RecordingMode.Try, this,string.Format(Properties.Resources.RecordingXColonTry, num));
                 Gallery.Items.Add(tryVideoButton);
 
-                var testVideoButton = new RecordingSlideGalleryButton(recording, RecordingMode.TestVideoRecording, this, string.Format(Properties.Resources.RecordingXColonTest, num));
+                var testVideoButton = new RecordingSlideGalleryButton(recording, RecordingMode.Test, this, string.Format(Properties.Resources.RecordingXColonTest, num));
                 Gallery.Items.Add(testVideoButton);
             }
         }

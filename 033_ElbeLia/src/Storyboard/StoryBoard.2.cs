@@ -19,6 +19,11 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Windows.Forms;
 
+using ViewType = Zaldaren.Design.UI.ViewType;
+using BufferedGraphicsManager = Zaldaren.Drawing.BufferedGraphicsManager;
+using ApplicationDispatcher = Zaldaren.ApplicationDispatcher;
+using static Zaldaren.Globalization.Translation.Messages;
+using static Zaldaren.Design.Scene.Messages;
 namespace ElbeLia.Storyboard
 {
     public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISlideListControl, ISlideCommands, IClipboard, ITableOfContentsProvider, ISelectedSlideCountProvider
@@ -89,7 +94,7 @@ namespace ElbeLia.Storyboard
                   if (message.UndoGroup.HasToken(this))
                   {
                       updating = false;
-                      Bind(project, false);
+                      Bind(project, false, false);
                   }
               });
 
@@ -102,13 +107,13 @@ namespace ElbeLia.Storyboard
                {
                    // A board rebinds only while its own view is showing and it is not frozen.
                    // Otherwise it is just marked dirty, so it can be rebound later.
-                   if (SingleScene && Zaldaren.Design.Commands.Command.MainForm.View == ZaldarenDesignView.SingleSlideView && !Frozen)
+                   if (SingleScene && Zaldaren.Design.Commands.Command.MainForm.View == ViewType.Slide && !Frozen)
                    {
                        BindSingleScene();
                    }
-                   else if (!SingleScene && Zaldaren.Design.Commands.Command.MainForm.View == ZaldarenDesignView.Slides && !Frozen)
+                   else if (!SingleScene && Zaldaren.Design.Commands.Command.MainForm.View == ViewType.Slide && !Frozen)
                    {
-                       Bind(project, false);
+                       Bind(project, false, false);
                        NotifySingleScene();
                    }
                    else
@@ -139,7 +144,7 @@ namespace ElbeLia.Storyboard
                 Invalidate();
             });
             sceneNameChangedSubscription = ApplicationDispatcher.Messages
-              .Observe<NameChanged>(false)
+              .Observe<NameChanged>()
               .ObserveOn(MainFormBase.Current)
               .Subscribe(_ =>
             {
@@ -197,8 +202,8 @@ namespace ElbeLia.Storyboard
         {
             // Single-scene binding only applies in the single slide view and the asset library;
             // any other view leaves the items as they are.
-            if (Zaldaren.Design.Commands.Command.View != ZaldarenDesignView.SingleSlideView
-                && Zaldaren.Design.Commands.Command.View != ZaldarenDesignView.AssetLibrary)
+            if (Zaldaren.Design.Commands.Command.View != ViewType.Slide
+                && Zaldaren.Design.Commands.Command.View != ViewType.Assets)
             {
                 return;
             }
@@ -383,7 +388,7 @@ namespace ElbeLia.Storyboard
             }
         }
 
-        public (int xmax, int total) MyChildrenExtent(HashSet<IStoryBoardItem> placedItems, IStoryBoardItem parent, StoryBoardLinkType linkType)
+        public (int ItemCount, int TotalChildrenWidth) MyChildrenExtent(HashSet<IStoryBoardItem> placedItems, IStoryBoardItem parent, StoryBoardLinkType linkType)
         {
             // The caller's set is copied, so the recursive walk can mark items as placed without
             // changing the caller's set.
@@ -415,19 +420,19 @@ namespace ElbeLia.Storyboard
         {
             // Works out which item a trigger's jump lands on. Guid.Empty means no target is shown.
             var guid = trigger.CurrentActionGuid;
-            if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.JumpToSlide
+            if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.jumpToSlide
                 || trigger.Data.Action == Zaldaren.Design.Triggers.Action.JumpToSlideAndPlayTimeline)
             {
                 // "Next slide" is worked out from the item's position. For the slide at Index 2,
                 // the target is slides[3], or Guid.Empty if Index 2 is the last slide.
-                if (trigger.Data.ActionSubType == ActionSubType.NextSlide)
+                if (trigger.Data.ActionSubType == ActionSubType.JumpToNext)
                 {
                     if (!item.IsScene)
                     {
                         var islide = FindSlideByGuid(item.Guid);
                         if (islide != null && islide.Slides != null)
                         {
-                            var slides = islide.Slides.AsReadOnly();
+                            var slides = ((ISlides)islide.Slides).AsReadOnly();
                             if (slides.Count > (islide.Index + 1))
                             {
                                 var oslide = slides[islide.Index + 1];
@@ -442,9 +447,9 @@ namespace ElbeLia.Storyboard
                     guid = Guid.Empty;
                 }
             }
-            else if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.JumpToScene)
+            else if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.jumpToScene)
             {
-                if (trigger.Data.ActionSubType == ActionSubType.NextScene)
+                if (trigger.Data.ActionSubType == ActionSubType.JumpToNext)
                 {
                     var iscene = FindSceneByGuid(item.Guid);
                     // For a slide item, the scene is looked up through its parent, so "next scene"
@@ -466,7 +471,7 @@ namespace ElbeLia.Storyboard
                         }
                     }
                 }
-                else if (trigger.Data.ActionSubType == ActionSubType.SpecifiedScene)
+                else if (trigger.Data.ActionSubType == ActionSubType.Specific)
                 {
                     var oscene = FindSceneByGuid(trigger.Data.JumpToSceneGuid);
                     if (oscene != null)
@@ -853,7 +858,7 @@ namespace ElbeLia.Storyboard
                             {
                                 SetCurrentScene(slide.Scene);
                                 ProjectProvider.CurrentSlide = slide;
-                                BaseCommand.View = ZaldarenDesignView.SingleSlideView;
+                                BaseCommand.View = ViewType.Slide;
                             }
                         }
                     }

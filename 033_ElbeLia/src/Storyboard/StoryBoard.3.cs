@@ -20,6 +20,9 @@ using System.Linq;
 using System.Reactive;
 using System.Windows.Forms;
 
+using ViewType = Zaldaren.Design.UI.ViewType;
+using ApplicationDispatcher = Zaldaren.ApplicationDispatcher;
+using static Zaldaren.Design.Publish.Player.Toc.Model.TableOfContents.Messages;
 namespace ElbeLia.Storyboard
 {
     using Resources = ElbeLia.Properties.Resources;
@@ -246,7 +249,7 @@ namespace ElbeLia.Storyboard
             collapseAllItem.Text = AllScenesCollapsed()
                                     ? Resources.ExpandAllScenes
                                     : Resources.CollapseAllScenes;
-            collapseAllItem.Visible = Command.View == (int) View.Storyboard;
+            collapseAllItem.Visible = Command.View == ViewType.StoryBoard;
 
             // The fine tuning command is refreshed before reading its Visible state so the menu
             // matches the current context.
@@ -371,7 +374,7 @@ namespace ElbeLia.Storyboard
             this.layoutItem.Items.Add(this.layoutPopup.Gallery);
 
             // The layout gallery's parent is cast to Popup so the submenu can be resized by width.
-            var popup = (Popup)this.layoutPopup.Gallery.ParentItem;
+            var popup = (Zaldaren.Ribbon.Items.Menuing.Popup)this.layoutPopup.Gallery.ParentItem;
             popup.ResizableGallery = this.layoutPopup.Gallery;
             popup.ResizeType = PopupResizeType.Width;
 
@@ -580,7 +583,7 @@ namespace ElbeLia.Storyboard
             {
                 // Single scene view is rebound only when the main view is not the storyboard;
                 // otherwise listeners are notified.
-                if (((Zaldaren.Design.Commands.Command.MainForm).View) != (int) View.Storyboard)
+                if (((Zaldaren.Design.Commands.Command.MainForm).View) != ViewType.StoryBoard)
                 {
                     var saved = this.SaveSelection();
                     try

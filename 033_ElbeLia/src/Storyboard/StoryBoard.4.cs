@@ -1,6 +1,12 @@
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Windows.Forms;
+using ViewType = Zaldaren.Design.UI.ViewType;
+using Zaldaren.Design.Commands;
+using ApplicationDispatcher = Zaldaren.ApplicationDispatcher;
+using static Zaldaren.Design.Publish.Player.Toc.Model.TableOfContents.Messages;
+using Zaldaren;
+using Zaldaren.Drawing;
 namespace ElbeLia.Storyboard;
 
 using CefSharp;
@@ -406,7 +412,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard
 
                     if (e.Slide != null)
                     {
-                        SetCurrentSlide(e.Slide);
+                        SetCurrentSlide((ISlide)e.Slide);
                     }
                 }
 

@@ -6,6 +6,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
+using System;
 using ElbeLia.Quiz;
 using ElbeLia.Shapes;
 using ElbeLia.Slides;

@@ -20,6 +20,7 @@ using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Action = Zaldaren.Design.Triggers.Action;
 
+using ViewType = Zaldaren.Design.UI.ViewType;
 namespace ElbeLia.Storyboard;
 
 public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISlideListControl, ISlideCommands,
@@ -78,7 +79,9 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                 else
                 {
                     // Distribute the extra space around this node, so wide children don't cause double-centering.
-                    var extraSpace = Math.Max(0, childrenExtent.ExtentWidth - item.Width);
+                    // The children's extent is their widths plus the gaps between them.
+                    var extentWidth = childrenExtent.TotalChildrenWidth + (childrenExtent.ItemCount - 1) * ZoomedSpacing;
+                    var extraSpace = Math.Max(0, extentWidth - item.Width);
                     x = item.Right + ZoomedSpacing + extraSpace / 2;
                 }
 
@@ -574,7 +577,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
             ClearDragItem(true);
             InvalidateSB();
 
-            if (Command.View == ProjectViews.Slides)
+            if (Command.View == ViewType.Slide)
             {
                 if (ProjectProvider.CurrentSlide != null)
                 {

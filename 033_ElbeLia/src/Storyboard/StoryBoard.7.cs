@@ -455,7 +455,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                             // editing.
                             if (slideBase != ProjectProvider.CurrentSlideBase)
                             {
-                                ProjectProvider.CurrentSlide.SetSelectedTimeManager(slideBase as ITimeManager);
+                                ProjectProvider.CurrentSlide.SetSelectedTimeManager(slideBase as ITimeManager, TimeManagerChangeReason.Selected);
                             }
                         }
                         if (e.Button == MouseButtons.Left)
@@ -605,7 +605,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
         }
         if (inserted)
         {
-            Bind(project, false);
+            Bind(project, false, false);
             NotifySingleScene();
         }
     }
@@ -619,13 +619,13 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
             using (var grp = project.UndoManager.BeginUndoGrouping(Resources.EditLinkToSceneTrigger))
             {
                 grp.Add(activeline.Trigger.Data);
-                activeline.Trigger.Data.Action = Action.JumpToScene;
+                activeline.Trigger.Data.Action = Action.jumpToScene;
                 activeline.Trigger.Data.ActionSubType = ActionSubType.Scene;
                 activeline.Trigger.Data.JumpToSceneGuid = scene.Guid;
             }
 
             project.MakeDirty();
-            Bind(project, false);
+            Bind(project, false, false);
         }
     }
 
@@ -661,17 +661,17 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                 undoGroup.Add(activeline.Trigger.Data);
             }
 
-            if (activeline.Trigger.Data.Action == Action.JumpToSlide || activeline.Trigger.Data.Action == Action.JumpToSlideRandom)
+            if (activeline.Trigger.Data.Action == Action.jumpToSlide || activeline.Trigger.Data.Action == Action.JumpToSlideRandom)
             {
                 activeline.Trigger.Data.ActionSubType = ActionSubType.Scene;
                 activeline.Trigger.Data.JumpToSlideGuid = Guid.Empty;
-                Bind(project, false);
+                Bind(project, false, false);
             }
-            else if (activeline.Trigger.Data.Action == Action.JumpToScene)
+            else if (activeline.Trigger.Data.Action == Action.jumpToScene)
             {
                 activeline.Trigger.Data.ActionSubType = ActionSubType.Scene;
                 activeline.Trigger.Data.JumpToSceneGuid = Guid.Empty;
-                Bind(project, false);
+                Bind(project, false, false);
             }
         }
     }

@@ -757,7 +757,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                             {
 
                                 SceneBranchingLine.Paint(e, BufferedGraphics.Graphics, StoryBoardQuadrant.BetweenScenes,
-                                    selectedBranchingLine: selecteditem);
+                                    activeLine: null, shortlines: false, selecteditem: selecteditem);
                             }
                         }
                         foreach (StoryBoardLine SceneBranchingLine in SceneBranchingLines)
@@ -769,7 +769,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                             if (SceneBranchingLine.FromItem == selecteditem)
                             {
                                 SceneBranchingLine.Paint(e, BufferedGraphics.Graphics, StoryBoardQuadrant.BetweenScenes,
-                                    selectedBranchingLine: selecteditem);
+                                    activeLine: null, shortlines: false, selecteditem: selecteditem);
                             }
                         }
                     }
@@ -797,7 +797,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                                 }
                             }
                             SceneBranchingLine.Paint(e, BufferedGraphics.Graphics,
-                                StoryBoardQuadrant.BetweenScenes, selectedBranchingLine: selecteditem);
+                                StoryBoardQuadrant.BetweenScenes, activeLine: null, shortlines: false, selecteditem: selecteditem);
                         }
                     }
                     foreach (IStoryBoardItem item in Items)
@@ -827,7 +827,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                                 if (paintline)
                                 {
                                     linkstoitemline.Paint(e, BufferedGraphics.Graphics,
-                                        StoryBoardQuadrant.BetweenSlides, selectedBranchingLine: selecteditem);
+                                        StoryBoardQuadrant.BetweenSlides, activeLine: null, shortlines: false, selecteditem: selecteditem);
                                 }
                             }
                         }
@@ -914,7 +914,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
             if (SingleScene && templine.Trigger != null && templine.Trigger.Data != null)
             {
                 hassingle = templine.Trigger.Data.Action == Zaldaren.Design.Triggers.Action.ReturnToResourcesSlide ||
-                            (templine.Trigger.Data.Action == Zaldaren.Design.Triggers.Action.JumpToScene && templine.Trigger.Data.JumpToSceneGuid ==
+                            (templine.Trigger.Data.Action == Zaldaren.Design.Triggers.Action.jumpToScene && templine.Trigger.Data.JumpToSceneGuid ==
                                 templine.Trigger.ITrigger.RootSlide.Scene.Guid);
             }
             templine.Paint(e, graphics, StoryBoardQuadrant.LeftAbove, activeline, hassingle);
@@ -976,7 +976,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                         {
                             l.Add(path);
                         }
-                        else if (path.Trigger.Data.Action == Zaldaren.Design.Triggers.Action.JumpToSlide)
+                        else if (path.Trigger.Data.Action == Zaldaren.Design.Triggers.Action.jumpToSlide)
                         {
                             ISlide slide = FindSlideByGuid(path.Trigger.CurrentActionGuid);
                             if (slide != null)
@@ -987,7 +987,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                                 }
                             }
                         }
-                        else if (path.Trigger.Data.Action == Zaldaren.Design.Triggers.Action.JumpToScene)
+                        else if (path.Trigger.Data.Action == Zaldaren.Design.Triggers.Action.jumpToScene)
                         {
                             IScene scene = FindSceneByGuid(path.Trigger.CurrentActionGuid);
                             if (scene != null)

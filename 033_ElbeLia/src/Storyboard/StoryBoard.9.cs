@@ -27,6 +27,8 @@ using Zaldaren.Model;
 using Zaldaren.Windows.Forms.Forms;
 using ElbeLia.Slides;
 
+using ViewType = Zaldaren.Design.UI.ViewType;
+using static Zaldaren.Design.Project.Messages;
 namespace ElbeLia.Storyboard
 {
     using Resources = ElbeLia.Properties.Resources;
@@ -566,7 +568,7 @@ namespace ElbeLia.Storyboard
         {
             // In slide view with several scenes, the side panel's slide list owns the selection,
             // so its slides are returned instead of the board's.
-            if (Command.MainForm.View == StoryLineDesignerView.Slides && !SingleScene)
+            if (Command.MainForm.View == ViewType.Slide && !SingleScene)
             {
                 if (ProgramState.MainForm.SlidesListSidePanel.SlideListControl is ISlideListControl slideListControl)
                 {
@@ -721,12 +723,12 @@ namespace ElbeLia.Storyboard
 
         ImageSize IZoomControl.ImageSize
         {
-            get => ImageSize.Base;
+            get => ImageSize.Percentage;
             set
             {
-                // Only Fit triggers an action. Any other value is ignored, and the getter always
-                // reports Base.
-                if (value == ImageSize.Fit)
+                // Only FitInWindow triggers an action. Any other value is ignored, and the getter always
+                // reports Percentage.
+                if (value == ImageSize.FitInWindow)
                 {
                     if (InvokeRequired)
                     {

@@ -16,6 +16,7 @@ using SerilogTracing;
 using TextBox = System.Windows.Forms.TextBox;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Zaldaren;
 
 namespace ElbeLia.Storyboard;
@@ -910,7 +911,7 @@ public abstract class StoryBoardItemBase : DisposableBase
     /// <summary>
     /// The logger is resolved from the container lazily on first use and then reused.
     /// </summary>
-    private ILogger Logger => logger ??= Configuration.ContainerFactoryBase.Container.Resolve<ILogger>().ForContext<StoryBoardItemBase>();
+    private ILogger Logger => logger ??= ContainerFactoryBase.Container.Resolve<ILogger>().ForContext<StoryBoardItemBase>();
 
     private void DrawItemName(Graphics graphics)
     {

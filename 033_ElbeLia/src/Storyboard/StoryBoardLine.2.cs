@@ -282,7 +282,7 @@ namespace ElbeLia.Storyboard
             Point f = fromitem.GetConnectionPoint(StoryBoardConnectionPoint.BottomNext);
             Point to = new Point(f.X, f.Y + storyboard.ZoomedSpacing);
             // The image size is read here, before the null check further down.
-            Image brokenlinkimage = Resources.StockResources.GetSharedImage(Resources.StockImages.Storyboard_BrokenLink);
+            Image brokenlinkimage = Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.Storyboard_BrokenLink);
             actionarea = new Rectangle(to.X - brokenlinkimage.Width / 2 + 1,
                 to.Y - brokenlinkimage.Height / 2,
                 brokenlinkimage.Width, brokenlinkimage.Height);
@@ -650,7 +650,7 @@ namespace ElbeLia.Storyboard
 
             DrawPath(graphics);
 
-            DrawArrow(StoryBoardConstants.BranchLinePen.Color, graphics, ptofinal, shortlines ? StoryBoardArrowDirection.Right : StoryBoardArrowDirection.Down, SmallArrow);
+            DrawArrow(StoryBoardConstants.BranchLinePen.Color, graphics, ptofinal, shortlines ? StoryBoardArrowDirection.ToRight : StoryBoardArrowDirection.Down, SmallArrow);
             return true;
         }
 
@@ -711,7 +711,7 @@ namespace ElbeLia.Storyboard
 
             DrawPath(graphics);
 
-            DrawArrow(StoryBoardConstants.BranchLinePen.Color, graphics, ptofinal, shortlines ? StoryBoardArrowDirection.Up : StoryBoardArrowDirection.Left, SmallArrow);
+            DrawArrow(StoryBoardConstants.BranchLinePen.Color, graphics, ptofinal, shortlines ? StoryBoardArrowDirection.Up : StoryBoardArrowDirection.ToLeft, SmallArrow);
             return true;
         }
 
@@ -769,7 +769,7 @@ namespace ElbeLia.Storyboard
                 graphicspath.AddLine(p3, p4);
             }
             DrawPath(graphics);
-            DrawArrow(StoryBoardConstants.BranchLinePen.Color, graphics, ptofinal, shortlines ? StoryBoardArrowDirection.Right : StoryBoardArrowDirection.Up, SmallArrow);
+            DrawArrow(StoryBoardConstants.BranchLinePen.Color, graphics, ptofinal, shortlines ? StoryBoardArrowDirection.ToRight : StoryBoardArrowDirection.Up, SmallArrow);
             return true;
         }
 
@@ -839,7 +839,7 @@ namespace ElbeLia.Storyboard
                 }
                 DrawPath(graphics);
 
-                DrawArrow(StoryBoardConstants.BranchLinePen.Color, graphics, ptofinal, shortlines ? StoryBoardArrowDirection.Right : StoryBoardArrowDirection.Down,
+                DrawArrow(StoryBoardConstants.BranchLinePen.Color, graphics, ptofinal, shortlines ? StoryBoardArrowDirection.ToRight : StoryBoardArrowDirection.Down,
                     SmallArrow);
                 return true;
             }
@@ -1065,7 +1065,7 @@ namespace ElbeLia.Storyboard
 
             DrawPath(graphics);
 
-            DrawArrow(StoryBoardConstants.BranchLinePen.Color, graphics, ptofinal, shortlines ? StoryBoardArrowDirection.Up : StoryBoardArrowDirection.Left, SmallArrow);
+            DrawArrow(StoryBoardConstants.BranchLinePen.Color, graphics, ptofinal, shortlines ? StoryBoardArrowDirection.Up : StoryBoardArrowDirection.ToLeft, SmallArrow);
             return true;
         }
 

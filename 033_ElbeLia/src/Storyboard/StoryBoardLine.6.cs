@@ -34,7 +34,7 @@ namespace ElbeLia.Storyboard
 			// with ZoomedSpacing 20, HalfZoomedSpacing 10 and Width 2, the lane is Right + 20 +
 			// 20.
 			Point pointFromRight = new Point(storyboardRect.Right + (fromRightRect.Width * storyboard.HalfZoomedSpacing) + storyboard.ZoomedSpacing, fromRightPt.Y);
-			ArrayList itemList = ItemsInPath(fromRightPt, pointFromRight);
+			var itemList = ItemsInPath(fromRightPt, pointFromRight);
 			if (itemList.Count != 0)
 			{
 				// Both points reserved by GetNextUnusedPoint are released on every failed exit, so
@@ -105,7 +105,7 @@ namespace ElbeLia.Storyboard
 
 			// draw below to sceneTo
 			verticalPt = new Point(rightPt.X, toSceneItem.Location.Bottom + storyboard.ZoomedSpacing);
-			ArrayList itemList = ItemsInPath(rightPt, verticalPt);
+			var itemList = ItemsInPath(rightPt, verticalPt);
 			if (itemList.Count > 0) return false;
 
 			// middle from left to middle
@@ -164,7 +164,7 @@ namespace ElbeLia.Storyboard
 
 			// draw below to sceneTo
 			verticalPt = new Point(rightPt.X, toSceneItem.Location.Bottom + storyboard.ZoomedSpacing);
-			ArrayList itemList = ItemsInPath(rightPt, verticalPt);
+			var itemList = ItemsInPath(rightPt, verticalPt);
 			if (itemList.Count > 0) return false;
 
 			// middle from left to middle
@@ -226,7 +226,7 @@ namespace ElbeLia.Storyboard
 			// HalfZoomedSpacing. Example: with Left 100, spacing 20/10 and Width 1, the lane X is
 			// 70.
 			Point pointFromLeft = new Point(storyboardRect.Left - fromLeftRect.Width * storyboard.HalfZoomedSpacing - storyboard.ZoomedSpacing, fromLeftPt.Y);
-			ArrayList itemList = ItemsInPath(fromLeftPt, pointFromLeft);
+			var itemList = ItemsInPath(fromLeftPt, pointFromLeft);
 			if (itemList.Count != 0)
 			{
 				RemoveTriedPoint(fromitem, fromLeftRect);
@@ -285,7 +285,7 @@ namespace ElbeLia.Storyboard
 			// The drop clears the bottom of the source's scene, not the whole board. The same
 			// Width-based lane offset separates parallel lines.
 			Point pointFromBottom = new Point(fromBottomPt.X, fromSceneItem.Location.Bottom + (fromBottomRect.Width * storyboard.HalfZoomedSpacing) + storyboard.ZoomedSpacing);
-			ArrayList itemList = ItemsInPath(fromBottomPt, pointFromBottom);
+			var itemList = ItemsInPath(fromBottomPt, pointFromBottom);
 			if (itemList.Count != 0)
 			{
 				RemoveTriedPoint(fromitem, fromBottomRect);
@@ -297,7 +297,7 @@ namespace ElbeLia.Storyboard
 			// target's.
 			Point pointToLeft = new Point(storyboardRect.Left - fromBottomRect.Width * storyboard.HalfZoomedSpacing - storyboard.ZoomedSpacing, toLeftPt.Y);
 
-			ArrayList itemList2 = ItemsInPath(pointToLeft, toLeftPt);
+			var itemList2 = ItemsInPath(pointToLeft, toLeftPt);
 			if (itemList2.Count != 0)
 			{
 				RemoveTriedPoint(fromitem, fromBottomRect);
@@ -340,7 +340,7 @@ namespace ElbeLia.Storyboard
 
 
 			Point pointFromBottom = new Point(fromBottomPt.X, storyboardRect.Bottom + fromBottomRect.Width * storyboard.HalfZoomedSpacing + storyboard.ZoomedSpacing);
-			ArrayList itemList = ItemsInPath(fromBottomPt, pointFromBottom);
+			var itemList = ItemsInPath(fromBottomPt, pointFromBottom);
 			if (itemList.Count != 0)
 			{
 				RemoveTriedPoint(fromitem, fromBottomRect);
@@ -350,7 +350,7 @@ namespace ElbeLia.Storyboard
 
 			Point pointToLeft = new Point(storyboardRect.Left - fromBottomRect.Width * storyboard.HalfZoomedSpacing - storyboard.ZoomedSpacing, toLeftPt.Y);
 
-			ArrayList itemList2 = ItemsInPath(pointToLeft, toLeftPt);
+			var itemList2 = ItemsInPath(pointToLeft, toLeftPt);
 			if (itemList2.Count != 0)
 			{
 				RemoveTriedPoint(fromitem, fromBottomRect);
@@ -403,7 +403,7 @@ namespace ElbeLia.Storyboard
 			if (IsCloseToBoundry(pointMiddle)) pointMiddle.X -= storyboard.HalfZoomedSpacing;
 
 			Point pointFromLeftTop = new Point(pointMiddle.X, fromLeftTopPt.Y);
-			ArrayList itemList = ItemsInPath(fromLeftTopPt, pointFromLeftTop);
+			var itemList = ItemsInPath(fromLeftTopPt, pointFromLeftTop);
 			if (itemList.Count != 0)
 			{
 				RemoveTriedPoint(fromitem, fromLeftTopRect);
@@ -471,7 +471,7 @@ namespace ElbeLia.Storyboard
 			// is added.
 			if (IsCloseToBoundry(pointmiddlebottom)) pointmiddlebottom.Y += storyboard.ZoomedSpacing;
 			pointmiddlebottom.Y += fromBottomLeftRect.Width * storyboard.HalfZoomedSpacing;
-			ArrayList itemList = ItemsInPath(fromBottomLeftPt, pointmiddlebottom);
+			var itemList = ItemsInPath(fromBottomLeftPt, pointmiddlebottom);
 			if (itemList.Count != 0)
 			{
 				RemoveTriedPoint(fromitem, fromBottomLeftRect);
@@ -564,7 +564,7 @@ namespace ElbeLia.Storyboard
 			if (IsCloseToBoundry(pointMiddle)) pointMiddle.X += storyboard.HalfZoomedSpacing;
 
 			Point pointFromLeftTop = new Point(pointMiddle.X, fromRightTopPt.Y);
-			ArrayList itemList = ItemsInPath(fromRightTopPt, pointFromLeftTop);
+			var itemList = ItemsInPath(fromRightTopPt, pointFromLeftTop);
 			if (itemList.Count != 0)
 			{
 				RemoveTriedPoint(fromitem, fromRightTopRect);
@@ -635,7 +635,7 @@ namespace ElbeLia.Storyboard
 			// get separate lanes.
 			middlePt.X += toRightBottomRect.Width * storyboard.HalfZoomedSpacing;
 
-			ArrayList itemList = ItemsInPath(middlePt, toRightBottomPt);
+			var itemList = ItemsInPath(middlePt, toRightBottomPt);
 			if (itemList.Count != 0)
 			{
 				RemoveTriedPoint(fromitem, fromRightTopRect);
@@ -706,7 +706,7 @@ namespace ElbeLia.Storyboard
 			// zero length. The lane is pulled back half a spacing so an arrow segment remains.
 			if (middlePt.X == toLeftBottomPt.X) middlePt.X -= storyboard.HalfZoomedSpacing;
 			Point bottomLeftpt = new Point(middlePt.X, toLeftBottomPt.Y);
-			ArrayList itemList = ItemsInPath(bottomLeftpt, toLeftBottomPt);
+			var itemList = ItemsInPath(bottomLeftpt, toLeftBottomPt);
 			if (itemList.Count != 0)
 			{
 				RemoveTriedPoint(fromitem, fromRightTopRect);
@@ -754,7 +754,7 @@ namespace ElbeLia.Storyboard
 			// vertical segment.
 			toLeftBottomPt.X = fromLeftBottomPt.X;
 
-			ArrayList itemList = ItemsInPath(fromLeftBottomPt, toLeftBottomPt);
+			var itemList = ItemsInPath(fromLeftBottomPt, toLeftBottomPt);
 			if (itemList.Count != 0)
 			{
 				RemoveTriedPoint(fromitem, fromLeftBottomRect);
@@ -838,7 +838,7 @@ namespace ElbeLia.Storyboard
 			middlePt.X += fromRightTopRect.Width * storyboard.HalfZoomedSpacing;
 
 			Point bottomLeftpt = new Point(middlePt.X, toRightBottomPt.Y);
-			ArrayList itemList = ItemsInPath(bottomLeftpt, toRightBottomPt);
+			var itemList = ItemsInPath(bottomLeftpt, toRightBottomPt);
 			if (itemList.Count != 0)
 			{
 				RemoveTriedPoint(fromitem, fromRightTopRect);
@@ -924,7 +924,7 @@ namespace ElbeLia.Storyboard
 			pointto.X = pointMiddle.X;
 			// The first horizontal leg from fromLeftTopPt to pointMiddle is never tested for
 			// obstruction. Only the vertical and last legs are checked.
-			ArrayList itemList = ItemsInPath(pointMiddle, pointto);
+			var itemList = ItemsInPath(pointMiddle, pointto);
 			if (itemList.Count != 0)
 			{
 				RemoveTriedPoint(fromitem, fromLeftTopRect);
@@ -990,7 +990,7 @@ namespace ElbeLia.Storyboard
 			// this source apart.
 			middlePt.X -= fromLeftTopRect.Width * storyboard.HalfZoomedSpacing;
 
-			ArrayList itemList = ItemsInPath(fromLeftTopPt, middlePt);
+			var itemList = ItemsInPath(fromLeftTopPt, middlePt);
 			if (itemList.Count != 0)
 			{
 				RemoveTriedPoint(fromitem, fromLeftTopRect);

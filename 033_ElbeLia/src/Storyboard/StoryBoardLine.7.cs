@@ -80,7 +80,7 @@ namespace ElbeLia.Storyboard
             DrawPath(graphics);
 
             // The arrow is drawn at the target end; shortlines flips its direction.
-            DrawArrow(StoryBoardConstants.BranchLinePen.Color, graphics, original, shortlines ? StoryBoardArrowDirection.Left : StoryBoardArrowDirection.Right, SmallArrow);
+            DrawArrow(StoryBoardConstants.BranchLinePen.Color, graphics, original, shortlines ? StoryBoardArrowDirection.ToLeft : StoryBoardArrowDirection.ToRight, SmallArrow);
 
             return true;
         }

@@ -1,4 +1,4 @@
-using Zaldaren.ApplicationDispatcher;
+using ApplicationDispatcher = Zaldaren.ApplicationDispatcher;
 using Zaldaren.Design;
 using Zaldaren.Runtime.InteropServices;
 using ElbeLia.Properties;
@@ -10,6 +10,10 @@ using System.Drawing;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Windows.Forms;
+
+using static Zaldaren.Globalization.Translation.Messages;
+using static Zaldaren.Design.Scene.Messages;
+using Messages = Zaldaren.Runtime.InteropServices.Messages;
 
 namespace ElbeLia.Storyboard;
 
@@ -59,7 +63,7 @@ public sealed class StoryBoardSidePanel : BaseUserControl, ISlideListSidePanel
 
         if (!Zaldaren.Configuration.IDE.DesignMode)
         {
-            Zaldaren.Design.Commands.Command.GetCommand(nameof(CommandId.SceneSidePanel)).Updated += command_Updated;
+            Zaldaren.Design.Commands.Command.GetCommand("SceneSidePanel").Updated += command_Updated;
         }
 
         Microsoft.Win32.SystemEvents.DisplaySettingsChanged += SystemEvents_DisplaySettingsChanged;
@@ -485,11 +489,11 @@ public sealed class StoryBoardSidePanel : BaseUserControl, ISlideListSidePanel
         if (m.Msg != (int)Messages.NCHITTEST // handle only WM_NCHITTEST messages
             )
             return;
-        if (TitleBounds.Contains(PointToClient(m.LParam.LParamToPoint())))
+        if (TitleBounds.Contains(PointToClient(gdi32.LParamToPoint(m.LParam))))
         {
             // Title clicks would otherwise be handled as non-client. Reporting HTCLIENT routes
             // them to OnMouseDown, OnMouseMove and OnDoubleClick.
-            m.Result = new IntPtr((int)HitTest.HTCLIENT); // report the title area as client area so the control gets its mouse messages
+            m.Result = new IntPtr((int)HitTestCode.HTCLIENT); // report the title area as client area so the control gets its mouse messages
         }
     }
 
@@ -541,7 +545,7 @@ public sealed class StoryBoardSidePanel : BaseUserControl, ISlideListSidePanel
             // Starts a caption drag on the new floating window so the same mouse press keeps
             // moving it. lParam packs the screen point with Y in the high word and X in the low
             // word. For example, (300, 200) gives 200 * 0x10000 + 300 = 13107500.
-            user32.SendMessage(floatingWindow.Handle, Messages.NCLBUTTONDOWN, new IntPtr((int)HitTest.HTCAPTION), new IntPtr(Control.MousePosition.Y * 0x10000 + Control.MousePosition.X));
+            user32.SendMessage(floatingWindow.Handle, Messages.NCLBUTTONDOWN, new IntPtr((int)HitTestCode.HTCAPTION), new IntPtr(Control.MousePosition.Y * 0x10000 + Control.MousePosition.X));
         }
 
         MouseIsOverDockUndoButton = DockUndockButtonRectangle.Contains(e.Location);
@@ -628,7 +632,7 @@ public sealed class StoryBoardSidePanel : BaseUserControl, ISlideListSidePanel
         {
             isFloating = true;
             Visible = false;
-            Design.Commands.Command.GetCommand(nameof(CommandId.SceneSidePanel)).Update(null);
+            Zaldaren.Design.Commands.Command.GetCommand("SceneSidePanel").Update(null);
             floatingWindow.Controls.Add(panelContent);
             floatingWindow.Controls.Add(panelTop);
             // Restored coordinates may no longer lie on any screen. In that case the pane is

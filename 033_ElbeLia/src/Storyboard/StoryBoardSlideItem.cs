@@ -26,6 +26,8 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Metro;
 
+using ViewType = Zaldaren.Design.UI.ViewType;
+using Zaldaren;
 namespace ElbeLia.Storyboard
 {
     /// <summary>
@@ -159,7 +161,7 @@ namespace ElbeLia.Storyboard
                 {
                     // Outside the thumbnail view the single-scene slide list is also told to
                     // refresh.
-                    if (Command.MainForm.View != MainFormViews.Thumbnails)
+                    if (Command.MainForm.View != ViewType.Thumbnails)
                     {
                         SlidesList.NotifySingleScene();
                     }

@@ -18,6 +18,8 @@ namespace ElbeLia.Storyboard
 
         public T Get<T>(string key) => cacheManager.GetData<T>(key);
 
+        public void Flush() => cacheManager.Flush();
+
         public void Dispose() => cacheManager.Dispose();
     }
 }

@@ -40,6 +40,9 @@ using BufferedGraphics = Zaldaren.Drawing.BufferedGraphics;
 using BufferedGraphicsContext = Zaldaren.Drawing.BufferedGraphicsContext;
 using Control = System.Windows.Forms.Control;
 
+using ViewType = Zaldaren.Design.UI.ViewType;
+using Command = Zaldaren.Design.Commands.Command;
+using BufferedGraphicsManager = Zaldaren.Drawing.BufferedGraphicsManager;
 namespace ElbeLia.Storyboard
 {
     /// <summary>
@@ -53,7 +56,7 @@ namespace ElbeLia.Storyboard
         private BufferedGraphicsContext context = BufferedGraphicsManager.Current;
         private BufferedGraphics _graphics;
         private Graphics gphs;
-        private Guid lastProjectGuid = Project2.EmptyGuid;
+        private Guid lastProjectGuid = Guid.Empty;
         private RibbonMenuContextPopup editMenu;
         private RibbonMenuContextPopup linkmenu;
         private RibbonMenuItem collapseAllItem;
@@ -106,8 +109,8 @@ namespace ElbeLia.Storyboard
         private readonly IDisposable sceneNameChangedSubscription;
         private readonly IDisposable undoManagerBeforeUndoRedoSubscription;
         private readonly IDisposable undoManagerAfterUndoRedoSubscription;
-        private readonly StoryBoardItemSelector storyBoardItemSelector = new StoryBoardItemSelector();
-        private readonly IClipboard storyBoardClipboard = new StoryBoardClipboard();
+        private readonly StoryBoardItemSelector storyBoardItemSelector;
+        private readonly IClipboard storyBoardClipboard;
         private WeakReference lasthotitemref;
         private StoryboardTextBox textbox;
         private int titleupdatecount;
@@ -412,7 +415,7 @@ namespace ElbeLia.Storyboard
         {
             get
             {
-                string path = Zaldaren.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
+                string path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
                 // The folder name comes from the entry assembly's file name without extension, so
                 // builds with differently named executables keep separate template folders.
                 path = Path.Combine(path, $@"Zaldaren\{Path.GetFileNameWithoutExtension(AssemblyEx.GetEntryAssemblyLocation())}\Templates");

@@ -30,6 +30,12 @@ public static class ViewType
     public const int LayoutEdit = Views.Master;
     public const int SlideMaster = Views.Master;
     public const int Start = Views.Start;
+    // The story view's own layouts: the whole story (also laid out vertically), and the one scene
+    // it shows beside the slide view (in a row or in a column).
+    public const int Story = Views.Project;
+    public const int StoryBoardVertical = Views.Project;
+    public const int StoryBoardSingleScene = Views.Slide;
+    public const int StoryBoardSingleSceneVertical = Views.Slide;
 
     // Views another version's commands test for that this window never shows (its outline, touch,
     // asset, player, audio, quiz, resource, print and source views, the frame and skin designers,
@@ -55,6 +61,9 @@ public static class ViewType
     public const int Audio = 47;
     public const int Quiz = 48;
     public const int Resources = 49;
+    public const int StyleEditor = 50;
+    public const int Thumbnails = 51;
+    public const int TimelineOnly = 52;
     public const int StoryBoard = Views.Project;
     public const int QuestionBank = QuestionBanks;
 }
