@@ -389,13 +389,6 @@ namespace Zaldaren.Design
             {
             }
 
-            /// <summary>
-            /// Slides were deleted from the story view (the quiz tracking checks its questions again).
-            /// </summary>
-            public sealed class SlideDeleted
-            {
-            }
-
             public sealed class ProjectReadyForBackgroundProcessing : ProjectMessage
             {
                 public ProjectReadyForBackgroundProcessing(IProject project) : base(project) { }
