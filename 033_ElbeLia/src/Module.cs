@@ -54,6 +54,7 @@ using ElbeLia.Subscription;
 using ElbeLia.Agent;
 using ElbeLia.Agent.Hosting;
 using ElbeLia.Agent.Mcp;
+using ElbeLia.Agent.Mcp.Tools;
 using ElbeLia.Agent.Transport;
 using ElbeLia.AI;
 using ElbeLia.AI.Chat;
@@ -468,7 +469,7 @@ namespace ElbeLia
                 .AsImplementedInterfaces()
                 .SingleInstance();
 
-            builder.RegisterType<FontReplaceDialogService>()
+            builder.RegisterType<Zaldaren.Design.UI.DefaultFontReplaceDialogService>()
                 .AsImplementedInterfaces()
                 .SingleInstance();
 
@@ -676,14 +677,14 @@ namespace ElbeLia
 
                 // Each section registers as the same interface, so consumers get them all by
                 // resolving an IEnumerable of sections, in registration order.
-                builder.RegisterType<ProxySettingsSectionViewModel>().As<UserSettings.ISettingsSectionViewModel>().SingleInstance();
-                builder.RegisterType<ResetPromptsSettingsSectionViewModel>().As<UserSettings.ISettingsSectionViewModel>().SingleInstance();
-                builder.RegisterType<AuthoringToolsSettingsSectionViewModel>().As<UserSettings.ISettingsSectionViewModel>().SingleInstance();
+                builder.RegisterType<ProxySettingsSectionViewModel>().As<Zaldaren.UserSettings.ISettingsSectionViewModel>().SingleInstance();
+                builder.RegisterType<ResetPromptsSettingsSectionViewModel>().As<Zaldaren.UserSettings.ISettingsSectionViewModel>().SingleInstance();
+                builder.RegisterType<AuthoringToolsSettingsSectionViewModel>().As<Zaldaren.UserSettings.ISettingsSectionViewModel>().SingleInstance();
 
                 // Needs both the settings feature and the in-app update feature. Otherwise the
                 // update section is absent from the list.
                 if (Features.InAppUpdatesInStoryline.IsAvailable(throwIfNotGithub: false)) {
-                    builder.RegisterType<ProductUpdateSectionViewModel>().As<UserSettings.ISettingsSectionViewModel>().SingleInstance();
+                    builder.RegisterType<ProductUpdateSectionViewModel>().As<Zaldaren.UserSettings.ISettingsSectionViewModel>().SingleInstance();
                 }
             }
         }
