@@ -12,6 +12,7 @@ namespace ElbeLia.Forms.FormView
     using Zaldaren.Design.Questions;
     using Zaldaren.Diagnostics.Instrumentation;
     using Zaldaren.Drawing.Imaging;
+    using ElbeLia.Forms.FormView.QuestionControls;
     using ElbeLia.Slides;
     using Zaldaren.Windows.Forms;
     using Zaldaren.Windows.Forms.Metro;

@@ -37,12 +37,12 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
 
             // Review feedback has no branching, so the dialog gets null and the branching block
             // below is skipped.
-            if (feedbackProvider.FeedbackSlideType == FeedbackSlideType.ReviewFeedback)
+            if (feedbackProvider.FeedbackSlideType == FeedbackSlideType.Review)
             {
                 branchingDataClone = null;
             }
 
-            var bResult = FeedbackForm.Show(ref feedback, ref soundFile, interaction.Slide as ISlide, ref branchingDataClone, (feedbackProvider.FeedbackSlideType == FeedbackSlideType.SurveyFeedback), feedbackProvider.FeedbackHyperlinks, feedbackProvider.Triggers, new DefaultGridListTextBaseFormat(), triggerProvider);
+            var bResult = FeedbackForm.Show(ref feedback, ref soundFile, interaction.Slide as ISlide, ref branchingDataClone, (feedbackProvider.FeedbackSlideType == FeedbackSlideType.ThankYou), feedbackProvider.FeedbackHyperlinks, feedbackProvider.Triggers, new DefaultGridListTextBaseFormat(), triggerProvider);
             if (!bResult)
             {
                 return;
@@ -72,13 +72,13 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
                     }
                 }
 
-                hasBranching = branchingDataClone.BranchingType != ShapeBranchingType.Disabled;
+                hasBranching = branchingDataClone.BranchingType != ShapeBranchingType.Unassigned;
 
-                if (feedbackProvider.FeedbackSlideType == FeedbackSlideType.SurveyFeedback)
+                if (feedbackProvider.FeedbackSlideType == FeedbackSlideType.ThankYou)
                 {
                     // For surveys, branching counts unless it points to a specific slide with no
                     // slide chosen yet.
-                    hasBranching = branchingDataClone.BranchingType != ShapeBranchingType.SpecificSlideOrActivity || branchingDataClone.BranchGuid != Guid.Empty;
+                    hasBranching = branchingDataClone.BranchingType != ShapeBranchingType.Slide || branchingDataClone.BranchGuid != Guid.Empty;
                 }
             }
 
@@ -127,15 +127,15 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
                 // priority.
                 if (soundFile != null && soundFile.HasAudio && hasBranching)
                 {
-                    glivFeedback.RightImage = StockResources.GetSharedImage(StockImages.NavigateWithAudio_16);
+                    glivFeedback.RightImage = StockResources.GetSharedImage(StockImages.BranchingWithAudio);
                 }
                 else if (soundFile != null && soundFile.HasAudio)
                 {
-                    glivFeedback.RightImage = StockResources.GetSharedImage(StockImages.Audio_16);
+                    glivFeedback.RightImage = StockResources.GetSharedImage(StockImages.Audio16x16);
                 }
                 else if (hasBranching)
                 {
-                    glivFeedback.RightImage = StockResources.GetSharedImage(StockImages.Go_16);
+                    glivFeedback.RightImage = StockResources.GetSharedImage(StockImages.Branching);
                 }
                 else
                 {
@@ -237,7 +237,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
             {
                 // for InteractionBase feedback text, we don't delete the intended subslide (correct, incorrect etc), but rather just
                 // turn off the showfeedback flag 
-                if (interaction.FeedbackType == InteractionFeedbackType.PerChoiceFeedback)
+                if (interaction.FeedbackType == InteractionFeedbackType.ByChoice)
                 {
                     foreach (var choice in interaction.Choices)
                     {

@@ -208,7 +208,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
 
                 // In graded-score questions a choice is never marked correct; only its points
                 // matter. So the checkbox is forced off.
-                if (this.interaction.ScoreType == InteractionScoreType.GradedScore)
+                if (this.interaction.ScoreType == InteractionScoreType.ByInteraction)
                 {
                     glivChecked.Value = false;
                 }
@@ -352,7 +352,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
                         if (button.Checked != value)
                         {
                             using (var undo = ChoiceShape.UndoManager.BeginUndoGrouping(
-                                CaptureResources.Resources.Checked))
+                                ElbeLia.Properties.CaptureResources.Resources.Checked))
                             {
                                 // Every sibling shape except the button is added to the undo
                                 // group. Presumably checking one button changes the others, as in
@@ -372,7 +372,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
                     else
                     {
                         using (var undo = interaction.UndoManager.BeginUndoGrouping(
-                                CaptureResources.Resources.Checked))
+                                ElbeLia.Properties.CaptureResources.Resources.Checked))
                         {
                             // All choices of the interaction are added to the undo group before
                             // Correct changes, so the later UpdateChoiceSubSlides can be fully
@@ -421,7 +421,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
                 : InteractionFeedbackTextType.Incorrect;
 
         FeedbackSlideType IFeedbackProvider.FeedbackSlideType => interaction.IsSurvey
-            ? FeedbackSlideType.Survey
+            ? FeedbackSlideType.ThankYou
             : Checked ? FeedbackSlideType.Correct : FeedbackSlideType.Incorrect;
 
         IHyperlinkList IFeedbackProvider.FeedbackHyperlinks => FeedbackHyperlinks;
@@ -451,7 +451,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
             // single undo step. A null in a using statement is allowed and does nothing.
             using (interaction.UndoManager.IsGrouping
                 ? null
-                : interaction.UndoManager.BeginUndoGrouping(CaptureResources.Resources.EditChoice))
+                : interaction.UndoManager.BeginUndoGrouping(ElbeLia.Properties.CaptureResources.Resources.EditChoice))
             {
                 if (ChoiceShape != null)
                 {
@@ -531,14 +531,14 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
             {
                 if (ChoiceShape is IMatchingDragDropItemShape ms && ms.DragItem != null)
                 {
-                    using (ms.UndoManager.BeginUndoGrouping(CaptureResources.Resources.Text))
+                    using (ms.UndoManager.BeginUndoGrouping(ElbeLia.Properties.CaptureResources.Resources.Text))
                     {
                         ms.DragItem.Text = glivMatchingText.Value as string;
                     }
                 }
                 else if (ChoiceShape is IInteractionLabeledDropDownShape lds && lds.DropDown != null)
                 {
-                    using (lds.UndoManager.BeginUndoGrouping(CaptureResources.Resources.Text))
+                    using (lds.UndoManager.BeginUndoGrouping(ElbeLia.Properties.CaptureResources.Resources.Text))
                     {
                         lds.DropDown.Text = glivMatchingText.Value as string;
                     }
@@ -689,7 +689,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
                 // Setting the text fires GlivTextValueChanged while choice is still the old value.
                 // The choice is switched to the new shape further down.
                 glivText.Value = newitem.Name;
-                using (var undo = UndoManager.BeginUndoGrouping(CaptureResources.Resources.FormatHotspot))
+                using (var undo = UndoManager.BeginUndoGrouping(ElbeLia.Properties.CaptureResources.Resources.FormatHotspot))
                 {
                     undo.Add(newitem.Appearance);
                     ClickableAreaHelper.PopulateClickableShapeProperties(newitem, hotspotcorrect);
@@ -704,7 +704,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
 
         private void PositionHotspotShape(IShape s)
         {
-            using (var undo = UndoManager.BeginUndoGrouping(CaptureResources.Resources.MoveHotspot))
+            using (var undo = UndoManager.BeginUndoGrouping(ElbeLia.Properties.CaptureResources.Resources.MoveHotspot))
             {
                 undo.Add(s);
                 var rectCanvas = new RectangleF(0, 0, s.Slide.Size.Width, s.Slide.Size.Height);
@@ -744,7 +744,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
             {
                 // The feedback is only spell-checked when there is per-choice feedback. Otherwise
                 // an empty string leaves nothing to check.
-                if (interactiontranslator.FeedbackType == InteractionFeedbackType.NoFullFeedback)
+                if (interactiontranslator.FeedbackType == InteractionFeedbackType.ByChoice)
                 {
                     return glivFeedback.Value as string;
                 }
@@ -786,11 +786,11 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
                 bool hasaudio = SoundFile != null && SoundFile.HasAudio;
                 // Going to the next slide and ending a building block both count as no branching,
                 // so no arrow icon is shown for them.
-                bool hasbranching = sd.BranchingType != ShapeBranchingType.GoToNextSlide && sd.BranchingType != ShapeBranchingType.BuildingBlockEnd;
+                bool hasbranching = sd.BranchingType != ShapeBranchingType.NextSlide && sd.BranchingType != ShapeBranchingType.Unassigned;
 
                 if (hasaudio && hasbranching)
                 {
-                    glivFeedback.RightImage = StockResources.GetSharedImage(StockImages.SpeakerAndBranchingArrow);
+                    glivFeedback.RightImage = StockResources.GetSharedImage(StockImages.BranchingWithAudio);
                 }
                 else if (hasaudio)
                 {
@@ -798,7 +798,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
                 }
                 else if (hasbranching)
                 {
-                    glivFeedback.RightImage = StockResources.GetSharedImage(StockImages.BranchingArrow);
+                    glivFeedback.RightImage = StockResources.GetSharedImage(StockImages.Branching);
                 }
                 else
                 {
@@ -810,8 +810,8 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
 
         public GridListItemLinkType Link
         {
-            get => Choice.GetScoringDataInstance().IncludeInShuffle ? GridListItemLinkType.DashLine : GridListItemLinkType.NoLink;
-            set => Choice.GetScoringDataInstance().IncludeInShuffle = value != GridListItemLinkType.NoLink;
+            get => Choice.GetScoringDataInstance().IncludeInShuffle ? GridListItemLinkType.none : GridListItemLinkType.anchored;
+            set => Choice.GetScoringDataInstance().IncludeInShuffle = (value & GridListItemLinkType.anchored) == 0;
         }
 
         public string ID
@@ -843,7 +843,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
 
         public void OnItemEvent(GridListItemValue val, GridListItemEvent eventType, params object[] values)
         {
-            if (eventType == GridListItemEvent.InitValue)
+            if (eventType == GridListItemEvent.ButtonClicked)
             {
                 // used to display feedback operations. 
                 // template will open , and corresponding subslide will be 'gotoguid'
@@ -1018,7 +1018,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
                 : InteractionBase.GetFeedbackDefaultRtf(FeedbackSlideType.Correct, interactionBase.Slide);
             }
 
-            return InteractionBase.GetFeedbackDefaultRtf(FeedbackSlideType.Survey, interactionBase.Slide);
+            return InteractionBase.GetFeedbackDefaultRtf(FeedbackSlideType.ThankYou, interactionBase.Slide);
         }
 
         private void AdjustDragDropDragOrder()

@@ -48,7 +48,7 @@ public sealed class GridListInteractionTranslator : CollectionItem, IGridListGro
     private readonly string videofile = string.Empty;
     private readonly string videoimportedfile = string.Empty;
 
-    private readonly PlayMovie videoplaymovie = PlayMovie.None;
+    private readonly PlayMovie videoplaymovie = PlayMovie.Custom;
 
     private Image videocache;
     private const VideoDisplayMode Videodisplaymode = VideoDisplayMode.InSlide;
@@ -183,12 +183,12 @@ public sealed class GridListInteractionTranslator : CollectionItem, IGridListGro
             }
         }
 
-        ((IShape)interaction).Slide.RootSlide.SetSelectedTimeManager(interaction.Slide as ITimeManager, TimeManagerChangeReason.Selection);
+        ((IShape)interaction).Slide.RootSlide.SetSelectedTimeManager(interaction.Slide as ITimeManager, TimeManagerChangeReason.Selected);
         // The slide's time manager is selected both before and after AddChoice, so it is still the
         // selected one once the new choice exists.
         var realChoice = interaction.AddChoice();
         var item = new GridListChoiceTranslator(realChoice, interaction, this);
-        ((IShape)interaction).Slide.RootSlide.SetSelectedTimeManager(interaction.Slide as ITimeManager, TimeManagerChangeReason.Selection);
+        ((IShape)interaction).Slide.RootSlide.SetSelectedTimeManager(interaction.Slide as ITimeManager, TimeManagerChangeReason.Selected);
         // The undo group is left open on purpose: it stays open until NotifyAddComplete or
         // NotifyChoiceTextChanged closes it, or until RemoveItem rolls it back.
         items.Add(item);
@@ -336,7 +336,7 @@ public sealed class GridListInteractionTranslator : CollectionItem, IGridListGro
         var foundCorrectResponse = false;
         foreach (GridListItemValue ival in sender.Values)
         {
-            if (ival.Item != null && ival.Item.Column.DisplayType == GridListItemDisplayType.OptionButton)
+            if (ival.Item != null && ival.Item.Column.DisplayType == GridListItemDisplayType.Radio)
             {
                 foundCorrectResponse = true;
                 break;
@@ -512,7 +512,7 @@ public sealed class GridListInteractionTranslator : CollectionItem, IGridListGro
         {
             if (filename.ToLower().StartsWith(tempfolder, StringComparison.OrdinalIgnoreCase) && System.IO.File.Exists(filename))
             {
-                FileHelper.TryDelete(filename);
+                Zaldaren.IO.FileHelper.TryDelete(filename);
             }
         }
     }
@@ -576,7 +576,7 @@ public sealed class GridListInteractionTranslator : CollectionItem, IGridListGro
 
     public DragDropSnapLocation SnapLocation
     {
-        get => DragDropInteraction?.SnapLocation ?? DragDropSnapLocation.Center;
+        get => DragDropInteraction?.SnapLocation ?? DragDropSnapLocation.SnapToCenter;
         set
         {
             if (DragDropInteraction != null)
@@ -600,7 +600,7 @@ public sealed class GridListInteractionTranslator : CollectionItem, IGridListGro
 
     public DragDropReturnMode ReturnMode
     {
-        get => DragDropInteraction?.ReturnMode ?? DragDropReturnMode.Manual;
+        get => DragDropInteraction?.ReturnMode ?? DragDropReturnMode.OutsideDropTarget;
         set
         {
             if (DragDropInteraction != null)
@@ -852,7 +852,7 @@ public sealed class GridListInteractionTranslator : CollectionItem, IGridListGro
     public int VideoVolume => videovolume;
 
 
-    public Zaldaren.Enums.BrowserControls BrowserControls => Zaldaren.Enums.BrowserControls.NoBrowserControls;
+    public Zaldaren.Enums.BrowserControls BrowserControls => Zaldaren.Enums.BrowserControls.NoControls;
 
     public PlayMovie VideoPlayMovie => videoplaymovie;
 

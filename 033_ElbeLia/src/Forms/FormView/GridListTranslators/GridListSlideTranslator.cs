@@ -199,7 +199,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
         /// </summary>
         public virtual void OnItemEvent(GridListItemValue val, GridListItemEvent eventType, params object[] values)
         {
-            if (eventType == GridListItemEvent.AfterEdit)
+            if (eventType == GridListItemEvent.ValueChanged)
             {
                 if (val.DataID == DataIdQuestionPoints)
                 {
@@ -313,7 +313,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
             {
                 if (slide is IQuestionBankSlide)
                 {
-                    return Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.Storyline_Slide_QuestionBank);
+                    return Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.QuizType32x32);
                 }
 
                 Image im;

@@ -93,7 +93,7 @@ public sealed class InteractionFeedbackItemTranslator : CollectionItem, IGridLis
 
     public GridListItemLinkType Link
     {
-        get => GridListItemLinkType.None;
+        get => GridListItemLinkType.none;
         set { }
     }
 
@@ -119,15 +119,15 @@ public sealed class InteractionFeedbackItemTranslator : CollectionItem, IGridLis
             var branching = this.HasBranching;
             if (audio && branching)
             {
-                this.feedback.RightImage = StockResources.GetSharedImage(StockImages.BothMediaTrigger);
+                this.feedback.RightImage = StockResources.GetSharedImage(StockImages.BranchingWithAudio);
             }
             else if (audio)
             {
-                this.feedback.RightImage = StockResources.GetSharedImage(StockImages.Volume);
+                this.feedback.RightImage = StockResources.GetSharedImage(StockImages.SoundVolume);
             }
             else if (branching)
             {
-                this.feedback.RightImage = StockResources.GetSharedImage(StockImages.HyperlinkTrigger);
+                this.feedback.RightImage = StockResources.GetSharedImage(StockImages.Hyperlink16x16);
             }
             else
             {
@@ -137,7 +137,7 @@ public sealed class InteractionFeedbackItemTranslator : CollectionItem, IGridLis
             var fb = this.feedback;
             // Outside a survey, correct and incorrect rows show a fixed "-" cell unless the
             // question is a free-form hotspot.
-            if (this.interactiontranslator.FeedbackType != InteractionFeedbackType.Survey &&
+            if (!this.interactiontranslator.IsSurvey &&
                 (this.itemtype == InteractionFeedbackTextType.Correct ||
                  this.itemtype == InteractionFeedbackTextType.Incorrect))
             {
@@ -188,7 +188,7 @@ public sealed class InteractionFeedbackItemTranslator : CollectionItem, IGridLis
 
     public void OnItemEvent(GridListItemValue val, GridListItemEvent eventType, params object[] values)
     {
-        if (eventType == GridListItemEvent.Clicked)
+        if (eventType == GridListItemEvent.ButtonClicked)
         {
             // The sub-slide data and sound file are passed by ref so the form can replace them and
             // the row picks up the new values.
@@ -238,7 +238,7 @@ public sealed class InteractionFeedbackItemTranslator : CollectionItem, IGridLis
                     this.interaction.ShowInteractionIncorrectFeedback = true;
 
                     // Hotspot feedback keeps per-choice sub-slides, so these are created too.
-                    if (this.interaction.FeedbackType == InteractionFeedbackType.Hotspot)
+                    if (this.interaction.FeedbackType == InteractionFeedbackType.ByChoice)
                     {
                         this.interaction.CreateChoiceSubSlides();
                     }
@@ -247,7 +247,7 @@ public sealed class InteractionFeedbackItemTranslator : CollectionItem, IGridLis
                 var s = this.interaction.IncorrectFeedbackSubslide;
                 // Hotspot questions may have no shared incorrect sub-slide; one wrong-choice
                 // sub-slide stands in for it.
-                if (s == null && this.interaction.FeedbackType == InteractionFeedbackType.Hotspot)
+                if (s == null && this.interaction.FeedbackType == InteractionFeedbackType.ByChoice)
                 {
                     s = this.interaction.GetSingleWrongChoiceSubslide();
                 }
@@ -307,7 +307,7 @@ public sealed class InteractionFeedbackItemTranslator : CollectionItem, IGridLis
             var sd = this.interaction.IncorrectFeedbackSubslide;
             // Free-form hotspots read incorrect feedback from the sub-slide named by the scoring
             // data's feedback guid.
-            if (this.interaction is IFreeFormHotspotInteractionShape && this.interaction.FeedbackType == InteractionFeedbackType.Hotspot)
+            if (this.interaction is IFreeFormHotspotInteractionShape && this.interaction.FeedbackType == InteractionFeedbackType.ByChoice)
             {
                 var guid = this.interaction.GetScoringDataInstance().FeedbackGuid;
                 var s = this.interaction.Slide as ISlide;
@@ -331,7 +331,7 @@ public sealed class InteractionFeedbackItemTranslator : CollectionItem, IGridLis
             this.points.Editable = false;
             this.points.Value = "-";
             // With a single attempt the text falls back to the default when there is no sub-slide.
-            var fillprev = this.interaction.Attempts == InteractionAttempts.Once;
+            var fillprev = this.interaction.Attempts == InteractionAttempts.One;
             this.feedback.Value = this.GetFeedbackText(sd, fillprev);
             this.LoadAudio(sd);
             this.soundFile = GetAudioFile(sd);
@@ -344,7 +344,7 @@ public sealed class InteractionFeedbackItemTranslator : CollectionItem, IGridLis
             this.points.Value = "-";
             this.oppositepoints.Editable = false;
             this.oppositepoints.Value = "-";
-            var fillprev = this.interaction.Attempts == InteractionAttempts.Once;
+            var fillprev = this.interaction.Attempts == InteractionAttempts.One;
             this.feedback.Value = this.GetFeedbackText(sd, fillprev);
             this.LoadAudio(sd);
             this.soundFile = GetAudioFile(sd);
@@ -384,13 +384,13 @@ public sealed class InteractionFeedbackItemTranslator : CollectionItem, IGridLis
             case InteractionFeedbackTextType.Incorrect:
                 return FeedbackSlideType.Incorrect;
             case InteractionFeedbackTextType.Survey:
-                return FeedbackSlideType.Survey;
+                return FeedbackSlideType.ThankYou;
             case InteractionFeedbackTextType.TryAgain:
                 return FeedbackSlideType.TryAgain;
             case InteractionFeedbackTextType.Review:
                 return FeedbackSlideType.Review;
             default:
-                return FeedbackSlideType.None;
+                return FeedbackSlideType.Invalid;
         }
     }
 
@@ -429,7 +429,7 @@ public sealed class InteractionFeedbackItemTranslator : CollectionItem, IGridLis
     {
         get
         {
-            if (this.interactiontranslator.FeedbackType == InteractionFeedbackType.Survey)
+            if (this.interactiontranslator.IsSurvey)
             {
                 return this.feedback.Value as string;
             }
@@ -471,7 +471,7 @@ public sealed class InteractionFeedbackItemTranslator : CollectionItem, IGridLis
     private void FeedbackValueChanged(object sender, EventArgs e)
     {
         // Hyperlink save and text update are grouped so one undo reverts both.
-        using (this.interaction.UndoManager.BeginUndoGrouping(CaptureResources.Resources.Feedback))
+        using (this.interaction.UndoManager.BeginUndoGrouping(ElbeLia.Properties.CaptureResources.Resources.Feedback))
         {
             var ntb = FeedbackHelper.GetSubSlideTextBox(this.GetSubSlide(false));
             if (ntb != null)
@@ -516,8 +516,8 @@ public sealed class InteractionFeedbackItemTranslator : CollectionItem, IGridLis
                     deftext = InteractionBase.GetFeedbackText(FeedbackSlideType.Incorrect);
                     break;
                 case InteractionFeedbackTextType.Survey:
-                    defaultrtf = InteractionBase.GetFeedbackDefaultRtf(FeedbackSlideType.Survey, this.interaction.Slide);
-                    deftext = InteractionBase.GetFeedbackText(FeedbackSlideType.Survey);
+                    defaultrtf = InteractionBase.GetFeedbackDefaultRtf(FeedbackSlideType.ThankYou, this.interaction.Slide);
+                    deftext = InteractionBase.GetFeedbackText(FeedbackSlideType.ThankYou);
                     break;
                 case InteractionFeedbackTextType.TryAgain:
                     defaultrtf = InteractionBase.GetFeedbackDefaultRtf(FeedbackSlideType.TryAgain, this.interaction.Slide);

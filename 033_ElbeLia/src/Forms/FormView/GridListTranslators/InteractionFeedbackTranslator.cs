@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Zaldaren;
+using Zaldaren.Enums;
 using Zaldaren.Windows.Forms;
 using ElbeLia.Shapes;
 using Zaldaren.Collections;
@@ -46,9 +47,9 @@ public sealed class InteractionFeedbackTranslator : IGridListGroup
             // one attempt is allowed outside hotspot feedback.
             if (this.DefaultFeedbackMode)
             {
-                if (this.interactiontranslator.Attempts != InteractionAttempts.Once)
+                if (this.interactiontranslator.Attempts != InteractionAttempts.One)
                 {
-                    if (this.interactiontranslator.FeedbackType == InteractionFeedbackType.Hotspot)
+                    if (this.interactiontranslator.FeedbackType == InteractionFeedbackType.ByChoice)
                     {
                         return
                         [
@@ -74,7 +75,7 @@ public sealed class InteractionFeedbackTranslator : IGridListGroup
 
             // A single attempt or hotspot feedback hides try-again; the count check leaves the
             // one-row survey group as is.
-            if (this.interactiontranslator.Attempts == InteractionAttempts.Once || this.interactiontranslator.FeedbackType == InteractionFeedbackType.Hotspot)
+            if (this.interactiontranslator.Attempts == InteractionAttempts.One || this.interactiontranslator.FeedbackType == InteractionFeedbackType.ByChoice)
             {
                 if (this.items.Count == 4)
                 {
@@ -154,7 +155,7 @@ public sealed class InteractionFeedbackTranslator : IGridListGroup
             // Default feedback mode starts on for free-form hotspots that use hotspot feedback.
             if (this.interaction is IFreeFormHotspotInteractionShape)
             {
-                this.DefaultFeedbackMode = this.interaction.FeedbackType == InteractionFeedbackType.Hotspot;
+                this.DefaultFeedbackMode = this.interaction.FeedbackType == InteractionFeedbackType.ByChoice;
             }
         }
     }

@@ -973,6 +973,8 @@ namespace ElbeLia.Forms.FormView.QuestionControls
 
         void IImageContext.Invalidate() { this.Invalidate(); }
         Point IImageContext.PointToClient(Point p) { return this.PointToClient(p); }
+        System.Drawing.Drawing2D.Matrix IImageContext.GetMatrix() { return new System.Drawing.Drawing2D.Matrix(); }
+        RectangleF IImageContext.GetClipRectangle() { return this.ViewPort; }
 
         #endregion
     }
