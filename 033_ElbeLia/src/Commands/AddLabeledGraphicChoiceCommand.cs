@@ -48,7 +48,7 @@ public sealed class AddLabeledGraphicChoiceCommand : BaseCommand
             // has none.
             using (var popup = new MarkerRibbonPopup(GetCurrentLabeledGraphicInteraction()))
             {
-                popup.ShowStandalone(Stage, Stage.PointToClient(System.Windows.Forms.Control.MousePosition));
+                popup.ShowStandalone(Stage, Stage.PointToClient(System.Windows.Forms.Control.MousePosition), false);
             }
         }
     }

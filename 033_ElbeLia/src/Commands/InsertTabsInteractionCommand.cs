@@ -50,14 +50,14 @@ namespace ElbeLia.Commands
             if (choice1 != null)
             {
                 choice1.Text = string.Format(Resources.TabX, 1);
-                choice1.Deselect();
+                choice1.Deselect(ShapeSelectionReason.Added);
             }
 
             var choice2 = (interaction.AddChoice()) as IShape;
             if (choice2 != null)
             {
                 choice2.Text = string.Format(Resources.TabX, 2);
-                choice2.Deselect();
+                choice2.Deselect(ShapeSelectionReason.Added);
             }
 
             return interaction;
@@ -71,7 +71,7 @@ namespace ElbeLia.Commands
         protected override void OnAfterInteractionCreated(IInteractionBaseShape interactionBase)
         {
             base.OnAfterInteractionCreated(interactionBase);
-            interactionBase.Deselect();
+            interactionBase.Deselect(ShapeSelectionReason.Added);
             var result = interactionBase.ChoiceShapes[0];
             if (result != null)
             {
@@ -85,7 +85,7 @@ namespace ElbeLia.Commands
                 }
             }
 
-            interactionBase.SelectOnly();
+            interactionBase.SelectOnly(ShapeSelectionReason.Added);
         }
 
         #endregion

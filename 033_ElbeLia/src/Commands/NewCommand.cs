@@ -41,7 +41,7 @@ namespace ElbeLia.Commands
           if( ProjectFileBase<IProject>.Loading )
              return;
 
-          using(EventSourceActivity eventSourceActivity = EventSources.ProjectOps.Activities.NewProject())
+          using(var eventSourceActivity = Zaldaren.Instances.EventSources.ProjectOps.Activities.NewProject())
           {
              if (!IsNullOrEmpty(values) && values[0] is Size)
              {
@@ -52,7 +52,7 @@ namespace ElbeLia.Commands
             
                 // On success the given size becomes the default for later new projects.
                 Workspace.DefaultProjectSize = size;
-                View = View.Design;
+                View = Zaldaren.Design.UI.ViewType.Design;
              }
              else
              {
@@ -83,12 +83,12 @@ namespace ElbeLia.Commands
                 try
                 {
             
-                   View = View.Home;
+                   View = Zaldaren.Design.UI.ViewType.Home;
             
                    if( !MainForm.NewProject( Workspace.DefaultProjectSize ) )
                       return;
             
-                   View = View.Design;
+                   View = Zaldaren.Design.UI.ViewType.Design;
                 }
                 finally
                 {
@@ -108,7 +108,7 @@ namespace ElbeLia.Commands
       protected override void OnUpdate()
       {
          // Disabled while loading and in the Replace view.
-         Enabled = ( ProjectFileBase<IProject>.Loading == false ) && ( View != View.Replace );
+         Enabled = ( ProjectFileBase<IProject>.Loading == false ) && ( View != Zaldaren.Design.UI.ViewType.Replace );
          Visible = true;
       }
 

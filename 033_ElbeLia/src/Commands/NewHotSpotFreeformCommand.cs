@@ -59,7 +59,7 @@ namespace ElbeLia.Commands
          Stage stage = Stage;
 
          // Curve style collects freehand points for the freeform outline.
-         stage?.StartAdd( StageDrawStyle.Curve, AddShape );
+         stage?.StartAdd( StageDrawStyle.Freeform, AddShape );
       }
 
       protected override void OnCheckChanged( EventArgs e )

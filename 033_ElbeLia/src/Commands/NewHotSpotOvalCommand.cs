@@ -50,7 +50,7 @@ namespace ElbeLia.Commands
          {
             // The drawing operation starts on a later message loop pass and uses Stage at that
             // time, not the captured value.
-            stage.BeginInvoke( () => { Stage.StartAdd( AddShape ); } );
+            stage.BeginInvoke( () => { Stage.StartAdd( AddShape, null ); } );
          }
       }
 

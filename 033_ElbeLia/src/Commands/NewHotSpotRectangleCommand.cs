@@ -46,7 +46,7 @@ namespace ElbeLia.Commands
       protected override void OnExecute( params object[] values )
       {
          // Does nothing when there is no stage.
-         Stage?.StartAdd( AddShape );
+         Stage?.StartAdd( AddShape, null );
       }
 
       protected override void OnCheckChanged( EventArgs e )

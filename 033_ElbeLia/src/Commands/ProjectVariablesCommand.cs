@@ -19,6 +19,6 @@ internal class ProjectVariablesCommand : RibbonReferenceCommand
     {
         Image = StockResources.GetImage(StockImages.VariablesMedium32);
         Text = Resources.ResourcesMenuAllVariablesDotDotDot;
-        ToolTipTitle = Design.TriggersManagerButtonVariablesTooltip;
+        ToolTipTitle = Zaldaren.Design.Properties.Resources.TriggersManagerButtonVariablesTooltip;
     }
 }

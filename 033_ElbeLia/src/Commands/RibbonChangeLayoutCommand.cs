@@ -19,7 +19,7 @@ public sealed class RibbonChangeLayoutCommand : Zaldaren.Design.Commands.Ribbon.
     {
         get
         {
-            if (View == ViewType.GridView)
+            if (View == Zaldaren.Design.UI.ViewType.GridView)
             {
                 // This assumes that the project view in grid view implements ISlideCommands.
                 return (ProjectView as ISlideCommands)!.GetSlides();

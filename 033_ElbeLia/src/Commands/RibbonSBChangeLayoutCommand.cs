@@ -27,7 +27,7 @@ BaseCommand, IRibbonPopupCommand
 
 		#region Properties
 
-		public override string Text => Design.Properties.Resources.RibbonChangeLayoutCommandText;
+		public override string Text => Zaldaren.Design.Properties.Resources.RibbonChangeLayoutCommandText;
 
 		public override string ToolTipTitle => ZaldarenResources.SlideLayoutChangeToolTip;
 

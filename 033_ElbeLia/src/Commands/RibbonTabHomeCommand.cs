@@ -22,10 +22,10 @@ public sealed class RibbonTabHomeCommand : RibbonTabBaseCommand
         // Home is hidden in views that have their own Home tab or no slide editing, and whenever
         // no project is open.
         Visible = HasProject &&
-                  View != Zaldaren.Design.ViewType.StoryBoard &&
-                  View != Zaldaren.Design.ViewType.QuestionBank &&
-                  View != Zaldaren.Design.ViewType.Resource &&
-                  View != Zaldaren.Design.ViewType.ResourceGallery &&
-                  View != Zaldaren.Design.ViewType.Menu;
+                  View != Zaldaren.Design.UI.ViewType.StoryBoard &&
+                  View != Zaldaren.Design.UI.ViewType.QuestionBank &&
+                  View != Zaldaren.Design.UI.ViewType.Resource &&
+                  View != Zaldaren.Design.UI.ViewType.ResourceGallery &&
+                  View != Zaldaren.Design.UI.ViewType.Menu;
     }
 }

@@ -24,7 +24,7 @@ namespace ElbeLia.Commands
         {
             // Visible only in the 360-degree marker view, but always enabled, so the list is
             // usable whenever it shows.
-            Visible = (View == ViewMode.ThreeSixtyDegreeMediaMarker);
+            Visible = (View == Zaldaren.Design.UI.ViewType.ThreeSixtyDegreeMedia);
             Enabled = true;
         }
     }

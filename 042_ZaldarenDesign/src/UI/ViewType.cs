@@ -57,4 +57,14 @@ public static class ViewType
     public const int Resources = 49;
     public const int StoryBoard = Views.Project;
     public const int QuestionBank = QuestionBanks;
+
+    // 033's commands: the home view is the start page; the replace, resource, resource gallery
+    // and menu views are another version's, which this window never shows.
+    public const int Home = Views.Start;
+    // The story view showing its slides in a grid.
+    public const int GridView = Views.Project;
+    public const int Replace = 60;
+    public const int Resource = 61;
+    public const int ResourceGallery = 62;
+    public const int Menu = 63;
 }

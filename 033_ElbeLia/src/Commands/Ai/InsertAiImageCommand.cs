@@ -58,7 +58,7 @@ internal class InsertAiImageCommand : AsyncBaseCommand, IAiImageProvider
   public override string Text => Properties.Resources.InsertAiImageCommandText;
 
   /// <inheritdoc />
-  public override string ToolTipTitle => Design.Properties.Resources.InsertPictureCommandTransactionName;
+  public override string ToolTipTitle => Zaldaren.Design.Properties.Resources.InsertPictureCommandTransactionName;
 
   /// <summary>
   /// Initializes a new instance of the <see cref="InsertAiImageCommand"/> class.

@@ -13,7 +13,7 @@ namespace ElbeLia.Commands.Localization;
 /// </summary>
 public class RibbonLocalizationUserResearch : SubscriptionFeatureCommand
 {
-    public override string Text => Design.Properties.Resources.LocalizationUserResearch;
+    public override string Text => Zaldaren.Design.Properties.Resources.LocalizationUserResearch;
     public override string ToolTipTitle => string.Empty;
 
     public RibbonLocalizationUserResearch()

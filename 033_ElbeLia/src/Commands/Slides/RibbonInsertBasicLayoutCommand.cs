@@ -15,7 +15,7 @@ internal class RibbonInsertBasicLayoutCommand
 
     public override string ToolTipTitle => ElbeLia.Properties.Resources.InsertBasicLayoutToolTip;
 
-    protected override string TransactionName => Design.Properties.Resources.NewSlideCommandTransactionName;
+    protected override string TransactionName => Zaldaren.Design.Properties.Resources.NewSlideCommandTransactionName;
     #endregion
 
     #region Construction and Destruction

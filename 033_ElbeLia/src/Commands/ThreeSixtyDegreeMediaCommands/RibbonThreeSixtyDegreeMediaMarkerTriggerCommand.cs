@@ -58,7 +58,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaMarkerTriggerCommand : BaseComm
             ContainerFactoryBase.Container.Resolve<ITriggerWizardLauncher>().LaunchCreate();
         }
 
-        NotifyTriggerChanged();
+        Command.NotifyTriggerChanged();
     }
 
     protected override void OnUpdate()

@@ -30,7 +30,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaPulseMarkersWhenUnvisitedComman
                 : global::Zaldaren.Enums.ThreeSixtyDegreeImagePulse.WhenUnvisited)
             .ConfigureAwait(true);
 
-        NotifyModeChanged();
+        Command.NotifyModeChanged();
     }
 
     protected override void OnUpdate()

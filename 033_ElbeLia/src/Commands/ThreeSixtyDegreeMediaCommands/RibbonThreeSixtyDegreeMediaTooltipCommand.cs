@@ -33,7 +33,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaTooltipCommand : ThreeSixtyDegr
         // on.
         await Editor.SetTooltipStateAsync(!(Editor?.SelectedMarkerHasTooltip ?? false)).ConfigureAwait(true);
 
-        NotifyShapeEffectChanged();
+        Command.NotifyShapeEffectChanged();
     }
 
     protected override void OnUpdate()

@@ -13,7 +13,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides;
 internal sealed class RibbonChunkQuizSettingsOptionsCommand : RibbonChunkCommand, IInitializable
 {
     [Resource(typeof(Zaldaren.Design.Properties.Resources), nameof(Zaldaren.Design.Properties.Resources.Options))]
-    public override string Text => Design.Properties.Resources.Options;
+    public override string Text => Zaldaren.Design.Properties.Resources.Options;
 
     public void Initialize()
     {

@@ -42,7 +42,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
             }
 
             // Only an explicit Yes proceeds; No or closing the box cancels the replace.
-            return MessageBoxEx.Show(Design.Properties.Resources.ReplaceVideoConfirmationText, Design.Properties.Resources.ReplaceVideoConfirmationCaption,
+            return MessageBoxEx.Show(Zaldaren.Design.Properties.Resources.ReplaceVideoConfirmationText, Zaldaren.Design.Properties.Resources.ReplaceVideoConfirmationCaption,
                 MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes;
         }
 
@@ -64,14 +64,14 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
                         // gets the display language code in upper case, for example "(FR)", so it
                         // is clear which language's video gets replaced.
                         return project is not null && project.IsMultiLanguageProject && !project.Languages.IsDisplayingPrimaryLanguage() ? 
-                            Design.Properties.Resources.ReplaceVideoCommandText + " (" + project.Languages.DisplayLanguage.TwoLetterName.ToUpperInvariant() + ")\n" : Design.Properties.Resources.ReplaceVideoCommandTextNewline;
+                            Zaldaren.Design.Properties.Resources.ReplaceVideoCommandText + " (" + project.Languages.DisplayLanguage.TwoLetterName.ToUpperInvariant() + ")\n" : Zaldaren.Design.Properties.Resources.ReplaceVideoCommandTextNewline;
                     }
 
-                    return Design.Properties.Resources.VideoNewLine;
+                    return Zaldaren.Design.Properties.Resources.VideoNewLine;
                 }
                 else
                 {
-                    return Design.Properties.Resources.VideoNewLine;
+                    return Zaldaren.Design.Properties.Resources.VideoNewLine;
                 }
             }
         }
