@@ -53,11 +53,21 @@ namespace CefSharp.Wpf
 
         public IFocusHandler FocusHandler { get; set; }
 
+        public IDownloadHandler DownloadHandler { get; set; }
+
+        public IRequestContext RequestContext { get; set; }
+
         public JavascriptBinding.JavascriptObjectRepository JavascriptObjectRepository { get; } = new JavascriptBinding.JavascriptObjectRepository();
 
         public event DependencyPropertyChangedEventHandler IsBrowserInitializedChanged;
 
         public event EventHandler<LoadingStateChangedEventArgs> LoadingStateChanged;
+
+        /// <summary>Raised when a frame has loaded; the empty page has no frame that loads.</summary>
+        public event EventHandler<FrameLoadEndEventArgs> FrameLoadEnd;
+
+        /// <summary>Raised when a load fails; nothing is fetched, so nothing fails.</summary>
+        public event EventHandler<LoadErrorEventArgs> LoadError;
 
         /// <summary>Messages of the page's console; an empty page writes none.</summary>
         public event EventHandler<ConsoleMessageEventArgs> ConsoleMessage;
@@ -88,6 +98,8 @@ namespace CefSharp.Wpf
         {
             IsDisposed = true;
             ConsoleMessage = null;
+            FrameLoadEnd = null;
+            LoadError = null;
             LoadingStateChanged = null;
         }
     }

@@ -92,6 +92,8 @@ namespace CefSharp
     {
         bool IsValid { get; }
 
+        bool IsMain { get; }
+
         string Url { get; }
     }
 
@@ -362,6 +364,10 @@ namespace CefSharp
             protected virtual void OnRenderProcessTerminated(IWebBrowser chromiumWebBrowser, IBrowser browser, CefTerminationStatus status, int errorCode, string errorMessage)
             {
             }
+
+            /// <summary>Credentials for a server or proxy that asks for them: none by default (the request is refused).</summary>
+            protected virtual bool GetAuthCredentials(IWebBrowser chromiumWebBrowser, IBrowser browser, string originUrl, bool isProxy, string host, int port, string realm, string scheme, IAuthCallback callback)
+                => false;
         }
 
         /// <summary>A keyboard handler that leaves every key to the browser.</summary>
@@ -508,6 +514,8 @@ namespace CefSharp
             }
 
             public bool IsValid => false;
+
+            public bool IsMain => true;
 
             public string Url => address();
 

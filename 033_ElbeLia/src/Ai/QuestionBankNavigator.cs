@@ -1,6 +1,5 @@
 using System;
 using ElbeLia.AI.Chat.ProjectModel;
-using ElbeLia.Constants;
 using ElbeLia.Forms;
 using ElbeLia.Quiz;
 using ElbeLia.UI.Quiz;

@@ -15,6 +15,8 @@ using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Wpf;
 using Autofac;
 using Size = System.Drawing.Size;
+using GrowthIdentityResponse = Zaldaren.ThreeSixty.Model.Growth.GrowthIdentityResponse;
+using StorylineEngagement = Zaldaren.ThreeSixty.Model.Growth.StorylineEngagement;
 // ReSharper disable AssignNullToNotNullAttribute
 
 namespace ElbeLia.Engagement;

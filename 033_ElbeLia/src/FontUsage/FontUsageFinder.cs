@@ -22,6 +22,8 @@ using ElbeLia.Slides;
 
 namespace ElbeLia.FontUsage;
 
+using System.Collections.Generic;
+
 /// <summary>
 /// Enumerates font usages across scenes, master slides, layouts, themes, text styles, and the player fonts.
 /// Per-object work runs on the UI thread; document font parsing runs on a background thread.

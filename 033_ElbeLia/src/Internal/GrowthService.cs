@@ -11,6 +11,7 @@ using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Model.Growth;
 using Microsoft.VisualStudio.Threading;
 using Zaldaren.Timeline.Interfaces.Model;
+using GrowthIdentityResponse = Zaldaren.ThreeSixty.Model.Growth.GrowthIdentityResponse;
 
 namespace ElbeLia.Internal
 {
@@ -42,10 +43,9 @@ namespace ElbeLia.Internal
         public IObservable<bool> IsInLocalizationTrialExperienceCampaign { get; }
 
         public GrowthService(
-            ISessionManager sessionManager,
+            IObservable<ISession> sessionManager,
             IScheduler scheduler,
             ITime time,
-            IThreeSixty threeSixty,
             IGrowth growth,
             JoinableTaskFactory jtf)
         {

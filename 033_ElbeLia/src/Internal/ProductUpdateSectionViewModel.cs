@@ -29,7 +29,7 @@ namespace ElbeLia.Internal
         private readonly ProductProgressBar _productProgressBarFactory;
         private readonly IProductService _productService;
         private readonly IStorylineAutomaticUpdateOnCloseSetting _storylineAutomaticUpdateOnCloseSetting;
-        private readonly Storyline.Deployment.IStorylineSelfUpdate _storylineSelfUpdate;
+        private readonly ElbeLia.Deployment.IStorylineSelfUpdate _storylineSelfUpdate;
         private readonly IUrlHandler _urlHandler;
         private bool _automaticUpdateOnClose;
         private bool _initializingAutomaticUpdateOnClose;
@@ -48,7 +48,7 @@ namespace ElbeLia.Internal
                                              ProductProgressBar productProgressBarFactory,
                                              IProductService productService,
                                              IStorylineAutomaticUpdateOnCloseSetting storylineAutomaticUpdateOnCloseSetting,
-                                             Storyline.Deployment.IStorylineSelfUpdate storylineSelfUpdate,
+                                             ElbeLia.Deployment.IStorylineSelfUpdate storylineSelfUpdate,
                                              IUrlHandler urlHandler)
         {
             _enterpriseOverrides = enterpriseOverrides;

@@ -18,6 +18,7 @@ using System.Reactive.Subjects;
 using SlideMessages = Zaldaren.Design.Slides.Messages;
 using SceneMessages = Zaldaren.Design.Scenes.Messages;
 using Zaldaren.Windows.Forms.Commands;
+using static Zaldaren.Windows.Forms.Commands.UICommandMessages;
 
 namespace ElbeLia.ReviewComments
 {

@@ -1,10 +1,10 @@
 using System;
+using Zaldaren;
 using Zaldaren.Collections;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai.Avatars;
 using Zaldaren.Design.Shapes.AiAvatars;
 using ElbeLia.AI.Avatars;
-using ElbeLia.Configuration;
 using Zaldaren.Toast;
 using Zaldaren.Translation;
 using Zaldaren.Wpf.Feedback;

@@ -128,27 +128,27 @@ internal static class AiAvatarFailureHelper
         switch (kind)
         {
             case AiAvatarFailureKind.CreditsDepleted:
-                return Storyline.Properties.Resources.AiAvatarFailureCreditsDepleted;
+                return ElbeLia.Properties.Resources.AiAvatarFailureCreditsDepleted;
             case AiAvatarFailureKind.CreditsNotEnabled:
-                return Storyline.Properties.Resources.AiAvatarFailureCreditsNotEnabled;
+                return ElbeLia.Properties.Resources.AiAvatarFailureCreditsNotEnabled;
             case AiAvatarFailureKind.CreditsUnavailable:
-                return Storyline.Properties.Resources.AiAvatarFailureCreditsUnavailable;
+                return ElbeLia.Properties.Resources.AiAvatarFailureCreditsUnavailable;
             case AiAvatarFailureKind.AudioTooLong:
-                return Storyline.Properties.Resources.AiAvatarFailureAudioTooLong;
+                return ElbeLia.Properties.Resources.AiAvatarFailureAudioTooLong;
             case AiAvatarFailureKind.ValidationError:
-                return Storyline.Properties.Resources.AiAvatarFailureValidationError;
+                return ElbeLia.Properties.Resources.AiAvatarFailureValidationError;
             case AiAvatarFailureKind.ConnectivityOrFirewall:
                 return Design.Properties.Resources.AiAvatarFailureConnectivity;
             case AiAvatarFailureKind.UrlExpired:
-                return Storyline.Properties.Resources.AiAvatarFailureUrlExpired;
+                return ElbeLia.Properties.Resources.AiAvatarFailureUrlExpired;
             case AiAvatarFailureKind.DownloadFailed:
-                return Storyline.Properties.Resources.AiAvatarDownloadFailed;
+                return ElbeLia.Properties.Resources.AiAvatarDownloadFailed;
             case AiAvatarFailureKind.VideoProcessingFailed:
-                return Storyline.Properties.Resources.AiAvatarVideoProcessingFailed;
+                return ElbeLia.Properties.Resources.AiAvatarVideoProcessingFailed;
             case AiAvatarFailureKind.InactiveSubscription:
                 return Design.Properties.Resources.AiAvatarInactiveSubscriptionOverlayDescription;
             default:
-                return Storyline.Properties.Resources.AiAvatarFailureUnknown;
+                return ElbeLia.Properties.Resources.AiAvatarFailureUnknown;
         }
     }
 

@@ -5,7 +5,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Design.UI;
-using Zaldaren.Design.Variables;
 using Zaldaren.Enums;
 using ElbeLia;
 using ElbeLia.Shapes;

@@ -6,7 +6,6 @@ using Zaldaren.Design.Ai;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.UI;
 using Zaldaren.Windows.Forms;
-using Zaldaren.Wpf.AI;
 
 namespace ElbeLia.Ai.SidePanel;
 

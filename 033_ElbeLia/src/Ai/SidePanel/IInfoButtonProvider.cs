@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Runtime.Versioning;
+using Zaldaren;
 
 namespace ElbeLia.Ai.SidePanel;
 

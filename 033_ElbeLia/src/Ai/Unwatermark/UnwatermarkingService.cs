@@ -1,4 +1,5 @@
 using System;
+using Zaldaren;
 using System.Threading;
 using System.Threading.Tasks;
 using Zaldaren.ApplicationDispatcher;

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Zaldaren.Wpf.Resources;
 
 namespace ElbeLia.Ai.View;
 

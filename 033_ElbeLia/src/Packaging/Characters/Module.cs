@@ -10,7 +10,7 @@ using static Zaldaren.ThreeSixty.Facade.Factory;
 namespace ElbeLia.Packaging.Characters;
 
 using Autofac;
-using Storyline.Packaging;
+using ElbeLia.Packaging;
 
 /// <summary>
 /// Autofac module that wires the character packaging dialog, its view model and the services the
@@ -24,7 +24,7 @@ internal sealed class Module : global::Autofac.Module
 
         // Pulls in the general packaging registrations first, so the types below can depend on the
         // services that module provides.
-        builder.RegisterModule<Storyline.Packaging.Module>();
+        builder.RegisterModule<ElbeLia.Packaging.Module>();
 
         builder.RegisterType<CharacterPackagingDialog>();
 

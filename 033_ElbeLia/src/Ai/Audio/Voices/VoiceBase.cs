@@ -3,8 +3,8 @@ namespace ElbeLia.Ai.Audio.Voices;
 using System;
 using System.Collections.Generic;
 
-using Storyline.AI.Audio.Voices;
-using Storyline.AI.Properties;
+using ElbeLia.AI.Audio.Voices;
+using ElbeLia.AI.Properties;
 
 using ViewModel;
 

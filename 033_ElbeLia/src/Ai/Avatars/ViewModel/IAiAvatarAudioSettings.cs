@@ -1,4 +1,3 @@
-using ElbeLia.Ai.Characters;
 
 namespace ElbeLia.Ai.Avatars.ViewModel
 {

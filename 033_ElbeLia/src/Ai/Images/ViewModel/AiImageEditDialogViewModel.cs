@@ -18,7 +18,6 @@ namespace ElbeLia.Ai.Images.ViewModel
     using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
     using ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Models;
     using ElbeLia.AI.Chat.Workflows.ImageEditWorkflow.Services;
-    using ElbeLia.AI.Resources;
     using ElbeLia.AI.Utils;
     using Zaldaren.ThreeSixty.Model;
     using Zaldaren.Wpf;

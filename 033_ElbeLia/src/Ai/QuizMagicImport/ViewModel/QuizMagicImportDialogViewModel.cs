@@ -7,12 +7,12 @@ using Zaldaren.Design.Ai;
 using Zaldaren.Model.AI;
 using ElbeLia.Ai.QuizMagicImport.Models;
 using ElbeLia.Ai.QuizMagicImport.Services;
+using ElbeLia.Ai.Images;
 using ElbeLia.Properties;
 using Zaldaren.Configuration;
 using Autofac;
 using Key = System.Windows.Input.Key;
 using Zaldaren.Wpf;
-using ElbeLia.AI.Resources;
 
 namespace ElbeLia.Ai.QuizMagicImport.ViewModel
 {

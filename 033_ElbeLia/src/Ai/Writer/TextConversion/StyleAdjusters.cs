@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 
 using Zaldaren.Enums;
 using Zaldaren.Model.Text;
-using Zaldaren.Model.Text.Styles;
 using Zaldaren.Text;
 using Zaldaren.Text.Html;
 using Zaldaren.Text.TextConversion.HtmlToDocumentState;

@@ -15,7 +15,7 @@ namespace ElbeLia.Packaging.Characters.Model
         /// thumbnail pose appears at most once per rendered-supporting pose.
         /// </summary>
         private const IllustratedCharacterExpression Expression = IllustratedCharacterExpression.Neutral;
-        private const IllustratedCharacterPerspective Perspective = IllustratedCharacterPerspective.FrontFacing;
+        private const IllustratedCharacterPerspective Perspective = IllustratedCharacterPerspective.Front;
 
         /// <summary>
         /// Creates all thumbnail poses that should be generated during packaging.

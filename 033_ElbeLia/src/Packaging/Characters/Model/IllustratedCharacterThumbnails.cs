@@ -16,9 +16,9 @@ namespace ElbeLia.Packaging.Characters.Model
         /// </summary>
         private const int HeroDimension = 2048;
         private const string HeroFileName = "hero.png";
-        private const IllustratedCharacterPose DefaultCropPose = IllustratedCharacterPose.FullBody_LeftArmNeutralWithSignLanguage;
+        private const IllustratedCharacterPose DefaultCropPose = IllustratedCharacterPose.Neutral;
         private const IllustratedCharacterExpression DefaultExpression = IllustratedCharacterExpression.Neutral;
-        private const IllustratedCharacterPerspective DefaultPerspective = IllustratedCharacterPerspective.FrontFacing;
+        private const IllustratedCharacterPerspective DefaultPerspective = IllustratedCharacterPerspective.Front;
 
         private readonly IIllustratedCharacterRenderer illustratedCharacterRenderer;
         private readonly string characterId;

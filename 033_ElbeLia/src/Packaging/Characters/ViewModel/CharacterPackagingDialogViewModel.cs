@@ -8,7 +8,6 @@ using Zaldaren.ContentLibrary.Core;
 using Zaldaren.ContentLibrary.View;
 using Zaldaren.Diagnostics;
 using Zaldaren.IO;
-using Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory;
 using ElbeLia.Packaging.Characters.Model;
 using static ElbeLia.Packaging.Templates.DelegateFactories;
 using Zaldaren.ThreeSixty.Model;
@@ -19,6 +18,8 @@ using Zaldaren.Doubles.IO;
 using Zaldaren.Windows.Forms;
 using IView = System.Windows.Forms.IWin32Window;
 using ElbeLia.Packaging.Templates;
+using ICommand = System.Windows.Input.ICommand;
+using IWaitCursor = Zaldaren.Windows.Forms.IWaitCursor;
 
 namespace ElbeLia.Packaging.Characters.ViewModel
 {
