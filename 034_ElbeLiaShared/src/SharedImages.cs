@@ -554,6 +554,12 @@ namespace ElbeLia.Shared
         [Resource("StorylineLabsIconDark16x16.png")]
         StorylineLabsIconDark16x16,
 
+        [Resource("EarlyAccess.png")]
+        EarlyAccess,
+
+        [Resource("Lab.png")]
+        Lab,
+
         [Resource("Accessibility.png")]
         Accessibility,
 

@@ -6,6 +6,8 @@ using Zaldaren;
 using ElbeLia;
 using Microsoft.Win32;
 using Newtonsoft.Json;
+using Autofac;
+using Zaldaren.Configuration;
 
 namespace ElbeLia.OfflineLicense
 {
@@ -135,7 +137,7 @@ namespace ElbeLia.OfflineLicense
         /// Binds the license to both this installation and this machine; a changed id on either
         /// side yields a different hash.
         /// </summary>
-        public string RequestHash => CreateRequestHash($"{Instances.Identification.InstallationId}/{WindowsDeviceId}");
+        public string RequestHash => CreateRequestHash($"{ContainerFactoryBase.Container.Resolve<IIdentification>().InstallationId}/{WindowsDeviceId}");
 
         private string CreateRequestHash(string value)
         {

@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Configuration;
 
 namespace ElbeLia.StorylineLabs;

@@ -20,7 +20,7 @@ public sealed class StorylineLabsCommand : BaseCommand
 {
     private const string SpacingAfterIcon = " ";
     public override string Text => $"{SpacingAfterIcon}{Resources.StorylineLabs}";
-    public override string ToolTipTitle => Resources.StorylineLabsTooltip;
+    public override string ToolTipTitle => Zaldaren.Design.Properties.Resources.StorylineLabsTooltip;
     /// <summary>
     /// Shown only when the labs feature is available and at least one early-access feature exists.
     /// </summary>

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using Zaldaren.Wpf;
 using Microsoft.Win32;
 using Newtonsoft.Json;
+using Resources = ElbeLia.Properties.Resources;
 
 namespace ElbeLia.OfflineLicense.ViewModel
 {
@@ -35,8 +36,8 @@ namespace ElbeLia.OfflineLicense.ViewModel
 
 
             // Both commands run on the UI thread and may show message boxes.
-            Validate = new Wpf.Command(OnValidate);
-            LoadLicenseFromFile = new Wpf.Command(OnLoadLicenseFromFile);
+            Validate = new Zaldaren.Wpf.Command(OnValidate);
+            LoadLicenseFromFile = new Zaldaren.Wpf.Command(OnLoadLicenseFromFile);
         }
 
         private string requestToken;

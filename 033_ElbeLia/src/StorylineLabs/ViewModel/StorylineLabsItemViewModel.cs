@@ -10,6 +10,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using ElbeLia.Properties;
 using Zaldaren;
+using Instances = Zaldaren.Instances;
 
 namespace ElbeLia.StorylineLabs.ViewModel;
 
@@ -25,7 +26,7 @@ public sealed class StorylineLabsItemViewModel : NotifyPropertyChangedSource
     /// </summary>
     private readonly bool registrySetting;
     public ImageSource LabIcon { get; }
-    public string RestartText => Design.Properties.Resources.RestartDialogTitle;
+    public string RestartText => Zaldaren.Design.Properties.Resources.RestartDialogTitle;
     public string CloseText => Resources.Close;
     public string RestartRequiredToEnableDisable => IsEnabled ? Resources.StorylineLabsRestartToEnable : Resources.StorylineLabsRestartToDisable;
     public string RestartToEnableDisableDialogText => IsEnabled ? Resources.StorylineLabsDialogRestartToEnable : Resources.StorylineLabsDialogRestartToDisable;

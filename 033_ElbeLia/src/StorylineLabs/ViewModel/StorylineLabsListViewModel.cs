@@ -95,7 +95,7 @@ public sealed class StorylineLabsListViewModel : NotifyPropertyChangedSource, ID
             return;
         }
         ToggleFeatureFlags();
-        restarter.Restart(promptIfNotSaved: true);
+        restarter.Restart();
     }
 
     /// <summary>
