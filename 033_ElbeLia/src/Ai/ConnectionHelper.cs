@@ -27,7 +27,7 @@ namespace ElbeLia.Ai
             {
                 // ConfigureAwait(true) resumes on the UI thread, which the warning dialog and the
                 // wait cursor disposal need.
-                if ((await Task.WhenAll(connectionCheckTasks).ConfigureAwait(true)).Any(status => status != ConnectionStatus.Ok))
+                if ((await Task.WhenAll(connectionCheckTasks).ConfigureAwait(true)).Any(status => status != ConnectionStatus.Connected))
                 {
                     ShowInternetDisconnectedWarning();
                     return false;

@@ -115,9 +115,9 @@ namespace ElbeLia.FontUsage
                 var defaultFontName = textBoxBase.GetDefaultFontName();
                 if (!string.IsNullOrWhiteSpace(defaultFontName))
                 {
-                    // returnOriginal keeps the placeholder text when it cannot be mapped, so the
-                    // caller still gets a value.
-                    return textBoxBase.MapPlaceholderToFontName(defaultFontName, returnOriginal: true);
+                    // A name that is no placeholder comes back unchanged, so the caller still gets
+                    // a value.
+                    return textBoxBase.MapPlaceholderToFontName(defaultFontName);
                 }
             }
 
@@ -155,7 +155,7 @@ namespace ElbeLia.FontUsage
                 var themeFonts = GetThemeFonts(shape);
 
                 return shape is Zaldaren.Design.Shapes.ITextBoxBase textBoxBase
-                    ? textBoxBase.MapPlaceholderToFontName(fontFace, returnOriginal: true)
+                    ? textBoxBase.MapPlaceholderToFontName(fontFace)
                     : ToUsageFontName(fontFace, themeFonts);
             }
 

@@ -198,7 +198,7 @@ namespace ElbeLia.FontUsage
 
             // The marker is added to the undo group before its data is overwritten, so undo
             // captures the earlier state.
-            using var undoGroup = undoManager.BeginUndoGrouping(Design.Properties.Resources.ReplaceFontTransactionName);
+            using var undoGroup = undoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.ReplaceFontTransactionName);
             undoGroup.Add(marker);
             PersistRawMarkerData(marker, markerData);
         }

@@ -11,7 +11,7 @@ namespace ElbeLia.Internal;
 internal sealed class AuthoringToolsSettingsSectionViewModel : global::NotifyPropertyChangedSource,
     ISettingsSectionViewModel
 {
-    public SettingsGroup Group => SettingsGroup.Project;
+    public SettingsGroup Group => SettingsGroup.Authoring;
     public string DisplayName => Zaldaren.Resources.Properties.Resources.SettingsDialogAuthoringTools;
     public bool IsDirty => false;
     public bool RequiresRestart => false;

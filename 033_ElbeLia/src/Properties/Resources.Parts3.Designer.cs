@@ -85,4 +85,20 @@ public partial class Resources
             return ResourceManager.GetString("OfflineLicensingLoadFromFileErrorCaption", resourceCulture);
         }
     }
+
+    public static string AiSfxSettingsLengthSecond
+    {
+        get
+        {
+            return ResourceManager.GetString("AiSfxSettingsLengthSecond", resourceCulture);
+        }
+    }
+
+    public static string AiSfxSettingsLengthSeconds
+    {
+        get
+        {
+            return ResourceManager.GetString("AiSfxSettingsLengthSeconds", resourceCulture);
+        }
+    }
 }

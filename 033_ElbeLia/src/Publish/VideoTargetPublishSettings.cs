@@ -48,7 +48,7 @@ namespace ElbeLia.Publish
 
         public string AudioSettings => AudioDefaultsSettings.GetAudioSettingsXml(FullAudioFrequency, FullAudioBitrate);
 
-        public PublishFormat Format => PublishFormat.FlashHTML5;
+        public PublishFormat Format => PublishFormat.HTML5;
         public bool Offline => false;
         public string ContentName => this.contentProvider.PlayerPublishSettings.ContentName;
 

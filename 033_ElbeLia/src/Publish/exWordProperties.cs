@@ -90,7 +90,7 @@ public class exWordProperties : PublishPropertiesBase {
                     writer,
                     "WriteLanguageOptionsElement",
                     languages,
-                    Target.UI.LanguageOutputType == LanguageOutputType.Dedicated);
+                    Target.UI.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders);
             }
         } 
 

@@ -26,14 +26,14 @@ internal static class ScreenRecorder2PipeFactory
 
             // The ACL is applied at creation, so no window exists in which the pipe has default
             // security. Zero buffer sizes leave sizing to the system.
-            return NamedPipeServerStreamAcl.Create(
+            return new NamedPipeServerStream(
                 pipeName,
                 PipeDirection.InOut,
                 NamedPipeServerStream.MaxAllowedServerInstances,
                 PipeTransmissionMode.Byte,
                 PipeOptions.Asynchronous,
-                inBufferSize: 0,
-                outBufferSize: 0,
+                0,
+                0,
                 pipeSecurity);
         }
     }

@@ -6,7 +6,7 @@ namespace ElbeLia.ScreenRecorder2;
 /// </summary>
 internal sealed class ScreenRecorder2SessionLifecycle
 {
-    private bool cleanupStarted;
+    private int cleanupStarted;
     private int sessionGeneration;
 
     public int CurrentGeneration => Interlocked.CompareExchange(ref sessionGeneration, 0, 0);
@@ -14,7 +14,7 @@ internal sealed class ScreenRecorder2SessionLifecycle
     public int BeginSession()
     {
         // Cleanup is re-armed before the generation moves on.
-        Interlocked.Exchange(ref cleanupStarted, false);
+        Interlocked.Exchange(ref cleanupStarted, 0);
         return Interlocked.Increment(ref sessionGeneration);
     }
 
@@ -23,7 +23,7 @@ internal sealed class ScreenRecorder2SessionLifecycle
     /// <summary>
     /// Only the first caller per session gets true.
     /// </summary>
-    public bool TryBeginCleanup() => !Interlocked.Exchange(ref cleanupStarted, true);
+    public bool TryBeginCleanup() => Interlocked.Exchange(ref cleanupStarted, 1) == 0;
 
     /// <summary>
     /// Bumping the generation again invalidates every token from the finished session.

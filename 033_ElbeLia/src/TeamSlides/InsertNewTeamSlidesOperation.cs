@@ -68,7 +68,7 @@ namespace ElbeLia.TeamSlides
             // The importer factory runs inside the inserter's import transaction; no existing
             // slides are passed as the base set.
             await slideInserter.InsertSlidesAsync(importTransaction => teamSlidesImporterFactory.CreateAsync(importTransaction, teamSlidesManifest, teamSlidesToInsert),
-                Enumerable.Empty<ISlide>, ResultsInteractionSource.InsertDialog, currentView).ConfigureAwait(true);
+                Enumerable.Empty<ISlide>, ResultsInteractionSource.TeamSlides, currentView).ConfigureAwait(true);
 
             // Tracked only after insertion completes, so an exception from the inserter sends no
             // consumption event.

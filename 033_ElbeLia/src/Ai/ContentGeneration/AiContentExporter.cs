@@ -66,7 +66,7 @@ internal class AiContentExporter : IAiContentExporter
                 })
                 .Reverse()
                 .ToArray(),
-            FeedbackType = interaction.FeedbackType == InteractionFeedbackType.ShowChoiceFeedback
+            FeedbackType = interaction.FeedbackType == InteractionFeedbackType.ByChoice
                 ? "CHOICE"
                 : "CORRECT_INCORRECT",
             FeedbackCorrect = InteractionBase.GetSubSlideFeedbackTextBox(interaction.CorrectFeedbackSubslide)?.PlainText

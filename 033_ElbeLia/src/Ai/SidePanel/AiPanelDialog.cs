@@ -27,7 +27,7 @@ internal class AiPanelDialog : MetroDialog
 
         FormBorderStyle = FormBorderStyle.Sizable;
         bottomPanel.Visible = false;
-        CustomIcon = StockResources.GetSharedImage(StockImages.Zaldaren);
+        CustomIcon = StockResources.GetSharedImage(StockImages.Application016);
 
         this.api = api;
     }

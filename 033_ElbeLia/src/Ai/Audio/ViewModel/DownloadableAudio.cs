@@ -21,7 +21,7 @@ internal abstract class DownloadableAudio : PlayableAudio
     {
         // A Url that is already a local file is played as is; the IsPreparing check stops a second
         // download while one is running.
-        if (!System.IO.File.Exists(Url) && Url.IsValidUrl() && !IsPreparing)
+        if (!System.IO.File.Exists(Url) && UrlHelper.IsValidUrl(Url) && !IsPreparing)
         {
             await DownloadAsync().ConfigureAwait(true);
         }

@@ -74,7 +74,7 @@ internal sealed partial class AiImageEditCanvas : UserControl
     private Geometry? widenedStrokeArea;
     private RectangleGeometry? liveRectangle;
     private Point? pendingZoomFocus;
-    private readonly ConditionalWeakTable<Geometry, AiImageEditMaskOutline> maskOutlines = [];
+    private readonly ConditionalWeakTable<Geometry, AiImageEditMaskOutline> maskOutlines = new();
     private Control? pendingEditorFocus;
     private AiImageEditRegionViewModel? movedEdit;
     private Vector editorOffset;

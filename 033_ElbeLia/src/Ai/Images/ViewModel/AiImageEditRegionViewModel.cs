@@ -8,6 +8,8 @@ using Zaldaren.Design.Ai;
 using Microsoft.VisualStudio.Threading;
 using System.Collections.Generic;
 using System.Threading;
+using System;
+using System.Linq;
 
 namespace ElbeLia.Ai.Images.ViewModel;
 

@@ -2,6 +2,7 @@ using Zaldaren.Configuration;
 using Zaldaren.Design.Ai;
 using ElbeLia.AI.Utils;
 using Autofac;
+using Zaldaren;
 
 namespace ElbeLia.Ai.Images.ViewModel
 {

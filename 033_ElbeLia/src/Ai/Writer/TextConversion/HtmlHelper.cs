@@ -75,7 +75,7 @@ namespace ElbeLia.Ai.Writer.TextConversion
 
         public static string PreFilterContentString(string text)
         {
-            return text.RemoveZwjEmojiSequences();
+            return EmojiHelper.RemoveZwjEmojiSequences(text);
         }
 
         /// <summary>
