@@ -275,6 +275,20 @@ internal class ProjectModelHelper(IStorylineContext storylineContext)
     public ISlideBase? GetSlideBaseFromId(IProject? project, string? id) =>
         string.IsNullOrEmpty(id) ? null : EnumerateSlideBases(project, true).FirstOrDefault(candidate => candidate.UniqueKey == id);
 
+    /// <summary>
+    /// The master or layout a slide base belongs to (a layer counts as its root slide); null for a
+    /// slide of a scene.
+    /// </summary>
+    public IBaseLayout? GetLayoutFromSlideBase(ISlideBase? slideBase) => slideBase?.RootSlide as IBaseLayout;
+
+    /// <summary>
+    /// The first slide in Story View order that uses the layout (for a master, any of its layouts).
+    /// </summary>
+    public ISlide? GetFirstSlideUsingLayout(IBaseLayout layout) =>
+        EnumerateSlideBases(Project).OfType<ISlide>().FirstOrDefault(slide => slide is not IBaseLayout
+            && slide.Layout is { } used
+            && (used == layout || (layout is IMasterSlide master && used.MasterSlide == master)));
+
     public ISlide? GetSlideFromId(string? id) => GetSlideBaseFromId(id, includeSlideMaster: false) as ISlide;
 
     /// <summary>

@@ -184,7 +184,7 @@ namespace ElbeLia.AI.Chat.Tools.Images
             // on the main thread.
             await joinableTaskFactory.SwitchToMainThreadAsync(cancellationToken);
 
-            var undoName = Design.Properties.Resources.ChangePictureTransactionName;
+            var undoName = Zaldaren.Design.Properties.Resources.ChangePictureTransactionName;
             // The grouping makes the whole replacement one undo step; with no open project the
             // change still happens but is not undoable.
             using var updateGrouping = storylineContext.Project?.UndoManager.BeginUndoGrouping(undoName);
@@ -228,7 +228,7 @@ namespace ElbeLia.AI.Chat.Tools.Images
 
             // Only media whose asset type is an image counts; a marker holding other media, such
             // as video, is treated as having no embedded image.
-            if (!marker.HasMedia || marker.MediaAsset is null || !Design.AssetTypeCalculator.IsImage(marker.MediaAsset.AssetType))
+            if (!marker.HasMedia || marker.MediaAsset is null || !Zaldaren.Design.AssetTypeCalculator.IsImage(marker.MediaAsset.AssetType))
             {
                 return false;
             }
@@ -305,7 +305,7 @@ namespace ElbeLia.AI.Chat.Tools.Images
             var generationData = primaryGenerationData
                 ?? editImageIterationService.GetIteration(iterationId)?.GenerationData;
 
-            var undoName = Design.Properties.Resources.InsertPictureCommandTransactionName;
+            var undoName = Zaldaren.Design.Properties.Resources.InsertPictureCommandTransactionName;
             using var updateGrouping = storylineContext.Project?.UndoManager.BeginUndoGrouping(undoName);
 
             updateGrouping?.Add(marker);

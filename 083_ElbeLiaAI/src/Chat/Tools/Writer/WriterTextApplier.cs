@@ -9,7 +9,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Drawing.Extensions;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;

@@ -1,4 +1,5 @@
 using System;
+using System.Windows;
 using System.Windows.Input;
 using Zaldaren.Design;
 using Zaldaren.Design.UI;

@@ -8,7 +8,6 @@ using ElbeLia.AI.Chat.Context;
 using ElbeLia.AI.Chat.Tools.ToolResults;
 using ElbeLia.AI.Chat.Tools.Writer.Args;
 using ElbeLia.AI.Chat.Tools.Writer.Document;
-using Zaldaren.Theme;
 
 namespace ElbeLia.AI.Chat.Tools.Writer.Results;
 
