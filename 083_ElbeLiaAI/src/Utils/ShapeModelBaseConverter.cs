@@ -6,6 +6,8 @@ using System.Text.Json.Serialization;
 
 namespace ElbeLia.AI.Utils;
 
+using ShapeModel = ElbeLia.AI.Chat.ProjectModel.ShapeModel;
+
 /// <summary>
 /// Converter to add support to a property that uses the base ShapeModelBase as a type
 /// </summary>

@@ -7,6 +7,8 @@ using System;
 
 namespace ElbeLia.AI.Chat.Context;
 
+using ShapeModel = ElbeLia.AI.Chat.ProjectModel.ShapeModel;
+
 /// <summary>
 /// Converts ShapeModelBase to the appropriate derived type.
 /// </summary>

@@ -87,12 +87,12 @@ internal sealed class StorylineContext
         if (args.CurrentStorylineView)
         {
             // Any view outside the four known types maps to Unknown instead of failing.
-            CurrentView = applicationContext.View switch
+            CurrentView = (StorylineView)applicationContext.View switch
             {
-                StorylineViewType.Slide => StorylineView.Slide,
-                StorylineViewType.Story => StorylineView.Story,
-                StorylineViewType.Preview => StorylineView.Preview,
-                StorylineViewType.Master => StorylineView.Master,
+                StorylineView.Slide => StorylineView.Slide,
+                StorylineView.Story => StorylineView.Story,
+                StorylineView.Preview => StorylineView.Preview,
+                StorylineView.Master => StorylineView.Master,
                 _ => StorylineView.Unknown
             };
         }

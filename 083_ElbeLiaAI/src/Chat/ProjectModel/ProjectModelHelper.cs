@@ -362,4 +362,108 @@ internal class ProjectModelHelper(IStorylineContext storylineContext)
         GetSlideBaseFromId(slideId) is { } slideBase
             ? (slideBase, null)
             : (null, ToolResult.Failure($"No slide with ID '{slideId}' was found."));
+
+    /// <summary>
+    /// The slide with the id that a quiz names as its results slide.
+    /// </summary>
+    public bool TryGetResultsSlide(string? id, [NotNullWhen(true)] out ISlide? resultsSlide, out string? error)
+    {
+        resultsSlide = GetSlideFromId(id);
+        error = null;
+        if (resultsSlide != null && TryGetQuizFromResultsSlide(resultsSlide) != null)
+        {
+            return true;
+        }
+
+        resultsSlide = null;
+        error = $"No results slide with ID '{id}' was found.";
+        return false;
+    }
+
+    /// <summary>
+    /// The quiz whose results slide the slide is; null when no quiz reports on it.
+    /// </summary>
+    public Zaldaren.Design.Publish.IQuiz? TryGetQuizFromResultsSlide(ISlide? resultsSlide) =>
+        resultsSlide == null
+            ? null
+            : (Project as ElbeLia.IStory)?.QuizManager?.GetQuizzes()?.FirstOrDefault(quiz => quiz.ResultSlideGuid == resultsSlide.Guid);
+
+    /// <summary>
+    /// A timeline a trigger can seek, pause or resume: the root slide of <paramref name="slideBase"/>
+    /// or one of its layers.
+    /// </summary>
+    public bool TryGetTimelineTargetOnSlide(ISlideBase slideBase, string? id, [NotNullWhen(true)] out ISlideBase? timelineTarget, out string? error)
+    {
+        timelineTarget = SlideContextHelper.EnumerateConditionScopeSlideBases(slideBase)
+            .FirstOrDefault(candidate => string.Equals(candidate.UniqueKey, id, StringComparison.OrdinalIgnoreCase));
+        error = timelineTarget == null ? $"No slide or layer timeline with ID '{id}' was found on slide '{slideBase.UniqueKey}'." : null;
+        return timelineTarget != null;
+    }
+
+    /// <summary>
+    /// A layer of the root slide of <paramref name="slideBase"/> that <paramref name="action"/> shows or hides.
+    /// </summary>
+    public bool TryGetLayerOnSlide(ISlideBase slideBase, string? id, Zaldaren.Design.Triggers.Action action, [NotNullWhen(true)] out ISubSlide? layer, out string? error)
+    {
+        layer = (SlideContextHelper.GetRootSlide(slideBase) as ISlide)?.SubSlides?
+            .FirstOrDefault(subSlide => string.Equals(subSlide.UniqueKey, id, StringComparison.OrdinalIgnoreCase));
+        error = layer == null ? $"No layer with ID '{id}' for {action} was found on slide '{slideBase.UniqueKey}'." : null;
+        return layer != null;
+    }
+
+    /// <summary>
+    /// A sound or video of the slide that a media action plays, pauses or stops.
+    /// </summary>
+    public bool TryGetMediaTarget(ISlideBase slideBase, string? id, out SlideContextHelper.MediaTargetInfo mediaTarget, out string? error)
+    {
+        mediaTarget = SlideContextHelper.EnumerateMediaTargets(slideBase)
+            .FirstOrDefault(target => string.Equals(target.Id, id, StringComparison.OrdinalIgnoreCase));
+        error = mediaTarget.Id == null ? $"No audio or video with ID '{id}' was found on slide '{slideBase.UniqueKey}'." : null;
+        return mediaTarget.Id != null;
+    }
+
+    /// <summary>
+    /// A question (interaction) of the slide that a submit trigger submits.
+    /// </summary>
+    public bool TryGetInteractionTarget(ISlideBase slideBase, string? id, [NotNullWhen(true)] out IShape? interaction, out string? error)
+    {
+        interaction = GetShapes(slideBase)
+            .FirstOrDefault(shape => SlideContextHelper.IsSubmitInteractionTarget(shape)
+                && string.Equals(shape.UniqueKey, id, StringComparison.OrdinalIgnoreCase));
+        error = interaction == null ? $"No question with ID '{id}' was found on slide '{slideBase.UniqueKey}'." : null;
+        return interaction != null;
+    }
+
+    /// <summary>
+    /// The root slide of the slide or layer with the id; an xAPI statement about a scene names it.
+    /// </summary>
+    public bool TryGetRootSlideForXApiTarget(string? id, [NotNullWhen(true)] out ISlide? rootSlide)
+    {
+        rootSlide = GetSlideBaseFromId(id, includeSlideMaster: false)?.RootSlide;
+        return rootSlide != null;
+    }
+
+    /// <summary>
+    /// Moves the trigger to the triggers of the slide, layer or object with <paramref name="sourceId"/>.
+    /// <paramref name="onCollectionChanging"/> gets the old and the new collection before the move (so
+    /// an undo group can record both); an id that names nothing, or the trigger's own owner, leaves it.
+    /// </summary>
+    public void SetTriggerSourceExtended(ITriggerBase trigger, string? sourceId, System.Action<ITriggerCollection>? onCollectionChanging)
+    {
+        var target = GetSlideBaseFromId(sourceId)?.Triggers ?? GetShapeFromId(sourceId)?.Triggers;
+        var current = trigger.ITrigger?.Triggers;
+        if (target == null || ReferenceEquals(target, current))
+        {
+            return;
+        }
+
+        if (current != null)
+        {
+            onCollectionChanging?.Invoke(current);
+        }
+
+        onCollectionChanging?.Invoke(target);
+        current?.Remove(trigger);
+        target.Add(trigger);
+    }
 }

@@ -199,7 +199,7 @@ internal sealed class SlideBaseModel {
         // Layers are always taken from the root slide, so a snapshot built from a layer still
         // lists all sibling layers of its root slide.
         if ( args.SlideLayers && !isNestedLayerContext ) {
-            var layerRootSlide = SlideContextHelper.GetRootSlide( slideBase );
+            var layerRootSlide = SlideContextHelper.GetRootSlide( slideBase ) as ISlide;
             if ( layerRootSlide != null ) {
                 // A null root slide leaves SlideLayers null.
                 PopulateLayers( layerRootSlide, args, applicationContext );

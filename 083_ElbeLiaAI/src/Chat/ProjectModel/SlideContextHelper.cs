@@ -1,8 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
+using Zaldaren.Design.Shapes.Controls;
+using Zaldaren.Enums;
 
 namespace ElbeLia.AI.Chat.ProjectModel;
 
@@ -50,4 +53,21 @@ internal static class SlideContextHelper
     /// An interaction (a question) that a submit trigger can submit.
     /// </summary>
     public static bool IsSubmitInteractionTarget(IShape shape) => shape is IInteraction;
+
+    /// <summary>
+    /// A sound or video shape that playMedia, pauseMedia and stopMedia can name: its id, guid, the
+    /// action sub type that picks the sound or video field, and how it starts.
+    /// </summary>
+    public readonly record struct MediaTargetInfo(string Id, Guid Guid, string Name, MediaTargetKind Kind, ActionSubType SubType, string? StartMode);
+
+    /// <summary>
+    /// The sound and video shapes of the slide and of its groups, in slide order.
+    /// </summary>
+    public static IEnumerable<MediaTargetInfo> EnumerateMediaTargets(ISlideBase slideBase) =>
+        ProjectModelHelper.GetShapes(slideBase).Select(shape => shape switch
+        {
+            IVideoShape video => new MediaTargetInfo(video.UniqueKey, video.Guid, video.DisplayName, MediaTargetKind.Video, ActionSubType.MediaVideo, video.Play.ToString()),
+            ISound sound => new MediaTargetInfo(sound.UniqueKey, sound.Guid, sound.DisplayName, MediaTargetKind.Audio, ActionSubType.MediaSound, sound.AdvanceMode.ToString()),
+            _ => default
+        }).Where(target => target.Id != null);
 }

@@ -12,7 +12,7 @@ internal static class SlideLayerContextBuilder
 	/// </summary>
 	internal static SlideLayerModel[] Build(ISlideBase slideBase)
 	{
-		var rootSlide = SlideContextHelper.GetRootSlide(slideBase);
+		var rootSlide = SlideContextHelper.GetRootSlide(slideBase) as ISlide;
 		if (rootSlide?.SubSlides == null)
 		{
 			return [];

@@ -441,7 +441,7 @@ internal static class SlideModelFactory
 			return null;
 		}
 
-		var rootSlide = SlideContextHelper.GetRootSlide(slideBase);
+		var rootSlide = SlideContextHelper.GetRootSlide(slideBase) as ISlide;
 		if (rootSlide == null)
 		{
 			return null;

@@ -62,7 +62,7 @@ internal static class SlideNavigationLinker
 
         // The previous slide's jumps to that target now go on to the inserted block.  A question's
         // feedback layers count as its exits too.
-        foreach (var trigger in ((Design.ISlideBase)previous).Triggers
+        foreach (var trigger in ((Zaldaren.Design.ISlideBase)previous).Triggers
                                         .Concat(IsQuestion(previous) ? FeedbackExits(previous) : [])
                                         .Concat(previous.HasNavigationTrigger ? [previous.NavigationTrigger] : [])
                                         .Where(trigger => target.Matches(trigger.Data))
@@ -151,7 +151,7 @@ internal static class SlideNavigationLinker
 
     // Everything a slide can leave by, feedback layers included.
     private static IEnumerable<ITriggerBase> Exits(ISlide slide) =>
-        ((Design.ISlideBase)slide).GetAllTriggers().Concat(FeedbackExits(slide));
+        ((Zaldaren.Design.ISlideBase)slide).GetAllTriggers().Concat(FeedbackExits(slide));
 
     private static IEnumerable<ITriggerBase> FeedbackExits(ISlide slide)
     {
@@ -160,7 +160,7 @@ internal static class SlideNavigationLinker
             return [];
         }
 
-        return slide.SubSlides.SelectMany(layer => ((Design.ISlideBase)layer).GetAllTriggers());
+        return slide.SubSlides.SelectMany(layer => ((Zaldaren.Design.ISlideBase)layer).GetAllTriggers());
     }
 
     private static bool IsQuestion(ISlide slide) => slide is IStorylineSlideBase { HasInteraction: true };

@@ -138,7 +138,7 @@ internal sealed class CreateOrUpdateJavascriptTriggerTool : SyncToolBase<CreateO
             trigger = projectModelHelper.GetTriggerFromId(args.Id, slide);
 
             // Must be right type
-            if (trigger?.Data.Action != Zaldaren.Design.Triggers.Action.ExecuteJavascript)
+            if (trigger?.Data.Action != Zaldaren.Design.Triggers.Action.executeJavaScript)
             {
                 trigger = null;
             }
@@ -172,7 +172,7 @@ internal sealed class CreateOrUpdateJavascriptTriggerTool : SyncToolBase<CreateO
             // undoing removes the newly created trigger.
             undoGroup.Add(slide.Triggers);
             trigger = TriggerBaseCreator.Create(null);
-            trigger.Data.Action = Design.Triggers.Action.ExecuteJavascript;
+            trigger.Data.Action = Zaldaren.Design.Triggers.Action.executeJavaScript;
             // PreviewId gets a fresh key for each created trigger.
             trigger.PreviewId = CommonUtils.GetUniqueKey(Guid.NewGuid());
             slide.Triggers.Add(trigger);

@@ -159,7 +159,7 @@ internal sealed class CreateOrUpdateJavascriptTriggerToolExtended : SyncToolBase
             trigger = projectModelHelper.GetTriggerFromId(args.Id, slide);
             // An ID that resolves to a trigger of another action is treated as not found, so this
             // tool never rewrites a non-JavaScript trigger.
-            if (trigger?.Data.Action is not Action.ExecuteJavaScript)
+            if (trigger?.Data.Action is not Action.executeJavaScript)
             {
                 trigger = null;
             }
@@ -219,7 +219,7 @@ internal sealed class CreateOrUpdateJavascriptTriggerToolExtended : SyncToolBase
         {
             isNewTrigger = true;
             trigger = TriggerBaseCreator.Create();
-            trigger.Data.Action = Action.ExecuteJavaScript;
+            trigger.Data.Action = Action.executeJavaScript;
             trigger.Data.OnStringEvent = args.Event;
             // PreviewId gets a fresh unique key so each new trigger is told apart from every
             // other.

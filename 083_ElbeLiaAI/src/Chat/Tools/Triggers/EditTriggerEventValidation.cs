@@ -1990,7 +1990,7 @@ internal static class EditTriggerEventValidation
 
         // A stored guid may name the root slide or one of its sub-slides (layers). The root is
         // compared first, and the sub-slides are searched next.
-        var rootSlide = SlideContextHelper.GetRootSlide(slideBase);
+        var rootSlide = SlideContextHelper.GetRootSlide(slideBase) as ISlide;
         if (rootSlide != null && rootSlide.Guid == targetGuid)
             return rootSlide;
 

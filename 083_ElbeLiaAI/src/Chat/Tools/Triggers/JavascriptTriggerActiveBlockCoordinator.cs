@@ -29,16 +29,16 @@ internal sealed class JavascriptTriggerActiveBlockCoordinator : IDisposable
         // restored entries.
         blockViewHistory.Restored += RefreshActiveBlocks!;
 
-        Design.ProjectFile.TriggerAdded += ProjectFile_TriggerAdded!;
-        Design.ProjectFile.TriggerRemoved += ProjectFile_TriggerRemoved!;
+        Zaldaren.Design.ProjectFile.TriggerAdded += ProjectFile_TriggerAdded!;
+        Zaldaren.Design.ProjectFile.TriggerRemoved += ProjectFile_TriggerRemoved!;
 
         // Adding or removing a slide, or a scene owner change, can change which blocks resolve to
         // a slide, so any of these messages recomputes activation.
         slideRemovedSubscription = Zaldaren.ApplicationDispatcher.Messages
             .Observe(
-                typeof(Design.Slides.Messages.Added),
-                typeof(Design.Slides.Messages.Removed),
-                typeof(Design.Scene.Messages.OwnerChanged))
+                typeof(Zaldaren.Design.Slides.Messages.Added),
+                typeof(Zaldaren.Design.Slides.Messages.Removed),
+                typeof(Zaldaren.Design.Scene.Messages.OwnerChanged))
             .ObserveOnCurrentScheduler()
             .Subscribe(_ => RefreshActiveBlocks(this, EventArgs.Empty));
     }
@@ -57,8 +57,8 @@ internal sealed class JavascriptTriggerActiveBlockCoordinator : IDisposable
 
         blockViewHistory.Restored -= RefreshActiveBlocks!;
 
-        Design.ProjectFile.TriggerAdded -= ProjectFile_TriggerAdded!;
-        Design.ProjectFile.TriggerRemoved -= ProjectFile_TriggerRemoved!;
+        Zaldaren.Design.ProjectFile.TriggerAdded -= ProjectFile_TriggerAdded!;
+        Zaldaren.Design.ProjectFile.TriggerRemoved -= ProjectFile_TriggerRemoved!;
     }
 
     public void Reset()

@@ -118,7 +118,7 @@ internal sealed class WriterTextApplier (WriterDocumentConverter writerDocumentC
 
 		ITextBox textBox = placeholder is not IButtonPlaceholder
 			? (ITextBox) ShapeFactory.BasicShapeFromRenderer (placeholder.Renderer, slide)
-			: (ITextBox) ShapeFactory.Create<Design.Shapes.Simple.Buttons.ButtonShape> (slide);
+			: (ITextBox) ShapeFactory.Create<Zaldaren.Design.Shapes.Simple.Buttons.ButtonShape> (slide);
 		textBox.Index = placeholder.Index;
 		textBox.SetPlaceholder (placeholder);
 		textBox.Appearance.CopyFrom (placeholderShape.Appearance);

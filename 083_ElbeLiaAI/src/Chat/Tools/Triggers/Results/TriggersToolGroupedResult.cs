@@ -73,8 +73,8 @@ internal sealed class TriggersToolGroupedResult : ToolGroupedResultBase
             return GroupHeaderLinkModel.WithoutLink(actionText);
         }
 
-        Design.ISlideBase slideBase = projectModelHelper.GetSlideBaseFromId(groupKey, includeSlideMaster: false);
-        Design.Triggers.ITriggerBase trigger = slideBase != null
+        Zaldaren.Design.ISlideBase slideBase = projectModelHelper.GetSlideBaseFromId(groupKey, includeSlideMaster: false);
+        Zaldaren.Design.Triggers.ITriggerBase trigger = slideBase != null
             ? projectModelHelper.GetTriggerFromId(successfulResults[0].ShapeId, slideBase)
             : null;
 
