@@ -49,6 +49,6 @@ internal sealed class QuestionModel
         this.Options = QuestionOptionModel.From(interaction);
         // This tells whether ChoicePoints is among the supported score types, so per-choice Points
         // are only meaningful when it is true.
-        this.SupportsChoicePoints = interaction.SupportedScoreTypes.HasFlag(InteractionScoreType.ChoicePoints);
+        this.SupportsChoicePoints = interaction.SupportedScoreTypes.HasFlag(InteractionScoreType.ByChoice);
     }
 }

@@ -69,7 +69,7 @@ internal sealed class QuestionOptionModel
             Label = GetOptionLabel(index),
             Operator = choice.NumericCompareType.ToString(),
             NumberA = choice.NumberA,
-            NumberB = choice.NumericCompareType == InteractionNumericCompareType.BetweenRange ? choice.NumberB : null
+            NumberB = choice.NumericCompareType == InteractionNumericCompareType.Between ? choice.NumberB : null
         }).ToArray();
     }
 

@@ -1,3 +1,4 @@
+using IResultsInteraction = Zaldaren.Design.Shapes.IResultsInteraction;
 using Zaldaren.Design.Shapes;
 using System;
 using System.Collections.Generic;

@@ -21,6 +21,6 @@ internal static class JumpToFileUrlTriggerHelper
         if (string.IsNullOrEmpty(triggerModel.Open))
             return;
 
-        trigger.Data.Open = triggerModel.Open.ValidateFileOrUrl();
+        trigger.Data.Open = Zaldaren.Internal.UrlHelper.ValidateFileOrUrl(triggerModel.Open);
     }
 }

@@ -323,7 +323,7 @@ internal static class TimelineTriggerHelper
             return slideBase;
         }
 
-        ISlide? rootSlide = SlideContextHelper.GetRootSlide(slideBase);
+        ISlide? rootSlide = SlideContextHelper.GetRootSlide(slideBase) as ISlide;
         if (rootSlide is not null && rootSlide.Guid == targetGuid)
         {
             return rootSlide;

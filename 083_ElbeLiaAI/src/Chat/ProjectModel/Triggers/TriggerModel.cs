@@ -379,8 +379,7 @@ internal sealed class TriggerModel()
                         // Slide and shape lookups go through the trigger's own project, not
                         // slideBase. An unmatched guid or a missing project leaves the target id
                         // null.
-                        XApiStatementTargetId = trigger.ITrigger?.Project?
-                            .EnumerateSlideBases(false)
+                        XApiStatementTargetId = ProjectModelHelper.EnumerateSlideBases(trigger.ITrigger?.Project, false)
                             .FirstOrDefault(slide => slide.Guid == xApiData.TargetGuid)?.UniqueKey;
                         break;
                     case Zaldaren.Enums.XApiTargetType.Object:

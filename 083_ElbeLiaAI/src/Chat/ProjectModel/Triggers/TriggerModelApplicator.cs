@@ -65,7 +65,7 @@ internal static class TriggerModelApplicator
             // A null completion status leaves the stored value unchanged rather than resetting it.
             if (triggerModel.PositiveCompletionStatus.HasValue)
             {
-                trigger.Data.PositiveCompletionStatus = triggerModel.PositiveCompletionStatus.GetNullableValue();
+                trigger.Data.PositiveCompletionStatus = ProjectModelHelper.GetNullableValue(triggerModel.PositiveCompletionStatus);
             }
         }
 

@@ -1,3 +1,4 @@
+using Zaldaren;
 using Resources = ElbeLia.AI.Properties.Resources;
 using Wpf = Zaldaren.Wpf;
 using System.ComponentModel;
