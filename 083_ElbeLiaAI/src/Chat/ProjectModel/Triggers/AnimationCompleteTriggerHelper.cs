@@ -285,7 +285,7 @@ internal static class AnimationCompleteTriggerHelper
     /// </summary>
     internal static void Apply(ITriggerBase trigger, TriggerModel triggerModel, ISlideBase slideBase, ProjectModelHelper projectModelHelper)
     {
-        if (!string.Equals(trigger.Data.OnStringEvent, nameof(TriggerSource.OnAnimationComplete), StringComparison.OrdinalIgnoreCase))
+        if (!string.Equals(trigger.Data.OnStringEvent, TriggerEvents.OnAnimationComplete, StringComparison.OrdinalIgnoreCase))
         {
             // Reset whenever the trigger is not OnAnimationComplete to avoid retaining stale animation guids.
             trigger.Data.AnimationGuid = TriggerDefaults.Other.AnimationGuid;

@@ -29,7 +29,7 @@ internal static class TriggerNavigationMarkdownBuilder
             return VariableMarkdownSanitizer.SanitizeForMarkdownInline(prefix ?? string.Empty);
         }
 
-        var linked = NavigateReferenceMarkdownBuilder.BuildTitleMarkdown(new ProjectReference
+        var linked = References.NavigateReferenceMarkdownBuilder.BuildTitleMarkdown(new ProjectReference
         {
             ShortTitle = label,
             NavigationKind = ProjectReferenceNavigationTargetKind.Trigger,

@@ -67,7 +67,7 @@ internal sealed class ProjectVariablesGroupedResultItem : ToolGroupedResultItem
         var rows = new List<ProjectReference>();
         // Safe to dereference because the switch takes this branch only when Count > 0.
         rows.AddRange(response.Usages!.Select(ToDescription));
-        return NavigateReferenceMarkdownBuilder.BuildMarkdown(rows);
+        return References.NavigateReferenceMarkdownBuilder.BuildMarkdown(rows);
     }
 
     private static ProjectReference ToDescription(ProjectVariablesVariableUsageRow row)
