@@ -17,6 +17,6 @@ internal sealed class ProjectInvalidator : IProjectInvalidator
 	{
 		// Marks the project changed before redrawing the stage.
 		project.MakeDirty(false);
-		stage.Invalidate();
+		stage?.Invalidate();
 	}
 }

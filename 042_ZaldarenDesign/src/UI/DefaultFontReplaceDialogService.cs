@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -7,13 +8,27 @@ using Microsoft.VisualStudio.Threading;
 
 namespace Zaldaren.Design.UI;
 
-public sealed class DefaultFontReplaceDialogService : ILegacyFontReplaceDialogService, IFontReplaceDialogService
+public sealed class DefaultFontReplaceDialogService : IMissingFontsFontReplaceDialogLauncher, IFontReplaceDialogService
 {
     private readonly JoinableTaskFactory joinableTaskFactory;
 
     public DefaultFontReplaceDialogService(JoinableTaskFactory joinableTaskFactory)
     {
         this.joinableTaskFactory = joinableTaskFactory;
+    }
+
+    /// <summary>
+    /// The missing fonts check opens the dialog through this call and waits until it is closed.
+    /// </summary>
+    void IMissingFontsFontReplaceDialogLauncher.Show(IFontSource fontSource, IProject project, ILayeredImage stage, IntPtr parentWindowHandle)
+    {
+        joinableTaskFactory.Run(() => ShowDialogAsync(new FontReplaceDialogRequest
+        {
+            ParentWindowHandle = parentWindowHandle,
+            FontSource = fontSource,
+            Project = project,
+            Stage = stage,
+        }, CancellationToken.None));
     }
 
     public async Task ShowDialogAsync(FontReplaceDialogRequest request, CancellationToken cancellationToken)
