@@ -11,8 +11,8 @@ namespace Zaldaren.Design;
 /// analytics tracker, each put in its <see cref="Instances"/> slot when the container is built,
 /// the theme library as <see cref="ThemesProvider.Current"/>,
 /// the undo manager of the current project for what records undoable changes, the registry of the
-/// program's commands, the translation export's outline levels and ids, and the Reach 360
-/// publishing services.
+/// program's commands, the translation export's outline levels and ids, the missing fonts dialog,
+/// and the Reach 360 publishing services.
 /// </summary>
 public sealed class Module : Autofac.Module
 {
@@ -28,6 +28,7 @@ public sealed class Module : Autofac.Module
         builder.RegisterType<Internal.UndoManagerProvider>().As<Zaldaren.Undo.IUndoManagerProvider>().SingleInstance();
         builder.RegisterType<CommandRegistry>().As<ICommandRegistry>().SingleInstance();
         builder.RegisterType<Internal.TranslationPropertiesHelper>().As<Zaldaren.Globalization.ITranslationPropertiesHelper>().SingleInstance();
+        builder.RegisterType<UI.MissingFontsDialogPresenter>().As<UI.IMissingFontsDialogPresenter>().SingleInstance();
 
         builder.RegisterModule<Publish.ReachThreeSixty.Module>();
     }

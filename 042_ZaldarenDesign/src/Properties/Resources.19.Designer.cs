@@ -2452,5 +2452,41 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("NewRadioButtonCommand", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string MissingFonts {
+            get {
+                return ResourceManager.GetString("MissingFonts", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string MissingFontsMessage {
+            get {
+                return ResourceManager.GetString("MissingFontsMessage", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string ContinueOpening {
+            get {
+                return ResourceManager.GetString("ContinueOpening", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string AndReplaceColon {
+            get {
+                return ResourceManager.GetString("AndReplaceColon", resourceCulture);
+            }
+        }
     }
 }

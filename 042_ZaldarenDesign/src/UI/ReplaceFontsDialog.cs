@@ -63,7 +63,7 @@ public sealed class ReplaceFontsDialog : BaseDialogForm, IReplaceFontsView
 		labelSource.AutoSize = true;
 		labelSource.Location = new System.Drawing.Point(18, 18);
 		labelSource.Name = "labelSource";
-		labelSource.Text = Properties.Resources.ReplaceFonts;
+		labelSource.Text = Properties.Resources.AndReplaceColon;
 		//
 		// sourceComboBox
 		//
