@@ -33,7 +33,7 @@ public sealed class NavigateBackCommand : BaseCommand
 		Visible = true;
 
 		// Repaints the navigation panel so its back button matches the new enabled state.
-		MainForm?.TabControl?.NavigationPanel?.Invalidate();
+		MainForm?.TabControl?.Invalidate();
 	}
 
 	public System.Windows.Forms.ContextMenuStrip CreateContextMenu()

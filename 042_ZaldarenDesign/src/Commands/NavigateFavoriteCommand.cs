@@ -31,7 +31,7 @@ public sealed class NavigateFavoriteCommand : BaseCommand
 		Enabled = true;
 		Visible = true;
 
-		MainForm?.TabControl?.NavigationPanel?.Invalidate();
+		MainForm?.TabControl?.Invalidate();
 	}
 
 	public System.Windows.Forms.ContextMenuStrip CreateContextMenu()

@@ -33,7 +33,7 @@ public sealed class NavigateForwardCommand : BaseCommand
 		Visible = true;
 
 		// Repaints the navigation panel so its forward button matches the new enabled state.
-		MainForm?.TabControl?.NavigationPanel?.Invalidate();
+		MainForm?.TabControl?.Invalidate();
 	}
 
 	

@@ -2488,5 +2488,41 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("AndReplaceColon", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string SnapObjectsToGrid {
+            get {
+                return ResourceManager.GetString("SnapObjectsToGrid", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string SnapObjectsToObjects {
+            get {
+                return ResourceManager.GetString("SnapObjectsToObjects", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string LockGuides {
+            get {
+                return ResourceManager.GetString("LockGuides", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string GridSpacing {
+            get {
+                return ResourceManager.GetString("GridSpacing", resourceCulture);
+            }
+        }
     }
 }

@@ -72,7 +72,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                     }
                     finally
                     {
-                        SlideView.Strip.EndStageUpdate();
+                        SlideView.Strip.EndStageUpdate(false);
                     }
                 }
                 else
