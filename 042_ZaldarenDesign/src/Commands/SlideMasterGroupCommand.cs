@@ -22,7 +22,7 @@ namespace Zaldaren.Design.Commands
 			{
 				// Reads Enabled as set by the last update, so before any update the label falls
 				// back to the default text.
-				if (Enabled && View == Timeline.TimelineView.SlideMaster && ProjectProvider.CurrentSlide is not null)
+				if (Enabled && View == Views.Master && ProjectProvider.CurrentSlide is not null)
 				{
 					return ProjectProvider.CurrentSlide.Name;
 				}
@@ -41,7 +41,7 @@ namespace Zaldaren.Design.Commands
 		{
             // Shown only in slide master view with a project open; a current slide is not
             // required.
-            Enabled = (HasProject && View == Timeline.TimelineView.SlideMaster);
+            Enabled = (HasProject && View == Views.Master);
 			Visible = Enabled;
 
 			Refresh();

@@ -169,8 +169,8 @@ namespace Zaldaren.Design.Commands.Ribbon
                 return _button ?? (_button = new RibbonAnimationPainterButton()
                 {
                     Command = this,
-                    AutoToggle = Zaldaren.Ribbon.AutoToggleType.Anytime,
-                    TextContentRelation = Zaldaren.Ribbon.TextContentRelation.VerticalBelow
+                    AutoToggle = Zaldaren.Ribbon.AutoToggleType.Single,
+                    TextContentRelation = Zaldaren.Ribbon.TextContentRelation.Vertical
                 });
             }
         }
