@@ -41,9 +41,9 @@ namespace Zaldaren.Design.Commands.Ribbon
             // Shown only when the current video has an asset to export.
             var visible = video?.Asset != null;
             Visible = visible;
-            // An AI avatar video stays disabled unless ContentAI is available. Other videos are
+            // An AI avatar video stays disabled unless AI avatars are available. Other videos are
             // enabled whenever shown.
-            Enabled = visible && (!(video is IAiAvatarShape) || ContentAI.IsAvailable);
+            Enabled = visible && (!(video is IAiAvatarShape) || Features.AiAvatarsAvailable.IsAvailable());
         }
 
         protected override void OnExecute(params object[] values)

@@ -147,9 +147,9 @@ public sealed class ThemeColorsRibbonPopup : RibbonPopup
         // Any target other than Matching or All is reported as ApplySelected.
         colors.SendAnalyticsEvent(applyTo switch
         {
-            ThemeApplyTo.Matching => IThemeColors.Actions.ApplyMatching,
-            ThemeApplyTo.All => IThemeColors.Actions.ApplyAll,
-            _ => IThemeColors.Actions.ApplySelected,
+            ThemeApplyTo.Matching => IThemeColors.Actions.AppliedToMatching,
+            ThemeApplyTo.All => IThemeColors.Actions.AppliedToAll,
+            _ => IThemeColors.Actions.AppliedToSelected,
         });
     }
     #endregion
