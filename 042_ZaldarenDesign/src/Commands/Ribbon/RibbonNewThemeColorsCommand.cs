@@ -43,7 +43,7 @@ public class RibbonNewThemeColorsCommand : BaseCommand
     /// <summary>
     /// Sets the new scene theme colors.
     /// </summary>
-    public static void SetNewThemeColors(Drawing.Theme.IThemeColors newColors)
+    public static void SetNewThemeColors(Zaldaren.Drawing.Theme.IThemeColors newColors)
     {
         // A null colour set or a missing master slide leaves the project untouched and creates no
         // undo step.
