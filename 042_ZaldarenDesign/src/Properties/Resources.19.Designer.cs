@@ -2524,5 +2524,32 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("GridSpacing", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string ThemeFontsHeading {
+            get {
+                return ResourceManager.GetString("ThemeFontsHeading", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string ThemeFontsBody {
+            get {
+                return ResourceManager.GetString("ThemeFontsBody", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string ThemeFontsName {
+            get {
+                return ResourceManager.GetString("ThemeFontsName", resourceCulture);
+            }
+        }
     }
 }

@@ -63,6 +63,15 @@ public class NotesTextPane : TextPane, ITextEditor
 
     public void ForceUpdate() => editor.ForceUpdate();
 
+    /// <summary>
+    /// The notes' theme fonts and colours are looked up again: the text is laid out and drawn anew.
+    /// </summary>
+    public void NotifyThemeChanged()
+    {
+        editor.ForceUpdate();
+        Invalidate();
+    }
+
     public int Count => editor.Count;
 
     public object Save() => editor.Save();

@@ -152,7 +152,7 @@ public sealed class ThemeFontsRibbonPopup : RibbonPopup
                     this.gallery.Items.Add(new RibbonPopupHeading(Properties.Resources.ThisProject));
 
                     // get the template fonts
-                    foreach (var fonts in ThemesProvider.Current.TemplateFonts)
+                    foreach (IThemeFonts fonts in ThemesProvider.Current.TemplateFonts)
                     {
                         // create button
                         this.gallery.Items.Add(new ThemeFontsGalleryButton(this, fonts, true));
@@ -166,7 +166,7 @@ public sealed class ThemeFontsRibbonPopup : RibbonPopup
                     this.gallery.Items.Add(new RibbonPopupHeading(Properties.Resources.Custom));
 
                     // get the custom fonts
-                    foreach (var fonts in ThemesProvider.Current.CustomFonts)
+                    foreach (IThemeFonts fonts in ThemesProvider.Current.CustomFonts)
                     {
                         // create button
                         this.gallery.Items.Add(new ThemeFontsGalleryButton(this, fonts, true));
@@ -180,7 +180,7 @@ public sealed class ThemeFontsRibbonPopup : RibbonPopup
                     this.gallery.Items.Add(new RibbonPopupHeading(Properties.Resources.BuiltIn));
 
                     // get the builtin fonts
-                    foreach (var fonts in ThemesProvider.Current.BuiltInFonts)
+                    foreach (IThemeFonts fonts in ThemesProvider.Current.BuiltInFonts)
                     {
                         // create button
                         this.gallery.Items.Add(new ThemeFontsGalleryButton(this, fonts, false));
@@ -308,7 +308,7 @@ public sealed class ThemeFontsRibbonPopup : RibbonPopup
     {
         // Any preview shown while hovering is cancelled before the real change is applied, so the
         // preview is not left on top of it.
-        this.LivePreview.CancelLivePreview();
+        LivePreview.CancelLivePreview();
 
         // The handlers assume the context popup was opened on a font button; opening it on another
         // item makes this cast null.
@@ -318,7 +318,7 @@ public sealed class ThemeFontsRibbonPopup : RibbonPopup
 
     private void applytoall_Activate(object sender, EventArgs e)
     {
-        this.LivePreview.CancelLivePreview();
+        LivePreview.CancelLivePreview();
 
         var fonts = (this.ContextPopup.Widget as ThemeFontsGalleryButton).Fonts;
         this.NotifyThemeFontsSelected(fonts, ThemeApplyTo.All);
@@ -326,7 +326,7 @@ public sealed class ThemeFontsRibbonPopup : RibbonPopup
 
     private void applytoslidemaster_Activate(object sender, EventArgs e)
     {
-        this.LivePreview.CancelLivePreview();
+        LivePreview.CancelLivePreview();
 
         var fonts = (this.ContextPopup.Widget as ThemeFontsGalleryButton).Fonts;
         this.NotifyThemeFontsSelected(fonts, ThemeApplyTo.Matching);
@@ -334,7 +334,7 @@ public sealed class ThemeFontsRibbonPopup : RibbonPopup
 
     private void applytoallslidemasters_Activate(object sender, EventArgs e)
     {
-        this.LivePreview.CancelLivePreview();
+        LivePreview.CancelLivePreview();
 
         var fonts = (this.ContextPopup.Widget as ThemeFontsGalleryButton).Fonts;
         this.NotifyThemeFontsSelected(fonts, ThemeApplyTo.All);
@@ -345,7 +345,7 @@ public sealed class ThemeFontsRibbonPopup : RibbonPopup
         var fonts = (this.ContextPopup.Widget as ThemeFontsGalleryButton).Fonts;
         // The event is raised only when the edit dialog reports success, and then with the
         // matching scope.
-        bool success = Themes.NewThemeFont.EditThemeFonts(fonts);
+        bool success = NewThemeFont.EditThemeFonts(fonts);
 
         if (success)
         {
