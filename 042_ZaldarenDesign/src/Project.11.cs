@@ -389,6 +389,13 @@ namespace Zaldaren.Design
             {
             }
 
+            /// <summary>
+            /// A slide has left the project (the quiz manager checks its tracking mode again).
+            /// </summary>
+            public sealed class SlideDeleted
+            {
+            }
+
             public sealed class ProjectReadyForBackgroundProcessing : ProjectMessage
             {
                 public ProjectReadyForBackgroundProcessing(IProject project) : base(project) { }

@@ -32,6 +32,17 @@ namespace Zaldaren.Collections
             AddRange(collection);
         }
 
+        /// <summary>
+        /// Copy constructor: each item is copied through ObjectCloner with the same options, or kept
+        /// as it is with PreserveCollectionValueReferences.
+        /// </summary>
+        public SerializedCollectionBase(SerializedCollectionBase<T> other, CopyOptions copyOptions)
+        {
+            AddCopiedItems(other.Select(item => copyOptions.HasFlag(CopyOptions.PreserveCollectionValueReferences)
+                ? item
+                : ObjectCloner.CloneMember(item, copyOptions)));
+        }
+
         public SerializedCollectionBase(XElement xelement, IXContext context)
         {
             ReadXElement(xelement, context);

@@ -27,18 +27,18 @@ namespace ElbeLia.Publish
 			// With multiple language outputs, the texts are passed as per-language lookups so that
 			// each published language resolves its own strings. The single-language path below
 			// resolves them once, at publish time.
-			if ( playerService.LanguageOutputType == LanguageOutputType.Multiple )
+			if ( playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder )
 			{
-				return PlayerPromptCreator.CreateMessageBox( playerService, SlideId, lang => playerService.PlayerFrameData.GetKnownStringForLanguage( lang, KnownPlayerString.PrintPromptResumeDiscardSimple ), lang => playerService.PlayerFrameData.GetKnownStringForLanguage( lang, KnownPlayerString.InvalidPromptMessage ), new[] { new MessageBoxButton( lang => playerService.PlayerFrameData.GetKnownStringForLanguage( lang, KnownPlayerString.PlayerLightboxButtontextClose ), new bwActCloseWindow( "MessageWnd" ) ) } );
+				return PlayerPromptCreator.CreateMessageBox( playerService, SlideId, lang => playerService.PlayerFrameData.GetKnownStringForLanguage( lang, KnownPlayerString.InvalidAnswer ), lang => playerService.PlayerFrameData.GetKnownStringForLanguage( lang, KnownPlayerString.InvalidAnswerText ), new[] { new MessageBoxButton( lang => playerService.PlayerFrameData.GetKnownStringForLanguage( lang, KnownPlayerString.BtnClose ), new bwActCloseWindow( "MessageWnd" ) ) } );
 			}
 
 			// A multi-language project that publishes one language takes the strings for the
 			// publish settings language. Otherwise the project's default known strings are used.
-			string title = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PrintPromptResumeDiscardSimple ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PrintPromptResumeDiscardSimple );
+			string title = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.InvalidAnswer ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.InvalidAnswer );
 
-			string message = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.InvalidPromptMessage ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.InvalidPromptMessage );
+			string message = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.InvalidAnswerText ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.InvalidAnswerText );
 
-			string okButtonText = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PlayerLightboxButtontextClose ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PlayerLightboxButtontextClose );
+			string okButtonText = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.BtnClose ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.BtnClose );
 
 			return PlayerPromptCreator.CreateMessageBox( playerService, SlideId, title, message, new[] { new MessageBoxButton( okButtonText, new bwActCloseWindow( "MessageWnd" ) ) } );
 		}

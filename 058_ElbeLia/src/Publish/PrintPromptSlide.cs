@@ -73,17 +73,17 @@ namespace ElbeLia.Publish
 			// The button runs the group named "PrintOkButtonClick" on the parent. That group is
 			// added below by BuildActionGroup, so the two names must stay equal.
 			bwActExeActionGroup okButtonAction = new bwActExeActionGroup( "_parent.PrintOkButtonClick" );
-			if ( playerService.LanguageOutputType == LanguageOutputType.Multiple )
+			if ( playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder )
 			{
-				messageSlide = PlayerPromptCreator.CreateMessageBox( playerService, Id, lang => playerService.PlayerFrameData.GetKnownStringForLanguage( lang, KnownPlayerString.PrintPromptResumeDiscardPlayerName ), lang => playerService.PlayerFrameData.GetKnownStringForLanguage( lang, KnownPlayerString.PrintPromptResumeDiscardPrompt ), new[] { new MessageBoxButton( lang => playerService.PlayerFrameData.GetKnownStringForLanguage( lang, KnownPlayerString.PlayerLightboxButtontextClose ), okButtonAction ) } );
+				messageSlide = PlayerPromptCreator.CreateMessageBox( playerService, Id, lang => playerService.PlayerFrameData.GetKnownStringForLanguage( lang, KnownPlayerString.PrintPromptTitle ), lang => playerService.PlayerFrameData.GetKnownStringForLanguage( lang, KnownPlayerString.PrintPromptText ), new[] { new MessageBoxButton( lang => playerService.PlayerFrameData.GetKnownStringForLanguage( lang, KnownPlayerString.BtnClose ), okButtonAction ) } );
 			}
 			else
 			{
-				string message = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PrintPromptResumeDiscardPrompt ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PrintPromptResumeDiscardPrompt );
+				string message = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PrintPromptText ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PrintPromptText );
 
-				string title = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PrintPromptResumeDiscardPlayerName ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PrintPromptResumeDiscardPlayerName );
+				string title = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PrintPromptTitle ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PrintPromptTitle );
 
-				string okButtonText = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.PlayerLightboxButtontextClose ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PlayerLightboxButtontextClose );
+				string okButtonText = Zaldaren.Design.ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage( playerService.PublishSettings.Language, KnownPlayerString.BtnClose ) : playerService.PlayerFrameData.GetKnownString( KnownPlayerString.BtnClose );
 
 				messageSlide = PlayerPromptCreator.CreateMessageBox( playerService, Id, title, message, new[] { new MessageBoxButton( okButtonText, okButtonAction ) } );
 			}
@@ -120,7 +120,7 @@ namespace ElbeLia.Publish
 			bwActionGroup group = new bwActionGroup( "PrintOkButtonClick" );
 			bwActPrintResults printPromptAction = new bwActPrintResults
 			{
-					QuizIdType = eValueType.Guid ,
+					QuizIdType = eValueType.var ,
 					QuizId = PlayerUtils.BuildPath( "_player" , PrintPromptWindowQuizVar ) ,
 					UserNameVariable = "_player." + PrintPromptVariable ,
 					DisplayUserName = true

@@ -77,9 +77,9 @@ namespace ElbeLia.Publish
 		{
 			// The prompt text is shown as the message body. Strings always come from the default
 			// known strings, with no per-language handling.
-			string closeBtnText = playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PrintPromptResumeDiscardPrompt );
-			string title = playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PrintPromptResumeDiscardPlayerName );
-			string okBtnText = playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PlayerLightboxButtontextClose );
+			string closeBtnText = playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PrintPromptText );
+			string title = playerService.PlayerFrameData.GetKnownString( KnownPlayerString.PrintPromptTitle );
+			string okBtnText = playerService.PlayerFrameData.GetKnownString( KnownPlayerString.BtnClose );
 			var buttons = new List<MessageBoxButton>();
 			// The name must match the action group created below, "PrintOkButtonClick".
 			var printResultsAction = new bwActExeActionGroup( "_parent.PrintOkButtonClick" );
@@ -88,7 +88,7 @@ namespace ElbeLia.Publish
 			bwActionGroup group = new bwActionGroup( "PrintOkButtonClick" );
 			bwActPrintResults printPromptAction = new bwActPrintResults
 			{
-					QuizIdType = eValueType.Guid ,
+					QuizIdType = eValueType.var ,
 					QuizId = PlayerUtils.BuildPath( "_player" , PrintPromptWindowQuizVar( uniqueKey ) ) ,
 					UserNameVariable = PlayerUtils.BuildPath( "_player" , PrintPromptVariable( uniqueKey ) ) ,
 					DisplayUserName = true ,

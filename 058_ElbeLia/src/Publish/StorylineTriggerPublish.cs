@@ -68,7 +68,7 @@ namespace ElbeLia.Publish
 				}
 				else
 				{
-					bwActGotoAndPlay gotoAction = new bwActGotoAndPlay( PlayerUtils.BuildPath( "_player", slide.Project.MessageSceneName, PrintPromptSlide.SlideId ), eSlideMapLinkType.Next, "MessageWnd", eWndType.Tracked );
+					bwActGotoAndPlay gotoAction = new bwActGotoAndPlay( PlayerUtils.BuildPath( "_player", slide.Project.MessageSceneName, PrintPromptSlide.SlideId ), eSlideMapLinkType.slide, "MessageWnd", eWndType.normal );
 
 					TriggerPublish.PublishConditions( gotoAction, service, bwObject, actions, trigger, context );
 				}
@@ -87,7 +87,7 @@ namespace ElbeLia.Publish
 			}
 
 			string htmlReportFile = "report.html";
-			string reportPath = Path.Combine( FileEnvironmentSettings.LocalContentDirectory, htmlReportFile );
+			string reportPath = Path.Combine( Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.LocalContentDirectory, htmlReportFile );
 			string dest = Path.Combine( service.ContentFolder, htmlReportFile );
 
 			if ( File.Exists( reportPath ) )
@@ -98,7 +98,7 @@ namespace ElbeLia.Publish
 				{
 					File.Delete( dest );
 				}
-				bool cloudAssets = service.Parts.HasFlag( PublishPart.Cloud );
+				bool cloudAssets = service.Parts.HasFlag( PlayerParts.ThreeSixty );
 				Hashtable ht = new Hashtable();
 				// Cloud output leaves the placeholder empty. Otherwise the report gets the "saved
 				// from url" marker, which lets the local file run under Internet Explorer's
@@ -112,7 +112,7 @@ namespace ElbeLia.Publish
 
 		internal static bwAction BuildPrintPrompt( IPlayerService service , string quizId )
 		{
-			var printPromptAction = new bwPrompt( bwPromptType.PromptPrintQuiz );
+			var printPromptAction = new bwPrompt( bwPromptType.PrintPrompt );
 			// The handler listens for the prompt's close event. It first copies the entered name
 			// into the prompt's path, and only then prints with that path.
 			var actionGroup = new bwEvtCustomObject( printPromptAction.ClosedEventName );

@@ -44,22 +44,22 @@ namespace ElbeLia.Publish
                 {
                     new Zaldaren.Bridgewater.Player.Actions.Navigation.bwActCloseWindowGotoAndPlay(
                         PlayerUtils.BuildPath("_player", resultSlide.Scene.UniqueKey, resultSlide.UniqueKey),
-                        Zaldaren.Bridgewater.Player.Objects.eValueType.full,
+                        Zaldaren.Bridgewater.Player.Objects.eValueType.str,
                         "_current",
-                        Zaldaren.Bridgewater.Player.Windows.eWndType.current)
+                        Zaldaren.Bridgewater.Player.Windows.eWndType.normal)
                 };
             }
 
             // Despite the enum name, this branch passes per-language lambdas, so CreateMessageBox
             // can resolve the text for each language it emits.
-            if (playerService.LanguageOutputType == LanguageOutputType.SingleLanguage)
+            if (playerService.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
             {
 
                 return PlayerPromptCreator.CreateMessageBox(
                     playerService,
                     Id,
-                    lang => playerService.PlayerFrameData.GetKnownStringForLanguage(lang, KnownPlayerString.TimerHeader),
-                    lang => playerService.PlayerFrameData.GetKnownStringForLanguage(lang, KnownPlayerString.TimerCaption),
+                    lang => playerService.PlayerFrameData.GetKnownStringForLanguage(lang, KnownPlayerString.TimeLimitExceeded),
+                    lang => playerService.PlayerFrameData.GetKnownStringForLanguage(lang, KnownPlayerString.TimeLimitText),
                     new List<MessageBoxButton>
                     {
                         new MessageBoxButton(
@@ -70,8 +70,8 @@ namespace ElbeLia.Publish
 
             // Otherwise each string is resolved once: a multi-language project uses the language
             // from the publish settings, any other project uses the default known string.
-            var header = ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage(playerService.PublishSettings.Language, KnownPlayerString.TimerHeader) : playerService.PlayerFrameData.GetKnownString(KnownPlayerString.TimerHeader);
-            var caption = ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage(playerService.PublishSettings.Language, KnownPlayerString.TimerCaption) : playerService.PlayerFrameData.GetKnownString(KnownPlayerString.TimerCaption);
+            var header = ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage(playerService.PublishSettings.Language, KnownPlayerString.TimeLimitExceeded) : playerService.PlayerFrameData.GetKnownString(KnownPlayerString.TimeLimitExceeded);
+            var caption = ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage(playerService.PublishSettings.Language, KnownPlayerString.TimeLimitText) : playerService.PlayerFrameData.GetKnownString(KnownPlayerString.TimeLimitText);
             var okayButton = ProjectProvider.Current.IsMultiLanguageProject ? playerService.PlayerFrameData.GetKnownStringForLanguage(playerService.PublishSettings.Language, KnownPlayerString.Ok) : playerService.PlayerFrameData.GetKnownString(KnownPlayerString.Ok);
 
             // This overload takes fixed strings and a button array, where the branch above passes

@@ -26,6 +26,7 @@ using ElbeLia.Triggers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Action = Zaldaren.Design.Triggers.Action;
 
 namespace ElbeLia.Publish
 {
@@ -39,28 +40,28 @@ namespace ElbeLia.Publish
         {
             switch (trigger.Data.Action)
             {
-                case Action.SubmitInteraction:
+                case Action.submitInteraction:
                     CreateSubmitQuizTrigger(actions, service, bwObject, trigger, context);
                     return true;
-                case Action.ReviewQuiz:
+                case Action.ReviewQuizSL:
                     CreateReviewQuizTrigger(actions, service, bwObject, trigger, context);
                     return true;
-                case Action.SubmitSlide:
+                case Action.SubmitQuizSL:
                     CreateSubmitInteraction(actions, service, bwObject, trigger, context);
                     return true;
-                case Action.ExitProject:
+                case Action.exitProject:
                     TriggerPublish.CreateExitProjectAction(actions, service, bwObject, trigger, context);
                     return true;
-                case Action.ResetQuiz:
+                case Action.ResetQuizSL:
                     CreateResetQuizAction(service, actions, bwObject, trigger, context);
                     return true;
-                case Action.PrintQuizResults:
+                case Action.PrintQuizResultsSL:
                     CreatePrintQuizResultsTrigger(actions, service, bwObject, trigger, context);
                     return true;
-                case Action.GoToQuizMasteryFeedback:
+                case Action.FinishQuizSL:
                     CreateFinishQuizTrigger(actions, service, bwObject, trigger, context);
                     return true;
-                case Action.ShowBlankSlideIfFailing:
+                case Action.BlankSlideFeedbackQM:
                     CreateBlankSlideFeedbackTrigger(actions, service, bwObject, trigger, context);
                     return true;
                 case Action.CompleteCourse:
@@ -107,7 +108,7 @@ namespace ElbeLia.Publish
             ISlide resultSlide = StoryFile.CurrentProject.QuizManager.GetQMResultSlide();
             if (resultSlide != null)
             {
-                TriggerPublish.PublishConditions(new bwActGotoAndPlay(resultSlide.GetAbsoluteKey(context), eValueType.str, "_current", eWndType.Default), service, bwObject, actions, trigger, context);
+                TriggerPublish.PublishConditions(new bwActGotoAndPlay(resultSlide.GetAbsoluteKey(context), eValueType.str, "_current", eWndType.normal), service, bwObject, actions, trigger, context);
             }
         }
 
@@ -261,7 +262,7 @@ namespace ElbeLia.Publish
                         TriggerPublish.PublishConditions(inter.GetSubmitAction(trigger.ITrigger, slideKey), service, bwObject, actions, trigger, context);
 
                         //submit is a complete box so go to next slide if navigation restriction is set
-                        if (inter.FeedbackType == InteractionFeedbackType.CompleteBox && ProjectProvider.Current.PlayerData.MenuFlow != MenuFlow.NoRestriction)
+                        if (inter.FeedbackType == InteractionFeedbackType.None && ProjectProvider.Current.PlayerData.MenuFlow != MenuFlow.NoRestriction)
                         {
                             // The group name is "NavigationRestrictionNextSlide_" plus the slide
                             // key, under the slide's relative path.
@@ -324,7 +325,7 @@ namespace ElbeLia.Publish
             // Builds the runtime variable name from a literal prefix plus the jump target's short
             // id, evaluated as an expression. For a target id "abc", this gives "CurrentQuiz_abc".
             then1.AddThenAction(new bwActAdjustVar(tempTarget, eVarOperator.assign, eValueType.str, "CurrentQuiz_"));
-            then1.AddThenAction(new bwActAdjustVar(tempTarget, eVarOperator.Concatenate, eValueType.var, "_ActTargetSlideShortId"));
+            then1.AddThenAction(new bwActAdjustVar(tempTarget, eVarOperator.add, eValueType.var, "_ActTargetSlideShortId"));
 
             //if the target slide belongs to the quiz being retried, check whether it was already complete
             bwAnd andConditions2 = new bwAnd();
@@ -338,7 +339,7 @@ namespace ElbeLia.Publish
             // Builds "<target short id>_wasComplete", the same naming pattern as the flag stored
             // by PublishStoreInteractionStatus.
             then2.AddThenAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.assign, eValueType.var, "_ActTargetSlideShortId"));
-            then2.AddThenAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.Concatenate, eValueType.str, "_wasComplete"));
+            then2.AddThenAction(new bwActAdjustVar(wasCompleteVar, eVarOperator.add, eValueType.str, "_wasComplete"));
 
             //if the slide was already viewed no need in resetting so cancel the event action execution
             bwAnd andConditions3 = new bwAnd();
@@ -439,7 +440,7 @@ namespace ElbeLia.Publish
                                 PublishSetCurrentQuizVarActionsForQuestionBankQuestions(quiz, service, questionBankSlide, bwObject, bwevent, trigger, context);
 
                                 //do not redraw for previews of this publish type
-                                if (!service.Previewing || (service.PublishType & PublishType.CustomS) == 0)
+                                if (!service.Previewing || (service.PublishType & PlayerWriterType.SelectedSlidesQuestionBank) == 0)
                                 {
                                     bwActSetDrawReview actSetRetryReview = new bwActSetDrawReview();
                                     actSetRetryReview.DrawId = PlayerUtils.BuildPath("_player", questionSlide.Scene.UniqueKey, questionBankSlide.UniqueKey);
@@ -457,7 +458,7 @@ namespace ElbeLia.Publish
             if (review)
             {
                 //do not redraw for previews
-                if (!service.Previewing || (service.PublishType & PublishType.CustomS) == 0)
+                if (!service.Previewing || (service.PublishType & PlayerWriterType.SelectedSlidesQuestionBank) == 0)
                 {
                     // The same review status filter is passed for both filter arguments.
                     TriggerPublish.PublishConditions(new bwActNextViewedSlide(PlayerUtils.BuildPath("_player", quiz.UniqueKey), PlayerUtils.BuildPath("_player", resultSlide.Scene.UniqueKey, resultSlide.UniqueKey), quiz.ReviewModeStatusFilter, quiz.ReviewModeStatusFilter, eValueType.str, eValueType.str), service, bwObject, bwevent, trigger, context);
@@ -551,7 +552,7 @@ namespace ElbeLia.Publish
             {
                 // In combined-results mode, every child quiz is marked complete before the parent
                 // at the end, so the parent's results include them.
-                if (quiz.ResultsMode == QuizResultsMode.CombineResults)
+                if (quiz.ResultsMode == QuizResultsMode.ResultsSlides)
                 {
                     // The provider is disposed after the child submissions are published.
                     using (var provider = new SubmitTriggerProvider())

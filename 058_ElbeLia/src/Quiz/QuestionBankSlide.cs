@@ -32,7 +32,7 @@ using Zaldaren.Windows.Forms.Spelling;
 namespace ElbeLia.Quiz
 {
     [Serializable]
-    public sealed class QuestionBankSlide : exZoomPanSlideBase, IQuestionBankSlide
+    public sealed class QuestionBankSlide : exZoomPanSlideBase, IQuestionBankSlide, IPlayerOutline, IPlayerSlideDraw, ITriggerProvider
     {
         public const string LocalName = "bankSld";
         protected override XName XName => LocalName;

@@ -54,7 +54,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
     private IResultQuestionDataList resultsdatalist;
     private bool reviewIncorrectQuestionsOnly;
     private bool resetIncorrectQuestionsOnly;
-    private TimerMode timermode = TimerMode.TimeRemaining;
+    private TimerMode timermode = TimerMode.StartOnFirstInteraction;
     private string name = string.Empty;
     private int passingscore = defaultPassingScore;
     private TimeSpan timeLimitTimeSpan = new(1, 0, 0);
@@ -152,11 +152,11 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
         } 
         // The two conditions are exact complements, so exactly one of the two variable groups is
         // ensured on each call.
-        if (resultsmode != QuizResultsMode.QuizQuestions || !mustpass)
+        if (resultsmode != QuizResultsMode.Questions || !mustpass)
         {
             EnsureScoringVariables(project, path);
         }
-        if (resultsmode == QuizResultsMode.QuizQuestions && mustpass)
+        if (resultsmode == QuizResultsMode.Questions && mustpass)
         {
             EnsurePassedVariable(project, path);
             EnsureQuizCountVariables(project, path);
@@ -409,7 +409,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
         get
         {
             ValidateQuestions(false);
-            return questionIds;
+            return questionIds.ToList();
         }
     }
     /// <summary>
@@ -500,7 +500,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
 
         ISlide first = null;
 
-        if (ResultsMode == QuizResultsMode.AllInteractions)
+        if (ResultsMode == QuizResultsMode.Questions)
         {
             // The primary scene is placed first, so its slides win over any other scene regardless
             // of scene position. Slide Index only breaks ties within one scene.
@@ -632,7 +632,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
     
         MakeDirty();
 
-        if (value == QuizSubmissionType.None)
+        if (value == QuizSubmissionType.Custom)
         {
             foreach (var trigger in provider.GetSubmitTriggers(ResultSlideGuid))
             {
@@ -671,7 +671,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
         {
             // Leaving CombinedResults detaches this result slide from every combined results quiz
             // that listed it, so those quizzes stop counting it.
-            if (existingType == QuizSubmissionType.CombinedResults)
+            if (existingType == QuizSubmissionType.Combined)
             {
                 var combinedResultSlides = ProjectProvider.Current
                     .GetAllScenes()
@@ -687,13 +687,14 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
         }
 
         // New submit trigger
-        var submitTrigger = TriggerBaseCreator.Create(string.Empty, TriggerType.SlideHasLoaded, triggerData =>
+        var submitTrigger = TriggerBaseCreator.Create(string.Empty, TriggerType.User, triggerData =>
         {
-            triggerData.Action = Zaldaren.Design.Triggers.Action.Quiz;
+            triggerData.OnStringEvent = "OnStart";
+            triggerData.Action = Zaldaren.Design.Triggers.Action.SubmitQuizSL;
             triggerData.CustomActionData = CustomActionDataCreator.Create(data => { data.Guid = ResultSlideGuid; });
         });
 
-        if (value == QuizSubmissionType.PassPointsAchieved)
+        if (value == QuizSubmissionType.PreCheck)
         {
             submitTrigger.Conditions.AddCondition(item =>
             {
@@ -701,7 +702,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
                 item.VariableGuid = ScorePointsGuid;
                 item.Variable2Guid = PassPointsGuid;
                 // next line ensures the condition is treated as a special condition ("Quiz Score Points >= Quiz Pass Points")
-                item.TriggerConditionDataType = TriggerConditionDataType.Boolean;
+                item.TriggerConditionDataType = TriggerConditionDataType.VariableVariable;
             });
         }
         resultsSlide.Triggers.Add(submitTrigger);
@@ -742,7 +743,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
     /// </summary>
     public bool NameExists(string name)
     {
-        var quizzes = Quizzes ?? StoryFile.CurrentProject.QuizManager.GetQuizzes();
+        var quizzes = (IEnumerable<IQuiz>)Quizzes ?? StoryFile.CurrentProject.QuizManager.GetQuizzes();
         if (quizzes == null)
             return false;
         return quizzes.Any(q => !ReferenceEquals(q, this) && q.Name.ToLower() == name.ToLower());
@@ -779,7 +780,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
 
             if (v is not null && v.Name != defValue)
             {
-                v.RegisterUndo("variable renamed", "Name");
+                (v as Zaldaren.Undo.UndoableObject)?.RegisterUndo("variable renamed");
                 v.Name = defValue;
             }
         }
@@ -899,7 +900,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
             if (resultsmode == value)
                 return;
             resultsmode = value;
-            if (resultsmode == QuizResultsMode.AllInteractions)
+            if (resultsmode == QuizResultsMode.Questions)
             {
                 resultsdatalist.Clear();
             }
@@ -976,7 +977,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
         get
         {
             var bp = ProjectProvider.Current as ITriggerBranching;
-            return bp != null && bp.HasBranching();
+            return bp != null && bp.HasBranching(TriggerBranchingType.Internal);
         }
     }
     #endregion
@@ -1074,7 +1075,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
             resultsdatalist.RemoveAll(rqd =>
             {
                 var quiz = StoryFile.CurrentProject.GetQuiz(rqd.ID);
-                return quiz is not null && submitTriggerProvider.ComputeSubmissionType(quiz) != QuizSubmissionType.CombinedResults;
+                return quiz is not null && submitTriggerProvider.ComputeSubmissionType(quiz) != QuizSubmissionType.Combined;
             });
         }
     }
@@ -1091,7 +1092,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
     {
         var isSurvey = true;
 
-        if (ResultsMode == QuizResultsMode.QuizQuestions)
+        if (ResultsMode == QuizResultsMode.Questions)
         {
             foreach (var data in ResultsDataList)
             {
@@ -1210,9 +1211,9 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
         var quizref = new bwQuiz(UniqueKey, PassingScore)
         {
             IsSurvey = AllQuestionsAreSurvey(),
-            LMSText = playerService.LanguageOutputType == LanguageOutputType.Script
+            LMSText = playerService.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders
                 ? ProjectProvider.Current.ReportingNameForLanguage(playerService.PublishSettings.Language)
-                : playerService.LanguageOutputType == LanguageOutputType.AllLanguages
+                : playerService.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder
                 ? ProjectProvider.Current.ReportingNameForLanguage(file.Project.Languages.PrimaryLanguage)
                 : ProjectProvider.Current.ReportingName
         };
@@ -1220,21 +1221,21 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
         // score to answered items.
         if (OnlyScoreViewedQuestions)
         {
-            quizref.SubmitUnansweredType = eSubmitUnansweredType.Skip;
-            quizref.MaxScoreType = eMaxScoreType.AnsweredItems;
+            quizref.SubmitUnansweredType = eSubmitUnansweredType.viewed;
+            quizref.MaxScoreType = eMaxScoreType.partial;
         }
-        quizref.ReviewType = reviewIncorrectQuestionsOnly ? eReviewType.incorrectonly : eReviewType.None;
-        quizref.ResetType = resetIncorrectQuestionsOnly ? eReviewType.incorrectonly : eReviewType.None;
+        quizref.ReviewType = reviewIncorrectQuestionsOnly ? eReviewType.incorrectonly : eReviewType.all;
+        quizref.ResetType = resetIncorrectQuestionsOnly ? eReviewType.incorrectonly : eReviewType.all;
         quizref.RoundUpScorePercent = RoundUpScorePercent;
 
         // The timer's completion event runs this action group by its path, so
         // EvaluateQuizActionGroup must stay equal to the name used in GetTimerObject.
         var actiongroup = new bwActionGroup(EvaluateQuizActionGroup);
-        var complete = new bwActEvalUnanswered("_this", eValueType.Reference);
+        var complete = new bwActEvalUnanswered("_this", eValueType.str);
         actiongroup.AddAction(complete);
         quizref.AddActionGroup(actiongroup);
 
-        if (ResultsMode == QuizResultsMode.QuizQuestions)
+        if (ResultsMode == QuizResultsMode.Questions)
         {
             foreach (var data in ResultsDataList)
             {
@@ -1293,18 +1294,18 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
                 var resultSlide = ProjectFile.Current.GetSlide(ResultSlideGuid);
                 if (resultSlide != null)
                 {
-                    var message = new bwPrompt(bwPromptType.MessageBox);
+                    var message = new bwPrompt(bwPromptType.TimerPrompt);
                     timerCompleteEvent.AddAction(message);
 
                     var messageClosedEvent = new bwEvtCustomObject(message.ClosedEventName);
-                    messageClosedEvent.AddAction(new bwActGotoAndPlay(PlayerUtils.BuildPath("_player", resultSlide.Scene.UniqueKey, resultSlide.UniqueKey), eValueType.Reference, "_current"));
+                    messageClosedEvent.AddAction(new bwActGotoAndPlay(PlayerUtils.BuildPath("_player", resultSlide.Scene.UniqueKey, resultSlide.UniqueKey), eValueType.str, "_current"));
                     playerService.Content.Events.Add(messageClosedEvent);
                     resultSlidePromptAdded = true;
                 }
             }
             if (!resultSlidePromptAdded)
             {
-                timerCompleteEvent.AddAction(new bwActGotoAndPlay(PlayerUtils.BuildPath("_player", StoryFile.CurrentProject.MessageSceneName, TimerPromptSlideId), SlideMap.eSlideMapLinkType.Slide, "MessageWnd"));
+                timerCompleteEvent.AddAction(new bwActGotoAndPlay(PlayerUtils.BuildPath("_player", StoryFile.CurrentProject.MessageSceneName, TimerPromptSlideId), SlideMap.eSlideMapLinkType.slide, "MessageWnd"));
             }
 
             timerCompleteEvent.AddAction(new bwActAdjustVar(PlayerUtils.BuildPath("_player", TimerExpiredVariable), eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(true)));
@@ -1328,7 +1329,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
         }
         bwContent.AddVariable("QuizAdvanceModeWarningShown", eVarType.boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
         
-        if (ResultsMode != QuizResultsMode.QuizQuestions)
+        if (ResultsMode != QuizResultsMode.Questions)
         {
             foreach (var childSlideBase in QuestionSlides)
             {
@@ -1489,7 +1490,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
         if (!writer.Context.ContainsWrittenFeature(ManifestFeatures.CombinedResultVariables.FeatureName))
         {
             // Standard check for this Quiz instance
-            if (MustPass && ResultsMode == QuizResultsMode.QuizQuestions)
+            if (MustPass && ResultsMode == QuizResultsMode.Questions)
             {
                 var failedVar = ProjectFile.Current.Variables.Find(FailedQuizzesGuid);
                 var passedVar = ProjectFile.Current.Variables.Find(PassedQuizzesGuid);
@@ -1567,7 +1568,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
         base.GetObjectData(info, context);
         // Written in the legacy question-ID type so SetObjectData, which expects LegacyQuestionIDs
         // under this key, can read it back.
-        info.AddValue("questionids", new LegacyQuestionIDs(questionIds)); // Legacy questionIDs for backwards compatibility
+        info.AddValue("questionids", new LegacyQuestionIDs(questionIds.ToList())); // Legacy questionIDs for backwards compatibility
         info.AddValue(nameof(timed), timed);
         info.AddValue(nameof(name), name);
         info.AddValue(nameof(passingscore), passingscore);

@@ -37,7 +37,7 @@ using Action = Zaldaren.Design.Triggers.Action;
 namespace ElbeLia.Quiz
 {
 	[Serializable]
-	public sealed class QuizManager : HistoryCollectionItem, IQuizManager, IAssetConsumer, IPlayerSlideBank
+	public sealed class QuizManager : HistoryCollectionItem, IQuizManager, ISlideNumbersProvider, IAssetConsumer, IPlayerSlideBank
     {
         protected override XName XName => "quizMgr";
 
@@ -45,7 +45,7 @@ namespace ElbeLia.Quiz
         private IQuestionBankScenes questionbanks;
 
         [SerializationTestIgnore]
-        private TrackingMode trackingmode = TrackingMode.Complete;
+        private TrackingMode trackingmode = TrackingMode.Default;
 
         private int slidesviewedtocomplete = -1;
         private QuizType quiztype;
@@ -192,7 +192,7 @@ namespace ElbeLia.Quiz
                     .Select(_ => Unit.Default),
                 ApplicationDispatcher.Messages
                     .Observe<Changed>()
-                    .Where(message => message.Trigger?.Data?.Action == Action.SubmitQuiz || message.Trigger?.Data?.Action == Action.CustomAction)
+                    .Where(message => message.Trigger?.Data?.Action == Action.SubmitQuizSL || message.Trigger?.Data?.Action == Action.CompleteCourse)
                     .Select(_ => Unit.Default)
             ).Subscribe(_ => UpdateTrackingMode());
         }
@@ -208,7 +208,7 @@ namespace ElbeLia.Quiz
             // course, the mode is forced back to Complete, which re-enables the slides-viewed
             // fallback through CalculateTrackingMode.
             if (CalculateTrackingMode(provider) == TrackingMode.None)
-                TrackingMode = TrackingMode.Complete;
+                TrackingMode = TrackingMode.Default;
         }
 
         public void ReplaceAsset(IReplacementAssetInfo replacementAssetInfo)
@@ -254,8 +254,8 @@ namespace ElbeLia.Quiz
             var resultSlideQuizzes = QuizzesWithEnabledSubmissionTriggers.ToList();
             switch (tracking)
             {
-                case TrackingMode.ResultsMode:
-                case TrackingMode.ResultsModeAndTrigger:
+                case TrackingMode.Results:
+                case TrackingMode.Results | TrackingMode.Trigger:
                     // LMS Slide can be null if no quiz has submission triggers
                     if (resultSlideQuizzes.Count == 1)
                     {
@@ -265,15 +265,15 @@ namespace ElbeLia.Quiz
                     else
                         addDependency = true;
                     break;
-                case TrackingMode.SlidesViewed:
-                case TrackingMode.SlidesViewedPlus:
+                case TrackingMode.Slides:
+                case TrackingMode.Default | TrackingMode.Slides:
                     switch (SlidesViewedTrackingData.TotalSlidesSource)
                     {
-                        case SlidesViewedMode.AllProjectSlides:
+                        case SlidesViewedMode.AllSlidesInProject:
                             slidesviewedtocomplete = SlidesViewedTrackingData.CalculateRequiredSlidesViewedCount();
                             addDependency = false;
                             break;
-                        case SlidesViewedMode.Custom:
+                        case SlidesViewedMode.SlidesInMenu:
                             // Custom slide totals need the MultipleQuizTracking feature, while
                             // counting all project slides does not.
                             slidesviewedtocomplete = SlidesViewedTrackingData.CalculateRequiredSlidesViewedCount();
@@ -284,9 +284,9 @@ namespace ElbeLia.Quiz
                             break;
                     }
                     break;
-                case TrackingMode.Complete:
-                case TrackingMode.CompleteTrigger:
-                case TrackingMode.CompleteTriggerPlus:
+                case TrackingMode.Default:
+                case TrackingMode.Trigger:
+                case TrackingMode.Default | TrackingMode.Trigger:
                     addDependency = false;
                     break;
                 // Combinations not listed here, including None, are treated as needing the
@@ -303,25 +303,25 @@ namespace ElbeLia.Quiz
                 // Without the feature dependency, any mode carrying the Complete bit is written as
                 // plain Complete. This keeps files readable for loaders that know only the
                 // single-tracking form.
-                if (tracking.HasFlag(TrackingMode.Complete))
-                    tracking = TrackingMode.Complete;
+                if (tracking.HasFlag(TrackingMode.Default))
+                    tracking = TrackingMode.Default;
             }
 
 			xel.Add(
 				new XAttribute("lmsResultSlideG", lmsresultslideguid),
-				tracking.ToXAttribute("trackMode"),
+				EnumValue.ToXAttribute("trackMode", tracking),
 				new XAttribute("numView", slidesviewedtocomplete),
-				quiztype.ToXAttribute("type"),
+				EnumValue.ToXAttribute("type", quiztype),
 				questionDefaults?.CreateXElement(writer, "defaults"),
 				new XAttribute("showResult", showResult),
-				noResultSlideFinishAction.ToXAttribute("finishAction"),
+				EnumValue.ToXAttribute("finishAction", noResultSlideFinishAction),
 				new XAttribute("finishUrl", noResultSlideFinishUrl),
 				questionbanks.CreateXElement(writer, "bankLst"));
 
 			xel.Add(
 				new XAttribute("slidesViewedNumber", SlidesViewedTrackingData.SlidesViewedNumber),
-				SlidesViewedTrackingData.SlidesViewedUnit.ToXAttribute("slidesViewedUnit"),
-				SlidesViewedTrackingData.TotalSlidesSource.ToXAttribute("totalSlidesSource"));
+				EnumValue.ToXAttribute("slidesViewedUnit", SlidesViewedTrackingData.SlidesViewedUnit),
+				EnumValue.ToXAttribute("totalSlidesSource", SlidesViewedTrackingData.TotalSlidesSource));
 
 			if (quizzes != null)
 				xel.Add(quizzes.CreateXElement(writer, "quizLst"));
@@ -367,12 +367,12 @@ namespace ElbeLia.Quiz
                 // If we had an old setting, it was defined an an absolute number.
                 resolvedSlidesViewedUnit = slidesviewedtocomplete == -1
                     ? SlidesViewedUnit.Percentage
-                    : SlidesViewedUnit.AbsoluteNumber;
+                    : SlidesViewedUnit.Count;
             }
 
             var resolvedViewMode = xelement.HasAttribute("totalSlidesSource")
                 ? xelement.Attribute<SlidesViewedMode>("totalSlidesSource")
-                : SlidesViewedMode.AllProjectSlides;
+                : SlidesViewedMode.AllSlidesInProject;
             // Always replaced on load, so the lazy default in SlidesViewedTrackingData applies
             // only to objects that were never read from XML.
             slidesViewedTrackingData = new SlidesViewedTrackingData(
@@ -490,20 +490,20 @@ namespace ElbeLia.Quiz
                 // whose flag actually changed are toggled. Switching from CompleteTrigger to
                 // ResultsModeAndTrigger leaves CustomAction triggers as they are and enables only
                 // SubmitQuiz triggers.
-                bool changeResults = ((int) value & (int) TrackingMode.ResultsMode) != ((int) oldTrackingMode & (int) TrackingMode.ResultsMode);
-                bool changeTriggers = ((int) value & (int) TrackingMode.CompleteTrigger) != ((int) oldTrackingMode & (int) TrackingMode.CompleteTrigger);
-                bool enableResults = value.HasFlag(TrackingMode.ResultsMode);
-                bool enableTrigger = value.HasFlag(TrackingMode.CompleteTrigger);
+                bool changeResults = ((int) value & (int) TrackingMode.Results) != ((int) oldTrackingMode & (int) TrackingMode.Results);
+                bool changeTriggers = ((int) value & (int) TrackingMode.Trigger) != ((int) oldTrackingMode & (int) TrackingMode.Trigger);
+                bool enableResults = value.HasFlag(TrackingMode.Results);
+                bool enableTrigger = value.HasFlag(TrackingMode.Trigger);
                 if (changeResults || changeTriggers)
                 {
                     foreach(var trigger in Zaldaren.Design.ProjectProvider.Current.GetAllTriggers().Where(trigger =>
-                        changeResults && trigger.Data.Action == Action.SubmitQuiz ||
-                        changeTriggers && trigger.Data.Action == Action.CustomAction))
+                        changeResults && trigger.Data.Action == Action.SubmitQuizSL ||
+                        changeTriggers && trigger.Data.Action == Action.CompleteCourse))
                     {
                         trigger.Data.Enabled = trigger.Data.Action switch
                         {
-                            Action.CustomAction => enableTrigger,
-                            Action.SubmitQuiz => enableResults,
+                            Action.CompleteCourse => enableTrigger,
+                            Action.SubmitQuizSL => enableResults,
                             _ => trigger.Data.Enabled
                         };
                         Zaldaren.Design.ProjectProvider.Current.NotifyTriggerChanged(trigger);
@@ -527,21 +527,21 @@ namespace ElbeLia.Quiz
         public TrackingMode CalculateTrackingMode(SubmitTriggerProvider provider)
         {
             if (CanUseCompleteTrigger)
-                trackingmode |= TrackingMode.CompleteTrigger;
+                trackingmode |= TrackingMode.Trigger;
             else
-                trackingmode &= ~TrackingMode.CompleteTrigger;
+                trackingmode &= ~TrackingMode.Trigger;
 
             if (CalculateQuizzesWithEnabledSubmissionTriggers(provider).Any())
-                trackingmode |= TrackingMode.ResultsMode;
+                trackingmode |= TrackingMode.Results;
             else
-                trackingmode &= ~TrackingMode.ResultsMode;
+                trackingmode &= ~TrackingMode.Results;
 
-            if (trackingmode.HasFlag(TrackingMode.Complete))
+            if (trackingmode.HasFlag(TrackingMode.Default))
             {
-                if (trackingmode.HasFlag(TrackingMode.ResultsMode) || trackingmode.HasFlag(TrackingMode.CompleteTrigger))
-                    trackingmode &= ~TrackingMode.SlidesViewed;
+                if (trackingmode.HasFlag(TrackingMode.Results) || trackingmode.HasFlag(TrackingMode.Trigger))
+                    trackingmode &= ~TrackingMode.Slides;
                 else
-                    trackingmode |= TrackingMode.SlidesViewed;
+                    trackingmode |= TrackingMode.Slides;
             }
 
             return trackingmode;
@@ -549,27 +549,27 @@ namespace ElbeLia.Quiz
 
         private TrackingMode LegacyTrackingMode(TrackingMode trackingMode) {
             // ReSharper disable once BitwiseOperatorOnEnumWithoutFlags
-            if (trackingMode == TrackingMode.Complete || trackingMode == TrackingMode.CompleteTrigger) {
+            if (trackingMode == TrackingMode.Default || trackingMode == TrackingMode.Trigger) {
 
                 // If we can use a complete trigger, then yes.
                 if (CanUseCompleteTrigger) {
-                    return TrackingMode.CompleteTrigger;
+                    return TrackingMode.Trigger;
                 }
 
                 // If we had to press a button, then that would be complete.
-                if (trackingMode == TrackingMode.CompleteTrigger) {
-                    return TrackingMode.SlidesViewed;
+                if (trackingMode == TrackingMode.Trigger) {
+                    return TrackingMode.Slides;
                 }
             }
 
-            if (trackingMode == TrackingMode.Complete || trackingMode == TrackingMode.ResultsMode) {
+            if (trackingMode == TrackingMode.Default || trackingMode == TrackingMode.Results) {
 
                 // If we cannot find an LMSResultSlide, then use slides viewed.
                 if (GetLMSResultSlideQuiz() == null) {
-                    return TrackingMode.SlidesViewed;
+                    return TrackingMode.Slides;
                 }
 
-                return TrackingMode.ResultsMode;
+                return TrackingMode.Results;
             }
 
             return trackingMode;
@@ -595,7 +595,7 @@ namespace ElbeLia.Quiz
                 this,
                 DefaultSlidesViewedPercentage,
                 SlidesViewedUnit.Percentage,
-                SlidesViewedMode.AllProjectSlides);
+                SlidesViewedMode.AllSlidesInProject);
 
         public IList<IQuizResultSlide> ResultSlides
         {
@@ -607,7 +607,7 @@ namespace ElbeLia.Quiz
                 {
                     foreach (var slide in scene.Slides)
                     {
-                        if (slide.GetInteraction() is IResultsInteraction)
+                        if ((slide as IStorylineSlideBase)?.GetInteraction() is IResultsInteraction)
                             resultSlides.Add(new QuizResultSlide(slide.Guid.ToString(), slide.DisplayName));
                     }
                 }
@@ -675,7 +675,7 @@ namespace ElbeLia.Quiz
         {
             // Only enabled CustomAction triggers count, so disabling them in the TrackingMode
             // setter also clears CompleteTrigger.
-            return triggers.Any(trigger => trigger.Data.Action == Action.CustomAction && trigger.Data.Enabled);
+            return triggers.Any(trigger => trigger.Data.Action == Action.CompleteCourse && trigger.Data.Enabled);
         }
 
         public bwAction[] GetResultFinishActions()
@@ -684,7 +684,7 @@ namespace ElbeLia.Quiz
             ISlide qmResultSlide = GetQMResultSlide();
             // Assumes GetQMResultSlide found a slide; a null result throws here.
             string playerId = PlayerUtils.BuildPath("_player", qmResultSlide.Scene.UniqueKey, qmResultSlide.UniqueKey);
-            outputActions.Add(new bwActCloseWindowGotoAndPlay(playerId, eValueType.str, "_current", eWndType.Main));
+            outputActions.Add(new bwActCloseWindowGotoAndPlay(playerId, eValueType.str, "_current", eWndType.normal));
             return outputActions.ToArray();
         }
         #region Helper Methods
@@ -813,18 +813,18 @@ namespace ElbeLia.Quiz
 
             using var submitTriggerProvider = new SubmitTriggerProvider();
             var tracking = CalculateTrackingMode(submitTriggerProvider);
-            if (tracking.HasFlag(TrackingMode.CompleteTrigger))
+            if (tracking.HasFlag(TrackingMode.Trigger))
                 scorings.Add(CreateScoringFromScoringData(
                     new ScoringData(completionStatusCalculator)
                     {
-                        TrackType = eTrackType.Manual
+                        TrackType = eTrackType.action
                     }, null, submitTriggerProvider, "scoringId_Trigger"));
 
-            if (tracking.HasFlag(TrackingMode.ResultsMode))
+            if (tracking.HasFlag(TrackingMode.Results))
                 scorings.AddRange(QuizzesWithEnabledSubmissionTriggers.Select(quiz =>
                     CreateScoringFromScoringData(GetResultsModeData(quiz, completionStatusCalculator), quiz, submitTriggerProvider, $"scoringId_Results_{quiz.Guid}")));
 
-            if (tracking.HasFlag(TrackingMode.SlidesViewed))
+            if (tracking.HasFlag(TrackingMode.Slides))
                 scorings.Add(CreateScoringFromScoringData(
                     GetViewModeData(completionStatusCalculator), null, submitTriggerProvider, "scoringId_Slides"));
             
@@ -880,7 +880,7 @@ namespace ElbeLia.Quiz
 
             // MustPass is set only when the quiz ends on a result slide that either has a tracked
             // submission or is the LMS result slide, and only on score refs for that quiz.
-            if (quiz is {ResultsMode: QuizResultsMode.ResultSlide, MustPass: true})
+            if (quiz is {ResultsMode: QuizResultsMode.ResultsSlides, MustPass: true})
             {
                 ISlide slide = StoryFile.CurrentProject.GetSlide(quiz.ResultSlideGuid);
                 if (slide != null && (
@@ -906,7 +906,7 @@ namespace ElbeLia.Quiz
         {
             ScoringData scoringData = new ScoringData(completionStatusCalculator)
             {
-                TrackType = eTrackType.ViewCount
+                TrackType = eTrackType.view
             };
 
             int count = 0;
@@ -915,9 +915,9 @@ namespace ElbeLia.Quiz
             // custom totals. Any other mode throws.
             count = SlidesViewedTrackingData.TotalSlidesSource switch
             {
-                SlidesViewedMode.NonQuestionSlides => SlideNumbers.Item5,
-                SlidesViewedMode.AllProjectSlides => SlideNumbers.Item2,
-                SlidesViewedMode.Custom => SlideNumbers.Item1,
+                SlidesViewedMode.NumberedSlidesInProject => SlideNumbers.Item5,
+                SlidesViewedMode.AllSlidesInProject => SlideNumbers.Item2,
+                SlidesViewedMode.SlidesInMenu => SlideNumbers.Item1,
                 _ => throw new ArgumentOutOfRangeException(nameof(SlidesViewedTrackingData.TotalSlidesSource),
                     SlidesViewedTrackingData.TotalSlidesSource,
                     $@"Unexpected {nameof(SlidesViewedMode)} value: {SlidesViewedTrackingData.TotalSlidesSource}")
@@ -941,14 +941,14 @@ namespace ElbeLia.Quiz
             {
                 //Quiz exists, setup scoring
                 scoringData.AddScoreRef = true;
-                scoringData.ScoreType = eScoreType.Number;
+                scoringData.ScoreType = eScoreType.quiz;
                 scoringData.ScoreRefKey = quiz.UniqueKey;
                 scoringData.ScoreWeight = 1;
                 scoringData.ScoreMax = 100;
-                scoringData.TrackType = eTrackType.LMSQuiz;
+                scoringData.TrackType = eTrackType.quiz;
                 if (quiz.AllQuestionsAreSurvey())
                 {
-                    scoringData.TrackType = eTrackType.SurveyQuiz;
+                    scoringData.TrackType = eTrackType.survey;
                 }
                 else
                 {
@@ -1086,18 +1086,18 @@ namespace ElbeLia.Quiz
             
             // A stored Complete value is kept as it is. Other values are mapped to their upgraded
             // form.
-            if (trackingmode != TrackingMode.Complete)
+            if (trackingmode != TrackingMode.Default)
                 trackingmode = upgradedTrackingMode;
 
             // No triggers enabled in this case, so force it.
             // ReSharper disable once BitwiseOperatorOnEnumWithoutFlags
-            if (!upgradedTrackingMode.HasFlag(TrackingMode.CompleteTrigger))
+            if (!upgradedTrackingMode.HasFlag(TrackingMode.Trigger))
             {
-                foreach (var trigger in Story.GetAllTriggers().Where(trigger => trigger.Data.Action == Action.CustomAction))
+                foreach (var trigger in Story.GetAllTriggers().Where(trigger => trigger.Data.Action == Action.CompleteCourse))
                     trigger.Data.Enabled = false;
             }
 
-            if (upgradedTrackingMode.HasFlag(TrackingMode.ResultsMode))
+            if (upgradedTrackingMode.HasFlag(TrackingMode.Results))
             {
                 // Legacy project, let's check existing SubmitQuiz triggers.
                 var slidesWithResults = new HashSet<Guid>(Zaldaren.Design.ProjectProvider.Current.GetAllScenes()
@@ -1109,22 +1109,22 @@ namespace ElbeLia.Quiz
                 {
                     // A quiz whose result slide is referenced by another slide's results submits
                     // final results; otherwise it submits interactively.
-                    var submitSource = slidesWithResults.Contains(quiz.ResultSlideGuid) ? QuizSubmissionType.FinalResults : QuizSubmissionType.Interactive;
+                    var submitSource = slidesWithResults.Contains(quiz.ResultSlideGuid) ? QuizSubmissionType.FinalAssessment : QuizSubmissionType.KnowledgeCheck;
                     quiz.SetQuizSubmissionType(submitSource,submitTriggerProvider, false);
                 }
 
                 // The early return skips the LMS quiz setup when there is no LMS quiz or its
                 // submission is Ignored.
-                if (lmsResultSlideQuiz == null || submitTriggerProvider.ComputeSubmissionType(lmsResultSlideQuiz,false) == QuizSubmissionType.Ignored)
+                if (lmsResultSlideQuiz == null || submitTriggerProvider.ComputeSubmissionType(lmsResultSlideQuiz,false) == QuizSubmissionType.KnowledgeCheck)
                 {
                     // No quiz defined as lms slide
                     return;
                 }
 
-                if (lmsResultSlideQuiz.ResultsMode == QuizResultsMode.ResultSlide)
+                if (lmsResultSlideQuiz.ResultsMode == QuizResultsMode.ResultsSlides)
                 {
                     var allSubmitTriggers = Story.GetAllTriggers()
-                        .Where(trigger => trigger.Data.Action == Action.SubmitQuiz)
+                        .Where(trigger => trigger.Data.Action == Action.SubmitQuizSL)
                         .ToLookup(trigger => trigger.Data.CustomActionData.Guid, trigger => trigger);
 
                     foreach (var trigger in lmsResultSlideQuiz.ResultsDataList.SelectMany(rqd => allSubmitTriggers[rqd.ID]))
@@ -1132,12 +1132,12 @@ namespace ElbeLia.Quiz
                 }
 
                 // The LMS quiz submits LMS results in place of its result-slide submit triggers.
-                lmsResultSlideQuiz.SetQuizSubmissionType(QuizSubmissionType.LmsResults, submitTriggerProvider, false);
+                lmsResultSlideQuiz.SetQuizSubmissionType(QuizSubmissionType.FinalAssessment, submitTriggerProvider, false);
             }
             else
             {
                 // Disable any submission triggers if upgraded tracking mode excludes ResultsMode.
-                foreach (var trigger in Story.GetAllTriggers().Where(trigger => trigger.Data.Action == Action.SubmitQuiz))
+                foreach (var trigger in Story.GetAllTriggers().Where(trigger => trigger.Data.Action == Action.SubmitQuizSL))
                     trigger.Data.Enabled = false;
             }
         }

@@ -108,11 +108,11 @@ namespace ElbeLia.Quizmaker
             }
             else
             {
-                if (Serialization.Serialization.GetBoolean(entry, c, "showCorrectIncorrectInReviewPassed", ref showCorrectIncorrectInReviewPassed))
+                if (Zaldaren.Runtime.Serialization.Serialization.GetBoolean(entry, c, "showCorrectIncorrectInReviewPassed", ref showCorrectIncorrectInReviewPassed))
                 {
                     return true;
                 }
-                if (Serialization.Serialization.GetBoolean(entry, c, "showCorrectIncorrectInReviewFailed", ref showCorrectIncorrectInReviewFailed))
+                if (Zaldaren.Runtime.Serialization.Serialization.GetBoolean(entry, c, "showCorrectIncorrectInReviewFailed", ref showCorrectIncorrectInReviewFailed))
                 {
                     return true;
                 }

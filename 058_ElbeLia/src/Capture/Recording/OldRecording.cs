@@ -35,7 +35,7 @@ namespace ElbeLia.Capture.Recording
 {
     /// <summary>Represents a screen recording with a producer.</summary>
     [Serializable]
-    public sealed class OldRecording : RecordingBase, IRecording
+    public sealed class OldRecording : RecordingBase, IRecording, IAssetConsumer, IAssetConsumerSlide
     {
         public const string LocalName = "rec";
 

@@ -51,7 +51,7 @@ public sealed class TrainingSettings : ITrainingSettings, IXElementCreator
 		return new TrainingSettings
 		{
 			recordingMode = RecordingMode.View,
-			showHintCaptions = HintCaptionSetting.Yes,
+			showHintCaptions = HintCaptionSetting.AlwaysShow,
 			convertTooltipsToRollover = false,
 			addClickHighlightBoxes = true,
 			showMouse = true,
@@ -74,7 +74,7 @@ public sealed class TrainingSettings : ITrainingSettings, IXElementCreator
 		return new TrainingSettings
 		{
 			recordingMode = RecordingMode.Try,
-			showHintCaptions = HintCaptionSetting.Paused,
+			showHintCaptions = HintCaptionSetting.OnHover,
 			convertTooltipsToRollover = false,
 			addClickHighlightBoxes = false,
 			showMouse = false,
@@ -96,7 +96,7 @@ public sealed class TrainingSettings : ITrainingSettings, IXElementCreator
 		return new TrainingSettings
 		{
 			recordingMode = RecordingMode.Test,
-			showHintCaptions = HintCaptionSetting.No,
+			showHintCaptions = HintCaptionSetting.None,
 			convertTooltipsToRollover = false,
 			addClickHighlightBoxes = false,
 			showMouse = false,
@@ -117,13 +117,13 @@ public sealed class TrainingSettings : ITrainingSettings, IXElementCreator
 	{
 		switch (Workspace.ZaldarenCulture)
 		{
-			case System.Windows.Forms.ZaldarenCultureCode.French:
+			case Zaldaren.Windows.Forms.ZaldarenCultureCode.French:
 				return new Language("fr", "French");
-			case System.Windows.Forms.ZaldarenCultureCode.German:
+			case Zaldaren.Windows.Forms.ZaldarenCultureCode.German:
 				// These codes are written to XML as they stand, so files saved earlier hold them
 				// too.
 				return new Language("ge", "German");
-			case System.Windows.Forms.ZaldarenCultureCode.Spanish:
+			case Zaldaren.Windows.Forms.ZaldarenCultureCode.Spanish:
 				return new Language("sp", "Spanish");
 			default:
 				return new Language("en-us", "English");

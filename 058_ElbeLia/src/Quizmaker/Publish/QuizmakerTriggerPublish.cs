@@ -59,7 +59,7 @@ public static class QuizmakerTriggerPublish
 
                 {
                     // The MessageWnd needs to know which Message slide to use (the one with the DoNotShowAgain button)
-                    Zaldaren.Design.Triggers.TriggerPublish.PublishConditions(service.PlayerFrameData.PlayerType == "unified" ? StorylineTriggerPublish.BuildPrintPrompt(service, quiz.UniqueKey) : new bwActGotoAndPlay(PlayerUtils.BuildPath("_player", resultSlide.Project.MessageSceneName, printPromptSlide.Id), Bridgewater.Player.SlideMap.eSlideMapLinkType.Current, "MessageWnd"), service, bwObject, actions, trigger, context);
+                    Zaldaren.Design.Triggers.TriggerPublish.PublishConditions(service.PlayerFrameData.PlayerType == "unified" ? StorylineTriggerPublish.BuildPrintPrompt(service, quiz.UniqueKey) : new bwActGotoAndPlay(PlayerUtils.BuildPath("_player", resultSlide.Project.MessageSceneName, printPromptSlide.Id), Bridgewater.Player.SlideMap.eSlideMapLinkType.slide, "MessageWnd"), service, bwObject, actions, trigger, context);
                 }
             }
         }
@@ -83,7 +83,7 @@ public static class QuizmakerTriggerPublish
         }
 
         // Copy report.html to the exported folder
-        string sourceReport = Path.Combine(FileEnvironmentSettings.LocalContentDirectory, "report.html");
+        string sourceReport = Path.Combine(Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.LocalContentDirectory, "report.html");
         string destReport = Path.Combine(service.ContentFolder, "report.html");
 
         // The destination is deleted first so the copy below always writes a fresh file with the
@@ -97,7 +97,7 @@ public static class QuizmakerTriggerPublish
 
             // Any set mobile bit counts as mobile, and mobile output gets the marker replaced with
             // an empty string.
-            bool isMobile = (service.Parts & PlayerParts.Mobile) > 0;
+            bool isMobile = (service.Parts & PlayerParts.iOS) > 0;
 
             // For locally reviewing results in HTML5, we may need to disable the
             // XHR cross domain warning for local files in the report, so we apply

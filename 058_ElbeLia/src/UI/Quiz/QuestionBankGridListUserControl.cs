@@ -208,7 +208,7 @@ public sealed class QuestionBankGridListUserControl : UserControl, IClipboard
             gridList.CausesValidation = false;
             gridList.CheckCheckBoxOnClick = false;
             gridList.Columns = null;
-            gridList.DisplayCountMode = GridListDisplayCount.DisplayCountInParens;
+            gridList.DisplayCountMode = GridListDisplayCount.Unlimited;
             gridList.Dock = DockStyle.Fill;
             gridList.EditableGroupHeaders = true;
             gridList.FixedRowCount = 0;
@@ -264,18 +264,18 @@ public sealed class QuestionBankGridListUserControl : UserControl, IClipboard
 
             // The title column takes the width left over (star sizing). Attempts and points are
             // fixed at 83 pixels each.
-            var titleColumn = new GridListColumn(Resources.Question, "questionText", GridListItemDisplayType.Title, 100, GridListColumnWidthType.Star);
+            var titleColumn = new GridListColumn(Resources.Question, "questionText", GridListItemDisplayType.Text, 100, GridListColumnWidthType.Stretch);
             titleColumn.CustomImageSize = new(65, 40);
             titleColumn.DrawImageBorder = true;
 
-            var attempts = new GridListColumn(Resources.Attempts, "questionAttempts", GridListItemDisplayType.SlideAttempts, 83, GridListColumnWidthType.Exact);
+            var attempts = new GridListColumn(Resources.Attempts, "questionAttempts", GridListItemDisplayType.Custom, 83, GridListColumnWidthType.Fixed);
             attempts.CenterText = true;
             attempts.UseHeaderFont = true;
 
-            var points = new GridListColumn(Resources.Points, "questionPoints", GridListItemDisplayType.SlidePoints, 83, GridListColumnWidthType.Exact);
+            var points = new GridListColumn(Resources.Points, "questionPoints", GridListItemDisplayType.Custom, 83, GridListColumnWidthType.Fixed);
             points.CenterText = true;
 
-            gridList.NumberingStyle = GridListNumberingStyle.Numbers;
+            gridList.NumberingStyle = GridListNumberingStyle.Numeric;
 
             GridListColumn?[] columns =
             {

@@ -108,14 +108,14 @@ namespace ElbeLia.UI.Quiz
             gridList.RowHeight = 51;
             gridList.Appearance.AlternateRowColors = false;
             gridList.Appearance.ItemFont = Fonts.CreateDefaultFont(gridList.Appearance.ItemFont.Name, 8f, FontStyle.Regular, 1);
-            gridList.NumberingStyle = GridListNumberingStyle.GroupCountAndItemOrder;
+            gridList.NumberingStyle = GridListNumberingStyle.Numeric;
             gridList.EditableGroupHeaders = false;
             // A click anywhere on a row toggles its checkbox, which is what Commit reads.
             gridList.CheckCheckBoxOnClick = true;
             gridList.ShowGroupIncludeOption = true;
             gridList.ShowHeader = false;
 
-            var importColumn = new GridListColumn(CaptureResources.Resources.Import, "questionInclude",GridListItemDisplayType.GroupCheckbox, ImportColumnWidth,GridListColumnWidthType.Fixed);
+            var importColumn = new GridListColumn(CaptureResources.Resources.Import, "questionInclude",GridListItemDisplayType.Checkbox, ImportColumnWidth,GridListColumnWidthType.Fixed);
             var slideColumn = new GridListColumn(CaptureResources.Resources.Slide, "questionText", GridListItemDisplayType.Text, SlideColumnWidth, GridListColumnWidthType.Auto);
             slideColumn.CustomImageSize = new Size(65, 40);
             slideColumn.DrawImageBorder = true;
@@ -279,7 +279,7 @@ namespace ElbeLia.UI.Quiz
             gridList.CausesValidation = false;
             gridList.CheckCheckBoxOnClick = false;
             gridList.Columns = null;
-            gridList.DisplayCountMode = GridListDisplayCount.FilteredItemCount;
+            gridList.DisplayCountMode = GridListDisplayCount.Unlimited;
             gridList.EditableGroupHeaders = true;
             gridList.FixedRowCount = 0;
             gridList.Group = null;
@@ -290,7 +290,7 @@ namespace ElbeLia.UI.Quiz
             gridList.LastGroupLocked = false;
             gridList.LockedLastGroupCheckText = "Display Quiz Results";
             gridList.Name = "gridList";
-            gridList.NumberingStyle = GridListNumberingStyle.Sequential;
+            gridList.NumberingStyle = GridListNumberingStyle.Numeric;
             gridList.NumberingWidth = 30;
             gridList.OverrideUndoRedo = false;
             gridList.Project = null;

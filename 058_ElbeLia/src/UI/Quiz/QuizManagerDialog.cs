@@ -75,7 +75,7 @@ namespace ElbeLia.UI.Quiz
             // The font name comes from gridListQuizzes, so InitQuizzesGridList must run first, as
             // the constructor does.
             this.gridListUnassigned.Appearance.ItemFont = Fonts.CreateDefaultFont(gridListQuizzes.Appearance.ItemFont.Name, 8f, FontStyle.Regular, 1);
-            GridListColumn column = new GridListColumn(CaptureResources.Resources.UnusedQuestions, "questionText", GridListItemDisplayType.Text, 100, GridListColumnWidthType.Relative);
+            GridListColumn column = new GridListColumn(CaptureResources.Resources.UnusedQuestions, "questionText", GridListItemDisplayType.Text, 100, GridListColumnWidthType.Stretch);
             column.CustomImageSize = new Size(65, 40);
             column.DrawImageBorder = true;
             this.gridListUnassigned.Columns = new GridListColumn[] { column };
@@ -115,7 +115,7 @@ namespace ElbeLia.UI.Quiz
             this.gridListQuizzes.RowHeight = 51;
             this.gridListQuizzes.Appearance.AlternateRowColors = false;
             this.gridListQuizzes.Appearance.ItemFont = Fonts.CreateDefaultFont(gridListQuizzes.Appearance.ItemFont.Name, 8f, FontStyle.Regular, 1);
-            GridListColumn column = new GridListColumn(CaptureResources.Resources.Quizzes, "questionText", GridListItemDisplayType.Text, 100, GridListColumnWidthType.Relative);
+            GridListColumn column = new GridListColumn(CaptureResources.Resources.Quizzes, "questionText", GridListItemDisplayType.Text, 100, GridListColumnWidthType.Stretch);
             column.CustomImageSize = new Size(65, 40);
             column.DrawImageBorder = true;
             this.gridListQuizzes.Columns = new GridListColumn[] { column };
@@ -381,7 +381,7 @@ namespace ElbeLia.UI.Quiz
             this.gridListUnassigned.CausesValidation = false;
             this.gridListUnassigned.CheckCheckBoxOnClick = false;
             this.gridListUnassigned.Columns = null;
-            this.gridListUnassigned.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.Noun;
+            this.gridListUnassigned.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.Unlimited;
             this.gridListUnassigned.EditableGroupHeaders = true;
             this.gridListUnassigned.FixedRowCount = 0;
             this.gridListUnassigned.Group = null;
@@ -424,7 +424,7 @@ namespace ElbeLia.UI.Quiz
             this.gridListQuizzes.CausesValidation = false;
             this.gridListQuizzes.CheckCheckBoxOnClick = false;
             this.gridListQuizzes.Columns = null;
-            this.gridListQuizzes.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.Noun;
+            this.gridListQuizzes.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.Unlimited;
             this.gridListQuizzes.EditableGroupHeaders = true;
             this.gridListQuizzes.FixedRowCount = 0;
             this.gridListQuizzes.Group = null;

@@ -64,17 +64,17 @@ namespace ElbeLia.UI.Quiz
 
             // The auto-sized question column takes the width left over after the two 120-pixel
             // columns.
-            GridListColumn col1 = new GridListColumn(Properties.CaptureResources.Resources.Question, "questionText", GridListItemDisplayType.Thumbnail, 100, GridListColumnWidthType.AutoSize);
+            GridListColumn col1 = new GridListColumn(Properties.CaptureResources.Resources.Question, "questionText", GridListItemDisplayType.Custom, 100, GridListColumnWidthType.Auto);
             col1.CustomImageSize = new Size(65, 40);
             col1.DrawImageBorder = true;
 
             var w = 120;
 
             GridListColumn col2 = new GridListColumn(Properties.CaptureResources.Resources.IncludeInQuiz, "questionIncludeInQuiz",
-                GridListItemDisplayType.CheckBox, w, GridListColumnWidthType.Customized);
+                GridListItemDisplayType.Checkbox, w, GridListColumnWidthType.Fixed);
 
             GridListColumn col3 = new GridListColumn(Properties.CaptureResources.Resources.Action, "questionAction",
-                GridListItemDisplayType.AllActions, w, GridListColumnWidthType.Customized);
+                GridListItemDisplayType.Custom, w, GridListColumnWidthType.Fixed);
 
             this.gridList.Columns = new GridListColumn[3] { col1, col2, col3 };
         }
@@ -343,7 +343,7 @@ namespace ElbeLia.UI.Quiz
             this.gridList.CausesValidation = false;
             this.gridList.CheckCheckBoxOnClick = false;
             this.gridList.Columns = null;
-            this.gridList.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.ShowChildCount;
+            this.gridList.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.Unlimited;
             this.gridList.EditableGroupHeaders = true;
             this.gridList.FixedRowCount = 0;
             this.gridList.Group = null;
@@ -354,7 +354,7 @@ namespace ElbeLia.UI.Quiz
             this.gridList.LastGroupLocked = false;
             this.gridList.LockedLastGroupCheckText = "Display Quiz Results";
             this.gridList.Name = "gridList";
-            this.gridList.NumberingStyle = Zaldaren.Windows.Forms.GridListNumberingStyle.Default;
+            this.gridList.NumberingStyle = Zaldaren.Windows.Forms.GridListNumberingStyle.None;
             this.gridList.NumberingWidth = 30;
             this.gridList.OverrideUndoRedo = false;
             this.gridList.Project = null;

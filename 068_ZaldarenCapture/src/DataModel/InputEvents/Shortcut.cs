@@ -1,13 +1,9 @@
 using Zaldaren.Capture.InputEvents.Interfaces;
 using Zaldaren.Collections;
-using Zaldaren.Controls.Common;
 using Zaldaren.DataModel;
 using Zaldaren.DataModel.Collections;
 using Zaldaren.DataModel.SimpleTypes;
-using Zaldaren.DataModel.Storyline.Captions;
-using Zaldaren.DataModel.Storyline.Pages;
 using Zaldaren.DataModel.Storyline.Recording.Actions;
-using Zaldaren.DataModel.Storyline.Themes;
 using Zaldaren.Drawing;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Windows.Forms;
@@ -212,7 +208,7 @@ namespace Zaldaren.Capture.DataModel.InputEvents {
                 KeysConverter c = new KeysConverter();
                 string key = c.ConvertToString(keys);
                 // Adds spacing to the converter's key name before it is shown.
-                key = Common.SpaceText(key);
+                key = Zaldaren.Windows.Forms.Common.SpaceText(key);
 
                 values.Add(key);
             }

@@ -1,5 +1,4 @@
 using Zaldaren.Player;
-using Zaldaren.Ribbon.Items;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

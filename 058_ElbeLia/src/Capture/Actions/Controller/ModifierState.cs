@@ -1,6 +1,6 @@
-using Zaldaren.Ribbon.Items;
 using Zaldaren.Capture.InputEvents.Interfaces;
 using Zaldaren.Capture.InputEvents.Model;
+using Zaldaren;
 using Zaldaren.Enums;
 using ElbeLia.Capture.Actions.Interfaces;
 
@@ -24,21 +24,21 @@ public sealed class ModifierState
     {
         switch (action.ActionType)
         {
-            case ActionType.MouseClick:
+            case ActionType.LeftClick:
                 AddState(Modifier.LButton);
                 break;
 
-            case ActionType.MouseRightButton:
+            case ActionType.RightClick:
                 AddState(Modifier.RButton);
                 break;
 
-            case ActionType.KeyboardShortcut:
+            case ActionType.ShortcutPressed:
                 // Only a shortcut with no main keys adds modifiers here; a shortcut with keys
                 // leaves the state unchanged.
                 UpdateStateFromShortcut(((IKeyboardShortcutAction)action).Shortcut);
                 break;
 
-            case ActionType.MouseWheel:
+            case ActionType.MouseWheelScroll:
                 // A wheel action replaces the whole state with its own modifier instead of
                 // merging.
                 State = ((IMouseWheelAction)action).Modifier;

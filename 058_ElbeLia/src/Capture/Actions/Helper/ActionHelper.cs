@@ -38,10 +38,10 @@ public static class ActionHelper
 
     public static bool IsDragEvent(this ActionType action)
     {
-        return action == ActionType.DragLeft
-               || action == ActionType.DragMiddle
-               || action == ActionType.DragRight
-               || action == ActionType.DragOther;
+        return action == ActionType.LeftDrag
+               || action == ActionType.MiddleDrag
+               || action == ActionType.RightDrag
+               || action == ActionType.OtherDrag;
     }
 
     /// <summary>
@@ -83,10 +83,10 @@ public static class ActionHelper
     {
         switch (button)
         {
-            case MouseButton.Left:   return ActionType.DoubleClickLeft;
-            case MouseButton.Middle: return ActionType.DoubleClickMiddle;
-            case MouseButton.Right:  return ActionType.DoubleClickRight;
-            case MouseButton.Other:  return ActionType.DoubleClickOther;
+            case MouseButton.Left:   return ActionType.LeftDoubleClick;
+            case MouseButton.Middle: return ActionType.MiddleDoubleClick;
+            case MouseButton.Right:  return ActionType.RightDoubleClick;
+            case MouseButton.Other:  return ActionType.OtherDoubleClick;
             default:                 return ActionType.None;
         }
     }
@@ -95,17 +95,17 @@ public static class ActionHelper
     {
         switch (button)
         {
-            case MouseButton.Left:   return ActionType.DragLeft;
-            case MouseButton.Middle: return ActionType.DragMiddle;
-            case MouseButton.Right:  return ActionType.DragRight;
-            case MouseButton.Other:  return ActionType.DragOther;
+            case MouseButton.Left:   return ActionType.LeftDrag;
+            case MouseButton.Middle: return ActionType.MiddleDrag;
+            case MouseButton.Right:  return ActionType.RightDrag;
+            case MouseButton.Other:  return ActionType.OtherDrag;
             default:                 return ActionType.None;
         }
     }
 
     public static bool IsKeyboardAction(this ActionType actionType)
     {
-        return actionType == ActionType.KeyboardShortcut || actionType == ActionType.KeyboardTyping;
+        return actionType == ActionType.ShortcutPressed || actionType == ActionType.TextTyped;
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using Zaldaren.Ribbon.Items;
 using Zaldaren.Capture.InputEvents.Interfaces;
 
 namespace ElbeLia.Capture.Actions.Interfaces;

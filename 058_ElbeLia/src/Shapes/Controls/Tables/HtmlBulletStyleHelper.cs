@@ -35,7 +35,7 @@ internal sealed class HtmlBulletStyleHelper
     /// A bullet character exists only for bulleted lists, and it is the first character of the
     /// bullet text.
     /// </summary>
-    public char? BulletChar => ListType == ListType.Bulleted && !string.IsNullOrEmpty(bulletText) ? Convert.ToChar(bulletText[0]) : null;
+    public char? BulletChar => ListType == ListType.Bullet && !string.IsNullOrEmpty(bulletText) ? Convert.ToChar(bulletText[0]) : null;
 
     public ListTypeFormat ListTypeFormat { get; private set; }
 
@@ -66,9 +66,9 @@ internal sealed class HtmlBulletStyleHelper
         // repeated key all affect the result. An empty segment or a repeated key throws.
         styleAttributes = style.Split(';').Select(pair => pair.Split(':')).ToDictionary(keyValue => keyValue[0].Trim(), keyValue => keyValue[1].Trim());
 
-        // The format defaults to Arabic. ListType keeps its enum default when no
+        // The format defaults to Period. ListType keeps its enum default when no
         // mso-special-format is present.
-        ListTypeFormat = ListTypeFormat.Arabic;
+        ListTypeFormat = ListTypeFormat.Period;
 
         if (styleAttributes.TryGetValue(TagMsoSpecialFormat, out string value))
         {
@@ -81,7 +81,7 @@ internal sealed class HtmlBulletStyleHelper
     {
         if (htmlBulletType.Equals(UnNumberedBulletStyle, StringComparison.InvariantCulture))
         {
-            ListType = ListType.Bulleted;
+            ListType = ListType.Bullet;
             return;
         }
 
@@ -92,74 +92,74 @@ internal sealed class HtmlBulletStyleHelper
 
         if (htmlBulletType.Contains(NumberBulletStyle0))
         {
-            ListType = ListType.RomanLower;
-            ListTypeFormat = ListTypeFormat.Arabic;
+            ListType = ListType.ListNumberAsLCRoman;
+            ListTypeFormat = ListTypeFormat.Period;
             return;
         }
 
         if (htmlBulletType.Contains(NumberBulletStyle1))
         {
-            ListType = ListType.RomanUpper;
-            ListTypeFormat = ListTypeFormat.Arabic;
+            ListType = ListType.ListNumberAsUCRoman;
+            ListTypeFormat = ListTypeFormat.Period;
             return;
         }
 
         if (htmlBulletType.Contains(NumberBulletStyle2))
         {
-            ListType = ListType.Numbered;
-            ListTypeFormat = ListTypeFormat.ParenthesisRight;
+            ListType = ListType.ListNumberedAsArabic;
+            ListTypeFormat = ListTypeFormat.Parentheses;
             return;
         }
 
         if (htmlBulletType.Contains(NumberBulletStyle3))
         {
-            ListType = ListType.Numbered;
-            ListTypeFormat = ListTypeFormat.Arabic;
+            ListType = ListType.ListNumberedAsArabic;
+            ListTypeFormat = ListTypeFormat.Period;
             return;
         }
 
         if (htmlBulletType.Contains(NumberBulletStyle4))
         {
-            ListType = ListType.AlphaUpper;
-            ListTypeFormat = ListTypeFormat.ParenthesisRight;
+            ListType = ListType.ListNumberAsUCLetter;
+            ListTypeFormat = ListTypeFormat.Parentheses;
             return;
         }
 
         if (htmlBulletType.Contains(NumberBulletStyle5))
         {
-            ListType = ListType.AlphaUpper;
-            ListTypeFormat = ListTypeFormat.ParenthesisRight;
+            ListType = ListType.ListNumberAsUCLetter;
+            ListTypeFormat = ListTypeFormat.Parentheses;
             return;
         }
 
         if (htmlBulletType.Contains(NumberBulletStyle6))
         {
-            ListType = ListType.AlphaUpper;
-            ListTypeFormat = ListTypeFormat.Arabic;
+            ListType = ListType.ListNumberAsUCLetter;
+            ListTypeFormat = ListTypeFormat.Period;
             return;
         }
 
         if (htmlBulletType.Contains(NumberBulletStyle7))
         {
-            ListType = ListType.AlphaLower;
-            ListTypeFormat = ListTypeFormat.Arabic;
+            ListType = ListType.ListNumberAsLCLetter;
+            ListTypeFormat = ListTypeFormat.Period;
             return;
         }
 
         if (htmlBulletType.Contains(NumberBulletStyle8))
         {
-            ListType = ListType.RomanLower;
-            ListTypeFormat = ListTypeFormat.ParenthesisRight;
+            ListType = ListType.ListNumberAsLCRoman;
+            ListTypeFormat = ListTypeFormat.Parentheses;
             return;
         }
 
         if (htmlBulletType.Contains(NumberBulletStyle9))
         {
-            ListType = ListType.RomanLower;
-            ListTypeFormat = ListTypeFormat.ParenthesisRight;
+            ListType = ListType.ListNumberAsLCRoman;
+            ListTypeFormat = ListTypeFormat.Parentheses;
             return;
         }
 
-        ListType = ListType.Bulleted;
+        ListType = ListType.Bullet;
     }
 }

@@ -384,11 +384,6 @@ namespace ElbeLia.Shapes.Controls.Tables
                         {
                             switch (textAlign.Value)
                             {
-                                // Auto leaves Alignment unset, so the caller's alignment stays in
-                                // place.
-                                case TextAlign.Auto:
-                                    break;
-
                                 case TextAlign.Center:
                                     Alignment = Enums.TextAlign.Center;
                                     break;
@@ -406,15 +401,15 @@ namespace ElbeLia.Shapes.Controls.Tables
                                     break;
 
                                 case TextAlign.Start:
-                                    Alignment = Enums.TextAlign.Start;
+                                    Alignment = Enums.TextAlign.Leading;
                                     break;
 
                                 case TextAlign.End:
-                                    Alignment = Enums.TextAlign.End;
+                                    Alignment = Enums.TextAlign.Trailing;
                                     break;
 
-                                // Match is treated as Justify.
-                                case TextAlign.Match:
+                                // MatchParent is treated as Justify.
+                                case TextAlign.MatchParent:
                                     Alignment = Enums.TextAlign.Justify;
                                     break;
 
@@ -493,7 +488,7 @@ namespace ElbeLia.Shapes.Controls.Tables
                             switch (textTransform.Value)
                             {
                                 case TextTransform.None:
-                                    TextCase = Enums.TextCase.Normal;
+                                    TextCase = Enums.TextCase.AsIs;
                                     break;
 
                                 case TextTransform.Capitalize:
@@ -506,12 +501,6 @@ namespace ElbeLia.Shapes.Controls.Tables
 
                                 case TextTransform.Lowercase:
                                     TextCase = Enums.TextCase.Lower;
-                                    break;
-
-                                // MathAuto has no case equivalent here and maps to Normal, the
-                                // same as None.
-                                case TextTransform.MathAuto:
-                                    TextCase = Enums.TextCase.Normal;
                                     break;
                             }
                         }
@@ -527,7 +516,7 @@ namespace ElbeLia.Shapes.Controls.Tables
                                 // untouched, while the other keywords set VerticalAlign and leave
                                 // the script flags null.
                                 case VerticalAlignment.Baseline:
-                                    VerticalAlign = Enums.VerticalAlign.Baseline;
+                                    VerticalAlign = Enums.VerticalAlign.Top;
                                     break;
 
                                 case VerticalAlignment.Sub:
@@ -538,9 +527,9 @@ namespace ElbeLia.Shapes.Controls.Tables
                                     Superscript = true;
                                     break;
 
-                                // TextTop and Top both map to Baseline.
+                                // TextTop and Top both map to Top.
                                 case VerticalAlignment.TextTop:
-                                    VerticalAlign = Enums.VerticalAlign.Baseline;
+                                    VerticalAlign = Enums.VerticalAlign.Top;
                                     break;
 
                                 case VerticalAlignment.TextBottom:
@@ -548,11 +537,11 @@ namespace ElbeLia.Shapes.Controls.Tables
                                     break;
 
                                 case VerticalAlignment.Middle:
-                                    VerticalAlign = Enums.VerticalAlign.Center;
+                                    VerticalAlign = Enums.VerticalAlign.Middle;
                                     break;
 
                                 case VerticalAlignment.Top:
-                                    VerticalAlign = Enums.VerticalAlign.Baseline;
+                                    VerticalAlign = Enums.VerticalAlign.Top;
                                     break;
 
                                 case VerticalAlignment.Bottom:
@@ -588,7 +577,7 @@ namespace ElbeLia.Shapes.Controls.Tables
                     return DashType.None;
 
                 case LineStyle.Dotted:
-                    return DashType.Dot;
+                    return DashType.RoundDot;
 
                 case LineStyle.Dashed:
                     return DashType.Dash;

@@ -8,6 +8,7 @@ using System.Web;
 using Zaldaren.Design;
 using Zaldaren.Enums;
 using Zaldaren.Model.Text;
+using Zaldaren.Text;
 using ElbeLia.Tables;
 using ElbeLia.Shapes.Controls.Tables.Model;
 using ElbeLia.Shapes.Controls.Tables.Region;
@@ -330,7 +331,7 @@ internal sealed class HtmlTableParser
 
                 // Cell styles run first because a CSS text-align sets the alignment of the
                 // editor's current selection, which is the still-empty document at that point.
-                ProcessCellStyles(table, table.ElementAt(new(columnIndex, rowIndex)), cellNode, textEditor);
+                ProcessCellStyles(table, table.ElementAt(new TableCellLocation(columnIndex, rowIndex)), cellNode, textEditor);
 
                 // Sets the cell-level text format at the caret before any text is appended, so
                 // appended text inherits it unless inner elements override it.
@@ -344,7 +345,7 @@ internal sealed class HtmlTableParser
 
                 ResetHtmlFormattingTagList();
 
-                table.ElementAt(new(columnIndex, rowIndex)).Text = textEditor.Control.Document.State;
+                table.ElementAt(new TableCellLocation(columnIndex, rowIndex)).Text = textEditor.Control.Document.State;
 
                 // Moves past every column this cell spans, so the next cell starts after the
                 // merged block.
@@ -644,7 +645,7 @@ internal sealed class HtmlTableParser
     {
         for (int i = column; i < table.Columns.Count; i++)
         {
-            if (!table.ElementAt(new(i, row)).VerticalMerge)
+            if (!table.ElementAt(new TableCellLocation(i, row)).VerticalMerge)
             {
                 return i;
             }

@@ -14,7 +14,7 @@ namespace ElbeLia.Shapes.Controls.Tables
         private readonly ITableObjectsProvider tableObjectsProvider;
         private ITable Table => tableObjectsProvider.Table;
         private ITableShape TableShape => tableObjectsProvider.TableShape;
-        private IAppearance TableAppearance => this.TableShape.GetAppearance();
+        private IAppearance TableAppearance => this.TableShape.GetAppearance(AppearanceReason.Formatting);
 
         private ITableBorderManager TableBorderManager => tableObjectsProvider.TableBorderManager;
 
@@ -110,13 +110,13 @@ namespace ElbeLia.Shapes.Controls.Tables
         private void UpdateShapeAppearance()
         {
             var selectedcells = this.TableShape.GetBackgroundStyles().ToList();
-            IAppearance appearance = tableObjectsProvider.TableShape.GetAppearance();
+            IAppearance appearance = tableObjectsProvider.TableShape.GetAppearance(AppearanceReason.Formatting);
             // This reads index 0 without a check, so GetBackgroundStyles must return at least one
             // style.
             ThemeColor commonColor = selectedcells[0].FillColor;
             IGradient commonGradient = selectedcells[0].Gradient;
             // A gradient outranks a solid colour. An empty colour with no gradient means no fill.
-            FillType fillType = commonGradient == null ? (commonColor == ThemeColor.Empty ? FillType.None : FillType.SolidFill) : FillType.GradientFill;
+            FillType fillType = commonGradient == null ? (commonColor == ThemeColor.Empty ? FillType.None : FillType.Solid) : FillType.Gradient;
             foreach (var style in selectedcells)
             {
                 // A cell counts as differing if its colour differs, or if its gradient presence or
@@ -124,7 +124,7 @@ namespace ElbeLia.Shapes.Controls.Tables
                 // only other null gradients.
                 if (!style.FillColor.Equals(commonColor) || (commonGradient == null ? style.Gradient != null : !(style.Gradient?.Equals(commonGradient) ?? false)))
                 {
-                    fillType = FillType.Mixed;
+                    fillType = FillType.Indeterminate;
                     commonColor = ThemeColor.Empty;
                     commonGradient = null;
                     break;
@@ -138,7 +138,7 @@ namespace ElbeLia.Shapes.Controls.Tables
                 appearance.SolidFill.Color = commonColor;
                 // The gradient is cleared unless every style shares it, so a mixed or solid result
                 // never keeps a stale gradient.
-                appearance.GradientFill = fillType == FillType.GradientFill ? commonGradient : null;
+                appearance.GradientFill = fillType == FillType.Gradient ? commonGradient : null;
             }
             finally
             {

@@ -145,8 +145,8 @@ internal sealed class TablePaintElementCalculator : ITablePaintElementCalculator
         // e.g. widths 10, 20, 30 with column 1 and span 2 give left 10 and right 60.
         return RectangleF.FromLTRB(Table.Columns.Take(cellLocation.Column).Sum(column => column.Dimension),
                                    Table.Rows.Take(cellLocation.Row).Sum(row => row.Dimension),
-                                   Table.Columns.GetRange(0, cellLocation.Column + cell.ColumnSpan).Sum(column => column.Dimension),
-                                   Table.Rows.GetRange(0, cellLocation.Row + cell.RowSpan).Sum(row => row.Dimension));
+                                   Table.Columns.GetRange(0, cellLocation.Column + (int)cell.ColumnSpan).Sum(column => column.Dimension),
+                                   Table.Rows.GetRange(0, cellLocation.Row + (int)cell.RowSpan).Sum(row => row.Dimension));
     }
 
     private void ConstructTableLines()

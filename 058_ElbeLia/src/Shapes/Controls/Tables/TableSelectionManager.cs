@@ -254,11 +254,9 @@ internal sealed class TableSelectionManager: ITableSelectionManager
 		{
 			for (int cOffset = 0; cOffset < mergeOrigin.ColumnSpan; cOffset++)
 			{
-				TableCellLocation tableCellLocation = new TableCellLocation
-				{
-					Column = otgSelection.Column + cOffset,
-					Row = otgSelection.Row + rOffset,
-				};
+				TableCellLocation tableCellLocation = new TableCellLocation(
+					otgSelection.Column + cOffset,
+					otgSelection.Row + rOffset);
 
 				cellsInSelection.Add(this.Table.ElementAt(tableCellLocation));
 			}
@@ -699,7 +697,7 @@ internal sealed class TableSelectionManager: ITableSelectionManager
 		{
 			// The row insert is grouped under a single undo step, with the table shape registered
 			// before it changes.
-			using (var beginUndoGrouping = Project.Current.UndoManager
+			using (var beginUndoGrouping = this.tableObjectsProvider.TableShape.UndoManager
 				.BeginUndoGrouping(CaptureResources.Resources.TablesInsertRow))
 			{
 				beginUndoGrouping.Add(this.tableObjectsProvider.TableShape);

@@ -728,14 +728,14 @@ public sealed class TableShape :
     {
       switch (dragEdge)
       {
-        case DragEdge.RowEdge:
+        case DragEdge.TableRow:
           // The new row height is the drag Y relative to the table top, minus the running total of
           // rows up to and including this one. Example: top 100, rows 30 and 40, dragging row 1's
           // edge to 190 adds 90 − 70 = 20, so the row becomes 60.
           Table.Rows[resizedCellIndex].Dimension += (newDragLocation.Y - Location.Y) - Table.Rows.GetRange(0, resizedCellIndex + 1).Sum(row => row.Dimension);
           OnTableOperationComplete(TableOperation.ResizeRow);
           break;
-        case DragEdge.ColumnEdge:
+        case DragEdge.TableColumn:
           {
             // newWidth is the signed distance between the drag point and the current right edge of
             // column resizedCellIndex. A positive value grows this column into the column on its
@@ -1217,7 +1217,7 @@ public sealed class TableShape :
     private void RecalculateCellEditorBounds(TableOperation tableOperation)
     {
       TablePaintElementCalculator.RecalculateTableCellTextElements(tableOperation, 
-          TableRegionProvider.TableRegions.Where(region => region.DragEdge == DragEdge.CellEdge));
+          TableRegionProvider.TableRegions.Where(region => region.DragEdge == DragEdge.Content));
     }
 
     public void SetCellSize(IEnumerable<ITableCell> tableCells, SizeF size)

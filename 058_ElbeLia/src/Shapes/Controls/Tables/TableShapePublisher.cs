@@ -130,7 +130,7 @@ internal static class TableShapePublisher
 
         // Localized output swaps in the cell text for the publish language. Every other output
         // type keeps the authored text.
-        if (service.LanguageOutputType == LanguageOutputType.LocalizedLanguage)
+        if (service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
         {
           text = tableCell.GetTextForLanguage(service.PublishSettings.Language);
         }
@@ -155,7 +155,7 @@ internal static class TableShapePublisher
         // text references are built from it further down.
         bool supportsVariables =
           ProjectProvider.Current.Supports(ProjectFeature.TextVariables) ||
-          service.LanguageOutputType == LanguageOutputType.Combined;
+          service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder;
 
         var textBounds = layoutBounds.Size;
 
@@ -266,12 +266,12 @@ internal static class TableShapePublisher
 
         rectObject.Data.VectorData.AltTextOverridesText = overridesShapeText;
 
-        if (service.LanguageOutputType == LanguageOutputType.LocalizedLanguage)
+        if (service.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
         {
           rectObject.Data.VectorData.AltText =
             tableCellShape.GetAltTextForLanguage(service, service.PublishSettings.Language);
         }
-        else if (service.LanguageOutputType == LanguageOutputType.Combined)
+        else if (service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder)
         {
           rectObject.Data.VectorData.AltTextRef = LanguageReferenceHelper.CreateLanguageTextReference(
             service,
@@ -323,7 +323,7 @@ internal static class TableShapePublisher
         // without any transform.
         if (!supportsVariables ||
             (FeatureExtensions.IsAvailable(Features.DefaultModernPlayerToCombinedIntoOneFolder) &&
-             service.LanguageOutputType == LanguageOutputType.Combined))
+             service.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder))
         {
           using var matrix = new Matrix();
           editor.Control.LayoutTransform = matrix;

@@ -47,7 +47,7 @@ internal sealed class TableTextFormatterDelegate : ITableTextFormatterDelegate
     {
         this.textFormatterImpl = textFormatter;
         // The reader is disposed as soon as its document state has been read.
-        using var reader = new TextReader(null, null);
+        using var reader = new TextReader(null, (string)null);
         this.defaultEmptyCellText = reader.Document.State;
     }
 
@@ -177,9 +177,9 @@ internal sealed class TableTextFormatterDelegate : ITableTextFormatterDelegate
     public RectangleF CellBounds { get; private set; }
 
     /// <summary>
-    /// Drawing always uses move-and-scale, whatever Autofit the wrapped formatter reports.
+    /// Drawing always shrinks the text to the cell, whatever Autofit the wrapped formatter reports.
     /// </summary>
-    public Autofit DrawAutofit => Autofit.MoveAndScale;
+    public Autofit DrawAutofit => Autofit.Shrink;
 
     public string EditText
     {

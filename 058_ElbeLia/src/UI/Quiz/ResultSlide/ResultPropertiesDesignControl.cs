@@ -158,7 +158,7 @@ namespace ElbeLia.UI.Quiz.ResultSlide
 
             // Only the selection changes here. The panels for that mode are swapped by the call
             // below, because setting SelectedIndex from code does not raise the committed event.
-            if (quiz.ResultsMode == QuizResultsMode.ResultOfResults)
+            if (quiz.ResultsMode == QuizResultsMode.ResultsSlides)
             {
                 comboBoxResultsFor.SelectedIndex = 1;
             }
@@ -201,7 +201,7 @@ namespace ElbeLia.UI.Quiz.ResultSlide
 
                 if (comboBoxResultsFor.SelectedIndex == 0)
                 {
-                    quiz.ResultsMode = QuizResultsMode.QuestionResults;
+                    quiz.ResultsMode = QuizResultsMode.Questions;
 
                     quiz.PassingScore = (int)spinButtonScore.Value;
 
@@ -219,7 +219,7 @@ namespace ElbeLia.UI.Quiz.ResultSlide
                 }
                 else
                 {
-                    quiz.ResultsMode = QuizResultsMode.ResultOfResults;
+                    quiz.ResultsMode = QuizResultsMode.ResultsSlides;
 
                     quiz.PassingScore = (int)spinButtonScoreCombine.Value;
                     quiz.MustPass = radioButtonPassEach.Checked;
@@ -227,7 +227,7 @@ namespace ElbeLia.UI.Quiz.ResultSlide
 
                 // This tests the ResultsMode that was just assigned, so only the translator for
                 // the active grid saves its include choices.
-                if (quiz.ResultsMode == QuizResultsMode.QuestionResults)
+                if (quiz.ResultsMode == QuizResultsMode.Questions)
                 {
                     this.quizzingtranslator.SaveData();
                 }
@@ -328,13 +328,13 @@ namespace ElbeLia.UI.Quiz.ResultSlide
             gridListQuestions.Appearance.AlternateRowColors = false;
             gridListQuestions.Appearance.ItemFont = Fonts.CreateDefaultFont(gridListQuestions.Appearance.ItemFont.Name, 8, FontStyle.Regular);
 
-            GridListColumn columnName = new GridListColumn(Storyline.Properties.CaptureResources.Resources.Question, "questionText", GridListItemDisplayType.Text, 100, GridListColumnWidthType.Proportional);
+            GridListColumn columnName = new GridListColumn(Storyline.Properties.CaptureResources.Resources.Question, "questionText", GridListItemDisplayType.Text, 100, GridListColumnWidthType.Stretch);
             columnName.CustomImageSize = new Size(65, 40);
             columnName.DrawImageBorder = true;
 
             // This is a checkbox column sized automatically, bound to whether each question is
             // included.
-            GridListColumn columnPassword = new GridListColumn(Storyline.Properties.CaptureResources.Resources.Include, "questionIncludeInQuiz", GridListItemDisplayType.CheckBox, 0, GridListColumnWidthType.Auto);
+            GridListColumn columnPassword = new GridListColumn(Storyline.Properties.CaptureResources.Resources.Include, "questionIncludeInQuiz", GridListItemDisplayType.Checkbox, 0, GridListColumnWidthType.Auto);
 
             gridListQuestions.Columns = new GridListColumn[] { columnName, columnPassword };
         }
@@ -365,14 +365,14 @@ namespace ElbeLia.UI.Quiz.ResultSlide
             gridListResults.Appearance.AlternateRowColors = false;
             gridListResults.Appearance.ItemFont = Fonts.CreateDefaultFont(gridListResults.Appearance.ItemFont.Name, 8, FontStyle.Regular);
 
-            GridListColumn columnName = new GridListColumn(Storyline.Properties.CaptureResources.Resources.ResultsSlide, "questionText", GridListItemDisplayType.Text, 100, GridListColumnWidthType.Proportional);
+            GridListColumn columnName = new GridListColumn(Storyline.Properties.CaptureResources.Resources.ResultsSlide, "questionText", GridListItemDisplayType.Text, 100, GridListColumnWidthType.Stretch);
             columnName.CustomImageSize = new Size(65, 40);
             columnName.DrawImageBorder = true;
 
             int width = 60;
 
             // Unlike the question grid, the include column here has a fixed width of 60.
-            GridListColumn columnPassword = new GridListColumn(Storyline.Properties.CaptureResources.Resources.Include, "resultIncludeInQuiz", GridListItemDisplayType.CheckBox, width, GridListColumnWidthType.Fixed);
+            GridListColumn columnPassword = new GridListColumn(Storyline.Properties.CaptureResources.Resources.Include, "resultIncludeInQuiz", GridListItemDisplayType.Checkbox, width, GridListColumnWidthType.Fixed);
 
             gridListResults.Columns = new GridListColumn[] { columnName, columnPassword };
         }
@@ -510,7 +510,7 @@ namespace ElbeLia.UI.Quiz.ResultSlide
             this.gridListQuestions.CausesValidation = false;
             this.gridListQuestions.CheckCheckBoxOnClick = false;
             this.gridListQuestions.Columns = null;
-            this.gridListQuestions.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.None;
+            this.gridListQuestions.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.Unlimited;
             this.gridListQuestions.EditableGroupHeaders = true;
             this.gridListQuestions.FixedRowCount = 0;
             this.gridListQuestions.Group = null;
@@ -521,7 +521,7 @@ namespace ElbeLia.UI.Quiz.ResultSlide
             this.gridListQuestions.LastGroupLocked = false;
             this.gridListQuestions.LockedLastGroupCheckText = "Display Quiz Results";
             this.gridListQuestions.Name = "gridListQuestions";
-            this.gridListQuestions.NumberingStyle = Zaldaren.Windows.Forms.GridListNumberingStyle.NumberNone;
+            this.gridListQuestions.NumberingStyle = Zaldaren.Windows.Forms.GridListNumberingStyle.None;
             this.gridListQuestions.NumberingWidth = 30;
             this.gridListQuestions.OverrideUndoRedo = false;
             this.gridListQuestions.Project = null;
@@ -559,7 +559,7 @@ namespace ElbeLia.UI.Quiz.ResultSlide
             this.gridListResults.CausesValidation = false;
             this.gridListResults.CheckCheckBoxOnClick = false;
             this.gridListResults.Columns = null;
-            this.gridListResults.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.None;
+            this.gridListResults.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.Unlimited;
             this.gridListResults.EditableGroupHeaders = true;
             this.gridListResults.FixedRowCount = 0;
             this.gridListResults.Group = null;
@@ -570,7 +570,7 @@ namespace ElbeLia.UI.Quiz.ResultSlide
             this.gridListResults.LastGroupLocked = false;
             this.gridListResults.LockedLastGroupCheckText = "Display Quiz Results";
             this.gridListResults.Name = "gridListResults";
-            this.gridListResults.NumberingStyle = Zaldaren.Windows.Forms.GridListNumberingStyle.NumberNone;
+            this.gridListResults.NumberingStyle = Zaldaren.Windows.Forms.GridListNumberingStyle.None;
             this.gridListResults.NumberingWidth = 30;
             this.gridListResults.OverrideUndoRedo = false;
             this.gridListResults.Project = null;

@@ -160,7 +160,7 @@ namespace ElbeLia.UI.Quiz.ResultSlide
         {
             foreach (var quizz in StoryFile.CurrentProject.QuizManager.GetQuizzes())
             {
-                if (quizz.ResultsMode == QuizResultsMode.EndOfQuiz) // end of the quiz as a whole
+                if (quizz.ResultsMode == QuizResultsMode.ResultsSlides) // end of the quiz as a whole
                 {
                     var questions = quizz.GetQuestionIDs();
                     foreach (var guid in questions)

@@ -60,7 +60,7 @@ namespace ElbeLia.Shapes.Controls.Tables.Model
             // TOKEN: themeColor
             ThemeColor = new ThemeColor(element.Element(SerializationConstants.ThemeColor), context);
             // TOKEN: "weight"
-            Weight = element.Attribute(SerializationConstants.Weight, 1f);
+            Weight = element.TryAttribute<float>(SerializationConstants.Weight) ?? 1f;
         }
 
         private static class SerializationConstants
@@ -77,7 +77,7 @@ namespace ElbeLia.Shapes.Controls.Tables.Model
         #region ICloneable
         public object Clone()
         {
-            return ObjectCloner.Clone(this, null, CopyOptions.CloneMembers);
+            return ObjectCloner.Clone(this, null, CopyOptions.Clone);
         }
         #endregion
 

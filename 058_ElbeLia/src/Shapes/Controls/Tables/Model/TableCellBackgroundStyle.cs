@@ -55,7 +55,7 @@ internal sealed class TableCellBackgroundStyle : ITableCellBackgroundStyle
         var gradient = element.Element(SerializationConstants.Gradient);
         if (gradient is not null)
         {
-            Gradient = new Gradient(gradient, context);
+            Gradient = new Gradient(gradient, context, EffectType.Fill);
         }
         // Older data without the attribute leaves IsUserAppliedStyle false.
         if (element.HasAttribute(SerializationConstants.IsUserAppliedStyle))

@@ -87,10 +87,10 @@ internal sealed class TableCellStyle : ITableCellStyle
             Margins.CreateXElement(writer, SerializationConstants.Margins),
             RightBorder.CreateXElement(writer, SerializationConstants.RightBorder),
             TopBorder.CreateXElement(writer, SerializationConstants.TopBorder));
-        // Text direction and vertical alignment are written only when they differ from LeftToRight
+        // Text direction and vertical alignment are written only when they differ from Horizontal
         // and Top; ReadXElement restores those same values when the attribute is missing, so the
         // defaults on both sides must match.
-        if (TextDirection != TextDirection.LeftToRight)
+        if (TextDirection != TextDirection.Horizontal)
         {
             element.Add(new XAttribute(SerializationConstants.TextDirection, TextDirection));
         }
@@ -114,15 +114,15 @@ internal sealed class TableCellStyle : ITableCellStyle
         RightBorder = new TableBorderStyle(xelement.Element(SerializationConstants.RightBorder)!, context);
         TopBorder = new TableBorderStyle(xelement.Element(SerializationConstants.TopBorder)!, context);
         TextDirection = xelement.Attribute<TextDirection>(SerializationConstants.TextDirection,
-            TextDirection.LeftToRight);
+            TextDirection.Horizontal);
         VerticalAlign = xelement.Attribute<VerticalAlign>(SerializationConstants.VerticalAlign,
             VerticalAlign.Top);
     }
     /// <summary>
-    /// Cloning strips effects and preserves state.
+    /// Cloning copies the members (a deep clone).
     /// </summary>
     public object Clone()
     {
-        return ObjectCloner.Clone(this, copyOptions: CopyOptions.StripEffects | CopyOptions.PreserveState);
+        return ObjectCloner.Clone(this, copyOptions: CopyOptions.Clone);
     }
 }

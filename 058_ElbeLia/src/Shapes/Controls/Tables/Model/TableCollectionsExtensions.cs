@@ -19,4 +19,12 @@ public static class TableCollectionsExtensions
     {
         return cells.Where(cell => !cell.HorizontalMerge && !cell.VerticalMerge);
     }
+
+    /// <summary>
+    /// The count items of a table's columns or rows from index on, as List.GetRange takes them.
+    /// </summary>
+    public static List<T> GetRange<T>(this IReadOnlyList<T> list, int index, int count)
+    {
+        return list.ToList().GetRange(index, count);
+    }
 }

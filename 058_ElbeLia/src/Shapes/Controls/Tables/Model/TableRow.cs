@@ -5,6 +5,7 @@ using Zaldaren.Collections;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Runtime.Serialization;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ElbeLia.Shapes.Controls.Tables.Model
 {

@@ -11,7 +11,7 @@ using Zaldaren.Drawing.Imaging;
 internal sealed class TableCellRegion : TableRegion
 {
     public TableCellLocation TableCellLocation { get; }
-    public TableCellRegion(RectangleF region, TableCellLocation tableCellLocation) : base(DragEdge.DesignerContent, region, Convert.ToInt32(region.Width))
+    public TableCellRegion(RectangleF region, TableCellLocation tableCellLocation) : base(DragEdge.Content, region, Convert.ToInt32(region.Width))
     {
         this.TableCellLocation = tableCellLocation;
     }

@@ -12,7 +12,7 @@ internal class TableMoveRegion : TableRegion
 {
     internal RectangleF NonRegionArea { get; }
 
-    public TableMoveRegion(RectangleF region, int regionWidth) : base(DragEdge.ShapeBody, region, regionWidth)
+    public TableMoveRegion(RectangleF region, int regionWidth) : base(DragEdge.Move, region, regionWidth)
     {
         // The inner area is cut in by RegionWidth on the left, right and top but not at the
         // bottom, so the frame covers only the top and both sides.

@@ -50,24 +50,16 @@ internal sealed class TableRegionProvider : ITableRegionProvider
             case TableOperation.InsertRow:
             case TableOperation.InsertColumn:
             case TableOperation.DeleteColumn:
-            case TableOperation.ExcludeColumn:
-            case TableOperation.ExcludeRow:
-            case TableOperation.BackgroundColor:
-            case TableOperation.BorderColor:
-            case TableOperation.BorderWidth:
-            case TableOperation.ColumnDimension:
             case TableOperation.DeleteRow:
+            case TableOperation.CellStyleChanged:
+            case TableOperation.BorderChanged:
+            case TableOperation.ResizeColumn:
             case TableOperation.MergeCells:
-            case TableOperation.RowDimension:
+            case TableOperation.ResizeRow:
             case TableOperation.SplitCells:
-            case TableOperation.TableOutline:
-            case TableOperation.TextColor:
-            case TableOperation.TextFont:
-            case TableOperation.TextPlacement:
-            case TableOperation.TextSystemType:
-            case TableOperation.Title:
-            case TableOperation.Layout:
-            case TableOperation.Resize:
+            case TableOperation.TextStyleChanged:
+            case TableOperation.Initialize:
+            case TableOperation.ResizeCell:
                 this.UpdateRegions();
                 break;
         }
@@ -98,11 +90,11 @@ internal sealed class TableRegionProvider : ITableRegionProvider
         commonBounds.Add(new TableMoveRegion(mainRec, RegionWidth));
         // Strip above the frame for picking columns and one to its left for picking rows, each as
         // wide or tall as the table.
-        commonBounds.Add(new TableRegion(DragEdge.RowsMerge, new RectangleF(0, mainRec.Y - RegionWidth, this.tableSize.Width, RegionWidth), RegionWidth));
-        commonBounds.Add(new TableRegion(DragEdge.ColumnsMerge, new RectangleF(mainRec.X - RegionWidth, 0, RegionWidth, this.tableSize.Height), RegionWidth));
+        commonBounds.Add(new TableRegion(DragEdge.TableColumnSelect, new RectangleF(0, mainRec.Y - RegionWidth, this.tableSize.Width, RegionWidth), RegionWidth));
+        commonBounds.Add(new TableRegion(DragEdge.TableRowSelect, new RectangleF(mainRec.X - RegionWidth, 0, RegionWidth, this.tableSize.Height), RegionWidth));
         // The corner region is added straight to the list, not returned, so it comes before the
         // frame and headers and wins over them where they overlap.
-        this.tableRegions.Add(new TableRegion(DragEdge.WholeTableMerge, new RectangleF(mainRec.X - RegionWidth, mainRec.Y - RegionWidth, RegionWidth + boundsOffset, RegionWidth + boundsOffset), RegionWidth));
+        this.tableRegions.Add(new TableRegion(DragEdge.TableSelectAll, new RectangleF(mainRec.X - RegionWidth, mainRec.Y - RegionWidth, RegionWidth + boundsOffset, RegionWidth + boundsOffset), RegionWidth));
         return commonBounds;
     }
 
@@ -128,7 +120,7 @@ internal sealed class TableRegionProvider : ITableRegionProvider
                 var cellRowHeight = mergedCells.Key ? this.Table.Rows.GetRange(tableCellLocation.Row, Convert.ToInt32(cell.RowSpan)).Sum(row => row.Dimension) : this.Table.Rows[tableCellLocation.Row].Dimension;
                 // Thin strip just inside the cell's left edge, 10 units wide, starting 5 units in
                 // from the cell's corner and 10 units shorter than its height.
-                selectionSplitterRegions.Add(new TableRegion(DragEdge.InnerTableSelectionLine,
+                selectionSplitterRegions.Add(new TableRegion(DragEdge.TableCellSelect,
                     new RectangleF(cellStart + boundsOffset, cellBottomY + boundsOffset, RegionWidth,
                         cellRowHeight - RegionWidth), RegionWidth));
             }
@@ -150,7 +142,7 @@ internal sealed class TableRegionProvider : ITableRegionProvider
             // Each line is widened by 5 units on either side across its direction, giving a
             // 10-unit band to grab.
             splitterRegions.Add(new TableRegion(
-                line.IsHorizontal ? DragEdge.HorizontalTableLine : DragEdge.VerticalTableLine,
+                line.IsHorizontal ? DragEdge.TableRow : DragEdge.TableColumn,
                 RectangleF.FromLTRB(line.Start.X - (!line.IsHorizontal ? boundsOffset : 0),
                     line.Start.Y - (line.IsHorizontal ? boundsOffset : 0), line.End.X + (!line.IsHorizontal ? boundsOffset : 0), line.End.Y + (line.IsHorizontal ? boundsOffset : 0)), RegionWidth));
         }
