@@ -102,6 +102,13 @@ namespace ElbeLia
         /// <summary>Whether a scene of the story shows the asset with changes not yet written.</summary>
         public bool AssetIsDirty(Guid assetGuid) => Scenes.Any(scene => scene.AssetIsDirty(assetGuid));
 
+        /// <summary>
+        /// Rebuilds the recordings whose assets are dirty, through the recording version manager;
+        /// true when any was dirty.
+        /// </summary>
+        public bool UpdateRecordingAssets(IPlayerService service, bool showProgressUI) =>
+            new RecordingVersionManager().UpdateRecordingAssets(this, service, showProgressUI, RecordingEditor, Recordings);
+
         /// <summary>Has every scene take up the asset's changes.</summary>
         public void UpdateForAsset(Guid assetGuid)
         {

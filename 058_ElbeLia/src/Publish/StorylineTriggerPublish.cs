@@ -41,13 +41,13 @@ namespace ElbeLia.Publish
 		{
 			// The trigger's own slide is replaced when the custom action data names a different
 			// slide, so results are printed for that slide's quiz.
-			Zaldaren.Design.ISlide slide = trigger.FindSlideFromTrigger();
+			Zaldaren.Design.ISlide slide = TriggerPublish.FindSlideFromTrigger( trigger );
 			if ( slide != null && trigger.Data.CustomActionData.Guid != slide.Guid )
 			{
-				slide = trigger.FindSlideFromGuid( trigger.Data.CustomActionData.Guid );
+				slide = TriggerPublish.FindSlideFromGuid( trigger, trigger.Data.CustomActionData.Guid );
 			}
 			// Without a quiz, nothing is published, not even the report file.
-			Zaldaren.Design.Publish.IQuiz quiz = slide.FindQuiz();
+			Zaldaren.Design.Publish.IQuiz quiz = exTriggerPublish.FindQuiz( slide );
 			if ( quiz == null )
 			{
 				return;

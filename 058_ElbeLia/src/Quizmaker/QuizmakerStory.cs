@@ -144,7 +144,7 @@ namespace ElbeLia.Quizmaker
 
         protected override IPlayersFactory CreatePlayersFactory()
         {
-            return ProjectFile.ProjectRules.CreatePlayersFactory(this);
+            return Zaldaren.Design.ProjectFile.ProjectRules.CreatePlayersFactory(this);
         }
 
         protected override ITableOfContents CreateTableOfContentsInstance()
@@ -238,9 +238,9 @@ namespace ElbeLia.Quizmaker
                 var questionCount = QuizManager.SlideCount;
                 // Uses the singular word only for exactly one question; zero and more than one use
                 // the plural.
-                var questionStr = questionCount == 1 ? Properties.CaptureResources.Resources.Question : Properties.CaptureResources.Resources.Questions;
+                var questionStr = questionCount == 1 ? ElbeLia.Properties.CaptureResources.Resources.Question : ElbeLia.Properties.CaptureResources.Resources.Questions;
 
-                return string.Format(Properties.CaptureResources.Resources.AutomationQuizDescription, questionCount,
+                return string.Format(ElbeLia.Properties.CaptureResources.Resources.AutomationQuizDescription, questionCount,
                     questionStr);
             }
         }
