@@ -1,6 +1,6 @@
 using System;
 using Zaldaren.Enums;
-using Properties = ElbeLia.Properties.CaptureResources.Resources;
+using Resx = ElbeLia.Properties.CaptureResources.Resources;
 
 namespace ElbeLia.Shapes;
 
@@ -14,16 +14,16 @@ public static class InteractionSubmissionTypeInfo
     {
         switch (interactionSubmissionType)
         {
-            case InteractionSubmissionType.ByPlayerButton:
-                return Properties.InteractionSubmissionTypeByPlayerButton;
+            case InteractionSubmissionType.Player:
+                return Resx.InteractionSubmissionTypeByPlayerButton;
             case InteractionSubmissionType.OnClick:
-                return Properties.InteractionSubmissionTypeOnClick;
+                return Resx.InteractionSubmissionTypeOnClick;
             case InteractionSubmissionType.OnDoubleClick:
-                return Properties.InteractionSubmissionTypeOnDoubleClick;
+                return Resx.InteractionSubmissionTypeOnDoubleClick;
             case InteractionSubmissionType.OnRightClick:
-                return Properties.InteractionSubmissionTypeOnRightClick;
+                return Resx.InteractionSubmissionTypeOnRightClick;
             case InteractionSubmissionType.OnKeyPress:
-                return Properties.InteractionSubmissionTypeOnKeyPress;
+                return Resx.InteractionSubmissionTypeOnKeyPress;
             default:
                 throw new ArgumentOutOfRangeException("interactionSubmissionType");
         }
