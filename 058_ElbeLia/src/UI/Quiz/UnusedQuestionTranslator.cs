@@ -10,10 +10,10 @@ namespace ElbeLia.UI.Quiz
     /// Group of slides that could be added to a quiz. It owns its GridListSlideTranslator items and
     /// disposes them.
     /// </summary>
-    public sealed class UnusedQuestionTranslator: DisposableBase, System.Windows.Forms.IGridListGroup
+    public sealed class UnusedQuestionTranslator: DisposableBase, Zaldaren.Windows.Forms.IGridListGroup
     {
         private readonly Story story;
-        private List<System.Windows.Forms.IGridListItem> items = new List<Zaldaren.Windows.Forms.IGridListItem>();
+        private List<Zaldaren.Windows.Forms.IGridListItem> items = new List<Zaldaren.Windows.Forms.IGridListItem>();
 
         public UnusedQuestionTranslator(Story story)
         {
@@ -75,7 +75,7 @@ namespace ElbeLia.UI.Quiz
             items.Add(t);
         }
 
-        public System.Windows.Forms.IGridListItem[] GridListItems
+        public Zaldaren.Windows.Forms.IGridListItem[] GridListItems
         {
             get
             {
@@ -84,7 +84,7 @@ namespace ElbeLia.UI.Quiz
                 // example, items added as C then A, with story order A, B, C, come back as A, C.
                 // Items whose slide is no longer in the story are left out, and if two items share
                 // a slide only the first is kept.
-                List<System.Windows.Forms.IGridListItem> sorted = new List<System.Windows.Forms.IGridListItem>();
+                List<Zaldaren.Windows.Forms.IGridListItem> sorted = new List<Zaldaren.Windows.Forms.IGridListItem>();
 
                 foreach (var scene in story.Scenes)
                 {
@@ -109,7 +109,7 @@ namespace ElbeLia.UI.Quiz
 
         public string ID => story.UniqueKey;
 
-        public System.Windows.Forms.IGridListItem AddItem()
+        public Zaldaren.Windows.Forms.IGridListItem AddItem()
         {
             return null;
         }
@@ -132,7 +132,7 @@ namespace ElbeLia.UI.Quiz
 
         #endregion
 
-        public void RemoveItem(System.Windows.Forms.IGridListItem item)
+        public void RemoveItem(Zaldaren.Windows.Forms.IGridListItem item)
         {
             items.Remove(item);
         }

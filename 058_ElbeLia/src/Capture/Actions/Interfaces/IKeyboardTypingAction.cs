@@ -1,3 +1,4 @@
+using Zaldaren.Capture.InputEvents.Interfaces;
 using Zaldaren.Capture.InputEvents.Model;
 using System.Windows.Forms;
 

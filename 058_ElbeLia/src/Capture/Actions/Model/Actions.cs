@@ -18,11 +18,11 @@ namespace ElbeLia.Capture.Actions.Model
         {
         }
 
-        public Actions(XElement xelement, Runtime.Serialization.IXContext context) : base(xelement, context)
+        public Actions(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context) : base(xelement, context)
         {
         }
 
-        protected override IAction CreateChildItem(XElement xelement, Runtime.Serialization.IXContext context)
+        protected override IAction CreateChildItem(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
         {
             return ActionFactory.Create(xelement, context);
         }
