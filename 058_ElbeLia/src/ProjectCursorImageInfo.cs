@@ -276,7 +276,7 @@ namespace ElbeLia
 
         public IProject Project
         {
-            get { return Assets.Project; }
+            get { return Assets.Project as IProject; }
         }
 
         public System.Collections.Generic.List<Guid> GetAssetGuids()

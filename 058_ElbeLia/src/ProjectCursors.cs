@@ -161,7 +161,7 @@ namespace ElbeLia
             {
                 using (var img = item.GetIcon())
                 {
-                    return img != null && img.Image.IsEqual(icon);
+                    return img != null && Zaldaren.Drawing.Imaging.ImagingHelper.IsEqual(img.Image, icon);
                 }
             });
         }
