@@ -34,7 +34,7 @@ internal sealed class CopyConstructorRegistrationModule:Autofac.Module
             .AutoActivate()
             .SingleInstance();
 
-        builder.RegisterType<Storyline.CopyConstructorRegistrationHelper>()
+        builder.RegisterType<ElbeLia.CopyConstructorRegistrationHelper>()
             .AutoActivate()
             .SingleInstance();
         

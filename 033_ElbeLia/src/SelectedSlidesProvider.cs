@@ -74,15 +74,15 @@ public sealed class SelectedSlidesProvider : ISelectedSlidesProvider
                 {
                     // The question bank grid exists only once the questions view has been built;
                     // until then no slides are reported.
-                    if (Storyline.UI.Quiz.QuestionBankGridListUserControl.Instance is null)
+                    if (ElbeLia.UI.Quiz.QuestionBankGridListUserControl.Instance is null)
                     {
                         return Enumerable.Empty<ISlide>();
                     }
 
                     // The sequence is lazy, so it reads the grid's selection when enumerated
                     // rather than when the property is read.
-                    return Storyline.UI.Quiz.QuestionBankGridListUserControl.Instance.GridList.SelectedItems
-                        .OfType<Storyline.UI.Interaction.FormView.GridListSlideTranslator>()
+                    return ElbeLia.UI.Quiz.QuestionBankGridListUserControl.Instance.GridList.SelectedItems
+                        .OfType<ElbeLia.UI.Interaction.FormView.GridListSlideTranslator>()
                         .Select(s => s.Slide);
                 }
 
