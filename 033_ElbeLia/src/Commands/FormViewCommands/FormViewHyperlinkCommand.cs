@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
+using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Model.Text;

@@ -38,7 +38,7 @@ namespace ElbeLia.Forms.FormView
 
         internal static void bpe<T>(StripLayout menu, string group="") where T:Zaldaren.Design.Commands.FeedbackFormAudioCommand
         {
-            var command = new RibbonMenuItem( Design.Commands.Command.GetCommand<T>(), group, false);
+            var command = new RibbonMenuItem( Zaldaren.Design.Commands.Command.GetCommand<T>(), group, false);
             menu.Items.Add(command);
         }
 
@@ -76,7 +76,7 @@ namespace ElbeLia.Forms.FormView
             // 
             resources.ApplyResources(this.richTextBoxCorrect, "richTextBoxCorrect");
             this.richTextBoxCorrect.AllowScroll = true;
-            this.richTextBoxCorrect.Autofit = Zaldaren.Model.Text.TextAutofit.ShrinkAndGrow;
+            this.richTextBoxCorrect.Autofit = Zaldaren.Model.Text.TextAutofit.Both;
             this.richTextBoxCorrect.BackColor = System.Drawing.Color.White;
             this.richTextBoxCorrect.DefaultText = "Click to add text";
             this.richTextBoxCorrect.DisplayForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(43)))), ((int)(((byte)(43)))), ((int)(((byte)(43)))));
@@ -120,12 +120,12 @@ namespace ElbeLia.Forms.FormView
             resources.ApplyResources(this.audioControl, "audioControl");
             this.audioControl.AllowHitTest = true;
             this.audioControl.BackColor = System.Drawing.Color.Transparent;
-            this.audioControl.Bitrate = Zaldaren.Audio.Design.EncodingBitrates.kb24;
-            this.audioControl.Channels = Zaldaren.Audio.Design.Channels.zero;
+            this.audioControl.Bitrate = Zaldaren.Audio.Design.EncodingBitrates.Br24Kbps;
+            this.audioControl.Channels = Zaldaren.Audio.Design.Channels.Mono;
             this.audioControl.ConfirmOverwrite = false;
             this.audioControl.EditButtonVisible = true;
             this.audioControl.ForeColor = System.Drawing.Color.Black;
-            this.audioControl.Frequency = Zaldaren.Audio.Design.Frequencies.Hz_44100;
+            this.audioControl.Frequency = Zaldaren.Audio.Design.Frequencies.Fq44KHz;
             this.audioControl.InitialDir = "";
             this.audioControl.LastDir = "";
             this.audioControl.LibraryButtonVisible = false;
@@ -140,10 +140,10 @@ namespace ElbeLia.Forms.FormView
             this.audioControl.ShowConvertProgress = true;
             this.audioControl.ShowMilliSeconds = false;
             this.audioControl.ShowOpenProgress = false;
-            this.audioControl.SimpleModeQuality = Zaldaren.Audio.Design.SimpleMode.SimpleModeAudio;
-            this.audioControl.Status = Zaldaren.Audio.Design.AudioStatus.NoAudio;
+            this.audioControl.SimpleModeQuality = Zaldaren.Audio.Design.SimpleMode.None;
+            this.audioControl.Status = Zaldaren.Audio.Design.AudioStatus.None;
             this.audioControl.TempFolder = null;
-            this.audioControl.Uilayout = Zaldaren.Audio.Design.UiLayOut.LearningCenter;
+            this.audioControl.Uilayout = Zaldaren.Audio.Design.UiLayOut.ButtonsLeft;
             this.audioControl.ValidFileTypes = "*.mp3;*.wav;*.m4a;*.wma;*.aac;*.aiff;*.aif;*.ogg";
             this.audioControl.AudioChanged += new Zaldaren.Audio.Design.Dialogs.AudioNotifyEvent(this.AudioControlAudioChanged);
             this.audioControl.AudioDeleted += new Zaldaren.Audio.Design.Dialogs.AudioNotifyEvent(this.AudioControlAudioDeleted);

@@ -73,7 +73,7 @@ namespace ElbeLia.Forms.FormView
 
             // The control's flag and the workspace setting are inverted, and OnFormClosing writes
             // it back with the same inversion. Both ends have to change together.
-            audioControl.ConfirmOverwrite = !Design.Workspace.ConfirmAudioDelete;
+            audioControl.ConfirmOverwrite = !Zaldaren.Design.Workspace.ConfirmAudioDelete;
             audioContextMenu = CreateAudioContextMenu();
            
 
@@ -257,7 +257,7 @@ namespace ElbeLia.Forms.FormView
             {
                 AudioListItem f = null;
 
-                IAudioProperties properties = AudioProperties.Create();
+                IAudioProperties properties = Zaldaren.Audio.DataModel.Design.AudioProperties.Create();
                 properties.Filename = audioControl.OriginalFileName;
 
                 if (File.Exists(properties.Filename) && (audioControl.AudioLengthInMilliseconds() > 0))
@@ -281,10 +281,10 @@ namespace ElbeLia.Forms.FormView
                     {
                         // The asset is imported as TakeReplace with a display name generated from
                         // the recording resource name and an empty Source.
-                        var asset = Project.Assets.CreateAudioAsset(f.Mp3FilePath, f.OriginalFileName, AudioImportSource.TakeReplace,
+                        var asset = Project.Assets.CreateAudioAsset(f.Mp3FilePath, f.OriginalFileName, AudioImportSource.Recording,
                         delegate (IMutableAudioAsset mutableAudioAsset)
                         {
-                            mutableAudioAsset.CalculateDisplayName(Design.Properties.Resources.RecordingAssetName);
+                            mutableAudioAsset.CalculateDisplayName(Zaldaren.Design.Properties.Resources.RecordingAssetName);
                             mutableAudioAsset.Source = string.Empty;
                         }, f.PcmWaveFileName
                         );
@@ -313,7 +313,7 @@ namespace ElbeLia.Forms.FormView
                     if (item.Type == branch.BranchingType)
                     {
 
-                        if (item.Type == ShapeBranchingType.ShapeGuid)
+                        if (item.Type == ShapeBranchingType.Slide)
                         {
                             if (item.Guid == branch.BranchGuid)
                             {
@@ -449,9 +449,9 @@ namespace ElbeLia.Forms.FormView
             RibbonMenu menu = new RibbonMenu();
             contextMenu.Items.Add(menu);
 
-            bpe<Design.Commands.FeedbackFormAudioFromFileCommand>(menu);
-            bpe<Design.Commands.FeedbackFormMediaLibraryCommand>(menu);
-            bpe<Design.Commands.FeedbackFormTextToSpeechCommand>(menu,"generate");
+            bpe<Zaldaren.Design.Commands.FeedbackFormAudioFromFileCommand>(menu);
+            bpe<Zaldaren.Design.Commands.FeedbackFormMediaLibraryCommand>(menu);
+            bpe<Zaldaren.Design.Commands.FeedbackFormTextToSpeechCommand>(menu,"generate");
 
             return contextMenu;
         }
@@ -469,7 +469,7 @@ namespace ElbeLia.Forms.FormView
 
         void formattingControl_HyperlinkClicked(object sender, EventArgs e)
         {
-            var command = Design.Commands.Command.GetCommand("RibbonHyperlink") as Commands.RibbonHyperlinkCommand;
+            var command = Zaldaren.Design.Commands.Command.GetCommand("RibbonHyperlink") as Zaldaren.Design.Commands.Ribbon.RibbonHyperlinkCommand;
             command?.AddEditHyperlink(richTextBoxCorrect.TextEditor);
         }
 
@@ -489,8 +489,8 @@ namespace ElbeLia.Forms.FormView
 
             // Releases the global formatter hook set in OnLoad, so ribbon formatting no longer
             // targets this closed editor.
-            Design.UI.Ribbon.FormatterContext.TextEditor = null;
-            Design.Workspace.ConfirmAudioDelete = !audioControl.ConfirmOverwrite;
+            Zaldaren.Design.UI.Ribbon.FormatterContext.TextEditor = null;
+            Zaldaren.Design.Workspace.ConfirmAudioDelete = !audioControl.ConfirmOverwrite;
         }
         
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
@@ -502,10 +502,10 @@ namespace ElbeLia.Forms.FormView
                 okButton.PerformClick();
             }
 
-            if (keyData == (Keys.Control | Keys.I) && Design.UI.Ribbon.FormatterContext.TextEditor != null)
+            if (keyData == (Keys.Control | Keys.I) && Zaldaren.Design.UI.Ribbon.FormatterContext.TextEditor != null)
             {
-                Design.UI.Ribbon.FormatterContext.TextEditor.Control.Document.Selection.Font.Italic =
-                    !Design.UI.Ribbon.FormatterContext.TextEditor.Control.Document.Selection.Font.Italic;
+                Zaldaren.Design.UI.Ribbon.FormatterContext.TextEditor.Control.Document.Selection.Font.Italic =
+                    !Zaldaren.Design.UI.Ribbon.FormatterContext.TextEditor.Control.Document.Selection.Font.Italic;
                 return true;
             }
 
@@ -518,7 +518,7 @@ namespace ElbeLia.Forms.FormView
             // The text editor is created at load rather than in the constructor, then exposed as
             // the global formatter context.
             formattingControl.TextEditor = new TextEditor(richTextBoxCorrect);
-            Design.UI.Ribbon.FormatterContext.TextEditor = formattingControl.TextEditor;
+            Zaldaren.Design.UI.Ribbon.FormatterContext.TextEditor = formattingControl.TextEditor;
 
             ActiveControl = richTextBoxCorrect;
             richTextBoxCorrect.Focus();
@@ -530,7 +530,7 @@ namespace ElbeLia.Forms.FormView
 
         FormViewHyperlinkCommand GetHyperlinkCommand()
         {
-            return Design.Commands.Command.GetCommand("FormViewHyperlinkFeedbackForm") as FormViewHyperlinkCommand;
+            return Zaldaren.Design.Commands.Command.GetCommand("FormViewHyperlinkFeedbackForm") as FormViewHyperlinkCommand;
         }
 
         void richTextBoxCorrect_OnRemoveHyperLink(object sender, EventArgs e)

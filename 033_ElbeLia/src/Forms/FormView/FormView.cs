@@ -92,7 +92,7 @@ namespace ElbeLia.Forms.FormView
                     {
                         // The deferral is stopped in the finally block below, after the editor is
                         // added and shown. The lambda reports whether that step completed.
-                        using (var loadActivity = Instances.EventSources.QuestionControl.Activities.Load(q?.InteractionName ?? string.Empty, this, formView => formView.questionControlWasLoaded))
+                        using (var loadActivity = Zaldaren.Instances.EventSources.QuestionControl.Activities.Load(q?.InteractionName ?? string.Empty, this, formView => formView.questionControlWasLoaded))
                         {
                             this.loadActivity = loadActivity.DeferStop();
                         }
@@ -188,7 +188,7 @@ namespace ElbeLia.Forms.FormView
 
             // Created with the handle and disposed when it is destroyed. ObserveOn marshals to the
             // UI thread so the editor can resync its texts.
-            this.displayLanguageChangedSubscription = ApplicationDispatcher.Messages.Observe(typeof(DisplayLanguageUpdated))
+            this.displayLanguageChangedSubscription = Zaldaren.ApplicationDispatcher.Messages.Observe(typeof(Zaldaren.Globalization.Translation.Messages.DisplayLanguageUpdated))
                 .ObserveOn(this)
                 .Subscribe(
                     message =>
@@ -222,7 +222,7 @@ namespace ElbeLia.Forms.FormView
                 shadowArea.Inflate(new Size(1, 1));
                 shadowArea.Width--;
                 shadowArea.Height--;
-                ImagingHelper.DrawDropShadow(
+                Zaldaren.Ribbon.DrawingMethods.DrawDropShadow(
                     e.Graphics,
                     shadowArea,
                     15,

@@ -40,7 +40,7 @@ namespace Zaldaren.Design.UI.Decision
             buttonUnderline.Top = buttonBold.Top;
             buttonUnderline.Left = buttonItalic.Right;
             buttonUnderline.Image = StockResources.GetSharedImage(StockImages.Underline);
-            buttonItalic.Group = ToolButtonGroup.FontStyle;
+            buttonItalic.Group = ToolButtonGroup.Middle;
 
             buttonHyperlink.Top = buttonUnderline.Top;
             buttonHyperlink.Left = buttonUnderline.Right;
@@ -228,7 +228,7 @@ namespace Zaldaren.Design.UI.Decision
             // buttonUnderline
             // 
             this.buttonUnderline.AccessibleName = "buttonUnderline";
-            this.buttonUnderline.Group = Zaldaren.Drawing.ToolButtonGroup.Surround;
+            this.buttonUnderline.Group = Zaldaren.Drawing.ToolButtonGroup.None;
             this.buttonUnderline.Image = null;
             this.buttonUnderline.Location = new System.Drawing.Point(126, 28);
             this.buttonUnderline.TabIndex = 16;
@@ -269,7 +269,7 @@ namespace Zaldaren.Design.UI.Decision
             // buttonHyperlink
             // 
             this.buttonHyperlink.DropDownType = Zaldaren.Drawing.ToolButtonDropDownType.None;
-            this.buttonHyperlink.Group = Zaldaren.Drawing.ToolButtonGroup.Surround;
+            this.buttonHyperlink.Group = Zaldaren.Drawing.ToolButtonGroup.None;
             this.buttonHyperlink.Location = new System.Drawing.Point(246, 28);
             this.buttonHyperlink.Name = "buttonHyperlink";
             this.buttonHyperlink.Size = new System.Drawing.Size(22, 22);
@@ -280,7 +280,7 @@ namespace Zaldaren.Design.UI.Decision
             // buttonLtr
             // 
             this.buttonLtr.DropDownType = Zaldaren.Drawing.ToolButtonDropDownType.None;
-            this.buttonLtr.Group = Zaldaren.Drawing.ToolButtonGroup.Surround;
+            this.buttonLtr.Group = Zaldaren.Drawing.ToolButtonGroup.None;
             this.buttonLtr.Location = new System.Drawing.Point(289, 30);
             this.buttonLtr.Name = "buttonLtr";
             this.buttonLtr.Size = new System.Drawing.Size(22, 22);
@@ -290,7 +290,7 @@ namespace Zaldaren.Design.UI.Decision
             // buttonRtl
             // 
             this.buttonRtl.DropDownType = Zaldaren.Drawing.ToolButtonDropDownType.None;
-            this.buttonRtl.Group = Zaldaren.Drawing.ToolButtonGroup.Surround;
+            this.buttonRtl.Group = Zaldaren.Drawing.ToolButtonGroup.None;
             this.buttonRtl.Location = new System.Drawing.Point(311, 30);
             this.buttonRtl.Name = "buttonRtl";
             this.buttonRtl.Size = new System.Drawing.Size(22, 22);

@@ -41,8 +41,8 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             cb.HighlightIndexChanged += cb_HighlightIndexChanged;
             cb.VisibleChanged += CbVisibleChanged;
             ChoicesGridList.SelectedItemChanged += ChoicesGridListSelectedItemChanged;
-            buttonAdd.Image = StockResources.GetSharedImage(StockImages.PlusSmall);
-            buttonDelete.Image = StockResources.GetSharedImage(StockImages.XSmall);
+            buttonAdd.Image = StockResources.GetSharedImage(StockImages.Add16);
+            buttonDelete.Image = StockResources.GetSharedImage(StockImages.Delete16);
             buttonAdd.Click += ButtonAddClick;
             buttonDelete.Click += ButtonDeleteClick;
             // Choices can still be added through ButtonAddClick, but the button itself starts
@@ -206,7 +206,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         protected override void InitGridList()
         {
             base.InitGridList();
-            ColumnChoice.DisplayType = GridListItemDisplayType.ComboBoxImage;
+            ColumnChoice.DisplayType = GridListItemDisplayType.Combo;
             ChoicesGridList.UseFixedRowCount = true;
             // The row count is read once, when the grid is initialised, so shapes added to the
             // slide later do not change it.

@@ -76,7 +76,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         {
             // Outside the designer, a project without trigger support hides the field and button
             // pickers altogether. Only the shortcut key panel is left below the grid.
-            if (!IDE.DesignMode && !ProjectRules.SupportsTriggers)
+            if (!IDE.DesignMode && !ProjectFile.ProjectRules.SupportsTriggers)
             {
                 labelField.Hide();
                 comboBoxField.Hide();
@@ -284,7 +284,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
 
             // The answer grid is shown only when the question is scored. Otherwise an explanatory
             // label is centred in its place and the case checkbox is hidden with the grid.
-            ChoicesGridList.Visible = InteractionData.ScoreType != InteractionScoreType.ExcludeFromScoring;
+            ChoicesGridList.Visible = InteractionData.ScoreType != InteractionScoreType.None;
             
             //set the label on the left also..
             if (ChoicesGridList.Visible)
@@ -321,7 +321,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         {
             base.InitGridList();
             ColumnChoice.Title = Resources.AcceptableAnswers;
-            ColumnChoice.DisplayType = GridListItemDisplayType.Select;
+            ColumnChoice.DisplayType = GridListItemDisplayType.EditableText;
         }
 
         protected override void AddGridListColumns()

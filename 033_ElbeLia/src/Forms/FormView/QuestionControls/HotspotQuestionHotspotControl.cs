@@ -126,11 +126,11 @@ namespace ElbeLia.Forms.FormView.QuestionControls
                         Items =
                         {
                             new CommandContextMenuStripItem(
-                                Design.Commands.Command.GetCommand<FormViewHotspotAddOvalCommand>()),
+                                Zaldaren.Design.Commands.Command.GetCommand<FormViewHotspotAddOvalCommand>()),
                             new CommandContextMenuStripItem(
-                                Design.Commands.Command.GetCommand<FormViewHotspotAddRectangleCommand>()),
+                                Zaldaren.Design.Commands.Command.GetCommand<FormViewHotspotAddRectangleCommand>()),
                             new CommandContextMenuStripItem(
-                                Design.Commands.Command.GetCommand<FormViewHotspotAddPolygonCommand>()),
+                                Zaldaren.Design.Commands.Command.GetCommand<FormViewHotspotAddPolygonCommand>()),
                         }
                     };
 
@@ -148,9 +148,9 @@ namespace ElbeLia.Forms.FormView.QuestionControls
                     Items =
                     {
                         new CommandContextMenuStripItem(
-                            Design.Commands.Command.GetCommand<FormViewAddPictureMenuItemCommand>()),
+                            Zaldaren.Design.Commands.Command.GetCommand<FormViewAddPictureMenuItemCommand>()),
                         new CommandContextMenuStripItem(
-                            Design.Commands.Command.GetCommand<FormViewAddAiImageCommand>())
+                            Zaldaren.Design.Commands.Command.GetCommand<FormViewAddAiImageCommand>())
                     }
                 };
             }
@@ -258,7 +258,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             // is available.
             if(!Features.AiAssistantSubscription.IsAvailable())
             {
-                Design.Commands.Command.GetCommand<FormViewAddPictureMenuItemCommand>().Execute();
+                Zaldaren.Design.Commands.Command.GetCommand<FormViewAddPictureMenuItemCommand>().Execute();
                 return;
             }
             
@@ -306,7 +306,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
                 var imageRect = new Rectangle(hotspotPanel.ImageRect.Left + hotspotPanel.Left, buttonDelete.Top, hotspotPanel.ImageRect.Width, buttonDelete.Height);
                 // Delete is right-aligned with the image's right edge.
                 buttonDelete.Left = imageRect.Right - buttonDelete.Width;
-                if (!MultilineBottomPanelCultures.Contains(Design.Workspace.ZaldarenCulture))
+                if (!MultilineBottomPanelCultures.Contains(Zaldaren.Design.Workspace.ZaldarenCulture))
                 {
                     buttonImage.Left = imageRect.Left;
                     // 17 pixels of spacing between the image button and the hotspot button.

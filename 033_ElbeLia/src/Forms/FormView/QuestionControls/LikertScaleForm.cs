@@ -126,7 +126,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             gridList.TextBox = new SimpleGridListTextBox(this);
             GridListColumn[] columns =
             {
-                new GridListColumn(Resources.ScaleLabel, LikertScaleItemTranslator.TextId, GridListItemDisplayType.ImageText, 100, GridListColumnWidthType.Stretch) {DeleteItemOnNull = true}
+                new GridListColumn(Resources.ScaleLabel, LikertScaleItemTranslator.TextId, GridListItemDisplayType.EditableRichtext, 100, GridListColumnWidthType.Stretch) {DeleteItemOnNull = true}
             };
 
             gridList.Columns = columns;

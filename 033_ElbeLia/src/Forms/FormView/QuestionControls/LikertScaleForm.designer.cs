@@ -62,7 +62,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             this.gridList.CausesValidation = false;
             this.gridList.CheckCheckBoxOnClick = false;
             this.gridList.Columns = null;
-            this.gridList.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.Bottom;
+            this.gridList.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.Fixed;
             this.gridList.EditableGroupHeaders = true;
             this.gridList.FixedRowCount = 0;
             this.gridList.Group = null;
@@ -73,7 +73,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             this.gridList.LastGroupLocked = false;
             this.gridList.LockedLastGroupCheckText = "Display Quiz Results";
             this.gridList.Name = "gridList";
-            this.gridList.NumberingStyle = Zaldaren.Windows.Forms.GridListNumberingStyle.Disabled;
+            this.gridList.NumberingStyle = Zaldaren.Windows.Forms.GridListNumberingStyle.None;
             this.gridList.NumberingWidth = 30;
             this.gridList.OverrideUndoRedo = false;
             this.gridList.Project = null;

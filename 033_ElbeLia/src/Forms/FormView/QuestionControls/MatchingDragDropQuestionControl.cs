@@ -52,7 +52,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         protected override void InitGridList() {
             base.InitGridList();
             // The column is 50 wide by default and fills whatever width the choice column leaves.
-            columnmatch = new GridListColumn(ElbeLia.Properties.Resources.Match, "dataIDMatchingText", GridListItemDisplayType.MultiLineText, 50, GridListColumnWidthType.FillRemaining);
+            columnmatch = new GridListColumn(ElbeLia.Properties.Resources.Match, "dataIDMatchingText", GridListItemDisplayType.EditableRichtext, 50, GridListColumnWidthType.Stretch);
         }
 
         protected override void AddGridListColumns()

@@ -47,7 +47,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         {
             base.InitGridList();
 
-            ColumnCorrect.DisplayType = GridListItemDisplayType.CheckBox;
+            ColumnCorrect.DisplayType = GridListItemDisplayType.Checkbox;
         }
 
         protected override void Dispose(bool disposing)

@@ -176,7 +176,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             base.OnPanelMainPaint(e);
 
             //Draw line where Add|Delete button are.
-            using (Pen pen = new Pen(Windows.Forms.Metro.MetroTheme.ColorTable.GridListBorderMainColor))
+            using (Pen pen = new Pen(Zaldaren.Windows.Forms.Metro.MetroTheme.ColorTable.GridListBorderMainColor))
             {
                 // The line sits 10 pixels above the main panel's bottom edge and spans the numeric
                 // field's width, level with the Add and Delete buttons.
@@ -206,8 +206,8 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             // returns true whenever any value other than None is declared.
             foreach (var item in Enum.GetValues(typeof(Zaldaren.Enums.InteractionNumericCompareType)))
             {
-                var value = (Enums.InteractionNumericCompareType) item;
-                if (value != Zaldaren.Enums.InteractionNumericCompareType.None)
+                var value = (Zaldaren.Enums.InteractionNumericCompareType) item;
+                if (value != Zaldaren.Enums.InteractionNumericCompareType.none)
                     return true;
             }
 

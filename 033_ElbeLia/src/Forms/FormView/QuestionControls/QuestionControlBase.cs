@@ -15,6 +15,7 @@ using ElbeLia.Shapes;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using Resources = ElbeLia.Properties.Resources;
+using static Zaldaren.Design.Rules;
 using IShape = Zaldaren.Design.IShape;
 
 namespace ElbeLia.Forms.FormView.QuestionControls
@@ -600,7 +601,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         {
             if (interaction?.Slide is ISlide slide)
             {
-                QuestionSidePanel.Instance?.UpdateThumbnail(slide);
+                ApplicationRules?.QuestionSidePanel.UpdateThumbnail(slide);
             }
         }
 
@@ -609,7 +610,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         /// </summary>
         protected void HighlightStage(IShape shape)
         {
-            QuestionSidePanel.Instance?.UpdateThumbnailHighlight(shape);
+            ApplicationRules?.QuestionSidePanel.UpdateThumbnailHighlight(shape);
         }
 
         protected virtual void OnPanelMainPaint(PaintEventArgs e)

@@ -59,7 +59,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         /// instead.
         /// </summary>
         public QuestionTextHost(ITextControl textControl, QuestionControlBase questionControl)
-            : base(null)
+            : base((ITextEditor)null)
         {
             textEditor = new TextEditor(textControl, this);
             // Spell checking is switched on here for every question text control this host wraps.

@@ -6,6 +6,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
     using Zaldaren.Windows.Forms;
 
     using Properties;
+    using Resources = ElbeLia.Properties.Resources;
 
     using Shapes;
 
@@ -78,7 +79,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
                 : Resources.Choice;
 
             // Rows are numbered by position, which is how the expected order is shown.
-            ChoicesGridList.NumberingStyle = GridListNumberingStyle.ColumnIndex;
+            ChoicesGridList.NumberingStyle = GridListNumberingStyle.Numeric;
         }
 
         protected override void AddGridListColumns()

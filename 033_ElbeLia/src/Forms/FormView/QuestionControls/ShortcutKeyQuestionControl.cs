@@ -9,6 +9,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
     using Design;
 
     using Properties;
+    using Resources = ElbeLia.Properties.Resources;
 
     using Shapes;
 
@@ -79,7 +80,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             hotkey.Top = labelChoices.Bottom + 8;
             hotkey.Left = labelChoices.Left;
             hotkey.AllowSystemKeys = true;
-            hotkey.InvalidKeys = HotKeyInvalidKeys.AllUsed;
+            hotkey.InvalidKeys = HotKeyInvalidKeys.None;
             hotkey.Modifiers = HotKeyModifiers.None;
             hotkey.Name = "hotKey";
             hotkey.Size = new System.Drawing.Size(121, 21);
