@@ -2452,5 +2452,104 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("NewRadioButtonCommand", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string MissingFonts {
+            get {
+                return ResourceManager.GetString("MissingFonts", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string MissingFontsMessage {
+            get {
+                return ResourceManager.GetString("MissingFontsMessage", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string ContinueOpening {
+            get {
+                return ResourceManager.GetString("ContinueOpening", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string AndReplaceColon {
+            get {
+                return ResourceManager.GetString("AndReplaceColon", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string SnapObjectsToGrid {
+            get {
+                return ResourceManager.GetString("SnapObjectsToGrid", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string SnapObjectsToObjects {
+            get {
+                return ResourceManager.GetString("SnapObjectsToObjects", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string LockGuides {
+            get {
+                return ResourceManager.GetString("LockGuides", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string GridSpacing {
+            get {
+                return ResourceManager.GetString("GridSpacing", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string ThemeFontsHeading {
+            get {
+                return ResourceManager.GetString("ThemeFontsHeading", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string ThemeFontsBody {
+            get {
+                return ResourceManager.GetString("ThemeFontsBody", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string ThemeFontsName {
+            get {
+                return ResourceManager.GetString("ThemeFontsName", resourceCulture);
+            }
+        }
     }
 }
