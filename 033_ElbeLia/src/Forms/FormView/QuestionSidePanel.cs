@@ -131,7 +131,7 @@ namespace ElbeLia.Forms.FormView
             if (this.toggleButtons.SelectedIndex == 0)
             {
                 ProgramState.MainForm.View = 22;
-                ProgramState.MainForm.Ribbon.SelectTab(Command.GetCommand("RibbonTabQuestion"));
+                ProgramState.MainForm.Ribbon.SelectTab(Zaldaren.Design.Commands.Command.GetCommand("RibbonTabQuestion"));
             }
             else
             {
