@@ -111,7 +111,7 @@ public sealed class RibbonShapeMotionPathAnimation : RibbonAnimationBase, IRibbo
 
         // Pending edits in the slide view are committed first so the paths attach to the current
         // selection.
-        SlideView.Commit(multiselect: true);
+        SlideView.Commit();
 
         switch (e.Animation)
         {
@@ -158,7 +158,7 @@ public sealed class RibbonShapeMotionPathAnimation : RibbonAnimationBase, IRibbo
                                 break;
                             case ShapeMotionAnimation.EqualTriangle:
                                 ShapeFactory.CreateShape<IShapeMotionPath>(motionPath =>
-                                    motionPath.Initialize(shape, ShapeMotionPathType.TriangleEquilateral));
+                                    motionPath.Initialize(shape, ShapeMotionPathType.EqualTriangle));
                                 break;
                             case ShapeMotionAnimation.Trapezoid:
                                 ShapeFactory.CreateShape<IShapeMotionPath>(motionPath =>
@@ -166,8 +166,8 @@ public sealed class RibbonShapeMotionPathAnimation : RibbonAnimationBase, IRibbo
                                 break;
                         }
                 }
-                // Runs after the undo group is closed so the stage is sized to the new paths.
-                Stage?.Resize();
+                // Runs after the undo group is closed so the stage's scroll area takes in the new paths.
+                Stage?.CalcAutoScroll();
                 break;
         }
         this.Update();
