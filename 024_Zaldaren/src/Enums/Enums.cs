@@ -604,11 +604,6 @@ namespace Zaldaren.Enums
         Feedback,
         Social,
         Industry,
-        Charts,
-        /// <summary>
-        /// Facial pictograms are drawn without an image and get no heading in the pictogram
-        /// gallery; no pictogram of this version is in this group.
-        /// </summary>
-        Facial
+        Charts
     }
 }

@@ -53,14 +53,9 @@ public sealed class PictogramGalleryButton : RibbonGalleryButton
         bounds.Width = 24;
         bounds.Height = 24;
 
-        var pictogram = PictogramAttribute.GetPictogram(Pictogram);
-        // Facial pictograms are drawn without the image. Others use the image, and fall back to
-        // the base drawing when there is none.
-        if (pictogram?.Group == PictogramGroup.Facial)
-        {
-            Pictograms.DrawPictogram(context.Graphics, bounds, Pictogram, Color.FromArgb(75, 75, 75), 100);
-        }
-        else if (image is not null)
+        // A pictogram uses the image, and falls back to the base drawing when there is none (this
+        // version's groups have no facial pictograms, which were drawn without the image).
+        if (image is not null)
             Pictograms.DrawPictogram(context.Graphics, bounds, Pictogram, Color.FromArgb(75, 75, 75), image);
         else
             base.DrawContent(context, state);

@@ -75,12 +75,10 @@ public sealed class PictogramRibbonPopup : RibbonPopup
             return;
 
         var pictograms = Pictograms.GetAllPictograms();
-        // One heading per group in enum order, with Facial left out. A group with no pictograms
+        // One heading per group in enum order (this version has no Facial group to leave out). A group with no pictograms
         // still gets its heading.
         foreach (Zaldaren.Enums.PictogramGroup group in Enum.GetValues(typeof(Zaldaren.Enums.PictogramGroup)))
         {
-            if (group == Zaldaren.Enums.PictogramGroup.Facial)
-                continue;
             gallery.Items.Add(new RibbonPopupHeading(PictogramGroupInfo.GetDescription(group)));
             // Pictogram.None never gets a button.
             foreach (var pictogram in pictograms.Where(pictogram => pictogram.Key != Zaldaren.Enums.Pictogram.None && PictogramAttribute.GetPictogram(pictogram.Key).Group == group))
