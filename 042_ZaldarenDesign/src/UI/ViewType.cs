@@ -32,7 +32,7 @@ public static class ViewType
     public const int Start = Views.Start;
 
     // Views another version's commands test for that this window never shows (its outline, touch,
-    // asset, player, audio, quiz, resource, print, theme outline and source views, the frame and skin designers,
+    // asset, player, audio, quiz, resource, print, theme outline, notes master and source views, the frame and skin designers,
     // the image and in-context previews ...): values of their own that no view uses, so a test
     // for one of them reads false.
     public const int Touch = 30;
@@ -56,6 +56,7 @@ public static class ViewType
     public const int Quiz = 48;
     public const int Resources = 49;
     public const int ThemeOutlineView = 50;
+    public const int NotesMaster = 51;
     public const int StoryBoard = Views.Project;
     public const int QuestionBank = QuestionBanks;
 }

@@ -226,7 +226,7 @@ namespace Zaldaren.Design.UI
                 // The popup closes before the ZoomFit command runs.
                 this.ClosePopup();
 
-                Command command = Command.GetCommand("ZoomFit");
+                var command = Command.GetCommand("ZoomFit");
                 command.Execute();
             }
         }
@@ -275,8 +275,8 @@ namespace Zaldaren.Design.UI
 
                     // 400% and 200% are offered only in the Normal view. When disabled they stay
                     // unchecked even if the zoom matches.
-                    this.radioButton400.Enabled = BaseCommand.View == ApplicationContext.Normal;
-                    this.radioButton200.Enabled = BaseCommand.View == ApplicationContext.Normal;
+                    this.radioButton400.Enabled = BaseCommand.View == ViewType.Slide;
+                    this.radioButton200.Enabled = BaseCommand.View == ViewType.Slide;
 
                     // The cast truncates: 66.7 becomes 66 and checks the 66% preset.
                     var zoom = (int)RibbonZoomBaseCommand.ZoomStage.ZoomPercent;
@@ -295,7 +295,7 @@ namespace Zaldaren.Design.UI
 
                     // NotesMaster allows 20 to 100; every other view allows 10 to 400. The range
                     // is set before Value is assigned.
-                    if (BaseCommand.View == ApplicationContext.NotesMaster)
+                    if (BaseCommand.View == ViewType.NotesMaster)
                     {
                         this.numericUpDownZoom.Minimum = 20;
                         this.numericUpDownZoom.Maximum = 100;
