@@ -38,7 +38,7 @@ public static class ViewType
     public const int StoryBoardSingleSceneVertical = Views.Slide;
 
     // Views another version's commands test for that this window never shows (its outline, touch,
-    // asset, player, audio, quiz, resource, print and source views, the frame and skin designers,
+    // asset, player, audio, quiz, resource, print, theme outline, notes master and source views, the frame and skin designers,
     // the image and in-context previews ...): values of their own that no view uses, so a test
     // for one of them reads false.
     public const int Touch = 30;
@@ -64,6 +64,8 @@ public static class ViewType
     public const int StyleEditor = 50;
     public const int Thumbnails = 51;
     public const int TimelineOnly = 52;
+    public const int ThemeOutlineView = 53;
+    public const int NotesMaster = 54;
     public const int StoryBoard = Views.Project;
     public const int QuestionBank = QuestionBanks;
 
