@@ -44,7 +44,7 @@ public sealed class ShortAnswerUi : BaseDialogForm
     private LabelEx labelIncorrect;
     private ComboBox comboBoxInCorrect;
     private System.Windows.Forms.Label labelKey;
-    private OnKeyPressTextBox textBoxkey;
+    private HotKey textBoxkey;
     private System.Windows.Forms.Label labelvar;
     private ComboBox comboBoxVariables;
     private System.Windows.Forms.Label labelCorrectAnswers;
@@ -485,7 +485,7 @@ public sealed class ShortAnswerUi : BaseDialogForm
         this.labelvar = new System.Windows.Forms.Label();
         this.comboBoxVariables = new ComboBox();
         this.labelCorrectAnswers = new System.Windows.Forms.Label();
-        this.textBoxkey = new OnKeyPressTextBox();
+        this.textBoxkey = new HotKey();
         this.checkBoxCaseSensitive = new System.Windows.Forms.CheckBox();
         this.bottomPanel.SuspendLayout();
         this.SuspendLayout();

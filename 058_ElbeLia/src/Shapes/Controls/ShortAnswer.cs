@@ -17,6 +17,7 @@ using Zaldaren.Globalization;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Forms.ShortAnswer;
 using ElbeLia.Properties;
+using Action = Zaldaren.Design.Triggers.Action;
 
 namespace ElbeLia.Shapes.Controls
 {
@@ -34,7 +35,7 @@ namespace ElbeLia.Shapes.Controls
 	    {
             base.Initialize(slide);
 
-            name = Storyline.Properties.CaptureResources.Resources.ShortAnswer;
+            name = ElbeLia.Properties.CaptureResources.Resources.ShortAnswer;
 
 		    CreateShortAnswerCorrectTriggerInstance();
 			CreateShortAnswerInCorrectTriggerInstance();
@@ -69,12 +70,12 @@ namespace ElbeLia.Shapes.Controls
 				}
                 if (shortanswercorrecttrigger == null)
                 {
-			        shortanswercorrecttrigger = new TextEntryBaseTrigger("ShortAnswerCorrectTrigger", TriggerType.OnTextEntryAction, HasCustomTriggerEditor)
+			        shortanswercorrecttrigger = new TextEntryBaseTrigger("ShortAnswerCorrectTrigger", TriggerType.InternalEditable, HasCustomTriggerEditor)
 			        {
 			            Data =
 			            {
 			                OnKeyPressData = Keys.Enter,
-			                Action = Action.ShowSubSlide,
+			                Action = Action.showSubSlide,
 			                OnStringEvent = "OnKeyPress"
 			            }
 			        };
@@ -92,8 +93,8 @@ namespace ElbeLia.Shapes.Controls
 		            // Each condition is an equality test joined by AND, so with answers "a" and
 		            // "b" the typed text must equal both to match; with no answers the condition
 		            // list stays empty.
-		            conditionItem.AndOr = TriggerANDOR.AND;
-		            conditionItem._Operator = shortanswercorrecttrigger.Data.CaseSensitive ? Operators.CaseSensitiveOperatorEqualTo : Operators.OperatorEqualTo;
+		            conditionItem.AndOr = TriggerANDOR.And;
+		            conditionItem._Operator = shortanswercorrecttrigger.Data.CaseSensitive ? Operators.Equality : Operators.EqualityIgnoreCase;
 		            conditionItem.Value1 = CorrectAnswers[i];
 		            conditionItem.VariableGuid = VariableGuid;
 		        });
@@ -125,12 +126,12 @@ namespace ElbeLia.Shapes.Controls
                 }
                 if (shortanswerincorrecttrigger == null)
                 {
-                    shortanswerincorrecttrigger = new TextEntryBaseTrigger("ShortAnswerInCorrectTrigger", TriggerType.OnTextEntryAction, HasCustomTriggerEditor)
+                    shortanswerincorrecttrigger = new TextEntryBaseTrigger("ShortAnswerInCorrectTrigger", TriggerType.InternalEditable, HasCustomTriggerEditor)
                     {
                         Data =
                         {
                             OnKeyPressData = Keys.Enter,
-                            Action = Action.ShowSubSlide,
+                            Action = Action.showSubSlide,
                             OnStringEvent = "OnKeyPress"
                         }
                     };
@@ -145,8 +146,8 @@ namespace ElbeLia.Shapes.Controls
                 {
                     // The incorrect trigger joins not-equal tests with OR, so with answers "a" and
                     // "b" any input differs from at least one of them and this trigger matches.
-                    conditionItem.AndOr = TriggerANDOR.OR;
-                    conditionItem._Operator = shortanswerincorrecttrigger.Data.CaseSensitive ? Operators.CaseSensitiveOperatorNotEqualTo :Operators.OperatorNotEqualTo;
+                    conditionItem.AndOr = TriggerANDOR.Or;
+                    conditionItem._Operator = shortanswerincorrecttrigger.Data.CaseSensitive ? Operators.Inequality :Operators.InequalityIgnoreCase;
                     conditionItem.Value1 = CorrectAnswers[i];
                     conditionItem.VariableGuid = VariableGuid;
                 });
@@ -195,13 +196,13 @@ namespace ElbeLia.Shapes.Controls
                 if(shortanswercorrecttrigger!=null)
 				foreach (var condition in shortanswercorrecttrigger.Conditions.ToArray())
 				{
-				        condition._Operator = value ? Operators.CaseSensitiveOperatorEqualTo :Operators.OperatorEqualTo;
+				        condition._Operator = value ? Operators.Equality :Operators.EqualityIgnoreCase;
 				}
 
 			    if(shortanswerincorrecttrigger!=null)
                 foreach (var condition in shortanswerincorrecttrigger.Conditions.ToArray())
                 {
-                    condition._Operator = value ? Operators.CaseSensitiveOperatorNotEqualTo : Operators.OperatorNotEqualTo;
+                    condition._Operator = value ? Operators.Inequality : Operators.InequalityIgnoreCase;
                 }
                 
             }
