@@ -2551,5 +2551,77 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("ThemeFontsName", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string NumericAnswerValueTypeEqualTo {
+            get {
+                return ResourceManager.GetString("NumericAnswerValueTypeEqualTo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string NumericAnswerValueTypeBetween {
+            get {
+                return ResourceManager.GetString("NumericAnswerValueTypeBetween", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string NumericAnswerValueTypeGreaterThan {
+            get {
+                return ResourceManager.GetString("NumericAnswerValueTypeGreaterThan", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string NumericAnswerValueTypeGreaterThanOrEqualTo {
+            get {
+                return ResourceManager.GetString("NumericAnswerValueTypeGreaterThanOrEqualTo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string NumericAnswerValueTypeLessThan {
+            get {
+                return ResourceManager.GetString("NumericAnswerValueTypeLessThan", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string NumericAnswerValueTypeLessThanOrEqualTo {
+            get {
+                return ResourceManager.GetString("NumericAnswerValueTypeLessThanOrEqualTo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string NumericAnswerValueTypeNotEqualTo {
+            get {
+                return ResourceManager.GetString("NumericAnswerValueTypeNotEqualTo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string NumericAnswerValueTypeNotBetween {
+            get {
+                return ResourceManager.GetString("NumericAnswerValueTypeNotBetween", resourceCulture);
+            }
+        }
     }
 }
