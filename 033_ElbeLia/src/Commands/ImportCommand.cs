@@ -27,7 +27,7 @@ public sealed class ImportCommand : BaseCommand
 	protected override void OnUpdate()
 	{
 		// Disabled in the Engage and Social views and while a project is loading.
-		base.Enabled = BaseCommand.View != StorylineView.Engage && BaseCommand.View != StorylineView.Social && !ProjectFileBase<IProject>.Loading;
+		base.Enabled = BaseCommand.View != Zaldaren.Design.UI.ViewType.Engage && BaseCommand.View != Zaldaren.Design.UI.ViewType.Social && !ProjectFileBase<IProject>.Loading;
 		base.Visible = true;
 	}
 }

@@ -73,7 +73,7 @@ namespace ElbeLia.Commands
                             video.Play = playMovie;
                             if (closedCaptionsAsset != null)
                             {
-                                mShape.ClosedCaptionsAsset = closedCaptionsAsset;
+                                ((IClosedCaptionedMedia<IClosedCaptionedVideo>)mShape).ClosedCaptionsAsset = closedCaptionsAsset;
                             }
                             // With several markers selected, the last marker that has a video is
                             // returned; with none, null.

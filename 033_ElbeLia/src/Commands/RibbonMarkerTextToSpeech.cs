@@ -123,7 +123,7 @@ internal class RibbonMarkerTextToSpeech : RibbonTextToSpeechCommand
         {
             if (audioAsset is not null)
             {
-                audioAsset.GenerationData = new TextToSpeechSoundProperties(null)
+                audioAsset.GenerationData = new TextToSpeechSoundProperties((ISound)null)
                 {
                     SynthesizedText = ttsViewModel.SynthesizedText,
                     Voice = ttsViewModel.Voice,

@@ -39,9 +39,9 @@ public sealed class RibbonSBSlideDuplicateCommand : BaseCommand
     /// <param name="values">Command parameters.</param>
     protected override void OnExecute(params object[] values)
     {
-        if (this.View == ControlView.Storyboard)
+        if (View == Zaldaren.Design.UI.ViewType.StoryBoard)
         {
-            var scene = CurrentScene;
+            var scene = ProjectProvider.CurrentScene;
 
             if (scene != null)
             {
@@ -56,7 +56,7 @@ public sealed class RibbonSBSlideDuplicateCommand : BaseCommand
                     // All pasted slides fall in one undo group, so a single undo removes the whole
                     // duplicate. The group is opened on the current slide's undo manager, so that
                     // slide is expected to be non-null here.
-                    using var undoGrouping = CurrentSlide.UndoManager.BeginUndoGrouping(Resources.DuplicateSlides); //AccMsg(n/a)
+                    using var undoGrouping = ProjectProvider.CurrentSlide.UndoManager.BeginUndoGrouping(Resources.DuplicateSlides); //AccMsg(n/a)
                     // The paste runs between BeginSlidePaste and EndSlidePaste, and the finally
                     // block ends the paste even when Copy or Paste throws.
                     scene.BeginSlidePaste();

@@ -67,4 +67,14 @@ public static class ViewType
     public const int Resource = 61;
     public const int ResourceGallery = 62;
     public const int Menu = 63;
+    // The quiz and survey options view, the question break and task views and the standard toolbar
+    // view of that version: never shown here either.
+    public const int QuizAndSurveyOptions = 64;
+    public const int QuestionBreak = 65;
+    public const int Task = 66;
+    public const int StandardToolbar = 67;
+    // That version's Engage and Social import views and its formatter preview.
+    public const int Engage = 68;
+    public const int Social = 69;
+    public const int FormatterPreview = 70;
 }

@@ -24,10 +24,10 @@ namespace ElbeLia.Commands.DialCommands
 			if (PerformConversion(selection))
 			{
 				// send a project notification so that we mark the project as dirty and save our changes
-				Command.NotifyDialConversion();
+				Command.NotifyHistoryChanged();
 
 				// need to resize the canvas to re-paint the control
-				Stage?.Resize();
+				Stage?.Invalidate();
 			}
 		}
 

@@ -25,11 +25,11 @@ abstract class RibbonAddPartialProjectToTeamSlidesCommandBase : TeamSlidesComman
             var view = View;
             // Question break always uses question wording; task and question bank views do only
             // when the current slide's scene is a question bank scene; other views never do.
-            if (view == ViewContext.QuestionBreak)
+            if (view == Zaldaren.Design.UI.ViewType.QuestionBreak)
             {
                 return true;
             }
-            if (view != ViewContext.Task && view != Zaldaren.Design.UI.ViewType.QuestionBanks)
+            if (view != Zaldaren.Design.UI.ViewType.Task && view != Zaldaren.Design.UI.ViewType.QuestionBanks)
             {
                 return false;
             }

@@ -24,6 +24,6 @@ internal sealed class RibbonImportSlidesMenuCommand
         base.OnUpdate();
         // On top of the slides tab check, the menu variant is also hidden in the standard toolbar
         // view.
-        Visible &= View != ToolbarType.Standard;
+        Visible &= View != Zaldaren.Design.UI.ViewType.StandardToolbar;
     }
 }

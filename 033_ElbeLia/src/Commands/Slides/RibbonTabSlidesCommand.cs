@@ -29,9 +29,9 @@ namespace ElbeLia.Commands.Slides
         protected override void OnUpdate()
         {
             // The tab is hidden and disabled while previewing or in the storyboard view.
-            Enabled = Visible = AppSupportsRibbonSlidesTab && !PreviewingProject && View != View.STORYBOARD;
+            Enabled = Visible = AppSupportsRibbonSlidesTab && !PreviewingProject && View != Zaldaren.Design.UI.ViewType.StoryBoard;
             // In the quiz and survey options view the tab stays enabled but is hidden.
-            Visible = Visible && View != View.QUIZ_AND_SURVEY_OPTIONS;
+            Visible = Visible && View != Zaldaren.Design.UI.ViewType.QuizAndSurveyOptions;
         }
     }
 }

@@ -14,6 +14,6 @@ public sealed class RibbonTabInsertCommand : Zaldaren.Design.Commands.Ribbon.Rib
     {
         base.OnUpdate();
         // Unlike the other tabs, Insert is also hidden in the question break view.
-        Visible = Visible && View != Zaldaren.Design.UI.ViewType.QuestionBanks && View != ViewContext.QuestionBreak;
+        Visible = Visible && View != Zaldaren.Design.UI.ViewType.QuestionBanks && View != Zaldaren.Design.UI.ViewType.QuestionBreak;
     }
 }

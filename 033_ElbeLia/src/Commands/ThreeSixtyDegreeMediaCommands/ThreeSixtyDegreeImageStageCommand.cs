@@ -18,7 +18,7 @@ public abstract class ThreeSixtyDegreeImageStageCommand : BaseCommand
     {
         var isEnabled = Project != null &&
             View != Zaldaren.Design.Views.ThreeSixtyDegreeMediaEditor &&
-            View != Zaldaren.Packages.Views.FormatterPreview &&
+            View != Zaldaren.Design.UI.ViewType.FormatterPreview &&
             ProjectProvider.CurrentSlide != null &&
             FormatterContext.ThreeSixtyDegreeImage != null;
 

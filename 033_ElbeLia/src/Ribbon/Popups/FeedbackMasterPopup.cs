@@ -30,7 +30,7 @@ namespace ElbeLia.Ribbon.Popups
          var buttonWidth = defaultItem == null ? DefaultButtonWidth : defaultItem.Width + 8;
 
          // The viewport shows between 1 and 3 columns; more items scroll.
-         Gallery.ViewportSize = new Size((MathEx.Constrain(children.Length, 1, 3) * buttonWidth), GalleryHeight);
+         Gallery.ViewportSize = new Size((Zaldaren.MathEx.Constrain(children.Length, 1, 3) * buttonWidth), GalleryHeight);
       }
 
       protected override void InitializeComponent()

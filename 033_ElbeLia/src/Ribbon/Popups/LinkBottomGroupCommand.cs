@@ -27,7 +27,7 @@ namespace ElbeLia.Ribbon.Popups
             {
                 // Passing true links to the end of the group: Below with true means the bottom,
                 // not just the next question.
-                GridList?.LinkSelectedItem(Enums.GridListItemLinkType.Below, true);
+                GridList?.LinkSelectedItem(GridListItemLinkType.below, true);
             }
         }
 

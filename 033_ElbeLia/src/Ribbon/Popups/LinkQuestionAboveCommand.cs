@@ -26,7 +26,7 @@ namespace ElbeLia.Ribbon.Popups
 
             using (UndoManager.BeginUndoGrouping(Resources.ChangeLock))
             {
-                GridList?.LinkSelectedItem(Enums.GridListItemLinkType.Above);
+                GridList?.LinkSelectedItem(GridListItemLinkType.above);
             }
         }
 
@@ -34,7 +34,7 @@ namespace ElbeLia.Ribbon.Popups
         {
             // Enabled state is left to the grid's own check for whether an item above can be
             // linked.
-            Enabled = GridList != null && GridList.CanLinkSelectedItem(Enums.GridListItemLinkType.Above);
+            Enabled = GridList != null && GridList.CanLinkSelectedItem(GridListItemLinkType.above);
             Visible = true;
         }
     }

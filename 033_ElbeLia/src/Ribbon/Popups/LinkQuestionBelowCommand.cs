@@ -24,13 +24,13 @@ namespace ElbeLia.Ribbon.Popups
         {
             using (UndoManager.BeginUndoGrouping(Resources.ChangeLock))
             {
-                GridList?.LinkSelectedItem(Enums.GridListItemLinkType.Below);
+                GridList?.LinkSelectedItem(GridListItemLinkType.below);
             }
         }
 
         protected override void OnUpdate()
         {
-            Enabled = GridList != null && GridList.CanLinkSelectedItem(Enums.GridListItemLinkType.Below);
+            Enabled = GridList != null && GridList.CanLinkSelectedItem(GridListItemLinkType.below);
             Visible = true;
         }
     }

@@ -26,7 +26,7 @@ namespace ElbeLia.Ribbon.Popups
             using (UndoManager.BeginUndoGrouping(Resources.ChangeLock))
             {
                 // True links to the start of the group rather than only the question above.
-                GridList?.LinkSelectedItem(Enums.GridListItemLinkType.Above, true);
+                GridList?.LinkSelectedItem(GridListItemLinkType.above, true);
             }
         }
 

@@ -74,7 +74,7 @@ internal sealed class MarkerRibbonPopup : RibbonPopup
             foreach (PictogramGroup pictoGramGroup in Enum.GetValues(typeof(PictogramGroup)))
             {
                 this.Gallery.Items.Add(new RibbonPopupHeading(PictogramGroupInfo.GetDescription(pictoGramGroup)));
-                foreach (var pictoGram in pictoGrams.Where(a => a.Key.GetPictogram().Group == pictoGramGroup))
+                foreach (var pictoGram in pictoGrams.Where(a => PictogramAttribute.GetPictogram(a.Key).Group == pictoGramGroup))
                 {
                     this.AddButton(pictoGram.Key, pictoGram.Value);
                 }
@@ -124,7 +124,7 @@ internal sealed class MarkerRibbonPopup : RibbonPopup
             }
             if (Command.GetCommand("RibbonMarkerQuickStyles") is RibbonMarkerQuickStylesCommand command)
             {
-                command.Gallery.Refresh();
+                command.Gallery.InvalidateDrawing();
             }
         }
         else
@@ -134,7 +134,7 @@ internal sealed class MarkerRibbonPopup : RibbonPopup
                 //-> Button Event - Draw / Click
                 stage.BeginInvoke(new Action(() =>
                 {
-                    BaseCommand.Stage.StartAdd(AddMarker, CancelMarker, button);
+                    BaseCommand.Stage.StartAdd(StageDrawStyle.Drop, AddMarker, CancelMarker, callBackData: button);
                 }));
             }
         }

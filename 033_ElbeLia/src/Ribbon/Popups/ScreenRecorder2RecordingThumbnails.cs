@@ -71,7 +71,7 @@ internal sealed class ScreenRecorder2RecordingThumbnails : IDisposable
         pending[asset.Guid] = ready;
 
         if (!reading)
-            JoinableTaskExtensions.Forget(joinableTaskFactory.RunAsync(() => LoadAsync(asset)));
+            Zaldaren.JoinableTaskExtensions.Forget(joinableTaskFactory.RunAsync(() => LoadAsync(asset)));
 
         return null;
     }

@@ -24,7 +24,7 @@ namespace ElbeLia.Ribbon.Widgets
             var pictogram = FormatterContext.MarkerPictogram;
 
             // None leaves the last pictogram in place.
-            if (pictogram != markerpictogram && pictogram != Enums.Pictogram.None)
+            if (pictogram != markerpictogram && pictogram != Zaldaren.Enums.Pictogram.None)
             {
                 // Every item must be a MarkerStyleGalleryButton, or the cast throws.
                 foreach (MarkerStyleGalleryButton button in Items)
