@@ -41,13 +41,13 @@ namespace ElbeLia.Publish
 		{
 			// The trigger's own slide is replaced when the custom action data names a different
 			// slide, so results are printed for that slide's quiz.
-			Zaldaren.Design.ISlide slide = trigger.FindSlideFromTrigger();
+			Zaldaren.Design.ISlide slide = TriggerPublish.FindSlideFromTrigger( trigger );
 			if ( slide != null && trigger.Data.CustomActionData.Guid != slide.Guid )
 			{
-				slide = trigger.FindSlideFromGuid( trigger.Data.CustomActionData.Guid );
+				slide = TriggerPublish.FindSlideFromGuid( trigger, trigger.Data.CustomActionData.Guid );
 			}
 			// Without a quiz, nothing is published, not even the report file.
-			Zaldaren.Design.Publish.IQuiz quiz = slide.FindQuiz();
+			Zaldaren.Design.Publish.IQuiz quiz = exTriggerPublish.FindQuiz( slide );
 			if ( quiz == null )
 			{
 				return;
@@ -68,7 +68,7 @@ namespace ElbeLia.Publish
 				}
 				else
 				{
-					bwActGotoAndPlay gotoAction = new bwActGotoAndPlay( PlayerUtils.BuildPath( "_player", slide.Project.MessageSceneName, PrintPromptSlide.SlideId ), eSlideMapLinkType.Next, "MessageWnd", eWndType.Tracked );
+					bwActGotoAndPlay gotoAction = new bwActGotoAndPlay( PlayerUtils.BuildPath( "_player", slide.Project.MessageSceneName, PrintPromptSlide.SlideId ), eSlideMapLinkType.slide, "MessageWnd", eWndType.normal );
 
 					TriggerPublish.PublishConditions( gotoAction, service, bwObject, actions, trigger, context );
 				}
@@ -87,7 +87,7 @@ namespace ElbeLia.Publish
 			}
 
 			string htmlReportFile = "report.html";
-			string reportPath = Path.Combine( FileEnvironmentSettings.LocalContentDirectory, htmlReportFile );
+			string reportPath = Path.Combine( Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.LocalContentDirectory, htmlReportFile );
 			string dest = Path.Combine( service.ContentFolder, htmlReportFile );
 
 			if ( File.Exists( reportPath ) )
@@ -98,7 +98,7 @@ namespace ElbeLia.Publish
 				{
 					File.Delete( dest );
 				}
-				bool cloudAssets = service.Parts.HasFlag( PublishPart.Cloud );
+				bool cloudAssets = service.Parts.HasFlag( PlayerParts.ThreeSixty );
 				Hashtable ht = new Hashtable();
 				// Cloud output leaves the placeholder empty. Otherwise the report gets the "saved
 				// from url" marker, which lets the local file run under Internet Explorer's
@@ -112,7 +112,7 @@ namespace ElbeLia.Publish
 
 		internal static bwAction BuildPrintPrompt( IPlayerService service , string quizId )
 		{
-			var printPromptAction = new bwPrompt( bwPromptType.PromptPrintQuiz );
+			var printPromptAction = new bwPrompt( bwPromptType.PrintPrompt );
 			// The handler listens for the prompt's close event. It first copies the entered name
 			// into the prompt's path, and only then prints with that path.
 			var actionGroup = new bwEvtCustomObject( printPromptAction.ClosedEventName );

@@ -9,7 +9,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Shapes.Simple.Buttons;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Drawing.Extensions;
 using Zaldaren.Enums;
 using Zaldaren.Model;
 using Zaldaren.Model.Text;
@@ -119,7 +118,7 @@ internal sealed class WriterTextApplier (WriterDocumentConverter writerDocumentC
 
 		ITextBox textBox = placeholder is not IButtonPlaceholder
 			? (ITextBox) ShapeFactory.BasicShapeFromRenderer (placeholder.Renderer, slide)
-			: (ITextBox) ShapeFactory.Create<Design.Shapes.Simple.Buttons.ButtonShape> (slide);
+			: (ITextBox) ShapeFactory.Create<Zaldaren.Design.Shapes.Simple.Buttons.ButtonShape> (slide);
 		textBox.Index = placeholder.Index;
 		textBox.SetPlaceholder (placeholder);
 		textBox.Appearance.CopyFrom (placeholderShape.Appearance);
