@@ -37,6 +37,9 @@ namespace CefSharp.Wpf
 
         public bool IsBrowserInitialized { get; private set; }
 
+        /// <summary>Nothing is ever fetched, so the browser is never loading.</summary>
+        public bool IsLoading => false;
+
         public bool IsDisposed { get; private set; }
 
         public bool CanExecuteJavascriptInMainFrame => false;
@@ -86,7 +89,7 @@ namespace CefSharp.Wpf
 
         /// <summary>Docks developer tools into the form; there are none, so no control is returned.</summary>
         public System.Windows.Forms.Control ShowDevToolsDocked(System.Windows.Forms.Control parentControl, string controlName = null,
-            System.Windows.Forms.DockStyle dockStyle = System.Windows.Forms.DockStyle.Fill) => null;
+            System.Windows.Forms.DockStyle dockStyle = System.Windows.Forms.DockStyle.Fill, int inspectElementAtX = 0, int inspectElementAtY = 0) => null;
 
         public void Dispose()
         {

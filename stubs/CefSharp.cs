@@ -227,6 +227,10 @@ namespace CefSharp
 
         IBrowser GetBrowser();
 
+        JavascriptBinding.JavascriptObjectRepository JavascriptObjectRepository { get; }
+
+        void Load(string url);
+
         Task<JavascriptResponse> EvaluateScriptAsync(string script, TimeSpan? timeout = null, bool useImmediatelyInvokedFuncExpression = false);
     }
 
@@ -340,6 +344,13 @@ namespace CefSharp
         public static bool? IsInitialized => null;
 
         public static bool IsShutdown => false;
+
+        /// <summary>The versions of the engine's parts: there is no engine, so each is empty.</summary>
+        public static string ChromiumVersion => string.Empty;
+
+        public static string CefVersion => string.Empty;
+
+        public static string CefSharpVersion => string.Empty;
 
         /// <summary>
         /// Runs tasks on the engine's UI thread; with no engine they run on the thread pool.
@@ -529,6 +540,8 @@ namespace CefSharp
     public static class WebBrowserExtensions
     {
         public static IFrame GetMainFrame(this IWebBrowser browser) => browser.GetBrowser()?.MainFrame;
+
+        public static IBrowserHost GetBrowserHost(this IWebBrowser browser) => browser.GetBrowser()?.GetHost();
 
         public static Task<JavascriptResponse> EvaluateScriptAsync(this IWebBrowser browser, string methodName, params object[] args)
             => Task.FromResult(new JavascriptResponse { Success = false, Message = "No browser engine." });

@@ -95,7 +95,7 @@ internal abstract class BrowserControlBase : System.Windows.Controls.UserControl
     {
         // Marshals to the UI thread because JavaScript bindings call in from a CEF thread; the
         // result is the DialogResult name as a string.
-        return Dispatcher.Invoke(() => MessageBoxEx.Show(Forms.MainFormBase.Current, message, caption, MessageBoxButtonsStringMap(buttons), 
+        return Dispatcher.Invoke(() => MessageBoxEx.Show(Zaldaren.Windows.Forms.Forms.MainFormBase.Current, message, caption, MessageBoxButtonsStringMap(buttons), 
             MessageBoxIconStringMap(messageIcon), buttonLabels).ToString());
     }
 
@@ -108,7 +108,7 @@ internal abstract class BrowserControlBase : System.Windows.Controls.UserControl
     {
         // Developer tools are offered only to internal users; for everyone else this method does
         // nothing.
-        if (!Identification.IsInternal)
+        if (!ContainerFactoryBase.Container.Resolve<IIdentification>().IsInternal)
         {
             return;
         }
@@ -126,7 +126,7 @@ internal abstract class BrowserControlBase : System.Windows.Controls.UserControl
             double widthDefault = 400;
             double heightDefault = 400;
 
-            var windowHandle = parentWindowHandle != IntPtr.Zero ? parentWindowHandle : Forms.MainFormBase.Current.Handle;
+            var windowHandle = parentWindowHandle != IntPtr.Zero ? parentWindowHandle : Zaldaren.Windows.Forms.Forms.MainFormBase.Current.Handle;
             var rect            = RECT.Empty;
             
             // The window is placed over the lower half of the parent. Example: a 1200x800 parent
@@ -135,8 +135,8 @@ internal abstract class BrowserControlBase : System.Windows.Controls.UserControl
             {
                 heightDefault = rect.Size.Height / 2;
                 widthDefault = rect.Size.Width;
-                width = rect.Location.X;
-                height = rect.Location.Y + heightDefault;
+                width = rect.X;
+                height = rect.Y + heightDefault;
             }
             else
             {
@@ -203,11 +203,11 @@ internal abstract class BrowserControlBase : System.Windows.Controls.UserControl
             // otherwise the main form owns it.
             if (parentWindowHandle != IntPtr.Zero)
             {
-                form.Show(new Runtime.Remoting.WindowWrapper(windowHandle));
+                form.Show(new Zaldaren.Runtime.Remoting.WindowWrapper(windowHandle));
             }
             else
             {
-                form.Show(Forms.MainFormBase.Current);
+                form.Show(Zaldaren.Windows.Forms.Forms.MainFormBase.Current);
             }
 
             IsDevToolsOpen = true;
