@@ -9,6 +9,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Wpf;
 using System.Windows;
 using System.Windows.Input;
+using System;
 
 namespace ElbeLia.MathEquations.View;
 
@@ -59,7 +60,7 @@ internal partial class MathEquationRenderControl : BrowserControlBase
     {
         base.OnMouseDoubleClick(e);
         // A double-click on the preview opens the browser developer tools.
-        ShowDevTools(CefBrowser, true, 0); // hidden feature for dev tools
+        ShowDevTools(CefBrowser, true, IntPtr.Zero); // hidden feature for dev tools
     }
 
     protected override void Initialize()
