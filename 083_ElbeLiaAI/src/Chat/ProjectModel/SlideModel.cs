@@ -1,3 +1,4 @@
+using IResultsInteraction = Zaldaren.Design.Shapes.IResultsInteraction;
 using Zaldaren.Design.Shapes;
 using System;
 using System.Collections.Generic;
@@ -441,7 +442,7 @@ internal static class SlideModelFactory
 			return null;
 		}
 
-		var rootSlide = SlideContextHelper.GetRootSlide(slideBase);
+		var rootSlide = SlideContextHelper.GetRootSlide(slideBase) as ISlide;
 		if (rootSlide == null)
 		{
 			return null;
