@@ -1,15 +1,14 @@
 #pragma warning disable 1591
-namespace ElbeLia.TeamMedia {
+namespace ElbeLia.MathEquations.View {
     
     
     /// <summary>
-    /// PermissionsViewer: the named elements and handlers of its XAML.
+    /// PlaceholderTextbox: the named elements of its XAML (the XAML is not here; its code-behind
+    /// reads one inner text box, named TextBox).
     /// </summary>
-    partial class PermissionsViewer : System.Windows.Markup.IComponentConnector {
+    public partial class PlaceholderTextbox : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
         
-        internal Zaldaren.Wpf.View.LearnMoreLabel LearnMoreLabel;
-        
-        internal System.Windows.Controls.StackPanel OneButtonPanel;
+        internal System.Windows.Controls.TextBox TextBox;
         
         private bool _contentLoaded;
 
@@ -23,7 +22,7 @@ namespace ElbeLia.TeamMedia {
                 return;
             }
             _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/ElbeLia;component/teammedia/permissionsviewer.xaml", System.UriKind.Relative);
+            System.Uri resourceLocater = new System.Uri("/ElbeLia;component/mathequations/view/placeholdertextbox.xaml", System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocater);
         }
         
@@ -34,10 +33,7 @@ namespace ElbeLia.TeamMedia {
             switch (connectionId)
             {
             case 1:
-            this.LearnMoreLabel = ((Zaldaren.Wpf.View.LearnMoreLabel)(target));
-            return;
-            case 2:
-            this.OneButtonPanel = ((System.Windows.Controls.StackPanel)(target));
+            this.TextBox = ((System.Windows.Controls.TextBox)(target));
             return;
             }
             this._contentLoaded = true;
