@@ -92,6 +92,11 @@ namespace Zaldaren.Design
 
         public static Size DefaultHighDefinitionProjectSize => AuthoringSettings.DefaultHighDefinitionProjectSize;
 
+        /// <summary>
+        /// The largest story size: 2047 pixels a side, as the story size dialog allows.
+        /// </summary>
+        public static Size MaxProjectSize { get; } = new Size(2047, 2047);
+
         public static bool TryGetCurrentAssets(out IAssets assets)
         {
             assets = Current?.Assets;

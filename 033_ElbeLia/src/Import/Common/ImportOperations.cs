@@ -28,9 +28,9 @@ public sealed class ImportOperations : DisposableBase, IImportOperations
 		this.importTransaction = importTransaction;
 		this.importFilePath = importFilePath;
 
-		// Missing referenced files are skipped rather than failing the whole import.
+		// The source slides are disposed once they are copied.
 		importStory = new ImportStory(
-			skipFilesNotFound: true,
+			deleteSlidesAfterUse: true,
 			createNewVariables
 		);
 		importContent = new ImportContent(

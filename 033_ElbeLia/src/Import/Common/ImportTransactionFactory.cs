@@ -21,7 +21,7 @@ public class ImportTransactionFactory(IProjectProvider projectProvider)
 				presentationSize: Size.Empty,
 				storySize: size,
 				true,
-				ResizeMode.None,
+				ResizeMode.Crop,
 				ResizeFillAnchor.MiddleCenter,
 				true,
 				new Rectangle(Point.Empty, size),

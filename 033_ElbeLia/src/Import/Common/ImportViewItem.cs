@@ -85,19 +85,19 @@ public class ImportViewItem : DisposableBase, IImportItem
 		{
 			NoneHighlight = new ImportChildHighlightMode(
 				color: Color.Transparent,
-				area: ImportChildItemHighlightArea.Thumbnail,
+				area: ImportChildItemHighlightArea.IconOnly,
 				thumbnailBorderColor: Color.Transparent
 			),
 
 			HoverHighlight = new ImportChildHighlightMode(
 				color: MetroTheme.ColorTable.ToolButtonHoverColor,
-				area: ImportChildItemHighlightArea.Thumbnail,
+				area: ImportChildItemHighlightArea.IconOnly,
 				thumbnailBorderColor: MetroTheme.ColorTable.ToolButtonDownColor
 			),
 
 			SelectedHighlight = new ImportChildHighlightMode(
 				color: MetroTheme.ColorTable.ToolButtonDownColor,
-				area: ImportChildItemHighlightArea.Thumbnail,
+				area: ImportChildItemHighlightArea.IconOnly,
 				thumbnailBorderColor: MetroTheme.ColorTable.ToolButtonDownColor
 			),
 

@@ -39,21 +39,21 @@ public abstract class Importer : IImporter
 						break;
 					case _ImportResult.failure:
 					case _ImportResult.fileinuse:
-						MessageBoxEx.ShowError(Properties.Resources.ErrorOpeningProject);
+						MessageBoxEx.ShowError(Zaldaren.Resources.Properties.Resources.ErrorOpeningProject);
 						return false;
 					case _ImportResult.missingfeatures:
 						// The message names the running application, taken from the entry
 						// assembly.
 						var entryAssembly = Zaldaren.Configuration.AssemblyEx.GetEntryAssembly();
 						string message = string.Format(
-							Properties.Resources.MissingFeatures,
+							Zaldaren.Resources.Properties.Resources.MissingFeatures,
 							entryAssembly.GetName().Name
 						);
 						MessageBoxEx.ShowError(message);
 						return false;
 					case _ImportResult.storagefilenotsupported:
 						MessageBoxEx.Show(
-							Properties.Resources.StorageFilesNotSupported,
+							Zaldaren.Resources.Properties.Resources.StorageFilesNotSupported,
 							MessageBoxButtons.OK,
 							MessageBoxIcon.Error
 						);

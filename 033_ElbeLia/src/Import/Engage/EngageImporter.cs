@@ -127,7 +127,7 @@ public sealed class EngageImporter : IImportProvider, IImportErrorProcessor
 
 	public IImportViewData FetchSlideSelectionInfo(string filename, IProgress progress)
 	{
-		progress.SetProgressType(ProgressType.Ticks);
+		progress.SetProgressType(ProgressType.ProgressBar);
 		progress.SetStatusMessage(Resources.EngageImport_ReadingProject);
 
 		// This is stored before extraction because ExtractFromEN passes this field, not a
@@ -154,7 +154,7 @@ public sealed class EngageImporter : IImportProvider, IImportErrorProcessor
 
 	public object Import(ImportArgs args, IProgress progress)
 	{
-		progress.SetProgressType(ProgressType.Percentage);
+		progress.SetProgressType(ProgressType.ProgressBar);
 
 		// Nothing is extracted again here. This relies on the result and temp folder that
 		// FetchSlideSelectionInfo left behind.

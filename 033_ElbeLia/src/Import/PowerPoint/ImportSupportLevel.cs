@@ -9,6 +9,7 @@ namespace ElbeLia.Import.PowerPoint
         /// Member order runs from fullest support to failure; the values are implicit, so inserting
         /// a member renumbers those after it.
         /// </summary>
+        Native,
         NativePartial,
         NonNativeImage,
         Unsupported,

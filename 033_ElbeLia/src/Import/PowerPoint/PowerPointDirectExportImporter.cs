@@ -53,7 +53,7 @@ namespace ElbeLia.Import.PowerPoint
         {
             // The thumbnail info is read from the directory as it is. Paths are only rewritten
             // later, in Import.
-            progress.SetProgressType(ProgressType.Indeterminate);
+            progress.SetProgressType(ProgressType.BusyMessage);
             progress.SetStatusMessage(Properties.Resources.ReadingPPTProject);
 
             // first generate the thumbnail info

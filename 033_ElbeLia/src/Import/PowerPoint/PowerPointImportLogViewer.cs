@@ -183,7 +183,7 @@ namespace ElbeLia.Import.PowerPoint
                                 foreach (XmlNode exNode in exceptions)
                                 {
                                     ExceptionCode exCode = (ExceptionCode)Enum.Parse(typeof(ExceptionCode), exNode.InnerText);
-                                    builder.Append(Common.DescriptionOfEnum(exCode) + ", ");
+                                    builder.Append(Zaldaren.Windows.Forms.Common.DescriptionOfEnum(exCode) + ", ");
                                 }
 
                                 // A partial shape with no Exception children adds no line.

@@ -96,13 +96,13 @@ namespace ElbeLia.Import.Quizmaker
         ImportChildStyle IImportItem.ItemStyle => new ImportChildStyle()
         {
             NoneHighlight = new ImportChildHighlightMode(Color.Transparent,  // background color
-                                                     ImportChildItemHighlightArea.ThumbnailAndText,                    // area to high light
+                                                     ImportChildItemHighlightArea.WholeRect,                    // area to high light
                                                      Color.Transparent),     // thumbnail background color
             HoverHighlight = new ImportChildHighlightMode(MetroTheme.ColorTable.ToolButtonHoverColor,
-                                                     ImportChildItemHighlightArea.ThumbnailAndText,
+                                                     ImportChildItemHighlightArea.WholeRect,
                                                      MetroTheme.ColorTable.ToolButtonDownColor),
             SelectedHighlight = new ImportChildHighlightMode(MetroTheme.ColorTable.ToolButtonDownColor,
-                                                      ImportChildItemHighlightArea.ThumbnailAndText,
+                                                      ImportChildItemHighlightArea.WholeRect,
                                                       MetroTheme.ColorTable.ToolButtonDownColor),
             ScaleIcons = false,
             TextAlignment = System.Drawing.StringAlignment.Center,

@@ -166,7 +166,7 @@ public sealed class ImportStory : DisposableBase, IImportProvider, IImportErrorP
 
     public IImportViewData FetchSlideSelectionInfo(string filename, IProgress progress)
     {
-        progress.SetProgressType(ProgressType.IndeterminateContinuous);
+        progress.SetProgressType(ProgressType.BusyMessage);
         // The previous importer is held here and disposed only after the new one is created, so a
         // throw in the constructor or in Load still releases it.
         var tmp_impobj = storyimporter;
@@ -197,7 +197,7 @@ public sealed class ImportStory : DisposableBase, IImportProvider, IImportErrorP
                 // give the caller a chance to deal with it
                 var ea = new ContinuationCancelEventArgs(new ContinuationErrorState()
                 {
-                    ErrorCode = new SLImportResult(slratres, new List<ISlideBase>()),
+                    ErrorCode = new SLImportResult(slratres, new List<Zaldaren.Design.ISlideBase>()),
                     FilePath = filename
                 });
                 ContinuationError(this, ea);
@@ -218,11 +218,11 @@ public sealed class ImportStory : DisposableBase, IImportProvider, IImportErrorP
         }
         // Reached only after a failed Load that was cancelled or had no handler, so slratres holds
         // that last failing code.
-        return ImportViewData.Failure(new SLImportResult(slratres, new List<ISlideBase>()));
+        return ImportViewData.Failure(new SLImportResult(slratres, new List<Zaldaren.Design.ISlideBase>()));
     }
     public object Import(ImportArgs args, IProgress progress)
     {
-        progress.SetProgressType(ProgressType.IndeterminateContinuous);
+        progress.SetProgressType(ProgressType.BusyMessage);
         // Import needs a successful FetchSlideSelectionInfo first; otherwise the result is a
         // failure with a null slide list.
         if (storyimporter != null)

@@ -512,7 +512,7 @@ namespace ElbeLia.Import.StoryLine
                         {
                             newstoryfile.Project.RenderingEngineType = Zaldaren.Text.Forms.Instances.TextRenderingEngine.EngineType;
 
-                            progress.SetProgressType(ProgressType.Slides);
+                            progress.SetProgressType(ProgressType.ProgressBar);
                             IncrementAndReportTaskProgress(progress);
                             IncrementAndReportOverallProgress();
 

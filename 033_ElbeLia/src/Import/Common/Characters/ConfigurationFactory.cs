@@ -46,8 +46,8 @@ namespace ElbeLia.Import.Common.Characters
                                     posePerspective.Item2 :
                                     (
                                         importSource.Flip ?
-                                            IllustratedCharacterPerspective.RightOnly : 
-                                            IllustratedCharacterPerspective.LeftOnly
+                                            IllustratedCharacterPerspective.Right : 
+                                            IllustratedCharacterPerspective.Left
                                     )
                             );
                         }

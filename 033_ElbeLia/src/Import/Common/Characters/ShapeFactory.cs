@@ -1,3 +1,4 @@
+using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Characters;
 using ElbeLia.Import.Common.Interfaces;
 using Zaldaren.ThreeSixty.Model;
@@ -11,7 +12,7 @@ namespace ElbeLia.Import.Common.Characters
     {
         public IPicture Create(ISlideBase slide, ICharacterConfiguration characterConfiguration, string name)
         {
-            return new PictureWrapper(CharacterShapeFactory.Create(slide.SlideBase, characterConfiguration, name));
+            return new PictureWrapper((IPictureShape)CharacterShapeFactory.Create(slide.SlideBase, characterConfiguration, name));
         }
 
         /// <summary>
@@ -19,7 +20,7 @@ namespace ElbeLia.Import.Common.Characters
         /// </summary>
         public IPicture Create(ISlideBase slide, ICharacterConfiguration characterConfiguration)
         {
-            return new PictureWrapper(CharacterShapeFactory.Create(slide.SlideBase, characterConfiguration));
+            return new PictureWrapper((IPictureShape)CharacterShapeFactory.Create(slide.SlideBase, characterConfiguration));
         }
     }
 }

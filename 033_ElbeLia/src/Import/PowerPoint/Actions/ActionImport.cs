@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Web;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;

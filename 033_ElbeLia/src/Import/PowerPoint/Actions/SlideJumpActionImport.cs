@@ -22,19 +22,19 @@ internal class SlideJumpActionImport : ActionImport
 		switch (jumpTargetText)
 		{
 			case "firstslide":
-				relativeSlide = RelativeSlide.First;
+				relativeSlide = Actions.RelativeSlide.First;
 				break;
 
 			case "lastslide":
-				relativeSlide = RelativeSlide.Last;
+				relativeSlide = Actions.RelativeSlide.Last;
 				break;
 
 			case "previousslide":
-				relativeSlide = RelativeSlide.Previous;
+				relativeSlide = Actions.RelativeSlide.Previous;
 				break;
 
 			case "nextslide":
-				relativeSlide = RelativeSlide.Next;
+				relativeSlide = Actions.RelativeSlide.Next;
 				break;
 
 			// Last-slide-viewed depends on the viewer's slide history, so it cannot be expressed
@@ -95,7 +95,7 @@ internal class SlideJumpActionImport : ActionImport
 			// sourceSlides.
 			var slideGuid = sourceSlides[originalSlideIndex].FinalStorylineSlide.Guid;
 
-			return new ActionData(Design.Triggers.Action.JumpNavigation, Enums.ActionSubType.Go, slideGuid);
+			return new ActionData(Zaldaren.Design.Triggers.Action.jumpToSlide, Zaldaren.Enums.ActionSubType.Specific, slideGuid);
 		}
 
 		if (RelativeSlide != null)
@@ -118,17 +118,17 @@ internal class SlideJumpActionImport : ActionImport
 				case Actions.RelativeSlide.Previous:
 					// Previous and Next stay relative, so they follow the player's own navigation
 					// and carry no Guid.
-					return new ActionData(Design.Triggers.Action.JumpNavigation, Enums.ActionSubType.Back);
+					return new ActionData(Zaldaren.Design.Triggers.Action.jumpToSlide, Zaldaren.Enums.ActionSubType.JumpToPrevious, null);
 
 				case Actions.RelativeSlide.Next:
-					return new ActionData(Design.Triggers.Action.JumpNavigation, Enums.ActionSubType.Next);
+					return new ActionData(Zaldaren.Design.Triggers.Action.jumpToSlide, Zaldaren.Enums.ActionSubType.JumpToNext, null);
 
 				default:
 					throw new Exception("Invalid RelativeSlide value");
 			}
 
 			var slideGuid = sourceSlides[absoluteOriginalSlideIndex].FinalStorylineSlide.Guid;
-			return new ActionData(Design.Triggers.Action.JumpNavigation, Enums.ActionSubType.Go, slideGuid);
+			return new ActionData(Zaldaren.Design.Triggers.Action.jumpToSlide, Zaldaren.Enums.ActionSubType.Specific, slideGuid);
 		}
 
 		throw new Exception("Invalid action SlideJumpActionImport instance");

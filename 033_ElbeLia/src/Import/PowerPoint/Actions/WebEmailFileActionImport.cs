@@ -100,12 +100,12 @@ internal class WebEmailFileActionImport : ActionImport
 
 		if (IsEmail)
 		{
-			trigger.Data.Action = Design.Triggers.Action.Email;
+			trigger.Data.Action = Zaldaren.Design.Triggers.Action.sendEmail;
 			trigger.Data.Email = Address;
 		}
 		else
 		{
-			trigger.Data.Action = Design.Triggers.Action.OpenPageOrFile;
+			trigger.Data.Action = Zaldaren.Design.Triggers.Action.jumpToFileUrl;
 			trigger.Data.Open = Address;
 		}
 
@@ -117,12 +117,12 @@ internal class WebEmailFileActionImport : ActionImport
 		var trigger = TriggerBaseCreator.CreateHyperLinkTrigger();
 		if (IsEmail)
 		{
-			trigger.Data.Action = Design.Triggers.Action.Email;
+			trigger.Data.Action = Zaldaren.Design.Triggers.Action.sendEmail;
 			trigger.Data.Email = Address;
 		}
 		else
 		{
-			trigger.Data.Action = Design.Triggers.Action.OpenPageOrFile;
+			trigger.Data.Action = Zaldaren.Design.Triggers.Action.jumpToFileUrl;
 			trigger.Data.Open = Address;
 		}
 

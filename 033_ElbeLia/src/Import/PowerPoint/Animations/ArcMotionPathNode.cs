@@ -39,7 +39,7 @@ internal sealed class ArcMotionPathNode : DirectionMotionPathNode
     }
 
     private ArcMotionPathNode(ContainerNode parentNode, uint? startTime, CommonTimeNode commonTimeNode, MotionPathDirection direction, string pathText)
-        : base(parentNode, startTime, commonTimeNode, ShapeMotionAnimation.Arc, direction, pathText)
+        : base(parentNode, startTime, commonTimeNode, ShapeMotionAnimation.Arcs, direction, pathText)
     {
     }
 }

@@ -1,3 +1,4 @@
+using ElbeLia.Import.PowerPoint.OpenXml;
 using DocumentFormat.OpenXml.Presentation;
 using System;
 using System.Collections.Generic;

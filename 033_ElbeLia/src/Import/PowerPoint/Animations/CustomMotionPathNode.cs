@@ -26,7 +26,7 @@ internal sealed class CustomMotionPathNode : MotionPathNode
     private CustomMotionPathNode(
         ContainerNode parentNode, uint? startTime, CommonTimeNode commonTimeNode,
         string pathText) : base(
-            parentNode, startTime, commonTimeNode, ShapeMotionAnimation.CustomMotionPath,
+            parentNode, startTime, commonTimeNode, ShapeMotionAnimation.Freeform,
             pathText)
     {
     }

@@ -37,7 +37,7 @@ internal abstract class EmphasisNode : AnimationNode
         var storylineAnimation = EmphasisAnimationFactory.CreateEmphasisAnimation(
             shapeEmphasisAnimation);
         // RunLength must be set by this point. A null value throws.
-        storylineAnimation.Duration = TimeSpan.FromMilliseconds(RunLength!.Value);
+        storylineAnimation.Duration = TimeSpan.FromMilliseconds(RunLength);
         return storylineAnimation;
     }
 
@@ -106,8 +106,8 @@ internal abstract class EmphasisNode : AnimationNode
         var storylineTrigger = TriggerBaseCreator.Create();
         storylineTrigger.Data.OnStringEvent = "OnTimelineEvent";
         storylineTrigger.Data.Time = TimeSpan.FromMilliseconds(animationStartTime);
-        storylineTrigger.Data.Action = Triggers.Action.EmphasisAnimation;
-        storylineTrigger.Data.EmphasisAnimationData = new EmphasisAnimationData()
+        storylineTrigger.Data.Action = Zaldaren.Design.Triggers.Action.Emphasize;
+        storylineTrigger.Data.EmphasisAnimationData = new Zaldaren.Design.Triggers.EmphasisAnimationData()
         {
             ShapeGuid = animationStorylineShape.Guid,
             EmphasisAnimationGuid = storylineAnimation.Guid,
@@ -121,8 +121,8 @@ internal abstract class EmphasisNode : AnimationNode
     {
         var storylineTrigger = TriggerBaseCreator.Create();
         storylineTrigger.Data.OnStringEvent = "OnClick";
-        storylineTrigger.Data.Action = Triggers.Action.EmphasisAnimation;
-        storylineTrigger.Data.EmphasisAnimationData = new EmphasisAnimationData()
+        storylineTrigger.Data.Action = Zaldaren.Design.Triggers.Action.Emphasize;
+        storylineTrigger.Data.EmphasisAnimationData = new Zaldaren.Design.Triggers.EmphasisAnimationData()
         {
             ShapeGuid = animationStorylineShape.Guid,
             EmphasisAnimationGuid = storylineAnimation.Guid,

@@ -39,7 +39,7 @@ internal abstract class EntranceExitNode : AnimationNode
     {
         var storylineAnimation = AnimationCreator.CreateAnimation(
             shapeAnimation, IsExitAnimation);
-        storylineAnimation.Duration = TimeSpan.FromMilliseconds(RunLength!.Value);
+        storylineAnimation.Duration = TimeSpan.FromMilliseconds(RunLength);
         return storylineAnimation;
     }
 
@@ -93,7 +93,7 @@ internal abstract class EntranceExitNode : AnimationNode
             storylineTextBox.Layer is TextBoxBaseLayer textBoxBaseLayer)
         {
             // Animate by paragraph
-            storylineAnimation.Level = AnimateByLevel.Paragraph;
+            storylineAnimation.Level = AnimateByLevel.AnimateTextByFirstLevel;
             // Paragraph shapes may not exist yet, and they must be built before a match can be
             // found.
             if (storylineTextBox.Paragraphs.Count < 1)
@@ -110,7 +110,7 @@ internal abstract class EntranceExitNode : AnimationNode
         else
         {
             // Shape-level animation moves the whole shape's timeline instead of a paragraph's.
-            storylineAnimation.Level = AnimateByLevel.Shape; // Shapes are the default
+            storylineAnimation.Level = AnimateByLevel.AnimateLevelNone; // Shapes are the default
             // Animate the shape itself
             UpdateTimelineForShape(storylineShape);
         }
@@ -130,7 +130,7 @@ internal abstract class EntranceExitNode : AnimationNode
             storylineTextBox.Layer is TextBoxBaseLayer textBoxBaseLayer)
         {
             // Animate by paragraph
-            storylineAnimation.Level = AnimateByLevel.Paragraph;
+            storylineAnimation.Level = AnimateByLevel.AnimateTextByFirstLevel;
             if (storylineTextBox.Paragraphs.Count < 1)
             {
                 textBoxBaseLayer.BuildParagraphs();
@@ -177,7 +177,7 @@ internal abstract class EntranceExitNode : AnimationNode
         }
         // Duration runs from the shape's own start to the end of the exit. Start 1000, delay 200,
         // run 500 and shape start 300 give 1400.
-        var duration = (int)(StartTime.Value + TimingCondition.RunDelay + RunLength!.Value -
+        var duration = (int)(StartTime.Value + TimingCondition.RunDelay + RunLength -
             storylineShape.StartTime);
         // Groups take their duration through the layer context, not through the shape properties.
         if (storylineShape is IGroup storylineGroupShape)
@@ -212,7 +212,7 @@ internal abstract class EntranceExitNode : AnimationNode
         }
         // As with shapes, the paragraph stays visible until its exit ends, measured from the
         // paragraph's own start.
-        storylineParagraphShape.Duration = (int)(StartTime.Value + TimingCondition.RunDelay + RunLength!.Value -
+        storylineParagraphShape.Duration = (int)(StartTime.Value + TimingCondition.RunDelay + RunLength -
             storylineParagraphShape.StartTime);
         storylineParagraphShape.ShowUntilEnd = false;
     }
@@ -253,9 +253,9 @@ internal abstract class EntranceExitNode : AnimationNode
         }
         var storylineTrigger = TriggerBaseCreator.Create();
         storylineTrigger.Data.OnStringEvent = "OnClick";
-        storylineTrigger.Data.Action = Triggers.Action.SetState;
+        storylineTrigger.Data.Action = Zaldaren.Design.Triggers.Action.changeShapeState;
         // The trigger sets the target's state to "Hidden" when the triggering shape is clicked.
-        storylineTrigger.Data.SetStateOperator = StateOperators.Normal;
+        storylineTrigger.Data.SetStateOperator = StateOperators.Assignment;
         storylineTrigger.Data.SetShapeStateName = "Hidden";
         storylineTrigger.Data.SetShapeStateGuid = animationStorylineShape.Guid;
         triggeringStorylineShape.Triggers.Add(storylineTrigger);

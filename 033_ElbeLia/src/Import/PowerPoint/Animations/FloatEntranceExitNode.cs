@@ -46,7 +46,7 @@ internal sealed class FloatEntranceExitNode : EntranceExitNode
 
         // Only FloatInOutUp yields Up; every other preset, including unexpected ones, falls back
         // to Down.
-        var floatDirection = entranceExitPreset == EntranceExitPreset.FloatInOutUp ? FloatDirection.Up : FloatDirection.Down;
+        var floatDirection = entranceExitPreset == EntranceExitPreset.FloatInOutUp ? FloatDirection.Ascend : FloatDirection.Descend;
         
         return new FloatEntranceExitNode(parentNode, startTime, commonTimeNode, animationCommonTimeNode, commonBehaviors, floatDirection);
     }

@@ -46,9 +46,9 @@ internal sealed class GrowShrinkEmphasisNode : EmphasisNode
         // small grow, so an unchanged scale counts as grow; 275000 and up is large grow.
         var (isGrow, emphasisAmount) = direction switch
         {
-            < 100000 => direction is >= 37500 ? (false, EmphasisAmount.Small) : (false, EmphasisAmount.Large),
-            < 275000 => (true, EmphasisAmount.Small),
-            _ =>  (true, EmphasisAmount.Large),
+            < 100000 => direction is >= 37500 ? (false, EmphasisAmount.Low) : (false, EmphasisAmount.High),
+            < 275000 => (true, EmphasisAmount.Low),
+            _ =>  (true, EmphasisAmount.High),
         };
 
         // The timing node is checked after classification, so a missing one still throws before

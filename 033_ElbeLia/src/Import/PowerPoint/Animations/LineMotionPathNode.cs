@@ -37,7 +37,7 @@ internal sealed class LineMotionPathNode : DirectionMotionPathNode
     }
     
     private LineMotionPathNode(ContainerNode parentNode, uint? startTime, CommonTimeNode commonTimeNode, MotionPathDirection direction, string pathText)
-        : base(parentNode, startTime, commonTimeNode, ShapeMotionAnimation.Line, direction, pathText)
+        : base(parentNode, startTime, commonTimeNode, ShapeMotionAnimation.Lines, direction, pathText)
     {
     }
 }

@@ -133,11 +133,11 @@ internal abstract class MotionPathNode : AnimationNode
     {
         return motionAnimation switch
         {
-            ShapeMotionAnimation.Line => ShapeFactory.CreateShape<ILineMotionPath>(shape =>
+            ShapeMotionAnimation.Lines => ShapeFactory.CreateShape<ILineMotionPath>(shape =>
                 shape.Initialize(shapeToAnimate)),
-            ShapeMotionAnimation.Arc => ShapeFactory.CreateShape<IArcMotionPath>(shape =>
+            ShapeMotionAnimation.Arcs => ShapeFactory.CreateShape<IArcMotionPath>(shape =>
                 shape.Initialize(shapeToAnimate)),
-            ShapeMotionAnimation.Turn => ShapeFactory.CreateShape<ITurnMotionPath>(shape =>
+            ShapeMotionAnimation.Turns => ShapeFactory.CreateShape<ITurnMotionPath>(shape =>
                 shape.Initialize(shapeToAnimate)),
             ShapeMotionAnimation.Circle => ShapeFactory.CreateShape<IShapeMotionPath>(shape =>
                 shape.Initialize(shapeToAnimate, ShapeMotionPathType.Circle)),
@@ -147,7 +147,7 @@ internal abstract class MotionPathNode : AnimationNode
                 shape.Initialize(shapeToAnimate, ShapeMotionPathType.EqualTriangle)),
             ShapeMotionAnimation.Trapezoid => ShapeFactory.CreateShape<IShapeMotionPath>(shape =>
                 shape.Initialize(shapeToAnimate, ShapeMotionPathType.Trapezoid)),
-            ShapeMotionAnimation.Custom => ShapeFactory.CreateShape<ICustomMotionPath>(shape =>
+            ShapeMotionAnimation.Freeform => ShapeFactory.CreateShape<ICustomMotionPath>(shape =>
                 shape.Initialize(shapeToAnimate)),
             _ => throw new NotImplementedException()
         };
@@ -226,7 +226,7 @@ internal abstract class MotionPathNode : AnimationNode
         var storylineTrigger = TriggerBaseCreator.Create();
         // Clicking the triggering shape moves the animated shape along this particular path.
         storylineTrigger.Data.OnStringEvent = "OnClick";
-        storylineTrigger.Data.Action = Design.Triggers.Action.MoveShape;
+        storylineTrigger.Data.Action = Zaldaren.Design.Triggers.Action.Move;
         storylineTrigger.Data.MoveShapeGuid = animationStorylineShape.Guid;
         storylineTrigger.Data.MotionPathGuid = storylineMotionPath.Guid;
         triggeringStorylineShape.Triggers.Add(storylineTrigger);

@@ -22,7 +22,7 @@ internal sealed class RotateEmphasisNode : EmphasisNode
         }
         // A missing By amount counts as 1 and gives clockwise; zero or negative gives
         // counterclockwise.
-        var direction = animateRotation.By.Nullable().GetValueOrDefault(1) > 0 ? EmphasisDirection.Clockwise : EmphasisDirection.Counterclockwise;
+        var direction = animateRotation.By.Nullable().GetValueOrDefault(1) > 0 ? EmphasisDirection.Right : EmphasisDirection.Left;
         if (animateRotation.CommonBehavior?.CommonTimeNode is not { } animationCommonTimeNode)
         {
             throw new Exception("Cannot get animation CommonTimeNode");

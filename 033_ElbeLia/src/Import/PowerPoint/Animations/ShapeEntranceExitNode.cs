@@ -33,14 +33,14 @@ internal sealed class ShapeEntranceExitNode : EntranceExitNode
 
     private static ShapeMask MaskFromCommonTimeNode(CommonTimeNode commonTimeNode)
     {
-        // Preset ids 4, 6, 8 and 13 map to box, diamond, plus and wedge; any other id is logged
+        // Preset ids 4, 6, 8 and 13 map to box, circle, diamond and plus; any other id is logged
         // and becomes diamond.
         return commonTimeNode.PresetId.Nullable() switch
         {
             4 => ShapeMask.Box,
-            6 => ShapeMask.Diamond,
-            8 => ShapeMask.Plus,
-            13 => ShapeMask.Wedge,
+            6 => ShapeMask.Circle,
+            8 => ShapeMask.Diamond,
+            13 => ShapeMask.Plus,
             _ => PowerPointImportLog.AssertFailWithValue(ShapeMask.Diamond, "Unexpected shape mask preset")
         };
     }

@@ -33,11 +33,11 @@ namespace ElbeLia.Import.PowerPoint.Animations
         /// </summary>
         private static SplitDirection SplitDirectionFromCommonTimeNode(CommonTimeNode commonTimeNode) => commonTimeNode.PresetSubtype.Nullable() switch
         {
-            26 => SplitDirection.VerticalInFromHoriuzontalCenter,
-            42 => SplitDirection.VerticalOutToHoriuzontalCenter,
-            21 => SplitDirection.HorizontalInFromVerticalCenter,
-            37 => SplitDirection.HorizontalOutToVerticalCenter,
-            _ => PowerPointImportLog.AssertFailWithValue(SplitDirection.HorizontalInFromVerticalCenter, "Unexpected split direction preset"),
+            26 => SplitDirection.VerticalIn,
+            42 => SplitDirection.VerticalOut,
+            21 => SplitDirection.HorizontalIn,
+            37 => SplitDirection.HorizontalOut,
+            _ => PowerPointImportLog.AssertFailWithValue(SplitDirection.HorizontalIn, "Unexpected split direction preset"),
         };
 
         private SplitDirection SplitDirection { get; }

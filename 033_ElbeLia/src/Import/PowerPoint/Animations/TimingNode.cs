@@ -67,7 +67,7 @@ namespace ElbeLia.Import.PowerPoint.Animations
             // A node without a type and without a parent is treated as the timing root.
             if (this.ParentNode == null)
             {
-                return TimeNodeValues.TimingRoot;
+                return TimeNodeValues.TmingRoot;
             }
             return this.ParentNode.InheritedNodeType();
         }

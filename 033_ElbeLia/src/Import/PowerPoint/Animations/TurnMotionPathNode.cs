@@ -45,7 +45,7 @@ namespace ElbeLia.Import.PowerPoint.Animations
         }
 
         private TurnMotionPathNode(ContainerNode parentNode, uint? startTime, CommonTimeNode commonTimeNode, MotionPathDirection direction, string pathText)
-            : base(parentNode, startTime, commonTimeNode, ShapeMotionAnimation.Turn, direction, pathText)
+            : base(parentNode, startTime, commonTimeNode, ShapeMotionAnimation.Turns, direction, pathText)
         {
 
         }

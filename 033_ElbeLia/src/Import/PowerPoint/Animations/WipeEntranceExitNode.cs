@@ -36,8 +36,8 @@ namespace ElbeLia.Import.PowerPoint.Animations
         {
           4 => WipeDirection.Right,
           8 => WipeDirection.Left,
-          2 => WipeDirection.Down,
-          1 => WipeDirection.Up,
+          2 => WipeDirection.Bottom,
+          1 => WipeDirection.Top,
           _ => PowerPointImportLog.AssertFailWithValue(WipeDirection.Right, "Unexpected wipe direction preset"),
         };
 

@@ -33,9 +33,9 @@ namespace ElbeLia.Import.PowerPoint.Animations
         /// </summary>
         private static VanishingPoint VanishingPointFromCommonTimeNode(CommonTimeNode commonTimeNode) => commonTimeNode.PresetSubtype.Nullable() switch
         {
-          0 or 16 or 32 => VanishingPoint.Center,
-          528 or 544 => VanishingPoint.SlideCenter,
-          _ => PowerPointImportLog.AssertFailWithValue(VanishingPoint.Center, "Unexpected vanishing point preset"),
+          0 or 16 or 32 => VanishingPoint.Shape,
+          528 or 544 => VanishingPoint.Slide,
+          _ => PowerPointImportLog.AssertFailWithValue(VanishingPoint.Shape, "Unexpected vanishing point preset"),
         };
 
         private VanishingPoint VanishingPoint { get; }

@@ -22,13 +22,12 @@ internal static class FillHelper
         {
             case null:
                 {
-                    appearance.FillType = FillType.GroupFill;
+                    appearance.FillType = FillType.Default;
                     break;
                 }
-            case FillType.NoFill:
-            case FillType.GroupFill:
-            case FillType.TextFill:
-            case FillType.LineFill:
+            case FillType.None:
+            case FillType.Default:
+            case FillType.Slide:
                 {
                     // These types carry no further settings, so only the type itself is copied.
                     if (appearance.FillType != fillImport.FillType)
@@ -42,24 +41,24 @@ internal static class FillHelper
                     ApplySolidFillImport(colorMapImport, appearance, fillImport as SolidFillImport);
                     break;
                 }
-            case FillType.GradientFill:
+            case FillType.Gradient:
                 {
                     // The type is switched first so that the gradient settings below go to the
                     // active gradient.
-                    if (appearance.FillType != FillType.GradientFill)
+                    if (appearance.FillType != FillType.Gradient)
                     {
-                        appearance.FillType = FillType.GradientFill;
+                        appearance.FillType = FillType.Gradient;
                     }
                     ApplyGradientFillImport(colorMapImport, storylineSlide, appearance.GradientFill, fillImport as GradientFillImport);
                     break;
                 }
-            case FillType.PictureFill:
+            case FillType.Picture:
                 {
                     // isSlideFill selects slide or shape tile scaling further down.
                     ApplyPictureFillImport(colorMapImport, storylineSlide.ColorScheme, isSlideFill, appearance, fillImport as PictureFillImport);
                     break;
                 }
-            case FillType.PatternFill:
+            case FillType.Pattern:
                 {
                     ApplyPatternFillImport(colorMapImport, appearance, fillImport as PatternFillImport);
                     break;
@@ -107,9 +106,9 @@ internal static class FillHelper
 
     private static void ApplyPictureFillImport(ColorMapImport colorMapImport, ThemeColorScheme themeColorScheme, bool isSlideFill, IAppearance appearance, PictureFillImport pictureFillImport)
     {
-        if (appearance.FillType != FillType.PictureFill)
+        if (appearance.FillType != FillType.Picture)
         {
-            appearance.FillType = FillType.PictureFill;
+            appearance.FillType = FillType.Picture;
         }
         // When the PNG is missing, any existing image is kept, but the remaining picture settings
         // are still applied.
@@ -201,9 +200,9 @@ internal static class FillHelper
 
     private static void ApplyPatternFillImport(ColorMapImport colorMapImport, IAppearance appearance, PatternFillImport patternFillImport)
     {
-        if (appearance.FillType != FillType.PatternFill)
+        if (appearance.FillType != FillType.Pattern)
         {
-            appearance.FillType = FillType.PatternFill;
+            appearance.FillType = FillType.Pattern;
         }
         if (appearance.PatternFill.PatternType != patternFillImport.PatternType)
         {

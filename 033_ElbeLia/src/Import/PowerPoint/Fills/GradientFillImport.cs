@@ -68,7 +68,7 @@ internal abstract class GradientFillImport : FillImport
         return null;
     }
 
-    public override FillType FillType => Enums.FillType.GradientFill;
+    public override FillType FillType => FillType.Gradient;
     public bool RotateWithShape { get; }
     public RelativeRectangleImport TileRectangle { get; }
     public IReadOnlyList<GradientStopImport> GradientStops { get; }

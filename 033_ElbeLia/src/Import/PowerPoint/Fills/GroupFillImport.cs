@@ -10,7 +10,7 @@ namespace ElbeLia.Import.PowerPoint.Fills;
 /// </summary>
 internal sealed class GroupFillImport : FillImport
 {
-    public override FillType FillType => Enums.FillType.GroupFill;
+    public override FillType FillType => FillType.Default;
 
     public GroupFillImport()
     {

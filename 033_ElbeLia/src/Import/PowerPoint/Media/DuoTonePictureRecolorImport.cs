@@ -145,10 +145,10 @@ namespace ElbeLia.Import.PowerPoint.Media
                         {
                             // Text2 and Background2 map to the same preset whether the variation
                             // is light or dark.
-                            case ThemeColorType.Text2:
+                            case ThemeColorType.Dark2:
                                 targetRecolor = PictureRecolor.Text2Dark;
                                 break;
-                            case ThemeColorType.Background2:
+                            case ThemeColorType.Light2:
                                 // Only the accents get a separate dark preset in this branch.
                                 targetRecolor = PictureRecolor.Background2Light;
                                 break;
@@ -175,10 +175,10 @@ namespace ElbeLia.Import.PowerPoint.Media
                     case ColorVariationType.Dark:
                         switch (themeColorType)
                         {
-                            case ThemeColorType.Text2:
+                            case ThemeColorType.Dark2:
                                 targetRecolor = PictureRecolor.Text2Dark;
                                 break;
-                            case ThemeColorType.Background2:
+                            case ThemeColorType.Light2:
                                 targetRecolor = PictureRecolor.Background2Light;
                                 break;
                             case ThemeColorType.Accent1:

@@ -264,7 +264,7 @@ internal class MediaStore
                     return null;
                 }
 
-                if (AssetTypeCalculator.ExtractAssetType(source.FilePath) == AssetType.Image)
+                if (AssetTypeCalculator.IsImage(source.FilePath))
                 {
                     return source.FilePath;
                 }
@@ -377,7 +377,7 @@ internal class MediaStore
 
             var newFileName = Utilities.RandomFileName(".svg");
             var path = Path.Combine(WorkingDirectory, newFileName);
-            using var fileStream = Instances.FileSystem.FileCreate(path);
+            using var fileStream = Zaldaren.Configuration.Instances.FileSystem.FileCreate(path);
             // Rewinds in case the stream was read before, so the copy always starts at the first
             // byte.
             stream.Seek(0, SeekOrigin.Begin);
@@ -470,7 +470,7 @@ internal class MediaStore
                     return null;
                 }
 
-                using var transitionalFileStream = Instances.FileSystem.FileCreate(transitionalVideoFilePath);
+                using var transitionalFileStream = Zaldaren.Configuration.Instances.FileSystem.FileCreate(transitionalVideoFilePath);
                 stream.Seek(0, SeekOrigin.Begin);
                 stream.CopyTo(transitionalFileStream);
             }
@@ -569,7 +569,7 @@ internal class MediaStore
             var transitionalVideoFileName = Utilities.RandomFileName(Path.GetExtension(sourcePath));
             var transitionalVideoFilePath = Path.Combine(WorkingDirectory, transitionalVideoFileName);
 
-            using var transitionalFileStream = Instances.FileSystem.FileCreate(transitionalVideoFilePath);
+            using var transitionalFileStream = Zaldaren.Configuration.Instances.FileSystem.FileCreate(transitionalVideoFilePath);
             stream.Seek(0, SeekOrigin.Begin);
             stream.CopyTo(transitionalFileStream);
 

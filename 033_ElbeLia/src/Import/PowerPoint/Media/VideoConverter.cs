@@ -34,7 +34,7 @@ internal class VideoConverter
 
         var defaultEncodingPackage = EncodingPackage.CreateDefaultEncodingPackage(inputPath);
         defaultEncodingPackage.OutputFileLocation = outputPath;
-        importer = new Importer(Zaldaren.Video.Encoder.ExportVideoFormat.Html5, defaultEncodingPackage);
+        importer = new Importer(Zaldaren.Video.Encoder.ExportVideoFormat.H264MP4, defaultEncodingPackage);
         importer.ImportInProgress += this.HandleImportInProgress;
         importer.ImportComplete += this.HandleImportComplete;
     }

@@ -22,13 +22,13 @@ public static class MotionPathHelper
     {
         return motionPathType switch
         {
-            ShapeMotionAnimation.LineMotion or
-                ShapeMotionAnimation.ArcMotion or
-                ShapeMotionAnimation.TurnMotion or
-                ShapeMotionAnimation.CircleMotion or
-                ShapeMotionAnimation.SquareMotion or
-                ShapeMotionAnimation.TriangleMotion or
-                ShapeMotionAnimation.TrapezoidMotion => true,
+            ShapeMotionAnimation.Lines or
+                ShapeMotionAnimation.Arcs or
+                ShapeMotionAnimation.Turns or
+                ShapeMotionAnimation.Circle or
+                ShapeMotionAnimation.Square or
+                ShapeMotionAnimation.EqualTriangle or
+                ShapeMotionAnimation.Trapezoid => true,
             _ => false
         };
     }
@@ -37,24 +37,24 @@ public static class MotionPathHelper
     {
         switch (motionPathType)
         {
-            case ShapeMotionAnimation.LineMotion:
+            case ShapeMotionAnimation.Lines:
                 return CreateLinePathBoundsFromVmlString(vmlString, targetSize);
-            case ShapeMotionAnimation.TurnMotion:
+            case ShapeMotionAnimation.Turns:
                 // A missing direction is logged and falls back to Right, so import continues
                 // instead of failing.
                 PowerPointImportLog.Assert(direction != null, "Direction not set");
                 return CreateTurnPathBoundsFromVmlString(vmlString, targetSize, direction ?? MotionPathDirection.Right);
-            case ShapeMotionAnimation.CircleMotion:
+            case ShapeMotionAnimation.Circle:
                 return CreateCirclePathBoundsFromVmlString(vmlString, targetSize);
-            case ShapeMotionAnimation.ArcMotion:
+            case ShapeMotionAnimation.Arcs:
                 // A missing direction is logged and falls back to Down for arcs.
                 PowerPointImportLog.Assert(direction != null, "Direction not set");
                 return CreateArcPathBoundsFromVmlString(vmlString, targetSize, direction ?? MotionPathDirection.Down);
-            case ShapeMotionAnimation.TrapezoidMotion:
+            case ShapeMotionAnimation.Trapezoid:
                 return CreateTrapezoidPathBoundsFromVmlString(vmlString, targetSize);
-            case ShapeMotionAnimation.TriangleMotion:
+            case ShapeMotionAnimation.EqualTriangle:
                 return CreateEqualTrianglePathBoundsFromVmlString(vmlString, targetSize);
-            case ShapeMotionAnimation.SquareMotion:
+            case ShapeMotionAnimation.Square:
                 return CreateSquarePathBoundsFromVmlString(vmlString, targetSize);
             default:
                 throw new NotImplementedException();
@@ -69,23 +69,23 @@ public static class MotionPathHelper
     {
         switch (motionPathType)
         {
-            case ShapeMotionAnimation.LineMotion:
+            case ShapeMotionAnimation.Lines:
                 return 0.0f;
-            case ShapeMotionAnimation.TurnMotion:
+            case ShapeMotionAnimation.Turns:
                 PowerPointImportLog.Assert(direction != null, "Direction not set");
                 // The fallback here is Down, while LocationFromVml falls back to Right for turns,
                 // so the two can disagree when no direction is given.
                 return CreateTurnPathRotationFromVmlString(vmlString, targetSize, direction ?? MotionPathDirection.Down, calculatedBounds);
-            case ShapeMotionAnimation.CircleMotion:
+            case ShapeMotionAnimation.Circle:
                 return CreateCirclePathRotationFromVmlString(vmlString, targetSize, calculatedBounds);
-            case ShapeMotionAnimation.ArcMotion:
+            case ShapeMotionAnimation.Arcs:
                 PowerPointImportLog.Assert(direction != null, "Direction not set");
                 return CreateArcPathRotationFromVmlString(vmlString, targetSize, direction ?? MotionPathDirection.Down, calculatedBounds);
-            case ShapeMotionAnimation.TrapezoidMotion:
+            case ShapeMotionAnimation.Trapezoid:
                 return CreateTrapezoidPathRotationFromVmlString(vmlString, targetSize, calculatedBounds);
-            case ShapeMotionAnimation.TriangleMotion:
+            case ShapeMotionAnimation.EqualTriangle:
                 return CreateEqualTrianglePathRotationFromVmlString(vmlString, targetSize, calculatedBounds);
-            case ShapeMotionAnimation.SquareMotion:
+            case ShapeMotionAnimation.Square:
                 return CreateSquarePathRotationFromVmlString(vmlString, targetSize, calculatedBounds);
             default:
                 throw new NotImplementedException();
@@ -98,17 +98,17 @@ public static class MotionPathHelper
         // and reach the throw.
         if (vmlString.Contains("L") && vmlString.Contains("C"))
         {
-            return CustomMotionPathType.Mixed;
+            return CustomMotionPathType.Scribble;
         }
 
         if (vmlString.Contains("C"))
         {
-            return CustomMotionPathType.MultipleCurves;
+            return CustomMotionPathType.Curve;
         }
 
         if (vmlString.Contains("L"))
         {
-            return CustomMotionPathType.MultipleSegment;
+            return CustomMotionPathType.Freeform;
         }
 
         throw new NotImplementedException("Invalid custom motion path vml string, could not match to a path type.");
@@ -120,7 +120,7 @@ public static class MotionPathHelper
     /// </summary>
     public static PointF[] PathPointsFromVml(string vmlString, Size targetSize, CustomMotionPathType forType)
     {
-        if (forType == CustomMotionPathType.Mixed || forType == CustomMotionPathType.MultipleCurves)
+        if (forType == CustomMotionPathType.Scribble || forType == CustomMotionPathType.Curve)
         {
             var segments = VmlReader.GetSegmentsFromVmlString(vmlString);
             var points = new List<PointF>();

@@ -14,14 +14,14 @@ namespace ElbeLia.Import.PowerPoint.OpenXml
         /// Searches only the direct child parts of parentPart and compares the full URI string
         /// exactly. Returns null when no child has that URI.
         /// </summary>
-        public static OpenXmlPart PartByUri(OpenXmlPart parentPart, string uriText) =>
+        public static OpenXmlPart PartByUri(this OpenXmlPart parentPart, string uriText) =>
             parentPart.Parts.Select(part => part.OpenXmlPart).FirstOrDefault(part => part.Uri.ToString() == uriText);
 
         /// <summary>
         /// Reads N from a theme part URI such as "/ppt/theme/theme3.xml", giving 3. Throws when the
         /// part is null, its name has no such number, or the digits do not fit an int.
         /// </summary>
-        public static int NumberFromThemePart(ThemePart themePart)
+        public static int NumberFromThemePart(this ThemePart themePart)
         {
             var themeUri = themePart?.Uri;
             if (themeUri is null)
@@ -37,7 +37,7 @@ namespace ElbeLia.Import.PowerPoint.OpenXml
         /// <summary>
         /// Same rule for slide masters: "slideMaster12.xml" gives 12.
         /// </summary>
-        public static int NumberFromSlideMasterPart(SlideMasterPart slideMasterPart)
+        public static int NumberFromSlideMasterPart(this SlideMasterPart slideMasterPart)
         {
             var slideMasterUri = slideMasterPart?.Uri;
             if (slideMasterUri is null)
@@ -53,7 +53,7 @@ namespace ElbeLia.Import.PowerPoint.OpenXml
         /// <summary>
         /// Same rule for slide layouts: "slideLayout4.xml" gives 4.
         /// </summary>
-        public static int NumberFromSlideLayoutPart(SlideLayoutPart slideLayoutPart)
+        public static int NumberFromSlideLayoutPart(this SlideLayoutPart slideLayoutPart)
         {
             var slideLayoutUri = slideLayoutPart?.Uri;
             if (slideLayoutUri is null)
@@ -70,7 +70,7 @@ namespace ElbeLia.Import.PowerPoint.OpenXml
         /// Same rule for slides: "slide7.xml" gives 7. The pattern needs digits right after
         /// "slide", so names like "slideLayout4.xml" do not match at that point.
         /// </summary>
-        public static int NumberFromSlidePart(SlidePart slidePart)
+        public static int NumberFromSlidePart(this SlidePart slidePart)
         {
             var slideUri = slidePart?.Uri;
             if (slideUri is null)

@@ -786,7 +786,7 @@ internal static class OpenXmlTypes
                 return Color.Magenta;
             case Drawing.PresetColorValues.Maroon:
                 return Color.Maroon;
-            case Drawing.PresetColorValues.MediumAquamarine:
+            case Drawing.PresetColorValues.MedAquamarine:
             case Drawing.PresetColorValues.MediumAquamarine2010:
                 return Color.MediumAquamarine;
             case Drawing.PresetColorValues.MediumBlue:
@@ -1049,7 +1049,7 @@ internal static class OpenXmlTypes
     /// <summary>
     /// Convert a text anchoring type value to its associated vertical align value
     /// </summary>
-    public static Zaldaren.Enums.VerticalAlign VerticalAlignFromTextAnchoringTypeValue(Drawing.TextAnchoringTypeValues? value, Zaldaren.Enums.VerticalAlign defaultVerticalAlign)
+    public static Zaldaren.Enums.VerticalAlign VerticalAlignFromTextAnchoringTypeValue(this Drawing.TextAnchoringTypeValues? value, Zaldaren.Enums.VerticalAlign defaultVerticalAlign)
     {
         // Raw: ST_TextAnchoringType
         // V-Ecma-5, S-21.1.1.2.3.10
@@ -1077,7 +1077,7 @@ internal static class OpenXmlTypes
     /// <summary>
     /// Convert a text vertical value to its associated text direction value
     /// </summary>
-    public static Zaldaren.Enums.TextDirection TextDirectionFromTextVerticalValue(Drawing.TextVerticalValues? value, Zaldaren.Enums.TextDirection defaultTextDirection)
+    public static Zaldaren.Enums.TextDirection TextDirectionFromTextVerticalValue(this Drawing.TextVerticalValues? value, Zaldaren.Enums.TextDirection defaultTextDirection)
     {
         // Raw: ST_TextVerticalType
         // V-Ecma-5, S-21.1.2.3.30

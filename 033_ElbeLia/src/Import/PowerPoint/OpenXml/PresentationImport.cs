@@ -45,13 +45,13 @@ internal class PresentationImport {
 			true,
 			new SolidFillImport(borderSchemeColor),
 			1.0f,
-			CompoundType.Single,
+			CompoundType.Simple,
 			DashType.Solid,
 			CapType.Flat,
 			JoinType.Round,
-			ArrowSize.Small,
+			ArrowSize.Size1,
 			ArrowType.None,
-			ArrowSize.Small,
+			ArrowSize.Size1,
 			ArrowType.None);
 
 		// RGB components are given as floats rather than bytes.
@@ -67,7 +67,7 @@ internal class PresentationImport {
 			null,
 			null,
 			null,
-			CapitalizationType.Unspecified,
+			CapitalizationType.NotSet,
 			null,
 			new SchemeColorImport(SchemeColorValues.Dark1),
 			null,
@@ -75,7 +75,7 @@ internal class PresentationImport {
 
 		SolidFillImport borderFill = new SolidFillImport(new RgbColorImport(0.8f, 0.82f, 0.85f));
 		// Carries only a fill: no borders and no font.
-		CellStyleImport headerRowLowerBorder = new CellStyleImport(TopBorderLine: null, BottomBorderLine: null, StartBorderLine: null, EndBorderLine: null, TopLeftToBottomRightLine: null, BottomLeftToTopLeftLine: null, Fill: borderFill, Font: null);
+		CellStyleImport headerRowLowerBorder = new CellStyleImport(topLineImport: null, bottomLineImport: null, leftLineImport: null, rightLineImport: null, insideHorizontalLineImport: null, insideVerticalLineImport: null, fillImport: borderFill, fontImport: null);
 
 		SolidFillImport firstColumnFill = new SolidFillImport(new SchemeColorImport(SchemeColorValues.Accent1));
 		// The fifth argument, true, is the only font setting that differs from the header row
@@ -91,12 +91,12 @@ internal class PresentationImport {
 			null,
 			null,
 			null,
-			CapitalizationType.Unspecified,
+			CapitalizationType.NotSet,
 			null,
 			new SchemeColorImport(SchemeColorValues.Light1),
 			null,
 			null);
-		CellStyleImport firstColumnEndBorder = new CellStyleImport(TopBorderLine: null, BottomBorderLine: null, StartBorderLine: null, EndBorderLine: null, TopLeftToBottomRightLine: null, BottomLeftToTopLeftLine: null, Fill: firstColumnFill, Font: firstColumnFont);
+		CellStyleImport firstColumnEndBorder = new CellStyleImport(topLineImport: null, bottomLineImport: null, leftLineImport: null, rightLineImport: null, insideHorizontalLineImport: null, insideVerticalLineImport: null, fillImport: firstColumnFill, fontImport: firstColumnFont);
 
 		// Despite the name, this colour is Light1, not Accent1. The line is 3.0 wide, three times
 		// the outer border.
@@ -105,18 +105,18 @@ internal class PresentationImport {
 			true,
 			new SolidFillImport(accent1Color),
 			3.0f,
-			CompoundType.Single,
+			CompoundType.Simple,
 			DashType.Solid,
 			CapType.Flat,
 			JoinType.Round,
-			ArrowSize.Small,
+			ArrowSize.Size1,
 			ArrowType.None,
-			ArrowSize.Small,
+			ArrowSize.Size1,
 			ArrowType.None);
 
-		CellStyleImport firstColumnStartStyle = new CellStyleImport(TopBorderLine: null, BottomBorderLine: null, StartBorderLine: accent1Line, EndBorderLine: null, TopLeftToBottomRightLine: null, BottomLeftToTopLeftLine: null, Fill: firstColumnFill, Font: firstColumnFont);
+		CellStyleImport firstColumnStartStyle = new CellStyleImport(topLineImport: null, bottomLineImport: null, leftLineImport: accent1Line, rightLineImport: null, insideHorizontalLineImport: null, insideVerticalLineImport: null, fillImport: firstColumnFill, fontImport: firstColumnFont);
 
-		CellStyleImport headerColumnEndStyle = new CellStyleImport(TopBorderLine: null, BottomBorderLine: null, StartBorderLine: null, EndBorderLine: accent1Line, TopLeftToBottomRightLine: null, BottomLeftToTopLeftLine: null, Fill: firstColumnFill, Font: firstColumnFont);
+		CellStyleImport headerColumnEndStyle = new CellStyleImport(topLineImport: null, bottomLineImport: null, leftLineImport: null, rightLineImport: accent1Line, insideHorizontalLineImport: null, insideVerticalLineImport: null, fillImport: firstColumnFill, fontImport: firstColumnFont);
 
 		// Arguments are positional, so their order decides which table region each style applies
 		// to. Reordering them changes the output silently.

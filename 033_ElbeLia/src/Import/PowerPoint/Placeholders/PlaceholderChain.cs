@@ -1,3 +1,4 @@
+using System;
 using ElbeLia.Import.PowerPoint.Fills;
 using ElbeLia.Import.PowerPoint.Media;
 using ElbeLia.Import.PowerPoint.Shapes;

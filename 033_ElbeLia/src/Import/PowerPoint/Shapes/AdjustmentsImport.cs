@@ -1,3 +1,4 @@
+using System;
 using ElbeLia.Import.PowerPoint.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
 using System.Collections.Generic;

@@ -127,7 +127,7 @@ namespace ElbeLia.Import.PowerPoint.Shapes
             Bounds = new RectangleF(shapeWidth, shapeHeight, shapeShapeWidth, shapeShapeHeight);
 
             // Get rotation
-            Rotation = transformInformation is null ? 0 : transformInformation.Rotation.DegreesFromAngle();
+            Rotation = transformInformation is null ? 0 : OpenXmlTypes.DegreesFromAngle(transformInformation.Rotation);
 
             // When no transform is found, the shape is treated as unflipped and unrotated.
             HorizontalFlip = transformInformation?.HorizontalFlip ?? false;

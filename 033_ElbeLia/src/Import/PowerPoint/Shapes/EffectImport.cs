@@ -23,8 +23,8 @@ internal class EffectImport
 
     /// <summary>
     /// Either side may be null, and then the other is returned as it is. With group inheritance,
-    /// any child effect that is None or UnknownDefault falls back to the parent. Without it, a
-    /// child's explicit None wins, and only UnknownDefault or a null glow or shadow is taken from
+    /// any child effect that is None or Default falls back to the parent. Without it, a
+    /// child's explicit None wins, and only Default or a null glow or shadow is taken from
     /// the parent.
     /// </summary>
     public static EffectImport Inherited(EffectImport parent, EffectImport child, bool groupInheritance)
@@ -42,11 +42,11 @@ internal class EffectImport
         if (groupInheritance)
         {
             var softEdgeType =
-                child.SoftEdgeType is SoftEdgeType.None or SoftEdgeType.UnknownDefault
+                child.SoftEdgeType is SoftEdgeType.None or SoftEdgeType.Default
                     ? parent.SoftEdgeType
                     : child.SoftEdgeType;
             var reflectionType =
-                child.ReflectionType is ReflectionType.None or ReflectionType.UnknownDefault
+                child.ReflectionType is ReflectionType.None or ReflectionType.Default
                     ? parent.ReflectionType
                     : child.ReflectionType;
             // The "is not { IsNone: false }" test matches both a null glow and a glow that is
@@ -57,8 +57,8 @@ internal class EffectImport
         }
 
         return new EffectImport(
-            child.SoftEdgeType == SoftEdgeType.UnknownDefault ? parent.SoftEdgeType : child.SoftEdgeType,
-            child.ReflectionType == ReflectionType.UnknownDefault ? parent.ReflectionType : child.ReflectionType,
+            child.SoftEdgeType == SoftEdgeType.Default ? parent.SoftEdgeType : child.SoftEdgeType,
+            child.ReflectionType == ReflectionType.Default ? parent.ReflectionType : child.ReflectionType,
             child.GlowImport ?? parent.GlowImport,
             child.ShadowImport ?? parent.ShadowImport);
     }
@@ -173,7 +173,7 @@ internal class EffectImport
 
     /// <summary>
     /// Radius is in logical pixels. Anything under 0.5 counts as no soft edge. For example, a
-    /// radius of 7 falls in the 5 to 10 band and gives EffectLibrary3.
+    /// radius of 7 falls in the 5 to 10 band and gives Soft7Px.
     /// </summary>
     private static SoftEdgeType SoftEdgeTypeFromPositiveCoordinateRadius(Int64Value radius)
     {
@@ -185,12 +185,12 @@ internal class EffectImport
             }
             return r switch
             {
-                < 2 => SoftEdgeType.EffectLibrary1,
-                < 5 => SoftEdgeType.EffectLibrary2,
-                < 10 => SoftEdgeType.EffectLibrary3,
-                < 23 => SoftEdgeType.EffectLibrary4,
-                < 55 => SoftEdgeType.EffectLibrary5,
-                _ => SoftEdgeType.EffectLibrary6
+                < 2 => SoftEdgeType.Soft1Px,
+                < 5 => SoftEdgeType.Soft3Px,
+                < 10 => SoftEdgeType.Soft7Px,
+                < 23 => SoftEdgeType.Soft13Px,
+                < 55 => SoftEdgeType.Soft33Px,
+                _ => SoftEdgeType.Soft67Px
             };
         }
 
@@ -205,7 +205,7 @@ internal class EffectImport
         }
 
         // A missing distance is treated as 0 and a missing end position as 0.65. With both
-        // missing, the result is the middle size band at the nearest distance, Small2Pixel.
+        // missing, the result is the middle size band at the nearest distance, Half.
         var distance = OpenXmlTypes.LogicalPixelsFromPositiveCoordinateX(reflection.Distance) ?? 0;
         var sizeRatio = OpenXmlTypes.FloatFromPowerPointPercentage(reflection.EndPosition) ?? 0.65f;
 
@@ -216,23 +216,23 @@ internal class EffectImport
             < 2.5f => sizeRatio switch
             {
                 < 0.05f => ReflectionType.None,
-                < 0.45f => ReflectionType.Small1Pixel,
-                < 0.725f => ReflectionType.Small2Pixel,
-                _ => ReflectionType.Small3Pixel
+                < 0.45f => ReflectionType.Tight,
+                < 0.725f => ReflectionType.Half,
+                _ => ReflectionType.Full
             },
             < 7.5f => sizeRatio switch
             {
                 < 0.05f => ReflectionType.None,
-                < 0.45f => ReflectionType.Small4Pixel,
-                < 0.725f => ReflectionType.Small5Pixel,
-                _ => ReflectionType.Small6Pixel
+                < 0.45f => ReflectionType.Tight5,
+                < 0.725f => ReflectionType.Half5,
+                _ => ReflectionType.Full5
             },
             _ => sizeRatio switch
             {
                 < 0.05f => ReflectionType.None,
-                < 0.45f => ReflectionType.Small7Pixel,
-                < 0.725f => ReflectionType.Small8Pixel,
-                _ => ReflectionType.Small9Pixel
+                < 0.45f => ReflectionType.Tight10,
+                < 0.725f => ReflectionType.Half10,
+                _ => ReflectionType.Full10
             }
         };
     }

@@ -35,7 +35,7 @@ internal class GlowImport
         // other color gives GlowType.Default.
         var themeColorType = ColorImport is SchemeColorImport schemeColorImport
             ? schemeColorImport.ThemeColorType(colorMapImport)
-            : ThemeColorType.Unknown;
+            : ThemeColorType.None;
         return GlowTypeFromRadiusAndThemeColorType(Radius, themeColorType);
     }
 
@@ -65,57 +65,57 @@ internal class GlowImport
         {
         case ThemeColorType.Accent1:
             if (radius < 9)
-                return GlowType.AccentColor1Point;
+                return GlowType.Accent1_7px;
             return radius switch
             {
-                < 13 => GlowType.AccentColor1Point5,
-                < 19.5f => GlowType.AccentColor1Point8,
-                _ => GlowType.AccentColor1Point18
+                < 13 => GlowType.Accent1_11px,
+                < 19.5f => GlowType.Accent1_15px,
+                _ => GlowType.Accent1_24px
             };
         case ThemeColorType.Accent2:
             if (radius < 9)
-                return GlowType.AccentColor2Point;
+                return GlowType.Accent2_7px;
             return radius switch
             {
-                < 13 => GlowType.AccentColor2Point5,
-                < 19.5f => GlowType.AccentColor2Point8,
-                _ => GlowType.AccentColor2Point18
+                < 13 => GlowType.Accent2_11px,
+                < 19.5f => GlowType.Accent2_15px,
+                _ => GlowType.Accent2_24px
             };
         case ThemeColorType.Accent3:
             if (radius < 9)
-                return GlowType.AccentColor3Point;
+                return GlowType.Accent3_7px;
             return radius switch
             {
-                < 13 => GlowType.AccentColor3Point5,
-                < 19.5f => GlowType.AccentColor3Point8,
-                _ => GlowType.AccentColor3Point18
+                < 13 => GlowType.Accent3_11px,
+                < 19.5f => GlowType.Accent3_15px,
+                _ => GlowType.Accent3_24px
             };
         case ThemeColorType.Accent4:
             if (radius < 9)
-                return GlowType.AccentColor4Point;
+                return GlowType.Accent4_7px;
             return radius switch
             {
-                < 13 => GlowType.AccentColor4Point5,
-                < 19.5f => GlowType.AccentColor4Point8,
-                _ => GlowType.AccentColor4Point18
+                < 13 => GlowType.Accent4_11px,
+                < 19.5f => GlowType.Accent4_15px,
+                _ => GlowType.Accent4_24px
             };
         case ThemeColorType.Accent5:
             if (radius < 9)
-                return GlowType.AccentColor5Point;
+                return GlowType.Accent5_7px;
             return radius switch
             {
-                < 13 => GlowType.AccentColor5Point5,
-                < 19.5f => GlowType.AccentColor5Point8,
-                _ => GlowType.AccentColor5Point18
+                < 13 => GlowType.Accent5_11px,
+                < 19.5f => GlowType.Accent5_15px,
+                _ => GlowType.Accent5_24px
             };
         case ThemeColorType.Accent6:
             if (radius < 9)
-                return GlowType.AccentColor6Point;
+                return GlowType.Accent6_7px;
             return radius switch
             {
-                < 13 => GlowType.AccentColor6Point5,
-                < 19.5f => GlowType.AccentColor6Point8,
-                _ => GlowType.AccentColor6Point18
+                < 13 => GlowType.Accent6_11px,
+                < 19.5f => GlowType.Accent6_15px,
+                _ => GlowType.Accent6_24px
             };
         default:
             return GlowType.Default;

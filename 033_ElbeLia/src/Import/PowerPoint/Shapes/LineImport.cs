@@ -152,8 +152,8 @@ internal class LineImport
     {
         get
         {
-            int Count(ArrowType arrowType) => arrowType is not (ArrowType.None or ArrowType.NoArrow) ? 1 : 0;
-            return Count(ArrowBeginType ?? ArrowType.NoArrow) + Count(ArrowEndType ?? ArrowType.NoArrow);
+            int Count(ArrowType arrowType) => arrowType is not ArrowType.None ? 1 : 0;
+            return Count(ArrowBeginType ?? ArrowType.None) + Count(ArrowEndType ?? ArrowType.None);
         }
     }
 
@@ -288,16 +288,16 @@ internal class LineImport
         return presetLineDashValue switch
         {
             null => null,
-            DocumentFormat.OpenXml.Drawing.PresetLineDashValues.Dot => Zaldaren.Enums.DashType.Dot,
+            DocumentFormat.OpenXml.Drawing.PresetLineDashValues.Dot => Zaldaren.Enums.DashType.RoundDot,
             DocumentFormat.OpenXml.Drawing.PresetLineDashValues.Dash => Zaldaren.Enums.DashType.Dash,
             DocumentFormat.OpenXml.Drawing.PresetLineDashValues.LargeDash => Zaldaren.Enums.DashType.LongDash,
             DocumentFormat.OpenXml.Drawing.PresetLineDashValues.DashDot => Zaldaren.Enums.DashType.DashDot,
             DocumentFormat.OpenXml.Drawing.PresetLineDashValues.LargeDashDot => Zaldaren.Enums.DashType.LongDashDot,
             DocumentFormat.OpenXml.Drawing.PresetLineDashValues.LargeDashDotDot => Zaldaren.Enums.DashType.LongDashDotDot,
             DocumentFormat.OpenXml.Drawing.PresetLineDashValues.SystemDash => Zaldaren.Enums.DashType.Dash,
-            DocumentFormat.OpenXml.Drawing.PresetLineDashValues.SystemDot => Zaldaren.Enums.DashType.Dot,
-            DocumentFormat.OpenXml.Drawing.PresetLineDashValues.SystemDashDot => Zaldaren.Enums.DashType.Dot,
-            DocumentFormat.OpenXml.Drawing.PresetLineDashValues.SystemDashDotDot => Zaldaren.Enums.DashType.Dot,
+            DocumentFormat.OpenXml.Drawing.PresetLineDashValues.SystemDot => Zaldaren.Enums.DashType.RoundDot,
+            DocumentFormat.OpenXml.Drawing.PresetLineDashValues.SystemDashDot => Zaldaren.Enums.DashType.RoundDot,
+            DocumentFormat.OpenXml.Drawing.PresetLineDashValues.SystemDashDotDot => Zaldaren.Enums.DashType.RoundDot,
             _ => Zaldaren.Enums.DashType.Solid
         };
     }
@@ -311,9 +311,9 @@ internal class LineImport
         return lineCapValue switch
         {
             null => null,
-            DocumentFormat.OpenXml.Drawing.LineCapValues.Flat => Zaldaren.Enums.CapType.Square,
+            DocumentFormat.OpenXml.Drawing.LineCapValues.Flat => Zaldaren.Enums.CapType.Flat,
             DocumentFormat.OpenXml.Drawing.LineCapValues.Round => Zaldaren.Enums.CapType.Round,
-            DocumentFormat.OpenXml.Drawing.LineCapValues.Square => Zaldaren.Enums.CapType.Rectangle,
+            DocumentFormat.OpenXml.Drawing.LineCapValues.Square => Zaldaren.Enums.CapType.Square,
             _ => Zaldaren.Enums.CapType.Flat
         };
     }
@@ -356,7 +356,7 @@ internal class LineImport
             DocumentFormat.OpenXml.Drawing.CompoundLineValues.ThickThin => Zaldaren.Enums.CompoundType.ThickThin,
             DocumentFormat.OpenXml.Drawing.CompoundLineValues.ThinThick => Zaldaren.Enums.CompoundType.ThinThick,
             DocumentFormat.OpenXml.Drawing.CompoundLineValues.Triple => Zaldaren.Enums.CompoundType.Triple,
-            _ => Zaldaren.Enums.CompoundType.Single
+            _ => Zaldaren.Enums.CompoundType.Simple
         };
     }
 
@@ -387,9 +387,9 @@ internal class LineImport
         {
             return width switch
             {
-                DocumentFormat.OpenXml.Drawing.LineEndWidthValues.Small => ArrowSize.MediumNarrowLength,
-                DocumentFormat.OpenXml.Drawing.LineEndWidthValues.Large => ArrowSize.MediumWideLength,
-                _ => ArrowSize.MediumMediumLength
+                DocumentFormat.OpenXml.Drawing.LineEndWidthValues.Small => ArrowSize.Size4,
+                DocumentFormat.OpenXml.Drawing.LineEndWidthValues.Large => ArrowSize.Size6,
+                _ => ArrowSize.Size5
             };
         }
 
@@ -397,9 +397,9 @@ internal class LineImport
         {
             return width switch
             {
-                DocumentFormat.OpenXml.Drawing.LineEndWidthValues.Small => ArrowSize.LargeNarrowLength,
-                DocumentFormat.OpenXml.Drawing.LineEndWidthValues.Large => ArrowSize.LargeWideLength,
-                _ => ArrowSize.LargeMediumLength
+                DocumentFormat.OpenXml.Drawing.LineEndWidthValues.Small => ArrowSize.Size7,
+                DocumentFormat.OpenXml.Drawing.LineEndWidthValues.Large => ArrowSize.Size9,
+                _ => ArrowSize.Size8
             };
         }
 
@@ -407,9 +407,9 @@ internal class LineImport
         {
             return width switch
             {
-                DocumentFormat.OpenXml.Drawing.LineEndWidthValues.Small => ArrowSize.SmallNarrowLength,
-                DocumentFormat.OpenXml.Drawing.LineEndWidthValues.Large => ArrowSize.SmallWideLength,
-                _ => ArrowSize.SmallMediumLength
+                DocumentFormat.OpenXml.Drawing.LineEndWidthValues.Small => ArrowSize.Size1,
+                DocumentFormat.OpenXml.Drawing.LineEndWidthValues.Large => ArrowSize.Size3,
+                _ => ArrowSize.Size2
             };
         }
 
@@ -418,9 +418,8 @@ internal class LineImport
     }
 
     /// <summary>
-    /// An explicit None in the file maps to ArrowType.None and an unlisted value to NoArrow; both
-    /// count as no arrowhead in ArrowheadCount, but only a null end lets Inherited take the
-    /// parent's arrow.
+    /// An explicit None in the file and an unlisted value both map to ArrowType.None, no
+    /// arrowhead in ArrowheadCount; only a null end lets Inherited take the parent's arrow.
     /// </summary>
     public static ArrowType? ArrowTypeFromLineEnd(
         DocumentFormat.OpenXml.Drawing.LineEndValues? lineEnd)
@@ -428,13 +427,13 @@ internal class LineImport
         return lineEnd switch
         {
             null => null,
-            DocumentFormat.OpenXml.Drawing.LineEndValues.Triangle => ArrowType.IsoscelesTriangle,
-            DocumentFormat.OpenXml.Drawing.LineEndValues.Stealth => ArrowType.OpenDiamond,
+            DocumentFormat.OpenXml.Drawing.LineEndValues.Triangle => ArrowType.Arrow,
+            DocumentFormat.OpenXml.Drawing.LineEndValues.Stealth => ArrowType.StealthArrow,
             DocumentFormat.OpenXml.Drawing.LineEndValues.Arrow => ArrowType.OpenArrow,
-            DocumentFormat.OpenXml.Drawing.LineEndValues.Diamond => ArrowType.Diamond,
-            DocumentFormat.OpenXml.Drawing.LineEndValues.Oval => ArrowType.Oval,
+            DocumentFormat.OpenXml.Drawing.LineEndValues.Diamond => ArrowType.DiamondArrow,
+            DocumentFormat.OpenXml.Drawing.LineEndValues.Oval => ArrowType.OvalArrow,
             DocumentFormat.OpenXml.Drawing.LineEndValues.None => ArrowType.None,
-            _ => ArrowType.NoArrow
+            _ => ArrowType.None
         };
     }
 

@@ -35,15 +35,15 @@ namespace ElbeLia.Import.PowerPoint.Shapes
                     case ShadowType.Outer:
                         return Alignment switch
                         {
-                            RectangleAlignmentValues.TopLeft => ShadowPreset.OuterDiagonalTopLeft,
-                            RectangleAlignmentValues.Top => ShadowPreset.OuterTop,
-                            RectangleAlignmentValues.TopRight => ShadowPreset.OuterDiagonalTopRight,
-                            RectangleAlignmentValues.Left => ShadowPreset.OuterLeft,
-                            RectangleAlignmentValues.Center => ShadowPreset.OuterCenter,
-                            RectangleAlignmentValues.Right => ShadowPreset.OuterRight,
-                            RectangleAlignmentValues.BottomLeft => ShadowPreset.OuterBottomLeft,
-                            RectangleAlignmentValues.Bottom => ShadowPreset.OuterBottom,
-                            RectangleAlignmentValues.BottomRight => ShadowPreset.OuterDiagonalBottomRight,
+                            RectangleAlignmentValues.TopLeft => ShadowPreset.OffsetDiagonalTopLeft,
+                            RectangleAlignmentValues.Top => ShadowPreset.OffsetTop,
+                            RectangleAlignmentValues.TopRight => ShadowPreset.OffsetDiagonalTopRight,
+                            RectangleAlignmentValues.Left => ShadowPreset.OffsetLeft,
+                            RectangleAlignmentValues.Center => ShadowPreset.OffsetCenter,
+                            RectangleAlignmentValues.Right => ShadowPreset.OffsetRight,
+                            RectangleAlignmentValues.BottomLeft => ShadowPreset.OffsetDiagonalBottomLeft,
+                            RectangleAlignmentValues.Bottom => ShadowPreset.OffsetBottom,
+                            RectangleAlignmentValues.BottomRight => ShadowPreset.OffsetDiagonalBottomRight,
                             _ => PowerPointImportLog.AssertFailWithValue(ShadowPreset.None, $"Unexpected Alignment '{Alignment}'")
                         };
                     case ShadowType.Perspective:
@@ -53,14 +53,14 @@ namespace ElbeLia.Import.PowerPoint.Shapes
                         // if the ratio is NaN.
                         return this.VerticalRatio >= 0 ? Alignment switch
                         {
-                            RectangleAlignmentValues.BottomLeft => ShadowPreset.PerspectiveBelow,
+                            RectangleAlignmentValues.BottomLeft => ShadowPreset.Below,
                             RectangleAlignmentValues.BottomRight => ShadowPreset.PerspectiveDiagonalLowerRight,
                             _ => PowerPointImportLog.AssertFailWithValue(ShadowPreset.None, $"Unexpected Alignment '{Alignment}'")
                         }
                                     : this.VerticalRatio < 0 ? Alignment switch
                                       {
-                                          RectangleAlignmentValues.BottomRight => ShadowPreset.PerspectiveUpperLeft,
-                                          RectangleAlignmentValues.BottomLeft => ShadowPreset.PerspectiveAbove,
+                                          RectangleAlignmentValues.BottomRight => ShadowPreset.PerspectiveDiagonalUpperLeft,
+                                          RectangleAlignmentValues.BottomLeft => ShadowPreset.PerspectiveDiagonalUpperRight,
                                           _ => PowerPointImportLog.AssertFailWithValue(ShadowPreset.None, $"Unexpected Alignment '{Alignment}'")
                                       }
                                       : PowerPointImportLog.AssertFailWithValue(ShadowPreset.None, $"Unexpected Alignment '{Alignment}'");
@@ -89,7 +89,7 @@ namespace ElbeLia.Import.PowerPoint.Shapes
         {
             // Absent attributes take these defaults: bottom alignment, 100% scale (1), no skew,
             // and rotate with shape set to true.
-            this.Alignment = outerShadow.Alignment.Nullable().GetValueOrDefault(RectangleAlignmentValues.Bottom);
+            this.Alignment = (RectangleAlignmentValues)outerShadow.Alignment.Nullable().GetValueOrDefault(DocumentFormat.OpenXml.Drawing.RectangleAlignmentValues.Bottom);
             this.HorizontalRatio = outerShadow.HorizontalRatio.FloatFromPowerPointPercentage().GetValueOrDefault(1);
             this.VerticalRatio = outerShadow.VerticalRatio.FloatFromPowerPointPercentage().GetValueOrDefault(1);
             this.HorizontalSkew = outerShadow.HorizontalSkew.DegreesFromAngle().GetValueOrDefault();

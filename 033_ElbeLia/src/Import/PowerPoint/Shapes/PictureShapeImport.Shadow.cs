@@ -24,16 +24,16 @@ internal sealed class InnerShadowImport(global::DocumentFormat.OpenXml.Drawing.I
     public override ShadowPreset Preset =>
         Direction switch
         {
-            >= 0 and < 22.5f => ShadowPreset.OuterBottom,
-            >= 337.5f and < 360f => ShadowPreset.OuterBottom,
-            >= 22.5f and < 67.5f => ShadowPreset.OuterLowerRight,
-            >= 67.5f and < 112.5f => ShadowPreset.OuterRight,
-            >= 112.5f and < 157.5f => ShadowPreset.OuterTopRight,
-            >= 157.5f and < 202.5f => ShadowPreset.OuterTop,
-            >= 202.5f and < 247.5f => ShadowPreset.OuterUpperLeft,
-            >= 247.5f and < 292.5f => ShadowPreset.OuterLeft,
-            >= 292.5f and < 337.5f => ShadowPreset.OuterLowerLeft,
-            _ => ShadowPreset.OuterBottom
+            >= 0 and < 22.5f => ShadowPreset.OffsetBottom,
+            >= 337.5f and < 360f => ShadowPreset.OffsetBottom,
+            >= 22.5f and < 67.5f => ShadowPreset.OffsetDiagonalBottomRight,
+            >= 67.5f and < 112.5f => ShadowPreset.OffsetRight,
+            >= 112.5f and < 157.5f => ShadowPreset.OffsetDiagonalTopRight,
+            >= 157.5f and < 202.5f => ShadowPreset.OffsetTop,
+            >= 202.5f and < 247.5f => ShadowPreset.OffsetDiagonalTopLeft,
+            >= 247.5f and < 292.5f => ShadowPreset.OffsetLeft,
+            >= 292.5f and < 337.5f => ShadowPreset.OffsetDiagonalBottomLeft,
+            _ => ShadowPreset.OffsetBottom
         };
 
     /// <inheritdoc />

@@ -59,12 +59,12 @@ namespace ElbeLia.Import.PowerPoint.Shapes
         /// </summary>
         private static Type? StorylineShapeRendererFromStorylineShapeType(Type? storylineShapeType)
         {
-            if (storylineShapeType == null || storylineShapeType == typeof(Design.Shapes.Simple.Rectangles.RectangleShape))
+            if (storylineShapeType == null || storylineShapeType == typeof(Zaldaren.Design.Shapes.Simple.Rectangles.RectangleShape))
             {
                 return null;
             }
 
-            using Design.IShape shape = Design.ShapeFactory.Create(storylineShapeType);
+            using Zaldaren.Design.IShape shape = Zaldaren.Design.ShapeFactory.Create(storylineShapeType);
             return shape.RendererType;
         }
     }

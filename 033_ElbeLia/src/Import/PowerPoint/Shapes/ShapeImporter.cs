@@ -295,7 +295,7 @@ internal class ShapeImporter
         // Unknown types return IsShape true with no shape. The shape is then reported as skipped
         // instead of falling through to the connection, media or geometry importers. Footers,
         // slide numbers, dates, charts and similar placeholders therefore never import.
-        if (incomingStorylinePlaceholderType == PlaceholderType.Unknown)
+        if (incomingStorylinePlaceholderType == PlaceholderType.Undefined)
             return (true, null);
         IPlaceholder? storylinePlaceholder = null;
         var storylineSlideIsLayoutSlide = storylineSlide is IBaseLayout;
@@ -420,10 +420,10 @@ internal class ShapeImporter
             case PlaceholderValues.Chart:
             case PlaceholderValues.Diagram:
             case PlaceholderValues.SlideImage:
-                return PlaceholderType.Unknown;
+                return PlaceholderType.Undefined;
             default:
                 PowerPointImportLog.Logger.Error("Unexpected placeholder type '{PlaceholderValues}'", placeholderType);
-                return PlaceholderType.Unknown;
+                return PlaceholderType.Undefined;
         }
     }
         
@@ -1563,7 +1563,7 @@ internal class ShapeImporter
         // Groups and SmartArt frames get an automatic fill; their children carry their own fills.
         if (shapelike.IsGroupShape || shapelike.IsSmartArtGraphicFrame)
         {
-            storylineShape.Appearance.FillType = FillType.Automatic;
+            storylineShape.Appearance.FillType = FillType.Default;
             return;
         }
             
@@ -1776,7 +1776,7 @@ internal class ShapeImporter
                         var runFontImport = Text.FontImport.Inherited(paragraphFontImport, scriptTypeRun?.FontImport);
                         // Small caps counts as capitalised here, matching the later mapping of
                         // small caps to all caps.
-                        if (runFontImport.CapitalizationType is not (CapitalizationType.All or CapitalizationType.Small))
+                        if (runFontImport.CapitalizationType is not (CapitalizationType.AllCaps or CapitalizationType.SmallCaps))
                             allCapitalized = false;
                         ApplyPlaceholderFont(themelikeImport, colorMapImport, storylineShape, runFontImport, scriptTypeRun.ScriptType, paragraphIndex);
                     }
@@ -1830,7 +1830,7 @@ internal class ShapeImporter
                 // All caps becomes the default only when every run in the considered paragraphs
                 // was capitalised. A single run in normal case leaves the default unchanged.
                 if (allCapitalized)
-                    storylineShape.DefaultCapitalizationType = CapitalizationType.All;
+                    storylineShape.DefaultCapitalizationType = CapitalizationType.AllCaps;
             }
         }
     }
@@ -1845,7 +1845,7 @@ internal class ShapeImporter
         var defaultFontName = fontImport.Name(themelikeImport.FontSchemeImport, scriptType, true);
         // Fonts that are not installed are not stored as the default, so the shape keeps its
         // previous default.
-        if (defaultFontName != null && shape.DefaultFontName != defaultFontName && Fonts.IsInstalled(defaultFontName))
+        if (defaultFontName != null && shape.DefaultFontName != defaultFontName && Zaldaren.Drawing.Text.Fonts.IsInstalled(defaultFontName))
             shape.DefaultFontName = defaultFontName;
             
         if (fontImport.Size != null && (shape.GetDefaultFontSize()) != fontImport.Size.Value)
@@ -2262,7 +2262,7 @@ internal class ShapeImporter
         }
 
         // Only use the bullet font if it is installed
-        if (Fonts.IsInstalled(paragraphStyle.BulletImport.BulletFontName))
+        if (Zaldaren.Drawing.Text.Fonts.IsInstalled(paragraphStyle.BulletImport.BulletFontName))
             textPara.BulletFont = paragraphStyle.BulletImport.BulletFontName;
 
         // Handles any special bullet characters
@@ -2289,7 +2289,7 @@ internal class ShapeImporter
         if (textBoxBase.Autofit != textFrameImport.Autofit)
             textBoxBase.Autofit = textFrameImport.Autofit;
         // Unknown alignment leaves the current value unchanged.
-        if (textBoxBase.HorizontalAlign != textFrameImport.HorizontalAlign && textFrameImport.HorizontalAlign != HorizontalAlign.Unknown)
+        if (textBoxBase.HorizontalAlign != textFrameImport.HorizontalAlign && textFrameImport.HorizontalAlign != HorizontalAlign.NotSet)
             textBoxBase.HorizontalAlign = textFrameImport.HorizontalAlign;
         if (textBoxBase.VerticalAlign != textFrameImport.VerticalAlign)
             textBoxBase.VerticalAlign = textFrameImport.VerticalAlign;
@@ -2328,7 +2328,7 @@ internal class ShapeImporter
     
     static void ApplyDefaultTextFrame(ITextBoxBase textBoxBase, Text.TextFrameImport textFrameImport)
     {
-        if (textBoxBase.DefaultHorizontalAlign != textFrameImport.HorizontalAlign && textFrameImport.HorizontalAlign != HorizontalAlign.Unknown)
+        if (textBoxBase.DefaultHorizontalAlign != textFrameImport.HorizontalAlign && textFrameImport.HorizontalAlign != HorizontalAlign.NotSet)
             textBoxBase.DefaultHorizontalAlign = textFrameImport.HorizontalAlign;
         if (textBoxBase.DefaultVerticalAlign != textFrameImport.VerticalAlign)
             textBoxBase.DefaultVerticalAlign = textFrameImport.VerticalAlign;
@@ -2361,7 +2361,7 @@ internal class ShapeImporter
         catch (Exception)
         {
             // Can't find the font so we use the fallback instead.
-            var updatedFontImport = new FontImport(fontImport, Fonts.DefaultFont);
+            var updatedFontImport = new FontImport(fontImport, Zaldaren.Drawing.Text.Fonts.DefaultFont);
             // If a font property cannot be applied, the whole selection is set to the closest
             // available style of the default font.
             using var bestAvailableFont = FindBestAvailableFont(fontSchemeImport, updatedFontImport, scriptType);
@@ -2400,7 +2400,7 @@ internal class ShapeImporter
             textFont.Superscript = fontImport.Superscript;
 
         // The editor has no small caps, so small caps becomes all caps.
-        var capitalizationType = fontImport.CapitalizationType == CapitalizationType.Small ? CapitalizationType.All : fontImport.CapitalizationType;
+        var capitalizationType = fontImport.CapitalizationType == CapitalizationType.SmallCaps ? CapitalizationType.AllCaps : fontImport.CapitalizationType;
         textFont.SetCapitalizationType(capitalizationType);
     }
     
@@ -2444,6 +2444,6 @@ internal class ShapeImporter
         if (fontFamily.IsStyleAvailable(FontStyle.Strikeout))
             return new Font(fontName, fontSize, FontStyle.Strikeout);
         // Last resort: the default font with the requested style.
-        return new Font(Fonts.DefaultFont, fontSize, fontImport.FontStyle);
+        return new Font(Zaldaren.Drawing.Text.Fonts.DefaultFont, fontSize, fontImport.FontStyle);
     }
 }

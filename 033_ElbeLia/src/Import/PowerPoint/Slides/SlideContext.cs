@@ -1,3 +1,4 @@
+using System;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Presentation;
 using System.Collections.Generic;
@@ -77,7 +78,7 @@ internal sealed class SlideContext
     private SlideLayoutPart SlideLayoutPart { get; }
     private SlideMasterPart SlideMasterPart { get; }
 
-    public OpenXmlPart FirstPart => (OpenXmlPart)SlidePart ?? SlideLayoutPart ?? SlideMasterPart;
+    public OpenXmlPart FirstPart => (OpenXmlPart)SlidePart ?? (OpenXmlPart)SlideLayoutPart ?? SlideMasterPart;
 
     public OpenXmlPart SecondPart => SlidePart != null ? SlideLayoutPart : SlideLayoutPart != null ? SlideMasterPart : null;
 

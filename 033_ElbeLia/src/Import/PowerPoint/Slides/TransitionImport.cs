@@ -97,7 +97,7 @@ namespace ElbeLia.Import.PowerPoint.Slides
                         bool throughBlack = fadeTransition.ThroughBlack.Nullable() ?? false;
 
                         IFadeTransition fade = TransitionCreator.CreateTransition<IFadeTransition>(SlideTransition.Fade);
-                        fade.FadeType = throughBlack ? FadeType.FadeThroughBlack : FadeType.Cross;
+                        fade.FadeType = throughBlack ? FadeType.ThroughBlack : FadeType.Smoothly;
 
                         return fade;
                     }
@@ -107,7 +107,7 @@ namespace ElbeLia.Import.PowerPoint.Slides
                         bool throughBlack = revealTransition.ThroughBlack.Nullable() ?? false;
 
                         IFadeTransition fade = TransitionCreator.CreateTransition<IFadeTransition>(SlideTransition.Fade);
-                        fade.FadeType = throughBlack ? FadeType.FadeThroughBlack : FadeType.Cross;
+                        fade.FadeType = throughBlack ? FadeType.ThroughBlack : FadeType.Smoothly;
 
                         return fade;
                     }
@@ -118,7 +118,7 @@ namespace ElbeLia.Import.PowerPoint.Slides
                 case StripsTransition:
                     {
                         IFadeTransition fade = TransitionCreator.CreateTransition<IFadeTransition>(SlideTransition.Fade);
-                        fade.FadeType = FadeType.Cross;
+                        fade.FadeType = FadeType.Smoothly;
                         return fade;
                     }
 

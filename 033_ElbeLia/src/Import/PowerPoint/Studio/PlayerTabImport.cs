@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Text.RegularExpressions;
 using ElbeLia.Import.PowerPoint.OpenXml;
 using System.Collections.Generic;

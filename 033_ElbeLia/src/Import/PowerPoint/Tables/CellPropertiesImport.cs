@@ -34,7 +34,7 @@ internal class CellPropertiesImport
         RightMargin = tableCellProperties?.RightMargin.RoundedLogicalPixelsFromPositiveCoordinateX();
         BottomMargin = tableCellProperties?.BottomMargin.RoundedLogicalPixelsFromPositiveCoordinateY();
         TopMargin = tableCellProperties?.TopMargin.RoundedLogicalPixelsFromPositiveCoordinateY();
-        VerticalAlign = (tableCellProperties?.Anchor.Nullable()).VerticalAlignFromTextAnchoringTypeValue(VerticalAlign.Inherit);
+        VerticalAlign = (tableCellProperties?.Anchor.Nullable()).VerticalAlignFromTextAnchoringTypeValue(VerticalAlign.NotSet);
         TextDirection = (tableCellProperties?.Vertical.Nullable()).TextDirectionFromTextVerticalValue(TextDirection.Inherit);
         // A style object exists only when cell properties are present; otherwise it stays null.
         if (tableCellProperties is not null)

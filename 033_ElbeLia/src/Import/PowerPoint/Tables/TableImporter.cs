@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using ElbeLia.Import.PowerPoint.Colors;
@@ -15,7 +17,6 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Presentation;
-using PositiveCoordinate = Zaldaren.Drawing.PositiveCoordinate;
 using TableCell = DocumentFormat.OpenXml.Drawing.TableCell;
 using System.Collections.Generic;
 
@@ -353,7 +354,7 @@ internal sealed class TableImporter
                     NonListAndListStyles cellNonListAndListStyles = new(cellTextBodylike);
 
                     // Rich text and table theme styles
-                    cellText = ShapeImporter.CreateRichText(context, null, cellStyleImport?.FontImport, cellTextBodylike, cellNonListAndListStyles, cellShape as ITextBox);
+                    cellText = ShapeImporter.CreateRichText(context, null, cellStyleImport?.FontImport, cellTextBodylike, cellNonListAndListStyles, cellShape as ITextBox, false);
                 }
 
                 // Storyline text
@@ -441,7 +442,7 @@ internal class TablePropertiesImport
 
         // An inline table style wins over a style id; an empty id leaves no theme cell styles, so
         // CellStyle returns null.
-        if (tableProperties?.GetFirstChild<TableStyle>() is {} tableStyle)
+        if (tableProperties?.GetFirstChild<DocumentFormat.OpenXml.Drawing.TableStyle>() is {} tableStyle)
             TableCellStylesImport = new TableCellStylesImport(presentationImport.MediaStore, themelikeImport, parentPart, tableStyle);
 
         else if (tableProperties?.GetFirstChild<TableStyleId>()?.InnerText is { } tableStyleId && !string.IsNullOrEmpty(tableStyleId))

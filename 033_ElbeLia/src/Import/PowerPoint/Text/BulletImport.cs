@@ -22,7 +22,7 @@ namespace ElbeLia.Import.PowerPoint.Text
             return new BulletImport(
                 new NumberingFormat(
                     Numbering.None,
-                    NumberingStyle.Decimal,
+                    NumberingStyle.None,
                     1,
                     null,
                     null,
@@ -53,10 +53,10 @@ namespace ElbeLia.Import.PowerPoint.Text
             }
             // Numbering and style use the Inherited enum value rather than null as their "unset"
             // marker.
-            var numbering = child.NumberingFormat.Numbering == Numbering.Inherited ?
+            var numbering = child.NumberingFormat.Numbering == Numbering.Indeterminate ?
                 parent.NumberingFormat.Numbering :
                 child.NumberingFormat.Numbering;
-            var numberingStyle = child.NumberingFormat.NumberingStyle == NumberingStyle.Inherited ?
+            var numberingStyle = child.NumberingFormat.NumberingStyle == NumberingStyle.Indeterminate ?
                 parent.NumberingFormat.NumberingStyle :
                 child.NumberingFormat.NumberingStyle;
             // NumberingStart stays nullable in the result so a deeper level can still inherit it;
@@ -122,17 +122,17 @@ namespace ElbeLia.Import.PowerPoint.Text
             }
             // Inherited is kept unless the element names a bullet type, so the level above
             // decides.
-            var numbering = Numbering.Inherited;
-            var numberingStyle = NumberingStyle.Decimal;
+            var numbering = Numbering.Indeterminate;
+            var numberingStyle = NumberingStyle.None;
             var bulletChar = paragraphProps.GetFirstChild<CharacterBullet>();
             if (bulletChar != null)
             {
-                numbering = Numbering.Character;
+                numbering = Numbering.Bullet;
                 var v = OpenXmlTypes.Nullable(bulletChar.Char);
                 BulletCharacter = !string.IsNullOrEmpty(v) ? (char?)v[0] : null;
             }
             // Checked after the character bullet, so if both are present the auto-number scheme
-            // overrides Numbering.Character; BulletCharacter is still kept.
+            // overrides Numbering.Bullet; BulletCharacter is still kept.
             var autoNumbered = paragraphProps.GetFirstChild<AutoNumberedBullet>();
             if (autoNumbered != null)
             {
@@ -150,7 +150,7 @@ namespace ElbeLia.Import.PowerPoint.Text
             if (paragraphProps.GetFirstChild<NoBullet>() != null)
             {
                 numbering = Numbering.None;
-                numberingStyle = NumberingStyle.Decimal;
+                numberingStyle = NumberingStyle.None;
             }
             NumberingFormat = new NumberingFormat(
                     numbering,
@@ -202,14 +202,14 @@ namespace ElbeLia.Import.PowerPoint.Text
         {
             if (value == null)
             {
-                return Numbering.Inherited;
+                return Numbering.Indeterminate;
             }
             switch (value.Value)
             {
                 case TextAutoNumberSchemeValues.AlphaLowerCharacterParenBoth:
                 case TextAutoNumberSchemeValues.AlphaLowerCharacterParenR:
                 case TextAutoNumberSchemeValues.AlphaLowerCharacterPeriod:
-                    return Numbering.LowerCaseLetter;
+                    return Numbering.Lowercase;
                 case TextAutoNumberSchemeValues.AlphaUpperCharacterParenBoth:
                 case TextAutoNumberSchemeValues.AlphaUpperCharacterParenR:
                 case TextAutoNumberSchemeValues.AlphaUpperCharacterPeriod:
@@ -220,22 +220,22 @@ namespace ElbeLia.Import.PowerPoint.Text
                 case TextAutoNumberSchemeValues.ThaiAlphaParenthesisBoth:
                 case TextAutoNumberSchemeValues.HindiAlphaPeriod:
                 case TextAutoNumberSchemeValues.HindiAlpha1Period:
-                    return Numbering.UpperCaseLetter;
+                    return Numbering.Uppercase;
                 case TextAutoNumberSchemeValues.ArabicParenBoth:
                 case TextAutoNumberSchemeValues.ArabicParenR:
                 case TextAutoNumberSchemeValues.ArabicPeriod:
                 case TextAutoNumberSchemeValues.ArabicPlain:
-                    return Numbering.Numeric;
+                    return Numbering.Arabic;
                 case TextAutoNumberSchemeValues.RomanLowerCharacterParenBoth:
                 case TextAutoNumberSchemeValues.RomanLowerCharacterParenR:
                 case TextAutoNumberSchemeValues.RomanLowerCharacterPeriod:
-                    return Numbering.LowerCaseRoman;
+                    return Numbering.LowercaseRoman;
                 case TextAutoNumberSchemeValues.RomanUpperCharacterParenBoth:
                 case TextAutoNumberSchemeValues.RomanUpperCharacterParenR:
                 case TextAutoNumberSchemeValues.RomanUpperCharacterPeriod:
-                    return Numbering.UpperCaseRoman;
+                    return Numbering.UppercaseRoman;
                 default:
-                    return Numbering.Numeric;
+                    return Numbering.Arabic;
             }
         }
 
@@ -247,7 +247,7 @@ namespace ElbeLia.Import.PowerPoint.Text
         {
             if (value == null)
             {
-                return NumberingStyle.Inherited;
+                return NumberingStyle.Indeterminate;
             }
             switch (value.Value)
             {
@@ -258,7 +258,7 @@ namespace ElbeLia.Import.PowerPoint.Text
                 case TextAutoNumberSchemeValues.RomanUpperCharacterParenBoth:
                 case TextAutoNumberSchemeValues.ThaiAlphaParenthesisBoth:
                 case TextAutoNumberSchemeValues.ThaiNumberParenthesisBoth:
-                    return NumberingStyle.BoldParentheses;
+                    return NumberingStyle.EncloseInParenthesis;
                 case TextAutoNumberSchemeValues.AlphaLowerCharacterParenR:
                 case TextAutoNumberSchemeValues.AlphaUpperCharacterParenR:
                 case TextAutoNumberSchemeValues.ArabicParenR:
@@ -267,7 +267,7 @@ namespace ElbeLia.Import.PowerPoint.Text
                 case TextAutoNumberSchemeValues.ThaiAlphaParenthesisRight:
                 case TextAutoNumberSchemeValues.ThaiNumberParenthesisRight:
                 case TextAutoNumberSchemeValues.HindiNumberParenthesisRight:
-                    return NumberingStyle.Parentheses;
+                    return NumberingStyle.RightParenthesis;
                 case TextAutoNumberSchemeValues.ArabicPlain:
                 case TextAutoNumberSchemeValues.CircleNumberDoubleBytePlain:
                 case TextAutoNumberSchemeValues.CircleNumberWingdingsBlackPlain:
@@ -276,9 +276,9 @@ namespace ElbeLia.Import.PowerPoint.Text
                 case TextAutoNumberSchemeValues.EastAsianSimplifiedChinesePlain:
                 case TextAutoNumberSchemeValues.EastAsianTraditionalChinesePlain:
                 case TextAutoNumberSchemeValues.EastAsianJapaneseKoreanPlain:
-                    return NumberingStyle.Decimal;
+                    return NumberingStyle.None;
                 default:
-                    return NumberingStyle.Default;
+                    return NumberingStyle.Period;
             }
         }
     }

@@ -10,6 +10,7 @@ using ElbeLia.Import.PowerPoint.Colors;
 using ElbeLia.Import.PowerPoint.Fills;
 using ElbeLia.Import.PowerPoint.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
+using SchemeColorValues = ElbeLia.Import.PowerPoint.OpenXml.SchemeColorValues;
 
 namespace ElbeLia.Import.PowerPoint.Text;
 
@@ -54,7 +55,7 @@ internal class FontImport
 
         // Capitalization is an enum rather than a nullable, so NotSpecified plays the role of null
         // here.
-        var capitalizationType = child.CapitalizationType == CapitalizationType.NotSpecified
+        var capitalizationType = child.CapitalizationType == CapitalizationType.NotSet
             ? parent.CapitalizationType
             : child.CapitalizationType;
         var latinFontSpecification = FontSpecification.Inherited(parent.LatinFontSpecification,
@@ -111,22 +112,22 @@ internal class FontImport
             var fontStyle = FontStyle.Regular;
             if (Bold == true)
             {
-                fontStyle = fontStyle.Add(FontStyle.Bold);
+                fontStyle = fontStyle | FontStyle.Bold;
             }
 
             if (Italic == true)
             {
-                fontStyle = fontStyle.Add(FontStyle.Italic);
+                fontStyle = fontStyle | FontStyle.Italic;
             }
 
             if (Underline == true)
             {
-                fontStyle = fontStyle.Add(FontStyle.Underline);
+                fontStyle = fontStyle | FontStyle.Underline;
             }
 
             if (StrikeOut == true)
             {
-                fontStyle = fontStyle.Add(FontStyle.Strikeout);
+                fontStyle = fontStyle | FontStyle.Strikeout;
             }
 
             return fontStyle;
@@ -218,9 +219,9 @@ internal class FontImport
                 TextCapsValues.None => CapitalizationType.None,
                 TextCapsValues.Small => CapitalizationType.SmallCaps,
                 TextCapsValues.All => CapitalizationType.AllCaps,
-                _ => CapitalizationType.NotSpecified
+                _ => CapitalizationType.NotSet
             }
-            : CapitalizationType.NotSpecified;
+            : CapitalizationType.NotSet;
         var strike = OpenXmlTypes.Nullable(runProperties.Strike);
         if (strike != null)
         {
@@ -275,7 +276,7 @@ internal class FontImport
 
         Bold = bold;
         Italic = italic;
-        CapitalizationType = CapitalizationType.NotSpecified;
+        CapitalizationType = CapitalizationType.NotSet;
     }
 
     /// <summary>
@@ -370,7 +371,7 @@ internal class FontImport
         if ((scriptType == ScriptType.EastAsian) && (EastAsianFontSpecification != null))
         {
             var name = EastAsianFontSpecification.Name(fontSchemeImport);
-            if (!keepMissingFonts && !Fonts.IsInstalled(name))
+            if (!keepMissingFonts && !Zaldaren.Drawing.Text.Fonts.IsInstalled(name))
             {
                 return "Calibri";
             }
@@ -381,7 +382,7 @@ internal class FontImport
         if ((scriptType == ScriptType.ComplexScript) && (ComplexScriptFontSpecification != null))
         {
             var name = ComplexScriptFontSpecification.Name(fontSchemeImport);
-            if (!keepMissingFonts && !Fonts.IsInstalled(name))
+            if (!keepMissingFonts && !Zaldaren.Drawing.Text.Fonts.IsInstalled(name))
             {
                 return "Calibri";
             }
@@ -394,7 +395,7 @@ internal class FontImport
             // Symbol fonts use only the explicit name and are never resolved through the theme
             // scheme.
             var name = SymbolFontSpecification.ExplicitName;
-            if (!keepMissingFonts && !Fonts.IsInstalled(name))
+            if (!keepMissingFonts && !Zaldaren.Drawing.Text.Fonts.IsInstalled(name))
             {
                 return "Symbol";
             }
@@ -405,7 +406,7 @@ internal class FontImport
         if (LatinFontSpecification != null)
         {
             var name = LatinFontSpecification.Name(fontSchemeImport);
-            if (!keepMissingFonts && !Fonts.IsInstalled(name))
+            if (!keepMissingFonts && !Zaldaren.Drawing.Text.Fonts.IsInstalled(name))
             {
                 return "Calibri";
             }

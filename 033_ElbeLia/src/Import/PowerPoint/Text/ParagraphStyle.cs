@@ -12,7 +12,7 @@ namespace ElbeLia.Import.PowerPoint.Text
         {
             // Line spacing here is 20 per unit of proportional spacing, matching the percentage
             // conversion below, so 20 means single spacing.
-            return new ParagraphStyle(false, Zaldaren.Enums.TextAlign.Left, new LineSpacingImport(LineSpacingRule.Spc, 20), 0f, 0f, 1, null, 0, null, 0, BulletImport.PowerPointDefault());
+            return new ParagraphStyle(false, Zaldaren.Enums.TextAlign.Left, new LineSpacingImport(LineSpacingRule.Multiple, 20), 0f, 0f, 1, null, 0, null, 0, BulletImport.PowerPointDefault());
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace ElbeLia.Import.PowerPoint.Text
                 // counts as 1, which is single spacing (20). Point spacing becomes an Exactly rule
                 // with a fallback of 18 pt.
                 float percentage = spacingPercent.Val.FloatFromPowerPointPercentage().GetValueOrDefault(1f);
-                return new LineSpacingImport(LineSpacingRule.Spc, percentage * 20f);
+                return new LineSpacingImport(LineSpacingRule.Multiple, percentage * 20f);
             }
             if (spacingPoints != null)
             {

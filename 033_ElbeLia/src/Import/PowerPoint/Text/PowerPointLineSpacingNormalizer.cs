@@ -27,7 +27,7 @@ namespace ElbeLia.Import.PowerPoint.Text
         /// </summary>
         internal static LineSpacingImport Normalize(Zaldaren.Model.Text.ITextControl textControl, Zaldaren.Drawing.Theme.IThemeFonts themeFonts, LineSpacingImport lineSpacingImport, Func<string, bool> isFontInstalled)
         {
-            if (lineSpacingImport?.LineSpacingRule != Zaldaren.Enums.LineSpacingRule.Spc || !textControl.CanGetFontMetrics)
+            if (lineSpacingImport?.LineSpacingRule != Zaldaren.Enums.LineSpacingRule.Multiple || !textControl.CanGetFontMetrics)
             {
                 return lineSpacingImport;
             }
@@ -109,7 +109,7 @@ namespace ElbeLia.Import.PowerPoint.Text
 
         internal static LineSpacingImport Normalize(LineSpacingImport lineSpacingImport, float lineHeightInEm)
         {
-            if (lineSpacingImport?.LineSpacingRule != Zaldaren.Enums.LineSpacingRule.Spc || lineHeightInEm <= 0f)
+            if (lineSpacingImport?.LineSpacingRule != Zaldaren.Enums.LineSpacingRule.Multiple || lineHeightInEm <= 0f)
             {
                 return lineSpacingImport;
             }
@@ -117,7 +117,7 @@ namespace ElbeLia.Import.PowerPoint.Text
             // For example, a spacing of 20 with fonts measuring 1.5 em becomes 20 × 1.2 / 1.5 =
             // 16, which keeps the same absolute line height as PowerPoint.
             float value = lineSpacingImport.SpaceWithin * PowerPointLineHeightInEm / lineHeightInEm;
-            return new LineSpacingImport(Zaldaren.Enums.LineSpacingRule.Spc, value);
+            return new LineSpacingImport(Zaldaren.Enums.LineSpacingRule.Multiple, value);
         }
     }
 }

@@ -19,7 +19,7 @@ internal sealed class TextFrameImport
         int num2 = (int)Math.Round(OpenXmlTypes.LogicalPixelsFromPositiveCoordinateY(45720L));
         // Left and right share the horizontal inset, bottom and top the vertical one; autofit and
         // horizontal alignment stay Inherit.
-        return new TextFrameImport(Autofit.Inherit, num, num, num2, num2, TextDirection.Horizontal, HorizontalAlign.Inherit, VerticalAlign.Top, wordWrap: true);
+        return new TextFrameImport(Autofit.Default, num, num, num2, num2, TextDirection.Horizontal, HorizontalAlign.NotSet, VerticalAlign.Top, wordWrap: true);
     }
 
     /// <summary>
@@ -40,10 +40,10 @@ internal sealed class TextFrameImport
 
         // Autofit falls back to the parent only on Inherit, but the body-properties constructor
         // never yields Inherit, so a child built from XML always keeps its own autofit.
-        Autofit autofit = ((child.Autofit == Autofit.Inherit) ? parent.Autofit : child.Autofit);
+        Autofit autofit = ((child.Autofit == Autofit.Default) ? parent.Autofit : child.Autofit);
         TextDirection textDirection = ((child.TextDirection == TextDirection.Inherit) ? parent.TextDirection : child.TextDirection);
-        HorizontalAlign horizontalAlign = ((child.HorizontalAlign == HorizontalAlign.Inherit) ? parent.HorizontalAlign : child.HorizontalAlign);
-        VerticalAlign verticalAlign = ((child.VerticalAlign == VerticalAlign.Inherit) ? parent.VerticalAlign : child.VerticalAlign);
+        HorizontalAlign horizontalAlign = ((child.HorizontalAlign == HorizontalAlign.NotSet) ? parent.HorizontalAlign : child.HorizontalAlign);
+        VerticalAlign verticalAlign = ((child.VerticalAlign == VerticalAlign.NotSet) ? parent.VerticalAlign : child.VerticalAlign);
         // Margins fall back one at a time, so a child setting only the left inset still inherits
         // the other three.
         int? num = child.LeftMargin ?? parent.LeftMargin;
@@ -125,7 +125,7 @@ internal sealed class TextFrameImport
         // A vertical placeholder orientation overrides any vert attribute on the body properties.
         if (placeholderData?.Orientation.Nullable() == DocumentFormat.OpenXml.Presentation.DirectionValues.Vertical)
         {
-            TextDirection = TextDirection.VerticalAndLeftToRight;
+            TextDirection = TextDirection.TopDown;
         }
         else
         {
@@ -136,8 +136,8 @@ internal sealed class TextFrameImport
         bool valueOrDefault = anchorCenter.GetValueOrDefault();
         // Only an explicit anchorCtr of true centres text; false or absent stays Inherit rather
         // than forcing left alignment.
-        HorizontalAlign = ((anchorCenter.HasValue && valueOrDefault) ? HorizontalAlign.Center : HorizontalAlign.Inherit);
-        VerticalAlign = (bodyProperties?.Anchor.Nullable()).VerticalAlignFromTextAnchoringTypeValue(VerticalAlign.Inherit);
+        HorizontalAlign = ((anchorCenter.HasValue && valueOrDefault) ? HorizontalAlign.Center : HorizontalAlign.NotSet);
+        VerticalAlign = (bodyProperties?.Anchor.Nullable()).VerticalAlignFromTextAnchoringTypeValue(VerticalAlign.NotSet);
         TextWrappingValues? wrap = bodyProperties?.Wrap.Nullable();
         // An absent wrap attribute leaves WordWrap null so it can be inherited; any value other
         // than Square turns wrapping off.

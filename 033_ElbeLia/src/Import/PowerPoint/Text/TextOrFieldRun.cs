@@ -1,3 +1,4 @@
+using System.Linq;
 using ElbeLia.Import.PowerPoint.OpenXml;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing;

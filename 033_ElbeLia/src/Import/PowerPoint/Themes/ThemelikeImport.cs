@@ -5,6 +5,7 @@ using ElbeLia.Import.PowerPoint.Shapes;
 using ElbeLia.Import.PowerPoint.Tables;
 using ElbeLia.Import.PowerPoint.Text;
 using DocumentFormat.OpenXml.Drawing;
+using DocumentFormat.OpenXml.Packaging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
