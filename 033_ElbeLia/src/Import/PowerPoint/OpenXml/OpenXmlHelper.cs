@@ -250,7 +250,7 @@ namespace ElbeLia.Import.PowerPoint.OpenXml
         /// <summary>
         /// Yields only direct children of each Choice, not deeper descendants.
         /// </summary>
-        public static IEnumerable<T> AlternateContentChoiceElements<T>(OpenXmlElement parent) where T : OpenXmlElement
+        public static IEnumerable<T> AlternateContentChoiceElements<T>(this OpenXmlElement parent) where T : OpenXmlElement
         {
             var alternateContentChoices = AlternateContentChoices(parent);
             foreach (var alternateContentChoice in alternateContentChoices)

@@ -544,7 +544,7 @@ internal static class OpenXmlTypes
     /// <summary>
     /// Convert a drawing.Point to a Point
     /// </summary>
-    public static Point PointFromDrawingPoint(Drawing.Point point)
+    public static Point PointFromDrawingPoint(this Drawing.Point point)
     {
         // A missing X or Y attribute reaches int.Parse as null, which throws
         // ArgumentNullException. Text that is not an integer throws FormatException. Either
@@ -564,7 +564,7 @@ internal static class OpenXmlTypes
         return new PointF(x, y);
     }
 
-    public static IEnumerable<PointF> PointFsFromDrawingPointChildren(OpenXmlElement parent)
+    public static IEnumerable<PointF> PointFsFromDrawingPointChildren(this OpenXmlElement parent)
     {
         // This is lazy like LogicalPixelPointFsFromDrawingPointChildren. Values stay in their raw
         // units and are not scaled to pixels.

@@ -31,6 +31,7 @@ using FontSchemeImport=ElbeLia.Import.PowerPoint.Text.FontSchemeImport;
 using ThemelikeImport=ElbeLia.Import.PowerPoint.Themes.ThemelikeImport;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 #pragma warning restore CS8618
 
@@ -579,17 +580,17 @@ internal class ShapeImporter
             throw new Exception("Cannot get PNG path");
 
         var factory = new Import.Common.Characters.Importer(
-            new Common.Characters.ConfigurationFactory(
-                ThreeSixty.Facade.Factory.CharacterFactory.CharacterMap,
-                ThreeSixty.Facade.Factory.CharacterFactory.PhotographicCharacterFactory.PoseMap, 
-                ThreeSixty.Facade.Factory.CharacterFactory.IllustratedCharacterFactory.FileNameParser
+            new Import.Common.Characters.ConfigurationFactory(
+                Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory.CharacterMap,
+                Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory.PhotographicCharacterFactory.PoseMap, 
+                Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory.IllustratedCharacterFactory.FileNameParser
             ), 
-            new Common.Characters.NameFactory(ThreeSixty.Facade.Factory.CharacterFactory),
-            new Common.Characters.ShapeFactory(),
-            ThreeSixty.Facade.Factory.CharacterFactory.Library
+            new Import.Common.Characters.NameFactory(Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory),
+            new Import.Common.Characters.ShapeFactory(),
+            Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory.Library
         );
         var importSource = new Characters.ImportSource(shapelike, pngPath, new Characters.LegacyChecker(shapelike));
-        var slideWrapper = new Common.SlideBaseWrapper(storylineSlide);
+        var slideWrapper = new Import.Common.SlideBaseWrapper(storylineSlide);
         var characterResult = factory.Import(slideWrapper, importSource, false);
 
         // A failed character import still counts as handled and yields no shape.
@@ -627,7 +628,7 @@ internal class ShapeImporter
             storylineShape.Asset = storylineShape.Assets.CreateAsset(webObject.LocalFilesZipPptaContentFilePathAndName);
 
         storylineShape.VideoDisplayMode = webObject.VideoDisplayMode;
-        storylineShape.BrowserControls = webObject.BrowserControls ?? BrowserControls.Back;
+        storylineShape.BrowserControls = webObject.BrowserControls ?? BrowserControls.Default;
         storylineShape.BrowserWindowSize = webObject.BrowserWindowSize ?? default;
         if (webObject.CustomWindowSize != null)
             storylineShape.BrowserSize = webObject.CustomWindowSize.Value;
@@ -808,15 +809,15 @@ internal class ShapeImporter
         }
             
         var closedCaptionsTempFolder = Path.Combine(PowerPointImporter.ImportTempPath, "ClosedCaptions");
-        Directory.CreateDirectory(closedCaptionsTempFolder);
+        System.IO.Directory.CreateDirectory(closedCaptionsTempFolder);
             
         // A random name keeps captions from several media on one import apart.
         var fileName = Utilities.RandomFileName(extension);
         var destinationPath = Path.Combine(closedCaptionsTempFolder, fileName);
-        using var fileStream = Configuration.Instances.FileSystem.FileCreate(destinationPath);
+        using var fileStream = Zaldaren.Configuration.Instances.FileSystem.FileCreate(destinationPath);
             
         // The part stream is rewound so the full file is copied.
-        closedCaptionsStream.Seek(0, SeekOrigin.Begin);
+        closedCaptionsStream.Seek(0, System.IO.SeekOrigin.Begin);
         closedCaptionsStream.CopyTo(fileStream);
 
         return destinationPath;
@@ -827,7 +828,7 @@ internal class ShapeImporter
         if (sourcePathName == null)
             throw new ArgumentNullException(nameof(sourcePathName));
         
-        var fileService = new ClosedCaptionsFileService(storylineSlide.Project, new PathWrapper(), Configuration.Instances.FileSystem);
+        var fileService = new ClosedCaptionsFileService(storylineSlide.Project, new PathWrapper(), Zaldaren.Configuration.Instances.FileSystem);
         return fileService.CreateClosedCaptionsAsset(sourcePathName, null);
     }
 
@@ -1537,7 +1538,7 @@ internal class ShapeImporter
 
         if (storylineShape is ElbeLia.Shapes.Controls.Tables.ITableShape movedTableShape)
         {
-            movedTableShape.OnMoved(MoveReason.User);
+            movedTableShape.OnMoved(MoveReason.Programmatic);
         }
     }
 
@@ -1631,7 +1632,7 @@ internal class ShapeImporter
         
         // Colour and spread are only meaningful for a single glow; other glow types keep their
         // existing values.
-        if ( glowType == GlowType.Single )
+        if ( glowType == GlowType.Default )
         {
             shape.Appearance.GlowColor = glowImport.ColorImport.ToThemeColor(colorMapImport);
             shape.Appearance.GlowSpread = glowImport.GlowSpread;

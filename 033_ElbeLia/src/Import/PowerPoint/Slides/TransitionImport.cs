@@ -6,6 +6,15 @@ using DocumentFormat.OpenXml.Presentation;
 using Office2010 = DocumentFormat.OpenXml.Office2010;
 using System;
 using Transition = DocumentFormat.OpenXml.Presentation.Transition;
+using System.Linq;
+using BlindsTransition = DocumentFormat.OpenXml.Presentation.BlindsTransition;
+using CoverTransition = DocumentFormat.OpenXml.Presentation.CoverTransition;
+using DissolveTransition = DocumentFormat.OpenXml.Presentation.DissolveTransition;
+using FadeTransition = DocumentFormat.OpenXml.Presentation.FadeTransition;
+using NewsflashTransition = DocumentFormat.OpenXml.Presentation.NewsflashTransition;
+using PushTransition = DocumentFormat.OpenXml.Presentation.PushTransition;
+using SplitTransition = DocumentFormat.OpenXml.Presentation.SplitTransition;
+using ZoomTransition = DocumentFormat.OpenXml.Presentation.ZoomTransition;
 
 namespace ElbeLia.Import.PowerPoint.Slides
 {
@@ -76,7 +85,7 @@ namespace ElbeLia.Import.PowerPoint.Slides
                 case Office2010.PowerPoint.WheelReverseTransition:
                 case WedgeTransition:
                     {
-                        return TransitionCreator.CreateTransition(SlideTransition.Circle);
+                        return TransitionCreator.CreateTransition(SlideTransition.Clock);
                     }
 
                 case CoverTransition coverTransition:
@@ -131,8 +140,7 @@ namespace ElbeLia.Import.PowerPoint.Slides
 
                 case NewsflashTransition:
                     {
-                        // Simulate this transition using explode
-                        return TransitionCreator.CreateTransitionWithDirection(SlideTransition.Explode, Direction.Diagonal);
+                        return TransitionCreator.CreateTransition(SlideTransition.Newsflash);
                     }
 
                 case RandomBarTransition randomBarTransition:
@@ -143,25 +151,25 @@ namespace ElbeLia.Import.PowerPoint.Slides
 
                 case CircleTransition:
                     {
-                        return TransitionCreator.CreateTransition(SlideTransition.Box);
+                        return TransitionCreator.CreateTransition(SlideTransition.ShapeCircle);
                     }
 
                 case DiamondTransition:
                     {
-                        return TransitionCreator.CreateTransition(SlideTransition.Diamond);
+                        return TransitionCreator.CreateTransition(SlideTransition.ShapeDiamond);
                     }
 
                 case PlusTransition:
                     {
-                        return TransitionCreator.CreateTransition(SlideTransition.Plus);
+                        return TransitionCreator.CreateTransition(SlideTransition.ShapePlus);
                     }
 
                 case ZoomTransition zoomTransition:
                     {
-                        // The In and Out values are swapped: In gives ZoomOut, and Out or a
-                        // missing value gives ZoomIn.
-                        return TransitionCreator.CreateTransition(zoomTransition.Direction.Nullable() == TransitionInOutDirectionValues.In ?
-                            SlideTransition.ZoomOut : SlideTransition.ZoomIn);
+                        // The In and Out values are swapped: In gives Out, and Out or a
+                        // missing value gives In.
+                        return TransitionCreator.CreateTransitionWithDirection(SlideTransition.Zoom, zoomTransition.Direction.Nullable() == TransitionInOutDirectionValues.In ?
+                            Direction.Out : Direction.In);
                     }
 
                 case SplitTransition splitTransition:
@@ -183,15 +191,15 @@ namespace ElbeLia.Import.PowerPoint.Slides
                         // For pan and push, only the left/right part is reversed; up/down was
                         // already swapped in DirectionFromOpenXmlDirection.
                         Direction direction = ReverseHorizontal(DirectionFromOpenXmlDirection(panTransition.Direction.Nullable()));
-                        return TransitionCreator.CreateTransitionWithDirection(SlideTransition.Shift, direction);
+                        return TransitionCreator.CreateTransitionWithDirection(SlideTransition.Push, direction);
                     }
 
                 case PullTransition pullTransition:
                     {
                         // Pull uses the same text codes as cover and is reversed the same way, but
-                        // it becomes a Shift.
+                        // it becomes an Uncover.
                         Direction direction = Reverse(DirectionFromOpenXmlText(pullTransition.Direction.Nullable()));
-                        return TransitionCreator.CreateTransitionWithDirection(SlideTransition.Shift, direction);
+                        return TransitionCreator.CreateTransitionWithDirection(SlideTransition.Uncover, direction);
                     }
 
                 case PushTransition pushTransition:
@@ -203,13 +211,13 @@ namespace ElbeLia.Import.PowerPoint.Slides
                 case Office2010.PowerPoint.FlythroughTransition flythroughTransition:
                     // A missing direction counts as In.
                     return TransitionCreator.CreateTransitionWithDirection(
-                        SlideTransition.Sling,
+                        SlideTransition.Zoom,
                         flythroughTransition.Direction.Nullable() == TransitionInOutDirectionValues.Out ? Direction.Out : Direction.In);
 
                 case Office2010.PowerPoint.WarpTransition warpTransition:
                     {
                         Direction direction = warpTransition.Direction.Nullable() == TransitionInOutDirectionValues.In ? Direction.In : Direction.Out;
-                        return TransitionCreator.CreateTransitionWithDirection(SlideTransition.Sling, direction);
+                        return TransitionCreator.CreateTransitionWithDirection(SlideTransition.Zoom, direction);
                     }
 
                 // Any unrecognised effect means no transition, not an error.
@@ -266,7 +274,7 @@ namespace ElbeLia.Import.PowerPoint.Slides
         }
 
         /// <summary>
-        /// Each direction maps to its opposite: Center and Edges swap with each other. Values with
+        /// Each direction maps to its opposite: Center and Out swap with each other. Values with
         /// no opposite are returned unchanged.
         /// </summary>
         private static Direction Reverse(Direction direction)
@@ -283,8 +291,8 @@ namespace ElbeLia.Import.PowerPoint.Slides
                 Direction.UpRight => Direction.DownLeft,
                 Direction.DownRight => Direction.UpLeft,
 
-                Direction.Center => Direction.Edges,
-                Direction.Edges => Direction.Center,
+                Direction.Center => Direction.Out,
+                Direction.Out => Direction.Center,
 
                 Direction.TopLeft => Direction.BottomRight,
                 Direction.TopRight => Direction.BottomLeft,
