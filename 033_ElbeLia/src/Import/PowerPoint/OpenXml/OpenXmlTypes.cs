@@ -544,7 +544,7 @@ internal static class OpenXmlTypes
     /// <summary>
     /// Convert a drawing.Point to a Point
     /// </summary>
-    public static Point PointFromDrawingPoint(Drawing.Point point)
+    public static Point PointFromDrawingPoint(this Drawing.Point point)
     {
         // A missing X or Y attribute reaches int.Parse as null, which throws
         // ArgumentNullException. Text that is not an integer throws FormatException. Either
@@ -564,7 +564,7 @@ internal static class OpenXmlTypes
         return new PointF(x, y);
     }
 
-    public static IEnumerable<PointF> PointFsFromDrawingPointChildren(OpenXmlElement parent)
+    public static IEnumerable<PointF> PointFsFromDrawingPointChildren(this OpenXmlElement parent)
     {
         // This is lazy like LogicalPixelPointFsFromDrawingPointChildren. Values stay in their raw
         // units and are not scaled to pixels.
@@ -786,7 +786,7 @@ internal static class OpenXmlTypes
                 return Color.Magenta;
             case Drawing.PresetColorValues.Maroon:
                 return Color.Maroon;
-            case Drawing.PresetColorValues.MediumAquamarine:
+            case Drawing.PresetColorValues.MedAquamarine:
             case Drawing.PresetColorValues.MediumAquamarine2010:
                 return Color.MediumAquamarine;
             case Drawing.PresetColorValues.MediumBlue:
@@ -1049,7 +1049,7 @@ internal static class OpenXmlTypes
     /// <summary>
     /// Convert a text anchoring type value to its associated vertical align value
     /// </summary>
-    public static Zaldaren.Enums.VerticalAlign VerticalAlignFromTextAnchoringTypeValue(Drawing.TextAnchoringTypeValues? value, Zaldaren.Enums.VerticalAlign defaultVerticalAlign)
+    public static Zaldaren.Enums.VerticalAlign VerticalAlignFromTextAnchoringTypeValue(this Drawing.TextAnchoringTypeValues? value, Zaldaren.Enums.VerticalAlign defaultVerticalAlign)
     {
         // Raw: ST_TextAnchoringType
         // V-Ecma-5, S-21.1.1.2.3.10
@@ -1077,7 +1077,7 @@ internal static class OpenXmlTypes
     /// <summary>
     /// Convert a text vertical value to its associated text direction value
     /// </summary>
-    public static Zaldaren.Enums.TextDirection TextDirectionFromTextVerticalValue(Drawing.TextVerticalValues? value, Zaldaren.Enums.TextDirection defaultTextDirection)
+    public static Zaldaren.Enums.TextDirection TextDirectionFromTextVerticalValue(this Drawing.TextVerticalValues? value, Zaldaren.Enums.TextDirection defaultTextDirection)
     {
         // Raw: ST_TextVerticalType
         // V-Ecma-5, S-21.1.2.3.30

@@ -31,6 +31,7 @@ using FontSchemeImport=ElbeLia.Import.PowerPoint.Text.FontSchemeImport;
 using ThemelikeImport=ElbeLia.Import.PowerPoint.Themes.ThemelikeImport;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 #pragma warning restore CS8618
 
@@ -295,7 +296,7 @@ internal class ShapeImporter
         // Unknown types return IsShape true with no shape. The shape is then reported as skipped
         // instead of falling through to the connection, media or geometry importers. Footers,
         // slide numbers, dates, charts and similar placeholders therefore never import.
-        if (incomingStorylinePlaceholderType == PlaceholderType.Unknown)
+        if (incomingStorylinePlaceholderType == PlaceholderType.Undefined)
             return (true, null);
         IPlaceholder? storylinePlaceholder = null;
         var storylineSlideIsLayoutSlide = storylineSlide is IBaseLayout;
@@ -420,10 +421,10 @@ internal class ShapeImporter
             case PlaceholderValues.Chart:
             case PlaceholderValues.Diagram:
             case PlaceholderValues.SlideImage:
-                return PlaceholderType.Unknown;
+                return PlaceholderType.Undefined;
             default:
                 PowerPointImportLog.Logger.Error("Unexpected placeholder type '{PlaceholderValues}'", placeholderType);
-                return PlaceholderType.Unknown;
+                return PlaceholderType.Undefined;
         }
     }
         
@@ -579,17 +580,17 @@ internal class ShapeImporter
             throw new Exception("Cannot get PNG path");
 
         var factory = new Import.Common.Characters.Importer(
-            new Common.Characters.ConfigurationFactory(
-                ThreeSixty.Facade.Factory.CharacterFactory.CharacterMap,
-                ThreeSixty.Facade.Factory.CharacterFactory.PhotographicCharacterFactory.PoseMap, 
-                ThreeSixty.Facade.Factory.CharacterFactory.IllustratedCharacterFactory.FileNameParser
+            new Import.Common.Characters.ConfigurationFactory(
+                Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory.CharacterMap,
+                Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory.PhotographicCharacterFactory.PoseMap, 
+                Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory.IllustratedCharacterFactory.FileNameParser
             ), 
-            new Common.Characters.NameFactory(ThreeSixty.Facade.Factory.CharacterFactory),
-            new Common.Characters.ShapeFactory(),
-            ThreeSixty.Facade.Factory.CharacterFactory.Library
+            new Import.Common.Characters.NameFactory(Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory),
+            new Import.Common.Characters.ShapeFactory(),
+            Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory.Library
         );
         var importSource = new Characters.ImportSource(shapelike, pngPath, new Characters.LegacyChecker(shapelike));
-        var slideWrapper = new Common.SlideBaseWrapper(storylineSlide);
+        var slideWrapper = new Import.Common.SlideBaseWrapper(storylineSlide);
         var characterResult = factory.Import(slideWrapper, importSource, false);
 
         // A failed character import still counts as handled and yields no shape.
@@ -627,7 +628,7 @@ internal class ShapeImporter
             storylineShape.Asset = storylineShape.Assets.CreateAsset(webObject.LocalFilesZipPptaContentFilePathAndName);
 
         storylineShape.VideoDisplayMode = webObject.VideoDisplayMode;
-        storylineShape.BrowserControls = webObject.BrowserControls ?? BrowserControls.Back;
+        storylineShape.BrowserControls = webObject.BrowserControls ?? BrowserControls.Default;
         storylineShape.BrowserWindowSize = webObject.BrowserWindowSize ?? default;
         if (webObject.CustomWindowSize != null)
             storylineShape.BrowserSize = webObject.CustomWindowSize.Value;
@@ -808,15 +809,15 @@ internal class ShapeImporter
         }
             
         var closedCaptionsTempFolder = Path.Combine(PowerPointImporter.ImportTempPath, "ClosedCaptions");
-        Directory.CreateDirectory(closedCaptionsTempFolder);
+        System.IO.Directory.CreateDirectory(closedCaptionsTempFolder);
             
         // A random name keeps captions from several media on one import apart.
         var fileName = Utilities.RandomFileName(extension);
         var destinationPath = Path.Combine(closedCaptionsTempFolder, fileName);
-        using var fileStream = Configuration.Instances.FileSystem.FileCreate(destinationPath);
+        using var fileStream = Zaldaren.Configuration.Instances.FileSystem.FileCreate(destinationPath);
             
         // The part stream is rewound so the full file is copied.
-        closedCaptionsStream.Seek(0, SeekOrigin.Begin);
+        closedCaptionsStream.Seek(0, System.IO.SeekOrigin.Begin);
         closedCaptionsStream.CopyTo(fileStream);
 
         return destinationPath;
@@ -827,7 +828,7 @@ internal class ShapeImporter
         if (sourcePathName == null)
             throw new ArgumentNullException(nameof(sourcePathName));
         
-        var fileService = new ClosedCaptionsFileService(storylineSlide.Project, new PathWrapper(), Configuration.Instances.FileSystem);
+        var fileService = new ClosedCaptionsFileService(storylineSlide.Project, new PathWrapper(), Zaldaren.Configuration.Instances.FileSystem);
         return fileService.CreateClosedCaptionsAsset(sourcePathName, null);
     }
 
@@ -1537,7 +1538,7 @@ internal class ShapeImporter
 
         if (storylineShape is ElbeLia.Shapes.Controls.Tables.ITableShape movedTableShape)
         {
-            movedTableShape.OnMoved(MoveReason.User);
+            movedTableShape.OnMoved(MoveReason.Programmatic);
         }
     }
 
@@ -1563,7 +1564,7 @@ internal class ShapeImporter
         // Groups and SmartArt frames get an automatic fill; their children carry their own fills.
         if (shapelike.IsGroupShape || shapelike.IsSmartArtGraphicFrame)
         {
-            storylineShape.Appearance.FillType = FillType.Automatic;
+            storylineShape.Appearance.FillType = FillType.Default;
             return;
         }
             
@@ -1631,7 +1632,7 @@ internal class ShapeImporter
         
         // Colour and spread are only meaningful for a single glow; other glow types keep their
         // existing values.
-        if ( glowType == GlowType.Single )
+        if ( glowType == GlowType.Default )
         {
             shape.Appearance.GlowColor = glowImport.ColorImport.ToThemeColor(colorMapImport);
             shape.Appearance.GlowSpread = glowImport.GlowSpread;
@@ -1776,7 +1777,7 @@ internal class ShapeImporter
                         var runFontImport = Text.FontImport.Inherited(paragraphFontImport, scriptTypeRun?.FontImport);
                         // Small caps counts as capitalised here, matching the later mapping of
                         // small caps to all caps.
-                        if (runFontImport.CapitalizationType is not (CapitalizationType.All or CapitalizationType.Small))
+                        if (runFontImport.CapitalizationType is not (CapitalizationType.AllCaps or CapitalizationType.SmallCaps))
                             allCapitalized = false;
                         ApplyPlaceholderFont(themelikeImport, colorMapImport, storylineShape, runFontImport, scriptTypeRun.ScriptType, paragraphIndex);
                     }
@@ -1830,7 +1831,7 @@ internal class ShapeImporter
                 // All caps becomes the default only when every run in the considered paragraphs
                 // was capitalised. A single run in normal case leaves the default unchanged.
                 if (allCapitalized)
-                    storylineShape.DefaultCapitalizationType = CapitalizationType.All;
+                    storylineShape.DefaultCapitalizationType = CapitalizationType.AllCaps;
             }
         }
     }
@@ -1845,7 +1846,7 @@ internal class ShapeImporter
         var defaultFontName = fontImport.Name(themelikeImport.FontSchemeImport, scriptType, true);
         // Fonts that are not installed are not stored as the default, so the shape keeps its
         // previous default.
-        if (defaultFontName != null && shape.DefaultFontName != defaultFontName && Fonts.IsInstalled(defaultFontName))
+        if (defaultFontName != null && shape.DefaultFontName != defaultFontName && Zaldaren.Drawing.Text.Fonts.IsInstalled(defaultFontName))
             shape.DefaultFontName = defaultFontName;
             
         if (fontImport.Size != null && (shape.GetDefaultFontSize()) != fontImport.Size.Value)
@@ -2262,7 +2263,7 @@ internal class ShapeImporter
         }
 
         // Only use the bullet font if it is installed
-        if (Fonts.IsInstalled(paragraphStyle.BulletImport.BulletFontName))
+        if (Zaldaren.Drawing.Text.Fonts.IsInstalled(paragraphStyle.BulletImport.BulletFontName))
             textPara.BulletFont = paragraphStyle.BulletImport.BulletFontName;
 
         // Handles any special bullet characters
@@ -2289,7 +2290,7 @@ internal class ShapeImporter
         if (textBoxBase.Autofit != textFrameImport.Autofit)
             textBoxBase.Autofit = textFrameImport.Autofit;
         // Unknown alignment leaves the current value unchanged.
-        if (textBoxBase.HorizontalAlign != textFrameImport.HorizontalAlign && textFrameImport.HorizontalAlign != HorizontalAlign.Unknown)
+        if (textBoxBase.HorizontalAlign != textFrameImport.HorizontalAlign && textFrameImport.HorizontalAlign != HorizontalAlign.NotSet)
             textBoxBase.HorizontalAlign = textFrameImport.HorizontalAlign;
         if (textBoxBase.VerticalAlign != textFrameImport.VerticalAlign)
             textBoxBase.VerticalAlign = textFrameImport.VerticalAlign;
@@ -2328,7 +2329,7 @@ internal class ShapeImporter
     
     static void ApplyDefaultTextFrame(ITextBoxBase textBoxBase, Text.TextFrameImport textFrameImport)
     {
-        if (textBoxBase.DefaultHorizontalAlign != textFrameImport.HorizontalAlign && textFrameImport.HorizontalAlign != HorizontalAlign.Unknown)
+        if (textBoxBase.DefaultHorizontalAlign != textFrameImport.HorizontalAlign && textFrameImport.HorizontalAlign != HorizontalAlign.NotSet)
             textBoxBase.DefaultHorizontalAlign = textFrameImport.HorizontalAlign;
         if (textBoxBase.DefaultVerticalAlign != textFrameImport.VerticalAlign)
             textBoxBase.DefaultVerticalAlign = textFrameImport.VerticalAlign;
@@ -2361,7 +2362,7 @@ internal class ShapeImporter
         catch (Exception)
         {
             // Can't find the font so we use the fallback instead.
-            var updatedFontImport = new FontImport(fontImport, Fonts.DefaultFont);
+            var updatedFontImport = new FontImport(fontImport, Zaldaren.Drawing.Text.Fonts.DefaultFont);
             // If a font property cannot be applied, the whole selection is set to the closest
             // available style of the default font.
             using var bestAvailableFont = FindBestAvailableFont(fontSchemeImport, updatedFontImport, scriptType);
@@ -2400,7 +2401,7 @@ internal class ShapeImporter
             textFont.Superscript = fontImport.Superscript;
 
         // The editor has no small caps, so small caps becomes all caps.
-        var capitalizationType = fontImport.CapitalizationType == CapitalizationType.Small ? CapitalizationType.All : fontImport.CapitalizationType;
+        var capitalizationType = fontImport.CapitalizationType == CapitalizationType.SmallCaps ? CapitalizationType.AllCaps : fontImport.CapitalizationType;
         textFont.SetCapitalizationType(capitalizationType);
     }
     
@@ -2444,6 +2445,6 @@ internal class ShapeImporter
         if (fontFamily.IsStyleAvailable(FontStyle.Strikeout))
             return new Font(fontName, fontSize, FontStyle.Strikeout);
         // Last resort: the default font with the requested style.
-        return new Font(Fonts.DefaultFont, fontSize, fontImport.FontStyle);
+        return new Font(Zaldaren.Drawing.Text.Fonts.DefaultFont, fontSize, fontImport.FontStyle);
     }
 }
