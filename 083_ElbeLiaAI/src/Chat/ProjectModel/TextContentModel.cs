@@ -109,7 +109,7 @@ internal sealed partial class TextContentModel
                     try
                     {
                         var color = ColorTranslator.FromHtml(spanModel.ForegroundColor);
-                        style.ForegroundColor = new Model.Text.TextColor(color);
+                        style.ForegroundColor = new Zaldaren.Model.Text.TextColor(color);
                     }
                     catch
                     {
@@ -385,7 +385,7 @@ internal sealed partial class TextContentModel
             try
             {
                 var color = ColorTranslator.FromHtml(model.Color);
-                listStyle.Color = new Model.Text.TextColor(color);
+                listStyle.Color = new Zaldaren.Model.Text.TextColor(color);
             }
             catch
             {

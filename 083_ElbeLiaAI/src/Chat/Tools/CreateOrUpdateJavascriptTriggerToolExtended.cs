@@ -1,3 +1,4 @@
+using Zaldaren.Reactive;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools.Triggers;
 using ElbeLia.AI.Chat.Tools.Triggers.Results;

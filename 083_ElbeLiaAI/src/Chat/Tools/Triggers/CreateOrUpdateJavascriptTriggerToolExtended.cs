@@ -86,7 +86,7 @@ internal sealed class CreateOrUpdateJavascriptTriggerToolExtended : SyncToolBase
         this.streamingBlockService = streamingBlockService;
         this.triggerOperations = triggerOperations;
         this.activeBlockCoordinator = activeBlockCoordinator;
-        viewChangedSubscription = ApplicationDispatcher.Messages
+        viewChangedSubscription = Zaldaren.ApplicationDispatcher.Messages
             .Observe(typeof(MainFormBase.Messages.ViewChanged))
             .Throttle(TimeSpan.FromMilliseconds(200))
             .ObserveOnCurrentScheduler()

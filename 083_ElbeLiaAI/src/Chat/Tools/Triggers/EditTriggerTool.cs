@@ -126,7 +126,7 @@ internal class EditTriggerTool : JqSlideToolBase<EditTriggerToolArgs, IReadOnlyL
         var tuple = TryDeserializeJqQueryRootAsArray<TriggerUpdateModel>(
             jqQueryRoot,
             "The jq query must output a JSON array.");
-        return (tuple.value, tuple.errorResult);
+        return (tuple.Value, tuple.Error);
     }
 
     protected override IReadOnlyList<TriggerUpdateModel> FilterParsedUpdates(IReadOnlyList<TriggerUpdateModel> parsed)

@@ -1,3 +1,4 @@
+using Zaldaren.Reactive;
 using Design = Zaldaren.Design;
 using System.Collections.Generic;
 using Undo = Zaldaren.Undo;

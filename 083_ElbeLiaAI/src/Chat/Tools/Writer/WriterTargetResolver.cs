@@ -64,7 +64,7 @@ namespace ElbeLia.AI.Chat.Tools.Writer {
           : ResolvedWriterTextChange.Rejected(change, WriterTextRejectionReason.IneligibleTarget, "Select one editable text shape and try again.");
       }
 
-      if (!TextEligibility.IsEligible(textBox, slideBase) || textBox is not Model.Text.ITextBaseFormat) {
+      if (!TextEligibility.IsEligible(textBox, slideBase) || textBox is not Zaldaren.Model.Text.ITextBaseFormat) {
         return ResolvedWriterTextChange.Rejected(change, WriterTextRejectionReason.IneligibleTarget, "Select one editable text shape and try again.");
       }
 
