@@ -267,11 +267,11 @@ namespace Zaldaren.ThreeSixty.App.ViewModel
                 .AsImplementedInterfaces()
                 .SingleInstance();
 
-            builder.RegisterType<PeekLifetimeManager>()
+            builder.RegisterType<Common.Deployment.Internal.PeekLifetimeManager>()
                 .AsImplementedInterfaces()
                 .SingleInstance();
 
-            builder.RegisterType<ProductInstallationConditions>()
+            builder.RegisterType<Common.Deployment.Internal.ProductInstallationConditions>()
                 .AsImplementedInterfaces()
                 .SingleInstance();
 

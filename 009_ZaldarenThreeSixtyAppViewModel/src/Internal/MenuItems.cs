@@ -7,7 +7,7 @@ using Zaldaren.ThreeSixty.Design.ViewModel;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
-    internal abstract class MenuItems : IMenuItems
+    internal abstract class MenuItems : IMenuItems, Design.ViewModel.IMenuItems
     {
         private readonly ObservableCollection<IMenuItem> items;
         public Visibility Visibility => Visibility.Visible;

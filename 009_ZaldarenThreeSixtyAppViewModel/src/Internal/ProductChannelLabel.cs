@@ -9,7 +9,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
     /// channel not listed, so it never shows with empty text.
     /// </summary>
     internal sealed class ProductChannelLabel
-        : ILabel
+        : ILabel, Design.ViewModel.ILabel
     {
         private readonly Zaldaren.ThreeSixty.Model.ProductChannel productChannel;
 

@@ -7,7 +7,7 @@ using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.ThreeSixty.Common.Deployment.Internal;
 
-internal sealed class PeekLifetimeManager : IPeekLifetimeManager
+internal sealed class PeekLifetimeManager : IPeekLifetimeManager, App.ViewModel.IPeekLifetimeManager
 {
     /// <summary>
     /// The setting holds the executable path captured in Stop; an empty value means nothing to
