@@ -12,14 +12,14 @@ internal static class NumericAnswerValueTypeInfo
         return valueType switch
         {
             NumericAnswerValueType.none => Zaldaren.Resources.Properties.Resources.None,
-            NumericAnswerValueType.EqualTo => "Equal to",
-            NumericAnswerValueType.Between => "Between",
-            NumericAnswerValueType.GreaterThan => "Greater than",
-            NumericAnswerValueType.GreaterThanOrEqualTo => "Greater than or equal to",
-            NumericAnswerValueType.LessThan => "Less than",
-            NumericAnswerValueType.LessThanOrEqualTo => "Less than or equal to",
-            NumericAnswerValueType.NotEqualTo => "Not equal to",
-            NumericAnswerValueType.NotBetween => "Not between",
+            NumericAnswerValueType.EqualTo => Properties.Resources.NumericAnswerValueTypeEqualTo,
+            NumericAnswerValueType.Between => Properties.Resources.NumericAnswerValueTypeBetween,
+            NumericAnswerValueType.GreaterThan => Properties.Resources.NumericAnswerValueTypeGreaterThan,
+            NumericAnswerValueType.GreaterThanOrEqualTo => Properties.Resources.NumericAnswerValueTypeGreaterThanOrEqualTo,
+            NumericAnswerValueType.LessThan => Properties.Resources.NumericAnswerValueTypeLessThan,
+            NumericAnswerValueType.LessThanOrEqualTo => Properties.Resources.NumericAnswerValueTypeLessThanOrEqualTo,
+            NumericAnswerValueType.NotEqualTo => Properties.Resources.NumericAnswerValueTypeNotEqualTo,
+            NumericAnswerValueType.NotBetween => Properties.Resources.NumericAnswerValueTypeNotBetween,
             _ => throw new ArgumentOutOfRangeException(nameof(valueType))
         };
     }
