@@ -59,7 +59,7 @@ public class TabPage : Panel
     /// <summary>
     /// Whether the tab's title can be edited in place.
     /// </summary>
-    public bool CanEditName { get; set; } = true;
+    public virtual bool CanEditName { get; set; } = true;
 
     /// <summary>
     /// The text the title editor starts with and writes back.

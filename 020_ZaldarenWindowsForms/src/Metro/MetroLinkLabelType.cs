@@ -13,6 +13,7 @@ namespace Zaldaren.Windows.Forms.Metro
         Sidebar = 3,
         IconWithLink = 4,
         /// <summary>A plain link, underlined at rest too.</summary>
-        Underline = 5
+        Underline = 5,
+        Title = 6
     }
 }

@@ -119,7 +119,7 @@ namespace ElbeLia.Controls
 
                 // Seek is editable only for NormalSlide. A null (mixed) present-as value also
                 // disables it.
-                comboBoxSeek.Enabled = slideLayerPresentAs == SlideLayerPresentAs.NormalSlide;
+                comboBoxSeek.Enabled = slideLayerPresentAs == SlideLayerPresentAs.Layer;
                 comboBoxPresentAs.Value = slideLayerPresentAs;
                 comboBoxPresentAs.Enabled = true;
                 comboboxLabeledBy.Items.Clear();
@@ -143,12 +143,12 @@ namespace ElbeLia.Controls
                     comboboxLabeledBy.SelectedItem = labeledByItem ?? items.Last();
                     // Labeled-by and described-by only apply to the Unified presentation, while
                     // Modal (line 136) applies only to the others.
-                    comboboxLabeledBy.Enabled = slideLayerPresentAs == SlideLayerPresentAs.Unified;
+                    comboboxLabeledBy.Enabled = slideLayerPresentAs == SlideLayerPresentAs.Dialog;
 
                     var describedByItem = describedBy == null ? null : items.FirstOrDefault(wrapper => wrapper.Shape == describedBy || (wrapper.Shape?.Placeholder?.Guid == describedBy?.Guid || wrapper.Shape?.Placeholder?.Placeholder?.Guid == describedBy?.Guid));
                     comboboxDescribedBy.Items.AddRange(items);
                     comboboxDescribedBy.SelectedItem = describedByItem ?? items.Last();
-                    comboboxDescribedBy.Enabled = slideLayerPresentAs == SlideLayerPresentAs.Unified;
+                    comboboxDescribedBy.Enabled = slideLayerPresentAs == SlideLayerPresentAs.Dialog;
                 }
                 else
                 {
@@ -159,7 +159,7 @@ namespace ElbeLia.Controls
                     comboboxLabeledBy.SelectedItem = null;
                 }
 
-                checkBoxModal.Enabled = slideLayerPresentAs != SlideLayerPresentAs.Unified;
+                checkBoxModal.Enabled = slideLayerPresentAs != SlideLayerPresentAs.Dialog;
 
                 checkBoxHideAtEnd.CheckState = GetCheckState(hideAtTimeEnd);
                 checkBoxModal.CheckState = GetCheckState(modal);
@@ -424,9 +424,9 @@ namespace ElbeLia.Controls
             // Choosing Unified when the feature is not allowed reverts the combo to NormalSlide
             // and raises nothing. The revert fires this handler again with NormalSlide, and that
             // call raises the change.
-            if (option == SlideLayerPresentAs.Unified && !UnifiedPlayerOnlyFeatures.CanUseUnifiedOnlyFeature(ParentForm, ProjectProvider.Current, UnifiedPlayerOnlyFeatures.LayerPresentAsDialog))
+            if (option == SlideLayerPresentAs.Dialog && !UnifiedPlayerOnlyFeatures.CanUseUnifiedOnlyFeature(ParentForm, ProjectProvider.Current, UnifiedPlayerOnlyFeatures.LayerPresentAsDialog))
             {
-                comboBoxPresentAs.SelectedEnum = SlideLayerPresentAs.NormalSlide;
+                comboBoxPresentAs.SelectedEnum = SlideLayerPresentAs.Layer;
                 return;
             }
 

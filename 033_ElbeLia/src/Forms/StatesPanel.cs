@@ -380,7 +380,7 @@ namespace ElbeLia.Forms
                     undoGroup.Add(trigger.Data);
                     trigger.Data.SetShapeStateName = renamedState.Name;
                     // Reset to make sure they are in sync if toggled state
-                    if (trigger.Data.SetStateOperator == Zaldaren.Enums.StateOperators.Toggle &&
+                    if (trigger.Data.SetStateOperator == Zaldaren.Enums.StateOperators.NOTAssignment &&
                         ShapeStatesHelpers.IsToggleState(previousName))
                     {
                         trigger.Data.SetShapeStateName = string.Empty;

@@ -370,7 +370,7 @@ namespace ElbeLia.Forms
             // Fire-and-forget: the open returns without waiting for the project to report ready
             // for interaction.
             project
-                .DispatchReadyForInteraction()
+                .DispatchReadyForInteraction(isNewStory: false)
                 .Forget();
 
             return result;

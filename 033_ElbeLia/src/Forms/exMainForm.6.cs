@@ -266,7 +266,7 @@ namespace ElbeLia.Forms
 
 		private void StartPage_NewProject(object sender, StartPageEventArgs e)
 		{
-			NewCommand command = Command.GetCommand<NewCommand>();
+			ElbeLia.Commands.NewCommand command = Command.GetCommand<ElbeLia.Commands.NewCommand>();
 
 			command.Execute(e.FileName);
 		}
@@ -278,7 +278,7 @@ namespace ElbeLia.Forms
 			e.IsCloudProject = IsCloudProjectPath(e.Filename);
 			if (System.IO.File.Exists(e.Filename))
 			{
-				e.Thumbnail = ProjectFileSummary.Read(e.Filename).Thumbnail;
+				e.Thumbnail = ProjectFileSummary.Read(e.Filename).thumbnail;
 			}
 		}
 

@@ -49,6 +49,15 @@ namespace ElbeLia.Forms.SidePanels
 
         private MetroScrollBarWrapper scrollBars;
         private IStorylineSlideBase exslide;
+
+        /// <summary>
+        /// Raised when the panel's wanted height may have changed (slide, sections shown); the
+        /// slide properties dialog resizes to it.
+        /// </summary>
+        public event EventHandler RequestedHeightChanged;
+
+        private void OnRequestedHeightChanged() => RequestedHeightChanged?.Invoke(this, EventArgs.Empty);
+
         private bool loading;
         private readonly string propsForMultiSlides;
         private readonly string multiSlideNavControls;
@@ -1167,9 +1176,9 @@ namespace ElbeLia.Forms.SidePanels
 
                     // The three reset modes are added explicitly, in this display order, instead
                     // of being loaded from the whole enum.
-                    comboBoxReset.Items.Add(new EnumItem(ResetMode.WhenEntering, null, true));
-                    comboBoxReset.Items.Add(new EnumItem(ResetMode.WhenEnteringAndExiting, null, true));
-                    comboBoxReset.Items.Add(new EnumItem(ResetMode.Never, null, true));
+                    comboBoxReset.Items.Add(new EnumItem(ResetMode.Automatically, null, true));
+                    comboBoxReset.Items.Add(new EnumItem(ResetMode.Yes, null, true));
+                    comboBoxReset.Items.Add(new EnumItem(ResetMode.No, null, true));
                 }
                 finally
                 {
@@ -1521,7 +1530,7 @@ namespace ElbeLia.Forms.SidePanels
             // 
             this.labelPlayerFeatures.AutoEllipsis = true;
             resources.ApplyResources(this.labelPlayerFeatures, "labelPlayerFeatures");
-            this.labelPlayerFeatures.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.SubHeading;
+            this.labelPlayerFeatures.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.SubHeader;
             this.labelPlayerFeatures.Name = "labelPlayerFeatures";
             // 
             // slideNavigationControls
@@ -1534,14 +1543,14 @@ namespace ElbeLia.Forms.SidePanels
             // 
             this.labelSlideNavigation.AutoEllipsis = true;
             resources.ApplyResources(this.labelSlideNavigation, "labelSlideNavigation");
-            this.labelSlideNavigation.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.SubHeading;
+            this.labelSlideNavigation.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.SubHeader;
             this.labelSlideNavigation.Name = "labelSlideNavigation";
             // 
             // slidegrouplabel
             // 
             resources.ApplyResources(this.slidegrouplabel, "slidegrouplabel");
             this.slidegrouplabel.AutoEllipsis = true;
-            this.slidegrouplabel.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.SubHeading;
+            this.slidegrouplabel.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.SubHeader;
             this.slidegrouplabel.Name = "slidegrouplabel";
             // 
             // panelSlideAdvance
