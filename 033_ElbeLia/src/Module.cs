@@ -683,7 +683,7 @@ namespace ElbeLia
 
                 // Needs both the settings feature and the in-app update feature. Otherwise the
                 // update section is absent from the list.
-                if (Features.InAppUpdatesInStoryline.IsAvailable(throwIfNotGithub: false)) {
+                if (Features.InAppUpdatesInStoryline.IsAvailable(defaultWhenTesting: false)) {
                     builder.RegisterType<ProductUpdateSectionViewModel>().As<Zaldaren.UserSettings.ISettingsSectionViewModel>().SingleInstance();
                 }
             }

@@ -553,7 +553,7 @@ namespace ElbeLia.Forms
 
                 // Entering view 2 opens the engagement window, except during integration test
                 // runs.
-                if (newView == 2 && !Zaldaren.Environment.IsIntegrationTestRun)
+                if (newView == 2 && !System.Environment.IsIntegrationTestRun)
                 {
                     EngagementWindow.ShowWindow((ISubscriptionFeature)null);
                 }

@@ -1,4 +1,5 @@
 using System;
+using Zaldaren;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Zaldaren.Capture;

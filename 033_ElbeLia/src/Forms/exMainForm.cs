@@ -434,7 +434,7 @@ namespace ElbeLia.Forms
             // every assignment.
             set
             {
-                var settings = new CaptureSettings();
+                var settings = new ElbeLia.Capture.Settings.CaptureSettings();
                 if (settings.ShowSystemTrayDuringRecording & value)
                 {
                     ShowNotifyIcon(true);
