@@ -20,7 +20,7 @@ namespace ElbeLia.Forms
         private System.ComponentModel.IContainer components;
         private SlideSidePanel slideSidePanel;
 
-        protected override InProductContentId? InProductContentId => InProductContentId.SlidePropertiesWindow;
+        protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.SlidePropertiesWindow;
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)] 

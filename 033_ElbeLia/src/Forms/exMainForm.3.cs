@@ -164,7 +164,7 @@ public sealed partial class exMainForm : MainForm, IRecordingMainForm, ISynchron
         // This can be called from a non-UI thread, so it re-enters on the UI thread and returns
         // that call's result.
         if (InvokeRequired)
-            return Invoke((Func<bool>)ExecuteSignedOutAction);
+            return (bool)Invoke((Func<bool>)ExecuteSignedOutAction);
 
         // If the user cancels closing the project, the application keeps running and false is
         // returned.

@@ -406,7 +406,7 @@ namespace ElbeLia.Forms
 			}
 		}
 
-		private void ProjectFile_Progress(object sender, ProgressEventArgs e)
+		private void ProjectFile_Progress(object sender, Zaldaren.ComponentModel.ProgressEventArgs e)
 		{
 			ProjectFile projfile = sender as ProjectFile;
 			if (projfile != null)
