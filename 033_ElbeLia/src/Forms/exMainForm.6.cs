@@ -402,7 +402,7 @@ namespace ElbeLia.Forms
 			if (ProjectProvider.Current != null)
 			{
 				if (ExSlideView?.Stage != null)
-					((LayeredImage)ExSlideView.Stage).LockGuides = ((ProjectFile)sender).Project.LockGuides;
+					ExSlideView.Stage.LockGuides = ((ProjectFile)sender).Project.LockGuides;
 			}
 		}
 
