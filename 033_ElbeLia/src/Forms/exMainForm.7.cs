@@ -188,7 +188,7 @@ namespace ElbeLia.Forms
 
         private void OnShapeButtonClicked(object sender, ShapeButtonClickEventArgs e)
         {
-            if (e.Button == ShapeButton.Animations)
+            if (e.Button == ShapeButton.Animation)
                 ShowAnimationsTab();
         }
 
