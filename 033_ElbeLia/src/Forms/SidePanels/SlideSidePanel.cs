@@ -478,7 +478,7 @@ namespace ElbeLia.Forms.SidePanels
 
             // The storyboard selection is set again after the trigger edit, using the same slide
             // list that was edited.
-            if (Command.ProjectView is IStoryBoard view)
+            if (BaseCommand.ProjectView is IStoryBoard view)
             {
                 view.SelectSlides(selectedSlides);
             }
@@ -539,7 +539,7 @@ namespace ElbeLia.Forms.SidePanels
 
             }
 
-            if (Command.ProjectView is IStoryBoard view)
+            if (BaseCommand.ProjectView is IStoryBoard view)
             {
                 view.SelectSlides(selectedSlides);
             }
@@ -552,7 +552,7 @@ namespace ElbeLia.Forms.SidePanels
                 return;
             }
 
-            using (ProjectProvider.Current.UndoManager.BeginUndoGrouping(Storyline.Shared.Properties.Resources.EnablePlayerNavigation))
+            using (ProjectProvider.Current.UndoManager.BeginUndoGrouping(ElbeLia.Shared.Properties.Resources.EnablePlayerNavigation))
             {
                 // ToList fixes which slides have an interaction before any interaction is changed.
                 // The Select after it is still lazy and runs during the foreach.
@@ -947,19 +947,19 @@ namespace ElbeLia.Forms.SidePanels
         {
             var selectedslides = new List<ISlide>();
 
-            if (Command.MainForm.View == MainFormView.Preview_SceneDecks)
+            if (BaseCommand.MainForm.View == MainFormView.Preview_SceneDecks)
             {
                 selectedslides.Add(exslide);
                 return selectedslides;
             }
 
-            if (Command.MainForm.View == MainFormView.Storyboard_Slides)
+            if (BaseCommand.MainForm.View == MainFormView.Storyboard_Slides)
             {
                 selectedslides = new List<ISlide>() {exslide};
                 return selectedslides;
             }
 
-            if (Command.ProjectView is IStoryBoard view)
+            if (BaseCommand.ProjectView is IStoryBoard view)
             {
                 return view.SelectedSlides();
             }
