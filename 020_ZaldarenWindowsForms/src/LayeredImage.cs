@@ -314,7 +314,7 @@ namespace Zaldaren.Windows.Forms
         /// <summary>
         /// Stage to client: scaled, then moved by the scroll position.
         /// </summary>
-        public Matrix GetMatrix()
+        public virtual Matrix GetMatrix()
         {
             var matrix = new Matrix();
             matrix.Translate(AutoScrollPosition.X, AutoScrollPosition.Y);
@@ -322,16 +322,23 @@ namespace Zaldaren.Windows.Forms
             return matrix;
         }
 
-        public RectangleF ViewPort => new RectangleF(-AutoScrollPosition.X / scale, -AutoScrollPosition.Y / scale, ClientSize.Width / scale, ClientSize.Height / scale);
+        public virtual RectangleF ViewPort => new RectangleF(-AutoScrollPosition.X / scale, -AutoScrollPosition.Y / scale, ClientSize.Width / scale, ClientSize.Height / scale);
 
         public RectangleF GetClipRectangle() => ViewPort;
 
         /// <summary>
-        /// A mouse event moved from client to stage coordinates.
+        /// A mouse event moved from client to stage coordinates (through the inverse of GetMatrix).
         /// </summary>
         protected MouseEventArgs TransformMouseEvent(MouseEventArgs e)
         {
-            return new MouseEventArgs(e.Button, e.Clicks, (int)((e.X - AutoScrollPosition.X) / scale), (int)((e.Y - AutoScrollPosition.Y) / scale), e.Delta);
+            var points = new[] { new PointF(e.X, e.Y) };
+            using (var matrix = GetMatrix())
+            {
+                matrix.Invert();
+                matrix.TransformPoints(points);
+            }
+
+            return new MouseEventArgs(e.Button, e.Clicks, (int)points[0].X, (int)points[0].Y, e.Delta);
         }
 
         /// <summary>
@@ -616,11 +623,11 @@ namespace Zaldaren.Windows.Forms
 
         SizeF IImageContext.GridSpacing => new SizeF(GridSpacing, GridSpacing);
 
-        public IThemeColors ThemeColorsOverride => null;
+        public virtual IThemeColors ThemeColorsOverride => null;
 
-        public IThemeFonts ThemeFontsOverride => null;
+        public virtual IThemeFonts ThemeFontsOverride => null;
 
-        public ITextStyles TextStylesOverride => null;
+        public virtual ITextStyles TextStylesOverride => null;
 
         void IImageContext.Resize() => CalcAutoScroll();
 

@@ -46,7 +46,14 @@ public partial class SlideView : UserControl
     public event EventHandler SlideChanged;
 
     /// <summary>The stage the slide is drawn and edited on, made on first use.</summary>
-    public Stage Stage => stage ??= CreateStageInstance();
+    public Stage Stage => stage ??= InitStage();
+
+    private Stage InitStage()
+    {
+        var created = CreateStageInstance();
+        created.SlideView = this;
+        return created;
+    }
 
     /// <summary>The stage's zoom in percent (100 is actual size).</summary>
     public float ZoomPercent => Stage.ZoomPercent;
@@ -131,6 +138,7 @@ public partial class SlideView : UserControl
 
             StoreNotes(slide as ISlide);
             slide = value;
+            Stage.Slide = value;
             richTextBoxSlideNote.LoadNotes((slide as ISlide)?.Note);
             loadedNotesState = richTextBoxSlideNote.Document.State;
             OnSlideChanged(EventArgs.Empty);

@@ -40,19 +40,6 @@ public partial class Stage
     public bool LockGuides { get; set; }
 
     /// <summary>
-    /// The slide's area in client coordinates.
-    /// </summary>
-    public RectangleF StageRectangle
-    {
-        get
-        {
-            var size = ActiveSlideBase?.Size ?? Size.Round(StageSize);
-            var corner = StageToClient(Point.Empty);
-            return new RectangleF(corner, new SizeF(size.Width * Scale, size.Height * Scale));
-        }
-    }
-
-    /// <summary>
     /// True while a shape insertion waits for its drawing on the stage.
     /// </summary>
     public bool IsAdding => addCallback != null;
@@ -341,6 +328,7 @@ public partial class Stage
         if (addCallback == null || e.Button != MouseButtons.Left)
         {
             base.OnMouseDown(e);
+            BeginBand(e);
             return;
         }
 
@@ -353,7 +341,11 @@ public partial class Stage
     {
         if (addCallback == null || addPoints == null)
         {
-            base.OnMouseMove(e);
+            if (!MoveBand(e))
+            {
+                base.OnMouseMove(e);
+            }
+
             return;
         }
 
@@ -379,6 +371,7 @@ public partial class Stage
                 return;
             }
 
+            EndBand(e);
             base.OnMouseUp(e);
             HandlePickingClick(e);
             return;

@@ -297,8 +297,8 @@ public sealed class exSlideView : SlideView, ISlideCommandsProvider
         {
 	        if (!designerView)
 	        {
-		        Toolbox.FormatShape.Close();
-		        Toolbox.FormatBackground.Close();
+		        Zaldaren.Design.Toolbox.FormatShape.Close();
+		        Zaldaren.Design.Toolbox.FormatBackground.Close();
 		        Zaldaren.Design.UI.SizeAndPosition.Close();
 		        Zaldaren.Design.UI.Timing.CloseDialog();
 		        CancelPreview();

@@ -20,6 +20,7 @@ using Zaldaren.Windows.Forms.Metro;
 using System.Reactive.Linq;
 using System.Threading;
 using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Design.UI.Ribbon.Popups.Context;
 using Zaldaren.Diagnostics.Instrumentation;
@@ -57,7 +58,7 @@ namespace ElbeLia.Controls
         }
         protected override string GetTooltip(Layer layer, MouseEventArgs e)
         {
-            if (layer == null || !layer.CanHaveStageToolTip)
+            if ((layer as Zaldaren.Design.ShapeLayer)?.CanHaveStageToolTip != true)
             {
                 return string.Empty;
             }
@@ -67,7 +68,7 @@ namespace ElbeLia.Controls
 
         internal bool IsViewingFeedbackMaster()
         {
-            return BaseCommand.View == RibbonView.Feedback
+            return BaseCommand.View == Zaldaren.Design.UI.ViewType.SlideMaster
                 && ((exSlideView)SlideView).Mode == SlideMasterStripMode.Feedback;
         }
 
@@ -131,7 +132,7 @@ namespace ElbeLia.Controls
                 if (Slide != value && Slide != null)
                 {
                     var st = Slide.Project as Story;
-                    if (st != null) st.OutputSizeChanged -= story_OutputSizeChanged;
+                    if (st != null) st.ProjectSizeChanged -= story_OutputSizeChanged;
                 }
                 base.Slide = value;
                 // Re-read Slide after the base setter runs, because the handler must attach to the
@@ -139,7 +140,7 @@ namespace ElbeLia.Controls
                 if (Slide != null)
                 {
                     var st = Slide.Project as Story;
-                    if (st != null) st.OutputSizeChanged += story_OutputSizeChanged;
+                    if (st != null) st.ProjectSizeChanged += story_OutputSizeChanged;
                 }
             }
         }
@@ -171,7 +172,7 @@ namespace ElbeLia.Controls
 
             var shapes = FormatterContext.Shapes;
             // Custom buttons do not have a ribbon to go and edit and so we should treat them like the other layer types (play movie, sound, etc.)
-            if (shapes.Count == 1 && shapes[0].Layer.DragEdge != DragEdge.Buttons)
+            if (shapes.Count == 1 && shapes[0].Layer.DragEdge != DragEdge.Button)
             {
                 bool moved = false;
 
@@ -204,7 +205,7 @@ namespace ElbeLia.Controls
         {
             // The base selection runs inside a selection-change activity scope, so the whole
             // operation is recorded as one activity.
-            using (Instances.EventSources.Stage.Activities.SelectionChange())
+            using (Zaldaren.Instances.EventSources.Stage.Activities.SelectionChange())
             {
                 base.PerformMouseUpSelection(selectionBounds, mouseArgs);
             }
@@ -257,7 +258,7 @@ namespace ElbeLia.Controls
 
                         var args = new MouseEventArgs(MouseButtons, 0, clientp.X, clientp.Y, 0);
 
-                        foreach (var g in slide.ZoomPan.TimeLayerContexts)
+                        foreach (IZoomPanTimeLayerContext g in slide.ZoomPan.TimeLayerContexts)
                         {
                             if (ContextIsVisible(g))
                             {
@@ -448,7 +449,7 @@ namespace ElbeLia.Controls
             }
             else if (slide != null && !slide.ZoomPan.Locked && !slide.ZoomPan.Hidden)
             {
-                foreach (var g in slide.ZoomPan.TimeLayerContexts)
+                foreach (IZoomPanTimeLayerContext g in slide.ZoomPan.TimeLayerContexts)
                 {
                     if (ContextIsVisible(g))
                     {
@@ -527,7 +528,7 @@ namespace ElbeLia.Controls
             var slide = GetZoomPanSlide();
             if (slide != null && !slide.ZoomPan.Hidden && !slide.ZoomPan.Locked)
             {
-                foreach (var g in slide.ZoomPan.TimeLayerContexts)
+                foreach (IZoomPanTimeLayerContext g in slide.ZoomPan.TimeLayerContexts)
                 {
                     if (g.Guid == dragcontextguid)
                     {
@@ -587,7 +588,7 @@ namespace ElbeLia.Controls
             // clicks go to the shapes.
             if (slide != null && ZoomPanViewMode == ZoomPanViewModes.LightBox && !slide.ZoomPan.Locked && !slide.ZoomPan.Hidden)
             {
-                foreach (var g in slide.ZoomPan.TimeLayerContexts)
+                foreach (IZoomPanTimeLayerContext g in slide.ZoomPan.TimeLayerContexts)
                 {
                     if (ContextIsVisible(g))
                     {
@@ -659,7 +660,7 @@ namespace ElbeLia.Controls
                 // clear all other selections
                 Slide.Shapes.Layers.ClearSelection(SelectionReason.ClearAll);
 
-                foreach (var g in slide.ZoomPan.TimeLayerContexts)
+                foreach (IZoomPanTimeLayerContext g in slide.ZoomPan.TimeLayerContexts)
                 {
                     if (g == layer)
                     {
@@ -668,7 +669,7 @@ namespace ElbeLia.Controls
                     }
                     else
                     {
-                        g.Layer.Deselect(SelectionReason.Deselect);
+                        g.Layer.Deselect(SelectionReason.MouseDown);
                     }
                 }
             }
@@ -684,7 +685,7 @@ namespace ElbeLia.Controls
                     if (!inmouseupevent)
                     {
                         dragcontextguid = Guid.Empty;
-                        foreach (var g in slide.ZoomPan.TimeLayerContexts)
+                        foreach (IZoomPanTimeLayerContext g in slide.ZoomPan.TimeLayerContexts)
                         {
                             if (g.Layer.Selected)
                             {
@@ -863,7 +864,7 @@ namespace ElbeLia.Controls
             {
                 // Any selection change on the stage deselects every zoom-pan region, with the same
                 // reason as the change.
-                foreach (var g in slide.ZoomPan.TimeLayerContexts)
+                foreach (IZoomPanTimeLayerContext g in slide.ZoomPan.TimeLayerContexts)
                 {
                     g.Layer.Deselect(e.Reason);
                     Command.NotifyShapeSelectionChanged();
@@ -1084,7 +1085,7 @@ namespace ElbeLia.Controls
                     var rub = new Rectangle(0, 0, Slide.Size.Width, Slide.Size.Height);
                     path.AddRectangle(rub);
                     var bounds = new List<Rectangle>();
-                    foreach (var g in slide.ZoomPan.TimeLayerContexts)
+                    foreach (IZoomPanTimeLayerContext g in slide.ZoomPan.TimeLayerContexts)
                     {
                         if (ContextIsVisible(g))
                         {

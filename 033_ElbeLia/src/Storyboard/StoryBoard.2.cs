@@ -420,8 +420,7 @@ namespace ElbeLia.Storyboard
         {
             // Works out which item a trigger's jump lands on. Guid.Empty means no target is shown.
             var guid = trigger.CurrentActionGuid;
-            if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.jumpToSlide
-                || trigger.Data.Action == Zaldaren.Design.Triggers.Action.JumpToSlideAndPlayTimeline)
+            if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.jumpToSlide)
             {
                 // "Next slide" is worked out from the item's position. For the slide at Index 2,
                 // the target is slides[3], or Guid.Empty if Index 2 is the last slide.
@@ -442,7 +441,7 @@ namespace ElbeLia.Storyboard
                         }
                     }
                 }
-                else if (trigger.Data.ActionSubType == ActionSubType.None)
+                else if (trigger.Data.ActionSubType == ActionSubType.Specific && trigger.Data.JumpToSlideGuid == Guid.Empty)
                 {
                     guid = Guid.Empty;
                 }
@@ -482,11 +481,6 @@ namespace ElbeLia.Storyboard
                 // Any scene jump that resolves to no existing scene yields Guid.Empty rather than
                 // the trigger's stored guid.
                 guid = Guid.Empty;
-            }
-            else if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.ShowPlayerLayer)
-            {
-                // A player-layer action always points at the first scene item.
-                return SceneItems[0].Guid;
             }
             return guid;
         }

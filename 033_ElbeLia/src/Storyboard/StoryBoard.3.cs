@@ -588,7 +588,7 @@ namespace ElbeLia.Storyboard
                     var saved = this.SaveSelection();
                     try
                     {
-                        this.BindSingleScene(ProgramState.Story.ProjectFile.Project);
+                        this.BindSingleScene(ProgramState.Story);
                     }
                     finally { this.LoadSelection(saved); }
 
@@ -606,7 +606,7 @@ namespace ElbeLia.Storyboard
                 var saved = this.SaveSelection();
                 try
                 {
-                    this.Bind(ProgramState.Story.ProjectFile.Project, false, false);
+                    this.Bind(ProgramState.Story, false, false);
                     this.NotifySingleScene();
                 }
                 finally { this.LoadSelection(saved); }

@@ -185,7 +185,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard
         if(!parentitem.IsScene && FindSlideByGuid(parentitem.Guid) is IStorylineSlideBase { HasInteraction: true } slide && !slide.HasNextButton)
         {
             var interactionshape = slide.GetInteraction();
-            if(interactionshape is {FeedbackType: InteractionFeedbackType.WhenSlideCompletes})
+            if(interactionshape is {FeedbackType: InteractionFeedbackType.None})
             {
                 // The trigger is added inside a project batch operation.
                 using(new BatchOperation("fakeTrigger",project))
@@ -195,9 +195,9 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard
                     if(slide.Triggers.FindTriggerByGuid(TriggerCollection.fakeTriggerGuid)== null)
                     {
                         //create fake next button trigger
-                        var trigger = TriggerBaseCreator.Create("fakeTrigger", TriggerType.OnSlideAction, TriggerCollection.fakeTriggerGuid, data => {
-                            data.Action = Action.SlideNext;
-                            data.ActionSubType = ActionSubType.Slide;
+                        var trigger = TriggerBaseCreator.Create("fakeTrigger", TriggerType.Internal, TriggerCollection.fakeTriggerGuid, data => {
+                            data.Action = Action.jumpToSlide;
+                            data.ActionSubType = ActionSubType.JumpToNext;
                             data.OnStringEvent = "OnClick";
                         });
                         slide.Triggers.Add(trigger);

@@ -848,8 +848,8 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                         if (slideHasTrigger)
                         {
                             group.Add(slide.NavigationTrigger);
-                            slide.NavigationTrigger.Data.Action = Action.JumpTo;
-                            slide.NavigationTrigger.Data.ActionSubType = ActionSubType.ScenePrevious;
+                            slide.NavigationTrigger.Data.Action = Action.jumpToSlide;
+                            slide.NavigationTrigger.Data.ActionSubType = ActionSubType.Specific;
                         }
 
                         if (item.ParentItem != null)
@@ -864,7 +864,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                                     {
                                         group.Add(parentslide.NavigationTrigger);
                                         parentslide.NavigationTrigger.Data.JumpToSlideGuid = jumpto;
-                                        parentslide.NavigationTrigger.Data.Action = Action.JumpTo;
+                                        parentslide.NavigationTrigger.Data.Action = Action.jumpToSlide;
                                     }
                                 }
                             }
@@ -931,14 +931,14 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
 
                                     if (slideHasTrigger && count == dragitems.Count - 1)
                                     {
-                                        slide.NavigationTrigger.Data.Action = Action.JumpTo;
-                                        slide.NavigationTrigger.Data.ActionSubType = ActionSubType.ScenePrevious;
+                                        slide.NavigationTrigger.Data.Action = Action.jumpToSlide;
+                                        slide.NavigationTrigger.Data.ActionSubType = ActionSubType.Specific;
                                     }
 
                                     if (dropslideHasTrigger && count == 0)
                                     {
-                                        dropslide.NavigationTrigger.Data.Action = Action.JumpTo;
-                                        dropslide.NavigationTrigger.Data.ActionSubType = ActionSubType.ScenePrevious;
+                                        dropslide.NavigationTrigger.Data.Action = Action.jumpToSlide;
+                                        dropslide.NavigationTrigger.Data.ActionSubType = ActionSubType.Specific;
                                     }
 
                                     if (item.ParentItem != null)
@@ -951,7 +951,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                                             {
                                                 group.Add(parentslide.NavigationTrigger);
                                                 parentslide.NavigationTrigger.Data.JumpToSlideGuid = oldslidejumpto;
-                                                parentslide.NavigationTrigger.Data.Action = Action.JumpTo;
+                                                parentslide.NavigationTrigger.Data.Action = Action.jumpToSlide;
                                             }
                                         }
                                     }
@@ -1003,13 +1003,13 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                             if (slideHasTrigger && count == dragitems.Count - 1)
                             {
                                 slide.NavigationTrigger.Data.JumpToSlideGuid = dropslide.Guid;
-                                slide.NavigationTrigger.Data.Action = Action.JumpTo;
+                                slide.NavigationTrigger.Data.Action = Action.jumpToSlide;
                             }
 
                             if (dropslideHasTrigger && count == 0)
                             {
                                 dropslide.NavigationTrigger.Data.JumpToSlideGuid = slidejumpto;
-                                dropslide.NavigationTrigger.Data.Action = Action.JumpTo;
+                                dropslide.NavigationTrigger.Data.Action = Action.jumpToSlide;
                             }
 
                             if (item.ParentItem != null)
@@ -1021,7 +1021,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                                     {
                                         group.Add(parentslide.NavigationTrigger);
                                         parentslide.NavigationTrigger.Data.JumpToSlideGuid = slidejumpto;
-                                        parentslide.NavigationTrigger.Data.Action = Action.JumpTo;
+                                        parentslide.NavigationTrigger.Data.Action = Action.jumpToSlide;
                                     }
                                 }
                             }

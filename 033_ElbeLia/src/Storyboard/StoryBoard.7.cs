@@ -620,7 +620,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
             {
                 grp.Add(activeline.Trigger.Data);
                 activeline.Trigger.Data.Action = Action.jumpToScene;
-                activeline.Trigger.Data.ActionSubType = ActionSubType.Scene;
+                activeline.Trigger.Data.ActionSubType = ActionSubType.Specific;
                 activeline.Trigger.Data.JumpToSceneGuid = scene.Guid;
             }
 
@@ -661,15 +661,15 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                 undoGroup.Add(activeline.Trigger.Data);
             }
 
-            if (activeline.Trigger.Data.Action == Action.jumpToSlide || activeline.Trigger.Data.Action == Action.JumpToSlideRandom)
+            if (activeline.Trigger.Data.Action == Action.jumpToSlide)
             {
-                activeline.Trigger.Data.ActionSubType = ActionSubType.Scene;
+                activeline.Trigger.Data.ActionSubType = ActionSubType.Specific;
                 activeline.Trigger.Data.JumpToSlideGuid = Guid.Empty;
                 Bind(project, false, false);
             }
             else if (activeline.Trigger.Data.Action == Action.jumpToScene)
             {
-                activeline.Trigger.Data.ActionSubType = ActionSubType.Scene;
+                activeline.Trigger.Data.ActionSubType = ActionSubType.Specific;
                 activeline.Trigger.Data.JumpToSceneGuid = Guid.Empty;
                 Bind(project, false, false);
             }

@@ -909,12 +909,10 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
         foreach (StoryBoardLine templine in templines)
         {
             bool hassingle = false;
-            // In single-scene view, a LeftAbove line is flagged when it returns to the resources
-            // slide or jumps back to its own scene.
+            // In single-scene view, a LeftAbove line is flagged when it jumps back to its own scene.
             if (SingleScene && templine.Trigger != null && templine.Trigger.Data != null)
             {
-                hassingle = templine.Trigger.Data.Action == Zaldaren.Design.Triggers.Action.ReturnToResourcesSlide ||
-                            (templine.Trigger.Data.Action == Zaldaren.Design.Triggers.Action.jumpToScene && templine.Trigger.Data.JumpToSceneGuid ==
+                hassingle = (templine.Trigger.Data.Action == Zaldaren.Design.Triggers.Action.jumpToScene && templine.Trigger.Data.JumpToSceneGuid ==
                                 templine.Trigger.ITrigger.RootSlide.Scene.Guid);
             }
             templine.Paint(e, graphics, StoryBoardQuadrant.LeftAbove, activeline, hassingle);

@@ -67,7 +67,7 @@ namespace ElbeLia.Storyboard
                                 {
                                     newlist.Add(line);
                                 }
-                                else if (line.Trigger.Data.Action == Zaldaren.Design.Triggers.Action.GoToNextSlide)
+                                else if (line.Trigger.Data.Action == Zaldaren.Design.Triggers.Action.jumpToSlide)
                                 {
                                     var nextSlide = FindSlideByGuid(line.Trigger.CurrentActionGuid);
                                     if (nextSlide != null && nextSlide.Scene == ProjectProvider.CurrentScene)
@@ -75,7 +75,7 @@ namespace ElbeLia.Storyboard
                                         newlist.Add(line);
                                     }
                                 }
-                                else if (line.Trigger.Data.Action == Zaldaren.Design.Triggers.Action.GoToNextScene)
+                                else if (line.Trigger.Data.Action == Zaldaren.Design.Triggers.Action.jumpToScene)
                                 {
                                     var nextScene = FindSceneByGuid(line.Trigger.CurrentActionGuid);
                                     if (nextScene != null && nextScene == ProjectProvider.CurrentScene)

@@ -80,7 +80,6 @@ namespace ElbeLia.Storyboard
                         sh.Width = size.X;
                         sh.Height = size.Y;
                         ITriggerBase trigger = TriggerBaseCreator.Create(_ => { });
-                        trigger.Data.Action = Action.OpenTextEditor;
                         sh.Triggers.Add(trigger);
                     }
                 }

@@ -366,6 +366,23 @@ internal static class gdi32
         SetROP2(hdc, oldRop);
     }
 
+    /// <summary>
+    /// Inverts the outline of a rectangle in device coordinates on the graphics' device context
+    /// (the graphics' transform does not apply).
+    /// </summary>
+    public static void DrawXORRectangle(Graphics g, Rectangle rectangle)
+    {
+        IntPtr hdc = g.GetHdc();
+        try
+        {
+            DrawXORRectangle(hdc, rectangle);
+        }
+        finally
+        {
+            g.ReleaseHdc(hdc);
+        }
+    }
+
     #endregion
 
     #region Icons
