@@ -14,13 +14,13 @@ using IAsset = Zaldaren.Design.IAsset;
 
 namespace ElbeLia.Commands;
 
-internal class ChangePictureFromMediaLibraryCommand : Zaldaren.Design.Commands.ChangePictureFromMediaLibraryCommand
+internal class ChangePictureFromMediaLibraryCommand : Zaldaren.Design.Commands.ChangePictureCommand
 {
     private IAssetLibraryPresenter assetLibraryPresenter;
 
     public override string Text => Resources.InsertFromMediaLibraryCommandText;
 
-    protected override Task<ReplacementImageInfo> GetReplacementImageInfoAsync(IAsset existingAsset = null)
+    protected internal override Task<ReplacementImageInfo> GetReplacementImageInfoAsync(IAsset existingAsset = null)
     {
         assetLibraryPresenter ??= ContainerFactoryBase.Container.Resolve<IAssetLibraryPresenter>();
         var result = assetLibraryPresenter.ReplaceImage(ReplaceableImageAsset);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Autofac;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
+using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI.Ribbon;
@@ -13,7 +14,7 @@ namespace ElbeLia.Commands;
 /// <summary>
 /// Trigger button that launches the trigger wizard for the selected shape or for the current slide.
 /// </summary>
-public sealed class RibbonActionCommand : Zaldaren.Design.Commands.Ribbon.RibbonActionCommand
+public sealed class RibbonActionCommand : BaseCommand
 {
     public override string Text => Resources.Trigger;
 

@@ -13,11 +13,7 @@ using Zaldaren.Design;
 using ElbeLia.Design.UI.Ribbon;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Box = Zaldaren.Design.Shapes.Box;
-using Rotation = Zaldaren.Design.Shapes.Rotation;
 using Size = System.Drawing.Size;
-using FontStyle = Zaldaren.Drawing.FontStyle;
-using IFeedbackMaster = Zaldaren.ThreeSixty.Model.Shapes.IFeedbackMaster;
 
 namespace ElbeLia.Commands
 {

@@ -20,7 +20,6 @@ using ElbeLia.Shared;
 using ElbeLia.Slides;
 using ElbeLia.Triggers;
 using Zaldaren.Windows.Forms;
-using Applicability = ElbeLia.Shapes.Interactions.Applicability;
 
 namespace ElbeLia.Commands
 {

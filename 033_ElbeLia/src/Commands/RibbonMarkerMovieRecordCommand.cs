@@ -9,6 +9,7 @@ using Zaldaren.Design.Shapes.Controls;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Video.Design;
 using ElbeLia.Properties;
+using VideoImportSource = Zaldaren.Design.Video.VideoImportSource;
 
 namespace ElbeLia.Commands
 {

@@ -14,7 +14,7 @@ namespace ElbeLia.Commands;
 /// Previews the selected slides or, when no slides are selected, the selected scenes. Text and
 /// tooltip follow the scene selection.
 /// </summary>
-public sealed class RibbonPreviewSelectedItemsCommand : PreviewCommand
+public sealed class RibbonPreviewSelectedItemsCommand : Zaldaren.Design.Commands.PreviewCommand
 {
     public override string Text
     {

@@ -24,8 +24,8 @@ namespace ElbeLia.Commands
         protected override string StartingID =>
             !useCurrentSlide ? SelectedSlidesProvider.SelectedSlides.FirstOrDefault().GetAbsoluteKey() : ProjectProvider.CurrentSlide.GetAbsoluteKey();
 
-        protected override Player.IPlayerContentProvider ContentProvider =>
-            !useCurrentSlide ? SelectedSlidesPlayerContentProvider : ProjectProvider.CurrentSlide as Player.IPlayerContentProvider;
+        protected override Zaldaren.Player.IPlayerContentProvider ContentProvider =>
+            !useCurrentSlide ? SelectedSlidesPlayerContentProvider : ProjectProvider.CurrentSlide as Zaldaren.Player.IPlayerContentProvider;
 
         private static ISelectedSlidesProvider SelectedSlidesProvider =>
             ContainerFactoryBase.Container.Resolve<ISelectedSlidesProvider>();

@@ -15,7 +15,7 @@ namespace ElbeLia.Commands
 	public sealed class RibbonSBChangeLayoutCommand :
 BaseCommand, IRibbonPopupCommand
 	{
-		private UI.Ribbon.Popups.LayoutRibbonPopup popup;
+		private Zaldaren.Design.UI.Ribbon.Popups.LayoutRibbonPopup popup;
 
 		internal RibbonSBChangeLayoutCommand()
 		{
@@ -87,9 +87,9 @@ BaseCommand, IRibbonPopupCommand
 			}
 		}
 
-		public UI.Ribbon.Popups.LayoutRibbonPopup GetPopup()
+		public Zaldaren.Design.UI.Ribbon.Popups.LayoutRibbonPopup GetPopup()
 		{
-			var popup = new UI.Ribbon.Popups.LayoutRibbonPopup();
+			var popup = new Zaldaren.Design.UI.Ribbon.Popups.LayoutRibbonPopup();
 			// Each popup built here raises this command's layout handler.
 			popup.LayoutSelected += popup_LayoutSelected;
 			return popup;

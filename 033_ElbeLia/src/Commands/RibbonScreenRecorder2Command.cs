@@ -12,7 +12,6 @@ using ElbeLia.Shared;
 using Zaldaren.Windows.Forms.Commands;
 using Zaldaren.Windows.Forms.Ribbon;
 using Serilog;
-using WindowState=Zaldaren.Ribbon.WindowState;
 
 namespace ElbeLia.Commands;
 

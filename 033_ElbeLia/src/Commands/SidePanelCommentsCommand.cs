@@ -45,7 +45,7 @@ public sealed class SidePanelCommentsCommand : BaseCommand
     }
 
     /// <inheritdoc />
-    public override bool TrackVisibility
+    public bool TrackVisibility
     {
         // Visibility changes driven by review state are tracked.
         get { return true; }

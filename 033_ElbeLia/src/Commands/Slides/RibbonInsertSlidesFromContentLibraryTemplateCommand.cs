@@ -23,6 +23,8 @@ namespace ElbeLia.Commands.Slides
         /// </summary>
         protected override IEnumerable<SlideType> IncludedSlideTypeFilters => SlideType.Valid.Where(slideType => slideType.Category == SlideCategory.INTERACTION);
 
+        protected override IEnumerable<SlideCategory> SlideCategories => new[] { SlideCategory.INTERACTION };
+
         protected override IEnumerable<SlideType> SlideTypeFiltersToApply => Enumerable.Empty<SlideType>();
 
         protected override bool IncludeQuizzingFilter => true;

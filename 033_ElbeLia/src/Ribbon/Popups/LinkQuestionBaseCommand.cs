@@ -5,6 +5,7 @@ using ElbeLia.UI.Interaction.FormView;
 using ElbeLia.UI.Quiz;
 using Zaldaren.Windows.Forms;
 using ElbeLia.Forms.FormView.GridListTranslators;
+using GridListSlideTranslator = ElbeLia.UI.Interaction.FormView.GridListSlideTranslator;
 
 namespace ElbeLia.Ribbon.Popups
 {

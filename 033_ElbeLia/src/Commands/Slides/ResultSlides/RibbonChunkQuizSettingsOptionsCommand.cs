@@ -12,8 +12,8 @@ namespace ElbeLia.Commands.Slides.ResultSlides;
 /// </summary>
 internal sealed class RibbonChunkQuizSettingsOptionsCommand : RibbonChunkCommand, IInitializable
 {
-    [Resource(typeof(Zaldaren.Design.Properties.Resources), nameof(Zaldaren.Design.Properties.Resources.Options))]
-    public override string Text => Zaldaren.Design.Properties.Resources.Options;
+    [Resource(typeof(Zaldaren.Resources.Properties.Resources), nameof(Zaldaren.Resources.Properties.Resources.Options))]
+    public override string Text => Zaldaren.Resources.Properties.Resources.Options;
 
     public void Initialize()
     {
