@@ -74,9 +74,9 @@ namespace ElbeLia.Commands.Slides
                 }
                 return SlideCategories.Single() switch
                 {
-                    SlideCategory.INTERACTION => Resources.ContentLibrary,
-                    SlideCategory.QUESTION => ElbeLia.Shared.Properties.Resources.Questions,
-                    SlideCategory.RESULT => Resources.Results,
+                    SlideCategory.Content => Resources.ContentLibrary,
+                    SlideCategory.Question => ElbeLia.Shared.Properties.Resources.Questions,
+                    SlideCategory.Result => Resources.Results,
                     _ => throw new ArgumentOutOfRangeException()
                 };
             }

@@ -19,7 +19,7 @@ namespace ElbeLia.Commands.Slides
 
         public sealed override string Caption => Properties.Resources.InsertSlide;
 
-        protected sealed override IEnumerable<SlideCategory> SlideCategories => new[] { SlideCategory.QUESTION };
+        protected sealed override IEnumerable<SlideCategory> SlideCategories => new[] { SlideCategory.Question };
 
         protected RibbonInsertQuestionsFromContentLibraryTemplateCommand() : base(new BuiltInSlideFactory(), new InsertInteractionOperationFactory(Rules.ApplicationRules, () => ProgramState.UndoManager), new SlideInsertion(new SceneSelection(), new SlideSelection()), new Factory(ContentLibrary.View.Factory.SlideUsages, ContentLibrary.View.Factory.TemplateUsages), new ImportTransactionFactory(ProjectProvider.Instance))
         {

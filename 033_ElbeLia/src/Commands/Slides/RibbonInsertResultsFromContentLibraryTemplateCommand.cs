@@ -21,7 +21,7 @@ namespace ElbeLia.Commands.Slides
 
         public override string ToolTipTitle => Resources.InsertResultsToolTip;
 
-        protected override IEnumerable<SlideCategory> SlideCategories => new[] { SlideCategory.RESULT };
+        protected override IEnumerable<SlideCategory> SlideCategories => new[] { SlideCategory.Result };
 
         protected override IEnumerable<SlideType> SlideTypeFiltersToApply => Enumerable.Empty<SlideType>();
 

@@ -21,9 +21,9 @@ namespace ElbeLia.Commands.Slides
         /// <summary>
         /// Filters cover interaction types only, and the quizzing filter below is added to them.
         /// </summary>
-        protected override IEnumerable<SlideType> IncludedSlideTypeFilters => SlideType.Valid.Where(slideType => slideType.Category == SlideCategory.INTERACTION);
+        protected override IEnumerable<SlideType> IncludedSlideTypeFilters => SlideType.Valid.Where(slideType => slideType.Category == SlideCategory.Content);
 
-        protected override IEnumerable<SlideCategory> SlideCategories => new[] { SlideCategory.INTERACTION };
+        protected override IEnumerable<SlideCategory> SlideCategories => new[] { SlideCategory.Content };
 
         protected override IEnumerable<SlideType> SlideTypeFiltersToApply => Enumerable.Empty<SlideType>();
 

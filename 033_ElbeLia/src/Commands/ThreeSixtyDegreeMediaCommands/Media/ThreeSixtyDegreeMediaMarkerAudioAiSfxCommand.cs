@@ -18,7 +18,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
         /// <summary>
         /// Selects which AI audio service the shared base command opens.
         /// </summary>
-        protected override AiAudioServiceType ServiceType => AiAudioServiceType.Sfx;
+        protected override AiAudioServiceType ServiceType => AiAudioServiceType.SoundEffects;
 
         public ThreeSixtyDegreeMediaMarkerAudioAiSfxCommand()
         {

@@ -17,7 +17,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
         /// <summary>
         /// Tts picks the text-to-speech service; label and icon must stay matched with it.
         /// </summary>
-        protected override AiAudioServiceType ServiceType => AiAudioServiceType.Tts;
+        protected override AiAudioServiceType ServiceType => AiAudioServiceType.TextToSpeech;
 
         public ThreeSixtyDegreeMediaMarkerAudioAiTtsCommand()
         {

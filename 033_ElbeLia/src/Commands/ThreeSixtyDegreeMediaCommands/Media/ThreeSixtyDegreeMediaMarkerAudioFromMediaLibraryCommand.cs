@@ -54,7 +54,7 @@ public sealed class ThreeSixtyDegreeMediaMarkerAudioFromMediaLibraryCommand : Th
             return;
 
         await ThreeSixtyDegreeMediaEditorAsyncCommand.Editor.SetMarkerPanelAudioAsync(
-            audioAsset, MediaSelectionSource.ThreeSixtyDegreeMediaMarkerAudioFromMediaLibraryCommand)
+            audioAsset, MediaSelectionSource.MediaLibrary)
             .ConfigureAwait(true);
     }
 

@@ -38,7 +38,7 @@ public class ThreeSixtyDegreeMediaMarkerAudioRecordCommand : ThreeSixtyDegreeMed
         ThreeSixtyDegreeMediaEditorAsyncCommand.DispatchNewCaptionableAssetsImportedMessage(newAudioAsset);
 
         await ThreeSixtyDegreeMediaEditorAsyncCommand.Editor.SetMarkerPanelAudioAsync(
-                newAudioAsset, MediaSelectionSource.ThreeSixtyDegreeMediaMarkerAudioRecordCommand)
+                newAudioAsset, MediaSelectionSource.Microphone)
             .ConfigureAwait(true);
     }
 

@@ -187,7 +187,7 @@ public class ThreeSixtyDegreeMediaMarkerAudioTextToSpeechCommand : ThreeSixtyDeg
                 && !Project.Languages.IsDisplayingPrimaryLanguage())
             {
                 Editor.SelectedMarker.AudioAsset.Asset.Variants.SetAssetForLanguage(Project.Languages.DisplayLanguage, audioAsset);
-                await Editor.SetMarkerPanelAudioAsync(audioAsset, MediaSelectionSource.ThreeSixtyDegreeMediaMarkerAudioTextToSpeechCommand).ConfigureAwait(true);
+                await Editor.SetMarkerPanelAudioAsync(audioAsset, MediaSelectionSource.TextToSpeech).ConfigureAwait(true);
             }
             else
             {
