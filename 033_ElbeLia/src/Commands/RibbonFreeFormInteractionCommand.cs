@@ -16,6 +16,7 @@ using Zaldaren.Resources;
 using ElbeLia.Controls;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
+using IResultsInteraction = ElbeLia.Shapes.Interactions.IResultsInteraction;
 using ElbeLia.Shared;
 using ElbeLia.Slides;
 using ElbeLia.Triggers;

@@ -1,3 +1,5 @@
+using Autofac;
+using Microsoft.VisualStudio.Threading;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;

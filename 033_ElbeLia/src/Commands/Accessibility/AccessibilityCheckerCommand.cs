@@ -1,3 +1,4 @@
+using Autofac;
 using System;
 using System.Linq;
 using System.Threading;
@@ -237,7 +238,7 @@ public class AccessibilityCheckerCommand : BaseCommand, IAccessibilityCheckerCou
                     if (cancellationTokenSource?.Token.IsCancellationRequested is true)
                         return;
 
-                    await Instances.ErrorReporter.SendSilentlyAsync(ex)
+                    await Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(ex)
                         .ConfigureAwait(false);
                 }
                 finally
@@ -273,7 +274,7 @@ public class AccessibilityCheckerCommand : BaseCommand, IAccessibilityCheckerCou
                     if (cancellationTokenSource?.Token.IsCancellationRequested is true)
                         return;
 
-                    await Instances.ErrorReporter.SendSilentlyAsync(ex)
+                    await Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(ex)
                         .ConfigureAwait(false);
                 }
                 finally

@@ -1,3 +1,4 @@
+using Autofac;
 using System.Threading.Tasks;
 using Zaldaren.Configuration;
 using Zaldaren.Design;

@@ -1,6 +1,7 @@
 #nullable disable
 
 using System;
+using Command = Zaldaren.Design.Commands.Command;
 using System.Drawing;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;

@@ -1,3 +1,4 @@
+using ClosedCaptionsEditorReturnCode = Zaldaren.Design.ClosedCaptions.ClosedCaptionsEditorReturnCode;
 using Zaldaren.ClosedCaptions;
 using Zaldaren.Configuration;
 using Zaldaren.Design;

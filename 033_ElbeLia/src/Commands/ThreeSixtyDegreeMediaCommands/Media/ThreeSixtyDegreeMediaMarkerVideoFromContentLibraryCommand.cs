@@ -1,3 +1,4 @@
+using VideoImportSource = Zaldaren.Design.Video.VideoImportSource;
 using System.Linq;
 using System.Threading.Tasks;
 using Zaldaren.Design;
