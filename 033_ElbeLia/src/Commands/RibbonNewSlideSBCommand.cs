@@ -1,3 +1,4 @@
+using ElbeLia.Slides;
 using Autofac;
 using Microsoft.VisualStudio.Threading;
 using Zaldaren.Design;

@@ -1,3 +1,4 @@
+using ElbeLia.Ai.Images;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Shapes;

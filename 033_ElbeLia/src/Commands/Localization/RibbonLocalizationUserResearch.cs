@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Design.Commands;
 using Zaldaren.Configuration;
 using Zaldaren.Configuration.Subscriptions;

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using Zaldaren.ContentLibrary.View;

@@ -3,6 +3,7 @@ using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
 using ElbeLia.Shared;
 using Zaldaren.Windows.Forms;
+using Zaldaren.Enums;
 
 namespace ElbeLia.Ribbon.Popups
 {

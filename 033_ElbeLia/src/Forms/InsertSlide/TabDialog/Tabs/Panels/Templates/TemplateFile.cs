@@ -1,3 +1,4 @@
+using Zaldaren.Windows.Forms.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
