@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.ThreeDMedia;
