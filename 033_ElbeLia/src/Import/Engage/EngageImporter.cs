@@ -17,6 +17,8 @@ using Zaldaren.EngageImport;
 using Newtonsoft.Json;
 using static Zaldaren.Design.Instances;
 using ElbeLia.Properties;
+using Resources = ElbeLia.Properties.Resources;
+using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Timeline.Model;
 using Zaldaren;
 using Zaldaren.Windows.Forms;
@@ -249,15 +251,15 @@ public sealed class EngageImporter : IImportProvider, IImportErrorProcessor
 				switch (properties.FinishButtonVisibility)
 				{
 					case FinishButtonVisibility.DoNotShow:
-						shape.NextSlideButtonOption = Enums.ShowNextSlideButtonOptions.DoNotShow;
+						shape.NextSlideButtonOption = Zaldaren.Enums.ShowNextSlideButtonOptions.DoNotShow;
 						break;
 
 					case FinishButtonVisibility.ShowAlways:
-						shape.NextSlideButtonOption = Enums.ShowNextSlideButtonOptions.ShowAlways;
+						shape.NextSlideButtonOption = Zaldaren.Enums.ShowNextSlideButtonOptions.ShowAlways;
 						break;
 
 					case FinishButtonVisibility.UponCompletion:
-						shape.NextSlideButtonOption = Enums.ShowNextSlideButtonOptions.UponCompletion;
+						shape.NextSlideButtonOption = Zaldaren.Enums.ShowNextSlideButtonOptions.UponCompletion;
 						break;
 				}
 

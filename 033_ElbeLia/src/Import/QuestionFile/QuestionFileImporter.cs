@@ -30,7 +30,7 @@ namespace ElbeLia.Import.QuestionFile
         /// </summary>
         public IImportViewData FetchSlideSelectionInfo(string filename, IProgress progress)
         {
-            progress.SetProgressType(ProgressType.Determinable);
+            progress.SetProgressType(ProgressType.ProgressBar);
             progress.SetStatusMessage(Resources.ReadingQuestionFile);
 
             ImportQuestionsResults result;
@@ -67,7 +67,7 @@ namespace ElbeLia.Import.QuestionFile
 
         public object Import(ImportArgs importInfo, IProgress progress)
         {
-            progress.SetProgressType(ProgressType.Undeterminable);
+            progress.SetProgressType(ProgressType.BusyMessage);
             progress.SetStatusMessage(Resources.CreatingSlides);
 
             if (importInfo.Context.IsNewStory)

@@ -73,8 +73,8 @@ namespace ElbeLia.Import.QuestionFile
             allErrors.Sort(new QuestionImportErrorComparer());
 
             var status = allErrors.Any()
-                ? ImportQuestionsResults.Status.Error
-                : ImportQuestionsResults.Status.None;
+                ? ImportQuestionsResults.Status.OneOrMoreParsingErrors
+                : ImportQuestionsResults.Status.Success;
 
             return new ImportQuestionsResults(
                 allErrors.ToArray(),

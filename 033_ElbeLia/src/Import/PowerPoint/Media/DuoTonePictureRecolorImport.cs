@@ -146,29 +146,29 @@ namespace ElbeLia.Import.PowerPoint.Media
                             // Text2 and Background2 map to the same preset whether the variation
                             // is light or dark.
                             case ThemeColorType.Dark2:
-                                targetRecolor = PictureRecolor.Text2Dark;
+                                targetRecolor = PictureRecolor.BackgroundDark;
                                 break;
                             case ThemeColorType.Light2:
                                 // Only the accents get a separate dark preset in this branch.
-                                targetRecolor = PictureRecolor.Background2Light;
+                                targetRecolor = PictureRecolor.BackgroundLight;
                                 break;
                             case ThemeColorType.Accent1:
-                                targetRecolor = PictureRecolor.Accent1;
+                                targetRecolor = PictureRecolor.Accent1Light;
                                 break;
                             case ThemeColorType.Accent2:
-                                targetRecolor = PictureRecolor.Accent2;
+                                targetRecolor = PictureRecolor.Accent2Light;
                                 break;
                             case ThemeColorType.Accent3:
-                                targetRecolor = PictureRecolor.Accent3;
+                                targetRecolor = PictureRecolor.Accent3Light;
                                 break;
                             case ThemeColorType.Accent4:
-                                targetRecolor = PictureRecolor.Accent4;
+                                targetRecolor = PictureRecolor.Accent4Light;
                                 break;
                             case ThemeColorType.Accent5:
-                                targetRecolor = PictureRecolor.Accent5;
+                                targetRecolor = PictureRecolor.Accent5Light;
                                 break;
                             case ThemeColorType.Accent6:
-                                targetRecolor = PictureRecolor.Accent6;
+                                targetRecolor = PictureRecolor.Accent6Light;
                                 break;
                         }
                         break;
@@ -176,10 +176,10 @@ namespace ElbeLia.Import.PowerPoint.Media
                         switch (themeColorType)
                         {
                             case ThemeColorType.Dark2:
-                                targetRecolor = PictureRecolor.Text2Dark;
+                                targetRecolor = PictureRecolor.BackgroundDark;
                                 break;
                             case ThemeColorType.Light2:
-                                targetRecolor = PictureRecolor.Background2Light;
+                                targetRecolor = PictureRecolor.BackgroundLight;
                                 break;
                             case ThemeColorType.Accent1:
                                 targetRecolor = PictureRecolor.Accent1Dark;

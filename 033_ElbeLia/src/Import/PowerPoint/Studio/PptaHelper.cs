@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 namespace ElbeLia.Import.PowerPoint.Studio;
 
 internal static class PptaHelper
@@ -10,7 +12,7 @@ internal static class PptaHelper
             return null;
         }
 
-        using var compoundFile = new IO.Storage.CompoundFile();
+        using var compoundFile = new Zaldaren.IO.Storage.CompoundFile();
         compoundFile.Open(pptaPathAndName, true);
 
         var pptaContentPath = Path.Combine(outputPath, "PPTA");
@@ -23,8 +25,8 @@ internal static class PptaHelper
     {
         Directory.CreateDirectory(outputPath);
 
-        IO.Storage.File[] files = null;
-        IO.Storage.Folder[] folders = null;
+        Zaldaren.IO.Storage.File[] files = null;
+        Zaldaren.IO.Storage.Folder[] folders = null;
         try
         {
             files = parentFolder.GetFiles();

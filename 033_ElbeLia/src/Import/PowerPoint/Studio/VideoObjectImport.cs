@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Zaldaren.Enums;
 using ElbeLia.Import.PowerPoint.Shapes;
 

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Drawing;
 using Zaldaren.Enums;
 using ElbeLia.Import.PowerPoint.OpenXml;

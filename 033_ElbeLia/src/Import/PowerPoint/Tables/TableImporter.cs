@@ -17,6 +17,8 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Presentation;
+using Table = DocumentFormat.OpenXml.Drawing.Table;
+using TableRow = DocumentFormat.OpenXml.Drawing.TableRow;
 using TableCell = DocumentFormat.OpenXml.Drawing.TableCell;
 using System.Collections.Generic;
 

@@ -17,7 +17,7 @@ namespace ElbeLia.Import.QuestionFile.Model
         /// </summary>
         protected override void AddFreeformAnswerTextCore(IInteractionFreeFormChoice ffc, string text)
         {
-            ffc.NumericCompareType = InteractionNumericCompareType.IsEqualTo;
+            ffc.NumericCompareType = InteractionNumericCompareType.EqualTo;
             ffc.NumberA = double.Parse(text);
         }
 

@@ -461,7 +461,7 @@ namespace ElbeLia.Import.QuestionFile.Model
 
             // Choice-level feedback is used only when the interaction supports it and at least one
             // answer has text after "|".
-            if ((interaction.SupportedFeedbackTypes & InteractionFeedbackType.Choice) > 0)
+            if ((interaction.SupportedFeedbackTypes & InteractionFeedbackType.ByChoice) > 0)
             {
                 foreach (var answer in Answers)
                 {
@@ -489,7 +489,7 @@ namespace ElbeLia.Import.QuestionFile.Model
                         choice.GetScoringDataInstance().ShowFeedback = true;
                     }
                 }
-                interaction.FeedbackType = InteractionFeedbackType.Choice;
+                interaction.FeedbackType = InteractionFeedbackType.ByChoice;
                 
                 for (var x = 0; x < choices.Count; x++)
                 {
@@ -513,7 +513,7 @@ namespace ElbeLia.Import.QuestionFile.Model
             }
             else if (IncludeFeedbackText)
             {
-                interaction.FeedbackType = InteractionFeedbackType.Simple;
+                interaction.FeedbackType = InteractionFeedbackType.ByInteraction;
                 interaction.CreateInteractionSubSlides();
             }
             else
