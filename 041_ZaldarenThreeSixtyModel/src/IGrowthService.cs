@@ -7,7 +7,7 @@ namespace Zaldaren.ThreeSixty.Model
     /// <summary>
     /// Subscribers receive each growth identity response as it arrives.
     /// </summary>
-    public interface IGrowthService : IObservable<GrowthIdentityResponse>
+    public interface IGrowthService : IObservable<Growth.GrowthIdentityResponse>
     {
         /// <summary>
         /// Emits whether the user is in the localization trial campaign.

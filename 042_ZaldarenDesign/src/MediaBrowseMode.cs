@@ -7,5 +7,8 @@ public enum MediaBrowseMode
 {
     Raster,
     Vector,
-    RasterAndVector
+    RasterAndVector,
+
+    /// <summary>Pictures of both kinds and videos: the media a project can take from the team library.</summary>
+    InsertStorylineResource
 }

@@ -1,5 +1,13 @@
+using System;
+using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
+using Svg;
+using Zaldaren.Drawing;
+using Zaldaren.Video.Encoder;
 
 namespace Zaldaren.Design;
 
@@ -39,6 +47,7 @@ public sealed class MediaBrowser
             {
                 MediaBrowseMode.Raster => settings.RasterImageOpenFilter,
                 MediaBrowseMode.Vector => settings.VectorImageOpenFilter,
+                MediaBrowseMode.InsertStorylineResource => settings.PictureOpenFilter + "|" + settings.MovieOpenFilterWithoutFlash,
                 _ => settings.PictureOpenFilter,
             },
             InitialDirectory = settings.PictureDirectory,
@@ -58,4 +67,42 @@ public sealed class MediaBrowser
         settings.PictureDirectory = Path.GetDirectoryName(dialog.FileName);
         return true;
     }
+
+    /// <summary>
+    /// Lets the user choose files and gives each with the task that checks it: the task loads the
+    /// picture (the first frame of a video, a drawing of a vector picture) and fails or gives no
+    /// image when the file is no usable medium.
+    /// </summary>
+    public bool BrowseForTasks(out BrowseResult[] results)
+    {
+        if (!Browse(out string[] fileNames))
+        {
+            results = null;
+            return false;
+        }
+
+        results = fileNames
+            .Select(fileName => new BrowseResult(fileName, token => Task.Run(() => LoadPreview(fileName), token)))
+            .ToArray();
+        return true;
+    }
+
+    private static IImageContainer LoadPreview(string fileName)
+    {
+        var assetType = AssetTypeCalculator.ExtractAssetType(fileName);
+        if (AssetTypeCalculator.IsVector(assetType))
+        {
+            return new ImageContainer(SvgDocument.Open<SvgDocument>(fileName).ToBitmap(new SizeF(1280, 1280)));
+        }
+
+        if (AssetTypeCalculator.IsMovie(assetType))
+        {
+            return new ImageContainer(ThumbnailGenerator.GetVideoThumbnail(fileName, new Size(1280, 720)));
+        }
+
+        return new ImageContainer(fileName);
+    }
+
+    /// <summary>A chosen file and the task that checks it (see <see cref="BrowseForTasks"/>).</summary>
+    public sealed record BrowseResult(string FileName, Func<CancellationToken, Task<IImageContainer>> ValidationTask);
 }

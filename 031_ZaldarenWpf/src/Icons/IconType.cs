@@ -122,4 +122,13 @@ public enum IconType
     Zip,
     Globe,
     CircleEmpty,
+
+    // the settings dialog's group tabs
+    General,
+    Authoring,
+    AI,
+    Privacy,
+    Advanced,
+    Updates,
+    Development,
 }

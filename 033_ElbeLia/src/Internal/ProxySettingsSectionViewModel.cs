@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using System.Security;
 using Zaldaren.Configuration;
 using Zaldaren.UserSettings;
+using Zaldaren.Resources.Properties;
 namespace ElbeLia.Internal;
 
 /// <summary>
@@ -34,7 +35,7 @@ internal sealed class ProxySettingsSectionViewModel : NotifyPropertyChangedSourc
 
     public event EventHandler? PasswordCleared;
 
-    public SettingsGroup Group => SettingsGroup.Preferences;
+    public SettingsGroup Group => SettingsGroup.Advanced;
 
     public string DisplayName => Resources.SettingsDialogProxy;
 

@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using Zaldaren.UserSettings;
+using Zaldaren.Resources.Properties;
 namespace ElbeLia.Internal;
 
 /// <summary>
@@ -8,7 +9,7 @@ namespace ElbeLia.Internal;
 /// </summary>
 internal sealed class ResetPromptsSettingsSectionViewModel : NotifyPropertyChangedSource, ISettingsSectionViewModel
 {
-    public SettingsGroup Group => SettingsGroup.Application;
+    public SettingsGroup Group => SettingsGroup.General;
 
     public string DisplayName => Resources.SettingsDialogPrompts;
 

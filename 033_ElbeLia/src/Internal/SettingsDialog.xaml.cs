@@ -1,10 +1,13 @@
 using Microsoft.VisualStudio.Threading;
 using System.ComponentModel;
+using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.UserSettings;
 namespace ElbeLia.Internal;
 
 using System.Linq;
+using System.Windows.Controls;
+using System.Windows.Media;
 using Zaldaren.Wpf.View;
 using Forms = global::System.Windows.Forms;
 
@@ -134,8 +137,8 @@ internal sealed partial class SettingsDialog : DialogWindow
     {
         Workspace.ResetDontShowAgainPrompts();
         Zaldaren.Windows.Forms.MessageBoxEx.Show(
-            Design.Properties.Resources.ResetPromptsMessage,
-            Design.Properties.Resources.PromptsReset,
+            Zaldaren.Design.Properties.Resources.ResetPromptsMessage,
+            Zaldaren.Design.Properties.Resources.PromptsReset,
             Forms.MessageBoxButtons.OK,
             Forms.MessageBoxIcon.Information);
     }

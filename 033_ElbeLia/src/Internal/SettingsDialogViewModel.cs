@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
+using Zaldaren;
 using Zaldaren.Model;
 using Zaldaren.UserSettings;
 using Zaldaren.Wpf.Icons;
@@ -41,7 +42,7 @@ namespace ElbeLia.Internal
                 [SettingsGroup.Updates] = new SettingsGroupMetadata(
                    ResourcesProperties.SettingsGroupUpdates,
                     IconType.Updates),
-                [SettingsGroup.Development] = new SettingsGroupMetadata(
+                [SettingsGroup.Developer] = new SettingsGroupMetadata(
                     ResourcesProperties.SettingsGroupDeveloper,
                     IconType.Development)
             };

@@ -3,6 +3,7 @@ using Zaldaren.Design.Ai;
 using Zaldaren.Design.Ai.Audio;
 using ElbeLia.AI.Utils;
 using Zaldaren.Design.WordTimings;
+using Zaldaren.Design.Ai.Captions;
 using System;
 
 namespace ElbeLia.Ai.Audio;
