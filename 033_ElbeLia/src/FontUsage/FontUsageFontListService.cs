@@ -66,7 +66,7 @@ namespace ElbeLia.FontUsage
             // while it runs.
             var names = new string[Fonts.Definitions.Count];
             var index = 0;
-            foreach (GdiFont definition in Fonts.Definitions)
+            foreach (GdiFont definition in Fonts.Definitions.FontFamilies)
             {
                 names[index++] = definition.Name;
             }

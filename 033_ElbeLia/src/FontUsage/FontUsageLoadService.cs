@@ -1,3 +1,4 @@
+using System;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Design;
 using Zaldaren.Drawing.Theme;

@@ -4,6 +4,8 @@ using System.Threading.Tasks;
 using CefSharp;
 using Microsoft.VisualStudio.Threading;
 using System.Windows.Forms;
+using Zaldaren;
+using Zaldaren.Resources.Properties;
 namespace ElbeLia.Internal;
 
 /// <summary>
@@ -121,7 +123,7 @@ internal sealed class SaveAsDownloadHandler : IDownloadHandler, IDisposable
 
             var dialog = CreateSaveFileDialog(suggestedFileName);
 
-            if (dialog.ShowDialog() == true)
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
                 this.ContinueDownload(callback, dialog.FileName!, cancellationToken);
             }
@@ -136,7 +138,7 @@ internal sealed class SaveAsDownloadHandler : IDownloadHandler, IDisposable
                 this.dialogSemaphore.Release();
             }
 
-            await cancellationRegistration.DisposeAsync().ConfigureAwait(false);
+            cancellationRegistration.Dispose();
             // Runs on every path. After Continue the callback is disposed, so a cancelled dialog,
             // an error or a finished download all release it here.
             this.CancelDownload(callback);
