@@ -16,12 +16,14 @@ namespace SerilogTracing
         private readonly ILogger logger;
         private readonly string messageTemplate;
         private readonly object[] propertyValues;
+        private readonly LogEventLevel defaultLevel;
         private readonly Stopwatch stopwatch = Stopwatch.StartNew();
         private readonly List<KeyValuePair<string, object>> properties = new List<KeyValuePair<string, object>>();
         private bool completed;
 
-        internal LoggerActivity(ILogger logger, string messageTemplate, object[] propertyValues)
+        internal LoggerActivity(ILogger logger, string messageTemplate, object[] propertyValues, LogEventLevel defaultLevel = LogEventLevel.Information)
         {
+            this.defaultLevel = defaultLevel;
             this.logger = logger;
             this.messageTemplate = messageTemplate;
             this.propertyValues = propertyValues;
@@ -46,7 +48,7 @@ namespace SerilogTracing
                 log = log.ForContext(property.Key, property.Value, true);
             }
 
-            log.Write(level ?? LogEventLevel.Information, exception, messageTemplate + " completed", propertyValues);
+            log.Write(level ?? defaultLevel, exception, messageTemplate + " completed", propertyValues);
         }
 
         public void Dispose() => Complete();
@@ -57,5 +59,9 @@ namespace SerilogTracing
     {
         public static LoggerActivity StartActivity(this ILogger logger, string messageTemplate, params object[] propertyValues) =>
             new LoggerActivity(logger, messageTemplate, propertyValues ?? new object[0]);
+
+        /// <summary>An activity written at the given level unless completed with another.</summary>
+        public static LoggerActivity StartActivity(this ILogger logger, LogEventLevel level, string messageTemplate, params object[] propertyValues) =>
+            new LoggerActivity(logger, messageTemplate, propertyValues ?? new object[0], level);
     }
 }

@@ -27,6 +27,7 @@ public sealed class Module : Autofac.Module
 
         builder.RegisterType<Internal.UndoManagerProvider>().As<Zaldaren.Undo.IUndoManagerProvider>().SingleInstance();
         builder.RegisterType<CommandRegistry>().As<ICommandRegistry>().SingleInstance();
+        builder.RegisterType<AccessibilityChecker.PotentialIssuesProvider>().As<AccessibilityChecker.IGetPotentialIssues>().SingleInstance();
         builder.RegisterType<Internal.TranslationPropertiesHelper>().As<Zaldaren.Globalization.ITranslationPropertiesHelper>().SingleInstance();
         builder.RegisterType<UI.MissingFontsDialogPresenter>().As<UI.IMissingFontsDialogPresenter>().SingleInstance();
 

@@ -1,14 +1,16 @@
 using System.Collections.Generic;
+using System.Threading;
 
 namespace Zaldaren.ProjectVisitor;
 
 /// <summary>
 /// Walks a project node tree depth first, the parent before its children in GetNodes order, and
-/// hands each node of the visitor's type to it after one OnTraversalStart.
+/// hands each node of the visitor's type to it after one OnTraversalStart; a cancelled token stops the
+/// walk before the next node.
 /// </summary>
 public static class TreeTraversal
 {
-    public static void Traverse<T>(IProjectNodeVisitor<T> visitor, IProjectNode rootNode)
+    public static void Traverse<T>(IProjectNodeVisitor<T> visitor, IProjectNode rootNode, CancellationToken cancellationToken = default)
         where T : IProjectNode
     {
         visitor.OnTraversalStart();
@@ -21,6 +23,7 @@ public static class TreeTraversal
 
         while (pending.Count > 0)
         {
+            cancellationToken.ThrowIfCancellationRequested();
             var node = pending.Pop();
             if (node is T visited)
             {

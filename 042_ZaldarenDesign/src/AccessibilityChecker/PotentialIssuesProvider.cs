@@ -79,13 +79,13 @@ namespace Zaldaren.Design.AccessibilityChecker
                     typeof(Zaldaren.Design.Shapes.MarkerShape.MarkerMessages.MediaAssetChanged),
 
                     typeof(Shape.Messages.ClosedCaptionsChanged),
-                    typeof(ContentLibrary.ViewModel.AssetMessages.ClosedCaptionsChanged),
+                    typeof(AssetMessages.ClosedCaptionsChanged),
                     typeof(BackgroundAudio.BackgroundPlaylists.Messages.Added),
                     typeof(BackgroundAudio.BackgroundPlaylists.Messages.Removed),
-                    typeof(Undo.UndoMessages.AfterUndo),
-                    typeof(Undo.UndoMessages.AfterRedo)),
+                    typeof(Zaldaren.Undo.AfterUndo),
+                    typeof(Zaldaren.Undo.AfterRedo)),
                 messageDispatcher.GetObservable<Zaldaren.Windows.Forms.Commands.UICommandMessages.EventChanged>().
-                    Where(message => ((Commands.ProjectEvent)message.EventCode).HasFlag(Commands.ProjectEvent.PlayerPropertiesChanged)),
+                    Where(message => ((global::Zaldaren.Design.Commands.ProjectEvent)message.EventCode).HasFlag(global::Zaldaren.Design.Commands.ProjectEvent.PlayerPropertiesChanged)),
                 messageDispatcher.GetObservable<Trigger.Changed>().
                     Throttle(TimeSpan.FromMilliseconds(100)),
                 Observable.Merge(
@@ -357,7 +357,7 @@ namespace Zaldaren.Design.AccessibilityChecker
         {
             using var activity = logger.StartActivity(LogEventLevel.Debug, "GetPotentialIssues");
 
-            long allocatedBefore = GC.GetTotalAllocatedBytes(precise: true);
+            long allocatedBefore = GC.GetTotalMemory(forceFullCollection: false);
             long startedAt = Stopwatch.GetTimestamp();
 
             var project = projectProvider.Value.Project;
@@ -370,7 +370,7 @@ namespace Zaldaren.Design.AccessibilityChecker
 
             logger.Debug("Traversing project");
             long traverseStartedAt = Stopwatch.GetTimestamp();
-            TreeTraversal.Traverse<AccessibilityIssueVisitorCollector, IProjectNode>(collector, project, cancellationToken);
+            TreeTraversal.Traverse(collector, project, cancellationToken);
 
             TimeSpan traverseElapsed = GetElapsed(traverseStartedAt);
 
@@ -382,7 +382,7 @@ namespace Zaldaren.Design.AccessibilityChecker
             TimeSpan elapsed = GetElapsed(startedAt);
             collector.LogPerformanceSummary(elapsed, themeUpdateElapsed, traverseElapsed, checkerElapsed);
 
-            long allocatedAfter = GC.GetTotalAllocatedBytes(precise: true);
+            long allocatedAfter = GC.GetTotalMemory(forceFullCollection: false);
             logger.Debug("Perf: {ElapsedMs}ms, {AllocatedKB:N1}KB allocated",
                 elapsed.TotalMilliseconds, (allocatedAfter - allocatedBefore) / 1024.0);
             return issues;
