@@ -40,7 +40,7 @@ public sealed class RibbonThemeColorsCommand : BaseCommand, IRibbonPopupCommand,
         QuickAccessKey = "TC";
         // Throttling collapses a burst of colour-change messages into one Update, fired 100 ms
         // after the last message.
-        themeColorsChangedSubscription = Messages.Observe<ThemesMessages.ThemeColorsChanged>()
+        themeColorsChangedSubscription = ApplicationDispatcher.Messages.Observe<ThemesMessages.ThemeColorsChanged>()
             .Throttle(TimeSpan.FromMilliseconds(100))
             .Subscribe(_ => Update());
     }
@@ -82,9 +82,9 @@ public sealed class RibbonThemeColorsCommand : BaseCommand, IRibbonPopupCommand,
 
         // The Timeline view and shape-state editing both disable the command, even when a slide is
         // selected.
-        Enabled = (ProjectProvider.CurrentSlide != null) && !UICommands.EditingShapeState && (View != Zaldaren.View.Timeline);
+        Enabled = (ProjectProvider.CurrentSlide != null) && !EditingShapeState && (View != Zaldaren.Design.UI.ViewType.TimelineOnly);
 
-        if (UICommands.EditingSlideDraw)
+        if (EditingSlideDraw)
         {
             Enabled = false;
             return;
@@ -133,7 +133,7 @@ public sealed class RibbonThemeColorsCommand : BaseCommand, IRibbonPopupCommand,
 
                 // The effects icon is drawn from Accent1, so it is refreshed whenever the colour
                 // swatches change.
-                Command<RibbonThemeEffectsCommand>().Update();
+                Command.GetCommand<RibbonThemeEffectsCommand>().Update();
             }
         }
     }
@@ -226,7 +226,7 @@ public sealed class RibbonThemeColorsCommand : BaseCommand, IRibbonPopupCommand,
                     }
                     break;
 
-                case ThemeApplyTo.Scene:
+                case ThemeApplyTo.Matching:
                     if (isDraw)
                     {
                         (currentSlide as IMasterSlide ?? currentSlide.MasterSlide).Colors = themeColors;

@@ -59,7 +59,7 @@ public sealed class RibbonThemeEffectsCommand : BaseCommand, IRibbonPopupCommand
     {
         Visible = true;
 
-        Enabled = ProjectProvider.CurrentSlide != null && !UICommands.EditingShapeState;
+        Enabled = ProjectProvider.CurrentSlide != null && !EditingShapeState;
 
         if (ProjectProvider.CurrentSlide != null && !Thread.CurrentThread.IsQuarantined())
         {

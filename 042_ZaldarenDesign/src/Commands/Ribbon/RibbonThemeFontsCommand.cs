@@ -58,7 +58,7 @@ public sealed class RibbonThemeFontsCommand : BaseCommand, IRibbonPopupCommand
     {
     }
 
-    private void popup_ThemeFontsSelected(object? sender, ThemeFontsEventArgs e)
+    private void popup_ThemeFontsSelected(object? sender, UI.Ribbon.Popups.ThemeFontsEventArgs e)
     {
         ISlide? currentSlide = ProjectProvider.CurrentSlide;
         if (currentSlide is null)
@@ -98,7 +98,7 @@ public sealed class RibbonThemeFontsCommand : BaseCommand, IRibbonPopupCommand
                     // Fonts live only on masters, so Selected makes no change here.
                     break;
 
-                case ThemeApplyTo.Scene:
+                case ThemeApplyTo.Matching:
                     // If the current slide is itself a master it gets the fonts directly;
                     // otherwise its master does.
                     IMasterSlide masterSlide = (currentSlide as IMasterSlide ?? currentSlide.MasterSlide);
@@ -127,16 +127,16 @@ public sealed class RibbonThemeFontsCommand : BaseCommand, IRibbonPopupCommand
             Update();
             // The font-name box shows theme font entries, so it is refreshed after the fonts
             // change.
-            Command("RibbonFontName")!.Update();
+            Command.GetCommand("RibbonFontName")!.Update();
         }
     }
 
     protected override void OnUpdate()
     {
         Visible = true;
-        Enabled = (ProjectProvider.CurrentSlide != null) && !UICommands.EditingShapeState && (View != Zaldaren.View.Timeline);
+        Enabled = (ProjectProvider.CurrentSlide != null) && !EditingShapeState && (View != Zaldaren.Design.UI.ViewType.TimelineOnly);
 
-        if (UICommands.EditingSlideDraw)
+        if (EditingSlideDraw)
         {
             Enabled = false;
             return;

@@ -49,7 +49,7 @@ public sealed class RibbonThemeGalleryCommand : BaseCommand, IRibbonWidgetComman
             gallery.LoadThemes();
         }
 
-        Enabled = HasProject && ProjectProvider.CurrentSlide != null && !UICommands.EditingShapeState && !UICommands.EditingSlideDraw;
+        Enabled = HasProject && ProjectProvider.CurrentSlide != null && !EditingShapeState && !EditingSlideDraw;
         gallery?.UpdateSelection();
     }
 
@@ -80,7 +80,7 @@ public sealed class RibbonThemeGalleryCommand : BaseCommand, IRibbonWidgetComman
                         // they are after undo or redo.
                         using (IUndoGroup undoGroup = UndoManager.BeginUndoGrouping(Properties.Resources.ModifyTheme, new Action(delegate
                         {
-                            Command<RibbonThemeGalleryCommand>().gallery!.LoadThemes();
+                            Command.GetCommand<RibbonThemeGalleryCommand>().gallery!.LoadThemes();
                         })))
                         {
                             List<ISlide> toUpdate = [];
@@ -176,9 +176,9 @@ public sealed class RibbonThemeGalleryCommand : BaseCommand, IRibbonWidgetComman
 
                             // Colour, font and effect icons follow the current master, so they are
                             // refreshed at once.
-                            Command("RibbonThemeColors")!.Update();
-                            Command("RibbonThemeFonts")!.Update();
-                            Command("RibbonThemeEffects")!.Update();
+                            Command.GetCommand("RibbonThemeColors")!.Update();
+                            Command.GetCommand("RibbonThemeFonts")!.Update();
+                            Command.GetCommand("RibbonThemeEffects")!.Update();
 
                             return themeMasterSlides;
                         }
