@@ -169,7 +169,7 @@ namespace ElbeLia
 
         public IPlayersFactory CreatePlayersFactory(IPlayerProject playerProject)
         {
-            return new PlayersFactoryBase<QuizmakerPlayerData>(playerProject, Bridgewater.Frame.eProductCode.QM, true);
+            return new PlayersFactoryBase<QuizmakerPlayerData>(playerProject, Bridgewater.Frame.eProductCode.Quizmaker, true);
         }
 
         public void CreatePrintQuizResultsTrigger(Bridgewater.Player.Events.IActionList actions, IPlayerService service, Bridgewater.Player.Objects.bwObject bwObject, ITriggerBase trigger, object context)
@@ -193,7 +193,7 @@ namespace ElbeLia
 
             // Project and results publishes put the prompt and message scenes before the content
             // scenes; every other publish type puts them after.
-            if ((playerService.PublishType & (PublishType.Project | PublishType.ResultsProject)) > 0)
+            if ((playerService.PublishType & PlayerWriterType.Project) > 0)
             {
                 playerScenes.Add(new PromptScene(storyProject.PlayerData));
                 playerScenes.Add(CreateMessageScene(storyProject.MessageSceneName, storyProject.QuizManager));

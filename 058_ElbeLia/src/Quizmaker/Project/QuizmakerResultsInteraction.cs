@@ -506,6 +506,21 @@ namespace ElbeLia.Quizmaker.Project
         }
 
         /// <summary>
+        /// A Quizmaker result slide has one layout, so the legacy layout is the same one.
+        /// </summary>
+        public void CreateResultSlideLegacyShapes(ResultSlideType type) => CreateResultSlideShapes(type);
+
+        public void ReportResultSlideInsertion()
+        {
+            Instances.Analytics.Track("results-slide-inserted",
+                new Dictionary<string, object>
+                {
+                    ["results-slide-source"] = this.Source,
+                    ["results-slide-type"] = this.ResultSlideType
+                });
+        }
+
+        /// <summary>
         /// Creates the result slide shapes.
         /// </summary>
         public void CreateResultSlideShapes(ResultSlideType type)
@@ -658,7 +673,7 @@ namespace ElbeLia.Quizmaker.Project
                             condition.VariableGuid = myquiz.PassedGuid;
                             condition.BoolValue = "True";
                             condition.TriggerConditionDataType = TriggerConditionDataType.BooleanData;
-                            condition._Operator = Operators.Equals;
+                            condition._Operator = Operators.Equality;
                         }
                         else
                         {
@@ -691,7 +706,7 @@ namespace ElbeLia.Quizmaker.Project
                             condition.VariableGuid = myquiz.PassedGuid;
                             condition.BoolValue = "False";
                             condition.TriggerConditionDataType = TriggerConditionDataType.BooleanData;
-                            condition._Operator = Operators.Equals;
+                            condition._Operator = Operators.Equality;
                         }
                         else
                         {
@@ -1629,6 +1644,16 @@ namespace ElbeLia.Quizmaker.Project
                 }
             }
         }
+
+        /// <summary>
+        /// True when the survey slide or either result layer holds its review (retry) button.
+        /// </summary>
+        public bool HasReviewTrigger => AllResultSlideBaseTypes.Any(slideType => GetReviewShape(slideType) != null);
+
+        public bool HasRetryTrigger => AllResultSlideBaseTypes.Any(slideType => GetRetryShape(slideType) != null);
+
+        private static readonly ResultSlideBaseType[] AllResultSlideBaseTypes =
+            { ResultSlideBaseType.Root, ResultSlideBaseType.Success, ResultSlideBaseType.Failure };
 
         public bool GetAllowQuizReview(ResultSlideBaseType slideType)
         {

@@ -41,7 +41,9 @@ namespace ElbeLia.Quizmaker.Project
         /// </summary>
         protected override IShape CreateChildItem(XElement xelement, IXContext context)
         {
-            return context.CreateShape(xelement);
+            return context is IXStreamingContext streamingContext
+                ? streamingContext.CreateShape(xelement)
+                : Zaldaren.Design.Instances.ClassFactory?.CreateShape(xelement, context);
         }
     }
 }

@@ -1115,7 +1115,7 @@ namespace ElbeLia.Shapes.Interactions
                             condition.VariableGuid = quiz.PassedGuid;
                             condition.BoolValue = "True";
                             condition.TriggerConditionDataType = TriggerConditionDataType.VariableValue;
-                            condition._Operator = Operators.Equals;
+                            condition._Operator = Operators.Equality;
                         }
                         else
                         {
@@ -1155,7 +1155,7 @@ namespace ElbeLia.Shapes.Interactions
                             condition.VariableGuid = quiz.PassedGuid;
                             condition.BoolValue = "False";
                             condition.TriggerConditionDataType = TriggerConditionDataType.VariableValue;
-                            condition._Operator = Operators.Equals;
+                            condition._Operator = Operators.Equality;
                         }
                         else
                         {

@@ -11,6 +11,8 @@ using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Model;
 using ElbeLia.Quiz;
 using ElbeLia.UI.Interaction.FormView;
+using ElbeLia.Forms.FormView.GridListTranslators;
+using GridListSlideTranslator = ElbeLia.Forms.FormView.GridListTranslators.GridListSlideTranslator;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.ApplicationDispatcher;
@@ -35,7 +37,7 @@ public sealed class QuestionBankGridListUserControl : UserControl, IClipboard
         // Undo, redo and display language changes can replace item text and order without raising
         // project events, so the grid is rebuilt here. The rebuild runs on the main form's thread
         // and only while visible. OnVisibleChanged catches up when the control is shown again.
-        this.undoManagerSubscription = Messages.Observe(new[] { typeof(AfterUndo), typeof(AfterRedo), typeof(DisplayLanguageUpdated) })
+        this.undoManagerSubscription = Zaldaren.ApplicationDispatcher.Messages.Observe(new[] { typeof(AfterUndo), typeof(AfterRedo), typeof(DisplayLanguageUpdated) })
             .ObserveOn(MainFormBase.Current)
             .Subscribe(_ =>
             {
@@ -104,7 +106,7 @@ public sealed class QuestionBankGridListUserControl : UserControl, IClipboard
     {
         if (scene is not null)
         {
-            ProjectFile.Changed += this.ProjectFile_Changed;
+            ProjectFile.DirtyChanged += this.ProjectFile_Changed;
             ProjectFile.SlideAdded += this.ProjectFile_SlideAdded;
             ProjectFile.SlideRemoved += this.ProjectFile_SlideRemoved;
             ProjectFile.ScenesPasted += this.ProjectFile_ScenesPasted;
@@ -179,7 +181,7 @@ public sealed class QuestionBankGridListUserControl : UserControl, IClipboard
     {
         if (scene is not null)
         {
-            ProjectFile.Changed -= this.ProjectFile_Changed;
+            ProjectFile.DirtyChanged -= this.ProjectFile_Changed;
             ProjectFile.SlideAdded -= this.ProjectFile_SlideAdded;
             ProjectFile.SlideRemoved -= this.ProjectFile_SlideRemoved;
             ProjectFile.ScenesPasted -= this.ProjectFile_ScenesPasted;
@@ -449,7 +451,7 @@ public sealed class QuestionBankGridListUserControl : UserControl, IClipboard
                     if (slide is not null)
                     {
                         ProjectProvider.CurrentSlide = slide;
-                        BaseCommand.View = Zaldaren.Design.Project.View.QuestionEditor;
+                        BaseCommand.View = ElbeLia.Design.exView.Slide;
                     }
                 }
             }
@@ -543,7 +545,7 @@ public sealed class QuestionBankGridListUserControl : UserControl, IClipboard
                     {
                         SelectCurrentSlideInProject();
                     }
-                    slide.Slides.Copy(slide);
+                    (slide.Slides as ISlides)?.Copy(slide);
                 }
                 ParentForm.ActiveControl = gridList;
             }
@@ -638,7 +640,7 @@ public sealed class QuestionBankGridListUserControl : UserControl, IClipboard
                     // Cut is grouped as one undo step named for the action.
                     using (StoryFile.CurrentProject.UndoManager.BeginUndoGrouping(Resources.Cut))
                     {
-                        slide.Slides.Cut(slide);
+                        (slide.Slides as ISlides)?.Cut(slide);
                     }
                 }
                 ParentForm.ActiveControl = gridList;

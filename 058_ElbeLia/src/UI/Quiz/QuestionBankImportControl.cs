@@ -178,7 +178,7 @@ namespace ElbeLia.UI.Quiz
                     foreach (var s in slides)
                     {
                         s.Scene.Slides.Copy(s);
-                        QuestionBank.Slides.Paste();
+                        QuestionBank.Slides.Paste(Zaldaren.Model.PasteFormatting.None);
                     }
                 }
                 else

@@ -29,7 +29,7 @@ namespace ElbeLia.UI.Quiz
 
             // Runtime wiring is skipped in the designer, where handlers and project-bound data are
             // not wanted.
-            if (!Configuration.IDE.DesignMode)
+            if (!Zaldaren.Configuration.IDE.DesignMode)
             {
                 // The handler is attached before UpdateEnabledUI, so the initial enabled state
                 // matches the checkbox and later toggles keep it in step.

@@ -7,6 +7,7 @@ using Zaldaren.Model;
 using ElbeLia.Design;
 using ElbeLia.Properties;
 using Zaldaren.Design;
+using ElbeLia.Forms.FormView.GridListTranslators;
 
 namespace ElbeLia.UI.Interaction.FormView
 {

@@ -13,7 +13,7 @@ namespace ElbeLia.UI.Quiz.ResultSlide
 
         private ResultPropertiesDesignControl resultPropertiesControl;
 
-        protected override InProductContentId? InProductContentId => InProductContentId.ResultSlideProperties;
+        protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.ResultSlideProperties;
 
         public ResultPropertiesDialog()
         {

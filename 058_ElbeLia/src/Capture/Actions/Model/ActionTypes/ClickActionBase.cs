@@ -7,7 +7,6 @@ using ElbeLia.Capture.Recording;
 using ElbeLia.Shapes;
 using ElbeLia.Slides;
 using Zaldaren.Timeline.Model;
-using static Zaldaren.Resources.Strings.TimelineStrings;
 using Serilog;
 using System;
 using System.Collections.Generic;
