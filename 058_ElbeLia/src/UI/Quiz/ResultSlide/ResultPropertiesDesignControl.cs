@@ -76,8 +76,8 @@ namespace ElbeLia.UI.Quiz.ResultSlide
 
                 // The order of these items matters. Index 0 maps to QuestionResults and index 1
                 // maps to ResultOfResults in LoadData, SaveData and UpdateResultsUIVisibility.
-                comboBoxResultsFor.Items.Add(Storyline.Properties.CaptureResources.Resources.SelectedQuestions);
-                comboBoxResultsFor.Items.Add(Storyline.Properties.CaptureResources.Resources.SelectedResultsSlides);
+                comboBoxResultsFor.Items.Add(global::ElbeLia.Properties.CaptureResources.Resources.SelectedQuestions);
+                comboBoxResultsFor.Items.Add(global::ElbeLia.Properties.CaptureResources.Resources.SelectedResultsSlides);
                 comboBoxResultsFor.SelectedIndex = 0;
 
                 //combo results timer
@@ -151,7 +151,7 @@ namespace ElbeLia.UI.Quiz.ResultSlide
             radioButtonPassEach.Checked = quiz.MustPass;
             radioButtonCombinePoints.Checked = !quiz.MustPass;
 
-            if (quiz.TimerMode == TimerMode.StartWhenSlideVisible)
+            if (quiz.TimerMode == TimerMode.StartOnCourseStart)
             {
                 comboBoxTimer.SelectedIndex = 1;
             }
@@ -193,7 +193,7 @@ namespace ElbeLia.UI.Quiz.ResultSlide
             IQuiz quiz = Interaction.GetQuiz();
 
             // undo
-            using (var grp = quiz.UndoManager.BeginUndoGrouping(Storyline.Properties.CaptureResources.Resources.EditResult))
+            using (var grp = quiz.UndoManager.BeginUndoGrouping(global::ElbeLia.Properties.CaptureResources.Resources.EditResult))
             {
                 // The quiz is registered with the group before any property changes, so all the
                 // edits below form one undoable step.
@@ -210,11 +210,11 @@ namespace ElbeLia.UI.Quiz.ResultSlide
 
                     if (comboBoxTimer.SelectedIndex == 0)
                     {
-                        quiz.TimerMode = TimerMode.StartWithFirstQuestion;
+                        quiz.TimerMode = TimerMode.StartOnFirstInteraction;
                     }
                     else
                     {
-                        quiz.TimerMode = TimerMode.StartWhenSlideVisible;
+                        quiz.TimerMode = TimerMode.StartOnCourseStart;
                     }
                 }
                 else
@@ -328,13 +328,13 @@ namespace ElbeLia.UI.Quiz.ResultSlide
             gridListQuestions.Appearance.AlternateRowColors = false;
             gridListQuestions.Appearance.ItemFont = Fonts.CreateDefaultFont(gridListQuestions.Appearance.ItemFont.Name, 8, FontStyle.Regular);
 
-            GridListColumn columnName = new GridListColumn(Storyline.Properties.CaptureResources.Resources.Question, "questionText", GridListItemDisplayType.Text, 100, GridListColumnWidthType.Stretch);
+            GridListColumn columnName = new GridListColumn(global::ElbeLia.Properties.CaptureResources.Resources.Question, "questionText", GridListItemDisplayType.Text, 100, GridListColumnWidthType.Stretch);
             columnName.CustomImageSize = new Size(65, 40);
             columnName.DrawImageBorder = true;
 
             // This is a checkbox column sized automatically, bound to whether each question is
             // included.
-            GridListColumn columnPassword = new GridListColumn(Storyline.Properties.CaptureResources.Resources.Include, "questionIncludeInQuiz", GridListItemDisplayType.Checkbox, 0, GridListColumnWidthType.Auto);
+            GridListColumn columnPassword = new GridListColumn(global::ElbeLia.Properties.CaptureResources.Resources.Include, "questionIncludeInQuiz", GridListItemDisplayType.Checkbox, 0, GridListColumnWidthType.Auto);
 
             gridListQuestions.Columns = new GridListColumn[] { columnName, columnPassword };
         }
@@ -365,14 +365,14 @@ namespace ElbeLia.UI.Quiz.ResultSlide
             gridListResults.Appearance.AlternateRowColors = false;
             gridListResults.Appearance.ItemFont = Fonts.CreateDefaultFont(gridListResults.Appearance.ItemFont.Name, 8, FontStyle.Regular);
 
-            GridListColumn columnName = new GridListColumn(Storyline.Properties.CaptureResources.Resources.ResultsSlide, "questionText", GridListItemDisplayType.Text, 100, GridListColumnWidthType.Stretch);
+            GridListColumn columnName = new GridListColumn(global::ElbeLia.Properties.CaptureResources.Resources.ResultsSlide, "questionText", GridListItemDisplayType.Text, 100, GridListColumnWidthType.Stretch);
             columnName.CustomImageSize = new Size(65, 40);
             columnName.DrawImageBorder = true;
 
             int width = 60;
 
             // Unlike the question grid, the include column here has a fixed width of 60.
-            GridListColumn columnPassword = new GridListColumn(Storyline.Properties.CaptureResources.Resources.Include, "resultIncludeInQuiz", GridListItemDisplayType.Checkbox, width, GridListColumnWidthType.Fixed);
+            GridListColumn columnPassword = new GridListColumn(global::ElbeLia.Properties.CaptureResources.Resources.Include, "resultIncludeInQuiz", GridListItemDisplayType.Checkbox, width, GridListColumnWidthType.Fixed);
 
             gridListResults.Columns = new GridListColumn[] { columnName, columnPassword };
         }
