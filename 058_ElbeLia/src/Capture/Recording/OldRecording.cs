@@ -369,13 +369,14 @@ namespace ElbeLia.Capture.Recording
                         // Create icon for new cursor
                         ICursorImageInfo cursorImageInfo = CreateCursorImageInfo(editor, frame, hotspot);
 
+                        ICursorImageInfo cursor2;
                         using (var cursor = cursorImageInfo.GetIcon())
                         {
                             // An image that matches a cursor already in the project is reused, and
                             // only its Id is stored for the frame. The newly extracted image is
                             // then disposed, so the project's cursor list keeps one entry per
                             // distinct image.
-                            ICursorImageInfo cursor2 = Cursors.FindCursor(cursor?.Image);
+                            cursor2 = Cursors.FindCursor(cursor?.Image);
                             if (cursor2 == null)
                             {
                                 cursor2 = cursorImageInfo;
@@ -472,7 +473,7 @@ namespace ElbeLia.Capture.Recording
                     var videoLoc = projBounds.RelativeCenter(vidsize);
 
                     videoShape.Location = videoLoc;
-                    videoShape.Play = PlayMovie.Always;
+                    videoShape.Play = PlayMovie.Automatically;
                     videoShape.Initialize(editor, videoShape.Recording.StartFrame, videoShape.Recording.EndFrame);
                     // The slide lasts exactly as long as the video, which plays between the
                     // recording's start and end frames.
