@@ -17,23 +17,23 @@ public static class ActionHelper
     }
 
     /// <summary>
-    /// Down, Down2, Down3 and Down4 stand for Left, Middle, Right and Other, as in
+    /// MouseDown, MiddleMouseDown, RightMouseDown and OtherMouseDown stand for Left, Middle, Right and Other, as in
     /// DeterminButtonFromInputEvent.
     /// </summary>
     public static bool IsMouseDownEvent(this InputEventType eventType)
     {
         return eventType == InputEventType.MouseDown
-               || eventType == InputEventType.MouseDown2
-               || eventType == InputEventType.MouseDown3
-               || eventType == InputEventType.MouseDown4;
+               || eventType == InputEventType.MiddleMouseDown
+               || eventType == InputEventType.RightMouseDown
+               || eventType == InputEventType.OtherMouseDown;
     }
 
     public static bool IsMouseUpEvent(this InputEventType eventType)
     {
         return eventType == InputEventType.MouseUp
-               || eventType == InputEventType.MouseUp2
-               || eventType == InputEventType.MouseUp3
-               || eventType == InputEventType.MouseUp4;
+               || eventType == InputEventType.MiddleMouseUp
+               || eventType == InputEventType.RightMouseUp
+               || eventType == InputEventType.OtherMouseUp;
     }
 
     public static bool IsDragEvent(this ActionType action)
@@ -53,12 +53,12 @@ public static class ActionHelper
         {
             case InputEventType.MouseDown:
             case InputEventType.MouseUp:  return MouseButton.Left;
-            case InputEventType.MouseDown2:
-            case InputEventType.MouseUp2: return MouseButton.Middle;
-            case InputEventType.MouseDown3:
-            case InputEventType.MouseUp3: return MouseButton.Right;
-            case InputEventType.MouseDown4:
-            case InputEventType.MouseUp4: return MouseButton.Other;
+            case InputEventType.MiddleMouseDown:
+            case InputEventType.MiddleMouseUp: return MouseButton.Middle;
+            case InputEventType.RightMouseDown:
+            case InputEventType.RightMouseUp: return MouseButton.Right;
+            case InputEventType.OtherMouseDown:
+            case InputEventType.OtherMouseUp: return MouseButton.Other;
             default:                      return MouseButton.None;
         }
     }
