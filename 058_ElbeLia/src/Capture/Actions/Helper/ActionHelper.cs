@@ -199,15 +199,15 @@ public static class ActionHelper
         {
             case InputEventType.FocusSet:
                 // Text and static-text controls count regardless of their state flags.
-                if (inputEvent.Role == AccessibilityHelper.Role.StaticText
-                    || inputEvent.Role == AccessibilityHelper.Role.Text)
+                if (inputEvent.Role == AccessibilityHelper.Role.ROLE_SYSTEM_STATICTEXT
+                    || inputEvent.Role == AccessibilityHelper.Role.TEXT)
                     return true;
 
                 var state = inputEvent.State;
 
                 // Any other role counts only when it is focused and not invisible.
-                if ((state & AccessibilityHelper.ObjectState.Focused) > 0
-                    && (state & AccessibilityHelper.ObjectState.Invisible) == 0)
+                if ((state & AccessibilityHelper.ObjectState.STATE_SYSTEM_FOCUSED) > 0
+                    && (state & AccessibilityHelper.ObjectState.STATE_SYSTEM_INVISIBLE) == 0)
                     return true;
 
                 break;
@@ -221,7 +221,7 @@ public static class ActionHelper
 
     internal static bool IsMenuChangingFocus(IInputEvent input)
     {
-        return input.EventType == InputEventType.FocusSet && input.Role == AccessibilityHelper.Role.MenuItem;
+        return input.EventType == InputEventType.FocusSet && input.Role == AccessibilityHelper.Role.ROLE_SYSTEM_MENUITEM;
     }
 
     internal static bool IsMouseWheelEvent(IInputEvent input)
