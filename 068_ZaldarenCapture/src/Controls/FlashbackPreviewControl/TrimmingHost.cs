@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 namespace Zaldaren.Capture.Controls.FlashbackPreviewControl;
 

@@ -1,5 +1,7 @@
 namespace Zaldaren.Capture.Controls.FlashbackPreviewControl;
 
+using System.Drawing;
+using System.Windows.Forms;
 using Zaldaren.Capture.Recording;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.Windows.Forms.Metro;
