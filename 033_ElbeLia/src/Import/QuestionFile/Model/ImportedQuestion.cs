@@ -171,7 +171,7 @@ namespace ElbeLia.Import.QuestionFile.Model
             // ChoiceShapes.
             var interaction = AddInteractionCore(slide);
 
-            interaction.ApplyLayout(PlaceholderType.HalfPage);
+            interaction.ApplyLayout(PlaceholderType.Content);
             SetTitle(interaction);
             //add answers
             AddAnswers(interaction, IncludeCorrectAnswer);
