@@ -1,4 +1,5 @@
 using System;
+using Zaldaren;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Zaldaren.Capture;
@@ -187,7 +188,7 @@ namespace ElbeLia.Forms
 
         private void OnShapeButtonClicked(object sender, ShapeButtonClickEventArgs e)
         {
-            if (e.Button == ShapeButton.Animations)
+            if (e.Button == ShapeButton.Animation)
                 ShowAnimationsTab();
         }
 
