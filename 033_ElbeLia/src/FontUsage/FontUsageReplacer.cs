@@ -288,17 +288,17 @@ internal sealed class FontUsageReplacer : IFontUsageReplacer
             return;
         }
 
-        // The project-wide pass uses the All scope, while a single usage uses PrimaryAndClipping.
+        // The project-wide pass uses the ProjectWide scope, while a single usage uses SingleUsage.
         // The primary language is skipped in the localized pass because ApplyShapeFontReplace has
         // already rewritten it.
-        if (!ShapeFontReplacement.CanReplaceShapeFont(shape, documentStateHelper, oldFontName, newFontName, ShapeFontReplaceScope.All,
+        if (!ShapeFontReplacement.CanReplaceShapeFont(shape, documentStateHelper, oldFontName, newFontName, ShapeFontReplaceScope.ProjectWide,
                 out string documentState, out bool usesDefaultFont, out IShape clipping))
             return;
 
         using (IUndoGroup group = undoManager.BeginUndoGrouping(global::Zaldaren.Design.Properties.Resources.ReplaceFontTransactionName))
         {
-            ShapeFontReplacement.AddShapesToUndoGroup(group, shape, ShapeFontReplaceScope.All);
-            ShapeFontReplacement.ApplyShapeFontReplace(shape, documentState, usesDefaultFont, newFontName, ShapeFontReplaceScope.All, out _);
+            ShapeFontReplacement.AddShapesToUndoGroup(group, shape, ShapeFontReplaceScope.ProjectWide);
+            ShapeFontReplacement.ApplyShapeFontReplace(shape, documentState, usesDefaultFont, newFontName, ShapeFontReplaceScope.ProjectWide, out _);
             ReplaceLocalizedShapeTextUsage(shape, project, oldFontName, newFontName, undoManager, skipPrimaryLanguage: true);
         }
     }
@@ -314,14 +314,14 @@ internal sealed class FontUsageReplacer : IFontUsageReplacer
             return;
         }
 
-            if (!ShapeFontReplacement.CanReplaceShapeFont(shape, documentStateHelper, oldFontName, newFontName, ShapeFontReplaceScope.PrimaryAndClipping,
+            if (!ShapeFontReplacement.CanReplaceShapeFont(shape, documentStateHelper, oldFontName, newFontName, ShapeFontReplaceScope.SingleUsage,
                 out string documentState, out bool usesDefaultFont, out IShape clipping))
             return;
 
         using (IUndoGroup group = undoManager.BeginUndoGrouping(global::Zaldaren.Design.Properties.Resources.ReplaceFontTransactionName))
         {
-            ShapeFontReplacement.AddShapesToUndoGroup(group, shape, ShapeFontReplaceScope.PrimaryAndClipping);
-            ShapeFontReplacement.ApplyShapeFontReplace(shape, documentState, usesDefaultFont, newFontName, ShapeFontReplaceScope.PrimaryAndClipping, out _);
+            ShapeFontReplacement.AddShapesToUndoGroup(group, shape, ShapeFontReplaceScope.SingleUsage);
+            ShapeFontReplacement.ApplyShapeFontReplace(shape, documentState, usesDefaultFont, newFontName, ShapeFontReplaceScope.SingleUsage, out _);
             ReplaceLocalizedShapeTextUsage(shape, project, oldFontName, newFontName, undoManager, skipPrimaryLanguage: true);
         }
     }
@@ -360,7 +360,7 @@ internal sealed class FontUsageReplacer : IFontUsageReplacer
                 if (replacement.Language == null)
                     replacement.Cell.Text = replacement.ReplacedText;
                 else
-                    replacement.Cell.SetTextForLanguage(replacement.Language, replacement.ReplacedText);
+                    replacement.Cell.SetTextForLanguage(replacement.Language, replacement.ReplacedText, sourceCheckSum: null);
             }
         }
     }
