@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Model;
@@ -31,7 +32,7 @@ internal sealed class StorylineAppPromptForProductInstallationConditions(
             // after a 100 ms pause.
             await ThreadHelper.JoinableTaskFactory.SwitchToMainThreadAsync();
             // Any answer other than Retry cancels the install.
-            if (MessageBoxEx.Show(Properties.Resources.StorylineUpdateRunningInstancePrompt, Properties.Resources.StorylineUpdateFailureTitle, MessageBoxButtons.RetryCancel, MessageBoxIcon.Error, caller: default) is not DialogResult.Retry)
+            if (MessageBoxEx.Show(Properties.Resources.StorylineUpdateRunningInstancePrompt, Properties.Resources.StorylineUpdateFailureTitle, MessageBoxButtons.RetryCancel, MessageBoxIcon.Error, callerInfoSeparator: default) is not DialogResult.Retry)
             {
                 return false;
             }
