@@ -12,6 +12,7 @@ using Zaldaren.ThreeSixty.Remoting.Model;
 using Serilog;
 using SerilogTracing;
 using EventArgs = System.EventArgs;
+using AutomaticUpdateException = Zaldaren.ThreeSixty.App.ViewModel.Internal.AutomaticUpdateException;
 
 namespace ElbeLia.Deployment;
 
