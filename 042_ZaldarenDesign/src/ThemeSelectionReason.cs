@@ -9,5 +9,6 @@ public enum ThemeSelectionReason
     ApplyToSelected,
     ApplyToMatching,
     ApplyToAll,
-    AddAsNew
+    AddAsNew,
+    AddTransition
 }

@@ -133,7 +133,7 @@ public sealed class RibbonThemeGalleryCommand : BaseCommand, IRibbonWidgetComman
                                     undoGroup.Add(slide);
                                 }
 
-                                themeMasterSlides = Project.InternalAddTheme(theme);
+                                themeMasterSlides = Project.InternalAddTheme(theme, false);
                             }
                             else
                             {
@@ -199,7 +199,7 @@ public sealed class RibbonThemeGalleryCommand : BaseCommand, IRibbonWidgetComman
             finally
             {
                 ThemesProvider.Current.EndUpdate();
-                UICommands.NotifyEventChanged(ProjectEvent.ThemesModified);
+                Command.Notify(ProjectEvent.ThemeChanged);
             }
         }
 

@@ -84,7 +84,7 @@ public sealed class RibbonThemesCommand : BaseCommand, IRibbonPopupCommand
                             List<IMasterSlide>? masterSlides = RibbonThemeGalleryCommand.AddTheme(e);
                             // In Draw view the strip switches to the theme and default layout of
                             // each added master it can select; the last such master wins.
-                            if (View == View.Draw && masterSlides is not null)
+                            if (View == Views.Master && masterSlides is not null)
                             {
                                 foreach (IMasterSlide masterSlide in masterSlides)
                                 {
