@@ -16,11 +16,11 @@ using Zaldaren.Resources;
 using ElbeLia.Controls;
 using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
+using IResultsInteraction = ElbeLia.Shapes.Interactions.IResultsInteraction;
 using ElbeLia.Shared;
 using ElbeLia.Slides;
 using ElbeLia.Triggers;
 using Zaldaren.Windows.Forms;
-using Applicability = ElbeLia.Shapes.Interactions.Applicability;
 
 namespace ElbeLia.Commands
 {

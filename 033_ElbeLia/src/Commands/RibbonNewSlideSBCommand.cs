@@ -1,3 +1,6 @@
+using ElbeLia.Slides;
+using Autofac;
+using Microsoft.VisualStudio.Threading;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Commands.Ribbon;
