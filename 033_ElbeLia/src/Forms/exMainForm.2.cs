@@ -550,7 +550,7 @@ namespace ElbeLia.Forms
             this.ProjectView?.Unbind();
             this.saveslide = null;
             this.ExSlideView?.UnBind();
-            ISlidesListPanel slidesListSidePanel = this.SlidesListSidePanel;
+            ISlideListSidePanel slidesListSidePanel = this.SlidesListSidePanel;
             if (slidesListSidePanel != null)
             {
                 slidesListSidePanel.Story = null;
