@@ -112,6 +112,9 @@ namespace Zaldaren.Windows.Forms
 
         public bool ShowGuides { get; set; } = true;
 
+        /// <summary>Whether the guides keep their place when dragged.</summary>
+        public bool LockGuides { get; set; }
+
         public bool ShowGrid { get; set; }
 
         public HoverState Hover { get; set; } = HoverState.Hover;

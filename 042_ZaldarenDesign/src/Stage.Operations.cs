@@ -35,11 +35,6 @@ public partial class Stage
     public AlignMode AlignMode { get; set; }
 
     /// <summary>
-    /// Whether the guides keep their place when dragged.
-    /// </summary>
-    public bool LockGuides { get; set; }
-
-    /// <summary>
     /// True while a shape insertion waits for its drawing on the stage.
     /// </summary>
     public bool IsAdding => addCallback != null;
