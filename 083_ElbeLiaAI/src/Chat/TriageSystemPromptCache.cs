@@ -1,6 +1,7 @@
 using Convert = System.Convert;
 using Environment = System.Environment;
 using System;
+using System.Linq;
 using ElbeLia.AI.Chat.Agents;
 using System.Security.Cryptography;
 using System.Text;

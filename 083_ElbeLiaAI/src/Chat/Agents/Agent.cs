@@ -96,6 +96,11 @@ internal sealed class Agent
     public string? TaskResourceType { get; set; }
 
     /// <summary>
+    /// Comma-separated names of the agents this one may hand off to; blank means any enabled agent.
+    /// </summary>
+    public string? DelegateToAgentTargets { get; set; }
+
+    /// <summary>
     /// The context provider is accepted but not used here; only the tools are initialized.
     /// </summary>
     internal void Initialize(IContextProvider contextProvider)

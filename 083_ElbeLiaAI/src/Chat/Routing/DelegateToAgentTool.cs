@@ -150,7 +150,9 @@ Available agents:
             // Entries are trimmed and empties dropped, so "A, ,b" yields {A, b}; lookups ignore
             // case to match agent-name comparisons elsewhere.
             return delegateTargets
-                .Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
+                .Split(',')
+                .Select(target => target.Trim())
+                .Where(target => target.Length > 0)
                 .ToHashSet(StringComparer.OrdinalIgnoreCase);
         }
 
