@@ -416,7 +416,7 @@ internal sealed class TriggerModel
 
         // SeekTimelineData is built for every SeekTimeLine trigger, even when the stored seek data
         // is missing. What happens then is decided by SeekTimelineDataModel.
-        if (trigger.Data.Action == TriggerAction.SeekTimeLine)
+        if (trigger.Data.Action == TriggerAction.SeekTimeline)
         {
             SeekTimelineData = new SeekTimelineDataModel(trigger.Data.SeekTimelineData);
         }
@@ -431,7 +431,7 @@ internal sealed class TriggerModel
             SetStateOperator = trigger.Data.SetStateOperator;
         }
 
-        if (trigger.Data.Action == TriggerAction.completeCourse)
+        if (trigger.Data.Action == TriggerAction.CompleteCourse)
         {
             PositiveCompletionStatus = trigger.Data.PositiveCompletionStatus;
         }
@@ -468,7 +468,7 @@ internal sealed class TriggerModel
             VariableChangeId = VariableContextIdHelper.GetContextId(trigger.Data.VariableChangeGuid, variables);
         }
 
-        if (trigger.Data.Action == TriggerAction.AdjustVariable)
+        if (trigger.Data.Action == TriggerAction.adjustVar)
         {
             AdjustVariableData = new AdjustVariableDataModel(trigger.Data, variables);
         }
@@ -494,10 +494,10 @@ internal sealed class TriggerModel
         }
 
         // The xAPI fields are filled only when the statement data is an XApiStatementData whose
-        // StatementType is xAPIStatement. Other statement types leave all four xAPI properties
+        // StatementType is Basic. Other statement types leave all four xAPI properties
         // null even when the action is sendXAPIStatement.
-        if (trigger.Data.Action == TriggerAction.sendXAPIStatement
-            && trigger.Data.XApiStatementData is XApiStatementData { StatementType: XApiStatementType.xAPIStatement } xApiData)
+        if (trigger.Data.Action == TriggerAction.SendXApiStatement
+            && trigger.Data.XApiStatementData is XApiStatementData { StatementType: XApiStatementType.Basic } xApiData)
         {
             XApiVerb = xApiData.Verb;
             XApiTargetType = xApiData.TargetType;
