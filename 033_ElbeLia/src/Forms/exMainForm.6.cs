@@ -266,7 +266,7 @@ namespace ElbeLia.Forms
 
 		private void StartPage_NewProject(object sender, StartPageEventArgs e)
 		{
-			NewCommand command = Command.GetCommand<NewCommand>();
+			ElbeLia.Commands.NewCommand command = Command.GetCommand<ElbeLia.Commands.NewCommand>();
 
 			command.Execute(e.FileName);
 		}
@@ -278,7 +278,7 @@ namespace ElbeLia.Forms
 			e.IsCloudProject = IsCloudProjectPath(e.Filename);
 			if (System.IO.File.Exists(e.Filename))
 			{
-				e.Thumbnail = ProjectFileSummary.Read(e.Filename).Thumbnail;
+				e.Thumbnail = ProjectFileSummary.Read(e.Filename).thumbnail;
 			}
 		}
 
@@ -402,11 +402,11 @@ namespace ElbeLia.Forms
 			if (ProjectProvider.Current != null)
 			{
 				if (ExSlideView?.Stage != null)
-					((LayeredImage)ExSlideView.Stage).LockGuides = ((ProjectFile)sender).Project.LockGuides;
+					ExSlideView.Stage.LockGuides = ((ProjectFile)sender).Project.LockGuides;
 			}
 		}
 
-		private void ProjectFile_Progress(object sender, ProgressEventArgs e)
+		private void ProjectFile_Progress(object sender, Zaldaren.ComponentModel.ProgressEventArgs e)
 		{
 			ProjectFile projfile = sender as ProjectFile;
 			if (projfile != null)

@@ -17,23 +17,23 @@ public static class ActionHelper
     }
 
     /// <summary>
-    /// Down, Down2, Down3 and Down4 stand for Left, Middle, Right and Other, as in
+    /// MouseDown, MiddleMouseDown, RightMouseDown and OtherMouseDown stand for Left, Middle, Right and Other, as in
     /// DeterminButtonFromInputEvent.
     /// </summary>
     public static bool IsMouseDownEvent(this InputEventType eventType)
     {
         return eventType == InputEventType.MouseDown
-               || eventType == InputEventType.MouseDown2
-               || eventType == InputEventType.MouseDown3
-               || eventType == InputEventType.MouseDown4;
+               || eventType == InputEventType.MiddleMouseDown
+               || eventType == InputEventType.RightMouseDown
+               || eventType == InputEventType.OtherMouseDown;
     }
 
     public static bool IsMouseUpEvent(this InputEventType eventType)
     {
         return eventType == InputEventType.MouseUp
-               || eventType == InputEventType.MouseUp2
-               || eventType == InputEventType.MouseUp3
-               || eventType == InputEventType.MouseUp4;
+               || eventType == InputEventType.MiddleMouseUp
+               || eventType == InputEventType.RightMouseUp
+               || eventType == InputEventType.OtherMouseUp;
     }
 
     public static bool IsDragEvent(this ActionType action)
@@ -53,12 +53,12 @@ public static class ActionHelper
         {
             case InputEventType.MouseDown:
             case InputEventType.MouseUp:  return MouseButton.Left;
-            case InputEventType.MouseDown2:
-            case InputEventType.MouseUp2: return MouseButton.Middle;
-            case InputEventType.MouseDown3:
-            case InputEventType.MouseUp3: return MouseButton.Right;
-            case InputEventType.MouseDown4:
-            case InputEventType.MouseUp4: return MouseButton.Other;
+            case InputEventType.MiddleMouseDown:
+            case InputEventType.MiddleMouseUp: return MouseButton.Middle;
+            case InputEventType.RightMouseDown:
+            case InputEventType.RightMouseUp: return MouseButton.Right;
+            case InputEventType.OtherMouseDown:
+            case InputEventType.OtherMouseUp: return MouseButton.Other;
             default:                      return MouseButton.None;
         }
     }
@@ -199,15 +199,15 @@ public static class ActionHelper
         {
             case InputEventType.FocusSet:
                 // Text and static-text controls count regardless of their state flags.
-                if (inputEvent.Role == AccessibilityHelper.Role.StaticText
-                    || inputEvent.Role == AccessibilityHelper.Role.Text)
+                if (inputEvent.Role == AccessibilityHelper.Role.ROLE_SYSTEM_STATICTEXT
+                    || inputEvent.Role == AccessibilityHelper.Role.TEXT)
                     return true;
 
                 var state = inputEvent.State;
 
                 // Any other role counts only when it is focused and not invisible.
-                if ((state & AccessibilityHelper.ObjectState.Focused) > 0
-                    && (state & AccessibilityHelper.ObjectState.Invisible) == 0)
+                if ((state & AccessibilityHelper.ObjectState.STATE_SYSTEM_FOCUSED) > 0
+                    && (state & AccessibilityHelper.ObjectState.STATE_SYSTEM_INVISIBLE) == 0)
                     return true;
 
                 break;
@@ -221,7 +221,7 @@ public static class ActionHelper
 
     internal static bool IsMenuChangingFocus(IInputEvent input)
     {
-        return input.EventType == InputEventType.FocusSet && input.Role == AccessibilityHelper.Role.MenuItem;
+        return input.EventType == InputEventType.FocusSet && input.Role == AccessibilityHelper.Role.ROLE_SYSTEM_MENUITEM;
     }
 
     internal static bool IsMouseWheelEvent(IInputEvent input)
