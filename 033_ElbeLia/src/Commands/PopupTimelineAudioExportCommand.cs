@@ -2,6 +2,7 @@ namespace ElbeLia.Commands
 {
     using System.Linq;
     using System.Windows.Forms;
+    using Zaldaren.Design;
     using Zaldaren.Design.Commands;
     using Zaldaren.Design.Shapes;
     using Zaldaren.Design.UI.Ribbon;
@@ -12,7 +13,7 @@ namespace ElbeLia.Commands
     /// <summary>
     /// This member supports Zaldaren unit tests and is not intended to be used directly from your code.
     /// </summary>
-    public sealed class PopupTimelineAudioExportCommand : RibbonTimelineAudioEditorCommand
+    public sealed class PopupTimelineAudioExportCommand : RibbonAudioEditorCommand
     {
         #region Constructor
 
