@@ -85,6 +85,7 @@ namespace ElbeLia
             builder.RegisterModule(new Zaldaren.ThreeSixty.Common.Module());
             builder.RegisterModule(new Zaldaren.ThreeSixty.Common.StorylineModule());
             builder.RegisterModule(new Zaldaren.ThreeSixty.Design.Module());
+            builder.RegisterModule(new ElbeLia.Accessibility.Checkers.AccessibilityModule());
 
             // Static lambda, so nothing is captured. This desktop host is not bundled with the 360 app.
             builder.Register(static _ => new Zaldaren.ThreeSixty.Model.InstallerService.InstallerServiceConfiguration(isBundledWithThreeSixtyApp: false)).As<Zaldaren.ThreeSixty.Model.InstallerService.IInstallerServiceConfiguration>().SingleInstance();
