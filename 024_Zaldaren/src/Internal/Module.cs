@@ -25,6 +25,10 @@ internal sealed class Module : Autofac.Module
         builder.RegisterType<Zaldaren.Net.Http.UserAgent>()
             .AsImplementedInterfaces()
             .SingleInstance();
+        // The message hub for the services that take it (model code dispatches through Messages).
+        builder.RegisterType<Zaldaren.ApplicationDispatcher.MessageDispatcher>()
+            .AsImplementedInterfaces()
+            .SingleInstance();
         // Each project resolves its own resource cache (Project.Initialize).
         builder.RegisterType<Zaldaren.Caching.ResourceCache>()
             .As<Zaldaren.Caching.IProjectResourceCache>()
