@@ -17,7 +17,7 @@ internal class GlyphDataPointerBase : IDisposable
   {
     // Pressure is returned before the pointer is reset.
     MemoryPressure = 0L;
-    ((GlyphDataPointer)this).resetPtr(0L);
+    ((GlyphDataPointer)this).resetPtr(null);
   }
 
   public unsafe void reset(GlyphData* p, long memoryPressure)
@@ -63,12 +63,12 @@ internal class GlyphDataPointerBase : IDisposable
     if (disposing)
     {
       this.MemoryPressure = 0L;
-      ((GlyphDataPointer)this).resetPtr(0L);
+      ((GlyphDataPointer)this).resetPtr(null);
     }
     else
     {
       this.MemoryPressure = 0L;
-      ((GlyphDataPointer)this).resetPtr(0L);
+      ((GlyphDataPointer)this).resetPtr(null);
     }
   }
 

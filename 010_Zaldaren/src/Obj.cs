@@ -24,16 +24,20 @@ internal class GlyphDataPointer : GlyphDataPointerBase
 {
     #region Public Methods
 
+    public unsafe GlyphDataPointer(GlyphData* p) : base(p)
+    {
+    }
+
     public unsafe void resetPtr(GlyphData* p)
     {
-        GlyphData* pData  = this.p;
+        GlyphData* pData  = this.pointer;
         // Freeing is skipped when nothing is held, so resetting an empty owner is harmless.
         if (pData != null)
         {
             Module1.akj(pData);
             Module1.delete(pData, 144ul);
         }
-        this.p = p;
+        this.pointer = p;
     }
 
     #endregion
@@ -43,9 +47,13 @@ internal class CharDataPointer : CharBufferHandle
 {
     #region Public Methods
 
+    public unsafe CharDataPointer(CharData* p) : base(p)
+    {
+    }
+
     public unsafe void resetPtr(CharData* p)
     {
-        CharData* pData = this.p;
+        CharData* pData = this.pointer;
 
         // The buffer is cleaned up before its memory is deleted, and only when one is held.
         if (pData != null)
@@ -54,7 +62,7 @@ internal class CharDataPointer : CharBufferHandle
             Module1.delete(pData, 128ul);
         }
 
-        this.p = p;
+        this.pointer = p;
     }
 
     #endregion

@@ -16,7 +16,7 @@ internal class CharBufferHandle : IDisposable
   public unsafe void reset()
   {
     MemoryPressure = 0L;
-    ((CharDataPointer)this).resetPtr(0L);
+    ((CharDataPointer)this).resetPtr(null);
   }
 
   public unsafe void reset(CharData* p, long memoryPressure)
@@ -62,12 +62,12 @@ internal class CharBufferHandle : IDisposable
     if (disposing)
     {
       this.MemoryPressure = 0L;
-      ((CharDataPointer)this).resetPtr(0L);
+      ((CharDataPointer)this).resetPtr(null);
     }
     else
     {
       this.MemoryPressure = 0L;
-      ((CharDataPointer)this).resetPtr(0L);
+      ((CharDataPointer)this).resetPtr(null);
     }
   }
 
@@ -112,7 +112,7 @@ internal class ScriptItemizationPointer : IDisposable
   public unsafe void reset()
   {
     MemoryPressure = 0L;
-    ((TextItemizer)this).resetPtr(0L);
+    ((TextItemizer)this).resetPtr(null);
   }
 
   public unsafe void reset(ScriptItemization * p, long memoryPressure)
@@ -146,12 +146,12 @@ internal class ScriptItemizationPointer : IDisposable
     if (disposing)
     {
       this.MemoryPressure = 0L;
-      ((TextItemizer)this).resetPtr(0L);
+      ((TextItemizer)this).resetPtr(null);
     }
     else
     {
       this.MemoryPressure = 0L;
-      ((TextItemizer)this).resetPtr(0L);
+      ((TextItemizer)this).resetPtr(null);
     }
   }
 

@@ -310,7 +310,7 @@ internal unsafe class TransformPointer : TransformPointerBase
 
 namespace Zaldaren.Text.Platform
 {
-    internal unsafe class TransformScopeBase : IDisposable
+    internal unsafe partial class TransformScopeBase : IDisposable
     {
         private global::HDC__* hdc;
         private readonly global::TransformPointer original;
@@ -1069,7 +1069,7 @@ namespace Zaldaren.Text.Platform
         }
     }
 
-    public class LayoutSpanStyle : ReferenceCounted, IDisposable
+    public partial class LayoutSpanStyle : ReferenceCounted, IDisposable
     {
         private readonly CountedReference<LayoutFont> font;
         private readonly Color foregroundColor;

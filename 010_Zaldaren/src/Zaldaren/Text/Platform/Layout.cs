@@ -114,7 +114,7 @@ namespace Zaldaren.Text.Platform
         public virtual unsafe void UpdateLayout(Graphics graphics)
         {
             using (GraphicsDC hdc = new GraphicsDC(graphics))
-                UpdateLayout(hdc);
+                UpdateLayout(hdc.op_Implicit());
 
             GC.KeepAlive(this);
         }
@@ -360,7 +360,7 @@ namespace Zaldaren.Text.Platform
         private Rectangle bounds;
         private Rectangle occupied;
         private float scale = 1;
-        private ScaleStyle scaleStyle = ScaleStyle.Percentage;
+        private ScaleStyle scaleStyle = ScaleStyle.Both;
         private Caret beginCaret;
         private Caret endCaret;
         private bool contentValid;

@@ -138,7 +138,7 @@ namespace Zaldaren.Text.Platform
                 FlowDirection? nullable = blockStyle.FlowDirection;
                 FlowDirection value = nullable.Value;
                 GC.KeepAlive(this);
-                return value == FlowDirection.RTL;
+                return value == FlowDirection.RightToLeft;
             }
         }
 

@@ -129,7 +129,7 @@ public partial class Line : IDisposable
   /// <summary>
   /// Undoes Append for the last run: the character range ends at that run's start again.
   /// </summary>
-  Run Pop()
+  unsafe Run Pop()
   {
     chars = new CharDataRange(chars.Data, new Range(chars.Offset, runs[runs.Count - 1].Run.Chars.Offset));
     width -= runs[runs.Count - 1].Run.Width;

@@ -40,7 +40,7 @@ namespace Zaldaren.Text.Platform
         }
 
         /// <summary>
-        /// Draws the requested passes in a fixed order (content, selection, formatting, highlight,
+        /// Draws the requested passes in a fixed order (background, shadow, foreground, selection,
         /// caret), so later passes land on top of earlier ones.
         /// </summary>
         private void Paint(IRenderSurface surfaceObj, Matrix transform, RenderPass layers)
@@ -64,13 +64,13 @@ namespace Zaldaren.Text.Platform
             // under the given transform.
             using var renderScope = new DisposableHandle(surfaceObj.GetRenderContext(transform));
 
-            if (layers.HasFlag(RenderPass.Content))
-                this.PaintLayout(surfaceObj, sqrt, RenderPass.Content);
+            if (layers.HasFlag(RenderPass.Background))
+                this.PaintLayout(surfaceObj, sqrt, RenderPass.Background);
+            if (layers.HasFlag(RenderPass.Shadow))
+                this.PaintLayout(surfaceObj, sqrt, RenderPass.Shadow);
+            if (layers.HasFlag(RenderPass.Foreground))
+                this.PaintLayout(surfaceObj, sqrt, RenderPass.Foreground);
             if (layers.HasFlag(RenderPass.Selection))
-                this.PaintLayout(surfaceObj, sqrt, RenderPass.Selection);
-            if (layers.HasFlag(RenderPass.Formatting))
-                this.PaintLayout(surfaceObj, sqrt, RenderPass.Formatting);
-            if (layers.HasFlag(RenderPass.Highlight))
                 this.PaintSelection(surfaceObj);
             // The caret is always drawn last so it sits above every other pass.
             if (!layers.HasFlag(RenderPass.Caret))

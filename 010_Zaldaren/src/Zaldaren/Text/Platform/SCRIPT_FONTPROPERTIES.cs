@@ -2,7 +2,7 @@ namespace Zaldaren.Text.Platform
 {
     // Managed mirror of SCRIPT_FONTPROPERTIES (Uniscribe), filled by
     // ScriptGetFontProperties.
-    internal struct SCRIPT_FONTPROPERTIES
+    public struct SCRIPT_FONTPROPERTIES
     {
         /// <summary>
         /// Size of this structure in bytes; Uniscribe expects the caller to set it before the call.

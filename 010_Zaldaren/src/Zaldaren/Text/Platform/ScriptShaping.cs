@@ -8,7 +8,7 @@ using System.Security.Permissions;
 using Zaldaren.Text;
 
 namespace Zaldaren.Text.Platform {
-    unsafe internal class ScriptShaping : GlyphDataRange, IDisposable {
+    unsafe internal partial class ScriptShaping : GlyphDataRange, IDisposable {
         private readonly CountedReference<LayoutFont> font;
         private bool scriptSupported;
         private bool isCommitted;
