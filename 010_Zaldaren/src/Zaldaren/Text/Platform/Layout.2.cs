@@ -75,6 +75,11 @@ namespace Zaldaren.Text.Platform
                 {
                     UpdateLayoutForWidth(hdc, bounds.Width);
                 }
+                lineCount = 0;
+                foreach (var positionedBlock in blocks)
+                {
+                    lineCount += positionedBlock.Block.Lines.Count;
+                }
                 layoutValid = true;
                 raise_ValidateLayout(this, EventArgs.Empty);
             }
