@@ -52,5 +52,25 @@ namespace Zaldaren.Tests.TextForms
             Assert.InRange(inkLeft, 0, 20);
             Assert.InRange(inkRight, 200, 399);
         }
+
+        [Fact]
+        public void ThePublishRecordsTheTextsRunsThroughTheRegisteredEngine()
+        {
+            var builder = new ContainerBuilder();
+            builder.RegisterModule<Zaldaren.Text.Forms.Module>();
+            using var container = builder.Build();
+
+            var records = new Zaldaren.Drawing.Imaging.Text.Records.TextRecords();
+            WindowsFormsThread.Context.Send(_ =>
+            {
+                using var pane = new TextPane { LayoutBounds = new Rectangle(0, 0, 400, 600), VerticalAlignment = VerticalAlign.Top, Wrap = true };
+                pane.Text = "The quick brown fox";
+                pane.ProvideText(records);
+            }, null);
+
+            Assert.Equal("The quick brown fox", string.Concat(System.Linq.Enumerable.Select(records.TextElements, e => new string(e.CodePoints))).TrimEnd());
+            Assert.Single(records.FontRecords);
+            Assert.All(records.TextElements, e => Assert.Contains(e.FontKey, records.FontRecords.Keys));
+        }
     }
 }
