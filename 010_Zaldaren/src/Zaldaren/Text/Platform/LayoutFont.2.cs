@@ -1,10 +1,12 @@
 // Plain stand-in for the natively compiled half of the GDI/Uniscribe text engine: a layout font made from
 // a family, size and style, measured on a device context through GDI+ (the family's cell ascent, descent
 // and line spacing scaled to the context's pixels; no GDI text metrics, no Uniscribe cache, no font
-// linking, no sub- or superscript fonts). Character advances are GDI+'s typographic widths.
+// linking; a sub- or superscript font is the font at two thirds of its size, its baseline moved).
+// Character advances are GDI+'s typographic widths.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using Zaldaren.Enums;
 
 namespace Zaldaren.Text.Platform
 {
@@ -14,7 +16,14 @@ namespace Zaldaren.Text.Platform
         private readonly Dictionary<char, int> charWidths = new Dictionary<char, int>();
 
         public LayoutFont(string familyName, float emSizeInPoints, FontStyle style)
+            : this(familyName, emSizeInPoints, style, 0)
         {
+        }
+
+        /// <summary>A font whose baseline sits yOffset pixels lower (higher when negative).</summary>
+        private LayoutFont(string familyName, float emSizeInPoints, FontStyle style, int yOffset)
+        {
+            this.yOffset = yOffset;
             font = new Font(familyName, emSizeInPoints, style, GraphicsUnit.Point);
             var logFontData = (tagLOGFONTW*)Module1.@new((uint)sizeof(tagLOGFONTW));
             *logFontData = default;
@@ -81,6 +90,21 @@ namespace Zaldaren.Text.Platform
                 }
                 return width;
             }
+        }
+
+        /// <summary>
+        /// The measured font's superscript or subscript (made once): two thirds of its size, its
+        /// baseline raised by a third of the font's ascent or lowered by a fifth of it.
+        /// </summary>
+        internal LayoutFont Elevated(Elevation elevation)
+        {
+            var reference = elevation == Elevation.Superscript ? superscript : subscript;
+            if (reference.Get() == null)
+            {
+                var offset = elevation == Elevation.Superscript ? -ascent / 3 : ascent / 5;
+                reference.Reset(new LayoutFont(font.FontFamily.Name, font.SizeInPoints * 2 / 3, font.Style, offset));
+            }
+            return reference.Get();
         }
 
         private void Cleanup()

@@ -1,9 +1,11 @@
 // Plain stand-in for the natively compiled half of the GDI/Uniscribe text engine: a run's construction,
 // shaping and hit-testing. One glyph per character (cluster = character), left to right, no font
-// fallback; each character's advance is measured with the run's font through GDI+ (LayoutFont.CharWidth),
-// plus the letter spacing; a tab advances to the next tab stop.
+// fallback; a sub- or superscript run takes its font's elevated font; each character's advance is
+// measured with the run's font through GDI+ (LayoutFont.CharWidth), plus the letter spacing; a tab
+// advances to the next tab stop.
 using System;
 using System.Drawing;
+using Zaldaren.Enums;
 
 namespace Zaldaren.Text.Platform
 {
@@ -28,6 +30,14 @@ namespace Zaldaren.Text.Platform
         /// </summary>
         public void Shape(HDC__* hdc, GlyphData* glyphData, int x, TabScanner tabScanner)
         {
+            if (Image == null && Style.Elevation != Elevation.Normal)
+            {
+                if (!Style.Font.IsMeasured)
+                {
+                    Style.Font.Measure(hdc);
+                }
+                renderFont.Reset(Style.Font.Elevated(Style.Elevation));
+            }
             GetFontMetrics(hdc);
             var shaping = new ScriptShaping(RenderFont, glyphData, chars);
             try
