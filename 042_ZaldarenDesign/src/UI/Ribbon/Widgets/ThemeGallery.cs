@@ -197,7 +197,7 @@ public sealed class ThemeGallery : RibbonGallery, IThemeGallery
                 // Set after the master buttons exist, so project disposal can strip them.
                 Project = ProjectProvider.Current;
             }
-            ITheme? defaulttheme = Workspace.DefaultThemeGuid == Workspace.DefaultThemeGuid
+            ITheme? defaulttheme = Workspace.DefaultThemeGuid == Guid.Empty
                                      ? null
                                      : ThemesProvider.Current.GetTheme(Workspace.DefaultThemeGuid);
             if (defaulttheme != null) {
