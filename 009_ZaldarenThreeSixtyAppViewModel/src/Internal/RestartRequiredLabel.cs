@@ -10,7 +10,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
     /// Starts with default(Visibility), which is Visible, so a new label shows until Hide is
     /// called.
     /// </summary>
-    internal sealed class RestartRequiredLabel : NotifyPropertyChangedSource, ILabel
+    internal sealed class RestartRequiredLabel : NotifyPropertyChangedSource, ILabel, Design.ViewModel.ILabel
     {
         private Visibility visibility;
         public Visibility Visibility

@@ -25,7 +25,7 @@ namespace Zaldaren.ThreeSixty.App.View.Internal
 
         public event RoutedEventHandler Hidden { add { AddHandler(HiddenEvent, value); } remove { RemoveHandler(HiddenEvent, value); } }
 
-        private ViewModel.IDiagnosticsPage ViewModel => (ViewModel.IDiagnosticsPage)DataContext;
+        private Design.Diagnostics.ViewModel.IDiagnosticsPage ViewModel => (Design.Diagnostics.ViewModel.IDiagnosticsPage)DataContext;
 
         private bool loaded;
 
