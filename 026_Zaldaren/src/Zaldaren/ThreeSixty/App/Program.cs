@@ -1,13 +1,13 @@
 using Zaldaren.Configuration;
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Diagnostics;
-using Zaldaren.DotNetFramework;
 using Zaldaren.ErrorReporting;
 using Zaldaren.IO;
 using Zaldaren.Runtime.InteropServices;
 using Zaldaren.ThreeSixty.App.ViewModel;
 using Zaldaren.ThreeSixty.Design.Deployment;
 using Zaldaren.ThreeSixty.Facade;
+using Zaldaren.ThreeSixty.InstallerService;
 using Zaldaren.ThreeSixty.Model;
 using Autofac;
 using Microsoft.VisualStudio.Threading;
@@ -55,7 +55,7 @@ namespace Zaldaren.ThreeSixty.App
                 // The log opens before the container so that building the container is logged too.
                 using (new ApplicationLog("DesktopApplication", logsDirectory))
                 {
-                    using (var lifetimeScope = new ContainerFactory(singleInstance, new CommandLineArguments(args), logsDirectory).Create())
+                    using (var lifetimeScope = new ContainerFactory(singleInstance, new ViewModel.CommandLineArguments(args), logsDirectory).Create())
                     {
                         var logger = lifetimeScope.Resolve<ILogger>();
                         var subscriptionChannelInformation = lifetimeScope.Resolve<ISubscriptionChannelInformation>();
@@ -87,7 +87,7 @@ namespace Zaldaren.ThreeSixty.App
                         var scaledSysSmallIconSize = Math.Max(user32.GetSystemMetrics(SystemMetric.SM_CXSMICON), user32.GetSystemMetrics(SystemMetric.SM_CYSMICON));
                         // Resolving the tray icon creates it and shows it; the result itself is
                         // not needed.
-                        _ = lifetimeScope.Resolve<Doubles.Windows.Forms.INotifyIcon>(new TypedParameter(typeof(string), Wpf.Properties.Resources.Landara), new TypedParameter(typeof(Icon), new Icon(Resources.NotificationIcon, scaledSysSmallIconSize, scaledSysSmallIconSize)));
+                        _ = lifetimeScope.Resolve<Doubles.Windows.Forms.INotifyIcon>(new TypedParameter(typeof(string), Wpf.Properties.Resources.Landara), new TypedParameter(typeof(Icon), new Icon(Design.Properties.Resources.NotificationIcon, scaledSysSmallIconSize, scaledSysSmallIconSize)));
 
                         var products = lifetimeScope.Resolve<IProducts>();
                         // Downloads left from an earlier run are cancelled before any update

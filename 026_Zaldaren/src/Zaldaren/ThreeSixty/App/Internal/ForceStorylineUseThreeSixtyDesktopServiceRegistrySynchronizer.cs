@@ -28,7 +28,7 @@ namespace Zaldaren.ThreeSixty.App.Internal
         {
             var feature = Features.ForceStorylineUseThreeSixtyDesktopService;
             var registryKeyName = feature.FeatureName;
-            var evaluation = _launchDarklyFeatureFlagRegistry.Evaluate(feature.AssociatedFlag);
+            var evaluation = _launchDarklyFeatureFlagRegistry.Evaluate((IFeatureFlag<IMutability>)feature.AssociatedFlag);
             // No client generation means the flag client is not ready; the setting is left
             // unchanged rather than removed.
             if (!evaluation.ClientGeneration.HasValue)
