@@ -27,10 +27,12 @@ internal sealed class LatestDesktopProduct : ILatestDesktopProduct
         this.delayedRolloutService = delayedRolloutService;
     }
 
-    private IInstallableProduct Product => products
+    private IInstallableProduct? Find() => products
         .Where(product => product.Family == ProductFamily.DesktopApp)
         .OrderByDescending(product => product.LatestAvailableVersion)
-        .FirstOrDefault() ?? throw new InvalidOperationException("The product list holds no desktop app.");
+        .FirstOrDefault();
+
+    private IInstallableProduct Product => Find() ?? throw new InvalidOperationException("The product list holds no desktop app.");
 
     public event EventHandler<EventArgs<int>> Progressed
     {
@@ -44,7 +46,7 @@ internal sealed class LatestDesktopProduct : ILatestDesktopProduct
 
     public ProductState State
     {
-        get => products.Any(product => product.Family == ProductFamily.DesktopApp) ? Product.State : ProductState.NotInstalled;
+        get => Find()?.State ?? ProductState.NotInstalled;
         set => Product.State = value;
     }
 
@@ -60,6 +62,6 @@ internal sealed class LatestDesktopProduct : ILatestDesktopProduct
 
     public RolloutDelay CalculateRolloutDelay() => delayedRolloutService.CalculateRolloutDelay(Product, DelayedRolloutKeyName);
 
-    public bool Equals(IProduct other) => other != null && Product.Equals(other);
+    public bool Equals(IProduct other) => other != null && Find()?.Equals(other) == true;
     public int CompareTo(IProduct other) => Product.CompareTo(other);
 }
