@@ -92,6 +92,19 @@ namespace Zaldaren.Windows.Forms
                 // The static event holds a reference to this host until Dispose unsubscribes it.
                 SystemEvents.DisplaySettingsChanged += SystemEvents_DisplaySettingsChanged;
             }
+            /// <summary>
+            /// A host placed on its own (it does not float); with <paramref name="useSidePanelBackColor"/>
+            /// it takes the side panels' back colour.
+            /// </summary>
+            public SidePanelHost(SidePanelBase control, bool useSidePanelBackColor)
+                : this(control, false, 0)
+            {
+                if (useSidePanelBackColor)
+                {
+                    BackColor = MetroTheme.ColorTable.SidePanelBackColor;
+                }
+            }
+
             public override string ToString()
             {
                 return $"Text:{Text}, Splitter:{SplitterEnabled}, Visible:{Visible}, DockHeight:{DockHeight}";

@@ -13,14 +13,18 @@ namespace Zaldaren.Windows.Forms
 	/// </summary>
 	public class StartPageEventArgs : EventArgs
 	{
-		public StartPageEventArgs(string fileName, bool editAsTemplate = false)
+		public StartPageEventArgs(string fileName, bool editAsTemplate = false, bool commandLine = false)
 		{
 			FileName = fileName;
 			EditAsTemplate = editAsTemplate;
+			CommandLine = commandLine;
 		}
 
 		public string FileName { get; }
 
 		public bool EditAsTemplate { get; }
+
+		/// <summary>True when the file was named on the program's command line, not chosen on the start page.</summary>
+		public bool CommandLine { get; }
 	}
 }

@@ -654,6 +654,10 @@ namespace Zaldaren.Design
 
                 // Must be called last in order to write out all of the referenced features
                 CreateFeatureManifestPart(writer, context.ReferencedFeatures);
+                if (ProjectFile is Zaldaren.Design.ProjectFile projectFile)
+                {
+                    projectFile.SavedReferencedFeatures = context.ReferencedFeatures.ToList();
+                }
             }
         }
 

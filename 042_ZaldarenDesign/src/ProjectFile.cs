@@ -159,6 +159,12 @@ namespace Zaldaren.Design
 
         public IPackage Package { get; private set; }
 
+        /// <summary>The package's extended properties (such as the program version that last saved it).</summary>
+        public IExtendedFileProperties FileProperties => Package?.FileProperties;
+
+        /// <summary>The features that the last save listed in the package's feature manifest.</summary>
+        public IReadOnlyList<string> SavedReferencedFeatures { get; internal set; } = Array.Empty<string>();
+
         public bool IsNew { get; set; }
 
         /// <summary>

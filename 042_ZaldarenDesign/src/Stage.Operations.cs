@@ -196,17 +196,20 @@ public partial class Stage
 
     /// <summary>
     /// Ends a shape insertion that has not finished: its cancel handler is told (cancelled
-    /// when <paramref name="cancelled"/>), and the stage goes back to normal editing.
+    /// when <paramref name="cancelLastStep"/>), and the stage goes back to normal editing.
+    /// True when an insertion was under way.
     /// </summary>
-    public void CancelAdd(bool cancelled = false)
+    public bool CancelAdd(bool cancelLastStep = false)
     {
         var cancel = cancelCallback;
         var adding = addCallback != null;
         EndAdd();
         if (adding)
         {
-            cancel?.Invoke(this, new StageOperationCancelEventArgs(cancelled));
+            cancel?.Invoke(this, new StageOperationCancelEventArgs(cancelLastStep));
         }
+
+        return adding;
     }
 
     private void EndAdd()

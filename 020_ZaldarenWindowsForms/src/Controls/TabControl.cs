@@ -233,7 +233,7 @@ public class TabControl : Control
 
         foreach (var page in pages)
         {
-            var width = MeasureTabControlTab(page.Text).Width + TabControlTabExtra;
+            var width = page.TabWidth > 0 ? page.TabWidth : MeasureTabControlTab(page.Text).Width + TabControlTabExtra;
             page.TabBounds = new Rectangle(x, padding.Height, width, height);
             x += width + padding.Width;
         }
@@ -363,7 +363,7 @@ public class TabControl : Control
                 var backColor = page == this.selectedPage ? MetroTheme.ColorTable.WindowColor : MetroTheme.ColorTable.ButtonNormalColor;
                 // No separator beside the selected tab or after the last one.
                 var drawSeparator = i < pages.Count - 1 && page != this.selectedPage && pages[i + 1] != this.selectedPage;
-                DrawTab(graphics, page, page.TabBounds, image, page.Text, Font, backColor, MetroTheme.ColorTable.WindowTextColor, state, drawSeparator);
+                DrawTab(graphics, page, page.TabBounds, page.TabImage ?? image, page.Text, page.TabFont ?? Font, backColor, MetroTheme.ColorTable.WindowTextColor, state, drawSeparator);
 
                 if (page.CanClose && TabControlTabExtra >= CloseGlyphSize)
                 {

@@ -46,6 +46,21 @@ public class TabPage : Panel
 
     public bool CanPin { get; set; }
 
+    /// <summary>
+    /// The page's own tab image, drawn before its title; null draws the control's tab image.
+    /// </summary>
+    public Image TabImage { get; set; }
+
+    /// <summary>
+    /// A fixed tab width; 0 sizes the tab to its title.
+    /// </summary>
+    public int TabWidth { get; set; }
+
+    /// <summary>
+    /// The font of the page's tab title; null uses the control's font.
+    /// </summary>
+    public Font TabFont { get; set; }
+
     public virtual bool IsPinned
     {
         get => this.isPinned;

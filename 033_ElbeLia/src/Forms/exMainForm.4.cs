@@ -326,7 +326,7 @@ namespace ElbeLia.Forms
 
                 Zaldaren.Design.ProjectFile.NotifyBeginLoading();
 
-                result = Command.Open(e.FileName, true, e.EditAsTemplate);
+                result = OpenProject(e.FileName);
 
                 if (!Command.CheckOpenResult(result, e.FileName))
                 {

@@ -280,7 +280,7 @@ namespace ElbeLia.Forms
 			{
 				// Background styles only save all slides when applied to All. For any other
 				// context, State stays null and the shape fallback below takes over.
-				if (((BackgroundStyleGalleryButton) e.Widget).Popup.Context == BackgroundStyleContext.All)
+				if (((BackgroundStyleGalleryButton) e.Widget).Popup.Context == BackgroundStyleContext.Slide)
 				{
 					e.State = new LivePreviewState();
 					e.State.SaveSlides();

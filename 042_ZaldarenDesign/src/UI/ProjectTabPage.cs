@@ -41,7 +41,7 @@ public sealed class ProjectTabPage : CustomTabPage
 		if (Features.SlideTabImprovements.IsAvailable(false))
 		{
 			CanPin = false;
-			CustomTabWidth = 100;
+			TabWidth = 100;
 		}
 
 		Font = new DeviceIndependentFont(MetroTheme.Fontname, 11f, FontStyle.Regular, GraphicsUnit.Pixel, 1);

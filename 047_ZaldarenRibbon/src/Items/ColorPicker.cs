@@ -73,10 +73,12 @@ namespace Zaldaren.Ribbon.Items
 				new ColorPickerItem[ this.ShowGraduations ? this.Colors.Count * ( this.Graduations + 1 ) : this.Colors.Count ];
 
 			int index = 0;
+			int colorIndex = 0;
 
 			foreach( Color color in this.Colors )
 			{
-				items[ index++ ] = new ColorPickerItem( color );
+				int baseIndex = colorIndex++;
+				items[ index++ ] = CreateItem( baseIndex, color, color );
 
 				if( !this.ShowGraduations )
 					continue;
@@ -93,7 +95,7 @@ namespace Zaldaren.Ribbon.Items
 						float percentage = ( shadeIndex + 1 ) / ( (float)this.Graduations + 1 );
 						percentage *= 0.7f;
 
-						items[ index++ ] = new ColorPickerItem( DrawingMethods.InterpolateColors( color, Color.Black, percentage ) );
+						items[ index++ ] = CreateItem( baseIndex, color, DrawingMethods.InterpolateColors( color, Color.Black, percentage ) );
 					}
 				}
 				else
@@ -110,7 +112,7 @@ namespace Zaldaren.Ribbon.Items
 						// from white. With 3 tints the percentages are 25%, 50% and 75%, which
 						// runs from near white toward the base color.
 						float percentage = ( shadeIndex + 1 ) / ( (float)whiteables + 1 );
-						items[ index++ ] = new ColorPickerItem( DrawingMethods.InterpolateColors( Color.White, color, percentage ) );
+						items[ index++ ] = CreateItem( baseIndex, color, DrawingMethods.InterpolateColors( Color.White, color, percentage ) );
 					}
 
 					for( int shadeIndex = 0; shadeIndex < blackables; shadeIndex++ )
@@ -120,7 +122,7 @@ namespace Zaldaren.Ribbon.Items
 						// 70%.
 						float percentage = ( shadeIndex + 1 ) / ( (float)blackables );
 						percentage *= 0.7f;
-						items[ index++ ] = new ColorPickerItem( DrawingMethods.InterpolateColors( color, Color.Black, percentage ) );
+						items[ index++ ] = CreateItem( baseIndex, color, DrawingMethods.InterpolateColors( color, Color.Black, percentage ) );
 					}
 				}
 			}
@@ -130,6 +132,15 @@ namespace Zaldaren.Ribbon.Items
 				item.Activate += new EventHandler( OnColorItemActivate );
 
 			this.Items.AddRange( items );
+		}
+
+		/// <summary>
+		/// Creates the block that shows <paramref name="shown"/>: the colour at
+		/// <paramref name="colorIndex"/> of <see cref="Colors"/> itself, or one of its graduations.
+		/// </summary>
+		protected virtual ColorPickerItem CreateItem( int colorIndex, Color color, Color shown )
+		{
+			return new ColorPickerItem( shown );
 		}
 
 		private void OnColorItemActivate( object sender, EventArgs e )
@@ -372,7 +383,7 @@ namespace Zaldaren.Ribbon.Items
 			/// Initializes a new instance of the ColorPickerItem class.
 			/// The specified color is used for the widgets ForeColor property.
 			/// </summary>
-			internal ColorPickerItem( Color color )
+			protected internal ColorPickerItem( Color color )
 			{
 				this.ForeColor = color;
 				this.TabStop = true;

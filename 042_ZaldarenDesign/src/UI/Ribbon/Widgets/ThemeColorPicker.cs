@@ -48,6 +48,15 @@ public class ThemeColorPicker : Zaldaren.Ribbon.Items.ColorPicker
         Colors.AddRange(themeColors.Select(color => drawingTheme != null ? color.ToColor(drawingTheme) : color.Color).ToArray());
     }
 
+    /// <summary>
+    /// The theme colour's own block keeps that theme colour; a graduation keeps the colour it shows.
+    /// </summary>
+    protected override Zaldaren.Ribbon.Items.ColorPicker.ColorPickerItem CreateItem(int colorIndex, System.Drawing.Color color, System.Drawing.Color shown)
+    {
+        var themeColor = shown == color && colorIndex < ThemeColors.Count ? ThemeColors[colorIndex] : (ThemeColor)shown;
+        return new ThemeColorPickerItem(themeColor, shown);
+    }
+
     /// <summary>The colours to show; the current theme's ten colours unless a derived picker gives others.</summary>
     protected virtual List<ThemeColor> GetColors()
     {
