@@ -147,7 +147,7 @@ namespace ElbeLia.Forms
 				TabControl.ShowTabs = false;
 				ShowSlidePage(saveslide as ISlidePage);
 			}
-			else if (masterlayout && view != RibbonItemView.SmartArt && view != Views.Preview)
+			else if (masterlayout && view != Views.Preview)
 			{
 				TabControl.ShowTabs = showtabs;
 
