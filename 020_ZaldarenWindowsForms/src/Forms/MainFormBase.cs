@@ -141,6 +141,42 @@ namespace Zaldaren.Windows.Forms.Forms
         {
         }
 
+        /// <summary>Lists the recent files, in their order, in the application menu's recent documents.</summary>
+        protected void RefreshMru(System.Collections.Generic.IEnumerable<string> files, string localProjectDirectory)
+        {
+            RefreshMru(new[] { new RecentFileGroup(string.Empty, System.Linq.Enumerable.ToList(files)) }, localProjectDirectory);
+        }
+
+        /// <summary>
+        /// Lists the recent files in the application menu's recent documents, each under its group's
+        /// heading; a file's tooltip is its path, relative to <paramref name="localProjectDirectory"/>
+        /// when it lies there.
+        /// </summary>
+        protected void RefreshMru(System.Collections.Generic.IReadOnlyList<RecentFileGroup> groups, string localProjectDirectory)
+        {
+            var recentDocuments = Ribbon?.ApplicationMenu?.RecentDocuments;
+            if (recentDocuments == null)
+            {
+                return;
+            }
+
+            recentDocuments.Clear();
+            foreach (var group in groups)
+            {
+                foreach (var file in group.Files)
+                {
+                    var toolTip = !string.IsNullOrEmpty(localProjectDirectory) && file.StartsWith(localProjectDirectory, StringComparison.OrdinalIgnoreCase)
+                        ? file.Substring(localProjectDirectory.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar)
+                        : file;
+                    recentDocuments.Add(new Zaldaren.Ribbon.DocumentInformation(file, Path.GetFileNameWithoutExtension(file))
+                    {
+                        Group = group.Heading,
+                        ToolTip = toolTip
+                    });
+                }
+            }
+        }
+
         protected virtual void OnViewChanged(EventArgs e)
         {
             ViewChanged?.Invoke(this, e);

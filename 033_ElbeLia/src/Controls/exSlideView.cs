@@ -29,6 +29,7 @@ using Zaldaren.Configuration;
 using ElbeLia.Commands;
 using ElbeLia.Commands.ThreeSixtyDegreeMediaCommands;
 using ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
+using ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Font;
 using Zaldaren.Design.Commands;
 using Zaldaren.Windows.Forms.EmbeddedBrowser;
 using Zaldaren.Windows.Forms.Ribbon;
