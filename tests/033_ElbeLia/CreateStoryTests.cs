@@ -25,7 +25,7 @@ namespace Zaldaren.Tests.AuthoringStart
             var saved = ContainerFactoryBase.Container;
             // The design module's services take the WPF dispatcher of the thread that builds them.
             _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
-            using (var scope = fixture.Container.BeginLifetimeScope(RegisterProgramModules))
+            using (var scope = fixture.Container.BeginLifetimeScope(b => RegisterProgramModules(b, fixture)))
             {
                 ContainerFactoryBase.UpdateContainerForTests(scope);
                 try
@@ -73,7 +73,7 @@ namespace Zaldaren.Tests.AuthoringStart
         {
             var saved = ContainerFactoryBase.Container;
             _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
-            using (var scope = fixture.Container.BeginLifetimeScope(RegisterProgramModules))
+            using (var scope = fixture.Container.BeginLifetimeScope(b => RegisterProgramModules(b, fixture)))
             {
                 ContainerFactoryBase.UpdateContainerForTests(scope);
                 try
@@ -103,7 +103,7 @@ namespace Zaldaren.Tests.AuthoringStart
 
         // The modules that the program's container factory and module register (those in the build; none
         // that need WPF at run time), over the product container.
-        private void RegisterProgramModules(ContainerBuilder b)
+        internal static void RegisterProgramModules(ContainerBuilder b, ProductContainerFixture fixture)
         {
             b.RegisterModule(new Zaldaren.Windows.Forms.IntermediateModule(null, null));
             b.RegisterModule(new Zaldaren.ErrorReporting.MinimalErrorReporterStartupModule(Zaldaren.Model.Product.Storyline, true, new FixedLogs(fixture.LogsDirectory), "Storyline", "Storyline"));
