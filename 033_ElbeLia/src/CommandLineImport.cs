@@ -1,5 +1,6 @@
 using Zaldaren.Design;
-using static Zaldaren.Design.Rules;
+using Autofac;
+using Zaldaren.Configuration;
 using Zaldaren.Diagnostics;
 using ElbeLia.Import.PowerPoint;
 using Zaldaren.Text;
@@ -41,9 +42,9 @@ namespace ElbeLia
         /// </summary>
         protected override CommandLineExitCode ExecuteCore()
         {         
-            if (ApplicationRules.HostLoader.Load())
+            if (new Runtime.Remoting.HostLoader().Load())
             {
-                using (new ApplicationContextEx(ApplicationRules.MainForm))
+                using (new ApplicationContextEx(ContainerFactoryBase.Container.Resolve<Forms.exMainForm>()))
                 {
                     if (PowerPointImporter.IsPowerPointFile(CommandLineParser.Source))
                     {

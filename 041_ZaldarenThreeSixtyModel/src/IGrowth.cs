@@ -21,7 +21,7 @@ namespace Zaldaren.ThreeSixty.Model
         /// <summary>
         /// A new method for Lifts that allows passing of contentType, and contentId.
         /// </summary>
-        Task<GrowthIdentityResponse> GetIdentityAsync(
+        Task<Growth.GrowthIdentityResponse> GetIdentityAsync(
             EngagementIdentityParameters parameters,
             CancellationToken cancellationToken);
 

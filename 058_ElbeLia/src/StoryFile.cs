@@ -53,6 +53,12 @@ namespace ElbeLia
 
         public override ProjectPackageProperties Properties { get; } = new ProjectPackageProperties();
 
+        /// <summary>
+        /// Set on a new story made as a cloud project (the New Cloud Project command): its first save
+        /// goes to the cloud.
+        /// </summary>
+        public bool DefaultsToCloudSave { get; set; }
+
         /// <summary>The folder the user's templates are kept in (the one a template was last saved to).</summary>
         public static string DefaultTemplateFolder => Zaldaren.Windows.Forms.Instances.EnvironmentSettings.TemplateDirectory;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
+using Zaldaren;
 using Zaldaren.Configuration;
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Design.Publish.Player;
@@ -107,8 +108,8 @@ namespace ElbeLia.Localization
             // A missing flag or any value other than a boxed true selects the production list.
             refreshTokenDataProvider.RefreshTokenData.TryGetValue("is_stage", out isStageObject);
 
-            // Only the Canada region uses the non-EU hosts; every other region uses the EU hosts.
-            var url = subscriptionRegion == SubscriptionRegion.Canada ? 
+            // Only the US region uses the non-EU hosts; every other region uses the EU hosts.
+            var url = subscriptionRegion == SubscriptionRegion.US ? 
                 (isStageObject is true ? stageUrlFormat : prodUrlFormat) :
                 (isStageObject is true ? stageUrlEuFormat : prodUrlEuFormat);
 

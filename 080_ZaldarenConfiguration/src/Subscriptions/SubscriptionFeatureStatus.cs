@@ -26,6 +26,9 @@ namespace Zaldaren.Configuration.Subscriptions
 
     [ApiString("starter")]
     Starter,
+
+    [ApiString("free")]
+    Free,
   }
 
   /// <summary>

@@ -87,12 +87,12 @@ namespace Zaldaren.ThreeSixty.Api.Internal.Clients
             };
         }
 
-        public async Task<GrowthIdentityResponse> GetIdentityAsync(EngagementIdentityParameters parameters, CancellationToken cancellationToken)
+        public async Task<Zaldaren.ThreeSixty.Model.Growth.GrowthIdentityResponse> GetIdentityAsync(EngagementIdentityParameters parameters, CancellationToken cancellationToken)
         {
             // The parameters object is flattened into query parameters.
             IVersionedJsonResponse<string> response = await GrowthIdentity.GetAsync(null, CommonUtils.ToUrlParams(parameters), cancellationToken).ConfigureAwait(false);
 
-            return JsonConvert.DeserializeObject<GrowthIdentityResponse>(response.RawJson, settings);
+            return JsonConvert.DeserializeObject<Zaldaren.ThreeSixty.Model.Growth.GrowthIdentityResponse>(response.RawJson, settings);
         }
 
         // The identity response — taken from the same endpoint engagement detection reads — carries the
