@@ -29,7 +29,11 @@ namespace Zaldaren.Globalization
         LocalizationLanguageKit,
         LocalizationSyncVerification,
         /// <summary>The units of a full course translation.</summary>
-        Translation
+        Translation,
+        AltText,
+        NvdaScript,
+        JawsScript,
+        SnaViaAltTextScript
     }
 
     public static class TranslationTargetExtensions

@@ -71,6 +71,16 @@ namespace Zaldaren.Design
         public static bool CanEditSlide => HasProject && !Loading;
 
         /// <summary>
+        /// False between DisableExperiments and EnableExperiments (an import switches them off while
+        /// it runs): the model's read/write experiments don't run then.
+        /// </summary>
+        public static bool CanRunExperiments { get; private set; } = true;
+
+        public static void DisableExperiments() => CanRunExperiments = false;
+
+        public static void EnableExperiments() => CanRunExperiments = true;
+
+        /// <summary>
         /// The rules of the program (story or quiz) that makes and reads projects.
         /// </summary>
         public static IProjectRules ProjectRules { get; set; }

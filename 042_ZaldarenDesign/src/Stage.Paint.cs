@@ -147,6 +147,9 @@ public partial class Stage
         return new Rectangle(0, 0, (int)Math.Ceiling(content.Width * scaleX + 2 * padX), (int)Math.Ceiling(content.Height * scaleY + 2 * padY));
     }
 
+    /// <summary>True while the stage works out its size and scroll area anew.</summary>
+    public bool Resizing => updatingsize;
+
     /// <summary>
     /// Sets the scroll size to the display rectangle; the slide is centred while the client area
     /// is larger.

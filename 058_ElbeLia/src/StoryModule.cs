@@ -4,7 +4,8 @@ namespace ElbeLia;
 
 /// <summary>
 /// The story model's registrations (033's container registers this module): the save filter that
-/// the story's scene lists and slides ask the container for whenever a story is saved.
+/// the story's scene lists and slides ask the container for whenever a story is saved, and the
+/// cursors a table's layer shows over its selection edges.
 /// </summary>
 public sealed class StoryModule : Autofac.Module
 {
@@ -13,5 +14,6 @@ public sealed class StoryModule : Autofac.Module
         base.Load(builder);
 
         builder.RegisterType<SaveFilter>().As<ISaveFilter>().SingleInstance();
+        builder.RegisterType<ElbeLia.Shapes.Controls.Tables.TableCursors>().AsSelf().SingleInstance();
     }
 }

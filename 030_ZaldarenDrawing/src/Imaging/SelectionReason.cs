@@ -23,5 +23,7 @@ namespace Zaldaren.Drawing.Imaging
 
         /// <summary>Every layer is taken from the selection.</summary>
         public static readonly ulong ClearAll = 0x00000080;
+
+        public static readonly ulong TableElement = 0x00000100;
     }
 }

@@ -7,6 +7,7 @@ using ElbeLia.Import.Common.Interfaces;
 using Zaldaren.Design.Commands;
 using ElbeLia.Properties;
 using Zaldaren.Design.TextStyles;
+using Zaldaren.Design.UI;
 using Zaldaren.Undo;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Collections.Generic;
@@ -439,7 +440,7 @@ public class ImportContext : DisposableBase, IImportTransaction
     {
         if (IsNewStory && ProgramState.MainForm is not null)
         {
-            ProgramState.MainForm.View = StoryView.Normal;
+            ProgramState.MainForm.View = ViewType.Story;
         }
     }
 

@@ -251,15 +251,15 @@ public sealed class EngageImporter : IImportProvider, IImportErrorProcessor
 				switch (properties.FinishButtonVisibility)
 				{
 					case FinishButtonVisibility.DoNotShow:
-						shape.NextSlideButtonOption = Zaldaren.Enums.ShowNextSlideButtonOptions.DoNotShow;
+						shape.NextSlideButtonOption = Zaldaren.Enums.ShowNextSlideButtonOptions.Never;
 						break;
 
 					case FinishButtonVisibility.ShowAlways:
-						shape.NextSlideButtonOption = Zaldaren.Enums.ShowNextSlideButtonOptions.ShowAlways;
+						shape.NextSlideButtonOption = Zaldaren.Enums.ShowNextSlideButtonOptions.Always;
 						break;
 
 					case FinishButtonVisibility.UponCompletion:
-						shape.NextSlideButtonOption = Zaldaren.Enums.ShowNextSlideButtonOptions.UponCompletion;
+						shape.NextSlideButtonOption = Zaldaren.Enums.ShowNextSlideButtonOptions.WhenComplete;
 						break;
 				}
 

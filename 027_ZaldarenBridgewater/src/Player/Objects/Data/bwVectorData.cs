@@ -75,6 +75,17 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
         [JsonProperty(PropertyName = "altTextL10nRef", NullValueHandling = NullValueHandling.Ignore)]
         public bwLanguageTextReference AltTextRef { get; set; }
 
+        [JsonProperty(PropertyName = "altTextOverridesText")]
+        public bool AltTextOverridesText { get; set; }
+
+        /// <summary>
+        /// The flag is written only when true, so false is the implied default for readers.
+        /// </summary>
+        public bool ShouldSerializeAltTextOverridesText()
+        {
+            return AltTextOverridesText;
+        }
+
         [XmlAttribute("lmstext")]
         [JsonProperty(PropertyName = "lmstext", NullValueHandling = NullValueHandling.Ignore)]
         public string LMSText { get; set; }

@@ -36,7 +36,7 @@ internal sealed class VideoObjectImport
 
         ThumbnailIsPlaceholder = shapelike.Tags.Bool("THUMBNAIL_IS_PLACEHOLDER") ?? false;
         string container = shapelike.Tags.TrimmedLowerString("CONTAINER");
-        PlayMovie = container == "inplayer" ? PlayMovie.InPlayer : PlayMovie.Slide;
+        PlayMovie = container == "inplayer" ? Zaldaren.Enums.PlayMovie.WhenClicked : Zaldaren.Enums.PlayMovie.Automatically;
 
         string sourceType = shapelike.Tags.TrimmedLowerString("VIDEO_SOURCE_TYPE");
         VideoSourceType? videoSourceType = sourceType switch

@@ -51,22 +51,22 @@ internal sealed class WebObjectImport
         }
 
         int? displayModeValue = shapeTags.Int("WEB_OBJECT_VIDEO_DISPLAY_MODE");
-        VideoDisplayMode = displayModeValue == 0 ? VideoDisplayMode.Audio : VideoDisplayMode.Video;
-        if (VideoDisplayMode == VideoDisplayMode.Video)
+        VideoDisplayMode = displayModeValue == 0 ? Zaldaren.Enums.VideoDisplayMode.InSlide : Zaldaren.Enums.VideoDisplayMode.InNewBrowserWindow;
+        if (VideoDisplayMode == Zaldaren.Enums.VideoDisplayMode.InNewBrowserWindow)
         {
             int? controlsValue = shapeTags.Int("WEB_OBJECT_BROWSER_CONTROLS");
-            BrowserControls = controlsValue.GetValueOrDefault() == 0 ? Enums.BrowserControls.All : Enums.BrowserControls.Custom;
+            BrowserControls = controlsValue.GetValueOrDefault() == 0 ? Zaldaren.Enums.BrowserControls.Default : Zaldaren.Enums.BrowserControls.NoControls;
 
             int? sizeValue = shapeTags.Int("WEB_OBJECT_WINDOW_SIZE");
             switch (sizeValue)
             {
-                case 0: BrowserWindowSize = Enums.BrowserWindowSize.Default; break;
-                case 1: BrowserWindowSize = Enums.BrowserWindowSize.Maximized; break;
-                case 2: BrowserWindowSize = Enums.BrowserWindowSize.Custom; break;
+                case 0: BrowserWindowSize = Zaldaren.Enums.BrowserWindowSize.Default; break;
+                case 1: BrowserWindowSize = Zaldaren.Enums.BrowserWindowSize.FullScreen; break;
+                case 2: BrowserWindowSize = Zaldaren.Enums.BrowserWindowSize.Custom; break;
                 default: PowerPointImportLog.AssertFail("Invalid window size selection"); break;
             }
 
-            if (BrowserWindowSize == Enums.BrowserWindowSize.Custom)
+            if (BrowserWindowSize == Zaldaren.Enums.BrowserWindowSize.Custom)
             {
                 int? widthValue = shapeTags.Int("WEB_OBJECT_WINDOW_SIZE_WIDTH");
                 int? heightValue = shapeTags.Int("WEB_OBJECT_WINDOW_SIZE_HEIGHT");
@@ -86,6 +86,6 @@ internal sealed class WebObjectImport
         DelayAppearance = (int)((delayValue ?? 0) * 1000.0f);
 
         int? playMovieValue = shapeTags.Int("WEB_OBJECT_PLAY_MOVIE");
-        PlayMovie = playMovieValue.GetValueOrDefault(1) == 1 ? PlayMovie.Slide : PlayMovie.InPlayer;
+        PlayMovie = playMovieValue.GetValueOrDefault(1) == 1 ? Zaldaren.Enums.PlayMovie.Automatically : Zaldaren.Enums.PlayMovie.WhenClicked;
     }
 }

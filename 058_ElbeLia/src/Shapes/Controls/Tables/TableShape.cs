@@ -142,7 +142,7 @@ public sealed class TableShape :
     }
 
     public override TextTabSection EnabledTextFormatSections =>
-        TextTabSection.Alignment | TextTabSection.Appearance | TextTabSection.Spacing;
+        TextTabSection.Aligment | TextTabSection.InternalMargin;
     
     public override bool CanReference => true;
 
@@ -383,7 +383,7 @@ public sealed class TableShape :
         }
     }
 
-    public override Image TimeLayerImage => SR.GetSharedImage(Shared.SharedImages.Table);
+    public override Image TimeLayerImage => ElbeLia.Shared.SR.GetSharedImage(ElbeLia.Shared.SharedImages.TableTimeline16x16);
 
     protected override XName XName => LocalName;
 
@@ -551,7 +551,7 @@ public sealed class TableShape :
         // One block style built from the slide's text style factory is shared by every cell while
         // its text is scaled.
         TextStyleFactory textStyleFactory = new TextStyleFactory(Slide);
-        BlockStyle blockStyle = new BlockStyle()
+        Zaldaren.Text.Xml.BlockStyle blockStyle = new Zaldaren.Text.Xml.BlockStyle()
         {
             LineSpacingRule = DefaultLineSpacingRule,
             TextStyleFactory = textStyleFactory
@@ -634,7 +634,7 @@ public sealed class TableShape :
         base.GetObjectData(info, context);
         // The table model is stored as XML under the "table" key, which the shallow-copy attribute
         // also names.
-        info.AddValue(LocalName, Table?.CreateXElement(Document.EmptyWriter.Empty, "tableModel"));
+        info.AddValue(LocalName, Table?.CreateXElement(new Zaldaren.Design.Document.EmptyWriter(), "tableModel"));
         // Selection is stored as the cell locations of the selected cells and reapplied in
         // RestoreTableState.
         info.AddValue(SerializationConstants.SelectedTableCells, Table?.SelectedCells.Select(Table.IndexOf).ToArray());
@@ -667,7 +667,7 @@ public sealed class TableShape :
         }
         
         Table tableModel;
-        using (var context = new Document.EmptyStreamingContext(false))
+        using (var context = new Zaldaren.Design.Document.EmptyStreamingContext(false))
         {
             // The element is copied, so parsing cannot attach or alter the XElement held in the
             // SerializationInfo.
@@ -771,32 +771,11 @@ public sealed class TableShape :
     {
       switch (effect)
       {
-        case VisualEffect.Crop:
-        case VisualEffect.GlowEdges:
+        case VisualEffect.Glow:
         case VisualEffect.SoftEdges:
         case VisualEffect.Shadow:
-        case VisualEffect.Border:
-        case VisualEffect.TextAppearance:
-        case VisualEffect.TextAppearanceOutline:
-        case VisualEffect.TextAppearanceShadow:
+        case VisualEffect.Outline:
             return true;
-        case VisualEffect.Transparency:
-        case VisualEffect.Fade:
-        case VisualEffect.Hide:
-        case VisualEffect.RotationEffect:
-        case VisualEffect.GlowEdgesColor:
-        case VisualEffect.Transform:
-        case VisualEffect.Alignment:
-        case VisualEffect.RotationArc:
-        case VisualEffect.BorderStyle:
-        case VisualEffect.ShapeMove:
-        case VisualEffect.ShapeEnlarge:
-        case VisualEffect.ShapeFadeOut:
-        case VisualEffect.ShapeFadeIn:
-        case VisualEffect.ShapeFlyIn:
-        case VisualEffect.ShapeFlyOut:
-        case VisualEffect.ShapeSpin:
-          return false;
         default:
           return base.SupportsEffect(effect);
       }
@@ -808,7 +787,7 @@ public sealed class TableShape :
       // Resize handles are forced on and rotation is removed regardless of what the base class
       // allows.
       handles |= Handles.Resize;
-      handles &= ~Handles.Rotate;
+      handles &= ~Handles.Rotation;
     }
 
     protected override void OnLostFocus(EventArgs e)
@@ -899,7 +878,7 @@ public sealed class TableShape :
         // The table itself is not a tab stop. Its group accessibility type lets the cells carry
         // focus.
         tableObject.TabEnabled = false;
-        tableObject.AccType = eAccType.GROUP;
+        tableObject.AccType = eAccType.table;
         return tableObject;
     }
 
@@ -1060,7 +1039,7 @@ public sealed class TableShape :
       {
         // Pending inline text is committed first so the restyle does not lose it.
         if (recreateInlineEditor)
-          BaseCommand.SlideView.CommitInlineChanges();
+          BaseCommand.SlideView.Commit();
         TableAppearanceManager.OnHeaderRowChanged(enabledState);
         TablePaintElementCalculator.RecalculateTablePaintElements(TableOperation.HeaderRowChange);
         OnTableOperationComplete(TableOperation.HeaderRowChange);
@@ -1121,7 +1100,7 @@ public sealed class TableShape :
           var p = Project;
           
           projectSizeChangedSubscription = Observable
-              .FromEventPattern(
+              .FromEventPattern<EventArgs>(
                   handler => p.ProjectSizeChanged += handler,
                   handler => p.ProjectSizeChanged -= handler)
               .Subscribe(a =>
@@ -1212,7 +1191,7 @@ public sealed class TableShape :
 
      static void ResizeStage()
      {
-          BaseCommand.Stage?.Resize();
+          BaseCommand.Stage?.CalcAutoScroll();
      }
     }
 
@@ -1226,7 +1205,7 @@ public sealed class TableShape :
     {
       // Pending inline text is committed before the cell geometry changes under the editor.
       if (IsEditing)
-        BaseCommand.SlideView.CommitInlineChanges();
+        BaseCommand.SlideView.Commit();
       TableOperationsManager.SetCellSize(tableCells, size);
       OnTableOperationComplete(TableOperation.ResizeCell);
     }
@@ -1496,8 +1475,8 @@ public sealed class TableShape :
     {
         // The table's own alt text node comes first, followed by the project node of each cell's
         // shape.
-        yield return TranslatableStringFactory.Create(this, Id, nameof(AltText), AltText, Slide.DisplayName, string.Format(Zaldaren.Design.Properties.Resources.AltTextForFormatString, DisplayName),
-            TranslationTarget.AltText, Table.LocalizedAltTextString!);
+        yield return TranslatableStringFactory.Create(this, UniqueKey, nameof(AltText), AltText, Slide.DisplayName, string.Format(Zaldaren.Design.Properties.Resources.AltTextForFormatString, DisplayName),
+            Zaldaren.Globalization.TranslationTarget.AltText, Table.LocalizedAltTextString!);
         
         foreach (IProjectNode node in Table.AllCells.Select(IShape (cell) => TableCellShapeManager.ShapeAt(cell, true)).OfType<IProjectNode>())
             yield return node;
@@ -1509,21 +1488,21 @@ public sealed class TableShape :
     {
         // Screen-reader script targets receive primary-language alt text only when it is not
         // blank. Other targets always get an alt text unit, even when it is empty.
-        if (target == TranslationTarget.NvdaScript || target == TranslationTarget.JawsScript || target == TranslationTarget.SnaViaAltTextScript)
+        if (target == Zaldaren.Globalization.TranslationTarget.NvdaScript || target == Zaldaren.Globalization.TranslationTarget.JawsScript || target == Zaldaren.Globalization.TranslationTarget.SnaViaAltTextScript)
         {
             var altText = GetAltTextForLanguage(Project.Languages.PrimaryLanguage);
             if (!string.IsNullOrWhiteSpace(altText))
             {
-                yield return TranslatableStringFactory.Create(this, Id, nameof(AltText), altText, Slide.DisplayName,
+                yield return TranslatableStringFactory.Create(this, UniqueKey, nameof(AltText), altText, Slide.DisplayName,
                     string.Format(Zaldaren.Design.Properties.Resources.AltTextForFormatString, DisplayName),
                     target, Table.LocalizedAltTextString, false,
-                    TranslationsPathFactory.Create(PlayerObjectType.Shape, Slide, UniqueKey, nameof(AltText)),
+                    TranslationsPathFactory.Create(PlayerObjectType.AltText, Slide, UniqueKey, nameof(AltText)),
                     new TranslationMetaData(this){Type = "altText"});
             }
         }
         else
         {
-            yield return (ITranslationTextUnit)new TranslatableString(this, Id, nameof(AltText), AltText,
+            yield return (ITranslationTextUnit)new TranslatableString(this, UniqueKey, nameof(AltText), AltText,
                 Slide.DisplayName, string.Format(Zaldaren.Design.Properties.Resources.AltTextForFormatString, DisplayName));
         }
         foreach (ITranslationTextUnit triggerUnit in GetTranslatableTriggerUnits(target, language))

@@ -1,4 +1,5 @@
 using Zaldaren.Windows.Forms;
+using Zaldaren;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -46,10 +47,10 @@ namespace ElbeLia.Shapes.Controls.Tables
         /// </summary>
         private static readonly Dictionary<DragEdge, TableSelectionUnit> DragEdgeToSelectionUnitMap = new Dictionary<DragEdge, TableSelectionUnit>
         {
-            [DragEdge.HorizontalBoundary] = TableSelectionUnit.Cell,
-            [DragEdge.VerticalBoundary] = TableSelectionUnit.Column,
-            [DragEdge.HorizontalRow] = TableSelectionUnit.Row,
-            [DragEdge.TableSelection] = TableSelectionUnit.All
+            [DragEdge.TableCellSelect] = TableSelectionUnit.Cell,
+            [DragEdge.TableColumnSelect] = TableSelectionUnit.Column,
+            [DragEdge.TableRowSelect] = TableSelectionUnit.Row,
+            [DragEdge.TableSelectAll] = TableSelectionUnit.All
         };
 
         /// <summary>
@@ -115,7 +116,7 @@ namespace ElbeLia.Shapes.Controls.Tables
         /// <summary>
         ///     Gets a value indicating whether this instance is dragging within shape.
         /// </summary>
-        protected override bool IsDraggingWithinShape => base.IsDraggingWithinShape || DragEdge == DragEdge.TableDrag || DragEdge == DragEdge.VerticalColumn;
+        protected override bool IsDraggingWithinShape => base.IsDraggingWithinShape || DragEdge == DragEdge.TableRow || DragEdge == DragEdge.TableColumn;
 
         /// <summary>
         /// Gets or sets the selection region.
@@ -353,7 +354,7 @@ namespace ElbeLia.Shapes.Controls.Tables
                 var location = Snap(e.Location);
                 // move using offsetMin and offsetMax as the bounds
                 // note: offset max == Max Float, as it is unbounded!
-                var newOffset = DragEdge == DragEdge.VerticalColumn ? location.X - Location.X : location.Y - Location.Y;
+                var newOffset = DragEdge == DragEdge.TableColumn ? location.X - Location.X : location.Y - Location.Y;
 
                 // Repaint to move the drag line.
                 if (Math.Abs(DragContext.Offset - newOffset) > 0)
@@ -378,8 +379,8 @@ namespace ElbeLia.Shapes.Controls.Tables
                 else
                 {
                     //if not within shape, perform a Table Row/Column Select
-                    if (DragEdge == DragEdge.VerticalBoundary) selectionUnit = TableSelectionUnit.Column;
-                    else if (DragEdge == DragEdge.HorizontalRow) selectionUnit = TableSelectionUnit.Row;
+                    if (DragEdge == DragEdge.TableColumnSelect) selectionUnit = TableSelectionUnit.Column;
+                    else if (DragEdge == DragEdge.TableRowSelect) selectionUnit = TableSelectionUnit.Row;
                 }
 
                 if (selectionUnit != TableSelectionUnit.None)
@@ -424,7 +425,7 @@ namespace ElbeLia.Shapes.Controls.Tables
             // These fields must all be reset together. A stale DragContext would keep OnMouseMove
             // in resize mode and keep OnPaintOverlay drawing a guide.
             DragContext = null;
-            IsDraggingVertex = false;
+            IsDragging = false;
             IsSelectingWithinShape = false;
             SelectionRegion = null;
         }
@@ -609,7 +610,7 @@ namespace ElbeLia.Shapes.Controls.Tables
                 pen.DashPattern = DashTypeAttribute.GetDashTypePattern(dashType);
                 // Only the Round dash type gets round caps; all other custom patterns use flat
                 // ends.
-                pen.DashCap = dashType == DashType.Round ? DashCap.Round : DashCap.Flat;
+                pen.DashCap = dashType == DashType.RoundDot ? DashCap.Round : DashCap.Flat;
             }
         }
 
@@ -783,11 +784,11 @@ namespace ElbeLia.Shapes.Controls.Tables
             }
 
             // current drag bounds
-            var dragBounds = DragContext.DragEdge == DragEdge.VerticalColumn
+            var dragBounds = DragContext.DragEdge == DragEdge.TableColumn
                 ? new PointF(e.Bounds.X + DragContext.Offset, e.Bounds.Y) 
                 : new PointF(e.Bounds.X, e.Bounds.Y + DragContext.Offset);
 
-            var dragBoundsView = DragContext.DragEdge == DragEdge.VerticalColumn
+            var dragBoundsView = DragContext.DragEdge == DragEdge.TableColumn
                 ? new PointF(e.Bounds.X + DragContext.Offset, e.Bounds.Bottom) 
                 : new PointF(e.Bounds.Right, e.Bounds.Y + DragContext.Offset);
 
@@ -868,9 +869,9 @@ namespace ElbeLia.Shapes.Controls.Tables
             // resolved from the container.
             return dragEdge switch
             {
-                DragEdge.VerticalColumn => Cursors.VSplit,
-                DragEdge.TableDrag => Cursors.HSplit,
-                DragEdge.HorizontalBoundary or DragEdge.VerticalBoundary or DragEdge.HorizontalRow or DragEdge.TableSelection => ContainerFactoryBase.Container.Resolve<TableCursors>().GetDragCursor(dragEdge),
+                DragEdge.TableColumn => Cursors.VSplit,
+                DragEdge.TableRow => Cursors.HSplit,
+                DragEdge.TableCellSelect or DragEdge.TableColumnSelect or DragEdge.TableRowSelect or DragEdge.TableSelectAll => ContainerFactoryBase.Container.Resolve<TableCursors>().GetDragCursor(dragEdge),
                 _ => base.GetDragCursor(dragEdge, e)
             };
         }
@@ -913,7 +914,7 @@ namespace ElbeLia.Shapes.Controls.Tables
             for (var elementIndex = 0; elementIndex < elementCollection.Count; elementIndex++)
             {
                 // if we are at the last ITableElement element in the collection (the table column/row?) then break
-                if (elementIndex == elementCollection.Count - 1 && DragEdge != DragEdge.TableDrag) break;
+                if (elementIndex == elementCollection.Count - 1 && DragEdge != DragEdge.TableRow) break;
 
                 var element = elementCollection[elementIndex];
                 var mouseDistanceFromAccumulatedDimension = accumulatedDimension + element.Dimension;
@@ -931,10 +932,10 @@ namespace ElbeLia.Shapes.Controls.Tables
                     // far edge minus the minimum size. A TableDrag has no next unit to shrink and
                     // stays unbounded; the preceding break keeps index + 1 in range for every
                     // other edge.
-                    var offsetMax = DragEdge == DragEdge.TableDrag ? float.MaxValue : mouseDistanceFromAccumulatedDimension + elementCollection[elementIndex + 1].Dimension - minimumDimension;
+                    var offsetMax = DragEdge == DragEdge.TableRow ? float.MaxValue : mouseDistanceFromAccumulatedDimension + elementCollection[elementIndex + 1].Dimension - minimumDimension;
                     DragContext = new TableDragContext(DragEdge, mouseDistanceFromStartingTableBound, offsetMin, offsetMax);
                     ChangedCellIndex = elementIndex;
-                    IsDraggingVertex = true;
+                    IsDragging = true;
                     return;
                 }
 
@@ -978,7 +979,7 @@ namespace ElbeLia.Shapes.Controls.Tables
         private Point Snap(Point source)
         {
             // SkipSnap allows one drag to ignore the grid even while snapping is enabled.
-            return StageContext.SnapToGrid && !SkipSnap ? Layers.PointToGrid(source, StageContext) : source;
+            return StageContext.SnapToGrid && CanSnap ? Point.Round(Layers.PointToGrid(source, StageContext)) : source;
         }
 
         #endregion

@@ -23,6 +23,7 @@ using ElbeLia.Shapes.Controls.Tables.Model;
 using Zaldaren.Text.Forms;
 using Zaldaren.Windows.Forms.Publishing;
 using VerticalAlign = Zaldaren.Enums.VerticalAlign;
+using TextDirection = Zaldaren.Enums.TextDirection;
 
 namespace ElbeLia.Shapes.Controls.Tables;
 
@@ -116,11 +117,11 @@ internal static class TableShapePublisher
       rectObject.Data.VectorData.SetDefaultShapeHot();
       // The hot rectangle is grown back out by the cell margins so it covers the whole padded
       // cell, while layoutBounds stays the inner text area.
-      rectObject.Data.VectorData.DrawRectangle(
+      rectObject.Data.VectorData.DrawRectangle(new RectangleF(
         layoutBounds.X - tableCell.Style.Margins.Left,
         layoutBounds.Y - tableCell.Style.Margins.Top,
         layoutBounds.Width + tableCell.Style.Margins.Left + tableCell.Style.Margins.Right,
-        layoutBounds.Height + tableCell.Style.Margins.Top + tableCell.Style.Margins.Bottom);
+        layoutBounds.Height + tableCell.Style.Margins.Top + tableCell.Style.Margins.Bottom));
 
       var tableCellTextBaseFormat = new TableCellTextBaseFormat(tableObjectsProvider, tableCell, 1f);
 
@@ -242,11 +243,11 @@ internal static class TableShapePublisher
             // unrotated top-left.
             switch (tableCell.Style.TextDirection)
             {
-              case TextDirection.Rotate90:
+              case TextDirection.Rotated90:
                 topLeft = layoutBounds.TopRight();
                 break;
 
-              case TextDirection.RotateN90:
+              case TextDirection.Rotated270:
                 topLeft = layoutBounds.BottomLeft();
                 break;
             }
@@ -282,7 +283,7 @@ internal static class TableShapePublisher
           // margins so accessible text lines up with the padded content.
           var textBoxBase = tableCellShape as ITextBoxBase;
 
-          bwTextData.Type = TextType.Html5;
+          bwTextData.Type = TextType.acctext;
           bwTextData.XAccOffset = tableCell.Style.Margins.Left;
           bwTextData.YAccOffset = tableCell.Style.Margins.Top;
 
@@ -327,7 +328,7 @@ internal static class TableShapePublisher
         {
           using var matrix = new Matrix();
           editor.Control.LayoutTransform = matrix;
-          service.AddText(editor.Control, textId, textId, bwTextData);
+          service.AddText((ITextProvider)editor.Control, textId, textId, bwTextData);
         }
 
         rectObject.Data.VectorData.ClearLineStyle();
