@@ -95,8 +95,9 @@ public sealed partial class PowerPointImporter
 /// scene, with its background, the shapes of its master and layout (when the slide shows them),
 /// its own shapes, its transition and its notes.
 /// </summary>
-public sealed partial class PowerPointImporter : IImportProvider
+public sealed partial class PowerPointImporter : IImportProvider, IImportErrorProcessor
 {
+    private readonly PowerPointImporterErrors errors = new();
     private static readonly string[] PowerPointExtensions = [".pptx", ".pptm", ".ppsx", ".ppsm", ".potx", ".potm"];
 
     /// <summary>
@@ -131,23 +132,9 @@ public sealed partial class PowerPointImporter : IImportProvider
         {
             summary = new PresentationSummary(filename);
         }
-        catch (UnauthorizedAccessException)
-        {
-            return ImportViewData.Failure(FetchSlidesResult.ReadOnlyFile);
-        }
-        catch (FileFormatException)
-        {
-            // An encrypted (password-protected) presentation is a compound file, not a package.
-            return ImportViewData.Failure(FetchSlidesResult.PasswordProtected);
-        }
-        catch (IOException)
-        {
-            return ImportViewData.Failure(new FileInfo(filename).IsReadOnly ? FetchSlidesResult.ReadOnlyFile : FetchSlidesResult.OpenInOtherProcess);
-        }
         catch (Exception e)
         {
-            PowerPointImportLog.Exception(e);
-            return ImportViewData.Failure(FetchSlidesResult.OtherFailure);
+            return ImportViewData.Failure(FailureOf(e, filename));
         }
 
         var viewData = new ImportViewData { PresentationSize = summary.SlideSize };
@@ -177,8 +164,9 @@ public sealed partial class PowerPointImporter : IImportProvider
     }
 
     /// <summary>
-    /// Imports the slides chosen in the view data into the context's scene; the result is an
-    /// ImportResult.
+    /// Imports the slides chosen in the view data into the context's scene; the result is the
+    /// FetchSlidesResult the error processor reads (a shape that fails is logged and left out, the
+    /// import still succeeds).
     /// </summary>
     public object Import(ImportArgs importInfo, IProgress progress)
     {
@@ -186,8 +174,37 @@ public sealed partial class PowerPointImporter : IImportProvider
             .Where(item => item.Selected && item is ImportViewItem { Tag: int })
             .Select(item => (int)((ImportViewItem)item).Tag)
             .ToHashSet();
-        return ImportSlides(importInfo.Filename, importInfo.Context.ImportedScene, importInfo.Context.ResizeOptions, chosen, progress);
+        try
+        {
+            return ImportSlides(importInfo.Filename, importInfo.Context.ImportedScene, importInfo.Context.ResizeOptions, chosen, progress) == ImportResult.Canceled
+                ? FetchSlidesResult.Canceled
+                : FetchSlidesResult.Success;
+        }
+        catch (Exception e)
+        {
+            return FailureOf(e, importInfo.Filename);
+        }
     }
+
+    /// <summary>Why a presentation could not be read (a locked, read-only or encrypted file, or another failure).</summary>
+    private static FetchSlidesResult FailureOf(Exception exception, string filename)
+    {
+        PowerPointImportLog.Exception(exception);
+        return exception switch
+        {
+            UnauthorizedAccessException => FetchSlidesResult.ReadOnlyFile,
+            // An encrypted (password-protected) presentation is a compound file, not a package.
+            FileFormatException => FetchSlidesResult.PasswordProtected,
+            IOException => File.Exists(filename) && new FileInfo(filename).IsReadOnly ? FetchSlidesResult.ReadOnlyFile : FetchSlidesResult.OpenInOtherProcess,
+            _ => FetchSlidesResult.OtherFailure
+        };
+    }
+
+    public ImportErrorDescription ProcessContinuationError(object errorState, bool allowContinue) => errors.ProcessContinuationError(errorState, allowContinue);
+
+    public ImportErrorDescription ProcessFetchCompleteErrorStatus(string filename, object errorState) => errors.ProcessFetchCompleteErrorStatus(filename, errorState);
+
+    public ImportErrorDescription ProcessImportCompleteErrorStatus(string filename, object errorState, bool cancelled) => errors.ProcessImportCompleteErrorStatus(filename, errorState, cancelled);
 
     /// <summary>
     /// Makes a new story from the presentation (sized to its slides, one scene holding all of them)
@@ -197,10 +214,10 @@ public sealed partial class PowerPointImporter : IImportProvider
     {
         var summary = new PresentationSummary(filename);
         var resizeOptions = new ImportResizeOptions(summary.SlideSize, summary.SlideSize, true, ResizeMode.Scale, ResizeFillAnchor.MiddleCenter, false, Rectangle.Empty, [], true);
-        var sceneSettings = new CreateSceneSettings { InsertInNewScene = false };
+        var sceneSettings = new CreateSceneSettings { InsertInNewScene = true, NewSceneName = Path.GetFileNameWithoutExtension(filename) };
         using var context = new ImportContext(new ImportOptions(resizeOptions, sceneSettings));
         var importer = new PowerPointImporter();
-        if (importer.ImportSlides(filename, context.ImportedScene ?? ProgramState.CurrentScene, resizeOptions, null, new CommandLineProgress()) == ImportResult.Canceled)
+        if (importer.ImportSlides(filename, context.ImportedScene, resizeOptions, null, new CommandLineProgress()) == ImportResult.Canceled)
         {
             context.Abort();
             return;
