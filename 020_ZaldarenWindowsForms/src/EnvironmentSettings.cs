@@ -50,6 +50,11 @@ public sealed class EnvironmentSettings : IEnvironmentSettings, ISettingPersiste
     private const string SettingNameQuizmakerDir = "quizmakerdir";
     private const string SettingNameEngageDir = "engagedir";
     private const string SettingNameSoundFilterIndex = "soundfilterindex";
+    private const string SettingNameTeamMediaLastDirectory = "teammedialastdirectory";
+    private const string SettingNameTeamMediaSortMode = "teammediasortmode";
+    private const string SettingNameTeamMediaFilterImage = "teammediafilterimage";
+    private const string SettingNameTeamMediaFilterVector = "teammediafiltervector";
+    private const string SettingNameTeamMediaFilterVideo = "teammediafiltervideo";
     private const string SettingNameWarnRenameBuiltInShapeState = "warnrenamebuiltinshapestate";
     private const string SettingNameWarnUnsupportedMp4Codec = "warnunsupportedmp4codec";
     private const string SettingNameWarnUpdateTranslationCaptions = "warnupdatetranslationcaptions";
@@ -630,6 +635,38 @@ public sealed class EnvironmentSettings : IEnvironmentSettings, ISettingPersiste
     {
         get { return GetSetting(SettingNameSoundFilterIndex, 1); }
         set { SetSetting(SettingNameSoundFilterIndex, value); }
+    }
+
+    /// <summary>The id of the team media folder the media library browser showed last (empty: none yet).</summary>
+    public string TeamMediaLastDirectory
+    {
+        get { return GetSetting(SettingNameTeamMediaLastDirectory, string.Empty); }
+        set { SetSetting(SettingNameTeamMediaLastDirectory, value); }
+    }
+
+    /// <summary>The media library browser's sort order (a CompareModes value).</summary>
+    public int TeamMediaSortMode
+    {
+        get { return GetSetting(SettingNameTeamMediaSortMode, 0); }
+        set { SetSetting(SettingNameTeamMediaSortMode, value); }
+    }
+
+    public bool TeamMediaFilterImage
+    {
+        get { return GetSetting(SettingNameTeamMediaFilterImage, true); }
+        set { SetSetting(SettingNameTeamMediaFilterImage, value); }
+    }
+
+    public bool TeamMediaFilterVector
+    {
+        get { return GetSetting(SettingNameTeamMediaFilterVector, true); }
+        set { SetSetting(SettingNameTeamMediaFilterVector, value); }
+    }
+
+    public bool TeamMediaFilterVideo
+    {
+        get { return GetSetting(SettingNameTeamMediaFilterVideo, true); }
+        set { SetSetting(SettingNameTeamMediaFilterVideo, value); }
     }
 
     public FormWindowState DefaultWindowState

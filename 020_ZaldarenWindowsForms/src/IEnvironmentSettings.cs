@@ -50,6 +50,11 @@ public interface IEnvironmentSettings
     string QuizmakerDirectory { get; set; }
     string EngageDirectory { get; set; }
     int SoundFilterIndex { get; set; }
+    string TeamMediaLastDirectory { get; set; }
+    int TeamMediaSortMode { get; set; }
+    bool TeamMediaFilterImage { get; set; }
+    bool TeamMediaFilterVector { get; set; }
+    bool TeamMediaFilterVideo { get; set; }
     FormWindowState DefaultWindowState { get; set; }
     Rectangle GetFormBounds(Type formType);
     void SetFormBounds(Type formType, Rectangle bounds);

@@ -25,6 +25,9 @@ namespace Zaldaren.ThreeSixty.Model
         CaptchaBlocked,
         Down = Unavailable,
         Up = Connected,
-        Online = Connected
+        Online = Connected,
+        NoInternetConnection = Disconnected,
+        NoServiceConnection = Unavailable,
+        Offline = Disconnected
     }
 }

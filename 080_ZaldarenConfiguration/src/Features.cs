@@ -1441,5 +1441,15 @@ namespace Zaldaren.Configuration
                                                                                             defaultValue: false, 
                                                                                             false, "360-desktop-zz-automation-test")
                                                                                    );
+
+        /// <summary>
+        /// The team media library (shared folders of media on 360). Off unless its flag is on.
+        /// </summary>
+        public static   readonly IFeature<Static, Static> TeamMedia                 = new Feature(new FeatureFlag(name: "TeamMedia", defaultValue: false));
+
+        /// <summary>
+        /// The team media library asks the service for its connection state; without it the library counts as offline.
+        /// </summary>
+        public static   readonly IFeature<Static, Static> TeamMediaOfflineMode      = new Feature(new FeatureFlag(name: "TeamMediaOfflineMode", defaultValue: false));
     }
 }

@@ -23,6 +23,12 @@ public class Result<T, TError>
     [IgnoreMember]
     public bool HasError => !EqualityComparer<TError>.Default.Equals(Error, default);
 
+    public void Deconstruct(out T ok, out TError error)
+    {
+        ok = Ok;
+        error = Error;
+    }
+
     public static implicit operator Result<T, TError>(T ok) => new Result<T, TError>(ok, default);
 
     public static implicit operator Result<T, TError>(TError error) => new Result<T, TError>(default, error);

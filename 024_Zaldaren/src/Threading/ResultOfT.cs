@@ -15,5 +15,8 @@ public class Result<T> : Result<T, Exception>
 
     public static Result<T> Failure(Exception error) => new Result<T>(default, error);
 
+    /// <summary>A failure that still carries a value (such as the item that failed).</summary>
+    public static Result<T> Failure(T ok, Exception error) => new Result<T>(ok, error);
+
     public static Result<T> Failure(string message) => Failure(new Exception(message));
 }

@@ -21,6 +21,14 @@ public class User : IUser, IProfileMeta, IDisposable
 
     public byte[] Avatar { get; set; }
 
+    /// <summary>The team member's id, as the team's user list gives it (null for the signed-in profile).</summary>
+    public string UserId { get; set; }
+
+    public string Email { get; set; }
+
+    /// <summary>The team member's picture links from the team's user list.</summary>
+    public UserAvatars Avatars { get; set; } = new UserAvatars();
+
     /// <summary>
     /// Takes the upper-cased first letter of each name and skips blank parts; for example "ada" and
     /// "lovelace" give "AL", and a blank last name gives just "A".
@@ -34,6 +42,13 @@ public class User : IUser, IProfileMeta, IDisposable
             var userInitials = firstlCharStr + lastCharStr;
             return userInitials;
         }
+    }
+
+    /// <summary>
+    /// A team member as <see cref="Team"/> reads it from the team's user list (no profile behind it).
+    /// </summary>
+    public User()
+    {
     }
 
     public User(IProfileFactory profileFactory, IObservable<ISession> sessionObservable, JoinableTaskFactory jtf, ILogger logger)

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using System.Windows.Data;
 using Zaldaren;
 using Zaldaren.Collections.ObjectModel;
+using Zaldaren.Diagnostics;
 using ElbeLia.Properties;
 using ElbeLia.Subscription;
 using Microsoft.Extensions.Logging;

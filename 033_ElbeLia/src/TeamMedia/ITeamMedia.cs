@@ -69,9 +69,9 @@ namespace ElbeLia.TeamMedia
 
         Task DeleteMediumAsync(string id);
 
-        Task<string> GetMediumThumbnailFilePathAsync(string mediumId, CancellationToken cancellationToken);
+        Task<string> GetMediumThumbnailFilePathAsync(string mediumId, CancellationToken cancellationToken = default);
 
-        Task<string> GetMediumFilePathAsync(string mediumId, CancellationToken cancellationToken);
+        Task<string> GetMediumFilePathAsync(string mediumId, CancellationToken cancellationToken = default);
 
         Task<bool> IsMediumAvailableOfflineAsync(string mediumId);
 

@@ -237,7 +237,7 @@ public sealed class MediaUploadProgressViewModel : NotifyPropertyChangedSource
         Resources.TeamMediaUploadCompleteSingular,
         Resources.TeamMediaUploadComplete);
 
-    toast?.Done();
+    toast?.Done(useIcon: true);
   }
 
   private void NotifyClosed()

@@ -18,6 +18,7 @@ using Zaldaren.Localization;
 using ElbeLia.Properties;
 using ElbeLia.Subscription;
 using Zaldaren.Wpf;
+using AssetTypeCalculator = Zaldaren.Design.AssetTypeCalculator;
 using Microsoft.Extensions.Logging;
 using StreamJsonRpc.Protocol;
 using System;
@@ -431,7 +432,7 @@ public sealed class MediumViewModel : NotifyPropertyChangedSource, IFolderConten
     {
         var newFolderId = newParent.Folder.Id;
 
-        _ = await teamMedia.UpdateMediumAsync(Id, new UpdateMediumArgs { FolderId = newFolderId })
+        await teamMedia.UpdateMediumAsync(Id, new UpdateMediumArgs { FolderId = newFolderId })
             .ConfigureAwait(true);
         // The local folder id changes only after the server update completes. If the update
         // throws, it keeps the old value.
@@ -456,7 +457,7 @@ public sealed class MediumViewModel : NotifyPropertyChangedSource, IFolderConten
                 teamMedia.GetMediumFilePathAsync(creationArgs.Id.ToString()!) :
             throw new Exception($"TeamMedia: invalid medium state - no medium or creationArgs! MediumViewModel was: {this}");
 
-    public bool IsSearchMatch(string? searchString) => Title.Contains(searchString, StringComparison.CurrentCultureIgnoreCase);
+    public bool IsSearchMatch(string? searchString) => StringExtensions.Contains(Title, searchString, StringComparison.CurrentCultureIgnoreCase);
 
     public override string ToString() => $"{nameof(Title)}: {Title}, {nameof(MediumState)}: {MediumState}, {nameof(Thumbnail)}: {Thumbnail}, {nameof(medium)}: {medium}, {nameof(creationArgs)}: {creationArgs}";
 
@@ -511,7 +512,7 @@ public sealed class MediumViewModel : NotifyPropertyChangedSource, IFolderConten
 
                 var updateArgs = new UpdateMediumArgs();
                 updateAction(updateArgs, args.NewValue);
-                _ = await teamMedia.UpdateMediumAsync(Id, updateArgs).ConfigureAwait(true);
+                await teamMedia.UpdateMediumAsync(Id, updateArgs).ConfigureAwait(true);
             }
             catch (Exception exception)
             {
@@ -685,7 +686,7 @@ public sealed class MediumViewModel : NotifyPropertyChangedSource, IFolderConten
     private async Task<bool> ProcessRemotelyAsync(string mediumId, IMediumUploadProgress progress, CancellationToken token)
     {
         // Waits until the server reports the medium created, then fetches the processed thumbnail.
-        _ = await teamMedia.WaitForMediumToBeCreatedAsync(mediumId, token).ConfigureAwait(true);
+        await teamMedia.WaitForMediumToBeCreatedAsync(mediumId, token).ConfigureAwait(true);
         return await UpdateThumbnailAsync(mediumId, progress, token).ConfigureAwait(true);
     }
 

@@ -233,7 +233,7 @@ namespace ElbeLia.TeamMedia
                 Permissions = SharedUsers.Select(sharee => new FolderPermission
                 {
                     PrincipalId   = sharee.Id,
-                    PrincipalType = sharee is UserViewModel ? PrincipalType.Assignable : PrincipalType.Group,
+                    PrincipalType = sharee is UserViewModel ? PrincipalType.User : PrincipalType.Group,
                     Role          = sharee.Role,
                     Inherited     = sharee.IsInherited
                 }).ToArray()

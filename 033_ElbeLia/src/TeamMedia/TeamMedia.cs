@@ -62,7 +62,7 @@ namespace ElbeLia.TeamMedia
 
             // When offline mode is not available, the status is always reported as Offline and the
             // service is not asked.
-            if (!Features.TeamMediaOfflineMode.IsAvailable(defaultValue: false))
+            if (!Features.TeamMediaOfflineMode.IsAvailable(false))
             {
                 return Task.FromResult(ConnectionStatus.Offline);
             }
@@ -445,7 +445,7 @@ namespace ElbeLia.TeamMedia
                 // 640 in only one dimension.
                 if (mediaImage.Width > 640 || mediaImage.Height > 1280)
                 {
-                    using (var resized = mediaImage.Resize(width: 1280))
+                    using (var resized = mediaImage.Resize(width: 1280, height: mediaImage.Height * 1280 / mediaImage.Width))
                     {
                         resized.Save(tempFile);
                     }
@@ -467,7 +467,7 @@ namespace ElbeLia.TeamMedia
         {
             const string exceptionMessage = "TeamMedia operations are not supported because the feature is disabled"; 
 
-            if (!Features.TeamMedia.IsAvailable(defaultValue: false))
+            if (!Features.TeamMedia.IsAvailable(false))
             {
                 throw new NotSupportedException(exceptionMessage);
             }

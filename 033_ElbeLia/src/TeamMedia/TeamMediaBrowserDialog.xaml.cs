@@ -23,6 +23,7 @@ using Autofac;
 using Microsoft.VisualStudio.Threading;
 using static Zaldaren.Windows.Forms.Instances;
 using Task = System.Threading.Tasks.Task;
+using ICommand = System.Windows.Input.ICommand;
 
 namespace ElbeLia.TeamMedia
 {
@@ -35,27 +36,27 @@ namespace ElbeLia.TeamMedia
         private const string DraggingMediumFormatString = "draggingMedium";
 
         public static readonly TeamMediaUICommand NewFolderCommand = new()
-            { Text = Resources.NewFolderCommandText };
+            { Text = Properties.Resources.NewFolderCommandText };
 
         public static readonly TeamMediaUICommand NewMediumCommand =
-            new() { Text = Resources.AddMedia };
+            new() { Text = Properties.Resources.AddMedia };
 
         public static readonly TeamMediaBulkUICommand ArchiveCommand =
-            new() { Text = Resources.Delete };
+            new() { Text = Properties.Resources.Delete };
 
         public static readonly TeamMediaBulkUICommand DeleteCommand =
-            new() { Text = Resources.DeleteForeverCommandText };
+            new() { Text = Properties.Resources.DeleteForeverCommandText };
 
-        public static readonly TeamMediaBulkUICommand RestoreCommand = new() { Text = Resources.Restore };
-        public static readonly TeamMediaUICommand EmptyCommand = new() { Text = Resources.Empty };
-        public static readonly TeamMediaUICommand RenameCommand = new() { Text = Resources.Rename };
-        public static readonly TeamMediaBulkUICommand MoveCommand = new() { Text = Resources.MoveCommandText };
-        public static readonly TeamMediaUICommand ShareSettingsCommand = new() { Text = Resources.ShareSettingsCommandText };
+        public static readonly TeamMediaBulkUICommand RestoreCommand = new() { Text = Properties.Resources.Restore };
+        public static readonly TeamMediaUICommand EmptyCommand = new() { Text = Properties.Resources.Empty };
+        public static readonly TeamMediaUICommand RenameCommand = new() { Text = Properties.Resources.Rename };
+        public static readonly TeamMediaBulkUICommand MoveCommand = new() { Text = Properties.Resources.MoveCommandText };
+        public static readonly TeamMediaUICommand ShareSettingsCommand = new() { Text = Properties.Resources.ShareSettingsCommandText };
         public static readonly TeamMediaUICommand CopyCommand = new() { Text = "Copy (DEBUG ONLY)" };
-        public static readonly TeamMediaUICommand ExportMediaCommand = new() { Text = Resources.ExportMenuItem };
+        public static readonly TeamMediaUICommand ExportMediaCommand = new() { Text = Properties.Resources.ExportMenuItem };
         public static readonly RoutedCommand EnterFolderCommand = new();
         public static readonly RoutedCommand SubmitResultCommand = new();
-        public static readonly TeamMediaUICommand DeleteOrArchiveCommand = new() { Text = Resources.Delete };
+        public static readonly TeamMediaUICommand DeleteOrArchiveCommand = new() { Text = Properties.Resources.Delete };
 
         /// <summary>
         /// This list is static, so every dialog instance shares the same command objects.
@@ -143,18 +144,18 @@ namespace ElbeLia.TeamMedia
 
                     if (!string.IsNullOrEmpty(folderId))
                     {
-                        EnvironmentSettings.TeamMediaLastDirectory = folderId;
+                        Zaldaren.Windows.Forms.Instances.EnvironmentSettings.TeamMediaLastDirectory = folderId;
                     }
 
-                    EnvironmentSettings.TeamMediaSortMode = (int)BrowserViewModel.FolderContentItemComparer.CompareMode;
+                    Zaldaren.Windows.Forms.Instances.EnvironmentSettings.TeamMediaSortMode = (int)BrowserViewModel.FolderContentItemComparer.CompareMode;
 
                     // ToDictionary throws if two filters share a type, and each indexer below
                     // throws if Image, Vector or Video has no filter.
                     var filtersByType = BrowserViewModel.MediaTypeFilters
                         .ToDictionary(filter => filter.Type, filter => filter.IsEnabled);
-                    EnvironmentSettings.TeamMediaFilterImage = filtersByType[MediaType.Image];
-                    EnvironmentSettings.TeamMediaFilterVector = filtersByType[MediaType.Vector];
-                    EnvironmentSettings.TeamMediaFilterVideo = filtersByType[MediaType.Video];
+                    Zaldaren.Windows.Forms.Instances.EnvironmentSettings.TeamMediaFilterImage = filtersByType[MediaType.Image];
+                    Zaldaren.Windows.Forms.Instances.EnvironmentSettings.TeamMediaFilterVector = filtersByType[MediaType.Vector];
+                    Zaldaren.Windows.Forms.Instances.EnvironmentSettings.TeamMediaFilterVideo = filtersByType[MediaType.Video];
                 };
 
                 BrowserViewModel.PropertyChanged += (sender, e) =>
@@ -217,7 +218,7 @@ namespace ElbeLia.TeamMedia
             {
                 // HasError means Error is set, so the null-forgiving operator holds here and in
                 // the other result checks.
-                BrowserViewModel.ToastNotifications.AddError(Resources.TeamMediaGenericErrorMessage, result.Error!);
+                BrowserViewModel.ToastNotifications.AddError(Properties.Resources.TeamMediaGenericErrorMessage, result.Error!);
                 return false;
             }
 
@@ -235,7 +236,7 @@ namespace ElbeLia.TeamMedia
             var result = await BrowserViewModel.DeleteAsync(items).ConfigureAwait(true);
             if (result.HasError)
             {
-                BrowserViewModel.ToastNotifications.AddError(Resources.TeamMediaGenericErrorMessage, result.Error!);
+                BrowserViewModel.ToastNotifications.AddError(Properties.Resources.TeamMediaGenericErrorMessage, result.Error!);
                 return false;
             }
 
@@ -256,7 +257,7 @@ namespace ElbeLia.TeamMedia
             var result = await BrowserViewModel.EmptyDeletedItemsAsync(items).ConfigureAwait(true);
             if (result.HasError)
             {
-                BrowserViewModel.ToastNotifications.AddError(Resources.TeamMediaGenericErrorMessage, result.Error!);
+                BrowserViewModel.ToastNotifications.AddError(Properties.Resources.TeamMediaGenericErrorMessage, result.Error!);
                 return false;
             }
 
@@ -274,7 +275,7 @@ namespace ElbeLia.TeamMedia
             var result = await BrowserViewModel.RestoreAsync(items).ConfigureAwait(true);
             if (result.HasError)
             {
-                BrowserViewModel.ToastNotifications.AddError(Resources.TeamMediaGenericErrorMessage, result.Error!);
+                BrowserViewModel.ToastNotifications.AddError(Properties.Resources.TeamMediaGenericErrorMessage, result.Error!);
                 return;
             }
 
@@ -339,7 +340,7 @@ namespace ElbeLia.TeamMedia
                     // catch block restores the captured role, so the view never keeps a role the
                     // server rejected.
                     await teamMedia.UpdateFolderPermissionsAsync(folder.Folder.Id, newPermissions).ConfigureAwait(true);
-                    BrowserViewModel.ToastNotifications.AddInfo(Resources.ShareSettingsUpdated);
+                    BrowserViewModel.ToastNotifications.AddInfo(Properties.Resources.ShareSettingsUpdated);
                 }
 
                 // Returns true when the editor is closed without changes (null result) as well as
@@ -349,7 +350,7 @@ namespace ElbeLia.TeamMedia
             catch (Exception e)
             {
                 folder.Role = oldSelfPerms;
-                BrowserViewModel.ToastNotifications.AddError(Resources.TeamMediaGenericErrorMessage, e);
+                BrowserViewModel.ToastNotifications.AddError(Properties.Resources.TeamMediaGenericErrorMessage, e);
             }
 
             return false;
@@ -366,7 +367,7 @@ namespace ElbeLia.TeamMedia
             }
             catch (Exception e)
             {
-                BrowserViewModel.ToastNotifications.AddError(Resources.TeamMediaGenericErrorMessage, e);
+                BrowserViewModel.ToastNotifications.AddError(Properties.Resources.TeamMediaGenericErrorMessage, e);
             }
 
             return false;
@@ -392,7 +393,7 @@ namespace ElbeLia.TeamMedia
             var moveResult = await BrowserViewModel.MoveAsync(destinationFolder, movingItems).ConfigureAwait(true);
             if (moveResult.HasError)
             {
-                BrowserViewModel.ToastNotifications.AddError(Resources.TeamMediaGenericErrorMessage, moveResult.Error!);
+                BrowserViewModel.ToastNotifications.AddError(Properties.Resources.TeamMediaGenericErrorMessage, moveResult.Error!);
                 return false;
             }
 
@@ -521,28 +522,28 @@ namespace ElbeLia.TeamMedia
         }
 
         private void NotifyArchived(IReadOnlyCollection<IFolderContentItem> items)
-            => BrowserViewModel.ToastNotifications.AddInfo(FormatToastMessage(items, Resources.FolderArchived,
-                Resources.FileArchived, Resources.BulkFoldersArchived, Resources.BulkFilesArchived));
+            => BrowserViewModel.ToastNotifications.AddInfo(FormatToastMessage(items, Properties.Resources.FolderArchived,
+                Properties.Resources.FileArchived, Properties.Resources.BulkFoldersArchived, Properties.Resources.BulkFilesArchived));
 
         private void NotifyRestored(IReadOnlyCollection<IFolderContentItem> items)
-            => BrowserViewModel.ToastNotifications.AddInfo(FormatToastMessage(items, Resources.FolderRestored,
-                Resources.FileRestored, Resources.BulkFoldersRestored, Resources.BulkFilesRestored));
+            => BrowserViewModel.ToastNotifications.AddInfo(FormatToastMessage(items, Properties.Resources.FolderRestored,
+                Properties.Resources.FileRestored, Properties.Resources.BulkFoldersRestored, Properties.Resources.BulkFilesRestored));
 
         private void NotifyMoved(IReadOnlyList<IFolderContentItem> items)
-            => BrowserViewModel.ToastNotifications.AddInfo(FormatToastMessage(items, Resources.FolderMoved,
-                Resources.FileMoved, Resources.BulkFoldersMoved, Resources.BulkFilesMoved));
+            => BrowserViewModel.ToastNotifications.AddInfo(FormatToastMessage(items, Properties.Resources.FolderMoved,
+                Properties.Resources.FileMoved, Properties.Resources.BulkFoldersMoved, Properties.Resources.BulkFilesMoved));
 
         private void NotifyDeletedForever(IReadOnlyCollection<IFolderContentItem> items)
-            => BrowserViewModel.ToastNotifications.AddInfo(FormatToastMessage(items, Resources.FolderDeletedForever,
-                Resources.FileDeletedForever, Resources.BulkFoldersDeletedForever, Resources.BulkFilesDeletedForever));
+            => BrowserViewModel.ToastNotifications.AddInfo(FormatToastMessage(items, Properties.Resources.FolderDeletedForever,
+                Properties.Resources.FileDeletedForever, Properties.Resources.BulkFoldersDeletedForever, Properties.Resources.BulkFilesDeletedForever));
 
         /// <summary>
         /// Emptying can mix folders and files, so the same items wording is used for both plural
         /// cases.
         /// </summary>
         private void NotifyDeletedRootEmptied(IReadOnlyCollection<IFolderContentItem> items)
-            => BrowserViewModel.ToastNotifications.AddInfo(FormatToastMessage(items, Resources.FolderDeletedForever,
-                Resources.FileDeletedForever, Resources.BulkItemsDeletedForever, Resources.BulkItemsDeletedForever));
+            => BrowserViewModel.ToastNotifications.AddInfo(FormatToastMessage(items, Properties.Resources.FolderDeletedForever,
+                Properties.Resources.FileDeletedForever, Properties.Resources.BulkItemsDeletedForever, Properties.Resources.BulkItemsDeletedForever));
 
         private void DeselectInEmptySpace(object sender, MouseButtonEventArgs e)
         {
@@ -697,7 +698,7 @@ namespace ElbeLia.TeamMedia
         }
 
         private void OfflineLearnMoreClick(object sender, RoutedEventArgs e) =>
-            ContainerFactoryBase.Container.Resolve<IInProductContent>().OpenHelpLink(InProductContentId.CaptureRecordOfflineDialog);
+            ContainerFactoryBase.Container.Resolve<Zaldaren.IInProductContent>().OpenHelpLink(Zaldaren.InProductContentId.CaptureRecordOfflineDialog);
 
         #endregion
 

@@ -18,6 +18,8 @@ using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Windows.Forms;
 using ConnectionStatus = Zaldaren.ThreeSixty.Model.ConnectionStatus;
 using ITeam = ElbeLia.Subscription.ITeam;
+using Instances = Zaldaren.Windows.Forms.Instances;
+using static Zaldaren.EnumExtensions;
 
 namespace ElbeLia.TeamMedia
 {
@@ -651,7 +653,7 @@ namespace ElbeLia.TeamMedia
         public string OkButtonText =>
             IsInsertionContext
                 ? Zaldaren.Resources.Properties.Resources.Insert.ToUpper(CultureInfo.CurrentCulture)
-                : Wpf.Properties.Resources.OK.ToUpper(CultureInfo.CurrentCulture);
+                : Zaldaren.Wpf.Properties.Resources.OK.ToUpper(CultureInfo.CurrentCulture);
 
         public bool IsOkayEnabled
         {

@@ -11,10 +11,10 @@ namespace ElbeLia.TeamMedia
     {
         private TeamMediaManifest? currentManifest;
 
-        private readonly ITeamMedia teamMedia;
+        private readonly Zaldaren.ThreeSixty.Model.ITeamMedia teamMedia;
         private readonly ISerializer serializer;
 
-        public TeamMediaSynchronizer(ITeamMedia teamMedia)
+        public TeamMediaSynchronizer(Zaldaren.ThreeSixty.Model.ITeamMedia teamMedia)
         {
             this.teamMedia = teamMedia;
             serializer = new CamelCaseJsonConvertSerializer();

@@ -14,6 +14,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using ElbeLia.Properties;
 using Resources = ElbeLia.Properties.Resources;
+using Instances = Zaldaren.Windows.Forms.Instances;
 
 namespace ElbeLia.TeamMedia.BrowserCommands
 {
@@ -96,7 +97,7 @@ namespace ElbeLia.TeamMedia.BrowserCommands
                 // Blocks the UI behind a progress window until every download finishes; cancelling
                 // it throws OperationCanceledException, which the caller turns into a false
                 // result.
-                jtf.Run(BulkDownloadMediaAsync, dialog, Resources.DownloadingProgressTitle);
+                jtf.Run(BulkDownloadMediaAsync, new System.Windows.Interop.WindowInteropHelper(dialog).Handle, Resources.DownloadingProgressTitle);
 
                 var filesToSelect = new List<string>();
                 var errors = new List<Exception>();
@@ -132,7 +133,7 @@ namespace ElbeLia.TeamMedia.BrowserCommands
                     }
                 }
 
-                jtf.Run(BulkExportMediaAsync, dialog, Resources.CopyingProgressTitle);
+                jtf.Run(BulkExportMediaAsync, new System.Windows.Interop.WindowInteropHelper(dialog).Handle, Resources.CopyingProgressTitle);
 
                 if (filesToSelect.Any())
                 {
@@ -194,7 +195,7 @@ namespace ElbeLia.TeamMedia.BrowserCommands
 
                 // The download started before the dialog opened; this only waits for it with a
                 // progress window.
-                string assetPath = jtf.Run(_ => downloadMedium, this.dialog, Resources.DownloadingProgressTitle);
+                string assetPath = jtf.Run(_ => downloadMedium, new System.Windows.Interop.WindowInteropHelper(this.dialog).Handle, Resources.DownloadingProgressTitle);
 
                 try
                 {
