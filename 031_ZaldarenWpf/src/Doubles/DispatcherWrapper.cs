@@ -19,4 +19,6 @@ public sealed class DispatcherWrapper : IDispatcher
     public void Invoke(Action callback) => dispatcher.Invoke(callback);
 
     public T Invoke<T>(Func<T> callback) => dispatcher.Invoke(callback);
+
+    public bool CheckAccess() => dispatcher.CheckAccess();
 }

@@ -10,4 +10,7 @@ public interface IDispatcher
     void Invoke(Action callback);
 
     T Invoke<T>(Func<T> callback);
+
+    /// <summary>True on the dispatcher's own thread.</summary>
+    bool CheckAccess();
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using Zaldaren.ContentLibrary.Core.Internal;
 using Zaldaren.Drawing;
