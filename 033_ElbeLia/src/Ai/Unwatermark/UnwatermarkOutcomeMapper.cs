@@ -22,8 +22,8 @@ namespace ElbeLia.Ai.Unwatermark
 
             switch (result.Outcome)
             {
-                case AssetUnwatermarkOutcome.Downloaded:
-                case AssetUnwatermarkOutcome.NotWatermarked:
+                case AssetUnwatermarkOutcome.Removed:
+                case AssetUnwatermarkOutcome.AlreadyClean:
                     // A success with no rendition URL gives nothing to download, so it is treated
                     // as retryable rather than success.
                     return result.Rendition?.Url?.Length > 0
