@@ -12,6 +12,8 @@ using StreamJsonRpc;
 
 namespace Zaldaren.Capture.Controls.FlashbackPreviewControl
 {
+    using Resources = Zaldaren.Capture.Properties.Resources;
+
     /// <summary>
     /// Hosts a WPF recording player inside WinForms, together with a play bar. Times on the play
     /// bar are milliseconds counted from PlaybackFirstFrame.

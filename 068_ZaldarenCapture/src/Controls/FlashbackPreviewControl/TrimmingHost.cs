@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Windows.Forms;
 namespace Zaldaren.Capture.Controls.FlashbackPreviewControl;
 
 using Zaldaren.Capture.Recording;

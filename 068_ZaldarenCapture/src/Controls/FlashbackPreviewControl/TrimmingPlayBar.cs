@@ -1,5 +1,6 @@
 namespace Zaldaren.Capture.Controls.FlashbackPreviewControl;
 
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren.Capture.Recording;
