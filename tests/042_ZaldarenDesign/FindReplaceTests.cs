@@ -7,7 +7,7 @@ namespace Zaldaren.Tests.Design
     /// <summary>
     /// The check that find and replace makes on a target's plain text before it opens an editor on
     /// it (a text box's, a slide note's): the user's pattern is taken literally. Replace itself runs in
-    /// 084's TextPane, whose text engine (010's) is left out of the build, so it is not tested here.
+    /// 084's TextPane.
     /// </summary>
     public sealed class FindReplaceTests
     {
