@@ -1,5 +1,6 @@
 using Zaldaren.Capture.InputEvents.Model;
 using Zaldaren.Capture.Recording;
+using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Capture;
 

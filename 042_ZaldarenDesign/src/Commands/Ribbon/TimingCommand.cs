@@ -6,6 +6,7 @@ using Zaldaren.Timeline.Interfaces.Model;
 using Zaldaren.Timeline.View.Layers;
 using Timing = Zaldaren.Design.UI.Timing;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Zaldaren.Design.Commands.Ribbon;
 
