@@ -43,7 +43,7 @@ namespace ElbeLia.AssetLibrary.Commands
                 }
 
                 this.replacementImageInfoFunc(replacementImage);
-                Instances.Analytics.Track(analyticsEventName, new Dictionary<string, object>
+                Zaldaren.Instances.Analytics.Track(analyticsEventName, new Dictionary<string, object>
                 {
                         { "media-library-type", "image" },
                         { "media-library-import-source", "content library" }
