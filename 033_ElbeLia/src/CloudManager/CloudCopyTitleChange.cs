@@ -37,10 +37,10 @@ internal sealed class CloudCopyTitleChange : IDisposable
 
         // An empty title restores the "no explicit title" state rather than pinning the derived
         // title.
-        titleToRestore = project.HasExplicitTitle ? project.Title : string.Empty;
+        titleToRestore = !string.IsNullOrEmpty(project.Title) ? project.Title : string.Empty;
         player = project.PlayerData;
         playerTitleToRestore = player?.IsUserDefinedTitle == true
-            ? player.GetTitle(transientValueIfPossible: false)
+            ? player.GetTitle()
             : null;
     }
 
@@ -80,7 +80,7 @@ internal sealed class CloudCopyTitleChange : IDisposable
         !PathHelper.PathsEqual(finalFilePath, cloudFilePath);
 
     internal static bool ShouldRestorePlayerTitle(IPlayerData player, string newTitle) =>
-        player is not null && player.GetTitle(transientValueIfPossible: false) == newTitle;
+        player is not null && player.GetTitle() == newTitle;
 
     private void RestorePlayerTitle()
     {

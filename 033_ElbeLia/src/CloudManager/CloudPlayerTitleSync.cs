@@ -29,14 +29,14 @@ internal static class CloudPlayerTitleSync
         if (project.Title == title) project.Title = title + " ";
 
         project.Title = title;
-        project.SetPlayerTitle(title, isUserDefinedTitle: true);
+        project.SetPlayerTitle(title, userDefined: true);
     }
 
     internal static string GetTitleFromPlayer(IPlayerData player, string projectTitle)
     {
         if (player is null || !player.IsUserDefinedTitle) return null;
 
-        var title = player.GetTitle(transientValueIfPossible: false);
+        var title = player.GetTitle();
 
         return string.IsNullOrWhiteSpace(title) || title == projectTitle
             ? null

@@ -81,6 +81,23 @@ namespace ElbeLia.Forms
 			_threeSixtyDegreeMediaMarkerListSidePanel.BringToFront();
 		}
 
+		/// <summary>
+		/// The slide view opened (editor) or closed (null) its 360° media editor: the marker list
+		/// side panel comes and goes with it.
+		/// </summary>
+		private void OnThreeSixtyDegreeMediaEditorChanged(object sender, ThreeSixtyDegreeMediaEditor editor)
+		{
+			if (_threeSixtyDegreeMediaMarkerListSidePanel != null)
+			{
+				TeardownMarkerListSidePanel();
+			}
+
+			if (editor != null)
+			{
+				PopulateMarkerListSidePanel(editor);
+			}
+		}
+
 		private void TeardownMarkerListSidePanel()
 		{
 			// Teardown reverses PopulateMarkerListSidePanel: minimum width back to 110 and the
