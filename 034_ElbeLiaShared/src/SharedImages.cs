@@ -859,6 +859,9 @@ namespace ElbeLia.Shared
         Skill,
 
         [Resource("_8pxsquare_handle.png")]
-        _8pxsquare_handle
+        _8pxsquare_handle,
+
+        [Resource("Icon16CoreAi.png")]
+        Icon16CoreAi
     }
 }

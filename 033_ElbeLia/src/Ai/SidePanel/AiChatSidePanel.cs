@@ -40,7 +40,7 @@ namespace ElbeLia.Ai.SidePanel
             // The cast requires the resolved IChatControl to also be a WPF UIElement.
             Content = (UIElement)assistantControl;
             Command = Zaldaren.Design.Commands.Command.GetCommand<SidePanelAiChatCommand>();
-            Callout = new FeatureBadgeOnlyCallout(FeatureBadgeType.Preview, InProductContentId.AiAssistant);
+            Callout = new FeatureBadgeOnlyCallout(FeatureBadgeType.Beta, Zaldaren.InProductContentId.AiAssistant);
         }
 
         private void ChatControl_ChatCompleted(object sender, EventArgs e)

@@ -39,7 +39,7 @@ internal class AiSidePanelHost : CollapsibleControl.SidePanelHost
 
     private string ExperimentalFeaturesText => Resources.AiChatExperimentalFeaturesText;
 
-    private bool IsPreview => Zaldaren.Windows.Forms.Forms.MainFormBase.CurrentView == MainFormBase.Views.Preview;
+    private bool IsPreview => Zaldaren.Windows.Forms.Forms.MainFormBase.CurrentView == Zaldaren.Design.Views.Preview;
 
     private IAiChatExperimentalFeaturesEnabledState enabledState;
     private bool trimExperimentalFeaturesText;
@@ -429,8 +429,8 @@ internal class AiSidePanelHost : CollapsibleControl.SidePanelHost
 
     private void HandleInfoButtonClick()
     {
-        var inProductContent = ContainerFactoryBase.Container.Resolve<IInProductContent>();
-        inProductContent.OpenHelpLink(InProductContentId.AIContentQualityImprovements, null);
+        var inProductContent = ContainerFactoryBase.Container.Resolve<Zaldaren.IInProductContent>();
+        inProductContent.OpenHelpLink(Zaldaren.InProductContentId.AIContentQualityImprovements, null);
     }
 
     #region Info link

@@ -67,7 +67,7 @@ public class AccessibilityCheckerCommand : BaseCommand, IAccessibilityCheckerCou
 
     public AccessibilityCheckerCommand()
     {
-        Shortcut = Shortcut.None;
+        Shortcut = (System.Windows.Forms.Shortcut)0;
         Image = SR.GetSharedImage(SharedImages.AccessibilityCheckerRibbonTabItemIcon);
         joinableTaskFactory = ContainerFactoryBase.Container.Resolve<JoinableTaskFactory>();
         getPotentialIssues = ContainerFactoryBase.Container.Resolve<IGetPotentialIssues>();
@@ -119,7 +119,7 @@ public class AccessibilityCheckerCommand : BaseCommand, IAccessibilityCheckerCou
         // The continuation above may run off the UI thread, so it switches back before notifying
         // the UI.
         await joinableTaskFactory.SwitchToMainThreadAsync();
-        NotifyUpdated();
+        Update();
     }
 
     public void CalculateAndUpdateAccessibilityIssueCount()
@@ -163,7 +163,7 @@ public class AccessibilityCheckerCommand : BaseCommand, IAccessibilityCheckerCou
         try
         {
             altTextGenerating = true;
-            var items = IssueCode.MissingCustomAltText.GetBulkOperationItems(accessibilityIssueListViewModel);
+            var items = IssueCode.A11yIssueMissingCustomAltText.GetBulkOperationItems(accessibilityIssueListViewModel);
             // With no images missing custom alt text, generation counts as done and no bulk
             // operation starts.
             if (items.Count == 0)
@@ -217,13 +217,13 @@ public class AccessibilityCheckerCommand : BaseCommand, IAccessibilityCheckerCou
             var deferral = activity.DeferStop();
             calculateAndUpdateTask = joinableTaskFactory.RunAsync(async () =>
             {
-                using var _ = Logger.StartActivity(nameof(CalculateAndUpdateAccessibilityIssueCountCore));
+                using var _ = Serilog.Log.Logger.StartActivity(nameof(CalculateAndUpdateAccessibilityIssueCountCore));
 
                 try
                 {
                     isUpdatingIssueCount = true;
                     // With no current project the count becomes zero.
-                    var issues = project is not null ? getPotentialIssues.GetPotentialIssues(cancellationToken).Where(issue => issue.IncludeInCount()) : null;
+                    var issues = project is not null ? getPotentialIssues.GetPotentialIssues(cancellationToken).Where(issue => !issue.Passed && !issue.Suppress) : null;
                     cancellationToken = cancellationTokenSource.Token;
                     cancellationToken.ThrowIfCancellationRequested();
                     await UpdateAccessibilityIssuesCountAsync(issues?.Count() ?? 0).ConfigureAwait(false);
@@ -256,12 +256,12 @@ public class AccessibilityCheckerCommand : BaseCommand, IAccessibilityCheckerCou
         {
             calculateAndUpdateTask = joinableTaskFactory.RunAsync(async () =>
             {
-                using var _ = Logger.StartActivity(nameof(CalculateAndUpdateAccessibilityIssueCountCore));
+                using var _ = Serilog.Log.Logger.StartActivity(nameof(CalculateAndUpdateAccessibilityIssueCountCore));
 
                 try
                 {
                     isUpdatingIssueCount = true;
-                    var issues = project is not null ? getPotentialIssues.GetPotentialIssues(cancellationToken).Where(issue => issue.IncludeInCount()) : null;
+                    var issues = project is not null ? getPotentialIssues.GetPotentialIssues(cancellationToken).Where(issue => !issue.Passed && !issue.Suppress) : null;
                     cancellationToken = cancellationTokenSource.Token;
                     cancellationToken.ThrowIfCancellationRequested();
                     await UpdateAccessibilityIssuesCountAsync(issues?.Count() ?? 0).ConfigureAwait(false);
