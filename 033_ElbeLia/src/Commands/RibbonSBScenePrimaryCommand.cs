@@ -72,7 +72,7 @@ public sealed class RibbonSBScenePrimaryCommand : BaseCommand
         {
             // Only one selected storyboard item counts, so a multi-selection never sets the
             // starting scene.
-            Enabled = (CurrentScene != null) && storyboard.SelectedItemCount == 1;
+            Enabled = (ProjectProvider.CurrentScene != null) && storyboard.SelectedItemCount == 1;
         }
         else
         {

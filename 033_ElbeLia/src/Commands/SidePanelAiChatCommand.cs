@@ -52,7 +52,7 @@ public sealed class SidePanelAiChatCommand : BaseCommand
         {
             ContainerFactoryBase.Container
                 .Resolve<IChatMessageService>()
-                .FocusTextBox();
+                .FocusTextBox(cursorToEnd: true);
         }));
     }
 
