@@ -173,7 +173,7 @@ namespace ElbeLia.Forms.InsertSlide
                 // A new story gets the ready-for-interaction event, with its task not awaited; an
                 // insert into an existing story gets the imported-slides event instead, and so
                 // does a cancelled dialog.
-                ProjectFile.Current?.Project?.DispatchReadyForInteraction().Forget();
+                ProjectFile.Current?.Project?.DispatchReadyForInteraction(isNewStory: false).Forget();
             }
             else
             {
@@ -239,7 +239,7 @@ namespace ElbeLia.Forms.InsertSlide
 
             if (createdNewStory)
             {
-                ProjectFile.Current?.Project?.DispatchReadyForInteraction().Forget();
+                ProjectFile.Current?.Project?.DispatchReadyForInteraction(isNewStory: false).Forget();
             }
             else
             {
@@ -276,7 +276,7 @@ namespace ElbeLia.Forms.InsertSlide
             var assetsToCaption = slides.SelectMany(slide => slide.Shapes)
                                         .Select(shape => shape.Asset)
                                         .Distinct()
-                                        .Where(asset => asset is not null && (asset.AssetType.IsAudio() || IsNonAlternateFormatVideoAsset(asset)))
+                                        .Where(asset => asset is not null && (AssetTypeCalculator.IsAudio(asset.AssetType) || IsNonAlternateFormatVideoAsset(asset)))
                                         .Cast<IMediaAsset>()
                                         .ToArray();
 
@@ -306,14 +306,14 @@ namespace ElbeLia.Forms.InsertSlide
             }
 
             // The sender name is passed along with the assets in the message.
-            Messages.Dispatch(new AssetMessages.AssetsRequiringAltTextAdded(assetsRequiringAltText, sender: nameof(InsertSlideDialog)));
+            Messages.Dispatch(new AssetMessages.AssetsRequiringAltTextAdded(assetsRequiringAltText, source: nameof(InsertSlideDialog)));
         }
 
         private static DialogResult ShowDialog(InsertSlidesTabDialog form)
         {
             // The dialog is owned by the current main form, so it stays on top of it and centres
             // on it.
-            return form.ShowDialog(Windows.Forms.Forms.MainFormBase.Current);
+            return form.ShowDialog(Zaldaren.Windows.Forms.Forms.MainFormBase.Current);
         }
 
         public static void ImportPowerPointPresentation()
@@ -406,7 +406,7 @@ namespace ElbeLia.Forms.InsertSlide
 
         private static bool IsNonAlternateFormatVideoAsset(IAsset asset)
         {
-            return asset.AssetType.IsMovie() && asset is IVideoAsset videoAsset && videoAsset.IsAlternateFormat == false;
+            return AssetTypeCalculator.IsMovie(asset.AssetType) && asset is IVideoAsset videoAsset && videoAsset.IsAlternateFormat == false;
         }
 
 
